@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Torneno.BasicDataModule.Views
+{
+    /// <summary>
+    /// Interaction logic for UANG.xaml
+    /// </summary>
+    public partial class UANG : UserControl
+    {
+        public UANG()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,205 @@
+#pragma warning disable CA1416
+
+using Csrs.BasicDataModule.Views;
+using Csrs.Common;
+using Csrs.Common.Application;
+using Csrs.Common.Backstage;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.DelegateCommon;
+using Csrs.Common.Validation;
+using Csrs.DataModel;
+using Csrs.DataModel.Entities;
+using Csrs.Stage2.Common.DataModel.Entities;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.ServiceLocation;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Controls;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+	public partial class BulkHeadFrameTableViewModel : BaseViewModel, INotifyPropertyChanged
+	{
+		public void LoadCargoCollectionDHOTCT()
+		{
+			// The list is rebuilt only for 1 to 15 cargo tanks; a count above 15 leaves the
+			// existing list and the widths untouched.
+			if (((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() > 0 && ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() <= 15)
+			{
+				((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+				// The list was cleared just above, so this branch always runs and the
+				// size-mismatch rebuild below is never reached from here.
+				if (((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Count == 0)
+				{
+					// The created hold only gets a name; the entry actually added to the list is a
+					// new CargoHold built from the same text with index 0.
+					CargoHold cargoHold = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
+					cargoHold.FormattedCargoHoldName = Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString();
+					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString(), 0));
+					// Tanks are added in descending order, so for 3 tanks the list reads engine
+					// room (0), then tanks 3, 2, 1 after it.
+					for (int num = ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count(); num > 0; num--)
+					{
+						CargoHold cargoHold2 = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
+						cargoHold2.FormattedCargoHoldName = m_NameforCargoType + num + m_CentreTank;
+						((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(m_NameforCargoType + num + m_CentreTank, num));
+					}
+				}
+				else if (((IEnumerable<object>)BasicDataHelper.ObservableCargoCollection).Count() > ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() + 1 || ((IEnumerable<object>)BasicDataHelper.ObservableCargoCollection).Count() < ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() + 1)
+				{
+					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+					CargoHold cargoHold3 = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
+					cargoHold3.FormattedCargoHoldName = Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString();
+					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString(), 0));
+					for (int num2 = ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count(); num2 > 0; num2--)
+					{
+						CargoHold cargoHold4 = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
+						cargoHold4.FormattedCargoHoldName = m_NameforCargoType + num2 + m_CentreTank;
+						((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(m_NameforCargoType + num2 + m_CentreTank, num2));
+					}
+				}
+				ElementHelper.CalculateWidthForCargoCollection();
+				return;
+			}
+			// With no cargo tanks, both the bulkhead list and the cargo list are emptied before
+			// the centre tank is looked up.
+			if (((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() <= 0)
+			{
+				((ICollection<Bulkhead>)BasicDataHelper.BHDCollection).Clear();
+				((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+				// With no bulkhead data either, there is nothing to derive a centre tank from, so
+				// the method stops with empty lists.
+				if (((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.BDCollection).Count() <= 0)
+				{
+					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+					return;
+				}
+				((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+				ElementHelper.GetCenterTank();
+			}
+		}
+
+		private void RemoveValidation()
+		{
+			// Only errors whose module name matches the cached BasicDataTitle text are removed;
+			// other modules' errors stay.
+			IEnumerable<CsrsValidationError> source = ((IEnumerable<CsrsValidationError>)ValidationHelper.Instance.ValidationList).Where((CsrsValidationError Err) => Err.ModuleName == Csrs.Common.Application.ApplicationDataCache.Instance.Get("BasicDataTitle"));
+			// ToList takes a snapshot, so removing from ValidationList does not break the
+			// enumeration of the filtered query.
+			foreach (CsrsValidationError item in source.ToList())
+			{
+				ValidationHelper.Instance.ValidationList.Remove(item);
+			}
+		}
+
+		private void TrigerSelectionChanged(object p_objParam)
+		{
+			Stopwatch stopwatch = new Stopwatch();
+			stopwatch.Start();
+			// The parameter must be a List<object> whose first element holds the selected items; a
+			// different type throws on this cast.
+			List<object> list = (List<object>)p_objParam;
+			ObservableCollection<object> observableCollection = list[0] as ObservableCollection<object>;
+			if (observableCollection != null && observableCollection.Count > 0 && observableCollection[0] != null)
+			{
+				int? num = CargoHoldExtension.GetLCG((CargoHold)observableCollection[0]);
+				// GetAFT is read with .Value, so a selected hold with no AFT value throws here,
+				// before the LCG and FWD null check below. An AFT of 12 gives a start frame of 13.
+				int value = CargoHoldExtension.GetAFT((CargoHold)observableCollection[0]).Value + 1;
+				int? num2 = CargoHoldExtension.GetFWD((CargoHold)observableCollection[0]);
+				// Grids are loaded only when both LCG and FWD are known; otherwise the frame table
+				// keeps its previous contents.
+				if (num.HasValue && num2.HasValue)
+				{
+					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OIL_TANKER)
+					{
+						LoadBulkHeadFrameTable.LoadTankerGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+					}
+					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BULK_CARRIER)
+					{
+						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+					}
+					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.ORE_BULK_OIL && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.THREE_FRAMES)
+					{
+						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+					}
+					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.ORE_BULK_OIL && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.FIVE_FRAMES)
+					{
+						// The second parameter must be the text "Center" or "Side"; any other
+						// value loads nothing.
+						if (list[1].ToString() == "Center")
+						{
+							LoadBulkHeadFrameTable.LoadBulkCarrierCenterFrameGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+							IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+						}
+						else if (list[1].ToString() == "Side")
+						{
+							LoadBulkHeadFrameTable.LoadBulkCarrierSideFrameGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+							IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+						}
+					}
+				}
+			}
+			else
+			{
+				((ICollection<Bulkhead>)Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection).Clear();
+				// With nothing selected, the bulkhead list is emptied before the graphics are
+				// cleared, so the graphics redraw from an empty list.
+				LoadBulkHeadFrameTable.ClearBulkHeadGraphics(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+			}
+			stopwatch.Stop();
+			// The timing covers the whole selection handling, including validation updates, and is
+			// logged under the start-up category.
+			new StagingLogService().LogPerformance($"{"Basic Data BHD Frame Table Grid to Graphics Loading"} time - {stopwatch.Elapsed}", EnumCategory.APPLICATION_START_UP, EnumPriority.HIGH);
+		}
+
+		private void TrigerSelectionChangedBHD(object p_objParam)
+		{
+			Stopwatch stopwatch = new Stopwatch();
+			stopwatch.Start();
+			List<object> list = (List<object>)p_objParam;
+			ObservableCollection<object> observableCollection = list[0] as ObservableCollection<object>;
+			if (observableCollection != null && ((IEnumerable<object>)observableCollection).Count() > 0)
+			{
+				// The "as" cast yields null for a non-Bulkhead item, and the next line would then
+				// throw.
+				Bulkhead bulkhead = observableCollection[0] as Bulkhead;
+				// A bulkhead with no distance from the aft perpendicular empties the table, and
+				// validation is rerun on the empty list.
+				if (bulkhead.GetDistFromAftPerp().HasValue)
+				{
+					// Other ship types leave the bulkhead table unchanged but are still timed and
+					// logged.
+					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OIL_TANKER || Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BULK_CARRIER || Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.ORE_BULK_OIL)
+					{
+						LoadBulkHeadFrameTable.LoadBulkHeadGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, observableCollection);
+						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+					}
+				}
+				else
+				{
+					((ICollection<Bulkhead>)Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection).Clear();
+					IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+				}
+			}
+			else
+			{
+				((ICollection<Bulkhead>)Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection).Clear();
+				LoadBulkHeadFrameTable.ClearBulkHeadGraphics(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
+			}
+			stopwatch.Stop();
+			new StagingLogService().LogPerformance($"{"Basic Data BHD Frame Table Grid to graphics change Loading"} time - {stopwatch.Elapsed}", EnumCategory.APPLICATION_START_UP, EnumPriority.HIGH);
+		}
+	}
+}
+
+#pragma warning restore CA1416

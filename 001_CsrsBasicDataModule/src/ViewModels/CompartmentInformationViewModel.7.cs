@@ -1,0 +1,46 @@
+using Csrs.BasicDataModule.Services.Interfaces;
+using Csrs.BasicDataModule.Services.WCFServices;
+using Csrs.Common.Base;
+using Csrs.Common.Collections;
+using Csrs.DataModel.Entities;
+using Csrs.Interfaces.ModelerMessaging;
+using System.Windows;
+using System.ComponentModel;
+using Csrs.Interfaces.LoadingModule.StructureEntities;
+using Infragistics.Controls.Editors;
+using System.Linq;
+using Csrs.Common;
+using Csrs.DataModel.ManageDBEntities;
+using System.Xml.Serialization;
+using Csrs.Common.InputEntities;
+using Csrs.BasicDataModule.ViewModels.HelperClasses.Macro;
+using Csrs.BasicDataModule.CargoGroup;
+using System.Xml.Schema;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using Csrs.Common.StructuralObjects;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    public partial class CompartmentInformationViewModel : BaseViewModel,INotifyPropertyChanged
+    {
+        // Handling cargo tank name fields based on the cargo's name
+        private void SetCargoTankNameToolTip()
+        {
+            // Sets CargoName on each compartment from the cargo whose COID matches its CargoID;
+            // the method name mentions a tooltip, but only CargoName is set here.
+            foreach (var _compInfo in m_compartmentInformationModel)
+            {
+                // FirstOrDefault takes the first match, so duplicate COIDs resolve to the earliest
+                // cargo in iDList.
+                Cargos _cargo = iDList.FirstOrDefault(p => p.COID == _compInfo.CargoID);
+                // With no matching cargo, the existing CargoName stays as it was rather than being
+                // cleared.
+                if (_cargo != null)
+                {
+                    _compInfo.CargoName = _cargo.CAName;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using Csrs.BasicDataModule.ConfigClasses;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.ExtensionMethod;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Context;
+using Csrs.DataModelEntities.Interface;
+using Csrs.DataModelEntities.Model.Resources;
+using Csrs.DataModelEntities.Service;
+using Csrs.Interfaces.BasicData;
+using Infragistics.Windows.DataPresenter.Events;
+using Microsoft.Practices.Prism.Commands;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Controls;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    public partial class StiffenersViewModel : BaseViewModel, INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Sets WebStiffId from the selected stiffeners whose description matches a PMA or
+        /// multi-stiffener name, ignoring case; any other profile type leaves WebStiffId unchanged.
+        /// </summary>
+        private void WebStiffIDAssign()
+        {
+            if (StiffenerProfileType == StiffenerProfileType.PMAStiffener)
+            {
+                #region - Gap Fix Code - Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
+                //72013348120 - ApplicationEvent/274 - Web Stiffeners is not available in a report
+                IEnumerable<StiffenersModel> _objPMA = StiffenerSelected.Where(_stiffeners =>
+                PMAStiffenerCollection.Select(_pmaObj => _pmaObj.PMADescription.ToUpper()).Contains(_stiffeners.Description.ToUpper()));
+
+                #endregion - Gap Fix Code - Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
+
+                // The query is lazy, so the PMA names are re-read and upper-cased for every
+                // selected stiffener as it is enumerated here.
+                foreach (StiffenersModel stifferEdit in _objPMA)
+                {
+                    // Each match overwrites the last, so the final matching stiffener in
+                    // StiffenerSelected order wins; with no match WebStiffId keeps its previous
+                    // value.
+                    WebStiffId = stifferEdit.Id;
+                }
+            }
+            else if (StiffenerProfileType == StiffenerProfileType.MultiStiffener)
+            {
+                #region - Gap Fix Code - Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
+                //72013348120 - ApplicationEvent/274 - Web Stiffeners is not available in a report
+                IEnumerable<StiffenersModel> _objMultiStiff = StiffenerSelected.Where(_stiffeners =>
+                m_MultiStiffenerModel.MultiStiffenerModelCollection.Select(_multistiff => _multistiff.StiffenerName.ToUpper())
+                .Contains(_stiffeners.Description.ToUpper()));
+
+                #endregion - Gap Fix Code - Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
+
+                foreach (StiffenersModel stiffMultiEdit in _objMultiStiff)
+                {
+                    // As above, the last matching stiffener wins, and with no match the earlier
+                    // WebStiffId stays.
+                    WebStiffId = stiffMultiEdit.Id;
+                }
+            }
+        }
+    }
+}

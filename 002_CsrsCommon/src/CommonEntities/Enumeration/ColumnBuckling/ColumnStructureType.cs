@@ -1,0 +1,16 @@
+namespace Csrs.Common.CommonEntities.Enumeration.ColumnBuckling
+{
+    /// <summary>
+    /// Enum for DB ColumnStructureType Enumeration
+    /// </summary>
+    public enum ColumnStructureType
+    {
+        /// <summary>
+        /// The Localize key holds spaces, unlike the member names.
+        /// </summary>
+        [Localize("Pillar and Strut")]
+        PillarAndStrut = 0,
+        [Localize("Cross Tie")]
+        CrossTie = 1
+    }
+}

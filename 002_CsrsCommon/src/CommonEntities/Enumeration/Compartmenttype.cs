@@ -1,0 +1,62 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Ordinals follow declaration order from Light = 0 to None = 21. Inserting a member shifts
+    /// every later value, so stored or serialized integers would then map to other compartment
+    /// types.
+    /// </summary>
+    public enum Compartmenttype
+    {
+        /// <summary>
+        /// Each Localize key matches its member name. Renaming a member without its key separates
+        /// it from its display text.
+        /// </summary>
+        [Localize("Light")]
+        Light,
+        [Localize("LightandBallast")]
+        LightandBallast,
+        [Localize("Heavy")]
+        Heavy,
+        [Localize("HeavyandBallast")]
+        HeavyandBallast,
+        [Localize("DoubleBottomTanks")]
+        DoubleBottomTanks,
+        [Localize("HopperSideTanks")]
+        HopperSideTanks,
+        [Localize("TopSideTanks")]
+        TopSideTanks,
+        [Localize("JShapeTanks")]
+        JShapeTanks,
+        [Localize("DoubleSideTanks")]
+        DoubleSideTanks,
+        [Localize("DuctKeel")]
+        DuctKeel,
+        [Localize("ForeAftPeakTank")]
+        ForeAftPeakTank,
+        [Localize("Cofferdams")]
+        Cofferdams,
+        [Localize("IndependentTanks")]
+        IndependentTanks,
+        [Localize("Others")]
+        Others,
+        [Localize("ConnectedTanks")]
+        ConnectedTanks,
+        [Localize("Slop")]
+        Slop,
+        [Localize("UShapeTanks")]
+        UShapeTanks,
+        [Localize("PipeTunnel")]
+        PipeTunnel,
+        [Localize("ChainLocker")]
+        ChainLocker,
+        /// <summary>
+        /// CargoTanks, ExternalTank and None come last, so they keep the highest ordinals.
+        /// </summary>
+        [Localize("CargoTanks")]
+        CargoTanks,
+        [Localize("ExternalTank")]
+        ExternalTank,
+        [Localize("None")]
+        None
+    }
+}

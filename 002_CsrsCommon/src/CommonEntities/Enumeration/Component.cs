@@ -1,0 +1,31 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum Component
+    {
+        /// <summary>
+        /// Numbering starts at 1, so default(Component) is 0, which matches no named member.
+        /// </summary>
+        Ratio = 1,
+
+        Vonmisesstress,
+
+        AxialStress,
+
+        YieldFactor,
+
+        Platex,
+
+        Platey,
+
+        ShearStress,
+
+        /// <summary>
+        /// The explicit 8 equals the implicit next value after ShearStress (7), so this member does
+        /// not jump.
+        /// </summary>
+        WorstLCVM = 8,
+
+        WorstLCRatio = 9
+
+    }
+}

@@ -1,0 +1,20 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum ConnectionType
+    {
+        /// <summary>
+        /// The first member is named Start but is labelled "None" for display.
+        /// </summary>
+        [Localize("None")]
+        Start,
+
+        [Localize("Line")]
+        Line,
+
+        [Localize("Arc")]
+        Arc,
+
+        [Localize("Spline")]
+        Spline
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// This is distinct from ContentType. It adds HeatedFuelOil, LubeOil and Other and has no
+    /// CargoAndBallast, so not every member has a counterpart.
+    /// </summary>
+    public enum Contenttype
+    {
+        [Localize("Cargo")]
+        Cargo,
+        [Localize("HeatedCargo")]
+        HeatedCargo,
+        [Localize("Ballast")]
+        Ballast,
+        [Localize("Dry")]
+        Dry,
+        [Localize("Void")]
+        Void,
+        [Localize("FuelOil")]
+        FuelOil,
+        [Localize("HeatedFuelOil")]
+        HeatedFuelOil,
+        [Localize("HeatedOil")]
+        HeatedOil,
+        [Localize("FreshWater")]
+        FreshWater,
+        [Localize("LubeOil")]
+        LubeOil,
+        [Localize("Other")]
+        Other,
+        /// <summary>
+        /// None is 11 here as well, but the members before it do not line up with ContentType.
+        /// </summary>
+        [Localize("None")]
+        None
+    }
+}

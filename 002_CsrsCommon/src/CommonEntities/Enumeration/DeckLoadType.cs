@@ -1,0 +1,13 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Concentrated is 0 and is the default value.
+    /// </summary>
+    public enum DeckLoadType
+    {
+        [Localize("Concentrated")]
+        Concentrated,
+        [Localize("Distributed")]
+        Distributed
+    }
+}

@@ -1,0 +1,24 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum DetailType
+    {
+        /// <summary>
+        /// Numbering starts at 1, so 0 is not a defined detail.
+        /// </summary>
+        ManHoles = 1,
+
+        LowerStoolToAdjoiningStructure,
+
+        TopsideTankToInnerSide,
+
+        CorrugationToUpperStool,
+
+        HopperKnuckle,
+
+        SideFrameEndBracket,
+
+        LargeOpening,
+
+        CorrugationToAdjoiningStructure
+    }
+}

@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum DisplayRange
+    {
+        /// <summary>
+        /// Numbering starts at 1, so 0 is not a valid range.
+        /// </summary>
+        Default = 1,
+        ByFrNo = 2,
+        ByXLocation = 3
+    }
+}

@@ -1,0 +1,14 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumAccAtPoint
+    {
+        /// <summary>
+        /// None is last (4), so an unset value reads as Apitch_x.
+        /// </summary>
+        Apitch_x,
+        Apitch_z,
+        Aroll_y,
+        Aroll_z,
+        None
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumCategory
+    {
+        /// <summary>
+        /// Debug is 0 and is the default category.
+        /// </summary>
+        Debug,
+        Exception,
+        Info,
+        Warn
+    }
+}

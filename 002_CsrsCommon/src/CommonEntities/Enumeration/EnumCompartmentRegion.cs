@@ -1,0 +1,20 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// None is last (5), so default(EnumCompartmentRegion) is Aft.
+    /// </summary>
+    public enum EnumCompartmentRegion
+    {
+        Aft,
+
+        Fore,
+
+        Machinery,
+
+        Cargo,
+
+        Other,
+
+        None
+    }
+}

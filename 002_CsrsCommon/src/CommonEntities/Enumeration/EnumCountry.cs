@@ -1,0 +1,19 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumCountry
+    {
+        /// <summary>
+        /// UserDefined is last, so adding a country before it shifts its ordinal.
+        /// </summary>
+        [Localize("Chinese")]
+        Chinese,
+        [Localize("European")]
+        European,
+        [Localize("Japanese")]
+        Japanese,
+        [Localize("Korean")]
+        Korean,
+        [Localize("UserDefined")]
+        UserDefined
+    }
+}

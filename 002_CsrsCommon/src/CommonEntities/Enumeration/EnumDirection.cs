@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumDirection
+    {
+        /// <summary>
+        /// Aft is 0 and is the default direction.
+        /// </summary>
+        Aft,
+        Fwd
+    }
+
+}

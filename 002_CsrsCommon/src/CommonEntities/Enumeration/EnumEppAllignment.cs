@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumEppAllignment
+    {
+        /// <summary>
+        /// Horizontal is 0 and is the default.
+        /// </summary>
+        Horizontal,
+        Vertical,
+        Inclined
+    }
+}

@@ -1,0 +1,11 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumErrorCategory
+    {
+        /// <summary>
+        /// Error is explicitly 0, so an unset category reads as Error.
+        /// </summary>
+        Error = 0,
+        Warning
+    }
+}

@@ -1,0 +1,27 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumErrorType
+    {
+        /// <summary>
+        /// DataError is explicitly 0 and the rest follow, so Warning is 5. Each Localize key equals
+        /// its member name.
+        /// </summary>
+        [Localize("DataError")]
+        DataError = 0,
+
+        [Localize("DivByZero")]
+        DivByZero,
+
+        [Localize("RangeError")]
+        RangeError,
+
+        [Localize("CalculationError")]
+        CalculationError,
+
+        [Localize("DataMissing")]
+        DataMissing,
+
+        [Localize("Warning")]
+        Warning
+    }
+}

@@ -1,0 +1,15 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumFillingLevel
+    {
+        /// <summary>
+        /// FullyFilled is 0 and is the default.
+        /// </summary>
+        [Localize("FullyFilled")]
+        FullyFilled,
+        [Localize("PartiallyFilled")]
+        PartiallyFilled,
+        [Localize("Empty")]
+        Empty
+    }
+}

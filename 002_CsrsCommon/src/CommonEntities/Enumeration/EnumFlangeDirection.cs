@@ -1,0 +1,11 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumFlangeDirection
+    {
+        /// <summary>
+        /// Numbering starts at 1, so 0 is not a valid direction.
+        /// </summary>
+        StartPoint = 1,
+        EndPoint = 2
+    }
+}

@@ -1,0 +1,18 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Input is 0 and is the default. The spelling OutPut is the member name.
+    /// </summary>
+    public enum EnumModelType
+    {
+        /// <summary>
+        /// User input
+        /// </summary>
+        Input,
+
+        /// <summary>
+        /// System generated output
+        /// </summary>
+        OutPut
+    }
+}

@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumNodeOrigin
+    {
+        /// <summary>
+        /// Geometry is 0 and is the default origin.
+        /// </summary>
+        Geometry,
+        Stiffener
+
+    }
+}

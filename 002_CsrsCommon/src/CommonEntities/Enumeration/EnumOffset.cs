@@ -1,0 +1,13 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumOffset
+    {
+        /// <summary>
+        /// Numbering starts at 1, so 0 is not a valid offset reference.
+        /// </summary>
+        [Localize("Node")]
+        Node = 1,
+        [Localize("LastStiffener")]
+        LastStiffener = 2
+    }
+}

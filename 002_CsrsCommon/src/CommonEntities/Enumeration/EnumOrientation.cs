@@ -1,0 +1,11 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumOrientation
+    {
+        /// <summary>
+        /// Down is 0, so an unset orientation reads as Down.
+        /// </summary>
+        Down,
+        Up
+    }
+}

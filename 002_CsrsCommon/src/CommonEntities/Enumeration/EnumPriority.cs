@@ -1,0 +1,19 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Enumeration for Priority selection in extrusion.
+    /// </summary>
+    public enum EnumPriority
+    {
+        /// <summary>
+        /// None is 0, so an unset priority reads as None.
+        /// </summary>
+        None,
+
+        High,
+
+        Medium,
+
+        Low
+    }
+}

@@ -1,0 +1,16 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumRuleApply
+    {
+        /// <summary>
+        /// Applicability is 0 and Implemented is 3.
+        /// </summary>
+        Applicability,
+
+        AmendmentType,
+
+        EffectiveDate,
+
+        Implemented
+    }
+}

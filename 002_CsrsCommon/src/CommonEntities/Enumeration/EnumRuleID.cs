@@ -1,0 +1,74 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumRuleID
+    {
+        /// <summary>
+        /// Each member's value equals the number in its name, from 1 to 32, so a rule number casts
+        /// directly. 0 is not a defined rule. Appending RuleID33 with the value 33 keeps the
+        /// pattern.
+        /// </summary>
+        RuleID1 = 1,
+
+        RuleID2 = 2,
+
+        RuleID3 = 3,
+
+        RuleID4 = 4,
+
+        RuleID5 = 5,
+
+        RuleID6 = 6,
+
+        RuleID7 = 7,
+
+        RuleID8 = 8,
+
+        RuleID9 = 9,
+
+        RuleID10 = 10,
+
+        RuleID11 = 11,
+
+        RuleID12 = 12,
+
+        RuleID13 = 13,
+
+        RuleID14 = 14,
+
+        RuleID15 = 15,
+
+        RuleID16 = 16,
+
+        RuleID17 = 17,
+
+        RuleID18 = 18,
+
+        RuleID19 = 19,
+
+        RuleID20 = 20,
+
+        RuleID21 = 21,
+
+        RuleID22 = 22,
+
+        RuleID23 = 23,
+
+        RuleID24 = 24,
+
+        RuleID25 = 25,
+
+        RuleID26 = 26,
+
+        RuleID27 = 27,
+
+        RuleID28 = 28,
+
+        RuleID29 = 29,
+
+        RuleID30 = 30,
+
+        RuleID31 = 31,
+
+        RuleID32 = 32
+    }
+}

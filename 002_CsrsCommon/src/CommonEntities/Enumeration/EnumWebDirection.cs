@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumWebDirection
+    {
+        /// <summary>
+        /// Numbering starts at 1, so Horizontal is 2 and Vertical is 3.
+        /// </summary>
+        Perpendicular = 1,
+        Horizontal,
+        Vertical
+    }
+}

@@ -1,0 +1,14 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum EnumYesNo
+    {
+        /// <summary>
+        /// Yes is 0, so default(EnumYesNo) is Yes, not No.
+        /// </summary>
+        [Localize("Yes")]
+        Yes,
+
+        [Localize("No")]
+        No
+    }
+}

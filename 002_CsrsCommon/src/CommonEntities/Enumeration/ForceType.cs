@@ -1,0 +1,19 @@
+using System;
+
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// These are int bit flags, so forces combine with |. For example, Fus | Fud = 3.
+    /// </summary>
+    [Flags]
+    public enum ForceType
+    {
+        None = 0,
+        Fus = 1,
+        Fud = 2,
+        Fsc_ib_s = 4,
+        Fsc_hs_s = 8,
+        Fsc_ib = 16,
+        Fsc_hs = 32
+    }
+}

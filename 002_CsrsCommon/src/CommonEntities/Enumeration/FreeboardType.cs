@@ -1,0 +1,19 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum FreeboardType
+    {
+        /// <summary>
+        /// The label keys drop the "Type" prefix. For example, TypeB_60 is shown as "B_60".
+        /// </summary>
+        [Localize("A")]
+        TypeA,
+        [Localize("B")]
+        TypeB,
+        [Localize("B_60")]
+        TypeB_60,
+        [Localize("B_100")]
+        TypeB_100,
+        [Localize("None")]
+        None
+    }
+}

@@ -1,0 +1,23 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Numbering starts at 1, so Xaxis = 1, Yaxis = 2 and Zaxis = 3. 0 is not an axis.
+    /// </summary>
+    public enum GlobalAxis
+    {
+        /// <summary>
+        /// X axis
+        /// </summary>
+        Xaxis = 1,
+
+        /// <summary>
+        /// Y axis
+        /// </summary>
+        Yaxis,
+
+        /// <summary>
+        /// Z axis
+        /// </summary>
+        Zaxis
+    }
+}

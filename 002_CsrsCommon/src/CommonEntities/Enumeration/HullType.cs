@@ -1,0 +1,21 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum HullType
+    {
+        /// <summary>
+        /// The first two members are tied to ShipType.BulkCarrier in Localize and the next two to
+        /// ShipType.DHOTWithoutCorr. None has no ship type. The key WithCenterLinePlaneBHD differs
+        /// in case from the member WithCenterlinePlaneBHD.
+        /// </summary>
+        [Localize("SingleSkin", ShipType.BulkCarrier)]
+        SingleSkin,
+        [Localize("DoubleSkin", ShipType.BulkCarrier)]
+        DoubleSkin,
+        [Localize("WithTwoLongBHDs", ShipType.DHOTWithoutCorr)]
+        WithTwoLongBHDs,
+        [Localize("WithCenterLinePlaneBHD", ShipType.DHOTWithoutCorr)]
+        WithCenterlinePlaneBHD,
+        [Localize("None")]
+        None
+    }
+}

@@ -1,0 +1,16 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum LDCSAnalysisType
+    {
+        /// <summary>
+        /// None is 0. Both is a separate value, not Strength | Fatigue.
+        /// </summary>
+        None,
+
+        Strength,
+
+        Fatigue,
+
+        Both
+    }
+}

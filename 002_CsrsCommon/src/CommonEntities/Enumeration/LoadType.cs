@@ -1,0 +1,17 @@
+using System;
+
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum LoadType
+    {
+        // Type of Pressure
+        Static,
+
+        /// <summary>
+        /// None is last (2), so default(LoadType) is Static.
+        /// </summary>
+        Dynamic,
+
+        None
+    }
+}

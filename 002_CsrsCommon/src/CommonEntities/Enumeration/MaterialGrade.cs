@@ -1,0 +1,31 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum MaterialGrade
+    {
+        /// <summary>
+        /// Not Applicable
+        /// </summary>
+        NA,
+
+        /// <summary>
+        /// NA is 0, so an unset grade reads as Not Applicable.
+        /// </summary>
+        A,
+
+        B,
+
+        C,
+
+        D,
+
+        E,
+
+        AH,
+
+        BH,
+
+        DH,
+
+        EH
+    }
+}

@@ -1,0 +1,20 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum NodeType
+    {
+        /// <summary>
+        /// Freeform is 0 and is the default node type.
+        /// </summary>
+        [Localize("Freeform")]
+        Freeform,
+
+        [Localize("YIntersection")]
+        YIntersection,
+
+        [Localize("ZIntersection")]
+        ZIntersection,
+
+        [Localize("ExistingNode")]
+        ExistingNode
+    }
+}

@@ -1,0 +1,11 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum OrientationType
+    {
+        /// <summary>
+        /// The values are explicit (1 and 2). 0 is not a case.
+        /// </summary>
+        CaseA = 1,
+        CaseB = 2
+    }
+}

@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum ShearDistributionType
+    {
+        /// <summary>
+        /// ShearStress is 0 and is the default.
+        /// </summary>
+        ShearStress,
+
+        ShearFlow
+    }
+}

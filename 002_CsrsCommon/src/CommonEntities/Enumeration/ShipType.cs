@@ -1,0 +1,18 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum ShipType
+    {
+        /// <summary>
+        /// The ShipType values here are used as Localize filters by other enums. None is last (3),
+        /// so default(ShipType) is BulkCarrier.
+        /// </summary>
+        [Localize("BulkCarrier")]
+        BulkCarrier,
+        [Localize("DHOTWithCorr")]
+        DHOTWithCorr,
+        [Localize("DHOTWithoutCorr")]
+        DHOTWithoutCorr,
+        [Localize("None")]
+        None
+    }
+}

@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum SteelType
+    {
+        /// <summary>
+        /// MS is 0 and HT is 1.
+        /// </summary>
+        MS,
+
+        HT
+    }
+}

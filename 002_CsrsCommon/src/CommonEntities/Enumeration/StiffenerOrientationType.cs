@@ -1,0 +1,16 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum StiffenerOrientationType
+    {
+        /// <summary>
+        /// None is last (3), so default(StiffenerOrientationType) is HorizontalStiffener.
+        /// </summary>
+        HorizontalStiffener,
+
+        UpperEndVertStiffener,
+
+        LowerEndVertStiffener,
+
+        None
+    }
+}

@@ -1,0 +1,12 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum StiffenerSelection
+    {
+        /// <summary>
+        /// GroupSelection is 0 and is the default.
+        /// </summary>
+        GroupSelection,
+
+        SingleSelection
+    }
+}

@@ -1,0 +1,18 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum StrakeRegions
+    {
+        /// <summary>
+        /// Within3MLine is 0, so an unset region does not read as None (4).
+        /// </summary>
+        Within3MLine,
+
+        UpperPart,
+
+        UpperPartAnd3MLine,
+
+        ScantlingBallastDraught,
+
+        None
+    }
+}

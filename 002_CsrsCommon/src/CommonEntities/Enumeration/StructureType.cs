@@ -1,0 +1,14 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Structure Type for Longitudinal and Transverse Strength Members
+    /// </summary>
+    public enum StructureType
+    {
+        /// <summary>
+        /// These values are set by hand; keep them stable for stored data.
+        /// </summary>
+        Deck = 0,
+        Bottom = 1,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Criteria is 0, so an unset option shows Criteria.
+    /// </summary>
+    public enum YieldingViewOptions : int
+    {
+        Criteria = 0,
+        Contour = 1
+    }
+}

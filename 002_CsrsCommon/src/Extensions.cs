@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Data;
+using Csrs.Common.Base;
+using Csrs.Common.DataModel;
+using Csrs.Common.Interfaces;
+using Csrs.Interfaces;
+
+namespace Csrs.Common
+{
+    /// <summary>
+    /// Helpers methods and classes.
+    /// </summary>
+    public static class Extensions
+    {
+        #region AddRange
+
+        /// <summary>
+        /// Adds the elements of the specified collection to the end of the System.Collections.ObjectModel.ObservableCollection{T}.
+        /// </summary>
+        /// <typeparam name="T">The type of elements in the collection.</typeparam>
+        /// <param name="oc">The System.Collections.ObjectModel.ObservableCollection{T} to add the elements to. The collection itself cannot be null, but it can contain elements that are null</param>
+        /// <param name="collection">The collection whose elements should be added to the end of the System.Collections.ObjectModel.Collection{T}. The collection itself cannot be null, but it can contain elements that are null</param>
+        /// <exception cref="ArgumentNullException">collection is null.</exception>        
+        public static void AddRange<T>(this ObservableCollection<T> oc, IEnumerable<T> collection)
+        {
+            // Only the source is checked; a null oc fails on the first Add with a
+            // NullReferenceException, and an empty source leaves oc unchanged.
+            if (collection == null)
+            {
+                throw new ArgumentNullException("collection");
+            }
+
+            // Adds one at a time, so observers receive one CollectionChanged event per item.
+            foreach (T item in collection)
+            {
+                oc.Add(item);
+            }
+        }
+
+        #endregion
+
+        #region Sort
+
+        /// <summary>
+        /// Sort the observable collection.
+        /// </summary>
+        /// <typeparam name="T"></typeparam>
+        /// <param name="observable"></param>
+        public static void Sort<T>(this ObservableCollection<T> observable) where T:IComparable<T>, IEquatable<T>
+        {
+            // Snapshot of the target order; the loop below moves items inside the live collection
+            // so each move raises one change notification instead of replacing the whole
+            // collection.
+            List<T> sorted = observable.OrderBy(x => x).ToList();
+            int ptr = 0;
+            // Terminates because an item is only ever inserted at its sorted index, so each pass
+            // either advances ptr or places one element where the snapshot wants it.
+            while (ptr < sorted.Count)
+            {
+                // Uses IEquatable rather than CompareTo, so two distinct items that compare equal
+                // but are not Equal are still moved.
+                if (!observable[ptr].Equals(sorted[ptr]))
+                {
+                    T t = observable[ptr];
+                    observable.RemoveAt(ptr);
+                    // IndexOf returns the first match, so duplicates that are Equal all resolve to
+                    // the first slot of their run; the loop still ends because equal neighbours
+                    // then satisfy the else branch.
+                    observable.Insert(sorted.IndexOf(t), t);
+                }
+                else
+                {
+                    ptr++;
+                }
+            }
+        }
+
+        #endregion
+
+        #region IsLastModuleValid
+
+        /// <summary>
+        /// Determines whether the last module validation state is valid.
+        /// </summary>
+        /// <param name="mediator">The mediator.</param>
+        /// <returns>True if is valid.</returns>
+        public static bool IsPreviousModuleValid(this INavigationMediator mediator)
+        {
+            // Any previous context that is not a CsrsNavigationContext, including null, counts as
+            // valid.
+            CsrsNavigationContext context = mediator.GetPreviousContext() as CsrsNavigationContext; 
+            var isValid = true;
+            if (context != null)
+            {
+                isValid = mediator.GetModuleValidationState(context.NewModuleName);
+            }
+
+            return isValid;
+        }
+
+        #endregion
+
+        #region AddUniqueItem
+
+        /// <summary>
+        /// Extension method to extend generic List and add value if it does not exists.
+        /// </summary>
+        /// <typeparam name="T">The item type.</typeparam>
+        /// <param name="oc">The list.</param>
+        /// <param name="value">The value.</param>
+        public static void AddUniqueItem<T>(this List<T> oc, T value)
+        {
+            // ignore duplicate items
+            if (!oc.Contains(value))
+            {
+                // Contains uses the default equality comparer and is a linear scan, so adding n
+                // items this way costs O(n²).
+                oc.Add(value);
+            }
+        }
+        #endregion AddUniqueItem
+
+        #region IsSorted
+
+        /// <summary>
+        /// This extension method checks if an IEnumerable is sorted according to the passed in key selector.
+        /// </summary>
+        /// <typeparam name="T">The type of the enumerable.</typeparam>
+        /// <typeparam name="Tkey">The type of the key on which to sort.</typeparam>
+        /// <param name="this">The enumerable object.</param>
+        /// <param name="keySelector">The delegate to select the key.</param>
+        /// <param name="comparison">The comparison method, default is Comparer.</param>
+        public static bool IsSorted<T, Tkey>(this IEnumerable<T> @this, Func<T, Tkey> keySelector, Comparison<Tkey> comparison = null)
+        {
+            // The default comparer orders by IComparable<Tkey>, so keys without a natural order
+            // fail at the first comparison.
+            if (comparison == null) comparison = Comparer<Tkey>.Default.Compare;
+            using (IEnumerator<T> e = @this.GetEnumerator())
+            {
+                // An empty sequence and a single-item sequence are both reported as sorted.
+                if (!e.MoveNext()) return true;// empty list is sorted
+                var prev = keySelector(e.Current);
+                while (e.MoveNext())
+                {
+                    var current = keySelector(e.Current);
+                    // Treats equal adjacent keys as unsorted, so this checks strictly ascending
+                    // order; [1, 1, 2] returns false.
+                    if (comparison(prev, current) >= 0) return false;
+                    prev = current;
+                }
+            }
+            return true;
+        }
+        #endregion IsSorted
+
+        #region GetBindingAttribute
+
+        /// <summary>
+        /// Gets the attribute associated with the specified binding element,
+        /// or null if no attribute is present.
+        /// </summary>
+        /// <param name="_element">The element.</param>
+        /// <param name="_bindingproperty">The binding dependency property.</param>
+        /// <returns></returns>
+        public static IDataAttribute GetBindingAttribute(this FrameworkElement _element, DependencyProperty _bindingproperty)
+        {
+            if (_element.GetBindingExpression(_bindingproperty) is BindingExpression _expression &&
+                _expression.DataItem is BaseViewModel)
+            {
+                // Reads the non-public "Model" property by reflection; the null-forgiving operator
+                // only silences the compiler, so a view model without that property throws at
+                // GetValue.
+                var _model_prop = _expression.DataItem.GetType()
+                    .GetProperty("Model", BindingFlags.NonPublic | BindingFlags.Instance)!;
+
+                var _model_key = _model_prop!.GetValue(_expression.DataItem) as string;
+
+                // Requires App.Instance and its CaseViewModel to be set; the model key selects
+                // which data item the binding belongs to.
+                if (App.Instance!.CaseViewModel!.FindModelForType<BaseItem>(_model_key) is not null and var _item)
+                {
+                    var _databound_attributes = _item.GetDataAttributes();
+ 
+                    // Builds the attribute key by stripping the model prefix and the
+                    // .Value/.Nvalue wrappers, then appending the item type name and the ID type
+                    // name; for example path "Case.Weight.Value" with key "Case", item type Foo
+                    // and an Int32 ID gives "WeightFooInt32".
+                    var _key =
+                        _expression.ParentBinding.Path.Path.Replace(_model_key + ".", null).Replace(".Value", null).Replace(".Nvalue", null)
+                        + _item.GetType().Name
+                        + _item.GetID().GetType().Name;
+
+                    // Ordinal comparison, so the match is case-sensitive; Find returns null when
+                    // no attribute has that key.
+                    return _databound_attributes.Find(_x => string.CompareOrdinal(_key, _x.IDKeyPropertyComple) == 0);
+                }
+            }
+
+            return null;
+        }
+        #endregion GetBindingAttributeName
+
+        #region GetDisplayName
+
+        /// <summary>
+        /// Gets the disaply name of the specified dep[endency property binding expression.
+        /// </summary>
+        /// <param name="expression">The expression.</param>
+        /// <param name="dataItem">The data item, which must be a view model for the relevant data object.</param>
+        /// <returns></returns>
+        public static string? GetDisplayName(this BindingExpression expression, object dataItem)
+        {
+            if (expression == null || dataItem == null)
+            {
+                return null;
+            }
+
+            var path = expression.ParentBinding.Path.Path;
+            // Removing the wrapper segments makes the walk stop at the data attribute object
+            // itself rather than at its raw value.
+            path = path.Replace(".Value", null).Replace(".Nvalue", null);
+
+            var properties = path.Split('.');
+
+            object? obj = dataItem;
+            Type? t = null;
+            for (var index = 0; index < properties.Length; index++)
+            {
+                // Safe to dereference here because the loop breaks as soon as a step yields null.
+                t = obj!.GetType();
+                // Looks up public instance properties by exact name; a missing property along the
+                // path yields null instead of throwing.
+                var propInfo = t.GetProperty(properties[index]);
+                if (propInfo == null)
+                {
+                    obj = null;
+                    break;
+                }
+
+                obj = propInfo.GetValue(obj, null);
+                if (obj == null)
+                {
+                    break;
+                }
+            }
+             
+            // Returns null when the path ends on anything that is not an IDataAttribute.
+            return obj is IDataAttribute? (obj as IDataAttribute)!.DisplayName : null;
+        }
+        #endregion GetDisplayName
+
+        #region To ObservableCollection
+        /// <summary>
+        ///  Helper method to convert a IEnumerable list to an observable collection
+        /// </summary>
+        /// <typeparam name="T"></typeparam>
+        /// <param name="enumerableList"></param>
+        /// <returns></returns>
+        public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> enumerableList)
+        {
+            // A null source gives null, not an empty collection, so callers must check the result.
+            if (enumerableList != null)
+            {
+                ObservableCollection<T> oc = new ObservableCollection<T>();
+                foreach (T item in enumerableList)
+                {
+                    oc.Add(item);
+                }
+                return oc;
+            }
+            return null;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+namespace Csrs.Common.Interfaces
+{
+    /// <summary>
+    /// Interface for Task validation
+    /// </summary>
+    public interface ITaskValidator
+    {
+        /// <summary>
+        /// Returns whether the task passes validation.
+        /// </summary>
+        bool IsValid();        
+        
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Csrs.Common.StructuralObjects
+{
+    /// <summary>
+    /// Derives from Dictionary. Used to implement
+    /// Decision tablbe.
+    /// </summary>
+    /// <typeparam name="TKey"></typeparam>
+    /// <typeparam name="TValue"></typeparam>
+    public class DecisionTable<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+    }
+
+    /// <summary>
+    /// Derives from ConcurrentDictionary. Used to implement
+    /// Decision tablbe.
+    /// </summary>
+    /// <typeparam name="TKey"></typeparam>
+    /// <typeparam name="TValue"></typeparam>
+    public class ConcurrentDecisionTable<TKey, TValue> : ConcurrentDictionary<TKey, TValue>
+    {
+    }
+
+   
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+
+namespace Csrs.Common.StructuralObjects
+{
+    /// <summary>
+    /// Collection that re-raises PropertyChanged from its items as ItemChanged, together with the
+    /// item's index.
+    /// </summary>
+    public class ObservableCollectionExtention<T> : ObservableCollection<T> where T : class,INotifyPropertyChanged
+    {
+        public ObservableCollectionExtention()
+        {
+
+        }
+        public ObservableCollectionExtention(IEnumerable<T> collection)
+            : base(collection)
+        {
+
+        }
+        public event EventHandler<NotifyCollectionChangeEventArgs> ItemChanged;
+        protected override void ClearItems()
+        {
+            // Handlers are detached before the base clear, because Items is empty afterwards.
+            foreach (T item in this.Items)
+            {
+                item.PropertyChanged -= ItemPropertyChanged;
+            }
+            base.ClearItems();
+        }
+        protected override void SetItem(int index, T item)
+        {
+            // The outgoing item is unhooked and the incoming one hooked, so a replaced item stops
+            // reporting.
+            this.Items[index].PropertyChanged -= ItemPropertyChanged;
+            base.SetItem(index, item);
+            this.Items[index].PropertyChanged += ItemPropertyChanged;
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            this.Items[index].PropertyChanged -= ItemPropertyChanged;
+            base.RemoveItem(index);
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            // An instance added twice is subscribed twice, so each of its changes is reported
+            // twice.
+            item.PropertyChanged += ItemPropertyChanged;
+        }
+        private void ItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var changedItem = sender as T;
+            // IndexOf gives the first occurrence, so with duplicate instances the reported index
+            // is the first one.
+            OnItemChanged(this.IndexOf(changedItem), e.PropertyName);
+        }
+        private void OnItemChanged(int index, string propertyName)
+        {
+            if (ItemChanged != null)
+                ItemChanged(this, new NotifyCollectionChangeEventArgs(index, propertyName));
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Torneno.Common
+{
+	/// <summary>
+	/// Cell Pasting Enums 
+	/// </summary>
+	public enum CellValuePastingEnum : int
+	{
+		Continue = 0,
+		/// <summary>
+		/// Skips only the current cell; the rest of the paste carries on.
+		/// </summary>
+		CancelAndContinue = 1,
+		Abort = 2,
+		Stop = 3
+	}
+
+
+
+
+
+}

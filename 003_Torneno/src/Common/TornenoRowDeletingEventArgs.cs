@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+
+namespace Torneno.Common
+{
+  /// <summary>
+  /// Carries a pending row deletion to handlers. CanDelete starts true, so the deletion goes ahead
+  /// unless a handler sets it to false.
+  /// </summary>
+  public class TornenoRowDeletingEventArgs : RoutedEventArgs
+  {
+    #region Fields
+    private object m_delObject;
+    /// <summary>
+    /// Stays -1 only if the caller passes -1; the constructor always overwrites it.
+    /// </summary>
+    private int m_index = -1;
+    private bool m_canDelete = true;
+    private IList m_dataSourceColl;
+    private IList m_selectedRecords;
+    #endregion
+
+    #region Constructor
+    public TornenoRowDeletingEventArgs(RoutedEvent routedEvent, object deletedObject, int index,
+        IList dataSourceColl, IList selectedRecords)
+      : base(routedEvent)
+    {
+      this.m_delObject = deletedObject;
+      this.m_index = index;
+      this.m_dataSourceColl = dataSourceColl;
+      this.m_selectedRecords = selectedRecords;
+    }
+    #endregion
+
+    #region Properties
+    /// <summary>
+    /// Returns the single object passed to the constructor, despite the plural name.
+    /// </summary>
+    public object RemovingObjects { get { return this.m_delObject; } }
+    public bool CanDelete { get { return this.m_canDelete; } set { this.m_canDelete = value; } }
+    public int Index { get { return this.m_index; } }
+    public IList DataSourceColl { get { return this.m_dataSourceColl; } }
+    public IList SelectedRecords { get { return this.m_selectedRecords; } }
+    #endregion
+  }
+}

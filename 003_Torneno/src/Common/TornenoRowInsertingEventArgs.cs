@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Torneno.Common
+{
+  /// <summary>
+  /// Carries a pending row insertion. CanInsert starts true, so handlers must set it to false to
+  /// block the insert.
+  /// </summary>
+  public class TornenoRowInsertingEventArgs : RoutedEventArgs
+  {
+    #region Fields
+    private object m_addedObject;
+    private int m_index = -1;
+    private bool m_canInsert = true;
+    private IList m_dataSourceColl;
+    private EnumInsert m_insertType;
+    #endregion
+
+    #region Constructor
+    /// <summary>
+    /// InsertType tells handlers which kind of insert raised the event, since the same args serve
+    /// every kind.
+    /// </summary>
+    public TornenoRowInsertingEventArgs(RoutedEvent routedEvent, object addedObject, int index,
+        IList dataSourceColl, EnumInsert insertType)
+      : base(routedEvent)
+    {
+      this.m_addedObject = addedObject;
+      this.m_index = index;
+      this.m_dataSourceColl = dataSourceColl;
+      this.m_insertType = insertType;
+    }
+    #endregion
+
+    #region Properties
+    public object AddedObject { get { return this.m_addedObject; } }
+    public bool CanInsert { get { return this.m_canInsert; } set { this.m_canInsert = value; } }
+    /// <summary>
+    /// Only code in this assembly can move the target index, so handlers may read the position but
+    /// not change it.
+    /// </summary>
+    public int Index { get { return this.m_index; } internal set { this.m_index = value; } }
+    public IList DataSourceColl { get { return this.m_dataSourceColl; } }
+    public EnumInsert InsertType { get { return this.m_insertType; } }
+    #endregion
+  }
+}

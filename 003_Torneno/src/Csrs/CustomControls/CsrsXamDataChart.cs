@@ -1,0 +1,21 @@
+using Csrs.Common;
+using Csrs.Common.Mediators;
+using Csrs.Common.Undo;
+using System.Windows;
+using Infragistics.Controls.Charts;
+using Csrs.Common.Interfaces;
+using System.Windows.Controls;
+
+namespace Csrs.CustomControls
+{
+    /// <summary>
+    /// Plain subclass of XamDataChart; all behaviour comes from the base chart.
+    /// </summary>
+    public class CsrsXamDataChart : XamDataChart
+    {
+        public CsrsXamDataChart()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,985 @@
+using Torneno.Common;
+using Torneno.Common.Base;
+using Torneno.Common.CommonEntities;
+using Torneno.Common.CommonEntities.Enumeration;
+using Torneno.Common.Undo;
+using Torneno.Security;
+using Infragistics.Windows.Controls;
+using Infragistics.Windows.DataPresenter;
+using Infragistics.Windows.DataPresenter.Excel;
+using Infragistics.Windows.Editors;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using System.Xml.Schema;
+
+namespace Torneno.CustomControls
+{
+    /// <summary>
+    /// Class has added functionality to XamDataGrid like Undo and Redo, Addition and deletion commands 
+    /// Copy, cut, paste of cells etc.
+    /// </summary>
+    /// <seealso cref="Infragistics.Windows.DataPresenter.XamDataGrid" />
+    public partial class TornenoXamDataGrid : XamDataGrid
+        
+    {
+        /// <summary>
+        /// Initializes the commands.
+        /// </summary>
+        private static void InitializeCommands()
+        {
+            #region Contextmenu command bindings
+            //Add Command Bindings
+            var insert = new CommandBinding(TornenoXamDataGridCommand.Insert.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("Insert_Lable").ToEntity().GetRoutedCommand(),
+                new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteInsert);
+            // Class-level bindings are shared by every instance; the handlers recover the grid
+            // from the sender.
+            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), insert);
+            //Above and Below contextmenu will have same class level command as Insert
+
+
+           var delete = new CommandBinding(TornenoXamDataGridCommand.Delete.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("Delete_Lable").ToEntity().GetRoutedCommand(),
+               new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteDelete);
+            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), delete);
+
+            var selectAll = new CommandBinding(TornenoXamDataGridCommand.SelectAll.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("SelectAll_Lable").ToEntity().GetRoutedCommand(),
+    new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteSelectAll);
+            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), selectAll);
+
+            var fixColumn = new CommandBinding(TornenoXamDataGridCommand.FixColumn.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("FixColumn_Lable").ToEntity().GetRoutedCommand(),
+   new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteFixColumn);
+            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), fixColumn);
+
+            var fixRow = new CommandBinding(TornenoXamDataGridCommand.FixRow.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("FixRow_Lable").ToEntity().GetRoutedCommand(),
+ new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteFixRow);
+            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), fixRow);
+
+
+            #endregion
+        }
+
+        /// <summary>
+        /// Makes ContextMenu of XamTextEditor null
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="ContextMenuEventArgs"/> instance containing the event data.</param>
+        internal static void ValueEditor_ContextMenuOpening(object sender, System.Windows.Controls.ContextMenuEventArgs e)
+        {
+            (sender as ValueEditor).ContextMenu = null;
+        }
+
+        /// <summary>
+        /// Makes ContextMenu of TextBox null
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="ContextMenuEventArgs"/> instance containing the event data.</param>
+        internal static void XamTextEditor_ContextMenuOpening(object sender, System.Windows.Controls.ContextMenuEventArgs e)
+        {
+            (sender as TextBox).ContextMenu = null;
+        }
+        /// <summary>
+        /// Call ExecuteCommands passing  the Command
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="ExecutedRoutedEventArgs"/> instance containing the event data.</param>
+        private static void OnExecuteCommand(object sender, ExecutedRoutedEventArgs e)
+        {
+            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+
+            // The executed command is looked up by name; a command not in the table is not handled
+            // here.
+            datagrid.ExecuteCommand(e.Command as RoutedCommand);
+        }
+
+
+        /// <summary>
+        /// Initialize Commands Methods
+        /// </summary>
+        private void InitializeCommandMethods()
+        {
+            // Built only once per instance, since Add would throw on the duplicate command names.
+            if (m_CommandTable == null)
+                {
+                #region Contextmenu command Action bindings
+
+                // Keys are routed command names, so they must match the names OnExecuteCommand
+                // passes to ExecuteCommand.
+                m_CommandTable = new Dictionary<string, Action>();
+                
+                // Insert Command
+                m_CommandTable.Add(TornenoXamDataGridCommand.Insert.StartFluent()
+                                                                      .SetCategory(Common.EnumCategory.Codes)
+                                                                      .SetGlobalizationKey("Insert_Lable")
+                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteInsert);
+
+                //Delete Command
+                m_CommandTable.Add(TornenoXamDataGridCommand.Delete.StartFluent()
+                                                                      .SetCategory(Common.EnumCategory.Codes)
+                                                                      .SetGlobalizationKey("Delete_Lable")
+                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteDelete);
+                //FixColumn Command
+                m_CommandTable.Add(TornenoXamDataGridCommand.FixColumn.StartFluent()
+                                                                     .SetCategory(Common.EnumCategory.Codes)
+                                                                     .SetGlobalizationKey("FixColumn_Lable")
+                                                                     .ToEntity().GetRoutedCommand().Name, ExecuteFixColumn);
+                //FixRow Command
+                m_CommandTable.Add(TornenoXamDataGridCommand.FixRow.StartFluent()
+                                                                   .SetCategory(Common.EnumCategory.Codes)
+                                                                   .SetGlobalizationKey("FixRow_Lable")
+                                                                   .ToEntity().GetRoutedCommand().Name, ExecuteFixRow);
+                //SelectAll Command
+                m_CommandTable.Add(TornenoXamDataGridCommand.SelectAll.StartFluent()
+                                                                      .SetCategory(Common.EnumCategory.Codes)
+                                                                      .SetGlobalizationKey("SelectAll_Lable")
+                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteSelectAll);
+
+                #endregion
+            }
+        }
+
+        /// <summary>
+        /// Shows the context menu property
+        /// </summary>
+        /// <value>
+        /// The show context menu.
+        /// </value>
+        public GridContextMenu ShowContextMenu
+        {
+            get
+            {
+                return (GridContextMenu)GetValue(ShowContextMenuProperty);
+            }
+            set
+            {
+                SetValue(ShowContextMenuProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Shows the context menu callback.
+        /// </summary>
+        /// <param name="obj">The object.</param>
+        /// <param name="e">The <see cref="DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
+        private static void ShowContextMenuCallback(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        {
+            TornenoXamDataGrid datagrid = obj as TornenoXamDataGrid;
+
+            // the below statement is added to take care of orientaion first time to be vertical.
+            // if _dataPresenter is not set then datagrid.ViewSettings.Orientation is not considered before the datagrid is loaded
+            if (datagrid != null)
+            {
+                // Clearing _dataPresenter before reinitialising makes ViewSettings.Orientation
+                // take effect the first time, before the grid has loaded.
+                datagrid._dataPresenter = null;
+                datagrid.ReInitializeDataPresenter();
+
+                datagrid.m_gridContextMenu = CreateContextMenu(datagrid.ShowContextMenu, datagrid);
+
+                datagrid.ContextMenu = datagrid.m_gridContextMenu;
+                // The command table is built once per grid; later menu changes keep the existing
+                // table.
+                datagrid.InitializeCommandMethods();
+
+                // making Undo and Redo functionality to enable when undo enabled.
+                if (datagrid.IsUndoOverride == false)
+                {
+                    datagrid.IsUndoEnabled = true;
+                }
+                else
+                {
+                    datagrid.IsUndoEnabled = false;
+                }
+
+            }
+        }
+
+        /// <summary>
+        /// Makes the Selection modes based on the Flags
+        /// </summary>
+        private void SetSelection()
+        {
+            // Selection behaviour changes only when the host left CellClickAction at its default,
+            // so an explicit setting is never overridden.
+            if (FieldSettings.CellClickAction == CellClickAction.Default)
+            {
+                if ((ShowContextMenu.HasFlag(GridContextMenu.Copy)) || (ShowContextMenu.HasFlag(GridContextMenu.Undo)) || (ShowContextMenu.HasFlag(GridContextMenu.Paste))
+                    || (ShowContextMenu.HasFlag(GridContextMenu.Indent)) || (ShowContextMenu.HasFlag(GridContextMenu.TornenoDefaultContextMenu)))
+                {
+                    FieldSettings.CellClickAction = CellClickAction.EnterEditModeIfAllowed;
+
+                    // Paste switches cell and record containers to lazy loading.
+                    if (ShowContextMenu.HasFlag(GridContextMenu.Paste))
+                    {
+                        this.CellContainerGenerationMode = CellContainerGenerationMode.LazyLoad;
+                        RecordContainerGenerationMode = ItemContainerGenerationMode.LazyLoad;
+                    }
+                }
+            }
+
+            // Field selection by label click is applied only in vertical orientation and only when
+            // LabelClickAction is still at its default.
+            if (ViewSettings.Orientation == Orientation.Vertical)
+            {
+                if (FieldSettings.LabelClickAction == LabelClickAction.Default)
+                {
+                    if (ShowContextMenu.HasFlag(GridContextMenu.Freeze) || ShowContextMenu.HasFlag(GridContextMenu.TornenoDefaultContextMenu)
+                        || ShowContextMenu.HasFlag(GridContextMenu.Copy))
+                    {
+                        this.FieldSettings.LabelClickAction = LabelClickAction.SelectField;
+                    }
+                }
+            }
+        }
+        #region other properties
+        #region SupportCalculation
+
+        /// <summary>
+        /// Is Calculation Custamisable
+        /// </summary>
+        public bool SupportCalculation
+        {
+            get
+            {
+                return (bool)GetValue(SupportCalculationProperty);
+            }
+            set
+            {
+                SetValue(SupportCalculationProperty, value);
+            }
+        }
+        #endregion
+
+
+
+        #region AllowCellDrag property
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [allow cell drag].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [allow cell drag]; otherwise, <c>false</c>.
+        /// </value>
+        public bool AllowCellDrag
+        {
+            get
+            {
+                return (bool)GetValue(AllowCellDragProperty);
+            }
+            set
+            {
+                SetValue(AllowCellDragProperty, value);
+            }
+        }
+        /// <summary>
+        /// Handles the PropertyChangedCallback of the AllowCellDrag property.
+        /// </summary>
+        /// <param name="obj">The object.</param>
+        /// <param name="e">A dependency property's unique identifier and DependencyPropertyChangedEventArgs.NewValue AllowCellDrag.</param>
+        private static void AllowCellDragCallback(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        {
+        }
+        #endregion
+
+        #region ExecutingCommandName property
+
+        /// <summary>
+        /// Gets or sets Name of the executing command.
+        /// </summary>
+        /// <value>
+        /// Name of the executing command.
+        /// </value>
+        public string ExecutingCommandName
+        {
+            get
+            {
+                return (string)GetValue(ExecutingCommandNameProperty);
+            }
+            set
+            {
+                SetValue(ExecutingCommandNameProperty, value);
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Region for DataGrid commands
+
+
+        #region Insert command properties
+
+
+        /// <summary>
+        /// Insert: Occurs before the row is inserted when the insert command is executed by the grid..
+        /// </summary>
+        public event EventHandler<TornenoRowInsertingEventArgs> Insert
+        {
+            add
+            {
+                AddHandler(InsertingEvent, value);
+            }
+            remove
+            {
+                RemoveHandler(InsertingEvent, value);
+            }
+        }
+
+        /// <summary>
+        /// Delete: Occurs before the row is removed when the delete command is executed by the grid..
+        /// </summary>
+        public event EventHandler<TornenoRowDeletingEventArgs> Delete
+        {
+            add
+            {
+                AddHandler(DeletingEvent, value);
+            }
+            remove
+            {
+                RemoveHandler(DeletingEvent, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the can insert command.
+        /// </summary>
+        /// <value>
+        /// The can insert command.
+        /// </value>
+        public ICommand CanInsertCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(CanInsertCommandProperty);
+            }
+            set
+            {
+                SetValue(CanInsertCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the inserting command.
+        /// </summary>
+        /// <value>
+        /// The inserting command.
+        /// </value>
+        public ICommand InsertingCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(InsertingCommandProperty);
+            }
+            set
+            {
+                SetValue(InsertingCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the inserted command.
+        /// </summary>
+        /// <value>
+        /// The inserted command.
+        /// </value>
+        public ICommand InsertedCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(InsertedCommandProperty);
+            }
+            set
+            {
+                SetValue(InsertedCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the can delete command.
+        /// </summary>
+        /// <value>
+        /// The can delete command.
+        /// </value>
+        public ICommand CanDeleteCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(CanDeleteCommandProperty);
+
+            }
+            set
+            {
+                SetValue(CanDeleteCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the deleting command.
+        /// </summary>
+        /// <value>
+        /// The deleting command.
+        /// </value>
+        public ICommand DeletingCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(DeletingCommandProperty);
+            }
+            set
+            {
+                SetValue(DeletingCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the deleted command.
+        /// </summary>
+        /// <value>
+        /// The deleted command.
+        /// </value>
+        public ICommand DeletedCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(DeletedCommandProperty);
+            }
+            set
+            {
+                SetValue(DeletedCommandProperty, value);
+            }
+        }
+        /// <summary>
+        /// Gets or sets the pasting command.
+        /// </summary>
+        /// <value>
+        /// The pasting command.
+        /// </value>
+        public ICommand PastingCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(PastingCommandProperty);
+            }
+            set
+            {
+                SetValue(PastingCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the cell value pasting command.
+        /// </summary>
+        /// <value>
+        /// The cell value pasting command.
+        /// </value>
+        public ICommand CellValuePastingCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(CellValuePastingCommandProperty);
+            }
+            set
+            {
+                SetValue(CellValuePastingCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the on edit ending command.
+        /// </summary>
+        /// <value>
+        /// The on edit ending command.
+        /// </value>
+        public ICommand OnEditEndingCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(OnEditEndingCommandProperty);
+            }
+            set
+            {
+                SetValue(OnEditEndingCommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the on edit ended command.
+        /// </summary>
+        /// <value>
+        /// The on edit ended command.
+        /// </value>
+        public ICommand OnEditEndedCommand
+        {
+            get
+            {
+                return (ICommand)GetValue(OnEditEndedCommandProperty);
+            }
+            set
+            {
+                SetValue(OnEditEndedCommandProperty, value);
+            }
+        }
+
+
+        #endregion
+
+        #region Undo override
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this instance is undo override.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if this instance is undo override; otherwise, <c>false</c>.
+        /// </value>
+        public bool IsUndoOverride
+        {
+            get
+            {
+                return (bool)GetValue(IsUndoOverrideProperty);
+            }
+            set
+            {
+                SetValue(IsUndoOverrideProperty, value);
+            }
+        }
+
+        #endregion
+
+
+        #region CanUndo
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this <see cref="TornenoXamDataGrid"/> can undo.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if this instance can undo; otherwise, <c>false</c>.
+        /// </value>
+        public bool CanUndo
+        {
+            get
+            {
+                return (bool)GetValue(CanUndoProperty);
+            }
+            set
+            {
+                SetValue(CanUndoProperty, value);
+            }
+        }
+        #endregion
+
+        #region Insert command functions
+
+        /// <summary>
+        /// Executes the insert.
+        /// </summary>
+        private void ExecuteInsert()
+        {
+           
+            try
+            {
+
+                List<string> insertedKeys = new List<string>();
+                //get the undo/redo info from the CollectionChanged event on this data grids 'Records'        
+                Records.CollectionChanged += Records_CollectionChanged;
+
+
+                var eb = Torneno.Common.EnumInsert.InsertBelowSelectedRow;
+
+                var collection = DataSource as IList;
+
+                // IndexOf returns -1 when there is no active record, as on an empty grid;
+                // CommandBuilder receives that value as it is.
+                var index = Records.IndexOf(ActiveRecord);            
+                // DataSource must be a generic collection whose first type argument has a public
+                // parameterless constructor; otherwise this throws and the insert is reported
+                // through the catch block.
+                var type = DataSource.GetType().GetGenericArguments()[0];
+                var obj = Activator.CreateInstance(type);
+                MenuItem currentMenuItem = m_gridContextMenu.InsertMenu;
+                // The direction comes from the name of the context menu's insert item, not from
+                // the command parameter; any name other than "Insert_Below" inserts above.
+                eb = (currentMenuItem.Name == "Insert_Below" ? Torneno.Common.EnumInsert.InsertBelowSelectedRow : Torneno.Common.EnumInsert.InsertAboveSelectedRow);
+                // The undo key joins PersistId and the new object's hash code, e.g. "7-12345678";
+                // the same scheme is used for deleted rows.
+                insertedKeys.Add(PersistId.ToString() + "-" + obj.GetHashCode().ToString());
+
+                // Without the Data undo flag the whole undo and redo history is cleared, since the
+                // insert cannot be undone and older steps would no longer line up.
+                if (this.ContainsUndoFlag(XamDataGridUndoSettings.Data))
+                {
+                    // With IsUndoOverride set, the grid records nothing itself and leaves undo to
+                    // the host.
+                    if (!IsUndoOverride)
+                    {
+                        UndoManager.AddToUndoList("Insert".GetVerb(), insertedKeys, ChangeType.Add, ScreenType.Data);
+                    }
+                }
+                else
+                {
+                    this.ClearUndoRedoList();
+                }
+
+                var command = CommandBuilder.InsertCommand(this,
+                                                            collection,
+                                                            obj,
+                                                            eb,
+                                                            index
+                                                            );
+
+                TornenoCommandManager.AddAndExecute(command);
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ShowAndLogMessage(ex.Message, EnumCategory.Code, EnumPriority.CodeError);
+            }
+
+            // Runs after both success and a handled exception, keeping the handler from piling up
+            // across repeated inserts.
+            Records.CollectionChanged -= Records_CollectionChanged;
+
+        }
+
+
+
+        /// <summary>
+        /// Method to check whether the insert command can be executed
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private static void CanExecuteInsert(object sender, CanExecuteRoutedEventArgs e)
+        {
+            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+
+        
+            var collection = datagrid.DataSource as IList;
+            // The command parameter must be non-null; a missing parameter throws here.
+            string commandParameter = e.Parameter.ToString();
+
+            //if Insert flag is enabled in ContextMenu
+            if (!datagrid.ShowContextMenu.HasFlag(GridContextMenu.Insert))
+            {
+                e.CanExecute = false;
+                return;
+            }
+
+            //Empty grid
+            if (collection != null && collection.Count == 0)
+            {
+                e.CanExecute = true;
+            }
+            else
+            {
+                var index = datagrid.Records.IndexOf(datagrid.ActiveRecord);
+
+                //Execute command only if there is a selected record
+                if (collection == null || index < 0 || !datagrid.ActiveRecord.IsSelected)
+                {
+                    e.CanExecute = false;
+                }
+                else
+                {
+                    e.CanExecute = true;
+                }
+            }
+
+            if (e.CanExecute && datagrid.CanInsertCommand != null)
+            {
+                Torneno.Common.EnumInsert ins = Torneno.Common.EnumInsert.InsertOnEmptyGrid;
+                //converting InsertCommand CommandParamter to Enum
+
+                if (string.CompareOrdinal(commandParameter, "Insert") == 0)
+                {
+                    ins = Torneno.Common.EnumInsert.InsertOnEmptyGrid;
+                }
+                else
+                {
+                    ins = string.CompareOrdinal(commandParameter, "Insert_Above") == 0 ? Torneno.Common.EnumInsert.InsertAboveSelectedRow : Torneno.Common.EnumInsert.InsertBelowSelectedRow;
+                }
+
+                // No new item exists yet while checking, so the event args carry null for it.
+                TornenoRowInsertingEventArgs args = CommandBuilder.InsertingEventArgs(InsertingEvent,
+                                               null, datagrid.Records.IndexOf(datagrid.ActiveRecord), collection, ins);
+
+
+
+                datagrid.CanInsertCommand.Execute(args);
+                // The host's verdict is taken from args.Cancel: a handler that sets Cancel to true
+                // enables the command, and one that leaves it false disables it.
+                e.CanExecute = args.Cancel;
+            }
+        }
+        #endregion
+        #region Delete Command Functions
+        /// <summary>
+        /// Executes the delete.
+        /// </summary>
+        private void ExecuteDelete()
+        {
+            try
+            {
+                // Subscribed only while the delete runs so that collection changes caused by it
+                // feed undo/redo.
+                Records.CollectionChanged += Records_CollectionChanged;
+
+
+
+                // When selected cells include undo-enabled ones, the command clears those cells
+                // instead of deleting rows, even if the Delete menu flag is set.
+                if (ActiveCell != null && SelectedItems.Cells.Count > 0 && SelectedItems.Cells.Cast<Cell>().Any(C => this.IsCellUndoEnabled(C)))
+                {
+                    UndoManager.AddToUndoList("Cell Delete".GetVerb(), null, ChangeType.Add, ScreenType.Data);
+                    // Only undo-enabled cells are cleared; the rest of the selection is left
+                    // untouched.
+                    List<Cell> selectedCells = SelectedItems.Cells.Cast<Cell>().Where(cell => this.IsCellUndoEnabled(cell)).ToList<Cell>();
+
+                    foreach (var cell in selectedCells)
+                    {
+                        CellValuePresenter cell1 = CellValuePresenter.FromCell(cell);
+
+                        // The old value is read from the editor before the cell is cleared so both
+                        // change callbacks can report old and new values.
+                        string oldvalue = Convert.ToString(cell1.Editor.Value);
+                        int index = cell.Field.Index;
+                        UndoManager.AddNavigationUndoOperation(this, "Cell Delete Navigation", "", m_baseCmd.Undo, m_baseCmd.Redo);
+                        // N3GridDataChanged fires before the value is cleared and
+                        // HistoryListChanged after it, so the two listeners see the cell in
+                        // different states.
+                        if (N3GridDataChanged != null)
+                        {
+                            N3GridDataChanged(this, cell1, oldvalue, cell.Value, OperationinXamDataGrid.UndoCommand);
+                        }
+                        cell.Value = null;
+                        if (HistoryListChanged != null)
+                        {
+                            HistoryListChanged(this, cell1, oldvalue, cell.Value, OperationinXamDataGrid.UndoCommand);
+                        }
+                    }
+
+                    // One RegisterUndo call after the loop groups all cleared cells into a single
+                    // undo step.
+                    UndoManager.RegisterUndo();
+                }
+                else if (this.ShowContextMenu.HasFlag(GridContextMenu.Delete))
+                {
+                    var insertedKeys = new List<string>();
+                    var records = SelectedItems.Records.OfType<Record>().ToList<Record>();
+
+                    // A copy of the visible data items taken before anything is removed, so each
+                    // deleting handler sees the same pre-delete list.
+                    var selectedItems = new List<object>(GridExtensions.GetVisibleDataItems(this));
+                    var deletedItems = new List<object>();
+                    var collection = DataSource as IList;
+                    TornenoRowDeletingEventArgs tornenoRowDeletingEventArgs = null;
+                    Dictionary<int, object> deletedItemsWithIndex = new Dictionary<int, object>();
+                   
+                    for (int i = 0; i < records.Count; i++)
+                    {
+                        // The key is taken from the presenter's ActiveDataItem rather than the
+                        // record's own item, so every iteration produces the same key.
+                        var key = ((object)records[i].DataPresenter.ActiveDataItem).GetHashCode().ToString();
+                        insertedKeys.Add(PersistId.ToString() + "-" + key.ToString());
+                    }
+
+                    // Row deletion is only undoable with the DataAndRow flag; without it the whole
+                    // undo and redo history is cleared, so earlier steps cannot be undone across
+                    // this delete.
+                    if (this.ContainsUndoFlag(XamDataGridUndoSettings.DataAndRow))
+                    {
+                        if (!IsUndoOverride)
+                        {
+                            UndoManager.AddToUndoList("Delete".GetVerb(), insertedKeys, ChangeType.Add, ScreenType.Data);
+                            
+                        }
+                    }
+                    else
+                    {
+                        this.ClearUndoRedoList();
+                    }
+
+                    for (int i = 0; i < records.Count; i++)
+                    {
+                        // The index is looked up in Records and then used on DataSource, which
+                        // assumes record order matches the source list order.
+                        var index = Records.IndexOf(records[i]);
+                        tornenoRowDeletingEventArgs = CommandBuilder.DeletingEventArgs(DeletingEvent, collection[index], index, collection, selectedItems);
+                        
+
+                        if (DeletingCommand != null)
+                        {
+                            DeletingCommand.Execute( tornenoRowDeletingEventArgs);
+                        }
+                        // Cancel set to true by DeletingCommand marks the record for deletion;
+                        // rows whose Cancel stays false are kept and left out of both lists passed
+                        // to DeleteCommand.
+                        if (tornenoRowDeletingEventArgs.Cancel)
+                        {
+                            BaseItem item = null;
+                            if (collection[index] is BaseItem)
+                            {
+                                item = collection[index] as BaseItem;
+                                item.IsSaved = false;
+                            }
+                            // Keyed by the record's position in Records, so each record is added
+                            // once; the command receives both this map and the plain list.
+                            deletedItemsWithIndex.Add(index, collection[index]);
+                            deletedItems.Add(collection[index]);
+                        }
+                    }
+
+                    var command = CommandBuilder.DeleteCommand(this, collection, deletedItems, deletedItemsWithIndex);
+                    TornenoCommandManager.AddAndExecute(command);
+                    // The undo entry opened before the loop is completed only when at least one
+                    // row was actually deleted; otherwise it is withdrawn so an empty step never
+                    // reaches the undo list.
+                    if(this.ContainsUndoFlag(XamDataGridUndoSettings.DataAndRow) && !IsUndoOverride)
+                    {
+                        if (deletedItems.Count > 0)
+                        {
+                            UndoManager.AddNavigationUndoOperation(this, "Delete", null, command.Undo, command.Execute);
+                            UndoManager.RegisterUndo();
+                        }
+                        else
+                        {
+                            UndoManager.RemoveFromUndoList();
+                        }
+                }
+            }
+        }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ShowAndLogMessage(ex.Message, EnumCategory.Code, EnumPriority.CodeError);
+            }
+
+            // Runs after both success and a handled exception, so each delete leaves exactly the
+            // subscriptions it found.
+            Records.CollectionChanged -= Records_CollectionChanged;
+        }
+
+        /// <summary>
+        /// Clears the undo redo list.
+        /// </summary>
+        private void ClearUndoRedoList()
+        {
+            // Both logs are cleared together so redo never outlives the undo history it depends
+            // on.
+            UndoManager.ClearUndoLog();
+            UndoManager.ClearRedoLog();
+        }
+
+        /// <summary>
+        /// Method to check whether the delete command can be executed
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private static void CanExecuteDelete(object sender, CanExecuteRoutedEventArgs e)
+        {
+            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+
+            var collection = datagrid.DataSource as IList;
+            var index = datagrid.Records.IndexOf(datagrid.ActiveRecord);
+
+            //if Delete flag is disabled in ContextMenu or 
+            //if No record is selected or 
+            //if there are selected records but active record is -1 (this condition will occur when all rows are deleted but
+            // still some old records are listed in selected items)
+            if (!datagrid.ShowContextMenu.HasFlag(GridContextMenu.Delete) ||
+                datagrid.SelectedItems.Records.Count == 0 ||
+                (datagrid.SelectedItems.Records.Count > 0 && index < 0))
+            {
+                e.CanExecute = false;
+            }
+            else
+            {
+                e.CanExecute = true;
+            }
+
+            if (e.CanExecute && datagrid.CanDeleteCommand != null)
+            {
+                // collection[index] assumes DataSource is an IList whose order matches Records;
+                // index is known to be non-negative here.
+                TornenoRowDeletingEventArgs args = CommandBuilder.DeletingEventArgs(DeletingEvent, collection[index], index, collection, datagrid.GetVisibleDataItems());
+
+                datagrid.CanDeleteCommand.Execute(args);
+                // As with insert, the host's Cancel value becomes CanExecute, so Cancel set to
+                // true allows the delete and false vetoes it.
+                e.CanExecute = args.Cancel;
+            }
+        }
+        #endregion
+        #region Validation for N3 rows
+
+        /// <summary>
+        /// Executes when row changes in grid
+        /// </summary>
+        /// <param name="index">index of the record.</param>
+        public void OnRowChanged(int index)
+        {
+            // Rows from index to the end are rechecked, since a change at index can shift error
+            // state on the rows below it.
+            for (int i = index; i < this.Records.Count; i++)
+            {
+                var dataRecords = (Records[i] as DataRecord).Cells.Where(C => C.HasDataError).ToList();
+
+                foreach (var item in dataRecords)
+                {
+                    CellValuePresenter cellPresenter;
+
+                    cellPresenter = CellValuePresenter.FromCell(item);
+                    // Cells that are scrolled out of view have no presenter and are skipped.
+                    if (cellPresenter != null)
+                    {
+                        this.SetErrorStatus(cellPresenter);
+                    }
+                }
+            }
+
+        }
+        #endregion
+
+        #region SelectAll Command
+        /// <summary>
+        /// Executes the select all.
+        /// </summary>
+        private void ExecuteSelectAll()
+        {
+            try
+            {
+                // Field selection is cleared first so that select-all selects records rather than
+                // a mix of fields and records.
+                SelectedItems.Fields.Clear();
+                SelectedItems.Records.AddRange(Records.ToArray());
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ShowAndLogMessage(ex.Message, EnumCategory.Code, EnumPriority.CodeError);
+            }
+        }
+
+        /// <summary>
+        /// Method to check whether the SelectAll functionality can be executed
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private static void CanExecuteSelectAll(object sender, CanExecuteRoutedEventArgs e)
+        {
+            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+
+            //check for selection grid context menu flag and no of records
+            if (datagrid.Records.Count == 0 || !datagrid.ShowContextMenu.HasFlag(GridContextMenu.SelectAll))
+            {
+                e.CanExecute = false;
+                return;
+            }
+
+            e.CanExecute = true;
+        }
+        #endregion
+
+        #endregion
+    }
+}

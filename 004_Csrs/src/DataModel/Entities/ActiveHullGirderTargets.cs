@@ -1,0 +1,55 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Keeps the hull girder targets that are currently active for one model.
+    /// </summary>
+    public class ActiveHullGirderTargets:BaseItem
+    {
+        private DataAttribute<int> m_ModelId;
+        /// <summary>
+        /// Not created in the constructor, so ActiveTargets is null until it is assigned.
+        /// </summary>
+        private ObservableCollectionExtention<HullGirderTarget> m_ActiveTargets;
+        
+        public ActiveHullGirderTargets()
+        {
+            m_ModelId = RegisterNewProperty<int>(BindingPropertyName: "ModelId",
+                                              ValidateData: ValidateData,
+                                              DisplayName: "ModelId",
+                                              isReadOnly: true,
+                                              inputValue: null,
+                                              correspondingInputType: EnumInputType.TextBox);
+        }
+
+        public DataAttribute<int> ModelId
+        {
+            get { return this.m_ModelId; }
+            set
+            {
+                this.m_ModelId = value;
+                OnPropertyChanged("ModelId");
+            }
+        }
+
+       
+
+        
+        /// <summary>
+        /// Gets or sets the "ActiveTargets" property
+        /// </summary>
+        public ObservableCollectionExtention<HullGirderTarget> ActiveTargets
+        {
+            get { return this.m_ActiveTargets; }
+            set
+            {
+                this.m_ActiveTargets = value;
+                OnPropertyChanged("ActiveTargets");
+            }
+        }
+        
+    } 
+}

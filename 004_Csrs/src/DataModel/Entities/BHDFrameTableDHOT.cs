@@ -1,0 +1,91 @@
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// This class represents the BHD Frame Table.
+    /// </summary>
+    public class BHDFrameTableDHOT : BaseItem
+    {
+        #region Declarations
+        private DataAttribute<int> m_AftPBHDFrameNo;
+        private BHDFrameTable m_sideTank;
+        private BHDFrameTable m_centreTank;
+        #endregion
+
+        #region Constructor
+        /// <summary>
+        /// BHDFrameTable Constructor.
+        /// </summary>
+        public BHDFrameTableDHOT()
+        {
+            m_centreTank = null;
+            m_sideTank = null;
+            // The aft-peak frame number is the only registered attribute here; the two tank tables
+            // are plain references and start as null.
+            m_AftPBHDFrameNo = base.RegisterNewProperty<int>("AftPBHDFrameNo", ValidateData, "Aft Peak BHD FrameNo", true);
+        }
+        #endregion
+
+        #region Public Properties
+        #region AftPBHDFrameNo
+
+        /// <summary>
+        /// Get/Set AftPBHDFrameNo
+        /// </summary>
+        public DataAttribute<int> AftPBHDFrameNo
+        {
+            get
+            {
+                return m_AftPBHDFrameNo;
+            }
+            set
+            {
+                m_AftPBHDFrameNo = value;
+                OnPropertyChanged("AftPBHDFrameNo");
+            }
+        }
+        #endregion
+
+        #region SideTank
+
+        /// <summary>
+        /// Get/Set SideTank
+        /// </summary>
+        public BHDFrameTable SideTank
+        {
+            get
+            {
+                return m_sideTank;
+            }
+            set
+            {
+                m_sideTank = value;
+                // Replacing a tank table marks the form as changed, but changes inside the table
+                // do not pass through this setter.
+                WatcherPresenter.IsFormChanged(this);
+            }
+        }
+        #endregion
+
+        #region CentreTank
+
+        /// <summary>
+        /// Get/Set CentreTank
+        /// </summary>
+        public BHDFrameTable CentreTank
+        {
+            get
+            {
+                return m_centreTank;
+            }
+            set
+            {
+                m_centreTank = value;
+                WatcherPresenter.IsFormChanged(this);
+            }
+        }
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.Constants;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.Validation;
+using Newtonsoft.Json;
+namespace Csrs.DataModel.Entities
+{
+    public class BoundaryConditionsModel : BaseItem
+    {
+        private ObservableCollectionExtention<BoundaryConditionsDataModel> m_BoundaryConditionsDataModels;
+
+        #region Error Keys
+        public const string Err_Key_InvalidFixFile = "BoundaryConditionsModel_InvalidFixFile";
+
+        #endregion
+        private DateTime _lastUpdateTS;
+        public BoundaryConditionsModel()
+        {
+            m_BoundaryConditionsDataModels = new ObservableCollectionExtention<BoundaryConditionsDataModel>();
+        }
+        public override System.DateTime LastUpdateTS
+        {
+            get { return _lastUpdateTS; }
+            set
+            {
+                _lastUpdateTS = value;
+                // A timestamp earlier than now is replaced by the current time unless
+                // BigInteger.Instance.BigIntegerLastUpdateTS() returns true, so a past value is
+                // kept only in that case.
+                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && !BigInteger.Instance.BigIntegerLastUpdateTS())
+                    _lastUpdateTS = DateTime.Now;
+            }
+        }
+       
+        public ObservableCollectionExtention<BoundaryConditionsDataModel> BoundaryConditionsDataModel
+        {
+            get
+            {
+                return m_BoundaryConditionsDataModels;
+            }
+            set
+            {
+                m_BoundaryConditionsDataModels = value;
+                // The field is assigned before DeepCopyObservableCollection runs, so the getter
+                // already returns the new collection during the copy.
+                ObjectCloneComponent.DeepCopyObservableCollection<BoundaryConditionsDataModel>(this, value);
+
+            }
+        }
+        public override bool IsValid()
+        {
+            // A recorded model error fails validation before the task validator is resolved from
+            // the container.
+            bool hasModelError = HasModelError();
+            if (hasModelError)
+                return false;
+
+            // Resolution is by the registered name "BoundaryConditionsTaskValidator", so that name
+            // must be registered with the container.
+            var taskValidator = CsrsFrameworkHelper.ResolveContainerObject<ITaskValidator>("BoundaryConditionsTaskValidator");
+
+            return taskValidator.IsValid();
+        }
+
+        public override BaseItem GetDependentModel()
+        {
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return root.BoundaryConditionsDataModel;
+        }
+        public override bool HasModelError()
+        {
+            // A disabled model never reports a model error.
+            if (false == ((ICsrsModel)this).IsEnable()) return false;
+
+            //Check for model error
+            if (ErrorCollection.Any(S => S.AssociativeModelName == this.GetType().Name && S.ErrorCategory == EnumErrorCategory.ModelError
+                && S.ErrorKey == GetBoundaryConditionsItemKey(BoundaryConditionsItemKeyType.Model)))
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,242 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using System;
+using System.Linq;
+using System.Collections.Generic;
+
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Model for Bulkhead Frame Table List
+    /// </summary>
+    public class BulkheadFrameTableModel : BaseItem
+    {
+        private DataAttribute<BHDFrameType> m_bhdFrametype;
+        private BHDFrameTable m_bhdInfo;
+        private BHDFrameTableDHOT m_bhdDHOTInfo;
+
+        private DateTime _lastUpdateTS;
+
+        /// <summary>
+        /// Constructor of Bulkhead Frame Table
+        /// </summary>
+        public BulkheadFrameTableModel()
+        {
+            // The frame type is validated through ValidateData and shown to the user as "BHD Frame
+            // Type".
+            m_bhdFrametype = RegisterNewProperty<BHDFrameType>("BHDFrameType", ValidateData, "BHD Frame Type");
+        }
+
+        /// <summary>
+        /// Gets or sets the Bulkhead Frame Type
+        /// </summary>
+        public DataAttribute<BHDFrameType> BHDFrameType
+        {
+            get { return m_bhdFrametype; }
+            set
+            {
+                // Replacing the attribute does not register the new instance, so the new value
+                // carries whatever registration it was built with.
+                m_bhdFrametype = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Bulkhead Value
+        /// </summary>
+        public BHDFrameTable BHDInfo
+        {
+            get { return m_bhdInfo; }
+            // A state change is raised on every assignment, including null or an unchanged value.
+            set { m_bhdInfo = value; NotifyStateChange(value); }
+        }
+
+
+        /// <summary>
+        /// Gets or sets the Bulkhead DHOT Value
+        /// </summary>
+        public BHDFrameTableDHOT BHDDHOTInfo
+        {
+            get { return m_bhdDHOTInfo; }
+            set { m_bhdDHOTInfo = value; NotifyStateChange(value); }
+        }
+
+        /// <summary>
+        /// Gets or sets value for last updated time stamp
+        /// </summary>
+        public override DateTime LastUpdateTS
+        {
+            get { return _lastUpdateTS; }
+            set
+            {
+                _lastUpdateTS = value;
+                // Any timestamp earlier than the current time is replaced with DateTime.Now unless
+                // automation is enabled. Future timestamps are kept as given. For example, setting
+                // yesterday's date stores the moment of the call, but with automation on it stays
+                // as yesterday.
+                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0)
+                {
+                    if (!CsrsSettings.Instance.IsAutomationEnabled)
+                    {
+                        _lastUpdateTS = DateTime.Now;
+                    }                    
+                }
+            }
+        }
+
+        /// <summary>
+        /// Do validations for dependent attributes by calling
+        /// writing code in this method
+        /// </summary>
+        protected override void AddDependentValidations()
+        {
+            // Providing the display name of class member - FrameNumber in the current Entity and in the dependent entity FrameTableModel
+            RuleRegistry.RegisterSerialDependency(base.GetType().Name + "-FrameNumber", typeof(FrameTableModel).Name + "-StartFrame");
+            // The same validator is registered under the FrameNumber key once for each serial
+            // dependency, first for StartFrame and then for EndFrame of FrameTableModel. Changes
+            // to either frame bound therefore revalidate this model.
+            RuleRegistry.RegisterDependentValidation(this, base.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate);
+            RuleRegistry.RegisterSerialDependency(base.GetType().Name + "-FrameNumber", typeof(FrameTableModel).Name + "-EndFrame");
+            RuleRegistry.RegisterDependentValidation(this, base.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate);
+            // BHDInfo is tied to the rule length in PrincipleParticularsModel, so a changed rule
+            // length revalidates the bulkhead table.
+            RuleRegistry.RegisterSerialDependency(base.GetType().Name + "-BHDInfo", typeof(PrincipleParticularsModel).Name + "-RuleLength");
+            RuleRegistry.RegisterDependentValidation(this, base.GetType().Name + "-BHDInfo", DependentPropertyValidator.Validate);
+            
+        }
+
+        /// <summary>
+        /// Get dependant object instance for model
+        /// Use this method in only model of properties having dependant validations
+        /// </summary>
+        /// <returns>
+        /// dependant model resolved from dependency
+        /// </returns>
+
+        public override BaseItem GetDependentModel()
+        {
+            // Get and return the dependant model resolved from dependency
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            // The dependent model is the frame table held by the Root resolved from the container,
+            // matching the FrameTableModel keys registered above.
+            return root.FrameTableDetails;
+        }
+
+        /// <summary>
+        /// Determines whether this instance is valid.
+        /// </summary>
+        /// <returns></returns>
+        public override bool IsValid()
+        {
+            //Validating the model instance, resetting and repopulating the validation result  list
+            // if model is valid invoking IsValid method for every attribute of class,model and item
+            if (ValidateData())
+            {
+                // This branch runs only when the frame type is applicable and both BHDInfo and its
+                // Bulkhead list exist. An applicable type with a null BHDInfo or Bulkhead falls
+                // through to the final else branch and is not rejected here.
+                if (this.BHDFrameType.Value != Csrs.Common.CommonEntities.Enumeration.BHDFrameType.NotApplicable && this.BHDInfo != null && this.BHDInfo.Bulkhead != null)
+                {
+                    if (this.BHDInfo.Bulkhead.Count == 0)
+                    {
+                        //CSRS-15134 - Method to fetch display name of model to handle language translation 
+                        string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
+                        // The error names the parent item's type, so CsrsParentItem must be set
+                        // before validation. If it is null, this line throws
+                        // NullReferenceException instead of recording a violation.
+                        CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
+                        ValidationTracker.AddValidationRuleViolation(error);
+                        return false;
+                    }
+
+                    if (this.BHDInfo.Bulkhead.Count > 0)
+                    {
+                        // Validation stops at the first bulkhead without a start frame, so at most
+                        // one error is added per call.
+                        foreach (var Bl in this.BHDInfo.Bulkhead.Take(this.BHDInfo.Bulkhead.Count))
+                        {
+                            // StartFrame.Value is nullable. An entered row whose start frame is
+                            // left empty fails the whole model.
+                            if (!Bl.StartFrame.Value.HasValue)
+                            {
+                                //CSRS-15134 - Method to fetch display name of model to handle language translation 
+                                string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
+                                CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
+                                ValidationTracker.AddValidationRuleViolation(error);
+                                return false;
+                            }
+
+                        }
+                    }
+                }
+                else if (this.BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.NotApplicable)
+                {
+                    //If No bulkheads
+                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.BulkheadDHOT != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Count == 0 && this.BHDDHOTInfo.DHOT != null && this.BHDDHOTInfo.DHOT.Bulkhead != null && this.BHDDHOTInfo.DHOT.Bulkhead.Count == 0)
+                    {
+                        //CSRS-15134 - Method to fetch display name of model to handle language translation 
+                        string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
+                        CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
+                        ValidationTracker.AddValidationRuleViolation(error);
+                        return false;
+                    }
+                  
+                    //Check start frames of bulkheads
+                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.BulkheadDHOT != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Count > 0)
+                    {
+                        // With the NotApplicable frame type, both the bulkhead and DHOT lists are
+                        // checked. Only the case where both are empty was rejected above, so one
+                        // empty list is accepted as long as the other is filled.
+                        foreach (var Bl in this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Take(this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Count))
+                        {
+                            if (!Bl.StartFrame.Value.HasValue)
+                            {
+                                //CSRS-15134 - Method to fetch display name of model to handle language translation 
+                                string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
+                                CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
+                                ValidationTracker.AddValidationRuleViolation(error);
+                                return false;
+                            }
+
+                        }
+                    }
+
+                    //Check start frames of DHOT bulkheads
+                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.DHOT != null && this.BHDDHOTInfo.DHOT.Bulkhead != null && this.BHDDHOTInfo.DHOT.Bulkhead.Count >0)
+                    {
+                        // DHOT bulkheads follow the same rule as the plain bulkheads: each needs a
+                        // start frame, and the first missing one ends validation.
+                        foreach (var Bl in this.BHDDHOTInfo.DHOT.Bulkhead.Take(this.BHDDHOTInfo.DHOT.Bulkhead.Count))
+                        {
+                            if (!Bl.StartFrame.Value.HasValue)
+                            {
+                                //CSRS-15134 - Method to fetch display name of model to handle language translation 
+                                string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
+                                CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
+                                ValidationTracker.AddValidationRuleViolation(error);
+                                return false;
+                            }
+
+                        }
+                    }
+                }
+                else
+                {
+                    // This is reached when the frame type is applicable but BHDInfo or its
+                    // Bulkhead list is null. The instance is only tracked, and the result then
+                    // depends on the tracker's existing failures.
+                    CsrsFrameworkHelper.TrackBulkheadNonBulkheadInstance(this.GetType().Name);
+                }
+
+                //Inform the caller that entity in-memory is valid
+                return !ValidationTracker.HasValidationFailures(this);
+            }
+            // If ValidateData fails, no bulkhead checks run and no bulkhead error is added here.
+            return false;
+        }
+    }
+}

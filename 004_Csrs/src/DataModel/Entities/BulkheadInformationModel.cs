@@ -1,0 +1,124 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using System;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Holds the bulkhead frame type and the bulkhead entries for a vessel, and checks that entries
+    /// with a frame also have a start time.
+    /// </summary>
+    public class BulkheadInformationModel : BaseItem
+    {
+        private DataAttribute<BHDFrameType> m_bhdFrametype;
+
+        private ObservableCollectionExtention<BulkheadInformation> m_bulkHeadInformation;
+
+        private ObservableCollectionExtention<BHDInformationDHOT> m_bhdDHOTInfo;
+
+
+        private DateTime m_lastUpdateTS;
+
+        public BulkheadInformationModel()
+        {
+            m_bhdFrametype = RegisterNewProperty<BHDFrameType>("BHDFrameType", ValidateData, "BHD Frame Type", false, null, EnumInputType.ComboBox);
+        }
+
+        public DataAttribute<BHDFrameType> BHDFrameType { get { return m_bhdFrametype; } set { m_bhdFrametype = value; } }
+
+        public ObservableCollectionExtention<BulkheadInformation> BHDInfoColl
+        {
+            get { return m_bulkHeadInformation; }
+            set
+            {
+                m_bulkHeadInformation = value;
+                RegisterItemProperty(this, value);
+            }
+        }
+
+        public ObservableCollectionExtention<BHDInformationDHOT> BhdDHOTInfoColl
+        {
+            get { return m_bhdDHOTInfo; }
+            set
+            {
+                m_bhdDHOTInfo = value;
+                RegisterItemProperty(this, value);
+            }
+        }
+
+        public override DateTime LastUpdateTS
+        {
+            get { return m_lastUpdateTS; }
+            set
+            {
+                m_lastUpdateTS = value;
+                // The stamp is raised to the current time only when the value given is in the past
+                // and loading has not completed, so values set while loading is still running
+                // never stay older than now.
+                if (System.DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0)
+                {
+                    if (!IsLoadingCompleted())
+                        m_lastUpdateTS = DateTime.Now;
+                }
+            }
+        }
+
+        protected override void AddDependentValidations()
+        {
+            // Changes to a bulkhead frame number also trigger validation against the frame table
+            // model's frame numbers, keyed as "TypeName-FrameNumber".
+            DependentPropertyValidator.AddDependentProperty(this.GetType().Name + "-" + "FrameNumber", typeof(BulkheadFrameTableModel).Name + "-" + "FrameNumber");
+            OnPropertyChanged(this, this.GetType().Name + "-" + "FrameNumber", DependentPropertyValidator.Validate, true);
+        }
+
+        /// <summary>
+        /// This method returns the dependent model.
+        /// </summary>
+        /// <returns></returns>
+        public override BaseItem GetDependentModel()
+        {
+            Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return (rootModel.BHDData as BulkheadInformationModel);
+        }
+
+        public override bool IsValid()
+        {
+            if (IsValidCommon())
+            {
+                // Cargo ships, and models with no entry collection, skip the start time check and
+                // are reported as a valid section instead.
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BasicInfo.ShipType.Value != ShipType.CARGO_SHIP && this.BHDInfoColl != null)
+                {
+                    foreach (BulkheadInformation item in this.BHDInfoColl)
+                    {
+                        // Null entries and entries without a frame number are skipped; only an
+                        // entry with a frame number but no start time fails.
+                        if (((item != null) && item.FrameNumber.Value != null) && (!item.StartTime.Value.HasValue))
+                        {
+                            string message = "Please provide all the mandatory fields in " +
+                                             this.GetType().Name
+                                             + " before proceeding further";
+                            // Stops at the first failing entry, so only one error is recorded per
+                            // call.
+                            CsrsValidationError validationError = new CsrsValidationError(this.GetType().Name, null, message, this.GetDependentModel().GetType().Name);
+                            CsrsFrameworkHelper.AddErrorCSRSData(validationError);
+                            return false;
+                        }
+                    }
+                }
+                else
+                {
+                    OnUpdateSectionValid(this.GetType().Name);
+                }
+                // Returns true only when the specific validation reports no errors.
+                return (!IsValidSpecific(this));
+            }
+            else
+                return false;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Newtonsoft.Json;
+using System;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// One cargo hold with its identifiers and the frame range it spans; both ends of the range may
+    /// be null.
+    /// </summary>
+    public class CargoHold : BaseItem
+    {
+        private DataAttribute<int> m_cargoID;
+
+        private bool m_isSelected;
+
+        private DataAttribute<string> m_cargoName;
+
+        private DataAttribute<string> m_tankid;
+
+        private DataAttribute<Nullable<int>> m_startFrameNumber;
+
+        private DataAttribute<Nullable<int>> m_endFrameNumber;
+
+        public CargoHold()
+        {
+            m_cargoID = RegisterNewProperty<int>("CargoID", ValidateData, "Cargo ID", false, null, EnumInputType.ComboBox);
+            m_cargoName = RegisterNewProperty<string>("CargoName", ValidateData, "Cargo Name", false, null, EnumInputType.ComboBox);
+            m_tankid = RegisterNewProperty<string>("TankID", ValidateData, "Tank ID", false, null, EnumInputType.ComboBox);
+            // Start and end frames are nullable so a hold can exist before its range is chosen;
+            // nothing here checks that start comes before end.
+            m_startFrameNumber = RegisterNewProperty<Nullable<int>>("StartFrameNumber", ValidateData, "Start Frame Number", false, null, EnumInputType.ComboBox);
+            m_endFrameNumber = RegisterNewProperty<Nullable<int>>("EndFrameNumber", ValidateData, "End Frame Number", false, null, EnumInputType.ComboBox);
+        }
+
+        public DataAttribute<int> CargoID { get { return m_cargoID; } set { m_cargoID = value; } }
+
+        /// <summary>
+        /// Selection is view state only and is left out of the serialized data.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSelected
+        {
+            get { return m_isSelected; }
+            set
+            {
+                m_isSelected = value;
+                // Raised by hand because this flag is a plain field, not a registered property.
+                OnPropertyChanged(this, "IsSelected");
+            }
+
+        }
+
+        public DataAttribute<string> CargoName { get { return m_cargoName; } set { m_cargoName = value; } }
+
+        public DataAttribute<string> TankID { get { return m_tankid; } set { m_tankid = value; } }
+
+        public DataAttribute<Nullable<int>> StartFrameNumber { get { return m_startFrameNumber; } set { m_startFrameNumber = value; } }
+
+        public DataAttribute<Nullable<int>> EndFrameNumber { get { return m_endFrameNumber; } set { m_endFrameNumber = value; } }
+    }
+}

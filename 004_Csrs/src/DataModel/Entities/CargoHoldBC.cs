@@ -1,0 +1,53 @@
+using Csrs.Common.Base;
+using Csrs.Common.Services;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.ValidationRules;
+using Csrs.Interfaces;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Groups the hold rule definitions and the additional hold settings. Both start null until
+    /// assigned.
+    /// </summary>
+    public class CargoHoldBC : BaseItem
+    {
+        private ObservableCollectionExtention<CHRuleDefine> m_cHRuleDefineColl;
+        private CHAdditional m_cHAdditional;
+
+        public CargoHoldBC()
+        {
+            this.m_cHRuleDefineColl = null;
+            this.m_cHAdditional = null;
+        }
+
+        public ObservableCollectionExtention<CHRuleDefine> CHRuleDefineColl
+        {
+
+            get
+            {
+                return this.m_cHRuleDefineColl;
+            }
+            set
+            {
+                this.m_cHRuleDefineColl = value;
+                // The setters set parents so that children report to this object. Assigning a
+                // field directly would skip that.
+                this.SetParent<CHRuleDefine>(value);
+            }
+        }
+
+        public CHAdditional CHAdditional
+        {
+            get
+            {
+                return this.m_cHAdditional;
+            }
+            set
+            {
+                this.m_cHAdditional = value;
+                this.SetParent<CHAdditional>(value);
+            }
+        }
+    }
+}

@@ -1,0 +1,1236 @@
+namespace Csrs.DataModel.Entities
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using Csrs.Common;
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.Common.CommonEntities.Interfaces;
+    using Csrs.Common.StructuralObjects;
+    using Csrs.Common.ValidationRules;
+    using Csrs.Common.Validation;
+    using Csrs.DataModelEntities.Model.BasicData.Validation;
+    using Csrs.Interfaces;
+    using System.Linq;
+    using Newtonsoft.Json;
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
+
+    /// <summary>
+    /// Holds values of Compartment infromation.
+    /// </summary>
+    public class CompartmentInformation : BaseItem
+    {
+        #region declare field
+
+        private NDataAttribute<CompartmentType> m_compType;
+        private NDataAttribute<int> m_bulkHeadId;
+        private string m_bulkHeadName = string.Empty;
+        private DataAttribute<int> m_compID;
+        private DataAttribute<string> m_compName;
+        private NDataAttribute<ContentType> m_contentType;
+        private NDataAttribute<double> m_density;
+        private DataAttribute<double> m_mPHCDensity;
+        private NDataAttribute<int> m_strtFrame;
+        private NDataAttribute<int> m_endFrame;
+        private DataAttribute<double> m_lMin;
+        private DataAttribute<double> m_lMax;
+        private Point3D m_cog;
+        private NDataAttribute<double> m_zTopOfAirPipe;
+        private NDataAttribute<double> m_ppv;
+        private NDataAttribute<double> m_pDrop;
+        private DataAttribute<BWEMethodType> m_bweMethod;
+        private DataAttribute<bool> m_openRatioFlag;
+        private DataAttribute<bool> m_cellularTank;
+        private DataAttribute<double> m_zTop;
+        private ObservableCollectionExtention<Point3D> m_threeDPoints;
+        private DataAttribute<int> m_nTransWebFrms;
+        private DataAttribute<int> m_nLongWashBhds;
+        private DataAttribute<int> m_nLongGirders;
+        private DataAttribute<int> m_nTransWashBhds;
+        private ObservableCollectionExtention<OpenRatio> m_openRatio;
+        private int m_UsedinModelingCnt;
+        private NDataAttribute<double> m_Mh;
+        private NDataAttribute<double> m_Mhd;
+        private DataAttribute<double> m_Vts;
+
+        private NDataAttribute<double> m_homogenousDensity;
+        private DataAttribute<CompartmentPosition> m_compartmentPosition;
+        private DataAttribute<CompartmentTankType> m_compartmentTankType;
+        private DataAttribute<Compartmenttype> m_compartmenttype;
+        private DataAttribute<Contenttype> m_contenttype;
+        private BulkheadInformation m_startBulkHead;
+        private BulkheadInformation m_endBulkHead;
+        private CompartmentInformation m_connectedCompartment;
+        private DataAttribute<bool> m_IsConnectedTank;
+        private DataAttribute<int?> m_ConnectedCompartmentName;
+        private List<EnumLoadSetId> m_lstApplicableLoadSets;
+
+        private Point3D m_vj;
+        private DataAttribute<bool> m_stiffenerSide;
+        private DataAttribute<bool> m_connectedSpaces;
+
+        private ObservableCollection<KeyValuePair<ContentType, string>> m_contentTypebyComp;
+
+        #endregion declare field
+
+        #region constructor
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CompartmentInformation"/> class.
+        /// </summary>
+        public CompartmentInformation()
+            : base()
+        {
+            this.RegisterProperties();
+            this.AddValidationRules();
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the CompartmentInformation class.
+        /// </summary>
+        /// <param name="parent">The parent object.</param>
+        public CompartmentInformation(BaseItem parent)
+            : base(parent)
+        {
+            this.RegisterProperties();
+            this.AddValidationRules();
+        }
+
+        #endregion constructor
+
+        #region public properties
+
+        /// <summary>
+        /// Gets or sets compartment type
+        /// </summary>
+        public NDataAttribute<CompartmentType> CompartmentType
+        {
+            get { return this.m_compType; }
+            set
+            {
+                this.m_compType = value;
+                this.NotifyPropertyChanged("CompartmentType");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the reference bulkhead of the Compartment.
+        /// </summary>
+        public NDataAttribute<int> BulkHeadId
+        {
+            get { return this.m_bulkHeadId; }
+            set
+            {
+                this.m_bulkHeadId = value;
+                this.NotifyPropertyChanged("BulkHeadId");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the name of the reference bulkhead of the Compartment.
+        /// </summary>
+        public String BulkHeadName
+        {
+            get { return this.m_bulkHeadName; }
+            set
+            {
+                this.m_bulkHeadName = value;
+                this.NotifyPropertyChanged("BulkHeadName");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets compartment identifier.
+        /// </summary>
+        public DataAttribute<int> CompartmentID
+        {
+            get { return this.m_compID; }
+            set
+            {
+                this.m_compID = value;
+                this.NotifyPropertyChanged("CompartmentID");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets compartmnent name.
+        /// </summary>
+        public DataAttribute<string> CompartmentName
+        {
+            get { return this.m_compName; }
+            set
+            {
+                this.m_compName = value;
+                this.NotifyPropertyChanged("CompartmentName");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets content type of the compartment.
+        /// </summary>
+        public NDataAttribute<ContentType> ContentType
+        {
+            get { return this.m_contentType; }
+            set
+            {
+                this.m_contentType = value;
+                this.NotifyPropertyChanged("ContentType");
+            }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<KeyValuePair<ContentType, string>> ContentTypebyComp
+        {
+            get { return this.m_contentTypebyComp; }
+            set { this.m_contentTypebyComp = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets density of the compartment.
+        /// </summary>
+        public NDataAttribute<double> Density
+        {
+            get { return this.m_density; }
+            set
+            {
+                this.m_density = value;
+                this.NotifyPropertyChanged("Density");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets MPHCDensity of the compartment.
+        /// </summary>
+        public DataAttribute<double> MPHCDensity
+        {
+            get { return this.m_mPHCDensity; }
+            set
+            {
+                this.m_mPHCDensity = value;
+                this.NotifyPropertyChanged("MPHCDensity");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets start frame of the compartment.
+        /// </summary>
+        public NDataAttribute<int> StartFrame
+        {
+            get { return this.m_strtFrame; }
+            set
+            {
+                this.m_strtFrame = value;
+                this.NotifyPropertyChanged("StartFrame");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets end frame of the compartment.
+        /// </summary>
+        public NDataAttribute<int> EndFrame
+        {
+            get { return this.m_endFrame; }
+            set
+            {
+                this.m_endFrame = value;
+                this.NotifyPropertyChanged("EndFrame");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Lmin of a compartment
+        /// </summary>
+        public DataAttribute<double> Lmin
+        {
+            get { return this.m_lMin; }
+            set
+            {
+                this.m_lMin = value;
+                this.NotifyPropertyChanged("Lmin");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Lmax of a compartment
+        /// </summary>
+        public DataAttribute<double> Lmax
+        {
+            get { return this.m_lMax; }
+            set
+            {
+                this.m_lMax = value;
+                this.NotifyPropertyChanged("Lmax");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the cog coordinates of a compartment
+        /// </summary>
+        public Point3D COG
+        {
+            get { return this.m_cog; }
+            set
+            {
+                this.m_cog = value;                
+                // Registers the new point's coordinates with this item, so that their changes take
+                // part in notification and validation.
+                this.RegisterProperties(value);
+                this.NotifyPropertyChanged("COG");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets ztop of air pipe
+        /// </summary>
+        public NDataAttribute<double> ZtopOfAirPipe
+        {
+            get { return this.m_zTopOfAirPipe; }
+            set
+            {
+                this.m_zTopOfAirPipe = value;
+                this.NotifyPropertyChanged("ZtopOfAirPipe");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Ppv
+        /// </summary>
+        public NDataAttribute<double> Ppv
+        {
+            get { return this.m_ppv; }
+            set
+            {
+                this.m_ppv = value;
+                this.NotifyPropertyChanged("Ppv");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets pdrop
+        /// </summary>
+        public NDataAttribute<double> Pdrop
+        {
+            get { return this.m_pDrop; }
+            set
+            {
+                this.m_pDrop = value;
+                this.NotifyPropertyChanged("Pdrop");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets bwemethod
+        /// </summary>
+        public DataAttribute<BWEMethodType> BWEMethod
+        {
+            get { return this.m_bweMethod; }
+            set
+            {
+                this.m_bweMethod = value;
+                this.NotifyPropertyChanged("BWEMethod");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets openratioflag
+        /// </summary>
+        public DataAttribute<bool> OpenRatioFlag
+        {
+            get
+            {
+                // Reading this getter enforces that open ratio and cellular construction are never
+                // both true. When both are set, the cellular flag is cleared here, so the flag
+                // that survives depends on which getter is read first.
+                if ((this.m_cellularTank) && (this.m_openRatioFlag))
+                {
+                    this.m_cellularTank.SetValue(false);
+                }
+
+                return this.m_openRatioFlag;
+            }
+
+            set
+            {
+                this.m_openRatioFlag = value;
+                this.NotifyPropertyChanged("OpenRatioFlag");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets cellular tank
+        /// </summary>
+        public DataAttribute<bool> CellularTank
+        {
+            get
+            {
+                // This mirrors the OpenRatioFlag getter. When both flags are true, reading
+                // CellularTank clears the open ratio flag instead, so the order of reads decides
+                // the outcome.
+                if ((this.m_openRatioFlag) && (this.m_cellularTank))
+                {
+                    this.m_openRatioFlag.SetValue(false);
+                }
+
+                return this.m_cellularTank;
+            }
+
+            set
+            {
+                this.m_cellularTank = value;
+                this.NotifyPropertyChanged("CellularTank");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets ZTop
+        /// </summary>
+        public DataAttribute<double> ZTop
+        {
+            get { return this.m_zTop; }
+            set
+            {
+                this.m_zTop = value;
+                this.NotifyPropertyChanged("ZTop");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets ThreeDPoints
+        /// </summary>
+        public ObservableCollectionExtention<Point3D> ThreeDPoints
+        {
+            get
+            {
+                return this.m_threeDPoints;
+            }
+
+            set
+            {
+                this.m_threeDPoints = value;
+                // The new collection is registered so that changes to its items are tracked. No
+                // change notification is raised for the property itself.
+                this.RegisterProperties(value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets NoOfTWebFrames
+        /// </summary>
+        public DataAttribute<int> NoOfTWebFrames
+        {
+            get { return this.m_nTransWebFrms; }
+            set
+            {
+                this.m_nTransWebFrms = value;
+                this.NotifyPropertyChanged("NoOfTWebFrames");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets NoOfLongWashBHD
+        /// </summary>
+        public DataAttribute<int> NoOfLongWashBHD
+        {
+            get { return this.m_nLongWashBhds; }
+            set
+            {
+                this.m_nLongWashBhds = value;
+                this.NotifyPropertyChanged("NoOfLongWashBHD");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets NoOfTransWashBHD
+        /// </summary>
+        public DataAttribute<int> NoOfTransWashBHD
+        {
+            get { return this.m_nTransWashBhds; }
+            set
+            {
+                this.m_nTransWashBhds = value;
+                this.NotifyPropertyChanged("NoOfTransWashBHD");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets NoOfLongGirders
+        /// </summary>
+        public DataAttribute<int> NoOfLongGirders
+        {
+            get { return this.m_nLongGirders; }
+            set
+            {
+                this.m_nLongGirders = value;
+                this.NotifyPropertyChanged("NoOfLongGirders");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets openratio
+        /// </summary>
+        public ObservableCollectionExtention<OpenRatio> OpenRatio
+        {
+            get
+            {
+                return this.m_openRatio;
+            }
+
+            set
+            {
+                this.m_openRatio = value;
+                this.RegisterProperties(value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets UsedinModelingCnt
+        /// </summary>
+        public int UsedinModelingCnt
+        {
+            get { return this.m_UsedinModelingCnt; }
+            set
+            {
+                this.m_UsedinModelingCnt = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Mh
+        /// </summary>
+        public NDataAttribute<double> Mh
+        {
+            get { return this.m_Mh; }
+            set
+            {
+                this.m_Mh = value;
+                this.NotifyPropertyChanged("Mh");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Mhd
+        /// </summary>
+        public NDataAttribute<double> Mhd
+        {
+            get { return this.m_Mhd; }
+            set
+            {
+                this.m_Mhd = value;
+                this.NotifyPropertyChanged("Mhd");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Vts
+        /// </summary>
+        public DataAttribute<double> Vts
+        {
+            get { return this.m_Vts; }
+            set
+            {
+                this.m_Vts = value;
+                this.NotifyPropertyChanged("Vts");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets homogenousDensity
+        /// </summary>
+        public NDataAttribute<double> HomogenousDensity
+        {
+            get { return this.m_homogenousDensity; }
+            set
+            {
+                this.m_homogenousDensity = value;
+                this.NotifyPropertyChanged("HomogenousDensity");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets CompartmentPosition
+        /// </summary>
+        public DataAttribute<CompartmentPosition> CompartmentPosition
+        {
+            get { return this.m_compartmentPosition; }
+            set
+            {
+                this.m_compartmentPosition = value;
+                this.NotifyPropertyChanged("CompartmentPosition");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets CompartmentTankType
+        /// </summary>
+        public DataAttribute<CompartmentTankType> CompartmentTankType
+        {
+            get { return this.m_compartmentTankType; }
+            set
+            {
+                this.m_compartmentTankType = value;
+                this.NotifyPropertyChanged("CompartmentTankType");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Compartmenttype
+        /// </summary>
+        public DataAttribute<Compartmenttype> Compartmenttype
+        {
+            get { return this.m_compartmenttype; }
+            set
+            {
+                this.m_compartmenttype = value;
+                this.NotifyPropertyChanged("Compartmenttype");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Contenttype
+        /// </summary>
+        public DataAttribute<Contenttype> Contenttype
+        {
+            get { return this.m_contenttype; }
+            set
+            {
+                this.m_contenttype = value;
+                this.NotifyPropertyChanged("Contenttype");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets StartBulkHead
+        /// </summary>
+        public BulkheadInformation StartBulkHead
+        {
+            get { return this.m_startBulkHead; }
+            set
+            {
+                this.m_startBulkHead = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets EndBulkHead
+        /// </summary>
+        public BulkheadInformation EndBulkHead
+        {
+            get { return this.m_endBulkHead; }
+            set
+            {
+                this.m_endBulkHead = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets ConnectedCompartment
+        /// </summary>
+        public CompartmentInformation ConnectedCompartment
+        {
+            get { return this.m_connectedCompartment; }
+            set
+            {
+                this.m_connectedCompartment = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets IsConnectedTank
+        /// </summary>
+        public DataAttribute<bool> IsConnectedTank
+        {
+            get { return this.m_IsConnectedTank; }
+            set
+            {
+                this.m_IsConnectedTank = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets ConnectedCompartmentID
+        /// </summary>
+        public DataAttribute<int?> ConnectedCompartmentID
+        {
+            get { return this.m_ConnectedCompartmentName; }
+            set
+            {
+                this.m_ConnectedCompartmentName = value;
+            }
+        }        
+
+        /// <summary>
+        /// Gets or sets ApplicableLoadSets
+        /// </summary>
+        [CompareIgnore]
+        public List<EnumLoadSetId> ApplicableLoadSets
+        {
+            get { return this.m_lstApplicableLoadSets; }
+            set
+            {
+                this.m_lstApplicableLoadSets = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the coordinate
+        /// </summary>
+        [CompareIgnore]
+        public Point3D RefPoint
+        {
+            get { return this.m_vj; }
+            set
+            {
+                this.m_vj = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the stiffenerside
+        /// </summary>
+        [CompareIgnore]
+        public DataAttribute<bool> IsStiffenerSide
+        {
+            get { return this.m_stiffenerSide; }
+            set
+            {
+                this.m_stiffenerSide = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Connectedspaces
+        /// </summary>
+        [CompareIgnore]
+        public DataAttribute<bool> IsConnected
+        {
+            get { return this.m_connectedSpaces; }
+            set
+            {
+                this.m_connectedSpaces = value;
+            }
+        }
+        
+
+        #endregion public properties
+
+        #region public methods
+
+        /// <summary>
+        /// Accept Method.
+        /// </summary>
+        /// <param name="calculator">The calculator.</param>
+        public void Accept(ADataModelRuleCalculator calculator)
+        {
+            calculator.NotifyCalulator(this);
+        }
+
+        #endregion public methods
+
+        #region private methods
+
+        /// <summary>
+        /// Register Properties.
+        /// </summary>
+        private void RegisterProperties()
+        {
+            // The resource key prefix for display names looked up with Get.
+            string stringfile = "Csrs.Resources.CompartmentInformation";
+            this.m_compType = this.RegisterNewNullProperty<CompartmentType>("CompartmentType", this.ValidateData, "<S>Tank type</S>", true, null, EnumInputType.Combo);
+            this.m_bulkHeadId = this.RegisterNewNullProperty<int>("BulkHeadId", this.ValidateData, "<S>ID</S>", false, null, EnumInputType.Combo);
+            this.m_compID = this.RegisterNewProperty<int>("CompartmentID", this.ValidateData, "<S>Compartment ID</S>", true, null, EnumInputType.Combo);
+            this.m_compName = this.RegisterNewProperty<string>("CompartmentName", this.ValidateData, "<S>Compartment Name</S>", true, null, EnumInputType.Combo);
+            this.m_contentType = this.RegisterNewNullProperty<ContentType>("ContentType", this.ValidateData, "<S>Content Type</S>", true, null, EnumInputType.Combo);
+            this.m_density = this.RegisterNewNullProperty<double>("Density", this.ValidateData, "MaxDensity".Get(stringfile), true, "t/m3", EnumInputType.Combo);
+            this.m_mPHCDensity = this.RegisterNewProperty<double>("MPHCDensity", this.ValidateData, "<S>Maximum Permissible High Cargo Density for Sloshing</S>", true, "t/m3", EnumInputType.Combo);
+            this.m_strtFrame = this.RegisterNewNullProperty<int>("StartFrame", this.ValidateData, "<S>Start Frame</S>", true, string.Empty, EnumInputType.TWoInputsInARow);
+            this.m_endFrame = this.RegisterNewNullProperty<int>("EndFrame", this.ValidateData, "<S>End Frame</S>", true, string.Empty, EnumInputType.TWoInputsInARow);
+            // COG, the 3D points, the open ratios, the reference point and the per-compartment
+            // content list start as null and must be assigned before use.
+            this.m_cog = null;
+            this.m_zTopOfAirPipe = this.RegisterNewNullProperty<double>("ZtopOfAirPipe", this.ValidateData, "<S>z top of air pipe(m) from baseline</S>", true, "m", EnumInputType.Combo);
+            this.m_ppv = this.RegisterNewNullProperty<double>("Ppv", this.ValidateData, "PPv".Get(stringfile), true, "kN/m2", EnumInputType.Combo);
+            this.m_pDrop = this.RegisterNewNullProperty<double>("Pdrop", this.ValidateData, "Pdrop".Get(stringfile), true, "kN/m2", EnumInputType.Combo);
+            this.m_bweMethod = this.RegisterNewProperty<BWEMethodType>("BWEMethod", this.ValidateData, "<S>BWE Method</S>", false, null, EnumInputType.Combo);
+            this.m_openRatioFlag = this.RegisterNewProperty<bool>("OpenRatioFlag", this.ValidateData, "<S>Open Ratio Flag</S>", true, null, EnumInputType.Combo);
+            this.m_cellularTank = this.RegisterNewProperty<bool>("CellularTank", this.ValidateData, "<S>Cellular construction</S>", true, "-", EnumInputType.Combo);
+            this.m_zTop = this.RegisterNewProperty<double>("ZTop", this.ValidateData, "<S>Z-coordinate of the highest point of tank, Ztop</S>", "m", EnumInputType.Combo);
+            this.m_threeDPoints = null;
+            this.m_nTransWebFrms = this.RegisterNewProperty<int>("NoOfTWebFrames", this.ValidateData, "<S>Number of transverse web frames, n_wf</S>", "-", EnumInputType.Combo);
+            this.m_nLongWashBhds = this.RegisterNewProperty<int>("NoOfLongWashBHD", this.ValidateData, "<S>Number of longitudinal wash bulkheads, n_WL</S>", "-", EnumInputType.Combo);
+            this.m_nLongGirders = this.RegisterNewProperty<int>("NoOfLongGirders", this.ValidateData, "<S>Number of longitudinal girders, n_grd</S>", "-", EnumInputType.Combo);
+            this.m_nTransWashBhds = this.RegisterNewProperty<int>("NoOfTransWashBHD", this.ValidateData, "<S>Number of transverse wash bulkheads, n_WT</S>", "-", EnumInputType.Combo);
+            this.m_openRatio = null;
+            this.m_vj = null;
+
+            this.m_contentTypebyComp = null;
+
+            this.m_connectedSpaces = this.RegisterNewProperty<bool>("IsConnected", this.ValidateData, string.Empty, false, null, EnumInputType.Combo);
+            this.m_stiffenerSide = this.RegisterNewProperty<bool>("IsStiffenerSide", this.ValidateData, string.Empty, false, null, EnumInputType.Combo);
+            this.m_ConnectedCompartmentName = this.RegisterNewProperty<int?>("ConnectedCompartmentID", this.ValidateData, "<S>ConnectedCompartmentID</S>", false, null, EnumInputType.Combo);
+            this.m_IsConnectedTank = this.RegisterNewProperty<bool>("IsConnectedTank", this.ValidateData, "<S>IsConnectedTank</S>", false, null, EnumInputType.Combo);
+            this.m_lMin = this.RegisterNewProperty<double>("Lmin", this.ValidateData, "<S>Lmin</S>", "-", EnumInputType.Combo);
+            this.m_lMax = this.RegisterNewProperty<double>("Lmax", this.ValidateData, "<S>Lmax</S>", "-", EnumInputType.Combo);
+            this.m_Mh = this.RegisterNewNullProperty<double>("Mh", this.ValidateData, "MH".Get(stringfile), "-", EnumInputType.Combo);
+            this.m_Mhd = this.RegisterNewNullProperty<double>("Mhd", this.ValidateData, "MHD".Get(stringfile), "-", EnumInputType.Combo);
+            // This is registered under the name "VTS" while the property is called Vts, so lookups
+            // by property name must use "VTS".
+            this.m_Vts = this.RegisterNewProperty<double>("VTS", this.ValidateData, "Vts".Get(stringfile), "-", EnumInputType.Combo);
+            this.m_homogenousDensity = this.RegisterNewNullProperty<double>("HomogenousDensity", this.ValidateData, "HomoGeneousDensity".Get(stringfile), "-", EnumInputType.Combo);
+
+            this.m_compartmentPosition = this.RegisterNewProperty<CompartmentPosition>("CompartmentPosition", this.ValidateData, "<S>Compartment Position</S>", "-", EnumInputType.Combo);
+            this.m_compartmentTankType = this.RegisterNewProperty<CompartmentTankType>("CompartmentTankType", this.ValidateData, "<S>Compartment Tank Type</S>", "-", EnumInputType.Combo);
+            this.m_compartmenttype = this.RegisterNewProperty<Compartmenttype>("Compartmenttype", this.ValidateData, "<S>Compartment type</S>", "-", EnumInputType.Combo);
+            this.m_contenttype = this.RegisterNewProperty<Contenttype>("Contenttype", this.ValidateData, "<S>Content type</S>", "-", EnumInputType.Combo);
+        }
+
+        /// <summary>
+        /// Method to Add Validation Rules
+        /// </summary>
+        private void AddValidationRules()
+        {            
+            // Only these properties get validation rules. The other registered attributes pass
+            // ValidateData but have no rule added here.
+            this.AddRules(new string[] { this.m_compartmenttype.PropertyName(), this.m_compName.PropertyName(), this.m_density.PropertyName(), this.m_homogenousDensity.PropertyName(), this.m_strtFrame.PropertyName(), this.m_endFrame.PropertyName(), this.m_contenttype.PropertyName(), this.m_bulkHeadId.PropertyName(), this.m_ppv.PropertyName(), this.m_Mh.PropertyName(), this.m_Mhd.PropertyName(), this.m_bweMethod.PropertyName(), this.m_zTopOfAirPipe.PropertyName() });
+        }
+
+        /// <summary>
+        /// Validate Entity object.
+        /// </summary>
+        /// <param name="key">The key.</param>
+        /// <param name="errorInfo">The error info.</param>
+        /// <returns>The validation info.</returns>
+        protected override bool ValidateObject(string key, CsrsValidationError errorInfo)
+        {
+            // Property rules run first. The model-wide validator runs only when they produce no
+            // error, so a property error always takes precedence over the validator message.
+            this.ValidateProperty(ref key, this.GetIDataAttribute(key), ref errorInfo);
+
+            if (errorInfo == null)
+            {
+                Root rootInfo = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                CompartmentInformationModel model = rootInfo.CompartmentInformationDataModel;
+
+                // With no compartments in the model, or with no compartment ID, the method returns
+                // true before the base validation runs.
+                if (model.Compartments == null || model.Compartments.Count == 0)
+                {
+                    return true;
+                }
+
+                CompartmentValidator validator = new CompartmentValidator();
+
+                validator.Compartment = this;
+
+                if (!this.CompartmentID.HasValue)
+                {
+                    return true;
+                }
+
+                // The cast is reached only after HasValue has been checked above.
+                int intCompartmentID = (int)this.CompartmentID;
+
+                object[] ojInputs = new object[] { this, this.CompartmentID.Get(), this.BulkHeadId.Get(), intCompartmentID, key };
+                string returnValue = validator.GetErrorMessage(ojInputs);
+                if (!string.IsNullOrEmpty(returnValue))
+                {
+                    // The validator returns "N0000" when it finds no fault. The comparison ignores
+                    // case.
+                    if (string.Compare(returnValue, "N0000", true) != 0)
+                    {
+                        errorInfo = CsrsValidationError.CreateError(key, string.Empty, returnValue, this.GetType().Name, true, EnumErrorType.None, EnumErrorCategory.Undefined, null, null);
+                    }
+                }
+            }
+
+            return base.ValidateObject(key, errorInfo);
+        }
+
+        /// <summary>
+        /// Validate Property.
+        /// </summary>
+        /// <param name="key">The key.</param>
+        /// <param name="attribute">The attribute.</param>
+        /// <param name="errorInfo">Validation info.</param>
+        private void ValidateProperty(ref string key, IDataAttribute attribute, ref CsrsValidationError errorInfo)
+        {
+            string mesgKey = "N0000";
+            bool iscompDencity = true;
+            this.ManageOpenRatioValidation(key, attribute);
+            // A density of zero is allowed to count as absent only for cofferdam, ballast, foam
+            // and water contents. For those contents the zero is excluded from the blank-row test
+            // below, and it raises G00012 when Density itself is validated.
+            if (this.m_contentType == Enumeration.ContentType.COFFERDAM || this.m_contentType == Enumeration.ContentType.SBALLEST || this.m_contentType == Enumeration.ContentType.FOAM || this.m_contentType == Enumeration.ContentType.WATER)
+            {
+                if (this.m_density == 0.0)
+                {
+                    iscompDencity = false;
+                }
+            }
+            string sourceName = string.Empty;
+            {                
+                // The {0} placeholder is left in the text for the error formatter, and the tab
+                // name comes from the tank type.
+                sourceName = "{0} <S> at </S> <S>" + this.m_compartmentTankType.Get().ToString() + "</S> <S> tab</S>";
+                
+            }
+
+            Root rootInfo = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            // The leading space separates the display name from the message text when the two are
+            // joined.
+            string valueName = " " + attribute.DisplayName;
+            // Validation runs only for a row that differs from a blank one. A row still at NSHELL,
+            // NULL content, ID 0, an empty name, no frames, no COG coordinates and no counted
+            // density raises no errors, so a freshly added empty row is not flagged. COG must be
+            // assigned before this point, because its coordinates are read directly.
+            if (this.CompartmentType != Enumeration.CompartmentType.NSHELL || this.m_contentType != Enumeration.ContentType.NULL || this.CompartmentID != 0 || this.m_compName.Get() != string.Empty || this.m_strtFrame.Value.HasValue || this.m_endFrame.Value.HasValue || this.m_cog.X.Value.HasValue || this.m_cog.Y.Value.HasValue || this.m_cog.Z.Value.HasValue || (iscompDencity && this.Density != 0.0))
+            {
+                // Only compartments that already belong to the model are checked. A detached
+                // instance never produces an error here.
+                if (rootInfo.CompartmentInformationDataModel.Compartments != null && rootInfo.CompartmentInformationDataModel.Compartments.Contains(this))
+                {
+                    // A hexagonal tank is validated only when IsValidSpace allows it. Every other
+                    // tank type is always validated.
+                    if (this.CompartmentTankType != Enumeration.CompartmentTankType.HEXAGONAL || (this.CompartmentTankType == Enumeration.CompartmentTankType.HEXAGONAL && this.IsValidSpace()))
+                    {
+                        if (key == this.m_compType.PropertyName())
+                        {
+                            if (this.CompartmentType == Enumeration.CompartmentType.NSHELL)
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                        }
+
+                        else if (key == this.m_contentType.PropertyName())
+                        {
+                            if (this.m_contentType == Enumeration.ContentType.NULL)
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                        }
+
+                        else if (this.CompartmentTankType == Enumeration.CompartmentTankType.CUBICAL && key == this.m_contenttype.PropertyName())
+                        {
+                            // On a cubical tank, switching the contents away from water resets the
+                            // air pipe height to 0 and the BWE method to None. Their errors are
+                            // cleared as well, because those inputs apply only to water.
+                            if (this.Contenttype != Enumeration.Contenttype.WATER && this.m_zTopOfAirPipe.HasValue)
+                            {
+                                this.m_zTopOfAirPipe.SetValue(0.000);
+                                this.m_zTopOfAirPipe.ClearValidationError();
+                                this.m_bweMethod.SetValue(BWEMethodType.None);
+                                this.m_bweMethod.ClearValidationError();
+                            }
+                        }
+                        else if (CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL && key == this.m_compartmenttype.PropertyName())
+                        {
+                            // When the loading condition is NULL, setting the compartment type to
+                            // water or upper deck resets the air pipe height and the BWE method in
+                            // the same way.
+                            if ((this.m_compartmenttype == Enumeration.Compartmenttype.WATER || this.m_compartmenttype == Enumeration.Compartmenttype.UPPER_DECK) && this.m_zTopOfAirPipe.HasValue)
+                            {
+                                this.m_zTopOfAirPipe.SetValue(0.000);
+                                this.m_zTopOfAirPipe.ClearValidationError();
+                                this.m_bweMethod.SetValue(BWEMethodType.None);
+                                this.m_bweMethod.ClearValidationError();
+                            }
+                        }
+                        else if (key == this.m_compName.PropertyName())
+                        {
+                            if (this.m_compName.Get() == null || this.m_compName.Get().Trim() == string.Empty)
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                            if (this.m_compName.Get() != null && this.m_compName.Get().Trim() != string.Empty)
+                            {
+                                if (this.m_compName.Get() != null && this.m_compName.Get().Trim().ToLower() == "void")
+                                {
+                                    mesgKey = "G0021".Get();
+                                }
+
+                                // The name is trimmed, lowercased and stripped of spaces before
+                                // comparison, so "External Shell" and "externalshell" are both
+                                // rejected. This message replaces the "void" message when both
+                                // could apply.
+                                if (this.m_compName.Get() != null && this.m_compName.Get().Trim().ToLower().Replace(" ", string.Empty) == "externalshell")
+                                {
+                                    mesgKey = "External Shell is a system reserved keyword. Please enter a different compartment name.";
+                                } //// Checked for system KeyWord. 
+                                else if (rootInfo.CompartmentInformationDataModel.Compartments.Where(p => p.m_compName.Get() == this.m_compName.Get()).Count() > 1)
+                                {
+                                    mesgKey = "G0022".Get();
+                                    // For duplicate names the field label is replaced by a general
+                                    // prefix, because the error concerns the set of compartments
+                                    // rather than one value.
+                                    valueName = "Compartment Information:";
+                                }
+                                else if (this.m_compName.HasError && this.m_compName.ErrorMessage.Contains("G0022".Get()))
+                                {
+                                    this.m_compName.ClearValidationError();
+                                }
+
+                                if (this.m_compName.Get() != null && this.m_compName.Get().Trim() != string.Empty)
+                                {
+                                    // When no name in the whole model is duplicated, stale name
+                                    // errors are cleared on every compartment whose name is
+                                    // non-empty and not "void". This lets fixing one row release
+                                    // the error on its former twin.
+                                    if (rootInfo.CompartmentInformationDataModel.Compartments.Select(p => p.m_compName.Get()).GroupBy(g => g).Where(g => g.Count() > 1).Select(g => g.Key).Count() == 0)
+                                    {
+                                        rootInfo.CompartmentInformationDataModel.Compartments.Where(p => p.m_compName.Get() != null && p.m_compName.Get().Trim() != string.Empty && p.m_compName.Get().Trim().ToLower() != "void").ToList().ForEach(q => q.m_compName.ClearValidationError());
+                                    }
+                                }
+                            }
+                        } //// Compname process ends here. 
+
+                        else if (key == this.m_strtFrame.PropertyName())
+                        {
+                            if (!this.m_strtFrame.Value.HasValue)
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                            else if (!rootInfo.FrameLocationDataModel.FrameLocations.Any(x => x.Frame.Get() == this.m_strtFrame.Get()))
+                            {
+                                mesgKey = "not present in the Frame Table";
+                            }
+                        }
+                        else if (key == this.m_endFrame.PropertyName())
+                        {
+                            if (!this.m_endFrame.Value.HasValue)
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                            else if (!rootInfo.FrameLocationDataModel.FrameLocations.Any(x => x.Frame.Get() == this.m_endFrame.Get()))
+                            {
+                                mesgKey = "not present in the Frame Table";
+                            }
+                        }
+                        else if (key == this.m_bweMethod.PropertyName())
+                        {
+                            // The BWE method is required in two cases. The first is cylindrical
+                            // WFD empty or stop end tanks when the loading condition is NULL. The
+                            // second is cubical tanks holding water.
+                            if (this.BWEMethod == BWEMethodType.None && (this.CompartmentTankType == Enumeration.CompartmentTankType.CYLINDRICAL && CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL && (this.m_compartmenttype == Enumeration.Compartmenttype.WFD_EMPTY_TANK || this.m_compartmenttype == Enumeration.Compartmenttype.STOP_END_TANK) || ((this.CompartmentTankType == Enumeration.CompartmentTankType.CUBICAL && this.Contenttype == Enumeration.Contenttype.WATER))))
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                        }
+                        else if (key == this.m_density.PropertyName())
+                        {
+                            // G00012 is set first. A missing density then overwrites it with G0006
+                            // when the loading condition is not NULL, so only the last matching
+                            // message is reported.
+                            if (!iscompDencity)
+                            {
+                                mesgKey = "G00012".Get();
+                            }
+
+                            if (!this.m_density.Value.HasValue)
+                            {
+                                if (CsrsFrameworkHelper.LoadingContionDataID != (int)ShipType.NULL)
+                                {
+                                    mesgKey = "G0006".Get();
+                                }
+                            }
+                        }
+                        else if (key == this.m_homogenousDensity.PropertyName())
+                        {
+                            // The homogeneous density must be positive whenever the loading
+                            // condition is not NULL.
+                            if (this.m_homogenousDensity <= 0.0 && CsrsFrameworkHelper.LoadingContionDataID != (int)ShipType.NULL)
+                            {
+                                mesgKey = "G00012".Get();
+                            }
+                        }
+                        else if (key == this.m_Mh.PropertyName())
+                        {
+                            // Mh must be positive only for cylindrical tanks when the loading
+                            // condition is NULL.
+                            if (this.m_Mh <= 0.0 && CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL && this.CompartmentTankType == Enumeration.CompartmentTankType.CYLINDRICAL)
+                            {
+                                mesgKey = "G00012".Get();
+                            }
+                        }
+                        else if (key == this.m_Mhd.PropertyName())
+                        {
+                            // Mhd must be positive only for cylindrical water or stop end tanks
+                            // when the loading condition is NULL.
+                            if (this.m_Mhd <= 0.0 && (this.m_compartmenttype == Enumeration.Compartmenttype.WATER || this.m_compartmenttype == Enumeration.Compartmenttype.STOP_END_TANK) && CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL && this.CompartmentTankType == Enumeration.CompartmentTankType.CYLINDRICAL)
+                            {
+                                mesgKey = "G00012".Get();
+                            }
+                        }
+                        else if (key == this.m_zTopOfAirPipe.PropertyName())
+                        {
+                            // The limit is the depth plus 0.760, rounded to three decimals. For
+                            // example, a depth of 20.5 gives a minimum of 21.260. The limit
+                            // applies only to water content, stop end tanks and WFD empty tanks.
+                            if (this.m_zTopOfAirPipe < System.Math.Round(rootInfo.PrincipleParticularsDataModel.Depth.Get() + 0.760, 3) && (this.m_contenttype == Enumeration.Contenttype.WATER || this.m_compartmenttype == Enumeration.Compartmenttype.STOP_END_TANK || this.m_compartmenttype == Enumeration.Compartmenttype.WFD_EMPTY_TANK))
+                            {
+                                mesgKey = "should not be less than D + 0.760";
+                            }
+                        }
+                        else if (key == this.m_pDrop.PropertyName())
+                        {
+                            // The minimum of 25 applies to cylindrical stop end and WFD empty
+                            // tanks when the loading condition is NULL. Otherwise it applies to
+                            // cubical tanks holding water.
+                            if (this.m_pDrop < 25 && this.CompartmentTankType == Enumeration.CompartmentTankType.CYLINDRICAL && CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL)
+                            {
+                                if (this.m_compartmenttype == Enumeration.Compartmenttype.STOP_END_TANK || this.m_compartmenttype == Enumeration.Compartmenttype.WFD_EMPTY_TANK)
+                                {
+                                    mesgKey = "should not be less than 25.000";
+                                }
+                            }
+                            else
+                            {
+                                if (this.m_pDrop < 25 && this.CompartmentTankType == Enumeration.CompartmentTankType.CUBICAL && this.m_contenttype == Enumeration.Contenttype.WATER)
+                                {
+                                    mesgKey = "should not be less than 25.000";
+                                }
+                            }
+                        }
+                        else if (key == this.m_ppv.PropertyName())
+                        {
+                            // Ppv must be at least 25 only for void spaces, and only when the
+                            // loading condition is not NULL.
+                            if (this.m_ppv < 25 && this.m_compartmenttype == Enumeration.Compartmenttype.VOID_SPACE && CsrsFrameworkHelper.LoadingContionDataID != (int)ShipType.NULL)
+                            {
+                                mesgKey = "should not be less than 25.000";
+                            }
+                        }
+
+                        else if (key == this.m_bulkHeadId.PropertyName())
+                        {
+                            // For cylindrical tanks the bulkhead is required, and it must not be
+                            // shared with another compartment. For any other tank type, an
+                            // existing bulkhead error is cleared.
+                            if (this.CompartmentTankType == Enumeration.CompartmentTankType.CYLINDRICAL && this.BulkHeadId == 0)
+                            {
+                                mesgKey = "G0006".Get();
+                            }
+                            else if (this.CompartmentTankType == Enumeration.CompartmentTankType.CYLINDRICAL && rootInfo.CompartmentInformationDataModel.Compartments.Where(p => p.m_bulkHeadId.Get() == this.m_bulkHeadId.Get()).Count() > 1)
+                            {
+                                mesgKey = "should be unique.";
+                            }
+                            else
+                            {
+                                this.m_bulkHeadId.ClearValidationError();
+                            }
+
+                            // A change of bulkhead can also resolve a name conflict, so the same
+                            // model-wide clearing of name errors is repeated here.
+                            if (this.m_compName.Get() != null && this.m_compName.Get().Trim() != string.Empty)
+                            {
+                                if (rootInfo.CompartmentInformationDataModel.Compartments.Select(p => p.m_compName.Get()).GroupBy(g => g).Where(g => g.Count() > 1).Select(g => g.Key).Count() == 0)
+                                {
+                                    rootInfo.CompartmentInformationDataModel.Compartments.Where(q => q.m_compName.Get() != null && q.m_compName.Get().Trim() != string.Empty && q.m_compName.Get().Trim().ToLower() != "void").ToList().ForEach(
+                                        q => q.m_compName.ClearValidationError());
+                                }
+                            }
+                        }
+                    }
+                    // "N0000" is the no-error sentinel. Any other text is reported together with
+                    // the attribute's display name and the tab source text.
+                    if (string.CompareOrdinal(mesgKey, "N0000") != 0)
+                    {
+                        errorInfo = CsrsValidationError.CreateError(key, valueName, mesgKey, this.GetType().Name, true, EnumErrorType.None, EnumErrorCategory.Undefined, sourceName, null);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when this tank is hexagonal, the model holds more than one hexagonal
+        /// compartment, and this compartment is not of the VOID type.
+        /// </summary>
+        private bool IsValidSpace()
+        {
+            Root rootInfo = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+            if (this.m_compartmentTankType == Enumeration.CompartmentTankType.HEXAGONAL)
+            {
+                if (rootInfo.CompartmentInformationDataModel.Compartments.Where(x => x.CompartmentTankType == Enumeration.CompartmentTankType.HEXAGONAL).Count() > 1 && this.m_compartmenttype != Enumeration.Compartmenttype.VOID)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The method to manage the validation for open ratio.
+        /// </summary>
+        /// <param name="key">The key value.</param>
+        /// <param name="attribute">The attribute.</param>
+        private void ManageOpenRatioValidation(string key, IDataAttribute attribute)
+        {
+            // When a count that controls open ratios becomes zero, the matching open ratio errors
+            // are cleared on every entry and the method returns early. OpenRatio must be assigned
+            // before these keys are validated, because it is enumerated directly.
+            if (key == this.NoOfTWebFrames.PropertyName())
+            {
+                if (this.NoOfTWebFrames == 0)
+                {
+                    this.OpenRatio.ToList().ForEach(p => p.XOpenRatio.ClearValidationError());
+                    return;
+                }
+            }
+            else if (key == this.NoOfLongWashBHD.PropertyName())
+            {
+                if (this.NoOfLongWashBHD == 0)
+                {
+                    this.OpenRatio.ToList().ForEach(p => p.YOpenRatio.ClearValidationError());
+                    return;
+                }
+            }
+            else if (key == this.NoOfLongGirders.PropertyName())
+            {
+                if (this.NoOfLongGirders == 0)
+                {
+                    this.OpenRatio.ToList().ForEach(p => p.ZOpenRatio.ClearValidationError());
+                    return;
+                }
+            }
+            else if (key == this.NoOfTransWashBHD.PropertyName())
+            {
+                if (this.NoOfTransWashBHD == 0)
+                {
+                    this.OpenRatio.ToList().ForEach(p => p.TransWashOpenRatio.ClearValidationError());
+                    return;
+                }
+            }
+            else if (key == this.OpenRatioFlag.PropertyName() && (!this.OpenRatioFlag))
+            {
+                this.OpenRatio.ToList().ForEach(p => p.XOpenRatio.ClearValidationError());
+                this.OpenRatio.ToList().ForEach(p => p.YOpenRatio.ClearValidationError());
+                this.OpenRatio.ToList().ForEach(p => p.ZOpenRatio.ClearValidationError());
+                this.OpenRatio.ToList().ForEach(p => p.TransWashOpenRatio.ClearValidationError());
+            }
+        }
+
+        /// <summary>
+        /// Overridden method to add further external dependent validations.
+        /// </summary>
+        protected override void AddDependentValidations()
+        {
+            // Density is mapped to BCNotation in the principal particulars, so a change there
+            // triggers Density to be validated again through the dependent validator.
+            CsrsValidationError.AddDependentDataMapping(this.GetType().Name + "-" + "Density", typeof(PrincipleParticularsModel).Name + "-" + "BCNotation");
+            this.AddDependentDataValidation(this.GetType().Name + "-" + "Density", new System.Func<object, string>(DependentPropertyValidator.Validate), true);
+        }
+
+        /// <summary>
+        /// Converts the compartment information as string.
+        /// </summary>
+        /// <returns>Compartment name, compartment id, bulkhead id and tank type which represents the compdetails.</returns>
+        public override string ToString()
+        {
+            // Produces name, compartment ID, bulkhead ID and tank type joined by dashes, for
+            // example "FP-3-12-CYLINDRICAL".
+            return this.m_compName.Get() + "-" + this.m_compID.Get().ToString() + "-" + this.m_bulkHeadId.Get().ToString() + "-" + this.m_compartmentTankType.Get().ToString();
+        }
+
+        #endregion private methods
+    }
+}

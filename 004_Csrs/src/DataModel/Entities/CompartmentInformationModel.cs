@@ -1,0 +1,143 @@
+using System;
+using System.Collections.ObjectModel;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Validation;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// This class contains all the information about the Compartment Information Grid
+    /// It contains a collection of CompartmentInformation
+    /// </summary>
+    [Serializable]
+    public class CompartmentInformationModel : BaseItem
+    {
+        private ObservableCollectionExtention<CompartmentInformation> m_CompInfoColl;
+        private DateTime m_lastUpdateTS;
+        private bool m_IsCompartmentInfoDirty;
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public CompartmentInformationModel()
+            : base()
+        {
+            // The collection stays null until a caller assigns one, so readers must allow for a
+            // model with no rows.
+            m_CompInfoColl = null;
+            this.m_IsCompartmentInfoDirty = false;
+        }
+
+        /// <summary>
+        /// Collection of Compartment Information
+        /// </summary>
+        public ObservableCollectionExtention<CompartmentInformation> CompInfoColl
+        {
+            get { return m_CompInfoColl; }
+            set
+            {
+                m_CompInfoColl = value;
+                // The collection itself is passed as the second argument, where the other setters
+                // pass the property name.
+                OnPropertyChanged(this, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Last Update Timestamp
+        /// </summary>
+
+        public override DateTime LastUpdateTS
+        {
+            get { return m_lastUpdateTS; }
+            set
+            {
+                m_lastUpdateTS = value;
+                // A value earlier than the current time is replaced by the current time unless the
+                // framework check is disabled, so the stored stamp never lies in the past while
+                // the check is on.
+                if ((DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0) &&
+                    (!CsrsFrameworkHelper.DisableTSDateCheck()))
+                {
+                    m_lastUpdateTS = DateTime.Now;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the compartment information has changed
+        /// </summary>
+        public bool IsCompartmentInfoDirty
+        {
+            get { return m_IsCompartmentInfoDirty; }
+            set
+            {
+                m_IsCompartmentInfoDirty = value;
+                OnPropertyChanged(this, "IsCompartmentInfoDirty");
+            }
+        }
+
+        #region Validation
+
+        /// <summary>
+        /// Registers the validations that depend on the bulkhead frame table
+        /// </summary>
+        protected override void AddDependentValidations()
+        {
+            // Links this model's start frame to the bulkhead frame table's frame number so that a
+            // change there triggers revalidation here.
+            CsrsFrameworkHelper.RegisterDependentProperty(base.GetType().Name + "-StartFrame", typeof(BulkheadFrameTableModel).Name + "-FrameNumber");
+
+            AddFunctionToPropertyForValidation(this, base.GetType().Name + "-StartFrame", new Func<object, string>(DependentPropertyValidator.Validate), true);
+
+            // Validates once right after registration so errors from the dependency show straight
+            // away.
+            this.IsValid();
+        }
+
+        /// <summary>
+        /// Gets the model the dependent validations refer to
+        /// </summary>
+        /// <returns></returns>
+        public override BaseItem GetDependentModel()
+        {
+            // The root model is resolved from the container by name; it must already be registered
+            // before this runs.
+            Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return rootModel.BasicData.BulkheadFrameTableModel;
+        }
+        #endregion
+
+        #region Validation
+
+        /// <summary>
+        /// Validates the model and clears the column selection of the compartment rows
+        /// </summary>
+        /// <returns></returns>
+        public override bool IsValid()
+        {
+            if (base.InternalValidateData(this))
+            {
+                Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                // Clears the column selection on the rows of the root's compartment model, which
+                // need not be this instance.
+                foreach (CompartmentInformation compInfo in rootModel.BasicData.CompartmentInformationFTModel.CompInfoColl)
+                {
+                    compInfo.MarkColumnsAsSelected(false);
+                }
+
+                // A successful internal pass can still leave errors recorded, so the result comes
+                // from the error flag.
+                return !this.DataHasError;
+            }
+
+            return false;
+        }
+        #endregion
+    }
+}

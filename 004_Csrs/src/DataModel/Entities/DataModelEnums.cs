@@ -1,0 +1,80 @@
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Component Names
+    /// </summary>
+    public enum ComponentNames
+    {
+        /// <summary>
+        /// Member order sets the underlying values 0 to 9, so inserting a name shifts every later
+        /// value.
+        /// </summary>
+        VBM,
+        VSF,
+        VL,
+        HBM,
+        HSF,
+        HL,
+        TM,
+        AF,
+        VSF_Fwd,
+        VSF_Aft,
+    }
+
+    /// <summary>
+    /// Before/After/Target status of a component
+    /// </summary>
+    public enum ComponentValueType
+    {
+        /// <summary>
+        /// Values are ordinal from zero, so reordering changes any stored number.
+        /// </summary>
+        Before,
+        After,
+        Target,
+    }
+
+    /// <summary>
+    /// Operations that can be executed on the group tree
+    /// </summary>
+    public enum GroupTreeCommand
+    {
+        SelectNode,
+        CreateNode,
+        RenameNode,
+        DeleteNode,
+        AddToExistingGroup,
+        ReplaceExistingGroup,
+        RemoveFromExistingGroup,
+        RunEvaluation
+    }
+
+    /// <summary>
+    /// Status of a node in the group tree
+    /// </summary>
+    public enum GroupTreeNodeStatus
+    {
+        /// <summary>
+        /// Values are ordinal from zero, so any stored status depends on this order.
+        /// </summary>
+        EmptyGroup,
+        Normal,
+        EvaluationFailed,
+        EvaluationPassed
+    }
+
+    /// <summary>
+    /// Plot type attribute used to map Model ID with type results
+    /// </summary>
+    public enum HGTPlotType
+    {
+        /// <summary>
+        /// Numbers are fixed by hand and listed out of order; each value is the plot identifier,
+        /// not the position in the list.
+        /// </summary>
+        VBM = 1,
+        HBM = 3,
+        VSF = 2,
+        TORS = 4
+    }
+}

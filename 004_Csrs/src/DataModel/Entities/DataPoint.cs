@@ -1,0 +1,172 @@
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// This class defines "DataPoint"
+    /// </summary>
+    public class DataPoint
+    {
+        /// <summary>
+        /// Declares the private field indentifier
+        /// </summary>
+        private int id;
+
+        /// <summary>
+        /// Declares the private field for x-axis values
+        /// </summary>
+        private int xvalue;
+
+        /// <summary>
+        /// Declares the private field for x-axis values of the longitudinal plot
+        /// </summary>
+        private double xlvalue;
+
+        /// <summary>
+        /// Declares the private field for y-axis values
+        /// </summary>
+        private double val1;
+
+        /// <summary>
+        /// Specifies the name of the component
+        /// </summary>
+        private ComponentNames name;
+
+        /// <summary>
+        /// Specifies the Component Value Type (SWBM, Aftbound/Forebound)
+        /// </summary>
+        private ComponentValueType type;
+
+        /// <summary>
+        /// Specifies the Units (kNm, mm, kN)
+        /// </summary>
+        private UnitTypes units;
+
+        /// <summary>
+        /// Specifies if data point is first or last point in the diagram
+        /// </summary>
+        private bool isFirstOrLast;
+
+        /// <summary>
+        /// Specifies the EDW value.
+        /// </summary>
+        private string m_EDW;
+
+        /// <summary>
+        /// Specifies the load pattern of datapoint
+        /// </summary>
+        private string m_loadPatternID;
+
+        /// <summary>
+        /// Creates new DataPoint
+        /// </summary>
+        public DataPoint()
+        {
+        }
+
+        /// <summary>
+        /// Gets the set ID value
+        /// </summary>
+        public int ID
+        {
+            // ID is not assigned automatically; callers must set it, so two points may share the
+            // default zero.
+            get { return id; }
+            set { id = value; }
+        }
+
+        /// <summary>
+        /// Gets the set x-axis value
+        /// </summary>
+        public int XValue
+        {
+            // XValue is an integer, so a frame-based axis position is stored without fractions;
+            // XLValue keeps the fractional longitudinal position.
+            get { return xvalue; }
+            set { xvalue = value; }
+        }
+
+        /// <summary>
+        /// Gets the set x-axis value for longitudinal plot
+        /// </summary>
+        public double XLValue
+        {
+            get { return xlvalue; }
+            set { xlvalue = value; }
+        }
+
+        /// <summary>
+        /// Gets the set y-axis value
+        /// </summary>
+        public double YValue
+        {
+            // YValue is read together with Units, so the number only means something alongside its
+            // unit.
+            get { return val1; }
+            set { val1 = value; }
+        }
+
+        /// <summary>
+        /// Gets the set Component Value Type (SWBM, Aftbound/Forebound)
+        /// </summary>
+        public ComponentValueType Type
+        {
+            get { return type; }
+            set { type = value; }
+        }
+
+        /// <summary>
+        /// Gets the set Units (kNm, mm, kN)
+        /// </summary>
+        public UnitTypes Units
+        {
+            get { return units; }
+            set { units = value; }
+        }
+
+        /// <summary>
+        /// Gets the set Name of the component
+        /// </summary>
+        public ComponentNames Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        /// <summary>
+        /// Gets the set IsFirstOrLast value
+        /// </summary>
+        public bool IsFirstOrLast
+        {
+            // Marks diagram end points so the first and last points can be handled apart from
+            // interior ones.
+            get { return isFirstOrLast; }
+            set { isFirstOrLast = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the Selected (used in regular diagrams).
+        /// </summary>
+        public bool Selected { get; set; }
+
+        /// <summary>
+        /// Gets or sets the load pattern of datapoint
+        /// </summary>
+        public string LoadPatternID
+        {
+            // LoadPatternID and EDW are strings that start as null when never assigned.
+            get { return m_loadPatternID; }
+            set { m_loadPatternID = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the EDW value.
+        /// </summary>
+        public string EDW
+        {
+            get { return m_EDW; }
+            set { m_EDW = value; }
+        }
+    }
+}

@@ -1,0 +1,420 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// One elementary plate panel. It holds geometry in Y and Z, side lengths, material and section
+    /// references, the governing load case and assessment type, and its classification. Required
+    /// thicknesses and capacities are written back into it by rule calculators.
+    /// </summary>
+    public class EPPModel : BaseItem, IStructureType
+    {
+
+        public static int id;
+
+        private DataAttribute<int> m_eppID;
+
+        /// <summary>
+        /// Identifies whether the plate/stiffener is a LCB and LCG EPP or not
+        /// </summary>
+        private bool m_isLCBEPP;
+
+        private DataAttribute<string> m_eppLabel;
+
+        private DataAttribute<int> m_refGeomId;
+        private DataAttribute<double> m_startY;
+        private DataAttribute<double> m_endY;
+        private DataAttribute<double> m_startZ;
+        private DataAttribute<double> m_endZ;
+        private DataAttribute<StiffenerPlatingTypes> m_eFrameSystem;
+
+        private DataAttribute<double?> m_eppLength;
+        private DataAttribute<double?> m_eppBreadth;
+
+        private IntermediateLoadSet m_dominentLoadSet;
+        private DataAttribute<EnumLoadCase> m_dominentLoadCase;
+        private DataAttribute<AssessmentType> m_currentAssessment;
+        private Point3D m_lcp;
+        private int[] m_attachedCompartments;
+        private DataAttribute<StrakeTypes> m_memberType;
+        private DataAttribute<bool> m_isOuterShell;
+        private DataAttribute<EnumExposedDeckLocation> m_deckLocation;
+        private DataAttribute<double> m_secondaryStiffSpacing;
+        private DataAttribute<double?> m_lepp;
+        private DataAttribute<bool> m_isStiffener;
+        private List<IntermediateLoadSet> m_lstIntermediateLoadSetList;
+        private DataAttribute<bool> m_isSelected;
+
+        private DataAttribute<double> m_impactThickness;
+        private DataAttribute<double> m_sloshingThickness;
+        private NDataAttribute<double> m_bendingEficiency;
+        private DataAttribute<int> m_materialID;
+        private double m_ePPandHorizontalPlaneAngle;
+        private Point3D m_arcStartPoint;
+        private DataAttribute<bool> m_isKnuckleAtStart;
+        private DataAttribute<bool> m_isKnuckleAtEnd;
+
+        public EPPModel()
+        {
+            // Every attribute is registered under a fixed name, and that name is the key the base
+            // item uses for this value. Renaming a string here detaches the property from any data
+            // already stored under the old name.
+            m_eppID = RegisterNewProperty<int>("EPPId", ValidateData, "");
+            m_refGeomId = RegisterNewProperty<int>("RefGeomID", ValidateData, "");
+            m_materialID = RegisterNewProperty<int>("MaterialID", ValidateData, "");
+            m_startY = RegisterNewProperty<double>("StartY", ValidateData, "", true, "mm");
+            m_endY = RegisterNewProperty<double>("EndY", ValidateData, "", true, "mm");
+            m_startZ = RegisterNewProperty<double>("StartZ", ValidateData, "", true, "mm");
+            m_endZ = RegisterNewProperty<double>("EndZ", ValidateData, "", true, "mm");
+            m_eFrameSystem = RegisterNewProperty<StiffenerPlatingTypes>("EPPFrameSystem", ValidateData, "", true);
+            // EPPLength is registered in metres while EPPBreadth below is registered in
+            // millimetres. Any code comparing the two has to convert one of them first.
+            m_eppLength = RegisterNewProperty<double?>("EPPLength", ValidateData, "Length of plate panel, a", true, "m");// for 'a' Long side of plate
+            m_eppBreadth = RegisterNewProperty<double?>("EPPBreadth", ValidateData, "Length of the shorter side of the plate panel, b ", true, "mm");// for 'b' Short side of plate
+
+            m_isSelected = RegisterNewProperty<bool>("IsSelected", ValidateData, "");
+            m_dominentLoadCase = RegisterNewProperty<EnumLoadCase>("DominentLoadCase", ValidateData, "");
+            m_currentAssessment = RegisterNewProperty<AssessmentType>("CurrentAssessment", ValidateData, "");
+            m_memberType = RegisterNewProperty<StrakeTypes>("MemberType", ValidateData, "");
+            m_isOuterShell = RegisterNewProperty<bool>("IsOuterShell", ValidateData, "");
+            m_deckLocation = RegisterNewProperty<EnumExposedDeckLocation>("DeckLocation", ValidateData, "");
+            m_secondaryStiffSpacing = RegisterNewProperty<double>("SecondaryStiffenerSpacing", ValidateData, "Stiffener spacing, s", "mm");
+            m_lepp = RegisterNewProperty<double?>("LEpp", ValidateData, "Length of longer side of plate panel, lp", "m");
+            m_isStiffener = RegisterNewProperty<bool>("IsStiffener", ValidateData, "");
+            m_impactThickness = RegisterNewProperty<double>("ImpactThickness", ValidateData, "");
+            m_bendingEficiency = RegisterNewNullProperty<double>("BendingCapacity", ValidateData, "");
+            m_eppLabel = RegisterNewProperty<string>("EPPLabel", ValidateData, "");
+            m_sloshingThickness = RegisterNewProperty<double>("SloshingThickness", ValidateData, "SloshingThickness");
+            // This constructor marks the panel as not an LCB EPP. The section and material
+            // constructor marks it as one, so the chosen constructor decides this flag.
+            IsLCBEPP = false;
+            m_isKnuckleAtStart = RegisterNewProperty<bool>("IsKnuckleAtStart", ValidateData, "");
+            m_isKnuckleAtEnd = RegisterNewProperty<bool>("IsKnuckleAtEnd", ValidateData, "");
+        }
+
+        /// <summary>
+        /// Builds a panel tied to a section and a material by copying their IDs. It does not call
+        /// RegisterNewProperty, so coordinates, label, frame system, breadth and knuckle flags stay
+        /// null until assigned. Both arguments must be non-null, because their ID values are read
+        /// directly.
+        /// </summary>
+        public EPPModel(SectionModel section, MaterialModel material)
+        {
+            // Two slots hold the compartments attached to the panel.
+            AttachedComparetments = new int[2];
+            SectionID = new DataAttribute<int>(section.SectionID.Value, "SectionId", "");
+            MaterialID = new DataAttribute<int>(material.MaterialID.Value, "MaterialId", "");
+            DominentLoadCase = new DataAttribute<EnumLoadCase>(default(EnumLoadCase), "", "");
+            CurrentAssessment = new DataAttribute<AssessmentType>(AssessmentType.ULS, "", "");
+            NetThicknessReq = new DataAttribute<double>(0, "", "");
+            MinThickness = new DataAttribute<double>(0, "", "");
+            MemberType = new DataAttribute<StrakeTypes>(StrakeTypes.Default, "", "");
+            DeckLocation = new DataAttribute<EnumExposedDeckLocation>(EnumExposedDeckLocation.NotApplicable, "", "");
+            IsOuterShell = new DataAttribute<bool>(false, "", "");
+            PlateThkMax = new DataAttribute<double>(0, "", "mm");
+            EPPLength = new DataAttribute<double?>(0, "", "");
+            IsStiffener = new DataAttribute<bool>(false, "", "");
+            IntermediateLoadSetList = new List<IntermediateLoadSet>();
+            // This expression is evaluated once, here, using the values assigned just above. With
+            // IsStiffener false and MemberType Default, it is true only if Default is one of the
+            // listed primary types. Moving this line above those assignments would make it read
+            // unset attributes. Later changes to MemberType or IsStiffener do not update
+            // IsSelected.
+            IsSelected = new DataAttribute<bool>(IsStiffener.Value || MemberType.Value == StrakeTypes.PrimaryBhdStiffener ||
+                                                                       MemberType.Value == StrakeTypes.PrimaryBhdUserCreated ||
+                                                                       MemberType.Value == StrakeTypes.PrimaryLongitudinalStiffener ||
+                                                                       MemberType.Value == StrakeTypes.PrimaryTransverseStiffener ||
+                                                                       MemberType.Value == StrakeTypes.PrimaryUserCreated, "", "");
+            // The ratio starts at 0.859 for every panel built through this constructor.
+            PSPLRatio = new DataAttribute<double>(0.859, "", "");
+            IsLCBEPP = true;
+            BucklingRatio = new DataAttribute<double>(0, "", "");
+            MinThickness = new DataAttribute<double>(0, "", "");
+            BendingCapacity = new DataAttribute<double>(0, "", "");
+        }
+
+        /// <summary>
+        /// CompareIgnore excludes this member from attribute-wise comparison of two panels.
+        /// Identity, results and load data are marked this way, so comparisons cover only geometry
+        /// and classification inputs.
+        /// </summary>
+        [CompareIgnore]
+        public DataAttribute<int> EPPId
+        {
+            get { return m_eppID; }
+            set { m_eppID = value; }
+        }
+        public bool IsLCBEPP
+        {
+            get { return m_isLCBEPP; }
+            set { m_isLCBEPP = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<string> EPPLabel
+        {
+            get { return m_eppLabel; }
+            set { m_eppLabel = value; }
+        }
+
+        public DataAttribute<int> RefGeomID
+        {
+            get { return m_refGeomId; }
+            set { m_refGeomId = value; }
+        }
+
+        public DataAttribute<double> StartY
+        {
+            get { return m_startY; }
+            set { m_startY = value; }
+        }
+
+        public DataAttribute<double> EndY
+        {
+            get { return m_endY; }
+            set { m_endY = value; }
+        }
+
+        public DataAttribute<double> StartZ
+        {
+            get { return m_startZ; }
+            set { m_startZ = value; }
+        }
+
+        public DataAttribute<double> EndZ
+        {
+            get { return m_endZ; }
+            set { m_endZ = value; }
+        }
+
+        public DataAttribute<StiffenerPlatingTypes> EPPFrameSystem
+        {
+            get { return m_eFrameSystem; }
+            set { m_eFrameSystem = value; }
+        }
+
+        public DataAttribute<double?> EPPLength
+        {
+            get { return m_eppLength; }
+            set { m_eppLength = value; }
+        }
+
+        public DataAttribute<double?> EPPBreadth
+        {
+            get { return m_eppBreadth; }
+            set { m_eppBreadth = value; }
+        }
+
+        /// <summary>
+        /// Returns the shorter of the two panel sides. The breadth is first read in its "mm"
+        /// display unit. The length is taken as its stored Value. If EPPLength.Value is null, the
+        /// conversion yields 0, so the result is at most 0.
+        /// </summary>
+        public double EPPMinBreadthLength
+        {
+            get
+            {
+                string displayUnit = "mm";
+                double breath = 0;
+                // Breadth stays 0 if the display value cannot be produced. In that case a positive
+                // length still gives 0 as the minimum.
+                EPPBreadth.GetDisAttributeValue(displayUnit, out breath);
+                return System.Math.Min(System.Convert.ToDouble(EPPLength.Value), breath);
+            }
+        }
+
+        public DataAttribute<bool> IsSelected
+        {
+            get { return m_isSelected; }
+            set { m_isSelected = value; }
+        }
+
+        public double EPPandHorizontalPlaneAngle
+        {
+            get
+            {
+                return m_ePPandHorizontalPlaneAngle;
+            }
+            set
+            {
+                m_ePPandHorizontalPlaneAngle = value;
+
+            }
+        }
+        public Point3D ArcStartPoint
+        {
+            get
+            {
+                return m_arcStartPoint;
+            }
+            set
+            {
+                m_arcStartPoint = value;
+            }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<double> NetThicknessReq { get; set; }
+        [CompareIgnore]
+        public DataAttribute<double> MinThickness { get; set; }
+
+        [CompareIgnore]
+        public DataAttribute<double> BucklingRatio { get; set; }
+        [CompareIgnore]
+        public DataAttribute<bool> Slenderness { get; set; }
+        [CompareIgnore]
+        public DataAttribute<int> SectionID { get; set; }
+
+        [CompareIgnore]
+        public DataAttribute<int> MaterialID
+        {
+            get { return m_materialID; }
+            set { m_materialID = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<int> ID { get; set; }
+
+        /// <summary>
+        /// Holds the governing load set chosen from the intermediate sets. It is null until
+        /// something assigns it, in both constructors.
+        /// </summary>
+        [CompareIgnore]
+        public IntermediateLoadSet DominentLoadSet
+        {
+            get { return m_dominentLoadSet; }
+            set { m_dominentLoadSet = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<EnumLoadCase> DominentLoadCase
+        {
+            get { return m_dominentLoadCase; }
+            set { m_dominentLoadCase = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<AssessmentType> CurrentAssessment
+        {
+            get { return m_currentAssessment; }
+            set { m_currentAssessment = value; }
+        }
+        [CompareIgnore]
+        public Point3D Lcp
+        {
+            get { return m_lcp; }
+            set { m_lcp = value; }
+        }
+
+        [CompareIgnore]
+        public int[] AttachedComparetments
+        {
+            get { return m_attachedCompartments; }
+            set { m_attachedCompartments = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<StrakeTypes> MemberType
+        {
+            get { return m_memberType; }
+            set { m_memberType = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<bool> IsOuterShell
+        {
+            get { return m_isOuterShell; }
+            set { m_isOuterShell = value; }
+        }
+
+        public DataAttribute<EnumExposedDeckLocation> DeckLocation
+        {
+            get { return m_deckLocation; }
+            set { m_deckLocation = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<double> SecondaryStiffSpacing
+        {
+            get { return m_secondaryStiffSpacing; }
+            set { m_secondaryStiffSpacing = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<double?> Lepp
+        {
+            // The getter returns the same attribute object as EPPLength, not m_lepp. Changes made
+            // through either property are seen by both.
+            get { return m_eppLength; }
+            set
+            {
+                // The assigned value is not stored. Only m_lepp is pointed at the EPPLength
+                // attribute.
+                m_lepp = m_eppLength;
+            }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<bool> IsStiffener
+        {
+            get { return m_isStiffener; }
+            set { m_isStiffener = value; }
+        }
+
+        /// <summary>
+        /// The load set list is left out of JSON output. It is rebuilt in memory, starting empty in
+        /// the section constructor, and is not persisted with the panel.
+        /// </summary>
+        [CompareIgnore]
+        [JsonIgnore]
+        public List<IntermediateLoadSet> IntermediateLoadSetList
+        {
+            get { return m_lstIntermediateLoadSetList; }
+            set { m_lstIntermediateLoadSetList = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<double> ImpactThickness
+        {
+            get { return m_impactThickness; }
+            set { m_impactThickness = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<double> SloshingThickness
+        {
+            get { return m_sloshingThickness; }
+            set { m_sloshingThickness = value; }
+        }
+
+        /// <summary>
+        /// The backing attribute is nullable, so an absent capacity can be told apart from a
+        /// computed zero.
+        /// </summary>
+        [CompareIgnore]
+        public NDataAttribute<double> BendingCapacity
+        {
+            get { return m_bendingEficiency; }
+            set { m_bendingEficiency = value; }
+        }
+
+        public DataAttribute<bool> isKnuckleAtStart
+        {
+            get { return m_isKnuckleAtStart; }
+            set { m_isKnuckleAtStart = value; }
+        }
+        public DataAttribute<bool> isKnuckleAtEnd
+        {
+            get { return m_isKnuckleAtEnd; }
+            set { m_isKnuckleAtEnd = value; }
+        }
+
+        /// <summary>
+        /// Visitor dispatch: the calculator's overload for EPPModel runs, so the panel type picks
+        /// the rule logic without a type check. The calculator must be non-null.
+        /// </summary>
+        public void Accept(ADataModelRuleCalculator calculator)
+        {
+            calculator.Visit(this);
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Newtonsoft.Json;
+using System.Collections.ObjectModel;
+using System;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Holds the imported finite-element data models and their import details for the project.
+    /// </summary>
+    [Serializable]
+    public class FEModel : BaseItem
+    {
+        private ObservableCollection<FEDataModel> m_FEDataModels;
+        private ObservableCollection<FEModel_ImportInfoModel> m_FEModel_ImportModelInfoCollectionItems = new ObservableCollection<FEModel_ImportInfoModel>();
+        private DateTime m_lastUpdateTS;
+        private bool m_IsExpanded = true;
+        private string m_ProjectName;
+
+        public FEModel()
+        {
+            // Left null until set, and IsValid treats null the same as an empty collection.
+            this.m_FEDataModels = null;
+        }
+
+        public string ProjectName
+        {
+            set
+            {
+                m_ProjectName = value;
+                // Passes the property name, where FEDataModels passes the new collection, to the
+                // state update.
+                ModelService.UpdateModelState(this, "ProjectName");
+            }
+            get
+            {
+                return m_ProjectName;
+            }
+        }
+        public ObservableCollection<FEDataModel> FEDataModels
+        {
+            get { return m_FEDataModels; }
+            set
+            {
+                m_FEDataModels = value;
+                ModelService.UpdateModelState(this, value);
+            }
+        }
+
+        /// <summary>
+        /// Setting this collection does not update the model state, unlike FEDataModels.
+        /// </summary>
+        public ObservableCollection<FEModel_ImportInfoModel> FEModel_ImportModelInfoCollectionItems
+        {
+            get { return m_FEModel_ImportModelInfoCollectionItems; }
+            set
+            {
+                m_FEModel_ImportModelInfoCollectionItems = value;
+            }
+        }
+        
+        [JsonIgnore]
+        public bool IsExpanded
+        {
+            set
+            {
+                this.m_IsExpanded = value;
+            }
+            get
+            {
+                return this.m_IsExpanded;
+            }
+        }
+
+        public override DateTime LastUpdateTS
+        {
+            set
+            {
+                this.m_lastUpdateTS = value;
+                
+                // A timestamp earlier than now is replaced by the current time unless sandbox mode
+                // is on.
+                if ((DateTime.Compare(this.m_lastUpdateTS, DateTime.Now) < 0) && !SandBoxState.SandBoxMode)
+                    this.m_lastUpdateTS = DateTime.Now;
+            }
+            get
+            {
+                return m_lastUpdateTS;
+            }
+        }
+
+        protected override void AddDependentValidations()
+        {
+            // Registers the dependency between this model's Lmin and Lmax on
+            // CompartmentInformationModel, then runs validation at once.
+            addDependentValidation(GetType().Name + "-Lmin", typeof(CompartmentInformationModel).Name + "-Lmax");
+            addValidation(this, GetType().Name + "-StartFrame", DependentPropertyValidator.Validate, true);
+            this.Validate();
+        }
+
+        public override BaseItem GetDependentModel()
+        {
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return root.CompartmentInformationModel;
+        }
+        public override bool IsValid()
+        {
+            if (base.IsValid())
+            {
+                // Needs at least one FE data model; otherwise adds the GIM0014 message and fails.
+                if (this.FEDataModels == null || this.FEDataModels.Count == 0)
+                {
+                    var msg = CsrsFrameworkHelper.GetErrorMessage("GIM0014");
+                    var cpavError = new CsrsValidationError(this.GetType().Name, null, msg, (this).GetType().Name, false);
+
+                    ModelService.AddCSRSError(cpavError);
+                    return false;
+                }
+
+                CsrsFrameworkHelper.RemoveValidationErrorById(this.GetType().Name);
+                // Even after clearing its own error, this model is valid only when no other
+                // validation errors remain.
+                return !this.HasErrors;
+            }
+            else
+                return false;
+
+        }
+    }
+}

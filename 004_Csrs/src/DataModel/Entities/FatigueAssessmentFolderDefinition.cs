@@ -1,0 +1,42 @@
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Core;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
+using Csrs.Interfaces;
+using Csrs.DataModel.Entities;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Folder node for fatigue assessments.
+    /// </summary>
+    public class FatigueAssessmentFolderDefinition : FolderModel
+    {
+        bool isAddNewOpen;
+
+        public FatigueAssessmentFolderDefinition()
+        {
+        }
+        /// <summary>
+        /// Copy constructor used by Clone; the base copies the folder's state.
+        /// </summary>
+        protected FatigueAssessmentFolderDefinition(FatigueAssessmentFolderDefinition folder)
+            : base(folder)
+        {
+        }
+        public override GroupNodeModel Clone()
+        {
+            // Clone keeps this type rather than returning a plain FolderModel.
+            return new FatigueAssessmentFolderDefinition(this);
+        }
+        /// <summary>
+        /// used for Imp folder
+        /// </summary>
+        public bool IsAddNewOpen
+        {
+            get { return isAddNewOpen; }
+            // The setter raises a change notification so bound views update.
+            set { isAddNewOpen = value; OnPropertyChanged(this, "IsAddNewOpen"); }
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.ConfigurationModel;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+using Csrs.DataModel.Entities.ConfigurationModel;
+using Csrs.DataModel.Entities.PhysicalView;
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace Csrs.DataModel.Entities
+{
+    public class HullGirderTargetsModel : BaseItem 
+    {
+        private ObservableCollection<ActiveHullGirderTargets> m_ProjectHullGirderTargets;
+        private DateTime m_lastUpdateTS;
+
+        public HullGirderTargetsModel()
+        {
+            ProjectHullGirderTargets = new ObservableCollection<ActiveHullGirderTargets>();
+        }
+
+        public ObservableCollection<ActiveHullGirderTargets> ProjectHullGirderTargets
+        {
+            get
+            {
+                return m_ProjectHullGirderTargets;
+            }
+            set
+            {
+                m_ProjectHullGirderTargets = value;
+                OnPropertyChanged("ProjectHullGirderTargets");
+            }
+        }
+
+        /// <summary>
+        /// Any timestamp earlier than now is moved up to now unless dependency checks are disabled,
+        /// so while checks run the stored value is never in the past.
+        /// </summary>
+        public override DateTime LastUpdateTS
+        {
+            get
+            {
+                return m_lastUpdateTS;
+            }
+
+            set
+            {
+                m_lastUpdateTS = value;
+
+                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && CsrsTransactionManagement.DependencyChecksDisabled == false)
+                {
+                    m_lastUpdateTS = DateTime.Now;
+                }
+            }
+        }
+        public override BaseItem GetDependentModel()
+        {
+            // Get the necessary dependency models from csrsRoot.
+            var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return csrsRoot.DecisionVariableModel;
+        }
+
+        public override Boolean IsValid()
+        {
+            if (this.IsModelActive() == true)
+            {                
+                // Get the necessary dependency models from csrsRoot.
+                var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+                // Hull girder targets matrix validation.
+                var HullGirderTargetsModel = csrsRoot.HullGirderTargetsModel;
+                // The key joins project ID and record ID as strings, for example project 3 and
+                // record 12 give "312".
+                var activeModelId = ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID.ToString() + ValidationSupportAPI.GetActivatedFEModel().RecordRoot.RecordID.ToString();
+
+                // Only the instance held by Root counts as valid; any other instance reports
+                // missing target results.
+                if(this == HullGirderTargetsModel)
+                {
+                    // Clears the earlier missing-results error for this model and active FE model
+                    // before re-checking.
+                    this.ValidationContext.RemoveWhere(s => s.ModelName == this.GetType().Name + activeModelId);
+                }
+                else
+                {
+                    string strErrorMsg = "Hull girder targets calculation results are not available. Please visit Hull Girder Targets task and calculate hull girder targets to proceed further.";
+                    // The model name is the type name plus the active model key, matching what the
+                    // removal above looks for.
+                    CsrsValidationError csrsError = new CsrsValidationError(this.GetType().Name + activeModelId, null, strErrorMsg, "HullGirderTargetsModel", ValidationSupportAPI.GetPanelId("HullGirderTargetsModel"),false, EnumErrorType.Major,0, null, ValidationSupportAPI.GetPanelId("HullGirderTargetsModel"), null, ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID,0);
+                    ValidationContext.Add(csrsError);
+
+                    return false;
+
+
+                }
+
+                // Valid only when no loading error is recorded for this model's project.
+                return !this.HasModelError();
+            }
+            // An inactive model is always reported as not valid.
+            return false;
+        }
+
+        public override Boolean HasModelError()
+        {
+            if (this.IsModelActive())
+            {
+                if (this == ValidationSupportAPI.GetHullGirderTargetsModel())
+                {
+                    // Matches errors by bare type name, not the name with the model key appended.
+                    if (CsrsValidationManager.ValidationContext.Any(S => S.ModelName == (ValidationSupportAPI.GetHullGirderTargetsModel()).GetType().Name && S.ErrorCategory == EnumErrorCategory.Loading && S.ProjectId == ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID))
+                        return true;
+                }               
+            }
+            return false;
+        }
+
+        private bool IsActiveHullGirderTargetValid(HullGirderTargetsModel model)
+        {
+            var activemodelid = ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID;
+            // At least one target entry must belong to the active model's project.
+            var count = model.ProjectHullGirderTargets.Count(x => x.RecordRoot.ProjectID == activemodelid);
+            if(count <= 0)
+            {
+                return false;
+            }
+            return true;
+        }
+
+    }
+
+}

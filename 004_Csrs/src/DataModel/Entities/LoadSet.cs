@@ -1,0 +1,255 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    ///     load set
+    /// </summary>
+    [Serializable]
+    public class LoadSet
+    {
+        /// <summary>
+        /// The calculation hooks are left out of JSON. A load set read back from JSON has all four
+        /// delegates null until they are assigned again.
+        /// </summary>
+        [JsonIgnore]
+        public DraughtDelegate m_draughtDelegate;
+
+        [JsonIgnore]
+        public PTotalDelegate m_totalPressureDelegate;
+
+        [JsonIgnore]
+        public PExtDelegate m_externalPressureDelegate;
+
+        [JsonIgnore]
+        public PIntDelegate m_internalPressureDelegate;
+
+        public LoadSet()
+        {
+            // Every DataAttribute is created here, so a new load set has no null attributes. Ids
+            // start at NULL and numeric values start at 0.
+            Id = new DataAttribute<EnumLoadSetId>(EnumLoadSetId.NULL, "LoadSetID", "-");
+            LoadSetIdRecord = new DataAttribute<EnumLoadSetId>(EnumLoadSetId.NULL, "LoadSetID", "-");
+            LoadType = LoadType.StaticLoad;
+            // This is the only attribute created without a name or unit.
+            LoadScenario = new DataAttribute<EnumDesignLoadScenario>(EnumDesignLoadScenario.AALC);
+            LoadCondition = new DataAttribute<EnumLoadingCondition>(EnumLoadingCondition.Hou, "LoadingCondition", "-");
+            LoadCondition1 = new DataAttribute<EnumLoadingCondition>(EnumLoadingCondition.Hou, "LoadingCondition", "-");
+            IntPressureFlag = InternalPressureType.None;
+            ExtPressureFlag = ExternalPressureType.None;
+            IntPressureFlag1 = new DataAttribute<InternalStaticPressureType>(InternalStaticPressureType.None,
+                "Internal static pressure component", "-");
+            IntPressureFlag2 = new DataAttribute<InternalDynamicPressureType>(InternalDynamicPressureType.None,
+                "Internal dynamic pressure component", "-");
+            ExtPressureFlag1 = new DataAttribute<ExternalPressureType>(ExternalPressureType.None,
+                "External static pressure component", "-");
+            ExtPressureFlag2 = new DataAttribute<ExternalPressureType>(ExternalPressureType.None,
+                "External dynamic pressure component", "-");
+            ForceFlag = ForceType.StaticForce;
+            ForceFlag1 = new DataAttribute<ForceType>(ForceType.StaticForce, "Static load", "-");
+            ForceFlag2 = new DataAttribute<ForceType>(ForceType.StaticForce, "Dynamic load", "-");
+            Draught = new DataAttribute<double>(0.0, "Midship draught for loading condition, Tlc", "m");
+            IntPressure1 = new DataAttribute<double>(0.0, "Internal static pressure", "kN/m2");
+            ExtPressure1 = new DataAttribute<double>(0.0, "External static pressure value", "kN/m2");
+            InternalPressure = new DataAttribute<double>(0.0, " Internal pressure, P_in", "kN/m2");
+            TotalPressure = new DataAttribute<double>(0.0, "Pressure, P", "kN/m2");
+            ExternalPressure = new DataAttribute<double>(0.0, "External pressure, P_ex", "kN/m2");
+            TotalForce = new DataAttribute<double>(0.0, "Total load", "kN");
+            VjList = new List<VjPoint>();
+            Force1 = new DataAttribute<double>(0.0, "Static load", "kN");
+            Force2 = new DataAttribute<double>(0.0, "Dynamic load", "kN");
+            // VjMax has the description "-" and no unit, unlike the other numeric attributes.
+            m_vjMax = new DataAttribute<double>(0.0, "-");
+            AdditionalLoadingCondId = 0;
+
+            IntPressure2 = new DataAttribute<double>(0.0, "Internal dynamic pressure", "kN/m2");
+            ExtPressure2 = new DataAttribute<double>(0.0, "External dynamic pressure value", "kN/m2");
+
+            Fulll = new DataAttribute<double>(0.0, "Full-l", "-");
+            Fullt = new DataAttribute<double>(0.0, "Full-t", "-");
+            Fcd = new DataAttribute<double>(0.0,
+                "Factor for joint probability of occurrence of liquid cargo density, fcd", "-");
+
+            // A new load set gets its own empty dynamic external pressure object rather than null.
+            CurrentDynamicExternalPressure = new IntermediateExternalPressure();
+            // The cargo details stay null until a caller assigns them, so readers of SteelCoil and
+            // DryBulkCargo must allow for null.
+            m_steelCoil = null;
+            m_dryBulkCargo = null;
+        }
+
+        /// <summary>
+        /// The copy builds new DataAttribute objects for most values, so their values can change
+        /// independently of the source. VjList, VjMax, CurrentDynamicExternalPressure and the four
+        /// delegates are shared with the source instead. SteelCoil and DryBulkCargo are not copied
+        /// and stay null in the new load set.
+        /// </summary>
+        public LoadSet(LoadSet loadSet)
+        {
+            Id = new DataAttribute<EnumLoadSetId>(loadSet.Id.Value, "LoadSetID", "-");
+            LoadSetIdRecord = new DataAttribute<EnumLoadSetId>(loadSet.Id.Value, "LoadSetID", "-");
+            LoadType = loadSet.LoadType;
+            LoadScenario = new DataAttribute<EnumDesignLoadScenario>(loadSet.LoadScenario.Value);
+            LoadCondition = new DataAttribute<EnumLoadingCondition>(loadSet.LoadCondition.Value, "LoadingCondition", "-");
+            LoadCondition1 =
+                new DataAttribute<EnumLoadingCondition>(loadSet.LoadCondition.Value, "LoadingCondition", "-");
+            IntPressureFlag = loadSet.IntPressureFlag;
+            ExtPressureFlag = loadSet.ExtPressureFlag;
+            IntPressureFlag1 = new DataAttribute<InternalStaticPressureType>(loadSet.IntPressureFlag1.Value,
+                "Internal static pressure component", "-");
+            IntPressureFlag2 = new DataAttribute<InternalDynamicPressureType>(loadSet.IntPressureFlag2.Value,
+                "Internal dynamic pressure component", "-");
+            ExtPressureFlag1 = new DataAttribute<ExternalPressureType>(loadSet.ExtPressureFlag1.Value,
+                "External static pressure component", "-");
+            ExtPressureFlag2 = new DataAttribute<ExternalPressureType>(loadSet.ExtPressureFlag2.Value,
+                "External dynamic pressure component", "-");
+            ForceFlag = loadSet.ForceFlag;
+            ForceFlag1 = new DataAttribute<ForceType>(loadSet.ForceFlag1.Value, "Static load", "-");
+            ForceFlag2 = new DataAttribute<ForceType>(loadSet.ForceFlag2.Value, "Dynamic load", "-");
+            Draught = new DataAttribute<double>(loadSet.Draught.Value, "Midship draught for loading condition, Tlc", "m");
+            // This is the only attribute that keeps the source's name; the others get the names
+            // written in this constructor.
+            IntPressure1 = new DataAttribute<double>(loadSet.IntPressure1.Value, loadSet.IntPressure1.Name, "kN/m2");
+            // Only IntPressure1, IntPressure2 and TotalPressure carry their formula into the copy.
+            // All other attributes take the value only, under the fixed names given here.
+            IntPressure1.SetFormula(loadSet.IntPressure1.Formula);
+            IntPressure2 = new DataAttribute<double>(loadSet.IntPressure2.Value, "Internal dynamic pressure", "kN/m2");
+            IntPressure2.SetFormula(loadSet.IntPressure2.Formula);
+            InternalPressure = new DataAttribute<double>(loadSet.InternalPressure.Value, "Internal pressure, P_in", "kN/m2");
+            TotalPressure = new DataAttribute<double>(loadSet.TotalPressure.Value, "Pressure, P", "kN/m2");
+            TotalPressure.SetFormula(loadSet.TotalPressure.Formula);
+            // The copy shares this list with the source, so adding or removing points on either
+            // load set changes both.
+            VjList = loadSet.VjList;
+            ExtPressure1 = new DataAttribute<double>(loadSet.ExtPressure1.Value, "External Static pressure value", "kN/m2");
+            ExtPressure2 = new DataAttribute<double>(loadSet.ExtPressure2.Value, "External dynamic pressure value", "kN/m2");
+            ExternalPressure = new DataAttribute<double>(loadSet.ExternalPressure.Value, "External pressure, P_ex", "kN/m2");
+            TotalForce = new DataAttribute<double>(loadSet.TotalForce.Value, " Total load due to steel coil cargo", "kN");
+            Force1 = new DataAttribute<double>(loadSet.Force1.Value, "Static load", "kN");
+            Force2 = new DataAttribute<double>(loadSet.Force2.Value, "Dynamic load", "kN");
+            // The same DataAttribute instance is used by both load sets, not a copy of its value.
+            VjMax = loadSet.VjMax;
+            // The copy does not take the source's additional loading condition id; it always
+            // starts at 0.
+            AdditionalLoadingCondId = 0;
+
+            Fulll = new DataAttribute<double>(loadSet.Fulll.Value, "Full-l", "-");
+            Fullt = new DataAttribute<double>(loadSet.Fullt.Value, "Full-t", "-");
+            Fcd = new DataAttribute<double>(loadSet.Fcd.Value,
+                "Factor for joint probability of occurrence of liquid cargo density, fcd", "-");
+
+            // This object is shared with the source, so later changes to the dynamic external
+            // pressure show in both load sets.
+            CurrentDynamicExternalPressure = loadSet.CurrentDynamicExternalPressure;
+
+            // The copy calls the same calculation targets as the source, including any state those
+            // targets capture.
+            m_draughtDelegate = loadSet.m_draughtDelegate;
+            m_totalPressureDelegate = loadSet.m_totalPressureDelegate;
+            m_externalPressureDelegate = loadSet.m_externalPressureDelegate;
+            m_internalPressureDelegate = loadSet.m_internalPressureDelegate;
+        }
+
+        public DataAttribute<EnumLoadSetId> Id { get; set; }
+        public DataAttribute<EnumLoadSetId> LoadSetIdRecord { get; set; }
+        public LoadType LoadType { get; set; }
+        public DataAttribute<EnumDesignLoadScenario> LoadScenario { get; set; }
+        public DataAttribute<EnumLoadingCondition> LoadCondition { get; set; }
+        public DataAttribute<EnumLoadingCondition> LoadCondition1 { get; set; }
+        public InternalPressureType IntPressureFlag { get; set; }
+        public ExternalPressureType ExtPressureFlag { get; set; }
+
+        public DataAttribute<double> Draught { get; set; }
+
+        public DataAttribute<InternalStaticPressureType> IntPressureFlag1 { get; set; }
+        public DataAttribute<InternalDynamicPressureType> IntPressureFlag2 { get; set; }
+        public DataAttribute<double> IntPressure1 { get; set; }
+        public DataAttribute<double> IntPressure2 { get; set; }
+        public DataAttribute<double> InternalPressure { get; set; }
+        public DataAttribute<double> Fulll { get; set; }
+        public DataAttribute<double> Fullt { get; set; }
+        public DataAttribute<double> Fcd { get; set; }
+
+        public DataAttribute<ExternalPressureType> ExtPressureFlag1 { get; set; }
+        public DataAttribute<ExternalPressureType> ExtPressureFlag2 { get; set; }
+        public DataAttribute<double> ExtPressure1 { get; set; }
+        public DataAttribute<double> ExtPressure2 { get; set; }
+        public DataAttribute<double> ExternalPressure { get; set; }
+        public DataAttribute<double> TotalPressure { get; set; }
+        public int AdditionalLoadingCondId { get; set; }
+        public DataAttribute<double> Force1 { get; set; }
+        public DataAttribute<double> Force2 { get; set; }
+        public DataAttribute<double> TotalForce { get; set; }
+        public ForceType ForceFlag { get; set; }
+        public DataAttribute<ForceType> ForceFlag1 { get; set; }
+        public DataAttribute<ForceType> ForceFlag2 { get; set; }
+
+        //the dynamic external pressure for obtaining p0 
+        public IntermediateExternalPressure CurrentDynamicExternalPressure { get; set; }
+        private DataAttribute<double> m_vjMax;
+
+        public SteelCoilIntermediate SteelCoil
+        {
+            get => m_steelCoil;
+            set => m_steelCoil = value;
+        }
+
+        private DryBulkCargoPressureIntermediate m_dryBulkCargo;
+
+        public DryBulkCargoPressureIntermediate DryBulkCargo
+        {
+            get => m_dryBulkCargo;
+            set => m_dryBulkCargo = value;
+        }
+
+        private SteelCoilIntermediate m_steelCoil;
+
+        public DataAttribute<double> VjMax
+        {
+            get => m_vjMax;
+            set => m_vjMax = value;
+        }
+
+        public List<VjPoint> VjList { get; set; }
+
+        public LoadSet Clone()
+        {
+            // This is a shallow copy: every DataAttribute, the list, the cargo objects and the
+            // delegates are the same instances as in the source. Setting a Value on the clone
+            // therefore changes the original. Use the copy constructor to get separate attributes.
+            return (LoadSet) MemberwiseClone();
+        }
+
+        public void Accept(ADataModelRuleCalculator calculator)
+        {
+            // Visitor dispatch: the calculator chooses its load set handling through VisitLoadSet
+            // and receives this instance, not a copy.
+            calculator.VisitLoadSet(this);
+        }
+
+        /// <summary>
+        /// Returns the value worked out from the given draught; it is kept in m_draughtDelegate.
+        /// </summary>
+        public delegate double DraughtDelegate(Draught draught);
+
+        /// <summary>
+        /// Combines the external static and dynamic pressure values (ExtPressure1, ExtPressure2)
+        /// into one external pressure.
+        /// </summary>
+        public delegate double PExtDelegate(double extPressure1, double extPressure2);
+
+        /// <summary>
+        /// Combines the internal static and dynamic pressures with a third value, d0.
+        /// </summary>
+        public delegate double PIntDelegate(double intPressure1, double intPressure2, double d0);
+
+        /// <summary>
+        /// Combines the internal and external pressures into the total pressure P.
+        /// </summary>
+        public delegate double PTotalDelegate(double internalPressure, double externalPressure);
+    }
+}

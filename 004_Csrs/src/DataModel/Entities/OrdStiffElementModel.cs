@@ -1,0 +1,321 @@
+using System.Collections.Generic;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel;
+using System;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Holds one ordinary stiffener's geometry, attached plating, yield stresses and buckling
+    /// results. Each scalar is a registered data attribute, so the constructor has to create it
+    /// before any property is read.
+    /// </summary>
+    public class OrdStiffElementModel : BaseItem
+    {
+        private DataAttribute<string> m_stiffID;
+        /// <summary>
+        /// Stiff ID
+        /// </summary>
+        public DataAttribute<string> StiffId
+        {
+            get { return m_stiffID; }
+            set { m_stiffID = value; }
+        }
+
+        private NDataAttribute<double> m_y;
+
+        public NDataAttribute<double> Y
+        {
+            get { return m_y; }
+            set { m_y = value; }
+        }
+
+
+        private NDataAttribute<double> m_z;
+
+        public NDataAttribute<double> Z
+        {
+            get { return m_z; }
+            set { m_z = value; }
+        }
+
+        private NDataAttribute<double> m_relativeStrain;
+
+        public NDataAttribute<double> RelativeStrain
+        {
+            get { return m_relativeStrain; }
+            set { m_relativeStrain = value; }
+        }
+
+
+        private NDataAttribute<double> m_criticalStress;
+        public NDataAttribute<double> CriticalStress
+        {
+            get { return m_criticalStress; }
+            set { m_criticalStress = value; }
+        }
+
+        private DataAttribute<string> m_failureMode;
+        public DataAttribute<string> FailureMode
+        {
+            get { return m_failureMode; }
+            set { m_failureMode = value; }
+        }
+
+        private NDataAttribute<double> m_webThickness;
+        public NDataAttribute<double> WebThickness
+        {
+            get { return m_webThickness; }
+            set { m_webThickness = value; }
+        }
+
+        private NDataAttribute<double> m_webHeight;
+        public NDataAttribute<double> WebHeight
+        {
+            get { return m_webHeight; }
+            set { m_webHeight = value; }
+        }
+
+        private NDataAttribute<double> m_flangeThickness;
+        public NDataAttribute<double> FlangeThickness
+        {
+            get { return m_flangeThickness; }
+            set { m_flangeThickness = value; }
+        }
+
+        private NDataAttribute<double> m_flangeBreadth;
+        public NDataAttribute<double> FlangeBreadth
+        {
+            get { return m_flangeBreadth; }
+            set { m_flangeBreadth = value; }
+        }
+
+        private NDataAttribute<double> m_stiffYieldStress;
+        public NDataAttribute<double> StiffYieldStress
+        {
+            get { return m_stiffYieldStress; }
+            set { m_stiffYieldStress = value; }
+        }
+
+        private NDataAttribute<double> m_attachedPlateStartingY;
+        public NDataAttribute<double> AttachedPlatingStartingY
+        {
+            get { return m_attachedPlateStartingY; }
+            set { m_attachedPlateStartingY = value; }
+        }
+
+        private NDataAttribute<double> m_attachedPlateStartingZ;
+        public NDataAttribute<double> AttachedPlatingStartingZ
+        {
+            get { return m_attachedPlateStartingZ; }
+            set { m_attachedPlateStartingZ = value; }
+        }
+
+        private NDataAttribute<double> m_attachedPlateEndingY;
+        public NDataAttribute<double> AttachedPlatingEndingY
+        {
+            get { return m_attachedPlateEndingY; }
+            set { m_attachedPlateEndingY = value; }
+        }
+
+        private NDataAttribute<double> m_attachedPlateEndingZ;
+        public NDataAttribute<double> AttachedPlatingEndingZ
+        {
+            get { return m_attachedPlateEndingZ; }
+            set { m_attachedPlateEndingZ = value; }
+        }
+
+        private NDataAttribute<double> m_attachedPlateThickness;
+        public NDataAttribute<double> AttachedPlatingThickness
+        {
+            get { return m_attachedPlateThickness; }
+            set { m_attachedPlateThickness = value; }
+        }
+
+        private NDataAttribute<double> m_attachedPlateYieldStress;
+        public NDataAttribute<double> AttachedPlateYieldStress
+        {
+            get { return m_attachedPlateYieldStress; }
+            set { m_attachedPlateYieldStress = value; }
+        }
+
+        private NDataAttribute<double> m_area;
+        public NDataAttribute<double> Area
+        {
+            get { return m_area; }
+            set { m_area = value; }
+        }
+
+        private NDataAttribute<double> m_centroidY;
+        public NDataAttribute<double> CentroidY
+        {
+            get { return m_centroidY; }
+            set { m_centroidY = value; }
+        }
+
+        private NDataAttribute<double> m_centroidZ;
+        public NDataAttribute<double> CentroidZ
+        {
+            get { return m_centroidZ; }
+            set { m_centroidZ = value; }
+        }
+
+        private NDataAttribute<double> m_span;
+        public NDataAttribute<double> Span
+        {
+            get { return m_span; }
+            set { m_span = value; }
+        }
+
+        private NDataAttribute<double> m_areapn50;
+        public NDataAttribute<double> AreaPn50
+        {
+            get { return m_areapn50; }
+            set { m_areapn50 = value; }
+        }
+
+        private NDataAttribute<double> m_areasn50;
+        public NDataAttribute<double> AreaSn50
+        {
+            get { return m_areasn50; }
+            set { m_areasn50 = value; }
+        }
+
+        private NDataAttribute<double> m_reha;
+        public NDataAttribute<double> RehA
+        {
+            get { return m_reha; }
+            set { m_reha = value; }
+        }
+
+        private NDataAttribute<double> m_IE_n50;
+        public NDataAttribute<double> IE_n50
+        {
+            get { return m_IE_n50; }
+            set { m_IE_n50 = value; }
+        }
+
+        /// <summary>
+        /// Each key maps to a list of values, so one key can carry several values, not a single
+        /// stress-strain pair.
+        /// </summary>
+        private Dictionary<double, List<double>> m_bucklingStressStrain;
+        public Dictionary<double, List<double>> BucklingStressStrain
+        {
+            get { return m_bucklingStressStrain; }
+            set { m_bucklingStressStrain = value; }
+        }
+
+        /// <summary>
+        /// Holds one value per key. Because the keys are doubles, a lookup only succeeds on an
+        /// exact key match.
+        /// </summary>
+        private Dictionary<double, double> m_elastoStressStrain;
+        public Dictionary<double, double> ElastoStressStrain
+        {
+            get { return m_elastoStressStrain; }
+            set { m_elastoStressStrain = value; }
+        }
+
+        public OrdStiffElementModel()
+        {
+            // StiffId and StiffenerId are registered as two separate attributes, and nothing here
+            // keeps them in step. Set each one explicitly.
+            m_stiffID = RegisterNewProperty<string>("StiffId", ValidateData, "", "");
+            // This attribute is registered here, but its field is declared further down in the
+            // class. That is fine, since field order has no effect on the constructor.
+            m_stiffenerID = RegisterNewProperty<string>("StiffenerId", ValidateData, "", "");
+            // Numeric inputs and results use nullable attributes, so "not yet entered or computed"
+            // stays apart from zero.
+            m_y = RegisterNewNullProperty<double>("Y", ValidateData, "", "");
+            m_z = RegisterNewNullProperty<double>("Z", ValidateData, "", "");
+            m_relativeStrain = RegisterNewNullProperty<double>("RelativeStrain", ValidateData, "", "");
+            m_criticalStress = RegisterNewNullProperty<double>("CriticalStress", ValidateData, "", "");
+            m_failureMode = RegisterNewProperty<string>("FailureMode", ValidateData, "", "");
+            m_webThickness = RegisterNewNullProperty<double>("WebThickness", ValidateData, "", "");
+            m_webHeight = RegisterNewNullProperty<double>("WebHeight", ValidateData, "", "");
+            m_flangeThickness = RegisterNewNullProperty<double>("FlangeThickness", ValidateData, "", "");
+            m_flangeBreadth = RegisterNewNullProperty<double>("FlangeBreadth", ValidateData, "", "");
+            m_stiffYieldStress = RegisterNewNullProperty<double>("StiffYieldStress", ValidateData, "", "");
+            m_attachedPlateStartingY = RegisterNewNullProperty<double>("AttachedPlatingStartingY", ValidateData, "", "");
+            m_attachedPlateStartingZ = RegisterNewNullProperty<double>("AttachedPlatingStartingZ", ValidateData, "", "");
+            m_attachedPlateEndingY = RegisterNewNullProperty<double>("AttachedPlatingEndingY", ValidateData, "", "");
+            m_attachedPlateEndingZ = RegisterNewNullProperty<double>("AttachedPlatingEndingZ", ValidateData, "", "");
+            m_attachedPlateThickness = RegisterNewNullProperty<double>("AttachedPlatingThickness", ValidateData, "", "");
+            m_attachedPlateYieldStress = RegisterNewNullProperty<double>("AttachedPlateYieldStress", ValidateData, "", "");
+            m_area = RegisterNewNullProperty<double>("Area", ValidateData, "", "");
+            m_centroidY = RegisterNewNullProperty<double>("CentroidY", ValidateData, "", "");
+            m_centroidZ = RegisterNewNullProperty<double>("CentroidZ", ValidateData, "", "");
+            m_span = RegisterNewNullProperty<double>("Span", ValidateData, "", "");
+            m_areapn50 = RegisterNewNullProperty<double>("AreaPn50", ValidateData, "", "");
+            m_areasn50 = RegisterNewNullProperty<double>("AreaSn50", ValidateData, "", "");
+            m_reha = RegisterNewNullProperty<double>("RehA", ValidateData, "", "");
+            m_IE_n50 = RegisterNewNullProperty<double>("IE_n50", ValidateData, "", "");
+            // The two stress-strain tables and ElementInfo start null, not empty. Readers must
+            // null-check them until a calculation assigns them.
+            m_bucklingStressStrain = null;
+            m_elastoStressStrain = null;
+            m_elementInfo = null;
+            // PlateBreadth, AreaWebn50 and AreaFlangen50 are registered as non-nullable
+            // DataAttribute<double>, unlike the other numeric values. They can't report "unset"
+            // the way the NDataAttribute fields can.
+            m_plateBreadth = RegisterNewProperty<double>("PlateBreadth", ValidateData, "", "");
+            // PlateDetails also starts null. Callers must create the list before adding to it.
+            m_plateDetails = null;
+            m_areaWebn50 = RegisterNewProperty<double>("AreaWebn50", ValidateData, "", "");
+            m_areaFlangen50 = RegisterNewProperty<double>("AreaFlangen50", ValidateData, "", "");
+        }
+
+
+        /// <summary>
+        /// Set only through the property. The constructor leaves it null.
+        /// </summary>
+        private Dictionary<string, List<double>> m_elementInfo;
+
+        public Dictionary<string, List<double>> ElementInfo
+        {
+            get { return m_elementInfo; }
+            set { m_elementInfo = value; }
+        }
+
+
+        private DataAttribute<string> m_stiffenerID;
+
+        public DataAttribute<string> StiffenerId
+        {
+            get { return m_stiffenerID; }
+            set { m_stiffenerID = value; }
+        }
+
+
+        private DataAttribute<double> m_plateBreadth;
+
+        public DataAttribute<double> PlateBreadth
+        {
+            get { return m_plateBreadth; }
+            set { m_plateBreadth = value; }
+        }
+
+        private List<PlateDetails> m_plateDetails;
+        public List<PlateDetails> PlateDetails
+        {
+            get { return m_plateDetails; }
+            set { m_plateDetails = value; }
+        }
+
+        private DataAttribute<double> m_areaWebn50;
+        public DataAttribute<double> AreaWebn50
+        {
+            get { return m_areaWebn50; }
+            set { m_areaWebn50 = value; }
+        }
+
+        private DataAttribute<double> m_areaFlangen50;
+        public DataAttribute<double> AreaFlangen50
+        {
+            get { return m_areaFlangen50; }
+            set { m_areaFlangen50 = value; }
+        }
+    }
+}

@@ -1,0 +1,189 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Csrs.DataModelEntities.Model.Resources.Validation;
+using Csrs.Interfaces;
+using Csrs.Sss.Common.ReportTable.FDC;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// The KnownType entries let serializers resolve Node, Point3D and BaseItem when a Point3D
+    /// field holds one of them.
+    /// </summary>
+    [Serializable]
+    [KnownType(typeof(Node))]
+    [KnownType(typeof(Point3D))]
+    [KnownType(typeof(BaseItem))]
+    public class Point3D : BaseItem
+    {
+        NDataAttribute<double> m_x;
+
+        public NDataAttribute<double> X
+        {
+            get
+            {
+                // Each coordinate getter runs CheckDataProperty on its attribute before returning
+                // it.
+                CheckDataProperty(m_x, "X");
+                return m_x;
+            }
+            set
+            {
+                m_x = value;
+                OnPropertyChanged(this, "X");
+            }
+        }
+        NDataAttribute<double> m_x_ae;
+
+        public NDataAttribute<double> X_AE
+        {
+            get
+            {
+                CheckDataProperty(m_x_ae, "X_AE");
+                return m_x_ae;
+            }
+            set
+            {
+                m_x_ae = value;
+                OnPropertyChanged(this, "X_AE");
+            }
+        }
+
+        NDataAttribute<double> m_y;
+
+        public NDataAttribute<double> Y
+        {
+            get
+            {
+                CheckDataProperty(m_y, "Y");
+                return m_y;
+            }
+            set
+            {
+                m_y = value;
+                OnPropertyChanged(this, "Y");
+            }
+        }
+
+        NDataAttribute<double> m_z;
+
+        public NDataAttribute<double> Z
+        {
+            get
+            {
+                CheckDataProperty(m_z, "Z");
+                return m_z;
+            }
+            set
+            {
+                m_z = value;
+                OnPropertyChanged(this, "Z");
+            }
+        }
+
+        /// <summary>
+        /// X, Y and Z are marked as not user input, while X_AE is user input; all four are nullable
+        /// and in metres.
+        /// </summary>
+        public Point3D()
+            : base()
+        {
+            m_x = RegisterNewNullProperty<double>("X", ValidateData, "X", true, "m", EnumInputType.None);
+            m_y = RegisterNewNullProperty<double>("Y", ValidateData, "Y", true, "m", EnumInputType.None);
+            m_z = RegisterNewNullProperty<double>("Z", ValidateData, "Z", true, "m", EnumInputType.None);
+            m_x_ae = RegisterNewNullProperty<double>("X_AE", ValidateData, "X_AE", true, "m", EnumInputType.UserInput);
+            // Must run after the attributes are registered, because it reads their Name values.
+            AddValidationRules();
+        }
+        /// <summary>
+        /// Builds the identifier from where the point sits: "COG" plus the tag for a compartment
+        /// centre of gravity, "3DPTS" plus the container tag, a dot and the tag for a listed
+        /// compartment point, otherwise the bare tag.
+        /// </summary>
+        public override string UniqueID
+        {
+            get
+            {
+                if (Container is CompartmentInformation)
+                {
+                    var R = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                    if (R.Pscv.CompartmentInformationList != null)
+                    {
+                        // The centre-of-gravity check runs first, so a point that is both a centre
+                        // of gravity and in a point list gets the "COG" form.
+                        if (R.Pscv.CompartmentInformationList.Any(C => C.CenterOfGravity != null && C.CenterOfGravity == this))
+
+                            return "COG" + UniqueTag;
+
+                        else if (R.Pscv.CompartmentInformationList.Any(C => C.Point3DList != null && C.Point3DList.Any(T => T != null && T == this)))
+                            return $"3DPTS{(Container as CompartmentInformation).UniqueTag}."  + UniqueTag;
+
+                        // Reached when the container is a compartment but no compartment refers to
+                        // this point.
+                        return UniqueTag;
+                    }
+
+                }
+                return UniqueTag;
+            }
+        }
+        private void AddValidationRules()
+        {
+            // Groups X, Y and Z into one validation rule set; X_AE is not part of it.
+            DataValidationRuleList.Add(new List<string> { m_x.Name, m_y.Name, m_z.Name });
+
+        }
+
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
+        {
+            // ErrorInfo is passed by value into this method, so an error built by ValidateProperty
+            // does not reach ValidateData here.
+            ValidateProperty(key, GetDataAttribute(key), ref ErrorInfo);
+            return ValidateData(key, ErrorInfo);
+        }
+        /// <summary>
+        /// Builds a row-based error for points inside a compartment; the row is the position in the
+        /// compartment's point list plus one.
+        /// </summary>
+        private void ValidateProperty(string key, IDataAttribute _attribute, ref CsrsValidationError ErrorInfo)
+        {
+            string rule = "N0000";
+            Nullable<int> rowIndex=0;
+            var msg = string.Empty;
+            if (this.Container != null)
+            {
+                if (this.UniqueID == "COG" + UniqueTag)
+                {
+                    // IndexOf returns -1 when the point is absent, giving row 0; a null list gives
+                    // a null row.
+                    rowIndex = (Container as CompartmentInformation)?.Point3DList?.IndexOf(this) + 1;
+                    msg = $@"Compartment Information: {((IDataAttribute)_attribute).Tag}";
+                }
+                else if (this.UniqueID == $"3DPTS{(Container as CompartmentInformation)?.UniqueTag}." + UniqueTag)
+                {
+                    rowIndex = (Container as CompartmentInformation).Point3DList?.IndexOf(this) + 1;
+                    msg = $"{(Container as CompartmentInformation)?.ComptDescription ?? "Compartment Information"}" + $": Tank Top- {((IDataAttribute)_attribute).Tag}";
+                }
+                // The doubled braces keep a literal {0} placeholder for later formatting, e.g.
+                // "{0} at Row 3".
+                string message = $@"{{0}} at Row {rowIndex}";
+
+                var R = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                var _isSessiondataList = R.IfExist().SessionDataList != null;
+                // rule is set to "N0000" above and never changed, so this ordinal comparison is
+                // always zero and the error is never assigned.
+                if (this.Container is CompartmentInformation && R.Pscv.CompartmentInformationList != null && string.Compare(key, nameof(X_AE)) != 0 && string.CompareOrdinal(rule, "N0000") != 0)
+                {
+                    ErrorInfo = new CsrsValidationError(key, msg, rule, (this).GetType().Name, true, EnumErrorType.Error, EnumErrorCategory.SscQuery, message);
+                }
+            }
+        }
+    }
+}

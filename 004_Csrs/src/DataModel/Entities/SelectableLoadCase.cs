@@ -1,0 +1,94 @@
+namespace Csrs.DataModel.Entities
+{
+    using Csrs.Common;
+    using Csrs.Common.Base;
+    using System.Collections.ObjectModel;
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// A load case row that can be ticked in the view, with its chart series and load curve
+    /// components.
+    /// </summary>
+    public class SelectableLoadCase : BaseItem
+    {
+        private bool m_Selected;
+
+        public bool Selected
+        {
+            get { return m_Selected; }
+            set
+            {
+                m_Selected = value;
+                OnPropertyChanged("Selected");
+            }
+        }
+        int id;
+
+        /// <summary>
+        /// Setting ID raises a change notification, so the constructors that assign it also notify.
+        /// </summary>
+        public int ID { get { return id; } set { id = value; OnPropertyChanged("ID"); } }
+
+        /// <summary>
+        /// Starts as an empty collection so bindings never see null unless a caller assigns null.
+        /// </summary>
+        private ObservableCollection<DataPoint> seriesData = new ObservableCollection<DataPoint>();
+
+        public ObservableCollection<DataPoint> SeriesData
+        {
+        get { return seriesData; }
+        set { seriesData = value; OnPropertyChanged("SeriesData"); }
+    }
+
+        /// <summary>
+        /// Replacing the whole collection notifies; adding items only raises the collection's own
+        /// events.
+        /// </summary>
+        private ObservableCollection<LoadCurveComponent> m_LoadComponents = new ObservableCollection<LoadCurveComponent>();
+
+        public ObservableCollection<LoadCurveComponent> LoadComponents
+        {
+            get { return m_LoadComponents; }
+            set { m_LoadComponents = value; OnPropertyChanged("LoadComponents"); }
+        }
+
+        private string m_loadPatternID;
+
+        public string LoadPatternID
+        {
+            get { return m_loadPatternID; }
+            set { m_loadPatternID = value; OnPropertyChanged("LoadPatternID"); }
+        }
+
+        private string m_EDW;
+
+        public string EDW
+        {
+            get { return m_EDW; }
+            set { m_EDW = value; OnPropertyChanged("EDW"); }
+        }
+
+        public SelectableLoadCase()
+        {
+
+        }
+
+        public SelectableLoadCase(int Id)
+        {
+            ID = Id;
+        }
+
+        /// <summary>
+        /// Assigns through the properties, so each value raises its own PropertyChanged.
+        /// </summary>
+        public SelectableLoadCase(int Id, bool isSelected, string patternID, string strEDW)
+        {
+            ID = Id;
+            Selected = isSelected;
+            LoadPatternID = patternID;
+            EDW = strEDW;
+        }
+    }
+
+  
+}

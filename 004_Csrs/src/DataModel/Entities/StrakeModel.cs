@@ -1,0 +1,582 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModelEntities;
+using Newtonsoft.Json;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.DataModel.Entities
+{
+    public class StrakeModel : BaseItem
+    {
+        /// <summary>
+        /// Shared by all instances and increased without locking; IDs stay unique only while
+        /// strakes are created from one thread.
+        /// </summary>
+        public static int StrakeIdCounter; 
+
+        DataAttribute<string> m_StrakeName;
+         
+        NDataAttribute<double> m_strakeBMCapacity;
+        NDataAttribute<double> m_strakeShearCapacity;
+
+        DataAttribute<string> m_material;
+        DataAttribute<int> m_materialID;
+
+        DataAttribute<int> m_strakeID;
+        DataAttribute<int> m_intStrakeID;
+        DataAttribute<EnumInputMethod>    m_inputMethod;
+
+        NDataAttribute<double> m_strakeWidth;
+        DataAttribute<StrakeTypes?> m_strakeMemberType;
+        DataAttribute<double?> m_thickness;
+
+        NDataAttribute<double> m_endZ;
+        NDataAttribute<double> m_endY;
+        DataAttribute<double> m_startZ;
+        DataAttribute<double> m_startY;
+
+        DataAttribute<int> m_geomID;
+             
+        DataAttribute<bool> m_isStrakeSelected;
+        private List<EPPModel> m_eppList;
+        DataAttribute<double> m_minThickness;
+        DataAttribute<int> m_sectionID;
+        IntermediateLoadSet m_dominentLoadSet;
+        DataAttribute<double[]> m_StrakePts;
+        private DataAttribute<double> m_radius;
+        private DataAttribute<StrakeRegions> m_strakeRegion;
+
+        private NDataAttribute<double> m_corrosionAddition;
+        private NDataAttribute<double> m_tc1;
+        private NDataAttribute<double> m_tc2;
+        private NDataAttribute<ContentType> m_tc1ContentType;
+        private NDataAttribute<ContentType> m_tc2ContentType;
+        private DataAttribute<double[]> m_strakeCurvePts;
+
+        #region Constructor
+        public StrakeModel()
+            : base()
+       {
+            Initilize();
+
+
+        }
+
+        /// <summary>
+        /// The name, nodes and capacities passed in are not stored; only the properties are
+        /// registered, and no defaults are applied.
+        /// </summary>
+        public StrakeModel(string _strakeName,
+         Csrs.DataModel.Entities.Node _start, Csrs.DataModel.Entities.Node _end, double _strakeBMCapacity
+            , double   _strakeShearCapacity): base() 
+        {
+            Initilize();
+        
+        }
+
+        /// <summary>
+        /// The section supplies only its ID here; Parent is not set by this constructor, so
+        /// GetSectionID and validation need it assigned separately. The EPP list is copied, so
+        /// later changes to the caller's list do not reach this strake.
+        /// </summary>
+        public StrakeModel(SectionModel section,List<EPPModel> eppList)
+            : base()
+        {
+            Initilize();
+            SetDefaultValues();
+            this.m_sectionID.Value = section.ID.Value;
+            this.m_eppList = new List<EPPModel>(eppList);
+        }
+        #endregion
+
+       
+        [CompareIgnore]
+        public DataAttribute<int> StrakeID
+        {
+            get { return m_strakeID; }
+            set { m_strakeID = value; }
+        }
+
+        public DataAttribute<EnumInputMethod> InputMethod
+        {
+            get { return m_inputMethod; }
+            set { m_inputMethod = value; }
+        }
+
+
+        public NDataAttribute<double> StrakeWidth
+        {
+            get { return m_strakeWidth; }
+            set { m_strakeWidth = value; }
+        }
+
+
+        public DataAttribute<StrakeTypes?> MemberType
+        {
+            get { return m_strakeMemberType; }
+            set { m_strakeMemberType = value; }
+        }
+
+
+
+        public DataAttribute<double?> Thickness
+        {
+            get { return m_thickness; }
+            set { m_thickness = value; }
+        }
+
+
+        public DataAttribute<string> Material
+        {
+            get { return m_material; }
+            set { m_material = value; }
+        }
+
+     
+
+        public NDataAttribute<double> StrakeBMCapacity
+        {
+            get { return m_strakeBMCapacity; }
+            set { m_strakeBMCapacity = value; }
+        }
+
+       
+
+        public NDataAttribute<double> StrakeShearCapacity
+        {
+            get { return m_strakeShearCapacity; }
+            set { m_strakeShearCapacity = value; }
+        }
+
+        public NDataAttribute<double> EndY
+        {
+            get { return m_endY; }
+            set { m_endY = value; }
+        }
+
+        public NDataAttribute<double> EndZ
+        {
+            get { return m_endZ; }
+            set { m_endZ = value; }
+        }
+ 
+        public DataAttribute<double> StartY
+        {
+            get { return m_startY; }
+            set { m_startY = value; }
+        }
+
+        public DataAttribute<double> StartZ
+        {
+            get { return m_startZ; }
+            set { m_startZ = value; }
+        }
+
+      
+        public DataAttribute<string> StrakeName
+        {
+            get { return m_StrakeName; }
+            set { m_StrakeName = value; }
+        }
+
+ 
+        [CompareIgnore]
+        public DataAttribute<int> InternalStrakeID
+        {
+            get { return m_intStrakeID; }
+            set { m_intStrakeID = value; }
+        }
+
+
+        [CompareIgnore]
+        public DataAttribute<int> GeometryID
+        {
+            get { return m_geomID; }
+            set { m_geomID = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<bool> IsSelected
+        {
+            get { return m_isStrakeSelected; }
+            set { m_isStrakeSelected = value; }
+        }
+        public DataAttribute<int> MaterialID
+        {
+            get { return m_materialID; }
+            set { m_materialID = value; }
+        }
+
+
+        [CompareIgnore]
+        public List<EPPModel> EppList
+        {
+            get { return m_eppList; }
+            set { m_eppList = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<int> SectionID
+        {
+            get { return m_sectionID; }
+            set { m_sectionID = value; }
+        }
+
+        public DataAttribute<double> MinThickness
+        {
+            get { return m_minThickness; }
+            set { m_minThickness = value; }
+        }
+        [CompareIgnore]
+        public DataAttribute<double[]> StrakePts
+        {
+            get { return m_StrakePts; }
+            set { m_StrakePts = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<double> Radius
+        {
+            get { return m_radius; }
+            set { m_radius = value; }
+        }
+
+        [CompareIgnore]
+        public DataAttribute<StrakeRegions> StrakeRegion
+        {
+            get { return m_strakeRegion; }
+            set { m_strakeRegion = value; }
+        }
+
+        List<StrakeModel> m_subStrakeList;
+        [CompareIgnore]
+        public List<StrakeModel> SubStrake
+        {
+            get { return m_subStrakeList; }
+            set { m_subStrakeList = value; }
+        }
+
+        ObservableCollectionExtention<StrakeMemberTypeModel> m_strkeMemType;
+        public ObservableCollectionExtention<StrakeMemberTypeModel> LongCorrBulkHeadModel
+        {
+            get { return m_strkeMemType; }
+            set
+            {
+
+                m_strkeMemType = value;
+                // Setting the collection also attaches this strake as parent of it.
+                this.SetParent(value);
+
+            }
+
+        }
+
+        DataAttribute<bool> m_CanExpand;
+        [JsonIgnore]
+        public DataAttribute<bool> CanExpand
+        {
+            get { return m_CanExpand; }
+            set { m_CanExpand = value; }
+
+        }
+
+        [CompareIgnore]
+        public DataAttribute<double[]> StrakeCurvePts
+        {
+            get { return m_strakeCurvePts; }
+            set { m_strakeCurvePts = value; }
+        }
+
+        [CompareIgnore]
+        public NDataAttribute<ContentType> Tc1ContentType
+        {
+            get { return m_tc1ContentType; }
+            set { m_tc1ContentType = value; }
+        }
+
+        [CompareIgnore]
+        public NDataAttribute<ContentType> TC2ContentType
+        {
+            get { return m_tc2ContentType; }
+            set { m_tc2ContentType = value; }
+        }
+
+        [CompareIgnore]
+        public IntermediateLoadSet DominentLoadSet
+        {
+            get { return m_dominentLoadSet; }
+            set { m_dominentLoadSet = value; }
+        }
+
+        [CompareIgnore]
+        public NDataAttribute<double> CorrosionAddition
+        {
+            get { return m_corrosionAddition; }
+            set { m_corrosionAddition = value; }
+        }
+
+        [CompareIgnore]
+        public NDataAttribute<double> Tc1
+        {
+            get { return m_tc1; }
+            set { m_tc1 = value; }
+        }
+
+        [CompareIgnore]
+        public NDataAttribute<double> Tc2
+        {
+            get { return m_tc2; }
+            set { m_tc2 = value; }
+        }
+
+        #region private_Methods
+       
+
+        /// <summary>
+        /// Every property must be registered before any constructor assigns values or defaults,
+        /// because the fields are null until then.
+        /// </summary>
+        private void Initilize()
+        {
+            
+            m_strakeID = RegisterNewProperty<int>("StrakeID", ValidateData, null, true);
+            m_intStrakeID = RegisterNewProperty<int>("InternalStrakeID", ValidateData);
+            m_geomID = RegisterNewProperty<int>("GeometryID", ValidateData);
+
+            m_strakeWidth = RegisterNewNullProperty<double>("StrakeWidth", ValidateData, "Width(mm)");
+            m_thickness = RegisterNewProperty<double?>("Thickness", ValidateData, "Thickness(mm)");
+            
+            m_startY = RegisterNewProperty<double>("StartY", ValidateData);
+            m_startZ = RegisterNewProperty<double>("StartZ", ValidateData);
+
+            m_endY = RegisterNewNullProperty<double>("EndY", ValidateData, "EndY(mm)");
+            m_endZ = RegisterNewNullProperty<double>("EndZ", ValidateData, "EndZ(mm)");
+            m_strakeBMCapacity = RegisterNewNullProperty<double>("BendingCapacity", ValidateData, "Bending Efficiency(%)");
+            m_strakeShearCapacity = RegisterNewNullProperty<double>("ShearCapacity", ValidateData, "Shear Efficiency(%)");
+
+            m_isStrakeSelected = RegisterNewProperty<bool>("IsSelected", ValidateData);
+            
+            m_inputMethod = RegisterNewProperty<EnumInputMethod>("InputMethod", ValidateData);
+
+            m_strakeMemberType = RegisterNewProperty<StrakeTypes?>("MemberType", ValidateData, "MemberType");
+           
+            m_material = RegisterNewProperty<string>("Material", ValidateData, "Material");
+            m_StrakeName = RegisterNewProperty<string>("StrakeName", ValidateData, "StrakeName");
+
+            m_minThickness = RegisterNewProperty<double>("MinThickness", ValidateData);
+            m_StrakePts = RegisterNewProperty<double[]>("StrakePts", ValidateData);
+            m_sectionID = RegisterNewProperty<int>("SectionID", ValidateData, "");
+            m_materialID = RegisterNewProperty<int>("MaterialID", ValidateData, "Material");
+            m_radius = RegisterNewProperty<double>("Radius", ValidateData);
+            m_strakeRegion = RegisterNewProperty<StrakeRegions>("StrakeRegion", ValidateData, "");
+            m_CanExpand = RegisterNewProperty<bool>("CanExpand", ValidateData, "");
+
+
+            //Additional Data
+            this.CorrosionAddition = RegisterNewNullProperty<double>("Corrosion", ValidateData, "");
+            this.Tc1 = RegisterNewNullProperty<double>("Tc1", ValidateData, "");
+            this.Tc2 = RegisterNewNullProperty<double>("Tc2", ValidateData, "");
+
+            // The trailing "-" is passed as an extra argument for the content-type properties
+            // only.
+            this.m_tc1ContentType = RegisterNewNullProperty<ContentType>("Tc1ContentType", ValidateData, "Content type", "-");
+            this.m_tc2ContentType = RegisterNewNullProperty<ContentType>("Tc2ContentType", ValidateData, "Content type", "-");
+            this.m_strakeCurvePts = RegisterNewProperty<double[]>("StrakeCurvePts", ValidateData);
+        }
+
+        public void SetDefaultValues()
+        {
+            m_strakeWidth.Value = 100;
+            m_inputMethod.Value = Csrs.Common.CommonEntities.Enumeration.EnumInputMethod.UserInput;
+            // EndY and EndZ get no default value, only the Data input type, so they stay null and
+            // mandatory checks fail until they are entered.
+            EndY.DataMember = Csrs.Common.CommonEntities.Enumeration.EnumInputType.Data;
+            EndZ.DataMember = Csrs.Common.CommonEntities.Enumeration.EnumInputType.Data;
+            m_strakeBMCapacity.Value = 100;
+        }
+
+        public void CreateStrakeID()
+        {
+            // Pre-increment makes the first ID 1, so a value of 0 means no ID has been created
+            // yet.
+            m_strakeID.Value = ++StrakeIdCounter;
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+        }
+
+        public override string UniqueID
+        {
+            // Combines the parent location with the strake ID, so two strakes share a UniqueID if
+            // they share both.
+            get { return ParentLocation + "SM" + m_strakeID.Value; }
+        }
+
+        public void SetStrakeMemberType(StrakeTypes _eType)
+        {
+            m_strakeMemberType.Value = _eType;
+        }
+
+        public void Accept(ADataModelRuleCalculator calculator)
+        {
+            calculator.DoComputations(this);
+        }
+
+        public int GetSectionID()
+        {
+            // Throws if Parent is not a SectionModel, since the cast result is used without a null
+            // check.
+            SectionModel sectionModel = this.Parent as SectionModel;
+
+            return sectionModel.ID.Value;
+
+
+        }
+
+      
+
+        #endregion
+        #region validation
+        protected override List<Rule> CreateRules()
+        {
+            List<Rule> rules = base.CreateRules();
+            return rules;
+
+        }
+        protected override bool ValidateObject(string key, Csrs.Common.Validation.CsrsValidationError ErrorInfo)
+        {
+
+            this.Validator = this.Validator ?? base.Validator;
+            string result = this.Validator.GetErrorMessage(key, this);
+
+            // The validator may return "message,key"; when it splits into exactly two parts the
+            // second part replaces the property key the error is filed under, and the first part
+            // becomes the message.
+            string[] sKeyArray = result.Split(new char[] { ',' });
+            key = (sKeyArray.Count() == 2) ? sKeyArray[1] : key;
+
+            // Split never returns an empty array, so this always takes the first part; for a
+            // result without a comma that is the whole string unchanged.
+            result = (sKeyArray.Count() == 0) ? result : sKeyArray[0];
+            // "N0000" is compared case-insensitively and, like an empty result, builds no
+            // task-tagged error; ErrorInfo then reaches the base call as passed in.
+            if (!string.IsNullOrEmpty(result) && string.Compare(result, "N0000", true) != 0)
+            {
+                string taskName = "Longitudinal Modeling - ";
+                GeometryModel gModel = null;
+                // This path requires the parent to be a SectionModel with a Geometry entry whose
+                // ID matches GeometryID; otherwise sModel or gModel is null and the dereferences
+                // below throw.
+                SectionModel sModel = this.Parent as SectionModel;
+                gModel = sModel.Geometry.SingleOrDefault(p => p.ID.Value == this.GeometryID.Value);
+                // GetTaskName starts its own "Longitudinal Modeling - " prefix, so the value
+                // assigned above is replaced, not extended. Example: a master section "A",
+                // geometry section "B" and this type give "Longitudinal Modeling - A - B -
+                // StrakeModel".
+                taskName = this.GetTaskName(gModel);
+                taskName += this.GetType().Name;
+                // The task ID is the JSON text of section ID, geometry ID and StrakeID, which lets
+                // the error be traced back to this strake.
+                string sTaskID = this.GetTaskID(sModel.ID.Value, gModel.ID.Value);
+                ErrorInfo = new CsrsValidationError(key, "", (result), this.Parent.GetType().Name, taskName, false, EnumErrorType.Error, EnumErrorCategory.General, null, sTaskID);
+            }
+            return base.ValidateObject(key, ErrorInfo);
+        }
+
+        private string GetTaskName(GeometryModel _geomModel)
+        {
+            string taskName = "Longitudinal Modeling - ";
+            if (_geomModel == null) return taskName;
+            // A non-zero Master names another section; its name is inserted only when the parent
+            // is a LongModelinglModel, and SingleOrDefault throws if more than one section shares
+            // that ID.
+            if (_geomModel.Master.Value != 0)
+            {
+                if ( this.Parent is LongModelinglModel)
+                {
+                    taskName += (this.Parent as LongModelinglModel).Section.SingleOrDefault(p => p.ID.Value == _geomModel.Master.Value).SectionName.Value + " - ";
+                }
+            }
+            taskName += _geomModel.SectionName.Value + " - ";
+
+            return taskName;
+        }
+
+        /// <summary>
+        /// iImParentID is not used; the intermediate slot is always passed as null.
+        /// </summary>
+        private string GetTaskID(int iSecId,int iGeomId, int iImParentID =0)
+        {
+            CsrsModelingTaskID taskId = null;
+            taskId = new CsrsModelingTaskID(iSecId, iGeomId, null, this.StrakeID.Value);
+            return Newtonsoft.Json.Linq.JObject.FromObject(taskId).ToString();
+        }
+        protected override void  AddDependentValidations()
+        {
+            // A change to any of these properties triggers re-validation of the others in the
+            // group, since they are the inputs CheckMandatoryFields depends on.
+            this.AddDependentValidation(new string[] { "StrakeWidth", "EndY", "EndZ", "MemberType", "Thickness", "MaterialID", "StrakeName" });
+        }
+
+
+        /// <summary>
+        /// With strProp empty, all of width, EndY and EndZ are checked; with a name given, only
+        /// that one is checked, and a name matching none leaves the result false. In both cases
+        /// MemberType and Material must also be set.
+        /// </summary>
+        public bool CheckMandatoryFields(string strProp ="")
+        {
+            StrakeModel l_strkeEntity = this;
+            bool x_result = false;
+            if (!string.IsNullOrEmpty(strProp))
+            {
+                if (strProp == l_strkeEntity.StrakeWidth.Name)
+                    x_result = (l_strkeEntity.StrakeWidth.Value != 0 && l_strkeEntity.StrakeWidth.Value != null);
+                if (strProp == l_strkeEntity.EndY.Name)
+                    x_result = (l_strkeEntity.EndY.Value != null);
+                if (strProp == l_strkeEntity.EndZ.Name)
+                    x_result = (l_strkeEntity.EndZ.Value != null);
+
+            }
+            else
+            {
+                // The full check returns false at once here, skipping the member-type rules below.
+                if ((l_strkeEntity.StrakeWidth.Value == 0 || l_strkeEntity.StrakeWidth.Value == null)
+                    || (l_strkeEntity.EndY.Value == null || l_strkeEntity.EndZ.Value == null))
+                    return false;
+                x_result = true;
+            }
+
+            x_result = x_result && l_strkeEntity.MemberType.Value != null && !string.IsNullOrEmpty(l_strkeEntity.Material.Value);
+            // Stiffeners are judged by their member-type entries instead of their own thickness
+            // and MaterialID; an empty or null list adds no further condition.
+            if (l_strkeEntity.MemberType.Value == StrakeTypes.Stiffener)
+            {
+                if (l_strkeEntity.LongCorrBulkHeadModel != null && l_strkeEntity.LongCorrBulkHeadModel.Count > 0)
+                {
+                    foreach (StrakeMemberTypeModel objStrakeProp in l_strkeEntity.LongCorrBulkHeadModel)
+                    {
+                        x_result = x_result && objStrakeProp.CheckMandatoryFields();
+                    }
+                }
+            }
+            else
+            {
+                // Any non-stiffener type, including a null MemberType, needs a thickness and a
+                // positive MaterialID.
+                x_result = x_result && l_strkeEntity.Thickness.Value != null && l_strkeEntity.MaterialID.Value > 0;
+            }        
+            return x_result;
+        }
+        #endregion
+    }
+
+
+}

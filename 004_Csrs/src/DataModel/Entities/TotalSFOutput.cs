@@ -1,0 +1,44 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Shear force results for one frame position, keyed by design load scenario.
+    /// </summary>
+    public class TotalSFOutput : BaseItem
+    {
+        private NDataAttribute<int> m_frameNumber;
+        private NDataAttribute<int> m_offset;
+        private NDataAttribute<double> m_xLRatio;
+        private NDataAttribute<double> m_x;
+        private ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> m_SFItem;
+
+        public TotalSFOutput()
+        {
+            ModelType = EnumModelType.SDS;
+            m_frameNumber = RegisterNewNullProperty<int>("FrameNumber", ValidateData, "Frame Number", inputType: EnumInputType.OtherInput);
+            m_offset = RegisterNewNullProperty<int>("Offset", ValidateData, "Offset", "mm", EnumInputType.OtherInput);
+            m_xLRatio = RegisterNewNullProperty<double>("XLRatio", ValidateData, "X/LRatio", inputType: EnumInputType.OtherInput);
+            m_x = RegisterNewNullProperty<double>("X", ValidateData, "X", inputType: EnumInputType.OtherInput);
+            // SFItem starts as null, not as an empty dictionary. Callers must assign it before
+            // reading it or adding scenarios.
+            m_SFItem = null;
+        }
+
+        public NDataAttribute<int> FrameNumber { get => m_frameNumber; set => m_frameNumber = value; }
+        public NDataAttribute<int> Offset { get => m_offset; set => m_offset = value; }
+        public NDataAttribute<double> XLRatio { get => m_xLRatio; set => m_xLRatio = value; }
+        public NDataAttribute<double> X { get => m_x; set => m_x = value; }
+        public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> SFItem { get => m_SFItem; set => m_SFItem = value; }
+        /// <summary>
+        /// This is the visitor entry point. The calculator's RunRule overload for TotalSFOutput
+        /// does the work, and this class does nothing itself.
+        /// </summary>
+        public void Accept(ADataModelRuleCalculator calculator)
+        {
+            calculator.RunRule(this);
+        }
+    }
+}

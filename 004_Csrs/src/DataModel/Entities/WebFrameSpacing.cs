@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.Validation;
+using Csrs.DataModel;
+using Csrs.DataModelEntities.Model.BasicData.Validation;
+using Csrs.DataModelEntities.Model.MyError;
+using Newtonsoft.Json;
+using Csrs.Common.CsrsFramework;
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// A run of web frames between a start and end frame, with the number of frame spaces between
+    /// web frames, checked against the model's frame tables.
+    /// </summary>
+    public class WebFrameSpacing : Frame
+    {
+        #region Prpoperites
+
+        private DataAttribute<FrameType> m_frameType;
+        private DataAttribute<EnumCompartmentRegion> m_region;
+        #endregion
+        private NDataAttribute<double> m_noOfFSBtwnWF;
+
+        private string m_UniqueID = null;
+
+
+        /// <summary>
+        /// The base constructor must run first, because StartFrame and EndFrame come from Frame and
+        /// are used when expanding properties below.
+        /// </summary>
+        public WebFrameSpacing()
+            :
+            base()
+        {
+            m_frameType = RegisterNewProperty<FrameType>("FrameType", this.ValidateData);
+            // This is read just after registration, so Region is created only when the registered
+            // FrameType already holds vpwtbhd; otherwise Region is null and callers must check for
+            // that.
+            if (m_frameType.Value == Csrs.Common.CommonEntities.Enumeration.FrameType.vpwtbhd)
+            {
+                m_region = RegisterNewProperty<EnumCompartmentRegion>("Region", this.ValidateData, "Region");
+            }
+            else
+            {
+                m_region = null;
+            }
+            m_noOfFSBtwnWF = RegisterNewNullProperty<double>("NoOfFSBtwnWF", this.ValidateData, "G00062");
+            // Expanding 
+            base.ExpandProperites(new string[] { this.StartFrame.ParameterID, this.EndFrame.ParameterID, m_noOfFSBtwnWF.ParameterID });
+        }
+        /// <summary>
+        /// Get or Set the Frame type.{Web/Non webframe}
+        /// </summary>
+        public DataAttribute<FrameType> FrameType
+        {
+            get { return m_frameType; }
+            set { m_frameType = value; }
+        }
+        /// <summary>
+        /// Get or Set the region.
+        /// </summary>
+        public DataAttribute<EnumCompartmentRegion> Region
+        {
+            get { return m_region; }
+            set { m_region = value; }
+        }
+
+        /// <summary>
+        /// Get or Set the NofsbtwnWf
+        /// </summary>
+        public NDataAttribute<double> NoOfFSBtwnWF
+        {
+            get { return m_noOfFSBtwnWF; }
+            set
+            {
+                // Copies only the nullable value into the existing attribute, so its registration
+                // and validation hookup stay in place.
+                m_noOfFSBtwnWF.Value = value.NullableValue;
+                NotifyPropertyChanged("NoOfFSBtwnWF");
+            }
+        }
+        /// <summary>
+        /// Get the unique ID for the frame.
+        /// </summary>
+        [JsonIgnore]
+        public override string UniqueID
+        {
+            // Built from this object's unique id followed by the web frame table key whose list
+            // holds this spacing. SingleOrDefault throws if more than one key holds it.
+            get
+            {
+                Root modelRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                m_UniqueID = this.ObjectUniqueID.ToString() + modelRoot.WebFrameTableData.Where(p => p.Value.Contains(this)).SingleOrDefault().Key.ToString();
+                return m_UniqueID;
+            }
+        }
+
+
+        /// <summary>
+        /// Only the three range keys get a range check; any other key goes straight to the base
+        /// validation.
+        /// </summary>
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
+        {
+            Root modelRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            FrameTableModel FrameTableData = modelRoot.FrameTableData;
+            WebFrameTableModel WebFrameTableData = modelRoot.WebFrameTableData;
+            // The key of the table entry holding this spacing, used as the prefix in the error
+            // text.
+            FrameType WebFrameType = modelRoot.WebFrameTableData.Where(p => p.Value.Contains(this)).SingleOrDefault().Key;
+
+            FrameRangeValidator rangeValidator = new FrameRangeValidator();
+            // The validator has to be loaded with this spacing's state before it can give an error
+            // code.
+            this.UpdateValidator(rangeValidator);
+
+            if (null != this.FSNumber)
+            {
+                object nodeID = this.FSNumber.Value;
+                if (string.CompareOrdinal(key, "EndFrame") == 0 || string.CompareOrdinal(key, "StartFrame") == 0 || string.CompareOrdinal(key, "NoOfFSBtwnWF") == 0)
+                {
+                    string sErrCdeRng = rangeValidator.GetErrorCode(key, this, nodeID);
+                    // An empty code or "N0000", compared ignoring case, means no range error.
+                    if (!string.IsNullOrEmpty(sErrCdeRng) && string.Compare(sErrCdeRng, "N0000", true) != 0)
+                    {
+                        // The error is reported against the validator's StartFrame key, whichever
+                        // range field caused it.
+                        key = rangeValidator.StartFrame;
+                        ErrorInfo = new CsrsValidationError(key, WebFrameType.ToString() + ":", sErrCdeRng, this.GetType().Name);
+
+                    }
+                }
+            }
+            // Base validation always runs, with the range error passed along when one was found.
+            return base.ValidateObject(key, ErrorInfo);
+        }
+    }
+}

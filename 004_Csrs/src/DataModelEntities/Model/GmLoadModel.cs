@@ -1,0 +1,282 @@
+using System;
+using System.Linq;
+using System.Text;
+using Csrs.Common;
+using Csrs.Common.Validation;
+using Csrs.Common.Base;
+using Csrs.Common.Communication;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Logging;
+using Csrs.Common.ValidationRules;
+using Csrs.Interfaces;
+using Newtonsoft.Json;
+using System.ComponentModel;
+
+namespace Csrs.DataModelEntities.Model
+{
+    /// <summary>
+    /// Holds a load pattern's default, user (LM) and follower (FEM) values, and validates LM.
+    /// </summary>
+    public class GmLoadModel : BaseItem
+    {
+        DataAttribute<bool> m_isEditable = null;
+        DataAttribute<bool> m_isNewPattern = null;
+        DataAttribute<float> m_Default = null;
+        DataAttribute<float> m_LM = null;
+        DataAttribute<float> m_FEM = null;
+        DataAttribute<string> m_DefaultToolTip = null;
+        DataAttribute<string> m_LMToolTip = null;
+        DataAttribute<string> m_FEMToolTip = null;
+        DataAttribute<bool> m_IsPatternUserDefined = null;
+
+        public GmLoadModel()
+            : base()
+        {
+            #region property declarations
+            string CSRS_RESX_FileName = "Csrs.Resources.LoadCaseControl";
+
+            m_isEditable = RegisterNewProperty<bool>("IsEditable", null);
+            m_Default = RegisterNewProperty<float>("Default", null);
+            m_DefaultToolTip = RegisterNewProperty<string>("DefaultToolTip", null);
+            m_LMToolTip = RegisterNewProperty<string>("LMToolTip", null);
+            m_FEMToolTip = RegisterNewProperty<string>("FEMToolTip", null);
+            m_isNewPattern = RegisterNewProperty<bool>("IsNewPattern", null);
+            m_IsPatternUserDefined = RegisterNewNullProperty<bool>("IsPatternUserDefined", null, "", true);
+
+            m_LM = RegisterNewProperty<float>("LM", (key => ValidateData(key)), ResourceUtil.Value("GMLM", CSRS_RESX_FileName), true);
+            m_FEM = RegisterNewProperty<float>("FEM", (key => ValidateData(key)), ResourceUtil.Value("GMFEM", CSRS_RESX_FileName), true);
+
+            #endregion
+
+            // FEM follows LM only while the pattern is editable. Once editing is off, changes to
+            // LM leave FEM unchanged.
+            LM.PropertyChanged += GM_LMValue_PropertyChanged;
+
+            AddValidationRules();
+        }
+
+        private void GM_LMValue_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (IsEditable.Value)
+            {
+                FEM.Value = LM.Value;
+            }
+        }
+
+        #region Event
+        public event PropertyChangedEventHandler PropertyChanged;
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChangedEventArgs e = new PropertyChangedEventArgs(propertyName);
+                PropertyChanged(this, e);
+            }
+        }
+        #endregion Event
+
+        #region Public Properties
+        public DataAttribute<bool> IsEditable
+        {
+            get
+            {
+                return m_isEditable;
+            }
+            set
+            {
+                m_isEditable = value;
+            }
+        }
+
+        public DataAttribute<float> Default
+        {
+            get
+            {
+                return m_Default;
+            }
+            set
+            {
+                m_Default = value;
+                OnPropertyChanged("Default");
+            }
+        }
+
+        public DataAttribute<float> LM
+        {
+            get
+            {
+                return m_LM;
+            }
+            set
+            {
+                m_LM = value;
+                OnPropertyChanged("LM");
+            }
+        }
+
+        public DataAttribute<float> FEM
+        {
+            get
+            {
+                return m_FEM;
+            }
+            set
+            {
+                m_FEM = value;
+                OnPropertyChanged("FEM");
+            }
+        }
+
+        public DataAttribute<string> DefaultToolTip
+        {
+            get
+            {
+                return m_DefaultToolTip;
+            }
+            set
+            {
+                m_DefaultToolTip = value;
+                OnPropertyChanged("DefaultToolTip");
+            }
+        }
+
+        public DataAttribute<string> LMToolTip
+        {
+            get
+            {
+                return m_LMToolTip;
+            }
+            set
+            {
+                m_LMToolTip = value;
+                OnPropertyChanged("LMToolTip");
+            }
+        }
+
+        public DataAttribute<string> FEMToolTip
+        {
+            get
+            {
+                return m_FEMToolTip;
+            }
+            set
+            {
+                m_FEMToolTip = value;
+                OnPropertyChanged("FEMToolTip");
+            }
+        }
+
+        public DataAttribute<bool> IsNewPattern
+        {
+            get
+            {
+                return m_isNewPattern;
+            }
+            set
+            {
+                m_isNewPattern = value;
+                OnPropertyChanged("IsNewPattern");
+            }
+        }
+
+        public DataAttribute<bool> IsPatternUserDefined
+        {
+            get
+            {
+                return m_IsPatternUserDefined;
+            }
+            set
+            {
+                m_IsPatternUserDefined = value;
+                OnPropertyChanged("IsPatternUserDefined");
+            }
+        }
+        #endregion
+
+        [JsonIgnore]
+        public override string UniqueID
+        {
+            get
+            {
+                // Built from the parent's ID plus the type name, so two instances of this type
+                // under one parent get the same ID.
+                return Parent.UniqueID + GetType().Name;
+            }
+        }
+
+        private void AddValidationRules()
+        {
+            // Only LM is registered for validation here. FEM is checked only when another path
+            // validates it.
+            AddValidatedProperties(new string[] { LM.ItemName });
+        }
+
+        /// <summary>
+        /// Raises the local PropertyChanged event and also broadcasts through the base item, so
+        /// listeners on either path refresh the error.
+        /// </summary>
+        public override void RaiseError(string propertyname)
+        {
+            OnPropertyChanged(propertyname);
+            PropertyChangedBroadcast(propertyname);
+        }
+
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
+        {
+            var P1 = Lookup(key);
+            ValidateProperty(ref key, P1, ref ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
+        }
+
+        private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
+        {
+            var loadPatternItem = Parent as LoadPattern;
+
+            // Without a LoadPattern parent, nothing is validated and FEM's input type is left as
+            // it was.
+            if (loadPatternItem == null)
+                return;
+
+            // Load conditions containing "Harbour" skip both the FEM input-type update and the LM
+            // checks.
+            if (loadPatternItem.LoadCondition.Value.Contains("Harbour"))
+                return;
+
+            // Runs on every validation, whichever property is checked, so FEM's input type stays
+            // current even when only FEM changed. If FEM equals Default it counts as
+            // auto-calculated; any other value counts as user-defined.
+            FEM.InputType = Default.Value.Equals(FEM.Value) ? EnumInputType.AUTOCALCULATED : EnumInputType.USERDEFINED;
+
+            if (!prop.Equals(LM))
+                return;
+
+            // A pattern that is not editable never reports an LM error.
+            if (!m_isEditable.Value)
+                return;
+
+            string strProperty = string.Format(ResourceUtil.Value("LoadPattern", "Csrs.Resources.LoadCaseControl"), loadPatternItem.Name.Value) + LM.ToString();
+            string strFormatDescription = "";
+
+            // -1 marks an unset value and must be tested before the general non-positive check.
+            // Otherwise it would always get the GLC0006 error. It is an error (GLC0007) only when
+            // the parent pattern is FEM; otherwise -1 passes.
+            if (LM.Value.Equals(-1))
+            {
+                if (loadPatternItem.IsFEM.Value)
+                    strFormatDescription = App._rm.GetString("GLC0007");
+            }
+            else if (LM.Value <= 0)
+            {
+                strFormatDescription = App._rm.GetString("GLC0006");
+            }
+
+            if (!string.IsNullOrEmpty(strFormatDescription))
+            {
+                // ErrorInfo is passed by ref, so this new error is the one handed to
+                // base.ValidateObject. When there is no error, the caller's ErrorInfo passes
+                // through unchanged.
+                ErrorInfo = new CsrsValidationError(prop.ItemName, "", strProperty + strFormatDescription, "LDCSModel", false, EnumErrorType.ERROR, EnumErrorCategory.DATAINTEGRITY, "", "", Guid.NewGuid().ToString().ToUpper(), 0);
+            }
+        }
+    }
+}

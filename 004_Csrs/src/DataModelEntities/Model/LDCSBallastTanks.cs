@@ -1,0 +1,166 @@
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
+using Csrs.Interfaces;
+using System;
+
+namespace Csrs.DataModelEntities.Model
+{
+    /// <summary>
+    /// Ballast tank row of a load pattern. Apart from LoadStatus, it has the same shape and
+    /// validation as LDCSCargoTanks, so changes to one usually belong in the other.
+    /// </summary>
+    public class LDCSBallastTanks : BaseItem
+    {
+        DataAttribute<Boolean> m_isEditable;
+        DataAttribute<Boolean> m_isFilled;
+        DataAttribute<string> m_tankName;
+        private int m_filledStatus;
+        private int m_tankId;
+        private string m_tankContent;
+        private string m_TankLocation;
+        private string m_TankPosition;
+
+        public LDCSBallastTanks()
+        {
+            // Here TankName is registered first, while cargo tanks register it last; the order has
+            // no effect in the code shown.
+            m_tankName = RegisterNewProperty<string>("TankName", ValidateData);
+            m_isEditable = RegisterNewProperty<Boolean>("IsEditable", ValidateData);
+            m_isFilled = RegisterNewProperty<Boolean>("IsFilled", ValidateData);
+            // Only TankName is validated; IsEditable and IsFilled carry the hook but are not
+            // listed.
+            RegisterValidatableList(new string[] { nameof(TankName) });
+        }
+
+        public int FilledStatus
+        {
+            get
+            {
+                return m_filledStatus;
+            }
+            set
+            {
+                m_filledStatus = value;
+                NotifyPropertyChanged("FilledStatus");
+            }
+
+        }
+        public int TankId
+        {
+            get
+            {
+                return m_tankId;
+            }
+            set
+            {
+                m_tankId = value;
+                NotifyPropertyChanged("TankId");
+            }
+
+        }
+
+        public string TankContent
+        {
+            get
+            {
+                return m_tankContent;
+            }
+            set
+            {
+                m_tankContent = value;
+                NotifyPropertyChanged("TankContent");
+            }
+
+        }
+
+        public string TankLocation
+        {
+            get
+            {
+                return m_TankLocation;
+            }
+            set
+            {
+                m_TankLocation = value;
+                NotifyPropertyChanged("TankLocation");
+            }
+
+        }
+
+        public string TankPosition
+        {
+            get
+            {
+                return m_TankPosition;
+            }
+            set
+            {
+                m_TankPosition = value;
+                NotifyPropertyChanged("TankPosition");
+            }
+
+        }
+        public DataAttribute<Boolean> IsEditable
+        {
+            get
+            {
+                return m_isEditable;
+            }
+            set
+            {
+                m_isEditable = value;
+                NotifyPropertyChanged("IsEditable");
+            }
+
+        }
+        public DataAttribute<Boolean> IsFilled
+        {
+            get
+            {
+                return m_isFilled;
+            }
+            set
+            {
+                m_isFilled = value;
+                NotifyPropertyChanged("IsFilled");
+            }
+
+        }
+        public DataAttribute<string> TankName
+        {
+            get
+            {
+                return m_tankName;
+            }
+
+            set
+            {
+                m_tankName = value; NotifyPropertyChanged("TankName");
+            }
+        }
+
+        /// <summary>
+        /// GetProperty(key) must return a registered attribute, or the IDataAttribute cast throws.
+        /// </summary>
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
+        {
+            ValidateProperty(ref key, (IDataAttribute)GetProperty(key), ref ErrorInfo);
+            return SetError(key, ErrorInfo);
+        }
+        private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
+        {
+            // With no LoadPattern context, the check is skipped and ErrorInfo is left as given.
+            LoadPattern lp = this.Context as LoadPattern;
+            if (lp == null)
+                return;
+            if (!prop.Equals(TankName))
+                return;
+
+            // Selecting a tank name wipes the pattern's stored errors.
+            if (TankName.IsSelected)
+            {
+                lp.PreviousErrors.Clear();
+            }
+        }
+    }
+}

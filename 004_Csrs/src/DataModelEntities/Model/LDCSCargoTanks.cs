@@ -1,0 +1,193 @@
+using Csrs.Common.Base;
+using System;
+using System.Windows;
+using Csrs.Common.Validation;
+using Csrs.Interfaces;
+using Csrs.Common.Resources;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
+using Csrs.Common;
+
+namespace Csrs.DataModelEntities.Model
+{
+    /// <summary>
+    /// Cargo tank row of a load pattern. Only TankName is registered for validation; the other
+    /// attributes are wrapped but never checked.
+    /// </summary>
+    public class LDCSCargoTanks : BaseItem
+    {
+        DataAttribute<Boolean> m_isEditable;
+        DataAttribute<string> m_tankName;
+        private int m_tankId;
+        private string m_tankContent;
+        private DataAttribute<Boolean> m_isFilled;
+        private string m_TankLocation;
+        private string m_TankPosition;
+        private int m_filledStatus;
+        private ModelEnum.LOADSTATUS m_loadStatus;
+
+        public LDCSCargoTanks()
+        {
+            // IsEditable, IsFilled and TankName are DataAttribute wrappers so they share the base
+            // validation hook; the plain fields below are raised only through
+            // NotifyPropertyChanged.
+            m_isEditable = RegisterNewProperty<Boolean>("IsEditable", ValidateData);
+            m_isFilled = RegisterNewProperty<Boolean>("IsFilled", ValidateData);
+            m_tankName = RegisterNewProperty<string>("TankName", ValidateData);
+            // nameof keeps the validated key in step with the TankName property, so renaming the
+            // property renames the key too.
+            RegisterValidatableList(new string[] { nameof(TankName)});           
+        }
+
+        public int TankId
+        {
+            get
+            {
+                return m_tankId;
+            }
+            set
+            {
+                m_tankId = value;
+                NotifyPropertyChanged("TankId");
+            }
+        }
+
+        public string TankContent
+        {
+            get
+            {
+                return m_tankContent;
+            }
+            set
+            {
+                m_tankContent = value;
+                NotifyPropertyChanged("TankContent");
+            }
+        }
+
+        public string TankLocation
+        {
+            get
+            {
+                return m_TankLocation;
+            }
+            set
+            {
+                m_TankLocation = value;
+                NotifyPropertyChanged("TankLocation");
+            }
+        }
+
+        public string TankPosition
+        {
+            get
+            {
+                return m_TankPosition;
+            }
+            set
+            {
+                m_TankPosition = value;
+                NotifyPropertyChanged("TankPosition");
+            }
+        }
+
+        public DataAttribute<Boolean> IsEditable
+        {
+            get
+            {
+                return m_isEditable;
+            }
+            set
+            {
+                // Replacing the whole attribute swaps the wrapper that was registered in the
+                // constructor, so validation keeps its link to the old one.
+                m_isEditable = value; NotifyPropertyChanged("IsEditable");
+            }
+        }
+
+        public DataAttribute<Boolean> IsFilled
+        {
+            get
+            {
+                return m_isFilled;
+            }
+            set
+            {
+                m_isFilled = value;
+                NotifyPropertyChanged("IsFilled");
+            }
+        }
+
+
+        public DataAttribute<string> TankName
+        {
+            get
+            {
+                return m_tankName;
+            }
+            set
+            {
+                m_tankName = value;
+                NotifyPropertyChanged("TankName");
+            }
+        }
+
+        public int FilledStatus
+        {
+            get
+            {
+                return m_filledStatus;
+            }
+            set
+            {
+                m_filledStatus = value;
+                NotifyPropertyChanged("FilledStatus");
+            }
+        }
+
+        public ModelEnum.LOADSTATUS LoadStatus
+        {
+            get
+            {
+                return m_loadStatus;
+            }
+            set
+            {
+                m_loadStatus = value;
+                NotifyPropertyChanged("LoadStatus");
+            }
+        }
+
+        /// <summary>
+        /// The key is looked up through GetProperty and cast to IDataAttribute, so it must name a
+        /// property registered with RegisterNewProperty, or the cast fails.
+        /// </summary>
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
+        {
+            ValidateProperty(ref key, (IDataAttribute)GetProperty(key), ref ErrorInfo);
+            return SetError(key, ErrorInfo);
+        }
+
+        /// <summary>
+        /// Records no error itself; the ErrorInfo passed in goes on to SetError unchanged.
+        /// </summary>
+        private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
+        {
+            // Outside a LoadPattern context, nothing is checked.
+            LoadPattern lp = this.Context as LoadPattern;
+            if (lp == null)
+                return;
+            // Compares against the current TankName wrapper, so only that attribute reaches the
+            // selection check.
+            if (!prop.Equals(TankName))
+                return;
+
+            // Once a tank name is selected, errors stored on the pattern are cleared, so a fresh
+            // selection starts the pattern with no old errors.
+            if (TankName.IsSelected)
+            {
+                lp.PreviousErrors.Clear();
+            }
+        }
+    }
+}

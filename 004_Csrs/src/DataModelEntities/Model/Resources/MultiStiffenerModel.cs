@@ -1,0 +1,55 @@
+using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+
+namespace Csrs.DataModelEntities.Model.Resources
+{
+    /// <summary>
+    /// A model for the model tab multi stiffener.
+    /// </summary>
+    public class MultiStiffenerModel : StiffenersModel
+    {
+        #region Private Fields
+        /// <summary>
+        /// The constructor leaves both collections null, so callers must assign them before use.
+        /// The setters swap the whole collection reference, so anything bound to the old instance
+        /// keeps pointing at it.
+        /// </summary>
+        private ObservableCollectionExtention<StiffenerModelMS> m_webMultiStiffenerCollection;
+
+        private ObservableCollectionExtention<StiffenersModel> m_flatBarCollection;
+        #endregion
+
+        #region Constructor(s)
+
+        /// <summary>
+        /// Creates a new instance of the MultiStiffenerModel class.
+        /// </summary>
+        public MultiStiffenerModel(): base()
+        {}
+
+        #endregion
+
+        #region Public Properties
+
+        /// <summary>
+        /// Gets or sets the data attribute for the WebMultiStiffenerCollection.
+        /// </summary>
+        public ObservableCollectionExtention<StiffenerModelMS> WebMultiStiffenerCollection
+        {
+            get { return m_webMultiStiffenerCollection; }
+            set { m_webMultiStiffenerCollection = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the data attribute for the FlatBarCollection.
+        /// </summary>
+        public ObservableCollectionExtention<StiffenersModel> FlatBarCollection
+        {
+            get { return m_flatBarCollection; }
+            set { m_flatBarCollection = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,42 @@
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+
+namespace Csrs.DataModelEntities.Model.Resources
+{
+    /// <summary>
+    /// A model for the model tab PMA.
+    /// </summary>
+    public class PMA : StiffenersModel
+    {
+        #region Private Fields
+
+        /// <summary>
+        /// The constructor leaves PMACollection null until a caller assigns it, and the setter
+        /// replaces the reference outright.
+        /// </summary>
+        private ObservableCollectionExtention<StiffenerModelPMA> m_PMACollection;
+        #endregion
+
+        #region Constructor(s)
+
+        /// <summary>
+        /// Creates a new instance of the PMA class.
+        /// </summary>
+        public PMA()
+        { }
+
+        #endregion
+        #region Public Properties            
+
+        /// <summary>
+        /// Gets or sets the data attribute for the PMACollection.
+        /// </summary>
+        public ObservableCollectionExtention<StiffenerModelPMA> PMACollection
+        {
+            get { return m_PMACollection; }
+            set { m_PMACollection = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,106 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
+
+namespace Csrs.DataModelEntities.Model.Resources
+{
+    /// <summary>
+    /// A model for the stiffener PMA
+    /// </summary>
+    public class StiffenerModelPMA : BaseItem
+    {
+        #region Private Fields
+        private NDataAttribute<double> m_distance;
+        private DataAttribute<bool> m_reverse;
+        private DataAttribute<bool> m_effective;
+        private DataAttribute<EnumOrientation> m_orientation;
+        private DataAttribute<string> m_description;
+        private DataAttribute<int> m_StiffID;
+
+        #endregion
+
+        #region Constructor(s)
+
+        /// <summary>
+        /// Creates a new instance of the StiffenerModelPMA class.
+        /// </summary>
+        public StiffenerModelPMA() : base()
+        {
+            // Distance is nullable and is registered with no unit, unlike X and Y in the
+            // multi-stiffener record.
+            m_distance = RegisterNewNullProperty<double>("Distance", (a) => ValidateData(a), "Distance", true, null, EnumInputType.Text);
+            m_description = RegisterNewProperty<string>("Description", (a) => ValidateData(a), "Description", true, null, EnumInputType.Text);
+            // StiffID is a registered attribute and goes through the same validation as the other
+            // fields, unlike the plain ID field in the multi-stiffener record.
+            m_StiffID = RegisterNewProperty<int>("StiffID", (a) => ValidateData(a), "StiffID", true, null, EnumInputType.Text);
+            m_reverse = RegisterNewProperty<bool>("Reverse", (a) => ValidateData(a), "Reverse", true, null, EnumInputType.Text);
+            m_effective = RegisterNewProperty<bool>("Effective", (a) => ValidateData(a), "Effective", true, null, EnumInputType.Text);
+            // Orientation holds an EnumOrientation value but is registered with the Text input
+            // type, just like the other fields.
+            m_orientation = RegisterNewProperty<EnumOrientation>("Orientation", (a) => ValidateData(a), "Orientation", true, null, EnumInputType.Text);
+
+        }
+
+        #endregion
+
+        #region Public Properties
+
+        /// <summary>
+        /// Gets or sets the data attribute for Distance.
+        /// </summary>
+        public NDataAttribute<double> Distance
+        {
+            get { return m_distance; }
+            set { m_distance = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the data attribute for Reverse.
+        /// </summary>
+        public DataAttribute<bool> Reverse
+        {
+            get { return m_reverse; }
+            set { m_reverse = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the data attribute for Effective.
+        /// </summary>
+        public DataAttribute<bool> Effective
+        {
+            get { return m_effective; }
+            set { m_effective = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the data attribute for Orientation.
+        /// </summary>
+        public DataAttribute<EnumOrientation> Orientation
+        {
+            get { return m_orientation; }
+            set { m_orientation = value; }
+        }
+
+
+        /// <summary>
+        /// Gets or sets the data attribute for Description.
+        /// </summary>
+        public DataAttribute<string> Description
+        {
+            get { return m_description; }
+            set { m_description = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the data attribute for StiffID.
+        /// </summary>
+        public DataAttribute<int> StiffID
+        {
+            get { return m_StiffID; }
+            set { m_StiffID = value; }
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,82 @@
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
+using System.Windows;
+
+namespace Csrs.DataModelEntities.Model
+{
+    /// <summary>
+    /// Selectable task entry. The flags notify only on a real change, but Name, Value and
+    /// enumTTLValue are auto-properties that never notify.
+    /// </summary>
+    public class TaskItem : BaseItem
+    {
+        #region TaskItem Properties
+
+        private bool m_isset;
+        private bool m_IsEnabled;
+        /// <summary>
+        /// Visible by default; IsSet and IsEnabled start false.
+        /// </summary>
+        private bool m_IsVisible = true;
+        public TaskItem()
+        {
+
+        }
+        public string Name { get; set; }
+
+        public int Value { get; set; }
+
+        public double enumTTLValue { get; set; }
+
+        public bool IsSet
+        {
+            get
+            {
+                return m_isset;
+            }
+            set
+            {
+                // Assigning the same value raises no event, so listeners never see repeated
+                // notifications.
+                if (m_isset != value)
+                {
+                    m_isset = value;
+                    NotifyPropertyChanged("IsSet");
+                }
+            }
+        }
+        public bool IsEnabled
+        {
+            get
+            {
+                return m_IsEnabled;
+            }
+            set
+            {
+                if (m_IsEnabled != value)
+                {
+                    m_IsEnabled = value;
+                    NotifyPropertyChanged("IsEnabled");
+                }
+            }
+        }
+
+        public bool IsVisible
+        {
+            get
+            {
+                return m_IsVisible;
+            }
+            set
+            {
+                if (m_IsVisible != value)
+                {
+                    m_IsVisible = value;
+                    NotifyPropertyChanged("IsVisible");
+                }
+
+            }
+        }
+        #endregion
+    }
+}

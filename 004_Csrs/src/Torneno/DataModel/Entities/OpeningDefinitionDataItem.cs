@@ -1,0 +1,789 @@
+using Torneno.Common.Base;
+using Torneno.Common.CommonEntities.Enumeration;
+using Torneno.Common.Logging;
+using Torneno.Common.ValidationRules;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace Torneno.DataModel.Entities
+{
+    /// <summary>
+    /// OpeningDefinitionDataItem
+    /// </summary>
+    public class OpeningDefinitionDataItem : BaseItem
+    {
+        #region Fields
+
+        /// <summary>
+        /// Stays null until a collection is assigned; this class never creates one.
+        /// </summary>
+        private ObservableCollection<NodeItem> m_NodeCollection;
+        private DataAttribute<OpeningConfiguration> m_OpeningConfiguration;
+        private DataAttribute<string> m_OpeningIdString;
+        /// <summary>
+        /// Rebuilt from OpeningIdString whenever that text changes. It is not marked DataMember, so
+        /// it is derived rather than stored.
+        /// </summary>
+        private List<int> m_OpeningIds = new List<int>();
+        /// <summary>
+        /// Starts as Blank to match the image for the Default configuration.
+        /// </summary>
+        private string m_ImageName = ImageTypeEnum.Blank.ToString();
+        private DataAttribute<string> m_PanelIdString;
+        /// <summary>
+        /// Rebuilt from PanelIdString whenever that text changes. It is not marked DataMember, so
+        /// it is derived rather than stored.
+        /// </summary>
+        private List<int> m_PanelIds = new List<int>();
+        private DataAttribute<double?> m_WebHeight;
+        private DataAttribute<double?> m_EffectiveWebHeight;
+        private DataAttribute<double?> m_OpeningHeight;
+        private DataAttribute<double?> m_OpeningLength;
+        private DataAttribute<double?> m_D1;
+        private DataAttribute<double?> m_D2;
+        private DataAttribute<int> m_P1Ref;
+        private DataAttribute<int> m_P2Ref;
+        private DataAttribute<int> m_OpeningModeled;
+        private DataAttribute<int> m_SequentialOpening;
+        private DataAttribute<double?> m_DistanceBWO;
+        private DataAttribute<int> m_ModelId;
+        private DataAttribute<int?> m_NextId;
+        /// <summary>
+        /// Stays null until a collection is assigned; this class never creates one.
+        /// </summary>
+        private ObservableCollection<CopyItem> m_CopyCollection;
+
+        #endregion Fields
+
+        #region Constructors
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public OpeningDefinitionDataItem()
+        {
+            // Must run first: the rule and event registrations below dereference the attributes
+            // created here and would throw on null.
+            RegisterProperties();
+            AddValidationRules();
+            RegisterEvents();
+        }
+
+        #endregion Constructors
+
+        #region Methods
+
+        /// <summary>
+        /// Keeps derived state in step with the attributes. Each handler runs on every change of
+        /// its attribute, including changes made by another handler.
+        /// </summary>
+        private void RegisterEvents()
+        {
+            OpeningIdString.PropertyChanged +=
+                (sender, args) =>
+                {
+                    ParseOpeningIds();
+                };
+            PanelIdString.PropertyChanged +=
+                (sender, args) =>
+                {
+                    ParsePanelIds();
+                };
+            OpeningConfiguration.PropertyChanged +=
+                (sender, args) =>
+                {
+                    EvaluateImageSelection();
+                    EvaluateP1P2Status();
+                };
+            P1Ref.PropertyChanged +=
+                (sender, args) =>
+                {
+                    EvaluateImageSelection();
+                };
+            P2Ref.PropertyChanged +=
+                (sender, args) =>
+                {
+                    EvaluateImageSelection();
+                };
+            SequentialOpening.PropertyChanged +=
+                (sender, args) =>
+                {
+                    if (SequentialOpening.Value != 1 )
+                    {
+                        DistanceBWO.Value = null;
+                    }
+                };
+        }
+
+        /// <summary>
+        /// Type2 takes no side reinforcement, so both flags are forced to 0 whenever the
+        /// configuration becomes Type2.
+        /// </summary>
+        private void EvaluateP1P2Status()
+        {
+            if (OpeningConfiguration.Value == DataModel.Entities.OpeningConfiguration.Type2)
+            {
+                P1Ref.Value = 0;
+                P2Ref.Value = 0;
+            }
+        }
+
+        /// <summary>
+        /// Picks the preview image from configuration and reinforcement. Only None looks at P1Ref
+        /// and P2Ref; Type2 and Default each map to one image. Any other configuration leaves
+        /// ImageName as it was.
+        /// </summary>
+        private void EvaluateImageSelection()
+        {
+            // Each flag counts as set only when greater than 0. A negative value matches none of
+            // the four cases, so the previous image is kept.
+            if (OpeningConfiguration.Value == DataModel.Entities.OpeningConfiguration.None)
+            {
+                if (P1Ref.Value == 0 && P2Ref.Value == 0)
+                {
+                    ImageName = ImageTypeEnum.Image3.ToString();
+                }
+                if (P1Ref.Value == 0 && P2Ref.Value > 0)
+                {
+                    ImageName = ImageTypeEnum.Image4.ToString();
+                }
+                if (P1Ref.Value > 0 && P2Ref.Value == 0)
+                {
+                    ImageName = ImageTypeEnum.Image2.ToString();
+                }
+                if (P1Ref.Value > 0 && P2Ref.Value > 0)
+                {
+                    ImageName = ImageTypeEnum.Image1.ToString();
+                }
+            }
+
+            if (OpeningConfiguration.Value == DataModel.Entities.OpeningConfiguration.Type2)
+            {
+                ImageName = ImageTypeEnum.Image5.ToString();
+            }
+
+            if (OpeningConfiguration.Value == DataModel.Entities.OpeningConfiguration.Default)
+            {
+                ImageName = ImageTypeEnum.Blank.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Clears and refills the existing list, so holders of the PanelIds reference see the new
+        /// contents. No property-changed event is raised for PanelIds.
+        /// </summary>
+        private void ParsePanelIds()
+        {
+            // A null string leaves the list empty.
+            PanelIds.Clear();
+            if (PanelIdString.Value != null)
+            {
+                // Empty pieces are skipped, so "3,,7," yields [3, 7]. int.Parse accepts
+                // surrounding spaces, so "3, 7" also works. A non-numeric piece throws
+                // FormatException, and the pieces before it stay added.
+                PanelIdString.Value.Split(',').ToList().ForEach(a =>
+                {
+                    if (a != string.Empty)
+                    {
+                        PanelIds.Add(int.Parse(a));
+                    }
+                });
+            }
+        }
+
+        /// <summary>
+        /// Clears and refills the existing list, so holders of the OpeningIds reference see the new
+        /// contents. No property-changed event is raised for OpeningIds.
+        /// </summary>
+        private void ParseOpeningIds()
+        {
+            // A null string leaves the list empty.
+            OpeningIds.Clear();
+            if (OpeningIdString.Value != null)
+            {
+                // Empty pieces are skipped, so "3,,7," yields [3, 7]. A non-numeric piece throws
+                // FormatException, and the pieces before it stay added.
+                OpeningIdString.Value.Split(',').ToList().ForEach(a =>
+                {
+                    if (a != string.Empty)
+                    {
+                        OpeningIds.Add(int.Parse(a));
+                    }
+                });
+            }
+        }
+
+        /// <summary>
+        /// Names the properties that the base business-rule checks run against. A property left out
+        /// of this list gets no rule evaluation.
+        /// </summary>
+        private void AddValidationRules()
+        {
+            AddBusinessRules(new string[] {
+                OpeningConfiguration.PropertyName,
+                OpeningIdString.PropertyName,
+                WebHeight.PropertyName,
+                EffectiveWebHeight.PropertyName,
+                OpeningHeight.PropertyName,
+                OpeningLength.PropertyName,
+                D1.PropertyName,
+                D2.PropertyName,
+                P1Ref.PropertyName,
+                P2Ref.PropertyName,
+                OpeningModeled.PropertyName,
+                SequentialOpening.PropertyName,
+                DistanceBWO.PropertyName,
+                ModelId.PropertyName,
+                NextId.PropertyName
+            });
+        }
+
+        /// <summary>
+        /// RegisterProperties
+        /// </summary>
+        private void RegisterProperties()
+        {
+            m_ModelId = RegisterNewProperty<int>(
+                propertyName: "ModelId",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "ModelId",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_OpeningConfiguration = RegisterNewProperty<OpeningConfiguration>(
+                propertyName: "OpeningConfiguration",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Opening Configuration",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_OpeningIdString = RegisterNewProperty<string>(
+                propertyName: "OpeningIdString",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Opening Id",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_PanelIdString = RegisterNewProperty<string>(
+                propertyName: "PanelIdString",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Panel Id",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_WebHeight = RegisterNewProperty<double?>(
+                propertyName: "WebHeight",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Web Height",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_EffectiveWebHeight = RegisterNewProperty<double?>(
+                propertyName: "EffectiveWebHeight",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Effective Web Height",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_OpeningHeight = RegisterNewProperty<double?>(
+                propertyName: "OpeningHeight",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Opening Height",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_OpeningLength = RegisterNewProperty<double?>(
+                propertyName: "OpeningLength",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Opening Length",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_D1 = RegisterNewProperty<double?>(
+                propertyName: "D1",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "D1",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_D2 = RegisterNewProperty<double?>(
+                propertyName: "D2",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "D2",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_P1Ref = RegisterNewProperty<int>(
+                propertyName: "P1Ref",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "P1 Reinforced",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_P2Ref = RegisterNewProperty<int>(
+                propertyName: "P2Ref",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "P2 Reinforced",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_OpeningModeled = RegisterNewProperty<int>(
+                propertyName: "OpeningModeled",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "OpeningModeled",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_SequentialOpening = RegisterNewProperty<int>(
+                propertyName: "SequentialOpening",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "Sequential Opening",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_DistanceBWO = RegisterNewProperty<double?>(
+                propertyName: "DistanceBWO",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "DistanceBWO",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+
+            m_NextId = RegisterNewProperty<int?>(
+                propertyName: "NextId",
+                getPropertyRuleSet: ValidateData,
+                propertyUIName: "NextId",
+                setEditor: true,
+                customUIProperties: null,
+                inputType: EnumInputType.Symbol
+            );
+        }
+
+        #endregion Methods
+
+        #region Properties
+
+        /// <summary>
+        /// ImageName
+        /// </summary>
+        [DataMember]
+        public string ImageName
+        {
+            get
+            {
+                return m_ImageName;
+            }
+
+            // Set by EvaluateImageSelection on every relevant change, so a value assigned directly
+            // can be overwritten later.
+            set
+            {
+                m_ImageName = value;
+                OnPropertyChanged("ImageName");
+            }
+        }
+
+        /// <summary>
+        /// OpeningIds
+        /// </summary>
+        public List<int> OpeningIds
+        {
+            get
+            {
+                return m_OpeningIds;
+            }
+
+            set
+            {
+                m_OpeningIds = value;
+                OnPropertyChanged("OpeningIds");
+            }
+        }
+
+        /// <summary>
+        /// PanelIds
+        /// </summary>
+        public List<int> PanelIds
+        {
+            get
+            {
+                return m_PanelIds;
+            }
+
+            set
+            {
+                m_PanelIds = value;
+                OnPropertyChanged("PanelIds");
+            }
+        }
+
+        /// <summary>
+        /// NextId
+        /// </summary>
+        [DataMember]
+        public DataAttribute<int?> NextId
+        {
+            get
+            {
+                return m_NextId;
+            }
+
+            set
+            {
+                m_NextId = value;
+                OnPropertyChanged("NextId");
+            }
+        }
+
+        /// <summary>
+        /// CopyCollection
+        /// </summary>
+        [DataMember]
+        public ObservableCollection<CopyItem> CopyCollection
+        {
+            get
+            {
+                return m_CopyCollection;
+            }
+
+            set
+            {
+                m_CopyCollection = value;
+                OnPropertyChanged("CopyCollection");
+            }
+        }
+
+        /// <summary>
+        /// ModelId
+        /// </summary>
+        [DataMember]
+        public DataAttribute<int> ModelId
+        {
+            get
+            {
+                return m_ModelId;
+            }
+
+            set
+            {
+                m_ModelId = value;
+                OnPropertyChanged("ModelId");
+            }
+        }
+
+        /// <summary>
+        /// NodeCollection
+        /// </summary>
+        [DataMember]
+        public ObservableCollection<NodeItem> NodeCollection
+        {
+            get
+            {
+                return m_NodeCollection;
+            }
+
+            // After notifying, the new collection is registered with the base class as a child of
+            // this item. Replacing the collection re-registers it.
+            set
+            {
+                m_NodeCollection = value;
+                OnPropertyChanged("NodeCollection");
+                base.RegisterParentRelationship(value);
+            }
+        }
+
+        /// <summary>
+        /// OpeningConfiguration
+        /// </summary>
+        [DataMember]
+        public DataAttribute<OpeningConfiguration> OpeningConfiguration
+        {
+            get
+            {
+                return m_OpeningConfiguration;
+            }
+
+            set
+            {
+                m_OpeningConfiguration = value;
+                OnPropertyChanged("OpeningConfiguration");
+            }
+        }
+
+        /// <summary>
+        /// PanelIdString
+        /// </summary>
+        [DataMember]
+        public DataAttribute<string> PanelIdString
+        {
+            get
+            {
+                return m_PanelIdString;
+            }
+
+            // Replacing the attribute object does not move the parse handler, which stays attached
+            // to the attribute present at construction.
+            set
+            {
+                m_PanelIdString = value;
+                OnPropertyChanged("PanelID");
+            }
+        }
+
+        /// <summary>
+        /// OpeningIdString
+        /// </summary>
+        [DataMember]
+        public DataAttribute<string> OpeningIdString
+        {
+            get
+            {
+                return m_OpeningIdString;
+            }
+
+            // Replacing the attribute object does not move the parse handler, which stays attached
+            // to the attribute present at construction.
+            set
+            {
+                m_OpeningIdString = value;
+                OnPropertyChanged("OpeningIdString");
+            }
+        }
+
+        /// <summary>
+        /// WebHeight
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> WebHeight
+        {
+            get
+            {
+                return m_WebHeight;
+            }
+
+            set
+            {
+                m_WebHeight = value;
+                OnPropertyChanged("WebHeight");
+            }
+        }
+
+        /// <summary>
+        /// EffectiveWebHeight
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> EffectiveWebHeight
+        {
+            get
+            {
+                return m_EffectiveWebHeight;
+            }
+
+            set
+            {
+                m_EffectiveWebHeight = value;
+                OnPropertyChanged("EffectiveWebHeight");
+            }
+        }
+
+        /// <summary>
+        /// OpeningHeight
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> OpeningHeight
+        {
+            get
+            {
+                return m_OpeningHeight;
+            }
+
+            set
+            {
+                m_OpeningHeight = value;
+                OnPropertyChanged("OpeningHeight");
+            }
+        }
+
+        /// <summary>
+        /// OpeningLength
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> OpeningLength
+        {
+            get
+            {
+                return m_OpeningLength;
+            }
+
+            set
+            {
+                m_OpeningLength = value;
+                OnPropertyChanged("OpeningLength");
+            }
+        }
+
+        /// <summary>
+        /// D1
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> D1
+        {
+            get
+            {
+                return m_D1;
+            }
+
+            set
+            {
+                m_D1 = value;
+                OnPropertyChanged("D1");
+            }
+        }
+
+        /// <summary>
+        /// D2
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> D2
+        {
+            get
+            {
+                return m_D2;
+            }
+
+            set
+            {
+                m_D2 = value;
+                OnPropertyChanged("D2");
+            }
+        }
+
+        /// <summary>
+        /// P1Ref
+        /// </summary>
+        [DataMember]
+        public DataAttribute<int> P1Ref
+        {
+            get
+            {
+                return m_P1Ref;
+            }
+
+            // Replacing the attribute object does not move the image handler, which stays attached
+            // to the attribute present at construction.
+            set
+            {
+                m_P1Ref = value;
+                OnPropertyChanged("P1Ref");
+            }
+        }
+
+        /// <summary>
+        /// P2Ref
+        /// </summary>
+        [DataMember]
+        public DataAttribute<int> P2Ref
+        {
+            get
+            {
+                return m_P2Ref;
+            }
+
+            // Replacing the attribute object does not move the image handler, which stays attached
+            // to the attribute present at construction.
+            set
+            {
+                m_P2Ref = value;
+                OnPropertyChanged("P2Ref");
+            }
+        }
+
+        /// <summary>
+        /// OpeningModeled
+        /// </summary>
+        [DataMember]
+        public DataAttribute<int> OpeningModeled
+        {
+            get
+            {
+                return m_OpeningModeled;
+            }
+
+            set
+            {
+                m_OpeningModeled = value;
+                OnPropertyChanged("OpeningModeled");
+            }
+        }
+
+        /// <summary>
+        /// SequentialOpening
+        /// </summary>
+        [DataMember]
+        public DataAttribute<int> SequentialOpening
+        {
+            get
+            {
+                return m_SequentialOpening;
+            }
+
+            set
+            {
+                m_SequentialOpening = value;
+                OnPropertyChanged("SequentialOpening");
+            }
+        }
+
+        /// <summary>
+        /// DistanceBWO
+        /// </summary>
+        [DataMember]
+        public DataAttribute<double?> DistanceBWO
+        {
+            get
+            {
+                return m_DistanceBWO;
+            }
+
+            set
+            {
+                m_DistanceBWO = value;
+                OnPropertyChanged("DistanceBWO");
+            }
+        }
+
+        #endregion Properties
+    }
+}

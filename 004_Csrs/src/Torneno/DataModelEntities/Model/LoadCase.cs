@@ -1,0 +1,315 @@
+using Torneno.Common.Base;
+using Torneno.Common.CommonEntities.Entities;
+using Torneno.DataModelEntities.Model;
+using Torneno.Common.CommonEntities.Entities.CommonFlatModel;
+using Torneno.Common.CommonEntities.Enumeration;
+using Torneno.Common.ValidationRules;
+using Torneno.Common.Validation;
+using Torneno.Interfaces;
+using Torneno.Common.Utility;
+
+namespace Torneno.DataModelEntities.Model
+{
+    /// <summary>
+    /// Load case record: identity, draught and stability values, pattern flags, and the still-water
+    /// bending-moment and shear-force pattern objects.
+    /// </summary>
+    public class LoadCase : BaseItem 
+    {
+
+        #region Local Variable Declaration
+        public LoadCase()
+        {
+            // Resource key passed to the label lookups so error and display text come from the
+            // load-case control's resources.
+            string programName = Torneno.Resources.LoadCaseControl;
+
+            m_loadCaseID = RegisterNewProperty<int>(nameof(LoadCaseID), null, null, false, null, EnumInputType.DataBox);
+            m_LPID = RegisterNewProperty<int>(nameof(LPID), null, null, false, null, EnumInputType.DataBox);
+            m_loadPatternID = RegisterNewProperty<string>(nameof(LoadPatternID), null, null, false, null, EnumInputType.DataBox);
+            m_loadCondition = RegisterNewProperty<string>(nameof(LoadCondition), null, null, false, null, EnumInputType.DataBox);
+
+            m_Draught = RegisterNewProperty<float>(nameof(Draught), null, null, false, null, EnumInputType.DataBox);
+            m_GM = RegisterNewProperty<float>(nameof(GM), null, null, false, null, EnumInputType.DataBox);
+            m_KR = RegisterNewProperty<float>(nameof(KR), null, null, false, null, EnumInputType.DataBox);
+
+            m_isDefinedPattern = RegisterNewProperty<bool>(nameof(IsDefinedPattern), null, null, false, null, EnumInputType.DataBox);
+            m_isSysDefinedPattern = RegisterNewProperty<bool>(nameof(IsSysDefinedPattern), null, null, false, null, EnumInputType.DataBox);
+
+            // EDW is the only property here registered with a validator and a display label; the
+            // other values are stored without per-field validation.
+            m_EDW = RegisterNewProperty<string>(nameof(EDW), ValidateData, Resources.EDWLabel(programName), true, null, EnumInputType.DataBox);
+        }
+        private DataAttribute<int> m_loadCaseID;
+        private DataAttribute<int> m_LPID;
+        private DataAttribute<string> m_loadPatternID;
+        private DataAttribute<string> m_loadCondition;
+        private DataAttribute<string> m_EDW;
+
+        private DataAttribute<float> m_Draught;
+        private DataAttribute<float> m_GM;
+        private DataAttribute<float> m_KR;
+        /// <summary>
+        /// SWBM and SWSF are plain object references, not registered attributes, so they must be
+        /// assigned before RemoveAllErrors or any access through them.
+        /// </summary>
+        private ClsSWBM m_SWBM;
+        private ClsSWSF m_SWSF;
+        private DataAttribute<bool> m_isDefinedPattern;
+        private DataAttribute<bool> m_isSysDefinedPattern;
+        #endregion Local Variable Declaration
+        public DataAttribute<int> LPID
+        {
+            get
+            {
+                return m_LPID;
+            }
+            set
+            {
+                m_LPID = value;
+            }
+        }
+
+        public DataAttribute<int> LoadCaseID
+        {
+            get
+            {
+                return m_loadCaseID;
+            }
+            set
+            {
+                m_loadCaseID = value;
+                OnPropertyChanged("LoadCaseID");
+            }
+        }
+
+        public DataAttribute<string> LoadPatternID
+        {
+            get
+            {
+                return m_loadPatternID;
+            }
+            set
+            {
+                m_loadPatternID = value;
+                OnPropertyChanged("LoadPatternID");
+            }
+        }
+
+        public DataAttribute<string> LoadCondition
+        {
+            get
+            {
+                return m_loadCondition;
+            }
+            set
+            {
+                m_loadCondition = value;
+                OnPropertyChanged("LoadCondition");
+            }
+        }
+
+        public DataAttribute<string> EDW
+        {
+            get
+            {
+                return m_EDW;
+            }
+            set
+            {
+                m_EDW = value;
+                OnPropertyChanged("EDW");
+            }
+        }
+
+        private bool m_IsLoadCaseSaved;
+        public bool IsLoadCaseSaved
+        {
+            get
+            {
+                return m_IsLoadCaseSaved;
+            }
+            set
+            {
+                m_IsLoadCaseSaved = value;
+                OnPropertyChanged("IsLoadCaseSaved");
+            }
+        }
+
+
+        private bool m_IsLoadCaseUpdated;
+        public bool IsLoadCaseUpdated
+        {
+            get
+            {
+                return m_IsLoadCaseUpdated;
+            }
+            set
+            {
+                m_IsLoadCaseUpdated = value;
+                OnPropertyChanged("IsLoadCaseUpdated");
+            }
+        }
+        #region LC
+        public DataAttribute<float> Draught
+        {
+            get
+            {
+                return m_Draught;
+            }
+            set
+            {
+                m_Draught = value;
+                OnPropertyChanged("Draught");
+            }
+        }
+
+        public DataAttribute<float> GM
+        {
+            get
+            {
+                return m_GM;
+            }
+            set
+            {
+                m_GM = value;
+                OnPropertyChanged("GM");
+            }
+        }
+
+        public DataAttribute<float> KR
+        {
+            get
+            {
+                return m_KR;
+            }
+            set
+            {
+                m_KR = value;
+                OnPropertyChanged("KR");
+            }
+        }
+
+        #endregion LC
+        #region Pattern
+        public ClsSWBM SWBM
+        {
+            get
+            {
+                return m_SWBM;
+            }
+            set
+            {
+                m_SWBM = value;
+                // The changed object itself is passed here, not a property name string as the
+                // other setters pass.
+                OnPropertyChanged(value);
+            }
+        }
+
+        public ClsSWSF SWSF
+        {
+            get
+            {
+                return m_SWSF;
+            }
+            set
+            {
+                m_SWSF = value;
+                OnPropertyChanged(value);
+            }
+        }
+
+        #endregion Pattern
+        #region Pattern Name
+
+        public DataAttribute<bool> IsDefinedPattern
+        {
+            get
+            {
+                return m_isDefinedPattern;
+            }
+            set
+            {
+                m_isDefinedPattern = value;
+                OnPropertyChanged("IsDefinedPattern");
+            }
+        }
+        public DataAttribute<bool> IsSysDefinedPattern
+        {
+            get
+            {
+                return m_isSysDefinedPattern;
+            }
+            set
+            {
+                m_isSysDefinedPattern = value;
+                OnPropertyChanged("IsSysDefinedPattern");
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Clears this case's broken rules plus those held on the SWBM adjustment and SWSF base
+        /// factor; throws if either pattern object is still null.
+        /// </summary>
+        public void RemoveAllErrors()
+        {
+            ClearAllBrokenRules();
+            BrokenRule.Clear(SWBM.ADJ);
+            BrokenRule.Clear(SWSF.BaseFactor);
+        }
+
+        public bool IsSelected
+        {
+            get
+            {
+                return m_IsSelected;
+            }
+            set
+            {
+
+                m_IsSelected = value;
+                OnPropertyChanged("IsSelected");
+            }
+
+        }
+        private bool m_IsSelected;
+
+        [Newtonsoft.Json.JsonIgnoreAttribute]
+        public override string UniqueID
+        {
+            get
+            {
+                // The identifier is the hash of the integer load case ID as text; for an int the
+                // hash equals the value, so ID 12 gives "12". Nested SWBM identifiers build on
+                // this.
+                return this.LoadCaseID.Value.GetHashCode().ToString();
+            }
+        }
+
+        /// <summary>
+        /// Groups EDW as a dependent set for validation.
+        /// </summary>
+        private void AddValidationRules()
+        {
+            this.AddGroupOfDependents(new string[] { this.EDW.PropertyName });
+        }
+
+        /// <summary>
+        /// Per-property checks run first so any error they write into ErrorInfo reaches the base
+        /// validation.
+        /// </summary>
+        protected override bool ValidateObject(string key, TornenoValidationError ErrorInfo)
+        {
+            ValidateProperty(ref key, this.GetItem(key), ref ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
+        }
+
+        private void ValidateProperty(ref string key, IDataAttribute prop, ref TornenoValidationError ErrorInfo)
+        {
+
+        }
+
+
+    }
+}

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Objects;
+using System.Linq;
+using System.Reflection;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
+using Csrs.DataModelEntities;
+using Csrs.StiffenerLibrary;
+using Csrs.StiffenerLibrary.Interfaces;
+using Microsoft.Practices.Unity;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ConversionManager: IConversionManager
+    {
+        #region Constructor
+        public ConversionManager()
+        {
+
+        }
+        #endregion
+
+        #region Public Method
+
+        /// <summary>
+        /// Earlier saved states are filled before the latest root converts, so its own conversion
+        /// can rely on data in every older state it links to.
+        /// </summary>
+        public void RunConversion(int fileVersion, IVersionedRoot latestRoot)
+        {
+            FillOldRoots(fileVersion, latestRoot);
+            latestRoot.RunConversion(fileVersion, latestRoot);
+        }
+
+        /// <summary>
+        /// Fills the old root with sqlite DB info.
+        /// </summary>
+        /// <param name="_root">The root.</param>
+        public void FillOldRoot(IVersionedRoot _root)
+        {
+            try
+            {
+                // Only public properties whose names contain "Model" count as models. Each value
+                // is cast to BaseItem, so a null or a non-BaseItem value throws and ends up in the
+                // catch below.
+                List<PropertyInfo> piList = _root.GetType().GetProperties().Where(p => p.Name.Contains("Model")).ToList();
+                ISqliteDbManager dbManager = _unityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                // AddDescription is a static switch, so it stays on for every read below. It is
+                // reset on both the normal path and the exception path so later reads are not
+                // affected.
+                SqliteDbManager.AddDescription = true;
+                foreach (PropertyInfo property in piList)
+                {
+                    BaseItem item = (BaseItem)property.GetValue(_root, null);
+                    // The two named models are never replaced here and keep the content they were
+                    // saved with.
+                    if (item.IsDataModelVersioned && property.Name != "LongModelinglModel" &&  property.Name != "AssessmentModel")
+                    {
+                        // The property name and the property type select what ReadBlob loads. A
+                        // null result leaves the saved model in place.
+                        BaseItem dataModel = ReadBlob(dbManager, property.Name, property.PropertyType) as BaseItem;
+                        if (dataModel != null)
+                        {
+                            ((BaseItem)dataModel).IsDataModelVersioned = true;
+                            //Finally get OldRoot model populated with data
+                            property.SetValue(_root, (object)dataModel, (object[])null);
+                        }
+                    }
+                }
+
+                #region Update Stiffener
+                // Roots without a ProjectLibrary property skip the library refresh.
+                if (_root.GetType().GetProperties().Any(x => x.Name.Equals("ProjectLibrary")))
+                {
+                    PropertyInfo propInfo = _root.GetType().GetProperty("ProjectLibrary");
+                    Type propInfoType = propInfo.PropertyType;
+                    object obj = propInfo.GetValue(_root, null);
+
+                    if (obj != null)
+                    {
+                        object resources = null;
+
+                        // The same variable holds the material, stiffener and end-connection list
+                        // properties in turn. A list is replaced only when the library type has
+                        // that property and ReadBlob returns something; otherwise the saved list
+                        // stays.
+                        PropertyInfo MaterialList = propInfoType.GetProperty("MaterialList");
+                        if (MaterialList != null)
+                        {
+                            resources = ReadBlob(dbManager, "MaterialResource", MaterialList.PropertyType);
+                            if (resources != null)
+                            {
+                                MaterialList.SetValue(obj, resources, null);
+                            }
+                        }
+
+                        MaterialList = propInfoType.GetProperty("StiffenersList");
+                        if (MaterialList != null)
+                        {
+                            resources = ReadBlob(dbManager, "StiffenerResource", MaterialList.PropertyType);
+                            if (resources != null)
+                            {
+                                MaterialList.SetValue(obj, resources, null);
+                            }
+                        }
+
+                        MaterialList = propInfoType.GetProperty("ECList");
+                        if (MaterialList != null)
+                        {
+                            resources = ReadBlob(dbManager, "ECResource", MaterialList.PropertyType);
+                            if (resources != null)
+                            {
+                                MaterialList.SetValue(obj, resources, null);
+                            }
+                        }
+                    }
+                }
+                #endregion
+
+                SqliteDbManager.AddDescription = false;
+            }
+            catch (Exception ex)
+            {
+                // Failures are logged and not rethrown, so the caller cannot tell that a root was
+                // only partly filled.
+                SqliteDbManager.AddDescription = false;
+                CommonEnum.LogEntry("Exception Below:", EnumCategory.General, EnumPriority.High);
+                CommonEnum.LogEntry(ex.Message, EnumCategory.General, EnumPriority.High);
+                CommonEnum.LogEntry("Stack Trace Below:", EnumCategory.General, EnumPriority.High);
+                CommonEnum.LogEntry(ex.StackTrace, EnumCategory.General, EnumPriority.High);
+            }
+        }
+
+        /// <summary>
+        /// Walks the PreviousRoot chain, starting from the state just before the latest one. It
+        /// fills each state whose FileVersion is at least fileVersion and stops at the first older
+        /// one or at the end of the chain. For example, with fileVersion 3 and a chain of 5, 4, 3,
+        /// 2, the states 5, 4 and 3 are filled.
+        /// </summary>
+        public void FillOldRoots(int fileVersion, IVersionedRoot latestRoot)
+        {
+            var tempRoot = latestRoot.PreviousRoot;
+            if (tempRoot != null)
+            {
+                // The chain must be ordered from newest to oldest, because the walk stops at the
+                // first state below fileVersion.
+                while (tempRoot.FileVersion >= fileVersion)
+                {
+                    FillRootSpecificSections(tempRoot);
+                    tempRoot = tempRoot.PreviousRoot;
+                    if (tempRoot == null)
+                        break;
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,264 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Structures;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities;
+using Csrs.DataModelEntities.Model;
+using Csrs.Modeler;
+using Csrs.Modeler.DataContracts.Results;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.ModelDataTransformer;
+using Csrs.Stage2.Common.DataContracts.RequestResponse;
+using Csrs.Stage2.Common.Interfaces;
+using Csrs.StiffenerLibrary;
+using Microsoft.Practices.Unity;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using Csrs.Stage2.Common.Utilities;
+using System.Xml.Linq;
+using Csrs.Stage2.Common.DataContracts.InputFileObjects;
+using Csrs.Modeler.DataContracts;
+using Csrs.Common.StructuralObjects;
+using DateTime = Csrs.Common.Models.DateTime;
+using System.Configuration;
+using System.Data.Entity;
+using Csrs.DataModelEntities.Utilities;
+using Csrs.Stage2.Common.Enums;
+using Csrs.Common.CommonMethods;
+using Csrs.Common.CommonMethods.ModelTransferMethods;
+using Csrs.Modeler.ModelDataTransformer.ToInputFile;
+using Csrs.Common.Logging;
+using Newtonsoft.Json;
+using System.Xml.Serialization;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Schema;
+using Newtonsoft.Json.Schema.Generation;
+using System.Linq.Expressions;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        #region public Methods
+
+        /// <summary>
+        /// check if saved load cases exist for the model in the database. If so, take the saved one.
+        /// For a global model, take the analysis settings from the saved load cases of the global model.
+        /// If load cases do not exist, set defaults.
+        /// </summary>
+        /// <returns></returns>
+        public static LoadCaseControlModel GetLoadCaseModel()
+        {
+            // Settings are looked up by the current model; when none match, fresh defaults are
+            // built further down and stored, so the method only returns null when there is no
+            // current model.
+            var filter = new LoadCaseModelFilter();
+            filter.model = GetCurrentModel();
+            LoadCaseControlModel loadCaseModel = null;
+            if (LoadSavedLoadCases().Count > 0)
+            {
+                loadCaseModel =
+                    LoadSavedLoadCases().Where(filter.MatchesModel).FirstOrDefault();
+
+                // For a non-global model, patterns numbered 1000 and above are stripped from the
+                // saved settings each time they are read, both from the load cases and from the
+                // load case data of member type 1; member type 2 data keeps them.
+                if (loadCaseModel != null && filter.model.Information.ModelType != ModelType.Global)
+                {
+                    loadCaseModel.LoadCases.Remove(y => y.Configuration.Pattern >= 1000);
+
+                    // The data is copied into an observable collection so the predicate-based
+                    // Remove can be used, then written back as a list.
+                    ObservableCollection<LoadCaseData> lstLoadCaseTemp = loadCaseModel.LstLoadCaseData.ToObservableCollection();
+
+                    lstLoadCaseTemp.Remove(y => y.PatternNumber >= 1000 && y.MemberType == 1);
+
+                    loadCaseModel.LstLoadCaseData = lstLoadCaseTemp.ToList();
+                }
+
+                ///////////////////////////////////////////////////////
+                /// GLOBAL MODEL
+
+                if (loadCaseModel != null && filter.model.Information.ModelType == ModelType.Global)
+                {
+                    var globalFilter = new GlobalLoadCaseCheck();
+                    globalFilter.globalModel = filter.model.GlobalModel;
+                    // This takes the first saved settings matching the global model; when none
+                    // match, the result is null and the property accesses below throw.
+                    var loadCaseModelGlobal = LoadSavedLoadCases().Where(globalFilter.MatchesGlobalModelCheck).FirstOrDefault();
+
+                    // A Stiffer analysis set on the global model is never pushed down; any other
+                    // global analysis type overrides this model's own type.
+                    if (loadCaseModelGlobal.AnalysisSetting.AnalysisType.ToString() != LDCSAnalysisType.StifferAnalysis.ToString())
+                    {
+                        if (loadCaseModel.AnalysisSetting.AnalysisType != loadCaseModelGlobal.AnalysisSetting.AnalysisType)
+                        {
+                            loadCaseModel.AnalysisSetting.AnalysisType = loadCaseModelGlobal.AnalysisSetting.AnalysisType;
+                            // The task list is rebuilt only when the analysis type actually
+                            // changes, so an unchanged type keeps its existing task states.
+                            loadCaseModel.Task.Clear();
+
+                            Array arr = Enum.GetValues(typeof(LDCSAnalysisType));
+
+                            // The loop skips the first and the last value of the analysis type
+                            // enum. With five values, tasks get IDs 1 to 3, and only the task
+                            // named after the current analysis type is marked as active.
+                            for (int i = 1; i < arr.Length - 1; i++)
+                            {
+                                var ltm = new TaskItem();
+
+                                ltm.Name = arr.GetValue(i).ToString();
+
+                                if (ltm.Name == loadCaseModel.AnalysisSetting.AnalysisType.ToString())
+                                {
+                                    ltm.Status = true;
+                                }
+                                else
+                                {
+                                    ltm.Status = false;
+                                }
+
+                                ltm.ID = i;
+
+                                loadCaseModel.Task.Add(ltm);
+                            }
+                        }
+                    }
+
+                    // Load cases, long spans, filters and data are reset before the global filters
+                    // are applied, so a collection that the analysis type does not fill stays
+                    // empty instead of keeping stale saved entries.
+                    loadCaseModel.LoadCases = new ObservableCollection<LoadCase>();
+                    loadCaseModel.GetNonstiffenedOnlyFilters = Constant.DefaultFiltersLongSpan;
+                    loadCaseModel.GetLongSpanLoadCaseFilters = Constant.DefaultFiltersLongSpan;
+                    loadCaseModel.LongSpans = new ObservableCollection<LoadCase>();
+                    loadCaseModel.LstLoadCaseData = new List<LoadCaseData>();
+
+                    ApplyGlobalAnalysisFilters(loadCaseModel, loadCaseModelGlobal);
+
+                    // This assignment is repeated inside CopyGlobalLoadCaseSettings, so the value
+                    // copied there is the one that stands.
+                    loadCaseModel.LstHidePattern = loadCaseModelGlobal.LstHidePattern;
+
+                    CopyGlobalLoadCaseSettings(loadCaseModel, loadCaseModelGlobal);
+                }
+            }
+            // This branch runs both when nothing is saved and when no saved settings match the
+            // current model.
+            if (LoadSavedLoadCases().Count <= 0 || loadCaseModel == null)
+            {
+                // With no current model, nothing is created or stored, and null is returned.
+                if (filter.model != null)
+                {
+                    loadCaseModel = new LoadCaseControlModel();
+
+                    loadCaseModel.DefaultConfig.Pattern = filter.model.Configuration.Pattern;
+                    loadCaseModel.PSelectiveValues = Constant.DefaultSelectivePatternFilter;
+                    loadCaseModel.PSelectivePatternFilter = Constant.DefaultSelectivePatternFilter;
+                    loadCaseModel.PCustomLoadCaseFilter = Constant.DefaultSelectivePatternFilter;
+
+                    if (filter.model.Information.ModelType == ModelType.Global)
+                    {
+                        var globalMatch = new GlobalLoadCaseMatch();
+                        globalMatch.globalModel = filter.model.GlobalModel;
+                        // A different matcher is used here than for a model that already has saved
+                        // settings; a missing match gives null, which fails in the calls below.
+                        var globalLoadCaseModel = LoadSavedLoadCases().Where(globalMatch.MatchesGlobalModelMatch).FirstOrDefault();
+
+                        // The new settings still carry their default analysis type, so that
+                        // default decides which global collections are taken over.
+                        ApplyGlobalAnalysisFilters(loadCaseModel, globalLoadCaseModel);
+
+                        // This replaces the filtered data set just before with the global model's
+                        // full list. The list itself is shared with the global model, not copied,
+                        // so later edits to either show up in both.
+                        loadCaseModel.LstLoadCaseData = globalLoadCaseModel.LstLoadCaseData;
+
+                        CopyGlobalLoadCaseSettings(loadCaseModel, globalLoadCaseModel);
+                    }
+
+                    // The new settings are added to the saved data so that the next call finds
+                    // them instead of building defaults again.
+                    Container.Resolve<Root>("Root").SavedData.LoadCaseModels.Add(loadCaseModel);
+                }
+            }
+
+            return loadCaseModel;
+        }
+        #endregion
+
+        #region private Methods
+
+        /// <summary>
+        /// Takes over the load cases and filters of the global model that belong to the selected analysis type.
+        /// </summary>
+        private static void ApplyGlobalAnalysisFilters(LoadCaseControlModel loadCaseModel, LoadCaseControlModel source)
+        {
+            // Analysis types are compared by name. Stiffer analysis takes both the regular and the
+            // long-span sets; its data holds member type 2 entries first, then member type 1.
+            // Direct elastic analysis takes only the regular, member type 1 side, and direct
+            // analysis only the long-span, member type 2 side. Any other type changes nothing
+            // here.
+            if (loadCaseModel.AnalysisSetting.AnalysisType.ToString() == LDCSAnalysisType.StifferAnalysis.ToString())
+            {
+                loadCaseModel.LoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LoadCases);
+                loadCaseModel.LongSpans = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LongSpans);
+                loadCaseModel.GetLongSpanLoadCaseFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetLongSpanLoadCaseFilters);
+                loadCaseModel.GetNonstiffenedOnlyFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetNonstiffenedOnlyFilters);
+                loadCaseModel.LstLoadCaseData = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 2).ToList());
+                loadCaseModel.LstLoadCaseData.AddRange(Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 1).ToList()));
+            }
+            else if (loadCaseModel.AnalysisSetting.AnalysisType.ToString() == LDCSAnalysisType.DirectElasticAnalysis.ToString())
+            {
+                loadCaseModel.LoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LoadCases);
+                loadCaseModel.GetNonstiffenedOnlyFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetNonstiffenedOnlyFilters);
+                loadCaseModel.LstLoadCaseData = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 1).ToList());
+            }
+            else if (loadCaseModel.AnalysisSetting.AnalysisType.ToString() == LDCSAnalysisType.DirectAnalysis.ToString())
+            {
+                loadCaseModel.GetLongSpanLoadCaseFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetLongSpanLoadCaseFilters);
+                loadCaseModel.LongSpans = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LongSpans);
+                loadCaseModel.LstLoadCaseData = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 2).ToList());
+            }
+        }
+
+        /// <summary>
+        /// Copies the pattern filters, options and inputs of the global model's load cases.
+        /// </summary>
+        private static void CopyGlobalLoadCaseSettings(LoadCaseControlModel loadCaseModel, LoadCaseControlModel source)
+        {
+            // The pattern filters are rebuilt for this model's analysis type, so
+            // ApplyGlobalAnalysisFilters must already have set up the collections for the same
+            // type. The remaining members are assigned by reference from the global settings, so
+            // lists and helpers end up shared between the two models.
+            loadCaseModel.PSelectivePatternFilter = Constant.SelectivePatternFilter(source.PSymbolValues, loadCaseModel.AnalysisSetting.AnalysisType.ToString());
+            loadCaseModel.PCustomLoadCaseFilter = Constant.PatternCustomLoadCaseFilter(source.PFilters, loadCaseModel.AnalysisSetting.AnalysisType.ToString());
+            loadCaseModel.PConfig.Pattern = source.PConfig.Pattern;
+            loadCaseModel.StiffenedOption.IsChecked = source.StiffenedOption.IsChecked;
+            loadCaseModel.NonstiffenedOption.IsChecked = source.NonstiffenedOption.IsChecked;
+            loadCaseModel.StrengthInput.Value = source.StrengthInput.Value;
+            loadCaseModel.BucklingInput.Value = source.BucklingInput.Value;
+            loadCaseModel.TubularInput.Value = source.TubularInput.Value;
+            loadCaseModel.DisplayInput.Value = source.DisplayInput.Value;
+            loadCaseModel.NotHidePattern = source.NotHidePattern;
+            loadCaseModel.PFilteredCount = source.PFilteredCount;
+            loadCaseModel.IsPatternConfigTriggered = source.IsPatternConfigTriggered;
+            loadCaseModel.LastConfiguration = source.LastConfiguration;
+            loadCaseModel.LstRowStatus = source.LstRowStatus;
+
+            loadCaseModel.LstHidePattern = source.LstHidePattern;
+            loadCaseModel.SymbolMap = source.SymbolMap;
+
+            loadCaseModel.PFilter = source.PFilter;
+            loadCaseModel.PrevLdcsInput = source.PrevLdcsInput;
+            loadCaseModel.LdcsHelper = source.LdcsHelper;
+            loadCaseModel.BottomFlangeConfiguration = source.BottomFlangeConfiguration;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.DataModel.Entities;
+using System.Data;
+using Csrs.Common.CommonEntities;
+using System.Windows;
+using System.Data.Common;
+using Csrs.Common;
+using System.Security;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : Common.Base.BaseDataModelManager, IDataQueryAPI
+    {
+        #region spline and line operation functions
+
+
+        /// <summary>
+        /// Converts a spline to a line in the section model at the specified geometry and node displays.
+        /// </summary>
+        /// <param name="secID">The section ID of the section model.</param>
+        /// <param name="geomID">The ID of the geometry model containing the spline.</param>
+        /// <param name="nodeDisplay">The node display that the user selects to convert into a line.</param>
+        /// <returns>True if the conversion is successful; otherwise, false.</returns>
+        private static bool SplineToLine(int secID, int geomID, NodeDisplay nodeDisplay)
+        {
+            int selectedGeomID = geomID;
+            try
+            {
+                SectionModel sctModel = GetSectionModel(secID);
+                //find the spline that contains the specified node display
+                Edge spline = GetSplineContainingSelectedNode(secID, selectedGeomID, nodeDisplay.Edge_ID.Value);
+                int splineID = spline.ID.Value;
+                NodeDisplay prevNode = GetNodeDisplayBefore(secID, selectedGeomID, nodeDisplay);
+                NodeDisplay nextNode = GetNodeDisplayAfter(secID, selectedGeomID, nodeDisplay);
+                // This is captured before any splitting because the branches below can relink the
+                // selected node; it is restored at the end.
+                int selectedDisplayEdgeID = GetGeometryEdgeIDOfNodeDisplayModel(secID, selectedGeomID, nodeDisplay);
+                int lineID = 0;
+                //when the node segment to the right of the selected node is a spline
+                if (nextNode != null && nextNode.Type.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline)
+                {
+                    int count = spline.NodeDisplayIdList.Count;
+                    // The selected node starts the part that is split off. For example, with count
+                    // 5 and index 2, GetRange(2, 3) moves nodes 2 to 4 into the new edge and
+                    // RemoveRange(2, 3) leaves nodes 0 and 1 in the spline.
+                    int selectedVertexIndex = spline.NodeDisplayIdList.IndexOf(nodeDisplay.Id.Value);
+                    //if the selected node is not the first vertex in the spline
+                    if (count - selectedVertexIndex < count)
+                    {
+                        //logic for creating spline
+                        List<int> restNodes = spline.NodeDisplayIdList.GetRange(selectedVertexIndex, count - selectedVertexIndex).ToList<int>();
+                        // An edge needs at least two nodes, so with fewer the spline is left in
+                        // place and no line is created.
+                        bool validSpline = restNodes.Count >= 2;
+                        // These vertices are collected before the split so they can be linked to
+                        // the new edge afterwards.
+                        List<NodeDisplay> splineVertexNodeDisplays = GetGeometryModel(secID, geomID).NodeDisplaysModel.Where(e => restNodes.Contains(e.Id.Value)).ToList();
+                        if (validSpline)
+                        {
+                            //remove from spline list
+                            sctModel.Edges.Remove(spline);
+                            //remove splineID
+                            GeometryModel geoModel = sctModel.GeometryModels.FirstOrDefault(e => e.ID.Value == geomID);
+                            if (geoModel != null)
+                            {
+                                geoModel.EdgeIDsList.Remove(splineID);
+                            }
+                            lineID = CreateLine(secID, selectedGeomID, restNodes, 0);
+                            // The spline object has already been taken out of the section, so this
+                            // gives it the new line's ID; the left-hand branch below then reads
+                            // that ID back through spline.ID.
+                            spline.ID.Value = lineID;
+                        }
+                        // lineID stays 0 when no line was created, and then the vertices keep
+                        // their old type and edge link.
+                        if (lineID > 0)
+                        {
+                            foreach (var vertex in splineVertexNodeDisplays)
+                            {
+                                vertex.Type.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline;
+                                vertex.Edge_ID.Value = lineID;
+                            }
+                        }
+
+                        //remove rest of the nodes
+                        spline.NodeDisplayIdList.RemoveRange(selectedVertexIndex, count - selectedVertexIndex);
+                    }
+                }//when the node segment to the right of the selected node is not a spline
+                else if (nextNode != null)
+                {
+                    spline.NodeDisplayIdList.Remove(nodeDisplay.Id.Value);
+                }
+                //when the node segment to the left of the selected node is a spline
+                if (prevNode != null && prevNode.Type.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline)
+                {
+                    spline.NodeDisplayIdList.Remove(nodeDisplay.Id.Value);
+                    lineID = spline.ID.Value;
+                }//when the node segment to the left of the selected node is not a spline
+                else if (prevNode != null)
+                {
+                    // remove the selected node drom spline
+                    spline.NodeDisplayIdList.Remove(nodeDisplay.Id.Value);
+
+                    // A spline left with fewer than two nodes is removed from both the section
+                    // edge list and the geometry's edge ID list, so the two lists stay in step.
+                    if (spline.NodeDisplayIdList.Count < 2)
+                    {
+                        sctModel.Edges.Remove(spline);
+                        GeometryModel geoModel = sctModel.GeometryModels.FirstOrDefault(g => g.ID.Value == geomID);
+                        if (geoModel != null)
+                        {
+                            geoModel.EdgeIDsList.Remove(splineID);
+                        }
+                    }
+                }
+                spline = GetSplineContainingSelectedNode(secID, geomID, selectedDisplayEdgeID);
+                // The selected node points back to the edge it belonged to before the conversion.
+                nodeDisplay.Edge_ID.Value = selectedDisplayEdgeID;
+            }
+            catch (Exception)
+            {                
+                // Any exception, such as a missing spline or an unset nullable value, is reported
+                // as false. Edits already applied to the lists are not undone.
+                return false;
+            }
+            return true;
+        }
+
+        #endregion
+       
+        #region Line and spline operation
+        /// <summary>
+        /// The edge is removed from the section's edge list and its ID from the geometry's list
+        /// together, so neither keeps a dangling reference.
+        /// </summary>
+        public static void DeleteEdge(int secID, int geomID, int edgeID)
+        {
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
+            SectionModel sctModel = GetSectionModel(secID);
+            Edge edge = GetSplineContainingSelectedNode(secID, geomID, edgeID);
+            sctModel.Edges.Remove(edge);
+            geomModel.EdgeIDsList.Remove(edgeID);
+        }
+
+        /// <summary>
+        /// The arc runs from the previous node display to the given one, and the given node is then
+        /// linked to the arc.
+        /// </summary>
+        public static int CreateArc(int secID, int geomID, NodeDisplay geomDisplayModel)
+        {
+            int arcID = -1;
+            SectionModel sctModel = GetSectionModel(secID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
+            Arc arc = new Arc();
+            arc.ID.Value = GetNewEdgeID(secID);
+            // A node without a radius gives the arc a radius of 0.
+            arc.Radius.Value = (double)geomDisplayModel.Radius.Value.GetValueOrDefault();
+            arcID = arc.ID.Value;
+            arc.NodeDisplayIdList = new List<int>();
+            // AddUniqueItem skips duplicates, so if the previous node ID equals the given node's
+            // ID the arc holds only one node.
+            arc.NodeDisplayIdList.AddUniqueItem(GetPreviousNodeDisplayID(secID, geomID, geomDisplayModel));
+            arc.NodeDisplayIdList.AddUniqueItem(geomDisplayModel.Id.Value);
+            arc.Type.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Arc;
+            arc.GeometryID.Value = geomID;
+            arc.GroupID.Value = geomDisplayModel.GroupID.Value;
+            sctModel.Edges.AddUniqueItem<Edge>(arc);
+            geomModel.EdgeIDsList.AddUniqueItem(arc.ID.Value);
+            geomDisplayModel.Edge_ID.Value = arcID;
+            return arcID;
+        }
+
+        /// <summary>
+        /// A new Line is built only when the node's connection type name is "Line"; the result is
+        /// compared as a string.
+        /// </summary>
+        public static int CreateLine(int secID, int geomID, NodeDisplay geomDisplayModel)
+        {
+            int lineID = -1;
+            string connectionType = geomDisplayModel.Type.Value.ToString();
+            SectionModel sctModel = GetSectionModel(secID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
+            Edge edge = null;
+            if (connectionType == "Line")
+            {
+                Line line = new Line();
+                edge = line;
+                edge.ID.Value = GetNewEdgeID(secID);
+                edge.NodeDisplayIdList = new List<int>();
+                lineID = line.ID.Value;
+            }
+            // The line spans from the previous node display to the given node, in that order.
+            edge.NodeDisplayIdList.AddUniqueItem(GetPreviousNodeDisplayID(secID, geomID, geomDisplayModel));
+            edge.NodeDisplayIdList.AddUniqueItem(geomDisplayModel.Id.Value);
+            edge.GeometryID.Value = geomID;
+            edge.Type.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Line;
+            edge.GroupID.Value = geomDisplayModel.GroupID.Value;
+            sctModel.Edges.AddUniqueItem<Edge>(edge);
+            geomModel.EdgeIDsList.AddUniqueItem(edge.ID.Value);
+            // This links the given node to the new line, the same way CreateArc does.
+            geomDisplayModel.Edge_ID.Value = lineID;
+            return lineID;
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,128 @@
+using Csrs.Common.Base;
+using Csrs.DataModel.Entities;
+using Csrs.DataModel.Entities.MaterialRelated;
+using System;
+using Csrs.Common;
+using System.Linq;
+using Csrs.Common.CommonEntities;
+using Csrs.DataModel.Entities.PenetrationRelated;
+using Newtonsoft.Json;
+using Csrs.DataModel.Entities.StiffenerRelated;
+using Csrs.Common.CommonEntities.Enumeration;
+using System.Windows;
+using Csrs.DataModel.Entities.DesignRelated.Section;
+using Csrs.DataModel.Entities.OpeningRelated;
+using Csrs.Common.CommonEntities.KeyStruct.Cranes;
+using Csrs.DataModel.Entities.CalculationFrameworks;
+using Csrs.DataModel.Entities.DesignRelated;
+using Csrs.DataModel.Entities.CalculationRelated.SectionRelated;
+using Csrs.DataModel.Entities.DesignRelated.Structure;
+using Csrs.DataModel.Entities.FWSA;
+using Csrs.DataModel.Entities.Stage1;
+using Csrs.StiffenerLibrary;
+using Csrs.Common.CommonEntities.KeyStruct.StiffenerCollection;
+using Csrs.DataModel.Entities.LoadRelated.ClauseRelated;
+using Csrs.DataModel.Entities.YieldingRelated;
+using Csrs.DataModel.Entities.OpeningRelated.OpeningCollectionRelated;
+using Csrs.DataModel.Entities.PenetrationRelated.ResultsRelated;
+using Csrs.DataModel.Entities.ConsultancyRelated;
+using Csrs.DataModel.Entities.StiffenerRelated.Stage1_Stiffener_Related;
+using Newtonsoft.Json.Linq;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+
+        /// <summary>
+        /// For each LCB weld strake in the section, fills the flange F1, flange F2 and web W panels
+        /// from the strake values; strakes that do not resolve to exactly three matching panels are
+        /// left untouched.
+        /// </summary>
+        public static void SetPropertiesForLCBEPPs(int secId)
+        {
+            var section = ModelManager.FindSectin(secId);
+
+            var eppList = section.EPPs.FindAll(p => p.IsLCBType()).ToList();
+            var strakes = section.Strakes.FindAll(p => p.StrakeType.ID == StrakeTypes.LCB_Strake_Weld);
+            foreach (var strake in strakes)
+            {
+                var eppIds = ModelManager.FindEPPIdsFromStrake(true, strake.StrakeGeometry.GeoIds, section.Geometries);
+                var epps = eppList.FindAll(p => eppIds.Contains(p.Id.Value)).ToList();
+                // Any other count is skipped rather than partially filled.
+                if (epps.Count == 3)
+                {
+                    // Panels are told apart by substrings of their descriptions; when several
+                    // match, the first wins.
+                    var f1 = epps.Where(p => p.Description.Contains("-F1")).FirstOrDefault();
+                    var w = epps.Where(p => p.Description.Contains("-W")).FirstOrDefault();
+                    var f2 = epps.Where(p => p.Description.Contains("-F2")).FirstOrDefault();
+                    // Only the first member type is read; a strake with none makes tmm null and
+                    // the dereference below throws.
+                    var tmm = strake.StrakeMemberTypes.FirstOrDefault();
+                    if (f1 != null && f2 != null && w != null)
+                    {
+                        // GetValue().Value throws if the test-report thickness has no value.
+                        f1.DimX1.SetValue(tmm.tmm_mm_test_report.GetValue().Value / 2);
+                        f1.DimX1.SetStatusValue(EnumInputType.Calculated);
+                        f1.DimX2.SetValue(tmm.tmm_mm_test_report.GetValue().Value / 2);
+                        f1.DimX2.SetStatusValue(EnumInputType.Calculated);
+                        f1.DimY2.SetValue(strake.tmm_mm.GetValue());
+                        f1.DimY2.SetStatusValue(EnumInputType.Calculated);
+                        // DimDakL is tmm_mm moved by tc_mm toward mldm_mm: with tmm 12, mldm 15,
+                        // tc 1.5 it is 13.5; with tmm 15, mldm 12 it is 13.5 as well. Equal values
+                        // take the subtract branch.
+                        f1.DimDakL.SetValue((strake.tmm_mm.GetValue() < strake.mldm_mm.GetValue())
+                                         ? strake.tmm_mm.GetValue() + strake.tc_mm.GetValue()
+                                         : strake.tmm_mm.GetValue() - strake.tc_mm.GetValue());
+                        f1.DimDakL.SetStatusValue(EnumInputType.Calculated);
+                        f1.DimThetaD.SetValue(ModelManager.FindStrakeCalcResult(f1, secId));
+                        // Angle and span are flagged Medium, unlike the Calculated geometry
+                        // values.
+                        f1.DimThetaD.SetStatusValue(EnumInputType.Medium);
+                        f1.DimSpan.SetValue(ModelManager.FindFrameSpacing(secId));
+                        f1.DimSpan.SetStatusValue(EnumInputType.Medium);
+
+
+                        // F2 mirrors F1 about x = 0: a test-report value of 20 puts F1 at +10 and
+                        // F2 at -10.
+                        f2.DimX1.SetValue(0 - tmm.tmm_mm_test_report.GetValue().Value / 2);
+                        f2.DimX1.SetStatusValue(EnumInputType.Calculated);
+                        f2.DimX2.SetValue(0 - tmm.tmm_mm_test_report.GetValue().Value / 2);
+                        f2.DimX2.SetStatusValue(EnumInputType.Calculated);
+                        f2.DimY2.SetValue(strake.tmm_mm.GetValue());
+                        f2.DimY2.SetStatusValue(EnumInputType.Calculated);
+                        f2.DimDakL.SetValue((strake.tmm_mm.GetValue() < strake.mldm_mm.GetValue())
+                                         ? strake.tmm_mm.GetValue() + strake.tc_mm.GetValue()
+                                         : strake.tmm_mm.GetValue() - strake.tc_mm.GetValue());
+                        f2.DimDakL.SetStatusValue(EnumInputType.Calculated);
+                        f2.DimThetaD.SetValue(ModelManager.FindStrakeCalcResult(f2, secId));
+                        f2.DimThetaD.SetStatusValue(EnumInputType.Medium);
+                        // F2 and W reuse F1's span so all three panels of the strake share one
+                        // frame spacing lookup.
+                        f2.DimSpan.SetValue(f1.DimSpan.GetValue());
+                        f2.DimSpan.SetStatusValue(EnumInputType.Medium);
+
+                        // The web spans between the two flange edges, so it reads F1.DimX2 and
+                        // F2.DimX1 back after they are set; moving this block above the flange
+                        // blocks would copy stale values.
+                        w.DimX1.SetValue(f1.DimX2.GetValue());
+                        w.DimX1.SetStatusValue(EnumInputType.Calculated);
+                        w.DimX2.SetValue(f2.DimX1.GetValue());
+                        w.DimX2.SetStatusValue(EnumInputType.Calculated);
+                        w.DimY2.SetValue(strake.tmm_mm.GetValue());
+                        w.DimY2.SetStatusValue(EnumInputType.Calculated);
+                        w.DimDakL.SetValue((strake.tmm_mm.GetValue() < strake.mldm_mm.GetValue())
+                                         ? strake.tmm_mm.GetValue() + strake.tc_mm.GetValue()
+                                         : strake.tmm_mm.GetValue() - strake.tc_mm.GetValue());
+                        w.DimDakL.SetStatusValue(EnumInputType.Calculated);
+                        w.DimThetaD.SetValue(ModelManager.FindStrakeCalcResult(w, secId));
+                        w.DimThetaD.SetStatusValue(EnumInputType.Medium);
+                        w.DimSpan.SetValue(f1.DimSpan.GetValue());
+                        w.DimSpan.SetStatusValue(EnumInputType.Medium);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using Csrs.Classic.Common.CommonEntities;
+using Csrs.Classic.Common.Interface;
+using Csrs.DataModel.ClassicTabular;
+using Csrs.DataModel.ClassicTabular.Basedata;
+using Csrs.DataModel.ClassicTabular.DataConversion;
+using Csrs.DataModel.Entities;
+using DataModel.DataConversion;
+using Microsoft.Practices.Unity;
+using Newtonsoft.Json;
+using SQLite;
+using Csrs.Common.Base;
+using System.Collections.ObjectModel;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.Filehandling.DataModel.IO;
+using Csrs.IO.File;
+using Csrs.Stage2.BUS.Basedata;
+using Csrs.Stage2.BUS.Basedata.Utilities;
+using Csrs.Stage2.Common.CommonEntities;
+using Csrs.Stage2.Common.Interface;
+using Csrs.Classic.Common.StructuralObject;
+using System.Data.Entity;
+
+namespace Csrs.DataModelModule
+{
+    /// <summary>
+    /// Model manager singleton
+    /// </summary>
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        /// <summary>
+        /// added new basicData compartment
+        /// </summary>
+        public static void AddNewBasicDataCompartment(CompartmentModel compModel, int _iSecID = 0)
+        {
+            //create new compartment info
+            var comArrayCol = ModelManager.GetInstance().GetComponent<CompartmentInformationModel>();
+            CompartmentInformation comArray;
+            var isPrismatic = DataManager.Instance.GetCsrsSession().ShipCategory;
+            #region logic for prismatic
+            // Any category other than Non_Prismatic, including unset, takes the prismatic path,
+            // which sets frame-location input and returns early. The non-prismatic path sets OBM
+            // input and a BW exchange method instead.
+            if (isPrismatic != ShipType.Non_Prismatic)
+            {
+                if (comArrayCol.Items.Any(p => (!p.Aft.NullableValue.HasValue && !p.Forward.NullableValue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
+                {
+                    // A cargo-fluid record with neither Forward nor Aft set is treated as an
+                    // unfilled placeholder and reused, so repeated calls do not pile up empty
+                    // records. The last item is taken, which is not necessarily the record matched
+                    // by Any.
+                    comArray = comArrayCol.Items[comArrayCol.Items.Count - 1];
+                }
+                else
+                {
+                    comArray = new CompartmentInformation(comArrayCol);//boundary condition added
+                    comArrayCol.Items.Add(comArray);
+                }
+                // The forward bulkhead space defaults to 20 mm, stored in metres.
+                comArray.FwdBulkheadSpace = DataManager.Instance.MillimetreToMetres(20.0);//defined the default value
+                // The new record has already been added, so the count is at least one here and the
+                // ID always comes from Max plus 10. For example, existing IDs 1 and 11 with a new
+                // record at 0 give 21.
+                if (comArrayCol.Items.Count() == 0)
+                {
+                    comArray.ID.Value = 1;
+                }
+                else
+                {
+                    // Max runs over the record being filled, so a reused placeholder's own
+                    // previous ID counts toward the new value.
+                    comArray.ID.Value = comArrayCol.Items.Max(p => p.ID.Value) + 10;
+
+                }
+                //Set the values
+                comArray.ContentTypeCollections = new ObservableCollection<KeyValuePair<ContentType, string>>();
+                comArray.CompartmentInputType.Value = EnumInputType.FrameLocation_Type;
+                comArray.FilteredCompartmentTypeCollection.Value = CompartmentType.MainCargoSpaceFOREnd_Type;//By default
+                // When the compartment model carries a division position, its frame bounds and
+                // hopper values are copied. Otherwise the bounds are derived from the section's
+                // previous frame number.
+                if (compModel.DivisionPosition != null)
+                {
+                    comArray.Forward.Value = compModel.DivisionPosition.Forward.Value;
+                    comArray.Aft.Value = compModel.DivisionPosition.Aft.Value;
+                    comArray.HopperSpaces.HopperA.Value = compModel.DivisionPosition.HopperSpaces.HopperA.Value;
+                    comArray.HopperSpaces.HopperB.Value = compModel.DivisionPosition.HopperSpaces.HopperB.Value;
+                    comArray.HopperSpaces.HopperC.Value = compModel.DivisionPosition.HopperSpaces.HopperC.Value;
+                }
+                else
+                {
+                    SectionModel sectionmodel = DataManager.Instance.GetSectionModel(_iSecID);
+                    comArray.Forward.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value);
+                    // The default span is ten frames aft of the previous frame number. For
+                    // example, previous frame 40 gives Forward 40 and Aft 50. Convert.ToInt32
+                    // rounds fractional frame numbers to the nearest even integer.
+                    comArray.Aft.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value) + 10;
+                }
+                comArray.ContentType.Value = ContentType.Cargo_Fluid;
+                return;
+            }
+            #endregion
+
+            #region logic for nonprismatic
+            // This mirrors the prismatic branch: an empty cargo-fluid placeholder is reused,
+            // otherwise a new record is appended before its ID is computed.
+            if (comArrayCol.Items.Any(p => (!p.Aft.NullableValue.HasValue && !p.Forward.NullableValue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
+            {
+                comArray = comArrayCol.Items[comArrayCol.Items.Count - 1];
+            }
+            else
+            {
+                comArray = new CompartmentInformation(comArrayCol);//boundary condition added
+                comArrayCol.Items.Add(comArray);
+            }
+            comArray.FwdBulkheadSpace = DataManager.Instance.MillimetreToMetres(20.0);//defined the default value
+
+            // As above, this count is never zero here because the record was added first.
+            if (comArrayCol.Items.Count() == 0)
+            {
+                comArray.ID.Value = 1;
+            }
+            else
+            {
+                comArray.ID.Value = comArrayCol.Items.Max(p => p.ID.Value) + 10;
+
+            }
+            //Set the values
+            comArray.ContentTypeCollections = new ObservableCollection<KeyValuePair<ContentType, string>>();
+            comArray.CompartmentInputType.Value = EnumInputType.OBM_Type;
+            comArray.FilteredCompartmentTypeCollection.Value = CompartmentType.MainCargoSpaceFOREnd_Type;//By default
+            comArray.ContentType.Value = ContentType.Cargo_Fluid;
+            comArray.BWExchangeMethod.Value = BWEMethodType.Method3_Type;
+            if (compModel.DivisionPosition != null)
+            {
+                comArray.Forward.Value = compModel.DivisionPosition.Forward.Value;
+                comArray.Aft.Value = compModel.DivisionPosition.Aft.Value;
+                comArray.HopperSpaces.HopperA.Value = compModel.DivisionPosition.HopperSpaces.HopperA.Value;
+                comArray.HopperSpaces.HopperB.Value = compModel.DivisionPosition.HopperSpaces.HopperB.Value;
+                comArray.HopperSpaces.HopperC.Value = compModel.DivisionPosition.HopperSpaces.HopperC.Value;
+            }
+            else
+            {
+
+                // GetSectionModel is used without a null check, so the section ID must resolve
+                // when no division position is given.
+                SectionModel sectionmodel = DataManager.Instance.GetSectionModel(_iSecID);
+                comArray.Forward.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value);
+                comArray.Aft.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value) + 10;
+            }
+            #endregion logic for nonprismatic
+
+        }
+
+        /// <summary>
+        /// updates the compartment information
+        /// </summary>
+        /// <param name="_sectID"></param>
+        /// <param name="_comID"></param>
+        public static void UpdateCompartment(int _sectID, int _comID)
+        {
+
+            var section = DataManager.Instance.GetSectionModel(_sectID);
+            // The section must exist, or reading Compartments will fail. The looked-up compartment
+            // is not used further.
+            var compModel = section.Compartments.FirstOrDefault(p => p.ID == _comID);
+        }
+
+        /// <summary>
+        /// Gets the specific section's compartment List.
+        /// </summary>
+        /// <param name="_secID">Section ID</param>
+        /// <returns>Returns List<CompartmentModel></returns>
+        public static List<CompartmentModel> GetCompartmentList(int _secID)
+        {
+            var section = DataManager.Instance.GetSectionModel(_secID);
+            // This returns the section's own list rather than a copy, so changes made by callers
+            // affect the section.
+            return section.Compartments;
+        }
+
+        /// <summary>
+        /// Populates the compartment boundaries.
+        /// </summary>
+        /// <param name="_root">Root</param>
+        private static void PopulateCompartmentBoundaries(Root _root)
+        {
+            var locations = _root.FrameLocations.Items;
+            var compInfo = _root.CompartmentInformationCol.Items;
+
+            // Only the compartment list is null-checked. FrameLocations and its items must be
+            // present.
+            if (compInfo == null)
+            {
+                return;
+            }
+
+            foreach (var c in compInfo)
+            {
+                var comp = c;
+                // First throws if a referenced frame location ID is missing. Every compartment
+                // must therefore reference existing forward and aft locations.
+                var forwardBoundary = locations.First(p => p.ID == comp.FwdFrameLocationRefID);
+                var aftBoundary = locations.First(p => p.ID == comp.AftFrameLocationRefID);
+                // Forward and Aft are replaced with the located frame numbers, overwriting any
+                // values already held.
+                comp.Forward = forwardBoundary.FrameNumber;
+                comp.Aft = aftBoundary.FrameNumber;
+            }
+        }
+
+        /// <summary>
+        /// Gets the specific long section from section ID.
+        /// </summary>
+        /// <param name="ID">Section ID</param>
+        /// <returns>Returns SectionModel</returns>
+        public static SectionModel GetLongSection(int ID)
+        {
+            // SingleOrDefault throws if two sections share the ID and returns null if none do. The
+            // root is resolved by the registered name "Root".
+            return Container.Resolve<Root>("Root").Sections.Items.SingleOrDefault(section => section.ID == ID);
+        }
+        /// <summary>
+        /// get the material based on the ID.
+        /// </summary>
+        /// <param name="ID">Model Id</param>
+        /// <returns>Returns Material Model.</returns>
+        public static MaterialModel GetMaterial(int ID)
+        {
+            if (ModelManager.GetInstance().GetRoot().Matls != null)
+            {
+                // SingleOrDefault throws on duplicate material IDs, while the end-connection
+                // lookup below returns the first match.
+                return ModelManager.GetInstance().GetRoot().Matls.SingleOrDefault(material => material.ID == ID);
+            }
+            else
+                return null;
+        }
+        /// <summary>
+        /// get the end connection based on the Id.
+        /// </summary>
+        /// <param name="ID">Model Id.</param>
+        /// <returns>Returen End Connection Model Object.</returns>
+        public static EndConnectionModel GetEndConnection(int ID)
+        {
+            if (ModelManager.GetInstance().GetRoot().EndConns != null)
+            {
+                // This returns null both when the collection is absent and when no end connection
+                // has the ID.
+                return ModelManager.GetInstance().GetRoot().EndConns.Where(endConnection => endConnection.ID == ID).FirstOrDefault();
+            }
+            else
+                return null;
+        }
+        /// <summary>
+        /// Gets the compartment information of type basicdata using basicdatacompartmentID
+        /// </summary>
+        /// <returns>Compartment Information</returns>
+        public static CompartmentInformation GetCompartmentInformationIdfromBasicdata(int basicdataCompartmentID)
+        {
+            CompartmentInformation compInformationBasciData = null;
+            if (ModelManager.GetInstance().GetComponent<CompartmentInformationModel>() != null)
+            {
+                // The match is on CompartmentRefID, not on ID, and the first match is returned.
+                // The result is null if none matches or the component is absent.
+                compInformationBasciData = ModelManager.GetInstance().GetComponent<CompartmentInformationModel>().Items.Where(compinfo => compinfo.CompartmentRefID == basicdataCompartmentID).FirstOrDefault();
+            }
+            return compInformationBasciData;
+        }
+    }
+}

@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media.Media3D;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.DatabaseManager.SQLite;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelModule.Storage.AxisManager;
+using Csrs.DataModelModule.Storage.WebLineModelStorageManager;
+using Csrs.DataModelModule.Storage.Weblines;
+using Csrs.Modeler.Core.Geometry;
+using Newtonsoft.Json;
+using Csrs.DataModel.Import.CommonLogic;
+using Csrs.Common.Base;
+using Csrs.DataModelModule.Base;
+using Csrs.DataModelModule.Computation;
+using Csrs.DataModelModule.Computation.SupportingComputationLogic;
+using Csrs.DataModelModule.Computation.SupportingComputationLogic.HyostaticCurve;
+using Csrs.DataModelModule.Computation.SupportingComputationLogic.NABISide;
+using Csrs.DataModelModule.Computation.SupportingComputationLogic.StringerLogic;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager,IDataQueryAPI
+    {
+        bool IDataQueryAPI.IsUppermostSlopedStrakeOfTopWingStrake(int sectionId, int strakeId)
+        {
+            bool bRetVal = false;
+            // Used as the fallback candidate in the comparison below when the sloped pass finds
+            // nothing.
+            var strakeModel = new StrakeModel();
+            List<StrakeModel> strkTypeDList = new List<StrakeModel>();
+            StrakeModel objStrk = null;
+
+            SectionModel sectionModel = GetSectionById(sectionId);
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                try
+                {
+                    // First pass: wing-tank strakes whose Z is constant while X varies. If the
+                    // requested strake is one of them, true is returned at once and the sloped
+                    // pass is never reached.
+                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.WingTankOrHolds) &&
+                        (p.PntSet.MaxPhysicalZWorldCoordinate.WorldCoordinate.Z == p.PntSet.MinPhysicalZWorldCoordinate.WorldCoordinate.Z) &&
+                        !(p.PntSet.MaxPhysicalXWorldCoordinate.WorldCoordinate.X == p.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X));
+
+                    if (strkTypeDList != null && strkTypeDList.Count > 0)
+                    {
+                        objStrk = strkTypeDList.FirstOrDefault(a => a.StrakeID == strakeId);
+                        if (objStrk != null)
+                        {
+                            return true;
+                        }
+                    }
+
+                    // Second pass: wing-tank strakes where both Z and X vary, i.e. sloped ones.
+                    // Only the one with the greatest Min-X counts as uppermost.
+                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.WingTankOrHolds) &&
+                        (p.PntSet.MaxPhysicalZWorldCoordinate.WorldCoordinate.Z != p.PntSet.MinPhysicalZWorldCoordinate.WorldCoordinate.Z) &&
+                        !(p.PntSet.MaxPhysicalXWorldCoordinate.WorldCoordinate.X == p.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X));
+
+                    if (strkTypeDList != null && strkTypeDList.Count > 0)
+                    {
+                        // On a tie in Min-X, OrderByDescending is stable, so the strake that comes
+                        // first in StrakeList wins.
+                        strakeModel = strkTypeDList.OrderByDescending(x => x.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X).FirstOrDefault();
+                    }
+                    // strakeModel starts as an empty StrakeModel rather than null, so when no
+                    // sloped strake exists this compares against that default StrakeID.
+                    if (strakeModel != null && strakeModel.StrakeID == strakeId)
+                    {
+                        bRetVal = true;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // Any failure in either pass, such as a strake with a null PntSet, is logged
+                    // and reported as false, not rethrown.
+                    LogManager.Logger.LogException("Exception - IsUppermostSlopedStrakeOfTopWingStrake: ", ex, EnumCategory.Error, EnumPriority.Medium);
+                    return false;
+                }
+            }
+            return bRetVal;
+        }
+
+        double IDataQueryAPI.GetRadiusByStrakeId(int sectionId, int strakeId)
+        {
+            double radi = 0.0d;
+            SectionModel sectionModel = GetSectionById(sectionId);
+            StrakeModel strakeModel = null;
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                try
+                {
+                    strakeModel = sectionModel.StrakeList.FirstOrDefault(p => p.StrakeID == strakeId);
+                }
+                catch (ArgumentNullException) { }
+
+                // Only Bottom and Deck strakes yield YOffSet as the radius. Every other type, an
+                // unknown strake id, or a missing section gives 0.
+                if (strakeModel != null && (strakeModel.StrakeType == StrakeTypes.Bottom || strakeModel.StrakeType == StrakeTypes.Deck))
+                {
+                    radi = strakeModel.YOffSet;
+                }
+            }
+            return radi;
+        }
+
+        bool IDataQueryAPI.IsExposedDeck(int sectionId, int strakeId)
+        {
+            bool retVal = false;
+            SectionModel sectionModel = GetSectionById(sectionId);
+            StrakeModel strakeModel = null;
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                try
+                {
+                    strakeModel = sectionModel.StrakeList.FirstOrDefault(p => p.StrakeID == strakeId);
+                }
+                catch (ArgumentNullException) { }
+
+                // True only for the OpenDeck type. Deck counts as outer shell in IsOuterShell but
+                // not as exposed deck here.
+                if (strakeModel != null && strakeModel.StrakeType == StrakeTypes.OpenDeck)
+                {
+                    retVal = true;
+                }
+            }
+            return retVal;
+        }
+
+        bool IDataQueryAPI.IsOuterShell(int sectionId, int strakeId)
+        {
+            bool retVal = false;
+            SectionModel sectionModel = GetSectionById(sectionId);
+            StrakeModel strakeModel = null;
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                try
+                {
+                    strakeModel = sectionModel.StrakeList.FirstOrDefault(p => p.StrakeID == strakeId);
+                }
+                catch (ArgumentNullException) { }
+
+                // The outer-shell set includes Deck but not OpenDeck, so an open deck strake
+                // returns false here.
+                if (strakeModel != null &&
+                    (strakeModel.StrakeType == StrakeTypes.SideShell
+                       || strakeModel.StrakeType == StrakeTypes.Bilge
+                       || strakeModel.StrakeType == StrakeTypes.Deck
+                       || strakeModel.StrakeType == StrakeTypes.Bottom
+                       || strakeModel.StrakeType == StrakeTypes.Tumblehome
+                       || strakeModel.StrakeType == StrakeTypes.OuterBottom))
+
+                {
+                    retVal = true;
+                }
+            }
+            return retVal;
+        }
+
+        bool IDataQueryAPI.IsDoubleBottomOverFullBreadth(int sectionId, int strakeId)
+        {
+            bool retVal = false;
+            double[] avg = new double[2];
+            List<StrakeModel> strakeDBList = new List<StrakeModel>();
+            List<StrakeModel> strakeInnerBottomList = new List<StrakeModel>();
+            SectionModel sectionModel = GetSectionById(sectionId);
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                try
+                {
+                    strakeDBList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.DoubleBottom));
+
+                    strakeInnerBottomList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.SideShell));
+
+                }
+                catch (ArgumentNullException) { }
+
+                if ((strakeDBList != null && strakeDBList.Count > 0) && (strakeInnerBottomList != null && strakeInnerBottomList.Count > 0))
+                {
+                    // avg[1] is the only element checked below. The call runs only when at least
+                    // one DoubleBottom and one SideShell strake exist, and despite its name the
+                    // second list holds side-shell strakes.
+                    avg = CommonLogic.CalculateRadiusofCurvatureCircle(strakeDBList, strakeInnerBottomList);
+                }
+
+                // avg stays a two-element zero array when the call above is skipped, so the result
+                // is then false. strakeId is not used in this method.
+                if (avg.Count() > 1 && avg[1] != 0)
+                {
+                    retVal = true;
+                }
+            }
+            return retVal;
+        }
+
+        bool IDataQueryAPI.IsSingleSkinBulkCarrier(int sectionId, int strakeId)
+        {
+            bool bRetVal = false;
+            SectionModel sectionModel = GetSectionById(sectionId);
+            List<StrakeModel> strkTypeDList = null;
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                try
+                {
+                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.InnerBottom));
+                }
+                catch (ArgumentNullException) { }
+
+                // strkTypeDList is non-null here because FindAll returns an empty list when
+                // nothing matches. The ship counts as single-skin only when no InnerBottom strake
+                // is present, and strakeId is ignored.
+                if (strkTypeDList.Count == 0)
+                {
+                    bRetVal = true;
+                }
+            }
+
+            return bRetVal;
+        }
+
+        double IDataQueryAPI.GetExposedDeckHeightBySectionId(int sectionId)
+        {
+            double height = 0.0d;
+            SectionModel sectionModel = GetSectionById(sectionId);
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
+            {
+                // Both sequences read X coordinates even though the variable names say Z, so the
+                // height returned is an X value in world coordinates.
+                IEnumerable<double> stZvalCords = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.OpenDeck)).Select(strkList => strkList.PntSet.MaxPhysicalXWorldCoordinate.WorldCoordinate.X);
+                IEnumerable<double> edZvalCords = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.OpenDeck)).Select(strkList => strkList.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X);
+
+                if (stZvalCords != null && edZvalCords != null && stZvalCords.Count() > 0 && edZvalCords.Count() > 0)
+                {
+
+                    // Union removes duplicate X values; the sort has no effect because Max scans
+                    // every value, so the result is the largest Max- or Min-X over all open-deck
+                    // strakes. For example, strakes spanning X 10–12 and 12–14 give 14.
+                    height = (stZvalCords.Union(edZvalCords)).OrderByDescending(strakZval => strakZval).Max();
+                }
+
+            }
+            return height;
+        }
+    }
+}

@@ -1,0 +1,402 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Entities.Stage2.Enclosures;
+using Csrs.Common.Utilities;
+using Csrs.DataModel.Entities;
+using Csrs.DataModel.Entities.EntityInterfaces;
+using Csrs.Geometry.DataModel.Entities;
+using Csrs.IService.Implementation;
+using Csrs.StiffenerLibrary;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Stage2.Common.Utility;
+using Csrs.Common.Binding.Binary;
+using Csrs.DataModelEntities.EntityInterfaces;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        #region IDataQueryAPI Methods
+
+        Point3D IDataQueryAPI.GetZFreeboardDeckAtSideBySectionId(int sectionId, bool isForecastleDeck)
+        {
+            try
+            {
+                // The cached point is returned for any later call, whatever the sectionId or
+                // isForecastleDeck. It is only recomputed after InitializeUniqueValuesForASection
+                // clears it.
+                if (m_deckPoint3d != null)
+                {
+                    return m_deckPoint3d;
+                }
+
+                // Selects which deck strakes are paired with a single gunwale. The branch with no
+                // gunwale below always uses plain Deck strakes.
+                StrakeTypes _deck;
+                if (isForecastleDeck == true)
+                {
+                    _deck = StrakeTypes.ForecastleDeck;
+                }
+                else
+                {
+                    _deck = StrakeTypes.Deck;
+                }
+
+                // The cache is assigned before the lookup runs. Any path that sets neither bound
+                // leaves it holding Y = 0 and Z = 0, and that zero point is what later calls get.
+                m_deckPoint3d = new Point3D();
+                double minY = 0;
+                double maxY = 0;
+                SectionModel sectionModel = GetSectionBySectionId(sectionId);
+                // Strakes typed Continue are left out, but untyped strakes stay in. So a section
+                // with only untyped strakes still takes the non-gunwale path.
+                List<StrakeTypes?> strakeTypesList = sectionModel.StrakeMemberList
+                                                         .Where(x => !x.StrakeProperty.StrakeType.HasValue || x.StrakeProperty.StrakeType != StrakeTypes.Continue)
+                                                         .Select(strakeMemList => strakeMemList.StrakeProperty.StrakeType).ToList();
+                int isgunwaleDeck = 0;
+
+                if (strakeTypesList.Count > 0)
+                {
+                    if (!strakeTypesList.Contains(StrakeTypes.Gunnel))
+                    {
+                        isgunwaleDeck = 0;
+                    }
+                    else
+                    {
+                        isgunwaleDeck = 1;
+                    }
+
+                    // Only the first gunwale is used for its width, even when several exist.
+                    StrakeModel strakeGuwale = sectionModel.StrakeMemberList.FirstOrDefault(p => p.StrakeProperty.StrakeType == StrakeTypes.Gunnel);
+
+                    if (isgunwaleDeck == 1)
+                    {
+                        Point3D _gunwldckconnectdcoor = null;
+
+                        List<StrakeModel> listOfGunwales = sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == StrakeTypes.Gunnel);
+                        StrakeModel deck = null;
+
+                        // With exactly one gunwale, the overload that also reports the matched
+                        // deck strake is used. With several, the list overload resolves the
+                        // connection across all of them.
+                        if (listOfGunwales != null && listOfGunwales.Count == 1)
+                        {
+                            _gunwldckconnectdcoor =
+                            comMethods.GunwaleAndDeckConnectDcoor(listOfGunwales[0], sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == _deck), out deck);
+                        }
+                        else if (listOfGunwales != null && listOfGunwales.Count > 1)
+                        {
+                            _gunwldckconnectdcoor =
+                            comMethods.GunwaleAndDeckConnectDcoor(listOfGunwales, sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == _deck));
+                        }
+
+                        // This finds the gunwale-to-shell connection, against side shell or sheer
+                        // strake, using the same helper that finds the deck connection.
+                        Point3D _gunwlsideshlconnectdcoor =
+                         comMethods.GunwaleAndDeckConnectDcoor(sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == StrakeTypes.Gunnel), 
+                         sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == StrakeTypes.SideShell || p.StrakeProperty.StrakeType == StrakeTypes.SheerStrake));
+                        // These are the strakes lying at each connection point. Both must be
+                        // found, or the intersection step is skipped and the bounds stay 0.
+                        StrakeModel gunwaleStrake = sectionModel.StrakeMemberList.Find(p => comMethods.IsStrakeAtConnection(p, _gunwldckconnectdcoor));
+                        StrakeModel shellStrake = sectionModel.StrakeMemberList.Find(p => comMethods.IsStrakeAtConnection(p, _gunwlsideshlconnectdcoor));
+
+                        if ((strakeGuwale != null) && (gunwaleStrake != null) && (_gunwlsideshlconnectdcoor != null) && (shellStrake != null))
+                        {
+                            #region Eyeshot Code
+                            // Clears earlier entities so that the intersection only sees the two
+                            // curves below.
+                            m_eyeshot.ClearEntities();
+
+                            // The search extent is twice the gunwale width. For example, a 400 mm
+                            // gunwale gives an 800 mm search. minY and maxY are filled by
+                            // reference from the contour intersection.
+                            m_eyeshot.GetContourIntersectionPoint(gunwaleStrake.StrakeGeometry.Curve,
+                                                                  shellStrake.StrakeGeometry.Curve,
+                                                                  ref minY,
+                                                                  strakeGuwale.Width.Value * 2,
+                                                                  ref maxY);
+                            #endregion Eyeshot Code
+                        }
+                    }
+                    else
+                    {
+                        // This path is taken when no Gunnel strake exists. The deck-at-side comes
+                        // from the Deck strake with the largest StartY.
+                        List<StrakeModel> StrakeMemberList = sectionModel.StrakeMemberList.FindAll
+                                                             (p => p.StrakeProperty.StrakeType == StrakeTypes.Deck);
+
+                        if (StrakeMemberList != null)
+                        {
+                            StrakeModel UpperStakeMember = StrakeMemberList.OrderByDescending(p => p.StartY.Value)
+                                                                           .FirstOrDefault();
+
+                            if (UpperStakeMember != null)
+                            {
+                                // Here minY holds a Z value and maxY holds a Y value. They are
+                                // written to Z and Y respectively further down.
+                                minY = Math.Min(UpperStakeMember.StartZ.Value, UpperStakeMember.EndZ.Value);
+                                maxY = Math.Max(UpperStakeMember.StartY.Value, UpperStakeMember.EndY.Value);
+                            }
+                        }
+                    }
+                }
+
+                // maxY becomes the point's Y and minY becomes its Z. With an empty strake list,
+                // both remain 0.
+                m_deckPoint3d.Y.Value = maxY;
+                m_deckPoint3d.Z.Value = minY;
+                return m_deckPoint3d;
+            }
+            catch (Exception ex)
+            {
+                ExceptionManager.Manage(ex, EnumCategory.Unhandle, EnumPriority.High);
+                // On failure a fresh point is returned and the cache is not replaced. Whatever the
+                // cache already holds is still served next time.
+                return new Point3D();
+            }
+        }
+
+        /// <summary>
+        /// InitializeUniqueValuesForASection
+        /// </summary>
+        public static void InitializeUniqueValuesForASection()
+        {
+            // Must be called when moving to another section. Otherwise the deck point and the
+            // breadth-at-draft values of the previous section are reused.
+            m_deckPoint3d = null;
+            m_BreadthAtTlcdraft.Clear();
+        }
+
+        List<int> IDataQueryAPI.GetAttachedStiffnerIdsByEppId(int sectionId, int eppId)
+        {
+            List<int> stiffnerAttachedEppList = new List<int>();
+            SectionModel section = GetSectionBySectionId(sectionId);
+            if (section != null && section.StiffenerMemberList != null && section.StiffenerMemberList.Count > 0)
+            {
+                // The flag false selects member lookup, for stiffeners and strakes. The space
+                // lookups below pass true with the compartment information list.
+                stiffnerAttachedEppList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, eppId, section.StiffenerMemberList);
+            }
+
+            return stiffnerAttachedEppList;
+        }
+
+        List<int> IDataQueryAPI.GetAttachedStrakeIdsByEppId(int sectionId, int eppId)
+        {
+            List<int> strakeAttachedEppList = new List<int>();
+            // The list created above is replaced here, so an unknown section yields the helper's
+            // empty list.
+            strakeAttachedEppList = GetAttachedStrakeIdsByEppIdlocal(sectionId, eppId);
+
+            return strakeAttachedEppList;
+        }
+
+        private static List<int> GetAttachedStrakeIdsByEppIdlocal(int sectionId, int eppId)
+        {
+            List<int> strakeAttachedEppList = new List<int>();
+            SectionModel section = GetSectionBySectionId(sectionId);
+            if (section != null && section.StrakeMemberList != null && section.StrakeMemberList.Count > 0)
+            {
+                strakeAttachedEppList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, eppId, section.StrakeMemberList);
+            }
+
+            return strakeAttachedEppList;
+        }
+
+        List<int> IDataQueryAPI.GetAttached2DSpaceIdByEppId(int sectionId, int eppId)
+        {
+            List<int> space2DAttachedEppList = new List<int>();
+
+            SectionModel section = GetSectionBySectionId(sectionId);
+            List<int> ctypeList = new List<int>();
+            if (section != null && section.CompartmentInformationList != null && section.CompartmentInformationList.Count > 0)
+            {
+                // The ids returned are keys of CompartmentInformationIdDictionary. Callers map
+                // them to compartments through that dictionary.
+                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: true, eppId, section.CompartmentInformationList);
+
+                space2DAttachedEppList = ctypeList;
+            }
+
+            return space2DAttachedEppList;
+        }
+
+        //Returns the conttype of specified eppid of 2d space
+        List<ContentType> IDataQueryAPI.GetContentTypeByEppId(int sectionId, int eppId)
+        {
+            List<ContentType> contentTypeLst = new List<ContentType>();
+
+            SectionModel section = GetSectionBySectionId(sectionId);
+
+            List<int> ctypeList = new List<int>();
+
+            if (section != null)
+            {
+                // The compartment list is not checked for null or empty here, unlike the other
+                // space lookups.
+                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: true, eppId, section.CompartmentInformationList);
+
+                foreach (int cType in ctypeList)
+                {
+                    // Ids with no dictionary entry, or whose compartment cannot be found, are
+                    // skipped. The result can therefore be shorter than the attached list. A
+                    // content type appears once per attached space, so duplicates are possible.
+                    if (section.CompartmentInformationIdDictionary.ContainsKey(cType))
+                    {
+                        int compinfoid = section.CompartmentInformationIdDictionary[cType];
+                        CompartmentInformation compInfo = GetCompartmentInformationById(compinfoid);
+
+                        if (compInfo != null)
+                        {
+                            contentTypeLst.Add(compInfo.ContentTypeModel.ContentType);
+                        }
+                    }
+                }
+            }
+
+            return contentTypeLst;
+        }
+
+        List<int> IDataQueryAPI.GetAttached3DCompartmentIdEppId(int sectionId, int eppId)
+        {
+            SectionModel section = GetSectionBySectionId(sectionId);
+            List<int> ctypeList = new List<int>();
+            List<int> compartmentIdList = new List<int>();
+            if (section != null && section.CompartmentInformationList != null && section.CompartmentInformationList.Count > 0)
+            {
+                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: true, eppId, section.CompartmentInformationList);
+                foreach (int cType in ctypeList)
+                {
+                    // Several spaces can map to the same compartment, so the returned ids may
+                    // repeat.
+                    if (section?.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.ContainsKey(cType))
+                    {
+                        compartmentIdList.Add(section.CompartmentInformationIdDictionary[cType]);
+                    }
+                }
+            }
+
+            return compartmentIdList;
+        }
+
+        Point3D IDataQueryAPI.CalculateLcpByEppId(int sectionId, int Eppid)
+        {
+            Point3D lstLCP = new Point3D();
+            SectionModel section = GetSectionBySectionId(sectionId);
+
+            // Only points with a stored last position are filled. Otherwise a default point with
+            // no units set is returned.
+            if (section != null && section.EppidLastpositiondDictionary != null && section.EppidLastpositiondDictionary.ContainsKey(Eppid))
+            {
+                double[] lstPositionData = section.EppidLastpositiondDictionary[Eppid];
+                // Exactly three values are needed, in X, Y, Z order. Any other length leaves the
+                // point at its defaults.
+                if (lstPositionData != null && lstPositionData.Count() == 3)
+                {
+                    lstLCP.X.Value = lstPositionData[0];
+                    lstLCP.Y.Value = lstPositionData[1];
+                    lstLCP.Z.Value = lstPositionData[2];
+                    lstLCP.X.Unit = "mm";
+                    lstLCP.Y.Unit = "mm";
+                    lstLCP.Z.Unit = "mm";
+                }
+            }
+
+            return lstLCP;
+        }
+
+        //Returns the 2Dspaceid's of specified cid
+        List<int> IDataQueryAPI.GetAttached2DSpaceIdByCompartmentId(int sectionId, int CompartmentId)
+        {
+            SectionModel section = GetSectionBySectionId(sectionId);
+            List<int> space2DAttachedCompartmentList = new List<int>();
+            if (section != null && section.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.Count > 0)
+            {
+                // Here the compartment id is matched against the values of the
+                // space-to-compartment dictionary, giving the space ids that belong to it.
+                space2DAttachedCompartmentList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, CompartmentId, section.CompartmentInformationIdDictionary);
+            }
+
+            return space2DAttachedCompartmentList;
+        }
+
+        List<Point3D> IDataQueryAPI.GetCOG(int sectionId, int compartmentId)
+        {
+            // A list is returned so that an unknown compartment gives an empty list rather than
+            // null. sectionId plays no part in the lookup.
+            List<Point3D> cogPointLst = new List<Point3D>();
+
+            CompartmentInformation compInfoModel = GetCompartmentInformationById(compartmentId);
+            if (compInfoModel != null)
+            {
+                cogPointLst.Add(compInfoModel.CogCoordinate);
+            }
+
+            return cogPointLst;
+        }
+
+        List<int> IDataQueryAPI.GetAttachedStiffnerIdsByCompartmentId(int sectionId, int compartmentId)
+        {
+            List<int> stiffnerAttachedCompartmentList = new List<int>();
+            List<int> stiffEppIdList = new List<int>();
+            SectionModel section = GetSectionBySectionId(sectionId);
+
+            if (section != null && section.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.Count > 0)
+            {
+                // This yields space ids. The stiffener ids are gathered per space from
+                // StiffenerEppidDictionary.
+                stiffnerAttachedCompartmentList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, compartmentId, section.CompartmentInformationIdDictionary);
+
+                // Any exception while gathering is swallowed, and the ids collected so far are
+                // returned.
+                try
+                {
+                    foreach (int attachedEppidValue in stiffnerAttachedCompartmentList)
+                    {
+                        if (section.StiffenerEppidDictionary != null && section.StiffenerEppidDictionary.Count > 0 && section.StiffenerEppidDictionary.ContainsKey(attachedEppidValue))
+                        {
+                            // Stiffeners shared by several spaces of the compartment are added
+                            // once for each space.
+                            stiffEppIdList.AddRange(section.StiffenerEppidDictionary[attachedEppidValue]);
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+
+            return stiffEppIdList;
+        }
+
+        List<int> IDataQueryAPI.GetAttachedStrakeIdsByCompartmentId(int sectionId, int compartmentId)
+        {
+            SectionModel section = GetSectionBySectionId(sectionId);
+            List<int> ctypeList = new List<int>();
+            List<int> strakeCompartmentList = new List<int>();
+
+            if (section != null && section.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.Count > 0)
+            {
+                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, compartmentId, section.CompartmentInformationIdDictionary);
+
+                if (ctypeList != null && ctypeList.Count > 0)
+                {
+                    // Only the first attached space is used for the strake lookup, so strakes of
+                    // other spaces in the compartment are not included.
+                    if (section.StrakeEppidDictionary != null && section.StrakeEppidDictionary.Count > 0 && section.StrakeEppidDictionary.ContainsKey(ctypeList[0]))
+                    {
+                        // The list stored in the dictionary is returned itself, not a copy.
+                        // Changes made by the caller alter the section's data.
+                        strakeCompartmentList = section.StrakeEppidDictionary[ctypeList[0]];
+                    }
+                }
+            }
+
+            return strakeCompartmentList;
+        }
+
+        #endregion
+    }
+}

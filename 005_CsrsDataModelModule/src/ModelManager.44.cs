@@ -1,0 +1,404 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Csrs.Common;
+using System.Windows;
+using Csrs.DataModel;
+using Csrs.Common.Base;
+using Csrs.Common.CsvData;
+using Csrs.DataModel.Entities;
+using System.CodeDom.Compiler;
+using Csrs.Common.CommonEntities;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.Common.Helpers;
+using Csrs.Common.StructuralObjects;
+using System.Collections.Generic;
+using Csrs.DataModel.Entities.Utilities;
+using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+using Csrs.DataModelEntities.DataModel;
+using Csrs.Common.FileAttributeChecker;
+using Csrs.DataModelModule.EntityHelpers;
+ 
+namespace Csrs.DataModelModule
+{
+    /// <summary>
+    ///     <c>ModelManager</c> is a class that extends the <see cref="BaseDataModelManager"/> class and provides queries that
+    ///     get the various CSR structural element objects from the DataModel which are already filtered for a specific finite
+    ///     element model.
+    /// </summary>
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        /// <summary>
+        ///     Deletes tank volume model by model ids.
+        /// </summary>
+        /// <param name="modelIds">The model ids.</param>
+        public static void DeleteTankVolumeModel(List<int> modelIds, bool IsReImport = false)
+        {
+            var idsToDelete = modelIds;
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+            if (root?.TankModel?.TankVolumes == null)
+            {
+                return;
+            }
+
+            // ToList takes a snapshot so that items can be removed from TankVolumes inside the
+            // loop without invalidating the enumeration; the null check below can never be true.
+            var tankVolumeModelsToDelete = root.TankModel.TankVolumes.Where(tv => idsToDelete.Contains(tv.ParentTankVolumeModelID)).ToList();
+
+            if (tankVolumeModelsToDelete == null)
+            {
+                return;
+            }
+
+            foreach (var tankVolumeModel in tankVolumeModelsToDelete)
+            {
+                // On reimport, the entry is kept but its computed heights are cleared and its
+                // database rows removed, so the same object can be refilled.
+                if (!IsReImport)
+                {
+                    root.TankModel.TankVolumes.Remove(tankVolumeModel);
+                }
+                else
+                {
+                    // The busy flag is raised around the resets and dropped before the database
+                    // delete, so the delete runs with the flag cleared.
+                    tankVolumeModel.IsInsertOrUpdateBusy = true;
+                    tankVolumeModel.FwdMinFreeboardHeight.Value = null;
+                    tankVolumeModel.FwdWtEquilibriumPlaneZCoordinate.Value = null;
+                    tankVolumeModel.MidshipMinFreeboardHeight.Value = null;
+                    tankVolumeModel.MidshipWtEquilibriumPlaneZCoordinate.Value = null;
+                    tankVolumeModel.WingTankAftHalfCenterlineMinFreeboardHeight.Value = null;
+                    tankVolumeModel.WingTankAftHalfCenterlineWtEquilibriumPlaneZCoordinate.Value = null;
+                    tankVolumeModel.WingTankAftLongBhdZCoordinate.Value = null;
+                    tankVolumeModel.WingTankForwardHalfCenterlineMinFreeboardHeight.Value = null;
+                    tankVolumeModel.WingTankForwardHalfCenterlineWtEquilibriumPlaneZCoordinate.Value = null;
+                    tankVolumeModel.WingTankFwdLongBhdZCoordinate.Value = null;
+                    tankVolumeModel.IsInsertOrUpdateBusy = false;
+                    tankVolumeModel.DeleteFEATankVolumeDataFromDatabase();
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Deletes load cases for fe model.
+        /// </summary>
+        /// <param name="modelIds">The CSR model ids.</param>
+        private static void DeleteLoadCaseEntitiesForFEDataModel(List<int> modelIds, bool isReimport)
+        {
+            var idsToDelete = modelIds;
+
+            var localLoadCaseControlModel = Root.LoadCaseControlModel;
+
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+            if (localLoadCaseControlModel != null)
+            {
+                // A snapshot is taken before removal, since removing while enumerating the same
+                // collection would throw.
+                var loadCaseControlModelEntitiesToDelete = localLoadCaseControlModel.Where(lcm => idsToDelete.Contains(lcm.ParentLoadCaseControlModelID)).ToList();
+
+                foreach (var loadCaseControlModelEntity in loadCaseControlModelEntitiesToDelete)
+                {
+                    var currentCond = localLoadCaseControlModel.Remove(loadCaseControlModelEntity);
+                }
+
+                // Local loads are removed only when the load case control model is not null, and
+                // they are read from the resolved root, not from the static Root.
+                var localLoadModelEntitiesToDelete = root.LoadsModel.LocalLoads.Where(llm => idsToDelete.Contains(llm.ParentLocalLoadsModelID)).ToList();
+
+                foreach (var localLoadModelEntity in localLoadModelEntitiesToDelete)
+                {
+                    var currentCond = root.LoadsModel.LocalLoads.Remove(localLoadModelEntity);
+                }
+            }
+        }
+
+        private static void DeleteEnforcedBoundaryConditions(List<int> listOfModelIdsToDelete)
+        {
+            var enforcedBoundaryConditions = Root.EnforcedBoundaryConditionsDataModel;
+            // Automatic database updates are turned off before the collection is cleared, so the
+            // removals here change only the in-memory collection.
+            enforcedBoundaryConditions.IsAutomaticUpdatesOfDatabasesEnabled = false;
+            // The whole collection is cleared first, so the per-id removals below find nothing
+            // left to remove.
+            enforcedBoundaryConditions.EnforcedBoundaryConditionCollection.Clear();
+            foreach (var modelId in listOfModelIdsToDelete)
+            {
+                (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root") as Root).EnforcedBoundaryConditionsDataModel.EnforcedBoundaryConditionCollection.Remove(d => d.ModelID == modelId);
+            }
+        }
+
+        private static void DeleteHatchCoverLoads(List<int> listOfModelIdsToDelete)
+        {
+            var enforcedBoundaryConditions = Root.HatchCoverLoadsDataModel;
+            // Updates are switched off as above; only entries whose ModelID is in the list are
+            // removed, and an empty list removes nothing.
+            enforcedBoundaryConditions.IsAutomaticUpdatesOfDatabasesEnabled = false;
+            foreach (var modelId in listOfModelIdsToDelete)
+            {
+                Root.HatchCoverLoadsDataModel.HatchCoverLoadsCollection.Remove(d => d.ModelID == modelId);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the folder from folders.
+        /// </summary>
+        /// <param name="groupTreeNodes">The group tree nodes.</param>
+        /// <param name="folder">The folder.</param>
+        /// <returns></returns>
+        private static bool DeleteFolderFromFolders(ObservableCollection<GroupNodeModel> groupTreeNodes, FolderModel folder)
+        {
+            var directories = groupTreeNodes.Where(x => x is FolderModel).Cast<FolderModel>();
+            foreach (var directory in directories)
+            {
+                if (directory.Folders != null)
+                {
+                    // Reference equality is used; the first folder found holding it is removed
+                    // from, and the result of Remove is returned.
+                    if (directory.Folders.Any(x => x == folder))
+                    {
+                        return directory.Folders.Remove(folder);
+                    }
+                    // The search goes depth-first through the nested folders and stops at the
+                    // first successful removal.
+                    if (DeleteFolderFromFolders(directory.Folders, folder))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Cleans up fe data model objects.
+        /// </summary>
+        /// <param name="feDataModeToClean">The fe data mode to clean.</param>
+        private static void CleanUpFeDataModel(FEDataModel feDataModeToClean)
+        {
+            if (feDataModeToClean != null)
+            {
+                feDataModeToClean.SetRootModel(Root);
+
+                feDataModeToClean.CleanUpFeDataModelForAllTankMembers(Root);
+
+                // The stiffener, plate and tank volume cleanups run only for wing tank models; all
+                // other model types get only the all-members cleanup.
+                if (feDataModeToClean.FEModelType.Value == ModelType.WingTankModel)
+                {
+                    feDataModeToClean.CleanUpFeDataModelForLongStiffTankMembers(Root);
+                    feDataModeToClean.CleanUpFeDataModelForLongBhdStiffTankMembers(Root);
+                    feDataModeToClean.CleanUpFeDataModelForTransStiffTankMembers(Root);
+                    feDataModeToClean.CleanUpFeDataModelForTransBhdStiffTankMembers(Root);
+                    feDataModeToClean.CleanUpFeDataModelForTransWebStiffTankMembers(Root);
+                    feDataModeToClean.CleanUpFeDataModelForPlateTankMembers(Root);
+
+                    var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                    if (root.TankVolumeModel != null)
+                    {
+                        feDataModeToClean.CleanUpTankVolumeData(Root);
+                    }
+
+                    // Clearing this flag marks the tank members as needing an update again after
+                    // cleanup.
+                    feDataModeToClean.IsTankMembersUpdated = false;
+                }
+
+                if (feDataModeToClean.FeTankModelLogicalStructures != null)
+                {
+                    feDataModeToClean.FeTankModelLogicalStructures.Clear();
+                }
+
+                if (feDataModeToClean.TempLogicalStructures != null)
+                {
+                    feDataModeToClean.TempLogicalStructures.Clear();
+                }
+
+                // Updates are disabled last, after the cleanup calls have run, so those calls run
+                // with the previous setting.
+                feDataModeToClean.IsAutomaticUpdatesOfDatabasesEnabled = false;
+            }
+        }
+
+        /// <summary>
+        /// Renames the directory.
+        /// </summary>
+        /// <param name="femodel">The femodel.</param>
+        /// <param name="newModelName">The new model name.</param>
+        private static void RenameDirectory(FEDataModel femodel, string newModelName)
+        {
+            var currentDirectory = FEModelFolderHelpers.GetFeModelFolder(femodel);
+            var parentFeModel = femodel.ParentFeModel as FEDataModel;
+            var newDirectory = Directory.GetParent(currentDirectory).FullName + Path.DirectorySeparatorChar + newModelName;
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            try
+            {
+                var CanMove = false;
+                if (parentFeModel != null && root.FeModel.DataModelCollection.Any(x => x.ChildFEModels.Count > 0))
+                {
+                    // A model with a parent must not take the name of any sibling under that
+                    // parent, compared trimmed and case-insensitively; an empty sibling list
+                    // leaves the move allowed.
+                    CanMove = parentFeModel.ChildFEModels.Count > 0 ? !parentFeModel.ChildFEModels.Any(d => String.Equals(d.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)) : true;
+                    if (CanMove)
+                    {
+                        // It also must not take the parent's own name, since this check looks only
+                        // at siblings and the parent.
+                        CanMove = !String.Equals(parentFeModel.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase);
+                    }
+                }
+                else
+                {
+                    // Without a parent, or when no model in the collection has children, the new
+                    // name is compared against every model in the collection instead.
+                    CanMove = !root.FeModel.DataModelCollection.Any(d => String.Equals(d.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase));
+                }
+                // When the target path equals the current path ignoring case, nothing is moved, so
+                // a rename that only changes letter case keeps the old folder and leaves
+                // OutputFolder untouched.
+                if (CanMove && !String.Equals(currentDirectory.ToString(), newDirectory.ToString(), StringComparison.OrdinalIgnoreCase))
+                {
+                    // The folder is moved before OutputFolder is changed, so if the move throws,
+                    // the stored path still points at the folder that exists.
+                    Directory.Move(currentDirectory, newDirectory);
+                    string strFileFullPath = FolderPath(femodel.OutputFolder.Value);
+
+                    // Every occurrence of the last path segment is replaced, not just the end. For
+                    // example, "C:\Jobs\A\A" with the new name "B" becomes "C:\Jobs\B\B".
+                    femodel.OutputFolder.Value = femodel.OutputFolder.Value.Replace(strFileFullPath, newModelName);
+
+                    // Update the Folder Path in ChildModel property
+                    if (femodel.ChildFEModels.Any())
+                    {
+                        // Child paths are rebuilt only after the parent's OutputFolder is updated,
+                        // because each child path is derived from its parent's current folder.
+                        UpdateChildrenModelFolder(femodel.ChildFEModels, newModelName);
+                    }
+                }
+
+                string FolderPath(string path)
+                {
+                    // Only a backslash is searched for, so a path with no backslash gives
+                    // LastIndexOf -1 and the whole string is returned.
+                    var value = path.Substring(path.LastIndexOf("\\") + 1);
+                    return value;
+                }
+            }
+            catch (Exception ex)
+            {
+                CsrsException csrsException = new CsrsException(ex);
+                csrsException.WriteExceptionToLogFile();
+                StringBuilder strMessage = new StringBuilder();
+                // The message is matched on English text, so a localized "access denied" message
+                // falls through to showing the raw exception text.
+                if (ex.Message.Contains("Access to the path") && (ex.Message.Contains("is denied.")))
+                {
+                    strMessage.AppendFormat("There was an error while renaming directory {0}.", currentDirectory);
+                    strMessage.AppendLine();
+                    strMessage.AppendLine("Please check the error log. Also make sure any files or folders in this directory are not open on the system.");
+                }
+                else
+                {
+                    strMessage.Append(ex.Message);
+                }
+                IDialogService _dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
+                _dialogService.ShowMessageBox("CSR FEA", strMessage.ToString(), MessageBoxButton.OK, MessageBoxImage.Error);
+                // On any failure the job name goes back to its previous value, keeping the name
+                // consistent with the folder, which was not moved.
+                femodel.JobName.Value = femodel.JobName.OldValue;
+            }
+        }
+        /// <summary>
+        /// Update the Folder path in ChildModel property
+        /// </summary>
+        /// <param name="femodeldata"></param>
+        /// <param name="newModelName"></param>
+        private static void UpdateChildrenModelFolder(ObservableCollection<FEDataModel> femodeldata, string newModelName)
+        {
+            var root = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<Csrs.DataModel.Entities.Root>(CsrsFrameworkHelper.GetProductContainer(), CsrsConstants.ROOT_CONTAINER_KEY);
+            foreach (var item in femodeldata)
+            {
+                var currentModel = FEModelFolderHelpers.GetCachedFeModelFolder(item, root);
+                string currentDirectory = currentModel.OutputFolder.Value;
+                // This keeps the child's own last folder segment; newModelName is not used to
+                // build the path here and is only passed on in the recursion.
+                string newName = item.OutputFolder.Value.Substring(item.OutputFolder.Value.LastIndexOf('\\') + 1);
+                // The child's folder becomes its parent's folder plus the child's segment. For
+                // example, parent "C:\Jobs\B" and child "...\A\C1" give "C:\Jobs\B\C1".
+                item.OutputFolder.Value = currentDirectory + "\\" + newName;
+
+                // further update the all ChildModel property
+                if (item.ChildFEModels.Any())
+                {
+                    // Recursion goes depth-first, so every descendant is re-based after its own
+                    // parent has been updated.
+                    UpdateChildrenModelFolder(item.ChildFEModels, newModelName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// checks model name already exists.
+        /// </summary>
+        /// <param name="newModelName">the new load case patch name.</param>
+        /// <param name="feDataModelToRename">the fe model to rename.</param>
+        /// <returns>true if already exist.</returns>
+        public static bool CheckModelNameAlreadyExists(string newModelName, FEDataModel feDataModelToRename)
+        {
+            var root = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<Csrs.DataModel.Entities.Root>(CsrsFrameworkHelper.GetProductContainer(), CsrsConstants.ROOT_CONTAINER_KEY);
+            var femodel = root.FeModel;
+
+            if (feDataModelToRename.FEModelType.Value != ModelType.WingTankModel)
+            {
+                // For non-wing-tank models, only top-level models are compared, and null entries
+                // are skipped; children may repeat a top-level name.
+                var matchingFEModels = femodel.DataModelCollection.Where(x => x != null && !(x.IsChildFeModel) && string.Equals(x.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+                return matchingFEModels.Count > 0;
+            }
+            else
+            {
+                // For wing tank models, the check is scoped to the tree under the root parent, so
+                // the same name can exist in another tree.
+                var allFeCont = feDataModelToRename.GetRootParentFeModelWithChild();
+                List<FEDataModel> lstChildModels = new List<FEDataModel>();
+                allFeCont.CollectChildModels(lstChildModels);
+                var matchingFEModels = lstChildModels.Where(x => string.Equals(x.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+                return matchingFEModels.Count > 0;
+            }
+        }
+
+        /// <summary>
+        /// Renames the fe model.
+        /// </summary>
+        /// <param name="feModelToRename">The fe model to rename.</param>
+        /// <param name="newModelName">New name of the model.</param>
+        /// <returns>true if the model was renamed successfully.</returns>
+        public static bool RenameFeModel(FEDataModel feModelToRename, string newModelName)
+        {
+            // If the parent is blocked, the method still returns true after the message, so
+            // callers cannot tell from the return value that nothing was renamed.
+            if (CheckParentModelIsActive(feModelToRename))
+            {
+                // Parent model rename is blocked while any child model is active.
+                IDialogService _dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
+                _dialogService.ShowMessageBox("Model Rename", "Parent model cannot be renamed when child model is active.", MessageBoxButton.OK, MessageBoxImage.Information);
+                return true;
+            }
+
+            // First update the data model item (e.g. FE Model).
+            feModelToRename.UpdateDataModelItemAfterModelRename(newModelName);
+
+            // Second rename folders and directories.
+            feModelToRename.RenameSaveFolderAndSubFolders(newModelName);
+
+            // Lastly update the model name.
+            feModelToRename.JobName.Value = newModelName;
+
+            return true;
+        }
+    }
+}

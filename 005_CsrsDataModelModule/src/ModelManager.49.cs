@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using Microsoft.Practices.Unity;
+using Microsoft.Practices.Prism.Events;
+using System.Collections.Concurrent;
+using System.ComponentModel;
+
+using Csrs.DataModel.Entities;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModelEntities.Eum;
+using Csrs.Common.DbEntityCrud;
+using Csrs.DataModelEntities.Model;
+using System.Text;
+using StructureTypeModel = Csrs.DataModelEntities.Model.Structure;
+using System.Data;
+using System.Linq;
+using Csrs.Stage2.Common.Enumerations;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        /// <summary>
+        /// Create Patran Command for LoadPattern from Parameter LoadCaseId.
+        /// </summary>
+        /// <param name="LoadCaseId"></param>
+        /// <returns></returns>
+        public static string CreatePatranCallForLoadPatternByLoadCaseId(int LoadCaseId)
+        {  
+            var argCreatePatranCallForLoadPatternByLoadCaseId = new LoadCasePatternFilter(); argCreatePatranCallForLoadPatternByLoadCaseId.LoadCaseId = LoadCaseId;
+           LoadCase strengthLoadcase = null;
+            LoadCase fatigueLoadcase = null;
+            if (_DataModel.LoadCaseStrengthModel.LoadCases != null)
+            {
+                strengthLoadcase = _DataModel.LoadCaseStrengthModel.LoadCases.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsCaseIdMatch).FirstOrDefault();
+            }
+
+            if (_DataModel.LoadCaseFatigueModel.LoadCases != null)
+            {
+                fatigueLoadcase = _DataModel.LoadCaseFatigueModel.LoadCases.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsCaseIdMatchAlt).FirstOrDefault();
+            }
+            // Strength cases take precedence; the fatigue model is only used when no strength case
+            // matches the id.
+            argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase = (strengthLoadcase != null) ? strengthLoadcase : fatigueLoadcase;
+
+            StringBuilder sbReturnCommand = new StringBuilder();
+
+            // When no case or pattern is found the method returns an empty string rather than a
+            // partial command.
+            if (argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase != null)
+            {
+               LoadPattern s_Loadpatten = null;
+                LoadPattern f_Loadpatten = null;
+
+                if (_DataModel.LoadPatternStrengthModel.LoadPatterns != null ) 
+                {
+                    s_Loadpatten = _DataModel.LoadPatternStrengthModel.LoadPatterns.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsPatternOfCase).FirstOrDefault();
+                }
+                if ( _DataModel.LoadPatternFatigueModel.LoadPatterns != null )
+                {
+                    f_Loadpatten = _DataModel.LoadPatternFatigueModel.LoadPatterns.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsPatternOfCaseAlt).FirstOrDefault();
+                }
+               // As with the load case, a strength pattern wins over a fatigue pattern for the
+               // same case.
+               LoadPattern lp = (s_Loadpatten != null) ? s_Loadpatten : f_Loadpatten;
+
+                if (lp != null)
+                {
+                    // Name of the Patran sheet is 'csrs_hull_girder'
+                    sbReturnCommand.Append("csrs_hull_girder.show_pattern|");
+                    // Fields are separated by '|', so a description containing '|' would shift
+                    // every following field.
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCaseNo.ToString() + "|"); //'Load case id
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.Description + "|"); //Load case description
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.Condition.ToString() + "|"); //Load case condition
+                    sbReturnCommand.Append(lp.Description + "|"); //'Loadpattern description
+
+                    // DetermineShipTypeForPatran is called up to twice here; each call resolves
+                    // the project model again, so both comparisons read the same configuration
+                    // only if it does not change between them.
+                    if (DetermineShipTypeForPatran() == PatranShipTypes.WetwayOilStorageBarges || DetermineShipTypeForPatran() == PatranShipTypes.Dryways)
+                    {
+                       int noOfCargoHolds = 6;
+                        int intLengthRowId = 1;
+                        bool hasCargoTank = false;
+                        int _intZero = 0;
+
+                        // The tank section starts with "1|" and the zero count only when at least
+                        // one cargo tank has a Z coordinate; otherwise an empty field and the zero
+                        // count keep the field positions stable for the reader of the command.
+                        if (lp.LDCSCargoTankses.Any(x => x.IsZCoordinateNotNull == true))
+                        {
+                            foreach (var tank in lp.LDCSCargoTankses)
+                            {
+                                if (tank.IsZCoordinateNotNull == true)
+                                {
+                                    // The header pair is written once, before the first qualifying
+                                    // tank, so several tanks share one "1|0|" prefix followed by
+                                    // one "name,1|" entry each.
+                                    if (hasCargoTank != true)
+                                    {
+                                        sbReturnCommand.Append("1|");
+                                        sbReturnCommand.Append(_intZero.ToString() + "|");
+                                        hasCargoTank = true;
+                                    }
+                                    sbReturnCommand.Append(tank.Name + ",1|");
+                                }
+                            }
+                        }
+                        else
+                        {
+                            sbReturnCommand.Append("|");
+                            sbReturnCommand.Append(_intZero.ToString() + "|");
+                        }
+
+                        // Ballast tanks are tagged ",2" and cargo tanks ",1", so a pattern with
+                        // tanks A and B (cargo) and C (ballast) yields "1|0|A,1|B,1|1|C,2|".
+                        if (lp.LDCSBallastTankses.Any(x => x.IsZCoordinateNotNull == true))
+                        {
+                            foreach (var bt in lp.LDCSBallastTankses)
+                            {
+                                // intLengthRowId is never incremented in this loop, so the limit
+                                // against noOfCargoHolds is always met and every ballast tank with
+                                // a Z coordinate is emitted, each with its own "1|" prefix.
+                                if (intLengthRowId <= noOfCargoHolds && bt.IsZCoordinateNotNull == true)
+                                {
+                                    sbReturnCommand.Append("1|");
+                                    sbReturnCommand.Append(bt.Name + ",2|");
+                                }
+                            }
+                        }
+                        else
+                        {
+                            sbReturnCommand.Append("|");
+                        }
+                    }
+                    else
+                    {
+                        bool hasHRow = false;
+
+                        // cargoCnt counts every hold in the pattern, including holds with a zero
+                        // cargo mass code, and is what follows the first heavy, full or ballast
+                        // flag.
+                        int cargoCnt = lp.LDCSCargoHoldses.Count(); //count of cargoholds scalar
+
+                        // Holds whose CargoMassHoldDD renders as "0" carry no load and are
+                        // skipped; if all holds are "0" only an empty flag and the hold count are
+                        // written.
+                        if (lp.LDCSCargoHoldses.Any(x => x.CargoMassHoldDD.ToString() != "0"))
+                        {
+                            foreach (var c in lp.LDCSCargoHoldses)
+                            {
+                                if (c.CargoMassHoldDD.ToString() != "0")
+                                {
+                                    // The first loaded hold decides the row flag: 1 for heavy
+                                    // codes, 2 for full codes, 3 for ballast. BC_FORMULA2p counts
+                                    // as heavy and BC_FORMULA2f as full only under the matching
+                                    // ALTLoad loading code. Later holds never change the flag
+                                    // because hasHRow stays set.
+                                    if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.MH
+                                        || (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2p && lp.LoadingCondCode == "ALTLoad Partial")
+                                        || (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA1 || c.CargoMassHoldDD.ToString() == CargoMassHoldDD.MHD))
+                                    {
+                                        if (hasHRow != true)// if not has h row, first use 1(heavy)
+                                        {
+                                            sbReturnCommand.Append("1|");
+                                            sbReturnCommand.Append(cargoCnt.ToString() + "|");
+                                            hasHRow = true;
+                                        }
+                                    }
+                                    else if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.MFULL //if it is full condition
+                                                             || (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2f && lp.LoadingCondCode == "ALTLoad Full")
+                                                             || c.CargoMassHoldDD.ToString() == CargoMassHoldDD.HALF_MH)
+                                    {
+                                        if (hasHRow != true)// if not has h row, first use 2(full)
+                                        {
+                                            sbReturnCommand.Append("2|");
+                                            sbReturnCommand.Append(cargoCnt.ToString() + "|");
+                                            hasHRow = true;
+                                        }
+                                    }
+                                    else if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BALLAST) //for the ballast condition, first use 3(ballast)
+                                    {
+                                        if (hasHRow != true)
+                                        {
+                                            sbReturnCommand.Append("3|");
+                                            sbReturnCommand.Append(cargoCnt.ToString() + "|");
+                                            hasHRow = true;
+                                        }
+                                    }
+                                    // The partial and full variants of formula 2 are both sent as
+                                    // BC_FORMULA2, so the command does not distinguish them; the
+                                    // distinction survives only in the row flag chosen above.
+                                    string cmb = "";
+                                    if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2f || c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2p)
+                                    {
+                                        cmb = CargoMassHoldDD.BC_FORMULA2;
+                                    }
+                                    else
+                                    {
+                                        cmb = c.CargoMassHoldDD.ToString();
+                                    }
+
+                                    // Hold entries are written only for patterns with exactly two
+                                    // or three holds; any other count emits the flag and count but
+                                    // no hold names. With three holds a HALF_MH hold is tagged 3
+                                    // and the others 2.
+                                    if (lp.LDCSCargoHoldses.Count() == 2)
+                                    {
+                                        sbReturnCommand.Append(c.Name + ",1," + cmb + "|");
+                                    }
+                                    else if (lp.LDCSCargoHoldses.Count() == 3 && cmb == CargoMassHoldDD.HALF_MH)
+                                    {
+                                        sbReturnCommand.Append(c.Name + ",3," + cmb + "|");
+                                    }
+                                    else if (lp.LDCSCargoHoldses.Count() == 3)
+                                    {
+                                        sbReturnCommand.Append(c.Name + ",2," + cmb + "|");
+                                    }
+                                }
+                            }
+                        }
+                        else
+                        {
+                            sbReturnCommand.Append("|");
+                            sbReturnCommand.Append(cargoCnt.ToString() + "|");
+                        }
+                    }
+                }
+            }
+
+            return sbReturnCommand.ToString();
+        }
+
+        /// <summary>
+        /// Determine if the ballast tank selection is dpballast, not dpballast, or has no ballast.
+        /// </summary>
+        /// <param name="lp"></param>
+        /// <returns></returns>
+        public static int DetermineBFlag(LoadPattern lp)
+        {
+           int _iBFlag = 0;
+
+            // The flag depends on both the ballast kind of the loading code and the active model
+            // type; no ballast always gives 0 regardless of model.
+            ModelType modelType = (ModelType)(_DataModel.PatranAnalysisModel.ModelType);
+            List<string> bcStrings = new List<string> { "BCA15", "BCB11" };
+            switch (DetermineBallastLoadingCondition(lp))
+            {
+                case BallastLoadingCondition.NoBallast:
+                    _iBFlag = 0;
+                    break;
+                // Dp ballast maps to 4 for the sub-panel dp model, 5 for the block dp model and 1
+                // otherwise.
+                case BallastLoadingCondition.DpBallast:
+                    switch(modelType)
+                    {
+                        case ModelType.SubPanel_dpModel:
+                            _iBFlag = 4;
+                            break;
+                        case ModelType.BlockModel_dpModel:
+                            _iBFlag = 5;
+                            break;
+                        default:
+                            _iBFlag = 1;
+                            break;
+                    }
+                    break;
+                case BallastLoadingCondition.NotDpBallast:
+                    // The BCA15 and BCB11 codes take flag 3 before the model type is considered,
+                    // so they never produce 6 or 7.
+                    if (bcStrings.Contains(lp.LoadingCondCode.ToString()))
+                    {
+                        _iBFlag = 3;
+                    }
+                    else if( modelType == ModelType.SubPanel_dpModel)
+                    {
+                        _iBFlag = 6;
+                    }
+                    else if (modelType == ModelType.BlockModel_dpModel)
+                    {
+                        _iBFlag = 7;
+                    }
+                    else
+                    {
+                        _iBFlag = 2;
+                    }
+                    
+                    break;
+            }
+
+            return _iBFlag;
+        }
+
+        /// <summary>
+        /// Determine if the loadingCondName is dpBallast, ballast, or other.
+        /// </summary>
+        /// <param name="lp"></param>
+        /// <returns></returns>
+        private static BallastLoadingCondition DetermineBallastLoadingCondition(LoadPattern lp)
+        {
+            // The match is case-insensitive and by substring, so any code containing "ballast"
+            // counts; "dpballast" is checked second because it also contains "ballast". A null
+            // LoadingCondCode throws here.
+            if (!lp.LoadingCondCode.ToLower().Contains("ballast"))
+            {
+                return BallastLoadingCondition.NoBallast;
+            }
+
+            if (lp.LoadingCondCode.ToLower().Contains("dpballast"))
+            {
+                return BallastLoadingCondition.DpBallast;
+            }
+
+            return BallastLoadingCondition.NotDpBallast;
+        }
+
+        /// <summary>
+        /// Determines Patran Ship Type for loading cases which are not selected.
+        /// </summary>
+        /// <returns></returns>
+        public static PatranShipTypes DetermineShipTypeForPatran()
+        {
+            // Ship types not listed below fall back to the enum default.
+            PatranShipTypes shipType = default(PatranShipTypes);
+
+            var pm = ProjectModelContainer.ResolveProjectModelObject().PrjConfigDataModel;
+            if (pm.ShipType == ShipType.TankerINT)
+            {
+                shipType = PatranShipTypes.ConventionalTanker;
+            }
+            else if (pm.ShipType == ShipType.TankerFSPSO && pm.HullType == HullType.Single)
+            {
+                shipType = PatranShipTypes.WetwayOilStorageBarges;
+            }
+            else if (pm.ShipType == ShipType.OIL_WAYBARGE ||
+               (pm.ShipType == ShipType.TankerFSPSO && pm.HullType != HullType.Single))
+            {
+                shipType = PatranShipTypes.Dryways;
+            }
+
+            return shipType;
+        }
+
+        public static List<LoadCase> GetLoadCases(List<int> loadCaseIDs)
+        {
+            var ret = new List<LoadCase>();
+            // Null or empty input returns an empty list; the load case models are not read.
+            if (loadCaseIDs != null && loadCaseIDs.Count() > 0)
+            {
+                var allLoadCases = new List<LoadCase>();
+                // These reads have no null check, unlike the other methods, so a null LoadCases
+                // collection throws here.
+                allLoadCases.AddRange(_DataModel.LoadCaseStrengthModel.LoadCases.ToList());
+                allLoadCases.AddRange(_DataModel.LoadCaseFatigueModel.LoadCases.ToList());
+
+                LoadCase lc = null;
+                // Duplicate ids are collapsed, and ids with no matching case are dropped silently,
+                // so the result can be shorter than the input.
+                foreach (var v in loadCaseIDs.Distinct())
+                {
+                    var argGetLoadCases = new LoadCaseFilter3(); argGetLoadCases.loadCaseID = v;
+                    // Strength cases are added first, so when an id exists in both models the
+                    // strength case is returned.
+                    lc = allLoadCases.FirstOrDefault(argGetLoadCases.IsLoadCaseIdMatchAlt);
+                    if (lc != null)
+                        ret.Add(lc);
+                }
+            }
+
+            return ret;
+        }
+
+        public static List<LoadCase> GetLoadCaseDetails(bool showStrengthLC, bool showFatigueLC)
+        {
+            var ret = new List<LoadCase>();
+
+            var slcs = _DataModel.LoadCaseStrengthModel.LoadCases;
+            var flcs = _DataModel.LoadCaseFatigueModel.LoadCases;
+
+            // Strength cases come before fatigue cases in the result; passing both flags false
+            // returns an empty list.
+            if (showStrengthLC == true && slcs != null && slcs.Any())
+            {
+                ret.AddRange(slcs);
+            }
+
+            if (showFatigueLC == true && flcs != null && flcs.Any())
+            {
+                ret.AddRange(flcs);
+            }
+
+            return ret;
+        }
+
+        #region "ELEMENTS ATTRIBUTES"
+
+        /// <summary>
+        /// GetElemAttrModel()
+        /// </summary>
+        /// <returns></returns>
+        public static ElementAttributesModel GetElemAttrModel()
+        {
+            return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ElementAttributesModel;
+        }
+
+        /// <summary>
+        /// GetElemAttrDataModelsForActive_FEModel()
+        /// </summary>
+        /// <returns></returns>
+        public static List<ElementAttributesDataModel> GetElemAttrDataModelsForActive_FEModel()
+        {
+            var elemAttrModel = GetElemAttrModel();
+            // The active FE model id is read from the final project configuration, not the working
+            // one, and is re-resolved for every element checked.
+            return elemAttrModel.ElementAttributesDataModels.Where(x => x.FEModelId == ((int)ProjectModelContainer.ResolveProjectModelObject().FinalPrjConfigDataModel.ActiveFEModelId)).ToList();
+        }
+
+        #endregion
+
+        #region "FINE MESH SCREENING"
+
+        /// <summary>
+        /// GetFineMeshScreeningModel()
+        /// return FineMeshScreeningModel
+        /// </summary>
+        /// <returns></returns>
+        public static FineMeshScreeningModel GetFineMeshScreeningModel()
+        {
+            return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FineMeshScreeningModel;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,179 @@
+using Csrs.Common.Base;
+using Csrs.DataModel.Entities;
+using Csrs.Stage2.Entities.Stage2Entities;
+using Csrs.StiffenerLibrary.Constants;
+using Csrs.StiffenerLibrary.Entities;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Data.SQLite;
+using System.Linq;
+using System.Windows;
+using Csrs.Common;
+using Csrs.Common.Events;
+using Csrs.Common.Logger;
+using Csrs.Common.ObjectPool;
+using Csrs.DataModelModule.Export;
+using Csrs.DataModelModule.Extensions;
+using Csrs.DataModelModule.Stage1;
+using Microsoft.Practices.Prism.Events;
+using Csrs.DataModel.Interface;
+using Csrs.StiffenerLibrary.Native;
+using Newtonsoft.Json;
+using Csrs.Common.CommonEntities;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.Services;
+using Csrs.Modeler.API;
+
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        /// <summary>
+        /// Reads the stored compartment header and refills the shared frame-definition list from
+        /// it. If nothing was stored, the existing list is left untouched.
+        /// </summary>
+        private static void ImportCompartmentInformation()
+        {
+            CompartmentInformationModel compInfoHdr = null;
+            // The child-initialization flag is true only while the header entity is being read.
+            m_initializeChildStatus = true;
+            {
+                compInfoHdr = m_objDb.ReadEntity<CompartmentInformationModel>(
+                nameof(CompartmentInformationModel), typeof(CompartmentInformationModel));
+
+                m_initializeChildStatus = false;
+            }
+
+            if (compInfoHdr != null)
+            {
+                CompartmentInformationModel compartmentInformation = ModelManagerMaster.ModelMgrStatic.FrameDefinitionInfo.CompartmentInformation;
+
+                if (compartmentInformation.CompartmentInfo == null)
+                {
+                    compartmentInformation.CompartmentInfo = new ObservableCollection<CompartmentInformation>();
+                }
+                else
+                {
+                    // Clearing keeps the same collection instance, so anything already holding it
+                    // sees the reset instead of a stale list.
+                    compartmentInformation.CompartmentInfo.Clear();
+                }
+
+                // This is a substring test on the whole file name, so ".csrh2" anywhere in the
+                // path selects the copy branch.
+                if (m_filename.Contains(".csrh2"))
+                {
+                    // A stored header with no list leaves the target list empty.
+                    if (compInfoHdr.CompartmentInfo != null)
+                        compartmentInformation.CompartmentInfo.AddRange(compInfoHdr.CompartmentInfo);
+                }
+                else
+                {
+                    // Older files are rebuilt in this order: core, then topside, then cargo
+                    // compartments.
+                    ImportCoreComponents(compartmentInformation, compInfoHdr);
+                    ImportTopsideComponent(compartmentInformation, compInfoHdr);
+                    ImportCargoComponent(compartmentInformation, compInfoHdr);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds cargo hold compartments from the bulkhead frame table, ordered by CalculateRefZ
+        /// and numbered with consecutive page indices. Holds named exactly "Machinery Space"
+        /// (case-sensitive) are skipped, except in the mid frame of the K3 layout.
+        /// </summary>
+        private static void ImportCargoCompartment(CompartmentInformationModel comp,
+            CompartmentInformationModel compInfo)
+        {
+            BulkheadFrameTableModel bhd = m_objDb.ReadEntity<BulkheadFrameTableModel>();
+            BulkheadInformationModel bhdinformation = m_objDb.ReadEntity<BulkheadInformationModel>();
+
+            // Each kept hold gets two compartments (i = 0 and 1) on consecutive pages. For
+            // example, two holds take pages 3, 4, 5 and 6.
+            var pageViewindex = 3;
+            if (ModelManagerMaster.GetShipType() != Enumeration.ShipType.Surface)
+            {
+                if (bhd.GetFrameType() != Enumeration.BHDFrameType.K3BHDFrames)
+                {
+                    if (bhd != null && bhd.CargoCompartment != null 
+                        && bhd.CargoCompartment.Count != 0)
+                    {
+                        // ToList takes a sorted snapshot, so page order follows ascending
+                        // reference Z, not storage order.
+                        foreach (CargoHold compartmentFrame in 
+                            bhd.CargoCompartment
+                            .OrderBy(p => p.CalculateRefZ()).ToList())
+                        {
+                            if (!compartmentFrame.Name.Equals("Machinery Space"))
+                            {
+                                for (int i = 0; i < 2; i++)
+                                {
+                                    CreateCargoHoldCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, i);
+                                    pageViewindex++;
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    // The K3 layout numbers from 2. Aft holds take one page each, passed with -1,
+                    // and the mid holds continue from there. For example, one aft hold and one mid
+                    // hold give 2, then 3 and 4.
+                    pageViewindex = 2;
+
+                    if (bhd != null && bhd.AftBhdFrame != null && bhd.AftBhdFrame.CargoCompartment != null 
+                        && bhd.AftBhdFrame.CargoCompartment.Count != 0)
+                    {
+                        foreach (CargoHold compartmentFrame in
+                            bhd.AftBhdFrame.CargoCompartment.OrderBy(p => p.CalculateRefZ()).ToList())
+                        {
+                            if (!compartmentFrame.Name.Equals("Machinery Space"))
+                            {
+                                CreateCargoHoldCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, -1);
+                                pageViewindex++;
+                            }
+                        }
+                    }
+
+
+                    if (bhd != null && bhd.MidBhdFrame != null && bhd.MidBhdFrame.CargoCompartment != null
+                        && bhd.MidBhdFrame.CargoCompartment.Count != 0)
+                    {
+                        // Mid-frame holds are not filtered by name, so every one of them gets two
+                        // pages.
+                        foreach (CargoHold compartmentFrame in
+                                           bhd.MidBhdFrame.CargoCompartment.OrderBy(p => p.CalculateRefZ()).ToList())
+                        {
+                            for (int i = 0; i < 2; i++)
+                            {
+                                CreateCargoHoldCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, i);
+                                pageViewindex++;
+                            }
+                        }
+                    }
+                }
+            }
+            else
+            {
+                // Surface ships use no page index, and an empty list simply adds nothing.
+                if (bhd != null && bhd.CargoCompartment != null)
+                {
+                    foreach (CargoHold compartmentFrame in 
+                        bhd.CargoCompartment
+                        .OrderBy(p => p.CalculateRefZ()).ToList())
+                    {
+                        if (!compartmentFrame.Name.Equals("Machinery Space"))
+                        {
+                            CreateSurfaceCargoHoldCompartment(comp, compartmentFrame, compInfo);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,222 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.ActionCommands;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.XML;
+using Csrs.Common.Extensions;
+using Csrs.Common.Helper;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModel.Strores;
+using Csrs.DataModelEntities;
+using Csrs.Modeler;
+using Csrs.Stage2.Common;
+using Microsoft.Practices.Prism.PubSubEvents;
+using Microsoft.Practices.Unity;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.Entity;
+using System.IO;
+using System.Windows;
+
+namespace Csrs.DataModelModule
+{
+    public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
+    {
+        /// <summary>
+        /// Imports the permissible still water shear force data into the shear force model.
+        /// </summary>
+        private static void ImportPermissibleSWSF()
+        {
+            ShearForceModel sfModel = null;
+            PermissibleSF permissibleSF = null;
+
+            // Proxy creation is switched on only around this read, so the loaded model can come
+            // back as proxies that can populate related lists such as PermissibleSFList; it is
+            // switched off again straight after.
+            m_objDb.DBContext.Configuration.ProxyCreationEnabled = true;
+            sfModel = (ShearForceModel)m_objDb.GetModelValue("ShearForceModel", typeof(ShearForceModel));
+            m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
+
+            // If no stored shear force model is found, the singleton is left exactly as it was,
+            // including any earlier lists.
+            if (sfModel != null)
+            {
+                // Results are copied into the shared singleton instead of replacing it, so holders
+                // of the singleton see the loaded values.
+                ShearForceModel shearForceModel = ShearForceModel.GetSingletonInstance();
+
+                // A list that already exists is cleared rather than replaced, so anything bound to
+                // that collection instance stays attached and is not left with stale rows.
+                if (shearForceModel.PermissibleSFList == null)
+                {
+                    shearForceModel.PermissibleSFList = new ObservableCollectionExtention<PermissibleSF>();
+                }
+                else
+                {
+                    shearForceModel.PermissibleSFList.Clear();
+                }
+
+                // A stored model with no permissible list leaves the singleton list empty but
+                // non-null.
+                if (sfModel.PermissibleSFList != null)
+                {
+                    foreach (PermissibleSF item in sfModel.PermissibleSFList)
+                    {
+                        permissibleSF = PermissibleSF.GetSingletonInstance();
+
+                        // Only these six values are copied from each stored row; other members
+                        // keep whatever value the instance from GetSingletonInstance already
+                        // holds.
+                        permissibleSF.MinimumDangerLimit = item.MinimumDangerLimit;
+                        permissibleSF.MaximumDangerLimit = item.MaximumDangerLimit;
+
+                        permissibleSF.PermissibleSWSF = item.PermissibleSWSF;
+                        permissibleSF.PermissibleFrameSpacing = item.PermissibleFrameSpacing;
+
+                        permissibleSF.PermissibleHarbourSWSF = item.PermissibleHarbourSWSF;
+                        permissibleSF.PermissibleHarbourFrameSpacing = item.PermissibleHarbourFrameSpacing;
+
+                        shearForceModel.PermissibleSFList.Add(permissibleSF);
+                    }
+                }
+
+                // Same rule as for the permissible list: keep the collection instance, drop old
+                // rows, then append the stored outputs in their stored order.
+                if (shearForceModel.ListTotalSFOutput == null)
+                {
+                    shearForceModel.ListTotalSFOutput = new ObservableCollectionExtention<TotalSFOutput>();
+                }
+                else
+                {
+                    shearForceModel.ListTotalSFOutput.Clear();
+                }
+
+                if (sfModel.ListTotalSFOutput != null)
+                {
+                    shearForceModel.ListTotalSFOutput.AddRange(sfModel.ListTotalSFOutput);
+                }
+            }
+        }
+
+        #region ProjectMaterial
+        /// <summary>
+        /// Gets or sets the project material.
+        /// </summary>
+        /// <value>
+        /// The project material.
+        /// </value>
+        public static List<MaterialModel> ProjectMaterial
+        {
+            get { return m_projectMaterial; }
+            set { m_projectMaterial = value; }
+        }
+        #endregion
+
+        #region ProjectStiffeners
+        public static ObservableCollectionExtention<StiffenersModel> ProjectStiffeners
+        {
+            get { return m_projectStiffeners; }
+            set { m_projectStiffeners = value; }
+        }
+
+        public static ObservableCollectionExtention<StiffenersModel> ProjectStiffenersStub
+        {
+            get { return m_projectstiffenersstub; }
+            set { m_projectstiffenersstub = value; }
+        }
+
+        public static ObservableCollectionExtention<CutoutModel> CutOutStub
+        {
+            get { return m_cutOutStub; }
+            set { m_cutOutStub = value; }
+        }
+
+        public static ObservableCollectionExtention<BracketModel> BracketStub
+        {
+            get { return m_bracketStub; }
+            set { m_bracketStub = value; }
+        }
+
+        #endregion
+
+        #region Init Stub Data
+
+        /// <summary>
+        /// Inits the stub data for testing.
+        /// </summary>
+        public static void InitStubData()
+        {
+            try
+            {
+                // The flag is set for the whole load and reset on both the success and failure
+                // paths, so it never stays true after this method returns.
+                m_isSerializingInProcess = true;
+                m_objDb.DBContext.Configuration.ProxyCreationEnabled = true;
+                // The rules library is expected beside the executing assembly, not in the working
+                // directory.
+                string fileName = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\HCSR_Master_Resources.lib";
+                ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+                // The connection must be open before the imports below, because each one resolves
+                // the same named resource manager and reads through it.
+                resourceManager.InitializeConnection(fileName);
+
+                //Init Material Property list
+                InitMaterialModelData();
+
+                //Init Stiffener definatations
+                InitStiffenerModelData();
+
+                // The proxy setting and the flag are restored in both branches, since the DB
+                // context is shared by every other load.
+                m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
+                m_isSerializingInProcess = false;
+            }
+            catch (Exception ex)
+            {
+                m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
+                m_isSerializingInProcess = false;
+                // Failures are only logged; callers get no exception, and a list whose import
+                // failed may be empty or partly filled.
+                ExceptionLogger.CreateLogEntryForExceptions(ex, EnumCategory.Error, EnumPriority.High);
+            }
+        }
+
+        private static void InitMaterialModelData()
+        {
+            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            // A new list is assigned before importing, so earlier references to ProjectMaterial
+            // keep the old contents.
+            ModelManager.ProjectMaterial = new List<MaterialModel>();
+            resourceManager.ImportMaterial(ModelManager.ProjectMaterial);
+        }
+
+        private static void InitStiffenerModelData()
+        {
+            //Stiffeners
+            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            // A new collection is assigned, so bindings to the previous ProjectStiffeners instance
+            // do not see the imported stiffeners.
+            ModelManager.ProjectStiffeners = new ObservableCollectionExtention<StiffenersModel>();
+            resourceManager.ImportStiffeners(ModelManager.ProjectStiffeners);
+        }
+
+        private static void InitCutOutModelData()
+        {
+            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ModelManager.CutOutStub = new ObservableCollectionExtention<CutoutModel>();
+            resourceManager.ImportCutouts(ModelManager.CutOutStub);
+        }
+
+        private static void InitBrackets()
+        {
+            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ModelManager.BracketStub = new ObservableCollectionExtention<BracketModel>();
+            resourceManager.ImportBrackets(ModelManager.BracketStub);
+        }
+
+        #endregion
+    }
+}

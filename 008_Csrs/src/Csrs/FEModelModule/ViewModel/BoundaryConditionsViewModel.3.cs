@@ -1,0 +1,257 @@
+namespace Csrs.FEModelModule.ViewModel
+{
+    using Csrs.BasicDataModule.Service;
+    using Csrs.Common;
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.Common.FileExporter;
+    using Csrs.Common.MessageEvents;
+    using Csrs.DataModel.Entities;
+    using Csrs.DataModelService.Services;
+    using Csrs.FEModelModule.Model;
+    using Csrs.Interfaces;
+    using Microsoft.Practices.Prism.Regions;
+    using Microsoft.Practices.Unity;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows;
+
+    public partial class BoundaryConditionsViewModel : BaseViewModel
+    {
+        /// <summary>
+        /// Gets default boundary condition values
+        /// </summary>
+        /// <param name="boundaryConditionsDataModel"></param>
+        private void GetDefaultBoundaryConditionValues(BoundaryConditionsDataModel boundaryConditionsDataModel)
+        {
+            this.BoundaryConditionsDataModel = boundaryConditionsDataModel;
+
+            //Get new web frames.
+            IEnumerable<int> newWebFrames = WebFrameService.GetFrameData(FrameType.ShearWeb).WebFrameLocations
+               .Select(f => f.Frame.Value);
+
+            //these are the minimum and maximum web frames in the model.
+            IEnumerable<int> allWebFrames = AllWebFrames;
+
+            //First frame of the active model that is a web frame.
+            int aftCsrWebFrame = ActiveVersionService.ModelFrames.First(x => newWebFrames.Contains(x));
+            FramePropertyDataModel aftWeb = null;
+            bool isAftWebFound = false;
+            // The aft web frame counts as found only if it lies at or aft of the smallest value in
+            // AllWebFrames; if it does not, the aft Frame value is left unchanged and the
+            // no-web-frame warning is shown.
+            if (aftCsrWebFrame <= allWebFrames.Min())
+            {
+                isAftWebFound = true;
+                BoundaryConditionsDataModel.AftboundaryConditions.Frame.Value = aftCsrWebFrame;
+                // The aft properties come from FramePropertyList, while the forward ones come from
+                // SharedVersionService.FrameProperties.
+                aftWeb = FramePropertyList.Where(x => x.FrameId == BoundaryConditionsDataModel.AftboundaryConditions.Frame.Value)?.FirstOrDefault();
+            }
+
+            if (aftWeb != null)
+            {
+                BoundaryConditionsDataModel.AftboundaryConditions.Transverse.Value = AftTransverseValue;
+                // Aft uses a single vertical constraint and forward uses multiple; only one end is
+                // rotation-fixed, and which end depends on IsSlopedSideTransomStern.
+                BoundaryConditionsDataModel.AftboundaryConditions.AZorVertical = ConstraintType.SingleConstraint;
+                // FrameLocation keys frames by string, so the int frame is compared through
+                // ToString; if no row matches, FirstOrDefault returns null and reading Position
+                // throws.
+                BoundaryConditionsDataModel.AftboundaryConditions.Position.Value = ActiveVersion.FrameLocation.ToList().Where(x => x.Frame == BoundaryConditionsDataModel.AftboundaryConditions.Frame.Value.ToString()).FirstOrDefault().Position.Value;
+                BoundaryConditionsDataModel.AftboundaryConditions.IsRotationFixed.Value = IsSlopedSideTransomStern;
+                BoundaryConditionsDataModel.AftboundaryConditions.AZor.RecommendedValue = aftWeb.WebPostToCLHeight_ft.Value;
+                // Toleration is 4% of the deck width, e.g. a 50 ft deck width gives 2.0.
+                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZor.Value = aftWeb.DeckWidth_ft.Value * 0.04;
+                // Toleration in inches is 1.25% of the frame depth, e.g. a 4 ft frame depth gives
+                // 0.05.
+                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZorInInches.Value = aftWeb.FrameDepth_ft.Value * 0.0125;
+            }
+            else
+            {
+                BoundaryConditionsDataModel.AftboundaryConditions.Position.Value = 0;
+                BoundaryConditionsDataModel.AftboundaryConditions.AZor.RecommendedValue = null;
+                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZor.Value = 0;
+                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZorInInches.Value = 0;
+            }
+
+            //Last frame of the active model that is a web frame.
+            int forwardCSRWebFrames = ActiveVersionService.ModelFrames.Last(x => newWebFrames.Contains(x));
+            FramePropertyDataModel forwardWeb = null;
+            bool isfwdWebFound = false;
+            // The forward web frame counts as found only if it lies at or forward of the largest
+            // value in AllWebFrames; if it does not, the forward Frame value is left unchanged and
+            // the no-web-frame warning is shown.
+            if (forwardCSRWebFrames >= allWebFrames.Max())
+            {
+                isfwdWebFound = true;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.Frame.Value = forwardCSRWebFrames;
+                forwardWeb = SharedVersionService.FrameProperties.Where(x => x.FrameId == BoundaryConditionsDataModel.ForwardboundaryConditions.Frame.Value)?.FirstOrDefault();
+            }
+
+            if (forwardWeb != null)
+            {
+                BoundaryConditionsDataModel.ForwardboundaryConditions.Transverse.Value = ForwardTransverseValue;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.AZorVertical = ConstraintType.MultipleConstraint;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.Position.Value = ActiveVersion.FrameLocation.ToList().Where(x => x.Frame == BoundaryConditionsDataModel.ForwardboundaryConditions.Frame.Value.ToString()).FirstOrDefault().Position.Value;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.IsRotationFixed.Value = !IsSlopedSideTransomStern;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.AZor.RecommendedValue = forwardWeb.WebPostToCLHeight_ft.Value;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZor.Value = forwardWeb.DeckWidth_ft.Value * 0.04;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZorInInches.Value = forwardWeb.FrameDepth_ft.Value * 0.0125;
+            }
+            else
+            {
+                BoundaryConditionsDataModel.ForwardboundaryConditions.Position.Value = 0;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.AZor.RecommendedValue = null;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZor.Value = 0;
+                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZorInInches.Value = 0;
+            }
+
+            string dispMessage = string.Empty;
+            if (!isAftWebFound || !isfwdWebFound)
+            {
+                if (!isAftWebFound && !isfwdWebFound)
+                {
+                    dispMessage = "No web frames found at active model ends to constrain. Please check frames table.";
+                }
+                else if (!isAftWebFound)
+                {
+                    dispMessage = "No web frame found at aft end of active model to constrain. Please check frames table.";
+                }
+                else if (!isfwdWebFound)
+                {
+                    dispMessage = "No web frames found at fwd end of active model to constrain. Please check frames table.";
+                }
+
+                m_dialogService.ShowMessage("CSR FEA", dispMessage, MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
+            else
+            {
+                // Reached only when both ends were found. A chosen frame strictly inside the
+                // model's first or last frame means the model end itself is not a web frame, so
+                // the next web or bulkhead frame is used.
+                bool isAftCsrWebFrameFoundInModel = aftCsrWebFrame > ActiveVersionService.ModelFrames.First();
+                bool isForwardCSRWebFrameFoundInModel = forwardCSRWebFrames < ActiveVersionService.ModelFrames.Last();
+                if ((isAftCsrWebFrameFoundInModel) && (isForwardCSRWebFrameFoundInModel))
+                {
+                    dispMessage = "No web frames found at active model ends. Next immediate web/bulkhead frames are choosen as constraints.";
+                }
+                else if (isAftCsrWebFrameFoundInModel)
+                {
+                    dispMessage = "No web frame found at aft end of active model. Next immediate web/bulkhead frame is choosen as aft constraint.";
+                }
+                else if (isForwardCSRWebFrameFoundInModel)
+                {
+                    dispMessage = "No web frame found at fwd end of active model. Next immediate web/bulkhead frame is choosen as fwd constraint.";
+                }
+
+                // When both ends are exact web frames no message is built, so no dialog is shown.
+                if (!string.IsNullOrEmpty(dispMessage))
+                {
+                    m_dialogService.ShowMessage("CSR FEA", dispMessage, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                }
+            }
+
+            // Each list has six entries, one per degree of freedom; the extra 1 at index 3 moves
+            // to the aft end for a sloped-side transom stern and to the forward end otherwise,
+            // matching the rotation-fixed end.
+            if (IsSlopedSideTransomStern)
+            {
+                BoundaryConditionsDataModel.AftboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 1, 0, 0 };
+                BoundaryConditionsDataModel.ForwardboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 0, 0, 0 };
+            }
+            else
+            {
+                BoundaryConditionsDataModel.AftboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 0, 0, 0 };
+                BoundaryConditionsDataModel.ForwardboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 1, 0, 0 };
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the input type of the aft and fwd boundary constraints
+        /// </summary>
+        public void RefreshInputType()
+        {
+            SetInputType(BoundaryConditionsDataModel.AftboundaryConditions, AftResetState);
+            SetInputType(BoundaryConditionsDataModel.ForwardboundaryConditions, ForwardResetState);
+        }
+
+        /// <summary>
+        /// Marks each constraint value as recommended or non recommended
+        /// by comparing it with the reset state
+        /// </summary>
+        /// <param name="bc"></param>
+        /// <param name="resetState"></param>
+        private void SetInputType(BoundaryConstraints bc, BoundaryConditionsState resetState)
+        {
+            // With no reset state the input types are left as they are.
+            if (resetState != null)
+            {
+                // Frame and Transverse are compared exactly, while the floating-point values are
+                // rounded to six decimals so tiny differences still count as recommended.
+                bc.Frame.InputType = bc.Frame.Value.Equals(resetState.FrameValue) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
+                bc.Transverse.InputType = bc.Transverse.Value.Equals(resetState.TransverseValue) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
+                bc.AZor.InputType = Math.Round(bc.AZor.Value, 6).Equals(Math.Round(resetState.AZorValue, 6)) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
+                bc.TolerationAZor.InputType = Math.Round(bc.TolerationAZor.Value, 6).Equals(Math.Round(resetState.TolerationAZorValue, 6)) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
+                bc.TolerationAZorInInches.InputType = Math.Round(bc.TolerationAZorInInches.Value, 6).Equals(Math.Round(resetState.TolerationAZorValueInInches, 6)) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
+            }
+        }
+
+        /// <summary>
+        /// Gets the shared file name for the model
+        /// </summary>
+        /// <returns></returns>
+        private string GetSharedFileName()
+        {
+            return 5.ToString();
+        }
+
+        /// <summary>
+        /// Gets the file path for nastran file read
+        /// </summary>
+        /// <returns></returns>
+        private string GetNastranFilePath()
+        {
+            return ActiveVersionService.GetModelFolder();
+        }
+
+        /// <summary>
+        /// Gets the nastran file name with path
+        /// </summary>
+        /// <returns></returns>
+        private string GetNastranFileNameWithPath()
+        {
+            return this.ModelFolderPath + "\\" + ActiveVersionService.Profile.ShortName + NastranFileExtension;
+        }
+
+        /// <summary>
+        /// gets the nastran file name
+        /// </summary>
+        /// <returns></returns>
+        private string GetNastranFileName()
+        {
+            return ActiveVersionService.Profile.ShortName + NastranFileExtension;
+        }
+
+        /// <summary>
+        /// view navigation event
+        /// </summary>
+        /// <param name="navigationContext"></param>
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            // The data context, FE model and view data are loaded before
+            // InitializeBoundaryConditions, and the view state is updated after it.
+            InitializeDataContext();
+            InitializeFEModel();
+            GetViewData();
+            InitializeBoundaryConditions();
+            UpdateViewState(true);
+            // Clears any leftover apply flag so a previous apply does not block this visit.
+            m_IsApplyInProgress = false;
+            DefineBoundaryConstraintsCommand();
+            SetRegionToBeDeconginatedInProgressWindowText(navigationContext);
+        }
+    }
+}

@@ -1,0 +1,271 @@
+#region NameSpace
+
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Converters;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.Extensions;
+using Csrs.Common.ResultTrans;
+using Csrs.Constants;
+using Csrs.CoordinateSysServices.Controller;
+using Csrs.DataModel.Entities;
+using Csrs.DataModel.Enums;
+using Csrs.DataModel.TrackingState;
+using Csrs.DataModel.UserControl;
+using Csrs.DataModelEntities.CCSModel.Curve;
+using Csrs.DataModelEntities.CCSModel.TruncatedCone;
+using Csrs.DataModelEntities.Model.Shared;
+using Csrs.DataModelEntities.Model.Stage1Model.CCSModel.Point;
+using Csrs.DataModelEntities.Model.Stage1Model.CCSModel.Projection;
+using Csrs.DataModelEntities.Model.Stage1Model.GirthWeld;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.Graphics3D;
+using Csrs.Interfaces.Enums;
+using Csrs.MouseActionEntity;
+using Csrs.ResultService.Reporter;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.CentralServices.CCSServices;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.XMLLoadInterface;
+using Infragistics.Windows.DataPresenter;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Windows;
+using System.Windows.Input;
+using Csrs.Stage1Entities.Shared;
+using Csrs.Stage2.Common.SelectionInterfaces;
+using Point = System.Windows.Point;
+using EntityCommon = Csrs.DataModelEntities;
+using Csrs.DataModel.CSR.XSR;
+using Csrs.Stage2.DataModel.Entities.XSR;
+using Csrs.DataModel.LoadDataInterface.NDE.XSR;
+using Csrs.FEModelDataInterface.Mapper;
+
+#endregion
+
+
+namespace Csrs.FEModelModule.ViewModel
+{
+    /// <summary>
+    /// This ViewModel handles Treeview's interactions of View(s) for Liner & CSR FEA 
+    /// </summary>
+    public partial class ModelTreeViewModel : BaseViewModel, IGroupTreeService, IGroupTreeSync
+    {
+        #region Delete
+
+        private void DeleteCommand_Execute(GroupNodeModel param)
+        {
+            if (param == null)
+            {
+                return;
+            }
+
+            var folders = this.SelectedNodes.OfType<FolderModel>().ToList();
+            var groups = this.SelectedNodes.OfType<GroupModel>().ToList();
+            // Groups whose parent folder is also selected are dropped here, so they go with the
+            // folder and are not deleted a second time. Only children of non-LR folders count, so
+            // a group under a selected LR folder is still judged on its own.
+            var allChidlren = folders.Where(f => !f.Owner.IsLR()).SelectMany(fold => fold.Children);
+            groups.RemoveAll(g => allChidlren.Contains(g));
+
+            List<GroupNodeModel> deleteItems = new List<GroupNodeModel>();
+            deleteItems.AddRange(from g in folders where !g.Owner.IsLR() select g);
+            deleteItems.AddRange(from g in groups where !g.Owner.IsLR() select g);
+
+            List<GroupNodeModel> notDelteableGroups = new List<GroupNodeModel>();
+            // Only groups are reported as protected. An LR-owned folder lands in neither list and
+            // is dropped without a message.
+            notDelteableGroups.AddRange(from g in groups where g.Owner.IsLR() select g);
+
+            string CSR_HEADER = Message.GetReadMessage("GMT0010");
+            string LR_HEADER = Message.GetReadMessage("GMT0011");
+
+            // The message is the header, then one indented line of comma-joined names, then a
+            // blank line, e.g. "header / - A,B".
+            Func<List<GroupNodeModel>, string, string> GetMessage = (grps, header) =>
+             {
+                 StringBuilder result = new StringBuilder(header);
+                 result.AppendLine();
+                 result.AppendLine("    - " + string.Join(",", grps.Select(g => g.Name)));
+                 result.AppendLine();
+                 return result.ToString();
+             };
+
+            // Four outcomes: only protected items gives a warning and stops; a mix lists both and
+            // asks; only deletable items asks; nothing at all warns "No group to delete". Nothing
+            // below this chain runs unless the user answered Yes.
+            if (!deleteItems.Any() && notDelteableGroups.Any())
+            {
+                var message = GetMessage(notDelteableGroups, LR_HEADER);
+                m_dialogService.Show("LR CSR FEA", message, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+                return;
+            }
+            else if (deleteItems.Any() && notDelteableGroups.Any())
+            {
+                var csrMessage = GetMessage(deleteItems, CSR_HEADER);
+                var comMessage = GetMessage(notDelteableGroups, LR_HEADER) + Environment.NewLine + "Do you want to continue?";
+
+                if (!m_dialogService.Show("LR CSR FEA", csrMessage + comMessage, MessageBoxButton.YesNo).Value)
+                {
+                    return;
+                }
+            }
+            else if (deleteItems.Any() && !notDelteableGroups.Any())
+            {
+                var csrMessage = GetMessage(deleteItems, CSR_HEADER) + Environment.NewLine + "Do you want to continue?";
+                if (!m_dialogService.Show("LR CSR FEA", csrMessage, MessageBoxButton.YesNo).Value)
+                {
+                    return;
+                }
+            }
+            else
+            {
+                var warningMessage = "No group to delete";
+                m_dialogService.Show("LR CSR FEA", warningMessage, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+                return;
+            }
+
+            // Fatigue assessment folders are left out of the folder delete because the fatigue
+            // branch below handles them through the search group instead.
+            var deleteFolders = deleteItems.OfType<FolderModel>().Except(deleteItems.OfType<FatigueAssessmentFolderDefinition>());
+            if (deleteFolders.Any())
+            {
+                this.DeleteFolders(deleteFolders);
+            }
+            if (deleteItems.OfType<FatigueAssessmentFolderDefinition>().Any() || deleteItems.OfType<FatigueHotSpotDefinition>().Any())
+            {
+                this.AddNotExistTypesToSearchGroup(deleteItems);
+            }
+            if (deleteItems.OfType<ScreeningNodeModel>().Any())
+            {
+                this.AddNotExistTypesToSearchGroup(deleteItems.OfType<ScreeningNodeModel>());
+            }
+            if (deleteItems.OfType<FrameGroupNodeModel>().Any())
+            {
+                deleteItems.OfType<FrameGroupNodeModel>().ToList()
+                    .ForEach(g => ResultFacade.DeleteResults(g.Key, GroupTreeCommand.DeleteAll));
+            }
+            if (deleteItems.OfType<ColumnBucklingNodeModel>().Any())
+            {
+                deleteItems.OfType<ColumnBucklingNodeModel>().ToList()
+                    .ForEach(g => ResultFacade.DeleteResults(g.Key, GroupTreeCommand.DeleteAll));
+            }
+            if (deleteItems.OfType<FatigueFMSubStructure>().Any())
+            {
+                this.DeleteTankFatigue(deleteItems.OfType<FatigueFMSubStructure>());
+            }
+            if (deleteItems.OfType<RelDispGroup>().Any())
+            {
+                this.DeleteTankRelDisp(deleteItems.OfType<RelDispGroup>());
+            }
+
+
+            // Every type listed here was already handled by a dedicated branch above. The loop
+            // below sends the generic group delete only for items of none of these types.
+            var types = new List<Type>()
+            {
+                typeof(FolderModel),
+                typeof(FatigueAssessmentFolderDefinition),
+                typeof(FatigueHotSpotDefinition),
+                typeof(ScreeningNodeModel),
+                typeof(FatigueFMSubStructure),
+                typeof(FrameGroupNodeModel),
+                typeof(ColumnBucklingNodeModel),
+                typeof(RelDispGroup),
+        };
+
+            foreach (var item in deleteItems.Where(i => !types.Any(t => t.IsInstanceOfType(i))).ToList())
+            {
+                var group = item as GroupModel;
+                if (group.CSR_Group())
+                {
+                    var searchGroups = TankExts.Instance.GeneralGroups
+                                            .Where(a => a.Key == (int)TankExts.CurrentVessel.CSRVesselType).First().Value;
+
+                    // The search group is taken out of the vessel-type list and out of the general
+                    // groups of every tank with the same vessel type, so no tank keeps a reference
+                    // to it. Single expects exactly one group with that name.
+                    if (searchGroups.Any(a => a.Name == group.Name))
+                    {
+                        SearchGroup cg = searchGroups.Single(a => a.Name == group.Name);
+                        searchGroups.Remove(cg);
+                        TankExts.Instance.Tanks.Where(a => a.CSRVesselType == TankExts.CurrentVessel.CSRVesselType).ToList()
+                            .ForEach(a => a.GeneralGroup.Remove(cg));
+                    }
+                    // Published once for each CSR group deleted, whether or not a search group was
+                    // found.
+                    m_eventAggregator.GetEvent<DeleteSectionEvent>().Publish(1);
+
+                    // A group delete is sent as "csrs_group.delete|key|", with a trailing pipe.
+                    // The folder form in DeleteFolders has none.
+                    StringBuilder sb = new StringBuilder("csrs_group.delete");
+                    sb.AppendFormat("|{0}|", group.Key);
+                    m_SocketComm.Send(sb.ToString());
+                }
+                else
+                {
+                    // A non-CSR group is reported rather than sent, and the loop carries on with
+                    // the other items.
+                    ExceptionHandler.Show(new SLException("Unable to process Delete Group " + item.Name));
+                }
+            }
+
+            //Clear Treeview SelectedItems
+            this.SelectedNodes.Clear();
+
+            //Reset SelectedNode to null
+            this.SelectedNode = null;
+        }
+
+        private void DeleteFolders(IEnumerable<FolderModel> folders)
+        {
+            foreach (var folder in folders)
+            {
+                // Each folder is wrapped on its own, so one failure is reported and the remaining
+                // folders are still processed.
+                try
+                {
+                    // A folder is sent to the engine only if it is a CSR folder that holds at
+                    // least one GroupModel. Any other folder falls through to the error below.
+                    if (folder.CSR_Folder() && folder.Children != null)
+                    {
+                        if (folder.Children.Any(x => x is GroupModel))
+                        {
+                            var id = this.ById(folder);
+
+                            var sb = new StringBuilder("csrs_group.delete");
+                            sb.AppendFormat("|{0}", id);
+
+                            m_SocketComm.Send(sb.ToString());
+
+                            // Skips the error report that follows for a folder that was sent.
+                            continue;
+                        }
+                    }
+
+                    ExceptionHandler.Show(new SLException("Unable to process delete Folder " + folder.Name));
+                }
+                catch (Exception ex)
+                {
+                    ExceptionHandler.Show(new SLException(ex, "Unable to process delete Folder " + folder.Name, "GGT0001"));
+                }
+            }
+        }
+
+        private bool DeleteCommand_CanExecute(GroupNodeModel param)
+        {
+            // Blocks the command when the clicked node itself is LR-owned. Mixed selections are
+            // sorted out in the execute method.
+            return !param.Owner.IsLR();
+        }
+
+        #endregion
+    }
+}

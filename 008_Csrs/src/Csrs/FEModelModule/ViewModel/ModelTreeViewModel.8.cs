@@ -1,0 +1,330 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.Interfaces;
+using Csrs.CommonUtilities.Search.Model;
+using Csrs.DataModel;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.BasicDataEntities;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.FEModelModule.Models;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.SelectionInterfaces;
+using Csrs.Stage2.Common.ViewInterfaces;
+using TORNENO.RuleEngineWrapper.DAC;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO.MemoryMappedFiles;
+using System.Linq;
+using System.Text;
+using System.Windows;
+
+namespace Csrs.FEModelModule.ViewModel
+{
+	public partial class ModelTreeViewModel : BaseViewModel, IGroupTreeService, IGroupTreeSync
+	{
+		private void CreateDefaultSectionsCommand_Execute(FolderModel obj)
+		{
+			// The command is the name followed by "|" and then each export string ending in "|".
+			// For two sections exporting as "A" and "B" it reads
+			// "csrs_group.creategroups_sections|A|B|".
+			var commandStr = new StringBuilder("csrs_group.creategroups_sections");
+			List<string> structureSectionsForProject = GetStructuresectionsForProject();
+			commandStr.Append("|");
+			bool flag = false;
+			foreach (string item in structureSectionsForProject)
+			{
+				flag = true;
+				// The child collection is created on first use, so existing children are kept and
+				// new sections are appended after them.
+				obj.Group = ((obj.Group == null) ? new ObservableCollection<GroupNodeModel>() : obj.Group);
+				GroupModel groupModel = new GroupModel();
+				groupModel.SetSelectedCount(0);
+				groupModel.SetGroupName(item);
+				GroupModel groupModel2 = groupModel;
+				obj.Group.Add(groupModel2);
+				commandStr.AppendFormat("{0}|", groupModel2.GetExportString());
+			}
+			// The command and CreateSectionEvent are sent only when at least one section was
+			// added. An empty section list sends nothing and publishes nothing.
+			if (flag)
+			{
+				m_SocketComm.SendCommand(commandStr.ToString());
+				m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
+			}
+		}
+
+		private bool CreateCommand_CanExecute(ScreeningFolderModel folder)
+		{
+			if (CSRSFrameworkContext.Instance.CurrentProject == null || CSRSFrameworkContext.Instance.CurrentProject.ModelState != FEDataModelState.Loaded)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		private void CreateCommand_Execute(ScreeningFolderModel folder)
+		{
+			// Dispatch matches the exact caption text, so a folder with any other caption does
+			// nothing.
+			if (folder.Caption == "Fine Mesh Screening")
+			{
+				folder.PerformCommand(GroupTreeCommand.Create);
+			}
+			else if (folder.Caption == "Fatigue Screening")
+			{
+				Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IGTFatigueScrnServices>(CSRSFrameworkContext.Instance.Container, "GroupTreeFatigueScrnServices", new Microsoft.Practices.Unity.ResolverOverride[1]
+				{
+					new Microsoft.Practices.Unity.ParameterOverride("groupNode", folder)
+				}).OnCommand(folder);
+			}
+		}
+
+		private void DeleteFineMeshStructure(IEnumerable<ScreeningNodeModel> lstGroupsToDelete)
+		{
+			foreach (ScreeningNodeModel item in lstGroupsToDelete)
+			{
+				try
+				{
+					item.PerformCommand(GroupTreeCommand.Delete);
+				}
+				catch (Exception err)
+				{
+					// Each group is deleted on its own, so one failure is logged and the loop
+					// continues with the rest.
+					Tracer.FatalError(ExceptionHandling.EM.CreateExceptionDataFromException(err, "Unable to process Delete Group " + item.Caption, "GGT0002"));
+				}
+			}
+		}
+
+		private void DeleteFatigueScrnStructure(IEnumerable<FatigueFMSubStructure> groups)
+		{
+			foreach (FatigueFMSubStructure group in groups)
+			{
+				try
+				{
+					FatigueFMSubStructure item = group;
+					ScreeningFolderModel screeningFolderModel = item.Parent as ScreeningFolderModel;
+					string[] files = item.GetFiles(deleteFile: false);
+					if (files != null)
+					{
+						foreach (string item2 in files)
+						{
+							// The mapping key joins the file name, the project PID and a fixed
+							// suffix. The mapping must be closed before the group is removed from
+							// the tree.
+							string key = item2 + CSRSFrameworkContext.Instance.CurrentProject.PID.ToString() + "FatigueScreeningModel";
+							if (MemoryMappedFile.OpenExisting(key) != null)
+							{
+								FileManager.CloseMMFileMember(key);
+							}
+						}
+					}
+					// The delete command goes to the engine only when the group was actually
+					// removed from its parent. A failed removal is logged and nothing is sent.
+					if (screeningFolderModel.Group.Remove(item))
+					{
+						StringBuilder stringBuilder = new StringBuilder("csrs_group.delete");
+						stringBuilder.AppendFormat("|{0}|", group.GetExportString());
+						m_SocketComm.SendCommand(stringBuilder.ToString());
+						continue;
+					}
+					Tracer.FatalError(ExceptionHandling.EM.CreateExceptionData("Unable to process Delete Group " + group.Caption, null));
+				}
+				catch (Exception err)
+				{
+					Tracer.FatalError(ExceptionHandling.EM.CreateExceptionDataFromException(err, "Unable to process Delete Group " + group.Caption, "GGT0002"));
+				}
+			}
+			// The screening view refreshes once, after every group has been tried, including when
+			// some deletions failed.
+			Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IFatigueScrnGTInteractions>(CSRSFrameworkContext.Instance.Container, "FatigueFMScreeningViewModel", new Microsoft.Practices.Unity.ResolverOverride[0]).Refresh();
+		}
+
+		private bool CreateColumnCommand_CanExecute(ColumnBucklingFolderModel folder)
+		{
+			if (CSRSFrameworkContext.Instance.CurrentProject == null || CSRSFrameworkContext.Instance.CurrentProject.ModelState != FEDataModelState.Loaded)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		private void CreateColumnCommand_Execute(ColumnBucklingFolderModel folder)
+		{
+			folder.PerformCommand(GroupTreeCommand.Create);
+		}
+
+		private bool EvaluateColumnCommand_CanExecute(ColumnBucklingNodeModel node)
+		{
+			// A node still in the default state cannot be evaluated.
+			return node.State != default(ColumnBucklingModelState);
+		}
+
+		private void EvaluateColumnCommand_Execute(ColumnBucklingNodeModel node)
+		{
+			node.PerformCommand(GroupTreeCommand.Evaluate);
+		}
+
+		private bool EvaluateAllColumnsCommand_CanExecute(ColumnBucklingFolderModel folder)
+		{
+			if (folder.Group != null)
+			{
+				// Every child is cast to ColumnBucklingNodeModel, so a child of another type
+				// throws. A null child list disables the command.
+				return folder.Group.Any((GroupNodeModel n) => ((ColumnBucklingNodeModel)n).State != default(ColumnBucklingModelState));
+			}
+			return false;
+		}
+
+		private void EvaluateAllColumnsCommand_Execute(ColumnBucklingFolderModel folder)
+		{
+			folder.PerformCommand(GroupTreeCommand.Evaluate);
+		}
+
+		private bool ImportOpeningCommand_CanExecute(ScreeningFolderModel folder)
+		{
+			if (CSRSFrameworkContext.Instance.CurrentProject == null || CSRSFrameworkContext.Instance.CurrentProject.ModelState != FEDataModelState.Loaded)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		private void ImportOpeningCommand_Execute(ScreeningFolderModel folder)
+		{
+			DataAccess dataAccess = new DataAccess();
+			List<StrengthFMSubStructure> openingDefs = new List<StrengthFMSubStructure>();
+			dataAccess.GetOpeningDefsForFM(openingDefs);
+			// The current structures are replaced only when definitions were found. When none are
+			// found, the existing list stays and a message is shown.
+			if (openingDefs.Count > 0)
+			{
+				StrengthSubStructures.Clear();
+				Extensions.AddRange<StrengthFMSubStructure>(StrengthSubStructures, openingDefs);
+				folder.IsExpanded = true;
+				return;
+			}
+			MessageBox.Show(StartUpManager.GetResourceManager().GetString("GMT0017"), "Opening Definition not found", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+		}
+
+		private List<string> GetStructuresectionsForProject()
+		{
+			ProjectModel currentProject = CSRSFrameworkContext.Instance.CurrentProject;
+			// Ship type is checked before hull type. High speed craft pick Item2 for aluminium
+			// hulls and Item3 for any other hull. Small passenger vessels pick Item4 whatever the
+			// hull. Every other ship picks Item5 for steel and Item6 for any other hull. Section
+			// order follows allSectionsTuples.
+			if (currentProject.Ship.GetShipType.Value == ShipType.HighSpeedCraft)
+			{
+				if (currentProject.Hull.GetHullType.Value == HullType.Aluminum)
+				{
+					return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item2).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
+				}
+				return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item3).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
+			}
+			if (currentProject.Ship.GetShipType.Value == ShipType.SmallPassengerVessel)
+			{
+				return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item4).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
+			}
+			if (currentProject.Hull.GetHullType.Value == HullType.Steel)
+			{
+				return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item5).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
+			}
+			return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item6).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
+		}
+
+		public bool CreateNewSection(string sectionName)
+		{
+			GroupModel groupModel = new GroupModel();
+			groupModel.SetSelectedCount(0);
+			groupModel.SetGroupName(sectionName);
+			GroupModel groupModel2 = groupModel;
+			// The first root node must be a FolderModel with a child captioned "Structure
+			// Sections". First throws when that child is missing.
+			FolderModel folderModel = ((FolderModel)Nodes.First()).Group.First((GroupNodeModel x) => x.Caption == "Structure Sections") as FolderModel;
+			folderModel.Group = folderModel.Group ?? new ObservableCollection<GroupNodeModel>();
+			StringBuilder stringBuilder = new StringBuilder("csrs_group.creategroups_sections");
+			stringBuilder.AppendFormat("|{0}|", groupModel2.GetExportString());
+			// The engine is told before the tree changes. The method returns true in every case
+			// where it does not throw.
+			m_SocketComm.SendCommand(stringBuilder.ToString());
+			folderModel.Group.Add(groupModel2);
+			m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
+			return true;
+		}
+
+		public List<string> GetSelectedGroups()
+		{
+			return new List<string>();
+		}
+
+		public ObservableCollection<GroupNodeModel> GetSelectedCompartments()
+		{
+			ObservableCollection<GroupNodeModel> observableCollection = new ObservableCollection<GroupNodeModel>();
+			FolderModel folderModel = ((FolderModel)Nodes.First()).Group.First((GroupNodeModel x) => x.Caption == "Compartments") as FolderModel;
+			// When the Compartments folder itself is selected, all of its children count as
+			// selected, whatever else is chosen.
+			if (IsCompartmentOrGoldSelected.Any((GroupNodeModel x) => x.Caption == "Compartments"))
+			{
+				foreach (GroupNodeModel item in folderModel.Group)
+				{
+					observableCollection.Add(item);
+				}
+			}
+			else
+			{
+				// Otherwise only the children that the matcher finds in the selection are
+				// returned, in folder order.
+				foreach (GroupNodeModel item2 in folderModel.Group)
+				{
+					GroupNodeMatcher matcher = new GroupNodeMatcher();
+					matcher.item = item2;
+					if (IsCompartmentOrGoldSelected.Any(matcher.acg))
+					{
+						observableCollection.Add(matcher.item);
+					}
+				}
+			}
+			return observableCollection;
+		}
+
+		public void PostSelectedGroups()
+		{
+			PostContext localpost = new PostContext();
+			List<int> list = new List<int>();
+			localpost.folders = new List<Type>
+			{
+				typeof(FolderModel),
+				typeof(ColumnBucklingFolderModel),
+				typeof(ScreeningFolderModel)
+			};
+			List<GroupNodeModel> list2 = IsCompartmentOrGoldSelected.Where(localpost.ach).ToList();
+			StringBuilder stringBuilder = new StringBuilder("csrs_group.post|");
+			foreach (GroupNodeModel item in list2)
+			{
+				stringBuilder.AppendFormat("{0}|", item.GetExportString());
+				list.Add(item.PSID);
+			}
+			// An empty selection still sends the command with one empty field,
+			// "csrs_group.post||", so the engine receives an explicit empty post.
+			if (!list2.Any())
+			{
+				stringBuilder.AppendFormat("{0}|", "");
+			}
+			m_SocketComm.SendCommand(stringBuilder.ToString());
+			// The view switches to FEMView when the main region is not an FEM view or when the
+			// grid region shows a compartment view.
+			if (!(ContainerBase.Container.Resolve<object>("MainContentRegion") is IFEMView) || ContainerBase.Container.Resolve<object>("ModelGridRegion").GetType().ToString().Contains("CompartmentView"))
+			{
+				m_navMediator.ChangeTabContext("FEModelModule", "FEMView", null);
+			}
+			// The PSIDs are passed in selection order so the tanks tree matches what was posted.
+			CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync").SyncFromCompartments(list);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace Csrs.Modeler
+{
+    /// <summary>
+    /// The basic data screens that share the frame and bulkhead sketcher.
+    /// </summary>
+    public enum EnumBasicDataViews
+    {
+        Framespacing,
+        Framelocation,
+        BulkheadProfile,
+        BulkheadPlane,
+        WebFramespacing
+    }
+}

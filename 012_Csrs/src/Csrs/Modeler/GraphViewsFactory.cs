@@ -1,0 +1,27 @@
+using Csrs.Modeler.Grid;
+using Csrs.Modeler.ViewMouseEventHandler;
+using Csrs.ModelerHelper;
+using Csrs.ModelerHelper.FactoryUtils.Builder;
+using Csrs.ModelerHelper.ModelerConstants;
+using devDept.Eyeshot;
+using ZoomOut = Csrs.Modeler.ViewMouseEventHandler.ZoomOut;
+
+namespace Csrs.Modeler
+{
+    /// <summary>
+    /// Graph views have no 2D view of their own; callers must handle the null this factory returns
+    /// for every type.
+    /// </summary>
+    public class GraphViewsFactory : AbsractModelerFactory   
+    {
+        public GraphViewsFactory()
+        {
+        }
+
+        internal override TwoDimView Create2DView(EViews type)
+        {
+            return null;
+        }
+    
+    }
+}

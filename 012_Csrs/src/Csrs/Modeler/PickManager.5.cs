@@ -1,0 +1,414 @@
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+using Csrs.Modeler.Enum;
+using Csrs.Modeler.Geometry;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+
+namespace Csrs.Modeler
+{
+    internal partial class PickManager
+    {
+        #region Intersection
+
+        /// <summary>
+        /// Intersect entity
+        /// </summary>
+        /// <param name="entity">Entity</param>
+        private void IntersectionOfGeonetry(Entity entity)
+        {
+            // The picked point seeds y and z. Each branch below replaces one of them with the
+            // value the user typed, and the other is kept only as a hint for choosing among
+            // intersections.
+            Point3D intPt = m_viewport.m_currentPoint;
+            double y = intPt.Y;
+            double z = intPt.Z;
+
+            // The edit works on a copy of the current operation. The original is restored at the
+            // end, so the viewport's operation is unchanged whatever the outcome.
+            var initNodeData = new NodeDisplay(m_viewport.CurrentOperation, NodeChangeOperationType.Selection);
+            var args = new NodeOperationEventArgs(false);
+            // The args carry both the previous state and the new one, so listeners completing the
+            // operation can compare them or cancel.
+            args.AddprevOperation(m_viewport.CurrentOperation);
+            args.AddCurrentOperation(initNodeData);
+
+            NodeDisplay endNodeData = m_viewport.CurrentOperation;
+            m_viewport.CurrentOperation = initNodeData;
+
+            // For a waterline node the user fixes Z, and the section curve is intersected at that
+            // Z to find Y.
+            if (m_viewport.CurrentOperation.NodeType == NodeType.FuselageWL)
+            {
+                double? u = m_viewport.CurrentOperation.Z;
+
+                // Without a typed Z there is nothing to intersect against, so the pick is rejected
+                // and the entity deselected.
+                if (u != null)
+                {
+                    z = (double)u;
+
+                    var nodePos = m_section.GetNodePosOnSectionGeometry((int)entity.EntityData, z, false, intPt, null);
+
+                    if (nodePos != null)
+                    {
+                        // IsInitialized is held true while the fields are filled and reset before
+                        // completion. The set must stay bracketed this way.
+                        m_viewport.CurrentOperation.IsInitialized = true;
+                        m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
+                        m_viewport.CurrentOperation.GeometryId = (int)entity.EntityData;
+                        m_viewport.CurrentOperation.Y = nodePos;
+                        m_viewport.CurrentOperation.YInputType = EnumInputType.Input;
+                        // Z is read again after the fields are set. It is only filled from the
+                        // pick if it has become empty, and it is then marked as coming from
+                        // selection.
+                        u = m_viewport.CurrentOperation.Z;
+
+                        if (!u.HasValue)
+                        {
+                            m_viewport.CurrentOperation.Z = z;
+                            m_viewport.CurrentOperation.ZInputType = EnumInputType.Selection;
+                        }
+
+                        m_viewport.CurrentOperation.IsInitialized = false;
+                        args.AddCurrentOperation(m_viewport.CurrentOperation);
+                        SetOperationCompleted(args);
+
+                        // A listener may cancel completion. If it does, the command stays active
+                        // and only the selection is dropped, so the user can pick again.
+                        if (!args.Cancel)
+                        {
+                            SetCommandArgs("None");
+                            m_viewport.DisplayMode = DisplayModeType.GeometryMode;
+                        }
+                        else
+                        {
+                            entity.Selected = false;
+                        }
+                    }
+                    else
+                    {
+                        DisplayErrorToast(
+                            "Intersection Failed",
+                            MessageCollection.Instance.GetMessage("M0004"));
+                        entity.Selected = false;
+                    }
+                }
+                else
+                {
+                    DisplayErrorToast(
+                        "Invalid input",
+                        "Please enter Z value to find Intersection.");
+                    entity.Selected = false;
+                }
+            }
+
+            // For a station node the user fixes Y, and the curve is intersected at that Y to find
+            // Z; this mirrors the waterline branch with the axes swapped.
+            if (m_viewport.CurrentOperation.NodeType == NodeType.FuselageStation)
+            {
+                double? w = m_viewport.CurrentOperation.Y;
+
+                if (w != null)
+                {
+                    y = (double)w;
+
+                    var nodePos = m_section.GetNodeZPosOnSectionGeometry((int)entity.EntityData, y, false, intPt, null);
+
+                    if (nodePos != null)
+                    {
+                        m_viewport.CurrentOperation.IsInitialized = true;
+                        m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
+                        m_viewport.CurrentOperation.GeometryId = (int)entity.EntityData;
+                        m_viewport.CurrentOperation.Z = nodePos;
+                        m_viewport.CurrentOperation.ZInputType = EnumInputType.Input;
+                        w = m_viewport.CurrentOperation.Y;
+
+                        if (!w.HasValue)
+                        {
+                            m_viewport.CurrentOperation.Y = y;
+                            m_viewport.CurrentOperation.YInputType = EnumInputType.Selection;
+                        }
+
+                        m_viewport.CurrentOperation.IsInitialized = false;
+                        args.AddCurrentOperation(m_viewport.CurrentOperation);
+                        SetOperationCompleted(args);
+
+                        if (!args.Cancel)
+                        {
+                            SetCommandArgs("None");
+                            m_viewport.DisplayMode = DisplayModeType.GeometryMode;
+                        }
+                        else
+                        {
+                            entity.Selected = false;
+                        }
+                    }
+                    else
+                    {
+                        DisplayErrorToast(
+                            "Intersection Failed",
+                            MessageCollection.Instance.GetMessage("M0004"));
+                        entity.Selected = false;
+                    }
+                }
+                else
+                {
+                    DisplayErrorToast(
+                        "Invalid input",
+                        "Please enter Y value to find Intersection.");
+                    entity.Selected = false;
+                }
+            }
+
+            // Restores the operation saved at entry, even after success, failure or cancel.
+            m_viewport.CurrentOperation = endNodeData;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// It will update node object for existing node based on selection
+        /// </summary>
+        /// <param name="entity"></param>
+        private bool UpdateNodeObjectUsingExistingNode(Entity entity)
+        {
+            var selNode = entity as CsrsPoint;
+
+            if (selNode == null)
+            {
+                return false;
+            }
+
+            // Works like the intersection path: fill a selection-typed copy, complete it, then
+            // restore the previous operation.
+            var initNodeData = new NodeDisplay(m_viewport.CurrentOperation, NodeChangeOperationType.Selection);
+            var args = new NodeOperationEventArgs(false);
+            args.AddprevOperation(m_viewport.CurrentOperation);
+            args.AddCurrentOperation(initNodeData);
+
+            var prevNodeData = m_viewport.CurrentOperation;
+            m_viewport.CurrentOperation = initNodeData;
+            m_viewport.CurrentOperation.IsInitialized = true;
+            // The picked point's EntityData is used as both the existing node reference and the
+            // node ID, so the node is reused rather than a new one created.
+            m_viewport.CurrentOperation.ExistingNodeId = (int)selNode.EntityData;
+            m_viewport.CurrentOperation.NodeID = (int)selNode.EntityData;
+            m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
+            m_viewport.CurrentOperation.X = selNode.Point.X;
+            m_viewport.CurrentOperation.Y = selNode.Point.Y;
+            m_viewport.CurrentOperation.YInputType = EnumInputType.Input;
+            m_viewport.CurrentOperation.Z = selNode.Point.Z;
+            m_viewport.CurrentOperation.ZInputType = EnumInputType.Input;
+            m_viewport.CurrentOperation.IsInitialized = false;
+
+            SetOperationCompleted(args);
+            m_viewport.CurrentOperation = prevNodeData;
+            // True only when no listener cancelled the completion.
+            return !args.Cancel;
+        }
+
+        /// <summary>
+        /// Node operation
+        /// </summary>
+        /// <param name="entity"></param>
+        private void UpdateNode(Entity entity)
+        {
+            // The cast throws if the entity is not a CsrsPoint; callers must pass only node
+            // points.
+            var mainNode = (CsrsPoint)entity;
+
+            // The node ID is sent to whichever command is currently active in the interface.
+            CommandInputManager.Instance.Commands[AppModelerService.Instance.Data.iFacePort.CurrentCommandId].SetValue((int)mainNode.EntityData);
+        }
+
+        /// <summary>
+        /// Create strake from selected geometry
+        /// </summary>
+        /// <param name="selGeometryList"></param>
+        private void CreateStrakeFromGeometry(List<Entity> selGeometryList)
+        {
+            // Null or empty lists are ignored, so strake creation never runs without geometry.
+            if (selGeometryList == null || selGeometryList.Count <= 0)
+            {
+                return;
+            }
+
+            PanelCreationHandler.Instance.CreateStrake(selGeometryList);
+        }
+
+        /// <summary>
+        /// To Initialize CommandArgs based on CSS Command Selected
+        /// </summary>
+        /// <param name="value"></param>
+        private void SetCommandArgs(string value)
+        {
+            m_commandArgs = value;
+        }
+
+        /// <summary>
+        /// To re-initialize all events based on loading secion or geometry
+        /// </summary>
+        /// <param name="bLoading">load geamcontents file or not</param>
+        private void SetNodeEvents(bool bLoading)
+        {
+            // Each call adds the handlers again. Calling it twice without unsubscribing makes each
+            // event fire its handler twice.
+            SubscribeNodeEvents();
+
+            if (bLoading)
+            {
+                OnGeometryLoaded();
+            }
+        }
+
+        /// <summary>
+        /// Subscribe node events
+        /// </summary>
+        private void SubscribeNodeEvents()
+        {
+            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.Initialized += NodeChangeOperation_Initialized;
+            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.CancelledEvent += NodeChangeOperation_CancelledEvent;
+            LoggingService.Log(
+                "Subscribed NodeChange events",
+                Common.CommonEntities.Enumeration.EnumCategory.Modeler,
+                Common.CommonEntities.Enumeration.EnumPriority.Low);
+        }
+
+        /// <summary>
+        /// unsubscribe node events
+        /// </summary>
+        private void UnSubscribeNodeEvents()
+        {
+            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.Initialized -= NodeChangeOperation_Initialized;
+            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.CancelledEvent -= NodeChangeOperation_CancelledEvent;
+            LoggingService.Log(
+                "Unsubscribed NodeChange events",
+                Common.CommonEntities.Enumeration.EnumCategory.Modeler,
+                Common.CommonEntities.Enumeration.EnumPriority.Low);
+        }
+
+        /// <summary>
+        /// Node Operation initialized event for existing node and intersect
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void NodeChangeOperation_Initialized(object sender, NodeOperationEventArgs e)
+        {
+            // Reacts only to the Initialized state; other states raised on the same event are
+            // ignored.
+            if (e.CurrentState == NodeChangeOperationState.Initialized)
+            {
+                m_viewport.SetMode(EMode.Select);
+
+                // Based on operation selection and mode, we will differentiate the condtionality.
+                switch (e.NavigationNodeData.NodeType)
+                {
+                    // A station node is taken from existing nodes, so only nodes are made
+                    // selectable.
+                    case NodeType.Station:
+                        // In this case, here to highlights all the selectable nodes.
+                        m_viewport.SetProperties(SelectionModeType.Node);
+                        m_viewport.ModelGeometry.CommandString = "ExistingNodeCommand";
+                        break;
+                    case NodeType.Point:
+                        m_viewport.SetProperties(SelectionModeType.GeometryMode);
+                        m_viewport.ModelGeometry.CommandString = string.Empty;
+                        break;
+                    case NodeType.FuselageStation:
+                    case NodeType.FuselageWL:
+                        // In this case, performing explicitly for the section geometries intersection.
+                        m_viewport.SetProperties(SelectionModeType.GeometryMode);
+                        m_viewport.ModelGeometry.CommandString = "IntersectionCommand";
+                        // The geometry already selected is made unpickable, so the intersection
+                        // pick must land on a different curve.
+                        if (m_selGeometry != null)
+                        {
+                            m_selGeometry.Selectable = false;
+                        }
+
+                        break;
+                }
+
+                m_viewport.UpdateMessageStatusToggleStateChanged();
+            }
+        }
+
+        /// <summary>
+        /// Node operation cancel event
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void NodeChangeOperation_CancelledEvent(object sender, NodeOperationEventArgs e)
+        {
+            // The command string is cleared only in geometry mode; in other display modes it is
+            // left as it is.
+            if (m_viewport.DisplayMode == DisplayModeType.GeometryMode)
+            {
+                m_viewport.ModelGeometry.CommandString = string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Set operation state
+        /// </summary>
+        /// <param name="bComplete">If true Command completed else event position</param>
+        /// <param name="bNavigationRequest">Moving by tabs or Arrow key</param>
+        private static bool SetOperationState(bool bComplete = false, bool bNavigationRequest = false)
+        {
+            return AppModelerService.Instance.Data.iFacePort.NavigationService.SetCurrentOperation(bComplete, bNavigationRequest);
+        }
+
+        /// <summary>
+        /// To set an operation as completed
+        /// </summary>
+        /// <param name="e"></param>
+        private static void SetOperationCompleted(NodeOperationEventArgs e)
+        {
+            AppModelerService.Instance.Data.iFacePort.NavigationService.SetOperationState(NodeChangeOperationState.Completed, e);
+        }
+
+        /// <summary>
+        /// It will update fillet nodes for strake Dirty refresh and save
+        /// </summary>
+        private void UpdateFilletNodes(int nodeId, Arc arc)
+        {
+            if (arc == null || nodeId < 0)
+            {
+                return;
+            }
+
+            var newNodeData = new NodeDisplay();
+            // Fetched before the Count check, so a nodeId at or past the end of StrokeFilletPoints
+            // throws here rather than being skipped.
+            var prevNodeData = m_viewport.GeometryDefinition.StrokeFilletPoints[nodeId];
+
+            if (m_viewport.GeometryDefinition.StrokeFilletPoints.Count > 0)
+            {
+                // The new node starts as a copy of the first fillet point, so it inherits that
+                // point's other settings; only the fields set below differ.
+                newNodeData.DeepCopy(m_viewport.GeometryDefinition.StrokeFilletPoints[0]);
+            }
+
+            newNodeData.Y = arc.EndPoint.Y;
+            newNodeData.Z = arc.EndPoint.Z;
+            // The new NodeID is one above the largest in the list, e.g. IDs 3, 7 and 5 give 8, so
+            // it never repeats an existing ID.
+            newNodeData.NodeID = m_viewport.GeometryDefinition.StrokeFilletPoints.Max(p => p.NodeID) + 1;
+            newNodeData.NodeType = NodeType.Point;
+            // The arc index is the current edge count, i.e. the position the arc takes if it is
+            // appended to m_edgeList next.
+            newNodeData.ArcGeometryId = m_edgeList.Count;
+            newNodeData.ArcType = Csrs.Common.CommonEntities.Enumeration.ConnectionType.ConnectingArc;
+            // Inserting right after nodeId puts the arc end node directly behind the node it
+            // rounds. The node at nodeId is then moved to the arc start, so the corner becomes
+            // start, arc, end.
+            m_viewport.GeometryDefinition.StrokeFilletPoints.Insert(nodeId + 1, newNodeData);
+
+            prevNodeData.Y = arc.StartPoint.Y;
+            prevNodeData.Z = arc.StartPoint.Z;
+        }
+    }
+}

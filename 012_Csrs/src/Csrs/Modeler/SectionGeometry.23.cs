@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Entities;
+using devDept.Geometry;
+using devDept.Eyeshot.Entities;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.Modeler
+{
+    internal partial class SectionGeometry : ISerializable
+    {
+        /// <summary>
+        /// Builds two closed outlines from the placed stool strakes, one below and one above the
+        /// elevation of the lowest centreline stool strake, and stores their corner points under
+        /// STOOL and TOPTRANSVERSTOOL.
+        /// </summary>
+        private void StoolRegion(List<StrakeModel> allStrakesInSection, StrakeModel firstClGirderStrake)
+        {
+            // Stool region calculation...
+            var strakeElevationFilter = new StrakeElevationFilter();
+            var allStoolStrakesPt = new List<StrakeModel>();
+            var stoolStrakes = new List<LongStrake>();
+            var stoolStrakes1 = new List<LongStrake>();
+            var splitedLine = new List<Point2D>();
+            var splitedLine1 = new List<Point2D>();
+
+            var stoolStrakesList = placedStrakes.SelectMany(x => x.Value).ToList();
+            var stoolRegion = new CompositeCurve();
+            var stoolRegion1 = new CompositeCurve();
+
+            // Only stool strakes touching the centreline (X of 0 at either end) are kept, lowest
+            // first, so index 0 sets the split height; an empty result throws at the next line.
+            allStoolStrakesPt = allStrakesInSection.FindAll(p => p.Strake.StrakeTypeCodeId == StrakeTypes.Stool && (p.Strake.StPoint.X == 0f || p.Strake.EdPoint.X == 0f)).OrderBy(strake => Math.Min(strake.Strake.StPoint.Z, strake.Strake.EdPoint.Z)).ToList();
+
+            // The threshold is the top Z of the lowest centreline stool strake, and both outlines
+            // are split at this height.
+            strakeElevationFilter._comparisionPt = Math.Max(allStoolStrakesPt[0].Strake.StPoint.Z, allStoolStrakesPt[0].Strake.EdPoint.Z);
+
+            // Ordered by lowest Z, so index 0 is the bottom strake of the lower stool and the last
+            // entry is the top one; an empty list throws below.
+            stoolStrakes = stoolStrakesList.OrderBy(strake => Math.Min(strake.StPoint.Z, strake.EdPoint.Z)).Where(strakeElevationFilter.IsBelowThreshold).ToList();
+
+             // Takes the Y at the strake's lower end, paired with that lower Z, as the lower
+             // outline's start corner.
+             var firstPt = new Point2D { X = stoolStrakes[0].StPoint.Z < stoolStrakes[0].EdPoint.Z ? stoolStrakes[0].StPoint.Y : stoolStrakes[0].EdPoint.Y, Y = Math.Min(stoolStrakes[0].StPoint.Z, stoolStrakes[0].EdPoint.Z)};
+            
+            // Last stool strake end point
+            var end = new Point2D { X = Math.Min(stoolStrakes[stoolStrakes.Count - 1].StPoint.Y, stoolStrakes[stoolStrakes.Count - 1].EdPoint.Y), Y = stoolStrakes[stoolStrakes.Count - 1].StPoint.Y < stoolStrakes[stoolStrakes.Count - 1].EdPoint.Y ? stoolStrakes[stoolStrakes.Count - 1].StPoint.Z : stoolStrakes[stoolStrakes.Count - 1].EdPoint.Z };
+
+            // The closing corner is the upper end of the first centreline girder strake, taking
+            // its X as the horizontal coordinate and its top Z.
+            var ptUpper3 = new Point2D { X = firstClGirderStrake.Strake.EdPoint.Z > firstClGirderStrake.Strake.StPoint.Z ? firstClGirderStrake.Strake.EdPoint.X : firstClGirderStrake.Strake.StPoint.X, Y = Math.Max(firstClGirderStrake.Strake.EdPoint.Z, firstClGirderStrake.Strake.StPoint.Z) };
+
+            // The two added lines run from the strake chain's ends to the girder corner to close
+            // the outline; without them SortAndOrient gets an open chain.
+            var lowerCurve = new Line(Plane.YZ, firstPt, ptUpper3);
+            var upperCurve = new Line(Plane.YZ, end, ptUpper3);
+            foreach(var strake in stoolStrakes)
+            {
+                stoolRegion.CurveList.AddRange(strake.GetIndividualCurves().ToArray());
+            }
+
+            stoolRegion.CurveList.Add(upperCurve);
+            stoolRegion.CurveList.Add(lowerCurve);
+
+            // CompileOnly with a 0.1 tolerance only builds the vertices that are read below, and
+            // SortAndOrient orders the pieces so the vertices follow the outline in sequence.
+            stoolRegion.RegenMode = regenType.CompileOnly;
+            stoolRegion.Regen(0.1);
+            stoolRegion.SortAndOrient();
+
+            // Shared joint vertices would otherwise appear twice. Point3D Y and Z become the 2D X
+            // and Y, the same convention used for the corners above.
+            foreach (var pt in stoolRegion.Vertices.Distinct())
+            {
+                splitedLine.Add(new Point2D() { X = pt.Y, Y = pt.Z });
+            }
+            // Dictionary Add throws if the frame type is already present, so this method must run
+            // only once per region map.
+            if (splitedLine != null && m_stiffenerSpanRegion != null)
+            {
+                m_stiffenerSpanRegion.Add(FrameType.STOOL, splitedLine);
+            }
+            // Ordered by highest Z descending, so index 0 is the top strake of the upper stool; an
+            // empty list throws on the next line.
+            stoolStrakes1 = stoolStrakesList.OrderByDescending(strake => Math.Max(strake.StPoint.Z, strake.EdPoint.Z)).Where(strakeElevationFilter.IsAboveThreshold).ToList();
+
+            var firstPt1 = new Point2D { X = stoolStrakes1[0].StPoint.Z > stoolStrakes1[0].EdPoint.Z ? stoolStrakes1[0].StPoint.Y : stoolStrakes1[0].EdPoint.Y, Y = Math.Max(stoolStrakes1[0].StPoint.Z, stoolStrakes1[0].EdPoint.Z)};
+
+            // Last stool strake end point
+            var end1 = new Point2D{ X = Math.Min(stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Y, stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Y), Y = stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Y < stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Y ? stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Z : stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Z };
+
+            // The corner takes the lowest Y of the last strake and the top Z of the first, so the
+            // closing lines form a right angle.
+            var ptUpper31 = new Point2D { X = Math.Min(stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Y, stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Y), Y = Math.Max(stoolStrakes1[0].StPoint.Z, stoolStrakes1[0].EdPoint.Z) };
+
+            var lowerCurve1 = new Line(Plane.YZ, firstPt1, ptUpper31);
+            var upperCurve1 = new Line(Plane.YZ, end1, ptUpper31);
+
+            foreach (var strake in stoolStrakes1)
+            {
+                stoolRegion1.CurveList.AddRange(strake.GetIndividualCurves().ToArray());
+            }
+
+            stoolRegion1.CurveList.Add(upperCurve1);
+            stoolRegion1.CurveList.Add(lowerCurve1);
+
+            stoolRegion1.RegenMode = regenType.CompileOnly;
+            stoolRegion1.Regen(0.1);
+            stoolRegion1.SortAndOrient();
+
+            foreach (var pt in stoolRegion1.Vertices.Distinct())
+            {
+                splitedLine1.Add(new Point2D() { X = pt.Y, Y = pt.Z });
+            }
+            if (splitedLine1 != null && m_stiffenerSpanRegion != null)
+            {
+                m_stiffenerSpanRegion.Add(FrameType.TOPTRANSVERSTOOL, splitedLine1);
+            }
+        }
+
+        /// <summary>
+        /// Builds the hopper/deck-side outline as a corner list under LONGDECK. It goes clockwise
+        /// from the section's max Y, or from the lowest stringer when no deck limit point exists.
+        /// </summary>
+        private void HopperRegion(List<StrakeModel> outershellStrakes, List<StrakeModel> allStrakesInSection, List<StrakeModel> girderStrakes, List<StrakeModel> stringerStrakes, StrakeModel lastGirderStrake)
+        {
+            var allLongDeckRegionStrakesPt = new List<StrakeModel>();
+            var allInnerHullHopperSideRegionStrakesPt = new List<StrakeModel>();
+            var hopperRegionPointList = new List<Point2D>();
+
+            StrakeModel secondWEBStringer = null;
+            if (stringerStrakes.Count > 0)
+            {
+                // Descending by lower Z and then Last gives the stringer with the smallest lower
+                // Z.
+                secondWEBStringer = stringerStrakes.OrderByDescending(stringer => Math.Min(stringer.Strake.EdPoint.Z, stringer.Strake.StPoint.Z)).ToList().Last();
+            }
+            StrakeModel strake1 = null;
+            StrakeModel strake2 = null;
+            allLongDeckRegionStrakesPt = allStrakesInSection.FindAll(p => p.Strake.StrakeTypeCodeId == StrakeTypes.LONGDECK);
+            allInnerHullHopperSideRegionStrakesPt = allStrakesInSection.FindAll(p => p.Strake.StrakeTypeCodeId == StrakeTypes.INNERHULLHOPPERSIDE);
+
+            var lowerLimitPoint = GetLongDeckExtreamiParts(allLongDeckRegionStrakesPt, outershellStrakes);
+            var firstWEBGirderRegionInnerSidePoint = GetFirstWEBGirderRegionInnerSidePoint(lastGirderStrake, allLongDeckRegionStrakesPt, out strake1);
+            var secondWEBStringerWEBSidePoint = GetFirstWEBGirderRegionInnerSidePoint(secondWEBStringer, allLongDeckRegionStrakesPt, out strake2);
+
+            // Called only for its side effects, and must run before the points are assembled
+            // below.
+            GetAllOuterShellPointOnUpDeckSide(allLongDeckRegionStrakesPt, allInnerHullHopperSideRegionStrakesPt);
+
+            // In both branches firstWEBGirderRegionInnerSidePoint is dereferenced without a null
+            // check, so it must exist whenever either branch runs.
+            if (lowerLimitPoint != null)
+            {
+                hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = lowerLimitPoint.Z });
+                hopperRegionPointList.Add(new Point2D() { X = lowerLimitPoint.Y, Y = lowerLimitPoint.Z });
+
+                // Inserts the intermediate deck points between the lower limit point and the
+                // girder-side point, so this call must stay between those two Adds.
+                GetDownIntersectionSplittedPoints(allLongDeckRegionStrakesPt, hopperRegionPointList, lowerLimitPoint, firstWEBGirderRegionInnerSidePoint);
+
+                hopperRegionPointList.Add(new Point2D() { X = firstWEBGirderRegionInnerSidePoint.Y, Y = firstWEBGirderRegionInnerSidePoint.Z });
+
+                // The lower end of the last girder, taking its X as the horizontal coordinate,
+                // followed by a vertical drop to the section bottom and across to max Y to close
+                // the outline.
+                hopperRegionPointList.Add(new Point2D() { X = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.X : lastGirderStrake.Strake.StPoint.X, Y = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.Z : lastGirderStrake.Strake.StPoint.Z });
+
+                hopperRegionPointList.Add(new Point2D() { X = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.X : lastGirderStrake.Strake.StPoint.X, Y = m_minZOfSection  });
+                hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = m_minZOfSection});
+            }
+            else if (secondWEBStringerWEBSidePoint != null)
+            {
+                hopperRegionPointList.Add(new Point2D() { X = secondWEBStringerWEBSidePoint.Y, Y = secondWEBStringerWEBSidePoint.Z });
+
+                hopperRegionPointList.Add(new Point2D() { X = firstWEBGirderRegionInnerSidePoint.Y, Y = firstWEBGirderRegionInnerSidePoint.Z });
+
+                hopperRegionPointList.Add(new Point2D() { X = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.X : lastGirderStrake.Strake.StPoint.X, Y = m_minZOfSection });
+                hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = m_minZOfSection });
+                // Uses the Z at the stringer end with the larger X, at both max Y and at that end,
+                // to close the outline back to the start point.
+                hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = secondWEBStringer.Strake.EdPoint.X > secondWEBStringer.Strake.StPoint.X ? secondWEBStringer.Strake.EdPoint.Z : secondWEBStringer.Strake.StPoint.Z });
+                hopperRegionPointList.Add(new Point2D() { X = secondWEBStringer.Strake.EdPoint.X > secondWEBStringer.Strake.StPoint.X ? secondWEBStringer.Strake.EdPoint.X : secondWEBStringer.Strake.StPoint.X, Y = secondWEBStringer.Strake.EdPoint.X > secondWEBStringer.Strake.StPoint.X ? secondWEBStringer.Strake.EdPoint.Z : secondWEBStringer.Strake.StPoint.Z });
+            }
+
+            if (hopperRegionPointList != null && m_stiffenerSpanRegion != null)
+            {
+                m_stiffenerSpanRegion.Add(FrameType.LONGDECK, hopperRegionPointList);
+            }
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+
+namespace Csrs.Modeler
+{
+    internal partial class SectionGeometry : ISerializable
+    {
+        /// <summary>
+        /// Returns true when the stiffener sits on the outermost girder or on the first or last
+        /// stringer under the ship-type rules. In that case the L profile of its property is
+        /// rejected for 300 frame spacing as a side effect.
+        /// </summary>
+        internal bool AssignRegionIfCommonStringerOrGirderStiffener(LongStiffener _stiff)
+        {
+            LongStiffener stiff = _stiff;
+            bool flagForToReduceHeightFromtomorrow = false;
+            // Looked up before the null check on stiff, so a null argument throws here rather than
+            // returning false. TemplateProperty is dereferenced without a null check wherever a
+            // rejection happens.
+            var TemplateProperty = CurrentSection.GetAllstiffenerProperty().FirstOrDefault(p => p.Id == stiff.StiffenerPropertyId);
+
+            if (stiff != null)
+            {
+                // Only the first strake returned is considered. An empty result leaves the flag
+                // false.
+                List<int> _strakeId = GetLongitudinalPosition(false, stiff.Id, CurrentSection.StiffenerStartPoint);
+
+                if (_strakeId.Count > 0)
+                {
+                    StrakeModel _strakeModel = CurrentSection.GetAllstrakeInSection().FirstOrDefault(p => p.Strake_Id == _strakeId.First());
+                    if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonGirder || _strakeModel.StrakeType == (int)StrakeTypes.GirderStiffener))
+                    {
+                        var frameSize2 = GetAllGirderStrakes(CurrentSection.GetAllstrakeInSection());
+                        // The outermost girder is the one with the greatest end or start frame.
+                        // Equal maxima are resolved by source order, because OrderByDescending is
+                        // stable. With girders at frames (2,5) and (7,3), keys are 5 and 7, so the
+                        // second is chosen.
+                        StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndFrame), Convert.ToDouble(girder.StartFrame))).ToList().First();
+                        // Only the single outermost girder qualifies. The Where/Contains reduces
+                        // to comparing Strake_Id with fs2, and it also matches any other girder
+                        // that shares the same Strake_Id.
+                        if (frameSize2.Where(item => item.Strake_Id == fs2.Strake_Id).Select(item => item.Strake_Id).ToList().Contains(_strakeModel.Strake_Id))
+                        {
+                            if (m_projectModel.ShipType != (int)ShipType.OilTanker)
+                            {
+                                flagForToReduceHeightFromtomorrow = true;
+                                TemplateProperty.Profile.Reject_L_Profile(FrameType.Frame_300);
+                            }
+                            else
+                            {
+                                // For oil tankers the outermost girder is flagged only when no 600
+                                // frame-spacing span region has been recorded.
+                                if (!m_stiffenerSpanRegion.ContainsKey(FrameType.Frame_600))
+                                {
+                                    flagForToReduceHeightFromtomorrow = true;
+                                    TemplateProperty.Profile.Reject_L_Profile(FrameType.Frame_300);
+                                }
+                            }
+                        }
+                    }
+                    else if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonStringer || _strakeModel.StrakeType == (int)StrakeTypes.StringerStiffener))
+                    {
+                        var FrameSize3 = GetAllstringerStrake(CurrentSection.GetAllstrakeInSection());
+                        // Ordering descending and taking Last gives the stringer whose lower end
+                        // height is smallest, so the lowest stringer is "first". Throws if the
+                        // section has no stringer strakes, but that cannot happen here, since the
+                        // matched strake itself is a stringer.
+                        StrakeModel First_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).Last();
+                        List<int> stringerForFirsttoSort = FrameSize3.Where(item => item.Strake_Id == First_StringerStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
+                        // The last stringer is the one with the greatest upper end height. The
+                        // first and last can be the same strake when only one stringer exists.
+                        StrakeModel Last_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).First();
+                        List<int> stringerForLast = FrameSize3.Where(item => item.Strake_Id == Last_StringerStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
+                        if (stringerForFirsttoSort.Contains(_strakeModel.Strake_Id) || stringerForLast.Contains(_strakeModel.Strake_Id))
+                        {
+                            // Stringer-end items are flagged only for oil tankers, the reverse of
+                            // the girder case, where non-tankers are always flagged.
+                            if (m_projectModel.ShipType == (int)ShipType.OilTanker)
+                            {
+                                TemplateProperty.Profile.Reject_L_Profile(FrameType.Frame_300);
+                                flagForToReduceHeightFromtomorrow = true;
+                            }
+                        }
+                    }
+                }
+            }
+            return flagForToReduceHeightFromtomorrow;
+        }
+        /// <summary>
+        /// Same position rules as AssignRegionIfCommonStringerOrGirderStiffener, for an EPP
+        /// measured from ProfileStartPoint. It only reports the result and rejects no profile.
+        /// </summary>
+        internal bool IsCommonStringerOrGirderEPP(int eppId)
+        {
+            bool flagForToReduceHeightFromtomorrow = false;
+            var _strakeId = GetLongitudinalPosition(false, eppId, CurrentSection.ProfileStartPoint);
+
+            if (_strakeId.Count > 0)
+            {
+                StrakeModel _strakeModel = CurrentSection.GetAllstrakeInSection().FirstOrDefault(p => p.Strake_Id == _strakeId.First());
+                if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonGirder || _strakeModel.StrakeType == (int)StrakeTypes.GirderStiffener))
+                {
+                    var frameSize2 = GetAllGirderStrakes(CurrentSection.GetAllstrakeInSection());
+                    StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndFrame), Convert.ToDouble(girder.StartFrame))).ToList().First();
+                    if (frameSize2.Where(item => item.Strake_Id == fs2.Strake_Id).Select(item => item.Strake_Id).ToList().Contains(_strakeModel.Strake_Id))
+                    {
+                        if (m_projectModel.ShipType != (int)ShipType.OilTanker)
+                        {
+                            flagForToReduceHeightFromtomorrow = true;
+                        }
+                        else
+                        {
+                            if (!m_stiffenerSpanRegion.ContainsKey(FrameType.Frame_600))
+                            {
+                                flagForToReduceHeightFromtomorrow = true;
+                            }
+                        }
+                    }
+                }
+                else if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonStringer || _strakeModel.StrakeType == (int)StrakeTypes.StringerStiffener))
+                {
+                    var FrameSize3 = GetAllstringerStrake(CurrentSection.GetAllstrakeInSection());
+                    StrakeModel First_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).Last();
+                    List<int> firstStringrinSection = FrameSize3.Where(item => item.Strake_Id == First_stringrStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
+                    StrakeModel Last_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).First();
+                    List<int> lastStringrinSection = FrameSize3.Where(item => item.Strake_Id == Last_stringrStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
+                    if (firstStringrinSection.Contains(_strakeModel.Strake_Id) || lastStringrinSection.Contains(_strakeModel.Strake_Id))
+                    {
+                        if (m_projectModel.ShipType == (int)ShipType.OilTanker)
+                        {
+                            flagForToReduceHeightFromtomorrow = true;
+                        }
+                    }
+                }
+            }
+            return flagForToReduceHeightFromtomorrow;
+        }
+        internal List<StrakeModel> GetAllstringerStrake(List<StrakeModel> allStrakesInSection)
+        {
+            var stringerStrake = new List<StrakeModel>();
+
+            // Guards on CurrentSection, not on the list, so a null list throws while
+            // CurrentSection is set.
+            if (CurrentSection != null)
+            {
+                stringerStrake = allStrakesInSection.FindAll(p => p.StrakeType == (int)StrakeTypes.CommonStringer || p.StrakeType == (int)StrakeTypes.StringerStiffener).ToList();
+            }
+
+            return stringerStrake;
+        }
+        internal List<StrakeModel> GetAllGirderStrakes(List<StrakeModel> allStrakesInSection)
+        {
+            var GirderStrake = new List<StrakeModel>();
+
+            // A null list yields an empty result instead of throwing.
+            if (allStrakesInSection != null)
+            {
+                GirderStrake = allStrakesInSection.FindAll(p => p.StrakeType == (int)StrakeTypes.CommonGirder || p.StrakeType == (int)StrakeTypes.GirderStiffener).ToList();
+            }
+
+            return GirderStrake;
+        }
+    }
+}

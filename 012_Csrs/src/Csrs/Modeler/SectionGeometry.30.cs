@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using Csrs.Modeler.Definitions;
+using Csrs.Modeler.Entities;
+using Csrs.DataModel.Entities;
+using Csrs.Common.Helper;
+using System.Runtime.CompilerServices;
+
+namespace Csrs.Modeler
+{
+    internal partial class SectionGeometry : ISerializable
+    {
+        /// <summary>
+        /// Returns the nodes whose every owning geometry is a space boundary; a node shared with
+        /// any structural geometry is excluded, so it keeps its label.
+        /// </summary>
+        private List<int> GetSpaceBoundaryGeometryNodes()
+        {
+            List<int> nodes = m_sectionDataModel
+                .GeometryData
+                .Where(geomModel => TypeGeometryMethods.IsSpaceBoundaryGeometry(geomModel))
+                .Select(geomModel => GeometryModelEntityMethods.GetNodesList(geomModel))
+                .SelectMany(p => p)
+                .Distinct()
+                .ToList();
+
+            // Distinct ids make each Add key unique.
+            Dictionary<int, List<bool>> nodeBoundaryFlags = new Dictionary<int, List<bool>>();
+            foreach (int nodeId in nodes)
+            {
+                IEnumerable<bool> flags = m_sectionDataModel
+                    .GeometryData
+                    .Where(geom => GeometryModelEntityMethods.GetNodesList(geom).Contains(nodeId))
+                    .Select(geom => TypeGeometryMethods.IsSpaceBoundaryGeometry(geom));
+                // Each node came from a space-boundary geometry, so its flag list is never empty
+                // and All cannot pass vacuously.
+                nodeBoundaryFlags.Add(nodeId, flags.ToList());
+            }
+
+            return nodeBoundaryFlags
+                .Where(entry => entry.Value.All(p => p))
+                .Select(entry => entry.Key)
+                .ToList();
+        }
+
+        private void RemoveSpaceBoundaryNodesLabel(INodeLabelManager m_NodeLabelManager)
+        {
+            // Runs the node scan once, before any label is removed.
+            foreach (int nodeId in GetSpaceBoundaryGeometryNodes())
+            {
+                NodeLabelManager.RemoveLabel(m_NodeLabelManager, nodeId);
+            }
+        }
+    }
+}

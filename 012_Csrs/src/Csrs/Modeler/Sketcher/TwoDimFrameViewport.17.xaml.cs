@@ -1,0 +1,170 @@
+using devDept.Eyeshot;
+using devDept.Eyeshot.Entities;
+using devDept.Eyeshot.Translators;
+using Csrs.Common;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.AbstractClasses;
+using Csrs.Common.EventAggregator;
+using Csrs.DataModel;
+using Csrs.Modeler.Utils;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Unity;
+using Microsoft.Win32;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Input;
+using Point = System.Windows.Point;
+using ss = Csrs.Common.StructuralObjects;
+using Colors = System.Windows.Media.Colors;
+using DA = Csrs.DataModel.Abstract;
+using Frame = Csrs.DataModel.Frame;
+using Object = Csrs.DataModel.Object;
+using ModelUnitType = Csrs.DataModel.Enumeration;
+using DIEnums = Csrs.DataModel.Enumeration;
+using Line = devDept.Eyeshot.Entities.Line;
+using Csrs.DataModel.Entities;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.Enums;
+using Csrs.Modeler;
+using Csrs.Modeler.ModelerEnums;
+using Csrs.Common.IO;
+using Csrs.DataModel.Utils;
+using Csrs.Modeler.Hydrostatics;
+using Csrs.Modeler.Hydrostatics.Tools;
+using Csrs.Modeler.Hydrostatics.Tools.Abstract;
+using Csrs.Modeler.Resources;
+using MessageBox = System.Windows.MessageBox;
+using Csrs.Modeler.EAPackage.Hydrostatics.DataObjects;
+using Csrs.Modeler.Hydrostatics.BHDInformationAPI;
+using Csrs.Modeler.Controls;
+using Csrs.Modeler.Abstract;
+using Csrs.Common.CommonEntities.Interface;
+using Csrs.Modeler.EAPackage.Hydrostatics.DataObjects.Machinery;
+using Csrs.Common.CommonEntities.Types.SS.TA;
+using Csrs.DataModel.Abstract;
+using Csrs.Modeler.BulkContainer.EventProxy;
+using Csrs.DataModel.Utils.PDF;
+using static Csrs.Common.CommonEntities.Enumeration;
+using System.Reflection;
+using Csrs.Modeler.ctrlPropertyVarying;
+using Csrs.Modeler.Abstract.FrameSketcher;
+using Csrs.DataModel.Entities.Differors;
+
+using ErrorMessages = Csrs.Common.ErrorMessages;
+using Csrs.Modeler.Sketcher;
+using Csrs.Modeler.BulkContainer.Interface;
+using Csrs.Modeler.BulkContainer.ActiveModel;
+
+namespace Csrs.Modeler.Sketcher
+{
+    public partial class TwoDimFrameViewport : UserControl, IFrameSketcher
+    {
+        /// <summary>
+        /// Redraws and marks as selected the chosen bulkhead for the current ship type; with no
+        /// index it publishes the bulkhead info panel event instead.
+        /// </summary>
+        private void SelectBulkheadInfo(int? indx, int? entID, string propertyName)
+        {
+            if (indx != null)
+            {
+                Line _bhdLine = m_frame2dView.Entities.FirstOrDefault(p => p.Selected) as Line;
+                if (GetSelectedShipType() == ShipType.DHOT && _dictBHlinesDHOTSideSTank != null)
+                {
+                    if (_dictBHlinesDHOTSideSTank.ContainsValue(_bhdLine))
+                    {
+                        // The port and starboard tank lines share keys, so the key of the selected
+                        // line picks its twin on the other side and selects both.
+                        int pIndx = _dictBHlinesDHOTSideSTank.Where(c => c.Value == _bhdLine).Select(y => y.Key).SingleOrDefault();
+                        _dictBHlinesDHOTSidePTank[pIndx].Selected = true;
+                    }
+                    // Both dictionaries are read here, but only the starboard one is null-checked
+                    // above.
+                    if (_dictBHlinesDHOTSidePTank.ContainsValue(_bhdLine))
+                    {
+                        int sIndx = _dictBHlinesDHOTSidePTank.Where(c => c.Value == _bhdLine).Select(y => y.Key).SingleOrDefault();
+                        _dictBHlinesDHOTSideSTank[sIndx].Selected = true;
+                    }
+                }
+
+
+                if (GetSelectedShipType() == ShipType.Bulk || GetSelectedShipType() == ShipType.Tanker)
+                {
+                    if (BulkheadInfoCollection != null && BulkheadInfoCollection.Count != 0)
+                    {
+                        // Forward, after and corrected-direction edits pass a zero-based index;
+                        // any other property name passes one-based, so 1 is subtracted. For
+                        // example, indx 3 reads item 3 for a forward edit but item 2 otherwise.
+                        BulkheadInformation _bhInf = (propertyName != null &&
+                            (propertyName == m_strForwardFN || propertyName == m_strAfterFN ||
+                            propertyName == m_strCorrDirection)) ? BulkheadInfoCollection[Convert.ToInt32(indx)]
+                            : BulkheadInfoCollection[Convert.ToInt32((indx - 1))];
+
+                        // The old lines and labels are cleared first so only the chosen bulkhead
+                        // stays drawn.
+                        ClearBulkHeadEntities();
+                        ClearBulkHeadText();
+
+                        DrawBulkheadLine(_bhInf.ForwardFN.Convert2DataConverter(), _bhInf.CorrDirection, _bhInf.Number, bhdLayerProfile);
+                        DrawBulkheadLablePreview();
+                    }
+
+                    if (BulkheadInfoCollection != null && BulkheadInfoCollection.Count > 0)
+                    {
+                        // Must use the same index rule as the record drawn above, or a different
+                        // record gets IsSelected.
+                        if (propertyName != null &&
+                           (propertyName == m_strForwardFN || propertyName == m_strAfterFN ||
+                           propertyName == m_strCorrDirection))
+                        {
+                            if (BulkheadInfoCollection[Convert.ToInt32(indx)] != null)
+                            {
+                                BulkheadInfoCollection[Convert.ToInt32(indx)].IsSelected = true;
+                            }
+                        }
+                        else
+                        {
+                            if (BulkheadInfoCollection[Convert.ToInt32((indx - 1))] != null)
+                            {
+                                BulkheadInfoCollection[Convert.ToInt32((indx - 1))].IsSelected = true;
+                            }
+                        }
+                    }
+                }
+                else if (GetSelectedShipType() == ShipType.DHOT)
+                {
+                    if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count != 0)
+                    {
+                        // DHOT records are found by entID matching Number, not by position, and
+                        // indx is then replaced by that Number.
+                        BHDInformationDHOT _bhInf = BulkheadDHOTInfoCollection.FirstOrDefault(x => x.Number == entID);
+                        indx = _bhInf.Number;
+
+                        ClearBulkHeadEntities();
+                        ClearBulkHeadText();
+
+                        // DHOT bulkheads are drawn on the plane layer from the distance from
+                        // reference; bulk and tanker ones use the profile layer and the forward
+                        // frame.
+                        DrawBulkheadLine(_bhInf.DistanceFromReferenceFT.Convert2DataConverter(), _bhInf.Direction, _bhInf.Number, bhdLayerPlane);
+                        DrawBulkheadLablePreview();
+                    }
+                    // The indexer here uses indx, which now holds a record Number, so the record
+                    // marked selected is the one whose position equals that Number.
+                    if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count > 0 && BulkheadDHOTInfoCollection[Convert.ToInt32(indx)] != null)
+                    {
+                        BulkheadDHOTInfoCollection[Convert.ToInt32(indx)].IsSelected = true;
+                    }
+                }
+            }
+            else
+            {
+                eventAggregator.GetEvent<BasicDataBHDInfoGUIEvents>().Publish(true);
+            }
+        }
+    }
+}

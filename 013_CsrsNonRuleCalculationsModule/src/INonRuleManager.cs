@@ -1,0 +1,15 @@
+namespace Csrs.NonRuleCalculationsModule
+{
+    /// <summary>
+    /// Each supplementary result is exposed as a settable property so callers can replace it whole.
+    /// </summary>
+    public interface INonRuleManager
+    {
+        #region Properties
+        FrameSpaceCalculation FrameSpaceInfo { get; set; }
+        StiffenerSectionModulus SectionalProperties { get; set; }
+        TCBStoolCalculation TCBCalculation { get; set; }
+        LCBCalculations LCBCalculation { get; set; }
+        #endregion
+    }
+}

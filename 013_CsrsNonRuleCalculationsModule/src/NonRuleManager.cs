@@ -1,0 +1,45 @@
+using Csrs.Common;
+using Csrs.DataModelModule;
+
+namespace Csrs.NonRuleCalculationsModule
+{
+    /// <summary>
+    /// Holds the calculations that are not driven by the classification rules.
+    /// </summary>
+    public class NonRuleManager : INonRuleManager
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public NonRuleManager()
+        {
+            // All four calculation helpers are created here, so the properties hold instances from
+            // construction on.
+            this.FrameSpaceInfo = new FrameSpaceCalculation();
+            this.SectionalProperties = new StiffenerSectionModulus();
+            this.TCBCalculation = new TCBStoolCalculation();
+            this.LCBCalculation = new LCBCalculations();
+        }
+
+        /// <summary>
+        /// Frame Space Property.
+        /// </summary>
+        public FrameSpaceCalculation FrameSpaceInfo { get; set; }
+
+        /// <summary>
+        /// Sectional Properties.
+        /// </summary>
+        public StiffenerSectionModulus SectionalProperties { get; set; }
+
+
+        /// <summary>
+        /// TCB Calculation.
+        /// </summary>
+        public TCBStoolCalculation TCBCalculation { get; set; }
+
+        /// <summary>
+        /// LCB Calculation.
+        /// </summary>
+        public LCBCalculations LCBCalculation { get; set; }
+    }
+}

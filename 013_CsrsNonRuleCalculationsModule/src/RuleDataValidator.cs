@@ -1,0 +1,16 @@
+using System;
+namespace Csrs.NonRuleCalculationsModule
+{
+    public static class RuleDataValidator
+    {
+        public static double ValidateResult(double value, string item = "")
+        {
+            // data vlaildation code
+            if (double.IsInfinity(value) || value.Equals(double.NaN))
+            {
+                return 0.0;
+            }
+            return value;
+        }
+    }
+}

@@ -1,0 +1,301 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Collections.ObjectModel;
+using System.Text;
+
+using Csrs.Common;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.ReportUIModule.View;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+
+namespace Csrs.ReportUIModule.ViewModel
+{
+    /// <summary>
+    /// View model for the fine mesh screening report options: group selection with a per-group
+    /// show-elements flag, and load case selection with an optional worst-case filter.
+    /// </summary>
+    public class ReportFMScreeningViewModel : ReportBaseViewModel
+    {
+        #region constructors
+
+        public ReportFMScreeningViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
+            : base(regionManager, eventAggregator, unityContainer)
+        {
+            Caption = "Fine Mesh Screening Report Options";
+            UnityContainer = unityContainer;
+            m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>( "Root" );
+            
+            ShowElementsChecked = true;
+            ShowElementsCmd        = new DelegateCommand(ShowElementsExecute);
+            WorstLoadCaseCmd       = new DelegateCommand(WorstLoadCaseExecute, CanWorstLoadCaseExecute);
+            OpenLDCSelectionCmd    = new DelegateCommand(OpenLDCSelectionExecute);
+           
+            // The load case dialog hands its result back through this callback; it is stored once
+            // so every dialog opening uses the same delegate.
+            this.m_loadCaseDetailsCallBack = new Action<object>(this.GetSelectedLoadCaseList);
+
+            this.InitializeToCurrentModel();
+        } 
+
+        #endregion
+
+        #region properties
+
+        public bool ShowElementsChecked
+        {
+            get { return m_showElements; }
+            set
+            {
+                m_showElements = value;
+                OnPropertyChanged("ShowElementsChecked");
+            }
+        }
+
+        protected override ReportBaseModel ReportModel
+        {
+            get { return m_ReportFMScrnModel; }
+        }
+
+        public ObservableCollection<LoadCase> SelectedLoadCases
+        {
+            get { return m_SelectedLoadCases; }
+            set
+            {
+                m_SelectedLoadCases = value;
+                OnPropertyChanged("SelectedLoadCases");
+            }
+        }
+        
+        public bool WorstLoadCaseChecked { get; set; }
+        #endregion 
+
+        #region Command
+
+        public DelegateCommand ShowElementsCmd { get; private set; }
+        public DelegateCommand WorstLoadCaseCmd { get; private set; }
+        public DelegateCommand OpenLDCSelectionCmd { get; private set; }
+        
+        #endregion
+       
+        #region methods
+        private void ShowElementsExecute()
+        {
+            // The flag is copied onto every clicked group, and then the report options are rebuilt
+            // for the report groups only.
+            List<GroupNodeModel> Nodes = CurrentClickedGroups.ToList();
+            Nodes.ForEach(x => m_GroupVsOptions[x.ID] = ShowElementsChecked);
+            m_ReportFMScrnModel.GroupOptions.Clear();
+            m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.GroupIDs.Contains(kvp.Key))
+                            .ToList()
+                            .ForEach(x => m_ReportFMScrnModel.GroupOptions.Add(x.Key, ShowElementsChecked));
+        }
+
+        private void WorstLoadCaseExecute()
+        {
+            m_ReportFMScrnModel.ShowWorstLC(WorstLoadCaseChecked);
+        }
+
+        /// <summary>
+        /// Enabled when more than one load case is selected, or when none is selected but load
+        /// cases exist; a single selection has no worst case to pick.
+        /// </summary>
+        private bool CanWorstLoadCaseExecute()
+        {
+            return m_SelectedLoadCases.Count > 1 || 
+                   !m_SelectedLoadCases.Any() && 
+                   (m_AllLoadcases.Any());
+        }
+        /// <summary>
+        /// Rebuilds GroupOptions from the stored per-group flags, limited to groups that are in the
+        /// report.
+        /// </summary>
+        private void UpdateGroupOptions()
+        {
+            m_ReportFMScrnModel.GroupOptions.Clear();
+            m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.GroupIDs.Contains(kvp.Key))
+                            .ToList()
+                            .ForEach(x=>m_ReportFMScrnModel.GroupOptions.Add(x.Key, x.Value)
+                                    );
+        }
+        private void OpenLDCSelectionExecute()
+        {
+            ILoadCaseView view = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>( "LoadCaseDetailsView" );
+            view.ShowFMScreeningLoadDialog( m_ReportFMScrnModel.LoadCaseIDs, true, false, m_loadCaseDetailsCallBack, false, true );
+            // The view is refreshed right after the dialog call, so any selection made in the
+            // dialog is expected to have reached the callback by this point.
+            RefreshView( null );
+            OpenLDCSelectionCmd.RaiseCanExecuteChanged(); 
+        }
+
+        public override void Save(object arg)
+        {
+            m_ReportFMScrnModel.GroupIDs.Clear();
+            // Parents that have a selected child are dropped, so only the innermost selected
+            // groups are saved. For example, if A and its child B are both selected, only B's ID
+            // is kept.
+            var newGroups = from g in GetUserSelectedGroupNodes()
+                            where g.Children.Any(c => GetUserSelectedGroupNodes().Contains(c))
+                            select g;
+
+            var list2 = GetUserSelectedGroupNodes().ToList().Except(newGroups);
+            m_ReportFMScrnModel.GroupIDs.AddRange(list2.Select(x => x.ID));
+            SaveReportOptions();
+        }
+
+        private void GetSelectedLoadCaseList(object param)
+        {
+            // A null result leaves the current selection untouched.
+            if (param != null)
+            {
+                m_ReportFMScrnModel.LoadCaseIDs.Clear();
+                m_ReportFMScrnModel.LoadCaseIDs.AddRange((param as List<int>));
+                m_SelectedLoadCases.Clear();
+                List<LoadCase> selectedLoadCases = new List<LoadCase>();
+                if (m_ReportFMScrnModel.LoadCaseIDs.Count > 0)
+                {
+                    foreach (int iLoadCaseID in m_ReportFMScrnModel.LoadCaseIDs)
+                    {
+                        // IDs that match no known load case are skipped, so SelectedLoadCases can
+                        // hold fewer items than LoadCaseIDs.
+                        LoadCase l = m_AllLoadcases.FirstOrDefault(p => p.defaultLoadCaseDetails.ID == iLoadCaseID);
+                        if (l != null)
+                        {
+                            selectedLoadCases.Add(l);
+                        }
+                    }
+                    m_SelectedLoadCases.AddRange(selectedLoadCases);
+                }
+            }
+        }
+
+        protected override void CurrentClickedGroups_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // The indexer throws if a clicked group has no entry, so every group in the tree must
+            // be seeded during initialisation.
+            DoShowElements_Option_Indeterminate_State(CurrentClickedGroups.All(x => m_GroupVsOptions[x.ID]));
+        }
+
+        #endregion
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            InitializeToCurrentModel();
+
+            base.OnNavigatedTo(navigationContext);
+        }
+        #region Initializations
+        protected override void InitializeToCurrentModel()
+        {
+            // This runs before InitializeTreeViews, so later code can rely on the collection not
+            // being null.
+            SelectedLoadCases = new ObservableCollection<LoadCase>();
+            this.InitializeTreeViews();
+            m_ReportFMScrnModel = (ReportFMScreeningModel)m_ReportOptionsModel;
+
+            m_GroupVsOptions = new Dictionary<int, bool>();
+            m_GroupVsOptions.Clear();
+
+           // The flattened list holds every descendant of the root nodes plus the roots
+           // themselves, so each group can be looked up by ID.
+           List<GroupNodeModel> AllGroupsFlattened = (from n in m_StrucTreeContextMenuNode 
+                                            from m in n.TreeItemExpanded() 
+                                            select m).Concat(m_StrucTreeContextMenuNode)
+                                                     .ToList();
+           
+            var ReportGroups = from node in AllGroupsFlattened
+                               where m_ReportFMScrnModel.GroupIDs.Contains(node.ID)
+                               select node;
+            var ReportGroupList = FilterGroupNodes(m_StrucTreeContextMenuNode, ReportGroups).ToList();
+
+           
+            SetUserSelectedGroupNodes(ReportGroupList);
+            // Stored options are loaded first, then every remaining group defaults to false, so no
+            // entry is overwritten and each ID appears once.
+            m_ReportFMScrnModel.GroupOptions.ToList().ForEach(x => m_GroupVsOptions.Add(x.Key, x.Value));
+            AllGroupsFlattened.ForEach(x =>
+                                       {
+                                           if (!m_GroupVsOptions.Keys.Contains(x.ID))
+                                           { 
+                                               m_GroupVsOptions.Add(x.ID, false); 
+                                           }
+                                       });
+                        
+            DoShowElements_Option_Indeterminate_State( false );
+            
+            m_SelectedLoadCases.Clear();
+            this.m_AllLoadcases.Clear();
+            LoadCaseSet lcSet = LoadCaseSet;
+            if ( lcSet != null )
+            {
+                ObservableCollectionExtention<LoadCase> loadCases = lcSet.LoadCases;
+                m_AllLoadcases.AddRange( loadCases );
+
+                if ( m_AllLoadcases.Any() )
+                {
+                    List<LoadCase> SelectedLoadCases = null;
+                    // With no saved load case IDs, every load case goes into the model, but
+                    // SelectedLoadCases stays empty.
+                    if ( m_ReportFMScrnModel.LoadCaseIDs.Count > 0 )
+                    {
+                        SelectedLoadCases = m_AllLoadcases.Where( lc => m_ReportFMScrnModel.LoadCaseIDs.Contains( lc.defaultLoadCaseDetails.ID ) ).ToList( );
+                        this.SelectedLoadCases = new ObservableCollection<LoadCase>( SelectedLoadCases );
+                    }
+                    else
+                    {
+                        foreach ( LoadCase lc in m_AllLoadcases )
+                        {
+                            m_ReportFMScrnModel.LoadCaseIDs.Add( lc.defaultLoadCaseDetails.ID );
+                        }
+                    }
+                }
+            }
+            // The worst-case option is turned on again each time the model is initialised.
+            m_ReportFMScrnModel.ShowWorstLC( true );
+        }
+        #endregion
+        public override void Validate()
+        {
+            string NewLine = Environment.NewLine;
+            Caption = string.Empty;
+            StringBuilder Print = new StringBuilder();
+            // The warning is shown only when neither the tree selection nor the model has any
+            // group.
+            if (!GetUserSelectedGroupNodes().Any() && !m_ReportFMScrnModel.GroupIDs.Any())
+            {
+                Print.Append( "You have not selected any group for Fine Mesh Screening Report.");
+            }
+            if (!m_AllLoadcases.Any())
+            {
+                // A line break is written even when no group message came before it.
+                Print.Append( NewLine );
+                Print.Append(m_root.textResources.GetText("GRP0004"));
+            }
+            // Caption is reused to carry the validation messages; it is empty when there is
+            // nothing to report.
+            Caption = Print.ToString();
+        }
+
+        #region propertiesAndProperties
+        /*Using the member so that it can be overridden in different reports, if want a dynamic list*/
+        protected override List<string> Available_Groups
+        {
+            get { return new List<string>() { "Fine Mesh Screening" }; }
+        }  
+        #endregion
+
+        private readonly List<LoadCase> m_AllLoadcases = new List<LoadCase>();
+        private ObservableCollection<LoadCase> m_SelectedLoadCases;
+        private Dictionary<int, bool> m_GroupVsOptions;
+        private ReportFMScreeningModel m_ReportFMScrnModel;
+        private bool m_showElements;
+        private Action<object> m_loadCaseDetailsCallBack;
+    }
+}

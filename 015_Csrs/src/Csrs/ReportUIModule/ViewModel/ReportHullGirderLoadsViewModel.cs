@@ -1,0 +1,265 @@
+using Csrs.Common;
+using Csrs.Common.CsrsFrameworkService;
+using Csrs.Common.Enumerations;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text;
+
+namespace Csrs.ReportUIModule.ViewModel
+{
+    /// <summary>
+    /// Class: ReportHullGirderLoadsViewModel
+    /// </summary>
+    /// <seelaso cref="Csrs.ReportUIModule.ViewModel.ReportBaseViewModel" />
+    public class ReportHullGirderLoadsViewModel : ReportBaseViewModel
+    {
+        #region Variables
+        /// <summary>
+        /// The report model is taken from ReportOptionsModel on every initialization, so it always
+        /// points at the current options rather than a cached copy.
+        /// </summary>
+        private ReportHGLModel m_ReportHGLModel;
+        private Action<object> m_loadCaseDetailsCallBack;
+        public ObservableCollection<LoadCase> m_SelectedLoadCases;
+        public List<LoadCase> m_AllLoadCases = new List<LoadCase>();
+        #endregion Variables
+
+        #region Constructor
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ReportHullGirderLoadsViewModel" /> class.
+        /// </summary>
+        /// <param name="regionManager">The region manager.</param>
+        /// <param name="eventAggregator">The event aggregator.</param>
+        public ReportHullGirderLoadsViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
+            : base(regionManager, eventAggregator, unityContainer)
+        {
+            UnityContainer = unityContainer;
+            // The root is resolved before InitializeToCurrentModel runs, because that method reads
+            // m_root.Analysis and would fail on a null root.
+            m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            SelectedLoadCases = new ObservableCollection<LoadCase>();
+            OpenLDCSelectionCmd = new DelegateCommand(OpenLDCSelectionExecute);
+            InitializeToCurrentModel();
+        }
+        #endregion Constructor
+
+        #region overrides
+
+
+        /// <summary>
+        /// OnNavigatedTo Event
+        /// </summary>
+        /// <param name="navigationContext">Navigation Context</param>
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+           InitializeToCurrentModel();
+           base.OnNavigatedTo(navigationContext);
+        }
+
+        /// <summary>
+        /// Initializes the properties to current model.
+        /// </summary>
+        protected override void InitializeToCurrentModel()
+        {
+           InitializeReportOptions();
+           m_ReportHGLModel = ReportOptionsModel.ReportHGLModel;
+           // The list is cleared first because initialization runs again on every navigation;
+           // without it load cases would be added twice.
+           m_AllLoadCases.Clear();
+            //Populate all load cases
+            if (m_root.Analysis != null)
+            {
+                // The "as" cast yields null when GetAllLoadCases returns another collection type,
+                // so each source is checked before it is added.
+                ObservableCollectionExtention<LoadCase> thicknessMeasureLoadCases = m_root.Analysis.ThicknessMeasureLoadCases.GetAllLoadCases() as ObservableCollectionExtention<LoadCase>;
+                ObservableCollectionExtention<LoadCase> finalAssessmentLoadCases = m_root.Analysis.FinalAssessmentLoadCases.GetAllLoadCases() as ObservableCollectionExtention<LoadCase>;
+                if (thicknessMeasureLoadCases != null)
+                {
+                    m_AllLoadCases.AddRange(thicknessMeasureLoadCases);
+                }
+                if (finalAssessmentLoadCases != null)
+                {
+                    m_AllLoadCases.AddRange(finalAssessmentLoadCases);
+                }
+
+                if (m_AllLoadCases.Any())
+                {
+                    List<LoadCase> selectedLoadCases = null;
+                    // A non-empty ID list is kept as the user's earlier choice; only the matching
+                    // load cases are shown as selected.
+                    if (m_ReportHGLModel.LoadCaseIDs.Count > 0)
+                    {
+                        // IDs are compared with GetValueOrDefault, so a load case without an ID
+                        // matches the stored ID 0.
+                        selectedLoadCases = m_AllLoadCases.Where(lc => m_ReportHGLModel.LoadCaseIDs.Contains(lc.ID.GetValueOrDefault())).ToList();
+                        SelectedLoadCases = new ObservableCollection<LoadCase>(selectedLoadCases);
+                    }
+                    else
+                    {
+                        // With no earlier choice, every known load case is selected by default,
+                        // but SelectedLoadCases is left as it was.
+                        foreach (LoadCase item in m_AllLoadCases)
+                        {
+                            m_ReportHGLModel.LoadCaseIDs.Add(item.ID.GetValueOrDefault());
+                        }
+                    }
+                }
+            }
+
+            // The selection form hands its result back through this callback, which only replaces
+            // the ID list on this model.
+            m_loadCaseDetailsCallBack = GetSelectedLoadCaseIDs;
+        }
+
+        /// <summary>
+        /// Gets or sets the selected load cases.
+        /// </summary>
+        /// <value>
+        /// The selected load cases.
+        /// </value>
+        public ObservableCollection<LoadCase> SelectedLoadCases
+        {
+            get
+            {
+                return m_SelectedLoadCases;
+            }
+            set
+            {
+                m_SelectedLoadCases = value;
+                NotifyPropertyChanged("SelectedLoadCases");
+            }
+        }
+
+        /// <summary>
+        /// Gets the report model.
+        /// </summary>
+        protected override ReportBaseModel ReportModel
+        {
+            get
+            {
+                return m_ReportHGLModel;
+            }
+        }
+
+        /// <summary>
+        /// Save the model.
+        /// </summary>
+        public override void Save(object arg)
+        {
+            // The report list is rebuilt from the stored IDs on each save, so it never keeps load
+            // cases from an earlier selection.
+            ReportHGLLoadCases.Clear();
+            List<LoadCase> loadCases = new List<LoadCase>();
+           //Add all the load cases
+            if (m_ReportHGLModel.LoadCaseIDs.Count > 0)
+            {
+                foreach (int loadCaseID in m_ReportHGLModel.LoadCaseIDs)
+                {
+                    int iLoadCaseID = loadCaseID;
+                    // IDs with no matching load case are skipped silently; for example, IDs {3, 9}
+                    // with only case 3 present save one load case.
+                    LoadCase loadCase = m_AllLoadCases.FirstOrDefault(l => l.ID.GetValueOrDefault() == iLoadCaseID);
+                    if (loadCase != null)
+                    {
+                        loadCases.Add(loadCase);
+                    }
+                }
+                ReportHGLLoadCases.AddRange(loadCases);
+            }
+            
+        }
+
+        /// <summary>
+        /// Validate the model.
+        /// </summary>
+        public override void Validate()
+        {
+            string newLine = Environment.NewLine;
+            ErrorText = string.Empty;
+            var stringBuilder = new StringBuilder();
+
+            // Each failed check adds a line break followed by its message, so the error text
+            // starts with a newline whenever it is not empty.
+            if (Rule1ATM != null && !Rule1ATM.UseTransverseModule)
+            {
+                stringBuilder.Append(newLine);
+                stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0015"));
+            }
+
+            if (!m_AllLoadCases.Any())
+            {
+                stringBuilder.Append(newLine);
+                stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0004"));
+            }
+
+            // Only the targets whose type matches the current application mode are checked; if no
+            // such entry exists, no target error is reported.
+            ActiveHullGirderTargets activeTargets = ReportTargetValues.Where(p => p.TargetType.GetValueOrDefault() == AppModeManager.CurrentAppMode).FirstOrDefault();
+            if (activeTargets != null && activeTargets.HullGirderTargets != null)
+            {
+                if (!activeTargets.HullGirderTargets.Any())
+                {
+                    stringBuilder.Append(newLine);
+                    stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0017"));
+                }
+            }
+            ErrorText = stringBuilder.ToString();
+        }
+
+        #endregion Overrides
+
+        /// <summary>
+        /// UI Item names
+        /// </summary>
+        protected override List<string> Available_Groups
+        {
+            get
+            {
+                return new List<string> { "ExternalShell", "WaterTightElements", "Longitudinals", "Compartments", "2D Frame Sections" };
+            }
+        }
+
+        #region OpenLDCSelection
+        /// <summary>
+        /// Gets the function for the Open LDC selection command.
+        /// </summary>
+        public DelegateCommand OpenLDCSelectionCmd { get; private set; }
+
+        /// <summary>
+        /// Executes the functionality for the OpenLDCSelection command on Load cases panel.
+        /// </summary>
+        private void OpenLDCSelectionExecute()
+        {
+            //Get the LoadCaseDetails View form and display
+            ILoadCaseView loadCaseView = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
+            // The live ID list is passed to the form rather than a copy.
+            loadCaseView.DisplayView(m_ReportHGLModel.LoadCaseIDs, true, true, m_loadCaseDetailsCallBack, false, true);
+            // Setting SelectedLoadCases to null clears the shown selection until the next
+            // initialization rebuilds it.
+            SelectedLoadCases = null;
+        }
+
+        private void GetSelectedLoadCaseIDs(object param)
+        {
+            if (param != null)
+            {
+                // A non-list argument casts to null and replaces the ID list with null, and a null
+                // argument leaves the list unchanged.
+                m_ReportHGLModel.LoadCaseIDs = param as List<int>;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,514 @@
+using Csrs.Common;
+using Csrs.DataModel.Entities;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+
+namespace Csrs.ReportUIModule.ViewModel
+{
+	/// <summary>
+	/// Interaction logic for ReportPanelAttributesView
+	///
+	/// </summary>
+	public class ReportPanelAttributesViewModel : ReportBaseViewModel
+    {
+        public ReportPanelAttributesViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer) : base(regionManager, eventAggregator, unityContainer)
+        {
+            // Per-group attribute ticks keyed by GroupNodeID. The dictionary is rebuilt in
+            // InitializeToCurrentModel and only written back to the report model in Save.
+            m_GroupVsOptions = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+            PnlACmd = new DelegateCommand<object>(PnlACmdExecuted, CanPnlACmdExecute);
+            PnlBCmd = new DelegateCommand<object>(PnlBCmdExecuted, CanPnlBCmdExecute);
+            AssessmentMthdCmd = new DelegateCommand<object>(AssessmentMethodCmdExecuted, CanAssessmentMethodCmdExecute);
+            PnlNetThicknessCmd = new DelegateCommand<object>(PnlNetThicknessCmdExecuted, CanPnlNetThicknessCmdExecute);
+            AlwBlkUtilFacsCmd = new DelegateCommand<object>(AlwBlkUtilFacsCmdExecuted, CanAlwBlkUtilFacsCmdExecute);
+            AlwBlkUtilFacsdCmd = new DelegateCommand<object>(AlwBlkUtilFacsdCmdExecuted, CanAlwBlkUtilFacsdCmdExecute);
+            FlongCmd = new DelegateCommand<object>(FlongCmdExecuted, CanFlongCmdExecute);
+            StfEndTypeCmd = new DelegateCommand<object>(StfEndTypeCmdExecuted, CanStfEndTypeCmdExecute);
+            // Makes the Save button re-query its can-execute state once the commands exist.
+            SaveCmd.RaiseCanExecuteChanged();
+        }
+
+        public DelegateCommand<object> PnlACmd { get; private set; }
+
+        public DelegateCommand<object> PnlBCmd { get; private set; }
+
+        public DelegateCommand<object> AssessmentMthdCmd { get; private set; }
+
+        public DelegateCommand<object> PnlNetThicknessCmd { get; private set; }
+
+        public DelegateCommand<object> AlwBlkUtilFacsCmd { get; private set; }
+
+        public DelegateCommand<object> AlwBlkUtilFacsdCmd { get; private set; }
+
+        public DelegateCommand<object> FlongCmd { get; private set; }
+
+        public DelegateCommand<object> StfEndTypeCmd { get; private set; }
+
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            // Refreshes Save availability before the base navigation logic runs, since the clicked
+            // groups may have changed while this page was away.
+            SaveCmd.RaiseCanExecuteChanged();
+            base.OnNavigatedTo(navigationContext);
+        }
+
+        protected override void InitializeToCurrentModel()
+        {
+            base.InitializeToCurrentModel();
+            m_GroupVsOptions.Clear();
+            // From here on this page reads and writes the report options through
+            // m_ReportPnlAttributeOptionsModel. The same object is returned by ReportModel.
+            m_ReportPnlAttributeOptionsModel = m_ReportOptionsModel;
+
+            // Holds the leaf nodes of each selected group plus the selected groups themselves.
+            // Both kinds can carry a saved selection and need an options entry.
+            var allChildNodesWithinSelectedTree = CurrentSelectedTreeGroups.SelectMany(n => n.AllLeafNodes()).Concat(CurrentSelectedTreeGroups).ToList();
+
+            var alreadySelectedLeafNodesInDB =
+                allChildNodesWithinSelectedTree
+                .Where(node => m_ReportPnlAttributeOptionsModel.Select.Contains(node.GroupNodeID));
+
+            List<GroupNodeModel> alreadySelectedLeafNodesInDBCurrentTree = ApplySelectionOnTree(CurrentSelectedTreeGroups, alreadySelectedLeafNodesInDB).ToList();
+
+            CurrentClickedGroups = alreadySelectedLeafNodesInDBCurrentTree;
+
+            // Saved per-group options go in first so they win over the defaults added next. The
+            // Clear above is required because Add throws on a key that is already present.
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList().ForEach(x => m_GroupVsOptions.Add(x.Key, x.Value));
+            // Every node in the selected tree, leaves and top groups alike, gets an entry here.
+            // The m_GroupVsOptions[...] lookups in the tick handlers and in
+            // CurrentClickedGroups_CollectionChanged depend on this. Without it they throw
+            // KeyNotFoundException for a node with no saved options.
+            allChildNodesWithinSelectedTree.ForEach(x => { if (!m_GroupVsOptions.Keys.Contains(x.GroupNodeID)) m_GroupVsOptions.Add(x.GroupNodeID, new ReportPanelAttrOptionsPerGroup()); });
+
+            // Starts all ticks cleared. They are recomputed from m_GroupVsOptions whenever the
+            // clicked groups collection changes.
+            PnlAChecked = false;
+            PnlBChecked = false;
+            AssessmentMethodChecked = false;
+            PnlNetThicknessChecked = false;
+            AlwBlkUtilFacsChecked = false;
+            AlwBlkUtilFacsdChecked = false;
+            FlongChecked = false;
+            StfEndTypeChecked = false;
+        }
+
+        public override void Validate()
+        {
+            // Saving needs at least one clicked group. The message text comes from key GRP0023. An
+            // empty ValidationMessage marks the page as valid.
+            if (!CurrentClickedGroups.Any())
+            {
+                ValidationMessage = StaticHelper.ReturnMessageText("GRP0023");
+                return;
+            }
+            ValidationMessage = string.Empty;
+        }
+
+        protected override List<string> Available_Groups
+        {
+            get
+            {
+                // Only groups with Active status are offered, listed by display name.
+                return m_EngineModel.AllGroups().SelectStatus(eAttributeStatus.Active).Select(p => p.DisplayName).ToList();
+            }
+        }
+
+        protected override ReportBaseModel ReportModel
+        {
+            get
+            {
+                return m_ReportPnlAttributeOptionsModel;
+            }
+        }
+
+        /// <summary>
+        /// Recomputes every tick from the stored per-group options, so the boxes reflect the groups
+        /// now in the tree.
+        /// </summary>
+        protected override void CurrentClickedGroups_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // A tick shows as checked only when every selected tree group has that attribute set.
+            // With no selected tree groups, All returns true, so every box shows as checked.
+            PnlAChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlA);
+            PnlBChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlB);
+            AssessmentMethodChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod);
+            PnlNetThicknessChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness);
+            AlwBlkUtilFacsChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs);
+            AlwBlkUtilFacsdChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd);
+            FlongChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].Flong);
+            StfEndTypeChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].StfEndType);
+        }
+
+        /// <summary>
+        /// Replaces the stored selection, names and per-group attributes with the current choices.
+        /// Select is filled before AttributesPerGroup because that step filters on Select.
+        /// </summary>
+        public override void Save(object arg)
+        {
+            m_ReportPnlAttributeOptionsModel.Select.Clear();
+            m_ReportPnlAttributeOptionsModel.SelectedGroupNames.Clear();
+
+            // Keeps clicked groups that have at least one of their leaf nodes also clicked. These
+            // are left out of what is saved. For example, if group G and its leaf L are both
+            // clicked, G lands in this list and L stays a saved candidate. This holds as long as
+            // none of L's own leaves is clicked.
+            List<GroupNodeModel> clickedGroupsWithinModelGroups = CurrentClickedGroups.Where((g) => g.AllLeafNodes().Any((c) => CurrentClickedGroups.Contains(c))).ToList(); //This had to be done. Because commn Leaf nodes between models that wont be highlighted in the tree also re getting into the list
+            // These are the nodes actually stored. Except also drops repeats, so the same node
+            // cannot be added twice to SelectedGroupNames on the following lines. The query is
+            // deferred and runs once for each enumeration below, against the snapshot taken by
+            // ToList.
+            IEnumerable<GroupNodeModel> missingAttributes = CurrentClickedGroups.ToList().Except(clickedGroupsWithinModelGroups);
+
+            m_ReportPnlAttributeOptionsModel.Select.AddRange(missingAttributes.Select((x) => x.GroupNodeID));
+
+            foreach (GroupNodeModel x in missingAttributes)
+                m_ReportPnlAttributeOptionsModel.SelectedGroupNames.Add(x.GroupNodeID, x.DisplayName);
+
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            // Only options for IDs saved in Select are written back. Options for other tree nodes
+            // stay in m_GroupVsOptions only and are lost on the next InitializeToCurrentModel. The
+            // stored values are the same objects held in m_GroupVsOptions, so later ticks alter
+            // both.
+            m_GroupVsOptions.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        #region Observable properties
+
+        public bool PnlAChecked
+        {
+            get
+            {
+                return m_PnlAChecked;
+            }
+            set
+            {
+                m_PnlAChecked = value;
+                RaisePropertyChanged("PnlAChecked");
+            }
+        }
+
+
+        public bool PnlBChecked
+        {
+            get
+            {
+                return m_PnlBChecked;
+            }
+            set
+            {
+                m_PnlBChecked = value;
+                RaisePropertyChanged("PnlBChecked");
+            }
+        }
+
+        public bool AssessmentMethodChecked
+        {
+            get
+            {
+                return m_AssessmentMthdChecked;
+            }
+            set
+            {
+                m_AssessmentMthdChecked = value;
+                RaisePropertyChanged("AssessmentMethodChecked");
+            }
+        }
+
+        public bool PnlNetThicknessChecked
+        {
+            get
+            {
+                return m_PnlNetThicknessChecked;
+            }
+            set
+            {
+                m_PnlNetThicknessChecked = value;
+                RaisePropertyChanged("PnlNetThicknessChecked");
+            }
+        }
+
+        public bool AlwBlkUtilFacsChecked
+        {
+            get
+            {
+                return m_AlwBlkUtilFacsChecked;
+            }
+            set
+            {
+                m_AlwBlkUtilFacsChecked = value;
+                RaisePropertyChanged("AlwBlkUtilFacsChecked");
+            }
+        }
+
+        public bool AlwBlkUtilFacsdChecked
+        {
+            get
+            {
+                return m_AlwBlkUtilFacsdChecked;
+            }
+            set
+            {
+                m_AlwBlkUtilFacsdChecked = value;
+                RaisePropertyChanged("AlwBlkUtilFacsdChecked");
+            }
+        }
+
+        public bool FlongChecked
+        {
+            get
+            {
+                return m_FlongChecked;
+            }
+            set
+            {
+                m_FlongChecked = value;
+                RaisePropertyChanged("FlongChecked");
+            }
+        }
+
+        public bool StfEndTypeChecked
+        {
+            get
+            {
+                return m_StfEndTypeChecked;
+            }
+            set
+            {
+                m_StfEndTypeChecked = value;
+                RaisePropertyChanged("StfEndTypeChecked");
+            }
+        }
+
+        #endregion
+
+        #region Events
+
+        private void PnlACmdExecuted(object param)
+        {
+            // Applies the current tick to each selected tree group. The per-group options are
+            // class instances fetched through the indexer, so the change lands in the dictionary.
+            // The loop below then sets the same flag on every entry already in AttributesPerGroup,
+            // not only the selected ones.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlA = PnlAChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            // Iterates over a copy, because AttributesPerGroup is cleared and refilled after the
+            // loop.
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.PnlA = PnlAChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            // Rebuilds AttributesPerGroup with only the keys present in Select. An entry whose
+            // group is no longer selected is dropped here.
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        /// <summary>
+        /// Ticking is always allowed. The same holds for the other attribute commands.
+        /// </summary>
+        private bool CanPnlACmdExecute(object param)
+        {
+            return true;
+        }
+
+        private void PnlBCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for PnlB.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlB = PnlBChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.PnlB = PnlBChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanPnlBCmdExecute(object param)
+        {
+            return true;
+        }
+
+
+        private void AssessmentMethodCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for AssessmentMethod.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod = AssessmentMethodChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.AssessmentMethod = AssessmentMethodChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanAssessmentMethodCmdExecute(object param)
+        {
+            return true;
+        }
+
+        private void PnlNetThicknessCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for PnlNetThickness.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness = PnlNetThicknessChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.PnlNetThickness = PnlNetThicknessChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanPnlNetThicknessCmdExecute(object param)
+        {
+            return true;
+        }
+
+        private void AlwBlkUtilFacsCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for AlwBlkUtilFacs.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs = AlwBlkUtilFacsChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.AlwBlkUtilFacs = AlwBlkUtilFacsChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanAlwBlkUtilFacsCmdExecute(object param)
+        {
+            return true;
+        }
+
+        private void AlwBlkUtilFacsdCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for AlwBlkUtilFacsd.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanAlwBlkUtilFacsdCmdExecute(object param)
+        {
+            return true;
+        }
+
+        private void FlongCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for Flong.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].Flong = FlongChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.Flong = FlongChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanFlongCmdExecute(object param)
+        {
+            return true;
+        }
+
+        private void StfEndTypeCmdExecuted(object param)
+        {
+            // Same steps as the PnlA handler, for StfEndType.
+            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].StfEndType = StfEndTypeChecked);
+
+            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
+
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            {
+                rpredOptPerGrp = rptGrp.Value;
+                rpredOptPerGrp.StfEndType = StfEndTypeChecked;
+                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+            }
+            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+
+        }
+
+        private bool CanStfEndTypeCmdExecute(object param)
+        {
+            return true;
+        }
+        #endregion
+
+        private ReportPanelAttributeOptions m_ReportPnlAttributeOptionsModel;
+        /// <summary>
+        /// Working copy of the attributes for every node of the selected tree, including nodes that
+        /// Save does not store.
+        /// </summary>
+        private Dictionary<int, ReportPanelAttrOptionsPerGroup> m_GroupVsOptions;
+
+        bool m_PnlAChecked;
+        bool m_PnlBChecked;
+        bool m_AssessmentMthdChecked;
+        bool m_PnlNetThicknessChecked;
+        bool m_AlwBlkUtilFacsChecked;
+        bool m_AlwBlkUtilFacsdChecked;
+        bool m_FlongChecked;
+        bool m_StfEndTypeChecked;
+    }
+}

@@ -1,0 +1,343 @@
+using Torneno.Common;
+using Torneno.Common.StructuralObjects;
+using Torneno.DataModel.Entities;
+using Torneno.DataModelEntities.Model;
+using Torneno.ReportUIModule.View;
+using Torneno.Stage2.Common.ViewInterfaces;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text;
+
+namespace Torneno.ReportUIModule.ViewModel
+{
+    public class ReportColumnBucklingViewModel : ReportBaseViewModel
+    {
+        /// <summary>
+        ///   Gets / sets the load cases associated with the current Column Buckling Check Report.
+        /// </summary>
+        private ObservableCollection<LoadCase> m_SelectedLoadCases;
+        public ObservableCollection<LoadCase> SelectedLoadCases
+        {
+            get { return m_SelectedLoadCases; }
+            set {
+                m_SelectedLoadCases = value;
+                this.RaisePropertyChanged("SelectedLoadCases");
+            }
+        }
+
+        Dictionary<string, bool> m_GroupVsOptions;
+        ReportColumnBucklingModel m_ReportClmnBucklingModel;
+        /// <summary>
+        /// Gets the ReportModel underlying this viewmodel
+        /// </summary>
+        protected override ReportBaseModel ReportModel
+        {
+            get { return m_ReportClmnBucklingModel; }
+        }
+
+        List<LoadCase> m_AllLoadcases = new List<LoadCase>();
+
+        public Boolean WorstLoadCaseChecked { get; set; }
+        bool m_columnModel;
+        public bool ColumnModelChecked
+        {
+            get { return m_columnModel; }
+            set
+            {
+                m_columnModel = value;
+                RaisePropertyChanged("ColumnModelChecked");
+            }
+        }
+
+        /// <summary>
+        /// Gets the command to be fired when Column Model check box is checked
+        /// </summary>
+        public DelegateCommand ColumnModelCmd { get; private set; }
+        /// <summary>
+        /// Gets the command to be fired when Worst Load Case radio button is clicked
+        /// </summary>
+        public DelegateCommand WorstLoadCaseCmd { get; private set; }
+        /// <summary>
+        /// Gets the command to be fired when the open load case selection button is clicked
+        /// </summary>
+        public DelegateCommand OpenLDCSelectionCmd { get; private set; }
+
+        private Action<object> m_loadCaseDetailsCallBack;
+
+        #region Initialization
+        /// <summary>
+        /// Initializes the new instance of ReportColumnBucklingViewModel class
+        /// </summary>
+        /// <param name="regionManager">The instance of region manager</param>
+        /// <param name="eventAggregator">The event aggregator instance</param>
+        /// <param name="unityContainer">The unity container instance</param>
+        public ReportColumnBucklingViewModel(IRegionManager regionManager, IEventAggregator eventAggregator,
+            IUnityContainer unityContainer) : base(regionManager, eventAggregator, unityContainer)
+        {
+            TransactionName = "Column Buckling Report Options";
+            UnityContainer = unityContainer;
+            m_root = TornenoFrameworkHelper.ResolveContainerObject<Root>("Root");
+            this.IsBeamColumnsString = true;
+            ColumnModelCmd = new DelegateCommand(ColumnModelExecute);
+            WorstLoadCaseCmd = new DelegateCommand(WorstLoadCaseExecute, CanWorstLoadCaseExecute);
+            OpenLDCSelectionCmd = new DelegateCommand(OpenLDCSelectionExecute);
+            
+            m_loadCaseDetailsCallBack = new Action<object>(GetSelectedLoadCaseList);
+            NotifyModuleSelection();
+        }
+
+
+
+        /// <summary>
+        /// Called when the Report Option dialog gets the focus
+        /// </summary>
+        /// <param name="navigationContext"></param>
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            NotifyModuleSelection();
+            base.OnNavigatedTo(navigationContext);
+        }
+
+        /// <summary>
+        /// This method is responsible or initializing the Checklist report then the user clicks the Edit option
+        /// </summary>
+        protected override void InitializeToCurrentModel()
+        {
+            
+            // A fresh collection is created before NotifyModuleSelection and the model lookups
+            // run, so SelectedLoadCases is never null during initialisation.
+            SelectedLoadCases = new ObservableCollection<LoadCase>();
+            NotifyModuleSelection();
+            m_ReportClmnBucklingModel = m_ReportOptionsModel as ReportColumnBucklingModel;
+         
+            m_GroupVsOptions = new Dictionary<string, bool>();
+            m_GroupVsOptions.Clear();
+            
+            // Both the top-level nodes and their direct children are gathered, so groups one level
+            // down also get an option entry.
+            var groupNodes = (from node in this.Nodes.SelectMany(n => n.Nodes).Concat(this.Nodes)
+                              select node).ToList();
+
+            var availableNodes = from node in groupNodes
+                                 where m_ReportClmnBucklingModel.Groups.Contains(node.strGroupName)
+                                 select node;
+
+            GROUPS = this.ExtractGroupNames(this.Nodes, availableNodes).ToList();
+
+            m_ReportClmnBucklingModel.GroupsVsCheckType.ToList().ForEach(x =>
+            {
+                m_GroupVsOptions.Add(x.Key, x.Value);
+            });
+            // Groups with no stored option default to false, so the lookups in ColumnModelExecute
+            // and the collection-changed handler find a key. Stored options are added first and
+            // win over the default.
+            groupNodes.ForEach(x =>
+            {
+                if (!m_GroupVsOptions.Keys.Contains(x.strGroupName))
+                    m_GroupVsOptions.Add(x.strGroupName, false);
+            });
+          
+            m_columnModel = false;
+            SelectedLoadCases.Clear();
+            m_AllLoadcases.Clear();
+            if (Models.lcModels != null)
+            {
+                ObservableCollectionExtention<LoadCase> templCs = Models.lcModels.LoadCases;
+                m_AllLoadcases.AddRange(templCs);
+                if (m_AllLoadcases.Any())
+                {
+                    List<LoadCase> loadCases = null;
+                    // An empty ID list in the saved model means no earlier selection. In that case
+                    // every load case ID is copied into the model, while the view list
+                    // SelectedLoadCases stays empty, which CanWorstLoadCaseExecute reads as all
+                    // load cases.
+                    if (m_ReportClmnBucklingModel.SelectedLoadCases.Count > 0)
+                    {
+                        loadCases = m_AllLoadcases
+                            .Where(lc => m_ReportClmnBucklingModel.SelectedLoadCases.Contains(lc.loadingCase.ID)).ToList();
+                        SelectedLoadCases = new ObservableCollection<LoadCase>(loadCases);
+                    }
+                    else
+                    { //Copy all load cases' in selectedLoadCases list
+                        foreach (LoadCase lc in m_AllLoadcases)
+                        {
+                            m_ReportClmnBucklingModel.SelectedLoadCases.Add(lc.loadingCase.ID);
+                        }
+                    }
+                }
+            }
+            
+
+            // Worst load case is forced on every time the dialog is initialised, whatever value
+            // was saved before.
+            m_ReportClmnBucklingModel.WorstLoadCase = true;
+        }
+        #endregion Initialization
+
+        public override void Validate()
+        {
+            string newLine = Environment.NewLine;
+            ValidationMsg = string.Empty;
+             StringBuilder msg = new StringBuilder();
+            // The missing-group message is shown only when the report is for beam columns. The
+            // newline is added before the load case message even when no group message precedes
+            // it.
+            if (!GroupNodes.Any() && m_ReportClmnBucklingModel.IsBeamColumnsString == true)
+            {
+                msg.Append(TornenoFrameworkHelper.GetMessageText("GRP0020"));
+            }
+            if (!m_AllLoadcases.Any())
+            {
+                msg.Append(newLine);
+                msg.Append(TornenoFrameworkHelper.GetMessageText("GRP0004"));
+            }
+             ValidationMsg = msg.ToString();
+        }
+
+        #region Groups&Validating
+        /// <summary>
+        /// Returns the list of groups names that are eligible 
+        /// for selection in this page
+        /// </summary>
+        protected override List<string> Available_Groups
+        {
+            get {
+                    return new List<string>(new string[] { "Beam Column Group" });
+                }
+             }
+        #endregion Groups
+
+        #region Commands
+        /// <summary>
+        /// Handles the Open Loadcase Selection Button Click Event
+        /// </summary>
+        private void OpenLDCSelectionExecute()
+        {
+            var view = TornenoFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
+            // The current ID list is handed to the selector so it can show the existing choice.
+            // The result comes back through m_loadCaseDetailsCallBack, which is
+            // GetSelectedLoadCaseList.
+            view.DisplayLoadCaseView(m_ReportClmnBucklingModel.SelectedLoadCases, single_select: true,isStage2Selected:false, LCDetailsCallBack: m_loadCaseDetailsCallBack, IsStage2UsingAsSelector: true);
+
+            m_LDCName = null;
+            OpenLDCSelectionCmd.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// This is the callback from the load case selector, where param is expected to be the
+        /// chosen load case IDs. A null param leaves both the model and the view list unchanged.
+        /// IDs with no matching load case are kept in the model but left out of the view list.
+        /// </summary>
+        private void GetSelectedLoadCaseList(object param)
+        {
+            if (param != null)
+            {
+                // The model's ID list is replaced before the view list is rebuilt, because the
+                // rebuild reads the model's IDs.
+                m_ReportClmnBucklingModel.SelectedLoadCases.Clear();
+                m_ReportClmnBucklingModel.SelectedLoadCases.AddRange(param as List<Int32>);
+           
+                SelectedLoadCases.Clear();
+                List<LoadCase> loadCases = new List<LoadCase>();
+                if (m_ReportClmnBucklingModel.SelectedLoadCases.Count > 0)
+                {
+                    foreach (Int32 iLoadCaseID in m_ReportClmnBucklingModel.SelectedLoadCases)
+                    {
+                        LoadCase lc = m_AllLoadcases.Where(l => l.loadingCase.ID == iLoadCaseID).FirstOrDefault();
+                        if (lc != null )
+                        {
+                            loadCases.Add(lc);
+                        }
+                    }
+                    SelectedLoadCases.AddRange<LoadCase>(loadCases);
+                }
+            }
+        }
+        #endregion Commands
+
+        #region SaveAndRefresh
+        /// <summary>
+        /// Saves the selected groups to the report model
+        /// </summary>
+        /// <param name="arg">The object array containing the sender object and the event arguments</param>
+        /// 
+        public override void Save(object arg)
+        {
+            m_ReportClmnBucklingModel.Groups.Clear();
+            // Parents whose child groups are also selected are dropped, so only the innermost
+            // selected groups are stored. For example, selecting a parent P and its child C stores
+            // just C, while a lone P with no selected children is kept.
+            var addItemsToNodes = (from g in this.GroupNodes
+                                    where g.ChildNodes.Any(c => this.GroupNodes.Contains(c))
+                                        select g).ToList();
+
+            var filteredNodes = this.GroupNodes.ToList().Except(addItemsToNodes);
+
+            
+            m_ReportClmnBucklingModel.Groups.AddRange(filteredNodes.Select(x => x.strGroupName));
+
+            // This must run after Groups is rebuilt, because it keeps options only for groups that
+            // are still selected.
+            UpdateGroupOptions();
+        }
+
+        private void UpdateGroupOptions()
+        {
+            m_ReportClmnBucklingModel.GroupsVsCheckType.Clear();
+
+            m_GroupVsOptions.Where(kvp => m_ReportClmnBucklingModel.Groups.Contains(kvp.Key)).ToList()
+                .ForEach(x => { m_ReportClmnBucklingModel.GroupsVsCheckType.Add(x.Key, x.Value); });
+        }
+
+        /// <summary>
+        /// Applies the Column Model option to all the clicked groups
+        /// </summary>
+        private void ColumnModelExecute()
+        {
+            // The indexer adds a missing key as well as updating an existing one, so a clicked
+            // group is recorded even if it was not seeded.
+            this.CurrentClickedGroups.ToList().ForEach(x => { m_GroupVsOptions[x.strGroupName] = this.ColumnModelChecked; });
+  
+            m_ReportClmnBucklingModel.GroupsVsCheckType.Clear();
+            // Every selected group in the report model is rewritten with the current check box
+            // value, not just the clicked groups. A group that holds the opposite option in
+            // m_GroupVsOptions is still overwritten until Save rebuilds the map from
+            // m_GroupVsOptions.
+            m_GroupVsOptions.Where(kvp => m_ReportClmnBucklingModel.Groups.Contains(kvp.Key)).ToList()
+                .ForEach(x => { m_ReportClmnBucklingModel.GroupsVsCheckType.Add(x.Key, this.ColumnModelChecked); });
+        }
+
+        /// <summary>
+        /// Stores the Worst Load Case option in the report model
+        /// </summary>
+        private void WorstLoadCaseExecute()
+        {
+            m_ReportClmnBucklingModel.WorstLoadCase = WorstLoadCaseChecked;
+        }
+
+        private bool CanWorstLoadCaseExecute()
+        {
+            // Worst load case applies when more than one load case is picked. It also applies when
+            // none are picked but load cases exist, meaning all are used. Exactly one selected
+            // load case disables it.
+            return SelectedLoadCases.Count > 1 || !SelectedLoadCases.Any() && m_AllLoadcases.Any();
+        }
+        #endregion
+
+        #region GroupsCollectionChanged
+        protected override void CurrentClickedGroups_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // Check / uncheck the column model check box depending on whether all the groups are clicked or not
+            this.ColumnModelChecked =
+                this.CurrentClickedGroups.All(x => this.m_GroupVsOptions[x.strGroupName] == true);
+        }  
+        #endregion GroupsCollectionChanged
+    }
+}

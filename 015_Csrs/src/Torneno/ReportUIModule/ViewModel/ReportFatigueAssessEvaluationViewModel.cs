@@ -1,0 +1,134 @@
+using Torneno.Common;
+using Torneno.DataModel.Entities;
+using Torneno.DataModelEntities.Model;
+using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
+using Torneno.Stage2.Common;
+using Torneno.Stage2.Common.ViewInterfaces;
+using Torneno.Utility.Mvvm;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Xml.Serialization;
+
+namespace Torneno.ReportUIModule.ViewModel
+{
+    /// <summary>
+    /// View model for the fatigue assessment report options: it maps the stored group ids to tree
+    /// nodes and writes the selection back on save.
+    /// </summary>
+    public class ReportFatigueAssessEvaluationViewModel : ReportBaseViewModel
+    {
+        public ReportFatigueAssessEvaluationViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
+            : base(regionManager, eventAggregator, unityContainer)
+        {
+            ReportTitle = "Fatigue Assessment Report Options";
+            // Runs before SelectedLoadCases and the command are created, so initialization must
+            // not depend on either.
+            InitializeToCurrentModel();
+            SelectedLoadCases = new System.Collections.ObjectModel.ObservableCollection<LoadCase>();
+            OpenLDCSelectionCmd = new DelegateCommand(OpenLDCSelectionExecute);
+        }
+
+        /// <summary>
+        /// Command property to open the load case selection
+        /// </summary>
+        public DelegateCommand OpenLDCSelectionCmd { get; private set; }
+
+        /// <summary>
+        /// Open the load case window
+        /// </summary>
+        private void OpenLDCSelectionExecute()
+        {
+            // A container lookup by name, so each call resolves whatever instance is registered
+            // under "LoadCaseDetailsView".
+            ILoadCaseView loadCaseView = TornenoFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
+            // These flags are set before ShowDialog because the view reads them to decide which
+            // mode it opens in.
+            loadCaseView.IsOpenedForLoadCaseCombinations = false;
+            loadCaseView.IsOpenedFromFatigueAssessmentReportWindow = true;
+            loadCaseView.ViewOpenedFor = null;
+            loadCaseView.refreshFatigueAssessmentGroupList = false;
+            loadCaseView.ShowDialog();
+        }
+
+        protected override ReportBaseModel ReportModel
+        {
+            get
+            {
+                // The cast yields null when the stored options are not
+                // ReportFatigueAssessmentOptions.
+                return this.m_ReportOptionsModel as ReportFatigueAssessmentOptions;
+            }
+        }
+
+        private ReportFatigueAssessmentOptions m_ReportFAModel;
+
+        protected override List<string> Available_Groups
+        {
+            get
+            {
+                return new List<string> { "Fatigue Assessment" };
+            }
+        }
+
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            // The model is reread before the base navigation logic runs, so the base class sees
+            // the current selection.
+            InitializeToCurrentModel();
+            base.OnNavigatedTo(navigationContext);
+        }
+
+        protected override void InitializeToCurrentModel()
+        {
+            InitializeToCurrentRootModel();
+            m_ReportFAModel = m_ReportOptionsModel as ReportFatigueAssessmentOptions;
+
+
+            // The group list is flattened to the top-level groups plus all their descendants, so a
+            // stored id matches at any depth.
+            IEnumerable<GroupNodeModel> filteredGroupList = TheCurrentGroupList.SelectMany(n => Torneno.Common.Extensions.RecurseCollection(n)).Concat(TheCurrentGroupList).ToList()
+                .Where(node => m_ReportFAModel.GroupIdList.Contains(node.Id));
+            List<GroupNodeModel> filteredGroups = FilterGroupList(TheCurrentGroupList, filteredGroupList).ToList();
+
+            // Only groups whose ids are stored in GroupIdList start out checked.
+            CurrentClickedGroups = filteredGroups;
+        }
+
+        public override void Validate()
+        {
+            string newline = System.Environment.NewLine;
+
+            this.ValidationMessage = string.Empty;
+            StringBuilder validMsg = new StringBuilder();
+
+            // Verify if there is no group selected
+
+            if (this.CurrentClickedGroups.Count() == 0 && this.m_ReportFAModel.Status)
+            {
+                validMsg.Append("You have not selected any group for Fatigue Assessment Report.");
+            }
+
+            ValidationMessage = validMsg.ToString();
+        }
+
+        public override void Save(object arg)
+        {
+            // GroupIdList is rebuilt from scratch, so ids that are no longer checked are dropped.
+            m_ReportFAModel.GroupIdList.Clear();
+            // A group counts here when its subtree holds another checked group. If a parent and
+            // its child are both checked, only the child is saved.
+            List<GroupNodeModel> clickedGroupList = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c))).ToList();
+            IEnumerable<GroupNodeModel> all_removedList = this.CurrentClickedGroups.ToList().Except(clickedGroupList);
+            m_ReportFAModel.GroupIdList.AddRange(all_removedList.Select(x => x.Id));
+        }
+        public System.Collections.ObjectModel.ObservableCollection<LoadCase> SelectedLoadCases { get; set; }
+    }
+}

@@ -1,0 +1,1065 @@
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Constants;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel;
+using Csrs.DataModel.Entities;
+using Csrs.NonRuleCalculationsModule;
+
+namespace Csrs.RuleEngine
+{
+    public class BendingMomentInfo
+    {
+
+        #region Fields
+        private INonRuleManager m_nonRuleManager;
+
+        /// <summary>
+        /// _cw - Wave coefficient
+        /// </summary>
+        private DataAttribute<double> m_cw;
+        /// <summary>
+        /// _Fsw - Distribution factor along the ship length
+        /// </summary>
+        private DataAttribute<double> m_fsw;
+
+        /// <summary>
+        /// _fp - Coefficient(loading factor)
+        /// </summary>
+        protected Dictionary<EnumDesignLoadScenario, double> m_fpCoefficient;
+
+        /// <summary>
+        /// _Fm 
+        /// </summary>
+        private DataAttribute<double> m_fm;
+        /// <summary>
+        /// _Ft - Distribution factor along the ship width
+        /// </summary>
+        private DataAttribute<double> m_ft;
+        /// <summary>
+        /// _mswHogMin - Minimum still water wave bending moment in Hogging condition
+        /// </summary>
+        private DataAttribute<double> m_mswHogMin;
+        /// <summary>
+        /// _mswSagMin - Minimum still water wave bending moment in sagging conditions
+        /// </summary>
+        private DataAttribute<double> m_mswSagMin;
+        /// <summary>
+        /// _fnlhog - Coefficient for minimum wave vertical bending moment in hog condition
+        /// </summary>
+        private DataAttribute<double> m_fnlHog;
+        /// <summary>
+        /// _fnlSag - Coefficient for minimum wave vertical bending moment in sag condition
+        /// </summary>
+        private DataAttribute<double> m_fnlSag;
+
+        /// <summary>
+        /// _mwvHogMid - Minimum Vertical wave bending moment in hogging condition
+        /// </summary>
+        private DataAttribute<double> m_mwvHogMid;
+        /// <summary>
+        /// _mwvSagMid - Minimum Vertical wave bending moment in sagging conditions
+        /// </summary>
+        private DataAttribute<double> m_mwvSagMid;
+
+        private static ConcurrentDecisionTable<Tuple<EnumDesignLoadScenario, Boolean>, StillWaterBMDelegate> sm_stillWaterBMDecTable;
+        private static ConcurrentDecisionTable<Double, MidShipBMDelegate> sm_midShipBMDecTable;
+        #endregion
+        #region Field for mid ship still water bending moment tree calculation table
+        protected PrincipleParticularsModel m_principleParticularsModel;
+        #endregion
+
+        #region Constructor
+        /// <summary>
+        /// The construction order matters. Cw has to be set before anything else reads it, and
+        /// FpCalc fills FpCoefficient with Add. Calling FpCalc a second time on the same instance
+        /// would throw on the duplicate keys.
+        /// </summary>
+        public BendingMomentInfo()
+        {
+            m_nonRuleManager = new NonRuleManager();
+            m_cw = new DataAttribute<double>();
+            m_fsw = new DataAttribute<double>();
+            m_fm = new DataAttribute<double>();
+            m_ft = new DataAttribute<double>();
+            m_mswHogMin = new DataAttribute<double>();
+            m_mswSagMin = new DataAttribute<double>();
+            m_fnlHog = new DataAttribute<double>();
+            m_fnlSag = new DataAttribute<double>();
+
+            Cw.Value = 0;
+            Fsw.Value = 0;
+            Ft.Value = 0;
+
+            m_fpCoefficient = new Dictionary<EnumDesignLoadScenario, double>();
+
+            Fm.Value = 0;
+            MswHogMin.Value = 0;
+            MswSagMin.Value = 0;
+            FnlHog.Value = 0;
+            FnlSag.Value = 0;
+            InitDecTable();
+            MwvHogMid = new DataAttribute<double>(0);
+            MwvSagMid = new DataAttribute<double>(0);
+            // This reads the principal particulars from the shared model. L and CBMidShip must
+            // already hold values when the object is constructed.
+            m_principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>();
+
+            CwCalc(m_principleParticularsModel.L.Value);
+            FpCalc(AssessmentType.Strength, m_principleParticularsModel.L.Value);
+            Fnl(AssessmentType.Strength, m_principleParticularsModel.CBMidShip.Value);
+        }
+        #endregion
+
+        #region Property
+
+        public DataAttribute<double> MwvHogMid
+        {
+            get { return m_mwvHogMid; }
+            set { m_mwvHogMid = value; }
+        }
+
+        public DataAttribute<double> MwvSagMid
+        {
+            get { return m_mwvSagMid; }
+            set { m_mwvSagMid = value; }
+        }
+
+        public INonRuleManager NonRuleManager
+        {
+            get { return m_nonRuleManager; }
+            set { m_nonRuleManager = value; }
+        }
+
+        /// <summary>
+        /// Cw - Wave coefficient
+        /// </summary>
+        public DataAttribute<double> Cw
+        {
+            get { return m_cw; }
+            set { m_cw = value; }
+        }
+
+        /// <summary>
+        /// Fsw - Distribution factor along the ship length 
+        /// </summary>
+        public DataAttribute<double> Fsw
+        {
+            get { return m_fsw; }
+            set { m_fsw = value; }
+        }
+
+        /// <summary>
+        /// fp - Coefficient(loading factor)
+        /// </summary>
+        public Dictionary<EnumDesignLoadScenario, double> FpCoefficient
+        {
+            get { return m_fpCoefficient; }
+            set { m_fpCoefficient = value; }
+        }
+
+        /// <summary>
+        /// Fm
+        /// </summary>
+        public DataAttribute<double> Fm
+        {
+            get { return m_fm; }
+            set { m_fm = value; }
+        }
+
+        /// <summary>
+        /// Ft - Distribution factor along the ship width
+        /// </summary>
+        public DataAttribute<double> Ft
+        {
+            get { return m_ft; }
+            set { m_ft = value; }
+        }
+
+        /// <summary>
+        /// mswHogMin - Minimum still water wave bending moment in Hogging condition
+        /// </summary>
+        public DataAttribute<double> MswHogMin
+        {
+            get { return m_mswHogMin; }
+            set { m_mswHogMin = value; }
+        }
+
+        /// <summary>
+        /// mswSagMin - Minimum still water wave bending moment in Sagging conditions
+        /// </summary>
+        public DataAttribute<double> MswSagMin
+        {
+            get { return m_mswSagMin; }
+            set { m_mswSagMin = value; }
+        }
+
+        /// <summary>
+        /// fnlhog - Coefficient for minimum wave vertical bending moment in hog condition
+        /// </summary>
+        public DataAttribute<double> FnlHog
+        {
+            get { return m_fnlHog; }
+            set { m_fnlHog = value; }
+        }
+
+        /// <summary>
+        /// fnlSag - Coefficient for minimum wave vertical bending moment in sag condition
+        /// </summary>
+        public DataAttribute<double> FnlSag
+        {
+            get { return m_fnlSag; }
+            set { m_fnlSag = value; }
+        }
+
+        #endregion
+
+        public void InitDecTable()
+        {
+            StillWaterBMDecTable();
+            MidShipBMDecTable();
+        }
+
+        public static void MidShipBMDecTable()
+        {
+            // The table is built lazily on first use and shared by every instance. The null check
+            // is not locked, but TryAdd lets a second thread's adds fail quietly rather than
+            // throw.
+            if (sm_midShipBMDecTable == null)
+            {
+                sm_midShipBMDecTable = new ConcurrentDecisionTable<Double, MidShipBMDelegate>();
+                // The user's permissible moment is scaled along the length: zero at the ends, 15%
+                // at 0.1 and 0.9 of L, and the full value from 0.3 to 0.7 of L. The keys must stay
+                // the same as the percentageConsidered array in CalculateBendingMomentAtMidShip,
+                // because each position is looked up by exact key.
+                sm_midShipBMDecTable.TryAdd(0, (mswUserPermissible) => 0);
+                sm_midShipBMDecTable.TryAdd(0.1, (mswUserPermissible) => mswUserPermissible * 0.15);
+                sm_midShipBMDecTable.TryAdd(0.3, (mswUserPermissible) => mswUserPermissible);
+                sm_midShipBMDecTable.TryAdd(0.4, (mswUserPermissible) => mswUserPermissible);
+                sm_midShipBMDecTable.TryAdd(0.65, (mswUserPermissible) => mswUserPermissible);
+                sm_midShipBMDecTable.TryAdd(0.7, (mswUserPermissible) => mswUserPermissible);
+                sm_midShipBMDecTable.TryAdd(0.9, (mswUserPermissible) => mswUserPermissible * 0.15);
+                sm_midShipBMDecTable.TryAdd(1, (mswUserPermissible) => 0);
+            }
+        }
+
+        #region Decision Table
+
+        public static void StillWaterBMDecTable()
+        {
+            if (sm_stillWaterBMDecTable == null)
+            {
+                sm_stillWaterBMDecTable = new ConcurrentDecisionTable<Tuple<EnumDesignLoadScenario, Boolean>, StillWaterBMDelegate>();
+                // The key is the scenario plus a hog flag: true means hog, false means sag. Hog
+                // takes the larger value and sag the smaller. This is because sag moments are
+                // negative, so Min picks the sag moment of larger magnitude.
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.LpsLoaded, true), (mswPermissible, mswSeagoing, mswMin) => Math.Max(mswSeagoing, mswMin));
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.LpsLoaded, false), (mswPermissible, mswSeagoing, mswMin) => Math.Min(mswSeagoing, mswMin));
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.LpsBallast, true), (mswPermissible, mswSeagoing, mswMin) => Math.Max(mswSeagoing, mswMin));
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.LpsBallast, false), (mswPermissible, mswSeagoing, mswMin) => Math.Min(mswSeagoing, mswMin));
+                // For ULS 3.1.3 loaded, the governing seagoing value is raised by 10% and then
+                // compared with the permissible value. Example for hog: permissible 900, seagoing
+                // 800, min 700 gives Max(900, 1.1 × 800 = 880), which is 900.
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.Uls313Loaded, true), (mswPermissible, mswSeagoing, mswMin) => Math.Max(mswPermissible, 1.1 * Math.Max(mswSeagoing, mswMin)));
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.Uls313Loaded, false), (mswPermissible, mswSeagoing, mswMin) => Math.Min(mswPermissible, 1.1 * Math.Min(mswSeagoing, mswMin)));
+                // For flooding, the minimum moment is also considered raised by 25%. Example for
+                // hog: permissible 500, seagoing 800, min 700 gives Max(500, Max(800, 875)), which
+                // is 875.
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.Uls313Flooding, true), (mswPermissible, mswSeagoing, mswMin) => Math.Max(mswPermissible, Math.Max(Math.Max(mswSeagoing, mswMin), 1.25 * mswMin)));
+                // There are no entries for UlsOperating or Accidental. Looking up those scenarios
+                // throws, so callers limit themselves to GetApplicableDesignLoadScenarios.
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.Uls313Flooding, false), (mswPermissible, mswSeagoing, mswMin) => Math.Min(mswPermissible, Math.Min(Math.Min(mswSeagoing, mswMin), 1.25 * mswMin)));
+            }
+        }
+
+        #endregion
+
+
+
+        /// <summary>
+        /// Wave Coefficient Calc.
+        /// </summary>
+        /// <param name="l"></param>
+        public void CwCalc(double l)
+        {
+            Cw.Value = m_nonRuleManager.CwCalculation(l);
+        }
+
+        public void FswCalc(double x, double l)
+        {
+            Fsw.Value = m_nonRuleManager.X_lCalculation(m_nonRuleManager.X_LCalculation(x, l), "");
+        }
+
+        public void FmCalc(double x, double l)
+        {
+            Fm.Value = m_nonRuleManager.X_lCalculation(m_nonRuleManager.F_mCalculation(x, l), "");
+        }
+
+
+        /// <summary>
+        /// The midship wave moments are computed first, with fp = 1 and fm = 1, because each
+        /// minimum still-water moment is derived from the matching midship wave moment. Fsw and Cw
+        /// must be current when this runs, so call FswCalc for the station first.
+        /// </summary>
+        public void MinStillWaterBM_MswMin(AssessmentType assessment, double l, double b, double cb)
+        {
+            MwvHogMid.Value = m_nonRuleManager.VerticalWaveBM_Mwv(assessment, true, l, b, cb, Cw.Value, 1, 1, FnlHog.Value);
+            MwvSagMid.Value = m_nonRuleManager.VerticalWaveBM_Mwv(assessment, false, l, b, cb, Cw.Value, 1, 1, FnlSag.Value);
+            MswHogMin.Value = m_nonRuleManager.MinStillWaterBM_MswMin(true, MwvHogMid.Value, l, b, cb, Cw.Value, Fsw.Value);
+            MswSagMin.Value = m_nonRuleManager.MinStillWaterBM_MswMin(false, MwvSagMid.Value, l, b, cb, Cw.Value, Fsw.Value);
+        }
+
+        public void Fnl(AssessmentType assessment, double cb)
+        {
+            FnlHog.Value = m_nonRuleManager.Fnl(assessment, true, cb);
+            FnlSag.Value = m_nonRuleManager.Fnl(assessment, false, cb);
+        }
+
+        /// <summary>
+        /// fp
+        /// </summary>
+        /// <param name="l"></param>
+        public virtual void FpCalc(AssessmentType assessment, double l)
+        {
+
+            // UlsOperating never gets an fp entry. Lookups for that scenario are guarded with
+            // ContainsKey and log an error instead of throwing.
+            if (assessment == AssessmentType.Strength)
+            {
+                foreach (EnumDesignLoadScenario _item in Enum.GetValues(typeof(EnumDesignLoadScenario)))
+                {
+                    if (_item != EnumDesignLoadScenario.UlsOperating)
+                    {
+                        FpCoefficient.Add(_item, EnumDesignLoadScenario_DB.ToFactor(_item));
+                    }
+                }
+
+            }
+            else
+            {
+                foreach (EnumDesignLoadScenario _item in Enum.GetValues(typeof(EnumDesignLoadScenario)))
+                {
+                    if (_item != EnumDesignLoadScenario.UlsOperating)
+                    {
+                        FpCoefficient.Add(_item, EnumDesignLoadScenario_DB.ToFactor(Ft.Value, l));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Vertical wave bending moment in hogging condition
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <returns></returns>
+
+        public double VerticalWaveBM_MwvHog(AssessmentType assessment, EnumDesignLoadScenario loadScenario, double l, double b, double cb)
+        {
+            double _mwvHog = 0;
+            // Scenarios not listed here, including flooding, return 0. An fp entry that is missing
+            // also returns 0, after logging an error.
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
+            {
+                if (FpCoefficient.ContainsKey(loadScenario))
+                {
+                    _mwvHog = VerticalWaveBM_MwvHog(assessment, l, b, cb, Cw.Value, FpCoefficient[loadScenario], Fm.Value, FnlHog.Value);
+                }
+                else
+                {
+                    Log.Write(string.Format("VerticalWaveBM_MwvHog FP missing for LoadScenario :{0}", loadScenario), EnumCategory.Error, EnumPriority.Normal);
+                }
+            }
+
+            Log.Write(string.Format("\r\nVerticalWaveBM_MwvHog\r\nAssessmentType:{0}\r\nLoadSceanrio:{1}\r\nLength:{2}\r\nMoulded BreadthX:{3}\r\nBlock Coefficient:{4}\r\nVetical Wave Bending Moment Hog:{5}",
+                assessment, loadScenario, l, b, cb, _mwvHog), EnumCategory.Debug, EnumPriority.Normal);
+
+            return _mwvHog;
+        }
+
+        /// <summary>
+        /// Vertical wave bending moment in hogging condition midship
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <returns></returns>
+        public double VerticalWaveBM_MwvHog(AssessmentType assessment, double l, double b, double cb, double cw, double fp, double fm, double fnlHog)
+        {
+            return m_nonRuleManager.VerticalWaveBM_Mwv(assessment, true, l, b, cb, cw, fp, fm, fnlHog);
+        }
+
+        /// <summary>
+        /// Vertical wave bending moment in Sagginging condition
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <returns></returns>
+
+        public double VerticalWaveBM_MwvSag(AssessmentType assessment,EnumDesignLoadScenario loadScenario, double l, double b, double cb)
+        {
+            double _mwvSag = 0;
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
+            {
+                if (FpCoefficient.ContainsKey(loadScenario))
+                {
+                    _mwvSag = VerticalWaveBM_MwvSag(assessment, l, b, cb, Cw.Value, FpCoefficient[loadScenario], Fm.Value, FnlSag.Value);
+                }
+                else
+                {
+                    Log.Write(string.Format("VerticalWaveBM_MwvSag FP missing for LoadScenario :{0}", loadScenario), EnumCategory.Error, EnumPriority.Normal);
+                }
+            }
+
+            Log.Write(string.Format("\r\nVerticalWaveBM_MwvSag\r\nAssessmentType:{0}\r\nLoadSceanrio:{1}\r\nLength:{2}\r\nMoulded BreadthX:{3}\r\nBlock Coefficient:{4}\r\nVetical Wave Bending Moment Sag:{5}",
+                assessment, loadScenario, l, b, cb, _mwvSag), EnumCategory.Debug, EnumPriority.Normal);
+
+            return _mwvSag;
+        }
+
+        /// <summary>
+        /// Vertical wave bending moment in Sagging condition midship
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <returns></returns>
+
+        public double VerticalWaveBM_MwvSag(AssessmentType assessment, double l, double b, double cb, double cw, double fp, double fm, double fnlsag)
+        {
+            return m_nonRuleManager.VerticalWaveBM_Mwv(assessment, false, l, b, cb, cw, fp, fm, fnlsag);
+        }
+        /// <summary>
+        /// Vertical Wave bending moment at load case
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <param name="loadCase"></param>
+        /// <param name="mwvHog"></param>
+        /// <param name="mwvSag"></param>
+        /// <returns></returns>
+        public double VerticalWaveBM_MwvLC(EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, EnumLoadCase loadCase, double xlRatio, double fxl, double mwvHog, double mwvSag)
+        {
+            double _mwvLC = 0;
+            // Flooding is accepted here even though VerticalWaveBM_MwvHog and
+            // VerticalWaveBM_MwvSag give 0 for it. The mwvHog and mwvSag passed in decide the
+            // result.
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded || loadScenario == EnumDesignLoadScenario.Uls313Flooding)
+            {
+                var loadingCondition = m_nonRuleManager.LoadingCondition(assessmentType, loadScenario, loadCase);
+                // Ft must already be set by CalcFt for the current loading condition. Otherwise
+                // the load case factors are built from a stale value, or from the initial 0.
+                var factors = m_nonRuleManager.LoadCaseFactors(assessmentType, loadCase, EnumLCF.Vw, Ft.Value, m_nonRuleManager.Tf(loadCase, xlRatio, Ft.Value, fxl));
+
+                _mwvLC = m_nonRuleManager.VerticalWaveBM_MwvLC(loadingCondition, factors, mwvHog, mwvSag);
+            }
+
+            Log.Write(string.Format("\r\nVerticalWaveBM_MwvLC\r\nLoadSceanrio:{0}\r\nAssessmentType:{1}\r\nLoadcase:{2}\r\nxlRatio:{3}\r\nfxl:{4}\r\nmwvHog:{5}\r\nmwvSag:{6}\r\nVerticalWaveBM_MwvLC:{7}",
+                loadScenario, assessmentType, loadCase, xlRatio, fxl, mwvHog, mwvSag, _mwvLC), EnumCategory.Debug, EnumPriority.Normal);
+
+            return _mwvLC;
+        }
+
+
+
+        /// <summary>
+        /// Still Water Bending Moment (_mswHog)
+        /// HOG
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <param name="mswHogPermissible"></param>
+        /// <param name="mswHogSeagoing"></param>
+        /// <returns></returns>
+        public double StillWaterBM_MswHog(EnumDesignLoadScenario loadScenario, double mswHogPermissible, double mswHogSeagoing)
+        {
+            double _mswHog = 0;
+
+            _mswHog = StillWaterBM_MswHog(loadScenario, mswHogPermissible, mswHogSeagoing, MswHogMin.Value);
+            Log.Write(string.Format("\r\nStillWaterBM_MswHog\r\nLoadSceanrio:{0}\r\nmswHogPermissible:{1}\r\nmswHogSeagoing:{2}\r\n_mswHog:{3}",
+                loadScenario, mswHogPermissible, mswHogSeagoing, _mswHog), EnumCategory.Debug, EnumPriority.Normal);
+            return _mswHog;
+        }
+
+        /// <summary>
+        /// This overload takes the minimum explicitly. The shorter overload uses MswHogMin, which
+        /// is only valid after MinStillWaterBM_MswMin has run for the current station.
+        /// </summary>
+        public double StillWaterBM_MswHog(EnumDesignLoadScenario loadScenario, double mswHogPermissible, double mswHogSeagoing, double mswHogMin)
+        {
+            return sm_stillWaterBMDecTable[Tuple.Create(loadScenario, true)](mswHogPermissible, mswHogSeagoing, mswHogMin);
+        }
+
+        /// <summary>
+        /// Still water Bending Moment (_mswSag)
+        /// SAG
+        /// </summary>
+        /// <param name="loadScenario"></param>
+        /// <param name="mswSagPermissible"></param>
+        /// <param name="mswSagSeagoing"></param>
+        /// <returns></returns>
+        public double StillWaterBM_MswSag(EnumDesignLoadScenario loadScenario, double mswSagPermissible, double mswSagSeagoing)
+        {
+            double _mswSag = 0;
+
+            _mswSag = StillWaterBM_MswSag(loadScenario, mswSagPermissible, mswSagSeagoing, MswSagMin.Value);
+            Log.Write(string.Format("\r\nStillWaterBM_MswSag\r\nLoadSceanrio:{0}\r\nmswSagPermissible:{1}\r\nmswSagSeagoing:{2}\r\n_mswSag:{3}",
+                loadScenario, mswSagPermissible, mswSagSeagoing, _mswSag), EnumCategory.Debug, EnumPriority.Normal);
+            return _mswSag;
+        }
+
+        public double StillWaterBM_MswSag(EnumDesignLoadScenario loadScenario, double mswSagPermissible, double mswSagSeagoing, double mswSagMin)
+        {
+            return sm_stillWaterBMDecTable[Tuple.Create(loadScenario, false)](mswSagPermissible, mswSagSeagoing, mswSagMin);
+        }
+
+        /// <summary>
+        /// Bending moment total
+        /// </summary>
+        /// <param name="hog"></param>
+        /// <param name="sag"></param>
+        /// <returns></returns>
+        public double MTotal(double hog, double sag)
+        {
+            double _mtotal = 0;
+
+            _mtotal = hog + sag;
+
+            Log.Write(string.Format("\r\nBending Moment Total\r\nHog:{0}\r\nSag:{1}\r\nTotal BM:{2}", hog, sag, _mtotal), EnumCategory.Debug, EnumPriority.Normal);
+            return _mtotal;
+
+        }
+
+        public void CalcFt(double tsc, EnumLoadingCondition loadingCondition, EnumLoadSetId loadSet, double tbal, double tbal_h, double tbal_n)
+        {
+            var cargoTankFillingHeight = m_nonRuleManager.LookupTcHeightOnHoldingCriteria(loadingCondition, loadSet, tsc, tbal, tbal_h, tbal_n);
+            Ft.Value = m_nonRuleManager.CargoTankFillingHeightCalculation(cargoTankFillingHeight, tsc);
+        }
+
+        public virtual double TorsionalWaveBM_Mwt(EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, double cb,
+                                          double l, double x, double b, double d, double tlc)
+        {
+            double _mwt = 0.0;
+            // Only the LPS scenarios have torsional moments. Every ULS scenario returns 0.
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast)
+            {
+                _mwt = m_nonRuleManager.TorsionalWaveBM_Mwt(assessmentType, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value, cb, l, x, b, d, tlc);
+            }
+
+            return _mwt;
+
+        }
+
+        public double TorsionalWaveBM_MwtLC(EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, EnumLoadCase loadCase,
+                                   double xlRatio, double fxl, double mwt)
+        {
+            double _MwtLC = 0;
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast)
+            {
+                var loadingCondition = m_nonRuleManager.LoadingCondition(assessmentType, loadScenario, loadCase);
+                var factors = m_nonRuleManager.LoadCaseFactors(assessmentType, loadCase, EnumLCF.Mwt, Ft.Value, m_nonRuleManager.Tf(loadCase, xlRatio, Ft.Value, fxl));
+                _MwtLC = m_nonRuleManager.TorsionalWaveBM_MwtLC(loadingCondition, factors, mwt);
+            }
+
+            return _MwtLC;
+        }
+
+        public virtual double HorizontalWaveBM_Mwh(EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, double l, double tlc, double cb)
+        {
+            double _mwh = 0.0;
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
+            {
+                _mwh = m_nonRuleManager.HorizontalWaveBM_Mwh(assessmentType, l, Cw.Value, tlc, cb, Fm.Value, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value);
+            }
+
+            return _mwh;
+
+        }
+
+        public double HorizontalWaveBM_MwhLC(EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, EnumLoadCase loadCase, double xlRatio, double fxl, double mwh)
+        {
+            double _mwhLC = 0;
+            if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
+            {
+                var loadingCondition = m_nonRuleManager.LoadingCondition(assessmentType, loadScenario, loadCase);
+                var factors = m_nonRuleManager.LoadCaseFactors(assessmentType, loadCase, EnumLCF.Hw, Ft.Value, m_nonRuleManager.Tf(loadCase, xlRatio, Ft.Value, fxl));
+
+                _mwhLC = m_nonRuleManager.HorizontalWaveBM_MwhLC(loadingCondition, factors, mwh);
+            }
+            return _mwhLC;
+        }
+
+
+        public void CalculateBendingMomentAtMidShip()
+        {
+            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+
+            PermissibleBM _permissibleBM = _bendingMomentModel.PermissibleBM[BMInputType.MIDSHIP][0];
+            AssessmentType _assessmentType = AssessmentType.Strength;
+
+            // Only the MIDSHIP entry is replaced, so the results for any other input type are
+            // kept.
+            if (_bendingMomentModel.TotalBMAtLoadCasesOutput != null)
+            {
+                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.MIDSHIP] = new ObservableCollection<TotalBMOutput>();
+            }
+            else
+            {
+                _bendingMomentModel.TotalBMAtLoadCasesOutput = new Dictionary<BMInputType, ObservableCollection<TotalBMOutput>>();
+                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.MIDSHIP] = new ObservableCollection<TotalBMOutput>();
+            }
+
+
+            double[] percentageConsidered = new double[] { 0, 0.1, 0.3, 0.4, 0.65, 0.7, 0.9, 1 };
+            int _ordinationNumber = 0;
+            double _ordinationPoint = 0;
+            _bendingMomentModel.Cw.Value = Cw.Value;
+            _bendingMomentModel.FnlHog.Value = FnlHog.Value;
+            _bendingMomentModel.FnlSag.Value = FnlSag.Value;
+            // The coefficient dictionary is shared by reference, not copied. A later change to
+            // FpCoefficient also shows up in the model.
+            _bendingMomentModel.FpValues = FpCoefficient;
+
+            foreach (var percentage in percentageConsidered)
+            {
+                double _midShipHogMwv = 0, _midShipSagMwv = 0;
+                TotalBMOutput totalBMItem = new TotalBMOutput();
+                totalBMItem.BMAtMidShip = new MidShipBendingMoment();
+                totalBMItem.XCoordinate.Value = percentage * m_principleParticularsModel.L.Value;
+                NonRuleManager.OrdinationCalculator.CalculateOrdination(new DataAttribute<double>(((DataAttribute<double>)totalBMItem.XCoordinate).Value), ref _ordinationNumber, ref _ordinationPoint);
+                totalBMItem.OrdinationNumber.Value = _ordinationNumber;
+                totalBMItem.OrdinationPoint.Value = (int)_ordinationPoint;
+                totalBMItem.PercentageConsidered.Value = percentage;
+
+                // The key is the same double literal taken from percentageConsidered, so exact
+                // floating-point matching works here. A key computed as x / L could miss an entry
+                // even when it is close.
+                _midShipHogMwv = sm_midShipBMDecTable[((DataAttribute<double>)totalBMItem.PercentageConsidered).Value](((DataAttribute<double>)_permissibleBM.HogSeaGoing).Value);
+                _midShipSagMwv = sm_midShipBMDecTable[((DataAttribute<double>)totalBMItem.PercentageConsidered).Value](((DataAttribute<double>)_permissibleBM.SagSeaGoing).Value);
+
+                // Fsw and Fm are instance state. They must be recomputed for each station before
+                // BendingMomentCalculation reads them.
+                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.L.Value);
+                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.L.Value);
+                totalBMItem.Fm.Value = Fm.Value;
+                totalBMItem.Fsw.Value = Fsw.Value;
+
+                foreach (EnumDesignLoadScenario loadScenario in GetApplicableDesignLoadScenarios())
+                {
+                    TotalBMItem bmItem = new TotalBMItem();
+                    ((DataAttribute<double>)bmItem.BMXLSW).Value = 0;
+                    ((DataAttribute<double>)bmItem.BMXGSW).Value = 0;
+                    this.BendingMomentCalculation(true,
+                                                 percentage,
+                                                 loadScenario,
+                                                  _permissibleBM,
+                                                  _assessmentType,
+                                                  _midShipHogMwv,
+                                                  _midShipSagMwv,
+                                                  out bmItem);
+                    totalBMItem.BMAtMidShip[loadScenario] = bmItem;
+                }
+
+                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.MIDSHIP].Add(totalBMItem);
+            }
+        }
+
+        public void CalculateBendingMomentForEnvelopCurve()
+        {
+            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+            AssessmentType _assessmentType = AssessmentType.Strength;
+
+            if (_bendingMomentModel.TotalBMAtLoadCasesOutput != null)
+            {
+                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.ARRIVAL] = new ObservableCollection<TotalBMOutput>();
+            }
+            else
+            {
+                _bendingMomentModel.TotalBMAtLoadCasesOutput = new Dictionary<BMInputType, ObservableCollection<TotalBMOutput>>();
+                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.ARRIVAL] = new ObservableCollection<TotalBMOutput>();
+            }
+
+            _bendingMomentModel.Cw.Value = Cw.Value;
+            _bendingMomentModel.FnlHog.Value = FnlHog.Value;
+            _bendingMomentModel.FnlSag.Value = FnlSag.Value;
+            _bendingMomentModel.FpValues = FpCoefficient;
+            // Stations without an ordinate number are skipped. They have no x-coordinate to
+            // compute.
+            foreach (var item in _bendingMomentModel.PermissibleBM[BMInputType.ARRIVAL].Where(p => p.OrdinationNumber.Value.HasValue))
+            {
+                TotalBMOutput totalBMItem = new TotalBMOutput();
+                totalBMItem.BMAtMidShip = new MidShipBendingMoment();
+                totalBMItem.OrdinationNumber.Value = item.OrdinationNumber.Value;
+
+                totalBMItem.OrdinationPoint.Value = item.OrdinationPoint.Value;
+
+                DataAttribute<double> _xCoordinate = NonRuleManager.OrdinationCalculator.CalculateXCoordinate(totalBMItem.OrdinationNumber, new DataAttribute<double>(((DataAttribute<int>)item.OrdinationPoint).Value));
+                if (_xCoordinate != null)
+                {
+                    ((DataAttribute<double>)totalBMItem.XCoordinate).Value = _xCoordinate.Value;
+                }
+
+                if (totalBMItem.XCoordinate.Value.HasValue)
+                {
+                    // PercentageConsidered stays empty when no x-coordinate can be found for the
+                    // ordinate. SigmaHgSloshingCalc then cannot match or interpolate that row.
+                    totalBMItem.PercentageConsidered.Value = ((DataAttribute<double>)totalBMItem.XCoordinate).Value / _principleParticularsModel.L.Value;
+                }
+
+                double _envelopeCurveHogMwv, _envelopeCurveSagMwv;
+                _envelopeCurveHogMwv = ((DataAttribute<double>)item.HogSeaGoing).Value;
+                _envelopeCurveSagMwv = ((DataAttribute<double>)item.SagSeaGoing).Value;
+
+                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.L.Value);
+                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.L.Value);
+                totalBMItem.Fm.Value = Fm.Value;
+                totalBMItem.Fsw.Value = Fsw.Value;
+
+                foreach (EnumDesignLoadScenario loadScenario in GetApplicableDesignLoadScenarios())
+                {
+                    TotalBMItem bmItem = new TotalBMItem();
+                    // This passes false with xl = 0, so the user's envelope values are taken as
+                    // they are, with no midship scaling by the decision table.
+                    BendingMomentCalculation(false, 0, loadScenario, item, _assessmentType,
+                                                                      _envelopeCurveHogMwv,
+                                                                      _envelopeCurveSagMwv,
+                                                                      out bmItem);
+                    totalBMItem.BMAtMidShip[loadScenario] = bmItem;
+                }
+                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.ARRIVAL].Add(totalBMItem);
+
+            }
+
+        }
+
+        public void BendingMomentCalculation(bool isMidShip_LoadCalculation,
+            double xl,
+            EnumDesignLoadScenario _loadScenario,
+            PermissibleBM _permissible,
+            AssessmentType _assessmentType,
+            double _permissibleHogSeagoing,
+            double _permissibleSagSeagoing,
+            out TotalBMItem _totalBMItem)
+        {
+            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+
+            _totalBMItem = new TotalBMItem();
+            ((DataAttribute<double>)_totalBMItem.BMXLSW).Value = 0;
+            ((DataAttribute<double>)_totalBMItem.BMXGSW).Value = 0;
+
+
+            // For a null user value, the ternary assigns the null itself, so BMXLSW and BMXGSW
+            // stay empty rather than 0. Scenarios other than the four handled below keep their
+            // initial 0.
+            if (_loadScenario == EnumDesignLoadScenario.LpsLoaded || EnumDesignLoadScenario.LpsBallast == _loadScenario)
+            {
+                if (!isMidShip_LoadCalculation && xl <= 0)
+                {
+                    _totalBMItem.BMXLSW.Value = (!_permissible.HogSeaGoing.Value.HasValue) ? _permissible.HogSeaGoing.Value : ((DataAttribute<double>)_permissible.HogSeaGoing).Value;
+                    _totalBMItem.BMXGSW.Value = (!_permissible.SagSeaGoing.Value.HasValue) ? _permissible.SagSeaGoing.Value : ((DataAttribute<double>)_permissible.SagSeaGoing).Value;
+
+                }
+                else
+                {
+                    _totalBMItem.BMXLSW.Value = (!_permissible.HogSeaGoing.Value.HasValue) ? _permissible.HogSeaGoing.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.HogSeaGoing).Value);
+                    _totalBMItem.BMXGSW.Value = (!_permissible.SagSeaGoing.Value.HasValue) ? _permissible.SagSeaGoing.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.SagSeaGoing).Value);
+                }
+            }
+
+            if (_loadScenario == EnumDesignLoadScenario.Uls313Loaded)
+            {
+                if (!isMidShip_LoadCalculation && xl <= 0)
+                {
+                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Loaded.Value.HasValue) ? _permissible.HogUls313Loaded.Value : ((DataAttribute<double>)_permissible.HogUls313Loaded).Value;
+                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Loaded.Value.HasValue) ? _permissible.SagUls313Loaded.Value : ((DataAttribute<double>)_permissible.SagUls313Loaded).Value;
+                }
+                else
+                {
+                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Loaded.Value.HasValue) ? _permissible.HogUls313Loaded.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.HogUls313Loaded).Value);
+                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Loaded.Value.HasValue) ? _permissible.SagUls313Loaded.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.SagUls313Loaded).Value);
+                }
+            }
+
+            if (_loadScenario == EnumDesignLoadScenario.Uls313Flooding)
+            {
+                if (!isMidShip_LoadCalculation && xl <= 0)
+                {
+                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Flooding.Value.HasValue) ? _permissible.HogUls313Flooding.Value : ((DataAttribute<double>)_permissible.HogUls313Flooding).Value;
+                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Flooding.Value.HasValue) ? _permissible.SagUls313Flooding.Value : ((DataAttribute<double>)_permissible.SagUls313Flooding).Value;
+
+                }
+                else
+                {
+                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Flooding.Value.HasValue) ? _permissible.HogUls313Flooding.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.HogUls313Flooding).Value);
+                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Flooding.Value.HasValue) ? _permissible.SagUls313Flooding.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.SagUls313Flooding).Value);
+                }
+            }
+
+
+            MinStillWaterBM_MswMin(_assessmentType, _principleParticularsModel.L.Value, _principleParticularsModel.B.Value, _principleParticularsModel.CBMidShip.Value);
+            _totalBMItem.MswHogMin.Value = MswHogMin.Value;
+            _totalBMItem.MswSagMin.Value = MswSagMin.Value;
+            _totalBMItem.MwvHogMid.Value = MwvHogMid.Value;
+            _totalBMItem.MwvSagMid.Value = MwvSagMid.Value;
+
+            // An empty permissible value propagates as empty. The still-water rule is only applied
+            // when a value exists.
+            _totalBMItem.MswHog.Value = (!_totalBMItem.BMXLSW.Value.HasValue) ? _totalBMItem.BMXLSW.Value : StillWaterBM_MswHog(_loadScenario, ((DataAttribute<double>)_totalBMItem.BMXLSW).Value, _permissibleHogSeagoing);
+            _totalBMItem.MswSag.Value = (!_totalBMItem.BMXGSW.Value.HasValue) ? _totalBMItem.BMXGSW.Value : StillWaterBM_MswSag(_loadScenario, ((DataAttribute<double>)_totalBMItem.BMXGSW).Value, _permissibleSagSeagoing);
+
+            if (_loadScenario == EnumDesignLoadScenario.LpsLoaded || EnumDesignLoadScenario.LpsBallast == _loadScenario || _loadScenario == EnumDesignLoadScenario.Uls313Loaded)
+            {
+                if (FpCoefficient.ContainsKey(_loadScenario))
+                {
+                    // The result is truncated to whole kNm before storing. For example, 123456.9
+                    // is stored as 123456.
+                    _totalBMItem.MwvHog.Value = (int)VerticalWaveBM_MwvHog(_assessmentType, _principleParticularsModel.L.Value, _principleParticularsModel.B.Value, _principleParticularsModel.CBMidShip.Value, Cw.Value, FpCoefficient[_loadScenario], Fm.Value, FnlHog.Value);
+                    _totalBMItem.MwvSag.Value = (int)VerticalWaveBM_MwvSag(_assessmentType, _principleParticularsModel.L.Value, _principleParticularsModel.B.Value, _principleParticularsModel.CBMidShip.Value, Cw.Value, FpCoefficient[_loadScenario], Fm.Value, FnlSag.Value);
+                }
+                else
+                {
+                    Log.Write(string.Format("BendingMomentCalculation FP missing for LoadScenario :{0}", _loadScenario), EnumCategory.Error, EnumPriority.Normal);
+                }
+            }
+
+            // MTotal is used when either part is present. Here the Value read of an empty part is
+            // taken as 0, and the sum is truncated to an int.
+            _totalBMItem.ResHogTotalBendingMoment.Value = (_totalBMItem.BMXLSW.Value.HasValue || _totalBMItem.MwvHog.Value.HasValue) ? (int)MTotal(((DataAttribute<double>)_totalBMItem.BMXLSW).Value, ((DataAttribute<double>)_totalBMItem.MwvHog).Value) : _totalBMItem.BMXLSW.Value;
+            _totalBMItem.ResSagTotalBendingMoment.Value = (_totalBMItem.BMXGSW.Value.HasValue || _totalBMItem.MwvSag.Value.HasValue) ? (int)MTotal(((DataAttribute<double>)_totalBMItem.BMXGSW).Value, ((DataAttribute<double>)_totalBMItem.MwvSag).Value) : _totalBMItem.BMXGSW.Value;
+        }
+
+        public void StillWaterTreeCreation(TotalBMItem _totalBMItem)
+        {
+            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+
+            _totalBMItem.MswHog.AddChild(MswHogMin, "", "");
+            MswHogMin.AddChild(Fsw, "", "");
+            MswHogMin.AddChild(Cw, "", "");
+            MswHogMin.AddChild(_principleParticularsModel.L, "", "");
+            MswHogMin.AddChild(_principleParticularsModel.B, "", "");
+            MswHogMin.AddChild(_principleParticularsModel.CBMidShip, "", "");
+        }
+
+        private IEnumerable GetApplicableDesignLoadScenarios()
+        {
+            // UlsOperating and Accidental are left out because neither the fp table nor the
+            // still-water decision table has entries for them.
+            return Enum.GetValues(typeof(EnumDesignLoadScenario)).Cast<EnumDesignLoadScenario>().Except(new EnumDesignLoadScenario[] { EnumDesignLoadScenario.UlsOperating, EnumDesignLoadScenario.Accidental });
+        }
+
+        public void CalculateXLRatioForMaxStillWaterBendingMoment()
+        {
+            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+
+            foreach (MaxSWBMForUS _maxSWBM in _bendingMomentModel.MaxSWBMForUS)
+            {
+                // The x-coordinate is recomputed only when an ordinate number is set. Otherwise
+                // the stored x is kept. XLRatio is then derived from whichever x results.
+                _maxSWBM.XCoordinate.Value = !_maxSWBM.OrdinationNumber.Value.HasValue ? _maxSWBM.XCoordinate.Value : NonRuleManager.OrdinationCalculator.CalculateXCoordinate(_maxSWBM.OrdinationNumber, new DataAttribute<double>(((DataAttribute<int>)_maxSWBM.OrdinationPoint).Value)).Value;
+                _maxSWBM.XLRatio.Value = !_maxSWBM.XCoordinate.Value.HasValue ? _maxSWBM.XLRatio.Value : ((DataAttribute<double>)_maxSWBM.XCoordinate).Value / _principleParticularsModel.L.Value;
+            }
+        }
+
+        public DataAttribute<double> SigmaHgSloshingCalc(double z, double zNA, double iyn50, double x)
+        {
+            double _xl = x / ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value;
+            DataAttribute<double> _sigmaHg = new DataAttribute<double>(0, "Normal Stress, sigma_hg", "N/mm2");
+            DataAttribute<double> _msw = new DataAttribute<double>(0, "Still water bending moment,Msw", "kNm");
+            DataAttribute<double> _mswHog = new DataAttribute<double>(0, "Permissible bending moment in hogging conditions, Msw-h", "kNm");
+            DataAttribute<double> _mswSag = new DataAttribute<double>(0, "Permissible bending moment in sagging conditions, Msw-s", "kNm");
+            DataAttribute<double> _mswHogMin = new DataAttribute<double>(0, "Minimum still water bending moment in Hogging conditions,Msw-h-min", "kNm");
+            DataAttribute<double> _mswSagMin = new DataAttribute<double>(0, "Minimum still water bending moment in Sagging conditions,Msw-s-min", "kNm");
+            DataAttribute<double> _userMswHog = new DataAttribute<double>(0, "User defined severe still water bending moment in hogging condition", "kNm");
+            DataAttribute<double> _userMswSag = new DataAttribute<double>(0, "User defined severe still water bending moment in sagging condition", "kNm");
+            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+            // The exact-match search compares doubles for equality. A station whose ratio differs
+            // only by rounding is not treated as an exact match and falls through to interpolation
+            // instead.
+            TotalBMOutput _bmAtX = _bendingMomentModel.TotalBMAtLoadCasesOutput[_bendingMomentModel.SelectedBMInputType].SingleOrDefault(searchItem => ((DataAttribute<double>)searchItem.PercentageConsidered).Value == _xl);
+            FmCalc(x, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value);
+            FswCalc(x, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value);
+            MinStillWaterBM_MswMin(AssessmentType.Strength, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().B.Value, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().CBMidShip.Value);
+            TotalBMOutput _bmAfter = new TotalBMOutput();
+            TotalBMOutput _bmBefore = new TotalBMOutput();
+            // Without an exact match, the value is interpolated linearly between the nearest
+            // stations on either side. If x lies outside the table, both user moments stay 0 and
+            // only the rule minimums apply.
+            if (_bmAtX == null)
+            {
+                _bmAfter = _bendingMomentModel.TotalBMAtLoadCasesOutput[_bendingMomentModel.SelectedBMInputType].Where(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value > _xl).OrderBy(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value).FirstOrDefault();
+                _bmBefore = _bendingMomentModel.TotalBMAtLoadCasesOutput[_bendingMomentModel.SelectedBMInputType].Where(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value < _xl).OrderByDescending(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value).FirstOrDefault();
+                if (_bmAfter != null && _bmBefore != null)
+                {
+                    // Only the LpsLoaded user values feed the sloshing stress. Example: 0.3 → 800
+                    // and 0.4 → 1000 give 900 at x/L = 0.35.
+                    _userMswHog.Value = m_nonRuleManager.Interpolate(((DataAttribute<double>)_bmBefore.PercentageConsidered).Value, ((DataAttribute<double>)_bmAfter.PercentageConsidered).Value, ((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, ((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, _xl);
+                    _userMswSag.Value = m_nonRuleManager.Interpolate(((DataAttribute<double>)_bmBefore.PercentageConsidered).Value, ((DataAttribute<double>)_bmAfter.PercentageConsidered).Value, ((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, ((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, _xl);
+                }
+            }
+            else
+            {
+                _userMswHog.Value = ((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value;
+                _userMswSag.Value = ((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value;
+            }
+            _mswHogMin.Value = MswHogMin.Value;
+            _mswSagMin.Value = MswSagMin.Value;
+            // Sag moments are compared by magnitude because they are negative, and the sign of the
+            // chosen value is kept.
+            _mswHog.Value = _userMswHog.Value > _mswHogMin.Value ? _userMswHog.Value : _mswHogMin.Value;
+            _mswSag.Value = Math.Abs(_userMswSag.Value) > Math.Abs(_mswSagMin.Value) ? _userMswSag.Value : _mswSagMin.Value;
+            // The stress uses the larger of the hog value and the sag magnitude. Example: hog 900
+            // and sag −1200 give Msw = 1200.
+            _msw.Value = Math.Max(_mswHog.Value, Math.Abs(_mswSag.Value));
+            Log.Write(string.Format("\r\nz : {0}, zNA : {1}, iyn50 : {2}, Msw {3}", z, zNA, iyn50, _msw), EnumCategory.Debug, EnumPriority.Normal);
+            _sigmaHg.Value = m_nonRuleManager.HullGirderStress_SigmaHg(z, zNA, iyn50, _msw.Value);
+            // The calculation tree is built only when intermediate results are requested. The
+            // stress value is the same either way.
+            if (Composite.IntermediateCalc)
+            {
+                if (_bmAtX != null)
+                {
+                    SigmaHgSloshingTreeCreation(_bmAtX, _sigmaHg, _mswHogMin, _mswSagMin, _msw, _mswHog, _mswSag);
+                }
+                else if (_bmAfter != null)
+                {
+                    SigmaHgSloshingTreeCreation(_bmAfter, _sigmaHg, _mswHogMin, _mswSagMin, _msw, _mswHog, _mswSag);
+                }
+                else if (_bmBefore != null)
+                {
+                    SigmaHgSloshingTreeCreation(_bmBefore, _sigmaHg, _mswHogMin, _mswSagMin, _msw, _mswHog, _mswSag);
+                }
+                if (_bmAfter != null && _bmBefore != null)
+                {
+                    _userMswHog.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system, x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, "User defined still water bending moment, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x2", "m"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, "User defined still water bending moment, Msw 2", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system, x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, "User defined vertical still water Bending moment, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x2", "m"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, "User defined vertical still water Bending moment, Msw 2", "KNm"), "1-1-4/2.2.2", "");
+                }
+                else if (_bmAtX != null)
+                {
+                    _userMswHog.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, "User defined still water bending moment at location X1, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, "User defined still water bending moment at location X1, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                }
+                _mswHog.AddChild(_userMswHog, "", "");
+                _mswSag.AddChild(_userMswSag, "", "");
+                _sigmaHg.AddChild(new DataAttribute<double>(zNA, "Vertical distance from BL to horizontal neutral axis,Zn", "m"), "1-6-2/1.1.1", "");
+                _sigmaHg.AddChild(new DataAttribute<double>(iyn50, "Vertical moment of inertia of hull girder,Iyy_n50", "m4"), "1-6-2/1.1.1", "");
+                _sigmaHg.AddChild(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-10-4/Symbols", "");
+            }
+            return _sigmaHg;
+        }
+
+        private DataAttribute<double> SigmaHgSloshingTreeCreation(TotalBMOutput _totalBMitem, DataAttribute<double> _sigmaHg, DataAttribute<double> _MswHog, DataAttribute<double> _MswSag, DataAttribute<double> _Msw, DataAttribute<double> _Mswh, DataAttribute<double> _Msws)
+        {
+            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+
+            Fsw.Description = "Distribution factor along the ship length, f_sw";
+            Fsw.Unit = "m";
+
+            _totalBMitem.XCoordinate.Description = "x-coordinate of calculation point with respect to coordinate system,x";
+            _totalBMitem.XCoordinate.Unit = "m";
+
+
+            Fsw.AddChild(_totalBMitem.XCoordinate, "", "");
+            Fsw.AddChild(_principleParticularsModel.L, "", "");
+
+            CwCalc(_principleParticularsModel.L.Value);
+
+            Cw.Description = "Wave coefficient,Cw";
+            Cw.Unit = "m";
+
+            _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Description = "Vertical wave bending moment in hogging condition, Mwv_h-mid";
+            _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Unit = "kNm";
+
+
+            FnlHog.Description = "Coefficient, fnl_vh";
+            FnlHog.Unit = "-";
+
+            // Each Children == null check keeps a repeated call from adding the same nodes twice,
+            // because these attributes are shared across calls.
+            if (Cw.Children == null)
+            {
+                Cw.AddChild(_principleParticularsModel.L, "", "");
+            }
+
+            if (_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Children == null)
+            {
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(FnlHog, "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(Cw, "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.CBMidShip, "1-1-4/Table 2", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.L, "1-1-4/Table 4", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.B, "1-1-4/Table 2", "");
+            }
+
+            if (_MswHog.Children == null)
+            {
+                _MswHog.AddChild(Fsw, "1-4-4/2.2.1", "");
+                _MswHog.AddChild(Cw, "1-4-4/Symbols", "");
+                _MswHog.AddChild(_principleParticularsModel.L, "", "");
+                _MswHog.AddChild(_principleParticularsModel.B, "", "");
+                _MswHog.AddChild(_principleParticularsModel.CBMidShip, "", "");
+                _MswHog.AddChild(_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid, "1-4-4/3.1", "");
+            }
+
+            if (_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Children == null)
+            {
+
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Description = "Vertical wave bending moment in sagging condition, Mwv_s-mid";
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Unit = "kNm";
+
+                FnlSag.Description = "Coefficient, fnl_vs";
+                FnlSag.Unit = "-";
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(FnlSag, "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(Cw, "1-4-4/3.1.1", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.CBMidShip, "1-1-4/Table 2", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.L, "1-1-4/Table 4", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.B, "1-1-4/Table 2", "");
+            }
+
+            // The Msw-h, Msw-s and Msw links are added only the first time, along with the sag
+            // children. If _MswSag already has children, those links are not added again.
+            if (_MswSag.Children == null)
+            {
+                _MswSag.AddChild(Fsw, "1-4-4/2.2.1", "");
+                _MswSag.AddChild(Cw, "1-4-4/Symbols", "");
+                _MswSag.AddChild(_principleParticularsModel.L, "", "");
+                _MswSag.AddChild(_principleParticularsModel.B, "", "");
+                _MswSag.AddChild(_principleParticularsModel.CBMidShip, "", "");
+                _MswSag.AddChild(_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid, "1-4-4/3.1", "");
+
+
+
+                _Mswh.AddChild(_MswHog, "1-4-7/Table 1", "");
+                _Msws.AddChild(_MswSag, "1-4-7/Table 1", "");
+                _Msw.AddChild(_Mswh, "1-4-7/Table 1", "");
+                _Msw.AddChild(_Msws, "1-4-7/Table 1", "");
+            }
+
+            if (_sigmaHg.Children == null)
+            {
+                _sigmaHg.AddChild(_Msw, "1-4-7/Table 1", "");
+            }
+
+            return _sigmaHg;
+        }
+
+        private delegate double MidShipBMDelegate(double mswUserPermissible);
+
+        public delegate double StillWaterBMDelegate(double mswPermissible, double mswSeagoing, double mswMin);
+    }
+}

@@ -1,0 +1,41 @@
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+using Csrs.RuleEngine.Service;
+using Csrs.RuleEngine.Service.Base;
+using Csrs.RuleEngine.Service.ExtentService;
+using System.Data;
+using Csrs.RuleEngine.Interface;
+using Csrs.RuleEngine.Service.CalculationService;
+using Csrs.RuleEngine.Service.ForceValueService;
+using Microsoft.Practices.Unity;
+
+namespace Csrs.RuleEngine
+{
+    public class LCBLocalScantling
+    {
+        /// <summary>
+        /// All three coefficients depend only on loadSet.Ccas.OCS.
+        /// </summary>
+        public void PreLoadSetCalculation(LoadSet loadSet, LCBIntermLoadSet lCBIntermLdSets)
+        {
+            // calculate Ccb
+            lCBIntermLdSets.Input.Ccb.SetValue(CalculateCcb(loadSet.Ccas.OCS));
+
+            var Cs_cg_u = lCBIntermLdSets.Input.Cs_cg_u;
+            double value;
+            // Cs_cg_l and Cs_cg_u get the same value, computed once by CalculateCs_cg_u from the
+            // operating condition; the lower field is set first, then copied to the upper one.
+            lCBIntermLdSets.Input.Cs_cg_l.SetValue(value = CalculateCs_cg_u(loadSet.Ccas.OCS));
+            Cs_cg_u.SetValue(value);
+
+            var Ct_cg = lCBIntermLdSets.Input.Ct_cg;
+            Ct_cg.SetValue(CalculateCt_cg(loadSet.Ccas.OCS));
+
+			LogService.Trace($"\r\nLOADSET : {lCBIntermLdSets.LoadSet.LdSetNumber}", category: EnumCategory.Rank, pri: EnumPriority.Info);
+			// Values are read back from the load set's input fields after they are set, so the log
+			// shows the stored coefficients.
+			LogService.Trace($"\r\nCoefficient Ccb : {lCBIntermLdSets.Input.Ccb.GetValue()}, Cs_cg_u : {lCBIntermLdSets.Input.Cs_cg_u.GetValue()}, Ct_cg : {lCBIntermLdSets.Input.Ct_cg.GetValue()} ", category: EnumCategory.Rank, pri: EnumPriority.Info);
+		}
+    }
+}

@@ -1,0 +1,340 @@
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
+using Csrs.NonRuleCalculationsModule;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Csrs.RuleEngine
+{
+    public class LoadSetApplicability
+    {
+        private IDataQueryAPI m_dataQueryAPI;
+        private INonRuleManager m_nonRuleManager;
+
+        private delegate void LoadSetDependentDelegate(ref Acceleration acceleration, AssessmentType assessment, EnumDesignLoadScenario loadScenario, EnumLoadingCondition loadCondition, Point3D cog, double tlc, double l);
+
+        public LoadSetApplicability()
+        {
+            // The model manager is resolved from the framework container by its registered name
+            // "ModelManager".
+            m_dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+            m_nonRuleManager = new NonRuleManager();
+        }
+
+        /// <summary>
+        /// Method to get the load set for an given input
+        /// </summary>
+        /// <param name="shipType"></param>
+        /// <param name="loadSetId"></param>
+        public LoadSet GetLoadSet(ShipType shipType, EnumLoadSetId loadSetId, EnumClassNotation classNotation)
+        {
+            LoadSet loadSet = null;
+
+            // Bulk and ore carriers are always looked up under the Oil notation, whatever notation
+            // the caller passes. The same rule is applied in the other lookups below.
+            if (shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier)
+            {
+                classNotation = EnumClassNotation.Oil;
+            }
+            loadSet = LoadSetApplicabilityMatrix.GetData(shipType, loadSetId, classNotation);
+
+            return loadSet;
+        }
+
+        /// <summary>
+        /// Method to get the load set for girders for an given input
+        /// </summary>
+        /// <param name="shipType"></param>
+        /// <param name="strakeType"></param>
+        /// <param name="loadSetId"></param>
+        /// <returns></returns>
+        public LoadSet GetLoadSetGirders(ShipType shipType, StrakeTypes strakeType, EnumLoadSetId loadSetId, EnumClassNotation classNotation)
+        {
+            LoadSet loadSet = null;
+
+            if (shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier)
+            {
+                classNotation = EnumClassNotation.Oil;
+            }
+
+            // Only floor/girder and double bottom stringer strakes get a girder load set. Any
+            // other strake gets null.
+            if (strakeType == StrakeTypes.FloorAndGirder || strakeType == StrakeTypes.DoubleBottomStringer)
+            {
+                loadSet = LoadSetApplicabilityMatrix.GetData(shipType, loadSetId, classNotation);
+            }
+
+            return loadSet;
+        }
+
+        /// <summary>
+        /// Return a list of applicable loadsets
+        /// </summary>
+        /// <param name="shipType"></param>
+        /// <param name="compartment"></param>
+        /// <returns></returns>
+        public List<EnumLoadSetId> GetApplicableLoadSetIds(ShipType shipType,
+                                                           CompartmentInformation compartment,
+                                                           EnumClassNotation classNotation,
+                                                           StrakeTypes strakeType,
+                                                           double startY,
+                                                           double endY,
+                                                           int sectionId,
+                                                           bool isDoubleSkin = false)
+        {
+            List<EnumLoadSetId> loadSets = null;
+
+            if (shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier)
+            {
+                classNotation = EnumClassNotation.Oil;
+            }
+
+            // For a single-skin tanker whose topside tank holds SW ballast, the rows come from
+            // OilCargo instead of the compartment's own content.
+            if (shipType == ShipType.Tanker && !isDoubleSkin &&
+                    compartment.CompartmentType.GetValue() == CompartmentType.TopsideTank && compartment.Content.GetValue() == ContentType.SWBallast)
+            {
+                loadSets = LoadSetApplicabilityMatrix.GetData(shipType, ContentType.OilCargo, classNotation); // SWBallast(cell E52) and Tank Top(cell E24) Stringers (Alternate Design, i.e. IACS)
+            }
+            else
+            {
+                loadSets = LoadSetApplicabilityMatrix.GetData(shipType, compartment.Content.GetValue(), classNotation);
+            }
+
+            // loadSets comes from the matrix and is changed in place below. The code assumes
+            // GetData gives a non-null list here; Add and Remove would throw on null.
+            if (shipType == ShipType.Tanker)
+            {
+                if (compartment.Content.GetValue() == ContentType.Oil || compartment.Content.GetValue() == ContentType.ClnBallast)
+                {
+                    // The extra floor sets are added only when the section's hold exists and has
+                    // an inner bottom.
+                    Hold hold = (Hold)m_nonRuleManager.HoldManager.GetHoldData(sectionId, false);
+                    if (hold != null && hold.IsHoldFittedWithInnerBottom.GetValue())
+                    {
+                        // check for Floors (FAG & DBS)
+                        if (strakeType == StrakeTypes.FloorsFAG || strakeType == StrakeTypes.FloorsDBS
+                            || strakeType == StrakeTypes.DBS)
+                        {
+                            loadSets.Add(EnumLoadSetId.TankFloorPlatingFilled);
+                            loadSets.Add(EnumLoadSetId.TankSideAtFloorPlatingFilled);
+                        }
+                    }
+                }
+            }
+
+            if (strakeType == StrakeTypes.DeckLongitudinalFAG)
+            {
+                if (compartment.Content.GetValue() == ContentType.IOil || compartment.Content.GetValue() == ContentType.CargoHFO || compartment.Content.GetValue() == ContentType.CargoAndProcessHFO)
+                {
+                    DeckLoadingModel decLoadingModel = PrescriptiveScantlingsMatrix.GetDeckLoadingModel();
+                    // Whatever the deck loading data holds, VacuumDeckFuel is always dropped for
+                    // these contents. The fuel heel sets are then added only if a heel or content
+                    // load reaches the member's span.
+                    loadSets.Remove(EnumLoadSetId.VacuumDeckFuel);
+
+                    if (decLoadingModel != null && decLoadingModel.DeckLoading != null && decLoadingModel.DeckLoading.Contains(sectionId))
+                    {
+                        ObservableCollectionExtention<DeckLoad> deckLoads = decLoadingModel.DeckLoading[sectionId];
+                        if (deckLoads != null)
+                        {
+                            DeckLoad deckContentLoad = deckLoads.FirstOrDefault(p => p.LoadType.GetValue() == DeckLoadType.Content);
+                            DeckLoad heelLoad = deckLoads.FirstOrDefault(p => p.LoadType.GetValue() == DeckLoadType.Heel);
+
+                            // A heel height of zero or below means there is no heel load, so it is
+                            // skipped.
+                            if (heelLoad != null && heelLoad.Height.GetValue() > 0)
+                            {
+                                // Both ends are included, and startY and endY may come in either
+                                // order, so Min/Max give the member's vertical span. A heel height
+                                // of exactly startY counts as inside.
+                                if (heelLoad.Height.GetValue() >= Math.Min(startY, endY) && heelLoad.Height.GetValue() <= Math.Max(startY, endY)) //Y1,(y2)-between start yand Y2 we check the heel load position
+                                {
+                                    loadSets.Add(EnumLoadSetId.TankFuelHeelFuel);
+                                    loadSets.Add(EnumLoadSetId.TankSideAtFuelHeel);
+                                }
+                            }
+
+                            if (deckContentLoad != null && deckContentLoad.Height.GetValue() > 0)
+                            {
+                                double deckContentLoadMinHeight = Math.Min(deckContentLoad.Height.GetValue(), deckContentLoad.RefHead.GetValue());
+                                double deckContentLoadMaxHeight = Math.Max(deckContentLoad.Height.GetValue(), deckContentLoad.RefHead.GetValue());
+                                double startYmin = Math.Min(startY, endY);
+                                double startYmax = Math.Max(startY, endY);
+                                //If the deck content load height falls between start yand end Y (in z direction)
+                                if (startYmin <= deckContentLoadMaxHeight && startYmax >= deckContentLoadMinHeight)
+                                {
+                                    // These two ids may already be in the list from the heel check
+                                    // above, so the list can hold duplicates. Callers get each id
+                                    // once per matching rule.
+                                    loadSets.Add(EnumLoadSetId.TankFuelHeelFuel);
+                                    loadSets.Add(EnumLoadSetId.TankSideAtFuelHeel);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            return loadSets;
+        }
+
+        /// <summary>
+        /// Return a list of applicable loadsets for girders
+        /// </summary>
+        /// <param name="shipType"></param>
+        /// <param name="compartment"></param>
+        /// <param name="strakeType"></param>
+        /// <param name="ruleLength"></param>
+        /// <returns></returns>
+        public List<EnumLoadSetId> GetApplicableLoadSetIdsGirders(ShipType shipType, CompartmentInformation compartment, EnumClassNotation classNotation,
+                                                                  StrakeTypes strakeType, double ruleLength)
+        {
+            List<EnumLoadSetId> loadSets = null;
+            // Returns null when the strake is not a girder strake, when a tanker has ruleLength of
+            // 150 or more, and for any other ship type. Callers must handle null.
+            if (strakeType == StrakeTypes.FloorAndGirder || strakeType == StrakeTypes.DoubleBottomStringer)
+            {
+                if (shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier)
+                {
+                    // Bulk and ore carrier girders always use the CargoAndProcessHFO row, whatever
+                    // the compartment's content.
+                    loadSets = LoadSetApplicabilityMatrix.GetData(shipType, ContentType.CargoAndProcessHFO, EnumClassNotation.Oil);
+                }
+
+                if (shipType == ShipType.Tanker && ruleLength < 150)
+                {
+                    loadSets = LoadSetApplicabilityMatrix.GetData(shipType, compartment.Content.GetValue(), classNotation);
+                }
+            }
+
+            return loadSets;
+        }
+
+        /// <summary>
+        ///  Updates the Dependents upon compartment changed, ONLY INTERNAL LOADS NEED THIS method
+        /// </summary>
+        /// <param name="compartment"></param>
+        public void UpdateCompartmentDependent(CompartmentInformation compartment, IStructureType structureType, Acceleration acceleration, Pressure pressure)
+        {
+            // Only internal pressure depends on the compartment, so a compartment change only
+            // needs this setup. acceleration is not used here.
+            pressure.InternalPressure.SetupInternalPressure(structureType.Location.GetValue(), compartment);
+        }
+
+        /// <summary>
+        /// Updates the various loading set dependent values
+        /// </summary>
+        /// <param name="loadSet"></param>
+        /// <param name="acceleration"></param>
+        public void UpdateLodSetDependent(IStructureType structureType, CompartmentInformation compartment, Acceleration acceleration, LoadSet loadSet, HullGirderLoads hullGirderLoads, LocalScantling localScantling)
+        {
+            PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
+
+            // The draught must be set before the dynamic acceleration setup and the hull girder
+            // and local scantling setups, since those read loadSet.
+            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadingCondition.GetValue(),
+                        loadSet.LoadSetId.GetValue(),
+                        structureType.Strake.GetValue(),
+                        principleParticulars.Lrule.GetValue(),
+                        principleParticulars.Lopp.GetValue(),
+                        principleParticulars.Draftmidship.GetValue(),
+                        principleParticulars.SSLlimit.GetValue()));
+
+            // Accelerations are worked out only for dynamic load sets. For static sets the
+            // acceleration object keeps its previous values.
+            if (loadSet.LoadType == LoadType.Dynamic)
+            {
+                acceleration.SetupAcceleration(structureType, loadSet, compartment);
+            }
+
+            // setup the hull girder loads
+            hullGirderLoads.SetupHullGirderLoads(structureType, loadSet);
+
+            // setup the local scantling loadings for the structure
+            localScantling.SetupLocalScantling(structureType, loadSet);
+        }
+
+        public void UpdateLodSetDependent(IStructureType structureType, LoadCombinationFactor lcf, Acceleration acceleration, LoadSet loadSet, Pressure pressure)
+        {
+            double drgdtlc = 0;
+            double B = 0;
+            PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
+
+            // The draught is kept local here and only used for the breadth lookup. The external
+            // pressure below reads loadSet.Draught, which an earlier UpdateLodSetDependent call
+            // sets.
+            drgdtlc = acceleration.GetLoadingConditionDraught(loadSet.LoadingCondition.GetValue(),
+                        loadSet.LoadSetId.GetValue(),
+                        structureType.Strake.GetValue(),
+                        principleParticulars.Lrule.GetValue(),
+                        principleParticulars.Lopp.GetValue(),
+                        principleParticulars.Draftmidship.GetValue(),
+                        principleParticulars.SSLlimit.GetValue());
+
+            // B comes back as a half-breadth at the draught and frame position. It is doubled for
+            // the full breadth Bx in the log line and the pressure setup.
+            m_dataQueryAPI.GetDraftbylccLLC(structureType.FramePosition.Lcc, drgdtlc, ref B);
+            CSRSLogger.Write(string.Format("Draught,tlc:{0}, BreadthAtDraught,Bx:{1} ", drgdtlc, (B * 2)), EnumCategory.DataBuilder, EnumPriority.Low);
+            pressure.ExternalPressure.SetupExternalPressure(structureType.CentrePoint.YCoordinate.GetValue(), structureType.CentrePoint.ZCoordinate.GetValue(), principleParticulars.COGY.GetValue(), B * 2,
+                    acceleration.RollAngle.GetValue(), lcf.ExternalFactor.GetValue(), loadSet.Draught.GetValue(), principleParticulars.COGZ.GetValue(),
+                    m_dataQueryAPI.GetPointbylcc(structureType.FramePosition.Lcc, false).ZCoordinate.GetValue() / 1000); // in m
+
+            // The ballast sea pressure is set only for deck longitudinal strakes whose load set
+            // has the DeckFilling external pressure flag.
+            if (loadSet.ExternalPressureType.HasFlag(ExternalPressureType.DeckFilling) && StrakeTypes.DeckLongitudinalFAG == structureType.Strake.GetValue())
+            {
+                pressure.ExternalPressure.SetupBallastSea(principleParticulars.ShipType.GetValue(), structureType.Side.GetValue(), principleParticulars.Draftap.GetValue(),
+                    principleParticulars.COGX.GetValue(), principleParticulars.COGZ.GetValue(), structureType.CentrePoint.XCoordinate.GetValue(),
+                    m_dataQueryAPI.GetPointbylcc(structureType.FramePosition.Lcc, false).ZCoordinate.GetValue() / 1000, loadSet.Draught.GetValue());
+            }
+        }
+
+        /// <summary>
+        /// Updates the various loading set and case dependent values
+        /// </summary>
+        /// <param name="loadSet"></param>
+        /// <param name="loadCase"></param>
+        public void UpdateLodCaseDependent(IStructureType structureType, LoadSet loadSet, EnumLoadCase loadCase, HullGirderLoads hullGirderLoads)
+        {
+            // setup the hull girder loads for the specific case
+            hullGirderLoads.SetupLongitudinalSeaBendingMoment(structureType, loadSet, loadCase);
+        }
+
+        /// <summary>
+        ///  Updates the various loading set dependent values(IF ES ACC need to calculated when LS change)
+        /// </summary>
+        /// <param name="structureType"></param>
+        /// <param name="loadSet"></param>
+        /// <param name="acceleration"></param>
+        public void UpdateLodSetDependent(IStructureType structureType, LoadSet loadSet, Acceleration acceleration, CompartmentInformation compartment)
+        {
+            PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
+
+            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadingCondition.GetValue(),
+                        loadSet.LoadSetId.GetValue(),
+                        structureType.Strake.GetValue(),
+                        principleParticulars.Lrule.GetValue(),
+                        principleParticulars.Lopp.GetValue(),
+                        principleParticulars.Draftmidship.GetValue(),
+                        principleParticulars.SSLlimit.GetValue()));
+
+            // This overload sets the draught and the dynamic acceleration only, leaving the hull
+            // girder and local scantling loads alone.
+            if (loadSet.LoadType == LoadType.Dynamic)
+            {
+                acceleration.SetupAcceleration(structureType, loadSet, compartment);
+            }
+        }
+
+        public bool IsFD1FD2Applicable(ContentType contentType1, ContentType contentType2)
+        {
+            // The hold content type is read from the shared helper instance, not passed in by the
+            // caller.
+            return PrescriptiveScantlingsMatrix.IsFD1FD2Applicable(NonRuleCalculationsModuleHelper.GetInstance().GetHoldContentType(), contentType1, contentType2);
+        }
+    }
+}

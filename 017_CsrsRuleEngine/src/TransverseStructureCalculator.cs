@@ -1,0 +1,69 @@
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.CommonUtilities.Utilities;
+using Csrs.Csr;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.DataModelEntities.Vessel;
+using Csrs.DataModelModule.ChangeTracking;
+using Csrs.DataModelModule.DataModel.Helpers;
+using Csrs.DataModelModule.DataModel.InspectionPlanManagement;
+using Csrs.DataModelModule.DataModel.Repositories.Section;
+using System;
+using System.Collections.Generic;
+
+namespace Csrs.RuleEngine
+{
+    public class TransverseStructureCalculator : ADataModelRuleCalculator
+    {
+        private SectionModel m_sectionModel;
+        private List<TxStiffProperty> m_stiffenerList;
+        private CorrosionAddition m_corrosionAddition;
+        private ProjectModel m_projectModel;
+
+        /// <summary>
+        /// This constructor sets no fields, so a failure log from this instance passes a null
+        /// section to GetSectionName.
+        /// </summary>
+        public TransverseStructureCalculator() { }
+        /// <summary>
+        /// The project is loaded once, here, using the instance that is current during
+        /// construction.
+        /// </summary>
+        public TransverseStructureCalculator(SectionModel section)
+        {
+            m_sectionModel = section;
+            m_corrosionAddition = new CorrosionAddition();
+            m_projectModel = new ProjectRepository(EntityInstanceControl.GetCurrentInstanceIdentifier()).GetProjectModel();
+        }
+        /// <summary>
+        /// Any exception thrown here is logged and swallowed rather than rethrown, so the caller
+        /// gets no signal that the calculation failed.
+        /// </summary>
+        public override void Calculate(TxStructureModel structureModel)
+        {
+            try
+            {
+                // A null model is skipped silently: nothing is loaded and nothing is logged.
+                if (structureModel != null)
+                {
+                    List<TxStrake> strakeList = new List<TxStrake>();
+                    List<StiffenerProperty> stiffenerManufactureDetailsList = new List<StiffenerProperty>();
+                    // Each repository is keyed by the current instance identifier, which is read
+                    // at call time, not captured by the constructor.
+                    TxStiffProperty txStiffProperty = new TxStiffPropertyRepository(EntityInstanceControl.GetCurrentInstanceIdentifier()).GetTxStiffPropertyModel();
+                    m_stiffenerList = new TxStiffbRuleEngine().GetStiffenersBySequence(structureModel);
+                    SectionModel currentSection = new SectionRepository(EntityInstanceControl.GetCurrentInstanceIdentifier()).GetCurrentSection();
+                }
+            }
+            catch (Exception ex)
+            {
+                // The section name, message and stack trace are written as separate critical
+                // entries, in this order.
+                Msg.Text(string.Format("For section:{0} section calculation Failed", SectionHelper.GetSectionName(m_sectionModel)), EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                Msg.Text("Exception Below:", EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                Msg.Text(ex.Message, EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                Msg.Text("Stack Trace Below:", EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                Msg.Text(ex.StackTrace, EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+            }
+        }
+    }
+}

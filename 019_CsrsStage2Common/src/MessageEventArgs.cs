@@ -1,0 +1,30 @@
+using System;
+
+namespace Csrs.Stage2.Common
+{
+    /// <summary>
+    /// Carries a message text, plus a reply that a handler may fill in.
+    /// </summary>
+    public class MessageEventArgs : System.EventArgs
+    {
+        #region Constructors
+
+        public MessageEventArgs(string request)
+        {
+            Message = request;
+            // Reply starts empty, so a caller reading it after raising the event never gets null
+            // when no handler answered.
+            Reply = string.Empty;
+        }
+
+        #endregion
+
+        #region Properties
+
+        public string Message { get; private set; }
+        // implemented to add reply ability after event has raised
+        public string Reply { get; set; }
+
+        #endregion
+    }
+}

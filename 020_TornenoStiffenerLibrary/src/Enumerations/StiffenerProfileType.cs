@@ -1,0 +1,39 @@
+namespace Torneno.StiffenerLibrary.Enumerations
+{
+    /// <summary>
+    /// Values start at 1, so default(StiffenerProfileType) is 0 and matches no named member. None
+    /// is 15, not 0.
+    /// </summary>
+    public enum StiffenerProfileType
+    {
+        FLAT = 1,
+
+        BTEE = 2,
+
+        UTEE = 3,
+
+        NTEE = 4,
+
+        AOTE = 5,
+
+        AOFB = 6,
+
+        PMA = 7,
+
+        MSTF = 8,
+
+        EANG = 9,
+
+        LANG = 10,
+
+        UANG = 11,
+
+        NANG = 12,
+
+        HOLB = 13,
+
+        JBLB = 14,
+
+        None =15
+    }
+}

@@ -1,0 +1,39 @@
+using Torneno.StiffenerLibrary.Enumerations;
+
+namespace Torneno.StiffenerLibrary
+{
+    public interface IInternalApplicationInterface : IExternalApplicationInterface
+    {
+
+        void SetPlatePoint(double[] platePoints);
+
+        /// <summary>
+        /// This method is used to get the Profile object for rendering
+        /// </summary>
+        object GetStiffenerProfileForRendering();
+
+        /// <summary>
+        /// stiffnrAngle is nullable, so callers may pass null instead of an angle. stiffenerRoot
+        /// defaults to null.
+        /// </summary>
+        void GetPlateProfilePropertiesByCurveGross(double[] platePoints, double thickness, bool centerlineFlag, double? stiffnrAngle, out double[] properties, double[] stiffenerRoot = null);
+
+        /// <summary>
+        /// This matches the gross variant, with an added corrosion argument before centerlineFlag.
+        /// </summary>
+        void GetPlateProfilePropertiesByCurveNet(double[] platePoints, double thickness, double corrosion, bool centerlineFlag, double? stiffnrAngle, out double[] properties, double[] stiffenerRoot = null);
+
+
+        /// <summary>
+        /// Typed as object so this interface exposes no Eyeshot type. CalcNetSectionalProperties
+        /// accepts such an object.
+        /// </summary>
+        void GetNetSectionalPropertiesEyeshotObject(double[] platePoints, double thickness, double corrosion, bool centerlineFlag, double? stiffnrAngle, out object eyeshotObject);
+
+        void SetStiffenerRootPoint(double[] stiffRootPoint);
+
+        void CalcNetSectionalProperties(object eyeshotObject, out double[] properties, double[] vertices, double[] curveVertices);
+
+        double[] GetwebFlangeArea(double netThickness = 0.0);
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using System.Windows;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Message;
+using Csrs.Common.Config;
+using Csrs.Common.Interfaces;
+using Csrs.Common.Language;
+using Csrs.Common.EventArgsParams;
+using Csrs.Common.RuleEngine;
+using Csrs.Common.Utilities;
+using Csrs.Common.Validations;
+using Csrs.DataModelEntities.Enumeration;
+using Csrs.DataModelEntities.Interacfaces;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Policy;
+using Csrs.Stage2.Common.ClientCacheManager;
+using Csrs.Stage2.Common.Config;
+using Csrs.Stage2.Common.DynamicLoadBuilder.Policy;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+
+namespace Csrs.StrengthAssessmentModule.ViewModel
+{
+    public class StrengthAssessmentNavigationViewModel : BaseViewModel, INavigation
+    {
+        #region DECLARATIONS
+
+        /// <summary>
+        /// Boolean value indicates item is selected or not 
+        /// </summary>
+        private bool m_isSelected;
+        private INavigationMediator m_mediator;
+        #endregion
+        
+        #region CONSTRUCTORS
+        public StrengthAssessmentNavigationViewModel(IRegionManager regionManager,
+                                 IEventAggregator eventAggregator, INavigationMediator mediator)
+            : base(regionManager, eventAggregator)
+        {
+            this.m_mediator = mediator;
+        }
+        #endregion
+
+        /// <summary>
+        /// Checks that the open panel opening view, if any, has no validation errors
+        /// </summary>
+        public bool IsValid()
+        {
+            // Only an open view is checked; with no open panel opening view the navigation counts
+            // as valid.
+            BaseItem view = PanelOpeningViewModel.FindOpenView("PanelOpeningView");
+            // Valid only when validation returns an empty array of errors.
+            return (view == null || ((PanelOpeningViewModel)view).ValidateViewModel().Length == 0);
+        }
+
+        #region IToLTreeItem Members
+        /// <summary>
+        /// Method set true when item is selected from navigation
+        /// </summary>
+        public bool IsSelected
+        {
+            get
+            {
+                return m_isSelected;
+            }
+            set
+            {
+                // Selection depends on the current load-case model; with no model the item cannot
+                // be selected.
+                LoadCaseControlModel model = LDCSModelManager.GetModel();
+                bool isValidAnalysis = model != null && (model.AnalysisType == LDCSAnalysisType.NoCalcULS
+                    || model.AnalysisType == LDCSAnalysisType.NoCalcUltErosion);
+
+                // Short-circuit order matters: the mediator and base navigation run only when
+                // value is true, and selection is kept only if both succeed and the analysis is
+                // NoCalcULS or NoCalcUltErosion. Any failure stores false.
+                m_isSelected = (value && m_mediator.Navigate() && base.Navigate(this) && isValidAnalysis) ? value : false;
+                // Raised even when the stored value did not change, so a refused selection still
+                // refreshes the binding.
+                OnPropertyChanged("IsSelected");
+            }
+        }
+
+        /// <summary>
+        /// Method Call To Navigate When user clicks on the navigation 
+        /// </summary>
+        /// <returns></returns>
+        bool INavigation.Navigate(string ID)
+        {
+            // Goes through the IsSelected setter so the analysis-type check and mediator run
+            // first; base navigation is then called again for the return value.
+            IsSelected = true;
+            return base.Navigate(this);
+        }
+
+        /// <summary>
+        /// Method Call To Check item is selected or not
+        /// </summary>
+        /// <returns></returns>
+        bool INavigation.IsSelected(string ID)
+        {
+            // Answers by navigating to this item, not by reading m_isSelected.
+            return base.Navigate(this);
+        }
+
+        /// <summary>
+        /// Method Call To unSelecet the selected item 
+        /// </summary>
+        /// <returns></returns>
+        void INavigation.UnSelect()
+        {
+            return;
+        }
+
+        /// <summary>
+        /// Method Call To Validate the Navigation
+        /// </summary>
+        /// <returns></returns>
+        bool INavigation.IsValid(string ID)
+        {
+            // Always reports valid; only the post-condition step runs here.
+            PostConditions();
+            return true;
+        }
+
+        /// <summary>
+        /// Gets the ID for the particular Navigation item  
+        /// </summary>
+        /// <value>The id.</value>
+        string INavigation.TaskID
+        {
+            // This navigation item has no task identifier.
+            get { return null; }
+        }
+        #endregion
+    }
+}

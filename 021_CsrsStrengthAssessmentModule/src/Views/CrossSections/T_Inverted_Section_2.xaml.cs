@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace Csrs.StrengthAssessmentModule.Views.CrossSections
+{
+    /// <summary>
+    /// Interaction logic for T_Inverted_Section_2.xaml
+    /// </summary>
+    public partial class T_Inverted_Section_2 : UserControl
+    {
+        /// <summary>
+        /// Loads T_Inverted_Section_2.xaml, which holds only an empty canvas named inkCanvas.
+        /// </summary>
+        public T_Inverted_Section_2()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Runtime.ExceptionServices;
+
+using Torneno.DataModelModule;
+using Torneno.DataModelEntities.DataModel;
+using Torneno.DataModelEntities.DataModel.ModelObjects;
+using System.Windows;
+
+using TORNENO.RuleEngineWrapper.Exception;
+using TORNENO.RuleEngine.RuleEngineCommand;
+
+namespace TORNENO.RuleEngineWrapper.Utils
+{
+    public class Utilities : RuleEngineWrapper.RuleEngineCommand.ManagedRuleCommand
+    {
+        /// <summary>
+        /// Same signature as WriteLog, so WriteLog can be assigned to callback.
+        /// </summary>
+        public delegate void LogDelegate(string message, int logtype, int priority);
+        public static LogDelegate callback = null;
+
+        private int errCode_;
+        private string errPrefix_;
+        private string addErrMsg_;
+        public Utilities()
+        {
+            errCode_ = 0;
+            errPrefix_ = null;
+            addErrMsg_ = null;
+        }
+
+        /// <summary>
+        /// Runs nothing and always reports 0.
+        /// </summary>
+        public override int Execute()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// Passes rule log messages unchanged to the data-model layer. It is static, so no
+        /// Utilities instance is needed.
+        /// </summary>
+        public static void WriteLog(string message, int logtype, int priority)
+        {
+            ModelManager.WriteRuleLog(message, logtype, priority);
+        }
+
+        protected override int getErrCode()
+        {
+            return errCode_;
+        }
+
+        protected override string getAddErrMsg()
+        {
+            return addErrMsg_;
+        }
+        protected override string getErrPrefix()
+        {
+            return errPrefix_;
+        }
+
+        //----------------------- IDisposable Codes -----------------------
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            // Both paths pass the same flag to the base, which does all the cleanup.
+            if (disposing)
+            {
+                base.Dispose(true);
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+    }
+}
