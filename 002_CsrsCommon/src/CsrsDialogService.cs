@@ -69,6 +69,21 @@ namespace Csrs.Common
         /// <param name="caption">Title of the message.</param>
         /// <param name="msgButton">MessageBoxButton of the message.</param>
         /// <returns>True if user clicked option Yes,ok or any other positive result, false-if user clicks No, or Cancel.</returns>
+        public MessageBoxResult ShowMessage(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null)
+        {
+            return ShowMessageBox(caption, message, msgButton, msgIcon, owner);
+        }
+
+        public MessageBoxResult Show(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null)
+        {
+            return ShowMessageBox(caption, message, msgButton, msgIcon, owner);
+        }
+
+        public MessageBoxResult ShowDialog(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null)
+        {
+            return ShowMessageBox(caption, message, msgButton, msgIcon, owner);
+        }
+
         public Boolean? IsConfirmed(string caption, string message, MessageBoxButton msgButton = MessageBoxButton.YesNo)
         {
             string message_ = message;

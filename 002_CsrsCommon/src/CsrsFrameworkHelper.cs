@@ -66,7 +66,7 @@ namespace Csrs.Common
             {
                 // The logger is resolved once on first use and cached for later calls.
                 m_logger = m_logger ?? UnityContainer.Resolve<ILoggerFacade>();
-                m_logger.Log(message, category, priority);
+                m_logger.Log(message, CsrsLogger.ToCategory(category), (Priority)priority);
             }
             catch (CsrsException csrsExp)
             {

@@ -12,7 +12,7 @@ using log4net.Repository.Hierarchy;
 
 namespace Csrs.Common
 {
-    public class CsrsLogger : ILoggerFacade
+    public partial class CsrsLogger : ILoggerFacade
     {
         private readonly ILog m_log;
 
@@ -63,7 +63,7 @@ namespace Csrs.Common
             foreach (IAppender appender in rep.GetAppenders())
             {
                 FileAppender fileAppender = (FileAppender)appender;
-                fileAppender.File = fileAppender.File + Logger.GetFileName(ApplicationContext.Current) + ".log";
+                fileAppender.File = fileAppender.File + Logger.GetFileName(AppContext.Current) + ".log";
                 fileAppender.ActivateOptions();
             }
         }

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
-using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Microsoft.Practices.Unity;
 using System.Windows;
-using Csrs.DataModel.BasicDataModule;
 using System.Reflection;
-using Csrs.Common.CommonComponents.Util;
 
 namespace Csrs.Common{
     /// <summary>
@@ -213,7 +210,7 @@ namespace Csrs.Common{
                     // each of their views is notified with true.
                     _model.IsDirty = true;
                     if (x.OnNotify != null){
-                        x.OnNotify(x.ViewName, true);
+                        x.OnNotify(x.Name, true);
                     }
                 }
             }
@@ -250,7 +247,7 @@ namespace Csrs.Common{
             if (!String.IsNullOrEmpty(viewName)){
                 // Only the first entry with this view name counts, so a duplicated view name
                 // resolves to the earlier entry's model.
-                CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.ViewName, viewName, true) == 0);
+                CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.Name, viewName, true) == 0);
                 if (_viewInfo != null) {
                     var _model = GetModel(_viewInfo.ModelName);
                     return _model;
@@ -268,9 +265,9 @@ namespace Csrs.Common{
             if (!String.IsNullOrEmpty(viewName)){
                 // The result is null both when the view is unknown and when its entry has no
                 // workflow step.
-                CsrsViewInfo _viewInfo = m_ViewInfolst.Find(V => String.Compare(V.ViewName, viewName, true) == 0);
+                CsrsViewInfo _viewInfo = m_ViewInfolst.Find(V => String.Compare(V.Name, viewName, true) == 0);
                 if (_viewInfo != null) {
-                    return _viewInfo.WorkflowID;
+                    return _viewInfo.Workflow;
                 }
             }
             return null;
@@ -285,7 +282,7 @@ namespace Csrs.Common{
             if (!String.IsNullOrEmpty(modelname)){
                 CsrsViewInfo _viewInfo = m_ViewInfolst.Find(V => String.Compare(V.ModelName, modelname, true) == 0);
                 if (_viewInfo != null) {
-                    return _viewInfo.WorkflowID;
+                    return _viewInfo.Workflow;
                 }
             }
             return null;
@@ -301,9 +298,9 @@ namespace Csrs.Common{
                 // Ship mode is matched as a substring of the pipe-separated list. A new mode whose
                 // name is contained in another mode's name would match both. This call needs
                 // CsrsSession.Current to be set.
-                CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.ModelName, modelName, true) == 0 && V.affectedShipMode.Contains(CsrsSession.Current.ShipMode.ToString()));
+                CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.ModelName, modelName, true) == 0 && V.ShipType.Contains(AppContext.Current.ShipType.ToString()));
                 if (_viewInfo != null) {
-                    return _viewInfo.ViewName;
+                    return _viewInfo.Name;
                 }
             }
             return null;
@@ -316,7 +313,7 @@ namespace Csrs.Common{
         /// <returns>model name</returns>
         public static string GetModelNameByView(string viewName){
             if (!String.IsNullOrEmpty(viewName)){
-                CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.ViewName, viewName, true) == 0);
+                CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.Name, viewName, true) == 0);
                 if (_viewInfo != null) {
                     return _viewInfo.ModelName;
                 }
@@ -341,9 +338,9 @@ namespace Csrs.Common{
             }
             // The entry must apply to the current ship mode. The same model can therefore give
             // different task-pane labels for bulk carriers and tankers, as with CargoTankModel.
-            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => String.Compare(X.ModelName, model, true) == 0 && X.affectedShipMode.Contains(CsrsSession.Current.ShipMode.ToString()));
+            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => String.Compare(X.ModelName, model, true) == 0 && X.ShipType.Contains(AppContext.Current.ShipType.ToString()));
             if (_viewInfo != null) {
-                return m_resourceProvider.Resolve(_viewInfo.TaskPaneName) as String;
+                return m_resourceProvider.Resolve(_viewInfo.TaskName) as String;
             }
 
             return null;
@@ -357,9 +354,9 @@ namespace Csrs.Common{
         public static string GetTaskNameKey(string model){
             // The key follows the same filtering as GetTaskName, so both resolve to the same
             // entry. The key can be null where an entry declares no task-pane name.
-            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => String.Compare(X.ModelName, model, true) == 0 && X.affectedShipMode.Contains(CsrsSession.Current.ShipMode.ToString()));
+            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => String.Compare(X.ModelName, model, true) == 0 && X.ShipType.Contains(AppContext.Current.ShipType.ToString()));
             if (_viewInfo != null) {
-                return _viewInfo.TaskPaneName;
+                return _viewInfo.TaskName;
             }
 
             return null;
@@ -375,7 +372,7 @@ namespace Csrs.Common{
         public static string GetModulebyWorkFlow(int iWorkFlowID){
             // Ship mode is not considered here. Where two entries share a workflow id, the earlier
             // one is always returned.
-            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.WorkflowID == iWorkFlowID);
+            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.Workflow == iWorkFlowID);
             if (_viewInfo != null) {
                 return _viewInfo.ModuleName;
             }
@@ -390,9 +387,9 @@ namespace Csrs.Common{
         public static string GetViewbyWorkFlow(int iWorkFlowID){
             // For a workflow id shared by entries of different ship modes, this returns the
             // earlier entry's view whatever the current mode is.
-            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.WorkflowID == iWorkFlowID);
+            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.Workflow == iWorkFlowID);
             if (_viewInfo != null) {
-                return _viewInfo.ViewName;
+                return _viewInfo.Name;
             }
             return null;
         }
@@ -417,7 +414,7 @@ namespace Csrs.Common{
             // given.
             if (!String.IsNullOrEmpty(viewName)) {
                 var _item = from V in m_ViewInfolst
-                            where String.Compare(V.ViewName, viewName, true) == 0
+                            where String.Compare(V.Name, viewName, true) == 0
                             select V;
                 // Every entry with this view name is cleared. Each is notified with false only if
                 // its model has been touched.
@@ -427,7 +424,7 @@ namespace Csrs.Common{
                         if (_model != null && _model.LastTouchedAt != DateTime.MinValue){
                             _model.IsDirty = false;
                             if (x.OnNotify != null) {
-                                x.OnNotify(x.ViewName, false);
+                                x.OnNotify(x.Name, false);
                             }
                         }
                     }
@@ -447,7 +444,7 @@ namespace Csrs.Common{
                 if (_item.Count() > 0){
                     foreach (var x in _item) {
                         if (x.OnNotify != null) {
-                            x.OnNotify(x.ViewName, false);
+                            x.OnNotify(x.Name, false);
                         }
                     }
                 }
@@ -465,7 +462,7 @@ namespace Csrs.Common{
             // of that module is subscribed.
             if (string.IsNullOrEmpty(moduleName)){
                 var _items = from X in m_ViewInfolst
-                             where viewName.Contains(X.ViewName)
+                             where viewName.Contains(X.Name)
                              select X;
                 foreach (var x in _items){
                     // Delegates are combined, so subscribing the same handler twice makes it fire
@@ -494,7 +491,7 @@ namespace Csrs.Common{
             // handler stays attached to the entries that were left out.
             if (string.IsNullOrEmpty(moduleName)){
                 var _items = from X in m_ViewInfolst
-                             where viewName.Contains(X.ViewName)
+                             where viewName.Contains(X.Name)
                              select X;
                 foreach (var x in _items){
                     // Removal is skipped on entries with no handlers. Removing a handler that was

@@ -41,6 +41,31 @@ namespace Csrs.Common
             }
         }
 
+        public string Dictionary
+        {
+            get { return ResourceName; }
+            set { ResourceName = value; }
+        }
+
+        public void Initialize(string resourceName)
+        {
+            ResourceName = resourceName;
+        }
+
+        public object Get(string key)
+        {
+            return this[key];
+        }
+
+        public object Resolve(string key)
+        {
+            return this[key];
+        }
+
+        public string GetString(string key)
+        {
+            return this[key] as string;
+        }
         #endregion
 
         private ResourceManager GetResourceManager()

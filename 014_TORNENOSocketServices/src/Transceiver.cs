@@ -197,7 +197,7 @@ namespace TORNENO.SocketServices
         /// <summary>
         /// Establish a separate thread to listen for client communications.
         /// </summary>
-        private void StartListening()
+        public void StartListening()
         {
             ThreadStart thread = new ThreadStart(Listen);
             this.theThread = new Thread(thread);

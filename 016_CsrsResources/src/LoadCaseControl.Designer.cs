@@ -8,7 +8,7 @@ namespace Csrs.Resources {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class LoadCaseControl {
+    public partial class LoadCaseControl {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -118,7 +118,7 @@ namespace Csrs.Resources {
             }
         }
 
-        internal static string EDWStag {
+        public static string EDWStag {
             get {
                 return ResourceManager.GetString("EDWStag", resourceCulture);
             }
@@ -208,7 +208,7 @@ namespace Csrs.Resources {
             }
         }
 
-        internal static string LoadCase {
+        public static string LoadCase {
             get {
                 return ResourceManager.GetString("LoadCase", resourceCulture);
             }
@@ -232,7 +232,7 @@ namespace Csrs.Resources {
             }
         }
 
-        internal static string LoadPattern {
+        public static string LoadPattern {
             get {
                 return ResourceManager.GetString("LoadPattern", resourceCulture);
             }
@@ -244,25 +244,25 @@ namespace Csrs.Resources {
             }
         }
 
-        internal static string MblkA_AFT {
+        public static string MblkA_AFT {
             get {
                 return ResourceManager.GetString("MblkA_AFT", resourceCulture);
             }
         }
 
-        internal static string MblkA_MID {
+        public static string MblkA_MID {
             get {
                 return ResourceManager.GetString("MblkA_MID", resourceCulture);
             }
         }
 
-        internal static string MblkF_FWD {
+        public static string MblkF_FWD {
             get {
                 return ResourceManager.GetString("MblkF_FWD", resourceCulture);
             }
         }
 
-        internal static string MblkF_MID {
+        public static string MblkF_MID {
             get {
                 return ResourceManager.GetString("MblkF_MID", resourceCulture);
             }
@@ -316,13 +316,13 @@ namespace Csrs.Resources {
             }
         }
 
-        internal static string SWSFADJ {
+        public static string SWSFADJ {
             get {
                 return ResourceManager.GetString("SWSFADJ", resourceCulture);
             }
         }
 
-        internal static string SWSFCalculated {
+        public static string SWSFCalculated {
             get {
                 return ResourceManager.GetString("SWSFCalculated", resourceCulture);
             }
@@ -334,7 +334,7 @@ namespace Csrs.Resources {
             }
         }
 
-        internal static string SWSFTargetLocation {
+        public static string SWSFTargetLocation {
             get {
                 return ResourceManager.GetString("SWSFTargetLocation", resourceCulture);
             }

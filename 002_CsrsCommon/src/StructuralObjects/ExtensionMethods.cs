@@ -48,17 +48,16 @@ namespace Csrs.Common.StructuralObjects
 
                     if (localizeAttributes != null && localizeAttributes.Length > 0)
                     {
-                        // Relies on LocalizeAttribute converting to string. When the first
-                        // Localize value is non-empty or equals "None", the value is left out of
+                        // When the Localize value is empty or "None", the value is left out of
                         // the list. Otherwise the Localize text replaces the Description label.
-                        if (!string.IsNullOrEmpty(localizeAttributes.FirstOrDefault()) || localizeAttributes.FirstOrDefault().Equals("None"))
+                        if (string.IsNullOrEmpty(localizeAttributes.FirstOrDefault().Description) || localizeAttributes.FirstOrDefault().Description.Equals("None"))
                         {
                             //Hide this enumaration in the data grid.
                             continue;
                         }
                         else
                         {
-                            description = localizeAttributes.FirstOrDefault();
+                            description = localizeAttributes.FirstOrDefault().Description;
                         }
                     }
 
@@ -97,17 +96,17 @@ namespace Csrs.Common.StructuralObjects
                         // strType's name, and the label and strType's name do not both contain
                         // "DHOT". For example, a label containing "DHOT" is kept for any ship type
                         // whose name also contains "DHOT".
-                        if (!string.IsNullOrEmpty(localizeAttributes.FirstOrDefault()) &&
-                            !strType.ToString().Equals(localizeAttributes.FirstOrDefault()) &&
-                            (!localizeAttributes.FirstOrDefault().Contains("DHOT") || !strType.ToString().Contains("DHOT")) ||
-                            localizeAttributes.FirstOrDefault().Equals("None"))
+                        if (!string.IsNullOrEmpty(localizeAttributes.FirstOrDefault().Description) &&
+                            !strType.ToString().Equals(localizeAttributes.FirstOrDefault().Description) &&
+                            (!localizeAttributes.FirstOrDefault().Description.Contains("DHOT") || !strType.ToString().Contains("DHOT")) ||
+                            localizeAttributes.FirstOrDefault().Description.Equals("None"))
                         {
                             //As for DB priority is overrided with Server Maintainace Interval as priority , by adding DHOT priority as well for the muilti status updated
                             continue;
                         }
                         else
                         {
-                            description = localizeAttributes.FirstOrDefault();
+                            description = localizeAttributes.FirstOrDefault().Description;
                         }
                     }
 
@@ -140,17 +139,17 @@ namespace Csrs.Common.StructuralObjects
                     {
                         // Same precedence as the list version: a "None" label always skips, and a
                         // DHOT label matches any DHOT ship type.
-                        if (!string.IsNullOrEmpty(localizeAttributes.FirstOrDefault()) &&
-                            !strType.ToString().Equals(localizeAttributes.FirstOrDefault()) &&
-                            (!localizeAttributes.FirstOrDefault().Contains("DHOT") || !strType.ToString().Contains("DHOT")) ||
-                            localizeAttributes.FirstOrDefault().Equals("None"))
+                        if (!string.IsNullOrEmpty(localizeAttributes.FirstOrDefault().Description) &&
+                            !strType.ToString().Equals(localizeAttributes.FirstOrDefault().Description) &&
+                            (!localizeAttributes.FirstOrDefault().Description.Contains("DHOT") || !strType.ToString().Contains("DHOT")) ||
+                            localizeAttributes.FirstOrDefault().Description.Equals("None"))
                         {
                             //As for DB priority is overrided with Server Maintainace Interval as priority , by adding DHOT priority as well for the muilti status updated
                             continue;
                         }
                         else
                         {
-                            description = localizeAttributes.FirstOrDefault();
+                            description = localizeAttributes.FirstOrDefault().Description;
                         }
                     }
 
@@ -179,7 +178,7 @@ namespace Csrs.Common.StructuralObjects
             var localizeAttributes = (LocalizeAttribute[])fieldInfo.GetCustomAttributes(typeof(LocalizeAttribute), false);
             if (localizeAttributes != null && localizeAttributes.Length > 0)
             {
-                localizedString = localizeAttributes.FirstOrDefault();
+                localizedString = localizeAttributes.FirstOrDefault().Description;
             }
 
             if (string.IsNullOrEmpty(localizedString))

@@ -11,9 +11,9 @@ namespace Csrs.Stage2.Common.ViewInterfaces
     public interface IPatranLauncher
     {
         /// <summary>
-        /// Load the patran process.
+        /// Start the patran process.
         /// </summary>
-        void LoadPatran();
+        void StartPatran();
         /// <summary>
         /// Gets/Sets the Patran process loaded status.
         /// </summary>
@@ -33,7 +33,7 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         /// <summary>
         ///  to hold the patran process id
         /// </summary>
-        int ProcessID
+        int ProcessId
         {
             // Process id of the launched processor, kept so that later code can find that same
             // process.
@@ -45,6 +45,6 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         /// Raised when the processor has been loaded, so listeners can act on it instead of polling
         /// IsPatranLoaded.
         /// </summary>
-        event EventHandler PatranLoaded;
+        event EventHandler PatranStarted;
     }
 }

@@ -10,6 +10,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Debug,
         Exception,
         Info,
-        Warn
+        Warn,
+        /// <summary>
+        /// An error; logged as an exception.
+        /// </summary>
+        Error
     }
 }

@@ -13,6 +13,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("DHOTWithoutCorr")]
         DHOTWithoutCorr,
         [Localize("None")]
-        None
+        None,
+        /// <summary>
+        /// Rule-engine type shared by both DHOT variants (AppContext.RuleEngineShipType); not
+        /// offered in lists.
+        /// </summary>
+        [Localize("None")]
+        DHOT
     }
 }

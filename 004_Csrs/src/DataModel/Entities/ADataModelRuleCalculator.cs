@@ -7,8 +7,6 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Common;
 using Csrs.Common.Validation;
-using Csrs.DataModel.CalculationEngine.ShipDataCalculator;
-using Csrs.Common.Plugins.CalculationService;
 using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities

@@ -4,7 +4,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Services;
 using Csrs.Interfaces;
 using Newtonsoft.Json;
-using Csrs.DataModel.Services;
 
 namespace Csrs.DataModel.Entities
 {

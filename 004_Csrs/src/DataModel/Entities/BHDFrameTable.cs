@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Matrix;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;

@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Csrs.Common.Services;
-using Csrs.DataModel.Services;
 
 namespace Csrs.DataModel.Entities
 {

@@ -1,12 +1,10 @@
 using System;
-using Csrs.Interface;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces;
 using Csrs.Common;
 using Newtonsoft.Json;
-using Csrs.DataModelEntities.Model.Core;
 
 namespace Csrs.DataModel.Entities
 {

@@ -11,7 +11,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;
-using Csrs.StateMachine.PropertyChangeCommandUndoredo;
 
 namespace Csrs.DataModel.Entities
 {

@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.Logging.Helpers;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using System;

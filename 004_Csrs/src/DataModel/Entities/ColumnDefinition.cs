@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
 using Csrs.Common.Validation;
-using Csrs.DataModel.Entities.BucklingModule.ColumnBuckling;
 using Csrs.Interfaces;
 using Csrs.Resources;
 using Newtonsoft.Json;

@@ -9,13 +9,10 @@ using Csrs.Common.Base;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
-using Csrs.ViewModel;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
-using Csrs.Common.LocalizationResource;
 using System.Resources;
-using Csrs.Common.CommonEntities.Enumeration.DataType;
 using Newtonsoft.Json.Linq;
 
 namespace Csrs.DataModel.Entities

@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
-using Csrs.DataModel.Entities.Validator;
 using Csrs.Interfaces;
 using Newtonsoft.Json;
 using System;

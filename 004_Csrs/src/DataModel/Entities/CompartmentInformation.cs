@@ -6,7 +6,6 @@ namespace Csrs.DataModel.Entities
     using Csrs.Common;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.CommonEntities.Interfaces;
     using Csrs.Common.StructuralObjects;
     using Csrs.Common.ValidationRules;
     using Csrs.Common.Validation;

@@ -6,7 +6,6 @@ using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Validation;
 
 namespace Csrs.DataModel.Entities
 {

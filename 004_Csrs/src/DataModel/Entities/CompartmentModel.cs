@@ -7,10 +7,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModelEntities;
-using Csrs.Entities;
-using Csrs.Framework;
-using Csrs.Framework.Entities;
-using Csrs.Workflow.Services;
 using Newtonsoft.Json.Linq;
 namespace Csrs.DataModel.Entities
 {

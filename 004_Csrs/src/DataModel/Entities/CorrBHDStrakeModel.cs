@@ -5,11 +5,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
 
 using Csrs.Common;
-using Csrs.Proxy.Common;
-using Csrs.DataModelEntities.Model.Algorithms.Collision;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.ValidationRules.ValidationParam;
-using Csrs.Sss.Common.ReportTable.FDC;
 
 namespace Csrs.DataModel.Entities
 {

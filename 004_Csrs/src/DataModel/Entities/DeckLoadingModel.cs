@@ -5,14 +5,9 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Core;
-using Csrs.DataModel.Entities.Interfaces;
-using Csrs.DataModelEntities.Core;
-using Csrs.Interface;
 using Csrs.Interfaces;
 using Newtonsoft.Json;
 using System;
-using Csrs.DataModelEntities.Model.Core;
 
 namespace Csrs.DataModel.Entities
 {

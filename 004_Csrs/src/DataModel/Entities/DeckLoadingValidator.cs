@@ -1,7 +1,5 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Helper;
-using Csrs.Common.Logging.Helpers;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using System;

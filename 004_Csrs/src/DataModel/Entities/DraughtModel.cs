@@ -1,13 +1,10 @@
 using System;
-using Csrs.Interface;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.Interfaces;
-using Csrs.DataModelEntities.Model.Core;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
-using Csrs.DataModel.Entities.Core;
 
 namespace Csrs.DataModel.Entities
 {

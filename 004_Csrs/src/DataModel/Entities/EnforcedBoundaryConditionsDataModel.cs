@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Extension;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;

@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Validation;
-using Csrs.DataModel.Enums;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

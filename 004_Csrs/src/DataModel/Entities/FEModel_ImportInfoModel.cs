@@ -8,7 +8,6 @@ namespace Csrs.DataModel.Entities
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.Csrs;
     using Csrs.Common.Validation;
     using Csrs.DataModelEntities;
     using Newtonsoft.Json;

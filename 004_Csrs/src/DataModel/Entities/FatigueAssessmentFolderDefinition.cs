@@ -1,5 +1,4 @@
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.DataModelEntities.Model.Core;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;

@@ -1,5 +1,4 @@
 using System;
-using Csrs.Interface;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;

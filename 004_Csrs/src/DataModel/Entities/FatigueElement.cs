@@ -2,7 +2,6 @@ using System;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Extension;
 using Csrs.Common.Interfaces;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;

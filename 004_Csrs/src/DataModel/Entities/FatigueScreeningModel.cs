@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using Csrs.Common.Base;
 using System.ComponentModel;
 using Csrs.Common;
-using Csrs.Common.Extension;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;

@@ -1,6 +1,4 @@
-using Csrs.Common.AppResWrapper;
 using Csrs.Common.Base;
-using Csrs.Common.BaseEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;

@@ -3,8 +3,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
-using Csrs.DataModel.Entities.Common.BasicProperties;
-using Csrs.DataModel.Entities.Common.Properties;
 using Csrs.DataModelEntities.Model.BasicData.Validation;
 
 namespace Csrs.DataModel.Entities

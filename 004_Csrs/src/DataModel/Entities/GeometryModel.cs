@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Utilities;
 using System.Collections.Generic;
 
 namespace Csrs.DataModel.Entities

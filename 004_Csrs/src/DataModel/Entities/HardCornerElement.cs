@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.Extensions;
 using Csrs.Common.ValidationRules;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using System;
-using Csrs.Interface;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces;
 using Csrs.Common;
-using Csrs.DataModelEntities.Model.Core;
 using Newtonsoft.Json;
 
 namespace Csrs.DataModel.Entities

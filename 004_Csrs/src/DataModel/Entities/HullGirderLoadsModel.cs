@@ -7,7 +7,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Utilities;
 using Csrs.Common.Validation;
 
 namespace Csrs.DataModel.Entities

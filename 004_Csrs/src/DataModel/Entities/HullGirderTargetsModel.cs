@@ -1,10 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.ConfigurationModel;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
-using Csrs.DataModel.Entities.ConfigurationModel;
-using Csrs.DataModel.Entities.PhysicalView;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

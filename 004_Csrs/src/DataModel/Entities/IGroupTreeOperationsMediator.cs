@@ -1,11 +1,4 @@
-using Csrs.DataModelEntities.Contracts;
-using Csrs.DataModelEntities.Constants;
-using Csrs.DataModelEntities.ContextRepositoies;
-using Csrs.DataModelEntities.Model.HelperClasses;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.DataModelEntities.Util;
-using Csrs.DataModelEntities.Repositories.RuleBasedRepositories;
-using Csrs.Common.Util;
 using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelEntities.Model.HelperClasses;
 using Csrs.DataModelEntities.Model.Stage2Model;
 
 namespace Csrs.DataModel.Entities

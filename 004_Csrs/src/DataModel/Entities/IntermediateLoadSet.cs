@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Entities.Compartments.HoldCompartment;
 using System;
 
 namespace Csrs.DataModel.Entities

@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Contract;
 using Csrs.Common.CommonEntities.Enumeration;
 using System;
 

@@ -1,8 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.EnumConverter;
-using Csrs.DataModel.CommonEntities;
 using Csrs.DataModel.Entities;
 
 namespace Csrs.DataModel.Entities

@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Singletons;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Csrs.DataModel.Entities

@@ -1,7 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Entities.Corrosion;
-using Csrs.Math;
 using Newtonsoft.Json;
 using System;
 

@@ -2,7 +2,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModel.Entities.Corrosion;
 using Newtonsoft.Json;
 
 namespace Csrs.DataModel.Entities

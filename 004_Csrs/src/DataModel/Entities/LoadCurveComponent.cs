@@ -1,10 +1,5 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.ValidationModel;
-using Csrs.DataModel.Entities.Base;
-using Csrs.DataModel.Entities.Base.Interfaces;
-using Csrs.DataModel.Entities.DerivedEntities;
-using Csrs.DataModel.Entities.PhysicalView;
 using System.Collections.ObjectModel;
 
 namespace Csrs.DataModel.Entities

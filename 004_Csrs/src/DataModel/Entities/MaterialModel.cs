@@ -1,14 +1,11 @@
 using System;
 using Microsoft.Practices.Unity;
-using Csrs.DataModel.Entities.Validation;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Base;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModelEntities.Model.Resources.Validation;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.TaskScheduler;
-using Csrs.Common.ActiveModelMessageBus;
 
 namespace Csrs.DataModel.Entities
 {

@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Utilities;
 using System;
 using System.Linq;
 

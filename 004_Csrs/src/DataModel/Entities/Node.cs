@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Utilities;
 using Csrs.DataModel.Entities;
 
 namespace Csrs.DataModel.Entities

@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Types;
 using Csrs.Common.Validation;
 using System;
 using System.Linq;

@@ -2,21 +2,17 @@ using System;
 using System.Linq;
 
 using Csrs.Common.Base;
-using Csrs.ViewModel;
 using Csrs.Interfaces;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Entities.StructuralObjects;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
-using Csrs.Common.CsrsException;
 using System.Windows;
-using Csrs.Common.CommonEntities.Enumeration.DataType;
 using static Csrs.Common.GlobalSettings;
 
 namespace Csrs.DataModel.Entities

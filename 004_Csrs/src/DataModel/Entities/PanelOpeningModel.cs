@@ -6,15 +6,10 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
-using Csrs.Common.Validation.FrameSectionData;
 using Csrs.Common.ValidationRules;
 using Newtonsoft.Json;
-using Csrs.Common.Support;
-using Csrs.DataModel.Entities.Common;
 using System.ComponentModel;
 using System.Windows.Markup;
-using Csrs.Common.FEM;
-using Csrs.DataModel.Entities.FEM;
 using Singletons;
 
 namespace Csrs.DataModel.Entities

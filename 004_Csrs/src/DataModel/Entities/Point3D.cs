@@ -5,7 +5,6 @@ using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModelEntities.Model.Resources.Validation;
 using Csrs.Interfaces;
-using Csrs.Sss.Common.ReportTable.FDC;
 using System;
 using System.Collections.Generic;
 using System.Linq;

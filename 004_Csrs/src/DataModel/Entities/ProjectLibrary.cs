@@ -1,13 +1,9 @@
 using System;
 using Csrs.Common;
-using Csrs.Common.ActiveModelMessageBus;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Base;
-using Csrs.Common.CommonEntities.CsrsMessages;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.ValidationRules;
-using Csrs.DataModel.Entities.Task;
 
 namespace Csrs.DataModel.Entities
 {

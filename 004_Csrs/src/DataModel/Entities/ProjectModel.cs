@@ -2,10 +2,7 @@ using System;
 using Csrs.Common.Base;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
-using Csrs.Common.CommonServices;
 using Csrs.Common.CommonEntities.Enumeration;
-using csrs.common;
-using CSRSClassic;
 
 namespace Csrs.DataModel.Entities
 {

@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.CustomImplementations;
 
 namespace Csrs.DataModel.Entities
 {

@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.UIDataFilter;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using System;

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.BaseFilesRW;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Strings;
-using Csrs.Common.ResourcesAndSettingsLoadSave;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Utilities.SerializeWriteRead;
-using Csrs.Common.Utilities.Validations;
 using Csrs.Common.ValidationRules;
 
 namespace Csrs.DataModel.Entities

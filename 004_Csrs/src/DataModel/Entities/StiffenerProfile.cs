@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ExceptionContract;
 using Csrs.Common.ValidationRules;
 using System;
 

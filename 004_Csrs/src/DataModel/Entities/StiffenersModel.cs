@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelEntities.Model.Stiffeners.Validation;
 using Csrs.Common.CommonEntities;
 namespace Csrs.DataModel.Entities
 {

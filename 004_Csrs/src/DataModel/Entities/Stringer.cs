@@ -3,9 +3,7 @@ using Csrs.DataModel;
 using Csrs.DataModelEntities.Model.BasicData;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
-using Csrs.DataModelEntities.Model.Framing;
 using Csrs.DataModelEntities.Model.BasicData.Validation;
-using Csrs.Common.CsrsFramework;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>

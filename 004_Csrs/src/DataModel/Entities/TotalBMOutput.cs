@@ -1,4 +1,3 @@
-using Csrs.Common.PersistenceManagement;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Validation;

@@ -1,7 +1,6 @@
 using System;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CsrsUnits.Converter;
 using Csrs.Common.ValidationRules;
 
 

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Resources;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
-using Csrs.UI.LogMessageManager.Log;
 
 namespace Csrs.DataModel.Entities
 {

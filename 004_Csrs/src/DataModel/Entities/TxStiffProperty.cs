@@ -1,7 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.TxGeometryModeling;
-using Csrs.Common.TxServices;
 using Csrs.Common.Validation;
 using Csrs.Resources;
 using System;

@@ -1,6 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.TxGeometryModeling;
-using Csrs.Common.TxServices;
 using Csrs.Common.Validation;
 using Csrs.Resources;
 using System;

@@ -1,8 +1,6 @@
 using System;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CsrsUnits.Converter;
-using Csrs.Common.CsrsUnits.DataTypes;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 

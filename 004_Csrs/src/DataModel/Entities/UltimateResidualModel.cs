@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Meshing;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.ValidationRules;
 using System;

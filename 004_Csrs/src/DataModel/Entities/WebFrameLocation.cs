@@ -3,7 +3,6 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel;
 using Newtonsoft.Json;
-using Csrs.Common.DataAccess.DataFile;
 
 namespace Csrs.DataModel.Entities
 {

@@ -7,9 +7,7 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Csrs.DataModel;
 using Csrs.DataModelEntities.Model.BasicData.Validation;
-using Csrs.DataModelEntities.Model.MyError;
 using Newtonsoft.Json;
-using Csrs.Common.CsrsFramework;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>

@@ -6,11 +6,9 @@ using Csrs.Common.Base;
 using Csrs.Common;
 using System.ComponentModel;using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Model;
-using Csrs.Common.CommonEntities.Messages;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
-using Csrs.Common.Base.Components;
 
 namespace Csrs.DataModel.Entities
 {

@@ -5,7 +5,6 @@ using Csrs.Common.Base;
 using Csrs.Common;
 using System.ComponentModel;using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Model;
-using Csrs.Common.CommonEntities.Messages;
 using Csrs.Common.ValidationRules;
 
 namespace Csrs.DataModel.Entities

@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
-using Csrs.DataModelEntities.Enum;
 using Csrs.Interfaces;
 using Newtonsoft.Json;
 using System;

@@ -5,8 +5,6 @@ using Csrs.DataModel.Entities;
 using static Csrs.DataModelEntities.Model.ModelEnum;
 using static Csrs.Common.CommonEntities;
 using Microsoft.Practices.Unity;
-using Csrs.DataModel.Repositories;
-using Csrs.Common.CsrsFatigueCalculationBase;
 
 namespace Csrs.DataModelEntities.Model
 {

@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.Resources;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;

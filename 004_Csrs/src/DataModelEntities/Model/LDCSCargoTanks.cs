@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
-using Csrs.Common.Resources;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
 using Csrs.Common;

@@ -1,9 +1,7 @@
 using Csrs.DataModelEntities.Model;
 using Csrs.Common;
 using System.Collections.Generic;
-using Csrs.Common.Helper;
 using Csrs.DataModelEntities.Model;
-using Csrs.Common.ModelEnum;
 
 namespace Csrs.DataModelEntities.Model
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Csrs.Common.Base;
-using Csrs.Common.CommonBaseEntities.DataModel;
-using Csrs.Interfaces.RhinoServiceReference;
 
 namespace Csrs.DataModelEntities.Model
 {

@@ -8,7 +8,6 @@ using Csrs.Common.Validation;
 using static Csrs.Common.CommonEntities.ProyxyTypes;
 using static Csrs.Common.CommonEntities.Enumeration;
 using static Csrs.Common.CommonEntities;
-using Csrs.Common.CsrsFatigueCalculationBase;
 
 namespace Csrs.DataModelEntities.Model
 {

@@ -7,8 +7,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Base;
 using Csrs.Common.Validation;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.EventTracking.Commmands;
-using Csrs.Common.Validation.ValidationError;
 using  Csrs.DataModel.Entities;
 using Csrs.Common;
 

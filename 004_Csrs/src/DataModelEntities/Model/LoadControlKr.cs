@@ -9,7 +9,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
-using Csrs.Common.Misc;
 
 namespace Csrs.DataModelEntities.Model
 {

@@ -7,12 +7,9 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces;
 using Csrs.Common.ValidationRules;
-using Csrs.Common.Resources;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
-using Csrs.Common.Logging;
 using System.ComponentModel;
-using Csrs.Common.ExpressionLanguageEngine;
 using Newtonsoft.Json;
 namespace Csrs.DataModelEntities.Model
 {

@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.Common.ModelEnum;
 
 namespace Csrs.DataModelEntities.Model {
     /// <summary>

@@ -1,11 +1,11 @@
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using System.Reflection;
 
 [assembly: AssemblyVersion("0.7.0.15")]
 
-namespace Torneno.DataModelModule
+namespace Csrs.DataModelModule
 {
     /// <summary>
     /// Each instance keeps one tracked property per registered name, so the getters return the
@@ -57,7 +57,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// node id
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<int?> NodeID
+        public Csrs.Common.Base.DataAttribute<int?> NodeID
         {
             get { return nodeID; }
             set { nodeID.SetValue(ValidateSetValue(value)); }
@@ -66,7 +66,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// node type
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<string> NodeType
+        public Csrs.Common.Base.DataAttribute<string> NodeType
         {
             get { return nodeType; }
             set { nodeType.SetValue(ValidateSetValue(value)); }
@@ -75,7 +75,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// x
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<double?> X
+        public Csrs.Common.Base.DataAttribute<double?> X
         {
             get { return x; }
             set { x.SetValue(ValidateSetValue(value)); }
@@ -84,7 +84,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// y
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<double?> Y
+        public Csrs.Common.Base.DataAttribute<double?> Y
         {
             get { return y; }
             set { y.SetValue(ValidateSetValue(value)); }
@@ -93,7 +93,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// z
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<double?> Z
+        public Csrs.Common.Base.DataAttribute<double?> Z
         {
             get { return z; }
             set { z.SetValue(ValidateSetValue(value)); }
@@ -112,7 +112,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// radius
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<double?> Radius
+        public Csrs.Common.Base.DataAttribute<double?> Radius
         {
             get { return radius; }
             set { radius.SetValue(ValidateSetValue(value)); }
@@ -121,7 +121,7 @@ namespace Torneno.DataModelModule
         /// <summary>
         /// intersectionGeometry
         /// </summary>
-        public Torneno.Common.Base.DataAttribute<int> IntersectionGeometry
+        public Csrs.Common.Base.DataAttribute<int> IntersectionGeometry
         {
             get { return intersectionGeometry; }
             // IntersectionGeometry is a non-nullable int, so it cannot hold an empty value the way

@@ -2,26 +2,26 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
-using Torneno.AppConfiguration;
-using Torneno.AppConfiguration.TORNENO;
-using Torneno.ApplicationEntities;
-using Torneno.DataModel.CsrsdmEntities;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.AppConfiguration;
+using Csrs.AppConfiguration.TORNENO;
+using Csrs.ApplicationEntities;
+using Csrs.DataModel.CsrsdmEntities;
+using Csrs.Common.CommonEntities.Enumeration;
 using System.Data.Entity;
-using Torneno.Common.Base;
-using Torneno.Common.Extension;
-using Torneno.Common.Utility;
-using Torneno.DataModel.CompositeEntities.Composite;
-using Torneno.DataModel.Entities;
-using Torneno.DataModel.Mappers;
-using Torneno.Framework.Support;
-using Torneno.Message;
-using Torneno.StiffenerLibrary.Infrastructure;
-using Torneno.TmsLib.Helper;
+using Csrs.Common.Base;
+using Csrs.Common.Extension;
+using Csrs.Common.Utility;
+using Csrs.DataModel.CompositeEntities.Composite;
+using Csrs.DataModel.Entities;
+using Csrs.DataModel.Mappers;
+using Csrs.Framework.Support;
+using Csrs.Message;
+using Csrs.StiffenerLibrary.Infrastructure;
+using Csrs.TmsLib.Helper;
 
 
 
-namespace Torneno.DataModelModule
+namespace Csrs.DataModelModule
 {
     public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
     {

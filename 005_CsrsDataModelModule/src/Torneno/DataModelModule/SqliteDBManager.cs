@@ -5,17 +5,17 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
-using Torneno.Common.CommonEntities;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Logger;
-using Torneno.Common.StructuralObjects;
-using Torneno.DataModel.Entities;
-using Torneno.StiffenerLibrary;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Logger;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.StiffenerLibrary;
 using Microsoft.Practices.Unity;
 
-namespace Torneno.DataModelModule
+namespace Csrs.DataModelModule
 {
-    public class SqliteDBManager : ISqliteDbManager, ISqliteDbResourceManager
+    public partial class SqliteDBManager : ISqliteDbManager, ISqliteDbResourceManager
     {
         #region Fields
 
@@ -56,7 +56,7 @@ namespace Torneno.DataModelModule
                     // The resource name must match the embedded script's namespace and file name
                     // exactly; if it is missing the stream is null and StreamReader throws on
                     // first access.
-                    using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Torneno.DataModelModule.SqliteScript.sql"))
+                    using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Csrs.DataModelModule.SqliteScript.sql"))
                     {
                         using (var reader = new StreamReader(stream))
                         {
@@ -119,7 +119,7 @@ namespace Torneno.DataModelModule
                 }
                 connection.Close();
                 // Register type mappings with the Unity container.
-                DataModelModuleProvider.Container.RegisterType<TornenoEntities>(GetInputModelEntity(fileName), new InjectionConstructor(new object[] { GetModelConnectionString("TornenoInputModel") }));
+                DataModelModuleProvider.Container.RegisterType<CsrsEntities>(GetInputModelEntity(fileName), new InjectionConstructor(new object[] { GetModelConnectionString("TornenoInputModel") }));
             }
             catch (Exception exc)
             {
@@ -143,7 +143,7 @@ namespace Torneno.DataModelModule
                 m_connString = string.Format(m_createFileDBConnectionStringFormat1, fileName);
                 m_fileName = fileName;
                 // Register type mappings with the Unity container.
-                DataModelModuleProvider.Container.RegisterType<TornenoEntities>(GetInputModelEntity(fileName), new InjectionConstructor(new object[] { GetModelConnectionString("TornenoInputModel") }));
+                DataModelModuleProvider.Container.RegisterType<CsrsEntities>(GetInputModelEntity(fileName), new InjectionConstructor(new object[] { GetModelConnectionString("TornenoInputModel") }));
                 // The flag is set only after registration succeeds.
                 m_bDBCreated = true;
             }
@@ -163,11 +163,11 @@ namespace Torneno.DataModelModule
         /// <param name="dt"> </param>
         public void InsertBlobEF(string modelName, object modelObject, string fileName, DateTime dt)
         {
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             try
             {
                 string id;
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(GetInputModelEntity(fileName));
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(GetInputModelEntity(fileName));
                 byte[] nBuffer = ObjectToByteArray(modelObject);
 
                 id = modelName;
@@ -175,9 +175,9 @@ namespace Torneno.DataModelModule
                 // An existing row is only overwritten when its stored LastUpdatedTS is older than
                 // dt; a row with an equal or newer timestamp keeps its old blob, yet SaveChanges
                 // still runs.
-                if (entities.InputShipEntity.Any(e => e.EntityId == id))
+                if (entities.InputShipEntities.Any(e => e.EntityId == id))
                 {
-                    InputShipEntity existingEntity = entities.InputShipEntity.FirstOrDefault(e => e.EntityId == id);
+                    InputShipEntity existingEntity = entities.InputShipEntities.FirstOrDefault(e => e.EntityId == id);
 
                     if (existingEntity.LastUpdatedTS < dt)
                     {
@@ -186,19 +186,19 @@ namespace Torneno.DataModelModule
                         // as well.
                         InputShipEntity modelEntityToUpdate = new InputShipEntity();
                         modelEntityToUpdate.EntityId = existingEntity.EntityId;
-                        modelEntityToUpdate.Blob = nBuffer;
-                        entities.InputShipEntity.Attach(existingEntity);
+                        modelEntityToUpdate.Entity_Blob = nBuffer;
+                        entities.InputShipEntities.Attach(existingEntity);
 
                         // update model with entityToUpdate values
-                        entities.InputShipEntity.ApplyCurrentValues(modelEntityToUpdate);
+                        entities.InputShipEntities.ApplyCurrentValues(modelEntityToUpdate);
                     }
                 }
                 else
                 {
                     InputShipEntity entity = new InputShipEntity();
                     entity.EntityId = modelName;
-                    entity.Blob = nBuffer;
-                    entities.InputShipEntity.AddObject(entity);
+                    entity.Entity_Blob = nBuffer;
+                    entities.InputShipEntities.AddObject(entity);
                 }
 
                 entities.SaveChanges();
@@ -253,12 +253,12 @@ namespace Torneno.DataModelModule
         public object GetBlobEF(string modelName, Type typeObject)
         {
             object nBuffer = null;
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             try
             {
                 // Reads resolve by m_fileName, the file last passed to an Initialize or Create
                 // method, while writes resolve by their fileName argument.
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(GetInputModelEntity(m_fileName));
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(GetInputModelEntity(m_fileName));
                 if (entities.Connection.State == ConnectionState.Closed)
                 {
                     entities.Connection.Open();
@@ -267,10 +267,10 @@ namespace Torneno.DataModelModule
                 // Any followed by FirstOrDefault issues two queries; the first guarantees the
                 // second returns a row, so the Blob access cannot hit null unless the row is
                 // removed in between.
-                if (entities.InputShipEntity.Any(e => e.EntityId == modelName))
+                if (entities.InputShipEntities.Any(e => e.EntityId == modelName))
                 {
                     // return model
-                    nBuffer = ByteArrayToObject(entities.InputShipEntity.FirstOrDefault(p => p.EntityId == modelName).Blob, typeObject);
+                    nBuffer = ByteArrayToObject(entities.InputShipEntities.FirstOrDefault(p => p.EntityId == modelName).Entity_Blob, typeObject);
                 }
                 // On a missing id this returns null, the same value a caught failure returns, so
                 // callers cannot tell the two apart.
@@ -322,38 +322,38 @@ namespace Torneno.DataModelModule
         /// <param name="modelObject"></param>
         public void InsertAppInfoBlobEF(string modelName, object modelObject, string fileName)
         {
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             try
             {
                 string id;
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(GetInputModelEntity(fileName));
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(GetInputModelEntity(fileName));
                 byte[] nBuffer = ObjectToByteArray(modelObject);
 
                 id = modelName;
 
                 // Unlike InsertBlobEF, application info is overwritten unconditionally with no
                 // timestamp comparison.
-                if (entities.ApplicationInformation.Any(e => e.InfoId == id))
+                if (entities.ApplicationInformations.Any(e => e.InfoId == id))
                 {
-                    ApplicationInformation existingEntity = entities.ApplicationInformation.FirstOrDefault(e => e.InfoId == id);
+                    ApplicationInformation existingEntity = entities.ApplicationInformations.FirstOrDefault(e => e.InfoId == id);
                     ApplicationInformation modelEntityToUpdate = new ApplicationInformation();
                     modelEntityToUpdate.InfoId = existingEntity.InfoId;
                     // Application info rows always take the current local time on both insert and
                     // update, which GetAppLastUpdatedTS then reads.
                     modelEntityToUpdate.LastUpdatedTS = DateTime.Now;
-                    modelEntityToUpdate.Blob = nBuffer;
-                    entities.ApplicationInformation.Attach(existingEntity);
+                    modelEntityToUpdate.Info_Blob = nBuffer;
+                    entities.ApplicationInformations.Attach(existingEntity);
 
                     // update model with entityToUpdate values
-                    entities.ApplicationInformation.ApplyCurrentValues(modelEntityToUpdate);
+                    entities.ApplicationInformations.ApplyCurrentValues(modelEntityToUpdate);
                 }
                 else
                 {
                     ApplicationInformation entity = new ApplicationInformation();
                     entity.InfoId = modelName;
                     entity.LastUpdatedTS = DateTime.Now;
-                    entity.Blob = nBuffer;
-                    entities.ApplicationInformation.AddObject(entity);
+                    entity.Info_Blob = nBuffer;
+                    entities.ApplicationInformations.AddObject(entity);
                 }
                 entities.SaveChanges();
                 entities.Connection.Close();
@@ -381,20 +381,20 @@ namespace Torneno.DataModelModule
         /// <returns></returns>
         public object GetAppInfoBlobEF(string modelName, Type typeObject)
         {
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             object nBuffer = null;
             try
             {
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(GetInputModelEntity(m_fileName));
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(GetInputModelEntity(m_fileName));
                 if (entities.Connection.State == ConnectionState.Closed)
                 {
                     entities.Connection.Open();
                 }
 
-                if (entities.ApplicationInformation.Any(e => e.InfoId == modelName))
+                if (entities.ApplicationInformations.Any(e => e.InfoId == modelName))
                 {
                     // return model
-                    nBuffer = ByteArrayToObject(entities.ApplicationInformation.FirstOrDefault(p => p.InfoId == modelName).Blob, typeObject);
+                    nBuffer = ByteArrayToObject(entities.ApplicationInformations.FirstOrDefault(p => p.InfoId == modelName).Info_Blob, typeObject);
                 }
                 entities.Connection.Close();
             }
@@ -419,15 +419,15 @@ namespace Torneno.DataModelModule
         /// <returns></returns>
         public DateTime GetAppLastUpdatedTS()
         {
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             try
             {
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(
                     GetInputModelEntity(SqliteResourceHelper.GetAppDbPath()));
                 // An empty table yields DateTime.MinValue, the same value returned on failure.
-                if (entities.ApplicationInformation == null || entities.ApplicationInformation.Count() == 0)
+                if (entities.ApplicationInformations == null || entities.ApplicationInformations.Count() == 0)
                     return DateTime.MinValue;
-                return entities.ApplicationInformation.Max(AI => AI.LastUpdatedTS);
+                return entities.ApplicationInformations.Max(AI => AI.LastUpdatedTS);
             }
             catch (Exception exc)
             {
@@ -454,37 +454,37 @@ namespace Torneno.DataModelModule
         /// <param name="dt"> </param>
         public void InsertProjectResourceBlobEF(string _resourceName, object resourceObject, string fileName, DateTime dt)
         {
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             try
             {
                 string id;
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(GetInputModelEntity(fileName));
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(GetInputModelEntity(fileName));
                 byte[] nBuffer = ObjectToByteArray(resourceObject);
 
                 id = _resourceName;
 
                 // find resource
-                if (entities.ProjectResource.Any(e => e.ResourceId == id))
+                if (entities.ProjectResources.Any(e => e.ResourceId == id))
                 {
-                    ProjectResource existingEntity = entities.ProjectResource.FirstOrDefault(e => e.ResourceId == id);
+                    ProjectResource existingEntity = entities.ProjectResources.FirstOrDefault(e => e.ResourceId == id);
                     // As with model blobs, the resource is replaced only when the stored timestamp
                     // is older than dt, and LastUpdatedTS is overwritten by the copy's default.
                     if (existingEntity.LastUpdatedTS < dt)
                     {
                         ProjectResource entityToUpdate = new ProjectResource();
                         entityToUpdate.ResourceId = existingEntity.ResourceId;
-                        entityToUpdate.Resource = nBuffer;
-                        entities.ProjectResource.Attach(existingEntity);
+                        entityToUpdate.Resource_Blob = nBuffer;
+                        entities.ProjectResources.Attach(existingEntity);
 
-                        entities.ProjectResource.ApplyCurrentValues(entityToUpdate);
+                        entities.ProjectResources.ApplyCurrentValues(entityToUpdate);
                     }
                 }
                 else
                 {
                     ProjectResource resourceEntity = new ProjectResource();
                     resourceEntity.ResourceId = _resourceName;
-                    resourceEntity.Resource = nBuffer;
-                    entities.ProjectResource.AddObject(resourceEntity);
+                    resourceEntity.Resource_Blob = nBuffer;
+                    entities.ProjectResources.AddObject(resourceEntity);
                 }
                 entities.SaveChanges();
                 entities.Connection.Close();
@@ -512,19 +512,19 @@ namespace Torneno.DataModelModule
         public object GetProjectResourceBlobEF(string _resourceName, Type typeObject)
         {
             object nBuffer = null;
-            TornenoEntities entities = null;
+            CsrsEntities entities = null;
             try
             {
-                entities = DataModelModuleProvider.Container.Resolve<TornenoEntities>(GetInputModelEntity(m_fileName));
+                entities = DataModelModuleProvider.Container.Resolve<CsrsEntities>(GetInputModelEntity(m_fileName));
                 if (entities.Connection.State == ConnectionState.Closed)
                 {
                     entities.Connection.Open();
                 }
 
-                if (entities.ProjectResource.Any(e => e.ResourceId == _resourceName))
+                if (entities.ProjectResources.Any(e => e.ResourceId == _resourceName))
                 {
                     // return model
-                    nBuffer = ByteArrayToObject(entities.ProjectResource.FirstOrDefault(p => p.ResourceId == _resourceName).Resource, typeObject);
+                    nBuffer = ByteArrayToObject(entities.ProjectResources.FirstOrDefault(p => p.ResourceId == _resourceName).Resource_Blob, typeObject);
                 }
                 entities.Connection.Close();
             }

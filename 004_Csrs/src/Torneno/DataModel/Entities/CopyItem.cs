@@ -1,9 +1,9 @@
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using System.Runtime.Serialization;
 using System.Windows.Controls;
 
-namespace Torneno.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     /// <summary>
     /// CopyItem

@@ -1,9 +1,9 @@
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.ValidationRules;
-using Torneno.Common.Validation;
-using Torneno.Interfaces;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
+using Csrs.Common.Validation;
+using Csrs.Interfaces;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using System;
@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-namespace Torneno.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     /// <summary>
     /// Tank section entity holding start and end shapes, mirror flags and start/end X coordinates.
@@ -52,7 +52,7 @@ namespace Torneno.DataModel.Entities
         {
             // The dialog service is resolved from the container once per instance and is used by
             // every failed coordinate check.
-            m_dialogService = TornenoFrameworkHelper.ResolveContainerObject<IDialogService>();
+            m_dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
             AddValidationRules();
             RegisterProperties();
         }
@@ -86,7 +86,7 @@ namespace Torneno.DataModel.Entities
             }
         }
 
-        protected override bool ValidateObject(string key, TornenoValidationError ErrorInfo)
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
 
             // IsActive is held true only while the XS and XE checks run, and it is reset before

@@ -1,7 +1,7 @@
 using System;
-using Torneno.Common.Base;
+using Csrs.Common.Base;
 
-namespace Torneno.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     /// <summary>
     /// The runtime's binary serialization needs every field type (DataAttribute&lt;double&gt; and

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Torneno.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     public class IntermediateContainer
     {

@@ -1,14 +1,13 @@
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Logging;
-using Torneno.Common.ValidationRules;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.Serialization;
 
-namespace Torneno.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     /// <summary>
     /// OpeningDefinitionDataItem

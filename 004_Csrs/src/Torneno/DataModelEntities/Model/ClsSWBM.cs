@@ -1,12 +1,11 @@
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Constants;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Validation;
-using Torneno.Common.ValidationRules;
-using Torneno.Interfaces;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Csrs.Interfaces;
 using System;
 
-namespace Torneno.DataModelEntities.Model
+namespace Csrs.DataModelEntities.Model
 {
     /// <summary>
     /// Still-water bending-moment adjustment for one load case; ADJ, Sign and Calculated are
@@ -16,7 +15,7 @@ namespace Torneno.DataModelEntities.Model
     {
         public ClsSWBM()
         {
-            string programName = Torneno.Resources.LoadCaseControl;
+            string programName = Csrs.Common.Resources.LoadCaseControlResources;
 
             m_ADJ = RegisterNewProperty<string>(nameof(ADJ), ValidateData, Resources.SWBMADJ(programName), false, null, EnumInputType.DataBox);
             m_Sign = RegisterNewProperty<string>(nameof(Sign), ValidateData, Resources.SWBMSign(programName), false, null, EnumInputType.DataBox);
@@ -151,14 +150,14 @@ namespace Torneno.DataModelEntities.Model
 
         }
 
-        protected override bool ValidateObject(string key, TornenoValidationError ErrorInfo)
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             this.ValidateProperty(ref key, this.GetItem(key), ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
 
 
-        private void ValidateProperty(ref string key, IDataAttribute prop, ref TornenoValidationError ErrorInfo)
+        private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
             if (this.Parent == null)
             {

@@ -1,14 +1,11 @@
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Entities;
-using Torneno.DataModelEntities.Model;
-using Torneno.Common.CommonEntities.Entities.CommonFlatModel;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.ValidationRules;
-using Torneno.Common.Validation;
-using Torneno.Interfaces;
-using Torneno.Common.Utility;
+using Csrs.Common.Base;
+using Csrs.DataModelEntities.Model;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
+using Csrs.Common.Validation;
+using Csrs.Interfaces;
 
-namespace Torneno.DataModelEntities.Model
+namespace Csrs.DataModelEntities.Model
 {
     /// <summary>
     /// Load case record: identity, draught and stability values, pattern flags, and the still-water
@@ -22,7 +19,7 @@ namespace Torneno.DataModelEntities.Model
         {
             // Resource key passed to the label lookups so error and display text come from the
             // load-case control's resources.
-            string programName = Torneno.Resources.LoadCaseControl;
+            string programName = Csrs.Common.Resources.LoadCaseControlResources;
 
             m_loadCaseID = RegisterNewProperty<int>(nameof(LoadCaseID), null, null, false, null, EnumInputType.DataBox);
             m_LPID = RegisterNewProperty<int>(nameof(LPID), null, null, false, null, EnumInputType.DataBox);
@@ -299,13 +296,13 @@ namespace Torneno.DataModelEntities.Model
         /// Per-property checks run first so any error they write into ErrorInfo reaches the base
         /// validation.
         /// </summary>
-        protected override bool ValidateObject(string key, TornenoValidationError ErrorInfo)
+        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             ValidateProperty(ref key, this.GetItem(key), ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
 
-        private void ValidateProperty(ref string key, IDataAttribute prop, ref TornenoValidationError ErrorInfo)
+        private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
 
         }

@@ -11,7 +11,7 @@ namespace TORNENO.RuleEngineWrapper.LDCS
         public string tankDesign;
         public int loadStatus;
         private TankInfo* m_tankInfo;
-        private Torneno.DataModelEntities.Model.TankInfo m_TankInfo;
+        private Csrs.DataModelEntities.Model.TankInfo m_TankInfo;
         public void SetNative(TankInfo* ti)
         {
             Module1.CopyTankInfo(this.m_tankInfo, ti);
@@ -32,12 +32,12 @@ namespace TORNENO.RuleEngineWrapper.LDCS
             m_TankInfo.tankContent = tankContent;
             m_TankInfo.tankDesign = tankDesign;
             // The int is cast without a range check, so undefined values pass through unchanged.
-            m_TankInfo.loadStatus = (Torneno.DataModelEntities.Model.ModelEnum.LOADSTATUS)loadStatus;
+            m_TankInfo.loadStatus = (Csrs.DataModelEntities.Model.ModelEnum.LOADSTATUS)loadStatus;
             return 0;
         }
         public int ConvertFromDataModel()
         {
-            Torneno.DataModelEntities.Model.TankInfo model = m_TankInfo;
+            Csrs.DataModelEntities.Model.TankInfo model = m_TankInfo;
             this.tankId = model.tankId;
             this.tankName = model.tankName;
             this.tankContent = model.tankContent;
@@ -45,11 +45,11 @@ namespace TORNENO.RuleEngineWrapper.LDCS
             this.loadStatus = (int)model.loadStatus;
             return 0;
         }
-        public void SetDataModel(Torneno.DataModelEntities.Model.TankInfo ti)
+        public void SetDataModel(Csrs.DataModelEntities.Model.TankInfo ti)
         {
             m_TankInfo = ti;
         }
-        public Torneno.DataModelEntities.Model.TankInfo GetDataModel()
+        public Csrs.DataModelEntities.Model.TankInfo GetDataModel()
         { return m_TankInfo; }
 
         /// <summary>

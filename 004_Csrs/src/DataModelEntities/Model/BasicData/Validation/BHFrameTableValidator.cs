@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Utilities.ServiceInterFaces;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using System;

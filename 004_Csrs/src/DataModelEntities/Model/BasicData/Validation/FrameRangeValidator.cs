@@ -3,10 +3,6 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
-using Csrs.Common.Structural.MarClasses.Entities;
-using Csrs.Common.Structural.MarClasses.Entities.Collection;
-using Csrs.Common.Structural.MarClasses.Entities.Structural;
-using Csrs.Common.Structural.MarClasses.Entities.Structural.Collection;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Base;
 

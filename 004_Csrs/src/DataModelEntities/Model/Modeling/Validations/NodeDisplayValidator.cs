@@ -4,9 +4,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Validation;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.ErrorHandling;
 using Csrs.DataModel.Entities;
-using Csrs.Repositories.UnitOfWorkNS.DataRepositories;
 using ConnectionType = Csrs.Common.CommonEntities.Enumeration.ConnectionType;
 
 namespace Csrs.DataModelEntities.Model.Modeling.Validations

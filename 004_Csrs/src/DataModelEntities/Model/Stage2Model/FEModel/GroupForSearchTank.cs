@@ -9,8 +9,6 @@ using Csrs.Common.Constants;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common;
 using Newtonsoft.Json;
-using Csrs.DataModel.Operations;
-using Csrs.Common.Solver;
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
 {

@@ -9,7 +9,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Constants;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common;
-using Csrs.DataModelEntities.Model.MasterModel;
 using Newtonsoft.Json;
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Csrs.DataModel.Entities;
-using Csrs.Common.ReportModel;
 using Csrs.Common;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;

@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ExceptionHandler;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Microsoft.Practices.Unity;
@@ -11,9 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using Csrs.Common.IO;
-using Csrs.Common.ViewModel;
-using Csrs.Common.Timer;
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
 {

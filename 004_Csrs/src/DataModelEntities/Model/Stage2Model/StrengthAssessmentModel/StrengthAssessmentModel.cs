@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using System;
-using Csrs.Common.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;

@@ -1,6 +1,5 @@
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
-using Csrs.Utilities.Localization;
 
 namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 {

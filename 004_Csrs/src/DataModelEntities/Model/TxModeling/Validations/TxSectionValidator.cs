@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
-using Csrs.Resources.TxModeling;
 using System.Linq;
 
 namespace Csrs.DataModelEntities.Model.TxModeling.Validations

@@ -1,7 +1,6 @@
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.Utilities.Localization;
 
 namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 {

@@ -1,9 +1,9 @@
-using Torneno.Common.Base;
-using Torneno.Common.Validation;
-using Torneno.DataModel.Entities;
-using static Torneno.Common.TornenoFrameworkHelper;
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
+using Csrs.DataModel.Entities;
+using static Csrs.Common.CsrsFrameworkHelper;
 
-namespace Torneno.DataModelEntities.Model.Modeling.Validations
+namespace Csrs.DataModelEntities.Model.Modeling.Validations
 {
     public class GeometryValidation : IValidator
     {

@@ -1,0 +1,26 @@
+using System;
+
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    /// <summary>
+    /// Resource key (or plain label) of an enum member; combo boxes and ToLocalize read it.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = false)]
+    public sealed class LocalizeAttribute : Attribute
+    {
+        public LocalizeAttribute(string description)
+        {
+            Description = description;
+        }
+
+        /// <summary>
+        /// The key or label given to the enum member.
+        /// </summary>
+        public string Description { get; private set; }
+
+        public static implicit operator string(LocalizeAttribute attribute)
+        {
+            return attribute == null ? null : attribute.Description;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+namespace Csrs.Common.Interfaces
+{
+    /// <summary>
+    /// Strings and objects of one resource set (e.g. "Csrs.Resources.Errors") of the resource
+    /// assembly.
+    /// </summary>
+    public interface IResourceProvider
+    {
+        /// <summary>
+        /// Base name of the resource set read.
+        /// </summary>
+        string ResourceName { get; set; }
+
+        /// <summary>
+        /// Name of the assembly holding the resource set.
+        /// </summary>
+        string Assembly { get; set; }
+
+        /// <summary>
+        /// The resource under key, or null.
+        /// </summary>
+        object this[string key] { get; }
+
+        /// <summary>
+        /// Same as ResourceName.
+        /// </summary>
+        string Dictionary { get; set; }
+
+        /// <summary>
+        /// Selects the resource set (sets ResourceName).
+        /// </summary>
+        void Initialize(string resourceName);
+
+        /// <summary>
+        /// Same as the indexer.
+        /// </summary>
+        object Get(string key);
+
+        /// <summary>
+        /// Same as the indexer.
+        /// </summary>
+        object Resolve(string key);
+
+        /// <summary>
+        /// The resource under key as text, or null.
+        /// </summary>
+        string GetString(string key);
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using Csrs.Common.CommonEntities.Enumeration;
+using Microsoft.Practices.Prism.Logging;
+
+namespace Csrs.Common
+{
+    /// <summary>
+    /// The log4net logger behind every logging facade of the program.
+    /// </summary>
+    public partial class CsrsLogger
+    {
+        /// <summary>
+        /// The facade's category for a program category (Error is logged as an exception).
+        /// </summary>
+        public static Category ToCategory(EnumCategory category)
+        {
+            return category == EnumCategory.Error ? Category.Exception : (Category)category;
+        }
+
+        public void WritetoFile(string message)
+        {
+            m_log.Info(message);
+        }
+
+        public void LogError(string message, Category category, Priority priority)
+        {
+            Log(message, category, priority);
+        }
+    }
+
+    /// <summary>
+    /// Logging entry points used across the program; all write through the registered
+    /// ILoggerFacade (a CsrsLogger).
+    /// </summary>
+    public class Logger
+    {
+        private static readonly Logger m_instance = new Logger();
+
+        public static Logger Instance
+        {
+            get { return m_instance; }
+        }
+
+        public static Logger GetInstance()
+        {
+            return m_instance;
+        }
+
+        public void WriteLog(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        public static void LogMessage(string message, EnumCategory category = EnumCategory.Info, EnumPriority priority = EnumPriority.Low)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        /// <summary>
+        /// Suffix of the log file name: the day the session started, e.g. "20240131".
+        /// </summary>
+        public static string GetFileName(AppContext context)
+        {
+            return m_started.ToString("yyyyMMdd");
+        }
+
+        private static readonly DateTime m_started = DateTime.Now;
+
+        /// <summary>
+        /// The logger the bootstrapper creates.
+        /// </summary>
+        public class LoggerFacade : CsrsLogger
+        {
+        }
+
+        /// <summary>
+        /// Sets the level of the log4net root logger ("DEBUG", "INFO", "ERROR" ...).
+        /// </summary>
+        public static class LogConfigurator
+        {
+            public static void SetLogLevel(string level)
+            {
+                CsrsLogger.SetLogingLevel(level);
+            }
+        }
+
+        public static class LogManager
+        {
+            public static void LogException(Exception exception, EnumCategory category, EnumPriority priority)
+            {
+                CsrsFrameworkHelper.Log(exception, category, priority);
+            }
+
+            public static void Log(string message, EnumCategory category, EnumPriority priority)
+            {
+                CsrsFrameworkHelper.Log(message, category, priority);
+            }
+        }
+    }
+
+    public static class CommonMethods
+    {
+        /// <summary>
+        /// Records a user activity (such as a view's load time) in the log.
+        /// </summary>
+        public static void ActivityLog(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+    }
+
+    public static class LoggerUtil
+    {
+        public static void WriteToLog(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+    }
+
+    public static class ExceptionHandlerService
+    {
+        public static void LogException(CsrsException exception)
+        {
+            exception.Log();
+        }
+    }
+
+    public static class ExceptionHandler
+    {
+        /// <summary>
+        /// Logs an exception raised while logging or looking up texts.
+        /// </summary>
+        public static void ProcessExceptions(CsrsException exception)
+        {
+            System.Diagnostics.Trace.TraceError(exception.Message);
+        }
+    }
+
+    /// <summary>
+    /// Message texts for error codes.
+    /// </summary>
+    public static class ErrorMessageKeys
+    {
+        public static string GetErrorName(string errorCode)
+        {
+            string message = null;
+            try
+            {
+                message = CsrsFrameworkHelper.GetErrorMessage(errorCode);
+            }
+            catch (Exception)
+            {
+                // No resource provider yet: the code itself is the text.
+            }
+            return string.IsNullOrEmpty(message) ? errorCode : message;
+        }
+    }
+}
+
+namespace Csrs.Common.ErrorHandler
+{
+    public class ErrorHandler
+    {
+        private static readonly ErrorHandler m_instance = new ErrorHandler();
+
+        public static ErrorHandler Instance
+        {
+            get { return m_instance; }
+        }
+
+        /// <summary>
+        /// Logs an error met while validating.
+        /// </summary>
+        public void AddError(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+    }
+}

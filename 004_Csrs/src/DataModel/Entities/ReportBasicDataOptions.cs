@@ -1,0 +1,9 @@
+using System;
+
+namespace Csrs.DataModel.Entities
+{
+    [Serializable]
+    public class ReportBasicDataOptions : ReportBaseModel
+    {
+    }
+}

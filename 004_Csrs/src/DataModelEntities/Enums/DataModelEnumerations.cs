@@ -1,0 +1,396 @@
+// Enumerations of the data model that the entities of this part and the rule modules use in
+// this namespace; members are the ones the callers name.
+namespace Csrs.Common.CommonEntities.Enumeration
+{
+    public enum AssessmentType
+    {
+        None,
+        Initial,
+        ULS,
+        Global,
+        OpenHatch,
+        Construction,
+        Final,
+        MELVENIX_PART3_CH2,
+        _2006_1,
+        _2006_2,
+        _2012_1,
+        Strength,
+        Transverse,
+        Longitudinal,
+        Ultimate,
+        Research,
+        Still,
+        YieldPreliminaryFinal,
+        YieldCSRTankers,
+        At,
+        Avt,
+        CSRBC,
+        Permissible,
+        Tanker,
+        DryBulk,
+        BucklingResistance,
+        AsBuiltAdequacy,
+        Stiff,
+        Fatigue,
+        Plt,
+        YieldStrength,
+        Design,
+        Yielding,
+        AllFilled,
+        PartialFilled,
+        Security,
+        Buckling,
+        ConcentratedForce,
+        NormalStress,
+        Standard
+    }
+
+    public enum CargoType
+    {
+        None,
+        DryBulk,
+        Container,
+        Other,
+        Ballast,
+        DryCargo,
+        VOIDSPACE
+    }
+
+    public enum BMInputType
+    {
+        FnS,
+        Excel,
+        Single,
+        CalculatedMode,
+        MIDSHIP,
+        ARRIVAL,
+        FractionInput1,
+        FractionInput3,
+        MANUALINPUT,
+        SlackTank,
+        UnderWater,
+        Bending_Moment,
+        M,
+        pms
+    }
+
+    public enum AxisOrientation
+    {
+        X,
+        MinusX,
+        Y,
+        MinusY,
+        Z,
+        MinusZ
+    }
+
+    public enum CompartmentType
+    {
+        None,
+        FloodAble,
+        MainCargoSpaceFOREnd_Type,
+        Tank,
+        Other,
+        BallastTank,
+        FuelOilTank,
+        FreshWaterTank,
+        HoldingTank,
+        BCarbo,
+        DryCargo,
+        LowerCargoHold,
+        UpperCargoHold,
+        BALLAST_WATER_TANK,
+        FLT,
+        SideTank,
+        CompartmentTypeAccommodation,
+        CompartmentTypeService,
+        CompartmentTypeControl,
+        CompartmentTypeMachinery,
+        CompartmentTypeTrunk,
+        CompartmentTypeDeepTank,
+        CompartmentTypePipeDuct,
+        CompartmentTypeWaterBallast,
+        CompartmentTypePumproom,
+        CompartmentTypeCofferdam,
+        CompartmentTypeVoid,
+        TopsideTank,
+        Void,
+        CargoHold,
+        Tanktop,
+        Cpt2,
+        Cpt6,
+        Cpt3,
+        Cpt4,
+        Cpt8,
+        Cpt7,
+        Cpt9,
+        Cpt11,
+        Cargo,
+        Slop_Tank,
+        Boundary,
+        VIRTUAL,
+        BallastWaterTank,
+        CargoOilTank,
+        Cargo_HoldCompartment,
+        DoubleHullVoidSpace,
+        DoubleSide,
+        FreeFloodingWatertightSpace,
+        HullVoidSpace,
+        OilTankSlopWing,
+        Cargo_HoldDoubleSideCompartment,
+        BallastTankWing,
+        Ext_Bilge_Tank,
+        Sideshell,
+        CARGOHOLD,
+        P1,
+        NONE,
+        B,
+        SIDE_TANK,
+        DEFAULT,
+        Ballast,
+        CargoTank,
+        Hold,
+        AftrePeak,
+        Cofferdam,
+        ConnectedTank,
+        DoubleBottomTank,
+        DoubleSideTank,
+        DuctKeel,
+        ForeAftPeak,
+        HopperSideTank,
+        IndependentTank,
+        Others
+    }
+
+    public enum BulkHeadType
+    {
+        BottomShell,
+        Stringer,
+        TopShell,
+        TransverseTop,
+        CentreTank,
+        DoubleBulkhead,
+        StarBoardSide,
+        PortSide,
+        fore,
+        TWEENDECK_BHD,
+        Cargo_Tank,
+        EngineRoom,
+        PumpRoom,
+        SlopTank,
+        Corrugated,
+        AfterPeak_Tank,
+        Collision,
+        PlaneBHD,
+        CorrugatedBHD,
+        UpToBhd2
+    }
+
+    public enum BHDFrameType
+    {
+        None,
+        FrameBasis,
+        Framereference,
+        NoTopHopper_Hopper_NoBottomHopper,
+        TYPE_1,
+        TYPE_3,
+        HALL_PIPE_TUNNEL,
+        BHDFRAME_7_Cmpt,
+        Both,
+        OnlyLeft,
+        OnlyRight,
+        Centreline,
+        Horizontal,
+        Combined,
+        Vertical,
+        LBD_NA,
+        NA_NA,
+        LBD_LBT,
+        LBT_LBT,
+        TransverseWithVerticalStiffeners,
+        TransverseWithStructuralVerticalStiffeners,
+        TTB,
+        AsymmetricFloors,
+        LBHD,
+        Transverse,
+        Longitudinal,
+        FWD_Fr_MID_FWD_ATT_CHF,
+        FWD_MID_FR_FWD_ATT_CHF,
+        FWD_MID_FR_CH_ATT_CHF_INT,
+        FWD_FR_CH_ATT_CHF_INT,
+        FrameTypes,
+        HoldGroupTypes,
+        AtEvery,
+        FromSchedule,
+        FromTankInformationSheet,
+        TANKER_TRANSVERSE,
+        TANKER_OBLIQUE,
+        BTK,
+        SBH_1,
+        SBH_2,
+        Std,
+        CTL,
+        LightshipMidship,
+        DHOTCL,
+        DHOTTNIR,
+        DHOTTIR,
+        Girder,
+        DesignFrame,
+        Frames,
+        Stiffener,
+        THREE_FRAMES,
+        FIVE_FRAMES,
+        LegacyIACS2003_1998,
+        CentreTank,
+        WingTank,
+        TwoLongitIcon,
+        LongitudinallyFramed,
+        DoubleHOTTopWise,
+        DoubleHOTBrackets,
+        DoubleHOTWithSlopeTank,
+        ColonShaped,
+        Trapezoidal,
+        MidshipSpace,
+        Standard,
+        NonWallSide,
+        CenterLineBulkhead
+    }
+
+    public enum ConstraintType
+    {
+        AFT,
+        SingleConstraint,
+        MultipleConstraint
+    }
+
+    public enum ModelFileFormat
+    {
+    }
+
+    public enum MassUnits
+    {
+    }
+
+    public enum LengthUnits
+    {
+    }
+
+    public enum ForceUnits
+    {
+    }
+
+    public enum FEDataModelState
+    {
+        Complete,
+        Unmodified,
+        Imported,
+        NotImported,
+        Open,
+        NotOpen,
+        Loaded
+    }
+
+    public enum ConventionType
+    {
+    }
+
+    public enum CompartmentTankType
+    {
+        GasFree,
+        Normal,
+        P,
+        Void,
+        Cargo,
+        Ballast,
+        Other,
+        WATER_TANK_SIDE_8C,
+        INNERBOUNDARY,
+        ONEROW,
+        ANY,
+        OUTERBOUNDARY,
+        Tank,
+        Spaces,
+        CargoTank,
+        SlopTank,
+        Compartment,
+        BallastTank,
+        Dry,
+        Cargo_Tank,
+        Pipe_Tank,
+        Double_Bottom_Tank,
+        Fuel_Tank,
+        InternalTank,
+        Default,
+        CARGO,
+        BALLAST_CARGO,
+        UpperLower,
+        Orderable,
+        Ordered
+    }
+
+    public enum CompartmentPosition
+    {
+        Other,
+        PORT,
+        STARBOARD,
+        CENTRE,
+        Port,
+        Starboard,
+        Center
+    }
+
+    public enum BracketProfileType
+    {
+        SymmetricalFace,
+        AsymmetricalFace,
+        SymmetricalFlange,
+        AsymmetricalFlange
+    }
+
+    public enum BWEMethodType
+    {
+        None,
+        Method3_Type,
+        F,
+        WATER_BALLAST,
+        Sequential,
+        FlowThrough,
+        Dilution,
+        ByManual,
+        USE_BULK_FORMULAS,
+        TriAngular,
+        PLATING_NEWMIST
+    }
+
+    public enum BCLoadingManual
+    {
+        None,
+        FWD,
+        AFT,
+        BOTH,
+        Seagoing,
+        BCLCM_Default,
+        JBC_BCLCM_Default,
+        OBO_BCLCM_Default,
+        BC_A,
+        BLOCK_LOADING_MANUAL
+    }
+
+    public enum BCLoadingCondtn
+    {
+        USER_DEFINED
+    }
+
+    public enum FaceType
+    {
+    }
+
+    public enum BoundaryConditionType
+    {
+        SimplySupported,
+        Minimum,
+        Typical,
+        Clamped
+    }
+}

@@ -1,0 +1,2 @@
+// Stand-in for Infragistics: placeholder
+namespace Infragistics.Windows.DataPresenter { public class XamDataGrid : System.Windows.Controls.Control {} }

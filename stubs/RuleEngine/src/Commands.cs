@@ -1,0 +1,114 @@
+// Stand-in for the native rule engine's command objects: the layouts the wrapper holds pointers to
+// and the entry points it calls on them. Setters store the value in the native object; the
+// objects compute nothing.
+using System.Runtime.InteropServices;
+
+namespace TORNENO.RuleEngine.RuleEngineCommand
+{
+    public struct SolutionCommand
+    {
+        public int maxPropId, fixNode;
+        public byte netModel, localModel;
+        public void setMaxPropID(int id) { maxPropId = id; }
+        public void setbNetModel(bool b) { netModel = (byte)(b ? 1 : 0); }
+        public void settfixnode(int id) { fixNode = id; }
+        public void setbLocalModel(bool b) { localModel = (byte)(b ? 1 : 0); }
+    }
+
+    public struct ShearFlowCommand
+    {
+        public int framesOpen;
+        public void close2dframes() { framesOpen = 0; }
+    }
+
+    public struct PanelAutomationCommand
+    {
+        public int modelType;
+        public void setModelType(int type) { modelType = type; }
+    }
+
+    public struct BucklingCommand
+    {
+        public byte grossModel, exportIntermediate;
+    }
+
+    public struct PressureCommand
+    {
+        public float modelXMin, modelXMax;
+    }
+
+    public struct ElemAttrCommand
+    {
+        public float modelXMin, modelXMax;
+        public byte grossCorrosion;
+    }
+
+    public struct YieldEvalCommand { public float modelXMin, modelXMax; }
+    public struct HGDTargetCommand { public int midHoldId; }
+    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct TankVolObj { public int compartments; }
+}
+
+namespace TORNENO.RuleEngine.RuleEngineCommand.impl
+{
+    public static unsafe class BuckCmd
+    {
+        public static void DSetModelType(byte gross, RuleEngineCommand.BucklingCommand* cmd) { cmd->grossModel = gross; }
+        public static void DSetExportIntermediatePanelBucklingVerificationfiles(RuleEngineCommand.BucklingCommand* cmd, bool write) { cmd->exportIntermediate = (byte)(write ? 1 : 0); }
+    }
+
+    public static unsafe class PressureCommand
+    {
+        public static void DsetModelXMin(RuleEngineCommand.PressureCommand* cmd, float x) { cmd->modelXMin = x; }
+        public static void DsetModelXMax(RuleEngineCommand.PressureCommand* cmd, float x) { cmd->modelXMax = x; }
+    }
+}
+
+namespace TORNENO.RuleEngine.Balance
+{
+    public struct IntgObj
+    {
+        public int stations;
+        public void cleanup() { stations = 0; }
+    }
+}
+
+namespace TORNENO.RuleEngine.LMNodeForce
+{
+    public struct LMNodalForcesMapping
+    {
+        public int nodeCount;
+        public void freeMemory() { nodeCount = 0; }
+    }
+}
+
+namespace TORNENO.RuleEngine.LocalModelHCL
+{
+    public struct LocalModelHCL { public int tankCount; }
+}
+
+namespace TORNENO.RuleEngine.RDisp
+{
+    public struct RelDisp { public int bulkheadCount; }
+}
+
+namespace TORNENO.RuleEngine.Buckling
+{
+    /// <summary>Panel buckling process object, held by reference.</summary>
+    public class panelBucklingPrc { }
+}
+
+/// <summary>Element attribute entry points (free functions of the native engine).</summary>
+public static unsafe class ElemAttrInterface
+{
+    public static void ElemAttrCommand_setModelXMinXMax(TORNENO.RuleEngine.RuleEngineCommand.ElemAttrCommand* cmd, float xMin, float xMax)
+    {
+        cmd->modelXMin = xMin;
+        cmd->modelXMax = xMax;
+    }
+
+    public static int ElemAttrCommand_ExportCorrosion(TORNENO.RuleEngine.RuleEngineCommand.ElemAttrCommand* cmd, bool isGross)
+    {
+        cmd->grossCorrosion = (byte)(isGross ? 1 : 0);
+        return 0;
+    }
+}

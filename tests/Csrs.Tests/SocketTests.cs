@@ -1,0 +1,135 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.ViewInterfaces;
+using TORNENO.SocketServices;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// The socket link to Patran (ISocketServices over Transceiver) on loopback, against the
+    /// Patran stand-in started by the launcher, or against a raw socket playing Patran.
+    /// </summary>
+    public class SocketTests
+    {
+        private const int Wait = 15000;
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// What PatranLauncher.StartPatran does (the launcher itself needs WPF's forms host to
+        /// load): listen for Patran on a worker thread and start it with the port.
+        /// </summary>
+        private static (PatranSocketServices, Process) StartPatran()
+        {
+            var socket = new PatranSocketServices { PortNumber = FreePort() };
+            var attached = new Thread(() => socket.Attach(Wait));
+            attached.Start();
+            Process patran = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran.exe"), "-port " + socket.PortNumber) { UseShellExecute = false });
+            Assert.True(attached.Join(Wait) && socket.IsPatranRunning(), "Patran did not connect");
+            return (socket, patran);
+        }
+
+        private static string SendAndWaitReply(ISocketServices socket, string command)
+        {
+            string reply = null;
+            var received = new ManualResetEventSlim();
+            socket.MessageReceived += (s, e) => { reply = e.Message; received.Set(); };
+            socket.SendMessage(command);
+            Assert.True(received.Wait(Wait), "no reply to " + command);
+            return reply;
+        }
+
+        [Fact]
+        public void CommandGetsReplyEventAndShutdownEndsPatran()
+        {
+            var (socket, patran) = StartPatran();
+
+            Assert.Equal("Model_XYZ_Bounds|0|100|-20|20|0|30|", SendAndWaitReply(socket, "csrs_model.get_model_bounds|"));
+            socket.Send("csrs_group.post|0001-Tank1|0002-Tank2");
+            Assert.Equal("csrs_panels|Constructed|", SendAndWaitReply(socket, "csrs_panels.construct|"));
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+            Assert.Contains("csrs_group.post|0001-Tank1|0002-Tank2", File.ReadAllText(log));
+
+            socket.Shutdown(SocketShutdown.Both);
+            Assert.False(socket.IsPatranRunning());
+            Assert.True(patran.WaitForExit(Wait), "Patran did not close on #SHUTDOWN");
+        }
+
+        [Fact]
+        public void ExitCommandQuitsPatranAsOnApplicationExit()
+        {
+            var (socket, patran) = StartPatran();
+
+            socket.SendDataToPatran("csrs_patran.exit|");
+
+            Assert.True(patran.WaitForExit(Wait), "Patran did not quit");
+            // The link is gone: later commands are dropped without an exception.
+            socket.SendCommand("csrs_model.get_model_bounds|");
+        }
+
+        [Fact]
+        public void AttachWithoutPatranTimesOutAndCommandsAreDropped()
+        {
+            var socket = new PatranSocketServices { PortNumber = FreePort() };
+            socket.SendCommand("csrs_model.get_model_bounds|");
+
+            var clock = Stopwatch.StartNew();
+            Assert.False(socket.Attach(300));
+            Assert.InRange(clock.ElapsedMilliseconds, 300, 5000);
+            Assert.False(socket.IsPatranRunning());
+        }
+
+        [Fact]
+        public void PatranErrorCodeRaisesErrorDetectedAndEventsRaiseMessageReceived()
+        {
+            var socket = new PatranSocketServices { PortNumber = FreePort() };
+            var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            var attach = new Thread(() => socket.Attach(Wait));
+            attach.Start();
+            for (int i = 0; i < 100 && !client.Connected; i++)
+            {
+                try { client.Connect(IPAddress.Loopback, socket.PortNumber); }
+                catch (SocketException) { Thread.Sleep(50); }
+            }
+            Assert.True(attach.Join(Wait));
+
+            string error = null, message = null;
+            var errorSeen = new ManualResetEventSlim();
+            var messageSeen = new ManualResetEventSlim();
+            socket.ErrorDetected += (s, e) => { error = e.Message; errorSeen.Set(); };
+            socket.MessageReceived += (s, e) => { message = e.Message; messageSeen.Set(); };
+
+            client.Send(Encoding.ASCII.GetBytes("^ERROR|PYA0002"));
+            Assert.True(errorSeen.Wait(Wait));
+            client.Send(Encoding.ASCII.GetBytes("^csrs_lm_ebc|Constructed|"));
+            Assert.True(messageSeen.Wait(Wait));
+            Assert.Equal("PYA0002", error);
+            Assert.Equal("csrs_lm_ebc|Constructed|", message);
+
+            // A command goes out with the event prefix.
+            socket.ExecuteCommand("csrs_lm_ebc.destruct|");
+            var buffer = new byte[256];
+            client.ReceiveTimeout = Wait;
+            Assert.Equal("^csrs_lm_ebc.destruct|", Encoding.ASCII.GetString(buffer, 0, client.Receive(buffer)));
+
+            // Shutdown sends #SHUTDOWN; the transceiver closes its end once the peer closes.
+            socket.Shutdown(SocketShutdown.Both);
+            Assert.Equal("#SHUTDOWN", Encoding.ASCII.GetString(buffer, 0, client.Receive(buffer)));
+            client.Close();
+        }
+    }
+}
