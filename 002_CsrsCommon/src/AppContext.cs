@@ -1,9 +1,5 @@
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.DataObjects;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Styling;
-using Csrs.Common.Utility;
-using Csrs.Common.Utility.Extensions;
 using Microsoft.Practices.Prism.Utilities;
 using System;
 using System.Configuration;
@@ -13,10 +9,6 @@ using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Logging;
 
 using Point = System.Windows.Point;
-using Csrs.Common.CommonEntities.GraphicsEntities.View;
-using Csrs.Interface.Utility;
-using IM = Infragistics.Windows.Menus;
-using Csrs.Interfaces.Uniclass;
 using Csrs.Interfaces;
 
 namespace Csrs.Common
@@ -25,7 +17,7 @@ namespace Csrs.Common
     /// This class mainly used to maintain application mode and other 
     /// common variables across application 
     /// </summary>
-    public class AppContext
+    public partial class AppContext
     {
         #region Variables
 

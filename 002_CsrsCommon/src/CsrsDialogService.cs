@@ -45,7 +45,7 @@ namespace Csrs.Common
             // of the current view, so the title says which screen raised the box.
             if (m_caption != null && m_caption.Equals(caption_))
             {
-                caption_ = IViewExtension.GetUniqueRegionNameFromView(EventManagerExtension.GetEventManager().CurrentView);
+                caption_ = GlobalParameters.Instance.CurrentView;
             }
 
             // An empty caption yields just the application name; otherwise "App - Caption". A null
@@ -94,7 +94,7 @@ namespace Csrs.Common
 
             if (m_caption != null && m_caption.Equals(caption_))
             {
-                caption_ = IViewExtension.GetUniqueRegionNameFromView(EventManagerExtension.GetEventManager().CurrentView);
+                caption_ = GlobalParameters.Instance.CurrentView;
             }
 
             caption_ = (caption_ == string.Empty) ? m_caption : m_caption + " - " + caption_;

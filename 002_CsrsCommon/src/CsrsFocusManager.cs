@@ -84,7 +84,7 @@ namespace Csrs.Common
         /// </summary>
         public static void RaiseValueChangeforActiveView()
         {
-            var view = EventManagerExtension.GetEventManager().GetActiveView("MainContentRegion");
+            var view = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion");
             if (view != null)
             {
                 RaiseValueChange(view.GetType().Name);

@@ -20,7 +20,7 @@ using System.Windows.Media;
 
 namespace Csrs.Common
 {
-    public class CsrsFrameworkHelper
+    public partial class CsrsFrameworkHelper
     {
         private CsrsFrameworkHelper() { }
 

@@ -43,7 +43,7 @@ namespace Csrs.Common
             catch (Exception ex)
             {
                 IsSerializingOrDeserializing = false;
-                Log.Log(ex, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Exception, EnumPriority.High);
             }
             return _Stream.ToArray();
         }
@@ -76,7 +76,7 @@ namespace Csrs.Common
             catch (Exception ex)
             {
                 IsSerializingOrDeserializing = false;
-                Log.Log(ex, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Exception, EnumPriority.High);
             }
             return _value;
         }

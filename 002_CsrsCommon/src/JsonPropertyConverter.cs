@@ -95,7 +95,7 @@ namespace Csrs.Common
                     pInfo.SetValue(_obj, Convert.ChangeType(_value, pInfo.PropertyType), null);
                 } catch (Exception ex)
 				{
-                    Log.Log(ex.Message, EnumCategory.Exception, EnumPriority.Low);
+                    CsrsFrameworkHelper.Log(ex.Message, EnumCategory.Exception, EnumPriority.Low);
                 }
             }
             return _obj;
@@ -131,7 +131,7 @@ namespace Csrs.Common
             }
             catch (Exception ex)
             {
-                Log.Log(ex.Message, EnumCategory.Exception, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(ex.Message, EnumCategory.Exception, EnumPriority.Low);
             }
 
             return _obj;

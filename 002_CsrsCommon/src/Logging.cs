@@ -10,11 +10,16 @@ namespace Csrs.Common
     public partial class CsrsLogger
     {
         /// <summary>
-        /// The facade's category for a program category (Error is logged as an exception).
+        /// The facade's category for a program category: Error is logged as an exception, the
+        /// other program categories (General, Performance ...) as information.
         /// </summary>
         public static Category ToCategory(EnumCategory category)
         {
-            return category == EnumCategory.Error ? Category.Exception : (Category)category;
+            if (category <= EnumCategory.Warn)
+            {
+                return (Category)category;
+            }
+            return category == EnumCategory.Error ? Category.Exception : Category.Info;
         }
 
         public void WritetoFile(string message)
@@ -47,6 +52,11 @@ namespace Csrs.Common
         }
 
         public void WriteLog(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        public void Log(string message, EnumCategory category, EnumPriority priority)
         {
             CsrsFrameworkHelper.Log(message, category, priority);
         }
@@ -106,6 +116,17 @@ namespace Csrs.Common
         public static void ActivityLog(string message, EnumCategory category, EnumPriority priority)
         {
             CsrsFrameworkHelper.Log(message, category, priority);
+        }
+    }
+
+    public static class CsrsMessageBox
+    {
+        /// <summary>
+        /// Logs the exception and shows its message.
+        /// </summary>
+        public static void Show(CsrsException exception)
+        {
+            exception.LogAndDisplay();
         }
     }
 

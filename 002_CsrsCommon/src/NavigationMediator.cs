@@ -66,7 +66,7 @@ namespace Csrs.Common
             bool result = false;
             try
             {
-                ApplicationContext.Current.CurrentModule = module;
+                AppContext.Current.CurrentModule = module;
 
                 m_context = context;
                 if (m_context == null)
@@ -89,7 +89,7 @@ namespace Csrs.Common
                 {
                     string taskNavigationKey = module + "TaskNavigation";
                     var taskNavigation = CsrsFrameworkHelper.ResolveContainerObject<INavigation>(taskNavigationKey);
-                    result = taskNavigation.IsValid(taskID) || taskNavigation.Select(taskID);
+                    result = taskNavigation.IsValid(taskID) || taskNavigation.Navigate(taskID);
                     if (result)
                     {
                         UnselectPreviousTask(module);
@@ -102,7 +102,7 @@ namespace Csrs.Common
             }
             catch (Exception ex)
             {
-                Log.Log(ex.Message, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex.Message, EnumCategory.Exception, EnumPriority.High);
                 m_IsFromSelectTask = false;
                 m_context = null;
             }
@@ -129,7 +129,7 @@ namespace Csrs.Common
 
                 string moduleNavigationKey = module + "ModuleNavigation";
                 var moduleNavigation = CsrsFrameworkHelper.ResolveContainerObject<INavigation>(moduleNavigationKey);
-                result = moduleNavigation.IsValid(null) || moduleNavigation.Select(null);
+                result = moduleNavigation.IsValid(null) || moduleNavigation.Navigate(null);
 
                 if (!m_IsFromSelectTask)
                 {
@@ -139,7 +139,7 @@ namespace Csrs.Common
             }
             catch (Exception ex)
             {
-                Log.Log(ex.Message, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex.Message, EnumCategory.Exception, EnumPriority.High);
                 m_IsFromSelectTask = false;
                 m_context = null;
             }
@@ -170,7 +170,7 @@ namespace Csrs.Common
             {
                 string taskNavigationKey = m_prevModule + "TaskNavigation";
                 var taskNavigation = CsrsFrameworkHelper.ResolveContainerObject<INavigation>(taskNavigationKey);
-                taskID = taskNavigation.GetCurrentTaskID();
+                taskID = taskNavigation.TaskID;
             }
             return taskID;
         }
@@ -190,7 +190,7 @@ namespace Csrs.Common
             {
                 string taskNavigationKey = m_prevModule + "TaskNavigation";
                 var taskNavigation = CsrsFrameworkHelper.ResolveContainerObject<INavigation>(taskNavigationKey);
-                taskNavigation.Unselect();
+                taskNavigation.UnSelect();
             }
         }
 

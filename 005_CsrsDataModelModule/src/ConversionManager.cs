@@ -8,7 +8,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.DataModelEntities;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.Interfaces;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.DataModelModule
@@ -50,7 +49,7 @@ namespace Csrs.DataModelModule
                 // AddDescription is a static switch, so it stays on for every read below. It is
                 // reset on both the normal path and the exception path so later reads are not
                 // affected.
-                SqliteDbManager.AddDescription = true;
+                SqliteDBManager.AddDescription = true;
                 foreach (PropertyInfo property in piList)
                 {
                     BaseItem item = (BaseItem)property.GetValue(_root, null);
@@ -119,17 +118,17 @@ namespace Csrs.DataModelModule
                 }
                 #endregion
 
-                SqliteDbManager.AddDescription = false;
+                SqliteDBManager.AddDescription = false;
             }
             catch (Exception ex)
             {
                 // Failures are logged and not rethrown, so the caller cannot tell that a root was
                 // only partly filled.
-                SqliteDbManager.AddDescription = false;
-                CommonEnum.LogEntry("Exception Below:", EnumCategory.General, EnumPriority.High);
-                CommonEnum.LogEntry(ex.Message, EnumCategory.General, EnumPriority.High);
-                CommonEnum.LogEntry("Stack Trace Below:", EnumCategory.General, EnumPriority.High);
-                CommonEnum.LogEntry(ex.StackTrace, EnumCategory.General, EnumPriority.High);
+                SqliteDBManager.AddDescription = false;
+                DataModelModuleProvider.LogSystem.WriteLine("Exception Below:", EnumCategory.General, EnumPriority.High);
+                DataModelModuleProvider.LogSystem.WriteLine(ex.Message, EnumCategory.General, EnumPriority.High);
+                DataModelModuleProvider.LogSystem.WriteLine("Stack Trace Below:", EnumCategory.General, EnumPriority.High);
+                DataModelModuleProvider.LogSystem.WriteLine(ex.StackTrace, EnumCategory.General, EnumPriority.High);
             }
         }
 

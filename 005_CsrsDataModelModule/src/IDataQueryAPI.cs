@@ -1,8 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.StructuralObjects;
-using Csrs.DataModel.Enumerations;
 using System.Collections.Generic;
 
 namespace Csrs.DataModelModule

@@ -1,6 +1,5 @@
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.StiffenerLibrary.Models;
 using System.Collections.Generic;
 using System.Data.SQLite;
 

@@ -6,13 +6,10 @@ using Csrs.DataModel.Entities;
 using Microsoft.Practices.Unity;
 using System.Windows;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Model;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.StiffenerLibraryProject;
 using Newtonsoft.Json;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModel.Entities.DataQuery;
 
 namespace Csrs.DataModelModule
 {

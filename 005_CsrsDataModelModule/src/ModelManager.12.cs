@@ -1,7 +1,6 @@
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.Models;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.ObjectModel;

@@ -4,7 +4,6 @@ using Csrs.Common.Services;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.Modeller;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;

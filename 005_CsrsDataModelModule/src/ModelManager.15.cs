@@ -2,17 +2,13 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Windows;
-using Csrs.NavalArchitecture;
 using Csrs.DataModelEntities.Model;
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Stage2.Common.Commands;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.SDL.Commands.CommandManagement;
 using Csrs.DataModelEntities;
-using Csrs.Common.UnitPacks;
 
 namespace Csrs.DataModelModule
 {

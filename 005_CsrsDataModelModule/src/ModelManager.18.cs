@@ -7,20 +7,12 @@ using System.Runtime.Serialization.Json;
 using Csrs.DataModel.Entities;
 using Csrs.StiffenerLibrary;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModel.Forms;
-using Csrs.Common.UnitsManager;
-using Csrs.DataModel.Properties;
 
 using System.IO.IsolatedStorage;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows;
 using Csrs.Common.Base;
-using Csrs.Common.SectionModelInterface;
-using Csrs.DataModel.Interface;
-using Csrs.DataModel.Entities.PropertySigma;
-using Csrs.DataModel.Entities.Sigma;
-using Var;
 using Csrs.DataModel;
 using Csrs.Common;
 

@@ -5,17 +5,12 @@ namespace Csrs.DataModelModule
     using Csrs.Common.CommonEntities;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.DataModel.Entities;
-    using Csrs.DataModel.Entities.AutoRenew;
     using Csrs.StiffenerLibrary;
     using Microsoft.Practices.Unity;
     using System;
     using System.Collections.Generic;
     using System.Xml.Linq;
-    using Csrs.Modeler.DataModel;
-    using Csrs.Modeler.Events;
     using Csrs.Modeler.Interfaces;
-    using Csrs.Modeler.Enumerations;
-    using Csrs.Stage2.Common.StrengthFatigueBuilder;
 
     /// <summary>
     /// This module contains implementation of manager class.Manages different section entities of model.

@@ -1,15 +1,10 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Interfaces;
 using Csrs.Common.Services;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Enum.Pofiles;
 using Csrs.Modeler;
-using Csrs.Stage2.Common.Helpers;
-using Csrs.Stage2.Common.Models;
-using Csrs.Stage2.Common.UnitSystem;
 using Csrs.StiffenerLibrary;
 using Microsoft.Practices.Unity;
 using System;
@@ -34,7 +29,7 @@ namespace Csrs.DataModelModule
             ObservableCollectionExtention<BracketModel> loadBrackets = null;
             try
             {
-                ISqliteDbManager dbManager = Resolver.Resolve.Resolve<ISqliteDbManager>();
+                ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>();
                 dbManager.CreateConnection(_fileName);
                 // Frame preloading is switched on only for the duration of the read.
                 ApplicationStateService.CanPreloadFrames(true);
@@ -57,8 +52,8 @@ namespace Csrs.DataModelModule
                 // Reads the four libraries from the connection already open on the manager. A
                 // library is replaced only when its record exists, so a missing record keeps the
                 // library already in the project.
-                ISqliteDbManager dbManager = Resolver.Resolve.Resolve<ISqliteDbManager>("SqliteDBManager");
-                var root = Resolver.Resolve.Resolve<Root>("Root");
+                ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                 // Materials are read as a plain sequence and then converted to the observable
                 // collection. The other libraries are cast to that collection directly.
                 object objMaterial = dbManager.GetRecord("MaterialResource", typeof(IEnumerable<MaterialModel>));
@@ -104,8 +99,8 @@ namespace Csrs.DataModelModule
                 lock (lockObj)
                 {
                     bool flagSaveConfirmation = false;
-                    ISqliteDbManager dbManager = Resolver.Resolve.Resolve<ISqliteDbManager>("SqliteDBManager");
-                    var root = Resolver.Resolve.Resolve<Root>("Root");
+                    ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                    var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
 
                     var lastModifiedDate = root.LastModifiedDate;
                     string newFileName = root.ProjectModel.FileName.Value;
@@ -199,8 +194,8 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                ISqliteDbManager dbManager = Resolver.Resolve.Resolve<ISqliteDbManager>("SqliteDBManager");
-                var root = Resolver.Resolve.Resolve<Root>("Root");
+                ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                 var lastModifiedDate = root.LastModifiedDate;
                 string newFileName = root.ProjectModel.FileName.Value;
                 string newFilePath = root.ProjectModel.FilePath.Value;
@@ -300,8 +295,8 @@ namespace Csrs.DataModelModule
             {
                 lock (lockObj)
                 {
-                    ISqliteDbManager dbManager = Resolver.Resolve.Resolve<ISqliteDbManager>("SqliteDBManager");
-                    var root = Resolver.Resolve.Resolve<Root>("Root");
+                    ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                    var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                     string newFileName = root.ProjectModel.FileName.Value;
                     string newTempFileName = "~" + newFileName; //for temparory file saving;
                     string newFilePath = root.ProjectModel.FilePath.Value;
@@ -345,7 +340,7 @@ namespace Csrs.DataModelModule
                 // that same name, except the two excluded ones. Renaming such a property changes
                 // which record it reads.
                 var propertyCollection = ((Root)_root).GetType().GetProperties().Where(p => p.Name.Contains("Model") && p.Name != "LongModelinglModel" && p.Name != "AssessmentModel").ToList();
-                ISqliteDbManager dbManager = Resolver.Resolve.Resolve<ISqliteDbManager>("SqliteDBManager");
+                ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
 
                 ApplicationStateService.CanPreloadFrames(true);
                 sw.Restart();

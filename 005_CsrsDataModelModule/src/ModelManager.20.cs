@@ -1,15 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Context;
-using Csrs.Common.DataQuery;
-using Csrs.Common.Extensions;
-using Csrs.Common.Stiffener.Entitties;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.DTO;
-using Csrs.DataModel.Entities.MaterialLibrary;
-using Csrs.DataModel.Entities.StiffenerLibrary;
-using Csrs.StiffenerLibrary.Entity;
-using Csrs.StiffenerLibrary.Result;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using System;

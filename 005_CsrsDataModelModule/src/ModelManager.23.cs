@@ -5,7 +5,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.StiffenerLibrary.DataQuerySet;
 using Csrs.DataModel;
 using ConnectionType = Csrs.Common.CommonEntities.Enumeration.ConnectionType;
 

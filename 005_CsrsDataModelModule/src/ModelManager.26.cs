@@ -1,13 +1,8 @@
 using Csrs.Common;
-using Csrs.Common.BaseObject;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Configurations;
-using Csrs.Common.DialogHelper;
 using Csrs.DataModel.Entities;
-using Csrs.DBContext;
-using Csrs.Interface;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;

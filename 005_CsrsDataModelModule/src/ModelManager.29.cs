@@ -1,6 +1,4 @@
 using Csrs.DataModel.Entities;
-using Csrs.TabularData;
-using Csrs.DataModelModule.FrameBuilders;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,36 +8,24 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities;
 using Csrs.Modeler;
 using Microsoft.Practices.Unity;
-using Csrs.TabularData.Common;
-using Csrs.Stage2.Common.Partitioners;
 
 using Csrs.Common;
 using Point = Csrs.DataModel.Entities.Point;
-using Csrs.DataModelModule.DataMapper;
 using Newtonsoft.Json;
 using LoadModelDTO = Csrs.DataModel.Entities.LoadModelDTO;
 using LightDisplacementCurve = Csrs.DataModel.Entities.LightDisplacementCurve;
 using Force = Csrs.DataModel.Entities.Force;
 using Displacement = Csrs.DataModel.Entities.Displacement;
 using Csrs.Common.Base;
-using Csrs.Common.OutputDeck;
-using Csrs.Common.DataLoad;
 using MicrosoftRegistry = Microsoft.Win32.Registry;
-using Csrs.Common.ApplicationState;
-using Csrs.DataModelModule.LoadPredictor;
-using Csrs.Jcpmodule;
 using gprof = Csrs.DataModelEntities.GlobalPropertyDefinition;
 using compId = Csrs.StructuralData.CompIdentificationMethodology;
 using MTransManager = Csrs.StructuralData.MemberTransformerManager;
-using Csrs.StructuralData;
-using Csrs.StructuralData.Application;
-using Csrs.StructuralData.JCPMeshClasses;
 using System.Data.SQLite;
 using s2Modec = Csrs.Stage2.Common.StiffenerIdentificationMethodology;
 using s2frameApp = Csrs.Stage2.Common.FrameIdentificationApplication;
 using Csrs.StiffenerLibrary;
 using Model = Csrs.CsrModeler.Modeler;
-using Csrs.DataModelModule.ManualProfiler;
 
 namespace Csrs.DataModelModule
 {

@@ -2,17 +2,11 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Extensions;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using CSRS.IF;
-using CSRS.UnifyInterface;
 using System;
 using System.IO;
 using System.Windows;
-using Csrs.Common.Event;
-using Csrs.Common.Manager;
-using Csrs.DataModelEntities.Preferences;
 using Microsoft.Practices.Unity;
 using System.Diagnostics;
 

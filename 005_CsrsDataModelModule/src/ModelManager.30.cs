@@ -3,17 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.DataModel.Entities;
 
-using Csrs.Stage2.Common.Request;
-using Csrs.Stage2.Common.Response;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Interface;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Message;
 using Csrs.Common;
-using Csrs.Common.CommonEntities.Model;
-using Csrs.Common.CommonEntities.Model.SqlDataEntities;
-using Csrs.Common.CommonEntities.Helper;
-using Csrs.Common.CommonEntities.Constants;
 
 namespace Csrs.DataModelModule
 {

@@ -2,27 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Csrs.Classic.Common.CommonEntities;
-using Csrs.Classic.Common.Interface;
-using Csrs.DataModel.ClassicTabular;
-using Csrs.DataModel.ClassicTabular.Basedata;
-using Csrs.DataModel.ClassicTabular.DataConversion;
 using Csrs.DataModel.Entities;
-using DataModel.DataConversion;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
-using SQLite;
 using Csrs.Common.Base;
 using System.Collections.ObjectModel;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
-using Csrs.Filehandling.DataModel.IO;
-using Csrs.IO.File;
-using Csrs.Stage2.BUS.Basedata;
-using Csrs.Stage2.BUS.Basedata.Utilities;
-using Csrs.Stage2.Common.CommonEntities;
-using Csrs.Stage2.Common.Interface;
-using Csrs.Classic.Common.StructuralObject;
 using System.Data.Entity;
 
 namespace Csrs.DataModelModule

@@ -1,32 +1,16 @@
 using System;
 using Csrs.Common.Base;
-using Csrs.Common.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.DataModel;
 using System.Collections.Generic;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Stage2.Common;
 using System.Data;
-using Csrs.Globals;
-using Csrs.CommonGlobals;
-using Csrs.DataModel.Stiffeners;
 using Csrs.Modeler;
-using Csrs.Common.CommonEntities.ShipStructure;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Utility;
 using System.Linq;
-using Csrs.Common.Ccr;
-using Csrs.CommonDataModel;
 using Csrs.StiffenerLibrary;
-using Csrs.CommonDataModel.Stiffeners;
 using Newtonsoft.Json;
-using Csrs.DataModel.DataContainers.Bukload;
-using Csrs.DataModel.DataContainers;
-using Csrs.Stage2.Common.EqnModule;
-using Csrs.Stage2.Common.EqnFactory;
-using Csrs.DataModel.Dialogs;
-using Csrs.DataModel.WorkspaceManager;
 
 namespace Csrs.DataModelModule
 {

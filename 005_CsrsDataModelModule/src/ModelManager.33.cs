@@ -3,32 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using HullModel = Csrs.DataModel.Entities.HullModel;
 using curPrincipal = System.Security.Principal.WindowsPrincipal;
-using Csrs.Common.Exceptions;
 using System.Windows;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Media.Media3D;
 using System.Xml.Serialization;
 using System.Security.Principal;
-using Csrs.DataModel.DBOperations;
 using Csrs.Common.Base;
 using Microsoft.Practices.Prism.Events;
-using Csrs.General.Extension;
-using Csrs.Common.ParameterClasses;
-using Csrs.CommonEntities;
 using Csrs.DataModel.Entities;
-using Csrs.UI.Common.MiscClasses;
 using NPOI.SS.Formula.Functions;
-using Internal.Interops;
-using Csrs.Stage2.Common.CommonEntities;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.BaseClasses;
 using Csrs.StiffenerLibrary;
-using Csrs.Modeler.SectionCalculations;
-using Csrs.Modeler.Entities;
 using System.Data;
 using Point3D = Csrs.DataModel.Entities.Point3D;
 
-using Csrs.DataModel.Interfaces;
 using Csrs.Common.Base;
 
 

@@ -1,14 +1,7 @@
 using Csrs.Common.Base;
-using Csrs.Common.Base.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Enumeration.ErrorSeverity;
-using Csrs.Common.CommonEntities.Structures;
-using Csrs.Common.Composite;
-using Csrs.DataModel.DataManagers;
 using Csrs.DataModel.Entities;
-using Csrs.Domain.Resources;
 using Csrs.Interfaces;
-using Csrs.Service;
 using Microsoft.Practices.Unity;
 using System;
 using System.CodeDom;
@@ -21,7 +14,6 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Runtime.CompilerServices;
 using Csrs.Common;
-using Csrs.DataModel.Entities.Validations;
 using System.Linq.Expressions;
 
 namespace Csrs.DataModelModule

@@ -6,21 +6,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media.Media3D;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DatabaseManager.SQLite;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Storage.AxisManager;
-using Csrs.DataModelModule.Storage.WebLineModelStorageManager;
-using Csrs.DataModelModule.Storage.Weblines;
-using Csrs.Modeler.Core.Geometry;
 using Newtonsoft.Json;
-using Csrs.DataModel.Import.CommonLogic;
 using Csrs.Common.Base;
-using Csrs.DataModelModule.Base;
-using Csrs.DataModelModule.Computation;
-using Csrs.DataModelModule.Computation.SupportingComputationLogic;
-using Csrs.DataModelModule.Computation.SupportingComputationLogic.HyostaticCurve;
-using Csrs.DataModelModule.Computation.SupportingComputationLogic.NABISide;
-using Csrs.DataModelModule.Computation.SupportingComputationLogic.StringerLogic;
 
 namespace Csrs.DataModelModule
 {

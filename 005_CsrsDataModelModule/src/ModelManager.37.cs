@@ -1,18 +1,10 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Entities.Stage2.Enclosures;
-using Csrs.Common.Utilities;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.EntityInterfaces;
-using Csrs.Geometry.DataModel.Entities;
-using Csrs.IService.Implementation;
 using Csrs.StiffenerLibrary;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Csrs.Stage2.Common.Utility;
-using Csrs.Common.Binding.Binary;
-using Csrs.DataModelEntities.EntityInterfaces;
 
 namespace Csrs.DataModelModule
 {

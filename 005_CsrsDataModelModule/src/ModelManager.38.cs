@@ -5,7 +5,6 @@ using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Csrs.GlobalValidation;
 
 namespace Csrs.DataModelModule
 {

@@ -5,10 +5,8 @@ using System.Reflection;
 using Microsoft.Practices.Prism.Logging;
 using Newtonsoft.Json;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Util;
 using Csrs.StiffenerLibrary;
 using Csrs.DataModel.Entities;
-using Csrs.StiffenerLibrary.Utilities;
 using Csrs.Common.Base;
 using System.IO;
 using System.Windows;
@@ -18,14 +16,8 @@ using System.Data.Entity;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.Interface;
 using Csrs.Common;
 using Microsoft.Practices.Prism.Events;
-using Csrs.DataModel.Entities.Interface;
-using Csrs.Common.Project;
-using Csrs.Common.ProgressBar;
-using Csrs.DataModel.Entities.TankDataHelper;
-using Csrs.StiffenerLibrary.EmbeddedPlate;
 
 namespace Csrs.DataModelModule
 {
@@ -118,8 +110,8 @@ namespace Csrs.DataModelModule
                     Project.GroundStructure.ClearData();
                     Project.TwinSkin.ClearData();
 
-                    ISqliteDbManager SqliteDBManager = ServiceLocator.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
-                    IConversionManager iconvObj = ServiceLocator.UnityContainer.Resolve<IConversionManager>("ConversionManager");
+                    ISqliteDbManager SqliteDBManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                    IConversionManager iconvObj = CsrsFrameworkHelper.UnityContainer.Resolve<IConversionManager>("ConversionManager");
 
                     // IsLoadRunning stays true for the whole load and is reset on every exit path,
                     // including the missing-file return and the catch block.
@@ -138,8 +130,8 @@ namespace Csrs.DataModelModule
                     // Registering with a container-controlled lifetime makes every later Resolve
                     // of "Root" return this one instance, so the loaded project replaces the
                     // shared model that other managers read.
-                    ServiceLocator.UnityContainer.RegisterType<Root>("Root", new ContainerControlledLifetimeManager());
-                    root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+                    CsrsFrameworkHelper.UnityContainer.RegisterType<Root>("Root", new ContainerControlledLifetimeManager());
+                    root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                     root.projectFileName = projectFileName;
                     XMLModelManager.GenerateConversationDetails(iconvObj, XMLModelManager.GetProjectPath(XMLModelManager.GetProjectModel(root)), root);
 
@@ -148,7 +140,7 @@ namespace Csrs.DataModelModule
                     // filled while the load ran does not carry over.
                     Project.GroundStructure.ClearData();
 
-                    ProjectEvent projectEvent = ServiceLocator.UnityContainer.Resolve<IEventAggregator>().GetEvent<ProjectEvent>();
+                    ProjectEvent projectEvent = CsrsFrameworkHelper.UnityContainer.Resolve<IEventAggregator>().GetEvent<ProjectEvent>();
                     projectEvent.Publish(Enumeration.ShipModeTypes.Existing);
 
                     Project.getInstance().IsFreshLoad = true;
@@ -203,7 +195,7 @@ namespace Csrs.DataModelModule
             try
             {
                 ApplicationInfo.IsEnableForCopy = true;
-                _root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+                _root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                 // A JSON round trip gives a deep copy detached from the container instance.
                 // IsEnableForCopy is set only for the length of the copy and is reset on failure.
                 string json = JsonConvert.SerializeObject(_root);
@@ -220,7 +212,7 @@ namespace Csrs.DataModelModule
 
         public static string GetResultsFileName()
         {
-            Root root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+            Root root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
 
             string projectName = Path.GetFileNameWithoutExtension(XMLModelManager.GetProjectPath(XMLModelManager.GetProjectModel(root)));
             // The results folder is the parent of the folder holding the project file. For
@@ -255,9 +247,9 @@ namespace Csrs.DataModelModule
                 // a new Root, so no data from the previous project leaks into the new one.
                 m_CreateMode = false;
                 ApplicationInfo.IsLoadRunning = true;
-                ServiceLocator.UnityContainer.RegisterType<Root>("Root", new ContainerControlledLifetimeManager());
-                root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
-                ProjectEvent projectEvent = ServiceLocator.UnityContainer.Resolve<IEventAggregator>().GetEvent<ProjectEvent>();
+                CsrsFrameworkHelper.UnityContainer.RegisterType<Root>("Root", new ContainerControlledLifetimeManager());
+                root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
+                ProjectEvent projectEvent = CsrsFrameworkHelper.UnityContainer.Resolve<IEventAggregator>().GetEvent<ProjectEvent>();
                 // Listeners get the New mode event before shipMode itself is set, so they should
                 // not read shipMode while handling it.
                 projectEvent.Publish(Enumeration.ShipModeTypes.New);
@@ -274,7 +266,7 @@ namespace Csrs.DataModelModule
 
         public static bool HasChanges()
         {
-            ISqliteDbManager SqliteDBManager = ServiceLocator.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+            ISqliteDbManager SqliteDBManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
             DateTime maxDataInDb = SqliteDBManager.GetTableLastUpdateTime();
             // Max over the base items throws when there are none. Any item stamped later than the
             // last database table update counts as unsaved.
@@ -293,7 +285,7 @@ namespace Csrs.DataModelModule
 
         static List<BaseItem> GetRootPropeties()
         {
-            Root root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+            Root root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
             List<BaseItem> returnBaseItemlList = new List<BaseItem>();
 
             // Only properties whose type derives from BaseCollection are taken. A value that does
@@ -330,19 +322,19 @@ namespace Csrs.DataModelModule
 
         public static Csrs.DataModel.Entities.ProjectModel GetProjectModel()
         {
-            Root root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+            Root root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
             return XMLModelManager.GetProjectModel(root);
         }
 
         public static Csrs.DataModel.Entities.TankDetectionModel GetTankDetectionModel()
         {
-            Root root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+            Root root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
             return XMLModelManager.GetTankDetectionData(root);
         }
 
         public static Csrs.DataModel.Entities.TankDetectionLocalModel GetTankDetectionLocalModel()
         {
-            Root root = ServiceLocator.UnityContainer.Resolve<Root>("Root");
+            Root root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
             return XMLModelManager.GetTankDetectionLocalData(root);
         }
     }

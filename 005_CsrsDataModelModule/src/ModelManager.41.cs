@@ -1,13 +1,9 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.CalcInterface;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Factory;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Stiffener;
 using Csrs.Modeler;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.Props;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -7,13 +7,9 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Common;
-using Csrs.StiffenerLibrary.Data;
 using System.Data.Entity;
 using Csrs.DataModel;
-using Csrs.DataModelInterface;
-using Csrs.DataModelEntities.SharedData;
 using Csrs.Common.Base;
-using Csrs.DataModelEntities.Model.Stage2Model.BMState;
 
 namespace Csrs.DataModelModule
 {

@@ -6,7 +6,6 @@ using Csrs.Common;
 using System.Windows;
 using Csrs.DataModel;
 using Csrs.Common.Base;
-using Csrs.Common.CsvData;
 using Csrs.DataModel.Entities;
 using System.CodeDom.Compiler;
 using Csrs.Common.CommonEntities;
@@ -15,12 +14,8 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Common.Helpers;
 using Csrs.Common.StructuralObjects;
 using System.Collections.Generic;
-using Csrs.DataModel.Entities.Utilities;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
-using Csrs.DataModelEntities.DataModel;
-using Csrs.Common.FileAttributeChecker;
-using Csrs.DataModelModule.EntityHelpers;
  
 namespace Csrs.DataModelModule
 {

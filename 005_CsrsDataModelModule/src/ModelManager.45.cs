@@ -1,10 +1,8 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CsrsHelpers;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Validation;
-using Csrs.DataModel.DataViewSortOrder;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common.ViewInterfaces;
 using System;
@@ -16,9 +14,6 @@ using System.Text;
 using System.Windows;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
-using Csrs.DataModelEntities.DataModel.Entities;
-using Csrs.Common.CommonFunctions;
-using Csrs.DataModelModule.CommonDataAccessLayer;
 using System.Text.RegularExpressions;
 
 namespace Csrs.DataModelModule

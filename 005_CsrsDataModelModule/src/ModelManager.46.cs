@@ -8,13 +8,10 @@ using Csrs.Common;
 using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Database;
 using System.Data.Entity;
 using static Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DataCache;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Unity;
-using Csrs.Modeler.Common;
 using static Csrs.Common.CommonEntities;
 
 namespace Csrs.DataModelModule

@@ -1,10 +1,7 @@
-using Csrs.CommonModules;
 using Csrs.DataModel.Entities;
 using Csrs.StiffenerLibrary;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.XMLHelper;
-using Csrs.ErrorHandling;
 using Csrs.Modeler;
 using Csrs.DataModelEntities.Model.Stage2Model.SolutionModel;
 using Microsoft.Practices.Unity;

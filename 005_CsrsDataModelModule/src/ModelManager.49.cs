@@ -11,8 +11,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelEntities.Eum;
-using Csrs.Common.DbEntityCrud;
 using Csrs.DataModelEntities.Model;
 using System.Text;
 using StructureTypeModel = Csrs.DataModelEntities.Model.Structure;

@@ -3,11 +3,8 @@ using System.Linq;
 using System.IO;
 using System.Windows;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Data.DataBaseQueries;
 using Csrs.Common;
-using Csrs.DataModelEntities.Data;
 using Csrs.Modeler;
-using Csrs.Common.Base.Mediator;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModelModule

@@ -6,7 +6,6 @@ using System.Data.SQLite;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Utilities;
 using Csrs.DataModel.Entities;
 
 namespace Csrs.DataModelModule

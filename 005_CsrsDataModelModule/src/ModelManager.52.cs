@@ -11,33 +11,17 @@ using System.Windows;
 
 
 using Csrs.DataModel.Entities;
-using Csrs.CommonInterface;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.ExceptionHandling;
 using Csrs.Common.Logging;
-using Csrs.Common.Messaging.Events;
 
-using Csrs.Common.Utils;
-using Csrs.MenuItems;
-using Csrs.Modules.FemModeler.Framework;
 
-using Csrs.FileFormat;
 
-using Csrs.Modeler.MessageService;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Analysis.StressStrain; 
-using Csrs.Csrh1BatchModule;
-using Csrs.Stage2.Analysis.StructuralAnalysisModule;
-using Csrs.Modules.ModelManager;
-using Csrs.Stage2.DataModel.Entities;
 using Newtonsoft.Json;
-using Csrs.Stage2.Analysis.FemModeler;
-using Csrs.Stage2.Utils;
 using Csrs.StiffenerLibrary;
 
 
-using Csrs.Stage2.Analysis.WeightModule;
 
 
 

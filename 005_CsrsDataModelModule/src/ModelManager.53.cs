@@ -1,8 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
-using Csrs.Stage2.Entities.Stage2Entities;
-using Csrs.StiffenerLibrary.Constants;
-using Csrs.StiffenerLibrary.Entities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -11,20 +8,10 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Windows;
 using Csrs.Common;
-using Csrs.Common.Events;
-using Csrs.Common.Logger;
-using Csrs.Common.ObjectPool;
-using Csrs.DataModelModule.Export;
-using Csrs.DataModelModule.Extensions;
-using Csrs.DataModelModule.Stage1;
 using Microsoft.Practices.Prism.Events;
-using Csrs.DataModel.Interface;
-using Csrs.StiffenerLibrary.Native;
 using Newtonsoft.Json;
 using Csrs.Common.CommonEntities;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Services;
-using Csrs.Modeler.API;
 
 
 namespace Csrs.DataModelModule

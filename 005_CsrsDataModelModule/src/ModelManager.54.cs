@@ -9,13 +9,9 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DataContracts;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using EntityState = System.Data.Entity.EntityState;
-using Csrs.Stage2.Common.Util;
-using Csrs.Common.Logger.Extensions;
-using Csrs.Common.Logger;
 
 namespace Csrs.DataModelModule
 {

@@ -3,11 +3,9 @@
 using System;
 using System.Linq;
 
-using Csrs.Common.UtilityFunction;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntity;
 using Csrs.Common.Base;
 
 #endregion

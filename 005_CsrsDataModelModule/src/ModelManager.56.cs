@@ -1,12 +1,7 @@
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.ActionCommands;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.XML;
-using Csrs.Common.Extensions;
-using Csrs.Common.Helper;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Strores;
 using Csrs.DataModelEntities;
 using Csrs.Modeler;
 using Csrs.Stage2.Common;
@@ -157,11 +152,11 @@ namespace Csrs.DataModelModule
                 m_objDb.DBContext.Configuration.ProxyCreationEnabled = true;
                 // The rules library is expected beside the executing assembly, not in the working
                 // directory.
-                string fileName = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\HCSR_Master_Resources.lib";
-                ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+                string fileName = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "HCSR_Master_Resources.lib");
+                ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
                 // The connection must be open before the imports below, because each one resolves
                 // the same named resource manager and reads through it.
-                resourceManager.InitializeConnection(fileName);
+                resourceManager.InitializeResourceDatabase(fileName);
 
                 //Init Material Property list
                 InitMaterialModelData();
@@ -186,35 +181,35 @@ namespace Csrs.DataModelModule
 
         private static void InitMaterialModelData()
         {
-            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             // A new list is assigned before importing, so earlier references to ProjectMaterial
             // keep the old contents.
             ModelManager.ProjectMaterial = new List<MaterialModel>();
-            resourceManager.ImportMaterial(ModelManager.ProjectMaterial);
+            resourceManager.GetMaterialData(ModelManager.ProjectMaterial);
         }
 
         private static void InitStiffenerModelData()
         {
             //Stiffeners
-            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             // A new collection is assigned, so bindings to the previous ProjectStiffeners instance
             // do not see the imported stiffeners.
             ModelManager.ProjectStiffeners = new ObservableCollectionExtention<StiffenersModel>();
-            resourceManager.ImportStiffeners(ModelManager.ProjectStiffeners);
+            resourceManager.GetStiffenersData(ModelManager.ProjectStiffeners);
         }
 
         private static void InitCutOutModelData()
         {
-            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             ModelManager.CutOutStub = new ObservableCollectionExtention<CutoutModel>();
-            resourceManager.ImportCutouts(ModelManager.CutOutStub);
+            resourceManager.GetCutOutStub(ModelManager.CutOutStub);
         }
 
         private static void InitBrackets()
         {
-            ISqliteDbResourceManager resourceManager = IoCRegistry.Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             ModelManager.BracketStub = new ObservableCollectionExtention<BracketModel>();
-            resourceManager.ImportBrackets(ModelManager.BracketStub);
+            resourceManager.GetBrackets(ModelManager.BracketStub);
         }
 
         #endregion

@@ -1,18 +1,11 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CustomeExceptions;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Utility;
-using Csrs.DataModel.Db.Builder;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.EntityHelper.Builder;
-using Csrs.ExceptionHandling;
 using System;
 using System.Collections.Generic;
-using Csrs.DataModelEntities.Entities;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Sentinels;
 
 namespace Csrs.DataModelModule
 {

@@ -1,9 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Cache;
-using Csrs.DataModelModule.Services;
-using Csrs.Common.Contracts;
-using Csrs.Common.Events;
 using Microsoft.Practices.Prism.Events;
 using System;
 using Csrs.Common.Validation;
@@ -14,11 +10,8 @@ using System.Collections.Generic;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.SolutionModel;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.Common.Events.EventPayload;
 using System.Collections.Concurrent;
-using Csrs.Modeler.Helper;
 using Csrs.Common.CommonEntities;
-using Sentinels;
 
 namespace Csrs.DataModelModule
 {

@@ -1,4 +1,3 @@
-using ChartControl;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
@@ -6,7 +5,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.SolutionModel;
-using Csrs.Modeler.ViewModel;
 using Csrs.StiffenerLibrary;
 using Csrs.Stage2.Common;
 using Microsoft.Practices.Prism.Interactivity;

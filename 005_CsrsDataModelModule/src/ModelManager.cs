@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Concurrent;
 using Csrs.Common.Base;
 using Csrs.Modeler;
-using Csrs.DataModel.ViewInterfaces;
 using Csrs.DataModel.Entities;
 using System.Collections.Generic;
 using Microsoft.Practices.Prism.Logging;
@@ -13,25 +12,16 @@ using Csrs.StiffenerLibrary;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.StructuralObjects;
-using Csrs.StiffenerLibrary.Models.LongModeling.XmlModels;
-using Csrs.Common.ExternalApps.AccessDataBase;
 using System.Windows;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Common.Structure;
-using Csrs.Modeler.KernelImp;
 using System.IO;
 using Microsoft.Practices.Unity;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Extensions;
-using Csrs.StiffenerLibrary.Models;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using System.Net.Sockets;
 using System.Windows.Threading;
-using Csrs.Common.IpcMessages;
 using System.Reflection;
-using Csrs.Common.StructuralObjects.Factories;
-using Csrs.Stage2.Common.OperationResults;
 using System.Windows.Shapes;
 
 namespace Csrs.DataModelModule
@@ -107,11 +97,11 @@ namespace Csrs.DataModelModule
             // The static constructor runs once, before first use of the class. The stiffener
             // library file is loaded here, so a failure to resolve or load it makes the type
             // unusable for the rest of the process.
-            m_eyeshot = ServiceLocator.Current.Resolve<IEyeshotCalculatorKernel>("StiffenerCalculator");
+            m_eyeshot = ServiceLocator.Current.GetInstance<IEyeshotCalculatorKernel>("StiffenerCalculator");
             m_eyeshot.LoadStiffenerLibraryFile();
             if (m_loggerFacade == null)
             {
-                m_loggerFacade = ServiceLocator.Current.Resolve<ILoggerFacade>();
+                m_loggerFacade = ServiceLocator.Current.GetInstance<ILoggerFacade>();
 
             }
             // The table is filled only when empty. Several strake types share the same handler,
@@ -144,8 +134,8 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                Root _root = ServiceLocator.Current.Resolve<Root>("Root");
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
+                Root _root = ServiceLocator.Current.GetInstance<Root>("Root");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 // The flag stays set for the entire save. Each exit path, including the catch,
                 // must reset it, or later edits are treated as if serialization were still in
                 // progress.
@@ -183,7 +173,7 @@ namespace Csrs.DataModelModule
                 CommonMethods.WriteLog(string.Format("{0} loading time - {1}", "SaveProjectResourcesToSqlite function time", stopWatchResources.Elapsed), EnumCategory.Performance, EnumPriority.High);
 
                 StructuralContext.IsSerializationInProgress = false;
-                ISocketServices objISocket = ServiceLocator.Current.Resolve<ISocketServices>();
+                ISocketServices objISocket = ServiceLocator.Current.GetInstance<ISocketServices>();
                 // The external program is told to save only after the model, application
                 // information and resources have all been written. If any step before this throws,
                 // the catch skips the notification, so the external save never happens for a
@@ -204,7 +194,7 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 ApplicationHeaderInformation applicationHeaderInfo = null;
                 // Errors with an empty ObjectName, and errors tied to intermediate or LS strakes
                 // and stiffeners, are not persisted. Where() never returns null, so the check
@@ -235,8 +225,8 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
-                Root _root = ServiceLocator.Current.Resolve<Root>("Root");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
+                Root _root = ServiceLocator.Current.GetInstance<Root>("Root");
                 // Each resource is ordered before it is stored, so the saved collection follows
                 // GetOrderedData order rather than insertion order. All four resources share the
                 // root's LastUpdateTS.
@@ -273,11 +263,11 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 // This redirects the shared DB manager to another file. Later calls that rely on
                 // the manager's current file name will also use this file until it is set again.
                 objDb.SetDatabaseFileName(fileName);
-                Root _root = ServiceLocator.Current.Resolve<Root>("Root");
+                Root _root = ServiceLocator.Current.GetInstance<Root>("Root");
            
                 DateTime lastUpdateTs = _root.LastUpdateTS;
                 object resourceToSave = null;
@@ -310,7 +300,7 @@ namespace Csrs.DataModelModule
 
         public static void ClosePatranModel()
         {
-            ISocketServices objISocket = ServiceLocator.Current.Resolve<ISocketServices>();
+            ISocketServices objISocket = ServiceLocator.Current.GetInstance<ISocketServices>();
             // This only sends the close request over the socket. It does not wait for the external
             // program to acknowledge or to finish closing its database.
             objISocket.Send("csrs_model.close_db_and_notify|");
@@ -323,8 +313,8 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                Root _root = ServiceLocator.Current.Resolve<Root>("Root");
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
+                Root _root = ServiceLocator.Current.GetInstance<Root>("Root");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 // A missing or unreadable "ErrorInfo" entry yields null and is skipped. The loaded
                 // errors are appended to GlobalValues.ErrorInformation without clearing it, so
                 // loading twice duplicates entries.
@@ -356,7 +346,7 @@ namespace Csrs.DataModelModule
             ObservableCollectionExtention<StiffenersModel> importedStiffeners = null;
             try
             {
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 // Importing repoints the shared DB manager at the source file and does not restore
                 // the previous file name. A subsequent save must set the file name again.
                 objDb.SetDatabaseFileName(_fileName);
@@ -388,7 +378,7 @@ namespace Csrs.DataModelModule
          
             try
             {
-                ISqliteDbManager objDb = ServiceLocator.Current.Resolve<ISqliteDbManager>("SqliteDBManager");
+                ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 objDb.SetDatabaseFileName(_fileName);
                 StructuralContext.IsSerializationInProgress = true;
 

@@ -12,10 +12,6 @@ namespace Csrs.DataModelModule
     using Csrs.StiffenerLibrary.Enumerations;
     using System.Linq;
     using Csrs.DataModel.Entities;
-    using Csrs.StiffenerLibrary.Shared.Global;
-    using Csrs.StiffenerLibrary.Enumerations.PSMTModels;
-    using Csrs.DataModel.Models;
-    using Csrs.StiffenerLibrary.Models;
 
     // Creating a normal class because we don't need a fully blown module, with ModuleManager etc. 
     public class StiffenerNetPropertyCalculator

@@ -14,10 +14,8 @@ using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using TORNENO.RuleEngineWrapper.LDCS;
 
 using Csrs.Common;
-using Csrs.Common.CommonMethods;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.Validation;
 
 namespace Csrs.LDCSDataAccessWrapper
 {

@@ -4,10 +4,8 @@ using System.Linq;
 using System.IO;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Helper;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.ExceptionHandling;
 
 
 namespace Csrs.LDCSDataAccessWrapper

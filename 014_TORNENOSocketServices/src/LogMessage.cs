@@ -15,7 +15,7 @@ namespace Csrs.Common.Logging
         {
             if ("true".Equals(ConfigurationManager.AppSettings["EnableSocketTrace"], StringComparison.OrdinalIgnoreCase))
             {
-                // TEMP: CsrsFrameworkHelper.SocketTrace(message) once Csrs.Common builds.
+                CsrsFrameworkHelper.SocketTrace(message);
             }
         }
     }

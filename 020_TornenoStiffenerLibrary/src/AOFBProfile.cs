@@ -5,9 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
-    public class AOFBProfile : TProfile
+    public partial class AOFBProfile : TProfile
     {
         private double m_angle, m_fangle;
 

@@ -5,7 +5,7 @@ using System.Linq;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public class BulbProfile : Stiffener
     {      

@@ -1,7 +1,7 @@
 using devDept.Geometry;
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     /// <summary>
     /// Equal-leg angle stiffener: only web dimensions are taken and the flange mirrors them.

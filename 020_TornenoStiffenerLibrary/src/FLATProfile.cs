@@ -1,7 +1,7 @@
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 using devDept.Geometry;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public class FLATProfile : TProfile
     {

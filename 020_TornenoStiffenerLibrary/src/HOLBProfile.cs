@@ -1,8 +1,8 @@
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 using devDept.Eyeshot;
 using devDept.Geometry;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public class HOLBProfile : BulbProfile
     {
@@ -25,7 +25,7 @@ namespace Torneno.StiffenerLibrary
                            bool wd = false,
                            Point3D rootpoint = null,
                            double angle = 90,
-                           StiffenerProfileType M_ProfileType = StiffenerProfileType.HALF_OVER_LAPPED_BULB) : base()
+                           StiffenerProfileType M_ProfileType = StiffenerProfileType.HOLB) : base()
         {
 
             DW = dw;

@@ -1,7 +1,7 @@
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 using System.Collections.Generic;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public interface IExternalApplicationInterface
     {

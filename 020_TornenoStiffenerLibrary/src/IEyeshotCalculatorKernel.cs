@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public interface IEyeshotCalculatorKernel
     {

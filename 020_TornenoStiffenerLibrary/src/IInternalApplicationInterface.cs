@@ -1,6 +1,6 @@
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public interface IInternalApplicationInterface : IExternalApplicationInterface
     {

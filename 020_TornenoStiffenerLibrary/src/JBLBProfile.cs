@@ -1,4 +1,4 @@
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     using System;
     using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using devDept.Geometry;
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     /// <summary>
     /// Unequal-leg angle stiffener: the flange width and thickness are given separately from the
@@ -12,7 +12,7 @@ namespace Torneno.StiffenerLibrary
         public LANGProfile(double tw, double dw, double bf, double tf, 
             double r1 = 0, double r2 = 0, double wc = 0, double fc = 0,
             double pt = 0, double pb = 0, double pc = 0, bool fd = false, bool wd = false, 
-            Point3D rootpoint = null, double angle = 90, StiffenerProfileType M_ProfileType = StiffenerProfileType.Web)
+            Point3D rootpoint = null, double angle = 90, StiffenerProfileType M_ProfileType = StiffenerProfileType.LANG)
         {
             this.Web = dw;
             this.WebThickness = tw;

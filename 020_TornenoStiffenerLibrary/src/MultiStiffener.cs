@@ -1,11 +1,11 @@
-namespace Torneno.StiffenerLibrary {
+namespace Csrs.StiffenerLibrary {
     using devDept.Eyeshot.Entities;
     using devDept.Geometry;
     using System;
     using System.Collections.Generic;
     using System.Linq;
 
-    public class MultiStiffener : PMAStiffener {
+    public partial class MultiStiffener : PMAStiffener {
 
         public MultiStiffener() : base() {
         }
@@ -60,17 +60,17 @@ namespace Torneno.StiffenerLibrary {
                 xp = 0;
                 pdist = surface.BoxMax.Z - surface.BoxMin.Z;
                 g.GetResults(g.Area, g.Centroid,
-                    ref x1,
-                    ref x2,
-                    ref x11,
-                    ref x22,
-                    ref x12,
-                    ref om1,
-                    ref om2,
-                    ref om11,
-                    ref om22,
-                    ref iyy_izz,
-                    ref iyy_izz2
+                    out x1,
+                    out x2,
+                    out x11,
+                    out x22,
+                    out x12,
+                    out om1,
+                    out om2,
+                    out om11,
+                    out om22,
+                    out iyy_izz,
+                    out iyy_izz2
                     );
 
                 Cop = g.Centroid.Y;

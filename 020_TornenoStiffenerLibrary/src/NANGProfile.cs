@@ -5,7 +5,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     /// <summary>
     /// Angle stiffener whose web carries a thicker band of height Upper_Web_Height just under the

@@ -3,13 +3,13 @@ using System;
 using System.Collections.Generic;
 using devDept.Eyeshot.Entities;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     /// <summary>
     /// Single-sided T stiffener: the flange sits only on the +Y side of the web, which is centred
     /// on Y = 0 at RootPoint.
     /// </summary>
-    public class NTEEProfile : TProfile
+    public partial class NTEEProfile : TProfile
     {
         public NTEEProfile(double tw, double dw, double bf, double tf, double df, double wc = 0, double fc = 0, double pt = 0, double pb = 0, double pc = 0, bool fd = false, bool wd = false, Point3D rootpoint = null, double angle = 90)
         {

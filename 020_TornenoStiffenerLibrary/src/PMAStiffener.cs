@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using devDept.Eyeshot.Entities;
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
-    public class PMAStiffener : CompositeCurve
+    public partial class PMAStiffener : CompositeCurve
     {
         protected List<Stiffener> m_lStiffener;
         protected Region m_region1, m_region2;
@@ -137,7 +137,7 @@ namespace Torneno.StiffenerLibrary
             {
                 // The match is on the full type-name string, so renaming the class or namespace
                 // silently drops it from this group.
-                if (tmp.GetType().ToString() == ("Torneno.StiffenerLibrary.FLATProfile"))
+                if (tmp.GetType().ToString() == ("Csrs.StiffenerLibrary.FLATProfile"))
                 {
                     lstiff.Add(tmp);
                 }

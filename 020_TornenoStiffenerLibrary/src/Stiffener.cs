@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 
 // Base class of stiffener 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     public abstract partial class Stiffener : CompositeCurve
     {
@@ -57,7 +57,8 @@ namespace Torneno.StiffenerLibrary
         /// </summary>
         protected Stiffener() : base()
         {
-
+            m_ptsList = new List<Point3D>();
+            m_platePtsList = new List<Point3D>();
         }
         #endregion
 

@@ -1,4 +1,4 @@
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     /// <summary>
     ///     This class implements the IInternalApplicationInterface and IExternalApplicationInterface inorder to perform the
@@ -522,24 +522,24 @@ namespace Torneno.StiffenerLibrary
             switch (m_profileType)
             {
                 case StiffenerProfileType.EANG:
-                    o_stiffener = new EAStiffener(m_webThickness, m_webDepth, m_r1, m_r2, m_webCorrosion,
+                    o_stiffener = new EANGProfile(m_webThickness, m_webDepth, m_r1, m_r2, m_webCorrosion,
                         m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection,
                         m_stiffenerDirection, m_stiffRootPoint, m_angle);
                     break;
                 case StiffenerProfileType.LANG:
-                    o_stiffener = new LAStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new LANGProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_r1, m_r2,
                         m_webCorrosion, m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion,
                         m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.LANG);
                     break;
                 case StiffenerProfileType.UANG:
-                    o_stiffener = new LAStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new LANGProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_r1, m_r2,
                         m_webCorrosion, m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion,
                         m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.UANG);
                     break;
                 case StiffenerProfileType.BTEE:
-                    o_stiffener = new BTStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new BTEEProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_r1, m_r2,
                         m_webCorrosion, m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion,
                         m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.BTEE);
@@ -547,35 +547,36 @@ namespace Torneno.StiffenerLibrary
                 case StiffenerProfileType.UTEE:
                 // PMA shares the UTEE construction and is tagged as UTEE.
                 case StiffenerProfileType.PMA:
-                    o_stiffener = new UTStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new TProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_flangeBreadth_Right, m_webCorrosion, m_flangeCorrosion,
                         m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.UTEE);
                     break;
                 case StiffenerProfileType.FLAT:
-                    o_stiffener = new FLStiffener(m_webThickness, m_webDepth, m_webCorrosion,
+                    o_stiffener = new FLATProfile(m_webThickness, m_webDepth, m_webCorrosion,
                         m_plateThickness, m_plateWidth,
                         m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.FLAT);
                     break;
                 case StiffenerProfileType.NTEE:
-                    o_stiffener = new NTStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new NTEEProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_flangeBreadth_Right, m_webCorrosion, m_flangeCorrosion,
                         m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle);
                     break;
                 case StiffenerProfileType.AOFB:
-                    o_stiffener = new AOFBStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new AOFBProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_flangeBreadth_Right, m_flangeAngle, m_webCorrosion, m_flangeCorrosion,
                         m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle);
                     break;
                 case StiffenerProfileType.AOTE:
-                    o_stiffener = new AOTEStiffener(m_webThickness, m_webDepth, m_flangeBreadth,
+                    o_stiffener = new AOTEProfile(m_webThickness, m_webDepth, m_flangeBreadth,
                         m_flangeThickness, m_flangeBreadth_Right, m_flangeAngle, m_webCorrosion, m_flangeCorrosion,
                         m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle);
                     break;
-                case StiffenerProfileType.HOLB:
-                    o_stiffener = new HBStiffener(m_webThickness, m_webDepth, m_flangeBreadth, m_r1,
-                        m_r2, m_r3, m_webCorrosion,
-                        m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.HOLB);
-                    break;
+                // HOLB is out of the build: BulbProfile lacks the fields and arc methods it rests on.
+                // case StiffenerProfileType.HOLB:
+                // o_stiffener = new HOLBProfile(m_webThickness, m_webDepth, m_flangeBreadth, m_r1,
+                // m_r2, m_r3, m_webCorrosion,
+                // m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.HOLB);
+                // break;
             }
             // Returns null for any profile type not listed here, PMA and MSTF included.
             return o_stiffener;
@@ -590,6 +591,15 @@ namespace Torneno.StiffenerLibrary
 
         void IEyeshotCalculatorKernel.ClearKernelInputs()
         {
+        }
+
+        /// <summary>
+        /// No caller gives a stiffener description, so its format is not known: the lookup by
+        /// description is not supported.
+        /// </summary>
+        double[] IExternalApplicationInterface.GetStiffenerPropertiesByDescription(string stiffenerDescription)
+        {
+            throw new NotSupportedException("Stiffener properties by description are not supported.");
         }
 
         /// <summary>

@@ -1,17 +1,17 @@
-using Torneno.StiffenerLibrary.Enumerations;
+using Csrs.StiffenerLibrary.Enumerations;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Torneno.StiffenerLibrary
+namespace Csrs.StiffenerLibrary
 {
     /// <summary>
     /// T-section in the YZ plane with its origin at BoxMin: Z runs up the web toward the flange, +Y
     /// is the left flange side and -Y the right.
     /// </summary>
-    public class TProfile : Stiffener
+    public partial class TProfile : Stiffener
     {
         #region Member Variables
 

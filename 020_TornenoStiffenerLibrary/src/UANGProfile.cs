@@ -1,4 +1,4 @@
-namespace Torneno.StiffenerLibrary {
+namespace Csrs.StiffenerLibrary {
     using devDept.Geometry;
     using System.Diagnostics.Eventing.Reader;
 

@@ -41,6 +41,12 @@ namespace Csrs.Common.Base
         public BaseItem Parent { get; set; }
 
         /// <summary>
+        /// True when the item has changes that the views showing it have not taken in.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsDirty { get; set; }
+
+        /// <summary>
         /// True once the item may validate across properties; set false to hold validation back.
         /// </summary>
         [JsonIgnore]

@@ -11,12 +11,8 @@ using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.Events;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
-using Csrs.Interfaces.DTO.Query;
-using Csrs.Interfaces.DTO.ApprovalData;
-using Csrs.Common.Enumerations;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Parameters;
 using Csrs.Common.Validation;
 using Csrs.Common.StructuralObjects;
 using System.Collections.ObjectModel;
@@ -248,7 +244,7 @@ namespace Csrs.Common.Base
 		 /// <param name="arg"></param>
 		 public virtual void OnNavigateToView(CommandArguments arg)
 		 {
-			 RequestNavigate(arg.Region, arg.ViewName);
+			 RequestNavigate(arg.RegionName, arg.ViewUri);
 		 }
 
 		 /// <summary>
@@ -693,7 +689,7 @@ namespace Csrs.Common.Base
 
                     if (!string.IsNullOrEmpty(sSubRegionName))
                     {
-                        oIView = oCurrView.GetView(sSubRegionName);
+                        oIView = oCurrView.GetChildRegionFromMain(sSubRegionName);
                     }
                     else
                     {

@@ -3,7 +3,6 @@ using System.Windows;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Services;
 using Infragistics.Windows.Themes;
-using CSRS.Common.Helpers;
 
 namespace Csrs.Common.Base
 {

@@ -422,9 +422,9 @@ namespace Csrs.Common.Base
                    // The match uses Contains, so a key that is a substring of another entry's
                    // property name can pick up that entry's message.
                    errList  = ValidationService.ValidationMessages.FirstOrDefault(s => s.PropertyName.Contains(GetKey()));
-                   if (errList != null && errList.FirstOrDefault() != null)
+                   if (errList != null && errList.ErrorMessage != null)
                    {
-                       return errList.FirstOrDefault();
+                       return errList.ErrorMessage;
 
                    }
                 }

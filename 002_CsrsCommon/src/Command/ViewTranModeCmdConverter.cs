@@ -3,7 +3,6 @@ using System.Windows.Data;
 using System.Globalization;
 using System.Windows.Input;
 using Csrs.Common.Base;
-using Csrs.Common.Base.Enumerations;
 
 namespace Csrs.Common.Command
 {

@@ -73,9 +73,12 @@ namespace Csrs.Common
             get { return UnityInitializer.GetContainer(); }
         }
 
-        public static IUnityContainer DefaultInterfaceImplContainer
+        /// <summary>
+        /// The resource provider used when there is no container.
+        /// </summary>
+        public static Interfaces.IResourceProvider DefaultInterfaceImplContainer
         {
-            get { return UnityInitializer.GetContainer(); }
+            get { return new CsrsResourceProvider(); }
         }
     }
 

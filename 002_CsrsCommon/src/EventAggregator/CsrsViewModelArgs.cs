@@ -3,10 +3,8 @@ namespace Csrs.Common.EventAggregator
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Windows.Forms;    
-    using Csrs.Common.CommonEntities.CommonStructures;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.StructuralObjects;
-    using static Csrs.Common.CommonEntities.Enumeration.EnumProjectTypes;
 
     public class CsrsMouseEventArgs
     {
@@ -324,6 +322,10 @@ namespace Csrs.Common.EventAggregator
         }
         public bool CanVisible { get; set; }
         public double ProgressValue { get; set; }
+        /// <summary>
+        /// What is in progress (StatusProgressBar.ProgressSource).
+        /// </summary>
+        public string Message { get; set; }
         #endregion
     }
 

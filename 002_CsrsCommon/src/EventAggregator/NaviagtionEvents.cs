@@ -1,8 +1,6 @@
 namespace Csrs.Common.EventAggregator
 {
-    using Csrs.Common.CommonEntities.CommonStructures;
     using Csrs.Common.CommonEntities.Enumeration;
-    using CommonEntities.MaterialMessage;
     using Microsoft.Practices.Prism.Events;
     using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using Csrs.Interfaces.Utilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

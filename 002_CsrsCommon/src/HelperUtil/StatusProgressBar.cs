@@ -237,7 +237,7 @@ namespace Csrs.Common.HelperUtil
                 var sendMessage = ProgressEventAggregator.GetEvent<CsrsProgressEvent>();
                 CsrsProgressEventArgs args = new CsrsProgressEventArgs();
                 args.Message = ProgressSource;
-                args.Progress = 100;
+                args.ProgressValue = 100;
                 sendMessage.Publish(args);
             }
             else
@@ -245,7 +245,7 @@ namespace Csrs.Common.HelperUtil
                 var sendMessage = ProgressEventAggregator.GetEvent<CsrsProgressEvent>();
                 CsrsProgressEventArgs args = new CsrsProgressEventArgs();
                 args.Message = ProgressSource;
-                args.Progress = _progress;
+                args.ProgressValue = _progress;
                 sendMessage.Publish(args);
             }
         }

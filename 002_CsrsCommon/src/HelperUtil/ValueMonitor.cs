@@ -1,4 +1,3 @@
-using Csrs.Interfaces.Utilities;
 using System.Collections.Generic;
 
 namespace Csrs.Common.HelperUtil

@@ -75,7 +75,7 @@ namespace Csrs.Common.Services
             {
                 // Any storage or XML failure is logged, and callers receive null, which they treat
                 // as an empty list.
-                Framework.EventLog.Log(_exp.Message, EnumCategory.Exception, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(_exp.Message, EnumCategory.Exception, EnumPriority.Low);
             }
             return rPLst;
         }

@@ -9,7 +9,6 @@ using Microsoft.Practices.Unity;
 using Csrs.Common.Interfaces;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-using Csrs.Common.Controls;
 
 namespace Csrs.Common.StructuralObjects
 {

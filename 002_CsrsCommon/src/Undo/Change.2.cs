@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Csrs.Common.Services;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ViewPort;
 using System.Windows;
 
 

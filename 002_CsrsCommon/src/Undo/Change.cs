@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Command;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Command;
 using System;
 using System.Collections.Generic;
 
@@ -75,7 +74,7 @@ namespace Csrs.Common.Undo
         /// </summary>
         public void Add(IChange c)
         {
-            if (AppMessages.UndoRedoOption.Data.undoFlag || AppMessages.UndoRedoOption.Data.redoFlag)
+            if (UndoManager.InUndo || UndoManager.InRedo)
             {
                 _redostack.Push(c);
             }

@@ -1,7 +1,4 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.UserDetails;
-using Csrs.Common.Utility;
-using Csrs.Common.View.Loader;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -87,7 +84,7 @@ namespace Csrs.Common.Undo
                             m_undoStack.RemoveAt(count - 1);
                             // The dropped change can no longer be undone, so its geometry objects
                             // are handed over for cleanup.
-                            GeometryModeller.Common.GeomUndoRedoManager.UndoObjectCleanUp(change);
+                            change?.Dispose();
                         }
                         // Runs after the cap trim so that the index-based scan sees the final
                         // list.
@@ -102,7 +99,7 @@ namespace Csrs.Common.Undo
                         {
                             IChange change = m_redoStack[count - 1] as IChange;
                             m_redoStack.RemoveAt(count - 1);
-                            GeometryModeller.Common.GeomUndoRedoManager.UndoObjectCleanUp(change);
+                            change?.Dispose();
                         }
                         RedoListClearforInsert(0);
                         UndoManager.RaiseRedoChange();
@@ -121,12 +118,12 @@ namespace Csrs.Common.Undo
                 for (int i = index + 1; i < m_redoStack.Count; i++)
                 {
                     IChange _currentchange = m_redoStack[index] as IChange;
-                    if (_currentchange.ObjectsName.Contains("Insert"))
+                    if (_currentchange.DisplayName.Contains("Insert"))
                     {
 
                         IChange change = m_redoStack[i] as IChange;
-                        if (_currentchange.Ids != null && _currentchange.Ids.Count > 0 && change.Ids != null &&
-                            change.Ids.Count > 0 && change.Ids.All(x => _currentchange.Ids.Contains(x)) && change.Ids.All(x => _currentchange.Ids.Contains(x)))
+                        if (_currentchange.RefernceId != null && _currentchange.RefernceId.Count > 0 && change.RefernceId != null &&
+                            change.RefernceId.Count > 0 && change.RefernceId.All(x => _currentchange.RefernceId.Contains(x)) && change.RefernceId.All(x => _currentchange.RefernceId.Contains(x)))
                         {
                             startindex = i;
                             int count = startindex;
@@ -154,12 +151,12 @@ namespace Csrs.Common.Undo
                 for (int i = index + 1; i < m_undoStack.Count; i++)
                 {
                     IChange _currentchange = m_undoStack[index] as IChange;
-                    if (_currentchange.ObjectsName.Contains("Delete"))
+                    if (_currentchange.DisplayName.Contains("Delete"))
                     {
 
                         IChange change = m_undoStack[i] as IChange;
-                        if (_currentchange.Ids != null && _currentchange.Ids.Count > 0 &&
-                            change.Ids != null && change.Ids.Count > 0 && change.Ids.All(x => _currentchange.Ids.Contains(x)))
+                        if (_currentchange.RefernceId != null && _currentchange.RefernceId.Count > 0 &&
+                            change.RefernceId != null && change.RefernceId.Count > 0 && change.RefernceId.All(x => _currentchange.RefernceId.Contains(x)))
                         {
                             startindex = i;
                             int count = startindex;
@@ -222,7 +219,7 @@ namespace Csrs.Common.Undo
                     foreach (T s in m_undoStack)
                     {
                         IChange change = (IChange)(object)s;
-                        GeometryModeller.Common.GeomUndoRedoManager.UndoObjectCleanUp(change);
+                        change?.Dispose();
                     }
                     m_undoStack.Clear();
                     UndoManager.RaiseUndoChange();
@@ -236,7 +233,7 @@ namespace Csrs.Common.Undo
                     foreach (T s in m_redoStack)
                     {
                         IChange change = (IChange)(object)s;
-                        GeometryModeller.Common.GeomUndoRedoManager.UndoObjectCleanUp(change);
+                        change?.Dispose();
                     }
                     m_redoStack.Clear();
                     UndoManager.RaiseRedoChange();
@@ -372,7 +369,7 @@ namespace Csrs.Common.Undo
 
             #region conditions to prevent recording of uneeded info
 
-            if (!CheckUndoRedoAvailabe(UserSessionInfo.GetInstance().CurrentModule))
+            if (!CheckUndoRedoAvailabe(AppContext.Current.CurrentModule))
             {
                 return;
             }
@@ -411,7 +408,7 @@ namespace Csrs.Common.Undo
                     foreach (IChange change in m__LIFO.UndoList)
                     {
                         item = new UndoRedoItem();
-                        item.DisplayName = change.ObjectsName;
+                        item.DisplayName = change.DisplayName;
                         // IndexOf returns the first match, so if the same change instance appears
                         // twice, both items get the lower index.
                         item.StackIndex = m__LIFO.UndoList.IndexOf(change).ToString();
@@ -433,7 +430,7 @@ namespace Csrs.Common.Undo
                     foreach (IChange change in m__LIFO.RedoList)
                     {
                         item = new UndoRedoItem();
-                        item.DisplayName = change.ObjectsName;
+                        item.DisplayName = change.DisplayName;
                         item.StackIndex = m__LIFO.RedoList.IndexOf(change).ToString();
                         collection.Add(item);
                     }
@@ -608,7 +605,7 @@ namespace Csrs.Common.Undo
         /// </summary>
         public static void BeginChangeSet(string undoStr = "Undo Batch", List<string> refId = null, ChangeType _type = ChangeType.Data, ScreenType screenType = ScreenType.GUI)
         {
-            if (!CheckUndoRedoAvailabe(UserSessionInfo.GetInstance().CurrentModule))
+            if (!CheckUndoRedoAvailabe(AppContext.Current.CurrentModule))
             {
                 return;
             }
@@ -635,7 +632,7 @@ namespace Csrs.Common.Undo
         /// </summary>
         public static void EndChangeSet()
         {
-            if (!CheckUndoRedoAvailabe(UserSessionInfo.GetInstance().CurrentModule))
+            if (!CheckUndoRedoAvailabe(AppContext.Current.CurrentModule))
             {
                 return;
             }
@@ -678,14 +675,14 @@ namespace Csrs.Common.Undo
         {
             string Count = string.Empty;
             int val = 0;
-            if (m__LIFO.UndoList.FirstOrDefault(x => x.ObjectsName.Contains(Opearation)) != null)
+            if (m__LIFO.UndoList.FirstOrDefault(x => x.DisplayName.Contains(Opearation)) != null)
             {
                 string text = string.Empty;
                 foreach (IChange change in m__LIFO.UndoList)
                 {
-                    if (change.ObjectsName.Contains(Opearation))
+                    if (change.DisplayName.Contains(Opearation))
                     {
-                        text = change.ObjectsName;
+                        text = change.DisplayName;
                         text = text.Replace(Opearation, "");
                         break;
                     }

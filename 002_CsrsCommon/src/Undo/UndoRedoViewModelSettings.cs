@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Command;
 
 namespace Csrs.Common.Undo
 {

@@ -12,7 +12,7 @@ namespace Csrs.Common.Validation
     /// names read in the deserializing constructor exactly.
     /// </summary>
     [Serializable]
-    public class CsrsValidationError : ISerializable
+    public partial class CsrsValidationError : ISerializable
     {
         #region Declaration
         private string m_key = string.Empty;
@@ -286,10 +286,10 @@ namespace Csrs.Common.Validation
         {
             if (iModelID == 0)
             {
-                if (DataModel.Instance.CurrentModule != "BasicDataModule"
-                    && DataModel.Instance.CurrentView != "AddModelView"
-                    && DataModel.Instance.CurrentView != "ImportModelView")
-                    iModelID = DataModel.Instance.GetActiveModelID();
+                if (Csrs.Common.AppContext.Current.CurrentModule != "BasicDataModule"
+                    && Csrs.Common.AppContext.Current.CurrentView != "AddModelView"
+                    && Csrs.Common.AppContext.Current.CurrentView != "ImportModelView")
+                    iModelID = Csrs.Common.AppContext.Current.ModelID;
             }
             m_modelId = iModelID;
         }

@@ -11,7 +11,7 @@ namespace Csrs.Common.Validation
     /// <summary>
     /// Validation Manager for collecting error and showing on Error window
     /// </summary>
-    public class ValidationManager
+    public partial class ValidationManager
     {
         #region Declarations
         /// <summary>

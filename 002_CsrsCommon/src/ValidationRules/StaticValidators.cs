@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using static Csrs.Interfaces.Constants;
 
 namespace Csrs.Common.ValidationRules
 {
@@ -767,7 +766,7 @@ namespace Csrs.Common.ValidationRules
             }
            // Root is resolved from Unity once and then cached. Reset must clear it when the ship
            // mode changes, or stale models are checked.
-           m_root = m_root ?? ApplicationService.ApplicationController.Instance.Unity.Resolve(Type.GetType("Csrs.DataModel.Entities.Root,Csrs.DataModelEntities"),"Root");
+           m_root = m_root ?? UnityInitializer.GetContainer().Resolve(Type.GetType("Csrs.DataModel.Entities.Root,Csrs.DataModelEntities"),"Root");
 
             Type type = m_root.GetType();
 

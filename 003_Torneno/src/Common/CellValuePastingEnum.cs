@@ -1,4 +1,4 @@
-namespace Torneno.Common
+namespace Csrs.Common
 {
 	/// <summary>
 	/// Cell Pasting Enums 

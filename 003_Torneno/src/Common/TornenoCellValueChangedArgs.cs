@@ -1,12 +1,12 @@
 using System;
-using Torneno.Common.CommonEntities.Enumeration;
-namespace Torneno.Common
+using Csrs.Common.CommonEntities.Enumeration;
+namespace Csrs.Common
 {
   /// <summary>
   /// Plain EventArgs rather than routed args, so this is raised as an ordinary CLR event after a
   /// cell value changes.
   /// </summary>
-  public class TornenoCellValueChangedArgs : EventArgs
+  public class CsrsCellValueChangedArgs : EventArgs
   {
     private object m_dataItem;
     private int m_fieldIndex = -1;
@@ -23,7 +23,7 @@ namespace Torneno.Common
     /// <summary>
     /// All values are fixed at construction, and handlers can only read them.
     /// </summary>
-    public TornenoCellValueChangedArgs(object dataItem, int fieldIndex, int rowIndex,
+    public CsrsCellValueChangedArgs(object dataItem, int fieldIndex, int rowIndex,
       string propertyName, string fullPath, object oldvalue, object newValue,
       OperationinXamDataGrid modeOperation = OperationinXamDataGrid.Cell_Changing)
     {

@@ -1,11 +1,11 @@
 using System.Windows;
-namespace Torneno.Common
+namespace Csrs.Common
 {
   /// <summary>
   /// Raised per cell during a paste. Handlers may change PastingAction and set PasteError, and
   /// every other value stays read-only.
   /// </summary>
-  public class TornenoCellValuePastingArgs : RoutedEventArgs
+  public class CsrsCellValuePastingArgs : RoutedEventArgs
   {
     private object m_dataItem;
     /// <summary>
@@ -27,7 +27,7 @@ namespace Torneno.Common
     /// <summary>
     /// No routed event is passed to the base, so the raiser must assign one before routing.
     /// </summary>
-    public TornenoCellValuePastingArgs(object dataItem, int fieldIndex, int rowIndex,
+    public CsrsCellValuePastingArgs(object dataItem, int fieldIndex, int rowIndex,
       string propertyName, string fullPath, object oldvalue, object newValue,
       CellValuePastingEnum pasteAction)
     {

@@ -3,13 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
 
-namespace Torneno.Common
+namespace Csrs.Common
 {
   /// <summary>
   /// Carries a pending row deletion to handlers. CanDelete starts true, so the deletion goes ahead
   /// unless a handler sets it to false.
   /// </summary>
-  public class TornenoRowDeletingEventArgs : RoutedEventArgs
+  public class CsrsRowDeletingEventArgs : RoutedEventArgs
   {
     #region Fields
     private object m_delObject;
@@ -23,7 +23,7 @@ namespace Torneno.Common
     #endregion
 
     #region Constructor
-    public TornenoRowDeletingEventArgs(RoutedEvent routedEvent, object deletedObject, int index,
+    public CsrsRowDeletingEventArgs(RoutedEvent routedEvent, object deletedObject, int index,
         IList dataSourceColl, IList selectedRecords)
       : base(routedEvent)
     {

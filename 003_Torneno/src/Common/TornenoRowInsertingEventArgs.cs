@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.Common
+namespace Csrs.Common
 {
   /// <summary>
   /// Carries a pending row insertion. CanInsert starts true, so handlers must set it to false to
   /// block the insert.
   /// </summary>
-  public class TornenoRowInsertingEventArgs : RoutedEventArgs
+  public class CsrsRowInsertingEventArgs : RoutedEventArgs
   {
     #region Fields
     private object m_addedObject;
@@ -25,7 +25,7 @@ namespace Torneno.Common
     /// InsertType tells handlers which kind of insert raised the event, since the same args serve
     /// every kind.
     /// </summary>
-    public TornenoRowInsertingEventArgs(RoutedEvent routedEvent, object addedObject, int index,
+    public CsrsRowInsertingEventArgs(RoutedEvent routedEvent, object addedObject, int index,
         IList dataSourceColl, EnumInsert insertType)
       : base(routedEvent)
     {

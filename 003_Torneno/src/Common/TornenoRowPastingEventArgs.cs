@@ -1,12 +1,12 @@
 using System.Windows;
 
-namespace Torneno.Common
+namespace Csrs.Common
 {
   /// <summary>
   /// Raised before a paste with the clipboard and target column counts, so a handler can set
   /// CanPaste to false when they differ.
   /// </summary>
-  public class TornenoRowPastingEventArgs : RoutedEventArgs
+  public class CsrsRowPastingEventArgs : RoutedEventArgs
   {
     #region Fields
     private bool m_canPaste = true;
@@ -19,7 +19,7 @@ namespace Torneno.Common
     /// No routed event is given here, so the raiser must set one before raising it through WPF
     /// routing.
     /// </summary>
-    public TornenoRowPastingEventArgs(int sourceColCount, int destColCount)
+    public CsrsRowPastingEventArgs(int sourceColCount, int destColCount)
     {
       this.m_clipboardColCount = sourceColCount;
       this.m_destColCount = destColCount;

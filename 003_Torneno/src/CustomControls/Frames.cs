@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   #region Frames
   /// <summary>

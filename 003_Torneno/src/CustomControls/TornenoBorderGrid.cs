@@ -2,15 +2,15 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   /// <summary>
   /// A generic border drawing Grid
   /// </summary>
-  public class TornenoBorderGrid : Grid
+  public class CsrsBorderGrid : Grid
   {
     #region Constructor
-    public TornenoBorderGrid()
+    public CsrsBorderGrid()
       : base()
     {
     }

@@ -1,16 +1,16 @@
 using System.Windows.Controls;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   /// <summary>
   /// This extends the Windows button
   /// </summary>
-  public class TornenoButton : Button
+  public class CsrsButton : Button
   {
     /// <summary>
     /// Adds nothing yet; it exists as a shared base to extend.
     /// </summary>
-    public TornenoButton() 
+    public CsrsButton() 
       : base()
     {
 

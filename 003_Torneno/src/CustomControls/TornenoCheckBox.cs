@@ -1,16 +1,16 @@
 using System.Windows.Controls;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   /// <summary>
   /// This extends the Windows check box
   /// </summary>
-  public class TornenoCheckBox : CheckBox
+  public class CsrsCheckBox : CheckBox
   {
     /// <summary>
     /// Adds nothing yet; it exists as a shared base to extend.
     /// </summary>
-    public TornenoCheckBox()
+    public CsrsCheckBox()
       : base()
     {
 

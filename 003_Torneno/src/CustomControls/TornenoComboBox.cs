@@ -4,19 +4,19 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
-using Torneno.Common.Undo;
-using Torneno.Common;
-using Torneno.Common.Interfaces;
-using Torneno.Common.Base;
+using Csrs.Common.Undo;
+using Csrs.Common;
+using Csrs.Common.Interfaces;
+using Csrs.Common.Base;
 using Torneno.Interfaces;
-using Torneno.Common.Controls.Interfaces;
+using Csrs.Common.Controls.Interfaces;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   /// <summary>
   ///  Custom ComboBox For Undo/Redo  
   /// </summary>
-  public class TornenoComboBox : ComboBox
+  public class CsrsComboBox : ComboBox
   {
     #region private variables
     IDataAttribute                      m_bindingAttribute;
@@ -28,76 +28,76 @@ namespace Torneno.CustomControls
     #region constructor
 
     /// <summary>   ComboBox Constructor </summary>
-    public TornenoComboBox()
+    public CsrsComboBox()
     {
       // All three handlers are attached here; SelectionChanged is the one that records undo
       // entries, despite the handler's name.
-      KeyDown += TornenoComboBox_KeyDown;
-      TargetUpdated += TornenoComboBox_TargetUpdated;
-      SelectionChanged += TornenoComboBox_OnEditModeEnded;
+      KeyDown += CsrsComboBox_KeyDown;
+      TargetUpdated += CsrsComboBox_TargetUpdated;
+      SelectionChanged += CsrsComboBox_OnEditModeEnded;
     }
 
     // Using a DependencyProperty as the backing store for DisplayName.
-    public static readonly DependencyProperty DisplayNameProperty = DependencyProperty.RegisterAttached("DisplayName", typeof(string), typeof(TornenoComboBox), new UIPropertyMetadata(string.Empty));
+    public static readonly DependencyProperty DisplayNameProperty = DependencyProperty.RegisterAttached("DisplayName", typeof(string), typeof(CsrsComboBox), new UIPropertyMetadata(string.Empty));
 
     // Using a DependencyProperty as the backing store for IsUndoOverride.
-    public static readonly DependencyProperty IsUndoOverrideProperty = DependencyProperty.RegisterAttached("IsUndoOverride", typeof(bool), typeof(TornenoComboBox), new UIPropertyMetadata(false));
+    public static readonly DependencyProperty IsUndoOverrideProperty = DependencyProperty.RegisterAttached("IsUndoOverride", typeof(bool), typeof(CsrsComboBox), new UIPropertyMetadata(false));
 
     // Using a DependencyProperty as the backing store for CanUndo.
-    public static readonly DependencyProperty CanUndoProperty = DependencyProperty.RegisterAttached("CanUndo", typeof(bool), typeof(TornenoComboBox), new UIPropertyMetadata(true));
+    public static readonly DependencyProperty CanUndoProperty = DependencyProperty.RegisterAttached("CanUndo", typeof(bool), typeof(CsrsComboBox), new UIPropertyMetadata(true));
 
     /// <summary> This method is used to get DisplayName by passing comboItem as input</summary>
-    /// <param name="comboItem"> instance of TornenoComboBox</param>
+    /// <param name="comboItem"> instance of CsrsComboBox</param>
     /// <returns> returns the display name </returns>
-    public static string GetDisplayName(TornenoComboBox comboItem)
+    public static string GetDisplayName(CsrsComboBox comboItem)
     {
       return (string)comboItem.GetValue(DisplayNameProperty);
     }
 
     /// <summary>   This Method is used to SetDisplayName</summary>
-    /// <param name="comboItem">    Instance of Torneno.CustomControls.TornenoComboBox    </param>
+    /// <param name="comboItem">    Instance of Csrs.CustomControls.CsrsComboBox    </param>
     /// <param name="value">  Display name  </param>
-    public static void SetDisplayName(TornenoComboBox comboItem, string value)
+    public static void SetDisplayName(CsrsComboBox comboItem, string value)
     {
       comboItem.SetValue(DisplayNameProperty, value);
     }
 
     /// <summary>   This Method is used to GetIsUndoOverride   </summary>
-    /// <param name="comboItem">    Instance Of TornenoComboBox   </param>
+    /// <param name="comboItem">    Instance Of CsrsComboBox   </param>
     /// <returns>    true/false value </returns>
-    public static bool GetIsUndoOverride(TornenoComboBox comboItem)
+    public static bool GetIsUndoOverride(CsrsComboBox comboItem)
     {
       return (bool)comboItem.GetValue(IsUndoOverrideProperty);
     }
 
     /// <summary>   This Method is used to SetIsUndoOverride   </summary>
-    /// <param name="comboItem">    Instance Of TornenoComboBox   </param>
+    /// <param name="comboItem">    Instance Of CsrsComboBox   </param>
     /// <param name="value"> value of override </param>
-    public static void SetIsUndoOverride(TornenoComboBox comboItem, bool value)
+    public static void SetIsUndoOverride(CsrsComboBox comboItem, bool value)
     {
       comboItem.SetValue(IsUndoOverrideProperty, value);
     }
 
     /// <summary>   This Method is used to check or override CanUndo   </summary>
-    /// <param name="Item">    Instance Of TornenoComboBox   </param>
+    /// <param name="Item">    Instance Of CsrsComboBox   </param>
     /// <returns> return true/false value of  Item type</returns>
-    public static bool GetCanUndo(TornenoComboBox Item)
+    public static bool GetCanUndo(CsrsComboBox Item)
     {
       return (bool)Item.GetValue(CanUndoProperty);
     }
 
     /// <summary>   This Method is used to check or override CanUndo   </summary>
-    /// <param name="Item">   Instance Of TornenoComboBox   </param>
+    /// <param name="Item">   Instance Of CsrsComboBox   </param>
     /// <param name="value">  value of override    </param>
-    public static void SetCanUndo(TornenoComboBox Item, bool value)
+    public static void SetCanUndo(CsrsComboBox Item, bool value)
     {
       Item.SetValue(CanUndoProperty, value);
     }
 
     /// <summary>Method called when Target binding to Data layer is updated </summary>
-    /// <param name="sender">instance of TornenoComboBox</param>
+    /// <param name="sender">instance of CsrsComboBox</param>
     /// <param name="e">Event arguments</param>
-    void TornenoComboBox_TargetUpdated(object sender, DataTransferEventArgs e) //Rev WIXB-124 Rev22
+    void CsrsComboBox_TargetUpdated(object sender, DataTransferEventArgs e) //Rev WIXB-124 Rev22
     {
       // TargetUpdated is raised only for bindings that set NotifyOnTargetUpdated, so the tooltip
       // is refreshed only through such bindings.
@@ -105,9 +105,9 @@ namespace Torneno.CustomControls
     }
 
     /// <summary>Opens the drop down when Enter is pressed</summary>
-    /// <param name="sender">instance of TornenoComboBox</param>
+    /// <param name="sender">instance of CsrsComboBox</param>
     /// <param name="e">Event arguments</param>
-    void TornenoComboBox_KeyDown(object sender, System.Windows.Input.KeyEventArgs e) //Rev WIXB-285
+    void CsrsComboBox_KeyDown(object sender, System.Windows.Input.KeyEventArgs e) //Rev WIXB-285
     {
       // Opening the drop-down on Enter matters for undo: a selection change is recorded only while
       // the drop-down is open, so keyboard selection after Enter is recorded.
@@ -132,9 +132,9 @@ namespace Torneno.CustomControls
     }
 
     /// <summary>to register undos when value changes in the combo box</summary>
-    /// <param name="sender">instance of TornenoComboBox</param>
+    /// <param name="sender">instance of CsrsComboBox</param>
     /// <param name="e">Event arguments</param>
-    void TornenoComboBox_OnEditModeEnded(object sender, SelectionChangedEventArgs e)
+    void CsrsComboBox_OnEditModeEnded(object sender, SelectionChangedEventArgs e)
     {
       string screenName = string.Empty;
 
@@ -255,7 +255,7 @@ namespace Torneno.CustomControls
     /// <summary>Selects a parent list item</summary>
     private void SelectParentItem()
     {
-      INavigationMediator navMediator = TornenoFrameworkHelper.ResolveContainerObject<INavigationMediator>();
+      INavigationMediator navMediator = CsrsFrameworkHelper.ResolveContainerObject<INavigationMediator>();
 
       string screenName = string.Empty; // Store the screen Display Name
       string viewName = string.Empty; // Store the View Name
@@ -313,20 +313,20 @@ namespace Torneno.CustomControls
   }
 
   /// <summary> Custom combo box item </summary>
-  public class TornenoComboBoxItem : ComboBoxItem
+  public class CsrsComboBoxItem : ComboBoxItem
   {
     /// <summary>Default constructorinitializes the object</summary>
-    public TornenoComboBoxItem()
+    public CsrsComboBoxItem()
     {
 
     }
   }
 
   /// <summary> Customized ContextMenu </summary>
-  public class TornenoContextMenu : ContextMenu
+  public class CsrsContextMenu : ContextMenu
   {
     /// <summary>Initializes an object </summary>
-    public TornenoContextMenu()
+    public CsrsContextMenu()
     {
 
     }

@@ -2,14 +2,14 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
 using System.Windows.Input;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Routed commands for this grid's custom menu items. They are owned by ApplicationCommands,
     /// and 'new' hides the same-named DataPresenterCommands members when they are reached through
     /// this type.
     /// </summary>
-    public class TornenoDataPresenterCommands : DataPresenterCommands
+    public class CsrsDataPresenterCommands : DataPresenterCommands
     {
         private static readonly RoutedCommand m_Insert;
         private static readonly RoutedCommand m_Delete;
@@ -17,7 +17,7 @@ namespace Torneno.CustomControls
         private static readonly RoutedCommand m_fixColumn;
         private static readonly RoutedCommand m_fixRow;
 
-        static TornenoDataPresenterCommands()
+        static CsrsDataPresenterCommands()
         {
             m_Insert = new RoutedCommand("Insert", typeof(ApplicationCommands));
             m_Delete = new RoutedCommand("Delete", typeof(ApplicationCommands));

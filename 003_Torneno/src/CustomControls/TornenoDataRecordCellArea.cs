@@ -1,17 +1,17 @@
 using Infragistics.Windows.DataPresenter;
 using System.Windows;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// A subclass of DataRecordCellArea that adds nothing of its own.
     /// </summary>
-    public class TornenoDataRecordCellArea : DataRecordCellArea
+    public class CsrsDataRecordCellArea : DataRecordCellArea
     {
         /// <summary>
-        /// Creates and returns a new TornenoDataRecordCellArea object.
+        /// Creates and returns a new CsrsDataRecordCellArea object.
         /// </summary>
-        public TornenoDataRecordCellArea() : base()
+        public CsrsDataRecordCellArea() : base()
         {
         }
     }

@@ -3,22 +3,22 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Torneno.Common.Base;
-using Torneno.Common.Undo;
-using Torneno.Common.Interfaces;
-using Torneno.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Undo;
+using Csrs.Common.Interfaces;
+using Csrs.Common;
 using System.Windows.Data;
 using Torneno.Interfaces;
 using System.CodeDom.Compiler;
 using System.Windows.Controls.Primitives;
 using System.Windows.Automation;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   /// <summary>
   /// Custom date picker
   /// </summary>
-  public class TornenoDatePicker : DatePicker
+  public class CsrsDatePicker : DatePicker
   {
     #region private variables
     IDataAttribute             m_bindingAttribute;
@@ -33,26 +33,26 @@ namespace Torneno.CustomControls
     /// <summary>
     /// DependencyProperty for DisplayName
     /// </summary>
-    public static readonly DependencyProperty DisplayNameProperty = DependencyProperty.RegisterAttached("DisplayName", typeof(string), typeof(TornenoDatePicker), new UIPropertyMetadata(string.Empty));
+    public static readonly DependencyProperty DisplayNameProperty = DependencyProperty.RegisterAttached("DisplayName", typeof(string), typeof(CsrsDatePicker), new UIPropertyMetadata(string.Empty));
 
     // Using a DependencyProperty as the backing store for IsUndoOverride.
     /// <summary>
     /// DependencyProperty for IsUndoOverride
     /// </summary>
-    public static readonly DependencyProperty IsUndoOverrideProperty = DependencyProperty.RegisterAttached("IsUndoOverride", typeof(bool), typeof(TornenoDatePicker), new UIPropertyMetadata(false));
+    public static readonly DependencyProperty IsUndoOverrideProperty = DependencyProperty.RegisterAttached("IsUndoOverride", typeof(bool), typeof(CsrsDatePicker), new UIPropertyMetadata(false));
 
     // Using a DependencyProperty as the backing store for CanUndo.
     /// <summary>
     /// DependencyProperty for CanUndo
     /// </summary>
-    public static readonly DependencyProperty CanUndoProperty = DependencyProperty.RegisterAttached("CanUndo", typeof(bool), typeof(TornenoDatePicker), new UIPropertyMetadata(true));
+    public static readonly DependencyProperty CanUndoProperty = DependencyProperty.RegisterAttached("CanUndo", typeof(bool), typeof(CsrsDatePicker), new UIPropertyMetadata(true));
 
     /// <summary>
     /// This method is used to get display name
     /// </summary>
-    /// <param name="Item">instance of TornenoDatePicker</param>
+    /// <param name="Item">instance of CsrsDatePicker</param>
     /// <returns>Display Name</returns>
-    public static string GetDisplayName(TornenoDatePicker Item)
+    public static string GetDisplayName(CsrsDatePicker Item)
     {
       return (string)Item.GetValue(DisplayNameProperty);
     }
@@ -60,9 +60,9 @@ namespace Torneno.CustomControls
     /// <summary>
     /// This method is used to set display name
     /// </summary>
-    /// <param name="Item">instance of TornenoDatePicker</param>
+    /// <param name="Item">instance of CsrsDatePicker</param>
     /// <param name="value">Display Name</param>
-    public static void SetDisplayName(TornenoDatePicker Item, string value)
+    public static void SetDisplayName(CsrsDatePicker Item, string value)
     {
       Item.SetValue(DisplayNameProperty, value);
     }
@@ -70,9 +70,9 @@ namespace Torneno.CustomControls
     /// <summary>
     /// Checks if override is enabled
     /// </summary>
-    /// <param name="Item">instance of TornenoDatePicker</param>
+    /// <param name="Item">instance of CsrsDatePicker</param>
     /// <returns>indication</returns>
-    public static bool GetIsUndoOverride(TornenoDatePicker Item)
+    public static bool GetIsUndoOverride(CsrsDatePicker Item)
     {
       return (bool)Item.GetValue(IsUndoOverrideProperty);
     }
@@ -81,9 +81,9 @@ namespace Torneno.CustomControls
     /// <summary>
     /// For override of undo enabled or diabled
     /// </summary>
-    /// <param name="Item">instance of TornenoDatePicker</param>
+    /// <param name="Item">instance of CsrsDatePicker</param>
     /// <param name="value">indiaction of checked or not</param>
-    public static void SetIsUndoOverride(TornenoDatePicker Item, bool value)
+    public static void SetIsUndoOverride(CsrsDatePicker Item, bool value)
     {
       Item.SetValue(IsUndoOverrideProperty, value);
     }
@@ -91,9 +91,9 @@ namespace Torneno.CustomControls
     /// <summary>
     /// Gets if undo can be performed or not
     /// </summary>
-    /// <param name="Item">instance of TornenoDatePicker</param>
+    /// <param name="Item">instance of CsrsDatePicker</param>
     /// <returns>indication</returns>
-    public static bool GetCanUndo(TornenoDatePicker Item)
+    public static bool GetCanUndo(CsrsDatePicker Item)
     {
       return (bool)Item.GetValue(CanUndoProperty);
     }
@@ -101,9 +101,9 @@ namespace Torneno.CustomControls
     /// <summary>
     /// Set if udo can be achieved or not
     /// </summary>
-    /// <param name="Item">instance of TornenoDatePicker</param>
+    /// <param name="Item">instance of CsrsDatePicker</param>
     /// <param name="value">indicatino</param>
-    public static void SetCanUndo(TornenoDatePicker Item, bool value)
+    public static void SetCanUndo(CsrsDatePicker Item, bool value)
     {
       Item.SetValue(CanUndoProperty, value);
     }
@@ -118,21 +118,21 @@ namespace Torneno.CustomControls
     /// <summary>
     /// Constructor
     /// </summary>
-    public TornenoDatePicker() : base()
+    public CsrsDatePicker() : base()
     {
       // SelectedDateChanged is what records undo entries; PreviewKeyDown marks the change as
       // coming from the user.
-      TargetUpdated += TornenoDatePicker_TargetUpdated;
-      SelectedDateChanged += TornenoDatePicker_OnEditModeEnded;
-      PreviewKeyDown += TornenoDatePicker_PreviewKeyDown;
+      TargetUpdated += CsrsDatePicker_TargetUpdated;
+      SelectedDateChanged += CsrsDatePicker_OnEditModeEnded;
+      PreviewKeyDown += CsrsDatePicker_PreviewKeyDown;
     }
 
     /// <summary>
     /// Prview KeyDown event
     /// </summary>
-    /// <param name="sender">instance of TornenoDatePicker</param>
+    /// <param name="sender">instance of CsrsDatePicker</param>
     /// <param name="e">Event arguments</param>
-    void TornenoDatePicker_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+    void CsrsDatePicker_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
     {
       // Any key press marks the next date change as a user change, even a key that changes
       // nothing. The flag is cleared only after a change passes the user check below.
@@ -142,9 +142,9 @@ namespace Torneno.CustomControls
     /// <summary>
     /// Target Updated event
     /// </summary>
-    /// <param name="sender">instance of TornenoDatePicker</param>
+    /// <param name="sender">instance of CsrsDatePicker</param>
     /// <param name="e">Event arguments</param>
-    void TornenoDatePicker_TargetUpdated(object sender, DataTransferEventArgs e) //Rev WIXB-124 Rev22
+    void CsrsDatePicker_TargetUpdated(object sender, DataTransferEventArgs e) //Rev WIXB-124 Rev22
     {
       // TargetUpdated fires only for bindings with NotifyOnTargetUpdated set.
       this.SetBindingAttribute();
@@ -170,7 +170,7 @@ namespace Torneno.CustomControls
     /// </summary>
     /// <param name="sender">Instance of userControl</param>
     /// <param name="e">Event arguments</param>
-    void TornenoDatePicker_OnEditModeEnded(object sender, SelectionChangedEventArgs e)
+    void CsrsDatePicker_OnEditModeEnded(object sender, SelectionChangedEventArgs e)
     {
       string screenName = string.Empty;
 
@@ -298,7 +298,7 @@ namespace Torneno.CustomControls
     /// </summary>
     private void SelectParentItem()
     {
-      INavigationMediator navMediator = TornenoFrameworkHelper.ResolveContainerObject<INavigationMediator>();
+      INavigationMediator navMediator = CsrsFrameworkHelper.ResolveContainerObject<INavigationMediator>();
 
       string screenName = string.Empty; // Store the screen Display Name
       string viewName = string.Empty; // Store the View Name

@@ -1,13 +1,13 @@
 using Infragistics.Windows.DataPresenter;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// A subclass of Field that adds nothing of its own.
     /// </summary>
-    public class TornenoField : Field
+    public class CsrsField : Field
     {
-        public TornenoField() : base()
+        public CsrsField() : base()
         {
         }
     }

@@ -1,13 +1,13 @@
 using Infragistics.Windows.DataPresenter;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// A subclass of FieldLayout that adds nothing of its own.
     /// </summary>
-    public class TornenoFieldLayout : FieldLayout
+    public class CsrsFieldLayout : FieldLayout
     {
-        public TornenoFieldLayout() : base()
+        public CsrsFieldLayout() : base()
         {
         }
     }

@@ -1,13 +1,13 @@
 using Infragistics.Windows.DataPresenter;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// A subclass of FieldLayoutSettings that adds nothing of its own.
     /// </summary>
-    public class TornenoFieldLayoutSettings : FieldLayoutSettings
+    public class CsrsFieldLayoutSettings : FieldLayoutSettings
     {
-        public TornenoFieldLayoutSettings() : base()
+        public CsrsFieldLayoutSettings() : base()
         {
         }
     }

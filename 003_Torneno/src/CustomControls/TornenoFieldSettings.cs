@@ -1,15 +1,15 @@
 using Infragistics.Windows.DataPresenter;
 using System.Windows;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// A subclass of FieldSettings that adds nothing of its own.
     /// </summary>
-    public class TornenoFieldSettings : FieldSettings
+    public class CsrsFieldSettings : FieldSettings
 
     {
-        public TornenoFieldSettings() : base()
+        public CsrsFieldSettings() : base()
         { }
     }
 }

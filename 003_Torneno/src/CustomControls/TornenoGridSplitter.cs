@@ -1,15 +1,15 @@
 using System.Windows.Controls;
 using System.Windows;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   #region Project Class
 
   /// <summary>Customized GridSplitter</summary>
-  public class TornenoGridSplitter : GridSplitter
+  public class CsrsGridSplitter : GridSplitter
   {
-    /// <summary>Initializes an instance of Torneno.CustomControls.TornenoGridSplitter</summary>
-    public TornenoGridSplitter()
+    /// <summary>Initializes an instance of Csrs.CustomControls.CsrsGridSplitter</summary>
+    public CsrsGridSplitter()
     {
 
     }

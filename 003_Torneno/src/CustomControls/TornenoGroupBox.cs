@@ -1,22 +1,22 @@
 using System.Windows.Controls;
 using System.Windows;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   #region Group Box Class
   /// <summary>Customized Group Box</summary>
-  public class TornenoGroupBox : GroupBox
+  public class CsrsGroupBox : GroupBox
   {
     #region constructors
     /// <summary>
     /// Nothing overrides DefaultStyleKey, so the GroupBox theme style still applies.
     /// </summary>
-    static TornenoGroupBox()
+    static CsrsGroupBox()
     {
     }
 
-    /// <summary>Initializes an instance of Torneno.CustomControls.TornenoGroupBox</summary>
-    public TornenoGroupBox()
+    /// <summary>Initializes an instance of Csrs.CustomControls.CsrsGroupBox</summary>
+    public CsrsGroupBox()
     {
 
     }

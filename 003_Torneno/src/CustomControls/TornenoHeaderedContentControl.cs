@@ -1,15 +1,15 @@
 using System.Windows.Controls;
 using System.Windows;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   #region Headered content control Class
   /// <summary>Custom Headered content control</summary>
-  public class TornenoHeaderedContentControl : HeaderedContentControl
+  public class CsrsHeaderedContentControl : HeaderedContentControl
   {
     #region constructors
-    /// <summary>Initializes an instance of Torneno.CustomControls.TornenoHeaderedContentControl</summary>
-    public TornenoHeaderedContentControl()
+    /// <summary>Initializes an instance of Csrs.CustomControls.CsrsHeaderedContentControl</summary>
+    public CsrsHeaderedContentControl()
     {
 
     }

@@ -3,28 +3,28 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Text.RegularExpressions;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
   #region Torneno Label class
   /// <summary>Custom label</summary>
-  public class TornenoLabel : Label
+  public class CsrsLabel : Label
   {
     // Using a DependencyProperty as the backing store for Script.  This enables animation, styling, binding, etc...
     /// <summary>script property</summary>
     public static readonly DependencyProperty ScriptProperty;
 
     #region Constructors - Static, public
-    static TornenoLabel()
+    static CsrsLabel()
     {
       // Registered here so that ScriptCallback runs on every change of Script.
-      ScriptProperty = DependencyProperty.Register("Script", typeof(string), typeof(TornenoLabel),
+      ScriptProperty = DependencyProperty.Register("Script", typeof(string), typeof(CsrsLabel),
         new UIPropertyMetadata(ScriptCallback));
     }
 
     #endregion
 
-    /// <summary>Initializes an instance of Torneno.CustomControls.TornenoLabel</summary>
-    public TornenoLabel()
+    /// <summary>Initializes an instance of Csrs.CustomControls.CsrsLabel</summary>
+    public CsrsLabel()
     {
     }
 
@@ -42,8 +42,8 @@ namespace Torneno.CustomControls
     private static void ScriptCallback(DependencyObject obj,
       DependencyPropertyChangedEventArgs e)
     {
-      // The cast always succeeds because Script is registered only on TornenoLabel.
-      TornenoLabel label = obj as TornenoLabel;
+      // The cast always succeeds because Script is registered only on CsrsLabel.
+      CsrsLabel label = obj as CsrsLabel;
 
       object value = null;
       // Parse the script format now

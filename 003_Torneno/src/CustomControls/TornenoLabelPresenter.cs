@@ -1,16 +1,16 @@
 using Infragistics.Windows.DataPresenter;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Derives the grid's label presenter with no added behaviour, giving it its own type.
     /// </summary>
-    public class TornenoLabelPresenter : LabelPresenter
+    public class CsrsLabelPresenter : LabelPresenter
     {
         /// <summary>
         /// Constructor method.
         /// </summary>
-        public TornenoLabelPresenter() : base()
+        public CsrsLabelPresenter() : base()
         { }
 
     }

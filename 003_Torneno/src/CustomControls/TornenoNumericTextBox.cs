@@ -1,12 +1,12 @@
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     #region Using Directives
 
-    using Torneno.Common;
-    using Torneno.Common.Base;
-    using Torneno.Common.Interfaces;
-    using Torneno.Common.Undo;
-    using Torneno.Common.Utility;
+    using Csrs.Common;
+    using Csrs.Common.Base;
+    using Csrs.Common.Interfaces;
+    using Csrs.Common.Undo;
+    using Csrs.Common.Utility;
     using Torneno.Interfaces;
     using Torneno.Interfaces.BusinessEntities;
     using Torneno.Utilities;
@@ -26,9 +26,9 @@ namespace Torneno.CustomControls
     #endregion
 
     /// <summary>
-    /// Class representing TornenoNumericTextBox.
+    /// Class representing CsrsNumericTextBox.
     /// </summary>
-    public partial class TornenoNumericTextBox : XamNumericEditor
+    public partial class CsrsNumericTextBox : XamNumericEditor
     {
         #region Variables
 
@@ -61,17 +61,17 @@ namespace Torneno.CustomControls
         #region Constructor
 
         /// <summary>
-        /// Initializes a new instance of the TornenoNumericTextBox class.
+        /// Initializes a new instance of the CsrsNumericTextBox class.
         /// </summary>
-        public TornenoNumericTextBox()
+        public CsrsNumericTextBox()
         {
-            this.GotFocus += this.TornenoNumericTextBox_GotFocus;
-            this.LostFocus += this.TornenoNumericTextBox_LostFocus;
-            this.ValueChanged += this.TornenoNumericTextBox_ValueChanged;
-            TargetUpdated += TornenoNumericTextBox_TargetUpdated;
+            this.GotFocus += this.CsrsNumericTextBox_GotFocus;
+            this.LostFocus += this.CsrsNumericTextBox_LostFocus;
+            this.ValueChanged += this.CsrsNumericTextBox_ValueChanged;
+            TargetUpdated += CsrsNumericTextBox_TargetUpdated;
             this.SelectAllBehavior = MaskSelectAllBehavior.SelectAllCharacters;
-            ExecutedCommand += TornenoNumericTextBox_ExecutedCommand;
-            Loaded += TornenoNumericTextBox_Loaded;
+            ExecutedCommand += CsrsNumericTextBox_ExecutedCommand;
+            Loaded += CsrsNumericTextBox_Loaded;
         }
 
         #endregion
@@ -81,46 +81,46 @@ namespace Torneno.CustomControls
         /// <summary>
         /// Identified the DependencyProperty DisplayName.
         /// </summary>
-        public static  DependencyProperty DisplayNameProperty = DependencyProperty.Register("DisplayName", typeof(string), typeof(TornenoNumericTextBox), new UIPropertyMetadata(string.Empty));
+        public static  DependencyProperty DisplayNameProperty = DependencyProperty.Register("DisplayName", typeof(string), typeof(CsrsNumericTextBox), new UIPropertyMetadata(string.Empty));
 
         /// <summary>
         /// Identified the DependencyProperty IsUndoOverride.
         /// </summary>
-        public static DependencyProperty IsUndoOverrideProperty = DependencyProperty.Register("IsUndoOverride", typeof(bool), typeof(TornenoNumericTextBox), new UIPropertyMetadata(false));
+        public static DependencyProperty IsUndoOverrideProperty = DependencyProperty.Register("IsUndoOverride", typeof(bool), typeof(CsrsNumericTextBox), new UIPropertyMetadata(false));
 
         /// <summary>
         /// CanUndo DependencyProperty.
         /// </summary>
         public static readonly DependencyProperty CanUndoProperty =
-            DependencyProperty.RegisterAttached("CanUndo", typeof(bool), typeof(TornenoNumericTextBox), new UIPropertyMetadata(true));
+            DependencyProperty.RegisterAttached("CanUndo", typeof(bool), typeof(CsrsNumericTextBox), new UIPropertyMetadata(true));
 
         /// <summary>
         /// Identifies the IsGotFocused dependency property.
         /// </summary>
         public static readonly DependencyProperty IsGotFocusedProperty =
-            DependencyProperty.Register("IsGotFocused", typeof(bool), typeof(TornenoNumericTextBox), new PropertyMetadata(false));
+            DependencyProperty.Register("IsGotFocused", typeof(bool), typeof(CsrsNumericTextBox), new PropertyMetadata(false));
 
         /// <summary>
         /// Identifies HasError DependencyProperty.
         /// </summary>
-        public static DependencyProperty HasErrorProperty = DependencyProperty.Register("HasError", typeof(bool), typeof(TornenoNumericTextBox), new UIPropertyMetadata(false), PropertyChangeCallback());
+        public static DependencyProperty HasErrorProperty = DependencyProperty.Register("HasError", typeof(bool), typeof(CsrsNumericTextBox), new UIPropertyMetadata(false), PropertyChangeCallback());
 
         /// <summary>
         /// Identifies IsDefaultZero DependencyProperty.
         /// </summary>
-        public static readonly DependencyProperty IsDefaultZeroProperty = DependencyProperty.Register("IsDefaultZero", typeof(bool), typeof(TornenoNumericTextBox), new UIPropertyMetadata(false));
+        public static readonly DependencyProperty IsDefaultZeroProperty = DependencyProperty.Register("IsDefaultZero", typeof(bool), typeof(CsrsNumericTextBox), new UIPropertyMetadata(false));
 
         /// <summary>
         /// OnEditEndingCommand DependencyProperty.
         /// </summary>
         public static readonly DependencyProperty OnEditEndingCommandProperty =
-            DependencyProperty.Register("OnEditEndingCommand", typeof(ICommand), typeof(TornenoNumericTextBox), new UIPropertyMetadata(null));
+            DependencyProperty.Register("OnEditEndingCommand", typeof(ICommand), typeof(CsrsNumericTextBox), new UIPropertyMetadata(null));
 
         /// <summary>
         /// OnEditEndedCommand DependencyProperty.
         /// </summary>
         public static readonly DependencyProperty OnEditEndedCommandProperty =
-            DependencyProperty.Register("OnEditEndedCommand", typeof(ICommand), typeof(TornenoNumericTextBox), new UIPropertyMetadata(null));
+            DependencyProperty.Register("OnEditEndedCommand", typeof(ICommand), typeof(CsrsNumericTextBox), new UIPropertyMetadata(null));
 
         /// <summary>
         /// Gets or sets the DisplayName.
@@ -145,7 +145,7 @@ namespace Torneno.CustomControls
         /// </summary>
         /// <param name="Item">Item to check</param>
         /// <returns>true, if undo action, false otherwise</returns>
-        public static bool GetCanUndo(TornenoNumericTextBox Item)
+        public static bool GetCanUndo(CsrsNumericTextBox Item)
         {
             return (bool)Item.GetValue(CanUndoProperty);
         }
@@ -155,7 +155,7 @@ namespace Torneno.CustomControls
         /// </summary>
         /// <param name="Item">item to be handled</param>
         /// <param name="value">value to be check</param>
-        public static void SetCanUndo(TornenoNumericTextBox Item, bool value)
+        public static void SetCanUndo(CsrsNumericTextBox Item, bool value)
         {
             Item.SetValue(CanUndoProperty, value);
         }
@@ -168,19 +168,19 @@ namespace Torneno.CustomControls
             get { return (bool)GetValue(IsGotFocusedProperty); }
             set { SetValue(IsGotFocusedProperty, value); }
         }
-        private void TornenoNumericTextBox_LostFocus(object sender, RoutedEventArgs e)
+        private void CsrsNumericTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
             this.SetTemplateProperty(false);
         }      
 
-        private void TornenoNumericTextBox_Loaded(object sender, RoutedEventArgs e)
+        private void CsrsNumericTextBox_Loaded(object sender, RoutedEventArgs e)
         {
             // This sets the Escape baseline for the first edit, before OnEditModeEnding has stored
             // one.
             m_txtBoxPrevValue = this.Text;
         }
 
-        private void TornenoNumericTextBox_ExecutedCommand(object sender, ExecutedCommandEventArgs e)
+        private void CsrsNumericTextBox_ExecutedCommand(object sender, ExecutedCommandEventArgs e)
         {
             // After a grid Paste command the whole content is selected. Other commands leave the
             // selection alone.
@@ -195,9 +195,9 @@ namespace Torneno.CustomControls
         /// </summary>
         /// <param name="sender">Sender for the event handler method.</param>
         /// <param name="e">Arguments for the event.</param>
-        private void TornenoNumericTextBox_TargetUpdated(object sender, DataTransferEventArgs e)
+        private void CsrsNumericTextBox_TargetUpdated(object sender, DataTransferEventArgs e)
         {
-            this.TornenoTextBox_TargetUpdated();
+            this.CsrsTextBox_TargetUpdated();
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Torneno.CustomControls
         /// </summary>
         /// <param name="sender">Event Sender.</param>
         /// <param name="e">Event Arguments.</param>
-        private void TornenoNumericTextBox_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        private void CsrsNumericTextBox_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
             // A cleared value arrives as DBNull and becomes 0 here. Setting Value raises
             // ValueChanged again, but 0 is not DBNull, so this does not repeat.
@@ -274,7 +274,7 @@ namespace Torneno.CustomControls
         /// </summary>
         /// <param name="sender">Sender for the event handler method.</param>
         /// <param name="e">Arguments for the event.</param>
-        private void TornenoNumericTextBox_GotFocus(object sender, RoutedEventArgs e)
+        private void CsrsNumericTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
             // Mantis Issue 4140 and Mantis Issue 4371
             // On Expandeder at the time of Got_focus for display control , select all is not working we have to explicitly check for Value for this , so added null check for value.
@@ -375,8 +375,8 @@ namespace Torneno.CustomControls
 
                 // The script entry carries the new value, and DataChanged stays true until
                 // OnEditModeEnded records the change.
-                TornenoFrameworkHelper.RunScriptFunction("Value Change '" + m_valueAfterEdit?.ToString() + "' in " + fieldName, null, ChangeType.FieldValue, ScreenType.Section);
-                TornenoFrameworkHelper.DataChanged = true;
+                CsrsFrameworkHelper.RunScriptFunction("Value Change '" + m_valueAfterEdit?.ToString() + "' in " + fieldName, null, ChangeType.FieldValue, ScreenType.Section);
+                CsrsFrameworkHelper.DataChanged = true;
                 if (this.IsReportTextBox() && this.OnEditEndingCommand != null)
                 {
                     this.OnEditEndingCommand.Execute(this);
@@ -418,13 +418,13 @@ namespace Torneno.CustomControls
                         RecordFieldDataChange();
                         // The reset pairs with the true set in OnEditModeEnding once the change is
                         // recorded.
-                        TornenoFrameworkHelper.DataChanged = false;
+                        CsrsFrameworkHelper.DataChanged = false;
                     }
                     else if (this.IsReportTextBox() && this.OnEditEndedCommand != null)
                     {
                         this.OnEditEndedCommand.Execute(this);
                         RecordFieldDataChange();
-                        TornenoFrameworkHelper.DataChanged = false;
+                        CsrsFrameworkHelper.DataChanged = false;
                     }
                 }
 
@@ -489,7 +489,7 @@ namespace Torneno.CustomControls
         /// </summary>
         private void SelectParentItem()
         {
-            INavigationMediator navigationMediator = TornenoFrameworkHelper.ResolveContainerObject<INavigationMediator>();
+            INavigationMediator navigationMediator = CsrsFrameworkHelper.ResolveContainerObject<INavigationMediator>();
             string entityName = string.Empty;
             string parentName = string.Empty;
 
@@ -502,10 +502,10 @@ namespace Torneno.CustomControls
                 for (int parentCounter = 0; parentCounter < currentParents.Count; parentCounter++)
                 {
                     parentName = currentParents[parentCounter].GetType().Name;
-                    BaseItem entity = TornenoFrameworkHelper.GetSreinEntityByViewName(parentName);
+                    BaseItem entity = CsrsFrameworkHelper.GetSreinEntityByViewName(parentName);
                     if (entity != null)
                     {
-                        entityName = TornenoFrameworkHelper.GetSreinEntityName(entity.GetType().Name);
+                        entityName = CsrsFrameworkHelper.GetSreinEntityName(entity.GetType().Name);
                         string currentViewName = GetUndoRedoStackList().CurrentView;
                         // The loop stops at the first resolved view whether it navigates or not.
                         // Outer views are never tried.
@@ -524,11 +524,11 @@ namespace Torneno.CustomControls
             }
 
             // Every enclosing tab is selected after navigation, so the field ends up visible.
-            currentParents = this.GetParents().FindAll(E => E is TornenoTabItem);
+            currentParents = this.GetParents().FindAll(E => E is CsrsTabItem);
 
             if (currentParents != null && currentParents.Count > 0)
             {
-                currentParents.ForEach(I => (I as TornenoTabItem).IsSelected = true);
+                currentParents.ForEach(I => (I as CsrsTabItem).IsSelected = true);
             }
         }
 

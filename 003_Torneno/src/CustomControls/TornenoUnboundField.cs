@@ -1,8 +1,8 @@
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
-    using Torneno.Common;
-    using Torneno.Common.Base;
-    using Torneno.Common.Utility;
+    using Csrs.Common;
+    using Csrs.Common.Base;
+    using Csrs.Common.Utility;
     using Torneno.Interfaces.BusinessEntities;
     using Infragistics.Windows.DataPresenter;
     using System;
@@ -12,14 +12,14 @@ namespace Torneno.CustomControls
     using System.Windows.Controls;
 
     /// <summary>
-    /// Class for TornenoUnboundField.
+    /// Class for CsrsUnboundField.
     /// </summary>
-    public class TornenoUnboundField : UnboundField
+    public class CsrsUnboundField : UnboundField
     {
         /// <summary>
-        /// Initializes a new instance of the TornenoUnboundField class.
+        /// Initializes a new instance of the CsrsUnboundField class.
         /// </summary>
-        public TornenoUnboundField()
+        public CsrsUnboundField()
         {
         }
 
@@ -27,13 +27,13 @@ namespace Torneno.CustomControls
         /// DependencyProperty for script.
         /// </summary>
         public static readonly DependencyProperty ScriptProperty =
-            DependencyProperty.Register("Script", typeof(string), typeof(TornenoUnboundField), new UIPropertyMetadata(new PropertyChangedCallback(ScriptCallback)));
+            DependencyProperty.Register("Script", typeof(string), typeof(CsrsUnboundField), new UIPropertyMetadata(new PropertyChangedCallback(ScriptCallback)));
 
         /// <summary>
         /// DependencyProperty for canRoundOffField.
         /// </summary>
         public static readonly DependencyProperty CanRoundOffProperty =
-            DependencyProperty.Register("CanRoundOff", typeof(Boolean), typeof(TornenoUnboundField), new UIPropertyMetadata(false));
+            DependencyProperty.Register("CanRoundOff", typeof(Boolean), typeof(CsrsUnboundField), new UIPropertyMetadata(false));
         /// <summary>
         /// Gets or sets script.
         /// </summary>
@@ -50,7 +50,7 @@ namespace Torneno.CustomControls
         /// <param name="e">e.</param>
         private static void ScriptCallback(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
-            TornenoUnboundField tornenoUnboundField = obj as TornenoUnboundField;
+            CsrsUnboundField tornenoUnboundField = obj as CsrsUnboundField;
             // Each Script change replaces Label with a new TextBlock. Script must be non-null,
             // since Regex.Match throws on null.
             tornenoUnboundField.Label = tornenoUnboundField.ParseScript(tornenoUnboundField.Script);

@@ -1,8 +1,8 @@
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Undo;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Undo;
 using Torneno.Security;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
@@ -20,14 +20,14 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Xml.Schema;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Class has added functionality to XamDataGrid like Undo and Redo, Addition and deletion commands 
     /// Copy, cut, paste of cells etc.
     /// </summary>
     /// <seealso cref="Infragistics.Windows.DataPresenter.XamDataGrid" />
-    public partial class TornenoXamDataGrid : XamDataGrid
+    public partial class CsrsXamDataGrid : XamDataGrid
         
     {
         /// <summary>
@@ -37,29 +37,29 @@ namespace Torneno.CustomControls
         {
             #region Contextmenu command bindings
             //Add Command Bindings
-            var insert = new CommandBinding(TornenoXamDataGridCommand.Insert.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("Insert_Lable").ToEntity().GetRoutedCommand(),
+            var insert = new CommandBinding(CsrsXamDataGridCommand.Insert.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("Insert_Lable").ToEntity().GetRoutedCommand(),
                 new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteInsert);
             // Class-level bindings are shared by every instance; the handlers recover the grid
             // from the sender.
-            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), insert);
+            CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), insert);
             //Above and Below contextmenu will have same class level command as Insert
 
 
-           var delete = new CommandBinding(TornenoXamDataGridCommand.Delete.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("Delete_Lable").ToEntity().GetRoutedCommand(),
+           var delete = new CommandBinding(CsrsXamDataGridCommand.Delete.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("Delete_Lable").ToEntity().GetRoutedCommand(),
                new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteDelete);
-            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), delete);
+            CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), delete);
 
-            var selectAll = new CommandBinding(TornenoXamDataGridCommand.SelectAll.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("SelectAll_Lable").ToEntity().GetRoutedCommand(),
+            var selectAll = new CommandBinding(CsrsXamDataGridCommand.SelectAll.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("SelectAll_Lable").ToEntity().GetRoutedCommand(),
     new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteSelectAll);
-            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), selectAll);
+            CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), selectAll);
 
-            var fixColumn = new CommandBinding(TornenoXamDataGridCommand.FixColumn.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("FixColumn_Lable").ToEntity().GetRoutedCommand(),
+            var fixColumn = new CommandBinding(CsrsXamDataGridCommand.FixColumn.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("FixColumn_Lable").ToEntity().GetRoutedCommand(),
    new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteFixColumn);
-            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), fixColumn);
+            CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), fixColumn);
 
-            var fixRow = new CommandBinding(TornenoXamDataGridCommand.FixRow.StartFluent().SetCategory(Torneno.Common.EnumCategory.Codes).SetGlobalizationKey("FixRow_Lable").ToEntity().GetRoutedCommand(),
+            var fixRow = new CommandBinding(CsrsXamDataGridCommand.FixRow.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("FixRow_Lable").ToEntity().GetRoutedCommand(),
  new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteFixRow);
-            CommandManager.RegisterClassCommandBinding(typeof(TornenoXamDataGrid), fixRow);
+            CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), fixRow);
 
 
             #endregion
@@ -91,7 +91,7 @@ namespace Torneno.CustomControls
         /// <param name="e">The <see cref="ExecutedRoutedEventArgs"/> instance containing the event data.</param>
         private static void OnExecuteCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+            CsrsXamDataGrid datagrid = sender as CsrsXamDataGrid;
 
             // The executed command is looked up by name; a command not in the table is not handled
             // here.
@@ -114,28 +114,28 @@ namespace Torneno.CustomControls
                 m_CommandTable = new Dictionary<string, Action>();
                 
                 // Insert Command
-                m_CommandTable.Add(TornenoXamDataGridCommand.Insert.StartFluent()
+                m_CommandTable.Add(CsrsXamDataGridCommand.Insert.StartFluent()
                                                                       .SetCategory(Common.EnumCategory.Codes)
                                                                       .SetGlobalizationKey("Insert_Lable")
                                                                       .ToEntity().GetRoutedCommand().Name, ExecuteInsert);
 
                 //Delete Command
-                m_CommandTable.Add(TornenoXamDataGridCommand.Delete.StartFluent()
+                m_CommandTable.Add(CsrsXamDataGridCommand.Delete.StartFluent()
                                                                       .SetCategory(Common.EnumCategory.Codes)
                                                                       .SetGlobalizationKey("Delete_Lable")
                                                                       .ToEntity().GetRoutedCommand().Name, ExecuteDelete);
                 //FixColumn Command
-                m_CommandTable.Add(TornenoXamDataGridCommand.FixColumn.StartFluent()
+                m_CommandTable.Add(CsrsXamDataGridCommand.FixColumn.StartFluent()
                                                                      .SetCategory(Common.EnumCategory.Codes)
                                                                      .SetGlobalizationKey("FixColumn_Lable")
                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteFixColumn);
                 //FixRow Command
-                m_CommandTable.Add(TornenoXamDataGridCommand.FixRow.StartFluent()
+                m_CommandTable.Add(CsrsXamDataGridCommand.FixRow.StartFluent()
                                                                    .SetCategory(Common.EnumCategory.Codes)
                                                                    .SetGlobalizationKey("FixRow_Lable")
                                                                    .ToEntity().GetRoutedCommand().Name, ExecuteFixRow);
                 //SelectAll Command
-                m_CommandTable.Add(TornenoXamDataGridCommand.SelectAll.StartFluent()
+                m_CommandTable.Add(CsrsXamDataGridCommand.SelectAll.StartFluent()
                                                                       .SetCategory(Common.EnumCategory.Codes)
                                                                       .SetGlobalizationKey("SelectAll_Lable")
                                                                       .ToEntity().GetRoutedCommand().Name, ExecuteSelectAll);
@@ -169,7 +169,7 @@ namespace Torneno.CustomControls
         /// <param name="e">The <see cref="DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
         private static void ShowContextMenuCallback(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
-            TornenoXamDataGrid datagrid = obj as TornenoXamDataGrid;
+            CsrsXamDataGrid datagrid = obj as CsrsXamDataGrid;
 
             // the below statement is added to take care of orientaion first time to be vertical.
             // if _dataPresenter is not set then datagrid.ViewSettings.Orientation is not considered before the datagrid is loaded
@@ -210,7 +210,7 @@ namespace Torneno.CustomControls
             if (FieldSettings.CellClickAction == CellClickAction.Default)
             {
                 if ((ShowContextMenu.HasFlag(GridContextMenu.Copy)) || (ShowContextMenu.HasFlag(GridContextMenu.Undo)) || (ShowContextMenu.HasFlag(GridContextMenu.Paste))
-                    || (ShowContextMenu.HasFlag(GridContextMenu.Indent)) || (ShowContextMenu.HasFlag(GridContextMenu.TornenoDefaultContextMenu)))
+                    || (ShowContextMenu.HasFlag(GridContextMenu.Indent)) || (ShowContextMenu.HasFlag(GridContextMenu.CsrsDefaultContextMenu)))
                 {
                     FieldSettings.CellClickAction = CellClickAction.EnterEditModeIfAllowed;
 
@@ -229,7 +229,7 @@ namespace Torneno.CustomControls
             {
                 if (FieldSettings.LabelClickAction == LabelClickAction.Default)
                 {
-                    if (ShowContextMenu.HasFlag(GridContextMenu.Freeze) || ShowContextMenu.HasFlag(GridContextMenu.TornenoDefaultContextMenu)
+                    if (ShowContextMenu.HasFlag(GridContextMenu.Freeze) || ShowContextMenu.HasFlag(GridContextMenu.CsrsDefaultContextMenu)
                         || ShowContextMenu.HasFlag(GridContextMenu.Copy))
                     {
                         this.FieldSettings.LabelClickAction = LabelClickAction.SelectField;
@@ -318,7 +318,7 @@ namespace Torneno.CustomControls
         /// <summary>
         /// Insert: Occurs before the row is inserted when the insert command is executed by the grid..
         /// </summary>
-        public event EventHandler<TornenoRowInsertingEventArgs> Insert
+        public event EventHandler<CsrsRowInsertingEventArgs> Insert
         {
             add
             {
@@ -333,7 +333,7 @@ namespace Torneno.CustomControls
         /// <summary>
         /// Delete: Occurs before the row is removed when the delete command is executed by the grid..
         /// </summary>
-        public event EventHandler<TornenoRowDeletingEventArgs> Delete
+        public event EventHandler<CsrsRowDeletingEventArgs> Delete
         {
             add
             {
@@ -554,7 +554,7 @@ namespace Torneno.CustomControls
         #region CanUndo
 
         /// <summary>
-        /// Gets or sets a value indicating whether this <see cref="TornenoXamDataGrid"/> can undo.
+        /// Gets or sets a value indicating whether this <see cref="CsrsXamDataGrid"/> can undo.
         /// </summary>
         /// <value>
         ///   <c>true</c> if this instance can undo; otherwise, <c>false</c>.
@@ -588,7 +588,7 @@ namespace Torneno.CustomControls
                 Records.CollectionChanged += Records_CollectionChanged;
 
 
-                var eb = Torneno.Common.EnumInsert.InsertBelowSelectedRow;
+                var eb = Csrs.Common.EnumInsert.InsertBelowSelectedRow;
 
                 var collection = DataSource as IList;
 
@@ -603,7 +603,7 @@ namespace Torneno.CustomControls
                 MenuItem currentMenuItem = m_gridContextMenu.InsertMenu;
                 // The direction comes from the name of the context menu's insert item, not from
                 // the command parameter; any name other than "Insert_Below" inserts above.
-                eb = (currentMenuItem.Name == "Insert_Below" ? Torneno.Common.EnumInsert.InsertBelowSelectedRow : Torneno.Common.EnumInsert.InsertAboveSelectedRow);
+                eb = (currentMenuItem.Name == "Insert_Below" ? Csrs.Common.EnumInsert.InsertBelowSelectedRow : Csrs.Common.EnumInsert.InsertAboveSelectedRow);
                 // The undo key joins PersistId and the new object's hash code, e.g. "7-12345678";
                 // the same scheme is used for deleted rows.
                 insertedKeys.Add(PersistId.ToString() + "-" + obj.GetHashCode().ToString());
@@ -631,7 +631,7 @@ namespace Torneno.CustomControls
                                                             index
                                                             );
 
-                TornenoCommandManager.AddAndExecute(command);
+                CsrsCommandManager.AddAndExecute(command);
             }
             catch (Exception ex)
             {
@@ -653,7 +653,7 @@ namespace Torneno.CustomControls
         /// <param name="e"></param>
         private static void CanExecuteInsert(object sender, CanExecuteRoutedEventArgs e)
         {
-            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+            CsrsXamDataGrid datagrid = sender as CsrsXamDataGrid;
 
         
             var collection = datagrid.DataSource as IList;
@@ -689,20 +689,20 @@ namespace Torneno.CustomControls
 
             if (e.CanExecute && datagrid.CanInsertCommand != null)
             {
-                Torneno.Common.EnumInsert ins = Torneno.Common.EnumInsert.InsertOnEmptyGrid;
+                Csrs.Common.EnumInsert ins = Csrs.Common.EnumInsert.InsertOnEmptyGrid;
                 //converting InsertCommand CommandParamter to Enum
 
                 if (string.CompareOrdinal(commandParameter, "Insert") == 0)
                 {
-                    ins = Torneno.Common.EnumInsert.InsertOnEmptyGrid;
+                    ins = Csrs.Common.EnumInsert.InsertOnEmptyGrid;
                 }
                 else
                 {
-                    ins = string.CompareOrdinal(commandParameter, "Insert_Above") == 0 ? Torneno.Common.EnumInsert.InsertAboveSelectedRow : Torneno.Common.EnumInsert.InsertBelowSelectedRow;
+                    ins = string.CompareOrdinal(commandParameter, "Insert_Above") == 0 ? Csrs.Common.EnumInsert.InsertAboveSelectedRow : Csrs.Common.EnumInsert.InsertBelowSelectedRow;
                 }
 
                 // No new item exists yet while checking, so the event args carry null for it.
-                TornenoRowInsertingEventArgs args = CommandBuilder.InsertingEventArgs(InsertingEvent,
+                CsrsRowInsertingEventArgs args = CommandBuilder.InsertingEventArgs(InsertingEvent,
                                                null, datagrid.Records.IndexOf(datagrid.ActiveRecord), collection, ins);
 
 
@@ -774,7 +774,7 @@ namespace Torneno.CustomControls
                     var selectedItems = new List<object>(GridExtensions.GetVisibleDataItems(this));
                     var deletedItems = new List<object>();
                     var collection = DataSource as IList;
-                    TornenoRowDeletingEventArgs tornenoRowDeletingEventArgs = null;
+                    CsrsRowDeletingEventArgs tornenoRowDeletingEventArgs = null;
                     Dictionary<int, object> deletedItemsWithIndex = new Dictionary<int, object>();
                    
                     for (int i = 0; i < records.Count; i++)
@@ -832,7 +832,7 @@ namespace Torneno.CustomControls
                     }
 
                     var command = CommandBuilder.DeleteCommand(this, collection, deletedItems, deletedItemsWithIndex);
-                    TornenoCommandManager.AddAndExecute(command);
+                    CsrsCommandManager.AddAndExecute(command);
                     // The undo entry opened before the loop is completed only when at least one
                     // row was actually deleted; otherwise it is withdrawn so an empty step never
                     // reaches the undo list.
@@ -878,7 +878,7 @@ namespace Torneno.CustomControls
         /// <param name="e"></param>
         private static void CanExecuteDelete(object sender, CanExecuteRoutedEventArgs e)
         {
-            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+            CsrsXamDataGrid datagrid = sender as CsrsXamDataGrid;
 
             var collection = datagrid.DataSource as IList;
             var index = datagrid.Records.IndexOf(datagrid.ActiveRecord);
@@ -902,7 +902,7 @@ namespace Torneno.CustomControls
             {
                 // collection[index] assumes DataSource is an IList whose order matches Records;
                 // index is known to be non-negative here.
-                TornenoRowDeletingEventArgs args = CommandBuilder.DeletingEventArgs(DeletingEvent, collection[index], index, collection, datagrid.GetVisibleDataItems());
+                CsrsRowDeletingEventArgs args = CommandBuilder.DeletingEventArgs(DeletingEvent, collection[index], index, collection, datagrid.GetVisibleDataItems());
 
                 datagrid.CanDeleteCommand.Execute(args);
                 // As with insert, the host's Cancel value becomes CanExecute, so Cancel set to
@@ -967,7 +967,7 @@ namespace Torneno.CustomControls
         /// <param name="e"></param>
         private static void CanExecuteSelectAll(object sender, CanExecuteRoutedEventArgs e)
         {
-            TornenoXamDataGrid datagrid = sender as TornenoXamDataGrid;
+            CsrsXamDataGrid datagrid = sender as CsrsXamDataGrid;
 
             //check for selection grid context menu flag and no of records
             if (datagrid.Records.Count == 0 || !datagrid.ShowContextMenu.HasFlag(GridContextMenu.SelectAll))

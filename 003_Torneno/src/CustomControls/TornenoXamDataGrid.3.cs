@@ -9,17 +9,17 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using C = Torneno.Common;
-using CC = Torneno.Common.CommonEntities;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Undo;
+using C = Csrs.Common;
+using CC = Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Undo;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// XamDataGrid for Torneno
     /// </summary>
-    public partial class TornenoXamDataGrid : XamDataGrid
+    public partial class CsrsXamDataGrid : XamDataGrid
     {
         #region Private Methods
 
@@ -368,7 +368,7 @@ namespace Torneno.CustomControls
                 int endRecordIndex = GetSelectedRow(this);
                 int endFieldIndex = GetSelectedFld(this);
 
-                C.TornenoRowPastingEventArgs args = GetTornenoRowPastingArgs(endRecordIndex, endFieldIndex);
+                C.CsrsRowPastingEventArgs args = GetTornenoRowPastingArgs(endRecordIndex, endFieldIndex);
                 if (GetRowPastingCommand(this) != null)
                 {
                     GetRowPastingCommand(this).Execute(args);
@@ -563,7 +563,7 @@ namespace Torneno.CustomControls
         /// </summary>
         /// <param name="sender">Sender</param>
         /// <param name="e">Event Argument</param>
-        private void TornenoXamDataGrid_CellUpdated(object sender, CellUpdatedEventArgs e)
+        private void CsrsXamDataGrid_CellUpdated(object sender, CellUpdatedEventArgs e)
         {
             // When IsNumericCellDefaultZero is set, a cell cleared to DBNull is stored as 0.
             if (IsNumericCellDefaultZero && e.Cell.Value is DBNull)

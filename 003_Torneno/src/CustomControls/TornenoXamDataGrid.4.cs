@@ -8,17 +8,17 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Data;
 using Torneno.Interfaces;
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.Validation;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
 using Infragistics.Windows.Controls.Events;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
-  public partial class TornenoXamDataGrid : XamDataGrid
+  public partial class CsrsXamDataGrid : XamDataGrid
   {
     #region for XamDataGridMenuItem
     /// <summary>
@@ -278,7 +278,7 @@ namespace Torneno.CustomControls
         object bt = Activator.CreateInstance(targetRecType);
         BusObjList.Add(bt);
       }
-      this.m_pastcmd = new TornenoXamDataGridPasteCommand(this, source, BusObjList, recordLocation, index, "Paste");
+      this.m_pastcmd = new CsrsXamDataGridPasteCommand(this, source, BusObjList, recordLocation, index, "Paste");
       this.m_pastcmd.Execute();
       // The inserted items are kept so that RemoveRecordonPastFails can take exactly these back
       // out.
@@ -423,7 +423,7 @@ namespace Torneno.CustomControls
     /// more than once stacks extra handlers; the Unloaded handler detaches only
     /// Records_CollectionChanged.
     /// </summary>
-    private void TornenoXamDataGrid_Loaded(object sender, RoutedEventArgs e)
+    private void CsrsXamDataGrid_Loaded(object sender, RoutedEventArgs e)
     {
       INotifyCollectionChanged dataSource = this.DataSource as INotifyCollectionChanged;
       if (dataSource != null)
@@ -455,7 +455,7 @@ namespace Torneno.CustomControls
       }
     }
 
-    private void TornenoXamDataGrid_Unloaded(object sender, RoutedEventArgs e)
+    private void CsrsXamDataGrid_Unloaded(object sender, RoutedEventArgs e)
     {
       //Unregister event 
       this.Records.CollectionChanged -= Records_CollectionChanged;
@@ -554,7 +554,7 @@ namespace Torneno.CustomControls
       return mask;
     }
 
-    #region TornenoNum Keyboard
+    #region CsrsNum Keyboard
     private void _numEditor_ExecutingCommand(object sender, ExecutingCommandEventArgs args)
     {
       XamNumericEditor numEditor = sender as XamNumericEditor;
@@ -572,7 +572,7 @@ namespace Torneno.CustomControls
         string text = System.Windows.Clipboard.GetText();
 
         Cell cell = ActiveCell;
-        TornenoUnboundField fld = cell.Field as TornenoUnboundField;
+        CsrsUnboundField fld = cell.Field as CsrsUnboundField;
 
         // A calculation mask on the cell or in the field's Tag takes the clipboard text as a
         // decimal and keeps only its whole part, so 12.7 is pasted as 12; text that does not parse
@@ -608,6 +608,6 @@ namespace Torneno.CustomControls
       }
     }
 
-    #endregion TornenoNum Keyboard
+    #endregion CsrsNum Keyboard
   }
 }

@@ -1,5 +1,5 @@
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Undo;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Undo;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
@@ -17,14 +17,14 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
-using Torneno.Common.Base;
+using Csrs.Common.Base;
 using System.Windows.Data;
-using Torneno.Common.Interfaces;
+using Csrs.Common.Interfaces;
 using System.Windows.Controls;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
-    public partial class TornenoXamDataGrid : XamDataGrid
+    public partial class CsrsXamDataGrid : XamDataGrid
     {
         protected override void OnEditModeEnding(EditModeEndingEventArgs args)
         {
@@ -252,7 +252,7 @@ namespace Torneno.CustomControls
             this.Records.CollectionChanged -= Records_CollectionChanged;
             base.OnRecordsInViewChanged(args);
         }
-        private void TornenoXamDataGrid_LostFocus(object sender, RoutedEventArgs e)
+        private void CsrsXamDataGrid_LostFocus(object sender, RoutedEventArgs e)
         {
             // When cells stay in edit mode, leaving the grid copies the editor value into the cell
             // so an uncommitted value is not lost. It is written only when the string forms
@@ -293,9 +293,9 @@ namespace Torneno.CustomControls
             set { SetValue(RowIndexProperty, value); }
         }
 
-        private void TornenoXamDataGrid_KeyDown(object sender, KeyEventArgs e)
+        private void CsrsXamDataGrid_KeyDown(object sender, KeyEventArgs e)
         {
-            var grd = sender as TornenoXamDataGrid;
+            var grd = sender as CsrsXamDataGrid;
 
             var curCell = grd.ActiveCell;
             if (e.Key == (Key.Return))
@@ -335,7 +335,7 @@ namespace Torneno.CustomControls
             // The SelectedItemsChanged handler is detached while the grid selection is rebuilt
             // from the bound list, so the rebuild does not write back into that list, and it is
             // reattached at the end.
-            this.SelectedItemsChanged -= TornenoXamDataGrid_SelectedItemsChanged;
+            this.SelectedItemsChanged -= CsrsXamDataGrid_SelectedItemsChanged;
             this.SelectedItems.Records.Clear();
             foreach (var item in e.NewItems)
             {
@@ -352,7 +352,7 @@ namespace Torneno.CustomControls
             }
             if (this.SelectedItems.Records.Count == 0)
                 this.ActiveRecord = null;
-            this.SelectedItemsChanged += TornenoXamDataGrid_SelectedItemsChanged;
+            this.SelectedItemsChanged += CsrsXamDataGrid_SelectedItemsChanged;
         }
 
         protected override void OnManipulationCompleted(ManipulationCompletedEventArgs e)
@@ -389,7 +389,7 @@ namespace Torneno.CustomControls
         /// </summary>
         private static void OnSelectedObjectPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
         {
-            var grid = dependencyObject as TornenoXamDataGrid;
+            var grid = dependencyObject as CsrsXamDataGrid;
             List<object> lstObj = null;
             // 1 . Clear all the rows and cells selected
             if (grid != null &&
@@ -465,7 +465,7 @@ namespace Torneno.CustomControls
         /// </summary>
         private static void SelectedItemProperty_Changed(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
         {
-            var grid = dependencyObject as TornenoXamDataGrid;
+            var grid = dependencyObject as CsrsXamDataGrid;
             List<object> lstObj = null;
             // 1 . Clear all the rows and cells selected
             if (grid != null &&
@@ -535,9 +535,9 @@ namespace Torneno.CustomControls
         /// Cell and row selections are both reduced to distinct data items, so three selected cells
         /// in one row give one entry. SelectedIndex then follows the active record.
         /// </summary>
-        private void TornenoXamDataGrid_SelectedItemsChanged(object sender, SelectedItemsChangedEventArgs e)
+        private void CsrsXamDataGrid_SelectedItemsChanged(object sender, SelectedItemsChangedEventArgs e)
         {
-            TornenoXamDataGrid _grid = sender as TornenoXamDataGrid;
+            CsrsXamDataGrid _grid = sender as CsrsXamDataGrid;
             if (this.ToSelectedItems == null)
             {
                 _grid.SetValue(ToSelectedItemsProperty, new ObservableCollection<object>());
@@ -617,7 +617,7 @@ namespace Torneno.CustomControls
 
         private static void SettingsChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
-            var grid = obj as TornenoXamDataGrid;
+            var grid = obj as CsrsXamDataGrid;
             object test = Enum.Parse(typeof(XamDataGridUndoSettings), e.NewValue.ToString());
 
         }

@@ -1,6 +1,6 @@
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
-    using Torneno.Common;
+    using Csrs.Common;
     using Infragistics.Windows.Controls;
     using Infragistics.Windows.DataPresenter;
     using Infragistics.Windows.DataPresenter.Events;
@@ -10,11 +10,11 @@ namespace Torneno.CustomControls
     using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
-    using Torneno.Common.Validation;
+    using Csrs.Common.Validation;
     using System.Windows.Threading;
     using Torneno.Interfaces;
 
-    public partial class TornenoXamDataGrid : XamDataGrid
+    public partial class CsrsXamDataGrid : XamDataGrid
     {
         #region Cell edit mode
 
@@ -69,7 +69,7 @@ namespace Torneno.CustomControls
         private static void OnGridReadOnlyValueChanges(DependencyObject d,
             DependencyPropertyChangedEventArgs e)
         {
-            var dataGrid = d as TornenoXamDataGrid;
+            var dataGrid = d as CsrsXamDataGrid;
             if (dataGrid != null)
             {
                 if (dataGrid.IsGridReadOnly)

@@ -13,24 +13,24 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml;
 
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Torneno.Interfaces;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
 	/// <summary>Represents an ultimate tabular data representation control.</summary>
-	public partial class TornenoXamDataGrid : Infragistics.Windows.DataPresenter.XamDataGrid
+	public partial class CsrsXamDataGrid : Infragistics.Windows.DataPresenter.XamDataGrid
 	{
 		#region Fields
 		private ValueEditor m_currentEditor;
 		private CellValuePresenter m_currentPresenter;
 		private Collection<Field> m_fields;
-		private TornenoXamDataGridContextMenu m_gridContextMenu;
+		private CsrsXamDataGridContextMenu m_gridContextMenu;
 		Cell m_dragElement;
 		/// <summary>
 		/// This mask allows up to 20 characters made of digits, letters and the characters + - * .
@@ -56,206 +56,206 @@ namespace Torneno.CustomControls
 		private IDialogService m_dialogService;
 		private IList m_PastingNewRecs;
 		private CellValueHolderCollection m_PastingValue;
-		private TornenoCellValuePastingArgs m_cellPastingArgs;
+		private CsrsCellValuePastingArgs m_cellPastingArgs;
 		private bool m_onEditingCell = false;
 		List<FrameworkElement> _parents;
-		TornenoXamDataGridPasteCommand m_pastcmd;
-		TornenoXamDataGridBaseCommand m_baseCmd;
+		CsrsXamDataGridPasteCommand m_pastcmd;
+		CsrsXamDataGridBaseCommand m_baseCmd;
 		#endregion
 		#region Delegate Properties
 		#region ShowContextMenu
-		/// <summary>Identifies the <see cref="TornenoXamDataGrid.ShowContextMenu"/> dependency property.</summary>
-		public static readonly DependencyProperty ShowContextMenuProperty = DependencyProperty.Register("ShowContextMenu", typeof(GridContextMenu), typeof(TornenoXamDataGrid), new UIPropertyMetadata(GridContextMenu.None, (PropertyChangedCallback)ShowContextMenuCallback));
+		/// <summary>Identifies the <see cref="CsrsXamDataGrid.ShowContextMenu"/> dependency property.</summary>
+		public static readonly DependencyProperty ShowContextMenuProperty = DependencyProperty.Register("ShowContextMenu", typeof(GridContextMenu), typeof(CsrsXamDataGrid), new UIPropertyMetadata(GridContextMenu.None, (PropertyChangedCallback)ShowContextMenuCallback));
 		#endregion
 		#region SupportCalculation
-		/// <summary>Identifies the <see cref="TornenoXamDataGrid.SupportCalculation"/> dependency property.</summary>
-		public static readonly DependencyProperty SupportCalculationProperty = DependencyProperty.Register("SupportCalculation", typeof(bool), typeof(TornenoXamDataGrid), new UIPropertyMetadata(false));
+		/// <summary>Identifies the <see cref="CsrsXamDataGrid.SupportCalculation"/> dependency property.</summary>
+		public static readonly DependencyProperty SupportCalculationProperty = DependencyProperty.Register("SupportCalculation", typeof(bool), typeof(CsrsXamDataGrid), new UIPropertyMetadata(false));
 		#endregion
 		#region AllowCellDrag
-		/// <summary>Identifies the <see cref="TornenoXamDataGrid.AllowCellDrag"/> dependency property.</summary>
-		public static readonly DependencyProperty AllowCellDragProperty = DependencyProperty.Register("AllowCellDrag", typeof(bool), typeof(TornenoXamDataGrid), new UIPropertyMetadata(false, (PropertyChangedCallback)AllowCellDragCallback));
+		/// <summary>Identifies the <see cref="CsrsXamDataGrid.AllowCellDrag"/> dependency property.</summary>
+		public static readonly DependencyProperty AllowCellDragProperty = DependencyProperty.Register("AllowCellDrag", typeof(bool), typeof(CsrsXamDataGrid), new UIPropertyMetadata(false, (PropertyChangedCallback)AllowCellDragCallback));
 		#endregion
 		#region ExecutingCommandName
 		/// <summary>
-		/// Identifies the <see cref="TornenoXamDataGrid.ExecutingCommandName"/> dependency property.
+		/// Identifies the <see cref="CsrsXamDataGrid.ExecutingCommandName"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty ExecutingCommandNameProperty = DependencyProperty.Register("ExecutingCommandName", typeof(string), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty ExecutingCommandNameProperty = DependencyProperty.Register("ExecutingCommandName", typeof(string), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region InsertingEvent
-		/// <summary>Identifies the <see cref="TornenoXamDataGrid.InsertingEvent"/> routed event.</summary>
-		public static readonly RoutedEvent InsertingEvent = EventManager.RegisterRoutedEvent("Insert", RoutingStrategy.Bubble, typeof(EventHandler<TornenoRowInsertingEventArgs>), typeof(TornenoXamDataGrid));
+		/// <summary>Identifies the <see cref="CsrsXamDataGrid.InsertingEvent"/> routed event.</summary>
+		public static readonly RoutedEvent InsertingEvent = EventManager.RegisterRoutedEvent("Insert", RoutingStrategy.Bubble, typeof(EventHandler<CsrsRowInsertingEventArgs>), typeof(CsrsXamDataGrid));
 		#endregion
 		#region DeletingEvent
-		/// <summary>Identifies the <see cref="TornenoXamDataGrid.DeletingEvent"/> routed event.</summary>
-		public static readonly RoutedEvent DeletingEvent = EventManager.RegisterRoutedEvent("Delete", RoutingStrategy.Bubble, typeof(EventHandler<TornenoRowDeletingEventArgs>), typeof(TornenoXamDataGrid));
+		/// <summary>Identifies the <see cref="CsrsXamDataGrid.DeletingEvent"/> routed event.</summary>
+		public static readonly RoutedEvent DeletingEvent = EventManager.RegisterRoutedEvent("Delete", RoutingStrategy.Bubble, typeof(EventHandler<CsrsRowDeletingEventArgs>), typeof(CsrsXamDataGrid));
 		#endregion
 		#region CanInsertCommand
 		/// <summary>
 		/// Identifies the CanInsertCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty CanInsertCommandProperty = DependencyProperty.Register("CanInsertCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty CanInsertCommandProperty = DependencyProperty.Register("CanInsertCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region InsertingCommand
 		/// <summary>
 		/// Identifies the InsertingCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty InsertingCommandProperty = DependencyProperty.Register("InsertingCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty InsertingCommandProperty = DependencyProperty.Register("InsertingCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region InsertedCommand
 		/// <summary>
 		/// Identifies the InsertedCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty InsertedCommandProperty = DependencyProperty.Register("InsertedCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty InsertedCommandProperty = DependencyProperty.Register("InsertedCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region CanDeleteCommand
 		/// <summary>
 		/// Identifies the CanDeleteCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty CanDeleteCommandProperty = DependencyProperty.Register("CanDeleteCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty CanDeleteCommandProperty = DependencyProperty.Register("CanDeleteCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region DeletingCommand
 		/// <summary>
 		/// Identifies the DeletingCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty DeletingCommandProperty = DependencyProperty.Register("DeletingCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty DeletingCommandProperty = DependencyProperty.Register("DeletingCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region DeletedCommand
 		/// <summary>
 		/// Identifies the DeletedCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty DeletedCommandProperty = DependencyProperty.Register("DeletedCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty DeletedCommandProperty = DependencyProperty.Register("DeletedCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 
 		#region PastingCommand
 		/// <summary>
 		/// Identifies the PastingCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty PastingCommandProperty = DependencyProperty.Register("PastingCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty PastingCommandProperty = DependencyProperty.Register("PastingCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region CellValuePastingCommand
 		/// <summary>
 		/// Identifies the CellValuePastingCommand dependency property.
 		/// </summary>
-		public static readonly DependencyProperty CellValuePastingCommandProperty = DependencyProperty.Register("CellValuePastingCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty CellValuePastingCommandProperty = DependencyProperty.Register("CellValuePastingCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region OnEditEndingCommand
 		/// <summary>Identifies the OnEditEndingCommand dependency property.</summary>
-		public static readonly DependencyProperty OnEditEndingCommandProperty = DependencyProperty.Register("OnEditEndingCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty OnEditEndingCommandProperty = DependencyProperty.Register("OnEditEndingCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 		#region OnEditEndedCommand
 		/// <summary>Identifies the OnEditEndedCommand dependency property.</summary>
-		public static readonly DependencyProperty OnEditEndedCommandProperty = DependencyProperty.Register("OnEditEndedCommand", typeof(ICommand), typeof(TornenoXamDataGrid), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty OnEditEndedCommandProperty = DependencyProperty.Register("OnEditEndedCommand", typeof(ICommand), typeof(CsrsXamDataGrid), new UIPropertyMetadata(null));
 		#endregion
 
 		#region IsUndoOverrideProperty
 		/// <summary>
 		/// Identifies the IsUndoOverride dependency property.
 		/// </summary>
-		public static DependencyProperty IsUndoOverrideProperty = DependencyProperty.Register("IsUndoOverride", typeof(bool), typeof(TornenoXamDataGrid), new UIPropertyMetadata(false));
+		public static DependencyProperty IsUndoOverrideProperty = DependencyProperty.Register("IsUndoOverride", typeof(bool), typeof(CsrsXamDataGrid), new UIPropertyMetadata(false));
 		#endregion
 		#region CanUndoProperty
 		/// <summary>
 		/// Identifies the CanUndo dependency property.
 		/// </summary>
-		public static DependencyProperty CanUndoProperty = DependencyProperty.Register("CanUndo", typeof(bool), typeof(TornenoXamDataGrid), new UIPropertyMetadata(true));
+		public static DependencyProperty CanUndoProperty = DependencyProperty.Register("CanUndo", typeof(bool), typeof(CsrsXamDataGrid), new UIPropertyMetadata(true));
 		#endregion
 		#region IsNumericCellDefaultZero
 		/// <summary>
-		/// Identifies the <see cref="TornenoXamDataGrid.IsNumericCellDefaultZero"/> dependency property.
+		/// Identifies the <see cref="CsrsXamDataGrid.IsNumericCellDefaultZero"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty IsNumericCellDefaultZeroProperty = DependencyProperty.Register("IsNumericCellDefaultZero", typeof(bool), typeof(TornenoXamDataGrid), new UIPropertyMetadata(false));
+		public static readonly DependencyProperty IsNumericCellDefaultZeroProperty = DependencyProperty.Register("IsNumericCellDefaultZero", typeof(bool), typeof(CsrsXamDataGrid), new UIPropertyMetadata(false));
 		#endregion
 		#region InSelectionProperty
 		/// <summary>
-		/// Identifies the <see cref="TornenoXamDataGrid.InSelection"/> dependency property.
+		/// Identifies the <see cref="CsrsXamDataGrid.InSelection"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty InSelectionProperty = DependencyProperty.Register("InSelection", typeof(bool), typeof(TornenoXamDataGrid), new PropertyMetadata(false));
+		public static readonly DependencyProperty InSelectionProperty = DependencyProperty.Register("InSelection", typeof(bool), typeof(CsrsXamDataGrid), new PropertyMetadata(false));
 		#endregion
 		/// <summary>
 		/// The default row index is 0.
 		/// </summary>
-		public static DependencyProperty RowIndexProperty = DependencyProperty.Register("RowIndex", typeof(int), typeof(TornenoXamDataGrid), new UIPropertyMetadata(0));
+		public static DependencyProperty RowIndexProperty = DependencyProperty.Register("RowIndex", typeof(int), typeof(CsrsXamDataGrid), new UIPropertyMetadata(0));
 
 		#region KeyDownValueProperty
 		/// <summary>
 		/// Identifies the KeyDownValue dependency property.
 		/// </summary>
-		public static readonly DependencyProperty KeyDownValueProperty = DependencyProperty.Register("KeyDownValue", typeof(Key), typeof(TornenoXamDataGrid), null, null);
+		public static readonly DependencyProperty KeyDownValueProperty = DependencyProperty.Register("KeyDownValue", typeof(Key), typeof(CsrsXamDataGrid), null, null);
 		#endregion
 
 		#region SelectedIndexValueProperty
 		/// <summary>
 		/// Identifies the SelectedIndex dependency property.
 		/// </summary>
-		public static readonly DependencyProperty SelectedIndexValueProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(TornenoXamDataGrid), new UIPropertyMetadata(0));
+		public static readonly DependencyProperty SelectedIndexValueProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(CsrsXamDataGrid), new UIPropertyMetadata(0));
 		#endregion
 		#region SelectedDataItemsProperty
 		/// <summary>
 		/// Identifies the SelectedDataItems dependency property.
 		/// </summary>
-		public static readonly DependencyProperty SelectedDataItemsProperty = DependencyProperty.Register("SelectedDataItems", typeof(Object), typeof(TornenoXamDataGrid), new PropertyMetadata(SelectedItemProperty_Changed));
+		public static readonly DependencyProperty SelectedDataItemsProperty = DependencyProperty.Register("SelectedDataItems", typeof(Object), typeof(CsrsXamDataGrid), new PropertyMetadata(SelectedItemProperty_Changed));
 		#endregion
 		#region SelectedItemsProperty
 		/// <summary>
 		/// Identifies the SelectedItemsList dependency property.
 		/// </summary>
-		public static readonly DependencyProperty SelectedItemsProperty = DependencyProperty.Register("SelectedItemsList", typeof(ObservableCollection<Object>), typeof(TornenoXamDataGrid));
+		public static readonly DependencyProperty SelectedItemsProperty = DependencyProperty.Register("SelectedItemsList", typeof(ObservableCollection<Object>), typeof(CsrsXamDataGrid));
 
 		/// <summary>
 		/// Identifies the ToSelectedItems dependency property.
 		/// </summary>
-		public static readonly DependencyProperty ToSelectedItemsProperty = DependencyProperty.Register("ToSelectedItems", typeof(ObservableCollection<Object>), typeof(TornenoXamDataGrid));
+		public static readonly DependencyProperty ToSelectedItemsProperty = DependencyProperty.Register("ToSelectedItems", typeof(ObservableCollection<Object>), typeof(CsrsXamDataGrid));
 		#endregion
 		#region SelectedDataObjectsProperty
 		/// <summary>
 		/// Identifies the SelectedDataObjects dependency property.
 		/// </summary>
-		public static readonly DependencyProperty SelectedDataObjectsProperty = DependencyProperty.Register("SelectedDataObjects", typeof(object), typeof(TornenoXamDataGrid), new PropertyMetadata(OnSelectedObjectPropertyChanged));
+		public static readonly DependencyProperty SelectedDataObjectsProperty = DependencyProperty.Register("SelectedDataObjects", typeof(object), typeof(CsrsXamDataGrid), new PropertyMetadata(OnSelectedObjectPropertyChanged));
 		#endregion
 
 		#region CellPrevValue
 		/// <summary>
 		/// Identifies the CurentCellPrevValue dependency property.
 		/// </summary>
-		public static readonly DependencyProperty CellPrevValue = DependencyProperty.Register("CurentCellPrevValue", typeof(object), typeof(TornenoXamDataGrid), new PropertyMetadata((object)(-1)));
+		public static readonly DependencyProperty CellPrevValue = DependencyProperty.Register("CurentCellPrevValue", typeof(object), typeof(CsrsXamDataGrid), new PropertyMetadata((object)(-1)));
 		#endregion
 
 		#region UndoSettingsProperty
 		/// <summary>
 		/// Identifies the UndoSettings dependency property.
 		/// </summary>
-		public static readonly DependencyProperty UndoSettingsProperty = DependencyProperty.Register("UndoSettings", typeof(XamDataGridUndoSettings), typeof(TornenoXamDataGrid), new UIPropertyMetadata((XamDataGridUndoSettings)15,(PropertyChangedCallback)SettingsChanged));
+		public static readonly DependencyProperty UndoSettingsProperty = DependencyProperty.Register("UndoSettings", typeof(XamDataGridUndoSettings), typeof(CsrsXamDataGrid), new UIPropertyMetadata((XamDataGridUndoSettings)15,(PropertyChangedCallback)SettingsChanged));
 		#endregion
 
 		#region CellEditModeProperty
 		/// <summary>
-		/// Identifies the <see cref="TornenoXamDataGrid.AlwaysCellInEditMode"/> dependency property.
+		/// Identifies the <see cref="CsrsXamDataGrid.AlwaysCellInEditMode"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty CellEditModeProperty = DependencyProperty.Register("AlwaysCellInEditMode", typeof(bool), typeof(TornenoXamDataGrid), new PropertyMetadata((object)false));
+		public static readonly DependencyProperty CellEditModeProperty = DependencyProperty.Register("AlwaysCellInEditMode", typeof(bool), typeof(CsrsXamDataGrid), new PropertyMetadata((object)false));
 		#endregion
 
 		#region IsGridReadOnlyProperty
 		/// <summary>
-		/// Identifies the <see cref="TornenoXamDataGrid.IsGridReadOnly"/> dependency property.
+		/// Identifies the <see cref="CsrsXamDataGrid.IsGridReadOnly"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty IsGridReadOnlyProperty = DependencyProperty.Register("IsGridReadOnly", typeof(bool), typeof(TornenoXamDataGrid), new PropertyMetadata(OnGridReadOnlyValueChanges));
+		public static readonly DependencyProperty IsGridReadOnlyProperty = DependencyProperty.Register("IsGridReadOnly", typeof(bool), typeof(CsrsXamDataGrid), new PropertyMetadata(OnGridReadOnlyValueChanges));
 		#endregion
 		#endregion
 
 		#region Ctors
 		/// <summary>
-		/// Initializes a new instance of the <see cref="TornenoXamDataGrid"/> class.
+		/// Initializes a new instance of the <see cref="CsrsXamDataGrid"/> class.
 		/// </summary>
-		public TornenoXamDataGrid()
+		public CsrsXamDataGrid()
 			: base()
 		{
-			KeyDown += new KeyEventHandler(TornenoXamDataGrid_KeyDown);
-			CellUpdated += new EventHandler<Infragistics.Windows.DataPresenter.Events.CellUpdatedEventArgs>(TornenoXamDataGrid_CellUpdated);
-			LostFocus += new RoutedEventHandler(TornenoXamDataGrid_LostFocus);
-			SelectedItemsChanged += new EventHandler<SelectedItemsChangedEventArgs>(TornenoXamDataGrid_SelectedItemsChanged);
-			this.Loaded += new RoutedEventHandler(TornenoXamDataGrid_Loaded);
-			this.Unloaded += new RoutedEventHandler(TornenoXamDataGrid_Unloaded);
-			m_dialogService = TornenoFrameworkHelper.ResolveContainerObject<IDialogService>(null);
+			KeyDown += new KeyEventHandler(CsrsXamDataGrid_KeyDown);
+			CellUpdated += new EventHandler<Infragistics.Windows.DataPresenter.Events.CellUpdatedEventArgs>(CsrsXamDataGrid_CellUpdated);
+			LostFocus += new RoutedEventHandler(CsrsXamDataGrid_LostFocus);
+			SelectedItemsChanged += new EventHandler<SelectedItemsChangedEventArgs>(CsrsXamDataGrid_SelectedItemsChanged);
+			this.Loaded += new RoutedEventHandler(CsrsXamDataGrid_Loaded);
+			this.Unloaded += new RoutedEventHandler(CsrsXamDataGrid_Unloaded);
+			m_dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>(null);
 
 			// This class handler is registered inside the instance constructor, so a new
 			// registration is added for every grid that is created.
@@ -265,18 +265,18 @@ namespace Torneno.CustomControls
 			// does not switch it.
 			if (IsTornenoXamDataCommand())
 			{
-				m_baseCmd = new TornenoXamDataGridBaseCommand(this);
+				m_baseCmd = new CsrsXamDataGridBaseCommand(this);
 			}
 			else
 			{
-				m_baseCmd = new TornenoXamDataGridDefaultCommand(this);
+				m_baseCmd = new CsrsXamDataGridDefaultCommand(this);
 			}
 			ScrollingMode = ScrollingMode.Immediate;
 		}
 		#endregion
 
 		#region Static Ctors
-		static TornenoXamDataGrid()
+		static CsrsXamDataGrid()
 		{
 			// These context-menu handlers apply to every ValueEditor and TextBox in the
 			// application, not just to those inside this grid.
@@ -365,7 +365,7 @@ namespace Torneno.CustomControls
 						fieldName = tempfield.Replace(".Value", null).Replace(".Nvalue", null);
 					}
 				}
-				TornenoCellValuePastingArgs pasteArgs = new TornenoCellValuePastingArgs(args.Record.DataItem, args.Field.Index, args.Record.DataItemIndex, fieldName, tempfield,
+				CsrsCellValuePastingArgs pasteArgs = new CsrsCellValuePastingArgs(args.Record.DataItem, args.Field.Index, args.Record.DataItemIndex, fieldName, tempfield,
 															args.Cell.Value, m_PastingValue[args.Cell].Value, CellValuePastingEnum.Continue);
 				// This is stored so that OnCellUpdated can reach the same args. PasteErrorAction
 				// clears it again.
@@ -385,7 +385,7 @@ namespace Torneno.CustomControls
 		/// shows a message and lets the paste go on. The stored args are cleared on every path that
 		/// does not throw.
 		/// </summary>
-		private void PasteErrorAction(TornenoCellValuePastingArgs _pasteEventArgs)
+		private void PasteErrorAction(CsrsCellValuePastingArgs _pasteEventArgs)
 		{
 			if (_pasteEventArgs != null)
 			{

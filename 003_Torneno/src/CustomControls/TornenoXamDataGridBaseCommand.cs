@@ -1,24 +1,24 @@
 using System.Collections.Generic;
-using Torneno.Common;
-using Torneno.Common.Interfaces;
+using Csrs.Common;
+using Csrs.Common.Interfaces;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Base for the grid's undoable row commands: in test runs Execute brings the hosting view and
     /// tab into focus, and Undo and Redo always do so.
     /// </summary>
-    class TornenoXamDataGridBaseCommand : ITornenoCommand
+    class CsrsXamDataGridBaseCommand : ICsrsCommand
     {
         #region private members
 
-        private TornenoXamDataGrid m_grid;
+        private CsrsXamDataGrid m_grid;
 
         #endregion //private members
 
         #region Constructors
 
-        public TornenoXamDataGridBaseCommand(TornenoXamDataGrid grid)
+        public CsrsXamDataGridBaseCommand(CsrsXamDataGrid grid)
         {
             this.m_grid = grid;
         }
@@ -38,7 +38,7 @@ namespace Torneno.CustomControls
         /// </summary>
         public virtual void Execute()
         {
-            if ((TornenoFrameworkHelper.TestingMode || TornenoFrameworkHelper.AutomationTestRun)
+            if ((CsrsFrameworkHelper.TestingMode || CsrsFrameworkHelper.AutomationTestRun)
                  )
             {
                 // Outside test runs Execute does nothing here, so derived commands carry all of
@@ -48,20 +48,20 @@ namespace Torneno.CustomControls
         }
         private void SelectParentItem()
         {
-            INavigationMediator navigationMediator = TornenoFrameworkHelper.ResolveContainerObject<INavigationMediator>(null);
+            INavigationMediator navigationMediator = CsrsFrameworkHelper.ResolveContainerObject<INavigationMediator>(null);
             string selectedItemType = string.Empty;
             string selectedItemView = string.Empty;
             
             // Only the first descendant view that maps to a tree node item is shown; the loop
             // breaks after it.
             List<System.Windows.FrameworkElement> tornenoItemList = m_grid.FindDescendants().FindAll(
-                delegate(System.Windows.FrameworkElement E) { return E is Torneno.Common.Base.BaseView; });
+                delegate(System.Windows.FrameworkElement E) { return E is Csrs.Common.Base.BaseView; });
             if (tornenoItemList != null)
             {
                 for (int cnt = 0; cnt < tornenoItemList.Count; cnt++)
                 {
                     selectedItemView = tornenoItemList[cnt].GetType().Name;
-                    Torneno.Common.Base.BaseItem spidetItem = Torneno.Common.TornenoFrameworkHelper.GetTreeNodeItem(selectedItemView);
+                    Csrs.Common.Base.BaseItem spidetItem = Csrs.Common.CsrsFrameworkHelper.GetTreeNodeItem(selectedItemView);
                     if (spidetItem != null)
                     {
                         selectedItemType = spidetItem.GetType().Name;
@@ -77,11 +77,11 @@ namespace Torneno.CustomControls
                 }
             }
             List<System.Windows.FrameworkElement> tornenoTabList = m_grid.FindDescendants().FindAll(
-                delegate(System.Windows.FrameworkElement E) { return E is TornenoTabItem; });
+                delegate(System.Windows.FrameworkElement E) { return E is CsrsTabItem; });
             if (tornenoTabList != null && tornenoTabList.Count > 0)
             {
                 // Every descendant tab item is selected, not only the first one found.
-                tornenoTabList.ForEach(I => ((TornenoTabItem)I).IsSelected = true);
+                tornenoTabList.ForEach(I => ((CsrsTabItem)I).IsSelected = true);
              }
         }
 

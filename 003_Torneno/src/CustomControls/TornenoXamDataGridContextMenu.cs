@@ -4,21 +4,21 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Torneno.Common;
-using Torneno.Common.Interfaces;
+using Csrs.Common;
+using Csrs.Common.Interfaces;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows;
 using System.Windows.Input;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
-    /// Context menu for a TornenoXamDataGrid whose items are built once from a GridContextMenu flag
+    /// Context menu for a CsrsXamDataGrid whose items are built once from a GridContextMenu flag
     /// set and then enabled or disabled each time the grid is right-clicked.
     /// </summary>
-    public class TornenoXamDataGridContextMenu : TornenoContextMenu
+    public class CsrsXamDataGridContextMenu : CsrsContextMenu
     {
-        private TornenoXamDataGrid m_grid;
+        private CsrsXamDataGrid m_grid;
         private IResourceProvider m_resourceProvider;
 
         //Menu items
@@ -35,21 +35,21 @@ namespace Torneno.CustomControls
         private MenuItem m_insertBelowMenuItem;
         private MenuItem m_selectedItem;
 
-        public TornenoXamDataGridContextMenu(GridContextMenu showContextMenu, TornenoXamDataGrid grid) : base()
+        public CsrsXamDataGridContextMenu(GridContextMenu showContextMenu, CsrsXamDataGrid grid) : base()
         {
-            m_resourceProvider = TornenoFrameworkHelper.ResolveContainerObject<IResourceProvider>();
+            m_resourceProvider = CsrsFrameworkHelper.ResolveContainerObject<IResourceProvider>();
             m_resourceProvider.ThrowExceptionIfNull("Torneno.Resources.Grid");
 
             m_grid = grid;
             this.CreateContextMenu(showContextMenu);
 
-            // This is a class handler, so it runs for a right-click on every TornenoXamDataGrid,
+            // This is a class handler, so it runs for a right-click on every CsrsXamDataGrid,
             // not only m_grid, and one more is registered for each menu constructed. Every handler
             // added this way stays registered for the life of the application.
-            EventManager.RegisterClassHandler(typeof(TornenoXamDataGrid), UIElement.PreviewMouseRightButtonDownEvent, new MouseButtonEventHandler(TornenoXamDataGrid_ContextMenuOpening));
+            EventManager.RegisterClassHandler(typeof(CsrsXamDataGrid), UIElement.PreviewMouseRightButtonDownEvent, new MouseButtonEventHandler(CsrsXamDataGrid_ContextMenuOpening));
         }
 
-        internal void TornenoXamDataGrid_ContextMenuOpening(Object sender, MouseButtonEventArgs e)
+        internal void CsrsXamDataGrid_ContextMenuOpening(Object sender, MouseButtonEventArgs e)
         {
             // Walks up from the element that was clicked to find a field label, so label clicks
             // can be told apart from clicks on cells.
@@ -171,7 +171,7 @@ namespace Torneno.CustomControls
                 m_cutMenuItem.Header = m_resourceProvider.GetString("Cut");
                 m_cutMenuItem.Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Cut.png", System.UriKind.Relative)),
+                    Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Cut.png", System.UriKind.Relative)),
                     Height = 17,
                     Width = 17
                 };
@@ -189,7 +189,7 @@ namespace Torneno.CustomControls
                 m_copyMenuItem.Name = GridContextMenu.Copy.ToString();
                 m_copyMenuItem.Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Copy.png", System.UriKind.Relative)),
+                    Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Copy.png", System.UriKind.Relative)),
                     Height = 17,
                     Width = 17
                 };
@@ -207,7 +207,7 @@ namespace Torneno.CustomControls
                 m_pasteMenuItem.Name = GridContextMenu.Paste.ToString();
                 m_pasteMenuItem.Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Paste.png", System.UriKind.Relative)),
+                    Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Paste.png", System.UriKind.Relative)),
                     Height = 17,
                     Width = 17
                 };
@@ -260,7 +260,7 @@ namespace Torneno.CustomControls
                     m_insertAboveMenuItem.Name = "Insert_Above";
                     m_insertAboveMenuItem.Icon = new Image
                     {
-                        Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/InsertAbove.png", System.UriKind.Relative)),
+                        Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/InsertAbove.png", System.UriKind.Relative)),
                         Height = 16,
                         Width = 16
                     };
@@ -283,7 +283,7 @@ namespace Torneno.CustomControls
                     m_insertBelowMenuItem.Name = "Insert_Below";
                     m_insertBelowMenuItem.Icon = new Image
                     {
-                        Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/InsertBelow.png", System.UriKind.Relative)),
+                        Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/InsertBelow.png", System.UriKind.Relative)),
                         Height = 16,
                         Width = 16
                     };
@@ -302,7 +302,7 @@ namespace Torneno.CustomControls
                     m_deleteMenuItem.Name = GridContextMenu.Delete.ToString();
                     m_deleteMenuItem.Icon = new Image
                     {
-                        Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Delete.png", System.UriKind.Relative)),
+                        Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Delete.png", System.UriKind.Relative)),
                         Height = 15,
                         Width = 15
                     };
@@ -319,11 +319,11 @@ namespace Torneno.CustomControls
                     m_fixColMenuItem.Name = GridContextMenu.FixColumn.ToString();
                     m_fixColMenuItem.Icon = new Image
                     {
-                        Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Fix_column.png", System.UriKind.Relative)),
+                        Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Fix_column.png", System.UriKind.Relative)),
                         Height = 15,
                         Width = 15
                     };
-                    m_fixColMenuItem.Command = TornenoDataPresenterCommands.FixColumn;
+                    m_fixColMenuItem.Command = CsrsDataPresenterCommands.FixColumn;
                     m_fixColMenuItem.Style = Application.Current.Resources["MenuItemStyle"] as System.Windows.Style;
                     AddItem(m_fixColMenuItem, subScribeClick: true);
                 }
@@ -337,11 +337,11 @@ namespace Torneno.CustomControls
                     m_fixRowMenuItem.Name = GridContextMenu.FixRow.ToString();
                     m_fixRowMenuItem.Icon = new Image
                     {
-                        Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Fix_row.png", System.UriKind.Relative)),
+                        Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Fix_row.png", System.UriKind.Relative)),
                         Height = 16,
                         Width = 16
                     };
-                    m_fixRowMenuItem.Command = TornenoDataPresenterCommands.FixRow;
+                    m_fixRowMenuItem.Command = CsrsDataPresenterCommands.FixRow;
                     m_fixRowMenuItem.Style = Application.Current.Resources["MenuItemStyle"] as System.Windows.Style;
                     AddItem(m_fixRowMenuItem, subScribeClick: true);
                 }
@@ -355,7 +355,7 @@ namespace Torneno.CustomControls
                     m_clearContentsMenuItem.Name = GridContextMenu.ClearContents.ToString();
                     m_clearContentsMenuItem.Icon = new Image
                     {
-                        Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Clear_contents.png", System.UriKind.Relative)),
+                        Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Clear_contents.png", System.UriKind.Relative)),
                         Height = 16,
                         Width = 16
                     };
@@ -387,11 +387,11 @@ namespace Torneno.CustomControls
                 m_selectAllMenuItem.Name = GridContextMenu.SelectAll.ToString();
                 m_selectAllMenuItem.Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("/Torneno.CustomControls;component/TornenoIcons/Select_all.png", System.UriKind.Relative)),
+                    Source = new BitmapImage(new Uri("/Csrs.CustomControls;component/CsrsIcons/Select_all.png", System.UriKind.Relative)),
                     Height = 16,
                     Width = 16
                 };
-                m_selectAllMenuItem.Command = TornenoDataPresenterCommands.SelectAll;
+                m_selectAllMenuItem.Command = CsrsDataPresenterCommands.SelectAll;
                 m_selectAllMenuItem.Style = Application.Current.Resources["MenuItemStyle"] as System.Windows.Style;
                 AddItem(m_selectAllMenuItem, subScribeClick: true);
             }

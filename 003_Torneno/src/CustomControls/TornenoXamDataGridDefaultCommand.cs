@@ -1,23 +1,23 @@
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Hands undo and redo to the grid's own DataPresenter commands after the base refocus.
     /// </summary>
-    class TornenoXamDataGridDefaultCommand : TornenoXamDataGridBaseCommand
+    class CsrsXamDataGridDefaultCommand : CsrsXamDataGridBaseCommand
     {
         #region private members
 
         /// <summary>
         /// Kept apart from the base field because that field is private.
         /// </summary>
-        private TornenoXamDataGrid m_grid;
+        private CsrsXamDataGrid m_grid;
 
         #endregion //private members
 
 
         #region Constructors
 
-        public TornenoXamDataGridDefaultCommand(TornenoXamDataGrid grid)
+        public CsrsXamDataGridDefaultCommand(CsrsXamDataGrid grid)
             : base(grid)
         {
             this.m_grid = grid;

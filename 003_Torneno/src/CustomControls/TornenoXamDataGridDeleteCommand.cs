@@ -2,21 +2,21 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Torneno.Common;
-using Torneno.Common.Base;
+using Csrs.Common;
+using Csrs.Common.Base;
 
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Deletes the given rows from the source and restores them at their recorded positions on
     /// undo.
     /// </summary>
-    class TornenoXamDataGridDeleteCommand : TornenoXamDataGridBaseCommand
+    class CsrsXamDataGridDeleteCommand : CsrsXamDataGridBaseCommand
     {
         #region private members
 
-        private TornenoXamDataGrid m_grid;
+        private CsrsXamDataGrid m_grid;
         private IList m_removableList;
         private IList m_redoList;
         private IList m_source;
@@ -33,8 +33,8 @@ namespace Torneno.CustomControls
         /// <param name="source">source collection</param>
         /// <param name="removableList">objects which are to be deleted</param>
         /// <param name="_oldItemsMap">older state of collection</param>
-        public TornenoXamDataGridDeleteCommand(
-          TornenoXamDataGrid grid,
+        public CsrsXamDataGridDeleteCommand(
+          CsrsXamDataGrid grid,
           IList source,
           IList removableList,
           Dictionary<int, object> _oldItemsMap
@@ -63,7 +63,7 @@ namespace Torneno.CustomControls
                 int index = m_source.IndexOf(removableRow);
                 // The event args are built before Remove, while the index still points at the row
                 // being deleted.
-                TornenoRowDeletingEventArgs deletingEventargs = new TornenoRowDeletingEventArgs(TornenoXamDataGrid.DeletingEvent,
+                CsrsRowDeletingEventArgs deletingEventargs = new CsrsRowDeletingEventArgs(CsrsXamDataGrid.DeletingEvent,
                                                                                 m_source[index],
                                                                                 index, m_source, m_grid.EnumInsert);
 
@@ -77,7 +77,7 @@ namespace Torneno.CustomControls
                     var tornenoBaseItem = removableRow as BaseItem;
                     if (tornenoBaseItem.MarkAsDuplicate)
                         CommonFunctions.PerformFunction(tornenoBaseItem,
-                                                        ((ITornenoRuntimeItem)tornenoBaseItem).OnDeleteCallBack);
+                                                        ((ICsrsRuntimeItem)tornenoBaseItem).OnDeleteCallBack);
                 }
                 // Gets the index from before removal, so later rows have already shifted down by
                 // one.

@@ -2,21 +2,21 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Inserts a single row as a sibling after, or at, the index and registers the insert with the
     /// undo service.
     /// </summary>
-    class TornenoXamDataGridInsertCommand : TornenoXamDataGridBaseCommand
+    class CsrsXamDataGridInsertCommand : CsrsXamDataGridBaseCommand
     {
         #region private members
 
-        private TornenoXamDataGrid m_grid;
+        private CsrsXamDataGrid m_grid;
         IList m_source;
         public IList m_insertedList;
         private int m_index;
@@ -27,7 +27,7 @@ namespace Torneno.CustomControls
         #endregion //private members
         #region Constructors
 
-        public TornenoXamDataGridInsertCommand(TornenoXamDataGrid grid, IList source, object newRow, EnumInsert insertType, int index)
+        public CsrsXamDataGridInsertCommand(CsrsXamDataGrid grid, IList source, object newRow, EnumInsert insertType, int index)
             : base(grid)
         {
             this.m_grid = grid;
@@ -55,13 +55,13 @@ namespace Torneno.CustomControls
                 {
                     (changedRow as BaseItem).IsInserting = true;
                 }
-                if ((TornenoFrameworkHelper.TestingMode || TornenoFrameworkHelper.AutomationTestRun)
+                if ((CsrsFrameworkHelper.TestingMode || CsrsFrameworkHelper.AutomationTestRun)
                      )
                 {
                     if (m_grid.ActiveOperation != this.m_operation)
                         m_grid.ActiveOperation = this.m_operation;
                 }
-                TornenoRowInsertingEventArgs insertEventargs = new TornenoRowInsertingEventArgs(TornenoXamDataGrid.InsertingEvent,
+                CsrsRowInsertingEventArgs insertEventargs = new CsrsRowInsertingEventArgs(CsrsXamDataGrid.InsertingEvent,
                                                                                     changedRow, m_index, m_source, m_insertType);
                 if (m_grid.InsertingCommand != null)
                     m_grid.InsertingCommand.Execute(insertEventargs);
@@ -98,13 +98,13 @@ namespace Torneno.CustomControls
                 // Undo state is saved only for a real insert outside test runs, when the undo
                 // settings allow inserts and no module data is being loaded.
                 if (insertEventargs.CancelInserting == false &&
-                    !(TornenoFrameworkHelper.TestingMode ||
-                    TornenoFrameworkHelper.AutomationTestRun
+                    !(CsrsFrameworkHelper.TestingMode ||
+                    CsrsFrameworkHelper.AutomationTestRun
                     ) &&
-                        ((ConditionalUndoMediatorCollection)TornenoFrameworkHelper.ResolveContainerObject(typeof(ConditionalUndoMediatorCollection))).CanUnDo
+                        ((ConditionalUndoMediatorCollection)CsrsFrameworkHelper.ResolveContainerObject(typeof(ConditionalUndoMediatorCollection))).CanUnDo
                         (m_grid, XamDataGridUndoSettings.Insert) && !m_grid.LoadModuleData)
                 {
-                    ((ConditionalUndoMediatorCollection)TornenoFrameworkHelper.ResolveContainerObject(typeof(ConditionalUndoMediatorCollection))).SaveState
+                    ((ConditionalUndoMediatorCollection)CsrsFrameworkHelper.ResolveContainerObject(typeof(ConditionalUndoMediatorCollection))).SaveState
                         (m_grid, "Insert", null, this.Undo, this.Execute);
                     // Undo and Execute are passed as callbacks, so a redo reruns the whole insert,
                     // events included.
@@ -132,7 +132,7 @@ namespace Torneno.CustomControls
                         if (m_insertedList[undoCounter] is BaseItem)
                         {
                             CommonFunctions.PerformFunction(this.m_insertedList[undoCounter] as BaseItem,
-                                                            ((ITornenoRuntimeItem)this.m_insertedList[undoCounter]).OnDeleteCallBack);
+                                                            ((ICsrsRuntimeItem)this.m_insertedList[undoCounter]).OnDeleteCallBack);
                         }
                         this.m_source.Remove(this.m_insertedList[undoCounter]);
                     }

@@ -1,18 +1,18 @@
 using System.Collections;
 using System.Collections.Generic;
-using Torneno.Common;
-using Torneno.Common.Base;
+using Csrs.Common;
+using Csrs.Common.Base;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
     /// <summary>
     /// Inserts one or more rows after a given index and removes them again on undo.
     /// </summary>
-    class TornenoXamDataGridPasteCommand : TornenoXamDataGridBaseCommand
+    class CsrsXamDataGridPasteCommand : CsrsXamDataGridBaseCommand
     {
         #region private members
 
-        private TornenoXamDataGrid m_grid;
+        private CsrsXamDataGrid m_grid;
         IList m_source;
         public IList m_insertedList;
         private int m_index;
@@ -23,7 +23,7 @@ namespace Torneno.CustomControls
         #endregion //private members
         #region Constructors
 
-        public TornenoXamDataGridPasteCommand(TornenoXamDataGrid grid, IList source, object newRow, EnumInsert insertType, int index)
+        public CsrsXamDataGridPasteCommand(CsrsXamDataGrid grid, IList source, object newRow, EnumInsert insertType, int index)
             : base(grid)
         {
             this.m_grid = grid;
@@ -36,7 +36,7 @@ namespace Torneno.CustomControls
         /// Unlike the single-row constructor, this one records an operation name, "Paste" by
         /// default.
         /// </summary>
-        public TornenoXamDataGridPasteCommand(TornenoXamDataGrid grid, IList source, IList newRows, EnumInsert insertType, int index,string operation = "Paste")
+        public CsrsXamDataGridPasteCommand(CsrsXamDataGrid grid, IList source, IList newRows, EnumInsert insertType, int index,string operation = "Paste")
             : base(grid)
         {
             this.m_grid = grid;
@@ -59,13 +59,13 @@ namespace Torneno.CustomControls
             int newIndex = this.m_index;
             foreach (object changedRow in m_newRows)
             {
-                if ((TornenoFrameworkHelper.TestingMode || TornenoFrameworkHelper.AutomationTestRun)
+                if ((CsrsFrameworkHelper.TestingMode || CsrsFrameworkHelper.AutomationTestRun)
                       )
                 {
                     if (m_grid.ActiveOperation != "Paste")
                         m_grid.ActiveOperation = "Paste";
                 }
-                TornenoRowInsertingEventArgs insertEventargs = new TornenoRowInsertingEventArgs(TornenoXamDataGrid.InsertingEvent,
+                CsrsRowInsertingEventArgs insertEventargs = new CsrsRowInsertingEventArgs(CsrsXamDataGrid.InsertingEvent,
                                                                                     changedRow, newIndex + 1, m_source, m_insertType);
                 if (m_grid.InsertingCommand != null)
                     m_grid.InsertingCommand.Execute(insertEventargs);
@@ -77,7 +77,7 @@ namespace Torneno.CustomControls
 
                     m_source.Insert(newIndex, changedRow);
                     // Only in testing mode are pasted rows made dirty and editable.
-                    if (TornenoFrameworkHelper.TestingMode && changedRow is BaseItem)
+                    if (CsrsFrameworkHelper.TestingMode && changedRow is BaseItem)
                     {
                         (changedRow as BaseItem).SetDirty(true);
                         (changedRow as BaseItem).SetReadonly(false);
@@ -108,7 +108,7 @@ namespace Torneno.CustomControls
                             // The delete callback runs before removal, while the item is still in
                             // the source.
                             CommonFunctions.PerformFunction(this.m_insertedList[undoCounter] as BaseItem,
-                                                            ((ITornenoRuntimeItem)this.m_insertedList[undoCounter]).OnDeleteCallBack);
+                                                            ((ICsrsRuntimeItem)this.m_insertedList[undoCounter]).OnDeleteCallBack);
                         }
                         this.m_source.Remove(this.m_insertedList[undoCounter]);
                     }

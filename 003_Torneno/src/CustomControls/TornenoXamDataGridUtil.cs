@@ -1,45 +1,45 @@
 using System;
 using Xceed.Wpf.Toolkit;
 using System.Windows;
-using Torneno.Common.DataModels;
+using Csrs.Common.DataModels;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using Infragistics.Shared;
 using Infragistics.Controls.Editors;
 using System.ComponentModel.DataAnnotations;
-using Torneno.Common.Helpers;
+using Csrs.Common.Helpers;
 using System.Windows.Controls;
 using Infragistics.Controls.Interactions;
-using Torneno.Common.HelperUtil;
+using Csrs.Common.HelperUtil;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
-    public class TornenoXamDataGridUtil
+    public class CsrsXamDataGridUtil
     {
         /// <summary>
         /// Defaults to true, so cell dragging stays allowed unless a column or grid opts out.
         /// </summary>
         public static readonly DependencyProperty AllowCellDragProperty =
-            DependencyProperty.RegisterAttached("AllowCellDrag", typeof(bool), typeof(TornenoXamDataGridUtil),
+            DependencyProperty.RegisterAttached("AllowCellDrag", typeof(bool), typeof(CsrsXamDataGridUtil),
                 new UIPropertyMetadata(true));
         public static readonly DependencyProperty OnEditMask =
-            DependencyProperty.RegisterAttached("OnEditMask", typeof(string), typeof(TornenoXamDataGridUtil),
+            DependencyProperty.RegisterAttached("OnEditMask", typeof(string), typeof(CsrsXamDataGridUtil),
                 new UIPropertyMetadata(null));
         /// <summary>
         /// Defaults to typeof(string) when no type is attached.
         /// </summary>
         public static readonly DependencyProperty DataTypeProperty =
-            DependencyProperty.RegisterAttached("DataType", typeof(Type), typeof(TornenoXamDataGridUtil),
+            DependencyProperty.RegisterAttached("DataType", typeof(Type), typeof(CsrsXamDataGridUtil),
                 new UIPropertyMetadata(typeof(string)));
         public static readonly DependencyProperty IsScriptProperty =
-            DependencyProperty.RegisterAttached("IsScript", typeof(bool), typeof(TornenoXamDataGridUtil),
+            DependencyProperty.RegisterAttached("IsScript", typeof(bool), typeof(CsrsXamDataGridUtil),
                 new UIPropertyMetadata(false));
         /// <summary>
-        /// Only grids of type TornenoXamDataGrid react to this flag; on any other element the
+        /// Only grids of type CsrsXamDataGrid react to this flag; on any other element the
         /// change callback returns early.
         /// </summary>
         public static readonly DependencyProperty IgnoreMouseWheelProperty =
-            DependencyProperty.RegisterAttached("IgnoreMouseWheel", typeof(bool), typeof(TornenoXamDataGridUtil),
+            DependencyProperty.RegisterAttached("IgnoreMouseWheel", typeof(bool), typeof(CsrsXamDataGridUtil),
             new UIPropertyMetadata(false, OnIgnoreMouseWheelChanged));
 
         public static bool GetAllowCellDrag(DependencyObject obj)
@@ -83,15 +83,15 @@ namespace Torneno.CustomControls
         }
 
         /// <summary>
-        /// Unlike the other accessors these take a TornenoXamDataGrid, so the flag can only be set
+        /// Unlike the other accessors these take a CsrsXamDataGrid, so the flag can only be set
         /// from code or XAML on that grid type.
         /// </summary>
-        public static bool GetIgnoreMouseWheel(TornenoXamDataGrid gridItem)
+        public static bool GetIgnoreMouseWheel(CsrsXamDataGrid gridItem)
         {
             return (bool)gridItem.GetValue(IgnoreMouseWheelProperty);
         }
 
-        public static void SetIgnoreMouseWheel(TornenoXamDataGrid gridItem, bool value)
+        public static void SetIgnoreMouseWheel(CsrsXamDataGrid gridItem, bool value)
         {
             gridItem.SetValue(IgnoreMouseWheelProperty, value);
         }
@@ -102,7 +102,7 @@ namespace Torneno.CustomControls
         /// </summary>
         private static void OnIgnoreMouseWheelChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs e)
         {
-            if (!(depObj is TornenoXamDataGrid grid)) return;
+            if (!(depObj is CsrsXamDataGrid grid)) return;
             if (!(e.NewValue is bool)) return;
             if ((bool)e.NewValue)
             {
@@ -129,7 +129,7 @@ namespace Torneno.CustomControls
                 RoutedEvent = UIElement.MouseWheelEvent
             };
 
-            if (sender is TornenoXamDataGrid grid)
+            if (sender is CsrsXamDataGrid grid)
             {
                 grid.RaiseEvent(e2);
             }

@@ -12,21 +12,21 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Collections;
 using System.Collections;
 using System.Collections.Specialized;
-using Torneno.Common.HelperUtil;
+using Csrs.Common.HelperUtil;
 
-namespace Torneno.CustomControls
+namespace Csrs.CustomControls
 {
-    public class TornenoXamDataTree : XamDataTree
+    public class CsrsXamDataTree : XamDataTree
     {
-        public static readonly DependencyProperty ToSelectedItemsProperty = DependencyProperty.Register("ToSelectedItems", typeof(object), typeof(TornenoXamDataTree),
+        public static readonly DependencyProperty ToSelectedItemsProperty = DependencyProperty.Register("ToSelectedItems", typeof(object), typeof(CsrsXamDataTree),
                               new PropertyMetadata(new PropertyChangedCallback(ToSelectedItemsProperty_Changed)));
 
         public static readonly DependencyProperty SelectedItemsProperty =
-            DependencyProperty.Register("SelectedItems", typeof(INotifyCollectionChanged), typeof(TornenoXamDataTree),
+            DependencyProperty.Register("SelectedItems", typeof(INotifyCollectionChanged), typeof(CsrsXamDataTree),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, OnPropertyChangedCallback));
 
         public static readonly DependencyProperty SelectionChangedCommandProperty =
-            DependencyProperty.Register("SelectionChangedCommand", typeof(ICommand), typeof(TornenoXamDataTree),
+            DependencyProperty.Register("SelectionChangedCommand", typeof(ICommand), typeof(CsrsXamDataTree),
                 new             UIPropertyMetadata(null));
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Torneno.CustomControls
         {
             XamDataTree xdt = dependencyObject as XamDataTree;
             // The flag is static, so it suppresses the selection handler on every
-            // TornenoXamDataTree instance while it is set.
+            // CsrsXamDataTree instance while it is set.
             m_SelectByVM = true;
             xdt.SelectionSettings.SelectedNodes.Clear();
             // Only top-level nodes are deactivated.
@@ -95,7 +95,7 @@ namespace Torneno.CustomControls
             set { SetValue(SelectionChangedCommandProperty, value); }
         }
 
-        public TornenoXamDataTree()
+        public CsrsXamDataTree()
         {
             Loaded += Tree_Loaded;
             this.SelectedNodesCollectionChanged += Tree_SelectedNodesCollectionChanged;

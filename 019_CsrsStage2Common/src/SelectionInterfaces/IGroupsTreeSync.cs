@@ -48,6 +48,21 @@ namespace Csrs.Stage2.Common.SelectionInterfaces
             get;
             set;
         }
+
+        /// <summary>
+        /// The tree's selected nodes; setting it selects those nodes.
+        /// </summary>
+        ObservableCollection<object> SelectedItems { get; set; }
+
+        /// <summary>
+        /// The single selected item, read when SelectedItems is empty.
+        /// </summary>
+        object SelectedItem { get; }
+
+        /// <summary>
+        /// The tree's top folders, whose children are the named folders such as "Compartments".
+        /// </summary>
+        ObservableCollection<FolderModel> RawDataList { get; }
     }
 
     /// <summary>

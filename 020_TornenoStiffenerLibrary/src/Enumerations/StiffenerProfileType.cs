@@ -1,4 +1,4 @@
-namespace Torneno.StiffenerLibrary.Enumerations
+namespace Csrs.StiffenerLibrary.Enumerations
 {
     /// <summary>
     /// Values start at 1, so default(StiffenerProfileType) is 0 and matches no named member. None

@@ -119,8 +119,14 @@ namespace TORNENO.RuleEngine.LDCS
         private static int maxLid, maxPid, userMaxLid, userMaxPid;
         private static object helper;
 
-        /// <summary>The saved-state helper handed over by the data access layer.</summary>
-        public static void Init(object savedHelper) { helper = savedHelper; }
+        /// <summary>The saved-state helper handed over by the data access layer, with its id counters.</summary>
+        public static void Init(object savedHelper, int savedMaxLid, int savedMaxPid, int savedUserMaxLid, int savedUserMaxPid)
+        {
+            helper = savedHelper;
+            maxLid = savedMaxLid; maxPid = savedMaxPid; userMaxLid = savedUserMaxLid; userMaxPid = savedUserMaxPid;
+        }
+
+        public static object Helper { get { return helper; } }
 
         public static void Reset()
         {

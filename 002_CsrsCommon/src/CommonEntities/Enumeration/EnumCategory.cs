@@ -14,6 +14,19 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// An error; logged as an exception.
         /// </summary>
-        Error
+        Error,
+        // Further members the other parts use.
+        General,
+        Information,
+        Performance,
+        System,
+        Logic,
+        Calculation,
+        Other,
+        Business,
+        Application,
+        Status,
+        HGSFormulaApproval,
+        ILDESIGN
     }
 }

@@ -6,6 +6,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Error is explicitly 0, so an unset category reads as Error.
         /// </summary>
         Error = 0,
-        Warning
+        Warning,
+        // Further members the other parts use.
+        Numeric,
+        GENERAL,
+        BusinessRulesValidation
     }
 }

@@ -22,6 +22,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DataMissing,
 
         [Localize("Warning")]
-        Warning
+        Warning,
+        // Further members the other parts use.
+        Error,
+        RuleBreakWithJustification,
+        ValidationError
     }
 }

@@ -14,6 +14,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Medium,
 
-        Low
+        Low,
+        // Further members the other parts use.
+        Normal,
+        Level2,
+        Critical
     }
 }

@@ -14,6 +14,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         }
 
         /// <summary>
+        /// A member offered only for one ship type.
+        /// </summary>
+        public LocalizeAttribute(string description, ShipType shipType)
+            : this(description)
+        {
+            ShipType = shipType;
+        }
+
+        /// <summary>
+        /// The ship type the member belongs to, or null for every type.
+        /// </summary>
+        public ShipType? ShipType { get; private set; }
+
+        /// <summary>
         /// The key or label given to the enum member.
         /// </summary>
         public string Description { get; private set; }

@@ -1,4 +1,4 @@
-namespace Torneno.CustomControls.Properties {
+namespace Csrs.CustomControls.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

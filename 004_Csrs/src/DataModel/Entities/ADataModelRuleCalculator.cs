@@ -243,5 +243,28 @@ namespace Csrs.DataModel.Entities
 
         }
         #endregion
+
+        #region Visitor entry points
+        // The names under which the entities' Accept methods and the rule manager hand an entity
+        // over; each one runs the Calculate overload for that entity.
+        public void Visit(SectionModel section) => Calculate(section);
+        public void Execute(SectionModel section) => Calculate(section);
+        public void Visit(EPPModel epp) => Calculate(epp);
+        public void Visit(StrakeMemberTypeModel lcb) => Calculate(lcb);
+        public void Visit(HGSectionModulus hgSectionModulus) => Calculate(hgSectionModulus);
+        public void Visit(IntermediateHullGirder intermediateHGLoads) => Calculate(intermediateHGLoads);
+        public void Visit(UltimateResidualModel ultimateResidual) => Calculate(ultimateResidual);
+        public void Visit(TxStructureModel structure) => Calculate(structure);
+        public void DoComputations(StrakeModel strake) => Calculate(strake);
+        public void RunRule(TotalSFOutput totalSFOutput) => Calculate(totalSFOutput);
+        public void DoRuleSetOperation(TotalBMOutput totalBMOutput) => Calculate(totalBMOutput);
+        public void ApplyCalculations(StiffenerProperty stiffener) => Calculate(stiffener);
+        public void VisitLoadSet(LoadSet loadSet) => Calculate(loadSet);
+        public void CalculateRule(IntermediateLoadSet intermediateValues) => Calculate(intermediateValues);
+        public void VisitIntermediatePressure(IntermediatePressure intermediatePressure) => Calculate(intermediatePressure);
+        public void VisitStiffenerProperties(IntermediateLocalScantling intermediateLocalScantling) => Calculate(intermediateLocalScantling);
+        public void NotifyCalulator(CompartmentInformation compartment) => Calculate(compartment);
+        public void CalculateOn(MaterialModel material) => Calculate(material);
+        #endregion
     }
 }

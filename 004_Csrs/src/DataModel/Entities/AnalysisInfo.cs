@@ -2,6 +2,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
 using System;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 
 namespace Csrs.DataModel.Entities
 {

@@ -5,6 +5,7 @@ using Csrs.Common.ValidationRules;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 
 namespace Csrs.DataModel.Entities
 {

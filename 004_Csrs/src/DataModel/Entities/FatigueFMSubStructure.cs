@@ -13,6 +13,7 @@ using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
 using System;
 using System.Linq;
 using Csrs.Common.Validation;
+using MaterialType = Csrs.Common.CommonEntities.Enumeration.MaterialType;
 
 namespace Csrs.DataModel.Entities
 {

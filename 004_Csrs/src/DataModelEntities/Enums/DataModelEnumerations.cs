@@ -393,4 +393,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Typical,
         Clamped
     }
+
+    /// <summary>
+    /// Kind of an FE model (and where a boundary constraint sits along the ship).
+    /// </summary>
+    public enum ModelType
+    {
+        NA_MODEL,
+        LOCAL_MODEL,
+        LOAD_MODEL,
+        FullShipModel,
+        WingTankModel,
+        BC_GlobalCargoHold,
+        FOREMOST
+    }
 }

@@ -3,7 +3,6 @@ using Csrs.Common.Validation;
 using Csrs.Common;
 using Csrs.DataModel.Entities;
 using static Csrs.DataModelEntities.Model.ModelEnum;
-using static Csrs.Common.CommonEntities;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.DataModelEntities.Model

@@ -5,9 +5,6 @@ using Csrs.Common.Base;
 using Csrs.Common;
 using System.Linq;
 using Csrs.Common.Validation;
-using static Csrs.Common.CommonEntities.ProyxyTypes;
-using static Csrs.Common.CommonEntities.Enumeration;
-using static Csrs.Common.CommonEntities;
 
 namespace Csrs.DataModelEntities.Model
 {

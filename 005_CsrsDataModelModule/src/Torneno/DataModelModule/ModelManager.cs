@@ -2,22 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
-using Csrs.AppConfiguration;
-using Csrs.AppConfiguration.TORNENO;
-using Csrs.ApplicationEntities;
-using Csrs.DataModel.CsrsdmEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Data.Entity;
 using Csrs.Common.Base;
-using Csrs.Common.Extension;
-using Csrs.Common.Utility;
-using Csrs.DataModel.CompositeEntities.Composite;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Mappers;
-using Csrs.Framework.Support;
-using Csrs.Message;
-using Csrs.StiffenerLibrary.Infrastructure;
-using Csrs.TmsLib.Helper;
 
 
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Logger;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.StiffenerLibrary;
@@ -620,12 +619,9 @@ namespace Csrs.DataModelModule
         /// <param name="fileName"></param>
         public void InitializeResourceDatabase(string fileName)
         {
-            // This sets m_fileName too, so any later project read that resolves by m_fileName uses
-            // the resource file's path until a project file is initialized again.
+            // The resource library has its own connection, so the current project file stays as
+            // it is.
             m_resConnString = string.Format(m_createFileDBConnectionStringFormat1, fileName);
-            m_fileName = fileName;
-            // Register type mappings with the Unity container.
-            DataModelModuleProvider.Container.RegisterType<HCSR_Master_ResourcesEntities>("TornenoResourceEntities", new InjectionConstructor(new object[] { GetModelConnectionString("TornenoResourcesModel") }));
         }
 
         /// <summary>
@@ -634,48 +630,29 @@ namespace Csrs.DataModelModule
         /// <param name="material"></param>
         public void GetMaterialData(List<MaterialModel> material)
         {
-            HCSR_Master_ResourcesEntities resourceEntities = null;
             try
             {
                 MaterialModel materialModel = null;
-                resourceEntities = DataModelModuleProvider.Container.Resolve<HCSR_Master_ResourcesEntities>("TornenoResourceEntities");
-                if (resourceEntities.Connection.State == ConnectionState.Closed)
-                {
-                    resourceEntities.Connection.Open();
-                }
-                foreach (var item in resourceEntities.Material)
+                foreach (var item in ReadResourceTable<Material>("Materials"))
                 {
                     materialModel = new MaterialModel();
-                    materialModel.Type.ApplyDataType(ResourceType.Material);
-                    materialModel.Grade.ApplyDataType(item.Grade);
-                    materialModel.YieldStrength.ApplyDataType(item.YieldStrength);
-                    // YieldStress is filled from the YieldStrength column as well.
-                    materialModel.YieldStress.ApplyDataType(item.YieldStrength);
-                    materialModel.YoungsModulus.ApplyDataType(item.YoungsModulus);
-                    materialModel.Tensilestrength.ApplyDataType(item.Tensilestrength);
-                    materialModel.PoissonRatio.ApplyDataType(item.PoissonRatio);
-                    materialModel.Mass.ApplyDataType(item.Mass);
-                    materialModel.TsLS.ApplyDataType(item.TsLS);
-                    // A null Location becomes 0; Approved has no null check and throws if the
-                    // column is null and nullable.
-                    materialModel.Location.ApplyDataType((int)(item.Location.HasValue ? item.Location : 0));
-                    materialModel.Approved.ApplyDataType((int)item.Approved);
+                    materialModel.MaterialType.Value = ResourceType.RuleDefined;
+                    materialModel.MaterialID.Value = (int)item.MaterialId;
+                    materialModel.MaterialName.Value = item.Material_Name;
+                    materialModel.YieldStrength.Value = item.Yield_Strength;
+                    materialModel.TensileStrength.Value = item.Tensile_Strength;
+                    materialModel.MaterialFactor.Value = item.Material_Factor_K;
+                    materialModel.YoungsModulus.Value = item.Youngs_Modulus;
+                    materialModel.Density.Value = item.Density;
+                    materialModel.PoisonRatio.Value = item.Poison_Ratio;
+                    materialModel.Unit.Value = (double)(item.Unit.HasValue ? item.Unit : 0);
                     material.Add(materialModel);
                 }
-
-                resourceEntities.Connection.Close();
             }
             catch (Exception exc)
             {
                 DataModelModuleProvider.LogSystem.WriteLine(exc,
                     EnumCategory.General, EnumPriority.High);
-            }
-            finally
-            {
-                if (resourceEntities != null)
-                {
-                    resourceEntities.Dispose();
-                }
             }
         }
 
@@ -685,73 +662,18 @@ namespace Csrs.DataModelModule
         /// <param name="stiffeners"></param>
         public void GetStiffenersData(ObservableCollectionExtention<StiffenersModel> stiffeners)
         {
-            HCSR_Master_ResourcesEntities resourceEntities = null;
             try
             {
-                StiffenersModel stiffeneersModel = null;
-                resourceEntities = DataModelModuleProvider.Container.Resolve<HCSR_Master_ResourcesEntities>("TornenoResourceEntities");
-                if (resourceEntities.Connection.State == ConnectionState.Closed)
+                foreach (var item in ReadResourceTable<Stiffener>("Stiffeners"))
                 {
-                    resourceEntities.Connection.Open();
+                    stiffeners.Add(ToStiffenersModel((int)item.StiffenerId, item.Description, item.Country, item.Country_ID, item.Type, item.StiffenerProfileType,
+                        new[] { item.DW, item.BF, item.TW, item.TF, item.R1, item.R2, item.R3, item.H, item.C, item.S, item.Alpha, item.Beta, item.tlb, item.B1f, item.TUW, item.TLW, item.Unit }));
                 }
-                foreach (var item in resourceEntities.Stiffeners)
-                {
-                    stiffeneersModel = new StiffenersModel();
-                    stiffeneersModel.Type.ApplyDataType(ResourceType.Material);
-                    stiffeneersModel.Country.ApplyDataType(item.Country);
-                    // The literal text "NULL" is treated the same as a database null; any other
-                    // value must parse as an EnumCountry name, ignoring case, or Enum.Parse throws
-                    // and the remaining rows are skipped.
-                    if (item.Rclass != null && item.Rclass != "NULL")
-                    {
-                        stiffeneersModel.rClass.ApplyDataType((EnumCountry)Enum.Parse(typeof(EnumCountry), item.Rclass, true));
-                    }
-                    stiffeneersModel.Description.ApplyDataType(item.Description);
-                    stiffeneersModel.Source.ApplyDataType(item.Source);
-                    // Height and Wsf go through int before double, so fractional values are
-                    // truncated, e.g. 250.7 becomes 250.0.
-                    stiffeneersModel.Height.ApplyDataType((double)(int)(item.Height.HasValue ? item.Height : 0));
-                    stiffeneersModel.width.ApplyDataType((double)(item.FlangeWidth.HasValue ? item.FlangeWidth : 0));
-                    stiffeneersModel.Wsf.ApplyDataType((double)(int)(item.Wsf.HasValue ? item.Wsf : 0));
-                    stiffeneersModel.ws.ApplyDataType((double)(item.Ws.HasValue ? item.Ws : 0));
-                    stiffeneersModel.wf.ApplyDataType((double)(item.Wf.HasValue ? item.Wf : 0));
-                    // Areas and FInternal are rounded to one decimal, e.g. 12.34 becomes 12.3; the
-                    // project stub reader does not round them.
-                    stiffeneersModel.ASurrogate.ApplyDataType(Math.Round((double)(item.Asurrogate.HasValue ? item.Asurrogate : 0), 1));
-                    stiffeneersModel.ProfileShearArea.ApplyDataType(Math.Round((double)(item.ProfileShearArea.HasValue ? item.ProfileShearArea : 0), 1));
-                    stiffeneersModel.FInternal.ApplyDataType(Math.Round((double)(item.FInternal.HasValue ? item.FInternal : 0), 1));
-                    stiffeneersModel.SectionModulus.ApplyDataType((int)(item.SectionModulus.HasValue ? item.SectionModulus : 0));
-                    stiffeneersModel.Mass.ApplyDataType((double)(item.Mass.HasValue ? item.Mass : 0));
-                    stiffeneersModel.POLarsen.ApplyDataType((int)(item.POLarsen.HasValue ? item.POLarsen : 0));
-                    stiffeneersModel.ProofAllowed.ApplyDataType((int)(item.HCSROffreq.HasValue ? item.HCSROffreq : 0));
-                    stiffeneersModel.SRS.ApplyDataType((int)(item.SRS.HasValue ? item.SRS : 0));
-                    stiffeneersModel.ResourceModel.ApplyDataType((long)(item.RefDataN.HasValue ? item.RefDataN : 0));
-                    if (item.Shape != null && item.Shape != "NULL")
-                    {
-                        stiffeneersModel.StiffenerShape.ApplyDataType((StiffenerProfileType)Enum.Parse(typeof(StiffenerProfileType), item.Shape, true));
-                    }
-                    stiffeneersModel.sweb.ApplyDataType((double)(item.SWeb.HasValue ? item.SWeb : 0));
-                    stiffeneersModel.Wsf.ApplyDataType((double)(int)(item.Wsf.HasValue ? item.Wsf : 0));
-                    stiffeneersModel.BucklingCoeff.ApplyDataType((double)(item.KStiffenerWeb.HasValue ? item.KStiffenerWeb : 0));
-                    stiffeneersModel.ImperfectionCorrFactor.ApplyDataType((double)(item.ImperfectionCorrFactor.HasValue ? item.ImperfectionCorrFactor : 0));
-                    // RoundnessMin is cast without a null check, so a null value throws and ends
-                    // the loop.
-                    stiffeneersModel.MaxRoundness.ApplyDataType((int)item.RoundnessMin);
-                    stiffeners.Add(stiffeneersModel);
-                }
-                resourceEntities.Connection.Close();
             }
             catch (Exception exc)
             {
                 DataModelModuleProvider.LogSystem.WriteLine(exc,
                     EnumCategory.General, EnumPriority.High);
-            }
-            finally
-            {
-                if (resourceEntities != null)
-                {
-                    resourceEntities.Dispose();
-                }
             }
         }
 
@@ -761,66 +683,58 @@ namespace Csrs.DataModelModule
         /// <param name="stiffeners"></param>
         public void GetProjectStiffenersData(ObservableCollectionExtention<StiffenersModel> stiffeners)
         {
-            HCSR_Master_ResourcesEntities resourceEntities = null;
-            try 
+            try
             {
-                StiffenersModel stiffeneersModel = null;
-                resourceEntities = DataModelModuleProvider.Container.Resolve<HCSR_Master_ResourcesEntities>("TornenoResourceEntities");
-                if (resourceEntities.Connection.State == ConnectionState.Closed)
+                foreach (var item in ReadResourceTable<Stiffeners_Stub>("Stiffeners_Stub"))
                 {
-                    resourceEntities.Connection.Open();
+                    stiffeners.Add(ToStiffenersModel((int)item.StiffenerId, item.Description, item.Country, item.Country_ID, item.Type, item.StiffenerProfileType,
+                        new[] { item.DW, item.BF, item.TW, item.TF, item.R1, item.R2, item.R3, item.H, item.C, item.S, item.Alpha, item.Beta, item.tlb, item.B1f, item.TUW, item.TLW, item.Unit }));
                 }
-                foreach (var item in resourceEntities.Stiffeners_Stub)
-                {
-                    stiffeneersModel = new StiffenersModel();
-                    stiffeneersModel.Country.ApplyDataType(item.Country);
-                    if (item.Rclass != null && item.Rclass != "NULL")
-                    {
-                        stiffeneersModel.rClass.ApplyDataType((EnumCountry)Enum.Parse(typeof(EnumCountry), item.Rclass, true));
-                    }
-                    stiffeneersModel.Description.ApplyDataType(item.Description);
-                    stiffeneersModel.Source.ApplyDataType(item.Source);
-                    stiffeneersModel.Height.ApplyDataType((double)(int)(item.Height.HasValue ? item.Height : 0));
-                    stiffeneersModel.width.ApplyDataType((double)(item.FlangeWidth.HasValue ? item.FlangeWidth : 0));
-                    stiffeneersModel.Wsf.ApplyDataType((double)(int)(item.Wsf.HasValue ? item.Wsf : 0));
-                    stiffeneersModel.ws.ApplyDataType((double)(item.Ws.HasValue ? item.Ws : 0));
-                    stiffeneersModel.wf.ApplyDataType((double)(item.Wf.HasValue ? item.Wf : 0));
-                    stiffeneersModel.ASurrogate.ApplyDataType((double)(item.Asurrogate.HasValue ? item.Asurrogate : 0));
-                    stiffeneersModel.ProfileShearArea.ApplyDataType((double)(item.ProfileShearArea.HasValue ? item.ProfileShearArea : 0));
-                    stiffeneersModel.FInternal.ApplyDataType((double)(item.FInternal.HasValue ? item.FInternal : 0));
-                    stiffeneersModel.SectionModulus.ApplyDataType((int)(item.SectionModulus.HasValue ? item.SectionModulus : 0));
-                    stiffeneersModel.Mass.ApplyDataType((double)(item.Mass.HasValue ? item.Mass : 0));
-                    stiffeneersModel.POLarsen.ApplyDataType((int)(item.POLarsen.HasValue ? item.POLarsen : 0));
-                    // ProofAllowed here is taken from Height, while the library reader takes it
-                    // from HCSROffreq.
-                    stiffeneersModel.ProofAllowed.ApplyDataType((int)(item.Height.HasValue ? item.Height : 0));
-                    stiffeneersModel.SRS.ApplyDataType((int)(item.SRS.HasValue ? item.SRS : 0));
-                    stiffeneersModel.ResourceModel.ApplyDataType((long)(item.RefDataN.HasValue ? item.RefDataN : 0));
-                    if (item.Shape != null && item.Shape != "NULL")
-                    {
-                        stiffeneersModel.StiffenerShape.ApplyDataType((StiffenerProfileType)Enum.Parse(typeof(StiffenerProfileType), item.Shape, true));
-                    }
-                    stiffeneersModel.sweb.ApplyDataType((double)(item.SWeb.HasValue ? item.SWeb : 0));
-                    stiffeneersModel.Wsf.ApplyDataType((double)(int)(item.Wsf.HasValue ? item.Wsf : 0));
-                    stiffeneersModel.BucklingCoeff.ApplyDataType((double)(item.KStiffenerWeb.HasValue ? item.KStiffenerWeb : 0));
-                    stiffeneersModel.ImperfectionCorrFactor.ApplyDataType((double)(item.ImperfectionCorrFactor.HasValue ? item.ImperfectionCorrFactor : 0));
-                    stiffeneersModel.MaxRoundness.ApplyDataType((int)item.RoundnessMin);
-                    stiffeners.Add(stiffeneersModel);
-                }
-                resourceEntities.Connection.Close();
             }
             catch (Exception exc)
             {
                 DataModelModuleProvider.LogSystem.WriteLine(exc,
                     EnumCategory.General, EnumPriority.High);
             }
-            finally
-            {
-                if (resourceEntities != null)
-                {
-                    resourceEntities.Dispose();
-                }
-            }
+        }
+
+        /// <summary>
+        /// One library row as a rule-defined stiffener; the values follow the column order DW, BF,
+        /// TW, TF, R1, R2, R3, H, C, S, Alpha, Beta, tlb, B1f, TUW, TLW, Unit, a null reading 0.
+        /// </summary>
+        private static StiffenersModel ToStiffenersModel(int id, string description, string country, string countryId, string type, string profileType, double?[] v)
+        {
+            StiffenersModel stiffenersModel = new StiffenersModel();
+            EnumCountry enumCountry;
+            StiffenerProfileType stiffenerProfileType;
+            stiffenersModel.ResourceType.Value = ResourceType.RuleDefined;
+            stiffenersModel.StiffProfID.Value = id;
+            stiffenersModel.Description.Value = description;
+            // Text that names no country or profile leaves the default value.
+            if (Enum.TryParse(country, true, out enumCountry))
+                stiffenersModel.Country.Value = enumCountry;
+            if (Enum.TryParse(profileType, true, out stiffenerProfileType))
+                stiffenersModel.ProfileType.Value = stiffenerProfileType;
+            stiffenersModel.CountryID.Value = countryId;
+            stiffenersModel.Type.Value = type;
+            stiffenersModel.DW.Value = v[0] ?? 0;
+            stiffenersModel.BF.Value = v[1] ?? 0;
+            stiffenersModel.TW.Value = v[2] ?? 0;
+            stiffenersModel.TF.Value = v[3] ?? 0;
+            stiffenersModel.R1.Value = v[4] ?? 0;
+            stiffenersModel.R2.Value = v[5] ?? 0;
+            stiffenersModel.R3.Value = v[6] ?? 0;
+            stiffenersModel.H.Value = v[7] ?? 0;
+            stiffenersModel.C.Value = v[8] ?? 0;
+            stiffenersModel.S.Value = v[9] ?? 0;
+            stiffenersModel.Alpha.Value = v[10] ?? 0;
+            stiffenersModel.Beta.Value = v[11] ?? 0;
+            stiffenersModel.TLB.Value = v[12] ?? 0;
+            stiffenersModel.B1F.Value = v[13] ?? 0;
+            stiffenersModel.TUW.Value = v[14] ?? 0;
+            stiffenersModel.TLW.Value = v[15] ?? 0;
+            stiffenersModel.Unit.Value = v[16] ?? 0;
+            return stiffenersModel;
         }
 
         /// <summary>
@@ -829,41 +743,28 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public void GetCutOutStub(ObservableCollectionExtention<CutoutModel> cutOutList)
         {
-            HCSR_Master_ResourcesEntities resourceEntities = null;
             try
             {
                 CutoutModel cutoutModel = null;
-                resourceEntities = DataModelModuleProvider.Container.Resolve<HCSR_Master_ResourcesEntities>("TornenoResourceEntities");
-                if (resourceEntities.Connection.State == ConnectionState.Closed)
-                {
-                    resourceEntities.Connection.Open();
-                }
-                foreach (var item in resourceEntities.CutOut_Stub)
+                foreach (var item in ReadResourceTable<CutOut_Stub>("CutOut_Stub"))
                 {
                     cutoutModel = new CutoutModel();
-                    // RefDataN, Width, Height and HNT19EAId are cast without null checks; a null
-                    // in any of them throws and the list keeps only the rows added so far.
-                    cutoutModel.ResourceModel.ApplyDataType((int)item.RefDataN);
-                    if (item.Shape != null && item.Shape != "NULL")
-                    {
-                        cutoutModel.PredefinedShape.ApplyDataType((CutoutProfileType)Enum.Parse(typeof(CutoutProfileType), item.Shape, true));
-                    }
-                    cutoutModel.Source.ApplyDataType(item.Source);
-                    cutoutModel.Width.ApplyDataType((int)item.Width);
-                    cutoutModel.Height.ApplyDataType((int)item.Height);
-                    cutoutModel.HNT19EAId.ApplyDataType((int)item.HNT19EAId);
-                    cutoutModel.ClassType.ApplyDataType((int)(item.ClassType.HasValue ? item.ClassType : 0));
-                    cutoutModel.Location.ApplyDataType((int)(item.Location.HasValue ? item.Location : 0));
-                    // The literal "NULL" is skipped; other text must name a ResourceType, ignoring
-                    // case.
-                    if (item.Type != null && item.Type != "NULL")
-                    {
-                        cutoutModel.Type.ApplyDataType((ResourceType)Enum.Parse(typeof(ResourceType), item.Type, true));
-                    }
-                    cutoutModel.COC.ApplyDataType((int)(item.Coc.HasValue ? item.Coc : 0));
+                    CutoutProfileType cutoutType;
+                    ResourceType resourceType;
+                    cutoutModel.CutoutID.Value = (int)item.CutOutId;
+                    if (Enum.TryParse(item.CutOutType, true, out cutoutType))
+                        cutoutModel.CutoutType.Value = cutoutType;
+                    if (Enum.TryParse(item.ResourceType, true, out resourceType))
+                        cutoutModel.ResourceType.Value = resourceType;
+                    cutoutModel.Description.Value = item.Description;
+                    cutoutModel.Height1.Value = (int)item.H1;
+                    cutoutModel.Height2.Value = (int)item.H2;
+                    cutoutModel.Height3.Value = (int)item.H3;
+                    cutoutModel.Height4.Value = (int)(item.H4 ?? 0);
+                    cutoutModel.Height5.Value = (int)(item.H5 ?? 0);
+                    cutoutModel.Width.Value = (int)(item.Width ?? 0);
                     cutOutList.Add(cutoutModel);
                 }
-                resourceEntities.Connection.Close();
             }
             catch (Exception exc)
             {
@@ -874,13 +775,6 @@ namespace Csrs.DataModelModule
                 DataModelModuleProvider.LogSystem.WriteLine("Stack Trace Below:", EnumCategory.General, EnumPriority.High);
                 DataModelModuleProvider.LogSystem.WriteLine(exc.StackTrace, EnumCategory.General, EnumPriority.High);
             }
-            finally
-            {
-                if (resourceEntities != null)
-                {
-                    resourceEntities.Dispose();
-                }
-            }
         }
 
         /// <summary>
@@ -889,39 +783,32 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public void GetBrackets(ObservableCollectionExtention<BracketModel> bracketModelList)
         {
-            HCSR_Master_ResourcesEntities resourceEntities = null;
             try
             {
                 BracketModel bracketModel = null;
-                resourceEntities = DataModelModuleProvider.Container.Resolve<HCSR_Master_ResourcesEntities>("TornenoResourceEntities");
-                if (resourceEntities.Connection.State == ConnectionState.Closed)
-                {
-                    resourceEntities.Connection.Open();
-                }
-                foreach (var item in resourceEntities.Bracket_Stub)
+                foreach (var item in ReadResourceTable<Bracket_Stub>("Bracket_Stub"))
                 {
                     bracketModel = new BracketModel();
-                    // RefDataN is cast without a null check; all other numeric columns fall back
-                    // to 0 when null.
-                    bracketModel.ResourceModel.ApplyDataType((int)item.RefDataN);
-                    if (item.Shape != null && item.Shape != "NULL")
-                    {
-                        bracketModel.PredefinedShape.ApplyDataType((BracketProfileType)Enum.Parse(typeof(BracketProfileType), item.Shape, true));
-                    }
-                    bracketModel.Source.ApplyDataType((int)(item.Source.HasValue ? item.Source : 0));
-                    bracketModel.Type.ApplyDataType((int)(item.Type.HasValue ? item.Type : 0));
-                    bracketModel.Class.ApplyDataType((int)(item.Class.HasValue ? item.Class : 0));
-                    bracketModel.Material.ApplyDataType((int)(item.Material.HasValue ? item.Material : 0));
-                    bracketModel.Located.ApplyDataType((int)(item.Located.HasValue ? item.Located : 0));
-                    bracketModel.Active.ApplyDataType((int)(item.Active.HasValue ? item.Active : 0));
-                    bracketModel.HalfSpan.ApplyDataType((int)(item.HalfSpan.HasValue ? item.HalfSpan : 0));
-                    bracketModel.CutOut.ApplyDataType((int)(item.CutOut.HasValue ? item.CutOut : 0));
-                    bracketModel.Draft.ApplyDataType((double)(item.Draft.HasValue ? item.Draft : 0));
-                    bracketModel.Pressure.ApplyDataType((double)(item.Pressure.HasValue ? item.Pressure : 0));
-                    bracketModel.Placement.ApplyDataType((double)(item.Placement.HasValue ? item.Placement : 0));
+                    BracketProfileType bracketType;
+                    ResourceType resourceType;
+                    bracketModel.BracketID.Value = (int)item.BracketId;
+                    if (Enum.TryParse(item.BracketType, true, out bracketType))
+                        bracketModel.BracketType.Value = bracketType;
+                    if (Enum.TryParse(item.ResourceType, true, out resourceType))
+                        bracketModel.ResourceType.Value = resourceType;
+                    bracketModel.D1.Value = item.D1 ?? 0;
+                    bracketModel.D2.Value = item.D2 ?? 0;
+                    bracketModel.D3.Value = item.D3 ?? 0;
+                    bracketModel.D4.Value = item.D4 ?? 0;
+                    bracketModel.D5.Value = item.D5 ?? 0;
+                    bracketModel.D6.Value = item.D6 ?? 0;
+                    bracketModel.ToeHeightF1.Value = item.ToeHeightF1 ?? 0;
+                    bracketModel.ToeHeightF2.Value = item.ToeHeightF2 ?? 0;
+                    bracketModel.R.Value = item.R ?? 0;
+                    bracketModel.R1.Value = item.R1 ?? 0;
+                    bracketModel.R2.Value = item.R2 ?? 0;
                     bracketModelList.Add(bracketModel);
                 }
-                resourceEntities.Connection.Close();
             }
             catch (Exception exc)
             {
@@ -930,13 +817,37 @@ namespace Csrs.DataModelModule
                 DataModelModuleProvider.LogSystem.WriteLine("Stack Trace Below:", EnumCategory.General, EnumPriority.High);
                 DataModelModuleProvider.LogSystem.WriteLine(exc.StackTrace, EnumCategory.General, EnumPriority.High);
             }
-            finally
+        }
+
+        /// <summary>
+        /// Reads every row of a resource library table into its entity class; each column fills
+        /// the property of the same name.
+        /// </summary>
+        private List<T> ReadResourceTable<T>(string table) where T : new()
+        {
+            var rows = new List<T>();
+            using (var connection = new System.Data.SQLite.SQLiteConnection(m_resConnString))
             {
-                if (resourceEntities != null)
+                connection.Open();
+                using (var command = new System.Data.SQLite.SQLiteCommand("SELECT * FROM " + table, connection))
+                using (var reader = command.ExecuteReader())
                 {
-                    resourceEntities.Dispose();
+                    while (reader.Read())
+                    {
+                        T row = new T();
+                        for (int i = 0; i < reader.FieldCount; i++)
+                        {
+                            PropertyInfo property = typeof(T).GetProperty(reader.GetName(i));
+                            if (property == null || reader.IsDBNull(i))
+                                continue;
+                            Type target = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                            property.SetValue(row, Convert.ChangeType(reader.GetValue(i), target), null);
+                        }
+                        rows.Add(row);
+                    }
                 }
             }
+            return rows;
         }
         #endregion ISQliteResourceManager
     }

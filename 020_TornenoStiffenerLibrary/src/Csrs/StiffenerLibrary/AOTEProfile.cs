@@ -8,7 +8,7 @@ namespace Csrs.StiffenerLibrary
     /// <summary>
     /// 縦骨配置状態を考慮したAdded Only To External(AOTEProfile)
     /// </summary>
-    public class AOTEProfile : TProfile
+    public partial class AOTEProfile : TProfile
     {
         /// <summary>
         /// プロフィールのコンストラクタ

@@ -13,7 +13,7 @@ namespace Csrs.StiffenerLibrary
     /// <summary>
     /// L / I  shaped profile class , It can be used as standard for H , T and I shaped profile
     /// </summary>
-    public class LProfile : Stiffener
+    public partial class LProfile : Stiffener
     {
         private double m_tw;
         private double m_dw;

@@ -1,4 +1,4 @@
-namespace Torneno.Common.Base
+namespace Csrs.Common.Base
 {
     /// <summary>
     /// Empty holder with only a parameterless constructor; it carries no state or behaviour of its

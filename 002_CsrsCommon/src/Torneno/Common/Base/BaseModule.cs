@@ -3,7 +3,7 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 
-namespace Torneno.Common.Base
+namespace Csrs.Common.Base
 {
 	/// <summary>
 	///     Represents a base dynamically loaded module. Implements <see cref="IModule" />.

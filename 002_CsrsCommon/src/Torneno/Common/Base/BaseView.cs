@@ -4,12 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using Torneno.Common.Interfaces;
+using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 
-namespace Torneno.Common.Base
+namespace Csrs.Common.Base
 {
 	/// <summary>
 	/// Base for views: records the focused element, holds shared panel size ratios and forwards
@@ -142,7 +142,7 @@ namespace Torneno.Common.Base
                 // Keyed by the runtime type name, so all instances of one view type share a single
                 // focused-element entry.
                 m_viewName = this.GetType().Name;
-                CommonUtility.SetFocussedElement(m_viewName, oElement);
+                CsrsFocusManager.SetLastFocusedElement(m_viewName, oElement);
             }
         }
 
@@ -173,7 +173,7 @@ namespace Torneno.Common.Base
 					StringBuilder errors = new StringBuilder(1024);
 					// All current errors on the element are folded into one message. An inner
 					// exception message is used when there is one; otherwise ErrorContent is used.
-					foreach (ValidationError valError in Validation.GetErrors((DependencyObject)ve.OriginalSource))
+					foreach (ValidationError valError in System.Windows.Controls.Validation.GetErrors((DependencyObject)ve.OriginalSource))
 					{
 						if (valError.RuleInError != null)
 						{
@@ -193,7 +193,7 @@ namespace Torneno.Common.Base
 					if (ve.Action == ValidationErrorEventAction.Added)
 					{
 						// Set the display name in the error message.  Because the display resource is not known at validation time
-						IRuleValidationError err = CommonUtility.RuleOutOfRangeValidationError(propertyName, "Display Name", errors.ToString());
+						Csrs.Common.Validation.CsrsValidationError err = new Csrs.Common.Validation.CsrsValidationError(propertyName, "Display Name", errors.ToString());
 						viewModel.AddErrorSource(err);
 					}
 					else if (ve.Action == ValidationErrorEventAction.Removed)
@@ -219,7 +219,7 @@ namespace Torneno.Common.Base
 			{
 				// Detaches the validation handler when the view unloads, then clears the reference
 				// so a second unload does nothing.
-				RemoveHandler(Validation.ErrorEvent, _errorEventRoutedEventHandler);
+				RemoveHandler(System.Windows.Controls.Validation.ErrorEvent, _errorEventRoutedEventHandler);
 			}
 			_errorEventRoutedEventHandler = null; // We're done with it, so null the handler.
 		}

@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace Torneno.Common.Base
+namespace Csrs.Common.Base
 {
     public class DataWindowHeader : DependencyObject
     {

@@ -98,13 +98,13 @@ namespace Csrs.FEModelModule.SharedServices
                         break;
                     }
 
-                case GroupTreeContext.VariablesandConstants:
+                case GroupTreeContext.TankDetection:
                     {
                         SelectTanksFromGroupTree(tanksGroups);
                         break;
                     }
 
-                case GroupTreeContext.GroupedFramePropert:
+                case GroupTreeContext.FrameProperties:
                     {
                         SelectFrameProperties(tanksGroups);
                         break;
@@ -147,10 +147,10 @@ namespace Csrs.FEModelModule.SharedServices
                 // raised only around these assignments, so grid events raised by them can tell the
                 // change came from the tree.
                 m_SelectingTanks = true;
-                m_gridVM.IsSelectionChangedFromGroupTree = true;
-                m_gridVM.SelectedItems = null;
-                m_gridVM.SelectedItems = selectedItems;
-                m_gridVM.IsSelectionChangedFromGroupTree = false;
+                m_gridVM.IsFromGroupTree = true;
+                m_gridVM.SelectedDataItems = null;
+                m_gridVM.SelectedDataItems = selectedItems;
+                m_gridVM.IsFromGroupTree = false;
                 m_SelectingTanks = false;
             }
         }
@@ -192,10 +192,10 @@ namespace Csrs.FEModelModule.SharedServices
                 }
 
                 m_SelectingTanks = true;
-                m_gridVM.IsSelectionChangedFromGroupTree = true;
-                m_gridVM.SelectedItems = null;
-                m_gridVM.SelectedItems = selectedItems;
-                m_gridVM.IsSelectionChangedFromGroupTree = false;
+                m_gridVM.IsFromGroupTree = true;
+                m_gridVM.SelectedDataItems = null;
+                m_gridVM.SelectedDataItems = selectedItems;
+                m_gridVM.IsFromGroupTree = false;
                 m_SelectingTanks = false;
             }
         }
@@ -298,10 +298,10 @@ namespace Csrs.FEModelModule.SharedServices
                 }
 
                 m_SelectingTanks = true;
-                m_gridVM.IsSelectionChangedFromGroupTree = true;
-                m_gridVM.SelectedItems = null;
-                m_gridVM.SelectedItems = selectedItems;
-                m_gridVM.IsSelectionChangedFromGroupTree = false;
+                m_gridVM.IsFromGroupTree = true;
+                m_gridVM.SelectedDataItems = null;
+                m_gridVM.SelectedDataItems = selectedItems;
+                m_gridVM.IsFromGroupTree = false;
                 m_SelectingTanks = false;
             }
         }
@@ -319,13 +319,13 @@ namespace Csrs.FEModelModule.SharedServices
                         break;
                     }
 
-                case GroupTreeContext.VariablesandConstants:
+                case GroupTreeContext.TankDetection:
                     {
                         SelectTankDetection(tanksGroups);
                         break;
                     }
 
-                case GroupTreeContext.GroupedFramePropert:
+                case GroupTreeContext.FrameProperties:
                     {
                         SelectFramePropertiesInGroupTree(tanksGroups);
                         break;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
 {
-    public class MgLoadIntegration : ManagedRuleCommand
+    public partial class MgLoadIntegration : ManagedRuleCommand
     {
         public List<int> stlist;
         private int lcid_log;

@@ -1,0 +1,92 @@
+using Csrs.Common.Validation;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+
+namespace Csrs.Common.Base
+{
+    /// <summary>
+    /// Members of the base view model that the view models and views call.
+    /// </summary>
+    public partial class BaseViewModel
+    {
+        public BaseViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
+            : this(regionManager, eventAggregator)
+        {
+            Container = unityContainer;
+        }
+
+        /// <summary>
+        /// The container given to the view model, or the application's container.
+        /// </summary>
+        public IUnityContainer Container
+        {
+            get { return m_container ?? UnityInitializer.GetContainer(); }
+            private set { m_container = value; }
+        }
+
+        private IUnityContainer m_container;
+
+        /// <summary>
+        /// Name of the entity field whose errors block leaving the view (compared with
+        /// CsrsValidationError.FieldName); null by default.
+        /// </summary>
+        protected virtual string EnityColumnName
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Adds the record being entered (TransactionMode.Add); enabled when there are no errors.
+        /// </summary>
+        public DelegateCommand<object> AddCommand
+        {
+            get { return m_addCommand ?? (m_addCommand = new DelegateCommand<object>(Add, arg => !HasError)); }
+        }
+
+        private DelegateCommand<object> m_addCommand;
+
+        /// <summary>
+        /// The base only ends editing, as Update does.
+        /// </summary>
+        public virtual void Add(object arg)
+        {
+            CloseModel(false);
+        }
+
+        /// <summary>
+        /// Ends editing of the view's model; saveChanges tells whether edits are kept. The base
+        /// clears the dirty flag of the view model.
+        /// </summary>
+        public virtual void CloseModel(bool saveChanges)
+        {
+            IsDirty = false;
+        }
+
+        /// <summary>
+        /// Records a binding validation error of the view: it goes to the application's error
+        /// store and to this view model's column errors.
+        /// </summary>
+        public void AddErrorSource(CsrsValidationError error)
+        {
+            this[error.Key] = error.ErrorMessage;
+            ValidationManager.AddError(error);
+        }
+
+        public void RemoveErrorSource(string key)
+        {
+            ClearError(key);
+            ValidationManager.RemoveError(key);
+        }
+
+        public void OnPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        public void NotifyPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+
+namespace Csrs.Common
+{
+    public partial class CsrsFrameworkHelper
+    {
+        /// <summary>
+        /// The application's container (same as UnityContainer).
+        /// </summary>
+        public static IUnityContainer Container
+        {
+            get { return UnityContainer; }
+        }
+
+        /// <summary>
+        /// True while the screens only show data (no edits are taken).
+        /// </summary>
+        public static bool IsReadOnly { get; set; }
+
+        /// <summary>
+        /// False while the program changes many values at once and the change events are held
+        /// back.
+        /// </summary>
+        public static bool EventRaiseEnabled { get; set; } = true;
+
+        /// <summary>
+        /// The name of the property of type that propertyName names, or null when the type has
+        /// no such property.
+        /// </summary>
+        public static string GetPropertyName(Type type, string propertyName)
+        {
+            PropertyInfo property = type?.GetProperty(propertyName);
+            return property?.Name;
+        }
+
+        /// <summary>
+        /// The display name of a property: its DisplayName attribute, else the display text of
+        /// the name from the DisplayProperties resources, else the name itself.
+        /// </summary>
+        public static string GetPropertyDisplayName(Type type, string propertyName)
+        {
+            PropertyInfo property = type?.GetProperty(propertyName);
+            var attribute = property?.GetCustomAttribute<DisplayNameAttribute>();
+            if (attribute != null)
+            {
+                return attribute.DisplayName;
+            }
+            string displayName = GetDisplayName(propertyName);
+            return string.IsNullOrEmpty(displayName) ? propertyName : displayName;
+        }
+    }
+}

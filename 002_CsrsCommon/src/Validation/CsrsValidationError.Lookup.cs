@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.Common.Validation
+{
+    /// <summary>
+    /// The names the error store, the error panel and the attributes read an error by.
+    /// </summary>
+    public partial class CsrsValidationError
+    {
+        /// <summary>
+        /// An error with several messages for one property (the broken rules of an attribute).
+        /// </summary>
+        public CsrsValidationError(string key, string displayName, IEnumerable<string> errorMessages)
+            : this(key, displayName, errorMessages == null ? null : string.Join(Environment.NewLine, errorMessages))
+        {
+        }
+
+        /// <summary>
+        /// The key the error store files the error under.
+        /// </summary>
+        public string ItemPath
+        {
+            get { return m_key; }
+        }
+
+        /// <summary>
+        /// The validation key of the property in error.
+        /// </summary>
+        public string PropertyName
+        {
+            get { return m_key; }
+        }
+
+        /// <summary>
+        /// The field (column) the error is shown on.
+        /// </summary>
+        public string FieldName
+        {
+            get { return m_displayName; }
+        }
+
+        public DateTime ErrorTime
+        {
+            get { return m_createdAt; }
+        }
+
+        public bool IsWarning
+        {
+            get { return m_errorCategory == EnumErrorCategory.Warning; }
+        }
+
+        /// <summary>
+        /// Code of the entity the error belongs to (0 for any).
+        /// </summary>
+        public int ErrorCode { get; set; }
+    }
+}

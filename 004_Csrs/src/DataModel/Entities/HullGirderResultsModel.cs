@@ -1,0 +1,13 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Hull girder results of a section.
+    /// </summary>
+    [Serializable]
+    public class HullGirderResultsModel : BaseItem
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// One panel buckling definition of the FE model.
+    /// </summary>
+    [Serializable]
+    public class PanelBucklingDataItem : BaseItem
+    {
+    }
+}

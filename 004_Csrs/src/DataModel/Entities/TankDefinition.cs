@@ -1,0 +1,35 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// A tank found by the tank detection: the compartment it stands for and the state of its end
+    /// coordinates.
+    /// </summary>
+    [Serializable]
+    public class TankDefinition : BaseItem
+    {
+        public int TankID { get; set; }
+
+        public int CompId { get; set; }
+
+        /// <summary>
+        /// Set once both end coordinates of the tank have been entered.
+        /// </summary>
+        public bool IsEndCoordsEntered { get; set; }
+
+        /// <summary>
+        /// Key of the errors raised for the bogie quantity of this tank.
+        /// </summary>
+        public string BogieQtyUniqueId { get; set; }
+
+        /// <summary>
+        /// Clears the errors raised under the given key.
+        /// </summary>
+        public void RemoveTankDefinitionErrors(string uniqueId)
+        {
+            RemoveByTriggeringField(uniqueId);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.DataModelEntities.Model;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Root model of the tank detection on local FE models.
+    /// </summary>
+    [Serializable]
+    public class TankDetectionLocalModel : BaseItem
+    {
+
+    }
+}

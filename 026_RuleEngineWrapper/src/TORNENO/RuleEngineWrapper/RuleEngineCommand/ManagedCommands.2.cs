@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using TORNENO.RuleEngine.RuleEngineCommand;
+
+namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
+{
+    // Native object release and Execute of the commands, over the rule engine stand-in. A native
+    // command is made on first use and freed on Dispose; release clears the pointer, so a second
+    // Dispose does nothing.
+
+    public partial class ManagedHGDTarget
+    {
+        public ManagedHGDTarget()
+        {
+            strPrefix = "RTG";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { HGDTargetCmd = (HGDTargetCommand*)Module1.@new((ulong)sizeof(HGDTargetCommand)); }
+        }
+
+        private unsafe void ReleaseCommand()
+        {
+            Module1.delete(HGDTargetCmd, (ulong)sizeof(HGDTargetCommand));
+            HGDTargetCmd = null;
+        }
+    }
+
+    public partial class ManagedPressure
+    {
+        public ManagedPressure()
+        {
+            strPrefix = "RPR";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { pressureCmd = (RuleEngine.RuleEngineCommand.PressureCommand*)Module1.@new((ulong)sizeof(RuleEngine.RuleEngineCommand.PressureCommand)); }
+        }
+
+        private unsafe void DestroyPressureCommand()
+        {
+            Module1.delete(pressureCmd, (ulong)sizeof(RuleEngine.RuleEngineCommand.PressureCommand));
+            pressureCmd = null;
+        }
+    }
+
+    public partial class ManagedLocalModelHCL
+    {
+        public ManagedLocalModelHCL()
+        {
+            errPrefix_ = "LMA_HCL";
+            tankIds_ = new List<int>();
+            isNoHCLTanks_ = true;
+        }
+
+        private unsafe void destroyNativeContents()
+        {
+            if (pHcl_ != null)
+            {
+                Marshal.FreeHGlobal((IntPtr)pHcl_);
+                pHcl_ = null;
+            }
+        }
+    }
+
+    public partial class ManagedRelDisp
+    {
+        private string outputFile_;
+
+        public ManagedRelDisp()
+        {
+            errPrefix_ = "RRD";
+        }
+
+        public void SetOutputFilename(string fileName)
+        {
+            outputFile_ = fileName;
+        }
+
+        /// <summary>
+        /// Writes the relative displacements the engine holds to the output CSV. Error 1: no
+        /// output file name; error 2: the file cannot be written (the message names the file).
+        /// </summary>
+        public override unsafe int Execute()
+        {
+            errCode_ = 0;
+            addErrMsg_ = null;
+            if (string.IsNullOrEmpty(outputFile_))
+                return errCode_ = 1;
+            if (pRelDisp_ == null)
+                pRelDisp_ = (RuleEngine.RDisp.RelDisp*)Marshal.AllocHGlobal(sizeof(RuleEngine.RDisp.RelDisp));
+            *pRelDisp_ = new RuleEngine.RDisp.RelDisp();
+            try
+            {
+                RuleEngine.RDisp.RelDispWriter.Write(pRelDisp_, outputFile_);
+            }
+            catch (System.IO.IOException e)
+            {
+                addErrMsg_ = outputFile_ + ": " + e.Message;
+                errCode_ = 2;
+            }
+            catch (UnauthorizedAccessException e)
+            {
+                addErrMsg_ = outputFile_ + ": " + e.Message;
+                errCode_ = 2;
+            }
+            GC.KeepAlive(this);
+            return errCode_;
+        }
+
+        private unsafe void destroyNative()
+        {
+            if (pRelDisp_ != null)
+            {
+                Marshal.FreeHGlobal((IntPtr)pRelDisp_);
+                pRelDisp_ = null;
+            }
+        }
+    }
+
+    public partial class ManagedMqcCmd
+    {
+        /// <summary>
+        /// Checks the inputs: 1 when the model (.nas) file is not given or not found, 2 when the
+        /// report location is not given; 0 when both are usable.
+        /// </summary>
+        public int check()
+        {
+            if (string.IsNullOrEmpty(nasFileName_) || !System.IO.File.Exists(nasFileName_))
+                return 1;
+            if (string.IsNullOrEmpty(rptPath_))
+                return 2;
+            return 0;
+        }
+
+        /// <summary>
+        /// Runs the mesh quality check of the model file (coincident nodes within coinNodeDist)
+        /// and writes its report into the report location, which is made when missing; rptFile()
+        /// then names the report.
+        /// </summary>
+        public override int Execute()
+        {
+            errCode_ = check();
+            addErrMsg_ = null;
+            if (errCode_ != 0)
+            {
+                addErrMsg_ = Module1.BuildRmqErrorMessage(errCode_);
+                return errCode_;
+            }
+            System.IO.Directory.CreateDirectory(rptPath_);
+            rptFileName_ = System.IO.Path.Combine(rptPath_, System.IO.Path.GetFileNameWithoutExtension(nasFileName_) + "_MeshQuality.txt");
+            RuleEngine.MeshQuality.MeshQualityCheck.Run(nasFileName_, coinNodeDist_, rptFileName_);
+            return 0;
+        }
+    }
+
+    public partial class MgLoadIntegration
+    {
+        public MgLoadIntegration()
+        {
+            errPrefix_ = "RLI";
+            stlist = new List<int>();
+        }
+
+        /// <summary>Makes the native integration object on first use and hands it the logging stations.</summary>
+        private unsafe int ExecImpl()
+        {
+            if (pIntg_ == null)
+            {
+                pIntg_ = (RuleEngine.Balance.IntgObj*)Marshal.AllocHGlobal(sizeof(RuleEngine.Balance.IntgObj));
+                *pIntg_ = new RuleEngine.Balance.IntgObj();
+            }
+            pIntg_->stations = stlist.Count;
+            GC.KeepAlive(this);
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,891 @@
+// Stand-in for devDept Eyeshot's entities (devDept.Eyeshot.Entities): lines, arcs, polylines and
+// composite curves with the plain geometry the program calls (lengths, parameters, offsets, splits,
+// trims, intersections, fillets, tessellation and bounding boxes). Curve parameters are lengths
+// along the curve; offsets are taken in the curve's own plane (the YZ section plane when the curve
+// lies in it).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using devDept.Geometry;
+
+namespace devDept.Eyeshot.Entities
+{
+    public enum regenType
+    {
+        RegenAndCompile,
+        RegenOnly,
+        CompileOnly
+    }
+
+    public abstract class Entity : ICloneable
+    {
+        public object EntityData { get; set; }
+        public regenType RegenMode { get; set; }
+        /// <summary>Points of a polyline entity, or the tessellation made by Regen.</summary>
+        public List<Point3D> Vertices { get; set; }
+        public Point3D BoxMin { get; set; }
+        public Point3D BoxMax { get; set; }
+
+        /// <summary>Rebuilds the vertices from the geometry and updates the bounding box.</summary>
+        public virtual void Regen(double chordalError)
+        {
+            var pts = Tessellate(chordalError);
+            if (pts != null)
+                Vertices = pts.Select(p => new Point3D(p.X, p.Y, p.Z)).ToList();
+            UpdateBoundingBox();
+        }
+
+        protected virtual IList<Point3D> Tessellate(double chordalError) => null;
+
+        protected void UpdateBoundingBox()
+        {
+            if (Vertices == null || Vertices.Count == 0)
+                return;
+            BoxMin = new Point3D(Vertices.Min(p => p.X), Vertices.Min(p => p.Y), Vertices.Min(p => p.Z));
+            BoxMax = new Point3D(Vertices.Max(p => p.X), Vertices.Max(p => p.Y), Vertices.Max(p => p.Z));
+        }
+
+        public virtual void TransformBy(Transformation transformation)
+        {
+            if (Vertices != null)
+                foreach (var p in Vertices.Distinct(ReferenceComparer.Instance))
+                    p.TransformBy(transformation);
+        }
+
+        public virtual void Rotate(double angleInRadians, Vector3D axis, Point3D center) =>
+            TransformBy(new Rotation(angleInRadians, axis, center));
+
+        public virtual void Rotate(double angleInRadians, Vector3D axis) => Rotate(angleInRadians, axis, Point3D.Origin);
+
+        /// <summary>Rotation about the axis through two points.</summary>
+        public virtual void Rotate(double angleInRadians, Point3D axisStart, Point3D axisEnd) =>
+            Rotate(angleInRadians, new Vector3D(axisStart, axisEnd), axisStart);
+
+        public void Scale(Point3D center, double factor) => TransformBy(new Scaling(center, factor));
+
+        public void Translate(double dx, double dy, double dz) => TransformBy(new Translation(dx, dy, dz));
+
+        public abstract object Clone();
+
+        protected void CopyBaseTo(Entity e)
+        {
+            e.EntityData = EntityData;
+            e.RegenMode = RegenMode;
+            e.Vertices = Vertices?.Select(p => (Point3D)p.Clone()).ToList();
+            e.BoxMin = (Point3D)BoxMin?.Clone();
+            e.BoxMax = (Point3D)BoxMax?.Clone();
+        }
+
+        private sealed class ReferenceComparer : IEqualityComparer<Point3D>
+        {
+            public static readonly ReferenceComparer Instance = new ReferenceComparer();
+            public bool Equals(Point3D a, Point3D b) => ReferenceEquals(a, b);
+            public int GetHashCode(Point3D p) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(p);
+        }
+    }
+
+    /// <summary>Base of the curve entities, with the operations common to all of them.</summary>
+    public abstract class Curve : Entity, ICurve
+    {
+        internal const double Tol = 1e-3;
+
+        public abstract Point3D StartPoint { get; set; }
+        public abstract Point3D EndPoint { get; set; }
+        public abstract double Length();
+        public abstract Point3D PointAt(double t);
+        public abstract Vector3D TangentAt(double t);
+        public abstract void Reverse();
+        public abstract IList<Point3D> GetPointsByLengthTolerance(double tolerance);
+        /// <summary>The piece between the parameters t0 &lt; t1.</summary>
+        internal abstract Curve Sub(double t0, double t1);
+        internal abstract Curve OffsetAlong(double amount, Vector3D normal);
+        /// <summary>Takes over the geometry of another curve of the same kind.</summary>
+        internal abstract void Assign(Curve other);
+
+        public Interval Domain => new Interval(0, Length());
+        public Vector3D StartTangent => TangentAt(0);
+        public Vector3D EndTangent => TangentAt(Length());
+        public virtual bool IsClosed => StartPoint.DistanceTo(EndPoint) <= Tol;
+
+        protected override IList<Point3D> Tessellate(double chordalError) => GetPointsByLengthTolerance(chordalError);
+
+        public bool ClosestPointTo(Point3D point, out double t)
+        {
+            var pts = GetPointsByLengthTolerance(1e-5);
+            double best = double.MaxValue, run = 0;
+            t = 0;
+            for (int i = 0; i + 1 < pts.Count; i++)
+            {
+                var seg = pts[i + 1] - pts[i];
+                double len = seg.Length;
+                double s = len > 0 ? Math.Max(0, Math.Min(1, Vector3D.Dot(point - pts[i], seg) / (len * len))) : 0;
+                var q = pts[i] + seg * s;
+                double d = q.DistanceTo(point);
+                if (d < best)
+                {
+                    best = d;
+                    t = run + s * len;
+                }
+                run += len;
+            }
+            // The polyline runs a little short of an arc; scale its length back to the curve's.
+            if (run > 0)
+                t *= Length() / run;
+            return pts.Count > 1;
+        }
+
+        public bool GetParamFromLength(double length, out double t)
+        {
+            t = length;
+            return length >= -Tol && length <= Length() + Tol;
+        }
+
+        public bool SubCurve(Point3D p1, Point3D p2, out ICurve subCurve)
+        {
+            subCurve = null;
+            ClosestPointTo(p1, out double t1);
+            ClosestPointTo(p2, out double t2);
+            if (t2 - t1 <= 1e-9)
+                return false;
+            subCurve = Sub(t1, t2);
+            return true;
+        }
+
+        public bool SplitBy(Point3D point, out ICurve lowerCurve, out ICurve upperCurve)
+        {
+            lowerCurve = upperCurve = null;
+            ClosestPointTo(point, out double t);
+            double len = Length();
+            if (t <= 1e-9 || t >= len - 1e-9)
+                return false;
+            lowerCurve = Sub(0, t);
+            upperCurve = Sub(t, len);
+            return true;
+        }
+
+        /// <summary>Cuts the curve at the point, dropping the part before it (trimStart) or after it.</summary>
+        public void TrimBy(Point3D point, bool trimStart)
+        {
+            ClosestPointTo(point, out double t);
+            Assign(trimStart ? Sub(t, Length()) : Sub(0, t));
+        }
+
+        public ICurve Offset(double amount) => OffsetAlong(amount, SectionNormal(GetPointsByLengthTolerance(0.01)));
+
+        /// <summary>
+        /// Normal of the plane the curve lies in: the X axis for curves in a YZ section plane,
+        /// else the plane through its points, else Z.
+        /// </summary>
+        internal static Vector3D SectionNormal(IList<Point3D> pts)
+        {
+            if (pts.All(p => Math.Abs(p.X - pts[0].X) < 1e-6))
+                return Vector3D.AxisX;
+            var n = new Vector3D();
+            for (int i = 0; i < pts.Count; i++)
+            {
+                Point3D a = pts[i], b = pts[(i + 1) % pts.Count];
+                n.X += (a.Y - b.Y) * (a.Z + b.Z);
+                n.Y += (a.Z - b.Z) * (a.X + b.X);
+                n.Z += (a.X - b.X) * (a.Y + b.Y);
+            }
+            if (n.Length < 1e-9)
+                return Vector3D.AxisZ;
+            n.Normalize();
+            return n;
+        }
+
+        /// <summary>Side direction of an offset: normal × tangent.</summary>
+        internal static Vector3D Side(Vector3D normal, Vector3D tangent)
+        {
+            var d = Vector3D.Cross(normal, tangent);
+            d.Normalize();
+            return d;
+        }
+
+        /// <summary>Crossing points of two curves, within the tolerance.</summary>
+        public static Point3D[] Intersection(ICurve first, ICurve second, double tolerance = Tol)
+        {
+            var a = first.GetPointsByLengthTolerance(Math.Min(tolerance, Tol));
+            var b = second.GetPointsByLengthTolerance(Math.Min(tolerance, Tol));
+            var result = new List<Point3D>();
+            for (int i = 0; i + 1 < a.Count; i++)
+                for (int j = 0; j + 1 < b.Count; j++)
+                {
+                    if (!SegmentsClosest(a[i], a[i + 1], b[j], b[j + 1], out Point3D pa, out Point3D pb))
+                        continue;
+                    if (pa.DistanceTo(pb) > tolerance)
+                        continue;
+                    var p = new Point3D((pa.X + pb.X) / 2, (pa.Y + pb.Y) / 2, (pa.Z + pb.Z) / 2);
+                    if (!result.Any(q => q.DistanceTo(p) <= Math.Max(tolerance, Tol)))
+                        result.Add(p);
+                }
+            return result.ToArray();
+        }
+
+        /// <summary>Closest points of two segments.</summary>
+        private static bool SegmentsClosest(Point3D p0, Point3D p1, Point3D q0, Point3D q1, out Point3D pa, out Point3D pb)
+        {
+            Vector3D d1 = p1 - p0, d2 = q1 - q0, r = p0 - q0;
+            double a = Vector3D.Dot(d1, d1), e = Vector3D.Dot(d2, d2), f = Vector3D.Dot(d2, r);
+            double s, t;
+            pa = pb = null;
+            if (a <= 1e-18 && e <= 1e-18)
+            {
+                pa = p0; pb = q0;
+                return true;
+            }
+            if (a <= 1e-18)
+            {
+                s = 0;
+                t = Clamp(f / e);
+            }
+            else
+            {
+                double c = Vector3D.Dot(d1, r);
+                if (e <= 1e-18)
+                {
+                    t = 0;
+                    s = Clamp(-c / a);
+                }
+                else
+                {
+                    double b = Vector3D.Dot(d1, d2), denom = a * e - b * b;
+                    s = denom > 1e-12 * a * e ? Clamp((b * f - c * e) / denom) : 0;
+                    t = (b * s + f) / e;
+                    if (t < 0) { t = 0; s = Clamp(-c / a); }
+                    else if (t > 1) { t = 1; s = Clamp((b - c) / a); }
+                }
+            }
+            pa = p0 + d1 * s;
+            pb = q0 + d2 * t;
+            return true;
+        }
+
+        private static double Clamp(double x) => x < 0 ? 0 : x > 1 ? 1 : x;
+
+        /// <summary>
+        /// Rounds the corner where the end of the first curve meets the start of the second (both
+        /// straight there) with an arc of the given radius, trimming the curves back to the arc.
+        /// </summary>
+        public static bool Fillet(ICurve first, ICurve second, double radius, bool flip1, bool flip2, bool trim1, bool trim2, out Arc fillet)
+        {
+            fillet = null;
+            var a = first.GetPointsByLengthTolerance(Tol);
+            var b = second.GetPointsByLengthTolerance(Tol);
+            if (a.Count < 2 || b.Count < 2 || radius <= 0)
+                return false;
+            Point3D a0 = a[a.Count - 2], a1 = a[a.Count - 1], b0 = b[0], b1 = b[1];
+            Vector3D u = a1 - a0, v = b1 - b0;
+            u.Normalize(); v.Normalize();
+            // Corner: the meeting point of the two straight ends.
+            if (!LineLineMeet(a0, u, b0, v, out Point3D corner))
+                return false;
+            Vector3D d1 = -u, d2 = v;
+            double theta = Math.Acos(Math.Max(-1, Math.Min(1, Vector3D.Dot(d1, d2))));
+            if (theta < 1e-9 || Math.PI - theta < 1e-9)
+                return false;
+            double dist = radius / Math.Tan(theta / 2);
+            if (dist > corner.DistanceTo(a0) + Tol || dist > corner.DistanceTo(b1) + Tol)
+                return false;
+            Point3D t1 = corner + d1 * dist, t2 = corner + d2 * dist;
+            var bis = d1 + d2;
+            var bisV = new Vector3D(bis.X, bis.Y, bis.Z);
+            bisV.Normalize();
+            var center = corner + bisV * (radius / Math.Sin(theta / 2));
+            fillet = Arc.Through(center, t1, t2);
+            if (trim1)
+                ((Curve)first).TrimBy(t1, false);
+            if (trim2)
+                ((Curve)second).TrimBy(t2, true);
+            return true;
+        }
+
+        private static bool LineLineMeet(Point3D p, Vector3D u, Point3D q, Vector3D v, out Point3D meet)
+        {
+            meet = null;
+            double b = Vector3D.Dot(u, v), denom = 1 - b * b;
+            if (denom < 1e-12)
+                return false;
+            var r = p - q;
+            double c = Vector3D.Dot(u, r), f = Vector3D.Dot(v, r);
+            double s = (b * f - c) / denom;
+            meet = p + u * s;
+            return true;
+        }
+    }
+
+    public class Line : Curve
+    {
+        private Point3D m_start, m_end;
+
+        public Line(Point3D start, Point3D end)
+        {
+            m_start = (Point3D)start.Clone();
+            m_end = (Point3D)end.Clone();
+        }
+
+        public Line(double x1, double y1, double z1, double x2, double y2, double z2)
+            : this(new Point3D(x1, y1, z1), new Point3D(x2, y2, z2)) { }
+
+        public override Point3D StartPoint { get => m_start; set => m_start = value; }
+        public override Point3D EndPoint { get => m_end; set => m_end = value; }
+
+        public override double Length() => m_start.DistanceTo(m_end);
+
+        public override Point3D PointAt(double t)
+        {
+            double l = Length();
+            return l > 0 ? m_start + (m_end - m_start) * (t / l) : (Point3D)m_start.Clone();
+        }
+
+        public override Vector3D TangentAt(double t)
+        {
+            var d = m_end - m_start;
+            d.Normalize();
+            return d;
+        }
+
+        public override void Reverse()
+        {
+            var s = m_start;
+            m_start = m_end;
+            m_end = s;
+        }
+
+        public override IList<Point3D> GetPointsByLengthTolerance(double tolerance) => new[] { m_start, m_end };
+
+        internal override Curve Sub(double t0, double t1) => new Line(PointAt(t0), PointAt(t1)) { EntityData = EntityData };
+
+        internal override Curve OffsetAlong(double amount, Vector3D normal)
+        {
+            var d = Side(normal, TangentAt(0)) * amount;
+            return new Line(m_start + d, m_end + d);
+        }
+
+        internal override void Assign(Curve other)
+        {
+            m_start = (Point3D)other.StartPoint.Clone();
+            m_end = (Point3D)other.EndPoint.Clone();
+        }
+
+        public override void TransformBy(Transformation transformation)
+        {
+            base.TransformBy(transformation);
+            m_start.TransformBy(transformation);
+            if (!ReferenceEquals(m_end, m_start))
+                m_end.TransformBy(transformation);
+        }
+
+        public override object Clone()
+        {
+            var c = new Line(m_start, m_end);
+            CopyBaseTo(c);
+            return c;
+        }
+    }
+
+    /// <summary>A circular arc: center + r(cos a ex + sin a ey), a running from the start to the end angle.</summary>
+    public class Arc : Curve
+    {
+        private Point3D m_center;
+        private Vector3D m_ex, m_ey;
+        private double m_a0, m_a1;
+
+        public Arc(Plane plane, Point3D center, double radius, double startAngleInRadians, double endAngleInRadians)
+        {
+            m_center = (Point3D)center.Clone();
+            m_ex = (Vector3D)plane.AxisX.Clone();
+            m_ey = (Vector3D)plane.AxisY.Clone();
+            Radius = radius;
+            m_a0 = startAngleInRadians;
+            m_a1 = endAngleInRadians;
+        }
+
+        /// <summary>The shorter arc about the center from one point to another at the same distance.</summary>
+        internal static Arc Through(Point3D center, Point3D from, Point3D to)
+        {
+            Vector3D ex = from - center, w = to - center;
+            double r = ex.Length;
+            ex.Normalize();
+            var ey = w - ex * Vector3D.Dot(w, ex);
+            var eyV = new Vector3D(ey.X, ey.Y, ey.Z);
+            eyV.Normalize();
+            double sweep = Math.Atan2(Vector3D.Dot(w, eyV), Vector3D.Dot(w, ex));
+            return new Arc(new Plane(center, ex, eyV), center, r, 0, sweep);
+        }
+
+        public Point3D Center => m_center;
+        public double Radius { get; private set; }
+        public double StartAngle => m_a0;
+        public double EndAngle => m_a1;
+
+        private Point3D At(double angle) => m_center + m_ex * (Radius * Math.Cos(angle)) + m_ey * (Radius * Math.Sin(angle));
+
+        public override Point3D StartPoint { get => At(m_a0); set { } }
+        public override Point3D EndPoint { get => At(m_a1); set { } }
+
+        public override double Length() => Radius * Math.Abs(m_a1 - m_a0);
+
+        private double AngleAt(double t)
+        {
+            double l = Length();
+            return l > 0 ? m_a0 + (m_a1 - m_a0) * (t / l) : m_a0;
+        }
+
+        public override Point3D PointAt(double t) => At(AngleAt(t));
+
+        public override Vector3D TangentAt(double t)
+        {
+            double a = AngleAt(t), s = Math.Sign(m_a1 - m_a0);
+            var d = m_ex * (-Math.Sin(a) * s) + m_ey * (Math.Cos(a) * s);
+            return new Vector3D(d.X, d.Y, d.Z);
+        }
+
+        public override void Reverse()
+        {
+            var a = m_a0;
+            m_a0 = m_a1;
+            m_a1 = a;
+        }
+
+        public override IList<Point3D> GetPointsByLengthTolerance(double tolerance)
+        {
+            double sweep = Math.Abs(m_a1 - m_a0);
+            double step = tolerance < Radius ? 2 * Math.Acos(1 - tolerance / Radius) : Math.PI / 2;
+            int n = Math.Max(2, (int)Math.Ceiling(sweep / Math.Max(step, 1e-6)));
+            return Enumerable.Range(0, n + 1).Select(i => At(m_a0 + (m_a1 - m_a0) * i / n)).ToList();
+        }
+
+        internal override Curve Sub(double t0, double t1) =>
+            new Arc(new Plane(m_center, m_ex, m_ey), m_center, Radius, AngleAt(t0), AngleAt(t1)) { EntityData = EntityData };
+
+        internal override Curve OffsetAlong(double amount, Vector3D normal)
+        {
+            // The side direction normal × tangent points toward or away from the center.
+            double toCenter = Math.Sign(m_a1 - m_a0) * Vector3D.Dot(normal, Vector3D.Cross(m_ex, m_ey));
+            return new Arc(new Plane(m_center, m_ex, m_ey), m_center, Radius - toCenter * amount, m_a0, m_a1);
+        }
+
+        internal override void Assign(Curve other)
+        {
+            var a = (Arc)other;
+            m_center = (Point3D)a.m_center.Clone();
+            m_ex = a.m_ex; m_ey = a.m_ey; Radius = a.Radius; m_a0 = a.m_a0; m_a1 = a.m_a1;
+        }
+
+        public override void TransformBy(Transformation transformation)
+        {
+            base.TransformBy(transformation);
+            m_center.TransformBy(transformation);
+            m_ex.TransformBy(transformation);
+            m_ey.TransformBy(transformation);
+            // Scaling changes the radius with the axes; keep the axes unit long.
+            double k = m_ex.Length;
+            Radius *= k;
+            m_ex.Normalize();
+            m_ey.Normalize();
+        }
+
+        public override object Clone()
+        {
+            var c = new Arc(new Plane(m_center, m_ex, m_ey), m_center, Radius, m_a0, m_a1);
+            CopyBaseTo(c);
+            return c;
+        }
+    }
+
+    /// <summary>A polyline through its vertices.</summary>
+    public class LinearPath : Curve
+    {
+        public LinearPath(IEnumerable<Point3D> points)
+        {
+            Vertices = points.Select(p => (Point3D)p.Clone()).ToList();
+        }
+
+        public LinearPath(params Point3D[] points) : this((IEnumerable<Point3D>)points) { }
+
+        public override Point3D StartPoint { get => Vertices[0]; set => Vertices[0] = value; }
+        public override Point3D EndPoint { get => Vertices[Vertices.Count - 1]; set => Vertices[Vertices.Count - 1] = value; }
+
+        public override double Length()
+        {
+            double l = 0;
+            for (int i = 0; i + 1 < Vertices.Count; i++)
+                l += Vertices[i].DistanceTo(Vertices[i + 1]);
+            return l;
+        }
+
+        /// <summary>Segment index and the length run up to its start, for a parameter.</summary>
+        private int Locate(double t, out double before)
+        {
+            before = 0;
+            for (int i = 0; i + 1 < Vertices.Count; i++)
+            {
+                double l = Vertices[i].DistanceTo(Vertices[i + 1]);
+                if (t <= before + l || i + 2 == Vertices.Count)
+                    return i;
+                before += l;
+            }
+            return 0;
+        }
+
+        public override Point3D PointAt(double t)
+        {
+            if (Vertices.Count < 2)
+                return (Point3D)Vertices[0].Clone();
+            int i = Locate(t, out double before);
+            return new Line(Vertices[i], Vertices[i + 1]).PointAt(t - before);
+        }
+
+        public override Vector3D TangentAt(double t)
+        {
+            int i = Locate(t, out _);
+            return new Line(Vertices[i], Vertices[i + 1]).TangentAt(0);
+        }
+
+        public override void Reverse() => Vertices.Reverse();
+
+        public override IList<Point3D> GetPointsByLengthTolerance(double tolerance) => Vertices;
+
+        public ICurve[] GetIndividualCurves()
+        {
+            var lines = new List<ICurve>();
+            for (int i = 0; i + 1 < Vertices.Count; i++)
+                lines.Add(new Line(Vertices[i], Vertices[i + 1]));
+            return lines.ToArray();
+        }
+
+        internal override Curve Sub(double t0, double t1)
+        {
+            int i0 = Locate(t0, out _), i1 = Locate(t1, out double b1);
+            var pts = new List<Point3D> { PointAt(t0) };
+            for (int i = i0 + 1; i <= i1; i++)
+                pts.Add(Vertices[i]);
+            var end = PointAt(t1);
+            if (pts[pts.Count - 1].DistanceTo(end) > 1e-12)
+                pts.Add(end);
+            else if (pts.Count == 1)
+                pts.Add(end);
+            return new LinearPath(pts) { EntityData = EntityData };
+        }
+
+        internal override Curve OffsetAlong(double amount, Vector3D normal)
+        {
+            // Each segment moves sideways; neighbouring segments meet at the crossing of their lines.
+            int n = Vertices.Count;
+            var moved = new List<Point3D[]>();
+            for (int i = 0; i + 1 < n; i++)
+            {
+                var d = Side(normal, Vertices[i + 1] - Vertices[i]) * amount;
+                moved.Add(new[] { Vertices[i] + d, Vertices[i + 1] + d });
+            }
+            if (moved.Count == 0)
+                return new LinearPath(Vertices);
+            var pts = new List<Point3D> { moved[0][0] };
+            for (int i = 1; i < moved.Count; i++)
+            {
+                var hits = Intersect(moved[i - 1][0], moved[i - 1][1], moved[i][0], moved[i][1]);
+                pts.Add(hits ?? moved[i][0]);
+            }
+            pts.Add(moved[moved.Count - 1][1]);
+            return new LinearPath(pts);
+        }
+
+        private static Point3D Intersect(Point3D p0, Point3D p1, Point3D q0, Point3D q1)
+        {
+            Vector3D u = p1 - p0, v = q1 - q0;
+            double b = Vector3D.Dot(u, v), a = Vector3D.Dot(u, u), e = Vector3D.Dot(v, v), denom = a * e - b * b;
+            if (denom <= 1e-12 * a * e)
+                return null;
+            var r = p0 - q0;
+            double s = (b * Vector3D.Dot(v, r) - e * Vector3D.Dot(u, r)) / denom;
+            return p0 + u * s;
+        }
+
+        internal override void Assign(Curve other) => Vertices = other.GetPointsByLengthTolerance(Tol).Select(p => (Point3D)p.Clone()).ToList();
+
+        public override void Regen(double chordalError) => UpdateBoundingBox();
+
+        public override object Clone()
+        {
+            var c = new LinearPath(Vertices);
+            CopyBaseTo(c);
+            return c;
+        }
+    }
+
+    /// <summary>Curves joined end to end.</summary>
+    public class CompositeCurve : Curve
+    {
+        public CompositeCurve()
+        {
+            CurveList = new List<ICurve>();
+        }
+
+        public CompositeCurve(IEnumerable<ICurve> curves)
+        {
+            CurveList = curves.ToList();
+        }
+
+        public CompositeCurve(params ICurve[] curves) : this((IEnumerable<ICurve>)curves) { }
+
+        public List<ICurve> CurveList { get; set; }
+
+        public override Point3D StartPoint { get => CurveList[0].StartPoint; set { } }
+        public override Point3D EndPoint { get => CurveList[CurveList.Count - 1].EndPoint; set { } }
+
+        public override bool IsClosed
+        {
+            get
+            {
+                if (CurveList.Count == 0)
+                    return false;
+                for (int i = 0; i < CurveList.Count; i++)
+                    if (CurveList[i].EndPoint.DistanceTo(CurveList[(i + 1) % CurveList.Count].StartPoint) > Tol)
+                        return false;
+                return true;
+            }
+        }
+
+        public override double Length() => CurveList.Sum(c => c.Length());
+
+        private int Locate(double t, out double before)
+        {
+            before = 0;
+            for (int i = 0; i < CurveList.Count; i++)
+            {
+                double l = CurveList[i].Length();
+                if (t <= before + l || i + 1 == CurveList.Count)
+                    return i;
+                before += l;
+            }
+            return 0;
+        }
+
+        public override Point3D PointAt(double t)
+        {
+            int i = Locate(t, out double before);
+            return CurveList[i].PointAt(t - before);
+        }
+
+        public override Vector3D TangentAt(double t)
+        {
+            int i = Locate(t, out double before);
+            return CurveList[i].TangentAt(t - before);
+        }
+
+        public override void Reverse()
+        {
+            CurveList.Reverse();
+            foreach (var c in CurveList)
+                c.Reverse();
+        }
+
+        public void SortAndOrient() => Utility.SortAndOrient(CurveList);
+
+        public override IList<Point3D> GetPointsByLengthTolerance(double tolerance)
+        {
+            var pts = new List<Point3D>();
+            foreach (var c in CurveList)
+                foreach (var p in c.GetPointsByLengthTolerance(tolerance))
+                    if (pts.Count == 0 || pts[pts.Count - 1].DistanceTo(p) > 1e-9)
+                        pts.Add(p);
+            return pts;
+        }
+
+        public ICurve[] GetIndividualCurves()
+        {
+            var list = new List<ICurve>();
+            foreach (var c in CurveList)
+            {
+                if (c is LinearPath lp)
+                    list.AddRange(lp.GetIndividualCurves());
+                else if (c is CompositeCurve cc)
+                    list.AddRange(cc.GetIndividualCurves());
+                else
+                    list.Add(c);
+            }
+            return list.ToArray();
+        }
+
+        internal override Curve Sub(double t0, double t1)
+        {
+            var parts = new List<ICurve>();
+            double before = 0;
+            foreach (Curve c in CurveList)
+            {
+                double l = c.Length(), s = Math.Max(t0, before), e = Math.Min(t1, before + l);
+                if (e - s > 1e-9)
+                    parts.Add(c.Sub(s - before, e - before));
+                before += l;
+            }
+            return new CompositeCurve(parts) { EntityData = EntityData };
+        }
+
+        /// <summary>The offset of every piece, in the plane of the whole curve.</summary>
+        public ICurve Offset(double amount, bool extendEnds)
+        {
+            return Offset(amount);
+        }
+
+        internal override Curve OffsetAlong(double amount, Vector3D normal) =>
+            new CompositeCurve(CurveList.Select(c => (ICurve)((Curve)c).OffsetAlong(amount, normal)));
+
+        internal override void Assign(Curve other) => CurveList = ((CompositeCurve)other).CurveList;
+
+        public override void Regen(double chordalError)
+        {
+            foreach (var c in CurveList.OfType<Entity>())
+                c.Regen(chordalError);
+            base.Regen(chordalError);
+        }
+
+        public override void TransformBy(Transformation transformation)
+        {
+            base.TransformBy(transformation);
+            foreach (var c in CurveList.OfType<Entity>())
+                c.TransformBy(transformation);
+        }
+
+        public override object Clone()
+        {
+            var c = (CompositeCurve)MemberwiseClone();
+            c.CurveList = CurveList.Select(x => (ICurve)((Entity)x).Clone()).ToList();
+            CopyBaseTo(c);
+            return c;
+        }
+    }
+
+    /// <summary>A plane region bounded by closed contours.</summary>
+    public class Region : Entity
+    {
+        public Region(params ICurve[] contours)
+        {
+            ContourList = contours.ToList();
+        }
+
+        public List<ICurve> ContourList { get; set; }
+
+        /// <summary>
+        /// Union of two regions: the outline made of the edges of each region that lie outside the
+        /// other. Regions that do not touch stay two.
+        /// </summary>
+        public static Region[] Union(Region first, Region second)
+        {
+            var a = Polygon(first);
+            var b = Polygon(second);
+            var edges = KeptEdges(a, b).Concat(KeptEdges(b, a)).ToList();
+            if (!Curve.Intersection(new LinearPath(a), new LinearPath(b)).Any())
+            {
+                if (Inside(a[0], b))
+                    return new[] { second };
+                if (Inside(b[0], a))
+                    return new[] { first };
+                return new[] { first, second };
+            }
+            // Chain the kept edges into closed loops; the largest loop is the outline.
+            var loops = new List<List<Point3D>>();
+            while (edges.Count > 0)
+            {
+                var loop = new List<Point3D> { edges[0][0], edges[0][1] };
+                edges.RemoveAt(0);
+                while (true)
+                {
+                    var end = loop[loop.Count - 1];
+                    int i = edges.FindIndex(e => e[0].DistanceTo(end) < 1e-6);
+                    if (i < 0)
+                        break;
+                    loop.Add(edges[i][1]);
+                    edges.RemoveAt(i);
+                }
+                loops.Add(loop);
+            }
+            var outline = loops.OrderByDescending(l => new AreaProperties(Plane.YZ, l).Area).First();
+            return new[] { new Region(new LinearPath(outline)) };
+        }
+
+        private static List<Point3D> Polygon(Region region)
+        {
+            var pts = region.ContourList[0].GetPointsByLengthTolerance(0.01).ToList();
+            if (pts.Count > 1 && pts[0].DistanceTo(pts[pts.Count - 1]) < 1e-9)
+                pts.RemoveAt(pts.Count - 1);
+            return pts;
+        }
+
+        /// <summary>Edges of the polygon, split where the other crosses them, that lie outside the other.</summary>
+        private static IEnumerable<Point3D[]> KeptEdges(List<Point3D> polygon, List<Point3D> other)
+        {
+            var otherPath = new LinearPath(other.Concat(new[] { other[0] }));
+            for (int i = 0; i < polygon.Count; i++)
+            {
+                var edge = new Line(polygon[i], polygon[(i + 1) % polygon.Count]);
+                var cuts = Curve.Intersection(edge, otherPath).Select(p => { edge.ClosestPointTo(p, out double t); return t; })
+                    .Concat(new[] { 0.0, edge.Length() }).Distinct().OrderBy(t => t).ToList();
+                for (int k = 0; k + 1 < cuts.Count; k++)
+                {
+                    if (cuts[k + 1] - cuts[k] < 1e-9)
+                        continue;
+                    if (!Inside(edge.PointAt((cuts[k] + cuts[k + 1]) / 2), other))
+                        yield return new[] { edge.PointAt(cuts[k]), edge.PointAt(cuts[k + 1]) };
+                }
+            }
+        }
+
+        private static bool Inside(Point3D p, List<Point3D> polygon) =>
+            Utility.PointInPolygon(new Point2D(p.Y, p.Z), polygon.Select(q => new Point2D(q.Y, q.Z)).ToList());
+
+        public override void Regen(double chordalError)
+        {
+            foreach (var c in ContourList.OfType<Entity>())
+                c.Regen(chordalError);
+            Vertices = ContourList.SelectMany(c => c.GetPointsByLengthTolerance(chordalError)).Select(p => (Point3D)p.Clone()).ToList();
+            UpdateBoundingBox();
+        }
+
+        public override void TransformBy(Transformation transformation)
+        {
+            base.TransformBy(transformation);
+            foreach (var c in ContourList.OfType<Entity>())
+                c.TransformBy(transformation);
+        }
+
+        public override object Clone()
+        {
+            var r = new Region(ContourList.Select(c => (ICurve)((Entity)c).Clone()).ToArray());
+            CopyBaseTo(r);
+            return r;
+        }
+    }
+}
+
+namespace devDept.Eyeshot.Entities
+{
+    /// <summary>A plane surface bounded by closed contours; only its outline vertices are used.</summary>
+    public class Surface : Region
+    {
+        public Surface(params ICurve[] contours) : base(contours) { }
+    }
+}
+
+namespace devDept.Eyeshot
+{
+    /// <summary>The viewport layout; the program only unlocks the kernel through it.</summary>
+    public class SingleViewportLayout
+    {
+        public void Unlock(string licenseKey)
+        {
+        }
+    }
+}
+
+namespace devDept.Serialization
+{
+    // Serialization namespace: imported by the callers, no type of it is used.
+    internal static class NamespaceMarker { }
+}
+
+namespace devDept.Graphics
+{
+    // Rendering namespace: imported by the callers, no type of it is used.
+    internal static class NamespaceMarker { }
+}

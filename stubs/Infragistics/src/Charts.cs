@@ -1,0 +1,137 @@
+// Stand-in for Infragistics.Controls.Charts (XamDataChart): chart, axes, scatter line series and legend as plain WPF controls.
+using System;
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Charts")]
+[assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Menus")]
+
+namespace Infragistics.Controls.Charts
+{
+    /// <summary>The chart: its Axes and Series.</summary>
+    public class XamDataChart : Control
+    {
+        public XamDataChart()
+        {
+            Axes = new ObservableCollection<Axis>();
+            Series = new ObservableCollection<Series>();
+        }
+
+        public ObservableCollection<Axis> Axes { get; set; }
+
+        public ObservableCollection<Series> Series { get; set; }
+    }
+
+    public abstract class Axis : Control
+    {
+    }
+
+    /// <summary>A numeric axis: its range (MinimumValue..MaximumValue) and Interval.</summary>
+    public abstract class NumericAxisBase : Axis
+    {
+        public static readonly DependencyProperty MinimumValueProperty =
+            DependencyProperty.Register("MinimumValue", typeof(double), typeof(NumericAxisBase), new FrameworkPropertyMetadata(double.NaN));
+
+        public static readonly DependencyProperty MaximumValueProperty =
+            DependencyProperty.Register("MaximumValue", typeof(double), typeof(NumericAxisBase), new FrameworkPropertyMetadata(double.NaN));
+
+        public static readonly DependencyProperty IntervalProperty =
+            DependencyProperty.Register("Interval", typeof(double), typeof(NumericAxisBase), new FrameworkPropertyMetadata(double.NaN));
+
+        public double MinimumValue
+        {
+            get { return (double)GetValue(MinimumValueProperty); }
+            set { SetValue(MinimumValueProperty, value); }
+        }
+
+        public double MaximumValue
+        {
+            get { return (double)GetValue(MaximumValueProperty); }
+            set { SetValue(MaximumValueProperty, value); }
+        }
+
+        public double Interval
+        {
+            get { return (double)GetValue(IntervalProperty); }
+            set { SetValue(IntervalProperty, value); }
+        }
+    }
+
+    public class NumericXAxis : NumericAxisBase
+    {
+    }
+
+    public class NumericYAxis : NumericAxisBase
+    {
+    }
+
+    public abstract class Series : Control
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(Series));
+
+        public static readonly DependencyProperty TitleProperty =
+            DependencyProperty.Register("Title", typeof(object), typeof(Series));
+
+        public static readonly DependencyProperty LegendProperty =
+            DependencyProperty.Register("Legend", typeof(Legend), typeof(Series));
+
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        public object Title
+        {
+            get { return GetValue(TitleProperty); }
+            set { SetValue(TitleProperty, value); }
+        }
+
+        public Legend Legend
+        {
+            get { return (Legend)GetValue(LegendProperty); }
+            set { SetValue(LegendProperty, value); }
+        }
+    }
+
+    /// <summary>Points (XMemberPath, YMemberPath) of the items joined by lines.</summary>
+    public class ScatterLineSeries : Series
+    {
+        public static readonly DependencyProperty XAxisProperty =
+            DependencyProperty.Register("XAxis", typeof(NumericXAxis), typeof(ScatterLineSeries));
+
+        public static readonly DependencyProperty YAxisProperty =
+            DependencyProperty.Register("YAxis", typeof(NumericYAxis), typeof(ScatterLineSeries));
+
+        public NumericXAxis XAxis
+        {
+            get { return (NumericXAxis)GetValue(XAxisProperty); }
+            set { SetValue(XAxisProperty, value); }
+        }
+
+        public NumericYAxis YAxis
+        {
+            get { return (NumericYAxis)GetValue(YAxisProperty); }
+            set { SetValue(YAxisProperty, value); }
+        }
+
+        public string XMemberPath { get; set; }
+
+        public string YMemberPath { get; set; }
+    }
+
+    public class ChartMouseEventArgs : EventArgs
+    {
+        public ChartMouseEventArgs(Series series, object item) { Series = series; Item = item; }
+        public Series Series { get; private set; }
+        public object Item { get; private set; }
+    }
+
+    public class Legend : ContentControl
+    {
+    }
+}

@@ -1,2 +1,0 @@
-// Stand-in for Infragistics: placeholder
-namespace Infragistics.Windows.DataPresenter { public class XamDataGrid : System.Windows.Controls.Control {} }

@@ -1,0 +1,71 @@
+using Csrs.StiffenerLibrary;
+using Csrs.StiffenerLibrary.Enumerations;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 020 stiffener library: section properties of a profile alone, gross and net with its
+    /// attached plate, the shear-centre inputs, and the geometry kernel queries.
+    /// </summary>
+    public class StiffenerLibraryTests
+    {
+        private static double[] Properties(double plateWidth, double plateThickness, double webCorrosion, double plateCorrosion,
+            out double[] shearCentre)
+        {
+            IInternalApplicationInterface calc = new StiffenerCalculator();
+            calc.ClearInputs();
+            calc.SetProfileInput(StiffenerProfileType.FLAT, 10, 200, 0, 0, 0, 0, 0, 90);
+            calc.SetPlateInput(plateWidth, plateThickness);
+            calc.SetCorrosionValues(webCorrosion, 0, plateCorrosion);
+            calc.CalculateStiffenerProperties();
+            calc.GetStiffenerProperties(out double[] p);
+            calc.GetStiffenerShearCenterProperties(out shearCentre);
+            return p;
+        }
+
+        [Fact]
+        public void FlatBarAloneHasRectangleProperties()
+        {
+            var p = Properties(0, 0, 0, 0, out double[] shearCentre);
+            Assert.Equal(20, p[0], 6);            // cm2
+            Assert.Equal(100, p[4], 6);           // vertical centroid, mm
+            Assert.Equal(0, p[5], 6);             // horizontal centroid on the web centreline
+            Assert.Equal(10 * 200.0 * 200 * 200 / 12 / 1e4, p[6], 3);   // Iy, cm4
+            Assert.Equal(200 * 10.0 * 10 * 10 / 12 / 1e4, p[7], 6);    // Iz, cm4
+            Assert.Equal(66.6667, p[9], 3);       // section modulus, cm3
+            Assert.Equal(66.6667, p[10], 3);
+            Assert.Equal(100, shearCentre[0], 6); // web height to the flange centre (flat bar: mid-depth)
+            Assert.Equal(0, shearCentre[1], 6);   // no flange
+        }
+
+        [Fact]
+        public void FlatBarWithPlateGrossAndNet()
+        {
+            var gross = Properties(500, 12, 0, 0, out _);
+            // Bar 200 x 10 on plate 500 x 12 below it: area 20 + 60 cm2.
+            Assert.Equal(80, gross[0], 6);
+            Assert.Equal((20 * 100 - 60 * 6) / 80.0, gross[4], 6);
+            double iy = (10 * 200.0 * 200 * 200 / 12 + 2000 * 79.5 * 79.5 + 500 * 12.0 * 12 * 12 / 12 + 6000 * 26.5 * 26.5) / 1e4;
+            Assert.Equal(iy, gross[6], 2);
+
+            // Net: 1 mm off the web thickness (half off its depth), 1 mm off the plate.
+            var net = Properties(500, 12, 1, 1, out _);
+            Assert.Equal(9 * 199.5 / 100 + 500 * 11 / 100.0, net[0], 6);
+            Assert.True(net[6] < gross[6]);
+        }
+
+        [Fact]
+        public void KernelFindsBreadthAndPolygonSide()
+        {
+            IEyeshotCalculatorKernel kernel = new StiffenerCalculator();
+            kernel.ClearDictionary();
+            // Side shell from the bilge (y 10000, z 0) up to the deck (y 16000, z 20000).
+            kernel.GetBreadthAtTlcdraft(new double[] { 0, 10000, 0, 0, 16000, 20000 }, out double breadth, 20000, 10000);
+            Assert.Equal(13000, breadth, 1);
+
+            Assert.True(kernel.SetVDCalculationPoint(new double[] { 0, 0, 0, 0, 10000, 0 }));
+            Assert.False(kernel.SetVDCalculationPoint(new double[] { 0, 0, 0 }));
+        }
+    }
+}
