@@ -103,8 +103,8 @@ namespace Csrs.DataModelModule
                     var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
 
                     var lastModifiedDate = root.LastModifiedDate;
-                    string newFileName = root.ProjectModel.FileName.Value;
-                    string newFilePath = root.ProjectModel.FilePath.Value;
+                    string newFileName = root.ProjectModel.ProjectName.Value;
+                    string newFilePath = root.ProjectModel.ProjectFolder.Value;
                     // The module names are captured before writing so the recent-projects entry
                     // lists the modules present at save time.
                     List<string> completedModules = new List<string>(root.FEDataModel.Value.Select(p => p.ModuleName.Value));
@@ -197,8 +197,8 @@ namespace Csrs.DataModelModule
                 ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
                 var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                 var lastModifiedDate = root.LastModifiedDate;
-                string newFileName = root.ProjectModel.FileName.Value;
-                string newFilePath = root.ProjectModel.FilePath.Value;
+                string newFileName = root.ProjectModel.ProjectName.Value;
+                string newFilePath = root.ProjectModel.ProjectFolder.Value;
                 List<string> completedModules = new List<string>(root.FEDataModel.Value.Select(p => p.ModuleName.Value));
 
                 if (string.IsNullOrEmpty(newFilePath) || string.IsNullOrEmpty(newFileName))
@@ -297,9 +297,9 @@ namespace Csrs.DataModelModule
                 {
                     ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
                     var root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
-                    string newFileName = root.ProjectModel.FileName.Value;
+                    string newFileName = root.ProjectModel.ProjectName.Value;
                     string newTempFileName = "~" + newFileName; //for temparory file saving;
-                    string newFilePath = root.ProjectModel.FilePath.Value;
+                    string newFilePath = root.ProjectModel.ProjectFolder.Value;
 
                     if (string.IsNullOrEmpty(newFilePath) || string.IsNullOrEmpty(newTempFileName))
                     {
@@ -360,10 +360,10 @@ namespace Csrs.DataModelModule
                                 // When the file was moved or renamed since it was saved, the
                                 // stored path and name are corrected and written back. This keeps
                                 // later saves aimed at the file that was actually opened.
-                                if (_root.ProjectModel.FilePath.Value != filePath || _root.ProjectModel.FileName.Value != fileName)
+                                if (_root.ProjectModel.ProjectFolder.Value != filePath || _root.ProjectModel.ProjectName.Value != fileName)
                                 {
-                                    _root.ProjectModel.FilePath.Value = filePath;
-                                    _root.ProjectModel.FileName.Value = fileName;
+                                    _root.ProjectModel.ProjectFolder.Value = filePath;
+                                    _root.ProjectModel.ProjectName.Value = fileName;
                                     dbManager.UpdateRecordValue(property.Name, _root.ProjectModel, _inputFileName, _root.ProjectModel.LastModifiedDate);
                                 }
                             }

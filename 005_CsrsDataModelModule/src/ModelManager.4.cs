@@ -270,7 +270,7 @@ namespace Csrs.DataModelModule
             DateTime maxDataInDb = SqliteDBManager.GetTableLastUpdateTime();
             // Max over the base items throws when there are none. Any item stamped later than the
             // last database table update counts as unsaved.
-            DateTime latestData = XMLModelManager.GetBaseItems().Max(BI => BI.timeStamp);
+            DateTime latestData = XMLModelManager.GetBaseItems().Max(BI => BI.LastUpdateTS);
 
             if (latestData > maxDataInDb)
             {

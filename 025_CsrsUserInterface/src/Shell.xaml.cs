@@ -7,6 +7,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.StiffenerLibrary;
 using Csrs.UserInterface.ViewModels;
+using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Microsoft.Windows.Controls.Ribbon;
@@ -65,7 +66,7 @@ namespace Csrs.UserInterface
                 }
             }
             sW.Stop();
-            Logger.LogManager.LogMessage(string.Format("{0} time - {1}", "Application Exit", sW.Elapsed), EnumCategory.Performance, EnumPriority.Medium);
+            Logger.LogManager.Log(string.Format("{0} time - {1}", "Application Exit", sW.Elapsed), EnumCategory.Performance, EnumPriority.Medium);
         }
 
         private void Shell_Loaded(object sender, RoutedEventArgs e)
@@ -93,11 +94,10 @@ namespace Csrs.UserInterface
             m_container.RegisterType<IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
 
             m_regionManager.RequestNavigate("ApplicationRegion", new Uri("AppInitialize", UriKind.Relative));
-            // Application.Current must implement ICsrsApplicationService, or this cast throws.
-            m_container.RegisterInstance<ICsrsApplicationService>((ICsrsApplicationService)Application.Current);
+            m_container.RegisterInstance<ICsrsApplicationService>(new CsrsApplicationService());
 
             //Enable customized log
-            Logger.LogManager.EnableLogging();
+            ((CsrsLogger)m_container.Resolve<ILoggerFacade>()).Initialize();
         }
     }
 }

@@ -82,7 +82,6 @@ namespace Csrs.Tests.Common
     public static class CommonSetup
     {
         private static readonly object m_lock = new object();
-        private static bool m_done;
         public static object Root;
 
         /// <summary>
@@ -96,11 +95,10 @@ namespace Csrs.Tests.Common
             lock (m_lock)
             {
                 IUnityContainer container = UnityInitializer.GetContainer();
-                if (!m_done)
+                if (!container.IsRegistered<ILoggerFacade>())
                 {
                     container.RegisterInstance<ILoggerFacade>(new CsrsLogger());
                     container.RegisterType(typeof(IResourceProvider), Type.GetType("Csrs.Common.CsrsResourceProvider,Csrs.Common"));
-                    m_done = true;
                 }
                 return container;
             }
@@ -186,7 +184,7 @@ namespace Csrs.Tests.Common
             Assert.Equal("FrameTableView", CsrsManageDependency.GetViewbyWorkFlow(3));
         }
 
-        [Fact(Skip = CommonSetup.NeedsWpf)]
+        [Fact]
         public void DependencyTableSetsAndClearsDirtyFlags()
         {
             CommonSetup.RegisterRoot();
@@ -210,7 +208,7 @@ namespace Csrs.Tests.Common
     [Collection("Common")]
     public class CommonDataAttributeTests
     {
-        [Fact(Skip = CommonSetup.NeedsWpf)]
+        [Fact]
         public void SettingAValueValidatesItAndNotifiesTheParent()
         {
             CommonSetup.Container();
@@ -232,7 +230,7 @@ namespace Csrs.Tests.Common
             Assert.Equal(5000.0, millimetres, 6);
         }
 
-        [Fact(Skip = CommonSetup.NeedsWpf)]
+        [Fact]
         public void NullableAttributeStartsEmptyAndClearsBackToNull()
         {
             var hull = new HullItem();
@@ -298,7 +296,7 @@ namespace Csrs.Tests.Common
             Assert.Equal("N0000", ShipDependentKeyValueValidator.ValidateDependentKeyValue("Rule,2012"));
         }
 
-        [Fact(Skip = CommonSetup.NeedsWpf)]
+        [Fact]
         public void DependentPropertyValidatorChecksTheDependentModelProperty()
         {
             CommonSetup.RegisterRoot();
@@ -313,7 +311,7 @@ namespace Csrs.Tests.Common
             hull.Length.Value = 7;
         }
 
-        [Fact(Skip = CommonSetup.NeedsWpf)]
+        [Fact]
         public void ErrorStoreKeepsOneErrorPerPathAndRaisesItsChangeEvent()
         {
             ValidationManager.ClearError();
@@ -434,7 +432,7 @@ namespace Csrs.Tests.Common
             Assert.Equal(frame.Spacings, copy.Spacings);
         }
 
-        [Fact(Skip = CommonSetup.NeedsWpf)]
+        [Fact]
         public void ProjectDataRoundTripsThroughJsonAsLoadedData()
         {
             var hull = new HullItem();

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Csrs.DataModelEntities.Model;
+using TORNENO.RuleEngineWrapper.LDCS;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Xunit;
 
@@ -99,6 +102,100 @@ namespace Csrs.Tests
                 c.Dispose();
                 c.Dispose();
             }
+        }
+
+        private static LDCSCommandM LoadPatterns()
+        {
+            new LDCSCommandM().resetLDCS();
+            var cmd = new LDCSCommandM { m_commandType = 1, m_atype = 2 };
+            cmd.m_DacInputM = new DACDataInputM { maxLid = 500, maxPid = 0, masterFilteredPatternTableM = new List<MasterFilteredPatternM>() };
+            Action<int, string, string, string> row = (id, name, parm, value) => cmd.m_DacInputM.masterFilteredPatternTableM.Add(
+                new MasterFilteredPatternM { pattern_id = id, pattern_name = name, pattern_grp_name = "FULL", parm_name = parm, parm_value = value });
+            row(1, "p1", "DRAUGHT", "12.34567");
+            row(1, "p1", "KR", "T_KR");
+            row(1, "p1", "WB1", "2");
+            row(2, "p2", "DRAUGHT", "8");
+            cmd.m_ldcsShipProjectM = new LDCSShipProjectM
+            {
+                TankDefMap = new Dictionary<int, LDCSTankDefM> { { 1, new LDCSTankDefM { tankID = 1, tankName = "WB1" } }, { 2, new LDCSTankDefM { tankID = 2, tankName = "COT1" } } },
+                SymbolMap = new Dictionary<string, double> { { "T_KR", 8.25 } },
+            };
+            Assert.Equal(0, cmd.Execute());
+            return cmd;
+        }
+
+        [Fact]
+        public void LdcsLoadPatternsBuildsPatternsAndLoadCases()
+        {
+            LDCSCommandM cmd = LoadPatterns();
+            Assert.Equal(new[] { "P1", "P2" }, cmd.m_GuiLoadPatternsM.Select(p => p.patternName));
+            GUILoadPatternM p1 = cmd.m_GuiLoadPatternsM[0];
+            Assert.Equal(8.25f, p1.krActual);
+            Assert.Equal(2, p1.tankInfoMap[1].loadStatus);
+            Assert.Equal(0, p1.tankInfoMap[2].loadStatus);
+            p1.ConvertToDataModel();
+            Assert.Equal(12.346f, p1.GetDataModel().draughtActual);
+            Assert.Equal(ModelEnum.LOADSTATUS.CARGOFULL, p1.GetDataModel().tankInfoMap[1].loadStatus);
+            Assert.Equal(new[] { 501, 502 }, cmd.m_ldcsListM.Select(c => c.load_case_id));
+            Assert.Equal(502, cmd.m_maxLid);
+            Assert.Equal(2, cmd.m_maxPid);
+            cmd.m_ldcsListM[0].ConvertToDataModel();
+            Assert.Equal("P1", cmd.m_ldcsListM[0].GetDataModel().PatternName);
+        }
+
+        [Fact]
+        public void LdcsUpdatesApplyToLaterCommands()
+        {
+            LoadPatterns();
+            var kr = new LDCSCommandM { m_commandType = 12, m_atype = 2, m_vKrM = new List<UpdateKrGmDraughtM> { new UpdateKrGmDraughtM { patternName = "P2", updateValue = 3.5f } } };
+            Assert.Equal(0, kr.Execute());
+            var draught = new LDCSCommandM { m_commandType = 6, m_atype = 2, m_vDraughtM = new List<UpdateKrGmDraughtM> { new UpdateKrGmDraughtM { patternName = "P2", updateValue = 9f } } };
+            Assert.Equal(0, draught.Execute());
+            Assert.Equal(3.5f, draught.m_vKrM.Single().updateValue);
+            Assert.Equal(9f, draught.m_GuiLoadPatternsM[1].draughtActual);
+            var swbm = new LDCSCommandM { m_commandType = 14, m_atype = 2, m_loadCaseIdM = 502, m_swbmM = 0.8f };
+            Assert.Equal(0, swbm.Execute());
+            Assert.Equal(0.8f, swbm.m_GuiLoadCasesM[1].swbm_cbmlc);
+        }
+
+        [Fact]
+        public void LdcsUserPatternErrorsAreReported()
+        {
+            LoadPatterns();
+            Func<int, LDCSCommandM> add = code => new LDCSCommandM
+            {
+                m_commandType = code, m_atype = 2,
+                m_userLoadPatternM = new GUILoadPatternM { patternName = "U1", condition = "BALLAST", tankInfoMap = new Dictionary<int, TankInfoM> { { 1, new TankInfoM { tankId = 1, tankContent = "1" } } } },
+            };
+            LDCSCommandM first = add(7);
+            Assert.Equal(0, first.Execute());
+            Assert.Equal(2, first.m_GuiLoadPatternsM.Single(p => p.patternName == "U1").tankInfoMap[1].loadStatus);
+            Assert.Equal(1, add(7).Execute());
+            var delete = new LDCSCommandM { m_commandType = 9, m_atype = 2, m_patternNameM = "NONE" };
+            Assert.Equal(2, delete.Execute());
+            delete.resetErrCode();
+            var update = new LDCSCommandM { m_commandType = 14, m_atype = 2, m_loadCaseIdM = 999 };
+            Assert.Equal(3, update.Execute());
+        }
+
+        [Fact]
+        public void LdcsSaveReturnsTheInitialisedHelper()
+        {
+            new LDCSCommandM().resetLDCS();
+            var saved = new LDCSHelper { MaxLoadCaseId = 7, MaxPatternId = 3 };
+            saved.tankDefMap.Add(4, new LDCSTankDef { tankID = 4, tankName = "WB4" });
+            var init = new LDCSCommandM { m_DacLDCSHelperM = new DACLDCSHelperM() };
+            init.m_DacLDCSHelperM.SetDataModel(saved);
+            init.m_DacLDCSHelperM.ConvertFromDataModel();
+            init.dacInitLDCS();
+
+            var save = new LDCSCommandM { m_commandType = 37, m_atype = 2 };
+            Assert.Equal(0, save.Execute());
+            save.m_DacLDCSHelperM.ConvertToDataModel();
+            LDCSHelper h = save.m_DacLDCSHelperM.GetDataModel();
+            Assert.Equal(7, h.MaxLoadCaseId);
+            Assert.Equal("WB4", h.tankDefMap[4].tankName);
+            Assert.Equal(ModelEnum.AnalysisType.STRENGTH, h.LastAnalysisType);
         }
     }
 }

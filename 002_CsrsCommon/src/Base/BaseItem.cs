@@ -17,7 +17,7 @@ namespace Csrs.Common.Base
     /// property name), their validation rules, and the change notification they send back to it.
     /// </summary>
     [Serializable]
-    public abstract class BaseItem : INotifyPropertyChanged
+    public abstract partial class BaseItem : INotifyPropertyChanged
     {
         /// <summary>
         /// True while the item is serialised or deserialised; attribute values set meanwhile are

@@ -23,7 +23,7 @@ namespace Csrs.Common.Base
     /// DataAttribute Generic Base Class
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    public class DataAttribute<T> : Composite,INotifyPropertyChanged, IDataErrorInfo, IDataAttribute, IObjectComparer<IDataAttribute>
+    public partial class DataAttribute<T> : Composite,INotifyPropertyChanged, IDataErrorInfo, IDataAttribute, IObjectComparer<IDataAttribute>
     {
         /// <summary>
         /// Notification on Property change event

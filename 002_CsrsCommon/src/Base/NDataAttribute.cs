@@ -14,7 +14,7 @@ namespace Csrs.Common.Base
     /// </summary>
     /// <typeparam name="T"></typeparam>
     [Editor(typeof(ComplexTypesUIEditor), typeof(UITypeEditor))]
-    public class NDataAttribute<T> : DataAttribute<T>, INDataAttribute where T:struct
+    public partial class NDataAttribute<T> : DataAttribute<T>, INDataAttribute where T:struct
     {
         /// <summary>
         /// Nullable type

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-using Csrs.DataLayer.Interface;
 using Csrs.DataLayer.Model;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.ViewModelEntities;
-using Csrs.DataModelModule.Common;
 
 namespace Csrs.UserInterface.Utility
 {

@@ -32,7 +32,7 @@ namespace Csrs.UserInterface.Utility
             // The resource provider is resolved and loaded once, and the Add handler uses it to
             // match the localized "View" header.
             this.m_resourceProvider = CsrsFrameworkHelper.ResolveContainerObject<IResourceProvider>();
-            this.m_resourceProvider.LoadResource("Csrs.Resources.Application");
+            this.m_resourceProvider.Initialize("Csrs.Resources.Application");
         }
 
         #endregion

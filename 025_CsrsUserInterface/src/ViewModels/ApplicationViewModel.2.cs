@@ -8,38 +8,18 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Unity;
 
-using Xceed.Wpf.Toolkit;
 
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Services;
-using Csrs.StageTwo.Common;
-using Csrs.ModelerModule.Modeler.Model;
-using Csrs.UserInterface.StageTwo;
-using Csrs.UserInterface.Lrc.StageTwo;
-using Csrs.UserInterface.Ruleformer.StageTwo;
-using Csrs.UserInterface.Weirs.StageTwo;
 using Csrs.Common.Base;
-using Csrs.Email;
-using Csrs.DatabaseManager;
 using Microsoft.Win32;
 using System.Windows.Xps.Packaging;
 using System.Windows.Documents.Serialization;
 using System.Windows.Xps;
 using System.Printing;
-using Csrs.CustomControls.CustomConrols.Infragistics;
-using Csrs.DataModelModule.Database.Models;
-using Csrs.LRCStiffenerLibrary;
-using Csrs.Interfaces.Stiffener;
-using Csrs.DataModelModule.Stiffener.Models;
-using Csrs.FEAModels.Models;
-using Csrs.LRCOutputService.PDFReports;
-using Csrs.LRCOutputService.PDFReports.Models;
-using Csrs.DataModelModule.Database.Service;
-using Csrs.Stage2.Common.Service;
-using Csrs.DataModelModule.UserPreference.Service;
 
 namespace Csrs.UserInterface.ViewModels
 {

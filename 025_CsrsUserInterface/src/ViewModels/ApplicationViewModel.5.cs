@@ -9,7 +9,6 @@ using Csrs.Common.Services;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.Views;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;

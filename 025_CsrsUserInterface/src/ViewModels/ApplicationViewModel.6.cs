@@ -10,48 +10,11 @@ namespace Csrs.UserInterface.ViewModels
 {
     public partial class ApplicationViewModel : BaseViewModel
     {
-        private IEventAggregator m_eventAggregator;
 
         public DelegateCommand<string> ViewportCommand { get; private set; }
         public DelegateCommand<string> DimensionCommand { get; private set; }
 
-        public bool ShowOrigin { get; set; }
-        public bool ShowAxes { get; set; }
-        public bool ShowGrid { get; set; }
-        public bool ShowRuler { get; set; }
 
-        public bool ShowStrakeThickness { get; set; }
-        public bool ShowStrakeMaterial { get; set; }
-        public bool ShowStiffenerIDs { get; set; }
-        public bool ShowStiffenerMaterial { get; set; }
-        public bool ShowStiffenerProfile { get; set; }
-        public bool ShowEppIDs { get; set; }
-        public bool ShowEppDimension { get; set; }
-        public bool ShowStrakeCorrosion { get; set; }
-        public bool ShowStrakeDimension { get; set; }
-        public bool ShowStiffenerCorrosion { get; set; }
-        public bool ShowStarBoardSide { get; set; }
-        public bool ShowStrakeLabels { get; set; }
-        public bool ShowStiffenerLabels { get; set; }
-        public bool ShowEppLabels { get; set; }
-        public bool ShowCorrosionLabels { get; set; }
-
-        /// <summary>
-        /// Ribbon button Nodes
-        /// </summary>
-        public bool HideNodes { get; set; }
-
-        /// <summary>
-        /// Ribbon button Seems
-        /// </summary>
-        public bool HideSeams { get; set; }
-
-        /// <summary>
-        /// Ribbon button Stiffeners
-        /// </summary>
-        public bool HideStiffeners { get; set; }
-
-        private bool? m_isSelect;
 
         /// <summary>
         /// Gets or sets dynamic selection command parameters to support OnSelect command.

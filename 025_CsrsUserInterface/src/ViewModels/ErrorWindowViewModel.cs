@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
 using Csrs.Common.Base;
-using Csrs.Common.DataModelExtensions;
 using Csrs.Common.Services;
 using Csrs.Common.Validation;
-using Csrs.Interfaces.Models;
 using Microsoft.Practices.Prism.Events;
 using System.Linq;
 using Microsoft.Practices.Prism.Regions;

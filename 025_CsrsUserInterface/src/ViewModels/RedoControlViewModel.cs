@@ -3,9 +3,6 @@ using System.Windows;
 using Csrs.Common.Base;
 using Csrs.Common.Services;
 using Csrs.Common.Undo;
-using Csrs.Common.Undo.Interfaces;
-using Csrs.Interfaces.Ui;
-using Infragistics.Windows.DockManager.Milestone2;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 

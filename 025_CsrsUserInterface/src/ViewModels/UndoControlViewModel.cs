@@ -4,10 +4,8 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Undo;
-using Csrs.UserInterface.Common;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 

@@ -1,12 +1,8 @@
 using System.Windows.Controls;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.ViewModelEntities;
-using Csrs.DataModelModule.Interface;
-using Csrs.UserInterface.Common;
 using Csrs.UserInterface.Utility;
 using Csrs.UserInterface.Views;
 using Microsoft.Practices.Prism.Events;

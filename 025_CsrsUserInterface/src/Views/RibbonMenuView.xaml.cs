@@ -1,7 +1,5 @@
 using Csrs.Common.HelperUtil;
-using Csrs.Stage2.Common.Interfaces.ServiceInterface;
 using Csrs.UserInterface.ViewModels;
-using Csrs.UserInterface.ViewModels.PopupViewModel;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 using Microsoft.Windows.Controls.Ribbon;

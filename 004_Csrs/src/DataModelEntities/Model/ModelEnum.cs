@@ -209,13 +209,14 @@ namespace Csrs.DataModelEntities.Model
             {"CTR", OTLocation.CTR},
             {"SB", OTLocation.SB}
         };
-        public enum ShipType { ST_NA = 0, BC = 1, OT = 2 }
-        public static string[] shipTypeStrings = { "NULL", "BC", "OT" };
+        public enum ShipType { ST_NA = 0, BC = 1, OT = 2, Barge = 3 }
+        public static string[] shipTypeStrings = { "NULL", "BC", "OT", "BARGE" };
         public static Dictionary<string, ShipType> shipTypeMap = new Dictionary<string, ShipType>
         {
             {"NULL",    ShipType.ST_NA},
             {"BC", ShipType.BC},
-            {"OT", ShipType.OT}
+            {"OT", ShipType.OT},
+            {"BARGE", ShipType.Barge}
         };
 
         public enum SWOption {NULLOPTION = 0, MOPTION = 1, AFOPTION = 2} 
