@@ -390,7 +390,7 @@ namespace Csrs.UserInterface
                 // single-instance check.
                 if (!m_alreadyOpened)
                 {
-                    if (m_socketServices.IsPatranRunning())
+                    if (m_socketServices.IsPatranConnected)
                     {
                         m_logger.Log("Patran is running", Category.Debug, Priority.High);
 
@@ -402,7 +402,7 @@ namespace Csrs.UserInterface
                         {
                             _patranProcess = Process.GetProcessById(patranView.ProcessId);
                             CsrsApplicationInterop.DisablePowerPointClosePrompt(_patranProcess.MainWindowHandle, IntPtr.Zero);
-                            m_socketServices.SendDataToPatran("csrs_patran.exit|");
+                            m_socketServices.SendCommand("csrs_patran.exit|");
                             m_logger.Log("Patran Quit Command Sent", Category.Debug, Priority.High);
 
                             // Waits with no timeout, so the exit blocks until the

@@ -12,6 +12,7 @@ using Stema.Controls;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Base;
+using Csrs.Stage2.Common.ViewInterfaces;
 
 namespace Csrs.UserInterface
 {
@@ -30,6 +31,15 @@ namespace Csrs.UserInterface
         {
             //Resolve the ShellWindow from the Continer
             return Container.Resolve<Shell>();
+        }
+
+        /// <summary>
+        /// The container of UnityInitializer, which App already used to subscribe the reset
+        /// handlers to ProjectEvent, so that those subscriptions and the services share one container.
+        /// </summary>
+        protected override IUnityContainer CreateContainer()
+        {
+            return UnityInitializer.GetContainer();
         }
 
         protected override ILoggerFacade CreateLogger()
@@ -83,6 +93,9 @@ namespace Csrs.UserInterface
             // The last argument true registers these services as single instances.
             RegisterTypeIfMissing(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), true);
             RegisterTypeIfMissing(typeof(INavigationMediator), Type.GetType("Csrs.Common.NavigationMediator,Csrs.Common"), true);
+            // The link to the pre/post-processor and its launcher; App resolves the launcher by name.
+            RegisterTypeIfMissing(typeof(ISocketServices), Type.GetType("TORNENO.SocketServices.PatranSocketServices,TORNENO.SocketServices"), true);
+            Container.RegisterType(typeof(IPatranLauncher), Type.GetType("TORNENO.SocketServices.PatranLauncher,TORNENO.SocketServices"), "PatranLauncher", new ContainerControlledLifetimeManager());
 
               base.ConfigureContainer();
         }

@@ -57,11 +57,11 @@ namespace Csrs.Tests.Common
     }
 
     /// <summary>
-    /// Base of the data-model root that the dependency table reads models from by name.
+    /// The data-model root that the dependency table reads models from by property name.
     /// </summary>
-    public class RootBase
+    public class DependencyRoot : BaseItem
     {
-        public HullItem HullModel { get; set; } = new HullItem();
+        public HullItem FrameTableModel { get; set; } = new HullItem();
 
         public HullItem DeckModel { get; set; } = new HullItem();
     }
@@ -84,12 +84,6 @@ namespace Csrs.Tests.Common
         private static readonly object m_lock = new object();
         public static object Root;
 
-        /// <summary>
-        /// BaseItem, DataAttribute and ValidationManager rest on PresentationFramework types
-        /// (Rule : ValidationRule, FrameworkElement), which Mono does not have.
-        /// </summary>
-        public const string NeedsWpf = "needs PresentationFramework at run time (absent under Mono)";
-
         public static IUnityContainer Container()
         {
             lock (m_lock)
@@ -105,40 +99,43 @@ namespace Csrs.Tests.Common
         }
 
         /// <summary>
-        /// Registers a data-model root holding HullModel and DeckModel.
+        /// Registers a DependencyRoot as the "Root" the dependency table resolves, and makes the
+        /// table read it afresh.
         /// </summary>
         public static void RegisterRoot()
         {
             lock (m_lock)
             {
                 IUnityContainer container = Container();
-                if (Root == null)
-                {
-                    // The dependency table reads the models from "Csrs.DataModel.Entities.Root,
-                    // Csrs.DataModelEntities" registered as "Root"; a root of that name is built here.
-                    AppDomain.CurrentDomain.AssemblyResolve += (s, e) => new AssemblyName(e.Name).Name == "Csrs.DataModelEntities" ? RootAssembly() : null;
-                    AppDomain.CurrentDomain.TypeResolve += (s, e) => e.Name == "Csrs.DataModel.Entities.Root" ? RootAssembly() : null;
-                    Type rootType = Type.GetType("Csrs.DataModel.Entities.Root,Csrs.DataModelEntities");
-                    Root = Activator.CreateInstance(rootType);
-                    container.RegisterInstance(rootType, "Root", Root);
-                }
+                Root = Root ?? new DependencyRoot();
+                container.RegisterInstance(RootType(), "Root", Root);
+                CsrsManageDependency.Reset(ShipModeTypes.New);
             }
+        }
+
+        /// <summary>
+        /// The type the table resolves "Root" by: the data model's Root, or, while that is not
+        /// built, a type of that name in a test-only assembly.
+        /// </summary>
+        private static Type RootType()
+        {
+            const string rootName = "Csrs.DataModel.Entities.Root";
+            Type rootType = Type.GetType(rootName + ",Csrs.DataModelEntities");
+            if (rootType == null)
+            {
+                if (m_rootAssembly == null)
+                {
+                    var builder = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Csrs.Tests.RootName"), AssemblyBuilderAccess.Run);
+                    builder.DefineDynamicModule("Csrs.Tests.RootName").DefineType(rootName, TypeAttributes.Public).CreateType();
+                    m_rootAssembly = builder;
+                    AppDomain.CurrentDomain.TypeResolve += (s, e) => e.Name == rootName ? m_rootAssembly : null;
+                }
+                rootType = Type.GetType(rootName + ",Csrs.DataModelEntities");
+            }
+            return rootType;
         }
 
         private static Assembly m_rootAssembly;
-
-        private static Assembly RootAssembly()
-        {
-            if (m_rootAssembly == null)
-            {
-                var builder = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Csrs.DataModelEntities"), AssemblyBuilderAccess.Run);
-                var type = builder.DefineDynamicModule("Csrs.DataModelEntities").DefineType("Csrs.DataModel.Entities.Root", TypeAttributes.Public, typeof(RootBase));
-                type.DefineDefaultConstructor(MethodAttributes.Public);
-                type.CreateType();
-                m_rootAssembly = builder;
-            }
-            return m_rootAssembly;
-        }
     }
 
     [Collection("Common")]
@@ -188,20 +185,33 @@ namespace Csrs.Tests.Common
         public void DependencyTableSetsAndClearsDirtyFlags()
         {
             CommonSetup.RegisterRoot();
-            HullItem hull = ((RootBase)CommonSetup.Root).HullModel;
+            var root = (DependencyRoot)CommonSetup.Root;
+            HullItem frames = root.FrameTableModel;
             var notified = new List<string>();
             Action<string, bool> notify = (view, dirty) => notified.Add(view + "=" + dirty);
-            CsrsManageDependency.SubscribeView(new[] { "HullView" }, notify);
-            Assert.Same(hull, CsrsManageDependency.GetModel("HullModel"));
+            CsrsManageDependency.SubscribeView(new[] { "FrameTableView" }, notify);
+            try
+            {
+                Assert.Same(frames, CsrsManageDependency.GetModelByView("frametableview"));
 
-            // A model never touched is not marked dirty.
-            CsrsManageDependency.SetDirty(new[] { "HullModel" });
-            Assert.False(hull.IsDirty);
-            hull.Length.Value = 3;
-            CsrsManageDependency.SetDirty(new[] { "HullModel" });
-            Assert.True(hull.IsDirty);
-            CsrsManageDependency.RemoveDirty(null, "HullModel");
-            Assert.False(hull.IsDirty);
+                // A model never touched is neither marked dirty nor announced.
+                CsrsManageDependency.TriggerViews(new[] { "FrameTableModel" });
+                Assert.False(frames.IsDirty);
+                Assert.Empty(notified);
+
+                frames.Length.Value = 3;
+                CsrsManageDependency.SetDirty(new[] { "FrameTableModel" });
+                Assert.True(frames.IsDirty);
+                Assert.Empty(notified);
+                CsrsManageDependency.TriggerViews(new[] { "FrameTableModel" });
+                CsrsManageDependency.RemoveDirty("FrameTableView");
+                Assert.False(frames.IsDirty);
+                Assert.Equal(new[] { "FrameTableView=True", "FrameTableView=False" }, notified);
+            }
+            finally
+            {
+                CsrsManageDependency.UnsubscribeView(new[] { "FrameTableView" }, notify);
+            }
         }
     }
 
@@ -302,7 +312,7 @@ namespace Csrs.Tests.Common
             CommonSetup.RegisterRoot();
             // The key property is valid only while the dependent model property has no error.
             DependentPropertyValidator.AddDependentKeyChildProperties("Frame-Spacing", "DeckModel-Length");
-            HullItem hull = ((RootBase)CommonSetup.Root).DeckModel;
+            HullItem hull = ((DependencyRoot)CommonSetup.Root).DeckModel;
             hull.Length.Value = 7;
             Assert.Equal("N0000", DependentPropertyValidator.Validate("Frame-Spacing"));
             hull.Length.Value = -7;

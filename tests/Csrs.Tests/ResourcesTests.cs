@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using CommonServiceLocator;
 using Csrs.Common;
 using Csrs.Common.Constants;
-using Csrs.Common.Container;
 using Csrs.Common.Interfaces;
 using Unity;
 using Xunit;
@@ -20,16 +18,12 @@ namespace Csrs.Tests
     {
         static ResourcesTests()
         {
-            // CsrsFrameworkHelper takes its container from the service locator and resolves
-            // IResourceProvider from it; the provider class is internal to Csrs.Common.
-            if (!ServiceLocator.IsLocationProviderSet)
+            // CsrsFrameworkHelper resolves IResourceProvider from the application's container;
+            // the provider class is internal to Csrs.Common.
+            IUnityContainer container = UnityInitializer.GetContainer();
+            if (!container.IsRegistered<IResourceProvider>())
             {
-                IUnityContainer container = new UnityContainer();
-                ServiceLocator.SetLocatorProvider(() => new CsrsServiceLocator(container));
-            }
-            if (!CsrsFrameworkHelper.UnityContainer.IsRegistered<IResourceProvider>())
-            {
-                CsrsFrameworkHelper.UnityContainer.RegisterType(typeof(IResourceProvider),
+                container.RegisterType(typeof(IResourceProvider),
                     typeof(CsrsFrameworkHelper).Assembly.GetType("Csrs.Common.CsrsResourceProvider"));
             }
         }

@@ -220,16 +220,27 @@ namespace Csrs.Common.Base
             OnPropertyChanged(propertyName);
         }
 
+        // Json.NET takes one callback attribute per method, so each event has its own method.
         [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            _onSerializingorDeserializing = true;
+        }
+
         [OnDeserializing]
-        private void OnSerializingOrDeserializing(StreamingContext context)
+        private void OnDeserializing(StreamingContext context)
         {
             _onSerializingorDeserializing = true;
         }
 
         [OnSerialized]
+        private void OnSerialized(StreamingContext context)
+        {
+            _onSerializingorDeserializing = false;
+        }
+
         [OnDeserialized]
-        private void OnSerializedOrDeserialized(StreamingContext context)
+        private void OnDeserialized(StreamingContext context)
         {
             _onSerializingorDeserializing = false;
         }

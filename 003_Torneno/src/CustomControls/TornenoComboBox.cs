@@ -8,8 +8,7 @@ using Csrs.Common.Undo;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Base;
-using Torneno.Interfaces;
-using Csrs.Common.Controls.Interfaces;
+using Csrs.Interfaces;
 
 namespace Csrs.CustomControls
 {

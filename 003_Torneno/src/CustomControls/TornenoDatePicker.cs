@@ -8,7 +8,7 @@ using Csrs.Common.Undo;
 using Csrs.Common.Interfaces;
 using Csrs.Common;
 using System.Windows.Data;
-using Torneno.Interfaces;
+using Csrs.Interfaces;
 using System.CodeDom.Compiler;
 using System.Windows.Controls.Primitives;
 using System.Windows.Automation;

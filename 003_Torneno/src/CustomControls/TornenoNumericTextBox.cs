@@ -6,10 +6,7 @@ namespace Csrs.CustomControls
     using Csrs.Common.Base;
     using Csrs.Common.Interfaces;
     using Csrs.Common.Undo;
-    using Csrs.Common.Utility;
-    using Torneno.Interfaces;
-    using Torneno.Interfaces.BusinessEntities;
-    using Torneno.Utilities;
+    using Csrs.Interfaces;
     using Infragistics.Windows.Controls.Events;
     using Infragistics.Windows.DataPresenter;
     using Infragistics.Windows.Editors;

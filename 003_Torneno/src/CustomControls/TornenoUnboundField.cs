@@ -2,8 +2,6 @@ namespace Csrs.CustomControls
 {
     using Csrs.Common;
     using Csrs.Common.Base;
-    using Csrs.Common.Utility;
-    using Torneno.Interfaces.BusinessEntities;
     using Infragistics.Windows.DataPresenter;
     using System;
     using System.Windows;

@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Undo;
-using Torneno.Security;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Excel;

@@ -7,7 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Data;
-using Torneno.Interfaces;
+using Csrs.Interfaces;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Validation;

@@ -6,6 +6,8 @@ using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.DataPresenter.ValueRecordFilterDropDown;
 using Infragistics.Windows.Editors;
 using Infragistics.Windows.Editors.Events;
+using EditModeEndingEventArgs = Infragistics.Windows.DataPresenter.Events.EditModeEndingEventArgs;
+using EditModeEndedEventArgs = Infragistics.Windows.DataPresenter.Events.EditModeEndedEventArgs;
 using Infragistics.Windows.Selection;
 using System;
 using System.Collections.Generic;

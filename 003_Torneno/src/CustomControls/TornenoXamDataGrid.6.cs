@@ -12,7 +12,7 @@ namespace Csrs.CustomControls
     using System.Windows.Controls;
     using Csrs.Common.Validation;
     using System.Windows.Threading;
-    using Torneno.Interfaces;
+    using Csrs.Interfaces;
 
     public partial class CsrsXamDataGrid : XamDataGrid
     {

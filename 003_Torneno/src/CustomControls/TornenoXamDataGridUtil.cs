@@ -1,7 +1,5 @@
 using System;
-using Xceed.Wpf.Toolkit;
 using System.Windows;
-using Csrs.Common.DataModels;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using Infragistics.Shared;

@@ -80,7 +80,7 @@ namespace Csrs.DataModelEntities
                 {
                     // When the only row has no value in any of the eight fields, its strength
                     // demand values are cleared and the row passes without checks.
-                    if (!(this._sfColl[0].FrameNo.Value.HasValue || this._sfColl[0].Offset.Value.HasValue || this._sfColl[0].QswFNeg.Value.HasValue || this._sfColl[0].QswFPos.Value.HasValue || this._sfColl[0].QswNeg.Value.HasValue || this._sfColl[0].QswPNeg.Value.HasValue || this._sfColl[0].QswPos.Value.HasValue || this._sfColl[0].QswPPos.Value.HasValue))
+                    if (!(this._sfColl[0].FrameNo.Nvalue.HasValue || this._sfColl[0].Offset.Nvalue.HasValue || this._sfColl[0].QswFNeg.Nvalue.HasValue || this._sfColl[0].QswFPos.Nvalue.HasValue || this._sfColl[0].QswNeg.Nvalue.HasValue || this._sfColl[0].QswPNeg.Nvalue.HasValue || this._sfColl[0].QswPos.Nvalue.HasValue || this._sfColl[0].QswPPos.Nvalue.HasValue))
                     {
                         this._sfColl[0].ClearStrengthDemandValues();
                         return "N0000";
@@ -92,7 +92,7 @@ namespace Csrs.DataModelEntities
                 // filled, empty], sfggCount ends at 1 and pzfLevelCount at 2.
                 for (int i = 0; i <= this._sfColl.Count - 1; i++)
                 {
-                    if (!(this._sfColl[i].FrameNo.Value.HasValue || this._sfColl[i].Offset.Value.HasValue || this._sfColl[i].QswFNeg.Value.HasValue || this._sfColl[i].QswFPos.Value.HasValue || this._sfColl[i].QswNeg.Value.HasValue || this._sfColl[i].QswPNeg.Value.HasValue || this._sfColl[i].QswPos.Value.HasValue || this._sfColl[i].QswPPos.Value.HasValue))
+                    if (!(this._sfColl[i].FrameNo.Nvalue.HasValue || this._sfColl[i].Offset.Nvalue.HasValue || this._sfColl[i].QswFNeg.Nvalue.HasValue || this._sfColl[i].QswFPos.Nvalue.HasValue || this._sfColl[i].QswNeg.Nvalue.HasValue || this._sfColl[i].QswPNeg.Nvalue.HasValue || this._sfColl[i].QswPos.Nvalue.HasValue || this._sfColl[i].QswPPos.Nvalue.HasValue))
                     {
                         sfggCount = sfggCount + 1; //code added for issue number 3372
                         pzfLevelCount = pzfLevelCount + 1; //code added for issue number 3372
@@ -105,7 +105,7 @@ namespace Csrs.DataModelEntities
                 //Start: code added for issue number 3372
                 if (sfggCount == 1 && pzfLevelCount == 1 && ind == this._sfColl.Count - 1)
                 {
-                    if (!(this._sfColl[ind].FrameNo.Value.HasValue || this._sfColl[ind].Offset.Value.HasValue || this._sfColl[ind].QswFNeg.Value.HasValue || this._sfColl[ind].QswFPos.Value.HasValue || this._sfColl[ind].QswNeg.Value.HasValue || this._sfColl[ind].QswPNeg.Value.HasValue || this._sfColl[ind].QswPos.Value.HasValue || this._sfColl[ind].QswPPos.Value.HasValue))
+                    if (!(this._sfColl[ind].FrameNo.Nvalue.HasValue || this._sfColl[ind].Offset.Nvalue.HasValue || this._sfColl[ind].QswFNeg.Nvalue.HasValue || this._sfColl[ind].QswFPos.Nvalue.HasValue || this._sfColl[ind].QswNeg.Nvalue.HasValue || this._sfColl[ind].QswPNeg.Nvalue.HasValue || this._sfColl[ind].QswPos.Nvalue.HasValue || this._sfColl[ind].QswPPos.Nvalue.HasValue))
                     {
                         return "N0000";
                     }
@@ -114,7 +114,7 @@ namespace Csrs.DataModelEntities
                 
                 if (String.CompareOrdinal(_shearProperty, "QswPos") == 0)
                 {
-                    if (!_perm.QswPos.Value.HasValue)
+                    if (!_perm.QswPos.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -133,7 +133,7 @@ namespace Csrs.DataModelEntities
 
                 if (String.CompareOrdinal(_shearProperty, "QswFPos") == 0)
                 {
-                    if (!_perm.QswFPos.Value.HasValue)
+                    if (!_perm.QswFPos.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -150,7 +150,7 @@ namespace Csrs.DataModelEntities
 
                 if (String.CompareOrdinal(_shearProperty, "QswPPos") == 0)
                 {
-                    if (!_perm.QswPPos.Value.HasValue)
+                    if (!_perm.QswPPos.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -167,7 +167,7 @@ namespace Csrs.DataModelEntities
 
                 if (String.CompareOrdinal(_shearProperty, "QswNeg") == 0)
                 {
-                    if (!_perm.QswNeg.Value.HasValue)
+                    if (!_perm.QswNeg.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -186,7 +186,7 @@ namespace Csrs.DataModelEntities
 
                 if (String.CompareOrdinal(_shearProperty, "QswFNeg") == 0)
                 {
-                    if (!_perm.QswFNeg.Value.HasValue)
+                    if (!_perm.QswFNeg.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -203,7 +203,7 @@ namespace Csrs.DataModelEntities
 
                 if (String.CompareOrdinal(_shearProperty, "QswPNeg") == 0)
                 {
-                    if (!_perm.QswPNeg.Value.HasValue)
+                    if (!_perm.QswPNeg.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -228,7 +228,7 @@ namespace Csrs.DataModelEntities
                     
 
                     //Shear Offset should be mandatory
-                    if (!_perm.Offset.Value.HasValue)
+                    if (!_perm.Offset.Nvalue.HasValue)
                     {
                         errMsg = MessageDictionary.Get("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
@@ -470,7 +470,7 @@ namespace Csrs.DataModelEntities
         {
             bool isSuccess = true;
             List<PermissibleSF> ls_sf = new List<PermissibleSF>();
-            List<PermissibleSF> temp = sfColl.Where(p => p.FrameNo.Value.HasValue && p.Offset.Value.HasValue).ToList();
+            List<PermissibleSF> temp = sfColl.Where(p => p.FrameNo.Nvalue.HasValue && p.Offset.Nvalue.HasValue).ToList();
             ls_sf = temp.ToList();
             // OrderBy is stable, so rows that have both the same frame and the same offset keep
             // their order and do not make the comparison fail.

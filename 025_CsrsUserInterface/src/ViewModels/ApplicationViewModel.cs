@@ -590,13 +590,6 @@ namespace Csrs.UserInterface.ViewModels
             ColorConventionCommand = new DelegateCommand(OpenColorConvention, CanOpenColorConvention);
             PreferenceCommand = new DelegateCommand(OpenUserPreference, CanOpenUserPreference);
             BrowseFolderCommand = new DelegateCommand(BrowseFile, CanBrowseFile);
-            DeleteProjCommand = new DelegateCommand(DeleteProject, CanDeleteProject);
-            RemoveProjCommand = new DelegateCommand(RemoveProject, CanRemoveProject);
-            ImportCommand = new CSRSDelegateCommand(OpenImport, CanOpenImport);
-            BrowseFileCommand = new DelegateCommand(BrowseImportFile, CanBrowseImportFile);
-
-            ImportDataCommand = new DelegateCommand(ImportBasicData, CanImportBasicData);
-            RelDispCommand = new DelegateCommand(NavigateRelDisp, CanNavigate);
             PrintCommand = new DelegateCommand(Print, CanPrint);
             NavCommand = new DelegateCommand<object>(Navigate, CanNavigate);
             MeshQualityCheckCommand = new DelegateCommand(CheckMeshQuality);
@@ -618,15 +611,6 @@ namespace Csrs.UserInterface.ViewModels
             //Starting the Timer
             autoSaveTimer.Start();
 
-            LogMessageUserControlHeight = 200;
-            AllowJob = false;
-            ShowAdvancedUI();
-            InitializeFsiMasterData();
-            // These template commands are set on a shared singleton, so they point at this
-            // instance's handlers until another instance replaces them.
-            FsiCommonMasterData.Instance.SaveToTemplatesCommand = new DelegateCommand(ExecuteSaveToTemplateCommand, CanExecuteSaveToTemplateCommand);
-            FsiCommonMasterData.Instance.CreateNewTemplatesCommand = new DelegateCommand(CreateNewTemplate, CanCreateNewTemplate);
-            FsiCommonMasterData.Instance.FLPMeasurementTemplateVisibility = true;
             m_dimensionCommunicator = DimensionCommunicator.GetInstance();
             // Callbacks are registered under the keys "Dimension" and "Zoom" on the shared
             // DimensionCommunicator. Every new instance adds another pair.
@@ -634,11 +618,6 @@ namespace Csrs.UserInterface.ViewModels
             m_dimensionCommunicator.Callback.Add(new KeyValuePair<string, Action>("Zoom", ZoomRefresher));
             IsViewTabVisible = false;
             IsRibbonLoaded = false;
-            isPane3DTabVisible = false;
-
-            m_HideActionEvent = new Action(HideStatusEvent);
-            // A static hook: the most recently constructed instance replaces any earlier handler.
-            CommonEventAction.m_HideStatusEvent = this.m_HideActionEvent;
 
            
             //For changing the header title when ship type is selected

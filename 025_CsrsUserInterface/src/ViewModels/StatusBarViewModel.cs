@@ -232,7 +232,7 @@ namespace Csrs.UserInterface.ViewModels
                 {
                     try
                     {
-                        busy.Start();
+                        busy.ShowWindow();
                     }
                     catch (Exception)
                     {
@@ -292,7 +292,7 @@ namespace Csrs.UserInterface.ViewModels
             {
                 try
                 {
-                    busy.Start();
+                    busy.ShowWindow();
                 }
                 catch (Exception)
                 {
@@ -336,7 +336,7 @@ namespace Csrs.UserInterface.ViewModels
 
             Application.Current.Dispatcher.Invoke(() =>
             {
-                busy.Start();
+                busy.ShowWindow();
             }
                 );
         }
@@ -352,7 +352,7 @@ namespace Csrs.UserInterface.ViewModels
 
                     // Unlike the other variants, this calls busy.Start on the calling thread
                     // rather than through the dispatcher.
-                    busy.Start();
+                    busy.ShowWindow();
                
 
         }
@@ -370,7 +370,7 @@ namespace Csrs.UserInterface.ViewModels
                 // its higher-priority work. Any exception is swallowed.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    busy.Start();
+                    busy.ShowWindow();
                 }, DispatcherPriority.ApplicationIdle
                 );
             }
@@ -391,7 +391,7 @@ namespace Csrs.UserInterface.ViewModels
 
             Application.Current.Dispatcher.Invoke(() =>
             {
-                busy.Start();
+                busy.ShowWindow();
             }
                 );
         }
@@ -406,7 +406,7 @@ namespace Csrs.UserInterface.ViewModels
                 // busy is only resolved by the Set methods, so it can still be null here.
                 if (busy != null)
                 {
-                    busy.Stop();
+                    busy.CloseWindow();
                 }
             }
                 );
@@ -432,7 +432,7 @@ namespace Csrs.UserInterface.ViewModels
 
             Application.Current.Dispatcher.Invoke(() =>
                 {
-                    busy.Start();
+                    busy.ShowWindow();
                 }
             );
         }
@@ -505,7 +505,7 @@ namespace Csrs.UserInterface.ViewModels
                     ProgressValue = 0;
 
                     // Not null-checked; every task path resolves busy before the work can finish.
-                    busy.Stop();
+                    busy.CloseWindow();
                 }
                 );
            

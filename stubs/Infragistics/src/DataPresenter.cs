@@ -938,6 +938,47 @@ namespace Infragistics.Windows.DataPresenter
         public bool IsDisplayText { get; set; }
     }
 
+    /// <summary>The values of a pasted block: [record, column], or the value going into a cell.</summary>
+    public class CellValueHolderCollection
+    {
+        private readonly CellValueHolder[,] values;
+        private readonly int firstRecordIndex;
+        private readonly int firstFieldIndex;
+
+        public CellValueHolderCollection(CellValueHolder[,] values, int firstRecordIndex, int firstFieldIndex)
+        {
+            this.values = values;
+            this.firstRecordIndex = firstRecordIndex;
+            this.firstFieldIndex = firstFieldIndex;
+        }
+
+        public int RecordCount { get { return values.GetLength(0); } }
+
+        public int FieldCount { get { return values.GetLength(1); } }
+
+        public CellValueHolder this[int record, int field]
+        {
+            get { return record < 0 || field < 0 || record >= RecordCount || field >= FieldCount ? null : values[record, field]; }
+        }
+
+        /// <summary>The value pasted into the cell, or null when the block does not cover it.</summary>
+        public CellValueHolder this[Cell cell]
+        {
+            get { return this[cell.Record.Index - firstRecordIndex, cell.Field.Index - firstFieldIndex]; }
+        }
+
+        /// <summary>The first pasted value of the grid field with this index, or null when the block does not cover it.</summary>
+        public CellValueHolder GetFieldValueHolder(int fieldIndex)
+        {
+            return this[0, fieldIndex - firstFieldIndex];
+        }
+    }
+
+    /// <summary>The element laying out the cells of a data record.</summary>
+    public class DataRecordCellArea : Control
+    {
+    }
+
     /// <summary>The element showing one cell.</summary>
     public class CellValuePresenter : ContentControl
     {
@@ -1137,11 +1178,11 @@ namespace Infragistics.Windows.DataPresenter
             var values = new CellValueHolder[lines.Count, lines.Max(l => l.Length)];
             for (int r = 0; r < lines.Count; r++)
                 for (int c = 0; c < lines[r].Length; c++) values[r, c] = new CellValueHolder(lines[r][c], true);
-            var pasting = new ClipboardPastingEventArgs(values, start.Field.Index);
-            grid.RaiseClipboardPasting(pasting);
-            if (pasting.Cancel) return false;
             var records = grid.Records.OfType<DataRecord>().ToList();
             int firstRow = records.IndexOf(start.Record);
+            var pasting = new ClipboardPastingEventArgs(new CellValueHolderCollection(values, start.Record.Index, start.Field.Index), start.Field.Index);
+            grid.RaiseClipboardPasting(pasting);
+            if (pasting.Cancel) return false;
             for (int r = 0; r < values.GetLength(0) && firstRow + r < records.Count; r++)
             {
                 for (int c = 0; c < values.GetLength(1); c++)

@@ -121,9 +121,9 @@ namespace Infragistics.Windows.DataPresenter.Events
     {
         private readonly int firstFieldIndex;
 
-        public ClipboardPastingEventArgs(CellValueHolder[,] values, int firstFieldIndex) { Values = values; this.firstFieldIndex = firstFieldIndex; }
-        public CellValueHolder[,] Values { get; private set; }
-        public int RecordCount { get { return Values.GetLength(0); } }
+        public ClipboardPastingEventArgs(CellValueHolderCollection values, int firstFieldIndex) { Values = values; this.firstFieldIndex = firstFieldIndex; }
+        public CellValueHolderCollection Values { get; private set; }
+        public int RecordCount { get { return Values.RecordCount; } }
         /// <summary>The column of Values that goes into the field.</summary>
         public int GetTargetFieldIndex(Field field) { return field.Index - firstFieldIndex; }
     }

@@ -57,6 +57,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("ExternalTank")]
         ExternalTank,
         [Localize("None")]
-        None
+        None,
+        // Members the data-model entities use.
+        STOP_END_TANK,
+        UPPER_DECK,
+        VOID,
+        VOID_SPACE,
+        WATER,
+        WFD_EMPTY_TANK
     }
 }

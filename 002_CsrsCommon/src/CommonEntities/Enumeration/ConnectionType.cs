@@ -15,6 +15,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Arc,
 
         [Localize("Spline")]
-        Spline
+        Spline,
+        // Members the data-model entities use.
+        ClockwiseArc,
+        Splined
     }
 }

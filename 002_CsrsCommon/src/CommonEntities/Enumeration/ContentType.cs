@@ -35,6 +35,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// None is last with ordinal 11, not 0, so default(ContentType) is Cargo.
         /// </summary>
         [Localize("None")]
-        None
+        None,
+        // Members the data-model entities use.
+        COFFERDAM,
+        FOAM,
+        NULL,
+        SBALLEST,
+        WATER
     }
 }

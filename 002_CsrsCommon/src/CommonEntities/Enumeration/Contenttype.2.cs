@@ -34,6 +34,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// None is 11 here as well, but the members before it do not line up with ContentType.
         /// </summary>
         [Localize("None")]
-        None
+        None,
+        // Members the data-model entities use.
+        WATER
     }
 }

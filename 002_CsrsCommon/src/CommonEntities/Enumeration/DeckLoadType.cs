@@ -8,6 +8,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Concentrated")]
         Concentrated,
         [Localize("Distributed")]
-        Distributed
+        Distributed,
+        // Members the data-model entities use.
+        FOUR_WEIGHTS,
+        HOMOGENEOUS
     }
 }

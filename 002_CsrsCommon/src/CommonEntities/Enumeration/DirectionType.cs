@@ -12,6 +12,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Clockwise = 0,
 
-        AntiClockwise = 1
+        AntiClockwise = 1,
+        // Members the data-model entities use.
+        ClockWise = Clockwise
     }
 }

@@ -7,6 +7,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Default = 1,
         ByFrNo = 2,
-        ByXLocation = 3
+        ByXLocation = 3,
+        // Members the data-model entities use.
+        DCR_VERSUS_RATIO,
+        DCR_VERSUS_USER_DEFINED
     }
 }

@@ -8,6 +8,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Not Applicable")]
         NotApplicable = 0,
         [Localize("Applicable")]
-        Applicable = 1
+        Applicable = 1,
+        // Members the data-model entities use.
+        NotConsidered
     }
 }

@@ -27,6 +27,22 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Application,
         Status,
         HGSFormulaApproval,
-        ILDESIGN
+        ILDESIGN,
+        // Members the data-model entities use.
+        DataModel,
+        // Members the data-model module uses.
+        Core,
+        DataLayer,
+        DevelopmentInformation,
+        Function_Trace,
+        Process,
+        Results,
+        SPACING,
+        UI,
+        // Errors of any source are logged as errors.
+        Errors = Error,
+        FileError = Error,
+        Unhandle = Error,
+        SYSTM = System
     }
 }

@@ -15,6 +15,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("BC_No")]
         BC_No,
         [Localize("None")]
-        None
+        None,
+        // Members the data-model entities use.
+        Hull,
+        HullAndMachinery
     }
 }

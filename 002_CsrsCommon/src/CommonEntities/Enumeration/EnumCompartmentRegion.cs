@@ -15,6 +15,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Other,
 
-        None
+        None,
+        // Members the data-model entities use.
+        Center,
+        Peak,
+        Side,
+        Wing
     }
 }

@@ -21,6 +21,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Flooded At Sea")]
         AccFloodedAtSea = 4,
         
-        None = 5
+        None = 5,
+        // Members the data-model entities use.
+        AALC
     }
 }

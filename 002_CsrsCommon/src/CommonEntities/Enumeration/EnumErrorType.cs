@@ -26,6 +26,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Further members the other parts use.
         Error,
         RuleBreakWithJustification,
-        ValidationError
+        ValidationError,
+        // Members the data-model entities use.
+        BLANK,
+        BLOCKING,
+        Critical,
+        ERROR = Error,
+        ErrorUserViewable,
+        FATAL,
+        Information,
+        Major,
+        NONE,
+        None = NONE,
+        Notification,
+        ScreenLevelInBoundError,
+        VALIDATION,
+        ValueCannotBeEmpty
     }
 }

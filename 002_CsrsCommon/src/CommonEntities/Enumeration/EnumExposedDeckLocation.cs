@@ -53,6 +53,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// None 
         /// </summary>
-        None
+        None,
+        // Members the data-model entities use.
+        NotApplicable
     }
 }

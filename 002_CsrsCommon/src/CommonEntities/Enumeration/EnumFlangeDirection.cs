@@ -6,6 +6,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Numbering starts at 1, so 0 is not a valid direction.
         /// </summary>
         StartPoint = 1,
-        EndPoint = 2
+        EndPoint = 2,
+        // Members the data-model entities use.
+        Side
     }
 }

@@ -8,6 +8,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Increase")]
         Increase = 1,
         [Localize("Decrease")]
-        Decrease = 2
+        Decrease = 2,
+        // Members the data-model entities use.
+        AftToFore
     }
 }

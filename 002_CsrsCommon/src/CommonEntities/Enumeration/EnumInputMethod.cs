@@ -11,6 +11,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Horizontal")]
         HorizontalFromCL,
         [Localize("Vertical")]
-        VerticalFromBL
+        VerticalFromBL,
+        // Members the data-model entities use.
+        NONE,
+        UserInput
     }
 }

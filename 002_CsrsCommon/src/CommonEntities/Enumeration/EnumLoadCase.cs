@@ -164,7 +164,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Ballast Min,
         /// Stbd Side
         /// </summary>
-        OSA_2S = 1 << 27 | 1 << 26 | 1 << 24
+        OSA_2S = 1 << 27 | 1 << 26 | 1 << 24,
+        // Members the data-model entities use.
+        LC2,
+        LC3,
+        Unknown
     }
 
     /// <summary>

@@ -158,7 +158,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// No Load Set (Sentinel Value)
         /// </summary>
-        None
-
+        None,
+        // Members the data-model entities use.
+        HomLC02,
+        NULL
     }
 }

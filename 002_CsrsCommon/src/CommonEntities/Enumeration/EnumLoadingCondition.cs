@@ -40,6 +40,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Harbour")]
         Harbour = 2048,
         [Localize("Flooding")]
-        Flooding = 4096
+        Flooding = 4096,
+        // Members the data-model entities use.
+        Homogeneous,
+        Homogenous,
+        Hou
     }
 }

@@ -13,6 +13,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// System generated output
         /// </summary>
-        OutPut
+        OutPut,
+        // Members the data-model entities use.
+        FrameLocationInformation,
+        Info,
+        MODS,
+        SDS
     }
 }

@@ -6,7 +6,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Geometry is 0 and is the default origin.
         /// </summary>
         Geometry,
-        Stiffener
-
+        Stiffener,
+        // Members the data-model entities use.
+        CSRS,
+        USER
     }
 }

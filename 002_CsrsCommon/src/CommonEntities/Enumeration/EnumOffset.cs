@@ -8,6 +8,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Node")]
         Node = 1,
         [Localize("LastStiffener")]
-        LastStiffener = 2
+        LastStiffener = 2,
+        // Members the data-model entities use.
+        EccentricOffset,
+        MIDPLATE,
+        RelativeOffset
     }
 }

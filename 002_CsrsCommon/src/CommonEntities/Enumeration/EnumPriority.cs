@@ -18,6 +18,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Further members the other parts use.
         Normal,
         Level2,
-        Critical
+        Critical,
+        // Other spellings the data-model module uses.
+        HIGH = High,
+        CRITICAL = Critical,
+        Logcat_Low_Priority = Low
     }
 }

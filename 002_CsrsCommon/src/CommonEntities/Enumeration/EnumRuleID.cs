@@ -69,6 +69,37 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         RuleID31 = 31,
 
-        RuleID32 = 32
+        RuleID32 = 32,
+        // Members the data-model entities use.
+        Conditionrulesfortheglasswallside,
+        Conditionrulesfortheshipsideends,
+        FEFF,
+        FEFFFCFD,
+        RestrainedAfterAfterBefore,
+        RestrainedAfterBack,
+        RestrainedAfterBefore2,
+        RestrainedAfterBeforeGlassWallSide,
+        RestrainedAfterBeforeShellSide,
+        RestrainedAfterFront,
+        RestrainedAfterL3,
+        RestrainedAftertAfterBefore2,
+        RestrainedBeforeAfter,
+        RestrainedBeforeBack,
+        RestrainedBeforeBackGlassWallSide,
+        RestrainedBeforeBackShellSide,
+        RestrainedBeforeBeforeAfter2,
+        RestrainedBeforeD1,
+        RestrainedBeforeD1F1,
+        RestrainedBeforeD1F2,
+        RestrainedBeforeD1GlassWallSide,
+        RestrainedBeforeD1ShellSide,
+        RestrainedBeforeFront,
+        RuleAFBF,
+        RuleAFBFdoubleS,
+        RuleAFBFsingleS,
+        RuleFAFBFCFD,
+        RuleFAFBFCFDGLASSRULE,
+        RuleFAFBFdoubleS,
+        RuleFAFBFsingleS
     }
 }

@@ -68,6 +68,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// UR S11 A1.9 T&amp;C Section 8 July 2024
         /// </summary>
-        July_2024
+        July_2024,
+        // Members the data-model entities use.
+        NONE,
+        _2021
     }
 }

@@ -7,6 +7,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Perpendicular = 1,
         Horizontal,
-        Vertical
+        Vertical,
+        // Members the data-model entities use.
+        Up
     }
 }

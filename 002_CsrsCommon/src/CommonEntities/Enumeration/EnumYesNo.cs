@@ -9,6 +9,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Yes,
 
         [Localize("No")]
-        No
+        No,
+        // Members the data-model entities use.
+        YES = Yes
     }
 }

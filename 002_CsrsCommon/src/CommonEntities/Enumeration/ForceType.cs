@@ -14,6 +14,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Fsc_ib_s = 4,
         Fsc_hs_s = 8,
         Fsc_ib = 16,
-        Fsc_hs = 32
+        Fsc_hs = 32,
+        // Members the data-model entities use.
+        StaticForce
     }
 }

@@ -29,6 +29,30 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         AftForeSide,
 
-        OutOfCargoRegion
+        OutOfCargoRegion,
+        // Members the data-model entities use.
+        AFTFOREDECK = AftForeDeck,
+        AFTFORESIDE = AftForeSide,
+        BULKHEAD,
+        DUCTKEEL = DuctKeel,
+        FF,
+        FLOOR = Floor,
+        FrameTable_BrokenWebFrame,
+        FrameTable_EvenlySpaced,
+        HOPPER = Hopper,
+        LOWERSTOOL = LowerStool,
+        OTHERS,
+        R2,
+        R3,
+        R4,
+        SIDESHELL = SideShell,
+        TOPSIDE = TopSide,
+        U1,
+        U2,
+        U3,
+        UPPERSTOOL = UpperStool,
+        WEB,
+        Z0,
+        vpwtbhd
     }
 }

@@ -16,6 +16,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("WithCenterLinePlaneBHD", ShipType.DHOTWithoutCorr)]
         WithCenterlinePlaneBHD,
         [Localize("None")]
-        None
+        None,
+        // Members the data-model entities use.
+        Cata,
+        DoubleHull,
+        HybridHull,
+        Mono,
+        SellCata,
+        SellMono,
+        Trimaran
     }
 }

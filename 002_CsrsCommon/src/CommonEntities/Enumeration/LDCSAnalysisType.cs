@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Fatigue,
 
-        Both
+        Both,
+        // Members the data-model entities use.
+        Pressure
     }
 }

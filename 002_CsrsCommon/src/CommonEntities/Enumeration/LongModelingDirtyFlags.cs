@@ -13,6 +13,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         ParentRegen,
 
-        CompartmentDirty
+        CompartmentDirty,
+        // Members the data-model entities use.
+        eChildSpaceDataChanged,
+        eSectionBasicDataChanged,
+        eSectionDataAffected,
+        eSectionGeomDataChanged,
+        eSectionSplitStrakeDataChanged
     }
 }

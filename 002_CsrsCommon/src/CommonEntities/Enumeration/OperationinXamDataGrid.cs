@@ -9,6 +9,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UndoorRedo,
 
         // No Operation
-        None
+        None,
+
+        // A cell value is being changed (the default of the cell-changed arguments).
+        Cell_Changing,
+
+        // A cell edit by the user.
+        Edit,
+
+        // A value set by the grid's undo command.
+        UndoCommand,
+
+        // A change applied to the cell without an undo entry.
+        ChangeOnly,
+
+        // A change recorded on the undo stack.
+        SetinStack
     }
 }

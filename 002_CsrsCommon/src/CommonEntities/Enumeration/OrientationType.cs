@@ -6,6 +6,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// The values are explicit (1 and 2). 0 is not a case.
         /// </summary>
         CaseA = 1,
-        CaseB = 2
+        CaseB = 2,
+        // Members the data-model entities use.
+        OnPanel
     }
 }

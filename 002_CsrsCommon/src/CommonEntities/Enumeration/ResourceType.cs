@@ -9,6 +9,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         UserDefined,
 
-        Import
+        Import,
+        // Members the data-model entities use.
+        LibraryResource
     }
 }

@@ -7,6 +7,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         New = 0,
 
-        Existing
+        Existing,
+
+        // A revision of an existing project, and a new ship started from a template.
+        REV,
+        TEMPLATE_SHIP,
+
+        // Other names the data-model module uses for the two modes.
+        Create = New,
+        NEW = New,
+        NEW_SHIP = New,
+        Open = Existing
     }
 }

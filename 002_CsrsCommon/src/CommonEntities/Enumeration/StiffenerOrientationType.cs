@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         LowerEndVertStiffener,
 
-        None
+        None,
+        // Members the data-model entities use.
+        BaseplateOrientation
     }
 }

@@ -44,6 +44,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         JBLB,
 
-        None
+        None,
+        // Members the data-model entities use.
+        AngelBulb,
+        Bulb,
+        Edge,
+        Flat = FLAT,
+        IonIFlange,
+        LSection,
+        NotSelected,
+        Triangle,
+        Web,
+        tTT,
+        wWW
     }
 }

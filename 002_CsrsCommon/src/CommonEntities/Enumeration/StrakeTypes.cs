@@ -183,5 +183,23 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         [Localize("None")]
         None = 28,
+        // Members the data-model entities use.
+        Berth,
+        Brace,
+        Default,
+        Fender,
+        HeavyDuty,
+        Other,
+        Pileup,
+        PrimaryBhdStiffener,
+        PrimaryBhdUserCreated,
+        PrimaryLongitudinalStiffener,
+        PrimaryTransverseStiffener,
+        PrimaryUserCreated,
+        Shell,
+        Side,
+        Stealer,
+        Stiffener,
+        StructuralMemberRafterShape
     }
 }

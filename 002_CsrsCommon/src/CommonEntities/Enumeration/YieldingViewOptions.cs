@@ -6,6 +6,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
     public enum YieldingViewOptions : int
     {
         Criteria = 0,
-        Contour = 1
+        Contour = 1,
+        // Members the data-model entities use.
+        Stress1Dominant
     }
 }

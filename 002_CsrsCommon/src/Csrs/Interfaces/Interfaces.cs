@@ -11,7 +11,7 @@ namespace Csrs.Interfaces
     /// if the data attribute has a value. If the data attribute is blank,
     /// is considered unspecified and isn't an error.
     /// </summary>
-    public interface IDataAttribute : Common.IObjectComparer<IDataAttribute>
+    public partial interface IDataAttribute : Common.IObjectComparer<IDataAttribute>
     {
         /// <summary>
         /// Property indicating if the attribute has a value. Note that

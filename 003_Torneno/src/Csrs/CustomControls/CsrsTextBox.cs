@@ -1,6 +1,5 @@
 using Csrs.Common;
 using Csrs.Common.Interfaces;
-using Csrs.Common.Mediators;
 using Csrs.Common.Undo;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.Common.Mediators;
 using Csrs.Common.Undo;
 using System.Windows;
 using Infragistics.Controls.Charts;

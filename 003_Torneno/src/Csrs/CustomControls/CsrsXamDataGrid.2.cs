@@ -20,7 +20,6 @@ namespace Csrs.CustomControls
     using Common;
     using Common.CommonEntities;
    
-    using Common.Service;
     using Interfaces;
 
 

@@ -210,7 +210,7 @@ namespace Csrs.DataModel.Entities
                     !PSWBM[InputType][0].Zv.Value.HasValue &&
                     !PSWBM[InputType][0].Sv.Value.HasValue &&
                     !PSWBM[InputType][0].DWBM.Value.HasValue &&
-                    !PSWBM[InputType][0].FrameNo.Value.HasValue &&
+                    !PSWBM[InputType][0].FrameNo.Nvalue.HasValue &&
                     !PSWBM[InputType][0].Position.Value.HasValue)
                 {
                     PSWBM[InputType][0].SetDefaultValues();

@@ -366,20 +366,20 @@ namespace Csrs.DataModel.Entities
                     // to base validation unchanged.
                     if (String.Compare(key, m_FrameNumber.Name) == 0)
                     {
-                        if (!this.m_FrameNumber.Value.HasValue)
+                        if (!this.m_FrameNumber.Nvalue.HasValue)
                         {
                             string errorCode = string.Format(ICSRSResourceManager.GetString("GBC0010"), verifyStatement);
                             ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
                         }
 
-                        if (this.m_FrameNumber.Value.HasValue)
+                        if (this.m_FrameNumber.Nvalue.HasValue)
                         {
-                            var fractionalFrame = root.FRAMEPROPERTYDATAMODEL.FirstOrDefault(x => x.FRAME_NO == this.m_FrameNumber.Value.Value);
+                            var fractionalFrame = root.FRAMEPROPERTYDATAMODEL.FirstOrDefault(x => x.FRAME_NO == this.m_FrameNumber.Nvalue.Value);
 
                             // Range check comes first, so a frame outside the allowed span reports
                             // only the range message as Critical even when it is also missing,
                             // fractional or not a web frame.
-                            if (!IsFractionalFrame(this.m_FrameNumber.Value.Value))
+                            if (!IsFractionalFrame(this.m_FrameNumber.Nvalue.Value))
                             {
                                 var validationMessage = "value must be between " + verifyStatement + " end frame and bulkhead frame.";
 
@@ -390,17 +390,17 @@ namespace Csrs.DataModel.Entities
 
                                 ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, this.ConstraintType.ToString() + this.m_FrameNumber.Value.ToString(), validationMessage, "BoundaryConditionsModel", true, EnumErrorType.Critical, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
                             }
-                            else if (!this.m_Root.FrameNumbers.Contains(this.m_FrameNumber.Value.Value))
+                            else if (!this.m_Root.FrameNumbers.Contains(this.m_FrameNumber.Nvalue.Value))
                             {
-                                string message = string.Format(ICSRSResourceManager.GetString("GBC0005"), this.m_FrameNumber.Value.Value.ToString());
+                                string message = string.Format(ICSRSResourceManager.GetString("GBC0005"), this.m_FrameNumber.Nvalue.Value.ToString());
                                 ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", message, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
                             }
                             else if (fractionalFrame == null || fractionalFrame.IS_FRACTIONAL == ((int)EnumYesNo.YES).ToString())
                             {
-                                string message = string.Format(ICSRSResourceManager.GetString("GBC0012"), this.m_FrameNumber.Value.Value.ToString());
+                                string message = string.Format(ICSRSResourceManager.GetString("GBC0012"), this.m_FrameNumber.Nvalue.Value.ToString());
                                 ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", message, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
                             }
-                            else if (!root.FRAMEPROPERTYDATAMODEL.Where(x => x.FRAME_NO == this.m_FrameNumber.Value.Value).FirstOrDefault().IsWebFrame)
+                            else if (!root.FRAMEPROPERTYDATAMODEL.Where(x => x.FRAME_NO == this.m_FrameNumber.Nvalue.Value).FirstOrDefault().IsWebFrame)
                             {
 
                                 string errorCode = ICSRSResourceManager.GetString("GBC0006");
@@ -437,7 +437,7 @@ namespace Csrs.DataModel.Entities
                     /* if neutral axis height is missing then show error */
                     if (String.Compare(key, m_NeutralAxisHeight.Name) == 0)
                     {
-                        if (!this.m_NeutralAxisHeight.Value.HasValue)
+                        if (!this.m_NeutralAxisHeight.Nvalue.HasValue)
                         {
                             string errorCode = string.Format(ICSRSResourceManager.GetString("GBC0008"), verifyStatement);
                             ErrorInfo = new CsrsValidationError(m_NeutralAxisHeight.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);

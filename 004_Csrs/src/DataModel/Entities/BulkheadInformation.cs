@@ -413,7 +413,7 @@ namespace Csrs.DataModel.Entities
                 // A lower stool needs a non-zero after height. Both null and 0 give "GNB0001".
                 if (string.Compare(key, m_afterHeight.PropertyName) == 0 && m_isLowerStool)
                 {
-                    if (!m_afterHeight.Value.HasValue || (m_afterHeight.Value.HasValue && m_afterHeight.Value == 0))
+                    if (!m_afterHeight.Nvalue.HasValue || (m_afterHeight.Nvalue.HasValue && m_afterHeight.Value == 0))
                     { strErrorCode = "GNB0001"; }
                 }
 
@@ -421,7 +421,7 @@ namespace Csrs.DataModel.Entities
                 // as the after height.
                 if (string.Compare(key, m_forwardHeight.PropertyName) == 0 && m_isLowerStool)
                 {
-                    if (!m_forwardHeight.Value.HasValue || (m_forwardHeight.Value.HasValue && m_forwardHeight.Value == 0))
+                    if (!m_forwardHeight.Nvalue.HasValue || (m_forwardHeight.Nvalue.HasValue && m_forwardHeight.Value == 0))
                     { strErrorCode = "GNB0001"; }
                 }
 
@@ -444,7 +444,7 @@ namespace Csrs.DataModel.Entities
                 // stool flag.
                 if (!m_isLowerStool)
                 {
-                    if (m_afterFrameNumber.HasValue || m_forwardFrameNumber.HasValue || m_afterHeight.Value.HasValue || m_forwardHeight.Value.HasValue)
+                    if (m_afterFrameNumber.HasValue || m_forwardFrameNumber.HasValue || m_afterHeight.Nvalue.HasValue || m_forwardHeight.Nvalue.HasValue)
                     {
                         OnRemovingLowerStool();
                     }

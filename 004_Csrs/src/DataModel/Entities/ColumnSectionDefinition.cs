@@ -193,7 +193,7 @@ namespace Csrs.DataModel.Entities
             // Starts empty, so any section type without a case below produces no dimension errors.
             List<ColumnSectionDimensions> dimensions = new List<ColumnSectionDimensions>();
             // Reading .Value.Value needs SectionType to hold a value.
-            switch (SectionType.Value.Value)
+            switch (SectionType.Nvalue.Value)
             {
                 case ColumnSectionType.Section1:
                     dimensions = Section1_Dimensions; break;

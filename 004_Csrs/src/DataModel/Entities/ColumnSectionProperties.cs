@@ -110,24 +110,24 @@ namespace Csrs.DataModel.Entities
 			ShearCentreZ = RegisterNewNullProperty<double>("Z0", ValidateData, "ConsG".GetLocalized(resource), "ConsG".GetLocalized(resource), "cm");
 
 			// Has default value
-			m_Prop_Allowed_Zero.Add(ShearCentreY.Name());
+			m_Prop_Allowed_Zero.Add(ShearCentreY.Name);
 			// The shear centre offsets are exempt from both checks below, so a missing, zero or
 			// negative Y0/Z0 never raises an error; a symmetric section legitimately has its shear
 			// centre on the axis, giving 0.
-			m_Prop_Allowed_Zero.Add(ShearCentreZ.Name());
+			m_Prop_Allowed_Zero.Add(ShearCentreZ.Name);
 
 			// Every registered property is passed here so each one carries its unit; a property
 			// added above must also be listed here.
 			SetPropertyUnit(new string[]
 			{
-				Apill.Name(),
-				MomentOfInertiaY.Name(),
-				MomentOfInertiaZ.Name(),
-				TorsionalConstant.Name(),
-				Ipol.Name(),
-				Cwarp.Name(),
-				ShearCentreY.Name(),
-				ShearCentreZ.Name()
+				Apill.Name,
+				MomentOfInertiaY.Name,
+				MomentOfInertiaZ.Name,
+				TorsionalConstant.Name,
+				Ipol.Name,
+				Cwarp.Name,
+				ShearCentreY.Name,
+				ShearCentreZ.Name
 			});
 		}
 
@@ -183,7 +183,7 @@ namespace Csrs.DataModel.Entities
 			// Names listed in m_Prop_Allowed_Zero skip validation entirely, not just the
 			// greater-than-zero rule, so adding a name here also disables the missing-value error
 			// for it.
-			if (m_Prop_Allowed_Zero.Contains(prop.Name()))
+			if (m_Prop_Allowed_Zero.Contains(prop.Name))
 				return;
 
 			// For those props does not have values
@@ -192,19 +192,19 @@ namespace Csrs.DataModel.Entities
 				// The message is built from the property's registered name (for example "Iy"), the
 				// GLC0008 text and the section name, so Section must be set before validation runs
 				// or this line throws.
-				String InfoString = prop.Name() + ColumnSectionErrorCodeConstants.GetErrorMessage("GLC0008")
+				String InfoString = prop.Name + ColumnSectionErrorCodeConstants.GetErrorMessage("GLC0008")
 					+ String.Format(nameof(ErrorMessageStrings.SectionNameStag).GetLocalized("Csrs.Resources.ColumnBucklingLabels"), Section.Name.GetDataCopy());
 
-				ErrorInfo = new CsrsValidationError(prop.Name(), "",
+				ErrorInfo = new CsrsValidationError(prop.Name, "",
 				  InfoString, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.OtherError, "", "", System.Reflection.MethodBase.GetCurrentMethod().Name.GetPropertyLabel(), 0);
 			}
 			// Values must be greater than zero
 			else if ((Double)prop.GetDataValueNoRule() <= 0)
 			{
-				String InfoStringNotZeroValue = prop.Name() + ColumnSectionErrorCodeConstants.GetErrorMessage("GLC0006")
+				String InfoStringNotZeroValue = prop.Name + ColumnSectionErrorCodeConstants.GetErrorMessage("GLC0006")
 				+ String.Format(nameof(ErrorMessageStrings.SectionNameStag).GetLocalized("Csrs.Resources.ColumnBucklingLabels"), Section.Name.GetDataCopy());
 
-				ErrorInfo = new CsrsValidationError(prop.Name(), "",
+				ErrorInfo = new CsrsValidationError(prop.Name, "",
 				InfoStringNotZeroValue, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.OtherError, "", "", System.Reflection.MethodBase.GetCurrentMethod().Name.GetPropertyLabel(), 0);
 			}
 		}

@@ -790,7 +790,7 @@ namespace Csrs.DataModel.Entities
         {            
             // Only these properties get validation rules. The other registered attributes pass
             // ValidateData but have no rule added here.
-            this.AddRules(new string[] { this.m_compartmenttype.PropertyName(), this.m_compName.PropertyName(), this.m_density.PropertyName(), this.m_homogenousDensity.PropertyName(), this.m_strtFrame.PropertyName(), this.m_endFrame.PropertyName(), this.m_contenttype.PropertyName(), this.m_bulkHeadId.PropertyName(), this.m_ppv.PropertyName(), this.m_Mh.PropertyName(), this.m_Mhd.PropertyName(), this.m_bweMethod.PropertyName(), this.m_zTopOfAirPipe.PropertyName() });
+            this.AddRules(new string[] { this.m_compartmenttype.PropertyName, this.m_compName.PropertyName, this.m_density.PropertyName, this.m_homogenousDensity.PropertyName, this.m_strtFrame.PropertyName, this.m_endFrame.PropertyName, this.m_contenttype.PropertyName, this.m_bulkHeadId.PropertyName, this.m_ppv.PropertyName, this.m_Mh.PropertyName, this.m_Mhd.PropertyName, this.m_bweMethod.PropertyName, this.m_zTopOfAirPipe.PropertyName });
         }
 
         /// <summary>
@@ -882,7 +882,7 @@ namespace Csrs.DataModel.Entities
             // NULL content, ID 0, an empty name, no frames, no COG coordinates and no counted
             // density raises no errors, so a freshly added empty row is not flagged. COG must be
             // assigned before this point, because its coordinates are read directly.
-            if (this.CompartmentType != Enumeration.CompartmentType.NSHELL || this.m_contentType != Enumeration.ContentType.NULL || this.CompartmentID != 0 || this.m_compName.Get() != string.Empty || this.m_strtFrame.Value.HasValue || this.m_endFrame.Value.HasValue || this.m_cog.X.Value.HasValue || this.m_cog.Y.Value.HasValue || this.m_cog.Z.Value.HasValue || (iscompDencity && this.Density != 0.0))
+            if (this.CompartmentType != Enumeration.CompartmentType.NSHELL || this.m_contentType != Enumeration.ContentType.NULL || this.CompartmentID != 0 || this.m_compName.Get() != string.Empty || this.m_strtFrame.Nvalue.HasValue || this.m_endFrame.Nvalue.HasValue || this.m_cog.X.Nvalue.HasValue || this.m_cog.Y.Nvalue.HasValue || this.m_cog.Z.Nvalue.HasValue || (iscompDencity && this.Density != 0.0))
             {
                 // Only compartments that already belong to the model are checked. A detached
                 // instance never produces an error here.
@@ -892,7 +892,7 @@ namespace Csrs.DataModel.Entities
                     // tank type is always validated.
                     if (this.CompartmentTankType != Enumeration.CompartmentTankType.HEXAGONAL || (this.CompartmentTankType == Enumeration.CompartmentTankType.HEXAGONAL && this.IsValidSpace()))
                     {
-                        if (key == this.m_compType.PropertyName())
+                        if (key == this.m_compType.PropertyName)
                         {
                             if (this.CompartmentType == Enumeration.CompartmentType.NSHELL)
                             {
@@ -900,7 +900,7 @@ namespace Csrs.DataModel.Entities
                             }
                         }
 
-                        else if (key == this.m_contentType.PropertyName())
+                        else if (key == this.m_contentType.PropertyName)
                         {
                             if (this.m_contentType == Enumeration.ContentType.NULL)
                             {
@@ -908,7 +908,7 @@ namespace Csrs.DataModel.Entities
                             }
                         }
 
-                        else if (this.CompartmentTankType == Enumeration.CompartmentTankType.CUBICAL && key == this.m_contenttype.PropertyName())
+                        else if (this.CompartmentTankType == Enumeration.CompartmentTankType.CUBICAL && key == this.m_contenttype.PropertyName)
                         {
                             // On a cubical tank, switching the contents away from water resets the
                             // air pipe height to 0 and the BWE method to None. Their errors are
@@ -921,7 +921,7 @@ namespace Csrs.DataModel.Entities
                                 this.m_bweMethod.ClearValidationError();
                             }
                         }
-                        else if (CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL && key == this.m_compartmenttype.PropertyName())
+                        else if (CsrsFrameworkHelper.LoadingContionDataID == (int)ShipType.NULL && key == this.m_compartmenttype.PropertyName)
                         {
                             // When the loading condition is NULL, setting the compartment type to
                             // water or upper deck resets the air pipe height and the BWE method in
@@ -934,7 +934,7 @@ namespace Csrs.DataModel.Entities
                                 this.m_bweMethod.ClearValidationError();
                             }
                         }
-                        else if (key == this.m_compName.PropertyName())
+                        else if (key == this.m_compName.PropertyName)
                         {
                             if (this.m_compName.Get() == null || this.m_compName.Get().Trim() == string.Empty)
                             {
@@ -982,9 +982,9 @@ namespace Csrs.DataModel.Entities
                             }
                         } //// Compname process ends here. 
 
-                        else if (key == this.m_strtFrame.PropertyName())
+                        else if (key == this.m_strtFrame.PropertyName)
                         {
-                            if (!this.m_strtFrame.Value.HasValue)
+                            if (!this.m_strtFrame.Nvalue.HasValue)
                             {
                                 mesgKey = "G0006".Get();
                             }
@@ -993,9 +993,9 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "not present in the Frame Table";
                             }
                         }
-                        else if (key == this.m_endFrame.PropertyName())
+                        else if (key == this.m_endFrame.PropertyName)
                         {
-                            if (!this.m_endFrame.Value.HasValue)
+                            if (!this.m_endFrame.Nvalue.HasValue)
                             {
                                 mesgKey = "G0006".Get();
                             }
@@ -1004,7 +1004,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "not present in the Frame Table";
                             }
                         }
-                        else if (key == this.m_bweMethod.PropertyName())
+                        else if (key == this.m_bweMethod.PropertyName)
                         {
                             // The BWE method is required in two cases. The first is cylindrical
                             // WFD empty or stop end tanks when the loading condition is NULL. The
@@ -1014,7 +1014,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "G0006".Get();
                             }
                         }
-                        else if (key == this.m_density.PropertyName())
+                        else if (key == this.m_density.PropertyName)
                         {
                             // G00012 is set first. A missing density then overwrites it with G0006
                             // when the loading condition is not NULL, so only the last matching
@@ -1024,7 +1024,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "G00012".Get();
                             }
 
-                            if (!this.m_density.Value.HasValue)
+                            if (!this.m_density.Nvalue.HasValue)
                             {
                                 if (CsrsFrameworkHelper.LoadingContionDataID != (int)ShipType.NULL)
                                 {
@@ -1032,7 +1032,7 @@ namespace Csrs.DataModel.Entities
                                 }
                             }
                         }
-                        else if (key == this.m_homogenousDensity.PropertyName())
+                        else if (key == this.m_homogenousDensity.PropertyName)
                         {
                             // The homogeneous density must be positive whenever the loading
                             // condition is not NULL.
@@ -1041,7 +1041,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "G00012".Get();
                             }
                         }
-                        else if (key == this.m_Mh.PropertyName())
+                        else if (key == this.m_Mh.PropertyName)
                         {
                             // Mh must be positive only for cylindrical tanks when the loading
                             // condition is NULL.
@@ -1050,7 +1050,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "G00012".Get();
                             }
                         }
-                        else if (key == this.m_Mhd.PropertyName())
+                        else if (key == this.m_Mhd.PropertyName)
                         {
                             // Mhd must be positive only for cylindrical water or stop end tanks
                             // when the loading condition is NULL.
@@ -1059,7 +1059,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "G00012".Get();
                             }
                         }
-                        else if (key == this.m_zTopOfAirPipe.PropertyName())
+                        else if (key == this.m_zTopOfAirPipe.PropertyName)
                         {
                             // The limit is the depth plus 0.760, rounded to three decimals. For
                             // example, a depth of 20.5 gives a minimum of 21.260. The limit
@@ -1069,7 +1069,7 @@ namespace Csrs.DataModel.Entities
                                 mesgKey = "should not be less than D + 0.760";
                             }
                         }
-                        else if (key == this.m_pDrop.PropertyName())
+                        else if (key == this.m_pDrop.PropertyName)
                         {
                             // The minimum of 25 applies to cylindrical stop end and WFD empty
                             // tanks when the loading condition is NULL. Otherwise it applies to
@@ -1089,7 +1089,7 @@ namespace Csrs.DataModel.Entities
                                 }
                             }
                         }
-                        else if (key == this.m_ppv.PropertyName())
+                        else if (key == this.m_ppv.PropertyName)
                         {
                             // Ppv must be at least 25 only for void spaces, and only when the
                             // loading condition is not NULL.
@@ -1099,7 +1099,7 @@ namespace Csrs.DataModel.Entities
                             }
                         }
 
-                        else if (key == this.m_bulkHeadId.PropertyName())
+                        else if (key == this.m_bulkHeadId.PropertyName)
                         {
                             // For cylindrical tanks the bulkhead is required, and it must not be
                             // shared with another compartment. For any other tank type, an
@@ -1167,7 +1167,7 @@ namespace Csrs.DataModel.Entities
             // When a count that controls open ratios becomes zero, the matching open ratio errors
             // are cleared on every entry and the method returns early. OpenRatio must be assigned
             // before these keys are validated, because it is enumerated directly.
-            if (key == this.NoOfTWebFrames.PropertyName())
+            if (key == this.NoOfTWebFrames.PropertyName)
             {
                 if (this.NoOfTWebFrames == 0)
                 {
@@ -1175,7 +1175,7 @@ namespace Csrs.DataModel.Entities
                     return;
                 }
             }
-            else if (key == this.NoOfLongWashBHD.PropertyName())
+            else if (key == this.NoOfLongWashBHD.PropertyName)
             {
                 if (this.NoOfLongWashBHD == 0)
                 {
@@ -1183,7 +1183,7 @@ namespace Csrs.DataModel.Entities
                     return;
                 }
             }
-            else if (key == this.NoOfLongGirders.PropertyName())
+            else if (key == this.NoOfLongGirders.PropertyName)
             {
                 if (this.NoOfLongGirders == 0)
                 {
@@ -1191,7 +1191,7 @@ namespace Csrs.DataModel.Entities
                     return;
                 }
             }
-            else if (key == this.NoOfTransWashBHD.PropertyName())
+            else if (key == this.NoOfTransWashBHD.PropertyName)
             {
                 if (this.NoOfTransWashBHD == 0)
                 {
@@ -1199,7 +1199,7 @@ namespace Csrs.DataModel.Entities
                     return;
                 }
             }
-            else if (key == this.OpenRatioFlag.PropertyName() && (!this.OpenRatioFlag))
+            else if (key == this.OpenRatioFlag.PropertyName && (!this.OpenRatioFlag))
             {
                 this.OpenRatio.ToList().ForEach(p => p.XOpenRatio.ClearValidationError());
                 this.OpenRatio.ToList().ForEach(p => p.YOpenRatio.ClearValidationError());

@@ -435,7 +435,7 @@ namespace Csrs.DataModel.Entities
                     int.TryParse(prop.Value.ToString(), out hotSpotNode);
                     // The existence check runs only when a hot spot node is entered. A blank hot
                     // spot node is never looked up.
-                    if (HotSpotNodeID.Value.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(hotSpotNode))
+                    if (HotSpotNodeID.Nvalue.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(hotSpotNode))
                     {
                         string Error = string.Format("Please Enter a Valid {0} for Hot Spot Name {1}", prop.NameForErrorDisplay, this.Name);
                         string Rule = "Fatigue Screening";
@@ -444,8 +444,8 @@ namespace Csrs.DataModel.Entities
                     }
                     // The hot spot node must differ from both axis nodes. For example, hot spot
                     // 120 with X axis node 120 raises this error.
-                    if (XAxisNode.Value.HasValue && XAxisNode.Value == hotSpotNode ||
-                        YAxisNode.Value.HasValue && YAxisNode.Value == hotSpotNode)
+                    if (XAxisNode.Nvalue.HasValue && XAxisNode.Value == hotSpotNode ||
+                        YAxisNode.Nvalue.HasValue && YAxisNode.Value == hotSpotNode)
                     {
                         string Error = string.Format("{0} Cannot be same as {1} or {2} for Hot Spot Name {3}",
                             prop.NameForErrorDisplay, XAxisNode.ColumnName, YAxisNode.ColumnName, this.Name);
@@ -461,7 +461,7 @@ namespace Csrs.DataModel.Entities
                     int intXAxisNode;
                     // A value that cannot be parsed leaves intXAxisNode at 0.
                     int.TryParse(prop.Value.ToString(), out intXAxisNode);
-                    if (XAxisNode.Value.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(intXAxisNode))
+                    if (XAxisNode.Nvalue.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(intXAxisNode))
                     {
                         string Error = string.Format("Please Enter a Valid {0} for Hot Spot Name {1}", prop.NameForErrorDisplay, this.Name);
                         string Rule = "Fatigue Screening";
@@ -470,8 +470,8 @@ namespace Csrs.DataModel.Entities
                         
                     }
                     // The X axis node must not reuse the hot spot node or the Y axis node.
-                    if (HotSpotNodeID.Value.HasValue && HotSpotNodeID.Value == intXAxisNode ||
-                        YAxisNode.Value.HasValue && YAxisNode.Value == intXAxisNode)
+                    if (HotSpotNodeID.Nvalue.HasValue && HotSpotNodeID.Value == intXAxisNode ||
+                        YAxisNode.Nvalue.HasValue && YAxisNode.Value == intXAxisNode)
                     {
                         string Error = string.Format("{0} Cannot be same as {1} or {2} for Hot Spot Name {3}",
                             prop.NameForErrorDisplay, HotSpotNodeID.ColumnName, YAxisNode.ColumnName, this.Name);
@@ -486,7 +486,7 @@ namespace Csrs.DataModel.Entities
                     int intYAxisNode;
                     // A value that cannot be parsed leaves intYAxisNode at 0.
                     int.TryParse(prop.Value.ToString(), out intYAxisNode);
-                    if (YAxisNode.Value.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(intYAxisNode))
+                    if (YAxisNode.Nvalue.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(intYAxisNode))
                     {
                         string Error = string.Format("Please Enter a Valid {0} for Hot Spot Name {1}", prop.NameForErrorDisplay, this.Name);
                         string Rule = "Fatigue Screening";
@@ -494,8 +494,8 @@ namespace Csrs.DataModel.Entities
                         ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
                     }
                     // The Y axis node must not reuse the hot spot node or the X axis node.
-                    if (HotSpotNodeID.Value.HasValue && HotSpotNodeID.Value == intYAxisNode ||
-                        XAxisNode.Value.HasValue && XAxisNode.Value == intYAxisNode)
+                    if (HotSpotNodeID.Nvalue.HasValue && HotSpotNodeID.Value == intYAxisNode ||
+                        XAxisNode.Nvalue.HasValue && XAxisNode.Value == intYAxisNode)
                     {
                         string Error = string.Format("{0} Cannot be same as {1} or {2} for Hot Spot Name {3}",
                             prop.NameForErrorDisplay, HotSpotNodeID.ColumnName, XAxisNode.ColumnName, this.Name);
@@ -510,11 +510,11 @@ namespace Csrs.DataModel.Entities
                 // cannot define two independent axes. It is repeated whenever any of the three
                 // node properties is validated, so the same collinear set can be logged once per
                 // property.
-                if (YAxisNode.Value.HasValue)
+                if (YAxisNode.Nvalue.HasValue)
                 {
                     // This passes the stored attribute values, not the parsed locals, so the nodes
                     // tested are the ones currently held on the model.
-                    if (XAxisNode.Value.HasValue && HotSpotNodeID.Value.HasValue &&
+                    if (XAxisNode.Nvalue.HasValue && HotSpotNodeID.Nvalue.HasValue &&
                         ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").IsCoLinear(m_hotSpotNodeID.Value, XAxisNode.Value, YAxisNode.Value))
                     {
                         string Error = string.Format("{0}, {1}, {2} cannot be colinear for Hot Spot Name {3}",

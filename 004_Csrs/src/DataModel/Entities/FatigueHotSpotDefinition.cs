@@ -1753,7 +1753,7 @@ namespace Csrs.DataModel.Entities
                     // The HasFENode check in this branch runs when HotSpotNodeID has no value.
                     // When it has a value, the check runs only for the FreeEdge and TypeB hot
                     // types.
-                    if (!HotSpotNodeID.Value.HasValue)
+                    if (!HotSpotNodeID.Nvalue.HasValue)
                     {
                         // The validator is resolved by the name "FEValidator" from the Unity
                         // container at each call, not cached.
@@ -1771,7 +1771,7 @@ namespace Csrs.DataModel.Entities
                     else if (HotType.Value == "FreeEdge" || HotType.Value == "TypeB")
                     {
                         IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
-                        if (HotSpotNodeID.Value.HasValue && !validator.HasFENode(nodeID))
+                        if (HotSpotNodeID.Nvalue.HasValue && !validator.HasFENode(nodeID))
                         {
                             string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                             string displayName = "Fatigue Assessment";
@@ -1784,7 +1784,7 @@ namespace Csrs.DataModel.Entities
 
                     // The hot spot node may not coincide with either axis node. For example, a hot
                     // spot node of 101 with an X-axis node of 101 raises this error.
-                    if (XAxisNodeID.Value.HasValue && XAxisNodeID.Value == nodeID || YAxisNodeID.Value.HasValue && YAxisNodeID.Value == nodeID)
+                    if (XAxisNodeID.Nvalue.HasValue && XAxisNodeID.Value == nodeID || YAxisNodeID.Nvalue.HasValue && YAxisNodeID.Value == nodeID)
                     {
                         string msg = string.Format("{0} Cannot be same as {1} or {2} for {3}", prop.DisplayName, XAxisNodeID.PropertyName, YAxisNodeID.PropertyName, Entity);
                         string displayName = "Fatigue Assessment";
@@ -1800,7 +1800,7 @@ namespace Csrs.DataModel.Entities
                     int.TryParse(prop.Value.ToString(), out nodeID);
 
                     //Validating XAxisNodeID
-                    if (XAxisNodeID.Value.HasValue)
+                    if (XAxisNodeID.Nvalue.HasValue)
                     {
                         IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
                         if (!validator.HasFENode(nodeID))
@@ -1815,7 +1815,7 @@ namespace Csrs.DataModel.Entities
                     }
 
 
-                    if (HotSpotNodeID.Value.HasValue && HotSpotNodeID.Value == nodeID || YAxisNodeID.Value.HasValue && YAxisNodeID.Value == nodeID)
+                    if (HotSpotNodeID.Nvalue.HasValue && HotSpotNodeID.Value == nodeID || YAxisNodeID.Nvalue.HasValue && YAxisNodeID.Value == nodeID)
                     {
                         string msg = string.Format("{0} Cannot be same as {1} or {2} for {3}", prop.DisplayName, HotSpotNodeID.PropertyName, YAxisNodeID.PropertyName, Entity);
                         string displayName = "Fatigue Assessment";
@@ -1838,7 +1838,7 @@ namespace Csrs.DataModel.Entities
                     int.TryParse(prop.Value.ToString(), out nodeIDY);
 
                     //Validating YAxisNodeID
-                    if (YAxisNodeID.Value.HasValue)
+                    if (YAxisNodeID.Nvalue.HasValue)
                     {
                         IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
                         if (!validator.HasFENode(nodeIDY))
@@ -1852,7 +1852,7 @@ namespace Csrs.DataModel.Entities
                         }
                     }
 
-                    if (HotSpotNodeID.Value.HasValue && HotSpotNodeID.Value == nodeIDY || XAxisNodeID.Value.HasValue && XAxisNodeID.Value == nodeIDY)
+                    if (HotSpotNodeID.Nvalue.HasValue && HotSpotNodeID.Value == nodeIDY || XAxisNodeID.Nvalue.HasValue && XAxisNodeID.Value == nodeIDY)
                     {
                         string msg = string.Format("{0} Cannot be same as {1} or {2} for {3}", prop.DisplayName, HotSpotNodeID.PropertyName, XAxisNodeID.PropertyName, Entity);
                         string displayName = "Fatigue Assessment";
@@ -1876,7 +1876,7 @@ namespace Csrs.DataModel.Entities
             {
                 int Id = 0;
                 int.TryParse(prop.Value.ToString(), out Id);
-                if (BeamID.Value.HasValue)
+                if (BeamID.Nvalue.HasValue)
                 {
                     IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
                     if (!validator.HasBeamElement(Id))
@@ -1907,7 +1907,7 @@ namespace Csrs.DataModel.Entities
                 IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
                 // A blank PlateID passes this check. A filled one must be a quad element known to
                 // HasQuadWithNCS.
-                if (PlateID.Value.HasValue && !validator.HasQuadWithNCS(Id))
+                if (PlateID.Nvalue.HasValue && !validator.HasQuadWithNCS(Id))
                 {
                     string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                     string displayName = "Fatigue Assessment";

@@ -191,7 +191,7 @@ namespace Csrs.DataModel.Entities
                 // A null collection, or a single row with no start frame, end frame or spacing,
                 // counts as no frame table at all. This gives one model-level error instead of
                 // errors for each field.
-                if (this.m_frameSpacingColl == null || ((this.m_frameSpacingColl.Count == 1) && !this.m_frameSpacingColl[0].EndFrameNo.Value.HasValue && !this.m_frameSpacingColl[0].StartFrameNo.Value.HasValue && !this.m_frameSpacingColl[0].Spacing.Value.HasValue))
+                if (this.m_frameSpacingColl == null || ((this.m_frameSpacingColl.Count == 1) && !this.m_frameSpacingColl[0].EndFrameNo.Value.HasValue && !this.m_frameSpacingColl[0].StartFrameNo.Value.HasValue && !this.m_frameSpacingColl[0].Spacing.Nvalue.HasValue))
                 {
                     string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
                     CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
@@ -205,7 +205,7 @@ namespace Csrs.DataModel.Entities
                     if (this.m_frameSpacingColl.Count == 1)
                     {
                         FrameSpacing lastSpacing = ((this.m_frameSpacingColl)[0]);
-                        if (!(lastSpacing.EndFrameNo.Value.HasValue && lastSpacing.StartFrameNo.Value.HasValue && lastSpacing.Spacing.Value.HasValue))
+                        if (!(lastSpacing.EndFrameNo.Value.HasValue && lastSpacing.StartFrameNo.Value.HasValue && lastSpacing.Spacing.Nvalue.HasValue))
                         {
                             string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
                             CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
@@ -219,7 +219,7 @@ namespace Csrs.DataModel.Entities
                         // separately below with the same rules.
                         foreach (var spacing in this.m_frameSpacingColl.Take(this.m_frameSpacingColl.Count - 1))
                         {
-                            if (spacing.EndFrameNo.Value.HasValue && spacing.StartFrameNo.Value.HasValue && spacing.Spacing.Value.HasValue)
+                            if (spacing.EndFrameNo.Value.HasValue && spacing.StartFrameNo.Value.HasValue && spacing.Spacing.Nvalue.HasValue)
                             {
                                 continue;
                             }
@@ -229,7 +229,7 @@ namespace Csrs.DataModel.Entities
                             error = string.Format(LookupManager.GetMessage("G0006") + " in row " + srNO.ToString());
                             // An end frame missing while a spacing is present is reported on the
                             // end frame cell.
-                            if (!spacing.EndFrameNo.Value.HasValue && spacing.Spacing.Value.HasValue)
+                            if (!spacing.EndFrameNo.Value.HasValue && spacing.Spacing.Nvalue.HasValue)
                             {
                                 LogError(LogError(MappingManager.GetErrorParameterMapping(spacing.EndFrameNo), "End Frame No.", error, "FrameTableModel"));
                                 ResolveError(spacing.EndFrameNo);
@@ -237,7 +237,7 @@ namespace Csrs.DataModel.Entities
                             }
                             // A spacing missing while an end frame is present is reported on the
                             // spacing cell.
-                            if(spacing.EndFrameNo.Value.HasValue && !spacing.Spacing.Value.HasValue)
+                            if(spacing.EndFrameNo.Value.HasValue && !spacing.Spacing.Nvalue.HasValue)
                             {
                                 LogError(LogError(MappingManager.GetErrorParameterMapping(spacing.Spacing), "Spacing", error, "FrameTableModel"));
                                 ResolveError(spacing.Spacing);
@@ -247,7 +247,7 @@ namespace Csrs.DataModel.Entities
                             {
                                 // A row with no start frame, end frame or spacing is skipped, so
                                 // blank rows in the middle of the table are accepted.
-                                if (!spacing.EndFrameNo.Value.HasValue && !spacing.Spacing.Value.HasValue)
+                                if (!spacing.EndFrameNo.Value.HasValue && !spacing.Spacing.Nvalue.HasValue)
                                 {
                                     continue;
                                 }
@@ -261,13 +261,13 @@ namespace Csrs.DataModel.Entities
                         }
                         int finalSrNO = (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Id.Value + 1);
                         error = string.Format(LookupManager.GetMessage("G0006") + " in row " + finalSrNO.ToString());
-                        if (!this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue && this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Value.HasValue)
+                        if (!this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue && this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
                         {
                             LogError(LogError(MappingManager.GetErrorParameterMapping(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo), "End Frame No.", error, "FrameTableModel"));
                             ResolveError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo);
                             isValidationSuccessful = false;
                         }
-                        if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue && !this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Value.HasValue)
+                        if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue && !this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
                         {
                             LogError(LogError(MappingManager.GetErrorParameterMapping(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing), "Spacing", error, "FrameTableModel"));
                             ResolveError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing);
@@ -277,7 +277,7 @@ namespace Csrs.DataModel.Entities
                         {
                             // The last row is also allowed to be entirely blank. Its start frame
                             // is reported as missing only when the end frame or spacing is filled.
-                            if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue || this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Value.HasValue)
+                            if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue || this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
                             {
                                 LogError(LogError(MappingManager.GetErrorParameterMapping(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrameNo), "Start Frame No.", error, "FrameTableModel"));
                                 ResolveError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrameNo);

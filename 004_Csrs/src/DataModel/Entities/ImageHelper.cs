@@ -18,6 +18,8 @@ namespace Csrs.DataModel.Entities
     {
         Type1,
         Type2,
-        Default
+        Default,
+        // Members the data-model entities use.
+        None
     }
 }

@@ -167,7 +167,7 @@ namespace Csrs.DataModel.Entities
             BendingMomentModel objBMModel = objRoot.BendingMomentModel;
             // Reading .Value on a null frame number throws, so FrameNo must hold a value before
             // validation runs.
-            int apintFrameNo = FrameNo.Value.Value;
+            int apintFrameNo = FrameNo.Nvalue.Value;
             BendingMomentValidator objBndValidator = null;
             if (objBndValidator == null)
             {

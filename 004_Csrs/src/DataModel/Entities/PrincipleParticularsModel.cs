@@ -81,115 +81,115 @@ namespace Csrs.DataModel.Entities
             string m_sCollectionname = "Csrs.Resources.PrincipleParticulars";
 
             // registering data properties
-            m_lpp = RegisterNewProperty("LPP",
+            m_lpp = RegisterNewProperty<double>("LPP",
                 ValidateData, GetConfigurationValue("Lpp", m_sCollectionname), true, "m",
                 EnumInputType.RuleInput);
 
-            m_extremeLWL = RegisterNewProperty("ExtremeLWL",
+            m_extremeLWL = RegisterNewProperty<double>("ExtremeLWL",
                 ValidateData, "The Extreme length on the waterline, LWL", false, "m",
                 EnumInputType.RuleInput);
 
             // The rudder stock answer is nullable, so an unanswered question can be reported
             // (G0006) instead of reading as false.
-            m_rudderStock = RegisterNewNullProperty("RudderStock", ValidateData,
+            m_rudderStock = RegisterNewNullProperty<bool>("RudderStock", ValidateData,
                 GetConfigurationValue("ShipFittedwith_Rudder_Stock", m_sCollectionname),
                 true, null, EnumInputType.RuleInput);
 
-            m_fpToFE = RegisterNewProperty("FPToFEDist", ValidateData,
+            m_fpToFE = RegisterNewProperty<double>("FPToFEDist", ValidateData,
                 "The Distance from FP and FE",
                 true, "m",
                 EnumInputType.RuleInput);
-            m_ruleLength = RegisterNewProperty("RuleLength", ValidateData,
+            m_ruleLength = RegisterNewProperty<double>("RuleLength", ValidateData,
                 GetConfigurationValue("Rule_length", m_sCollectionname),
                 true, "m",
                 EnumInputType.RuleInput);
 
-            m_apToAE = RegisterNewProperty("AEToAPDist", ValidateData,
+            m_apToAE = RegisterNewProperty<double>("AEToAPDist", ValidateData,
                 "The Distance from AE and AP",
                 false, "m",
                 EnumInputType.OperatorInput);
 
-            m_fbLength = RegisterNewProperty("FBLength", ValidateData,
+            m_fbLength = RegisterNewProperty<double>("FBLength", ValidateData,
                 GetConfigurationValue("LLL", m_sCollectionname), true, "m",
                 EnumInputType.RuleInput);
-            m_dLL = RegisterNewProperty("DLL", ValidateData,
+            m_dLL = RegisterNewProperty<double>("DLL", ValidateData,
                 "The Distance from FP to Fwd end of load line length (positive forward), dLLFreeboard Length, dLL",
                 true, "m",
                 EnumInputType.RuleInput);
 
-            m_mouldedBreadth = RegisterNewProperty("MouldedBreadth", ValidateData,
+            m_mouldedBreadth = RegisterNewProperty<double>("MouldedBreadth", ValidateData,
                 GetConfigurationValue("Moulded_breadth", m_sCollectionname),
                 true, "m",
                 EnumInputType.RuleInput);
-            m_mouldedDepth = RegisterNewProperty("MouldedDepth", ValidateData,
+            m_mouldedDepth = RegisterNewProperty<double>("MouldedDepth", ValidateData,
                 GetConfigurationValue("Moulded_depth", m_sCollectionname),
                 true, "m",
                 EnumInputType.RuleInput);
 
-            m_tSc = RegisterNewProperty("ScantlingDraught", ValidateData,
+            m_tSc = RegisterNewProperty<double>("ScantlingDraught", ValidateData,
                 GetConfigurationValue("Scantling_draught", m_sCollectionname),
                 true, "m",
                 EnumInputType.RuleInput);
 
             // No validator is registered for the normal ballast draught, so ValidateObject never
             // sees this key.
-            m_tBalN = RegisterNewProperty("NBDraught", null,
+            m_tBalN = RegisterNewProperty<double>("NBDraught", null,
                 "The Normal ballast draught, TBAL",
                 true, "m",
                 EnumInputType.RuleInput);
 
-            m_tBalH = RegisterNewProperty("HBDraught", ValidateData,
+            m_tBalH = RegisterNewProperty<double>("HBDraught", ValidateData,
                 GetConfigurationValue("Heavy_Ball", m_sCollectionname),
                 true, "m",
                 EnumInputType.RuleInput);
 
-            m_mouldedDisp = RegisterNewProperty("MouldedDisp", ValidateData,
+            m_mouldedDisp = RegisterNewProperty<double>("MouldedDisp", ValidateData,
                 GetConfigurationValue("Moulded_displacement_at_Tsc", m_sCollectionname),
                 true, "t",
                 EnumInputType.Calculated);
 
-            m_cb = RegisterNewProperty("BlockCoeff", ValidateData,
+            m_cb = RegisterNewProperty<double>("BlockCoeff", ValidateData,
                 GetConfigurationValue("Block_coefficient", m_sCollectionname),
                 true, "-",
                 EnumInputType.Calculated);
-            m_maxAheadSS = RegisterNewProperty("MaxAheadSS", ValidateData,
+            m_maxAheadSS = RegisterNewProperty<double>("MaxAheadSS", ValidateData,
                 GetConfigurationValue("Max_ahead_Service_speed", m_sCollectionname),
                 true, "knot",
                 EnumInputType.RuleInput);
-            m_deadWeight = RegisterNewProperty("DeadWeight", ValidateData,
+            m_deadWeight = RegisterNewProperty<double>("DeadWeight", ValidateData,
                 "The Deadweight, DWT",
                 true, "t",
                 EnumInputType.RuleInput);
-            m_fatigue = RegisterNewProperty("Fatigue", ValidateData,
+            m_fatigue = RegisterNewProperty<int>("Fatigue", ValidateData,
                 GetConfigurationValue("Fatigue_Design_Life", m_sCollectionname),
                 true, "Years",
                 EnumInputType.RuleInput);
             // The ballast draught also has no validator, and it uses the registration overload
             // that takes no mandatory flag.
-            m_tBalD = RegisterNewProperty("BallastDraught", null,
+            m_tBalD = RegisterNewProperty<double>("BallastDraught", null,
                 "The Ballast draught, TBAL", "m", EnumInputType.RuleInput);
-            m_bilgeKeel = RegisterNewProperty("BilgeKeel", ValidateData,
+            m_bilgeKeel = RegisterNewProperty<bool>("BilgeKeel", ValidateData,
                 "Is ship fitted with bilge keel?",
                 true, null,
                 EnumInputType.RuleInput);
-            m_fbType = RegisterNewProperty("FBType", ValidateData,
+            m_fbType = RegisterNewProperty<FreeboardType>("FBType", ValidateData,
                 GetConfigurationValue("Freeboard_type", m_sCollectionname),
                 true, null,
                 EnumInputType.RuleInput);
-            m_bcNotation = RegisterNewProperty("BCNotation", ValidateData,
+            m_bcNotation = RegisterNewProperty<EnumClassNotation>("BCNotation", ValidateData,
                 "The BC notation", true, null,
                 EnumInputType.RuleInput);
-            m_addCN = RegisterNewProperty("AdditionalCN", ValidateData,
+            m_addCN = RegisterNewProperty<bool>("AdditionalCN", ValidateData,
                 "The Additional class notation GRAB [X]", true, null, EnumInputType.RuleInput);
 
             // The grab weight is nullable, so a ship without a grab notation can leave it empty.
-            m_GrabWeight = RegisterNewNullProperty("GrabWeight", ValidateData,
+            m_GrabWeight = RegisterNewNullProperty<double>("GrabWeight", ValidateData,
                 "The Mass of unladen grab, MGR", "t",
                 EnumInputType.Calculated);
 
             // This is nullable for the same reason as the rudder stock: an unanswered question
             // must be detected.
-            m_emBalLoading = RegisterNewNullProperty("EmBalLoading", ValidateData,
+            m_emBalLoading = RegisterNewNullProperty<bool>("EmBalLoading", ValidateData,
                 "Is Emergency Ballast Loading Specified in Loading Manual?", true, null,
                 EnumInputType.RuleInput);
 
@@ -1714,61 +1714,61 @@ namespace Csrs.DataModel.Entities
             string m_sCollectionname = "Csrs.Resources.PrincipleParticulars";
 
             //These 3 are used for BC Requirements
-            m_minDesignBalDraught = RegisterNewProperty("MinDesignBalDraught",
+            m_minDesignBalDraught = RegisterNewProperty<double?>("MinDesignBalDraught",
                 ValidateData, GetConfigurationValue("Min_Design_Ballast_Draught", m_sCollectionname), false, null,
                 EnumInputType.RuleInput);
-            m_minHeavyBalDraught = RegisterNewProperty("MinHeavyBalDraught",
+            m_minHeavyBalDraught = RegisterNewProperty<double>("MinHeavyBalDraught",
                 ValidateData, GetConfigurationValue("Min_Hvy_Ballast_Draught", m_sCollectionname), false, null,
                 EnumInputType.RuleInput);
             // The emergency draught is registered as mandatory, but its checks in ValidateObject
             // apply only when emergency ballast loading is true.
-            m_emergencyBalDraught = RegisterNewProperty("EmergencyBalDraught",
+            m_emergencyBalDraught = RegisterNewProperty<double>("EmergencyBalDraught",
                 ValidateData, GetConfigurationValue("tbalEmergencyLabel", m_sCollectionname), true, null,
                 EnumInputType.RuleInput);
 
-            m_isMultiPort = RegisterNewProperty("IsMultiport", ValidateData,
+            m_isMultiPort = RegisterNewProperty<bool>("IsMultiport", ValidateData,
                 "IsMultiport", false, null, EnumInputType.RuleInput);
-            m_angleofReposeLightCargo = RegisterNewProperty("AngleOfReposeLightCargo",
+            m_angleofReposeLightCargo = RegisterNewProperty<int>("AngleOfReposeLightCargo",
                 ValidateData, "AngleOfReposeLightCargo", false, null, EnumInputType.RuleInput);
-            m_angleofReposeHeavyCargo = RegisterNewProperty("AngleOfReposeHeavyCargo",
+            m_angleofReposeHeavyCargo = RegisterNewProperty<int>("AngleOfReposeHeavyCargo",
                 ValidateData, "AngleOfReposeHeavyCargo", false, null, EnumInputType.RuleInput);
-            m_isCrossTie = RegisterNewProperty("IsCrossTie", ValidateData,
+            m_isCrossTie = RegisterNewProperty<bool>("IsCrossTie", ValidateData,
                 "IsCrossTie", false, null, EnumInputType.RuleInput);
-            m_maxDensity = RegisterNewProperty("MaxDensity", ValidateData, "MaxDensity", true, null,
+            m_maxDensity = RegisterNewProperty<double>("MaxDensity", ValidateData, "MaxDensity", true, null,
                 EnumInputType.RuleInput);
 
-            m_camber = RegisterNewProperty("Camber", ValidateData,
+            m_camber = RegisterNewProperty<double>("Camber", ValidateData,
                 GetConfigurationValue("Camber", m_sCollectionname),
                 true, null, EnumInputType.RuleInput);
-            m_bilgeRadius = RegisterNewProperty("BilgeRadius", ValidateData, GetConfigurationValue("BilgeRadius",
+            m_bilgeRadius = RegisterNewProperty<double>("BilgeRadius", ValidateData, GetConfigurationValue("BilgeRadius",
                     m_sCollectionname),
                 true, null, EnumInputType.RuleInput);
-            m_gunwaleRadius = RegisterNewProperty("GunwaleRadius", ValidateData, "GunwaleRadius",
+            m_gunwaleRadius = RegisterNewProperty<double>("GunwaleRadius", ValidateData, "GunwaleRadius",
                 true, null, EnumInputType.RuleInput);
-            m_doubleBottomHeight = RegisterNewProperty("DoubleBottomHeight", ValidateData,
+            m_doubleBottomHeight = RegisterNewProperty<double>("DoubleBottomHeight", ValidateData,
                 GetConfigurationValue("hdbLabel", m_sCollectionname), true, null, EnumInputType.RuleInput);
-            m_halfFlatInnerBottom = RegisterNewProperty("HalfFlatInnerBottom", ValidateData,
+            m_halfFlatInnerBottom = RegisterNewProperty<double>("HalfFlatInnerBottom", ValidateData,
                 GetConfigurationValue("BibLabel", m_sCollectionname), true, null, EnumInputType.RuleInput);
-            m_halfBreadthofCargoHold = RegisterNewProperty("HalfBreadthofCargoHold", ValidateData,
+            m_halfBreadthofCargoHold = RegisterNewProperty<double>("HalfBreadthofCargoHold", ValidateData,
                 GetConfigurationValue("BhLabel", m_sCollectionname), true, null, EnumInputType.RuleInput);
-            m_hopperTopheight = RegisterNewProperty("HopperTopheight", ValidateData, "HopperTopheight", true, null,
+            m_hopperTopheight = RegisterNewProperty<double>("HopperTopheight", ValidateData, "HopperTopheight", true, null,
                 EnumInputType.RuleInput);
-            m_hopperTopWidth = RegisterNewProperty("HopperTopWidth", ValidateData,
+            m_hopperTopWidth = RegisterNewProperty<double>("HopperTopWidth", ValidateData,
                 GetConfigurationValue("hopperTopWidthLabel", m_sCollectionname), true, null, EnumInputType.RuleInput);
-            m_topsideBottomHeight = RegisterNewProperty("TopsideBottomHeight", ValidateData,
+            m_topsideBottomHeight = RegisterNewProperty<double>("TopsideBottomHeight", ValidateData,
                 "TopsideBottomHeight", true, null, EnumInputType.RuleInput);
-            m_shearCentre = RegisterNewProperty("ShearCentre", ValidateData,
+            m_shearCentre = RegisterNewProperty<double>("ShearCentre", ValidateData,
                 GetConfigurationValue("shearCenterLabel", m_sCollectionname), true, null, EnumInputType.RuleInput);
-            m_volHatchCoaming = RegisterNewProperty("VolHatchCoaming", ValidateData,
+            m_volHatchCoaming = RegisterNewProperty<double>("VolHatchCoaming", ValidateData,
                 GetConfigurationValue("hatchCoamingVolumeLabel", m_sCollectionname), true, null,
                 EnumInputType.RuleInput);
-            m_lengthofHold = RegisterNewProperty("LengthofHold", ValidateData,
+            m_lengthofHold = RegisterNewProperty<double>("LengthofHold", ValidateData,
                 GetConfigurationValue("holdLengthLabel", m_sCollectionname), true, null,
                 EnumInputType.RuleInput);
-            m_shadedArea = RegisterNewProperty("ShadedArea", ValidateData, "ShadedArea", true, null,
+            m_shadedArea = RegisterNewProperty<double>("ShadedArea", ValidateData, "ShadedArea", true, null,
                 EnumInputType.RuleInput);
 
-            m_corrugationDepth = RegisterNewProperty("CorrugationDepth", ValidateData,
+            m_corrugationDepth = RegisterNewProperty<double>("CorrugationDepth", ValidateData,
                 GetConfigurationValue("depthOfCorrugationLabel", m_sCollectionname), true,
                 null, EnumInputType.RuleInput);
         }

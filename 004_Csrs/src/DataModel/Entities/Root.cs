@@ -333,18 +333,18 @@ namespace Csrs.DataModel.Entities
             // over.
             _dateTimeList = new List<DateTime>();
             // The null-conditional guards against a setter having replaced this model with null.
-            if (LongModelinglModel?.LastUdated != null)
+            if (LongModelinglModel?.LastUpdateTS != null)
             {
                 // ToLocalTime leaves a Local time as is and treats an Unspecified time as UTC. For
                 // example, 10:00 Unspecified becomes 11:00 at UTC+1.
-                _dateTimeList.Add(LongModelinglModel.LastUdated.ToLocalTime());
+                _dateTimeList.Add(LongModelinglModel.LastUpdateTS.ToLocalTime());
             }
 
             // Only these two models feed the last-changed time. Edits held only in other models do
             // not move it.
-            if (FramePropertyModel?.LastUdated != null)
+            if (FramePropertyModel?.LastUpdateTS != null)
             {
-                _dateTimeList.Add(FramePropertyModel.LastUdated.ToLocalTime());
+                _dateTimeList.Add(FramePropertyModel.LastUpdateTS.ToLocalTime());
             }
 
             // An empty list keeps the current clock time set above.

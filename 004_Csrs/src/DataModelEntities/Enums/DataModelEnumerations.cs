@@ -160,7 +160,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ForeAftPeak,
         HopperSideTank,
         IndependentTank,
-        Others
+        Others,
+        // Members the data-model entities use.
+        NSHELL
     }
 
     public enum BulkHeadType
@@ -254,7 +256,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MidshipSpace,
         Standard,
         NonWallSide,
-        CenterLineBulkhead
+        CenterLineBulkhead,
+        // Members the data-model entities use.
+        NotApplicable
     }
 
     public enum ConstraintType
@@ -326,7 +330,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BALLAST_CARGO,
         UpperLower,
         Orderable,
-        Ordered
+        Ordered,
+        // Members the data-model entities use.
+        CUBICAL,
+        CYLINDRICAL,
+        HEXAGONAL
     }
 
     public enum CompartmentPosition
@@ -374,7 +382,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         JBC_BCLCM_Default,
         OBO_BCLCM_Default,
         BC_A,
-        BLOCK_LOADING_MANUAL
+        BLOCK_LOADING_MANUAL,
+        // Members the data-model entities use.
+        BLOCKA
     }
 
     public enum BCLoadingCondtn

@@ -506,13 +506,13 @@ namespace Csrs.DataModelEntities.Model
 
             if (string.Compare(key, blkField.Name) == 0)
             {
-                if (!blkField.Value.HasValue)
+                if (!blkField.Nvalue.HasValue)
                 {
                     string message = GetErrorString("G0006");
                     ErrorInfo = new CsrsValidationError(blkField.Name, blkField.DisplayName, message, "LDCSModel", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Error, "", "", LDCSOptions.GetInstance().OptionSelected.OptionSequenceNo);
                     return;
                 }
-                else if (blkField.Value.HasValue == true && (double)blkField.Value == 0)
+                else if (blkField.Nvalue.HasValue == true && (double)blkField.Value == 0)
                 {
                     string message = GetErrorString("G00012");
                     ErrorInfo = new CsrsValidationError(blkField.Name, blkField.DisplayName, message, "LDCSModel", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Error, "", "", LDCSOptions.GetInstance().OptionSelected.OptionSequenceNo);

@@ -12,6 +12,8 @@ namespace Csrs.Common.CommonEntities.Enumeration.ColumnBuckling
         Section2 = 1,
         Section3 = 2,
         Section4 = 3,
-        Other = 4
+        Other = 4,
+        // Members the data-model entities use.
+        Section5
     }
 }

@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration.ColumnBuckling
         [Localize("Pillar and Strut")]
         PillarAndStrut = 0,
         [Localize("Cross Tie")]
-        CrossTie = 1
+        CrossTie = 1,
+        // Members the data-model entities use.
+        Beam
     }
 }

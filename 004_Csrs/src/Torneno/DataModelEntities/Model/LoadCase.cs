@@ -35,7 +35,7 @@ namespace Csrs.DataModelEntities.Model
 
             // EDW is the only property here registered with a validator and a display label; the
             // other values are stored without per-field validation.
-            m_EDW = RegisterNewProperty<string>(nameof(EDW), ValidateData, Resources.EDWLabel(programName), true, null, EnumInputType.DataBox);
+            m_EDW = RegisterNewProperty<string>(nameof(EDW), ValidateData, GetConfigurationValue("EDWLabel", programName), true, null, EnumInputType.DataBox);
         }
         private DataAttribute<int> m_loadCaseID;
         private DataAttribute<int> m_LPID;
@@ -200,7 +200,7 @@ namespace Csrs.DataModelEntities.Model
                 m_SWBM = value;
                 // The changed object itself is passed here, not a property name string as the
                 // other setters pass.
-                OnPropertyChanged(value);
+                OnPropertyChanged("SWBM");
             }
         }
 
@@ -213,7 +213,7 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_SWSF = value;
-                OnPropertyChanged(value);
+                OnPropertyChanged("SWSF");
             }
         }
 

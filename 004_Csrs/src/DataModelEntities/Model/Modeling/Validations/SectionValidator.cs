@@ -53,7 +53,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                 // so a section that is not a clone may leave it blank here.
                 if (field == m_frmNo)
                 {
-                    if (!sectionModel.FrameNo.Value.HasValue && !String.IsNullOrEmpty(sectionModel.CloneFrameNo))
+                    if (!sectionModel.FrameNo.Nvalue.HasValue && !String.IsNullOrEmpty(sectionModel.CloneFrameNo))
                     {
                         validationError = CSRSTextFileReader.GetString("G00113");
                         return validationError + " " + sectionModel.FrameNo + "DataMissing";

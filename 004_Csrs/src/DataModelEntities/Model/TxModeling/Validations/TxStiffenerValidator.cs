@@ -39,7 +39,7 @@ namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 			}
 			// Spacing is required only when the stiffener count is above 1, so a single stiffener
 			// may leave it empty.
-			if (propertyName == m_stiffener.StiffenerSpacing.PropertyName && m_stiffener.StiffenerSpacing.Value.HasValue == false && m_stiffener.CurrentStiffenerCount.CurrentValue > 1)
+			if (propertyName == m_stiffener.StiffenerSpacing.PropertyName && m_stiffener.StiffenerSpacing.Nvalue.HasValue == false && m_stiffener.CurrentStiffenerCount.CurrentValue > 1)
 			{
 				// Unlike the other messages, this one is not localized and gives no row number.
 				ErrorMsg = "Stiffener Spacing cannot be zero or empty as number of stiffener is greater 1";

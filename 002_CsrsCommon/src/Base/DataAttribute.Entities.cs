@@ -1,0 +1,140 @@
+using System;
+using Csrs.Interfaces;
+
+namespace Csrs.Common.Base
+{
+    /// <summary>
+    /// The names and forms the data-model entities read and set an attribute by.
+    /// </summary>
+    public partial class DataAttribute<T>
+    {
+        /// <summary>
+        /// Name of the property the attribute holds in its item.
+        /// </summary>
+        public string PropertyName
+        {
+            get { return _propName; }
+        }
+
+        public string Name
+        {
+            get { return _propName; }
+        }
+
+        public string ColumnName
+        {
+            get { return _propName; }
+        }
+
+        public string DisplayFieldName
+        {
+            get { return DisplayName; }
+        }
+
+        public string NameForErrorDisplay
+        {
+            get { return string.IsNullOrEmpty(DisplayName) ? _propName : DisplayName; }
+        }
+
+        object IDataAttribute.Value
+        {
+            get { return Value; }
+        }
+
+        /// <summary>
+        /// False once a check has found the value invalid.
+        /// </summary>
+        public bool IsValid { get; set; } = true;
+
+        /// <summary>
+        /// The validation key of the property ("Type-Property"), which errors on it are kept under.
+        /// </summary>
+        public string ItemName()
+        {
+            return GetKey();
+        }
+
+        public string GetPropertyName()
+        {
+            return _propName;
+        }
+
+        public string DataAttributeName()
+        {
+            return _propName;
+        }
+
+        public T GetPropertyValue()
+        {
+            return Value;
+        }
+
+        public T Get()
+        {
+            return Value;
+        }
+
+        public void Set(T value)
+        {
+            Value = value;
+        }
+
+        public void SetValue(T value)
+        {
+            Value = value;
+        }
+
+        /// <summary>
+        /// Removes the attribute's error.
+        /// </summary>
+        public void ClearError()
+        {
+            RemoveError();
+        }
+
+        public void OnPropertyChanged(string propertyName)
+        {
+            NotifyPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// The attribute stands for its value in expressions.
+        /// </summary>
+        public static implicit operator T(DataAttribute<T> attribute)
+        {
+            return attribute == null ? default(T) : attribute.Value;
+        }
+    }
+
+    /// <summary>
+    /// The nullable forms of the value the data-model entities read.
+    /// </summary>
+    public partial class NDataAttribute<T>
+    {
+        /// <summary>
+        /// The value, or null when none is set.
+        /// </summary>
+        public new T? GetPropertyValue()
+        {
+            return Nvalue;
+        }
+
+        public int? IntegerValue
+        {
+            get { return Nvalue.HasValue ? Convert.ToInt32(Nvalue.Value) : (int?)null; }
+        }
+
+        public double? DoubleValue
+        {
+            get { return Nvalue.HasValue ? Convert.ToDouble(Nvalue.Value) : (double?)null; }
+        }
+
+        /// <summary>
+        /// Sets the value back to none.
+        /// </summary>
+        public void ClearValue()
+        {
+            Nvalue = null;
+        }
+    }
+}

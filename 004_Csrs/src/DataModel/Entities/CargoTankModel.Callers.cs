@@ -1,0 +1,14 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Root's CargoTankModel, as a model of Root. (CargoTankModel.cs belongs to another version of the program: it rests
+    /// on CargoTankMasterInformationManager, TankInformation.BallastWeight, TankInformation.CargoWeight, known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class CargoTankModel : BaseItem
+    {
+    }
+}

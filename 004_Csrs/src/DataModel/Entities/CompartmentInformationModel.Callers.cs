@@ -1,0 +1,14 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Root's CompartmentInformationModel, as a model of Root. (CompartmentInformationModel.cs belongs to another version of the program: it rests
+    /// on Root.BasicData, BaseItem.InternalValidateData, CompartmentInformation.MarkColumnsAsSelected, known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class CompartmentInformationModel : BaseItem
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Root's EnforcedBoundaryConditionsModel, as a model of Root. (EnforcedBoundaryConditionsModel.cs belongs to another version of the program: it rests
+    /// on CurrentTabItems, Enumeration, ErrorRepositoary, known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class EnforcedBoundaryConditionsModel : BaseItem
+    {
+    }
+}

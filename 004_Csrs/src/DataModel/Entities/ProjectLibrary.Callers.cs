@@ -1,0 +1,14 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Root's ProjectLibrary, as a model of Root. (ProjectLibrary.cs belongs to another version of the program: it rests
+    /// on SetLibraryModelParent, Root.ProjectLibrarySummary, ConcurrencyController, known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class ProjectLibrary : BaseItem
+    {
+    }
+}

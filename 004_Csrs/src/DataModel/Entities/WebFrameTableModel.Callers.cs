@@ -1,0 +1,14 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Root's WebFrameTableModel, as a model of Root. (WebFrameTableModel.cs belongs to another version of the program: it rests
+    /// on WebFrameSpacing.NumberOfFrameSpacingsBetween, CommonFunctions, CsrsFrameworkHelper.AddValidationError, known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class WebFrameTableModel : BaseItem
+    {
+    }
+}
