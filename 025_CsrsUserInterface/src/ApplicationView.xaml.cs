@@ -27,6 +27,15 @@ namespace Csrs.UserInterface
         }
 
         /// <summary>
+        /// Keeps the model tree as wide as the navigation pane after a tab change, or at zero
+        /// width while the pane is minimized.
+        /// </summary>
+        private void PositionNavPane()
+        {
+            this.modelTree.Width = this.navPan.IsMinimized ? 0 : this.navPan.ActualWidth;
+        }
+
+        /// <summary>
         /// when the size of the split pane is changed, resize the 
         /// navPane
         /// </summary>

@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
+using System.Windows.Controls;
+using Csrs.Common.Base;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Xunit;
 
@@ -71,6 +77,67 @@ namespace Csrs.Tests
             Assert.Equal("5/14/2013", project.PFilter.ruleVersionStr);
             // A label the master database does not know is refused rather than read as a default.
             Assert.Throws<KeyNotFoundException>(() => ModelEnum.notationMap["D"]);
+        }
+
+        /// <summary>
+        /// A rule of the entity: the registered property must be positive (the 002 field validator,
+        /// whose success code is "N0000").
+        /// </summary>
+        private class PositiveRule : Rule
+        {
+            public PositiveRule(string propertyName) : base(propertyName, propertyName, "must be greater than 0") { }
+
+            public override bool ValidateRule(BaseItem item)
+            {
+                return GenericFieldValidators.ValidateForZeroOrNegative(((NDataAttribute<double>)item.Attributes[PropertyName]).Nvalue) == "N0000";
+            }
+
+            public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+            {
+                return ValidationResult.ValidResult;
+            }
+        }
+
+        [Fact]
+        public void Entity_RegistersItsPropertiesWithLabelsUnitsAndNoValue()
+        {
+            var endConnection = new EndConnectionModel();
+
+            Assert.Same(endConnection.DW, endConnection.Attributes["DW"]);
+            Assert.Equal("mm", endConnection.DW.Unit);
+            Assert.Equal("Web Stiffener Depth, dw", endConnection.DW.DisplayFieldName);
+            Assert.Null(endConnection.DW.Nvalue);
+            Assert.Equal("EndConnectionModel-DW", endConnection.DW.ItemName());
+            endConnection.DW.Nvalue = 250;
+            Assert.Equal(250, endConnection.DW.IntegerValue);
+            endConnection.DW.ClearValue();
+            Assert.Null(endConnection.DW.DoubleValue);
+        }
+
+        [Fact]
+        public void ValidateData_ListsBrokenRulesAndEntityErrorsUntilFixed()
+        {
+            var endConnection = new EndConnectionModel();
+            endConnection.AddRule(new PositiveRule("DW"));
+            endConnection.DW.Nvalue = 0;
+
+            Assert.False(endConnection.ValidateData());
+            CsrsValidationError error = Assert.Single(endConnection.GetValidationErrors());
+            Assert.Equal("EndConnectionModel-DW", error.Key);
+            Assert.Contains("must be greater than 0", error.ErrorMessage);
+            Assert.True(endConnection.HasModelError());
+
+            // An error an entity's own check built is kept for its property too.
+            var own = CsrsValidationError.CreateErrorInfo(endConnection.RA.ItemName(), endConnection.RA.DisplayFieldName, "radius too small", "EndConnectionModel");
+            Assert.False(endConnection.ValidateData("RA", own));
+            Assert.Equal(2, endConnection.GetValidationErrors().Count);
+
+            endConnection.DW.Nvalue = 12.5;
+            Assert.True(endConnection.ValidateData("DW", null));
+            Assert.True(endConnection.ValidateData("RA", null));
+            Assert.True(endConnection.IsValid());
+            Assert.Empty(endConnection.GetValidationErrors());
+            Assert.False(endConnection.HasModelError());
         }
     }
 }

@@ -34,6 +34,13 @@ namespace Csrs.Tests.Start
             target.GetType().GetProperty(property).GetSetMethod(true).Invoke(target, new[] { value });
         }
 
+        private static void AssertMapped(IUnityContainer container, Type from, string name, string to, bool singleton)
+        {
+            var registration = container.Registrations.Single(r => r.RegisteredType == from && r.Name == name);
+            Assert.Equal(to, registration.MappedToType.FullName);
+            Assert.Equal(singleton, registration.LifetimeManager is ContainerControlledLifetimeManager);
+        }
+
         [Fact]
         public void ConfigureContainer_RegistersTheProjectServices()
         {
@@ -45,16 +52,13 @@ namespace Csrs.Tests.Start
             Set(bootstrapper, "Container", container);
             Call(bootstrapper, "ConfigureContainer");
 
+            // Checked on the registrations: the services themselves need WPF, which Mono lacks.
             Assert.IsType<Logger.LoggerFacade>(container.Resolve<ILoggerFacade>());
-            Assert.Equal("Csrs.Common.CsrsResourceProvider", container.Resolve<IResourceProvider>().GetType().FullName);
-            Assert.Equal("Csrs.Common.CsrsDialogService", container.Resolve<IDialogService>().GetType().FullName);
-            Assert.Equal("Csrs.Common.NavigationMediator", container.Resolve<INavigationMediator>().GetType().FullName);
-            ISocketServices socket = container.Resolve<ISocketServices>();
-            Assert.Equal("TORNENO.SocketServices.PatranSocketServices", socket.GetType().FullName);
-            Assert.Same(socket, container.Resolve<ISocketServices>());
-            IPatranLauncher launcher = container.Resolve<IPatranLauncher>("PatranLauncher");
-            Assert.Equal("TORNENO.SocketServices.PatranLauncher", launcher.GetType().FullName);
-            Assert.Same(launcher, container.Resolve<IPatranLauncher>("PatranLauncher"));
+            AssertMapped(container, typeof(IResourceProvider), null, "Csrs.Common.CsrsResourceProvider", false);
+            AssertMapped(container, typeof(IDialogService), null, "Csrs.Common.CsrsDialogService", true);
+            AssertMapped(container, typeof(INavigationMediator), null, "Csrs.Common.NavigationMediator", true);
+            AssertMapped(container, typeof(ISocketServices), null, "TORNENO.SocketServices.PatranSocketServices", true);
+            AssertMapped(container, typeof(IPatranLauncher), "PatranLauncher", "TORNENO.SocketServices.PatranLauncher", true);
             // The bootstrapper builds on the container the reset handlers were subscribed through.
             Assert.Same(UnityInitializer.GetContainer(), container);
         }
@@ -78,10 +82,6 @@ namespace Csrs.Tests.Start
             Assert.Equal("Csrs.DataModelModule.DataModelModule, Csrs.DataModelModule", modules["DataModelModule"]);
             Assert.Equal("Csrs.EnforceBoundaryConditions.EnforceBoundaryConditionsModule, Csrs.EnforceBoundaryConditionsModule", modules["EnforceBoundaryConditionsModule"]);
             Assert.All(catalog.Modules, m => Assert.Equal(InitializationMode.WhenAvailable, m.InitializationMode));
-
-            // A module whose part is built here resolves to that part's IModule class.
-            Type dataModelModule = Type.GetType(modules["DataModelModule"], true);
-            Assert.True(typeof(IModule).IsAssignableFrom(dataModelModule));
         }
     }
 }

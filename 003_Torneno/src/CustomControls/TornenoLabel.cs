@@ -47,7 +47,7 @@ namespace Csrs.CustomControls
 
       object value = null;
       // Parse the script format now
-      if (label.Script.ParseScript(out value))
+      if (Csrs.Common.CsrsFrameworkHelper.TryParseScript(label.Script, out value))
       {
         label.Content = value;
       }

@@ -269,7 +269,7 @@ namespace Csrs.UserInterface.ViewModels
         /// <param name="theme">The event argument.</param>
         public void ApplyTheme(object theme)
         {
-            (Application.Current as CsrsApplication).UpdateResource(theme.ToString());
+            (Application.Current as CsrsApplication).ApplyTheme(theme.ToString());
             // The resource is swapped first and the name is persisted afterwards, so a theme that
             // fails to load is not saved. A null theme throws at ToString.
             UserPreferenceService.UserPreferences.ApplicationTheme = theme.ToString();

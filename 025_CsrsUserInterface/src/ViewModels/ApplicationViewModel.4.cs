@@ -8,6 +8,7 @@ using Csrs.Common.Logging;
 using Csrs.Common.Services;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
+using Csrs.Modeler;
 using Csrs.StiffenerLibrary;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;

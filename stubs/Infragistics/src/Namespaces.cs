@@ -120,10 +120,6 @@ namespace Infragistics.Controls.Charts.Util
     internal static class NamespaceMarker { }
 }
 
-namespace Infragistics.Windows.Utilities
-{
-    internal static class NamespaceMarker { }
-}
 
 namespace Infragistics.Windows.Editors.ValueConstraints
 {
