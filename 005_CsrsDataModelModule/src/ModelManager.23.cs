@@ -15,7 +15,7 @@ namespace Csrs.DataModelModule
 	/// Static helpers that look up sections, geometries, edges and strakes by id and edit them in
 	/// place; most lookups assume the section exists.
 	/// </summary>
-	public class ModelManager : BaseDataModelManager, IDataQueryAPI
+	public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
     {
 		public static int CreateSpline(int secID, int geomID, NodeDisplay geomDisplayModel)
 		{

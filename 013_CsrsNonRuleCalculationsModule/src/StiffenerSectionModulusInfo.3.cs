@@ -94,7 +94,7 @@ namespace Csrs.NonRuleCalculationsModule
                                 // The calculator is shared; init clears its state before loading
                                 // each stiffener's data, and must come before the data and weld
                                 // edge are set.
-                                m_calculateProperties.init();
+                                m_calculateProperties.ClearInputs();
                                 GetSectionPropertyCalcData(stiffProp, out stiffType);
                                 DrawBottomWeldEdgeNetSection(stiffProp);
                                 if (isTransomStrake)
@@ -224,7 +224,7 @@ namespace Csrs.NonRuleCalculationsModule
                                     NLogHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
                                     continue;
                                 }
-                                m_calculateProperties.init();
+                                m_calculateProperties.ClearInputs();
 
                                 // In the net pass the taper position is worked out first and
                                 // passed in as the web height data, and it is flipped with the
@@ -326,8 +326,8 @@ namespace Csrs.NonRuleCalculationsModule
         {
             List<double> stiffnerData = new List<double>(4);
 
-            m_calculateProperties.calculateNetSection();
-            m_calculateProperties.getNetSectionProperties(ref m_sectionProperties, null);
+            m_calculateProperties.CalculateStiffenerProperties();
+            m_calculateProperties.GetStiffenerProperties(out m_sectionProperties, null);
             SectionalProperties netSecProp = null;
             if (m_sectionProperties != null)
             {

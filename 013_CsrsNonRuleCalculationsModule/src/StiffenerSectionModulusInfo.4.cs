@@ -58,7 +58,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
                 m_calculateProperties.AssignBoundaryLength(new double[3]);
                 m_calculateProperties.RunCalculations();
-                m_calculateProperties.GetProperties(ref m_sectionProperties, lpe_lse);
+                m_calculateProperties.GetStiffenerProperties(out m_sectionProperties, lpe_lse);
                 var currprofType = m_currentprofileList.FirstOrDefault(o => o.ID == currStiffener.StiffenerType);
                 // currprofType is taken from FirstOrDefault without a check, so a stiffener type
                 // missing from m_currentprofileList fails here. Flat bars on plate skip the

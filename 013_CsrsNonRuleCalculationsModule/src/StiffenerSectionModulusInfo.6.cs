@@ -135,18 +135,18 @@ namespace Csrs.NonRuleCalculationsModule
             m_xLoc = 0;
             if (attachedstrake != null)
             {
-                m_calculateProperties.Initialize();
+                m_calculateProperties.ClearInputs();
                 // GetAttachedPlateThickness also fills reh and corrosionAddition, so it must run
                 // before CalculatePlateCorrosion uses that corrosion value.
                 plateThickness = ConvertToDouble(GetAttachedPlateThickness(currStiffener.AttachedStrakeId.Value, currStiffener, plateReh, ref reh, ref corrosionAddition), "");
                 var plateCorrosion = CalculatePlateCorrosion(corrosionAddition, currStiffener);
                 SetProfileInputNet(currStiffener, plateCorrosion, out profileDesc);
-                m_calculateProperties.SetAttachedPlateAngle(currStiffener.AttachedPlateAngle.Value, false, false);
+                m_calculateProperties.StiffenerOrientation(currStiffener.AttachedPlateAngle.Value, false, false);
                 // No plate is created unless both width and thickness are positive, so the result
                 // is the bare profile.
                 if (width > 0 && plateThickness > 0)
                 {
-                    m_calculateProperties.CreateAttachedPlate(width, plateThickness);
+                    m_calculateProperties.SetPlateInput(width, plateThickness);
                 }
                 // For a level strake the origin is moved half a plate thickness. The sign is
                 // flipped for downward stiffeners so the profile sits on the correct face of the
@@ -157,14 +157,14 @@ namespace Csrs.NonRuleCalculationsModule
                     {
                         plateThickness = -plateThickness;
                     }
-                    m_calculateProperties.SetProfileOrigin(new double[] { m_xLoc, 0 - plateThickness / 2, 0 });
+                    m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, 0 - plateThickness / 2, 0 });
                 }
                 else
                 {
-                    m_calculateProperties.SetProfileOrigin(new double[] { m_xLoc, 0, 0 });
+                    m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, 0, 0 });
                 }
-                m_calculateProperties.Calculate();
-                m_calculateProperties.GetSectionProperties(ref m_sectionProperties, null);
+                m_calculateProperties.CalculateStiffenerProperties();
+                m_calculateProperties.GetStiffenerProperties(out m_sectionProperties, null);
             }
             return m_sectionProperties;
         }
@@ -176,13 +176,13 @@ namespace Csrs.NonRuleCalculationsModule
         {
             string profileDesc = null;
             m_xLoc = 0;
-            m_calculateProperties.Initialize();
+            m_calculateProperties.ClearInputs();
             // Plate corrosion of 0 is passed because there is no attached plate.
             SetProfileInputNet(currStiffener, 0, out profileDesc);
-            m_calculateProperties.SetAttachedPlateAngle(currStiffener.AttachedPlateAngle.Value, false, false);
-            m_calculateProperties.SetProfileOrigin(new double[] { m_xLoc, 0, 0 });
-            m_calculateProperties.Calculate();
-            m_calculateProperties.GetSectionProperties(ref m_sectionProperties, null);
+            m_calculateProperties.StiffenerOrientation(currStiffener.AttachedPlateAngle.Value, false, false);
+            m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, 0, 0 });
+            m_calculateProperties.CalculateStiffenerProperties();
+            m_calculateProperties.GetStiffenerProperties(out m_sectionProperties, null);
             return m_sectionProperties;
         }
 

@@ -50,7 +50,7 @@ namespace Csrs.NonRuleCalculationsModule
 
             if (sectionId > 0)
             {
-                m_CBStoolCalculationInfo.CalcStoolVolume(cargoHoldId, sectionId, out vts);
+                m_CBStoolCalculationInfo.CalculateVolume(cargoHoldId, sectionId, out vts);
             }
         }
     }

@@ -240,7 +240,8 @@ namespace Csrs.RuleEngine
         {
             double xx = 0d;
 
-            xx = (1 - rehs / (4 * sigmaE)) * rehs;
+            // Elastic buckling up to half the yield stress, Johnson-Ostenfeld correction above it.
+            xx = sigmaE <= rehs / 2 ? sigmaE : (1 - rehs / (4 * sigmaE)) * rehs;
 
             return xx;
         }

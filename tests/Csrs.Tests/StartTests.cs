@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
+using Csrs.Common.Services;
+using Csrs.DataLayer.Model;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Modularity;
@@ -82,6 +86,33 @@ namespace Csrs.Tests.Start
             Assert.Equal("Csrs.DataModelModule.DataModelModule, Csrs.DataModelModule", modules["DataModelModule"]);
             Assert.Equal("Csrs.EnforceBoundaryConditions.EnforceBoundaryConditionsModule, Csrs.EnforceBoundaryConditionsModule", modules["EnforceBoundaryConditionsModule"]);
             Assert.All(catalog.Modules, m => Assert.Equal(InitializationMode.WhenAvailable, m.InitializationMode));
+        }
+
+        [Fact]
+        public void RecentProjects_AutosaveCopyAndRemoval()
+        {
+            object handler = Assembly.Load("Csrs.UserInterface").GetType("Csrs.UserInterface.RecentProjectsHandler", true)
+                .GetProperty("Instance").GetValue(null);
+            Func<string, object[], object> call = (name, args) => handler.GetType().GetMethod(name, args.Select(a => a.GetType()).ToArray()).Invoke(handler, args);
+            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string project = Path.Combine(folder, "Hull.csrh2");
+            File.WriteAllText(project, string.Empty);
+            RecentProjectService.Save("Hull", project);
+
+            // The autosave writes "~" + the project file name next to it; only then is the project
+            // offered as recovered.
+            string autoSave = (string)call("RetrieveAutoSaveProject", new object[] { project });
+            Assert.Equal(Path.Combine(folder, "~Hull.csrh2"), autoSave);
+            Assert.DoesNotContain((List<RecentProjectItem>)call("RetrieveAutoSaveProject", new object[0]), p => p.ProjectFile == project);
+            File.WriteAllText(autoSave, string.Empty);
+            Assert.Contains((List<RecentProjectItem>)call("RetrieveAutoSaveProject", new object[0]), p => p.ProjectFile == project);
+
+            // Removing a project from the recent list keeps its file.
+            call("RemoveRecentProject", new object[] { project });
+            Assert.True(File.Exists(project));
+            Assert.DoesNotContain((List<RecentProjectItem>)call("RetrieveRecentProjects", new object[0]), p => p.ProjectFile == project);
+            Directory.Delete(folder, true);
         }
     }
 }

@@ -8,11 +8,7 @@ namespace Csrs.Tests
     /// </summary>
     public class UserInterfaceUtilTests
     {
-        // Mono has no PresentationFramework: the converters load once tests/WpfRuntime also gives
-        // System.Windows.Data.IValueConverter (both tests pass with it).
-        private const string NeedsValueConverter = "needs IValueConverter in tests/WpfRuntime";
-
-        [Fact(Skip = NeedsValueConverter)]
+        [Fact]
         public void DoubleToIntegerRoundsByMode()
         {
             var converter = new DoubleToIntegerConverter();
@@ -25,7 +21,7 @@ namespace Csrs.Tests
             Assert.Null(converter.Convert(null, typeof(int), null, null));
         }
 
-        [Fact(Skip = NeedsValueConverter)]
+        [Fact]
         public void OnlyOrientationVectorLabelGivesFalse()
         {
             var converter = new Torneno.UserinterfaceUtil.StringToBoolConverter();

@@ -1,5 +1,6 @@
-// Test-only stand-in for the WPF validation types (System.Windows.Controls) that Csrs.Common's
-// Rule derives from; loaded under Mono in place of PresentationFramework.
+// Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
+// FrameworkElement, IValueConverter) that the tested classes derive from or name; loaded under
+// Mono in place of PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -33,5 +34,15 @@ namespace System.Windows
     /// <summary>Named by ValidationManager's handlers; no element exists in the tests.</summary>
     public class FrameworkElement
     {
+    }
+}
+
+namespace System.Windows.Data
+{
+    public interface IValueConverter
+    {
+        object Convert(object value, Type targetType, object parameter, CultureInfo culture);
+
+        object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
 }

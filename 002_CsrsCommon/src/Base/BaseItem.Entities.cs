@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Services;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
@@ -34,6 +35,18 @@ namespace Csrs.Common.Base
         public event EventHandler<ModelChangedEventArgs> ModelChanged;
 
         #region Identity and time stamp
+
+        /// <summary>
+        /// While true, value changes do not move the item's time stamp (set around the setting of
+        /// starting values).
+        /// </summary>
+        [JsonIgnore]
+        public bool IgnoreLastModified { get; set; }
+
+        /// <summary>
+        /// Kind of the model: user input, system output, section data ... (set by the entity's constructor).
+        /// </summary>
+        public Csrs.Common.CommonEntities.Enumeration.EnumModelType ModelType { get; set; }
 
         /// <summary>
         /// Identity of the item in error keys; by default its type name and instance number.
@@ -203,6 +216,42 @@ namespace Csrs.Common.Base
             else
             {
                 OnPropertyChanged(propertyname);
+            }
+        }
+
+        /// <summary>
+        /// Removes every error the item holds.
+        /// </summary>
+        public void ClearAllBrokenRules()
+        {
+            foreach (string key in m_errors == null ? new List<string>() : m_errors.Keys.ToList())
+            {
+                ClearSharedError(key);
+            }
+        }
+
+        /// <summary>
+        /// The registered attribute of the property key, or null.
+        /// </summary>
+        public IDataAttribute GetItem(string key)
+        {
+            IDataAttribute attribute = null;
+            if (key != null)
+            {
+                Attributes.TryGetValue(key, out attribute);
+            }
+            return attribute;
+        }
+
+        /// <summary>
+        /// Makes the named properties one group: a change of any of them validates the others again.
+        /// </summary>
+        protected void AddGroupOfDependents(string[] propertyNames)
+        {
+            foreach (string name in propertyNames)
+            {
+                AddDependentValidation(BaseItemService.CreateKey(this, name),
+                    propertyNames.Where(other => other != name).Select(other => BaseItemService.CreateKey(this, other)).ToArray());
             }
         }
 

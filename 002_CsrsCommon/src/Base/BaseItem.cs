@@ -83,7 +83,7 @@ namespace Csrs.Common.Base
             return RegisterNewProperty<T>(propName, validate, displayName, true, unit, inputType);
         }
 
-        protected DataAttribute<T> RegisterNewProperty<T>(string propName, Func<string, ReadOnlyCollection<Rule>> validate, bool isMandatory, string unit, EnumInputType inputType, T defaultvalue = default(T))
+        protected DataAttribute<T> RegisterNewProperty<T>(string propName, Func<string, ReadOnlyCollection<Rule>> validate, bool isMandatory, string unit = null, EnumInputType inputType = default(EnumInputType), T defaultvalue = default(T))
         {
             return RegisterNewProperty<T>(propName, validate, null, isMandatory, unit, inputType, defaultvalue);
         }

@@ -36,6 +36,31 @@ namespace Csrs.Common.Base
             get { return string.IsNullOrEmpty(DisplayName) ? _propName : DisplayName; }
         }
 
+        /// <summary>
+        /// How the value was worked out (rule reference and input attributes); null for a value
+        /// that was entered or set directly.
+        /// </summary>
+        public DataFormula Formula { get; private set; }
+
+        /// <summary>
+        /// Takes over the formula of another attribute (a copied load set keeps its formulas).
+        /// </summary>
+        public void SetFormula(DataFormula formula)
+        {
+            Formula = formula;
+        }
+
+        /// <summary>
+        /// Records an input of the formula of this value and the rule reference it comes from.
+        /// </summary>
+        public void AddVariable(IDataAttribute variable, string reference)
+        {
+            if (Formula == null)
+                Formula = new DataFormula();
+            Formula.Reference = reference;
+            Formula.Variables.Add(variable);
+        }
+
         object IDataAttribute.Value
         {
             get { return Value; }
@@ -136,5 +161,16 @@ namespace Csrs.Common.Base
         {
             Nvalue = null;
         }
+    }
+
+    /// <summary>
+    /// The inputs and rule reference of a computed attribute value.
+    /// </summary>
+    [Serializable]
+    public class DataFormula
+    {
+        public string Reference { get; set; }
+
+        public System.Collections.Generic.List<IDataAttribute> Variables { get; } = new System.Collections.Generic.List<IDataAttribute>();
     }
 }

@@ -8,7 +8,7 @@ namespace Csrs.Common
     /// ServiceLocator. Without a bootstrapper (tools, tests) a container is created and made the
     /// ServiceLocator's, so every accessor below still returns the same container.
     /// </summary>
-    public static class UnityInitializer
+    public static partial class UnityInitializer
     {
         private static readonly object m_lock = new object();
         private static IUnityContainer m_container;

@@ -35,7 +35,7 @@ namespace Csrs.Common.Services
 
         public static void SetTimer(BaseItem parent, DateTime time)
         {
-            if (parent != null)
+            if (parent != null && !parent.IgnoreLastModified)
             {
                 parent.LastTouchedAt = time;
             }

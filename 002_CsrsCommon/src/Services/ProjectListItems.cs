@@ -9,7 +9,7 @@ namespace Csrs.DataLayer.Model
     /// save and the model folders next to it.
     /// </summary>
     [Serializable]
-    public class RecentProjectItem
+    public partial class RecentProjectItem
     {
         public string Name { get; set; }
 

@@ -25,9 +25,9 @@ namespace Csrs.UserInterface.ViewModels
 
             // Replaces the empty collection set just above, so bindings see a second property
             // change.
-            UIModelSpecificErrors = ValidationManager.GetDataModelErrors(ApplicationStateService.ActiveModel);
+            UIModelSpecificErrors = ValidationManager.ErrorList;
 
-            // The panel opens only when the active model already has errors at construction;
+            // The panel opens only when the model already has errors at construction;
             // otherwise it stays at its default of hidden.
             if (UIModelSpecificErrors.Count > 0)
             {
@@ -65,9 +65,8 @@ namespace Csrs.UserInterface.ViewModels
                 ErrorWindowVisible = false; 
             }
             
-            // Keeps only general errors and those whose source matches the active model's error
-            // source code, cast to the error source enum.
-            var items = new ObservableCollection<CsrsValidationError>(UIModelSpecificErrors.Where(p => p.ErrorSource == CsrsValidationErrorSource.General || p.ErrorSource == (Csrs.Common.Validation.CsrsValidationErrorSource)((ApplicationStateService.ActiveModel.ErrorSourceCode))));
+            // The list shown is the one the event passes.
+            var items = new ObservableCollection<CsrsValidationError>(data);
             UIModelSpecificErrors = items;
         }
 
@@ -78,7 +77,7 @@ namespace Csrs.UserInterface.ViewModels
             // An empty list is left as is, so no property change is raised for it.
             if (UIModelSpecificErrors.Count > 0)
             {
-                var items = new ObservableCollection<CsrsValidationError>(UIModelSpecificErrors.Where(p => p.ErrorSource == CsrsValidationErrorSource.General || p.ErrorSource == (Csrs.Common.Validation.CsrsValidationErrorSource)((ApplicationStateService.ActiveModel.ErrorSourceCode))));
+                var items = ValidationManager.ErrorList;
                 UIModelSpecificErrors = items;
             }
 

@@ -23,7 +23,7 @@ namespace Csrs.UserInterface.ViewModels
         {
             // The redo list and flag stay empty and false until the undo manager raises its first
             // change.
-            UndoManager.RedoListChange += SetRedoList;
+            UndoManager.RedoListChangedEvent += SetRedoList;
         }
 
         public ObservableCollection<UndoRedoItem> RedoList
@@ -59,11 +59,10 @@ namespace Csrs.UserInterface.ViewModels
         public override void Redo(object arg)
         {
             IsDirty = false;
-            // The in-progress flag is set only around the redo call; if that call throws, it stays
-            // true.
-            UndoManager.UndoredoInProgress = true;
-            ApplicationStateService.ActiveModel.UndoManager.HandleUndoRedo(Common.Enumerations.ModelState.Redo);
-            UndoManager.UndoredoInProgress = false;
+            // The in-progress flag is set only around the redo call.
+            Csrs.Common.AppContext.Current.IsUndoProgress = true;
+            UndoManager.Redo();
+            Csrs.Common.AppContext.Current.IsUndoProgress = false;
         }
 
         public void SetRedoList(object obj, ObservableCollection<UndoRedoItem> changeList)

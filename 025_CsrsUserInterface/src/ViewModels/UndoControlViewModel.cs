@@ -36,7 +36,7 @@ namespace Csrs.UserInterface.ViewModels
         {
             // Subscribes SetUndoList to the undo history, so the list and IsUndo follow every
             // change the UndoManager reports.
-            UndoManager.Instance.Attach(this.SetUndoList);
+            UndoManager.UndoListChangedEvent += this.SetUndoList;
         }
 
         #endregion
@@ -80,15 +80,11 @@ namespace Csrs.UserInterface.ViewModels
         /// <param name="arg"></param>
         public override void Undo(object arg)
         {
-            // Commands are told they cannot run before the undo begins, so no second action starts
-            // while the history is being rolled back.
-            CommandManager.Instance.RaiseCanExecuteChanged(this, false);
-            // RecalPointsState is published as true for the whole undo and as false only after
-            // UndoManager.Instance.Undo returns, so listeners can tell changes made by the undo
-            // from the user's own edits.
-            Messenger.Default.Publish(Csrs.UserInterface.Common.Messages.RecalPointsState, true);
-            UndoManager.Instance.Undo();
-            Messenger.Default.Publish(Csrs.UserInterface.Common.Messages.RecalPointsState, false);
+            // IsUndoProgress is true for the whole undo and false only after UndoManager.Undo
+            // returns, so listeners can tell changes made by the undo from the user's own edits.
+            Csrs.Common.AppContext.Current.IsUndoProgress = true;
+            UndoManager.Undo();
+            Csrs.Common.AppContext.Current.IsUndoProgress = false;
         }
         #endregion
 

@@ -1,4 +1,5 @@
 using Csrs.Common.HelperUtil;
+using Csrs.Common.Services;
 using Csrs.UserInterface.ViewModels;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
@@ -40,11 +41,11 @@ namespace Csrs.UserInterface.Views
         {
             // Menu visibility is reset only when neither drop-down is open and no undo is in
             // progress.
-            if (Group1.Items.Count > 0 && Group1.Items[1] is RedoControl && !(Group1.Items[1] as RedoControl).btnRedo.IsDropDownOpen
-                && Group1.Items[2] is UndoControl && !(Group1.Items[2] as UndoControl).btnUndo.IsDropDownOpen
-                && !UndoRedoManagerService.Instance().IsUndoProgress)
+            if (Group1.Items.Count > 1 && Group1.Items[0] is RedoControl && !(Group1.Items[0] as RedoControl).btnRedo.IsDropDownOpen
+                && Group1.Items[1] is UndoControl && !(Group1.Items[1] as UndoControl).btnUndo.IsDropDownOpen
+                && !Csrs.Common.AppContext.Current.IsUndoProgress)
             {
-                UndoRedoManagerService.Current().ResetMenuVisibility();
+                System.Windows.Input.CommandManager.InvalidateRequerySuggested();
             }
         }
         #endregion
@@ -53,7 +54,7 @@ namespace Csrs.UserInterface.Views
         {
             ApplicationViewModel applicationViewModel = DataContext as ApplicationViewModel;
             // Recent projects are re-read and repopulated on every open of the application menu.
-            UIManagerService.UIManager.PopulateRecentProjects(applicationViewModel, UIManagerService.UIManager.ReadRecentProjectFile());
+            applicationViewModel.RecentProjects = RecentProjectService.GetRecentProjects();
         }
 
         /// <summary>
@@ -75,13 +76,13 @@ namespace Csrs.UserInterface.Views
             {
                 _backgroundBorder.BorderThickness = new Thickness(0);
             }
-            // Paired with Showhide(false) in Ribbon_Unloaded.
-            UIManagerService.Instance().Showhide(true);
+            // Paired with IsRibbonLoaded = false in Ribbon_Unloaded.
+            ApplicationViewModel.IsRibbonLoaded = true;
         }
 
         private void Ribbon_Unloaded(object sender, RoutedEventArgs e)
         {
-            UIManagerService.Instance().Showhide(false);
+            ApplicationViewModel.IsRibbonLoaded = false;
         }
 
         /// <summary>
@@ -100,7 +101,7 @@ namespace Csrs.UserInterface.Views
             ApplicationViewModel applicationViewModel = DataContext as ApplicationViewModel;
             // Marking the press handled keeps the menu from opening when the recent-project file
             // lists no projects.
-            if (UIManagerService.UIManager.ReadRecentProjectFile().Count <= 0)
+            if (RecentProjectService.GetRecentProjects().Count <= 0)
                 e.Handled = true;
         }
 
@@ -108,7 +109,7 @@ namespace Csrs.UserInterface.Views
         {
             // The file is read again on every open, so the list matches its contents at that
             // moment.
-            RecentProjMenuBtn.ItemsSource = UIManagerService.UIManager.ReadRecentProjectFile();
+            RecentProjMenuBtn.ItemsSource = RecentProjectService.GetRecentProjects();
         }
 
         /// <summary>

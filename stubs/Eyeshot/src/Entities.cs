@@ -67,6 +67,26 @@ namespace devDept.Eyeshot.Entities
 
         public abstract object Clone();
 
+        // Display state: kept for the program to read back; the stand-in draws nothing.
+        public virtual bool Selected { get; set; }
+        public bool Visible { get; set; } = true;
+        public string LayerName { get; set; }
+        public System.Drawing.Color Color { get; set; }
+        public colorMethodType ColorMethod { get; set; }
+        public colorMethodType LineWeightMethod { get; set; }
+        public float LineWeight { get; set; } = 1;
+        protected entityNatureType nature;
+
+        public virtual void Regen(double chordalErr, IntPtr hDC, System.Drawing.Font font, Dictionary<char, CharData> charDefs,
+            Dictionary<string, Block> blocks, LayerList layers) => Regen(chordalErr);
+        public virtual void Compile(float[] pattern, float patternLen, LayerList layers, Dictionary<string, Block> blocks) { }
+        protected virtual void Draw(float screenToWorld, float patternLen, Dictionary<char, CharData> charDefs) { }
+        protected virtual void DrawSelected(float screenToWorld, float patternLength, float[] pattern, Dictionary<char, CharData> charDefs) { }
+        protected virtual void DrawEdges() { }
+        protected virtual void DrawSilhouettes(projectionType projectionMode, double[] modelViewProj, int[] viewFrame,
+            float screenToWorld, Dictionary<char, CharData> charDefs, Transformation transformation, Dictionary<string, Block> blocks) { }
+        public virtual void Dispose() { }
+
         protected void CopyBaseTo(Entity e)
         {
             e.EntityData = EntityData;
@@ -864,17 +884,6 @@ namespace devDept.Eyeshot.Entities
     public class Surface : Region
     {
         public Surface(params ICurve[] contours) : base(contours) { }
-    }
-}
-
-namespace devDept.Eyeshot
-{
-    /// <summary>The viewport layout; the program only unlocks the kernel through it.</summary>
-    public class SingleViewportLayout
-    {
-        public void Unlock(string licenseKey)
-        {
-        }
     }
 }
 

@@ -12,6 +12,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Dynamic,
 
-        None
+        None,
+
+        // Name the load sets use.
+        StaticLoad = Static
     }
 }

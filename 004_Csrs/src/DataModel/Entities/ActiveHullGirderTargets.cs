@@ -17,7 +17,7 @@ namespace Csrs.DataModel.Entities
         
         public ActiveHullGirderTargets()
         {
-            m_ModelId = RegisterNewProperty<int>(BindingPropertyName: "ModelId",
+            m_ModelId = RegisterNewProperty<int>(propName: "ModelId",
                                               ValidateData: ValidateData,
                                               DisplayName: "ModelId",
                                               isReadOnly: true,

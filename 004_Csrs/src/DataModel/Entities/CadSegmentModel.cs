@@ -166,11 +166,11 @@ namespace Csrs.DataModel.Entities
 
         #region Update Functions
         /// <summary>
-        /// The value is set through SetDataAttribute on the existing attribute, so the attribute
+        /// The value is set on the existing attribute, so the attribute
         /// object itself is kept.
         /// </summary>
         public void UpdateCadSegmentId(int cadSegmentId)
-        { SetDataAttribute(m_cadSegmentID, cadSegmentId); }
+        { m_cadSegmentID.Value = cadSegmentId; }
         #endregion Update Functions
 
     }

@@ -134,7 +134,7 @@ namespace Csrs.DataModel.Entities
             IsLCBEPP = true;
             BucklingRatio = new DataAttribute<double>(0, "", "");
             MinThickness = new DataAttribute<double>(0, "", "");
-            BendingCapacity = new DataAttribute<double>(0, "", "");
+            BendingCapacity = new NDataAttribute<double>(0, "");
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Csrs.DataModel.Entities
                 double breath = 0;
                 // Breadth stays 0 if the display value cannot be produced. In that case a positive
                 // length still gives 0 as the minimum.
-                EPPBreadth.GetDisAttributeValue(displayUnit, out breath);
+                EPPBreadth.TryGetValueAs(displayUnit, out breath);
                 return System.Math.Min(System.Convert.ToDouble(EPPLength.Value), breath);
             }
         }
@@ -264,6 +264,10 @@ namespace Csrs.DataModel.Entities
 
         [CompareIgnore]
         public DataAttribute<double> BucklingRatio { get; set; }
+        [CompareIgnore]
+        public DataAttribute<double> PlateThkMax { get; set; }
+        [CompareIgnore]
+        public DataAttribute<double> PSPLRatio { get; set; }
         [CompareIgnore]
         public DataAttribute<bool> Slenderness { get; set; }
         [CompareIgnore]

@@ -34,7 +34,7 @@ namespace Csrs.DataModel.Entities
         {
             // Each new edge takes the next counter value as its default id, so the first edge gets
             // 1.
-            m_edgeID = RegisterNewProperty<int>("EdgeID", "EdgeID", false, null, EnumInputType.Text, ++ID);
+            m_edgeID = RegisterNewProperty<int>("EdgeID", ValidateData, "EdgeID", false, null, EnumInputType.Text, ++ID);
             m_startNodeID = RegisterNewProperty<int>("StartNodeID", ValidateData);
             m_endNodeID = RegisterNewProperty<int>("EndNodeID", ValidateData);
             m_connectionType = RegisterNewProperty<ConnectionType>("ConnectionType", ValidateData);

@@ -21,7 +21,7 @@ namespace Csrs.DataModel.Entities
         public FineMeshElement() : base()
         {
             this.m_elementID = RegisterNewProperty<int>(
-                BindingPropertyName: "ElementID",
+                propName: "ElementID",
                 ValidateData: ValidateData,
                 DisplayName: "Fine Mesh Element",
                 isReadOnly: false,
@@ -29,7 +29,7 @@ namespace Csrs.DataModel.Entities
                 correspondingInputType: EnumInputType.TextBox);
 
             this.m_sigmaFM = RegisterNewProperty<double>(
-                BindingPropertyName: "SigmaFM",
+                propName: "SigmaFM",
                 ValidateData: ValidateData,
                 DisplayName: "SigmaFM",
                 isReadOnly: false,
@@ -37,7 +37,7 @@ namespace Csrs.DataModel.Entities
                 correspondingInputType: EnumInputType.TextBox);
 
             this.m_sigmaCM = RegisterNewProperty<double>(
-                BindingPropertyName: "SigmaCM",
+                propName: "SigmaCM",
                 ValidateData: ValidateData,
                 DisplayName: "SigmaCM",
                 isReadOnly: false,

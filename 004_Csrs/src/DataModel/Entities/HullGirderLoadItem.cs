@@ -29,7 +29,7 @@ namespace Csrs.DataModel.Entities
         public HullGirderLoadItem()
         {
             m_LoadCases = new ObservableCollectionExtention<SelectableLoadCase>();
-            m_ModelId = RegisterNewProperty<int>(BindingPropertyName: "ModelId",
+            m_ModelId = RegisterNewProperty<int>(propName: "ModelId",
                                               ValidateData: ValidateData,
                                               DisplayName: "ModelId",
                                               isReadOnly: true,

@@ -54,41 +54,41 @@ namespace Csrs.DataModel.Entities
         {
             // The string passed first to each registration matches the property name exactly. Keep
             // the two in step when renaming, since the string is the only link between them.
-            m_wCt = RegisterNewNullProperty<double>("WCt", ValidateData, "Weight of cargo, WCT-Upward", isRequired: true, unit: "kN", inputType: EnumInputType.Input);
-            m_wCwBt = RegisterNewNullProperty<double>("WCwBt", ValidateData, "Weight of ballast, WCWBT-Upward", isRequired: true, unit: "kN", inputType: EnumInputType.Input);
-            m_b2 = RegisterNewNullProperty<double>("B2", ValidateData, "Breadth, b2", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_tMean = RegisterNewNullProperty<double>("TMean", ValidateData, "Draught at the mid length of the tank, Tmean-Upward", isRequired: true, unit: "m", inputType: EnumInputType.Input);
-            m_hdb = RegisterNewNullProperty<double>("Hdb", ValidateData, "Height of double bottom, hdb", isRequired: true, unit: "m", inputType: EnumInputType.Input);
-            m_b80 = RegisterNewNullProperty<double>("B80", ValidateData, "80% fo the distance from longitudinal bulkhead to the inner hull longitudinal bulkhead, b80", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_atN50 = RegisterNewNullProperty<double>("AtN50", ValidateData, "Net shear area of the transverse wash bulkhead, AT-n50", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_ns = RegisterNewNullProperty<double>("Ns", ValidateData, "Number of wash bulkheads in the side cargo tank, ns", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_aqN50 = RegisterNewNullProperty<double>("AqN50", ValidateData, "Net shear area, AQ-n50", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_iPsm = RegisterNewNullProperty<double>("IPsm", ValidateData, "Net moment of inertia for transverse primary supporting members, Ipsm-n50", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
+            m_wCt = RegisterNewNullProperty<double>("WCt", ValidateData, "Weight of cargo, WCT-Upward", isMandatory: true, unit: "kN", inputType: EnumInputType.Input);
+            m_wCwBt = RegisterNewNullProperty<double>("WCwBt", ValidateData, "Weight of ballast, WCWBT-Upward", isMandatory: true, unit: "kN", inputType: EnumInputType.Input);
+            m_b2 = RegisterNewNullProperty<double>("B2", ValidateData, "Breadth, b2", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_tMean = RegisterNewNullProperty<double>("TMean", ValidateData, "Draught at the mid length of the tank, Tmean-Upward", isMandatory: true, unit: "m", inputType: EnumInputType.Input);
+            m_hdb = RegisterNewNullProperty<double>("Hdb", ValidateData, "Height of double bottom, hdb", isMandatory: true, unit: "m", inputType: EnumInputType.Input);
+            m_b80 = RegisterNewNullProperty<double>("B80", ValidateData, "80% fo the distance from longitudinal bulkhead to the inner hull longitudinal bulkhead, b80", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_atN50 = RegisterNewNullProperty<double>("AtN50", ValidateData, "Net shear area of the transverse wash bulkhead, AT-n50", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_ns = RegisterNewNullProperty<double>("Ns", ValidateData, "Number of wash bulkheads in the side cargo tank, ns", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_aqN50 = RegisterNewNullProperty<double>("AqN50", ValidateData, "Net shear area, AQ-n50", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_iPsm = RegisterNewNullProperty<double>("IPsm", ValidateData, "Net moment of inertia for transverse primary supporting members, Ipsm-n50", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
             // RhoL and Density both carry the label symbol ρL and the unit t/m3, but they are
             // separate attributes. Setting one does not change the other.
-            m_rhoL = RegisterNewNullProperty<double>("RhoL", ValidateData, "Density of the liquid, ρL", isRequired: true, unit: "t/m3", inputType: EnumInputType.Input);
-            m_ltk = RegisterNewNullProperty<double>("Ltk", ValidateData, "Length of cargo tank, Ltk", isRequired: true, unit: "m", inputType: EnumInputType.Input);
-            m_hBlk = RegisterNewNullProperty<double>("HBlk", ValidateData, "Height of bulkhead, hblk", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_xBlk = RegisterNewNullProperty<double>("XBlk", ValidateData, "Minimum longitudinal distance from section considered to the nearest cargo tank transverse bulkhead, Xblk", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_k3 = RegisterNewNullProperty<double>("K3", ValidateData, "Correcton factor, K3", isRequired: true, unit: "-", inputType: EnumInputType.Input);
-            m_n = RegisterNewNullProperty<double>("N", ValidateData, "Number of floors between transverse bulkheads, n", isRequired: true, unit: "-", inputType: EnumInputType.Input);
-            m_f3 = RegisterNewNullProperty<double>("F3", ValidateData, "Shear force distribution factor, f3", isRequired: true, unit: "-", inputType: EnumInputType.Input);
-            m_r = RegisterNewNullProperty<double>("R", ValidateData, "Total efficiency of the transverse primary support members in the side tank, R", isRequired: true, unit: "cm", inputType: EnumInputType.Input);
+            m_rhoL = RegisterNewNullProperty<double>("RhoL", ValidateData, "Density of the liquid, ρL", isMandatory: true, unit: "t/m3", inputType: EnumInputType.Input);
+            m_ltk = RegisterNewNullProperty<double>("Ltk", ValidateData, "Length of cargo tank, Ltk", isMandatory: true, unit: "m", inputType: EnumInputType.Input);
+            m_hBlk = RegisterNewNullProperty<double>("HBlk", ValidateData, "Height of bulkhead, hblk", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_xBlk = RegisterNewNullProperty<double>("XBlk", ValidateData, "Minimum longitudinal distance from section considered to the nearest cargo tank transverse bulkhead, Xblk", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_k3 = RegisterNewNullProperty<double>("K3", ValidateData, "Correcton factor, K3", isMandatory: true, unit: "-", inputType: EnumInputType.Input);
+            m_n = RegisterNewNullProperty<double>("N", ValidateData, "Number of floors between transverse bulkheads, n", isMandatory: true, unit: "-", inputType: EnumInputType.Input);
+            m_f3 = RegisterNewNullProperty<double>("F3", ValidateData, "Shear force distribution factor, f3", isMandatory: true, unit: "-", inputType: EnumInputType.Input);
+            m_r = RegisterNewNullProperty<double>("R", ValidateData, "Total efficiency of the transverse primary support members in the side tank, R", isMandatory: true, unit: "cm", inputType: EnumInputType.Input);
             // Fdb, FdbN and FdbP are three independent inputs. No value here is derived from
             // another, so the caller must supply all three when the check needs them.
-            m_fdb = RegisterNewNullProperty<double>("Fdb", ValidateData, "Maximum resulting force on the double bottom in a tank, Fdb", isRequired: true, unit: "kN", inputType: EnumInputType.Input);
+            m_fdb = RegisterNewNullProperty<double>("Fdb", ValidateData, "Maximum resulting force on the double bottom in a tank, Fdb", isMandatory: true, unit: "kN", inputType: EnumInputType.Input);
             // DeltaQ3 is registered as an Input like the rest. Nothing in this class computes it
             // from K3, F3, Fdb or the other values.
-            m_deltaQ3 = RegisterNewNullProperty<double>("DeltaQ3", ValidateData, "Shear force correction for longitudinal bulkhead, δQ3", isRequired: true, unit: "kN", inputType: EnumInputType.Input);
-            m_a1N50 = RegisterNewNullProperty<double>("A1N50", ValidateData, "Net plating area of the side shell, including the bilge, A1-n50", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_a2N50 = RegisterNewNullProperty<double>("A2N50", ValidateData, "Net plating area of the inner hull, including the hopper side and the outboard girder under, A2-n50", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_a3N50 = RegisterNewNullProperty<double>("A3N50", ValidateData, "Net plating area of the longitudinal bulkheads, including the double bottom girders in line,A3-n50", isRequired: true, unit: "mm", inputType: EnumInputType.Input);
-            m_gamma = RegisterNewNullProperty<double>("Gamma", ValidateData, "Gamma,γ", isRequired: true, unit: "-", inputType: EnumInputType.Input);
+            m_deltaQ3 = RegisterNewNullProperty<double>("DeltaQ3", ValidateData, "Shear force correction for longitudinal bulkhead, δQ3", isMandatory: true, unit: "kN", inputType: EnumInputType.Input);
+            m_a1N50 = RegisterNewNullProperty<double>("A1N50", ValidateData, "Net plating area of the side shell, including the bilge, A1-n50", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_a2N50 = RegisterNewNullProperty<double>("A2N50", ValidateData, "Net plating area of the inner hull, including the hopper side and the outboard girder under, A2-n50", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_a3N50 = RegisterNewNullProperty<double>("A3N50", ValidateData, "Net plating area of the longitudinal bulkheads, including the double bottom girders in line,A3-n50", isMandatory: true, unit: "mm", inputType: EnumInputType.Input);
+            m_gamma = RegisterNewNullProperty<double>("Gamma", ValidateData, "Gamma,γ", isMandatory: true, unit: "-", inputType: EnumInputType.Input);
             // RatioR is marked required even though its value type allows null. The attribute may
             // therefore hold null before validation runs.
-            m_ratioR = RegisterNewProperty<double?>("RatioR", ValidateData, "Ratio of part load carried by wash bulkheads and floors from longitudinal bulkheads to the double side, r", isRequired: true, unit: "-", inputType: EnumInputType.Input);
-            m_fdbN = RegisterNewNullProperty<double>("FdbN", ValidateData, "Maximum downward resulting force on the double bottom in a tank, Fdb-n", isRequired: true, unit: "kN", inputType: EnumInputType.Input);
-            m_fdbP = RegisterNewNullProperty<double>("FdbP", ValidateData, "Maximum upward resulting force on the double bottom in a tank, Fdb-p", isRequired: true, unit: "kN", inputType: EnumInputType.Input);
+            m_ratioR = RegisterNewProperty<double?>("RatioR", ValidateData, "Ratio of part load carried by wash bulkheads and floors from longitudinal bulkheads to the double side, r", isMandatory: true, unit: "-", inputType: EnumInputType.Input);
+            m_fdbN = RegisterNewNullProperty<double>("FdbN", ValidateData, "Maximum downward resulting force on the double bottom in a tank, Fdb-n", isMandatory: true, unit: "kN", inputType: EnumInputType.Input);
+            m_fdbP = RegisterNewNullProperty<double>("FdbP", ValidateData, "Maximum upward resulting force on the double bottom in a tank, Fdb-p", isMandatory: true, unit: "kN", inputType: EnumInputType.Input);
             // Density and Vct are the only registrations that omit isRequired: true. They keep
             // whatever the registration method uses when that argument is left out.
             m_density = RegisterNewNullProperty<double>("Density", ValidateData, "Density of the liquid in cargo tank, ρL", unit: "t/m3", inputType: EnumInputType.Input);

@@ -79,30 +79,30 @@ namespace Csrs.DataModel.Entities
             m_endZ = null;
             // The section moduli are in cm3, while every thickness and radius below is in mm.
             // Convert units before comparing across the two groups.
-            m_SMnetReq = RegisterNewNullProperty<double>(nameof(SMnetReq), ValidateData, "Required section modulus, Zcg", "cm3", input: EnumInputType.Automatic);
-            m_SMnetOff = RegisterNewNullProperty<double>(nameof(SMnetOff), ValidateData, "Offered section modulus, Zcg_off", "cm3", input: EnumInputType.Automatic);
+            m_SMnetReq = RegisterNewNullProperty<double>(nameof(SMnetReq), ValidateData, "Required section modulus, Zcg", "cm3", inputType: EnumInputType.Automatic);
+            m_SMnetOff = RegisterNewNullProperty<double>(nameof(SMnetOff), ValidateData, "Offered section modulus, Zcg_off", "cm3", inputType: EnumInputType.Automatic);
             // Net and gross thicknesses are stored separately for both the required and the
             // offered side. Each required value pairs with the offered value of the same kind.
-            m_TwnetReq = RegisterNewNullProperty<double>(nameof(TwnetReq), ValidateData, "Required net web thickness, tw", "mm", input: EnumInputType.Automatic);
-            m_TwnetOff = RegisterNewNullProperty<double>(nameof(TwnetOff), ValidateData, "Offered net web thickness, tw_off", "mm", input: EnumInputType.Automatic);
-            m_TfnetReq = RegisterNewNullProperty<double>(nameof(TfnetReq), ValidateData, "Required net flange thickness, tf", "mm", input: EnumInputType.Automatic);
-            m_TfnetOff = RegisterNewNullProperty<double>(nameof(TfnetOff), ValidateData, "Offered net flange thickness, tf_off", "mm", input: EnumInputType.Automatic);
-            m_TwgrsReq = RegisterNewNullProperty<double>(nameof(TwgrsReq), ValidateData, "Required gross web thickness, tw_grs", "mm", input: EnumInputType.Automatic);
-            m_TwgrsOff = RegisterNewNullProperty<double>(nameof(TwgrsOff), ValidateData, "Offered gross web thickness, tw_grs_off", "mm", input: EnumInputType.Automatic);
-            m_TfgrsReq = RegisterNewNullProperty<double>(nameof(TfgrsReq), ValidateData, "Required gross flange thickness, tf_grs", "mm", input: EnumInputType.Automatic);
-            m_TfgrsOff = RegisterNewNullProperty<double>(nameof(TfgrsOff), ValidateData, "Offered gross flange thickness, tf_grs_off", "mm", input: EnumInputType.Automatic);
+            m_TwnetReq = RegisterNewNullProperty<double>(nameof(TwnetReq), ValidateData, "Required net web thickness, tw", "mm", inputType: EnumInputType.Automatic);
+            m_TwnetOff = RegisterNewNullProperty<double>(nameof(TwnetOff), ValidateData, "Offered net web thickness, tw_off", "mm", inputType: EnumInputType.Automatic);
+            m_TfnetReq = RegisterNewNullProperty<double>(nameof(TfnetReq), ValidateData, "Required net flange thickness, tf", "mm", inputType: EnumInputType.Automatic);
+            m_TfnetOff = RegisterNewNullProperty<double>(nameof(TfnetOff), ValidateData, "Offered net flange thickness, tf_off", "mm", inputType: EnumInputType.Automatic);
+            m_TwgrsReq = RegisterNewNullProperty<double>(nameof(TwgrsReq), ValidateData, "Required gross web thickness, tw_grs", "mm", inputType: EnumInputType.Automatic);
+            m_TwgrsOff = RegisterNewNullProperty<double>(nameof(TwgrsOff), ValidateData, "Offered gross web thickness, tw_grs_off", "mm", inputType: EnumInputType.Automatic);
+            m_TfgrsReq = RegisterNewNullProperty<double>(nameof(TfgrsReq), ValidateData, "Required gross flange thickness, tf_grs", "mm", inputType: EnumInputType.Automatic);
+            m_TfgrsOff = RegisterNewNullProperty<double>(nameof(TfgrsOff), ValidateData, "Offered gross flange thickness, tf_grs_off", "mm", inputType: EnumInputType.Automatic);
             // The web and flange required materials share the label "Material required", so the
             // property name is what separates them.
             m_materialReqWeb = RegisterNewProperty<string>(nameof(MaterialReqWeb), ValidateData, "Material required");
             m_materialReqFlange = RegisterNewProperty<string>(nameof(MaterialReqFlange), ValidateData, "Material required");
             m_materialOff = RegisterNewProperty<string>(nameof(MaterialOff), ValidateData, "Material offered");
-            m_corrosionAddition = RegisterNewNullProperty<double>(nameof(CorrosionAddition), ValidateData, "Corrosion addition", "mm", input: EnumInputType.Automatic);
-            m_tc1 = RegisterNewNullProperty<double>(nameof(Tc1), ValidateData, "Corrosion addition, tc1", "mm", input: EnumInputType.Automatic);
-            m_tc2 = RegisterNewNullProperty<double>(nameof(Tc2), ValidateData, "Corrosion addition, tc2", "mm", input: EnumInputType.Automatic);
+            m_corrosionAddition = RegisterNewNullProperty<double>(nameof(CorrosionAddition), ValidateData, "Corrosion addition", "mm", inputType: EnumInputType.Automatic);
+            m_tc1 = RegisterNewNullProperty<double>(nameof(Tc1), ValidateData, "Corrosion addition, tc1", "mm", inputType: EnumInputType.Automatic);
+            m_tc2 = RegisterNewNullProperty<double>(nameof(Tc2), ValidateData, "Corrosion addition, tc2", "mm", inputType: EnumInputType.Automatic);
             // The required bending radius is compared with BendingRadiusOff below. Both are in mm
             // and nullable until computed.
-            m_bendingRadiusReq = RegisterNewNullProperty<double>(nameof(BendingRadiusReq), ValidateData, "Required bending radius, rbdg-req", "mm", input: EnumInputType.Automatic);
-            m_bendingRadiusOff = RegisterNewNullProperty<double>(nameof(BendingRadiusOff), ValidateData, "Bending radius offered", "mm", input: EnumInputType.Automatic);
+            m_bendingRadiusReq = RegisterNewNullProperty<double>(nameof(BendingRadiusReq), ValidateData, "Required bending radius, rbdg-req", "mm", inputType: EnumInputType.Automatic);
+            m_bendingRadiusOff = RegisterNewNullProperty<double>(nameof(BendingRadiusOff), ValidateData, "Bending radius offered", "mm", inputType: EnumInputType.Automatic);
             // Unlike the numeric results, this is registered without the Automatic input type.
             m_IsAssessmentFailed = RegisterNewNullProperty<bool>(nameof(IsAssessmentFailed), ValidateData, "Select", true);
             // The intermediate object is created before Bind because Bind receives it along with

@@ -31,7 +31,7 @@ namespace Csrs.DataModel.Entities
         public List<int> LoadCases { get; set; }
         /// <summary>
         /// Builds a new list on each read, so adding to the result does not change LoadCases. With
-        /// IncludeWorstCase set, 0 is appended, e.g. {3,5} becomes {3,5,0}.
+        /// WorstLoadCase set, 0 is appended, e.g. {3,5} becomes {3,5,0}.
         /// </summary>
         public List<int> LoadCases_Spoofed
         {
@@ -39,7 +39,7 @@ namespace Csrs.DataModel.Entities
             {
                 List<int> lcSpoofed = new List<int>();
                 lcSpoofed.AddRange(LoadCases);
-                if (IncludeWorstCase)
+                if (WorstLoadCase)
                 {
                     lcSpoofed.Add(0);
                 }

@@ -33,7 +33,7 @@ namespace Csrs.DataModel.Entities
         public bool WorstLoadCase { get; set; }
 
         /// <summary>
-        /// Builds a fresh list on each read. With IncludeWorstCase set, 0 and -1 are appended, e.g.
+        /// Builds a fresh list on each read. With WorstLoadCase set, 0 and -1 are appended, e.g.
         /// {4} becomes {4,0,-1}.
         /// </summary>
         public List<int> LoadCases_Spoofed
@@ -42,7 +42,7 @@ namespace Csrs.DataModel.Entities
             {
                 List<int> lcSpoofed = new List<int>();
                 lcSpoofed.AddRange(LoadCases);
-                if (IncludeWorstCase)
+                if (WorstLoadCase)
                 {
                     lcSpoofed.Add(0);
                     lcSpoofed.Add(-1);

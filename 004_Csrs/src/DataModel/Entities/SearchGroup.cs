@@ -43,7 +43,7 @@ namespace Csrs.DataModel.Entities
             // Both properties are registered read-only, so the UI shows them but cannot edit them;
             // the values are set from code.
             this.m_UniqueId
-                = base.RegisterNewProperty<int>(BindingPropertyName: "UniqueId",
+                = base.RegisterNewProperty<int>(propName: "UniqueId",
                                                 ValidateData: base.ValidateData,
                                                 DisplayName: "UniqueId",
                                                 isReadOnly: true,
@@ -51,7 +51,7 @@ namespace Csrs.DataModel.Entities
                                                 correspondingInputType: EnumInputType.TextBox);
 
             this.m_DisplayText
-                = base.RegisterNewProperty<string>(BindingPropertyName: "DisplayText",
+                = base.RegisterNewProperty<string>(propName: "DisplayText",
                                                    ValidateData: base.ValidateData,
                                                    DisplayName: "DisplayText",
                                                    isReadOnly: true,

@@ -31,10 +31,10 @@ namespace Csrs.DataModel.Entities
             // This call passes isRequired, unit and inputType by position, in the same order as
             // the named arguments used on the next lines.
             m_minQr = RegisterNewNullProperty<double>("MinQr", ValidateData, "Min Qr", true, "N/mm", EnumInputType.Input);
-            m_qswNeg = RegisterNewNullProperty<double>("QswNeg", ValidateData, "Qsw Neg", isRequired: true, unit: "N/mm", inputType: EnumInputType.Input);
-            m_qwvPos = RegisterNewNullProperty<double>("QwvPos", ValidateData, "Qwv Pos", isRequired: true, unit: "N/mm", inputType: EnumInputType.Input);
-            m_qwvNeg = RegisterNewNullProperty<double>("QwvNeg", ValidateData, "Qwv Neg", isRequired: true, unit: "N/mm", inputType: EnumInputType.Input);
-            m_qswPos = RegisterNewNullProperty<double>("QswPos", ValidateData, "Qsw Pos", isRequired: true, unit: "N/mm", inputType: EnumInputType.Input);
+            m_qswNeg = RegisterNewNullProperty<double>("QswNeg", ValidateData, "Qsw Neg", isMandatory: true, unit: "N/mm", inputType: EnumInputType.Input);
+            m_qwvPos = RegisterNewNullProperty<double>("QwvPos", ValidateData, "Qwv Pos", isMandatory: true, unit: "N/mm", inputType: EnumInputType.Input);
+            m_qwvNeg = RegisterNewNullProperty<double>("QwvNeg", ValidateData, "Qwv Neg", isMandatory: true, unit: "N/mm", inputType: EnumInputType.Input);
+            m_qswPos = RegisterNewNullProperty<double>("QswPos", ValidateData, "Qsw Pos", isMandatory: true, unit: "N/mm", inputType: EnumInputType.Input);
             m_qrToQwvPos = RegisterNewNullProperty<double>("QrToQwvPos", ValidateData, "QrToQwv Pos", true, "N/mm", EnumInputType.Input);
             m_qrToQwvNeg = RegisterNewNullProperty<double>("QrToQwvNeg", ValidateData, "QrToQwv Neg", true, "N/mm", EnumInputType.Input);
             // The pass flags start as false, so a model whose check has not been run reads the

@@ -411,17 +411,17 @@ namespace Csrs.DataModel.Entities
             // These are nullable-value attributes. Their Value can be null, which is why
             // CheckLCBStrakeMandatoryFields falls back to 0 when Radius is null.
             m_flangeBuildp = RegisterNewNullProperty<double>("FlangeBuildUp", ValidateData, "Flange Build Up");
-            m_radius = RegisterNewNullProperty<double>("Radius", ValidateData, key: "Radius(mm) ");
+            m_radius = RegisterNewNullProperty<double>("Radius", ValidateData, displayName: "Radius(mm) ");
             m_IsFirstLCBStrake = RegisterNewProperty<bool>("FirstLCBStrake", ValidateData, "FirstLCBStrake");
-            m_materialID = RegisterNewProperty<int>("MaterialID", ValidateData, key: "Material");
+            m_materialID = RegisterNewProperty<int>("MaterialID", ValidateData, displayName: "Material");
             // The empty keys give these attributes no display label.
-            m_sectionID = RegisterNewProperty<int>("SectionID", ValidateData, key: "");
-            m_currentAssessment = RegisterNewProperty<AssessmentType>("AssessmentType", ValidateData, key: "AssessmentType");
-            m_memberType = RegisterNewProperty<StrakeTypes>("MemberType", ValidateData, key: "MemberType");
-            m_isOuterShell = RegisterNewProperty<bool>("IsOuterShell", ValidateData, key: "IsOuterShell");
-            m_isStiffener = RegisterNewProperty<bool>("IsStiffener", ValidateData, key: "IsStiffener");
+            m_sectionID = RegisterNewProperty<int>("SectionID", ValidateData, displayName: "");
+            m_currentAssessment = RegisterNewProperty<AssessmentType>("AssessmentType", ValidateData, displayName: "AssessmentType");
+            m_memberType = RegisterNewProperty<StrakeTypes>("MemberType", ValidateData, displayName: "MemberType");
+            m_isOuterShell = RegisterNewProperty<bool>("IsOuterShell", ValidateData, displayName: "IsOuterShell");
+            m_isStiffener = RegisterNewProperty<bool>("IsStiffener", ValidateData, displayName: "IsStiffener");
             m_bendingCapacity = this.RegisterNewNullProperty<double>("BendingCapacity", ValidateData, "");
-            m_scg = RegisterNewProperty<double>(AttributeName: "Scg", ValidateData, "Spacing Of corrugation");
+            m_scg = RegisterNewProperty<double>(propName: "Scg", ValidateData, "Spacing Of corrugation");
         }
 
         /// <summary>

@@ -138,7 +138,7 @@ namespace Csrs.DataModel.Entities
             m_corrosionAddition = RegisterNewNullProperty<double>("CorrosionAddition", null, null, "mm");
             // The assessment defaults to failed, so a point is counted as failed until a result
             // clears it.
-            m_IsAssessmentFailed = RegisterNewNullProperty<bool>("IsAssessmentFailed", null, null, defaultValue: true);
+            m_IsAssessmentFailed = RegisterNewNullProperty<bool>("IsAssessmentFailed", null, null, defaultvalue: true);
             m_eppLabel = RegisterNewProperty<string>("EPPLabel");
             m_spacing = RegisterNewNullProperty<double>("Spacing", null, null, "mm");
             // The default is set only after the attribute has been registered on the line above,

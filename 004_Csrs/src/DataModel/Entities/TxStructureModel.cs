@@ -133,6 +133,21 @@ namespace Csrs.DataModel.Entities
             get { return this.m_subStructureList; }
         }
 
+        /// <summary>
+        /// Validates each sub-structure of an assigned list and makes each one a child of this
+        /// structure.
+        /// </summary>
+        private void ValidateIndicedData(List<TxStructureModel> subStructures)
+        {
+            if (subStructures == null)
+                return;
+            foreach (TxStructureModel subStructure in subStructures)
+            {
+                SetParent(subStructure);
+                subStructure.ValidateData();
+            }
+        }
+
         public List<TxSeamModel> TxSeamList
         {
             set { this.m_txSeamList = value; }

@@ -4,7 +4,6 @@ using Csrs.ModelerHelper;
 using Csrs.ModelerHelper.FactoryUtils.Builder;
 using Csrs.ModelerHelper.ModelerConstants;
 using devDept.Eyeshot;
-using ZoomOut = Csrs.Modeler.ViewMouseEventHandler.ZoomOut;
 
 namespace Csrs.Modeler
 {

@@ -41,7 +41,7 @@ namespace Csrs.Modeler
                     new ToolBarButton(null, "Zoom Fit", "Zoom Fit", ToolBarButtonStyle.PushButton, true)
                 }
             );
-                Legend legend = new Legend(0, 100, "Title", "Subtitle", new Point(24, 24), new Size(10, 30), true, false,
+                devDept.Eyeshot.Legend legend = new devDept.Eyeshot.Legend(0, 100, "Title", "Subtitle", new Point(24, 24), new Size(10, 30), true, false,
                     false, "{0:0.##}",
                     Color.Transparent, Color.Black, Color.Black,
                 new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Bold), new System.Drawing.Font("Tahoma", 8.25F),
@@ -54,7 +54,7 @@ namespace Csrs.Modeler
                 m_viewport = new Viewport(new Point(0, 0), new System.Drawing.Size(351, 287), new BackgroundSettings(backgroundStyleType.Solid, Color.WhiteSmoke, Color.White, Color.FromArgb(102, 163, 210), 0.75, null),
                     new Camera(new Point3D(0, 0, 0), 100, new Quaternion(0.12940952255126034, 0.2241438680420134, 0.4829629131445341, 0.8365163037378079), projectionType.Perspective, 50, 8),
                     topToolBar,
-                    new Legend[] { legend },
+                    new devDept.Eyeshot.Legend[] { legend },
                     displayType.Shaded,
                     true,
                     false,

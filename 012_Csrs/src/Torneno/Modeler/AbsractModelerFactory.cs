@@ -1,11 +1,11 @@
-using Torneno.Common;
-using Torneno.Common.CommonEntities.CommonStructure;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.CommonEntities.SharedFormEvents;
-using Torneno.Common.Controls;
-using Torneno.Common.Controls.Editors;
-using Torneno.Common.Controls.Editors.PackageBuilder;
-using Torneno.Common.Events;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.CommonStructure;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.SharedFormEvents;
+using Csrs.Common.Controls;
+using Csrs.Common.Controls.Editors;
+using Csrs.Common.Controls.Editors.PackageBuilder;
+using Csrs.Common.Events;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
@@ -15,7 +15,7 @@ using Microsoft.Practices.Unity;
 using OpenGL;
 using System.Windows.Forms;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     #region AbstractModelerFactory
     /// <summary>

@@ -1,8 +1,8 @@
-using Torneno.Modeler;
+using Csrs.Modeler;
 using System;
 using System.Collections.Generic;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Process-wide holder for named callbacks that other parts of the program register for

@@ -7,12 +7,12 @@ using devDept.Graphics;
 using System.Runtime.Serialization;
 using System.Drawing;
 using System.Windows;
-using Torneno.DataModelEntities.Entities;
+using Csrs.DataModelEntities.Entities;
 using System.Linq.Expressions;
 
 
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// End-point position drawn as a composite curve on a section curve, with a seam and strake

@@ -1,4 +1,4 @@
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     using System;
     /// <summary>

@@ -1,4 +1,4 @@
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     internal class Graphs2DViews : TwoDimView
     {

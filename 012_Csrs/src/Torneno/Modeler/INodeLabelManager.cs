@@ -1,10 +1,10 @@
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System.Windows;
-using Torneno.DataModelEntities.Entities;
+using Csrs.DataModelEntities.Entities;
 
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// A class to manage node life labels on the SDS sectin

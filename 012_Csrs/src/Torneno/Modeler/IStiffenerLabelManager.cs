@@ -1,11 +1,11 @@
-using Torneno.Common.CommonEntities.Constants;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.DataModel.Entities;
+using Csrs.Common.CommonEntities.Constants;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Base for stiffener label handlers. Every member is a no-op by default, so a subclass

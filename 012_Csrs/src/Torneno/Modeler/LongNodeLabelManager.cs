@@ -1,8 +1,8 @@
-using Torneno.Common.CommonEntities.Constants;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.CommonEntities.GlobalConstants;
-using Torneno.DataModel.Entities;
-using Torneno.Modeler.Enum;
+using Csrs.Common.CommonEntities.Constants;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.GlobalConstants;
+using Csrs.DataModel.Entities;
+using Csrs.Modeler.Enum;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
@@ -14,7 +14,7 @@ using Point = devDept.Geometry.Point3D;
 using Vector = devDept.Geometry.Vector3D;
 
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Keeps one numbered label per node of a section's cross-section, pushed off the nearby edges

@@ -1,4 +1,4 @@
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Class for a long strake

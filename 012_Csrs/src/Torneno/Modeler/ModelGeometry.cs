@@ -2,21 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using devDept.Eyeshot.Entities;
-using Torneno.Common.SnackBarMessage;
+using Csrs.Common.SnackBarMessage;
 using devDept.Geometry;
-using Torneno.DataModel.Entities;
+using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
 using System.Drawing;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows;
 using OpenGL;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
-using Torneno.Common;
-using Torneno.Modeler.Model;
+using Csrs.Common;
+using Csrs.Modeler.Model;
 using Point3D = devDept.Geometry.Point3D;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Geometry class that contains the segments and the methods to manipulate them
@@ -187,7 +187,7 @@ namespace Torneno.Modeler
             }
         }
 
-        internal List<Dictionary<DeckLoadType, List<Torneno.DataModel.Entities.Point3D>>> LoadPoints { get; set; }
+        internal List<Dictionary<DeckLoadType, List<Csrs.DataModel.Entities.Point3D>>> LoadPoints { get; set; }
 
         internal List<int> HighlightedLoadPointsIndex { get; set; }
         internal bool bIsSpaceBoundary
@@ -2084,7 +2084,7 @@ namespace Torneno.Modeler
         /// <param name="startPoint"></param>
         /// <param name="arrowHeight"></param>
         /// <param name="value"></param>
-        internal void DrawLoadPoint(Torneno.DataModel.Entities.Point3D startPoint, double arrowHeight, bool IsLoadPointHighlighted, int value)
+        internal void DrawLoadPoint(Csrs.DataModel.Entities.Point3D startPoint, double arrowHeight, bool IsLoadPointHighlighted, int value)
         {
             Point2D _newPt = new Point3D(startPoint.X, startPoint.Y, startPoint.Z);
             Point3D _arrowHeadFromTail = new Point3D(_newPt.ToArray());
@@ -2137,7 +2137,7 @@ namespace Torneno.Modeler
             }
         }
 
-        internal void JointLoadArrow(Torneno.DataModel.Entities.Point3D startPoint, Torneno.DataModel.Entities.Point3D endPoint, double arrowHeight, bool IsLoadPointHighlighted, int value)
+        internal void JointLoadArrow(Csrs.DataModel.Entities.Point3D startPoint, Csrs.DataModel.Entities.Point3D endPoint, double arrowHeight, bool IsLoadPointHighlighted, int value)
         {
             Point2D _newPt = new Point3D((startPoint.X), (startPoint.Y), (startPoint.Z));
             Point2D _newEndPt = new Point3D((endPoint.X), (endPoint.Y), (endPoint.Z));

@@ -7,7 +7,7 @@ using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Color = System.Drawing.Color;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     abstract partial class MxBaseDimension
     {

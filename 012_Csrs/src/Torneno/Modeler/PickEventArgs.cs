@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Bundles the mouse event with the key state held during a pick in the 3D view.

@@ -1,14 +1,14 @@
-using Torneno.Common;
-using Torneno.Common.CommonEntities;
-using Torneno.CustomControls;
-using Torneno.DataModel;
-using Torneno.DataModelContracts;
-using Torneno.DataModelEntities.Classes;
-using Torneno.DataModelEntities.Entities;
-using Torneno.DataModelEntities.Interfaces;
-using Torneno.Modeler.MessagesAndEvents;
-using Torneno.Modeler.ViewModel;
-using Torneno.ViewModel.Events;
+using Csrs.Common;
+using Csrs.Common.CommonEntities;
+using Csrs.CustomControls;
+using Csrs.DataModel;
+using Csrs.DataModelContracts;
+using Csrs.DataModelEntities.Classes;
+using Csrs.DataModelEntities.Entities;
+using Csrs.DataModelEntities.Interfaces;
+using Csrs.Modeler.MessagesAndEvents;
+using Csrs.Modeler.ViewModel;
+using Csrs.ViewModel.Events;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Control;
 using devDept.Eyeshot.Entities;
@@ -22,16 +22,16 @@ using System.Windows.Input;
 using Point = System.Drawing.Point;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using System.Collections.Generic;
-using CS = Torneno.DataModel.Entities.CompartmentModel;
-using FS = Torneno.DataModel.Entities.NodeDisplay;
-using MS = Torneno.DataModel.Entities.StrakeModel;
-using TS = Torneno.DataModel.Entities.StiffenerModel;
-using US = Torneno.DataModel.Entities.EPPModel;
-using VS = Torneno.DataModel.Entities.StiffenerProperty;
-using Torneno.DataModelEntities;
+using CS = Csrs.DataModel.Entities.CompartmentModel;
+using FS = Csrs.DataModel.Entities.NodeDisplay;
+using MS = Csrs.DataModel.Entities.StrakeModel;
+using TS = Csrs.DataModel.Entities.StiffenerModel;
+using US = Csrs.DataModel.Entities.EPPModel;
+using VS = Csrs.DataModel.Entities.StiffenerProperty;
+using Csrs.DataModelEntities;
 using System.Windows.Forms;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     internal partial class PickManager
     {

@@ -6,23 +6,23 @@ using System.Reflection;
 using System.Runtime;
 using System.Text;
 using System.Windows.Forms;
-using Torneno.Common;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.EventAggregator;
-using Torneno.DataModelEntities.Extensions;
-using Torneno.Modeler.DataModelEntities;
-using Torneno.Modeler.Event.HelperClass;
-using Torneno.Modeler.Event.Operations;
-using Torneno.Modeler.Extensions;
-using Torneno.Modeler.Service;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.EventAggregator;
+using Csrs.DataModelEntities.Extensions;
+using Csrs.Modeler.DataModelEntities;
+using Csrs.Modeler.Event.HelperClass;
+using Csrs.Modeler.Event.Operations;
+using Csrs.Modeler.Extensions;
+using Csrs.Modeler.Service;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
-using static Torneno.Modeler.DataModelEntities.CommonEnums;
-using PMComponents = Torneno.DataModelEntities.Extensions.PropertyManagerComponentsExtensions.PMComponents;
+using static Csrs.Modeler.DataModelEntities.CommonEnums;
+using PMComponents = Csrs.DataModelEntities.Extensions.PropertyManagerComponentsExtensions.PMComponents;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     internal partial class PickManager
     {

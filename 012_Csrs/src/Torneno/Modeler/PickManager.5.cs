@@ -5,28 +5,28 @@ using devDept.Eyeshot.Translators;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Torneno.DataModel;
-using Torneno.DataModel.Entities;
-using Torneno.Geometry;
-using Torneno.Common;
-using Torneno.Modeler.Event.Operations;
-using Torneno.Modeler.Tools;
+using Csrs.DataModel;
+using Csrs.DataModel.Entities;
+using Csrs.Geometry;
+using Csrs.Common;
+using Csrs.Modeler.Event.Operations;
+using Csrs.Modeler.Tools;
 using System.Windows.Media;
 using System.Windows.Controls;
-using Torneno.ExceptionHandling;
-using Torneno.Common.ExceptionHandling;
-using Torneno.Common.EventAggregator;
-using Torneno.CustomControls;
+using Csrs.ExceptionHandling;
+using Csrs.Common.ExceptionHandling;
+using Csrs.Common.EventAggregator;
+using Csrs.CustomControls;
 using devDept.Eyeshot.Control;
-using Torneno.Common.UserControls;
-using Torneno.Common.ErrorManager;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.UserControls.Class;
+using Csrs.Common.UserControls;
+using Csrs.Common.ErrorManager;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.UserControls.Class;
 using System.Windows.Interop;
-using Torneno.Common.Constants;
-using Torneno.Common.Session;
+using Csrs.Common.Constants;
+using Csrs.Common.Session;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     internal partial class PickManager
     {

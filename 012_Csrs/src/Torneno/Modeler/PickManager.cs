@@ -5,14 +5,14 @@ using System.Collections.Generic;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Torneno.Common;
-using Torneno.DataModel.Entities;
+using Csrs.Common;
+using Csrs.DataModel.Entities;
 using Microsoft.Practices.Unity;
 using System.Windows.Forms;
-using Torneno.Modeler.Sketcher;
+using Csrs.Modeler.Sketcher;
 using System.Linq;
-using Torneno.Common.EventAggregator;
-using Torneno.Common.StructuralObjects;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.StructuralObjects;
 using System.Windows;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -20,7 +20,7 @@ using System.Runtime.InteropServices;
 #endregion
 
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     partial class PickManager
     {
@@ -71,7 +71,7 @@ namespace Torneno.Modeler
             m_edgeList = new List<Entity>();
             // The dialog service is resolved from the shared Unity container, so it must be
             // registered before a PickManager is built.
-            m_dialogService = Torneno.Common.Helpers.UnityHelper.GetContainer.Resolve<IDialogService>();
+            m_dialogService = Csrs.Common.Helpers.UnityHelper.GetContainer.Resolve<IDialogService>();
             // Entities already in the view start out unselectable. Later only highlighted members
             // are made selectable again.
             SetNoneSelectable();

@@ -2,7 +2,7 @@ using devDept.Eyeshot;
 using devDept.Geometry;
 using System.Drawing;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Responsible for Rendering Resource Objects Like Grid.
@@ -62,7 +62,7 @@ namespace Torneno.Modeler
         /// <summary>
         /// These settings stay on the shared canvas until they are set again.
         /// </summary>
-        public void SetProfileParameters(bool bDrawPlate, Torneno.Common.CommonEntities.Enumeration.StiffenerProfileType _stiffProfile)
+        public void SetProfileParameters(bool bDrawPlate, Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType _stiffProfile)
         {
             m_resourceCanvas.DrawPlate = bDrawPlate;
             m_resourceCanvas.StiffenerProfile = _stiffProfile;

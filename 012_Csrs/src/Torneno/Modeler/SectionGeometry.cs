@@ -1,6 +1,6 @@
-using Torneno.Common.CommonEntities;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.DataModel.Entities;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
 using DevDept.EyeshotCustomControls.Entities;
 using devDept.Geometry;
 using GeometryEngine;
@@ -13,10 +13,10 @@ using ThicknessHistoryEntities = CorrosionEntities.ThicknessHistoryEntities;
 using devDept.Graphics;
 using System.Drawing;
 using CorrosionEntities;
-using Torneno.Common.Logger;
+using Csrs.Common.Logger;
 using System.Data;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     internal partial class SectionGeometry : System.Runtime.Serialization.ISerializable
     {

@@ -2,7 +2,7 @@ using devDept.Geometry;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// A point on a strake that also holds an id and connection flags and angles keyed by string.

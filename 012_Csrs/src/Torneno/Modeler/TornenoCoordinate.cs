@@ -2,12 +2,12 @@ using OpenGL;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using Torneno.Modeler;
+using Csrs.Modeler;
 using devDept.Eyeshot;
 using devDept.Geometry;
 using devDept.Eyeshot.Labels;
 
-namespace Torneno.Modeler
+namespace Csrs.Modeler
 {
     /// <summary>
     /// Axis icon that blanks the built-in axis labels and instead blits small pre-rendered letter

@@ -246,146 +246,146 @@ namespace Csrs.DataModel.Entities
         private void RegisterProperties()
         {
             m_ModelId = RegisterNewProperty<int>(
-                propertyName: "ModelId",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "ModelId",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "ModelId",
+                validate: ValidateData,
+                displayName: "ModelId",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_OpeningConfiguration = RegisterNewProperty<OpeningConfiguration>(
-                propertyName: "OpeningConfiguration",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Opening Configuration",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "OpeningConfiguration",
+                validate: ValidateData,
+                displayName: "Opening Configuration",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_OpeningIdString = RegisterNewProperty<string>(
-                propertyName: "OpeningIdString",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Opening Id",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "OpeningIdString",
+                validate: ValidateData,
+                displayName: "Opening Id",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_PanelIdString = RegisterNewProperty<string>(
-                propertyName: "PanelIdString",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Panel Id",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "PanelIdString",
+                validate: ValidateData,
+                displayName: "Panel Id",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_WebHeight = RegisterNewProperty<double?>(
-                propertyName: "WebHeight",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Web Height",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "WebHeight",
+                validate: ValidateData,
+                displayName: "Web Height",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_EffectiveWebHeight = RegisterNewProperty<double?>(
-                propertyName: "EffectiveWebHeight",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Effective Web Height",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "EffectiveWebHeight",
+                validate: ValidateData,
+                displayName: "Effective Web Height",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_OpeningHeight = RegisterNewProperty<double?>(
-                propertyName: "OpeningHeight",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Opening Height",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "OpeningHeight",
+                validate: ValidateData,
+                displayName: "Opening Height",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_OpeningLength = RegisterNewProperty<double?>(
-                propertyName: "OpeningLength",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Opening Length",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "OpeningLength",
+                validate: ValidateData,
+                displayName: "Opening Length",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_D1 = RegisterNewProperty<double?>(
-                propertyName: "D1",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "D1",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "D1",
+                validate: ValidateData,
+                displayName: "D1",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_D2 = RegisterNewProperty<double?>(
-                propertyName: "D2",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "D2",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "D2",
+                validate: ValidateData,
+                displayName: "D2",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_P1Ref = RegisterNewProperty<int>(
-                propertyName: "P1Ref",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "P1 Reinforced",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "P1Ref",
+                validate: ValidateData,
+                displayName: "P1 Reinforced",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_P2Ref = RegisterNewProperty<int>(
-                propertyName: "P2Ref",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "P2 Reinforced",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "P2Ref",
+                validate: ValidateData,
+                displayName: "P2 Reinforced",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_OpeningModeled = RegisterNewProperty<int>(
-                propertyName: "OpeningModeled",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "OpeningModeled",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "OpeningModeled",
+                validate: ValidateData,
+                displayName: "OpeningModeled",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_SequentialOpening = RegisterNewProperty<int>(
-                propertyName: "SequentialOpening",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "Sequential Opening",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "SequentialOpening",
+                validate: ValidateData,
+                displayName: "Sequential Opening",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_DistanceBWO = RegisterNewProperty<double?>(
-                propertyName: "DistanceBWO",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "DistanceBWO",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "DistanceBWO",
+                validate: ValidateData,
+                displayName: "DistanceBWO",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
 
             m_NextId = RegisterNewProperty<int?>(
-                propertyName: "NextId",
-                getPropertyRuleSet: ValidateData,
-                propertyUIName: "NextId",
-                setEditor: true,
-                customUIProperties: null,
+                propName: "NextId",
+                validate: ValidateData,
+                displayName: "NextId",
+                isMandatory: true,
+                unit: null,
                 inputType: EnumInputType.Symbol
             );
         }

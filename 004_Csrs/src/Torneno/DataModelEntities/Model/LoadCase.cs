@@ -246,14 +246,13 @@ namespace Csrs.DataModelEntities.Model
         }
         #endregion
         /// <summary>
-        /// Clears this case's broken rules plus those held on the SWBM adjustment and SWSF base
-        /// factor; throws if either pattern object is still null.
+        /// Clears this case's broken rules plus those held on the SWBM and SWSF adjustments; throws if either pattern object is still null.
         /// </summary>
         public void RemoveAllErrors()
         {
             ClearAllBrokenRules();
-            BrokenRule.Clear(SWBM.ADJ);
-            BrokenRule.Clear(SWSF.BaseFactor);
+            SWBM.ADJ.ClearError();
+            SWSF.ADJ.ClearError();
         }
 
         public bool IsSelected

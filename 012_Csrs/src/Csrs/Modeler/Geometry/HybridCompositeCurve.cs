@@ -4,7 +4,7 @@ using devDept.Geometry;
 using OpenGL;
 using System.Collections.Generic;
 using System.Linq;
-using ICurve = devDept.Eyeshot.Entities.ICurve;
+using ICurve = devDept.Geometry.ICurve;
 namespace Csrs.Modeler.Geometry
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 
-namespace Torneno.Modeler.Event
+namespace Csrs.Modeler.Event
 {
     /// <summary>
     /// Carries the name of a cancelled operation along with a dictionary of data. The dictionary is

@@ -1,8 +1,8 @@
-using Torneno.Modeler.Event.Operations;
+using Csrs.Modeler.Event.Operations;
 using System;
 using System.Collections.Generic;
 
-namespace Torneno.Modeler.Event
+namespace Csrs.Modeler.Event
 {
     /// <summary>
     /// Carries an operation's outcome either as a named dictionary of data or as wrapped operation

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 
-namespace Torneno.Modeler.Event
+namespace Csrs.Modeler.Event
 {
     /// <summary>
     /// Separate subclasses let handlers tell mouse-up, down, move and click apart by type while

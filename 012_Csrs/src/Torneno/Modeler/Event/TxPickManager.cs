@@ -1,21 +1,21 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Torneno.Common;
-using Torneno.Modeler.Event.Operations;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Views;
+using Csrs.Common;
+using Csrs.Modeler.Event.Operations;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Views;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
 using Point = devDept.Eyeshot.Entities.Point;
-using IEntity = Torneno.Modeler.Interfaces.Transverse.IEntity;
-using Torneno.Modeler.Resources;
+using IEntity = Csrs.Modeler.Interfaces.Transverse.IEntity;
+using Csrs.Modeler.Resources;
 using System;
 using devDept.Eyeshot;
 
-namespace Torneno.Modeler.Event
+namespace Csrs.Modeler.Event
 {
     /// <summary>
     /// Routes mouse events from the 2D view to one active operation at a time, and maps the active
@@ -496,7 +496,7 @@ namespace Torneno.Modeler.Event
             {
                 return 0;
             }
-            var entityId = (entity as Torneno.Modeler.Interfaces.Transverse.IEntity).ID;
+            var entityId = (entity as Csrs.Modeler.Interfaces.Transverse.IEntity).ID;
             switch (m_selectedMode)
             {
                 case "LocationTab":
@@ -530,12 +530,12 @@ namespace Torneno.Modeler.Event
                 ExecuteCommand(selectData);
                 return;
             }
-            Torneno.Modeler.Interfaces.Transverse.IEntity[] entitie = null;
+            Csrs.Modeler.Interfaces.Transverse.IEntity[] entitie = null;
             var selectCancel = new SelectionOperationEventArgs("SelectionCommand", entitie);
             ExecuteCommand(selectCancel);
         }
 
-        private void ExecuteCommand(Torneno.Modeler.Event.Operations.BaseOperationEventArgs selEventArgs)
+        private void ExecuteCommand(Csrs.Modeler.Event.Operations.BaseOperationEventArgs selEventArgs)
         {
             InitializeController();
             m_controller.UpdateEntityState(selEventArgs);

@@ -2,10 +2,10 @@ using System;
 
 using Newtonsoft.Json;
 
-using Torneno.DataModel.Entities;
-using Torneno.Modeler.Enum;
+using Csrs.DataModel.Entities;
+using Csrs.Modeler.Enum;
 
-namespace Torneno.Modeler.Geometry
+namespace Csrs.Modeler.Geometry
 {
     #region NodeOperationEventArgs
 

@@ -3,7 +3,7 @@ using devDept.Geometry;
 using System;
 using System.Linq;
 
-namespace Torneno.Modeler.Geometry
+namespace Csrs.Modeler.Geometry
 {
     /// <summary>
     /// Draws a grey mirror image of the model's entities across the ZX plane, so the side at Y

@@ -7,15 +7,15 @@ using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System.Drawing;
 using devDept.Legacy;
-using Torneno.Common;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Modeler.SectionEditor;
-using Torneno.Modeler.ExportSDNF;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Modeler.SectionEditor;
+using Csrs.Modeler.ExportSDNF;
 using System.Windows.Input;
-using Torneno.Common.InputContants;
+using Csrs.Common.InputContants;
 using System.IO.Packaging;
 using System.Windows.Forms;
-namespace Torneno.Modeler.Legend
+namespace Csrs.Modeler.Legend
 {
     /// <summary>
     /// Applies legend colours to the section view's structural members: end points, long strakes
@@ -239,7 +239,7 @@ namespace Torneno.Modeler.Legend
         {
             string name = StrakeTypes.LCBOutput.ToString();
 
-            List<Torneno.DataModel.Entities.StrakeModel> testStrakes = m_sectionGeometry.physicalModel.Strakes.Where(p => p.StrakeType == StrakeTypes.LCBOutput).ToList();
+            List<Csrs.DataModel.Entities.StrakeModel> testStrakes = m_sectionGeometry.physicalModel.Strakes.Where(p => p.StrakeType == StrakeTypes.LCBOutput).ToList();
             List<System.Drawing.Color> colorList = MiscellaneousColor.getListColor();
             // Switches the viewport to hidden-line display with single-colour lines, so the filled
             // panels read as solid colours.
@@ -247,9 +247,9 @@ namespace Torneno.Modeler.Legend
             m_sectionGeometry.m_viewPort.HiddenLines.ColorMethod = hiddenLinesColorMethodType.SingleColor;
             m_sectionGeometry.m_viewPort.HiddenLines.EdgeColorMethod = edgeColorMethodType.SingleColor;
             m_sectionGeometry.m_viewPort.HiddenLines.SilhouettesDrawingMode = silhouettesDrawingType.LastFrame;
-            foreach (Torneno.DataModel.Entities.StrakeModel strk in testStrakes)
+            foreach (Csrs.DataModel.Entities.StrakeModel strk in testStrakes)
             {
-                foreach (Torneno.DataModel.Entities.StrakeMemberTypeModel tmpStrakeMemberType in strk.StrakeMemberType)
+                foreach (Csrs.DataModel.Entities.StrakeMemberTypeModel tmpStrakeMemberType in strk.StrakeMemberType)
                 {
                     // These are fixed offsets along the Y axis. The flange fills the gap between
                     // length and webWidth, so webWidth must stay greater than length.

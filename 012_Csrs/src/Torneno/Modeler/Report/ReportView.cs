@@ -7,9 +7,9 @@ using System.Windows.Forms;
 using devDept.Geometry;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using Torneno.DataModel.Entities;
+using Csrs.DataModel.Entities;
 
-namespace Torneno.Modeler.Report
+namespace Csrs.Modeler.Report
 
 {
     partial class ReportView

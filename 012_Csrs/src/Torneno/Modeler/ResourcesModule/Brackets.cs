@@ -1,4 +1,4 @@
-using Torneno.Common;
+using Csrs.Common;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -6,7 +6,7 @@ using devDept.Serialization;
 using System;
 using System.Collections.Generic;
 
-namespace Torneno.Modeler.ResourcesModule
+namespace Csrs.Modeler.ResourcesModule
 {
     /// <summary>
     /// Builds the side-profile geometry of a bracket in the YZ plane; every point it creates has X

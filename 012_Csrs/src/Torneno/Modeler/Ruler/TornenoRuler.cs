@@ -1,11 +1,11 @@
-using Torneno.Modeler.Structures;
+using Csrs.Modeler.Structures;
 using devDept.Geometry;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace Torneno.Modeler.Ruler
+namespace Csrs.Modeler.Ruler
 {
     /// <summary>
     /// Ruler drawn beside a viewport. Ticks advance along Y when not flipped and along X when
@@ -15,7 +15,7 @@ namespace Torneno.Modeler.Ruler
     {
         #region Properties
 
-        public TornenoRange RulerRange { get; protected set; }
+        public CsrsRange RulerRange { get; protected set; }
 
         public Point2D Origin { get; protected set; }
 
@@ -59,7 +59,7 @@ namespace Torneno.Modeler.Ruler
         /// Sets the ruler range i.e. real coordinates to be represented by the ruler,
         /// and the origin when one is given
         /// </summary>
-        public void SetParams(TornenoRange range, ref Point2D origin)
+        public void SetParams(CsrsRange range, ref Point2D origin)
         {
             RulerRange = range;
             // The step is picked whenever the range changes. OnRender recomputes it only if it is
@@ -111,7 +111,7 @@ namespace Torneno.Modeler.Ruler
             }
         }
 
-        private void DrawLines(DrawingContext graphics, TornenoRange range, double origCoord, bool flipped = false)
+        private void DrawLines(DrawingContext graphics, CsrsRange range, double origCoord, bool flipped = false)
         {
             // rulerSize is the extent the model range maps onto. totalLength is the ruler's
             // thickness, across which tick lengths are measured.

@@ -1,4 +1,4 @@
-namespace Torneno.Modeler.Sketcher
+namespace Csrs.Modeler.Sketcher
 {
     #region Namespaces
 
@@ -15,8 +15,8 @@ namespace Torneno.Modeler.Sketcher
     using devDept.Graphics;
     using devDept.Geometry;
     using devDept.Eyeshot.Entities;
-    using Torneno.Common.CommonEntities.Enumeration;
-    using Torneno.Common.EventAggregator;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.Common.EventAggregator;
     using System.Reflection;
     using Microsoft.Practices.ServiceLocation;
     using Microsoft.Practices.Prism.Events;

@@ -1,5 +1,5 @@
-using Torneno.Common;
-using Torneno.Utility;
+using Csrs.Common;
+using Csrs.Utility;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -17,7 +17,7 @@ using Point = devDept.Geometry.Point3D;
 using Color = System.Drawing.Color;
 using Label = devDept.Eyeshot.Labels.Label;
 
-namespace Torneno.Modeler.Sketcher
+namespace Csrs.Modeler.Sketcher
 {
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml
@@ -38,7 +38,7 @@ namespace Torneno.Modeler.Sketcher
                 EndFrameFilter webframe = new EndFrameFilter();
                 // Only the first spacing entry is used; the 'as' cast gives null for any other
                 // type, and reading its fields then throws.
-                Torneno.DataModel.Entities.WebFrameSpacing Frame = _lstFrameSpacing[0] as Torneno.DataModel.Entities.WebFrameSpacing;
+                Csrs.DataModel.Entities.WebFrameSpacing Frame = _lstFrameSpacing[0] as Csrs.DataModel.Entities.WebFrameSpacing;
                 webframe._startFrame = Common.ConvertToDouble(Frame.lincorsta.StringValue);
                 webframe._endFrame = Common.ConvertToDouble(Frame.lincorend.StringValue);
                 double framespace = Common.ConvertToDouble(Frame.framespaceInMM.StringValue);

@@ -3,11 +3,11 @@ using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Torneno.Common.CommonEntities;
-using Torneno.Common.StructuralObjects;
-using Torneno.DataModel.Entities;
-using Torneno.Modeler.Models.Entities;
-using C = Torneno.Common.CommonEntities;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.Modeler.Models.Entities;
+using C = Csrs.Common.CommonEntities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -19,7 +19,7 @@ using Point = System.Windows.Point;
 using Line = devDept.Eyeshot.Entities.Line;
 using Color = System.Drawing.Color;
 
-namespace Torneno.Modeler.Sketcher
+namespace Csrs.Modeler.Sketcher
 {
     public partial class TwoDimFrameViewport : UserControl, IFrameSketcher
     {

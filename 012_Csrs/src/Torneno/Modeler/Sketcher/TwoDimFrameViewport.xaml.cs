@@ -1,9 +1,9 @@
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.EventAggregatorEntities;
-using Torneno.CustomControls.TwoDimAffix;
-using Torneno.CustomControls.Utilities;
-using Torneno.Modeler.Common.CommonEntities;
-using Torneno.Modeler.Common.Entities.FrameSketcher;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.EventAggregatorEntities;
+using Csrs.CustomControls.TwoDimAffix;
+using Csrs.CustomControls.Utilities;
+using Csrs.Modeler.Common.CommonEntities;
+using Csrs.Modeler.Common.Entities.FrameSketcher;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -18,7 +18,7 @@ using LinearDimension = devDept.Eyeshot.Entities.LinearDimension;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
 
-namespace Torneno.Modeler.Sketcher
+namespace Csrs.Modeler.Sketcher
 {
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml

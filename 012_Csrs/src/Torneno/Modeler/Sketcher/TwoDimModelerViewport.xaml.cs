@@ -1,16 +1,16 @@
-using Torneno.Common.CommonEntities;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.EventAggregator;
-using Torneno.DataModelEntities.Entities; 
-using Torneno.Modeler.DomainEntities;
-using Torneno.Modeler.Enums;
-using Torneno.Modeler.Event.Operations;
-using Torneno.Modeler.Helper;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Localization;
-using Torneno.Modeler.PickOption;
-using Torneno.Modeler.Sketcher.Drawing;
-using Torneno.Modeler.Sketcher.Drawing.Dimensions.MxBaseDimensions;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.EventAggregator;
+using Csrs.DataModelEntities.Entities; 
+using Csrs.Modeler.DomainEntities;
+using Csrs.Modeler.Enums;
+using Csrs.Modeler.Event.Operations;
+using Csrs.Modeler.Helper;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Localization;
+using Csrs.Modeler.PickOption;
+using Csrs.Modeler.Sketcher.Drawing;
+using Csrs.Modeler.Sketcher.Drawing.Dimensions.MxBaseDimensions;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -30,7 +30,7 @@ using Size = System.Drawing.Size;
 using WinForms = System.Windows.Forms;
 
 
-namespace Torneno.Modeler.Sketcher
+namespace Csrs.Modeler.Sketcher
 {
 	public partial class TwoDimModelerViewport : UserControl, IKernel, ISketcher, IRulerHost, ILongAssessmentGraphics
 	{

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torneno.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Torneno.Modeler.TxUtilities.EntityUtility;
+using Csrs.Modeler.TxUtilities.EntityUtility;
 using OpenGL;
 
-namespace Torneno.Modeler.Transverse
+namespace Csrs.Modeler.Transverse
 {
     /// <summary>
     /// Abstract decorator class for Transverse entities

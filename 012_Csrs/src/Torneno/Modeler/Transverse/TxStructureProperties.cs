@@ -1,8 +1,8 @@
-using Torneno.Modeler.TxUtilities.Graph;
+using Csrs.Modeler.TxUtilities.Graph;
 using devDept.Eyeshot.Entities;
 using System.Collections.Generic;
 
-namespace Torneno.Modeler.Transverse
+namespace Csrs.Modeler.Transverse
 {
     /// <summary>
     /// Compares 3D points within a distance tolerance.

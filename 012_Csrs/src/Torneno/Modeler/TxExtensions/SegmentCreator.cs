@@ -1,10 +1,10 @@
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Transverse.IntersectionCurves;
-using Torneno.Modeler.TxUtilities.Graph;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Transverse.IntersectionCurves;
+using Csrs.Modeler.TxUtilities.Graph;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 
-namespace Torneno.Modeler.TxExtensions
+namespace Csrs.Modeler.TxExtensions
 {
     /// <summary>
     /// Holds no state and exposes only a parameterless constructor.

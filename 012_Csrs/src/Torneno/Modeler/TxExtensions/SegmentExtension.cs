@@ -1,16 +1,16 @@
 using System;
 using System.Linq;
-using Torneno.Modeler.Transverse;
-using Torneno.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot.Entities;
 using devDept.Serialization;
 using devDept.Geometry;
-using Torneno.Modeler.TxUtilities.EntityUtility;
-using Torneno.Modeler.Transverse.ILongitudinal;
-using Torneno.Modeler.Maneuvering;
-using Torneno.Common.Utility.Logger;
+using Csrs.Modeler.TxUtilities.EntityUtility;
+using Csrs.Modeler.Transverse.ILongitudinal;
+using Csrs.Modeler.Maneuvering;
+using Csrs.Common.Utility.Logger;
 
-namespace Torneno.Modeler.TxExtensions
+namespace Csrs.Modeler.TxExtensions
 {
     /// <summary>
     /// Extension class used for Transverse segments.

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Torneno.Modeler.Enum;
-using Torneno.DataModelEntities;
+using Csrs.Modeler.Enum;
+using Csrs.DataModelEntities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System.Linq;
 
-namespace Torneno.Modeler.Utilities
+namespace Csrs.Modeler.Utilities
 {
     class UtilityModeling
     {

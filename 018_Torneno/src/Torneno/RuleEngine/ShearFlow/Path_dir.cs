@@ -1,6 +1,6 @@
 using devDept.Geometry;
 
-namespace Torneno.RuleEngine.ShearFlow; 
+namespace Csrs.RuleEngine.ShearFlow; 
 
 /// <summary>
 /// Values act as signs: CW +1, CCW -1, Open 0 cancels terms.

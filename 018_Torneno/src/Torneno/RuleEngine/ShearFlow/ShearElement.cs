@@ -4,7 +4,7 @@ using devDept.Geometry;
 using System;
 using System.Collections.Generic;
 
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     /// <summary>
     /// Plate element of a shear flow section. The inherited curve list holds the element's line

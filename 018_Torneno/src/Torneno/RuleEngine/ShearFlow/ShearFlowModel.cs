@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     /// <summary>
     /// Holds a whole section for shear flow work: elements, nodes, cells and stiffeners. It also

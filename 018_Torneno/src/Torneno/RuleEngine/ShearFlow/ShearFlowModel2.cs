@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Msh = devDept.Geometry;
 
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     public partial class ShearFlowModel2
     {

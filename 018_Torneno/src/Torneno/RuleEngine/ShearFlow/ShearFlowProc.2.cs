@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     public partial class ShearFlowProc
     {

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     /// <summary>
     /// Finds the slit of each closed cell and then splits the cell's elements into determinate
     /// shear-flow paths, recording the start and end node of each path in the start and end maps.
     /// </summary>
-    public class ShearFlowProc
+    public partial class ShearFlowProc
     {
         private ClosedCell InnerCell;
         private ShearNode FirstNode;

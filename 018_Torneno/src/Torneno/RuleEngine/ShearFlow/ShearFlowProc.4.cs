@@ -1,4 +1,4 @@
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     public partial class ShearFlowProc
     {

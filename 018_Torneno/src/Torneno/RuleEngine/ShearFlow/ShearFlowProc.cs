@@ -16,7 +16,7 @@ using devDept.Geometry.Serialization;
 using Torneno.RuleEngine;
 using Torneno.RuleEngine.Shared;
 
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     public partial class ShearFlowProc
     {

@@ -1,4 +1,4 @@
-namespace Torneno.RuleEngine.ShearFlow
+namespace Csrs.RuleEngine.ShearFlow
 {
     /// <summary>
     /// Mutable per-element record filled in step by step; every field starts at its default (zero,

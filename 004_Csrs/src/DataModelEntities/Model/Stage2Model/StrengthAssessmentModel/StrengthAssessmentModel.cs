@@ -4,7 +4,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
-using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel.Validations;
 using System.Xml.Serialization;
 
 

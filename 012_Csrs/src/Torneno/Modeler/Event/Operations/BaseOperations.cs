@@ -1,8 +1,8 @@
 using devDept.Eyeshot;
 using devDept.Geometry;
-using Torneno.Modeler.Event.Operations;
+using Csrs.Modeler.Event.Operations;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// Base for one interactive view operation. Completion and cancellation are reported through

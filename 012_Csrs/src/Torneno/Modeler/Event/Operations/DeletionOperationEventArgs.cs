@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using Torneno.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Interfaces.Transverse;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// DeletionOperationEventArgs
@@ -34,7 +34,7 @@ namespace Torneno.Modeler.Event.Operations
             {
                 // Ids are copied out in the same order as the entities, so SelectedEntities[k]
                 // belongs to SelectedGraphicsEntities[k].
-                SelectedEntities = selectedEntities.Select(p=>p.Id).ToArray();
+                SelectedEntities = selectedEntities.Select(p=>(double)p.ID).ToArray();
                 m_selectedEntities = selectedEntities;
                 // Set only when at least one entity was passed, so the flag also signals that
                 // SelectedGraphicsEntities is non-null.

@@ -1,13 +1,13 @@
-using Torneno.Modeler.Event.Interfaces;
-using Torneno.Modeler.Sketcher;
-using Torneno.Modeler.Sketcher.TransverseElementCaches;
+using Csrs.Modeler.Event.Interfaces;
+using Csrs.Modeler.Sketcher;
+using Csrs.Modeler.Sketcher.TransverseElementCaches;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// Picks a first and second line by clicking, and CompeltedEvent packs them with the radius

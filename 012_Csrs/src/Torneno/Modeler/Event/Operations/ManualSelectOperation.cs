@@ -1,4 +1,4 @@
-using Torneno.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using System;
@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// ManualSelectOperation

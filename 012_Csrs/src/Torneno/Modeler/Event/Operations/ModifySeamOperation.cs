@@ -1,10 +1,10 @@
-using Torneno.Common;
-using Torneno.Common.CommonEntities.EntityInterface;
-using Torneno.Common.Value;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Model;
-using Torneno.Modeler.Transverse;
-using Torneno.Modeler.Transverse.ILongitudinal;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.EntityInterface;
+using Csrs.Common.Value;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Model;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.Transverse.ILongitudinal;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -15,7 +15,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// Interactive drag of one end of the selected seam line in the YZ section. On release the end
@@ -49,7 +49,7 @@ namespace Torneno.Modeler.Event.Operations
         }
         private void SetDefaultValue()
         {
-            m_offsetFrom = Torneno.Common.CommonEntities.Enumeration.OffsetMethodsEnum.RubberBand;
+            m_offsetFrom = Csrs.Common.CommonEntities.Enumeration.OffsetMethodsEnum.RubberBand;
         }
         private void Initialize()
         {
@@ -216,7 +216,7 @@ namespace Torneno.Modeler.Event.Operations
 
                 // Whether the move is allowed is judged from the seam found at the release point
                 // against the boundary nodes.
-                if (geometry.CheckMoveSeamLine(geometry.GetSeamFromCoordinate(new double[] { m_Point.X, m_Point.Y, m_Point.Z }), m_boundaryWire, Torneno.Modeler.Enum.EPlaneType.YZ))
+                if (geometry.CheckMoveSeamLine(geometry.GetSeamFromCoordinate(new double[] { m_Point.X, m_Point.Y, m_Point.Z }), m_boundaryWire, Csrs.Modeler.Enum.EPlaneType.YZ))
                 {
                     int indexSeam = m_viewPort.Layers.IndexOf("Seam");
                     var stableSeamPanelLineEnts = m_viewPort.Entities.Where(p => p is ITxSeamLine && p.LayerIndex == indexSeam).ToList();
@@ -257,7 +257,7 @@ namespace Torneno.Modeler.Event.Operations
                     }
                     // Dependency is tested against the seam as it was before the drag, not against
                     // the stretched line.
-                    Torneno.Modeler.Transverse.TxSeamLine oldSeamLineSelected = new TxSeamLine(m_oldSeamStartPoint, m_oldSeamEndPoint);
+                    Csrs.Modeler.Transverse.TxSeamLine oldSeamLineSelected = new TxSeamLine(m_oldSeamStartPoint, m_oldSeamEndPoint);
                     if (CheckSeamDependency(stableSeamPanelLineEnts, oldSeamLineSelected))
                     {
                         // The completed event fires before the seam is restored, so listeners see
@@ -450,7 +450,7 @@ namespace Torneno.Modeler.Event.Operations
         /// Returns true when any non-null entry in the list passes CheckSeamLine1InSeamLine2
         /// against the given seam. An empty list or a null seam gives false.
         /// </summary>
-        public bool CheckSeamDependency(List<Entity> seamList, Torneno.Modeler.Interfaces.Transverse.ITxSeamLine seamLineSelected)
+        public bool CheckSeamDependency(List<Entity> seamList, Csrs.Modeler.Interfaces.Transverse.ITxSeamLine seamLineSelected)
         {
             ITxSketcher geometry = TornenoFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
             bool checkSeamLine1InSeamLine2 = false;

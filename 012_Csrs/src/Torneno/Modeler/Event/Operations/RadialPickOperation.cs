@@ -1,6 +1,6 @@
-using Torneno.Common;
-using Torneno.Modeler.Entities;
-using Torneno.Modeler.Interfaces.Transverse;
+using Csrs.Common;
+using Csrs.Modeler.Entities;
+using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -12,7 +12,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Input;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// Picks enclosing boundaries by casting rays from a clicked point. Each click toggles one

@@ -1,13 +1,13 @@
-using Torneno.Command.Implementations.Seam.Event;
-using Torneno.Common;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.CommonEntities.Wiring;
-using Torneno.Framework.Logger.Event;
-using Torneno.Modeler.Cursors;
-using Torneno.Modeler.Enum;
-using Torneno.Modeler.Event.Serialization;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Transverse;
+using Csrs.Command.Implementations.Seam.Event;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Wiring;
+using Csrs.Framework.Logger.Event;
+using Csrs.Modeler.Cursors;
+using Csrs.Modeler.Enum;
+using Csrs.Modeler.Event.Serialization;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Transverse;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -16,7 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     /// <summary>
     /// Two-click tool that draws a seam line between points on boundary or seam curves. State runs
@@ -267,14 +267,14 @@ namespace Torneno.Modeler.Event.Operations
                                 {
                                     m_startSegmentName = seg.Name;
                                     m_startSegmentId = seg.ID;
-                                    Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary",true,0,0);
+                                    Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary",true,0,0);
                                 }
 
                                 if (seamln != null)
                                 {
                                     m_startSegmentName = seamln.Name;
                                     m_startSegmentId = seamln.ID;
-                                    Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                                    Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 }
                             }
                         }
@@ -283,7 +283,7 @@ namespace Torneno.Modeler.Event.Operations
                             // A point outside the boundary is discarded, so the next click is
                             // treated as a first click again.
                             m_firstPoint = null;
-                            Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                            Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                         }
                     }
 
@@ -372,16 +372,16 @@ namespace Torneno.Modeler.Event.Operations
                                 if (startPoint != null)
                                 {
                                     m_secondPoint = startPoint;
-                                    Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                                    Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 }
                                 else if (endPoint != null)
                                 {
                                     m_secondPoint = endPoint;
-                                    Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                                    Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 }
                                 else
                                 {
-                                    Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                                    Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 }
                                 if (num == -1)
                                 {
@@ -428,7 +428,7 @@ namespace Torneno.Modeler.Event.Operations
                                     m_offsetFrom = OffsetMethodsEnum.HLD;
                                 }
 
-                                Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                                Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 #region remove guides
                                 // The guides are cleared before completion so they do not stay in
                                 // the model with the finished seam.
@@ -446,7 +446,7 @@ namespace Torneno.Modeler.Event.Operations
                             }
                             else
                             {
-                                Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                                Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 // An end point outside the boundary discards both points, so the
                                 // seam must be started again from the first click.
                                 m_secondPoint = null;
@@ -459,12 +459,12 @@ namespace Torneno.Modeler.Event.Operations
             }
             if (num == -1)
             {
-                Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Boundry -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Boundry -", "Seam Line Cannot Cross Boundary", true, 0, 0);
             }
 
             if (IsCancelled(this))
             {
-                Torneno.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Boundry -", "Seam Line Cannot Cross Boundary", true, 0, 0);
+                Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Boundry -", "Seam Line Cannot Cross Boundary", true, 0, 0);
             }
             #endregion
         }

@@ -1,4 +1,4 @@
-namespace Torneno.Modeler.Event.Operations
+namespace Csrs.Modeler.Event.Operations
 {
     public class StrakeSeamLineDeleteOperationEventArgs : DeleteOperationEventArgs
     {

@@ -1,16 +1,16 @@
 using devDept.Eyeshot.Entities;
-using Torneno.Modeler.Geometry;
+using Csrs.Modeler.Geometry;
 using devDept.Geometry;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torneno.Common;
+using Csrs.Common;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 
-namespace Torneno.Modeler.Geometry.GeometryUtil
+namespace Csrs.Modeler.Geometry.GeometryUtil
 {
     /// <summary>
     /// Static helpers for arc centres, angles, fillets and colinearity in the YZ section plane,

@@ -1,13 +1,13 @@
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Helpers;
-using Torneno.Common.Interfaces.Events;
-using Torneno.Modeler.Event;
-using Torneno.Modeler.Helpers;
-using Torneno.Modeler.Interfaces.ILongitudinal;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Sketcher.Common;
-using Torneno.Modeler.Transverse;
-using Torneno.Modeler.Views;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Helpers;
+using Csrs.Common.Interfaces.Events;
+using Csrs.Modeler.Event;
+using Csrs.Modeler.Helpers;
+using Csrs.Modeler.Interfaces.ILongitudinal;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Sketcher.Common;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.Views;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -15,9 +15,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using IRulerHost = Torneno.Modeler.Interfaces.IRulerHost;
+using IRulerHost = Csrs.Modeler.Interfaces.IRulerHost;
 
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     /// <summary>
     /// Interaction logic for TxTwoDimModelerViewPort.xaml

@@ -1,15 +1,15 @@
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     #region Using Directives
 
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Torneno.Common.Core;
-    using Torneno.Menu.Configurator.Menu;
-    using Torneno.Modeler.Interfaces;
-    using Torneno.Modeler.Transverse;
-    using Torneno.Modeler.ViewModel.Transverse;
+    using Csrs.Common.Core;
+    using Csrs.Menu.Configurator.Menu;
+    using Csrs.Modeler.Interfaces;
+    using Csrs.Modeler.Transverse;
+    using Csrs.Modeler.ViewModel.Transverse;
     using devDept.Eyeshot;
     using devDept.Geometry;
     using devDept.Graphics;
@@ -17,12 +17,12 @@ namespace Torneno.Modeler.Sketcher.Transverse
     using System.Windows.Controls;
     using Interfaces.Transverse;
     using Enum;
-    using Torneno.Common.Services;
+    using Csrs.Common.Services;
     using System.Windows.Documents;
     using System.Windows;
     using devDept.Eyeshot.Control;
     using System.Windows.Media;
-    using Torneno.Modeler.Screen.Visualisation;
+    using Csrs.Modeler.Screen.Visualisation;
     using System.Media;
 
     #endregion

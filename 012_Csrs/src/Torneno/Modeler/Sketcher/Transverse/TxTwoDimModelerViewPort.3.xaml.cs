@@ -2,20 +2,20 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
-using Torneno.Common;
-using Torneno.Common.EventAggregator;
-using Torneno.Common.Extensions;
-using Torneno.Modeler.Enum;
-using Torneno.Modeler.Event;
-using Torneno.Modeler.Extensions;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Interfaces.ILongitudinal;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.ShapeCreator.Transverse;
-using Torneno.Modeler.Transverse;
-using Torneno.Modeler.Transverse.Entities.Structures;
-using Torneno.Modeler.Views;
-using Torneno.Modeler.ViewModel;
+using Csrs.Common;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.Extensions;
+using Csrs.Modeler.Enum;
+using Csrs.Modeler.Event;
+using Csrs.Modeler.Extensions;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Interfaces.ILongitudinal;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.ShapeCreator.Transverse;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.Transverse.Entities.Structures;
+using Csrs.Modeler.Views;
+using Csrs.Modeler.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -27,7 +27,7 @@ using CustomColor = System.Drawing.Color;
 using Point2D = devDept.Geometry.Point2D;
 using Point3D = devDept.Geometry.Point3D;
 
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     public partial class TxTwoDimModelerViewPort : UserControl, ITxSketcher, IRulerHost
     {
@@ -86,12 +86,12 @@ namespace Torneno.Modeler.Sketcher.Transverse
         }
 
         #region ITxSketcher Members
-        public Torneno.Modeler.Interfaces.ILongitudinal.ILongSection CreateLongSection()
+        public Csrs.Modeler.Interfaces.ILongitudinal.ILongSection CreateLongSection()
         {
             return new TxLongSection();
         }
 
-        public bool LoadSection(Torneno.Modeler.Interfaces.ILongitudinal.ILongSection section)
+        public bool LoadSection(Csrs.Modeler.Interfaces.ILongitudinal.ILongSection section)
         {
             // A null section loads nothing and returns false.
             if (section == null) return false;
@@ -113,22 +113,22 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return false;
         }
 
-        public Torneno.Modeler.Interfaces.ILongitudinal.ILongGeometry CreateLongGeometry()
+        public Csrs.Modeler.Interfaces.ILongitudinal.ILongGeometry CreateLongGeometry()
         {
             return new TxLongGeometry();
         }
 
-        public bool AddLongGeometry(Torneno.Modeler.Interfaces.ILongitudinal.ILongGeometry geometry)
+        public bool AddLongGeometry(Csrs.Modeler.Interfaces.ILongitudinal.ILongGeometry geometry)
         {
             return this.AddEntity(geometry, "Default", EViewports.LeftView);
         }
 
-        public bool RemoveLongGeometry(Torneno.Modeler.Interfaces.ILongitudinal.ILongGeometry geometry)
+        public bool RemoveLongGeometry(Csrs.Modeler.Interfaces.ILongitudinal.ILongGeometry geometry)
         {
             return this.RemoveEntity(geometry, EViewports.LeftView);
         }
 
-        public Torneno.Modeler.Interfaces.ILongitudinal.ILongStrake CreateLongStrake(ITxWire other)
+        public Csrs.Modeler.Interfaces.ILongitudinal.ILongStrake CreateLongStrake(ITxWire other)
         {
             // A composite curve is rebuilt into a strake. Any other wire gives a new empty strake.
             var compCurve = other as CompositeCurve;
@@ -139,22 +139,22 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return new TxLongStrake();
         }
 
-        public bool AddLongStrake(Torneno.Modeler.Interfaces.ILongitudinal.ILongStrake strake)
+        public bool AddLongStrake(Csrs.Modeler.Interfaces.ILongitudinal.ILongStrake strake)
         {
             return this.AddEntity(strake, "LongitudinalStrakes", EViewports.LeftView);
         }
 
-        public bool RemoveLongStrake(Torneno.Modeler.Interfaces.ILongitudinal.ILongStrake strake)
+        public bool RemoveLongStrake(Csrs.Modeler.Interfaces.ILongitudinal.ILongStrake strake)
         {
             return this.RemoveEntity(strake, EViewports.LeftView);
         }
 
-        public Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffenerGroup CreateLongStiffenerGroup()
+        public Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffenerGroup CreateLongStiffenerGroup()
         {
             return new TxLongStiffenerGroup();
         }
 
-        public bool AddLongStiffenerGroup(Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffenerGroup stiffGroup)
+        public bool AddLongStiffenerGroup(Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffenerGroup stiffGroup)
         {
             try
             {
@@ -164,7 +164,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return false;
         }
 
-        public bool RemoveLongStiffenerGroup(Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffenerGroup stiffGroup)
+        public bool RemoveLongStiffenerGroup(Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffenerGroup stiffGroup)
         {
             try
             {
@@ -174,18 +174,18 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return false;
         }
 
-        Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener ITxSketcher.CreateLongStiffener()
+        Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener ITxSketcher.CreateLongStiffener()
         {
             return new TxLongStiffener();
         }
 
-        bool ITxSketcher.AddLongStiffener(params Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
+        bool ITxSketcher.AddLongStiffener(params Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
         {
             // Every stiffener is tried even after one fails. The result is false if any add failed
             // and true for an empty array.
             bool stiffenerWasAdded = true;
 
-            foreach (Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
+            foreach (Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
             {
                 if (this.AddEntity(stiffener, "LongitudinalStiffener", EViewports.LeftView) == false)
                 {
@@ -196,13 +196,13 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return stiffenerWasAdded;
         }
 
-        bool ITxSketcher.RemoveLongStiffeners(params Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
+        bool ITxSketcher.RemoveLongStiffeners(params Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
         {
             // Every stiffener is tried even after one fails. The result is false if any removal
             // failed and true for an empty array.
             bool stiffenerWasRemoved = true;
 
-            foreach (Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
+            foreach (Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
             {
                 if (this.RemoveEntity(stiffener, EViewports.LeftView) == false)
                 {
@@ -212,11 +212,11 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return stiffenerWasRemoved;
         }
 
-        bool ITxSketcher.AddLongStiffener(EViewports ViewPortLayout, params Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
+        bool ITxSketcher.AddLongStiffener(EViewports ViewPortLayout, params Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
         {
             bool stiffenerWasAdded = true;
 
-            foreach (Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
+            foreach (Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
             {
                 if (this.AddEntity(stiffener, "LongitudinalStiffener", ViewPortLayout) == false)
                 {
@@ -227,11 +227,11 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return stiffenerWasAdded;
         }
 
-        bool ITxSketcher.RemoveLongStiffeners(EViewports ViewPortLayout, params Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
+        bool ITxSketcher.RemoveLongStiffeners(EViewports ViewPortLayout, params Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener[] stiffeners)
         {
             bool stiffenerWasRemoved = true;
 
-            foreach (Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
+            foreach (Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener stiffener in stiffeners)
             {
                 if (this.RemoveEntity(stiffener, ViewPortLayout) == false)
                 {
@@ -241,7 +241,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
             return stiffenerWasRemoved;
         }
 
-        bool ITxSketcher.ShowSelectedStiffeners(List<Torneno.Modeler.Interfaces.ILongitudinal.ILongStiffener> stiffeners, List<ITxSegment> selectedSegments)
+        bool ITxSketcher.ShowSelectedStiffeners(List<Csrs.Modeler.Interfaces.ILongitudinal.ILongStiffener> stiffeners, List<ITxSegment> selectedSegments)
         {
             try
             {
@@ -445,7 +445,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
             m_modeler2dView.SelectionColor = CustomColor.Red;
             m_modeler2dView.SelectionChanged += m_modeler2dView_SelectionChanged;
             // Both events are handled on the UI thread because the handlers change controls.
-            m_eventAggregator.GetEvent<Torneno.Common.EventAggregator.ViewPortActionEvent>().Subscribe(this.SetViewportParameters, ThreadOption.UIThread);
+            m_eventAggregator.GetEvent<Csrs.Common.EventAggregator.ViewPortActionEvent>().Subscribe(this.SetViewportParameters, ThreadOption.UIThread);
             m_eventAggregator.GetEvent<MouseActionEvent>().Subscribe(this.MouseActionEventHandler, ThreadOption.UIThread);
             this.BuildToolBar();
             this.m_modeler2dView.ToolBar.ButtonClick += new ViewportLayout.ToolBarButtonClickEventHandler(ToolBar_ButtonClick);
@@ -523,7 +523,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
             }
         }
 
-        private void SetViewportParameters(Torneno.Common.EventAggregator.ViewportActionEventArgs args)
+        private void SetViewportParameters(Csrs.Common.EventAggregator.ViewportActionEventArgs args)
         {
             if (m_modeler2dView == null) { return; }
 

@@ -1,24 +1,24 @@
-using Torneno.Common;
-using Torneno.Common.Events;
-using Torneno.Common.ExtrusionOperations;
-using Torneno.DataModelEntities.Entities.Shared;
-using Torneno.Modeler.AssemblyResolver;
-using Torneno.Modeler.Constants;
-using Torneno.Modeler.Ctv;
-using Torneno.Modeler.Entities;
-using Torneno.Modeler.Entities.Interfaces;
-using Torneno.Modeler.Entities.Structures.Transverse;
-using Torneno.Modeler.Event;
-using Torneno.Modeler.Helper;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Interfaces.Shell;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Json;
-using Torneno.Modeler.Ruler;
-using Torneno.Modeler.Sketcher.Local;
-using Torneno.Modeler.Structures;
-using Torneno.Modeler.Structures.Action;
-using Torneno.Modeler.Transverse;
+using Csrs.Common;
+using Csrs.Common.Events;
+using Csrs.Common.ExtrusionOperations;
+using Csrs.DataModelEntities.Entities.Shared;
+using Csrs.Modeler.AssemblyResolver;
+using Csrs.Modeler.Constants;
+using Csrs.Modeler.Ctv;
+using Csrs.Modeler.Entities;
+using Csrs.Modeler.Entities.Interfaces;
+using Csrs.Modeler.Entities.Structures.Transverse;
+using Csrs.Modeler.Event;
+using Csrs.Modeler.Helper;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Interfaces.Shell;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Json;
+using Csrs.Modeler.Ruler;
+using Csrs.Modeler.Sketcher.Local;
+using Csrs.Modeler.Structures;
+using Csrs.Modeler.Structures.Action;
+using Csrs.Modeler.Transverse;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
@@ -36,7 +36,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     /// <summary>
     /// This class is responsible for displaying the transverse sketcher   
@@ -401,7 +401,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
         /// <param name="horizontal"></param>
         /// <param name="vertical"></param>
         /// <param name="origin"></param>
-        void IRulerHost.UpdateRulers(TornenoRange horizontal, TornenoRange vertical, ref devDept.Geometry.Point2D origin)
+        void IRulerHost.UpdateRulers(CsrsRange horizontal, CsrsRange vertical, ref devDept.Geometry.Point2D origin)
         {
             if (m_modeler2dView.IsLoaded)
             {

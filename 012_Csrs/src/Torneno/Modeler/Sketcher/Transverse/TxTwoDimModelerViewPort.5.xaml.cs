@@ -5,26 +5,26 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Torneno.Common.AppLogger;
-using Torneno.DataModelEntities;
-using Torneno.Modeler.BootstrapperClasses;
-using Torneno.Modeler.Commands.Transverse;
-using Torneno.Modeler.CommonEntities;
-using Torneno.Modeler.Extensions;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.LongSection.Common;
-using Torneno.Modeler.Material;
-using Torneno.Modeler.ModelerHelper;
-using Torneno.Modeler.Models;
-using Torneno.Modeler.Models.Transverse;
-using Torneno.Modeler.Services.Drawing;
-using Torneno.Modeler.ServiceUtilities;
-using Torneno.Modeler.Sketcher.Transverse;
-using Torneno.Modeler.Survey.Common;
-using Torneno.Modeler.Transverse;
-using Torneno.Modeler.Views;
-using Torneno.Modeler.Views.Transverse;
+using Csrs.Common.AppLogger;
+using Csrs.DataModelEntities;
+using Csrs.Modeler.BootstrapperClasses;
+using Csrs.Modeler.Commands.Transverse;
+using Csrs.Modeler.CommonEntities;
+using Csrs.Modeler.Extensions;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.LongSection.Common;
+using Csrs.Modeler.Material;
+using Csrs.Modeler.ModelerHelper;
+using Csrs.Modeler.Models;
+using Csrs.Modeler.Models.Transverse;
+using Csrs.Modeler.Services.Drawing;
+using Csrs.Modeler.ServiceUtilities;
+using Csrs.Modeler.Sketcher.Transverse;
+using Csrs.Modeler.Survey.Common;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.Views;
+using Csrs.Modeler.Views.Transverse;
 using devDept.CustomEyeshotControls;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
@@ -33,14 +33,14 @@ using Eyeshot.Controls;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using ViewportLayout = devDept.Eyeshot.ViewportLayout;
-using static Torneno.Modeler.BootstrapperClasses.TransverseUnityContainer;
+using static Csrs.Modeler.BootstrapperClasses.TransverseUnityContainer;
 using Microsoft.Practices.Unity;
-using Torneno.Common.Utilities;
-using Torneno.Modeler.ViewModels.Transverse;
-using Torneno.DataModelEntities.Transverse;
-using Torneno.Common.CommonEntities.Enumeration;
+using Csrs.Common.Utilities;
+using Csrs.Modeler.ViewModels.Transverse;
+using Csrs.DataModelEntities.Transverse;
+using Csrs.Common.CommonEntities.Enumeration;
 
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     /// <summary>
     /// Interaction logic for TxTwoDimModelerViewPort.xaml

@@ -5,13 +5,13 @@ using System.Windows.Controls;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Torneno.Modeler.Enums;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Views;
-using Torneno.Modeler.Transverse;
+using Csrs.Modeler.Enums;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Views;
+using Csrs.Modeler.Transverse;
 
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     public partial class TxTwoDimModelerViewPort : UserControl, ITxSketcher, IRulerHost
     {

@@ -13,19 +13,19 @@ using devDept.Eyeshot.Geometry;
 using devDept.Geometry;
 using devDept.Eyeshot.Rendering;
 using devDept.Graphics;
-using Torneno.Common;
-using Torneno.CustomControls.Modeler;
-using Torneno.DataModelEntities;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Sketcher.PreDefined;
-using Torneno.Modeler.Transverse;
-using Torneno.Modeler.Interfaces.Transverse.Transverse;
+using Csrs.Common;
+using Csrs.CustomControls.Modeler;
+using Csrs.DataModelEntities;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Sketcher.PreDefined;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.Interfaces.Transverse.Transverse;
 using Color = System.Drawing.Color;
 using Polyline = devDept.Eyeshot.Entities.Polyline;
 
 #endregion
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     /// <summary>
     /// Interaction logic for TxTwoDimModelerViewPort.xaml
@@ -137,8 +137,8 @@ namespace Torneno.Modeler.Sketcher.Transverse
                         // A piece is filed under a stringer when the stringer's start value
                         // matches the piece's start or end value, rounded to 3 decimals. A piece
                         // lying between two stringers is filed under both.
-                        if (Math.Round(Torneno.Common.Helpers.Utility.GetXOrYValueForStiff(a.StartNode), 3) == Math.Round(Torneno.Common.Helpers.Utility.GetXOrYValueForStiff(StiffenerSgement.StartNode), 3) ||
-                            Math.Round(Torneno.Common.Helpers.Utility.GetXOrYValueForStiff(StiffenerSgement.EndNode), 3) == Math.Round(Torneno.Common.Helpers.Utility.GetXOrYValueForStiff(a.StartNode), 3))
+                        if (Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(a.StartNode), 3) == Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(StiffenerSgement.StartNode), 3) ||
+                            Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(StiffenerSgement.EndNode), 3) == Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(a.StartNode), 3))
                         {
 
                             HSToSplittedStifferners = CheckandAddSplittedStiffenersToHS(HSToSplittedStifferners, a.IDNumber, stiffAddTo);
@@ -173,7 +173,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
 
         ITxStrakes ITxSketcher.CreateStrakes(ITxWire outerContour, List<ITxWire> innerContour)
         {
-            var strake = TxStrake.CreateStrake(Surface.CreatePlanar(outerContour as Torneno.Modeler.Transverse.TxWire));
+            var strake = TxStrake.CreateStrake(Surface.CreatePlanar(outerContour as Csrs.Modeler.Transverse.TxWire));
             // Inner contours are attached after the surface is created. Regen must run last so the
             // surface is rebuilt with them.
             strake.SetOuterContour(outerContour);
@@ -202,7 +202,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
                 var stks = _outputStrake.Select(_str => _str as TxStrake);
                 // Outer contour vertices are projected to (Y, Z), which is the plane the seam
                 // start is tested in. Only the first containing strake is split.
-                var bstk = stks.Select(a => new { _stk = a, ps = a.GetOuterContour().EntityData as Torneno.Modeler.Transverse.TxWire })
+                var bstk = stks.Select(a => new { _stk = a, ps = a.GetOuterContour().EntityData as Csrs.Modeler.Transverse.TxWire })
                        .Select(a => new { _stk = a._stk, ps = a.ps.Vertices.Select(pt => new Point2D(pt.Y, pt.Z)).ToList() })
                       .Where(a => devDept.Geometry.Utility.PointInPolygon(((devDept.Geometry.Point2D)seamline.StartNode), a.ps)).FirstOrDefault();
                 if (bstk != null)
@@ -229,7 +229,7 @@ namespace Torneno.Modeler.Sketcher.Transverse
 
                     // The split surfaces replace the original strake in the list.
                     _outputStrake.Remove(bstk._stk);
-                    newStrakes.ForEach(s1 => _outputStrake.Add(s1 as Torneno.Modeler.Interfaces.Transverse.ITxStrakes));
+                    newStrakes.ForEach(s1 => _outputStrake.Add(s1 as Csrs.Modeler.Interfaces.Transverse.ITxStrakes));
                 }
             }
             return _outputStrake;

@@ -6,23 +6,23 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using devDept.Eyeshot;
 using devDept.Geometry;
-using Torneno.Common.Log;
-using Torneno.Common.Utility;
-using Torneno.Common.EventAggregator;
-using Torneno.Modeler.Common;
-using Torneno.Modeler.Event;
-using Torneno.Modeler.Enum;
-using Torneno.Modeler.Interfaces;
-using Torneno.Modeler.Interfaces.Transverse;
-using Torneno.Modeler.Ruler;
-using Torneno.Modeler.Views;
+using Csrs.Common.Log;
+using Csrs.Common.Utility;
+using Csrs.Common.EventAggregator;
+using Csrs.Modeler.Common;
+using Csrs.Modeler.Event;
+using Csrs.Modeler.Enum;
+using Csrs.Modeler.Interfaces;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Ruler;
+using Csrs.Modeler.Views;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
 using Color = System.Drawing.Color;
 using Cursors = System.Windows.Forms.Cursors;
 using Keys = System.Windows.Forms.Keys;
 
-namespace Torneno.Modeler.Sketcher.Transverse
+namespace Csrs.Modeler.Sketcher.Transverse
 {
     /// <summary>
     /// Interaction logic for TxTwoDimModelerViewPort

@@ -1,0 +1,27 @@
+using System;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// SectionModel as the built entities and the rule calculator use it. (SectionModel.cs belongs to another version of
+    /// the program: it rests on members and types known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class SectionModel : BaseItem
+    {
+        private DataAttribute<int> m_sectionID;
+
+        public SectionModel()
+        {
+            m_sectionID = RegisterNewProperty<int>("SectionID", ValidateData, null, true, "", EnumInputType.Straight);
+        }
+
+        public DataAttribute<int> SectionID
+        {
+            get { return m_sectionID; }
+            set { m_sectionID = value; }
+        }
+    }
+}

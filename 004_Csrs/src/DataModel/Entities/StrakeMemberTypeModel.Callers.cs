@@ -1,0 +1,14 @@
+using System;
+using Csrs.Common.Base;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// StrakeMemberTypeModel as the built entities and the rule calculator use it. (StrakeMemberTypeModel.cs belongs to another version of
+    /// the program: it rests on members and types known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class StrakeMemberTypeModel : BaseItem
+    {
+    }
+}

@@ -1,0 +1,402 @@
+// Stand-in for devDept Eyeshot's viewport layout (devDept.Eyeshot): a headless viewport that keeps
+// the entities, layers and labels the program adds, and projects the section plane (Y right, Z up)
+// to screen pixels so picking by rectangle works. It draws nothing; the settings objects only hold
+// what the program reads back. It is no WinForms control (so it runs without a display); it turns
+// into its host control where a WindowsFormsHost takes it.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using devDept.Eyeshot.Entities;
+using devDept.Eyeshot.Labels;
+using devDept.Geometry;
+
+namespace devDept.Eyeshot
+{
+    public enum actionType { None, SelectByPick, SelectVisibleByPick, SelectByBox, Zoom, ZoomWindow, Pan, Rotate }
+    public enum toolBarPositionType { Top, Bottom, HorizontalTopCenter, VerticalMiddleRight }
+    public enum backgroundStyleType { Solid, LinearGradient, CubicGradient }
+    public enum projectionType { Perspective, Orthographic }
+    public enum displayType { Wireframe, Shaded, Rendered, Flat, HiddenLines }
+    public enum originSymbolStyleType { Ball, CharAtModelOrigin }
+    public enum rotationStyleType { Trackball, WorldUpXY, WorldUpZ }
+    public enum rotationCenterType { Target, CursorLocation, Point }
+    public enum zoomStyleType { AtCursorLocation, WorldCenter }
+    public enum coordinateSystemPositionType { BottomLeft, BottomRight, TopLeft, TopRight }
+    public enum ModifierKeys { None, Shift, Control, Alt }
+    public enum viewType { Top, Bottom, Front, Rear, Left, Right, Isometric, Trimetric, Dimetric, Other }
+
+    /// <summary>The headless viewport; see the file comment.</summary>
+    public partial class ViewportLayout : IDisposable
+    {
+        private Control m_host;
+        private Cursor m_cursor = Cursors.Default;
+
+        public ViewportLayout()
+        {
+            Entities = new EntityList();
+            Layers = new LayerList();
+            Labels = new LabelList();
+            Viewports = new List<Viewport>();
+            ToolBar = new ToolBar();
+            Grid = new Grid();
+            Camera = new Camera();
+            CoordinateSystemIcon = new CoordinateSystemIcon();
+            OriginSymbol = new OriginSymbol();
+            ViewCubeIcon = new ViewCubeIcon();
+            Zoom = new ZoomSettings();
+            Rotate = new RotateSettings();
+            Pan = new PanSettings();
+            Shaded = new ShadedSettings();
+            Rendered = new RenderedSettings();
+            Size = new Size(800, 600);
+        }
+
+        public EntityList Entities { get; }
+        public LayerList Layers { get; }
+        public LabelList Labels { get; }
+        public List<Viewport> Viewports { get; }
+        public ToolBar ToolBar { get; set; }
+        public Grid Grid { get; set; }
+        public Camera Camera { get; set; }
+        public CoordinateSystemIcon CoordinateSystemIcon { get; set; }
+        public OriginSymbol OriginSymbol { get; set; }
+        public ViewCubeIcon ViewCubeIcon { get; set; }
+        public ZoomSettings Zoom { get; set; }
+        public RotateSettings Rotate { get; set; }
+        public PanSettings Pan { get; set; }
+        public ShadedSettings Shaded { get; set; }
+        public RenderedSettings Rendered { get; set; }
+        public LightSettings Light1 { get; set; }
+        public LightSettings Light2 { get; set; }
+        public LightSettings Light3 { get; set; }
+        public LightSettings Light4 { get; set; }
+        public actionType ActionMode { get; set; }
+        public displayType DisplayMode { get; set; }
+
+        // Control-like state.
+        public Size Size { get; set; }
+        public int Width { get => Size.Width; set => Size = new Size(value, Size.Height); }
+        public int Height { get => Size.Height; set => Size = new Size(Size.Width, value); }
+        public Point Location { get; set; }
+        public bool Visible { get; set; } = true;
+        public bool CausesValidation { get; set; }
+        public bool IsDisposed { get; private set; }
+        public bool UseWaitCursor { get; set; }
+        public Color ForeColor { get; set; }
+        public ContextMenuStrip ContextMenuStrip { get; set; }
+        public Cursor Cursor
+        {
+            get => m_cursor;
+            set { m_cursor = value; OnCursorChanged(EventArgs.Empty); }
+        }
+
+        public event MouseEventHandler MouseDown;
+        public event MouseEventHandler MouseUp;
+        public event MouseEventHandler MouseMove;
+        public event MouseEventHandler MouseClick;
+        public event KeyEventHandler KeyDown;
+        public event KeyEventHandler KeyUp;
+        public event EventHandler SizeChanged;
+
+        /// <summary>The control a WindowsFormsHost shows for this viewport (made when first asked).</summary>
+        public static implicit operator Control(ViewportLayout layout) => layout.m_host ?? (layout.m_host = new Control());
+
+        public void Unlock(string licenseKey) { }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public void Invalidate() { }
+        public void Refresh() { }
+        public void Update() { }
+        public bool Focus() => true;
+        public virtual void ZoomFit() { }
+        public virtual void ZoomCamera(Point mousePos, int dy) => Camera.ZoomFactor *= dy >= 0 ? 1.25 : 0.8;
+        public virtual void ZoomCamera(int dy) => ZoomCamera(Point.Empty, dy);
+        public virtual void ZoomCamera(int dy, double zoomSpeed) => ZoomCamera(Point.Empty, dy);
+        public virtual void ZoomWindow(Point p1, Point p2) { }
+
+        public void Dispose()
+        {
+            IsDisposed = true;
+            m_host?.Dispose();
+        }
+
+        /// <summary>Screen point (pixels, Y from the bottom) of a point of the section plane.</summary>
+        public Point3D WorldToScreen(Point3D p) =>
+            new Point3D((p.Y - Camera.Target.Y) * Camera.ZoomFactor + Width / 2.0, (p.Z - Camera.Target.Z) * Camera.ZoomFactor + Height / 2.0, 0);
+
+        /// <summary>Section-plane point under a screen point (pixels, Y from the top).</summary>
+        public Point3D ScreenToWorld(Point p) =>
+            new Point3D(0, (p.X - Width / 2.0) / Camera.ZoomFactor + Camera.Target.Y, (Height - p.Y - Height / 2.0) / Camera.ZoomFactor + Camera.Target.Z);
+
+        /// <summary>Indices of the entities whose box meets the screen rectangle (Y from the top).</summary>
+        public int[] GetAllCrossingEntities(Rectangle selectionBox) => Pick(selectionBox, false);
+
+        /// <summary>Indices of the entities whose box lies inside the screen rectangle (Y from the top).</summary>
+        public int[] GetAllEnclosedEntities(Rectangle selectionBox) => Pick(selectionBox, true);
+
+        private int[] Pick(Rectangle box, bool enclosed)
+        {
+            var min = ScreenToWorld(new Point(box.Left, box.Bottom));
+            var max = ScreenToWorld(new Point(box.Right, box.Top));
+            var found = new List<int>();
+            for (int i = 0; i < Entities.Count; i++)
+            {
+                var e = Entities[i];
+                if (e.BoxMin == null || e.BoxMax == null)
+                    e.Regen(0.01);
+                if (e.BoxMin == null || e.BoxMax == null)
+                    continue;
+                bool hit = enclosed
+                    ? e.BoxMin.Y >= min.Y && e.BoxMax.Y <= max.Y && e.BoxMin.Z >= min.Z && e.BoxMax.Z <= max.Z
+                    : e.BoxMax.Y >= min.Y && e.BoxMin.Y <= max.Y && e.BoxMax.Z >= min.Z && e.BoxMin.Z <= max.Z;
+                if (hit)
+                    found.Add(i);
+            }
+            return found.ToArray();
+        }
+
+        protected virtual void OnCursorChanged(EventArgs e) { }
+        protected virtual void OnKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);
+        protected virtual void OnKeyUp(KeyEventArgs e) => KeyUp?.Invoke(this, e);
+        protected virtual void OnMouseDown(MouseEventArgs e) => MouseDown?.Invoke(this, e);
+        protected virtual void OnMouseUp(MouseEventArgs e) => MouseUp?.Invoke(this, e);
+        protected virtual void OnMouseMove(MouseEventArgs e) => MouseMove?.Invoke(this, e);
+        protected virtual void OnMouseClick(MouseEventArgs e) => MouseClick?.Invoke(this, e);
+        protected virtual void OnMouseEnter(EventArgs e) { }
+        protected virtual void OnMouseLeave(EventArgs e) { }
+        protected virtual void OnSizeChanged(EventArgs e) => SizeChanged?.Invoke(this, e);
+        protected virtual void DrawOverlay(float drawScale, RectangleF zoomRect) { }
+    }
+
+    /// <summary>The layout with one viewport.</summary>
+    public class SingleViewportLayout : ViewportLayout
+    {
+    }
+
+    public class EntityList : List<Entity>
+    {
+        public void Regen() => ForEach(e => e.Regen(0.01));
+    }
+
+    public class Layer
+    {
+        public Layer(string name) { Name = name; }
+        public Layer(string name, Color color) : this(name) { Color = color; }
+        public string Name { get; set; }
+        public Color Color { get; set; }
+        public float LineWeight { get; set; } = 1;
+        public float[] LineTypePattern { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    public class LayerList : List<Layer>
+    {
+        public Layer this[string name] => Find(l => l.Name == name);
+    }
+
+    public class Viewport
+    {
+        public Viewport() { }
+        public Viewport(Point location, Size size, BackgroundSettings background, Camera camera, ToolBar toolBar,
+            Legend[] legends, displayType displayMode, bool showNormals, bool showEdges, bool showSilhouettes, Grid grid,
+            OriginSymbol originSymbol, bool showCurveDirection, RotateSettings rotate, ZoomSettings zoom, PanSettings pan)
+        {
+            Background = background; Camera = camera; ToolBar = toolBar; Grid = grid; OriginSymbol = originSymbol;
+        }
+        public BackgroundSettings Background { get; set; }
+        public Camera Camera { get; set; }
+        public ToolBar ToolBar { get; set; }
+        public Grid Grid { get; set; }
+        public OriginSymbol OriginSymbol { get; set; }
+    }
+
+    public class BackgroundSettings
+    {
+        public BackgroundSettings() { }
+        public BackgroundSettings(backgroundStyleType style, Color topColor, Color bottomColor, Color intermediateColor, double intermediateColorPosition, Image image)
+        {
+            Style = style; TopColor = topColor; BottomColor = bottomColor;
+        }
+        public backgroundStyleType Style { get; set; }
+        public Color TopColor { get; set; }
+        public Color BottomColor { get; set; }
+    }
+
+    public class Camera
+    {
+        public Camera() { }
+        public Camera(Point3D target, double distance, Quaternion rotation, projectionType projectionMode, double fieldOfView, double zoomFactor)
+        {
+            Target = target; ProjectionMode = projectionMode; ZoomFactor = zoomFactor;
+        }
+        public Point3D Target { get; set; } = new Point3D(0, 0, 0);
+        public projectionType ProjectionMode { get; set; }
+        public double ZoomFactor { get; set; } = 1;
+    }
+
+    public class ToolBarButton
+    {
+        public ToolBarButton(Bitmap image, string name, string toolTipText, ToolBarButtonStyle style, bool visible)
+        {
+            Name = name; ToolTipText = toolTipText; Style = style; Visible = visible;
+        }
+        public string Name { get; set; }
+        public string ToolTipText { get; set; }
+        public ToolBarButtonStyle Style { get; set; }
+        public bool Visible { get; set; }
+        public bool Pushed { get; set; }
+    }
+
+    public class ToolBar
+    {
+        public ToolBar() { Buttons = new List<ToolBarButton>(); }
+        public ToolBar(toolBarPositionType position, bool visible, ToolBarButton[] buttons)
+        {
+            Position = position; Visible = visible; Buttons = new List<ToolBarButton>(buttons);
+        }
+        public toolBarPositionType Position { get; set; }
+        public bool Visible { get; set; }
+        public List<ToolBarButton> Buttons { get; set; }
+    }
+
+    public class Legend
+    {
+        public Legend(double min, double max, string title, string subtitle, Point position, Size itemSize, bool visible,
+            bool isSlave, bool isInteger, string formatString, Color backgroundColor, Color titleColor, Color textColor,
+            Font titleFont, Font textFont, Color[] colorTable)
+        {
+            Min = min; Max = max; Title = title; Subtitle = subtitle; Visible = visible; ColorTable = colorTable;
+        }
+        public double Min { get; set; }
+        public double Max { get; set; }
+        public string Title { get; set; }
+        public string Subtitle { get; set; }
+        public bool Visible { get; set; }
+        public Color[] ColorTable { get; set; }
+    }
+
+    public class Grid
+    {
+        public Grid() { }
+        public Grid(Point3D min, Point3D max, double step, Plane plane, Color lineColor, Color majorLinesColor,
+            bool autoSize, bool visible, bool autoStep)
+        {
+            Min = min; Max = max; Step = step; Plane = plane; Visible = visible;
+        }
+        public Point3D Min { get; set; }
+        public Point3D Max { get; set; }
+        public double Step { get; set; }
+        public Plane Plane { get; set; }
+        public bool Visible { get; set; }
+    }
+
+    public class OriginSymbol
+    {
+        public OriginSymbol() { }
+        public OriginSymbol(int size, originSymbolStyleType style, Font labelFont, Color labelColor, Color arrowColorX,
+            Color arrowColorY, Color arrowColorZ, string originLabel, string labelX, string labelY, string labelZ,
+            bool lighting, bool visible)
+        {
+            Visible = visible;
+        }
+        public bool Visible { get; set; }
+    }
+
+    public class CoordinateSystemIcon
+    {
+        public Color ArrowColorX { get; set; }
+        public Color ArrowColorY { get; set; }
+        public Color ArrowColorZ { get; set; }
+        public coordinateSystemPositionType Position { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    public class ViewCubeIcon
+    {
+        public bool Visible { get; set; } = true;
+    }
+
+    public class MouseButton
+    {
+        public MouseButton(MouseButtons button, ModifierKeys modifier) { Button = button; Modifier = modifier; }
+        public MouseButtons Button { get; set; }
+        public ModifierKeys Modifier { get; set; }
+    }
+
+    public class RotateSettings
+    {
+        public RotateSettings() { }
+        public RotateSettings(MouseButton mouseButton, double stepAngle, bool enabled, double speed, rotationStyleType style, rotationCenterType center)
+        {
+            Enabled = enabled;
+        }
+        public bool Enabled { get; set; } = true;
+    }
+
+    public class ZoomSettings
+    {
+        public ZoomSettings() { }
+        public ZoomSettings(MouseButton mouseButton, int stepFactor, bool enabled, zoomStyleType style, bool perspectiveFitMode,
+            double speed, Color windowColor)
+        {
+            Enabled = enabled; ZoomStyle = style;
+        }
+        public bool Enabled { get; set; } = true;
+        public zoomStyleType ZoomStyle { get; set; }
+    }
+
+    public class PanSettings
+    {
+        public PanSettings() { }
+        public PanSettings(MouseButton mouseButton, int stepFactor, bool enabled) { Enabled = enabled; }
+        public bool Enabled { get; set; } = true;
+    }
+
+    public class ShadedSettings
+    {
+        public bool ShowInternalWires { get; set; }
+    }
+
+    public class RenderedSettings
+    {
+        public bool PlanarReflections { get; set; }
+    }
+
+    public class LightSettings
+    {
+        public LightSettings(Vector3D direction, Color diffuse, Color specular, bool active, bool stationary, bool yieldShadow)
+        {
+            Direction = direction; Active = active;
+        }
+        public Vector3D Direction { get; set; }
+        public bool Active { get; set; }
+    }
+}
+
+namespace devDept.Geometry
+{
+    public class Quaternion
+    {
+        public Quaternion(double x, double y, double z, double w) { X = x; Y = y; Z = z; W = w; }
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
+        public double W { get; }
+    }
+}
+
+namespace devDept.Eyeshot.Labels
+{
+    /// <summary>A text label anchored at a model point.</summary>
+    public abstract class Label
+    {
+        public Point3D AnchorPoint { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    public class LabelList : List<Label>
+    {
+    }
+}
