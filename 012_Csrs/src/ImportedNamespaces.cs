@@ -165,8 +165,6 @@ namespace Csrs.Modeler.BulkContainer.Interface { }
 namespace Csrs.Modeler.Command { }
 namespace Csrs.Modeler.Commands { }
 namespace Csrs.Modeler.Commands.Transverse { }
-namespace Csrs.Modeler.Common.CommonEntities { }
-namespace Csrs.Modeler.Common.Entities.FrameSketcher { }
 namespace Csrs.Modeler.CommonLib.Structures { }
 namespace Csrs.Modeler.Converters { }
 namespace Csrs.Modeler.Core { }
@@ -183,10 +181,6 @@ namespace Csrs.Modeler.DomainEntities { }
 namespace Csrs.Modeler.Drawings { }
 namespace Csrs.Modeler.EAPackage.Hydrostatics.DataObjects { }
 namespace Csrs.Modeler.EAPackage.Hydrostatics.DataObjects.Machinery { }
-namespace Csrs.Modeler.Entities.CSRS { }
-namespace Csrs.Modeler.Entities.Communication { }
-namespace Csrs.Modeler.Entities.Interfaces { }
-namespace Csrs.Modeler.Entities.Structures.Transverse { }
 namespace Csrs.Modeler.EntityHandlers { }
 namespace Csrs.Modeler.Enum.Common { }
 namespace Csrs.Modeler.Enums { }
@@ -236,7 +230,6 @@ namespace Csrs.Modeler.MeshPlateAnalysis { }
 namespace Csrs.Modeler.MessagesAndEvents { }
 namespace Csrs.Modeler.Messaging { }
 namespace Csrs.Modeler.Misc { }
-namespace Csrs.Modeler.Model.Transverse { }
 namespace Csrs.Modeler.ModelDrawing.Entity { }
 namespace Csrs.Modeler.ModelDrawing.SupportingMembers { }
 namespace Csrs.Modeler.ModelRenderHelper { }
@@ -265,7 +258,6 @@ namespace Csrs.Modeler.ServiceUtilities { }
 namespace Csrs.Modeler.Services { }
 namespace Csrs.Modeler.Services.Drawing { }
 namespace Csrs.Modeler.ShapeCreator.Transverse { }
-namespace Csrs.Modeler.Sketcher.Drawing.Dimensions.MxBaseDimensions { }
 namespace Csrs.Modeler.Sketcher.Local { }
 namespace Csrs.Modeler.Sketcher.LongEntitySketcher { }
 namespace Csrs.Modeler.Sketcher.PreDefined { }

@@ -533,10 +533,10 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
                 if (string.Compare(_control, "D1") == 0)
                 {
                     BracketsD1(_bracket);
-                    // RequiredR's lower bound is computed from D1, D2 and both toe heights, so a
+                    // R's lower bound is computed from D1, D2 and both toe heights, so a
                     // symmetrical-face bracket with an R entered is re-checked after any of them
                     // changes.
-                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.RequiredR != null)
+                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.R != null)
                     {
                         BracketsR(_bracket);
                     }
@@ -544,7 +544,7 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
                 if (string.Compare(_control, "D2") == 0)
                 {
                     BracketsD2(_bracket);
-                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.RequiredR != null)
+                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.R != null)
                     {
                         BracketsR(_bracket);
                     }
@@ -552,7 +552,7 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
                 if (string.Compare(_control, "ToeHeightF1") == 0)
                 {
                     BracketsF1(_bracket);
-                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.RequiredR != null)
+                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.R != null)
                     {
                         BracketsR(_bracket);
                     }
@@ -560,7 +560,7 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
                 if (string.Compare(_control, "ToeHeightF2") == 0)
                 {
                     BracketsF2(_bracket);
-                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.RequiredR != null)
+                    if (_bracket.BracketType == BracketProfileType.SymmetricalFace && _bracket.R != null)
                     {
                         BracketsR(_bracket);
                     }
@@ -1487,28 +1487,28 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
         /// </summary>
         private string BracketsR(BracketModel m_model)
         {
-            // An empty R is allowed only for AsymmetricalFace. For any other type a null RequiredR
+            // An empty R is allowed only for AsymmetricalFace. For any other type a null R
             // reaches a cast below and throws, but Validate calls this only with R present or for
             // face types.
-            if ((m_model.RequiredR == null) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
+            if ((m_model.R == null) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
             {
                 return ("N0000");
             }
-            else if (((double)m_model.RequiredR == 0.0) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
+            else if (((double)m_model.R == 0.0) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
             {
-                Validate_.To(m_model.RequiredR, Message.Localise("GE00257"));
+                Validate_.To(m_model.R, Message.Localise("GE00257"));
                 return ("N0000");
             }
-            else if (((double)m_model.RequiredR > 0.0)
-                && ((double)m_model.RequiredR < System.Math.Sqrt(System.Math.Pow((double)m_model.D2 - (double)m_model.ToeHeightF1, 2) + System.Math.Pow((double)m_model.D1 - (double)m_model.ToeHeightF2, 2)) * 0.5)
+            else if (((double)m_model.R > 0.0)
+                && ((double)m_model.R < System.Math.Sqrt(System.Math.Pow((double)m_model.D2 - (double)m_model.ToeHeightF1, 2) + System.Math.Pow((double)m_model.D1 - (double)m_model.ToeHeightF2, 2)) * 0.5)
             && (m_model.BracketType == BracketProfileType.SymmetricalFace))
             {
-                Validate_.To(m_model.RequiredR, Message.Localise("GE00260"));
+                Validate_.To(m_model.R, Message.Localise("GE00260"));
                 return ("N0000");
             }
             else
             {
-                Validate_.Clear(m_model.RequiredR);
+                Validate_.Clear(m_model.R);
                 return ("N0000");
             }
         }
