@@ -171,9 +171,6 @@ namespace Csrs.Modeler.Core { }
 namespace Csrs.Modeler.CrossCutting.Structures { }
 namespace Csrs.Modeler.Ctv { }
 namespace Csrs.Modeler.CustomAttribute { }
-namespace Csrs.Modeler.DataModel.Interfaces { }
-namespace Csrs.Modeler.DataModel.Model.Transverse { }
-namespace Csrs.Modeler.DataModelEntities { }
 namespace Csrs.Modeler.Decorators { }
 namespace Csrs.Modeler.Definitions { }
 namespace Csrs.Modeler.Displayer { }
@@ -405,3 +402,4 @@ namespace devDept.Eyeshot.Trim { }
 namespace devDept.Graphics.Interfaces { }
 namespace devDept.Legacy { }
 namespace Csrs.Modeler.Grid { }
+namespace Csrs.Modeler.Utilities { }

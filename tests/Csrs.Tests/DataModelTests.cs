@@ -139,5 +139,87 @@ namespace Csrs.Tests
             Assert.Empty(endConnection.GetValidationErrors());
             Assert.False(endConnection.HasModelError());
         }
+
+        [Fact]
+        public void Root_BuildsItsModelsWithRegisteredPropertiesAndDefaults()
+        {
+            var root = new Root();
+
+            Assert.NotNull(root.ProjectModel);
+            Assert.NotNull(root.StrengthAssessmentModel);
+            Assert.Empty(root.TankDetectionModel.TankDefinitions);
+            Assert.Empty(root.LocalLoadsLMModel.LstLoadCases);
+            Assert.Empty(root.GlobalReportOptionsModel.ReportOptions);
+
+            // Report options of a model: the worst load case is reported after the chosen ones.
+            var options = new ReportOptionsModel(3);
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(options);
+            options.YieldingModel.LoadCases.Add(4);
+            options.YieldingModel.WorstLoadCase = true;
+            Assert.Equal(new[] { 4, 0, -1 }, options.YieldingModel.LoadCases_Spoofed);
+            options.PnlBucklingModel.LoadCases.Add(5);
+            Assert.Equal(new[] { 5 }, options.PnlBucklingModel.LoadCases_Spoofed);
+
+            // A calculated model registers its fields with labels and units and starts empty.
+            var bm = new TotalBMOutput();
+            Assert.Equal(Csrs.Common.CommonEntities.Enumeration.EnumModelType.Info, bm.ModelType);
+            Assert.Same(bm.Offset, bm.Attributes["Offset"]);
+            Assert.Equal("mm", bm.Offset.Unit);
+            Assert.Null(bm.FrameNumber.Nvalue);
+            Assert.Equal(0, bm.Fsw.Value);
+            Assert.Null(bm.BMItem);
+        }
+
+        /// <summary>
+        /// A rule calculator that notes each entity handed to it.
+        /// </summary>
+        private class RecordingCalculator : ADataModelRuleCalculator
+        {
+            public readonly List<object> Received = new List<object>();
+
+            public override void Calculate(TotalBMOutput totalBMOutput) { Received.Add(totalBMOutput); }
+
+            public override void Calculate(HGSectionModulus hgsectionmodulus) { Received.Add(hgsectionmodulus); }
+
+            public override void Calculate(LoadSet loadSet) { Received.Add(loadSet); }
+        }
+
+        [Fact]
+        public void Entity_AcceptsRuleCalculatorAndHandsItselfToIt()
+        {
+            var calculator = new RecordingCalculator();
+            var bm = new TotalBMOutput();
+            var modulus = new HGSectionModulus();
+            var loadSet = new LoadSet();
+
+            bm.Accept(calculator);
+            modulus.Accept(calculator);
+            loadSet.Accept(calculator);
+            // A calculator with no rule for the entity leaves it alone.
+            new HullGirderMI().Accept(calculator);
+
+            Assert.Equal(new object[] { bm, modulus, loadSet }, calculator.Received);
+        }
+
+        [Fact]
+        public void LibraryRules_ListErrorsOfNumericNameAndNonPositiveValueUntilFixed()
+        {
+            var bm = new TotalBMOutput();
+            ValidationRulesGroup.OrCondition(bm, new CsrsValidationRule(ValidateLogic.ZeroNumeric, bm.Fsw));
+
+            Assert.False(bm.ValidateData());
+            CsrsValidationError error = Assert.Single(bm.GetValidationErrors());
+            Assert.Equal("TotalBMOutput-Fsw", error.Key);
+            Assert.Contains("must be greater than 0", error.ErrorMessage);
+
+            bm.Fsw.Value = 1.2;
+            Assert.True(bm.ValidateData());
+            Assert.Empty(bm.GetValidationErrors());
+
+            // A name must be text, not a number.
+            var nameRule = new CsrsValidationRule(ValidateLogic.NonNumeric, bm.Fm);
+            Assert.False(nameRule.Validate("355", CultureInfo.InvariantCulture).IsValid);
+            Assert.True(nameRule.Validate("AH36", CultureInfo.InvariantCulture).IsValid);
+        }
     }
 }

@@ -37,6 +37,12 @@ namespace Csrs.Common.Base
         #region Identity and time stamp
 
         /// <summary>
+        /// Date of the last change of the model's content as its owner records it (a modelling
+        /// model takes the newest date of its sections); compared before and after a save.
+        /// </summary>
+        public DateTime LastModifiedDate { get; set; }
+
+        /// <summary>
         /// While true, value changes do not move the item's time stamp (set around the setting of
         /// starting values).
         /// </summary>
@@ -220,6 +226,20 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The field validator (IValidator) that checks the item's input, if one is registered.
+        /// </summary>
+        [JsonIgnore]
+        public IValidator Validator { get; set; }
+
+        /// <summary>
+        /// Registers the field validator of the item.
+        /// </summary>
+        public void RegisterValidator(IValidator validator)
+        {
+            Validator = validator;
+        }
+
+        /// <summary>
         /// Removes every error the item holds.
         /// </summary>
         public void ClearAllBrokenRules()
@@ -228,6 +248,39 @@ namespace Csrs.Common.Base
             {
                 ClearSharedError(key);
             }
+        }
+
+        /// <summary>
+        /// The items (or collection of items) this item holds: setting it makes this item their
+        /// parent (see SetParent).
+        /// </summary>
+        protected object ParentList
+        {
+            set { SetParent(value); }
+        }
+
+        /// <summary>
+        /// Makes this item the parent of every item of children (see SetParent).
+        /// </summary>
+        public void SetParent<T>(IEnumerable<T> children)
+        {
+            SetParent((object)children);
+        }
+
+        /// <summary>
+        /// The registered attribute of the property key, or null (same as GetItem).
+        /// </summary>
+        public IDataAttribute GetProperty(string key)
+        {
+            return GetItem(key);
+        }
+
+        /// <summary>
+        /// Notifies a change of propertyName of this item (the sender is the item itself).
+        /// </summary>
+        public void OnPropertyChanged(object sender, string propertyName)
+        {
+            OnPropertyChanged(propertyName);
         }
 
         /// <summary>

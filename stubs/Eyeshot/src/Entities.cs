@@ -75,6 +75,9 @@ namespace devDept.Eyeshot.Entities
         public colorMethodType ColorMethod { get; set; }
         public colorMethodType LineWeightMethod { get; set; }
         public float LineWeight { get; set; } = 1;
+        public colorMethodType LineTypeMethod { get; set; }
+        public float[] LineTypePattern { get; set; }
+        public Vector3D BoxSize => BoxMin == null ? new Vector3D() : new Vector3D(BoxMin, BoxMax);
         protected entityNatureType nature;
 
         public virtual void Regen(double chordalErr, IntPtr hDC, System.Drawing.Font font, Dictionary<char, CharData> charDefs,
@@ -105,7 +108,7 @@ namespace devDept.Eyeshot.Entities
     }
 
     /// <summary>Base of the curve entities, with the operations common to all of them.</summary>
-    public abstract class Curve : Entity, ICurve
+    public abstract partial class Curve : Entity, ICurve
     {
         internal const double Tol = 1e-3;
 
@@ -352,6 +355,8 @@ namespace devDept.Eyeshot.Entities
 
         public override double Length() => m_start.DistanceTo(m_end);
 
+        public Point3D MidPoint => new Point3D((m_start.X + m_end.X) / 2, (m_start.Y + m_end.Y) / 2, (m_start.Z + m_end.Z) / 2);
+
         public override Point3D PointAt(double t)
         {
             double l = Length();
@@ -420,6 +425,34 @@ namespace devDept.Eyeshot.Entities
             m_a0 = startAngleInRadians;
             m_a1 = endAngleInRadians;
         }
+
+        /// <summary>
+        /// The arc in the plane about the center from one point to another, counter-clockwise in
+        /// the plane (clockwise when flipped).
+        /// </summary>
+        public Arc(Plane plane, Point3D center, double radius, Point3D start, Point3D end, bool flip)
+            : this(plane, center, radius, 0, 0)
+        {
+            plane.Project(start - center + plane.Origin, out double u0, out double v0);
+            plane.Project(end - center + plane.Origin, out double u1, out double v1);
+            m_a0 = Math.Atan2(v0, u0);
+            m_a1 = Math.Atan2(v1, u1);
+            if (!flip && m_a1 <= m_a0) m_a1 += 2 * Math.PI;
+            if (flip && m_a1 >= m_a0) m_a1 -= 2 * Math.PI;
+        }
+
+        /// <summary>The shorter arc about the center from the start point to the end point.</summary>
+        public Arc(Point3D center, Point3D start, Point3D end)
+        {
+            var a = Through(center, start, end);
+            m_center = a.m_center; m_ex = a.m_ex; m_ey = a.m_ey; Radius = a.Radius; m_a0 = a.m_a0; m_a1 = a.m_a1;
+        }
+
+        public Point3D MidPoint => At((m_a0 + m_a1) / 2);
+
+        public double AngleInRadians => Math.Abs(m_a1 - m_a0);
+
+        public double AngleInDegrees => AngleInRadians * 180 / Math.PI;
 
         /// <summary>The shorter arc about the center from one point to another at the same distance.</summary>
         internal static Arc Through(Point3D center, Point3D from, Point3D to)
@@ -515,6 +548,106 @@ namespace devDept.Eyeshot.Entities
     }
 
     /// <summary>A polyline through its vertices.</summary>
+    /// <summary>A full circle.</summary>
+    public class Circle : Arc
+    {
+        public Circle(Plane plane, Point3D center, double radius) : base(plane, center, radius, 0, 2 * Math.PI) { }
+
+        public Circle(Point3D center, double radius) : this(Plane.XY, center, radius) { }
+    }
+
+    public partial class CompositeCurve
+    {
+        /// <summary>
+        /// Where the infinite line through the segment meets the circle, in the plane: two points
+        /// (the same point twice when tangent), or false and nulls when they do not meet.
+        /// </summary>
+        public static bool IntersectionLineCircle(Line line, Circle circle, Plane plane, out Point3D point1, out Point3D point2)
+        {
+            point1 = point2 = null;
+            plane.Project(line.StartPoint, out double x0, out double y0);
+            plane.Project(line.EndPoint, out double x1, out double y1);
+            plane.Project(circle.Center, out double cx, out double cy);
+            double dx = x1 - x0, dy = y1 - y0, fx = x0 - cx, fy = y0 - cy;
+            double a = dx * dx + dy * dy, b = 2 * (fx * dx + fy * dy), c = fx * fx + fy * fy - circle.Radius * circle.Radius;
+            double disc = b * b - 4 * a * c;
+            if (a == 0 || disc < -Tol)
+                return false;
+            double root = Math.Sqrt(Math.Max(0, disc));
+            double t1 = (-b - root) / (2 * a), t2 = (-b + root) / (2 * a);
+            point1 = plane.PointAt(x0 + t1 * dx, y0 + t1 * dy);
+            point2 = plane.PointAt(x0 + t2 * dx, y0 + t2 * dy);
+            return true;
+        }
+    }
+
+    public partial class Curve
+    {
+        /// <summary>The points a spline was interpolated through (null for other curves).</summary>
+        public Point3D[] ControlPoints { get; protected set; }
+
+        /// <summary>
+        /// A natural cubic spline through the points (chord-length parameters), kept as a fine
+        /// polyline whose control points are the given points.
+        /// </summary>
+        public static Curve CubicSplineInterpolation(IList<Point3D> points)
+        {
+            int n = points.Count;
+            var t = new double[n];
+            for (int i = 1; i < n; i++)
+                t[i] = t[i - 1] + Math.Max(points[i].DistanceTo(points[i - 1]), 1e-12);
+            Func<Point3D, double>[] axes = { p => p.X, p => p.Y, p => p.Z };
+            var second = axes.Select(f => NaturalSecondDerivatives(t, points.Select(f).ToArray())).ToArray();
+            var result = new List<Point3D>();
+            const int steps = 16;
+            for (int i = 0; i < n - 1; i++)
+            {
+                for (int k = 0; k < steps; k++)
+                {
+                    double u = t[i] + (t[i + 1] - t[i]) * k / steps;
+                    var c = new double[3];
+                    for (int a = 0; a < 3; a++)
+                        c[a] = SplineAt(t, points.Select(axes[a]).ToArray(), second[a], i, u);
+                    result.Add(new Point3D(c[0], c[1], c[2]));
+                }
+            }
+            result.Add((Point3D)points[n - 1].Clone());
+            return new LinearPath(result) { ControlPoints = points.Select(p => (Point3D)p.Clone()).ToArray() };
+        }
+
+        private static double[] NaturalSecondDerivatives(double[] t, double[] y)
+        {
+            int n = t.Length;
+            var m = new double[n];
+            if (n < 3)
+                return m;
+            var a = new double[n]; var b = new double[n]; var c = new double[n]; var d = new double[n];
+            for (int i = 1; i < n - 1; i++)
+            {
+                a[i] = t[i] - t[i - 1];
+                b[i] = 2 * (t[i + 1] - t[i - 1]);
+                c[i] = t[i + 1] - t[i];
+                d[i] = 6 * ((y[i + 1] - y[i]) / c[i] - (y[i] - y[i - 1]) / a[i]);
+            }
+            // Thomas algorithm on rows 1..n-2 (natural ends: m[0] = m[n-1] = 0).
+            for (int i = 2; i < n - 1; i++)
+            {
+                double w = a[i] / b[i - 1];
+                b[i] -= w * c[i - 1];
+                d[i] -= w * d[i - 1];
+            }
+            for (int i = n - 2; i >= 1; i--)
+                m[i] = (d[i] - (i < n - 2 ? c[i] * m[i + 1] : 0)) / b[i];
+            return m;
+        }
+
+        private static double SplineAt(double[] t, double[] y, double[] m, int i, double u)
+        {
+            double h = t[i + 1] - t[i], A = (t[i + 1] - u) / h, B = (u - t[i]) / h;
+            return A * y[i] + B * y[i + 1] + ((A * A * A - A) * m[i] + (B * B * B - B) * m[i + 1]) * h * h / 6;
+        }
+    }
+
     public class LinearPath : Curve
     {
         public LinearPath(IEnumerable<Point3D> points)
@@ -635,7 +768,7 @@ namespace devDept.Eyeshot.Entities
     }
 
     /// <summary>Curves joined end to end.</summary>
-    public class CompositeCurve : Curve
+    public partial class CompositeCurve : Curve
     {
         public CompositeCurve()
         {

@@ -3,11 +3,14 @@
 using System;
 using devDept.Geometry;
 
-namespace devDept.Eyeshot
+namespace devDept.Eyeshot.Entities
 {
     public enum entityNatureType { Wire, Mesh, Solid, Surface }
     public enum colorMethodType { byEntity, byLayer, byParent }
+}
 
+namespace devDept.Eyeshot
+{
     /// <summary>Glyph data of a font character.</summary>
     public class CharData
     {
@@ -45,6 +48,12 @@ namespace OpenGL
         public static void End() { }
         public static void Color4dv(double[] color) { }
         public static double[] GetDoublev(uint name, int count) => new double[count];
+        public static void Enable(uint cap) { }
+        public static void Disable(uint cap) { }
+        public static void LineStipple(int factor, ushort pattern) { }
+        public static void LineWidth(float width) { }
+        public static void Color3ub(byte red, byte green, byte blue) { }
+        public static void Vertex2d(double x, double y) { }
     }
 }
 

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
+using Point = System.Drawing.Point;
 
 namespace devDept.Eyeshot
 {
@@ -25,18 +26,18 @@ namespace devDept.Eyeshot
     public enum zoomStyleType { AtCursorLocation, WorldCenter }
     public enum coordinateSystemPositionType { BottomLeft, BottomRight, TopLeft, TopRight }
     public enum ModifierKeys { None, Shift, Control, Alt }
-    public enum viewType { Top, Bottom, Front, Rear, Left, Right, Isometric, Trimetric, Dimetric, Other }
+    public enum viewType { Top, Bottom, Front, Back, Left, Right, Isometric }
 
     /// <summary>The headless viewport; see the file comment.</summary>
     public partial class ViewportLayout : IDisposable
     {
         private Control m_host;
-        private Cursor m_cursor = Cursors.Default;
+        private Cursor m_cursor;
 
         public ViewportLayout()
         {
-            Entities = new EntityList();
             Layers = new LayerList();
+            Entities = new EntityList { Layers = Layers };
             Labels = new LabelList();
             Viewports = new List<Viewport>();
             ToolBar = new ToolBar();
@@ -104,6 +105,9 @@ namespace devDept.Eyeshot
         public static implicit operator Control(ViewportLayout layout) => layout.m_host ?? (layout.m_host = new Control());
 
         public void Unlock(string licenseKey) { }
+        /// <summary>The standard view the camera looks from; the section projection is not changed by it.</summary>
+        public viewType View { get; private set; } = viewType.Front;
+        public void SetView(viewType view) => View = view;
         public void BeginInit() { }
         public void EndInit() { }
         public void Invalidate() { }
@@ -177,6 +181,18 @@ namespace devDept.Eyeshot
 
     public class EntityList : List<Entity>
     {
+        /// <summary>Adds the entity on the layer at the index.</summary>
+        public void Add(Entity entity, int layerIndex) => Add(entity, layerIndex >= 0 && Layers != null && layerIndex < Layers.Count ? Layers[layerIndex].Name : null);
+
+        /// <summary>Adds the entity on the named layer.</summary>
+        public void Add(Entity entity, string layerName)
+        {
+            entity.LayerName = layerName;
+            Add(entity);
+        }
+
+        internal LayerList Layers { get; set; }
+
         public void Regen() => ForEach(e => e.Regen(0.01));
     }
 
@@ -193,6 +209,8 @@ namespace devDept.Eyeshot
 
     public class LayerList : List<Layer>
     {
+        public int IndexOf(string name) => FindIndex(l => l.Name == name);
+
         public Layer this[string name] => Find(l => l.Name == name);
     }
 

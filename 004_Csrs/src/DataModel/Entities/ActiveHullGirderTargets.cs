@@ -18,11 +18,11 @@ namespace Csrs.DataModel.Entities
         public ActiveHullGirderTargets()
         {
             m_ModelId = RegisterNewProperty<int>(propName: "ModelId",
-                                              ValidateData: ValidateData,
-                                              DisplayName: "ModelId",
-                                              isReadOnly: true,
-                                              inputValue: null,
-                                              correspondingInputType: EnumInputType.TextBox);
+                                              validate: ValidateData,
+                                              displayName: "ModelId",
+                                              isMandatory: true,
+                                              unit: null,
+                                              inputType: EnumInputType.TextBox);
         }
 
         public DataAttribute<int> ModelId

@@ -86,7 +86,7 @@ namespace Csrs.DataModel.Entities
         {
             get
             {
-                m_uniqueID = "CargoHold" + this.HoldID.GetValue();
+                m_uniqueID = "CargoHold" + this.HoldID.GetValue;
                 return m_uniqueID;
             }
         }

@@ -63,7 +63,7 @@ namespace Csrs.DataModel.Entities
             m_YZ = null;
             // Deck height is the only value here passed with the named isFromUI argument, so it is
             // marked as entered from the UI.
-            m_deckHeight = RegisterNewProperty<double>("DeckHeight", ValidateData, "Highest deck at side from BL", isFromUI: true, "m");
+            m_deckHeight = RegisterNewProperty<double>("DeckHeight", ValidateData, "Highest deck at side from BL", isMandatory: true, "m");
             m_pFB = RegisterNewProperty<double>("PFB", ValidateData, "PFB", "kN/m2");
             // FFB and CFB are read-only and registered with the flag set to false, so they are
             // shown but not typed in.

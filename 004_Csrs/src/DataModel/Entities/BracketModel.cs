@@ -172,7 +172,7 @@ namespace Csrs.DataModel.Entities
         private void AddValidations()
         {
             // ResourceType, BracketType, BracketID and Description are not part of this rule set.
-            DataValidationRuleList.Add(new List<string> { "ToeHeightF1", "ToeHeightF2", "D1", "D2", "R1", "R2", "D3", "D4", "D5", "R", "D6" });
+            AddGroupOfDependents(new List<string> { "ToeHeightF1", "ToeHeightF2", "D1", "D2", "R1", "R2", "D3", "D4", "D5", "R", "D6" }.ToArray());
             
         }
 
@@ -188,11 +188,11 @@ namespace Csrs.DataModel.Entities
             if (validator == null)
             {
                 validator = new ResourcesValidator();
-                ResourcesValidator = validator;
+                Validator = validator;
             }
             var arrys = new object[] { key, this };
             // The returned result is not used; only ValidateData decides the return value.
-            var invalidData = ResourcesValidator.ValidateObject(arrys);
+            var invalidData = validator.Validate(arrys);
             return ValidateData(key, ErrorInfo);                        
         }
     }

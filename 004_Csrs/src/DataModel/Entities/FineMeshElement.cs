@@ -22,27 +22,27 @@ namespace Csrs.DataModel.Entities
         {
             this.m_elementID = RegisterNewProperty<int>(
                 propName: "ElementID",
-                ValidateData: ValidateData,
-                DisplayName: "Fine Mesh Element",
-                isReadOnly: false,
-                inputValue: null,
-                correspondingInputType: EnumInputType.TextBox);
+                validate: ValidateData,
+                displayName: "Fine Mesh Element",
+                isMandatory: false,
+                unit: null,
+                inputType: EnumInputType.TextBox);
 
             this.m_sigmaFM = RegisterNewProperty<double>(
                 propName: "SigmaFM",
-                ValidateData: ValidateData,
-                DisplayName: "SigmaFM",
-                isReadOnly: false,
-                inputValue: null,
-                correspondingInputType: EnumInputType.TextBox);
+                validate: ValidateData,
+                displayName: "SigmaFM",
+                isMandatory: false,
+                unit: null,
+                inputType: EnumInputType.TextBox);
 
             this.m_sigmaCM = RegisterNewProperty<double>(
                 propName: "SigmaCM",
-                ValidateData: ValidateData,
-                DisplayName: "SigmaCM",
-                isReadOnly: false,
-                inputValue: null,
-                correspondingInputType: EnumInputType.TextBox);
+                validate: ValidateData,
+                displayName: "SigmaCM",
+                isMandatory: false,
+                unit: null,
+                inputType: EnumInputType.TextBox);
 
             // Only ElementID is mandatory; the two stresses may stay unset.
             AddMandatoryCheckRules(new string[]{

@@ -30,11 +30,11 @@ namespace Csrs.DataModel.Entities
         {
             m_LoadCases = new ObservableCollectionExtention<SelectableLoadCase>();
             m_ModelId = RegisterNewProperty<int>(propName: "ModelId",
-                                              ValidateData: ValidateData,
-                                              DisplayName: "ModelId",
-                                              isReadOnly: true,
-                                              inputValue: null,
-                                              correspondingInputType: EnumInputType.TextBox);
+                                              validate: ValidateData,
+                                              displayName: "ModelId",
+                                              isMandatory: true,
+                                              unit: null,
+                                              inputType: EnumInputType.TextBox);
             // Serial numbers of the load cases to pre-check; SetLoadCases reads it, so it must be
             // filled before that call.
             m_selectedLoadCases = new List<int>();

@@ -56,7 +56,7 @@ namespace Csrs.DataModel.Entities
             // registered the call has nothing to return.
             Root rootModel = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             BaseItem tempItem = null;
-            tempItem = rootModel.PrincipalParticularsModel;            
+            tempItem = rootModel.PrincipleParticularsModel;            
             return tempItem;
         }
 
@@ -65,7 +65,7 @@ namespace Csrs.DataModel.Entities
             // The model's LastModifiedDate is the newest of its sections' dates, for example
             // sections at 10:00 and 11:30 give 11:30; with no sections it falls back to
             // DateTime.MinValue.
-            LastModifiedDate = (SectionList!=null && SectionList.Count>0) ? SectionList.Max<SectionModel>((S) => { return S.LastModifiedDate; }) : DateTime.MinValue;
+            LastModifiedDate = (SectionList!=null && SectionList.Count>0) ? SectionList.Max((S) => { return S.LastModifiedDate; }) : DateTime.MinValue;
             return base.IsValid();
         }
     }

@@ -5,8 +5,8 @@ using Csrs.Common.CommonEntities.Enumeration;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// MaterialModel as the built entities and the rule calculator use it. (MaterialModel.cs belongs to another version of
-    /// the program: it rests on members and types known nowhere in this program, and is not built.)
+    /// MaterialModel as the built entities and the rule calculator use it. (MaterialModel.cs is not built: it needs ResourcesValidator, which needs StiffenersModel,
+    /// whose default-value passes and ModelValidationManager are known nowhere in this program.)
     /// </summary>
     [Serializable]
     public class MaterialModel : BaseItem

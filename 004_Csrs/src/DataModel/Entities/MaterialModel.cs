@@ -197,7 +197,7 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// Library check runs on every key, then RecheckValidation applies the base rules to the
+        /// Library check runs on every key, then the base validation applies the rules to the
         /// same key.
         /// </summary>
         protected override bool ValidateObject(string key, Common.Validation.CsrsValidationError ErrorInfo)
@@ -211,13 +211,13 @@ namespace Csrs.DataModel.Entities
             ResourcesValidator validator = null;
             if(validator == null)
             {
-                validator = ProjectResourceValidatorFactory.GetValidator();
+                validator = new ResourcesValidator();
                 this.RegisterValidator(validator);
             }
             // The validator gets the key and this instance; it returns a message, or empty when it
             // has nothing to report.
             object[] data = { key, this };
-            var materialName = validator.DoExternalResourcesValidation(this.GetType().Name, data);             
+            var materialName = validator.Validate(data);             
             
             if (!(string.IsNullOrEmpty(materialName)))
             {
@@ -254,7 +254,7 @@ namespace Csrs.DataModel.Entities
 
             // ErrorInfo is a by-value parameter, so the error built above reaches the caller only
             // through this call.
-            return RecheckValidation(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         
     }

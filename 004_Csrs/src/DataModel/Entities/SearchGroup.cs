@@ -44,19 +44,19 @@ namespace Csrs.DataModel.Entities
             // the values are set from code.
             this.m_UniqueId
                 = base.RegisterNewProperty<int>(propName: "UniqueId",
-                                                ValidateData: base.ValidateData,
-                                                DisplayName: "UniqueId",
-                                                isReadOnly: true,
-                                                inputValue: null,
-                                                correspondingInputType: EnumInputType.TextBox);
+                                                validate: base.ValidateData,
+                                                displayName: "UniqueId",
+                                                isMandatory: true,
+                                                unit: null,
+                                                inputType: EnumInputType.TextBox);
 
             this.m_DisplayText
                 = base.RegisterNewProperty<string>(propName: "DisplayText",
-                                                   ValidateData: base.ValidateData,
-                                                   DisplayName: "DisplayText",
-                                                   isReadOnly: true,
-                                                   inputValue: null,
-                                                   correspondingInputType: EnumInputType.TextBox);
+                                                   validate: base.ValidateData,
+                                                   displayName: "DisplayText",
+                                                   isMandatory: true,
+                                                   unit: null,
+                                                   inputType: EnumInputType.TextBox);
 
         }
         #endregion

@@ -1,9 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.DataModel;
-using Csrs.DataModelEntities.Model.BasicData;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
-using Csrs.DataModelEntities.Model.BasicData.Validation;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>

@@ -33,7 +33,7 @@ namespace Csrs.DataModelEntities.Model
 
             }
             // Only reached when neither marker matched, so the attribute's own test decides.
-            return prop.HasValue();
+            return prop.HasValue;
         }
     }
 }

@@ -13,6 +13,9 @@ namespace Csrs.Modeler
         ShearForce2DGraphView,
         BendingMoment2DGraphView,
         AssessmentModelerView,
-        ReportsView
+        ReportsView,
+        // Names the 015 report graphics and the 010 deck-loading view pass to the viewers.
+        ContactDiagram,
+        TwoDimModeler = TwoDimensionalModelerView
     }
 }

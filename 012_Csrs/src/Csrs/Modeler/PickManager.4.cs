@@ -12,7 +12,6 @@ using Csrs.Common.Helpers;
 using Csrs.Common.ViewUtils;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Event.Dispatcher;
-using Csrs.Modeler.Event.EventArgs;
 using Csrs.Modeler.Event.Operations;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Sketcher;

@@ -10,7 +10,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Modeler.Enum;
 using Csrs.Modeler.Extensions;
 using HelperMethods = Csrs.Modeler.Common.HelperMethods;
-using Csrs.Modeler.Resources;
 using Csrs.Common.CommonEntities.Interfaces;
 using Csrs.DataModel.Enumerations;
 using DataModel = Csrs.DataModel.Entities;

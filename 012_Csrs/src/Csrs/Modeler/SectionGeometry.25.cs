@@ -13,7 +13,6 @@ using Csrs.Modeler.Geometry.GeometryInformation;
 using Csrs.Modeler.Services;
 using Csrs.Modeler.Structure.SpanFrame;
 using Csrs.Modeler.Structure.StructuralInformation;
-using Csrs.Modeler.Units;
 using Csrs.DataModel.Units.GeometryUnits;
 using Csrs.Modeler.Views.ShipModel;
 using devDept.Geometry;

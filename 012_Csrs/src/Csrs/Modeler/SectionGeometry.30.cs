@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Csrs.Modeler.Definitions;
-using Csrs.Modeler.Entities;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Helper;
 using System.Runtime.CompilerServices;

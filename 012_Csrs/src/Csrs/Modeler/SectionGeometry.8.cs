@@ -1,6 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Properties;
 using devDept.Geometry;
 using Newtonsoft.Json;
 using System;

@@ -154,9 +154,9 @@ namespace Csrs.Modeler
                 m_SectionGeometry.m_nodeList != null && 
                 m_SectionGeometry.m_nodeList.Count > 0)
             {
-                List<TornenoPoint> nodelist = m_SectionGeometry.m_nodeList.Values.ToList();
+                List<CsrsPoint> nodelist = m_SectionGeometry.m_nodeList.Values.ToList();
                 points = new List<Point>();
-                foreach (TornenoPoint item in nodelist)
+                foreach (CsrsPoint item in nodelist)
                 {
                     if (item != null && item.Position != null)
                     {
@@ -209,7 +209,7 @@ namespace Csrs.Modeler
         }
         public override void AddNodeLabel(int ID)
         {
-            TornenoPoint node;
+            CsrsPoint node;
             m_SectionGeometry.m_nodeList.TryGetValue(ID, out node);
             if(node != null && node.Position != null)
             {

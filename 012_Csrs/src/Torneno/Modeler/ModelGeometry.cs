@@ -13,7 +13,6 @@ using OpenGL;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using Csrs.Common;
-using Csrs.Modeler.Model;
 using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
@@ -641,7 +640,7 @@ namespace Csrs.Modeler
         /// <param name="nodeId"></param>
         /// <param name="globalNodeList"></param>
         /// <param name="globalEdgeList"></param>
-        internal void UpdateSegments(int nodeId, Dictionary<int, TornenoPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList)
+        internal void UpdateSegments(int nodeId, Dictionary<int, CsrsPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList)
         {
 
             var _commonNodes = NodeList
@@ -1412,7 +1411,7 @@ namespace Csrs.Modeler
         /// <param name="globalEdgeList">Collection of edges with unique ids</param>
         /// <param name="isValid"> flag to validate the points</param>
         /// <returns></returns>
-        internal void UpdateArc(int segmentId, double radius, Dictionary<int, TornenoPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList, ref bool isValid)
+        internal void UpdateArc(int segmentId, double radius, Dictionary<int, CsrsPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList, ref bool isValid)
         {
             int _segmentPosition = GetSegmentIndex(segmentId);
             if (_segmentPosition == -1)
@@ -1505,7 +1504,7 @@ namespace Csrs.Modeler
         /// <param name="segmentId"></param>
         /// <param name="globalNodeList"></param>
         /// <param name="globalEdgeList"></param>
-        internal void UpdateLine(int segmentId, Dictionary<int, TornenoPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList)
+        internal void UpdateLine(int segmentId, Dictionary<int, CsrsPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList)
         {
             int _segmentPosition = GetSegmentIndex(segmentId);
             if (_segmentPosition == -1)
@@ -1537,7 +1536,7 @@ namespace Csrs.Modeler
         /// <param name="segmentId"></param>
         /// <param name="globalNodeList"></param>
         /// <param name="globalEdgeList"></param>
-        internal void UpdateSpline(int segmentId, Dictionary<int, TornenoPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList)
+        internal void UpdateSpline(int segmentId, Dictionary<int, CsrsPoint> globalNodeList, Dictionary<int, Entity> globalEdgeList)
         {
             int _segmentPosition = GetSegmentIndex(segmentId);
             if (_segmentPosition == -1)
@@ -2052,7 +2051,7 @@ namespace Csrs.Modeler
                 if (bUseNodeList && ParentSection != null)
                 {
                     List<int> _nodeIds = NodeList.SelectMany(x => x.Value).Distinct().ToList();
-                    var _pointsInGeom = ParentSection.TornenoPointList.Where(p => _nodeIds.Contains(p.Key) && p.Value != null).
+                    var _pointsInGeom = ParentSection.NodeList.Where(p => _nodeIds.Contains(p.Key) && p.Value != null).
                         Select(x => x.Value.ToPoint3D()).ToList();
 
                     return _pointsInGeom.Contains(point);
@@ -2399,10 +2398,10 @@ namespace Csrs.Modeler
                 _filletEndNodeId = NodeList[segmentId][_nCurId - 1];
             }
 
-            // The node positions are looked up among viewport TornenoPoint entities by id;
+            // The node positions are looked up among viewport CsrsPoint entities by id;
             // int.Parse throws on non-numeric EntityData.
-            TornenoPoint commonPoint = (TornenoPoint)m_viewport.Entities.Where(p => p.EntityData != null && int.Parse(p.EntityData.ToString()) == _commonId && p.GetType() == typeof(TornenoPoint)).ToList().FirstOrDefault();
-            TornenoPoint Filletpoint = (TornenoPoint)m_viewport.Entities.Where(p => p.EntityData != null && int.Parse(p.EntityData.ToString()) == _filletEndNodeId && p.GetType() == typeof(TornenoPoint)).ToList().FirstOrDefault();
+            CsrsPoint commonPoint = (CsrsPoint)m_viewport.Entities.Where(p => p.EntityData != null && int.Parse(p.EntityData.ToString()) == _commonId && p.GetType() == typeof(CsrsPoint)).ToList().FirstOrDefault();
+            CsrsPoint Filletpoint = (CsrsPoint)m_viewport.Entities.Where(p => p.EntityData != null && int.Parse(p.EntityData.ToString()) == _filletEndNodeId && p.GetType() == typeof(CsrsPoint)).ToList().FirstOrDefault();
             if (!(commonPoint == null || Filletpoint == null))
             {
                 if (_seg2.SubCurve(commonPoint.ToPoint3D(), Filletpoint.ToPoint3D(), out _cs))

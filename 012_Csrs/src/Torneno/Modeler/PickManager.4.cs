@@ -10,7 +10,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModelEntities.Extensions;
-using Csrs.Modeler.DataModelEntities;
 using Csrs.Modeler.Event.HelperClass;
 using Csrs.Modeler.Event.Operations;
 using Csrs.Modeler.Extensions;
@@ -217,7 +216,7 @@ namespace Csrs.Modeler
             }
         }
 
-        void ExecuteSplitOperation(TornenoPoint pt)
+        void ExecuteSplitOperation(CsrsPoint pt)
         {
             if (m_selGeometry == null || pt == null || pt.EntityData == null)
                 return;
@@ -257,7 +256,7 @@ namespace Csrs.Modeler
             ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj)._eventAggregator.GetEvent<CADEvents>()).Publish(m_eventArgs);
         }
 
-        void ExecuteSplineSplitOperation(TornenoPoint pt)
+        void ExecuteSplineSplitOperation(CsrsPoint pt)
         {
             try
             {

@@ -24,7 +24,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Controls;
 using Colors = System.Windows.Media.Colors;
-using ToggleButton = Csrs.DataModel.Entities.ToggleButton;
 using Csrs.Common.Extensions;
 using Csrs.Modeler.CommonLib.Structures;
 

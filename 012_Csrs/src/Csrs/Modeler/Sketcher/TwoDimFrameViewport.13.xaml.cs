@@ -15,7 +15,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.DataModel;
 using Csrs.Common.EventAggergator;
 using Microsoft.Practices.Prism;
-using Csrs.Modeler.Sketcher.Interfaces;
 using Csrs.Modeler.Sketcher.ViewModel;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.UserContextInformation;

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
-using DataContext = Csrs.Modeler.Data.DataContext;
 using System.Xml.XPath;
 using Csrs.Common.CommonEntities.LinesPlan;
 using Material = Csrs.Common.CommonEntities.Material;

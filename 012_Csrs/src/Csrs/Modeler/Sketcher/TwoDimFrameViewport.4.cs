@@ -2,7 +2,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.CustomControls.CSRSDialog;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Properties;
 using Csrs.Modeler.Sketcher.UserControls;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Labels;

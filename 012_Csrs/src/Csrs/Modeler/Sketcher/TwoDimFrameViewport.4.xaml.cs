@@ -4,19 +4,16 @@ using Csrs.Common.Framework;
 using Csrs.Common.Utility;
 using Csrs.DataModelEntities.PrincipalParticulars;
 using Csrs.Modeler.Core;
-using Csrs.Modeler.Region;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Graphics;
 using devDept.Geometry;
 using Color = System.Drawing.Color;
-using Point = devDept.Geometry.Point;
 using ContentAlignment = System.Drawing.ContentAlignment;
 using Entity = devDept.Eyeshot.Entities.Entity;
 using System.Windows.Controls;
 using Font = System.Drawing.Font;
-using static Csrs.Common.Utility.AppUtility;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -16,7 +16,6 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Enums;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Model;
 using EbNet.Logging;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Threading;

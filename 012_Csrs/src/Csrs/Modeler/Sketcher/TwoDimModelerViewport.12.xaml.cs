@@ -4,7 +4,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Modeler.Events;
 using Csrs.Modeler.Geometry;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Labels;
 using Csrs.Modeler.Report;
 using Csrs.Modeler.Ruler;
 using Csrs.Modeler.Serialize;

@@ -28,7 +28,6 @@ using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
 using devDept.Geometry;
 using devDept.Graphics;
-using Csrs.Modeler.Entities;
 using System.Windows.Threading;
 using System.Drawing;
 using Csrs.Modeler.Renderer;

@@ -25,7 +25,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Modeler.ImageResource;
 using System.Drawing;
 using Color = System.Drawing.Color;
-using Csrs.Modeler.Graphics;
 using System.Windows.Interop;
 
 namespace Csrs.Modeler.Sketcher

@@ -31,7 +31,6 @@ using CsrsPenPalette = Csrs.Common.SectionManagementEntities.CsrsPenPalette;
 using Csrs.DataModel;
 using Csrs.Modeler.Constants;
 using Csrs.Modeler.Globals;
-using Csrs.Modeler.Entities.CSRS;
 using Csrs.Modeler.ViewModels;
 using System.Text.RegularExpressions;
 

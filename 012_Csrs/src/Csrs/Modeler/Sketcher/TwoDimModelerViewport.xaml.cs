@@ -34,7 +34,6 @@ namespace Csrs.Modeler.Sketcher
     using Csrs.Modeler.Tools;
     using Csrs.Modeler.PlateFamily.EPP;
     using Csrs.CustomControls.Diagram;
-    using Csrs.Modeler.Stiffener;
     using System.Windows.Forms;
     using Csrs.Common.CommonEntities.Events;
     using Csrs.Modeler.Interfaces;

@@ -11,7 +11,6 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
 using Point = devDept.Eyeshot.Entities.Point;
 using IEntity = Csrs.Modeler.Interfaces.Transverse.IEntity;
-using Csrs.Modeler.Resources;
 using System;
 using devDept.Eyeshot;
 
@@ -265,7 +264,7 @@ namespace Csrs.Modeler.Event
         {
             // Resolved lazily on first use and then kept, since the container may not hold the
             // controller when this manager is constructed.
-            m_controller = m_controller ?? TornenoFrameworkHelper.ResolveContainerObject<ITxController>("TxController");
+            m_controller = m_controller ?? CsrsFrameworkHelper.ResolveContainerObject<ITxController>("TxController");
         }
 
         private void InitContextMenu()

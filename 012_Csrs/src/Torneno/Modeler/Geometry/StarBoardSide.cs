@@ -162,7 +162,7 @@ namespace Csrs.Modeler.Geometry
                     }
 
                     // Geometry nodes are drawn as points, and only in the stiffener-related modes.
-                    if (entity.GetType() == typeof(TornenoPoint))
+                    if (entity.GetType() == typeof(CsrsPoint))
                     {
                         if (viewPort.Layers[viewPort.Layers.IndexOf("GeometryNodes")].Visible)
                         {

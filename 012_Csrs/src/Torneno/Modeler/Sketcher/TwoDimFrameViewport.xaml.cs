@@ -2,8 +2,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregatorEntities;
 using Csrs.CustomControls.TwoDimAffix;
 using Csrs.CustomControls.Utilities;
-using Csrs.Modeler.Common.CommonEntities;
-using Csrs.Modeler.Common.Entities.FrameSketcher;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -14,7 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using LinearDimension = devDept.Eyeshot.Entities.LinearDimension;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
 

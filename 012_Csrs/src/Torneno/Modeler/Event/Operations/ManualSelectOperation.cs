@@ -63,7 +63,7 @@ namespace Csrs.Modeler.Event.Operations
 
             // The sketcher is resolved from the container each time rather than held, and its
             // result replaces the gathered list before completion is raised.
-            var sketcher = Common.TornenoFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
+            var sketcher = Common.CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
             m_SelectedSegmentsList = sketcher.RemoveSelectedOutlines(Selectedgraphics);
 
             // Completion is raised after the list is replaced, because GetCompletedEventArgs reads

@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.EntityInterface;
 using Csrs.Common.Value;
 using Csrs.Modeler.Interfaces.Transverse;
-using Csrs.Modeler.Model;
 using Csrs.Modeler.Transverse;
 using Csrs.Modeler.Transverse.ILongitudinal;
 using devDept.Eyeshot;
@@ -200,7 +199,7 @@ namespace Csrs.Modeler.Event.Operations
             List<Point3D> intersectionWithSeamLine = new List<Point3D>();
             ICurve seamLinePanelCurve;
 
-            ITxSketcher geometry = TornenoFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
+            ITxSketcher geometry = CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
             // The end markers are removed on every release, whether or not the move is accepted.
             m_viewPort.Entities.Remove(m_startPt);
             m_viewPort.Entities.Remove(m_endPt);
@@ -267,7 +266,7 @@ namespace Csrs.Modeler.Event.Operations
                         m_seamLine.EndPoint = m_oldSeamEndPoint;
                         m_seamLine.Regen(0.01);
                         m_viewPort.Refresh();
-                        IDialogService dialogService = TornenoFrameworkHelper.ResolveContainerObject<IDialogService>(null);
+                        IDialogService dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>(null);
                         RaiseMessage("Modifying seam line is not allowed due dependent seam lines", "SE0011", dialogService, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                         return;
                     }
@@ -452,7 +451,7 @@ namespace Csrs.Modeler.Event.Operations
         /// </summary>
         public bool CheckSeamDependency(List<Entity> seamList, Csrs.Modeler.Interfaces.Transverse.ITxSeamLine seamLineSelected)
         {
-            ITxSketcher geometry = TornenoFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
+            ITxSketcher geometry = CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>(null);
             bool checkSeamLine1InSeamLine2 = false;
             foreach (var item in seamList)
             {

@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.Modeler.Entities;
 using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
@@ -37,9 +36,9 @@ namespace Csrs.Modeler.Event.Operations
         /// <summary>
         /// Resolve sketcher object
         /// </summary>
-        private ITxSketcher m_sketcher = TornenoFrameworkHelper.ResolveContainerObject<ITxSketcher>();
+        private ITxSketcher m_sketcher = CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>();
 
-        private ILoggerFacade m_logger = TornenoFrameworkHelper.ResolveContainerObject<ILoggerFacade>();
+        private ILoggerFacade m_logger = CsrsFrameworkHelper.ResolveContainerObject<ILoggerFacade>();
 
         /// <summary>
         /// Replaces the viewport's context menu for as long as this operation runs. Both menu

@@ -3,7 +3,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities.Wiring;
 using Csrs.Framework.Logger.Event;
-using Csrs.Modeler.Cursors;
 using Csrs.Modeler.Enum;
 using Csrs.Modeler.Event.Serialization;
 using Csrs.Modeler.Interfaces.Transverse;
@@ -215,7 +214,7 @@ namespace Csrs.Modeler.Event.Operations
             Dictionary<double, Point3D> dist1 = new Dictionary<double, Point3D>();
             Dictionary<double, Point3D> dist2 = new Dictionary<double, Point3D>();
             List<ITxNode> tobj = new List<ITxNode>();
-            var act = TornenoFrameworkHelper.ResolveContainerObject<ITxSketcher>();
+            var act = CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>();
             List<LongStiffener> longStiff = new List<LongStiffener>();
             List<double> dist = new List<double>();
             List<double> dist3 = new List<double>();

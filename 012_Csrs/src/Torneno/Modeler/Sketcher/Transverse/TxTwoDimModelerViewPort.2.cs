@@ -5,7 +5,6 @@ using Csrs.Modeler.Event;
 using Csrs.Modeler.Helpers;
 using Csrs.Modeler.Interfaces.ILongitudinal;
 using Csrs.Modeler.Interfaces.Transverse;
-using Csrs.Modeler.Sketcher.Common;
 using Csrs.Modeler.Transverse;
 using Csrs.Modeler.Views;
 using devDept.Eyeshot;

@@ -9,7 +9,6 @@ using devDept.Geometry;
 using Csrs.Common.Log;
 using Csrs.Common.Utility;
 using Csrs.Common.EventAggregator;
-using Csrs.Modeler.Common;
 using Csrs.Modeler.Event;
 using Csrs.Modeler.Enum;
 using Csrs.Modeler.Interfaces;

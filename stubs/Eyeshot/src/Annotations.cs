@@ -1,0 +1,107 @@
+// Stand-in for devDept Eyeshot's annotation entities (points, texts and dimensions): they keep
+// their anchor points, text and style so the drawings can be built and read back; the box spans
+// the anchor points. Nothing is drawn.
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using devDept.Geometry;
+
+namespace devDept.Eyeshot.Entities
+{
+    /// <summary>Base of the annotations: an entity made of anchor points only.</summary>
+    public abstract class Annotation : Entity
+    {
+        protected Annotation(params Point3D[] anchors)
+        {
+            Vertices = anchors.Where(p => p != null).ToList();
+            UpdateBoundingBox();
+        }
+
+        public override void Regen(double chordalError) => UpdateBoundingBox();
+
+        public override object Clone()
+        {
+            var copy = (Annotation)MemberwiseClone();
+            CopyBaseTo(copy);
+            return copy;
+        }
+    }
+
+    public class Point : Annotation
+    {
+        public Point(Point3D position, float size = 1) : base(position) { Size = size; }
+        public Point(double x, double y, double z = 0) : this(new Point3D(x, y, z)) { }
+        public Point3D Position => Vertices[0];
+        public float Size { get; set; }
+    }
+
+    public class Text : Annotation
+    {
+        public Text(Plane plane, Point3D insertionPoint, string textString, double height) : base(insertionPoint)
+        {
+            Plane = plane; TextString = textString; Height = height;
+        }
+        public Plane Plane { get; set; }
+        public Point3D InsertionPoint => Vertices[0];
+        public string TextString { get; set; }
+        public double Height { get; set; }
+    }
+
+    /// <summary>Screen-aligned text at a model point.</summary>
+    public class TextOnly : Annotation
+    {
+        public TextOnly(Point3D position, string text, Font font, Color color, ContentAlignment alignment = ContentAlignment.BottomLeft)
+            : base(position)
+        {
+            TextString = text; Font = font; Color = color; Alignment = alignment;
+        }
+        public TextOnly(double x, double y, double z, string text, Font font, Color color, ContentAlignment alignment = ContentAlignment.BottomLeft)
+            : this(new Point3D(x, y, z), text, font, color, alignment) { }
+        public string TextString { get; set; }
+        public Font Font { get; set; }
+        public ContentAlignment Alignment { get; set; }
+    }
+
+    public abstract class Dimension : Annotation
+    {
+        protected Dimension(Plane plane, double textHeight, params Point3D[] anchors) : base(anchors)
+        {
+            Plane = plane; TextHeight = textHeight;
+        }
+        public Plane Plane { get; set; }
+        public double TextHeight { get; set; }
+        public string TextPrefix { get; set; }
+        public string TextSuffix { get; set; }
+        public bool UpsideDown { get; set; }
+        public double ArrowheadSize { get; set; }
+        /// <summary>Text shown instead of the measured value.</summary>
+        public string TextOverride { get; set; }
+        /// <summary>The dimension text (the override when one is set).</summary>
+        public string TextString { get => TextOverride; set => TextOverride = value; }
+    }
+
+    /// <summary>The distance between two points, measured in the dimension plane.</summary>
+    public class LinearDim : Dimension
+    {
+        public LinearDim(Plane plane, Point3D extLine1, Point3D extLine2, Point3D dimLinePosition, double textHeight)
+            : base(plane, textHeight, extLine1, extLine2, dimLinePosition)
+        {
+        }
+        public Point3D StartPoint => Vertices[0];
+        public Point3D EndPoint => Vertices[1];
+        public double Distance => StartPoint.DistanceTo(EndPoint);
+    }
+
+    /// <summary>The radius of an arc or circle.</summary>
+    public class RadialDim : Dimension
+    {
+        public RadialDim(Arc arc, Point3D dimLinePosition, double textHeight)
+            : base(Plane.YZ, textHeight, arc.Center, dimLinePosition)
+        {
+            Radius = arc.Radius;
+        }
+        public double CenterMarkSize { get; set; }
+        public Point3D InsertionPoint => Vertices[1];
+        public double Radius { get; }
+    }
+}

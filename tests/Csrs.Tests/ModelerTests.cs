@@ -1,0 +1,70 @@
+using System.Linq;
+using Csrs.Modeler.ResourcesModule;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+using Xunit;
+
+namespace Csrs.Tests.Modeler
+{
+    /// <summary>
+    /// Resource drawings (M4): the bracket drawing built for the resource library view.
+    /// </summary>
+    public class ModelerTests
+    {
+        private static Brackets NewBracket(double bendRadius)
+        {
+            return new Brackets
+            {
+                Rootpoint = new Point3D(0, 0, 0),
+                Offset3 = 400,
+                Offset4 = 300,
+                Flange1 = 100,
+                Flange2 = 80,
+                BendRadius = bendRadius,
+                DimensionFont = 10
+            };
+        }
+
+        [Fact]
+        public void BracketTypeA_BendsTheTopEdgeThroughBothFlangeEnds()
+        {
+            Brackets bracket = NewBracket(250);
+
+            bracket.BracketTypeA();
+
+            Arc arc = Assert.IsType<Arc>(Assert.Single(bracket.EntityList));
+            var flange2End = new Point3D(0, 400, 80);
+            var flange1End = new Point3D(0, 100, 300);
+            Assert.True(arc.StartPoint.DistanceTo(flange2End) < 1e-6);
+            Assert.True(arc.EndPoint.DistanceTo(flange1End) < 1e-6);
+            // The centre found from the chord must lie one bend radius from both ends.
+            Assert.Equal(250, arc.Center.DistanceTo(flange2End), 6);
+            Assert.Equal(250, arc.Center.DistanceTo(flange1End), 6);
+            RadialDim radius = Assert.IsType<RadialDim>(Assert.Single(bracket.Dimension));
+            Assert.Equal(250, radius.Radius, 6);
+
+            // Without a bend radius the edge stays straight and gets no radius dimension.
+            Brackets straight = NewBracket(0);
+            straight.BracketTypeA();
+            Line edge = Assert.IsType<Line>(Assert.Single(straight.EntityList));
+            Assert.Equal(flange2End, edge.StartPoint);
+            Assert.Equal(flange1End, edge.EndPoint);
+            Assert.Empty(straight.Dimension);
+        }
+
+        [Fact]
+        public void DrawCommon_DimensionsTheOffsetsButDrawsTheEdgesLonger()
+        {
+            Brackets bracket = NewBracket(0);
+
+            bracket.DrawCommon();
+
+            // Offset3 along Y and Offset4 along Z: each edge overshoots by 5%, its dimension
+            // measures the offset itself.
+            Assert.Contains(bracket.EntityList.OfType<Line>(), l => l.EndPoint.Equals(new Point3D(0, 420, 0)));
+            Assert.Contains(bracket.EntityList.OfType<Line>(), l => l.EndPoint.Equals(new Point3D(0, 0, 315)));
+            var distances = bracket.Dimension.OfType<LinearDim>().Select(d => d.Distance).ToList();
+            Assert.Equal(new[] { 400.0, 100.0, 300.0, 80.0 }, distances);
+        }
+    }
+}
