@@ -26,5 +26,13 @@ namespace Csrs.Common
         {
             return !ServiceLocator.IsLocationProviderSet || UnityContainer == null;
         }
+
+        /// <summary>
+        /// The application's container, as the view-model side of the entities resolves it.
+        /// </summary>
+        public static IUnityContainer VM_UnityContainer
+        {
+            get { return UnityContainer; }
+        }
     }
 }

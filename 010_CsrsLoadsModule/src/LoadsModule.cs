@@ -3,7 +3,6 @@ using Csrs.Common.Interfaces;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.LoadsModule.Views;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Common.ViewModals;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 

@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.StrengthAssessmentModule.GroupTree;
 using Csrs.StrengthAssessmentModule.Utilities;
 using Csrs.StrengthAssessmentModule.ViewModel;
 using Csrs.StrengthAssessmentModule.Views;

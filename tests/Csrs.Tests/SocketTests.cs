@@ -33,7 +33,7 @@ namespace Csrs.Tests
         /// What PatranLauncher.StartPatran does (the launcher itself needs WPF's forms host to
         /// load): listen for Patran on a worker thread and start it with the port.
         /// </summary>
-        private static (PatranSocketServices, Process) StartPatran()
+        internal static (PatranSocketServices, Process) StartPatran()
         {
             var socket = new PatranSocketServices { PortNumber = FreePort() };
             var attached = new Thread(() => socket.Attach(Wait));

@@ -1,4 +1,5 @@
 using System;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Stage2.Common;
 using Xunit;
 
@@ -17,6 +18,17 @@ namespace Csrs.Tests
             Assert.Equal(Tuple.Create(7, "Deck"), GroupNameHelper.GetGroupNameForGUI("0007-Deck"));
             // Only the first dash splits; the name keeps its own dashes.
             Assert.Equal(Tuple.Create(3, "A-B"), GroupNameHelper.GetGroupNameForGUI("0003-A-B"));
+        }
+
+        [Fact]
+        public void TreeGroupsGetTheirPatranNames()
+        {
+            var group = new GroupModel { ID = 12, DisplayText = "Deck" };
+            var child = new GroupModel { ID = 13, DisplayText = "Plate", Parent = group };
+
+            Assert.Equal("0012-Deck", GroupNameHelper.GetGroupNameForPatran(group));
+            // A group inside another group goes to Patran under its plain name.
+            Assert.Equal("Plate", GroupNameHelper.GetGroupNameForPatran(child));
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using Csrs.Common.Interfaces;
 using Csrs.Common.Services;
 using Csrs.DataLayer.Model;
 using Csrs.Stage2.Common.ViewInterfaces;
+using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Modularity;
 using Xunit;
@@ -53,6 +54,9 @@ namespace Csrs.Tests.Start
             Set(bootstrapper, "Logger", Call(bootstrapper, "CreateLogger"));
             Set(bootstrapper, "ModuleCatalog", Call(bootstrapper, "CreateModuleCatalog"));
             var container = (IUnityContainer)Call(bootstrapper, "CreateContainer");
+            // App subscribes its reset handlers through this container before the bootstrapper
+            // configures it: the event aggregator is already there, one for the application.
+            Assert.Same(container.Resolve<IEventAggregator>(), UnityInitializer.GetContainer().Resolve<IEventAggregator>());
             Set(bootstrapper, "Container", container);
             Call(bootstrapper, "ConfigureContainer");
 

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Csrs.Common.CommonEntities;
-using Csrs.ModuleManagement.StiffenerLibrary.Extensions;
 using Csrs.Common;
 
 namespace Csrs.BasicDataModule.Converters

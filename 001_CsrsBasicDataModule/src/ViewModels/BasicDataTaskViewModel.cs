@@ -1,9 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
-using Csrs.Common.CsrsSession;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.ViewInterfaces;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Events;

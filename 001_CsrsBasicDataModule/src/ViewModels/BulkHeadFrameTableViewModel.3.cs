@@ -1,9 +1,6 @@
-using Csrs.BasicDataModule.Commands;
-using Csrs.BasicDataModule.Events;
 using Csrs.BasicDataModule.Views;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.GenericManager;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using System;

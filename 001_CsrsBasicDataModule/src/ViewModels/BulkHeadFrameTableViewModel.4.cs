@@ -2,15 +2,11 @@
 
 using Csrs.BasicDataModule.Views;
 using Csrs.Common;
-using Csrs.Common.Application;
-using Csrs.Common.Backstage;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DelegateCommon;
 using Csrs.Common.Validation;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.Stage2.Common.DataModel.Entities;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.ServiceLocation;
 using System;

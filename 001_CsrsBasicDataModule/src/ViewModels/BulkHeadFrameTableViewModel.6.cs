@@ -2,8 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.UndoRedo;
-using Csrs.Interfaces.ViewModels;
 using Infragistics.Controls.Charts;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;

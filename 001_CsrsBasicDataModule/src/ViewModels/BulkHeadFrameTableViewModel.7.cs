@@ -7,14 +7,10 @@ using Csrs.Common.Base;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Commands;
 using Csrs.DataModel.ViewModel;
-using Csrs.Interface.UserPrivilege;
 using Csrs.Common;
 using Csrs.BasicDataModule.Views;
 using Csrs.Common.StructuralObjects;
-using Csrs.BasicDataModule.Layouts;
-using Csrs.DataModel.Helpers;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
-using Csrs.DataModel.Service;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 

@@ -4,20 +4,13 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Csrs.BasicDataModule.Helpers;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.EventMessaging;
-using Csrs.Common.CommonEntities.EventMessaging.Events;
-using Csrs.Common.Dialogs.TextBox;
-using Csrs.Common.EventMessaging.Events;
-using Csrs.Common.UndoRedo;
 using Csrs.DataModel.Entities;
 using Infragistics.Controls.Grids;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
-using Csrs.Common.Resources.Icons;
 using System.Resources;
 
 namespace Csrs.BasicDataModule.ViewModels

@@ -1,13 +1,9 @@
 using Csrs.BasicDataModule.Views;
 using Csrs.Common;
-using Csrs.Common.Assembler;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Interfaces;
-using Csrs.Common.Locator;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Service;
-using Csrs.Stage2.Common.ViewModels;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
@@ -15,18 +11,13 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using Csrs.Common.CommAssembler;
 using System.Windows.Threading;
-using Csrs.BasicDataModule.Common;
 using System.Data;
 using System.Windows.Forms;
-using Csrs.DataModelModule.ModelManager;
 using Microsoft.Practices.Unity;
-using Csrs.BasicDataModule.Common.Enumeration;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.ComponentModel;
 using Csrs.Common.Services;
-using Csrs.Common.CommonEntities.ViewModels;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

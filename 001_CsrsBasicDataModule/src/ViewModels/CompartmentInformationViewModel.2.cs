@@ -1,16 +1,13 @@
-using Csrs.BasicDataModule.Services;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.ThreeDimensionalView;
 using Csrs.Stage2.Common;
 using Microsoft.Practices.Prism.Commands;
 using RuleEngine;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Csrs.Common.Services.Navigation;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

@@ -1,4 +1,3 @@
-using Csrs.BasicDataModule.Model;
 using Csrs.DataModel.Entities;
 using System;
 using System.Linq;

@@ -9,15 +9,12 @@ namespace Csrs.BasicDataModule.ViewModels
     using System.ComponentModel;
     using System.Linq;
 
-    using Csrs.BasicDataModule.Manager;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.GenericRepository;
     using Csrs.Common.Interface;
     using Csrs.DataModel.Entities;
     using Csrs.Common;
     using Csrs.Common.StructuralObjects;
-    using Csrs.Common.StructuralProperty;
 
     #endregion
 

@@ -1,16 +1,10 @@
-using Csrs.BasicDataModule.Common;
-using Csrs.BasicDataModule.Services;
 using Csrs.BasicDataModule.Views;
-using Csrs.BasicEntities;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DataModel.Entities;
-using Csrs.Common.Unity;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
-using Csrs.Interfaces.Entities;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Events;

@@ -2,23 +2,13 @@
 
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommandParameter;
-using Csrs.Common.CommonEntities.DBOperations;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.EventArgs;
 using Csrs.Common.Command;
-using Csrs.Common.EventAggregateObjectes;
-using Csrs.Common.EventArgs;
 using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
-using Csrs.Common.ModuleResource;
-using Csrs.Common.NamedPipes;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.UndoRedo;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.RuleInterface;
 using Csrs.StiffenerLibrary;
-using Csrs.Stage2.Common.Events.EventArg;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -31,7 +21,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
 using Infragistics.Windows;
-using Csrs.DataModel.DBOperation;
 #endregion
 
 namespace Csrs.BasicDataModule.ViewModels

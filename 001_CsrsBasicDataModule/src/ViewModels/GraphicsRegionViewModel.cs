@@ -17,27 +17,14 @@ using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.MessageWindow;
 using Csrs.Common.Services;
-using Csrs.Common.Services.DataExportService;
-using Csrs.Common.Services.ApplicationSettingsService;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.WindowInterop;
 
 using Csrs.Interfaces;
-using Csrs.Interfaces.Event;
-using Csrs.Interfaces.Enumerations;
 
 using Csrs.DataModel.Repository;
-using Csrs.DataModel.Factory;
 using Csrs.DataModel.Entities;
 using Csrs.NonRuleCalculationsModule.Services;
-using Csrs.Stage2.Common.Imposition.ImportHelpers;
-using Csrs.Stage2.Common.Imposition;
-using Csrs.Stage2.Common.Interfaces;
-using Csrs.Stage2.Common.Views;
-using Csrs.Stage2.Common.Models;
-using Csrs.Stage2.Common.Structures;
 using Csrs.Stage2.Common;
 
 using Csrs.Modeler;

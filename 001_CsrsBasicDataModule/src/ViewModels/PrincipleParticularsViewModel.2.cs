@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Prism;
 using Csrs.RuleEngine;
-using Csrs.Stage2.Common.Entities;
 using Microsoft.Practices.Unity;
 using System;
 using Csrs.Common.CommonEntities.Enumeration;

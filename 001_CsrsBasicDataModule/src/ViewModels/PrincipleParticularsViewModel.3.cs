@@ -6,18 +6,12 @@ namespace Csrs.BasicDataModule.ViewModels
     using System.Linq;
     using Microsoft.Practices.Unity;
     using Csrs.Common.Base;
-    using Common.Model;
     using Csrs.Modeler;
     using Infragistics.Collections;
-    using Csrs.CustomControls.CommonControls;
-    using Csrs.Modeler.Entity;
-    using Csrs.CustomControls.DataModeler;
     using Csrs.Common;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Stage2.Common.Helper;
     using Csrs.RuleEngine;
     using Csrs.Common.Validation;
-    using Csrs.DataModel.DataModelHelpers; 
     using Csrs.NonRuleCalculations;
 
     #endregion

@@ -1,5 +1,3 @@
-using Csrs.Common.Jumptos;
-using Csrs.Common.Models;
 using Csrs.Common.Queries;
 using Csrs.Common.Events;
 using Csrs.Common.Extensions;
@@ -13,8 +11,6 @@ using System;
 using Microsoft.Practices.Prism.Events;
 using System.ComponentModel;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.BasicDataModule.Events;
-using Csrs.Events;
 using Csrs.DataModelEntities.Models;
 
 namespace Csrs.BasicDataModule.ViewModels

@@ -1,5 +1,4 @@
 using Infragistics.Windows.Ribbon;
-using Csrs.BasicDataModule.Helpers;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
@@ -11,7 +10,6 @@ using Csrs.Common.Validation;
 using Csrs.DataLayer.Model;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.NonRuleCaculationsModule.Views;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
@@ -31,7 +29,6 @@ using System.Diagnostics;
 using System.Configuration;
 using Csrs.Interfaces.Services;
 using Csrs.Interfaces;
-using Csrs.RuleEngineModule.Common.Commands;
 using System.Windows.Forms;
 
 namespace Csrs.BasicDataModule.ViewModels

@@ -1,9 +1,7 @@
-using Csrs.BasicDataModule.Helpers;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Constants;
-using Csrs.CustomAttachedPropeties;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Resources;
 using Csrs.NonRuleCalculationsModule;
@@ -26,10 +24,6 @@ namespace Csrs.BasicDataModule.ViewModels
     {
         #region Member Declaration       
 
-        /// <summary>
-        /// Checks for PMA Already Saved
-        /// </summary>
-        public bool m_IsPMASaved;
         #endregion
 
         #region Private Methods

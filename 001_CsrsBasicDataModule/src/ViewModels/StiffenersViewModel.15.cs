@@ -1,14 +1,8 @@
-using Csrs.BasicDataModule.ConfigClasses;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ExtensionMethod;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Context;
-using Csrs.DataModelEntities.Interface;
 using Csrs.DataModelEntities.Model.Resources;
-using Csrs.DataModelEntities.Service;
-using Csrs.Interfaces.BasicData;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Commands;
 using System;

@@ -13,15 +13,9 @@ using Microsoft.Practices.Prism.Regions;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Interfaces.DataService;
-using Csrs.StiffenerLibrary.FlatPlate;
-using Csrs.StiffenerLibrary.Common;
-using Csrs.StiffenerLibrary.Tapered;
-using Csrs.StiffenerLibrary.TorusEllipsoid;
 using Csrs.DataModel.Entities;
 using Csrs.BasicDataModule.Views;
 using DC = Csrs.DataModule.DataCommonMethods;
-using Csrs.DataModule.Stiffener;
 
 #endregion
 

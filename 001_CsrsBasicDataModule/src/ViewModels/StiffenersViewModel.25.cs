@@ -6,8 +6,6 @@ namespace Csrs.BasicDataModule.ViewModels
     using System.Windows;
 
     using Common;
-    using Common.Base;
-    using Common.Manager;
     using Csrs.Modeler;
 
     using Infragistics.Controls.Editors;
@@ -18,7 +16,6 @@ namespace Csrs.BasicDataModule.ViewModels
 
     using DataModel;
     using DataModel.Entities;
-    using DataModelEntities.Model;
     using DataModelCM = DataModelEntities.Model.Resources;
 
 

@@ -9,22 +9,9 @@ namespace Csrs.BasicDataModule.ViewModels
     using System.Windows;
     using System.Windows.Input;
     using Common;
-    using Common.Base;
-    using Common.CommonEntities;
-    using Common.CommonEntities.Enumeration;
-    using Common.StructuralObjects;
-    using DataModel.DataRepository;
-    using DataModel.DataRepository.Model;
-    using DataModel.DataRepository.RepoModel;
     using DataModel.Entities;
-    using DataModelEntities.Model.Resources;
     using Infragistics.Windows.WindowsControls;
-    using Interfaces;
     using Microsoft.Practices.Prism.Commands;
-    using Resources;
-    using RuleEngineModule.Calculations;
-    using RuleEngineWrapper;
-    using Stage2.Common.Utilities;
     #endregion
     /// <summary>
     /// ViewModel for Stiffeners.

@@ -1,6 +1,4 @@
-using Csrs.BasicDataModule.Interfaces;
 using Csrs.DataModel.Entities;
-using Csrs.Stage2.Interface;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Unity;
 using System;
@@ -22,10 +20,6 @@ using Common = Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Services;
 using Csrs.Common.Interfaces;
-using Csrs.Common.EventArgs;
-using Csrs.BasicDataModule.UnitConversion;
-using Csrs.BasicDataModule.Constants;
-using Csrs.Common.CallOutHandler;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

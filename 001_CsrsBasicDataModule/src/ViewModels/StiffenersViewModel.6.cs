@@ -17,8 +17,6 @@ using Csrs.DataModelModule;
 using Csrs.Common.CommonEntities;
 using Infragistics.Windows.Editors;
 using Csrs.Modeler.ViewModels;
-using CSRS.Utilities;
-using Csrs.DataModel.EntityExtension;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

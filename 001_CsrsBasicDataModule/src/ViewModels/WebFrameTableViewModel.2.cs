@@ -5,18 +5,14 @@ using System.Windows;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.GenericEntities;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Ribbon;
 using Csrs.Interfaces;
 using Csrs.RuleEngineModule;
-using Csrs.Common.CommonEntities.Common;
 using System.ComponentModel;
 using Microsoft.Win32;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Regions;
 using System.Data;
-using Csrs.Stage2.Common.Helpers;
 using Csrs.NonRuleCalculationsModule;
 
 
@@ -30,9 +26,7 @@ namespace Csrs.BasicDataModule.ViewModels
         #endregion
 
         #region Public Variables
-        public WebFrameTableModel m_webFrameTableModel;
         
-        private string m_executeCommName;
         #endregion
 
         #region Listview Events

@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.CoreBusinessLogic;
 using Csrs.DataModel.Entities;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Linq;
-using Csrs.BasicDataModule.Helper;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;

@@ -1,4 +1,3 @@
-using Csrs.BasicDataModule.Model;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;

@@ -14,9 +14,6 @@ namespace Csrs.BasicDataModule.ViewModels
 {
     public partial class WebFrameTableViewModel : Csrs.Common.Base.BaseViewModel, System.ComponentModel.INotifyPropertyChanged
     {
-        FrameTableModel m_FrameTableModel = null;
-        public WebFrameTableModel m_webFrameTableModel = null;
-        BulkheadFrameTableModel m_bulkHeadTableModel = null;
 
         /// <summary>
         /// Keeps exactly two rows in each of the aft/fore and bulkhead collections: one before the

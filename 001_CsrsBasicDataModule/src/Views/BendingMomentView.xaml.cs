@@ -15,7 +15,6 @@ namespace Csrs.BasicDataModule.Views
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.Interfaces;
-    using Csrs.Common.UserCreatedExceptions;
     using Csrs.CustomControls;
     using Csrs.DataModel.Entities;
 

@@ -6,7 +6,6 @@ using Csrs.Common.Framework;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.ManagerInterface;
 using Csrs.Modeler;
 using Infragistics.Windows.Controls.Events;
 using Infragistics.Windows.DataPresenter;

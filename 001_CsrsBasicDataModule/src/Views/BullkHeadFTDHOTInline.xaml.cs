@@ -1,7 +1,6 @@
 #region
 
 using System.Reflection;
-using NavigationPane.Common;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Controls.Events;
@@ -20,7 +19,6 @@ using System;
 
 using Csrs;
 using Csrs.Common;
-using Csrs.BasicDataModule.TankExplorer;
 #endregion
 
 namespace Csrs.BasicDataModule.Views

@@ -1,17 +1,13 @@
 using Csrs.BasicDataModule.ViewModels;
-using Csrs.BasicDataModule.Views.DataVisualisation;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonManagers;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
-using Csrs.DataModelEntities.Modelling;
 using Csrs.Modeler;
 using Csrs.RuleEngineModule;
-using Csrs.RuleEngineModule.Engines;
 using Infragistics.Windows.Controls.Events;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;

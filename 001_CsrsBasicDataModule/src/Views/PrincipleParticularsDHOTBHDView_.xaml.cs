@@ -7,16 +7,12 @@ using System;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.UtilityFunctions;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.Constants;
 using Csrs.Stage2.Common;
 using Infragistics.Controls.Grids;
-using Csrs.Common.CustomControlsForNavigationPane.NavigationPaneClasses;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
-using Csrs.Common.GlobalConstants;
 using Csrs.Interfaces;
 
 namespace Csrs.BasicDataModule.Views

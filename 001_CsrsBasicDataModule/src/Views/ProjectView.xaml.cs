@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.IO;
 using Microsoft.Practices.Unity;
 
-using Csrs.BasicDataModule.Properties;
 using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
@@ -18,16 +17,12 @@ using Csrs.Common.Events;
 
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
-using Csrs.Infragistics;
 using Csrs.DataModel;
 using Csrs.Common;
 using System.Windows.Input;
 using System.Windows;
-using RuleEngineWrapper;
-using Csrs.Enumerations;
 using Csrs.Interfaces;
 using Csrs.DataModel.Entities;
-using RuleEngineCommon;
 using System.Collections;
 using System.IO;
 

@@ -7,7 +7,6 @@ using Csrs.Common.Base;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Csrs.CustomControls;
-using Csrs.BasicDataModule.UserLog;
 
 namespace Csrs.BasicDataModule.Views
 {

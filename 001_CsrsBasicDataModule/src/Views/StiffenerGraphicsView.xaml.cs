@@ -2,12 +2,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.Base;
-using Csrs.BasicDataModule.Interfaces;
 using Microsoft.Practices.Prism.Regions;
 using System.Windows.Resources;
 using System.Resources;
 using Csrs.Modeler;
-using Csrs.Modeler.CrossSections;
 using Csrs.BasicDataModule.ViewModels;
 
 namespace Csrs.BasicDataModule.Views

@@ -1,5 +1,4 @@
 using Csrs.BasicDataModule.ViewModels;
-using Csrs.CommonModule.Events;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;

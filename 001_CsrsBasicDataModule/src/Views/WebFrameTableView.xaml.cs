@@ -5,7 +5,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
-using Csrs.CustomControls.Entity;
 using Csrs.Modeler;
 using Csrs.DataModel.Entities;
 using Infragistics.Windows.DataPresenter;

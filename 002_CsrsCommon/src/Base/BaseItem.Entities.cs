@@ -297,6 +297,21 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// Marks the named registered properties mandatory, so an unset value fails their check.
+        /// </summary>
+        protected void AddMandatoryCheckRules(string[] propertyNames)
+        {
+            foreach (string name in propertyNames)
+            {
+                IDataAttribute attribute = GetItem(name);
+                if (attribute != null)
+                {
+                    attribute.IsMandatory = true;
+                }
+            }
+        }
+
+        /// <summary>
         /// Makes the named properties one group: a change of any of them validates the others again.
         /// </summary>
         protected void AddGroupOfDependents(string[] propertyNames)

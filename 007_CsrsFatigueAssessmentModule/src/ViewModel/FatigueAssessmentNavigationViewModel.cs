@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.DataModelEntities.Model;
-using Csrs.Interfaces.ViewModel;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;

@@ -6,18 +6,12 @@ using System.Text;
 using System.Linq;
 
 using Csrs.Common.Base;
-using Csrs.DataModel.Enums;
-using Csrs.Interfaces.Utility;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.DataModel.Entities;
-using Csrs.Common.Structures;
 
 using WindsorStructures = Csrs.Common.Structures.WindsorStructures;
 using FatigueStructures = TORNENO.RuleEngineWrapper.Fatigue.PublicStructures;
 
-using Csrs.Common.CommonUtils;
-using Csrs.Interfaces.UI;
-using Csrs.Stage2.Common.ViewModelInterfaces;
 using CSRS.ExcelPlugin.ExcelExport;
 using TORNENO.RuleEngineWrapper.DAC;
 using Infragistics.Documents.Excel;

@@ -1,11 +1,7 @@
 using TORNENO.RuleEngineWrapper.DAC;
 using TORNENO.RuleEngineWrapper.Utils;
 using Csrs.CustomControls;
-using Csrs.DataModel;
-using Csrs.DataModelModule.ViewModel;
-using Csrs.DataModule.ViewInterfaces;
 using Csrs.Interfaces;
-using Csrs.Stage2.Common.CustomControl;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Controls.Grids;
 using Microsoft.Practices.Unity;

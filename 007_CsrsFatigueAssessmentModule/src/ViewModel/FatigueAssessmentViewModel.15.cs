@@ -2,15 +2,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 {
     using Csrs.Common.Base ;
     using Csrs.Common.CommonEntities.Enumeration ;
-    using Csrs.Common.ViewBase ;
-    using Csrs.CustomControls.Helpers ;
     using Csrs.DataModel.Entities ;
     using Csrs.DataModel.Entities.Enums ;
-    using Csrs.FatigueAssessmentModule.Helper ;
-    using Csrs.FatigueAssessmentModule.Model ;
-    using Csrs.FatigueAssessmentModule.View ;
     using Csrs.Interfaces ;
-    using Csrs.Stage2.Common.Helper ;
     using Csrs.Stage2.Common.ViewInterfaces ;
     using System ;
     using System.Collections.Generic ;

@@ -5,17 +5,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     using Csrs.Common;
     using Csrs.Common.Base;
     using Csrs.Common.Helpers;
-    using Csrs.DataModel.Common;
     using Csrs.DataModel.Entities;
     using Csrs.DataModel.Entities.Enums;
-    using Csrs.Interface.FatigueStage1;
-    using Csrs.Interface.FatigueStage2;
-    using Csrs.Module.DataModelModule;
-    using Csrs.Reports.Common;
-    using Csrs.Reports.Excel;
     using Csrs.Stage2.Common.ViewInterfaces;
-    using Csrs.Stage2.Ship.BuilderInterface;
-    using Csrs.Stage2.Ship.Models;
 
     using Infragistics.Documents.Excel;
 

@@ -14,8 +14,6 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
 using Csrs.Interfaces;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Entities;
-using Csrs.Stage2.Common.Entities.FatigueAssessment;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Action = System.Action;
 

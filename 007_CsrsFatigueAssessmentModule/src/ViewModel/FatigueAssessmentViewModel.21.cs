@@ -9,25 +9,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
-using Csrs.DataModel.RuleEngineWrapper;
-using Csrs.Interfaces.Common;
-using Csrs.Interfaces.Controllers.Controller;
-using Csrs.Interfaces.Fatigue.Controller;
-using Csrs.Interfaces.Fatigue.DataModel;
-using Csrs.Interfaces.Fatigue.View;
-using Csrs.Interfaces.Help;
-using Csrs.Interfaces.InspectionPlanning;
-using Csrs.Interfaces.Popups;
-using Csrs.Interfaces.UserComments;
-using Csrs.Interfaces.Reports.Controllers;
-using Csrs.Stage2.Common.CommonEntities.ServiceEntities;
-using Csrs.Stage2.Common.Helper;
-using Csrs.Stage2.Common.Interfaces.Controllers.Services;
-using Csrs.Stage2.Common.Interfaces.Popups;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.FatigueAssessmentModule.Controller;
-using Csrs.FatigueAssessmentModule.Popup;
-using Csrs.FatigueAssessmentModule.View;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {

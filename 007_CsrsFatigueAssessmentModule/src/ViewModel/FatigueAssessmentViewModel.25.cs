@@ -3,8 +3,6 @@
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {
     using Csrs.Common.Base;
-    using Csrs.FatigueAssessmentModule.RuleBase;
-    using Csrs.Stage2.Common.DataSchema;
     using Csrs.Stage2.Common.ViewInterfaces;
     using System;
     using System.Collections.Generic;
@@ -12,17 +10,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     using System.Linq;
     using System.Resources;
     using System.Windows.Input;
-    using Csrs.Common.Utilities;
     using Csrs.Common.Constants;
-    using Csrs.Stage2.Common.BusinessModel;
-    using Csrs.Stage2.Common.BusinessModel.FatigueDataMngrAsmt;
-    using Csrs.Stage2.Common.BusinessModel.MetaData;
     using Csrs.DataModelModule;
-    using Csrs.Common.Resources;
-    using Csrs.Common.ServiceLocator;
     using Csrs.DataModel.Entities.Enums;
-    using Csrs.Interfaces.Event;
-    using Csrs.Stage2.Common.BusinessModel.FatigueAsmt;
 
     public partial class FatigueAssessmentViewModel : BaseViewModel, IFatigueAsmentGTinteractions
     {

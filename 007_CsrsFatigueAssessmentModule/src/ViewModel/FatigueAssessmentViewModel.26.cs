@@ -1,16 +1,8 @@
 using Csrs.Common.Base;
-using Csrs.Common.Enumerations;
-using Csrs.Common.Events;
-using Csrs.Common.Exceptions;
 using Csrs.Common.Helpers;
-using Csrs.Common.Navigation;
-using Csrs.Common.UserControls.ViewModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
-using Csrs.Resource.Strings;
 using Csrs.Stage2.Common.Enumerations;
-using Csrs.Stage2.Common.Events;
-using Csrs.Stage2.Common.Interfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;

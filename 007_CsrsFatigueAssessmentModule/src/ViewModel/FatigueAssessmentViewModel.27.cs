@@ -9,28 +9,16 @@ using System.Text;
 using Microsoft.Practices.Unity;
 
 using Csrs.Interfaces;
-using Csrs.Interfaces.Commands;
-using Csrs.Interfaces.EventManager;
 using Csrs.Common.Base;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Events;
 using Csrs.DataModel.Entities.Enums;
 using Csrs.Common;
 using Csrs.Common.Constants;
-using Csrs.Common.Events;
-using Csrs.Common.Events.EventArgs;
 using Csrs.Common.Interfaces;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.Enumerations;
-using Csrs.Stage2.Common.Controls;
-using Csrs.Stage2.Common.DTO;
-using Csrs.Stage2.Common.Events;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.DataModel;
-using Csrs.DataModel.Repositories;
-using Csrs.DataModel.Services;
-using Csrs.Stage2.Fatigue;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {

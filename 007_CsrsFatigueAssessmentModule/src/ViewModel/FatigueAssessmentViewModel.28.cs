@@ -6,16 +6,11 @@ using System.Windows;
 using System.Windows.Input;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Entities;
 using Csrs.CustomControls;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.Interfaces.Services;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Models;
-using Csrs.Stage2.Common.Utilities;
 using Csrs.Stage2.Common.ViewInterfaces;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel

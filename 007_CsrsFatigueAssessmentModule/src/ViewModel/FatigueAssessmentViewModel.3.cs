@@ -1,23 +1,11 @@
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using CSRS.Stage2.Data.HotSpot;
 using Csrs.Common.Base;
-using Csrs.Common.Extensions;
 using Csrs.Common.Services;
-using Csrs.Common.Utilities;
-using Csrs.CustomControls.Helpers;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
-using Csrs.DataModel.Interfaces;
-using Csrs.Interfaces.Controls;
-using Csrs.Interfaces.DataModelManager;
-using Csrs.Interfaces.Enums;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.DataModelManager;
-using Csrs.Stage2.DataModelManager.Factories;
-using Csrs.Stage2.Repository.Interfaces;
-using Csrs.Stage2.Repository.Repositories;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
 using System;
@@ -26,7 +14,6 @@ using System.Runtime;
 using static Csrs.Stage2.Common.Events.FatigueAssessmentEvent;
 using static Csrs.Stage2.Common.Events.MaterialSelectionEvent;
 using static Csrs.Stage2.Common.Events.StressRangeEvent;
-using Csrs.DataModel.Entities.VersionLog;
 using static Csrs.Stage2.Common.Events.ArchiveModelEvent;
 
 

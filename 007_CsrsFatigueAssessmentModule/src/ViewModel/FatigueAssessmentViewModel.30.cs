@@ -11,29 +11,16 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Command;
-using Csrs.Common.Excel;
 using Csrs.Common.Validation;
-using Csrs.Common.UndoRedo;
-using Csrs.Common.CellEditTypes;
-using Csrs.Common.SharedCSRSData;
 using RFutil = Csrs.DataModel.RFData.Model.Util;
-using Csrs.Common.CsrsObserver;
 using Csrs.DataModel.Entities;
-using TORNENO.RuleEngine.ViewModel;
-using TORNENO.RuleEngineWrapper.BusinessLayer;
 using TORNENO.RuleEngineWrapper.DAC;
-using Csrs.WfPlugIns.Services;
 using Enumerations = Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DevelopementPlan;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.BioTables;
-using Csrs.Common.CommonControl.CsrsDialogs;
 using JMType;
 using Csrs.Stage2.Common.ViewInterfaces;
 using FEModel = Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.Common.Interfaces.Security;
-using Csrs.DataModelEntities.Common;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {

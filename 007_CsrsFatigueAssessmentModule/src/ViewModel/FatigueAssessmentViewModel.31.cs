@@ -5,12 +5,8 @@ using System.Linq;
 using System.Windows;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Wrappers;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.FatigueAssessmentModule.Services;
-using Csrs.FatigueCalculation.Model;
-using Csrs.Stage2.Common.PrismEventObjects;
 using Csrs.Stage2.Common.ViewInterfaces;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel

@@ -22,7 +22,6 @@ using Csrs.DataModelEntities.Model;
 using System.Diagnostics;
 using System.Windows.Controls;
 using CSRFEANALYSIS.Modules.Output.Dissemination.ViewModel;
-using TORNENO.RuleEngineWrapper.RuleEngineWrapper;
 using CSRFEANALYSIS.Modules.Output.Dissemination.Reports;
 using CSRFEANALYSIS.Common;
 using Csrs.Common.CommonEntities;

@@ -1,24 +1,16 @@
 #region Region using
 
 using System.Linq;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
 using Csrs.Interfaces;
-using Csrs.RuleEngineWrapper;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Microsoft.Practices.Prism.Commands;
 using System.Windows;
 using System.Text;
 using Csrs.Common.Base;
-using Csrs.Common.Update;
-using Csrs.DataModelModule.Interface;
-using Csrs.Common.DataModel.Validation;
-using Csrs.NavigationPane;
-using Csrs.Stage2.Reporting;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Common.Helper;
 #endregion
 
 

@@ -5,20 +5,12 @@ using System.Linq;
 using System.Windows;
 
 using Csrs.Common;
-using Csrs.Common.BeamPropertySelection;
-using Csrs.Common.BeamPropertySelection.Services;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Messages;
-using Csrs.Common.Event;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
-using Csrs.Common.Utility;
 using Csrs.CustomControls;
-using Csrs.DataModel.Entities.BaseEntities;
 using Csrs.DataModel.Entities.Enums;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.Services;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 
@@ -27,10 +19,6 @@ using Microsoft.Practices.Prism.Events;
 using System.Text;
 using TORNENO.RuleEngineWrapper.DAC;
 using System.Text.RegularExpressions;
-using Csrs.Common.StageNavigation;
-using Csrs.Common.StageNavigation.ViewModels;
-using Csrs.Stage2.Common.ViewModels;
-using Csrs.Common.Factory;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {

@@ -15,27 +15,21 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.Validation;
-using Csrs.Common.Utilities;
 using Csrs.Common.Logging;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Interfaces;
-using Csrs.DataModel.Entities.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;
-using Csrs.Stage2.Common.EventArguments;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Common.Constants;
 using Csrs.CustomControls;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Documents.Excel;
 using Excel = Infragistics.Documents.Excel;
 using Infragistics.Windows.Controls.Events;
-using Csrs.Stage2.Common.Model;
 using DecimalPlacesOnType = Csrs.Common.CommonEntities.DecimalPlacesOnType;
 using SocketType = Csrs.Common.CommonEntities.SocketType;
-using Csrs.Stage2.Common.Enums;
 
 #endregion
 

@@ -3,8 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
-using Csrs.Common.CommonEntities.Structs;
-using Csrs.Common.Events;
 using Csrs.Common.StructuralObjects;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;

@@ -8,12 +8,7 @@ using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities.Enums;
-using Csrs.DataModel.Entities.Stage2.CrackLogic;
-using Csrs.FatigueAssessmentModule.DataModel;
 using Csrs.FatigueAssessmentModule.ViewModel;
-using Csrs.Stage2.Common.Constants;
-using Csrs.Stage2.Common.Presenter;
-using Csrs.Stage2.Common.Services;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;
 

@@ -1,8 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using Csrs.LoadsModule.Utility;
-using Csrs.LoadsModule.CommonEntities;
-using Csrs.LoadsModule.DataModel;
 using Csrs.Common.CommonEntities.Enumeration;
 
 

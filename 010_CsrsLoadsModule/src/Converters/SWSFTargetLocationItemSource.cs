@@ -1,7 +1,5 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.LoadsModule.CommonEntities;
-using App.Singletons;
 using System;
 using System.Windows.Data;
 namespace Csrs.LoadsModule.Converters

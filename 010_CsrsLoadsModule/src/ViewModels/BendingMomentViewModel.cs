@@ -8,10 +8,8 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using RuleEngineWrapper;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
-using Csrs.Common.CommonEntities.Constraint;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
@@ -20,9 +18,6 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.RuleEngine;
 using Csrs.Common;
-using Csrs.Common.Wrapper;
-using Csrs.RuleEngine.UserContexts.BMTotalOutput;
-using Csrs.Common.FormulaNameSpace;
 using Csrs.Common.Constants;
 
 namespace Csrs.LoadsModule.ViewModels

@@ -1,19 +1,13 @@
 using System.Windows;
+using Csrs.UserinterfaceUtil;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Common.FormattedText;
-using Csrs.CustomControls.CommonEnums;
-using Csrs.CustomControls.EventArgument;
 using Csrs.DataModel.Entities;
-using Csrs.LoadsModule.View;
-using Csrs.LoadsModule.WorkSpace;
 using Csrs.RuleEngine;
-using Csrs.UserInterfaceUtil;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using Csrs.LoadsModule.Errors;
 
 namespace Csrs.LoadsModule.ViewModels
 {

@@ -7,23 +7,10 @@ namespace Csrs.LoadsModule.ViewModels
 	using Csrs.Common.Base;
 	using Csrs.Common.CommonEntities;
 	using Csrs.Common.Command;
-	using Csrs.Common.GUI.Forms;
-	using Csrs.Common.GUI.Popup;
 	using Csrs.Common.Logging;
 	using Csrs.Common.StructuralObjects;
 	using Csrs.Common.Utility;
-	using Csrs.Common.Utility.DynamicCell;
-	using Csrs.Common.Utility.Extensions;
 	using Csrs.DataModel.Entities;
-	using Csrs.DataModel.Messages;
-	using Csrs.DataModel.ModelCommon;
-	using Csrs.DataModel.Query;
-	using Csrs.LoadModule.DataModel.DAO;
-	using Csrs.Modeler.Drawing;
-	using Csrs.Modeler.Game;
-	using Csrs.StructuralModule.DataModel.Helpers;
-	using Csrs.RuleModule.DataModel.Helpers;
-	using Csrs.Stage2.Common.DataUtility;
 
 	public partial class CargoTankViewModel : BaseViewModel, INotifyPropertyChanged
 	{

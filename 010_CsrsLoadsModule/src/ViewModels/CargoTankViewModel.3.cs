@@ -3,24 +3,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Csrs.Common.Base;
-using Csrs.Common.Event;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.UserInterfaceUtil;
 using Csrs.DataModel.Entities;
-using Csrs.Infragistics.Common;
-using Csrs.Interfaces.Module;
-using Csrs.Infragistics.Common.Base;
-using Csrs.LoadCondition.ModellingData;
-using Csrs.LoadsModule.ViewModels.Common.Stage2.Base;
 using Csrs.Modeler.ViewModels;
 using Csrs.RuleEngine;
 using Microsoft.Practices.ServiceLocation;
 using Csrs.Common.Constant;
-using Csrs.LoadsModule.Model.DataModel;
-using Csrs.LoadsModule.Views.MasterView.Common;
-using Csrs.LoadsModule.Model.Services;
-using Csrs.DataModel.Entities.Helper;
-using Csrs.LoadsModule.Common.UtilityDefinition;
 
 namespace Csrs.LoadsModule.ViewModels
 {

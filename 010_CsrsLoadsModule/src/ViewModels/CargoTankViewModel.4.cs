@@ -5,17 +5,11 @@ namespace Csrs.LoadsModule.ViewModels
     using System.Windows.Input;
     using Csrs.Common;
     using Csrs.Common.Base;
-    using Csrs.Common.CommonEntities.Entities;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.Events;
     using Csrs.Common.Extensions;
-    using Csrs.Common.Utility.Helpers;
-    using Csrs.Common.ViewModels;
     using Csrs.DataModel.Entities;
     using Csrs.LoadsModule.Views;
-    using Csrs.Stage2.Common.Printing.Datasets;
-    using Csrs.UI.Utility.Commands;
-    using Device.Application;
     using Microsoft.Practices.Unity;
 
     public partial class CargoTankViewModel : BaseViewModel

@@ -1,25 +1,19 @@
 #region NameSpace
 
 using Microsoft.Practices.Prism.Events;
+using Csrs.CustomControls;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.SubSections;
-using Csrs.Common.DataExchange;
 using Csrs.Common.Interfaces;
-using Csrs.Common.ShellMessages;
 using Csrs.Common.StructuralObjects;
-using Csrs.Customcontrols;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
-using Csrs.LoadsModule.Common;
 using Csrs.Modeler.Entities;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.NonRuleCalculationsModule.CargoRubs;
 using Csrs.RuleEngine;
-using Csrs.UserinterfaceUtil.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,12 +1,8 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Util;
 using Csrs.Common.Constants;
-using Csrs.DataModel.BusinessObject;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.ResultObject;
 using Csrs.LDCSDataAccessWrapper;
-using Csrs.Logger.Logger;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -9,7 +9,6 @@ using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Command;
 using Csrs.DataModel.Entities;
-using Csrs.DataAccess;
 using Csrs.Common.Enumeration;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;

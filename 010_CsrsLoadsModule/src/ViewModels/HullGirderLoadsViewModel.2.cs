@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.ServiceLocation;
-using RuleEngineWrapper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,13 +10,8 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.CustomControls.Custom;
-using Csrs.Common.CommonEntities.Converter;
 using Csrs.LoadsModule.ViewModels;
-using Csrs.Stage2.Common.Events;
-using Csrs.Stage2.Common.MasterDS;
 using Csrs.DataModel;
-using Csrs.LoadsModule.Commands;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.Modeler.ViewModels;
 

@@ -1,5 +1,4 @@
 using System;
-using Csrs.LoadsModule.Resources;
 using TORNENO.RuleEngineWrapper;
 using System.Collections.Generic;
 using Csrs.DataModelEntities.Model;
@@ -13,20 +12,16 @@ using Microsoft.Practices.Prism.Regions;
 using Infragistics;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.RuleEngineModule;
-using Csrs.DataModelModule.Model;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces;
 using Csrs.Common.Base;
 using Csrs.DataModel.Common;
 using Csrs.UserinterfaceUtil;
-using Csrs.CustomControls.StageDelegate;
-using Csrs.LoadsModule.Services.Contracts;
 using static Csrs.CustomControls.Csrs2DChart;
 using Csrs.Common.CommonEntities.Utility;
 using Csrs.DataModel.Entities;
 using static Csrs.LoadsModule.UserControls.HullGirderLoadsModelView;
-using Csrs.LoadsModule.Services;
 using Csrs.Common;
 using DataAccess = TORNENO.RuleEngineWrapper.DAC.DataAccess;
 

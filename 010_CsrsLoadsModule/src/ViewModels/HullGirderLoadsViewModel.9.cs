@@ -9,23 +9,12 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using Csrs.Common.Base;
 using Csrs.Common.Events;
-using Csrs.Common.ServiceInterfaces;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces.DataModel;
-using Csrs.Interfaces.ServiceInterfaces;
-using Csrs.Interfaces.ViewServiceInterface;
-using Csrs.LDCSDataAccessWrapper.Common;
-using Csrs.LoadsModule.EventMessages;
-using Csrs.LoadsModule.Interfaces;
 using Csrs.UserinterfaceUtil;
-using Csrs.Common.UserControl;
-using Csrs.DataModelModule.Common;
-using Csrs.Common.Navigation;
 using Csrs.NonRuleCalculationsModule;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.DataModelEntities.Model;
-using Csrs.CustomControls.CaseComparison;
-using Csrs.LoadsModule.Events;
 
 namespace Csrs.LoadsModule.ViewModels
 {

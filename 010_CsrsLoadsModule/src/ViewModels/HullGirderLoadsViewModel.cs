@@ -11,10 +11,8 @@ using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Controls.Charts;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Commands;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
-using Csrs.LDCSDataAccessWrapper.DataAccessLayer;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Stage2.Common.Converters;
 using Csrs.CustomControls;
@@ -26,7 +24,6 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 
-using Csrs.UserInterfaceUtil.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Controls;
 

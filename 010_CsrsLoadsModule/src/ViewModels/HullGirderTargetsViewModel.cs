@@ -9,25 +9,13 @@ using Csrs.Common.IO;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Csrs.CustomControls;
-using Csrs.CustomControls.Controls;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.MessageFilter;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelInterfaces;
 using Csrs.LDCSDataAccessWrapper;
-using Csrs.LoadsModule.Events;
-using Csrs.LoadsModule.Models;
 using Csrs.LoadsModule.Views;
-using Csrs.LoadsModule.WebServices;
-using Csrs.Modeler.ModelHelpers.LongIntegrationManager;
-using Csrs.Modeler.DataModelInterface;
-using Csrs.RuleEngineModule.Managers;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Common.VOs;
-using Csrs.Stage2.DataModel.Entities;
-using Csrs.Stage2.ViewModels;
 using TORNENO.RuleEngineWrapper.DAC;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Microsoft.Practices.Prism.Commands;
@@ -36,8 +24,6 @@ using Microsoft.Practices.Prism.Interactivity;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using NavigationPane.ViewModels;
-using RibbonControlsLibrary.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -54,7 +40,6 @@ using System.Windows.Threading;
 namespace Csrs.LoadsModule.ViewModels
 {
     using Csrs.Common.Base;
-    using Csrs.Stage2.Common.Interfaces;
     using System.IO;
 
     public class HullGirderTargetsViewModel : BaseViewModel

@@ -5,30 +5,15 @@ namespace Csrs.LoadsModule.ViewModels
     using System.ComponentModel;
     using System.Windows;
     using System.Linq;
-    using Csrs.Common.Util;
     using Csrs.Common.CommonEntities;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.Exceptions;
-    using Csrs.Common.ModelFactory;
-    using Csrs.Common.AppEvents;
     using Csrs.Common.Logging;
-    using Csrs.Common.Rule;
     using Csrs.Common.Modeler;
-    using Csrs.Common.LoadsModule;
     using Csrs.DataModelEntities.Model;
-    using Csrs.UserInterfaceUtil.Views;
-    using Csrs.RuleModuleEntities.Rule;
-    using Csrs.RuleModuleEntities.RuleExtension;
     using Csrs.LDCSDataAccessWrapper;
-    using Csrs.RuleDataAccessWrapper;
-    using Csrs.BaseModelDataAccessWrapper;
-    using Csrs.NonRuleCalcModule.Calculations;
-    using Csrs.Stage2.Common.Events;
     using Csrs.RuleEngineModule.RuleEngine;
-    using Csrs.LoadsModule.Utility;
-    using Csrs.Common.Taskspace;
     using Csrs.Common.Base;
-    using Csrs.Common.LoadsModule.ViewModels;
     using AnalysisType = Csrs.DataModelEntities.Model.ModelEnum.AnalysisType;
 
     public partial class LoadCaseViewModel : BaseViewModel

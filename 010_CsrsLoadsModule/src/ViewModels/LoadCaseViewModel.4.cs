@@ -1,4 +1,5 @@
 using System;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
@@ -6,22 +7,15 @@ using System.Windows;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.UserControlItems;
-using Csrs.Common.ViewModelCommon;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.Interfaces;
 using Csrs.LDCSDataAccessWrapper;
-using Csrs.LDCSDataAccessWrapper.DataConverter;
-using Csrs.LoadsModule.Dataset;
 using Csrs.Modeler;
-using Csrs.NonRuleCalculationsModule.ViewModel.NonRule.ResultForm;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.UserinterfaceUtil;
 using Infragistics.Windows.DockManager;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Regions;
-using RuleEngineWrapper;
 
 namespace Csrs.LoadsModule.ViewModels
 {

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.ModelService;
-using Csrs.DataModelEntities.ModelEntities;
-using Csrs.Common.User;
 using RC = Csrs.Common.Resources;
 using Csrs.Common;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.CustomControls;
 using Csrs.Common.CommonEntities;
 using System.Windows;
-using Csrs.Common.Entity;
 using System.Text;
-using Csrs.CustomControls.ViewModels.Base.UI;
 using Microsoft.Practices.Prism.Commands;
 using Csrs.Stage2.Common;
 

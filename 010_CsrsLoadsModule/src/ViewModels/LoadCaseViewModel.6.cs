@@ -13,8 +13,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModel.Entities;
-using Csrs.LoadsModule.Common;
-using Csrs.LoadsModule.Models;
 using Csrs.LoadsModule.Views;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;

@@ -6,21 +6,15 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using System.Windows;
 using Csrs.Common.Base;
-using Csrs.Common.CollectionPresenter;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.HelperUtil;
 using Csrs.Common.StructuralObjects;
-using Csrs.CustomControls.CustomControls.SpreadSheetInputControl.SelectableView;
-using Csrs.CustomControls.CustomControls.SpreadSheetInputControl.SelectableView.Views;
-using Csrs.Stage2.Common.CommonEntities.Enums;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.Models;
 using System.Collections.Generic;
 using Csrs.Common.EventAggregator;
 using Csrs.Common;
 using System.Text;
-using Csrs.Stage2.Common.CommonEntities;
 
 namespace Csrs.LoadsModule.ViewModels
 {

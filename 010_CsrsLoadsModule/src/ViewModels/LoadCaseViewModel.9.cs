@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
-using App.Singletons;
 
 namespace Csrs.LoadsModule.ViewModels
 {

@@ -14,44 +14,19 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Common.EventAggregator;
 using System.Collections.Generic;
 using System.Linq;
-using Csrs.DataModelEntities.Collections;
-using Csrs.DataModelModule.ViewModels;
-using Csrs.DataModelEntities.Model.LoadCases;
-using Csrs.DataModelEntities.Model.DomainObjects.Ship.Offsets;
-using Csrs.DataModelEntities.Model.DomainObjects.Ship;
-using Csrs.DataModelEntities.Model.DomainObjects.Ship.X;
-using Csrs.DataModelEntities.Collections.Ship;
-using Csrs.DataModelModule.DataAccessLayer.LoadsDALayer;
 using Infragistics.Windows.DataPresenter;
 using Csrs.DataModel.Entities;
 using Infragistics.Windows.Editors;
-using Csrs.Common.Enum;
-using Csrs.DataModelEntities.Model.DomainObjects;
-using Csrs.Common.MSSqlDataAccess.DataAccessLayer;
 
-using Csrs.Common.MSSqlDataAccess.DataMapping;
-using Csrs.Common.DataAccessCommon;
-using Csrs.DataModelEntities.Model.Analysis;
 using Csrs.Common.CommonEntities;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Common.SheetNames;
-using Csrs.Common.MSSqlDataAccess.ExceptionHandling;
-using Csrs.DataModelEntities.Model.DomainObjects.Vessel;
 using Csrs.Common.Utils;
-using Csrs.Common.Mapping;
 using Csrs.Common.Constants;
 using System.Data;
-using Csrs.Common.DataAccess;
-using Csrs.DataModelEntities.Model.Rules;
-using Csrs.Common.MSSqlDataAccess;
 using System.Data.SqlClient;
 using Microsoft.Win32;
-using Csrs.DataModelEntities.Model.Analysis.ModelCompleteness;
 using Microsoft.Practices.ServiceLocation;
 using Csrs.Interfaces;
-using Csrs.Common.CompareGrid.Interfaces;
-using Csrs.Common.CompareGrid.Views;
-using Csrs.Common.CompareGrid.ViewModels;
 
 namespace Csrs.LoadsModule.ViewModels
 {

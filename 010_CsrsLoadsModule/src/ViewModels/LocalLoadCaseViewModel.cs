@@ -1,4 +1,5 @@
 using System;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -19,12 +20,10 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Events;
-using Csrs.Modeler.Contracts;
 using Csrs.Modeler;
 using Csrs.Common;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.Interfaces;
-using Csrs.DataModelEntities.Model.ModelEnum;
 using static Csrs.Stage2.Common.ViewInterfaces.SocketServices;
 using Csrs.Common.CommonEntities.Constants;
 

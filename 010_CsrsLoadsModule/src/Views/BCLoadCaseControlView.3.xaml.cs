@@ -1,9 +1,5 @@
-using Csrs.DataModelEntities.CSRSIntegration;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.Entities.Module;
 using Csrs.Interfaces.RuleEngine;
-using Csrs.Interfaces.RuleEngine.DTOs;
-using Csrs.Stage2.Common.ViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -14,12 +10,9 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.LoadsModule.ViewModels;
 using Infragistics.Windows.DataPresenter;
-using Csrs.Stage2.Common.Base;
-using Csrs.CustomControls.CsrsControls;
 using System;
 using Csrs.Common.CommonEntities.Helper;
 using Infragistics.Windows.Controls;
-using Csrs.CustomControls.CsrsControls.DataGrid;
 
 namespace Csrs.LoadsModule.Views
 {

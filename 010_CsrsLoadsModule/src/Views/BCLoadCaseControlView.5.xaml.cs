@@ -1,4 +1,5 @@
 using System;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
@@ -12,18 +13,14 @@ using System.Windows.Shapes;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.DataModelEntities.Model;
-using Csrs.LoadsModule.UICommands;
 using Csrs.LoadsModule.ViewModels;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Commands;
 using Csrs.CustomControls;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.Modeler.ViewModels;
 using Infragistics.Windows.DataPresenter;
-using Csrs.CustomControls.Utility;
-using Csrs.Modeler.UICommands;
 using static Csrs.LDCSDataAccessWrapper.DACProcessMasterData;
 
 namespace Csrs.LoadsModule.Views

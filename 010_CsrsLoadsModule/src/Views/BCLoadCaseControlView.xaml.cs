@@ -1,16 +1,14 @@
 using Csrs.Common;
+using Csrs.UserinterfaceUtil;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.LoadsModule.Views;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.UserInterfaceUtil;
-using Csrs.UserInterfaceUtil.Commands.Events;
-using Csrs.UserInterfaceUtil.ViewInterface;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;

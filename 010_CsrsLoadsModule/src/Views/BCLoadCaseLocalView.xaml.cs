@@ -1,5 +1,6 @@
 #region using
 using Csrs.Common;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Constants;
@@ -9,13 +10,9 @@ using Csrs.CustomControls;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.ModelEnum;
-using Csrs.DataModelModule.DataModelServices;
 using Csrs.LoadsModule.ViewModels;
-using Csrs.Stage2.Common.EnumCommon;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.UserinterfaceUtil;
-using FEModelInterFaceModule.FEModelDataService;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;

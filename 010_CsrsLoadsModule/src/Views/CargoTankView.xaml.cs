@@ -2,7 +2,6 @@
 
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CalculationUtilities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;

@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
-using Csrs.Common.LDCSLogger;
 using Csrs.CustomControls;
 using Csrs.LoadsModule.ViewModels;
 using Infragistics.Windows.DataPresenter;

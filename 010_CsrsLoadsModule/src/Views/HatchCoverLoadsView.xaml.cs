@@ -1,20 +1,16 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Entity;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Logging;
 using Csrs.CustomControls;
 using Csrs.LoadsModule.ViewModels;
-using Csrs.ServiceProxyWrapper.ServiceProxy.Abstract;
 using Infragistics.Windows.Controls.Events;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;
 using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.NavigationPane;
 using Microsoft.Practices.Prism.Events;
-using Csrs.Common.Messages;
 
 namespace Csrs.LoadsModule.Views
 {

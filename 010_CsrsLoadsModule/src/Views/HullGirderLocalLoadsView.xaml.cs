@@ -1,28 +1,21 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Entity;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Logging;
 using Csrs.CustomControls;
 using Csrs.LoadsModule.ViewModels;
-using Csrs.ServiceProxyWrapper.ServiceProxy.Abstract;
 using Infragistics.Windows.Controls.Events;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Controls;
-using Csrs.CrossCuttingModule.Common.Helpers;
 using Microsoft.Practices.Prism.Events;
-using Csrs.RulesEngine.Interfaces;
-using Csrs.DataManager.Model.DM;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.ViewModel;
 using Csrs.Common.Utility;
-using Csrs.Common.Messages;
 using Csrs.Modeler;
-using Csrs.NavigationPane;
 
 namespace Csrs.LoadsModule.Views
 {

@@ -4,11 +4,9 @@ using System.Windows.Input;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Base;
-using Csrs.Common.HelperClasses;
 using Csrs.CustomControls;
 using Microsoft.Practices.Unity;
 using Csrs.Common.CommonEntities;
-using Csrs.LoadsModule.ViewModel;
 
 namespace Csrs.LoadsModule.Views
 {

@@ -1,9 +1,7 @@
 using Csrs.Common.Base;
-using Csrs.DataModelEntities.Lookup;
 using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.LoadsModule.Views;
-using Csrs.Stage2.Common.CustomControls;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using System;
@@ -13,9 +11,6 @@ using System.Runtime.Versioning;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using UserInterfaceUtilityLibrary;
-using UserInterfaceUtilityLibrary.RuntimeContentResource;
-using Csrs.LoadsModule.Events;
 using Excel = Infragistics.Documents.Excel;
 using DataModelResource = Csrs.DataModelEntities.Resources;
 

@@ -2,20 +2,11 @@ namespace Csrs.LoadsModule.Views
 {
     using Csrs.Common;
     using Csrs.Common.Base;
-    using Csrs.Common.GlobaldataPublisher;
     using Csrs.Common.StructuralObjects;
-    using Csrs.Common.Util;
     using Csrs.CustomControls;
-    using Csrs.DataModelEntities.Constants;
     using Csrs.DataModelEntities.Model;
-    using Csrs.DataModelInterface.Utilities;
-    using Csrs.GlobalDataPublisher.ViewModels;
     using Csrs.Interfaces;
-    using Csrs.LDCS.Components.Simulation.ViewModels;
-    using Csrs.LoadsModule.Utilities;
     using Csrs.LoadsModule.ViewModels;
-    using Csrs.RuleEngineSelector;
-    using Csrs.UserInterfaceUtil;
     using Infragistics.Windows.DataPresenter;
     using Infragistics.Windows.DataPresenter.Events;
     using Infragistics.Windows.Editors;

@@ -6,23 +6,13 @@ namespace Csrs.LoadsModule.Views
     using System.Linq;
     using System.Windows.Data;
     using System.Windows.Input;
-    using Common.Base;
-    using Common.Behavior;
-    using Common.CommonEntities.CustomEventArgs;
-    using Common.CommonEntities.Enumeration;
-    using Common.CommonViews;
-    using Common.ExceptionManager;
-    using CustomControls;
-    using DataModelEntities.Model;
     using Infragistics.Windows.DataPresenter;
     using Infragistics.Windows.DataPresenter.Events;
     using Infragistics.Windows.Editors.Events;
     using Microsoft.Practices.Prism.Commands;
-    using ViewModels;
     using System.Windows.Controls;
     using System.Windows.Media;
     using Infragistics.Windows.DataPresenter.Behaviors;
-    using LoadsModule.Commands;
     using Csrs.DataModelEntities;
 
     /// <summary>

@@ -1,9 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.DataModelEntities.Model;
-using Csrs.Interfaces.DataModelManager;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Interface;
 using Infragistics.Windows.Editors;
 using System;
 using System.Linq;

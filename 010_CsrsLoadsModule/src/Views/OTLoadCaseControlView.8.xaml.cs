@@ -5,11 +5,8 @@ namespace Csrs.LoadsModule.Views {
 	using Csrs.LoadsModule.ViewModels;
 	using System.Windows;
 	using System.Windows.Controls;
-	using Csrs.DataModelEntities.ViewModelObject;
-	using Csrs.Common.LogUtilities;
 	using Csrs.Common;
 	using Csrs.DataModelEntities.Model;
-	using Csrs.DataModelEntities.Model.ModelEnum;
 	using Csrs.Common.CommonEntities.Enumeration;
 	using Csrs.Common.Base;
 	/// <summary>

@@ -1,6 +1,6 @@
 using Csrs.Common.Base;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.LoadsModule.ViewModels;
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,5 @@
 using Csrs.Common;
+using static Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Events;
@@ -7,7 +8,6 @@ using Csrs.Common.Utility;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;

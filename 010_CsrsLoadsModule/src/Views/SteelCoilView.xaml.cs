@@ -16,14 +16,10 @@ using System.Windows.Media;
 using Infragistics.Windows.DataPresenter;
 using Csrs.CustomControls;
 using Csrs.Common.EventAggregator;
-using Csrs.CustomControls.CommonUtils;
 using Infragistics.Windows.Editors;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.DataModel.Entities;
-using Csrs.LoadsModule.EventCommunications;
-using Csrs.LDCSDataAccessWrapper.Common.CHLC;
 using Infragistics.Windows.Editors.Events;
-using Csrs.LoadsModule.CustomControls;
 
 namespace Csrs.LoadsModule.Views
 {

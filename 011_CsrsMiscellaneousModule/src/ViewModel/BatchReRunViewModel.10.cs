@@ -1,10 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DataAccessLayer;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.ViewModel.Masters;
-using Csrs.Interfaces.Masters;
 using System;
 using System.Linq;
 

@@ -1,23 +1,12 @@
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Common.Notification;
 using Csrs.Common.Utility;
 using Csrs.DataModelEntities.Model;
-using Csrs.Interface.AppConfiguration;
-using Csrs.Interface.LDCSDataAccessWrapper;
-using Csrs.MiscellaneousModule.Model;
-using Csrs.MiscellaneousModule.Service.Impl;
-using Csrs.MiscellaneousModule.View;
-using Csrs.Stage2.CommonModule.Helper;
-using Csrs.StrengthAssessmentModule.Service;
-using Csrs.StrengthAssessmentModule.Service.impl;
-using Csrs.Model;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
 using System;
 using System.Windows;
-using Csrs.DataModelModule.AccessControlSearch.Service;
 using Csrs.Interfaces;
 
 namespace Csrs.MiscellaneousModule.ViewModel

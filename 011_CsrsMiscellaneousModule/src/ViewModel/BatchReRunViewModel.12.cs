@@ -6,7 +6,6 @@ namespace Csrs.MiscellaneousModule.ViewModel
     using Csrs.Common.StructuralObjects;
     using Csrs.DataModelEntities.Model;
     using Csrs.DataModelEntities.Model.ModelEnum;
-    using Csrs.Task;
     using System;
     using System.Linq;
     #endregion

@@ -1,12 +1,8 @@
 using Csrs.Common.Base;
-using Csrs.DataModel.CommonFunction;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Enums;
 using Csrs.DataModel.Model;
-using Csrs.DataModel.ViewModel.EC.AssignmentModule.Plain;
 using Csrs.DataModelEntities.Model;
-using Csrs.LDCSDataAccess.DataAccess;
-using TORNENO.RuleEngineWrapper.CommonFunction;
 using TORNENO.RuleEngineWrapper.DAC;
 using System.Linq;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.Base;
-using Csrs.Common.ErrorHandling;
 using Csrs.DataModel.Entities;
 using Infragistics.Windows.Controls;
 using Microsoft.Win32;

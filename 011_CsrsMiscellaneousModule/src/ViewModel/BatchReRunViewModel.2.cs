@@ -5,8 +5,6 @@ using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.Common;
-using Csrs.DataModelEntities.Model.LoadsFolderModel;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.Stage2.Common.ViewInterfaces;

@@ -11,7 +11,6 @@ using Csrs.Common.Base;
 using System.Reflection;
 using Excel = Microsoft.Office.Interop.Excel;
 using Csrs.DataModelEntities.Model;
-using Csrs.StrengthAssessmentModule.OutPutDataCollectors;
 using System.Configuration;
 using System.Diagnostics;
 using Csrs.DataModel.Entities;

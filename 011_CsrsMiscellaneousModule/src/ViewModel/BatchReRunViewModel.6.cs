@@ -6,26 +6,19 @@ using Csrs.Common.Base;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using TORNENO.RuleEngineWrapper.DialogService;
 using Csrs.Common;
 using Csrs.Interfaces.DataModelInterface;
 using Microsoft.Practices.Unity;
 using Csrs.DataModel.Entities;
-using Csrs.StrengthAssessmentModule.Models;
 using System.Text.RegularExpressions;
 using System.Windows;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Common.Socket;
-using Csrs.LoadsModule.LDCSDataAccess;
 using Data = CSRS.LDCSDataAccessWrapper.Data;
 using Csrs.Common.StructuralObjects;
 using TORNENO.RuleEngineWrapper.DAC;
-using Csrs.StrengthAssessmentModule.ViewModels;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.MiscellaneousModule.Models;
 using Csrs.CustomControls;
 using Csrs.DataModelEntities;
-using Csrs.LoadsModule.CommonLibWrapper;
 using System.Windows.Input;
 namespace Csrs.MiscellaneousModule.ViewModel
 {

@@ -1,15 +1,10 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Interface;
-using Csrs.DataModel.Module;
-using Csrs.Interfaces.Base;
 using Infragistics.Documents.Excel;
-using LDCSDataAccessWrapper;
 using Microsoft.Practices.Unity;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using System;

@@ -7,18 +7,10 @@ using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Infragistics.Windows.DataPresenter;
 using Csrs.Common.Base;
-using Csrs.StrengthAssessmentModule.BusinessRule;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.ApplicationModule.Common;
 using System.Text;
-using Csrs.DataModel;
-using Csrs.Stage2.Common.ViewModel;
-using Csrs.StrengthAssessmentModule.UI;
 using Microsoft.Practices.Prism;
-using Csrs.DataModelEntities.Common;
-using Csrs.DataModel.UserModule;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.DataModel.Common;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using System.Windows.Threading;
 

@@ -7,24 +7,15 @@ using System.Windows;
 
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CacheService;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
 using Csrs.Common.Constants;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Util;
-using Csrs.CrossCuttingModule.Common;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelEntities.Model.DetailResults;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.CommonDialogs;
-using Csrs.DataModelModule.Properties;
-using Csrs.Model.Result.Stage2;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.EventMessages;
-using Csrs.StrengthAssessmentModule.Helper;
 
 using TORNENO.RuleEngineWrapper.DAC;
 

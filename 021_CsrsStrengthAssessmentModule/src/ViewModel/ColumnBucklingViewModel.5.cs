@@ -1,19 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Enumeration.CrossSection;
-using Csrs.Common.CommonGlobal;
-using Csrs.Common.CommonInterfaces;
-using Csrs.Common.CommonUtility;
-using Csrs.Common.CommonView.Utility.Export;
-using Csrs.Common.Event;
-using Csrs.Common.Events;
-using Csrs.CommonEvents.Events;
-using Csrs.CustomControls.CommonControls;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.View.Model;
-using Csrs.Infrastructure.State;
-using Csrs.StrengthAssessmentModule.InterfaceRuleEngine;
 using Csrs.StrengthAssessmentModule.Views;
 using Csrs.StrengthAssessmentModule.Views.CrossSections;
 using Csrs.Stage2.Common.ViewInterfaces;
@@ -28,12 +16,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
-using Csrs.DataModel;
 using Csrs.DataModelEntities.Model;
-using Csrs.StrengthAssessmentModule.MessageBoxResult;
-using Csrs.Common.CommonModel.Utility;
-using Csrs.CommonEvents.Model;
-using Csrs.Common.Accessor;
 using System.Windows.Threading;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

@@ -10,8 +10,6 @@ using System.Windows.Threading;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
-using Csrs.Common.Entities;
-using Csrs.Common.Entities.Enums;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;

@@ -1,10 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.EventAggregator;
-using Csrs.Core;
-using Csrs.CustomControls.Dialog;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Core;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.DataModelModule;
@@ -12,7 +9,6 @@ using Csrs.Interfaces;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using TORNENO.RuleEngineWrapper.DAC;
-using TORNENO.RuleEngineWrapper.Status;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Events;

@@ -14,17 +14,9 @@ using Csrs.Stage2.Common.ViewInterfaces;
 using TORNENO.RuleEngineWrapper.DAC;
 using Csrs.DataModel.Entities;
 using Csrs.Common.HelperUtil;
-using Csrs.StrengthAssessmentModule.Constants;
-using Csrs.StrengthAssessmentModule.View;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Command;
-using Csrs.Common.Notification;
-using Csrs.Common.AttachedProperties;
-using Csrs.StrengthAssessmentModule.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.StrengthAssessmentModule.Common.UIValidations;
-using Csrs.StrengthAssessmentModule.Common.Xml;
-using Csrs.Common.BaseClasses;
 using static Csrs.Common.CommonEntities.Constants;
 using Csrs.DataModelEntities.Model;
 

@@ -1,4 +1,3 @@
-using TORNENO.RuleEngineWrapper;
 using TORNENO.RuleEngineWrapper.DAC;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
@@ -12,13 +11,10 @@ using System.Text;
 using System.Windows;
 using Csrs.Stage2.Common;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using TORNENO.RuleEngineWrapper.RuleEngineType;
-using Csrs.Stage2.Common.Business;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Common.Interfaces;
 using Infragistics.Windows;
 using System.Collections.ObjectModel;
-using TORNENO.RuleEngineWrapper.Patran;
 using Csrs.DataModel.Entities;
 using Csrs.Common;
 

@@ -1,9 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Csrs.CustomControls.RetainingWall;
-using Csrs.Stage2.Common.Helper;
-using Csrs.Stage2.DataModelEntities.Entity.StressAssessment;
-using Csrs.StrengthAssessmentModule.Helpers;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

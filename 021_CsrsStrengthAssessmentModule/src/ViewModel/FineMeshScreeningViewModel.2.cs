@@ -3,21 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Csrs.DataModel;
 using Csrs.Interfaces;
-using Csrs.Interfaces.DataEntities;
 
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.EventArgument;
 
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.ViewModel;
-using Csrs.StrengthAssessmentModule.UI;
-using Csrs.StrengthAssessmentModule.RuleEngine;
 
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
@@ -25,11 +18,8 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using TORNENO.RuleEngineWrapper.DAC;
 
 using NavigationPane.ViewModels.ExtnControlsViewModel;
-using Csrs.Stage2.Common.ViewModel;
-using Csrs.Stage2.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Microsoft.Practices.Prism.Regions;
-using Csrs.Stage2SubViewInterfaces;
 
 
 

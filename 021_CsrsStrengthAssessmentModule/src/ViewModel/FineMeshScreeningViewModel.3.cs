@@ -16,14 +16,9 @@ using Infragistics.Windows;
 using NavigationPane;
 
 using Csrs.Common.Base;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Model.Stage2Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.DataModelEntities.Services;
-using Csrs.DataModelEntities.ViewInterface;
 
-using Csrs.StrengthAssessmentModule.View;
 using Csrs.StrengthAssessmentModule.ViewModel;
 
 using Csrs.CustomControls;
@@ -34,7 +29,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using static Csrs.DataModel.OfflineStorageService;
 
 using Infragistics.Documents.Excel;
-using Csrs.ViewModel;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

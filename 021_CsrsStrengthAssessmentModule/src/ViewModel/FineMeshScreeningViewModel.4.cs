@@ -1,12 +1,9 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel;
-using Csrs.DataModel.BusinessLogic;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.StrengthAssessmentModule.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Unity;
@@ -14,16 +11,12 @@ using Infragistics.Windows.Controls;
 using Xceed.Wpf.Toolkit;
 using TORNENO.RuleEngineWrapper.DAC;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Messages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Csrs.Stage2.Common.Common;
-using Csrs.Support;
 using Csrs.Common.Logging;
-using Csrs.StrengthAssessment.Utility;
 using System.Windows.Controls;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

@@ -12,21 +12,10 @@ using Csrs.DataModel.Entities;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonMethods;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ServiceClient;
 using Csrs.Common.Interfaces;
-using Csrs.Common.SerializableTransport;
 using Csrs.CustomControls;
-using Csrs.CustomControls.Events;
-using Csrs.CustomControls.Validations;
-using Csrs.StrengthAssessmentModule.Common.Events;
 using Csrs.StrengthAssessmentModule.Views;
-using Csrs.StrengthAssessmentModule.Config;
-using Csrs.StrengthAssessmentModule.Interfaces;
-using Csrs.StrengthAssessmentModule.Common.CommonData;
-using Csrs.StrengthAssessmentModule.Common.CommonEntities;
-using Csrs.StrengthAssessmentModule.Common.CommonMethods;
 
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

@@ -2,24 +2,18 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Microsoft.Practices.Unity;
 
-using Csrs.Stage2.Common.Entities;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.DataModel.BLL;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Base;
-using Csrs.Common.Utilities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities;
 using Csrs.Stage2.Common;
 using Csrs.CustomControls;
-using Csrs.CustomControls.ViewModel;
-using Csrs.RuleEngineWrapper;
 using Infragistics.Documents.Excel;
 using Infragistics.Controls.Grids;
-using Csrs.StrengthAssessmentModule.Module;
 using Csrs.StrengthAssessmentModule.Views;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Commands;
@@ -31,9 +25,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel.DataAnnotations;
-using Csrs.Hierarchy;
 using NavigationPane;
-using Csrs.DataCoreValidationModule;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -1,7 +1,6 @@
 using Csrs.DataModel.Entities;
 using Csrs.CustomControls;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.StrengthAssessmentModule.Events;
 using Csrs.StrengthAssessmentModule.Views;
 using System;
 using System.Collections.Generic;

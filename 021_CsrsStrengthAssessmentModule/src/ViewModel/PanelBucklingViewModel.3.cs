@@ -1,17 +1,12 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.ProjectModel;
-using Csrs.Common.UserMessage;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Enum;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using System;
 using System.Linq;
 using System.Collections.ObjectModel;
-using Csrs.ControllerModule;
 using Csrs.DataModelEntities.Model;
 using System.Collections.Generic;
-using Csrs.ViewModel;
 using Csrs.Common.CommonEntities.Enumeration;
 using Infragistics.Documents.Excel;
 

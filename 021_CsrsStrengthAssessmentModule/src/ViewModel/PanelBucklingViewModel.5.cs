@@ -1,24 +1,12 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Enumerations;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
-using Csrs.Common.Interfaces.LoadCollectorInterfaces;
-using Csrs.Common.Loaders;
-using Csrs.Common.Utils;
-using Csrs.CustomControls.LoadCollectors;
 using Csrs.DataModelEntities;
 using Csrs.StrengthAssessmentModule.ViewModel;
-using Csrs.StrengthAssessmentModule.Views.PanelBucklingReportOptionsView;
 using Infragistics.Documents.Excel;
 using Microsoft.Practices.Unity;
-using Csrs.StrengthAssessmentModule.Export;
-using Csrs.StrengthAssessmentModule.Models;
 using Csrs.StrengthAssessmentModule.Views;
 using TORNENO.RuleEngine;
-using TORNENO.RuleEngine.BucklingData;
-using TORNENO.RuleEngineWrapper;
-using TORNENO.RuleEngineWrapper.Arguments;
 using TORNENO.RuleEngineWrapper.DAC;
 using System;
 using System.Collections.Generic;
@@ -28,8 +16,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
-using TORNENO.RuleEngine.Domain;
-using TORNENO.RuleEngine.Domain.DomainExtensions;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -3,25 +3,11 @@ using System.Linq;
 using System.Text;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Common.Message;
-using Csrs.Common.Notification;
 using Csrs.Common.Services;
-using Csrs.Common.Utilities;
-using Csrs.CustomControls.Utility;
-using Csrs.DataModel;
-using Csrs.DataModel.Constants;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Internal.JobOperations;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.Constants;
-using Csrs.Stage2.Common.Constants.Data;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.StrengthAssessment.Common.Events;
-using Csrs.StrengthAssessment.Wrapper;
-using Csrs.StrengthAssessmentModule.Constants;
-using Csrs.StrengthAssessmentModule.Resources;
 using Microsoft.Practices.Prism.Regions;
-using RuleEngineWrapper;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel;
 

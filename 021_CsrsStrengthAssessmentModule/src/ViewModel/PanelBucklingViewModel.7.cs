@@ -3,13 +3,9 @@ using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Csrs.Stage2.Common.Model;
-using Csrs.Stage2.Common.Repository;
 using System.Linq;
-using Csrs.Stage2.Common.Services;
 using Csrs.CustomControls;
 using Csrs.DataModelEntities;
-using Csrs.Stage2.Common.Utilities;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel {
     public partial class PanelBucklingViewModel : BaseViewModel {

@@ -1,14 +1,9 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.MessageBoxes;
 using Csrs.Common.StructuralObjects;
 using Csrs.CustomControls;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
-using Csrs.StrengthAssessmentModule.Enum;
-using Csrs.StrengthAssessmentModule.Generic;
-using Csrs.StrengthAssessmentModule.View;
 using Csrs.StrengthAssessmentModule.ViewModel;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Office.Interop.Excel;

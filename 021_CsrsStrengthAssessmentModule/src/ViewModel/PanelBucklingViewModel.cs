@@ -13,31 +13,18 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
-using RuleEngineWrapper;
 
 using Infragistics.Documents.Excel;
 
 using Csrs;
 using Csrs.Common;
-using Csrs.Common.Commands;
 using Csrs.Common.Base;
-using Csrs.Common.Events;
-using Csrs.Common.MessageBoxes;
-using Csrs.CustomControls.Configuration;
-using Csrs.CustomControls.Dialog;
-using Csrs.CustomControls.DataGrid;
-using Csrs.CustomControls.DataGrid2;
-using Csrs.CustomControls.Component;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Common.ExcelController;
-using Csrs.StrengthAssessmentModule.Events;
 using Csrs.StrengthAssessmentModule.Views;
 
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Stf2;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

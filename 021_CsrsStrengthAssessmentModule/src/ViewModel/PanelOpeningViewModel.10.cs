@@ -4,18 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Commands;
-using Csrs.DataModel;
-using Csrs.StrengthAssessmentModule.Model;
-using Csrs.DataModel.Calculations;
 using System.Windows;
 using Csrs.CustomControls;
 using System.Windows.Input;
-using Csrs.Common.ConfigurationManagement;
 using Xceed.Wpf.Toolkit;
 using SettingArgsClass = Csrs.Common.EventArgClasses.SettingArgsClass;
 using Csrs.Common;
 using System.Windows.Controls;
-using Csrs.Common.EventArgClasses;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

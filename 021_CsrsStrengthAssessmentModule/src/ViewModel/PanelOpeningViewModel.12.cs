@@ -12,7 +12,6 @@ using Microsoft.Practices.Prism.Logging;
 using System.Windows.Input;
 using Microsoft.Practices.Unity;
 using Csrs.StrengthAssessmentModule.Views;
-using Csrs.StrengthAssessmentModule.CommandBase;
 
 using System.Collections.ObjectModel;
 using System.Windows.Controls;

@@ -4,16 +4,12 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.CustomControls.ViewModel;
-using Csrs.Common.DataTransferObjects;
-using Csrs.Common.Utilities.Logging;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Microsoft.Practices.Unity;
 using Csrs.Common.Base;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.DataLayer;
 using Csrs.Common.Constants;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

@@ -1,12 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.DataModelEntities;
-using Csrs.DataModelEntities.Stage2;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.DataHandling;
-using Csrs.StrengthAssessmentModule.Common;
-using Csrs.StrengthAssessmentModule.CommonBusinessRules;
-using Csrs.StrengthAssessmentModule.Report;
-using Csrs.StrengthAssessmentModule.View;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors.Events;

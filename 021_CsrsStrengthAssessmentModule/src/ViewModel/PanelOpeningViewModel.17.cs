@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.CommonData.Commands;
 using Csrs.DataModelEntities;
 using Holders;
 using Infragistics.Documents.Excel;

@@ -1,12 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.Logging;
-using Csrs.Common.Utilties;
 using Csrs.DataModelEntities;
-using Csrs.Stage2.Common.Entities;
-using Csrs.StrengthAssessmentModule.BaseEntitity;
-using Csrs.StrengthAssessmentModule.Helpers;
-using Csrs.StrengthAssessmentModule.MessageReader;
-using Csrs.StrengthAssessmentModule.View.Panel;
 using Infragistics.Documents.Excel;
 using System;
 using System.Collections.Generic;

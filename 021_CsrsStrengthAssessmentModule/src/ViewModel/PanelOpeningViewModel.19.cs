@@ -1,12 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Helper;
-using Csrs.DataModel;
 using Csrs.DataModelEntities;
-using Csrs.StrengthAssessmentModule.CustomControl;
-using Csrs.StrengthAssessmentModule.Helper;
-using Csrs.StrengthAssessmentModule.Model;
-using Csrs.StrengthAssessmentModule.View.PanelOpeningDeck;
 using Infragistics.Documents.Excel;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelEntities.StrengthAssessment;
-using Csrs.Stage2.Common.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

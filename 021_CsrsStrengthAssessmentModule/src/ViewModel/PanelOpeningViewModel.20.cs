@@ -7,21 +7,14 @@ using System.Windows;
 using System.Windows.Threading;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Files;
-using Csrs.Common.Utils;
-using Csrs.CustomControls.InfoMessage;
-using Csrs.CustomControls.ProgressPopup;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
-using Csrs.StrengthAssessmentModule.Control;
-using Csrs.StrengthAssessmentModule.Control.CalculationDetails;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
-using RuleEngineWrapper;
 using Formatting = Infragistics.Documents.Excel.Formatting;
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

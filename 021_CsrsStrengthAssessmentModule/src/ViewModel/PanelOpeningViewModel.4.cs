@@ -8,15 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Logger;
-using Csrs.Common.Message;
 using Csrs.DataModelEntities;
-using Csrs.DataModelEntities.Entities;
 using Csrs.DataModelEntities.Enums;
-using Csrs.StrengthAssessmentModule.Events;
-using Csrs.StrengthAssessmentModule.Helper;
-using Csrs.StrengthAssessmentModule.Model;
-using Csrs.StrengthAssessmentModule.Resources;
 using Csrs.Stage2.Common;
 using System.Windows;
 

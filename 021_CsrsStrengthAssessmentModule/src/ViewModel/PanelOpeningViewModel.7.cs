@@ -4,11 +4,9 @@ using System.IO;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Common.BaseInterfaces;
 using System.Windows;
 using Csrs.Stage2.Common;
 using Csrs.Common.Helpers;
-using Csrs.Common.Utilities;
 using Infragistics.Documents.Excel;
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -1,17 +1,7 @@
-using TORNENO.RuleEngineWrapper;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.HelperClasses;
-using Csrs.Common.UI.UserControls;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Enumeration;
-using Csrs.DataModelModule.Interfaces.Model;
-using Csrs.DataModelModule.Model;
-using Csrs.DataModelModule.Strategies;
-using Csrs.StrengthAssessmentModule.View;
-using Csrs.StrengthAssessmentModule.View.Windows;
-using Csrs.StrengthAssessmentModule.ViewModel.Panels;
 using Infragistics.Documents.Excel;
 using Infragistics.Samples.Shared.Models;
 using Infragistics.Windows.DataPresenter;

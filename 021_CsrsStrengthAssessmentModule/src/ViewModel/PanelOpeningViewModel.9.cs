@@ -1,12 +1,8 @@
 using Csrs.Common;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Services;
-using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.Contracts.WebDataModelModule;
-using Csrs.StrengthAssessmentModule.View;
-using Csrs.StrengthAssessmentModule.ViewModel.StrengthAssessment;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Prism.Logging;

@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.Helper;
 using Csrs.Stage2.Common;
 using Microsoft.Practices.Prism.Commands;
 using System;

@@ -5,24 +5,12 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using Csrs.Common.Base;
-using Csrs.StrengthAssessmentModule.ClassImplementation.Enums;
-using Csrs.StrengthAssessmentModule.EntryPoint;
-using Csrs.StrengthAssessmentModule.ClassImplementation.Interfaces;
-using Csrs.StrengthAssessmentModule.ClassImplementation.CommandImplementation;
 using Csrs.DataModelEntities;
 using System.Windows.Documents;
-using Csrs.DataModelModule.EntryPoint;
-using Csrs.DataModelEntities.DataModelEntityClasses;
-using Csrs.Stage2.Common.Exceptions;
-using Csrs.Stage2.Common.BaseClasses;
-using Csrs.StrengthAssessmentModule.EntryPoint.CommonClasses;
 
-using Csrs.DataModelModule.ClassImplementation;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Controls;
 using Infragistics.Documents.Excel;
-using Csrs.StrengthAssessmentModule.DataModelClasses.StrengthAssessmentEntityClass;
-using Csrs.StrengthAssessmentModule.ViewForms;
 using CounterColor.Base;
 
 

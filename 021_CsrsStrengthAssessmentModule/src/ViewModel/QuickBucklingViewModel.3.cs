@@ -15,7 +15,6 @@ using System.Linq;
 using Csrs.Stage2.Common;
 using System.Reflection;
 using Csrs.Common.StructuralObjects;
-using Csrs.StrengthAssessmentModule.View;
 using System.Windows;
 using Microsoft.Practices.Prism.Regions;
 using System.Windows.Forms;

@@ -4,23 +4,18 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Text;
-using TORNENO.RuleEngineWrapper.RuleEngine;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Logging;
 using Csrs.Common.Base;
-using Csrs.Stage2.Common.CustomControl;
-using Csrs.DataModelModule.UICreation.ViewInterfaces;
 using System.Linq;
 using MessageBox = System.Windows.MessageBox;
 using System.Windows;
 using Csrs.Common;
-using Csrs.Stage2.Common.Utility;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Documents.Excel;
-using Csrs.Stage2.Common.Events;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

@@ -9,16 +9,13 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using Csrs.StrengthAssessmentModule.Views;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.DataModelEntities.Accessor;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.SolutionModel;
-using Csrs.DataModelEntities.Modifier;
 using FEDataModel = Csrs.DataModel.Entities.FEDataModel;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Unity;
@@ -27,7 +24,6 @@ using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
 using LoadCaseXDBAccessor = Csrs.DataModel.Accessor.LoadCaseXDBAccessor;
 using Infragistics.Windows.Controls;
-using Csrs.StrengthAssessmentModule.Helper;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -1,21 +1,14 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.StrengthAssessmentModule.Interfaces;
-using Csrs.Stage2.Common.Interfaces;
-using Csrs.Common.Resources;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Interfaces;
-using Csrs.CustomControls.Controls.BusyIndicator;
 using Csrs.Stage2.Common.ViewInterfaces;
 using System.Collections.Generic;
 using Csrs.DataModelEntities.Model;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Text;
 using System.Linq;
-using Csrs.StrengthAssessmentModule.Common;
-using Csrs.Common.Event;
 using Microsoft.Win32;
-using Csrs.Common.CommonEntities.Model;
 using System.Windows;
 using System;
 

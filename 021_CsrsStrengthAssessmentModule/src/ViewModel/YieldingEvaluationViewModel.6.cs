@@ -1,16 +1,12 @@
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Event;
 using Csrs.Common.Services;
 using Csrs.Common.Validation;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.WindowContainer;
-using Csrs.StrengthAssessmentModule.Model;
 using Csrs.StrengthAssessmentModule.Utilities;
-using Csrs.StrengthAssessmentModule.View;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;

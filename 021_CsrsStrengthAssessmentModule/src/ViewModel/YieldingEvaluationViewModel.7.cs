@@ -1,16 +1,12 @@
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
-using Csrs.Stage2.Common.BusinessServices;
 using Csrs.Stage2.Common.Enumerations;
 using System;
 using Microsoft.Practices.Prism.Regions;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Events;
 using Csrs.Stage2.Common;
-using Csrs.Stage2.ViewServices;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Utility.Services;
 using System.IO;
 using Csrs.Common;
 using TORNENO.RuleEngineWrapper.DAC;
@@ -22,7 +18,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Drawing;
-using Csrs.DataModel.Entities.DataModel;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

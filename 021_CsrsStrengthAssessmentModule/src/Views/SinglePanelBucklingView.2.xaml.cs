@@ -5,12 +5,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using Csrs.Common.ApplicationSession;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.DataModelModule.DataAccess;
-using Csrs.StrengthAssessmentModule.Models;
-using Csrs.ViewModels;
 
 namespace Csrs.StrengthAssessmentModule.Views
 {

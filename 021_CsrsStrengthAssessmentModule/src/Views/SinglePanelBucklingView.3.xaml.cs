@@ -5,21 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Services;
-using Csrs.DataModel.DAL;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.DataViewModel;
-using Csrs.RuleEngineWrapper;
-using Csrs.Common.Message;
 using Microsoft.Practices.Unity;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModel.ServiceLayer;
-using Csrs.Common.Properties;
-using Csrs.StrengthAssessmentModule.Design;
-using Csrs.Common.CommonEntities.DataEntities;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.FormulaEntities;
-using Csrs.DataModelModule.Properties;
 using Csrs.CustomControls;
 
 namespace Csrs.StrengthAssessmentModule.Views

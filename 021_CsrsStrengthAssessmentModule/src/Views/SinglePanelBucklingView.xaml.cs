@@ -1,18 +1,9 @@
 using Csrs.Common;
 using Csrs.Common.Constants;
-using Csrs.Common.CustomAttributes;
-using Csrs.Common.EventsAndDelegates.ContainerEvents;
 using Csrs.Common.Helpers;
 using Csrs.Common.Logging;
-using Csrs.Common.Properties;
 using Csrs.Common.Services;
-using Csrs.Common.VeiwModelBase;
-using Csrs.CustomControls.CustomMessageBox;
 using Csrs.DataModelEntities;
-using Csrs.DataModelEntities.Strength;
-using Csrs.Stage2.Common.Interfaces;
-using Csrs.Stage2.Common.ViewModels;
-using Csrs.StrengthAssessmentModule.ViewModels;
 using Infragistics.Controls.Grids;
 using Infragistics.Controls.Grids.Primitives;
 using Infragistics.Windows.DataPresenter;
@@ -25,16 +16,11 @@ using RuleEngine;
 using System;
 using System.Windows;
 using static Csrs.Common.Constants.DBConstants;
-using Csrs.Common.ReportLibrary;
 using System.ComponentModel;
 using DataPresenterBase = Infragistics.Windows.DataPresenter.DataPresenterBase;
-using Csrs.DataModelEntities.Results;
-using Csrs.Common.Comparers;
-using Csrs.Common.GeneralServices;
 using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Security.Policy;
-using Csrs.Common.ResultsService;
 
 namespace Csrs.StrengthAssessmentModule.Views
 {

@@ -4,8 +4,6 @@ namespace Csrs.StrengthAssessmentModule.Views
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities;
     using Csrs.Common.Interfaces;
-    using Csrs.DataModelEntities.LowCycleFatigue;
-    using Csrs.StrengthAssessment.Common.Base;
     using Microsoft.Practices.Unity;
 
     /// <summary>

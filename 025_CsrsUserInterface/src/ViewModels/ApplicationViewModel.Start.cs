@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -29,12 +31,33 @@ namespace Csrs.UserInterface.ViewModels
         private bool isActive;
 
         /// <summary>
+        /// Calls a static member of the data model module's ModelManager, which holds the project
+        /// (create, open, save, autosave, unsaved changes). It is reached by name, as the
+        /// bootstrapper reaches the Csrs.Common services, because the module's build does not
+        /// contain it yet; a missing ModelManager fails here with TypeLoadException.
+        /// </summary>
+        private static object CallModelManager(string method, params object[] args)
+        {
+            Type modelManager = Type.GetType("Csrs.DataModelModule.ModelManager, Csrs.DataModelModule", true);
+            try
+            {
+                return modelManager.GetMethod(method, BindingFlags.Public | BindingFlags.Static, null, args.Select(a => a.GetType()).ToArray(), null)
+                    .Invoke(null, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        /// <summary>
         /// Creates an empty project (the data model publishes ProjectEvent, which resets the
         /// services) and shows the application view in place of the welcome page.
         /// </summary>
         public void CreateNewProject()
         {
-            ModelManager.CreateProject();
+            CallModelManager("CreateProject");
             m_filename = null;
             IsProjectLoaded = isActive = true;
             ShowProjectView(null);
@@ -46,7 +69,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         public bool LoadProject(string projectFile)
         {
-            if (ModelManager.LoadExistingProject(projectFile) == null)
+            if (CallModelManager("LoadExistingProject", projectFile) == null)
             {
                 return false;
             }
@@ -62,7 +85,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         public bool CanCloseApplication()
         {
-            return !IsProjectLoaded || !ModelManager.HasChanges();
+            return !IsProjectLoaded || !(bool)CallModelManager("HasChanges");
         }
 
         /// <summary>
@@ -236,7 +259,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         private void OpenRecoveredFile(string autoSaveFile)
         {
-            if (ModelManager.LoadExistingProject(autoSaveFile) == null)
+            if (CallModelManager("LoadExistingProject", autoSaveFile) == null)
             {
                 DisplayMessage(GetStringResource("RecoveredPjtTitle"), GetStringResource("RecentPjtError"));
                 return;
@@ -247,7 +270,7 @@ namespace Csrs.UserInterface.ViewModels
 
         public override void Save(object arg)
         {
-            if (IsProjectLoaded && !ModelManager.SaveProject())
+            if (IsProjectLoaded && !(bool)CallModelManager("SaveProject"))
             {
                 DisplayMessage(AppWindowTitle, "The project could not be saved.");
             }
@@ -293,7 +316,7 @@ namespace Csrs.UserInterface.ViewModels
         {
             if (IsProjectLoaded)
             {
-                ModelManager.SaveTempProject();
+                CallModelManager("SaveTempProject");
             }
         }
 

@@ -54,8 +54,7 @@ namespace Csrs.UserInterface.ViewModels
 
         private void ValidationManager_ErrorListChangedEvent(object sender, ObservableCollection<CsrsValidationError> data)
         {
-            // Visibility follows the count of the list passed by the event, not the filtered list
-            // kept here.
+            // Visibility follows the count of the list passed by the event.
             if (data.Count > 0)
             {
                 ErrorWindowVisible = true;

@@ -1,6 +1,5 @@
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
-using Csrs.BasicDataModule.Models;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Windows;
@@ -10,7 +9,6 @@ using Csrs.DataModel.Entities;
 using Infragistics.Windows.Editors;
 using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.CommonEntities;
-using Csrs.RibbonControls.Ribbon.ViewModels;
 
 namespace Csrs.BasicDataModule.Views.DetailsViewPage
 {

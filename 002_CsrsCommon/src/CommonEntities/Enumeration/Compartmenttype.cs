@@ -64,6 +64,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VOID,
         VOID_SPACE,
         WATER,
-        WFD_EMPTY_TANK
+        WFD_EMPTY_TANK,
+        Frame
     }
 }

@@ -12,7 +12,7 @@ namespace Csrs.DataModel.Entities
 	{
 		public ColumnBucklingFolderModel()
 		{
-			Groups = new ObservableCollection<GroupNodeModel>();
+			GroupTreeItems = new ObservableCollection<GroupNodeModel>();
 			// The handler is resolved by name with this node passed as its groupNode argument, so
 			// it acts on this instance.
 			BusinessObjectMediator = Csrs.Common.CsrsFrameworkHelper.VM_UnityContainer.Resolve<IGroupTreeOperationsMediator>(

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,11 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class CompartmentInformation : BaseItem
     {
+        /// <summary>
+        /// Id of the compartment in the group tree.
+        /// </summary>
+        public int BusinessObjectID { get; set; }
+
+        public CompartmentTankType CompartmentTankType { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace Csrs.DataModel.Entities
 			BusinessObjectMediator = Csrs.Common.CsrsFrameworkHelper.VM_UnityContainer.Resolve<IGroupTreeOperationsMediator>("FrameGroupOperationsMediator"
 				, new ParameterOverride("groupNode", this));
 			// A newly built frame group starts marked empty.
-			GroupStatus = GroupTreeNodeStatus.EmptyGroup;
+			NodeStatus = GroupTreeNodeStatus.EmptyGroup;
 		}
 		/// <summary>
 		/// Copying neither resolves a handler nor resets the status.

@@ -15,7 +15,7 @@ namespace Csrs.DataModel.Entities
     /// Extract Root data model will all  information as referenced
     /// </summary>
     [Serializable]
-    public class Root : BaseItem, IVersionedRoot
+    public partial class Root : BaseItem, IVersionedRoot
     {
         /// <summary>
         /// The version number.

@@ -30,8 +30,8 @@ namespace Csrs.DataModel.Entities
             // Both DisplayText and UniqueId are mandatory, so a group with either one unset fails
             // the mandatory check.
             this.AddMandatoryCheckRules
-                (new string[] { ((DataAttribute)this.m_DisplayText).BindingPropertyName,
-                                ((DataAttribute)this.m_UniqueId).BindingPropertyName
+                (new string[] { this.m_DisplayText.PropName,
+                                this.m_UniqueId.PropName
                 });
         }
 
@@ -90,6 +90,24 @@ namespace Csrs.DataModel.Entities
                 this.m_UniqueId = value;
                 OnPropertyChanged("UniqueId");
             }
+        }
+
+        /// <summary>
+        /// The group's id (its UniqueId value).
+        /// </summary>
+        public int Id
+        {
+            get { return this.m_UniqueId.Value; }
+            set { this.m_UniqueId.Value = value; }
+        }
+
+        /// <summary>
+        /// The group's name (its DisplayText value).
+        /// </summary>
+        public string Name
+        {
+            get { return this.m_DisplayText.Value; }
+            set { this.m_DisplayText.Value = value; }
         }
         #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -23,6 +24,20 @@ namespace Csrs.DataModel.Entities
         /// Key of the errors raised for the bogie quantity of this tank.
         /// </summary>
         public string BogieQtyUniqueId { get; set; }
+
+        /// <summary>
+        /// Id of the compartment, frame or group the definition stands for in the group tree.
+        /// </summary>
+        public int BusinessObjectID { get; set; }
+
+        /// <summary>
+        /// The stage the definition was made in.
+        /// </summary>
+        public StageModelType Item { get; set; }
+
+        public Compartmenttype CompartmentType { get; set; }
+
+        public CompartmentTankType CompartmentTankType { get; set; }
 
         /// <summary>
         /// Clears the errors raised under the given key.

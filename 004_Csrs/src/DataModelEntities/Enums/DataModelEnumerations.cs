@@ -334,7 +334,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         CUBICAL,
         CYLINDRICAL,
-        HEXAGONAL
+        HEXAGONAL,
+        // Members the selection synchronizer orders the tank definitions by.
+        Cabin,
+        Village,
+        Frame,
+        Tanks
     }
 
     public enum CompartmentPosition
@@ -416,5 +421,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WingTankModel,
         BC_GlobalCargoHold,
         FOREMOST
+    }
+}
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// The stage a tank definition belongs to (CreateNewStage: made in the current stage).
+    /// </summary>
+    public enum StageModelType
+    {
+        CreateNewStage
     }
 }

@@ -13,7 +13,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Validation;
 
-using Csrs.DataModel.DataAccess;
 using Csrs.DataModel.Entities;
 
 using TORNENO.RuleEngineWrapper;

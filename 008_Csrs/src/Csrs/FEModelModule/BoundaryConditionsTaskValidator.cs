@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Csrs.Bal.Interfaces;
 using Csrs.Common.Interfaces;
 using Csrs.Common;
 using Microsoft.Practices.Prism.Events;
@@ -8,15 +7,11 @@ using Csrs.DataModel;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Prism.Regions;
 using Csrs.Common.Constants;
-using Csrs.Dal.Interfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.DataModel.Entities;
-using Csrs.Common.Task;
-using Csrs.Common.State;
 using System.IO;
 using System.Collections.ObjectModel;
 using Csrs.RuleEngine;
-using Csrs.Common.FileHandling;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
 namespace Csrs.FEModelModule

@@ -10,8 +10,6 @@ using Microsoft.Practices.Unity;
 using System.Windows;
 using Csrs.Common.Interfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.GroupTree.GTAssessmentInteractions;
-using Csrs.FEModelModule.GTAssessmentInteractions;
 
 namespace Csrs.FEModelModule
 {

@@ -1,16 +1,14 @@
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model.Resources;
-using Torneno.DataModelModule;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 
-namespace Torneno.BasicDataModule.ViewModels
+namespace Csrs.BasicDataModule.ViewModels
 {
     public partial class StiffenersViewModel : BaseViewModel, INotifyPropertyChanged
     {
@@ -49,13 +47,13 @@ namespace Torneno.BasicDataModule.ViewModels
                     p.StiffenerProfileType.Value = StiffenerProfileType.Flat;
                 }
 
-                Torneno.DataModelEntities.Model.Resources.MultiStiffenerModel temp = new Torneno.DataModelEntities.Model.Resources.MultiStiffenerModel();
+                Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel temp = new Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel();
 
                 temp.Filename.Value = this.SelectedStiffenerList[0].Filename.Value;
                 temp.StiffenerProfileType.Value = StiffenerProfileType.MultiStiffener;
                 temp.Country.Value = EnumCountry.USA;
                 temp.ModifiedBy.Value = "MultiSection";
-                temp.CountryStiffenerModels = new ObservableCollection<Torneno.DataModel.Entities.StiffenersModel>();
+                temp.CountryStiffenerModels = new ObservableCollection<Csrs.DataModel.Entities.StiffenersModel>();
                 temp.StiffenerModelMSCollection = new ObservableCollection<StiffenerModelMS>();
                 // Rows with a zero web or flange thickness are left out. Each row that is kept
                 // takes the entry's name.
@@ -94,11 +92,11 @@ namespace Torneno.BasicDataModule.ViewModels
                 {
                     // The object that gets stored is the one returned by this serialize and
                     // deserialize round trip, not temp itself.
-                    var blob = sqliteDBManager.Serialize<Torneno.DataModelEntities.Model.Resources.MultiStiffenerModel>(temp);
+                    var blob = sqliteDBManager.Serialize<Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel>(temp);
 
                     m_ShowMessage = true;
 
-                    var _StiffenerObject = sqliteDBManager.Deserialize(blob, typeof(Torneno.DataModelEntities.Model.Resources.MultiStiffenerModel)) as Torneno.DataModelEntities.Model.Resources.MultiStiffenerModel;
+                    var _StiffenerObject = sqliteDBManager.Deserialize(blob, typeof(Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel)) as Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel;
 
                     m_ShowMessage = false;
 
@@ -164,7 +162,7 @@ namespace Torneno.BasicDataModule.ViewModels
 
                 newSection.Filename.Value = "MultiSection #" + (num1 + 1);
                 newSection.ModifiedBy.Value = "MSTF";
-                var newStiffenerSection = new Torneno.DataModel.Entities.StiffenersModel();
+                var newStiffenerSection = new Csrs.DataModel.Entities.StiffenersModel();
                 var newstiffenerModelMS = new StiffenerModelMS();
                 this.SelectedStiffenerList.Add(newSection);
                 this.m_MultiStiffenerModel.StiffenerProfileType.Value = StiffenerProfileType.MultiStiffener;

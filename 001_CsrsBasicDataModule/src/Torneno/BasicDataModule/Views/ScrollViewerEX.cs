@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
-namespace Torneno.BasicDataModule.Views
+namespace Csrs.BasicDataModule.Views
 {
     public class ScrollViewerEX : ScrollViewer
     {

@@ -3,20 +3,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Torneno.Common.Base;
-using Torneno.CustomControls;
-using Torneno.BasicDataModule.ViewModels;
+using Csrs.BasicDataModule.ViewModels;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Torneno.Interfaces.Event;
-using Torneno.Common.Messages;
-using Torneno.Common.Services;
-using Torneno.BasicDataModule.Services;
 
-namespace Torneno.BasicDataModule.Views
+namespace Csrs.BasicDataModule.Views
 {
     /// <summary>
     /// Interaction logic for StiffenerSelectedView.xaml
@@ -45,7 +39,7 @@ namespace Torneno.BasicDataModule.Views
         /// Activates, selects and starts editing the first cell of the first record; a null grid or
         /// one with no records is left untouched.
         /// </summary>
-        private void FocusToGrid(TornenoXamDataGrid _xamGrid)
+        private void FocusToGrid(CsrsXamDataGrid _xamGrid)
         {
             int m_columnIndex = 0;
             if (_xamGrid != null && _xamGrid.Records.Count > 0)

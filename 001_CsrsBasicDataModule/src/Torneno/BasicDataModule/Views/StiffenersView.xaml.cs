@@ -5,21 +5,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Torneno.Common.Base;
-using Torneno.CustomControls;
-using Torneno.BasicDataModule.ViewModels;
-using Torneno.Interfaces.Event;
-using Torneno.Common.Messages;
+using Csrs.BasicDataModule.ViewModels;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Modularity;
-using Torneno.Common.Services;
-using Torneno.BasicDataModule.Services;
-using RuleEngineWrapper;
 
-namespace Torneno.BasicDataModule.Views
+namespace Csrs.BasicDataModule.Views
 {
     /// <summary>
     /// Interaction logic for StiffenersView.xaml
@@ -291,13 +284,13 @@ namespace Torneno.BasicDataModule.Views
             {
                 foreach (object viewInactive in m_regionmgr.Regions["MasterLibraryRegion"].ActiveViews)
                 {
-                    if (viewInactive != null && viewInactive.ToString() == "Torneno.BasicDataModule.Views.StiffenerSelectedView")
+                    if (viewInactive != null && viewInactive.ToString() == "Csrs.BasicDataModule.Views.StiffenerSelectedView")
                     {
                         StiffenerSelectedView stifSelectedView = (StiffenerSelectedView)viewInactive;
                         stifSelectedView.Edit.Focusable = true;
                         stifSelectedView.Edit.Focus();
                     }
-                    if (viewInactive != null && viewInactive.ToString() == "Torneno.BasicDataModule.Views.MasterLibraryView")
+                    if (viewInactive != null && viewInactive.ToString() == "Csrs.BasicDataModule.Views.MasterLibraryView")
                     {
                         MasterLibraryView mstselView = (MasterLibraryView)viewInactive;
                         mstselView.dgMasterLibrary.Focusable = true;
@@ -326,7 +319,7 @@ namespace Torneno.BasicDataModule.Views
             {
                 foreach (object viewInactive in m_regionmgr.Regions["PropertiesRegion"].ActiveViews)
                 {
-                    if (viewInactive != null && viewInactive.ToString() == "Torneno.BasicDataModule.Views.PropertiesView")
+                    if (viewInactive != null && viewInactive.ToString() == "Csrs.BasicDataModule.Views.PropertiesView")
                     {
                         PropertiesView propView = (PropertiesView)viewInactive;
                         propView.pmaTabControl.MaxHeight = ((stiffWindow.ActualHeight)/ 2);
@@ -338,7 +331,7 @@ namespace Torneno.BasicDataModule.Views
                 foreach (object viewInactive in m_regionmgr.Regions["MasterLibraryRegion"].ActiveViews)
                 {
 
-                    if (viewInactive != null && viewInactive.ToString() == "Torneno.BasicDataModule.Views.UserDefinedView")
+                    if (viewInactive != null && viewInactive.ToString() == "Csrs.BasicDataModule.Views.UserDefinedView")
                     {
                         UserDefinedView UserDefinedView = (UserDefinedView)viewInactive;
                         UserDefinedView.grdUserDefined.MaxHeight = ((stiffWindow.ActualHeight) / 2);
@@ -356,7 +349,7 @@ namespace Torneno.BasicDataModule.Views
             {
                 foreach (object viewInactive in m_regionmgr.Regions["MasterLibraryRegion"].ActiveViews)
                 {
-                    if (viewInactive != null && viewInactive.ToString() == "Torneno.BasicDataModule.Views.MasterLibraryView")
+                    if (viewInactive != null && viewInactive.ToString() == "Csrs.BasicDataModule.Views.MasterLibraryView")
                     {
                         MasterLibraryView Mstlibrary = (MasterLibraryView)viewInactive;
                         Mstlibrary.dgMasterLibrary.ExecuteCommand(DataPresenterCommands.ClearAllSelected);

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.BasicDataModule.Views
+namespace Csrs.BasicDataModule.Views
 {
     /// <summary>
     /// Interaction logic for UANG.xaml

@@ -1,21 +1,16 @@
 using System.Linq;
-using Torneno.Common.Base;
-using Torneno.CustomControls;
-using Torneno.DataModel.Entities;
+using Csrs.Common.Base;
+using Csrs.CustomControls;
+using Csrs.DataModel.Entities;
 using System.Windows;
 using TrafficTypeEnum = Torneno.Interfaces.Trip.Enum.TrafficType;
-using Torneno.Interfaces.Trip.Enum;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using DataPresenter = Infragistics.Windows.DataPresenter;
 using System.Windows.Threading;
-using Torneno.Stage2.Common.TripClasses;
-using Torneno.FatigueAssessmentModule.Validations;
-using Torneno.DataModel.Common;
-using Torneno.Stage2;
 using TORNENO.RuleEngine;
 
-namespace Torneno.FatigueAssessmentModule.ViewModel
+namespace Csrs.FatigueAssessmentModule.ViewModel
 {
     /// <summary>
     /// This class contains Fatigue Assesment properties.

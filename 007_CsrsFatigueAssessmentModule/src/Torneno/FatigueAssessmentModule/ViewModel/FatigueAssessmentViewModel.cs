@@ -3,39 +3,19 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.BaseInterfaces;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.CustomControls.Enumeration;
-using Torneno.Common.Error;
-using Torneno.Common.ViewInterFaces;
-using Torneno.CustomControls.Common;
-using Torneno.CustomControls.Enumeration;
-using Torneno.CustomControls.NavigationControl;
-using Torneno.DataModel.Entities.Enums;
-using Torneno.FatigueAssessmentModule.ViewModel.ControlViewModel;
-using Torneno.FatigueAssessmentModule.Views;
-using Torneno.FatigueAssessmentModule.Views.GTLocation;
-using Torneno.FatigueAssessmentModule.Views.VariousStrengthDetails;
-using Torneno.Interface;
-using Torneno.Interfaces.DataAcceess;
-using Torneno.Stage2.Common;
-using Torneno.Stage2.Common.BaseInterfaces;
-using Torneno.Stage2.Common.DataAccessInterfaces;
-using Torneno.Stage2.Common.SharedClasses;
-using Torneno.Stage2.Common.ViewInterfaces;
-using Torneno.Stage2.RuleengineWrapper.BaseInterface;
-using Torneno.Stage2.RuleengineWrapper.Common;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities.Enums;
+using Csrs.FatigueAssessmentModule.Views;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;
-using Torneno.DataModel.Entities;
-using Torneno.FatigueAssessmentModule.ViewModel.ViewStrengthModel;
+using Csrs.DataModel.Entities;
 using System.ComponentModel;
-using Torneno.FatigueAssessmentModule.ViewModel.ControlViewModel.VariousStrengthDetails;
-using Torneno.Stage2.Common.Model;
 #endregion
-namespace Torneno.FatigueAssessmentModule.ViewModel
+namespace Csrs.FatigueAssessmentModule.ViewModel
 {
     public partial class FatigueAssessmentViewModel : BaseViewModel, IFatigueAsmentGTinteractions
     {

@@ -1,13 +1,13 @@
 using Microsoft.Practices.Unity;
-using Torneno.Common.Base;
-using Torneno.Common.Interfaces;
+using Csrs.Common.Base;
+using Csrs.Common.Interfaces;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
-using Torneno.CustomControls;
+using Csrs.CustomControls;
 using System.Text.RegularExpressions;
 
-namespace Torneno.FatigueAssessmentModule.Views
+namespace Csrs.FatigueAssessmentModule.Views
 {
     /// <summary>
     /// Interaction logic for FatigueFMScreeningView.xaml

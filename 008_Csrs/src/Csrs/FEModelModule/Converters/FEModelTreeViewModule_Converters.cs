@@ -7,17 +7,12 @@ using Infragistics.Controls.Menus;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System.Windows;
-using Csrs.Views;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities.Constants;
 using System.Globalization;
-using Csrs.Common.CommonEntities.Helper_Classes;
 using Csrs.Common.Exceptions;
-using Csrs.Common.CommonEntities.Common;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.CommonEntities.ANSYSInterface;
-using Csrs.DataModel.Entities.Excel;
 
 namespace Csrs.FEModelModule.Converters
 {

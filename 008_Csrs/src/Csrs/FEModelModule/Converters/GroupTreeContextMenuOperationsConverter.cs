@@ -7,7 +7,6 @@ using System.Windows.Data;
 using Csrs.Common.CommonEntities.Constants;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.Interfaces.RuleEngineHandlers;
 using Csrs.FEModelModule.ViewModel;
 
 

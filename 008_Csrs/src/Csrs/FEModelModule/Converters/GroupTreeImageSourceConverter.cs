@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Data;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.Interfaces.RuleEngineHandlers;
 
 namespace Csrs.FEModelModule.Converters
 {

@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Helper_Classes;
 using Csrs.Common.Exceptions;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System;

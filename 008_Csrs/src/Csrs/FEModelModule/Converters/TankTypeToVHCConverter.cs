@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Constants.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using System;
 using System.Windows.Data;

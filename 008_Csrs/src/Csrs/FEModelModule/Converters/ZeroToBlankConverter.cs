@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Constants.Common;
 using System;
 using System.Linq;
 using System.Text;

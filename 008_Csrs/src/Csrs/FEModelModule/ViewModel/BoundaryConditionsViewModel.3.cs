@@ -1,15 +1,10 @@
 namespace Csrs.FEModelModule.ViewModel
 {
-    using Csrs.BasicDataModule.Service;
     using Csrs.Common;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.FileExporter;
-    using Csrs.Common.MessageEvents;
     using Csrs.DataModel.Entities;
-    using Csrs.DataModelService.Services;
-    using Csrs.FEModelModule.Model;
     using Csrs.Interfaces;
     using Microsoft.Practices.Prism.Regions;
     using Microsoft.Practices.Unity;

@@ -1,6 +1,4 @@
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Model;
-using Csrs.FEModelModule.View;
 using Csrs.Interfaces;
 using System;
 using System.Linq;
@@ -15,22 +13,11 @@ using Infragistics.Controls.Grids;
 using Csrs.Common.CommonEntities.Models;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Input;
-using Csrs.CustomControls.CommandBindings;
 using Microsoft.Practices.Prism.Regions;
-using Csrs.Common.CustomEventArgs;
-using Csrs.CustomControls.EventArgs;
 using Microsoft.Practices.Prism.Events;
-using Csrs.MVVMBase;
-using Csrs.Constants;
-using Csrs.RuleEngineStage2.ruleinterface;
 using System.Collections.ObjectModel;
 using Csrs.DataModel.Interfaces;
-using RuleEngine.Models;
-using Csrs.Helpers.ModelHelper;
-using Csrs.Helpers.Session;
 using Infragistics.Shared;
-using Csrs.DataModel.Entities.MessagePasser;
-using Csrs.RuleEngine.Message;
 using Csrs.DataModel.Constants;
 
 namespace Csrs.FEModelModule.ViewModel

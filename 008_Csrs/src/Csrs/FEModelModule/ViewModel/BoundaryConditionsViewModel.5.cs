@@ -1,12 +1,8 @@
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using Csrs.BasicDataModule.Services.Interfaces;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Events;
 using Csrs.DataModel.Entities;
-using Csrs.FEModelModule.Event;
-using Csrs.FEModelModule.Model;
-using Csrs.Stage2.Common.InfraServiceEntities;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Commands;

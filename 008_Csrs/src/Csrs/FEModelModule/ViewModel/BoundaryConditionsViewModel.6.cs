@@ -1,22 +1,15 @@
 using System;
 using System.Linq;
 using System.Text;
-using Csrs.Stage2.Common.BusinessEntities;
 using Infragistics.Windows.DataPresenter;
 using Csrs.DataModel.Entities;
 using System.Runtime.InteropServices;
-using Csrs.DataModel.LinqToEntities;
 using System.Linq.Expressions;
 using Csrs.Common.Helper;
-using Csrs.Stage2.Common.CommonEntities.Properties;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Common;
-using Csrs.Common.StatusMessage;
-using Csrs.DataModel.ConstantsModule;
-using Csrs.Common.ReportDataSet;
-using Csrs.Common.Uom;
 using System.Windows;
 
 namespace Csrs.FEModelModule.ViewModel

@@ -7,15 +7,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Command;
 using Csrs.DataModel.Entities;
-using Csrs.FEModelModule.Helpers;
-using Csrs.FEModelModule.View;
-using Csrs.Spatial.Effects;
-using Csrs.Spatial.GeometryBuilders;
-using Csrs.Spatial.Information.InformationReaders;
-using Csrs.Spatial.Utility;
-using Csrs.Spatial.View.AssociatedViews;
-using Csrs.Spatial.View.Buttons;
-using Csrs.Spatial.View.Helpers;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
@@ -24,9 +15,6 @@ using Microsoft.Practices.Prism.Regions;
 using System.Windows;
 using System.ComponentModel;
 using Csrs.Common.Utility;
-using Csrs.SharedCsrsDataContext;
-using Csrs.Stage2.Module.Common;
-using NavigationPane.Consts;
 
 namespace Csrs.FEModelModule.ViewModel
 {

@@ -10,9 +10,6 @@ using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.Interfaces;
 
-using Csrs.Common.Symbol;
-using Csrs.Common.Symbol.FEModel;
-using Csrs.FEModelModule.Util;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using System.Windows.Forms;
 
@@ -21,7 +18,6 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using Csrs.Common.Base.EventAndNavigationArgs;
 using System.Text;
 
 namespace Csrs.FEModelModule.ViewModel
@@ -147,8 +143,7 @@ namespace Csrs.FEModelModule.ViewModel
             IsImportNotRunning = false;
             // Call the Progress bar service and shows the message.
             IProgressbar progress = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progress.Message = "Checking Mesh Quality...";
-            progress.Process(() => RunCheck());
+            progress.SetIndeterminateProgress(() => RunCheck(), progressMsg: "Checking Mesh Quality...");
 
             IsImportNotRunning = true;
         }

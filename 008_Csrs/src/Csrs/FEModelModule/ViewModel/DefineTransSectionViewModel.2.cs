@@ -12,10 +12,8 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using System.Windows;
 using System.Windows.Threading;
-using Csrs.FEModelModule.Interfaces;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Persistence;
 using System.Windows.Controls;
 
 

@@ -6,10 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using Csrs.DataModel.DataShare;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Events;
-using Csrs.CustomControls.Base;
 using Csrs.DataModel.Entities;
 
 namespace Csrs.FEModelModule.ViewModel

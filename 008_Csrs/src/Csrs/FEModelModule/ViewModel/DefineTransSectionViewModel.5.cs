@@ -1,29 +1,18 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.DataModel;
-using Csrs.DataModel.DataContext;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.ReportModel;
-using Csrs.FEModelModule.Data;
-using Csrs.FEModelModule.Model;
-using Csrs.FEModelModule.View;
-using Csrs.FEModelModule.ViewModel.DataTransfer;
-using Csrs.FEModelModule.ViewModel.Helpers;
-using CsrsChartModel;
 using Infragistics.Collections;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.Editors.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Events;
-using CsrsDataContract;
-using RuleEngineWrapper;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Collections;
-using Csrs.LoadsModule.DataLayer;
 
 namespace Csrs.FEModelModule.ViewModel
 {

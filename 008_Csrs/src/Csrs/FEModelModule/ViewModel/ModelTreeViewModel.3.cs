@@ -2,22 +2,9 @@
 
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.FEModelEntities;
-using Csrs.Common.DataInterfaces;
-using Csrs.Common.ModelEntities;
-using Csrs.Common.UserPreferencesEntities.General;
-using Csrs.Csrs.Stage2.RuleEngineWrapper.DataEntitites;
 using Csrs.CustomControls;
-using Csrs.CustomDialog;
-using Csrs.CustomMessageBox;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Enumeration.Stage2;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.LoadsModule.ViewInterface;
-using Csrs.RuleEngineStage2Module.ViewModel;
-using Csrs.Stage2.Common.Helpers;
-using Csrs.Stage2.Common.Interface;
-using Csrs.Stage2.Common.LoadInterfaces;
 using Csrs.Stage2.Common.SelectionInterfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Regions;

@@ -1,12 +1,10 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Interfaces;
-using Csrs.Interfaces.BindingDataItems;
 using Csrs.RuleEngineStage2Module;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.SelectionInterfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
-using DataModelEntities;
 using Infragistics.Controls.Menus;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

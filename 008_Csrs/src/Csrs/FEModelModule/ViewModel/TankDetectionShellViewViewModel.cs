@@ -28,14 +28,12 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.FramerworkHelpers;
 using CsrsFramework = Csrs.Common.CsrsFrameworkHelper;
 
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
 using Csrs.Stage2.Common;
-using Csrs.Stage2.Common.CommonFunctions;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Stage2.Common.SelectionInterfaces;
 using Csrs.FEModelModule.Views;

@@ -6,7 +6,6 @@ using Microsoft.Practices.Unity;
 using Csrs.Common.Constants;
 using Csrs.FEModelModule.ViewModel;
 using Csrs.Common;
-using Csrs.Common.State;
 using Csrs.CustomControls;
 using Infragistics.Windows.Editors.Events;
 

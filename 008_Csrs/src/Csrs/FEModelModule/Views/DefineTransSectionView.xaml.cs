@@ -9,13 +9,10 @@ using Microsoft.Practices.Unity;
 using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
 using Csrs.FEModelModule.Events;
-using DataModelEntities.DTO;
 using Csrs.FEModelModule.ViewModel;
 using Dept = DataModelEntities.DTO;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Stage2.Common.ControllerActions;
-using Csrs.Common.Context.DataObjects;
 using Microsoft.Practices.Prism.Commands;
 
 namespace Csrs.FEModelModule.Views

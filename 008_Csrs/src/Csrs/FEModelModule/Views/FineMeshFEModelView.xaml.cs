@@ -5,10 +5,8 @@ using Infragistics.Windows.Editors;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
-using Csrs.Common.Services.Utilities;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using DataModelEntities.DTO;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.FEModelModule.Views

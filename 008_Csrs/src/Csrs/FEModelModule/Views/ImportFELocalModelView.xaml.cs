@@ -1,16 +1,12 @@
 using System;
 using System.Runtime.Remoting.Messaging;
 using System.Windows;
-using Csrs.Common.Actions;
 using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
-using Csrs.DataModelModule.ViewModels;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.LoadsModule.Views;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.RuleEngineWrapper;
-using DataModelEntities.DTO;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using System.Windows.Controls;

@@ -1,10 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
-namespace Torneno.FEModelModule.Converters
+namespace Csrs.FEModelModule.Converters
 {
     public class CanImportConverter : IValueConverter
     {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 
-namespace Torneno.FEModelModule.Converters
+namespace Csrs.FEModelModule.Converters
 {
     public class GroupNameConverter : IValueConverter
     {

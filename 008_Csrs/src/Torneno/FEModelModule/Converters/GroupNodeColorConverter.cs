@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Data;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System.Windows.Media;
-using Torneno.DataModel.Entities;
+using Csrs.DataModel.Entities;
 
-namespace Torneno.FEModelModule.Converters
+namespace Csrs.FEModelModule.Converters
 {
     public class GroupNodeColorConverter : IMultiValueConverter
     {         

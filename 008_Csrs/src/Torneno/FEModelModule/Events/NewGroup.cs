@@ -1,7 +1,7 @@
 using Microsoft.Practices.Prism.Events;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
-namespace Torneno.FEModelModule.Events
+namespace Csrs.FEModelModule.Events
 {
     /// <summary>
     /// Published with the new group node as payload so subscribers can react to its creation.

@@ -1,10 +1,9 @@
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.DataModel.Entities;
-using Torneno.Stage2.DataModelManager.DataManager;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
 using System.Linq;
 
-namespace Torneno.FEModelModule.ViewModel
+namespace Csrs.FEModelModule.ViewModel
 {
     public partial class BoundaryConditionsViewModel:BaseViewModel
     {

@@ -1,18 +1,7 @@
-using Torneno.BasicDataModule.Models;
-using Torneno.Commands.Stage2;
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.ModuleServices;
-using Torneno.CustomControls;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelModule.Model;
-using Torneno.FEModelModule.Controls.DefineTransSection;
-using Torneno.FEModelModule.Model.TransSection;
-using Torneno.Interfaces.BasicData;
-using Torneno.Interfaces.FEBuilderServices;
-using Torneno.Interfaces.RuleEngineServices;
-using FE_Builder;
-using FE_Builder_V2.Model;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.CustomControls;
+using Csrs.DataModel.Entities;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Commands;
 using System;
@@ -21,10 +10,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Asf = Torneno.DataModel.Entities;
 using BasicDataEntity = Torneno.BasicDataModule.Entities;
-using Torneno.FEModelModule.Model;
-using Torneno.Common.Constants;
+using Csrs.Common.Constants;
 
-namespace Torneno.FEModelModule.ViewModel
+namespace Csrs.FEModelModule.ViewModel
 {
     public partial class DefineTransSectionViewModel : BaseViewModel
     {

@@ -1,17 +1,12 @@
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.Command;
-using Torneno.Common.Interface;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
-using Torneno.LoadsModule.ViewModel;
-using Torneno.Stage2.Common.ViewInterfaces;
-using Torneno.Stage2.Common.ViewInterfaces.Global;
-using Torneno.Stage2.Module.ViewModel;
-using Torneno.Stage2.RuleEngineModule;
-using Torneno.Stage2.RuleEngineModule.ViewModel;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Command;
+using Csrs.Common.Interface;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using System;
@@ -20,7 +15,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.FEModelModule.ViewModel
+namespace Csrs.FEModelModule.ViewModel
 {
     public class FineMeshFEModelViewModel : BaseViewModel
     {

@@ -1,6 +1,6 @@
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
-namespace Torneno.FEModelModule.ViewModel
+namespace Csrs.FEModelModule.ViewModel
 {
     /// <summary>
     /// Plain settings holder for importing one named group; nothing here enforces that only one of

@@ -1,9 +1,9 @@
-using Torneno.Common.Base;
-using Torneno.Stage2.Common.SelectionInterfaces;
-using Torneno.Stage2.Common.ViewInterfaces;
+using Csrs.Common.Base;
+using Csrs.Stage2.Common.SelectionInterfaces;
+using Csrs.Stage2.Common.ViewInterfaces;
 using System;
 
-namespace Torneno.FEModelModule.ViewModel
+namespace Csrs.FEModelModule.ViewModel
 {
     public partial class ModelTreeViewModel : BaseViewModel, IGroupTreeService, IGroupTreeSync
     {

@@ -6,20 +6,20 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Torneno.Common;
-using Torneno.Common.EventAggregator;
-using Torneno.Common.HelperUtil;
-using Torneno.Common.Interfaces;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
-using Torneno.FEModelModule.Events;
-using Torneno.FEModelModule.ViewModel;
-using Torneno.Stage2.Common.ViewInterfaces;
+using Csrs.Common;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.HelperUtil;
+using Csrs.Common.Interfaces;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.FEModelModule.Events;
+using Csrs.FEModelModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Controls.Menus;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
 
-namespace Torneno.FEModelModule.Views
+namespace Csrs.FEModelModule.Views
 {
     /// <summary>
     /// Shows the model tree and the group tree

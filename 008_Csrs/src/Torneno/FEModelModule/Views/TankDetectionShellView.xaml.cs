@@ -4,16 +4,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Torneno.Common.Base;
-using Torneno.Common.Interfaces;
-using Torneno.FEModelModule.ViewModel;
-using Torneno.Stage2.Common.ViewInterfaces;
+using Csrs.Common.Base;
+using Csrs.Common.Interfaces;
+using Csrs.FEModelModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Selection;
 using Microsoft.Practices.Unity;
 
-namespace Torneno.FEModelModule.Views
+namespace Csrs.FEModelModule.Views
 {
     /// <summary>
     /// Shows the tank detection grids

@@ -2,6 +2,7 @@ namespace Csrs.ReportUIModule.Properties
 {
     using System.Configuration;
     using System.Runtime.CompilerServices;
+    using System.CodeDom.Compiler;
 
     [CompilerGenerated, GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "14.0.0.0")]
     internal sealed partial class Settings : ApplicationSettingsBase

@@ -4,7 +4,6 @@ namespace Csrs.ReportUIModule.View
     using Csrs.Common.Base;
     using Csrs.Common.Interfaces;
     using Csrs.DataModel.Entities;
-    using Csrs.DataModelBOL;
     using Csrs.LoadsModule.ViewModels;
     using Csrs.ReportUIModule.ViewModel;
     using System;

@@ -20,7 +20,7 @@ namespace Csrs.ReportUIModule.View
         /// <summary>
         /// Get or set view model
         /// </summary>
-        [Microsoft.Practices.Unity.Dependency("ChartViewModel")]
+        [Unity.Dependency("ChartViewModel")]
         public override IViewModel ViewModel
         {
             get { return (IViewModel)DataContext; }

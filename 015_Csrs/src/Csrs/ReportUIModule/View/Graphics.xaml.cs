@@ -2,7 +2,6 @@ using System.Windows;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
-using Csrs.Modeler.Common;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Sketcher;
 using Csrs.ReportUIModule.ViewModel;
@@ -43,7 +42,7 @@ namespace Csrs.ReportUIModule.View
         /// <summary>
         /// Get or set view model
         /// </summary>
-        [Microsoft.Practices.Unity.Dependency("GraphicsViewModel")]
+        [Unity.Dependency("GraphicsViewModel")]
         public override IViewModel ViewModel
         {
             get { return (IViewModel)DataContext; }

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
-using Csrs.Stage2.Common.ChartControls;
 using Csrs.Stage2.Common.CsrsUserControls;
 using Infragistics.Controls.Charts;
 using Infragistics.Controls.Menus;

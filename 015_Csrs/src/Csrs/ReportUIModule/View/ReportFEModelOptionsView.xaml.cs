@@ -5,9 +5,7 @@ using Csrs.Common.Interfaces;
 using Csrs.Modeler;
 using Csrs.Modeler.Interfaces;
 using Microsoft.Practices.Unity;
-using Csrs.Stage2.Common.ChartControls;
 using Infragistics.Controls.Charts;
-using Csrs.Modeler.ViewExtensions;
 using Csrs.Stage2.Common.CsrsUserControls;
 using Singletons;
 

@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Entities;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Events;

@@ -165,7 +165,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 // holds just the model root.
                 if (FEDataModel.Instance.ActiveSubStructureItemKey.Type != null) {
                     var Special_Folders = new List<string>() { "Fine Mesh Screening", "Fatigue Screening", "Fatigue Assessment" };
-                    var sub_folders = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ReportGroupTreeHelper>(UnityContainer).GetGroupsData()
+                    var sub_folders = Unity.UnityContainerExtensions.Resolve<ReportGroupTreeHelper>(UnityContainer).GetGroupsData()
                         .Where(item => Available_Groups.Contains(item.Name)).ToList();
                     theParentModelNode.SubGroups = new ObservableCollection<GroupNodeModel>(sub_folders);
 

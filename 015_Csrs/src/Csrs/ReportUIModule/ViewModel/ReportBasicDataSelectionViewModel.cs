@@ -5,7 +5,6 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using Csrs.Common.CsrsFrameworkService;
 
 namespace Csrs.ReportUIModule.ViewModel
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Csrs.Common;
-using Csrs.Common.ValidationService;
-using Csrs.Common.ValidationService.Projcets_ValidationService;
 using Csrs.DataModel.Entities;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Commands;
@@ -11,7 +9,6 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using Csrs.DataInterface.ServiceInterfaceController.Projects_ScopeController;
 
 namespace Csrs.ReportUIModule.ViewModel
 {

@@ -1,5 +1,4 @@
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;

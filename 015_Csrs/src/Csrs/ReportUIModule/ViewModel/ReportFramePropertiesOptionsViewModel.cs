@@ -5,12 +5,10 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.ReportUIModule.Factory;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using Csrs.ReportUIModule.Resources.Language;
 
 namespace Csrs.ReportUIModule.ViewModel
 {

@@ -1,6 +1,4 @@
 using Csrs.Common;
-using Csrs.Common.CsrsFrameworkService;
-using Csrs.Common.Enumerations;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;

@@ -10,7 +10,6 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model;
 using Csrs.Interfaces;
-using Csrs.Interfaces.Command;
 
 namespace Csrs.ReportUIModule.ViewModel
 {

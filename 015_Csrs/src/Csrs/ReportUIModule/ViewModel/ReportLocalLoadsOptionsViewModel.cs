@@ -1,21 +1,14 @@
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Extentions;
 using Csrs.CustomControls;
-using Csrs.DataModel.BusinessHandlers;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.Interfaces.DataModelInterface;
-using Csrs.Interfaces.ModelerViewInterface;
-using Csrs.Modeler.Common;
-using Csrs.Modeler.View;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using NavigationPane.Properties;
 using TORNENO.RuleEngineWrapper.DAC;
 using System;
 
@@ -31,7 +24,7 @@ using Csrs.Common.CommonEntities;
 
 namespace Csrs.ReportUIModule.ViewModel
 {
-    using static Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.Common.CommonEntities.Enumeration;
     using CompDictionary = System.Collections.Generic.Dictionary<string, ReportLocalLoadsOptionsPerGroup>;
 
     public class ReportLocalLoadsOptionsViewModel : ReportBaseViewModel

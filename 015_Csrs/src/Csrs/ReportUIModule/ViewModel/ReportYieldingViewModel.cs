@@ -1,6 +1,4 @@
 using Csrs.Common;
-using Csrs.Common.CommandBase;
-using Csrs.CustomExceptions;
 using Csrs.DataModelEntities.Model;
 using System;
 using System.Collections.Generic;
@@ -65,7 +63,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportYieldingViewModel(
             IRegionManager regionManager,
             IEventAggregator eventAggregator,
-            Microsoft.Practices.Unity.IUnityContainer unityContainer)
+            Unity.IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
             ReportsLogger.ReportsLogger.Log(ReportsLogger.ReportsLogger.GetCurrentMethod(), "Yielding Report Options");

@@ -1,10 +1,10 @@
 using System.Windows.Controls;
-using Torneno.Common.Base;
-using Torneno.Common.Helpers;
-using Torneno.Common.Interfaces;
-using LogHelper = Torneno.Stage2.Common.Helpers.LogHelper;
+using Csrs.Common.Base;
+using Csrs.Common.Helpers;
+using Csrs.Common.Interfaces;
+using LogHelper = Csrs.Stage2.Common.Helpers.LogHelper;
 
-namespace Torneno.ReportUIModule.View
+namespace Csrs.ReportUIModule.View
 {
     /// <summary>
     /// Interaction logic for ReportStrengthAssessView.xaml
@@ -21,7 +21,7 @@ namespace Torneno.ReportUIModule.View
         /// Unity injects the view model registered under this name; keeping it in DataContext makes
         /// it the bindings' source.
         /// </summary>
-        [Microsoft.Practices.Unity.Dependency("ReportStrengthAssessViewModel")]
+        [Unity.Dependency("ReportStrengthAssessViewModel")]
         public override IViewModel ViewModel
         {
             get

@@ -1,8 +1,8 @@
 using System.Windows;
-using Torneno.Common.Base;
-using Torneno.Common.Interfaces;
+using Csrs.Common.Base;
+using Csrs.Common.Interfaces;
 
-namespace Torneno.ReportUIModule.View
+namespace Csrs.ReportUIModule.View
 {
     /// <summary>
     /// Interaction logic for ReportTaskView.xaml
@@ -24,7 +24,7 @@ namespace Torneno.ReportUIModule.View
         /// <summary>
         /// Unity injects the view model registered under this name into DataContext.
         /// </summary>
-        [Microsoft.Practices.Unity.Dependency("ReportUIModuleTaskNavigation")]
+        [Unity.Dependency("ReportUIModuleTaskNavigation")]
         public override IViewModel ViewModel
         {
             get

@@ -1,9 +1,9 @@
-using Torneno.Common;
-using Torneno.Common.StructuralObjects;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model;
-using Torneno.ReportUIModule.View;
-using Torneno.Stage2.Common.ViewInterfaces;
+using Csrs.Common;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.ReportUIModule.View;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -15,7 +15,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 
-namespace Torneno.ReportUIModule.ViewModel
+namespace Csrs.ReportUIModule.ViewModel
 {
     public class ReportColumnBucklingViewModel : ReportBaseViewModel
     {

@@ -1,8 +1,7 @@
-using Torneno.Common;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
-using Torneno.Utility.Mvvm;
+using Csrs.Common;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Events;
@@ -16,7 +15,7 @@ using System.Xml.Serialization;
 using System.Collections.Specialized;
 
 
-namespace Torneno.ReportUIModule.ViewModel
+namespace Csrs.ReportUIModule.ViewModel
 {
     /// <summary>
     /// View model for the fatigue screening report options. It keeps a "show elements" flag for

@@ -1,10 +1,9 @@
-using Torneno.Common;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
-using Torneno.Stage2.Common;
-using Torneno.Stage2.Common.ViewInterfaces;
-using Torneno.Utility.Mvvm;
+using Csrs.Common;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -17,7 +16,7 @@ using System.Text;
 using System.Windows;
 using System.Xml.Serialization;
 
-namespace Torneno.ReportUIModule.ViewModel
+namespace Csrs.ReportUIModule.ViewModel
 {
     /// <summary>
     /// View model for the fatigue assessment report options: it maps the stored group ids to tree

@@ -1,8 +1,7 @@
-using Torneno.Common;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelEntities.Model;
-using Torneno.DataModelEntities.Model.Stage2Model.FEModel;
-using Torneno.Utility.Mvvm;
+using Csrs.Common;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -10,7 +9,7 @@ using Microsoft.Practices.Unity;
 using System.Windows;
 using System.Xml.Serialization;
 
-namespace Torneno.ReportUIModule.ViewModel
+namespace Csrs.ReportUIModule.ViewModel
 {
     /// <summary>
     /// Options view model that adds only the report model to the base class; the base model is

@@ -1,8 +1,6 @@
-using Torneno.Common.Base;
-using Torneno.DataModel.Entities;
-using Torneno.StrengthAssessmentModule.Events;
-using Torneno.Stage2.Common.ViewInterfaces;
-using Torneno.StrengthAssessmentModule.Model;
+using Csrs.Common.Base;
+using Csrs.DataModel.Entities;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -10,7 +8,7 @@ using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
 
-namespace Torneno.StrengthAssessmentModule.ViewModel
+namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public class EvaluationRangeDialogViewModel : BaseViewModel
     {

@@ -1,12 +1,11 @@
-namespace Torneno.StrengthAssessmentModule.ViewModel
+namespace Csrs.StrengthAssessmentModule.ViewModel
 {
-    using Torneno.Common;
-    using Torneno.Common.Base;
-    using Torneno.DataModel.Entities;
+    using Csrs.Common;
+    using Csrs.Common.Base;
+    using Csrs.DataModel.Entities;
     using System.Windows;
     using System.ComponentModel;
-    using Torneno.Common.CustomCommands;
-    using Torneno.Stage2.Common;
+    using Csrs.Stage2.Common;
     using System.Collections.ObjectModel;
     using System.Linq;
 

@@ -3,26 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Torneno.Common;
-using Torneno.Common.Base;
-using Torneno.Common.FEModelModificationCmds;
-using Torneno.DataModel.Entities;
-using Torneno.DataModel.Repositories;
-using Torneno.Stage2.Common;
-using Torneno.Stage2.Common.ViewInterfaces;
-using Torneno.StrengthAssessmentModule.ViewModel;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.DataModel.Entities;
+using Csrs.Stage2.Common;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.StrengthAssessmentModule.ViewModel;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using Torneno.Common.Interfaces;
+using Csrs.Common.Interfaces;
 using System.IO;
 using System.Windows.Threading;
-using Torneno.DataModelEntities;
+using Csrs.DataModelEntities;
 using System.Windows.Controls;
-using Torneno.StrengthAssessmentModule.View;
 
-namespace Torneno.StrengthAssessmentModule.ViewModel
+namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class PanelOpeningViewModel : BaseViewModel
     {

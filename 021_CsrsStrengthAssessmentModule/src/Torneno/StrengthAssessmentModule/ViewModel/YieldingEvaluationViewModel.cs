@@ -1,9 +1,9 @@
-using Torneno.Common.Base;
-using Torneno.Common.CommonEntities;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities;
 using System;
 using DisplayRange = Torneno.Common.CommonEntities.Enumeration.DisplayRange;
 
-namespace Torneno.StrengthAssessmentModule.ViewModel
+namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class YieldingEvaluationViewModel : BaseViewModel
     {

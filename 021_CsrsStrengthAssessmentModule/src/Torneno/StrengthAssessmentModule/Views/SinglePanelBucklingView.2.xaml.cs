@@ -1,11 +1,6 @@
-using Torneno.Common.CommonEntities.Structures;
-using Torneno.Common.Managers;
-using Torneno.Common.StructuralObjects;
-using Torneno.CustomControls;
-using Torneno.DataModel;
-using Torneno.DataModel.Entities;
-using Torneno.StrengthAssessmentModule.ViewModels;
-using Torneno.Utilities;
+using Csrs.Common.StructuralObjects;
+using Csrs.CustomControls;
+using Csrs.DataModel.Entities;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using System;
 using System.Collections.Generic;
@@ -14,7 +9,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.StrengthAssessmentModule.Views
+namespace Csrs.StrengthAssessmentModule.Views
 {
     /// <summary>
     /// Interaction logic for SinglePanelBucklingView.xaml

@@ -1,8 +1,6 @@
-using Torneno.Common;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelModule.CodeTables.BFD;
-using Torneno.Stage2.Common;
-using Torneno.StrengthAssessmentModule.Reports;
+using Csrs.Common;
+using Csrs.DataModel.Entities;
+using Csrs.Stage2.Common;
 using ExcelHelper;
 using ExcelHelper.Classes;
 using Infragistics.Documents.Excel;
@@ -15,7 +13,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.StrengthAssessmentModule.Views
+namespace Csrs.StrengthAssessmentModule.Views
 {
     public partial class SinglePanelBucklingView : Window, INotifyPropertyChanged, System.Windows.Markup.IComponentConnector
     {

@@ -1,13 +1,7 @@
-using Torneno.Common;
-using Torneno.Common.Constants;
-using Torneno.Common.EventAggregator;
-using Torneno.Common.Interfaces;
-using Torneno.Stage2.Common.Constants;
-using Torneno.StrengthAssessmentModule.Constants;
-using Torneno.StrengthAssessmentModule.Helpers;
-using Torneno.StrengthAssessmentModule.ViewModels;
-using Torneno.StrengthAssessmentModule.ViewModels.Payment;
-using Torneno.StrengthAssessmentModule.Views.Payment;
+using Csrs.Common;
+using Csrs.Common.Constants;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
@@ -15,7 +9,7 @@ using Stema.Controls;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Torneno.StrengthAssessmentModule.Views
+namespace Csrs.StrengthAssessmentModule.Views
 {
     public partial class StrengthAssessmentNavigationView : NavigationPaneItem
     {

@@ -16,7 +16,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
     /// Base node of the group tree. Clone copies the node and recursively clones GroupTreeItems,
     /// keeping the same ID.
     /// </summary>
-    public class GroupNodeModel : BaseItem
+    public partial class GroupNodeModel : BaseItem
     {
         #region Private Members
         private Csrs.Common.Base.DataAttribute<bool> m_ShowContextMenu;

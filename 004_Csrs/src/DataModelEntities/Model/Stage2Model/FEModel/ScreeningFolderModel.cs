@@ -35,7 +35,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             // The mediator is resolved per instance with this node passed as "groupNode"; it is
             // not copied by the clone constructor, so clones have no mediator.
             this.BusinessObjectMediator =
-            Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IGroupTreeOperationsMediator>(CommonHelpers.ResolveContainer(),
+            UnityContainerExtensions.Resolve<IGroupTreeOperationsMediator>(CommonHelpers.ResolveContainer(),
                                                                                                      "FineMeshGTOperations",
                                                                                                      new ResolverOverride[]{
                                        new ParameterOverride("groupNode",this)});

@@ -27,7 +27,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             // Resolved with this node as "groupNode"; the copy constructor skips this, leaving
             // clones without a mediator.
             this.BusinessObjectMediator =
-            Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IGroupTreeOperationsMediator>(CommonHelpers.ResolveContainer(),
+            UnityContainerExtensions.Resolve<IGroupTreeOperationsMediator>(CommonHelpers.ResolveContainer(),
                                                                                                      "FineMeshGTOperations",
                                                                                                      new ResolverOverride[]{
                                        new ParameterOverride("groupNode",this)});

@@ -1,0 +1,27 @@
+using System;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// FatigueFMSubStructure as the built parts use it (a group node of the fatigue trees). (FatigueFMSubStructure.cs belongs to another
+    /// version of the program: it rests on members and types known nowhere in this program, and is not built.)
+    /// </summary>
+    [Serializable]
+    public class FatigueFMSubStructure : GroupModel
+    {
+        public FatigueFMSubStructure()
+        {
+        }
+
+        protected FatigueFMSubStructure(FatigueFMSubStructure group)
+            : base(group)
+        {
+        }
+
+        public override GroupNodeModel Clone()
+        {
+            return new FatigueFMSubStructure(this);
+        }
+    }
+}
