@@ -23,7 +23,7 @@ namespace Csrs.LoadsModule
             #region Navigation
             // Adds the navigation view to the region with this name, so the view is created when
             // that region is created.
-            this.RegisterViewWithRegion("OutlookBarTaskItems", typeof(LoadsNavigationView));
+            RegionManager.RegisterViewWithRegion("OutlookBarTaskItems", typeof(LoadsNavigationView));
             // The interface mappings below share this name, so Unity resolves them through this
             // registration, and INavigation, IViewModel and the concrete type all get the same
             // single instance for the container's lifetime. Changing the name here or below would

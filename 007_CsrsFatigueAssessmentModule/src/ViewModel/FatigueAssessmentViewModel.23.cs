@@ -24,10 +24,6 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     /// </summary>
     public partial class FatigueAssessmentViewModel : BaseViewModel, IFatigueAsmentGTinteractions
     {
-        private ISocketServices m_socketService;//its a Field
-        private string m_type;//its a Field
-        private string m_elemSource;//its a Field
-        private bool m_isElemPick;//its a Field
 
         #region Socket Services
 

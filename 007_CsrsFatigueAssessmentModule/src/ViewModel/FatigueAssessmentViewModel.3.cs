@@ -21,7 +21,6 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 {
     public partial class FatigueAssessmentViewModel : BaseViewModel, IFatigueAsmentGTinteractions
     {
-        ISocketServices m_socketService;
 
         public FatigueHotSpotDefinition SelectedHotSpot
         {
@@ -257,17 +256,6 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 this.BatchRerun = false;
             }
         }
-
-        /// <summary>
-        /// When true, the next SelectedHotSpot assignment sets the field but loads and subscribes
-        /// nothing.
-        /// </summary>
-        private bool BatchRerun;
-        private string m_type;
-
-        private FatigueHotSpotDefinition m_SelectedHotSpot;
-        private bool m_isExisting;
-        private bool m_isToeDistExisting;
 
     }
 }

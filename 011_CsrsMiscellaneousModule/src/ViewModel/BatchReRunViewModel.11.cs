@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Common.Utility;
 using Csrs.DataModelEntities.Model;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Unity;

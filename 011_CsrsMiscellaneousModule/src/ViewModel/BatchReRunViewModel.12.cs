@@ -5,7 +5,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.StructuralObjects;
     using Csrs.DataModelEntities.Model;
-    using Csrs.DataModelEntities.Model.ModelEnum;
+    using static Csrs.DataModelEntities.Model.ModelEnum;
     using System;
     using System.Linq;
     #endregion

@@ -5,7 +5,6 @@ using System.Text;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Interfaces.RuleEngine;
 using Microsoft.Practices.Unity;
 using TORNENO.RuleEngineWrapper;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;

@@ -1,7 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Enums;
-using Csrs.DataModel.Model;
 using Csrs.DataModelEntities.Model;
 using TORNENO.RuleEngineWrapper.DAC;
 using System.Linq;

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common;
-using Csrs.Interfaces.DataModelInterface;
 using Microsoft.Practices.Unity;
 using Csrs.DataModel.Entities;
 using System.Text.RegularExpressions;

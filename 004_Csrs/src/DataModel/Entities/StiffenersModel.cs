@@ -10,7 +10,7 @@ namespace Csrs.DataModel.Entities
     /// Holds both custom as well as library stiffener data
     /// </summary>
     [Serializable]
-    public class StiffenersModel : BaseItem
+    public partial class StiffenersModel : BaseItem
     {
         /// <summary>
         /// A stiffener used in a multistiffener preset is flagged here. WebStiffenerCount is only
@@ -542,18 +542,8 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// Adds StiffenersValidator rules for the main section dimensions and Alpha. Only the keys
-        /// listed here are checked by that validator. A dimension added later needs its key added
-        /// to this list to get cross-checks.
-        /// </summary>
-        private void AddValidations()
-        {
-            ModelValidationManager.Instance.AddValidation<StiffenersValidator>(this, new string[] { "DW", "BF", "TW", "TF", "R1", "R2", "R3", "B1F", "Alpha" });
-        }
-        /// <summary>
-        /// Runs the resource validation looked up for this model, then the base validation of the
-        /// same key. The result comes only from the base call; the reflected call's return value is
-        /// discarded.
+        /// Runs the resource validation of this model, then the base validation of the same key.
+        /// The result comes only from the base call; the validator's return value is discarded.
         /// </summary>
         protected override bool ValidateObject(string key, Csrs.Common.Validation.CsrsValidationError ErrorInfo)
         {
@@ -561,15 +551,9 @@ namespace Csrs.DataModel.Entities
             // The argument order must match the signature of the reflected validator method: the
             // property key first, then the model.
             var argList = new object[] { key, this };
-            // The method name comes from ModelValidationManager for this instance and is looked up
-            // by reflection on ResourcesValidator, among public instance methods only. If no such
-            // method exists, GetMethod returns null and the Invoke call below throws. The name is
-            // not checked at compile time, so renaming the validator method breaks this at run
-            // time.
-            var methodName = validator.GetType().GetMethod(ModelValidationManager.Instance.GetValidation(this), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
             // The validator runs before the base check, so anything it records on this model is
             // already in place when base.ValidateObject evaluates the key.
-            methodName.Invoke(validator, argList);
+            validator.Validate(argList);
             return base.ValidateObject(key, ErrorInfo);
         }
     }

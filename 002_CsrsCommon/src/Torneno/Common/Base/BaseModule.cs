@@ -13,8 +13,8 @@ namespace Csrs.Common.Base
         /// <summary>
         /// These stay null until Initialize runs, so the properties below return null before then.
         /// </summary>
-        private IUnityContainer _container;
-        private IRegionManager _regionManager;
+        protected IUnityContainer _container;
+        protected IRegionManager _regionManager;
         private IModuleManager _moduleManager;
 
         /// <summary>

@@ -9,9 +9,7 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System.Windows;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Constants;
 using System.Globalization;
-using Csrs.Common.Exceptions;
 using Csrs.Common.StructuralObjects;
 
 namespace Csrs.FEModelModule.Converters

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.FEModelModule.ViewModel;

@@ -1,4 +1,3 @@
-using Csrs.Common.Exceptions;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Helper;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Manager;
-using Csrs.DataModel.Model;
-using Csrs.RuleEngineStage2Module;
 using MessageBoxResult = Xceed.Wpf.Toolkit.MessageBoxResult;
 using Csrs.Stage2.Common;
 using System;

@@ -10,15 +10,12 @@ using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Common;
 using Infragistics.Controls.Grids;
-using Csrs.Common.CommonEntities.Models;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Events;
 using System.Collections.ObjectModel;
-using Csrs.DataModel.Interfaces;
 using Infragistics.Shared;
-using Csrs.DataModel.Constants;
 
 namespace Csrs.FEModelModule.ViewModel
 {

@@ -1,7 +1,6 @@
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Events;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Windows.Editors;

@@ -5,7 +5,6 @@ using Infragistics.Windows.DataPresenter;
 using Csrs.DataModel.Entities;
 using System.Runtime.InteropServices;
 using System.Linq.Expressions;
-using Csrs.Common.Helper;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Stage2.Common.ViewInterfaces;

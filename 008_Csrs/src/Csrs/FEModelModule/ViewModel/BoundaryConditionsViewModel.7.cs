@@ -1,8 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Controls;
-using Csrs.Common.Extensions;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;

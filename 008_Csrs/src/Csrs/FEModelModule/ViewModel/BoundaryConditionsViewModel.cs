@@ -14,7 +14,6 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using System.Windows;
 using System.ComponentModel;
-using Csrs.Common.Utility;
 
 namespace Csrs.FEModelModule.ViewModel
 {

@@ -12,7 +12,6 @@ using Infragistics.Windows.DataPresenter.Events;
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
 using Csrs.Common;
-using Csrs.Interfaces.DataModel;
 
 namespace Csrs.FEModelModule.ViewModel
 {

@@ -2,11 +2,8 @@
 
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Converters;
-using Csrs.Common.Extensions;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Models;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Windows.DataPresenter;

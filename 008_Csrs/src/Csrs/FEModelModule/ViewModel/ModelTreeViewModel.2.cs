@@ -32,7 +32,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using Csrs.Interfaces;
-using Csrs.RuleEngineStage2Module;
 using System.Resources;
 using Csrs.Common.Constants;
 namespace Csrs.FEModelModule.ViewModel

@@ -1,10 +1,8 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.ViewModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-using Csrs.RuleEngineStage2Module;
 using Csrs.Stage2.Common.SelectionInterfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
 using System;

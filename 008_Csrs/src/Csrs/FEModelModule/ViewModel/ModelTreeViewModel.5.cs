@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Interfaces;
-using Csrs.RuleEngineStage2Module;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.SelectionInterfaces;
 using Csrs.Stage2.Common.ViewInterfaces;

@@ -2,11 +2,8 @@
 
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Converters;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.Extensions;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Enums;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;

@@ -1,6 +1,5 @@
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
-using Csrs.Common.LogHandler;
 
 namespace Csrs.FEModelModule.Views
 {

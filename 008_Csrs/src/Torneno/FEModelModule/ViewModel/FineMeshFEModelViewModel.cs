@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Command;
-using Csrs.Common.Interface;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Stage2.Common.ViewInterfaces;
