@@ -1,5 +1,6 @@
 namespace Csrs.LoadsModule
 {
+    using Csrs.Common;
     using Csrs.Common.Interfaces;
     using Csrs.LoadsModule.ViewModels;
     using Microsoft.Practices.Prism;
@@ -26,7 +27,7 @@ namespace Csrs.LoadsModule
             // call resolves again.
             if (_iViewmodel == null)
             {
-                _iViewmodel = UnityServices.Container.Resolve<IViewModel>("LoadsEyeshotViewModel") as LoadsEyeshotViewModel;
+                _iViewmodel = ContainerBootstrapper.Container.Resolve<IViewModel>("LoadsEyeshotViewModel") as LoadsEyeshotViewModel;
             }
             return _iViewmodel;
         }
@@ -42,19 +43,19 @@ namespace Csrs.LoadsModule
                 case "DraughtViewModel":
                     if (m_idraughtViewmodel == null)
                     {
-                        m_idraughtViewmodel = UnityServices.Container.Resolve<IViewModel>("DraughtViewModel") as DraughtViewModel;
+                        m_idraughtViewmodel = ContainerBootstrapper.Container.Resolve<IViewModel>("DraughtViewModel") as DraughtViewModel;
                     }
                     return m_idraughtViewmodel;
                 case "BendingMomentViewModel":
                     if (m_ibendingMomentViewModel == null)
                     {
-                        m_ibendingMomentViewModel = UnityServices.Container.Resolve<IViewModel>("BendingMomentViewModel") as BendingMomentViewModel;
+                        m_ibendingMomentViewModel = ContainerBootstrapper.Container.Resolve<IViewModel>("BendingMomentViewModel") as BendingMomentViewModel;
                     }
                     return m_ibendingMomentViewModel;
                 case "ShearForceViewModel":
                     if (m_ishearForceViewModel == null)
                     {
-                        m_ishearForceViewModel = UnityServices.Container.Resolve<IViewModel>("ShearForceViewModel") as ShearForceViewModel;
+                        m_ishearForceViewModel = ContainerBootstrapper.Container.Resolve<IViewModel>("ShearForceViewModel") as ShearForceViewModel;
                     }
                     return m_ishearForceViewModel;
             }

@@ -18,31 +18,33 @@ namespace Csrs.MiscellaneousModule
         /// </summary>
         public override void Initialize()
         {
+            // Sets Container and RegionManager, which the registrations below use.
+            base.Initialize();
             // The view is created when the region is populated, not at this point.
-            regionManager.RegisterViewWithRegion("OutlookBarTaskItems", typeof(MiscellaneousNavigationView));
-            container.RegisterType<object, MiscellaneousNavigationView>("MiscellaneousNavigationView", new ContainerControlledLifetimeManager());
+            RegionManager.RegisterViewWithRegion("OutlookBarTaskItems", typeof(MiscellaneousNavigationView));
+            Container.RegisterType<object, MiscellaneousNavigationView>("MiscellaneousNavigationView", new ContainerControlledLifetimeManager());
             // One navigation view model is shared by everything that resolves this name.
-            container.RegisterType<MiscellaneousNavigationViewModel>("MiscellaneousModuleModuleNavigation", new ContainerControlledLifetimeManager());
+            Container.RegisterType<MiscellaneousNavigationViewModel>("MiscellaneousModuleModuleNavigation", new ContainerControlledLifetimeManager());
             // These mappings use the same name as the registration above, so INavigation and
             // IViewModel lookups resolve through that named registration.
-            container.RegisterType<INavigation, MiscellaneousNavigationViewModel>("MiscellaneousModuleModuleNavigation");
-            container.RegisterType<IViewModel, MiscellaneousNavigationViewModel>("MiscellaneousModuleModuleNavigation");
-            container.RegisterType<object, MiscellaneousTaskView>("MiscellaneousTaskView", new ContainerControlledLifetimeManager());
-            container.RegisterType<MiscellaneousTaskViewModel>("MiscellaneousModuleTaskNavigation", new ContainerControlledLifetimeManager());
-            container.RegisterType<IViewModel, MiscellaneousTaskViewModel>("MiscellaneousModuleTaskNavigation", new ContainerControlledLifetimeManager());
-            container.RegisterType<INavigation, MiscellaneousTaskViewModel>("MiscellaneousModuleTaskNavigation");
+            Container.RegisterType<INavigation, MiscellaneousNavigationViewModel>("MiscellaneousModuleModuleNavigation");
+            Container.RegisterType<IViewModel, MiscellaneousNavigationViewModel>("MiscellaneousModuleModuleNavigation");
+            Container.RegisterType<object, MiscellaneousTaskView>("MiscellaneousTaskView", new ContainerControlledLifetimeManager());
+            Container.RegisterType<MiscellaneousTaskViewModel>("MiscellaneousModuleTaskNavigation", new ContainerControlledLifetimeManager());
+            Container.RegisterType<IViewModel, MiscellaneousTaskViewModel>("MiscellaneousModuleTaskNavigation", new ContainerControlledLifetimeManager());
+            Container.RegisterType<INavigation, MiscellaneousTaskViewModel>("MiscellaneousModuleTaskNavigation");
             // The view has no lifetime manager, so each resolve builds a new instance.
-            container.RegisterType<object, RelativeDisplacementView>("RelativeDisplacementView");
-            container.RegisterType<IViewModel, RelativeDisplacementViewModel>("RelativeDisplacementViewModel");
+            Container.RegisterType<object, RelativeDisplacementView>("RelativeDisplacementView");
+            Container.RegisterType<IViewModel, RelativeDisplacementViewModel>("RelativeDisplacementViewModel");
             // A container lifetime gives every IRelDispGTInteractions lookup under this name the
             // same instance.
-            container.RegisterType<Stage2.Common.ViewInterfaces.IRelDispGTInteractions, RelativeDisplacementViewModel>(
+            Container.RegisterType<Stage2.Common.ViewInterfaces.IRelDispGTInteractions, RelativeDisplacementViewModel>(
                 "RelativeDisplacementViewModel", new ContainerControlledLifetimeManager());
-            container.RegisterType<object, BatchReRunView>("BatchReRunView");
-            container.RegisterType<IViewModel, BatchReRunViewModel>("BatchReRunViewModel");
+            Container.RegisterType<object, BatchReRunView>("BatchReRunView");
+            Container.RegisterType<IViewModel, BatchReRunViewModel>("BatchReRunViewModel");
 
             // Its ViewModel is injected from the "RelativeDisplacementViewModel" registration.
-            container.RegisterType<object, ReRunMainView>("ReRunMainView");
+            Container.RegisterType<object, ReRunMainView>("ReRunMainView");
         }
     }
 }

@@ -12,10 +12,8 @@ using Csrs.DataModel.Entities;
 using WindsorStructures = Csrs.Common.Structures.WindsorStructures;
 using FatigueStructures = TORNENO.RuleEngineWrapper.Fatigue.PublicStructures;
 
-using CSRS.ExcelPlugin.ExcelExport;
 using TORNENO.RuleEngineWrapper.DAC;
 using Infragistics.Documents.Excel;
-using CSRS.ExcelPlugin.ViewModel;
 using Csrs.Stage2.Common;
 using ExcelOutput = CSRS.ExcelPlugin.OutputStructures;
 using System.Xaml;

@@ -1,5 +1,4 @@
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using CSRS.Stage2.Data.HotSpot;
 using Csrs.Common.Base;
 using Csrs.Common.Services;
 using Csrs.DataModel.Entities;

@@ -18,7 +18,6 @@ using TORNENO.RuleEngineWrapper.DAC;
 using Enumerations = Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using JMType;
 using Csrs.Stage2.Common.ViewInterfaces;
 using FEModel = Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 

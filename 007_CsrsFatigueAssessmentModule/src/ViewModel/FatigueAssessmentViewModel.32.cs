@@ -11,19 +11,12 @@ using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common.ViewInterfaces;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
-using CSRFEANALYSIS.Core;
 using Csrs.DataModel.Entities.Enums;
 using System.IO;
 using Csrs.Common.StructuralObjects;
-using DataModelNodeElementManager.NodeManagement;
-using DataModelNodeElementManager.Model;
-using DataModelLoadAndBcManager.LoadAndBCManagement;
 using Csrs.DataModelEntities.Model;
 using System.Diagnostics;
 using System.Windows.Controls;
-using CSRFEANALYSIS.Modules.Output.Dissemination.ViewModel;
-using CSRFEANALYSIS.Modules.Output.Dissemination.Reports;
-using CSRFEANALYSIS.Common;
 using Csrs.Common.CommonEntities;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel

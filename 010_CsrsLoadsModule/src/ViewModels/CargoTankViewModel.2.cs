@@ -9,7 +9,6 @@ namespace Csrs.LoadsModule.ViewModels
 	using Csrs.Common.Command;
 	using Csrs.Common.Logging;
 	using Csrs.Common.StructuralObjects;
-	using Csrs.Common.Utility;
 	using Csrs.DataModel.Entities;
 
 	public partial class CargoTankViewModel : BaseViewModel, INotifyPropertyChanged

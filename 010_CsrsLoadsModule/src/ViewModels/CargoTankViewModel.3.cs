@@ -5,10 +5,8 @@ using System.Windows;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.ViewModels;
 using Csrs.RuleEngine;
 using Microsoft.Practices.ServiceLocation;
-using Csrs.Common.Constant;
 
 namespace Csrs.LoadsModule.ViewModels
 {

@@ -6,8 +6,6 @@ namespace Csrs.LoadsModule.ViewModels
     using Csrs.Common;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.Events;
-    using Csrs.Common.Extensions;
     using Csrs.DataModel.Entities;
     using Csrs.LoadsModule.Views;
     using Microsoft.Practices.Unity;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Microsoft.Practices.Prism.Commands;
 using Csrs.DataModel.Entities;

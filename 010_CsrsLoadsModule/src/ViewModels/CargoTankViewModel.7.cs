@@ -7,7 +7,6 @@ namespace Csrs.LoadsModule.ViewModels
     using Csrs.Common;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.ExtensionMethods;
     using Csrs.Common.Interfaces;
     using Csrs.DataModel.Entities;
     using Csrs.Stage2.Common;

@@ -4,7 +4,6 @@ using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;

@@ -13,7 +13,6 @@ using Csrs.DataModel.Entities;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.DataModel;
 using Csrs.LDCSDataAccessWrapper;
-using Csrs.Modeler.ViewModels;
 
 namespace Csrs.LoadsModule.ViewModels
 {

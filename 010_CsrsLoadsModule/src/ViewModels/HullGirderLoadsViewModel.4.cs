@@ -15,9 +15,7 @@ using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Prism.Commands;
 using Infragistics.Windows.DataPresenter.Events;
 using Csrs.Modeler;
-using Csrs.Common.Enums;
 using Infragistics.Windows.Editors;
-using Csrs.Interfaces.DataModel;
 using static Csrs.Modeler.PreferenceSettingReader;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Regions;
@@ -31,7 +29,6 @@ using System.Windows.Media.Effects;
 using Csrs.LDCSDataAccessWrapper;
 using GridColumn = Infragistics.Windows.DataPresenter.GridColumn;
 using System.ServiceModel;
-using Csrs.RuleEngineModule;
 
 namespace Csrs.LoadsModule.ViewModels
 {

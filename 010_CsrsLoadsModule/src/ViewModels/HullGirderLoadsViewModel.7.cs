@@ -11,7 +11,6 @@ using Csrs.CustomControls;
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
 using Csrs.LDCSDataAccessWrapper;
-using Csrs.RuleEngineModule;
 using Csrs.UserinterfaceUtil;
 using Csrs.Common;
 using Infragistics.Controls.Charts;

@@ -1,20 +1,17 @@
 #region Using Directives
 
 using Csrs.Common.Base;
-using Csrs.DataModel.Base;
 using System.Collections.Generic;
 using Microsoft.Practices.Prism.Logging;
 using Csrs.Stage2.Common;
 using Csrs.DataModelEntities.Model;
 using Csrs.Common;
 using Csrs.DataModel.Entities;
-using Csrs.Common.Interface;
 using Csrs.NonRuleCalculationsModule;
 using Microsoft.Practices.Unity;
 using Csrs.CustomControls;
 using System;
 using System.Data;
-using Csrs.RuleEngineModule;
 using System.Diagnostics;
 using System.Linq;
 

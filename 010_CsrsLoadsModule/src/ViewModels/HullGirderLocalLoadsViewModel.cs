@@ -13,7 +13,6 @@ using Csrs.CustomControls;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
-using Csrs.Interfaces.DataModel;
 using Csrs.LoadsModule.Views;
 using Csrs.UserinterfaceUtil;
 using TORNENO.RuleEngineWrapper;

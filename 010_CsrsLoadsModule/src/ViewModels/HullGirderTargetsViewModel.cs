@@ -5,7 +5,6 @@ using Infragistics.Windows.Editors.ValueConstraints;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.IO;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Csrs.CustomControls;

@@ -7,12 +7,9 @@ namespace Csrs.LoadsModule.ViewModels
     using System.Linq;
     using Csrs.Common.CommonEntities;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.Exceptions;
     using Csrs.Common.Logging;
-    using Csrs.Common.Modeler;
     using Csrs.DataModelEntities.Model;
     using Csrs.LDCSDataAccessWrapper;
-    using Csrs.RuleEngineModule.RuleEngine;
     using Csrs.Common.Base;
     using AnalysisType = Csrs.DataModelEntities.Model.ModelEnum.AnalysisType;
 

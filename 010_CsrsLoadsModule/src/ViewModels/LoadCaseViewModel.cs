@@ -20,7 +20,6 @@ using Infragistics.Windows.Editors;
 
 using Csrs.Common.CommonEntities;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.Common.Utils;
 using Csrs.Common.Constants;
 using System.Data;
 using System.Data.SqlClient;

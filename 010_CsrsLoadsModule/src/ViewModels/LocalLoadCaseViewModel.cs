@@ -25,7 +25,6 @@ using Csrs.Common;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.Interfaces;
 using static Csrs.Stage2.Common.ViewInterfaces.SocketServices;
-using Csrs.Common.CommonEntities.Constants;
 
 namespace Csrs.LoadsModule.ViewModels
 {

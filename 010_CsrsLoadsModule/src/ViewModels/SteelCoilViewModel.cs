@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Enums;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;

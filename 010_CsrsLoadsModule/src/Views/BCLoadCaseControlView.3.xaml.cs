@@ -1,17 +1,14 @@
 using Csrs.DataModelEntities.Model;
-using Csrs.Interfaces.RuleEngine;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Infragistics.Windows.Editors;
-using Csrs.Common.Attributes;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.LoadsModule.ViewModels;
 using Infragistics.Windows.DataPresenter;
 using System;
-using Csrs.Common.CommonEntities.Helper;
 using Infragistics.Windows.Controls;
 
 namespace Csrs.LoadsModule.Views

@@ -19,7 +19,6 @@ using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Commands;
 using Csrs.CustomControls;
 using Csrs.Common.StructuralObjects;
-using Csrs.Modeler.ViewModels;
 using Infragistics.Windows.DataPresenter;
 using static Csrs.LDCSDataAccessWrapper.DACProcessMasterData;
 

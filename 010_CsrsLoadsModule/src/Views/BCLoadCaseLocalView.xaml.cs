@@ -3,7 +3,6 @@ using Csrs.Common;
 using static Csrs.DataModelEntities.Model.ModelEnum;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;

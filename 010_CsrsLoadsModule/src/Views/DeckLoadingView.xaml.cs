@@ -17,10 +17,8 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using Microsoft.Practices.Prism.Events;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.ViewModel;
 using System.Diagnostics;
 using System.Collections.Specialized;
-using Csrs.Common.Utility;
 using Csrs.Modeler;
 
 namespace Csrs.LoadsModule.Views

@@ -13,8 +13,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using Microsoft.Practices.Prism.Events;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.ViewModel;
-using Csrs.Common.Utility;
 using Csrs.Modeler;
 
 namespace Csrs.LoadsModule.Views

@@ -12,7 +12,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.LoadsModule.ViewModels;
-using Csrs.Modeler.ViewModels;
 using Csrs.Stage2.Common;
 using Csrs.UserinterfaceUtil;
 using Infragistics.Documents.Excel;

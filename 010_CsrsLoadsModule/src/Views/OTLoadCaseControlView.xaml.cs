@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Helper;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.DataModelEntities.Model;

@@ -5,7 +5,6 @@ using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Stage2.Common;
-using Infragistics.Documents.Report.Report;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.ServiceLocation;
 using System;

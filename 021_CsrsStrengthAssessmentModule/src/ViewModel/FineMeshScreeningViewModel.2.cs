@@ -17,7 +17,6 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
 using TORNENO.RuleEngineWrapper.DAC;
 
-using NavigationPane.ViewModels.ExtnControlsViewModel;
 using Csrs.Common.StructuralObjects;
 using Microsoft.Practices.Prism.Regions;
 

@@ -13,7 +13,6 @@ using Infragistics.Controls.Menus;
 using Infragistics.Windows.DockManager;
 using Infragistics.Windows;
 
-using NavigationPane;
 
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;

@@ -25,7 +25,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel.DataAnnotations;
-using NavigationPane;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

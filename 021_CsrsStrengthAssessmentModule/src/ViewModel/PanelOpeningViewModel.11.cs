@@ -1,4 +1,3 @@
-using CSRS.Controls;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common;
 using Csrs.Common.Base;

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using Csrs.Common.Base;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Infragistics.DataPresenter;
 using Microsoft.Practices.Prism.Logging;
 using System.Windows.Input;
 using Microsoft.Practices.Unity;

@@ -11,7 +11,6 @@ using System.Windows.Documents;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Controls;
 using Infragistics.Documents.Excel;
-using CounterColor.Base;
 
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using CYRIRIO.CSRS.SAM.Common;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -11,7 +11,6 @@ using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
-using Microsoft.Xaml.Behaviors.Media;
 using System;
 using System.Drawing;
 using System.IO;

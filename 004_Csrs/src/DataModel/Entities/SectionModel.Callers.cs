@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 
@@ -23,5 +24,10 @@ namespace Csrs.DataModel.Entities
             get { return m_sectionID; }
             set { m_sectionID = value; }
         }
+
+        /// <summary>
+        /// The strakes of the section.
+        /// </summary>
+        public List<StrakeModel> StrakeList { get; set; } = new List<StrakeModel>();
     }
 }

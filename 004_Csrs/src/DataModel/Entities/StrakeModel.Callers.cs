@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
@@ -10,5 +11,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class StrakeModel : BaseItem
     {
+        /// <summary>
+        /// The strakes this strake is split into.
+        /// </summary>
+        public List<StrakeModel> SubStrake { get; set; }
     }
 }

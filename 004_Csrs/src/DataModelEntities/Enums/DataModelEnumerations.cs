@@ -389,7 +389,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BC_A,
         BLOCK_LOADING_MANUAL,
         // Members the data-model entities use.
-        BLOCKA
+        BLOCKA,
+        // The BC loading-manual codes (as ModelEnum.BcLoadingManual) the loads screens compare with.
+        BLA,
+        BLF,
+        BLAF
     }
 
     public enum BCLoadingCondtn

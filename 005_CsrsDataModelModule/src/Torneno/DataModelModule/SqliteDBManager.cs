@@ -229,9 +229,9 @@ namespace Csrs.DataModelModule
                 {
                     foreach (StrakeModel strake in m_sectionDataModel.StrakeList)
                     {
-                        if (strake.ChildStrakeList != null && strake.ChildStrakeList.Contains(strake))
+                        if (strake.SubStrake != null && strake.SubStrake.Contains(strake))
                         {
-                            strake.ChildStrakeList.Remove(strake);
+                            strake.SubStrake.Remove(strake);
                         }
                     }
                 }
@@ -826,7 +826,8 @@ namespace Csrs.DataModelModule
         private List<T> ReadResourceTable<T>(string table) where T : new()
         {
             var rows = new List<T>();
-            using (var connection = new System.Data.SQLite.SQLiteConnection(m_resConnString))
+            // A missing library fails here instead of being created empty.
+            using (var connection = new System.Data.SQLite.SQLiteConnection(new System.Data.SQLite.SQLiteConnectionStringBuilder(m_resConnString) { FailIfMissing = true }.ToString()))
             {
                 connection.Open();
                 using (var command = new System.Data.SQLite.SQLiteCommand("SELECT * FROM " + table, connection))

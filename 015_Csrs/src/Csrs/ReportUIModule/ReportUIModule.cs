@@ -21,6 +21,8 @@ namespace Csrs.ReportUIModule
         public ReportUIModule()
         { }
 
+        private IUnityContainer container => Container;
+
         /// <summary>
         /// Initialize
         /// </summary>

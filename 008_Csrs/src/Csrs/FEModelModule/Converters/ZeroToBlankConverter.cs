@@ -58,7 +58,7 @@ namespace Csrs.FEModelModule.Converters
                     }
                 }
 
-                return sreturn.ToString();
+                return sreturn ?? val;
 
             }
             else

@@ -1,4 +1,3 @@
-using Torneno.DataModel.Entities;
 using Torneno.UserInterfaceUtil;
 using Infragistics.Controls.Charts;
 using Infragistics.Controls.Charts.Util;

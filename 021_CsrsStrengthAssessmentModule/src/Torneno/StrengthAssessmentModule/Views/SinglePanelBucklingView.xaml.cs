@@ -1,12 +1,9 @@
 using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
-using ExcelHelper;
-using ExcelHelper.Classes;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.ServiceLocation;
-using NavigationPane;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

@@ -1,0 +1,50 @@
+using System.Globalization;
+using System.Threading;
+using Csrs.FEModelModule.Converters;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 008 FE model: the grid and group-tree display rules that run without WPF.
+    /// </summary>
+    public class FEModelTests
+    {
+        public FEModelTests()
+        {
+            // The converters format with the current culture and split on '.'.
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+
+        [Fact]
+        public void TankVolumeCellsShowThreeDecimals()
+        {
+            var converter = new NonZeroWithDecimalConverter();
+            Assert.Equal("12.500", converter.Convert(12.5, typeof(string), null, null));
+            Assert.Equal("7.000", converter.Convert("7", typeof(string), null, null));
+            Assert.Equal("0.124", converter.Convert(0.12449, typeof(string), null, null));
+            Assert.Equal("n/a", converter.Convert("n/a", typeof(string), null, null));
+            // A missing value is blank rather than an error in the binding.
+            Assert.Equal("", converter.Convert(null, typeof(string), null, null));
+        }
+
+        [Fact]
+        public void ZeroToBlankFormatsNumbersAndKeepsText()
+        {
+            var converter = new ZeroToBlankConverter();
+            Assert.Equal("3.140", converter.Convert(3.14, typeof(string), null, null));
+            Assert.Equal("", converter.Convert(null, typeof(string), null, null));
+            // Text that is no number comes back as it is (it used to throw).
+            Assert.Equal("-", converter.Convert("-", typeof(string), null, null));
+        }
+
+        [Fact]
+        public void GroupTreeShowsNameBeforeFirstUnderscore()
+        {
+            var converter = new GroupNameConverter();
+            Assert.Equal("Beam", converter.Convert("Beam_01_A", typeof(string), null, null));
+            Assert.Equal("_abc", converter.Convert("_abc", typeof(string), null, null));
+            Assert.Equal("Deck", converter.Convert("Deck", typeof(string), null, null));
+        }
+    }
+}
