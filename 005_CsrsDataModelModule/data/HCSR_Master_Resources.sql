@@ -20,4 +20,4 @@ CREATE TABLE Stiffeners_Stub AS SELECT * FROM Stiffeners;
 CREATE TABLE CutOut_Stub (CutOutId INTEGER PRIMARY KEY, H1 REAL NOT NULL, H2 REAL NOT NULL, H3 REAL NOT NULL, H4 REAL, H5 REAL, Width REAL, ResourceType TEXT, CutOutType TEXT NOT NULL, Description TEXT);
 INSERT INTO CutOut_Stub VALUES (1,50,30,20,0,0,60,'RuleDefined','Type1','Slot type 1'),(2,60,35,25,0,0,80,'RuleDefined','Type2','Slot type 2');
 CREATE TABLE Bracket_Stub (BracketId INTEGER PRIMARY KEY, BracketType TEXT NOT NULL, ResourceType TEXT, D1 REAL, D2 REAL, D3 REAL, D4 REAL, D5 REAL, D6 REAL, ToeHeightF1 REAL, ToeHeightF2 REAL, R REAL, R1 REAL, R2 REAL);
-INSERT INTO Bracket_Stub VALUES (1,'Type1','RuleDefined',300,300,0,0,0,0,15,15,0,0,0),(2,'Type2','RuleDefined',400,400,0,0,0,0,20,20,50,0,0);
+INSERT INTO Bracket_Stub VALUES (1,'SymmetricalFace','RuleDefined',300,300,0,0,0,0,15,15,0,0,0),(2,'AsymmetricalFlange','RuleDefined',400,400,0,0,0,0,20,20,50,0,0);

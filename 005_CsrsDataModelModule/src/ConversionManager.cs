@@ -30,7 +30,7 @@ namespace Csrs.DataModelModule
         public void RunConversion(int fileVersion, IVersionedRoot latestRoot)
         {
             FillOldRoots(fileVersion, latestRoot);
-            latestRoot.RunConversion(fileVersion, latestRoot);
+            latestRoot.Convert(fileVersion, latestRoot);
         }
 
         /// <summary>
@@ -133,22 +133,22 @@ namespace Csrs.DataModelModule
         }
 
         /// <summary>
-        /// Walks the PreviousRoot chain, starting from the state just before the latest one. It
-        /// fills each state whose FileVersion is at least fileVersion and stops at the first older
+        /// Walks the child root chain (GetChildRoot), starting from the state just before the latest one. It
+        /// fills each state whose RootVersion is at least fileVersion and stops at the first older
         /// one or at the end of the chain. For example, with fileVersion 3 and a chain of 5, 4, 3,
         /// 2, the states 5, 4 and 3 are filled.
         /// </summary>
         public void FillOldRoots(int fileVersion, IVersionedRoot latestRoot)
         {
-            var tempRoot = latestRoot.PreviousRoot;
+            var tempRoot = latestRoot.GetChildRoot();
             if (tempRoot != null)
             {
                 // The chain must be ordered from newest to oldest, because the walk stops at the
                 // first state below fileVersion.
-                while (tempRoot.FileVersion >= fileVersion)
+                while (tempRoot.RootVersion >= fileVersion)
                 {
                     FillRootSpecificSections(tempRoot);
-                    tempRoot = tempRoot.PreviousRoot;
+                    tempRoot = tempRoot.GetChildRoot();
                     if (tempRoot == null)
                         break;
                 }

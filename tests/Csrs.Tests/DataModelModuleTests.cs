@@ -149,7 +149,8 @@ namespace Csrs.Tests
 
             var brackets = new ObservableCollectionExtention<BracketModel>();
             library.GetBrackets(brackets);
-            Assert.Equal(2, brackets.Count);
+            Assert.Equal(new[] { "SymmetricalFace", "AsymmetricalFlange" }, brackets.Select(b => b.BracketType.Value.ToString()));
+            Assert.Equal(50, brackets[1].R.Value);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Globalization;
 using System.Windows.Controls;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModel.Entities;
@@ -220,6 +221,28 @@ namespace Csrs.Tests
             var nameRule = new CsrsValidationRule(ValidateLogic.NonNumeric, bm.Fm);
             Assert.False(nameRule.Validate("355", CultureInfo.InvariantCulture).IsValid);
             Assert.True(nameRule.Validate("AH36", CultureInfo.InvariantCulture).IsValid);
+        }
+
+        [Fact]
+        public void ResourcesValidator_MarksStiffenerDimensionsUntilTheyFit()
+        {
+            // A library stiffener validates through ResourcesValidator: an empty web height is
+            // marked on the attribute.
+            var stiffener = new StiffenersModel();
+            stiffener.ValidateData("DW", null);
+            Assert.True(stiffener.DW.HasError);
+
+            // A triangle needs DW >= BF/sqrt(3) + 1 + R1/sqrt(3): 21.78 mm for BF 30 and R1 6.
+            stiffener.ProfileType.Value = StiffenerProfileType.Triangle;
+            stiffener.BF.Nvalue = 30;
+            stiffener.R1.Nvalue = 6;
+            stiffener.DW.Nvalue = 25;
+            stiffener.ValidateData("DW", null);
+            Assert.False(stiffener.DW.HasError);
+
+            stiffener.DW.Nvalue = 20;
+            stiffener.ValidateData("DW", null);
+            Assert.True(stiffener.DW.HasError);
         }
     }
 }

@@ -164,13 +164,13 @@ namespace Csrs.CustomControls
           }
 
           // Nothing is recorded while the undo manager is processing or suspended. Each recorded
-          // change follows this order: RecordSingleAction, FormEditing set, RegisterUndo, then
-          // EndUndoList when allowed.
-          if (!UndoManager.Instance.IsProcessing && !UndoManager.Instance.IsSuspended)
+          // change follows this order: BeginChangeSet, RegisterUndo, then
+          // EndChangeSet when no outer change set was open.
+          if (!UndoManager.InUndo && !UndoManager.InRedo && !UndoManager.isLoading())
           {
             // The description uses the ToString text of the newly selected item.
-            UndoManager.Instance.RecordSingleAction("Value Change '" + SelectedItem.ToString() + "' in " + screenName, null, ChangeType.ParamChange, ScreenType.Detail);
-            UndoManager.Instance.FormEditing = true;
+            bool outerSet = UndoManager.HasSet();
+            UndoManager.BeginChangeSet("Value Change '" + SelectedItem.ToString() + "' in " + screenName, null, ChangeType.Data, ScreenType.Section);
             // Undo and redo capture the event arguments. Each one first returns to the owning form
             // through SelectParentItem, then restores the removed or added item, or clears the
             // selection when there was none.
@@ -200,12 +200,11 @@ namespace Csrs.CustomControls
                           }
                         }));
 
-            // In single-action processing the undo list is left open for the caller to close, and
-            // FormEditing stays true. Otherwise the list is closed here and FormEditing is reset.
-            if (!(DataContext as BaseVm).IsSingleActionProcessing)
+            // A change set the caller opened stays open for the caller to close; otherwise the set
+            // is closed here as one entry.
+            if (!outerSet)
             {
-              UndoManager.Instance.EndUndoList();
-              UndoManager.Instance.FormEditing = false;
+              UndoManager.EndChangeSet();
             }
 
           }
@@ -219,8 +218,8 @@ namespace Csrs.CustomControls
     /// <param name="redoAction"> action to be takenfor redo</param>
     private void RegisterUndo(string operation, string value, Action undoAction, Action redoAction)
     {
-      // Every entry is recorded as a ParamChange on a Detail screen.
-      UndoManager.Instance.RegisterUndo(new UndoRedoAction(null, operation, value, undoAction, redoAction, null, ChangeType.ParamChange, ScreenType.Detail, null, null));
+      // Every entry is recorded as a Data change on a Section screen.
+      UndoManager.Register(new Change(operation, this.DisplayName(), value, undoAction, redoAction, null, ChangeType.Data, ScreenType.Section));
     }
 
     #endregion
@@ -270,15 +269,15 @@ namespace Csrs.CustomControls
         {
           viewName = parentList[i].GetType().Name;
 
-          BaseItem parentItem = FormViewModel.Instance.GetBaseItemTypeInActiveDomain(viewName);
+          BaseItem parentItem = CsrsManageDependency.GetModelByView(viewName);
 
           // Corresponding BaseItem type found
           if (parentItem != null)
           {
-            screenName = UiViewNames.RevolvedName(((System.Object)parentItem).GetType().Name);
+            screenName = CsrsManageDependency.GetModelNameByView(viewName);
 
             // Get the view name of the currently selected form
-            string currentViewName = UndoManager.Instance.CurrentView;
+            string currentViewName = GlobalParameters.Instance.CurrentView;
 
             // No navigation needed when the parent view is already the current view
             if (currentViewName == viewName)
@@ -286,7 +285,7 @@ namespace Csrs.CustomControls
 
             // The screen name comes from the BaseItem's type name and the view name from the
             // ancestor view's type name.
-            navMediator.NavigateToForm(screenName, viewName, null);
+            navMediator.SelectTask(CsrsManageDependency.GetModuleKey(screenName), CsrsManageDependency.GetTaskNameKey(screenName));
 
             return;
           }

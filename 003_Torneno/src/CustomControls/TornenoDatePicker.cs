@@ -203,12 +203,12 @@ namespace Csrs.CustomControls
           }
 
           // Nothing is recorded while the undo manager is processing or suspended.
-          if (!UndoManager.Instance.IsProcessing && !UndoManager.Instance.IsSuspended)
+          if (!UndoManager.InUndo && !UndoManager.InRedo && !UndoManager.isLoading())
           {
             // The description shows the new date in the first pattern from GetDateTimeFormats for
             // the current culture, or 'Select a date' when the date was cleared.
-            UndoManager.Instance.RecordSingleAction("Value Change '" + (SelectedDate.HasValue ? Convert.ToDateTime(SelectedDate).GetDateTimeFormats()[0].ToString() : "Select a date") + "' in " + screenName, null, ChangeType.ParamChange, ScreenType.Detail);
-            UndoManager.Instance.FormEditing = true;
+            bool outerSet = UndoManager.HasSet();
+            UndoManager.BeginChangeSet("Value Change '" + (SelectedDate.HasValue ? Convert.ToDateTime(SelectedDate).GetDateTimeFormats()[0].ToString() : "Select a date") + "' in " + screenName, null, ChangeType.Data, ScreenType.Section);
             // Both actions go back to the owning form first, then restore the captured date. The
             // cast is needed because the event items are boxed.
             this.RegisterUndo("ValueChange", null, new Action(() =>
@@ -239,12 +239,11 @@ namespace Csrs.CustomControls
 
                         }));
 
-            // In single-action processing the undo list stays open for the caller to close, and
-            // FormEditing stays true.
-            if (!(DataContext as BaseVm).IsSingleActionProcessing)
+            // A change set the caller opened stays open for the caller to close; otherwise the set
+            // is closed here as one entry.
+            if (!outerSet)
             {
-              UndoManager.Instance.EndUndoList();
-              UndoManager.Instance.FormEditing = false;
+              UndoManager.EndChangeSet();
             }
 
           }
@@ -263,8 +262,8 @@ namespace Csrs.CustomControls
     /// <param name="redoAction">action to be taken for redo</param>
     private void RegisterUndo(string operation, string value, Action undoAction, Action redoAction)
     {
-      // Every entry is recorded as a ParamChange on a Detail screen.
-      UndoManager.Instance.RegisterUndo(new UndoRedoAction(null, operation, value, undoAction, redoAction, null, ChangeType.ParamChange, ScreenType.Detail, null, null));
+      // Every entry is recorded as a Data change on a Section screen.
+      UndoManager.Register(new Change(operation, this.DisplayName(), value, undoAction, redoAction, null, ChangeType.Data, ScreenType.Section));
     }
 
     #region Select Parent Item Functionality
@@ -314,21 +313,21 @@ namespace Csrs.CustomControls
         {
           viewName = parentList[i].GetType().Name;
 
-          BaseItem parentItem = FormViewModel.Instance.GetBaseItemTypeInActiveDomain(viewName);
+          BaseItem parentItem = CsrsManageDependency.GetModelByView(viewName);
 
           // Corresponding BaseItem type found
           if (parentItem != null)
           {
-            screenName = UiViewNames.RevolvedName(((System.Object)parentItem).GetType().Name);
+            screenName = CsrsManageDependency.GetModelNameByView(viewName);
 
             // Get the view name of the currently selected form
-            string currentViewName = UndoManager.Instance.CurrentView;
+            string currentViewName = GlobalParameters.Instance.CurrentView;
 
             // No navigation needed when the parent view is already the current view
             if (currentViewName == viewName)
               break;
 
-            navMediator.NavigateToForm(screenName, viewName, null);
+            navMediator.SelectTask(CsrsManageDependency.GetModuleKey(screenName), CsrsManageDependency.GetTaskNameKey(screenName));
 
             return;
           }

@@ -4,6 +4,7 @@ namespace Csrs.CustomControls
 
     using Csrs.Common;
     using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.Interfaces;
     using Csrs.Common.Undo;
     using Csrs.Interfaces;
@@ -247,7 +248,7 @@ namespace Csrs.CustomControls
 
             if (m_bindingAttribute!= null)
             { 
-                this.IsMaxLengthEnabled(m_bindingAttribute.ReadOnly);
+                this.IsMaxLengthEnabled(m_bindingAttribute.InputType == EnumInputType.CalculatedNonOverridable);
             }
         }
 
@@ -328,18 +329,18 @@ namespace Csrs.CustomControls
 
             // Null becomes an empty string. DBNull.ToString() is also empty, so null and DBNull
             // count as the same value.
-            if (args.OriginalSource.OriginalValue != null)
+            if (args.Editor.OriginalValue != null)
             {
-                m_valueBeforeEdit = args.OriginalSource.OriginalValue.ToString();
+                m_valueBeforeEdit = args.Editor.OriginalValue.ToString();
             }
             else
             {
                 m_valueBeforeEdit = string.Empty;
             }
 
-            if (args.OriginalSource.Value != null)
+            if (args.Editor.Value != null)
             {
-                m_valueAfterEdit = args.OriginalSource.Value.ToString();
+                m_valueAfterEdit = args.Editor.Value.ToString();
             }
             else
             {
@@ -363,17 +364,15 @@ namespace Csrs.CustomControls
                     }
                 }
 
-                // With CanUndo false, the script entry, DataChanged and the Escape baseline below
+                // With CanUndo false, the log entry and the Escape baseline below
                 // are all skipped. Escape then keeps reverting to the earlier value.
                 if (!this.CanUndo)
                 {
                     return;
                 }
 
-                // The script entry carries the new value, and DataChanged stays true until
-                // OnEditModeEnded records the change.
-                CsrsFrameworkHelper.RunScriptFunction("Value Change '" + m_valueAfterEdit?.ToString() + "' in " + fieldName, null, ChangeType.FieldValue, ScreenType.Section);
-                CsrsFrameworkHelper.DataChanged = true;
+                // The log entry carries the new value; OnEditModeEnded records the change.
+                CsrsFrameworkHelper.Log("Value Change '" + m_valueAfterEdit?.ToString() + "' in " + fieldName, EnumCategory.Info, EnumPriority.Low);
                 if (this.IsReportTextBox() && this.OnEditEndingCommand != null)
                 {
                     this.OnEditEndingCommand.Execute(this);
@@ -405,29 +404,21 @@ namespace Csrs.CustomControls
                     return;
                 }
 
-                // No undo entry is recorded for filter input, a multi-clear, or while
-                // IsUndoProgress is set.
-                if (!IsFilter() && !IsMultiClear() && !GetUndoRedoStackList().IsUndoProgress)
+                // No undo entry is recorded for filter input, a multi-clear, or while an undo or
+                // redo is replayed.
+                if (!IsFilter() && !IsMultiClear() && !UndoManager.InUndo && !UndoManager.InRedo)
                 {
                     if (!this.IsReportTextBox())
                     {
                         this.RegisterNumericTextBoxUndo(m_valueBeforeEdit, m_valueAfterEdit);
                         RecordFieldDataChange();
-                        // The reset pairs with the true set in OnEditModeEnding once the change is
-                        // recorded.
-                        CsrsFrameworkHelper.DataChanged = false;
                     }
                     else if (this.IsReportTextBox() && this.OnEditEndedCommand != null)
                     {
                         this.OnEditEndedCommand.Execute(this);
                         RecordFieldDataChange();
-                        CsrsFrameworkHelper.DataChanged = false;
                     }
                 }
-
-                // The flag is cleared after each changed edit that passes the CanUndo check. It is
-                // not cleared when CanUndo is false.
-                GetUndoRedoStackList().IsUndoProgress = false;
             }
         }
 
@@ -450,9 +441,8 @@ namespace Csrs.CustomControls
         /// <param name="parent">parentObject(Sid)</param>
         private void RegisterUndo(string operation, string value, Action undoAction, Action redoAction, object parent = null)
         {
-            // Every entry is tagged as a FieldValue change on a Section screen, like the script
-            // entry in OnEditModeEnding.
-            UndoStackList.Instance.AddUndoItemToList(GetUndoRedoStackList().ManageItemState(null, operation, value, undoAction, redoAction, parent, ChangeType.FieldValue, ScreenType.Section));
+            // Every entry is tagged as a Data change on a Section screen.
+            UndoManager.Register(new Change(operation, this.DisplayName, value, undoAction, redoAction, null, ChangeType.Data, ScreenType.Section));
         }
 
         /// <summary>
@@ -499,11 +489,11 @@ namespace Csrs.CustomControls
                 for (int parentCounter = 0; parentCounter < currentParents.Count; parentCounter++)
                 {
                     parentName = currentParents[parentCounter].GetType().Name;
-                    BaseItem entity = CsrsFrameworkHelper.GetSreinEntityByViewName(parentName);
+                    BaseItem entity = CsrsManageDependency.GetModelByView(parentName);
                     if (entity != null)
                     {
-                        entityName = CsrsFrameworkHelper.GetSreinEntityName(entity.GetType().Name);
-                        string currentViewName = GetUndoRedoStackList().CurrentView;
+                        entityName = CsrsManageDependency.GetModelNameByView(parentName);
+                        string currentViewName = GlobalParameters.Instance.CurrentView;
                         // The loop stops at the first resolved view whether it navigates or not.
                         // Outer views are never tried.
                         if (currentViewName == parentName)
@@ -512,7 +502,7 @@ namespace Csrs.CustomControls
                             break;
                         }
 
-                        navigationMediator.PerformNavigation(entityName, parentName, null);
+                        navigationMediator.SelectTask(CsrsManageDependency.GetModuleKey(entityName), CsrsManageDependency.GetTaskNameKey(entityName));
 
                         // Once the navigation is done, break out of the loop.
                         break;

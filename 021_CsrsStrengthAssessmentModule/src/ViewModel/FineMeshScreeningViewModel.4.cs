@@ -8,7 +8,6 @@ using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Unity;
 using Infragistics.Windows.Controls;
-using Xceed.Wpf.Toolkit;
 using TORNENO.RuleEngineWrapper.DAC;
 using Csrs.Common.CommonEntities;
 using System;

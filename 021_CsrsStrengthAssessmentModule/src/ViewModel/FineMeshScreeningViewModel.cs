@@ -28,8 +28,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.XPath;
-using Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.Primitives;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -7,7 +7,6 @@ using Microsoft.Practices.Prism.Commands;
 using System.Windows;
 using Csrs.CustomControls;
 using System.Windows.Input;
-using Xceed.Wpf.Toolkit;
 using SettingArgsClass = Csrs.Common.EventArgClasses.SettingArgsClass;
 using Csrs.Common;
 using System.Windows.Controls;

@@ -8,7 +8,6 @@ using Csrs.Common.Base;
 using Csrs.DataModelEntities;
 using System.Windows.Documents;
 
-using Xceed.Wpf.Toolkit;
 using System.Windows.Controls;
 using Infragistics.Documents.Excel;
 

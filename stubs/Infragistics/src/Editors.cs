@@ -56,6 +56,7 @@ namespace Infragistics.Windows.Editors
         }
 
         public event EventHandler<ExecutingCommandEventArgs> ExecutingCommand;
+        public event EventHandler<ExecutedCommandEventArgs> ExecutedCommand;
         public event EventHandler<EditModeStartingEventArgs> EditModeStarting;
         public event EventHandler<EditModeEndingEventArgs> EditModeEnding;
         public event EventHandler<EditModeEndedEventArgs> EditModeEnded;
@@ -127,6 +128,13 @@ namespace Infragistics.Windows.Editors
             var executing = new ExecutingCommandEventArgs(command);
             OnExecutingCommand(executing);
             if (executing.Cancel) return false;
+            bool done = RunCommand(command);
+            if (done) { var h = ExecutedCommand; if (h != null) h(this, new ExecutedCommandEventArgs(command)); }
+            return done;
+        }
+
+        private bool RunCommand(RoutedCommand command)
+        {
             if (command == EditorCommands.Undo && IsInEditMode)
             {
                 Value = OriginalValue;
@@ -220,6 +228,20 @@ namespace Infragistics.Windows.Editors
         }
 
         public char PromptChar { get; set; } = '_';
+
+        /// <summary>What SelectAll selects; the plain stand-in text has no literals, so both select all of it.</summary>
+        public MaskSelectAllBehavior SelectAllBehavior { get; set; }
+
+        /// <summary>The whole text becomes the selection (the stand-in keeps no caret, so it is the text itself).</summary>
+        public void SelectAll() { SelectedText = Text; }
+
+        public string SelectedText { get; private set; }
+    }
+
+    public enum MaskSelectAllBehavior
+    {
+        SelectAllCharacters,
+        SelectEnteredCharacters
     }
 
     /// <summary>The commands of the masked editors: spinning the value up or down by one, pasting the clipboard text.</summary>

@@ -188,11 +188,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // One options record per model ID; a missing one is created and registered so later
             // visits reuse it.
-            var model = m_GlobalReportOptions.ReportOptionsModels.FirstOrDefault(opt => opt.ModelID.Equals(m_ModelId));
+            var model = m_GlobalReportOptions.ReportOptions.FirstOrDefault(opt => opt.ModelID.Equals(m_ModelId));
             if (model == null)
             {
                 model = CreateNewReportOptionsModel(m_ModelId);
-                m_GlobalReportOptions.Add(model);
+                m_GlobalReportOptions.AddOptionsForGivenModel(model);
             }
 
             m_ReportOptionsModel = model;

@@ -11,6 +11,7 @@ using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Interfaces;
+using Csrs.LoadsModule.Views;
 using Infragistics.Windows;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;

@@ -24,7 +24,7 @@ namespace Csrs.ReportUIModule.ViewModel
             {
                 // Throws if read before the report options model has been set, because
                 // m_ReportOptionsModel is still null.
-                return this.m_ReportOptionsModel.FEModel;
+                return this.m_ReportOptionsModel.FeModel;
             }
         }
     }

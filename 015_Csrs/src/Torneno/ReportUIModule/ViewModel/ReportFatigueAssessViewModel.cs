@@ -12,8 +12,8 @@ using System.Xml.Serialization;
 namespace Csrs.ReportUIModule.ViewModel
 {
     /// <summary>
-    /// Options view model that adds only the report model to the base class; the base model is
-    /// returned without a cast.
+    /// Options view model that adds only the report model to the base class: the fatigue
+    /// assessment part of the per-model report options.
     /// </summary>
     public class ReportFatigueAssessViewModel : ReportBaseViewModel
     {
@@ -28,7 +28,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             get
             {
-                return this.m_ReportOptionsModel;
+                return this.m_ReportOptionsModel.FatigueAssessModel;
             }
         }
     }

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Csrs.CustomControls
+{
+  /// <summary>
+  /// This extends the Windows tab control
+  /// </summary>
+  public class CsrsTabControl : TabControl
+  {
+  }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Csrs.CustomControls
+{
+  /// <summary>
+  /// This extends the Windows tab item
+  /// </summary>
+  public class CsrsTabItem : TabItem
+  {
+  }
+}
