@@ -45,16 +45,11 @@ namespace Csrs.CustomControls
         }
 
         /// <summary>
-        /// The data attribute behind the binding of a property: the bound BaseItem's attribute named
-        /// by the binding path (".Value" stripped).
+        /// The data attribute behind the binding of a property.
         /// </summary>
-        /// <param name="property">Bound dependency property.</param>
-        /// <returns>The attribute, or null when the source is no BaseItem or has no such property.</returns>
         private IDataAttribute GetAttribute(DependencyProperty property)
         {
-            BindingExpression expr = this.GetBindingExpression(property);
-            BaseItem item = expr != null ? expr.DataItem as BaseItem : null;
-            return item != null ? item.GetProperty(GetPropertyName(expr)) : null;
+            return this.GetBindingAttribute(property);
         }
 
         /// <summary>
@@ -75,25 +70,11 @@ namespace Csrs.CustomControls
         }
 
         /// <summary>
-        /// The name of the bound field: the attribute's display name when the source is a BaseItem
-        /// that has one, else the bound property name.
+        /// The name of the bound field (the attribute's display name, else the property name).
         /// </summary>
         private static string GetBoundedFieldName(BindingExpression expr, object dataItem)
         {
-            string propName = GetPropertyName(expr);
-            BaseItem item = dataItem as BaseItem;
-            IDataAttribute attr = item != null ? item.GetProperty(propName) : null;
-            return attr != null && !string.IsNullOrEmpty(attr.DisplayName) ? attr.DisplayName : propName;
-        }
-
-        /// <summary>
-        /// The bound property name: the last path step before ".Value".
-        /// </summary>
-        private static string GetPropertyName(BindingExpression expr)
-        {
-            string path = expr.ParentBinding != null && expr.ParentBinding.Path != null ? expr.ParentBinding.Path.Path : string.Empty;
-            path = path.Replace(".Value", null);
-            return path.Substring(path.LastIndexOf('.') + 1);
+            return expr.GetDisplayName(dataItem);
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace Csrs.CustomControls
 
             if (m_bindingAttribute != null)
             {
-                SetBehaviourBasedOnRequirements(m_bindingAttribute.Attribute, this);
+                SetBehaviourBasedOnRequirements(m_bindingAttribute, this);
             }
         }
 
@@ -304,25 +304,23 @@ namespace Csrs.CustomControls
                             NameOfTB = expressionOfTB.GetPath(expressionOfTB.DataItem);
                         }
                     }
-                    // Outside this state the snapshot is not reset, so it stays until the next
+                    // While an undo or redo replays, the snapshot is not reset, so it stays until the next
                     // focus overwrites the before-value.
-                    if (CsrsFrameworkHelper.OperationState == OperationType.None && !TabItemNavigationTraker.IsApplyCommand)
+                    if (!UndoManager.InUndo && !UndoManager.InRedo)
                     {                                                
                         ApplyEditorValueChangeToWindow("Value Change '" + (m_valueAfterEdit?.ToString()) + "' in " + NameOfTB);
-                        CsrsFrameworkHelper.CanUndoRedo = true;
+                        UndoManager.CanRegister = true;
                         // If CanUndo is true and no OnEditEndedCommand is set, only the window
-                        // message is applied and CanUndoRedo stays true.
+                        // message is applied and CanRegister stays true.
                         if (!GetCanUndo(this))
                         {
                             RegisterTextBoxUndo(m_valueBeforeEdit, m_valueAfterEdit, m_foregroundBeforeEdit, m_foregroundAfterEdit);
-                            CsrsFrameworkHelper.InitialiseUndoRedoStack();
-                            CsrsFrameworkHelper.CanUndoRedo = false;
+                            UndoManager.CanRegister = false;
                         }
                         else if (this.OnEditEndedCommand != null)
                         {
                             this.OnEditEndedCommand.Execute(sender);
-                            CsrsFrameworkHelper.InitialiseUndoRedoStack();
-                            CsrsFrameworkHelper.CanUndoRedo = false;
+                            UndoManager.CanRegister = false;
                         }
                         ResetEditorValueInfo();                        
                     }
@@ -336,9 +334,8 @@ namespace Csrs.CustomControls
             // undo and redo restore.
             RegisterUndo("ValueChange", undovalue.ToString(), delegate ()
             {
-                // State is recorded before Text is set. The snapshot is cleared afterwards so the
-                // replayed value is not taken as a pending edit.
-                CsrsFrameworkHelper.RecordTextboxUndoState(this);
+                // The snapshot is cleared afterwards so the replayed value is not taken as a
+                // pending edit.
                 this.Text = undovalue.ToString();
                 // Only a Brush is restored; any other stored foreground leaves the current one in
                 // place.
@@ -348,7 +345,6 @@ namespace Csrs.CustomControls
             },
             delegate ()
             {
-                CsrsFrameworkHelper.RecordTextboxUndoState(this);
                 this.Text = redovalue.ToString();
                 if (redoForeground != null && redoForeground is Brush)
                     this.Foreground = (Brush)redoForeground;
@@ -366,7 +362,7 @@ namespace Csrs.CustomControls
 
         private void RegisterUndo(string operation, string value, Action undoAction, Action redoAction)
         {
-            CsrsFrameworkHelper.AppendToDynamicUndoRedo(UndoRedoHelper.BuildUniversalUndoRedoItems(transActionType: ChangeType.UndoRedoOfSameType, screenType: ScreenType.Window).Populate(null, operation, value, undoAction, redoAction));
+            UndoManager.Register(new Change(operation, GetDisplayName(this), value, undoAction, redoAction, null, ChangeType.Data, ScreenType.GUI));
         }
 
         List<FrameworkElement> _parents;
@@ -407,16 +403,16 @@ namespace Csrs.CustomControls
                 for(int i=0; i<viewContainer.Count; i++)
                 {
                     screenName = viewContainer[i].GetType().Name;
-                   var parentBaseItem = CsrsConfigurationManager.GetWindowItem(screenName);
+                   var parentBaseItem = CsrsManageDependency.GetModelByView(screenName);
                     if (parentBaseItem != null)
                     {
-                        parentView = ValueHelper.GetViewPath(parentBaseItem.GetType().Name);
-                        string finalItemToSelect = CsrsFrameworkHelper.SharedSession.CurrentView;
+                        parentView = CsrsManageDependency.GetModelNameByView(screenName);
+                        string finalItemToSelect = GlobalParameters.Instance.CurrentView;
 
                         // Navigation is skipped when that screen is already the current view.
                         if (finalItemToSelect != screenName)
                         {
-                            navigationMediator.NavigateToItem(parentView, screenName, null);
+                            navigationMediator.SelectTask(CsrsManageDependency.GetModuleKey(parentView), CsrsManageDependency.GetTaskNameKey(parentView));
                         }
                         break;
                     }
