@@ -111,6 +111,15 @@ namespace Csrs.Common
     public static class CommonMethods
     {
         /// <summary>
+        /// Name of the method that calls this one.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static string GetMethodName()
+        {
+            return new System.Diagnostics.StackFrame(1).GetMethod().Name;
+        }
+
+        /// <summary>
         /// Records a user activity (such as a view's load time) in the log.
         /// </summary>
         public static void ActivityLog(string message, EnumCategory category, EnumPriority priority)

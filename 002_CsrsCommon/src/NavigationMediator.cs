@@ -29,7 +29,7 @@ namespace Csrs.Common
         public IDictionary<string, object> Query { get; set; }
     }
 
-    public class NavigationMediator : INavigationMediator
+    public partial class NavigationMediator : INavigationMediator
     {
         private CsrsNavigationContext m_context;
         private CsrsNavigationContext m_prevContext;

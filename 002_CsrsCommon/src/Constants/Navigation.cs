@@ -60,4 +60,13 @@ namespace Csrs.Common.Constants
         /// </summary>
         public const string StrengthAssessmentModule = "Strength Assessment";
     }
+
+    /// <summary>
+    /// Keys of INavigationMediator.QueryParams.
+    /// </summary>
+    public static class QueryNames
+    {
+        /// <summary>The module the current navigation is bound to.</summary>
+        public const string MenuBindingKey = "MenuBindingKey";
+    }
 }

@@ -494,6 +494,23 @@ namespace Csrs.Common.EventAggregator
         /// To set V1.9 features for enable/disable in Ribbon
         /// </summary>
         public System.Collections.Generic.Dictionary<EnumLabelOptions,bool> LabelOptionsToEnable { get; set; }
+
+        // Flags the module navigation views publish on selection (false turns the ribbon item off).
+        public bool CanEnableTankDetection { get; set; }
+        public bool CanEnableTankVolume { get; set; }
+        /// <summary>Save ribbon item can be clicked; IsSaveButtonEnable is the other name of this flag.</summary>
+        public bool IsClickable { get; set; }
+        public bool IsSaveButtonEnable { get => IsClickable; set => IsClickable = value; }
+        public bool IsPreVisible { get; set; }
+        public bool ShowRibbonMenu { get; set; }
+        public bool RemoveMenu { get; set; }
+        public bool RemoveTab { get; set; }
+        public bool RefreshRibbonBar { get; set; }
+        public bool IsDataImportAvailable { get; set; }
+        public bool IsEnabled { get; set; }
+        public bool ShowRebaseline { get; set; }
+        public bool Export { get; set; }
+        public bool EnablePrint { get; set; }
     }
 
     public class RibbonMenuHideEventArgs
@@ -521,6 +538,10 @@ namespace Csrs.Common.EventAggregator
 
         public bool IsPrintOptionsEnabled { get; set; }
         public bool IsPrintVisible { get; set; }
+
+        /// <summary>Other names the navigation views use for IsPrintOptionsEnabled.</summary>
+        public bool Enable { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
+        public bool EnablePrintOptions { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
     }
 
     public class ImportEventArgs
@@ -531,6 +552,16 @@ namespace Csrs.Common.EventAggregator
         }
 
         public bool IsImportVisible { get; set; }
+
+        /// <summary>Import menu enabled; the navigation views set it under the other names below.</summary>
+        public bool EnableImportMenu { get; set; }
+        public bool CanEnableImport { get => EnableImportMenu; set => EnableImportMenu = value; }
+        public bool IsImportEnable { get => EnableImportMenu; set => EnableImportMenu = value; }
+        public bool IsImport { get => EnableImportMenu; set => EnableImportMenu = value; }
+        public bool Enable { get => EnableImportMenu; set => EnableImportMenu = value; }
+        public bool IsMenuImportEnabled { get => EnableImportMenu; set => EnableImportMenu = value; }
+        public bool IsEnabled { get => EnableImportMenu; set => EnableImportMenu = value; }
+        public bool EnableImport { get => EnableImportMenu; set => EnableImportMenu = value; }
     }
 
     public class UltResEventArgs

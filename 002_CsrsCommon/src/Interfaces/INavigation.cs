@@ -92,5 +92,57 @@ namespace Csrs.Common.Interfaces
         /// Checks one task inside the given module.
         /// </summary>
         bool IsValid(string moduleId, string taskID);
+
+        // Forms the module navigation views use; each reaches SelectTask on the current module and task.
+
+        /// <summary>Module of the task selected last; null or empty before the first selection.</summary>
+        string PreviousModuleName { get; }
+
+        void NavigateTo(string moduleName, string viewName);
+
+        bool NavigateToView(string moduleName, string viewName);
+
+        /// <summary>args, when a CsrsNavigationContext, is passed on as the navigation context.</summary>
+        bool Navigate(string moduleName, string viewName, object args);
+
+        /// <summary>Current module and task; setting it selects that task.</summary>
+        ViewRegionInfo ActiveView_EventId { get; set; }
+
+        /// <summary>Current module and task; setting it selects that task.</summary>
+        Selection Selection { get; set; }
+
+        /// <summary>Name of the current module; null before the first selection.</summary>
+        object ReferenceElementName { get; }
+
+        /// <summary>
+        /// Query of the current navigation, with QueryNames.MenuBindingKey holding the current module;
+        /// null before the first selection.
+        /// </summary>
+        System.Collections.Specialized.NameValueCollection QueryParams { get; }
+    }
+
+    /// <summary>
+    /// A module and a task (view) in it, as ActiveView_EventId gives and takes it.
+    /// </summary>
+    public class ViewRegionInfo
+    {
+        public ViewRegionInfo(string module, string region)
+        {
+            Module = module;
+            Region = region;
+        }
+
+        public string Module { get; private set; }
+        public string Region { get; private set; }
+    }
+
+    /// <summary>
+    /// A module and a task (view) in it, as INavigationMediator.Selection gives and takes it.
+    /// </summary>
+    public class Selection
+    {
+        public string ModuleName { get; set; }
+        public string ViewName { get; set; }
+        public object EntityKey { get; set; }
     }
 }
