@@ -15,6 +15,19 @@ namespace Csrs.Common
         }
 
         /// <summary>
+        /// Other names the views use for GetActiveViewInRegion (the view shown in a region).
+        /// </summary>
+        public static object GetContainerView(string regionName)
+        {
+            return GetActiveViewInRegion(regionName);
+        }
+
+        public static object ResolveObjectBasedOnString(string regionName)
+        {
+            return GetActiveViewInRegion(regionName);
+        }
+
+        /// <summary>
         /// True while the screens only show data (no edits are taken).
         /// </summary>
         public static bool IsReadOnly { get; set; }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
 
@@ -53,6 +54,16 @@ namespace Csrs.Common
                     SelectTask(value.ModuleName, value.ViewName);
                 }
             }
+        }
+
+        public Selection CurrentTask
+        {
+            get { return Selection; }
+        }
+
+        public bool NavigateToTask(CsrsModule module, CsrsTask task, object args)
+        {
+            return Navigate(module.ToString(), task.ToString(), args);
         }
 
         public object ReferenceElementName

@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
 namespace Csrs.Stage2.Common
 {
@@ -8,11 +10,24 @@ namespace Csrs.Stage2.Common
     /// Formats group names as a four-digit zero-padded id, a dash and the name, and splits such
     /// names back into id and name.
     /// </summary>
-    public partial class GroupNameHelper
+    public class GroupNameHelper
     {
+        public static string GetGroupNameForPatran(SearchGroup group)
+        {
+            return GetGroupNameForPatran((int)group.Id, group.Name);
+        }
+
         public static string GetGroupNameForPatran(int groupId, string groupName)
         {
             return GetFixedLengthID(groupId) + "-" + groupName;
+        }
+
+        public static string GetGroupNameForPatran(GroupNodeModel group)
+        {
+            // Child groups keep their plain name with no id prefix, so their names do not
+            // round-trip through GetGroupNameForGUI to an id.
+            return group.IsChild ? group.GroupName
+                                 : GetFixedLengthID((int)group.Group.Id) + "-" + group.GroupName;
         }
 
         /// <summary>

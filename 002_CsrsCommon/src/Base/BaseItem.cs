@@ -53,6 +53,13 @@ namespace Csrs.Common.Base
         public bool IsLoaded { get; set; } = true;
 
         /// <summary>
+        /// True when the model is stored in a versioned form that a file-version upgrade reads
+        /// back into the previous root (ConversionManager.FillOldRoot).
+        /// </summary>
+        [JsonIgnore]
+        public bool IsDataModelVersioned { get; set; }
+
+        /// <summary>
         /// Time of the last value change made through an attribute.
         /// </summary>
         [JsonIgnore]

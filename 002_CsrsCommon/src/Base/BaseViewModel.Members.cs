@@ -28,6 +28,14 @@ namespace Csrs.Common.Base
         private IUnityContainer m_container;
 
         /// <summary>
+        /// The regions of the region manager (RegionManager.Regions).
+        /// </summary>
+        public IRegionCollection Regions
+        {
+            get { return RegionManager.Regions; }
+        }
+
+        /// <summary>
         /// Name of the entity field whose errors block leaving the view (compared with
         /// CsrsValidationError.FieldName); null by default.
         /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.Common.Interfaces
 {
@@ -119,6 +120,11 @@ namespace Csrs.Common.Interfaces
         /// null before the first selection.
         /// </summary>
         System.Collections.Specialized.NameValueCollection QueryParams { get; }
+
+        /// <summary>The current module and task (Selection).</summary>
+        Selection CurrentTask { get; }
+
+        bool NavigateToTask(CsrsModule module, CsrsTask task, object args);
     }
 
     /// <summary>
@@ -144,5 +150,11 @@ namespace Csrs.Common.Interfaces
         public string ModuleName { get; set; }
         public string ViewName { get; set; }
         public object EntityKey { get; set; }
+
+        /// <summary>The task: ViewName.</summary>
+        public string TaskName
+        {
+            get { return ViewName; }
+        }
     }
 }

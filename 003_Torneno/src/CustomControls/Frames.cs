@@ -31,6 +31,14 @@ namespace Csrs.CustomControls
     /// <param name="end">Value of end of the event</param>
     /// <param name="step">Value of step after the event</param>
     /// <returns>Frames structure which has the complete values</returns>
+    /// <summary>A range from start to end frame with the given frame spacing (as CreateFrames).</summary>
+    public Frames(int start, int end, Double step) : this()
+    {
+      StartFrame = start;
+      EndFrame = end;
+      Step = step;
+    }
+
     public static Frames CreateFrames(int start, int end, Double step)
     {
       // SelectedFrame and IsSelected keep their defaults. A default Frames has Step 0 and is

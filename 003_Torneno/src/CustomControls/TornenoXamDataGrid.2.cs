@@ -36,7 +36,7 @@ namespace Csrs.CustomControls
         {
             #region Contextmenu command bindings
             //Add Command Bindings
-            var insert = new CommandBinding(CsrsXamDataGridCommand.Insert.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("Insert_Lable").ToEntity().GetRoutedCommand(),
+            var insert = new CommandBinding(CsrsDataPresenterCommands.Insert,
                 new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteInsert);
             // Class-level bindings are shared by every instance; the handlers recover the grid
             // from the sender.
@@ -44,19 +44,19 @@ namespace Csrs.CustomControls
             //Above and Below contextmenu will have same class level command as Insert
 
 
-           var delete = new CommandBinding(CsrsXamDataGridCommand.Delete.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("Delete_Lable").ToEntity().GetRoutedCommand(),
+           var delete = new CommandBinding(CsrsDataPresenterCommands.Delete,
                new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteDelete);
             CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), delete);
 
-            var selectAll = new CommandBinding(CsrsXamDataGridCommand.SelectAll.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("SelectAll_Lable").ToEntity().GetRoutedCommand(),
+            var selectAll = new CommandBinding(CsrsDataPresenterCommands.SelectAll,
     new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteSelectAll);
             CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), selectAll);
 
-            var fixColumn = new CommandBinding(CsrsXamDataGridCommand.FixColumn.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("FixColumn_Lable").ToEntity().GetRoutedCommand(),
+            var fixColumn = new CommandBinding(CsrsDataPresenterCommands.FixColumn,
    new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteFixColumn);
             CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), fixColumn);
 
-            var fixRow = new CommandBinding(CsrsXamDataGridCommand.FixRow.StartFluent().SetCategory(Csrs.Common.EnumCategory.Codes).SetGlobalizationKey("FixRow_Lable").ToEntity().GetRoutedCommand(),
+            var fixRow = new CommandBinding(CsrsDataPresenterCommands.FixRow,
  new ExecutedRoutedEventHandler(OnExecuteCommand), CanExecuteFixRow);
             CommandManager.RegisterClassCommandBinding(typeof(CsrsXamDataGrid), fixRow);
 
@@ -113,31 +113,16 @@ namespace Csrs.CustomControls
                 m_CommandTable = new Dictionary<string, Action>();
                 
                 // Insert Command
-                m_CommandTable.Add(CsrsXamDataGridCommand.Insert.StartFluent()
-                                                                      .SetCategory(Common.EnumCategory.Codes)
-                                                                      .SetGlobalizationKey("Insert_Lable")
-                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteInsert);
+                m_CommandTable.Add(CsrsDataPresenterCommands.Insert.Name, ExecuteInsert);
 
                 //Delete Command
-                m_CommandTable.Add(CsrsXamDataGridCommand.Delete.StartFluent()
-                                                                      .SetCategory(Common.EnumCategory.Codes)
-                                                                      .SetGlobalizationKey("Delete_Lable")
-                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteDelete);
+                m_CommandTable.Add(CsrsDataPresenterCommands.Delete.Name, ExecuteDelete);
                 //FixColumn Command
-                m_CommandTable.Add(CsrsXamDataGridCommand.FixColumn.StartFluent()
-                                                                     .SetCategory(Common.EnumCategory.Codes)
-                                                                     .SetGlobalizationKey("FixColumn_Lable")
-                                                                     .ToEntity().GetRoutedCommand().Name, ExecuteFixColumn);
+                m_CommandTable.Add(CsrsDataPresenterCommands.FixColumn.Name, ExecuteFixColumn);
                 //FixRow Command
-                m_CommandTable.Add(CsrsXamDataGridCommand.FixRow.StartFluent()
-                                                                   .SetCategory(Common.EnumCategory.Codes)
-                                                                   .SetGlobalizationKey("FixRow_Lable")
-                                                                   .ToEntity().GetRoutedCommand().Name, ExecuteFixRow);
+                m_CommandTable.Add(CsrsDataPresenterCommands.FixRow.Name, ExecuteFixRow);
                 //SelectAll Command
-                m_CommandTable.Add(CsrsXamDataGridCommand.SelectAll.StartFluent()
-                                                                      .SetCategory(Common.EnumCategory.Codes)
-                                                                      .SetGlobalizationKey("SelectAll_Lable")
-                                                                      .ToEntity().GetRoutedCommand().Name, ExecuteSelectAll);
+                m_CommandTable.Add(CsrsDataPresenterCommands.SelectAll.Name, ExecuteSelectAll);
 
                 #endregion
             }
@@ -174,11 +159,6 @@ namespace Csrs.CustomControls
             // if _dataPresenter is not set then datagrid.ViewSettings.Orientation is not considered before the datagrid is loaded
             if (datagrid != null)
             {
-                // Clearing _dataPresenter before reinitialising makes ViewSettings.Orientation
-                // take effect the first time, before the grid has loaded.
-                datagrid._dataPresenter = null;
-                datagrid.ReInitializeDataPresenter();
-
                 datagrid.m_gridContextMenu = CreateContextMenu(datagrid.ShowContextMenu, datagrid);
 
                 datagrid.ContextMenu = datagrid.m_gridContextMenu;
@@ -315,9 +295,9 @@ namespace Csrs.CustomControls
 
 
         /// <summary>
-        /// Insert: Occurs before the row is inserted when the insert command is executed by the grid..
+        /// RowInserting: Occurs before the row is inserted when the insert command is executed by the grid..
         /// </summary>
-        public event EventHandler<CsrsRowInsertingEventArgs> Insert
+        public event EventHandler<CsrsRowInsertingEventArgs> RowInserting
         {
             add
             {
@@ -330,9 +310,9 @@ namespace Csrs.CustomControls
         }
 
         /// <summary>
-        /// Delete: Occurs before the row is removed when the delete command is executed by the grid..
+        /// RowDeleting: Occurs before the row is removed when the delete command is executed by the grid..
         /// </summary>
-        public event EventHandler<CsrsRowDeletingEventArgs> Delete
+        public event EventHandler<CsrsRowDeletingEventArgs> RowDeleting
         {
             add
             {
@@ -599,23 +579,23 @@ namespace Csrs.CustomControls
                 // through the catch block.
                 var type = DataSource.GetType().GetGenericArguments()[0];
                 var obj = Activator.CreateInstance(type);
-                MenuItem currentMenuItem = m_gridContextMenu.InsertMenu;
+                MenuItem currentMenuItem = m_gridContextMenu.GetSelectedMenuItem();
                 // The direction comes from the name of the context menu's insert item, not from
                 // the command parameter; any name other than "Insert_Below" inserts above.
-                eb = (currentMenuItem.Name == "Insert_Below" ? Csrs.Common.EnumInsert.InsertBelowSelectedRow : Csrs.Common.EnumInsert.InsertAboveSelectedRow);
+                eb = (currentMenuItem != null && currentMenuItem.Name == "Insert_Below" ? Csrs.Common.EnumInsert.InsertBelowSelectedRow : Csrs.Common.EnumInsert.InsertAboveSelectedRow);
                 // The undo key joins PersistId and the new object's hash code, e.g. "7-12345678";
                 // the same scheme is used for deleted rows.
                 insertedKeys.Add(PersistId.ToString() + "-" + obj.GetHashCode().ToString());
 
                 // Without the Data undo flag the whole undo and redo history is cleared, since the
                 // insert cannot be undone and older steps would no longer line up.
-                if (this.ContainsUndoFlag(XamDataGridUndoSettings.Data))
+                if (this.ContainsUndoFlag(XamDataGridUndoSettings.Insert))
                 {
                     // With IsUndoOverride set, the grid records nothing itself and leaves undo to
                     // the host.
                     if (!IsUndoOverride)
                     {
-                        UndoManager.AddToUndoList("Insert".GetVerb(), insertedKeys, ChangeType.Add, ScreenType.Data);
+                        UndoManager.BeginChangeSet("Insert", insertedKeys, ChangeType.Data, ScreenType.GUI);
                     }
                 }
                 else
@@ -623,18 +603,19 @@ namespace Csrs.CustomControls
                     this.ClearUndoRedoList();
                 }
 
-                var command = CommandBuilder.InsertCommand(this,
+                var command = new CsrsXamDataGridInsertCommand(this,
                                                             collection,
                                                             obj,
                                                             eb,
                                                             index
                                                             );
 
-                CsrsCommandManager.AddAndExecute(command);
+                command.Execute();
+                UndoManager.EndChangeSet();
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ShowAndLogMessage(ex.Message, EnumCategory.Code, EnumPriority.CodeError);
+                ShowAndLogMessage(ex);
             }
 
             // Runs after both success and a handled exception, keeping the handler from piling up
@@ -701,15 +682,15 @@ namespace Csrs.CustomControls
                 }
 
                 // No new item exists yet while checking, so the event args carry null for it.
-                CsrsRowInsertingEventArgs args = CommandBuilder.InsertingEventArgs(InsertingEvent,
+                CsrsRowInsertingEventArgs args = new CsrsRowInsertingEventArgs(InsertingEvent,
                                                null, datagrid.Records.IndexOf(datagrid.ActiveRecord), collection, ins);
 
 
 
                 datagrid.CanInsertCommand.Execute(args);
-                // The host's verdict is taken from args.Cancel: a handler that sets Cancel to true
-                // enables the command, and one that leaves it false disables it.
-                e.CanExecute = args.Cancel;
+                // The host's verdict is taken from args.CanInsert: a handler that sets it to false
+                // disables the command.
+                e.CanExecute = args.CanInsert;
             }
         }
         #endregion
@@ -731,7 +712,7 @@ namespace Csrs.CustomControls
                 // instead of deleting rows, even if the Delete menu flag is set.
                 if (ActiveCell != null && SelectedItems.Cells.Count > 0 && SelectedItems.Cells.Cast<Cell>().Any(C => this.IsCellUndoEnabled(C)))
                 {
-                    UndoManager.AddToUndoList("Cell Delete".GetVerb(), null, ChangeType.Add, ScreenType.Data);
+                    UndoManager.BeginChangeSet("Cell Delete", null, ChangeType.Data, ScreenType.GUI);
                     // Only undo-enabled cells are cleared; the rest of the selection is left
                     // untouched.
                     List<Cell> selectedCells = SelectedItems.Cells.Cast<Cell>().Where(cell => this.IsCellUndoEnabled(cell)).ToList<Cell>();
@@ -742,9 +723,9 @@ namespace Csrs.CustomControls
 
                         // The old value is read from the editor before the cell is cleared so both
                         // change callbacks can report old and new values.
-                        string oldvalue = Convert.ToString(cell1.Editor.Value);
+                        string oldvalue = Convert.ToString(cell1 != null ? cell1.Editor.Value : cell.Value);
                         int index = cell.Field.Index;
-                        UndoManager.AddNavigationUndoOperation(this, "Cell Delete Navigation", "", m_baseCmd.Undo, m_baseCmd.Redo);
+                        UndoManager.Register(new Change("Cell Delete", cell.Field.Name, oldvalue, () => { m_baseCmd.Undo(); cell.Value = oldvalue; }, () => { m_baseCmd.Redo(); cell.Value = null; }));
                         // N3GridDataChanged fires before the value is cleared and
                         // HistoryListChanged after it, so the two listeners see the cell in
                         // different states.
@@ -759,9 +740,9 @@ namespace Csrs.CustomControls
                         }
                     }
 
-                    // One RegisterUndo call after the loop groups all cleared cells into a single
+                    // One EndChangeSet call after the loop groups all cleared cells into a single
                     // undo step.
-                    UndoManager.RegisterUndo();
+                    UndoManager.EndChangeSet();
                 }
                 else if (this.ShowContextMenu.HasFlag(GridContextMenu.Delete))
                 {
@@ -770,7 +751,7 @@ namespace Csrs.CustomControls
 
                     // A copy of the visible data items taken before anything is removed, so each
                     // deleting handler sees the same pre-delete list.
-                    var selectedItems = new List<object>(GridExtensions.GetVisibleDataItems(this));
+                    var selectedItems = new List<object>(this.GetVisibleDataItems());
                     var deletedItems = new List<object>();
                     var collection = DataSource as IList;
                     CsrsRowDeletingEventArgs tornenoRowDeletingEventArgs = null;
@@ -787,11 +768,11 @@ namespace Csrs.CustomControls
                     // Row deletion is only undoable with the DataAndRow flag; without it the whole
                     // undo and redo history is cleared, so earlier steps cannot be undone across
                     // this delete.
-                    if (this.ContainsUndoFlag(XamDataGridUndoSettings.DataAndRow))
+                    if (this.ContainsUndoFlag(XamDataGridUndoSettings.Delete))
                     {
                         if (!IsUndoOverride)
                         {
-                            UndoManager.AddToUndoList("Delete".GetVerb(), insertedKeys, ChangeType.Add, ScreenType.Data);
+                            UndoManager.BeginChangeSet("Delete", insertedKeys, ChangeType.Data, ScreenType.GUI);
                             
                         }
                     }
@@ -805,23 +786,23 @@ namespace Csrs.CustomControls
                         // The index is looked up in Records and then used on DataSource, which
                         // assumes record order matches the source list order.
                         var index = Records.IndexOf(records[i]);
-                        tornenoRowDeletingEventArgs = CommandBuilder.DeletingEventArgs(DeletingEvent, collection[index], index, collection, selectedItems);
+                        tornenoRowDeletingEventArgs = new CsrsRowDeletingEventArgs(DeletingEvent, collection[index], index, collection, selectedItems);
                         
 
                         if (DeletingCommand != null)
                         {
                             DeletingCommand.Execute( tornenoRowDeletingEventArgs);
                         }
-                        // Cancel set to true by DeletingCommand marks the record for deletion;
-                        // rows whose Cancel stays false are kept and left out of both lists passed
+                        // CanDelete left true by DeletingCommand marks the record for deletion;
+                        // rows whose CanDelete is set false are kept and left out of both lists passed
                         // to DeleteCommand.
-                        if (tornenoRowDeletingEventArgs.Cancel)
+                        if (tornenoRowDeletingEventArgs.CanDelete)
                         {
                             BaseItem item = null;
                             if (collection[index] is BaseItem)
                             {
                                 item = collection[index] as BaseItem;
-                                item.IsSaved = false;
+                                item.IsDirty = true;
                             }
                             // Keyed by the record's position in Records, so each record is added
                             // once; the command receives both this map and the plain list.
@@ -830,28 +811,28 @@ namespace Csrs.CustomControls
                         }
                     }
 
-                    var command = CommandBuilder.DeleteCommand(this, collection, deletedItems, deletedItemsWithIndex);
-                    CsrsCommandManager.AddAndExecute(command);
+                    var command = new CsrsXamDataGridDeleteCommand(this, collection, deletedItems, deletedItemsWithIndex);
+                    command.Execute();
                     // The undo entry opened before the loop is completed only when at least one
                     // row was actually deleted; otherwise it is withdrawn so an empty step never
                     // reaches the undo list.
-                    if(this.ContainsUndoFlag(XamDataGridUndoSettings.DataAndRow) && !IsUndoOverride)
+                    if(this.ContainsUndoFlag(XamDataGridUndoSettings.Delete) && !IsUndoOverride)
                     {
                         if (deletedItems.Count > 0)
                         {
-                            UndoManager.AddNavigationUndoOperation(this, "Delete", null, command.Undo, command.Execute);
-                            UndoManager.RegisterUndo();
+                            UndoManager.Register(new Change("Delete", "Delete", null, command.Undo, command.Execute));
+                            UndoManager.EndChangeSet();
                         }
                         else
                         {
-                            UndoManager.RemoveFromUndoList();
+                            UndoManager.RemoveChangeSet();
                         }
                 }
             }
         }
             catch (Exception ex)
             {
-                ExceptionHandler.ShowAndLogMessage(ex.Message, EnumCategory.Code, EnumPriority.CodeError);
+                ShowAndLogMessage(ex);
             }
 
             // Runs after both success and a handled exception, so each delete leaves exactly the
@@ -866,8 +847,8 @@ namespace Csrs.CustomControls
         {
             // Both logs are cleared together so redo never outlives the undo history it depends
             // on.
-            UndoManager.ClearUndoLog();
-            UndoManager.ClearRedoLog();
+            UndoManager.ClearUndoList();
+            UndoManager.ClearRedoList();
         }
 
         /// <summary>
@@ -901,12 +882,12 @@ namespace Csrs.CustomControls
             {
                 // collection[index] assumes DataSource is an IList whose order matches Records;
                 // index is known to be non-negative here.
-                CsrsRowDeletingEventArgs args = CommandBuilder.DeletingEventArgs(DeletingEvent, collection[index], index, collection, datagrid.GetVisibleDataItems());
+                CsrsRowDeletingEventArgs args = new CsrsRowDeletingEventArgs(DeletingEvent, collection[index], index, collection, datagrid.GetVisibleDataItems());
 
                 datagrid.CanDeleteCommand.Execute(args);
-                // As with insert, the host's Cancel value becomes CanExecute, so Cancel set to
-                // true allows the delete and false vetoes it.
-                e.CanExecute = args.Cancel;
+                // As with insert, the host's CanDelete value becomes CanExecute, so CanDelete set
+                // to false vetoes the delete.
+                e.CanExecute = args.CanDelete;
             }
         }
         #endregion
@@ -932,7 +913,7 @@ namespace Csrs.CustomControls
                     // Cells that are scrolled out of view have no presenter and are skipped.
                     if (cellPresenter != null)
                     {
-                        this.SetErrorStatus(cellPresenter);
+                        this.SerErrorsFromValuePresenter(cellPresenter);
                     }
                 }
             }
@@ -955,7 +936,7 @@ namespace Csrs.CustomControls
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ShowAndLogMessage(ex.Message, EnumCategory.Code, EnumPriority.CodeError);
+                ShowAndLogMessage(ex);
             }
         }
 

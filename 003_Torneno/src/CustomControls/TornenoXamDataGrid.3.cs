@@ -60,7 +60,7 @@ namespace Csrs.CustomControls
             {
                 if (e.Key == System.Windows.Input.Key.Up || e.Key == System.Windows.Input.Key.Down)
                 {
-                    if (!XamDataGridSortProperty.GetEnableMultiColumnSort(this))
+                    if (!GetEnableMultiColumnSort(this))
                     {
                         return;
                     }
@@ -219,7 +219,7 @@ namespace Csrs.CustomControls
                 }
                 catch (Exception ex)
                 {
-                    LogManager.WriteMessage(ex.Message, EnumCategory.General, EnumPriority.High);
+                    C.CsrsFrameworkHelper.Log(ex.Message, EnumCategory.General, EnumPriority.High);
                     m_onEditingCell = false;
                 }
             }
@@ -298,22 +298,22 @@ namespace Csrs.CustomControls
                 else if (args.Command == DataPresenterCommands.Paste)
                 {
                     // for undo operation add Paste command into undo collection
-                    if (XamDataGridExtenstions.GetUndoSettings(this) == XamDataGridUndoSettings.UndoObjectLevel)
+                    if (this.ContainsUndoFlag(XamDataGridUndoSettings.Paste))
                     {
                         // A paste entry is added only while the undo manager is not replaying, so
                         // undo or redo of a paste does not record a new entry.
-                        if (!GetUndoManager(this).IsProcessing)
+                        if (!(UndoManager.InUndo || UndoManager.InRedo))
                         {
                             // get command display name from the command Buton name
-                            string headerText = DataPresenterCommands.Paste.Name + XamDataGridSortProperty.GetCommandNameFromButtonName(DataPresenterCommands.Paste.Name);
-                            UndoMgr.AddToUndoCollection(headerText, null, ChangeType.Default, ScreenType.XamDataGrid);
+                            string headerText = DataPresenterCommands.Paste.Name;
+                            UndoManager.BeginChangeSet(headerText, null, ChangeType.Data, ScreenType.GUI);
                         }
                     }
                     else
                     {
                         // Without object-level undo, the collections are purged instead of
                         // recorded.
-                        LogManager.PurgeCollections(this);
+                        UndoManager.RemoveChangeSet();
                     }
 
                     // this is override default paste operation when fields are multi columns
@@ -337,18 +337,18 @@ namespace Csrs.CustomControls
             {
                 // The horizontal layout only records undo for Paste and leaves the paste itself to
                 // the grid.
-                if (XamDataGridExtenstions.GetUndoSettings(this) == XamDataGridUndoSettings.UndoObjectLevel)
+                if (this.ContainsUndoFlag(XamDataGridUndoSettings.Paste))
                 {
-                    if (!GetUndoManager(this).IsProcessing)
+                    if (!(UndoManager.InUndo || UndoManager.InRedo))
                     {
                         // get command display name from the command Buton name
-                        string headerText = DataPresenterCommands.Paste.Name + XamDataGridSortProperty.GetCommandNameFromButtonName(DataPresenterCommands.Paste.Name);
-                        UndoMgr.AddToUndoCollection(headerText, null, ChangeType.Default, ScreenType.XamDataGrid);
+                        string headerText = DataPresenterCommands.Paste.Name;
+                        UndoManager.BeginChangeSet(headerText, null, ChangeType.Data, ScreenType.GUI);
                     }
                 }
                 else
                 {
-                    LogManager.PurgeCollections(this);
+                    UndoManager.RemoveChangeSet();
                 }
             }
         }
@@ -374,8 +374,8 @@ namespace Csrs.CustomControls
                     GetRowPastingCommand(this).Execute(args);
                 }
 
-                // The result is the Cancel value set by the row-pasting command handler.
-                result = args.Cancel;
+                // The result is the CanPaste value set by the row-pasting command handler.
+                result = args.CanPaste;
             }
 
             return result;
@@ -493,31 +493,30 @@ namespace Csrs.CustomControls
                     // order. The undo collection is cleared afterwards.
                     if (m_PastingNewRecs != null && m_pastcmd.m_insertedList != null && m_pastcmd.m_insertedList.Count > 0)
                     {
-                        if (XamDataGridExtenstions.GetUndoSettings(this) == XamDataGridUndoSettings.UndoObjectLevel &&
-                        !GetUndoManager(this).IsProcessing)
+                        if (this.ContainsUndoFlag(XamDataGridUndoSettings.Paste) &&
+                        !(UndoManager.InUndo || UndoManager.InRedo))
                         {
-                            AppUndoManager.ExecuteChangedEvent(this, args.Command.Name, null, m_baseCmd.Undo, m_baseCmd.Redo);
-                            AppUndoManager.ExecuteChangedEvent(this, args.Command.Name, null, m_pastcmd.Undo, m_pastcmd.Execute);
-                            UndoMgr.ClearUndoCollection(false);
+                            UndoManager.Register(new Change(args.Command.Name, args.Command.Name, null, m_baseCmd.Undo, m_baseCmd.Redo));
+                            UndoManager.Register(new Change(args.Command.Name, args.Command.Name, null, m_pastcmd.Undo, m_pastcmd.Execute));
                         }
                         // The paste command is dropped after use, so the next paste starts from a
                         // fresh command.
                         m_pastcmd = null;
                     }
-                    else if (XamDataGridExtenstions.GetUndoSettings(this) == XamDataGridUndoSettings.UndoObjectLevel &&
-                        !GetUndoManager(this).IsProcessing)
+                    else if (this.ContainsUndoFlag(XamDataGridUndoSettings.Paste) &&
+                        !(UndoManager.InUndo || UndoManager.InRedo))
                     {
-                        AppUndoManager.ExecuteChangedEvent(this, args.Command.Name, null, m_baseCmd.Undo, m_baseCmd.Redo);
+                        UndoManager.Register(new Change(args.Command.Name, args.Command.Name, null, m_baseCmd.Undo, m_baseCmd.Redo));
                     }
 
                     m_PastingNewRecs = null;
                     m_PastingValue = null;
 
-                    if (XamDataGridExtenstions.GetUndoSettings(this) == XamDataGridUndoSettings.UndoObjectLevel &&
-                        !GetUndoManager(this).IsProcessing)
+                    if (this.ContainsUndoFlag(XamDataGridUndoSettings.Paste) &&
+                        !(UndoManager.InUndo || UndoManager.InRedo))
                     {
                         // The entries gathered for this paste are committed as one undo step.
-                        UndoMgr.CommitUndoCollection();
+                        UndoManager.EndChangeSet();
                     }
                 }
 
@@ -528,7 +527,7 @@ namespace Csrs.CustomControls
                 base.OnExecutedCommand(args);
             }
             catch (Exception ex)
-            { LogManager.WriteMessage(ex.Message, EnumCategory.General, EnumPriority.Medium); }
+            { C.CsrsFrameworkHelper.Log(ex.Message, EnumCategory.General, EnumPriority.Medium); }
         }
 
         #endregion
@@ -739,7 +738,7 @@ namespace Csrs.CustomControls
         /// <param name="e">Event arguments.</param>
         protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (XamDataGridSortProperty.GetIsDraggableField(this))
+            if (GetIsDraggableField(this))
             {
                 SetIsMoving(this, false);
 

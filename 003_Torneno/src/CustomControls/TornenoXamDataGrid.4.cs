@@ -55,7 +55,7 @@ namespace Csrs.CustomControls
           {
             // Values go through ConvertCellValueToSaveInClipboard here, while the cut paths write
             // the raw cell value.
-            object value = this.ConvertCellValueToSaveInClipboard(cells[fld]);
+            object value = this.GetCellValue(cells[fld]);
             rpt.Append(value != null ? value : string.Empty);
 
             if (sbcell == null || first == true)
@@ -286,8 +286,7 @@ namespace Csrs.CustomControls
     }
 
     /// <summary>
-    /// Undoes a failed paste by removing the items recorded by CreateRecordForPaste; base items
-    /// have their repository raise collection cleared first.
+    /// Undoes a failed paste by removing the items recorded by CreateRecordForPaste.
     /// </summary>
     private void RemoveRecordonPastFails()
     {
@@ -296,10 +295,6 @@ namespace Csrs.CustomControls
       {
         for (int i = 0; i < this.m_PastingNewRecs.Count; i++)
         {
-          if (m_PastingNewRecs[i] is BaseItem)
-          {
-            ((BaseItem)m_PastingNewRecs[i]).Repository.ClearRaiseCollection();
-          }
           ilist.Remove(m_PastingNewRecs[i]);
         }
       }
@@ -331,15 +326,15 @@ namespace Csrs.CustomControls
                 if (_cp.HasDataError)
                 {
                   BaseItem item = _cp.Record.DataItem as BaseItem;
-                  IDataAttribute attr = item.AttributeByPropertyName(this.GetPropertyName(path));
+                  IDataAttribute attr = item.GetProperty(this.GetPropertyName(path));
 
                   if (attr != null)
                   {
-                    string propUniqueKey = attr.PropertyUniqueKey;
+                    string propUniqueKey = attr.GetKey();
 
-                    if (item.ErrorList.Where(E => E.PropertyUniqueKey.Equals(propUniqueKey)).Any())
+                    if (item.GetValidationErrors().Where(E => E.Key.Equals(propUniqueKey)).Any())
                     {
-                      _cp.SetValue(ValueProperty,new ValidatingGridCell(propUniqueKey));
+                      _cp.ToolTip = item.GetValidationErrors().First(E => E.Key.Equals(propUniqueKey)).ErrorMessage;
                     }
                   }
                 }
@@ -397,7 +392,7 @@ namespace Csrs.CustomControls
       IDataAttribute attr = GetAttribute(_cell);
       if (attr != null)
       {
-        type = attr.DataType;
+        type = attr.GetDataType();
       }
       return type;
     }
@@ -411,7 +406,7 @@ namespace Csrs.CustomControls
         if (!string.IsNullOrWhiteSpace(path) && dataItem is BaseItem)
         {
           BaseItem item = dataItem as BaseItem;
-          attr = item.AttributeByPropertyName(this.GetPropertyName(path));
+          attr = item.GetProperty(this.GetPropertyName(path));
         }
       }
       return attr;
@@ -480,7 +475,7 @@ namespace Csrs.CustomControls
 
         // On the active cell the editor's own mask is parked in Tag and replaced by CalcMask so a
         // calculation can be typed; whatever reads Tag later must expect that mask string there.
-        if (args.Cell.IsActiveCell) //logic to allow calc to be entered
+        if (args.Cell.IsActive) //logic to allow calc to be entered
         {
           numEditor.Tag = numEditor.Mask;
           numEditor.Mask = CalcMask;
@@ -499,7 +494,7 @@ namespace Csrs.CustomControls
             {
               IDataAttribute attr = GetAttribute(cp);
 
-              Type type = (attr != null) ? attr.DataType : typeof(double);
+              Type type = (attr != null) ? attr.GetDataType() : typeof(double);
               numEditor.Mask = GetMask(type);
             }
           }
@@ -592,11 +587,11 @@ namespace Csrs.CustomControls
         else
         {
           decimal resultD;
-          if (numEditor.IsCalcMask(this.GetMask(cell)))
+          if (this.IsCalcMask(numEditor.Mask))
           {
-            if (fld.Configuration != null)
+            if (fld != null)
             {
-              if (fld.Configuration.IsNumericOrIntegerType && decimal.TryParse(text, out resultD))
+              if (fld.CanRoundOff && decimal.TryParse(text, out resultD))
               {
                 args.Cancel = true;
                 // Math.Round on a decimal rounds half to even, so 2.5 pastes as 2 and 3.5 as 4.

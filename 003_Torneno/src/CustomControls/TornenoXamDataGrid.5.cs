@@ -40,7 +40,7 @@ namespace Csrs.CustomControls
                 // A numeric entry starting with "=" has the leading "=" characters stripped and
                 // the rest stored as a decimal; "=12.5" stores 12.5. The mask is then restored
                 // from the editor's Tag.
-                if (CommandIsToStartNewRow())
+                if (this.IsCalcMask(numEditor.Mask))
                 {
                     var cond = numEditor.Text;
                     if (cond.StartsWith("="))
@@ -72,22 +72,21 @@ namespace Csrs.CustomControls
 
                         if (args.Editor is XamComboEditor)
                         {
-                            defaultValue = AddComboChangesToUndo(args.Editor as XamComboEditor);
+                            defaultValue = GetComboSelectedValue(args.Editor as XamComboEditor);
                         }
-                        if (this.IsUndoValid(XamDataGridUndoSettings.UndoForAllValueChange))
+                        if (this.IsUndoValid(XamDataGridUndoSettings.ValueChange))
                         {
                             if (presenter.Record.DataItem != null)
                             {
                                 // The undo key joins PersistId with the data item's hash code, so
                                 // rows whose items share a hash code share a key.
                                 pid.Add(this.PersistId + "-" + presenter.Record.DataItem.GetHashCode());
-                                (this.Tag as ExtendedScreenTag).AddUndoItem("Value Change '" + defaultValue + "' in " + field, pid, ChangeType.Update, ScreenType.XamDataGrid);
-                                (this.Tag as ExtendedScreenTag).CanUpdateDataRecord(true);
+                                UndoManager.BeginChangeSet("Value Change '" + defaultValue + "' in " + field, pid, ChangeType.Data, ScreenType.GUI);
                             }
                             // When a group is open the change joins the group as ChangeOnly. When
                             // undo for value changes is off, the change is only pushed with
                             // SetinStack.
-                            if (m_baseCmd.UndoRedoGroup())
+                            if (UndoManager.HasSet())
                             {
                                 m_baseCmd.AddUndoRedoStack(this, presenter, m_valueBeforeEdit, m_valueAfterEdit, OperationinXamDataGrid.ChangeOnly);
                             }
@@ -106,7 +105,7 @@ namespace Csrs.CustomControls
 
         public void RegisterUndo(string operation, string value, Action undoAction, Action redoAction)
         {
-            (this.Tag as ExtendedScreenTag).AddUndoItem(new UndoModel() { Operation = operation, Value = value, UndoAction = undoAction, RedoAction = redoAction });
+            UndoManager.Register(new Change(operation, operation, value, undoAction, redoAction));
         }
         /// <summary>
         /// The ancestor list is built on the first call and cached; later calls return the same
@@ -141,7 +140,7 @@ namespace Csrs.CustomControls
                     // checked, because one value can cause errors in sibling cells.
                     if (presenter.HasDataError)
                     {
-                        CommonMethods.CheckAndHandleError(this, presenter);
+                        this.SerErrorsFromValuePresenter(presenter);
                     }
                     else
                     {
@@ -151,28 +150,22 @@ namespace Csrs.CustomControls
                             if (ce.HasDataError)
                             {
                                 CellValuePresenter p1 = CellValuePresenter.FromCell(ce);
-                                CommonMethods.CheckAndHandleError(this, p1);
+                                this.SerErrorsFromValuePresenter(p1);
                             }
                         }
                     }
-                    // The undo entry is added in edit-mode ended only when no group is open;
-                    // otherwise the change joins the group. Both branches close the update with
-                    // EndUpdate and CanUpdateDataRecord(false), pairing the true set while ending.
-                    if (this.IsUndoValid(XamDataGridUndoSettings.UndoForAllValueChange))
+                    // The undo entry is added in edit-mode ended only when no change set is open;
+                    // otherwise the change joins the set opened while ending, which is closed.
+                    if (this.IsUndoValid(XamDataGridUndoSettings.ValueChange))
                     {
-                        if (!m_baseCmd.UndoRedoGroup())
+                        if (!UndoManager.HasSet())
                         {
-                            (this.Tag as ExtendedScreenTag).AddUndoItem("ValueChange", m_valueAfterEdit, new Action(m_baseCmd.Undo), new Action(m_baseCmd.Redo));
-
-                            (this.Tag as ExtendedScreenTag).EndUpdate();
-
-                            (this.Tag as ExtendedScreenTag).CanUpdateDataRecord(false);
+                            UndoManager.Register(new Change("ValueChange", "ValueChange", m_valueAfterEdit, new Action(m_baseCmd.Undo), new Action(m_baseCmd.Redo)));
                         }
                         else
                         {
                             m_baseCmd.AddUndoRedoStack(this, presenter, m_valueBeforeEdit, m_valueAfterEdit, OperationinXamDataGrid.ChangeOnly);
-                            (this.Tag as ExtendedScreenTag).EndUpdate();
-                            (this.Tag as ExtendedScreenTag).CanUpdateDataRecord(false);
+                            UndoManager.EndChangeSet();
                         }
                     }
                     else
@@ -277,10 +270,10 @@ namespace Csrs.CustomControls
             // used to browse items, so browsing does not commit each item it passes.
             if (args.Editor is XamComboEditor)
             {
-                if(this.generalKey != Key.Up &&
-                    this.generalKey != Key.Down &&
-                    this.generalKey != Key.Left && 
-                    this.generalKey != Key.Right)
+                if(this.KeyDownValue != Key.Up &&
+                    this.KeyDownValue != Key.Down &&
+                    this.KeyDownValue != Key.Left && 
+                    this.KeyDownValue != Key.Right)
                 {
                     this.ExecuteCommand(DataPresenterCommands.EndEditModeAndAcceptChanges);
                 }
@@ -624,12 +617,12 @@ namespace Csrs.CustomControls
 
         }
         /// <summary>
-        /// UndoForAll enables every undo kind; otherwise the requested flag must be set.
+        /// All enables every undo kind; otherwise the requested flag must be set.
         /// </summary>
         public bool IsUndoValid(XamDataGridUndoSettings UndoSettings)
         {
             bool canUndo = false;
-            if (this.UndoSettings.HasFlag(XamDataGridUndoSettings.UndoForAll) ||
+            if (this.UndoSettings.HasFlag(XamDataGridUndoSettings.All) ||
                 this.UndoSettings.HasFlag(UndoSettings))
             {
                 canUndo = true;

@@ -16,6 +16,7 @@ using System.Xml;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Undo;
 using Csrs.Interfaces;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
@@ -328,7 +329,7 @@ namespace Csrs.CustomControls
 							// before the label goes into the message. With a data error "Invalid
 							// value." the message becomes "Invalid value for the field 'Qty'".
 							string _errorMsg = string.Format("{0} for the field '{1}'", updatedargs.Cell.DataError.ToString().Trim('.'), Regex.Replace(updatedargs.Field.Label.ToString(), @"<.*?>", string.Empty));
-							m_dialogService.ShowMessage<MessageBoxResult>(null, _errorMsg, MessageBoxButton.OK, MessageBoxImage.Hand);
+							m_dialogService.ShowMessage(null, _errorMsg, MessageBoxButton.OK, MessageBoxImage.Hand);
 							// The exception stops the paste from continuing into later cells. The
 							// message has already been shown, so callers must not show it a second
 							// time.
@@ -373,8 +374,15 @@ namespace Csrs.CustomControls
 				if (CellValuePastingCommand != null)
 				{
 					CellValuePastingCommand.Execute(pasteArgs);
-					(args).Cancel = pasteArgs.ReturnEnum != CellValuePastingEnum.Continue;
+					(args).Cancel = pasteArgs.PastingAction != CellValuePastingEnum.Continue;
 					PasteErrorAction(pasteArgs);
+				}
+				// A pasted value joins the paste's undo entry, so undo puts the old value back.
+				if (!args.Cancel && this.ContainsUndoFlag(XamDataGridUndoSettings.Paste) && !(UndoManager.InUndo || UndoManager.InRedo))
+				{
+					Cell pastedCell = args.Cell;
+					object oldValue = pastedCell.Value, newValue = m_PastingValue[pastedCell].Value;
+					UndoManager.Register(new Change("Paste", args.Field.Name, oldValue, () => pastedCell.Value = oldValue, () => pastedCell.Value = newValue, newValue));
 				}
 			}
 		}
@@ -389,21 +397,21 @@ namespace Csrs.CustomControls
 		{
 			if (_pasteEventArgs != null)
 			{
-				if (_pasteEventArgs.ReturnEnum == CellValuePastingEnum.Abort || _pasteEventArgs.ReturnEnum == CellValuePastingEnum.Stop)
+				if (_pasteEventArgs.PastingAction == CellValuePastingEnum.Abort || _pasteEventArgs.PastingAction == CellValuePastingEnum.Stop)
 				{
-					if (!string.IsNullOrEmpty(_pasteEventArgs.ErrorMessage))
+					if (!string.IsNullOrEmpty(_pasteEventArgs.PasteError))
 					{
-						m_dialogService.ShowMessage<MessageBoxResult>(null, _pasteEventArgs.ErrorMessage, MessageBoxButton.OK, MessageBoxImage.Hand);
+						m_dialogService.ShowMessage(null, _pasteEventArgs.PasteError, MessageBoxButton.OK, MessageBoxImage.Hand);
 					}
 					else
-						_pasteEventArgs.ErrorMessage = "Paste error";
+						_pasteEventArgs.PasteError = "Paste error";
 
-					throw new Exception(_pasteEventArgs.ErrorMessage);
+					throw new Exception(_pasteEventArgs.PasteError);
 				}
-				else if (_pasteEventArgs.ReturnEnum == CellValuePastingEnum.CancelAndContinue)
+				else if (_pasteEventArgs.PastingAction == CellValuePastingEnum.CancelAndContinue)
 				{
-					if (!string.IsNullOrEmpty(_pasteEventArgs.ErrorMessage))
-						m_dialogService.ShowMessage<MessageBoxResult>(null, _pasteEventArgs.ErrorMessage, MessageBoxButton.OK, MessageBoxImage.Hand);
+					if (!string.IsNullOrEmpty(_pasteEventArgs.PasteError))
+						m_dialogService.ShowMessage(null, _pasteEventArgs.PasteError, MessageBoxButton.OK, MessageBoxImage.Hand);
 				}
 			}
 			m_cellPastingArgs = null;
@@ -480,15 +488,15 @@ namespace Csrs.CustomControls
 				if (ie.Current is ComboValues) { cmbValues = ie.Current as ComboValues; }
 				if (ie.Current is BaseItem)
 				{
-					// For a BaseItem the path takes the form "LanguageCode.Property": the first
-					// part selects the attribute and the second names the property. For example,
-					// "EN.Name" reads Name from the attribute whose LanguageCode is "EN".
-					var dataattr = _cboEditor.DisplayMemberPath == null ? null : (ie.Current as BaseItem).Attribute.Find(fr => fr.LanguageCode == _cboEditor.DisplayMemberPath.Split('.')[0]);
+					// For a BaseItem the path takes the form "Property.Value": the first part
+					// names the data attribute, whose value is used. For example, "Name.Value"
+					// reads the value of the item's Name attribute.
+					var dataattr = _cboEditor.DisplayMemberPath == null ? null : (ie.Current as BaseItem).GetProperty(_cboEditor.DisplayMemberPath.Split('.')[0]);
 					if (dataattr != null)
 					{
-						string dVal = (_cboEditor.DisplayMemberPath == null) ? null : (dataattr.GetType().GetProperty(_cboEditor.DisplayMemberPath.Split('.')[1]).GetValue(dataattr, null).ToString());
-						dataattr = (ie.Current as BaseItem).Attribute.Find(fr => fr.LanguageCode == _cboEditor.ValuePath.Split('.')[0]);
-						string vVal = dataattr.GetType().GetProperty(_cboEditor.ValuePath.Split('.')[1]).GetValue(dataattr, null).ToString();
+						string dVal = Convert.ToString(dataattr.GetValue);
+						dataattr = (ie.Current as BaseItem).GetProperty(_cboEditor.ValuePath.Split('.')[0]);
+						string vVal = Convert.ToString(dataattr.GetValue);
 						cmbValues = new ComboValues(vVal, dVal);
 					}
 					else { cmbValues = null; }
@@ -521,7 +529,7 @@ namespace Csrs.CustomControls
 				{
 					// For a BaseItem only the part before the first dot is used, read as an
 					// IDataAttribute.
-					_seldisplayVal = (type.GetProperty(_cboEditor.DisplayMemberPath.Split('.')[0]).GetValue(_cboEditor.SelectedItem, null) as IDataAttribute).Attribute.ToString();
+					_seldisplayVal = (type.GetProperty(_cboEditor.DisplayMemberPath.Split('.')[0]).GetValue(_cboEditor.SelectedItem, null) as IDataAttribute).GetValue.ToString();
 				}
 				else if (_cboEditor.SelectedItem is XmlElement)
 				{

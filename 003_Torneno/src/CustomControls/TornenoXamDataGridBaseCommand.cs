@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
+using Csrs.Common.Undo;
+using Infragistics.Windows.DataPresenter;
 
 namespace Csrs.CustomControls
 {
@@ -13,8 +16,16 @@ namespace Csrs.CustomControls
         #region private members
 
         private CsrsXamDataGrid m_grid;
+        private Cell m_lastCell;
+        private object m_lastValue;
 
         #endregion //private members
+
+        /// <summary>
+        /// Set while an automated UI test drives the grid: Execute then also brings the grid's
+        /// view forward and the commands track the grid's ActiveOperation.
+        /// </summary>
+        internal static bool TestingMode { get; set; }
 
         #region Constructors
 
@@ -38,8 +49,7 @@ namespace Csrs.CustomControls
         /// </summary>
         public virtual void Execute()
         {
-            if ((CsrsFrameworkHelper.TestingMode || CsrsFrameworkHelper.AutomationTestRun)
-                 )
+            if (TestingMode)
             {
                 // Outside test runs Execute does nothing here, so derived commands carry all of
                 // the row work.
@@ -61,16 +71,16 @@ namespace Csrs.CustomControls
                 for (int cnt = 0; cnt < tornenoItemList.Count; cnt++)
                 {
                     selectedItemView = tornenoItemList[cnt].GetType().Name;
-                    Csrs.Common.Base.BaseItem spidetItem = Csrs.Common.CsrsFrameworkHelper.GetTreeNodeItem(selectedItemView);
+                    Csrs.Common.Base.BaseItem spidetItem = CsrsManageDependency.GetModelByView(selectedItemView);
                     if (spidetItem != null)
                     {
-                        selectedItemType = spidetItem.GetType().Name;
-                        string currentView = navigationMediator.CurrentViewInfo().CurrentView;
+                        selectedItemType = CsrsManageDependency.GetModelNameByView(selectedItemView);
+                        string currentView = GlobalParameters.Instance.CurrentView;
                         // ShowItem is skipped when that view is already current, so navigation is
                         // not repeated.
                         if (currentView != selectedItemView)
                         {
-                            navigationMediator.ShowItem(selectedItemType,selectedItemView,null);
+                            navigationMediator.SelectTask(CsrsManageDependency.GetModuleKey(selectedItemType), CsrsManageDependency.GetTaskNameKey(selectedItemType));
                         }
                         break;
                     }
@@ -88,6 +98,25 @@ namespace Csrs.CustomControls
         /// <summary>
         /// Undoes the command
         /// </summary>
+        /// <summary>
+        /// Records a cell value change for undo: undo brings the grid's view forward and restores
+        /// the old value, redo puts the new one back. In an open change set (ChangeOnly) the
+        /// change joins the set; otherwise (SetinStack) it is an entry of its own. The same change
+        /// reported again (edit-mode ending, then ended) is recorded once.
+        /// </summary>
+        public void AddUndoRedoStack(CsrsXamDataGrid grid, CellValuePresenter presenter, object oldValue, object newValue, OperationinXamDataGrid operation)
+        {
+            Cell cell = presenter.Record.Cells[presenter.Field];
+            if (cell == m_lastCell && Equals(newValue, m_lastValue))
+            {
+                return;
+            }
+
+            m_lastCell = cell;
+            m_lastValue = newValue;
+            UndoManager.Register(new Change("ValueChange", cell.Field.Name, oldValue, () => { this.Undo(); cell.Value = oldValue; }, () => { this.Redo(); cell.Value = newValue; }, newValue));
+        }
+
         public virtual void Undo()
         {
             // Undo and Redo refocus the view even outside test runs, unlike Execute.

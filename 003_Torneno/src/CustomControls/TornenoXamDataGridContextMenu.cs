@@ -38,7 +38,7 @@ namespace Csrs.CustomControls
         public CsrsXamDataGridContextMenu(GridContextMenu showContextMenu, CsrsXamDataGrid grid) : base()
         {
             m_resourceProvider = CsrsFrameworkHelper.ResolveContainerObject<IResourceProvider>();
-            m_resourceProvider.ThrowExceptionIfNull("Torneno.Resources.Grid");
+            m_resourceProvider.Initialize("Csrs.Resources.Grid");
 
             m_grid = grid;
             this.CreateContextMenu(showContextMenu);
@@ -119,13 +119,13 @@ namespace Csrs.CustomControls
                 {
                     // Copy needs both the Copy permission on the grid and at least one record; a
                     // grid with no records always gets a disabled Copy here.
-                    m_copyMenuItem.IsEnabled = m_grid.AllowMenuContextMenu.HasFlag(GridContextMenu.Copy) && m_grid.Records.Count > 0;
+                    m_copyMenuItem.IsEnabled = m_grid.ShowContextMenu.HasFlag(GridContextMenu.Copy) && m_grid.Records.Count > 0;
                 }
                 if (m_selectAllMenuItem != null)
                 {
                     // Select All depends only on the permission, unlike the header branch, which
                     // also checks the record count.
-                    m_selectAllMenuItem.IsEnabled = m_grid.AllowMenuContextMenu.HasFlag(GridContextMenu.SelectAll);
+                    m_selectAllMenuItem.IsEnabled = m_grid.ShowContextMenu.HasFlag(GridContextMenu.SelectAll);
                 }
             }
         }

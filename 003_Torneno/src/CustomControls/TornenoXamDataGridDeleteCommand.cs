@@ -65,20 +65,12 @@ namespace Csrs.CustomControls
                 // being deleted.
                 CsrsRowDeletingEventArgs deletingEventargs = new CsrsRowDeletingEventArgs(CsrsXamDataGrid.DeletingEvent,
                                                                                 m_source[index],
-                                                                                index, m_source, m_grid.EnumInsert);
+                                                                                index, m_source, m_grid.GetVisibleDataItems());
 
                 m_source.Remove(removableRow);
                 if (m_grid.DeletingCommand != null)
                     m_grid.DeletingCommand.Execute(deletingEventargs);
                 m_grid.RaiseEvent(deletingEventargs);
-                // Only items marked as duplicate get their delete callback.
-                if (removableRow is BaseItem)
-                {
-                    var tornenoBaseItem = removableRow as BaseItem;
-                    if (tornenoBaseItem.MarkAsDuplicate)
-                        CommonFunctions.PerformFunction(tornenoBaseItem,
-                                                        ((ICsrsRuntimeItem)tornenoBaseItem).OnDeleteCallBack);
-                }
                 // Gets the index from before removal, so later rows have already shifted down by
                 // one.
                 m_grid.AddToViewAck(index);
@@ -100,11 +92,10 @@ namespace Csrs.CustomControls
                     int newIndex = Math.Min(m_source.Count, item);
                     var removedItem = m_oldItemsMap[item];
                     m_source.Insert(newIndex, removedItem);
-                    // Restored items come back dirty and editable so that they can be saved again.
+                    // Restored items come back dirty so that they can be saved again.
                     if (removedItem is BaseItem)
                     {
-                        (removedItem as BaseItem).SetDirty(true);
-                        (removedItem as BaseItem).SetReadonly(false);
+                        (removedItem as BaseItem).IsDirty = true;
                     }
                 }
             }

@@ -5,6 +5,7 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Undo;
 
 namespace Csrs.CustomControls
 {
@@ -49,14 +50,7 @@ namespace Csrs.CustomControls
             int newIndex = this.m_index;
             foreach (object changedRow in m_newRows)
             {
-                // IsInserting stays set while the insert runs and its handlers fire, and is
-                // cleared at the end of each pass.
-                if (changedRow is BaseItem)
-                {
-                    (changedRow as BaseItem).IsInserting = true;
-                }
-                if ((CsrsFrameworkHelper.TestingMode || CsrsFrameworkHelper.AutomationTestRun)
-                     )
+                if (TestingMode)
                 {
                     if (m_grid.ActiveOperation != this.m_operation)
                         m_grid.ActiveOperation = this.m_operation;
@@ -65,7 +59,7 @@ namespace Csrs.CustomControls
                                                                                     changedRow, m_index, m_source, m_insertType);
                 if (m_grid.InsertingCommand != null)
                     m_grid.InsertingCommand.Execute(insertEventargs);
-                if (insertEventargs.CancelInserting == false)
+                if (insertEventargs.CanInsert)
                 {
                     this.m_insertedList.Add(changedRow);
                     // An empty source gets a plain Add, and no view ack, Inserted command or event
@@ -91,28 +85,18 @@ namespace Csrs.CustomControls
                 }
                 else
                 {
-                    // A cancelled insert is answered through CancelResponse, and the row stays out
-                    // of the inserted list.
-                    CommonFunctions.CancelResponse();
+                    // A cancelled insert is logged, and the row stays out of the inserted list.
+                    CsrsFrameworkHelper.Log("Insert cancelled", EnumCategory.Info, EnumPriority.Low);
                 }
                 // Undo state is saved only for a real insert outside test runs, when the undo
                 // settings allow inserts and no module data is being loaded.
-                if (insertEventargs.CancelInserting == false &&
-                    !(CsrsFrameworkHelper.TestingMode ||
-                    CsrsFrameworkHelper.AutomationTestRun
-                    ) &&
-                        ((ConditionalUndoMediatorCollection)CsrsFrameworkHelper.ResolveContainerObject(typeof(ConditionalUndoMediatorCollection))).CanUnDo
-                        (m_grid, XamDataGridUndoSettings.Insert) && !m_grid.LoadModuleData)
+                if (insertEventargs.CanInsert &&
+                    !TestingMode &&
+                        m_grid.ContainsUndoFlag(XamDataGridUndoSettings.Insert) && !m_grid.IsUndoOverride && !UndoManager.isLoading() && !UndoManager.InRedo)
                 {
-                    ((ConditionalUndoMediatorCollection)CsrsFrameworkHelper.ResolveContainerObject(typeof(ConditionalUndoMediatorCollection))).SaveState
-                        (m_grid, "Insert", null, this.Undo, this.Execute);
                     // Undo and Execute are passed as callbacks, so a redo reruns the whole insert,
                     // events included.
-                    ConditionalUndoMediatorCollection.Instance.Trigger();
-                }
-                if (changedRow is BaseItem)
-                {
-                    (changedRow as BaseItem).IsInserting = false;
+                    UndoManager.Register(new Change("Insert", "Insert", null, this.Undo, this.Execute));
                 }
             }
         }
@@ -128,12 +112,6 @@ namespace Csrs.CustomControls
                 {
                     if (this.m_source != null)
                     {
-                        // The delete callback fires before the row leaves the source.
-                        if (m_insertedList[undoCounter] is BaseItem)
-                        {
-                            CommonFunctions.PerformFunction(this.m_insertedList[undoCounter] as BaseItem,
-                                                            ((ICsrsRuntimeItem)this.m_insertedList[undoCounter]).OnDeleteCallBack);
-                        }
                         this.m_source.Remove(this.m_insertedList[undoCounter]);
                     }
                 }

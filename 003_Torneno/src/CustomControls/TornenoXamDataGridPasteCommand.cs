@@ -59,8 +59,7 @@ namespace Csrs.CustomControls
             int newIndex = this.m_index;
             foreach (object changedRow in m_newRows)
             {
-                if ((CsrsFrameworkHelper.TestingMode || CsrsFrameworkHelper.AutomationTestRun)
-                      )
+                if (TestingMode)
                 {
                     if (m_grid.ActiveOperation != "Paste")
                         m_grid.ActiveOperation = "Paste";
@@ -69,18 +68,17 @@ namespace Csrs.CustomControls
                                                                                     changedRow, newIndex + 1, m_source, m_insertType);
                 if (m_grid.InsertingCommand != null)
                     m_grid.InsertingCommand.Execute(insertEventargs);
-                if (insertEventargs.CancelInserting == false)
+                if (insertEventargs.CanInsert)
                 {
                     // Rows go in consecutively: from index 4, three rows land at 5, 6 and 7,
                     // keeping their order.
                     newIndex = newIndex + 1;
 
                     m_source.Insert(newIndex, changedRow);
-                    // Only in testing mode are pasted rows made dirty and editable.
-                    if (CsrsFrameworkHelper.TestingMode && changedRow is BaseItem)
+                    // Only in testing mode are pasted rows made dirty.
+                    if (TestingMode && changedRow is BaseItem)
                     {
-                        (changedRow as BaseItem).SetDirty(true);
-                        (changedRow as BaseItem).SetReadonly(false);
+                        (changedRow as BaseItem).IsDirty = true;
                     }
                     this.m_insertedList.Add(changedRow);
                     // Records is indexed by the same position as the source, so the new row gets
@@ -103,13 +101,6 @@ namespace Csrs.CustomControls
                 {
                     if (this.m_source != null)
                     {
-                        if (m_insertedList[undoCounter] is BaseItem)
-                        {
-                            // The delete callback runs before removal, while the item is still in
-                            // the source.
-                            CommonFunctions.PerformFunction(this.m_insertedList[undoCounter] as BaseItem,
-                                                            ((ICsrsRuntimeItem)this.m_insertedList[undoCounter]).OnDeleteCallBack);
-                        }
                         this.m_source.Remove(this.m_insertedList[undoCounter]);
                     }
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.Interfaces;
-using Csrs.MiscellaneousModule.ViewModel;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Csrs.Common.EventAggregator;

@@ -125,6 +125,19 @@ namespace Infragistics.Windows.DataPresenter
 
         public CellContainerGenerationMode CellContainerGenerationMode { get; set; }
 
+        public Infragistics.Windows.Controls.ItemContainerGenerationMode RecordContainerGenerationMode { get; set; }
+
+        /// <summary>Whether the grid keeps its own undo history (the stand-in keeps none).</summary>
+        public bool IsUndoEnabled { get; set; }
+
+        public ScrollingMode ScrollingMode { get; set; }
+
+        /// <summary>Scrolls the record into view; the stand-in shows every record, so it only reports whether it is one of the grid's records.</summary>
+        public bool BringRecordIntoView(Record record)
+        {
+            return record != null && Records.Contains(record);
+        }
+
         public Record ActiveRecord
         {
             get { return activeRecord; }
@@ -485,6 +498,13 @@ namespace Infragistics.Windows.DataPresenter
             }
         }
 
+        /// <summary>Makes the cell the active one (the stand-in has no cell elements to focus).</summary>
+        public bool Focus()
+        {
+            IsActive = true;
+            return IsActive;
+        }
+
         public bool IsSelected
         {
             get { return DataPresenter.SelectedItems.Cells.Contains(this); }
@@ -525,7 +545,7 @@ namespace Infragistics.Windows.DataPresenter
     }
 
     /// <summary>The selected records, cells and fields of a grid.</summary>
-    public class SelectedItemHolder
+    public class SelectedItemHolder : IEnumerable
     {
         internal SelectedItemHolder(DataPresenterBase owner)
         {
@@ -539,6 +559,12 @@ namespace Infragistics.Windows.DataPresenter
         public SelectedCellCollection Cells { get; private set; }
 
         public SelectedFieldCollection Fields { get; private set; }
+
+        /// <summary>The selected records, then the selected cells.</summary>
+        public IEnumerator GetEnumerator()
+        {
+            return Records.Cast<object>().Concat(Cells).GetEnumerator();
+        }
 
         internal void Prune()
         {
@@ -587,6 +613,11 @@ namespace Infragistics.Windows.DataPresenter
         public bool Contains(T item)
         {
             return items.Contains(item);
+        }
+
+        public void Add(T item)
+        {
+            SetSelected(item, true);
         }
 
         public void AddRange(IEnumerable<T> range)
@@ -734,6 +765,11 @@ namespace Infragistics.Windows.DataPresenter
 
         public FixedFieldLocation FixedLocation { get; set; }
 
+        public bool IsFixed
+        {
+            get { return FixedLocation != FixedFieldLocation.NotFixed; }
+        }
+
         public CellContentAlignment CellContentAlignmentResolved
         {
             get { return Owner != null && Owner.Settings != null ? Owner.Settings.CellContentAlignment : CellContentAlignment.Default; }
@@ -859,7 +895,9 @@ namespace Infragistics.Windows.DataPresenter
             set { SetValue(EditorTypeProperty, value); }
         }
 
-        public CellClickAction CellClickAction { get; set; }
+public AllowFieldFixing AllowFixing { get; set; }
+
+                public CellClickAction CellClickAction { get; set; }
 
         public LabelClickAction LabelClickAction { get; set; }
 
@@ -892,7 +930,11 @@ namespace Infragistics.Windows.DataPresenter
         public CellContentAlignment CellContentAlignment { get; set; }
 
         public CellContainerGenerationMode CellContainerGenerationMode { get; set; }
+
+        public LabelLocation LabelLocation { get; set; }
     }
+
+    public enum LabelLocation { Default, Hidden, InCells, SeparateHeader }
 
     public class GridViewSettings
     {
@@ -913,6 +955,8 @@ namespace Infragistics.Windows.DataPresenter
     public enum ClipboardError { ParseCell, UneditableCell, EditCancelled, EditingCalc, InaccessibleRows, InaccessibleColumns }
 
     public enum ClipboardErrorAction { Continue, Cancel, Stop }
+
+    public enum ScrollingMode { Default, Immediate, Deferred, DeferredWithScrollTips }
 
     public enum FixedFieldLocation { NotFixed, FixedToNearEdge, FixedToFarEdge }
 
@@ -1051,6 +1095,7 @@ namespace Infragistics.Windows.DataPresenter
         public bool IsActive
         {
             get { return DataRecord != null && DataRecord.IsActive; }
+            set { if (DataRecord != null) DataRecord.IsActive = value; }
         }
     }
 

@@ -93,6 +93,9 @@ namespace Infragistics.Windows.Editors
 
         public bool IsInEditMode { get; private set; }
 
+        /// <summary>The element hosting the editor (a grid cell's CellValuePresenter), or null.</summary>
+        public object Host { get; set; }
+
         /// <summary>The value as it was when edit mode started.</summary>
         public object OriginalValue { get; private set; }
 

@@ -144,4 +144,7 @@ namespace Infragistics.Controls
 namespace Infragistics.Windows.Controls
 {
     internal static class NamespaceMarker { }
+
+    /// <summary>How the elements of items are generated.</summary>
+    public enum ItemContainerGenerationMode { Recycle, PreLoad, LazyLoad, Virtualize }
 }

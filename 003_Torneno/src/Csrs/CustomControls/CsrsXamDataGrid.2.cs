@@ -175,9 +175,9 @@ namespace Csrs.CustomControls
                         // gives the property name on the BaseItem that is sent with the command.
                         string _Propertyname = BindingPropname.Replace(".Value", null).Replace(".Nvalue", null);
                         List<IDataAttribute> attribut = _item.GetType().GetProperty(_Propertyname).GetCustomAttributes(typeof(IDataAttribute), false).Cast<IDataAttribute>().ToList();
-                if (this.EditEndingCommand != null)
+                if (this.OnEditEndingCommand != null)
                 {
-                    this.EditEndingCommand.Execute(new MessageMetaData(_item, _cp.Field.Index, _cp.Record.DataItemIndex, _Propertyname, BindingPropname, oldvalue, newValue, mOperation));
+                    this.OnEditEndingCommand.Execute(new MessageMetaData(_item, _cp.Field.Index, _cp.Record.DataItemIndex, _Propertyname, BindingPropname, oldvalue, newValue, mOperation));
                 }
             }                
             }
@@ -195,9 +195,9 @@ namespace Csrs.CustomControls
                         BaseItem _item = _cp.Record.DataItem as BaseItem;
                         string _Propertyname = BindingPropname.Replace(".Value", null).Replace(".Nvalue", null);
                         List<IDataAttribute> attribut = _item.GetType().GetProperty(_Propertyname).GetCustomAttributes(typeof(IDataAttribute), false).Cast<IDataAttribute>().ToList();
-                if (this.EditEndedCommand != null)
+                if (this.OnEditEndedCommand != null)
                 {
-                    this.EditEndedCommand.Execute(new MessageMetaData(_item, _cp.Field.Index, _cp.Record.DataItemIndex, _Propertyname, BindingPropname, oldvalue, newValue, mOperation));
+                    this.OnEditEndedCommand.Execute(new MessageMetaData(_item, _cp.Field.Index, _cp.Record.DataItemIndex, _Propertyname, BindingPropname, oldvalue, newValue, mOperation));
                 }
             }                
             }
@@ -245,7 +245,7 @@ namespace Csrs.CustomControls
 
         private void FilterFields()
         {
-            if (RecordLayout.Settings.RecordCaptionLabelLocation == RecordCaptionLabelLocation.None)
+            if (this.FieldLayouts[0].Settings.LabelLocation == LabelLocation.Hidden)
             {
 
                 // With no record caption labels, fields that span several columns or rows would
@@ -352,12 +352,12 @@ namespace Csrs.CustomControls
             {
                 if (cmd == DataPresenterCommands.Copy)
                 {
-                    OnExecutingCopyOverride();
+                    OnExecutingCopyFieldsOverride();
                     return;
                 }
                 else if (cmd == DataPresenterCommands.Cut)
                 {
-                    OnExecutingCutOverride();
+                    OnExecutingCutFieldsOverride();
                     return;
                 }
             }
@@ -409,7 +409,7 @@ namespace Csrs.CustomControls
                         {
                             if (currentCellCount != currentrecordselected)
                             {
-                                this.m_dialogService.Show("Copy error", Common.Localization.Translation.GetTranslation("G00107"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                                this.m_dialogService.Show("Copy error", CsrsFrameworkHelper.GetErrorMessage("G00107"), MessageBoxButton.OK, MessageBoxImage.Warning);
                                 return result;
                             }
                             else
@@ -428,7 +428,7 @@ namespace Csrs.CustomControls
                 result = true;
             else
             {
-                this.m_dialogService.Show("Copy error", Common.Localization.Translation.GetTranslation("G00107"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                this.m_dialogService.Show("Copy error", CsrsFrameworkHelper.GetErrorMessage("G00107"), MessageBoxButton.OK, MessageBoxImage.Warning);
                 return result;
             }
             return result;
@@ -563,7 +563,7 @@ namespace Csrs.CustomControls
             // asks for field labels to be copied.
             if (this.FieldLayouts[0].Settings.CopyFieldLabelsToClipboard == true)
             {
-                clipboardString.Append(this.GetHeader(_firstRecord) + "\r\n");
+                clipboardString.Append(this.GetFieldHeaderText(_firstRecord) + "\r\n");
             }
 
             foreach (DataRecord _record in selectedRecords)
@@ -601,7 +601,7 @@ namespace Csrs.CustomControls
         private object GetCellValue(Cell _cell)
         {
             string _key = _cell.Field.Index.ToString();
-            this.SetComboBoxFieldInfo(_cell, _key, false);
+            this.SetFieldInformation(_cell, _key, false);
 
             // A combo field copies its display text rather than its stored code. If the code is
             // not found, the combo info is reloaded and the value is matched against display
@@ -612,24 +612,24 @@ namespace Csrs.CustomControls
                 List<ComboValues> _cmbitems = m_fieldInfo[_key].Item2 as List<ComboValues>;
                 if (!string.IsNullOrEmpty(_val))
                 {
-                    ComboValues _val_code = _cmbitems.Find(cmb => cmb.code.Equals(_val));
+                    ComboValues _val_code = _cmbitems.Find(cmb => cmb.Key.Equals(_val));
                     if (_val_code == null)
                     {
-                        this.SetComboBoxFieldInfo(_cell, _key, true);
+                        this.SetFieldInformation(_cell, _key, true);
                         _cmbitems = m_fieldInfo[_key].Item2 as List<ComboValues>;
-                        ComboValues _val_value = _cmbitems.Find(cmb => cmb.value.Equals(_val));
+                        ComboValues _val_value = _cmbitems.Find(cmb => cmb.Value.Equals(_val));
                         if (_val_value == null)
                         {
                             return _cell.Value;
                         }
                         else
                         {
-                            return _val_value.value;
+                            return _val_value.Value;
                         }
                     }
                     else
                     {
-                        return _val_code.value;
+                        return _val_code.Value;
                     }
                 }
                 else

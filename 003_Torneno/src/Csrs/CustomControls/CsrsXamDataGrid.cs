@@ -32,7 +32,7 @@ namespace Csrs.CustomControls
             {
                 // Toggle column(s) fix status
                 var selectedFlds = m_fields.Where(F => F.IsSelected == true);
-                var menuItem = this.m_gridContextMenu.GetMenuItem<MenuItem>(GridContextMenu.FIX_COLUMNS);
+                var menuItem = this.m_gridContextMenu.GetMenuItem(GridContextMenu.FIX_COLUMNS);
                 if (selectedFlds.Any(F => F.IsFixed == false))
                 {
                     var unFixed = selectedFlds.Where(F => F.IsFixed == false);
@@ -77,7 +77,7 @@ namespace Csrs.CustomControls
         {
             var context = sender as CsrsXamDataGrid;
             var selectedFlds = context.m_fields.Where(F => F.IsSelected == true);
-            var menuItem = context.m_gridContextMenu.GetMenuItem<MenuItem>(GridContextMenu.FIX_COLUMNS);
+            var menuItem = context.m_gridContextMenu.GetMenuItem(GridContextMenu.FIX_COLUMNS);
             if (selectedFlds != null && selectedFlds.Count() > 0)
             {
                 var result = selectedFlds.Any(F => F.IsFixed);
@@ -115,7 +115,7 @@ namespace Csrs.CustomControls
             {
                 // Toggle row(s) fix status
                 var selectedRecs = Records.Where(R => R.IsSelected == true);
-                var menuItem = this.m_gridContextMenu.GetMenuItem<MenuItem>(GridContextMenu.FIX_ROWS);
+                var menuItem = this.m_gridContextMenu.GetMenuItem(GridContextMenu.FIX_ROWS);
                 if (selectedRecs.Any(F => F.IsFixed == false))
                 {
                     var unFixed = selectedRecs.Where(F => F.IsFixed == false);
@@ -159,7 +159,7 @@ namespace Csrs.CustomControls
         {
             var context = sender as CsrsXamDataGrid;
             var selectedRecs = context.Records.Where(R => R.IsSelected == true);
-            var menuItem = context.m_gridContextMenu.GetMenuItem<MenuItem>(GridContextMenu.FIX_ROWS);
+            var menuItem = context.m_gridContextMenu.GetMenuItem(GridContextMenu.FIX_ROWS);
             if (selectedRecs != null && selectedRecs.Count() > 0)
             {
                 var result = selectedRecs.Any(F => F.IsFixed);
@@ -222,7 +222,7 @@ namespace Csrs.CustomControls
                 // CSRSC-3337 End User Submission 199612 - Event - Unable to enter data-BUG
                 // If error occurs for more than one field, we don't want to prompt the user
                 // for each and every field. Rather we want to provide allow the user to cancel all for once.
-                args.Action = this.m_cellPastingArgs != null && this.m_cellPastingArgs.CellValuePasting == CellValuePastingEnum.Stop ? 
+                args.Action = this.m_cellPastingArgs != null && this.m_cellPastingArgs.PastingAction == CellValuePastingEnum.Stop ? 
                             ClipboardErrorAction.Cancel : ClipboardErrorAction.Continue;                
             }
             // Parse failures get one custom message per field. Trailing periods are trimmed and
@@ -233,7 +233,7 @@ namespace Csrs.CustomControls
             {
                 string errMsg = string.Format("{0} for the field '{1}'", args.Exception.Message.Trim(new char[] { '.' }),
                 Regex.Replace(args.Field.Label.ToString(), "<.*?>", string.Empty));
-                this.m_dialogService.ShowCsrsMessageBox(null, errMsg, MessageBoxButton.OK, MessageBoxImage.Error, null);
+                this.m_dialogService.ShowMessageBox(null, errMsg, MessageBoxButton.OK, MessageBoxImage.Error, null);
                 args.DisplayErrorMessage = false;
                 args.Action = ClipboardErrorAction.Continue;
             }
@@ -245,7 +245,7 @@ namespace Csrs.CustomControls
                 var pastingVal = this.m_PastingValue != null ? this.m_PastingValue[args.Cell].Value : null;
                 string errMsg = string.Format("{0} for the field '{1}'", string.Format(args.Exception.Message.Trim(new char[] { '.' }), pastingVal),
                 Regex.Replace(args.Field.Label.ToString(), "<.*?>", string.Empty));
-                this.m_dialogService.ShowCsrsMessageBox(null, errMsg, MessageBoxButton.OK, MessageBoxImage.Error, null);
+                this.m_dialogService.ShowMessageBox(null, errMsg, MessageBoxButton.OK, MessageBoxImage.Error, null);
                 args.DisplayErrorMessage = false;
                 args.Action = ClipboardErrorAction.Continue;
             }
@@ -264,7 +264,7 @@ namespace Csrs.CustomControls
             // Only reacts to an explicit Copy command. Labels are replaced with their tag-free
             // text, the default copy is cancelled, and Copy is run again. ExecutedCommand is then
             // raised by hand so listeners still see a completed copy.
-            if (XamDataGridHelper.CurrentCommand(this) == DataPresenterCommands.Copy.Name)
+            if (GetCommand(this) == DataPresenterCommands.Copy.Name)
             {
                 for (int cnt = 0; cnt < args.FieldCount; cnt++)
                 {
@@ -277,7 +277,7 @@ namespace Csrs.CustomControls
                     }
                 }
                 args.Cancel = true;
-                XamDataGridHelper.Execute(this, DataPresenterCommands.Copy);
+                this.OverrideClipBoardOperations(DataPresenterCommands.Copy);
                 base.OnClipboardCopying(args);
                 ExecutedCommandEventArgs executedEvent = new ExecutedCommandEventArgs(DataPresenterCommands.Copy);
                 executedEvent.RoutedEvent = DataPresenterBase.ExecutedCommandEvent;
@@ -352,7 +352,7 @@ namespace Csrs.CustomControls
             // Don't do anything if there are no records or nothing is selected.
             int selRecCount = 0;
 
-            int totSelectedRecs = this.SelectedItems.Count();
+            int totSelectedRecs = this.SelectedItems.Cast<object>().Count();
 
             SelectedRecordCollection selRecords = this.SelectedItems.Records;
             // Nothing is added when there is no active record or nothing is selected.
@@ -366,7 +366,7 @@ namespace Csrs.CustomControls
             DataRecord parentRecord = (DataRecord)selRecords[0];
             // The clipboard row count excludes a header row that matches this grid's column
             // labels.
-            int srcRecCount = RecorodsInClipboard(this.GetClipboardFieldHeader(parentRecord)); // Records in clipboard
+            int srcRecCount = RecorodsInClipboard(this.GetFieldHeaderText(parentRecord)); // Records in clipboard
 
             // When the clipboard rows exactly match the selected rows, the paste fits and no
             // records are created.
@@ -401,7 +401,7 @@ namespace Csrs.CustomControls
                 if (index >= 0 && count < srcRecCount)
                 {
                     m_PastingNewRecs = null;
-                    this.AddRecordFromDataSource(minStartIndex + count - 1, selRecCount, dataSource);
+                    this.CreateRecordForPaste(minStartIndex + count - 1, selRecCount, dataSource);
                 }
 
             }
@@ -477,21 +477,21 @@ namespace Csrs.CustomControls
         {
             // All takes precedence. It enables every clipboard operation plus label copying and
             // skips the per-flag settings below.
-            if (this.ContextMenuType != GridContextMenu.None)
+            if (this.ShowContextMenu != GridContextMenu.None)
                 {
                 //Resetting to "All"
-                if (this.ContextMenuType.HasFlag(GridContextMenu.All))
+                if (this.ShowContextMenu.HasFlag(GridContextMenu.All))
                 {
                     this.FieldLayoutSettings.AllowClipboardOperations = AllowClipboardOperations.All;
                     this.FieldLayoutSettings.CopyFieldLabelsToClipboard = true;
                     return;
                 }
                 //Cut(shows menu)Setting to enable only cut
-                if (this.ContextMenuType.HasFlag(GridContextMenu.Cut))
+                if (this.ShowContextMenu.HasFlag(GridContextMenu.Cut))
                 {
                     this.FieldLayoutSettings.AllowClipboardOperations = AllowClipboardOperations.Cut;
                 }
-                if (this.ContextMenuType.HasFlag(GridContextMenu.Copy))
+                if (this.ShowContextMenu.HasFlag(GridContextMenu.Copy))
                 {
                     this.FieldLayoutSettings.CopyFieldLabelsToClipboard = true;
                     // AllowClipboardOperations is nullable, so each flag is OR'd in when a value
@@ -505,7 +505,7 @@ namespace Csrs.CustomControls
                         this.FieldLayoutSettings.AllowClipboardOperations = AllowClipboardOperations.Copy;
                     }
                 }
-                if (this.ContextMenuType.HasFlag(GridContextMenu.Paste))
+                if (this.ShowContextMenu.HasFlag(GridContextMenu.Paste))
                 {
                     if (this.FieldLayoutSettings.AllowClipboardOperations != null)
                     {
@@ -517,7 +517,7 @@ namespace Csrs.CustomControls
                     }
                 }
                 // The Delete menu item maps to ClearContents.
-                if (this.ContextMenuType.HasFlag(GridContextMenu.Delete))
+                if (this.ShowContextMenu.HasFlag(GridContextMenu.Delete))
                 {
                     if (this.FieldLayoutSettings.AllowClipboardOperations != null)
                     {
@@ -532,7 +532,7 @@ namespace Csrs.CustomControls
         }
         protected override void OnFieldLayoutInitialized(FieldLayoutInitializedEventArgs args)
         {
-            this.SetToggleColumns();
+            this.FilterFields();
             foreach (Field f in _filteredFlds)
             {
                 // A click action is only changed while it is still Default, so one a field set
@@ -540,8 +540,8 @@ namespace Csrs.CustomControls
                 if (f.Settings.CellClickAction == CellClickAction.Default)
                 {
 
-                    if (this.ContextMenuType.HasFlag(GridContextMenu.Copy) || this.ContextMenuType.HasFlag(GridContextMenu.Cut)
-                        || this.ContextMenuType.HasFlag(GridContextMenu.Paste) || this.ContextMenuType.HasFlag(GridContextMenu.Delete) || this.ContextMenuType.HasFlag(GridContextMenu.All))
+                    if (this.ShowContextMenu.HasFlag(GridContextMenu.Copy) || this.ShowContextMenu.HasFlag(GridContextMenu.Cut)
+                        || this.ShowContextMenu.HasFlag(GridContextMenu.Paste) || this.ShowContextMenu.HasFlag(GridContextMenu.Delete) || this.ShowContextMenu.HasFlag(GridContextMenu.All))
                     {
                         // Any clipboard menu requires cell selection, because clipboard operations
                         // act on selected cells.
@@ -552,7 +552,7 @@ namespace Csrs.CustomControls
                 {
                     if (f.Settings.LabelClickAction == LabelClickAction.Default)
                     {
-                        if (this.ContextMenuType.HasFlag(GridContextMenu.ToggleColumns) || this.ContextMenuType.HasFlag(GridContextMenu.All))
+                        if (this.ShowContextMenu.HasFlag(GridContextMenu.ToggleColumns) || this.ShowContextMenu.HasFlag(GridContextMenu.All))
                         {
                             f.Settings.LabelClickAction = LabelClickAction.ToggleColumnHeight;
                         }
@@ -564,7 +564,7 @@ namespace Csrs.CustomControls
                 {
                     if (f.Settings.LabelClickAction == LabelClickAction.Default || f.Settings.LabelClickAction == LabelClickAction.Select)
                     {
-                        if (this.ContextMenuType.HasFlag(GridContextMenu.All) || this.ContextMenuType.HasFlag(GridContextMenu.Copy))
+                        if (this.ShowContextMenu.HasFlag(GridContextMenu.All) || this.ShowContextMenu.HasFlag(GridContextMenu.Copy))
                         {
                             f.Settings.LabelClickAction = LabelClickAction.ToggleColumnHeight;
                         }

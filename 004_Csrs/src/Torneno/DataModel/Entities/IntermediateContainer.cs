@@ -16,11 +16,11 @@ namespace Csrs.DataModel.Entities
         public List<IntermediateLoadSet> IntermediateLoadSetList => m_intermediateLoadSetList;
 
         /// <summary>
-        /// Visitor entry point that passes the stored list unchanged to CreateIntermediateTree.
+        /// Visitor entry point that passes the stored list unchanged to CreateIntermediate.
         /// </summary>
         public void Accept(AIntermediateTreeCreator intermediateCreator)
         {
-            intermediateCreator.CreateIntermediateTree(IntermediateLoadSetList);
+            intermediateCreator.CreateIntermediate(IntermediateLoadSetList);
         }
     }
 }
