@@ -284,4 +284,15 @@ namespace Infragistics.Controls.Menus
 
         public ReadOnlyCollection<XamDataTreeNode> CurrentSelectedNodes { get; private set; }
     }
+
+    /// <summary>What a node's template is bound to: the node and its data.</summary>
+    public class XamDataTreeNodeDataContext
+    {
+        public XamDataTreeNode Node { get; set; }
+
+        public object Data
+        {
+            get { return Node == null ? null : Node.Data; }
+        }
+    }
 }
