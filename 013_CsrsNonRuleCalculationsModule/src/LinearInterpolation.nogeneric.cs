@@ -61,6 +61,9 @@ namespace Csrs.NonRuleCalculationsModule
             xyPair.Y = y;
             m_InterpolationList.Add(xyPair);
         }
+        // Other form the rule formulas call for SetXYValue.
+        public void AddPointsFxY(double x, double y) => SetXYValue(x, y);
+        public void AddPointsFxY(double x, double y, bool isBelowRange) => SetXYValue(x, y, isBelowRange);
         /// <summary>
         /// Lookup a Y value given an X value. If the X value is not in the list of points, linear interpolation is
         /// used, using the nearest X values above and below to lookup the corresponding Y values used in the interpolation.

@@ -58,6 +58,14 @@ namespace Csrs.NonRuleCalculationsModule
             return formula;
         }
 
+        // Other forms the rule formulas call: the first four add a range, the last three look one up.
+        public void Add(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
+        public void AddExpression(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
+        public void AddRangeValueToTable(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
+        public void addRangeExpression(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
+        public Texpression this[Tkey value] => LookUp(value);
+        public Texpression GetValueForKey(Tkey value) => LookUp(value);
+        public Texpression retreive(Tkey value) => LookUp(value);
     }
 
 

@@ -12,6 +12,7 @@ namespace Csrs.RuleEngine
     public partial class LoadCombinationFactorFormula_Oct2011 {
         private sealed partial class DelegateCache
         {
+            internal static readonly DelegateCache Default;
             /// <summary>
             /// The static constructor runs once per AppDomain, before the first access to any
             /// static member, so every caller shares the single instance stored in Default.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
@@ -164,6 +165,67 @@ namespace Csrs.Tests
             library.GetMaterialData(materials);
             Assert.Empty(materials);
             Assert.False(File.Exists(missing));
+        }
+
+        /// <summary>An earlier saved state of the root, in the chain newest to oldest.</summary>
+        private class VersionedRoot : IVersionedRoot
+        {
+            public VersionedRoot(int version, VersionedRoot child)
+            {
+                RootVersion = version;
+                Child = child;
+                CutoutModel = Cutout(1, 10);
+                CutoutModel.IsDataModelVersioned = true;
+            }
+
+            public CutoutModel CutoutModel { get; set; }
+
+            public VersionedRoot Child { get; }
+
+            public int ConvertedFrom { get; private set; } = -1;
+
+            public int RootVersion { get; }
+
+            public bool Convert(int fileVersion, IVersionedRoot _currentRoot)
+            {
+                ConvertedFrom = fileVersion;
+                return true;
+            }
+
+            public IVersionedRoot GetChildRoot()
+            {
+                return Child;
+            }
+
+            public bool AccumulateData(IVersionedRoot _parentRoot, IVersionedRoot _root)
+            {
+                return true;
+            }
+        }
+
+        [Fact]
+        public void Upgrade_FillsTheSavedStatesDownToTheFileVersionThenConverts()
+        {
+            string file = NewProjectFile("Old");
+            var manager = new SqliteDBManager();
+            manager.CreateConnection(file);
+            manager.AddResourceToSqliteDB("CutoutModel", Cutout(1, 150), file, DateTime.Now);
+            var opened = new SqliteDBManager();
+            opened.Load(file);
+            Csrs.Common.UnityInitializer.GetContainer().RegisterInstance<ISqliteDbManager>("SqliteDBManager", opened);
+
+            var v2 = new VersionedRoot(2, null);
+            var v3 = new VersionedRoot(3, v2);
+            var v4 = new VersionedRoot(4, v3);
+            var latest = new VersionedRoot(5, v4);
+            new ConversionManager().RunConversion(3, latest);
+
+            // A file of version 3: the states 4 and 3 are read back from the file, 2 is older.
+            Assert.Equal(150, v4.CutoutModel.Width.Value);
+            Assert.Equal(150, v3.CutoutModel.Width.Value);
+            Assert.Equal(10, v2.CutoutModel.Width.Value);
+            Assert.True(v3.CutoutModel.IsDataModelVersioned);
+            Assert.Equal(3, latest.ConvertedFrom);
         }
     }
 }

@@ -66,6 +66,25 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TablesFilledAndReadInTheRuleFormulasFormsGiveTheSameValues()
+        {
+            // As the material grade and buckling formulas fill their tables: rows split at 20 and 30.
+            var table = new RangeExpressionTable<double, Formula>();
+            table.AddRangeValueToTable(0, 20, t => 1.0);
+            table.addRangeExpression(20.01, 30, t => 2.0);
+            table.Add(30.01, 50, t => t / 10);
+
+            Assert.Equal(1.0, table[15.0](15.0));
+            Assert.Equal(2.0, table.GetValueForKey(25.0)(25.0));
+            Assert.Equal(4.0, table.retreive(40.0)(40.0), 9);
+
+            var points = new LinearInterpolation();
+            points.AddPointsFxY(0.5, 0.0);
+            points.AddPointsFxY(1.0, 1.0);
+            Assert.Equal(0.5, points.LookUp(0.75), 9);   // halfway between (0.5, 0) and (1, 1)
+        }
+
+        [Fact]
         public void GeometryHelpersRoundAndConvert()
         {
             Assert.Equal(3.0, GeometryMath.RoundOff(3.2));

@@ -32,4 +32,9 @@ namespace Stema.Controls
     public class NavigationPaneItem : TabItem
     {
     }
+
+    /// <summary>The splitter between the pane's items and its buttons; callers only test focus against it.</summary>
+    public class NavigationPaneSplitter : Control
+    {
+    }
 }
