@@ -29,5 +29,20 @@ namespace Csrs.Tests
             Assert.Equal(100.0, f.MinimumCriticalBucklingStress(235, 100), 9);
             Assert.True(f.MinimumCriticalBucklingStress(235, 50) > 0);
         }
+
+        [Fact]
+        public void TorsionalColumnBucklingOfATeeSection()
+        {
+            var f = new StiffnessAndProportionsFormula_feb2013();
+            // Web 200 x 10, flange 100 x 15 (mm); results in cm units.
+            Assert.Equal((100 * 3375 + 200 * 1000) / 3e4, f.TSectionVenantMomenttofInertia(100, 15, 200, 10), 9);
+            Assert.Equal((1e6 * 3375 + 4 * 8e6 * 1e3) * 1e-6 / 144, f.TSectionWrappingConstant(200, 100, 15, 10), 9);
+            Assert.Equal(-200000.0 / 35000, f.TSectionZ0(200, 10, 100, 15), 9);
+            // Shear centre on the axis: zeta = 1, and the coupled stress is the smaller of the two.
+            Assert.Equal(1.0, f.ShearCentreFactor(500, 0, 0, 35), 12);
+            Assert.Equal(200.0, f.ElasticTorsionalColumnBucklingStress(300, 200, 1.0), 9);
+            // zeta = 0.75: (500 - sqrt(500^2 - 4 * 0.75 * 200 * 300)) / 1.5 = 156.95, below both.
+            Assert.Equal(156.9499126, f.ElasticTorsionalColumnBucklingStress(300, 200, 0.75), 6);
+        }
     }
 }
