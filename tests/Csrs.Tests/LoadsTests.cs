@@ -1,4 +1,8 @@
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
 using Csrs.LoadsModule.Converters;
+using Csrs.LoadsModule.ViewModels;
 using Xunit;
 
 namespace Csrs.Tests
@@ -20,6 +24,69 @@ namespace Csrs.Tests
             // A cleared cell goes back as -1.
             Assert.Equal(-1, converter.ConvertBack(null, typeof(int), null, null));
             Assert.Equal("7", converter.ConvertBack("7", typeof(int), null, null));
+        }
+
+        [Fact]
+        public void HullGirderBendingMomentRowTakesTheScenarioAndLeavesGapsBlank()
+        {
+            var output = new TotalBMOutput();
+            output.FrameNumber.Nvalue = 42;
+            output.X.Nvalue = 120.5;
+            var item = new TotalBMItem();
+            item.MswHog.Nvalue = 1500;
+            item.MTotalHog.Nvalue = 4200;
+            item.MTotalSag.Nvalue = -3900;
+            output.BMItem = new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem> { { EnumDesignLoadScenario.ExtremeSeaLoad, item } };
+
+            var row = new TotalBMWrapper(output, EnumDesignLoadScenario.ExtremeSeaLoad);
+            Assert.Equal(42, row.FrameNumber);
+            Assert.Equal(120.5, row.X);
+            // An unset position stays blank; an unset moment of a present scenario reads 0.
+            Assert.Null(row.Offset);
+            Assert.Null(row.XLRatio);
+            Assert.Equal(1500, row.MswHog);
+            Assert.Equal(4200, row.MTotalHog);
+            Assert.Equal(-3900, row.MTotalSag);
+            Assert.Equal(0, row.MwvSag);
+
+            // A scenario the frame has no result for leaves all moments blank.
+            var harbour = new TotalBMWrapper(output, EnumDesignLoadScenario.HarbourAndTesting);
+            Assert.Null(harbour.MswHog);
+            Assert.Null(harbour.MTotalSag);
+            // No result dictionary at all: blanks, and the entity gets an empty one.
+            var bare = new TotalBMWrapper(new TotalBMOutput(), EnumDesignLoadScenario.ExtremeSeaLoad);
+            Assert.Null(bare.FrameNumber);
+            Assert.Null(bare.MTotalHog);
+        }
+
+        [Fact]
+        public void HullGirderShearForceRowTakesPositiveAndNegativeForcesOfTheScenario()
+        {
+            var output = new TotalSFOutput();
+            output.FrameNumber.Nvalue = 7;
+            output.XLRatio.Nvalue = 0.25;
+            var item = new TotalSFItem();
+            item.QswFPos.Nvalue = 800;
+            item.QswFNeg.Nvalue = -750;
+            item.QTotalPos.Nvalue = 2100;
+            output.SFItem = new ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> { { EnumDesignLoadScenario.BWE, item } };
+
+            var row = new TotalSFWrapper(output, EnumDesignLoadScenario.BWE);
+            Assert.Equal(7, row.FrameNumber);
+            Assert.Equal(0.25, row.XLRatio);
+            Assert.Null(row.X);
+            Assert.Equal(800, row.QswPos);
+            Assert.Equal(-750, row.QswNeg);
+            Assert.Equal(2100, row.QTotalPos);
+            // Unlike the bending moment row, an unset force stays blank.
+            Assert.Null(row.QwvPos);
+            Assert.Null(row.QTotalNeg);
+
+            // Another scenario, or no results at all: the frame data stays, the forces are blank.
+            Assert.Null(new TotalSFWrapper(output, EnumDesignLoadScenario.ExtremeSeaLoad).QswPos);
+            var bare = new TotalSFWrapper(new TotalSFOutput(), EnumDesignLoadScenario.BWE);
+            Assert.Null(bare.FrameNumber);
+            Assert.Null(bare.QTotalPos);
         }
     }
 }

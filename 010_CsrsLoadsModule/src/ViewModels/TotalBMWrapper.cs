@@ -26,28 +26,28 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // A null source field stays null here, while the moment fields below fall back to
             // zero.
-            m_frameNumber = totalBM.FrameNum == null ? (int?)null : Convert.ToInt32(totalBM.FrameNum);
-            m_offset = totalBM.Offset == null ? (int?)null : Convert.ToInt32(totalBM.Offset);
-            m_xLRatio = totalBM.XL == null ? (double?)null : Convert.ToDouble(totalBM.XL);
-            m_x = totalBM.X == null ? (double?)null : Convert.ToDouble(totalBM.X);
+            m_frameNumber = totalBM.FrameNumber.Nvalue == null ? (int?)null : Convert.ToInt32(totalBM.FrameNumber.Nvalue);
+            m_offset = totalBM.Offset.Nvalue == null ? (int?)null : Convert.ToInt32(totalBM.Offset.Nvalue);
+            m_xLRatio = totalBM.XLRatio.Nvalue == null ? (double?)null : Convert.ToDouble(totalBM.XLRatio.Nvalue);
+            m_x = totalBM.X.Nvalue == null ? (double?)null : Convert.ToDouble(totalBM.X.Nvalue);
 
             // Writes an empty dictionary back onto the entity when it has none, so the lookup
             // below can run and the entity no longer holds null afterwards.
-            totalBM.ScenarioItems = totalBM.ScenarioItems ?? new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem>();
+            totalBM.BMItem = totalBM.BMItem ?? new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem>();
 
             // When the chosen scenario has no entry, all six moment values stay null rather than
             // zero, so the row shows blanks.
-            if (totalBM.ScenarioItems.ContainsKey(loadScenario))
+            if (totalBM.BMItem.ContainsKey(loadScenario))
             {
-                TotalBMItem _tItem = totalBM.ScenarioItems[loadScenario];
+                TotalBMItem _tItem = totalBM.BMItem[loadScenario];
                 // Within a present scenario, a missing moment becomes 0, so a gap reads the same
                 // as a true zero moment.
-                m_mswHog = _tItem.MswHog == null? 0 : Convert.ToDouble(_tItem.MswHog);
-                m_mswSag = _tItem.MswSag == null? 0 : Convert.ToDouble(_tItem.MswSag);
-                m_mwvHog = _tItem.MwvHog == null? 0 :  Convert.ToDouble(_tItem.MwvHog);
-                m_mwvSag = _tItem.MwvSag == null? 0 :  Convert.ToDouble(_tItem.MwvSag);
-                m_mTotalHog = _tItem.MtotalHog == null? 0 : Convert.ToDouble(_tItem.MtotalHog);
-                m_mTotalSag = _tItem.MtotalSag == null? 0 :  Convert.ToDouble(_tItem.MtotalSag);
+                m_mswHog = _tItem.MswHog.Nvalue == null? 0 : Convert.ToDouble(_tItem.MswHog);
+                m_mswSag = _tItem.MswSag.Nvalue == null? 0 : Convert.ToDouble(_tItem.MswSag);
+                m_mwvHog = _tItem.MwvHog.Nvalue == null? 0 :  Convert.ToDouble(_tItem.MwvHog);
+                m_mwvSag = _tItem.MwvSag.Nvalue == null? 0 :  Convert.ToDouble(_tItem.MwvSag);
+                m_mTotalHog = _tItem.MTotalHog.Nvalue == null? 0 : Convert.ToDouble(_tItem.MTotalHog);
+                m_mTotalSag = _tItem.MTotalSag.Nvalue == null? 0 :  Convert.ToDouble(_tItem.MTotalSag);
             }
 
         }

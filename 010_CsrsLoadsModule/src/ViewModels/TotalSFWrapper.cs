@@ -38,27 +38,26 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         public TotalSFWrapper(TotalSFOutput totalSF, EnumDesignLoadScenario loadScenario)
         {
-            // A non-null ...Null member marks the value as absent, so the field stays null and the
-            // grid cell shows empty instead of the entity's stored default.
-            m_frameNumber = totalSF.FrameNumberNull is null ? (int?)null : totalSF.FrameNumber;
-            m_offset = totalSF.OffsetNull is null ? (int?)null : totalSF.Offset;
-            m_xLRatio = totalSF.XLRatioNull is null ? (double?)null : totalSF.XLRatio;
-            m_x = totalSF.XNull is null ? (double?)null : totalSF.X;
+            // An unset value stays null, so the grid cell shows empty instead of the entity's
+            // stored default.
+            m_frameNumber = totalSF.FrameNumber.Nvalue;
+            m_offset = totalSF.Offset.Nvalue;
+            m_xLRatio = totalSF.XLRatio.Nvalue;
+            m_x = totalSF.X.Nvalue;
 
             // When the row lacks the scenario, all six shear fields stay null rather than failing,
             // so the row still shows its frame data.
-            if (totalSF.IsScenario(loadScenario))
+            if (totalSF.SFItem != null && totalSF.SFItem.ContainsKey(loadScenario))
             {
-                // GetQscenario is called again for each read; every value comes from the same
-                // scenario's result for loadScenario.
-                m_QswPos = totalSF.GetQscenario(loadScenario).QswNull is null ? (double?)null : totalSF.GetQscenario(loadScenario).Qsw;
-                m_QswNeg = totalSF.GetQscenario(loadScenario).QswNegNull is null ? (double?)null : totalSF.GetQscenario(loadScenario).QswNeg;
+                // Every value comes from the same scenario's result for loadScenario.
+                m_QswPos = totalSF.SFItem[loadScenario].QswFPos.Nvalue;
+                m_QswNeg = totalSF.SFItem[loadScenario].QswFNeg.Nvalue;
 
-                m_QwvPos = totalSF.GetQscenario(loadScenario).QwvNull is null ? (double?)null : totalSF.GetQscenario(loadScenario).Qwv;
-                m_QwvNeg = totalSF.GetQscenario(loadScenario).QwvNegNull is null ? (double?)null : totalSF.GetQscenario(loadScenario).QwvNeg;
+                m_QwvPos = totalSF.SFItem[loadScenario].QwvFPos.Nvalue;
+                m_QwvNeg = totalSF.SFItem[loadScenario].QwvFNeg.Nvalue;
 
-                m_QTotalPos = totalSF.GetQscenario(loadScenario).QTotalNull is null ? (double?)null : totalSF.GetQscenario(loadScenario).QTotal;
-                m_QTotalNeg = totalSF.GetQscenario(loadScenario).QTotalNegNull is null ? (double?)null : totalSF.GetQscenario(loadScenario).QTotalNeg;
+                m_QTotalPos = totalSF.SFItem[loadScenario].QTotalPos.Nvalue;
+                m_QTotalNeg = totalSF.SFItem[loadScenario].QTotalNeg.Nvalue;
             }
         }
 
