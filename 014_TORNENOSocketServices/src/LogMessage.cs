@@ -1,6 +1,3 @@
-using System;
-using System.Configuration;
-
 namespace Csrs.Common.Logging
 {
     /// <summary>
@@ -9,14 +6,11 @@ namespace Csrs.Common.Logging
     internal static class LogMessage
     {
         /// <summary>
-        /// Appends the message to the socket trace when the EnableSocketTrace setting is true.
+        /// Hands the message to the socket trace, which writes it when EnableSocketTrace is true.
         /// </summary>
         public static void Send(string message)
         {
-            if ("true".Equals(ConfigurationManager.AppSettings["EnableSocketTrace"], StringComparison.OrdinalIgnoreCase))
-            {
-                CsrsFrameworkHelper.SocketTrace(message);
-            }
+            CsrsFrameworkHelper.SocketTrace(message);
         }
     }
 }
