@@ -129,12 +129,13 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
-        /// Validates every registered property of the item; true when none has an error.
+        /// Validates every registered property of the item (only those of RegisterValidatableList
+        /// when it was called); true when none has an error.
         /// </summary>
         public bool ValidateData()
         {
             bool valid = true;
-            foreach (string key in Attributes.Keys.ToList())
+            foreach (string key in Attributes.Keys.Where(k => m_validatable == null || m_validatable.Contains(k)).ToList())
             {
                 valid &= ValidateObject(key, null);
             }
@@ -309,6 +310,17 @@ namespace Csrs.Common.Base
                     attribute.IsMandatory = true;
                 }
             }
+        }
+
+        [NonSerialized]
+        private HashSet<string> m_validatable;
+
+        /// <summary>
+        /// Names the properties that ValidateData() checks; the other registered properties are left out.
+        /// </summary>
+        protected void RegisterValidatableList(string[] propertyNames)
+        {
+            m_validatable = new HashSet<string>(propertyNames);
         }
 
         /// <summary>

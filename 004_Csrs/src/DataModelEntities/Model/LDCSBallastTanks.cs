@@ -145,21 +145,21 @@ namespace Csrs.DataModelEntities.Model
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             ValidateProperty(ref key, (IDataAttribute)GetProperty(key), ref ErrorInfo);
-            return SetError(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
             // With no LoadPattern context, the check is skipped and ErrorInfo is left as given.
-            LoadPattern lp = this.Context as LoadPattern;
+            LoadPattern lp = this.Parent as LoadPattern;
             if (lp == null)
                 return;
             if (!prop.Equals(TankName))
                 return;
 
             // Selecting a tank name wipes the pattern's stored errors.
-            if (TankName.IsSelected)
+            if (TankName.HasValue)
             {
-                lp.PreviousErrors.Clear();
+                lp.ClearAllBrokenRules();
             }
         }
     }

@@ -111,7 +111,7 @@ namespace Csrs.DataModelEntities.Model
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             ValidateProperty(ref key, (IDataAttribute)GetProperty(key), ref ErrorInfo);
-            return SetError(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Csrs.DataModelEntities.Model
         /// </summary>
         private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
-            LoadPattern lp = this.Context as LoadPattern;
+            LoadPattern lp = this.Parent as LoadPattern;
             if (lp == null)
                 return;
             // Reached only for the MassContent attribute; every other key returns here.
@@ -131,7 +131,7 @@ namespace Csrs.DataModelEntities.Model
             // throws here.
             if (MassContent.Value.ToString() != "0")
             {
-                lp.PreviousErrors.Clear();
+                lp.ClearAllBrokenRules();
             }
         }
     }

@@ -164,7 +164,7 @@ namespace Csrs.DataModelEntities.Model
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             ValidateProperty(ref key, (IDataAttribute)GetProperty(key), ref ErrorInfo);
-            return SetError(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace Csrs.DataModelEntities.Model
         private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
             // Outside a LoadPattern context, nothing is checked.
-            LoadPattern lp = this.Context as LoadPattern;
+            LoadPattern lp = this.Parent as LoadPattern;
             if (lp == null)
                 return;
             // Compares against the current TankName wrapper, so only that attribute reaches the
@@ -183,9 +183,9 @@ namespace Csrs.DataModelEntities.Model
 
             // Once a tank name is selected, errors stored on the pattern are cleared, so a fresh
             // selection starts the pattern with no old errors.
-            if (TankName.IsSelected)
+            if (TankName.HasValue)
             {
-                lp.PreviousErrors.Clear();
+                lp.ClearAllBrokenRules();
             }
         }
     }

@@ -179,7 +179,7 @@ namespace Csrs.DataModelEntities.Model
                 m_Draught = value;
 
                 //Establish UpongLoad Case relationship back to UpongDrSummary
-                m_Draught.SetCaseIDAndUpdateParent(this);
+                SetParent(m_Draught);
 
                 OnPropertyChanged("Draught");
             }
@@ -193,7 +193,7 @@ namespace Csrs.DataModelEntities.Model
                 m_GM = value;
 
                 //Establish UpongLoad Case relationship back to UpongDrSummary
-                m_GM.SetCaseIDAndUpdateParent(this);
+                SetParent(m_GM);
 
                 OnPropertyChanged("GM");
             }
@@ -207,7 +207,7 @@ namespace Csrs.DataModelEntities.Model
                 m_Kr = value;
 
                 //Establish UpongLoad Case relationship back to UpongDrSummary
-                m_Kr.SetCaseIDAndUpdateParent(this);
+                SetParent(m_Kr);
 
                 OnPropertyChanged("Kr");
             }
@@ -221,7 +221,7 @@ namespace Csrs.DataModelEntities.Model
             {
                 m_lstCargoTanks = value;
                 // Each assigned list is linked back to this pattern as its parent.
-                SetAllParentsRelation(value);
+                SetParent(value);
             }
 
         }
@@ -233,7 +233,7 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_lstBallastTanks = value;
-                SetAllParentsRelation(value);
+                SetParent(value);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_lstCargoHolds = value;
-                SetAllParentsRelation(value);
+                SetParent(value);
             }
         }
 
@@ -370,17 +370,17 @@ namespace Csrs.DataModelEntities.Model
 
         public void RemoveAllErrors()
         {
-            this.FormatAllErrors();
+            this.ClearAllBrokenRules();
             // The key is the text of LoadPatternID followed by "Scantling", so a scantling error
             // is keyed by the pattern's name and not by its numeric ID.
             var key = this.LoadPatternID + Scantling_Err_Suffix;
-            this.ErrorsByAttribute.Remove(key);
-            this.ErrorsByAttribute.Remove(Empty_Tanks_Err_Suffix);
+            this.ClearSharedError(key);
+            this.ClearSharedError(Empty_Tanks_Err_Suffix);
             // Draught, GM and Kr are not created in the constructor, so all three must be assigned
             // before this is called.
-            this.Draught.FormatAllErrors();
-            this.GM.FormatAllErrors();
-            this.Kr.FormatAllErrors();
+            this.Draught.ClearAllBrokenRules();
+            this.GM.ClearAllBrokenRules();
+            this.Kr.ClearAllBrokenRules();
         }
 
         /// <summary>
@@ -390,14 +390,14 @@ namespace Csrs.DataModelEntities.Model
         {
             // Adds LoadPatternID to the base class's mapping of attributes that need
             // re-validation.
-            AddNeedToReValidateRulesMapping(new string[] { this.m_LoadPatternID.AttributeName });
+            AddGroupOfDependents(new string[] { this.m_LoadPatternID.Name });
         }
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // Runs before the base check. Key and ErrorInfo are passed by reference, so any change
             // to them reaches base.ValidateObject.
-            ValidateProperty(ref key, m_GetType(key), ref ErrorInfo);
+            ValidateProperty(ref key, GetProperty(key), ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
 
@@ -422,9 +422,9 @@ namespace Csrs.DataModelEntities.Model
                 // Tank masses must be exactly 0 as floats, while holds are compared by the text of
                 // their mass with CargoMassHoldDD.None. LstBallastTanks must be set on both paths,
                 // and LstCargoTanks when there are no holds.
-                return this.LstBallastTanks.All(t => t.Mass.AsFloat == 0.000) && this.LstCargoHolds.All(h => h.Mass.ToString().Equals(CargoMassHoldDD.None));
+                return this.LstBallastTanks.All(t => !t.IsFilled.Value) && this.LstCargoHolds.All(h => h.MassContent.Value.Equals(CargoMassHoldDD.None));
             }
-            else return this.LstCargoTanks.All(t => t.Mass.AsFloat == 0.000) && this.LstBallastTanks.All(t => t.Mass.AsFloat == 0.000);
+            else return this.LstCargoTanks.All(t => !t.IsFilled.Value) && this.LstBallastTanks.All(t => !t.IsFilled.Value);
         }
         #endregion
 

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.Validation;
+using Csrs.DataModelEntities.Model;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// LDCS: the load pattern entities of 004 and the LDCS jobs built on them.
+    /// </summary>
+    public class LdcsTests
+    {
+        private static LoadPattern PatternWithError()
+        {
+            var pattern = new LoadPattern();
+            pattern.ValidateData(nameof(LoadPattern.LoadPatternID), new CsrsValidationError("A1", "Load pattern", "draught not balanced"));
+            Assert.NotEmpty(pattern.GetValidationErrors());
+            return pattern;
+        }
+
+        [Fact]
+        public void LoadPattern_HoldsItsTankRows_AndChoosingATankClearsThePatternErrors()
+        {
+            LoadPattern pattern = PatternWithError();
+            var cargo = new LDCSCargoTanks();
+            var ballast = new LDCSBallastTanks();
+            pattern.LstCargoTanks = new ObservableCollectionExtention<LDCSCargoTanks> { cargo };
+            pattern.LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks> { ballast };
+
+            Assert.Same(pattern, cargo.Parent);
+            Assert.Same(pattern, ballast.Parent);
+
+            // A row without a chosen tank leaves the pattern's errors as they are.
+            ballast.ValidateData();
+            Assert.NotEmpty(pattern.GetValidationErrors());
+
+            cargo.TankName.Value = "COT3P";
+            cargo.ValidateData();
+            Assert.Empty(pattern.GetValidationErrors());
+        }
+
+        [Fact]
+        public void CargoHold_ClearsThePatternErrorsOnlyForAMassOtherThanNone()
+        {
+            LoadPattern pattern = PatternWithError();
+            var hold = new LDCSCargoHolds();
+            pattern.LstCargoHolds = new ObservableCollectionExtention<LDCSCargoHolds> { hold };
+
+            hold.MassContent.Value = CargoMassHoldDD.None;
+            hold.ValidateData();
+            Assert.NotEmpty(pattern.GetValidationErrors());
+
+            hold.MassContent.Value = CargoMassHoldDD.MH;
+            hold.ValidateData();
+            Assert.Empty(pattern.GetValidationErrors());
+
+            // A row outside any pattern checks nothing.
+            var loose = new LDCSCargoHolds();
+            loose.MassContent.Value = CargoMassHoldDD.MFULL;
+            Assert.True(loose.ValidateData());
+        }
+
+        [Fact]
+        public void LoadPattern_OffersTheTankerConditionsWithTheirLabels()
+        {
+            List<KeyValuePair<OTLoadingCondtn, string>> conditions = new LoadPattern().LoadingCondition;
+
+            Assert.Equal(new List<OTLoadingCondtn> { OTLoadingCondtn.Seagoing, OTLoadingCondtn.Harbour }, conditions.Select(c => c.Key).ToList());
+            Assert.Equal(new List<string> { "Seagoing", "Harbour" }, conditions.Select(c => c.Value).ToList());
+        }
+    }
+}
