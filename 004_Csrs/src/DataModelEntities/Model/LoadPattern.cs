@@ -106,7 +106,7 @@ namespace Csrs.DataModelEntities.Model
         {
             get
             {
-                return m_ID.ToString() + "_EmptyTanks";
+                return m_ID.Value.ToString() + "_EmptyTanks";
             }
         }
         /// <summary>
@@ -307,7 +307,7 @@ namespace Csrs.DataModelEntities.Model
         {
             get
             {
-                return m_ID.ToString();
+                return m_ID.Value.ToString();
             }
         }
 
@@ -373,7 +373,7 @@ namespace Csrs.DataModelEntities.Model
             this.ClearAllBrokenRules();
             // The key is the text of LoadPatternID followed by "Scantling", so a scantling error
             // is keyed by the pattern's name and not by its numeric ID.
-            var key = this.LoadPatternID + Scantling_Err_Suffix;
+            var key = this.LoadPatternID.Value + Scantling_Err_Suffix;
             this.ClearSharedError(key);
             this.ClearSharedError(Empty_Tanks_Err_Suffix);
             // Draught, GM and Kr are not created in the constructor, so all three must be assigned
