@@ -326,6 +326,11 @@ namespace Csrs.DataModel.Entities
 
         }
 
+        /// <summary>
+        /// True when the strake is assessed with corrosion deducted (net scantlings); every new strake starts so.
+        /// </summary>
+        public bool IsCorrodedAssessment { get; set; }
+
         public NDataAttribute<bool> IsAssessmentFailed
         {
             get
