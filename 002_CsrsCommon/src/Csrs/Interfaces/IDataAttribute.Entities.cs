@@ -39,5 +39,10 @@ namespace Csrs.Interfaces
         /// The validation key of the property ("Type-Property").
         /// </summary>
         string ItemName();
+
+        /// <summary>
+        /// False once a check has marked the value invalid.
+        /// </summary>
+        bool IsValid { get; set; }
     }
 }

@@ -63,7 +63,7 @@ namespace Csrs.DataModel.Entities
                 m_sideTank = value;
                 // Replacing a tank table marks the form as changed, but changes inside the table
                 // do not pass through this setter.
-                WatcherPresenter.IsFormChanged(this);
+                IsDirty = true;
             }
         }
         #endregion
@@ -82,7 +82,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_centreTank = value;
-                WatcherPresenter.IsFormChanged(this);
+                IsDirty = true;
             }
         }
         #endregion

@@ -236,10 +236,10 @@ namespace Csrs.DataModel.Entities
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            DataAttribute _attribute;
+            IDataAttribute _attribute;
             // ErrorInfo is replaced by reference inside ValidateProperty, so the base call
             // receives the new notification and not the one passed in.
-            ValidateProperty(ref key, _attribute = Attributes.GetAttribute(key), ref ErrorInfo);
+            ValidateProperty(ref key, _attribute = GetItem(key), ref ErrorInfo);
             _attribute = null;
             return base.ValidateObject(key, ErrorInfo);
         }
@@ -267,9 +267,9 @@ namespace Csrs.DataModel.Entities
                         // The check runs against the collection held by the shared Root, so if
                         // this item is already in that collection it matches itself and is
                         // reported as a duplicate of its own type.
-                        if (_pRoot.BulkHeadDHOT.Any(p => p.TypeOfBulkHead.Value == this.m_bulkHeadType.Value))
+                        if (_pRoot.BulkheadInformationModel.BhdDHOTInfoColl.Any(p => p.TypeOfBulkHead.Value == this.m_bulkHeadType.Value))
                         {
-                            sReturnValue = "cannot define more than one " + m_bulkHeadType.Value.GetDescription() + " bulkhead";
+                            sReturnValue = "cannot define more than one " + Csrs.Common.Helpers.DescriptionExtensions.ToDescription(m_bulkHeadType.Value) + " bulkhead";
                         }
                     }
                 }

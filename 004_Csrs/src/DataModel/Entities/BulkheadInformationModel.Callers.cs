@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,19 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class BulkheadInformationModel : BaseItem
     {
+        private ObservableCollectionExtention<BHDInformationDHOT> m_bhdDHOTInfo;
+
+        /// <summary>
+        /// The bulkhead information rows of double hull oil tankers.
+        /// </summary>
+        public ObservableCollectionExtention<BHDInformationDHOT> BhdDHOTInfoColl
+        {
+            get { return m_bhdDHOTInfo; }
+            set
+            {
+                m_bhdDHOTInfo = value;
+                SetParent(value);
+            }
+        }
     }
 }

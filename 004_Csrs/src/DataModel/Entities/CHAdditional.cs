@@ -69,7 +69,7 @@ namespace Csrs.DataModel.Entities
                 m_CHColl = value;
                 // Assigning the collection also re-parents it; null is passed here from the
                 // constructor, so SetNewParent has to accept null.
-                SetNewParent(value);
+                SetParent(value);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Csrs.DataModel.Entities
             // no error object is built for either.
             if (!(string.IsNullOrEmpty(sErrMsg)) && (string.Compare(sErrMsg, "N0000", true) != 0))
             {
-                ErrorInfo = CsrsFrameworkHelper.CreateErrorInfoObject(key, string.Empty, sErrMsg, ((object)this).GetType().Name, true);
+                ErrorInfo = CsrsValidationError.CreateErrorInfo(key, string.Empty, sErrMsg, ((object)this).GetType().Name, true);
             }
             // ErrorInfo is a by-value parameter, so the assignment above only reaches the base
             // call and not the caller.

@@ -327,7 +327,7 @@ namespace Csrs.DataModel.Entities
             {
                 // Derived from HoldID on every read, e.g. HoldID "3" gives "CargoHold3"; two holds
                 // with the same HoldID get the same ID.
-                m_uniqueID = "CargoHold" + this.HoldID.PersistenceValue;
+                m_uniqueID = "CargoHold" + this.HoldID.Value;
                 return m_uniqueID;
             }
         }
@@ -354,8 +354,8 @@ namespace Csrs.DataModel.Entities
             {
                 // The validator supplies the display name of the property that failed, shown with
                 // the error.
-                ErrorInfo = CsrsFrameworkHelper.CreateErrorInfoObject(key, string.Empty, sErrMsg, ((object)this).GetType().Name, true,
-                        EnumErrorType.ERROR, EnumErrorCategory.GENERAL, validator.GetPropertyDisplayName());
+                ErrorInfo = new CsrsValidationError(key, string.Empty, sErrMsg, ((object)this).GetType().Name, true,
+                        EnumErrorType.ERROR, EnumErrorCategory.GENERAL, validator.MsgFormat);
             }
             return base.ValidateObject(key, ErrorInfo);
         }

@@ -37,6 +37,11 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        /// The location the validator names in the messages of the hold rows ("{0} at " + Location).
+        /// </summary>
+        public string Location { get; set; }
+
         public CHAdditional CHAdditional
         {
             get
@@ -46,7 +51,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 this.m_cHAdditional = value;
-                this.SetParent<CHAdditional>(value);
+                this.SetParent(value);
             }
         }
     }

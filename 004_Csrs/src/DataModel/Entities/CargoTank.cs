@@ -139,13 +139,13 @@ namespace Csrs.DataModel.Entities
             if (validator == null)
             {
                 validator = new CargoTankValidator(objCargoTankModel);
-                this._validator = validator;
+                this.Validator = validator;
             }
 
             object[] parameters = new object[2];
             parameters[0] = key;
             parameters[1] = this;
-            string errormsg = this._validator.Invoke(parameters);
+            string errormsg = this.Validator.Validate(parameters);
             // "N0000" in any letter case, or an empty message, means the rule passed. Any other
             // text becomes a calculation error that names the rule and the type of the parent.
             if (!string.IsNullOrEmpty(errormsg) && string.Compare(errormsg, "N0000", true) != 0)
@@ -156,7 +156,7 @@ namespace Csrs.DataModel.Entities
                                                     true,
                                                     EnumErrorType.Error,
                                                     EnumErrorCategory.Calculation,
-                                                    validator.Rule);
+                                                    validator.MsgFormat);
             }
 
             // ErrorInfo is a value parameter. The error built above reaches the base class only

@@ -50,6 +50,11 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        /// The location the validator names in the messages of these rows ("{0} at " + Location).
+        /// </summary>
+        public string Location { get; set; }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             Root objRoot = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
@@ -57,12 +62,12 @@ namespace Csrs.DataModel.Entities
 
             // The validator is created once and reused, so it keeps the cargo tank model it was
             // first built with, even if the root's model is replaced later.
-            this._validator = this._validator ?? new CargoTankValidator(objCargoTankModel);
+            this.Validator = this.Validator ?? new CargoTankValidator(objCargoTankModel);
 
             object[] parameters = new object[2];
             parameters[0] = key;
             parameters[1] = this;
-            string errormsg = this._validator.Invoke(parameters);
+            string errormsg = this.Validator.Validate(parameters);
             // A message of "N0000", compared without case, means success. Unlike CargoTank, this
             // error carries no rule.
             if (!string.IsNullOrEmpty(errormsg) && string.Compare(errormsg, "N0000", true) != 0)

@@ -10,5 +10,12 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class CargoTankModel : BaseItem
     {
+        /// <summary>
+        /// The validator the cargo hold rows (CHRuleDefine, CHAdditional) check their input with.
+        /// </summary>
+        public CargoTankValidator CreateCargoTankValidator()
+        {
+            return new CargoTankValidator(this);
+        }
     }
 }

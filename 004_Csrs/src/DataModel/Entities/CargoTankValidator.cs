@@ -44,22 +44,22 @@ namespace Csrs.DataModel.Entities
             {
                 CargoTankDHOT cargoThk = (CargoTankDHOT)((BaseItem)item).Parent;
 
-                if(item is TankInformation && cargoThk.TankInformation.Count > 0 )
+                if(item is TankInformation && cargoThk.TankInfoColl.Count > 0 )
                 {
                     TankInformation tank = item as TankInformation;
 
                     // The location text comes from the item's own parent as a CargoDHOT, not from
                     // cargoThk.
-                    string loc = ((CargoDHOT)((CargoLocation)tank).Parent).Location;
+                    string loc = ((CargoTankDHOT)tank.Parent).Location;
 
                     this.m_msgformat = "{0} at  " + loc;
                 }
 
-                if (item is CargoTank && cargoThk.CargoTank.Count > 0)
+                if (item is CargoTank && cargoThk.CTPortSideColl.Count > 0)
                 {
                     CargoTank tank = item as CargoTank;
 
-                    string loc = ((CargoDHOT)((CargoLocation)tank).Parent).Location;
+                    string loc = ((CargoTankDHOT)tank.Parent).Location;
 
                     this.m_msgformat = "{0} at " + loc;
                 }
@@ -114,7 +114,7 @@ namespace Csrs.DataModel.Entities
                             bool validEntry = Convert.ToInt16(chrdefine.LoadCaseCount) > 10;
                             if (validEntry)
                             {
-                                return Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00029");
+                                return Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00029");
                             }
                             else
                             {
@@ -142,14 +142,14 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!loadCondition.CargoMass.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00075");
+                        msg = Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00075");
                         // CargoMass has no value here, so it formats as empty text and the message
                         // starts with a space.
                         return loadCondition.CargoMass + " " + msg;
                     }
                     else if (loadCondition.CargoMass == 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00012");
+                        msg = Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return loadCondition.CargoMass + " " + msg;
                     }
                     else
@@ -162,12 +162,12 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!loadCondition.CargoDensity.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00075");
+                        msg = Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00075");
                         return loadCondition.CargoDensity + " " + msg;
                     }
                     else if (loadCondition.CargoDensity == 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00012");
+                        msg = Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return loadCondition.CargoDensity + " " + msg;
                     }
                     else

@@ -37,7 +37,7 @@ namespace Csrs.DataModel.Entities
             m_loadType = RegisterNewProperty<DeckLoadType>("LoadType", ValidateData, "Load Type");
             // LoadValue is registered without ValidateData, so edits to it alone do not trigger
             // validation.
-            m_loadValue = RegisterNewNullProperty<double>("LoadValue", "Load Value");
+            m_loadValue = RegisterNewNullProperty<double>("LoadValue", null, "Load Value");
             m_unit = RegisterNewProperty<string>("Unit", ValidateData, "Unit");
             // Y locations are in millimetres while the COG coordinates are in metres.
             m_yLoc1 = RegisterNewNullProperty<double>("YLoc1", ValidateData, "Y (Location 1)", "mm");
@@ -189,9 +189,9 @@ namespace Csrs.DataModel.Entities
                 Root rtModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                 // DecLoadCdt maps a section key to its loads; SingleOrDefault throws if this load
                 // appears in more than one section's list.
-                var item = rtModel.DeckLoadingModel.DecLoadCdt.SingleOrDefault(f => f.Value.Contains(this));
+                var item = rtModel.DeckLoadingModel.DeckLoadColl.SingleOrDefault(f => f.Value.Contains(this));
                 // A load not yet placed in any section falls back to the base ID.
-                if (rtModel.DeckLoadingModel.DecLoadCdt.Count == 0 || item.Value == null)
+                if (rtModel.DeckLoadingModel.DeckLoadColl.Count == 0 || item.Value == null)
                 {
                     return base.UniqueID;
                 }
@@ -220,14 +220,14 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         protected override void OnParentSet()
         {
-            if (!this.LoadType.IsNonDefault)
+            if (!this.LoadType.HasValue)
             {
-                this.LoadType.PersistenceValue = DeckLoadType.HOMOGENEOUS;
+                this.LoadType.Value = DeckLoadType.HOMOGENEOUS;
             }
-            if (!this.Unit.IsNonDefault)
+            if (!this.Unit.HasValue)
             {
                 // The default unit is kN, paired with the homogeneous load type above.
-                this.Unit.PersistenceValue = "kN";
+                this.Unit.Value = "kN";
             }
 
             base.OnParentSet();
@@ -239,18 +239,18 @@ namespace Csrs.DataModel.Entities
             DeckLoadingModel parentModel = (DeckLoadingModel)Parent;
             Root rtModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             string sectionName = string.Empty;
-            var item = parentModel.DecLoadCdt.SingleOrDefault(f => f.Value.Contains(this));
+            var item = parentModel.DeckLoadColl.SingleOrDefault(f => f.Value.Contains(this));
             // A load not assigned to any section is treated as valid and skips the validator.
-            if (parentModel.DecLoadCdt.Count == 0 || item.Value == null)
+            if (parentModel.DeckLoadColl.Count == 0 || item.Value == null)
             {
                 return true;
             }
             // The section name is only used as context in the error; if no section matches, it
             // stays empty.
-            SectionModel targetPart = rtModel.SectionsModel.Sections.FirstOrDefault(o => o.ID.PersistenceValue == item.Key);
+            SectionModel targetPart = rtModel.LongModelinglModel.SectionList.FirstOrDefault(o => o.SectionID.Value == item.Key);
             if (targetPart != null)
             {
-                sectionName = targetPart.Name.PersistenceValue;
+                sectionName = targetPart.SectionName.Value;
             }
 
             DeckLoadingModel objDeckLoad = rtModel.DeckLoadingModel;
@@ -266,8 +266,8 @@ namespace Csrs.DataModel.Entities
             // Empty or "N0000" (case-insensitive) means no error is reported.
             if (!(string.IsNullOrEmpty(sErrMsg)) && (string.Compare(sErrMsg, "N0000", true) != 0))
             {
-                ErrorInfo = CsrsFrameworkHelper.CreateErrorInfoObject(key, sectionName, sErrMsg, ((object)this).GetType().Name, true,
-                        EnumErrorType.ERROR, EnumErrorCategory.GENERAL, validator.GetPropertyDisplayName());
+                ErrorInfo = new CsrsValidationError(key, sectionName, sErrMsg, ((object)this).GetType().Name, true,
+                        EnumErrorType.ERROR, EnumErrorCategory.GENERAL, validator.MsgFormat);
             }
             return base.ValidateObject(key, ErrorInfo);
         }

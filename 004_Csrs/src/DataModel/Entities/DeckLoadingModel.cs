@@ -57,7 +57,7 @@ namespace Csrs.DataModel.Entities
                 // outside a transaction context; a future time is kept as given.
                 if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0)
                 {
-                    if (!Csrs.Common.CsrsFrameworkHelper.GetCurrentTransactContext())
+                    if (!Csrs.Common.CsrsFrameworkHelper.DisableTSDateCheck())
                     { _lastUpdateTS = DateTime.Now; }
                 }
             }
@@ -83,11 +83,19 @@ namespace Csrs.DataModel.Entities
         {
            // Links this model's "Section Name" to LongModelinglModel's SectionName, so a change
            // there is checked against this model.
-           DependencyValidations.Add(this.GetType().Name + "-Section Name", typeof(LongModelinglModel).Name + "-SectionName");
+           AddDependentValidation(this.GetType().Name + "-Section Name", typeof(LongModelinglModel).Name + "-SectionName");
             // The rule is stored under the same key as the Add above, so it replaces the value
             // added there.
-            DependencyValidations[this.GetType().Name + "-Section Name"] = new RuleMethod<object, string>(DependentPropertyValidator.Validate, true);
+            DependentPropertyValidator.AddDependentKeyChildProperties(this.GetType().Name + "-Section Name", typeof(LongModelinglModel).Name + "-SectionName");
         }
+        /// <summary>
+        /// The validator the deck loads of this model check their input with.
+        /// </summary>
+        public DeckLoadingValidator CreateDeckLoadingValidator()
+        {
+            return new DeckLoadingValidator(this);
+        }
+
         public override bool IsValid()
         {
             // Always reports valid; checks on this model come from property and dependent
@@ -108,8 +116,8 @@ namespace Csrs.DataModel.Entities
                 strMsg = "";
                 // The row number is added to the message so the user can find the grid row; a null
                 // row adds nothing after "at row ".
-                strMsg = _obj.ObjectName + " " + CsrsSystemMessages.GetMessage("G00093") + " at row " + _row;
-                Csrs.Common.CsrsFrameworkHelper.ShowSystemMessage(new CsrsValidationError(_obj.Object, null, strMsg, "DeckLoadingModel", false, 0));
+                strMsg = _obj.NameForErrorDisplay + " " + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00093") + " at row " + _row;
+                ValidationManager.AddError(new CsrsValidationError(_obj.ItemName(), null, strMsg, "DeckLoadingModel", false, 0));
 
                 _obj.IsValid = false;
                 return false;
@@ -119,8 +127,8 @@ namespace Csrs.DataModel.Entities
 
 
                 strMsg = "";
-                strMsg = _obj.ObjectName + " " + CsrsSystemMessages.GetMessage("G00203") + " at row " + _row;
-                Csrs.Common.CsrsFrameworkHelper.ShowSystemMessage(new CsrsValidationError(_obj.Object, null, strMsg, "DeckLoadingModel", false, 0));
+                strMsg = _obj.NameForErrorDisplay + " " + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00203") + " at row " + _row;
+                ValidationManager.AddError(new CsrsValidationError(_obj.ItemName(), null, strMsg, "DeckLoadingModel", false, 0));
 
                 _obj.IsValid = false;
                 return false;
@@ -130,8 +138,8 @@ namespace Csrs.DataModel.Entities
             {
 
                 strMsg = "";
-                strMsg = _obj.ObjectName + " " + CsrsSystemMessages.GetMessage("G00093") + " at row " + _row;
-                Csrs.Common.CsrsFrameworkHelper.ShowSystemMessage(new CsrsValidationError(_obj.Object, null, strMsg, "DeckLoadingModel", false, 0));
+                strMsg = _obj.NameForErrorDisplay + " " + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00093") + " at row " + _row;
+                ValidationManager.AddError(new CsrsValidationError(_obj.ItemName(), null, strMsg, "DeckLoadingModel", false, 0));
 
                 _obj.IsValid = false;
                 return false;

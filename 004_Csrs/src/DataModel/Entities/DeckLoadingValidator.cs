@@ -34,7 +34,7 @@ namespace Csrs.DataModel.Entities
             double d1 = 0;
             // Half the breadth scaled by 1000 gives the upper bound for YLoc1 and YLoc2. For
             // example, a breadth of 32 gives 16 * 1000 = 16000.
-            d1 = (shipData.ShipData.Breadth) / 2 * 1000;
+            d1 = (shipData.PrincipleParticularsModel.MouldedBreadth) / 2 * 1000;
 
             object[] valProperties;
             valProperties = value as object[];
@@ -51,9 +51,9 @@ namespace Csrs.DataModel.Entities
                 string msg = null;
                 // Single requires the DeckLoad to sit in exactly one list of the model. It throws
                 // if the DeckLoad is in no list or in more than one.
-                var kvp = (model).Single(f => f.Value.Contains(_localModel));
+                var kvp = (model.DeckLoadColl).Single(f => f.Value.Contains(_localModel));
                 int key = kvp.Key;
-                var deckload = ((model)[key]);
+                var deckload = ((model.DeckLoadColl)[key]);
                 // Row numbers are one based within that list, so the first entry reads "row 1".
                 int deckIndex = (deckload.IndexOf(_localModel)) + 1;
 
@@ -64,7 +64,7 @@ namespace Csrs.DataModel.Entities
                 // call.
                 if (string.CompareOrdinal(propertyName, "LoadValue") == 0 && (_localModel).LoadValue == 0)
                 {
-                    msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00203");
+                    msg = CsrsFrameworkHelper.GetErrorMessage("G00203");
                     return (_localModel).LoadValue + " " + msg;
                 }
 
@@ -74,22 +74,22 @@ namespace Csrs.DataModel.Entities
                     // YLoc1 is always reported whatever LoadValue holds.
                     if (!(_localModel).YLoc1.HasValue && (_localModel).LoadValue != 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).YLoc1 + " " + msg;
                     }
                     else if (!(_localModel).YLoc1.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).YLoc1 + " " + msg;
                     }
                     else if ((_localModel).YLoc1 < 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00225");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00225");
                         return (_localModel).YLoc1 + " " + msg;
                     }
                     else if ((_localModel).YLoc1 > d1)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G000741");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G000741");
                         return (_localModel).YLoc1 + " " + msg;
                     }
 
@@ -99,22 +99,22 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!(_localModel).YLoc2.HasValue && (_localModel).LoadValue != 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).YLoc2 + " " + msg;
                     }
                     else if (!(_localModel).YLoc2.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).YLoc2 + " " + msg;
                     }
                     else if ((_localModel).YLoc2 < 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00225");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00225");
                         return (_localModel).YLoc2 + " " + msg;
                     }
                     else if ((_localModel).YLoc2 > d1)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G000741");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G000741");
                         return (_localModel).YLoc2 + " " + msg;
                     }
 
@@ -124,7 +124,7 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!(_localModel).XCOG.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).XCOG + " " + msg;
                     }
                 }
@@ -133,7 +133,7 @@ namespace Csrs.DataModel.Entities
 
                     if (!(_localModel).YCOG.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).YCOG + " " + msg;
                     }
 
@@ -144,18 +144,18 @@ namespace Csrs.DataModel.Entities
 
                     if (!(_localModel).ZCOG.HasValue)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return (_localModel).ZCOG + " " + msg;
                     }
                     else if ((_localModel).ZCOG < 0)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00225");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00225");
                         return (_localModel).ZCOG + " " + msg;
                     }
 
                     else if (deckload.Count(o => o.ZCOG == (_localModel).ZCOG && o.ZCOG.HasValue && o.LoadType == Csrs.Common.CommonEntities.Enumeration.DeckLoadType.FOUR_WEIGHTS) > 1)
                     {
-                        msg = Csrs.Common.Localization.Helpers.StaticLocalization.LocalizedMessage("G00031");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00031");
                         return (_localModel).ZCOG + " " + msg;
                     }
                     // Only the ZCOG branch returns "N0000" itself; every other passing case

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,28 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PrincipleParticularsModel : BaseItem
     {
+        private DataAttribute<double> m_mouldedBreadth;
+
+        public PrincipleParticularsModel()
+        {
+            string m_sCollectionname = "Csrs.Resources.PrincipleParticulars";
+            m_mouldedBreadth = RegisterNewProperty<double>("MouldedBreadth", ValidateData,
+                GetConfigurationValue("Moulded_breadth", m_sCollectionname),
+                true, "m",
+                EnumInputType.RuleInput);
+        }
+
+        /// <summary>
+        ///     The Moulded breadth, BMLD
+        /// </summary>
+        public DataAttribute<double> MouldedBreadth
+        {
+            get => m_mouldedBreadth;
+            set
+            {
+                m_mouldedBreadth = value;
+                RaisePropertyChange("MouldedBreadth");
+            }
+        }
     }
 }

@@ -13,16 +13,24 @@ namespace Csrs.DataModel.Entities
     public class SectionModel : BaseItem
     {
         private DataAttribute<int> m_sectionID;
+        private DataAttribute<string> m_sectionName;
 
         public SectionModel()
         {
             m_sectionID = RegisterNewProperty<int>("SectionID", ValidateData, null, true, "", EnumInputType.Straight);
+            m_sectionName = RegisterNewProperty<string>("SectionName", ValidateData, null, true, "", EnumInputType.Straight);
         }
 
         public DataAttribute<int> SectionID
         {
             get { return m_sectionID; }
             set { m_sectionID = value; }
+        }
+
+        public DataAttribute<string> SectionName
+        {
+            get { return m_sectionName; }
+            set { m_sectionName.Value = value.Value; }
         }
 
         /// <summary>
