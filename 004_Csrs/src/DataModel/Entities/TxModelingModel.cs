@@ -42,7 +42,7 @@ namespace Csrs.DataModel.Entities
                 m_txSectionList = value;
                 // Raises a property change for the whole collection, so binding views refresh when
                 // the list itself is replaced.
-                OnPropertyChanged(value);
+                OnPropertyChanged("TxSectionList");
             }
         }
 
@@ -62,7 +62,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public override bool IsValid()
         {
-            UpdateValidationTimestamp((TxSectionList != null && TxSectionList.Count > 0 ) ? TxSectionList.Max(S => S.ValidationTimestamp) : DateTime.MinValue);
+            LastModifiedDate = (TxSectionList != null && TxSectionList.Count > 0 ) ? TxSectionList.Max(S => S.LastModifiedDate) : DateTime.MinValue;
 
             return base.IsValid();
         }

@@ -3,6 +3,7 @@ using Csrs.Common.Validation;
 using Csrs.Resources;
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModelEntities.Model.TxModeling.Validations;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
@@ -474,7 +475,7 @@ namespace Csrs.DataModel.Entities
             m_stiffEndLimit = RegisterNewProperty<string>("StiffEndLimit", null, Resources.Resources.NA_Text.Trim());
             // The offset-from method starts at the first member of OffsetMethodsEnum, so a new
             // group always has a method even before the user picks one.
-            m_stiffOffsetfrom = RegisterNewProperty<OffsetMethodsEnum>("StiffEndLimit", defaultvalue: default(OffsetMethodsEnum));
+            m_stiffOffsetfrom = RegisterNewProperty<OffsetMethodsEnum>("OffsetFrom", defaultvalue: default(OffsetMethodsEnum));
             // Orientation is registered as non-nullable, so it always holds an OrientationType
             // member.
             m_stiffOrientation = RegisterNewProperty<OrientationType>("StiffenerOrientation", null, Resources.Resources.NA_Text.Trim(), true, "", EnumInputType.TEXT);
@@ -515,12 +516,9 @@ namespace Csrs.DataModel.Entities
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             var ErrorMsg = "";
-            // Looks up the reference length by the group ID, or by the CAD segment ID when the
-            // group has no ID yet.
-            this.GetRefLength(this.StiffenerGroupID.Value ?? this.RefCADSegmentID.Value);
             // The group check runs on the nullable group ID. A null or empty result means the
             // group entries passed.
-            ErrorMsg = this.StiffenerGroupID.Value.CheckIfValidGroupInfo(key);
+            ErrorMsg = new TxStiffenerValidator(this).Validate(key);
 
             #region Error Validation for the Properties
             if (!string.IsNullOrEmpty(ErrorMsg))

@@ -1,5 +1,6 @@
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
+using Csrs.Resources;
 
 namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 {
@@ -24,24 +25,24 @@ namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 			
 			// Thickness and width are tested with CurrentValue == 0, while material is tested for
 			// a null Value, so the empty checks differ by field.
-			if (propertyName == m_facePlateModel.Thickness.PropertyName && m_facePlateModel.Thickness.CurrentValue == 0)
+			if (propertyName == m_facePlateModel.Thickness.PropertyName && m_facePlateModel.Thickness.Value == 0)
 			{
 			 	ErrorMsg = m_facePlateModel.Thickness.PropertyName + " ";
 				// The message is the property name, a localized text and the row key, each
 				// separated by a space.
-				ErrorMsg = ErrorMsg + LocalizationMap.GetInstance().GetString("G00076") + " " + m_facePlateModel.KeyId.CurrentValue.ToString();
+				ErrorMsg = ErrorMsg + Errors.G00076 + " " + m_facePlateModel.FacePlateID.Value.ToString();
 				return ErrorMsg;
 			}
-			if (propertyName == m_facePlateModel.Width.PropertyName && m_facePlateModel.Width.CurrentValue == 0)
+			if (propertyName == m_facePlateModel.Breadth.PropertyName && m_facePlateModel.Breadth.Value == 0)
 			{
-				ErrorMsg = m_facePlateModel.Width.PropertyName + " ";
-				ErrorMsg = ErrorMsg + LocalizationMap.GetInstance().GetString("G00076") + " " + m_facePlateModel.KeyId.CurrentValue.ToString();
+				ErrorMsg = m_facePlateModel.Breadth.PropertyName + " ";
+				ErrorMsg = ErrorMsg + Errors.G00076 + " " + m_facePlateModel.FacePlateID.Value.ToString();
 				return ErrorMsg;
 			}
-			if (propertyName == m_facePlateModel.MaterialName.PropertyName && m_facePlateModel.MaterialName.Value == null)
+			if (propertyName == m_facePlateModel.Material.PropertyName && m_facePlateModel.Material.Value == null)
 			{
-				ErrorMsg = m_facePlateModel.MaterialName.PropertyName + " ";
-				ErrorMsg = ErrorMsg + LocalizationMap.GetInstance().GetString("G00076") + " " + m_facePlateModel.KeyId.CurrentValue.ToString();
+				ErrorMsg = m_facePlateModel.Material.PropertyName + " ";
+				ErrorMsg = ErrorMsg + Errors.G00076 + " " + m_facePlateModel.FacePlateID.Value.ToString();
 				return ErrorMsg;
 			}
 			

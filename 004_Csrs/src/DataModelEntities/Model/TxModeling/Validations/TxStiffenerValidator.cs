@@ -1,6 +1,7 @@
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using Csrs.Resources;
 
 namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 {
@@ -21,25 +22,25 @@ namespace Csrs.DataModelEntities.Model.TxModeling.Validations
 		{
 			string propertyName = value as string;
 			string ErrorMsg = "";
-			if (propertyName == m_stiffener.OffsetValue.PropertyName && m_stiffener.OffsetValue.Value.HasValue == false)
+			if (propertyName == m_stiffener.StiffenerOffsetValue.PropertyName && m_stiffener.StiffenerOffsetValue.Nvalue.HasValue == false)
 			{
-				ErrorMsg = "Offset Value " + LocalizationMap.GetInstance().GetString("G00093") + " at Row" + m_stiffener.KeyId.CurrentValue.ToString(); 
+				ErrorMsg = "Offset Value " + Errors.G00093 + " at Row" + m_stiffener.StiffenerGroupID.Value.ToString(); 
 				return ErrorMsg;
 			}
-			if (propertyName == m_stiffener.Angle.PropertyName && m_stiffener.Angle.Value.HasValue == false)
+			if (propertyName == m_stiffener.StiffAngle.PropertyName && m_stiffener.StiffAngle.Nvalue.HasValue == false)
 			{
-				ErrorMsg = "Angle  " + LocalizationMap.GetInstance().GetString("G00093") + " at Row" + m_stiffener.KeyId.CurrentValue.ToString();
+				ErrorMsg = "Angle  " + Errors.G00093 + " at Row" + m_stiffener.StiffenerGroupID.Value.ToString();
 				return ErrorMsg;
 			}
 			// Only a missing count is caught here, even though the message also mentions zero.
-			if (propertyName == m_stiffener.CurrentStiffenerCount.PropertyName && m_stiffener.CurrentStiffenerCount.Value.HasValue == false)
+			if (propertyName == m_stiffener.StiffenerCount.PropertyName && m_stiffener.StiffenerCount.Nvalue.HasValue == false)
 			{
-				ErrorMsg = "No of Stiffener " + LocalizationMap.GetInstance().GetString("G00093") + " or zero at Row" + m_stiffener.KeyId.CurrentValue.ToString();
+				ErrorMsg = "No of Stiffener " + Errors.G00093 + " or zero at Row" + m_stiffener.StiffenerGroupID.Value.ToString();
 				return ErrorMsg;
 			}
 			// Spacing is required only when the stiffener count is above 1, so a single stiffener
 			// may leave it empty.
-			if (propertyName == m_stiffener.StiffenerSpacing.PropertyName && m_stiffener.StiffenerSpacing.Nvalue.HasValue == false && m_stiffener.CurrentStiffenerCount.CurrentValue > 1)
+			if (propertyName == m_stiffener.StiffenerSpacing.PropertyName && m_stiffener.StiffenerSpacing.Nvalue.HasValue == false && m_stiffener.StiffenerCount.Value > 1)
 			{
 				// Unlike the other messages, this one is not localized and gives no row number.
 				ErrorMsg = "Stiffener Spacing cannot be zero or empty as number of stiffener is greater 1";
