@@ -7,6 +7,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Excel,
         FEMAPCsv,
-        PatranDB
+        PatranDB,
+        None
     }
 }

@@ -71,9 +71,7 @@ namespace Csrs.DataModel.Entities
             // The root is resolved from the container by the key "Root". This call depends on that
             // registration having been made before any dependent model is requested.
             var rootItem = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            // The null-conditional returns null when no project is loaded, instead of throwing.
-            // Callers must handle a null result.
-            return rootItem.Project?.Assessment;
+            return rootItem.AssessmentModel;
         }
         #endregion
     }

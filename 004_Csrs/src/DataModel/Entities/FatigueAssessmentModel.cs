@@ -27,7 +27,7 @@ namespace Csrs.DataModel.Entities
                 // a transaction context.
                 if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0)
                 {
-                    if (!CsrsFrameworkHelper.GetCurrentTransactContext())
+                    if (!CsrsFrameworkHelper.DisableTSDateCheck())
                     { m_lastUpdateTS = DateTime.Now; }
                 }
             }
@@ -42,12 +42,12 @@ namespace Csrs.DataModel.Entities
         {
             // Root is resolved from the container by name on each call, not cached.
             Root objRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return objRoot.VesselDetails;
+            return objRoot.FatigueAssessmentModel;
         }
         public override bool IsValid()
         {
             // Validity is delegated to the base check on this instance.
-            return IsValid(this);
+            return base.IsValid();
         }
     }
 

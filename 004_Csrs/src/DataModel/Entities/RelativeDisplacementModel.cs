@@ -34,12 +34,11 @@ namespace Csrs.DataModel.Entities
 		public override BaseItem GetDependentModel()
 		{
 			var parentObject = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-			// Last() throws if the relative displacements collection is empty.
-			return parentObject.DisplacementsCollection.RelativeDisplacementsCollection.Last();
+			return parentObject.RelativeDisplacementModel;
 		}
 		public override bool IsValid()
 		{
-			return ValidateModel(this);
+			return base.IsValid();
 		}
 	}
 

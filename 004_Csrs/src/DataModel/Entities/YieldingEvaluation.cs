@@ -9,6 +9,7 @@ using Csrs.DataModelEntities.Model;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
+using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel.Validations;
 
 namespace Csrs.DataModel.Entities
 {
@@ -61,7 +62,7 @@ namespace Csrs.DataModel.Entities
                 // Defaults are set after registration because the attributes do not exist until
                 // RegisterNewProperty returns.
                 m_viewOptionsType.Value = YieldingViewOptions.Stress1Dominant;
-                m_enumExportOptions.Value = ExportOption.None;
+                m_enumExportOptions.Value = Csrs.Common.CommonEntities.Enumeration.ExportOption.None;
 
                 //Fatigue for Assessment
                 m_FatigueFactor = RegisterNewProperty<EnumApplicability>("FatigueFactor", ValidateData, "FatigueFactor", false, null, EnumInputType.Interactive);
@@ -179,7 +180,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 this.m_AverageSets = value;
-                RegisterChildCollection(value);
+                SetParent(value);
             }
         }
 
@@ -294,6 +295,29 @@ namespace Csrs.DataModel.Entities
 
         public bool IsWeldCategoryApplied { get => m_isWeldCategoryApplied; set => m_isWeldCategoryApplied = value; }
 
+        #region Display and calculator limits (YieldingValidations)
+        public const string C_PN_SELECTED = "SelectedCalculator";
+        public const string C_PN_LIMITNOM = "LimitNom";
+        public const string C_PN_LIMITDISP = "LimitDisp";
+        public const string C_PN_BLUEDISPLAYSTART = "BlueDisplayStart";
+        public const string C_PN_DCRUSERINPUT = "DCRUserInput";
+        public const string C_PN_GREENDCRUSERINPUT = "GreenDCRUserInput";
+        public const string C_PN_DISPLAYTYPE = "DisplayAssessmentRange";
+        public const string C_PN_YIELDINGCALCULATORTYPE = "YieldingCalculatorType";
+
+        public DisplayRange? DisplayType
+        {
+            get { return m_enumDisplayAssessRange.Nvalue; }
+        }
+        public int YieldingCalculatorType { get; set; }
+        public int SelectedCalculator { get; set; }
+        public double LimitNom { get; set; }
+        public double LimitDisp { get; set; }
+        public double BlueDisplayStart { get; set; }
+        public double DCRUserInput { get; set; }
+        public double GreenDCRUserInput { get; set; }
+        #endregion
+
         #region Variables
 
 
@@ -346,18 +370,18 @@ namespace Csrs.DataModel.Entities
         {
             // Inputs are set before the lookup, falling back to the implicit model inputs when
             // none are attached.
-            SetInput(this.DataModelInputs() ?? this.GetModelInputImplicit());
+            RegisterValidator(this.Validator ?? new YieldingValidations(this));
             // A null or empty disc name, or "N0000" in any case, counts as no error, so ErrorInfo
             // stays as passed in and that goes to UpdateValidationErrors.
-            string discName = this.DataModelInputs()?.DiscName(key);
+            string discName = this.Validator?.Validate(key);
 
             IDataAttribute attr = null;
             if (!string.IsNullOrEmpty(discName) && string.Compare(discName, "N0000", true) != 0)
             {
-                attr = this.GetAttribute(key);
+                attr = this.GetItem(key);
                 // Any other disc name becomes a critical error tagged with this type name and the
                 // model id; ModelId must not be null here.
-                ErrorInfo = new CsrsValidationError(key, attr != null ? attr.DisplayHeader : string.Empty,
+                ErrorInfo = new CsrsValidationError(key, attr != null ? attr.DisplayName : string.Empty,
                                          discName,
                                          string.Format(@"{0}", this.GetType().Name),
                                          true,
@@ -366,7 +390,7 @@ namespace Csrs.DataModel.Entities
                                          null, null, this.ModelId.Value);
             }
 
-            return this.UpdateValidationErrors(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
 
         /// <summary>
@@ -382,8 +406,8 @@ namespace Csrs.DataModel.Entities
             {
                 if (!string.IsNullOrEmpty(strErrMsg))
                 {
-                    attr = this.GetAttribute(key);
-                    ErrorInfo = new CsrsValidationError(key, attr != null ? attr.DisplayHeader : string.Empty,
+                    attr = this.GetItem(key);
+                    ErrorInfo = new CsrsValidationError(key, attr != null ? attr.DisplayName : string.Empty,
                                                             strErrMsg,
                                                              string.Format(@"{0}", this.GetType().Name),
                                                              true,
@@ -392,7 +416,7 @@ namespace Csrs.DataModel.Entities
                                                             null, null, this.ModelId.Value);
                 }
 
-                this.UpdateValidationErrors(key, ErrorInfo);
+                base.ValidateObject(key, ErrorInfo);
             }
         }
 
@@ -400,7 +424,7 @@ namespace Csrs.DataModel.Entities
         {
             // Changing any of these range bounds also validates the others, so a start and end
             // pair is checked together.
-            RegisterDependentValidations(new string[] { "StartFrameNumber", "EndFrameNumber", "StartXLocation", "EndXLocation", "StartNode", "EndNode" });
+            AddGroupOfDependents(new string[] { "StartFrameNumber", "EndFrameNumber", "StartXLocation", "EndXLocation", "StartNode", "EndNode" });
         }
         #endregion
     }

@@ -27,7 +27,7 @@ namespace Csrs.DataModel.Entities
         /// A time earlier than now is replaced by now unless the dirty bit is set; for example
         /// assigning yesterday on a clean state stores the current time.
         /// </summary>
-        public override DateTime LastUpdateTS { get => m_lastUpdateTS; set { m_lastUpdateTS = value; if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !ApplicationStatus.DirtyBitStatus) m_lastUpdateTS = DateTime.Now; } }
+        public override DateTime LastUpdateTS { get => m_lastUpdateTS; set { m_lastUpdateTS = value; if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !CsrsFrameworkHelper.DisableTSDateCheck()) m_lastUpdateTS = DateTime.Now; } }
         public ObservableCollection<YieldingEvaluation> YieldingInputs
         {
             get { return this.m_YieldingInputs; }
@@ -36,7 +36,7 @@ namespace Csrs.DataModel.Entities
                 // Registering as a child collection attaches the inputs to this model; the setter
                 // must be used for new collections.
                 this.m_YieldingInputs = value;
-                RegisterChildCollection(value);
+                SetParent(value);
             }
         }
 
@@ -57,7 +57,7 @@ namespace Csrs.DataModel.Entities
             // Root's yielding list and not this instance.
             Root sharedtemporaryentitiesContainer = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-            return sharedtemporaryentitiesContainer.YieldingListDataModel;
+            return sharedtemporaryentitiesContainer.YieldingEvaluationModel;
         }
 
         public override bool IsValid()
