@@ -45,7 +45,7 @@ namespace  Csrs.DataModel.Entities
                 this.m_OpeningDefinitionDataRepo = value;
                 // The new collection's items get this model as their parent, so items added
                 // through the setter see the same parent as items added later.
-                this.SetParentOnAddItems(value);
+                this.SetParent(value);
             }
         }
 
@@ -64,7 +64,7 @@ namespace  Csrs.DataModel.Entities
                 // Any value earlier than the current time is replaced by the current time, so the
                 // stamp never moves backwards, unless a report data model is being built, when the
                 // given value is kept as is.
-                if ((DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !CommonUtility.IsReportDataModelBuilding()))
+                if ((DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !CsrsFrameworkHelper.DisableTSDateCheck()))
                 {
                     m_lastUpdateTS = DateTime.Now;
                 }
@@ -100,18 +100,17 @@ namespace  Csrs.DataModel.Entities
 
         public override bool IsValid()
         {
-            return CheckItemIsValid(this);
+            return base.IsValid();
         }
 
         public override bool HasModelError()
         {
             // Only the instance held by Root.OpeningDefinitionModel is checked, and any other
             // instance always reports no model error.
-            if (this is OpeningDefinitionModel && ReferenceEquals(this, ((OpeningDefinitionModel)this).Root.OpeningDefinitionModel))
+            if (this is OpeningDefinitionModel && ReferenceEquals(this, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").OpeningDefinitionModel))
             {
-                // A match needs all three: item type equal to this class name, category MODEL, and
-                // target equal to the current model name.
-                if (CommonUtility.GetErrorItems().Any(S => S.ItemTYpe == ((OpeningDefinitionModel)this).GetType().Name && S.Category == CommonEntities.Enumeration.EnumErrorCategory.MODEL && S.TargetItem == ((OpeningDefinitionModel)this).Root.Model.Info.ModelName))
+                // A match needs both: model equal to this class name and category ModelError.
+                if (ValidationManager.ErrorList.Any(S => S.Model == ((OpeningDefinitionModel)this).GetType().Name && S.ErrorCategory == Csrs.Common.CommonEntities.Enumeration.EnumErrorCategory.ModelError))
                 {
                     return true;
                 }

@@ -13,7 +13,7 @@ using System.Xml.Serialization;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
 using System.Windows;
-using static Csrs.Common.GlobalSettings;
+using Csrs.Common;
 
 namespace Csrs.DataModel.Entities
 {
@@ -36,7 +36,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_PanelBucklingDataRepo = value;
-                base.SetProperty("PanelBucklingDataRepo", value);
+                base.NotifyPropertyChanged("PanelBucklingDataRepo");
             }
         }
         /// <summary>
@@ -59,7 +59,7 @@ namespace Csrs.DataModel.Entities
                 m_lastUpdateTS = value;
                 // Outside data loading, a timestamp earlier than now is replaced with the current
                 // time. During loading, stored timestamps are kept as read.
-                if ((DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0) && !ParentContainer.IsDataLoading)
+                if ((DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0) && !CsrsFrameworkHelper.DisableTSDateCheck())
                 {
                     //If the value is older than the current time and no GUI or File operation
                     //Assign it with the current time.
@@ -80,14 +80,14 @@ namespace Csrs.DataModel.Entities
         }
         public override bool IsValid()
         {
-            return ValidateInvalidData();
+            return ValidateData();
         }
         public override bool HasModelError()
         {
-            // Reports an error only in unit-test mode, and only for the root's panel buckling
-            // model when the global list holds a data error for this type with the
-            // unexpected-error number. In every other case it returns false.
-            if (Csrs.Common.GlobalSettings.IsInUnitTestMode && this == Root.PanelBucklingModel && Csrs.Common.GlobalSettings.ValidationErrorList.Any(S => S.ObjectName == Root.PanelBucklingModel.GetType().Name && S.ErrorCategory == EnumErrorCategory.DataError && S.ErrorNumber == Csrs.Common.GlobalSettings.safeString(CommonEnumerationHelper.getEnumInfo().unexpectedErrorNumber)))
+            // Reports an error only for the root's panel buckling model when the error list holds
+            // a data error for this type. In every other case it returns false.
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            if (this == root.PanelBucklingModel && ValidationManager.ErrorList.Any(S => S.Model == root.PanelBucklingModel.GetType().Name && S.ErrorCategory == EnumErrorCategory.DataError))
             {
                 return true;
             }

@@ -221,7 +221,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private void AddValidationRules()
         {
-            AddBusinessRules(new string[] {
+            AddMandatoryCheckRules(new string[] {
                 OpeningConfiguration.PropertyName,
                 OpeningIdString.PropertyName,
                 WebHeight.PropertyName,
@@ -519,7 +519,7 @@ namespace Csrs.DataModel.Entities
             {
                 m_NodeCollection = value;
                 OnPropertyChanged("NodeCollection");
-                base.RegisterParentRelationship(value);
+                base.SetParent(value);
             }
         }
 
