@@ -169,15 +169,15 @@ namespace Csrs.DataModel.Entities
                     this.StrengthLoadCases = new ObservableCollectionExtention<SelectableLoadCase>();
                     foreach (var l in loadcases)
                     {
-                        this.StrengthLoadCases.Add(new SelectableLoadCase(l.SerialNo.Value, this.SelectedLoadCases.Contains(l.SerialNo.Value), l.Name.Value.ToString(), l.LoadCaseType.Value.ToString()));
+                        this.StrengthLoadCases.Add(new SelectableLoadCase(l.LoadCaseID.Value, this.SelectedLoadCases.Contains(l.LoadCaseID.Value), l.LoadPatternID.Value.ToString(), l.EDW.Value.ToString()));
                     }
                     if (this.StrengthLoadCases.Count > 0)
                     {
                         // At least one case always stays checked: with selection 7 and serials 1,
                         // 2, 3, nothing matches, so serial 1 is checked.
-                        if (!this.StrengthLoadCases.ToList<SelectableLoadCase>().Any(p => p.IsChecked))
+                        if (!this.StrengthLoadCases.ToList<SelectableLoadCase>().Any(p => p.Selected))
                         {
-                            this.StrengthLoadCases.FirstOrDefault().IsChecked = true;
+                            this.StrengthLoadCases.FirstOrDefault().Selected = true;
                         }
                     }
                 }
@@ -186,13 +186,13 @@ namespace Csrs.DataModel.Entities
                     this.FatigueLoadCases = new ObservableCollectionExtention<SelectableLoadCase>();
                     foreach (var l in loadcases)
                     {
-                        this.FatigueLoadCases.Add(new SelectableLoadCase(l.SerialNo.Value, this.SelectedLoadCases.Contains(l.SerialNo.Value), l.Name.Value.ToString(), l.LoadCaseType.Value.ToString()));
+                        this.FatigueLoadCases.Add(new SelectableLoadCase(l.LoadCaseID.Value, this.SelectedLoadCases.Contains(l.LoadCaseID.Value), l.LoadPatternID.Value.ToString(), l.EDW.Value.ToString()));
                     }
                     if (this.FatigueLoadCases.Count > 0)
                     {
-                        if (!this.FatigueLoadCases.ToList<SelectableLoadCase>().Any(p => p.IsChecked))
+                        if (!this.FatigueLoadCases.ToList<SelectableLoadCase>().Any(p => p.Selected))
                         {
-                            this.FatigueLoadCases.FirstOrDefault().IsChecked = true;
+                            this.FatigueLoadCases.FirstOrDefault().Selected = true;
                         }
                     }
                 }

@@ -52,5 +52,10 @@ namespace Csrs.DataModel.Entities
             get { return m_z; }
             set { m_z = value; OnPropertyChanged("Z"); }
         }
+
+        /// <summary>
+        /// The fourth coordinate IntermediateAcceleration.Clone copies with X, Y and Z.
+        /// </summary>
+        public DataAttribute<double> W { get; set; } = new DataAttribute<double>();
     }
 }

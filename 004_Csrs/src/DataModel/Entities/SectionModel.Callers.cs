@@ -29,5 +29,12 @@ namespace Csrs.DataModel.Entities
         /// The strakes of the section.
         /// </summary>
         public List<StrakeModel> StrakeList { get; set; } = new List<StrakeModel>();
+
+        /// <summary>
+        /// Sectional properties (neutral axis height, moments of inertia) and local orientation of
+        /// the section, as IntermediateHullGirder.Initialize reads them.
+        /// </summary>
+        public SectionalProperties m_stiffenerDefinition;
+        public Point3D m_LocalOrientation;
     }
 }

@@ -549,9 +549,9 @@ namespace Csrs.DataModel.Entities
             // share coordinates. Each coordinate is rebuilt from its value only, and any unit or
             // description on the source coordinates is not carried over.
             r.AccCOG = new Point3D();
-            r.AccCOG.X = new DataAttribute<double>(AccCOG.X.Value);
-            r.AccCOG.Y = new DataAttribute<double>(AccCOG.Y.Value);
-            r.AccCOG.Z = new DataAttribute<double>(AccCOG.Z.Value);
+            r.AccCOG.X = new NDataAttribute<double>(AccCOG.X.Value);
+            r.AccCOG.Y = new NDataAttribute<double>(AccCOG.Y.Value);
+            r.AccCOG.Z = new NDataAttribute<double>(AccCOG.Z.Value);
             // W is copied along with X, Y and Z. A null W on the source point makes this line
             // throw.
             r.AccCOG.W = new DataAttribute<double>(AccCOG.W.Value);
