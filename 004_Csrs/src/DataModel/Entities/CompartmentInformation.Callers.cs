@@ -17,5 +17,7 @@ namespace Csrs.DataModel.Entities
         public int BusinessObjectID { get; set; }
 
         public CompartmentTankType CompartmentTankType { get; set; }
+
+        public DataAttribute<int> CompartmentID { get; set; } = new DataAttribute<int>(0);
     }
 }

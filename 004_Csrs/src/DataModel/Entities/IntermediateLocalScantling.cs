@@ -648,6 +648,11 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// Material factor of the load set's scantling (IntermediateLoadSet copies it).
+        /// </summary>
+        public DataAttribute<double> MaterialFactor { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
         /// Visitor entry point: the calculator receives this instance through
         /// VisitStiffenerProperties. The type carries no logic of its own; each calculator decides
         /// what to compute or fill in. A null calculator throws NullReferenceException.

@@ -216,6 +216,15 @@ namespace Csrs.DataModel.Entities
 
         public List<VjPoint> VjList { get; set; }
 
+        /// <summary>
+        /// Position of the load set in its list, and the tank, compartment and structure line it
+        /// was worked out for (IntermediateLoadSet copies them).
+        /// </summary>
+        public int LoadSetIndex { get; set; }
+        public int TankIndex { get; set; }
+        public int CompartmentId { get; set; }
+        public int Structureline { get; set; }
+
         public LoadSet Clone()
         {
             // This is a shallow copy: every DataAttribute, the list, the cargo objects and the
