@@ -36,7 +36,7 @@ namespace Csrs.RuleEngine
         {
             // Load sets are appended as they come, with no check for duplicates or nulls, so
             // repeated calls add repeated entries.
-            this.StructureMember.IntermediateLoadSets.Add(intermediateValue);
+            this.StructureMember.IntermediateLoadSetList.Add(intermediateValue);
         }
         #endregion
     }

@@ -5,6 +5,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using Csrs.RuleEngine;
 using Xunit;
 
 namespace Csrs.Tests
@@ -50,11 +51,16 @@ namespace Csrs.Tests
             var treeCreator = new RecordingTreeCreator();
             var loadSet = new IntermediateLoadSet();
             var hullGirder = new IntermediateHullGirder();
+            var epp = new EPPModel(new SectionModel(), new MaterialModel());
 
+            // The rule engine's intermediate load set calculator files the load set with the
+            // structure member it works for (a panel built for a section and material).
+            loadSet.Accept(new IntermediateLoadSetCalculator(epp));
             loadSet.Accept(calculator);
             hullGirder.Accept(calculator);
             loadSet.Accept(treeCreator);
 
+            Assert.Same(loadSet, Assert.Single(epp.IntermediateLoadSetList));
             Assert.Equal(new object[] { loadSet, hullGirder }, calculator.Received);
             Assert.Same(loadSet, Assert.Single(treeCreator.Received));
             Assert.Equal(-1, loadSet.IntermediateLoadSetID.Value);
