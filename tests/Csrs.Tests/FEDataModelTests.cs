@@ -1,11 +1,117 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.Tests.Common;
+using Microsoft.Practices.Unity;
 using Xunit;
 
 namespace Csrs.Tests
 {
+    /// <summary>
+    /// 004 FE models: the tree of FE data models that Root's FEModel holds, with their groups,
+    /// and the checks of a model's name, type and the tree. In the Common collection: the models
+    /// resolve the "Root" the common tests register too.
+    /// </summary>
+    [Collection("Common")]
+    public class FEDataModelTests
+    {
+        private static Root RegisterRoot()
+        {
+            var root = new Root();
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            return root;
+        }
+
+        private static FEDataModel Model(string name, ModelType type)
+        {
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = name;
+            model.FEModelType.Value = type;
+            return model;
+        }
+
+        [Fact]
+        public void FEModelTree_IsHeldOnRootWithItsGroupsAndRegisteredProperties()
+        {
+            Root root = RegisterRoot();
+            FEDataModel cargoHold = Model("Cargo hold", ModelType.BC_GlobalCargoHold);
+            FEDataModel hatch = Model("Hatch corner", ModelType.LOCAL_MODEL);
+            hatch.ParentId.Value = 1;
+            cargoHold.Children = new ObservableCollection<FEDataModel> { hatch };
+            cargoHold.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupModel { DisplayText = "Deck" } } };
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { cargoHold };
+
+            Assert.True(root.FEModel.IsValid());
+            Assert.True(cargoHold.ValidateData("ModelName", null));
+            Assert.True(hatch.ValidateData("FEModelType", null));
+            Assert.Same(cargoHold, hatch.Parent);
+            Assert.Same(cargoHold, cargoHold.GroupDataInfo.Parent);
+            Assert.Equal("Deck", root.FEModel.FEDataModels[0].GroupDataInfo.GroupTreeItems.Single().DisplayText);
+            Assert.True(cargoHold.IsGlobalModel);
+            Assert.False(hatch.IsGlobalModel);
+            // Each property is the attribute registered under its name, with its display name.
+            Assert.Same(hatch.ModelName, hatch.GetItem("ModelName"));
+            Assert.Equal("Model Name", hatch.ModelName.DisplayName);
+            Assert.Same(hatch.ParentId, hatch.GetItem("ParentId"));
+            Assert.Equal(1, hatch.ParentId.Value);
+        }
+
+        [Fact]
+        public void FEModel_WithoutModelsIsInvalidWithItsMessage()
+        {
+            Root root = RegisterRoot();
+
+            Assert.False(root.FEModel.IsValid());
+            // The message is kept with the exception messages, not with the field errors.
+            Assert.Equal("GIM0014", ValidationManager.GetError("FEModel").ErrorMessage);
+
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { Model("Cargo hold", ModelType.BC_GlobalCargoHold) };
+            Assert.True(root.FEModel.IsValid());
+            Assert.Null(ValidationManager.GetError("FEModel"));
+        }
+
+        [Fact]
+        public void NewModel_StartsWithErrorsOnNameAndType()
+        {
+            RegisterRoot();
+            var model = new FEDataModel();
+
+            Assert.Equal(new[] { "FEModelType", "ModelName" }, model.GetValidationErrors().Select(e => e.Key).OrderBy(k => k));
+            Assert.Equal("GMT0007", model.GetValidationErrors().Single(e => e.Key == "ModelName").ErrorMessage);
+            Assert.Equal("GMT0004", model.GetValidationErrors().Single(e => e.Key == "FEModelType").ErrorMessage);
+        }
+
+        [Fact]
+        public void ModelName_MustBeUniqueInTheTree()
+        {
+            Root root = RegisterRoot();
+            FEDataModel cargoHold = Model("Cargo hold", ModelType.BC_GlobalCargoHold);
+            FEDataModel hatch = Model("Hatch corner", ModelType.LOCAL_MODEL);
+            cargoHold.Children.Add(hatch);
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { cargoHold };
+
+            // A new model named as a model under another parent.
+            FEDataModel added = Model("Hatch corner", ModelType.LOCAL_MODEL);
+            Assert.False(added.ValidateData("ModelName", null));
+            Assert.Equal("GMT0003", added.GetValidationErrors().Single(e => e.Key == "ModelName").ErrorMessage);
+
+            // Two models of one parent with the same name.
+            cargoHold.Children.Add(Model("Hatch corner", ModelType.LOCAL_MODEL));
+            Assert.False(hatch.ValidateData("ModelName", null));
+            Assert.Equal("GMT0002", hatch.GetValidationErrors().Single(e => e.Key == "ModelName").ErrorMessage);
+
+            cargoHold.Children.RemoveAt(1);
+            added.ModelName.Value = "Hopper knuckle";
+            Assert.True(added.ValidateData("ModelName", null));
+            Assert.True(hatch.ValidateData("ModelName", null));
+            Assert.DoesNotContain(hatch.GetValidationErrors(), e => e.Key == "ModelName");
+        }
+    }
+
     /// <summary>
     /// 004 transverse (Tx) modelling entities: their validators' error lists.
     /// </summary>

@@ -177,7 +177,7 @@ namespace Csrs.DataModel.Entities
             get
             {
                 // Any type other than LOCAL_MODEL counts as global, including NA_MODEL.
-                return !(FEModelType.Value == ModelType.LOCAL_MODEL);
+                return !(FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.LOCAL_MODEL);
             }
         }
 
@@ -205,7 +205,7 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<bool> IsNodeEnable { get => m_IsNodeEnabled; set => m_IsNodeEnabled = value; }
 
         public DataAttribute<ConventionType> Convention { get => m_Convention; set => m_Convention = value; }
-        public DataAttribute<Nullable<int>> ParentId { get; set; }
+        public DataAttribute<Nullable<int>> ParentId { get => m_ParentId; set => m_ParentId = value; }
 
         public ObservableCollection<FEDataModel> Children
         {
@@ -215,7 +215,7 @@ namespace Csrs.DataModel.Entities
                 m_Children = value;
                 // Replacing the collection also re-parents it to this model, so change tracking
                 // reaches the new children.
-                this.SetPropertyParent(value);
+                this.SetParent(value);
             }
         }
 
@@ -320,7 +320,7 @@ namespace Csrs.DataModel.Entities
                 m_GroupDataInfo = value;
                 this.OnPropertyChanged("GroupDataInfo");
                 // Same re-parenting as for Children, applied to the new group data.
-                this.SetPropertyParent(value);
+                this.SetParent(value);
             }
         }
 
@@ -446,12 +446,12 @@ namespace Csrs.DataModel.Entities
         {
             // These three properties are validated as soon as the instance is initialised, so a
             // new blank model starts with errors on name and type.
-            base.ValidatePropertyValuesOnInit(new string[]
+            Array.ForEach(new string[]
             {
                 this.m_ModelName.GetPropertyName(),
                 this.m_ModelId.GetPropertyName(),
                 this.m_FEModelType.GetPropertyName()
-            });
+            }, name => ValidateData(name, null));
         }
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
@@ -463,15 +463,15 @@ namespace Csrs.DataModel.Entities
             {
                 if (string.IsNullOrEmpty(this.m_ModelName.Value))
                 {
-                    ErrorInfo = new CsrsValidationError(m_ModelName.GetPropertyName(), m_ModelName.GetPropertyName(), DataModelEntities.DataModelHelper.GetCsrsValidationRule("GMT0007"), "AddModel", false);
+                    ErrorInfo = new CsrsValidationError(m_ModelName.GetPropertyName(), m_ModelName.GetPropertyName(), CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0007"), "AddModel", false);
                 }
-                else if (FindName(m_Root.DataModel.FEModels))
+                else if (FindName(m_Root.FEModel.FEDataModels))
                 {
-                    ErrorInfo = new CsrsValidationError(m_ModelName.GetPropertyName(), m_ModelName.GetPropertyName(), DataModelEntities.DataModelHelper.GetCsrsValidationRule("GMT0002"), "AddModel", false);
+                    ErrorInfo = new CsrsValidationError(m_ModelName.GetPropertyName(), m_ModelName.GetPropertyName(), CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0002"), "AddModel", false);
                 }
                 else if (!Name_Uniqe())
                 {
-                    ErrorInfo = new CsrsValidationError(m_ModelName.GetPropertyName(), m_ModelName.GetPropertyName(), DataModelEntities.DataModelHelper.GetCsrsValidationRule("GMT0003"), "AddModel", false);
+                    ErrorInfo = new CsrsValidationError(m_ModelName.GetPropertyName(), m_ModelName.GetPropertyName(), CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0003"), "AddModel", false);
                 }
 
             }
@@ -480,9 +480,9 @@ namespace Csrs.DataModel.Entities
             {
                 // NA_MODEL is treated as "no type chosen", so it is rejected here. Every other
                 // ModelType passes.
-                if (this.m_FEModelType.Value == ModelType.NA_MODEL)
+                if (this.m_FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.NA_MODEL)
                 {
-                    ErrorInfo = new CsrsValidationError(m_FEModelType.GetPropertyName(), m_FEModelType.GetPropertyName(), DataModelEntities.DataModelHelper.GetCsrsValidationRule("GMT0004"), "AddModel", false);
+                    ErrorInfo = new CsrsValidationError(m_FEModelType.GetPropertyName(), m_FEModelType.GetPropertyName(), CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0004"), "AddModel", false);
                 }
             }
 
@@ -492,7 +492,7 @@ namespace Csrs.DataModel.Entities
                 // passes.
                 if (this.m_ModelId == null)
                 {
-                    ErrorInfo = new CsrsValidationError(m_ModelId.GetPropertyName(), m_ModelId.GetPropertyName(), DataModelEntities.DataModelHelper.GetCsrsValidationRule("GMT0005"), "AddModel", false);
+                    ErrorInfo = new CsrsValidationError(m_ModelId.GetPropertyName(), m_ModelId.GetPropertyName(), CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0005"), "AddModel", false);
                 }
             }
 
@@ -509,6 +509,35 @@ namespace Csrs.DataModel.Entities
             string pattern = @"^[a-z A-Z 0-9._-]+$";
 
             return Regex.IsMatch(this.m_ModelName.Value, pattern);
+        }
+
+        /// <summary>
+        /// True when no other model of the tree, under any parent, holds this model's name.
+        /// </summary>
+        private bool Name_Uniqe()
+        {
+            var models = new Stack<FEDataModel>(m_Root.FEModel.FEDataModels ?? new ObservableCollection<FEDataModel>());
+            while (models.Count > 0)
+            {
+                FEDataModel model = models.Pop();
+                if (model != this && model.ModelName.Value == this.m_ModelName.Value)
+                {
+                    return false;
+                }
+                foreach (FEDataModel child in model.Children ?? new ObservableCollection<FEDataModel>())
+                {
+                    models.Push(child);
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A model of type NA_MODEL: no type has been chosen for it.
+        /// </summary>
+        private bool IsNAModel()
+        {
+            return this.m_FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.NA_MODEL;
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace Csrs.DataModel.Entities
                 m_ProjectName = value;
                 // Passes the property name, where FEDataModels passes the new collection, to the
                 // state update.
-                ModelService.UpdateModelState(this, "ProjectName");
+                FireModelChanged(this, "ProjectName");
             }
             get
             {
@@ -47,7 +47,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_FEDataModels = value;
-                ModelService.UpdateModelState(this, value);
+                FireModelChanged(this, value);
             }
         }
 
@@ -97,9 +97,9 @@ namespace Csrs.DataModel.Entities
         {
             // Registers the dependency between this model's Lmin and Lmax on
             // CompartmentInformationModel, then runs validation at once.
-            addDependentValidation(GetType().Name + "-Lmin", typeof(CompartmentInformationModel).Name + "-Lmax");
-            addValidation(this, GetType().Name + "-StartFrame", DependentPropertyValidator.Validate, true);
-            this.Validate();
+            AddDependentValidation(GetType().Name + "-Lmin", typeof(CompartmentInformationModel).Name + "-Lmax");
+            ShipDependentKeyValueValidator.AddDependencyKeyValueValidator(GetType().Name + "-StartFrame", DependentPropertyValidator.Validate);
+            this.ValidateData();
         }
 
         public override BaseItem GetDependentModel()
@@ -114,17 +114,17 @@ namespace Csrs.DataModel.Entities
                 // Needs at least one FE data model; otherwise adds the GIM0014 message and fails.
                 if (this.FEDataModels == null || this.FEDataModels.Count == 0)
                 {
-                    var msg = CsrsFrameworkHelper.GetErrorMessage("GIM0014");
+                    var msg = CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0014");
                     var cpavError = new CsrsValidationError(this.GetType().Name, null, msg, (this).GetType().Name, false);
 
-                    ModelService.AddCSRSError(cpavError);
+                    ValidationManager.AddError(cpavError);
                     return false;
                 }
 
-                CsrsFrameworkHelper.RemoveValidationErrorById(this.GetType().Name);
+                ValidationManager.RemoveError(this.GetType().Name);
                 // Even after clearing its own error, this model is valid only when no other
                 // validation errors remain.
-                return !this.HasErrors;
+                return !this.HasModelError();
             }
             else
                 return false;
