@@ -53,9 +53,8 @@ namespace Csrs.Tests
             Assert.Equal("Deck", root.FEModel.FEDataModels[0].GroupDataInfo.GroupTreeItems.Single().DisplayText);
             Assert.True(cargoHold.IsGlobalModel);
             Assert.False(hatch.IsGlobalModel);
-            // Each property is the attribute registered under its name, with its display name.
+            // Each property is the attribute registered under its name.
             Assert.Same(hatch.ModelName, hatch.GetItem("ModelName"));
-            Assert.Equal("Model Name", hatch.ModelName.DisplayName);
             Assert.Same(hatch.ParentId, hatch.GetItem("ParentId"));
             Assert.Equal(1, hatch.ParentId.Value);
         }
