@@ -64,6 +64,29 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void LoadPattern_RemoveAllErrors_ClearsThePatternAndItsDraughtGmAndKr()
+        {
+            LoadPattern pattern = PatternWithError();
+            pattern.ID.Value = 7;
+            pattern.LoadPatternID.Value = "A1";
+            pattern.Draught = new LDCSDraught();
+            pattern.GM = new GmLoadModel();
+            pattern.Kr = new LoadControlKr();
+            pattern.ValidateData(pattern.Empty_Tanks_Err_Suffix, new CsrsValidationError("7_EmptyTanks", "", "no load in any tank"));
+            pattern.Draught.ValidateData("LM", new CsrsValidationError("LM", "Draught LM", "GLC0006"));
+            pattern.Kr.ValidateData("LM", new CsrsValidationError("LM", "Kr LM", "GLC0007"));
+
+            Assert.Same(pattern, pattern.Draught.Parent);
+            Assert.Equal("7_EmptyTanks", pattern.Empty_Tanks_Err_Suffix);
+
+            pattern.RemoveAllErrors();
+
+            Assert.Empty(pattern.GetValidationErrors());
+            Assert.Empty(pattern.Draught.GetValidationErrors());
+            Assert.Empty(pattern.Kr.GetValidationErrors());
+        }
+
+        [Fact]
         public void LoadPattern_OffersTheTankerConditionsWithTheirLabels()
         {
             List<KeyValuePair<OTLoadingCondtn, string>> conditions = new LoadPattern().LoadingCondition;
