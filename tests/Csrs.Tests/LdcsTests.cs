@@ -86,6 +86,61 @@ namespace Csrs.Tests
             Assert.Empty(pattern.Kr.GetValidationErrors());
         }
 
+        private static GmLoadModel EditableGm(string condition, bool isFem)
+        {
+            var pattern = new LoadPattern();
+            pattern.LoadPatternID.Value = "A2";
+            pattern.SelLoadCondition.Value = condition;
+            pattern.IsFEM.Value = isFem;
+            pattern.GM = new GmLoadModel();
+            pattern.GM.IsEditable.Value = true;
+            pattern.GM.Default.Value = 2.5f;
+            return pattern.GM;
+        }
+
+        [Fact]
+        public void PatternGm_FemFollowsTheEnteredLm_AndALmBelowZeroIsRefused()
+        {
+            GmLoadModel gm = EditableGm("Seagoing", false);
+
+            gm.LM.Value = 3.1f;
+            Assert.Equal(3.1f, gm.FEM.Value);
+            Assert.True(gm.ValidateData());
+            Assert.Equal(EnumInputType.USERDEFINED, gm.FEM.InputType);
+
+            gm.LM.Value = -0.5f;
+            Assert.False(gm.ValidateData());
+            CsrsValidationError error = Assert.Single(gm.GetValidationErrors());
+            Assert.Contains("GLC0006", error.ErrorMessage);
+        }
+
+        [Fact]
+        public void PatternGm_LmChecks_DependOnEditingFemAndHarbour()
+        {
+            // -1 marks "not given": refused only for a pattern used in the FE analysis.
+            GmLoadModel gm = EditableGm("Seagoing", false);
+            gm.LM.Value = -1f;
+            Assert.True(gm.ValidateData());
+
+            gm = EditableGm("Seagoing", true);
+            gm.LM.Value = -1f;
+            Assert.False(gm.ValidateData());
+            Assert.Contains("GLC0007", Assert.Single(gm.GetValidationErrors()).ErrorMessage);
+
+            // A harbour pattern and a fixed (not editable) GM are not checked, and FEM keeps its value.
+            gm = EditableGm("Harbour", true);
+            gm.LM.Value = 0f;
+            Assert.True(gm.ValidateData());
+
+            gm = EditableGm("Seagoing", true);
+            gm.IsEditable.Value = false;
+            gm.FEM.Value = 2.5f;
+            gm.LM.Value = 0f;
+            Assert.Equal(2.5f, gm.FEM.Value);
+            Assert.True(gm.ValidateData());
+            Assert.Equal(EnumInputType.AUTOCALCULATED, gm.FEM.InputType);
+        }
+
         [Fact]
         public void LoadPattern_OffersTheTankerConditionsWithTheirLabels()
         {

@@ -41,8 +41,8 @@ namespace Csrs.DataModelEntities.Model
             m_isNewPattern = RegisterNewProperty<bool>("IsNewPattern", null);
             m_IsPatternUserDefined = RegisterNewNullProperty<bool>("IsPatternUserDefined", null, "", true);
 
-            m_LM = RegisterNewProperty<float>("LM", (key => ValidateData(key)), ResourceUtil.Value("GMLM", CSRS_RESX_FileName), true);
-            m_FEM = RegisterNewProperty<float>("FEM", (key => ValidateData(key)), ResourceUtil.Value("GMFEM", CSRS_RESX_FileName), true);
+            m_LM = RegisterNewProperty<float>("LM", (key => ValidateData(key)), GetConfigurationValue("GMLM", CSRS_RESX_FileName), true);
+            m_FEM = RegisterNewProperty<float>("FEM", (key => ValidateData(key)), GetConfigurationValue("GMFEM", CSRS_RESX_FileName), true);
 
             #endregion
 
@@ -206,7 +206,7 @@ namespace Csrs.DataModelEntities.Model
         {
             // Only LM is registered for validation here. FEM is checked only when another path
             // validates it.
-            AddValidatedProperties(new string[] { LM.ItemName });
+            RegisterValidatableList(new string[] { LM.Name });
         }
 
         /// <summary>
@@ -216,12 +216,12 @@ namespace Csrs.DataModelEntities.Model
         public override void RaiseError(string propertyname)
         {
             OnPropertyChanged(propertyname);
-            PropertyChangedBroadcast(propertyname);
+            base.OnPropertyChanged(propertyname);
         }
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            var P1 = Lookup(key);
+            var P1 = GetProperty(key);
             ValidateProperty(ref key, P1, ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
@@ -237,7 +237,7 @@ namespace Csrs.DataModelEntities.Model
 
             // Load conditions containing "Harbour" skip both the FEM input-type update and the LM
             // checks.
-            if (loadPatternItem.LoadCondition.Value.Contains("Harbour"))
+            if (loadPatternItem.SelLoadCondition.Value.Contains("Harbour"))
                 return;
 
             // Runs on every validation, whichever property is checked, so FEM's input type stays
@@ -252,7 +252,7 @@ namespace Csrs.DataModelEntities.Model
             if (!m_isEditable.Value)
                 return;
 
-            string strProperty = string.Format(ResourceUtil.Value("LoadPattern", "Csrs.Resources.LoadCaseControl"), loadPatternItem.Name.Value) + LM.ToString();
+            string strProperty = string.Format(GetConfigurationValue("LoadPattern", "Csrs.Resources.LoadCaseControl"), loadPatternItem.LoadPatternID.Value) + LM.DisplayName;
             string strFormatDescription = "";
 
             // -1 marks an unset value and must be tested before the general non-positive check.
@@ -261,11 +261,11 @@ namespace Csrs.DataModelEntities.Model
             if (LM.Value.Equals(-1))
             {
                 if (loadPatternItem.IsFEM.Value)
-                    strFormatDescription = App._rm.GetString("GLC0007");
+                    strFormatDescription = GetConfigurationValue("GLC0007", Csrs.Common.Resources.Errors);
             }
             else if (LM.Value <= 0)
             {
-                strFormatDescription = App._rm.GetString("GLC0006");
+                strFormatDescription = GetConfigurationValue("GLC0006", Csrs.Common.Resources.Errors);
             }
 
             if (!string.IsNullOrEmpty(strFormatDescription))
@@ -273,7 +273,7 @@ namespace Csrs.DataModelEntities.Model
                 // ErrorInfo is passed by ref, so this new error is the one handed to
                 // base.ValidateObject. When there is no error, the caller's ErrorInfo passes
                 // through unchanged.
-                ErrorInfo = new CsrsValidationError(prop.ItemName, "", strProperty + strFormatDescription, "LDCSModel", false, EnumErrorType.ERROR, EnumErrorCategory.DATAINTEGRITY, "", "", Guid.NewGuid().ToString().ToUpper(), 0);
+                ErrorInfo = new CsrsValidationError(prop.ItemName(), "", strProperty + strFormatDescription, "LDCSModel", false, EnumErrorType.ERROR, EnumErrorCategory.DATAINTEGRITY, "", "", 0);
             }
         }
     }

@@ -13,7 +13,7 @@ using System.ComponentModel;
 using Newtonsoft.Json;
 namespace Csrs.DataModelEntities.Model
 {
-    public class LoadPattern : BaseItem
+    public partial class LoadPattern : BaseItem
     {
         #region declaration
 
