@@ -142,6 +142,34 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void PatternKr_FemFollowsTheEnteredLm_AndHarbourPatternsAreNotChecked()
+        {
+            var pattern = new LoadPattern();
+            pattern.LoadPatternID.Value = "A2";
+            pattern.IsFEM.Value = true;
+            pattern.Kr = new LoadControlKr();
+            LoadControlKr kr = pattern.Kr;
+            kr.IsEditable.Value = true;
+            kr.Default.Value = 1f;
+
+            kr.LM.Value = 0.8f;
+            Assert.Equal(0.8f, kr.FEM.Value);
+            Assert.True(kr.ValidateData());
+            Assert.Equal(EnumInputType.Decimal, kr.FEM.InputType);
+
+            kr.LM.Value = -1f;
+            Assert.False(kr.ValidateData());
+            CsrsValidationError error = Assert.Single(kr.GetValidationErrors());
+            Assert.Contains("GLC0007", error.ErrorMessage);
+            Assert.Equal(nameof(LoadControlKr), error.ClassName);
+
+            // The harbour check reads the pattern's name (the GM entry reads its load condition).
+            pattern.LoadPatternID.Value = "A3Harbour";
+            kr.LM.Value = 0f;
+            Assert.True(kr.ValidateData());
+        }
+
+        [Fact]
         public void LoadPattern_OffersTheTankerConditionsWithTheirLabels()
         {
             List<KeyValuePair<OTLoadingCondtn, string>> conditions = new LoadPattern().LoadingCondition;

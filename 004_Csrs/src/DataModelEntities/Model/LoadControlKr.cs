@@ -47,8 +47,8 @@ namespace Csrs.DataModelEntities.Model
             m_IsPatternUserDefined = RegisterNewNullProperty<Boolean>("IsPatternUserDefined", null, "", true, null, EnumInputType.Pattern);
             // Only LM and FEM are registered with ValidateData, but AddValidationRules adds a rule
             // for LM alone.
-            m_LM = RegisterNewProperty<float>("LM", ValidateData, R.Msg("krLM", resourceFileID), true, null, EnumInputType.Pattern);
-            m_FEM = RegisterNewProperty<float>("FEM", ValidateData, R.Msg("krFEM", resourceFileID), true, null, EnumInputType.Pattern);
+            m_LM = RegisterNewProperty<float>("LM", ValidateData, GetConfigurationValue("krLM", resourceFileID), true, null, EnumInputType.Pattern);
+            m_FEM = RegisterNewProperty<float>("FEM", ValidateData, GetConfigurationValue("krFEM", resourceFileID), true, null, EnumInputType.Pattern);
 
             (this.LM as DataAttribute<float>).PropertyChanged += new PropertyChangedEventHandler(KR_LMValue_PropertyChanged);
             this.AddValidationRules();
@@ -195,21 +195,21 @@ namespace Csrs.DataModelEntities.Model
             get
             {
                 // One instance per Free object, e.g. Free.UniqueID "A1" gives "A1LoadControlKr".
-                return this.Free.UniqueID + this.GetType().Name;
+                return this.Parent.UniqueID + this.GetType().Name;
             }
         }
 
         #region Validation
         private void AddValidationRules()
         {
-            this.AddRules(new string[] { this.LM.Name });
+            this.RegisterValidatableList(new string[] { this.LM.Name });
         }
 
         #region Overrides of Abstract
         public override void RaiseError(string propertyname)
         {
             // Errors already recorded for the property are removed before the change is raised.
-            this.ErrManager.Remove(PropertyName: propertyname);
+            this.GetProperty(propertyname)?.RemoveError();
             OnPropertyChanged(propertyname);
         }
 
@@ -218,12 +218,12 @@ namespace Csrs.DataModelEntities.Model
             // The key must name a public property of this class that returns an IDataAttribute.
             // Otherwise GetProperty returns null and this call throws.
             this.ValidateProperty(ref key, (IDataAttribute)this.GetType().GetProperty(key).GetValue(this), ref ErrorInfo);
-            return Nullify(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
 
         private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
-            var loadCase = this.Free as LoadPattern;
+            var loadCase = this.Parent as LoadPattern;
             // If Free is not a LoadPattern, nothing is validated and FEM.Clamp is left unchanged.
             if (loadCase == null)
             {
@@ -231,7 +231,7 @@ namespace Csrs.DataModelEntities.Model
             }
 
             //Harbour load cases are not validated
-            if (loadCase.Name.Value.Contains("Harbour"))
+            if (loadCase.LoadPatternID.Value.Contains("Harbour"))
             {
                 // The match is case-sensitive, so "harbour" in lower case is still validated.
                 return;
@@ -239,7 +239,7 @@ namespace Csrs.DataModelEntities.Model
 
             // This runs for every validated property, before the LM filter. FEM.Clamp is Pattern
             // only while FEM equals Default exactly.
-            this.FEM.Clamp = this.Default.Value.Equals(this.FEM.Value) ? EnumInputType.Pattern : EnumInputType.Decimal;
+            this.FEM.InputType = this.Default.Value.Equals(this.FEM.Value) ? EnumInputType.Pattern : EnumInputType.Decimal;
 
             if (!prop.Equals(this.LM))
                 return;
@@ -250,29 +250,29 @@ namespace Csrs.DataModelEntities.Model
 
             // The message is prefixed with the formatted pattern name and the property's display
             // name.
-            string loadCasename = string.Format(R.Msg("LoadPattern", "Csrs.Resources.LoadCaseControl"), loadCase.AnalyticalLoadPattern.Value) + prop.DisplayName;
+            string loadCasename = string.Format(GetConfigurationValue("LoadPattern", "Csrs.Resources.LoadCaseControl"), loadCase.LoadPatternID.Value) + prop.DisplayName;
             string errMsg = string.Empty;
 
             // -1 is allowed as a marker only while the load case is not analysed. If it is
             // analysed, GLC0007 is reported. The test is exact float equality.
             if (this.LM.Value.Equals(-1.0f))
             {
-                if (loadCase.IsAnalyzed.Value)
+                if (loadCase.IsFEM.Value)
                 {
-                    errMsg = R.Msg("GLC0007");
+                    errMsg = GetConfigurationValue("GLC0007", Csrs.Common.Resources.Errors);
                 }
             }
             else if (this.LM.Value <= 0.0f)
             {
                 // Zero and negatives other than -1 are rejected, e.g. 0 or -0.5 give GLC0006,
                 // while 0.8 passes.
-                errMsg = R.Msg("GLC0006");
+                errMsg = GetConfigurationValue("GLC0006", Csrs.Common.Resources.Errors);
             }
 
             if (!string.IsNullOrEmpty(errMsg))
             {
-                ErrorInfo = CsrsValidationError.GetError(prop.Name, string.Empty, loadCasename + errMsg, "LDCSModel",
-                                                        false, EnumErrorType.Error, EnumErrorCategory.InvalidValue, string.Empty, string.Empty,
+                ErrorInfo = new CsrsValidationError(prop.Name, string.Empty, loadCasename + errMsg, "LDCSModel",
+                                                        false, EnumErrorType.Error, EnumErrorCategory.InvalidValue, string.Empty,
                                                         System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name);
             }
         }

@@ -3,7 +3,7 @@ using Csrs.Common.Base;
 namespace Csrs.DataModelEntities.Model
 {
     /// <summary>
-    /// What GmLoadModel reads of its pattern and LoadPattern.cs lacks: whether the pattern is used in the FE analysis
+    /// What GmLoadModel and LoadControlKr read of their pattern and LoadPattern.cs lacks: whether the pattern is used in the FE analysis
     /// (an LM of -1 is then an error).
     /// </summary>
     public partial class LoadPattern
