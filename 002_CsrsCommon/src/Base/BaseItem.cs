@@ -186,19 +186,28 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
-        /// Makes this item the parent of child, or of every item in child when it is a collection.
+        /// Makes this item the parent of child, or of every item in child when it is a collection
+        /// (for a dictionary: of the items of its values), and lets each child know (OnParentSet).
         /// </summary>
         public void SetParent(object child)
         {
             if (child is BaseItem item)
             {
                 item.Parent = this;
+                item.OnParentSet();
+            }
+            else if (child is IDictionary dictionary)
+            {
+                foreach (object value in dictionary.Values)
+                {
+                    SetParent(value);
+                }
             }
             else if (child is IEnumerable items && !(child is string))
             {
                 foreach (BaseItem element in items.OfType<BaseItem>())
                 {
-                    element.Parent = this;
+                    SetParent(element);
                 }
             }
         }

@@ -129,6 +129,14 @@ namespace Csrs.Common.Base
         {
             return attribute == null ? default(T) : attribute.Value;
         }
+
+        /// <summary>
+        /// The attribute stands for its value in text too (e.g. "HOMOGENEOUS" + 5).
+        /// </summary>
+        public override string ToString()
+        {
+            return Convert.ToString(GetValue);
+        }
     }
 
     /// <summary>
@@ -160,6 +168,14 @@ namespace Csrs.Common.Base
         public void ClearValue()
         {
             Nvalue = null;
+        }
+
+        /// <summary>
+        /// The value as text; empty when none is set.
+        /// </summary>
+        public override string ToString()
+        {
+            return Convert.ToString(Nvalue);
         }
     }
 
