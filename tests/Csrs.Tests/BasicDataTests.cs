@@ -117,5 +117,57 @@ namespace Csrs.Tests
             Assert.True(load.ValidateData("YLoc1", null));
             Assert.Empty(load.GetValidationErrors());
         }
+
+        [Fact]
+        public void CargoTankValidator_LoadConditionMassAndDensityMustBeGivenAndNotZero()
+        {
+            var root = RegisterRoot();
+            var validator = root.CargoTankModel.CreateCargoTankValidator();
+            var condition = new CHLoadCondition { Index = 2 };
+            new AdditionalHold { LoadCondition = new ObservableCollectionExtention<CHLoadCondition> { condition } };
+
+            // A missing value gives G00075, zero gives G00012; the row is named one based.
+            Assert.Equal(" G00075", validator.Validate(new object[] { "CargoMass", condition }));
+            Assert.Equal("{0} at Loading Condition 3", validator.MsgFormat);
+            condition.CargoMass.Nvalue = 0;
+            Assert.Equal("0 G00012", validator.Validate(new object[] { "CargoMass", condition }));
+            condition.CargoMass.Nvalue = 7.5;
+            Assert.Equal("N0000", validator.Validate(new object[] { "CargoMass", condition }));
+            Assert.Equal(" G00075", validator.Validate(new object[] { "CargoDensity", condition }));
+            condition.CargoDensity.Nvalue = 0;
+            Assert.Equal("0 G00012", validator.Validate(new object[] { "CargoDensity", condition }));
+            condition.CargoDensity.Nvalue = 1.025;
+            Assert.Equal("N0000", validator.Validate(new object[] { "CargoDensity", condition }));
+        }
+
+        [Fact]
+        public void DeckLoadingValidator_ChecksFourWeightLoadsOnly_AndTheirHeightsPerSection()
+        {
+            var root = RegisterRoot();
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+            var homogeneous = new DeckLoad();
+            var first = new DeckLoad();
+            var second = new DeckLoad();
+            var model = DeckLoads(root, homogeneous, first, second);
+            first.LoadType.Value = DeckLoadType.FOUR_WEIGHTS;
+            second.LoadType.Value = DeckLoadType.FOUR_WEIGHTS;
+            var validator = model.CreateDeckLoadingValidator();
+
+            // The second location and the centre of gravity belong to four-weight loads only.
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "YLoc2", homogeneous }));
+            Assert.Equal(" G00074", validator.Validate(new object[] { "YLoc2", first }));
+            Assert.Equal(" G00074", validator.Validate(new object[] { "XCOG", first }));
+            Assert.Equal("{0} at row 2", validator.MsgFormat);
+
+            // Heights: below the deck is refused, and two four-weight loads of the section may
+            // not stand at the same height.
+            second.ZCOG.Nvalue = -1;
+            Assert.Equal("-1 G00225", validator.Validate(new object[] { "ZCOG", second }));
+            first.ZCOG.Nvalue = 2.5;
+            second.ZCOG.Nvalue = 2.5;
+            Assert.Equal("2.5 G00031", validator.Validate(new object[] { "ZCOG", second }));
+            second.ZCOG.Nvalue = 3;
+            Assert.Equal("N0000", validator.Validate(new object[] { "ZCOG", second }));
+        }
     }
 }

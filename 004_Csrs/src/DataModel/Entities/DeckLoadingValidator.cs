@@ -153,7 +153,7 @@ namespace Csrs.DataModel.Entities
                         return (_localModel).ZCOG + " " + msg;
                     }
 
-                    else if (deckload.Count(o => o.ZCOG == (_localModel).ZCOG && o.ZCOG.HasValue && o.LoadType == Csrs.Common.CommonEntities.Enumeration.DeckLoadType.FOUR_WEIGHTS) > 1)
+                    else if (deckload.Count(o => o.ZCOG.Nvalue == (_localModel).ZCOG.Nvalue && o.ZCOG.HasValue && o.LoadType == Csrs.Common.CommonEntities.Enumeration.DeckLoadType.FOUR_WEIGHTS) > 1)
                     {
                         msg = CsrsFrameworkHelper.GetErrorMessage("G00031");
                         return (_localModel).ZCOG + " " + msg;
