@@ -217,6 +217,40 @@ namespace Csrs.Tests
             Assert.Null(opening.DistanceBWO.Value);
         }
 
+        private static T StoredAndRead<T>(T model)
+        {
+            return (T)Csrs.DataModelModule.ObjectUtil.ByteToObject(Csrs.DataModelModule.ObjectUtil.ObjectToByte(model), typeof(T));
+        }
+
+        [Fact]
+        public void StoredModelsComeBackWithTheirInputsAttached()
+        {
+            // The stored form of a Root model (the project file's rows): the evaluations come back
+            // with their values, under their model.
+            var model = new YieldingEvaluationModel();
+            var evaluation = new YieldingEvaluation();
+            evaluation.ModelId.Value = 3;
+            evaluation.StartFrameNumber.Value = 12;
+            evaluation.ExportOption.Value = ExportOption.PatranDB;
+            evaluation.DisplayAssessmentRange.Nvalue = DisplayRange.ByXLocation;
+            model.YieldingInputs = new ObservableCollection<YieldingEvaluation> { evaluation };
+            YieldingEvaluationModel read = StoredAndRead(model);
+            YieldingEvaluation back = Assert.Single(read.YieldingInputs);
+            Assert.Equal(3, back.ModelId.Value);
+            Assert.Equal(12, back.StartFrameNumber.Value);
+            Assert.Equal(ExportOption.PatranDB, back.ExportOption.Value);
+            Assert.Equal(DisplayRange.ByXLocation, back.DisplayAssessmentRange.Nvalue);
+            Assert.Same(read, back.Parent);
+
+            // The opening ids are derived again from the stored text.
+            var openings = new OpeningDefinitionModel();
+            var opening = new OpeningDefinitionDataItem();
+            opening.OpeningIdString.Value = "4,5";
+            openings.OpeningDefinitionDataRepo = new ObservableCollectionExtention<OpeningDefinitionDataItem> { opening };
+            OpeningDefinitionDataItem openingBack = Assert.Single(StoredAndRead(openings).OpeningDefinitionDataRepo);
+            Assert.Equal(new[] { 4, 5 }, openingBack.OpeningIds);
+        }
+
         [Fact]
         public void PastTimeStampsBecomeNowExceptWhileStoredModelsLoad()
         {
