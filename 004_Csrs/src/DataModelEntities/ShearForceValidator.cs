@@ -65,7 +65,7 @@ namespace Csrs.DataModelEntities
             int displayIndex = ind+1;
 
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            _sfColl = root.ShearForceModel.PermissibleSFColl;
+            _sfColl = root.ShearForceModel.PSWSF;
 
 
             if (_current is PermissibleSF)
@@ -76,7 +76,7 @@ namespace Csrs.DataModelEntities
                 String errMsg = null;
 
                 // Added for Story row depenedencies changes enable 1 to 1 Mapping in case of 1 StoryRow
-                if (root.ShearForceModel.PermissibleSFColl.Count == 1)
+                if (root.ShearForceModel.PSWSF.Count == 1)
                 {
                     // When the only row has no value in any of the eight fields, its strength
                     // demand values are cleared and the row passes without checks.
@@ -116,7 +116,7 @@ namespace Csrs.DataModelEntities
                 {
                     if (!_perm.QswPos.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
@@ -125,7 +125,7 @@ namespace Csrs.DataModelEntities
                     if (Convert.ToDouble(_perm.QswPos) < 0.00)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00223");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00223");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
                     return "N0000";
@@ -135,14 +135,14 @@ namespace Csrs.DataModelEntities
                 {
                     if (!_perm.QswFPos.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
                     if (Convert.ToDouble(_perm.QswFPos) < 0.00)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00223");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00223");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
                     return "N0000";
@@ -152,14 +152,14 @@ namespace Csrs.DataModelEntities
                 {
                     if (!_perm.QswPPos.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
                     if (Convert.ToDouble(_perm.QswPPos) < 0.00)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00223");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00223");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
                     return "N0000";
@@ -169,7 +169,7 @@ namespace Csrs.DataModelEntities
                 {
                     if (!_perm.QswNeg.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
@@ -178,7 +178,7 @@ namespace Csrs.DataModelEntities
                     if (Convert.ToDouble(_perm.QswNeg) > 0.00)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00224");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00224");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
                     return "N0000";
@@ -188,14 +188,14 @@ namespace Csrs.DataModelEntities
                 {
                     if (!_perm.QswFNeg.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
                     if (Convert.ToDouble(_perm.QswFNeg) > 0.00)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00224");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00224");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
                     return "N0000";
@@ -205,14 +205,14 @@ namespace Csrs.DataModelEntities
                 {
                     if (!_perm.QswPNeg.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
                     if (Convert.ToDouble(_perm.QswPNeg) > 0.00)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00224");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00224");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
                     return "N0000";
@@ -224,45 +224,45 @@ namespace Csrs.DataModelEntities
                     String errorMessage = string.Empty;
                     // The frame location is matched on the row's frame number after conversion to
                     // Int32. If there is no match, the spacing checks below are skipped.
-                    FrameLocation _frameloc = root.FrameModel.FrameLocationColl != null ? root.FrameModel.FrameLocationColl.FirstOrDefault(p => Convert.ToInt32(p.FrameLocNum) == Convert.ToInt32(_permisssibleModel.FrameNo)) : null;
+                    FrameLocation _frameloc = root.FrameTableModel.FLCollection != null ? root.FrameTableModel.FLCollection.FirstOrDefault(p => Convert.ToInt32(p.FrameNumber) == Convert.ToInt32(_permisssibleModel.FrameNo)) : null;
                     
 
                     //Shear Offset should be mandatory
                     if (!_perm.Offset.Nvalue.HasValue)
                     {
-                        errMsg = MessageDictionary.Get("G00093");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
                     if (Convert.ToInt32(_perm.Offset) < 0)
                     {
                         this.m_erroCat = EnumErrorCategory.WARNING;
-                        errMsg = MessageDictionary.Get("G00022");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return String.Format(errMsg, displayIndex) ?? "";
                     }
 
                     if (_frameloc != null)
                     {
                         // Picks the first spacing entry whose SpacingNum is at or below the frame
-                        // number and whose HoriDistFromRefFrame is above it.
-                        FrameSpacing _spacing = root.FrameModel.FrameSpacingColl != null ? root.FrameModel.FrameSpacingColl.FirstOrDefault(p => Convert.ToInt32(p.SpacingNum) <= Convert.ToInt32(_frameloc.FrameLocNum) && Convert.ToInt32(p.HoriDistFromRefFrame) > Convert.ToInt32(_frameloc.FrameLocNum)) : null;
+                        // number and whose EndFrame is above it.
+                        FrameSpacing _spacing = root.FrameTableModel.FSCollection != null ? root.FrameTableModel.FSCollection.FirstOrDefault(p => Convert.ToInt32(p.StartFrame) <= Convert.ToInt32(_frameloc.FrameNumber) && Convert.ToInt32(p.EndFrame) > Convert.ToInt32(_frameloc.FrameNumber)) : null;
                         // The offset may not exceed the spacing of that entry. This message is
                         // returned without the row number filled in.
                         if (_spacing != null && Convert.ToDouble(_spacing.Spacing) < Convert.ToInt32(_permisssibleModel.Offset))
                         {
-                            errorMessage = MessageDictionary.Get("G00057");
+                            errorMessage = CsrsFrameworkHelper.GetErrorMessage("G00057");
                             return errorMessage;
                         }
                         
                         // No entry covers the frame, so the last spacing entry is used instead. If
-                        // the frame equals that entry's HoriDistFromRefFrame, any offset above
+                        // the frame equals that entry's EndFrame, any offset above
                         // zero is rejected, and only an offset of 0 is allowed there.
                         if (_spacing == null)
                         {
-                            _spacing = root.FrameModel.FrameSpacingColl != null ? root.FrameModel.FrameSpacingColl.LastOrDefault() : null;
-                            if (_spacing != null && Convert.ToInt32(_spacing.HoriDistFromRefFrame) == Convert.ToInt32(_frameloc.FrameLocNum) && Convert.ToInt32(_permisssibleModel.Offset)> 0)
+                            _spacing = root.FrameTableModel.FSCollection != null ? root.FrameTableModel.FSCollection.LastOrDefault() : null;
+                            if (_spacing != null && Convert.ToInt32(_spacing.EndFrame) == Convert.ToInt32(_frameloc.FrameNumber) && Convert.ToInt32(_permisssibleModel.Offset)> 0)
                             {
-                                errorMessage = MessageDictionary.Get("G00057");
+                                errorMessage = CsrsFrameworkHelper.GetErrorMessage("G00057");
                                 return errorMessage;
                             }
                         }
@@ -278,7 +278,7 @@ namespace Csrs.DataModelEntities
                 {
                     // sfggCount is passed on so that trailing empty rows are left out of the frame
                     // range and order checks.
-                    errMsg = ValidateFrameNumber(_perm.FrameNo.Value, _current, ind, sfggCount);
+                    errMsg = ValidateFrameNumber(_perm.FrameNo.Nvalue, _current, ind, sfggCount);
                     if (String.CompareOrdinal(errMsg, "N0000") == 0)
                     {
                         return "N0000";
@@ -301,21 +301,21 @@ namespace Csrs.DataModelEntities
             // Added For Issue " Throwing error message that null input is not valid" 
             if (!_value.HasValue)
             {
-                errMsg = MessageDictionary.Get("G00093");
+                errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
                 return errMsg ?? "";
             }
             if (_value.HasValue)
             {
-                bool isshareframing = (root.ShearForceModel.PermissibleSFColl.Where(p => Convert.ToInt32(p.FrameNo) == _value)).Count() > 1;
+                bool isshareframing = (root.ShearForceModel.PSWSF.Where(p => Convert.ToInt32(p.FrameNo) == _value)).Count() > 1;
                 int count = 0;
                 // Counts the rows whose frame number and offset both equal those of row ind. Row
                 // ind itself is included, so a count above 1 means another row has the same frame
                 // and offset.
-                foreach (PermissibleSF _currentFrame in root.ShearForceModel.PermissibleSFColl)
+                foreach (PermissibleSF _currentFrame in root.ShearForceModel.PSWSF)
                 {
-                    if (root.ShearForceModel.PermissibleSFColl[ind].Offset != null)
+                    if (root.ShearForceModel.PSWSF[ind].Offset != null)
                     {
-                        if (_value == Convert.ToInt32(_currentFrame.FrameNo) && root.ShearForceModel.PermissibleSFColl[ind].Offset.Value == _currentFrame.Offset.Value)
+                        if (_value == Convert.ToInt32(_currentFrame.FrameNo) && root.ShearForceModel.PSWSF[ind].Offset.Value == _currentFrame.Offset.Value)
                         {
                             if (count > 1)
                                 break;
@@ -325,49 +325,49 @@ namespace Csrs.DataModelEntities
                 }
                 if (count > 1)
                 {
-                    errMsg = MessageDictionary.Get("G00025");
+                    errMsg = CsrsFrameworkHelper.GetErrorMessage("G00025");
                     return errMsg ?? "";
                 }
                 // Clears any earlier exception on the frame number once the duplicate check
                 // passes.
-                root.ShearForceModel.PermissibleSFColl[ind].FrameNo.ResetException();
+                root.ShearForceModel.PSWSF[ind].FrameNo.ClearError();
             }
 
-            if (root.FrameModel.FrameSpacingColl != null && root.FrameModel.FrameSpacingColl.Count > 0)
+            if (root.FrameTableModel.FSCollection != null && root.FrameTableModel.FSCollection.Count > 0)
             {
                 // The first spacing entry's SpacingNum is the lowest allowed frame number.
-                if (Convert.ToInt32(_perm.FrameNo) < Convert.ToInt32(root.FrameModel.FrameSpacingColl[0].SpacingNum))
+                if (Convert.ToInt32(_perm.FrameNo) < Convert.ToInt32(root.FrameTableModel.FSCollection[0].StartFrame))
                 {
-                    errMsg = MessageDictionary.Get("G00024");
+                    errMsg = CsrsFrameworkHelper.GetErrorMessage("G00024");
 
                     int currentIndex = ind + 1;
                     m_msgformat = "{0} " + currentIndex.ToString();
                     return errMsg;
                 }
-                if (root.FrameModel.FrameSpacingColl != null && root.FrameModel.FrameSpacingColl.Count > 0)
+                if (root.FrameTableModel.FSCollection != null && root.FrameTableModel.FSCollection.Count > 0)
                 {
-                    int countDistFrameLocation = (int)root.FrameModel.FrameSpacingColl.Count - 1;
-                    // The upper bound is the last spacing entry's HoriDistFromRefFrame, or its
+                    int countDistFrameLocation = (int)root.FrameTableModel.FSCollection.Count - 1;
+                    // The upper bound is the last spacing entry's EndFrame, or its
                     // SpacingNum when that distance has no value. For example, a last entry with
                     // SpacingNum 40 and no distance allows frames up to 40.
-                    int? value = root.FrameModel.FrameSpacingColl[countDistFrameLocation].HoriDistFromRefFrame.Value;
+                    int? value = root.FrameTableModel.FSCollection[countDistFrameLocation].EndFrame.Nvalue;
                     if (!value.HasValue)
                     {
-                        checkFrameNumber = root.FrameModel.FrameSpacingColl[countDistFrameLocation].SpacingNum;
+                        checkFrameNumber = root.FrameTableModel.FSCollection[countDistFrameLocation].StartFrame;
                     }
                     else
                     {
-                        checkFrameNumber = root.FrameModel.FrameSpacingColl[countDistFrameLocation].HoriDistFromRefFrame;
+                        checkFrameNumber = root.FrameTableModel.FSCollection[countDistFrameLocation].EndFrame;
                     }
                     if (Convert.ToInt32(_perm.FrameNo) > Convert.ToInt32(checkFrameNumber))
                     {
-                        errMsg = MessageDictionary.Get("G00024");
+                        errMsg = CsrsFrameworkHelper.GetErrorMessage("G00024");
                         int currentIndex = ind + 1;
                         m_msgformat = "{0} " + currentIndex.ToString();
                         return errMsg;
                     }
                 }
-                _sfColl = root.ShearForceModel.PermissibleSFColl;
+                _sfColl = root.ShearForceModel.PSWSF;
                 bool isSuccess = true;
                 bool dupmatch = true;
                 bool frmmatch = true;
@@ -377,10 +377,10 @@ namespace Csrs.DataModelEntities
                 // rows and ncount 2, only rows 0 to 3 are looked at.
                 for (int i = 0; i < _sfColl.Count - ncount; i++)
                 {
-                    Nullable<int> _frameno = _sfColl[i].FrameNo.Value;
+                    Nullable<int> _frameno = _sfColl[i].FrameNo.Nvalue;
                     if (_frameno != null)
                     {
-                        ls_Frame.Add(_sfColl[i].FrameNo.Value);
+                        ls_Frame.Add(_sfColl[i].FrameNo.Nvalue);
                     }
                 }
                 // A failed duplicate test disables the order check below rather than raising its
@@ -390,24 +390,24 @@ namespace Csrs.DataModelEntities
                 //For Frame between duplication check
                 foreach (Nullable<int> _lsFrame in ls_Frame)
                 {
-                    if (root.FrameModel.FrameSpacingColl != null && root.FrameModel.FrameSpacingColl.Count > 0 && _lsFrame != null && _lsFrame < Convert.ToInt32(root.FrameModel.FrameSpacingColl[0].SpacingNum))
+                    if (root.FrameTableModel.FSCollection != null && root.FrameTableModel.FSCollection.Count > 0 && _lsFrame != null && _lsFrame < Convert.ToInt32(root.FrameTableModel.FSCollection[0].StartFrame))
                     {
                         fndframe = false;
                         break;
                     }
                 }
-                if (root.FrameModel.FrameSpacingColl != null && root.FrameModel.FrameSpacingColl.Count > 0)
+                if (root.FrameTableModel.FSCollection != null && root.FrameTableModel.FSCollection.Count > 0)
                 {
                     // The upper bound is found the same way as above, and any collected frame
                     // above it also disables the order check.
-                    _value = root.FrameModel.FrameSpacingColl[(int)root.FrameModel.FrameSpacingColl.Count - 1].HoriDistFromRefFrame.Value;
+                    _value = root.FrameTableModel.FSCollection[(int)root.FrameTableModel.FSCollection.Count - 1].EndFrame.Nvalue;
                     if (!_value.HasValue)
                     {
-                        checkFrameNumber = root.FrameModel.FrameSpacingColl[(int)root.FrameModel.FrameSpacingColl.Count - 1].SpacingNum;
+                        checkFrameNumber = root.FrameTableModel.FSCollection[(int)root.FrameTableModel.FSCollection.Count - 1].StartFrame;
                     }
                     else
                     {
-                        checkFrameNumber = root.FrameModel.FrameSpacingColl[(int)root.FrameModel.FrameSpacingColl.Count - 1].HoriDistFromRefFrame;
+                        checkFrameNumber = root.FrameTableModel.FSCollection[(int)root.FrameTableModel.FSCollection.Count - 1].EndFrame;
                     }
                     foreach (Nullable<int> _lsFrame in ls_Frame)
                     {
@@ -426,7 +426,7 @@ namespace Csrs.DataModelEntities
                 }
                 if (!isSuccess)
                 {
-                    errMsg = MessageDictionary.Get("G00026");
+                    errMsg = CsrsFrameworkHelper.GetErrorMessage("G00026");
                     return errMsg;
                 }
             }
@@ -489,8 +489,8 @@ namespace Csrs.DataModelEntities
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Both references point to the same collection, so each row is compared with every
             // row, including itself.
-            _sfTest1 = root.ShearForceModel.PermissibleSFColl;
-            _sfTest2 = root.ShearForceModel.PermissibleSFColl;
+            _sfTest1 = root.ShearForceModel.PSWSF;
+            _sfTest2 = root.ShearForceModel.PSWSF;
             int dupcnt = 0;
             foreach (PermissibleSF t in _sfTest1)
             {

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class CompartmentInformationModel : BaseItem
     {
+        /// <summary>
+        /// The compartment rows of the model.
+        /// </summary>
+        public ObservableCollectionExtention<CompartmentInformation> CompInfoColl { get; set; }
     }
 }

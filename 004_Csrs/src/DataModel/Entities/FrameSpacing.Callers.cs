@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,20 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FrameSpacing : Frame
     {
+        private NDataAttribute<double> m_spacing;
+
+        public FrameSpacing()
+        {
+            m_spacing = RegisterNewNullProperty<double>("Spacing", ValidateData, "Spacing", true, "mm", EnumInputType.Normal);
+        }
+
+        /// <summary>
+        /// Spacing of the frames of the range (mm).
+        /// </summary>
+        public NDataAttribute<double> Spacing
+        {
+            get { return m_spacing; }
+            set { m_spacing = value; }
+        }
     }
 }

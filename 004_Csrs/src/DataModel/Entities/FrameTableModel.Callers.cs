@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,14 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FrameTableModel : BaseItem
     {
+        /// <summary>
+        /// The frame spacing ranges of the table.
+        /// </summary>
+        public ObservableCollectionExtention<FrameSpacing> FSCollection { get; set; }
+
+        /// <summary>
+        /// The frame locations of the table.
+        /// </summary>
+        public ObservableCollectionExtention<FrameLocation> FLCollection { get; set; }
     }
 }

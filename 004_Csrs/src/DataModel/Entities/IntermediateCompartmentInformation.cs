@@ -46,11 +46,11 @@ namespace Csrs.DataModel.Entities
         {
             // New compartments default to a floodable tank holding ballast until real data is
             // assigned.
-            m_compType = new NDataAttribute<CompartmentType>(CompartmentType.FloodAble, "Tank type");
+            m_compType = new NDataAttribute<CompartmentType>(Csrs.Common.CommonEntities.Enumeration.CompartmentType.FloodAble, "Tank type");
             m_bulkHeadId = new NDataAttribute<int>(0);
             m_compID = new DataAttribute<int>(0);
             m_compName = new DataAttribute<string>();
-            m_contentType = new NDataAttribute<ContentType>(ContentType.Ballast);
+            m_contentType = new NDataAttribute<ContentType>(Csrs.Common.CommonEntities.Enumeration.ContentType.Ballast);
             // Counts start at zero with unit "-" so they display as dimensionless values.
             m_nTransWebFrms = new DataAttribute<int>(0, "-");
             m_nLongWashBhds = new DataAttribute<int>(0, "-");

@@ -13,7 +13,7 @@ namespace Csrs.DataModel.Entities
     /// One row of permissible still-water shear forces for a frame: positive and negative limits
     /// for seagoing, harbour and flooded states.
     /// </summary>
-    public class PermissibleSF : BaseItem
+    public partial class PermissibleSF : BaseItem
     {
         #region Private Variables
         private NDataAttribute<int> m_frameNo;
@@ -164,7 +164,7 @@ namespace Csrs.DataModel.Entities
         {
             // The flooded values QswFPos and QswFNeg and Offset are left out of attribute
             // validation.
-            AddAttributeValidations(nameof(QswPos), nameof(QswNeg), nameof(QswPPos), nameof(QswPNeg), nameof(FrameNo));
+            AddMandatoryCheckRules(new[] { nameof(QswPos), nameof(QswNeg), nameof(QswPPos), nameof(QswPNeg), nameof(FrameNo) });
         }
 
 
@@ -179,7 +179,7 @@ namespace Csrs.DataModel.Entities
         {
 
             Root rootObj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            ShearForceModel sfObj = rootObj.ShearForce as ShearForceModel;
+            ShearForceModel sfObj = rootObj.ShearForceModel;
             // The local starts null, so the validator is fetched from the model and stored on
             // every call.
             ShearForceValidator validator = null;
@@ -193,14 +193,14 @@ namespace Csrs.DataModel.Entities
             if (FrameNo.HasValue)
             {
                 int frameno = FrameNo.Value;
-                var interruleErrorCode = GetReferenceValidator(DataModelAttributes.INTERRULE_AGAIN_HELPERS).Validate(CompareRule.Value,
-                    new object[] { key, this, frameno });
+                // The validator reads the row by its zero-based place in the model's rows.
+                var interruleErrorCode = validator.Validate(new object[] { key, this, sfObj.PSWSF.IndexOf(this) });
                 // An empty result or "N0000", in any case, means the rules passed.
                 if (!string.IsNullOrEmpty(interruleErrorCode) && !(string.Compare(interruleErrorCode, "N0000", true) == 0))
-                    ErrorInfo = new CsrsValidationError(propName: key, path: GetPath(key), errorCode: interruleErrorCode,
-                        ownerAttributeName: GetType().Name, errorMsg: validator.GetErrorMsg(interruleErrorCode, new object[] { ValueToCompare.DisplayPropertyName }));
+                    ErrorInfo = CsrsValidationError.CreateErrorInfo(key, GetItem(key)?.DisplayName, interruleErrorCode,
+                        GetType().Name, true, EnumErrorType.DataError, validator.ErrorCategory);
             }
-            return AppendValidationError(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
 
         #endregion ValidableBase Overrides

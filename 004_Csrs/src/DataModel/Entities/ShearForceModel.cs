@@ -56,7 +56,7 @@ namespace Csrs.DataModel.Entities
                 OnPropertyChanged("PSWSF");
                 // Reparents the new rows to this model after listeners have been told of the
                 // change.
-                SetParent(this, value);
+                SetParent(value);
             }
         }
         /// <summary>
@@ -77,7 +77,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 _lastUpdateTS = value;
-                if(DateTime.Compare(_lastUpdateTS,DateTime.Now)<0 && !MarkerHelper.IsGeneratingData() )
+                if(DateTime.Compare(_lastUpdateTS,DateTime.Now)<0 && !CsrsFrameworkHelper.DisableTSDateCheck() )
                 _lastUpdateTS = DateTime.Now;
             }
         }
@@ -89,17 +89,24 @@ namespace Csrs.DataModel.Entities
         }
         #endregion Properties
 
+        /// <summary>
+        /// The validator of the permissible shear force rows of this model.
+        /// </summary>
+        public Csrs.DataModelEntities.ShearForceValidator GetShrforcevalidatorInstance()
+        {
+            return new Csrs.DataModelEntities.ShearForceValidator(this);
+        }
+
         #region Private Methods
         protected override void AddDependentValidations()
         {
             // Frame numbers on this model depend on the frame table's start, end and spacing, so
             // edits there revalidate them.
-            AddDependentProperty($"{GetType().Name}-FrameNo",
-            typeof(FrameTableModel).Name + "-"+ nameof(FrameTableModel.StartFrame),
-            typeof(FrameTableModel).Name + "-"+ nameof(FrameTableModel.EndFrame),
-            typeof(FrameTableModel).Name + "-"+ nameof(FrameTableModel.Spacing)
+            AddDependentValidation($"{GetType().Name}-FrameNo",
+            typeof(FrameTableModel).Name + "-"+ "StartFrame",
+            typeof(FrameTableModel).Name + "-"+ "EndFrame",
+            typeof(FrameTableModel).Name + "-"+ "Spacing"
             );
-            RegisterDependencyValidator($"{GetType().Name}-FrameNo", DependentPropertyValidator.Validate, true);
         }
         /// <summary>
         /// Always reports valid, so the model's validity rests on per-row and dependency checks,
@@ -121,9 +128,8 @@ namespace Csrs.DataModel.Entities
             // attribute from validated data; the return is false.
             if (_obj.Value == null)
             {
-                String aObjName = _obj.Name + " " + ResourceInstance.Instance.ResourceManager1.GetString("G00093") + " at row " + _row;
-                PropertyCheckError = new CsrsValidationError(_obj.Name, null, aObjName, "ShearForceModel", false);
-                RemoveFromValidatedData(_obj);
+                String aObjName = _obj.Name + " " + ResourceProvider.Instance.ResourceManager.GetString("G00093") + " at row " + _row;
+                ValidateData(_obj.Name, new CsrsValidationError(_obj.Name, null, aObjName, "ShearForceModel", false));
                 return false;
             }
             return true;

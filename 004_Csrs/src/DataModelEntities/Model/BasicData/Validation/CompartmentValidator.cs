@@ -64,9 +64,9 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
 
         public string OnCompTypeChanged()
         {
-            if (_compart.CompartmentType != null && _compart.CompartmentType.Contains("mandatory input"))
+            if (_compart.CompartmentType != null && _compart.CompartmentType.ToString().Contains("mandatory input"))
             {
-                _compart.CompartmentType.Remove(0);
+                _compart.CompartmentType.ToString().Remove(0);
             }
 
             // This method always reports success, whatever the compartment type holds.
@@ -95,14 +95,14 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             // Groups non-zero IDs and keeps the keys that occur more than once. Rows whose ID
             // converts to 0 are never counted as duplicates. For IDs {1, 2, 2, 0, 0}, only key 2
             // is reported.
-            var comp = (from c in root.RootDataCollection.Compartments.AsEnumerable() where Convert.ToInt32(c.CompartmentID) != 0 group c by Convert.ToInt32(c.CompartmentID) into g where g.Count() > 1 select g.Key);
+            var comp = (from c in root.CompartmentInformationModel.CompInfoColl.AsEnumerable() where Convert.ToInt32(c.CompartmentID) != 0 group c by Convert.ToInt32(c.CompartmentID) into g where g.Count() > 1 select g.Key);
 
             strValid = "N0000";
             // Any duplicate at all produces the single message G0022. The duplicated IDs
             // themselves are not listed.
             if (comp.Count() > 0)
             {
-                strValid = Csrs.Common.ObjMsgMgr.GetProdMsg("G0022");
+                strValid = CsrsFrameworkHelper.GetErrorMessage("G0022");
             }
             if (strValid != "N0000")
                 return _strKey + strValid;
@@ -126,8 +126,8 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             }
 
             _compart = m_FrameNos[0] as CompartmentInformation;
-            m_StrFrame = _compart.StartFrame;
-            m_EndFrame = _compart.EndFrame;
+            m_StrFrame = _compart.StartFrame.Nvalue;
+            m_EndFrame = _compart.EndFrame.Nvalue;
 
             m_Index = Convert.ToInt32(m_FrameNos[3]);
 
@@ -157,31 +157,31 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             string ID = "N0000";
-            if (root.RootDataCollection.FrameLocations != null && (root.RootDataCollection.FrameLocations).Count > 0)
+            if (root.FrameTableModel.FLCollection != null && (root.FrameTableModel.FLCollection).Count > 0)
             {
 
 
                 // The first and last entries of FrameLocations serve as the lower and upper
                 // bounds. This assumes the list is in ascending order. Convert.ToInt32 rounds
                 // fractional positions, so 12.5 becomes 12.
-                int nTotalFrame = Convert.ToInt32(root.RootDataCollection.FrameLocations[0]);
-                int nMaxFrame = Convert.ToInt32(root.RootDataCollection.FrameLocations[root.RootDataCollection.FrameLocations.Count - 1]);
+                int nTotalFrame = Convert.ToInt32(root.FrameTableModel.FLCollection[0].FrameNumber);
+                int nMaxFrame = Convert.ToInt32(root.FrameTableModel.FLCollection[root.FrameTableModel.FLCollection.Count - 1].FrameNumber);
                 // Only the ordering rule takes effect here. Start must be strictly below end, so
                 // start 10 with end 10 is rejected.
-                if (_compart.StartFrame != null && _compart.EndFrame != null
-                    && _compart.StartFrame >= _compart.EndFrame && !(_compart.StartFrame == null) && !(_compart.StartFrame == null))
+                if (_compart.StartFrame.Nvalue != null && _compart.EndFrame.Nvalue != null
+                    && _compart.StartFrame.Nvalue >= _compart.EndFrame.Nvalue && !(_compart.StartFrame.Nvalue == null) && !(_compart.StartFrame.Nvalue == null))
                 {
                     // The index is shown 1-based, so m_Index 0 is reported as row 1.
-                    ID = string.Format(Csrs.Common.ObjMsgMgr.GetProdMsg("G00013"), _compart.StartFrame, _compart.EndFrame, m_Index + 1);
+                    ID = string.Format(CsrsFrameworkHelper.GetErrorMessage("G00013"), _compart.StartFrame.Nvalue, _compart.EndFrame.Nvalue, m_Index + 1);
 
                 }
-                else if (_compart.StartFrame == null && _compart.StartFrame != null && nTotalFrame < _compart.StartFrame && nMaxFrame > _compart.StartFrame && _compart.StartFrame < _compart.EndFrame)
+                else if (_compart.StartFrame.Nvalue == null && _compart.StartFrame.Nvalue != null && nTotalFrame < _compart.StartFrame.Nvalue && nMaxFrame > _compart.StartFrame.Nvalue && _compart.StartFrame.Nvalue < _compart.EndFrame.Nvalue)
                 {
-                    _compart.StartFrame = null;
+                    _compart.StartFrame.Nvalue = null;
                 }
-                else if (_compart.EndFrame == null && _compart.EndFrame != null && Convert.ToDouble(nMaxFrame) > m_EndFrame && Convert.ToDouble(nTotalFrame) < m_EndFrame && _compart.StartFrame < _compart.EndFrame)
+                else if (_compart.EndFrame.Nvalue == null && _compart.EndFrame.Nvalue != null && Convert.ToDouble(nMaxFrame) > m_EndFrame && Convert.ToDouble(nTotalFrame) < m_EndFrame && _compart.StartFrame.Nvalue < _compart.EndFrame.Nvalue)
                 {
-                    _compart.EndFrame = null;
+                    _compart.EndFrame.Nvalue = null;
                 }
 
             }
@@ -201,17 +201,17 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             if (m_FrameNos != null)
             {
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                bool FramesExist = root.RootDataCollection.FrameLocations != null;
+                bool FramesExist = root.FrameTableModel.FLCollection != null;
                 // If FrameLocations is null or empty, no bound is known. The range checks are
                 // skipped and the validation then relies on the ordering check.
-                if (root.RootDataCollection.FrameLocations != null && (root.RootDataCollection.FrameLocations).Count > 0)
+                if (root.FrameTableModel.FLCollection != null && (root.FrameTableModel.FLCollection).Count > 0)
                 {
 
 
-                    int nTotalFrame = Convert.ToInt32(root.RootDataCollection.FrameLocations[0]);
-                    int nMaxFrame = Convert.ToInt32(root.RootDataCollection.FrameLocations[root.RootDataCollection.FrameLocations.Count - 1]);
+                    int nTotalFrame = Convert.ToInt32(root.FrameTableModel.FLCollection[0].FrameNumber);
+                    int nMaxFrame = Convert.ToInt32(root.FrameTableModel.FLCollection[root.FrameTableModel.FLCollection.Count - 1].FrameNumber);
 
-                    int? StartFrame = _compart.StartFrame;
+                    int? StartFrame = _compart.StartFrame.Nvalue;
                     // A null StartFrame compares false against both bounds, so an empty value
                     // skips the range checks and goes on to the ordering check.
                     if (FramesExist && StartFrame < nTotalFrame)
@@ -219,11 +219,11 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         // Below the first frame gives G00021. Above the last frame gives G00018.
                         // The End check uses the same codes, so a code alone does not say which
                         // field failed.
-                        sMsgID = Csrs.Common.ObjMsgMgr.GetProdMsg("G00021");
+                        sMsgID = CsrsFrameworkHelper.GetErrorMessage("G00021");
                     }
                     else if (FramesExist && StartFrame > nMaxFrame)
                     {
-                        sMsgID = Csrs.Common.ObjMsgMgr.GetProdMsg("G00018");
+                        sMsgID = CsrsFrameworkHelper.GetErrorMessage("G00018");
                     }
                 }
             }
@@ -247,23 +247,23 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             if (m_FrameNos != null)
             {
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                bool FramesExist = root.RootDataCollection.FrameLocations != null;
-                if (root.RootDataCollection.FrameLocations != null && root.RootDataCollection.FrameLocations.Count > 0)
+                bool FramesExist = root.FrameTableModel.FLCollection != null;
+                if (root.FrameTableModel.FLCollection != null && root.FrameTableModel.FLCollection.Count > 0)
                 {
 
-                    int nTotalFrame = Convert.ToInt32(root.RootDataCollection.FrameLocations[0]);
-                    int nMaxFrame = Convert.ToInt32(root.RootDataCollection.FrameLocations[root.RootDataCollection.FrameLocations.Count - 1]);
+                    int nTotalFrame = Convert.ToInt32(root.FrameTableModel.FLCollection[0].FrameNumber);
+                    int nMaxFrame = Convert.ToInt32(root.FrameTableModel.FLCollection[root.FrameTableModel.FLCollection.Count - 1].FrameNumber);
 
                     // EndFrame is checked against the upper bound before the lower one. With a
                     // single frame location, both bounds are equal.
-                    int? EndFrame = _compart.EndFrame;
+                    int? EndFrame = _compart.EndFrame.Nvalue;
                     if (FramesExist && EndFrame > nMaxFrame)
                     {
-                        sMsgID = Csrs.Common.ObjMsgMgr.GetProdMsg("G00018");
+                        sMsgID = CsrsFrameworkHelper.GetErrorMessage("G00018");
                     }
                     else if (FramesExist && EndFrame < nTotalFrame)
                     {
-                        sMsgID = Csrs.Common.ObjMsgMgr.GetProdMsg("G00021");
+                        sMsgID = CsrsFrameworkHelper.GetErrorMessage("G00021");
                     }
                 }
             }

@@ -1,0 +1,17 @@
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// What ShearForceValidator calls on a permissible shear force row and PermissibleSF.cs lacks.
+    /// </summary>
+    public partial class PermissibleSF
+    {
+        /// <summary>
+        /// Clears the strength demand values of the row. A row of this program holds only the
+        /// permissible input values (the totals are kept in ShearForceModel.TotalSF), so there is
+        /// nothing on the row to clear.
+        /// </summary>
+        public void ClearStrengthDemandValues()
+        {
+        }
+    }
+}
