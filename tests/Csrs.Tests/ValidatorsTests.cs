@@ -65,6 +65,28 @@ namespace Csrs.Tests
             return row;
         }
 
+        private static PermissibleBM AddBendingRow(Root root, BMInputType input, int? frame, int? offset, double? hog, double? sag)
+        {
+            var row = new PermissibleBM();
+            row.FrameNo.Nvalue = frame;
+            row.Offset.Nvalue = offset;
+            row.MswHog.Nvalue = hog;
+            row.MswPHog.Nvalue = hog;
+            row.MswFHog.Nvalue = hog;
+            row.MswSag.Nvalue = sag;
+            row.MswPSag.Nvalue = sag;
+            row.MswFSag.Nvalue = sag;
+            BendingMomentModel model = root.BendingMomentModel;
+            model.InputType = input;
+            model.PSWBM = model.PSWBM ?? new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>();
+            if (!model.PSWBM.ContainsKey(input))
+            {
+                model.PSWBM[input] = new ObservableCollectionExtention<PermissibleBM>();
+            }
+            model.PSWBM[input].Add(row);
+            return row;
+        }
+
         [Fact]
         public void CompartmentRow_ValidatedByCompartmentValidator_ListsFrameErrorUntilFixed()
         {
@@ -207,6 +229,100 @@ namespace Csrs.Tests
             third.Offset.Nvalue = 100;
             first.FrameNo.Nvalue = 11;
             Assert.Equal("G00024", validator.Validate(new object[] { "FrameNo", first, 0 }));
+        }
+        [Fact]
+        public void BendingMomentRow_ValidatedByBendingMomentValidator_ListsSignWarningUntilFixed()
+        {
+            Root root = RegisterRoot();
+            PermissibleBM row = AddBendingRow(root, BMInputType.Excel, 20, 0, 1000, -900);
+            AddBendingRow(root, BMInputType.Excel, 30, 0, 1000, -900);
+
+            // A sagging limit above zero is a warning.
+            row.MswSag.Nvalue = 50;
+            Assert.False(row.ValidateData("MswSag", null));
+            CsrsValidationError error = Assert.Single(row.GetValidationErrors());
+            Assert.Equal("G00023", error.ErrorMessage);
+            Assert.Equal(EnumErrorCategory.Warning, error.ErrorCategory);
+
+            row.MswSag.Nvalue = -50;
+            Assert.True(row.ValidateData("MswSag", null));
+            Assert.Empty(row.GetValidationErrors());
+        }
+
+        [Fact]
+        public void BendingMomentValidator_LimitsByInputType()
+        {
+            Root root = RegisterRoot();
+            PermissibleBM single = AddBendingRow(root, BMInputType.Single, null, null, null, -900);
+            AddBendingRow(root, BMInputType.Single, 30, 0, 1000, -900);
+            PermissibleBM fns = AddBendingRow(root, BMInputType.FnS, null, null, null, null);
+            AddBendingRow(root, BMInputType.FnS, 30, 0, 1000, -900);
+            var validator = root.BendingMomentModel.GetBMvalidatorInstance();
+
+            // Missing limits are errors for Excel and single input only; hogging below zero warns.
+            Assert.Equal("G00093", validator.Validate(new object[] { "MswHog", single, 0, BMInputType.Single }));
+            Assert.Equal("N0000", validator.Validate(new object[] { "MswHog", fns, 0, BMInputType.FnS }));
+            single.MswFHog.Nvalue = -1;
+            Assert.Equal("G00022", validator.Validate(new object[] { "MswFHog", single, 0, BMInputType.Single }));
+            Assert.Equal(EnumErrorCategory.Warning, validator.ErrorCategory);
+
+            // Frame numbers and offsets are checked for Excel input only.
+            single.FrameNo.Nvalue = 500;
+            single.Offset.Nvalue = 5000;
+            Assert.Equal("N0000", validator.Validate(new object[] { "FrameNo", single, 0, BMInputType.Single }));
+            Assert.Equal("N0000", validator.Validate(new object[] { "Offset", single, 0, BMInputType.Single }));
+        }
+
+        [Fact]
+        public void BendingMomentValidator_ExcelFramesAndOffsets()
+        {
+            Root root = RegisterRoot();
+            PermissibleBM first = AddBendingRow(root, BMInputType.Excel, 20, 0, 1000, -900);
+            PermissibleBM second = AddBendingRow(root, BMInputType.Excel, 30, 0, 1000, -900);
+            AddBendingRow(root, BMInputType.Excel, 40, 0, 1000, -900);
+            var validator = root.BendingMomentModel.GetBMvalidatorInstance();
+            string Check(string key) => validator.Validate(new object[] { key, first, 0, BMInputType.Excel });
+
+            Assert.Equal("N0000", Check("FrameNo"));
+            // Below the frame table the message keeps its leading space; above it has none.
+            first.FrameNo.Nvalue = 9;
+            Assert.Equal(" G00024", Check("FrameNo"));
+            first.FrameNo.Nvalue = 61;
+            Assert.Equal("G00024", Check("FrameNo"));
+            // The same frame and offset twice; then out of order.
+            first.FrameNo.Nvalue = 30;
+            Assert.Equal("G00025", Check("FrameNo"));
+            first.FrameNo.Nvalue = 35;
+            Assert.Equal("G00026", Check("FrameNo"));
+
+            // The offset of a row may not exceed the spacing at its frame.
+            first.FrameNo.Nvalue = 20;
+            first.Offset.Nvalue = 801;
+            Assert.Equal("G00057", Check("Offset"));
+            first.Offset.Nvalue = null;
+            Assert.Equal("G00093", Check("Offset"));
+            first.Offset.Nvalue = 800;
+            Assert.Equal("N0000", Check("Offset"));
+        }
+
+        [Fact]
+        public void BendingMomentValidator_MaximumStillWaterRows()
+        {
+            Root root = RegisterRoot();
+            var row = new MaxSWBMForUS();
+            row.FrameNo.Nvalue = 20;
+            row.Offset.Nvalue = 0;
+            row.SeagoingSag.Nvalue = 10;
+            root.BendingMomentModel.SWBMForUS = new ObservableCollectionExtention<MaxSWBMForUS> { row, new MaxSWBMForUS() };
+            var validator = root.BendingMomentModel.GetBMvalidatorInstance();
+
+            // The seagoing sagging moment may not be above zero and must be given.
+            Assert.Equal("G00023", validator.Validate(new object[] { "SeagoingSag", row, 0 }));
+            Assert.Equal(EnumErrorCategory.Warning, validator.ErrorCategory);
+            row.SeagoingSag.Nvalue = null;
+            Assert.Equal("G00093", validator.Validate(new object[] { "SeagoingSag", row, 0 }));
+            row.FrameNo.Nvalue = 70;
+            Assert.Equal(" G00024", validator.Validate(new object[] { "FrameNo", row, 0 }));
         }
     }
 }

@@ -64,14 +64,14 @@ namespace Csrs.DataModel.Entities
                 var input = (BMInputType)vals[3];
                 var ind = (int)vals[2];
                 string returnString = null;
-                _envColl = _root.BendingMoment.ShipPermissibleBendingMomentSWBM(input);
+                _envColl = _root.BendingMomentModel.PSWBM[input];
                 if (_envColl.Count == 1)
                 {
                     // A table holding only one row whose fields are all null is treated as not yet
                     // filled in, so no per-field message is raised for it. This check uses ind
                     // while the MaxSWBM check below uses index 0; with one row, ind must be 0 or
                     // the indexer throws.
-                    if (_envColl[ind].FrameNo == null && _envColl[ind].Offset == null && _envColl[ind].MswHog == null && _envColl[ind].MswPHog == null && _envColl[ind].MswFHog == null && _envColl[ind].MswSag == null && _envColl[ind].MswPSag == null && _envColl[ind].MswFSag == null)
+                    if (_envColl[ind].FrameNo.Nvalue == null && _envColl[ind].Offset.Nvalue == null && _envColl[ind].MswHog.Nvalue == null && _envColl[ind].MswPHog.Nvalue == null && _envColl[ind].MswFHog.Nvalue == null && _envColl[ind].MswSag.Nvalue == null && _envColl[ind].MswPSag.Nvalue == null && _envColl[ind].MswFSag.Nvalue == null)
                     {
                         return "N0000";
                     }
@@ -88,13 +88,13 @@ namespace Csrs.DataModel.Entities
                 var ind = (int)vals[2];
                 var i = ind + 1;
                 ObservableCollection<MaxSWBMForUS> _envCollGen = null;
-                _envCollGen = _root.BendingMoment.MaxSWBMBendingMomentUS;
+                _envCollGen = _root.BendingMomentModel.SWBMForUS;
 
                 if (_envCollGen.Count == 1)
                 {
                     // Same rule as above for the maximum still-water table: a single row with
                     // frame, offset and sagging value all null counts as empty and passes.
-                    if (_envCollGen[0].FrameNo == null && _envCollGen[0].Offset == null && _envCollGen[0].SeagoingSag == null)
+                    if (_envCollGen[0].FrameNo.Nvalue == null && _envCollGen[0].Offset.Nvalue == null && _envCollGen[0].SeagoingSag.Nvalue == null)
                     {
                         return "N0000";
                     }
@@ -102,7 +102,7 @@ namespace Csrs.DataModel.Entities
 
                 if (string.CompareOrdinal(key, "FrameNo") == 0)
                 {
-                    message = ValidateFrameSWBM(_maxSWBM.FrameNo, _current, ind);
+                    message = ValidateFrameSWBM(_maxSWBM.FrameNo.Nvalue, _current, ind);
                     if (string.CompareOrdinal(message, "N0000") == 0)
                         return "N0000";
 
@@ -111,16 +111,16 @@ namespace Csrs.DataModel.Entities
 
                 if (string.CompareOrdinal(key, "SeagoingSag") == 0)
                 {
-                    if (_maxSWBM.SeagoingSag == null)
+                    if (_maxSWBM.SeagoingSag.Nvalue == null)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
 
-                    if (_maxSWBM.SeagoingSag > 0)
+                    if (_maxSWBM.SeagoingSag.Nvalue > 0)
                     {
                         m_erroCat = EnumErrorCategory.Warning;
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
 
@@ -131,17 +131,17 @@ namespace Csrs.DataModel.Entities
                 {
                     // The frame must exist in FrameLocation for the offset range check to run. If
                     // the frame is unknown, only the null and negative checks apply.
-                    FrameLocation _frameloc = _root.FrameLocation != null ? _root.FrameLocation.FirstOrDefault(p => p.Id == _maxSWBM.FrameNo) : null;
+                    FrameLocation _frameloc = _root.FrameTableModel.FLCollection != null ? _root.FrameTableModel.FLCollection.FirstOrDefault(p => p.FrameNumber == _maxSWBM.FrameNo.Nvalue) : null;
                                         
-                    if (_maxSWBM.Offset == null)
+                    if (_maxSWBM.Offset.Nvalue == null)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
 
-                    if (_maxSWBM.Offset < 0)
+                    if (_maxSWBM.Offset.Nvalue < 0)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
 
@@ -150,20 +150,20 @@ namespace Csrs.DataModel.Entities
                         // Same rules as for the permissible table: the offset must not exceed the
                         // Distance of the band containing the frame, and it must be zero when the
                         // frame is the Last of the final band.
-                        var _spacing = _root.FrameSpacing != null ? _root.FrameSpacing.FirstOrDefault(p => (p.First <= _frameloc.Id && p.Last > _frameloc.Id)) : null;
+                        var _spacing = _root.FrameTableModel.FSCollection != null ? _root.FrameTableModel.FSCollection.FirstOrDefault(p => (p.StartFrame <= _frameloc.FrameNumber && p.EndFrame.Nvalue > _frameloc.FrameNumber)) : null;
 
-                        if (_spacing != null && _spacing.Distance < (int)_maxSWBM.Offset)
+                        if (_spacing != null && _spacing.Spacing.Nvalue < (int)_maxSWBM.Offset.Nvalue)
                         {
-                            message = ResourceHelper.GetString("G00057");
+                            message = CsrsFrameworkHelper.GetErrorMessage("G00057");
                             return message;
                         }
 
                         if (_spacing == null)
                         {
-                            _spacing = _root.FrameSpacing != null ? _root.FrameSpacing.Last() : null;
-                            if (_spacing != null && _spacing.Last == _frameloc.Id && (int)_maxSWBM.Offset > 0)
+                            _spacing = _root.FrameTableModel.FSCollection != null ? _root.FrameTableModel.FSCollection.Last() : null;
+                            if (_spacing != null && _spacing.EndFrame.Nvalue == _frameloc.FrameNumber && (int)_maxSWBM.Offset.Nvalue > 0)
                             {
-                                message = ResourceHelper.GetString("G00057");
+                                message = CsrsFrameworkHelper.GetErrorMessage("G00057");
                                 return message;
                             }
                         }
@@ -177,13 +177,13 @@ namespace Csrs.DataModel.Entities
         private string ValidateFrameNumber(int? _value, int ind, BaseItem _current)
         {
             string msg = string.Empty;
-            _envColl = _root.BendingMoment.ShipPermissibleBendingMomentSWBM(BMInputType.Excel);
+            _envColl = _root.BendingMomentModel.PSWBM[BMInputType.Excel];
 
             string message = null;
 
             if (!_value.HasValue)
             {
-                message = ResourceHelper.GetString("G00093");
+                message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                 return message ?? "";
             }
 
@@ -193,8 +193,8 @@ namespace Csrs.DataModel.Entities
                 // rows (10,0), (10,0), (10,200) give one extra row, the second (10,0). Rows with a
                 // null offset are left out, so they never count as duplicates.
                 var _checkRow = _envColl
-                    .Where(s => s.FrameNo == _value && s.Offset != null)
-                    .GroupBy(s => (int?)s.Offset)
+                    .Where(s => s.FrameNo.Nvalue == _value && s.Offset.Nvalue != null)
+                    .GroupBy(s => (int?)s.Offset.Nvalue)
                     .SelectMany(grp => grp.Skip(1));
 
                 if (_checkRow != null && _checkRow.Count() > 0)
@@ -202,21 +202,21 @@ namespace Csrs.DataModel.Entities
                     // Only the first duplicate found is compared with the current row's offset, so
                     // when a frame has several duplicated offsets the message is raised only for
                     // rows that match the first one.
-                    if (_checkRow.First().Offset == _envColl[ind].Offset)
+                    if (_checkRow.First().Offset.Nvalue == _envColl[ind].Offset.Nvalue)
                     {
-                        msg = ResourceHelper.GetString("G00025");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00025");
                         return msg;
                     }
                 }
             }
 
-            if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+            if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
             {
                 // This check reads _perm, which is set in ValidatePermissibleFields before this
                 // method is called. Calling it from anywhere else would read a stale or null row.
-                if (_perm.FrameNo < _root.FrameSpacing[0].First)
+                if (_perm.FrameNo.Nvalue < _root.FrameTableModel.FSCollection[0].StartFrame)
                 {
-                    msg = ResourceHelper.GetString("G00024");
+                    msg = CsrsFrameworkHelper.GetErrorMessage("G00024");
                     int i = ind + 1;
                     // The row number goes into m_msgformat, and the returned text has no
                     // placeholder. The caller's string.Format(message, i) therefore leaves this
@@ -226,30 +226,30 @@ namespace Csrs.DataModel.Entities
                 }
             }
 
-            if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+            if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
             {
                 // The upper frame limit is the Last of the final spacing row, falling back to its
                 // First when Last is null. So an open-ended final spacing row is capped at its
                 // starting frame.
-                if (_root.FrameSpacing[_root.FrameSpacing.Count - 1].Last != null)
+                if (_root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame.Nvalue != null)
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].Last;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame;
                 }
                 else
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].First;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].StartFrame;
                 }
 
-                if (_perm.FrameNo > checkFrameNumber)
+                if (_perm.FrameNo.Nvalue > checkFrameNumber)
                 {
-                    msg = ResourceHelper.GetString("G00024");
+                    msg = CsrsFrameworkHelper.GetErrorMessage("G00024");
                     int i = ind + 1;
                     m_msgformat = "{0} " + i.ToString();
                     return msg;
                 }
             }
 
-            _envColl = _root.BendingMoment.ShipPermissibleBendingMomentSWBM(BMInputType.Excel);
+            _envColl = _root.BendingMomentModel.PSWBM[BMInputType.Excel];
             index = _envColl.IndexOf((_current as PermissibleBM));
 
             // These flags record faults anywhere in the table: a repeated frame/offset pair, or a
@@ -261,9 +261,9 @@ namespace Csrs.DataModel.Entities
             List<int?> list = new List<int?>();
             for (int i = 0; i < _envColl.Count; i++)
             {
-                if (_envColl[i].FrameNo != null)
+                if (_envColl[i].FrameNo.Nvalue != null)
                 {
-                    list.Add(_envColl[i].FrameNo);
+                    list.Add(_envColl[i].FrameNo.Nvalue);
                 }
             }
 
@@ -272,8 +272,8 @@ namespace Csrs.DataModel.Entities
                 if (item.HasValue)
                 {
                     var _check = _envColl
-                                .Where(s => s.FrameNo == item && s.Offset != null)
-                                .GroupBy(s => (int?)s.Offset)
+                                .Where(s => s.FrameNo.Nvalue == item && s.Offset.Nvalue != null)
+                                .GroupBy(s => (int?)s.Offset.Nvalue)
                                 .SelectMany(grp => grp.Skip(1));
 
 
@@ -287,9 +287,9 @@ namespace Csrs.DataModel.Entities
 
             foreach (var _each in list)
             {
-                if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+                if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
                 {
-                    if (_each.HasValue && _each.Value < _root.FrameSpacing[0].First)
+                    if (_each.HasValue && _each.Value < _root.FrameTableModel.FSCollection[0].StartFrame)
                     {
                         {
                             _selfskip2 = true;
@@ -300,15 +300,15 @@ namespace Csrs.DataModel.Entities
                 }
             }
 
-            if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+            if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
             {
-                if (_root.FrameSpacing[_root.FrameSpacing.Count - 1].Last != null)
+                if (_root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame.Nvalue != null)
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].Last;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame;
                 }
                 else
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].First;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].StartFrame;
                 }
 
                 foreach (var _each in list)
@@ -329,7 +329,7 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!CompareFrameAndOffset(_envColl))
                     {
-                        msg = ResourceHelper.GetString("G00026");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00026");
                         return msg;
                     }
                 }
@@ -379,16 +379,16 @@ namespace Csrs.DataModel.Entities
             List<PermissibleBM> c = new List<PermissibleBM>();
 
             var ret =
-                envColl.Where(p => p.FrameNo != null && p.Offset != null).ToList();
+                envColl.Where(p => p.FrameNo.Nvalue != null && p.Offset.Nvalue != null).ToList();
 
             c = ret.ToList();
             // SequenceEqual compares the row objects themselves, so the check passes only when the
             // stable order returns the same row instances in the same positions.
-            _returnCheck = c.OrderBy(p => (int?)p.FrameNo).ThenBy(p => (int?)p.Offset).SequenceEqual(ret);
+            _returnCheck = c.OrderBy(p => (int?)p.FrameNo.Nvalue).ThenBy(p => (int?)p.Offset.Nvalue).SequenceEqual(ret);
 
             if (!_returnCheck)
             {
-                _returnCheck = c.OrderByDescending(p => (int?)p.FrameNo).ThenByDescending(p => (int?)p.Offset).SequenceEqual(ret);
+                _returnCheck = c.OrderByDescending(p => (int?)p.FrameNo.Nvalue).ThenByDescending(p => (int?)p.Offset.Nvalue).SequenceEqual(ret);
             }
 
             return _returnCheck;
@@ -404,14 +404,14 @@ namespace Csrs.DataModel.Entities
             List<MaxSWBMForUS> c = new List<MaxSWBMForUS>();
 
             var ret =
-                envColl.Where(p => p.FrameNo != null && p.Offset != null).ToList();
+                envColl.Where(p => p.FrameNo.Nvalue != null && p.Offset.Nvalue != null).ToList();
 
             c = ret.ToList();
-            _returnCheck = c.OrderBy(p => (int?)p.FrameNo).ThenBy(p => (int?)p.Offset).SequenceEqual(ret);
+            _returnCheck = c.OrderBy(p => (int?)p.FrameNo.Nvalue).ThenBy(p => (int?)p.Offset.Nvalue).SequenceEqual(ret);
 
             if (!_returnCheck)
             {
-                _returnCheck = c.OrderByDescending(p => (int?)p.FrameNo).ThenByDescending(p => (int?)p.Offset).SequenceEqual(ret);
+                _returnCheck = c.OrderByDescending(p => (int?)p.FrameNo.Nvalue).ThenByDescending(p => (int?)p.Offset.Nvalue).SequenceEqual(ret);
             }
 
             return _returnCheck;
@@ -420,28 +420,28 @@ namespace Csrs.DataModel.Entities
         private string ValidateFrameSWBM(int? _value, BaseItem _current, int ind)
         {
             string msg = string.Empty;            
-            ObservableCollection<MaxSWBMForUS> _envColl = _root.BendingMoment.MaxSWBMBendingMomentUS;
+            ObservableCollection<MaxSWBMForUS> _envColl = _root.BendingMomentModel.SWBMForUS;
 
             string message = null;
 
             if (!_value.HasValue)
             {
-                message = ResourceHelper.GetString("G00093");
+                message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                 return message;
             }
 
             if (_value != null)
             {
                 var _checkRow = _envColl
-                    .Where(s => s.FrameNo == _value && s.Offset != null)
-                    .GroupBy(s => (int?)s.Offset)
+                    .Where(s => s.FrameNo.Nvalue == _value && s.Offset.Nvalue != null)
+                    .GroupBy(s => (int?)s.Offset.Nvalue)
                     .SelectMany(grp => grp.Skip(1));
 
                 if (_checkRow != null && _checkRow.Count() > 0)
                 {
-                    if (_checkRow.First().Offset == _envColl[ind].Offset)
+                    if (_checkRow.First().Offset.Nvalue == _envColl[ind].Offset.Nvalue)
                     {
-                        msg = ResourceHelper.GetString("G00025");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00025");
                         return msg ?? "";
                     }
                 }
@@ -449,33 +449,33 @@ namespace Csrs.DataModel.Entities
 
             // Here the limits are checked against _value rather than _perm, because _perm belongs
             // to the permissible table.
-            if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+            if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
             {
-                int firstFrameSpacingRow = _root.FrameSpacing[0].First;
+                int firstFrameSpacingRow = _root.FrameTableModel.FSCollection[0].StartFrame;
 
                 if (firstFrameSpacingRow > _value)
                 {
-                    msg = ResourceHelper.GetString("G00024");
+                    msg = CsrsFrameworkHelper.GetErrorMessage("G00024");
                     int i = ind + 1;
                         m_msgformat = "{0} " + i.ToString();
                         return " " + msg;
                 }  
             }
 
-            if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+            if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
             {
-                if (_root.FrameSpacing[_root.FrameSpacing.Count - 1].Last == null)
+                if (_root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame.Nvalue == null)
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].First;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].StartFrame;
                 }
                 else
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].Last;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame;
                 }
 
                 if (checkFrameNumber < _value)
                 {
-                    msg = ResourceHelper.GetString("G00024");
+                    msg = CsrsFrameworkHelper.GetErrorMessage("G00024");
                     int i = ind + 1;
                     m_msgformat = "{0} " + i.ToString();
                     return " " + msg;
@@ -492,9 +492,9 @@ namespace Csrs.DataModel.Entities
 
             for (int i = 0; i < _envColl.Count; i++)
             {
-                if (_envColl[i].FrameNo != null)
+                if (_envColl[i].FrameNo.Nvalue != null)
                 {
-                    list.Add(_envColl[i].FrameNo);
+                    list.Add(_envColl[i].FrameNo.Nvalue);
                 }
             }
 
@@ -503,8 +503,8 @@ namespace Csrs.DataModel.Entities
                 if (item.HasValue)
                 {
                     var _check = _envColl
-                                .Where(s => s.FrameNo == item && s.Offset != null)
-                                .GroupBy(s => (int?)s.Offset)
+                                .Where(s => s.FrameNo.Nvalue == item && s.Offset.Nvalue != null)
+                                .GroupBy(s => (int?)s.Offset.Nvalue)
                                 .SelectMany(grp => grp.Skip(1));
 
                     if (_check != null && _check.Count() > 0)
@@ -517,9 +517,9 @@ namespace Csrs.DataModel.Entities
 
             foreach (var _each in list)
             {
-                if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+                if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
                 {
-                    if (_each.HasValue && _each.Value < _root.FrameSpacing[0].First)
+                    if (_each.HasValue && _each.Value < _root.FrameTableModel.FSCollection[0].StartFrame)
                     {
                         {
                             _framefromRow1 = false;
@@ -530,15 +530,15 @@ namespace Csrs.DataModel.Entities
                 }
             }
 
-            if (_root.FrameSpacing != null && _root.FrameSpacing.Count > 0)
+            if (_root.FrameTableModel.FSCollection != null && _root.FrameTableModel.FSCollection.Count > 0)
             {
-                if (_root.FrameSpacing[_root.FrameSpacing.Count - 1].Last == null)
+                if (_root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame.Nvalue == null)
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].First;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].StartFrame;
                 }
                 else
                 {
-                    checkFrameNumber = _root.FrameSpacing[_root.FrameSpacing.Count - 1].Last;
+                    checkFrameNumber = _root.FrameTableModel.FSCollection[_root.FrameTableModel.FSCollection.Count - 1].EndFrame;
                 }
 
                 foreach (var _each in list)
@@ -560,7 +560,7 @@ namespace Csrs.DataModel.Entities
 
             if (!_checkFeetRange)
             {
-                msg = ResourceHelper.GetString("G00026");
+                msg = CsrsFrameworkHelper.GetErrorMessage("G00026");
                 return msg;
             }
 
@@ -590,7 +590,7 @@ namespace Csrs.DataModel.Entities
             // falls through and passes.
             if (input == BMInputType.Excel && string.CompareOrdinal(key, "FrameNo") == 0)
             {
-                message = ValidateFrameNumber(_perm.FrameNo, ind, _current);
+                message = ValidateFrameNumber(_perm.FrameNo.Nvalue, ind, _current);
                 if (string.IsNullOrEmpty(message))
                 {
                     return "N0000";
@@ -603,16 +603,16 @@ namespace Csrs.DataModel.Entities
 
             if (string.CompareOrdinal(key, "MswHog") == 0)
             {
-                if (_perm.MswHog == null)
+                if (_perm.MswHog.Nvalue == null)
                 {
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -620,19 +620,19 @@ namespace Csrs.DataModel.Entities
                 // A comparison with a null nullable value is false, so this check cannot be
                 // reached with a null. For any input type other than Excel or Single, a null value
                 // falls through to this point and passes.
-                if (_perm.MswHog < 0)
+                if (_perm.MswHog.Nvalue < 0)
                 {
                     // The category is set to Warning before the message is chosen; Validate resets
                     // it to Error at the start of every call.
                     m_erroCat = EnumErrorCategory.Warning;
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -642,32 +642,32 @@ namespace Csrs.DataModel.Entities
 
             if (string.CompareOrdinal(key, "MswPHog") == 0)
             {
-                if (_perm.MswPHog == null)
+                if (_perm.MswPHog.Nvalue == null)
                 {
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
                         returnString = " at row";
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                 }
 
-                if (_perm.MswPHog < 0)
+                if (_perm.MswPHog.Nvalue < 0)
                 {
                     m_erroCat = EnumErrorCategory.Warning;
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -677,31 +677,31 @@ namespace Csrs.DataModel.Entities
 
             if (string.CompareOrdinal(key, "MswFHog") == 0)
             {
-                if (_perm.MswFHog == null)
+                if (_perm.MswFHog.Nvalue == null)
                 {
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                 }
 
-                if (_perm.MswFHog < 0)
+                if (_perm.MswFHog.Nvalue < 0)
                 {
                     m_erroCat = EnumErrorCategory.Warning;
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -711,31 +711,31 @@ namespace Csrs.DataModel.Entities
 
             if (string.CompareOrdinal(key, "MswSag") == 0)
             {
-                if (_perm.MswSag == null)
+                if (_perm.MswSag.Nvalue == null)
                 {
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                 }
 
-                if (_perm.MswSag > 0)
+                if (_perm.MswSag.Nvalue > 0)
                 {
                     m_erroCat = EnumErrorCategory.Warning;
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -745,31 +745,31 @@ namespace Csrs.DataModel.Entities
 
             if (string.CompareOrdinal(key, "MswFSag") == 0)
             {
-                if (_perm.MswFSag == null)
+                if (_perm.MswFSag.Nvalue == null)
                 {
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                 }
 
-                if (_perm.MswFSag > 0)
+                if (_perm.MswFSag.Nvalue > 0)
                 {
                     m_erroCat = EnumErrorCategory.Warning;
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -779,31 +779,31 @@ namespace Csrs.DataModel.Entities
 
             if (string.CompareOrdinal(key, "MswPSag") == 0)
             {
-                if (_perm.MswPSag == null)
+                if (_perm.MswPSag.Nvalue == null)
                 {
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
                 }
 
-                if (_perm.MswPSag > 0)
+                if (_perm.MswPSag.Nvalue > 0)
                 {
                     m_erroCat = EnumErrorCategory.Warning;
                     if (input == BMInputType.Excel)
                     {
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
                     else if (input == BMInputType.Single)
                     {
-                        message = ResourceHelper.GetString("G00023");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00023");
                         return string.Format(message, i) ?? "";
                     }
                 }
@@ -819,19 +819,19 @@ namespace Csrs.DataModel.Entities
                 string msgFrameOffset = string.Empty;
 
 
-                FrameLocation _frameloc = _root.FrameLocation != null ? _root.FrameLocation.FirstOrDefault(p => p.Id == _permisssibleModel.FrameNo) : null;
+                FrameLocation _frameloc = _root.FrameTableModel.FLCollection != null ? _root.FrameTableModel.FLCollection.FirstOrDefault(p => p.FrameNumber == _permisssibleModel.FrameNo.Nvalue) : null;
                 if (string.CompareOrdinal(key, "Offset") == 0)
                 {
-                    if (_permisssibleModel.Offset == null)
+                    if (_permisssibleModel.Offset.Nvalue == null)
                     {
-                        message = ResourceHelper.GetString("G00093");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00093");
                         return string.Format(message, i) ?? "";
                     }
 
-                    if (_permisssibleModel.Offset < 0)
+                    if (_permisssibleModel.Offset.Nvalue < 0)
                     {
                         msg = " at row";
-                        message = ResourceHelper.GetString("G00022");
+                        message = CsrsFrameworkHelper.GetErrorMessage("G00022");
                         // An extra " at row" argument is passed; it only shows if the resource
                         // text has a {1} placeholder.
                         return string.IsNullOrEmpty(message) ? "N0000" : string.Format(message, i, msg) ?? "";
@@ -843,13 +843,13 @@ namespace Csrs.DataModel.Entities
                         // Last exclusive. Example: a band First 10, Last 20 covers frames 10 to
                         // 19, and the offset there must not exceed its Distance. A frame equal to
                         // Last is not in any band, and then the else branch applies.
-                        var _spacing = _root.FrameSpacing != null ? _root.FrameSpacing.FirstOrDefault(p => (p.First <= _frameloc.Id && p.Last > _frameloc.Id)) : null;
+                        var _spacing = _root.FrameTableModel.FSCollection != null ? _root.FrameTableModel.FSCollection.FirstOrDefault(p => (p.StartFrame <= _frameloc.FrameNumber && p.EndFrame.Nvalue > _frameloc.FrameNumber)) : null;
 
                         // The (int) cast drops any fractional part. Example: an offset of 600.9 is
                         // compared as 600, so with Distance 600 it passes.
-                        if (_spacing != null && _spacing.Distance < (int)_permisssibleModel.Offset)
+                        if (_spacing != null && _spacing.Spacing.Nvalue < (int)_permisssibleModel.Offset.Nvalue)
                         {
-                            msgFrameOffset = ResourceHelper.GetString("G00057");
+                            msgFrameOffset = CsrsFrameworkHelper.GetErrorMessage("G00057");
                             return msgFrameOffset;
                         }
 
@@ -858,12 +858,12 @@ namespace Csrs.DataModel.Entities
                         // throws if FrameSpacing is empty.
                         if (_spacing == null)
                         {
-                            _spacing = _root.FrameSpacing != null ? _root.FrameSpacing.Last() : null;
+                            _spacing = _root.FrameTableModel.FSCollection != null ? _root.FrameTableModel.FSCollection.Last() : null;
                             // The G00057 text is returned without string.Format, so it carries no
                             // row number.
-                            if (_spacing != null && _spacing.Last == _frameloc.Id && (int)_permisssibleModel.Offset > 0)
+                            if (_spacing != null && _spacing.EndFrame.Nvalue == _frameloc.FrameNumber && (int)_permisssibleModel.Offset.Nvalue > 0)
                             {
-                                msgFrameOffset = ResourceHelper.GetString("G00057");
+                                msgFrameOffset = CsrsFrameworkHelper.GetErrorMessage("G00057");
                                 return msgFrameOffset;
                             }
 

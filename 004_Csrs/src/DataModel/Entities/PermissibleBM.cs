@@ -103,8 +103,8 @@ namespace Csrs.DataModel.Entities
                 //  Fix for 'EntityKey Already Exists' issue, happens while mapping this object in Singleton Cache (in PersistenceManager)
                 // Get Root, BM_InputMethod
                 Root rootObj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                BendingMomentModel bmObj = rootObj.BendingMoment as BendingMomentModel;
-                BMInputType bmEnum = bmObj.BmInputMethod.Value;
+                BendingMomentModel bmObj = rootObj.BendingMomentModel;
+                BMInputType bmEnum = bmObj.InputType;
 
                 // Check Stations input Method is set & FrameNo is 0
                 if (FrameNo.Value == 0 && bmEnum == BMInputType.FnS)
@@ -115,7 +115,7 @@ namespace Csrs.DataModel.Entities
                 }
                 else
                 {
-                    return Id;
+                    return base.UniqueID;
                 }
             }
         }
@@ -127,7 +127,7 @@ namespace Csrs.DataModel.Entities
         {
             // Offset and the flooded values MswFHog and MswFSag get no attribute validation; only
             // these five names do.
-            AddAttributeValidations(nameof(FrameNo), nameof(MswHog), nameof(MswSag), nameof(MswPHog), nameof(MswPSag));
+            AddMandatoryCheckRules(new[] { nameof(FrameNo), nameof(MswHog), nameof(MswSag), nameof(MswPHog), nameof(MswPSag) });
         }
         #endregion Private Methods
 
@@ -139,8 +139,8 @@ namespace Csrs.DataModel.Entities
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             Root rootObj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            BendingMomentModel bmObj = rootObj.BendingMoment as BendingMomentModel;
-            BMInputType bmEnum = bmObj.BmInputMethod.Value;
+            BendingMomentModel bmObj = rootObj.BendingMomentModel;
+            BMInputType bmEnum = bmObj.InputType;
             // Reads FrameNo.Value with no HasValue check, unlike PermissibleSF, so it depends on
             // FrameNo holding a value here.
             int frameno = FrameNo.Value;
@@ -154,17 +154,17 @@ namespace Csrs.DataModel.Entities
                 Validator = validator;
             }
             //Validates Argument based on PropertyName and returns with ErrorInfo
-            string interruleErrorCode = GetReferenceValidator(DataModelAttributes.INTERRULE_AGAIN_HELPERS).
-            Validate(CompareRule.Value, new object[] { key, this, frameno, bmEnum });
+            // The validator reads the row by its zero-based place in the rows of the input type.
+            string interruleErrorCode = validator.Validate(new object[] { key, this, bmObj.PSWBM[bmEnum].IndexOf(this), bmEnum });
 
             // Null, empty or "N0000" in any letter case counts as no error; any other code
             // replaces ErrorInfo.
             if (!string.IsNullOrEmpty(interruleErrorCode) && !(string.Compare(interruleErrorCode, "N0000", true) == 0))
-                ErrorInfo = new CsrsValidationError(propName: key, path: GetPath(key), errorCode: interruleErrorCode, ownerAttributeName: GetType().Name,
-                                       errorMsg: validator.GetErrorMsg(interruleErrorCode, new object[] { ValueToCompare.DisplayPropertyName }));
+                ErrorInfo = CsrsValidationError.CreateErrorInfo(key, GetItem(key)?.DisplayName, interruleErrorCode, GetType().Name,
+                                       true, EnumErrorType.DataError, validator.ErrorCategory);
             // Runs on both paths, so the ErrorInfo passed in is appended when no new error was
             // built.
-            return AppendValidationError(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         #endregion Protected Methods
     }
