@@ -19,6 +19,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// offered in lists.
         /// </summary>
         [Localize("None")]
-        DHOT
+        DHOT,
+        /// <summary>
+        /// Container carrier, as the section checks name it; no project of this program is one.
+        /// Not offered in lists.
+        /// </summary>
+        [Localize("None")]
+        CCarrier
     }
 }

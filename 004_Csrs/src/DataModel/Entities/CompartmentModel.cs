@@ -144,7 +144,7 @@ namespace Csrs.DataModel.Entities
         {
             get
             {
-                return (Parent as SectionModel).SecID.Value + "CM" + CompartmentId.Value;
+                return (Parent as SectionModel).SectionID.Value + "CM" + CompartmentId.Value;
             }
         }
 
@@ -175,10 +175,10 @@ namespace Csrs.DataModel.Entities
                 SectionModel section = Parent as SectionModel;
                 String qString = "Longitudinal Modeling - ";
                 // Query text is "Longitudinal Modeling - <GeoID> - CompartmentModel".
-                qString = qString + section.GeoID.Value + " - " + GetType().Name;
+                qString = qString + section.SectionName.Value + " - " + GetType().Name;
 
-                sTaskId = GetTaskID(section.SecID.Value, 0);
-                ErrorInfo = DataHelper.Instance.GetCsrsErrorObject(sKey, "", sErrorMsg, Value.GetType().Name, qString, false, EnumErrorType.Error, EnumErrorCategory.None, null, sTaskId);
+                sTaskId = GetTaskID(section.SectionID.Value, 0);
+                ErrorInfo = new CsrsValidationError(sKey, "", sErrorMsg, GetType().Name, qString, false, EnumErrorType.Error, EnumErrorCategory.None, null, sTaskId);
             }
             return base.ValidateObject(sKey, ErrorInfo);
         }
@@ -192,7 +192,7 @@ namespace Csrs.DataModel.Entities
             int? secID = iSecId;
             int? geomId = iGeomId;
             int? compartmentId = CompartmentId.Value;
-            CsrsModelingTaskID csrsModelingTaskID = DataHelper.Instance.CreateTaskId(
+            CsrsModelingTaskID csrsModelingTaskID = new CsrsModelingTaskID(
                 secID,
                 geomId,
                 null,
@@ -210,7 +210,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         protected override void AddDependentValidations()
         {
-            AddDependentValidation(new String[] { "RefTank" }); 
+            AddGroupOfDependents(new String[] { "RefTank" }); 
         }
         #endregion
     }

@@ -10,5 +10,20 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FrameSpacing : Frame
     {
+        private NDataAttribute<double> m_spacing;
+
+        public FrameSpacing()
+        {
+            m_spacing = RegisterNewNullProperty<double>("Spacing", ValidateData, "Frame spacing", "mm");
+        }
+
+        /// <summary>
+        /// The frame spacing of the range.
+        /// </summary>
+        public NDataAttribute<double> Spacing
+        {
+            get { return m_spacing; }
+            set { m_spacing = value; }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Csrs.Common.StructuralObjects;
 using System;
 using Csrs.Common.Base;
 
@@ -10,5 +11,14 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FrameTableModel : BaseItem
     {
+        /// <summary>
+        /// The frame spacing ranges of the frame table.
+        /// </summary>
+        public ObservableCollectionExtention<FrameSpacing> FSCollection { get; set; }
+
+        /// <summary>
+        /// The frame locations of the frame table.
+        /// </summary>
+        public ObservableCollectionExtention<FrameLocation> FLCollection { get; set; }
     }
 }

@@ -67,8 +67,8 @@ namespace Csrs.DataModel.Entities
         {
             // The lookup code falls back to EID the first time and is kept in CommonEID for later
             // calls.
-            CommonEID = (CommonEID ?? EID);
-            string zoneMat = Common.Utilities.Settings.GetErrorMessageLookupValue(CommonEID, new object[] { key, this });
+            Validator = Validator ?? Parent?.Validator;
+            string zoneMat = Validator.GetErrorMessage(key, this);
             // The lookup value may be "code,field"; the first part is the message code and the
             // optional second part names the field the error refers to.
             string errorMessageLookupValue = String.IsNullOrEmpty(zoneMat) ? zoneMat : zoneMat.Split(',')[0];
@@ -86,9 +86,9 @@ namespace Csrs.DataModel.Entities
                 // The section number is parsed as an integer and suffixed with ",0" to form the
                 // changed-field value, so SecNo "07" becomes "7,0"; this needs the parent to be a
                 // SectionModel with a numeric SecNo.
-                changedFieldName = (int.Parse((this.ParentModel as SectionModel).SecNo) + "" + ",0");
-                ErrorInfo = Common.Validation.CsrsValidationError.Create(
-                    refField, "", errorMessageLookupValue, this.GetType().Name, "Longitudinal Modeling - " + (this.ParentModel as SectionModel).SecNo, false,
+                changedFieldName = ((this.Parent as SectionModel).SectionID.Value + "" + ",0");
+                ErrorInfo = new Common.Validation.CsrsValidationError(
+                    refField, "", errorMessageLookupValue, this.GetType().Name, "Longitudinal Modeling - " + (this.Parent as SectionModel).SectionName.Value, false,
                     Common.CommonEntities.Enumeration.EnumErrorType.VALIDATION, Common.CommonEntities.Enumeration.EnumErrorCategory.VALIDATION, null,
                     changedFieldName, null);
             }
@@ -104,7 +104,7 @@ namespace Csrs.DataModel.Entities
 
             // MaterialID is registered as a dependent property so that changing it brings this
             // zone back into validation.
-            RegisterDependentProperties(new string[] { "MaterialID" });
+            AddGroupOfDependents(new string[] { "MaterialID" });
 
         }
     }

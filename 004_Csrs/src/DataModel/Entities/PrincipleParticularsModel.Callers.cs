@@ -1,3 +1,4 @@
+using Csrs.Common.CommonEntities.Enumeration;
 using System;
 using Csrs.Common.Base;
 
@@ -10,5 +11,32 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PrincipleParticularsModel : BaseItem
     {
+        private DataAttribute<double> m_lengthBetweenPerpendiculars;
+
+        public PrincipleParticularsModel()
+        {
+            m_lengthBetweenPerpendiculars = RegisterNewProperty<double>("LengthBetweenPerpendiculars", ValidateData, "Length between perpendiculars, LBP", "m", EnumInputType.UserInput);
+        }
+
+        /// <summary>
+        /// Length between perpendiculars, LBP (m).
+        /// </summary>
+        public DataAttribute<double> LengthBetweenPerpendiculars
+        {
+            get { return m_lengthBetweenPerpendiculars; }
+            set { m_lengthBetweenPerpendiculars = value; }
+        }
+
+        /// <summary>
+        /// The ship type of the project, as the rules take it: both double hull oil tanker kinds
+        /// are DHOT.
+        /// </summary>
+        public ShipType ShipType()
+        {
+            Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            ShipType shipType = root?.ProjectModel?.ShipType?.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
+            return shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithCorr || shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithoutCorr
+                ? Csrs.Common.CommonEntities.Enumeration.ShipType.DHOT : shipType;
+        }
     }
 }

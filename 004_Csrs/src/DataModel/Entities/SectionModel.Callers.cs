@@ -1,33 +1,119 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Controls;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.ValidationRules;
 
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// SectionModel as the built entities and the rule calculator use it. (SectionModel.cs belongs to another version of
-    /// the program: it rests on members and types known nowhere in this program, and is not built.)
+    /// The members SectionModel.cs calls and nobody holds, written from their calls.
     /// </summary>
-    [Serializable]
-    public class SectionModel : BaseItem
+    public partial class SectionModel
     {
-        private DataAttribute<int> m_sectionID;
+        /// <summary>
+        /// The frame number of the section this one was cloned from; empty for a section that is not a clone.
+        /// </summary>
+        public string CloneFrameNo { get; set; }
 
-        public SectionModel()
+        /// <summary>
+        /// A list of the section (material zones, geometries, strakes, ...) was set: the section's
+        /// dirty flags are seeded, so later changes can be flagged.
+        /// </summary>
+        private void SetSectionModelDirtyInfo(object changed)
         {
-            m_sectionID = RegisterNewProperty<int>("SectionID", ValidateData, null, true, "", EnumInputType.Straight);
-        }
-
-        public DataAttribute<int> SectionID
-        {
-            get { return m_sectionID; }
-            set { m_sectionID = value; }
+            SetSectionModelDirtyInfo();
         }
 
         /// <summary>
-        /// The strakes of the section.
+        /// A new section starts with no compartment breadths for filling levels.
         /// </summary>
-        public List<StrakeModel> StrakeList { get; set; } = new List<StrakeModel>();
+        private void CreateInitCompartmentBredth()
+        {
+            CompartmentBredthForFillinglevels = new Dictionary<int, Dictionary<double, double>>();
+        }
+
+        /// <summary>
+        /// Once the section has its parent, its field rules (FrameNo and Offset zero or positive) are registered.
+        /// </summary>
+        private void RegisterCalculationRules()
+        {
+            AddValidationRules();
+        }
+
+        /// <summary>
+        /// The error of the field key as the section's validator gives it ("" or "N0000" when none,
+        /// "code,key" to file it under another key).
+        /// </summary>
+        private string GetGlobalErrorvalue(string key)
+        {
+            return Validator == null ? string.Empty : Validator.Validate(new object[] { key, this }) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Adds a rule on propName given by a field validator (which returns "N0000" for a valid value).
+        /// </summary>
+        private void AddRule(string propName, Func<object, string> fieldValidator, bool validateOnChange)
+        {
+            AddRule(new FieldValidatorRule(propName, fieldValidator));
+        }
+
+        /// <summary>
+        /// The web frame types whose ranges (closed at both ends) hold the frame frameNo.
+        /// </summary>
+        private List<FrameType> GetFrameType(NDataAttribute<int> frameNo)
+        {
+            Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var table = root?.WebFrameTableModel?.WebFSCollection;
+            if (table == null || !frameNo.HasValue)
+            {
+                return new List<FrameType>();
+            }
+            return table.Keys.Where(ft => table[ft].Any(p => p.StartFrame.Value <= frameNo.Value && frameNo.Value <= p.EndFrame.Value)).ToList();
+        }
+
+        /// <summary>
+        /// XL, the longitudinal location of the section: the location of its frame plus the offset
+        /// (mm, so divided by 1000), as the midship check takes it.
+        /// </summary>
+        private void GetValueForLLP(DataAttribute<int?> offset)
+        {
+            Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            FrameLocation frame = root?.FrameTableModel?.FLCollection?.FirstOrDefault(p => Convert.ToDouble(p.FrameNumber.Value) == Convert.ToDouble(FrameNo.Value));
+            if (frame != null)
+            {
+                m_xl.Value = Convert.ToDouble(frame.DistanceFromAP.Value) + (Convert.ToDouble(offset.Value) / 1000);
+            }
+        }
+
+        /// <summary>
+        /// A rule from a field validator: broken when the validator gives a message other than "N0000".
+        /// </summary>
+        private class FieldValidatorRule : Rule
+        {
+            private readonly Func<object, string> m_validate;
+
+            public FieldValidatorRule(string propName, Func<object, string> validate)
+                : base(propName, propName, null)
+            {
+                m_validate = validate;
+            }
+
+            public override bool ValidateRule(BaseItem item)
+            {
+                string result = m_validate(item.GetItem(PropertyName)?.Value);
+                Description = result;
+                return string.IsNullOrEmpty(result) || result == "N0000";
+            }
+
+            public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+            {
+                string result = m_validate(value);
+                return string.IsNullOrEmpty(result) || result == "N0000" ? ValidationResult.ValidResult : new ValidationResult(false, result);
+            }
+        }
     }
 }

@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
-    public class SectionModel : BaseItem
+    public partial class SectionModel : BaseItem
     {
         /// <summary>
         /// Member variables
@@ -572,7 +572,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_currentGeometryModel = value;
-                SetSelectedGeometry(value);
+                SetSelectedGeometry(value?.GeometryName.Value);
             }
         }
 
@@ -951,11 +951,11 @@ namespace Csrs.DataModel.Entities
             if (!string.IsNullOrEmpty(errorList) && string.Compare(errorList, "N0000", true) != 0)
             {
                 // The extra info is the Frames value followed by ",0,0".
-                extraInfo = Convert.ToDouble(Frames).ToString() + ",0,0";
+                extraInfo = Convert.ToDouble(FrameNo.Value).ToString() + ",0,0";
 
                 if (strerrorList.Length == 2 && strerrorList[1] == "Warning")
                 {
-                    ErrorInfo = CsrsValidationError.InitializeFrom(strKey, "", strerrorList[0], this.GetType().Name, "Longitudinal Modeling - " + m_sectionName.Value, false, EnumErrorType.Warning, EnumErrorCategory.DataValidation, null, extraInfo);
+                    ErrorInfo = new CsrsValidationError(strKey, "", strerrorList[0], this.GetType().Name, "Longitudinal Modeling - " + m_sectionName.Value, false, EnumErrorType.Warning, EnumErrorCategory.DataValidation, null, extraInfo);
                 }
                 else
                 {
@@ -964,7 +964,7 @@ namespace Csrs.DataModel.Entities
                     // The "DataMissing" marker selects the DataMissing error type and is removed
                     // from the text that is reported.
                     errorList = strerrorList[0].Contains("DataMissing") ? strerrorList[0].Replace("DataMissing", "") : strerrorList[0];
-                    ErrorInfo = CsrsValidationError.InitializeFrom(strKey, "", errorList, this.GetType().Name, "Longitudinal Modeling - " + m_sectionName.Value, false, errType, EnumErrorCategory.InputContent, null, extraInfo);
+                    ErrorInfo = new CsrsValidationError(strKey, "", errorList, this.GetType().Name, "Longitudinal Modeling - " + m_sectionName.Value, false, errType, EnumErrorCategory.InputContent, null, extraInfo);
                 }
             }
             // The base validation always receives strKey, which may be the key taken from the
@@ -983,15 +983,15 @@ namespace Csrs.DataModel.Entities
         {
             // FrameNo is revalidated when a frame table StartFrame changes, and Offset is
             // revalidated when a Spacing changes.
-            AddDependentPropertyName(GetType().Name + "-FrameNo",
+            AddDependentValidation(GetType().Name + "-FrameNo",
                                         typeof(FrameTableModel).Name + "-StartFrame");
             AddRule(GetType().Name + "-FrameNo",
                                             DependentPropertyValidator.Validate, true);
-            AddDependentPropertyName(GetType().Name + "-Offset",
+            AddDependentValidation(GetType().Name + "-Offset",
                                         typeof(FrameTableModel).Name + "-Spacing");
             AddRule(GetType().Name + "-Offset",
                                             DependentPropertyValidator.Validate, true);
-            AddProcessedPropertiesForValidation(new string[] { "FrameNo", "Offset" });
+            AddGroupOfDependents(new string[] { "FrameNo", "Offset" });
         }
 
         /// <summary>
@@ -1006,7 +1006,7 @@ namespace Csrs.DataModel.Entities
             // Frame spacing ranges are half-open: StartFrame counts as inside and EndFrame does
             // not. With StartFrame 10 and EndFrame 20, frame 19 matches but frame 20 does not. A
             // frame beyond every range leaves fs null and fails with G00056.
-            var fs = root?.FrameTable?.FrameSpacingModelList?.FirstOrDefault(p => Convert.ToDouble(p.StartFrame) <= Convert.ToDouble(this.FrameNo) && Convert.ToDouble(p.EndFrame) > Convert.ToDouble(this.FrameNo));
+            var fs = root?.FrameTableModel?.FSCollection?.FirstOrDefault(p => Convert.ToDouble(p.StartFrame) <= Convert.ToDouble(this.FrameNo) && Convert.ToDouble(p.EndFrame) > Convert.ToDouble(this.FrameNo));
 
             if (fs == null)
             {
@@ -1054,7 +1054,7 @@ namespace Csrs.DataModel.Entities
 
             GetFrameType(FrameNo);
 
-            if (root.WebFrameTable.WebFrameSpacing == null || root.WebFrameTable.WebFrameSpacing.Count == 0)
+            if (root.WebFrameTableModel.WebFSCollection == null || root.WebFrameTableModel.WebFSCollection.Count == 0)
             {
                 _Errmsg = ApplicationHelper.GetResourceString("GW00059");
                 GetFrameType(FrameNo);
@@ -1065,7 +1065,7 @@ namespace Csrs.DataModel.Entities
             // GetFinalCompartmentRegionForSection never returns None, so one of the four cases
             // below always applies.
             EnumCompartmentRegion currRegion = GetFinalCompartmentRegionForSection();
-            foreach (FrameType _ft in root.WebFrameTable.WebFrameSpacing.Keys)
+            foreach (FrameType _ft in root.WebFrameTableModel.WebFSCollection.Keys)
             {
                 // Inside this switch, break leaves only the switch and goes on to the range check
                 // below, while continue skips to the next frame type. Swapping one for the other
@@ -1093,7 +1093,7 @@ namespace Csrs.DataModel.Entities
                         }
                     case EnumCompartmentRegion.Peak:
                         {
-                            if (root.BasicParMasterModel.ShipType() == ShipType.Tanker)
+                            if (root.PrincipleParticularsModel.ShipType() == ShipType.DHOT)
                             {
                                 if ((_ft == FrameType.R2) || (_ft == FrameType.R3) || (_ft == FrameType.R4) || (_ft == FrameType.U1) || (_ft == FrameType.U2))
                                 {
@@ -1104,7 +1104,7 @@ namespace Csrs.DataModel.Entities
                                     continue;
                                 }
                             }
-                            else if (root.BasicParMasterModel.ShipType() == ShipType.Bulker)
+                            else if (root.PrincipleParticularsModel.ShipType() == ShipType.BulkCarrier)
                             {
                                 if ((_ft == FrameType.R2) || (_ft == FrameType.R3))
                                 {
@@ -1129,7 +1129,7 @@ namespace Csrs.DataModel.Entities
                         }
                     case EnumCompartmentRegion.Side:
                         {
-                            if (root.BasicParMasterModel.ShipType() == ShipType.Tanker || root.BasicParMasterModel.ShipType() == ShipType.CCarrier)
+                            if (root.PrincipleParticularsModel.ShipType() == ShipType.DHOT || root.PrincipleParticularsModel.ShipType() == ShipType.CCarrier)
                             {
                                 if ((_ft == FrameType.R2) || (_ft == FrameType.R3) || (_ft == FrameType.R4))
                                 {
@@ -1140,7 +1140,7 @@ namespace Csrs.DataModel.Entities
                                     continue;
                                 }
                             }
-                            else if (root.BasicParMasterModel.ShipType() == ShipType.Bulker)
+                            else if (root.PrincipleParticularsModel.ShipType() == ShipType.BulkCarrier)
                             {
                                 if ((_ft == FrameType.R2) || (_ft == FrameType.R3))
                                 {
@@ -1162,7 +1162,7 @@ namespace Csrs.DataModel.Entities
                 // Web frame ranges are closed at both ends, unlike the spacing lookup above. With
                 // StartFrame 10 and EndFrame 20, frame 20 passes here. Any relevant frame type
                 // with no covering range fails the whole check at once.
-                if (!root.WebFrameTable.WebFrameSpacing[_ft].Any(p => (Convert.ToDouble(p.StartFrame) <= Convert.ToDouble(this.FrameNo)) && !(Convert.ToDouble(p.EndFrame) < Convert.ToDouble(this.FrameNo))))
+                if (!root.WebFrameTableModel.WebFSCollection[_ft].Any(p => (Convert.ToDouble(p.StartFrame) <= Convert.ToDouble(this.FrameNo)) && !(Convert.ToDouble(p.EndFrame) < Convert.ToDouble(this.FrameNo))))
                 {
                     _Errmsg = ApplicationHelper.GetResourceString("GW00059");
                     GetFrameType(FrameNo);
@@ -1217,9 +1217,9 @@ namespace Csrs.DataModel.Entities
             _Errmsg = string.Empty;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             FrameSpacing frameSpacing = null;
-            if (root?.FrameTable?.FrameSpacingModelList != null)
+            if (root?.FrameTableModel?.FSCollection != null)
             {
-                frameSpacing = root.FrameTable.FrameSpacingModelList.FirstOrDefault(p => Convert.ToDouble(p.StartFrame) <= Convert.ToDouble(this.FrameNo) && Convert.ToDouble(p.EndFrame) > Convert.ToDouble(this.FrameNo));
+                frameSpacing = root.FrameTableModel.FSCollection.FirstOrDefault(p => Convert.ToDouble(p.StartFrame) <= Convert.ToDouble(this.FrameNo) && Convert.ToDouble(p.EndFrame) > Convert.ToDouble(this.FrameNo));
             }
 
             if (frameSpacing != null)
@@ -1241,9 +1241,9 @@ namespace Csrs.DataModel.Entities
 
             // At the last EndFrame of the spacing table, the offset must be exactly 0. A null
             // offset also fails here, because null != 0 is true.
-            if (root.FrameTable.FrameSpacingModelList != null
-                && root.FrameTable.FrameSpacingModelList.Count() > 0
-                && Convert.ToDouble(root.FrameTable.FrameSpacingModelList.Last().EndFrame) == Convert.ToDouble(this.FrameNo))
+            if (root.FrameTableModel.FSCollection != null
+                && root.FrameTableModel.FSCollection.Count() > 0
+                && Convert.ToDouble(root.FrameTableModel.FSCollection.Last().EndFrame) == Convert.ToDouble(this.FrameNo))
             {
                 int? dOffsetVal = Offset.Value;
                 if (dOffsetVal != 0)
@@ -1277,20 +1277,20 @@ namespace Csrs.DataModel.Entities
         private bool ValidateMidshipSection()
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            FrameTableModel frames = root.FrameTable;
-            PrincipleParticularsModel pp = root.BasicParMasterModel;
+            FrameTableModel frames = root.FrameTableModel;
+            PrincipleParticularsModel pp = root.PrincipleParticularsModel;
             bool isMidShipSection = false;
             double xl = 0;
-            if (frames.Frames != null)
+            if (frames.FLCollection != null)
             {
-                foreach (FrameLocation frame in frames.Frames)
+                foreach (FrameLocation frame in frames.FLCollection)
                 {
-                    if (Convert.ToDouble(frame.FrameNo) == Convert.ToDouble(this.FrameNo))
+                    if (Convert.ToDouble(frame.FrameNumber.Value) == Convert.ToDouble(this.FrameNo))
                     {
                         // The offset is divided by 1000 before it is added to the frame location,
                         // which puts it in the same units as the location. A location of 120 with
                         // an offset of 500 gives xl = 120.5.
-                        xl = Convert.ToDouble(frame.Location.Value) + (Convert.ToDouble(this.Offset.Value) / 1000);
+                        xl = Convert.ToDouble(frame.DistanceFromAP.Value) + (Convert.ToDouble(this.Offset.Value) / 1000);
                         break;
                     }
                 }
@@ -1298,7 +1298,7 @@ namespace Csrs.DataModel.Entities
                 // A section counts as midship when xl lies between 0.3 and 0.7 of LBP, inclusive.
                 // With LBP 200, that range is 60 to 140. If no frame matches FrameNo, xl stays 0
                 // and the section is not midship.
-                if (xl >= 0.3 * Convert.ToDouble(pp.LBP.Value) && xl <= 0.7 * Convert.ToDouble(pp.LBP.Value))
+                if (xl >= 0.3 * Convert.ToDouble(pp.LengthBetweenPerpendiculars.Value) && xl <= 0.7 * Convert.ToDouble(pp.LengthBetweenPerpendiculars.Value))
                 {
                     isMidShipSection = true;
                 }

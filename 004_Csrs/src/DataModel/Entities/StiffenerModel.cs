@@ -107,7 +107,7 @@ namespace Csrs.DataModel.Entities
             {
                 // Assumes Parent is a SectionModel. If it is not, the as cast yields null and the
                 // access throws NullReferenceException.
-                return ((Parent as SectionModel).SectionID.Value + "STM" + SectionEntityID.Value);
+                return ((Parent as SectionModel).SectionID.Value + "STM" + StiffenerGroupID.Value);
 
             }
         }
@@ -183,7 +183,12 @@ namespace Csrs.DataModel.Entities
             FlangeGroupNameDisplay = "Flange" + id.ToString();
         }
 
-        protected override void OnParentSet() => SubscribePropertyChange();
+        /// <summary>
+        /// The project's Root, which owns a stiffener that has no parent yet.
+        /// </summary>
+        private BaseItem Root => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+        protected override void OnParentSet() => base.OnParentSet();
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
@@ -208,7 +213,7 @@ namespace Csrs.DataModel.Entities
 
                 // SingleOrDefault throws if more than one geometry shares this GeometryID. It
                 // yields null when none match.
-                geomModel = sec.Geometries.SingleOrDefault(p => p.GeometryID.Value == GeometryID.Value);
+                geomModel = sec.GeometryList.SingleOrDefault(p => p.GeometryID.Value == GeometryID.Value);
                 // GetTaskName tolerates a null geometry, but the GetTaskID call below reads
                 // geomModel.GeometryID and needs a match.
                 taskName = GetTaskName(geomModel);
@@ -234,10 +239,10 @@ namespace Csrs.DataModel.Entities
                 // geometry has a nonzero SectionID. In that case SingleOrDefault must find exactly
                 // one matching section.
                 if (this.Root is LongModelinglModel)
-                    taskName = taskName + (((this.Root as LongModelinglModel).Sections.SingleOrDefault(p => p.SectionID.Value == _geomModel.SectionID.Value)).SectionID) + " - ";
+                    taskName = taskName + (((this.Root as LongModelinglModel).SectionList.SingleOrDefault(p => p.SectionID.Value == _geomModel.SectionID.Value)).SectionID) + " - ";
             }
 
-            taskName = taskName + ((_geomModel.HullGirderLocation)) + " - ";
+            taskName = taskName + ((_geomModel.GeometryName.Value)) + " - ";
             return taskName;
         }
 
@@ -245,7 +250,7 @@ namespace Csrs.DataModel.Entities
         {
             // Only the section, geometry and this entity's SectionEntityID are set. The remaining
             // task ID slots are null, and iImParentID is not used.
-            CsrsModelingTaskID taskId = new CsrsModelingTaskID(iSecId, iGeomId, null, null, null, this.SectionEntityID.Value, null, null);
+            CsrsModelingTaskID taskId = new CsrsModelingTaskID(iSecId, iGeomId, null, null, null, this.StiffenerGroupID.Value, null, null);
             var strTaskID = JObject.FromObject(taskId);
             return strTaskID.ToString();
         }
@@ -254,7 +259,7 @@ namespace Csrs.DataModel.Entities
         {
             // These offset, count, spacing, name and order properties are validated together, so
             // changing one revalidates the rest.
-            AddDependentProperty(new string[] { "StiffenerOffset", "StiffenerOffsetNodeID", "StiffenerOffsetValue", "StiffenerCount", "StiffenerSpacing", "StiffenerUserID", "StiffenerOrder" });
+            AddGroupOfDependents(new string[] { "StiffenerOffset", "StiffenerOffsetNodeID", "StiffenerOffsetValue", "StiffenerCount", "StiffenerSpacing", "StiffenerUserID", "StiffenerOrder" });
         }
     }
 }

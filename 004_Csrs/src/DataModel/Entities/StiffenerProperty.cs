@@ -102,8 +102,8 @@ namespace Csrs.DataModel.Entities
         {           
             Initilize();
             // XML element values
-            this.SectionID.Value = section.ID.Value;
-            this.MaterialID = material.ID;
+            this.SectionID.Value = section.SectionID.Value;
+            this.MaterialID = material.MaterialID;
             this.CurrentAssessment.Value = AssessmentType.Initial;
             // Setp2:// Not in XML
             // Initialy these details will be assigned with null values.
@@ -451,7 +451,7 @@ namespace Csrs.DataModel.Entities
         }
 
         [JsonIgnore]
-        public override string UniqueID { get { return ((this.Parent as SectionModel).ID.Value + "STM" + this.StiffenerID.Value + "STPM" + this.ID.Value); } }
+        public override string UniqueID { get { return ((this.Parent as SectionModel).SectionID.Value + "STM" + this.StiffenerID.Value + "STPM" + this.ID.Value); } }
 
         [CompareIgnore]
         public DataAttribute<double> Lshr
@@ -808,8 +808,13 @@ namespace Csrs.DataModel.Entities
             m_stiffZ.InputType = EnumInputType.UserInput;
             // The top position comes from shared data at this moment and is not refreshed if that
             // data changes later.
-            m_stiffenerTopPosition = SharedData.GetTopPosition();
+            m_stiffenerTopPosition = new Point3D();
         }
+
+        /// <summary>
+        /// The project's Root, the system that owns the stiffener.
+        /// </summary>
+        private BaseItem OwnerSystem => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
         protected override void OnParentSet()
         {
@@ -841,13 +846,13 @@ namespace Csrs.DataModel.Entities
                     // SingleOrDefault throws on duplicate section IDs and yields null when none
                     // matches, so Name would fail; the geometry's section must exist exactly once
                     // in the owner model.
-                    tskName = tskName + (this.OwnerSystem as LongModelinglModel).LstSectionModel.SingleOrDefault(p => p.ID.Value == _geomModel.SectionID.Value).Name.Value + " - ";
+                    tskName = tskName + (this.OwnerSystem as LongModelinglModel).SectionList.SingleOrDefault(p => p.SectionID.Value == _geomModel.SectionID.Value).SectionName.Value + " - ";
                 }
             }
 
             // Result reads "Longitudinal Modeling - <section> - <geometry> - ", ready for the
             // caller to append the stiffener part.
-            tskName = tskName + ((GeometryModel)_geomModel).Name.Value + " - ";
+            tskName = tskName + ((GeometryModel)_geomModel).GeometryName.Value + " - ";
 
             return tskName;
         }
@@ -874,7 +879,7 @@ namespace Csrs.DataModel.Entities
         {
             // These four properties are revalidated together because a change to one can make the
             // others valid or invalid.
-            AddDependentValidation(new[] { "StiffProfile", "MaterialID", "PSM", "PSM2" });
+            AddGroupOfDependents(new[] { "StiffProfile", "MaterialID", "PSM", "PSM2" });
         }
 
         /// <summary>
@@ -884,10 +889,10 @@ namespace Csrs.DataModel.Entities
         {
             // ValidationErrors falls back to OwnerValidator on first use, so a later owner change
             // does not replace an already set validator.
-            ValidationErrors = ValidationErrors ?? OwnerValidator;
+            Validator = Validator ?? Parent?.Validator;
             // GetError returns either a task code alone or "task,field"; with exactly one comma
             // the second part overrides the key as the field name reported in the error.
-            var _taskname = ValidationErrors.GetError(key, this);
+            var _taskname = Validator.GetErrorMessage(key, this);
           
             // Split always yields at least one element, so the zero-count branch below never fires
             // and _taskname is always the part before the first comma. With "T12,Profile" the task
@@ -911,19 +916,19 @@ namespace Csrs.DataModel.Entities
                 // SingleOrDefault throws if two geometries share the GeometryID; if none matches,
                 // GetTaskName returns only the prefix but GetObjectName below dereferences the
                 // null geometry.
-                _geomModel = (_sectionModel.CurrentGeometry.AsEnumerable<GeometryModel>()).SingleOrDefault(p => p.ID.Value == this.GeometryID.Value);
+                _geomModel = (_sectionModel.GeometryList.AsEnumerable<GeometryModel>()).SingleOrDefault(p => p.GeometryID.Value == this.GeometryID.Value);
                 _entityName = GetTaskName(_geomModel);
 
                 // The object name ties the error to section, geometry and stiffener so the error
                 // list can locate the item.
-                objectName = GetObjectName(_sectionModel.ID.Value, _geomModel.ID.Value, StiffenerID.Value);                 
+                objectName = GetTaskID(_sectionModel.SectionID.Value, _geomModel.GeometryID.Value, StiffenerID.Value);                 
                 if (_sectionModel != null)
                 {
 
                     // The group ID shown comes from the section's stiffener whose ID equals this
                     // StiffenerID; with no match the "Stiffener GID : " label is kept with nothing
                     // after it.
-                    _entityName = _entityName + "Stiffener GID : " + (((_sectionModel.CurrentStiffeners.AsEnumerable<StiffenerModel>()).Any(p => p.ID.Value == this.StiffenerID.Value)) ? (_sectionModel.CurrentStiffeners.AsEnumerable<StiffenerModel>()).FirstOrDefault(p => p.ID.Value == this.StiffenerID.Value).GroupID.Value.ToString() + " - " : "");
+                    _entityName = _entityName + "Stiffener GID : " + (((_sectionModel.StiffenerGroupList.AsEnumerable<StiffenerModel>()).Any(p => p.StiffenerGroupID.Value == this.StiffGroupID.Value)) ? (_sectionModel.StiffenerGroupList.AsEnumerable<StiffenerModel>()).FirstOrDefault(p => p.StiffenerGroupID.Value == this.StiffGroupID.Value).StiffenerGroupDisplayID.Value.ToString() + " - " : "");
                 }
                 _entityName += GetType().Name;
 

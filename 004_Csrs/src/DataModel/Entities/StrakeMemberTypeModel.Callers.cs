@@ -10,5 +10,13 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class StrakeMemberTypeModel : BaseItem
     {
+        /// <summary>
+        /// Whether the member-type row has every field its strake needs. This stand-in holds no
+        /// member-type fields, so none is missing.
+        /// </summary>
+        public bool CheckMandatoryFields()
+        {
+            return true;
+        }
     }
 }

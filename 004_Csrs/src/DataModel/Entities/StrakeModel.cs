@@ -90,7 +90,7 @@ namespace Csrs.DataModel.Entities
         {
             Initilize();
             SetDefaultValues();
-            this.m_sectionID.Value = section.ID.Value;
+            this.m_sectionID.Value = section.SectionID.Value;
             this.m_eppList = new List<EPPModel>(eppList);
         }
         #endregion
@@ -395,8 +395,8 @@ namespace Csrs.DataModel.Entities
             m_inputMethod.Value = Csrs.Common.CommonEntities.Enumeration.EnumInputMethod.UserInput;
             // EndY and EndZ get no default value, only the Data input type, so they stay null and
             // mandatory checks fail until they are entered.
-            EndY.DataMember = Csrs.Common.CommonEntities.Enumeration.EnumInputType.Data;
-            EndZ.DataMember = Csrs.Common.CommonEntities.Enumeration.EnumInputType.Data;
+            EndY.InputType = Csrs.Common.CommonEntities.Enumeration.EnumInputType.Data;
+            EndZ.InputType = Csrs.Common.CommonEntities.Enumeration.EnumInputType.Data;
             m_strakeBMCapacity.Value = 100;
         }
 
@@ -416,7 +416,7 @@ namespace Csrs.DataModel.Entities
         {
             // Combines the parent location with the strake ID, so two strakes share a UniqueID if
             // they share both.
-            get { return ParentLocation + "SM" + m_strakeID.Value; }
+            get { return (Parent as SectionModel)?.SectionID.Value + "SM" + m_strakeID.Value; }
         }
 
         public void SetStrakeMemberType(StrakeTypes _eType)
@@ -435,7 +435,7 @@ namespace Csrs.DataModel.Entities
             // check.
             SectionModel sectionModel = this.Parent as SectionModel;
 
-            return sectionModel.ID.Value;
+            return sectionModel.SectionID.Value;
 
 
         }
@@ -475,7 +475,7 @@ namespace Csrs.DataModel.Entities
                 // ID matches GeometryID; otherwise sModel or gModel is null and the dereferences
                 // below throw.
                 SectionModel sModel = this.Parent as SectionModel;
-                gModel = sModel.Geometry.SingleOrDefault(p => p.ID.Value == this.GeometryID.Value);
+                gModel = sModel.GeometryList.SingleOrDefault(p => p.GeometryID.Value == this.GeometryID.Value);
                 // GetTaskName starts its own "Longitudinal Modeling - " prefix, so the value
                 // assigned above is replaced, not extended. Example: a master section "A",
                 // geometry section "B" and this type give "Longitudinal Modeling - A - B -
@@ -484,7 +484,7 @@ namespace Csrs.DataModel.Entities
                 taskName += this.GetType().Name;
                 // The task ID is the JSON text of section ID, geometry ID and StrakeID, which lets
                 // the error be traced back to this strake.
-                string sTaskID = this.GetTaskID(sModel.ID.Value, gModel.ID.Value);
+                string sTaskID = this.GetTaskID(sModel.SectionID.Value, gModel.GeometryID.Value);
                 ErrorInfo = new CsrsValidationError(key, "", (result), this.Parent.GetType().Name, taskName, false, EnumErrorType.Error, EnumErrorCategory.General, null, sTaskID);
             }
             return base.ValidateObject(key, ErrorInfo);
@@ -497,14 +497,14 @@ namespace Csrs.DataModel.Entities
             // A non-zero Master names another section; its name is inserted only when the parent
             // is a LongModelinglModel, and SingleOrDefault throws if more than one section shares
             // that ID.
-            if (_geomModel.Master.Value != 0)
+            if (_geomModel.SectionID.Value != 0)
             {
                 if ( this.Parent is LongModelinglModel)
                 {
-                    taskName += (this.Parent as LongModelinglModel).Section.SingleOrDefault(p => p.ID.Value == _geomModel.Master.Value).SectionName.Value + " - ";
+                    taskName += (this.Parent as LongModelinglModel).SectionList.SingleOrDefault(p => p.SectionID.Value == _geomModel.SectionID.Value).SectionName.Value + " - ";
                 }
             }
-            taskName += _geomModel.SectionName.Value + " - ";
+            taskName += _geomModel.GeometryName.Value + " - ";
 
             return taskName;
         }
@@ -522,7 +522,7 @@ namespace Csrs.DataModel.Entities
         {
             // A change to any of these properties triggers re-validation of the others in the
             // group, since they are the inputs CheckMandatoryFields depends on.
-            this.AddDependentValidation(new string[] { "StrakeWidth", "EndY", "EndZ", "MemberType", "Thickness", "MaterialID", "StrakeName" });
+            this.AddGroupOfDependents(new string[] { "StrakeWidth", "EndY", "EndZ", "MemberType", "Thickness", "MaterialID", "StrakeName" });
         }
 
 

@@ -1,3 +1,6 @@
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
 using System;
 using Csrs.Common.Base;
 
@@ -10,5 +13,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class WebFrameTableModel : BaseItem
     {
+        /// <summary>
+        /// The web frame spacing ranges of the table, by web frame type.
+        /// </summary>
+        public ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>> WebFSCollection { get; set; }
     }
 }

@@ -82,12 +82,12 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     {
                         if (IsValidMaterialZone(sectionModel))
                         {
-                            Collection<MaterialZone> sectionMtrlZones = sectionModel.MaterialZones;
+                            Collection<MaterialZone> sectionMtrlZones = sectionModel.MaterialZone;
                             foreach (MaterialZone mtrlZone in sectionMtrlZones)
                             {
-                                if (mtrlZone.MaterialZoneID == 0)
+                                if (mtrlZone.MaterialID == 0)
                                 {
-                                    validationError = string.Format(CSRSTextFileReader.GetString("SE0001"), mtrlZone.MZoneGeom.UserID);
+                                    validationError = string.Format(CSRSTextFileReader.GetString("SE0001"), mtrlZone.Zone.Value);
                                 }
                             }
                         }
@@ -107,9 +107,9 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 
                 if (field == m_materialID)
                 {
-                    if (mtrlZone != null && mtrlZone.MaterialZoneID == 0)
+                    if (mtrlZone != null && mtrlZone.MaterialID == 0)
                     {
-                        validationError = string.Format(CSRSTextFileReader.GetString("SE0001"), mtrlZone.MZoneGeom.UserID);
+                        validationError = string.Format(CSRSTextFileReader.GetString("SE0001"), mtrlZone.Zone.Value);
                         return validationError;
                     }
                 }

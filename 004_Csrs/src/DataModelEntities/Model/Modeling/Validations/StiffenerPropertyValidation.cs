@@ -53,12 +53,12 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
                 // The group number in messages is the 1-based position of this property among
-                // properties sharing its InstanceID, ordered by StiffnrPropertyID. Example: IDs 7,
+                // properties sharing its StiffGroupID, ordered by StiffenerID. Example: IDs 7,
                 // 3 and 9 give 9 the number 3. The owner must be a SectionModel or the cast
                 // throws.
-                System.Collections.Generic.IEnumerable<StiffenerProperty> _items = ((SectionModel)_stiffProperty.Owner).StiffenerPropertyList.FindAll(item => (int)item.InstanceID == (int)_stiffProperty.InstanceID);
+                System.Collections.Generic.IEnumerable<StiffenerProperty> _items = ((SectionModel)_stiffProperty.Parent).StiffenersList.FindAll(item => (int)item.StiffGroupID == (int)_stiffProperty.StiffGroupID);
 
-                System.Collections.Generic.List<StiffenerProperty> _list = _items.OrderBy(item => (int)item.StiffnrPropertyID).ToList();
+                System.Collections.Generic.List<StiffenerProperty> _list = _items.OrderBy(item => (int)item.StiffenerID).ToList();
 
                 // IndexOf gives -1 if the item is not in the list, which shows as group 0.
                 groupID = (_list.IndexOf(_stiffProperty) + 1).ToString();

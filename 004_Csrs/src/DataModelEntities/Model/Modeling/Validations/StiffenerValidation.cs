@@ -33,7 +33,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 
         /// <summary>
         /// Expects value as an object array holding the field name and then the edited item; only
-        /// StiffenerModel items are checked, and messages name the group by its InstanceID.
+        /// StiffenerModel items are checked, and messages name the group by its StiffenerGroupID.
         /// </summary>
         public string Validate(object value)
         {
@@ -50,22 +50,22 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-                groupID = _stiffenerModel.InstanceID;
+                groupID = _stiffenerModel.StiffenerGroupID;
 
                 if (field == m_sOffset)
                 {
                     // The first group cannot use a relative offset, since there is no earlier
                     // group for it to be relative to.
-                    if (_stiffenerModel.InstanceID == 1)
+                    if (_stiffenerModel.StiffenerGroupID == 1)
                     {
-                        if (_stiffenerModel.StiffenerOffsetApplyTo == EnumOffset.RelativeOffset)
+                        if (_stiffenerModel.StiffenerOffset == EnumOffset.RelativeOffset)
                         {
                             validationError = CSRSTextFileReader.GetString("G00085") + groupID.ToString();
-                            return _stiffenerModel.StiffenerOffsetApplyTo + " " + validationError;
+                            return _stiffenerModel.StiffenerOffset + " " + validationError;
                         }
                     }  
 
-                    if (_stiffenerModel.StiffenerOffsetApplyTo == EnumOffset.EccentricOffset
+                    if (_stiffenerModel.StiffenerOffset == EnumOffset.EccentricOffset
                         && _stiffenerModel.StiffenerOffsetValue >= 0)
                     {
                         _stiffenerModel.StiffenerOffsetValue.ToString(); 
@@ -80,7 +80,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                 if (field == m_sOffsetNodeID)
                 {
                     // An eccentric offset needs a node; NodeID 0 means none is set.
-                    if (_stiffenerModel.StiffenerOffsetApplyTo == EnumOffset.EccentricOffset 
+                    if (_stiffenerModel.StiffenerOffset == EnumOffset.EccentricOffset 
                         && _stiffenerModel.StiffenerOffsetNodeID == 0)
                     {
                         validationError = CSRSTextFileReader.GetString("G00074") + " for Stiffener Group ID " + groupID + ".";
@@ -95,13 +95,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                 if (field == m_sOffsetValue)
                 {
                     // The owner must be a SectionModel or the cast throws; the blank-value check
-                    // only runs when the owner's list holds a stiffener with this InstanceID.
+                    // only runs when the owner's list holds a stiffener with this StiffenerGroupID.
                     bool StiffElementPresent
-                        = (_stiffenerModel.Owner as SectionModel).StiffenerModelList.Any(p => (int)p.InstanceID == (int)_stiffenerModel.InstanceID);
+                        = (_stiffenerModel.Parent as SectionModel).StiffenerGroupList.Any(p => (int)p.StiffenerGroupID == (int)_stiffenerModel.StiffenerGroupID);
 
                     if (StiffElementPresent)
                     {
-                        double? offsetValue = _stiffenerModel.StiffenerOffsetValue.Value;
+                        double? offsetValue = _stiffenerModel.StiffenerOffsetValue.Nvalue;
                         // Boxing a nullable with no value gives null, so this is true when the
                         // offset value has not been entered.
                         if (ReferenceEquals(offsetValue, null))
@@ -112,7 +112,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     }
 
                     // A relative offset of 0 is rejected unless the group has a UserID.
-                    if (_stiffenerModel.StiffenerOffsetApplyTo == EnumOffset.RelativeOffset
+                    if (_stiffenerModel.StiffenerOffset == EnumOffset.RelativeOffset
                         && _stiffenerModel.StiffenerOffsetValue == 0
                         && String.IsNullOrEmpty(_stiffenerModel.StiffenerUserID))
                     {
@@ -130,7 +130,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     if (_stiffenerModel.StiffenerCount == 0 && String.IsNullOrEmpty(_stiffenerModel.StiffenerUserID))
                     {
                         double? StiffenerSpacing = null;
-                        _stiffenerModel.StiffenerSpacing.Value = StiffenerSpacing;
+                        _stiffenerModel.StiffenerSpacing.Nvalue = StiffenerSpacing;
                         validationError = CSRSTextFileReader.GetString("G00076") + groupID;
                         return _stiffenerModel.StiffenerCount + " " + validationError;
                     }
