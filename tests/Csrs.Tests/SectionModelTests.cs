@@ -1,0 +1,226 @@
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Modeling.Validations;
+using Unity;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// The longitudinal section model of part 004 and the modelling validators on it.
+    /// </summary>
+    public class SectionModelTests
+    {
+        /// <summary>
+        /// A Root with one frame spacing range (frames 10 to 20, 800 mm) as the section checks read it.
+        /// </summary>
+        private static Root RegisterRoot()
+        {
+            var root = new Root();
+            var spacing = new FrameSpacing();
+            spacing.StartFrame.Value = 10;
+            spacing.EndFrame.Value = 20;
+            spacing.Spacing.Value = 800;
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { spacing };
+            Csrs.Tests.Common.CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            return root;
+        }
+
+        /// <summary>
+        /// A section with one geometry, as the section modelling fills it.
+        /// </summary>
+        private static SectionModel NewSection(out GeometryModel geometry)
+        {
+            var section = new SectionModel();
+            section.SetSectionID();
+            section.SectionName.Value = "Midship";
+            geometry = new GeometryModel();
+            geometry.GeometryID.Value = 7;
+            geometry.GeometryName.Value = "Bottom";
+            geometry.SectionID.Value = section.SectionID.Value;
+            section.GeometryList = new ObservableCollectionExtention<GeometryModel> { geometry };
+            return section;
+        }
+
+        private static StiffenerModel NewStiffenerGroup(SectionModel section, int geometryId)
+        {
+            var group = new StiffenerModel();
+            group.SetDefaultValues();
+            group.CreateStiffenerGroupID();
+            group.GeometryID.Value = geometryId;
+            section.StiffenerGroupList = new List<StiffenerModel> { group };
+            section.SetParent(section.StiffenerGroupList);
+            return group;
+        }
+
+        [Fact]
+        public void SectionHoldsItsGeometryStrakesStiffenersAndCompartments()
+        {
+            SectionModel section = NewSection(out GeometryModel geometry);
+            var strake = new StrakeModel(section, new List<EPPModel>());
+            strake.CreateStrakeID();
+            strake.GeometryID.Value = geometry.GeometryID.Value;
+            section.StrakeList = new List<StrakeModel> { strake };
+            StiffenerModel group = NewStiffenerGroup(section, geometry.GeometryID.Value);
+            StiffenerProperty stiffener = group.CreateStiffener("S1", 1.5, 2.5);
+            stiffener.SetDefaultValues("S1", 1.5, 2.5);
+            stiffener.StiffenerID.Value = 4;
+            stiffener.ID = new DataAttribute<int>(1);
+            section.StiffenersList = new List<StiffenerProperty> { stiffener };
+            var compartment = new CompartmentModel();
+            compartment.CompartmentId.Value = 3;
+            section.CompartmentList = new List<CompartmentModel> { compartment };
+            section.SetParent(section.StrakeList);
+            section.SetParent(section.StiffenersList);
+            section.SetParent(section.CompartmentList);
+
+            int id = section.SectionID.Value;
+            Assert.Same(geometry, section.GeometryList.Single());
+            Assert.Equal(id, strake.SectionID.Value);
+            Assert.Equal(id + "SM" + strake.StrakeID.Value, strake.UniqueID);
+            Assert.Equal(id + "STM" + group.StiffenerGroupID.Value, group.UniqueID);
+            Assert.Equal(new[] { 1.5, 2.5 }, new[] { stiffener.StiffenerY.Value, stiffener.StiffenerZ.Value });
+            Assert.Equal(id + "STM4STPM1", stiffener.UniqueID);
+            Assert.Equal(id + "CM3", compartment.UniqueID);
+            // Setting the lists seeds the section's dirty flags, which then track changes.
+            Assert.False(section.GetDirtyFlagStatus(LongModelingDirtyFlags.eSectionGeomDataChanged));
+            section.SetDirtyFlag(LongModelingDirtyFlags.eSectionGeomDataChanged);
+            Assert.True(section.GetDirtyFlagStatus(LongModelingDirtyFlags.eSectionGeomDataChanged));
+        }
+
+        [Fact]
+        public void ValidatorsGiveTheirErrorsAndClearThemWhenFixed()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            section.FrameNo.Value = 12;
+            section.Offset.Value = 900;
+            section.RegisterValidator(new SectionValidator(section));
+            StiffenerModel group = NewStiffenerGroup(section, geometry.GeometryID.Value);
+            group.RegisterValidator(new StiffenerValidation(group));
+            group.StiffenerCount.Value = 3;
+            group.StiffenerSpacing.Value = 0;
+
+            // An offset beyond the frame spacing (800 mm) and a zero spacing of several stiffeners.
+            Assert.False(section.ValidateData("Offset", null));
+            Assert.False(group.ValidateData("StiffenerSpacing", null));
+            Assert.Equal("G00057", section.GetValidationErrors().Single().ErrorMessage);
+            Assert.Equal("M0027", group.GetValidationErrors().Single().ErrorMessage);
+
+            section.Offset.Value = 400;
+            group.StiffenerSpacing.Value = 700;
+            Assert.True(section.ValidateData("Offset", null));
+            Assert.True(group.ValidateData("StiffenerSpacing", null));
+            Assert.Empty(section.GetValidationErrors());
+            Assert.Empty(group.GetValidationErrors());
+        }
+
+        [Fact]
+        public void StiffenerOffsetValueMustBeEnteredAndARelativeOffsetNonZero()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            StiffenerModel group = NewStiffenerGroup(section, geometry.GeometryID.Value);
+            var validator = new StiffenerValidation(group);
+            string id = group.StiffenerGroupID.Value.ToString();
+
+            // Not entered: the value is still empty, although it reads as 0.
+            Assert.EndsWith("G00075" + id, validator.Validate(new object[] { "StiffenerOffsetValue", group }));
+
+            group.StiffenerOffset.Value = EnumOffset.RelativeOffset;
+            group.StiffenerOffsetValue.Value = 0;
+            Assert.EndsWith("G00076" + id, validator.Validate(new object[] { "StiffenerOffsetValue", group }));
+            group.StiffenerUserID.Value = "L1";
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "StiffenerOffsetValue", group }));
+
+            // A first group may not be placed relative to an earlier one.
+            group.StiffenerGroupID.Value = 1;
+            Assert.EndsWith("G000851", validator.Validate(new object[] { "StiffenerOffset", group }));
+        }
+
+        [Fact]
+        public void StiffenerCountOfZeroIsRejectedAndClearsTheSpacing()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            StiffenerModel group = NewStiffenerGroup(section, geometry.GeometryID.Value);
+            var validator = new StiffenerValidation(group);
+            group.StiffenerCount.Value = 0;
+            group.StiffenerSpacing.Value = 650;
+
+            Assert.EndsWith("G00076" + group.StiffenerGroupID.Value, validator.Validate(new object[] { "StiffenerCount", group }));
+            Assert.Null(group.StiffenerSpacing.Nvalue);
+
+            // A named group may have no stiffeners.
+            group.StiffenerUserID.Value = "L1";
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "StiffenerCount", group }));
+        }
+
+        [Fact]
+        public void SectionOffsetMustBeBelowTheFrameSpacingAndZeroAtTheLastFrame()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            section.FrameNo.Value = 12;
+
+            section.Offset.Value = 800;
+            Assert.False(section.ValidateOffset(out string message));
+            Assert.Equal("G00057", message);
+            section.Offset.Value = 799;
+            Assert.True(section.ValidateOffset(out message));
+
+            // The last frame of the table closes the ranges: only a zero offset is allowed there.
+            section.FrameNo.Value = 20;
+            section.Offset.Value = 10;
+            Assert.False(section.ValidateOffset(out message));
+            section.Offset.Value = 0;
+            Assert.True(section.ValidateOffset(out message));
+        }
+
+        [Fact]
+        public void StiffenerCapacitiesAreAllOrNothingAndGroupsNumberedByStiffenerID()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            StiffenerModel group = NewStiffenerGroup(section, geometry.GeometryID.Value);
+            StiffenerProperty first = group.CreateStiffener("S1", 1, 1);
+            StiffenerProperty second = group.CreateStiffener("S2", 2, 1);
+            first.StiffenerID.Value = 9;
+            second.StiffenerID.Value = 3;
+            section.StiffenersList = new List<StiffenerProperty> { first, second };
+            section.SetParent(section.StiffenersList);
+            first.GeometryID.Value = geometry.GeometryID.Value;
+            first.ID = new DataAttribute<int>(1);
+            first.RegisterValidator(new StiffenerPropertyValidation(first));
+
+            first.BendingCapacity.Value = 50;
+            Assert.False(first.ValidateData("BendingCapacity", null));
+            // The second of the group by StiffenerID (3, 9).
+            Assert.EndsWith(" G000752", first.GetValidationErrors().Single().ErrorMessage);
+
+            first.BendingCapacity.Value = 0;
+            Assert.True(first.ValidateData("BendingCapacity", null));
+            first.BendingCapacity.Value = 100;
+            Assert.True(first.ValidateData("BendingCapacity", null));
+            Assert.Empty(first.GetValidationErrors());
+        }
+
+        [Fact]
+        public void SectionRegionPrecedenceIsSideThenCenterThenWingElsePeak()
+        {
+            var section = new SectionModel();
+            section.CurrentSectionRegionList = new List<EnumCompartmentRegion> { EnumCompartmentRegion.Side, EnumCompartmentRegion.Center };
+            Assert.Equal(EnumCompartmentRegion.Side, section.GetFinalCompartmentRegionForSection());
+            section.CurrentSectionRegionList = new List<EnumCompartmentRegion> { EnumCompartmentRegion.Side, EnumCompartmentRegion.Peak, EnumCompartmentRegion.Center };
+            Assert.Equal(EnumCompartmentRegion.Peak, section.GetFinalCompartmentRegionForSection());
+            section.CurrentSectionRegionList = new List<EnumCompartmentRegion> { EnumCompartmentRegion.Wing, EnumCompartmentRegion.Center };
+            Assert.Equal(EnumCompartmentRegion.Center, section.GetFinalCompartmentRegionForSection());
+            section.CurrentSectionRegionList = null;
+            Assert.Equal(EnumCompartmentRegion.Peak, section.GetFinalCompartmentRegionForSection());
+        }
+    }
+}
