@@ -1,22 +1,15 @@
-using System;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// StrakeMemberTypeModel as the built entities and the rule calculator use it. (StrakeMemberTypeModel.cs belongs to another version of
-    /// the program: it rests on members and types known nowhere in this program, and is not built.)
+    /// The member StrakeMemberTypeModel.cs uses and does not declare.
     /// </summary>
-    [Serializable]
-    public class StrakeMemberTypeModel : BaseItem
+    public partial class StrakeMemberTypeModel
     {
         /// <summary>
-        /// Whether the member-type row has every field its strake needs. This stand-in holds no
-        /// member-type fields, so none is missing.
+        /// Whether the member-type row is new; SetDefaultValues marks a new row so.
         /// </summary>
-        public bool CheckMandatoryFields()
-        {
-            return true;
-        }
+        private DataAttribute<bool> isNew = new DataAttribute<bool>(false);
     }
 }

@@ -12,7 +12,7 @@ using Csrs.DataModelEntities;
 
 namespace Csrs.DataModel.Entities
 {
-    public class StrakeMemberTypeModel : BaseItem, IStructureType
+    public partial class StrakeMemberTypeModel : BaseItem, IStructureType
     {
         public StrakeMemberTypeModel() { Initilize(); }
         #region Private Declaration
@@ -437,7 +437,7 @@ namespace Csrs.DataModel.Entities
         }
         protected override List<Rule> CreateRules()
         {
-            var rules = RulesHelper.GetValidationPropertyRules(this);
+            var rules = base.CreateRules();
             return rules;
         }
 
@@ -445,7 +445,7 @@ namespace Csrs.DataModel.Entities
         {
             // The error code may come back as "code,key". In that case the second token replaces
             // the validation key used for the error and for ResolveRule.
-            var resp = RulesHelper.GetErrorCode(key, this, MetaData?.GetParentObject() ?? Parent);
+            var resp = Parent.GetValidationErrorID(key, this);
             string[] respToken = resp.Split(',');
             string strakeName = string.Empty;
             // Split always returns at least one element, so only the two-token form changes the
@@ -470,20 +470,20 @@ namespace Csrs.DataModel.Entities
                         // SingleOrDefault throws if more than one geometry entry has the strake's
                         // ParentID. It returns null when none match, and the path then skips the
                         // geometry and strake name.
-                        var GeometrySection = structure.Us_Geometry_Modelling.SingleOrDefault(p => p.ID.Value == strake.ParentID.Value);
-                        lnp = lnp + structure.DisplayName.Value + " - ";
+                        var GeometrySection = structure.GeometryList.SingleOrDefault(p => p.GeometryID.Value == strake.GeometryID.Value);
+                        lnp = lnp + structure.SectionName.Value + " - ";
                         if(GeometrySection!=null)
-                            lnp += GeometrySection.DisplayName.Value + " - LCB - ";
-                        strakeName = GeometrySection != null ? Extension.GetLongitudinalPath(this, structure.StructureId.Value, GeometrySection.ID.Value, strake.ID.Value) : string.Empty;
+                            lnp += GeometrySection.GeometryName.Value + " - LCB - ";
+                        strakeName = GeometrySection != null ? GetTaskID(structure.SectionID.Value, GeometrySection.GeometryID.Value, strake.StrakeID.Value) : string.Empty;
                     }
                 }
                 // This dereferences Parent with no null check, even though the branch above tests
                 // for null.
                 lnp += this.Parent.GetType().Name;
-                ErrorInfo = ErrorManager.CreateError(key, GroupName: "", ErrorCode: resp, ObjectName: this.GetType().Name,
-                                                LongNavigationPath: lnp, IsStructureData: false, strakeName: strakeName);
+                ErrorInfo = new CsrsValidationError(key, "", resp, this.GetType().Name,
+                                                lnp, false, EnumErrorType.Error, EnumErrorCategory.General, null, strakeName);
             }
-           return ResolveRule(key, ErrorInfo);
+           return base.ValidateObject(key, ErrorInfo);
         }
         /// <summary>
         /// The task identifier is the JSON form of the structure, section, immediate-parent and
@@ -491,7 +491,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private string GetTaskID(int iSecId, int iGeomId, int iImParentID = 0)
         {
-            CsrsModelingTaskID iObjIds = new CsrsModelingTaskID(iStructureId: iSecId, iSectionId: iGeomId, iImmParentId: iImParentID, iStrakeId: this.ID.Value);
+            CsrsModelingTaskID iObjIds = new CsrsModelingTaskID(iSecID: iSecId, iGeomID: iGeomId, iStrakeId: iImParentID, iStraChildID: this.ID.Value);
             return JObject.FromObject(iObjIds).ToString();
         }
         /// <summary>
@@ -500,7 +500,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         protected override void AddDependentValidations()
         {
-            AddRootRuleDependency("a1", "e1", "a2", "e2", "c", "d", "WebThickness", "WebMaterial", "FlangeBuildUp", "Radius");
+            AddGroupOfDependents(new[] { "a1", "e1", "a2", "e2", "c", "d", "WebThickness", "WebMaterial", "FlangeBuildUp", "Radius" });
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace Csrs.DataModel.Entities
             // Radius is needed unless C and D are both zero. A null radius counts as zero, so a
             // null radius fails here the same way a zero one does.
             bool noDimensionsProvided = strakeMemberTypeModel.DimensionC.Value == 0 && strakeMemberTypeModel.DimensionD.Value == 0;
-            if (!noDimensionsProvided && (strakeMemberTypeModel.Radius.Value ?? 0d) == 0d)
+            if (!noDimensionsProvided && (strakeMemberTypeModel.Radius.Nvalue ?? 0d) == 0d)
             {
                 isLCBMandatary = false;
             }

@@ -538,18 +538,18 @@ namespace Csrs.DataModel.Entities
             if (!string.IsNullOrEmpty(strProp))
             {
                 if (strProp == l_strkeEntity.StrakeWidth.Name)
-                    x_result = (l_strkeEntity.StrakeWidth.Value != 0 && l_strkeEntity.StrakeWidth.Value != null);
+                    x_result = (l_strkeEntity.StrakeWidth.Value != 0 && l_strkeEntity.StrakeWidth.Nvalue != null);
                 if (strProp == l_strkeEntity.EndY.Name)
-                    x_result = (l_strkeEntity.EndY.Value != null);
+                    x_result = (l_strkeEntity.EndY.Nvalue != null);
                 if (strProp == l_strkeEntity.EndZ.Name)
-                    x_result = (l_strkeEntity.EndZ.Value != null);
+                    x_result = (l_strkeEntity.EndZ.Nvalue != null);
 
             }
             else
             {
                 // The full check returns false at once here, skipping the member-type rules below.
-                if ((l_strkeEntity.StrakeWidth.Value == 0 || l_strkeEntity.StrakeWidth.Value == null)
-                    || (l_strkeEntity.EndY.Value == null || l_strkeEntity.EndZ.Value == null))
+                if ((l_strkeEntity.StrakeWidth.Value == 0 || l_strkeEntity.StrakeWidth.Nvalue == null)
+                    || (l_strkeEntity.EndY.Nvalue == null || l_strkeEntity.EndZ.Nvalue == null))
                     return false;
                 x_result = true;
             }
@@ -563,7 +563,7 @@ namespace Csrs.DataModel.Entities
                 {
                     foreach (StrakeMemberTypeModel objStrakeProp in l_strkeEntity.LongCorrBulkHeadModel)
                     {
-                        x_result = x_result && objStrakeProp.CheckMandatoryFields();
+                        x_result = x_result && objStrakeProp.CheckLCBStrakeMandatoryFields();
                     }
                 }
             }

@@ -52,13 +52,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 				// Assumes the member's parent is a StrakeModel; any other parent makes this cast
 				// yield null and the access throw.
-				p = (member.Parent as StrakeModel).GenAttachment.Value;
+				p = (member.Parent as StrakeModel).StrakeID.Value;
 
 				if (propertyName == m_csa1)
 				{
 					if (!member.DimensionA1.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
 						// The value is null here, so its text is empty and the message starts with
 						// a space.
 						return member.DimensionA1.Value.ToString() + " " + errorMsg;
@@ -69,7 +69,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					// a zero here is a real entry.
 					if (member.DimensionA1.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = Messages.DataStrings["G00076"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
 						return member.DimensionA1.Value.ToString() + " " + errorMsg;
 					}
 
@@ -79,14 +79,14 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionA2.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
 						return member.DimensionA2.Value.ToString() + " " + errorMsg;
 					}
 
 
 					if (member.DimensionA2.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = Messages.DataStrings["G00076"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
 						return member.DimensionA2.Value.ToString() + " " + errorMsg;
 					}
 
@@ -96,7 +96,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionE1.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
 						return member.DimensionE1.Value.ToString() + " " + errorMsg;
 					}
 
@@ -107,7 +107,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionE2.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
 						return member.DimensionE2.Value.ToString() + " " + errorMsg;
 					}
 
@@ -117,14 +117,14 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionC.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
 						return member.DimensionC.Value.ToString() + " " + errorMsg;
 					}
 
 
 					if (member.DimensionC.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = Messages.DataStrings["G00076"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
 						return member.DimensionC.Value.ToString() + " " + errorMsg;
 					}
 
@@ -134,13 +134,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionD.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
 						return member.DimensionD.Value.ToString() + " " + errorMsg;
 					}
 
 					if (member.DimensionD.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = Messages.DataStrings["G00076"] + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
 						return member.DimensionD.Value.ToString() + " " + errorMsg;
 					}
 
@@ -149,22 +149,22 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				}
 				else if (propertyName == m_csWebThickness)
 				{
-					if (!member.ParAtWebThickness.Value.HasValue)
+					if (!member.WebThickness.Value.HasValue)
 					{
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
-						return member.ParAtWebThickness.Value.ToString() + " " + errorMsg;
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						return member.WebThickness.Value.ToString() + " " + errorMsg;
 					}
 
-					if (member.ParAtWebThickness.Value.GetValueOrDefault() == 0)
+					if (member.WebThickness.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = Messages.DataStrings["G00076"] + p.ToString();
-						return member.ParAtWebThickness.Value.ToString() + " " + errorMsg;
+						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						return member.WebThickness.Value.ToString() + " " + errorMsg;
 					}
-					else if(member.ParAtWebThickness.Value.GetValueOrDefault() > 250)
+					else if(member.WebThickness.Value.GetValueOrDefault() > 250)
 					{
 						// G00079 is a format string with the attachment number as its placeholder;
 						// the part name is prefixed.
-						errorMsg = "Web" + string.Format(Messages.DataStrings["G00079"], p);
+						errorMsg = "Web" + string.Format(CSRSTextFileReader.GetString("G00079"), p);
 						return errorMsg;
 					}
 					else
@@ -176,9 +176,9 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				else if (propertyName == m_csWebMaterial)
 				{
 					// A material value of zero is treated as no material selected.
-					if (member.ParAtWebMaterial.Value == 0)
+					if (member.WebMaterial.Value == 0)
 					{
-						errorMsg = "Material" + Messages.DataStrings["G00075"] + p.ToString();
+						errorMsg = "Material" + CSRSTextFileReader.GetString("G00075") + p.ToString();
 						return errorMsg;
 					}
 					else
@@ -190,23 +190,23 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					// The flange thickness is required only when e1 and e2 are not both zero. With
 					// e1 = 0 and e2 = 0, a missing or zero thickness passes.
-					if (member.ParAtFlgPThickness.Value == null
+					if (member.FlgPThickness.Value == null
 						&& !(member.DimensionE1.Value == 0
 							&& member.DimensionE2.Value == 0))
                     {
-						errorMsg = Messages.DataStrings["G00075"] + p.ToString();
-						return member.ParAtFlgPThickness.Value.ToString() + " " + errorMsg;
+						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						return member.FlgPThickness.Value.ToString() + " " + errorMsg;
 					}
-					else if (member.ParAtFlgPThickness.Value == 0
+					else if (member.FlgPThickness.Value == 0
 						&& !(member.DimensionE1.Value == 0
 							&& member.DimensionE2.Value == 0))
                     {
-						errorMsg = Messages.DataStrings["G00076"] + p.ToString();
-						return member.ParAtFlgPThickness.Value.ToString() + " " + errorMsg;
+						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						return member.FlgPThickness.Value.ToString() + " " + errorMsg;
 					}
-					else if (member.ParAtFlgPThickness.Value > 250)
+					else if (member.FlgPThickness.Value > 250)
                     {
-						errorMsg = "Flange (Build Up)" + string.Format(Messages.DataStrings["G00079"], p);
+						errorMsg = "Flange (Build Up)" + string.Format(CSRSTextFileReader.GetString("G00079"), p);
 						return  errorMsg;
 					}
 					else
@@ -218,13 +218,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					// A radius is required only when e1 or e2 is zero. With e1 = 0 and e2 = 5, an
 					// empty radius is an error; with e1 = 5 and e2 = 5 it passes.
-					if (member.ParAtFlangeRadius.Value == null
-						|| member.ParAtFlangeRadius.Value == 0)
+					if (member.Radius.Nvalue == null
+						|| member.Radius.Value == 0)
                     {
 						if (member.DimensionE1.Value == 0
 							|| member.DimensionE2.Value == 0)
 						{
-							errorMsg = member.ParAtFlangeRadius.Value.ToString() + Messages.DataStrings["G00075"] + p.ToString();
+							errorMsg = member.Radius.Value.ToString() + CSRSTextFileReader.GetString("G00075") + p.ToString();
 							return errorMsg;
 						}
 						return string.Empty;

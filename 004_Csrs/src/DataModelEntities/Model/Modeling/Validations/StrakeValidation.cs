@@ -46,31 +46,31 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     Root oRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                       // The id is the 1-based position of the strake in Root.Components, used in
                       // messages. A strake not in the list gets id 0, because IndexOf returns -1.
-                      id = oRoot.Components.IndexOf(btModule) + 1;
+                      id = (btModule.Parent as SectionModel).StrakeList.IndexOf(btModule) + 1;
 
                     if (sArg == m_sMT)
                     {
-                        if (btModule.ComponentType == null)
+                        if (btModule.MemberType.Value == null)
                         {
-                            sMsg = StringTable.GS00075 + id.ToString();
-                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_MEMBERTYPE) + " " + sMsg;
+                            sMsg = CSRSTextFileReader.GetString("G00075") + id.ToString();
+                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sMT) + " " + sMsg;
                         }
                         // Every member type except Brace and Pileup must have a nonzero Y3.
-                        if (!((btModule.ComponentType == StrakeTypes.Brace) || (btModule.ComponentType == StrakeTypes.Pileup)))
+                        if (!((btModule.MemberType.Value == StrakeTypes.Brace) || (btModule.MemberType.Value == StrakeTypes.Pileup)))
                         {
-                            if (btModule.Y3 == 0)
+                            if (btModule.StrakeWidth.Value == 0)
                             {
-                                sMsg = StringTable.GS00075 + id.ToString();
-                                return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_Y3) + " " + sMsg + "," + CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_Y3);
+                                sMsg = CSRSTextFileReader.GetString("G00075") + id.ToString();
+                                return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sWidth) + " " + sMsg + "," + CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sWidth);
                             }
                         }
                         // For Brace and Pileup, a zero Y3 is not reported. It is replaced with
                         // 100, so this validation also changes the model.
-                        if ((btModule.ComponentType == StrakeTypes.Brace) || (btModule.ComponentType == StrakeTypes.Pileup))
+                        if ((btModule.MemberType.Value == StrakeTypes.Brace) || (btModule.MemberType.Value == StrakeTypes.Pileup))
                         {
-                            if (btModule.Y3 == 0)
+                            if (btModule.StrakeWidth.Value == 0)
                             {
-                                btModule.Y3 = 100;
+                                btModule.StrakeWidth.Value = 100;
                             }
                         }
                         return string.Empty; 
@@ -79,25 +79,25 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     {
                         // A rafter-shape member may leave Thickness unset. For it, only the upper
                         // bound below would apply.
-                        if ((btModule.Thickness == null) && (btModule.ComponentType == StrakeTypes.StructuralMemberRafterShape))
+                        if ((btModule.Thickness.Value == null) && (btModule.MemberType.Value == StrakeTypes.StructuralMemberRafterShape))
                         {
                             return string.Empty;
                         }
-                        if (!((btModule.ComponentType == StrakeTypes.Brace) || (btModule.ComponentType == StrakeTypes.Pileup)) && (btModule.ComponentType != StrakeTypes.StructuralMemberRafterShape))
+                        if (!((btModule.MemberType.Value == StrakeTypes.Brace) || (btModule.MemberType.Value == StrakeTypes.Pileup)) && (btModule.MemberType.Value != StrakeTypes.StructuralMemberRafterShape))
                         {
                             // For other types except Brace and Pileup, a null or zero thickness is
                             // rejected.
-                            if ((btModule.Thickness == null) || (btModule.Thickness == 0))
+                            if ((btModule.Thickness.Value == null) || (btModule.Thickness.Value == 0))
                             {
-                                sMsg = StringTable.GS00076 + id.ToString();
-                                return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_THICKNESSFIELD) + " " + sMsg;
+                                sMsg = CSRSTextFileReader.GetString("G00076") + id.ToString();
+                                return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sThickness) + " " + sMsg;
                             }
                         }
                         // The 250 limit applies to every type. A null Thickness compares false
                         // here, so it passes.
-                        if (btModule.Thickness > 250)
+                        if (btModule.Thickness.Value > 250)
                         {
-                            sMsg = String.Format(StringTable.GS00079, id);
+                            sMsg = String.Format(CSRSTextFileReader.GetString("G00079"), id);
                             return sMsg;
                         }
                         return string.Empty;
@@ -106,14 +106,14 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     {
                         // An empty string form of MaterialId counts as no material. Rafter-shape
                         // members may have none.
-                        if (btModule.MaterialId.ToString().Length == 0 && btModule.ComponentType == StrakeTypes.StructuralMemberRafterShape)
+                        if ((btModule.Material.Value ?? string.Empty).Length == 0 && btModule.MemberType.Value == StrakeTypes.StructuralMemberRafterShape)
                         {
                             return string.Empty;
                         }
-                        if (btModule.MaterialId.ToString().Length == 0)
+                        if ((btModule.Material.Value ?? string.Empty).Length == 0)
                         {
-                            sMsg = StringTable.GS00075 + id.ToString();
-                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_MATERIALID) + " " + sMsg;
+                            sMsg = CSRSTextFileReader.GetString("G00075") + id.ToString();
+                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sMaterial) + " " + sMsg;
                         }
                         return string.Empty;
                     }
@@ -121,19 +121,19 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     {
                         // Only 0 or 100 are accepted, so a value such as 50 is reported. The shear
                         // check below uses the same rule.
-                        if (btModule.BendingCapacity != 0 && btModule.BendingCapacity != 100)
+                        if (btModule.StrakeBMCapacity.Value != 0 && btModule.StrakeBMCapacity.Value != 100)
                         {
-                            sMsg = StringTable.GS00075 + id.ToString();
-                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_BE) + " " + sMsg;
+                            sMsg = CSRSTextFileReader.GetString("G00075") + id.ToString();
+                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sBE) + " " + sMsg;
                         }
                         return string.Empty;
                     }
                     else if (sArg == m_sSE)
                     {
-                        if (btModule.ShearCapacity != 0 && btModule.ShearCapacity != 100)
+                        if (btModule.StrakeShearCapacity.Value != 0 && btModule.StrakeShearCapacity.Value != 100)
                         {
-                            sMsg = StringTable.GS00075 + id.ToString();
-                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), StrakeModel.C_PN_SE) + " " + sMsg;
+                            sMsg = CSRSTextFileReader.GetString("G00075") + id.ToString();
+                            return CsrsFrameworkHelper.GetPropertyDisplayName(btModule.GetType(), m_sSE) + " " + sMsg;
                         }
                         return string.Empty;
                     }
