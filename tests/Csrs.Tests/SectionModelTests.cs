@@ -57,6 +57,19 @@ namespace Csrs.Tests
             return group;
         }
 
+        /// <summary>
+        /// The first strake of the section, on its geometry, with the defaults of a new strake.
+        /// </summary>
+        private static StrakeModel NewStrake(SectionModel section, GeometryModel geometry)
+        {
+            var strake = new StrakeModel(section, new List<EPPModel>());
+            strake.CreateStrakeID();
+            strake.GeometryID.Value = geometry.GeometryID.Value;
+            section.StrakeList = new List<StrakeModel> { strake };
+            section.SetParent(section.StrakeList);
+            return strake;
+        }
+
         [Fact]
         public void SectionHoldsItsGeometryStrakesStiffenersAndCompartments()
         {
@@ -104,19 +117,26 @@ namespace Csrs.Tests
             group.RegisterValidator(new StiffenerValidation(group));
             group.StiffenerCount.Value = 3;
             group.StiffenerSpacing.Value = 0;
+            StrakeModel strake = NewStrake(section, geometry);
+            strake.RegisterValidator(new StrakeValidation(strake));
 
             // An offset beyond the frame spacing (800 mm) and a zero spacing of several stiffeners.
             Assert.False(section.ValidateData("Offset", null));
             Assert.False(group.ValidateData("StiffenerSpacing", null));
+            Assert.False(strake.ValidateData("MemberType", null));
             Assert.Equal("G00057", section.GetValidationErrors().Single().ErrorMessage);
             Assert.Equal("M0027", group.GetValidationErrors().Single().ErrorMessage);
+            Assert.EndsWith(" G000751", strake.GetValidationErrors().Single().ErrorMessage);
 
             section.Offset.Value = 400;
             group.StiffenerSpacing.Value = 700;
+            strake.MemberType.Value = StrakeTypes.Bottom;
             Assert.True(section.ValidateData("Offset", null));
             Assert.True(group.ValidateData("StiffenerSpacing", null));
+            Assert.True(strake.ValidateData("MemberType", null));
             Assert.Empty(section.GetValidationErrors());
             Assert.Empty(group.GetValidationErrors());
+            Assert.Empty(strake.GetValidationErrors());
         }
 
         [Fact]
@@ -207,6 +227,96 @@ namespace Csrs.Tests
             first.BendingCapacity.Value = 100;
             Assert.True(first.ValidateData("BendingCapacity", null));
             Assert.Empty(first.GetValidationErrors());
+        }
+
+        [Fact]
+        public void StrakeChecksWidthThicknessAndCapacitiesByMemberType()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            StrakeModel strake = NewStrake(section, geometry);
+            var validator = new StrakeValidation(strake);
+            strake.StrakeWidth.Value = 0;
+
+            // A brace or pile-up gets the default width instead of an error.
+            strake.MemberType.Value = StrakeTypes.Brace;
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "MemberType", strake }));
+            Assert.Equal(100, strake.StrakeWidth.Value);
+
+            // Any other member needs a width; the error is filed under StrakeWidth.
+            strake.MemberType.Value = StrakeTypes.Bottom;
+            strake.StrakeWidth.Value = 0;
+            Assert.EndsWith(",StrakeWidth", validator.Validate(new object[] { "MemberType", strake }));
+
+            strake.Thickness.Value = 0;
+            Assert.EndsWith(" G000761", validator.Validate(new object[] { "Thickness", strake }));
+            strake.Thickness.Value = 251;
+            Assert.Equal("G00079", validator.Validate(new object[] { "Thickness", strake }));
+            strake.Thickness.Value = 250;
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "Thickness", strake }));
+
+            strake.StrakeBMCapacity.Value = 50;
+            Assert.EndsWith(" G000751", validator.Validate(new object[] { "BendingCapacity", strake }));
+            strake.StrakeBMCapacity.Value = 0;
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "BendingCapacity", strake }));
+        }
+
+        [Fact]
+        public void StrakeIsCompleteOnlyWithItsEndPointAndMemberTypeData()
+        {
+            var strake = new StrakeModel();
+            strake.SetDefaultValues();
+            strake.MemberType.Value = StrakeTypes.Bottom;
+            strake.Material.Value = "AH32";
+            strake.MaterialID.Value = 2;
+            strake.Thickness.Value = 14;
+
+            // A new strake has its width but no end point yet.
+            Assert.False(strake.CheckMandatoryFields());
+            Assert.False(strake.CheckMandatoryFields("EndY"));
+            strake.EndY.Value = 0;
+            strake.EndZ.Value = 1500;
+            Assert.True(strake.CheckMandatoryFields("EndY"));
+            Assert.True(strake.CheckMandatoryFields());
+
+            // A corrugated (stiffener) strake is complete only when its corrugation rows are.
+            strake.MemberType.Value = StrakeTypes.Stiffener;
+            var corrugation = new StrakeMemberTypeModel();
+            strake.LongCorrBulkHeadModel = new ObservableCollectionExtention<StrakeMemberTypeModel> { corrugation };
+            Assert.False(strake.CheckMandatoryFields());
+            corrugation.FlgPThickness.Value = 15;
+            corrugation.FlgSThickness.Value = 15;
+            corrugation.DimensionA1.Value = 800;
+            corrugation.DimensionC.Value = 0;
+            corrugation.DimensionD.Value = 0;
+            corrugation.Scg.Value = 600;
+            corrugation.MaterialID.Value = 2;
+            Assert.True(strake.CheckMandatoryFields());
+        }
+
+        [Fact]
+        public void CorrugationDimensionsMustBeEnteredAndNonZero()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            StrakeModel strake = NewStrake(section, geometry);
+            var corrugation = new StrakeMemberTypeModel();
+            strake.LongCorrBulkHeadModel = new ObservableCollectionExtention<StrakeMemberTypeModel> { corrugation };
+            var validator = new StrakeMemberTypeValidation(corrugation);
+            string id = strake.StrakeID.Value.ToString();
+
+            Assert.EndsWith(" G00075" + id, validator.Validate(new object[] { "a1", corrugation }));
+            corrugation.DimensionA1.Value = 0;
+            Assert.EndsWith(" G00076" + id, validator.Validate(new object[] { "a1", corrugation }));
+            corrugation.DimensionA1.Value = 800;
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "a1", corrugation }));
+
+            // A radius is needed where a flange width is zero.
+            corrugation.DimensionE1.Value = 0;
+            corrugation.DimensionE2.Value = 40;
+            Assert.EndsWith("G00075" + id, validator.Validate(new object[] { "Radius", corrugation }));
+            corrugation.Radius.Value = 30;
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "Radius", corrugation }));
         }
 
         [Fact]
