@@ -115,8 +115,8 @@ namespace Csrs.DataModel.Entities
             string errorText = "";
             // Falls back to the default converter when none is assigned, so validation never runs
             // against a null converter. The fallback is stored on the instance for later calls.
-            this.UnitConverter = this.UnitConverter ?? DefaultUnitConverter;
-            errorText = this.UnitConverter.ValidateBySetter(key);
+            this.Validator = this.Validator ?? Parent?.Validator;
+            errorText = this.Validator.GetErrorMessage(key, this);
 
             // An empty or null error text means the value passed the unit check, and ErrorInfo is
             // left as it came in.
@@ -124,9 +124,9 @@ namespace Csrs.DataModel.Entities
             {
                 // Reassigning the parameter only changes the local copy, because ErrorInfo is not
                 // passed by ref; the base call below receives this new value.
-                ErrorInfo = ValidationHelper.FormatValidationError(
+                ErrorInfo = new CsrsValidationError(
                     key, "", errorText, this.GetType().Name,
-                    Resources.TxSectionInfo.TransverseModelling + @" - " + Name);
+                    Resources.TxSectionInfo.TransverseModeling + @" - " + FacePlateName.Value);
             }
 
             return base.ValidateObject(key, ErrorInfo);
