@@ -119,24 +119,34 @@ namespace Csrs.Tests
             group.StiffenerSpacing.Value = 0;
             StrakeModel strake = NewStrake(section, geometry);
             strake.RegisterValidator(new StrakeValidation(strake));
+            // A material zone is checked by its section's validator.
+            var zone = new MaterialZone();
+            zone.Zone.Value = "Deck";
+            section.MaterialZone = new ObservableCollectionExtention<MaterialZone> { zone };
+            section.SetParent(section.MaterialZone);
 
             // An offset beyond the frame spacing (800 mm) and a zero spacing of several stiffeners.
             Assert.False(section.ValidateData("Offset", null));
             Assert.False(group.ValidateData("StiffenerSpacing", null));
             Assert.False(strake.ValidateData("MemberType", null));
+            Assert.False(zone.ValidateData("MaterialID", null));
             Assert.Equal("G00057", section.GetValidationErrors().Single().ErrorMessage);
             Assert.Equal("M0027", group.GetValidationErrors().Single().ErrorMessage);
             Assert.EndsWith(" G000751", strake.GetValidationErrors().Single().ErrorMessage);
+            Assert.Equal("SE0001", zone.GetValidationErrors().Single().ErrorMessage);
 
             section.Offset.Value = 400;
             group.StiffenerSpacing.Value = 700;
             strake.MemberType.Value = StrakeTypes.Bottom;
+            zone.MaterialID.Value = 3;
             Assert.True(section.ValidateData("Offset", null));
             Assert.True(group.ValidateData("StiffenerSpacing", null));
             Assert.True(strake.ValidateData("MemberType", null));
+            Assert.True(zone.ValidateData("MaterialID", null));
             Assert.Empty(section.GetValidationErrors());
             Assert.Empty(group.GetValidationErrors());
             Assert.Empty(strake.GetValidationErrors());
+            Assert.Empty(zone.GetValidationErrors());
         }
 
         [Fact]
