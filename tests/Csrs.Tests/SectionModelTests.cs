@@ -211,6 +211,45 @@ namespace Csrs.Tests
             Assert.True(section.ValidateOffset(out message));
         }
 
+        private static WebFrameSpacing WebFrames(int start, int end)
+        {
+            var range = new WebFrameSpacing();
+            range.StartFrame.Value = start;
+            range.EndFrame.Value = end;
+            return range;
+        }
+
+        [Fact]
+        public void FrameNumberMustLieInTheFrameTableAndInTheWebFramesOfItsRegion()
+        {
+            Root root = RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+
+            // Frame spacing ranges leave out their end frame.
+            section.FrameNo.Value = 20;
+            Assert.False(section.FrameNoValidation(20, out string message));
+            Assert.Equal("G00056", message);
+
+            section.FrameNo.Value = 12;
+            Assert.False(section.FrameNoValidation(12, out message));
+            Assert.Equal("GB00060", message);
+            section.CurrentSectionRegionList = new List<EnumCompartmentRegion> { EnumCompartmentRegion.Center };
+            Assert.False(section.FrameNoValidation(12, out message));
+            Assert.Equal("GW00059", message);
+
+            // A centre section needs Z0 and FF web frames; other web frame types are not asked.
+            root.WebFrameTableModel.WebFSCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>>
+            {
+                { FrameType.Z0, new ObservableCollectionExtention<WebFrameSpacing> { WebFrames(10, 12) } },
+                { FrameType.FF, new ObservableCollectionExtention<WebFrameSpacing> { WebFrames(10, 15) } },
+                { FrameType.R2, new ObservableCollectionExtention<WebFrameSpacing> { WebFrames(30, 40) } },
+            };
+            Assert.True(section.FrameNoValidation(12, out message));
+            section.FrameNo.Value = 13;
+            Assert.False(section.FrameNoValidation(13, out message));
+            Assert.Equal("GW00059", message);
+        }
+
         [Fact]
         public void StiffenerCapacitiesAreAllOrNothingAndGroupsNumberedByStiffenerID()
         {
