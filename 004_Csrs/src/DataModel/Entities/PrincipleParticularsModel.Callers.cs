@@ -12,6 +12,7 @@ namespace Csrs.DataModel.Entities
     public class PrincipleParticularsModel : BaseItem
     {
         private DataAttribute<double> m_mouldedBreadth;
+        private DataAttribute<double> m_lengthBetweenPerpendiculars;
 
         public PrincipleParticularsModel()
         {
@@ -20,6 +21,7 @@ namespace Csrs.DataModel.Entities
                 GetConfigurationValue("Moulded_breadth", m_sCollectionname),
                 true, "m",
                 EnumInputType.RuleInput);
+            m_lengthBetweenPerpendiculars = RegisterNewProperty<double>("LengthBetweenPerpendiculars", ValidateData, "Length between perpendiculars, LBP", "m", EnumInputType.UserInput);
         }
 
         /// <summary>
@@ -33,6 +35,27 @@ namespace Csrs.DataModel.Entities
                 m_mouldedBreadth = value;
                 RaisePropertyChange("MouldedBreadth");
             }
+        }
+
+        /// <summary>
+        /// Length between perpendiculars, LBP (m).
+        /// </summary>
+        public DataAttribute<double> LengthBetweenPerpendiculars
+        {
+            get { return m_lengthBetweenPerpendiculars; }
+            set { m_lengthBetweenPerpendiculars = value; }
+        }
+
+        /// <summary>
+        /// The ship type of the project, as the rules take it: both double hull oil tanker kinds
+        /// are DHOT.
+        /// </summary>
+        public ShipType ShipType()
+        {
+            Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            ShipType shipType = root?.ProjectModel?.ShipType?.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
+            return shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithCorr || shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithoutCorr
+                ? Csrs.Common.CommonEntities.Enumeration.ShipType.DHOT : shipType;
         }
     }
 }
