@@ -82,9 +82,9 @@ namespace Csrs.DataModel.Entities
             {
                 this.m_lastUpdateTS = value;
                 
-                // A timestamp earlier than now is replaced by the current time unless sandbox mode
-                // is on.
-                if ((DateTime.Compare(this.m_lastUpdateTS, DateTime.Now) < 0) && !SandBoxState.SandBoxMode)
+                // A timestamp earlier than now is replaced by the current time unless the stored-stamp
+                // check (DisableTSDateCheck) is on.
+                if ((DateTime.Compare(this.m_lastUpdateTS, DateTime.Now) < 0) && !CsrsFrameworkHelper.DisableTSDateCheck())
                     this.m_lastUpdateTS = DateTime.Now;
             }
             get

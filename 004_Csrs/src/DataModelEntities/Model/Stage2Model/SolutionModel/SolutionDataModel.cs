@@ -19,14 +19,14 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
 
         /// <summary>
         /// The setter ignores the assigned value. It stamps DateTime.Now only when the stored time
-        /// is earlier than now and Compare() returns false.
+        /// is earlier than now and the stored-stamp check (CsrsFrameworkHelper.DisableTSDateCheck) is off.
         /// </summary>
         public override DateTime LastUpdateTS
         {
             get { return m_LastUpdateTS; }
             set
             {
-                if ((DateTime.Compare(m_LastUpdateTS, DateTime.Now) < 0) && (!Compare()))
+                if ((DateTime.Compare(m_LastUpdateTS, DateTime.Now) < 0) && (!CsrsFrameworkHelper.DisableTSDateCheck()))
                 {
                     m_LastUpdateTS = DateTime.Now;
                 }
