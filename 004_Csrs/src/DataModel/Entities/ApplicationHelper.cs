@@ -1,14 +1,14 @@
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// Text of a message code of the program (the Errors resources of Csrs.Resources), as the
-    /// modelling entities and validators look it up; an unknown code gives the code itself.
+    /// Text of a message code of the program, as the modelling entities and validators look it up:
+    /// hands on to CsrsFrameworkHelper.GetErrorMessage (the Errors resources).
     /// </summary>
     public static class ApplicationHelper
     {
         public static string GetResourceString(string code)
         {
-            return Csrs.Resources.Errors.ResourceManager.GetString(code) ?? code;
+            return Csrs.Common.CsrsFrameworkHelper.GetErrorMessage(code);
         }
     }
 
