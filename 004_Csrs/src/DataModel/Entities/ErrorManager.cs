@@ -3,21 +3,18 @@ using Csrs.Common.Base;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// The owner whose field errors the modelling entities ask for: set before a field is
-    /// validated, then asked for the message of the field (see ModelingValidation).
+    /// Where the modelling entities ask for the message of a field (see ModelingValidation): the
+    /// message comes from the item's own validator, so the owner they name is not needed.
     /// </summary>
     public static class ErrorManager
     {
-        private static BaseItem s_current;
-
         public static void SetCur(BaseItem owner)
         {
-            s_current = owner;
         }
 
         public static string GetMsg(BaseItem owner, string key, BaseItem item)
         {
-            return (owner ?? s_current).GetValidationErrorID(key, item);
+            return owner.GetValidationErrorID(key, item);
         }
     }
 }
