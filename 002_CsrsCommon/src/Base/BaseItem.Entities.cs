@@ -130,10 +130,12 @@ namespace Csrs.Common.Base
 
         /// <summary>
         /// Validates every registered property of the item (only those of RegisterValidatableList
-        /// when it was called); true when none has an error.
+        /// when it was called), after dropping the errors the item held; true when none has an error.
         /// </summary>
         public bool ValidateData()
         {
+            // The model's own errors (the ones its checks logged) are found again from scratch.
+            ClearAllBrokenRules();
             bool valid = true;
             foreach (string key in Attributes.Keys.Where(k => m_validatable == null || m_validatable.Contains(k)).ToList())
             {

@@ -152,6 +152,15 @@ namespace Csrs.Common.Base
             return Nvalue;
         }
 
+        /// <summary>
+        /// The value, or null when none is set (same as Nvalue).
+        /// </summary>
+        public T? NullableValue
+        {
+            get { return Nvalue; }
+            set { Nvalue = value; }
+        }
+
         public int? IntegerValue
         {
             get { return Nvalue.HasValue ? Convert.ToInt32(Nvalue.Value) : (int?)null; }

@@ -25,6 +25,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Not offered in lists.
         /// </summary>
         [Localize("None")]
-        CCarrier
+        CCarrier,
+        /// <summary>
+        /// Other names the data-model entities compare the ship type with: a double hull oil
+        /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
+        /// Not offered in lists.
+        /// </summary>
+        DoubleHullOilTanker = DHOT,
+        [Localize("None")]
+        SingleSkin,
+        [Localize("None")]
+        DoubleSkinOilTank,
+        [Localize("None")]
+        CARGO_SHIP
     }
 }

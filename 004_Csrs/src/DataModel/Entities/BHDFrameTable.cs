@@ -93,20 +93,20 @@ namespace Csrs.DataModel.Entities
                 // ship type and frame assignment.
                 Root pRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-                if (pRoot.GeneralSpecification.ShipType.GetTypedValue() == ShipType.DoubleHullOilTanker)
+                if (pRoot.PrincipleParticularsModel.ShipType() == ShipType.DoubleHullOilTanker)
                 {
-                    if ((pRoot.Hull.BulkHeadFrame != null)
-                        && (pRoot.Hull.BulkHeadFrame.Cargohold1 == this))
+                    if ((pRoot.BulkheadFrameTableModel.BHDDHOTInfo != null)
+                        && (pRoot.BulkheadFrameTableModel.BHDDHOTInfo.SideTank == this))
                     {
                         // The cached field is overwritten on each call and is never read back in
                         // place of recomputing.
-                        m_uniqueID = (Id + "SideTank");
+                        m_uniqueID = (base.UniqueID + "SideTank");
                         return m_uniqueID;
                     }
-                    if ((pRoot.Hull.BulkHeadFrame != null)
-                        && (pRoot.Hull.BulkHeadFrame.Cargohold2 == this))
+                    if ((pRoot.BulkheadFrameTableModel.BHDDHOTInfo != null)
+                        && (pRoot.BulkheadFrameTableModel.BHDDHOTInfo.CentreTank == this))
                     {
-                        m_uniqueID = (Id + "CentreTank");
+                        m_uniqueID = (base.UniqueID + "CentreTank");
                         return m_uniqueID;
                     }
                 }
@@ -131,7 +131,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            IDataAttribute eAtt = GetAttribute(key);
+            IDataAttribute eAtt = GetItem(key);
 
             if (string.CompareOrdinal(key, "CargoHoldCount") == 0)
             {
@@ -143,36 +143,36 @@ namespace Csrs.DataModel.Entities
                 // For a tanker, the error code depends on which table this is: Cargohold1,
                 // Cargohold2 or the Bulkhead table. A table matching none of them keeps the
                 // sentinel.
-                if ((pRoot.GeneralSpecification.ShipType.GetTypedValue() == ShipType.DoubleHullOilTanker)
-                    && this.CargoHoldCount.GetTypedValue() > 15)
+                if ((pRoot.PrincipleParticularsModel.ShipType() == ShipType.DoubleHullOilTanker)
+                    && this.CargoHoldCount.Value > 15)
                 {
-                    if ((pRoot.Hull.BulkHeadFrame.Cargohold1 != null)
-                        && (pRoot.Hull.BulkHeadFrame.Cargohold1 == this))
+                    if ((pRoot.BulkheadFrameTableModel.BHDDHOTInfo.SideTank != null)
+                        && (pRoot.BulkheadFrameTableModel.BHDDHOTInfo.SideTank == this))
                     {
                         sErrCode = CsrsFrameworkHelper.
                             GetErrCodeNumber("G00051");
                     }
-                    else if ((pRoot.Hull.BulkHeadFrame.Cargohold2 != null)
-                        && (pRoot.Hull.BulkHeadFrame.Cargohold2 == this))
+                    else if ((pRoot.BulkheadFrameTableModel.BHDDHOTInfo.CentreTank != null)
+                        && (pRoot.BulkheadFrameTableModel.BHDDHOTInfo.CentreTank == this))
                     {
                         sErrCode = CsrsFrameworkHelper.
                             GetErrCodeNumber("G00052");
                     }
-                    else if ((pRoot.Hull.Bulkhead != null)
-                        && (pRoot.Hull.Bulkhead == this))
+                    else if ((pRoot.BulkheadFrameTableModel.BHDInfo != null)
+                        && (pRoot.BulkheadFrameTableModel.BHDInfo == this))
                     {
                         sErrCode = CsrsFrameworkHelper.
                             GetErrCodeNumber("G00053");
                     }
                 }
-                else if ((pRoot.GeneralSpecification.ShipType.GetTypedValue() == ShipType.SingleSkin)
-                    && this.CargoHoldCount.GetTypedValue() > 11)
+                else if ((pRoot.PrincipleParticularsModel.ShipType() == ShipType.SingleSkin)
+                    && this.CargoHoldCount.Value > 11)
                 {
                     sErrCode = CsrsFrameworkHelper.
                         GetErrCodeNumber("G00034");
                 }
-                else if ((pRoot.GeneralSpecification.ShipType.GetTypedValue() == ShipType.DoubleSkinOilTank)
-                    && this.CargoHoldCount.GetTypedValue() > 15)
+                else if ((pRoot.PrincipleParticularsModel.ShipType() == ShipType.DoubleSkinOilTank)
+                    && this.CargoHoldCount.Value > 15)
                 {
                     sErrCode = CsrsFrameworkHelper.
                         GetErrCodeNumber("G00050");

@@ -118,6 +118,20 @@ namespace Csrs.DataModel.Entities
         #endregion
 
 
+        /// <summary>
+        /// The messages of the bulkhead's errors (the bulkhead frame checks look for their
+        /// duplicate-frame messages in it), or null when it has none.
+        /// </summary>
+        [JsonIgnore]
+        public string ForeAftMasterOrZ
+        {
+            get
+            {
+                var errors = GetValidationErrors();
+                return errors.Count == 0 ? null : string.Join(System.Environment.NewLine, errors.Select(e => e.ErrorMessage));
+            }
+        }
+
         public override string UniqueID
         {
             get
@@ -126,9 +140,9 @@ namespace Csrs.DataModel.Entities
                 // Only for material type DS is the key split by tank; an item that is found in the
                 // centre-tank bulkhead list gets "CentreTank" added, and any other item gets
                 // "SideTank". Without this, one BulkheadID could map to both tanks.
-                if (_pRoot.MaterialTable.MaterialType == EnumMaterialType.DS)
+                if (_pRoot.BHDFrameType == BHDFrameType.Framereference)
                 {
-                    if (_pRoot.BHInformationDHOT.Bulkhead.Contains(this))
+                    if (_pRoot.DescendantBulkeads.Contains(this))
                     {
                         m_uniqueID = this.BulkheadID + "CentreTank";
                         return m_uniqueID;
@@ -166,24 +180,24 @@ namespace Csrs.DataModel.Entities
             Root _pRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // The validator is built once and reused; on later calls it is pointed again at this
             // bulkhead before it validates.
-            if (this.CurrentValidator == null)
+            if (this.Validator == null)
             {
-                _cBHDFrameTableValidator = new BHFrameTablevalidator(_pRoot.MaterialTable.MaterialType);
-                this.CurrentValidator = _cBHDFrameTableValidator;
+                _cBHDFrameTableValidator = new BHFrameTablevalidator(this, _pRoot.BulkheadFrameTableModel);
+                this.Validator = _cBHDFrameTableValidator;
             }
             else
             {
-                _cBHDFrameTableValidator = this.CurrentValidator as BHFrameTablevalidator;
-                _cBHDFrameTableValidator.BHFrame = this;
+                _cBHDFrameTableValidator = this.Validator as BHFrameTablevalidator;
+                _cBHDFrameTableValidator.SetCurrentObject(this);
             }
             
-            sReturnValue = this.CurrentValidator.Validate(key);
+            sReturnValue = this.Validator.Validate(key);
             // The check ignores case, so null, an empty string or "N0000" in any case means no
             // error.
             if (!string.IsNullOrEmpty(sReturnValue) && string.Compare(sReturnValue, "N0000", true) != 0)
             {
                 ErrorInfo = new CsrsValidationError(key, "", sReturnValue, this.GetType().Name, false,
-                    EnumErrorType.Notification, EnumErrorCategory.General, _cBHDFrameTableValidator.Rule, null);
+                    EnumErrorType.Notification, EnumErrorCategory.General, _cBHDFrameTableValidator.MsgFormat, null);
             }
 
             return base.ValidateObject(key, ErrorInfo);

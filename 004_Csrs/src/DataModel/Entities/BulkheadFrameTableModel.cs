@@ -52,7 +52,7 @@ namespace Csrs.DataModel.Entities
         {
             get { return m_bhdInfo; }
             // A state change is raised on every assignment, including null or an unchanged value.
-            set { m_bhdInfo = value; NotifyStateChange(value); }
+            set { m_bhdInfo = value; OnCollectionChanged(this, value); }
         }
 
 
@@ -62,7 +62,7 @@ namespace Csrs.DataModel.Entities
         public BHDFrameTableDHOT BHDDHOTInfo
         {
             get { return m_bhdDHOTInfo; }
-            set { m_bhdDHOTInfo = value; NotifyStateChange(value); }
+            set { m_bhdDHOTInfo = value; OnCollectionChanged(this, value); }
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Csrs.DataModel.Entities
                 // as yesterday.
                 if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0)
                 {
-                    if (!CsrsSettings.Instance.IsAutomationEnabled)
+                    if (!CsrsFrameworkHelper.DisableTSDateCheck())
                     {
                         _lastUpdateTS = DateTime.Now;
                     }                    
@@ -95,17 +95,17 @@ namespace Csrs.DataModel.Entities
         protected override void AddDependentValidations()
         {
             // Providing the display name of class member - FrameNumber in the current Entity and in the dependent entity FrameTableModel
-            RuleRegistry.RegisterSerialDependency(base.GetType().Name + "-FrameNumber", typeof(FrameTableModel).Name + "-StartFrame");
+            AddDependentValidation(base.GetType().Name + "-FrameNumber", typeof(FrameTableModel).Name + "-StartFrame");
             // The same validator is registered under the FrameNumber key once for each serial
             // dependency, first for StartFrame and then for EndFrame of FrameTableModel. Changes
             // to either frame bound therefore revalidate this model.
-            RuleRegistry.RegisterDependentValidation(this, base.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate);
-            RuleRegistry.RegisterSerialDependency(base.GetType().Name + "-FrameNumber", typeof(FrameTableModel).Name + "-EndFrame");
-            RuleRegistry.RegisterDependentValidation(this, base.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate);
+            AddRule(base.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate, true);
+            AddDependentValidation(base.GetType().Name + "-FrameNumber", typeof(FrameTableModel).Name + "-EndFrame");
+            AddRule(base.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate, true);
             // BHDInfo is tied to the rule length in PrincipleParticularsModel, so a changed rule
             // length revalidates the bulkhead table.
-            RuleRegistry.RegisterSerialDependency(base.GetType().Name + "-BHDInfo", typeof(PrincipleParticularsModel).Name + "-RuleLength");
-            RuleRegistry.RegisterDependentValidation(this, base.GetType().Name + "-BHDInfo", DependentPropertyValidator.Validate);
+            AddDependentValidation(base.GetType().Name + "-BHDInfo", typeof(PrincipleParticularsModel).Name + "-RuleLength");
+            AddRule(base.GetType().Name + "-BHDInfo", DependentPropertyValidator.Validate, true);
             
         }
 
@@ -123,7 +123,7 @@ namespace Csrs.DataModel.Entities
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // The dependent model is the frame table held by the Root resolved from the container,
             // matching the FrameTableModel keys registered above.
-            return root.FrameTableDetails;
+            return root.FrameTableModel;
         }
 
         /// <summary>
@@ -139,9 +139,9 @@ namespace Csrs.DataModel.Entities
                 // This branch runs only when the frame type is applicable and both BHDInfo and its
                 // Bulkhead list exist. An applicable type with a null BHDInfo or Bulkhead falls
                 // through to the final else branch and is not rejected here.
-                if (this.BHDFrameType.Value != Csrs.Common.CommonEntities.Enumeration.BHDFrameType.NotApplicable && this.BHDInfo != null && this.BHDInfo.Bulkhead != null)
+                if (this.BHDFrameType.Value != Csrs.Common.CommonEntities.Enumeration.BHDFrameType.NotApplicable && this.BHDInfo != null && this.BHDInfo.BHCollection != null)
                 {
-                    if (this.BHDInfo.Bulkhead.Count == 0)
+                    if (this.BHDInfo.BHCollection.Count == 0)
                     {
                         //CSRS-15134 - Method to fetch display name of model to handle language translation 
                         string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
@@ -149,24 +149,24 @@ namespace Csrs.DataModel.Entities
                         // before validation. If it is null, this line throws
                         // NullReferenceException instead of recording a violation.
                         CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
-                        ValidationTracker.AddValidationRuleViolation(error);
+                        LogError(error);
                         return false;
                     }
 
-                    if (this.BHDInfo.Bulkhead.Count > 0)
+                    if (this.BHDInfo.BHCollection.Count > 0)
                     {
                         // Validation stops at the first bulkhead without a start frame, so at most
                         // one error is added per call.
-                        foreach (var Bl in this.BHDInfo.Bulkhead.Take(this.BHDInfo.Bulkhead.Count))
+                        foreach (var Bl in this.BHDInfo.BHCollection.Take(this.BHDInfo.BHCollection.Count))
                         {
                             // StartFrame.Value is nullable. An entered row whose start frame is
                             // left empty fails the whole model.
-                            if (!Bl.StartFrame.Value.HasValue)
+                            if (!Bl.FrameNumber.Nvalue.HasValue)
                             {
                                 //CSRS-15134 - Method to fetch display name of model to handle language translation 
                                 string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
                                 CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
-                                ValidationTracker.AddValidationRuleViolation(error);
+                                LogError(error);
                                 return false;
                             }
 
@@ -176,29 +176,29 @@ namespace Csrs.DataModel.Entities
                 else if (this.BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.NotApplicable)
                 {
                     //If No bulkheads
-                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.BulkheadDHOT != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Count == 0 && this.BHDDHOTInfo.DHOT != null && this.BHDDHOTInfo.DHOT.Bulkhead != null && this.BHDDHOTInfo.DHOT.Bulkhead.Count == 0)
+                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.SideTank != null && this.BHDDHOTInfo.SideTank.BHCollection != null && this.BHDDHOTInfo.SideTank.BHCollection.Count == 0 && this.BHDDHOTInfo.CentreTank != null && this.BHDDHOTInfo.CentreTank.BHCollection != null && this.BHDDHOTInfo.CentreTank.BHCollection.Count == 0)
                     {
                         //CSRS-15134 - Method to fetch display name of model to handle language translation 
                         string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
                         CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
-                        ValidationTracker.AddValidationRuleViolation(error);
+                        LogError(error);
                         return false;
                     }
                   
                     //Check start frames of bulkheads
-                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.BulkheadDHOT != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead != null && this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Count > 0)
+                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.SideTank != null && this.BHDDHOTInfo.SideTank.BHCollection != null && this.BHDDHOTInfo.SideTank.BHCollection.Count > 0)
                     {
                         // With the NotApplicable frame type, both the bulkhead and DHOT lists are
                         // checked. Only the case where both are empty was rejected above, so one
                         // empty list is accepted as long as the other is filled.
-                        foreach (var Bl in this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Take(this.BHDDHOTInfo.BulkheadDHOT.Bulkhead.Count))
+                        foreach (var Bl in this.BHDDHOTInfo.SideTank.BHCollection.Take(this.BHDDHOTInfo.SideTank.BHCollection.Count))
                         {
-                            if (!Bl.StartFrame.Value.HasValue)
+                            if (!Bl.FrameNumber.Nvalue.HasValue)
                             {
                                 //CSRS-15134 - Method to fetch display name of model to handle language translation 
                                 string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
                                 CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
-                                ValidationTracker.AddValidationRuleViolation(error);
+                                LogError(error);
                                 return false;
                             }
 
@@ -206,18 +206,18 @@ namespace Csrs.DataModel.Entities
                     }
 
                     //Check start frames of DHOT bulkheads
-                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.DHOT != null && this.BHDDHOTInfo.DHOT.Bulkhead != null && this.BHDDHOTInfo.DHOT.Bulkhead.Count >0)
+                    if (this.BHDInfo != null && this.BHDDHOTInfo != null && this.BHDDHOTInfo.CentreTank != null && this.BHDDHOTInfo.CentreTank.BHCollection != null && this.BHDDHOTInfo.CentreTank.BHCollection.Count >0)
                     {
                         // DHOT bulkheads follow the same rule as the plain bulkheads: each needs a
                         // start frame, and the first missing one ends validation.
-                        foreach (var Bl in this.BHDDHOTInfo.DHOT.Bulkhead.Take(this.BHDDHOTInfo.DHOT.Bulkhead.Count))
+                        foreach (var Bl in this.BHDDHOTInfo.CentreTank.BHCollection.Take(this.BHDDHOTInfo.CentreTank.BHCollection.Count))
                         {
-                            if (!Bl.StartFrame.Value.HasValue)
+                            if (!Bl.FrameNumber.Nvalue.HasValue)
                             {
                                 //CSRS-15134 - Method to fetch display name of model to handle language translation 
                                 string msg = "Please provide " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " details in " + CsrsFrameworkHelper.GetLocalisedDisplayNameForProperty(this.GetType().Name) + " before proceeding further";
                                 CsrsValidationError error = new CsrsValidationError(this.GetType().Name, null, msg, this.CsrsParentItem.GetType().Name);
-                                ValidationTracker.AddValidationRuleViolation(error);
+                                LogError(error);
                                 return false;
                             }
 
@@ -233,7 +233,7 @@ namespace Csrs.DataModel.Entities
                 }
 
                 //Inform the caller that entity in-memory is valid
-                return !ValidationTracker.HasValidationFailures(this);
+                return !HaveErrors();
             }
             // If ValidateData fails, no bulkhead checks run and no bulkhead error is added here.
             return false;

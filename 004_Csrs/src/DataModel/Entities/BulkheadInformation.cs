@@ -7,6 +7,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 
 using Csrs.Common;
+using Csrs.Common.Helpers;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
@@ -59,6 +60,7 @@ namespace Csrs.DataModel.Entities
             // The bulkhead type is registered last, and its backing field is declared further down
             // with the UI state flags.
             m_bulkHeadType = RegisterNewProperty<BulkHeadType>("TypeOfBulkHead",ValidateData, "Type of Bulkhead", true, null, EnumInputType.textbox);
+            m_startTime = RegisterNewProperty<DateTime?>("StartTime", ValidateData, "Start Time", false, null, EnumInputType.Ignore, DateTime.Now);
 
             // Notifications for the stool frames and heights are raised once at construction, so
             // bindings and validation for these four fields start in a refreshed state.
@@ -329,11 +331,47 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        private DataAttribute<DateTime?> m_startTime;
+
+        /// <summary>
+        /// When the entry was started (its creation); the model checks that an entry with a frame
+        /// number has one.
+        /// </summary>
+        public DataAttribute<DateTime?> StartTime
+        {
+            get { return m_startTime; }
+            set { m_startTime = value; }
+        }
+
+        /// <summary>
+        /// The entry's index in the bulkhead information rows, or null when it is not one of them.
+        /// </summary>
+        [JsonIgnore]
+        private int? Position
+        {
+            get
+            {
+                int index = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.BulkHeadCollection?.IndexOf(this) ?? -1;
+                return index < 0 ? (int?)null : index;
+            }
+        }
+
+        /// <summary>
+        /// The entry has no lower stool: its stool frames and heights are cleared.
+        /// </summary>
+        private void OnRemovingLowerStool()
+        {
+            m_afterFrameNumber.Nvalue = null;
+            m_forwardFrameNumber.Nvalue = null;
+            m_afterHeight.Nvalue = null;
+            m_forwardHeight.Nvalue = null;
+        }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // This class's own rules run before the base validation, which receives the same key
             // and ErrorInfo.
-            ValidateProperty(ref key, LookupProperty(key), ref ErrorInfo);
+            ValidateProperty(ref key, GetItem(key), ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
 
@@ -355,7 +393,7 @@ namespace Csrs.DataModel.Entities
                     // A lower stool's forward frame must match an existing frame location.
                     // SingleOrDefault throws if two frame locations share that number, not only
                     // when none match.
-                    if (root.FrameLocationCollection.SingleOrDefault(p => p.FrameNumber.Value == m_forwardFrameNumber) == null && m_isLowerStool)
+                    if (root.FrameLocations.SingleOrDefault(p => p.FrameNumber.Value == m_forwardFrameNumber) == null && m_isLowerStool)
                     { strErrorCode = "G00018";}
                     else if (m_forwardFrameNumber.Value < m_frameNumber && m_isLowerStool)
                     {
@@ -385,7 +423,7 @@ namespace Csrs.DataModel.Entities
 
                 if (string.Compare(key, m_afterFrameNumber.PropertyName) == 0)
                 {
-                    if (root.FrameLocationCollection.SingleOrDefault(p => p.FrameNumber.Value == m_afterFrameNumber) == null && m_isLowerStool)
+                    if (root.FrameLocations.SingleOrDefault(p => p.FrameNumber.Value == m_afterFrameNumber) == null && m_isLowerStool)
                     { strErrorCode = "G00018"; }
                     else if (m_afterFrameNumber.Value > m_frameNumber && m_isLowerStool)
                     {
@@ -435,7 +473,7 @@ namespace Csrs.DataModel.Entities
                         // by reference. The message is built from the enum's Description
                         // attribute, so each of these four values needs one.
                         if(root.BulkHeadCollection.Any(p => p != this && p.TypeOfBulkHead.Value == TypeOfBulkHead.Value))
-                            strErrorCode = "cannot define more than one " + TypeOfBulkHead.Value.GetAttribute<DescriptionAttribute>().Description + " bulkhead";
+                            strErrorCode = "cannot define more than one " + TypeOfBulkHead.Value.ToDescription() + " bulkhead";
                     }
                 }
 
@@ -455,7 +493,7 @@ namespace Csrs.DataModel.Entities
             // that assigned a code wins.
             if (string.CompareOrdinal(strErrorCode, "N0000") != 0)
             {
-                ErrorInfo = MessageManager.CreateErrorMesssage(key, uniqueItemNames, strErrorCode, this.GetType().Name);
+                ErrorInfo = CsrsValidationError.CreateErrorInfo(key, uniqueItemNames, strErrorCode, this.GetType().Name);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_bulkHeadInformation = value;
-                RegisterItemProperty(this, value);
+                SetParent(value);
             }
         }
 
@@ -46,7 +46,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_bhdDHOTInfo = value;
-                RegisterItemProperty(this, value);
+                SetParent(value);
             }
         }
 
@@ -61,7 +61,7 @@ namespace Csrs.DataModel.Entities
                 // never stay older than now.
                 if (System.DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0)
                 {
-                    if (!IsLoadingCompleted())
+                    if (!IsLoaded)
                         m_lastUpdateTS = DateTime.Now;
                 }
             }
@@ -71,8 +71,8 @@ namespace Csrs.DataModel.Entities
         {
             // Changes to a bulkhead frame number also trigger validation against the frame table
             // model's frame numbers, keyed as "TypeName-FrameNumber".
-            DependentPropertyValidator.AddDependentProperty(this.GetType().Name + "-" + "FrameNumber", typeof(BulkheadFrameTableModel).Name + "-" + "FrameNumber");
-            OnPropertyChanged(this, this.GetType().Name + "-" + "FrameNumber", DependentPropertyValidator.Validate, true);
+            AddDependentValidation(this.GetType().Name + "-" + "FrameNumber", typeof(BulkheadFrameTableModel).Name + "-" + "FrameNumber");
+            AddRule(this.GetType().Name + "-" + "FrameNumber", DependentPropertyValidator.Validate, true);
         }
 
         /// <summary>
@@ -82,16 +82,16 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return (rootModel.BHDData as BulkheadInformationModel);
+            return (rootModel.BulkheadInformationModel as BulkheadInformationModel);
         }
 
         public override bool IsValid()
         {
-            if (IsValidCommon())
+            if (ValidateData())
             {
                 // Cargo ships, and models with no entry collection, skip the start time check and
                 // are reported as a valid section instead.
-                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BasicInfo.ShipType.Value != ShipType.CARGO_SHIP && this.BHDInfoColl != null)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value != ShipType.CARGO_SHIP && this.BHDInfoColl != null)
                 {
                     foreach (BulkheadInformation item in this.BHDInfoColl)
                     {
@@ -105,17 +105,17 @@ namespace Csrs.DataModel.Entities
                             // Stops at the first failing entry, so only one error is recorded per
                             // call.
                             CsrsValidationError validationError = new CsrsValidationError(this.GetType().Name, null, message, this.GetDependentModel().GetType().Name);
-                            CsrsFrameworkHelper.AddErrorCSRSData(validationError);
+                            LogError(validationError);
                             return false;
                         }
                     }
                 }
                 else
                 {
-                    OnUpdateSectionValid(this.GetType().Name);
+                    ClearAllBrokenRules();
                 }
                 // Returns true only when the specific validation reports no errors.
-                return (!IsValidSpecific(this));
+                return (!HaveErrors());
             }
             else
                 return false;

@@ -70,11 +70,11 @@ namespace Csrs.DataModel.Entities
             FrameTableModel frameRuleModel = frameModels.BasicData.FrameRuleInfo;
             // With no rule frame table loaded there is nothing to check against, so every key
             // passes.
-            if ((frameRuleModel.FrameTable == null) || frameRuleModel.FrameTable.Count == 0)
+            if ((frameRuleModel.FSCollection == null) || frameRuleModel.FSCollection.Count == 0)
                 return true;
 
             FrameRangeValidator frameRangeValidator = new FrameRangeValidator();
-            AttachModelToValidator(frameRangeValidator);
+            RegisterValidator(frameRangeValidator);
 
             // Identity keys are never range-checked.
             if (key == "ID" || key == "RowID")
@@ -93,7 +93,7 @@ namespace Csrs.DataModel.Entities
                 // The validator receives the changed key, this row and the start frame already
                 // cast to int.
                 object[] args = { key, this, startFrame };
-                string errorCode = frameRangeValidator.CheckForErrors(args);
+                string errorCode = frameRangeValidator.Validate(args);
                 if (!string.IsNullOrEmpty(errorCode))
                 {
                     // The code "N0000" is compared without regard to case and yields no error.
@@ -104,7 +104,7 @@ namespace Csrs.DataModel.Entities
                         key = frameRangeValidator.Key;
                         // ErrorInfo is a by-value parameter, so the new error object only reaches
                         // the base call below, not the caller.
-                        ErrorInfo = new CsrsValidationError(key, null, errorCode, this.Me.GetType().Name, false, EnumErrorType.Error, EnumErrorCategory.Frame);
+                        ErrorInfo = new CsrsValidationError(key, null, errorCode, this.GetType().Name, false, EnumErrorType.Error, EnumErrorCategory.Frame);
                     }
                 }
             }

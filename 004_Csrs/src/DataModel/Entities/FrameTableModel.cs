@@ -94,6 +94,24 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The frame spacing ranges (FSCollection), as the frame checks name them.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameSpacing> FrameSpacing
+        {
+            get { return FSCollection; }
+        }
+
+        /// <summary>
+        /// The frame locations (FLCollection), as the frame checks name them.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameLocation
+        {
+            get { return FLCollection; }
+        }
+
+        /// <summary>
         /// Gets or sets CalculatedEndframe
         /// </summary>
         [JsonIgnore]
@@ -140,25 +158,25 @@ namespace Csrs.DataModel.Entities
         protected override void AddDependentValidations()
         {
             //Dependent Validation-StartFrame validation
-            DependentValidations.Add(this.GetType().Name + "-StartFrame", typeof(PrincipleParticularsModel).Name + "-RuleLength");
+            AddDependentValidation(this.GetType().Name + "-StartFrame", typeof(PrincipleParticularsModel).Name + "-RuleLength");
             //Dependent Validation- EndFrame validation
-            DependentValidations.Add(this.GetType().Name + "-EndFrame", typeof(PrincipleParticularsModel).Name + "-RuleLength");
+            AddDependentValidation(this.GetType().Name + "-EndFrame", typeof(PrincipleParticularsModel).Name + "-RuleLength");
             //Dependent Validation- x/L validation
-            DependentValidations.Add(this.GetType().Name + "-x/L", typeof(PrincipleParticularsModel).Name + "-RuleLength");
+            AddDependentValidation(this.GetType().Name + "-x/L", typeof(PrincipleParticularsModel).Name + "-RuleLength");
             // The distance from AE to AP is checked against the matching value on
             // PrincipleParticularsModel. The start frame, end frame and x/L checks depend on its
             // rule length.
-            DependentValidations.Add(this.GetType().Name + "-AEToAPDist", typeof(PrincipleParticularsModel).Name + "-AEToAPDist");
+            AddDependentValidation(this.GetType().Name + "-AEToAPDist", typeof(PrincipleParticularsModel).Name + "-AEToAPDist");
 
             // Each rule key must match a key registered in DependentValidations above. This lets
             // DependentPropertyValidator find the property on the dependent model.
-            this.ValidationRuleCollection.Add(this.GetType().Name + "-StartFrame", DependentPropertyValidator.Validate, true);
+            AddRule(this.GetType().Name + "-StartFrame", DependentPropertyValidator.Validate, true);
 
-            this.ValidationRuleCollection.Add(this.GetType().Name + "-EndFrame", DependentPropertyValidator.Validate, true);
+            AddRule(this.GetType().Name + "-EndFrame", DependentPropertyValidator.Validate, true);
 
-            this.ValidationRuleCollection.Add(this.GetType().Name + "-x/L", DependentPropertyValidator.Validate, true);
+            AddRule(this.GetType().Name + "-x/L", DependentPropertyValidator.Validate, true);
 
-            this.ValidationRuleCollection.Add(this.GetType().Name + "-AEToAPDist", DependentPropertyValidator.Validate, true);
+            AddRule(this.GetType().Name + "-AEToAPDist", DependentPropertyValidator.Validate, true);
 
 
             // Incremental save call
@@ -175,7 +193,7 @@ namespace Csrs.DataModel.Entities
             // The dependent model is taken from the Root object resolved from the container by the
             // name "Root". The rule-length checks are evaluated against its hull data.
             Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return rootModel.ShipHullData;
+            return rootModel.PrincipleParticularsModel;
         }
         /// <summary>
         /// Check for validation
@@ -191,7 +209,7 @@ namespace Csrs.DataModel.Entities
                 // A null collection, or a single row with no start frame, end frame or spacing,
                 // counts as no frame table at all. This gives one model-level error instead of
                 // errors for each field.
-                if (this.m_frameSpacingColl == null || ((this.m_frameSpacingColl.Count == 1) && !this.m_frameSpacingColl[0].EndFrameNo.Value.HasValue && !this.m_frameSpacingColl[0].StartFrameNo.Value.HasValue && !this.m_frameSpacingColl[0].Spacing.Nvalue.HasValue))
+                if (this.m_frameSpacingColl == null || ((this.m_frameSpacingColl.Count == 1) && !this.m_frameSpacingColl[0].EndFrame.Nvalue.HasValue && !this.m_frameSpacingColl[0].StartFrame.Nvalue.HasValue && !this.m_frameSpacingColl[0].Spacing.Nvalue.HasValue))
                 {
                     string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
                     CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
@@ -205,7 +223,7 @@ namespace Csrs.DataModel.Entities
                     if (this.m_frameSpacingColl.Count == 1)
                     {
                         FrameSpacing lastSpacing = ((this.m_frameSpacingColl)[0]);
-                        if (!(lastSpacing.EndFrameNo.Value.HasValue && lastSpacing.StartFrameNo.Value.HasValue && lastSpacing.Spacing.Nvalue.HasValue))
+                        if (!(lastSpacing.EndFrame.Nvalue.HasValue && lastSpacing.StartFrame.Nvalue.HasValue && lastSpacing.Spacing.Nvalue.HasValue))
                         {
                             string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
                             CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
@@ -219,68 +237,68 @@ namespace Csrs.DataModel.Entities
                         // separately below with the same rules.
                         foreach (var spacing in this.m_frameSpacingColl.Take(this.m_frameSpacingColl.Count - 1))
                         {
-                            if (spacing.EndFrameNo.Value.HasValue && spacing.StartFrameNo.Value.HasValue && spacing.Spacing.Nvalue.HasValue)
+                            if (spacing.EndFrame.Nvalue.HasValue && spacing.StartFrame.Nvalue.HasValue && spacing.Spacing.Nvalue.HasValue)
                             {
                                 continue;
                             }
                             // The row number shown to the user is one-based: a row with Id 0 is
                             // reported as "row 1".
-                            int srNO = (spacing.Id.Value + 1);
-                            error = string.Format(LookupManager.GetMessage("G0006") + " in row " + srNO.ToString());
+                            int srNO = (spacing.ID.Value + 1);
+                            error = string.Format(CsrsFrameworkHelper.GetErrorMessage("G0006") + " in row " + srNO.ToString());
                             // An end frame missing while a spacing is present is reported on the
                             // end frame cell.
-                            if (!spacing.EndFrameNo.Value.HasValue && spacing.Spacing.Nvalue.HasValue)
+                            if (!spacing.EndFrame.Nvalue.HasValue && spacing.Spacing.Nvalue.HasValue)
                             {
-                                LogError(LogError(MappingManager.GetErrorParameterMapping(spacing.EndFrameNo), "End Frame No.", error, "FrameTableModel"));
-                                ResolveError(spacing.EndFrameNo);
+                                LogError(LogError(spacing.EndFrame.GetKey(), "End Frame No.", error, "FrameTableModel"));
+                                spacing.EndFrame.RaiseError();
                                 isValidationSuccessful = false;
                             }
                             // A spacing missing while an end frame is present is reported on the
                             // spacing cell.
-                            if(spacing.EndFrameNo.Value.HasValue && !spacing.Spacing.Nvalue.HasValue)
+                            if(spacing.EndFrame.Nvalue.HasValue && !spacing.Spacing.Nvalue.HasValue)
                             {
-                                LogError(LogError(MappingManager.GetErrorParameterMapping(spacing.Spacing), "Spacing", error, "FrameTableModel"));
-                                ResolveError(spacing.Spacing);
+                                LogError(LogError(spacing.Spacing.GetKey(), "Spacing", error, "FrameTableModel"));
+                                spacing.Spacing.RaiseError();
                                 isValidationSuccessful = false;
                             }
-                            if (!spacing.StartFrameNo.Value.HasValue)
+                            if (!spacing.StartFrame.Nvalue.HasValue)
                             {
                                 // A row with no start frame, end frame or spacing is skipped, so
                                 // blank rows in the middle of the table are accepted.
-                                if (!spacing.EndFrameNo.Value.HasValue && !spacing.Spacing.Nvalue.HasValue)
+                                if (!spacing.EndFrame.Nvalue.HasValue && !spacing.Spacing.Nvalue.HasValue)
                                 {
                                     continue;
                                 }
                                 else
                                 {
-                                    LogError(LogError(MappingManager.GetErrorParameterMapping(spacing.StartFrameNo), "Start Frame No.", error, "FrameTableModel"));
-                                    ResolveError(spacing.StartFrameNo);
+                                    LogError(LogError(spacing.StartFrame.GetKey(), "Start Frame No.", error, "FrameTableModel"));
+                                    spacing.StartFrame.RaiseError();
                                     isValidationSuccessful = false;
                                 }
                             }
                         }
-                        int finalSrNO = (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Id.Value + 1);
-                        error = string.Format(LookupManager.GetMessage("G0006") + " in row " + finalSrNO.ToString());
-                        if (!this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue && this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
+                        int finalSrNO = (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].ID.Value + 1);
+                        error = string.Format(CsrsFrameworkHelper.GetErrorMessage("G0006") + " in row " + finalSrNO.ToString());
+                        if (!this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrame.Nvalue.HasValue && this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
                         {
-                            LogError(LogError(MappingManager.GetErrorParameterMapping(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo), "End Frame No.", error, "FrameTableModel"));
-                            ResolveError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo);
+                            LogError(LogError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrame.GetKey(), "End Frame No.", error, "FrameTableModel"));
+                            this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrame.RaiseError();
                             isValidationSuccessful = false;
                         }
-                        if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue && !this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
+                        if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrame.Nvalue.HasValue && !this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
                         {
-                            LogError(LogError(MappingManager.GetErrorParameterMapping(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing), "Spacing", error, "FrameTableModel"));
-                            ResolveError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing);
+                            LogError(LogError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.GetKey(), "Spacing", error, "FrameTableModel"));
+                            this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.RaiseError();
                             isValidationSuccessful = false;
                         }
-                        if (!this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrameNo.Value.HasValue)
+                        if (!this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrame.Nvalue.HasValue)
                         {
                             // The last row is also allowed to be entirely blank. Its start frame
                             // is reported as missing only when the end frame or spacing is filled.
-                            if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrameNo.Value.HasValue || this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
+                            if (this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].EndFrame.Nvalue.HasValue || this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].Spacing.Nvalue.HasValue)
                             {
-                                LogError(LogError(MappingManager.GetErrorParameterMapping(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrameNo), "Start Frame No.", error, "FrameTableModel"));
-                                ResolveError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrameNo);
+                                LogError(LogError(this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrame.GetKey(), "Start Frame No.", error, "FrameTableModel"));
+                                this.m_frameSpacingColl[this.m_frameSpacingColl.Count - 1].StartFrame.RaiseError();
                                 isValidationSuccessful = false;
                             }
                         }

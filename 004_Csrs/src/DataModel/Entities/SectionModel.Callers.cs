@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Windows.Controls;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ValidationRules;
 
 namespace Csrs.DataModel.Entities
 {
@@ -61,14 +58,6 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// Adds a rule on propName given by a field validator (which returns "N0000" for a valid value).
-        /// </summary>
-        private void AddRule(string propName, Func<object, string> fieldValidator, bool validateOnChange)
-        {
-            AddRule(new FieldValidatorRule(propName, fieldValidator));
-        }
-
-        /// <summary>
         /// The web frame types whose ranges (closed at both ends) hold the frame frameNo.
         /// </summary>
         private List<FrameType> GetFrameType(NDataAttribute<int> frameNo)
@@ -93,33 +82,6 @@ namespace Csrs.DataModel.Entities
             if (frame != null)
             {
                 m_xl.Value = Convert.ToDouble(frame.DistanceFromAP.Value) + (Convert.ToDouble(offset.Value) / 1000);
-            }
-        }
-
-        /// <summary>
-        /// A rule from a field validator: broken when the validator gives a message other than "N0000".
-        /// </summary>
-        private class FieldValidatorRule : Rule
-        {
-            private readonly Func<object, string> m_validate;
-
-            public FieldValidatorRule(string propName, Func<object, string> validate)
-                : base(propName, propName, null)
-            {
-                m_validate = validate;
-            }
-
-            public override bool ValidateRule(BaseItem item)
-            {
-                string result = m_validate(item.GetItem(PropertyName)?.Value);
-                Description = result;
-                return string.IsNullOrEmpty(result) || result == "N0000";
-            }
-
-            public override ValidationResult Validate(object value, CultureInfo cultureInfo)
-            {
-                string result = m_validate(value);
-                return string.IsNullOrEmpty(result) || result == "N0000" ? ValidationResult.ValidResult : new ValidationResult(false, result);
             }
         }
     }

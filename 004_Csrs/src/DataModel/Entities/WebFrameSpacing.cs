@@ -48,7 +48,7 @@ namespace Csrs.DataModel.Entities
             }
             m_noOfFSBtwnWF = RegisterNewNullProperty<double>("NoOfFSBtwnWF", this.ValidateData, "G00062");
             // Expanding 
-            base.ExpandProperites(new string[] { this.StartFrame.ParameterID, this.EndFrame.ParameterID, m_noOfFSBtwnWF.ParameterID });
+            base.ExpandProperites(new string[] { this.StartFrame.PropertyName, this.EndFrame.PropertyName, m_noOfFSBtwnWF.PropertyName });
         }
         /// <summary>
         /// Get or Set the Frame type.{Web/Non webframe}
@@ -77,7 +77,7 @@ namespace Csrs.DataModel.Entities
             {
                 // Copies only the nullable value into the existing attribute, so its registration
                 // and validation hookup stay in place.
-                m_noOfFSBtwnWF.Value = value.NullableValue;
+                m_noOfFSBtwnWF.Nvalue = value.NullableValue;
                 NotifyPropertyChanged("NoOfFSBtwnWF");
             }
         }
@@ -92,7 +92,7 @@ namespace Csrs.DataModel.Entities
             get
             {
                 Root modelRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                m_UniqueID = this.ObjectUniqueID.ToString() + modelRoot.WebFrameTableData.Where(p => p.Value.Contains(this)).SingleOrDefault().Key.ToString();
+                m_UniqueID = base.UniqueID + modelRoot.WebFrameTableModel.WebFSCollection.Where(p => p.Value.Contains(this)).SingleOrDefault().Key.ToString();
                 return m_UniqueID;
             }
         }
@@ -105,29 +105,29 @@ namespace Csrs.DataModel.Entities
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             Root modelRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            FrameTableModel FrameTableData = modelRoot.FrameTableData;
-            WebFrameTableModel WebFrameTableData = modelRoot.WebFrameTableData;
+            FrameTableModel FrameTableData = modelRoot.FrameTableModel;
+            WebFrameTableModel WebFrameTableData = modelRoot.WebFrameTableModel;
             // The key of the table entry holding this spacing, used as the prefix in the error
             // text.
-            FrameType WebFrameType = modelRoot.WebFrameTableData.Where(p => p.Value.Contains(this)).SingleOrDefault().Key;
+            FrameType WebFrameType = modelRoot.WebFrameTableModel.WebFSCollection.Where(p => p.Value.Contains(this)).SingleOrDefault().Key;
 
             FrameRangeValidator rangeValidator = new FrameRangeValidator();
             // The validator has to be loaded with this spacing's state before it can give an error
             // code.
-            this.UpdateValidator(rangeValidator);
+            this.RegisterValidator(rangeValidator);
 
-            if (null != this.FSNumber)
+            if (null != this.ID)
             {
-                object nodeID = this.FSNumber.Value;
+                object nodeID = this.ID.Value;
                 if (string.CompareOrdinal(key, "EndFrame") == 0 || string.CompareOrdinal(key, "StartFrame") == 0 || string.CompareOrdinal(key, "NoOfFSBtwnWF") == 0)
                 {
-                    string sErrCdeRng = rangeValidator.GetErrorCode(key, this, nodeID);
+                    string sErrCdeRng = rangeValidator.Validate(new object[] { key, this, nodeID });
                     // An empty code or "N0000", compared ignoring case, means no range error.
                     if (!string.IsNullOrEmpty(sErrCdeRng) && string.Compare(sErrCdeRng, "N0000", true) != 0)
                     {
                         // The error is reported against the validator's StartFrame key, whichever
                         // range field caused it.
-                        key = rangeValidator.StartFrame;
+                        key = rangeValidator.Key;
                         ErrorInfo = new CsrsValidationError(key, WebFrameType.ToString() + ":", sErrCdeRng, this.GetType().Name);
 
                     }

@@ -73,6 +73,15 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The web frame spacing ranges by web frame type (WebFSCollection), as the frame checks name them.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>> WebFrameSpacing
+        {
+            get { return WebFSCollection; }
+        }
+
+        /// <summary>
         /// Web gs locations
         /// </summary>
         [CompareIgnore]
@@ -101,7 +110,7 @@ namespace Csrs.DataModel.Entities
             {
                 m_lastUpdateTS = value;
                 if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 &&
-                    !CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").IsESPSectionsImport)
+                    !CsrsFrameworkHelper.DisableTSDateCheck())
                 {
                     m_lastUpdateTS = DateTime.Now;
                 }
@@ -128,12 +137,12 @@ namespace Csrs.DataModel.Entities
         protected override void AddDependentValidations()
         {
             //Start of frame dependent validation
-            DependentPropertyValidator.AddValidation(this.GetType().Name + "-StartFrame", typeof(FrameTableModel).Name + "-StartFrame");
-            RegisterRule(this, this.GetType().Name + "-StartFrame", DependentPropertyValidator.Validate, true);
+            AddDependentValidation(this.GetType().Name + "-StartFrame", typeof(FrameTableModel).Name + "-StartFrame");
+            AddRule(this.GetType().Name + "-StartFrame", DependentPropertyValidator.Validate, true);
 
             //Frame number dependent validation
-            DependentPropertyValidator.AddValidation(this.GetType().Name + "-FrameNumber", typeof(BulkheadFrameTableModel).Name + "-FrameNumber");
-            RegisterRule(this, this.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate, true);
+            AddDependentValidation(this.GetType().Name + "-FrameNumber", typeof(BulkheadFrameTableModel).Name + "-FrameNumber");
+            AddRule(this.GetType().Name + "-FrameNumber", DependentPropertyValidator.Validate, true);
 
             base.AddDependentValidations();
         }
@@ -148,7 +157,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root rootObj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return rootObj.FrTableRegColl;
+            return rootObj.FrameTableModel;
         }
         /// <summary>
         /// Checks Validate method
@@ -173,9 +182,9 @@ namespace Csrs.DataModel.Entities
                         if (webFrameSpacingColl.Count == 1)
                         {
                             WebFrameSpacing webFrameSpacings = webFrameSpacingColl[0];
-                            if (!webFrameSpacings.StartFrame.HasValue || !webFrameSpacings.EndFrame.HasValue || !webFrameSpacings.NumberOfFrameSpacingsBetween.HasValue)
+                            if (!webFrameSpacings.StartFrame.HasValue || !webFrameSpacings.EndFrame.HasValue || !webFrameSpacings.NoOfFSBtwnWF.HasValue)
                             {
-                                string valMessage = "Please enter " + CommonFunctions.GetDisplayName(this.GetType().Name) + " data before proceeding to the next task";
+                                string valMessage = "Please enter " + CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(this.GetType().Name) + " data before proceeding to the next task";
                                 CsrsValidationError valError = new CsrsValidationError(this.GetType().Name, null, valMessage, this.GetDependentModel().GetType().Name, false,
                                EnumErrorType.FATAL, EnumErrorCategory.ErrorCategory1, null, null, 0, 0);
                                 CsrsFrameworkHelper.AddValidationError(valError);
@@ -220,7 +229,7 @@ namespace Csrs.DataModel.Entities
         }
         private void DeleteRows(string SelectedRegion)
         {
-            var fSpacings = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.EndFrame.HasValue && !p.NumberOfFrameSpacingsBetween.HasValue).ToList();
+            var fSpacings = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.EndFrame.HasValue && !p.NoOfFSBtwnWF.HasValue).ToList();
 
             foreach (var wfSpacing in fSpacings)
             {
@@ -228,7 +237,7 @@ namespace Csrs.DataModel.Entities
                 {
                     wfSpacing.StartFrame = null;
                     wfSpacing.EndFrame = null;
-                    wfSpacing.NumberOfFrameSpacingsBetween = null;
+                    wfSpacing.NoOfFSBtwnWF = null;
                     m_frameSpacingColl[m_DicFrames[SelectedRegion]].Remove(wfSpacing);
                 }
             }
@@ -274,11 +283,11 @@ namespace Csrs.DataModel.Entities
                 errRegionCode = "AftForeSide";
             }
 
-            var fSpacings1 = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.StartFrame.HasValue && (p.EndFrame.HasValue || p.NumberOfFrameSpacingsBetween.HasValue)).ToList();
+            var fSpacings1 = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.StartFrame.HasValue && (p.EndFrame.HasValue || p.NoOfFSBtwnWF.HasValue)).ToList();
 
             foreach (var wfSpacings in fSpacings1)
             {
-                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(wfSpacings.Id, errRegionCode + ": Start frame", CommonFunctions.GetStringValues("G0006"),
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(wfSpacings.UniqueID, errRegionCode + ": Start frame", CsrsFrameworkHelper.GetErrorMessage("G0006"),
                                                    "WebFrameTableModel", false, EnumErrorType.FATAL, EnumErrorCategory.ErrorCategory1, null, null, 0, 0));
                 //Mark the object as valid state changed
                 wfSpacings.EnableValidationState();
@@ -286,21 +295,21 @@ namespace Csrs.DataModel.Entities
                 return false;
             }
 
-            var fSpacings2 = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.EndFrame.HasValue && (p.StartFrame.HasValue || p.NumberOfFrameSpacingsBetween.HasValue)).ToList();
+            var fSpacings2 = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.EndFrame.HasValue && (p.StartFrame.HasValue || p.NoOfFSBtwnWF.HasValue)).ToList();
 
             foreach (var wfSpacings in fSpacings2)
             {
-                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(wfSpacings.Id, errRegionCode + ": End frame", CommonFunctions.GetStringValues("G0006"),
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(wfSpacings.UniqueID, errRegionCode + ": End frame", CsrsFrameworkHelper.GetErrorMessage("G0006"),
                                                    "WebFrameTableModel", false, EnumErrorType.FATAL, EnumErrorCategory.ErrorCategory1, null, null, 0, 0));
                 wfSpacings.EnableValidationState();
                 return false;
             }
 
-            var fSpacings3 = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.NumberOfFrameSpacingsBetween.HasValue && (p.StartFrame.HasValue || p.EndFrame.HasValue)).ToList();
+            var fSpacings3 = m_frameSpacingColl[m_DicFrames[SelectedRegion]].Where(p => !p.NoOfFSBtwnWF.HasValue && (p.StartFrame.HasValue || p.EndFrame.HasValue)).ToList();
 
             foreach (var wfSpacings in fSpacings3)
             {
-                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(wfSpacings.Id, errRegionCode + ": Number of framespacings between webframes", CommonFunctions.GetStringValues("G0006"),
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(wfSpacings.UniqueID, errRegionCode + ": Number of framespacings between webframes", CsrsFrameworkHelper.GetErrorMessage("G0006"),
                                                    "WebFrameTableModel", false, EnumErrorType.FATAL, EnumErrorCategory.ErrorCategory1, null, null, 0, 0));
                 wfSpacings.EnableValidationState();
 

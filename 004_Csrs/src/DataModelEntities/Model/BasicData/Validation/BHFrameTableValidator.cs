@@ -122,7 +122,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             if (!_bhdCollection.IsSorted(S => S.FrameNumber) || _bhdCollection.ElementAt(0).FrameNumber == null
                     && _bhdCollection.Count() > 1 && _bhdCollection.ElementAt(1).FrameNumber != null)
             {
-                _errMsg = ResourceInfo.GetErrorMessageProvider().GetErrMsg("G00017");
+                _errMsg = CsrsFrameworkHelper.GetErrorMessage("G00017");
                 if (m_rootObject.BHDFrameType == BHDFrameType.Framereference)
                 {
                     if (((ICollection<Bulkhead>)m_rootObject.BasicData.DescendantBulkeads).Contains(m_CurrentObject))
@@ -150,21 +150,21 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                 // Keeps bulkheads whose frame lies between the first and last station numbers,
                 // inclusive. Bulkheads with no frame number compare false and are left out.
                 IEnumerable<Bulkhead> _bulkHeadFramesOutofRange = _bhdCollection.Where<Bulkhead>(S =>
-                    m_rootObject.BasicData.FrameLocations[0].StationNumber <= S.FrameNumber &&
-                    m_rootObject.BasicData.FrameLocations[m_rootObject.BasicData.FrameLocations.Count - 1].StationNumber >= S.FrameNumber);
+                    m_rootObject.BasicData.FrameLocations[0].FrameNumber.Value <= S.FrameNumber &&
+                    m_rootObject.BasicData.FrameLocations[m_rootObject.BasicData.FrameLocations.Count - 1].FrameNumber.Value >= S.FrameNumber);
 
                 foreach (Bulkhead bulkhead in _bulkHeadFramesOutofRange)
                 {
                     // Bulkheads already carrying a centre/side shared-frame message are skipped,
                     // so that message is not overwritten here.
                     if (bulkhead.ForeAftMasterOrZ != null
-                        && !bulkhead.ForeAftMasterOrZ.Contains(ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000103"))
-                        && !bulkhead.ForeAftMasterOrZ.Contains(ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000102")))
+                        && !bulkhead.ForeAftMasterOrZ.Contains(CsrsFrameworkHelper.GetErrorMessage("G000103"))
+                        && !bulkhead.ForeAftMasterOrZ.Contains(CsrsFrameworkHelper.GetErrorMessage("G000102")))
                     {
                         ErrorDataWriter.WriteErrors(bulkhead);
                         // The error is written before the exception is removed, so the writer sees
                         // the bulkhead's current state first.
-                        CheckAndRemoveException(bulkhead);
+                        bulkhead.ClearAllBrokenRules();
                     }
                 }
             }
@@ -236,7 +236,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         _errMsg = "N0000";
                         // A frame inside the range clears any earlier exception on this bulkhead
                         // and refreshes the error list with this validator.
-                        CheckAndRemoveException(m_CurrentObject);
+                        m_CurrentObject.ClearAllBrokenRules();
                         ErrorDataWriter.WriteErrors(this);
                         return _errMsg;
                     }
@@ -246,11 +246,11 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             {
                 // An empty frame gets the missing-value message. A filled frame that reached this
                 // point lies outside the spacing range.
-                _errMsg = "The Bulkhead Frame number " + ResourceInfo.GetErrorMessageProvider().GetErrMsg("G0006");
+                _errMsg = "The Bulkhead Frame number " + CsrsFrameworkHelper.GetErrorMessage("G0006");
             }
             else
             {
-                _errMsg = ResourceInfo.GetErrorMessageProvider().GetErrMsg("G00049");
+                _errMsg = CsrsFrameworkHelper.GetErrorMessage("G00049");
             }
             
             // Membership in DescendantBulkeads marks a centre tank bulkhead. Any other bulkhead is
@@ -297,7 +297,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                             // A side tank bulkhead on the same frame that still holds the
                             // side-tank shared-frame message is written again, so both sides of
                             // the pair stay in step.
-                            if (_bhd.FrameNumber == CurrentObject.FrameNumber && _bhd.ForeAftMasterOrZ != null && _bhd.ForeAftMasterOrZ.Contains(ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000102")))
+                            if (_bhd.FrameNumber == CurrentObject.FrameNumber && _bhd.ForeAftMasterOrZ != null && _bhd.ForeAftMasterOrZ.Contains(CsrsFrameworkHelper.GetErrorMessage("G000102")))
                                 ErrorDataWriter.WriteErrors(_bhd);
                         }
 
@@ -306,9 +306,9 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         {
                             // The centre tank frame is also used by a side tank bulkhead, so the
                             // centre-tank shared-frame message is raised.
-                            _errorString = ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000103");
+                            _errorString = CsrsFrameworkHelper.GetErrorMessage("G000103");
                             _errorDescription = "Center Tank " + CurrentObject.FrameNumber + ": " + _errorString;
-                            ErrorDataWriter.WriteErrors(new ErrorDataModel(GetFullName(CurrentObject), "", _errorDescription, "BulkheadFrameTableModel", false, EnumErrorType.None, EnumErrorCategory.None, null, null));
+                            ErrorDataWriter.WriteErrors(new CsrsValidationError(CurrentObject.UniqueID, "", _errorDescription, "BulkheadFrameTableModel", false, EnumErrorType.None, EnumErrorCategory.None, null, null));
                             ErrorDataWriter.WriteErrors(CurrentObject);
                             // Only the bulkhead being validated gets the message and format back.
                             // Other bulkheads only have their errors written and return "N0000".
@@ -322,7 +322,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                             else
                                 return "N0000";
                         }
-                        else if (CurrentObject.ForeAftMasterOrZ != null && CurrentObject.ForeAftMasterOrZ.Contains(ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000103")))
+                        else if (CurrentObject.ForeAftMasterOrZ != null && CurrentObject.ForeAftMasterOrZ.Contains(CsrsFrameworkHelper.GetErrorMessage("G000103")))
                         {
                             ErrorDataWriter.WriteErrors(CurrentObject);
                         }
@@ -336,7 +336,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         // Every centre tank bulkhead must have a frame number. An empty one makes
                         // the cast throw.
                         _oddFrameNumbers.Add((int)_bhd.FrameNumber);
-                        if (_bhd.FrameNumber == CurrentObject.FrameNumber && _bhd.ForeAftMasterOrZ != null && _bhd.ForeAftMasterOrZ.Contains(ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000103")))
+                        if (_bhd.FrameNumber == CurrentObject.FrameNumber && _bhd.ForeAftMasterOrZ != null && _bhd.ForeAftMasterOrZ.Contains(CsrsFrameworkHelper.GetErrorMessage("G000103")))
                             ErrorDataWriter.WriteErrors(_bhd);
                     }
 
@@ -345,9 +345,9 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     {
                         // The side tank frame is also used by a centre tank bulkhead, so the
                         // side-tank shared-frame message is raised.
-                        _errorString = ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000102");
+                        _errorString = CsrsFrameworkHelper.GetErrorMessage("G000102");
                         _errorDescription = "Side Tank " + CurrentObject.FrameNumber + ": " + _errorString;
-                        ErrorDataWriter.WriteErrors(new ErrorDataModel(GetFullName(CurrentObject), "", _errorDescription, "BulkheadFrameTableModel", false, EnumErrorType.None, EnumErrorCategory.None, null, null));
+                        ErrorDataWriter.WriteErrors(new CsrsValidationError(CurrentObject.UniqueID, "", _errorDescription, "BulkheadFrameTableModel", false, EnumErrorType.None, EnumErrorCategory.None, null, null));
                         ErrorDataWriter.WriteErrors(CurrentObject);
                         if (CurrentObject == this.m_CurrentObject)
                         {
@@ -359,7 +359,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         else
                             return "N0000";
                     }
-                    else if (CurrentObject.ForeAftMasterOrZ != null && CurrentObject.ForeAftMasterOrZ.Contains(ResourceInfo.GetErrorMessageProvider().GetErrMsg("G000102")))
+                    else if (CurrentObject.ForeAftMasterOrZ != null && CurrentObject.ForeAftMasterOrZ.Contains(CsrsFrameworkHelper.GetErrorMessage("G000102")))
                     {
                         ErrorDataWriter.WriteErrors(CurrentObject);
                     }

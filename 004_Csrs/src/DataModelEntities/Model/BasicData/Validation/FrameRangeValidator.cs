@@ -133,21 +133,21 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     }
                     else if (spacingmodel.HasValue)
                     {
-                        if (spacingmodel.Value == spacingValidMsg)
+                        if (spacingmodel.Value.Equals(spacingValidMsg))
                             spacingmodel.ClearValue();
                     }
 
                     if (ind < cnt - 2)
                     {
                         NDataAttribute<double> tempArgumentNext = ((FrameTableModel)frmmodel).FrameSpacing[ind + 2].Spacing;
-                        if (tempArgument.DoubleValue != tempArgumentNext.DoubleValue && tempArgument.HasValue && tempArgument.Value == spacingValidMsg)
+                        if (tempArgument.DoubleValue != tempArgumentNext.DoubleValue && tempArgument.HasValue && tempArgument.Value.Equals(spacingValidMsg))
                             tempArgument.ClearValue();
-                        else if (tempArgumentNext.HasValue && tempArgumentNext.Value == spacingValidMsg)
+                        else if (tempArgumentNext.HasValue && tempArgumentNext.Value.Equals(spacingValidMsg))
                             tempArgumentNext.ClearValue();
                     }
                     else
                     {
-                        if (tempArgument.HasValue && tempArgument.Value == spacingValidMsg)
+                        if (tempArgument.HasValue && tempArgument.Value.Equals(spacingValidMsg))
                             tempArgument.ClearValue();
                     }
                 }
@@ -163,19 +163,19 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     }
                     else if (spacingmodel.HasValue)
                     {
-                        if (spacingmodel.Value == spacingValidMsg)
+                        if (spacingmodel.Value.Equals(spacingValidMsg))
                             spacingmodel.ClearValue();
                     }
 
                     if (ind > 1)
                     {
                         NDataAttribute<double> tempArgument1Old = ((FrameTableModel)frmmodel).FrameSpacing[ind - 2].Spacing;
-                        if (tempArgument1Old.DoubleValue != tempArgumentOld.DoubleValue && tempArgumentOld.HasValue && tempArgumentOld.Value == spacingValidMsg)
+                        if (tempArgument1Old.DoubleValue != tempArgumentOld.DoubleValue && tempArgumentOld.HasValue && tempArgumentOld.Value.Equals(spacingValidMsg))
                             tempArgumentOld.ClearValue();
-                        else if (tempArgument1Old.HasValue && tempArgument1Old.Value == spacingValidMsg)
+                        else if (tempArgument1Old.HasValue && tempArgument1Old.Value.Equals(spacingValidMsg))
                             tempArgument1Old.ClearValue();
                     }
-                    else if (tempArgumentOld.HasValue && tempArgumentOld.Value == spacingValidMsg)
+                    else if (tempArgumentOld.HasValue && tempArgumentOld.Value.Equals(spacingValidMsg))
                         tempArgumentOld.ClearValue();
                 }
             }
@@ -183,7 +183,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             {
                 // Any fault is logged and swallowed, so the caller still gets whatever result was
                 // set before the fault.
-                Log.Instance.Error(e.Message, EnumCategory.General, EnumPriority.High);
+                CsrsFrameworkHelper.Log(e.Message, EnumCategory.General, EnumPriority.High);
             }
             return retval;
         }
@@ -281,7 +281,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         // A join error is stored against the previous row's end frame, and "N0000"
                         // is returned. The caller therefore sees success and goes on to the
                         // spacing check, while the error stays recorded.
-                        BaseItem.StoreValidationResult(BaseItem.StoreValidationStateResult(tempArgument.Name, "", retVal, "FrameTableModel", false));
+                        CsrsFrameworkHelper.AddValidationError(CsrsValidationError.CreateErrorInfo(tempArgument.GetKey(), "", retVal, "FrameTableModel", false));
                         return "N0000";
 
                     }
@@ -399,11 +399,11 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             {
                 // The first frame location is treated as the lower limit and the last as the upper
                 // limit. Web frame starts below maxFrameNo, or above minFrameNo, are out of range.
-                int maxFrameNo = BaseItem.GetIntTypeCurrentValue(frmmodel.FrameLocation[0].FrameNo);
-                int minFrameNo = BaseItem.GetIntTypeCurrentValue(frmmodel.FrameLocation[frmmodel.FrameLocation.Count - 1].FrameNo);
+                int maxFrameNo = frmmodel.FrameLocation[0].FrameNumber.Value;
+                int minFrameNo = frmmodel.FrameLocation[frmmodel.FrameLocation.Count - 1].FrameNumber.Value;
                 NDataAttribute<int> modelWebStFrame = ((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type][index].StartFrame;
                 NDataAttribute<int> modelWebEndFrame = ((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type][index].EndFrame;
-                NDataAttribute<double> modelWebWeb = ((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type][index].Webspacing;
+                NDataAttribute<double> modelWebWeb = ((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type][index].NoOfFSBtwnWF;
                 int? StFrame;
                 int? EndFrame;
 
@@ -648,7 +648,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                         modelWebWeb.ClearValue();
                     }
 
-                    NDataAttribute<double> tempArgument = ((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type][((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type].Count - 1].Webspacing;
+                    NDataAttribute<double> tempArgument = ((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type][((WebFrameTableModel)webFrmmodel).WebFrameSpacing[type].Count - 1].NoOfFSBtwnWF;
 
                     if (tempArgument.DoubleValue != null && tempArgument.HasValue && tempArgument.Value.Contains(ValidationMessage.Instance.GetMessage("G0006")))
                     {
@@ -739,27 +739,25 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
             _bhdframetableend = null;
             Root Rt = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             BulkheadFrameTableModel bulkheadFrameTableModel = ((Root)Rt).BulkheadFrameTableModel;
-            bool bulkheadsExist = (bulkheadFrameTableModel.Bulkhead != null &&
-                                   bulkheadFrameTableModel.Bulkhead.Hopper != null &&
-                                    bulkheadFrameTableModel.Bulkhead.Hopper.Bulkheads != null &&
-                                    bulkheadFrameTableModel.Bulkhead.Hopper.Bulkheads.Count > 0);
+            bool bulkheadsExist = (Rt.Bulkeads != null &&
+                                    Rt.Bulkeads.Count > 0);
             // For this bulkhead frame type the hopper bulkheads give the range. For all other
             // types the top bulkheads give it. The first and last entries are taken as the start
             // and end.
-            if (bulkheadFrameTableModel.FrameTypeInfo.BHDFrameType == BHDFrameType.NoTopHopper_Hopper_NoBottomHopper)
+            if (bulkheadFrameTableModel.BHDFrameType.Value == BHDFrameType.NoTopHopper_Hopper_NoBottomHopper)
             {
                 if (bulkheadsExist)
                 {
-                    int? _bhdfirstframe = bulkheadFrameTableModel.Bulkhead.Hopper.Bulkheads[0].FrameNo.IntegerValue;
-                    int? _bhdlastframe = bulkheadFrameTableModel.Bulkhead.Hopper.Bulkheads[bulkheadFrameTableModel.Bulkhead.Hopper.Bulkheads.Count - 1].FrameNo.IntegerValue;
+                    int? _bhdfirstframe = Rt.Bulkeads[0].FrameNumber.IntegerValue;
+                    int? _bhdlastframe = Rt.Bulkeads[Rt.Bulkeads.Count - 1].FrameNumber.IntegerValue;
                     _bhdframetablestart = _bhdfirstframe;
                     _bhdframetableend = _bhdlastframe;
                 }
             }
-            else if (bulkheadFrameTableModel.TopBulkhead.Bulkheads != null && bulkheadFrameTableModel.TopBulkhead.Bulkheads.Count > 0)
+            else if (Rt.Bulkeads != null && Rt.Bulkeads.Count > 0)
             {
-                _bhdframetablestart = bulkheadFrameTableModel.TopBulkhead.Bulkheads[0].FrameNo.IntegerValue;
-                _bhdframetableend = bulkheadFrameTableModel.TopBulkhead.Bulkheads[bulkheadFrameTableModel.TopBulkhead.Bulkheads.Count - 1].FrameNo.IntegerValue;
+                _bhdframetablestart = Rt.Bulkeads[0].FrameNumber.IntegerValue;
+                _bhdframetableend = Rt.Bulkeads[Rt.Bulkeads.Count - 1].FrameNumber.IntegerValue;
             }
         }
     }

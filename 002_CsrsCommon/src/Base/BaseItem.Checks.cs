@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Windows.Controls;
+using Csrs.Common.Validation;
+using Csrs.Common.ValidationRules;
+using Csrs.Interfaces;
+using Newtonsoft.Json;
+
+namespace Csrs.Common.Base
+{
+    /// <summary>
+    /// The forms in which the basic-data entities (frame tables, bulkheads, compartments ...) log
+    /// their model errors, register their field rules and their rows, written from their calls.
+    /// </summary>
+    public abstract partial class BaseItem
+    {
+        /// <summary>
+        /// The error message on the field key (shown as displayName) of the model model.
+        /// </summary>
+        protected CsrsValidationError LogError(string key, string displayName, string message, string model)
+        {
+            return CsrsValidationError.CreateErrorInfo(key, displayName, message, model);
+        }
+
+        /// <summary>
+        /// Keeps error as the item's error for its key and shows it in the error list.
+        /// </summary>
+        protected void LogError(CsrsValidationError error)
+        {
+            ClearErrors(error.ItemPath);
+            Errors[error.ItemPath] = new List<CsrsValidationError> { error };
+            ValidationManager.AddError(error);
+        }
+
+        /// <summary>
+        /// Validates every registered property, logging the errors found (see ValidateData()).
+        /// </summary>
+        public bool ValidateAndLogError()
+        {
+            return ValidateData();
+        }
+
+        /// <summary>
+        /// True when the item holds validation errors (see HasModelError).
+        /// </summary>
+        public bool HaveErrors()
+        {
+            return HasModelError();
+        }
+
+        /// <summary>
+        /// Records that the model holds data to be saved: its time stamp becomes now, which the
+        /// unsaved-changes check compares with the file's.
+        /// </summary>
+        public void SaveIntermediateData()
+        {
+            LastUpdateTS = DateTime.Now;
+        }
+
+        /// <summary>
+        /// SaveIntermediateData for the model modelName when its calculated data changed.
+        /// </summary>
+        protected void SaveCalculatedData(string modelName)
+        {
+            SaveIntermediateData();
+        }
+
+        /// <summary>
+        /// A collection of the item was replaced: the item becomes the parent of its rows and its
+        /// listeners are told (ModelChanged with the new collection).
+        /// </summary>
+        protected void OnCollectionChanged(object sender, object collection)
+        {
+            SetParent(collection);
+            FireModelChanged(sender, collection);
+        }
+
+        /// <summary>
+        /// Makes the item the parent of the rows of collection (see SetParent).
+        /// </summary>
+        protected void WireEvents(object collection)
+        {
+            SetParent(collection);
+        }
+
+        public void RaisePropertyChangedEvent(string propertyName)
+        {
+            OnPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Tells the views that the input availability of propName may have changed.
+        /// </summary>
+        protected void SetInputAvailability(string propName)
+        {
+            OnPropertyChanged(propName);
+        }
+
+        /// <summary>
+        /// True when the item's validity is to be checked (it is loaded; see EnableValidationState).
+        /// </summary>
+        public bool IsValidStateChanged()
+        {
+            return IsLoaded;
+        }
+
+        /// <summary>
+        /// Marks the item as one whose validity is to be checked again.
+        /// </summary>
+        public void EnableValidationState()
+        {
+            IsLoaded = true;
+        }
+
+        /// <summary>
+        /// True when the item's errors are listed in the error summary (it holds errors).
+        /// </summary>
+        public bool IsSummaryNodeEnabled()
+        {
+            return HasModelError();
+        }
+
+        /// <summary>
+        /// The item the model's errors are filed under: the item that holds it, or the item itself
+        /// when it is held by none.
+        /// </summary>
+        [JsonIgnore]
+        public BaseItem CsrsParentItem
+        {
+            get { return Parent ?? this; }
+        }
+
+        /// <summary>
+        /// Names the properties whose rules ValidateData() runs; with no names, all registered ones.
+        /// </summary>
+        protected void LoadValidationRules(string[] propertyNames = null)
+        {
+            m_validatable = propertyNames == null ? null : new HashSet<string>(propertyNames);
+        }
+
+        /// <summary>
+        /// The properties shown expanded in the item's grid row.
+        /// </summary>
+        [JsonIgnore]
+        public IReadOnlyList<string> ExpandedProperties { get; private set; } = new List<string>();
+
+        protected void ExpandProperites(string[] propertyNames)
+        {
+            ExpandedProperties = new List<string>(propertyNames);
+        }
+
+        /// <summary>
+        /// Adds a rule on propName given by a field validator, which returns "N0000" for a valid
+        /// value. The validator is given the property's value, or for a key that is no registered
+        /// property (a dependent key "Type-Property"), the key itself.
+        /// </summary>
+        protected void AddRule(string propName, Func<object, string> fieldValidator, bool validateOnChange)
+        {
+            AddRule(new FieldValidatorRule(propName, fieldValidator));
+        }
+
+        /// <summary>
+        /// A rule from a field validator: broken when the validator gives a message other than "N0000".
+        /// </summary>
+        private class FieldValidatorRule : Rule
+        {
+            private readonly Func<object, string> m_validate;
+
+            public FieldValidatorRule(string propName, Func<object, string> validate)
+                : base(propName, propName, null)
+            {
+                m_validate = validate;
+            }
+
+            public override bool ValidateRule(BaseItem item)
+            {
+                IDataAttribute attribute = item.GetItem(PropertyName);
+                string result = m_validate(attribute == null ? PropertyName : attribute.Value);
+                Description = result;
+                return string.IsNullOrEmpty(result) || result == "N0000";
+            }
+
+            public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+            {
+                string result = m_validate(value);
+                return string.IsNullOrEmpty(result) || result == "N0000" ? ValidationResult.ValidResult : new ValidationResult(false, result);
+            }
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+
+namespace Csrs.Common
+{
+    /// <summary>
+    /// The forms in which the basic-data entities build, log and name their model errors.
+    /// </summary>
+    public partial class CsrsFrameworkHelper
+    {
+        /// <summary>
+        /// Shows error in the error list (the validation error store).
+        /// </summary>
+        public static void AddValidationError(CsrsValidationError error)
+        {
+            ValidationManager.AddError(error);
+        }
+
+        /// <summary>
+        /// The message of the error code errorCode (see GetErrorMessage).
+        /// </summary>
+        public static string GetErrCodeNumber(string errorCode)
+        {
+            return GetErrorMessage(errorCode);
+        }
+
+        public static CsrsValidationError CreateValidationError(string key, string displayName, string errorMessage, string model, bool allowNavigation,
+            EnumErrorType errTyp, EnumErrorCategory errCategory, string msgFormat, string className, int modelId, int iWorkFlowID)
+        {
+            return new CsrsValidationError(key, displayName, errorMessage, model, allowNavigation, errTyp, errCategory, msgFormat, className, modelId, iWorkFlowID);
+        }
+
+        /// <summary>
+        /// The display name of the model (or property) name, or the name itself when none is configured.
+        /// </summary>
+        public static string GetLocalizedDisplayNameForModel(string name)
+        {
+            string displayName = GetDisplayName(name);
+            return string.IsNullOrEmpty(displayName) ? name : displayName;
+        }
+
+        /// <summary>
+        /// The models found without their bulkhead table when they were checked.
+        /// </summary>
+        public static System.Collections.Generic.HashSet<string> BulkheadNonBulkheadInstances { get; } = new System.Collections.Generic.HashSet<string>();
+
+        public static void TrackBulkheadNonBulkheadInstance(string modelName)
+        {
+            BulkheadNonBulkheadInstances.Add(modelName);
+        }
+
+        public static string GetLocalisedDisplayNameForProperty(string name)
+        {
+            return GetLocalizedDisplayNameForModel(name);
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Newtonsoft.Json;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Other names under which the entities and their validators read the models of the root,
+    /// written from their calls: each one is a view of a model that Root holds.
+    /// </summary>
+    public partial class Root
+    {
+        /// <summary>
+        /// The basic data of the project (frame tables, bulkheads, compartments): the root holds
+        /// those models itself.
+        /// </summary>
+        [JsonIgnore]
+        public Root BasicData
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// The frame table the frame rules read (FrameTableModel).
+        /// </summary>
+        [JsonIgnore]
+        public FrameTableModel FrameRuleInfo
+        {
+            get { return FrameTableModel; }
+        }
+
+        /// <summary>
+        /// The frame locations of the frame table.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameLocations
+        {
+            get { return FrameTableModel?.FLCollection; }
+        }
+
+        /// <summary>
+        /// The frame spacing ranges of the frame table.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameSpacing> FrameSpacings
+        {
+            get { return FrameTableModel?.FSCollection; }
+        }
+
+        /// <summary>
+        /// The bulkhead information rows (BulkheadInformationModel.BHDInfoColl).
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<BulkheadInformation> BulkHeadCollection
+        {
+            get { return BulkheadInformationModel?.BHDInfoColl; }
+        }
+
+        /// <summary>
+        /// The bulkhead frame type of the bulkhead frame table.
+        /// </summary>
+        [JsonIgnore]
+        public BHDFrameType BHDFrameType
+        {
+            get { return BulkheadFrameTableModel?.BHDFrameType?.Value ?? default(BHDFrameType); }
+        }
+
+        /// <summary>
+        /// The bulkheads of the bulkhead frame table; where the table is split by tank
+        /// (frame type Framereference), those of the side tanks.
+        /// </summary>
+        [JsonIgnore]
+        public IList<Bulkhead> Bulkeads
+        {
+            get
+            {
+                BulkheadFrameTableModel table = BulkheadFrameTableModel;
+                return BHDFrameType == BHDFrameType.Framereference ? table?.BHDDHOTInfo?.SideTank?.BHCollection : table?.BHDInfo?.BHCollection;
+            }
+        }
+
+        /// <summary>
+        /// The bulkheads of the centre tanks where the bulkhead frame table is split by tank.
+        /// </summary>
+        [JsonIgnore]
+        public IList<Bulkhead> DescendantBulkeads
+        {
+            get { return BulkheadFrameTableModel?.BHDDHOTInfo?.CentreTank?.BHCollection; }
+        }
+    }
+}
