@@ -40,6 +40,14 @@ namespace Csrs.Common
         }
 
         /// <summary>
+        /// The ship the application works on (its type, as selected for the project).
+        /// </summary>
+        public static AppContext GetCurrentShip()
+        {
+            return AppContext.Current;
+        }
+
+        /// <summary>
         /// The models found without their bulkhead table when they were checked.
         /// </summary>
         public static System.Collections.Generic.HashSet<string> BulkheadNonBulkheadInstances { get; } = new System.Collections.Generic.HashSet<string>();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Controls;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
@@ -129,6 +130,57 @@ namespace Csrs.Common.Base
         public BaseItem CsrsParentItem
         {
             get { return Parent ?? this; }
+        }
+
+        /// <summary>
+        /// The registered attribute named key, either by its property name or by its validation
+        /// key ("Type-Property"); null when there is none.
+        /// </summary>
+        protected IDataAttribute GetDataAttributeobject(string key)
+        {
+            return GetItem(key) ?? Attributes.Values.FirstOrDefault(attribute => attribute.ItemName() == key);
+        }
+
+        /// <summary>
+        /// Ends a check of key (a property name or validation key): ErrorInfo, or none, becomes the
+        /// error of the property (see ValidateObject). True when there is no error.
+        /// </summary>
+        protected bool RaiseErrorEvents(string key, CsrsValidationError ErrorInfo)
+        {
+            return RecordValidation(GetDataAttributeobject(key)?.PropName ?? key, ErrorInfo);
+        }
+
+        /// <summary>
+        /// Keeps error, which several fields share, as the item's error under its key (see
+        /// ClearSharedError).
+        /// </summary>
+        protected void RaiseSharedError(CsrsValidationError error)
+        {
+            LogError(error);
+        }
+
+        /// <summary>
+        /// AddRule for the property of the validation key itemKey ("Type-Property").
+        /// </summary>
+        protected void AddSharedRule(string itemKey, Func<object, string> fieldValidator, bool validateOnChange)
+        {
+            AddRule(GetDataAttributeobject(itemKey)?.PropName ?? itemKey, fieldValidator, validateOnChange);
+        }
+
+        /// <summary>
+        /// AddGroupOfDependents for the properties of the validation keys itemKeys.
+        /// </summary>
+        protected void AddDependentRule(string[] itemKeys)
+        {
+            AddGroupOfDependents(itemKeys.Select(itemKey => GetDataAttributeobject(itemKey)?.PropName ?? itemKey).ToArray());
+        }
+
+        /// <summary>
+        /// The message of the error code key (the Errors table); the key itself when it has none.
+        /// </summary>
+        protected string GetConfigurationValue(string key)
+        {
+            return GetConfigurationValue(key, "Csrs.Resources.Errors");
         }
 
         /// <summary>

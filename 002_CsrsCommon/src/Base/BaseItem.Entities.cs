@@ -93,6 +93,15 @@ namespace Csrs.Common.Base
         /// </summary>
         protected virtual bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
+            return RecordValidation(key, ErrorInfo);
+        }
+
+        /// <summary>
+        /// The work of BaseItem.ValidateObject: keeps ErrorInfo and the broken rules of key as the
+        /// item's errors for key.
+        /// </summary>
+        private bool RecordValidation(string key, CsrsValidationError ErrorInfo)
+        {
             if (string.IsNullOrEmpty(key))
             {
                 return ErrorInfo == null;

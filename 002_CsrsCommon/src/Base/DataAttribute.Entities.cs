@@ -89,6 +89,14 @@ namespace Csrs.Common.Base
             return _propName;
         }
 
+        /// <summary>
+        /// True when the attribute holds a value (see HasValue).
+        /// </summary>
+        public bool IsDefined()
+        {
+            return HasValue;
+        }
+
         public T GetPropertyValue()
         {
             return Value;

@@ -71,6 +71,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         July_2024,
         // Members the data-model entities use.
         NONE,
-        _2021
+        _2021 = July_2021
     }
 }

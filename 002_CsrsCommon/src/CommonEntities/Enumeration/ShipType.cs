@@ -31,12 +31,23 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
         /// Not offered in lists.
         /// </summary>
+        [Localize("None")]
         DoubleHullOilTanker = DHOT,
         [Localize("None")]
         SingleSkin,
         [Localize("None")]
         DoubleSkinOilTank,
         [Localize("None")]
-        CARGO_SHIP
+        CARGO_SHIP,
+        [Localize("None")]
+        NonSelfPropelled,
+        [Localize("None")]
+        SelfPropelled,
+        [Localize("None")]
+        BargeCarrier,
+        [Localize("None")]
+        Commercial,
+        [Localize("None")]
+        Naval
     }
 }

@@ -194,7 +194,7 @@ namespace Csrs.DataModel.Entities
                 EnumInputType.RuleInput);
 
             // the draught object
-            this.m_draught = new Draught();
+            this.m_draught = new Draught(m_tBalD, m_tBalH, m_tBalN, m_tSc);
 
             //register stage 2 properties
             RegisterStage2Properties();
@@ -222,7 +222,7 @@ namespace Csrs.DataModel.Entities
                 // while VersionAssembler reports maintenance. Any other past value is replaced by
                 // DateTime.Now. For example, a value loaded from yesterday becomes the time of
                 // loading, but one set a minute ahead stays as it is.
-                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) >= 0 || VersionAssembler.IsUnderMaintenance())
+                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) >= 0 || CsrsFrameworkHelper.DisableTSDateCheck())
                     return;
                 _lastUpdateTS = DateTime.Now;
             }
@@ -894,7 +894,7 @@ namespace Csrs.DataModel.Entities
             // The ship type is read from the "Root" container object on every call, so it always
             // reflects the current general particulars.
             var objRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            var shipType = objRoot.GeneralParticulars.ShipType.Value;
+            var shipType = objRoot.ProjectModel.ShipType.Value;
             if (shipType != ShipType.NonSelfPropelled && m_emBalLoading.Value)
                 return GenericFieldValidators.ValidateForZeroOrNegative(arg);
             return "N0000";
@@ -908,12 +908,12 @@ namespace Csrs.DataModel.Entities
         {
             // All rules must pass before the model is marked clean. If they fail, IsDirty is left
             // unchanged. If they pass, any remaining error info still makes the result false.
-            if (!RunAllValidationRules())
+            if (!ValidateData())
                 return false;
 
             IsDirty = false;
 
-            return !GetErrorInfo();
+            return !HasModelError();
         }
 
         /// <summary>
@@ -923,7 +923,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root objRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return objRoot.GeneralParticulars;
+            return objRoot.ProjectModel;
         }
 
         /// <summary>
@@ -935,6 +935,7 @@ namespace Csrs.DataModel.Entities
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             IDataAttribute objDataAttribute = GetDataAttributeobject(key);
+            key = objDataAttribute?.ItemName() ?? key;
             // This check stands outside the else-if chain below. No branch of that chain matches
             // the rudder stock key, so an undefined rudder stock keeps this error.
             if (String.Compare(key, m_rudderStock.ItemName()) == 0 && !m_rudderStock.IsDefined())
@@ -1667,7 +1668,7 @@ namespace Csrs.DataModel.Entities
                     // passed to it. Any other returned string is used as the error message.
                     var mwv = new MinValueValidation(35);
                     var minimumRudderSize =
-                        mwv.InputData(GrabWeight.Value);
+                        mwv.Validate(GrabWeight.Value);
                     if (minimumRudderSize != "N0000")
                     {
                         ErrorInfo = CsrsValidationError.CreateErrorInfo(m_GrabWeight.ItemName(),
@@ -1682,7 +1683,7 @@ namespace Csrs.DataModel.Entities
                 {
                     var mwv = new MinValueValidation(30);
                     var minimumRudderSize =
-                        mwv.InputData(GrabWeight.Value);
+                        mwv.Validate(GrabWeight.Value);
                     if (minimumRudderSize != "N0000")
                     {
                         ErrorInfo = CsrsValidationError.CreateErrorInfo(m_GrabWeight.ItemName(),
@@ -1695,7 +1696,7 @@ namespace Csrs.DataModel.Entities
                 {
                     var mwv = new MinValueValidation(20);
                     var minimumRudderSize =
-                        mwv.InputData(GrabWeight.Value);
+                        mwv.Validate(GrabWeight.Value);
                     if (minimumRudderSize != "N0000")
                     {
                         ErrorInfo = CsrsValidationError.CreateErrorInfo(m_GrabWeight.ItemName(),
@@ -1771,6 +1772,25 @@ namespace Csrs.DataModel.Entities
             m_corrugationDepth = RegisterNewProperty<double>("CorrugationDepth", ValidateData,
                 GetConfigurationValue("depthOfCorrugationLabel", m_sCollectionname), true,
                 null, EnumInputType.RuleInput);
+        }
+    }
+
+    /// <summary>
+    /// The ship type as the section and bulkhead checks read it from the principal particulars
+    /// (an extension, so that ShipType inside the model still names the enumeration).
+    /// </summary>
+    public static class PrincipleParticularsShipType
+    {
+        /// <summary>
+        /// The ship type of the project, as the rules take it: both double hull oil tanker kinds
+        /// are DHOT.
+        /// </summary>
+        public static ShipType ShipType(this PrincipleParticularsModel model)
+        {
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            ShipType shipType = root?.ProjectModel?.ShipType?.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
+            return shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithCorr || shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithoutCorr
+                ? Csrs.Common.CommonEntities.Enumeration.ShipType.DHOT : shipType;
         }
     }
 }

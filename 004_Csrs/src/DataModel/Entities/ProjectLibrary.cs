@@ -31,7 +31,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_materialsList = value;
-                SetLibraryModelParent(value);
+                SetParent(value);
             }
         }
         ObservableCollectionExtention<BracketModel> m_bracketsList;
@@ -41,7 +41,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_bracketsList = value;
-                SetLibraryModelParent(value);
+                SetParent(value);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_ECList = value;
-                SetLibraryModelParent(value);
+                SetParent(value);
             }
         }
 
@@ -74,7 +74,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_stiffenersList = value;
-                SetLibraryModelParent(value);
+                SetParent(value);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 _lastUpdateTS = value;
-                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && ConcurrencyController.IsConcurrencyRunning() == false)
+                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && CsrsFrameworkHelper.DisableTSDateCheck() == false)
                 {
                     _lastUpdateTS = DateTime.Now;
                 }
@@ -103,7 +103,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            var projectLibrary = root.ProjectLibrarySummary;
+            var projectLibrary = root.ProjectLibrary;
             return projectLibrary;
         }
 

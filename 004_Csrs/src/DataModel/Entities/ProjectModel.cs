@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
@@ -53,7 +54,7 @@ namespace Csrs.DataModel.Entities
                 m_lastUpdateTS = value;
                 // After the application reports complete, an older value is stored unchanged, so
                 // loaded timestamps keep their saved time.
-                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && LifeTimeController.IsAppComplete() == false)
+                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && CsrsFrameworkHelper.DisableTSDateCheck() == false)
                 {
                     m_lastUpdateTS = DateTime.Now;
                 }
@@ -210,35 +211,35 @@ namespace Csrs.DataModel.Entities
             // combined path over the length limit.
             if(string.Compare(key, ProjectName.DataAttributeName()) == 0)
             {
-                string strErrorCode = BaseController.ValidateRequired(ProjectName.Value());
+                string strErrorCode = GenericFieldValidators.ValidateForEmpty(ProjectName.Value);
 
                 // The length check runs only once the name is present. An empty name reports the
                 // required-field error instead.
                 if(strErrorCode == "N0000")
                 {
-                    if(ProjectModel.IsPathExceedsMaxLength(ProjectName.Value(), ProjectFolder.Value()))
+                    if(ProjectModel.IsPathExceedsMaxLength(ProjectName.Value, ProjectFolder.Value))
                     {
 
-                        strErrorCode = BaseController.GetResourceManager("G00117");
+                        strErrorCode = CsrsFrameworkHelper.GetErrorMessage("G00117");
                         ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(ProjectName.DataAttributeName(),
                             "", strErrorCode, "ProjectModel",false, EnumErrorType.ERROR,
                             EnumErrorCategory.GENERAL,null, null);
-                        ProjectFolder.Set(strErrorCode);
+                        ProjectFolder.SetError(strErrorCode);
                     }
                     else
                     {
-                        ProjectName.Value();
+                        ProjectName.RemoveError();
                         // Disallowed characters are checked on the folder value, even though this
                         // branch validates the name.
-                        strErrorCode = BaseController.ValidateProjectNameForDisallowedCharcters(ProjectFolder.Value());
+                        strErrorCode = GenericFieldValidators.ValidateFolderName(ProjectFolder.Value);
                         if(strErrorCode == "N0000")
-                            ProjectFolder.Value();
+                            ProjectFolder.RemoveError();
                     }
                 }
                 else
                 {
                     ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(ProjectName.DataAttributeName(),
-                            ProjectName.Value(), strErrorCode, "ProjectModel",false, EnumErrorType.ERROR,
+                            ProjectName.Value, strErrorCode, "ProjectModel",false, EnumErrorType.ERROR,
                             EnumErrorCategory.GENERAL,null, null);
                 }
             }
@@ -246,35 +247,35 @@ namespace Csrs.DataModel.Entities
             {
                 // The folder is first checked for disallowed characters. The combined length is
                 // tested only when that check passes.
-                string strErrorCode = BaseController.ValidateProjectNameForDisallowedCharcters(ProjectFolder.Value());
+                string strErrorCode = GenericFieldValidators.ValidateFolderName(ProjectFolder.Value);
 
                 if(strErrorCode == "N0000")
                 {
-                    if(ProjectModel.IsPathExceedsMaxLength(ProjectName.Value(), ProjectFolder.Value()))
+                    if(ProjectModel.IsPathExceedsMaxLength(ProjectName.Value, ProjectFolder.Value))
                     {
-                        strErrorCode = BaseController.GetResourceManager("G00116");
+                        strErrorCode = CsrsFrameworkHelper.GetErrorMessage("G00116");
                         ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(ProjectFolder.DataAttributeName(),
                             "", strErrorCode, "ProjectModel",false, EnumErrorType.ERROR,
                             EnumErrorCategory.GENERAL,null, null);
-                        ProjectName.Set(strErrorCode);
+                        ProjectName.SetError(strErrorCode);
                     }
                     else
                     {
-                        ProjectFolder.Value();
+                        ProjectFolder.RemoveError();
                         // Once the folder passes, the name's required check is run again, so a
                         // name error caused by the path length can clear.
-                        strErrorCode = BaseController.ValidateRequired(ProjectName.Value());
+                        strErrorCode = GenericFieldValidators.ValidateForEmpty(ProjectName.Value);
                         if(strErrorCode == "N0000")
                         {
                             // reset error message during validation call
-                            ProjectName.Value();
+                            ProjectName.RemoveError();
                         }
                     }
                 }
                 else
                 {
                     ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(ProjectFolder.DataAttributeName(),
-                        ProjectFolder.Value(), strErrorCode, "ProjectModel",false, EnumErrorType.ERROR,
+                        ProjectFolder.Value, strErrorCode, "ProjectModel",false, EnumErrorType.ERROR,
                         EnumErrorCategory.GENERAL,null, null);
                 }
             }
@@ -282,24 +283,24 @@ namespace Csrs.DataModel.Entities
             {
                 // For a nullable enum with no value, ToString() returns an empty string, so this
                 // test catches an unset ship type.
-                ShipType? shipTypeValue = ShipType.Value();
+                ShipType? shipTypeValue = ShipType.Value;
                 if(  string.IsNullOrEmpty(shipTypeValue.ToString()) )
                 {
                     ErrorInfo =
                         CsrsValidationError.CreateCSRSValidationErrorInfo(ShipType.DataAttributeName(), "",
-                            BaseController.GetResourceManager("G00129"),
+                            CsrsFrameworkHelper.GetErrorMessage("G00129"),
                             "ProjectModel", false, EnumErrorType.ERROR, EnumErrorCategory.GENERAL, null, null
                             );
-                    ShipType.Set();
+                    ShipType.SetError(ErrorInfo.ErrorMessage);
                 }
                 else
                 {
-                    ShipType.Value();
+                    ShipType.RemoveError();
                 }
             }
             else if(string.Compare(key, HullType.DataAttributeName()) == 0)
             {
-                ShipType? selectedShipType = ShipType.Value();
+                ShipType? selectedShipType = ShipType.Value;
                 // The hull type is checked only when the ship type is unset, Commercial or Naval.
                 // Any other ship type accepts any hull type.
                 if(selectedShipType == null || selectedShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.Commercial
@@ -307,40 +308,40 @@ namespace Csrs.DataModel.Entities
                 {
                     // Null HullType is detected the same way as ShipType, through an empty
                     // ToString().
-                    if(string.IsNullOrEmpty(HullType.Value().ToString()))
+                    if(string.IsNullOrEmpty(HullType.Value.ToString()))
                     {
                         ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(HullType.DataAttributeName(),
                             "",
                             "Hull Type is a Mandatory Field."
                             , "ProjectModel", false, EnumErrorType.ERROR, EnumErrorCategory.GENERAL, null, null
                             );
-                        ShipType.Set();
+                        ShipType.SetError(ErrorInfo.ErrorMessage);
                     }
-                    else if(ShipType.Value() == Csrs.Common.CommonEntities.Enumeration.ShipType.Commercial
-                        && (HullType.Value() == Csrs.Common.CommonEntities.Enumeration.HullType.SellMono ||  HullType.Value() == Csrs.Common.CommonEntities.Enumeration.HullType.Trimaran
-                         ||  HullType.Value() == Csrs.Common.CommonEntities.Enumeration.HullType.SellCata))
+                    else if(ShipType.Value == Csrs.Common.CommonEntities.Enumeration.ShipType.Commercial
+                        && (HullType.Value == Csrs.Common.CommonEntities.Enumeration.HullType.SellMono ||  HullType.Value == Csrs.Common.CommonEntities.Enumeration.HullType.Trimaran
+                         ||  HullType.Value == Csrs.Common.CommonEntities.Enumeration.HullType.SellCata))
                     {
                         ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(HullType.DataAttributeName(),
                             "",
                             "Hull Type is a Mandatory Field."
                             , "ProjectModel", false, EnumErrorType.ERROR, EnumErrorCategory.GENERAL, null, null
                             );
-                        ShipType.Set();
+                        ShipType.SetError(ErrorInfo.ErrorMessage);
                     }
-                    else if(ShipType.Value() == Csrs.Common.CommonEntities.Enumeration.ShipType.Naval
-                        && (HullType.Value() ==  Csrs.Common.CommonEntities.Enumeration.HullType.Mono ||  HullType.Value() ==  Csrs.Common.CommonEntities.Enumeration.HullType.Cata
-                        ||  HullType.Value() ==  Csrs.Common.CommonEntities.Enumeration.HullType.SellCata))
+                    else if(ShipType.Value == Csrs.Common.CommonEntities.Enumeration.ShipType.Naval
+                        && (HullType.Value ==  Csrs.Common.CommonEntities.Enumeration.HullType.Mono ||  HullType.Value ==  Csrs.Common.CommonEntities.Enumeration.HullType.Cata
+                        ||  HullType.Value ==  Csrs.Common.CommonEntities.Enumeration.HullType.SellCata))
                     {
                         ErrorInfo = CsrsValidationError.CreateCSRSValidationErrorInfo(HullType.DataAttributeName(),
                             "",
                             "Hull Type is a Mandatory Field."
                             , "ProjectModel", false, EnumErrorType.ERROR, EnumErrorCategory.GENERAL, null, null
                             );
-                        ShipType.Set();
+                        ShipType.SetError(ErrorInfo.ErrorMessage);
                     }
                     else
                     {
-                        ShipType.Value();
+                        ShipType.RemoveError();
                     }
                 }
             }
@@ -348,37 +349,37 @@ namespace Csrs.DataModel.Entities
             {
                 // A null date converts to an empty string and fails the length test. Otherwise the
                 // text is re-parsed with the current culture.
-                string strSelectedDate = Convert.ToString(ContractDate.Value());
+                string strSelectedDate = Convert.ToString(ContractDate.Value);
                 DateTime parsedDate;
                 if(ContractDate == null || strSelectedDate.Length <= 0 || !DateTime.TryParse(strSelectedDate, out parsedDate))
                 {
 
                     ErrorInfo =
-                        CsrsValidationError.CreateCSRSValidationErrorInfo(ContractDate.DataAttributeName(), ContractDate.Value(), BaseController.GetResourceManager("G0006")
+                        CsrsValidationError.CreateCSRSValidationErrorInfo(ContractDate.DataAttributeName(), Convert.ToString(ContractDate.Value), CsrsFrameworkHelper.GetErrorMessage("G0006")
                             , "ProjectModel", false, EnumErrorType.ERROR, EnumErrorCategory.GENERAL, null, null
                             );
-                    ContractDate.Set();
+                    ContractDate.SetError(ErrorInfo.ErrorMessage);
                 }
                 else
                 {
-                    ContractDate.Value();
+                    ContractDate.RemoveError();
                 }
             }
             else if(string.Compare(key, RuleVersionApplied.DataAttributeName()) == 0)
             {
                 // NONE counts as no rule version selected and is reported as an error.
-                if(RuleVersionApplied.Value() == EnumRuleVersions.NONE)
+                if(RuleVersionApplied.Value == EnumRuleVersions.NONE)
                 {
                     ErrorInfo =
-                        CsrsValidationError.CreateCSRSValidationErrorInfo(RuleVersionApplied.DataAttributeName(), RuleVersionApplied.Value(),
-                            BaseController.GetResourceManager("G0006")
+                        CsrsValidationError.CreateCSRSValidationErrorInfo(RuleVersionApplied.DataAttributeName(), Convert.ToString(RuleVersionApplied.Value),
+                            CsrsFrameworkHelper.GetErrorMessage("G0006")
                             , "ProjectModel", false, EnumErrorType.ERROR, EnumErrorCategory.GENERAL, null, null
                             );
-                    RuleVersionApplied.Set();
+                    RuleVersionApplied.SetError(ErrorInfo.ErrorMessage);
                 }
                 else
                 {
-                     RuleVersionApplied.Value();
+                     RuleVersionApplied.RemoveError();
                 }
             }
             return base.ValidateObject(key, ErrorInfo);
@@ -413,7 +414,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private void AddValidationRules()
         {
-            this.RegisterAtributesForCommonValidationCall(new string[] {
+            this.RegisterValidatableList(new string[] {
                 ProjectName.DataAttributeName(),
                 ProjectFolder.DataAttributeName(),
                 ShipType.DataAttributeName(),
@@ -430,12 +431,12 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public override bool IsValid()
         {
-            if(this.IsDirty())
+            if(this.IsDirty)
             {
                 // The modified flag is cleared before the error check, so a second call without
                 // further edits returns true even if errors remain.
-                this.IsDataModified(false);
-                if (this.HasError())
+                this.IsDirty = false;
+                if (this.HasModelError())
                 {
                     return false;
                 }
