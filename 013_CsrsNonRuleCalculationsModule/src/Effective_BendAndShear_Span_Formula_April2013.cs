@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using Csrs.StiffenerLibrary;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
-using Csrs.DataModelInterface;
 using Csrs.DataModelEntities;
-using Csrs.Common.StructuralObjects.StiffenerProfiles;
 using Csrs.Common.StructuralObjects;
 using Microsoft.Practices.Unity;
 
@@ -27,14 +25,13 @@ namespace Csrs.NonRuleCalculationsModule
         static ConcurrentDecisionTable<EnumDirection, BetaDelegate> sm_betaDecTable;
         public Effective_BendAndShear_Span_Formula_April2013()
         {
-
+            initBetaDecTable();
         }
 
         static void initBetaDecTable()
         {
             // Lazy initialisation with no lock: two threads can both see null and each build a
-            // table. Nothing shown calls this method, so CalculateBetaDash returns 0 until it has
-            // run.
+            // table. The constructor calls it.
             if (sm_betaDecTable == null)
             {
                 sm_betaDecTable = new ConcurrentDecisionTable<EnumDirection, BetaDelegate>();

@@ -6,10 +6,10 @@ namespace Csrs.NonRuleCalculationsModule
     public interface INonRuleManager
     {
         #region Properties
-        FrameSpaceCalculation FrameSpaceInfo { get; set; }
+        FrameSpaceCalculationInfo FrameSpaceInfo { get; set; }
         StiffenerSectionModulus SectionalProperties { get; set; }
         TCBStoolCalculation TCBCalculation { get; set; }
-        LCBCalculations LCBCalculation { get; set; }
+        LCBCalculationInfo LCBCalculation { get; set; }
         #endregion
     }
 }

@@ -15,16 +15,16 @@ namespace Csrs.NonRuleCalculationsModule
         {
             // All four calculation helpers are created here, so the properties hold instances from
             // construction on.
-            this.FrameSpaceInfo = new FrameSpaceCalculation();
+            this.FrameSpaceInfo = new FrameSpaceCalculationInfo();
             this.SectionalProperties = new StiffenerSectionModulus();
             this.TCBCalculation = new TCBStoolCalculation();
-            this.LCBCalculation = new LCBCalculations();
+            this.LCBCalculation = new LCBCalculationInfo();
         }
 
         /// <summary>
         /// Frame Space Property.
         /// </summary>
-        public FrameSpaceCalculation FrameSpaceInfo { get; set; }
+        public FrameSpaceCalculationInfo FrameSpaceInfo { get; set; }
 
         /// <summary>
         /// Sectional Properties.
@@ -40,6 +40,6 @@ namespace Csrs.NonRuleCalculationsModule
         /// <summary>
         /// LCB Calculation.
         /// </summary>
-        public LCBCalculations LCBCalculation { get; set; }
+        public LCBCalculationInfo LCBCalculation { get; set; }
     }
 }

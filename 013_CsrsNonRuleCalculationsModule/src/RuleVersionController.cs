@@ -1,5 +1,4 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ExportImport;
 using Csrs.DataModelEntities;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;

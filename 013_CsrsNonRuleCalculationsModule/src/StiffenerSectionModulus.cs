@@ -4,7 +4,6 @@ using Csrs.DataModel.Entities;
 using Csrs.StiffenerLibrary;
 using System.Diagnostics;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Logging;
 using Csrs.Common.Base;
 using Csrs.Common;
 

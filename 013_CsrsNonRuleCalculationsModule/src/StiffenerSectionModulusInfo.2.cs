@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Logger;
-using Csrs.DataModelModule.Service;
-using Csrs.Common.CommonEntities.Utilities;
 using Csrs.DataModelModule;
 
 namespace Csrs.NonRuleCalculationsModule

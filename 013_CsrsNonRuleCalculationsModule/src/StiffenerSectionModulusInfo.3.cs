@@ -5,7 +5,6 @@ using System.Linq;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;
-using Csrs.ModelExtensionLibrary;
 using CommonLibCOnst = Csrs.Common.CommonEntities.Constants.CommonConstants;
 using Csrs.DataModel;
 

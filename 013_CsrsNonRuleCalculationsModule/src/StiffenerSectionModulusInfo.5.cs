@@ -1,11 +1,7 @@
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ConfigurationUtility;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Entities.EnumAndConstants;
-using Csrs.DataModelModule.Modules.ScantlingCalculationModule.Interfaces;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.CalculationHelperClasses;
 
 namespace Csrs.NonRuleCalculationsModule
 {

@@ -4,16 +4,11 @@ using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.DataContracts;
-using Csrs.StiffenerLibrary.DataContracts.Structural;
 using System;
 using System.Linq;
-using Csrs.Common.Base.Logger;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Microsoft.Practices.Unity;
-using Csrs.NonRuleCalculationsModule.Calculators;
-using Csrs.DataModelModule.Data_Access;
 
 #endregion Imports
 

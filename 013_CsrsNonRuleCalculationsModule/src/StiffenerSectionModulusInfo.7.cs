@@ -1,7 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Interfaces;
 using Csrs.DataModelEntities.Model.Resources;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;

@@ -1,3 +1,5 @@
+using System;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.NonRuleCalculationsModule;
 using Xunit;
 
@@ -94,6 +96,36 @@ namespace Csrs.Tests
             Assert.Equal(0.0, RuleDataValidator.ValidateResult(1.0 / 0.0));
             Assert.Equal(0.0, RuleDataValidator.ValidateResult(double.NaN));
             Assert.Equal(2.5, RuleDataValidator.ValidateResult(2.5));
+        }
+
+        [Fact]
+        public void EffectiveShearAndBendingSpans()
+        {
+            var spans = new Effective_BendAndShear_Span_Formula_April2013();
+            var g = new Coordinate { X = 5, Y = 5 };
+            var p5 = new Coordinate { X = 0, Y = 0 };
+            var p7 = new Coordinate { X = 3, Y = 4 };
+            var p8 = new Coordinate { X = 0, Y = 1 };
+
+            // G inside the bracket box: the span is |p7 - p5| = 5 (within t1 and t2).
+            Assert.Equal(5.0, spans.CalculateShearSpan(2, 0, 0, 10, 10, g, p5, p7, p8, 2, 8), 9);
+            // No radius: min(t2, 1.5 t1).
+            Assert.Equal(3.0, spans.CalculateShearSpan(0, 0, 0, 10, 10, g, p5, p7, p8, 2, 8), 9);
+            // HSpan between F2 and Xend: the distance of the two points; below F2: D2.
+            Assert.Equal(5.0, spans.CalculateBendingSpan(0, 0, 4, 1, p7, p5, 9, 0, 2, 10), 9);
+            Assert.Equal(9.0, spans.CalculateBendingSpan(0, 0, 1, 1, p7, p5, 9, 0, 2, 10), 9);
+        }
+
+        [Fact]
+        public void BetaDashComesFromTheDirectionTableAndIsZeroForShellAndDeckPlating()
+        {
+            var spans = new Effective_BendAndShear_Span_Formula_April2013();
+
+            // l = 2 beyond s = 1.5: acos(s / l), negative for transverse, sign flipped aft of mid-span.
+            Assert.Equal(-Math.Acos(0.75), spans.CalculateBetaDash(0.7, 2, 1.5, StrakeTypes.None, EnumDirection.Transverse), 12);
+            Assert.Equal(-Math.Acos(0.75), spans.CalculateBetaDash(0.3, 2, 1.5, StrakeTypes.None, EnumDirection.Longitudinal), 12);
+            Assert.Equal(0.0, spans.CalculateBetaDash(0.7, 2, 1.5, StrakeTypes.DeckPlatingCalc, EnumDirection.Transverse));
+            Assert.Equal(0.0, spans.CalculateBetaDash(0.7, 1.5, 1.5, StrakeTypes.None, EnumDirection.Transverse));
         }
     }
 }

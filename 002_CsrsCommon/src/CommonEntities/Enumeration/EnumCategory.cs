@@ -39,6 +39,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Results,
         SPACING,
         UI,
+        // Members the non-rule calculations use.
+        Functional,
+        Generic,
+        Model,
         // Errors of any source are logged as errors.
         Errors = Error,
         FileError = Error,

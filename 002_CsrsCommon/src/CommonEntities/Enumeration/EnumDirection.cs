@@ -6,7 +6,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Aft is 0 and is the default direction.
         /// </summary>
         Aft,
-        Fwd
+        Fwd,
+        // Members the non-rule calculations use.
+        Transverse,
+        Longitudinal
     }
 
 }

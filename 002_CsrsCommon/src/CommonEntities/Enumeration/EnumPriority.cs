@@ -19,6 +19,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Normal,
         Level2,
         Critical,
+        // Member the non-rule calculations use.
+        Default,
         // Other spellings the data-model module uses.
         HIGH = High,
         CRITICAL = Critical,

@@ -56,6 +56,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Triangle,
         Web,
         tTT,
-        wWW
+        wWW,
+        // Members the non-rule calculations use.
+        TFlatBar,
+        T13
     }
 }

@@ -200,6 +200,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Side,
         Stealer,
         Stiffener,
-        StructuralMemberRafterShape
+        StructuralMemberRafterShape,
+        // Members the non-rule calculations use.
+        DeckPlatingCalc,
+        DeckPlatingFatigue,
+        DeckPlatingWSPThickness,
+        ExternalBottomPlatingCalc,
+        ExternalBottomPlatingFatigueCalc,
+        ExternalSideShellCalcStrakeType,
+        ExternalSideShellFatigue
     }
 }
