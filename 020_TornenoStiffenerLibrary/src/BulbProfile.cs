@@ -7,7 +7,7 @@ using devDept.Geometry;
 
 namespace Csrs.StiffenerLibrary
 {
-    public class BulbProfile : Stiffener
+    public partial class BulbProfile : Stiffener
     {      
 
         #region Init

@@ -8,7 +8,7 @@ namespace Csrs.StiffenerLibrary
     using devDept.Graphics;
 
     //J BULB Profile is in consideration
-    public class JBLBProfile : BulbProfile
+    public partial class JBLBProfile : BulbProfile
     {
         private double m_tf;
         

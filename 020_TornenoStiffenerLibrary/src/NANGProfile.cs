@@ -11,7 +11,7 @@ namespace Csrs.StiffenerLibrary
     /// Angle stiffener whose web carries a thicker band of height Upper_Web_Height just under the
     /// flange; R3 rounds the corner where that band meets the web's far face.
     /// </summary>
-    public class NANGProfile : LProfile
+    public partial class NANGProfile : LProfile
     {
         private double m_tuw;
         private double m_h;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
+using Csrs.StiffenerLibrary.Enumerations;
 
 // Steps and results of the stiffener that StiffenerCalculator and PMAStiffener call.
 namespace Csrs.StiffenerLibrary
@@ -18,6 +19,23 @@ namespace Csrs.StiffenerLibrary
         /// Stiffener angle in degrees (90 is upright on the plate).
         /// </summary>
         public double Angle { get; set; }
+
+        // The short names the profiles set their plate, corrosion and direction inputs under.
+        public StiffenerProfileType ProfileType { get => GetSpecificProfileType; set => GetSpecificProfileType = value; }
+        public double WC { get => WebCorrosion; set => WebCorrosion = value; }
+        public double FC { get => FlangeCorrosion; set => FlangeCorrosion = value; }
+        public double PT { get => Plate_Thickness; set => Plate_Thickness = value; }
+        public double PB { get => Plate_Breadth; set => Plate_Breadth = value; }
+        public double PC { get => PlateCorrosion; set => PlateCorrosion = value; }
+        public bool WD { get => WebDirection; set => WebDirection = value; }
+        public bool FD { get => FlangeDirection; set => FlangeDirection = value; }
+        public double Wc { get => WebCorrosion; set => WebCorrosion = value; }
+        public double Fc { get => FlangeCorrosion; set => FlangeCorrosion = value; }
+        public double Pt { get => Plate_Thickness; set => Plate_Thickness = value; }
+        public double Pb { get => Plate_Breadth; set => Plate_Breadth = value; }
+        public double Pc { get => PlateCorrosion; set => PlateCorrosion = value; }
+        public bool Wd { get => WebDirection; set => WebDirection = value; }
+        public bool Fd { get => FlangeDirection; set => FlangeDirection = value; }
 
         /// <summary>
         /// Section outline points of the profile, in the order its outline joins them.

@@ -571,12 +571,11 @@ namespace Csrs.StiffenerLibrary
                         m_flangeThickness, m_flangeBreadth_Right, m_flangeAngle, m_webCorrosion, m_flangeCorrosion,
                         m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle);
                     break;
-                // HOLB is out of the build: BulbProfile lacks the fields and arc methods it rests on.
-                // case StiffenerProfileType.HOLB:
-                // o_stiffener = new HOLBProfile(m_webThickness, m_webDepth, m_flangeBreadth, m_r1,
-                // m_r2, m_r3, m_webCorrosion,
-                // m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.HOLB);
-                // break;
+                case StiffenerProfileType.HOLB:
+                    o_stiffener = new HOLBProfile(m_webThickness, m_webDepth, m_flangeBreadth, m_r1,
+                        m_r2, m_r3, m_webCorrosion,
+                        m_flangeCorrosion, m_plateThickness, m_plateWidth, m_plateCorrosion, m_flangeDirection, m_stiffenerDirection, m_stiffRootPoint, m_angle, StiffenerProfileType.HOLB);
+                    break;
             }
             // Returns null for any profile type not listed here, PMA and MSTF included.
             return o_stiffener;

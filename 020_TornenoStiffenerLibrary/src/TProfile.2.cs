@@ -39,7 +39,6 @@ namespace Csrs.StiffenerLibrary
         public List<Point3D> DataPoint { get; set; } = new List<Point3D>();
         public Point3D CenterPoint { get => RootPoint; set => RootPoint = value; }
 
-        public StiffenerProfileType ProfileType { get => GetSpecificProfileType; set => GetSpecificProfileType = value; }
         public StiffenerProfileType M_ProfileType { get => ProfileType; set => ProfileType = value; }
 
         public double CorrosionAdditionWeb { get => WebCorrosion; set => WebCorrosion = value; }
@@ -54,14 +53,7 @@ namespace Csrs.StiffenerLibrary
         public double TF { get => Flange_Thickness; set => Flange_Thickness = value; }
         public double DF1 { get => Flange_Breadth_Left; set => Flange_Breadth_Left = value; }
         public double DF2 { get => Flange_Breadth_Right; set => Flange_Breadth_Right = value; }
-        public double WC { get => WebCorrosion; set => WebCorrosion = value; }
         public double CS { get => WebCorrosion; set => WebCorrosion = value; }
-        public double FC { get => FlangeCorrosion; set => FlangeCorrosion = value; }
-        public double PT { get => Plate_Thickness; set => Plate_Thickness = value; }
-        public double PB { get => Plate_Breadth; set => Plate_Breadth = value; }
-        public double PC { get => PlateCorrosion; set => PlateCorrosion = value; }
-        public bool WD { get => WebDirection; set => WebDirection = value; }
-        public bool FD { get => FlangeDirection; set => FlangeDirection = value; }
 
         public double Dw { get => Web_Depth; set => Web_Depth = value; }
         public double Tw { get => Web_Thickness; set => Web_Thickness = value; }
@@ -69,13 +61,6 @@ namespace Csrs.StiffenerLibrary
         public double Bf { get => Flange_Breadth_Left; set => Flange_Breadth_Left = value; }
         /// <summary>Depth of the flange below the web top.</summary>
         public double Df { get; set; }
-        public double Wc { get => WebCorrosion; set => WebCorrosion = value; }
-        public double Fc { get => FlangeCorrosion; set => FlangeCorrosion = value; }
-        public double Pt { get => Plate_Thickness; set => Plate_Thickness = value; }
-        public double Pb { get => Plate_Breadth; set => Plate_Breadth = value; }
-        public double Pc { get => PlateCorrosion; set => PlateCorrosion = value; }
-        public bool Wd { get => WebDirection; set => WebDirection = value; }
-        public bool Fd { get => FlangeDirection; set => FlangeDirection = value; }
 
         // Results of Calculate, in mm units.
         public new double Area { get; set; }

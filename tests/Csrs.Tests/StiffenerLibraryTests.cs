@@ -1,3 +1,4 @@
+using System;
 using Csrs.StiffenerLibrary;
 using Csrs.StiffenerLibrary.Enumerations;
 using Xunit;
@@ -11,11 +12,11 @@ namespace Csrs.Tests
     public class StiffenerLibraryTests
     {
         private static double[] Properties(double plateWidth, double plateThickness, double webCorrosion, double plateCorrosion,
-            out double[] shearCentre)
+            out double[] shearCentre, StiffenerProfileType type = StiffenerProfileType.FLAT, double bulb = 0)
         {
             IInternalApplicationInterface calc = new StiffenerCalculator();
             calc.ClearInputs();
-            calc.SetProfileInput(StiffenerProfileType.FLAT, 10, 200, 0, 0, 0, 0, 0, 90);
+            calc.SetProfileInput(type, 10, 200, bulb, 0, 0, 0, 0, 90);
             calc.SetPlateInput(plateWidth, plateThickness);
             calc.SetCorrosionValues(webCorrosion, 0, plateCorrosion);
             calc.CalculateStiffenerProperties();
@@ -66,6 +67,22 @@ namespace Csrs.Tests
 
             Assert.True(kernel.SetVDCalculationPoint(new double[] { 0, 0, 0, 0, 10000, 0 }));
             Assert.False(kernel.SetVDCalculationPoint(new double[] { 0, 0, 0 }));
+        }
+
+        [Fact]
+        public void BulbProfileIsTheWebWithItsBulbTriangle()
+        {
+            // Web 200 x 10 with a 30 mm bulb whose underside slopes at 30 degrees.
+            double bulb = 0.5 * 30 * 30 * Math.Tan(Math.PI / 6);
+            var p = Properties(0, 0, 0, 0, out _, StiffenerProfileType.HOLB, 30);
+            Assert.Equal((2000 + bulb) / 100, p[0], 4);
+            Assert.Equal((2000 * 100 + bulb * (200 - 30 * Math.Tan(Math.PI / 6) / 3)) / (2000 + bulb), p[4], 3);
+
+            // With its plate, and net of 1 mm on the web and the plate.
+            var gross = Properties(500, 12, 0, 0, out _, StiffenerProfileType.HOLB, 30);
+            Assert.Equal((2000 + bulb + 6000) / 100, gross[0], 4);
+            var net = Properties(500, 12, 1, 1, out _, StiffenerProfileType.HOLB, 30);
+            Assert.Equal((1800 + bulb + 5500) / 100, net[0], 4);
         }
     }
 }

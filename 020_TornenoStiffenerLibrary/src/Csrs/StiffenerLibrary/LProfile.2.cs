@@ -17,7 +17,6 @@ namespace Csrs.StiffenerLibrary
         public List<Point3D> Plate_Points { get; set; } = new List<Point3D>();
 
         public StiffenerProfileType Profile { get => GetSpecificProfileType; set => GetSpecificProfileType = value; }
-        public StiffenerProfileType ProfileType { get => Profile; set => Profile = value; }
         public double Corrosion_Allowance { get => WebCorrosion; set => WebCorrosion = value; }
         public double OutFillet_Radius { get => FlangeCorrosion; set => FlangeCorrosion = value; }
         public double Cutout_Large_Height { get; set; }
@@ -38,6 +37,10 @@ namespace Csrs.StiffenerLibrary
         public double WeldLegFlange { get => FlangeCorrosion; set => FlangeCorrosion = value; }
         public bool WeldWebD { get => WebDirection; set => WebDirection = value; }
         public bool WeldFlangeD { get => FlangeDirection; set => FlangeDirection = value; }
+        public double Dw { get => Web_Depth; set => Web_Depth = value; }
+        public double Tw { get => Web_Thickness; set => Web_Thickness = value; }
+        public double Bf { get => Flange_Breadth; set => Flange_Breadth = value; }
+        public double Tf { get => Flange_Thickness; set => Flange_Thickness = value; }
 
         // Results of Calculate, in mm units.
         public double Area_Of_LongiMember { get; set; }
@@ -62,6 +65,8 @@ namespace Csrs.StiffenerLibrary
         {
             ApplyCorrosion();
         }
+
+        protected void InitializedProfile() => ProfileRefresh();
 
         /// <summary>Web area of the T-shaped web, mm2.</summary>
         private double tProfileCalculateArea() => GetWebArea();
