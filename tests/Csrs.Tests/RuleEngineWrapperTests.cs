@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Csrs.DataModelEntities.Model;
+using TORNENO.RuleEngineWrapper.DAC;
 using TORNENO.RuleEngineWrapper.LDCS;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Xunit;
@@ -196,6 +197,47 @@ namespace Csrs.Tests
             Assert.Equal(7, h.MaxLoadCaseId);
             Assert.Equal("WB4", h.tankDefMap[4].tankName);
             Assert.Equal(ModelEnum.AnalysisType.STRENGTH, h.LastAnalysisType);
+        }
+
+        [Fact]
+        public unsafe void PanelBucklingRowTakesTheGoverningStiffenerCheck()
+        {
+            var rows = new List<Csrs.DataModel.Entities.EppDTO>();
+            var r = new CSRS.HDF.PnlBuckResult { PanelId = 12, P = 0.3f, OverallEff = 0.4f, PanelEff = 0.95f };
+            r.PiEff[0] = 0.5f; r.SiEff[0] = 0.6f; r.PiEff[1] = 0.9f; r.SiEff[1] = 0.7f;
+            r.PiSigmaA[1] = 120f; r.SiSigmaA[1] = 80f; r.PlateEff[0] = 0.2f;
+            new DataAccess().FillEppData(3, &r, rows);
+            // A PI/SI tie goes to SI.
+            r.PiEff[0] = r.SiEff[0] = 0.8f; r.PiEff[1] = r.SiEff[1] = 0f; r.SiSigmaA[0] = 60f;
+            new DataAccess().FillEppData(4, &r, rows);
+
+            Assert.Equal(new[] { "PI", "SI" }, rows.Select(e => e.Mode));
+            Assert.Equal(new[] { 0.9f, 0.8f }, rows.Select(e => (float)e.StiffenerEfficiency));
+            Assert.Equal(new[] { 120.0, 60.0 }, rows.Select(e => e.SigmaA));
+            Assert.Equal(12, rows[0].PanelID);
+            Assert.Equal(3, rows[0].LCID);
+            Assert.Equal(0.95f, (float)rows[0].PanelEfficiency);
+        }
+
+        [Fact]
+        public void NetPropertiesListReadsAndUpdatesTheModelDatabase()
+        {
+            CSRS.DAC.FemDb.NetAttrs.Clear();
+            CSRS.DAC.FemDb.MappedNetAttrs.Clear();
+            CSRS.DAC.FemDb.NetAttrs.Add(new CSRS.HDF.NetAttr { ProfileName = "HP200x10", Area = 25.5, Corrosion = 1.5 });
+            CSRS.DAC.FemDb.MappedNetAttrs.Add(new CSRS.HDF.NetAttr { ProfileName = "L300x90x13/17" });
+            var dac = new DataAccess();
+            var list = new List<Csrs.DataModel.Entities.StiffenerNetProperties>();
+            Assert.True(dac.getNetPropList(list));
+            Assert.Equal("HP200x10", list.Single().ProfileName);
+            Assert.Equal(25.5, list[0].Area);
+
+            list[0].Area = 22.0;
+            dac.updateNetPropList(list);
+            Assert.Equal(22.0, CSRS.DAC.FemDb.NetAttrs.Single().Area);
+            var mapped = new List<Csrs.DataModel.Entities.StiffenerNetProperties>();
+            dac.getNetPropList(mapped, true);
+            Assert.Equal("L300x90x13/17", mapped.Single().ProfileName);
         }
     }
 }

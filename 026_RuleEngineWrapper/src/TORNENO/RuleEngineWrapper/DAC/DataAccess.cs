@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
+using HDF = CSRS.HDF;
 
 namespace TORNENO.RuleEngineWrapper.DAC
 {

@@ -1,0 +1,88 @@
+// Stand-in for the native rule engine's result store: the result layouts the wrapper's DataAccess
+// reads (CSRS.HDF), the c2cs accessors it reads them through, and the FE model database the engine
+// keeps (net properties of the stiffeners). It holds what is written into it; it computes nothing.
+using System.Collections.Generic;
+
+namespace CSRS.HDF
+{
+    /// <summary>
+    /// Panel buckling result of one panel for one load case: the plate checks in slots 0-3 (the
+    /// load cases of the panel's check), the stiffener checks (PI, SI) in slots 0-1, and the
+    /// panel's own values.
+    /// </summary>
+    public unsafe struct PnlBuckResult
+    {
+        public int PanelId;
+        public fixed float PsiX[4], PsiY[4], Cx[4], Cy[4], CTau[4], SigmaX[4], SigmaY[4], Tau[4], PlateEff[4];
+        public fixed float PiSigmaA[2], PiSigmaB[2], PiSigmaW[2], SiSigmaA[2], SiSigmaB[2], SiSigmaW[2], PiEff[2], SiEff[2];
+        public float P, OverallEff, PanelEff;
+    }
+
+    /// <summary>Net section properties of one stiffener profile, as the FE model database keeps them.</summary>
+    public class NetAttr
+    {
+        public string ProfileName;
+        public int PropType;
+        public double Area, I1, I2, I12, Yoffset, Zoffset, J, Dw, Corrosion, ZTop, ZBtm, Yc, Xc, WebArea;
+    }
+}
+
+namespace CSRS.DAC
+{
+    /// <summary>
+    /// The FE model database of the active model: open state and the stiffener net properties,
+    /// those of the model itself and those mapped onto it from another model.
+    /// </summary>
+    public static class FemDb
+    {
+        public static bool Opened;
+        public static readonly List<HDF.NetAttr> NetAttrs = new List<HDF.NetAttr>();
+        public static readonly List<HDF.NetAttr> MappedNetAttrs = new List<HDF.NetAttr>();
+    }
+
+    /// <summary>The FE data (groups and elements) the engine reads from the modeller.</summary>
+    public class FeData
+    {
+        public static readonly FeData Current = new FeData();
+        public readonly Dictionary<int, int> ElementTypes = new Dictionary<int, int>();
+        public readonly HashSet<int> Nodes = new HashSet<int>();
+
+        public void Clear()
+        {
+            ElementTypes.Clear();
+            Nodes.Clear();
+        }
+    }
+}
+
+/// <summary>The engine's accessors of its result layouts and stores.</summary>
+public static unsafe class c2cs
+{
+    public static int caai(CSRS.HDF.PnlBuckResult* r) => r->PanelId;
+    public static float caak(CSRS.HDF.PnlBuckResult* r, int i) => r->PsiX[i];
+    public static float caal(CSRS.HDF.PnlBuckResult* r, int i) => r->PsiY[i];
+    public static float caam(CSRS.HDF.PnlBuckResult* r, int i) => r->Cx[i];
+    public static float caan(CSRS.HDF.PnlBuckResult* r, int i) => r->Cy[i];
+    public static float caao(CSRS.HDF.PnlBuckResult* r, int i) => r->CTau[i];
+    public static float caap(CSRS.HDF.PnlBuckResult* r, int i) => r->SigmaX[i];
+    public static float caaq(CSRS.HDF.PnlBuckResult* r, int i) => r->SigmaY[i];
+    public static float caar(CSRS.HDF.PnlBuckResult* r, int i) => r->Tau[i];
+    public static float caas(CSRS.HDF.PnlBuckResult* r, int i) => r->PlateEff[i];
+    public static float caat(CSRS.HDF.PnlBuckResult* r, int i) => r->PiSigmaA[i];
+    public static float caau(CSRS.HDF.PnlBuckResult* r, int i) => r->PiSigmaB[i];
+    public static float caav(CSRS.HDF.PnlBuckResult* r, int i) => r->PiSigmaW[i];
+    public static float caaw(CSRS.HDF.PnlBuckResult* r, int i) => r->SiSigmaA[i];
+    public static float caax(CSRS.HDF.PnlBuckResult* r, int i) => r->SiSigmaB[i];
+    public static float caay(CSRS.HDF.PnlBuckResult* r, int i) => r->SiSigmaW[i];
+    public static float caaz(CSRS.HDF.PnlBuckResult* r) => r->P;
+    public static float caba(CSRS.HDF.PnlBuckResult* r, int i) => r->PiEff[i];
+    public static float cabb(CSRS.HDF.PnlBuckResult* r, int i) => r->SiEff[i];
+    public static float cabc(CSRS.HDF.PnlBuckResult* r) => r->OverallEff;
+    public static float cabd(CSRS.HDF.PnlBuckResult* r) => r->PanelEff;
+
+    /// <summary>The FE data the engine holds.</summary>
+    public static CSRS.DAC.FeData bzwv() => CSRS.DAC.FeData.Current;
+
+    /// <summary>Frees the FE data.</summary>
+    public static void cabt(CSRS.DAC.FeData data) => data.Clear();
+}
