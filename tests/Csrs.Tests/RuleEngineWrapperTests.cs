@@ -2,7 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using TORNENO.RuleEngine.RuleEngineCommand;
 using TORNENO.RuleEngineWrapper.DAC;
 using TORNENO.RuleEngineWrapper.LDCS;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
@@ -202,7 +208,7 @@ namespace Csrs.Tests
         [Fact]
         public unsafe void PanelBucklingRowTakesTheGoverningStiffenerCheck()
         {
-            var rows = new List<Csrs.DataModel.Entities.EppDTO>();
+            var rows = new List<EppDTO>();
             var r = new CSRS.HDF.PnlBuckResult { PanelId = 12, P = 0.3f, OverallEff = 0.4f, PanelEff = 0.95f };
             r.PiEff[0] = 0.5f; r.SiEff[0] = 0.6f; r.PiEff[1] = 0.9f; r.SiEff[1] = 0.7f;
             r.PiSigmaA[1] = 120f; r.SiSigmaA[1] = 80f; r.PlateEff[0] = 0.2f;
@@ -227,7 +233,7 @@ namespace Csrs.Tests
             CSRS.DAC.FemDb.NetAttrs.Add(new CSRS.HDF.NetAttr { ProfileName = "HP200x10", Area = 25.5, Corrosion = 1.5 });
             CSRS.DAC.FemDb.MappedNetAttrs.Add(new CSRS.HDF.NetAttr { ProfileName = "L300x90x13/17" });
             var dac = new DataAccess();
-            var list = new List<Csrs.DataModel.Entities.StiffenerNetProperties>();
+            var list = new List<StiffenerNetProperties>();
             Assert.True(dac.getNetPropList(list));
             Assert.Equal("HP200x10", list.Single().ProfileName);
             Assert.Equal(25.5, list[0].Area);
@@ -235,9 +241,51 @@ namespace Csrs.Tests
             list[0].Area = 22.0;
             dac.updateNetPropList(list);
             Assert.Equal(22.0, CSRS.DAC.FemDb.NetAttrs.Single().Area);
-            var mapped = new List<Csrs.DataModel.Entities.StiffenerNetProperties>();
+            var mapped = new List<StiffenerNetProperties>();
             dac.getNetPropList(mapped, true);
             Assert.Equal("L300x90x13/17", mapped.Single().ProfileName);
+        }
+
+        /// <summary>The native command a wrapper holds (a private pointer field), as the engine sees it.</summary>
+        private static unsafe T Native<T>(object cmd, string field) where T : unmanaged
+        {
+            FieldInfo f = cmd.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            var read = new DynamicMethod("read", typeof(IntPtr), new[] { typeof(object) }, f.DeclaringType.Module, true);
+            ILGenerator il = read.GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Castclass, f.DeclaringType);
+            il.Emit(OpCodes.Ldfld, f);
+            il.Emit(OpCodes.Conv_I);
+            il.Emit(OpCodes.Ret);
+            return *(T*)(IntPtr)read.Invoke(null, new[] { cmd });
+        }
+
+        [Fact]
+        public void YieldEvaluationSetsTheModelRangeOnTheEngineCommand()
+        {
+            using (var cmd = new ManagedYieldEval())
+            {
+                cmd.setModelXMinXMax(-12.5f, 180f);
+                YieldEvalCommand native = Native<YieldEvalCommand>(cmd, "YieldEvalCmd");
+                Assert.Equal(-12.5f, native.modelXMin);
+                Assert.Equal(180f, native.modelXMax);
+            }
+        }
+
+        [Fact]
+        public void TankVolumeHandsTheCompartmentsToTheEngine()
+        {
+            var tanks = new ObservableCollectionExtention<TankDefinition> { new TankDefinition { TankID = 1 }, new TankDefinition { TankID = 2 } };
+            using (var cmd = new ManagedVolCmd())
+            {
+                cmd.setCompartments(tanks, ShipType.DHOT);
+                cmd.runMode(2);
+                Assert.Equal(0, cmd.Execute());
+                TankVolObj native = Native<TankVolObj>(cmd, "pObj_");
+                Assert.Equal(2, native.compartments);
+                Assert.Equal(0, native.isBc);
+                Assert.Equal(2, native.runMode);
+            }
         }
     }
 }

@@ -45,7 +45,24 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
 
     public struct YieldEvalCommand { public float modelXMin, modelXMax; }
     public struct HGDTargetCommand { public int midHoldId; }
-    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct TankVolObj { public int compartments; }
+
+    /// <summary>Tank volume command: the compartments handed over and the run settings.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    public struct TankVolObj
+    {
+        public int compartments, runMode;
+        public byte isBc, tgEnabled;
+    }
+
+    public static unsafe class CppImplements
+    {
+        /// <summary>Sets the model's X range on the yield evaluation command.</summary>
+        public static void cayl(YieldEvalCommand* cmd, float xMin, float xMax)
+        {
+            cmd->modelXMin = xMin;
+            cmd->modelXMax = xMax;
+        }
+    }
 }
 
 namespace TORNENO.RuleEngine.RuleEngineCommand.impl

@@ -27,6 +27,9 @@ public static unsafe class Module1
     public static DACLDCSHelper* AssignDACLDCSHelper(DACLDCSHelper* t, DACLDCSHelper* s) => NativeRuntime.Assign(t, s);
     public static void CopyTankInfo(TankInfo* t, TankInfo* s) => NativeRuntime.Assign(t, s);
 
+    /// <summary>Destroys the tank volume command's contents (its compartments).</summary>
+    public static void cavl(void* p) => *(TORNENO.RuleEngine.RuleEngineCommand.TankVolObj*)p = default;
+
     /// <summary>The mesh quality check message id for a check result code: "RMQ" followed by the code.</summary>
     public static string BuildRmqErrorMessage(int err) => "RMQ" + err;
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
 using TORNENO.RuleEngine.RuleEngineCommand;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
@@ -170,6 +173,46 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             pIntg_->stations = stlist.Count;
             GC.KeepAlive(this);
             return 0;
+        }
+    }
+
+    public partial class ManagedYieldEval
+    {
+        public ManagedYieldEval()
+        {
+            strPrefix = "RYE";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { YieldEvalCmd = (YieldEvalCommand*)Module1.@new((ulong)sizeof(YieldEvalCommand)); }
+        }
+
+        private unsafe void chld()
+        {
+            Module1.delete(YieldEvalCmd, (ulong)sizeof(YieldEvalCommand));
+            YieldEvalCmd = null;
+        }
+    }
+
+    public partial class ManagedVolCmd
+    {
+        /// <summary>The compartments whose volumes the engine works out, and the ship type.</summary>
+        public void setCompartments(ObservableCollectionExtention<TankDefinition> compartments, ShipType shipType)
+        {
+            compList_ = compartments;
+            isBc_ = shipType == ShipType.BulkCarrier;
+        }
+
+        /// <summary>Hands the compartments and run settings to the engine's tank volume command, made on first use.</summary>
+        public override unsafe int Execute()
+        {
+            errCode_ = 0;
+            if (pObj_ == null)
+                pObj_ = (TankVolObj*)Module1.@new(16uL);
+            pObj_->compartments = compList_ == null ? 0 : compList_.Count;
+            pObj_->isBc = (byte)(isBc_ ? 1 : 0);
+            pObj_->tgEnabled = (byte)(tgEnabled_ ? 1 : 0);
+            pObj_->runMode = runMode_;
+            GC.KeepAlive(this);
+            return errCode_;
         }
     }
 }

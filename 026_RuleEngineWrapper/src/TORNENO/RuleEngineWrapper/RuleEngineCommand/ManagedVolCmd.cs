@@ -12,7 +12,7 @@ using Csrs.RuleEngineStage2Module;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
-public class ManagedVolCmd : ManagedRuleCommand
+public partial class ManagedVolCmd : ManagedRuleCommand
 {
     
     private ObservableCollectionExtention<TankDefinition> compList_;
