@@ -287,5 +287,25 @@ namespace Csrs.Tests
                 Assert.Equal(2, native.runMode);
             }
         }
+
+        [Fact]
+        public void ElementAttributesExportToAWorkbook()
+        {
+            string file = Path.Combine(dir, "PlateAttributes.xlsx");
+            ElemAttrInterface.Tables.Clear();
+            ElemAttrInterface.Tables["PlateNet"] = new ElemAttrTable { FileName = file, Columns = new[] { "Element", "Thickness" }, Rows = { new object[] { 101, 12.3456 } } };
+            using (var cmd = new ManagedElementAttribute())
+                Assert.Equal(0, cmd.Execute2(false));
+
+            using (var book = new ClosedXML.Excel.XLWorkbook(file))
+            {
+                var sheet = book.Worksheet("Plate");
+                Assert.Equal("Element", sheet.Cell(1, 1).GetString());
+                Assert.True(sheet.Cell(1, 1).Style.Font.Bold);
+                Assert.Equal(101, sheet.Cell(2, 1).GetDouble());
+                Assert.Equal("0.000", sheet.Cell(2, 2).Style.NumberFormat.Format);
+                Assert.Equal(1, sheet.SheetView.SplitRow);
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the native rule engine's command objects: the layouts the wrapper holds pointers to
 // and the entry points it calls on them. Setters store the value in the native object; the
 // objects compute nothing.
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace TORNENO.RuleEngine.RuleEngineCommand
@@ -114,9 +115,30 @@ namespace TORNENO.RuleEngine.Buckling
     public class panelBucklingPrc { }
 }
 
+namespace TORNENO.RuleEngine.RuleEngineCommand
+{
+    /// <summary>An element attribute table the engine exports: the file it is meant for, its columns and rows.</summary>
+    public class ElemAttrTable
+    {
+        public string FileName;
+        public string[] Columns;
+        public List<object[]> Rows = new List<object[]>();
+    }
+}
+
 /// <summary>Element attribute entry points (free functions of the native engine).</summary>
 public static unsafe class ElemAttrInterface
 {
+    /// <summary>The tables the engine has exported, by kind ("Plate", "Stiffener") and scantlings ("Gross", "Net").</summary>
+    public static readonly Dictionary<string, TORNENO.RuleEngine.RuleEngineCommand.ElemAttrTable> Tables = new Dictionary<string, TORNENO.RuleEngine.RuleEngineCommand.ElemAttrTable>();
+
+    /// <summary>The exported table of the given kind, or null when the engine has none.</summary>
+    public static TORNENO.RuleEngine.RuleEngineCommand.ElemAttrTable ElemAttrCommand_Table(TORNENO.RuleEngine.RuleEngineCommand.ElemAttrCommand* cmd, string kind, bool isGross)
+    {
+        Tables.TryGetValue(kind + (isGross ? "Gross" : "Net"), out TORNENO.RuleEngine.RuleEngineCommand.ElemAttrTable table);
+        return table;
+    }
+
     public static void ElemAttrCommand_setModelXMinXMax(TORNENO.RuleEngine.RuleEngineCommand.ElemAttrCommand* cmd, float xMin, float xMax)
     {
         cmd->modelXMin = xMin;

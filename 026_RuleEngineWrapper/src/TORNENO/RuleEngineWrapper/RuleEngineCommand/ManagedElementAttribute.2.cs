@@ -1,0 +1,49 @@
+using Infragistics.Documents.Excel;
+using TORNENO.RuleEngine.RuleEngineCommand;
+
+namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
+{
+    // The native element attribute command and the export of the attribute tables the engine
+    // writes for plates and stiffeners into workbooks.
+    public partial class ManagedElementAttribute
+    {
+        public ManagedElementAttribute()
+        {
+            strPrefix = "REA";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { ElemAttrCmd = (ElemAttrCommand*)Module1.@new((ulong)sizeof(ElemAttrCommand)); }
+        }
+
+        private unsafe void ReleaseCommand()
+        {
+            Module1.delete(ElemAttrCmd, (ulong)sizeof(ElemAttrCommand));
+            ElemAttrCmd = null;
+        }
+
+        private unsafe void ReadExcelPlatefile(bool isGross)
+        {
+            WriteWorkbook(ElemAttrInterface.ElemAttrCommand_Table(ElemAttrCmd, "Plate", isGross), "Plate");
+        }
+
+        private unsafe void ReadExcelStiffnerFile(bool isGross)
+        {
+            WriteWorkbook(ElemAttrInterface.ElemAttrCommand_Table(ElemAttrCmd, "Stiffener", isGross), "Stiffener");
+        }
+
+        /// <summary>Writes the table, a header row then one row per element, to its file; nothing when the engine exported none.</summary>
+        private void WriteWorkbook(ElemAttrTable table, string sheetName)
+        {
+            if (table == null)
+                return;
+            Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+            Worksheet worksheet = workbook.Worksheets.Add(sheetName);
+            for (int c = 0; c < table.Columns.Length; c++)
+                SetCellValueHeader(worksheet.Rows[0].Cells[c], table.Columns[c]);
+            for (int r = 0; r < table.Rows.Count; r++)
+                for (int c = 0; c < table.Rows[r].Length; c++)
+                    SetCellValue(worksheet.Rows[r + 1].Cells[c], table.Rows[r][c]);
+            SetColumnFormatting(worksheet);
+            workbook.Save(table.FileName);
+        }
+    }
+}

@@ -1,0 +1,213 @@
+// Stand-in for Infragistics.Documents.Excel: a workbook of worksheets, rows and formatted cells,
+// kept in memory and saved as a real .xlsx through ClosedXML.
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using ClosedXML.Excel;
+
+namespace Infragistics.Documents.Excel
+{
+    public enum WorkbookFormat { Excel2007, Excel2007MacroEnabled }
+
+    public enum ExcelDefaultableBoolean { Default, False, True }
+
+    public enum HorizontalCellAlignment { Default, Left, Center, Right }
+
+    public enum VerticalCellAlignment { Default, Top, Center, Bottom }
+
+    public class WorkbookColorInfo
+    {
+        public WorkbookColorInfo(Color color)
+        {
+            Color = color;
+        }
+
+        public Color? Color { get; }
+    }
+
+    public abstract class CellFill
+    {
+        public static CellFillPattern CreateSolidFill(Color color)
+        {
+            return new CellFillPattern(color);
+        }
+    }
+
+    public class CellFillPattern : CellFill
+    {
+        internal CellFillPattern(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; }
+    }
+
+    public class WorkbookFont
+    {
+        public ExcelDefaultableBoolean Bold { get; set; }
+        public WorkbookColorInfo ColorInfo { get; set; }
+    }
+
+    public class WorksheetCellFormat
+    {
+        public ExcelDefaultableBoolean WrapText { get; set; }
+        public HorizontalCellAlignment Alignment { get; set; }
+        public VerticalCellAlignment VerticalAlignment { get; set; }
+        public CellFill Fill { get; set; }
+        public WorkbookFont Font { get; } = new WorkbookFont();
+        /// <summary>Excel number format, e.g. "0.000".</summary>
+        public string FormatString { get; set; }
+        public WorkbookColorInfo TopBorderColorInfo { get; set; }
+        public WorkbookColorInfo BottomBorderColorInfo { get; set; }
+        public WorkbookColorInfo LeftBorderColorInfo { get; set; }
+        public WorkbookColorInfo RightBorderColorInfo { get; set; }
+    }
+
+    public class WorksheetCell
+    {
+        public object Value { get; set; }
+        public WorksheetCellFormat CellFormat { get; } = new WorksheetCellFormat();
+    }
+
+    /// <summary>Rows of a worksheet, or cells of a row, by 0-based index, made on first use.</summary>
+    public class WorksheetItemCollection<T> where T : new()
+    {
+        internal readonly SortedDictionary<int, T> Items = new SortedDictionary<int, T>();
+
+        public T this[int index]
+        {
+            get
+            {
+                if (!Items.TryGetValue(index, out T item))
+                    Items[index] = item = new T();
+                return item;
+            }
+        }
+    }
+
+    public class WorksheetCellCollection : WorksheetItemCollection<WorksheetCell>
+    {
+    }
+
+    public class WorksheetRow
+    {
+        public WorksheetCellCollection Cells { get; } = new WorksheetCellCollection();
+    }
+
+    public class WorksheetRowCollection : WorksheetItemCollection<WorksheetRow>
+    {
+        /// <summary>One past the last row used.</summary>
+        public int Count => Items.Count == 0 ? 0 : Items.Keys.Max() + 1;
+    }
+
+    public class FrozenPaneSettings
+    {
+        public int FrozenRows { get; set; }
+        public int FrozenColumns { get; set; }
+    }
+
+    public class WorksheetDisplayOptions
+    {
+        public bool PanesAreFrozen { get; set; }
+        public FrozenPaneSettings FrozenPaneSettings { get; } = new FrozenPaneSettings();
+    }
+
+    public class Worksheet
+    {
+        internal Worksheet(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; set; }
+        public WorksheetRowCollection Rows { get; } = new WorksheetRowCollection();
+        public WorksheetDisplayOptions DisplayOptions { get; } = new WorksheetDisplayOptions();
+        /// <summary>Column width in 1/256 of a character; 0 leaves the default.</summary>
+        public int DefaultColumnWidth { get; set; }
+    }
+
+    public class WorksheetCollection : IEnumerable<Worksheet>
+    {
+        private readonly List<Worksheet> sheets = new List<Worksheet>();
+
+        public Worksheet Add(string name)
+        {
+            var sheet = new Worksheet(name);
+            sheets.Add(sheet);
+            return sheet;
+        }
+
+        public int Count => sheets.Count;
+        public Worksheet this[int index] => sheets[index];
+        public Worksheet this[string name] => sheets.Find(s => s.Name == name);
+        public IEnumerator<Worksheet> GetEnumerator() => sheets.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => sheets.GetEnumerator();
+    }
+
+    public class Workbook
+    {
+        public Workbook()
+        {
+        }
+
+        public Workbook(WorkbookFormat format)
+        {
+        }
+
+        public WorksheetCollection Worksheets { get; } = new WorksheetCollection();
+
+        public void Save(string fileName)
+        {
+            using (FileStream stream = File.Create(fileName))
+                Save(stream);
+        }
+
+        public void Save(Stream stream)
+        {
+            using (var book = new XLWorkbook())
+            {
+                foreach (Worksheet sheet in Worksheets)
+                    Write(sheet, book.AddWorksheet(sheet.Name));
+                book.SaveAs(stream);
+            }
+        }
+
+        private static void Write(Worksheet sheet, IXLWorksheet target)
+        {
+            if (sheet.DefaultColumnWidth > 0)
+                target.ColumnWidth = sheet.DefaultColumnWidth / 256.0;
+            if (sheet.DisplayOptions.PanesAreFrozen)
+                target.SheetView.Freeze(sheet.DisplayOptions.FrozenPaneSettings.FrozenRows, sheet.DisplayOptions.FrozenPaneSettings.FrozenColumns);
+            foreach (KeyValuePair<int, WorksheetRow> row in sheet.Rows.Items)
+                foreach (KeyValuePair<int, WorksheetCell> cell in row.Value.Cells.Items)
+                    Write(cell.Value, target.Cell(row.Key + 1, cell.Key + 1));
+        }
+
+        private static void Write(WorksheetCell cell, IXLCell target)
+        {
+            object v = cell.Value;
+            if (v is string s) target.Value = s;
+            else if (v is bool b) target.Value = b;
+            else if (v is System.DateTime d) target.Value = d;
+            else if (v is System.IConvertible && v != null) target.Value = System.Convert.ToDouble(v, System.Globalization.CultureInfo.InvariantCulture);
+            else if (v != null) target.Value = v.ToString();
+
+            WorksheetCellFormat f = cell.CellFormat;
+            IXLStyle style = target.Style;
+            if (f.WrapText != ExcelDefaultableBoolean.Default) style.Alignment.WrapText = f.WrapText == ExcelDefaultableBoolean.True;
+            if (f.Alignment != HorizontalCellAlignment.Default) style.Alignment.Horizontal = (XLAlignmentHorizontalValues)System.Enum.Parse(typeof(XLAlignmentHorizontalValues), f.Alignment.ToString());
+            if (f.VerticalAlignment != VerticalCellAlignment.Default) style.Alignment.Vertical = (XLAlignmentVerticalValues)System.Enum.Parse(typeof(XLAlignmentVerticalValues), f.VerticalAlignment.ToString());
+            if (f.Fill is CellFillPattern fill) style.Fill.BackgroundColor = XLColor.FromColor(fill.Color);
+            if (f.Font.Bold != ExcelDefaultableBoolean.Default) style.Font.Bold = f.Font.Bold == ExcelDefaultableBoolean.True;
+            if (f.Font.ColorInfo?.Color != null) style.Font.FontColor = XLColor.FromColor(f.Font.ColorInfo.Color.Value);
+            if (f.FormatString != null) style.NumberFormat.Format = f.FormatString;
+            if (f.TopBorderColorInfo?.Color != null) style.Border.TopBorderColor = XLColor.FromColor(f.TopBorderColorInfo.Color.Value);
+            if (f.BottomBorderColorInfo?.Color != null) style.Border.BottomBorderColor = XLColor.FromColor(f.BottomBorderColorInfo.Color.Value);
+            if (f.LeftBorderColorInfo?.Color != null) style.Border.LeftBorderColor = XLColor.FromColor(f.LeftBorderColorInfo.Color.Value);
+            if (f.RightBorderColorInfo?.Color != null) style.Border.RightBorderColor = XLColor.FromColor(f.RightBorderColorInfo.Color.Value);
+        }
+    }
+}
