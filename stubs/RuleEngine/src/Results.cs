@@ -40,18 +40,69 @@ namespace CSRS.DAC
         public static readonly List<HDF.NetAttr> MappedNetAttrs = new List<HDF.NetAttr>();
     }
 
-    /// <summary>The FE data (groups and elements) the engine reads from the modeller.</summary>
+    /// <summary>
+    /// The FE data the engine reads from the modeller: the type of each element (1 a beam, 2 a
+    /// shell ...), the nodes, the plate thickness of the elements and the yield stress of the
+    /// properties.
+    /// </summary>
     public class FeData
     {
         public static readonly FeData Current = new FeData();
         public readonly Dictionary<int, int> ElementTypes = new Dictionary<int, int>();
         public readonly HashSet<int> Nodes = new HashSet<int>();
+        public readonly Dictionary<int, float> Thickness = new Dictionary<int, float>();
+        public readonly Dictionary<int, float> YieldStress = new Dictionary<int, float>();
 
         public void Clear()
         {
             ElementTypes.Clear();
             Nodes.Clear();
+            Thickness.Clear();
+            YieldStress.Clear();
         }
+
+        /// <summary>Takes the other's data in place of its own.</summary>
+        public void CopyFrom(FeData other)
+        {
+            Clear();
+            foreach (KeyValuePair<int, int> e in other.ElementTypes) ElementTypes.Add(e.Key, e.Value);
+            Nodes.UnionWith(other.Nodes);
+            foreach (KeyValuePair<int, float> e in other.Thickness) Thickness.Add(e.Key, e.Value);
+            foreach (KeyValuePair<int, float> e in other.YieldStress) YieldStress.Add(e.Key, e.Value);
+        }
+    }
+
+    /// <summary>A group of the FE model: its name and its entities with their types.</summary>
+    public class GroupData
+    {
+        public string Name;
+        public List<int> Ids = new List<int>(), Types = new List<int>();
+    }
+
+    /// <summary>
+    /// The named shared memory blocks the engine and the modeller exchange: FE data, groups and
+    /// element lists; and the one block of each kind the engine has open.
+    /// </summary>
+    public static class SharedMemory
+    {
+        public static readonly Dictionary<string, FeData> FeBlocks = new Dictionary<string, FeData>();
+        public static readonly Dictionary<string, List<GroupData>> Groups = new Dictionary<string, List<GroupData>>();
+        public static readonly Dictionary<string, List<int>> ElementLists = new Dictionary<string, List<int>>();
+        public static string OpenGroups, OpenElementList, OpenDisplacements;
+    }
+
+    /// <summary>
+    /// The result databases of the model: the pressure databases named, the databases open
+    /// ("bal", "ltg", "tgt"), the series of each by load case and name (e.g. "VBM" per station),
+    /// the yield utilisation factors by element and the average sets.
+    /// </summary>
+    public static class ResultDb
+    {
+        public static string PressureDb, ParentPressureDb, YieldData;
+        public static readonly HashSet<string> Opened = new HashSet<string>();
+        public static readonly Dictionary<string, Dictionary<int, Dictionary<string, List<double>>>> Series = new Dictionary<string, Dictionary<int, Dictionary<string, List<double>>>>();
+        public static readonly Dictionary<int, float> YieldFF = new Dictionary<int, float>();
+        public static readonly HashSet<int> AvgSets = new HashSet<int>();
     }
 }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Csrs.DataModel.Entities;
 using CSRS.DAC;
 using CSRS.HDF;
@@ -65,6 +66,160 @@ namespace TORNENO.RuleEngineWrapper.DAC
                 a.ZTop = p.ZTop; a.ZBtm = p.ZBtm; a.Yc = p.Yc; a.Xc = p.Xc; a.WebArea = p.Web_Area;
             }
             return true;
+        }
+
+        public void SetPressureDbFilename(string fileName)
+        {
+            ResultDb.PressureDb = fileName;
+        }
+
+        public void SetParentPressureDbFilename(string fileName)
+        {
+            ResultDb.ParentPressureDb = fileName;
+        }
+
+        /// <summary>Reads the FE data the modeller wrote into the named block; error 1 when there is none.</summary>
+        public bool ReadFeData(string shmName)
+        {
+            fillErrMsg(0);
+            if (!SharedMemory.FeBlocks.TryGetValue(shmName, out FeData data))
+            {
+                fillErrMsg(1);
+                return false;
+            }
+            c2cs.bzwv().CopyFrom(data);
+            return true;
+        }
+
+        /// <summary>The type of the element in the FE data (1 a beam, 2 a shell ...); 0 when there is no such element.</summary>
+        public int elemType(int elementId)
+        {
+            return c2cs.bzwv().ElementTypes.TryGetValue(elementId, out int type) ? type : 0;
+        }
+
+        /// <summary>0 when the node is in the FE data, else 1.</summary>
+        public int ValidateNode(int nodeId)
+        {
+            return c2cs.bzwv().Nodes.Contains(nodeId) ? 0 : 1;
+        }
+
+        /// <summary>Adds the plate thickness of each given element that the FE data holds.</summary>
+        public void GetPlateThickness(List<int> elementIds, List<float> thickness)
+        {
+            Lookup(c2cs.bzwv().Thickness, elementIds, thickness);
+        }
+
+        /// <summary>Adds the yield stress of the material of each given property that the FE data holds.</summary>
+        public void GetMaterial(List<int> propertyIds, List<float> yieldStress)
+        {
+            Lookup(c2cs.bzwv().YieldStress, propertyIds, yieldStress);
+        }
+
+        private static void Lookup(Dictionary<int, float> table, List<int> ids, List<float> values)
+        {
+            foreach (int id in ids)
+                if (table.TryGetValue(id, out float v))
+                    values.Add(v);
+        }
+
+        /// <summary>Reads the groups of the named block: each group's name, entity ids and entity types.</summary>
+        public bool ReadGroup(string shmName, List<string> names, List<List<int>> ids, List<List<int>> types)
+        {
+            fillErrMsg(0);
+            SharedMemory.OpenGroups = shmName;
+            if (!SharedMemory.Groups.TryGetValue(shmName, out List<GroupData> groups))
+                return false;
+            foreach (GroupData g in groups)
+            {
+                names.Add(g.Name);
+                ids.Add(new List<int>(g.Ids));
+                types.Add(new List<int>(g.Types));
+            }
+            return true;
+        }
+
+        public void CloseGroup()
+        {
+            SharedMemory.OpenGroups = null;
+        }
+
+        /// <summary>Writes the element list into the named block for the modeller; CloseElist frees it.</summary>
+        public bool WriteElist(string shmName, List<int> elements)
+        {
+            SharedMemory.ElementLists[shmName] = new List<int>(elements);
+            SharedMemory.OpenElementList = shmName;
+            return true;
+        }
+
+        public void CloseElist()
+        {
+            if (SharedMemory.OpenElementList != null)
+                SharedMemory.ElementLists.Remove(SharedMemory.OpenElementList);
+            SharedMemory.OpenElementList = null;
+        }
+
+        public void OpenDispShMem(string shmName)
+        {
+            SharedMemory.OpenDisplacements = shmName;
+        }
+
+        public void CloseDispShMem()
+        {
+            SharedMemory.OpenDisplacements = null;
+        }
+
+        public bool openBalDB() { ResultDb.Opened.Add("bal"); return true; }
+        public void closeBalDB() { ResultDb.Opened.Remove("bal"); }
+        public bool openLtgDB() { ResultDb.Opened.Add("ltg"); return true; }
+        public void closeLtgDB() { ResultDb.Opened.Remove("ltg"); }
+        public bool openTgtDB() { ResultDb.Opened.Add("tgt"); return true; }
+        public void closeTgtDB() { ResultDb.Opened.Remove("tgt"); }
+
+        /// <summary>Fills the balancing series of dto's load case from the balance database; 1 when it holds none.</summary>
+        public int getBalData(BalancingDTO dto)
+        {
+            return ReadSeries("bal", dto);
+        }
+
+        /// <summary>Fills the series of dto's load case from the loading database; 1 when it holds none.</summary>
+        public int getLtgData(BalancingDTO dto)
+        {
+            return ReadSeries("ltg", dto);
+        }
+
+        /// <summary>Sets each list of dto named as a series of its load case in the database.</summary>
+        private int ReadSeries(string db, BalancingDTO dto)
+        {
+            fillErrMsg(0);
+            if (!ResultDb.Opened.Contains(db) || !ResultDb.Series.TryGetValue(db, out var cases) || !cases.TryGetValue(dto.LoadCaseId, out var series))
+            {
+                fillErrMsg(1);
+                return 1;
+            }
+            foreach (PropertyInfo p in typeof(BalancingDTO).GetProperties())
+                if (p.PropertyType == typeof(List<double>) && series.TryGetValue(p.Name, out List<double> values))
+                    p.SetValue(dto, new List<double>(values));
+            return 0;
+        }
+
+        /// <summary>Starts the yield results of the model at the given path, dropping those held unless keepResults.</summary>
+        public bool CreateYeildData(string modelPath, bool keepResults)
+        {
+            ResultDb.YieldData = modelPath;
+            if (!keepResults)
+                ResultDb.YieldFF.Clear();
+            return true;
+        }
+
+        /// <summary>The yield utilisation factor of the element; 0 when there is none.</summary>
+        public float GetYeildFFValue(int elementId)
+        {
+            return ResultDb.YieldFF.TryGetValue(elementId, out float ff) ? ff : 0f;
+        }
+
+        public void DeleteAvgSet(List<int> avgSetIds)
+        {
+            ResultDb.AvgSets.ExceptWith(avgSetIds);
         }
     }
 }
