@@ -1,11 +1,7 @@
 using System;
 using TORNENO.RuleEngine.RuleEngineCommand;
-using CSRS.Util;
-using TORNENO.RuleEngine.MQC;
 using System.Runtime.InteropServices;
-using CSRS.Common.Logger;
 using System.Runtime.ExceptionServices;
-using Csrs.RuleEngineStage2Module;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
 {

@@ -1,11 +1,9 @@
-using CSRS.Common.Logger;
 using System;
  
 using TORNENO.RuleEngine.RuleEngineCommand;
 using TORNENO.RuleEngineWrapper.Exception;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using TORNENO.RuleEngine.Exception;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
 {

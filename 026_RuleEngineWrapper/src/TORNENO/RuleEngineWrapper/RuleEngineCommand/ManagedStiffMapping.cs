@@ -1,10 +1,7 @@
 using TORNENO.RuleEngine.RuleEngineCommand;
 using TORNENO.RuleEngineWrapper.Exception;
-using Csrs.RuleEngineStage2Module;
-using TORNENO.RuleEngine.Path;
 using TORNENO.RuleEngine;
 using System.Collections.Concurrent;
-using CSRS.Common.Logger;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 

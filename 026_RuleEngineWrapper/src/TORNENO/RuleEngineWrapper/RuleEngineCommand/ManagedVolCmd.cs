@@ -8,7 +8,6 @@ using TORNENO.RuleEngineWrapper;
 
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngineStage2Module;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
