@@ -1,6 +1,6 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
-// FrameworkElement, IValueConverter) that the tested classes derive from or name; loaded under
-// Mono in place of PresentationFramework.
+// FrameworkElement, IValueConverter, the message box enums and Window) that the tested classes
+// derive from or name; loaded under Mono in place of PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -35,6 +35,17 @@ namespace System.Windows
     public class FrameworkElement
     {
     }
+
+    /// <summary>Named by the dialog service's signatures (the owner); no window is opened in the tests.</summary>
+    public class Window : FrameworkElement
+    {
+    }
+
+    public enum MessageBoxButton { OK = 0, OKCancel = 1, YesNoCancel = 3, YesNo = 4 }
+
+    public enum MessageBoxImage { None = 0, Hand = 16, Error = 16, Stop = 16, Question = 32, Exclamation = 48, Warning = 48, Asterisk = 64, Information = 64 }
+
+    public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
 }
 
 namespace System.Windows.Data

@@ -8,6 +8,8 @@ using devDept.Geometry;
 
 namespace devDept.Eyeshot.Entities
 {
+    public enum textAlignment { TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BaselineLeft, BaselineCenter, BaselineRight, BottomLeft, BottomCenter, BottomRight }
+
     /// <summary>Base of the annotations: an entity made of anchor points only.</summary>
     public abstract class Annotation : Entity
     {
@@ -45,21 +47,7 @@ namespace devDept.Eyeshot.Entities
         public Point3D InsertionPoint => Vertices[0];
         public string TextString { get; set; }
         public double Height { get; set; }
-    }
-
-    /// <summary>Screen-aligned text at a model point.</summary>
-    public class TextOnly : Annotation
-    {
-        public TextOnly(Point3D position, string text, Font font, Color color, ContentAlignment alignment = ContentAlignment.BottomLeft)
-            : base(position)
-        {
-            TextString = text; Font = font; Color = color; Alignment = alignment;
-        }
-        public TextOnly(double x, double y, double z, string text, Font font, Color color, ContentAlignment alignment = ContentAlignment.BottomLeft)
-            : this(new Point3D(x, y, z), text, font, color, alignment) { }
-        public string TextString { get; set; }
-        public Font Font { get; set; }
-        public ContentAlignment Alignment { get; set; }
+        public textAlignment Alignment { get; set; }
     }
 
     public abstract class Dimension : Annotation
@@ -70,6 +58,11 @@ namespace devDept.Eyeshot.Entities
         }
         public Plane Plane { get; set; }
         public double TextHeight { get; set; }
+        /// <summary>The text height (as the program reads it).</summary>
+        public double Height { get => TextHeight; set => TextHeight = value; }
+        public textAlignment Alignment { get; set; }
+        public double TextGap { get; set; }
+        public double ExtensionBeyondDimLine { get; set; }
         public string TextPrefix { get; set; }
         public string TextSuffix { get; set; }
         public bool UpsideDown { get; set; }
@@ -89,6 +82,7 @@ namespace devDept.Eyeshot.Entities
         }
         public Point3D StartPoint => Vertices[0];
         public Point3D EndPoint => Vertices[1];
+        public Point3D DimLinePosition => Vertices[2];
         public double Distance => StartPoint.DistanceTo(EndPoint);
     }
 

@@ -13,12 +13,32 @@ namespace devDept.Eyeshot.Entities
     public enum regenType
     {
         RegenAndCompile,
+        RegenAndCalculateBoxAndArea,
+        RegenAndComputeBoxUsingVertices,
+        OnlyWhenInvalid,
+        SelectableOnly,
         RegenOnly,
         CompileOnly
     }
 
-    public abstract class Entity : ICloneable
+    public abstract class Entity : ICloneable, System.Runtime.Serialization.ISerializable
     {
+        protected Entity() { }
+
+        /// <summary>Restores what GetObjectData wrote: the entity data and the vertices.</summary>
+        protected Entity(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            EntityData = info.GetValue("EntityData", typeof(object));
+            var xyz = (double[])info.GetValue("Vertices", typeof(double[]));
+            Vertices = xyz == null ? null : Utility.DoublesToPointArray3D(xyz).ToList();
+        }
+
+        public virtual void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            info.AddValue("EntityData", EntityData);
+            info.AddValue("Vertices", Vertices?.SelectMany(p => new[] { p.X, p.Y, p.Z }).ToArray());
+        }
+
         public object EntityData { get; set; }
         public regenType RegenMode { get; set; }
         /// <summary>Points of a polyline entity, or the tessellation made by Regen.</summary>
@@ -36,6 +56,9 @@ namespace devDept.Eyeshot.Entities
         }
 
         protected virtual IList<Point3D> Tessellate(double chordalError) => null;
+
+        /// <summary>Refreshes the bounding box from the vertices (the layers and transformation are not needed headless).</summary>
+        public void UpdateBoundingBox(LayerList layers, Transformation transformation) => UpdateBoundingBox();
 
         protected void UpdateBoundingBox()
         {
@@ -69,8 +92,11 @@ namespace devDept.Eyeshot.Entities
 
         // Display state: kept for the program to read back; the stand-in draws nothing.
         public virtual bool Selected { get; set; }
+        public bool Selectable { get; set; } = true;
         public bool Visible { get; set; } = true;
         public string LayerName { get; set; }
+        /// <summary>Index of the entity's layer in the layout's layer list.</summary>
+        public int LayerIndex { get; set; }
         public System.Drawing.Color Color { get; set; }
         public colorMethodType ColorMethod { get; set; }
         public colorMethodType LineWeightMethod { get; set; }
@@ -112,6 +138,11 @@ namespace devDept.Eyeshot.Entities
     {
         internal const double Tol = 1e-3;
 
+        protected Curve() { }
+
+        protected Curve(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context) { }
+
         public abstract Point3D StartPoint { get; set; }
         public abstract Point3D EndPoint { get; set; }
         public abstract double Length();
@@ -126,6 +157,25 @@ namespace devDept.Eyeshot.Entities
         internal abstract void Assign(Curve other);
 
         public Interval Domain => new Interval(0, Length());
+
+        public Point3D[] GetPointsByLength(double length)
+        {
+            var pts = new List<Point3D>();
+            double total = Length();
+            for (double t = 0; t < total - 1e-9 && length > 0; t += length)
+                pts.Add(PointAt(t));
+            pts.Add(PointAt(total));
+            return pts.ToArray();
+        }
+
+        public virtual ICurve[] GetIndividualCurves() => new ICurve[] { this };
+
+        /// <summary>The curve itself (the stand-in keeps every curve in its own exact form).</summary>
+        public Curve GetNurbsForm() => this;
+
+        /// <summary>A smooth curve through the points (natural cubic spline), or the polyline for two points.</summary>
+        public static Curve LocalInterpolation(IList<Point3D> points, bool tangentsByLength) =>
+            points.Count > 2 ? CubicSplineInterpolation(points) : new LinearPath(points);
         public Vector3D StartTangent => TangentAt(0);
         public Vector3D EndTangent => TangentAt(Length());
         public virtual bool IsClosed => StartPoint.DistanceTo(EndPoint) <= Tol;
@@ -700,7 +750,7 @@ namespace devDept.Eyeshot.Entities
 
         public override IList<Point3D> GetPointsByLengthTolerance(double tolerance) => Vertices;
 
-        public ICurve[] GetIndividualCurves()
+        public override ICurve[] GetIndividualCurves()
         {
             var lines = new List<ICurve>();
             for (int i = 0; i + 1 < Vertices.Count; i++)
@@ -782,6 +832,13 @@ namespace devDept.Eyeshot.Entities
 
         public CompositeCurve(params ICurve[] curves) : this((IEnumerable<ICurve>)curves) { }
 
+        /// <summary>A restored curve: the polyline through the stored vertices.</summary>
+        protected CompositeCurve(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+            CurveList = Vertices == null || Vertices.Count < 2 ? new List<ICurve>() : new List<ICurve> { new LinearPath(Vertices) };
+        }
+
         public List<ICurve> CurveList { get; set; }
 
         public override Point3D StartPoint { get => CurveList[0].StartPoint; set { } }
@@ -836,6 +893,20 @@ namespace devDept.Eyeshot.Entities
 
         public void SortAndOrient() => Utility.SortAndOrient(CurveList);
 
+        /// <summary>Whether the closed curve runs clockwise, seen in the plane.</summary>
+        public bool IsOrientedClockwise(Plane plane)
+        {
+            var pts = GetPointsByLengthTolerance(0.01);
+            double area = 0;
+            for (int i = 0; i < pts.Count; i++)
+            {
+                plane.Project(pts[i], out double u0, out double v0);
+                plane.Project(pts[(i + 1) % pts.Count], out double u1, out double v1);
+                area += u0 * v1 - u1 * v0;
+            }
+            return area < 0;
+        }
+
         public override IList<Point3D> GetPointsByLengthTolerance(double tolerance)
         {
             var pts = new List<Point3D>();
@@ -846,7 +917,7 @@ namespace devDept.Eyeshot.Entities
             return pts;
         }
 
-        public ICurve[] GetIndividualCurves()
+        public override ICurve[] GetIndividualCurves()
         {
             var list = new List<ICurve>();
             foreach (var c in CurveList)
@@ -1017,6 +1088,29 @@ namespace devDept.Eyeshot.Entities
     public class Surface : Region
     {
         public Surface(params ICurve[] contours) : base(contours) { }
+
+        /// <summary>The plane surface bounded by the closed curve.</summary>
+        public static PlanarSurface CreatePlanar(ICurve boundary) => new PlanarSurface(boundary);
+    }
+
+    /// <summary>A plane surface bounded by one closed curve.</summary>
+    public class PlanarSurface : Surface
+    {
+        public PlanarSurface(ICurve boundary) : base(boundary) { Regen(0.01); }
+
+        /// <summary>A copy of another surface (its outline and display state).</summary>
+        public PlanarSurface(PlanarSurface other) : this((ICurve)((Entity)other.ContourList[0]).Clone())
+        {
+            CopyBaseTo(this, other);
+        }
+
+        private static void CopyBaseTo(Entity target, Entity source)
+        {
+            target.EntityData = source.EntityData;
+            target.Color = source.Color;
+            target.ColorMethod = source.ColorMethod;
+            target.LayerName = source.LayerName;
+        }
     }
 }
 

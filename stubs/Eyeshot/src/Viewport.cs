@@ -134,6 +134,14 @@ namespace devDept.Eyeshot
         public Point3D ScreenToWorld(Point p) =>
             new Point3D(0, (p.X - Width / 2.0) / Camera.ZoomFactor + Camera.Target.Y, (Height - p.Y - Height / 2.0) / Camera.ZoomFactor + Camera.Target.Z);
 
+        /// <summary>The point of the plane under a screen point (pixels, Y from the top); false when the plane is seen edge-on.</summary>
+        public bool ScreenToWorld(Point p, Plane plane, out Point3D world)
+        {
+            var s = ScreenToWorld(p);
+            world = plane == null || Math.Abs(plane.AxisZ.X) > 1e-9 ? new Point3D(plane?.Origin.X ?? 0, s.Y, s.Z) : null;
+            return world != null;
+        }
+
         /// <summary>Indices of the entities whose box meets the screen rectangle (Y from the top).</summary>
         public int[] GetAllCrossingEntities(Rectangle selectionBox) => Pick(selectionBox, false);
 
@@ -182,14 +190,35 @@ namespace devDept.Eyeshot
     public class EntityList : List<Entity>
     {
         /// <summary>Adds the entity on the layer at the index.</summary>
-        public void Add(Entity entity, int layerIndex) => Add(entity, layerIndex >= 0 && Layers != null && layerIndex < Layers.Count ? Layers[layerIndex].Name : null);
+        public void Add(Entity entity, int layerIndex)
+        {
+            Add(entity, layerIndex >= 0 && Layers != null && layerIndex < Layers.Count ? Layers[layerIndex].Name : null);
+            entity.LayerIndex = layerIndex;
+        }
 
         /// <summary>Adds the entity on the named layer.</summary>
         public void Add(Entity entity, string layerName)
         {
             entity.LayerName = layerName;
+            entity.LayerIndex = Layers?.IndexOf(layerName) ?? -1;
             Add(entity);
         }
+
+        /// <summary>Corners of the box around all entities (regenerated first when they have none).</summary>
+        public Point3D BoxMin => Corner(true);
+        public Point3D BoxMax => Corner(false);
+
+        private Point3D Corner(bool min)
+        {
+            var boxes = this.Select(e => { if (e.BoxMin == null) e.Regen(0.01); return min ? e.BoxMin : e.BoxMax; }).Where(p => p != null).ToList();
+            if (boxes.Count == 0)
+                return new Point3D();
+            return min ? new Point3D(boxes.Min(p => p.X), boxes.Min(p => p.Y), boxes.Min(p => p.Z))
+                       : new Point3D(boxes.Max(p => p.X), boxes.Max(p => p.Y), boxes.Max(p => p.Z));
+        }
+
+        /// <summary>Regenerates the curved entities (all but straight lines).</summary>
+        public void RegenAllCurved(double chordalError) => this.Where(e => !(e is Line)).ToList().ForEach(e => e.Regen(chordalError));
 
         internal LayerList Layers { get; set; }
 
@@ -217,6 +246,21 @@ namespace devDept.Eyeshot
     public class Viewport
     {
         public Viewport() { }
+        public Point Location { get; set; }
+        public Size Size { get; set; } = new Size(800, 600);
+        public bool ShowLabels { get; set; } = true;
+
+        /// <summary>Screen point (pixels, Y from the bottom) of a section-plane point.</summary>
+        public Point2D WorldToScreen(double x, double y, double z) =>
+            new Point2D((y - (Camera?.Target.Y ?? 0)) * (Camera?.ZoomFactor ?? 1) + Size.Width / 2.0, (z - (Camera?.Target.Z ?? 0)) * (Camera?.ZoomFactor ?? 1) + Size.Height / 2.0);
+
+        /// <summary>The point of the plane under a screen point (pixels, Y from the top).</summary>
+        public bool ScreenToWorld(Point p, Plane plane, out Point3D world)
+        {
+            double zoom = Camera?.ZoomFactor ?? 1;
+            world = new Point3D(plane?.Origin.X ?? 0, (p.X - Size.Width / 2.0) / zoom + (Camera?.Target.Y ?? 0), (Size.Height / 2.0 - p.Y) / zoom + (Camera?.Target.Z ?? 0));
+            return true;
+        }
         public Viewport(Point location, Size size, BackgroundSettings background, Camera camera, ToolBar toolBar,
             Legend[] legends, displayType displayMode, bool showNormals, bool showEdges, bool showSilhouettes, Grid grid,
             OriginSymbol originSymbol, bool showCurveDirection, RotateSettings rotate, ZoomSettings zoom, PanSettings pan)
@@ -308,6 +352,8 @@ namespace devDept.Eyeshot
         public double Step { get; set; }
         public Plane Plane { get; set; }
         public bool Visible { get; set; }
+        /// <summary>Draws the grid lines (nothing is drawn headless).</summary>
+        protected virtual void Draw(bool useVertexArrays) { }
     }
 
     public class OriginSymbol
@@ -324,6 +370,21 @@ namespace devDept.Eyeshot
 
     public class CoordinateSystemIcon
     {
+        public CoordinateSystemIcon() { }
+        public CoordinateSystemIcon(ViewportLayout viewport) { }
+        /// <summary>An axis label of the icon and where it was last drawn on the screen.</summary>
+        public class AxisLabel
+        {
+            public Point OnScreenPosition { get; set; }
+        }
+        protected AxisLabel labelAxisX = new AxisLabel(), labelAxisY = new AxisLabel(), labelAxisZ = new AxisLabel();
+        public string LabelAxisX { get; set; } = "X";
+        public string LabelAxisY { get; set; } = "Y";
+        public string LabelAxisZ { get; set; } = "Z";
+        public Color LabelColor { get; set; }
+        /// <summary>Draws the icon (nothing is drawn headless).</summary>
+        public virtual void Draw() => DrawPlain();
+        protected virtual void DrawPlain() { }
         public Color ArrowColorX { get; set; }
         public Color ArrowColorY { get; set; }
         public Color ArrowColorZ { get; set; }
@@ -412,9 +473,26 @@ namespace devDept.Eyeshot.Labels
     {
         public Point3D AnchorPoint { get; set; }
         public bool Visible { get; set; } = true;
+        public bool Selectable { get; set; } = true;
     }
 
     public class LabelList : List<Label>
     {
+    }
+
+    /// <summary>Screen-aligned text at a model point.</summary>
+    public class TextOnly : Label
+    {
+        public TextOnly(Point3D position, string text, Font font, Color color, ContentAlignment alignment = ContentAlignment.BottomLeft)
+        {
+            AnchorPoint = position; Text = text; Font = font; Color = color; Alignment = alignment;
+        }
+        public TextOnly(double x, double y, double z, string text, Font font, Color color, ContentAlignment alignment = ContentAlignment.BottomLeft)
+            : this(new Point3D(x, y, z), text, font, color, alignment) { }
+        public string Text { get; set; }
+        public Font Font { get; set; }
+        public Color Color { get; set; }
+        public ContentAlignment Alignment { get; set; }
+        public bool Fill { get; set; }
     }
 }

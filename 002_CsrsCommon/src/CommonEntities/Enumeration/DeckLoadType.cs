@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Distributed,
         // Members the data-model entities use.
         FOUR_WEIGHTS,
-        HOMOGENEOUS
+        HOMOGENEOUS,
+        // Members the modeler reads.
+        DeckLine
     }
 }

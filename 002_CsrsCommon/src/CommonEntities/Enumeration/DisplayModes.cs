@@ -34,6 +34,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         StrakeDimension = 4194304,
         HideNodes = 8388608,
         HideSeams = 16777216,
-        HideStiffeners = 33554432
+        HideStiffeners = 33554432,
+        Wireframe = 67108864
     }
 }

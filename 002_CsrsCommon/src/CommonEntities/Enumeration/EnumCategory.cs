@@ -43,6 +43,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Functional,
         Generic,
         Model,
+        // Members the modeler uses.
+        Admin,
+        Modeling,
         // Errors of any source are logged as errors.
         Errors = Error,
         FileError = Error,

@@ -20,6 +20,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Center,
         Peak,
         Side,
-        Wing
+        Wing,
+        Undefined
     }
 }

@@ -14,6 +14,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VerticalFromBL,
         // Members the data-model entities use.
         NONE,
-        UserInput
+        UserInput,
+        // Members the modeler reads.
+        XYZ,
+        HEIGHT,
+        WIDTH
     }
 }

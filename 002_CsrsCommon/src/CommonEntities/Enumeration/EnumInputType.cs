@@ -67,6 +67,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TextBox = textbox,
         Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED
+        UserDefined = USERDEFINED,
+        // Members the modeler reads.
+        Plate
     }
 }

@@ -10,6 +10,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("EppTransverse")]
         Transverse,
         [Localize("None")]
-        None
+        None,
+        // The plating kinds the modeler reads (hard corners, stiffened plate lengths).
+        Hard,
+        Soft,
+        VSoft,
+        Unknown
     }
 }

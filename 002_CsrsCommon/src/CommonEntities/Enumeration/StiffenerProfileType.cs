@@ -2,6 +2,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
 {
     public enum StiffenerProfileType
     {
+        // Members the modeler reads (declared first, so that a value named twice keeps its first name).
+        MarTerior = 101,
+        MarLine,
+        HalfRound,
+        Angle,
+        TBar,
+        Channel,
+        Bracket,
+        Triangular,
         /// <summary>
         /// Numbering starts at 1, so 0 is not a profile. LANG, NANG, HOLB, JBLB and None carry no
         /// Localize attribute, so they have no label key from this enum. None is 15.
@@ -60,5 +69,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the non-rule calculations use.
         TFlatBar,
         T13
+
     }
 }

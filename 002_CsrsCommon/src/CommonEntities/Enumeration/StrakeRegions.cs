@@ -13,6 +13,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         ScantlingBallastDraught,
 
-        None
+        None,
+        // The region of a strake that is no corrosion sub-strake.
+        Master
     }
 }

@@ -208,6 +208,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ExternalBottomPlatingCalc,
         ExternalBottomPlatingFatigueCalc,
         ExternalSideShellCalcStrakeType,
-        ExternalSideShellFatigue
+        ExternalSideShellFatigue,
+        CLS,
+        COLLISION_STRUCT
     }
 }

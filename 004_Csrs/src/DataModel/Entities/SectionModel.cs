@@ -1410,5 +1410,10 @@ namespace Csrs.DataModel.Entities
         #endregion Other Methods
 
         #endregion Methods
+
+        // What the modeler works out on the section: the breadth at the scantling draught and
+        // the end-point positions of each space.
+        public double ScantilingDraughtBreadth { get; set; }
+        public Dictionary<int, List<int>> SpaceAndEPPObjects { get; set; } = new Dictionary<int, List<int>>();
     }
 }

@@ -41,5 +41,11 @@ namespace Csrs.DataModel.Entities
             get => m_profileName;
             set => m_profileName = value;
         }
+    
+        // The class and root offsets of the profile the modeler reads and writes.
+        public EnumInputType StiffenerClassType { get; set; }
+        public int XDist { get; set; }
+        public int YDist { get; set; }
+        public int ZDist { get; set; }
     }
 }

@@ -941,5 +941,8 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(_field, ErrorInfo);
         }
         #endregion private properties
+
+        /// <summary>The profile of the stiffener as the modeler places it (class and root offsets).</summary>
+        public StiffenerProfile StiffenerProfile { get; set; } = new StiffenerProfile();
     }
 }

@@ -1,4 +1,3 @@
-using Csrs.ModelerHelper;
 using devDept.Eyeshot;
 using devDept.Geometry;
 

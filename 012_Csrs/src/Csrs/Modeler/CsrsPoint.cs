@@ -17,5 +17,6 @@ namespace Csrs.Modeler
         }
         internal Point3D Node { get; set; }
         internal int RefernceId { get; set; }
+        internal Point3D ToPoint3D() => Position;
     }
 }

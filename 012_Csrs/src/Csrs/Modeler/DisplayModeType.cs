@@ -18,6 +18,8 @@ namespace Csrs.Modeler
         HullgirderResultMode,
         ShearFlowMode,
         AssementStrakeMode,
-        AssementStiffenerMode
+        AssementStiffenerMode,
+        // The mode of the stiffener section view.
+        StiffenerSectionMode
     }
 }

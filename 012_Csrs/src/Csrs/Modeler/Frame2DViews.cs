@@ -1,15 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Modeler.Drawings;
-using Csrs.Modeler.HelperDrawing;
-using Csrs.Modeler.IconDrawing;
-using Csrs.Modeler.Icons;
-using Csrs.ModelerHelper;
-using Csrs.ModelerHelper.ModelerConstants;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Translators;
 using devDept.Geometry;
 using OpenGL;
 using Point = System.Drawing.Point;

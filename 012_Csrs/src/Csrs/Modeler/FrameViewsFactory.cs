@@ -1,8 +1,4 @@
 using Csrs.Modeler.Grid;
-using Csrs.Modeler.ViewMouseEventHandler;
-using Csrs.ModelerHelper;
-using Csrs.ModelerHelper.FactoryUtils.Builder;
-using Csrs.ModelerHelper.ModelerConstants;
 using devDept.Eyeshot;
 
 namespace Csrs.Modeler

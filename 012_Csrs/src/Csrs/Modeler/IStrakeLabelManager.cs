@@ -13,7 +13,7 @@ namespace Csrs.Modeler
             IStrakeLabelManager strakeLabelsManager = null;
             if (IsLongitudinal)
             {
-                strakeLabelsManager = new LongStrakeLabelsManager(section, strakeLayer1, strakeLayer2);
+                strakeLabelsManager = LongStrakeLabelManager.GetStrakeLabelManager(section, strakeLayer1, strakeLayer2);
             }
             return strakeLabelsManager;
         }
@@ -37,5 +37,11 @@ namespace Csrs.Modeler
         /// unchecked.
         /// </summary>
         public virtual List<StrakeLabel> GetLabels() { return null; }
+
+        // The forms SectionGeometry and the sketcher call, on the members above.
+        public int Count => GetLabelsCount();
+        public void FillLabels(DisplayModes modes) { SetDisplayMode(modes); ShowLabels(true); }
+        public void ShowLabel(bool show) => ShowLabels(show);
+        public void HighlightStrake(LongStrake strake, Csrs.DataModel.Entities.StrakeModel strakeModel) => UpdateLabel(strake, strakeModel);
     }
 }

@@ -2,23 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonServices;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.ViewModel;
 using Csrs.DataModelEntities.Model.Resources;
-using Csrs.DataModelEntities.Model.ShipModel;
 using Csrs.Modeler.Geometry;
-using Csrs.Modeler.PlatePanelCreation;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Math = System.Math;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {
   /// <summary>
   /// Class represent long stiffener on the plate and contains information required to modify and perform operations on long stiffener including stiffener positional information, cross sectional profile and profile scale factors , orientation and attachment plate information
   /// </summary>
-  internal class LongStiffener : HybridCompositeCurve
+  internal partial class LongStiffener : HybridCompositeCurve
   {
     #region Private Fields
 
@@ -217,7 +215,7 @@ namespace Csrs.Modeler
         // ModelGeometry curves get their parameter from the plate panel service. Other curves,
         // including a parent LongStiffener used as the host curve, are measured by arc length from
         // their start point.
-        ModelService.PlatePanelService.GetParamFromStartPoint(m_geometry as ModelGeometry, m_rootPoint, out param);
+        (m_geometry as ModelGeometry).GetParamFromPoint(m_rootPoint, out param);
       }
       else
       {
@@ -740,7 +738,7 @@ namespace Csrs.Modeler
       // Adjust triangular bracket to be at 30 degrees
       if (m_stiffenerProfileInfoModel != null)
       {
-        if (m_stiffenerProfileInfoModel.SectionProperty.EnumProfileType == StiffenerProfileType.Triangular)
+        if (m_stiffenerProfileInfoModel.ProfileType.Value == StiffenerProfileType.Triangular)
         {
           lineStart = CurveList[0].EndPoint;
           // For a Triangular profile, the slanted line meets the web FlangeScaleFactor × tan 30°
@@ -805,7 +803,7 @@ namespace Csrs.Modeler
             // Height is turned into a percentage of the web height and then back into a length
             // along this stiffener's web. For example, a height of 150 on a 300 web gives 50%,
             // which is the web midpoint.
-            double positionRef = Convert.ToDouble(_substiffener.Height);
+            double positionRef = _substiffener.Distance.Value;
             var totalAttachedPlateLength = CurveList[0].Length();
             positionRef = positionRef / WebScaleFactor * 100;
             CurveList[0].GetParamFromLength(totalAttachedPlateLength * positionRef / 100, out param);
@@ -816,13 +814,13 @@ namespace Csrs.Modeler
             var stiffenerOrientation = OrientationType.Forward;
             // A Parallel sub-profile is built with the Reverse orientation. All others are built
             // Forward.
-            if (_substiffener.PMA.EnumOrientation == EnumOrientation.Parallel) stiffenerOrientation = OrientationType.Reverse;
+            if (_substiffener.Orientation.Value == EnumOrientation.Parallel) stiffenerOrientation = OrientationType.Reverse;
 
 
             // This stiffener is passed as the host curve, so GetTangent measures the
             // sub-stiffener's position along this profile.
             LongStiffener subStiff = new LongStiffener(m_selectedStiffenerId, m_selectedGeometry, m_selectedStiffenerGroupId, rootPoint, this, stiffenerOrientation, EnumFlangeDirection.Port, EnumWebDirection.Up, true);
-            subStiff.StiffenerProfileInfoModel = ShipInformation.ShipStiffenersInformation.FirstOrDefault(p => p.ProdLine.ProfileName.Equals(_substiffener.ProdLine.ProfileName));
+            subStiff.StiffenerProfileInfoModel = Csrs.Common.UnityInitializer.Resolver.Resolve<Root>("Root").ProjectLibrary.StiffenersList.FirstOrDefault(p => p.Description.Value == _substiffener.Description.Value);
             subStiff.UpdateProfileInfo(subStiff.StiffenerProfileInfoModel);
             // A sub-stiffener's profile is looked up by profile name. If no match is found, null
             // is passed to UpdateProfileInfo.
@@ -845,10 +843,10 @@ namespace Csrs.Modeler
     {
       // Each case sets the sizes that AddWeb and AddFlange read. Every non-PMA case clears the PMA
       // list so no sub-stiffeners are rebuilt.
-      switch (m_stiffenerProfileInfoModel.SectionProperty.EnumProfileType)
+      switch (m_stiffenerProfileInfoModel.ProfileType.Value)
       {
         case StiffenerProfileType.MarTerior:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
           // The flange width is set equal to the web height for this profile type.
           FlangeScaleFactor = WebScaleFactor;
           FlangeFactor = 0;
@@ -860,8 +858,8 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.MarLine:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0;
           WebFactor = 0;
           AlfaAngle = 0;
@@ -871,8 +869,8 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.Flat:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0.5;
           WebFactor = 0;
           AlfaAngle = 0;
@@ -882,9 +880,9 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.HalfRound:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
-          FlangeFactor = (FlangeScaleFactor - Convert.ToDouble(m_stiffenerProfileInfoModel.Thickness)) / FlangeScaleFactor;
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
+          FlangeFactor = (FlangeScaleFactor - Convert.ToDouble(m_stiffenerProfileInfoModel.TW)) / FlangeScaleFactor;
           WebFactor = 0;
           AlfaAngle = 0;
           m_pmaStiffeners.Clear();
@@ -893,7 +891,7 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.Angle:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
           // A zero flange scale leaves the flange with no length.
           FlangeScaleFactor = 0;
           FlangeFactor = 0;
@@ -905,8 +903,8 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.Triangular:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0;
           WebFactor = 0;
           AlfaAngle = 0;
@@ -916,10 +914,10 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.TBar:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0;
-          WebFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.Thickness) / WebScaleFactor * 100;
+          WebFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.TW) / WebScaleFactor * 100;
           AlfaAngle = 0;
           m_pmaStiffeners.Clear();
           SetIsPMA(false);
@@ -927,19 +925,19 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.Channel:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
-          FlangeFactor = (FlangeScaleFactor - Convert.ToDouble(m_stiffenerProfileInfoModel.Thickness)) / FlangeScaleFactor;
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
+          FlangeFactor = (FlangeScaleFactor - Convert.ToDouble(m_stiffenerProfileInfoModel.TW)) / FlangeScaleFactor;
           WebFactor = 0;
-          AlfaAngle = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeAngle);
+          AlfaAngle = Convert.ToDouble(m_stiffenerProfileInfoModel.Alpha);
           m_pmaStiffeners.Clear();
           SetIsPMA(false);
           m_isPMA = false;
           break;
 
         case StiffenerProfileType.Bulb:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0;
           WebFactor = 0;
           AlfaAngle = 0;
@@ -949,22 +947,22 @@ namespace Csrs.Modeler
           break;
 
         case StiffenerProfileType.Bracket:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0;
-          WebFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.Thickness) / WebScaleFactor * 100;
+          WebFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.TW) / WebScaleFactor * 100;
           // The flange angle is offset by 180°, which turns the sloped flange to the opposite side
           // of the attachment point.
-          AlfaAngle = 180 + Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeAngle);
+          AlfaAngle = 180 + Convert.ToDouble(m_stiffenerProfileInfoModel.Alpha);
           m_pmaStiffeners.Clear();
           SetIsPMA(false);
           m_isPMA = false;
           break;
 
         case StiffenerProfileType.PMA:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
-          FlangeFactor = (FlangeScaleFactor - Convert.ToDouble(m_stiffenerProfileInfoModel.Thickness)) / FlangeScaleFactor;
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
+          FlangeFactor = (FlangeScaleFactor - Convert.ToDouble(m_stiffenerProfileInfoModel.TW)) / FlangeScaleFactor;
           WebFactor = 0;
           AlfaAngle = 0;
           m_pMAModel = (PMA)m_stiffenerProfileInfoModel;
@@ -972,13 +970,13 @@ namespace Csrs.Modeler
           SetIsPMA(true);
           // Entries with no height or named "No Stiffener" are left out, so only sub-profiles that
           // can be placed on the web remain.
-          m_pmaStiffeners = m_pMAModel.StiffenerModelPMAs.Where(p => Convert.ToDouble(p.Height) > 0 && p.ProdLine.ProfileName != "No Stiffener").ToList();
+          m_pmaStiffeners = m_pMAModel.PMACollection.Where(p => p.Distance.Value > 0 && p.Description.Value != "No Stiffener").ToList();
           m_isPMA = true;
           break;
 
         default:
-          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.WebHeight);
-          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.FlangeWidth);
+          WebScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.DW);
+          FlangeScaleFactor = Convert.ToDouble(m_stiffenerProfileInfoModel.BF);
           FlangeFactor = 0;
           WebFactor = 0;
           AlfaAngle = 0;

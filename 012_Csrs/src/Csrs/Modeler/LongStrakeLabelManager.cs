@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Eyeshot = devDept.Eyeshot;
-using Geometry = devDept.Geometry;
 
 namespace Csrs.Modeler
 { 
@@ -203,8 +202,8 @@ namespace Csrs.Modeler
             if (_strakeModel == null) return;
 
             // info type not valid
-            if (_strakeModel.StrakeInfo == null || !_strakeModel.StrakeInfo.IsValid ||
-                (_strakeModel.CorrosionAllowance == null || !_strakeModel.CorrosionAllowance.IsValid))
+            if (_strakeModel.StrakeName == null || !_strakeModel.StrakeName.HasValue ||
+                (_strakeModel.CorrosionAddition == null || !_strakeModel.CorrosionAddition.HasValue))
                 return;
             Eyeshot.Entities.LinearDim _linearDim;
             Eyeshot.Entities.Text _text;
@@ -242,14 +241,14 @@ namespace Csrs.Modeler
             if (strake == null)
                 return;
 
-            var _strakeId = strake.Id.ToInt32();
-            int _panelIndex = strake.Panel.Id.ToInt32();
-            if (!m_SectionGeometry.m_strakeLabelPoint.ContainsKey(_panelIndex))
+            var _strakeId = strake.StrakeID.Value;
+            int _panelIndex = strake.GeometryID.Value;
+            if (!m_SectionGeometry.LongStrakeList.ContainsKey(_panelIndex))
                 return;
-            var _strakes = m_SectionGeometry.m_strakeLabelPoint[_panelIndex];
-            if (_strakes.Any(x => x.StrakeID == _strakeId))
+            var _strakes = m_SectionGeometry.LongStrakeList[_panelIndex];
+            if (_strakes.Any(x => x.StrakeId == _strakeId))
             {
-                _strake = _strakes.FirstOrDefault(strakes => strakes.StrakeID == _strakeId);
+                _strake = _strakes.FirstOrDefault(strakes => strakes.StrakeId == _strakeId);
                 var _middle = _strake.Length() * 0.5;
                 _strake.GetParamFromLength(_middle, out double _lngMiddle);
                 var _point3 = _strake.PointAt(_lngMiddle);
@@ -268,27 +267,27 @@ namespace Csrs.Modeler
 
                 // The label plane faces minus X and is then rotated about X by the slope angle of
                 // the strake in the Y-Z plane, so the text runs along the strake.
-                var _planeTemp = new Geometry.Plane(_point3, new Geometry.Vector3D(-1, 0, 0));
-                var _vec_3_2 = new Geometry.Vector3D(_point1, _point2);
+                var _planeTemp = new devDept.Geometry.Plane(_point3, new devDept.Geometry.Vector3D(-1, 0, 0));
+                var _vec_3_2 = new devDept.Geometry.Vector3D(_point1, _point2);
                 _planeTemp.Rotate(Math.Atan2(_point1.Z - _point2.Z,
-                    _point1.Y - _point2.Y), Geometry.Vector3D.AxisX, Geometry.Point3D.Origin);
+                    _point1.Y - _point2.Y), devDept.Geometry.Vector3D.AxisX, devDept.Geometry.Point3D.Origin);
 
 
                 // The cross product with X gives a direction normal to the strake in the Y-Z
                 // plane, used to push the label away from the plate.
-                var _vec_1_2 = Geometry.Vector3D.Cross(new Geometry.Vector3D(1, 0, 0), new Geometry.Vector3D(_point1, _point2));
+                var _vec_1_2 = devDept.Geometry.Vector3D.Cross(new devDept.Geometry.Vector3D(1, 0, 0), new devDept.Geometry.Vector3D(_point1, _point2));
 
                 //If not first LongStiffener Curves Path. Reverse the Move vector direction. 
-                if (m_SectionGeometry != null && m_SectionGeometry.m_stiffCurvePath != null && m_SectionGeometry.m_stiffCurvePath.ContainsKey(_strakeId))
+                if (m_SectionGeometry != null && m_SectionGeometry.SelectedSection.StiffenerIDListForStrakeID != null && m_SectionGeometry.SelectedSection.StiffenerIDListForStrakeID.ContainsKey(_strakeId))
                 {
-                    List<int> _stiffener_id = m_SectionGeometry.m_stiffCurvePath[_strakeId].ToList<int>();
-                    List<LongStiffener> _stiffeners = m_SectionGeometry.m_geomList[_panelIndex].Values.SelectMany(x => x).ToList().FindAll(p => _stiffener_id.Contains(p.ID));
+                    List<int> _stiffener_id = m_SectionGeometry.SelectedSection.StiffenerIDListForStrakeID[_strakeId].ToList<int>();
+                    List<LongStiffener> _stiffeners = m_SectionGeometry.m_geomList[_panelIndex].LongStiffList.Values.SelectMany(x => x).ToList().FindAll(p => _stiffener_id.Contains(p.ID));
 
                     // When the first stiffener's first curve points within 90 degrees of the
                     // offset direction, the offset is flipped so the label is placed on the side
                     // away from the stiffeners.
-                    if (_stiffeners.Count > 0 && Geometry.Vector3D.AngleBetween(
-                                                     new Geometry.Vector3D(_stiffeners[0].CurveList[0].StartPoint,
+                    if (_stiffeners.Count > 0 && devDept.Geometry.Vector3D.AngleBetween(
+                                                     new devDept.Geometry.Vector3D(_stiffeners[0].CurveList[0].StartPoint,
                                                          _stiffeners[0].CurveList[0].EndPoint), _vec_1_2) <
                                                  Math.PI / 2)
                     {
@@ -299,21 +298,21 @@ namespace Csrs.Modeler
                 _vec_1_2.Normalize();
                 // The offset is 300 model units long after normalizing.
                 _vec_1_2 *= 300; //For UI only Present. Not for the Algorithm.
-                _point3.TransformBy(new Geometry.Translation(_vec_1_2));
-                var _other = new Geometry.Point3D(_point1.X, _point1.Y, _point1.Z);
-                _other.TransformBy(new Geometry.Translation(_vec_1_2));
-                var _other2 = new Geometry.Point3D(_point2.X, _point2.Y, _point2.Z);
-                _other2.TransformBy(new Geometry.Translation(_vec_1_2));
-                Geometry.Point3D middle = new Geometry.Point3D((_other.X + _other2.X) / 2, (_other.Y + _other2.Y) / 2, (_other.Z + _other2.Z) / 2);
-                Geometry.Point3D _originMiddle = new Geometry.Point3D(
+                _point3.TransformBy(new devDept.Geometry.Translation(_vec_1_2));
+                var _other = new devDept.Geometry.Point3D(_point1.X, _point1.Y, _point1.Z);
+                _other.TransformBy(new devDept.Geometry.Translation(_vec_1_2));
+                var _other2 = new devDept.Geometry.Point3D(_point2.X, _point2.Y, _point2.Z);
+                _other2.TransformBy(new devDept.Geometry.Translation(_vec_1_2));
+                devDept.Geometry.Point3D middle = new devDept.Geometry.Point3D((_other.X + _other2.X) / 2, (_other.Y + _other2.Y) / 2, (_other.Z + _other2.Z) / 2);
+                devDept.Geometry.Point3D _originMiddle = new devDept.Geometry.Point3D(
                     (_point1.X + _point2.X) / 2,
                     (_point1.Y + _point2.Y) / 2,
                     (_point1.Z + _point2.Z) / 2);
-                double distPoint3 = Geometry.Point3D.Distance(_point3, _originMiddle);
-                double distMiddle = Geometry.Point3D.Distance(middle, _originMiddle);
+                double distPoint3 = devDept.Geometry.Point3D.Distance(_point3, _originMiddle);
+                double distMiddle = devDept.Geometry.Point3D.Distance(middle, _originMiddle);
                 // Of the shifted strake midpoint and the midpoint of the shifted ends, the one
                 // farther from the true middle sets the position of the dimension line.
-                _linearDim = distPoint3 > distMiddle ? new Eyeshot.Entities.LinearDim(_planeTemp, _point2, _point1, _point3, GetFontDimValues()) : new Eyeshot.Entities.LinearDim(_planeTemp, _point2, _point1, middle, GetFontDimValues());
+                _linearDim = distPoint3 > distMiddle ? new Eyeshot.Entities.LinearDim(_planeTemp, _point2, _point1, _point3, CalculateCurrentFontSize()) : new Eyeshot.Entities.LinearDim(_planeTemp, _point2, _point1, middle, CalculateCurrentFontSize());
                 _linearDim.TextString = GetDimensionLineText(strake);
                 _linearDim.ExtensionBeyondDimLine = 0;
                 _linearDim.Selectable = false;
@@ -324,13 +323,13 @@ namespace Csrs.Modeler
                 _linearDim.Alignment = Eyeshot.Entities.textAlignment.TopCenter;
                 _linearDim.TextGap = 5;
                 _linearDim.EntityData = "StrakeLabelID";
-                var points = new Geometry.Point3D(_linearDim.DimLinePosition.X, _linearDim.DimLinePosition.Y, _linearDim.DimLinePosition.Z);
+                var points = new devDept.Geometry.Point3D(_linearDim.DimLinePosition.X, _linearDim.DimLinePosition.Y, _linearDim.DimLinePosition.Z);
                 _vec_1_2 = _planeTemp.AxisY;
                 // The text sits 5 units along the negative plane Y axis from the dimension line,
                 // below the dimension text.
                 _vec_1_2 *= -5;
-                points.TransformBy(new Geometry.Translation(_vec_1_2));
-                _text = new Eyeshot.Entities.Text(_planeTemp, points, GetAdditionalText(strake), GetFontDimValues());
+                points.TransformBy(new devDept.Geometry.Translation(_vec_1_2));
+                _text = new Eyeshot.Entities.Text(_planeTemp, points, GetAdditionalText(strake), CalculateCurrentFontSize());
                 _text.Selectable = false;
                 _text.ColorMethod = Eyeshot.Entities.colorMethodType.byEntity;
                 _text.Alignment = Eyeshot.Entities.textAlignment.TopCenter;
@@ -348,11 +347,11 @@ namespace Csrs.Modeler
             // later read these flags when they build their text.
             if (m_LongStrakeLabelManager == null || m_LabelList.Count == 0)
             {
-                m_IDVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Information) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Information);
-                m_MaterialVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Material) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Material);
-                m_CorrosionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.CorrosionAllowance) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.CorrosionAllowance);
-                m_ThicknessVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Thickness) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Thickness);
-                m_DimensionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Dimension) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Dimension);
+                m_IDVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeIDs) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeIDs);
+                m_MaterialVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeMaterials) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeMaterials);
+                m_CorrosionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeCorrosion) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeCorrosion);
+                m_ThicknessVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeThickness) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeThickness);
+                m_DimensionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeDimension) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeDimension);
                 return;
             }
 
@@ -361,33 +360,33 @@ namespace Csrs.Modeler
             // material changes rebuild only the additional text.
             bool _additionalChanges = false;
 
-            if (m_IDVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Information) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Information))
+            if (m_IDVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeIDs) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeIDs))
             {
-                m_IDVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Information) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Information);
+                m_IDVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeIDs) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeIDs);
                 _somethingChanged = true;
             }
 
-            if (m_DimensionVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Dimension) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Dimension))
+            if (m_DimensionVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeDimension) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeDimension))
             {
-                m_DimensionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Dimension) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Dimension);
+                m_DimensionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeDimension) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeDimension);
                 _somethingChanged = true;
             }
 
-            if (m_CorrosionVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.CorrosionAllowance) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.CorrosionAllowance))
+            if (m_CorrosionVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeCorrosion) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeCorrosion))
             {
-                m_CorrosionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.CorrosionAllowance) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.CorrosionAllowance);
+                m_CorrosionVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeCorrosion) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeCorrosion);
                 _somethingChanged = true;
             }
 
-            if (m_ThicknessVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Thickness) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Thickness))
+            if (m_ThicknessVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeThickness) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeThickness))
             {
-                m_ThicknessVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Thickness) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Thickness);
+                m_ThicknessVisibility = ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeThickness) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeThickness);
                 _additionalChanges = true;
             }
 
-            if (m_MaterialVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Material) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Material))
+            if (m_MaterialVisibility != ((modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeMaterials) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeMaterials))
             {
-                m_MaterialVisibility = (modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.Material) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.Material;
+                m_MaterialVisibility = (modes & Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeMaterials) == Csrs.Common.CommonEntities.Enumeration.DisplayModes.StrakeMaterials;
                 _additionalChanges = true;
             }
 
@@ -481,7 +480,7 @@ namespace Csrs.Modeler
         /// </summary>
         private Csrs.DataModel.Entities.StrakeModel GetStrakeModelFromLongStrake(LongStrake _longStrake)
         {
-            var _strakes = from p in m_SectionGeometry.m_StrakeModels where p.Id.ToInt32() == _longStrake.StrakeID select p;
+            var _strakes = from p in m_SectionGeometry.SelectedSection.StrakeList where p.StrakeID.Value == _longStrake.StrakeId select p;
             if (_strakes.Count() > 0)
             {
                 return _strakes.First();
@@ -522,9 +521,9 @@ namespace Csrs.Modeler
             if (_strakeModel == null)
                 return "";
 
-            if (m_IDVisibility && _strakeModel.StrakeInfo != null && _strakeModel.StrakeInfo.IsValid)
+            if (m_IDVisibility && _strakeModel.StrakeName != null && _strakeModel.StrakeName.HasValue)
             {
-                _strInfo = _strakeModel.StrakeInfo.ToDimensionString();
+                _strInfo = _strakeModel.StrakeName.Value;
             }
 
             if (m_DimensionVisibility)
@@ -532,7 +531,7 @@ namespace Csrs.Modeler
                 // Width is rounded to whole millimetres and corrosion is shown with one decimal.
                 // For example, ID info with 1800 and 2.0 gives the info string followed by ",
                 // 1800, 2.0".
-                var _dim = Math.Round(_strakeModel.GrossDimension.AsMillimetres);
+                var _dim = Math.Round(_strakeModel.StrakeWidth.Value);
                 // The separator is left out when nothing has been written yet, so the text never
                 // starts with ", ".
                 _add = string.IsNullOrWhiteSpace(_strInfo) ? "" : _add;
@@ -544,7 +543,7 @@ namespace Csrs.Modeler
                 _add = _divider;
                 // CorrosionAllowance is read without a null check. AddStrakeLabel guarantees it
                 // only for models that passed its checks.
-                var _corr = _strakeModel.CorrosionAllowance.AsMillimetres;
+                var _corr = _strakeModel.CorrosionAddition.Value;
                 _add = string.IsNullOrWhiteSpace(_strInfo) ? "" : _add;
                 _strInfo += _add + _corr.ToString("0.0");
             }
@@ -566,9 +565,8 @@ namespace Csrs.Modeler
             {
                 // If the type of panel = LongitudinalCorrugated and a tapered Strake; 
                 // Add the information about W - Web and F - Flange in the text block.
-                if (_strakeModel.PanelInfo != null &&
-                    _strakeModel.PanelInfo.PanelType == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.LongitudinalCorrugatedTransverseFramingType &&
-                    _strakeModel.Members != null && _strakeModel.Members.Count() > 0)
+                if (_strakeModel.MemberType.Value == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.LongitudinalCorrugatedBulkhead &&
+                    _strakeModel.LongCorrBulkHeadModel != null && _strakeModel.LongCorrBulkHeadModel.Count() > 0)
                 {
                     // For longitudinally corrugated panels, thickness is taken from the first
                     // member as "W: x.x" for the web and "F: x.x" for the flange.
@@ -576,17 +574,17 @@ namespace Csrs.Modeler
                     var _add = ", ";
                     var _flKey = "F: ";
                     double? _web = 0;
-                    if (_strakeModel.Members[0].Web != null && _strakeModel.Members[0].Web.IsValid)
+                    if (_strakeModel.LongCorrBulkHeadModel[0].WebThickness.Value.HasValue)
                     {// If the member [0] > There is correspond value to a Web Thickness - Temporary Solution
-                        _web = _strakeModel.Members[0].Web.Thickness;
+                        _web = _strakeModel.LongCorrBulkHeadModel[0].WebThickness.Value;
                         _strInfo += _webKey + _web.Value.ToString("0.0");
                     }
-                    if (_strakeModel.Members[0].Flange != null && _strakeModel.Members[0].Flange.IsValid)
+                    if (_strakeModel.LongCorrBulkHeadModel[0].FlgSThickness.Value.HasValue)
                     {   // If the member [0] > Does not exist a Web Thickness - Thickness at Flange Exists - Show Single Instance.
                         // _strInfo is never null here, so a ", " is always added, even before the
                         // first entry.
                         _strInfo = _strInfo != null ? _strInfo += _add : _strInfo; // Not present any other like Thiuckness --> First Instance.
-                        _strInfo += _flKey + _strakeModel.Members[0].Flange.AsMillimetres.ToString("0.0");
+                        _strInfo += _flKey + _strakeModel.LongCorrBulkHeadModel[0].FlgSThickness.Value.Value.ToString("0.0");
                     }
                     else if (_web != null) // If the member [0] > Just present value thickness without flange.
                     {
@@ -597,7 +595,7 @@ namespace Csrs.Modeler
                 }
                 else
                 {
-                    var _thic = _strakeModel.GrossThickness;
+                    var _thic = _strakeModel.Thickness.Value;
                     if (_thic != null)
                     {
                         // Plain thickness is assigned rather than appended, and is shown with one
@@ -613,24 +611,23 @@ namespace Csrs.Modeler
                 // from the container. When the id has no entry, "<None>" is shown; when the
                 // library is empty, nothing is added.
                 var strakeMtrl = 0;
-                if (_strakeModel.MaterialGrade != null && _strakeModel.MaterialGrade.IsValid)
+                if (_strakeModel.MaterialID != null && _strakeModel.MaterialID.HasValue)
                 {
-                    strakeMtrl = _strakeModel.MaterialGrade.Id.ToInt32();
-                    if (_strakeModel.PanelInfo != null &&
-                        _strakeModel.PanelInfo.PanelType == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.LongitudinalCorrugatedTransverseFramingType
-                        && _strakeModel.Members != null && _strakeModel.Members.Count() > 0 && _strakeModel.Members[0].Flange != null &&
-                        _strakeModel.Members[0].Flange.IsValid)
+                    strakeMtrl = _strakeModel.MaterialID.Value;
+                    if (_strakeModel.MemberType.Value == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.LongitudinalCorrugatedBulkhead
+                        && _strakeModel.LongCorrBulkHeadModel != null && _strakeModel.LongCorrBulkHeadModel.Count() > 0 &&
+                        _strakeModel.LongCorrBulkHeadModel[0].FlgSThickness.Value.HasValue)
                     {// For Long Corrugated - If the Member[0] have a flange value --> Always present the Material Grade of the Flange
                         // For corrugated panels with a valid flange on the first member, the
                         // flange grade is used in place of the strake's own grade.
-                        strakeMtrl = _strakeModel.Members[0].Flange.MaterialGrade.Id.ToInt32();
+                        strakeMtrl = _strakeModel.LongCorrBulkHeadModel[0].FlgSMaterial.Value;
                     }
-                    var _myHull = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<Csrs.DataModel.Entities.Root>(Modeler.ModelerManager.GetInstance().ContainerApplication, "Root");
-                    if (_myHull != null && _myHull.ProjectLibrary != null && _myHull.ProjectLibrary.Materials != null && _myHull.ProjectLibrary.Materials.Count > 0)
+                    var _myHull = Csrs.Common.UnityInitializer.Resolver.Resolve<Csrs.DataModel.Entities.Root>("Root");
+                    if (_myHull != null && _myHull.ProjectLibrary != null && _myHull.ProjectLibrary.MaterialList != null && _myHull.ProjectLibrary.MaterialList.Count > 0)
                     {
-                        var _mtrl = _myHull.ProjectLibrary.Materials.FirstOrDefault(p => p.Id.ToInt32() == strakeMtrl);
+                        var _mtrl = _myHull.ProjectLibrary.MaterialList.FirstOrDefault(p => p.MaterialID.Value == strakeMtrl);
                         _divider = string.IsNullOrWhiteSpace(_strInfo) ? "" : _divider;
-                        _strInfo += _divider + (_mtrl != null ? _mtrl.MaterialGrade.Value : "<None>");
+                        _strInfo += _divider + (_mtrl != null ? _mtrl.MaterialName.Value : "<None>");
                     }
                 }
             }

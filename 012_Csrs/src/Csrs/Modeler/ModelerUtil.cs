@@ -1,9 +1,3 @@
-using Csrs.Common.CommonEntities.Bases;
-using Csrs.DataModelEntities.StructuralComponent;
-using Csrs.Modeler.Drawings;
-using Csrs.Modeler.ModelRenderHelper;
-using Csrs.ModelerHelper;
-using Csrs.ModelerHelper.ModelerConstants;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;

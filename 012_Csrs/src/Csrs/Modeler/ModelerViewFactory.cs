@@ -1,4 +1,3 @@
-using Csrs.ModelerHelper;
 using devDept.Eyeshot;
 
 namespace Csrs.Modeler

@@ -2,7 +2,6 @@ using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Geometry;
 using devDept.Eyeshot.Entities;
-using Fusion.Eyeshot;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -6,6 +6,7 @@ using Csrs.Modeler.Enum;
 using Csrs.Modeler.Geometry;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 {

@@ -1,4 +1,3 @@
-using Common;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
@@ -10,6 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using sdUnits = Csrs.Common.Units;
+using Point3D = devDept.Geometry.Point3D;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 { 

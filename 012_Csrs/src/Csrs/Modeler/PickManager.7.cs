@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

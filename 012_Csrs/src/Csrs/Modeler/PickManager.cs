@@ -13,7 +13,6 @@ using Csrs.Common.EventAggregator;
 using System.Windows.Media;
 using Csrs.DataModel.Entities;
 using Microsoft.Practices.Prism.Events;
-using Csrs.CustomControl.CADViewControl;
 using Csrs.Common.StructuralObjects;
 using devDept; 
  
@@ -211,7 +210,7 @@ namespace Csrs.Modeler
                 geom.StiffenerDictionary.Clear();
                 m_section.GeomStiffenerDictionary.Remove(geomID);
 
-                List<EPP> epps = geom.EppDictionary.Values.SelectMany(x => x).ToList();
+                List<EndPointPosition> epps = geom.EppDictionary.Values.SelectMany(x => x).ToList();
                 if (epps.Count > 0)
                 {
                     epps.ForEach(p =>
@@ -334,8 +333,8 @@ namespace Csrs.Modeler
             entityLst.RemoveAll(stiff => stiff is LongStiffener
             && !(((LongStiffener)stiff).ParentGeomID == m_selectedGeometry));
 
-            entityLst.RemoveAll(epp => epp is EPP
-            && !(((EPP)epp).ParentGeomID == m_selectedGeometry));
+            entityLst.RemoveAll(epp => epp is EndPointPosition
+            && !(((EndPointPosition)epp).ParentGeomID == m_selectedGeometry));
 
             HighlightSelectedEntities(entityLst, true);
             SelectionModeType currSelectionMode = GetSelectionMode(entityLst);

@@ -1,12 +1,5 @@
 using System.Linq;
-using Csrs.Common.CommonEntities.Bases;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.HullForm;
-using Csrs.Modeler.Drawings;
-using Csrs.Modeler.ModelRenderHelper;
-using Csrs.ModelerHelper;
-using Csrs.ModelerHelper.Helper;
-using Csrs.ModelerHelper.ModelerConstants;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using OpenGL;

@@ -4,10 +4,7 @@ using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Logging;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ServiceResponse;
 using Csrs.DataModel.Entities;
-using Csrs.Framework.Logger;
-using Csrs.Modeler.IModelComponents;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,6 +12,8 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Windows.Input;
+using Point3D = devDept.Geometry.Point3D;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 {

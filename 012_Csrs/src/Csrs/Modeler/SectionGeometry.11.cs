@@ -1,15 +1,10 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Helper;
-using Csrs.Common.Modeler;
-using Csrs.Common.Modeler.Interface;
-using Csrs.Common.Modeler.Strategy;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Enum;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
-using devDept.Eyeshot.Rendering;
 using devDept.Geometry;
 using devDept.Graphics;
 using System;
@@ -18,6 +13,8 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {
@@ -133,7 +130,7 @@ namespace Csrs.Modeler
                 if (labelPoints.Count == 2) LabelPoint.Z = labelPoints.Average(point => point.Z);
 
                 var IsPointInPolygon =
-                    Utility.PointInPolygon(LabelPoint, space.SpaceCurve.CurveList, EPlaneType.YZ);
+                    HelperMethods.IsPointInsidePolygon(LabelPoint, space.SpaceCurve.CurveList, EPlaneType.YZ);
 
                 // If the centred point still falls outside the outline, use a long line through
                 // the corner and the moved point, extended 50000 units in both directions, and

@@ -9,7 +9,6 @@ using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using Csrs.Common;
-using Csrs.Modeler.GeomXtractor.Entities;
 namespace Csrs.Modeler
 {
     partial class SectionGeometry : ISerializable

@@ -14,6 +14,9 @@ using devDept.Geometry;
 using devDept.Eyeshot.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Microsoft.Practices.Prism.Logging;
+using Point3D = devDept.Geometry.Point3D;
+using Point = System.Drawing.Point;
+using Line = devDept.Eyeshot.Entities.Line;
 
 
 #endregion Using namespaces
@@ -56,7 +59,7 @@ namespace Csrs.Modeler
                             _endlength = Math.Round(_endlength, 6);
                             foreach (var epp in _shpesInMatrix)
                             {
-                                EPP _eppEnt = epp;
+                                EndPointPosition _eppEnt = epp;
                                 if (
                                     OutpointExpression(_eppEnt.StartPoint) == true &&
                                     OutpointExpression(_eppEnt.EndPoint) == true)

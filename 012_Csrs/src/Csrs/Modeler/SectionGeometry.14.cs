@@ -1,12 +1,9 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ViewModel.Common;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.BasicPrimitives;
-using Csrs.Modeler.ModelDrawing.Entity;
-using Csrs.Modeler.ModelDrawing.SupportingMembers;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
+using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using System;
@@ -14,7 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
-using Csrs.Enums;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {
@@ -35,7 +33,7 @@ namespace Csrs.Modeler
 
             // Only strakes whose StrakeId matches a deck, inner bottom or bottom strake of the
             // section are kept, gathered from every geometry's list in LongStrakeList.
-            List<LongStrake> _allstrakes = _section.StrakeList.FindAll(p => p.StrakeType == StrakeTypes.Deck || p.StrakeType == StrakeTypes.InnerBottom || p.StrakeType == StrakeTypes.Bottom).SelectMany(item => LongStrakeList.Values.SelectMany(p => p), (item, _item) => new { item, _item }).Where(a => a.item.StrakeId == a._item.StrakeId)
+            List<LongStrake> _allstrakes = _section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Deck || p.MemberType.Value == StrakeTypes.InnerBottom || p.MemberType.Value == StrakeTypes.Bottom).SelectMany(item => LongStrakeList.Values.SelectMany(p => p), (item, _item) => new { item, _item }).Where(a => a.item.StrakeID.Value == a._item.StrakeId)
                                          .Select(a => a._item).ToList();  // strake + deck + inner bottom strakes strakes are taken
 
             // Horizontal probe line at the draught height, running from the centreline (Y = 0) out
@@ -68,21 +66,21 @@ namespace Csrs.Modeler
 
         internal void GetAttachedSpaceForEpp()
         {
-            if (m_sectionDataModel.EppObjectAndSpace == null)
+            if (m_sectionDataModel.SpaceIdListForEppId == null)
             {
-                m_sectionDataModel.EppObjectAndSpace = new Dictionary<int, List<int>>();
+                m_sectionDataModel.SpaceIdListForEppId = new Dictionary<int, List<int>>();
             }
 
             // The map is rebuilt from scratch on every call, so stale links from earlier runs
             // never remain.
-            m_sectionDataModel.EppObjectAndSpace.Clear();
-            foreach (EndPointPosition _epp in EppList.Values)
+            m_sectionDataModel.SpaceIdListForEppId.Clear();
+            foreach (EndPointPosition _epp in EPPList.Values)
             {
                 List<int> spaceidlist = new List<int>();
 
                 // When the end point belongs to no strake, FirstOrDefault yields 0 and strake 0 is
                 // looked up below.
-                int _strakeid = m_sectionDataModel.StrakeAndEPPObjects.Where(item => item.Value.Contains((int)_epp.EntityData)).Select(item => item.Key).ToList().FirstOrDefault();
+                int _strakeid = m_sectionDataModel.EppIDlistForStrakeID.Where(item => item.Value.Contains((int)_epp.EntityData)).Select(item => item.Key).ToList().FirstOrDefault();
                 //If more than one strake is overlaped, then only the first overlaped strake is considered.
                 foreach (int _spaceid in m_sectionDataModel.SpaceAndEPPObjects.Where(item => item.Value.Contains((int)_epp.EntityData)).Select(item => item.Key).ToList())
                 {
@@ -100,20 +98,20 @@ namespace Csrs.Modeler
                 }
                 // An entity already present keeps its first list, so duplicate EntityData values
                 // never overwrite it.
-                if (!m_sectionDataModel.EppObjectAndSpace.ContainsKey((int)_epp.EntityData))
+                if (!m_sectionDataModel.SpaceIdListForEppId.ContainsKey((int)_epp.EntityData))
                 {
                     // End points that need weld colouring get the strake's object ids appended to
                     // LineColors and are not added to the compartment map.
-                    if (_epp.IsWeldColorRequired && SectionDataModel != null)
+                    if (_epp.IsWeldColorRequired && SelectedSection != null)
                     {
-                        if (m_sectionDataModel.StrakeAndEPPObjects.ContainsKey(_strakeid))
+                        if (m_sectionDataModel.EppIDlistForStrakeID.ContainsKey(_strakeid))
                         {
-                            m_sectionDataModel.StrakeAndEPPObjects[_strakeid].ForEach(item => _epp.LineColors.Add(item));
+                            m_sectionDataModel.EppIDlistForStrakeID[_strakeid].ForEach(item => _epp.LineColors.Add(item));
                         }
                     }
                     else
                     {
-                        m_sectionDataModel.EppObjectAndSpace.Add((int)_epp.EntityData, spaceidlist);//First value always addded for first space in curve induplicates
+                        m_sectionDataModel.SpaceIdListForEppId.Add((int)_epp.EntityData, spaceidlist);//First value always addded for first space in curve induplicates
                     }
                 }
             }
@@ -132,11 +130,11 @@ namespace Csrs.Modeler
             Point3D pointtest3 = new Point3D(0.0, _point.Y - .5, _point.Z + .5);
             Point3D pointtest4 = new Point3D(0.0, _point.Y + .5, _point.Z - .5);
 
-            if (Utility.PointInPolygon(new Point2D(pointtest1.Y, pointtest1.Z), _space.SpaceCurve.ToList())
-                || Utility.PointInPolygon(new Point2D(pointtest2.Y, pointtest2.Z), _space.SpaceCurve.ToList())
-                || Utility.PointInPolygon(new Point2D(pointtest3.Y, pointtest3.Z), _space.SpaceCurve.ToList())
-                || Utility.PointInPolygon(new Point2D(pointtest4.Y, pointtest4.Z), _space.SpaceCurve.ToList())
-                || _space.SpaceCurve.Contains(new Point2D(_point.Y, _point.Z)))
+            if (Utility.PointInPolygon(new Point2D(pointtest1.Y, pointtest1.Z), _space.SpacePtList)
+                || Utility.PointInPolygon(new Point2D(pointtest2.Y, pointtest2.Z), _space.SpacePtList)
+                || Utility.PointInPolygon(new Point2D(pointtest3.Y, pointtest3.Z), _space.SpacePtList)
+                || Utility.PointInPolygon(new Point2D(pointtest4.Y, pointtest4.Z), _space.SpacePtList)
+                || _space.SpacePtList.Exists(p => p.X == _point.Y && p.Y == _point.Z))
             {
                 isin = true;
             }
@@ -186,7 +184,7 @@ namespace Csrs.Modeler
         private bool OnRaiseConfirmation(string _sTitle, string _sContent)
         {
             bool bReturn = false;
-            if (m_dialogservice.ShowMessage(_sTitle, _sContent, MessageBoxButton.YesNo) == true)
+            if (m_dialogservice.IsConfirmed(_sTitle, _sContent, MessageBoxButton.YesNo) == true)
             {
                 // Returns true only when the dialog result is exactly true; false or null both
                 // give false.
@@ -209,7 +207,7 @@ namespace Csrs.Modeler
                 var _strake = LongStrakeList[geomId].Where(item => item.StrakeId == strakeId).FirstOrDefault();
                 if (_strake != null)
                 {
-                    return _strake.Vertices;
+                    return _strake.Vertices.ToArray();
                 }
                 else
                 {
@@ -249,28 +247,28 @@ namespace Csrs.Modeler
                 return; // No geometry to present here!
 
             // Initialize.
-            InitializeSection();
+            InitSection();
             m_geomIDMapForEdgeID.Clear();
             try
             {
                 m_sectionDataModel = section;
                  
                 DataModel.Entities.SectionEntity.LoadSectionDataFromCSRS(section);
-                foreach (Node kp in section.NodeList)
+                foreach (Node kp in section.GlobalNodeList)
                 {
                     // Coordinates are passed through ToFingerPrint and then rounded to 4 decimals,
                     // so points that differ only past that precision come out identical.
-                    Point3D _point3d = new Point3D(kp.XCoord.ToFingerPrint(), kp.YCoord.ToFingerPrint(), kp.ZCoord.ToFingerPrint());
-                    LoadPoint(((ModelGeometry._PRIMITIVES)kp.PrimitiveType).GetHashCode(), _point3d.Round(4), longitudinalModeling);
+                    Point3D _point3d = new Point3D(kp.X.Value, kp.Y.Value, kp.Z.Value);
+                    LoadPoint(kp.NodeID.Value, ModelGeometry.RoundOffPoint(_point3d, 4), longitudinalModeling);
                 }
-                foreach (Edge edge in section.EdgeList)
+                foreach (Edge edge in section.GlobalEdgeList)
                 {
                     LoadEdge(edge, longitudinalModeling);
                 }
 
                 // ToDictionary throws on a repeated PrimitiveType among edges; the catch below
                 // then logs it and leaves the section partly loaded.
-                Dictionary<int, List<int>> _mapGeomForEdge = section.EdgeList.Select(items => new { id = items.PrimitiveType, members = items.SupportMemberList })
+                Dictionary<int, List<int>> _mapGeomForEdge = section.GlobalEdgeList.Select(items => new { id = items.EdgeID.Value, members = new List<int> { items.StartNodeID.Value, items.EndNodeID.Value } })
                                                               .ToDictionary(p => p.id, q => q.members);
                 foreach (GeometryModel geom in section.GeometryList)
                 {
@@ -279,10 +277,10 @@ namespace Csrs.Modeler
                     // strakes and stiffeners are not added, only geometry and spaces.
                     if (!longitudinalModeling)
                     {
-                        if (!geom.IsPoint)
+                        if (geom.EdgeList != null && geom.EdgeList.Count > 0)
                         {
                             LoadGeometry(geom, _mapGeomForEdge, longitudinalModeling);
-                            var primitiveId = ((ModelGeometry._PRIMITIVES)geom.GeometryType).GetHashCode();
+                            var primitiveId = geom.GeometryID.Value;
                             AddSpacesToList(primitiveId, section, longitudinalModeling);//Space adding to object places here
                             if (!loads)
                             {
@@ -294,7 +292,7 @@ namespace Csrs.Modeler
                     else
                     {
                         LoadGeometry(geom, _mapGeomForEdge, longitudinalModeling);
-                        var primitiveId = ((ModelGeometry._PRIMITIVES)geom.GeometryType).GetHashCode();
+                        var primitiveId = geom.GeometryID.Value;
                         AddSpacesToList(primitiveId, section, longitudinalModeling);//Space adding to object places here
                         AddStrakesAndStifferToList(primitiveId, section, longitudinalModeling);
 
@@ -305,16 +303,16 @@ namespace Csrs.Modeler
             {
                 // Any failure during loading is only logged; whatever was loaded before the
                 // exception stays in place.
-                CLog.Instance.Error(CLogType.Error, ex.Message, null);
+                m_loggerFacade.Log(ex.Message, Category.Exception, Priority.High);
             }
         }
         private bool EnableEPPCompartment(string EppOrCompartment = "")
         {
-            List<int> _allstrakegeoms = SectionDataModel.StrakeList.Select(_strake => _strake.PrimitiveType).ToList();
-            IEnumerable<GeometryModel> _commonOverlappedgeoms = SectionDataModel.GeometryList.Where(_geom => _allstrakegeoms.Contains(_geom.PrimitiveType)).Distinct();
+            List<int> _allstrakegeoms = SelectedSection.StrakeList.Select(_strake => _strake.GeometryID.Value).ToList();
+            IEnumerable<GeometryModel> _commonOverlappedgeoms = SelectedSection.GeometryList.Where(_geom => _allstrakegeoms.Contains(_geom.GeometryID.Value)).Distinct();
             // Returns true when no geometry outside the strake geometries has more than one
             // supporting member, or when the first such non-strake geometry has PrimitiveType 0.
-            return (SectionDataModel.GeometryList.Where(p => p.SupportMemberList.Count > 1).Except(_commonOverlappedgeoms).Count() > 0 ? SectionDataModel.GeometryList.Except(_commonOverlappedgeoms).FirstOrDefault().PrimitiveType : 0) == 0;
+            return (SelectedSection.GeometryList.Where(p => p.EdgeList.Count > 1).Except(_commonOverlappedgeoms).Count() > 0 ? SelectedSection.GeometryList.Except(_commonOverlappedgeoms).FirstOrDefault().GeometryID.Value : 0) == 0;
         }
     }
 }

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.Serialization;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

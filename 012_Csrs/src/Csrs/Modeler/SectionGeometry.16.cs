@@ -1,11 +1,7 @@
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Translators;
-using devDept.Eyeshot.Trim;
 using devDept.Geometry;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Dto;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Commands;
 using Csrs.Modeler.Enum;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,4 +1,3 @@
-using Csrs.Shared.Utilities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -6,9 +5,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using static Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using System.Diagnostics;
 using Csrs.DataModel.Entities;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

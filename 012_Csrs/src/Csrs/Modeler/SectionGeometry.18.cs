@@ -1,7 +1,5 @@
 using Csrs.Common;
-using Csrs.Common.CommonEntities.Dynamic;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Extension;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
@@ -12,6 +10,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Point = System.Drawing.Point;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {

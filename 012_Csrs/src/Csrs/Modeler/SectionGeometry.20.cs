@@ -11,6 +11,8 @@ using System.Linq;
 using System.Runtime.Serialization;
 using static Csrs.Common.Logger;
 using Csrs.Modeler.Enum;
+using Line = devDept.Eyeshot.Entities.Line;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

@@ -5,16 +5,12 @@ using System.Runtime.Serialization;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Modeler.Enum;
-using Csrs.Modeler.Extensions;
-using HelperMethods = Csrs.Modeler.Common.HelperMethods;
-using Csrs.Common.CommonEntities.Interfaces;
-using Csrs.DataModel.Enumerations;
+using HelperMethods = Csrs.Modeler.HelperMethods;
 using DataModel = Csrs.DataModel.Entities;
-using Csrs.Modeler.Helpers;
-using Csrs.Common.Resources;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Entities;
 using devDept.Geometry;
 using devDept.Eyeshot.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {

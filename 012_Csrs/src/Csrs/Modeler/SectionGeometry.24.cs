@@ -7,6 +7,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Csrs.Common.CommonEntities.Enumeration;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

@@ -3,20 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
-using DataModel.Entities;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.BusinessLogic;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Geometry;
-using Csrs.Modeler.Geometry.GeometryInformation;
-using Csrs.Modeler.Services;
-using Csrs.Modeler.Structure.SpanFrame;
-using Csrs.Modeler.Structure.StructuralInformation;
-using Csrs.DataModel.Units.GeometryUnits;
-using Csrs.Modeler.Views.ShipModel;
 using devDept.Geometry;
 using Microsoft.Practices.Unity;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Data;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows;
 using devDept.Geometry;
-using Csrs.Common.CommonEntities.GeomObjects;
-using Csrs.Common.Utilities.Helper;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

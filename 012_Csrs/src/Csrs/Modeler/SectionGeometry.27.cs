@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.GeometryUtility;
 
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -10,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

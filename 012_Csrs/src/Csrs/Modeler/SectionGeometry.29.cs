@@ -1,6 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Geometries.CurveFlangeCoupler;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Newtonsoft.Json;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using Csrs.Modeler.Definitions;
 using Csrs.DataModel.Entities;
-using Csrs.Common.Helper;
 using System.Runtime.CompilerServices;
 
 namespace Csrs.Modeler

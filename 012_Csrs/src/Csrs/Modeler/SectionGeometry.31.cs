@@ -7,6 +7,7 @@ using devDept.Geometry;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

@@ -263,7 +263,7 @@ namespace Csrs.Modeler
                             // The same EPP label layer is passed for both layer arguments.
                             m_EPPLabelManager = CreateEPPLabelManager(true, strakeLayerIndex, strakeLayerIndex);
 
-                            foreach (var epp in m_eppList.Values.ToList<EPP>())
+                            foreach (var epp in m_eppList.Values.ToList<EndPointPosition>())
                             {
                                 m_EPPLabelManager.AddEPPLabel(epp);
                             }
@@ -287,7 +287,7 @@ namespace Csrs.Modeler
                             int strakeLayerIndex = m_viewPort.Layers.IndexOf("EPPLabels");
                             m_EPPLabelManager = CreateEPPLabelManager(true, strakeLayerIndex, strakeLayerIndex);
 
-                            foreach (var epp in m_eppList.Values.ToList<EPP>())
+                            foreach (var epp in m_eppList.Values.ToList<EndPointPosition>())
                             {
                                 m_EPPLabelManager.AddEPPLabel(epp);
                             }
@@ -300,12 +300,12 @@ namespace Csrs.Modeler
                     }
 
                     {
-                        enttList = m_viewPort.Entities.Where(entities => entities.Selected).Where(entities => entities is EPP).ToList();
+                        enttList = m_viewPort.Entities.Where(entities => entities.Selected).Where(entities => entities is EndPointPosition).ToList();
                         if (m_EPPLabelManager != null)
                         {
                             enttList.ForEach(p =>
                             {
-                                m_EPPLabelManager.ShowEPPLabel(p as EPP, true, false);
+                                m_EPPLabelManager.ShowEPPLabel(p as EndPointPosition, true, false);
                             });
                         }
 
@@ -500,7 +500,7 @@ namespace Csrs.Modeler
         {
             foreach (var ent in m_viewPort.Entities)
             {
-                if (ent.GetType() == typeof(LongStrake) || ent.GetType() == typeof(EPP))
+                if (ent.GetType() == typeof(LongStrake) || ent.GetType() == typeof(EndPointPosition))
                 {
                     double length = 0;
 
@@ -513,9 +513,9 @@ namespace Csrs.Modeler
                         var startPoint = strake.PointAt(length);
                         strake.ShowHideSeam(strake.Length(), startPoint, strake.GetNurbsForm().TangentAt(length));
                     }
-                    if (_eppLayerVisible && ent.GetType() == typeof(EPP))
+                    if (_eppLayerVisible && ent.GetType() == typeof(EndPointPosition))
                     {
-                        EPP epp = (EPP)ent;
+                        EndPointPosition epp = (EndPointPosition)ent;
                         epp.GetParamFromLength(epp.Length(), out length);
                         var startPoint = epp.PointAt(length);
                         // EPPs without seams are skipped, whereas strakes always get the call.

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Navigation;
 using Csrs.Common;
-using Csrs.Common.Exceptions;
-using Csrs.Common.Queries;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -15,7 +12,7 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Linq.Expressions;
-using devDept.Eyeshot.Translators;
+using Point3D = devDept.Geometry.Point3D;
 /*
  * Internal Data Structure for Section Geometry
  */

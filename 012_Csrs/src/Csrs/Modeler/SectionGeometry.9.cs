@@ -1,14 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Export.Base;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntity;
-using Csrs.ExportGeometry;
-using Csrs.Handlers;
-using Csrs.Interface.BusinessLogic.Cache;
-using Csrs.Interface.CommonEntities.Enumeration;
-using Csrs.Interface.DataModelEntity;
-using Csrs.Interface.ICN;
-using Csrs.Interface.Supercache;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -19,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Documents;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

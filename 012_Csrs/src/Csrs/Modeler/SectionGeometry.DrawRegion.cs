@@ -5,18 +5,14 @@ using System.Windows.Forms;
 using devDept.Graphics;
 using devDept.Eyeshot;
 using devDept.Geometry;
-using devDept.Eyeshot.Translators;
 using Csrs.DataModel.Entities;
-using Csrs.Common.CommonEntities.Interface;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DBModel;
 using System.ComponentModel;
 using Csrs.DataModel;
 using System.Xml.Serialization;
-using Csrs.AnalysisModels;
 using Newtonsoft.Json;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Enumeration.Utility;
+using Point3D = devDept.Geometry.Point3D;
 namespace Csrs.Modeler
 {
     partial class SectionGeometry

@@ -1,12 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Controls;
-using Csrs.Common.Events;
-using Csrs.Common.LoggerService;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.EntityDataRetrieval;
-using Csrs.DataModel.Validations;
-using Csrs.Modeler.Command;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -23,8 +17,10 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Forms;
-using static Csrs.Common.CommonEntities.Constants.Constants;
 using Label = devDept.Eyeshot.Labels.Label;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 {
@@ -38,7 +34,7 @@ namespace Csrs.Modeler
         Dictionary<ICurve, List<Point3D>> m_strakeIntersecList;
         Dictionary<int, Dictionary<Point3D, int>> m_eppPositionList;
         Dictionary<int, Dictionary<Point3D, int>> m_globaleppPositionList;
-        Dictionary<int, EPP> m_eppList;
+        Dictionary<int, EndPointPosition> m_eppList;
         internal Modeler2DView m_viewPort;       
         Dictionary<int, Entity> m_segmentsList;
         internal Dictionary<string, StrakeNode> m_gloablStrakeNodeList;
@@ -88,8 +84,8 @@ namespace Csrs.Modeler
             m_viewPort = viewport;
             InitSection();
 
-            m_ppModel = ServiceLocator.Current.Resolve<Root>("Root").GetPrinciplePartclaurs(); 
-            m_projectModel = ServiceLocator.Current.Resolve<Root>("Root").GetProjDetails();
+            m_ppModel = ServiceLocator.Current.Resolve<Root>("Root").PrincipleParticularsModel; 
+            m_projectModel = ServiceLocator.Current.Resolve<Root>("Root").ProjectModel;
             m_NodeLabelManager = null;
             m_EPPLabelManager = null;
             m_StiffenerLabelManager = null;
@@ -143,7 +139,7 @@ namespace Csrs.Modeler
             { return m_globaleppPositionList; }
         }
 
-        internal Dictionary<int, EPP> EPPList
+        internal Dictionary<int, EndPointPosition> EPPList
         {
             get
             { return m_eppList; }
@@ -176,7 +172,7 @@ namespace Csrs.Modeler
             m_globaleppPositionList = new Dictionary<int, Dictionary<Point3D, int>>();
             m_gloablStrakeNodeList = new Dictionary<string, StrakeNode>();
             m_segmentsList = new Dictionary<int, Entity>();
-            m_eppList = new Dictionary<int, EPP>();
+            m_eppList = new Dictionary<int, EndPointPosition>();
             m_spaceLst = new List<LongSpace>();
 
             m_NodeLabels = new List<Label>();
@@ -225,7 +221,7 @@ namespace Csrs.Modeler
                 m_viewPort.Entities.Add(pt, "GeometryNodes");
                 // GeometryID records the entity's index in the viewport list, which is only
                 // correct because the point was appended last just above.
-                pt.GeometryID = m_viewPort.Entities.Count - 1;
+                pt.RefernceId = m_viewPort.Entities.Count - 1;
                 pt.EntityData = id;
                 if (m_NodeLabelManager != null)
                 {
@@ -260,7 +256,7 @@ namespace Csrs.Modeler
         {
             // A geometry with an existing SegmentID replaces the old one, so the last call for a
             // key wins.
-            int key = geom.SegmentID;
+            int key = geom.GeometryID;
             if (m_geomList.ContainsKey(key))
             {
                 m_geomList.Remove(key);
@@ -365,7 +361,7 @@ namespace Csrs.Modeler
             }
             else
             {
-                CreateStringLog("",Csrs.Common.CommonEntities.Constants.Constants.ConfigVal("G00071"));
+                m_loggerFacade.Log(CsrsFrameworkHelper.GetErrorMessage("G00071"), Category.Warn, Priority.Medium);
             }
 
             return null;
@@ -397,19 +393,19 @@ namespace Csrs.Modeler
                 return;
             }
             ModelGeometry _geom = m_geomList[geomid];
-            if (_geom.Segments.ContainsKey(segmentid))
+            if (_geom.NodeList.ContainsKey(segmentid))
             {
-                List<int> _geomnodes = _geom.Segments[segmentid];
-                _geom.Segments[segmentid] = nodeIds;
+                List<int> _geomnodes = _geom.NodeList[segmentid];
+                _geom.NodeList[segmentid] = nodeIds;
                 if (_geomnodes.Intersect(nodeIds).Count() != _geomnodes.Count)
                 {
-                    SectionModification(Csrs.Common.CommonEntities.Enumeration.SectionModification.All);
+                    SetSectionModified(Csrs.Common.CommonEntities.Enumeration.SectionModification.NodeModified);
                 }
             }
             else
             {
-                _geom.Segments.Add(segmentid, nodeIds);
-                SectionModification(Csrs.Common.CommonEntities.Enumeration.SectionModification.All);
+                _geom.NodeList.Add(segmentid, nodeIds);
+                SetSectionModified(Csrs.Common.CommonEntities.Enumeration.SectionModification.NodeModified);
             }
         }
 
@@ -442,7 +438,7 @@ namespace Csrs.Modeler
                 Vector3D _transVector = Vector3D.Subtract(pt, m_nodeList[index].Position);
                 if (_transVector.Y != 0 || _transVector.Z != 0)
                 {
-                    ModelGeometry geom = GetSelectedGeometry(SelectedGeometryEntity.Sections); 
+                    ModelGeometry geom = GetGeometry(SelectedGeometryID); 
                     if (geom == null)
                     {
                         return false;
@@ -465,7 +461,7 @@ namespace Csrs.Modeler
                         DimensionUpdate(index);
                         foreach (int item in geomlist)
                         {
-                            ModelGeometry _geom = GetSelectedGeometry(item);
+                            ModelGeometry _geom = GetGeometry(item);
                             // IsUpdated stays false for any geometry that fails validation after
                             // the move, while the node keeps its new position either way.
                             _geom.IsUpdated = false;
@@ -499,14 +495,14 @@ namespace Csrs.Modeler
         {
             // Collects every geometry that has a segment entry pointing at nodeId. Distinct
             // removes geometries that reference the node in more than one segment.
-            List<int> _geomIdLst = (from m in (from _geometry in m_sectionDataModel.GeometryModels
-                                               from _nodeList in _geometry.AddNodeToSegment
+            List<int> _geomIdLst = (from m in (from _geometry in m_sectionDataModel.GeometryList
+                                               from _nodeList in _geometry.GeomNodeList
                                                select new { _geometry, _nodeList })
-                                    where m._nodeList.Value == nodeId
-                                    select m._geometry.GeometryID).ToList().Distinct().ToList();
+                                    where m._nodeList == nodeId
+                                    select m._geometry.GeometryID.Value).ToList().Distinct().ToList();
             // Throws NullReferenceException if no section geometry is selected, because GeometryID
             // is read from the result.
-            _geomIdLst.RemoveAll(x => x == GetSelectedGeometry(SelectedGeometryEntity.Sections).GeometryID);
+            _geomIdLst.RemoveAll(x => x == GetGeometry(SelectedGeometryID).GeometryID);
 
             return _geomIdLst.ToList(); ;
         }

@@ -1,6 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using devDept.Eyeshot;
-using deConverter = devDept.Serialization.deConverter;
 
 namespace Csrs.Modeler
 {

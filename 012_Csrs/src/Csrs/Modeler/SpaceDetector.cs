@@ -1,5 +1,4 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ExtensionUtilities;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Logging;
@@ -25,7 +24,7 @@ namespace Csrs.Modeler
         {
             if (m_loggerFacade == null)
             {
-                m_loggerFacade = UnityRegistration.UnityContainer.Resolve<ILoggerFacade>();
+                m_loggerFacade = Csrs.Common.UnityInitializer.Resolver.Resolve<ILoggerFacade>();
             }
             SpaceDictionary = new Dictionary<string, List<string>>();
             m_spaceList = new List<LongSpace>();
@@ -109,10 +108,10 @@ namespace Csrs.Modeler
                 m_path = new List<string>();
                 m_boundedPoints = new List<Point3D>();
                 var csnode = m_gloablStrakeNodeList[key];
-                m_path.Add(csnode.Id);
+                m_path.Add(csnode.NodeId);
                 m_boundedPoints.Add(csnode);
 
-                m_currentNode = csnode.Id;
+                m_currentNode = csnode.NodeId;
 
                 VisitNodeByAngle(csnode);
 
@@ -151,7 +150,7 @@ namespace Csrs.Modeler
                     {
                         m_loggerFacade.Log("Exception at connected composite curve creation m_path", Category.Exception, Priority.High);
                         m_path.ForEach(p => m_loggerFacade.Log(p.ToString(), Category.Exception, Priority.High));
-                        exp.Message.LogException(EnumCategory.Exception, EnumPriority.Low);
+                        Csrs.Common.Logger.Instance.Log(exp.Message, EnumCategory.Exception, EnumPriority.Low);
                     }
                     const double tolerance = 0.01;
                     // Snapping and regeneration are only attempted with three or more segments,
@@ -172,7 +171,7 @@ namespace Csrs.Modeler
                         }
                         catch (Exception _e)
                         {
-                            _e.LogException().Log();
+                            Csrs.Common.Logger.LogMessage(_e.Message, EnumCategory.Exception);
                             // If the composite curve is rejected as a planar boundary, the surface
                             // is rebuilt from its vertices as a polyline.
                             _ps = Surface.CreatePlanar(new LinearPath(_compCurve.Vertices));
@@ -270,7 +269,7 @@ namespace Csrs.Modeler
                                 from id in this.OverHangingStrakeNodes
                                 where strakeNodes.GetAngleCollection().Keys.Contains(id) &&
                                 strakeNodes.GetAngleCollection().Count() == 2
-                                select strakeNodes.Id).ToList<string>();
+                                select strakeNodes.NodeId).ToList<string>();
                 if (nodelist.Count() > 0)
                 {
                     this.OverHangingStrakeNodes.AddRange(nodelist);
@@ -350,10 +349,10 @@ namespace Csrs.Modeler
                 double[] pisort1 = this.PointRoundOffVerification(_ipoint1);
                 double[] pisort2 = this.PointRoundOffVerification(_ipoint2);
 
-                psort1.Sort();
-                psort2.Sort();
-                pisort1.Sort();
-                pisort2.Sort();
+                Array.Sort(psort1);
+                Array.Sort(psort2);
+                Array.Sort(pisort1);
+                Array.Sort(pisort2);
 
                 // A two-vertex, single-segment strake is used whole. Longer strakes are trimmed to
                 // the part between the two junctions.
@@ -364,7 +363,7 @@ namespace Csrs.Modeler
                 }
                 else
                 {
-                    _found = strake.SubCurve(p1, p2, ref _retCurve);
+                    _found = strake.SubCurve(p1, p2, out _retCurve);
                 }
 
                 if (_found)
@@ -390,7 +389,7 @@ namespace Csrs.Modeler
                 // tried. The loop then continues with the next matching strake.
                 if (geom != null)
                 {
-                    geom.SubCurve(p1, p2, ref _retCurve);
+                    geom.SubCurve(p1, p2, out _retCurve);
                 }
 
             }
@@ -444,7 +443,7 @@ namespace Csrs.Modeler
                                     m_loggerFacade.Log("Invalid path input", Category.Exception, Priority.High);
                                     this.m_path.ForEach(p => m_loggerFacade.Log(p.ToString(), Category.Exception, Priority.High));
                                     m_unreachablePath = true;
-                                    exp.Message.LogException(EnumCategory.Exception, EnumPriority.Low);
+                                    Csrs.Common.Logger.Instance.Log(exp.Message, EnumCategory.Exception, EnumPriority.Low);
                                     break;
                                 }
                             }
@@ -453,7 +452,7 @@ namespace Csrs.Modeler
                         {
                             // A dead end removes this junction from the path and stops the search
                             // for the current start junction. No partial boundary is kept.
-                            this.m_path.Remove(_node.Id);
+                            this.m_path.Remove(_node.NodeId);
                             m_boundedPoints.Remove(_node);
                             m_unreachablePath = true;
                             break;
@@ -463,7 +462,7 @@ namespace Csrs.Modeler
             }
             else
             {
-                this.m_path.Remove(_node.Id);
+                this.m_path.Remove(_node.NodeId);
                 m_boundedPoints.Remove(_node);
                 m_unreachablePath = true;
 

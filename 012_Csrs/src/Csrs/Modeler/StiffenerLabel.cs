@@ -1,5 +1,4 @@
 using devDept.Eyeshot.Entities;
-using Csrs.Modeler.TaskPresenters;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using devDept.Serialization;

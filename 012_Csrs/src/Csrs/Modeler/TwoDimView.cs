@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using System.IO;
 
 using Csrs.Common.CommonEntities;
-using Csrs.ModelerHelper;
-using Csrs.ModelerHelper.Helper;
 using devDept.Eyeshot;
 using devDept.Geometry;
-using Csrs.ModelerHelper.ModelerConstants;
 using ToolBar = devDept.Eyeshot.ToolBar;
 using ToolBarButton = devDept.Eyeshot.ToolBarButton;
 

@@ -1,11 +1,5 @@
 using Csrs.Common;
-using Csrs.Common.CommonEntities.CommonStructure;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.SharedFormEvents;
-using Csrs.Common.Controls;
-using Csrs.Common.Controls.Editors;
-using Csrs.Common.Controls.Editors.PackageBuilder;
-using Csrs.Common.Events;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;

@@ -7,7 +7,6 @@ using devDept.Graphics;
 using System.Runtime.Serialization;
 using System.Drawing;
 using System.Windows;
-using Csrs.DataModelEntities.Entities;
 using System.Linq.Expressions;
 
 
@@ -18,7 +17,7 @@ namespace Csrs.Modeler
     /// End-point position drawn as a composite curve on a section curve, with a seam and strake
     /// boundary symbol at its end point when Identifier is above zero.
     /// </summary>
-    class EndPointPosition : CompositeCurve
+    partial class EndPointPosition : CompositeCurve
     {
         private int m_eppID;
         private Point3D m_startLocaion;
@@ -29,7 +28,6 @@ namespace Csrs.Modeler
         private int m_geoId;
         private Point3D m_arcStartPoint;
         private bool m_isLCBEPP;
-        internal Seam SeamObject=null;
 
         /// <summary>
         /// The id is also stored in EntityData. The curve is regenerated at a chordal error of 0.01
@@ -48,7 +46,6 @@ namespace Csrs.Modeler
             m_identifier = identifier;
             IsLCBEPP = islcb;
             this.Regen(0.01);
-            SeamObject = new Seam();
         }
 
         /// <summary>
@@ -62,7 +59,6 @@ namespace Csrs.Modeler
             this.GeomID = (int)oInfo.GetValue("SelectedGeometry", typeof(int));
             this.StartLocation = (Point3D)oInfo.GetValue("StartLocation", typeof(Point3D));
             this.EndLocation = (Point3D)oInfo.GetValue("EndLocation", typeof(Point3D));
-            SeamObject = new Seam();
         }
 
         public int EppID
@@ -170,7 +166,7 @@ namespace Csrs.Modeler
             ptOrigin = pt1;
             double? dNetVentralAngle = null;
 
-            ModelGeometry originatingGeometry = this.GeomID.GetGeometryByID() as ModelGeometry;
+            ModelGeometry originatingGeometry = SectionGeometry.GetSectionGeometry()?.GetGeometry(this.GeomID);
 
             if (originatingGeometry != null)
             {
@@ -257,7 +253,7 @@ namespace Csrs.Modeler
         {
             // While hiding seams is active and the view is not in input validation mode, nothing
             // is drawn, and the colour is neither read nor restored.
-            if (SectionGeometry.IsHideSeamActive && ((SectionGeometry.GetSectionGeometry() as SectionGeometry).m_viewPort.ActionMode) != SelectionModeType.InputValidationMode)
+            if (SectionGeometry.IsHideSeamActive && ((SectionGeometry.GetSectionGeometry() as SectionGeometry).m_viewPort.GetSelectionMode()) != SelectionModeType.InputValidationMode)
             {//if preamble input mode is active, only EPPs strake boundary are drawn onto the screen
                 OpenGL.gl.ClearColor(0, 0, 0, 0);
                 return;
@@ -269,7 +265,6 @@ namespace Csrs.Modeler
 
             List<Point3D> leftLines = null, rightLines = null;
             Point3D centerLeg1 = null, centerLeg2 = null, leftLeg1 = null, leftLeg2 = null, rightLeg1 = null, rightLeg2 = null;
-            SeamObject.CreateSeamSymbol(out leftLines, out rightLines, out centerLeg1, out centerLeg2, out leftLeg1, out leftLeg2, out rightLeg1, out rightLeg2, eppStrakePoint1, eppStrakePoint2, v1, pt);
             //draw the seam symbol on the screen
             if (eppStrakePoint1 != null && eppStrakePoint2 != null)
             {
@@ -308,7 +303,7 @@ namespace Csrs.Modeler
         {
             if (m_identifier <= 0) return;
 
-            if (SectionGeometry.IsHideSeamActive && ((SectionGeometry.GetSectionGeometry() as SectionGeometry).m_viewPort.ActionMode) != SelectionModeType.InputValidationMode)
+            if (SectionGeometry.IsHideSeamActive && ((SectionGeometry.GetSectionGeometry() as SectionGeometry).m_viewPort.GetSelectionMode()) != SelectionModeType.InputValidationMode)
             {//if preamble input mode is active, only EPPs strake boundary are drawn onto the screen
                 OpenGL.gl.ClearColor(0, 0, 0, 0);
                 return;
@@ -327,7 +322,6 @@ namespace Csrs.Modeler
             Point3D eppStrake2yInverted = new Point3D(0, -eppStrakePoint2.Y, eppStrakePoint2.Z);
 
 
-            SeamObject.CreateSeamSymbol(out leftLines, out rightLines, out centerLeg1, out centerLeg2, out leftLeg1, out leftLeg2, out rightLeg1, out rightLeg2, eppStrake1yInverted, eppStrake2yInverted, v1, pt);
 
             double[] colorVal = OpenGL.gl.GetDoublev(OpenGL.gl.GL_CURRENT_COLOR, 4);
             OpenGL.gl.Color3f(0.8f, 0.8f, 0.8f);

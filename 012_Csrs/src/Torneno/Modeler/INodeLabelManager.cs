@@ -1,7 +1,6 @@
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System.Windows;
-using Csrs.DataModelEntities.Entities;
 
 
 namespace Csrs.Modeler
@@ -32,7 +31,7 @@ namespace Csrs.Modeler
             INodeLabelManager manager = null;
             if (IsLongitudinal)
             {
-                manager = LSBDLabelManager.GetLSBDLabelManager(section);
+                manager = LongNodeLabelManager.GetNodeLabelManager(section);
 
             }
             return manager;
@@ -83,6 +82,17 @@ namespace Csrs.Modeler
         {
             return 0;
         }
+
+        // The forms SectionGeometry and the sketcher call, on the members above.
+        public int Count => GetLabelsCount();
+        public void FillLabels() => CreateLabels();
+        public void ShowLabel(bool show) => ShowLabels(show);
+        public void ShowAllLabels(bool show) => ShowLabels(show);
+        public void AddLabel(int ID) => AddNodeLabel(ID);
+        public void RemoveLabel(int ID) => RemoveNodeLabel(ID);
+        public void ShowAttachedGeomLabel(int ID, bool IsVisible) => SetVisibility(ID, IsVisible);
+        public void UpdateNodeLabels(int ID) { RemoveNodeLabel(ID); AddNodeLabel(ID); }
+        public void ChangeSelectedGeometry(ModelGeometry modelGeom) => UpdateGeometry(modelGeom);
         
     }
 

@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
@@ -68,5 +67,11 @@ namespace Csrs.Modeler
         {
 
         }
+
+        // The forms SectionGeometry and the sketcher call, on the members above.
+        public int Count => GetLabelsCount();
+        public void FillLabels(DisplayModes modes) { SetDisplayMode(modes); ShowLabels(true); }
+        public void ShowLabel(bool show) => ShowLabels(show);
+        public void UpdateMaterial(StiffenerProperty stiffener) => UpdateStiffenerLabelText(stiffener);
     }
 }

@@ -1,6 +1,4 @@
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.GlobalConstants;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Enum;
 using devDept.Eyeshot.Entities;
@@ -12,6 +10,7 @@ using System.Drawing;
 using System.Linq;
 using Point = devDept.Geometry.Point3D;
 using Vector = devDept.Geometry.Vector3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 
 namespace Csrs.Modeler
@@ -21,7 +20,7 @@ namespace Csrs.Modeler
     /// and aligned to the side it leans toward. Labels are added hidden, and callers show them
     /// afterwards.
     /// </summary>
-    class LongNodeLabelManager : INodeLabelManager
+    partial class LongNodeLabelManager : INodeLabelManager
     {
         #region data member
         /// <summary>
@@ -122,10 +121,10 @@ namespace Csrs.Modeler
             }
             // Every node touched by the geometry gets its label removed and re-added, so its
             // offset and alignment are recomputed against the current curve list.
-            if (geom?.m_CurveNodeIdMapping?.Values != null)
+            if (geom?.NodeList?.Values != null)
             {
                 List<int> NodeIds = new List<int>();
-                foreach (List<int> nodeids in geom.m_CurveNodeIdMapping.Values.ToList())
+                foreach (List<int> nodeids in geom.NodeList.Values.ToList())
                 {
                     NodeIds.AddRange(nodeids.ToList());
                 }
@@ -151,10 +150,10 @@ namespace Csrs.Modeler
                 points = CommonMethods.GetPointList(m_AllGeometryCurves);
             }
             else if(m_SectionGeometry != null &&
-                m_SectionGeometry.m_nodeList != null && 
-                m_SectionGeometry.m_nodeList.Count > 0)
+                m_SectionGeometry.NodeList != null && 
+                m_SectionGeometry.NodeList.Count > 0)
             {
-                List<CsrsPoint> nodelist = m_SectionGeometry.m_nodeList.Values.ToList();
+                List<CsrsPoint> nodelist = m_SectionGeometry.NodeList.Values.ToList();
                 points = new List<Point>();
                 foreach (CsrsPoint item in nodelist)
                 {
@@ -194,7 +193,7 @@ namespace Csrs.Modeler
         /// </summary>
         public override void CreateLabels()
         {
-            if (m_SectionGeometry == null || m_SectionGeometry.m_nodeList == null || m_SectionGeometry.m_nodeList.Count == 0)
+            if (m_SectionGeometry == null || m_SectionGeometry.NodeList == null || m_SectionGeometry.NodeList.Count == 0)
             {
                 return;
             }
@@ -202,7 +201,7 @@ namespace Csrs.Modeler
             {
                 return;
             }
-            foreach (var item in m_SectionGeometry.m_nodeList)
+            foreach (var item in m_SectionGeometry.NodeList)
             {
                 AddNodeLabel(item.Key);
             }
@@ -210,7 +209,7 @@ namespace Csrs.Modeler
         public override void AddNodeLabel(int ID)
         {
             CsrsPoint node;
-            m_SectionGeometry.m_nodeList.TryGetValue(ID, out node);
+            m_SectionGeometry.NodeList.TryGetValue(ID, out node);
             if(node != null && node.Position != null)
             {
                 // The box grows to include this node before placement, so a node outside the
@@ -231,7 +230,7 @@ namespace Csrs.Modeler
                     {
                         labelPoint = node.Position;
                     }
-                    Logger.GlobalInstance.Report(ex.Message, EnumCategory.Debug, EnumPriority.High);
+                    Csrs.Common.Logger.Instance.Log(ex.Message, EnumCategory.Debug, EnumPriority.High);
                 }
                 TextOnly label = new TextOnly(labelPoint, ID.ToString(), new Font("Tahoma", 8), Color.Black);
                 // If a label already exists for this ID, the new label is dropped and the existing

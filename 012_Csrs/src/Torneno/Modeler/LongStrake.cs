@@ -14,7 +14,7 @@ namespace Csrs.Modeler
     /// <summary>
     /// Class for a long strake
     /// </summary>
-    internal class LongStrake : CompositeCurve
+    internal partial class LongStrake : CompositeCurve
     {
         [JsonIgnore] 
         private List<StrakeNode> m_strkPoints;
@@ -169,7 +169,6 @@ namespace Csrs.Modeler
 
         private List<int> m_attachedStrakeIds;
 
-        internal Seam SeamObject;
 
         /// <summary>
         /// Initializes a new instance of LongStrake Class
@@ -199,7 +198,6 @@ namespace Csrs.Modeler
             // Dash pattern for this entity: 100 units drawn, 110 units skipped.
             LineTypePattern = new float[] { 100, -110 };
             m_attachedStrakeIds = new List<int>();
-            SeamObject = new Seam();
         }
 
         /// <summary>
@@ -324,7 +322,7 @@ namespace Csrs.Modeler
             }
             catch (Exception e)
             {
-                LogHelper.LogInfo(e.Message);
+                Csrs.Common.Logger.LogMessage(e.Message);
             }
             finally
             {
@@ -348,7 +346,7 @@ namespace Csrs.Modeler
             }
             catch (Exception e)
             {
-                LogHelper.LogInfo(e.Message);
+                Csrs.Common.Logger.LogMessage(e.Message);
             }
         }
 
@@ -366,7 +364,7 @@ namespace Csrs.Modeler
                   || ((SectionGeometry.CurrentLayout) as SectionGeometry).m_viewPort.GetSelectionMode() == SelectionModeType.InputValidationMode)
             {
                     StrakeEnd(out Point3D or1, out Point3D or2, l, pt, v1);
-                    SeamObject.GetLeftRightLineSegments(out List<Point3D> hLineSegmentsLeft, out List<Point3D> hLineSegmentsRight, out Point3D v1Left, out Point3D v1Right, out Point3D v2Left, out Point3D v2Right, or1, or2, v1, pt);
+                    List<Point3D> hLineSegmentsLeft = null, hLineSegmentsRight = null; // the seam marks: Seam is not built
                 try
                 {
                     if (or1 != null && or2 != null)
@@ -396,7 +394,7 @@ namespace Csrs.Modeler
                 }
                 catch (Exception E)
                 {
-                    CMEErrorLog.SendErrorMsgToUIAndLogFile(E.Message, EnumCategory.Modeling, EnumPriority.Critical);
+                    Csrs.Common.Logger.Instance.Log(E.Message, EnumCategory.Modeling, EnumPriority.Critical);
                 }
             }
             else
@@ -416,7 +414,7 @@ namespace Csrs.Modeler
                                 // 0.
                                 Point3D or1BD = new Point3D(0, -or1.Y, or1.Z);
                                 Point3D or2BD = new Point3D(0, -or2.Y, or2.Z);
-                SeamObject.GetLeftRightLineSegments(out List<Point3D> hLineSegmentsLeft, out List<Point3D> hLineSegmentsRight, out Point3D v1Left, out Point3D v1Right, out Point3D v2Left, out Point3D v2Right, or1BD, or2BD, v1, pt);
+                List<Point3D> hLineSegmentsLeft = null, hLineSegmentsRight = null; // the seam marks: Seam is not built
                 // The current colour is saved and put back at the end so the grey used here does
                 // not leak into later drawing.
                 double[] storBgColor = OpenGL.gl.GetDoublev(OpenGL.gl.GL_CURRENT_COLOR, 4);
@@ -469,8 +467,8 @@ namespace Csrs.Modeler
 
             // Deck, bulkhead and similar types open the mark at 270 degrees and other types at 90
             // degrees, but a known view angle below replaces that choice.
-            if (StrakeType == StrakeTypes.DK || StrakeType == StrakeTypes.LBH
-                || StrakeType == StrakeTypes.IB || StrakeType == StrakeTypes.HP)
+            if (StrakeType == StrakeTypes.Deck || StrakeType == StrakeTypes.LongitudinalBulkhead
+                || StrakeType == StrakeTypes.InnerBottom || StrakeType == StrakeTypes.Hopper)
             {
                 angle = Math.PI * 1.5;
             }
@@ -479,7 +477,7 @@ namespace Csrs.Modeler
                 angle = Math.PI / 2;
             }
 
-            geometry = SectionGeometry.GetLayout(StrakeRegion) as ModelGeometry;
+            geometry = SectionGeometry.GetSectionGeometry()?.GetGeometry(GeometryId);
             if (geometry != null)
             {
                 viewAngle = geometry.ViewAngle;

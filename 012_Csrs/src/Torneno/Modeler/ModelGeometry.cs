@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using devDept.Eyeshot.Entities;
-using Csrs.Common.SnackBarMessage;
 using devDept.Geometry;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
@@ -14,6 +13,8 @@ using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using Csrs.Common;
 using Point3D = devDept.Geometry.Point3D;
+using Arc = devDept.Eyeshot.Entities.Arc;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {
@@ -239,7 +240,7 @@ namespace Csrs.Modeler
             LongStiffList = new Dictionary<int, List<LongStiffener>>();
             m_eppListOfGeo = new Dictionary<int, List<EndPointPosition>>();
             RaiseModificationConfirmation = true;
-            m_dialogservice = UnityManager.UnityContainerInstance.Resolve<IDialogService>();
+            m_dialogservice = UnityInitializer.Resolver.Resolve<IDialogService>();
             ParentSection = parent;
         }
         #endregion
@@ -328,7 +329,7 @@ namespace Csrs.Modeler
                 catch (Exception ex)
                 {
                     _oldNode = -1;
-                    Logger.LogMessage(MessageLookup.GetMessage("M0026") + ex.Message, null);
+                    Logger.LogMessage(CsrsFrameworkHelper.GetErrorMessage("M0026") + ex.Message);
                 }
                 finally
                 {
@@ -367,7 +368,7 @@ namespace Csrs.Modeler
             {
                 foreach (var stifGrp in LongStiffList)
                 {
-                    IStiffenerLabelManager stiffenerLabelManager = StiffenerLabelManagerProvider.Instance();
+                    IStiffenerLabelManager stiffenerLabelManager = ParentSection?.m_StiffenerLabelManager;
                     foreach (LongStiffener listiff in stifGrp.Value)
                     {
                         // Removes the label associated with the stiffener
@@ -422,7 +423,7 @@ namespace Csrs.Modeler
         /// <param name="segment"></param>
         internal void AddSegment(Entity segment)
         {
-            CurveList.Add(segment);
+            CurveList.Add((ICurve)segment);
             RegenMode = regenType.CompileOnly;
         }
 
@@ -483,9 +484,9 @@ namespace Csrs.Modeler
             m_tmpPointList = new List<int>();
 
             int _poistion = GetSegmentPosition(sNodeId, eNodeId);
-            if (!CurveList.Contains(segment))
+            if (!CurveList.Contains((ICurve)segment))
             {
-                CurveList.Insert(_poistion, segment);
+                CurveList.Insert(_poistion, (ICurve)segment);
             }
 
             m_tmpPointList.Add(sNodeId);
@@ -524,9 +525,9 @@ namespace Csrs.Modeler
 
             int _poistion = GetSegmentPosition(sNodeId, eNodeId);
 
-            if (!CurveList.Contains(segment))
+            if (!CurveList.Contains((ICurve)segment))
             {
-                CurveList.Insert(_poistion, segment);
+                CurveList.Insert(_poistion, (ICurve)segment);
             }
 
             m_tmpPointList.Add(sNodeId);
@@ -562,9 +563,9 @@ namespace Csrs.Modeler
             {
                 int _poistion = GetSegmentPosition(nodeIdList[0], nodeIdList[nodeIdList.Count - 1]);
 
-                if (!CurveList.Contains(segment))
+                if (!CurveList.Contains((ICurve)segment))
                 {
-                    CurveList.Insert(_poistion, segment);
+                    CurveList.Insert(_poistion, (ICurve)segment);
                 }
                 int _segmentId = (int)(segment.EntityData ?? (NodeList.Count + 1));
                 if (NodeList.ContainsKey(_segmentId))
@@ -581,7 +582,7 @@ namespace Csrs.Modeler
                 int _selectedposition = _selectedItems.ToList<int>()[0];
                 int _segmentId = (int)(segment.EntityData ?? (NodeList.Count + 1));
                 CurveList.RemoveAt(_selectedposition);
-                CurveList.Insert(_selectedposition, segment);
+                CurveList.Insert(_selectedposition, (ICurve)segment);
                 if (NodeList.ContainsKey(_segmentId))
                 {
                     NodeList[_segmentId] = nodeIdList;
@@ -620,11 +621,11 @@ namespace Csrs.Modeler
             // The previous segment's first node entry is overwritten with the fillet's segment id,
             // not a node id.
             _prevList[0] = _segmentId;
-            if (!CurveList.Contains(segment))
+            if (!CurveList.Contains((ICurve)segment))
             {
                 // The fillet goes directly after the previous segment, or at the end when that
                 // segment is not in the chain.
-                CurveList.Insert(_position + 1, segment);
+                CurveList.Insert(_position + 1, (ICurve)segment);
             }
             if (!NodeList.ContainsValue(m_tmpPointList))
             {
@@ -1005,7 +1006,7 @@ namespace Csrs.Modeler
                     break;
 
                 case "Curve":
-                    UpdateAttachedComponents("", MessageLookup.GetMessage("M0005"));
+                    UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("M0005"));
                     break;
 
                 default:
@@ -1078,7 +1079,7 @@ namespace Csrs.Modeler
                 _ptsByChordLength[i] = _ptsByChordLength[i] * _nurbsPoint.Domain.High;
             }
 
-            double _nNoOfPtsOrg = _nurbsPoint.Vertices.Length;
+            double _nNoOfPtsOrg = _nurbsPoint.Vertices.Count;
             double _lastPoint = _ptsByChordLength[(int)_nNoOfPtsOrg - 1];
 
             // Binary Search to find the given length and its point
@@ -1131,7 +1132,7 @@ namespace Csrs.Modeler
                 var _vertices = (_curve as Entity).Vertices;
                 if (_vertices != null)
                 {
-                    for (int i = 1; i < _vertices.Length; i++)
+                    for (int i = 1; i < _vertices.Count; i++)
                     {
                         if (!_vertices[i].Equals(_vertices[i - 1]))
                         {
@@ -1283,8 +1284,8 @@ namespace Csrs.Modeler
             strake = null;
             // Both points are passed through Ref before any comparison, so inputs are matched
             // against the geometry's own point representation.
-            pt1 = Ref(pt1);
-            pt2 = Ref(pt2);
+            pt1 = GetSnapedPoint(pt1);
+            pt2 = GetSnapedPoint(pt2);
             try
             {
                 if (pt1.Equals(this.StartPoint) && pt2.Equals(this.EndPoint))
@@ -1313,7 +1314,7 @@ namespace Csrs.Modeler
             }
             catch (Exception)
             {
-                SnackBarMessageQueue.Enqueue(Logger.LogMessage(MessageLookup.GetMessage("M0025"), null));
+                Csrs.Common.Logger.LogMessage(CsrsFrameworkHelper.GetErrorMessage("M0025"));
             }
         }
 
@@ -1464,7 +1465,7 @@ namespace Csrs.Modeler
             {
                 if (ParentSection != null)
                 {
-                    Arc _arc = ParentSection.CreateArcByRadius(_nodeIdLists.First(), _nodeIdLists.Last(), radius, _bClockwise);
+                    Arc _arc = ParentSection.CreateArc(_nodeIdLists.First(), _nodeIdLists.Last(), radius, _bClockwise);
                     if (_arc != null)
                     {
                         _arc.EntityData = segmentId;
@@ -1490,7 +1491,7 @@ namespace Csrs.Modeler
                         // message is shown there.
                         if (isValid)
                         {
-                            UpdateAttachedComponents("", MessageLookup.GetMessage("G00072"));
+                            UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("G00072"));
                             isValid = false;
                         }
                     }
@@ -1583,7 +1584,7 @@ namespace Csrs.Modeler
             if (startCoord == null)
             {
                 posList = null;
-                UpdateAttachedComponents("", MessageLookup.GetMessage("W0004"));
+                UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("W0004"));
                 return;
             }
             double[] getStiffPoint;
@@ -1592,7 +1593,7 @@ namespace Csrs.Modeler
                 // For HEIGHT/WIDTH input, the tangent at the start point decides which side of the
                 // start the offset is searched. If nothing is found that way, or the start is off
                 // the geometry, the end-point tangent is used.
-                if (GeometryPointWithInSnapRange(startCoord, true))
+                if (ContainsPoint(startCoord, true))
                 {
                     this.GetParamFromPoint(startCoord, out _param);
                     _tangent = this.TangentAt(_param);
@@ -1637,7 +1638,7 @@ namespace Csrs.Modeler
                     else
                     {
                         posList = null;
-                        UpdateAttachedComponents("", MessageLookup.GetMessage("G00069"));
+                        UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("G00069"));
                         return;
                     }
                 }
@@ -1672,7 +1673,7 @@ namespace Csrs.Modeler
                     else
                     {
                         posList = null;
-                        UpdateAttachedComponents("", MessageLookup.GetMessage("G00069"));
+                        UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("G00069"));
                         return;
                     }
                 }
@@ -1682,11 +1683,11 @@ namespace Csrs.Modeler
                 posList = null;
                 if (InputType == EnumInputMethod.XYZ)
                 {
-                    UpdateAttachedComponents("", MessageLookup.GetMessage("G00069"));
+                    UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("G00069"));
                 }
                 else
                 {
-                    UpdateAttachedComponents("", MessageLookup.GetMessage("G00069"));
+                    UpdateAttachedComponents("", CsrsFrameworkHelper.GetErrorMessage("G00069"));
                 }
             }
         }
@@ -1704,7 +1705,7 @@ namespace Csrs.Modeler
         {
             double[] _coord = new double[3];
             // With zero offset, a start point on the geometry is its own result.
-            if (offset == 0 && GeometryPointWithInSnapRange(startCoord, true, false))
+            if (offset == 0 && ContainsPoint(startCoord, true, false))
             {
                 return startCoord.ToArray();
             }
@@ -1808,7 +1809,7 @@ namespace Csrs.Modeler
 
                 // When the start lies on the geometry, only intersections at or beyond it along
                 // the curve are kept. The nearest of these, the smallest parameter, is chosen.
-                if (GeometryPointWithInSnapRange(startCoord, true, false))
+                if (ContainsPoint(startCoord, true, false))
                 {
                     if (_lenth >= _refNodeLength)
                     {
@@ -1873,7 +1874,7 @@ namespace Csrs.Modeler
         {
             foreach (LongStiffener stiffener in LongStiffList[stiffGrpId])
             {
-                stiffener.UpdateFlangeOrientation(flangeOrientation);
+                stiffener.UpdateFlangeDirection(flangeOrientation);
             }
         }
 
@@ -1891,7 +1892,7 @@ namespace Csrs.Modeler
 
             if (_stiffLst != null)
             {
-                _stiffLst.UpdateLocation(stiffId, geomId, stiffGrpid, Utility.DoublesToPointArray3D(startCoord)[0], this, stiffenerOrientation, flangeOrientation, webOrientation, dAttWidthStiff);
+                _stiffLst.UpdateStiffenerLocation(stiffId, geomId, stiffGrpid, Utility.DoublesToPointArray3D(startCoord)[0], this, stiffenerOrientation, flangeOrientation, webOrientation, dAttWidthStiff);
             }
         }
 
@@ -1912,7 +1913,7 @@ namespace Csrs.Modeler
                     FirstOrDefault(p => Convert.ToInt32((p as Entity).EntityData) == _stiffIdlocal);
                 if (_stiformod != null)
                 {
-                    _Stiffcoordinates = _stiformod.GetProfileStiffDisplacePoints(_stiffProfmodel);
+                    _Stiffcoordinates = _stiformod.UpdateProfileInfo(_stiffProfmodel);
                 }
             }
             return _Stiffcoordinates;
@@ -1929,7 +1930,7 @@ namespace Csrs.Modeler
             {
                 // stiffproplist defaults to null, and calling with null throws here. Plate-class
                 // stiffeners keep their orientation.
-                StiffenerProperty _prop = stiffproplist.FirstOrDefault(p => p.StiffenerId == _stiffener.StiffenerId);
+                StiffenerProperty _prop = stiffproplist.FirstOrDefault(p => p.ID.Value == _stiffener.StiffenerId);
                 if (_prop != null && _prop.StiffenerProfile.StiffenerClassType != EnumInputType.Plate)
                 {
                     _stiffener.StiffenerOrientation = stiffenerOrientation;
@@ -1955,7 +1956,7 @@ namespace Csrs.Modeler
                 LongStiffener _stiffLst = LongStiffList[stiffGrpId].Where(p => p.StiffenerId == stiffId).FirstOrDefault();
                 if (_stiffLst != null)
                 {
-                    _stiffLst.UpdateWebOrientation(webOrientation, ref dAngle, ref dAttachedAngle, ref displayAngle);
+                    _stiffLst.UpdateWebDirection(webOrientation, ref dAngle, ref dAttachedAngle, ref displayAngle);
                 }
             }
         }
@@ -1963,7 +1964,7 @@ namespace Csrs.Modeler
         internal double UpdateAngle(int geomId, int stiffGrpId, double attachedPlateAngle, int stiffId)
         {
             LongStiffener _stiffLst = LongStiffList[stiffGrpId].FirstOrDefault(p => Convert.ToInt32((p as Entity).EntityData) == stiffId);
-            return _stiffLst.Angle(attachedPlateAngle);
+            return _stiffLst.UpdateAngle(attachedPlateAngle);
         }
         /// <summary>
         /// method to create geometry fillet 
@@ -2217,7 +2218,7 @@ namespace Csrs.Modeler
             // Segment 0 stays here. Every later segment is moved to the new geometry, except one
             // whose start and its predecessor's end both equal point. The new geometry's id is 0,
             // and NodeList is not split.
-            resultingGeometry = GeometryFactory.CreateGeometry(_index, m_viewport, ParentSection, false);
+            resultingGeometry = new ModelGeometry(_index, m_viewport, ParentSection, false);
             List<ICurve> _srtake2Curves = new List<ICurve>();
             for (int i = 1; i < CurveList.Count; i++)
             {
@@ -2729,7 +2730,7 @@ namespace Csrs.Modeler
         {
             bool _bIsYesClicked = false;
             // Returns true only when the user confirms with Yes.
-            if (m_dialogservice.Confirmation(_sTitle, _sContent, MessageBoxButton.YesNo) == true)
+            if (m_dialogservice.IsConfirmed(_sTitle, _sContent, MessageBoxButton.YesNo) == true)
             {
                 _bIsYesClicked = true;
                 return _bIsYesClicked;
@@ -2748,7 +2749,7 @@ namespace Csrs.Modeler
         private bool OnRaiseNotification(string _sTitle, string _sContent)
         {
             bool _bIsOkClicked = false;
-            m_dialogservice.Alert(_sTitle, _sContent, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            m_dialogservice.ShowMessage(_sTitle, _sContent, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
             return _bIsOkClicked;
         }
 

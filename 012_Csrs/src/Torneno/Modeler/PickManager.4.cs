@@ -9,16 +9,11 @@ using System.Windows.Forms;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
-using Csrs.DataModelEntities.Extensions;
-using Csrs.Modeler.Event.HelperClass;
 using Csrs.Modeler.Event.Operations;
-using Csrs.Modeler.Extensions;
-using Csrs.Modeler.Service;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
-using static Csrs.Modeler.DataModelEntities.CommonEnums;
 using PMComponents = Csrs.DataModelEntities.Extensions.PropertyManagerComponentsExtensions.PMComponents;
 
 namespace Csrs.Modeler

@@ -1,30 +1,20 @@
 using System;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Translators;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.Geometry;
 using Csrs.Common;
 using Csrs.Modeler.Event.Operations;
-using Csrs.Modeler.Tools;
 using System.Windows.Media;
 using System.Windows.Controls;
-using Csrs.ExceptionHandling;
-using Csrs.Common.ExceptionHandling;
 using Csrs.Common.EventAggregator;
 using Csrs.CustomControls;
-using devDept.Eyeshot.Control;
-using Csrs.Common.UserControls;
-using Csrs.Common.ErrorManager;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.UserControls.Class;
 using System.Windows.Interop;
 using Csrs.Common.Constants;
-using Csrs.Common.Session;
 
 namespace Csrs.Modeler
 {

@@ -1,10 +1,7 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using DevDept.EyeshotCustomControls.Entities;
 using devDept.Geometry;
-using GeometryEngine;
-using GeometryEngine.Mathematics;
 using System;
 using System.Collections.Generic;
 using devDept.Eyeshot.Entities;
@@ -12,8 +9,6 @@ using System.Linq;
 using ThicknessHistoryEntities = CorrosionEntities.ThicknessHistoryEntities;
 using devDept.Graphics;
 using System.Drawing;
-using CorrosionEntities;
-using Csrs.Common.Logger;
 using System.Data;
 
 namespace Csrs.Modeler

@@ -43,6 +43,9 @@ namespace Csrs.Modeler
         /// </summary>
         public StrakeNode(double p, double p_2, double p_3) : base(p, p_2, p_3) { }
 
+        /// <summary>The directions (degrees) to the neighbouring junctions, by their ids.</summary>
+        public Dictionary<string, double> GetAngleCollection() => NodeConnectivityListAngle;
+
         public void InitAngleList()
         {
             NodeConnectivityListAngle = new Dictionary<string, double>();

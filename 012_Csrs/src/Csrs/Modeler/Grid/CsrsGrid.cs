@@ -138,8 +138,8 @@ namespace Csrs.Modeler.Grid
 
             // The arguments 4, 5, 5 and 10 pass straight to GetStep, which chooses a step for the
             // visible range.
-            xStep = GetStep(ref horizontal, 4, 5, 5, 10);
-            yStep = GetStep(ref vertical, 4, 5, 5, 10);
+            xStep = horizontal.FindSuitableStep(4, 5, 5, 10);
+            yStep = vertical.FindSuitableStep(4, 5, 5, 10);
 
             /// Overriding the step value preseted by the user in order to adjust
             /// grid spacing with zooming in and out functionality.
@@ -228,7 +228,7 @@ namespace Csrs.Modeler.Grid
             /// Recalculate given '_step' for zooming in/out purpose.
             if (GridStep <= 0)
             {
-                GridStep = GetStep(ref range, 4, 5, 5, 10);
+                GridStep = range.FindSuitableStep(4, 5, 5, 10);
             }
 
             /// Recalculate 'end and start' for zooming in/out purpose.

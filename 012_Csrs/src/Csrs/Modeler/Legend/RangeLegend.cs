@@ -1,6 +1,4 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Modeler.Legend.Entities;
-using Csrs.Modeler.Structures.DataModels;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -4,12 +4,13 @@ using System.Collections.Generic;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot;
-using Csrs.Common.Utilities.Logging;
 using devDept.Geometry;
 using devDept.Eyeshot.Labels;
 using Csrs.Common.CommonEntities.Enumeration;
 using Point3D = devDept.Geometry.Point3D;
 using ModelPoint3D = Csrs.DataModel.Entities.Point3D;
+using Arc = devDept.Eyeshot.Entities.Arc;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
@@ -44,7 +45,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 InitializeBaseTopologyLayers();
             }
-            m_section.GenerationSectionGeometry(m_selectedSection, false, false);
+            m_section.LoadSection(m_selectedSection, false, false);
             m_section.SectionTopologyLayersAllocation();
 
             if (m_modeler2dView.Entities.Count() > 1)
@@ -281,7 +282,7 @@ namespace Csrs.Modeler.Sketcher
 
         ModelPoint3D IRuleEngineKernel.KnucklePointOnStrake(StrakeModel strake)
         {
-            LongStrake curve = m_section.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => Convert.ToInt32(p) == CommonUtility.ConvertToInt32(strake.GeometryID));
+            LongStrake curve = m_section.LongStrakeList.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => p.StrakeId == CommonUtility.ConvertToInt32(strake.GeometryID));
             if (curve == null)
             {
                 return null;
@@ -357,12 +358,12 @@ namespace Csrs.Modeler.Sketcher
                 _ypoint.Add(arc.Vertices[i].Y);
                 _zpoint.Add(arc.Vertices[i].Z);
             }
-            if (m_selectedSection.StiffenersOnStrake.ContainsKey(strakeId))
+            if (m_selectedSection.StiffenerIDListForStrakeID.ContainsKey(strakeId))
             {
-                var stiffenerIdList = m_selectedSection.StiffenersOnStrake[strakeId];
-                stiffenerList = m_selectedSection.Stiffeners.FindAll(p => stiffenerIdList.Contains(CommonUtility.ConvertToInt32(p.ID)));
-                stiffenerList = stiffenerList.Where(p => p.YPosition >= _ypoint.Min() && p.YPosition <= _ypoint.Max()
-                 && p.ZPosition >= _zpoint.Min() && p.ZPosition <= _zpoint.Max()).ToList();
+                var stiffenerIdList = m_selectedSection.StiffenerIDListForStrakeID[strakeId];
+                stiffenerList = m_selectedSection.StiffenersList.FindAll(p => stiffenerIdList.Contains(CommonUtility.ConvertToInt32(p.ID)));
+                stiffenerList = stiffenerList.Where(p => p.StiffenerY >= _ypoint.Min() && p.StiffenerY <= _ypoint.Max()
+                 && p.StiffenerZ >= _zpoint.Min() && p.StiffenerZ <= _zpoint.Max()).ToList();
             }
 
             stiffeners.Add(arc.StartPoint);
@@ -372,8 +373,8 @@ namespace Csrs.Modeler.Sketcher
             {
                 Point3D splitPoint = new Point3D();
                 splitPoint.X = 0;
-                splitPoint.Y = CommonUtility.ConvertDoubleToDecimal(stiffener.YPosition);
-                splitPoint.Z = CommonUtility.ConvertDoubleToDecimal(stiffener.ZPosition);
+                splitPoint.Y = CommonUtility.ConvertDoubleToDecimal(stiffener.StiffenerY);
+                splitPoint.Z = CommonUtility.ConvertDoubleToDecimal(stiffener.StiffenerZ);
                 if (arc.SplitBy(splitPoint, out curve1, out curve2))
                 {
                     stiffeners.Add(splitPoint);
@@ -401,15 +402,15 @@ namespace Csrs.Modeler.Sketcher
             _splinePoints.Add(curve.EndPoint);
             _splinePoints.AddRange(intrsctnPoint);
 
-            if (m_selectedSection.StiffenersOnStrake.ContainsKey(strakeId))
+            if (m_selectedSection.StiffenerIDListForStrakeID.ContainsKey(strakeId))
             {
-                var stiffenerIdList = m_selectedSection.StiffenersOnStrake[strakeId];
+                var stiffenerIdList = m_selectedSection.StiffenerIDListForStrakeID[strakeId];
                 List<StiffenerProperty> stiffenerList =
-                                        m_selectedSection.Stiffeners.FindAll(p => stiffenerIdList.Contains(CommonUtility.ConvertToInt32(p.ID)))
-                                                          .Where(p => p.YPosition >= _ypoint.Min() && p.YPosition <= _ypoint.Max()
-                                                           && p.ZPosition >= _zpoint.Min() && p.ZPosition <= _zpoint.Max()).ToList();
+                                        m_selectedSection.StiffenersList.FindAll(p => stiffenerIdList.Contains(CommonUtility.ConvertToInt32(p.ID)))
+                                                          .Where(p => p.StiffenerY >= _ypoint.Min() && p.StiffenerY <= _ypoint.Max()
+                                                           && p.StiffenerZ >= _zpoint.Min() && p.StiffenerZ <= _zpoint.Max()).ToList();
 
-                stiffenerList.ForEach(p => _splinePoints.Add(new Point3D { Y = CommonUtility.ConvertDoubleToDecimal(p.YPosition), Z = CommonUtility.ConvertDoubleToDecimal(p.ZPosition) }));
+                stiffenerList.ForEach(p => _splinePoints.Add(new Point3D { Y = CommonUtility.ConvertDoubleToDecimal(p.StiffenerY), Z = CommonUtility.ConvertDoubleToDecimal(p.StiffenerZ) }));
             }
             _splinePoints = _splinePoints.OrderBy(p => p.Y).ToList();
             _splinePoints = _splinePoints.OrderBy(p => p.Z).ToList();
@@ -442,20 +443,20 @@ namespace Csrs.Modeler.Sketcher
             List<int> failSpaces = new List<int>();
             ShearSpaceModel shearSpace;
 
-            List<LongStrake> strakes = m_section.Select(x => x.Value).SelectMany(y => y.Select(z => z)).ToList();
+            List<LongStrake> strakes = m_section.LongStrakeList.Select(x => x.Value).SelectMany(y => y.Select(z => z)).ToList();
 
-            m_selectedSection.ShearSpaces = new List<ShearSpaceModel>();
+            m_selectedSection.LongShearFlowModel.ShearSpaceList = new List<ShearSpaceModel>();
 
             m_section.AllocateSectionTopologyLayers(m_selectedSection);
 
 
             SpaceDetector spaceDetector = new SpaceDetector();
-            spaceDetector.ShearFlowSpaceIdentification(m_section.m_gloablStrakeNodeList, strakes, m_section);
+            spaceDetector.CreateSpace(m_section.m_gloablStrakeNodeList, strakes, m_section);
 
-            foreach (LongSpace item in spaceDetector.GetLongFloodedSpaces())
+            foreach (LongSpace item in spaceDetector.SpaceList)
             {
                 List<int> attacheStrakesID = new List<int>();
-                item.GetAttachedGeometries().ForEach(p => attacheStrakesID.Add(Convert.ToInt32(p)));
+                item.GetAttachedGeometries().ForEach(p => attacheStrakesID.Add(p.StrakeId));
                 List<ModelPoint3D> points = new List<ModelPoint3D>();
                 foreach (var node in item.GetPoint3Ds())
                 {
@@ -466,14 +467,14 @@ namespace Csrs.Modeler.Sketcher
                     points.Add(point);
                 }
                 ShearSpaceModel newShearSpace = new ShearSpaceModel();
-                newShearSpace.ID = CommonUtility.ConvertToString(m_shearSpaceID.Count + 1);
-                newShearSpace.SetPoint3Ds(points);
-                newShearSpace.SetAttachedGeometries(attacheStrakesID);
+                newShearSpace.SpaceID.Value = m_shearSpaceID.Count + 1;
+                newShearSpace.BoundedPointList = points;
+                newShearSpace.AssocaiatedStrakeList = attacheStrakesID;
 
                 shearSpace = newShearSpace;
                 m_shearSpaceID.Add(shearSpace);
 
-                m_selectedSection.ShearSpaces.Add(shearSpace);
+                m_selectedSection.LongShearFlowModel.ShearSpaceList.Add(shearSpace);
             }
         }
 
@@ -494,7 +495,7 @@ namespace Csrs.Modeler.Sketcher
         ModelPoint3D IRuleEngineKernel.IntersectionOfTwoCurves(StrakeModel strake, double neutralAxis, double b)
         {
             ModelPoint3D _Intersection = new ModelPoint3D();
-            LongStrake curve = m_section.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => Convert.ToInt32(p) == CommonUtility.ConvertToInt32(strake.GeometryID));
+            LongStrake curve = m_section.LongStrakeList.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => p.StrakeId == CommonUtility.ConvertToInt32(strake.GeometryID));
             if (curve == null)
             {
                 return null;
@@ -521,12 +522,12 @@ namespace Csrs.Modeler.Sketcher
             List<Point3D> xIterStr = new List<Point3D>();
             List<Point3D> arcIterStr = new List<Point3D>();
             List<Point3D> splitPoints = new List<Point3D>();
-            for (int i = 3; i < currentStrake.ExPoints.Count()-3; i += 3)
+            for (int i = 3; i < currentStrake.StrakeCurvePts.Value.Count()-3; i += 3)
             {
-                xIterStr.Add(new Point3D() { X = currentStrake.ExPoints[i], Y = currentStrake.ExPoints[i + 1], Z = currentStrake.ExPoints[i + 2] });
+                xIterStr.Add(new Point3D() { X = currentStrake.StrakeCurvePts.Value[i], Y = currentStrake.StrakeCurvePts.Value[i + 1], Z = currentStrake.StrakeCurvePts.Value[i + 2] });
             }
             
-            LongStrake curve = m_section.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => Convert.ToInt32(p) == CommonUtility.ConvertToInt32(currentStrake.GeometryID));
+            LongStrake curve = m_section.LongStrakeList.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => p.StrakeId == CommonUtility.ConvertToInt32(currentStrake.GeometryID));
             if (curve == null)
             {
                 return null;
@@ -552,7 +553,7 @@ namespace Csrs.Modeler.Sketcher
                             splitPoints.Add(x);
                         }
                     }
-                    nodeOnStrake = NodesOnSpline(ic, Convert.ToInt32(curve), splitPoints);
+                    nodeOnStrake = NodesOnSpline(ic, curve.StrakeId, splitPoints);
                 }
             }
 
@@ -567,7 +568,7 @@ namespace Csrs.Modeler.Sketcher
                             arcIterStr.Add(x);
                         }
                     }
-                    nodeOnStrake = nodeOnStrake.Concat(NodesOnArc(ic as Arc, Convert.ToInt32(curve), arcIterStr, out arcCenter)).ToDictionary(k => k.Key, v => v.Value);
+                    nodeOnStrake = nodeOnStrake.Concat(NodesOnArc(ic as Arc, curve.StrakeId, arcIterStr, out arcCenter)).ToDictionary(k => k.Key, v => v.Value);
                 }
             }
 
@@ -606,12 +607,12 @@ namespace Csrs.Modeler.Sketcher
             zpointEpp = new List<double>();
 
             Point3D start = new Point3D();
-            start.Y = CommonUtility.ConvertDoubleToDecimal(epp.Point3D[0]);
-            start.Z = CommonUtility.ConvertDoubleToDecimal(epp.Point3D[1]);
+            start.Y = CommonUtility.ConvertDoubleToDecimal(epp.StartY);
+            start.Z = CommonUtility.ConvertDoubleToDecimal(epp.StartZ);
 
             Point3D end = new Point3D();
-            end.Y = CommonUtility.ConvertDoubleToDecimal(epp.Point3D[3]);
-            end.Z = CommonUtility.ConvertDoubleToDecimal(epp.Point3D[4]);
+            end.Y = CommonUtility.ConvertDoubleToDecimal(epp.EndY);
+            end.Z = CommonUtility.ConvertDoubleToDecimal(epp.EndZ);
 
             double dist = Math.Sqrt(Math.Pow(start.Y - end.Y, 2) + Math.Pow(start.Z - end.Z, 2));
             eDistance.Add(dist, 0);
@@ -621,7 +622,7 @@ namespace Csrs.Modeler.Sketcher
             List<double> _zpoint = new List<double>();
 
 
-            LongStrake curve = m_section.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => Convert.ToInt32(p) == CommonUtility.ConvertToInt32(currentStrake.GeometryID));
+            LongStrake curve = m_section.LongStrakeList.Values.ToList().SelectMany(p => p).ToList().FirstOrDefault(p => p.StrakeId == CommonUtility.ConvertToInt32(currentStrake.GeometryID));
             if (curve == null)
             {
                 return null;
@@ -808,7 +809,7 @@ namespace Csrs.Modeler.Sketcher
 
             if (curve != null && plateLength > 0)
             {
-                if (Math.Round(stiffenerRoot[1], 2) != Math.Round(epp.Point3D[0], 2) || Math.Round(stiffenerRoot[2], 2) != Math.Round(epp.Point3D[1], 2))
+                if (Math.Round(stiffenerRoot[1], 2) != Math.Round(epp.StartY, 2) || Math.Round(stiffenerRoot[2], 2) != Math.Round(epp.StartZ, 2))
                 {
                     curve.Reverse();
                 }
@@ -829,22 +830,22 @@ namespace Csrs.Modeler.Sketcher
             StiffenerPlatingTypes platingtype2 = StiffenerPlatingTypes.VSoft;
             curve = new CompositeCurve();
 
-            CompositeCurve plateCurve = GetCurveLengthByEppID(StringHelper.ConvertToInt32(epp.ID), out platingtype1);
+            CompositeCurve plateCurve = GetCurveLengthByEppID(CommonUtility.ConvertToInt32(epp.ID), out platingtype1);
             curve = plateCurve;
             PlateStiffenerLength = plateCurve.Length();
 
             plateLength = PlateStiffenerLength / 2;
 
-            if (epp.SubPlateNum.Contains('-') && m_selectedSection.EPPs.Where(p => p.SubPlateNum.Split('-')[0] == epp.SubPlateNum.Split('-')[0]).Any(p => p.StrakeType == StrakeTypes.Bilge || p.StrakeType == StrakeTypes.Gunwale)
-                || (epp.StrakeType == StrakeTypes.Bilge || epp.StrakeType == StrakeTypes.Gunwale)
-                && (m_selectedSection.Stiffeners.FindAll(p => p.StrakeType == epp.StrakeType).Count == 1 || m_selectedSection.Stiffeners.FindAll(p => p.StrakeType == epp.StrakeType).Count == 2))
+            if (epp.EPPLabel.Value.Contains('-') && m_selectedSection.EppList.Where(p => p.EPPLabel.Value.Split('-')[0] == epp.EPPLabel.Value.Split('-')[0]).Any(p => p.MemberType.Value == StrakeTypes.Bilge || p.MemberType.Value == StrakeTypes.Gunwale)
+                || (epp.MemberType.Value == StrakeTypes.Bilge || epp.MemberType.Value == StrakeTypes.Gunwale)
+                && (m_selectedSection.StiffenersList.FindAll(p => p.MemberType.Value == epp.MemberType.Value).Count == 1 || m_selectedSection.StiffenersList.FindAll(p => p.MemberType.Value == epp.MemberType.Value).Count == 2))
             {
                 bool isSubCurve = false;
-                foreach (var item in m_selectedSection.EPPs.FindAll(p => p.SubPlateNum.Split('-')[0] == epp.SubPlateNum.Split('-')[0]))
+                foreach (var item in m_selectedSection.EppList.FindAll(p => p.EPPLabel.Value.Split('-')[0] == epp.EPPLabel.Value.Split('-')[0]))
                 {
-                    int strkid = m_selectedSection.EPPsOnStrake.Where(x => x.Value.Contains(Convert.ToInt32(item.ID))).Select(p => p.Key).FirstOrDefault();
-                    StrakeModel strake = m_selectedSection.Strakes.FirstOrDefault(p => Convert.ToInt32(p.GeometryID) == strkid);
-                    if (strake != null && Math.Abs(strake.Length) > 0)
+                    int strkid = m_selectedSection.EppIDlistForStrakeID.Where(x => x.Value.Contains(item.ID.Value)).Select(p => p.Key).FirstOrDefault();
+                    StrakeModel strake = m_selectedSection.StrakeList.FirstOrDefault(p => p.GeometryID.Value == strkid);
+                    if (strake != null && Math.Abs(strake.StrakeWidth) > 0)
                     {
                         isSubCurve = true;
                         break;
@@ -852,7 +853,7 @@ namespace Csrs.Modeler.Sketcher
                 }
                 if (isSubCurve)
                 {
-                    CompositeCurve curve2 = GetCurveLengthByEppID(StringHelper.ConvertToInt32(eppOtherSide.ID), out platingtype2);
+                    CompositeCurve curve2 = GetCurveLengthByEppID(CommonUtility.ConvertToInt32(eppOtherSide.ID), out platingtype2);
                     lengthOfOtherEpp = curve2.Length();
                     plateLength = Math.Min(PlateStiffenerLength / 2, lengthOfOtherEpp / 2);
 
@@ -868,7 +869,7 @@ namespace Csrs.Modeler.Sketcher
 
             if (platingtype1 == StiffenerPlatingTypes.Soft && eppOtherSide != null)
             {
-                lengthOfOtherEpp = GetCurveLengthByEppID(StringHelper.ConvertToInt32(eppOtherSide.ID), out platingtype2).Length();
+                lengthOfOtherEpp = GetCurveLengthByEppID(CommonUtility.ConvertToInt32(eppOtherSide.ID), out platingtype2).Length();
                 if (platingtype2 == StiffenerPlatingTypes.Hard && lengthOfOtherEpp / 2 <= PlateStiffenerLength && PlateStiffenerLength > lengthOfOtherEpp)
                 {
                     plateLength = lengthOfOtherEpp / 2;
@@ -895,13 +896,13 @@ namespace Csrs.Modeler.Sketcher
             CompositeCurve gunnelExtendedCurve = new CompositeCurve();
             StiffenerPlatingTypes platingtype1 = StiffenerPlatingTypes.VSoft;
             StiffenerPlatingTypes platingtype2 = StiffenerPlatingTypes.VSoft;
-            if (m_section.EppCollection.ContainsKey(StringHelper.ConvertToInt32(epp.ID)))
+            if (m_section.EPPList.ContainsKey(CommonUtility.ConvertToInt32(epp.ID)))
             {
-                bargeExtendedCurve = GetCurveLengthByEppID(StringHelper.ConvertToInt32(epp.ID), out platingtype1);
+                bargeExtendedCurve = GetCurveLengthByEppID(CommonUtility.ConvertToInt32(epp.ID), out platingtype1);
 
-                if (eppOtherSide != null && m_section.EppCollection.ContainsKey(StringHelper.ConvertToInt32(eppOtherSide.ID)))
+                if (eppOtherSide != null && m_section.EPPList.ContainsKey(CommonUtility.ConvertToInt32(eppOtherSide.ID)))
                 {
-                    gunnelExtendedCurve = GetCurveLengthByEppID(StringHelper.ConvertToInt32(eppOtherSide.ID), out platingtype2);
+                    gunnelExtendedCurve = GetCurveLengthByEppID(CommonUtility.ConvertToInt32(eppOtherSide.ID), out platingtype2);
                 }
                 allCurveLength = bargeExtendedCurve.Length();
 
@@ -961,9 +962,9 @@ namespace Csrs.Modeler.Sketcher
             CompositeCurve bargeExtendedCurve = new CompositeCurve();
             subCurve = new CompositeCurve();
 
-            if (m_section.EppCollection.ContainsKey(StringHelper.ConvertToInt32(epp.ID)))
+            if (m_section.EPPList.ContainsKey(CommonUtility.ConvertToInt32(epp.ID)))
             {
-                bargeExtendedCurve = m_section.EppCollection[StringHelper.ConvertToInt32(epp.ID)];
+                bargeExtendedCurve = m_section.EPPList[CommonUtility.ConvertToInt32(epp.ID)];
                 if (isSubCurve)
                 {
                     if (Math.Round(bargeExtendedCurve.StartPoint.Y, 2) > Math.Round(hardCornerStartPoint[1], 2) || Math.Round(bargeExtendedCurve.StartPoint.Z, 2) > Math.Round(hardCornerStartPoint[2], 2))
@@ -1014,16 +1015,16 @@ namespace Csrs.Modeler.Sketcher
             EPPModel subEpp = null;
             CompositeCurve curve = new CompositeCurve();
             int subEppID = 0;
-            if (m_section.EppCollection.ContainsKey(EppID))
+            if (m_section.EPPList.ContainsKey(EppID))
             {
-                EndPointPosition epp = m_section.EppCollection[EppID];             
+                EndPointPosition epp = m_section.EPPList[EppID];             
 
                 CompositeCurve plateLength = new CompositeCurve();
-                if (epp.SubPlateNum.Contains("-"))
+                if (epp.EppLabel.Contains("-"))
                 {
-                    var eppList = m_section.EppCollection.Values.Where(p => p.SubPlateNum.Split('-')[0] == epp.SubPlateNum.Split('-')[0]).ToList();
-                    subEppID = Convert.ToInt32(eppList.OrderByDescending(p => p.Length()).FirstOrDefault());
-                    foreach (EndPointPosition item in eppList.OrderBy(p => p.SubPlateNum.Split('-')[1]).ToList())
+                    var eppList = m_section.EPPList.Values.Where(p => p.EppLabel.Split('-')[0] == epp.EppLabel.Split('-')[0]).ToList();
+                    subEppID = eppList.OrderByDescending(p => p.Length()).FirstOrDefault().EppID;
+                    foreach (EndPointPosition item in eppList.OrderBy(p => p.EppLabel.Split('-')[1]).ToList())
                     {
                         plateLength.CurveList.AddRange(((ICurve)item).GetIndividualCurves());
                     }
@@ -1032,10 +1033,10 @@ namespace Csrs.Modeler.Sketcher
                 {
                     plateLength = epp;
                 }
-                subEpp = m_selectedSection.EPPs.Find(p => CommonUtility.ConvertToInt32(p.ID) == (subEppID == 0 ? Convert.ToInt32(epp) : subEppID));
+                subEpp = m_selectedSection.EppList.Find(p => CommonUtility.ConvertToInt32(p.ID) == (subEppID == 0 ? epp.EppID : subEppID));
                 if (subEpp != null)
                 {
-                    subEPPFrameSystem = CommonUtility.ConvertStringToEnum<StiffenerPlatingTypes>(subEpp.PlatingConfiguration.ToString());
+                    subEPPFrameSystem = CommonUtility.ConvertStringToEnum<StiffenerPlatingTypes>(subEpp.EPPFrameSystem.ToString());
                 }
                 if (plateLength.CurveList.Count > 0)
                 {
@@ -1047,7 +1048,7 @@ namespace Csrs.Modeler.Sketcher
             }
             else
             {
-                GlobalLogger.Instance().Error(string.Format("Common - HG Ultimate EPP ID {0} missing in SectionGeometry for Modeling Section ID: {1}  ", EppID, m_selectedSection.ReferenceInfo.SectionID), EnumCategory.Admin, EnumPriority.Medium);
+                Csrs.Common.Logger.Instance.Log(string.Format("Common - HG Ultimate EPP ID {0} missing in SectionGeometry for Modeling Section ID: {1}  ", EppID, m_selectedSection.SectionID.Value), EnumCategory.Admin, EnumPriority.Medium);
                 throw new InvalidCastException("Invalid EPP");
             }
             return curve;
@@ -1071,10 +1072,10 @@ namespace Csrs.Modeler.Sketcher
         {
             double angle = 0;
 
-            if (m_section.ContainsKey(geomID1) && m_section.ContainsKey(geomID2))
+            if (m_section.LongStrakeList.ContainsKey(geomID1) && m_section.LongStrakeList.ContainsKey(geomID2))
             {
-                LongStrake s1 = m_section[geomID1].Find(p => Convert.ToInt32(p) == strake1);
-                LongStrake s2 = m_section[geomID2].Find(p => Convert.ToInt32(p) == strake2);
+                LongStrake s1 = m_section.LongStrakeList[geomID1].Find(p => p.StrakeId == strake1);
+                LongStrake s2 = m_section.LongStrakeList[geomID2].Find(p => p.StrakeId == strake2);
 
                 if (s1 != null && s2 != null)
                 {
@@ -1099,10 +1100,10 @@ namespace Csrs.Modeler.Sketcher
         {
             double angle = 0;
 
-            if (m_section.EppCollection.ContainsKey(eppID1) && m_section.EppCollection.ContainsKey(eppID2))
+            if (m_section.EPPList.ContainsKey(eppID1) && m_section.EPPList.ContainsKey(eppID2))
             {
-                ICurve cu1 = new CompositeCurve(m_section.EppCollection[eppID1].GetIndividualCurves());
-                ICurve cu2 = new CompositeCurve(m_section.EppCollection[eppID2].GetIndividualCurves());
+                ICurve cu1 = new CompositeCurve(m_section.EPPList[eppID1].GetIndividualCurves());
+                ICurve cu2 = new CompositeCurve(m_section.EPPList[eppID2].GetIndividualCurves());
                 if (cu1.GetType() == typeof(Arc) || cu2.GetType() == typeof(Arc))
                 {
                     angle = 0;

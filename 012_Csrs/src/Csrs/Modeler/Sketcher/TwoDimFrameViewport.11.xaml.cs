@@ -4,16 +4,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Controls;
-using Csrs.CustomControls.Converters;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using Csrs.DataModel;
-using Csrs.Modeler.Sketcher.Structure;
-using Csrs.Common.Utils;
-using Csrs.DataModel.Model;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -1,20 +1,12 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Converters;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Converters;
-using Csrs.Modeler.CrossCutting.Structures;
-using Csrs.Modeler.Decorators;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Interfaces.Services.ShipData.Entities;
-using Csrs.Modeler.Interfaces.Structures;
 using Csrs.Modeler.Structures;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
-using ErrorHandler;
-using Microsoft.Practices.ObjectBuilder2;
 using Microsoft.Practices.Unity;
 using System;
 using System.Drawing;
@@ -24,8 +16,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Controls;
 using Colors = System.Windows.Media.Colors;
-using Csrs.Common.Extensions;
-using Csrs.Modeler.CommonLib.Structures;
 
 namespace Csrs.Modeler.Sketcher
 {

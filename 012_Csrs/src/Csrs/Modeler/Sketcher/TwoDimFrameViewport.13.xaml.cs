@@ -13,15 +13,10 @@ using devDept.Eyeshot;
 using devDept.Graphics;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel;
-using Csrs.Common.EventAggergator;
 using Microsoft.Practices.Prism;
-using Csrs.Modeler.Sketcher.ViewModel;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.UserContextInformation;
-using Csrs.Modeler.ViewModels;
 using DataModelConvertor = Csrs.Common.DataConverter.DataModelConverter;
 using ShipType = Csrs.Common.CommonEntities.Enumeration.ShipType;
-using Csrs.Common.ComparerClasses;
 
 namespace Csrs.Modeler.Sketcher
 {

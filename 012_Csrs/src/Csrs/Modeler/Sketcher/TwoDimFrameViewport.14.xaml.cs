@@ -13,13 +13,8 @@ using devDept.Geometry;
 namespace Csrs.Modeler.Sketcher
 {
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.CommonGeometry;
-    using Csrs.Common.ExtensionMethods;
     using Csrs.Common.StructuralObjects;
-    using Csrs.Common.UnitsConversion;
     using Csrs.DataModel.Entities;
-    using global::Common.ValidationEngine;
-    using global::Common.ValidationEngineInterfaceFactory;
     using System.Drawing;
     using System.Linq;
     using System.Windows;

@@ -11,7 +11,6 @@ using System.Windows.Media;
 using devDept.Graphics;
 using devDept.Eyeshot.Labels;
 
-using devDept.CommonTools;
 
 
 
@@ -20,7 +19,6 @@ using System.Collections.ObjectModel;
 
 using System.Windows.Forms;
 using System.Drawing;
-using Csrs.Common.CommonServices;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 

@@ -7,25 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Structures;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
-using Csrs.Common.CommonEntities.Constant;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Models;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.Extensions;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.ViewModel;
-using Csrs.CustomControl.Graphics3DWpf.CustomEntities;
-using Csrs.CustomControl.Misc;
-using Csrs.DataModel.DataModelOperation;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Misc;
-using Csrs.DataModel.ViewModel;
-using Csrs.DataModelEntities.Models;
-using Csrs.Framework;
-using Csrs.Modeler.Misc;
 using Newtonsoft.Json;
 
 namespace Csrs.Modeler.Sketcher

@@ -1,12 +1,9 @@
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Translators;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.AbstractClasses;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModel;
-using Csrs.Modeler.Utils;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
@@ -27,33 +24,12 @@ using DIEnums = Csrs.DataModel.Enumeration;
 using Line = devDept.Eyeshot.Entities.Line;
 using Csrs.DataModel.Entities;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Enums;
 using Csrs.Modeler;
-using Csrs.Modeler.ModelerEnums;
-using Csrs.Common.IO;
-using Csrs.DataModel.Utils;
-using Csrs.Modeler.Hydrostatics;
-using Csrs.Modeler.Hydrostatics.Tools;
-using Csrs.Modeler.Hydrostatics.Tools.Abstract;
 using MessageBox = System.Windows.MessageBox;
-using Csrs.Modeler.EAPackage.Hydrostatics.DataObjects;
-using Csrs.Modeler.Hydrostatics.BHDInformationAPI;
-using Csrs.Modeler.Abstract;
-using Csrs.Common.CommonEntities.Interface;
-using Csrs.Modeler.EAPackage.Hydrostatics.DataObjects.Machinery;
-using Csrs.Common.CommonEntities.Types.SS.TA;
-using Csrs.DataModel.Abstract;
-using Csrs.Modeler.BulkContainer.EventProxy;
-using Csrs.DataModel.Utils.PDF;
 using System.Reflection;
-using Csrs.Modeler.ctrlPropertyVarying;
-using Csrs.Modeler.Abstract.FrameSketcher;
-using Csrs.DataModel.Entities.Differors;
 
 using ErrorMessages = Csrs.Common.ErrorMessages;
 using Csrs.Modeler.Sketcher;
-using Csrs.Modeler.BulkContainer.Interface;
-using Csrs.Modeler.BulkContainer.ActiveModel;
 
 namespace Csrs.Modeler.Sketcher
 {

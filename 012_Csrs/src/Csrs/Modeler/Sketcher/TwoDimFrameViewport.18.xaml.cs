@@ -1,17 +1,12 @@
 namespace Csrs.Modeler.Sketcher
 {
-  using Adapters.Profiles;
   using Csrs.Common.CommonEntities;
   using Csrs.Common.CommonEntities.Enumeration;
   using Csrs.Common.Constants;
   using Csrs.Common.EventAggregator;
-  using Csrs.Common.EventAggregator.EventArgs;
   using Csrs.Common.StructuralObjects;
-  using Csrs.CustomControls;
   using Csrs.DataModel.Entities;
   using Csrs.Modeler.Interfaces;
-  using Csrs.Modeler.Modeler;
-  using Csrs.Modeler.Sketcher.LongEntitySketcher;
   using devDept.Eyeshot;
   using devDept.Eyeshot.Entities;
   using devDept.Graphics;
@@ -27,7 +22,6 @@ namespace Csrs.Modeler.Sketcher
   using System.Windows.Controls;
   using System.Windows.Forms;
   using System.Windows.Forms.Integration;
-  using ScreenShot;
   using WinFormMouseEventArgs = System.Windows.Forms.MouseEventArgs;
   using WinFormMouseEventHandler = System.Windows.Forms.MouseEventHandler;
   using WpfControlPanel = System.Windows.Controls.StackPanel;

@@ -1,7 +1,6 @@
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Csrs.Modeler.Factories;
 using Csrs.CustomControls;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Xml.XPath;
-using Csrs.Common.CommonEntities.LinesPlan;
 using Material = Csrs.Common.CommonEntities.Material;
 
 namespace Csrs.Modeler.Sketcher

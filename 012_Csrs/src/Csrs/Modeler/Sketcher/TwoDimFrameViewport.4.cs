@@ -1,8 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
-using Csrs.CustomControls.CSRSDialog;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Sketcher.UserControls;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Labels;
 using devDept.Eyeshot.Entities;
@@ -13,7 +11,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Windows.Controls;
 using devDept.Serialization;
-using DataModel.DbContexts;
 using Csrs.DataModel;
 
 namespace Csrs.Modeler.Sketcher

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Csrs.Common.Framework;
-using Csrs.Common.Utility;
-using Csrs.DataModelEntities.PrincipalParticulars;
-using Csrs.Modeler.Core;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;

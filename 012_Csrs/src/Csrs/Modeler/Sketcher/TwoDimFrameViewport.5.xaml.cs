@@ -8,7 +8,6 @@ using System.Windows.Shapes;
 
 #region Eyeshot assembly import
 using devDept.Eyeshot;
-using devDept.Eyeshot.Translators;
 using devDept.Geometry;
 using devDept.Graphics;
 using devDept.Eyeshot.Entities;

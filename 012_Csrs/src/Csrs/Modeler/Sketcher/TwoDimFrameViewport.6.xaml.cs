@@ -3,17 +3,15 @@ using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Newtonsoft.Json;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.GridData;
-using Csrs.Common.EventModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
-using Csrs.Modeler.BulkCargo;
-using Csrs.Modeler.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -1,6 +1,5 @@
 using Csrs.Common;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Drawings;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;

@@ -5,7 +5,6 @@ namespace Csrs.Modeler.Sketcher
     using System.Linq;
     using System.Windows.Controls;
 
-    using Csrs.Common.CommonEntities.Models;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.StructuralObjects;
     using Csrs.DataModel.Entities;

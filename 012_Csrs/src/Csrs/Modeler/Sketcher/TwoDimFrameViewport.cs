@@ -4,7 +4,6 @@ using devDept.Eyeshot;
 using devDept.Graphics;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
-using devDept.Eyeshot.Translators;
 using Csrs.DataModel.Entities;
 using System.Drawing;
 using devDept.Geometry;
@@ -13,8 +12,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Csrs.Common;
 using System.Collections.ObjectModel;
-using Csrs.DataModel.Constants;
-using devDept.Eyeshot.Control;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -18,9 +18,10 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.CommonEntities.Validations;
 using Csrs.Common.Helpers;
 using Csrs.Common.CommonEntities;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 
 namespace Csrs.Modeler.Sketcher

@@ -11,11 +11,11 @@ using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using Csrs.Modeler.Enum;
-using Csrs.Modeler.Enum.Common;
 using Csrs.Modeler.Interfaces;
 using Point = System.Drawing.Point;
 using Csrs.Common.CommonEntities.Enumeration;
 using Color = System.Drawing.Color;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -1,13 +1,10 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Events;
 using Csrs.Modeler.Geometry;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Report;
 using Csrs.Modeler.Ruler;
-using Csrs.Modeler.Serialize;
-using Csrs.Modeler.SerializeAndDeserialize;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -16,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -4,18 +4,16 @@ using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.LongAssessment;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Csrs.Modeler.Messaging;
 using Csrs.Modeler.Geometry;
 using Csrs.Modeler.Interfaces;
 using devDept.Graphics;
-using Csrs.Plating.Entities;
 using Csrs.Resources;
 using System.Drawing;
 using System.Linq;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler.Sketcher
 {

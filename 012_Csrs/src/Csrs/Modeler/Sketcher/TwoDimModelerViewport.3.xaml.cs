@@ -1,15 +1,11 @@
 using devDept.Eyeshot;
-using devDept.Eyeshot.Controls;
 using devDept.Serialization;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.Events;
 using Csrs.Common.StructuralObjects;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.CustomAttribute;
-using Csrs.Modeler.Helpers;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Ruler;
 using Microsoft.Practices.Prism.Events;

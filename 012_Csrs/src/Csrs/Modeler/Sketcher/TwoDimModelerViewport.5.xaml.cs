@@ -1,10 +1,6 @@
-using Csrs.Common.Constants.ColorConstants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Utility;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.MathUtility;
-using Csrs.Modeler.MeshPlateAnalysis;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
@@ -14,8 +10,6 @@ using System;
 using Csrs.Common;
 using System.Collections.Generic;
 using System.Linq;
-using Csrs.Modeler.ModelerUtility;
-using Csrs.Common.Constants.ColorConstants.Labels;
 using Csrs.Common.Constants;
 
 namespace Csrs.Modeler.Sketcher

@@ -7,13 +7,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 
-using Csrs.Modeler.Displayer;
-using static Csrs.Modeler.Sketcher.EntityGenerator;
-using static Csrs.Modeler.Sketcher.DimensionGenerator;
-using static Csrs.Modeler.Sketcher.IMessageGenerator;
-using static Csrs.Common.CommonEntities.Constants;
 
-using Csrs.Modeler.LongitudinalStiffeners;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
 using System.Windows.Input;
@@ -22,7 +16,6 @@ using System.Windows;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Legend;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Modeler.ImageResource;
 using System.Drawing;
 using Color = System.Drawing.Color;
 using System.Windows.Interop;

@@ -1,8 +1,6 @@
 using Csrs.Common;
-using Csrs.Common.SectionManagementEntities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Translators;
 using devDept.Geometry;
 using System;
 using System.Collections.Generic;
@@ -11,14 +9,10 @@ using System.Windows;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Common.Bootstrapper;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Models;
-using Csrs.Common.CommonEntities.Symbology;
 using System.Windows.Input;
 using devDept.Eyeshot.Labels;
 using Csrs.Common.CommonEntities;
-using Csrs.UserService;
 using Point2D = devDept.Geometry.Point2D;
 using Point3D = devDept.Geometry.Point3D;
 using Text = devDept.Eyeshot.Entities.Text;
@@ -30,8 +24,6 @@ using IGES = devDept.Eyeshot.Translators.IGES;
 using CsrsPenPalette = Csrs.Common.SectionManagementEntities.CsrsPenPalette;
 using Csrs.DataModel;
 using Csrs.Modeler.Constants;
-using Csrs.Modeler.Globals;
-using Csrs.Modeler.ViewModels;
 using System.Text.RegularExpressions;
 
 

@@ -1,8 +1,5 @@
 using Csrs.Common.Constants;
-using Csrs.Common.ModelerEventAggregator.Events;
-using Csrs.Common.Resources;
 using Csrs.DataModelEntities;
-using Csrs.Common.Prism.Events.Jumbo;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
@@ -15,7 +12,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Point3D = devDept.Geometry.Point3D;
-using Csrs.Modeler.QueryHandler;
 using UserControl = System.Windows.Controls.UserControl;
 using Csrs.Modeler.Interfaces;
 

@@ -4,15 +4,11 @@ using System.Drawing;
 using System.Linq;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using Csrs.Common.Constant;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Utilities;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.LongAssessmentAreas;
-using Csrs.Modeler.Sketcher.PropertyWindowService;
 using devDept.Graphics;
 
 namespace Csrs.Modeler.Sketcher

@@ -19,26 +19,18 @@ namespace Csrs.Modeler.Sketcher
     using devDept.Eyeshot.Entities;
     using devDept.Geometry;
     using devDept.Graphics;
-    using devDept.Eyeshot.Translators;
     using Csrs.DataModel.Entities;
-    using Csrs.Common.BaseClasses;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.DataModel;
     using Csrs.Common;
-    using Csrs.Common.CommonEntities.ErrorWarningManager;
     using Button = System.Windows.Controls.Button;
     using ColorDialog = System.Windows.Forms.ColorDialog;
-    using Csrs.Common.BaseClasses.Enumeration;
     using Csrs.Common.CommonEntities;
-    using Csrs.Modeler.PopupMenu;
-    using Csrs.Modeler.Tools;
-    using Csrs.Modeler.PlateFamily.EPP;
-    using Csrs.CustomControls.Diagram;
     using System.Windows.Forms;
-    using Csrs.Common.CommonEntities.Events;
     using Csrs.Modeler.Interfaces;
-    using Csrs.CustomControls.Busyindicator;
     using System.ComponentModel.Design;
+    using Point3D = devDept.Geometry.Point3D;
+    using Line = devDept.Eyeshot.Entities.Line;
 
     #endregion
 

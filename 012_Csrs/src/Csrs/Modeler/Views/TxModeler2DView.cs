@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Csrs.Common.CommonEntities.Bases;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Modeler.Drawings;
 using Csrs.Modeler.Grid;
-using Csrs.ModelerHelper;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;

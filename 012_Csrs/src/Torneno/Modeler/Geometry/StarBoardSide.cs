@@ -99,7 +99,7 @@ namespace Csrs.Modeler.Geometry
                             if (viewPort.GetDisplayMode() != DisplayModeType.SpaceMode && viewPort.GetDisplayMode() != DisplayModeType.InputValidationMode
                                 && !geometry.IsLocked())
                             {
-                                draw(mirrorEntity.Vertices);
+                                draw(mirrorEntity.Vertices.ToArray());
                             }
                         }
                     }
@@ -116,7 +116,7 @@ namespace Csrs.Modeler.Geometry
                                 || viewPort.GetDisplayMode() == DisplayModeType.StrakeMode ||
                                 viewPort.GetDisplayMode() == DisplayModeType.InputValidationMode)
                             {
-                                draw(mirrorEntity.Vertices);
+                                draw(mirrorEntity.Vertices.ToArray());
                             }
                         }
                     }
@@ -142,9 +142,9 @@ namespace Csrs.Modeler.Geometry
                             if (viewPort.GetDisplayMode() == DisplayModeType.StrakeMode || viewPort.GetDisplayMode() == DisplayModeType.HullgirderResultMode || viewPort.GetDisplayMode() == DisplayModeType.InputValidationMode)
                             {
                                 // Collision-struct strakes are never mirrored.
-                                if (strake.GetStrakeType() != Common.CommonEntities.Enumeration.StrakeTypes.COLLISION_STRUCT)
+                                if (strake.StrakeType != Common.CommonEntities.Enumeration.StrakeTypes.COLLISION_STRUCT)
                                 {
-                                    draw(mirrorEntity.Vertices);
+                                    draw(mirrorEntity.Vertices.ToArray());
                                     //For  mirroring strake traingles 
 
                                     double multiplier = 0.0;
@@ -154,7 +154,7 @@ namespace Csrs.Modeler.Geometry
                                     Point3D tangentToUse = strake.PointAt(multiplier);
                                     if (!strake.Frame && strake.IsOutboard())
                                     {
-                                        strake.TooltipAt(strake.Length(), tangentToUse, strake.TangentAt(multiplier));
+                                        strake.DrawSeamStarBDSide(strake.Length(), tangentToUse, strake.TangentAt(multiplier));
                                     }
                                 }
                             }
@@ -168,7 +168,7 @@ namespace Csrs.Modeler.Geometry
                         {
                             if (viewPort.GetDisplayMode() == DisplayModeType.StiffenerMode || viewPort.GetDisplayMode() == DisplayModeType.StiffenerSpanMode || viewPort.GetDisplayMode() == DisplayModeType.StiffenerSectionMode)
                             {
-                                drawpts(mirrorEntity.Vertices);
+                                drawpts(mirrorEntity.Vertices.ToArray());
                             }
                         }
                     }
@@ -177,14 +177,14 @@ namespace Csrs.Modeler.Geometry
                     {
                         if (viewPort.GetDisplayMode() == DisplayModeType.EppMode || viewPort.GetDisplayMode() == DisplayModeType.InputValidationMode)
                         {
-                            draw(mirrorEntity.Vertices);
+                            draw(mirrorEntity.Vertices.ToArray());
                             EndPointPosition epp = (EndPointPosition)entity;
 
                             //For  mirroring epp hinge texts
                             double multiplier = 0.0;
                             epp.GetParamFromLength(epp.Length(), out multiplier);
                             Point3D tangentToUse = epp.PointAt(multiplier);
-                            epp.TooltipAt(epp.Length(), tangentToUse, epp.TangentAt(multiplier));
+                            epp.DrawEppStrakeBoundarySBSide(epp.Length(), tangentToUse, epp.TangentAt(multiplier));
                         }
                     }
                 }

@@ -6,13 +6,9 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System.Drawing;
-using devDept.Legacy;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Modeler.SectionEditor;
-using Csrs.Modeler.ExportSDNF;
 using System.Windows.Input;
-using Csrs.Common.InputContants;
 using System.IO.Packaging;
 using System.Windows.Forms;
 namespace Csrs.Modeler.Legend

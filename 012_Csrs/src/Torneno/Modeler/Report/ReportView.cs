@@ -8,6 +8,7 @@ using devDept.Geometry;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using Csrs.DataModel.Entities;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler.Report
 

@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.Utility;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;

@@ -1,7 +1,4 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.EventAggregatorEntities;
-using Csrs.CustomControls.TwoDimAffix;
-using Csrs.CustomControls.Utilities;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;

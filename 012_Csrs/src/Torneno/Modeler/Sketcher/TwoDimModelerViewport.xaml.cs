@@ -1,13 +1,8 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
-using Csrs.DataModelEntities.Entities; 
-using Csrs.Modeler.DomainEntities;
-using Csrs.Modeler.Enums;
 using Csrs.Modeler.Event.Operations;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Localization;
-using Csrs.Modeler.PickOption;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;

@@ -4,7 +4,6 @@ using System.Linq;
 using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Csrs.Modeler.TxUtilities.EntityUtility;
 using OpenGL;
 
 namespace Csrs.Modeler.Transverse

@@ -1,4 +1,3 @@
-using Csrs.Modeler.TxUtilities.Graph;
 using devDept.Eyeshot.Entities;
 using System.Collections.Generic;
 

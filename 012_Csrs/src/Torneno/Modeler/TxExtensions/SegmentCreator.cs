@@ -1,6 +1,4 @@
 using Csrs.Modeler.Interfaces.Transverse;
-using Csrs.Modeler.Transverse.IntersectionCurves;
-using Csrs.Modeler.TxUtilities.Graph;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 

@@ -5,10 +5,6 @@ using Csrs.Modeler.Interfaces.Transverse;
 using devDept.Eyeshot.Entities;
 using devDept.Serialization;
 using devDept.Geometry;
-using Csrs.Modeler.TxUtilities.EntityUtility;
-using Csrs.Modeler.Transverse.ILongitudinal;
-using Csrs.Modeler.Maneuvering;
-using Csrs.Common.Utility.Logger;
 
 namespace Csrs.Modeler.TxExtensions
 {

@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.TransverseDBEntities;
 
 namespace Csrs.Modeler.Interfaces.Transverse
 {

@@ -1,15 +1,10 @@
 using Csrs.Common;
-using Csrs.Common.DrawLineLogic.Interfaces;
 using Csrs.Common.Interfaces;
-using Csrs.Common.Utility;
 using Csrs.DataModelEntities;
-using Csrs.DataModelEntities.TableWithout;
 using Csrs.Modeler.Event;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Interfaces.Communication;
 using Csrs.Modeler.Interfaces.Transverse;
 using Csrs.Modeler.Ruler;
-using Csrs.Modeler.Rulers;
 using Csrs.Modeler.Transverse;
 using Csrs.Modeler.Views;
 using devDept.Eyeshot;

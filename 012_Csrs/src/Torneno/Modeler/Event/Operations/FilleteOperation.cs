@@ -1,6 +1,4 @@
-using Csrs.Modeler.Event.Interfaces;
 using Csrs.Modeler.Sketcher;
-using Csrs.Modeler.Sketcher.TransverseElementCaches;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using System;

@@ -1,9 +1,6 @@
 using Csrs.Common;
-using Csrs.Common.CommonEntities.EntityInterface;
-using Csrs.Common.Value;
 using Csrs.Modeler.Interfaces.Transverse;
 using Csrs.Modeler.Transverse;
-using Csrs.Modeler.Transverse.ILongitudinal;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;

@@ -1,10 +1,6 @@
-using Csrs.Command.Implementations.Seam.Event;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Wiring;
-using Csrs.Framework.Logger.Event;
 using Csrs.Modeler.Enum;
-using Csrs.Modeler.Event.Serialization;
 using Csrs.Modeler.Interfaces.Transverse;
 using Csrs.Modeler.Transverse;
 using devDept.Eyeshot;

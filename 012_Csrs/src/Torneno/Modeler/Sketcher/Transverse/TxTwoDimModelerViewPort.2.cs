@@ -1,8 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Helpers;
-using Csrs.Common.Interfaces.Events;
 using Csrs.Modeler.Event;
-using Csrs.Modeler.Helpers;
 using Csrs.Modeler.Interfaces.ILongitudinal;
 using Csrs.Modeler.Interfaces.Transverse;
 using Csrs.Modeler.Transverse;

@@ -5,11 +5,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Csrs.Common.Core;
-    using Csrs.Menu.Configurator.Menu;
     using Csrs.Modeler.Interfaces;
     using Csrs.Modeler.Transverse;
-    using Csrs.Modeler.ViewModel.Transverse;
     using devDept.Eyeshot;
     using devDept.Geometry;
     using devDept.Graphics;
@@ -20,9 +17,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
     using Csrs.Common.Services;
     using System.Windows.Documents;
     using System.Windows;
-    using devDept.Eyeshot.Control;
     using System.Windows.Media;
-    using Csrs.Modeler.Screen.Visualisation;
     using System.Media;
 
     #endregion

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Csrs.Modeler.Enums;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Interfaces.Transverse;
 using Csrs.Modeler.Views;

@@ -9,18 +9,13 @@ using System.Windows.Shapes;
 #region Eyeshot References
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Geometry;
 using devDept.Geometry;
-using devDept.Eyeshot.Rendering;
 using devDept.Graphics;
 using Csrs.Common;
-using Csrs.CustomControls.Modeler;
 using Csrs.DataModelEntities;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Interfaces.Transverse;
-using Csrs.Modeler.Sketcher.PreDefined;
 using Csrs.Modeler.Transverse;
-using Csrs.Modeler.Interfaces.Transverse.Transverse;
 using Color = System.Drawing.Color;
 using Polyline = devDept.Eyeshot.Entities.Polyline;
 

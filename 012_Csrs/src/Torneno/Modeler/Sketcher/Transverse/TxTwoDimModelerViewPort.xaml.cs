@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using devDept.Eyeshot;
 using devDept.Geometry;
-using Csrs.Common.Log;
-using Csrs.Common.Utility;
 using Csrs.Common.EventAggregator;
 using Csrs.Modeler.Event;
 using Csrs.Modeler.Enum;

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.DataModel.Entities;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
+
+namespace Csrs.Modeler
+{
+    /// <summary>Members of the geometry its callers use that no piece of it holds (written from those callers).</summary>
+    partial class ModelGeometry
+    {
+        /// <summary>Curve parameter of the point of the geometry nearest to the given point.</summary>
+        internal bool GetParamFromPoint(Point3D point, out double param) => ClosestPointTo(point, out param);
+
+        /// <summary>Whether the turn from a through b to c runs clockwise in the section plane (Y right, Z up).</summary>
+        private static bool ArcDirection(Point3D a, Point3D b, Point3D c) =>
+            (b.Y - a.Y) * (c.Z - a.Z) - (b.Z - a.Z) * (c.Y - a.Y) < 0;
+
+        private bool UpdateAttachedComponents(string title, string message) => OnRaiseNotification(title, message);
+
+        /// <summary>Direction of the geometry in the section plane, in degrees from +Y (0 to 360); null for an empty geometry.</summary>
+        internal double? GetNetVentralAngle()
+        {
+            if (CurveList.Count == 0)
+                return null;
+            var d = EndPoint - StartPoint;
+            double angle = Math.Atan2(d.Z, d.Y) * 180 / Math.PI;
+            return angle < 0 ? angle + 360 : angle;
+        }
+
+        internal double? ViewAngle => GetNetVentralAngle();
+
+        /// <summary>Whether the geometry is locked against change (a locked geometry is not mirrored to starboard).</summary>
+        internal bool Locked { get; set; }
+        internal bool IsLocked() => Locked;
+
+        /// <summary>Asks Validate to check the geometry's segments.</summary>
+        internal bool ConstraintsValidation { get; set; }
+        /// <summary>The geometry was changed and validated after a node move.</summary>
+        internal bool IsUpdated { get; set; }
+        /// <summary>The entity is to be recompiled at the next redraw.</summary>
+        internal bool NeedsRebuild { get; set; }
+
+        /// <summary>True when every segment has a length and each starts where the one before ends.</summary>
+        internal bool Validate()
+        {
+            if (!ConstraintsValidation)
+                return true;
+            for (int i = 0; i < CurveList.Count; i++)
+            {
+                if (CurveList[i].Length() <= 0)
+                    return false;
+                if (i > 0 && CurveList[i].StartPoint.DistanceTo(CurveList[i - 1].EndPoint) > 0.01 && CurveList[i].EndPoint.DistanceTo(CurveList[i - 1].EndPoint) > 0.01)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>Refreshes the label of the moved node.</summary>
+        internal void HandleLabelUpdate(int nodeId, SectionModel section, Dictionary<int, Entity> segments) =>
+            ParentSection?.m_NodeLabelManager?.UpdateNodeLabels(nodeId);
+
+        #region Fillet of two lines
+        /// <summary>The point the two lines share.</summary>
+        private static Point3D GetOriginPoint(ICurve line1, ICurve line2) =>
+            new[] { line1.StartPoint, line1.EndPoint }.OrderBy(p => Math.Min(p.DistanceTo(line2.StartPoint), p.DistanceTo(line2.EndPoint))).First();
+
+        /// <summary>The end of the line away from the origin.</summary>
+        private static Point3D GetEndPoint(ICurve line, Point3D origin) =>
+            line.StartPoint.DistanceTo(origin) < line.EndPoint.DistanceTo(origin) ? line.EndPoint : line.StartPoint;
+
+        /// <summary>Direction from (y0, z0) to (y1, z1) in degrees (0 to 360).</summary>
+        private static double GetAngle(double y0, double z0, double y1, double z1)
+        {
+            double angle = Math.Atan2(z1 - z0, y1 - y0) * 180 / Math.PI;
+            return angle < 0 ? angle + 360 : angle;
+        }
+
+        /// <summary>Direction (degrees) that halves the smaller angle between the two directions.</summary>
+        private static double GetBisectingAngle(double angle1, double angle2, double radius)
+        {
+            double between = angle2 - angle1;
+            if (between > 180) between -= 360;
+            if (between < -180) between += 360;
+            double bisect = angle1 + between / 2;
+            return bisect < 0 ? bisect + 360 : bisect % 360;
+        }
+
+        /// <summary>Tangent points on both lines and the centre of the fillet arc of the radius at their common point.</summary>
+        private static void GetStartAnEndAndCenter(ICurve line1, double angle1, ICurve line2, double angle2, double bisectingAngle, double radius, Point3D origin,
+            out Point3D start, out Point3D end, out Point3D center)
+        {
+            double half = Math.Abs(angle2 - angle1);
+            if (half > 180) half = 360 - half;
+            half = half / 2 * Math.PI / 180;
+            double along = radius / Math.Tan(half), toCenter = radius / Math.Sin(half);
+            Point3D At(double degrees, double distance) =>
+                new Point3D(origin.X, origin.Y + distance * Math.Cos(degrees * Math.PI / 180), origin.Z + distance * Math.Sin(degrees * Math.PI / 180));
+            start = At(angle1, along);
+            end = At(angle2, along);
+            center = At(bisectingAngle, toCenter);
+        }
+        #endregion
+    }
+}

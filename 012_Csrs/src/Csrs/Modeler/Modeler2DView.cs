@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using devDept.Eyeshot;
+using devDept.Geometry;
+
+namespace Csrs.Modeler
+{
+    /// <summary>
+    /// The cross-section modeler's Eyeshot view (written from its callers: the sketcher viewport,
+    /// SectionGeometry, the pick manager and RuleEngineEyeshot). It holds the section being
+    /// sketched and the sketcher's modes. A background view (RuleEngineEyeshot's) holds a section
+    /// for the rule engine without being shown.
+    /// </summary>
+    public partial class Modeler2DView : TwoDimView
+    {
+        private readonly bool m_isBackground;
+        private SectionGeometry m_section;
+        private bool m_updating;
+
+        internal Modeler2DView(bool isBackground)
+        {
+            m_isBackground = isBackground;
+        }
+
+        /// <summary>The shared sketcher view, or a new background view.</summary>
+        internal static Modeler2DView GetInstance(bool isBackground) =>
+            isBackground ? new Modeler2DView(true) : SingletonModeler2DView.Instance;
+
+        /// <summary>Whether the starboard (mirrored) half of the section is shown.</summary>
+        internal static bool StBDVisibility { get; set; }
+
+        /// <summary>The geometry selected in the sketcher, drawn highlighted.</summary>
+        internal static int SelectedGeometryId { get; set; }
+
+        internal SelectionModeType SelectionMode { get; set; }
+        internal SelectionModeType SelectMode { get => SelectionMode; set => SelectionMode = value; }
+        internal void SetSelectionMode(SelectionModeType mode) => SelectionMode = mode;
+        internal SelectionModeType GetSelectionMode() => SelectionMode;
+        internal SelectionModeType getSelectedModeType() => SelectionMode;
+
+        internal DisplayModeType DisplayModeType { get; set; }
+        internal DisplayModeType CurrentDisplayMode { get => DisplayModeType; set => DisplayModeType = value; }
+        internal DisplayModeType GetDisplayMode() => DisplayModeType;
+
+        /// <summary>The points of the rubber band drawn while a dimension is being placed.</summary>
+        internal List<Point3D> RubberBandPoints { get; set; }
+        /// <summary>Whether the point being picked is a segment's middle (actualMidPt).</summary>
+        internal bool ismidpoint { get; set; }
+        internal Point3D actualMidPt { get; set; }
+
+        /// <summary>The section sketched in this view, made new.</summary>
+        internal SectionGeometry LoadSketch()
+        {
+            m_section = new SectionGeometry(this);
+            SectionGeometry.CurrentLayout = m_section;
+            return m_section;
+        }
+
+        /// <summary>Empties the view for a new sketch.</summary>
+        internal void InitSketcher()
+        {
+            Entities.Clear();
+            Labels.Clear();
+            RubberBandPoints = null;
+            SelectionMode = SelectionModeType.None;
+        }
+
+        /// <summary>A section is being loaded into the view (until EndUpdate).</summary>
+        internal void BeginUpdate() => m_updating = true;
+        internal void EndUpdate() => m_updating = false;
+        internal bool CheckModelerNotInLoadUnloadState() => !m_updating;
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Csrs.Modeler
+{
+    /// <summary>Members of the end-point position its callers use that its file lacks (written from those callers).</summary>
+    partial class EndPointPosition
+    {
+        /// <summary>Whether the position is drawn in the weld colours of the strake it lies on.</summary>
+        internal bool IsWeldColorRequired { get; set; }
+        /// <summary>The ids whose colours the position is drawn in.</summary>
+        internal List<int> LineColors { get; } = new List<int>();
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common;
+using Csrs.DataModel.Entities;
+using Csrs.Modeler;
+using Csrs.Modeler.Sketcher;
+using Csrs.Tests.Common;
+using Unity;
+using Xunit;
+
+namespace Csrs.Tests.Modeler
+{
+    /// <summary>
+    /// The cross-section model the rule engine reads (M5): a section built here is loaded into
+    /// RuleEngineEyeshot, which hands back strake, stiffener and end-point geometry.
+    /// </summary>
+    [Collection("Common")]
+    public class ModelerSectionTests
+    {
+        /// <summary>
+        /// The views load their cursors from the program's folder (here the test runner's), as the
+        /// installed program finds them next to its executable.
+        /// </summary>
+        internal static void PlaceCursors()
+        {
+            string from = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(ModelerSectionTests).Assembly.Location), "Cursors");
+            string to = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Cursors");
+            System.IO.Directory.CreateDirectory(to);
+            foreach (string cursor in System.IO.Directory.GetFiles(from, "*.cur"))
+                System.IO.File.Copy(cursor, System.IO.Path.Combine(to, System.IO.Path.GetFileName(cursor)), true);
+        }
+
+        /// <summary>
+        /// An L-shaped plate: bottom from the centreline out to Y 8000, then up the side to Z 6000,
+        /// one strake over both legs, a stiffener on the bottom and an end-point position on each leg.
+        /// </summary>
+        internal static SectionModel LSection()
+        {
+            var container = CommonSetup.Container();
+            container.RegisterInstance(typeof(Root), "Root", new Root());
+            if (!container.IsRegistered<IDialogService>())
+                container.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new Unity.Lifetime.ContainerControlledLifetimeManager());
+
+            var section = new SectionModel();
+            section.SectionID.Value = 7;
+            section.GlobalNodeList = new List<Node> { Node(1, 0, 0), Node(2, 8000, 0), Node(3, 8000, 6000) };
+            section.GlobalEdgeList = new List<Edge> { Edge(1, 1, 2), Edge(2, 2, 3) };
+            var geometry = new GeometryModel();
+            geometry.GeometryID.Value = 1;
+            geometry.EdgeList = new List<int> { 1, 2 };
+            section.GeometryList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel> { geometry };
+
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 1;
+            strake.GeometryID.Value = 1;
+            strake.StartY.Value = 0; strake.StartZ.Value = 0;
+            strake.EndY.Value = 8000; strake.EndZ.Value = 6000;
+            section.StrakeList = new List<StrakeModel> { strake };
+
+            var stiffener = new StiffenerProperty();
+            stiffener.ID = new Csrs.Common.Base.DataAttribute<int>(1);
+            stiffener.GeometryID.Value = 1;
+            stiffener.StiffGroupID.Value = 1;
+            stiffener.StiffenerY.Value = 4000; stiffener.StiffenerZ.Value = 0;
+            section.StiffenersList = new List<StiffenerProperty> { stiffener };
+
+            section.EppList = new List<EPPModel> { Epp(1, 0, 0, 4000, 0), Epp(2, 8000, 0, 8000, 3000) };
+            return section;
+        }
+
+        private static Node Node(int id, double y, double z)
+        {
+            var node = new Node();
+            node.NodeID.Value = id;
+            node.X.Value = 0; node.Y.Value = y; node.Z.Value = z;
+            return node;
+        }
+
+        private static Edge Edge(int id, int start, int end)
+        {
+            var edge = new Edge();
+            edge.EdgeID.Value = id;
+            edge.StartNodeID.Value = start;
+            edge.EndNodeID.Value = end;
+            edge.ConnectionType.Value = ConnectionType.Line;
+            return edge;
+        }
+
+        private static EPPModel Epp(int id, double y0, double z0, double y1, double z1)
+        {
+            var epp = new EPPModel();
+            epp.EPPId.Value = id;
+            epp.RefGeomID.Value = 1;
+            epp.EPPLabel.Value = "P" + id;
+            epp.StartY.Value = y0; epp.StartZ.Value = z0;
+            epp.EndY.Value = y1; epp.EndZ.Value = z1;
+            return epp;
+        }
+
+        [Fact]
+        public void LoadSection_ReadsBackStrakeKnuckleAndEndPointGeometry()
+        {
+            PlaceCursors();
+            var section = LSection();
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+            var kernel = (IRuleEngineKernel)engine;
+
+            // The strake turns at the corner of the L.
+            var knuckle = kernel.KnucklePointOnStrake(section.StrakeList[0]);
+            Assert.Equal(8000, knuckle.Y.Value, 3);
+            Assert.Equal(0, knuckle.Z.Value, 3);
+            // Each end-point position covers its stretch of plate, and the two legs meet square.
+            Assert.Equal(4000, kernel.GetStiffenedPlateLength(1), 3);
+            Assert.Equal(3000, kernel.GetStiffenedPlateLength(2), 3);
+            Assert.Equal(90, kernel.AngleBetweenEPP(1, 2), 3);
+        }
+    }
+}
