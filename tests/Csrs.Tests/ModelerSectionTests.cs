@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
 using Csrs.DataModel.Entities;
@@ -69,6 +70,39 @@ namespace Csrs.Tests.Modeler
             return section;
         }
 
+        /// <summary>
+        /// Two cells side by side: a 10000 wide, 4000 high box split by a wall at Y 5000; each side
+        /// of a cell is a strake of its own geometry.
+        /// </summary>
+        internal static SectionModel TwoCells()
+        {
+            var section = LSection();
+            section.GlobalNodeList = new List<Node> { Node(1, 0, 0), Node(2, 5000, 0), Node(3, 10000, 0), Node(4, 10000, 4000), Node(5, 5000, 4000), Node(6, 0, 4000) };
+            var sides = new[] { new[] { 1, 2 }, new[] { 2, 3 }, new[] { 3, 4 }, new[] { 4, 5 }, new[] { 5, 6 }, new[] { 6, 1 }, new[] { 2, 5 } };
+            section.GlobalEdgeList = new List<Edge>();
+            section.GeometryList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel>();
+            section.StrakeList = new List<StrakeModel>();
+            for (int i = 0; i < sides.Length; i++)
+            {
+                int id = i + 1;
+                section.GlobalEdgeList.Add(Edge(id, sides[i][0], sides[i][1]));
+                var geometry = new GeometryModel();
+                geometry.GeometryID.Value = id;
+                geometry.EdgeList = new List<int> { id };
+                section.GeometryList.Add(geometry);
+                Node from = section.GlobalNodeList[sides[i][0] - 1], to = section.GlobalNodeList[sides[i][1] - 1];
+                var strake = new StrakeModel();
+                strake.StrakeID.Value = id;
+                strake.GeometryID.Value = id;
+                strake.StartY.Value = from.Y.Value; strake.StartZ.Value = from.Z.Value;
+                strake.EndY.Value = to.Y.Value; strake.EndZ.Value = to.Z.Value;
+                section.StrakeList.Add(strake);
+            }
+            section.StiffenersList = new List<StiffenerProperty>();
+            section.EppList = new List<EPPModel>();
+            return section;
+        }
+
         private static Node Node(int id, double y, double z)
         {
             var node = new Node();
@@ -115,6 +149,24 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(4000, kernel.GetStiffenedPlateLength(1), 3);
             Assert.Equal(3000, kernel.GetStiffenedPlateLength(2), 3);
             Assert.Equal(90, kernel.AngleBetweenEPP(1, 2), 3);
+        }
+
+        [Fact]
+        public void ShearFlowSpaceIdentification_FindsBothCellsOfATwoCellSection()
+        {
+            PlaceCursors();
+            var section = TwoCells();
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+
+            ((IRuleEngineKernel)engine).ShearFlowSpaceIdentification();
+
+            var spaces = section.LongShearFlowModel.ShearSpaceList;
+            // Each cell is found, bounded by its four strakes, the middle wall (strake 7) by both;
+            // the walk also closes the outer boundary, which holds no wall.
+            Assert.Contains(spaces, s => s.AssocaiatedStrakeList.OrderBy(i => i).SequenceEqual(new[] { 1, 5, 6, 7 }));
+            Assert.Contains(spaces, s => s.AssocaiatedStrakeList.OrderBy(i => i).SequenceEqual(new[] { 2, 3, 4, 7 }));
+            Assert.All(spaces.Where(s => !s.AssocaiatedStrakeList.Contains(7)), s => Assert.Equal(6, s.AssocaiatedStrakeList.Count));
         }
     }
 }

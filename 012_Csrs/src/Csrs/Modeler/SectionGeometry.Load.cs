@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -138,11 +139,37 @@ namespace Csrs.Modeler
             }
         }
 
-        /// <summary>The layer allocation for the given section model, which becomes the section's model.</summary>
+        /// <summary>
+        /// The layer allocation for the given section model (which becomes the section's model), and
+        /// the strake topology the space detection walks: a junction at each strake end (ends within
+        /// a unit share one), each strake running through its two junctions, and at each junction the
+        /// bearing (radians, 0 to 2π from +Y towards +Z) to every junction a strake leads to.
+        /// </summary>
         internal void AllocateSectionTopologyLayers(SectionModel section)
         {
             m_sectionDataModel = section;
             SectionTopologyLayersAllocation();
+            m_gloablStrakeNodeList.Clear();
+            StrakeNode Junction(Point3D p)
+            {
+                string key = Math.Round(p.X) + "=" + Math.Round(p.Y) + "=" + Math.Round(p.Z);
+                if (!m_gloablStrakeNodeList.TryGetValue(key, out StrakeNode node))
+                {
+                    m_gloablStrakeNodeList[key] = node = new StrakeNode(p.X, p.Y, p.Z) { NodeId = key };
+                    node.InitAngleList();
+                }
+                return node;
+            }
+            foreach (LongStrake strake in LongStrakeList.Values.SelectMany(s => s))
+            {
+                StrakeNode start = Junction(strake.StartPoint), end = Junction(strake.EndPoint);
+                strake.StrakePoints.Clear();
+                strake.StrakePoints.Add(start);
+                strake.StrakePoints.Add(end);
+                double bearing = Math.Atan2(end.Z - start.Z, end.Y - start.Y);
+                start.NodeConnectivityListAngle[end.NodeId] = bearing < 0 ? bearing + 2 * Math.PI : bearing;
+                end.NodeConnectivityListAngle[start.NodeId] = bearing + Math.PI < 2 * Math.PI ? bearing + Math.PI : bearing - Math.PI;
+            }
         }
     }
 }
