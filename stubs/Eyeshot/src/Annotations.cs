@@ -32,8 +32,9 @@ namespace devDept.Eyeshot.Entities
     public class Point : Annotation
     {
         public Point(Point3D position, float size = 1) : base(position) { Size = size; }
-        public Point(double x, double y, double z = 0) : this(new Point3D(x, y, z)) { }
+        public Point(double x, double y, double z = 0, float size = 1) : this(new Point3D(x, y, z), size) { }
         public Point3D Position => Vertices[0];
+        public Point3D StartPoint => Position;
         public float Size { get; set; }
     }
 
@@ -48,6 +49,12 @@ namespace devDept.Eyeshot.Entities
         public string TextString { get; set; }
         public double Height { get; set; }
         public textAlignment Alignment { get; set; }
+    }
+
+    /// <summary>A face through four points.</summary>
+    public class Quad : Annotation
+    {
+        public Quad(Point3D p1, Point3D p2, Point3D p3, Point3D p4) : base(p1, p2, p3, p4) { }
     }
 
     public abstract class Dimension : Annotation
@@ -82,7 +89,10 @@ namespace devDept.Eyeshot.Entities
         }
         public Point3D StartPoint => Vertices[0];
         public Point3D EndPoint => Vertices[1];
-        public Point3D DimLinePosition => Vertices[2];
+        public Point3D DimLinePosition { get => Vertices[2]; set => Vertices[2] = value; }
+        public int NumberOfDecimals { get; set; } = 2;
+        /// <summary>The dimension reads from its end point back.</summary>
+        public bool Backward { get; set; }
         public double Distance => StartPoint.DistanceTo(EndPoint);
     }
 

@@ -21,7 +21,7 @@ namespace devDept.Eyeshot.Entities
         CompileOnly
     }
 
-    public abstract class Entity : ICloneable, System.Runtime.Serialization.ISerializable
+    public abstract class Entity : ICloneable, IDisposable, System.Runtime.Serialization.ISerializable
     {
         protected Entity() { }
 

@@ -142,6 +142,31 @@ namespace devDept.Eyeshot
             return world != null;
         }
 
+        /// <summary>The vertex of the entities nearest to the screen point within the tolerance (pixels); false when none.</summary>
+        public bool FindClosestVertex(Point screen, int tolerance, out Point3D vertex)
+        {
+            vertex = null;
+            double best = tolerance;
+            foreach (var e in Entities)
+            {
+                if (e.Vertices == null) e.Regen(0.01);
+                foreach (var v in e.Vertices ?? new List<Point3D>())
+                {
+                    var s = WorldToScreen(v);
+                    double d = Math.Sqrt((s.X - screen.X) * (s.X - screen.X) + (Height - s.Y - screen.Y) * (Height - s.Y - screen.Y));
+                    if (d <= best) { best = d; vertex = v; }
+                }
+            }
+            return vertex != null;
+        }
+
+        /// <summary>The last entity whose box holds the screen point (within 2 pixels), or null.</summary>
+        public Entity GetEntityUnderMouseCursor(Point screen)
+        {
+            var hits = GetAllCrossingEntities(new Rectangle(screen.X - 2, screen.Y - 2, 4, 4));
+            return hits.Length == 0 ? null : Entities[hits[hits.Length - 1]];
+        }
+
         /// <summary>Indices of the entities whose box meets the screen rectangle (Y from the top).</summary>
         public int[] GetAllCrossingEntities(Rectangle selectionBox) => Pick(selectionBox, false);
 
@@ -246,6 +271,12 @@ namespace devDept.Eyeshot
     public class Viewport
     {
         public Viewport() { }
+        public bool ShowVertices { get; set; }
+        public bool AutoHideLabels { get; set; }
+        public displayType DisplayMode { get; set; }
+        public Grid[] Grids { get; set; }
+        public viewType View { get; private set; } = viewType.Front;
+        public void SetView(viewType view) => View = view;
         public Point Location { get; set; }
         public Size Size { get; set; } = new Size(800, 600);
         public bool ShowLabels { get; set; } = true;

@@ -46,6 +46,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the modeler uses.
         Admin,
         Modeling,
+        Strake,
         // Errors of any source are logged as errors.
         Errors = Error,
         FileError = Error,

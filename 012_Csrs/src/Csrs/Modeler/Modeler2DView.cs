@@ -64,6 +64,22 @@ namespace Csrs.Modeler
             SelectionMode = SelectionModeType.None;
         }
 
+        /// <summary>Switches the overlay drawing to the flat screen mode (on) and back.</summary>
+        protected void DrawTxMode(bool on)
+        {
+            if (on) OpenGL.gl.Disable(OpenGL.gl.DEPTH_TEST);
+            else OpenGL.gl.Enable(OpenGL.gl.DEPTH_TEST);
+        }
+
+        /// <summary>Draws the line that marks the heights plane across the zoomed area.</summary>
+        protected void DrawHeightsPlaneIndicator(float drawScale, System.Drawing.RectangleF zoomRect)
+        {
+            OpenGL.gl.Begin(OpenGL.gl.LINES);
+            OpenGL.gl.Vertex2d(zoomRect.Left * drawScale, zoomRect.Top * drawScale);
+            OpenGL.gl.Vertex2d(zoomRect.Right * drawScale, zoomRect.Top * drawScale);
+            OpenGL.gl.End();
+        }
+
         /// <summary>A section is being loaded into the view (until EndUpdate).</summary>
         internal void BeginUpdate() => m_updating = true;
         internal void EndUpdate() => m_updating = false;

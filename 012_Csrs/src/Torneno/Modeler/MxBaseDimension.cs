@@ -208,7 +208,7 @@ namespace Csrs.Modeler
                     }
                     else
                     {
-                        ChangeDimensionPlace();
+                        ClearALL();
                     }
                 }
             }
@@ -216,7 +216,7 @@ namespace Csrs.Modeler
             {
                 // Any non-left button cancels; the flag blocks further input in the handlers.
                 MainWindow._isdimensionTextFocused = true;
-                    ChangeDimensionPlace();
+                    ClearALL();
                 // Only the entity is removed; the dimension stays in the static Dimensions list.
                 this.m_viewPort.Entities.Remove(dim);
             }

@@ -5,6 +5,7 @@ using Csrs.Modeler.Grid;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
+using Point = System.Drawing.Point;
 
 namespace Csrs.Modeler.Views
 {
@@ -85,7 +86,7 @@ namespace Csrs.Modeler.Views
                projectionType.Perspective, 50, 8);
            m_topView.DisplayMode = displayType.Shaded;
            m_topView.AutoHideLabels = false;
-           var grid = CsrsGrid.GetSGrid(Plane.XY, m_topView);
+           var grid = new CsrsGrid(Plane.XY, m_topView);
            m_topView.Grids = new[] { grid };
            // SetView runs after the grid is assigned, and the grid plane is set to XY again
            // afterwards.

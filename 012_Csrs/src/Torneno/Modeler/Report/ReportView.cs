@@ -9,6 +9,8 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using Csrs.DataModel.Entities;
 using Point3D = devDept.Geometry.Point3D;
+using TornenoLabel = devDept.Eyeshot.Entities.Text;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Report
 

@@ -334,7 +334,7 @@ namespace Csrs.Modeler.Geometry.GeometryUtil
             }
             catch (Exception excp)
             {
-                TORNENOExceptionLogger.LogError(excp.Message, EnumCategory.Strake, EnumPriority.Critical);
+                Csrs.Common.Logger.Instance.Log(excp.Message, EnumCategory.Strake, EnumPriority.Critical);
                 return null;
             }
         }
