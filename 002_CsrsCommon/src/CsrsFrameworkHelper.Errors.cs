@@ -9,6 +9,23 @@ namespace Csrs.Common
     public partial class CsrsFrameworkHelper
     {
         /// <summary>
+        /// The configured text for key from the resource collection collectionName (a resource
+        /// class of Csrs.Resources); the key itself when none is configured. Needs no container.
+        /// </summary>
+        public static string GetResourceText(string key, string collectionName)
+        {
+            try
+            {
+                var provider = new CsrsResourceProvider { ResourceName = collectionName };
+                return provider.GetString(key) ?? key;
+            }
+            catch (System.Exception)
+            {
+                return key;
+            }
+        }
+
+        /// <summary>
         /// Shows error in the error list (the validation error store).
         /// </summary>
         public static void AddValidationError(CsrsValidationError error)
@@ -45,6 +62,29 @@ namespace Csrs.Common
         public static AppContext GetCurrentShip()
         {
             return AppContext.Current;
+        }
+
+        /// <summary>
+        /// The kind of ship the loading condition data are for, as a number of ShipType (the
+        /// ship type selected for the project).
+        /// </summary>
+        public static int LoadingContionDataID
+        {
+            get { return (int)AppContext.Current.ShipType; }
+        }
+
+        /// <summary>
+        /// The attributes locked against use; reading one through CheckAndRaiseExceptionIfLocked
+        /// raises an exception.
+        /// </summary>
+        public static System.Collections.Generic.HashSet<object> LockedAttributes { get; } = new System.Collections.Generic.HashSet<object>();
+
+        public static void CheckAndRaiseExceptionIfLocked(object attribute, string name)
+        {
+            if (attribute != null && LockedAttributes.Contains(attribute))
+            {
+                throw new CsrsException("Locked", name + " is locked");
+            }
         }
 
         /// <summary>

@@ -93,10 +93,15 @@ namespace Csrs.Tests
             Root root = RegisterRoot();
             CompartmentInformation compartment = AddCompartment(root, 1, 5, 30);
 
-            // Frame 5 lies before the first frame of the frame table.
+            // Frame 5 is no frame of the frame table: the row's own check.
             Assert.False(compartment.ValidateData("StartFrame", null));
             CsrsValidationError error = Assert.Single(compartment.GetValidationErrors());
-            Assert.Equal("Compartment Information: StartFrameG00021", error.ErrorMessage);
+            Assert.Equal("not present in the Frame Table", error.ErrorMessage);
+
+            // Frames of the table, but the start after the end: CompartmentValidator's order check.
+            compartment.StartFrame.Nvalue = 60;
+            Assert.False(compartment.ValidateData("StartFrame", null));
+            Assert.Equal("Compartment Information: G00013", Assert.Single(compartment.GetValidationErrors()).ErrorMessage);
 
             compartment.StartFrame.Nvalue = 20;
             Assert.True(compartment.ValidateData("StartFrame", null));

@@ -16,6 +16,35 @@ namespace Csrs.Common.Base
     /// </summary>
     public abstract partial class BaseItem
     {
+        protected BaseItem()
+        {
+        }
+
+        /// <summary>
+        /// An item held by parent from its creation.
+        /// </summary>
+        protected BaseItem(BaseItem parent)
+        {
+            Parent = parent;
+        }
+
+        /// <summary>
+        /// Takes child (an item, or a collection of items, whose own properties are registered)
+        /// into this item: it becomes their parent, so that their changes reach it (see SetParent).
+        /// </summary>
+        protected void RegisterProperties(object child)
+        {
+            SetParent(child);
+        }
+
+        /// <summary>
+        /// Tells the listeners that the value of propertyName was set.
+        /// </summary>
+        protected void SetValue(string propertyName)
+        {
+            OnPropertyChanged(propertyName);
+        }
+
         /// <summary>
         /// The error message on the field key (shown as displayName) of the model model.
         /// </summary>

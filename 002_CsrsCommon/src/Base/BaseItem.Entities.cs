@@ -443,15 +443,7 @@ namespace Csrs.Common.Base
         /// </summary>
         public string GetConfigurationValue(string key, string collectionName)
         {
-            try
-            {
-                var provider = new CsrsResourceProvider { ResourceName = collectionName };
-                return provider.GetString(key) ?? key;
-            }
-            catch (Exception)
-            {
-                return key;
-            }
+            return CsrsFrameworkHelper.GetResourceText(key, collectionName);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
 {
@@ -123,6 +124,23 @@ namespace Csrs.Common.Base
         public void ClearError()
         {
             RemoveError();
+        }
+
+        public void ClearValidationError()
+        {
+            RemoveError();
+        }
+
+        /// <summary>
+        /// Runs the attribute's own rules on its value (as a change of the value does), its error
+        /// shown under displayName.
+        /// </summary>
+        public void DefaultValidate(string displayName)
+        {
+            if (_parent != null && !_parent._onSerializingorDeserializing && _propName != null)
+            {
+                ValidationService.ValidateResults(_parent, _propName, _value, displayName, this);
+            }
         }
 
         public void OnPropertyChanged(string propertyName)

@@ -16,6 +16,12 @@ namespace Csrs.Common.Validation
             return new CsrsValidationError(key, displayName, errorMessage, model, allowNavigation, errTyp, errCategory);
         }
 
+        public static CsrsValidationError CreateError(string key, string displayName, string errorMessage, string model,
+            bool allowNavigation, EnumErrorType errTyp, EnumErrorCategory errCategory, string msgFormat, string className)
+        {
+            return CreateCSRSValidationErrorInfo(key, displayName, errorMessage, model, allowNavigation, errTyp, errCategory, msgFormat, className);
+        }
+
         /// <summary>
         /// CreateErrorInfo with the message format and the class the error is raised by.
         /// </summary>

@@ -27,12 +27,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CCarrier,
         /// <summary>
-        /// Other names the data-model entities compare the ship type with: a double hull oil
-        /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
-        /// Not offered in lists.
+        /// Other kinds of ship the data-model entities compare the ship type with; no project of
+        /// this program is one. Not offered in lists.
         /// </summary>
-        [Localize("None")]
-        DoubleHullOilTanker = DHOT,
         [Localize("None")]
         SingleSkin,
         [Localize("None")]
@@ -48,6 +45,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Commercial,
         [Localize("None")]
-        Naval
+        Naval,
+        [Localize("None")]
+        Standard,
+        [Localize("None")]
+        NULL
     }
 }

@@ -65,6 +65,15 @@ namespace Csrs.DataModel.Entities
 
         private string m_uniqueID;
         private bool m_isSelected;
+        /// <summary>
+        /// The hold ID (HoldID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldId
+        {
+            get { return HoldID; }
+        }
+
         public bool IsSelected
         {
             get

@@ -93,7 +93,7 @@ namespace Csrs.DataModel.Entities
                 // ship type and frame assignment.
                 Root pRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-                if (pRoot.PrincipleParticularsModel.ShipType() == ShipType.DoubleHullOilTanker)
+                if (pRoot.PrincipleParticularsModel.ShipType() == ShipType.DHOT)
                 {
                     if ((pRoot.BulkheadFrameTableModel.BHDDHOTInfo != null)
                         && (pRoot.BulkheadFrameTableModel.BHDDHOTInfo.SideTank == this))
@@ -143,7 +143,7 @@ namespace Csrs.DataModel.Entities
                 // For a tanker, the error code depends on which table this is: Cargohold1,
                 // Cargohold2 or the Bulkhead table. A table matching none of them keeps the
                 // sentinel.
-                if ((pRoot.PrincipleParticularsModel.ShipType() == ShipType.DoubleHullOilTanker)
+                if ((pRoot.PrincipleParticularsModel.ShipType() == ShipType.DHOT)
                     && this.CargoHoldCount.Value > 15)
                 {
                     if ((pRoot.BulkheadFrameTableModel.BHDDHOTInfo.SideTank != null)

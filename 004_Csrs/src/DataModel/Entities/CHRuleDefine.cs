@@ -303,6 +303,43 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The hold ID (HoldID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldId
+        {
+            get { return HoldID; }
+        }
+
+        /// <summary>
+        /// Loading-condition values of the hold that the cargo tank checks ask for; this program's
+        /// hold rows carry none (they stay unset).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> LC { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> LO { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Lfs { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Btop { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> PartialLC { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> PartialLO { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> PartialLfs { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> PartialBtop { get; } = new NDataAttribute<double>();
+
+        /// <summary>
         /// This ploperty is used to store IsSelected
         /// </summary>
         public bool IsSelected

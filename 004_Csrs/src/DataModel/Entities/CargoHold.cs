@@ -37,6 +37,33 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<int> CargoID { get { return m_cargoID; } set { m_cargoID = value; } }
 
         /// <summary>
+        /// The first frame of the hold (StartFrameNumber).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Nullable<int>> StartFrame
+        {
+            get { return m_startFrameNumber; }
+        }
+
+        /// <summary>
+        /// The last frame of the hold (EndFrameNumber).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Nullable<int>> EndFrame
+        {
+            get { return m_endFrameNumber; }
+        }
+
+        /// <summary>
+        /// The hold's ID (TankID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldId
+        {
+            get { return m_tankid; }
+        }
+
+        /// <summary>
         /// Selection is view state only and is left out of the serialized data.
         /// </summary>
         [JsonIgnore]

@@ -21,6 +21,15 @@ namespace Csrs.DataModel.Entities
             this.m_cHAdditional = null;
         }
 
+        /// <summary>
+        /// The hold rule rows (CHRuleDefineColl), as the cargo tank checks name them.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CHRuleDefine> CTBCColl
+        {
+            get { return CHRuleDefineColl; }
+        }
+
         public ObservableCollectionExtention<CHRuleDefine> CHRuleDefineColl
         {
 

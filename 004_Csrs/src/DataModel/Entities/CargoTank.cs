@@ -112,6 +112,24 @@ namespace Csrs.DataModel.Entities
             }
         }
         private bool m_isSelected;
+        /// <summary>
+        /// The hold the tank belongs to, by its ID (TankID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldId
+        {
+            get { return m_tankID; }
+        }
+
+        /// <summary>
+        /// The local abutting volume of the tank (VST).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> LocalAbuting
+        {
+            get { return VST; }
+        }
+
         public bool IsSelected
         {
             get

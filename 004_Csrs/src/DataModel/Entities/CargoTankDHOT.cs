@@ -37,6 +37,15 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        /// The cargo tanks (CTPortSideColl), as the cargo tank checks name them.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CargoTank> CargoTankColl
+        {
+            get { return CTPortSideColl; }
+        }
+
         public ObservableCollectionExtention<CargoTank> CTPortSideColl
         {
             get

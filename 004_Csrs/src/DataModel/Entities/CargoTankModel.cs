@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;
 
@@ -54,7 +55,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_cTDHOTColl = value;
-                this.NotifyPropertyChanged(value);
+                this.OnCollectionChanged(this, value);
             }
         }
 
@@ -71,7 +72,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_cTBCColl = value;
-                this.NotifyPropertyChanged(value);
+                this.OnCollectionChanged(this, value);
             }
         }
         public override DateTime LastUpdateTS
@@ -84,7 +85,7 @@ namespace Csrs.DataModel.Entities
                 // A timestamp earlier than now is replaced by the current time unless the change
                 // comes through the undo/redo command source, so replayed timestamps are kept as
                 // they were.
-                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && !PropertyChange.CheckCommandSource())
+                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && !Csrs.Common.AppContext.Current.IsUndoProgress)
                 {
                     _lastUpdateTS = DateTime.Now;
                 }
@@ -107,12 +108,20 @@ namespace Csrs.DataModel.Entities
 
         #region Method(s)
 
+        /// <summary>
+        /// The validator the cargo hold rows (CHRuleDefine, CHAdditional) check their input with.
+        /// </summary>
+        public CargoTankValidator CreateCargoTankValidator()
+        {
+            return new CargoTankValidator(this);
+        }
+
         protected override void AddDependentValidations()
         {
             // Registers the Hold ID check as dependent on BulkheadFrameTableModel's BHDFrameType,
             // so changing the frame type re-runs this validation.
-            DependencyPropertyValidator.AddValidations(this.GetType().Name + "-Hold ID", typeof(BulkheadFrameTableModel).Name + "-BHDFrameType");
-            this.AddValidation(this.GetType().Name + "-Hold ID", DependentPropertyValidator.Validate, true);
+            AddDependentValidation(this.GetType().Name + "-Hold ID", typeof(BulkheadFrameTableModel).Name + "-BHDFrameType");
+            this.AddRule(this.GetType().Name + "-Hold ID", DependentPropertyValidator.Validate, true);
         }
 
         /// <summary>
@@ -135,7 +144,7 @@ namespace Csrs.DataModel.Entities
             int LoadingConditionNumber = 0; // holds the LC number presently we are iterating.
             Root _rootobj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-            if (_rootobj.ShipInfo.ShipType == ShipType.Tanker)
+            if (_rootobj.PrincipleParticularsModel.ShipType() == ShipType.DHOT)
             {
                 foreach (TankInformation _item in CTDHOTColl.TankInfoColl)
                 {
@@ -163,7 +172,7 @@ namespace Csrs.DataModel.Entities
                     // weights are valid.
                     if (isCompleteEmptyHoldDataAttributesAreOk | isTotalWeightAreOk | isPartialHoldDataAttributesAreOk)
                     {
-                        ValidationRuleHelper.ClearValidationErrors(_item);
+                        _item.ClearAllBrokenRules();
                     }
                     else
                     {
@@ -171,27 +180,27 @@ namespace Csrs.DataModel.Entities
 
                         if (_item.BallastWeight.Value == null)
                         {
-                            string _strErrMessage = "Ballast Weight " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                            CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.BallastWeight), null, _strErrMessage, "CargoTankModel");
-                            MappingAndCalculationManager.Calculation(_item.BallastWeight);
+                            string _strErrMessage = "Ballast Weight " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                            CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.BallastWeight.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                            _item.BallastWeight.RaiseError();
                             isMandatoryDataAttAreOk = false;
                         }
 
 
                         if (_item.CargoWeight.Value == null)
                         {
-                            string _strErrMessage = "Cargo Weight " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                            CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.CargoWeight), null, _strErrMessage, "CargoTankModel");
-                            MappingAndCalculationManager.Calculation(_item.CargoWeight);
+                            string _strErrMessage = "Cargo Weight " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                            CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.CargoWeight.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                            _item.CargoWeight.RaiseError();
                             isMandatoryDataAttAreOk = false;
 
                         }
 
                         if (_item.Breadth.Value == null)
                         {
-                            string _strErrMessage = "Breadth " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                            CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.Breadth), null, _strErrMessage, "CargoTankModel");
-                            MappingAndCalculationManager.Calculation(_item.Breadth);
+                            string _strErrMessage = "Breadth " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                            CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.Breadth.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                            _item.Breadth.RaiseError();
                             isMandatoryDataAttAreOk = false;
                         }
 
@@ -199,9 +208,9 @@ namespace Csrs.DataModel.Entities
                         {
                             if (_item.BLocal.Value == null)
                             {
-                                string _strErrMessage = "BLocal " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                                CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.BLocal), null, _strErrMessage, "CargoTankModel");
-                                MappingAndCalculationManager.Calculation(_item.BLocal);
+                                string _strErrMessage = "BLocal " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.BLocal.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                                _item.BLocal.RaiseError();
                                 isMandatoryDataAttAreOk = false;
                             }
                         }
@@ -209,7 +218,7 @@ namespace Csrs.DataModel.Entities
                     }
                 }
             }
-            else if (_rootobj.ShipInfo.ShipType == ShipType.Standard)
+            else if (_rootobj.PrincipleParticularsModel.ShipType() == ShipType.Standard)
             {
 
                 bool isNonPrismatic = true;
@@ -219,7 +228,7 @@ namespace Csrs.DataModel.Entities
 
                     // Frame basis checks only the weights, Breadth and BLocal. Any other basis
                     // runs the metric checks, including the adjoining-hold checks.
-                    if (_rootobj.FrameInfo.BHDFrameType.Value == BHDFrameType.FrameBasis)// Frame Basis
+                    if (_rootobj.BulkheadFrameTableModel.BHDFrameType.Value == BHDFrameType.FrameBasis)// Frame Basis
                     {
 
                         isCompleteEmptyHoldDataAttributesAreOk = _item.CargoWeight.Value == null &&
@@ -237,7 +246,7 @@ namespace Csrs.DataModel.Entities
 
                         if (isCompleteFilledHoldDataAttributesAreOk | isCompleteEmptyHoldDataAttributesAreOk | isPartialHoldDataAttributesAreOk)
                         {
-                            ValidationRuleHelper.ClearValidationErrors(_item);
+                            _item.ClearAllBrokenRules();
                             // A tank that is complete, empty or partial skips the missing-value
                             // reporting below.
                             continue;
@@ -245,25 +254,25 @@ namespace Csrs.DataModel.Entities
 
                         if (_item.BallastWeight.Value == null)
                         {
-                            string _strErrMessage = "Ballast Weight " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                            CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.BallastWeight), null, _strErrMessage, "CargoTankModel");
-                            MappingAndCalculationManager.Calculation(_item.BallastWeight);
+                            string _strErrMessage = "Ballast Weight " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                            CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.BallastWeight.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                            _item.BallastWeight.RaiseError();
                             isMandatoryDataAttAreOk = false;
                         }
 
                         if (_item.CargoWeight.Value == null)
                         {
-                            string _strErrMessage = "Cargo Weight " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                            CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.CargoWeight), null, _strErrMessage, "CargoTankModel");
-                            MappingAndCalculationManager.Calculation(_item.CargoWeight);
+                            string _strErrMessage = "Cargo Weight " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                            CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.CargoWeight.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                            _item.CargoWeight.RaiseError();
                             isMandatoryDataAttAreOk = false;
                         }
 
                         if (_item.Breadth.Value == null)
                         {
-                            string _strErrMessage = "Breadth " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                            CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.Breadth), null, _strErrMessage, "CargoTankModel");
-                            MappingAndCalculationManager.Calculation(_item.Breadth);
+                            string _strErrMessage = "Breadth " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                            CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.Breadth.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                            _item.Breadth.RaiseError();
                             isMandatoryDataAttAreOk = false;
                         }
 
@@ -271,9 +280,9 @@ namespace Csrs.DataModel.Entities
                         {
                             if (_item.BLocal.Value == null)
                             {
-                                string _strErrMessage = "BLocal " + LanguageHelper.GetText("G00074") + " at " + _item.HoldId.Value;
-                                CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_item.BLocal), null, _strErrMessage, "CargoTankModel");
-                                MappingAndCalculationManager.Calculation(_item.BLocal);
+                                string _strErrMessage = "BLocal " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _item.HoldId.Value;
+                                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_item.BLocal.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                                _item.BLocal.RaiseError();
                                 isMandatoryDataAttAreOk = false;
                             }
                         }
@@ -285,14 +294,14 @@ namespace Csrs.DataModel.Entities
                         // Looks the hold up in FilledHolds but compares it against BulkheadHolds
                         // below. If no filled hold has this HoldId, _currentHold is null and the
                         // frame comparisons throw.
-                        CargoHold _currentHold = _rootobj.FrameInfo.BulkheadInfo.FilledHolds.CargoHoldColl.FirstOrDefault(x => x.HoldId.Value == _item.HoldId.Value);
+                        CargoHold _currentHold = _rootobj.BulkheadFrameTableModel.BHDInfo.CHCollection.FirstOrDefault(x => x.HoldId.Value == _item.HoldId.Value);
 
                         // Collects the holds that adjoin the current hold: holds sharing its start
                         // or its end frame, or lying strictly inside it. For example, with a
                         // current hold spanning frames 10 to 40, holds 10-25, 25-40 and 15-30 are
                         // collected, and 5-50 is not. The current hold itself also matches,
                         // because it shares both frames.
-                        foreach (CargoHold _cargoHold in _rootobj.FrameInfo.BulkheadInfo.BulkheadHolds.CargoHoldColl)
+                        foreach (CargoHold _cargoHold in _rootobj.BulkheadFrameTableModel.BHDInfo.CHCollection)
                         {
                             if (_cargoHold.StartFrame.Value == _currentHold.StartFrame.Value
                                 || _cargoHold.EndFrame.Value == _currentHold.EndFrame.Value)
@@ -364,12 +373,12 @@ namespace Csrs.DataModel.Entities
                         // equals isLocalAbuttingValid alone.
                         if (isCompleteFilledHoldDataAttributesAreOk & isLocalAbuttingValid | isCompleteEmptyHoldDataAttributesAreOk | isPartialHoldDataAttributesAreOk)
                         {
-                            ValidationRuleHelper.ClearValidationErrors(_item);
+                            _item.ClearAllBrokenRules();
                             foreach (CargoTank _cargoTank in CTDHOTColl.CargoTankColl)
                             {
                                 if (holdIds.Contains(_cargoTank.HoldId.Value))
                                 {
-                                    ValidationRuleHelper.ClearValidationErrors(_cargoTank.LocalAbuting);
+                                    _cargoTank.LocalAbuting.ClearValidationError();
                                 }
                             }
                             continue;
@@ -421,9 +430,9 @@ namespace Csrs.DataModel.Entities
                                 {
                                     // The message says "VST" although the attribute checked is
                                     // LocalAbuting.
-                                    string _strErrMessage = "VST " + LanguageHelper.GetText("G00074") + " at " + _cargoTank.HoldId.Value;
-                                    CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_cargoTank.LocalAbuting), null, _strErrMessage, "CargoTankModel");
-                                    MappingAndCalculationManager.Calculation(_cargoTank.LocalAbuting);
+                                    string _strErrMessage = "VST " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _cargoTank.HoldId.Value;
+                                    CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_cargoTank.LocalAbuting.ItemName(), null, _strErrMessage, "CargoTankModel"));
+                                    _cargoTank.LocalAbuting.RaiseError();
                                     isEmptyDependentDataAttAreOk = false;
                                 }
                             }
@@ -433,15 +442,15 @@ namespace Csrs.DataModel.Entities
                     // isEmptyDependentDataAttAreOk is never reset inside the loop, so after one
                     // tank fails, later tanks no longer get their errors cleared here and the
                     // method returns false.
-                    if ((ValidationRuleHelper.IsParentPropertyInvalid(_item)) == true)
+                    if ((_item.HasModelError()) == true)
                         isEmptyDependentDataAttAreOk = false;
                     if (isEmptyDependentDataAttAreOk == true)
                     {
-                        ValidationRuleHelper.ClearValidationErrors(_item);
+                        _item.ClearAllBrokenRules();
                     }
                 }
             }
-            else if (_rootobj.ShipInfo.ShipType == ShipType.Combination)
+            else if (_rootobj.PrincipleParticularsModel.ShipType() == ShipType.BulkCarrier)
             {
                 //CH Tank Data Attribute validation
                 bool isBHNonPrismatic = true;
@@ -457,9 +466,9 @@ namespace Csrs.DataModel.Entities
                     // invalid, otherwise it is left alone.
                     if (isCompleteEmptyHoldDataAttributesAreOk)
                     {
-                        if (ValidationRuleHelper.IsParentPropertyInvalid(_item))
+                        if (_item.HasModelError())
                         {
-                            ValidationRuleHelper.ClearValidationErrors(_item);
+                            _item.ClearAllBrokenRules();
                         }
                     }
                     else
@@ -510,36 +519,36 @@ namespace Csrs.DataModel.Entities
 
                             }
                         }
-                        if (ValidationRuleHelper.IsChildPropertyInvalid(_item))
+                        if (_item.HasModelError())
                         {
                             isHoldDataValid = false;
                         }
                         else
                         {
-                            ValidationRuleHelper.ClearValidationErrors(_item);
+                            _item.ClearAllBrokenRules();
                         }
                     }
                 }
 
                 //Ddh Tank Data Attribute Check
-                var _frameColl = CTBCColl.FTMInfo;
-                if ((_frameColl.AdditionalHold).Count > 0)
+                var _frameColl = CTBCColl.CHAdditional;
+                if ((_frameColl.CHColl).Count > 0)
                 {
                     // Checks every loading condition row for every additional hold.
                     // LoadingConditionNumber is one-based for the messages. Each hold's
                     // ColAdditionalHold must have at least AdditionalHold.Count entries, or the
                     // index throws.
-                    for (int iRowIndex = 0; iRowIndex < _frameColl.AdditionalHold.Count; iRowIndex++)
+                    for (int iRowIndex = 0; iRowIndex < _frameColl.LoadCaseCount.Value; iRowIndex++)
                     {
-                        foreach (AdditionalHold _item in _frameColl.DHCHLCLOOTColl)
+                        foreach (AdditionalHold _item in _frameColl.CHColl)
                         {
                             LoadingConditionNumber = iRowIndex + 1;
-                            List<System.Reflection.PropertyInfo> _propColl = ((CHLoadCondition)_item.ColAdditionalHold[iRowIndex]).GetType().GetProperties().ToList();
+                            List<System.Reflection.PropertyInfo> _propColl = ((CHLoadCondition)_item.LoadCondition[iRowIndex]).GetType().GetProperties().ToList();
                             foreach (PropertyInfo _prop in _propColl)
                             {
                                 if (_prop.PropertyType.Name.Contains("NDataAttribute"))
                                 {
-                                    INDataAttribute _holdColl = _prop.GetValue(_item.ColAdditionalHold[iRowIndex], null) as INDataAttribute;
+                                    INDataAttribute _holdColl = _prop.GetValue(_item.LoadCondition[iRowIndex], null) as INDataAttribute;
                                     string HoldText = " at Loading Condition" + " " + LoadingConditionNumber.ToString() + " at Hold " + _item.HoldId.Value.ToString();
                                     if (CheckNullForDataAttribute(_holdColl, HoldText) == false)
                                         isLoadingConditionDataValid = false;
@@ -573,18 +582,18 @@ namespace Csrs.DataModel.Entities
             {
                 Root _rootobj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                 string _strErrMessage = null;
-                if (_rootobj.ShipInfo.ShipType == ShipType.Combination)
+                if (_rootobj.PrincipleParticularsModel.ShipType() == ShipType.BulkCarrier)
                 {
-                    _strErrMessage = _obj.DisplayName + " " + LanguageHelper.GetText("G00074") + _holdId;
+                    _strErrMessage = _obj.DisplayName + " " + CsrsFrameworkHelper.GetErrorMessage("G00074") + _holdId;
                 }
-                else if (_rootobj.ShipInfo.ShipType == ShipType.Tanker || _rootobj.ShipInfo.ShipType == ShipType.Standard)
+                else if (_rootobj.PrincipleParticularsModel.ShipType() == ShipType.DHOT || _rootobj.PrincipleParticularsModel.ShipType() == ShipType.Standard)
                 {
-                    _strErrMessage = _obj.DisplayName + " " + LanguageHelper.GetText("G00074") + " at " + _holdId;
+                    _strErrMessage = _obj.DisplayName + " " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at " + _holdId;
                 }
-                CargoTankMasterInformationManager.AddValidationError(CargoTankMasterInformationManager.GetProperty(_obj), null, _strErrMessage, "CargoTankModel");
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_obj.ItemName(), null, _strErrMessage, "CargoTankModel"));
                 // Runs the calculation for the attribute right after the error is recorded, just
                 // as the inline checks above do.
-                MappingAndCalculationManager.Calculation(_obj);
+                _obj.RaiseError();
                 return false;
 
             }

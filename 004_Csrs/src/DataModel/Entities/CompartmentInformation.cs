@@ -790,7 +790,7 @@ namespace Csrs.DataModel.Entities
         {            
             // Only these properties get validation rules. The other registered attributes pass
             // ValidateData but have no rule added here.
-            this.AddRules(new string[] { this.m_compartmenttype.PropertyName, this.m_compName.PropertyName, this.m_density.PropertyName, this.m_homogenousDensity.PropertyName, this.m_strtFrame.PropertyName, this.m_endFrame.PropertyName, this.m_contenttype.PropertyName, this.m_bulkHeadId.PropertyName, this.m_ppv.PropertyName, this.m_Mh.PropertyName, this.m_Mhd.PropertyName, this.m_bweMethod.PropertyName, this.m_zTopOfAirPipe.PropertyName });
+            this.RegisterValidatableList(new string[] { this.m_compartmenttype.PropertyName, this.m_compName.PropertyName, this.m_density.PropertyName, this.m_homogenousDensity.PropertyName, this.m_strtFrame.PropertyName, this.m_endFrame.PropertyName, this.m_contenttype.PropertyName, this.m_bulkHeadId.PropertyName, this.m_ppv.PropertyName, this.m_Mh.PropertyName, this.m_Mhd.PropertyName, this.m_bweMethod.PropertyName, this.m_zTopOfAirPipe.PropertyName });
         }
 
         /// <summary>
@@ -803,7 +803,7 @@ namespace Csrs.DataModel.Entities
         {
             // Property rules run first. The model-wide validator runs only when they produce no
             // error, so a property error always takes precedence over the validator message.
-            this.ValidateProperty(ref key, this.GetIDataAttribute(key), ref errorInfo);
+            this.ValidateProperty(ref key, this.GetItem(key), ref errorInfo);
 
             if (errorInfo == null)
             {
@@ -830,7 +830,7 @@ namespace Csrs.DataModel.Entities
                 int intCompartmentID = (int)this.CompartmentID;
 
                 object[] ojInputs = new object[] { this, this.CompartmentID.Get(), this.BulkHeadId.Get(), intCompartmentID, key };
-                string returnValue = validator.GetErrorMessage(ojInputs);
+                string returnValue = validator.Validate(ojInputs);
                 if (!string.IsNullOrEmpty(returnValue))
                 {
                     // The validator returns "N0000" when it finds no fault. The comparison ignores
@@ -963,7 +963,7 @@ namespace Csrs.DataModel.Entities
                                     // rather than one value.
                                     valueName = "Compartment Information:";
                                 }
-                                else if (this.m_compName.HasError && this.m_compName.ErrorMessage.Contains("G0022".Get()))
+                                else if (this.m_compName.HasError && this.m_compName.Error.Contains("G0022".Get()))
                                 {
                                     this.m_compName.ClearValidationError();
                                 }
@@ -988,7 +988,7 @@ namespace Csrs.DataModel.Entities
                             {
                                 mesgKey = "G0006".Get();
                             }
-                            else if (!rootInfo.FrameLocationDataModel.FrameLocations.Any(x => x.Frame.Get() == this.m_strtFrame.Get()))
+                            else if (!rootInfo.FrameLocations.Any(x => x.FrameNumber.Get() == this.m_strtFrame.Get()))
                             {
                                 mesgKey = "not present in the Frame Table";
                             }
@@ -999,7 +999,7 @@ namespace Csrs.DataModel.Entities
                             {
                                 mesgKey = "G0006".Get();
                             }
-                            else if (!rootInfo.FrameLocationDataModel.FrameLocations.Any(x => x.Frame.Get() == this.m_endFrame.Get()))
+                            else if (!rootInfo.FrameLocations.Any(x => x.FrameNumber.Get() == this.m_endFrame.Get()))
                             {
                                 mesgKey = "not present in the Frame Table";
                             }
@@ -1064,7 +1064,7 @@ namespace Csrs.DataModel.Entities
                             // The limit is the depth plus 0.760, rounded to three decimals. For
                             // example, a depth of 20.5 gives a minimum of 21.260. The limit
                             // applies only to water content, stop end tanks and WFD empty tanks.
-                            if (this.m_zTopOfAirPipe < System.Math.Round(rootInfo.PrincipleParticularsDataModel.Depth.Get() + 0.760, 3) && (this.m_contenttype == Enumeration.Contenttype.WATER || this.m_compartmenttype == Enumeration.Compartmenttype.STOP_END_TANK || this.m_compartmenttype == Enumeration.Compartmenttype.WFD_EMPTY_TANK))
+                            if (this.m_zTopOfAirPipe < System.Math.Round(rootInfo.PrincipleParticularsModel.MouldedDepth.Get() + 0.760, 3) && (this.m_contenttype == Enumeration.Contenttype.WATER || this.m_compartmenttype == Enumeration.Compartmenttype.STOP_END_TANK || this.m_compartmenttype == Enumeration.Compartmenttype.WFD_EMPTY_TANK))
                             {
                                 mesgKey = "should not be less than D + 0.760";
                             }
@@ -1137,6 +1137,50 @@ namespace Csrs.DataModel.Entities
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The identity of the compartment in the FE group tree; its tank definition carries the same.
+        /// </summary>
+        public int BusinessObjectID { get; set; }
+
+        /// <summary>
+        /// The row's place in the compartment rows of the project (-1 when it is not one of them).
+        /// </summary>
+        [JsonIgnore]
+        public int RowCount
+        {
+            get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.CompartmentInformationModel?.CompInfoColl?.IndexOf(this) ?? -1; }
+        }
+
+        /// <summary>
+        /// The key of the value that identifies the compartment's configuration (its compartment ID).
+        /// </summary>
+        public string GetDefaultConfigID()
+        {
+            return this.m_compID.PropertyName;
+        }
+
+        /// <summary>
+        /// The compartment's computational option for its open ratios: whether they are entered
+        /// (OpenRatioFlag).
+        /// </summary>
+        [JsonIgnore]
+        public bool ComputationalOptionValue
+        {
+            get { return this.m_openRatioFlag.Value; }
+        }
+
+        /// <summary>
+        /// True while the columns of the row are marked selected in the compartment table.
+        /// </summary>
+        [JsonIgnore]
+        public bool AreColumnsSelected { get; private set; }
+
+        public void MarkColumnsAsSelected(bool selected)
+        {
+            AreColumnsSelected = selected;
+            this.NotifyPropertyChanged("AreColumnsSelected");
         }
 
         /// <summary>
@@ -1215,8 +1259,8 @@ namespace Csrs.DataModel.Entities
         {
             // Density is mapped to BCNotation in the principal particulars, so a change there
             // triggers Density to be validated again through the dependent validator.
-            CsrsValidationError.AddDependentDataMapping(this.GetType().Name + "-" + "Density", typeof(PrincipleParticularsModel).Name + "-" + "BCNotation");
-            this.AddDependentDataValidation(this.GetType().Name + "-" + "Density", new System.Func<object, string>(DependentPropertyValidator.Validate), true);
+            this.AddDependentValidation(this.GetType().Name + "-" + "Density", typeof(PrincipleParticularsModel).Name + "-" + "BCNotation");
+            this.AddRule(this.GetType().Name + "-" + "Density", new System.Func<object, string>(DependentPropertyValidator.Validate), true);
         }
 
         /// <summary>

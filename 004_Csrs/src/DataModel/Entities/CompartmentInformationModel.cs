@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using System.Collections.ObjectModel;
 using Csrs.Common;
 using Csrs.Common.Base;
@@ -43,13 +44,22 @@ namespace Csrs.DataModel.Entities
                 m_CompInfoColl = value;
                 // The collection itself is passed as the second argument, where the other setters
                 // pass the property name.
-                OnPropertyChanged(this, value);
+                OnCollectionChanged(this, value);
             }
         }
 
         /// <summary>
         /// Gets or sets Last Update Timestamp
         /// </summary>
+
+        /// <summary>
+        /// The compartment rows (CompInfoColl), as the compartment checks name them.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> Compartments
+        {
+            get { return CompInfoColl; }
+        }
 
         public override DateTime LastUpdateTS
         {
@@ -90,9 +100,9 @@ namespace Csrs.DataModel.Entities
         {
             // Links this model's start frame to the bulkhead frame table's frame number so that a
             // change there triggers revalidation here.
-            CsrsFrameworkHelper.RegisterDependentProperty(base.GetType().Name + "-StartFrame", typeof(BulkheadFrameTableModel).Name + "-FrameNumber");
+            AddDependentValidation(base.GetType().Name + "-StartFrame", typeof(BulkheadFrameTableModel).Name + "-FrameNumber");
 
-            AddFunctionToPropertyForValidation(this, base.GetType().Name + "-StartFrame", new Func<object, string>(DependentPropertyValidator.Validate), true);
+            AddRule(base.GetType().Name + "-StartFrame", new Func<object, string>(DependentPropertyValidator.Validate), true);
 
             // Validates once right after registration so errors from the dependency show straight
             // away.
@@ -120,19 +130,19 @@ namespace Csrs.DataModel.Entities
         /// <returns></returns>
         public override bool IsValid()
         {
-            if (base.InternalValidateData(this))
+            if (base.ValidateData())
             {
                 Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                 // Clears the column selection on the rows of the root's compartment model, which
                 // need not be this instance.
-                foreach (CompartmentInformation compInfo in rootModel.BasicData.CompartmentInformationFTModel.CompInfoColl)
+                foreach (CompartmentInformation compInfo in rootModel.BasicData.CompartmentInformationModel.CompInfoColl)
                 {
                     compInfo.MarkColumnsAsSelected(false);
                 }
 
                 // A successful internal pass can still leave errors recorded, so the result comes
                 // from the error flag.
-                return !this.DataHasError;
+                return !this.HasModelError();
             }
 
             return false;

@@ -7,6 +7,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModelEntities;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 namespace Csrs.DataModel.Entities
 {
@@ -140,6 +141,16 @@ namespace Csrs.DataModel.Entities
         /// Section id, then "CM", then compartment id; for section 12 and compartment 3 this gives
         /// "12CM3". Needs Parent to be a SectionModel.
         /// </summary>
+        /// <summary>
+        /// The compartment information rows the compartment carries (its inventory): 1 when its
+        /// CompartmentInfo is set, else 0.
+        /// </summary>
+        [JsonIgnore]
+        public int ProductCount
+        {
+            get { return CompartmentInfo == null ? 0 : 1; }
+        }
+
         public override string UniqueID
         {
             get

@@ -75,6 +75,16 @@ namespace Csrs.DataModel.Entities
             set { m_isSelected = value; OnPropertyChanged(this,"IsSelected"); }
         }
 
+        /// <summary>
+        /// The place of the hold in the steel coil loading (null when it has none).
+        /// </summary>
+        [JsonIgnore]
+        public int? Index
+        {
+            get { return m_index; }
+            set { m_index = value; }
+        }
+
         public override string UniqueID
         {
             get

@@ -5,6 +5,7 @@ using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
 using System;
+using Newtonsoft.Json;
 
 namespace Csrs.DataModel.Entities
 {
@@ -86,6 +87,36 @@ namespace Csrs.DataModel.Entities
             get { return m_alpha_grd; }
             set { m_alpha_grd = value; NotifyPropertyChanged("Alpha_grd"); }
         }
+        /// <summary>
+        /// The opening ratios by the members that have the openings, as the compartment reads them:
+        /// X of the transverse web frames (Alpha_wf), Y of the longitudinal wash bulkheads
+        /// (Alpha_wl), Z of the longitudinal girders (Alpha_grd), and of the transverse wash
+        /// bulkheads (Alpha_wt).
+        /// </summary>
+        [JsonIgnore]
+        public NDataAttribute<double> XOpenRatio
+        {
+            get { return m_alpha_wf; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<double> YOpenRatio
+        {
+            get { return m_alpha_wl; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<double> ZOpenRatio
+        {
+            get { return m_alpha_grd; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<double> TransWashOpenRatio
+        {
+            get { return m_alpha_wt; }
+        }
+
         /// <summary>
         /// Properties from Fwf onward are marked CompareIgnore, while FillingLevel and the alpha
         /// coefficients are not.
@@ -337,16 +368,41 @@ namespace Csrs.DataModel.Entities
             }
         }
         #endregion
+        /// <summary>
+        /// The compartment that holds the open ratio row.
+        /// </summary>
+        private CompartmentInformation CompartmentInfoObject
+        {
+            get { return Parent as CompartmentInformation; }
+        }
+
+        /// <summary>
+        /// The name of the row: its filling level.
+        /// </summary>
+        [JsonIgnore]
+        public string Name
+        {
+            get { return Convert.ToString(FillingLevel?.Value); }
+        }
+
+        /// <summary>
+        /// The row's place in its compartment's open ratios (-1 when it is not one of them).
+        /// </summary>
+        [JsonIgnore]
+        public int RowCount
+        {
+            get { return CompartmentInfoObject?.OpenRatio?.IndexOf(this) ?? -1; }
+        }
+
         #region Protected Methods
         /// <summary>
         /// Validate the Rule for ternary value
         /// </summary>
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            // RLTernary reports through ErrorInfo. The result only tells whether an error for this
-            // key is now held in Errors.
-            RLTernary.Run(this, key, GetProperty(key), ref ErrorInfo);
-            return Errors.Contains(key, ErrorInfo);
+            // ValidateProperty reports through ErrorInfo, which becomes the error of key.
+            ValidateProperty(key, GetProperty(key), ref ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
 
@@ -404,7 +460,7 @@ namespace Csrs.DataModel.Entities
                     // left unchanged.
                     if (UtilityMethods.IsValidCsrsInputData((CompartmentInfoObject as CompartmentInformation).ComputationalOptionValue))
                     {
-                        ErrMsg = STCErrorCodes.G0006;
+                        ErrMsg = CsrsFrameworkHelper.GetErrorMessage("G0006");
                     }
                 }
             }

@@ -49,6 +49,15 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The compartment information (CompartmentInformationModel).
+        /// </summary>
+        [JsonIgnore]
+        public CompartmentInformationModel CompartmentInformationDataModel
+        {
+            get { return CompartmentInformationModel; }
+        }
+
+        /// <summary>
         /// The bulkhead information rows (BulkheadInformationModel.BHDInfoColl).
         /// </summary>
         [JsonIgnore]

@@ -274,6 +274,62 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        // The names the cargo tank checks read the tank's values by.
+        /// <summary>
+        /// The ballast weight (BallastWt).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> BallastWeight
+        {
+            get { return m_ballastWt; }
+        }
+
+        /// <summary>
+        /// The cargo weight (CargoWt).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> CargoWeight
+        {
+            get { return m_cargoWt; }
+        }
+
+        /// <summary>
+        /// The hold the tank belongs to, by its ID (TankID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldId
+        {
+            get { return m_tankID; }
+        }
+
+        /// <summary>
+        /// The tank volume (VCT).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> VST
+        {
+            get { return m_vct; }
+        }
+
+        /// <summary>
+        /// Loading-condition values of the tank that the cargo tank checks ask for; this program's
+        /// tank rows carry none (they stay unset).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> LC { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> PartialLC { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> LO { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> PartialLO { get; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> FrameCount { get; } = new NDataAttribute<int>();
+
         /// <summary>
         /// Is Selected
         /// </summary>
@@ -307,19 +363,19 @@ namespace Csrs.DataModel.Entities
             if (val == null)
             {
                 val = new CargoTankValidator(cargoTankModel);
-                SetValidator(this, val);
+                RegisterValidator(val);
             }
 
             var objectArgument = new object[] { key, this };
-            var objValidationStatus = GetValidator(this).ValidateEntity(objectArgument);
+            var objValidationStatus = val.Validate(objectArgument);
             // "N0000" means no error; the cargo tank model goes with the message so its text can
             // refer to the whole model.
             if (!string.IsNullOrEmpty(objValidationStatus) && string.Compare(objValidationStatus, "N0000", true) != 0)
-                ErrorInfo = ValidationResultManager.Instance().GetErrorMessage(key, "", objValidationStatus, GetType().Name, cargoTankModel: val.CargoTankModel);
+                ErrorInfo = CsrsValidationError.CreateErrorInfo(key, "", objValidationStatus, GetType().Name);
 
             // Whether or not ErrorInfo was set, the stored error state for this key is updated
             // from it.
-            return UpdateErrorInfo(this, key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
     }
 }

@@ -15,6 +15,15 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
 
         CompartmentInformation _compart = new CompartmentInformation();
 
+        /// <summary>
+        /// The compartment row the validator checks (the first input of Validate sets it too).
+        /// </summary>
+        public CompartmentInformation Compartment
+        {
+            get { return _compart; }
+            set { _compart = value; }
+        }
+
         private double? m_StrFrame;
 
         private double? m_EndFrame;

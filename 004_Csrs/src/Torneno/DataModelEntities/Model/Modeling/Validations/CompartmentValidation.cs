@@ -32,7 +32,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                 var rootObject = ResolveContainerObject<Root>("Root");
                 // Position is one-based for the message; a compartment not in its section's list
                 // gives IndexOf -1, so index 0.
-                index = _secModel.Compartments.IndexOf(compModel) + 1;
+                index = _secModel.CompartmentList.IndexOf(compModel) + 1;
                 // Only the "RefTank" property triggers the product check; other property names
                 // pass.
                 if (propertyName == m_refTank && CompObj.GetParent() is SectionModel)
@@ -41,7 +41,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                     {
                         // The warning ends with the compartment position, e.g. the third
                         // compartment appends "3", and is prefixed with the product count.
-                        returnValue = Completeness.MISSING_COMPARTMENT_INVENTORY + index.ToString();
+                        returnValue = GetErrorMessage("MISSING_COMPARTMENT_INVENTORY") + index.ToString();
                         return compModel.ProductCount + " " + returnValue;
                     }
                     else
