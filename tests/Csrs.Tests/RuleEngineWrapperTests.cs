@@ -2,7 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using TORNENO.RuleEngine.RuleEngineCommand;
+using TORNENO.RuleEngineWrapper.DAC;
 using TORNENO.RuleEngineWrapper.LDCS;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Xunit;
@@ -196,6 +203,109 @@ namespace Csrs.Tests
             Assert.Equal(7, h.MaxLoadCaseId);
             Assert.Equal("WB4", h.tankDefMap[4].tankName);
             Assert.Equal(ModelEnum.AnalysisType.STRENGTH, h.LastAnalysisType);
+        }
+
+        [Fact]
+        public unsafe void PanelBucklingRowTakesTheGoverningStiffenerCheck()
+        {
+            var rows = new List<EppDTO>();
+            var r = new CSRS.HDF.PnlBuckResult { PanelId = 12, P = 0.3f, OverallEff = 0.4f, PanelEff = 0.95f };
+            r.PiEff[0] = 0.5f; r.SiEff[0] = 0.6f; r.PiEff[1] = 0.9f; r.SiEff[1] = 0.7f;
+            r.PiSigmaA[1] = 120f; r.SiSigmaA[1] = 80f; r.PlateEff[0] = 0.2f;
+            new DataAccess().FillEppData(3, &r, rows);
+            // A PI/SI tie goes to SI.
+            r.PiEff[0] = r.SiEff[0] = 0.8f; r.PiEff[1] = r.SiEff[1] = 0f; r.SiSigmaA[0] = 60f;
+            new DataAccess().FillEppData(4, &r, rows);
+
+            Assert.Equal(new[] { "PI", "SI" }, rows.Select(e => e.Mode));
+            Assert.Equal(new[] { 0.9f, 0.8f }, rows.Select(e => (float)e.StiffenerEfficiency));
+            Assert.Equal(new[] { 120.0, 60.0 }, rows.Select(e => e.SigmaA));
+            Assert.Equal(12, rows[0].PanelID);
+            Assert.Equal(3, rows[0].LCID);
+            Assert.Equal(0.95f, (float)rows[0].PanelEfficiency);
+        }
+
+        [Fact]
+        public void NetPropertiesListReadsAndUpdatesTheModelDatabase()
+        {
+            CSRS.DAC.FemDb.NetAttrs.Clear();
+            CSRS.DAC.FemDb.MappedNetAttrs.Clear();
+            CSRS.DAC.FemDb.NetAttrs.Add(new CSRS.HDF.NetAttr { ProfileName = "HP200x10", Area = 25.5, Corrosion = 1.5 });
+            CSRS.DAC.FemDb.MappedNetAttrs.Add(new CSRS.HDF.NetAttr { ProfileName = "L300x90x13/17" });
+            var dac = new DataAccess();
+            var list = new List<StiffenerNetProperties>();
+            Assert.True(dac.getNetPropList(list));
+            Assert.Equal("HP200x10", list.Single().ProfileName);
+            Assert.Equal(25.5, list[0].Area);
+
+            list[0].Area = 22.0;
+            dac.updateNetPropList(list);
+            Assert.Equal(22.0, CSRS.DAC.FemDb.NetAttrs.Single().Area);
+            var mapped = new List<StiffenerNetProperties>();
+            dac.getNetPropList(mapped, true);
+            Assert.Equal("L300x90x13/17", mapped.Single().ProfileName);
+        }
+
+        /// <summary>The native command a wrapper holds (a private pointer field), as the engine sees it.</summary>
+        private static unsafe T Native<T>(object cmd, string field) where T : unmanaged
+        {
+            FieldInfo f = cmd.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            var read = new DynamicMethod("read", typeof(IntPtr), new[] { typeof(object) }, f.DeclaringType.Module, true);
+            ILGenerator il = read.GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Castclass, f.DeclaringType);
+            il.Emit(OpCodes.Ldfld, f);
+            il.Emit(OpCodes.Conv_I);
+            il.Emit(OpCodes.Ret);
+            return *(T*)(IntPtr)read.Invoke(null, new[] { cmd });
+        }
+
+        [Fact]
+        public void YieldEvaluationSetsTheModelRangeOnTheEngineCommand()
+        {
+            using (var cmd = new ManagedYieldEval())
+            {
+                cmd.setModelXMinXMax(-12.5f, 180f);
+                YieldEvalCommand native = Native<YieldEvalCommand>(cmd, "YieldEvalCmd");
+                Assert.Equal(-12.5f, native.modelXMin);
+                Assert.Equal(180f, native.modelXMax);
+            }
+        }
+
+        [Fact]
+        public void TankVolumeHandsTheCompartmentsToTheEngine()
+        {
+            var tanks = new ObservableCollectionExtention<TankDefinition> { new TankDefinition { TankID = 1 }, new TankDefinition { TankID = 2 } };
+            using (var cmd = new ManagedVolCmd())
+            {
+                cmd.setCompartments(tanks, ShipType.DHOT);
+                cmd.runMode(2);
+                Assert.Equal(0, cmd.Execute());
+                TankVolObj native = Native<TankVolObj>(cmd, "pObj_");
+                Assert.Equal(2, native.compartments);
+                Assert.Equal(0, native.isBc);
+                Assert.Equal(2, native.runMode);
+            }
+        }
+
+        [Fact]
+        public void ElementAttributesExportToAWorkbook()
+        {
+            string file = Path.Combine(dir, "PlateAttributes.xlsx");
+            ElemAttrInterface.Tables.Clear();
+            ElemAttrInterface.Tables["PlateNet"] = new ElemAttrTable { FileName = file, Columns = new[] { "Element", "Thickness" }, Rows = { new object[] { 101, 12.3456 } } };
+            using (var cmd = new ManagedElementAttribute())
+                Assert.Equal(0, cmd.Execute2(false));
+
+            using (var book = new ClosedXML.Excel.XLWorkbook(file))
+            {
+                var sheet = book.Worksheet("Plate");
+                Assert.Equal("Element", sheet.Cell(1, 1).GetString());
+                Assert.True(sheet.Cell(1, 1).Style.Font.Bold);
+                Assert.Equal(101, sheet.Cell(2, 1).GetDouble());
+                Assert.Equal("0.000", sheet.Cell(2, 2).Style.NumberFormat.Format);
+                Assert.Equal(1, sheet.SheetView.SplitRow);
+            }
         }
     }
 }
