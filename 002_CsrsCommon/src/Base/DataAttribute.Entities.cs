@@ -91,6 +91,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// True while the field is enabled for input (see IsApplicable).
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return IsApplicable; }
+        }
+
+        /// <summary>
         /// True when the attribute holds a value (see HasValue).
         /// </summary>
         public bool IsDefined()

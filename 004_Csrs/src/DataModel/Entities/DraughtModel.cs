@@ -5,6 +5,7 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Interfaces;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -81,6 +82,56 @@ namespace Csrs.DataModel.Entities
             set { m_slammingLoad = value; SetParent(value); }
         }
 
+        /// <summary>
+        /// The draughts as the draught checks name them: DWL the deepest equilibrium waterline,
+        /// TBMT and TBST the TF-e and TF-f draughts, CHLC the slamming load optimisation. Setting
+        /// one to null clears its value.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> DWL
+        {
+            get { return m_deepestEqWL; }
+            set { if (value == null) m_deepestEqWL.ClearValue(); else m_deepestEqWL = value; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> TBMT
+        {
+            get { return m_TBFPe; }
+            set { if (value == null) m_TBFPe.ClearValue(); else m_TBFPe = value; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> TBST
+        {
+            get { return m_TBFPf; }
+            set { if (value == null) m_TBFPf.ClearValue(); else m_TBFPf = value; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> CHLC
+        {
+            get { return m_optSL; }
+        }
+
+        /// <summary>
+        /// True when the slamming loads are optimised (OptSL), which lets their trims be given.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsBAPMethodUsed
+        {
+            get { return m_optSL.Value; }
+        }
+
+        /// <summary>
+        /// True when the model names the properties its values are given as (Properties).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsPropertyDefined
+        {
+            get { return !string.IsNullOrEmpty(m_properties); }
+        }
+
         public override DateTime LastUpdateTS
         {
             get { return _lastUpdateTS; }
@@ -92,7 +143,7 @@ namespace Csrs.DataModel.Entities
                 // outside a transaction context.
                 if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0)
                 {
-                    if (!Csrs.Common.CsrsFrameworkHelper.GetCurrentTransactContext())
+                    if (!Csrs.Common.CsrsFrameworkHelper.DisableTSDateCheck())
                     { _lastUpdateTS = DateTime.Now; }
                 }
             }
@@ -130,12 +181,12 @@ namespace Csrs.DataModel.Entities
             if (objDraughtValidator == null)
             {
                 objDraughtValidator = new Draughtvalidator(this);
-                ObjectValidator.Add(this, objDraughtValidator);
+                RegisterValidator(objDraughtValidator);
             }
 
             object[] objData = new object[2] { key, this };
             // The validator receives the key and this model in a two-element array.
-            string errorCode = ObjectValidator[this].Validate(objData);
+            string errorCode = Validator.Validate(objData);
             if (!string.IsNullOrEmpty(errorCode))
             {
                 // "N0000" in any letter case means no error, so no warning is built for it.
@@ -143,7 +194,7 @@ namespace Csrs.DataModel.Entities
                 {
                     // The message is read from the rule under the same key, so that rule must
                     // exist for any other error code.
-                    ErrorInfo = new CsrsValidationError(key, "", errorCode, this.GetType().Name, true, EnumErrorType.WARN_, EnumErrorCategory.VALIDATION_, objDraughtValidator.ValidationRules[key].Message);
+                    ErrorInfo = new CsrsValidationError(key, "", errorCode, this.GetType().Name, true, EnumErrorType.Warning, EnumErrorCategory.VALIDATION, objDraughtValidator.MsgFormat);
                 }
             }
 
@@ -157,10 +208,10 @@ namespace Csrs.DataModel.Entities
         {
             // Links the slamming load ballast tank to CompartmentInformationModel's
             // CompartmentName.
-            DependencyValidations.Add(this.GetType().Name + "-Slamming Load - Ballast TankID", typeof(CompartmentInformationModel).Name + "-CompartmentName");           
+            AddDependentValidation(this.GetType().Name + "-Slamming Load - Ballast TankID", typeof(CompartmentInformationModel).Name + "-CompartmentName");           
             // The rule is stored under a key with no "Slamming Load" part, which differs from the
             // key added on the line above.
-            DependencyValidations[this.GetType().Name + "-Ballast TankID"] = new RuleMethod<object, string>(DependentPropertyValidator.Validate, true);
+            AddRule(this.GetType().Name + "-Ballast TankID", DependentPropertyValidator.Validate, true);
         }
         public override bool IsValid()
         {

@@ -53,7 +53,7 @@ namespace Csrs.DataModel.Entities
             // The trim limit is the hull length between perpendiculars of the resolved root model,
             // so every trim must be strictly shorter than LBP.
             Root rootmodel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            double trimmax = rootmodel.Dimensions.LBP;
+            double trimmax = rootmodel.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value;
             if ( mybaseitem is DraughtModel)
             {
                 string msg = null;
@@ -76,12 +76,12 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!model.DWL.HasValue)
                     {
-                        msg = Resource.GetString("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return $"{model.DWL} {msg}";
                     }
                     else if ((model.DWL < 0) || (model.DWL == 0))
                     {
-                        msg = Resource.GetString("G00012");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return $"{model.DWL} {msg}";
                     }
                 }
@@ -90,17 +90,17 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!model.TBMT.HasValue)
                     {
-                        msg = Resource.GetString("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return $"{model.TBMT} {msg}";
                     }
                     else if ((model.TBMT < 0) || (model.TBMT == 0))
                     {
-                        msg = Resource.GetString("G00012");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return $"{model.TBMT} {msg}";
                     }
                     else if (model.TBMT >= trimmax)
                     {
-                        msg = Resource.GetString("G000121");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G000121");
                         return $"{model.TBMT} {msg}";
                     }
                 }
@@ -108,17 +108,17 @@ namespace Csrs.DataModel.Entities
                 {
                     if (!model.TBST.HasValue)
                     {
-                        msg = Resource.GetString("G00074");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return $"{model.TBST} {msg}";
                     }
                     else if ((model.TBST < 0) || (model.TBST == 0))
                     {
-                        msg = Resource.GetString("G00012");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return $"{model.TBST} {msg}";
                     }
                     else if (model.TBST >= trimmax)
                     {
-                        msg = Resource.GetString("G000121");
+                        msg = CsrsFrameworkHelper.GetErrorMessage("G000121");
                         return $"{model.TBST} {msg}";
                     }
                 }
@@ -132,7 +132,7 @@ namespace Csrs.DataModel.Entities
                 string Msg = null;
                 // The row index must exist, since Value is read without a check; the format shows
                 // it one-based, so index 0 becomes "at row 1".
-                int idx = mybaseitem.IndexOf().Value;
+                int idx = this.m_model.SlammingLoad.IndexOf(model);
                 m_msgformat = "{0} at row " + (idx + 1).ToString();
                 if (string.CompareOrdinal(propertyname, "BallastTankID") == 0)
                 {
@@ -140,9 +140,9 @@ namespace Csrs.DataModel.Entities
                     {
                         // Emptiness is read from the validator model's row at the same index, so
                         // the edited item and that list must stay aligned.
-                        if (string.IsNullOrEmpty(this.m_model.SlammingLoads[idx].BallastTankID))
+                        if (string.IsNullOrEmpty(this.m_model.SlammingLoad[idx].BallastTankID))
                         {
-                            Msg = Resource.GetString("G00074");
+                            Msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         }
                         else
                         {
@@ -164,7 +164,7 @@ namespace Csrs.DataModel.Entities
                     {
                         if (model.SlammingTrim > 0)
                         {
-                            Msg = Resource.GetString("G00099");
+                            Msg = CsrsFrameworkHelper.GetErrorMessage("G00099");
                             return $"{model.SlammingTrim} {Msg}";
                         }
                     }
@@ -173,7 +173,7 @@ namespace Csrs.DataModel.Entities
                     // compares false here and falls through.
                     if (model.SlammingTrim >= trimmax)
                     {
-                        Msg = Resource.GetString("G000121");
+                        Msg = CsrsFrameworkHelper.GetErrorMessage("G000121");
                         return $"{model.SlammingTrim} {Msg}";
                     }
 
@@ -181,12 +181,12 @@ namespace Csrs.DataModel.Entities
                     // empty value returns "N0000".
                     if ((!model.SlammingTrim.HasValue) && (this.m_model.IsPropertyDefined == true))
                     {
-                        Msg = Resource.GetString("G00074");
+                        Msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return $"{model.SlammingTrim} {Msg}";
                     }
                     else if ((model.SlammingTrim < 0) || (model.SlammingTrim == 0))
                     {
-                        Msg = Resource.GetString("G00012");
+                        Msg = CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return $"{model.SlammingTrim} {Msg}";
                     }
                 }
@@ -196,7 +196,7 @@ namespace Csrs.DataModel.Entities
                     {
                         if (model.SlammingTrimT > 0)
                         {
-                            Msg = Resource.GetString("G00099");
+                            Msg = CsrsFrameworkHelper.GetErrorMessage("G00099");
                             return $"{model.SlammingTrimT} {Msg}";
                         }
                     }
@@ -204,18 +204,18 @@ namespace Csrs.DataModel.Entities
                     // The same order of checks as the row's other trim applies here.
                     if (model.SlammingTrimT >= trimmax)
                     {
-                        Msg = Resource.GetString("G000121");
+                        Msg = CsrsFrameworkHelper.GetErrorMessage("G000121");
                         return $"{model.SlammingTrimT} {Msg}";
                     }
 
                     if ((!model.SlammingTrimT.HasValue) && (this.m_model.IsPropertyDefined == true))
                     {
-                        Msg = Resource.GetString("G00074");
+                        Msg = CsrsFrameworkHelper.GetErrorMessage("G00074");
                         return $"{model.SlammingTrimT} {Msg}";
                     }
                     else if ((model.SlammingTrimT < 0) || (model.SlammingTrimT == 0))
                     {
-                        Msg = Resource.GetString("G00012");
+                        Msg = CsrsFrameworkHelper.GetErrorMessage("G00012");
                         return $"{model.SlammingTrimT} {Msg}";
                     }
                 }
@@ -233,7 +233,7 @@ namespace Csrs.DataModel.Entities
         {
             // Groups rows by tank identifier and collects each group's size; any size above one
             // marks some identifier as repeated.
-            IEnumerable<int> sum = from a in (from x in this.m_model.SlammingLoads
+            IEnumerable<int> sum = from a in (from x in this.m_model.SlammingLoad
                                               group x by x.BallastTankID into g
                                               select new { g, count = g.Count() }).OrderByDescending(a => a.count)
                                    select (int)a.count;
@@ -248,13 +248,13 @@ namespace Csrs.DataModel.Entities
 
             // Identifiers are compared with ==, which is ordinal and case-sensitive, so "T1" and
             // "t1" do not count as duplicates.
-            bool dp_UnKnown = this.m_model.SlammingLoads.Where(s => s.BallastTankID == _value).Count() > 1;
+            bool dp_UnKnown = this.m_model.SlammingLoad.Where(s => s.BallastTankID == _value).Count() > 1;
             string msg = string.Empty;
             // Because a repeat of this value also makes the overall flag true, the result rests on
             // this value occurring in more than one row.
             if (dp_UnKnown && duplicate)
             {
-                msg = Resource.GetString("G00031");
+                msg = CsrsFrameworkHelper.GetErrorMessage("G00031");
             }
 
             return msg;

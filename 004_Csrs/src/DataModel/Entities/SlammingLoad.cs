@@ -45,6 +45,20 @@ namespace Csrs.DataModel.Entities
             get { return m_TBFPft; }
             set { m_TBFPft = value; OnPropertyChanged(nameof(TBFPft)); }
         }
+        /// <summary>
+        /// The trims as the draught checks name them (TBFPet, TBFPft).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> SlammingTrim
+        {
+            get { return m_TBFPet; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> SlammingTrimT
+        {
+            get { return m_TBFPft; }
+        }
         #endregion
 
         #region ValidableBase Overrides
@@ -56,21 +70,21 @@ namespace Csrs.DataModel.Entities
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             Root rootObj = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            DraughtModel DModelObj = rootObj.Draught as DraughtModel;
+            DraughtModel DModelObj = rootObj.DraughtModel as DraughtModel;
             // Create Instance of Validator class, only if  it is null.
             Draughtvalidator validator = null;
             // Runs on every call because the local is always null just above.
             if (validator == null)
             {
-                validator = DModelObj.GetDraughtvalidatorInstance();
+                validator = new Draughtvalidator(DModelObj);
                 Validator = validator;
             }
             //Validates Argument based on PropertyName and returns with ErrorInfo
-            string interruleErrorCode = GetReferenceValidator("InterRuleAgainstHelpers").Validate(CompareRule.Value, new object[] { key, this });
+            string interruleErrorCode = validator.Validate(new object[] { key, this });
             if (!string.IsNullOrEmpty(interruleErrorCode) && !(string.Compare(interruleErrorCode, "N0000", true) == 0))
-                ErrorInfo = new CsrsValidationError(propName: key, path: "", errorCode: interruleErrorCode, ownerAttributeName: GetType().Name,
-                                       errorMsg: validator.GetErrorMsg(interruleErrorCode, new object[] { ValueToCompare.DisplayPropertyName }));
-            return AppendValidationError(key, ErrorInfo);
+                ErrorInfo = new CsrsValidationError(key, "", interruleErrorCode, GetType().Name,
+                                       msgFormat: validator.MsgFormat);
+            return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
     }

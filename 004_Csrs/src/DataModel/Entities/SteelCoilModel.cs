@@ -27,8 +27,20 @@ namespace Csrs.DataModel.Entities
             // conditions, so a null or zero count skips every hold check.
             m_lCCount = RegisterNewNullProperty<int>(nameof(LCCount), ValidateData, "Load Condition Count", true);
             m_holdColl = null;
+            m_dirtDepth = RegisterNewNullProperty<double>(nameof(DirtDepth), ValidateData, "Dirt depth", true, "mm", EnumInputType.Normal);
 
 
+        }
+
+        private NDataAttribute<double> m_dirtDepth;
+
+        /// <summary>
+        /// Depth of the dirt on the coils (mm); the steel coil check allows at most 10.
+        /// </summary>
+        public NDataAttribute<double> DirtDepth
+        {
+            get { return m_dirtDepth; }
+            set { m_dirtDepth = value; }
         }
 
         /// <summary>
@@ -74,12 +86,12 @@ namespace Csrs.DataModel.Entities
                     {
                         // Holds whose SBVC is disabled hold no coil data to check and are skipped
                         // entirely.
-                        if (hold.SBVC.IsEnabled)
+                        if (hold.SteelCoil.Value)
                         {
                             // Reflection picks up every public property, so a new NDataAttribute
                             // property added to the CHLC item type is checked here with no change
                             // to this method.
-                            foreach (var item in hold.CHLC[lcIndex].GetType().GetProperties().ToList())
+                            foreach (var item in hold.LoadConditions[lcIndex].GetType().GetProperties().ToList())
                             {
                                 if (item.PropertyType.Name.Contains("NDataAttribute"))
                                 {
@@ -87,10 +99,10 @@ namespace Csrs.DataModel.Entities
                                     // is 1; otherwise a null there is accepted.
                                     if (item.Name.Contains("KeyCoilLoc"))
                                     {
-                                        if (hold.CHLC[lcIndex].KeyCoilLoc.IsEnabled && hold.CHLC[lcIndex].KeyCoilLoc.Value == 1)
+                                        if (hold.LoadConditions[lcIndex].KeyCoilLoc.IsEnabled && (int)hold.LoadConditions[lcIndex].KeyCoilLoc.Value == 1)
                                         {
-                                            var attribute1 = item.GetValue(hold.CHLC[lcIndex]) as INDataAttribute;
-                                            if (!CheckNullForDataAttribute(attribute1, row, hold.Realised_CHLC.HoldID))
+                                            var attribute1 = item.GetValue(hold.LoadConditions[lcIndex]) as INDataAttribute;
+                                            if (!CheckNullForDataAttribute(attribute1, row, hold.HoldID.Value))
                                             {
                                                 // The loop keeps going after a failure so that every
                                                 // missing field raises its own error message, not
@@ -101,8 +113,8 @@ namespace Csrs.DataModel.Entities
                                     }
                                     else
                                     {
-                                        var attribute2 = item.GetValue(hold.CHLC[lcIndex]) as INDataAttribute;
-                                        if (!CheckNullForDataAttribute(attribute2, row, hold.Realised_CHLC.HoldID))
+                                        var attribute2 = item.GetValue(hold.LoadConditions[lcIndex]) as INDataAttribute;
+                                        if (!CheckNullForDataAttribute(attribute2, row, hold.HoldID.Value))
                                         {
                                             isValid = false;
                                         }
@@ -127,12 +139,12 @@ namespace Csrs.DataModel.Entities
         {
             if (_obj.Value == null)
             {
-                var values = _obj.Name + " " + StringResourceProvider.StringResources.GetString("G00074") + " at Load Condition " + _row + " at Hold " + _holdId;
+                var values = _obj.Name + " " + CsrsFrameworkHelper.GetErrorMessage("G00074") + " at Load Condition " + _row + " at Hold " + _holdId;
 
-                BenchmarkMessageHandlers.inValidDataErrorHandler.RaiseErrorEventHandler(ValidationResultManager.Instance().GetErrorMessage(_obj.Name, null, values, nameof(SteelCoilModel)));
+                CsrsFrameworkHelper.AddValidationError(CsrsValidationError.CreateErrorInfo(_obj.ItemName(), null, values, nameof(SteelCoilModel)));
                 // Runs the attribute's own validation so its error state also shows against the
                 // field.
-                _obj.IsValid();
+                _obj.RaiseError();
                 return false;
             }
             else
@@ -152,16 +164,16 @@ namespace Csrs.DataModel.Entities
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             var steelCoilModel = root.SteelCoilModel;
             // The validator is made once per instance and reused on later calls.
-            SetValidator(this, GetValidator(this) ?? new SteelCoilValidator(steelCoilModel));
+            RegisterValidator(Validator ?? new SteelCoilValidator(steelCoilModel));
 
             var objectArgument = new object[] { _key, this };
-            var objValidationStatus = GetValidator(this).ValidateEntity(objectArgument);
+            var objValidationStatus = Validator.Validate(objectArgument);
             // "N0000" is compared case-insensitively as the no-error status; only other non-empty
             // codes replace ErrorInfo.
             if (!string.IsNullOrEmpty(objValidationStatus) && string.Compare(objValidationStatus, "N0000", true) != 0)
-                ErrorInfo = ValidationResultManager.Instance().GetErrorMessage(_key, "", objValidationStatus, GetType().Name);
+                ErrorInfo = CsrsValidationError.CreateErrorInfo(_key, "", objValidationStatus, GetType().Name);
 
-            return UpdateErrorInfo(this, _key, ErrorInfo);
+            return base.ValidateObject(_key, ErrorInfo);
         }
 
     }

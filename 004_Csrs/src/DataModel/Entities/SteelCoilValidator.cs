@@ -52,11 +52,11 @@ namespace Csrs.DataModel.Entities
                 var model = mybaseitem as SteelCoilModel;
                 // The depth is converted from its length form to a double before comparing;
                 // exactly 10 passes and only values above ten fail.
-                if (Csrs.Common.NumberConverter.Convert.NullableLenghtToDouble(model.DirtDepth) > 10)
+                if (model.DirtDepth.Nvalue > 10)
                 {
                     // The bare code is returned here, with no value placed before it as the
                     // draught messages do.
-                    return Resource.GetString("G00029");                    
+                    return Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G00029");                    
                 }
             }
 
