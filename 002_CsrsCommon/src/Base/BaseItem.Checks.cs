@@ -46,6 +46,33 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The item that holds this one (Parent).
+        /// </summary>
+        [JsonIgnore]
+        protected BaseItem ItemParent
+        {
+            get { return Parent; }
+        }
+
+        /// <summary>
+        /// The properties that ValidateData() leaves out (the item checks them its own way).
+        /// </summary>
+        [JsonIgnore]
+        protected List<string> NotValidatable
+        {
+            get { return m_notValidatable ?? (m_notValidatable = new List<string>()); }
+        }
+
+        [NonSerialized]
+        private List<string> m_notValidatable;
+
+        /// <summary>
+        /// Told (with the item and the property) when the errors of a property are shown again.
+        /// </summary>
+        [JsonIgnore]
+        public Action<object, string> ErrorsChanged { get; set; }
+
+        /// <summary>
         /// The error message on the field key (shown as displayName) of the model model.
         /// </summary>
         protected CsrsValidationError LogError(string key, string displayName, string message, string model)

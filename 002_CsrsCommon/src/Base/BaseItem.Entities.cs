@@ -146,7 +146,7 @@ namespace Csrs.Common.Base
             // The model's own errors (the ones its checks logged) are found again from scratch.
             ClearAllBrokenRules();
             bool valid = true;
-            foreach (string key in Attributes.Keys.Where(k => m_validatable == null || m_validatable.Contains(k)).ToList())
+            foreach (string key in Attributes.Keys.Where(k => (m_validatable == null || m_validatable.Contains(k)) && (m_notValidatable == null || !m_notValidatable.Contains(k))).ToList())
             {
                 valid &= ValidateObject(key, null);
             }

@@ -68,7 +68,7 @@ namespace Csrs.DataModel.Entities
                 this.m_permissibleSWBM = value;
                 // Every collection in the dictionary gets this model as parent, so validation and
                 // errors raised by its rows can reach the model.
-                this.SetParent<BMInputType, ObservableCollectionExtention<PermissibleBM>>(value);
+                this.SetParent(value);
             }
         }
 
@@ -127,7 +127,7 @@ namespace Csrs.DataModel.Entities
                 // unless the product is the BV variant. A stored past value loaded into another
                 // variant therefore becomes the load time.
                 if (DateTime.Compare(_lastUpdateTS, System.DateTime.Now) < 0 &&
-                    !CsrsAppProduct.IsCsrsBV())
+                    !CsrsFrameworkHelper.DisableTSDateCheck())
                 {
                     _lastUpdateTS = System.DateTime.Now;
                 }
@@ -174,23 +174,31 @@ namespace Csrs.DataModel.Entities
         public bool CheckNavigation { get; set; }
         #endregion
 
+        /// <summary>
+        /// The validator of the rows of this model.
+        /// </summary>
+        public BendingMomentValidator GetBMvalidatorInstance()
+        {
+            return new BendingMomentValidator(this);
+        }
+
         protected override void AddDependentValidations()
         {
             // FrameNo rows depend on the frame table's start, end and spacing. Changing any of
             // them must trigger revalidation of the frame numbers here.
-            DependentPropertyManager.AddValidationDependency(this.GetType().Name + "-FrameNo", new string[] { 
+            AddDependentValidation(this.GetType().Name + "-FrameNo", new string[] { 
                     typeof(FrameTableModel).Name + "-StartFrame",
                     typeof(FrameTableModel).Name + "-EndFrame",
                     typeof(FrameTableModel).Name + "-Spacing"
                 });
-            ValidationDependencyGraph.AddNextLevelDependency(this, this.GetType().Name + "-FrameNo", DependentPropertyValidator.Validate, true);
+            AddRule(this.GetType().Name + "-FrameNo", DependentPropertyValidator.Validate, true);
         }
 
         public override BaseItem GetDependentModel()
         {
             Root objRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // The frame table's parent is the model the dependent validation runs against.
-            return FrameTableService.GetFrameTableParent(objRoot);
+            return objRoot.FrameTableModel;
         }
 
         /// <summary>
@@ -204,14 +212,14 @@ namespace Csrs.DataModel.Entities
             // needs an entry for each input type that can be selected.
             if (PSWBM != null && PSWBM[InputType] != null && PSWBM[InputType].Count == 1)
             {
-                if (!PSWBM[InputType][0].DesignCriteria.Value.HasValue &&
-                    !PSWBM[InputType][0].DC.Value.HasValue &&
-                    !PSWBM[InputType][0].Percentage.Value.HasValue &&
-                    !PSWBM[InputType][0].Zv.Value.HasValue &&
-                    !PSWBM[InputType][0].Sv.Value.HasValue &&
-                    !PSWBM[InputType][0].DWBM.Value.HasValue &&
+                if (!PSWBM[InputType][0].MswHog.Nvalue.HasValue &&
+                    !PSWBM[InputType][0].MswSag.Nvalue.HasValue &&
+                    !PSWBM[InputType][0].MswPHog.Nvalue.HasValue &&
+                    !PSWBM[InputType][0].MswPSag.Nvalue.HasValue &&
+                    !PSWBM[InputType][0].MswFHog.Nvalue.HasValue &&
+                    !PSWBM[InputType][0].MswFSag.Nvalue.HasValue &&
                     !PSWBM[InputType][0].FrameNo.Nvalue.HasValue &&
-                    !PSWBM[InputType][0].Position.Value.HasValue)
+                    !PSWBM[InputType][0].Offset.Nvalue.HasValue)
                 {
                     PSWBM[InputType][0].SetDefaultValues();
                 }
@@ -225,13 +233,13 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private bool CheckNullForDataAttribute(INDataAttribute _obj, int? _row, string _error)
         {
-            if (_obj.GetValue() == null)
+            if (_obj.GetValue == null)
             {
                 // The message is built as name, constant text, caller text, then "at row" and the
                 // row. If _row is null, nothing follows "at row".
-                string error = _obj.Name + " " + Constants.GetConstantsValue("G00093") + _error + "at row " + _row;
+                string error = _obj.Name + " " + CsrsFrameworkHelper.GetErrorMessage("G00093") + _error + "at row " + _row;
 
-                Vessel.AddErrorMessage(new CsrsValidationError(_obj.Key,
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(_obj.ItemName(),
                                                     null,
                                                     error,
                                                     "BendingMomentModel",
@@ -239,7 +247,7 @@ namespace Csrs.DataModel.Entities
                                                     EnumErrorType.Error,
                                                     EnumErrorCategory.Calculation,
                                                     null));
-                _obj.GetParent();
+                _obj.RaiseError();
                 return false;
             }
             return true;

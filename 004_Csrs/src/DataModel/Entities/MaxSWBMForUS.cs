@@ -124,6 +124,11 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Gets or sets the unique identifier.
         /// </summary>
+        /// <summary>
+        /// The load case the row is given for (empty when none).
+        /// </summary>
+        public string ConfigLoadCase { get; set; } = string.Empty;
+
         public override string UniqueID
         {
             get
@@ -151,7 +156,7 @@ namespace Csrs.DataModel.Entities
         {
             // Only FrameNo, SeagoingSag and Offset get validation rules; XLRatio and X are not
             // validated here.
-            AddValidationRules("FrameNo", "SeagoingSag", "Offset");
+            RegisterValidatableList(new string[] { "FrameNo", "SeagoingSag", "Offset" });
         }
 
         /// <summary>Will validate the object with the key provided. It will return the first error message for the specified
@@ -172,10 +177,10 @@ namespace Csrs.DataModel.Entities
             if (objBndValidator == null)
             {
                 objBndValidator = new BendingMomentValidator(objBMModel);
-                SwbmValidator = objBndValidator;
+                RegisterValidator(objBndValidator);
             }
             object[] errorParams = { key, this, apintFrameNo };
-            string validationMsg = objBndValidator.GetFrameValue(errorParams);
+            string validationMsg = objBndValidator.Validate(errorParams);
             // An empty message or "N0000", compared case-insensitively, means the frame value
             // passed and no error is built.
             if (!string.IsNullOrEmpty(validationMsg) &&
@@ -184,18 +189,18 @@ namespace Csrs.DataModel.Entities
                 string errorKey = key;
                 // GetPropertyValue must return non-null for the key here, since ToString is called
                 // on it directly.
-                string propValue = GetPropertyValue(key).ToString();
+                string propValue = GetItem(key).Value.ToString();
                 string actionMsg = validationMsg;
                 string mdlType = this.GetType().Name;
                 bool correctable = true;
                 EnumErrorType type = EnumErrorType.NONE;
-                string ruleId = objBndValidator.GetErrorCode();
+                string ruleId = objBndValidator.MsgFormat;
                 // The error built here is flagged correctable and filed under the validation
                 // category, not input.
-                ErrorInfo = SetErrorInfoToCsrsValidationError(errorKey, propValue, actionMsg, mdlType, correctable, type, ruleId, errorCat: EnumErrorCategory.VALIDATION);
+                ErrorInfo = new CsrsValidationError(errorKey, propValue, actionMsg, mdlType, correctable, type, EnumErrorCategory.VALIDATION, ruleId);
             }
             // ErrorInfo stays null when the frame value passed, and the hook receives that null.
-            return ValidateObjectHook(key, ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
 

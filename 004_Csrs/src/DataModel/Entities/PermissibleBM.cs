@@ -94,6 +94,14 @@ namespace Csrs.DataModel.Entities
         /// This is used for Singleton Type Cache Repository
         /// It returns the unique proerty combination.
         /// </summary>
+        /// <summary>
+        /// The values an empty row takes: its offset from its frame is 0.
+        /// </summary>
+        public void SetDefaultValues()
+        {
+            m_offset.Nvalue = 0;
+        }
+
         public override string UniqueID
         {
             // Resolves Root from the container on each read, so reading the key needs the

@@ -36,9 +36,9 @@ namespace Csrs.DataModelEntities.Model
 
         public ClsSWSF()
         {
-            m_ADJ = RegisterNewProperty<string>("ADJ", ValidateData, Resources.LoadCaseControl.SWSFADJ);
-            m_TargetLoaction = RegisterNewProperty<string>("TargetLoaction", ValidateData, Resources.LoadCaseControl.SWSFTargetLocation);
-            m_Calculated = RegisterNewProperty<double>("Calculated", ValidateData, Resources.LoadCaseControl.SWSFCalculated);
+            m_ADJ = RegisterNewProperty<string>("ADJ", ValidateData, CsrsFrameworkHelper.GetResourceText("SWSFADJ", Csrs.Common.Resources.LoadCaseControlResources));
+            m_TargetLoaction = RegisterNewProperty<string>("TargetLoaction", ValidateData, CsrsFrameworkHelper.GetResourceText("SWSFTargetLocation", Csrs.Common.Resources.LoadCaseControlResources));
+            m_Calculated = RegisterNewProperty<double>("Calculated", ValidateData, CsrsFrameworkHelper.GetResourceText("SWSFCalculated", Csrs.Common.Resources.LoadCaseControlResources));
             m_MaxSFLC = RegisterNewProperty<string>("MaxSFLC", null, "MaxSFLC");
             ADJ.Value = string.Empty;
             MaxSFLC.Value = string.Empty;
@@ -228,7 +228,7 @@ namespace Csrs.DataModelEntities.Model
         {
             // The property-specific check runs first, so an error it sets in ErrorInfo is passed
             // on to the base validation.
-            ValidateProperty(ref key, (IDataAttribute)EntityHelper.FindProperty(this, key), ref ErrorInfo);
+            ValidateProperty(ref key, GetItem(key), ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
 
@@ -262,8 +262,8 @@ namespace Csrs.DataModelEntities.Model
                 return ADJ.Value != "N" && (Calculated.Value < 0 || Calculated.Value > 100);
             });
 
-            string msg1 = string.Format(Resources.LoadCaseControl.LoadCase,
-                lc.Number.Value.ToString()) + prop.DisplayLabel;
+            string msg1 = string.Format(CsrsFrameworkHelper.GetResourceText("LoadCase", Csrs.Common.Resources.LoadCaseControlResources),
+                lc.Number.Value.ToString()) + prop.DisplayName;
 
             // Mode "N" needs no location or factor, so their errors are cleared once the mode is
             // validated.
@@ -276,19 +276,15 @@ namespace Csrs.DataModelEntities.Model
             }
             else if (!ADJ.Value.Equals("N") && props.Contains(prop) && !prop.HasSomeValue())
             {
-                string errmsg = msg1 + Resources.SWSF.GLC0007;
-                ErrorInfo = ErrorHelper.CreateValidationError(prop.Name, string.Empty,
-                            errmsg, "LDCSModel",
-                            true, EnumErrorType.ERROR, EnumErrorCategory.INPUT_VALIDATION, string.Empty, string.Empty, this.Number.ToString());
+                string errmsg = msg1 + CsrsFrameworkHelper.GetErrorMessage("GLC0007");
+                ErrorInfo = CsrsFrameworkHelper.CreateValidationError(prop.Name, string.Empty, errmsg, "LDCSModel", true, EnumErrorType.ERROR, EnumErrorCategory.INPUT_VALIDATION, string.Empty, string.Empty, 0, 0);
                 return;
 
             }
             else if (prop.Equals(Calculated) && func())
             {
-                string errmsg = msg1 + Resources.SWSF.GLC0003;
-                ErrorInfo = ErrorHelper.CreateValidationError(prop.Name, string.Empty,
-                               errmsg, "LDCSModel",
-                               true, EnumErrorType.ERROR, EnumErrorCategory.INPUT_VALIDATION, string.Empty, string.Empty, this.Number.ToString());
+                string errmsg = msg1 + CsrsFrameworkHelper.GetErrorMessage("GLC0003");
+                ErrorInfo = CsrsFrameworkHelper.CreateValidationError(prop.Name, string.Empty, errmsg, "LDCSModel", true, EnumErrorType.ERROR, EnumErrorCategory.INPUT_VALIDATION, string.Empty, string.Empty, 0, 0);
 
             }
 

@@ -17,9 +17,9 @@ namespace Csrs.DataModelEntities.Model
         {
             string programName = Csrs.Common.Resources.LoadCaseControlResources;
 
-            m_ADJ = RegisterNewProperty<string>(nameof(ADJ), ValidateData, Resources.SWBMADJ(programName), false, null, EnumInputType.DataBox);
-            m_Sign = RegisterNewProperty<string>(nameof(Sign), ValidateData, Resources.SWBMSign(programName), false, null, EnumInputType.DataBox);
-            m_Calculated = RegisterNewProperty<double>(nameof(Calculated), ValidateData, Resources.SWBMCalculated(programName), false, null, EnumInputType.DataBox);
+            m_ADJ = RegisterNewProperty<string>(nameof(ADJ), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText("SWBMADJ", programName), false, null, EnumInputType.DataBox);
+            m_Sign = RegisterNewProperty<string>(nameof(Sign), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText("SWBMSign", programName), false, null, EnumInputType.DataBox);
+            m_Calculated = RegisterNewProperty<double>(nameof(Calculated), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText("SWBMCalculated", programName), false, null, EnumInputType.DataBox);
 
             // Defaults: Calculated of -1 marks no value entered, and empty ADJ and Sign count as
             // not filled in.
@@ -29,7 +29,7 @@ namespace Csrs.DataModelEntities.Model
 
             // Registers the three fields as one rule group so an edit to any of them revalidates
             // the others.
-            Uow.AddBRValidationRule(new System.Collections.Generic.List<string>() { this.ADJ.PropertyName, this.Sign.PropertyName, this.Calculated.PropertyName }.ToArray());
+            AddGroupOfDependents(new System.Collections.Generic.List<string>() { this.ADJ.PropertyName, this.Sign.PropertyName, this.Calculated.PropertyName }.ToArray());
 
             this.ADJ.PropertyChanged += ADJ_PropertyChanged;
             this.Calculated.PropertyChanged += Calculated_PropertyChanged;
@@ -184,13 +184,13 @@ namespace Csrs.DataModelEntities.Model
             var lstdepenedents = new System.Collections.Generic.List<IDataAttribute>() { this.ADJ, this.Sign, this.Calculated };
             // Error header begins with the load case number and is followed by the field's display
             // name.
-            string header = string.Format(Resources.LoadCase(Resources.LoadCaseControl), lcobj.LoadCaseID.Value.ToString()) + prop.DisplayName;
+            string header = string.Format(Csrs.Common.CsrsFrameworkHelper.GetResourceText("LoadCase", Csrs.Common.Resources.LoadCaseControlResources), lcobj.LoadCaseID.Value.ToString()) + prop.DisplayName;
             // This test compares against uppercase "N" only, unlike the handler above, so a
             // lowercase "n" still goes on to the checks below.
             if (prop.Equals(this.ADJ) && this.ADJ.Value.ToString().Equals("N"))
             {
-                this.Sign.UnRegBRValidation();
-                this.Calculated.UnRegBRValidation();
+                this.Sign.ClearError();
+                this.Calculated.ClearError();
                 return;
             }
 
@@ -199,17 +199,15 @@ namespace Csrs.DataModelEntities.Model
             if (!this.ADJ.Value.ToString().Equals("N") && lstdepenedents.Contains(prop) && !prop.HasValue)
             {
                 if (prop.Equals(this.Sign) && this.Calculated.Value.Equals(0d)) return;
-                string header1 = header + Resources.GLC0007;
-                ErrorInfo = prop.GetBRValidationItem("", header1, "LDCSModel", true, EnumErrorType.Error, EnumErrorCategory.ERROR,
-                                                                  "", "", lcobj.LoadCaseID.Value.ToString(), 0); return;
+                string header1 = header + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GLC0007");
+                ErrorInfo = new CsrsValidationError(prop.PropertyName, "", header1, "LDCSModel", true, EnumErrorType.Error, EnumErrorCategory.ERROR); return;
             }
             // Range check runs only once Calculated has a value, so a missing value reports only
             // the required-field error.
             if (prop.Equals(this.Calculated) && VaildateClassification())
             {
-                string header2 = header + Resources.GLC0003;
-                ErrorInfo = prop.GetBRValidationItem("", header2, "LDCSModel", true, EnumErrorType.Error, EnumErrorCategory.ERROR,
-                                                                "", "", lcobj.LoadCaseID.Value.ToString(), 0); return;
+                string header2 = header + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GLC0003");
+                ErrorInfo = new CsrsValidationError(prop.PropertyName, "", header2, "LDCSModel", true, EnumErrorType.Error, EnumErrorCategory.ERROR); return;
             }
 
         }

@@ -80,6 +80,31 @@ namespace Csrs.DataModelEntities.Model
             }
         }
 
+        /// <summary>
+        /// The number of the load case (LoadCaseID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> Number
+        {
+            get { return LoadCaseID; }
+        }
+
+        /// <summary>
+        /// The case is in use: its pattern is defined (IsDefinedPattern); its SWBM/SWSF
+        /// adjustments are checked only then.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> Activated
+        {
+            get { return IsDefinedPattern; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsCopyLoadCaseEnabled
+        {
+            get { return IsDefinedPattern.Value; }
+        }
+
         public DataAttribute<string> LoadPatternID
         {
             get
