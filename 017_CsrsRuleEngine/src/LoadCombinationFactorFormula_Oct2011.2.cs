@@ -7,24 +7,6 @@ namespace Csrs.RuleEngine
 {
     public partial class LoadCombinationFactorFormula_Oct2011
     {
-        #region Private declaration
-
-        /// <summary>
-        /// Decition table to load combination factor by <see cref="AssessmentType"/>, <see cref="EnumLoadCase"/> and list of <see cref="EnumLCF"/>.
-        /// Tuple items inside : (AssessmentType, EnumLoadCase, EnumLCF), value : Function delegate fourmula as <see cref="LcfDelegate"/> with 2 parameters ft and flp.
-        /// </summary>
-        private static ConcurrentDecisionTable<Tuple<AssessmentType, EnumLoadCase, EnumLCF>, LcfDelegate> sm_lcfDecTable;
-
-        
-        /// <summary>
-        /// Decition table to f longitudinal pressure reduction factor by <see cref="EnumLoadCase"/> and range expression table.
-        /// Tuple items inside : EnumLoadCase, value : <see cref="RangeExpressionTable{T, U}"/> type <see cref="double"/> as Fxl | <see cref="FlpDelegate"/> as formula, 
-        /// <see cref="FlpDelegate"/> with 2 parameters ft and fxl.
-        /// </summary>
-        private static ConcurrentDecisionTable<EnumLoadCase, RangeExpressionTable<double, FlpDelegate>> sm_flpDECTable;
-
-        #endregion
-
         #region Init
 
         /// <summary>

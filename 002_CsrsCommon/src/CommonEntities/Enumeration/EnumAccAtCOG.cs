@@ -10,6 +10,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Aheave,
         Aroll,
         Apitch,
-        None
+        None,
+        // Members the rule formulas use.
+        Surge,
+        Sway,
+        Heave,
+        Pitch,
+        SurgeMotion,
+        SwayMotion,
+        HeaveMotion,
+        RollMotion,
+        PitchMotion
     }
 }

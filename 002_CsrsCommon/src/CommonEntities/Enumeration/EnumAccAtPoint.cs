@@ -9,6 +9,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Apitch_z,
         Aroll_y,
         Aroll_z,
-        None
+        None,
+        // Members the rule formulas use.
+        LongAccInPitch,
+        VertAccInPitch,
+        TransAccInRoll,
+        VertAccInRoll
     }
 }

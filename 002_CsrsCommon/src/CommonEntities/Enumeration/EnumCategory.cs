@@ -39,6 +39,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Results,
         SPACING,
         UI,
+        // Members the rule formulas use.
+        CalculationDebugging,
         // Errors of any source are logged as errors.
         Errors = Error,
         FileError = Error,

@@ -18,6 +18,59 @@ namespace Csrs.Common.CommonEntities.Enumeration
         None,
         // Members the data-model entities use.
         Hull,
-        HullAndMachinery
+        HullAndMachinery,
+        // Members the rule formulas use.
+        [Localize("None")]
+        Baltic,
+        [Localize("None")]
+        NK,
+        [Localize("None")]
+        Despatch_Vessel,
+        [Localize("None")]
+        BC,
+        [Localize("None")]
+        AMHull_BC_A,
+        [Localize("None")]
+        AMHull_BC_B,
+        [Localize("None")]
+        AMHull_BC_C,
+        [Localize("None")]
+        AMHull_HightenSide,
+        [Localize("None")]
+        AMHull,
+        [Localize("None")]
+        Ordinary,
+        [Localize("None")]
+        Ice1A,
+        [Localize("None")]
+        Ice1A_Super,
+        [Localize("None")]
+        LL,
+        [Localize("None")]
+        PolarClass,
+        [Localize("None")]
+        DSIL,
+        [Localize("None")]
+        DSIL_C,
+        [Localize("None")]
+        NotApplicable,
+        [Localize("None")]
+        CSR_BC_III,
+        [Localize("None")]
+        CSR_BC_II_I,
+        [Localize("None")]
+        CSR_ESP,
+        [Localize("None")]
+        AB,
+        [Localize("None")]
+        Other,
+        [Localize("None")]
+        LRRec,
+        [Localize("None")]
+        LR,
+        [Localize("None")]
+        GRAB,
+        [Localize("None")]
+        GRAB_X
     }
 }

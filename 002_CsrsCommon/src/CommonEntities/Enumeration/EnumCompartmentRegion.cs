@@ -20,6 +20,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Center,
         Peak,
         Side,
-        Wing
+        Wing,
+        // Members the rule formulas use.
+        CARGO,
+        Amidships,
+        FullLength,
+        EndRegion,
+        AmidshipsButnotEmpty,
+        DoubleSide,
+        CSRM
     }
 }

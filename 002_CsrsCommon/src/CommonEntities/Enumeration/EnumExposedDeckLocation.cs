@@ -55,6 +55,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         None,
         // Members the data-model entities use.
-        NotApplicable
+        NotApplicable,
+        // Members the rule formulas use.
+        F30P,
+        F70P,
+        A30S,
+        F30S,
+        A70S,
+        A30P,
+        F70S,
+        A70P
     }
 }

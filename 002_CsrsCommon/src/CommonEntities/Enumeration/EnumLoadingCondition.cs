@@ -44,6 +44,83 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         Homogeneous,
         Homogenous,
-        Hou
+        Hou,
+        // Members the rule formulas use.
+        [Localize("None")]
+        LightShip = 1UL << 32,
+        [Localize("None")]
+        SeagoingConditionAt90ConsumablesFullManning,
+        [Localize("None")]
+        DepartureConditionConsumables100,
+        [Localize("None")]
+        LightShipHeeledAngleAScenario1,
+        [Localize("None")]
+        LightShipHeeledAngleAScenario2,
+        [Localize("None")]
+        DepartureConditionHeeledAngleAScenario1,
+        [Localize("None")]
+        DepartureConditionHeeledAngleAScenario2,
+        [Localize("None")]
+        SeagoingConditionHeeledAngleAScenario1,
+        [Localize("None")]
+        SeagoingConditionHeeledAngleAScenario2,
+        [Localize("None")]
+        ArrivalConditionHeeledAngleAScenario1,
+        [Localize("None")]
+        HeavyDisplacementCraft,
+        [Localize("None")]
+        Dummy,
+        [Localize("None")]
+        DisplacementCraft,
+        [Localize("None")]
+        FullLoadCondition,
+        [Localize("None")]
+        EmptyCondition,
+        [Localize("None")]
+        ScantlingDraughtCondition,
+        [Localize("None")]
+        MinimumDraughtCondition,
+        [Localize("None")]
+        FloodedCondition,
+        [Localize("None")]
+        BallastCondition,
+        [Localize("None")]
+        PartialLoadCondition,
+        [Localize("None")]
+        ExtremeCondition,
+        [Localize("None")]
+        SeagoingFullLoadCondition,
+        [Localize("None")]
+        SlackLoadCondition,
+        [Localize("None")]
+        AlternateLoadCondition,
+        [Localize("None")]
+        HomogeneousLoadCondition,
+        [Localize("None")]
+        HeavyBallastCondition,
+        [Localize("None")]
+        Condition2,
+        [Localize("None")]
+        Condition256,
+        [Localize("None")]
+        Condition512,
+        [Localize("None")]
+        Condition128,
+        [Localize("None")]
+        Condition64,
+        [Localize("None")]
+        Condition1,
+        [Localize("None")]
+        HoldFullHeavyCargo,
+        [Localize("None")]
+        HoldEmptyHeavyCargo,
+        [Localize("None")]
+        HoldFullBallast,
+        [Localize("None")]
+        HoldEmptyBallast,
+        [Localize("None")]
+        RightHalf,
+        [Localize("None")]
+        DryDock
     }
 }

@@ -40,6 +40,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// Bow Impact Pressure of Deck Girder
         /// </summary>
-        Pdld = 1 << 5
+        Pdld = 1 << 5,
+        // Members the rule formulas use.
+        SUM_LIGHTSHIP_SEASPRAY = 1UL << 32,
+        HYDRODYNAMIC_SPECIALCONSIDERATION,
+        NONE,
+        SUM_EXTPRESSURE_AXIAL_THRUST_IMPLOSION,
+        EXTPRESSURE_DUE_AXIAL_THRUST,
+        SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY,
+        DRAFT_TARGETBEAMCONDITION,
+        StaticAndDynamic,
+        Static
     }
 }

@@ -16,6 +16,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Fsc_ib = 16,
         Fsc_hs = 32,
         // Members the data-model entities use.
-        StaticForce
+        StaticForce,
+        // Members the rule formulas use.
+        THRUST_COMPRESSION_IMPLOSION = 1 << 16,
+        THRUST_COMPRESSION,
+        VERTICAL_SHEAR,
+        VERTICAL_BENDING
     }
 }

@@ -14,6 +14,17 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("B_100")]
         TypeB_100,
         [Localize("None")]
-        None
+        None,
+        // Members the rule formulas use.
+        [Localize("None")]
+        WinterNorthAtlanticFreeboard,
+        [Localize("None")]
+        SummerFreeboard,
+        [Localize("None")]
+        WinterFreeboard,
+        [Localize("None")]
+        TropicalFreeboard,
+        [Localize("None")]
+        SouthDryCargoFreeboard
     }
 }

@@ -27,6 +27,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pfs = 1 << 8,
 
-        Pfd = 1 << 9
+        Pfd = 1 << 9,
+        // Members the rule formulas use.
+        SUM_SLOSH_SELFWEIGHT = 1UL << 32,
+        MAX_STATICSLOSH_INTERNALSELFWEIGHT,
+        SUM_STATIC_DYNAMICSLOSH_SELFWEIGHT,
+        STATIC_FLOODED,
+        NONE,
+        SUM_STATIC_DYNAMIC_INTERNAL,
+        STATIC_INTERNAL,
+        SecondaryStaticAndDynamic,
+        SecondaryStatic,
+        StaticAndDynamic,
+        Static
     }
 }

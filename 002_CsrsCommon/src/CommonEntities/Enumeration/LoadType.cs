@@ -14,6 +14,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         None,
 
+        // Members the rule formulas use.
+        Local_Load,
+        Hull_Girder_Load,
+        StaticPlusDynamic,
+        DYNAMIC,
+        ACTION,
         // Name the load sets use.
         StaticLoad = Static
     }

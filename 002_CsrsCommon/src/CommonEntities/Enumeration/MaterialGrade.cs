@@ -26,6 +26,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         DH,
 
-        EH
+        EH,
+        // Members the rule formulas use.
+        GradeA,
+        GradeAH,
+        GradeE,
+        GradeEH,
+        GradeD,
+        GradeDH,
+        GradeB
     }
 }

@@ -25,6 +25,39 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Not offered in lists.
         /// </summary>
         [Localize("None")]
-        CCarrier
+        CCarrier,
+        // Members the rule formulas use.
+        [Localize("None")]
+        Monohull,
+        [Localize("None")]
+        Bulk_Carrier,
+        [Localize("None")]
+        Oil_Carrier,
+        [Localize("None")]
+        Wooden_Ship,
+        [Localize("None")]
+        OPEN_STEEL_VESSEL,
+        [Localize("None")]
+        SSC,
+        [Localize("None")]
+        BULKCARRIER,
+        [Localize("None")]
+        Bulk__Carrier,
+        [Localize("None")]
+        Container,
+        [Localize("None")]
+        Ro_ro,
+        [Localize("None")]
+        Type0,
+        [Localize("None")]
+        Type1,
+        [Localize("None")]
+        Type2,
+        [Localize("None")]
+        BULK_CARRIER,
+        [Localize("None")]
+        OrePlusOilCarrier,
+        [Localize("None")]
+        BULK
     }
 }

@@ -13,6 +13,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         None,
         // Members the data-model entities use.
-        BaseplateOrientation
+        BaseplateOrientation,
+        // Members the rule formulas use.
+        Vertical
     }
 }

@@ -49,13 +49,64 @@ namespace Csrs.Common.CommonEntities.Enumeration
         AngelBulb,
         Bulb,
         Edge,
-        Flat = FLAT,
         IonIFlange,
         LSection,
         NotSelected,
         Triangle,
         Web,
         tTT,
-        wWW
+        wWW,
+        // Members the rule formulas use.
+        [Localize("None")]
+        NONE,
+        [Localize("None")]
+        FlatBar,
+        [Localize("None")]
+        BflFlatBar,
+        [Localize("None")]
+        FlatBar_SpecSoft,
+        [Localize("None")]
+        Girder,
+        [Localize("None")]
+        GirderLSect,
+        [Localize("None")]
+        BoxGirder,
+        [Localize("None")]
+        BulbAngle,
+        [Localize("None")]
+        BulbAngleSingleSide,
+        [Localize("None")]
+        BulbFlatParbulb,
+        [Localize("None")]
+        BulbFlatParflg,
+        [Localize("None")]
+        BflBulb,
+        [Localize("None")]
+        GirderTSect,
+        [Localize("None")]
+        HB_INTERNAL,
+        [Localize("None")]
+        HB_SNIPED,
+        [Localize("None")]
+        HB_SNIPED_INTERNAL,
+        [Localize("None")]
+        HB_SNIPED_SYMMETRIC,
+        [Localize("None")]
+        T,
+        [Localize("None")]
+        BULB,
+        [Localize("None")]
+        BULB_ASYMMETRIC,
+        [Localize("None")]
+        FB,
+        [Localize("None")]
+        L_ASYMMETRIC,
+        [Localize("None")]
+        L,
+        [Localize("None")]
+        T_SYMMETRIC,
+        [Localize("None")]
+        HB,
+        Flat = FLAT
     }
 }

@@ -13,6 +13,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         ScantlingBallastDraught,
 
-        None
+        None,
+        // Members the rule formulas use.
+        WingTank,
+        CenterTank,
+        Ballast,
+        AfterPeak,
+        ForePeak
     }
 }

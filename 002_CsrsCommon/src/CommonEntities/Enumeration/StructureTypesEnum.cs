@@ -146,6 +146,31 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// None type
         /// </summary>
-        NONE = 23
+        NONE = 23,
+        // Members the rule formulas use.
+        [Localize("None")]
+        WeatherDeckTransverseStrengthDeck,
+        [Localize("None")]
+        FourthDeckTransverse,
+        [Localize("None")]
+        LowerDeckTransverse,
+        [Localize("None")]
+        BulkheadTransverseStrengthDeck,
+        [Localize("None")]
+        BulkheadTransverseWallStringer,
+        [Localize("None")]
+        SecondDeckTransverse,
+        [Localize("None")]
+        ThirdDeckTransverse,
+        [Localize("None")]
+        InnerBottomTransverse,
+        [Localize("None")]
+        TransverseBulkhead,
+        [Localize("None")]
+        LowerStoolTransverse,
+        [Localize("None")]
+        SlopingPlateTransverse,
+        [Localize("None")]
+        TopsideTankTransverse
     }
 }

@@ -43,7 +43,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Buckling,
         ConcentratedForce,
         NormalStress,
-        Standard
+        Standard,
+        // Members the rule formulas use.
+        Oct2011,
+        Oct2004
     }
 
     public enum CargoType
