@@ -56,8 +56,8 @@ namespace Csrs.RuleEngine
                         // constant 130 times exp(c1). At the break, 10·√169 = 130, so the two
                         // forms start from the same factor. This case uses only the Csl computed
                         // from the draught tfe; csl_ft is ignored.
-                        return l < 170.0 ? (10.0 * NonRuleCalculationsModule.CGD.sm_g
-                            * System.Math.Sqrt(l) * fsl * csl_et) : (130.0 * NonRuleCalculationsModule.CGD.sm_g * fsl * csl_et * System.Math.Exp(c1));
+                        return l < 170.0 ? (10.0 * CGD.sm_g
+                            * System.Math.Sqrt(l) * fsl * csl_et) : (130.0 * CGD.sm_g * fsl * csl_et * System.Math.Exp(c1));
                     });
 
                 sm_pslDecisionTable.TryAdd(Common.CommonEntities.Enumeration.ContentType.Dry, (l, fsl, csl_ft, csl_et, c1, d, ztop, z) =>
@@ -67,8 +67,8 @@ namespace Csrs.RuleEngine
                     // term (csl_et) with no deduction. So the deduction can lower the tff value,
                     // but never below the tfe value.
                     return l < 170.0
-                        ? (System.Math.Max((10.0 * NonRuleCalculationsModule.CGD.sm_g * System.Math.Sqrt(l) * fsl * csl_ft) - (1.25 * d * NonRuleCalculationsModule.CGD.sm_g * (ztop - z)), (10.0 * NonRuleCalculationsModule.CGD.sm_g * System.Math.Sqrt(l) * fsl * csl_et)))
-                        : System.Math.Max((130.0 * NonRuleCalculationsModule.CGD.sm_g * fsl * csl_ft * System.Math.Exp(c1) - (1.25 * d * NonRuleCalculationsModule.CGD.sm_g * (ztop - z))), 130.0 * NonRuleCalculationsModule.CGD.sm_g * fsl * csl_et * System.Math.Exp(c1));
+                        ? (System.Math.Max((10.0 * CGD.sm_g * System.Math.Sqrt(l) * fsl * csl_ft) - (1.25 * d * CGD.sm_g * (ztop - z)), (10.0 * CGD.sm_g * System.Math.Sqrt(l) * fsl * csl_et)))
+                        : System.Math.Max((130.0 * CGD.sm_g * fsl * csl_ft * System.Math.Exp(c1) - (1.25 * d * CGD.sm_g * (ztop - z))), 130.0 * CGD.sm_g * fsl * csl_et * System.Math.Exp(c1));
                 });
             }
         }
@@ -97,7 +97,7 @@ namespace Csrs.RuleEngine
                 sm_xlLinearInterpolationTable.AddPointsFxY(1.0, 0.5, false);
             }
 
-            result = sm_xlLinearInterpolationTable.Evaluate(xl);
+            result = sm_xlLinearInterpolationTable.LookUp(xl);
 
             return result;
         }
@@ -160,7 +160,7 @@ namespace Csrs.RuleEngine
             result = GetPsl(contentType, l, fsl, csl_ft, csl_et, c1, d, ztop, z);
 
             // Diagnostic output only. It does not change the returned value.
-            Common.Utility.ConsoleWriteLine(string.Format("\r\nC1 : {0}, C2 : {1}, Csl_Et : {2}, Csl_Ft : {3}, Psl : {4}, Ztop : {5}", c1, c2, csl_et, csl_ft, result, ztop),
+            Common.CsrsFrameworkHelper.Log(string.Format("\r\nC1 : {0}, C2 : {1}, Csl_Et : {2}, Csl_Ft : {3}, Psl : {4}, Ztop : {5}", c1, c2, csl_et, csl_ft, result, ztop),
                 Common.CommonEntities.Enumeration.EnumCategory.General, Common.CommonEntities.Enumeration.EnumPriority.Normal);
 
             return result;
@@ -1317,10 +1317,19 @@ namespace Csrs.RuleEngine
 
             if (sm_kpDecTable.ContainsKey(Tuple.Create(assessment, loadCase)))
             {
-                result = sm_kpDecTable[Tuple.Create(assessment, loadCase)].Evaluate(fxl, ft, ft, fyb, y);
+                result = sm_kpDecTable[Tuple.Create(assessment, loadCase)].LookUp(fxl, ft, ft, fyb, y);
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The deck pressure of the side the load point lies on: port at or outboard of ybPort,
+        /// starboard at or outboard of ybStbd, 0 between them (as ExternalLoadFormula_Oct2011 takes it).
+        /// </summary>
+        private static double PwDecidePortWhenStbdHasVal(double ybPort, double ybStbd, double pwdPort, double pwdStarBoard, double lcpY)
+        {
+            return lcpY >= ybPort ? pwdPort : (lcpY <= ybStbd ? pwdStarBoard : 0);
         }
 
         #region 15 OFR 2013 Pw
@@ -1336,18 +1345,18 @@ namespace Csrs.RuleEngine
             out double fnl, out double fh, out double ka, out double kp, out double lamda, out double fyz, out double phs)
         {
             double result = 0.0;
-            fnl = GetFNL(loadCase, loadScenario);
-            fh = GetFH(assessment, loadCase, ft);
-            ka = Ka(assessment, loadCase, y, ft, fyb, fxl, cb);
-            kp = Kp(assessment, loadCase, ft, fyb, y, fxl);
-            lamda = Lamda(loadCase, ft, l, tTheta);
+            fnl = PwFnl(loadCase, loadScenario);
+            fh = PwFh(assessment, loadCase, ft);
+            ka = PwKa(assessment, loadCase, y, ft, fyb, fxl, cb);
+            kp = PwKp(assessment, loadCase, ft, fyb, y, fxl);
+            lamda = PwLamda(loadCase, ft, l, tTheta);
 
             // The c factor is used only for Oct2011. For other assessments 0 is passed.
-            double c = (assessment == Common.CommonEntities.Enumeration.AssessmentType.Oct2011) ? GetC(assessment, loadCase, ft, l, b) : 0.0;
-            fyz = GetFYZ(assessment, loadCase, z, tlc, fyb, fybl, y);
+            double c = (assessment == Common.CommonEntities.Enumeration.AssessmentType.Oct2011) ? GetFp(assessment, loadCase, ft, l, b) : 0.0;
+            fyz = PwFyz(assessment, loadCase, z, tlc, fyb, fybl, y);
 
 
-            phs = GetPhs(assessment, loadCase, fps, fnl, fh, ka, kp, fyz, cw, l0, lamda, l, ft, y, theta, fybl, c);
+            phs = PwComponent(assessment, loadCase, fps, fnl, fh, ka, kp, fyz, cw, l0, lamda, l, ft, y, theta, fybl, c);
 
             if (ExternalLoadFormula_Oct2011.sm_pwDecTable.ContainsKey(Tuple.Create(assessment, loadCase)))
             {
@@ -1391,7 +1400,7 @@ namespace Csrs.RuleEngine
                 // Above the waterline, the pressure is first found at the waterline itself. That
                 // means z = tlc, the side set to bx / 2, fyb forced to 1 and fybl = |bx / b|. The
                 // result is then reduced with height.
-                double pwComponentTlc = PwHighDensityRunUp(NonRuleCalculationsModule.CGD.sm_seaDensity, tlc, tlc);
+                double pwComponentTlc = PwComponent(CGD.sm_seaDensity, tlc, tlc);
 
                 fybl = Math.Abs(bx / b);
                 fyb = 1.0;
@@ -1406,8 +1415,8 @@ namespace Csrs.RuleEngine
                 // density 1.025 and g = 9.81, that is 20 / 10.055 ≈ 1.99 m for Oct2004, or ≈ 3.98
                 // m for Oct2011.
                 wwl = (assessment == Common.CommonEntities.Enumeration.AssessmentType.Oct2004)
-                    ? result / (density * NonRuleCalculationsModule.CGD.sm_g)
-                    : 2 * (result / (density * NonRuleCalculationsModule.CGD.sm_g));
+                    ? result / (density * CGD.sm_g)
+                    : 2 * (result / (density * CGD.sm_g));
 
                 // Only points within wwl above the waterline carry pressure. Above that height the
                 // result is 0. In between, pwComponent is subtracted in full for Oct2004, or half
@@ -1472,20 +1481,20 @@ namespace Csrs.RuleEngine
 
                 result = deckPressureCoefficient * (pw);
 
-                pw = Common.StructuralObjects.ExtendedFloat.InitExcelFloatValue(pw, "Pw");
+                pw = InitExcelFloatValue(pw, "Pw");
             }
             else
             {
                 // fyb and fybl are recomputed at the deck edges, +b/2 for port and −b/2 for
                 // starboard. The values passed in by the caller are not used for these load cases.
-                double newFyb = FYb(b / 2.0, bx);
-                double newFybl = FYbl(b / 2.0, b);
+                double newFyb = CappedBreadthRatio(b / 2.0, bx);
+                double newFybl = Fybl(b / 2.0, b);
 
                 // Port Deck Pressure
                 pwdPort = ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(assessment, loadScenario, loadCase, pwComponent, lcpZ, tlc, density, fps, cw, l0, l, ft, bx / 2.0, theta, newFybl, newFyb, fxl, cb, tTheta, b, bx, out fnl, out fh, out ka, out kp, out lamda, out fyz, out phs, out pwwl);
 
-                newFyb = FYb(-b / 2.0, bx);
-                newFybl = FYbl(-b / 2.0, b);
+                newFyb = CappedBreadthRatio(-b / 2.0, bx);
+                newFybl = Fybl(-b / 2.0, b);
 
                 // Starboard Deck Pressure
                 pwdStarBoard = ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(assessment, loadScenario, loadCase, pwComponent, lcpZ, tlc, density, fps, cw, l0, l, ft, -bx / 2.0, theta, newFybl, newFyb, fxl, cb, tTheta, -b, -bx, out fnl, out fh, out ka, out kp, out lamda, out fyz, out phs, out pwwl);
@@ -1497,7 +1506,7 @@ namespace Csrs.RuleEngine
             }
 
             // The result is passed through InitExcelFloatValue under the name "Pd" on both paths.
-            result = Common.StructuralObjects.ExtendedFloat.InitExcelFloatValue(result, "Pd");
+            result = InitExcelFloatValue(result, "Pd");
 
             return result;
         }

@@ -25,7 +25,7 @@ namespace Csrs.RuleEngine
                 // Tuple.Create with the same two enums therefore finds the entry added here. A
                 // pair with no entry, such as as-built adequacy with X4 or X5, is simply absent
                 // from the table.
-                sm_pwComponentDecTable = new ConcurrentDictionary<Tuple<AssessmentType, EnumLoadCase>, PwComponentDelegate>();
+                sm_pwComponentDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<AssessmentType, EnumLoadCase>, PwComponentDelegate>();
                 // Shared core of nearly every formula: cw * Math.Sqrt((l0 + lamda - 125) / l). If
                 // l0 + lamda is below 125, the square root gives NaN. If l is zero, the division
                 // gives infinity or NaN, not an exception. Example: l0 = 200, lamda = 25, l = 100

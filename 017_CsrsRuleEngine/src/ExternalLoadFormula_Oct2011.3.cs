@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
                 // with a freshly built Tuple of the same load case and scenario therefore finds
                 // the entry stored here. Each value is a delegate returning a constant, so a
                 // reader calls it to get the factor rather than reading a number.
-                sm_fnlDecTable = new ConcurrentDictionary<Tuple<EnumLoadCase, EnumDesignLoadScenario>, FnlDelegate>();
+                sm_fnlDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<EnumLoadCase, EnumDesignLoadScenario>, FnlDelegate>();
                 // Rows come in blocks of five per load case, always in the same scenario order:
                 // UnstiffenedCompression, StiffenedInitialBuckling, PlateBucklingPrebuckling,
                 // PlateBucklingPostbuckling, LocalBuckling. Twenty-two load cases times five

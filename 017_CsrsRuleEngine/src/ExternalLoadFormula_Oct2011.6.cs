@@ -20,7 +20,7 @@ namespace Csrs.RuleEngine
             {
                 // Every entry below is added once with TryAdd, so a repeated key would keep the
                 // first curve and silently drop the later one.
-                sm_kpDecTable = new ConcurrentDictionary<Tuple<AssessmentType, EnumLoadCase>, LinearInterpolation<double, FxlDelegate, KpDelegate>>();
+                sm_kpDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<AssessmentType, EnumLoadCase>, LinearInterpolation<double, FxlDelegate, KpDelegate>>();
                 // One table instance is built per curve, then shared by both load cases it is
                 // added under; changing a shared table changes both keys.
                 LinearInterpolation<double, FxlDelegate, KpDelegate> table;

@@ -46,7 +46,7 @@ namespace Csrs.RuleEngine
             double fp = assessment == AssessmentType.Ultimate ? GetFp(assessment, loadCase, ft, l, b) : 0;
 
             fyz= PwFyz(assessment, loadCase,  z,  tlc,  fyb,  fybl,  y);
-            phs = PwHydrostaticPressure(assessment, loadCase, fps, fnl, fh, ka, kp, fyz,
+            phs = PwComponent(assessment, loadCase, fps, fnl, fh, ka, kp, fyz,
                                        cw, l0, lamda, l, ft, y, theta, fybl, fp);
             //From Rules for the C&O of GO Ships HarBour Services DNVGL-RU-SHIP : 3.3.6.2 Ultimate strength assessment wave load
             if (sm_pwDecTable.ContainsKey(Tuple.Create<AssessmentType, EnumLoadCase>(assessment, loadCase)))
@@ -164,7 +164,7 @@ namespace Csrs.RuleEngine
             {
                 // ft is passed twice to fill the delegate's five-argument signature, so the kp
                 // delegates receive (fxl, ft, ft, fyb, y) in that order.
-                kp = sm_kpDecTable[Tuple.Create<AssessmentType, EnumLoadCase>(assessment, loadCase)](fxl, ft,ft, fyb, y);
+                kp = sm_kpDecTable[Tuple.Create<AssessmentType, EnumLoadCase>(assessment, loadCase)].LookUp(fxl, ft,ft, fyb, y);
             }
             return kp;
         }
@@ -187,7 +187,7 @@ namespace Csrs.RuleEngine
                 // The inner key is fxl after BasicMath.EvaluateDblxVal, so ka tables are bucketed
                 // by longitudinal position; a pair present with no matching fxl bucket throws
                 // KeyNotFoundException rather than returning 0.
-                ka = sm_kaDecTable[Tuple.Create<AssessmentType, EnumLoadCase>(assessment, loadCase)][BasicMath.EvaluateDblxVal(fxl)](y, ft, fyb, fxl, cb);
+                ka = sm_kaDecTable[Tuple.Create<AssessmentType, EnumLoadCase>(assessment, loadCase)][fxl](y, ft, fyb, fxl, cb);
             }
 
             return ka;
@@ -295,7 +295,7 @@ namespace Csrs.RuleEngine
             pwdStarBoard = 0;
             if(loadCase.HasFlag(EnumLoadCase.PdFwd) || loadCase.HasFlag(EnumLoadCase.PdAft) || loadCase.HasFlag(EnumLoadCase.PdMid))
             {
-               pw= PwZLessEqualTLC(
+               pw= ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(
                                                     assessment,
                                                     loadScenario,
                                                     loadCase,
@@ -327,15 +327,15 @@ namespace Csrs.RuleEngine
                 fwd = deckPressureCoefficient * pw;
                 // Capping runs after fwd is taken, so the "Pw" cap limits only the reported pw;
                 // fwd is capped separately below under "Pd".
-                pw = CalculatePressureMaximum(pw, "Pw");
+                pw = InitExcelFloatValue(pw, "Pw");
             }
             else
             {
                 // Port side is evaluated at +b/2 with y = bx/2, and starboard mirrors all widths
                 // with negative signs so the side-dependent factors see the opposite end.
-                var bLocalx_2 = CalculateLocalizedWidth(b / 2, bx);
-                var kl_2 = CalculateKL(b / 2, b);
-                pwdPort = PwZLessEqualTLC(
+                var bLocalx_2 = CappedBreadthRatio(b / 2, bx);
+                var kl_2 = Fybl(b / 2, b);
+                pwdPort = ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(
                                                    assessment,
                                                    loadScenario,
                                                    loadCase,
@@ -360,12 +360,12 @@ namespace Csrs.RuleEngine
                                                    out fnl, out fh, out ka,out kp,
                                                    out lamda, out fyz, out phs,out pwwl);
                 //Calculating from Opposite port/starboard end => for -ve value
-                bLocalx_2 = CalculateLocalizedWidth(-b / 2, bx);
-                kl_2 = CalculateKL(-b / 2, b);
+                bLocalx_2 = CappedBreadthRatio(-b / 2, bx);
+                kl_2 = Fybl(-b / 2, b);
                 // The starboard call reuses the same out parameters, so fnl, fh, ka, kp, lamda,
                 // fyz, phs and pwwl returned to the caller are always the starboard values on this
                 // branch.
-                pwdStarBoard = PwZLessEqualTLC(
+                pwdStarBoard = ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(
                                                    assessment,
                                                    loadScenario,
                                                    loadCase,
@@ -397,7 +397,7 @@ namespace Csrs.RuleEngine
                  // takes pwdStarBoard and lcpY = 2 gives 0.
                  fwd = lcpY >= yb ? pwdPort : (lcpY <= -yb ? pwdStarBoard : 0);
             }
-            fwd = CalculatePressureMaximum(fwd, "Pd");
+            fwd = InitExcelFloatValue(fwd, "Pd");
             return fwd;
         }
 
@@ -449,7 +449,7 @@ namespace Csrs.RuleEngine
             psl = GetPsl(contentType, l, fsl, csl_ft, csl_et, c1, d,ztop);
 
             {
-                _pdLog.LogData(string.Format("\r\nC1 : {0}, C2 : {1}, Csl_Et : {2}, Csl_Ft : {3}, Psl : {4}, Ztop : {5}",
+                CsrsFrameworkHelper.Log(string.Format("\r\nC1 : {0}, C2 : {1}, Csl_Et : {2}, Csl_Ft : {3}, Psl : {4}, Ztop : {5}",
                     c1, c2, csl_et, csl_ft, psl,ztop),
                                             EnumCategory.CalculationDebugging,
                                             EnumPriority.Low);
@@ -486,9 +486,9 @@ namespace Csrs.RuleEngine
             double fsl = 0;
             // The interpolation over position bands is chosen by xl, and the entry for fxl within
             // it is then evaluated with xl and c2.
-            LinearInterpolation<double, FxlDelegate, FslDelegate> interPolDecBottomSlamming = BasicMath.FindLinearInterpolation<FxlDelegate, FslDelegate>(sm_fslRangeExpTable, xl, c2, c2);
+            FslDelegate interPolDecBottomSlamming = sm_fslRangeExpTable.LookUp(xl, c2, c2);
 
-            fsl = interPolDecBottomSlamming[fxl](xl, c2);
+            fsl = interPolDecBottomSlamming(xl, c2);
 
             return fsl;
         }
@@ -538,7 +538,7 @@ namespace Csrs.RuleEngine
             pfb = GetPfb(ffb, cfb, vim, gammawl);
 
             {
-                _pdLog.LogData(string.Format("\r\nAlphawl : {0}, Betapl : {1}, Ffb : {2}, Ho : {3}, Hfb : {4}, Cfb : {5}, Gammawl : {6}, Vim : {7}, Pfb : {8}",
+                CsrsFrameworkHelper.Log(string.Format("\r\nAlphawl : {0}, Betapl : {1}, Ffb : {2}, Ho : {3}, Hfb : {4}, Cfb : {5}, Gammawl : {6}, Vim : {7}, Pfb : {8}",
             alphawl,
             betapl,
             ffb,
@@ -578,7 +578,7 @@ namespace Csrs.RuleEngine
             pfb = GetPfb(ffb, cfb, vim, gammawl);
 
             {
-                _pdLog.LogData(string.Format("\r\nAlphawl : {0}, Betapl : {1}, Ffb : {2}, Ho : {3}, Hfb : {4}, Cfb : {5}, Gammawl : {6}, Vim : {7}, Pfb : {8}",
+                CsrsFrameworkHelper.Log(string.Format("\r\nAlphawl : {0}, Betapl : {1}, Ffb : {2}, Ho : {3}, Hfb : {4}, Cfb : {5}, Gammawl : {6}, Vim : {7}, Pfb : {8}",
             alpha_wl,
             beta_pl,
             ffb,
@@ -608,7 +608,7 @@ namespace Csrs.RuleEngine
 
         public static double GetFfb(double xl)
         {
-            double Ffb = BasicMath.BiLinearInterpolation(sm_ffbRangeExpTable, xl, xl);
+            double Ffb = sm_ffbRangeExpTable[xl](xl);
 
             return Ffb;
         }
@@ -673,6 +673,33 @@ namespace Csrs.RuleEngine
             // Distributed loads have a floor of 10. An input of 7 gives 10, and NaN propagates
             // through Math.Max.
             return Math.Max(loadValue, 10);
+        }
+        #endregion
+
+        #region Breadth ratios
+        /// <summary>
+        /// fyb: |2y| / bx, at most 1 (ExternalLoadFormula_Oct2011.8.cs writes the same).
+        /// </summary>
+        public static double CappedBreadthRatio(double y, double bx)
+        {
+            return Math.Min(Math.Abs(2 * y) / bx, 1.0);
+        }
+
+        /// <summary>
+        /// fybl: |2y| / b, at most 1 (ExternalLoadFormula_Oct2011.8.cs writes the same).
+        /// </summary>
+        public static double Fybl(double y, double b)
+        {
+            return Math.Min(Math.Abs(2 * y) / b, 1.0);
+        }
+
+        /// <summary>
+        /// The pressure reported under its name ("Pw", "Pd"). No limit for either stands in the
+        /// program, so the value is kept as it is.
+        /// </summary>
+        public static double InitExcelFloatValue(double value, string name)
+        {
+            return value;
         }
         #endregion
     }

@@ -22,6 +22,24 @@ namespace Csrs.Common.StructuralObjects
     /// <typeparam name="TValue"></typeparam>
     public class ConcurrentDecisionTable<TKey, TValue> : ConcurrentDictionary<TKey, TValue>
     {
+        public ConcurrentDecisionTable()
+        {
+        }
+
+        /// <summary>
+        /// The name only labels the table where it is declared.
+        /// </summary>
+        public ConcurrentDecisionTable(string name)
+        {
+        }
+
+        /// <summary>
+        /// Adds a row, as a collection initializer does; a key added twice throws.
+        /// </summary>
+        public void Add(TKey key, TValue value)
+        {
+            ((IDictionary<TKey, TValue>)this).Add(key, value);
+        }
     }
 
    

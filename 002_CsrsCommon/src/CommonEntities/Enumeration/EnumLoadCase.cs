@@ -363,7 +363,29 @@ namespace Csrs.Common.CommonEntities.Enumeration
         LSTG2,
         USTG,
         QSTG1,
-        QSTG2
+        QSTG2,
+        SingleTensionNotDefined,
+        SingleTensionDecrease,
+        SingleTensionNoChange,
+        SingleTensionIncrease,
+        PairCompressionNotDefined,
+        PairCompressionDecrease,
+        PairCompressionNoChange,
+        PairCompressionIncrease,
+        PairTensionNotDefined,
+        PairTensionDecrease,
+        PairTensionNoChange,
+        PairTensionIncrease,
+        LongTension,
+        LongCompression,
+        ShearTension,
+        ShearCompression,
+        SingleCompressionNotDefined,
+        SingleCompressionDecrease,
+        SingleCompressionNoChange,
+        SingleCompressionIncrease,
+        TransverseTension,
+        TransverseCompression
     }
 
     /// <summary>
