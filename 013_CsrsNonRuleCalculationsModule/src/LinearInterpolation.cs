@@ -152,6 +152,7 @@ namespace Csrs.NonRuleCalculationsModule
         // Other forms the rule formulas call for SetXYValue and LookUp.
         public void AddSeries(XAxisFormula xFormula, YAxisFormula yFormula) => SetXYValue(xFormula, yFormula);
         public void AddPointsFxY(XAxisFormula xFormula, YAxisFormula yFormula) => SetXYValue(xFormula, yFormula);
+        public void Add(XAxisFormula xFormula, YAxisFormula yFormula) => SetXYValue(xFormula, yFormula);
         public double CalculateYValue(double xInterpolateValue, Tvalue xAxisArg1, Tvalue yAxisArg1, Tvalue yAxisArg2, Tvalue yAxisArg3) => LookUp(xInterpolateValue, xAxisArg1, yAxisArg1, yAxisArg2, yAxisArg3);
         public static double LinearInterPolation(double x1, double x3, double y1, double y3, double x2)
         {

@@ -61,6 +61,7 @@ namespace Csrs.NonRuleCalculationsModule
         // Other forms the rule formulas call: the first four add a range, the last three look one up.
         public void Add(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
         public void AddExpression(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
+        public void AddRange(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
         public void AddRangeValueToTable(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
         public void addRangeExpression(Tkey min, Tkey max, Texpression formula) => SetRange(min, max, formula);
         public Texpression this[Tkey value] => LookUp(value);

@@ -221,5 +221,13 @@ namespace Csrs.RuleEngine
 
         private delegate double LinearXDelegate(double arg1);
         private delegate double LinearYDelegate(double arg1, double arg2, double arg3);
+
+        /// <summary>
+        /// The value at x on the line through (x1, y1) and (x2, y2).
+        /// </summary>
+        private static double interpolation(double x1, double x2, double y1, double y2, double x)
+        {
+            return LinearInterpolation<double, LinearXDelegate, LinearYDelegate>.LinearInterPolation(x1, x2, y1, y2, x);
+        }
     }
 }

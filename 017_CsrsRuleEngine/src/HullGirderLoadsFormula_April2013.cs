@@ -54,7 +54,7 @@ namespace Csrs.RuleEngine
         {
             double fqp = ShearForceFactorPositive(assessmentType, cb, fxl);
             double fqn = ShearForceFactorNegative(assessmentType, cb, fxl);
-            double cw = CalculateCw(l);
+            double cw = Cw(l);
             double fps2;
             if (assessmentType == AssessmentType.MELVENIX_PART3_CH2)
             {
@@ -75,7 +75,7 @@ namespace Csrs.RuleEngine
         {
             double sinTheta = 0, sinXTheta = 0, mwt = 0;
 
-            double cw = CalculateCw(l);
+            double cw = Cw(l);
             if (x >= 0 && x <= l)
             {
                 // Angles are normalised before the sine. At the ends and at midship the first term
@@ -98,6 +98,15 @@ namespace Csrs.RuleEngine
             mwt = fp * ((0.40 * sinTheta * cw * Math.Pow(l / tlc, 0.5) * b * b * d * cb) +
                         (0.22 * sinXTheta * cw * l * b * b * cb));
             return mwt;
+        }
+
+        /// <summary>
+        /// The angle, in radians, brought into [0, 2 pi).
+        /// </summary>
+        private static double NormalizeAngle(double angle)
+        {
+            double twoPi = 2 * Math.PI;
+            return angle - twoPi * Math.Floor(angle / twoPi);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Csrs.RuleEngine
                 // The table holds 4 scenarios × 22 load cases = 88 entries. A pair not listed here
                 // has no entry, so adding an enum member means adding one row for it in every
                 // scenario block.
-                sm_QTotalDecTable = new ConcurrentDictionary<Tuple<EnumDesignLoadScenario, EnumLoadCase>, QTotalDelagate>();
+                sm_QTotalDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<EnumDesignLoadScenario, EnumLoadCase>, QTotalDelagate>();
 
                 // Each of the three additive scenarios (hogging, sagging, dry docking) repeats the
                 // same choice per load case. Dry, TankingTestBallastCondition,

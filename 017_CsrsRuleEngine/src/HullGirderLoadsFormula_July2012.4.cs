@@ -288,7 +288,7 @@ namespace Csrs.RuleEngine
         {
             //CSR-H-TB Vol.2–Ships CH4 S4 Csb Item4
             double fp = 0;
-            double fq = Fq(l);
+            double fq = CalculateCoefficientCV(l);
             // Fq is looked up with l as its position argument; with fq = 1, ft = 0.5 and l = 200
             // this gives 0.27 - 8 * 200e-5 = 0.254.
             fp = fq * (0.27 - (6 + 4 * ft) * l * Math.Pow(10, -5));
@@ -300,7 +300,7 @@ namespace Csrs.RuleEngine
         {
             //CSR-H-TB Vol.2–Ships CH4 S4 Csb Item 6
             double fp = 0;
-            double fq = Fq_Horiz(l);
+            double fq = CalculateCoefficientCH(l);
             // With fq = 1, ft = 0.5 and l = 200 this gives 0.2 + 0.02 + 7 * 200e-5 = 0.234.
             fp = fq * (0.2 + 0.04 * ft + (11 - 8 * ft) * l * Math.Pow(10, -5));
             return fp;
@@ -354,7 +354,7 @@ namespace Csrs.RuleEngine
             // branches but never enters the result.
             if (cwv >= 0)
             {
-                cgd = CGD.c_cgd(assessment, true, cb);
+                cgd = Fnl(assessment, true, cb);
                 mwv = mwvHog;
                 // No Abs here because mwvHog is already positive, so a non-negative cwv keeps the
                 // result non-negative.
@@ -362,7 +362,7 @@ namespace Csrs.RuleEngine
             }
             else
             {
-                cgd = CGD.c_cgd(assessment, false, cb);
+                cgd = Fnl(assessment, false, cb);
                 mwv = mwvSag;
                 // The sag moment is stored negative by VerticalWaveBM_Mwv, so taking its magnitude
                 // lets the sign of cwv alone set the sign here; with cwv = -0.5 and mwvSag =

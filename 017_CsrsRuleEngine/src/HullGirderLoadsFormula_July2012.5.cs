@@ -31,8 +31,8 @@ namespace Csrs.RuleEngine
         {
             double fqp = ShearForceFactorPositive(assessmentType, cb, fxl);
             double fqn = ShearForceFactorNegative(assessmentType, cb, fxl);
-            double cw = CalculateCwSF(l);
-            double waveCoefficient = CalculateCw(l);
+            double cw = CalculateCoefficientCV(l);
+            double waveCoefficient = Cw(l);
             double fps2;
             if (assessmentType == AssessmentType.MELVENIX_PART3_CH2)
             {
@@ -40,7 +40,7 @@ namespace Csrs.RuleEngine
             }
             else
             {
-                // Uses the shear-force wave coefficient cw, while Qwv below uses CalculateCw. For
+                // Uses the shear-force wave coefficient cw, while Qwv below uses Cw. For
                 // example, with ft = 1 and l = 300 the bracket is 0.27 - 9 * 300e-5 = 0.243 before
                 // cw is applied.
                 fps2 = cw * (0.27 - ((17.0 - 8.0 * ft) * l * Math.Pow(10.0, -5.0)));
@@ -135,7 +135,7 @@ namespace Csrs.RuleEngine
             // The hull half is chosen by fxl: at or beyond 0.6 the positive factor uses the
             // "false" Cb50 variant and forward of it the "true" one. The negative factor swaps the
             // two, so fqp and fqn at one point never use the same variant.
-            cb50 = fxl >=  0.6 ? CalculateCb50(assessmentType, false, cb) : CalculateCb50(assessmentType, true, cb);
+            cb50 = fxl >=  0.6 ? Fnl(assessmentType, false, cb) : Fnl(assessmentType, true, cb);
             // The lookup is keyed by fxl itself, so the table must resolve every fxl passed in,
             // and fqn uses the same table.
             double fqp = sm_fqRangeExpTable[fxl](fxl, cb50);
@@ -151,7 +151,7 @@ namespace Csrs.RuleEngine
 		public static double ShearForceFactorNegative(AssessmentType assessmentType,double Cb, double fxl)
         {
             double cb50;
-            cb50 = fxl >= 0.6 ? CalculateCb50(assessmentType, true, Cb) : CalculateCb50(assessmentType, false, Cb);
+            cb50 = fxl >= 0.6 ? Fnl(assessmentType, true, Cb) : Fnl(assessmentType, false, Cb);
             double fqn = sm_fqRangeExpTable[fxl](fxl, cb50);
             return fqn;
         }
@@ -177,8 +177,8 @@ namespace Csrs.RuleEngine
         {
             double sinTheta = 0, sinXTheta = 0, mwt = 0;
 
-            double cw = CalculateCw(l);
-            double phi = CalculateCoefficientCT(l);
+            double cw = Cw(l);
+            double phi = CalculateCoefficientCH(l);
             
             // For x outside 0..l both sine terms stay 0 and Mwt is 0.
             if (x >= 0 && x <= l)
@@ -221,7 +221,7 @@ namespace Csrs.RuleEngine
                                                     double tlc, double cb, double fm, double fps, double ft)
         {
             double fp = 0;
-            double phi = CalculateCoefficientCT(l);
+            double phi = CalculateCoefficientCH(l);
 
             if (assessmentType == AssessmentType.MELVENIX_PART3_CH2)
             {

@@ -22,7 +22,7 @@ namespace Csrs.RuleEngine
             {
                 // The key is a Tuple, which compares by value, so a lookup with a freshly created
                 // Tuple of the same scenario and load case finds the entry added here.
-                sm_MTotalDecTable = new ConcurrentDictionary<Tuple<EnumDesignLoadScenario, EnumLoadCase>, QTotalDelagate>();
+                sm_MTotalDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<EnumDesignLoadScenario, EnumLoadCase>, QTotalDelagate>();
 
                 // QTotalDelagate(Mwvhog, Mwvsag, Mwvlc)
                 sm_MTotalDecTable.TryAdd(Tuple.Create(EnumDesignLoadScenario.ExtremeEnvironmentalCondition, EnumLoadCase.BottomSlammingForward), (mswHog, mswSag, mwvlc) => { return Math.Max(mswHog + mwvlc, mswSag + mwvlc); });

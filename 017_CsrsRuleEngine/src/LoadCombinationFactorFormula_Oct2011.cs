@@ -11,7 +11,8 @@ namespace Csrs.RuleEngine
         /// Maps an assessment type, load case and factor kind to the delegate that computes that
         /// load combination factor.
         /// </summary>
-        private static ConcurrentDecisionTable<Tuple<AssessmentType, EnumLoadCase, EnumLCF>, LcfDelegate> sm_lcfDecTable;
+        private static ConcurrentDecisionTable<Tuple<AssessmentType, EnumLoadCase, EnumLCF>, LcfDelegate> sm_lcfDecTable =
+            new ConcurrentDecisionTable<Tuple<AssessmentType, EnumLoadCase, EnumLCF>, LcfDelegate>();
         /// <summary>
         /// Per load case, a table selecting the formula delegate by the numeric range its input
         /// falls in.
