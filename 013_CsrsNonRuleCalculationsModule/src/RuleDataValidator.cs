@@ -12,5 +12,10 @@ namespace Csrs.NonRuleCalculationsModule
             }
             return value;
         }
+
+        /// <summary>
+        /// ValidateResult as the rule formulas call it, on the value itself.
+        /// </summary>
+        public static double Validate(this double value, string item = "") => ValidateResult(value, item);
     }
 }

@@ -25,7 +25,7 @@ namespace Csrs.RuleEngine
             // table value; with ft = 1 and l = 200 that gives 0.9 * (0.27 - 0.02 - 8 * 200e-5) =
             // 0.2106.
             result = assessmentType == AssessmentType.Research ?
-              Acceleration_environmental_factor(loadScenario)
+              CalcFps(loadScenario)
               : 0.9 * (0.27 - (0.02 * ft) - (13 - 5 * ft) * l * Math.Pow(10, -5));
 
             return result;
@@ -38,7 +38,7 @@ namespace Csrs.RuleEngine
             // b is applied with a 1e-4 scale, not the 1e-5 used with length. With ft = 1 and b =
             // 32 this gives 0.9 * (0.23 - 4 * 32e-4) = 0.1955.
             result = assessmentType == AssessmentType.Research ?
-              Acceleration_environmental_factor(loadScenario)
+              CalcFps(loadScenario)
               : 0.9 * (0.23 - (4 * ft) * b * Math.Pow(10, -4));
 
             return result;
@@ -49,7 +49,7 @@ namespace Csrs.RuleEngine
             //[Rule] by DNV-RU Ship, Pt.3, Ch.5, Table A1 (Jan2010/Nov2014)
             double result = 0;
             result = assessmentType == AssessmentType.Research ?
-              Acceleration_environmental_factor(loadScenario)
+              CalcFps(loadScenario)
               : 0.9 * (0.28 - (5 + 6 * ft) * l * Math.Pow(10, -5));
 
             return result;
@@ -60,7 +60,7 @@ namespace Csrs.RuleEngine
             //[Rule] by DNV-RU Ship, Pt.3, Ch.5, Table A1 (Jan2010/Nov2014)
             double result = 0;
             result = assessmentType == AssessmentType.Research ?
-              Acceleration_environmental_factor(loadScenario)
+              CalcFps(loadScenario)
               : 0.9 * (0.27 - (15 + 4 * ft) * l * Math.Pow(10, -5));
 
             return result;
@@ -73,7 +73,7 @@ namespace Csrs.RuleEngine
             // Sway shrinks with breadth, but less as ft rises: (6 - 2 * ft) gives 6 at ft = 0 and
             // 4 at ft = 1.
             result = assessmentType == AssessmentType.Research ?
-              Acceleration_environmental_factor(loadScenario)
+              CalcFps(loadScenario)
               : 0.9 * (0.24 - (6 - 2 * ft) * b * Math.Pow(10, -4));
 
             return result;
@@ -84,7 +84,7 @@ namespace Csrs.RuleEngine
             //[Rule] by DNV-RU Ship, Pt.3, Ch.5, Table A1 (Jan2010/Nov2014)
             double result = 0;
             result = assessmentType == AssessmentType.Research ?
-              Acceleration_environmental_factor(loadScenario)
+              CalcFps(loadScenario)
               : 0.9 * (0.27 + 0.02 * ft - 17 * l * Math.Pow(10, -5));
 
             return result;

@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
                 // component value, so a lookup built with Tuple.Create and the same three enum
                 // values finds the entry added here. A key that differs in any one component
                 // misses.
-                sm_loadSetDecTable = new ConcurrentDictionary<Tuple<EnumLoadSetId, ShipType, EnumClassNotation>, LoadSet>();
+                sm_loadSetDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<EnumLoadSetId, ShipType, EnumClassNotation>, LoadSet>();
                 // One variable is reused for every row. Each row must start with new LoadSet(). If
                 // a row only reassigned fields on the previous instance, it would also change
                 // every key already pointing at that instance.
@@ -36,12 +36,12 @@ namespace Csrs.RuleEngine
                 TMP_LOADSET = new LoadSet();
                 // The id set on the instance matches the first key component used in the TryAdd
                 // calls below. Lookup is done by the key, so a mismatch would go unnoticed.
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_TargetBeamCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.ScantlingDraughtCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_TargetBeamCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.ScantlingDraughtCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY;
                 // Internal pressure type is NONE, so this delegate always returns 0 whatever the
                 // inputs, including d0.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
@@ -63,12 +63,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#0
                 #region TableB-2.1_Row#1
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_EmptyLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.BallastCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.DRAFT_TARGETBEAMCONDITION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_EmptyLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.BallastCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.DRAFT_TARGETBEAMCONDITION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Only the first external argument is used; it is clamped at zero, and the second
                 // argument has no effect.
@@ -81,12 +81,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#1
                 #region TableB-2.1_Row#2
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_FullLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_FullLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 // Sum first, then clamp. For example, 12 and -20 give 0, not 12.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
@@ -101,12 +101,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#2
                 #region TableB-2.1_Row#3
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_FullLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.TargetBeamCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_FullLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.TargetBeamCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 TMP_LOADSET.m_totalPressureDelegate = (PIDCalForP, PEDCalForP) => { return (PIDCalForP - PEDCalForP); };
@@ -117,12 +117,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#3
                 #region TableB-2.1_Row#4
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_EmptyLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.EmptyCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_EmptyLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.EmptyCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION;
                 // Takes the larger of the two internal parts, then clamps at zero. For example, -3
                 // and -8 give 0, and 7 and 4 give 7.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, Math.Max(PIDCal1, PIDCal2)); };
@@ -139,12 +139,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#4
                 #region TableB-2.1_Row#8
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_EmptyLoadCondition_IElemPlateAndLongl);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.ScantlingDraughtCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_EmptyLoadCondition_IElemPlateAndLongl;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.ScantlingDraughtCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 // External pressure type is NONE here, so the external delegate returns 0 and the
                 // total below equals the internal value.
@@ -159,12 +159,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#8
                 #region TableB-2.1_Row#9
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_TargetBeamCondition_AElemPlateAndLongl);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.MinimumDraughtCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_TargetBeamCondition_AElemPlateAndLongl;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.MinimumDraughtCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
                 // The total equals the internal result; the external argument is ignored.
@@ -176,12 +176,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#9
                 #region TableB-2.1_Row#10
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_EmptyLoadCondition_AElemPlateAndLongl);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.EmptyCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_EmptyLoadCondition_AElemPlateAndLongl;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.EmptyCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument is read, even though the type names a maximum
                 // of two components. The second argument does not change the result for this row.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
@@ -199,12 +199,12 @@ EnumClassNotation.Despatch_Vessel)
                 // Bending_Sagging_FulLoadCondition is a different enum member from
                 // Bending_Sagging_FullLoadCondition used earlier. The two are separate keys, and
                 // each needs its own lookup.
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_FulLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_FulLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 TMP_LOADSET.m_totalPressureDelegate = (PIDCalForP, PEDCalForP) => { return (PIDCalForP - PEDCalForP); };
@@ -218,12 +218,12 @@ EnumClassNotation.Despatch_Vessel)
                 TMP_LOADSET = new LoadSet();
                 // Keyed under the member name exactly as the enum declares it; a lookup must use
                 // the same member.
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_EmptyLoadCondition_TMP_LOADSETawa);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.EmptyCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_EmptyLoadCondition_TMP_LOADSETawa;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.EmptyCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, Math.Max(PIDCal1, PIDCal2)); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1); };
                 TMP_LOADSET.m_totalPressureDelegate = (PIDCalForP, PEDCalForP) => { return (PIDCalForP - PEDCalForP); };
@@ -234,12 +234,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#24
                 #region TableB-2.1_Row#25
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_TargetBeamCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FloodedCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FloodedCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_STATIC_DYNAMICSLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_TargetBeamCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FloodedCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FloodedCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_STATIC_DYNAMICSLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // The result is never below the floor term CGD.sm_seaDensity * CGD.sm_g * d0. Each
                 // internal part is clamped at zero before the sum, so a negative part cannot
                 // cancel a positive one. For example, with a floor of 40, parts -5 and 20 give
@@ -257,12 +257,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#25
                 #region TableB-2.1_Row#26
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_HogingCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FloodedCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.STATIC_FLOODED);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_HogingCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FloodedCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.STATIC_FLOODED;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument counts; it is clamped at zero and then compared
                 // against the same floor term. For example, a floor of 25 and PIDCal1 = 30 give
                 // 30, while PIDCal1 = -4 gives 25.
@@ -277,15 +277,15 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#26
                 #region TableB-2.1_Row#27
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.ThrustImplosion_EmptyLoad_AftThrustDecks);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_EXTPRESSURE_AXIAL_THRUST_IMPLOSION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.ThrustImplosion_EmptyLoad_AftThrustDecks;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_EXTPRESSURE_AXIAL_THRUST_IMPLOSION;
                 // Force type is set only on the rows that call setForceType. The other rows leave
                 // it at whatever LoadSet holds by default.
-                TMP_LOADSET.setForceType(ForceType.THRUST_COMPRESSION_IMPLOSION);
+                TMP_LOADSET.ForceFlag = ForceType.THRUST_COMPRESSION_IMPLOSION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Unlike the other external delegates, this sum is not clamped, so a negative
                 // total passes through to the total pressure unchanged. For example, 5 and -9 give
@@ -301,13 +301,13 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_Row#27
                 #region TableB-2.1_Row#28
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Compress_Thrust_EmptyLoad_AftThrustDecks);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.BallastCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.EXTPRESSURE_DUE_AXIAL_THRUST);
-                TMP_LOADSET.setForceType(ForceType.THRUST_COMPRESSION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Compress_Thrust_EmptyLoad_AftThrustDecks;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.BallastCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.EXTPRESSURE_DUE_AXIAL_THRUST;
+                TMP_LOADSET.ForceFlag = ForceType.THRUST_COMPRESSION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Only the first external argument is used, and it is not clamped; a negative
                 // value is returned as is.
@@ -326,12 +326,12 @@ EnumClassNotation.Despatch_Vessel)
                 // PartialLoadCondition. It is added for BC and BC_A only; BC_B gets its own entry
                 // below.
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_TargetBeamCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.PartialLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_TargetBeamCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.PartialLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // The two external parts are summed and then clamped at zero, as in the first row.
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, (PEDCal1 + PEDCal2)); };
@@ -346,12 +346,12 @@ EnumClassNotation.Despatch_Vessel)
                 // ExtremeCondition. The key differs from the BC and BC_A keys above only in class
                 // notation, so neither TryAdd overwrites the other.
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_TargetBeamCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.ExtremeCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_TargetBeamCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.ExtremeCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Same formulas as the BC and BC_A entry; only the loading condition differs.
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, (PEDCal1 + PEDCal2)); };
@@ -363,12 +363,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#0_BC_B
                 #region TableB-2.1_BulkCarrier_Row#1
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_EmptyLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.BallastCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.DRAFT_TARGETBEAMCONDITION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_EmptyLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.BallastCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.DRAFT_TARGETBEAMCONDITION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Only the first external argument is used, clamped at zero.
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1); };
@@ -386,12 +386,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#1
                 #region TableB-2.1_BulkCarrier_Row#2
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_FullLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.SeagoingFullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_FullLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.SeagoingFullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 // Internal minus external, unclamped.
@@ -407,12 +407,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#2
                 #region TableB-2.1_BulkCarrier_Row#3
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_FullLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.SeagoingFullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.TargetBeamCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_FullLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.SeagoingFullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.TargetBeamCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 // Internal minus external, unclamped.
@@ -428,12 +428,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#3
                 #region TableB-2.1_BulkCarrier_Row#4
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_EmptyLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.EmptyCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_EmptyLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.EmptyCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, Math.Max(PIDCal1, PIDCal2)); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1); };
                 // Internal minus external, unclamped.
@@ -449,12 +449,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#4
                 #region TableB-2.1_BulkCarrier_Row#5
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_InBallastCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.SlackLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_InBallastCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.SlackLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 // Internal minus external, unclamped.
@@ -470,12 +470,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#5
                 #region TableB-2.1_BulkCarrier_Row#6
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_AllLoadingConditions);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.SlackLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.TargetBeamCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_AllLoadingConditions;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.SlackLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.TargetBeamCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 // Internal minus external, unclamped.
@@ -491,12 +491,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#6
                 #region TableB-2.1_BulkCarrier_Row#7
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_FullLoadCondition_IElemPlateAndLongl);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.EmptyCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_FullLoadCondition_IElemPlateAndLongl;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.EmptyCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument is used, clamped at zero, even though the type
                 // names a maximum of two components.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
@@ -513,12 +513,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#7
                 #region TableB-2.1_BulkCarrier_Row#13
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Shear_EmptyLoad_DoubleSide_HoldWtrTightDivisions);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.ExtremeCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Shear_EmptyLoad_DoubleSide_HoldWtrTightDivisions;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.ExtremeCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Same result as Math.Max(0, PIDCal1 + PIDCal2): the sum is clamped at zero. For
                 // example, 6 and -10 give 0.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(PIDCal1 + PIDCal2, 0); };
@@ -535,12 +535,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#13
                 #region TableB-2.1_BulkCarrier_Row#14
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Shear_Empty_HoldWtrTightDivisions);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.ExtremeCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.STATIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Shear_Empty_HoldWtrTightDivisions;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.ExtremeCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.STATIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument is used, clamped at zero; the type is
                 // STATIC_INTERNAL.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
@@ -557,12 +557,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#14
                 #region TableB-2.1_BulkCarrier_Row#15
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Shear_PartialLoad_HoldWtrTightDivisions);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.PartialLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Shear_PartialLoad_HoldWtrTightDivisions;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.PartialLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(PIDCal1 + PIDCal2, 0); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
                 TMP_LOADSET.m_totalPressureDelegate = (PIDCalForP, PEDCalForP) => { return PIDCalForP; };
@@ -574,12 +574,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#15
                 #region TableB-2.1_BulkCarrier_Row#16
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Shear_FullLoad_DoubleSide_Holds_Englargement);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.PartialLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.STATIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Shear_FullLoad_DoubleSide_Holds_Englargement;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.PartialLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.STATIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument is used, clamped at zero.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
@@ -592,12 +592,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#16
                 #region TableB-2.1_BulkCarrier_Row#17
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Shear_EmptyLoad_DoubleSide_Holds_Englargement);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.AlternateLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Shear_EmptyLoad_DoubleSide_Holds_Englargement;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.AlternateLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(PIDCal1 + PIDCal2, 0); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
                 TMP_LOADSET.m_totalPressureDelegate = (PIDCalForP, PEDCalForP) => { return PIDCalForP; };
@@ -608,12 +608,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#17
                 #region TableB-2.1_BulkCarrier_Row#18
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Shear_Ballast_AftofPeakBulkHead);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.AlternateLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.STATIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Shear_Ballast_AftofPeakBulkHead;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.AlternateLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.STATIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument is used, clamped at zero.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
@@ -624,12 +624,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#18
                 #region TableB-2.1_BulkCarrier_Row#19
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Up_Torsion);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.HomogeneousLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Up_Torsion;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.HomogeneousLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_STATIC_DYNAMIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(PIDCal1 + PIDCal2, 0); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
                 TMP_LOADSET.m_totalPressureDelegate = (PIDCalForP, PEDCalForP) => { return PIDCalForP; };
@@ -639,12 +639,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#19
                 #region TableB-2.1_BulkCarrier_Row#20
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Down_Torsion);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.HomogeneousLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.STATIC_INTERNAL);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Down_Torsion;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.HomogeneousLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.STATIC_INTERNAL;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Only the first internal argument is used, clamped at zero.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return 0; };
@@ -655,15 +655,15 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#20
                 #region TableB-2.1_BulkCarrier_Row#21
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_FulLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.HeavyBallastCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_FulLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.HeavyBallastCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
                 // Vertical shear force type is set on this row. Internal and external types are
                 // both NONE, so the force type and the raw first internal argument carry the row.
-                TMP_LOADSET.setForceType(ForceType.VERTICAL_SHEAR);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
+                TMP_LOADSET.ForceFlag = ForceType.VERTICAL_SHEAR;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
                 // Internal pressure type is NONE, yet this delegate returns the first internal
                 // argument unclamped. A negative input comes straight through to the total. The
                 // second argument and d0 have no effect.
@@ -681,13 +681,13 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#21
                 #region TableB-2.1_BulkCarrier_Row#22
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_EmptyLoadCondition_TMP_LOADSETawa);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.HeavyBallastCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setForceType(ForceType.VERTICAL_BENDING);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_EmptyLoadCondition_TMP_LOADSETawa;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.HeavyBallastCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.ForceFlag = ForceType.VERTICAL_BENDING;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
                 // Internal pressure type is NONE here too, but the first internal argument is
                 // clamped at zero. For example, -2 gives 0 and 9 gives 9.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1); };
@@ -704,12 +704,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#22
                 #region TableB-2.1_BulkCarrier_Row#23
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_FulLoadCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.SeagoingFullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_SLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_FulLoadCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.SeagoingFullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_SLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_LIGHTSHIP_SEASPRAY;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, PIDCal1 + PIDCal2); };
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return Math.Max(0, PEDCal1 + PEDCal2); };
                 // Internal minus external, unclamped; for example, 8 and 11 give -3.
@@ -725,12 +725,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#23
                 #region TableB-2.1_BulkCarrier_Row#24
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_EmptyLoadCondition_TMP_LOADSETawa);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.EmptyCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_EmptyLoadCondition_TMP_LOADSETawa;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.EmptyCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.MAX_STATICSLOSH_INTERNALSELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.HYDRODYNAMIC_SPECIALCONSIDERATION;
                 // Takes the larger internal part, clamped at zero, as in the matching row for the
                 // other ship types.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(0, Math.Max(PIDCal1, PIDCal2)); };
@@ -748,12 +748,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#24
                 #region TableB-2.1_BulkCarrier_Row#25
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Hogging_TargetBeamCondition);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FloodedCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FloodedCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.SUM_STATIC_DYNAMICSLOSH_SELFWEIGHT);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Hogging_TargetBeamCondition;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FloodedCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FloodedCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.SUM_STATIC_DYNAMICSLOSH_SELFWEIGHT;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Unlike the matching row for the other ship types, the second internal part is
                 // not clamped before the sum. A negative PIDCal2 can therefore lower the sum, and
                 // only the floor term limits the drop. For example, with a floor of 15, parts 10
@@ -772,12 +772,12 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#25
                 #region TableB-2.1_BulkCarrier_Row#26
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Bending_Sagging_HogingCondition);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.FloodedCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.STATIC_FLOODED);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.NONE);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Bending_Sagging_HogingCondition;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.FloodedCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.STATIC_FLOODED;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.NONE;
                 // Same floor rule as the matching row above: the clamped first internal part is
                 // compared with CGD.sm_seaDensity * CGD.sm_g * d0, and the larger value wins.
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return Math.Max(CGD.sm_seaDensity * CGD.sm_g * d0, Math.Max(0, PIDCal1)); };
@@ -794,13 +794,13 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#26
                 #region TableB-2.1_BulkCarrier_Row#27
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.ThrustImplosion_EmptyLoad_AftThrustDecks);
-                TMP_LOADSET.setLoadType(LoadType.Local_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.SeagoingFullLoadCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.FullLoadCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.SUM_EXTPRESSURE_AXIAL_THRUST_IMPLOSION);
-                TMP_LOADSET.setForceType(ForceType.THRUST_COMPRESSION_IMPLOSION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.ThrustImplosion_EmptyLoad_AftThrustDecks;
+                TMP_LOADSET.LoadType = LoadType.Local_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.SeagoingFullLoadCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.FullLoadCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.SUM_EXTPRESSURE_AXIAL_THRUST_IMPLOSION;
+                TMP_LOADSET.ForceFlag = ForceType.THRUST_COMPRESSION_IMPLOSION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Not clamped: a negative sum of the two external parts passes through to the
                 // total, as in the matching row for the other ship types.
@@ -817,13 +817,13 @@ EnumClassNotation.Despatch_Vessel)
                 #endregion TableB-2.1_BulkCarrier_Row#27
                 #region TableB-2.1_BulkCarrier_Row#28
                 TMP_LOADSET = new LoadSet();
-                TMP_LOADSET.setId(EnumLoadSetId.Compress_Thrust_EmptyLoad_AftThrustDecks);
-                TMP_LOADSET.setLoadType(LoadType.Hull_Girder_Load);
-                TMP_LOADSET.setLoadingCondition(EnumLoadingCondition.BallastCondition);
-                TMP_LOADSET.setDesignScenario(EnumDesignLoadScenario.EmptyCondition);
-                TMP_LOADSET.setInternalPressureType(InternalPressureType.NONE);
-                TMP_LOADSET.setExternalPressureType(ExternalPressureType.EXTPRESSURE_DUE_AXIAL_THRUST);
-                TMP_LOADSET.setForceType(ForceType.THRUST_COMPRESSION);
+                TMP_LOADSET.Id.Value = EnumLoadSetId.Compress_Thrust_EmptyLoad_AftThrustDecks;
+                TMP_LOADSET.LoadType = LoadType.Hull_Girder_Load;
+                TMP_LOADSET.LoadCondition.Value = EnumLoadingCondition.BallastCondition;
+                TMP_LOADSET.LoadScenario.Value = EnumDesignLoadScenario.EmptyCondition;
+                TMP_LOADSET.IntPressureFlag = InternalPressureType.NONE;
+                TMP_LOADSET.ExtPressureFlag = ExternalPressureType.EXTPRESSURE_DUE_AXIAL_THRUST;
+                TMP_LOADSET.ForceFlag = ForceType.THRUST_COMPRESSION;
                 TMP_LOADSET.m_internalPressureDelegate = (PIDCal1, PIDCal2, d0) => { return 0; };
                 // Only the first external argument is used, and it is not clamped.
                 TMP_LOADSET.m_externalPressureDelegate = (PEDCal1, PEDCal2) => { return ((PEDCal1)); };

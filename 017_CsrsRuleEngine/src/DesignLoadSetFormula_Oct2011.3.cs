@@ -21,7 +21,7 @@ namespace Csrs.RuleEngine
             {
                 // Tuple keys compare by value, so a lookup with a freshly created triple of the
                 // same three enum values finds the entry added here.
-                sm_loadSetApplicabilityDecTable = new ConcurrentDictionary<Tuple<ShipType, ContentType, EnumClassNotation>, List<EnumLoadSetId>>();
+                sm_loadSetApplicabilityDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<ShipType, ContentType, EnumClassNotation>, List<EnumLoadSetId>>();
                 // This variable is pointed at a new list before each group. Every key added in
                 // that group holds a reference to the same list object. Changing a list taken from
                 // the table therefore changes it for every key in the group.

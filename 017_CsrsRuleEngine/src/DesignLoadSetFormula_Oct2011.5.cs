@@ -23,17 +23,17 @@ namespace Csrs.RuleEngine
             {
                 // The table is assigned before any entry is added, so a reader on another thread
                 // can find it non-null but still partly filled.
-                sm_loadSetDecTableGirder = new ConcurrentDictionary<Tuple<EnumLoadSetId, ShipType, EnumClassNotation>, LoadSet>();
+                sm_loadSetDecTableGirder = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<EnumLoadSetId, ShipType, EnumClassNotation>, LoadSet>();
 
                 // 00
                 LoadSet lsMin05 = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.ER063EXT004MIN05,
+                    Id = { Value = EnumLoadSetId.ER063EXT004MIN05 },
                     LoadType = LoadType.StaticPlusDynamic,
-                    LoadingCondition = EnumLoadingCondition.Condition64,
-                    DesignLoadScenario = EnumDesignLoadScenario.SeaGoing,
-                    InternalPressureType = InternalPressureType.StaticAndDynamic,
-                    ExternalPressureType = ExternalPressureType.StaticAndDynamic
+                    LoadCondition = { Value = EnumLoadingCondition.Condition64 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.SeaGoing },
+                    IntPressureFlag = InternalPressureType.StaticAndDynamic,
+                    ExtPressureFlag = ExternalPressureType.StaticAndDynamic
                 };
                 // Each pressure part is clamped at zero, so a negative sum counts as no pressure.
                 // For example, 30.0 + (-45.0) gives 0.0, not -15.0. d0 is accepted but not used
@@ -47,12 +47,12 @@ namespace Csrs.RuleEngine
                 // 01
                 LoadSet lsEmpty = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.EmptyDisplacement,
+                    Id = { Value = EnumLoadSetId.EmptyDisplacement },
                     LoadType = LoadType.Static,
-                    LoadingCondition = EnumLoadingCondition.Condition128,
-                    DesignLoadScenario = EnumDesignLoadScenario.HarbourAndTankTesting,
-                    InternalPressureType = InternalPressureType.Static,
-                    ExternalPressureType = ExternalPressureType.None
+                    LoadCondition = { Value = EnumLoadingCondition.Condition128 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.HarbourAndTankTesting },
+                    IntPressureFlag = InternalPressureType.Static,
+                    ExtPressureFlag = ExternalPressureType.None
                 };
                 // Only the first internal term is used, because this set is static only; any
                 // dynamic term passed in as PInt2 is dropped.
@@ -65,12 +65,12 @@ namespace Csrs.RuleEngine
                 // 02
                 LoadSet lsFdW02Cond1 = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.ER103FD_W02,
+                    Id = { Value = EnumLoadSetId.ER103FD_W02 },
                     LoadType = LoadType.StaticPlusDynamic,
-                    LoadingCondition = EnumLoadingCondition.Condition1,
-                    DesignLoadScenario = EnumDesignLoadScenario.SeaGoing,
-                    InternalPressureType = InternalPressureType.SecondaryStaticAndDynamic,
-                    ExternalPressureType = ExternalPressureType.StaticAndDynamic
+                    LoadCondition = { Value = EnumLoadingCondition.Condition1 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.SeaGoing },
+                    IntPressureFlag = InternalPressureType.SecondaryStaticAndDynamic,
+                    ExtPressureFlag = ExternalPressureType.StaticAndDynamic
                 };
                 lsFdW02Cond1.m_internalPressureDelegate = (PInt1, PInt2, d0) => { return Math.Max(0.0, PInt1 + PInt2); };
                 lsFdW02Cond1.m_externalPressureDelegate = (PExt1, PExt2) => { return Math.Max(0.0, PExt1 + PExt2); };
@@ -79,12 +79,12 @@ namespace Csrs.RuleEngine
                 // 03
                 LoadSet lsWddCond1 = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.ER102WDD,
+                    Id = { Value = EnumLoadSetId.ER102WDD },
                     LoadType = LoadType.Static,
-                    LoadingCondition = EnumLoadingCondition.Condition1,
-                    DesignLoadScenario = EnumDesignLoadScenario.HarbourAndTankTesting,
-                    InternalPressureType = InternalPressureType.SecondaryStatic,
-                    ExternalPressureType = ExternalPressureType.Static
+                    LoadCondition = { Value = EnumLoadingCondition.Condition1 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.HarbourAndTankTesting },
+                    IntPressureFlag = InternalPressureType.SecondaryStatic,
+                    ExtPressureFlag = ExternalPressureType.Static
                 };
                 // Static only, like the empty set, but external pressure is kept here and
                 // subtracted in the total.
@@ -95,12 +95,12 @@ namespace Csrs.RuleEngine
                 // 04
                 LoadSet lsFdW02Cond2 = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.ER103FD_W02,
+                    Id = { Value = EnumLoadSetId.ER103FD_W02 },
                     LoadType = LoadType.StaticPlusDynamic,
-                    LoadingCondition = EnumLoadingCondition.Condition2,
-                    DesignLoadScenario = EnumDesignLoadScenario.SeaGoing,
-                    InternalPressureType = InternalPressureType.SecondaryStaticAndDynamic,
-                    ExternalPressureType = ExternalPressureType.StaticAndDynamic
+                    LoadCondition = { Value = EnumLoadingCondition.Condition2 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.SeaGoing },
+                    IntPressureFlag = InternalPressureType.SecondaryStaticAndDynamic,
+                    ExtPressureFlag = ExternalPressureType.StaticAndDynamic
                 };
                 lsFdW02Cond2.m_internalPressureDelegate = (PInt1, PInt2, d0) => { return Math.Max(0.0, PInt1 + PInt2); };
                 lsFdW02Cond2.m_externalPressureDelegate = (PExt1, PExt2) => { return Math.Max(0.0, PExt1 + PExt2); };
@@ -109,12 +109,12 @@ namespace Csrs.RuleEngine
                 // 05
                 LoadSet lsWddCond2 = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.ER102WDD,
+                    Id = { Value = EnumLoadSetId.ER102WDD },
                     LoadType = LoadType.Static,
-                    LoadingCondition = EnumLoadingCondition.Condition2,
-                    DesignLoadScenario = EnumDesignLoadScenario.HarbourAndTankTesting,
-                    InternalPressureType = InternalPressureType.SecondaryStatic,
-                    ExternalPressureType = ExternalPressureType.Static
+                    LoadCondition = { Value = EnumLoadingCondition.Condition2 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.HarbourAndTankTesting },
+                    IntPressureFlag = InternalPressureType.SecondaryStatic,
+                    ExtPressureFlag = ExternalPressureType.Static
                 };
                 lsWddCond2.m_internalPressureDelegate = (PInt1, PInt2, d0) => { return Math.Max(0.0, PInt1); };
                 lsWddCond2.m_externalPressureDelegate = (PExt1, PExt2) => { return Math.Max(0.0, PExt1); };
@@ -123,12 +123,12 @@ namespace Csrs.RuleEngine
                 // 06
                 LoadSet lsFreeFloating = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.SolidShipFreeFloating,
+                    Id = { Value = EnumLoadSetId.SolidShipFreeFloating },
                     LoadType = LoadType.StaticPlusDynamic,
-                    LoadingCondition = EnumLoadingCondition.Condition256,
-                    DesignLoadScenario = EnumDesignLoadScenario.SeaGoing,
-                    InternalPressureType = InternalPressureType.None,
-                    ExternalPressureType = ExternalPressureType.StaticAndDynamic
+                    LoadCondition = { Value = EnumLoadingCondition.Condition256 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.SeaGoing },
+                    IntPressureFlag = InternalPressureType.None,
+                    ExtPressureFlag = ExternalPressureType.StaticAndDynamic
                 };
                 // This set has no internal pressure, so the total is just the clamped external
                 // pressure, always zero or more.
@@ -139,12 +139,12 @@ namespace Csrs.RuleEngine
                 // 07
                 LoadSet lsGrounding = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.SolidShipGrounding,
+                    Id = { Value = EnumLoadSetId.SolidShipGrounding },
                     LoadType = LoadType.Static,
-                    LoadingCondition = EnumLoadingCondition.Condition256,
-                    DesignLoadScenario = EnumDesignLoadScenario.SeaGoing,
-                    InternalPressureType = InternalPressureType.None,
-                    ExternalPressureType = ExternalPressureType.Static
+                    LoadCondition = { Value = EnumLoadingCondition.Condition256 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.SeaGoing },
+                    IntPressureFlag = InternalPressureType.None,
+                    ExtPressureFlag = ExternalPressureType.Static
                 };
                 // Same as free floating but static: the dynamic external term PExt2 is ignored.
                 lsGrounding.m_internalPressureDelegate = (PInt1, PInt2, d0) => { return 0.0; };
@@ -154,12 +154,12 @@ namespace Csrs.RuleEngine
                 // 08
                 LoadSet lsMax15 = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.ER063EXT004MAX15,
+                    Id = { Value = EnumLoadSetId.ER063EXT004MAX15 },
                     LoadType = LoadType.StaticPlusDynamic,
-                    LoadingCondition = EnumLoadingCondition.Condition512,
-                    DesignLoadScenario = EnumDesignLoadScenario.SeaGoing,
-                    InternalPressureType = InternalPressureType.StaticAndDynamic,
-                    ExternalPressureType = ExternalPressureType.StaticAndDynamic
+                    LoadCondition = { Value = EnumLoadingCondition.Condition512 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.SeaGoing },
+                    IntPressureFlag = InternalPressureType.StaticAndDynamic,
+                    ExtPressureFlag = ExternalPressureType.StaticAndDynamic
                 };
                 lsMax15.m_internalPressureDelegate = (PInt1, PInt2, d0) => { return Math.Max(0.0, PInt1 + PInt2); };
                 lsMax15.m_externalPressureDelegate = (PExt1, PExt2) => { return Math.Max(0.0, PExt1 + PExt2); };
@@ -168,12 +168,12 @@ namespace Csrs.RuleEngine
                 // 09
                 LoadSet lsLiveLoad = new LoadSet()
                 {
-                    LoadSetId = EnumLoadSetId.LiveLoadDisplacement,
+                    Id = { Value = EnumLoadSetId.LiveLoadDisplacement },
                     LoadType = LoadType.Static,
-                    LoadingCondition = EnumLoadingCondition.Condition128,
-                    DesignLoadScenario = EnumDesignLoadScenario.HarbourAndTankTesting,
-                    InternalPressureType = InternalPressureType.Static,
-                    ExternalPressureType = ExternalPressureType.Static
+                    LoadCondition = { Value = EnumLoadingCondition.Condition128 },
+                    LoadScenario = { Value = EnumDesignLoadScenario.HarbourAndTankTesting },
+                    IntPressureFlag = InternalPressureType.Static,
+                    ExtPressureFlag = ExternalPressureType.Static
                 };
                 // This differs from the empty set only in that static external pressure is kept
                 // and subtracted.

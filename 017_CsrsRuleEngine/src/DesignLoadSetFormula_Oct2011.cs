@@ -35,11 +35,11 @@ namespace Csrs.RuleEngine
         /// </summary>
         static DesignLoadSetFormula_Oct2011()
         {
-            LoadSetApplicabilityTable();
-            LoadSetTable();
-            LoadSetApplicabilityTableGirder();
-            LoadSetTableGirder();
-            FD1FD2Table();
+            initLoadSetApplicabilityDecTable();
+            initLoadSetDecTable();
+            initLoadSetApplicabilityDecTableGirder();
+            initLoadSetDecTableGirder();
+            initFD1FD2ApplicabilityDecTable();
         }
     }
 }

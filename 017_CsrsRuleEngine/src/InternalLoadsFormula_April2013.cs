@@ -183,7 +183,7 @@ namespace Csrs.RuleEngine
             double fsc_hs_s = 0;
             // Only the component of coil weight normal to the hopper plate is taken; e.g. thetah =
             // 45 and msc_hs = 10 give cos 45° * 10 * g ≈ 7.07 g.
-            fsc_hs_s = Math.Cos(MathUtils.ToRadians(thetah)) * msc_hs * CGD.sm_g;
+            fsc_hs_s = Math.Cos(CGD.ToRadians(thetah)) * msc_hs * CGD.sm_g;
             return fsc_hs_s;
         }
 
@@ -197,7 +197,7 @@ namespace Csrs.RuleEngine
             // The static load is rescaled from the upright hopper angle to the heeled and pitched
             // one by dividing out cos(thetah) and multiplying by the rotated cosines, then the
             // dynamic part is added. thetah = 90 makes the divisor zero.
-            fsc_hs = Math.Cos(MathUtils.ToRadians(thetah) + epsilon * cyg * MathUtils.ToRadians(theta)) * Math.Cos(cxg * MathUtils.ToRadians(phi)) / Math.Cos(MathUtils.ToRadians(thetah)) * fsc_hs_s + fsc_hs_d;
+            fsc_hs = Math.Cos(CGD.ToRadians(thetah) + epsilon * cyg * CGD.ToRadians(theta)) * Math.Cos(cxg * CGD.ToRadians(phi)) / Math.Cos(CGD.ToRadians(thetah)) * fsc_hs_s + fsc_hs_d;
             // A negative total is clamped to 0, so the result is never below zero.
             return Math.Max(fsc_hs, 0);
         }

@@ -23,7 +23,7 @@ namespace Csrs.RuleEngine
             {
                 // The key is the full four-part tuple. A lookup must supply all four values, and a
                 // combination with no entry below finds nothing.
-                sm_rhocDecTable = new ConcurrentDictionary<Tuple<AssessmentType, EnumDesignLoadScenario, EnumLoadingCondition, EnumClassNotation>, RhoCDelegate>();
+                sm_rhocDecTable = new Csrs.Common.StructuralObjects.ConcurrentDecisionTable<Tuple<AssessmentType, EnumDesignLoadScenario, EnumLoadingCondition, EnumClassNotation>, RhoCDelegate>();
 
                 // TryAdd keeps the first delegate stored for a key and returns false for any later
                 // one with the same key. Adding a key twice therefore never replaces the earlier
@@ -48,7 +48,7 @@ namespace Csrs.RuleEngine
                     // NaN when Mfull is also 0, because double division does not throw. Math.Max
                     // returns NaN when either argument is NaN, so the 1.0 bound does not apply in
                     // that case.
-                    ret.Value = Math.Max((mfull / vfull).GetIndented("Density of bulk cargo"), 1.0);
+                    ret.Value = Math.Max((mfull / vfull), 1.0);
                     return ret;
                 });
 
@@ -60,7 +60,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mfullDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = Math.Max((mfull / vfull).GetIndented("Density of bulk cargo"), 1.0);
+                    ret.Value = Math.Max((mfull / vfull), 1.0);
                     return ret;
                 });
 
@@ -70,7 +70,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mfullDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = Math.Max((mfull / vfull).GetIndented("Density of bulk cargo"), 1.0);
+                    ret.Value = Math.Max((mfull / vfull), 1.0);
                     return ret;
                 });
 
@@ -114,7 +114,7 @@ namespace Csrs.RuleEngine
                     // mass, divided by the full hold volume. For example, MHD = 15000 t, MH =
                     // 10000 t and VFull = 10000 m3 give (15000 + 1000) / 10000 = 1.6. Unlike the
                     // ballast formula, this value has no 1.0 floor.
-                    ret.Value = ((mhd + 0.1 * mh) / vfull).GetIndented("Density of bulk cargo");
+                    ret.Value = ((mhd + 0.1 * mh) / vfull);
                     return ret;
                 });
 
@@ -156,7 +156,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mfullDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = Math.Max((mfull / vfull).GetIndented("Density of bulk cargo"), 1.0);
+                    ret.Value = Math.Max((mfull / vfull), 1.0);
                     return ret;
                 });
 
@@ -166,7 +166,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mfullDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = Math.Max((mfull / vfull).GetIndented("Density of bulk cargo"), 1.0);
+                    ret.Value = Math.Max((mfull / vfull), 1.0);
                     return ret;
                 });
 
@@ -176,7 +176,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mfullDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = Math.Max((mfull / vfull).GetIndented("Density of bulk cargo"), 1.0);
+                    ret.Value = Math.Max((mfull / vfull), 1.0);
                     return ret;
                 });
 
@@ -208,7 +208,7 @@ namespace Csrs.RuleEngine
                     ret.AddInput(mhdDA, "1-4-6/Symbols", "");
                     ret.AddInput(mhDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = ((mhd + 0.1 * mh) / vfull).GetIndented("Density of bulk cargo");
+                    ret.Value = ((mhd + 0.1 * mh) / vfull);
                     return ret;
                 });
 
@@ -253,7 +253,7 @@ namespace Csrs.RuleEngine
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
                     // A VFull of 0 gives infinity, or NaN when MH is also 0, because no guard is
                     // applied before the division.
-                    ret.Value = (mh / vfull).GetIndented("Density of bulk cargo");
+                    ret.Value = (mh / vfull);
                     return ret;
                 });
 
@@ -263,7 +263,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mhDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = (mh / vfull).GetIndented("Density of bulk cargo");
+                    ret.Value = (mh / vfull);
                     return ret;
                 });
 
@@ -273,7 +273,7 @@ namespace Csrs.RuleEngine
                     var vfullDA = new DataAttribute<double>(vfull, "Volume of cargo hold up to top of the hatch coaming, VFull", "m3");
                     ret.AddInput(mhDA, "1-4-6/Symbols", "");
                     ret.AddInput(vfullDA, "1-4-6/Symbols", "");
-                    ret.Value = (mh / vfull).GetIndented("Density of bulk cargo");
+                    ret.Value = (mh / vfull);
                     return ret;
                 });
 

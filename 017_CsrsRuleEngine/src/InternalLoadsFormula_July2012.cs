@@ -14,6 +14,19 @@ namespace Csrs.RuleEngine
 {
     public partial class InternalLoadsFormula_July2012
     {
+        // The formula shapes of the tables below, as InternalLoadsFormula_July2012.7.cs declares them.
+        private delegate DataAttribute<double> PlsDelegate(
+            ContentType contentType, double fcd, double density, double ztop, double z, double ppv, double hair,
+            double pdrop);
+
+        private delegate double ZstDelegate(
+            ContentType contentType, double ztop, double zbd, double hair, double ppv, double zh, int connectedCount);
+
+        private delegate double MDelegate(double mh, double mhd);
+
+        private delegate DataAttribute<double> RhoCDelegate(
+            double rhocu, double mh, double vfull, double mfull, double mhd);
+
         /// <summary>
         /// The key pairs the design load scenario with the exchange method. Scenarios 1 and 3 are
         /// registered only with BWEMethodType.None, and scenario 2 only with Sequential,
@@ -70,14 +83,14 @@ namespace Csrs.RuleEngine
                         // Inputs are recorded only when intermediate results are switched on and
                         // the output has no symbol yet, which keeps the list from being filled
                         // twice for the same output.
-                        if (Composite.IntermediateCalc && output.Symbol == null)
+                        if (Composite.IntermediateCalc && output.Formula == null)
                         {
-                            output.FittnessList.Add(DataFittness.GetDataFittness(fcd, "Factor for joint probability of occurrence of liquid cargo density,fcd", "-"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ppv, "Setting of pressure relief valve, PPV", "kN/m2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(fcd, "Factor for joint probability of occurrence of liquid cargo density,fcd", "-"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ppv, "Setting of pressure relief valve, PPV", "kN/m2"), "1-4-6/Symbols", "");
                         }
                     }
                     else
@@ -85,13 +98,13 @@ namespace Csrs.RuleEngine
                         //IACS UR S21 A1.13
                         output.SetValue(density * CGD.sm_g * (ztop - z + 0.5 * hair));
 
-                        if (Composite.IntermediateCalc && output.Symbol == null)
+                        if (Composite.IntermediateCalc && output.Formula == null)
                         {
-                            output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
                         }
                     }
 
@@ -117,14 +130,14 @@ namespace Csrs.RuleEngine
                     {
                         output.SetValue(density * CGD.sm_g * (ztop - z + hair) + pdrop);
 
-                        if (Composite.IntermediateCalc && output.Symbol == null)
+                        if (Composite.IntermediateCalc && output.Formula == null)
                         {
-                            output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(pdrop, "Overpressure, Pdrop", "kN/m2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(pdrop, "Overpressure, Pdrop", "kN/m2"), "1-4-6/Symbols", "");
                         }
                     }
                     else if (contentType == ContentType.Liquid || ContentType.Water == contentType)
@@ -133,13 +146,13 @@ namespace Csrs.RuleEngine
                         // fcd, unlike scenario 1.
                         output.SetValue(density * CGD.sm_g * (ztop - z) + ppv);
 
-                        if (Composite.IntermediateCalc && output.Symbol == null)
+                        if (Composite.IntermediateCalc && output.Formula == null)
                         {
-                            output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ppv, "Setting of pressure relief valve, PPV", "kN/m2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ppv, "Setting of pressure relief valve, PPV", "kN/m2"), "1-4-6/Symbols", "");
                         }
                     }
                     else
@@ -149,13 +162,13 @@ namespace Csrs.RuleEngine
                         // give 1.025 * 9.81 * 11 = 110.61 kN/m2.
                         output.SetValue(density * CGD.sm_g * (ztop - z + 0.5 * hair));
 
-                        if (Composite.IntermediateCalc && output.Symbol == null)
+                        if (Composite.IntermediateCalc && output.Formula == null)
                         {
-                            output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                            output.FittnessList.Add(DataFittness.GetDataFittness(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                            output.AddInput(new DataAttribute<double>(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
                         }
                     }
 
@@ -171,13 +184,13 @@ namespace Csrs.RuleEngine
 
                     // Only the inputs that enter this formula are recorded, so fcd, ppv and pdrop
                     // are left out.
-                    if (Composite.IntermediateCalc && output.Symbol == null)
+                    if (Composite.IntermediateCalc && output.Formula == null)
                     {
-                        output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
                     }
 
                     return output;
@@ -194,14 +207,14 @@ namespace Csrs.RuleEngine
 
                     // Pdrop is recorded here because it enters the result, unlike the sequential
                     // and dilution cases.
-                    if (Composite.IntermediateCalc && output.Symbol == null)
+                    if (Composite.IntermediateCalc && output.Formula == null)
                     {
-                        output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(pdrop, "Overpressure, Pdrop", "kN/m2"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(pdrop, "Overpressure, Pdrop", "kN/m2"), "1-4-6/Symbols", "");
                     }
 
                     return output;
@@ -214,13 +227,13 @@ namespace Csrs.RuleEngine
                     //IACS UR S21 A1.13
                     output.SetValue(density * CGD.sm_g * (ztop - z + 0.5 * hair));
 
-                    if (Composite.IntermediateCalc && output.Symbol == null)
+                    if (Composite.IntermediateCalc && output.Formula == null)
                     {
-                        output.FittnessList.Add(DataFittness.GetDataFittness(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        output.FittnessList.Add(DataFittness.GetDataFittness(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(density, "Density of liquid, rho_l", "t/m3"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(CGD.sm_g, "Gravity Acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(ztop, "Z coordinate of the highest point of tank, Ztop ", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(z, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        output.AddInput(new DataAttribute<double>(hair, "Height of air pipe above top of tank, h_air", "m"), "1-4-6/Symbols", "");
                     }
 
                     return output;

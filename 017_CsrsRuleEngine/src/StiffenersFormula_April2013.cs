@@ -10,7 +10,6 @@ using Csrs.DataModelEntity.Hull;
 using Csrs.DataModelEntity.Parameters;
 using Csrs.DataModelModule;
 using Csrs.Interfaces.RuleEngine;
-using DistributionFormula = Csrs.RuleEngine.DistributionFormula;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces.DataModelEntity.Classification;
 

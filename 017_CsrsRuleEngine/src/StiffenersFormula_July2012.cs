@@ -571,7 +571,7 @@ namespace Csrs.RuleEngine
             // phiw is in degrees and is clamped to 90, so the sine factor never exceeds 1. For
             // example, hstf 200, tp 15 and phiw 60 give 215 * 0.866 = 186.2.
             phiw = Math.Min(phiw, 90);
-            dshr = (hstf + tp) * Math.Sin(DoubleExtensions.ConvertDeg2Rad(phiw));
+            dshr = (hstf + tp) * Math.Sin(CGD.ToRadians(phiw));
             return dshr;
         }
 

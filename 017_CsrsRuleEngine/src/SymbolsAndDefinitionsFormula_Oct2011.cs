@@ -9,8 +9,8 @@ using Csrs.Common.CommonEntities.Extensions;
 using Csrs.Interfaces.RuleEngine;
 using Csrs.Interfaces.Task;
 using Csrs.Common.CommonEntities.Enumeration;
-using DistributionFormula = Csrs.RuleEngine.DistributionFormula;
 using Csrs.Common.StructuralObjects;
+using Csrs.NonRuleCalculationsModule;
 
 
 
@@ -39,9 +39,9 @@ namespace Csrs.RuleEngine
             {
                 sm_ruleApplicabilityDecTable = new ConcurrentDecisionTable<DateTime, EnumRuleVersions>(9, 11, 2011);
 
-                sm_ruleApplicabilityDecTable.TryAdd(new DateTime(2012, 07, 01), EnumRuleVersions.Rev0);
-                sm_ruleApplicabilityDecTable.TryAdd(new DateTime(2013, 02, 01), EnumRuleVersions.Rev1);
-                sm_ruleApplicabilityDecTable.TryAdd(new DateTime(2013, 04, 01), EnumRuleVersions.Rev2);
+                sm_ruleApplicabilityDecTable.TryAdd(new DateTime(2012, 07, 01), EnumRuleVersions.July_2012);
+                sm_ruleApplicabilityDecTable.TryAdd(new DateTime(2013, 02, 01), EnumRuleVersions.February_2013);
+                sm_ruleApplicabilityDecTable.TryAdd(new DateTime(2013, 04, 01), EnumRuleVersions.April_2013);
 
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.RuleEngine;
 using Xunit;
@@ -131,6 +132,67 @@ namespace Csrs.Tests
             Assert.Equal(1.0, LoadCombinationFactorFormula_Oct2011.ClampedPositionRatio(12, 8));
             // A combination with no formula reads as a zero factor.
             Assert.Equal(0.0, LoadCombinationFactorFormula_Oct2011.GetLCF(AssessmentType.Design, EnumLoadCase.ED1, EnumLCF.Cwv, 1, 1));
+        }
+    
+
+        [Fact]
+        public void InternalTankTestingPressureComesFromTheTestHeightTable()
+        {
+            // Ballast tank holding DBC: zst = max(ztop + hair, ztop + 2.4, ztop + 0.1 ppv) = 20.5; pst = 10 (zst - z).
+            double zst;
+            double pst = InternalLoadsFormula_April2013.TankTestingPressure_Pst(CompartmentType.BallastWaterTank, ContentType.DBC, 18, 0, 0.76, 25, 0, 5, 1, out zst);
+            Assert.Equal(20.5, zst, 9);
+            Assert.Equal(155, pst, 9);
+        }
+
+        [Fact]
+        public void SloshingPressureTakesTheLongitudinalPartInsideItsWindow()
+        {
+            SloshingPressureFormula_July2012.InitSloshingDecTable();
+            double lng = SloshingPressureFormula_July2012.CalcPslh_lng(1.025, 40, 1, 200);
+            Assert.Equal(1.025 * 9.81 * 40 * (0.4 - (0.39 - 1.7 * 40 / 200) * (200 / 350.0)), lng, 9);
+            // Window (90, 110] around x1 = 100 for lslh = 40; outside it the transverse/minimum pressure holds.
+            Assert.Equal(Math.Max(20, lng), SloshingPressureFormula_July2012.CalculateEffectiveSloshing(ContentType.Ballast, StrakeTypes.All,
+                100, 0, 0, 0, 0, 0, 40, 0, lng, 20, 5, 100, 0), 9);
+            Assert.Equal(20, SloshingPressureFormula_July2012.CalculateEffectiveSloshing(ContentType.Ballast, StrakeTypes.All,
+                100, 0, 0, 0, 0, 0, 40, 0, lng, 20, 5, 120, 0), 9);
+        }
+
+        [Fact]
+        public void DesignLoadSetsComeFromTheLoadSetTable()
+        {
+            var loadSet = DesignLoadSetFormula_Oct2011.GetLoadSet(ShipType.OPEN_STEEL_VESSEL, EnumLoadSetId.Bending_Sagging_TargetBeamCondition, EnumClassNotation.Despatch_Vessel);
+            Assert.Equal(EnumLoadSetId.Bending_Sagging_TargetBeamCondition, loadSet.Id.Value);
+            Assert.Equal(LoadType.Local_Load, loadSet.LoadType);
+            Assert.Equal(EnumLoadingCondition.ScantlingDraughtCondition, loadSet.LoadCondition.Value);
+            // External parts summed and clamped at zero; the total is the external pressure.
+            Assert.Equal(0, loadSet.m_externalPressureDelegate(30, -40));
+            Assert.Equal(45, loadSet.m_totalPressureDelegate(0, loadSet.m_externalPressureDelegate(30, 15)));
+            var girder = DesignLoadSetFormula_Oct2011.GetLoadSetGirder(ShipType.Type0, EnumLoadSetId.ER063EXT004MIN05, EnumClassNotation.Ordinary);
+            Assert.Equal(EnumLoadingCondition.Condition64, girder.LoadCondition.Value);
+            Assert.Equal(30 - 15, girder.m_totalPressureDelegate(girder.m_internalPressureDelegate(10, 20, 0), girder.m_externalPressureDelegate(20, -5)));
+            Assert.Null(DesignLoadSetFormula_Oct2011.GetLoadSet(ShipType.BulkCarrier, EnumLoadSetId.SEA_1, EnumClassNotation.None));
+        }
+
+        [Fact]
+        public void MinimumNetThicknessUsesTheRuleLengthCappedAt300()
+        {
+            MinimumThicknessFormula_July2012.initPlateMinNetThicknessDecTable();
+            var t = MinimumThicknessFormula_July2012.MinimumNetThicknessPlating(ShipType.BulkCarrier, new List<CompartmentType>(), StrakeTypes.BottomTransverse,
+                new List<EnumCompartmentRegion> { EnumCompartmentRegion.Amidships }, new List<ContentType> { ContentType.Ballast }, 350, 0.8, 0, 0, false);
+            Assert.Equal(7.5 + 0.03 * 300, t.Value, 9);
+            Assert.Equal(3.5 + 0.015 * 200, MinimumThicknessFormula_July2012.MinimumNetThicknessStiffener(BoundaryConditionType.Clamped, 200), 9);
+        }
+
+        [Fact]
+        public void PlasticSectionModulusOfASlopedAndAnUprightStiffener()
+        {
+            double rad = 60 * Math.PI / 180;
+            Assert.Equal(1.0 * 300 * 300 * 12 * Math.Sin(rad) / 2000 + (2 * 0.5 - 1) * 1500 * (310 * Math.Sin(rad) - 40 * Math.Cos(rad)) / 1000,
+                PlasticSectionModulusFormula_April2013.EffectiveNetPlasticModulus_Zpl(1.0, 300, 12, 0.5, 1500, 310, 40, 60), 9);
+            // From 75 degrees the web counts as upright: sin = 1, cos = 0.
+            Assert.Equal(1.0 * 300 * 300 * 12 / 2000.0 + (2 * 0.75 - 1) * 1500 * 310 / 1000.0,
+                PlasticSectionModulusFormula_April2013.EffectiveNetPlasticModulus_Zpl(1.0, 300, 12, 0.75, 1500, 310, 40, 80), 9);
         }
     }
 }

@@ -61,6 +61,14 @@ namespace Csrs.Common.Base
             Formula.Variables.Add(variable);
         }
 
+        /// <summary>
+        /// AddVariable as the rule formulas call it; their third argument (a note) is always empty.
+        /// </summary>
+        public void AddInput(IDataAttribute variable, string reference, string note)
+        {
+            AddVariable(variable, reference);
+        }
+
         object IDataAttribute.Value
         {
             get { return Value; }
@@ -102,6 +110,22 @@ namespace Csrs.Common.Base
         public void Set(T value)
         {
             Value = value;
+        }
+
+        // The names the rule formulas use for Set, Get and AddVariable.
+        public void setVal(T value)
+        {
+            Value = value;
+        }
+
+        public T getVal()
+        {
+            return Value;
+        }
+
+        public void setDependencies(IDataAttribute variable, string reference)
+        {
+            AddVariable(variable, reference);
         }
 
         public void SetValue(T value)

@@ -34,6 +34,14 @@ namespace Csrs.Common.StructuralObjects
         }
 
         /// <summary>
+        /// The date (month, day, year) of the rule edition the table comes from; it only labels
+        /// the table.
+        /// </summary>
+        public ConcurrentDecisionTable(int month, int day, int year)
+        {
+        }
+
+        /// <summary>
         /// Adds a row, as a collection initializer does; a key added twice throws.
         /// </summary>
         public void Add(TKey key, TValue value)

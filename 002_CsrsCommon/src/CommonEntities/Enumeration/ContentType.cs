@@ -130,6 +130,30 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Ballast_Water,
         [Localize("None")]
-        EmptyDryCargo
+        EmptyDryCargo,
+        [Localize("None")]
+        ContentTypeClean,
+        [Localize("None")]
+        ContentTypeDirty,
+        [Localize("None")]
+        ContentTypeFreshWater,
+        [Localize("None")]
+        ContentTypeLiquid,
+        [Localize("None")]
+        ContentTypeDryBulk,
+        [Localize("None")]
+        ContentTypeWaterBallast,
+        [Localize("None")]
+        ContentTypeFoam,
+        [Localize("None")]
+        ContentTypeEmpty,
+        [Localize("None")]
+        Water_Fresh,
+        [Localize("None")]
+        Liquid,
+        [Localize("None")]
+        Water,
+        [Localize("None")]
+        CofferDam
     }
 }

@@ -126,6 +126,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         OperationalConditionForStiffeners,
         [Localize("None")]
-        ExtremeTradingConditionForStiffeners
+        ExtremeTradingConditionForStiffeners,
+        [Localize("None")]
+        DesignLoadScenario3,
+        [Localize("None")]
+        DesignLoadScenario2,
+        [Localize("None")]
+        DesignLoadScenario1
     }
 }

@@ -250,6 +250,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EmptyDisplacement,
         ER103FD_W02,
         LoadSet15_75p,
-        LoadSet15_25
+        LoadSet15_25,
+        FrameLs24LastModulz,
+        FrameLs23FirstModulZ
     }
 }

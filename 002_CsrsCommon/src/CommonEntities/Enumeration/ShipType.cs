@@ -58,6 +58,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         OrePlusOilCarrier,
         [Localize("None")]
-        BULK
+        BULK,
+        [Localize("None")]
+        Bulk,
+        [Localize("None")]
+        OilTanker,
+        [Localize("None")]
+        OreCarrier
     }
 }

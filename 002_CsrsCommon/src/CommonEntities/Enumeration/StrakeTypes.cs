@@ -415,6 +415,46 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BOTTOM_SHELL_PLATING_SLOSHING,
         [Localize("None")]
-        HULL_PLATE
+        HULL_PLATE,
+        [Localize("None")]
+        All,
+        [Localize("None")]
+        Bottom_Bilge_after,
+        [Localize("None")]
+        Bottom_Bilge_fore,
+        [Localize("None")]
+        Bottom_Side_after,
+        [Localize("None")]
+        Bottom_Side_fore,
+        [Localize("None")]
+        Double_Side_after,
+        [Localize("None")]
+        Double_Side_fore,
+        [Localize("None")]
+        Keelplate,
+        [Localize("None")]
+        Longitudinal_Bulkhead,
+        [Localize("None")]
+        Transverse_Bulkhead,
+        [Localize("None")]
+        Sheer_Strake,
+        [Localize("None")]
+        Stringer_Plate,
+        [Localize("None")]
+        Face_Bar,
+        [Localize("None")]
+        Bilge_Wingplate,
+        [Localize("None")]
+        Centre_Girder,
+        [Localize("None")]
+        Side_Girder,
+        [Localize("None")]
+        Flat,
+        [Localize("None")]
+        Frame,
+        [Localize("None")]
+        Floor_Bar,
+        [Localize("None")]
+        Bottom_Longitudinal
     }
 }
