@@ -1,7 +1,6 @@
 using System;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using CommonCalc = Csrs.NonRuleCalculationsModule.Common.NonRuleCalculations;
 using Csrs.Common;
 using Csrs.DataModelModule;
 

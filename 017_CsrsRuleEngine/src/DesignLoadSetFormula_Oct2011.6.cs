@@ -1,7 +1,6 @@
 namespace Csrs.RuleEngine
 {
     using Common.CommonEntities.Enumeration;
-    using Common.CommonEntities.Exception;
     using Common.StructuralObjects;
     using DataModel.Entities;
     using NonRuleCalculationsModule;
