@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.RuleEngine;
 using Xunit;
 
@@ -43,6 +46,153 @@ namespace Csrs.Tests
             Assert.Equal(200.0, f.ElasticTorsionalColumnBucklingStress(300, 200, 1.0), 9);
             // zeta = 0.75: (500 - sqrt(500^2 - 4 * 0.75 * 200 * 300)) / 1.5 = 156.95, below both.
             Assert.Equal(156.9499126, f.ElasticTorsionalColumnBucklingStress(300, 200, 0.75), 6);
+        }
+    
+
+        [Fact]
+        public void AccelerationsAtTheCentreOfGravityComeFromTheMotionTable()
+        {
+            // Design assessment: fp is the scenario factor (harbour 1.0, departure 0.8).
+            double fp;
+            double heave = AccelerationFormula_Oct2011.CalcAccHeave_Aheave(AssessmentType.Design, EnumDesignLoadScenario.HarborCondition, 200, 0.5, 1, out fp);
+            Assert.Equal(1.0, fp);
+            Assert.Equal(1.0 * 0.5 * 9.81, heave, 9);
+            double surge = AccelerationFormula_Oct2011.CalcAccSurge_Asurge(AssessmentType.Design, EnumDesignLoadScenario.DepartureConsumables100, 200, 0.5, 1, out fp);
+            Assert.Equal(0.2 * 0.8 * 0.5 * 9.81, surge, 9);
+        }
+
+        [Fact]
+        public void ExternalPressureHasAHydrostaticAndAWaveComponent()
+        {
+            // Hydrostatic: rho g (z - tlc).
+            Assert.Equal(1.025 * 9.81 * 2, ExternalLoadFormula_Oct2011.PwComponent(1.025, 12, 10), 9);
+            // Wave, through the (assessment, load case) table: fps fnl fh ka kp fyz cw sqrt((l0 + lamda - 125) / l).
+            double pw = ExternalLoadFormula_Oct2011.PwComponent(AssessmentType.BucklingResistance, EnumLoadCase.X1,
+                0.8, 0.9, 1.1, 1.2, 0.7, 0.6, 10, 200, 25, 100, 1, 0, 0, 0, 0);
+            Assert.Equal(0.8 * 0.9 * 1.1 * 1.2 * 0.7 * 0.6 * 10 * Math.Sqrt(100.0 / 100), pw, 9);
+            // A key the table lacks gives no pressure.
+            Assert.Equal(0, ExternalLoadFormula_Oct2011.PwComponent(AssessmentType.AsBuiltAdequacy, EnumLoadCase.X4,
+                0.8, 0.9, 1.1, 1.2, 0.7, 0.6, 10, 200, 25, 100, 1, 0, 0, 0, 0));
+        }
+
+        [Fact]
+        public void HullGirderWaveBendingMomentAndShearForce()
+        {
+            HullGirderLoadsFormula_July2012.initCwExpTable();
+            HullGirderLoadsFormula_July2012.initFmInterpolationTable();
+            HullGirderLoadsFormula_July2012.InitFqRangeExpTable();
+            double l = 200, b = 32, cb = 0.8, ft = 1;
+            double cw = HullGirderLoadsFormula_July2012.Cw(l);
+            Assert.Equal(10.75 - Math.Pow(1.0, 1.5), cw, 9);
+            // Midship: fm = 1 between 0.4 L and 0.65 L; hogging fnl = 1.
+            double fm = HullGirderLoadsFormula_July2012.Fm(0.5 * l, l);
+            Assert.Equal(1.0, fm, 9);
+            double fp = HullGirderLoadsFormula_April2013.PressureFactor(ft, l);
+            double mwv = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(AssessmentType.Still, true, l, b, cb, cw, fp, fm, 1);
+            Assert.Equal(0.19 * fm * fp * cw * l * l * b * cb, mwv, 6);
+            // Shear force at fxl 0.5: fq = 0.7 in the 0.4 to 0.6 band.
+            double qwv = HullGirderLoadsFormula_April2013.VeriticalWaveSF_Qwv(AssessmentType.Still, 0, ft, cb, 0.5, l, b, true);
+            Assert.Equal(0.52 * 0.7 * 0.90 * (0.27 - 9 * l * 1e-5) * cw * l * b * cb, qwv, 6);
+        }
+
+        [Fact]
+        public void CorrosionAdditionDependsOnShipContentStrakeAndRegion()
+        {
+            Assert.Equal(1.7, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.Cargo_Hold,
+                StrakeTypes.SidePlate17, StrakeRegions.WingTank, EnumClassNotation.None, 200, false, CompartmentType.None));
+            Assert.Equal(1.0, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.Cargo_Hold,
+                StrakeTypes.SidePlate17, StrakeRegions.CenterTank, EnumClassNotation.None, 200, false, CompartmentType.None));
+            Assert.Equal(2.5, CorrosionAdditionFormula.RoundUp(2.3));
+        }
+
+        [Fact]
+        public void MaterialGradeFollowsClassSteelAndThickness()
+        {
+            Assert.Equal(MaterialGrade.GradeA, MaterialGradeFormula_July2012.CalcMaterialGradeOnThickness("I", SteelType.Normal, 20));
+            Assert.Equal(MaterialGrade.GradeB, MaterialGradeFormula_July2012.CalcMaterialGradeOnThickness("I", SteelType.Normal, 35));
+            Assert.Equal(MaterialGrade.GradeDH, MaterialGradeFormula_July2012.CalcMaterialGradeOnThickness("I", SteelType.Higher, 45));
+        }
+
+        [Fact]
+        public void PlatePanelBucklingReductionFactorAndCriticalStress()
+        {
+            BucklingPlatePanelFormula_Feb2013.InitCxRangeTable();
+            double cx = BucklingPlatePanelFormula_Feb2013.RedFact_Cx(StrakeTypes.Bottom, 0.5, false);
+            Assert.Equal(1.233 - 0.933 * 0.5, cx, 9);
+            Assert.Equal(0.30 / Math.Pow(1.2, 3), BucklingPlatePanelFormula_Feb2013.RedFact_Cx(StrakeTypes.Bottom, 1.2, false), 9);
+            Assert.Equal(cx * 315, BucklingPlatePanelFormula_Feb2013.Sigmacx(cx, 315), 9);
+        }
+
+        [Fact]
+        public void LoadCombinationFactorsFollowTheLoadPosition()
+        {
+            LoadCombinationFactorFormula_Oct2011.InitflpDecTable();
+            Assert.Equal(1.0, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(EnumLoadCase.ED1, 0.3, 1, 0.3));
+            Assert.Equal(-1.0, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(EnumLoadCase.ED1, 0.7, 1, 0.7));
+            Assert.Equal(1.0, LoadCombinationFactorFormula_Oct2011.ClampedPositionRatio(12, 8));
+            // A combination with no formula reads as a zero factor.
+            Assert.Equal(0.0, LoadCombinationFactorFormula_Oct2011.GetLCF(AssessmentType.Design, EnumLoadCase.ED1, EnumLCF.Cwv, 1, 1));
+        }
+    
+
+        [Fact]
+        public void InternalTankTestingPressureComesFromTheTestHeightTable()
+        {
+            // Ballast tank holding DBC: zst = max(ztop + hair, ztop + 2.4, ztop + 0.1 ppv) = 20.5; pst = 10 (zst - z).
+            double zst;
+            double pst = InternalLoadsFormula_April2013.TankTestingPressure_Pst(CompartmentType.BallastWaterTank, ContentType.DBC, 18, 0, 0.76, 25, 0, 5, 1, out zst);
+            Assert.Equal(20.5, zst, 9);
+            Assert.Equal(155, pst, 9);
+        }
+
+        [Fact]
+        public void SloshingPressureTakesTheLongitudinalPartInsideItsWindow()
+        {
+            SloshingPressureFormula_July2012.InitSloshingDecTable();
+            double lng = SloshingPressureFormula_July2012.CalcPslh_lng(1.025, 40, 1, 200);
+            Assert.Equal(1.025 * 9.81 * 40 * (0.4 - (0.39 - 1.7 * 40 / 200) * (200 / 350.0)), lng, 9);
+            // Window (90, 110] around x1 = 100 for lslh = 40; outside it the transverse/minimum pressure holds.
+            Assert.Equal(Math.Max(20, lng), SloshingPressureFormula_July2012.CalculateEffectiveSloshing(ContentType.Ballast, StrakeTypes.All,
+                100, 0, 0, 0, 0, 0, 40, 0, lng, 20, 5, 100, 0), 9);
+            Assert.Equal(20, SloshingPressureFormula_July2012.CalculateEffectiveSloshing(ContentType.Ballast, StrakeTypes.All,
+                100, 0, 0, 0, 0, 0, 40, 0, lng, 20, 5, 120, 0), 9);
+        }
+
+        [Fact]
+        public void DesignLoadSetsComeFromTheLoadSetTable()
+        {
+            var loadSet = DesignLoadSetFormula_Oct2011.GetLoadSet(ShipType.OPEN_STEEL_VESSEL, EnumLoadSetId.Bending_Sagging_TargetBeamCondition, EnumClassNotation.Despatch_Vessel);
+            Assert.Equal(EnumLoadSetId.Bending_Sagging_TargetBeamCondition, loadSet.Id.Value);
+            Assert.Equal(LoadType.Local_Load, loadSet.LoadType);
+            Assert.Equal(EnumLoadingCondition.ScantlingDraughtCondition, loadSet.LoadCondition.Value);
+            // External parts summed and clamped at zero; the total is the external pressure.
+            Assert.Equal(0, loadSet.m_externalPressureDelegate(30, -40));
+            Assert.Equal(45, loadSet.m_totalPressureDelegate(0, loadSet.m_externalPressureDelegate(30, 15)));
+            var girder = DesignLoadSetFormula_Oct2011.GetLoadSetGirder(ShipType.Type0, EnumLoadSetId.ER063EXT004MIN05, EnumClassNotation.Ordinary);
+            Assert.Equal(EnumLoadingCondition.Condition64, girder.LoadCondition.Value);
+            Assert.Equal(30 - 15, girder.m_totalPressureDelegate(girder.m_internalPressureDelegate(10, 20, 0), girder.m_externalPressureDelegate(20, -5)));
+            Assert.Null(DesignLoadSetFormula_Oct2011.GetLoadSet(ShipType.BulkCarrier, EnumLoadSetId.SEA_1, EnumClassNotation.None));
+        }
+
+        [Fact]
+        public void MinimumNetThicknessUsesTheRuleLengthCappedAt300()
+        {
+            MinimumThicknessFormula_July2012.initPlateMinNetThicknessDecTable();
+            var t = MinimumThicknessFormula_July2012.MinimumNetThicknessPlating(ShipType.BulkCarrier, new List<CompartmentType>(), StrakeTypes.BottomTransverse,
+                new List<EnumCompartmentRegion> { EnumCompartmentRegion.Amidships }, new List<ContentType> { ContentType.Ballast }, 350, 0.8, 0, 0, false);
+            Assert.Equal(7.5 + 0.03 * 300, t.Value, 9);
+            Assert.Equal(3.5 + 0.015 * 200, MinimumThicknessFormula_July2012.MinimumNetThicknessStiffener(BoundaryConditionType.Clamped, 200), 9);
+        }
+
+        [Fact]
+        public void PlasticSectionModulusOfASlopedAndAnUprightStiffener()
+        {
+            double rad = 60 * Math.PI / 180;
+            Assert.Equal(1.0 * 300 * 300 * 12 * Math.Sin(rad) / 2000 + (2 * 0.5 - 1) * 1500 * (310 * Math.Sin(rad) - 40 * Math.Cos(rad)) / 1000,
+                PlasticSectionModulusFormula_April2013.EffectiveNetPlasticModulus_Zpl(1.0, 300, 12, 0.5, 1500, 310, 40, 60), 9);
+            // From 75 degrees the web counts as upright: sin = 1, cos = 0.
+            Assert.Equal(1.0 * 300 * 300 * 12 / 2000.0 + (2 * 0.75 - 1) * 1500 * 310 / 1000.0,
+                PlasticSectionModulusFormula_April2013.EffectiveNetPlasticModulus_Zpl(1.0, 300, 12, 0.75, 1500, 310, 40, 80), 9);
         }
     }
 }
