@@ -46,6 +46,18 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// Makes every registered attribute of item known to the validation service, so that the
+        /// checks of the properties depending on them find them.
+        /// </summary>
+        protected void PopulateDataDictionaryAttributes(BaseItem item)
+        {
+            foreach (IDataAttribute attribute in item.Attributes.Values)
+            {
+                Csrs.Common.Services.ValidationService.Track(item, attribute);
+            }
+        }
+
+        /// <summary>
         /// The item that holds this one (Parent).
         /// </summary>
         [JsonIgnore]

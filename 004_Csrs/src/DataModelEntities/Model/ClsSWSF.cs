@@ -224,6 +224,12 @@ namespace Csrs.DataModelEntities.Model
 
 
         #region ValidateObject   
+        /// <summary>
+        /// True when the load case checks find the adjusted load case unbalanced.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsUnbalancedLC { get; set; }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // The property-specific check runs first, so an error it sets in ErrorInfo is passed

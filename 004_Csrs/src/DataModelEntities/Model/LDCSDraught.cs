@@ -39,21 +39,13 @@ namespace Csrs.DataModelEntities.Model
             m_LMToolTip = RegisterNewProperty<string>(nameof(LMToolTip));
             m_FEMToolTip = RegisterNewProperty<string>(nameof(FEMToolTip));
 
-            m_IsPatternUserDefined = RegisterNewNullProperty<bool>(nameof(IsPatternUserDefined),
-                toolTip: string.Empty,
-                isToolTipTranslatable: true);
+            m_IsPatternUserDefined = RegisterNewNullProperty<bool>(nameof(IsPatternUserDefined));
 
-            m_LM = RegisterNewNullProperty<float>(
-                                  nameof(LM),
-                                  validateDataValue: ValidateData,
-                                  toolTip: Resourse.GetResourceValue(nameof(Csrs.Resources.LoadCaseControl.Resource.DraughtLM), baseResource),
-                                  isToolTipTranslatable: true);
+            m_LM = RegisterNewNullProperty<float>(nameof(LM), ValidateData);
+            m_LMToolTip.Value = CsrsFrameworkHelper.GetResourceText(nameof(Csrs.Resources.LoadCaseControl.Resource.DraughtLM), baseResource);
 
-            m_FEM = RegisterNewProperty<float>(
-                                    nameof(FEM),
-                                    validateDataValue: ValidateData,
-                                    toolTip: Resourse.GetResourceValue(nameof(Csrs.Resources.LoadCaseControl.Resource.DraughtFEM), baseResource),
-                                    isToolTipTranslatable: true);
+            m_FEM = RegisterNewProperty<float>(nameof(FEM), ValidateData);
+            m_FEMToolTip.Value = CsrsFrameworkHelper.GetResourceText(nameof(Csrs.Resources.LoadCaseControl.Resource.DraughtFEM), baseResource);
 
             PopulateDataDictionaryAttributes(this);
 
@@ -112,6 +104,14 @@ namespace Csrs.DataModelEntities.Model
             get { return m_IsPatternUserDefined; }
             set { m_IsPatternUserDefined = value; RaisePropertyChanged(nameof(IsPatternUserDefined)); }
         }
+        /// <summary>
+        /// The pattern that holds the draught.
+        /// </summary>
+        private BaseItem DataModelContainer
+        {
+            get { return Parent; }
+        }
+
         /// <summary>
         /// The ID combines the container's ID with the type name, so there is one per container. It
         /// is not serialised and is rebuilt from the container.
@@ -173,18 +173,18 @@ namespace Csrs.DataModelEntities.Model
             RaisePropertyChanged(propertyname);
             // The change is raised first so bound views refresh, then the logged errors for that
             // property are reset.
-            ResetErrorLogItems(propertyname);
+            GetItem(propertyname)?.RaiseError();
         }
 
         private void AddValidationRules()
         {
-            AddValidationRule(LM.FieldName, FEM.FieldName);
+            AddGroupOfDependents(new string[] { LM.PropertyName, FEM.PropertyName });
         }
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            ValidateProperty(ref key, GetPropertyByName(key), ref ErrorInfo);
-            return IsModelValid(key, ErrorInfo);
+            ValidateProperty(ref key, GetItem(key), ref ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
 
@@ -237,9 +237,9 @@ namespace Csrs.DataModelEntities.Model
         private void Validate(DataAttribute<float> prop, ref CsrsValidationError ErrorInfo)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            var rigDraught = root.CORE.DrivingCharAxleSpacing.Value;
+            var rigDraught = root.PrincipleParticularsModel.ScantlingDraught.Value;
             var pattern = DataModelContainer as LoadPattern;
-            var propertyCommonText = string.Format(Resourse.GetResourceValue(nameof(Csrs.Resources.LoadCaseControl.Resource.LoadPattern), "Csrs.Resources.LoadCaseControl"),
+            var propertyCommonText = string.Format(CsrsFrameworkHelper.GetResourceText(nameof(Csrs.Resources.LoadCaseControl.Resource.LoadPattern), "Csrs.Resources.LoadCaseControl"),
                 pattern.PatternTechName.Value) + prop;
             string propertyAreaValidationText = string.Empty;
 
@@ -253,8 +253,8 @@ namespace Csrs.DataModelEntities.Model
                 // draught blank.
                 if (!pattern.IsAbnormalLoad.Value)
                 {
-                    propertyAreaValidationText = Resourse.GetValidationMessage("GLC0007");
-                    if (prop.FieldName == nameof(LM) && (pattern.PatternTechName.Value == "A7a" || pattern.PatternTechName.Value == "A7b"))
+                    propertyAreaValidationText = CsrsFrameworkHelper.GetErrorMessage("GLC0007");
+                    if (prop.PropertyName == nameof(LM) && (pattern.PatternTechName.Value == "A7a" || pattern.PatternTechName.Value == "A7b"))
                     {
                         // Writing the marker raises LM's change, which runs the rule handler
                         // again. Under "NoRule" the marker is skipped.
@@ -266,12 +266,12 @@ namespace Csrs.DataModelEntities.Model
             else if (prop.Value <= 0f
                 && prop.Value.ToString() != "-999999")
             {
-                propertyAreaValidationText = Resourse.GetValidationMessage("GLC0006");
+                propertyAreaValidationText = CsrsFrameworkHelper.GetErrorMessage("GLC0006");
             }
             else if (prop.Value > rigDraught + 0.001)
             {
-                propertyAreaValidationText = string.Format(Resourse.GetValidationMessage("GLC0002"),
-                                Common.Helper.GetContainerProperty(root.CORE.DrivingCharAxleSpacing));
+                propertyAreaValidationText = string.Format(CsrsFrameworkHelper.GetErrorMessage("GLC0002"),
+                                root.PrincipleParticularsModel.ScantlingDraught.DisplayName);
             }
 
             var propMessage = propertyCommonText + propertyAreaValidationText;
@@ -280,8 +280,8 @@ namespace Csrs.DataModelEntities.Model
             if (!String.IsNullOrEmpty(propertyAreaValidationText))
             {
                 ErrorInfo = new CsrsValidationError(prop.ToString(), string.Empty,
-                propMessage, nameof(LDCSModel), false, 0, 0, string.Empty, string.Empty, pattern.LCLDReference.Value.Value);
-                ErrorWarningLogs.Add(ErrorInfo);
+                propMessage, nameof(LDCSModel), false, 0, 0, string.Empty, string.Empty, pattern.ID.Value);
+                CsrsFrameworkHelper.AddValidationError(ErrorInfo);
             }
         }
     }

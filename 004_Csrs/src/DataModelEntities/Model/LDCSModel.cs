@@ -5,6 +5,7 @@ using Csrs.Common.Base;
 using Csrs.Common;
 using System.Linq;
 using Csrs.Common.Validation;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModelEntities.Model
 {
@@ -31,7 +32,7 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_LoadCaseControlDataModels = value;
-                OnPropertyChanged(value);
+                OnCollectionChanged(this, value);
             }
         }
         private DateTime m_lastUpdateTS;
@@ -48,7 +49,7 @@ namespace Csrs.DataModelEntities.Model
                 // Outside initialization a past timestamp is moved forward to the current time, so
                 // after any such set the stored value is never earlier than now. During
                 // initialization a loaded value is kept as is.
-                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !InitParams.IsInitializing)
+                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !CsrsFrameworkHelper.DisableTSDateCheck())
                 {
                     m_lastUpdateTS = DateTime.Now;
                 }
@@ -58,24 +59,33 @@ namespace Csrs.DataModelEntities.Model
 
         #region Methods
 
+        /// <summary>
+        /// The FE model the load cases are generated for: the activated one of the project, or
+        /// null when none is activated.
+        /// </summary>
+        private FEDataModel ActiveFEModel
+        {
+            get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.FEModel?.FEDataModels?.FirstOrDefault(m => m.IsActivated.Value); }
+        }
+
         public string Err_Key
         {
             get
             {
 
                 // With no model loaded, the key falls back to the type name alone.
-                if (InitParams.Model is null)
+                if (ActiveFEModel is null)
                 {
 
                     return GetType().Name;
 
                 }
 
-                int modelId = Model.GetProxy<Pdef>().UniqueKey;
+                int modelId = ActiveFEModel.ModelId.Value;
 
                 // The model key is the same id written twice. For example, id 12 gives "1212", so
                 // the key becomes "LDCSModel1212".
-                string sModelIdKeyPart = modelId.ToString() + Model.GetProxy<Pdef>().UniqueKey.ToString();
+                string sModelIdKeyPart = modelId.ToString() + ActiveFEModel.ModelId.Value.ToString();
 
                 string CommonKey = GetType().Name + sModelIdKeyPart;
 
@@ -88,11 +98,7 @@ namespace Csrs.DataModelEntities.Model
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // ExUnitPoint models depend on the ExUnitPoint entity. Every other module type depends
             // on Setup.
-            if (Model.ModelInstance.GetModulueType() == ModelType.ExUnitPoint)
-            {
-                return root.ExUnitPoint;
-            }
-            return root.Setup;
+            return root.ProjectModel;
         }
 
         #endregion Methods
@@ -112,11 +118,11 @@ namespace Csrs.DataModelEntities.Model
                 return false;
             }
 
-            int modelId = Model.GetProxy<Pdef>().UniqueKey;
+            int modelId = ActiveFEModel?.ModelId.Value ?? 0;
 
             // Only the control model whose ModelDataId matches the current model is checked.
             // Others in the collection are ignored.
-            LoadCaseControlModel loadCaseControlModel = LoadCaseControlDataModels.FirstOrDefault(m => m.ModelDataId == modelId);
+            LoadCaseControlModel loadCaseControlModel = LoadCaseControlDataModels.FirstOrDefault(m => m.ModelId.Value == modelId);
 
             bool isAnalysis = false;
 
@@ -126,7 +132,7 @@ namespace Csrs.DataModelEntities.Model
             {
                 // Load cases count only when an analysis type is selected. Strength or fatigue
                 // cases alone are enough, but empty or null lists do not count.
-                if (!loadCaseControlModel.LdcsAnalysisType.Equals(LDCSAnalysisType.NotSelected))
+                if (!loadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.None))
                 {
                     if (loadCaseControlModel.LoadCases != null && loadCaseControlModel.LoadCases.Count > 0)
                     {
@@ -145,8 +151,8 @@ namespace Csrs.DataModelEntities.Model
             if (!isAnalysis)
             {
                 string sMessage = "Load cases are not generated. Please select analysis type and generate load cases in Load Case Control task under Loads to proceed further.";
-                CsrsValidationError modelError = new CsrsValidationError(Err_Key, null, sMessage, GetProxy<LoadCaseControl>().GetType().Name, false, EnumErrorType.Ship, EnumErrorCategory.ModelError, "", "", modelId);
-                AddValidationError(modelError);
+                CsrsValidationError modelError = new CsrsValidationError(Err_Key, null, sMessage, GetType().Name, false, EnumErrorType.Error, EnumErrorCategory.ModelError, "", "", modelId);
+                LogError(modelError);
 
                 return false;
             }
@@ -154,7 +160,7 @@ namespace Csrs.DataModelEntities.Model
             {
                 // Clearing the "not generated" error once cases exist stops a stale message from
                 // staying after regeneration.
-                RemoveModeError(Err_Key);
+                ClearSharedError(Err_Key);
             }
 
 
@@ -183,13 +189,13 @@ namespace Csrs.DataModelEntities.Model
         {
             // Only the registered LoadCaseControl instance that passes base validation can report
             // model errors. Any other instance returns false.
-            if (base.IsValid() && ReferenceEquals(GetProxy<LoadCaseControl>(), this))
+            if (base.IsValid() && ReferenceEquals(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LDCSModel, this))
             {
                 // Errors count only if they are model errors of this class that belong to the
                 // current model's key.
-                if (ValidationErrors.Any(S => S.ClassName == GetProxy<LoadCaseControl>().GetType().Name &&
+                if (GetValidationErrors().Any(S => S.ClassName == GetType().Name &&
                                         S.ErrorCategory == EnumErrorCategory.ModelError &&
-                                        S.LoadCaseParentDataModelID == Model.GetProxy<Pdef>().UniqueKey))
+                                        S.ModelId == (ActiveFEModel?.ModelId.Value ?? 0)))
                 {
 
                     return true;

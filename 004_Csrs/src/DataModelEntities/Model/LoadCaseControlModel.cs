@@ -392,10 +392,10 @@ namespace Csrs.DataModelEntities.Model
             m_MidCargoHoldType = RegisterNewProperty<string>("MidCargoHoldType");
             // The block values are nullable, so "not entered" stays distinct from zero. The
             // validators report these two states with different messages.
-            m_MblkA_AFT = RegisterNewNullProperty<double>("MblkA_AFT", ValidateData, Csrs.Resources.LoadCaseControl.MblkA_AFT, resourceNamespace: resourcesNamespace);
-            m_MblkA_MID = RegisterNewNullProperty<double>("MblkA_MID", ValidateData, Csrs.Resources.LoadCaseControl.MblkA_MID, resourceNamespace: resourcesNamespace);
-            m_MblkF_MID = RegisterNewNullProperty<double>("MblkF_MID", ValidateData, Csrs.Resources.LoadCaseControl.MblkF_MID, resourceNamespace: resourcesNamespace);
-            m_MblkF_FWD = RegisterNewNullProperty<double>("MblkF_FWD", ValidateData, Csrs.Resources.LoadCaseControl.MblkF_FWD, resourceNamespace: resourcesNamespace);
+            m_MblkA_AFT = RegisterNewNullProperty<double>("MblkA_AFT", ValidateData, Csrs.Resources.LoadCaseControl.MblkA_AFT);
+            m_MblkA_MID = RegisterNewNullProperty<double>("MblkA_MID", ValidateData, Csrs.Resources.LoadCaseControl.MblkA_MID);
+            m_MblkF_MID = RegisterNewNullProperty<double>("MblkF_MID", ValidateData, Csrs.Resources.LoadCaseControl.MblkF_MID);
+            m_MblkF_FWD = RegisterNewNullProperty<double>("MblkF_FWD", ValidateData, Csrs.Resources.LoadCaseControl.MblkF_FWD);
             // Rule version is registered with validation but its setter raises no change
             // notification. MidCargoHoldID and MidCargoHoldType behave the same way.
             m_CurrentRuleVersion = RegisterNewProperty<EnumRuleVersions>("CurrentRuleVersion", ValidateData, "Rule Version");
@@ -412,7 +412,7 @@ namespace Csrs.DataModelEntities.Model
 
     // All four block fields get the null-check rule regardless of the loading manual.
     // ValidateObject decides which of them actually raise errors.
-    AddNullCheckValidationRule(new string[] { m_MblkA_AFT.Name, m_MblkA_MID.Name, m_MblkF_FWD.Name, m_MblkF_MID.Name });
+    AddMandatoryCheckRules(new string[] { m_MblkA_AFT.Name, m_MblkA_MID.Name, m_MblkF_FWD.Name, m_MblkF_MID.Name });
          }
 
         private string ValidateForEmptyAndZero(object arg)
@@ -431,7 +431,7 @@ namespace Csrs.DataModelEntities.Model
                     }
                     else
                     {
-                        return GetErrorString("G00012");
+                        return CsrsFrameworkHelper.GetErrorMessage("G00012");
                     }
                 }
             }
@@ -452,14 +452,14 @@ namespace Csrs.DataModelEntities.Model
             {
                 if (value == null)
                 {
-                    return GetErrorString("G0006");
+                    return CsrsFrameworkHelper.GetErrorMessage("G0006");
                 }
                 else if (value != null)
                 {
                     double val = Convert.ToDouble(value);
                     if (val == 0)
                     {
-                        return GetErrorString("G00012");
+                        return CsrsFrameworkHelper.GetErrorMessage("G00012");
                     }
                 }
             }
@@ -468,11 +468,11 @@ namespace Csrs.DataModelEntities.Model
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            IDataAttribute dataAttribute = GetAttributeForKey(key);
+            IDataAttribute dataAttribute = GetItem(key);
             // Which block fields are required depends on the manual loading choice. FWD checks
             // MblkA_AFT and MblkA_MID, AFT checks MblkF_MID and MblkF_FWD, and BOTH checks all
             // four. Any other choice checks none of them.
-            switch (m_BCManualLoading)
+            switch (m_BCManualLoading.Value)
             {
                 case BCLoadingManual.FWD:
                     ValidateBLKField(key, m_MblkA_AFT, ref ErrorInfo);
@@ -508,14 +508,14 @@ namespace Csrs.DataModelEntities.Model
             {
                 if (!blkField.Nvalue.HasValue)
                 {
-                    string message = GetErrorString("G0006");
-                    ErrorInfo = new CsrsValidationError(blkField.Name, blkField.DisplayName, message, "LDCSModel", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Error, "", "", LDCSOptions.GetInstance().OptionSelected.OptionSequenceNo);
+                    string message = CsrsFrameworkHelper.GetErrorMessage("G0006");
+                    ErrorInfo = new CsrsValidationError(blkField.Name, blkField.DisplayName, message, "LDCSModel", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Error, "", "", ModelId.Value);
                     return;
                 }
                 else if (blkField.Nvalue.HasValue == true && (double)blkField.Value == 0)
                 {
-                    string message = GetErrorString("G00012");
-                    ErrorInfo = new CsrsValidationError(blkField.Name, blkField.DisplayName, message, "LDCSModel", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Error, "", "", LDCSOptions.GetInstance().OptionSelected.OptionSequenceNo);
+                    string message = CsrsFrameworkHelper.GetErrorMessage("G00012");
+                    ErrorInfo = new CsrsValidationError(blkField.Name, blkField.DisplayName, message, "LDCSModel", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Error, "", "", ModelId.Value);
 
                     return;
 
@@ -536,7 +536,7 @@ namespace Csrs.DataModelEntities.Model
             // no longer reachable through the model afterwards.
             foreach (var pattern in LoadPatterns)
             {
-                pattern.Cleanup();
+                pattern.RemoveAllErrors();
             }
             LoadPatterns.Clear();
         }
@@ -545,7 +545,7 @@ namespace Csrs.DataModelEntities.Model
             // Same order as ClearPatterns: clean up every load case, then clear the list.
             foreach (var pattern in LoadCases)
             {
-                pattern.Cleanup();
+                pattern.RemoveAllErrors();
             }
             LoadCases.Clear();
         }
@@ -560,14 +560,14 @@ namespace Csrs.DataModelEntities.Model
             // The scantling draught is read from the Root resolved from the container, so that
             // Root must be registered before validation runs.
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            double scantlingDraught = (root.PrimaryStructure.ScantlingDraught.Value);
+            double scantlingDraught = (root.PrincipleParticularsModel.ScantlingDraught.Value);
 
 
             bool isErrorFound = false;
 
             foreach (var loadpattern in LoadPatterns)
             {
-                loadpattern.Cleanup();
+                loadpattern.RemoveAllErrors();
                 loadpattern.IsNotMinimumDraughtError.Value = false;
                 loadpattern.IsAFSVPressureError.Value = false;
                 loadpattern.IsForceBalanceError.Value = false;
@@ -575,22 +575,22 @@ namespace Csrs.DataModelEntities.Model
 
                 // The message prefix names the pattern. The suffix is GLC0004 when the pattern has
                 // an overlay and GLC0005 when it does not.
-                string messageString = string.Format(Resources.LoadCaseControl.LoadPattern, loadpattern.LoadName);
+                string messageString = string.Format(Csrs.Resources.LoadCaseControl.LoadPattern, loadpattern.LoadPatternID.Value);
                 string displayMessage = "";
                 if (loadpattern.OverlayPattern != null)
                 {
-                    displayMessage = messageString + GetErrorString("GLC0004");
+                    displayMessage = messageString + CsrsFrameworkHelper.GetErrorMessage("GLC0004");
                 }
                 else
                 {
-                    displayMessage = messageString + GetErrorString("GLC0005");
+                    displayMessage = messageString + CsrsFrameworkHelper.GetErrorMessage("GLC0005");
 
                 }
 
                 if (loadpattern.Draft.HasValue && loadpattern.IsDraftAutoCalculateDisplayed && !loadpattern.Draft.HasValue)
                 {
-                    var error = new CsrsValidationError(loadpattern.ErrorKey, "", string.Format(displayMessage), "LDCSModel", allowNavigate, EnumErrorType.Error, EnumErrorCategory.Error, "", "", LDCSOptions.GetInstance().OptionSelected.OptionSequenceNo);
-                    AddValidationError(error);
+                    var error = new CsrsValidationError(loadpattern.ErrorKey, "", string.Format(displayMessage), "LDCSModel", allowNavigate, EnumErrorType.Error, EnumErrorCategory.Error, "", "", ModelId.Value);
+                    LogError(error);
                     isErrorFound = true;
                 }
 
@@ -612,14 +612,14 @@ namespace Csrs.DataModelEntities.Model
         public List<LoadPattern> GetErrorPatterns()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            double scantlingDraught = (root.PrimaryStructure.ScantlingDraught.Value);
+            double scantlingDraught = (root.PrincipleParticularsModel.ScantlingDraught.Value);
 
             // Patterns whose target draught level is "Harbour" or "ALTBlockHarbour" are left out
             // of the side-pressure check only. The draught check below still covers every pattern.
             List<LoadPattern> errorPatternBeforeMin = LoadPatterns.Where(p => p.TargetDraughtLevel.Value != "Harbour" && p.TargetDraughtLevel.Value != "ALTBlockHarbour").ToList();
             // A pattern is flagged when either the outer or the inner AFSV value is zero or below.
             // These patterns are sorted by load name and come first in the result.
-            List<LoadPattern> BelowSVError = errorPatternBeforeMin.Where(p => Convert.ToDouble(p.AFSVOuter.Value) <= 0 || Convert.ToDouble(p.AFSVInner.Value) <= 0).OrderBy(p => p.LoadName).ToList();
+            List<LoadPattern> BelowSVError = errorPatternBeforeMin.Where(p => Convert.ToDouble(p.AFSVOuter.Value) <= 0 || Convert.ToDouble(p.AFSVInner.Value) <= 0).OrderBy(p => p.LoadPatternID.Value).ToList();
             // A calculated draught counts as unbalanced when it is zero or less, or when it
             // exceeds the scantling draught by more than 0.001. For example, with a scantling
             // draught of 20.0, a draught of 20.0009 passes and 20.002 is flagged.
@@ -642,7 +642,7 @@ namespace Csrs.DataModelEntities.Model
             // validation does not stack messages.
             foreach (var lc in LoadCases)
             {
-                lc.Cleanup(lc.LoadCaseName.Value);
+                lc.RemoveAllErrors();
             }
 
             // Only pressure-analysis load cases take part in the bending moment and shear force
@@ -669,11 +669,11 @@ namespace Csrs.DataModelEntities.Model
                 string displayKey = string.Empty;
                 if (string.IsNullOrEmpty(lc.HoldCase.Value))
                 {
-                    string messageString = string.Format(Resources.LoadCaseControl.LoadCase, lc.HoldID.Value);
-                    displayKey = messageString + Resources.LoadCaseControl.EDWStag + GetErrorString("GLC0008");
-                    var error = new CsrsValidationError(lc.HoldCase.Name, lc.HoldID.DisplayName, string.Format(displayKey), "LDCSModel", false, EnumErrorType.Error, EnumErrorCategory.Error, "", "",LDCSOptions.GetInstance().OptionSelected.OptionSequenceNo);
-                    AddValidationError(error);
-                    lc.Cleanup(lc.HoldCase.Value);
+                    string messageString = string.Format(Csrs.Resources.LoadCaseControl.LoadCase, lc.HoldID.Value);
+                    displayKey = messageString + Csrs.Resources.LoadCaseControl.EDWStag + CsrsFrameworkHelper.GetErrorMessage("GLC0008");
+                    var error = new CsrsValidationError(lc.HoldCase.Name, lc.HoldID.DisplayName, string.Format(displayKey), "LDCSModel", false, EnumErrorType.Error, EnumErrorCategory.Error, "", "",ModelId.Value);
+                    LogError(error);
+                    lc.RemoveAllErrors();
                 }
             }
 
@@ -685,6 +685,20 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>
         /// Get list of all error load cases in UI
         /// </summary>
+        /// <summary>
+        /// True when a load case's still water bending moment adjustment is unbalanced with a
+        /// positive (hogging, sign "+") or negative (sagging, sign "-") sign.
+        /// </summary>
+        public bool HasVSWBMPositiveCase(bool allowNavigate)
+        {
+            return LoadCases != null && LoadCases.Any(lc => lc.SWBM != null && lc.SWBM.IsUnbalancedLC && lc.SWBM.Sign.Value == "+");
+        }
+
+        public bool HasVSWBMNegativeCase(bool allowNavigate)
+        {
+            return LoadCases != null && LoadCases.Any(lc => lc.SWBM != null && lc.SWBM.IsUnbalancedLC && lc.SWBM.Sign.Value == "-");
+        }
+
         public List<LoadCase> GetErrorLoadCases()
         {
             // Only pressure-analysis load cases are considered, and cases named "Harbour" or

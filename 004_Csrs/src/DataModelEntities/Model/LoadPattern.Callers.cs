@@ -1,19 +1,95 @@
 using Csrs.Common.Base;
+using Newtonsoft.Json;
 
 namespace Csrs.DataModelEntities.Model
 {
     /// <summary>
-    /// What GmLoadModel and LoadControlKr read of their pattern and LoadPattern.cs lacks: whether the pattern is used in the FE analysis
-    /// (an LM of -1 is then an error).
+    /// What GmLoadModel, LoadControlKr, LDCSDraught and LoadCaseControlModel read of their pattern and LoadPattern.cs lacks, written from
+    /// their calls: the pattern's state flags and values from the load case engine, and other names of the pattern's own values.
     /// </summary>
     public partial class LoadPattern
     {
         private DataAttribute<bool> m_IsFEM = new DataAttribute<bool>(false);
 
+        /// <summary>
+        /// Whether the pattern is used in the FE analysis (an LM of -1 is then an error).
+        /// </summary>
         public DataAttribute<bool> IsFEM
         {
             get { return m_IsFEM; }
             set { m_IsFEM = value; }
+        }
+
+        /// <summary>
+        /// Flags the pattern checks of the load case control set: a draught below the minimum, a
+        /// pressure below the still water one (AFSV), an unbalanced pattern.
+        /// </summary>
+        [JsonIgnore]
+        public DataAttribute<bool> IsNotMinimumDraughtError { get; } = new DataAttribute<bool>(false);
+
+        [JsonIgnore]
+        public DataAttribute<bool> IsAFSVPressureError { get; } = new DataAttribute<bool>(false);
+
+        [JsonIgnore]
+        public DataAttribute<bool> IsForceBalanceError { get; } = new DataAttribute<bool>(false);
+
+        /// <summary>
+        /// True for a pattern of an abnormal loading (its draughts need no value).
+        /// </summary>
+        public DataAttribute<bool> IsAbnormalLoad { get; set; } = new DataAttribute<bool>(false);
+
+        /// <summary>
+        /// The pressures on the outer and inner shell in still water (AFSV) of the pattern.
+        /// </summary>
+        public DataAttribute<double> AFSVOuter { get; set; } = new DataAttribute<double>(0.0);
+
+        public DataAttribute<double> AFSVInner { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
+        /// The pattern this one overlays, or null.
+        /// </summary>
+        [JsonIgnore]
+        public LoadPattern OverlayPattern { get; set; }
+
+        /// <summary>
+        /// True when the draught of the pattern is worked out and shown.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsDraftAutoCalculateDisplayed { get; set; }
+
+        /// <summary>
+        /// Other names of the pattern's values: its technical name (LoadPatternID), its draught
+        /// (the Default of its Draught), the calculated draught (FEM), the draught level the pattern
+        /// aims at (the draught's rule condition), and the key its errors are filed under.
+        /// </summary>
+        [JsonIgnore]
+        public DataAttribute<string> PatternTechName
+        {
+            get { return LoadPatternID; }
+        }
+
+        [JsonIgnore]
+        public DataAttribute<float> Draft
+        {
+            get { return Draught?.Default; }
+        }
+
+        [JsonIgnore]
+        public DataAttribute<float> CalculatedDraft
+        {
+            get { return Draught?.FEM; }
+        }
+
+        [JsonIgnore]
+        public DataAttribute<string> TargetDraughtLevel
+        {
+            get { return Draught?.DraughtRuleCondition; }
+        }
+
+        [JsonIgnore]
+        public string ErrorKey
+        {
+            get { return UniqueID; }
         }
     }
 }

@@ -150,6 +150,12 @@ namespace Csrs.DataModelEntities.Model
 
         }
 
+        /// <summary>
+        /// True when the load case checks find the adjusted load case unbalanced.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsUnbalancedLC { get; set; }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             this.ValidateProperty(ref key, this.GetItem(key), ref ErrorInfo);

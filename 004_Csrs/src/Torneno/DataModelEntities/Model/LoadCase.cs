@@ -105,6 +105,48 @@ namespace Csrs.DataModelEntities.Model
             get { return IsDefinedPattern.Value; }
         }
 
+        /// <summary>
+        /// Other names of the case's values, as the load case checks read them: its name (the
+        /// loading condition), its hold case (the EDW), its number (LoadCaseID), the bending moment
+        /// and shear force adjustments (SWBM, SWSF), and the analysis type of the load case control
+        /// that holds it.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> LoadCaseName
+        {
+            get { return LoadCondition; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldCase
+        {
+            get { return EDW; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> HoldID
+        {
+            get { return LoadCaseID; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ClsSWBM BendingMomentOH
+        {
+            get { return SWBM; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ClsSWSF ShearForceOH
+        {
+            get { return SWSF; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<LDCSAnalysisType> AnalysisType
+        {
+            get { return (Parent as LoadCaseControlModel)?.AnalysisType ?? new DataAttribute<LDCSAnalysisType>(LDCSAnalysisType.None); }
+        }
+
         public DataAttribute<string> LoadPatternID
         {
             get
