@@ -265,8 +265,8 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_SWBM = value;
-                // The changed object itself is passed here, not a property name string as the
-                // other setters pass.
+                // The adjustment checks its case through its parent.
+                SetParent(value);
                 OnPropertyChanged("SWBM");
             }
         }
@@ -280,6 +280,8 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_SWSF = value;
+                // The adjustment checks its case through its parent.
+                SetParent(value);
                 OnPropertyChanged("SWSF");
             }
         }
