@@ -1,7 +1,6 @@
 using Csrs.StiffenerLibrary;
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.RuleEngine.Functions;
 
 namespace Csrs.RuleEngine
 {

@@ -4,7 +4,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.ExceptionHandling;
-using Csrs.Common.MessageHandling;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using System.Linq;

@@ -1,8 +1,6 @@
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Concurrent;
-using Csrs.DataModel.AbstractInterface;
-using Csrs.Interfaces.DataModelInterface;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces;
 using Csrs.NonRuleCalculationsModule;

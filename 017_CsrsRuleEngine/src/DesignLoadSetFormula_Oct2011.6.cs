@@ -1,10 +1,7 @@
 namespace Csrs.RuleEngine
 {
     using Common.CommonEntities.Enumeration;
-    using Common.CommonEntities.Exception;
     using Common.StructuralObjects;
-    using DataModel.DAL;
-    using DataModel.DAL.InputFiles;
     using DataModel.Entities;
     using NonRuleCalculationsModule;
     using System;

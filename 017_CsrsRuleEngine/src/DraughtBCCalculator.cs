@@ -1,6 +1,5 @@
 using System;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Enumeration;
 
 namespace Csrs.RuleEngine
 {

@@ -2,16 +2,9 @@ using Singletons;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.DataAttribute;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.DataModelEntities;
 using Csrs.DataModelModule;
 using Csrs.Interface;
-using Csrs.Interface.Calculations;
-using Csrs.Interface.Common;
-using Csrs.Interface.Modeler;
-using Csrs.NonRuleCalculations;
-using Csrs.RuleEngineModule;
 using Csrs.StiffenerLibrary;
 using Microsoft.Practices.Unity;
 

@@ -1,6 +1,5 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ProjectEntities;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.RuleEngine;
 

@@ -1,7 +1,6 @@
 using System;
 
  
-using Csrs.Modeler.StructuralDatabase.Domains;
 using System.Collections.Concurrent;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities;

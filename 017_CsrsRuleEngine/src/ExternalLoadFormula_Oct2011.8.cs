@@ -1,12 +1,9 @@
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
-using Csrs.Interfaces.RuleEngine;
 using Csrs.NonRuleCalculationsModule;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using Csrs.Common.CommonEntities.Geometry;
-using Csrs.DataModelEntities.InputEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine

@@ -3,7 +3,6 @@ using System;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities;
-using Csrs.Common.CommonEntities.Interfaces.RuleEngine;
 
 namespace Csrs.RuleEngine
 {

@@ -1,11 +1,8 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ExceptionHelper;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngine.ExtensionMethods;
-using Csrs.Stiffeners;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Entities.Base;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;

@@ -7,7 +7,6 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ObjectRelationalMapping;
 using Csrs.DataModel.Entities;
 using Csrs.Common.StructuralObjects;
 using Csrs.NonRuleCalculationsModule;

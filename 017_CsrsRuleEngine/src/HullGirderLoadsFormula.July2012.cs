@@ -1,10 +1,7 @@
 using System;
 
 using Csrs.NonRuleCalculationsModule;
-using Csrs.NonRuleCalculationsModule.Services;
 using Csrs.DataModelEntities;
-using Csrs.StiffenerLibrary.Beam;
-using Csrs.StiffenerLibrary.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 

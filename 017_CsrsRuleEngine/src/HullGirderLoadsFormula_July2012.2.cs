@@ -1,6 +1,5 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.RuleEngine.RuleModule.Interfaces;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

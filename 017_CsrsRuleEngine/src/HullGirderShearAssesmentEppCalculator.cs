@@ -1,12 +1,9 @@
 using System;
 using System.Linq;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.ConstantValues;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Information;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.RuleEngine.RuleManagement.Strakes;
 
 
 namespace Csrs.RuleEngine

@@ -5,8 +5,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.EntityEnum;
-using Csrs.DataModel.Entities.Stiffeners;
 namespace Csrs.RuleEngine
 {
     public partial class HullGirderShearAssessment

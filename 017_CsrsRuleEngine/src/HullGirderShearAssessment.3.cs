@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Csrs.Modeler.CalculationHelper.HullGirderStrengthFormula.ShearForceCorrection;
 using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.RuleEngine

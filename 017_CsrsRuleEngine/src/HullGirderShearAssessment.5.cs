@@ -1,15 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.BasicCalculation;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.IO;
-using Csrs.Common.CommonEntities.ProjectProperties;
-using Csrs.Common.RecordSet;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.ValueObjects;
-using Csrs.DataModelManager;
-using Csrs.NonRuleCalculation;
-using Csrs.Stiffener;
 using System;
 using System.Collections.Generic;
 using System.Data;

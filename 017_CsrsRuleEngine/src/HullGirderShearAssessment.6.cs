@@ -1,7 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Interface;
-using Csrs.Interface.EntityInterfaces;
 using Microsoft.Practices.Unity;
 using Singletons;
 

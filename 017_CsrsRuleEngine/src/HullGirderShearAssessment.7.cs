@@ -1,10 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ModelerEntities;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.RuleAssemblyEntities;
-using Csrs.DataModel.Entities.RuleInputs.ESM;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.StiffenerLibrary;

@@ -1,18 +1,8 @@
-using Csrs.Common.CommonEntities.BaseClass;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Message;
-using Csrs.Common.CommonEntities.MessageClass;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.RuleEngineModule.RuleEngine.RuleEngineShared;
-using Csrs.Common.CommonEntities.Plugin;
-using Csrs.Common.CommonEntities.Repository;
-using Csrs.DataModel.Repository;
 using Microsoft.Practices.Unity.Utility;
-using Csrs.RuleEngineModule.InputHandler;
-using Csrs.RuleEngine.Interfaces;
-using Csrs.StiffenerLibrary.StrakeDefects;
 
 namespace Csrs.RuleEngine
 {

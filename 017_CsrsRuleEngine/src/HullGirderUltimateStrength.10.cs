@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
-using Csrs.NonRuleCalculations;
 using Csrs.Interfaces;
 using static Csrs.Common.CommonEntities.Enumeration;
 

@@ -1,10 +1,6 @@
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Utilities;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngineModule;
-using Csrs.Serilog;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.StiffenerLibrary;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,9 +9,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.RuleEngineModule;
-using Csrs.RuleEngine.Interfaces;
-using Csrs.RuleEngine.PHD;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine

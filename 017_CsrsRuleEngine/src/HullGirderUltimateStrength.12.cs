@@ -1,9 +1,7 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Utility;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.RuleEngine.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

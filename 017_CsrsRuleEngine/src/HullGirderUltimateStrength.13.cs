@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.MessageInfoEntites;
 using Csrs.DataModel.Entities;
-using Csrs.NonRuleCalculations;
-using Csrs.NonRuleCalculations.CalcStiffenerResitance;
 
 namespace Csrs.RuleEngine
 {

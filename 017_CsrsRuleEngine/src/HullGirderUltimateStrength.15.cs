@@ -1,21 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Csrs.DataModel.DataQueryEngine;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.DataModelService;
 using Csrs.Modeler;
 using Csrs.Common.Logger;
-using Csrs.Common.EyeShotHelperModule;
-using Csrs.Common.EyeShotModel;
 using Csrs.Common.Extensions;
 using Csrs.Common.CommonEntities;
-using Csrs.RuleEngine.StiffenerResistance;
-using Csrs.ITGC.Logger;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Entities;
-using Csrs.Common.CommonEntities.EyeShotModel;
 
 namespace Csrs.RuleEngine
 {

@@ -3,25 +3,12 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Csrs.Common;
-using Csrs.Common.UIHelpers;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.EnumTypes;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.NonRuleCalculation;
-using Csrs.Common.CommonEntities.ProductModelEntities;
-using Csrs.Common.Types;
-using Csrs.DataModel.Entities.EnumTypes.Editors;
-using Csrs.DataModel.Repositories;
-using Csrs.DataModel.Repositories.Implementation;
 using Csrs.Interfaces;
-using Csrs.Models.Entities;
-using Csrs.Models.Entities.PanelSubClasses;
-using Csrs.Models.Structs.Editors;
 using Microsoft.Practices.Unity;
 using Csrs.Modeler;
-using Csrs.Repositories.Interface;
-using Csrs.Utilities;
 
 namespace Csrs.RuleEngine
 {

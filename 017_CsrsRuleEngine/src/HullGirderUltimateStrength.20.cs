@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonMethods;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Interfaces;
 using Csrs.Modeler.ViewModels;
-using Csrs.RuleEngineModule.Interfaces;
 using Csrs.StiffenerLibrary;
-using Csrs.NonRuleCalculationsModule.Interfaces;
 using Singletons;
 
 namespace Csrs.RuleEngine

@@ -1,6 +1,5 @@
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.Interfaces.EntitiesAndEnumerations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

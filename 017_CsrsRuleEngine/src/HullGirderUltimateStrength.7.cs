@@ -1,8 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
 
-using Csrs.Interfaces.ApplicationData;
-using Csrs.Interfaces.DataGenerate;
-using Csrs.Interfaces.Project;
 
 using System;
 using System.Collections.Generic;

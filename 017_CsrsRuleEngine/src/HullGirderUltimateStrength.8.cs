@@ -1,10 +1,8 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel;
-using Csrs.DataModel.Common.Helper;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.Modeler;
-using Csrs.RuleEngine.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

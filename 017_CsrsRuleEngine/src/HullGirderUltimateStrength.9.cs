@@ -1,14 +1,7 @@
-using Csrs.APICommon;
 using Csrs.Common;
-using Csrs.Common.CommonEntities.ApplicationEvent;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.State;
 using Csrs.DataModel.Entities;
-using Csrs.EntitiesFactory;
 using Csrs.Interfaces;
-using Csrs.Interfaces.DataModel;
-using Csrs.Interfaces.Modeler;
-using Csrs.Interfaces.NonRuleCalculations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

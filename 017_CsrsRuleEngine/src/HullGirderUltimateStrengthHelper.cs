@@ -1,5 +1,4 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Utils;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;

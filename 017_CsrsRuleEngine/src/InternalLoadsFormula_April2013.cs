@@ -2,12 +2,9 @@ using System;
 
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.TypeConverters;
-using Csrs.Common.Structures;
 using Csrs.Common.Exceptions;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.RuleEngine.Exceptions;
 
 using Csrs.DataModelEntities;
 using Csrs.DataModelModule;

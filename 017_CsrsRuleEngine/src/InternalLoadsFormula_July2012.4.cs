@@ -3,16 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.StructuralObjects.Actions;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.StructuralObjects.LongitudinalMembers;
-using Csrs.Common.StructuralObjects.Panels;
-using Csrs.Common.StructuralObjects.Stiffeners;
-using Csrs.Common.StructuralObjects.Properties;
-using Csrs.Common.Assessment.RuleData;
-using Csrs.Common.StructuralObjects.DeckHouses;
-using Csrs.Common.Assessment;
-using Csrs.Common.Assessment.Results;
 
 namespace Csrs.RuleEngine
 {

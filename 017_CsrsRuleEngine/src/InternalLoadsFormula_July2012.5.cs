@@ -5,18 +5,12 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Base;
-using Csrs.Common.Design;
-using Csrs.Common.CommonEntities.Structures.SafeContainer;
-using Csrs.Calculation;
-using Csrs.Common.CodeBehind;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Common.Enumeration;
 using Microsoft.Practices.Unity;
 
 using Csrs.DataModelEntities;
 
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.DataModelMaster;
 
 namespace Csrs.RuleEngine
 {

@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 using Csrs.Common.Base;
 using Csrs.Common;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Common.ErrorWarnings.AttributeRule;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities;
 using Csrs.Common.StructuralObjects;

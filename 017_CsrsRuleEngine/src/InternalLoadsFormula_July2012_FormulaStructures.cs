@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using Csrs.Common.CommonEntities.FormulaEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Conditions;
 using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.RuleEngine

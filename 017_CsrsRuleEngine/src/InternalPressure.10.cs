@@ -6,9 +6,6 @@ using Csrs.Interfaces;
 using Csrs.DataModelModule;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Rules;
-using Csrs.Shared.LogUtility;
-using Csrs.Common.CommonUtilities;
 
 
 namespace Csrs.RuleEngine

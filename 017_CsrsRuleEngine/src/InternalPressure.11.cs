@@ -1,17 +1,11 @@
 #region
 
-using Csrs.CentralRepository.BusinessEntity;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Structs;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.Entities;
-using Csrs.LogModule;
 using Csrs.Modeler;
-using Csrs.Modeler.Base;
-using Csrs.Modeler.DistributionResult.Entities;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.StiffenerLibrary;
 using System;

@@ -3,9 +3,7 @@ namespace Csrs.RuleEngine
 	using Csrs.Common;
 	using Csrs.Common.Base;
 	using Csrs.Common.CommonEntities.Enumeration;
-	using Csrs.Common.PropertyManagement;
 	using Csrs.DataModel.Entities;
-	using Csrs.NonRuleCalculations;
 	using System;
 	using System.Diagnostics.CodeAnalysis;
 	using System.Linq;

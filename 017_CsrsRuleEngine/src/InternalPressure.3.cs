@@ -9,8 +9,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
-using Csrs.DataModel.ComDef;
-using Csrs.Modeler.Base.Enumerations;
 using Csrs.Common.Extensions;
 using Csrs.DataModelModule;
 using Csrs.Common.Logging;

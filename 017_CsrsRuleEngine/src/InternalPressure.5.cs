@@ -6,7 +6,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.GlobalReference;
 using Csrs.Interfaces;
 using Csrs.Modeler;
 using Csrs.NonRuleCalculationsModule;

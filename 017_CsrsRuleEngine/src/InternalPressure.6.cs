@@ -1,7 +1,5 @@
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelModule.DataManager;
-using Csrs.NonRuleCalculationsModule.NonRuleManager;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;

@@ -1,15 +1,10 @@
-using CommonServices;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.DomainObjects;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.SystemData;
 using Csrs.DataModelEntities;
-using Csrs.Module.CsrsModule.StiffenersLibrary;
 using Csrs.Modeler;
-using Csrs.Modeler.BL;
 using Csrs.NonRuleCalculationsModule;
 using System;
 using System.Linq;

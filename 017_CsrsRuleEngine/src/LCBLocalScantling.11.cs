@@ -2,20 +2,11 @@
 
 using System.Linq.Expressions;
 using Csrs.Common;
-using Csrs.Common.BaseHandler;
-using Csrs.Common.CacheHandler;
-using Csrs.Common.CommonEntities.Chain;
-using Csrs.Common.CommonEntities.DataStructure;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Validation;
 using Csrs.Common.Constants;
-using Csrs.Common.Constants.General;
-using Csrs.Common.LogHandler;
 using Csrs.Interfaces;
-using Csrs.ManualFormula;
 using Csrs.DataModelEntities;
 using CsrsModule = Csrs.Common.Composite.Csrs;
-using Csrs.ManualFormula.Variables;
 using Microsoft.Practices.Unity;
 using Singletons;
 

@@ -1,13 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngine.Service;
-using Csrs.RuleEngine.Service.Base;
-using Csrs.RuleEngine.Service.ExtentService;
 using System.Data;
-using Csrs.RuleEngine.Interface;
-using Csrs.RuleEngine.Service.CalculationService;
-using Csrs.RuleEngine.Service.ForceValueService;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine

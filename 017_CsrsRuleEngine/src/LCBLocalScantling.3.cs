@@ -3,14 +3,9 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModelEntities;
-using Csrs.Interface.RuleEngineModule;
-using Csrs.Interface.RuleEngineModule.RuleCalculation;
-using Csrs.RuleEngine.Abstract;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.DataModel.ReferenceTables;
 using Csrs.DataModel.Entities;
 using static Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.RuleCalculation.CSRS.Common;
 
 namespace Csrs.RuleEngine
 {

@@ -1,6 +1,5 @@
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.StiffenerLibrary.Entities;
 using System;
 
 namespace Csrs.RuleEngine

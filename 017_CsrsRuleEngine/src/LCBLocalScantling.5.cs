@@ -4,9 +4,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
 using Csrs.Modeler.ViewModels;
-using Csrs.NonRuleCalculations.CommonServices;
-using Csrs.NonRuleCalculations.Cypromod.CommonServices;
-using Csrs.RuleEngine.Modules.SPane;
 using System.Linq;
 
 namespace Csrs.RuleEngine {

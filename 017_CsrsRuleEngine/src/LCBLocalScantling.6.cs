@@ -1,13 +1,9 @@
 using System;
 using System.Linq;
-using Csrs.Common.Attributes;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.BLLInterfaces;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Base;
-using Csrs.DataModel.CommonViewModel;
 using Csrs.Common;
-using Csrs.DataModel.DBEntities;
 using Singletons;
 
 namespace Csrs.RuleEngine

@@ -4,9 +4,6 @@ using System;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Geometry.Structures.Eyeshot.CurveTypes;
-using Csrs.Common.CommonEntities.Geometry.Model;
-using Csrs.Common.Extension;
 using Singletons;
 
 namespace Csrs.RuleEngine {

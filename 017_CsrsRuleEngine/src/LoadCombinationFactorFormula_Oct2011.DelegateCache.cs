@@ -1,11 +1,5 @@
-using Csrs.Interfaces.DataModelEntities;
 using Csrs.DataModelEntities;
-using Csrs.Interfaces.DataModel;
-using Csrs.Interfaces.RuleEngine;
 using Csrs.Common;
-using Csrs.Interfaces.CalculationsEngine;
-using Csrs.Interfaces.Pressure;
-using Csrs.Interfaces.DataAccessLayer;
 
 namespace Csrs.RuleEngine
 {

@@ -7,7 +7,6 @@ namespace Csrs.RuleEngine
     using Csrs.Common.CommonEntities;
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.DataModel.Entities;
-    using Csrs.Interfaces.DTO;
     using Csrs.NonRuleCalculationsModule;
     using Csrs.Interfaces;
     using Microsoft.Practices.Unity;

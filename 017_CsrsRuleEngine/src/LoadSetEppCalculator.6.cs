@@ -1,9 +1,6 @@
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.CommonUtilityLibrary.Exceptions;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.Repository.Queries;
-using Csrs.Interfaces.Services;
 
 
 namespace Csrs.RuleEngine

@@ -1,9 +1,4 @@
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.DataModel.Entities;
-using Csrs.Interfaces.RuleEngine;
-using Csrs.Interfaces.RuleEngine.Enums;
-using Csrs.Interfaces.RuleEngine.Exceptions;
-using Csrs.Interfaces.RuleEngine.Rules;
 
 namespace Csrs.RuleEngine
 {

@@ -1,11 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
-using Csrs.DataModelService;
-using Csrs.DataModelService.NonTransactional.Project;
-using Csrs.RuleExport;
-using Csrs.RuleExport.SectionModelCalculator.LCB;
-using Csrs.StiffenerService;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Context;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
 using Csrs.NonRuleCalculationsModule;

@@ -1,11 +1,8 @@
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Reports;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.KeywordParser;
-using Csrs.Modeler.EntityTree;
 
 
 namespace Csrs.RuleEngine

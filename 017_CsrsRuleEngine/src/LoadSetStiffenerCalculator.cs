@@ -2,9 +2,7 @@ using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using AttachedDataEntities;
 using Csrs.Common.CommonEntities;
-using Csrs.CsrsShipData;
 
 namespace Csrs.RuleEngine
 {

@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Information;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine

@@ -1,13 +1,7 @@
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.RuleEngine.Common;
-using Csrs.Interfaces.DataModelRuleEngineShared;
-using Csrs.Interfaces.DataModelRuleEngineShared.CalculationNodes;
-using Csrs.Interfaces.RuleEngine;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.RuleEngine.RuleEngineBase;
-using Csrs.TceTableModule;
 
 namespace Csrs.RuleEngine
 {

@@ -1,4 +1,3 @@
-using Csrs.RuleEngine.RuleEngineBase;
 using Csrs.DataModelModule;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities;

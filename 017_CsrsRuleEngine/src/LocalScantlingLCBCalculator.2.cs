@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Base;
-using Csrs.Common.CalculationEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Enumeration;
 
 namespace Csrs.RuleEngine
 {

@@ -5,10 +5,8 @@ using System.Text;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ExceptionHelper;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.Compartment;
 using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.RuleEngine

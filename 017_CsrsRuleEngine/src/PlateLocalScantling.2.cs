@@ -5,9 +5,7 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Structural;
 using Csrs.Common.StructuralObjects;
-using Csrs.Rules.RuleBases;
 using Csrs.DataModel.Entities;
 
 using static Csrs.Common.CsrsLogger;

@@ -8,7 +8,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngine.DesignLoads;
 
 namespace Csrs.RuleEngine
 {

@@ -2,21 +2,14 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using ClassLibraryQueue.Queue;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Framework;
-using Csrs.Common.Framework.Exceptions;
-using Csrs.Common.Properties;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModel.Design.Entities;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.NonPersistent;
-using Csrs.Interfaces.Services;
 using Csrs.Modeler;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.RuleEngine.Arguments;
 
 namespace Csrs.RuleEngine
 {

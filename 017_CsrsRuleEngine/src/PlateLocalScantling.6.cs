@@ -7,7 +7,6 @@ using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Interfaces;
 using Csrs.StiffenerLibrary;
-using Csrs.Modeling.Base.Enumeration;
 
 namespace Csrs.RuleEngine
 {

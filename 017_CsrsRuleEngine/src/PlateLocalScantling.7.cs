@@ -4,15 +4,11 @@ namespace Csrs.RuleEngine
     using System;
     using System.Collections.Generic;
     using Common.CommonEntities.Enumeration;
-    using Common.EventManagement;
     using Csrs.DataModel;
     using Csrs.DataModel.Entities;
     using Csrs.Common.CommonEntities;
-    using Csrs.DataModel.LookUp;
     using Csrs.Common;
     using Csrs.Common.Base;
-    using Math;
-    using Base;
     using Csrs.Common.CommonEntities.Enumeration;
     using NonRuleCalculationsModule;
     using System.Linq;

@@ -5,16 +5,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Registry.Planning;
-using Csrs.Common.Registry.TaskTracking;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.DataTransfer;
-using Csrs.DataModelModule.DataTransfer.DataModelAdapter;
-using Csrs.DataModelModule.DataTransfer.DTO;
-using Csrs.DataModelModule.DataTransfer.VesselModeler;
-using Csrs.DataModelModule.DataTransfer.VesselModeler.Txml;
-using Csrs.DataModelModule.DataTransfer.VesselModeler.Txml.Xml;
-using Csrs.DataModelModule.Managers.DataManagement;
 using Csrs.Modeler;
 
 namespace Csrs.RuleEngine

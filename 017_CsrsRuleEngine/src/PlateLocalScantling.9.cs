@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Csrs.Common.Base;
-using Csrs.RuleEngine.NonRuleCalculationsModule;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.RuleEngine.RuleCalculationsModule;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngine.IntermediateEntities;
 
 namespace Csrs.RuleEngine
 {

@@ -6,15 +6,10 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.StructuralObjects;
-using Csrs.Interfaces.ModelObjects;
 using Csrs.Common;
 using Csrs.DataModelModule;
 using Csrs.DataModelEntities;
-using Csrs.DataModelModule.Mapper;
-using Csrs.FrameCalculator;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Modeler.ModelerModuleHelper;
-using Csrs.Common.BaseEntities;
 using System.Resources;
 using Microsoft.Practices.Unity;
 

@@ -1,10 +1,8 @@
 using System;
 using Csrs.Common.CommonEntities.CustomException;
 using Csrs.Interfaces;
-using Csrs.Interfaces.Modeller;
 using Csrs.DataModelModule;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.RuleEngine;
 
 namespace Csrs.RuleEngine
 {

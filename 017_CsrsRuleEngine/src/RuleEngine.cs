@@ -1,7 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Log;
-using Csrs.Interfaces.RuleEngine;
-using Csrs.Interfaces.Task;
 using Csrs.NonRuleCalculationsModule;
 using Microsoft.Practices.Unity;
 

@@ -4,15 +4,11 @@ using System.Linq;
 using System.Diagnostics;
 using Microsoft.Practices.Unity;
 using Csrs.Common;
-using Csrs.Common.BusProvider;
-using Csrs.Common.Global;
-using Csrs.Common.BusEvents;
 using Csrs.DataModel.Entities;
 using Csrs.Common.Validation;
 using Csrs.DataModelModule;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Modeler.DataModel;
 using Csrs.Common.Base;
 
 namespace Csrs.RuleEngine

@@ -4,7 +4,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.Interfaces.RuleEngine;
 using Csrs.NonRuleCalculationsModule;
 using System;
 using System.Collections.Generic;

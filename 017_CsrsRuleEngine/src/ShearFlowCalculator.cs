@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Sal;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using Microsoft.Practices.Unity;
 using Csrs.Common;
 using System.Linq;
-using Csrs.Interfaces.DTO.Module;
 
 namespace Csrs.RuleEngine
 {

@@ -1,4 +1,3 @@
-using Csrs.Common.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Base;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.CsrsLogger;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngine.Base ;
 
 
 

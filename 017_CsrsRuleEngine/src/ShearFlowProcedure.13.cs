@@ -1,11 +1,7 @@
-using Csrs.RuleEngine.Interfaces;
 using System.Collections.Generic;
-using Csrs.DataModel.UMLEntityObjects.Containment;
 using System.Linq;
 using System;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngine.UMLModels;
-using Csrs.DataModel.Enums;
 using Csrs.StiffenerLibrary;
 using Singletons;
 namespace Csrs.RuleEngine

@@ -1,6 +1,5 @@
 using Csrs.Common.Resources;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Services;
 using System;
 using System.Linq;
 

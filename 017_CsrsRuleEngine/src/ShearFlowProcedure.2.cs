@@ -1,7 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
-using Csrs.Modeler.Prime.Utility;
 using System.Collections.Generic;
 using System.Linq;
 

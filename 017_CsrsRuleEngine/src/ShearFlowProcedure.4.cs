@@ -5,7 +5,6 @@ using static System.Math;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using DMRepository;
 
 namespace Csrs.RuleEngine
 {

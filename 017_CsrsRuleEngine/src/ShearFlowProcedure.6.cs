@@ -1,8 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Helpers;
-using Csrs.DataModelModule.Utils;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

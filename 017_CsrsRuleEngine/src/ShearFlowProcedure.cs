@@ -4,7 +4,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
 using Csrs.Modeler.Sketcher;
-using Csrs.Modeler.Sketcher.SketchUtility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

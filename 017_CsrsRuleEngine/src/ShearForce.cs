@@ -1,9 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Interface;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelModule.Interface;
 using Csrs.NonRuleCalculationsModule;
 using System;
 using System.Collections;

@@ -5,8 +5,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.RuleEngine.Rules;
-using Csrs.RuleEngine.Configuration;
 using System.Linq;
 
 namespace Csrs.RuleEngine

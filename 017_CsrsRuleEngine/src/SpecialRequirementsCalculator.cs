@@ -8,7 +8,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.Logging;
 
 
 namespace Csrs.RuleEngine

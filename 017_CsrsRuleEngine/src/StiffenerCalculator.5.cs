@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Organization;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Common.CommonEntities.TableEntities;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities;
-using Csrs.Modeler.VesselModelModule;
-using Csrs.Modeler.DataGame;
 using Microsoft.Practices.Unity;
 using Csrs.DataModelModule;
-using Csrs.Modeler.DataGame.UnitofMeasurement;
 using Csrs.Interfaces;
 using Singletons;
 

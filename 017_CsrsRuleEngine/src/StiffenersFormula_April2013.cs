@@ -2,17 +2,10 @@ using System;
 using System.CodeDom.Compiler;
 using System.Linq;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Algorithm;
-using Csrs.Common.CommonEntities.Extensions;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModelEntity.Classification;
-using Csrs.DataModelEntity.Hull;
-using Csrs.DataModelEntity.Parameters;
 using Csrs.DataModelModule;
-using Csrs.Interfaces.RuleEngine;
 using DistributionFormula = Csrs.RuleEngine.DistributionFormula;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Interfaces.DataModelEntity.Classification;
 
 namespace Csrs.RuleEngine
 {

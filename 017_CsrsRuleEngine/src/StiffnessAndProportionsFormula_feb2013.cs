@@ -2,14 +2,8 @@ using System;
 using System.CodeDom.Compiler;
 using System.Linq;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Algorithm;
-using Csrs.Common.CommonEntities.Extensions;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModelEntity.Classification;
-using Csrs.DataModelEntity.Hull;
-using Csrs.DataModelEntity.Parameters;
 using Csrs.DataModelModule;
-using Csrs.Interfaces.RuleEngine;
 
 
 namespace Csrs.RuleEngine

@@ -8,13 +8,7 @@ using Csrs.Interfaces;
 using Csrs.Common.Base;
 using Csrs.StiffenerLibrary;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.ErrorLog;
-using CsrsExceptions;
 using Csrs.Common.CommonEntities.Enumeration;
-using ClientUtilityLibrary;
-using Csrs.Pde;
-using Csrs.Pde.Entities;
-using Csrs.Pde.Interface.Pde;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine

@@ -1,15 +1,8 @@
 using System.CodeDom.Compiler;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Algorithm;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Extensions;
 using Csrs.Common.StructuralObjects;
-using Csrs.DataModelEntity.Classification;
-using Csrs.DataModelEntity.Hull;
-using Csrs.DataModelEntity.Parameters;
 using Csrs.DataModelModule;
-using Csrs.Interfaces.RuleEngine;
-using Csrs.Interfaces.Task;
 
 namespace Csrs.RuleEngine
 {

@@ -1,12 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.CommonUtilities.Utilities;
-using Csrs.Csr;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.DataModelEntities.Vessel;
-using Csrs.DataModelModule.ChangeTracking;
-using Csrs.DataModelModule.DataModel.Helpers;
-using Csrs.DataModelModule.DataModel.InspectionPlanManagement;
-using Csrs.DataModelModule.DataModel.Repositories.Section;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.RuleEngine.Formulation;
 
 namespace Csrs.RuleEngine
 {

@@ -1,15 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelModule;
-using Torneno.DataModelModule.Manager;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.CustomExceptions;
-using Torneno.StiffenerLibrary.Entity;
-using Torneno.StiffenerLibrary.Helper;
 using DMA = Torneno.DataModelModule.Adapters;
-using Torneno.StiffenerLibrary.Helper.Entity;
 
 namespace Torneno.RuleEngine
 {

@@ -1,7 +1,3 @@
-using Torneno.Common;
-using Torneno.DataModel;
-using Torneno.DataModel.Entities;
-using Torneno.NonRuleCalculations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
