@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;

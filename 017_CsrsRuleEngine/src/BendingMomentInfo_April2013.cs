@@ -4,7 +4,6 @@ namespace Csrs.RuleEngine
     using System.Collections.Generic;
 
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.DataModelEntity;
 
     /// <summary>
     /// Implements the BendingMoment Information class

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.ExceptionHandling;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constant;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;

@@ -4,7 +4,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelModule;
-using Csrs.Interface;
 using Csrs.StiffenerLibrary;
 using Microsoft.Practices.Unity;
 

@@ -7,8 +7,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelModule ;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Common.Exceptions;
-using Csrs.Common.Utility;
 
 namespace Csrs.RuleEngine
 {

@@ -1,6 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Interface;
 using Microsoft.Practices.Unity;
 using Singletons;
 

@@ -2,7 +2,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
 using Csrs.NonRuleCalculationsModule;
-using Microsoft.Practices.Unity.Utility;
 
 namespace Csrs.RuleEngine
 {

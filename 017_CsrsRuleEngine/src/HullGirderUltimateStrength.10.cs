@@ -5,7 +5,6 @@ using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
-using static Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {

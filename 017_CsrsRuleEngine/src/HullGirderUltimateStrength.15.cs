@@ -4,11 +4,8 @@ using System.Linq;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.Modeler;
-using Csrs.Common.Logger;
-using Csrs.Common.Extensions;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelEntities.Entities;
 
 namespace Csrs.RuleEngine
 {

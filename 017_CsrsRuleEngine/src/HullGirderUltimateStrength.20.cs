@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.ViewModels;
 using Csrs.StiffenerLibrary;
 using Singletons;
 

@@ -1,5 +1,4 @@
 using Csrs.Common.Constants;
-using Csrs.Common.Enums;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;

@@ -5,7 +5,6 @@ using Csrs.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {

@@ -2,7 +2,6 @@ using System;
 
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Exceptions;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 

@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
-using Csrs.Interface;
 using Csrs.StiffenerLibrary;
 using System;
 using System.Collections.Generic;

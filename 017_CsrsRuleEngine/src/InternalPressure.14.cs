@@ -1,6 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.DataModelEntities.Interfaces;
 using Csrs.DataModelModule;
 using Csrs.Interfaces;
 using Csrs.Modeler;

@@ -9,7 +9,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
-using Csrs.Common.Extensions;
 using Csrs.DataModelModule;
 using Csrs.Common.Logging;
 using Microsoft.Practices.Unity;

@@ -12,7 +12,6 @@ namespace Csrs.RuleEngine
     using System;
     using System.Collections.Concurrent;
     using Csrs.DataModel;
-    using Csrs.Common.Utilities;
     using Csrs.NonRuleCalculationsModule;
 
     #endregion using directives

@@ -1,6 +1,5 @@
 using System;
 using Csrs.Common.Base;
-using Csrs.Common.Utility;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.Common.StructuralObjects;

@@ -7,7 +7,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.RuleEngine;
 using Csrs.Common.Base;
-using Csrs.Common.ExceptionHandling;
 using Csrs.Common.StructuralObjects;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.Modeler;

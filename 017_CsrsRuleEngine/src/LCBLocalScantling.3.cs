@@ -5,7 +5,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.DataModelEntities;
 using Csrs.StiffenerLibrary;
 using Csrs.DataModel.Entities;
-using static Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {

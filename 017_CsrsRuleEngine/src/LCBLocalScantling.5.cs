@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler;
-using Csrs.Modeler.ViewModels;
 using System.Linq;
 
 namespace Csrs.RuleEngine {

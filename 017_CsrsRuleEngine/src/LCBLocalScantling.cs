@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.Common.Utilities;
 using Csrs.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs;

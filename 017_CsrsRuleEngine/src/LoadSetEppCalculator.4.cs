@@ -5,7 +5,6 @@ using Csrs.DataModelModule;
 using Csrs.Interfaces;
 using System;
 using System.Linq;
-using static Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {

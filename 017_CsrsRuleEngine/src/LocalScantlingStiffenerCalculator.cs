@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.NonRuleCalculationsModule;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;

@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common;
 using Csrs.DataModelModule;

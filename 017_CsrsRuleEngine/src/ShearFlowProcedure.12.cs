@@ -5,7 +5,6 @@ namespace Csrs.RuleEngine
     using Csrs.Common;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.Utilities;
     using Csrs.DataModel.Entities;
     using Csrs.DataModelModule;
     using Csrs.NonRuleCalculationsModule;

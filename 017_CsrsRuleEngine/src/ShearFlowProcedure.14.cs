@@ -1,4 +1,3 @@
-using Csrs.Common.Resources;
 using Csrs.DataModel.Entities;
 using System;
 using System.Linq;

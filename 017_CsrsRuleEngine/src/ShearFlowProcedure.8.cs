@@ -1,7 +1,5 @@
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Extensions;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
