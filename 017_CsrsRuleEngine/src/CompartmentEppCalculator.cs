@@ -167,9 +167,9 @@ namespace Csrs.RuleEngine
                 // center or flat strakes; every other EPP goes straight to the general selection.
                 if (m_currentEpp.PlatingType.Value == StiffenerPlatingTypes.Longitudinal)
                 {
-                    if (m_currentEpp.StrakeType.Value == StrakeTypes.BILGE || m_currentEpp.StrakeType.Value == StrakeTypes.STRAIGHTCENTER || m_currentEpp.StrakeType.Value == StrakeTypes.FLAT)
+                    if (m_currentEpp.StrakeType.Value == StrakeTypes.Bilge || m_currentEpp.StrakeType.Value == StrakeTypes.STRAIGHTCENTER || m_currentEpp.StrakeType.Value == StrakeTypes.FLAT)
                     {
-                        if (m_currentEpp.StrakeType.Value == StrakeTypes.BILGE)
+                        if (m_currentEpp.StrakeType.Value == StrakeTypes.Bilge)
                         {
                             // A bilge EPP gets only the LL_Full_Homo load set here; if that set is
                             // not found for the class notation, the flag stays false and the
@@ -189,7 +189,7 @@ namespace Csrs.RuleEngine
                         }
                         else
                         {
-                            StrakeModel bilgeStrake = m_currentsectionModel.Strakes.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.BILGE);
+                            StrakeModel bilgeStrake = m_currentsectionModel.Strakes.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.Bilge);
                             // With no bilge strake, or one of zero width, EPPNearBilge is not
                             // called and the EPP goes to the general selection.
                             double bilgeWidth = bilgeStrake != null ? bilgeStrake.Width.Value : 0;
@@ -198,7 +198,7 @@ namespace Csrs.RuleEngine
                     }
                 }
                 // Hatch coamings and hatch covers never get design load sets from this method.
-                if (!isLoadSetCalculated && m_currentEpp.StrakeType.Value != StrakeTypes.HATCHCOAMING && m_currentEpp.StrakeType.Value != StrakeTypes.HATCHCOVER)
+                if (!isLoadSetCalculated && m_currentEpp.StrakeType.Value != StrakeTypes.HatchCoaming && m_currentEpp.StrakeType.Value != StrakeTypes.HATCHCOVER)
                 {
                     CHRuleDefine cargoHoldRuleDefine = null;
                     // The rule definition may be null; DryBulkCargoApplicability then treats every

@@ -166,7 +166,7 @@ namespace Csrs.RuleEngine
             DebugWriter.WriteLogData("**** Design LoadSet calculation  ended. ****", EnumCategory.ILDESIGN);
 
             #region Sloshing - Ch 4, Sec 6; Ch 1, Sec 10, 4.6
-            if (compartment.ContentType.Value != ContentType.none)
+            if (compartment.ContentType.Value != ContentType.None)
             {
                 // Zero stands for "no sloshing check". Content types other than oil,
                 // lngNoSloshingMidTankPresent and lpg leave it at zero, and the whole sloshing

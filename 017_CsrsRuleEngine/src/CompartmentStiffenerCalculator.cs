@@ -247,7 +247,7 @@ namespace Csrs.RuleEngine
             PressureCalculator.InitializeLoadCase(CurrentLoadSetApplicability, compartment, CurrentStiffener, Lcf, CurrentPressure);
 
             //Sloshing and local scantling requirements are not evaluated for cofferdams
-            if (compartment.CompartmentContentType.Value != ContentType.Cofferdam)
+            if (compartment.CompartmentContentType.Value != ContentType.COFFERDAM)
             {
                 double sloshingPressure = 0d;
                 double requiredShearArea = 0d;

@@ -224,7 +224,7 @@ namespace Csrs.RuleEngine
 
             // Transverse bulkheads also count the cofferdam or dry space at the kitty corner as
             // one of their contents.
-            if (_subStrake.StrakeType.Value == StrakeTypes.TRANSVERSE_BULKHEAD)
+            if (_subStrake.StrakeType.Value == StrakeTypes.TransverseBulkhead)
             {
                 StrakeModel strake = null;
                 List<ContentType> listKittyContent = null;
@@ -234,7 +234,7 @@ namespace Csrs.RuleEngine
                 strake = m_inputStrakeList.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.MAIN_DECK);
                 if (strake == null)
                 {
-                    strake = m_inputStrakeList.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.LONGITUDINAL_BULKHEAD);
+                    strake = m_inputStrakeList.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.LongitudinalBulkhead);
                 }
                 listKittyContent = CommonUtilities.GetContainers(m_apiManager, m_sectionId, strake);
                 // Cofferdam wins over dry space; if the kitty strake shows neither, void space is
@@ -273,7 +273,7 @@ namespace Csrs.RuleEngine
                 CompartmentType compType = CompartmentType.P1;
                 CompartmentType compType1 = CompartmentType.P1;
 
-                if (ProjectionList.Count != 0 && m_contentList[0] != ContentType.SEA_WATER && m_contentList[0] != ContentType.NONE)
+                if (ProjectionList.Count != 0 && m_contentList[0] != ContentType.SEA_WATER && m_contentList[0] != ContentType.None)
                 {
                     // With two compartments, the one whose content matches the first listed
                     // content supplies its type; otherwise the second is used. Sea water or no
@@ -284,7 +284,7 @@ namespace Csrs.RuleEngine
                 {
                     compType = CompartmentType.NONE;
                 }
-                if (ProjectionList.Count != 0 && m_contentList[count] != ContentType.SEA_WATER && m_contentList[count] != ContentType.NONE)
+                if (ProjectionList.Count != 0 && m_contentList[count] != ContentType.SEA_WATER && m_contentList[count] != ContentType.None)
                 {
                     // Same matching as above for the last listed content, checking the second
                     // compartment first.
@@ -363,7 +363,7 @@ namespace Csrs.RuleEngine
                             {
                                 Projection = ModelManager.GetCompartmentInformation(currentCompartmentID);
                             }
-                            m_currentStiffContent = (Projection != null) ? Projection.Content.Value : ContentType.NONE;
+                            m_currentStiffContent = (Projection != null) ? Projection.Content.Value : ContentType.None;
                             m_compType = (Projection != null) ? Projection.CompartmentType.Value : CompartmentType.NONE;
                             // Fresh water tanks take a fixed 0.7 here instead of the rule service
                             // value.

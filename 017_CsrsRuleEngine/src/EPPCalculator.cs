@@ -250,7 +250,7 @@ namespace Csrs.RuleEngine
 
                 if (Csrs.Common.Context.Current.ShipType == ShipType.CSR_BC)
                 {
-                    if ((strakeTypeId == StrakeTypes.BottomStrake) || (strakeTypeId == StrakeTypes.Inner_bottom)
+                    if ((strakeTypeId == StrakeTypes.BottomStrake) || (strakeTypeId == StrakeTypes.InnerBottom)
                  || (strakeTypeId == StrakeTypes.Outerbottom))
                     {
 
@@ -262,10 +262,10 @@ namespace Csrs.RuleEngine
                         // the highest end height, which may come from two different strakes.
                         if (zEPP_INB == null)
                         {
-                            StrakeModel innerbottomStart = m_sectionModel.ListOfStrakes.Where(p => (p.StrakeType.Value == StrakeTypes.Inner_bottom))
+                            StrakeModel innerbottomStart = m_sectionModel.ListOfStrakes.Where(p => (p.StrakeType.Value == StrakeTypes.InnerBottom))
                                                                                   .OrderByDescending(k => k.HeightFromKeel.Value).FirstOrDefault();
 
-                            StrakeModel innerbottomEnd = m_sectionModel.ListOfStrakes.Where(p => (p.StrakeType.Value == StrakeTypes.Inner_bottom))
+                            StrakeModel innerbottomEnd = m_sectionModel.ListOfStrakes.Where(p => (p.StrakeType.Value == StrakeTypes.InnerBottom))
                                                                                   .OrderByDescending(k => k.EndHeightFromKeel.Value).FirstOrDefault();
 
                             if (innerbottomStart != null && innerbottomEnd != null)
@@ -473,7 +473,7 @@ namespace Csrs.RuleEngine
 
                 if (Csrs.Common.Context.Current.ShipType == ShipType.CSR_BC)
                 {
-                    if (epp.MemberType.Value == StrakeTypes.Inner_bottom)
+                    if (epp.MemberType.Value == StrakeTypes.InnerBottom)
                     {
                         strakeIM.ParentNodes_ReqThickness.Add(strakeIM.GrabThickness, "2-1-6/2.1.2", "");
                     }
@@ -794,7 +794,7 @@ namespace Csrs.RuleEngine
                                 // panels and for bottom panels.
                                 if (passedLoadingCondition.Value == EnumLoadingCondition.SteelCoilLoading)
                                 {
-                                    if (epp.MemberType.Value == StrakeTypes.Inner_bottom)
+                                    if (epp.MemberType.Value == StrakeTypes.InnerBottom)
                                     {
                                         ReqThk.SetMetaData("2-1-3/2.3.1");
                                         requiredThickness.SetMetaData("2-1-3/2.3.1");
@@ -859,7 +859,7 @@ namespace Csrs.RuleEngine
                     }
                     else if (id.Id == EnumLoadSetId.SLS_CB.ToString()
                             || id.Id == EnumLoadSetId.SLS_CC.ToString()
-                            && epp.MemberType.Value == StrakeTypes.Inner_bottom)
+                            && epp.MemberType.Value == StrakeTypes.InnerBottom)
                     {
                         passedLoadSetReqThicknessData.SetMetaData("2-1-3/2.3.1");
                     }

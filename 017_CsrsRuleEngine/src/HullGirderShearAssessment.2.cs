@@ -126,7 +126,7 @@ namespace Csrs.RuleEngine
 
 
 
-            if (ParticularsEOM.GetShipType() == ShipType.Bulk_Carrier)
+            if (ParticularsEOM.GetShipType() == ShipType.BulkCarrier)
             {
                 var stoolStrk = new StoolStrakeChecker();
 

@@ -10,58 +10,8 @@ using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.RuleEngine
 {
-    public class HullGirderShearAssessment
+    public partial class HullGirderShearAssessment
     {
-
-        private HullGirderShearAssessmentFormula_July2012 m_hullGirderShearAsses;
-        
-        private CompartmentInformation m_centerCompartment;
-        private SectionModel m_currentSection;
-        private INonRuleManager m_nonRuleManager;
-        private double m_shearForceCorrection;
-        private double m_tauhPermissible;
-        private double m_netThickness;
-        private double m_shearCapacity;
-        private double m_hBlk;
-        private double m_xBlk;
-        private double ltkCoefficient;
-        private double exponent;
-        private double m_qstk;
-        private double m_tauhStik;
-        private double hk;
-        private double hk1;
-        private double m_pstk;
-        private double m_fstk;
-        private double m_deltaT;
-        private double m_tsfi;
-        private double m_tsiN50;
-        private double m_zStk;
-        private double m_bstk;
-        private double m_httk;
-        private double m_lstk;
-        private bool m_isStringerEffect;
-
-        public double StiffenerBreadth { get; set; }
-
-        public double StiffenerForce { get; set; }
-
-        public double StiffenerPressure { get; set; }
-
-        public double StiffenerHeightReduced { get; set; }
-
-        public double StiffenerHeight { get; set; }
-
-        public double TauhStik { get; set; }
-
-        public double StiffenerShearLoad { get; set; }
-
-        public double StiffenerLength { get; set; }
-
-        public double HBlk { get; set; }
-
-        public double ShearForceCorrection { get; set; }
-
-        public double StiffenerSpan { get; set; }
 
         /// <summary>
         /// Works out the net thickness of one panel on a longitudinal bulkhead. It takes the

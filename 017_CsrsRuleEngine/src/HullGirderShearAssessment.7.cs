@@ -162,7 +162,7 @@ namespace Csrs.RuleEngine
                                         // Only oil or water compartments add to the side tank
                                         // volume. Other cargo types, and tanks without a matching
                                         // DHOT or compartment record, add nothing.
-                                        if (compartmentInformation.CargoType.Value == ContentType.Oil || compartmentInformation.CargoType.Value == ContentType.Water)
+                                        if (compartmentInformation.CargoType.Value == ContentType.Oil || compartmentInformation.CargoType.Value == ContentType.WATER)
                                         {
                                             // The side volume accumulates across all matching
                                             // tanks. It is created fresh for each bulkhead, so
@@ -186,7 +186,7 @@ namespace Csrs.RuleEngine
                                     hdr.CompartmentInformationName == cargoHold.Name);
                                     if (compartmentInformation != null)
                                     {
-                                        if (compartmentInformation.CargoType.Value == ContentType.Oil || compartmentInformation.CargoType.Value == ContentType.Water)
+                                        if (compartmentInformation.CargoType.Value == ContentType.Oil || compartmentInformation.CargoType.Value == ContentType.WATER)
                                         {
                                             volumeOfStSideTankFwd.Value += storageTanks.Volume.Value;
                                         }

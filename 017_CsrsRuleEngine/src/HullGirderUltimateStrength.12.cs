@@ -5,8 +5,6 @@ using Csrs.NonRuleCalculationsModule;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Csrs.Common.CommonEntities.Utility.CommonFunction;
-using static Csrs.RuleEngine.Utilities.CsrsHelpFunctions;
 
 namespace Csrs.RuleEngine
 {
@@ -15,15 +13,6 @@ namespace Csrs.RuleEngine
     /// </summary>
     public partial class HullGirderUltimateStrength
     {
-        /// <summary>
-        /// Young's modulus in N/mm², used by every buckling and stress–strain equation in this
-        /// class.
-        /// </summary>
-        private const double m_YoungsModE = 206000;
-        private SectionModel m_sectionModel;
-        private IDataQueryAPI m_queryAPI;
-        private StiffenerSectionModulusInfo m_stiffenerSectionModulusInfo;
-
         #region Section 10.16.4
 
         /// <summary>

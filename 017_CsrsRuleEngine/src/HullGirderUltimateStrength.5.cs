@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
                         bool isConnectedAtStart = false;
                         if (strake.GetHardCornerEPPs() != null && strake.GetHardCornerEPPs().Count > 0)
                         {
-                            if (strake.GetStrakeType() == Common.CommonEntities.Enumeration.StrakeTypes.Deck || strake.GetStrakeType() == Common.CommonEntities.Enumeration.StrakeTypes.Inner_Bottom)
+                            if (strake.GetStrakeType() == Common.CommonEntities.Enumeration.StrakeTypes.Deck || strake.GetStrakeType() == Common.CommonEntities.Enumeration.StrakeTypes.InnerBottom)
                             {
                                 // Deck and inner bottom strakes use their own routine, which
                                 // returns the next free element ID. Their EPPs are not walked

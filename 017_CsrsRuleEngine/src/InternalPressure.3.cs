@@ -10,7 +10,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
 using Csrs.DataModelModule;
-using Csrs.Common.Logging;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
@@ -44,13 +43,13 @@ namespace Csrs.RuleEngine
                 // empty with full gives c, and partial with full gives d. Full with full maps to
                 // None, and None has no entry in the cargo type table.
                 sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Empty, EnumFillingLevel.Empty), EnumLoadingCondition.a);
-                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Empty, EnumFillingLevel.Partially_filled), EnumLoadingCondition.a);
+                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Empty, EnumFillingLevel.PartiallyFilled), EnumLoadingCondition.a);
                 sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Empty, EnumFillingLevel.Full), EnumLoadingCondition.c);
-                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Partially_filled, EnumFillingLevel.Empty), EnumLoadingCondition.a);
-                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Partially_filled, EnumFillingLevel.Partially_filled), EnumLoadingCondition.b);
-                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Partially_filled, EnumFillingLevel.Full), EnumLoadingCondition.d);
+                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.PartiallyFilled, EnumFillingLevel.Empty), EnumLoadingCondition.a);
+                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.PartiallyFilled, EnumFillingLevel.PartiallyFilled), EnumLoadingCondition.b);
+                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.PartiallyFilled, EnumFillingLevel.Full), EnumLoadingCondition.d);
                 sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Full, EnumFillingLevel.Empty), EnumLoadingCondition.c);
-                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Full, EnumFillingLevel.Partially_filled), EnumLoadingCondition.d);
+                sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Full, EnumFillingLevel.PartiallyFilled), EnumLoadingCondition.d);
                 sm_loadingConditionDecTable.TryAdd(Tuple.Create(EnumFillingLevel.Full, EnumFillingLevel.Full), EnumLoadingCondition.None);
 
             }

@@ -6,7 +6,7 @@ namespace Csrs.RuleEngine
     /// Thin wrapper over the solver that adds logging of built-up flange inputs and results; it
     /// keeps no state of its own.
     /// </summary>
-    public class LCBLocalScantling
+    public partial class LCBLocalScantling
     {
         #region Methods
 

@@ -6,7 +6,7 @@ using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
 {
-    public class LCBLocalScantling
+    public partial class LCBLocalScantling
     {
         /// <summary>
         /// All three coefficients depend only on loadSet.Ccas.OCS.

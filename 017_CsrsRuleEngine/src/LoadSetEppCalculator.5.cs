@@ -5,7 +5,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
 using Microsoft.Practices.Unity;
 using System;
-using Stiffener = Csrs.DataModel.Entities.Stiffener;
 
 namespace Csrs.RuleEngine
 {

@@ -5,8 +5,6 @@ using Csrs.NonRuleCalculationsModule;
 using Csrs.RuleEngine;
 using Csrs.StiffenerLibrary;
 using System;
-using static Csrs.NonRuleCalculationsModule.GaugeCorrosion;
-using static Csrs.NonRuleCalculationsModule.GaugeRoundingCalculator;
 
 namespace Csrs.RuleEngine
 {

@@ -239,7 +239,7 @@ namespace Csrs.RuleEngine
 
         private void SheerStrakeInSideShell()
         {
-            if (!_strakes.Any(p => p.StrakeType.Value == StrakeTypes.side_shell))
+            if (!_strakes.Any(p => p.StrakeType.Value == StrakeTypes.SideShell))
             {
                 if (!(_strakes.Any(p => p.StrakeType.Value == StrakeTypes.ER_Deck)))
                 {
@@ -257,7 +257,7 @@ namespace Csrs.RuleEngine
                         }
                         else
                         {
-                            _resultStrake.StrakeType.Value = StrakeTypes.side_shell;
+                            _resultStrake.StrakeType.Value = StrakeTypes.SideShell;
                         }
 
                         CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);

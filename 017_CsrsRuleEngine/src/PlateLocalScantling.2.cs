@@ -10,9 +10,6 @@ using Csrs.DataModel.Entities;
 
 using static Csrs.Common.CsrsLogger;
 
-using MaterialsTypes = Csrs.Common.CommonEntities.Enumeration.MaterialsTypes;
-using StructureTypes = Csrs.Common.CommonEntities.Enumeration.StructureTypes;
-using DeckStrakeTypes = Csrs.Common.CommonEntities.Enumeration.DeckStrakeTypes;
 using EnumCategory = Csrs.Common.CommonEntities.Enumeration.EnumCategory;
 using EnumPriority = Csrs.Common.CommonEntities.Enumeration.EnumPriority;
 

@@ -616,7 +616,7 @@ namespace Csrs.RuleEngine
 
                 // Find BIB
                 midholdStrakes = null;
-                midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.Inner_Bottom).ToList();
+                midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.InnerBottom).ToList();
                 if (midholdStrakes != null && midholdStrakes.Count > 0)
                 {
                     // This picks the Inner_Bottom strake that reaches furthest outboard, ordered

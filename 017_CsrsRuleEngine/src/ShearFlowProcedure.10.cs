@@ -15,19 +15,9 @@ namespace Csrs.RuleEngine
     /// elements on its hosting strake and to stiffeners at its ends, and the result is stored as
     /// gap properties with an area factor.
     /// </summary>
-    public class ShearFlowProcedure
+    public partial class ShearFlowProcedure
     {
         #region private members
-
-        SectionModel m_sectionModel;
-
-        HullGirderResultsModel m_sectionHGResultModel;
-
-        List<ShearElement> m_shearElements;
-        ShearFlowFormula m_shearFlowFormula;
-        IRuleEngineKernel m_eyeshotKernel;
-        List<DeterminateShearFlowPath> m_determinatePath;
-        LocalScantlingResultsModel m_localScantling;
 
         private void UpdateShearFlowOfEpp()
         {

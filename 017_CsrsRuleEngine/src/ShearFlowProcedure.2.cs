@@ -6,14 +6,8 @@ using System.Linq;
 
 namespace Csrs.RuleEngine
 {
-    public class ShearFlowProcedure
+    public partial class ShearFlowProcedure
     {
-        private List<ShearElement> m_shearElements;
-        private ShearFlowFormula m_shearFlowFormula;
-        private IRuleEngineKernel m_eyeshotKernel; // to calculate angle.
-        private Point3D m_center;
-        private bool m_isCompartmentMerged = false;
-
         public void IdentifyShearElements(List<ShearNodes> shearNodeList, StrakeModel currentStrk)
         {
             ShearNodes startNode = shearNodeList.FirstOrDefault();

@@ -145,7 +145,7 @@ namespace Csrs.RuleEngine
                             CompartmentInformation compartmentInfo = CompartmentInformationManager.GetCompartment(m_sectionModelingModel.CompartmentIds[item]);
                             if (compartmentInfo != null)
                             {
-                                if (compartmentInfo.ContentType.Value == ContentType.BALLAST || compartmentInfo.ContentType.Value == ContentType.OIL)
+                                if (compartmentInfo.ContentType.Value == ContentType.Ballast || compartmentInfo.ContentType.Value == ContentType.OIL)
                                 {
                                     compartments.Add(item);
                                     break;
@@ -302,7 +302,7 @@ namespace Csrs.RuleEngine
                         CompartmentInformation tmpCompartment = new CompartmentInformation();
                         tmpCompartment.ReferencePoint = new Point3D();
                         tmpCompartment.CompartmentType.Value = CompartmentType.VIRTUAL;
-                        tmpCompartment.ContentType.Value = ContentType.VOID;
+                        tmpCompartment.ContentType.Value = ContentType.Void;
                         tmpCompartment.Lcpx.Value = 0;
                         if (strongCompartmentId == -1)
                         {

@@ -5,7 +5,6 @@ using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using cds = Csrs.DataModel.Services;
 
 namespace Csrs.RuleEngine
 {

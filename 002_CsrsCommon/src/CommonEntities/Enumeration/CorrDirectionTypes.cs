@@ -12,6 +12,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Aft,
 
         [Localize("Middle")]
-        Middle
+        Middle,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        Both,
+        [Localize("None")]
+        Compartment1,
+        [Localize("None")]
+        Compartment2,
+        [Localize("None")]
+        VERTICAL_CORRUGATION
     }
 }

@@ -11,6 +11,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Distributed,
         // Members the data-model entities use.
         FOUR_WEIGHTS,
-        HOMOGENEOUS
+        HOMOGENEOUS,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        Content,
+        [Localize("None")]
+        Heel,
+        [Localize("None")]
+        LocallyDistributed,
+        [Localize("None")]
+        Standard
     }
 }

@@ -18,6 +18,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         None,
         // Members the data-model entities use.
         Hull,
-        HullAndMachinery
+        HullAndMachinery,
+        // Members the rule engine uses.
+        Classed,
+        LR,
+        Lloyd,
+        Oil
     }
 }

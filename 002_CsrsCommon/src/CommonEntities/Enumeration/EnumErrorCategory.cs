@@ -43,6 +43,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Unknown,
         VALIDATION,
         ValidationFailed,
-        WARNING = Warning
+        WARNING = Warning,
+        // Members the rule engine uses.
+        BU,
+        ErrorInCalculation,
+        ModelGenerator,
+        Standard
     }
 }

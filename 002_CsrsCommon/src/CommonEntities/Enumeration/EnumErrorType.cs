@@ -41,6 +41,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Notification,
         ScreenLevelInBoundError,
         VALIDATION,
-        ValueCannotBeEmpty
+        ValueCannotBeEmpty,
+        // Members the rule engine uses.
+        D,
+        TypeA
     }
 }

@@ -10,6 +10,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("PartiallyFilled")]
         PartiallyFilled,
         [Localize("Empty")]
-        Empty
+        Empty,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        Full,
+        [Localize("None")]
+        LightLoad
     }
 }

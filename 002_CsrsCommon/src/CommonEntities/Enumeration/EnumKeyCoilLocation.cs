@@ -8,6 +8,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("2nd Or 3rd")]
         SecondOrThird,
         [Localize("Others")]
-        Others
+        Others,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        AA1
     }
 }

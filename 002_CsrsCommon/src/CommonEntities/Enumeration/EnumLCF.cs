@@ -35,6 +35,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Czr = 2048,
 
-        Czp = 4096
+        Czp = 4096,
+        // Members the rule engine uses.
+        ACCXG,
+        ACCYG,
+        ACCYR,
+        ACCYS,
+        CXG = Cxg,
+        CYG = Cyg,
+        CYR = Cyr,
+        CYS = Cys,
+        HullGirder_ALPHA_VBMDynamicLCFNotRelevant,
+        HullGirder_VBM_CombinedVBMDynamicLCFNotRelevant,
+        Hw,
+        LCF2,
+        Mwt,
+        Vw
     }
 }

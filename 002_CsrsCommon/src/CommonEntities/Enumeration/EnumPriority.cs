@@ -22,6 +22,23 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Other spellings the data-model module uses.
         HIGH = High,
         CRITICAL = Critical,
-        Logcat_Low_Priority = Low
+        Logcat_Low_Priority = Low,
+        // Members the rule engine uses.
+        ErrorRaisedInDevelopment,
+        ErrorRaisedInProduction,
+        Exception,
+        Extreme,
+        FATAL,
+        Failures,
+        Highest,
+        INFORMATION,
+        Info,
+        LOW = Low,
+        Level1,
+        MEDIUM = Medium,
+        Major,
+        MediumPriority,
+        NORMAL = Normal,
+        VeryHigh
     }
 }

@@ -71,6 +71,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         July_2024,
         // Members the data-model entities use.
         NONE,
-        _2021
+        _2021,
+        // Members the rule engine uses.
+        BV_2016,
+        BV_2017_01,
+        BV_Common
     }
 }

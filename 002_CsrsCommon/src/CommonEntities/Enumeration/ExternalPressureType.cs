@@ -40,6 +40,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// Bow Impact Pressure of Deck Girder
         /// </summary>
-        Pdld = 1 << 5
+        Pdld = 1 << 5,
+        // Members the rule engine uses.
+        DeckFilling,
+        Dynamic,
+        NULL,
+        NoForce,
+        Pds,
+        Static
     }
 }

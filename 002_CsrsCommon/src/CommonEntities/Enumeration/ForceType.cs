@@ -16,6 +16,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Fsc_ib = 16,
         Fsc_hs = 32,
         // Members the data-model entities use.
-        StaticForce
+        StaticForce,
+        // Members the rule engine uses.
+        Concentrated,
+        ConcentratedLoadDynamic,
+        ConcentratedLoadStatic,
+        NoForce,
+        Static_D,
+        Static_D_H,
+        Static_Dynamic,
+        Static_H,
+        Static_S,
+        SteelCoilforceonHopperSide,
+        SteelCoilforceonInnerBottom,
+        TotalSteelCoilForceHopperSide,
+        TotalSteelCoilForceInnerBottom
     }
 }

@@ -53,6 +53,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UPPERSTOOL = UpperStool,
         WEB,
         Z0,
-        vpwtbhd
+        vpwtbhd,
+        // Members the rule engine uses.
+        Corrugated,
+        FrameTypes_BULKHEADS,
+        HullFrame,
+        Stiffener
     }
 }

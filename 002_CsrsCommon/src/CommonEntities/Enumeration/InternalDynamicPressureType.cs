@@ -14,6 +14,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pbd = 1 << 5,
 
-        Pfd = 1 << 9
+        Pfd = 1 << 9,
+        // Members the rule engine uses.
+        INTERNAL_DYNAMIC_PRESSURE_BULKCARGO,
+        PldX,
+        Spl
     }
 }

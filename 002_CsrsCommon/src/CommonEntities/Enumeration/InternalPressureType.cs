@@ -27,6 +27,25 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pfs = 1 << 8,
 
-        Pfd = 1 << 9
+        Pfd = 1 << 9,
+        // Members the rule engine uses.
+        BulkHead,
+        BulkHead_withDynamicPressure,
+        Fe,
+        Fs,
+        Ld,
+        Ls,
+        NULL,
+        NoForce,
+        P16_DryBulkCargoLoad,
+        P1_UniformLoad,
+        P256_SlammingLoad,
+        P2_DynamicPressure,
+        P32_DryBulkDeepTank,
+        P4_TankTestingLoad,
+        P512_DeepTank,
+        P8_10131FwdAft,
+        Sea,
+        St
     }
 }

@@ -19,6 +19,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pbs = 1 << 4,
 
-        Pfs = 1 << 8
+        Pfs = 1 << 8,
+        // Members the rule engine uses.
+        Dsa,
+        INTERNAL_STATIC_PRESSURE_BULKCARGO,
+        INTERNAL_STATIC_PRESSURE_TESTING,
+        IP
     }
 }

@@ -15,6 +15,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         None,
 
         // Name the load sets use.
-        StaticLoad = Static
+        StaticLoad = Static,
+        // Members the rule engine uses.
+        Design,
+        Dry,
+        Extreme_Sagging,
+        FullLoad,
+        LadenStandardSeaTrial,
+        NULL,
+        RoutineLoad,
+        S
     }
 }

@@ -7,6 +7,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         ShearStress,
 
-        ShearFlow
+        ShearFlow,
+        // Members the rule engine uses.
+        DIST_WITHOUT_OPENING,
+        EPPContinuity,
+        Golden,
+        Maximum
     }
 }

@@ -25,6 +25,49 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Not offered in lists.
         /// </summary>
         [Localize("None")]
-        CCarrier
+        CCarrier,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        BULKCARRIERWITHHOPPERTANK,
+        [Localize("None")]
+        BULKER,
+        [Localize("None")]
+        Bulk,
+        [Localize("None")]
+        Bulker,
+        [Localize("None")]
+        CSR_BC,
+        [Localize("None")]
+        CSR_OT,
+        [Localize("None")]
+        Chemical,
+        [Localize("None")]
+        CombinationCarrier,
+        [Localize("None")]
+        Container,
+        [Localize("None")]
+        Craft,
+        [Localize("None")]
+        Floating_installation,
+        [Localize("None")]
+        GeneralCargo,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers,
+        [Localize("None")]
+        LiquefiedGasCarrier,
+        [Localize("None")]
+        MPP,
+        [Localize("None")]
+        Mineral,
+        [Localize("None")]
+        OilTanker,
+        [Localize("None")]
+        OreCarrier,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers,
+        [Localize("None")]
+        TANKER,
+        [Localize("None")]
+        Tanker
     }
 }

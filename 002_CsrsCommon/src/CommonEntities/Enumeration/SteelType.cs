@@ -7,6 +7,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         MS,
 
-        HT
+        HT,
+        // Members the rule engine uses.
+        ExtraHsh,
+        Hsh
     }
 }

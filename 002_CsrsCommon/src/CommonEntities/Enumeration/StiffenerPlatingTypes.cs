@@ -10,6 +10,17 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("EppTransverse")]
         Transverse,
         [Localize("None")]
-        None
+        None,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        NORMAL,
+        [Localize("None")]
+        ShellPlating,
+        [Localize("None")]
+        Stiffener,
+        [Localize("None")]
+        Symmetrical,
+        [Localize("None")]
+        TransverselyFramed
     }
 }

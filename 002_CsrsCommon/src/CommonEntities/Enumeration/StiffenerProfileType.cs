@@ -56,6 +56,28 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Triangle,
         Web,
         tTT,
-        wWW
+        wWW,
+        // Members the rule engine uses.
+        ANGLE_AND_HP,
+        AngleBar,
+        DE_bulb_angle,
+        FB,
+        FLATBAR,
+        FlatBar,
+        FlatBar_HullGirders,
+        Flatbar,
+        HP_HULL,
+        HP_LGROOVE,
+        HP_WELBD,
+        L,
+        L_DASH,
+        L_bulb,
+        OptimizedBulb,
+        PROJECTING_ANGLE,
+        PROJECTING_FB,
+        PROJECTING_T,
+        StudStiffenedPlate,
+        T_DASH,
+        T_profile
     }
 }

@@ -22,6 +22,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         None = 0x00000000,
 
-        // Note: New values should get higher numbers
+        // Note: New values should get higher numbers,
+        // Members the rule engine uses.
+        Slot
     }
 }

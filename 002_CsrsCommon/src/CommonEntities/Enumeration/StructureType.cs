@@ -10,5 +10,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Deck = 0,
         Bottom = 1,
+        // Members the rule engine uses.
+        UC1,
+        UC2
     }
 }

@@ -43,7 +43,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Buckling,
         ConcentratedForce,
         NormalStress,
-        Standard
+        Standard,
+        // Members the rule engine uses.
+        Normal
     }
 
     public enum CargoType
@@ -258,7 +260,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NonWallSide,
         CenterLineBulkhead,
         // Members the data-model entities use.
-        NotApplicable
+        NotApplicable,
+        // Members the rule engine uses.
+        CenterCorrugatedBhd
     }
 
     public enum ConstraintType

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DMA = Torneno.DataModelModule.Adapters;
+using Csrs.DataModel.Entities;
 
-namespace Torneno.RuleEngine
+namespace Csrs.RuleEngine
 {
     public partial class HullGirderUltimateStrength
     {    

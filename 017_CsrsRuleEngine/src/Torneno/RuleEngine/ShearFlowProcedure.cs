@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.DataModel.Entities;
 
 
-namespace Torneno.RuleEngine
+namespace Csrs.RuleEngine
 {
     /// <summary>
     /// This class contains procedure for the Rule Engine shear flow calculation.
