@@ -1,4 +1,5 @@
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common;
 using Microsoft.Practices.Unity;
 using System;
 
@@ -18,10 +19,9 @@ namespace Csrs.RuleEngine
             // Project setup is built directly, not resolved through Unity, so rule-version
             // handling does not follow the container registration.
             CurrentProject = new ProjectSetup();
-            // The principal-particular implementation is resolved from a new Unity container under
-            // the name for section rule 0, so which registration answers depends on that
-            // container's setup.
-            CurrentPrincipalParticular = Rule.CreateUnityContainer().Resolve<PrincipalParticular>(Rule.GetSectionRule(0));
+            // The principal-particular implementation is resolved under the name of the selected
+            // rule version, so the registration made for that version answers.
+            CurrentPrincipalParticular = UnityInitializer.Resolver.Resolve<PrincipalParticular>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
         }
 
         public double BlockCoefficient_Cb(double l, double b, double tsc, double mouldedDisplacement)

@@ -36,7 +36,7 @@ namespace Csrs.RuleEngine
         /// <param name="l">'l' Datattribute of type double</param>
         public void Calculate(DataAttribute<double> lcpX, DataAttribute<double> l)
         {
-            Fxl.SetValue(SolverService.GetFxLValue(lcpX.GetValue(), l.GetValue()));
+            Fxl.Value = LoadCombinationFactorFormula_Oct2011.ClampedPositionRatio(lcpX.Value, l.Value);
 
         }
 
@@ -46,10 +46,10 @@ namespace Csrs.RuleEngine
             double flcfFinalValue = 0;
             // The frame position is passed as a fraction of l, so x = 50 with l = 200 gives 0.25;
             // l of zero gives infinity or NaN.
-            flcValue = SolverService.GetFLCValue(loadCase,  frameDistaceX/l, ft, Fxl.GetValue());
+            flcValue = LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(loadCase,  frameDistaceX/l, ft, Fxl.Value);
             // The combination value found above feeds the final factor, so the two solver calls
             // must stay in this order.
-            flcfFinalValue = SolverService.GetFLCFValue(assessment,loadCase, lcf, ft, flcValue);
+            flcfFinalValue = LoadCombinationFactorFormula_Oct2011.GetLCF(assessment,loadCase, lcf, ft, flcValue);
 
             return flcfFinalValue;
         }

@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
@@ -23,10 +24,9 @@ namespace Csrs.RuleEngine
         {
             // Both helpers are resolved from the shared Unity container when the object is built,
             // so registrations must already be in place.
-            m_bendingMoment = UnityInitializer.Resolver.Resolve<BendingMomentInfo>(MatrixRoleKey.Instance.BendingMoment);
-            // The shear force is resolved under the BendingMoment key, the same key as the line
-            // above.
-            m_shearForce = UnityInitializer.Resolver.Resolve<ShearForce>(MatrixRoleKey.Instance.BendingMoment);
+            m_bendingMoment = UnityInitializer.Resolver.Resolve<BendingMomentInfo>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            // The shear force is resolved under the same rule version name as the line above.
+            m_shearForce = UnityInitializer.Resolver.Resolve<ShearForce>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
         }
 
         #endregion
@@ -40,7 +40,7 @@ namespace Csrs.RuleEngine
         {
             // Each public method passes straight through to the resolved helper and keeps no state
             // of its own here.
-            m_bendingMoment.StillWaterBendingMomentDesignLoadRatio();
+            m_bendingMoment.CalculateXLRatioForMaxStillWaterBendingMoment();
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateBendingMomentAtMidShip()
         {
-            m_bendingMoment.StillWaterBendingMomentAtMidship();
+            m_bendingMoment.CalculateBendingMomentAtMidShip();
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateBendingMomentForEnvelopCurve()
         {
-            m_bendingMoment.StillWaterBendingMomentAndDesignLoadRatio();
+            m_bendingMoment.CalculateBendingMomentForEnvelopCurve();
         }
         #endregion
 
@@ -67,7 +67,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateShearForce()
         {
-            m_shearForce.Calculate();
+            m_shearForce.CalculateShearForce();
         }
         #endregion
     }

@@ -19,7 +19,7 @@ namespace Csrs.RuleEngine
 
         public void CalculateSloshingIntermediates(CompartmentInformation compartment, SectionModel section)
         {
-            m_sloshingPressure.CalculateSloshingIntermediates(compartment, section);
+            m_sloshingPressure.CalculateSloshingCoefficent(compartment, section);
         }
     }
 }

@@ -20,7 +20,7 @@ using Microsoft.Practices.Unity;
             /// <summary>
             /// Resolved once when the type is first used and shared by every call.
             /// </summary>
-            private static IResourceProvider m_resourceProvider = UnityContainerExtensions.Resolve<IResourceProvider>(Csrs.Common.UnityContainer.GetContainer(), new ResolverOverride[0]);
+            private static IResourceProvider m_resourceProvider = Csrs.Common.UnityInitializer.GetContainer().Resolve<IResourceProvider>();
 
         #endregion
 
@@ -117,7 +117,7 @@ using Microsoft.Practices.Unity;
         {
             // The file is opened on each call, so the last resourceName given decides which file
             // later lookups read.
-            m_resourceProvider.OpenResourceFile(resourceName);
+            m_resourceProvider.Initialize(resourceName);
             if (!string.IsNullOrEmpty(key))
             {
                 if (m_resourceProvider != null && m_resourceProvider.GetString(key) != null)
