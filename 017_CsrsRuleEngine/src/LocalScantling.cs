@@ -122,7 +122,7 @@ namespace Csrs.RuleEngine
         public DataAttribute<double> NetFlangeBreadth { get { return LocalScantlingIntermediate.NetFlangeBreadth; } set { LocalScantlingIntermediate.NetFlangeBreadth = value; } }
         public DataAttribute<double> NetFlangeThickness { get { return LocalScantlingIntermediate.NetFlangeThickness; } set { LocalScantlingIntermediate.NetFlangeThickness = value; } }
         public DataAttribute<double> NetThickness { get { return LocalScantlingIntermediate.NetThickness; } set { LocalScantlingIntermediate.NetThickness = value; } }
-        public DataAttribute<double> Tslh { get { return LocalScantlingIntermediate.Tslh; } set { LocalScantlingIntermediate.Tslh = value; } }
+        public DataAttribute<double> Tslh { get { return LocalScantlingIntermediate.SloshingThickness; } set { LocalScantlingIntermediate.SloshingThickness = value; } }
         public DataAttribute<double> SectionModulusSloshing { get { return LocalScantlingIntermediate.SectionModulusSloshing; } set { LocalScantlingIntermediate.SectionModulusSloshing = value; } }
         public DataAttribute<double> MinWebThickness { get { return LocalScantlingIntermediate.MinWebThickness; } set { LocalScantlingIntermediate.MinWebThickness = value; } }
         public DataAttribute<double> WebThicknessSlenderness { get { return LocalScantlingIntermediate.WebThicknessSlenderness; } set { LocalScantlingIntermediate.WebThicknessSlenderness = value; } }
@@ -130,12 +130,12 @@ namespace Csrs.RuleEngine
         public DataAttribute<double> SectionModulus { get { return LocalScantlingIntermediate.SectionModulus; } set { LocalScantlingIntermediate.SectionModulus = value; } }
         public DataAttribute<double> SectionModulus_HatchCoaming { get { return LocalScantlingIntermediate.SectionModulus_HatchCoaming; } set { LocalScantlingIntermediate.SectionModulus_HatchCoaming = value; } }
         public DataAttribute<double> ReqPlasticModulusImpact { get { return LocalScantlingIntermediate.ReqPlasticModulusImpact; } set { LocalScantlingIntermediate.ReqPlasticModulusImpact = value; } }
-        public DataAttribute<double> OffPlasticSectionModulus { get { return LocalScantlingIntermediate.OffPlasticSectionModulus; } set { LocalScantlingIntermediate.OffPlasticSectionModulus = value; } }
-        public DataAttribute<double> ImpactThickness { get { return LocalScantlingIntermediate.ImpactThickness; } set { LocalScantlingIntermediate.ImpactThickness = value; } }
+        public DataAttribute<double> OffPlasticSectionModulus { get { return LocalScantlingIntermediate.OfferedPlasticSectionModulus; } set { LocalScantlingIntermediate.OfferedPlasticSectionModulus = value; } }
+        public DataAttribute<double> ImpactThickness { get { return LocalScantlingIntermediate.ThicknessImpactPressure; } set { LocalScantlingIntermediate.ThicknessImpactPressure = value; } }
         public DataAttribute<double> MomentInertiaReq { get { return LocalScantlingIntermediate.MomentInertiaReq; } set { LocalScantlingIntermediate.MomentInertiaReq = value; } }
         public DataAttribute<double> NetCrossSectionalAreaFlange { get { return LocalScantlingIntermediate.NetCrossSectionalAreaFlange; } set { LocalScantlingIntermediate.NetCrossSectionalAreaFlange = value; } }
         public DataAttribute<double> NetShearThickness_Tshrn50 { get { return LocalScantlingIntermediate.NetShearThickness_Tshrn50; } set { LocalScantlingIntermediate.NetShearThickness_Tshrn50 = value; } }
-        public DataAttribute<double> MinYieldStressCriteria { get { return LocalScantlingIntermediate.MinYieldStressCriteria; } set { LocalScantlingIntermediate.MinYieldStressCriteria = value; } }
+        public DataAttribute<double> MinYieldStressCriteria { get { return LocalScantlingIntermediate.MinYieldStress; } set { LocalScantlingIntermediate.MinYieldStress = value; } }
         public DataAttribute<double> NetShearThickness_Slamming { get { return LocalScantlingIntermediate.NetShearThickness_Slamming; } set { LocalScantlingIntermediate.NetShearThickness_Slamming = value; } }
 
         #endregion

@@ -240,7 +240,7 @@ StrakeType:{0}", strakeType),
 
                 // Trace entries are attached only when intermediate output is on and the thickness
                 // passes validation.
-                if ((Composite.IntermediateCalc) && impactThickness.Validate() == null)
+                if ((Composite.IntermediateCalc) && impactThickness.Children == null)
                 {
                     var alpha_p = new DataAttribute<double>(AlphaP.Value, "Correction factor for the panel aspect ratio, Alpha_p", "-") { Reference = "1-6-4/Symbols" };
 
@@ -255,8 +255,8 @@ StrakeType:{0}", strakeType),
                     // Clears the validation messages of the shared AlphaP attribute before the
                     // panel inputs are appended. Its Calculations list grows on every call, since
                     // it is never cleared here.
-                    if (AlphaP.Validate() != null)
-                        AlphaP.Validate().Clear();
+                    if (AlphaP.Children != null)
+                        AlphaP.Children.Clear();
                     AlphaP.Calculations.Add(new DataAttribute<double>(lepp, "Length of plate panel, a", "m") { Reference = "1-6-4/Symbols" });
                     AlphaP.Calculations.Add(new DataAttribute<double>(b, "Breadth of epp,b", "mm") { Reference = "1-6-4/Symbols" });
                     // Ca is recorded as 1 for the trace only; the value used in the thickness

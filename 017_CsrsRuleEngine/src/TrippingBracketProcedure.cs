@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
             double ka = 0.022;
             double length = 0;
 
-            length = m_planeBhdFormula.CalcDistanceBtwnTrippingBracket(bf, ka, afn50, awn50, reh);
+            length = m_planeBhdFormula.DistanceBtwnTrippingBracket(bf, ka, afn50, awn50, reh);
 
             return length;
         }
@@ -39,7 +39,7 @@ namespace Csrs.RuleEngine
         {
             double length = 0;
 
-            length = m_planeBhdFormula.CalcTrippingArm(height,
+            length = m_planeBhdFormula.ArmLength(height,
                 spacing, webNetThickness);
 
             return length;
@@ -63,7 +63,7 @@ namespace Csrs.RuleEngine
             double r = 0;
 
             // Depends only on l; the result comes straight from the minimum thickness formula.
-            r = m_minimumThicknessFormula.CalcReqTrippingBracketThickness(l);
+            r = m_minimumThicknessFormula.MinimumNetThicknessTrippingBrackets(l);
 
             return r;
         }

@@ -22,6 +22,13 @@ namespace Csrs.Common.StructuralObjects
     /// <typeparam name="TValue"></typeparam>
     public class ConcurrentDecisionTable<TKey, TValue> : ConcurrentDictionary<TKey, TValue>
     {
+        /// <summary>
+        /// Runs the delegate held under key with the given arguments and gives its result.
+        /// </summary>
+        public object Execute(TKey key, params object[] args)
+        {
+            return ((System.Delegate)(object)this[key]).DynamicInvoke(args);
+        }
     }
 
    
