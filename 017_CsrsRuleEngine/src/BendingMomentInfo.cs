@@ -111,9 +111,9 @@ namespace Csrs.RuleEngine
             // already hold values when the object is constructed.
             m_principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>();
 
-            CwCalc(m_principleParticularsModel.L.Value);
-            FpCalc(AssessmentType.Strength, m_principleParticularsModel.L.Value);
-            Fnl(AssessmentType.Strength, m_principleParticularsModel.CBMidShip.Value);
+            CwCalc(m_principleParticularsModel.RuleLength.Value);
+            FpCalc(AssessmentType.Strength, m_principleParticularsModel.RuleLength.Value);
+            Fnl(AssessmentType.Strength, m_principleParticularsModel.BlockCoeff.Value);
         }
         #endregion
 
@@ -623,7 +623,7 @@ namespace Csrs.RuleEngine
                 double _midShipHogMwv = 0, _midShipSagMwv = 0;
                 TotalBMOutput totalBMItem = new TotalBMOutput();
                 totalBMItem.BMAtMidShip = new MidShipBendingMoment();
-                totalBMItem.XCoordinate.Value = percentage * m_principleParticularsModel.L.Value;
+                totalBMItem.XCoordinate.Value = percentage * m_principleParticularsModel.RuleLength.Value;
                 NonRuleManager.OrdinationCalculator.CalculateOrdination(new DataAttribute<double>(((DataAttribute<double>)totalBMItem.XCoordinate).Value), ref _ordinationNumber, ref _ordinationPoint);
                 totalBMItem.OrdinationNumber.Value = _ordinationNumber;
                 totalBMItem.OrdinationPoint.Value = (int)_ordinationPoint;
@@ -637,8 +637,8 @@ namespace Csrs.RuleEngine
 
                 // Fsw and Fm are instance state. They must be recomputed for each station before
                 // BendingMomentCalculation reads them.
-                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.L.Value);
-                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.L.Value);
+                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.RuleLength.Value);
+                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.RuleLength.Value);
                 totalBMItem.Fm.Value = Fm.Value;
                 totalBMItem.Fsw.Value = Fsw.Value;
 
@@ -702,15 +702,15 @@ namespace Csrs.RuleEngine
                 {
                     // PercentageConsidered stays empty when no x-coordinate can be found for the
                     // ordinate. SigmaHgSloshingCalc then cannot match or interpolate that row.
-                    totalBMItem.PercentageConsidered.Value = ((DataAttribute<double>)totalBMItem.XCoordinate).Value / _principleParticularsModel.L.Value;
+                    totalBMItem.PercentageConsidered.Value = ((DataAttribute<double>)totalBMItem.XCoordinate).Value / _principleParticularsModel.RuleLength.Value;
                 }
 
                 double _envelopeCurveHogMwv, _envelopeCurveSagMwv;
                 _envelopeCurveHogMwv = ((DataAttribute<double>)item.HogSeaGoing).Value;
                 _envelopeCurveSagMwv = ((DataAttribute<double>)item.SagSeaGoing).Value;
 
-                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.L.Value);
-                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.L.Value);
+                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.RuleLength.Value);
+                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.RuleLength.Value);
                 totalBMItem.Fm.Value = Fm.Value;
                 totalBMItem.Fsw.Value = Fsw.Value;
 
@@ -795,7 +795,7 @@ namespace Csrs.RuleEngine
             }
 
 
-            MinStillWaterBM_MswMin(_assessmentType, _principleParticularsModel.L.Value, _principleParticularsModel.B.Value, _principleParticularsModel.CBMidShip.Value);
+            MinStillWaterBM_MswMin(_assessmentType, _principleParticularsModel.RuleLength.Value, _principleParticularsModel.MouldedBreadth.Value, _principleParticularsModel.BlockCoeff.Value);
             _totalBMItem.MswHogMin.Value = MswHogMin.Value;
             _totalBMItem.MswSagMin.Value = MswSagMin.Value;
             _totalBMItem.MwvHogMid.Value = MwvHogMid.Value;
@@ -812,8 +812,8 @@ namespace Csrs.RuleEngine
                 {
                     // The result is truncated to whole kNm before storing. For example, 123456.9
                     // is stored as 123456.
-                    _totalBMItem.MwvHog.Value = (int)VerticalWaveBM_MwvHog(_assessmentType, _principleParticularsModel.L.Value, _principleParticularsModel.B.Value, _principleParticularsModel.CBMidShip.Value, Cw.Value, FpCoefficient[_loadScenario], Fm.Value, FnlHog.Value);
-                    _totalBMItem.MwvSag.Value = (int)VerticalWaveBM_MwvSag(_assessmentType, _principleParticularsModel.L.Value, _principleParticularsModel.B.Value, _principleParticularsModel.CBMidShip.Value, Cw.Value, FpCoefficient[_loadScenario], Fm.Value, FnlSag.Value);
+                    _totalBMItem.MwvHog.Value = (int)VerticalWaveBM_MwvHog(_assessmentType, _principleParticularsModel.RuleLength.Value, _principleParticularsModel.MouldedBreadth.Value, _principleParticularsModel.BlockCoeff.Value, Cw.Value, FpCoefficient[_loadScenario], Fm.Value, FnlHog.Value);
+                    _totalBMItem.MwvSag.Value = (int)VerticalWaveBM_MwvSag(_assessmentType, _principleParticularsModel.RuleLength.Value, _principleParticularsModel.MouldedBreadth.Value, _principleParticularsModel.BlockCoeff.Value, Cw.Value, FpCoefficient[_loadScenario], Fm.Value, FnlSag.Value);
                 }
                 else
                 {
@@ -834,9 +834,9 @@ namespace Csrs.RuleEngine
             _totalBMItem.MswHog.AddChild(MswHogMin, "", "");
             MswHogMin.AddChild(Fsw, "", "");
             MswHogMin.AddChild(Cw, "", "");
-            MswHogMin.AddChild(_principleParticularsModel.L, "", "");
-            MswHogMin.AddChild(_principleParticularsModel.B, "", "");
-            MswHogMin.AddChild(_principleParticularsModel.CBMidShip, "", "");
+            MswHogMin.AddChild(_principleParticularsModel.RuleLength, "", "");
+            MswHogMin.AddChild(_principleParticularsModel.MouldedBreadth, "", "");
+            MswHogMin.AddChild(_principleParticularsModel.BlockCoeff, "", "");
         }
 
         private IEnumerable GetApplicableDesignLoadScenarios()
@@ -856,7 +856,7 @@ namespace Csrs.RuleEngine
                 // The x-coordinate is recomputed only when an ordinate number is set. Otherwise
                 // the stored x is kept. XLRatio is then derived from whichever x results.
                 _maxSWBM.XCoordinate.Value = !_maxSWBM.OrdinationNumber.Value.HasValue ? _maxSWBM.XCoordinate.Value : NonRuleManager.OrdinationCalculator.CalculateXCoordinate(_maxSWBM.OrdinationNumber, new DataAttribute<double>(((DataAttribute<int>)_maxSWBM.OrdinationPoint).Value)).Value;
-                _maxSWBM.XLRatio.Value = !_maxSWBM.XCoordinate.Value.HasValue ? _maxSWBM.XLRatio.Value : ((DataAttribute<double>)_maxSWBM.XCoordinate).Value / _principleParticularsModel.L.Value;
+                _maxSWBM.XLRatio.Value = !_maxSWBM.XCoordinate.Value.HasValue ? _maxSWBM.XLRatio.Value : ((DataAttribute<double>)_maxSWBM.XCoordinate).Value / _principleParticularsModel.RuleLength.Value;
             }
         }
 
@@ -971,9 +971,9 @@ namespace Csrs.RuleEngine
 
 
             Fsw.AddChild(_totalBMitem.XCoordinate, "", "");
-            Fsw.AddChild(_principleParticularsModel.L, "", "");
+            Fsw.AddChild(_principleParticularsModel.RuleLength, "", "");
 
-            CwCalc(_principleParticularsModel.L.Value);
+            CwCalc(_principleParticularsModel.RuleLength.Value);
 
             Cw.Description = "Wave coefficient,Cw";
             Cw.Unit = "m";
@@ -989,7 +989,7 @@ namespace Csrs.RuleEngine
             // because these attributes are shared across calls.
             if (Cw.Children == null)
             {
-                Cw.AddChild(_principleParticularsModel.L, "", "");
+                Cw.AddChild(_principleParticularsModel.RuleLength, "", "");
             }
 
             if (_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Children == null)
@@ -998,18 +998,18 @@ namespace Csrs.RuleEngine
                 _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
                 _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
                 _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(Cw, "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.CBMidShip, "1-1-4/Table 2", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.L, "1-1-4/Table 4", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.B, "1-1-4/Table 2", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.BlockCoeff, "1-1-4/Table 2", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.RuleLength, "1-1-4/Table 4", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.MouldedBreadth, "1-1-4/Table 2", "");
             }
 
             if (_MswHog.Children == null)
             {
                 _MswHog.AddChild(Fsw, "1-4-4/2.2.1", "");
                 _MswHog.AddChild(Cw, "1-4-4/Symbols", "");
-                _MswHog.AddChild(_principleParticularsModel.L, "", "");
-                _MswHog.AddChild(_principleParticularsModel.B, "", "");
-                _MswHog.AddChild(_principleParticularsModel.CBMidShip, "", "");
+                _MswHog.AddChild(_principleParticularsModel.RuleLength, "", "");
+                _MswHog.AddChild(_principleParticularsModel.MouldedBreadth, "", "");
+                _MswHog.AddChild(_principleParticularsModel.BlockCoeff, "", "");
                 _MswHog.AddChild(_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid, "1-4-4/3.1", "");
             }
 
@@ -1025,9 +1025,9 @@ namespace Csrs.RuleEngine
                 _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
                 _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
                 _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(Cw, "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.CBMidShip, "1-1-4/Table 2", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.L, "1-1-4/Table 4", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.B, "1-1-4/Table 2", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.BlockCoeff, "1-1-4/Table 2", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.RuleLength, "1-1-4/Table 4", "");
+                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.MouldedBreadth, "1-1-4/Table 2", "");
             }
 
             // The Msw-h, Msw-s and Msw links are added only the first time, along with the sag
@@ -1036,9 +1036,9 @@ namespace Csrs.RuleEngine
             {
                 _MswSag.AddChild(Fsw, "1-4-4/2.2.1", "");
                 _MswSag.AddChild(Cw, "1-4-4/Symbols", "");
-                _MswSag.AddChild(_principleParticularsModel.L, "", "");
-                _MswSag.AddChild(_principleParticularsModel.B, "", "");
-                _MswSag.AddChild(_principleParticularsModel.CBMidShip, "", "");
+                _MswSag.AddChild(_principleParticularsModel.RuleLength, "", "");
+                _MswSag.AddChild(_principleParticularsModel.MouldedBreadth, "", "");
+                _MswSag.AddChild(_principleParticularsModel.BlockCoeff, "", "");
                 _MswSag.AddChild(_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid, "1-4-4/3.1", "");
 
 

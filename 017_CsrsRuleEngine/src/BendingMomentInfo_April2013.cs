@@ -74,7 +74,7 @@ namespace Csrs.RuleEngine
                     this.m_engineeringData.FPSO,
                     tlc, 
                     cb, 
-                    this.m_principleParticularsModel.TotalBreadth, 
+                    this.m_principleParticularsModel.MouldedBreadth, 
                     FpCoefficientOpenHatch(loadScenario), 
                     this.m_principleParticularsModel.Span);
             }

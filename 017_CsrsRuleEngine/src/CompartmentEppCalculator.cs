@@ -243,7 +243,7 @@ namespace Csrs.RuleEngine
                             newLoadSet = loadSet.Clone();
                             // A cargo hold condition set runs once for every hold load condition
                             // that reaches the EPP, not once in total.
-                            if (newLoadSet.LoadingCondition.Value == EnumLoadingCondition.CargoHoldCondition)
+                            if (newLoadSet.LoadCondition.Value == EnumLoadingCondition.CargoHoldCondition)
                             {
                                 Hold hold = (Hold)RuleLookupService.Create(RuleRepository.Current).Lookup(m_currentPressure.Input.HoldNumber.Value, false);
                                 // Counts from 1 because LoadCondId is the 1 based position of the
@@ -260,35 +260,35 @@ namespace Csrs.RuleEngine
                                         // The same clone is reused, so LoadCondId is overwritten
                                         // before each Calculate call.
                                         newLoadSet.LoadCondId = loadCondIndex;
-                                        Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.LoadSetId.Value, newLoadSet.LoadType, newLoadSet.LoadingCondition.Value, newLoadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                        Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.Id.Value, newLoadSet.LoadType, newLoadSet.LoadCondition.Value, newLoadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                         newLoadSet.Calculate(m_loadsetCalulator);
-                                        Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.LoadSetId.Value, newLoadSet.LoadType, newLoadSet.LoadingCondition.Value, newLoadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                        Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.Id.Value, newLoadSet.LoadType, newLoadSet.LoadCondition.Value, newLoadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                     }
                                 }
                             }
-                            else if (newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC3_Full_Dense
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC4_Full_Dense
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC5_Full_Dense
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC6_Full_Dense
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC7_Full_Dense
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC8_Full_Dense
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC1_Full_Homo
-                                || newLoadSet.LoadSetId.Value == EnumLoadSetId.ERC2_Full_Homo)
+                            else if (newLoadSet.Id.Value == EnumLoadSetId.ERC3_Full_Dense
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC4_Full_Dense
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC5_Full_Dense
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC6_Full_Dense
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC7_Full_Dense
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC8_Full_Dense
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC1_Full_Homo
+                                || newLoadSet.Id.Value == EnumLoadSetId.ERC2_Full_Homo)
                             {
                                 // An ERC set is skipped when the hold's cargo type for its loading
                                 // condition resolves to DryBulk.
                                 if (DryBulkCargoApplicability(newLoadSet, cargoHoldRuleDefine))
                                 {
-                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.LoadSetId.Value, newLoadSet.LoadType, newLoadSet.LoadingCondition.Value, newLoadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.Id.Value, newLoadSet.LoadType, newLoadSet.LoadCondition.Value, newLoadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                     newLoadSet.Calculate(m_loadsetCalulator);
-                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.LoadSetId.Value, newLoadSet.LoadType, newLoadSet.LoadingCondition.Value, newLoadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.Id.Value, newLoadSet.LoadType, newLoadSet.LoadCondition.Value, newLoadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                 }
                             }
                             else
                             {
-                                Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.LoadSetId.Value, newLoadSet.LoadType, newLoadSet.LoadingCondition.Value, newLoadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.Id.Value, newLoadSet.LoadType, newLoadSet.LoadCondition.Value, newLoadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                 newLoadSet.Calculate(m_loadsetCalulator);
-                                Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.LoadSetId.Value, newLoadSet.LoadType, newLoadSet.LoadingCondition.Value, newLoadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newLoadSet.Id.Value, newLoadSet.LoadType, newLoadSet.LoadCondition.Value, newLoadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                             }
                         }
                     }
@@ -459,14 +459,14 @@ namespace Csrs.RuleEngine
 
                                 // One clone serves every matching condition; LoadCondId changes
                                 // before each calculation.
-                                if (newloadSet.LoadingCondition.Value == loadingCondition)
+                                if (newloadSet.LoadCondition.Value == loadingCondition)
                                 {
                                     newloadSet.LoadCondId = loadCondInc;
-                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newloadSet.LoadSetId.Value, newloadSet.LoadType, newloadSet.LoadingCondition.Value, newloadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newloadSet.Id.Value, newloadSet.LoadType, newloadSet.LoadCondition.Value, newloadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                     // Uses the selector built in Calculate, which is why this
                                     // method must be called after it.
                                     newloadSet.Calculate(m_loadsetCalulator);
-                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newloadSet.LoadSetId.Value, newloadSet.LoadType, newloadSet.LoadingCondition.Value, newloadSet.Scenario.Value), EnumCategory.General, EnumPriority.Medium);
+                                    Logger.Write(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId:{0}, LoadType:{1}, LoadCondition{2}, Load scenario:{3} ***\r\n", newloadSet.Id.Value, newloadSet.LoadType, newloadSet.LoadCondition.Value, newloadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.Medium);
                                 }
                             }
                         }
@@ -486,9 +486,9 @@ namespace Csrs.RuleEngine
         {
             bool applicability = true;
             //for Dry bulk cargo load types
-            if (_cargoHoldRuleDefine != null && sm_cargoTypedelegate.ContainsKey(loadSet.LoadingCondition.Value))
+            if (_cargoHoldRuleDefine != null && sm_cargoTypedelegate.ContainsKey(loadSet.LoadCondition.Value))
             {
-                if (sm_cargoTypedelegate[loadSet.LoadingCondition.Value](_cargoHoldRuleDefine) == CargoType.DryBulk)
+                if (sm_cargoTypedelegate[loadSet.LoadCondition.Value](_cargoHoldRuleDefine) == CargoType.DryBulk)
                 {
                     applicability = false;
                     return applicability;
@@ -686,7 +686,7 @@ namespace Csrs.RuleEngine
                                 openRatio.PslhTPart.AddReference(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                                 openRatio.PslhTPart.AddReference(openRatio.EffectiveSloshingBreadth, "1-4-6/6.3.2", "");
                                 openRatio.PslhTPart.AddReference(partCoefficient, "1-4-6/6.3.3", "");
-                                openRatio.PslhTPart.AddReference(new DataAttribute<double>(m_ppModel.Breadth.Value, "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
+                                openRatio.PslhTPart.AddReference(new DataAttribute<double>(m_ppModel.MouldedBreadth.Value, "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
                                 openRatio.PslhTPart.AddReference(new DataAttribute<double>(openRatio.MetacentricHeight.Value, "Metacentric height, GM", "m"), "1-4-3/2.1.1", "");
                             }
                         }
@@ -748,7 +748,7 @@ namespace Csrs.RuleEngine
                             openRatio.PslhT.AddReference(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                             openRatio.PslhT.AddReference(transverseCoefficient, "1-4-6/6.3.3", "");
                             openRatio.PslhT.AddReference(openRatio.EffectiveSloshingBreadth, "1-4-6/6.4.2", "");
-                            openRatio.PslhT.AddReference(new DataAttribute<double>(m_ppModel.Breadth.Value, "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
+                            openRatio.PslhT.AddReference(new DataAttribute<double>(m_ppModel.MouldedBreadth.Value, "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
                             openRatio.PslhT.AddReference(new DataAttribute<double>(openRatio.MetacentricHeight.Value, "Metacentric height, GM", "m"), "1-4-3/2.1.1", "");
                         }
                         if (openRatio.EffectiveSloshingBreadth.Children == null)

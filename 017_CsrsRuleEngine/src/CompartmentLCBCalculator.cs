@@ -127,7 +127,7 @@ namespace Csrs.RuleEngine
             m_loadsetCalulator = new LCBLoadSetCalculator(m_currentAcceleration, m_currentLocalScantling, m_currentLCB, m_currentPressure, compartment,
                 m_currentLoadSetApplicability, m_lcbInterm, m_lcbLocalScantling);
             //fetching the class notation
-            EnumClassNotation notation = CGD.CheckClassNotation(m_ppModel.Notation);
+            EnumClassNotation notation = CGD.CheckClassNotation(m_ppModel.BCNotation);
             //initializing the list
             compartment.AssociatedLoadsetIds = new List<EnumLoadSetId>();
             // Passing zero for the two numeric arguments and false for the last one applies to
@@ -154,13 +154,13 @@ namespace Csrs.RuleEngine
                     // by the applicability object is not changed by this bulkhead's results.
                     loadSet = Loadset.Clone();
                     DebugWriter.WriteLogData(string.Format("\r\n*** Intermediate calculations logging started for LoadSetId : {0}, LoadType : {1}, LoadCondition : {2}, Load scenario : {3} ***\r\n",
-                        loadSet.LoadSetId.ToString(), loadSet.ContentType, loadSet.LoadingCondition.Value, loadSet.LoadScenario.Value), EnumCategory.ILDESIGN);
+                        loadSet.Id.ToString(), loadSet.ContentType, loadSet.LoadCondition.Value, loadSet.LoadScenario.Value), EnumCategory.ILDESIGN);
                     // Load sets write into the same intermediate and scantling objects that the
                     // sloshing code later compares against. That is why the sloshing step runs
                     // after this loop.
                     loadSet.Calculate(m_loadsetCalulator);
                     DebugWriter.WriteLogData(string.Format("\r\n*** Intermediate calculations logging Ended for LoadSetId : {0}, LoadType : {1}, LoadCondition : {2}, Load scenario : {3} ***\r\n",
-                        loadSet.LoadSetId.ToString(), loadSet.ContentType, loadSet.LoadingCondition.Value, loadSet.LoadScenario.Value), EnumCategory.ILDESIGN);
+                        loadSet.Id.ToString(), loadSet.ContentType, loadSet.LoadCondition.Value, loadSet.LoadScenario.Value), EnumCategory.ILDESIGN);
                 }
             }
             DebugWriter.WriteLogData("**** Design LoadSet calculation  ended. ****", EnumCategory.ILDESIGN);
@@ -510,7 +510,7 @@ namespace Csrs.RuleEngine
                             openingRtio.PslhLng.AddIntermediate(openingRtio.PresNet, @"1-4-6/6.3.2");
                             openingRtio.PslhLng.AddIntermediate(fsrh, @"1-4-6/6.3.3");
                             openingRtio.PslhLng.AddIntermediate(
-                                CGD.CreateDummyCoefficient(m_ppModel.LengthBetPerpend.Value, "Length of the ship, L", "m"), @"1-1-4/Table 2");
+                                CGD.CreateDummyCoefficient(m_ppModel.LengthBetweenPerpendiculars.Value, "Length of the ship, L", "m"), @"1-1-4/Table 2");
                         }
 
                         if (openingRtio.PresNet.Intermediates == null)

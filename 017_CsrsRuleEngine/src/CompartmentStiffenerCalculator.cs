@@ -735,7 +735,7 @@ namespace Csrs.RuleEngine
                             openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                             openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(openRatio.SloshingLength, "1-4-6/6.3.2", "");
                             openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(fslhAlt, "1-4-6/6.3.3", "");
-                            openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.L.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
+                            openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.RuleLength.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
                         }
                         if (openRatio.TransverseSloshingPressureHighDensity.CalculationCheckPoints == null)
                         {
@@ -743,7 +743,7 @@ namespace Csrs.RuleEngine
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(openRatio.SloshingBreadth, "1-4-6/6.3.2", "");
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(fslhAlt, "1-4-6/6.3.3", "");
-                            openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.B.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
+                            openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.MouldedBreadth.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(openRatio.MetacentricHeight.GetModifiedValue(), "Metacentric height, GM", "m"), "1-4-3/2.1.1", "");
                         }
                     }
@@ -759,7 +759,7 @@ namespace Csrs.RuleEngine
                         pslModifiedHeight.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                         pslModifiedHeight.AddCalculationCheckPoint(openRatio.SloshingLength, "1-4-6/6.3.2", "");
                         pslModifiedHeight.AddCalculationCheckPoint(fslh, "1-4-6/6.3.3", "");
-                        pslModifiedHeight.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.L.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
+                        pslModifiedHeight.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.RuleLength.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
                     }
 
                     if (openRatio.SloshingLength.CalculationCheckPoints == null)
@@ -806,7 +806,7 @@ namespace Csrs.RuleEngine
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(fslh, "1-4-6/6.3.3", "");
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(openRatio.SloshingBreadth, "1-4-6/6.4.2", "");
-                        openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.B.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
+                        openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.MouldedBreadth.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(openRatio.MetacentricHeight.GetModifiedValue(), "Metacentric height, GM", "m"), "1-4-3/2.1.1", "");
                     }
 

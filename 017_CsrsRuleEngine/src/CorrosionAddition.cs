@@ -45,7 +45,7 @@ namespace Csrs.RuleEngine
                 m_apiManager = ContainerProvider.Container.Resolve<ModelManager>();
                 m_ppModel = ModelManager.GetMetaDataModel();
                 m_ruleLength = m_ppModel.RuleLength.Value;
-                m_classType = m_ppModel.ClassNotation.Value;
+                m_classType = m_ppModel.BCNotation.Value;
                 m_shipType = ModelManager.GetShipTypeProperty().Value;
                 m_sectionId = section.Id.Value;
                 m_inputStrakeList = section.Strakes;

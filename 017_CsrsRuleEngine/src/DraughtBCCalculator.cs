@@ -49,21 +49,21 @@ namespace Csrs.RuleEngine
         {
             // LoadSetId is converted to Int32 on every call, so a value that is not numeric or is
             // out of Int32 range throws here, before anything is added.
-            draught.DraughtBC.Add(this.DraughtCheck.CalculateDraughtBCIn(Convert.ToInt32(this.LoadSetId.LoadSetId),
+            draught.DraughtBC.Add(this.DraughtCheck.CalculateDraughtBCIn(Convert.ToInt32(this.LoadSetId.Id),
                 draught.ExemptedBottomPlatingCorrosionAdditionLC,
                 draught.ExemptedBottomPlatingCorrosionAdditionHC,
                 draught.ExemptedInnerSidePlatingCorrosionAdditionLC,
                 draught.ExemptedInnerSidePlatingCorrosionAdditionHC));
             // The same four exempted corrosion additions (bottom and inner side, LC and HC) feed
             // all three draughts, so they must be set on the draught before Calculate runs.
-            draught.DraughtOT.Add(this.DraughtCheck.CalculateDraughtOTIn(Convert.ToInt32(this.LoadSetId.LoadSetId),
+            draught.DraughtOT.Add(this.DraughtCheck.CalculateDraughtOTIn(Convert.ToInt32(this.LoadSetId.Id),
                 draught.ExemptedBottomPlatingCorrosionAdditionLC,
                 draught.ExemptedBottomPlatingCorrosionAdditionHC,
                 draught.ExemptedInnerSidePlatingCorrosionAdditionLC,
                 draught.ExemptedInnerSidePlatingCorrosionAdditionHC));
             // Calculate adds to the lists rather than replacing entries, so running it twice for
             // one load set leaves duplicate entries.
-            draught.DraughtAP.Add(this.DraughtCheck.CalculateDraughtAPIn(Convert.ToInt32(this.LoadSetId.LoadSetId),
+            draught.DraughtAP.Add(this.DraughtCheck.CalculateDraughtAPIn(Convert.ToInt32(this.LoadSetId.Id),
                 draught.ExemptedBottomPlatingCorrosionAdditionLC,
                 draught.ExemptedBottomPlatingCorrosionAdditionHC,
                 draught.ExemptedInnerSidePlatingCorrosionAdditionLC,

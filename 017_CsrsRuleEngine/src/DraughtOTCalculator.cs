@@ -50,21 +50,21 @@ namespace Csrs.RuleEngine
         {
                 // LoadSetId has to convert to Int32; a non-numeric or overflowing value throws
                 // before the BC entry is added.
-                draught.DraughtBC.Add(this.DraughtCheck.CalculateDraughtBCIn(Convert.ToInt32(this.LoadSetId.LoadSetId),
+                draught.DraughtBC.Add(this.DraughtCheck.CalculateDraughtBCIn(Convert.ToInt32(this.LoadSetId.Id),
                                         draught.ExemptedBottomPlatingCorrosionAdditionLC,
                                         draught.ExemptedBottomPlatingCorrosionAdditionHC,
                                         draught.ExemptedInnerSidePlatingCorrosionAdditionLC,
                                         draught.ExemptedInnerSidePlatingCorrosionAdditionHC));
                 // This writes to OTDraughtOT, not DraughtOT, so results from this calculator stay
                 // apart from those of the BC calculator.
-                draught.OTDraughtOT.Add(this.DraughtCheck.CalculateOTDraughtOTIn(Convert.ToInt32(this.LoadSetId.LoadSetId),
+                draught.OTDraughtOT.Add(this.DraughtCheck.CalculateOTDraughtOTIn(Convert.ToInt32(this.LoadSetId.Id),
                                         draught.ExemptedBottomPlatingCorrosionAdditionLC,
                                         draught.ExemptedBottomPlatingCorrosionAdditionHC,
                                         draught.ExemptedInnerSidePlatingCorrosionAdditionLC,
                                         draught.ExemptedInnerSidePlatingCorrosionAdditionHC));
                 // Entries are appended, so each call for one load set adds one BC, one OT and one
                 // AP value in that order; a repeated call duplicates them.
-                draught.OTDraughtAP.Add(this.DraughtCheck.CalculateOTDraughtAPIn(Convert.ToInt32(this.LoadSetId.LoadSetId),
+                draught.OTDraughtAP.Add(this.DraughtCheck.CalculateOTDraughtAPIn(Convert.ToInt32(this.LoadSetId.Id),
                                         draught.ExemptedBottomPlatingCorrosionAdditionLC,
                                         draught.ExemptedBottomPlatingCorrosionAdditionHC,
                                         draught.ExemptedInnerSidePlatingCorrosionAdditionLC,

@@ -93,7 +93,7 @@ namespace Csrs.RuleEngine
                 // The load combination factors depend on the panel's x position, so they are
                 // recalculated for every EPP. This must happen before the compartment calculator
                 // that receives m_lcf is created and visited.
-                m_lcf.Calculate(epp.LCP.X, m_pPModel.L);
+                m_lcf.Calculate(epp.LCP.X, m_pPModel.RuleLength);
                 m_hGLoads.FrameSpace = epp.FrameSpace.Value.Value;
                 m_hGLoads.SetEpp(epp);
                 // Local scantling values are recalculated for this EPP before the dynamic
@@ -496,7 +496,7 @@ namespace Csrs.RuleEngine
 
                     if (strakeIM.GrabThickness.Children == null)
                     {
-                        strakeIM.GrabThickness.Add(m_pPModel.GrabMass, "2-1-6/2.1.2", "");
+                        strakeIM.GrabThickness.Add(m_pPModel.GrabWeight, "2-1-6/2.1.2", "");
                         strakeIM.GrabThickness.Add(new DataAttribute<double>(epp.StiffenerSpacing, "Stiffener spacing, s", "mm"), "1-8-5/Symbols", "");
                         strakeIM.GrabThickness.Add(material.MaterialFactor, "1-3-1/Table 2", "");
                     }

@@ -332,9 +332,9 @@ namespace Csrs.RuleEngine
                 pressureValue = HydroDynamicPressure_Pw(
                     intermediatePressure.Assessment, loadset.LoadScenario, loadCase,
                     intermediatePressure.Location.y.AsDouble(), intermediatePressure.Location.z.AsDouble(),
-                    loadset.TLC.AsDouble(), acceleration.aw.AsDouble(), hullGirderLoads.Cw.AsDouble(), principleParticularsModel.L.AsDouble(),
-                    acceleration.ft.AsDouble(), acceleration.az.AsDouble(), lcf.FxL.AsDouble(), principleParticularsModel.CB.AsDouble(),
-                    acceleration.Ttheta.AsDouble(), principleParticularsModel.B.AsDouble(), sectionModel.HalfBreadth.AsDouble() * 2,
+                    loadset.Draught.AsDouble(), acceleration.aw.AsDouble(), hullGirderLoads.Cw.AsDouble(), principleParticularsModel.RuleLength.AsDouble(),
+                    acceleration.ft.AsDouble(), acceleration.az.AsDouble(), lcf.FxL.AsDouble(), principleParticularsModel.BlockCoeff.AsDouble(),
+                    acceleration.Ttheta.AsDouble(), principleParticularsModel.MouldedBreadth.AsDouble(), sectionModel.HalfBreadth.AsDouble() * 2,
                     out fnl, out fh, out ka, out kp, out lamda, out fyz, out phs, out pwwl);
 
                 // The derivation tree is built only when intermediate calculation output is
@@ -349,11 +349,11 @@ namespace Csrs.RuleEngine
             {
                 // For deck pressure, the z passed on is the deck edge height zd rather than the
                 // load point z, and y of that deck edge point is passed as yb.
-                pressureValue = DynamicDeckPressure_Pd(principleParticularsModel.B.AsDouble(), sectionModel.HalfBreadth.AsDouble() * 2,
+                pressureValue = DynamicDeckPressure_Pd(principleParticularsModel.MouldedBreadth.AsDouble(), sectionModel.HalfBreadth.AsDouble() * 2,
                     intermediatePressure.Assessment, loadset.LoadScenario, loadCase,
-                    intermediatePressure.Location.y.AsDouble(), zd, loadset.TLC.AsDouble(), acceleration.aw.AsDouble(),
-                    hullGirderLoads.Cw.AsDouble(), principleParticularsModel.L.AsDouble(), acceleration.ft.AsDouble(),
-                    acceleration.az.AsDouble(), lcf.FxL.AsDouble(), principleParticularsModel.CB.AsDouble(),
+                    intermediatePressure.Location.y.AsDouble(), zd, loadset.Draught.AsDouble(), acceleration.aw.AsDouble(),
+                    hullGirderLoads.Cw.AsDouble(), principleParticularsModel.RuleLength.AsDouble(), acceleration.ft.AsDouble(),
+                    acceleration.az.AsDouble(), lcf.FxL.AsDouble(), principleParticularsModel.BlockCoeff.AsDouble(),
                     acceleration.Ttheta.AsDouble(), y, out fnl, out fh, out ka, out kp,
                     out lamda, out fyz, out phs, out pwwl, out pdPort, out pdStarBoard, out pw);
 
@@ -380,7 +380,7 @@ namespace Csrs.RuleEngine
 
                         // PWTree clears loadset.Pressure references first, so this link is added
                         // after that reset and survives.
-                        loadset.Pressure.AddReference(this.PwComponent, "1-4-5/1.3.2");
+                        loadset.ExternalPressure.AddReference(this.PwComponent, "1-4-5/1.3.2");
                         this.PwComponent.AddReference(this.AkaOSA, "1-4-5/1.3.2");
                     }
                     else
@@ -398,7 +398,7 @@ namespace Csrs.RuleEngine
                 // Distributed deck load pressure. It uses the load point x but takes the other
                 // coordinates from the section's deck load record.
                 pressureValue = DistributedLoads_Pdld(intermediatePressure.Assessment, loadCase, loadset, lcf, acceleration,
-                                                      intermediatePressure.Location.x.AsDouble(), principleParticularsModel.L.AsDouble(),
+                                                      intermediatePressure.Location.x.AsDouble(), principleParticularsModel.RuleLength.AsDouble(),
                                                       hullGirderLoads, intermediatePressure.SectionId);
             }
             // 0.0 when the type is not Pw, Pd or Pdld.
@@ -540,10 +540,10 @@ namespace Csrs.RuleEngine
             // any other content type returns 0.0.
             IDataQueryAPI dataQuery = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
-            double l = principleParticularsModel.L.AsDouble();
+            double l = principleParticularsModel.RuleLength.AsDouble();
             // The variable b holds the block coefficient CB, not a breadth, and is passed on as
             // such.
-            double b = principleParticularsModel.CB.AsDouble();
+            double b = principleParticularsModel.BlockCoeff.AsDouble();
             // The draught is the largest condensed-file TLC over the section parts, converted from
             // millimetres to metres.
             double draught = dataQuery.GetCondensedFileMaximumTLCOfSectionParts(sectionId) / 1000;
@@ -743,9 +743,9 @@ namespace Csrs.RuleEngine
             {
                 b = principleParticularsModel.BSLFB.AsDouble();
             }
-            double l = principleParticularsModel.L.AsDouble();
+            double l = principleParticularsModel.RuleLength.AsDouble();
             double v = principleParticularsModel.VDesignService.AsDouble();
-            double tsc = principleParticularsModel.TSC.AsDouble();
+            double tsc = principleParticularsModel.ScantlingDraught.AsDouble();
             // zTop is the height of the highest main-deck section part, in metres.
             double zTop = dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(sectionId, false).z.AsDouble() / 1000;
             
@@ -781,10 +781,10 @@ namespace Csrs.RuleEngine
             {
                 b = principleParticularsModel.BSLFB.AsDouble();
             }
-            double l = principleParticularsModel.L.AsDouble();
+            double l = principleParticularsModel.RuleLength.AsDouble();
             double xByL = x / l;
             double v = principleParticularsModel.VDesignService.AsDouble();
-            double tsc = principleParticularsModel.TSC.AsDouble();
+            double tsc = principleParticularsModel.ScantlingDraught.AsDouble();
             double zTop = dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(sectionId, false).z.AsDouble() / 1000;
 
             // The returned attribute always carries the pressure, while its references are only
@@ -918,21 +918,21 @@ namespace Csrs.RuleEngine
                         // derivation links are added on every call regardless of intermediate
                         // output.
                         loadset.PdStatic.SetData(pdls);
-                        loadset.Pressure.SetData(value);
+                        loadset.ExternalPressure.SetData(value);
 
                         loadset.PdStatic.AddReference("1-4-5/2.3.1");
-                        loadset.Pressure.AddReference("1-4-5/2.3.1");
+                        loadset.ExternalPressure.AddReference("1-4-5/2.3.1");
                         loadset.ExternalDeckPressureCoefficients.AddReference("1-4-7/Table 1");
 
-                        loadset.Pressure.AddReference(new DataAttribute<double>(loadset.PdStatic.AsDouble(), "Static pressure, Pdl-s", "kN/m2"), "1-4-5/2.3.1");
-                        loadset.Pressure.AddReference(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1");
-                        loadset.Pressure.AddReference(HGloads.ShipTypeCoefficient, "1-4-4/Symbols");
+                        loadset.ExternalPressure.AddReference(new DataAttribute<double>(loadset.PdStatic.AsDouble(), "Static pressure, Pdl-s", "kN/m2"), "1-4-5/2.3.1");
+                        loadset.ExternalPressure.AddReference(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1");
+                        loadset.ExternalPressure.AddReference(HGloads.ShipTypeCoefficient, "1-4-4/Symbols");
 
 
                         // A fresh az node is built from the acceleration just recomputed at the
                         // deck load location.
                         DataAttribute<double> az = VertAccTree_az(acceleration);
-                        loadset.Pressure.AddReference(az, "1-4-3/ 3.2.4");
+                        loadset.ExternalPressure.AddReference(az, "1-4-3/ 3.2.4");
                     }
                 }
             }
@@ -945,7 +945,7 @@ namespace Csrs.RuleEngine
                             ExternalPressureType extPressureType, double phs, double pwwl,EnumLoadCase loadCase)
         {
             // Clears earlier links so the load set pressure tree reflects only this load case.
-            loadSet.Pressure.References = null;
+            loadSet.ExternalPressure.References = null;
             string loadCaseInitails;
             // Load case names containing "BS" or "OS" keep their first three characters as
             // initials; all others keep two. The initials label the pressure node and choose
@@ -963,7 +963,7 @@ namespace Csrs.RuleEngine
             // directly to draught, density and gravity.
             if (ExternalPressureType.Pd == extPressureType)
             {
-                loadSet.Pressure.AddReference(this.DeckPressureCoefficient, "1-4-5/Table 31");
+                loadSet.ExternalPressure.AddReference(this.DeckPressureCoefficient, "1-4-5/Table 31");
                 this.PW =new DataAttribute<double>(pw, "External hydro Dynamic pressure, P_w", "kN/m2");
                 DataAttribute<double> pwd = new DataAttribute<double>(pw, "Pressure at side of the exposed deck, Pw_d", "kN/m2");
                 this.PwComponent.AddReference(pwd, "1-4-5/2.2.3");
@@ -971,13 +971,13 @@ namespace Csrs.RuleEngine
                 string reference = SetRuleReference(loadCase);
                 // A load point above the loading-condition draught is traced through the waterline
                 // pressure Pw-wl; at or below it, through the wave pressure itself.
-                if (intermediatePressure.Location.z.AsDouble() > loadSet.TLC.AsDouble())
+                if (intermediatePressure.Location.z.AsDouble() > loadSet.Draught.AsDouble())
                 {
                     this.PwComponent.AddReference(psl_wl, "1-4-5/1.3.2");
                 }
                 else
                 {
-                    loadSet.Pressure.AddReference(pws, reference, "");
+                    loadSet.ExternalPressure.AddReference(pws, reference, "");
                 }
                 CommonPressureNodes(loadSet, intermediatePressure, acceleration, hullGirderLoads, lcf, lamda,
                                             pws, loadCaseInitails, loadCase, reference);
@@ -985,22 +985,22 @@ namespace Csrs.RuleEngine
                 pwd.AddReference(m_density, "1-1-4/Table 1");
                 pwd.AddReference(_gravity, "1-4-5/1.3.2");
                 pwd.AddReference(zd, "1-4-5/2.2.3");
-                pwd.AddReference(loadSet.TLC, "1-1-4/Table 2");
+                pwd.AddReference(loadSet.Draught, "1-1-4/Table 2");
             }
             if (ExternalPressureType.Pw == extPressureType)
             {
-                loadSet.Pressure.AddReference(loadSet.TLC, "1-1-4/Table 2");
-                loadSet.Pressure.AddReference(m_density, "1-1-4/Table 1");
-                loadSet.Pressure.AddReference(_gravity, "1-4-5/1.3.2");
+                loadSet.ExternalPressure.AddReference(loadSet.Draught, "1-1-4/Table 2");
+                loadSet.ExternalPressure.AddReference(m_density, "1-1-4/Table 1");
+                loadSet.ExternalPressure.AddReference(_gravity, "1-4-5/1.3.2");
 
                 string reference = SetRuleReference(loadCase);
-                if (intermediatePressure.Location.z.AsDouble() > loadSet.TLC.AsDouble())
+                if (intermediatePressure.Location.z.AsDouble() > loadSet.Draught.AsDouble())
                 {
-                    loadSet.Pressure.AddReference(psl_wl, "1-4-5/1.3.2");
+                    loadSet.ExternalPressure.AddReference(psl_wl, "1-4-5/1.3.2");
                 }
                 else
                 {
-                    loadSet.Pressure.AddReference(pws, reference, "");
+                    loadSet.ExternalPressure.AddReference(pws, reference, "");
                 }
                 CommonPressureNodes(loadSet, intermediatePressure, acceleration, hullGirderLoads, lcf, lamda,
                                             pws, loadCaseInitails, loadCase, reference);
@@ -1010,7 +1010,7 @@ namespace Csrs.RuleEngine
             if (psl_wl.References == null)
             {
                 string referene = SetRuleReference(loadCase);
-                psl_wl.AddReference(loadSet.TLC, "1-1-4/Table 2");
+                psl_wl.AddReference(loadSet.Draught, "1-1-4/Table 2");
                 psl_wl.AddReference(m_density, "1-1-4/Table 1");
                 psl_wl.AddReference(_gravity, "1-4-5/1.3.2");
                 psl_wl.AddReference(pws, referene,"");
@@ -1066,7 +1066,7 @@ namespace Csrs.RuleEngine
         {
             // Clears the load set pressure links. PdBsrTree relies on this, because the links it
             // adds later only happen while that list is empty.
-            loadSet.Pressure.References = null;
+            loadSet.ExternalPressure.References = null;
             this.PW = new DataAttribute<double>(pw, "External hydro Dynamic pressure, P_w", "kN/m2");
             PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
             // pbsr is the BSR wave pressure passed in; for Pd it becomes the base of the side
@@ -1082,7 +1082,7 @@ namespace Csrs.RuleEngine
                 this.PwComponent.AddReference(new DataAttribute<double>(intermediatePressure.Location.z.AsDouble(), "z-coordinate of Load calculation point", "m"),
                     "1-4-6/Symbols");
                 this.PwComponent.AddReference(DeckEdgeZ, "1-4-5/2.2.3");
-                this.PwComponent.AddReference(loadSet.TLC, "1-1-4/Table 2");
+                this.PwComponent.AddReference(loadSet.Draught, "1-1-4/Table 2");
                 this.PwComponent.AddReference(psl_wl, "1-4-5/1.3.2");
                 if (psl_wl.References == null)
                 {
@@ -1092,7 +1092,7 @@ namespace Csrs.RuleEngine
                     psl_wl.AddReference(new DataAttribute<double>(intermediatePressure.Location.z.AsDouble(), "z-coordinate of Load calculation point", "m"),
                         "1-4-6/Symbols");
                     psl_wl.AddReference(DeckEdgeZ, "1-4-5/2.2.3");
-                    psl_wl.AddReference(loadSet.TLC, "1-1-4/Table 2");
+                    psl_wl.AddReference(loadSet.Draught, "1-1-4/Table 2");
                 }
             }
             if (pws.References == null)
@@ -1107,28 +1107,28 @@ namespace Csrs.RuleEngine
                 hullGirderLoads.Cw.Name = "Wave coefficient, Cw";
                 pws.AddReference(hullGirderLoads.Cw, "1-4-5/1.3.2");
 
-                pws.AddReference(new DataAttribute<double>(principleParticularsModel.L.AsDouble(), "Rule length not to be taken less than 110 m,L0", "-"), "1-4-5/1.3.2");
+                pws.AddReference(new DataAttribute<double>(principleParticularsModel.RuleLength.AsDouble(), "Rule length not to be taken less than 110 m,L0", "-"), "1-4-5/1.3.2");
                 pws.AddReference(loadSet.Coefficients.Lambda, "1-4-5/1.3.2");
-                pws.AddReference(principleParticularsModel.L, "1-4-5/1.3.2");
+                pws.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
             }
             if (this.Fybl.References == null)
             {
                 this.Fybl.AddReference(loadSet.Coefficients.Yb, "", "");
-                this.Fybl.AddReference(principleParticularsModel.B, "", "");
+                this.Fybl.AddReference(principleParticularsModel.MouldedBreadth, "", "");
             }
             if (hullGirderLoads.Cw.References == null)
             {
-                hullGirderLoads.Cw.AddReference(principleParticularsModel.L, "", "");
+                hullGirderLoads.Cw.AddReference(principleParticularsModel.RuleLength, "", "");
             }
             if (loadSet.Coefficients.Lambda.References == null)
             {
                 loadSet.Coefficients.Lambda.AddReference(acceleration.ft, "", "");
-                loadSet.Coefficients.Lambda.AddReference(principleParticularsModel.L, "1-4-5/1.3.2");
+                loadSet.Coefficients.Lambda.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
             }
             if (acceleration.ft.References == null)
             {
-                acceleration.ft.AddReference(loadSet.TLC, "1-1-4/Table 2");
-                acceleration.ft.AddReference(principleParticularsModel.TSC, "1-4-5/1.3.2");
+                acceleration.ft.AddReference(loadSet.Draught, "1-1-4/Table 2");
+                acceleration.ft.AddReference(principleParticularsModel.ScantlingDraught, "1-4-5/1.3.2");
             }
         }
 
@@ -1138,7 +1138,7 @@ namespace Csrs.RuleEngine
                             ExternalPressureType extPressureType, double pdPort, double pdStarBoard, double pw, double phs, double pwwl)
         {
             // Reset so that the final link at the end is always the interpolated deck pressure.
-            loadSet.Pressure.References = null;
+            loadSet.ExternalPressure.References = null;
             // Port and starboard values are attached to attributes labelled the other way round;
             // the value passed as pdPort goes to the node named starboard.
             DataAttribute<double> pdAtBsr = new DataAttribute<double>(pd, "Linear interpolation of Starboard and port deck pressure,Pd", "kN/m2");
@@ -1167,9 +1167,9 @@ namespace Csrs.RuleEngine
                 pdPtPd.AddReference(this.DeckPressureCoefficient, "1-4-5/Table 31");
                 pdPtPd.AddReference(this.PwComponent, "1-4-5/1.3.2");
             }
-            if (loadSet.Pressure.References == null)
+            if (loadSet.ExternalPressure.References == null)
             {
-                loadSet.Pressure.AddReference(pdAtBsr, "1-6-4/1.1.1");
+                loadSet.ExternalPressure.AddReference(pdAtBsr, "1-6-4/1.1.1");
             }
         }
 
@@ -1210,8 +1210,8 @@ namespace Csrs.RuleEngine
                 // label.
                 hullGirderLoads.Cw.Name = "Wave coefficient, Cw";
                 _pressure.AddReference(hullGirderLoads.Cw, ruleReference);
-                _pressure.AddReference(new DataAttribute<double>(principleParticularsModel.L.AsDouble(), "Reference length, L0", "m"), "1-1-4/Table 2");
-                _pressure.AddReference(principleParticularsModel.L, "1-4-5/1.3.2");
+                _pressure.AddReference(new DataAttribute<double>(principleParticularsModel.RuleLength.AsDouble(), "Reference length, L0", "m"), "1-1-4/Table 2");
+                _pressure.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
                 _pressure.AddReference(loadSet.Coefficients.Lambda, "1-4-5/1.3.2");
                 if (name.Contains("SA"))
                 {
@@ -1226,8 +1226,8 @@ namespace Csrs.RuleEngine
             }
             if (acceleration.ft.References == null)
             {
-                acceleration.ft.AddReference(loadSet.TLC, "1-1-4/Table 2");
-                acceleration.ft.AddReference(principleParticularsModel.TSC, "1-4-5/1.3.2");
+                acceleration.ft.AddReference(loadSet.Draught, "1-1-4/Table 2");
+                acceleration.ft.AddReference(principleParticularsModel.ScantlingDraught, "1-4-5/1.3.2");
             }
             if (loadSet.Coefficients.Ka.References == null)
             {
@@ -1244,12 +1244,12 @@ namespace Csrs.RuleEngine
             if (this.Fybl.References == null)
             {
                 this.Fybl.AddReference(new DataAttribute<double>(intermediatePressure.Location.y.AsDouble(), "Y-coordinate of the deck edge point, Y", "m"), "1-4-5/1.3.2");
-                this.Fybl.AddReference(new DataAttribute<double>(principleParticularsModel.B.AsDouble(), "Moulded breadth, B", "m"), "1-4-5/1.3.2");
+                this.Fybl.AddReference(new DataAttribute<double>(principleParticularsModel.MouldedBreadth.AsDouble(), "Moulded breadth, B", "m"), "1-4-5/1.3.2");
             }
             if (lcf.FxL.References == null)
             {
                 lcf.FxL.AddReference(new DataAttribute<double>(intermediatePressure.Location.x.AsDouble(), "X-coordinate of the load point, X", "m"), "1-4-5/Symbols");
-                lcf.FxL.AddReference(principleParticularsModel.L, "1-4-2/Symbols");
+                lcf.FxL.AddReference(principleParticularsModel.RuleLength, "1-4-2/Symbols");
             }
             if (loadSet.Coefficients.Kp.References == null)
             {
@@ -1262,18 +1262,18 @@ namespace Csrs.RuleEngine
                 // DeckEdgeZ must have been set by DynamicPressureComponents, or this line throws a
                 // NullReferenceException.
                 loadSet.Coefficients.Fyz.AddReference(new DataAttribute<double>(DeckEdgeZ.AsDouble(), "Z-coordinate of the load point, Z", "m"), "1-4-5/2.2.3");
-                loadSet.TLC.Name = "Midship draught for loading condition, TLC";
-                loadSet.Coefficients.Fyz.AddReference(loadSet.TLC, "1-4-5/1.3.2");
+                loadSet.Draught.Name = "Midship draught for loading condition, TLC";
+                loadSet.Coefficients.Fyz.AddReference(loadSet.Draught, "1-4-5/1.3.2");
                 loadSet.Coefficients.Fyz.AddReference(fyb, "1-4-5/Symbols");
             }
             if (hullGirderLoads.Cw.References == null)
             {
-                hullGirderLoads.Cw.AddReference(principleParticularsModel.L, "", "");
+                hullGirderLoads.Cw.AddReference(principleParticularsModel.RuleLength, "", "");
             }
             if (loadSet.Coefficients.Lambda.References == null)
             {
                 loadSet.Coefficients.Lambda.AddReference(acceleration.ft, "", "");
-                loadSet.Coefficients.Lambda.AddReference(principleParticularsModel.L, "1-4-5/1.3.2");
+                loadSet.Coefficients.Lambda.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
             }
         }
 

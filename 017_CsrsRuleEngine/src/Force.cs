@@ -130,9 +130,9 @@ namespace Csrs.RuleEngine
                 // any instance.
                 Force.sm_ForceDecTable.TryAdd(ForceType.SteelCoilforceonInnerBottom, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.StaticForce).SetValue(null);
+                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-ib");
-                    ((DataAttribute<double>)loadSet.StaticForce).SetDescription(((DataAttribute<double>)loadSet.StaticForce).Description + " on the inner bottom, Fsc-ib-s");
+                    ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on the inner bottom, Fsc-ib-s");
                     // Fresh terms are created for each dispatch, so alpha, Ck, masses and centre
                     // of gravity values from a previous load set cannot leak into this one.
                     loadSet.SteelCoil = new SteelCoilLoadTerms();
@@ -141,20 +141,20 @@ namespace Csrs.RuleEngine
 
                 Force.sm_ForceDecTable.TryAdd(ForceType.SteelCoilforceonHopperSide, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.StaticForce).SetValue(null);
+                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-hs");
-                    ((DataAttribute<double>)loadSet.StaticForce).SetDescription(((DataAttribute<double>)loadSet.StaticForce).Description + " on hopper side due to steel coil cargo, Fsc-hs-s");
+                    ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on hopper side due to steel coil cargo, Fsc-hs-s");
                     loadSet.SteelCoil = new SteelCoilLoadTerms();
                     force.StaticCargoSteelForce_fschss(loadSet);
                 });
 
                 Force.sm_ForceDecTable.TryAdd(ForceType.TotalSteelCoilForceInnerBottom, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.StaticForce).SetValue(null);
-                    ((DataAttribute<double>)loadSet.DynamicForce).SetValue(null);
+                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
+                    ((DataAttribute<double>)loadSet.Force2).SetValue(null);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-ib");
-                    ((DataAttribute<double>)loadSet.StaticForce).SetDescription(((DataAttribute<double>)loadSet.StaticForce).Description + " on the inner bottom, Fsc-ib-s");
-                    ((DataAttribute<double>)loadSet.DynamicForce).SetDescription(((DataAttribute<double>)loadSet.DynamicForce).Description + " on the inner bottom, Fsc-ib-d");
+                    ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on the inner bottom, Fsc-ib-s");
+                    ((DataAttribute<double>)loadSet.Force2).SetDescription(((DataAttribute<double>)loadSet.Force2).Description + " on the inner bottom, Fsc-ib-d");
                     loadSet.SteelCoil = new SteelCoilLoadTerms();
 
                     force.TotalCargoSteelForce_fscib(acceleration, loadSet, loadCase, lcf, compartment);
@@ -162,11 +162,11 @@ namespace Csrs.RuleEngine
 
                 Force.sm_ForceDecTable.TryAdd(ForceType.TotalSteelCoilForceHopperSide, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.StaticForce).SetValue(null);
-                    ((DataAttribute<double>)loadSet.DynamicForce).SetValue(null);
+                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
+                    ((DataAttribute<double>)loadSet.Force2).SetValue(null);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-hs");
-                    ((DataAttribute<double>)loadSet.StaticForce).SetDescription(((DataAttribute<double>)loadSet.StaticForce).Description + " on hopper side due to steel coil cargo, Fsc-hs-s");
-                    ((DataAttribute<double>)loadSet.DynamicForce).SetDescription(((DataAttribute<double>)loadSet.DynamicForce).Description + " on hopper side due to steel coil cargo, Fsc-hs-d");
+                    ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on hopper side due to steel coil cargo, Fsc-hs-s");
+                    ((DataAttribute<double>)loadSet.Force2).SetDescription(((DataAttribute<double>)loadSet.Force2).Description + " on hopper side due to steel coil cargo, Fsc-hs-d");
                     loadSet.SteelCoil = new SteelCoilLoadTerms();
 
                     force.TotalCargoSteelForce_fschs(acceleration, loadSet);
@@ -177,9 +177,9 @@ namespace Csrs.RuleEngine
                     // Static assessment
                     if (force.m_currentassessmentType == AssessmentType.AllFilled)
                     {
-                        ((DataAttribute<double>)loadSet.StaticForce).SetValue(null);
+                        ((DataAttribute<double>)loadSet.Force1).SetValue(null);
                         ((DataAttribute<double>)loadSet.TotalForce).SetDescription("Total force due to concentrated load");
-                        ((DataAttribute<double>)loadSet.StaticForce).SetDescription(((DataAttribute<double>)loadSet.StaticForce).Description + " ,Fu-s");
+                        ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " ,Fu-s");
 
                         force.ConcentratedLoads_fus(force.m_currentSectionID, loadSet);
                     }
@@ -188,16 +188,16 @@ namespace Csrs.RuleEngine
                 Force.sm_ForceDecTable.TryAdd(ForceType.ConcentratedLoadDynamic, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
                     // Dynamic assessment
-                    if ((force.m_currentassessmentType != AssessmentType.PartialFilled) || (loadSet.DesignLoadScenario.Value != EnumDesignLoadScenario.Scenario_S))
+                    if ((force.m_currentassessmentType != AssessmentType.PartialFilled) || (loadSet.LoadScenario.Value != EnumDesignLoadScenario.Scenario_S))
                     {
-                        ((DataAttribute<double>)loadSet.StaticForce).SetValue(null);
-                        ((DataAttribute<double>)loadSet.DynamicForce).SetValue(null);
+                        ((DataAttribute<double>)loadSet.Force1).SetValue(null);
+                        ((DataAttribute<double>)loadSet.Force2).SetValue(null);
                         ((DataAttribute<double>)loadSet.TotalForce).SetDescription("Total force due to concentrated load");
-                        ((DataAttribute<double>)loadSet.StaticForce).SetDescription(((DataAttribute<double>)loadSet.StaticForce).Description + " ,Fu-s");
-                        ((DataAttribute<double>)loadSet.DynamicForce).SetDescription(((DataAttribute<double>)loadSet.DynamicForce).Description + " ,Fu-d");
+                        ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " ,Fu-s");
+                        ((DataAttribute<double>)loadSet.Force2).SetDescription(((DataAttribute<double>)loadSet.Force2).Description + " ,Fu-d");
 
                         SectionModel section = SectionServices.GetSectionModelFrom(force.m_currentSectionID);
-                        force.ConcentratedLoads_fud(acceleration, hullGirderLoads, loadSet, force.m_currentassessmentType, loadCase, loadSet.DesignLoadScenario.Value, lcf, force.LoadCalculationPoint.x.Value, section);
+                        force.ConcentratedLoads_fud(acceleration, hullGirderLoads, loadSet, force.m_currentassessmentType, loadCase, loadSet.LoadScenario.Value, lcf, force.LoadCalculationPoint.x.Value, section);
                     }
                 });
             }
@@ -238,22 +238,22 @@ namespace Csrs.RuleEngine
             // The branches are tried in order and only the first match runs. A load set flagged
             // for both steel coil and concentrated loads on an inner bottom strake gets the steel
             // coil force only.
-            if (StrakeTypes.InnerBottomMainStrake == m_memberType && loadSet.ForceType.HasFlag(ForceType.SteelCoilforceonInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonInnerBottom))
+            if (StrakeTypes.InnerBottomMainStrake == m_memberType && loadSet.ForceFlag.HasFlag(ForceType.SteelCoilforceonInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonInnerBottom))
             {
-                loadSet.StaticForceType.SetValue(ForceType.SteelCoilforceonInnerBottom);
-                loadSet.StaticForce.SetDescription(loadSet.StaticForce.Description + " on the inner bottom, Fsc-ib-s ");
+                loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonInnerBottom);
+                loadSet.Force1.SetDescription(loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ");
                 loadSet.TotalForce.SetDescription(loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-ib ");
                 sm_ForceDecTable[ForceType.SteelCoilforceonInnerBottom](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake) && loadSet.ForceType.HasFlag(ForceType.SteelCoilforceonHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonHopperSide))
+            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake) && loadSet.ForceFlag.HasFlag(ForceType.SteelCoilforceonHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonHopperSide))
             {
-                loadSet.StaticForceType.SetValue(ForceType.SteelCoilforceonHopperSide);
-                loadSet.StaticForce.SetDescription(loadSet.StaticForce.Description + " on the hopper, Fsc-hs-s ");
+                loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonHopperSide);
+                loadSet.Force1.SetDescription(loadSet.Force1.Description + " on the hopper, Fsc-hs-s ");
                 loadSet.TotalForce.SetDescription(loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-hs ");
                 loadSet.TotalForce.SetReference("1-4-6/4.2.2");
                 sm_ForceDecTable[ForceType.SteelCoilforceonHopperSide](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if (loadSet.ForceType.HasFlag(ForceType.ConcentratedLoadStatic) && sm_ForceDecTable.ContainsKey(ForceType.ConcentratedLoadStatic))
+            else if (loadSet.ForceFlag.HasFlag(ForceType.ConcentratedLoadStatic) && sm_ForceDecTable.ContainsKey(ForceType.ConcentratedLoadStatic))
             {
                 sm_ForceDecTable[ForceType.ConcentratedLoadStatic](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
@@ -261,13 +261,13 @@ namespace Csrs.RuleEngine
             // For steel coil cargo, total is forced to equal static. The hopper static path never
             // sets TotalForce, so this line is what fills it there. If no branch ran, any existing
             // static value is copied over.
-            if (loadSet.LoadSetId.Value == EnumLoadSetId.CargoSteelCoil)
+            if (loadSet.Id.Value == EnumLoadSetId.CargoSteelCoil)
             {
-                loadSet.TotalForce.SetValue(loadSet.StaticForce.Value);
+                loadSet.TotalForce.SetValue(loadSet.Force1.Value);
             }
 
             Logger.Log(Environment.NewLine + " *** Static-S scenario started****", EnumCategory.Info);
-            Logger.Log(string.Format("Static Force:{0}", ((DataAttribute<double>)loadSet.StaticForce).Value), EnumCategory.Info);
+            Logger.Log(string.Format("Static Force:{0}", ((DataAttribute<double>)loadSet.Force1).Value), EnumCategory.Info);
             Logger.Log(string.Format("Total Force:{0}", ((DataAttribute<double>)loadSet.TotalForce).Value), EnumCategory.Info);
             Logger.Log(Environment.NewLine + "*** Static-S scenario ended ****", EnumCategory.Info);
         }
@@ -310,32 +310,32 @@ namespace Csrs.RuleEngine
 
             // As in the static overload, the branch order decides which force is computed. The
             // concentrated dynamic load runs only when neither steel coil branch matches.
-            if (StrakeTypes.InnerBottomMainStrake == m_memberType && loadSet.ForceType.HasFlag(ForceType.TotalSteelCoilForceInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceInnerBottom))
+            if (StrakeTypes.InnerBottomMainStrake == m_memberType && loadSet.ForceFlag.HasFlag(ForceType.TotalSteelCoilForceInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceInnerBottom))
             {
-                loadSet.StaticForceType.SetValue(ForceType.SteelCoilforceonInnerBottom);
-                loadSet.DynamicForceType.SetValue(ForceType.TotalSteelCoilForceInnerBottom);
-                loadSet.StaticForce.SetDescription(loadSet.StaticForce.Description + " on the inner bottom, Fsc-ib-s ");
-                loadSet.DynamicForce.SetDescription(loadSet.DynamicForce.Description + " on the inner bottom, Fsc-ib-d ");
+                loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonInnerBottom);
+                loadSet.ForceFlag2.SetValue(ForceType.TotalSteelCoilForceInnerBottom);
+                loadSet.Force1.SetDescription(loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ");
+                loadSet.Force2.SetDescription(loadSet.Force2.Description + " on the inner bottom, Fsc-ib-d ");
                 loadSet.TotalForce.SetDescription(loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-ib ");
                 sm_ForceDecTable[ForceType.TotalSteelCoilForceInnerBottom](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake) && loadSet.ForceType.HasFlag(ForceType.TotalSteelCoilForceHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceHopperSide))
+            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake) && loadSet.ForceFlag.HasFlag(ForceType.TotalSteelCoilForceHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceHopperSide))
             {
-                loadSet.StaticForceType.SetValue(ForceType.SteelCoilforceonHopperSide);
-                loadSet.DynamicForceType.SetValue(ForceType.TotalSteelCoilForceHopperSide);
-                loadSet.StaticForce.SetDescription(loadSet.StaticForce.Description + " on the hopper, Fsc-hs-s ");
-                loadSet.DynamicForce.SetDescription(loadSet.DynamicForce.Description + " on the hopper, Fsc-hs-d ");
+                loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonHopperSide);
+                loadSet.ForceFlag2.SetValue(ForceType.TotalSteelCoilForceHopperSide);
+                loadSet.Force1.SetDescription(loadSet.Force1.Description + " on the hopper, Fsc-hs-s ");
+                loadSet.Force2.SetDescription(loadSet.Force2.Description + " on the hopper, Fsc-hs-d ");
                 loadSet.TotalForce.SetDescription(loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-hs ");
                 loadSet.TotalForce.SetReference("1-4-6/4.2.2");
                 sm_ForceDecTable[ForceType.TotalSteelCoilForceHopperSide](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if (loadSet.ForceType.HasFlag(ForceType.ConcentratedLoadDynamic) && sm_ForceDecTable.ContainsKey(ForceType.ConcentratedLoadDynamic))
+            else if (loadSet.ForceFlag.HasFlag(ForceType.ConcentratedLoadDynamic) && sm_ForceDecTable.ContainsKey(ForceType.ConcentratedLoadDynamic))
             {
                 sm_ForceDecTable[ForceType.ConcentratedLoadDynamic](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
 
-            Logger.Log(String.Format("\r\n Static Force:{0}", ((DataAttribute<double>)loadSet.StaticForce).Value), EnumCategory.Info);
-            Logger.Log(String.Format("Dynamic Force:{0}", ((DataAttribute<double>)loadSet.DynamicForce).Value), EnumCategory.Info);
+            Logger.Log(String.Format("\r\n Static Force:{0}", ((DataAttribute<double>)loadSet.Force1).Value), EnumCategory.Info);
+            Logger.Log(String.Format("Dynamic Force:{0}", ((DataAttribute<double>)loadSet.Force2).Value), EnumCategory.Info);
             Logger.Log(String.Format("Total Force:{0}", ((DataAttribute<double>)loadSet.TotalForce).Value), EnumCategory.Info);
             Logger.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation ended ***\r\n", loadCase), EnumCategory.Info);
         }
@@ -373,9 +373,9 @@ namespace Csrs.RuleEngine
                 // When the dictionary has no entry for this load set number, n2 stays 0. Zero
                 // counts as "10 or fewer", so the precise formula is chosen whenever distanceToCOG
                 // is 5 or less.
-                if(m_noOfLoadPts_n2.Count > 0 && m_noOfLoadPts_n2.ContainsKey(loadSet.LoadSetNumber))
+                if(m_noOfLoadPts_n2.Count > 0 && m_noOfLoadPts_n2.ContainsKey(loadSet.LoadSetIndex))
                 {
-                    numberOfLoadingPoints = m_noOfLoadPts_n2[loadSet.LoadSetNumber];
+                    numberOfLoadingPoints = m_noOfLoadPts_n2[loadSet.LoadSetIndex];
                 }
 
                 // Alpha is 1.4 only when epsilon is exactly 1 and the coil feet are up. Every
@@ -448,9 +448,9 @@ namespace Csrs.RuleEngine
                 {                          
                     // LoadSetNumber is 1-based: load set 1 uses the first entry of
                     // LoadPointsForSC.
-                    MassOfSteelCoilInnerBottom_Mscib(section.LoadPointsForSC[loadSet.LoadSetNumber - 1], loadSet, out cOG);
+                    MassOfSteelCoilInnerBottom_Mscib(section.LoadPointsForSC[loadSet.LoadSetIndex - 1], loadSet, out cOG);
                     fscibs = Formulae.GetFsciBS(loadSet.SteelCoil.Mscib.Value);
-                    loadSet.StaticForce.SetValue(fscibs);
+                    loadSet.Force1.SetValue(fscibs);
                     // On the inner bottom the static force is also written as the total, because
                     // no dynamic part applies in this path.
                     loadSet.TotalForce.SetValue(fscibs);
@@ -459,16 +459,16 @@ namespace Csrs.RuleEngine
                     if (Composite.IntermediateCalc)
                     {
                         loadSet.TotalForce.SetReference("1-4-6/4.2.1");
-                        loadSet.StaticForce.SetReference("1-4-6/4.3.1");
+                        loadSet.Force1.SetReference("1-4-6/4.3.1");
                         // Earlier breakdown entries on the total are cleared, so repeated runs do
                         // not stack duplicate inputs.
                         if (loadSet.TotalForce.X1 != null)
                         {
                             loadSet.TotalForce.X1.Clear();
                         }
-                        loadSet.TotalForce.AddX1(loadSet.StaticForce, "1-4-6/4.3.1", "");
-                        loadSet.StaticForce.AddX1(loadSet.SteelCoil.Mscib, "1-4-6/4.3.1", "");
-                        loadSet.StaticForce.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                        loadSet.TotalForce.AddX1(loadSet.Force1, "1-4-6/4.3.1", "");
+                        loadSet.Force1.AddX1(loadSet.SteelCoil.Mscib, "1-4-6/4.3.1", "");
+                        loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                     }
                 }
             }
@@ -497,8 +497,8 @@ namespace Csrs.RuleEngine
             {
                 if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadPointsForSC.Count > 0)
                 {                    
-                    MassOfSteelCoilInnerBottom_Mscib(section.LoadPointsForSC[loadset.LoadSetNumber - 1], loadset, out cOG);
-                    loadset.StaticForce.SetValue(Formulae.GetFsciBS(loadset.SteelCoil.Mscib.Value));
+                    MassOfSteelCoilInnerBottom_Mscib(section.LoadPointsForSC[loadset.LoadSetIndex - 1], loadset, out cOG);
+                    loadset.Force1.SetValue(Formulae.GetFsciBS(loadset.SteelCoil.Mscib.Value));
                     // The longitudinal position of the centre of gravity comes from the
                     // compartment. It does not come from the load calculation point, which still
                     // drives XG in the acceleration factors.
@@ -509,9 +509,9 @@ namespace Csrs.RuleEngine
                     loadset.SteelCoil.Az.SetValue(acceleration.AccelerationAtCOG.z.Value);
 
                     fscibD = Formulae.GetFscibD(loadset.SteelCoil.Mscib.Value, loadset.SteelCoil.Az.Value);
-                    fscib = Formulae.GetFscib(CoefficientCxg, acceleration.Phi1.Value, CoefficientCyg, acceleration.Theta1.Value, loadset.StaticForce.Value, fscibD);
+                    fscib = Formulae.GetFscib(CoefficientCxg, acceleration.Phi1.Value, CoefficientCyg, acceleration.Theta1.Value, loadset.Force1.Value, fscibD);
 
-                    loadset.DynamicForce.SetValue(fscibD);
+                    loadset.Force2.SetValue(fscibD);
                     // The total is floored at zero, while the dynamic part keeps its sign. For
                     // example, fscib = -3 is stored as a total of 0.
                     loadset.TotalForce.SetValue(Math.Max(fscib, 0.0));
@@ -549,9 +549,9 @@ namespace Csrs.RuleEngine
                 ks = ((DataAttribute<double>)loadconditionCH.LoadTermsKs).Value;
                 qsc = ((DataAttribute<double>)loadconditionCH.Qsc).Value;
 
-                if (m_noOfLoadPts_n2.Count > 0 && m_noOfLoadPts_n2.ContainsKey(loadSet.LoadSetNumber))
+                if (m_noOfLoadPts_n2.Count > 0 && m_noOfLoadPts_n2.ContainsKey(loadSet.LoadSetIndex))
                 {
-                    numberOfLoadingPoints = m_noOfLoadPts_n2[loadSet.LoadSetNumber];
+                    numberOfLoadingPoints = m_noOfLoadPts_n2[loadSet.LoadSetIndex];
                 }
 
                 // Ck rule: epsilon of 2 or more gives 3.2; otherwise coil feet up with key coil at
@@ -614,24 +614,24 @@ namespace Csrs.RuleEngine
                 {
                     if (null != section && section.LoadPointsForSC.Count > 0)
                     {
-                        MassOfSteelCoilHopperSideOrInnerHull_Mschs(section.LoadPointsForSC[loadSet.LoadSetNumber - 1], loadSet);
+                        MassOfSteelCoilHopperSideOrInnerHull_Mschs(section.LoadPointsForSC[loadSet.LoadSetIndex - 1], loadSet);
                         fschss = Formulae.GetFschsS(loadSet.SteelCoil.Mschs.Value);
-                        loadSet.StaticForce.SetValue(fschss);
+                        loadSet.Force1.SetValue(fschss);
 
                         Logger.Log(string.Format("\r\n  fschss : {0}, mschs: {1}", fschss, loadSet.SteelCoil.Mschs.Value), EnumCategory.Info);
 
                         if (Composite.IntermediateCalc)
                         {
                             loadSet.TotalForce.SetReference("1-4-6/4.2.2");
-                            loadSet.StaticForce.SetReference("1-4-6/4.3.2");
+                            loadSet.Force1.SetReference("1-4-6/4.3.2");
                             if (loadSet.TotalForce.X1 != null)
                             {
                                 loadSet.TotalForce.X1.Clear();
                             }
 
-                            loadSet.TotalForce.AddX1(loadSet.StaticForce, "1-4-6/4.3.1", "");
-                            loadSet.StaticForce.AddX1(loadSet.SteelCoil.Mschs, "1-4-6/4.3.2", "");
-                            loadSet.StaticForce.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                            loadSet.TotalForce.AddX1(loadSet.Force1, "1-4-6/4.3.1", "");
+                            loadSet.Force1.AddX1(loadSet.SteelCoil.Mschs, "1-4-6/4.3.2", "");
+                            loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                         }
                     }
                 }
@@ -690,7 +690,7 @@ namespace Csrs.RuleEngine
                     Hold section = (Hold)m_nonRuleManaager.Repository.Read(m_currentSectionID, false);
                     if (null != section && section.LoadPointsForSC.Count > 0)
                     {
-                        CHLCForSC loadcondition = section.LoadPointsForSC[loadset.LoadSetNumber - 1];
+                        CHLCForSC loadcondition = section.LoadPointsForSC[loadset.LoadSetIndex - 1];
                         yTicksE = ((DataAttribute<int>)loadcondition.LoadTermsYticksE).Value;
                         hDB = ((DataAttribute<double>)loadcondition.LoadTermsHdb).Value;
                         terms.Zgsc.SetValue(Formulae.GetCentroidForTriangle(HeightOfDoubleBottom.Value, yTicksE, hDB));
@@ -700,10 +700,10 @@ namespace Csrs.RuleEngine
                         MassOfSteelCoilHopperSideOrInnerHull_Mschs(loadcondition, loadset);
                         // The static force is derived from the mass just computed, which is why
                         // the mass call comes first.
-                        loadset.StaticForce.SetValue(Formulae.GetFschsS(terms.Mschs.Value));
+                        loadset.Force1.SetValue(Formulae.GetFschsS(terms.Mschs.Value));
 
                         fschsd = Formulae.GetFschsD(terms.Epsilon.Value, terms.Mschs.Value, CoefficientCyr, terms.AR.Value, terms.Ygsc.Value, R, terms.Zgsc.Value, terms.ThetaH.Value, CoefficientCys, acceleration.SwayAcc.Value);
-                        fschs = Formulae.GetFscHs(terms.ThetaH.Value, terms.Epsilon.Value, CoefficientCyg, theta, CoefficientCxg, acceleration.Phi1.Value, loadset.StaticForce.Value, fschsd);
+                        fschs = Formulae.GetFscHs(terms.ThetaH.Value, terms.Epsilon.Value, CoefficientCyg, theta, CoefficientCxg, acceleration.Phi1.Value, loadset.Force1.Value, fschsd);
 
                         if (Composite.IntermediateCalc)
                         {
@@ -715,7 +715,7 @@ namespace Csrs.RuleEngine
 
                     // Without load points for the section, both the dynamic and total forces are
                     // written as 0.0 and the static force stays cleared.
-                    loadset.DynamicForce.SetValue(fschsd);
+                    loadset.Force2.SetValue(fschsd);
                     loadset.TotalForce.SetValue(fschs);
 
                     Logger.Log(String.Format("\r\n  Bh : {0}, BIb : {1}, Hhpl : {2}, epcelon : {3}, ygsc : {4}, zgsc : {5}, phi : {6}, theta : {7}, Ttheta : {8}, asway : {9}, R : {10}, aR : {11}, thetah : {12}  \r\n",
@@ -838,12 +838,12 @@ namespace Csrs.RuleEngine
                         // The magnitude is rounded to a whole number with banker's rounding, so
                         // 12.5 becomes 12 and 13.5 becomes 14.
                         fus = Math.Round(((DataAttribute<double>)deckLoad.LoadMagnitude).Value);
-                        loadSet.StaticForce.SetValue(fus);
+                        loadSet.Force1.SetValue(fus);
                         loadSet.TotalForce.SetValue(fus);
-                        loadSet.StaticForce.SetReference("1-4-5/2.3.2");
+                        loadSet.Force1.SetReference("1-4-5/2.3.2");
                         loadSet.TotalForce.SetReference("1-4-5/2.3.2");
-                        loadSet.StaticForce.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
-                        loadSet.StaticForce.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                        loadSet.Force1.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
+                        loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                     }
                 }
             }
@@ -892,23 +892,23 @@ namespace Csrs.RuleEngine
                         dynamicCompFactor = acceleration.CalculateAccYG(assessmentType, loadCase, lcf, frameDistancex, shipLength);
                         // The dynamic force is scaled from the load set's current static value. A
                         // static value that is still cleared feeds its default into the formula.
-                        fud = Formulae.CalculateFExt(loadScenario, dynamicCompFactor, ((DataAttribute<double>)loadSet.StaticForce).Value, ((DataAttribute<double>)hullGirderLoads.FHeadingCorrectionFactor).Value);
+                        fud = Formulae.CalculateFExt(loadScenario, dynamicCompFactor, ((DataAttribute<double>)loadSet.Force1).Value, ((DataAttribute<double>)hullGirderLoads.FHeadingCorrectionFactor).Value);
                         
-                        loadSet.DynamicForce.SetValue(fud);
+                        loadSet.Force2.SetValue(fud);
                         // Total = static + dynamic, floored at zero. For example, static 50 and
                         // dynamic -60 give a total of 0.
-                        loadSet.TotalForce.SetValue(Math.Max(((DataAttribute<double>)loadSet.StaticForce).Value + fud, 0.0));
+                        loadSet.TotalForce.SetValue(Math.Max(((DataAttribute<double>)loadSet.Force1).Value + fud, 0.0));
 
-                        loadSet.StaticForce.SetReference("1-4-5/2.3.2");
-                        loadSet.DynamicForce.SetReference("1-4-5/2.3.2");
+                        loadSet.Force1.SetReference("1-4-5/2.3.2");
+                        loadSet.Force2.SetReference("1-4-5/2.3.2");
                         loadSet.TotalForce.SetReference("1-4-5/2.3.2");
 
-                        loadSet.DynamicForce.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
-                        loadSet.DynamicForce.AddX1(new DataAttribute<double>(((DataAttribute<double>)hullGirderLoads.FHeadingCorrectionFactor).Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
-                        loadSet.DynamicForce.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                        loadSet.Force2.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
+                        loadSet.Force2.AddX1(new DataAttribute<double>(((DataAttribute<double>)hullGirderLoads.FHeadingCorrectionFactor).Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
+                        loadSet.Force2.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
 
-                        loadSet.StaticForce.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
-                        loadSet.StaticForce.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                        loadSet.Force1.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
+                        loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                     }
                 }
             }

@@ -63,16 +63,16 @@ namespace Csrs.RuleEngine
                 sm_ForceDecTable.TryAdd(ForceType.Static_S, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Fsc_s.IntermediateValues = null;
+                    loadSet.Force1.IntermediateValues = null;
                     // Each Contains check stops the suffix being added twice when the same load
                     // set passes through this entry more than once.
-                    if (!loadSet.Fsc.Description.Contains(@"Fsc-ib"))
+                    if (!loadSet.TotalForce.Description.Contains(@"Fsc-ib"))
                     {
-                        loadSet.Fsc.Description = loadSet.Fsc.Description + @" ,Fsc-ib";
+                        loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-ib";
                     }
-                    if (!loadSet.Fsc_s.Description.Contains(@"on the inner bottom"))
+                    if (!loadSet.Force1.Description.Contains(@"on the inner bottom"))
                     {
-                        loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " on the inner bottom, Fsc-ib-s";
+                        loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s";
                     }
                     loadSet.AssignCalcSteps4(new FschsLogManager());
                     force.CalculateStatic_Fs(loadSet);
@@ -82,10 +82,10 @@ namespace Csrs.RuleEngine
                 sm_ForceDecTable.TryAdd(ForceType.Static_H, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Fsc_s.IntermediateValues = null;
-                    if (!loadSet.Fsc.Description.Contains(@"Fsc-hs"))
+                    loadSet.Force1.IntermediateValues = null;
+                    if (!loadSet.TotalForce.Description.Contains(@"Fsc-hs"))
                     {
-                        loadSet.Fsc.Description = loadSet.Fsc.Description + @" ,Fsc-hs";
+                        loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-hs";
                     }
                     loadSet.AssignCalcSteps4(new FschsLogManager());
                     force.CalculateStatic_Fsc(loadSet);
@@ -95,19 +95,19 @@ namespace Csrs.RuleEngine
                 sm_ForceDecTable.TryAdd(ForceType.Static_D, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Fsc_s.IntermediateValues = null;
-                    loadSet.Fsc_d.IntermediateValues = null;
-                    if (!loadSet.Fsc.Description.Contains(@"Fsc-ib"))
+                    loadSet.Force1.IntermediateValues = null;
+                    loadSet.Force2.IntermediateValues = null;
+                    if (!loadSet.TotalForce.Description.Contains(@"Fsc-ib"))
                     {
-                        loadSet.Fsc.Description = loadSet.Fsc.Description + @" ,Fsc-ib";
+                        loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-ib";
                     }
-                    if (!loadSet.Fsc_s.Description.Contains(@"on the inner bottom"))
+                    if (!loadSet.Force1.Description.Contains(@"on the inner bottom"))
                     {
-                        loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " on the inner bottom, Fsc-ib-s";
+                        loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s";
                     }
-                    if (!loadSet.Fsc_d.Description.Contains(@"on the inner bottom"))
+                    if (!loadSet.Force2.Description.Contains(@"on the inner bottom"))
                     {
-                        loadSet.Fsc_d.Description = loadSet.Fsc_d.Description + " on the inner bottom, Fsc-ib-d";
+                        loadSet.Force2.Description = loadSet.Force2.Description + " on the inner bottom, Fsc-ib-d";
                     }
                     loadSet.AssignCalcSteps4(new FschsLogManager());
                     force.CalculateStaticDynamic_1(acceleration, loadSet, loadCase, lcf, compartment);
@@ -117,11 +117,11 @@ namespace Csrs.RuleEngine
                 sm_ForceDecTable.TryAdd(ForceType.Static_D_H, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Fsc_s.IntermediateValues = null;
-                    loadSet.Fsc_d.IntermediateValues = null;
-                    if (!loadSet.Fsc.Description.Contains(@"Fsc-hs"))
+                    loadSet.Force1.IntermediateValues = null;
+                    loadSet.Force2.IntermediateValues = null;
+                    if (!loadSet.TotalForce.Description.Contains(@"Fsc-hs"))
                     {
-                        loadSet.Fsc.Description = loadSet.Fsc.Description + @" ,Fsc-hs";
+                        loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-hs";
                     }
                     loadSet.AssignCalcSteps4(new FschsLogManager());
                     force.CalculateStaticDynamic_2(acceleration, loadSet);
@@ -136,11 +136,11 @@ namespace Csrs.RuleEngine
                     if (m_currentassessmentType == AssessmentType.ConcentratedForce)
                     {
                         //Reset intermediate values
-                        loadSet.Fsc_s.IntermediateValues = null;
-                        loadSet.Fsc.Description = "Total force due to concentrated load";
+                        loadSet.Force1.IntermediateValues = null;
+                        loadSet.TotalForce.Description = "Total force due to concentrated load";
                         // Unlike the other entries, this suffix is appended without a Contains
                         // check, so every call adds another " ,Fu-s".
-                        loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " ,Fu-s";
+                        loadSet.Force1.Description = loadSet.Force1.Description + " ,Fu-s";
                         force.CalculateConcentrated(m_currentSectionID, loadSet);
                     }
                 });
@@ -154,14 +154,14 @@ namespace Csrs.RuleEngine
                     if (!(AssessmentType.NormalStress == m_currentassessmentType && loadSet.LoadSetInfo.DesignLoadScenario == EnumDesignLoadScenario.DomainPeak))
                     {
                         //Reset intermediate values
-                        loadSet.Fsc_s.IntermediateValues = null;
-                        loadSet.Fsc_d.IntermediateValues = null;
-                        loadSet.Fsc.Description = "Total force due to concentrated load";
+                        loadSet.Force1.IntermediateValues = null;
+                        loadSet.Force2.IntermediateValues = null;
+                        loadSet.TotalForce.Description = "Total force due to concentrated load";
                         // The Fu-s and Fu-d suffixes are appended on every call with no Contains
                         // check, so repeated calls on the same load set lengthen the text each
                         // time.
-                        loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " ,Fu-s";
-                        loadSet.Fsc_d.Description = loadSet.Fsc_d.Description + " ,Fu-d";
+                        loadSet.Force1.Description = loadSet.Force1.Description + " ,Fu-s";
+                        loadSet.Force2.Description = loadSet.Force2.Description + " ,Fu-d";
                         SectionModel sectionModel = m_SectionService.ReadSection(m_currentSectionID);
                         force.CalculateStaticDynamic_3
                             (acceleration, hullGirderLoads, loadSet, m_currentassessmentType, loadCase, loadSet.LoadSetInfo.DesignLoadScenario, lcf, Core.CastTo<double>(LoadCalculationPoint.Z), sectionModel);
@@ -197,47 +197,47 @@ namespace Csrs.RuleEngine
             // first, hopper plating with Static_H comes next, and any other strake falls to the
             // concentrated check. Only one entry runs per call even if LoadSetID carries several
             // flags.
-            if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.LoadSetID.HasFlag(ForceType.Static_S) && sm_ForceDecTable.ContainsKey(ForceType.Static_S))
+            if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.ForceFlag.HasFlag(ForceType.Static_S) && sm_ForceDecTable.ContainsKey(ForceType.Static_S))
             {
                 loadSet.StaticLoad.SetForceType(ForceType.Static_S);
-                if (!loadSet.Fsc_s.Description.Contains(@"Fsc-ib-s"))
+                if (!loadSet.Force1.Description.Contains(@"Fsc-ib-s"))
                 {
-                    loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " on the inner bottom, Fsc-ib-s ";
+                    loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ";
                 }
                 // If the text already says "due to steel coil cargo", only the short " , Fsc-ib"
                 // tag is added, and only when it is missing. Otherwise the full phrase is appended
                 // once.
-                if (!loadSet.Fsc.Description.Contains(@"due to steel coil cargo"))
+                if (!loadSet.TotalForce.Description.Contains(@"due to steel coil cargo"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " due to steel coil cargo, Fsc-ib ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-ib ";
                 }
-                else if (!loadSet.Fsc.Description.Contains(@"Fsc-ib"))
+                else if (!loadSet.TotalForce.Description.Contains(@"Fsc-ib"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " , Fsc-ib ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " , Fsc-ib ";
                 }
 
                 sm_ForceDecTable[ForceType.Static_S].Invoke(this, loadSet, bindedAcceleration, bindedFlcLoadCase, bindedLcf, hullGirderLoads, compartment);
             }
             else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating)
-                            && loadSet.LoadSetID.HasFlag(ForceType.Static_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_H))
+                            && loadSet.ForceFlag.HasFlag(ForceType.Static_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_H))
             {
                 loadSet.StaticLoad.SetForceType(ForceType.Static_H);
-                if (!loadSet.Fsc_s.Description.Contains(@"Fsc-hs-s"))
+                if (!loadSet.Force1.Description.Contains(@"Fsc-hs-s"))
                 {
-                    loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " on the hopper, Fsc-hs-s ";
+                    loadSet.Force1.Description = loadSet.Force1.Description + " on the hopper, Fsc-hs-s ";
                 }
-                if (!loadSet.Fsc.Description.Contains(@"due to steel coil cargo"))
+                if (!loadSet.TotalForce.Description.Contains(@"due to steel coil cargo"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " due to steel coil cargo, Fsc-hs ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-hs ";
                 }
-                else if (!loadSet.Fsc.Description.Contains(@"Fsc-hs"))
+                else if (!loadSet.TotalForce.Description.Contains(@"Fsc-hs"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " , Fsc-hs ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " , Fsc-hs ";
                 }
                 sm_ForceDecTable[ForceType.Static_H].Invoke(this, loadSet, bindedAcceleration, bindedFlcLoadCase, bindedLcf, hullGirderLoads, compartment);
             }
             //Concentrated force
-            else if (loadSet.LoadSetID.HasFlag(ForceType.Concentrated) && sm_ForceDecTable.ContainsKey(ForceType.Concentrated))
+            else if (loadSet.ForceFlag.HasFlag(ForceType.Concentrated) && sm_ForceDecTable.ContainsKey(ForceType.Concentrated))
             {
                 sm_ForceDecTable[ForceType.Concentrated].Invoke(this, loadSet, bindedAcceleration, bindedFlcLoadCase, bindedLcf, hullGirderLoads, compartment);
             }
@@ -246,13 +246,13 @@ namespace Csrs.RuleEngine
             // table entry has run, whatever the entry left in Fsc.
             if (loadSet.LoadSetDefinition.LoadSetId == EnumLoadSetId.StaticOnly)
             {
-                loadSet.Fsc.Value = Core.CastTo<double>(loadSet.Fsc_s);
+                loadSet.TotalForce.Value = Core.CastTo<double>(loadSet.Force1);
             }
 
             //Show Static , Dynamic force
             LogEngine.Log("\r\n *** Static-S scenario started****", EnumCategory.General);
-            LogEngine.Log(string.Format("Static Force:{0}", Core.CastTo<double>(loadSet.Fsc_s)), EnumCategory.General);
-            LogEngine.Log(string.Format("Total Force:{0}", Core.CastTo<double>(loadSet.Fsc)), EnumCategory.General);
+            LogEngine.Log(string.Format("Static Force:{0}", Core.CastTo<double>(loadSet.Force1)), EnumCategory.General);
+            LogEngine.Log(string.Format("Total Force:{0}", Core.CastTo<double>(loadSet.TotalForce)), EnumCategory.General);
             LogEngine.Log("\r\n*** Static-S scenario ended ****", EnumCategory.General);
         }
 
@@ -284,60 +284,60 @@ namespace Csrs.RuleEngine
 
             // The inner bottom branch flags the static part as Static_S and the dynamic part as
             // Static_D. The hopper branch below does the same with Static_H and Static_D_H.
-            if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.LoadSetID.HasFlag(ForceType.Static_D) && sm_ForceDecTable.ContainsKey(ForceType.Static_D))
+            if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.ForceFlag.HasFlag(ForceType.Static_D) && sm_ForceDecTable.ContainsKey(ForceType.Static_D))
             {
                 loadSet.StaticLoad.SetForceType(ForceType.Static_S);
                 loadSet.DynamicLoad.SetForceType(ForceType.Static_D);
-                if (!loadSet.Fsc_s.Description.Contains(@"Fsc-ib-s"))
+                if (!loadSet.Force1.Description.Contains(@"Fsc-ib-s"))
                 {
-                    loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " on the inner bottom, Fsc-ib-s ";
+                    loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ";
                 }
-                if (!loadSet.Fsc_d.Description.Contains(@"Fsc-ib-d"))
+                if (!loadSet.Force2.Description.Contains(@"Fsc-ib-d"))
                 {
-                    loadSet.Fsc_d.Description = loadSet.Fsc_d.Description + " on the inner bottom, Fsc-ib-d ";
+                    loadSet.Force2.Description = loadSet.Force2.Description + " on the inner bottom, Fsc-ib-d ";
                 }
-                if (!loadSet.Fsc.Description.Contains(@"due to steel coil cargo"))
+                if (!loadSet.TotalForce.Description.Contains(@"due to steel coil cargo"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " due to steel coil cargo, Fsc-ib ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-ib ";
                 }
-                else if (!loadSet.Fsc.Description.Contains(@"Fsc-ib"))
+                else if (!loadSet.TotalForce.Description.Contains(@"Fsc-ib"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " , Fsc-ib ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " , Fsc-ib ";
                 }
                 sm_ForceDecTable[ForceType.Static_D].Invoke(this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating) && loadSet.LoadSetID.HasFlag(ForceType.Static_D_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_D_H))
+            else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating) && loadSet.ForceFlag.HasFlag(ForceType.Static_D_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_D_H))
             {
                 loadSet.StaticLoad.SetForceType(ForceType.Static_H);
                 loadSet.DynamicLoad.SetForceType(ForceType.Static_D_H);
-                if (!loadSet.Fsc_s.Description.Contains(@"Fsc-hs-s"))
+                if (!loadSet.Force1.Description.Contains(@"Fsc-hs-s"))
                 {
-                    loadSet.Fsc_s.Description = loadSet.Fsc_s.Description + " on the hopper, Fsc-hs-s ";
+                    loadSet.Force1.Description = loadSet.Force1.Description + " on the hopper, Fsc-hs-s ";
                 }
-                if (!loadSet.Fsc_d.Description.Contains(@"Fsc-hs-d"))
+                if (!loadSet.Force2.Description.Contains(@"Fsc-hs-d"))
                 {
-                    loadSet.Fsc_d.Description = loadSet.Fsc_d.Description + " on the hopper, Fsc-hs-d ";
+                    loadSet.Force2.Description = loadSet.Force2.Description + " on the hopper, Fsc-hs-d ";
                 }
-                if (!loadSet.Fsc.Description.Contains(@"due to steel coil cargo"))
+                if (!loadSet.TotalForce.Description.Contains(@"due to steel coil cargo"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " due to steel coil cargo, Fsc-hs ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-hs ";
                 }
-                else if (!loadSet.Fsc.Description.Contains(@"Fsc-hs"))
+                else if (!loadSet.TotalForce.Description.Contains(@"Fsc-hs"))
                 {
-                    loadSet.Fsc.Description = loadSet.Fsc.Description + " , Fsc-hs ";
+                    loadSet.TotalForce.Description = loadSet.TotalForce.Description + " , Fsc-hs ";
                 }
                 sm_ForceDecTable[ForceType.Static_D_H].Invoke(this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
             //Static & dynamic loads
-            else if (loadSet.LoadSetID.HasFlag(ForceType.Static_Dynamic) && sm_ForceDecTable.ContainsKey(ForceType.Static_Dynamic))
+            else if (loadSet.ForceFlag.HasFlag(ForceType.Static_Dynamic) && sm_ForceDecTable.ContainsKey(ForceType.Static_Dynamic))
             {
                 sm_ForceDecTable[ForceType.Static_Dynamic].Invoke(this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
 
             //Show Static , Dynamic force
-            LogEngine.Log(string.Format("\r\n Static Force:{0}", Core.CastTo<double>(loadSet.Fsc_s)));
-            LogEngine.Log(string.Format("Dynamic Force:{0}", Core.CastTo<double>(loadSet.Fsc_d)));
-            LogEngine.Log(string.Format("Total Force:{0}", Core.CastTo<double>(loadSet.Fsc)));
+            LogEngine.Log(string.Format("\r\n Static Force:{0}", Core.CastTo<double>(loadSet.Force1)));
+            LogEngine.Log(string.Format("Dynamic Force:{0}", Core.CastTo<double>(loadSet.Force2)));
+            LogEngine.Log(string.Format("Total Force:{0}", Core.CastTo<double>(loadSet.TotalForce)));
             LogEngine.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation ended ***\r\n", loadCase));
         }
 
@@ -380,7 +380,7 @@ namespace Csrs.RuleEngine
                         fschssFinalResult = CoefFsc.GetFschss(Core.CastTo<double>(loadSet.SteelCoil.ThetaH), Core.CastTo<double>(loadSet.SteelCoil.Mschs));
                     }
                 }
-                loadSet.Fsc_s.Value = fschssFinalResult;
+                loadSet.Force1.Value = fschssFinalResult;
                 LogEngine.Log(string.Format("\r\n  fschss : {0}, mschs: {1}", fschssFinalResult, Core.CastTo<double>(loadSet.SteelCoil.Mschs)));
                 // The intermediate values only record inputs for the report. They run after the
                 // value is assigned, so they never change the result.
@@ -393,19 +393,19 @@ namespace Csrs.RuleEngine
 
                 if (Composite.IntermediateCalc)
                 {
-                    loadSet.Fsc.Reference = "1-4-6/4.2.2";
-                    loadSet.Fsc_s.Reference = "1-4-6/4.3.2";
+                    loadSet.TotalForce.Reference = "1-4-6/4.2.2";
+                    loadSet.Force1.Reference = "1-4-6/4.3.2";
 
                     // Fsc's intermediate list is cleared before it is filled again, so repeated
                     // calls do not pile up duplicate entries. Fsc_s is not cleared here; the table
                     // entries clear it before calling.
-                    if (loadSet.Fsc.IntermediateValues != null)
-                        loadSet.Fsc.IntermediateValues.Clear();
+                    if (loadSet.TotalForce.IntermediateValues != null)
+                        loadSet.TotalForce.IntermediateValues.Clear();
 
-                    loadSet.Fsc.AddIntermediateValue(loadSet.Fsc_s, "1-4-6/4.3.1", "");
-                    loadSet.Fsc_s.AddIntermediateValue(loadSet.SteelCoil.Mschs, "1-4-6/4.3.2", "");
-                    loadSet.Fsc_s.AddIntermediateValue(loadSet.SteelCoil.ThetaH, "1-4-6/Symbols", "");
-                    loadSet.Fsc_s.AddIntermediateValue(new IntermediateValue(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                    loadSet.TotalForce.AddIntermediateValue(loadSet.Force1, "1-4-6/4.3.1", "");
+                    loadSet.Force1.AddIntermediateValue(loadSet.SteelCoil.Mschs, "1-4-6/4.3.2", "");
+                    loadSet.Force1.AddIntermediateValue(loadSet.SteelCoil.ThetaH, "1-4-6/Symbols", "");
+                    loadSet.Force1.AddIntermediateValue(new IntermediateValue(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 }
             }
 
@@ -477,7 +477,7 @@ namespace Csrs.RuleEngine
                         SetSteelCoilLoadCase(loadCaseForSteelCoil, loadset);
                         // The static part is stored before Fschs is computed, because GetFschs
                         // reads it back from loadset.Fsc_s.
-                        loadset.Fsc_s.Value = CoefFsc.GetFschss(Core.CastTo<double>(loadset.SteelCoil.ThetaH), Core.CastTo<double>(loadset.SteelCoil.Mschs));
+                        loadset.Force1.Value = CoefFsc.GetFschss(Core.CastTo<double>(loadset.SteelCoil.ThetaH), Core.CastTo<double>(loadset.SteelCoil.Mschs));
                         // The dynamic result has to be ready before the total, since it is passed
                         // into GetFschs.
                         fschsdFinalResult = CoefFsc.GetFschsd(Core.CastTo<double>(loadset.SteelCoil.Epsilon), Core.CastTo<double>(loadset.SteelCoil.Mschs), CoefficientCyr,
@@ -485,7 +485,7 @@ namespace Csrs.RuleEngine
                                                 Core.CastTo<double>(loadset.SteelCoil.Zgsc), Core.CastTo<double>(loadset.SteelCoil.ThetaH), CoefficientCys,
                                                 Core.CastTo<double>(acceleration.Asway));
                         fschsFinalResult = CoefFsc.GetFschs(Core.CastTo<double>(loadset.SteelCoil.ThetaH), Core.CastTo<double>(loadset.SteelCoil.Epsilon), CoefficientCyg, theta,
-                                                CoefficientCxg, Core.CastTo<double>(acceleration.Phi), Core.CastTo<double>(loadset.Fsc_s), fschsdFinalResult);
+                                                CoefficientCxg, Core.CastTo<double>(acceleration.Phi), Core.CastTo<double>(loadset.Force1), fschsdFinalResult);
                         if (Composite.IntermediateCalc)
                         {
                             loadset.SteelCoil.Zgsc.AddIntermediateValue(HeightOfDoubleBottom, "1-4-6/Symbols", "");
@@ -498,8 +498,8 @@ namespace Csrs.RuleEngine
                 // Both values default to 0.0, so strakes that are not hopper plating, or sections
                 // with no longitudinal bulkhead, end with zero dynamic and total force. Fsc_s then
                 // keeps whatever it held before this call.
-                loadset.Fsc_d.Value = fschsdFinalResult;
-                loadset.Fsc.Value = fschsFinalResult;
+                loadset.Force2.Value = fschsdFinalResult;
+                loadset.TotalForce.Value = fschsFinalResult;
                 LogEngine.Log(string.Format("\r\n  Bh : {0}, BIb : {1}, Hhpl : {2}, epcelon : {3}, ygsc : {4}, zgsc : {5}, phi : {6}, theta : {7}, Ttheta : {8}, asway : {9}, R : {10}, aR : {11}, thetah : {12}  " + "\r\n",
                    bh_OmegaH, bh_BIb, bh_Hhpl,
                    Core.CastTo<double>(loadset.SteelCoil.Epsilon), Core.CastTo<double>(loadset.SteelCoil.Ygsc), Core.CastTo<double>(loadset.SteelCoil.Zgsc),

@@ -166,9 +166,9 @@ namespace Csrs.RuleEngine
         public void Calculate(IStructureType structure)
         {
             PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
-            CwCalc(ppModel.LengthBetweenPerpendicular.Value);
-            Fnl(structure.AssessmentType.Value, ppModel.BlockCoefficient.Value);
-            FmCalc(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendicular.Value);
+            CwCalc(ppModel.LengthBetweenPerpendiculars.Value);
+            Fnl(structure.AssessmentType.Value, ppModel.BlockCoeff.Value);
+            FmCalc(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
             m_designBM = new Dictionary<EnumDesignLoadScenario, TotalBMItem>();
             CalculateDesignBendingMoment(structure);
             CalculateLoadDependents(structure.SectionId.Value);
@@ -181,7 +181,7 @@ namespace Csrs.RuleEngine
             PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
             if (loadSet.LoadType == LoadType.Design)
             {
-                HorizontalWaveBM_Mwh(ppModel.LengthBetweenPerpendicular.Value, loadSet.Tlc.Value, ppModel.BlockCoefficient.Value, loadSet.DesignLoadScenario.Value, structure.AssessmentType.Value, structure.Section_X.X.Value);
+                HorizontalWaveBM_Mwh(ppModel.LengthBetweenPerpendiculars.Value, loadSet.Draught.Value, ppModel.BlockCoeff.Value, loadSet.LoadScenario.Value, structure.AssessmentType.Value, structure.Section_X.X.Value);
                 // Replaces the attribute instance shared with m_bendingMomentInfo, so later
                 // updates there show through Cw.
                 Cw = m_bendingMomentInfo.Cw;
@@ -189,7 +189,7 @@ namespace Csrs.RuleEngine
         }
         public void CalculateLoadCaseDependents(IStructureType structure, LoadSet loadSet, EnumLoadCase loadCase)
         {
-            FbetaCalc(structure.AssessmentType.Value, loadSet.DesignLoadScenario.Value, loadCase);
+            FbetaCalc(structure.AssessmentType.Value, loadSet.LoadScenario.Value, loadCase);
         }
         public void CwCalc(double l)
         {
@@ -256,12 +256,12 @@ namespace Csrs.RuleEngine
         public virtual void HorizontalWaveBM_Mwh(double l, double tlc, double cb, EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, double X)
         {
             double fwh = 0;
-            fwh = Fwh(tlc, m_ppmodel.LengthbetweenPP.Value);
+            fwh = Fwh(tlc, m_ppmodel.LengthBetweenPerpendiculars.Value);
             FpCalc(assessmentType, loadScenario, fwh, l);
             m_bendingMomentInfo.Update(l);
             FmCalc(X, l);
             m_bendingMomentInfo.Fm.Value = this.Fm.Value;
-            fwh = Fwh(tlc, m_ppmodel.LengthbetweenPP.Value);
+            fwh = Fwh(tlc, m_ppmodel.LengthBetweenPerpendiculars.Value);
             m_bendingMomentInfo.Fwh.Value = fwh;
             this.Mwh.Value = m_bendingMomentInfo.BMMwhLC(loadScenario, assessmentType, l, tlc, cb);
         }
@@ -321,7 +321,7 @@ namespace Csrs.RuleEngine
             PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
             // The x/L ratio is the key used to find user bending-moment rows. Example: x 120 m
             // with L 240 m gives 0.5.
-            _xlRatio = structure.Section_X.X.Value / ppModel.LengthBetweenPerpendicular.Value;
+            _xlRatio = structure.Section_X.X.Value / ppModel.LengthBetweenPerpendiculars.Value;
             try
             {
                 if (bMModel.BMOutputs[bMModel.CrtIndex] != null)
@@ -350,8 +350,8 @@ namespace Csrs.RuleEngine
                         // Cw and the fnl factors are worked out and pushed to the model only on
                         // the interpolation path. With an exact row, bMModel keeps whatever values
                         // it already had.
-                        m_bendingMoment.CalculateCw(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendicular.Value);
-                        m_bendingMoment.CalculateFnl(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendicular.Value);
+                        m_bendingMoment.CalculateCw(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
+                        m_bendingMoment.CalculateFnl(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
                         bMModel.Cw.Value = m_bendingMoment.Cw.Value;
                         bMModel.FnlHog.Value = m_bendingMoment.FnlHog.Value;
                         bMModel.FnlSag.Value = m_bendingMoment.FnlSag.Value;
@@ -479,7 +479,7 @@ namespace Csrs.RuleEngine
                 // Still-water nodes always show f_m as 1. The Fm argument is not used here.
                 DataAttribute<double> fm = new DataAttribute<double>(1, "Coefficient, f_m", "-");
                 DataAttribute<double> fs = new DataAttribute<double>(Fsw, "Distribution factor along the ship length, f_sw", "-");
-                double _xlRatio = structure.Section_X.X.Value / ppModel.LengthBetweenPerpendicular.Value;
+                double _xlRatio = structure.Section_X.X.Value / ppModel.LengthBetweenPerpendiculars.Value;
 
                 // An exact table row supplies its own f_sw, which replaces the Fsw argument.
                 if (designBendingMoment != null)
@@ -487,7 +487,7 @@ namespace Csrs.RuleEngine
                     fs.Value = designBendingMoment.Fsw.Value;
                 }
                 fs.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
-                fs.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                fs.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 // Descriptions are built by appending text, so every call on the same TotalBMItem
                 // adds another suffix.
                 m_designBM[loadScenario].Hogging.Description = "Permissible bending moment in Hogging conditions, " + (Common.Localisation.LocalisationEmbedded.GetLocalizedString("Csrs.Resources.RuleSymbols", loadScenario.ToString() + "MswHog"));
@@ -504,17 +504,17 @@ namespace Csrs.RuleEngine
                 {
                     m_designBM[loadScenario].Sagging.AddTreeChild(fs, tooltip221);
                     m_designBM[loadScenario].Sagging.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
                 if (m_designBM[loadScenario].Hogging.TreeChild == null)
                 {
                     m_designBM[loadScenario].Hogging.AddTreeChild(fs, tooltip221);
                     m_designBM[loadScenario].Hogging.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
 
                 if (designBendingMoment == null && bmHigh != null && bmLow != null)
@@ -552,12 +552,12 @@ namespace Csrs.RuleEngine
                     mswHogUser.AddTreeChild(mswHog1, tooltip222);
                     mswHogUser.AddTreeChild(x2, tooltip222);
                     mswHogUser.AddTreeChild(mswHog2, tooltip222);
-                    mswHogUser.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                    mswHogUser.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                     mswSagUser.AddTreeChild(x1, tooltip222);
                     mswSagUser.AddTreeChild(mswSag1, tooltip222);
                     mswSagUser.AddTreeChild(x2, tooltip222);
                     mswSagUser.AddTreeChild(mswSag2, tooltip222);
-                    mswSagUser.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                    mswSagUser.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                     m_designBM[loadScenario].Hogging.AddTreeChild(mswHogUser, tooltip311);
                     m_designBM[loadScenario].Sagging.AddTreeChild(mswSagUser, tooltip311);
                     // Damage control and flooding at sea also show the seagoing moment. That
@@ -577,12 +577,12 @@ namespace Csrs.RuleEngine
                         mswHogSeagoing.AddTreeChild(seagoingHog1, tooltip222);
                         mswHogSeagoing.AddTreeChild(seagoingX2, tooltip222);
                         mswHogSeagoing.AddTreeChild(seagoingHog2, tooltip222);
-                        mswHogSeagoing.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                        mswHogSeagoing.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                         mswSagSeagoing.AddTreeChild(seagoingX1, tooltip222);
                         mswSagSeagoing.AddTreeChild(seagoingSag1, tooltip222);
                         mswSagSeagoing.AddTreeChild(seagoingX2, tooltip222);
                         mswSagSeagoing.AddTreeChild(seagoingSag2, tooltip222);
-                        mswSagSeagoing.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                        mswSagSeagoing.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                         m_designBM[loadScenario].Hogging.AddTreeChild(mswHogSeagoing, tooltip311);
                         m_designBM[loadScenario].Sagging.AddTreeChild(mswSagSeagoing, tooltip311);
                     }
@@ -591,29 +591,29 @@ namespace Csrs.RuleEngine
                 {
                     m_designBM[loadScenario].MswHogMin.AddTreeChild(fs, tooltip221);
                     m_designBM[loadScenario].MswHogMin.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                     m_designBM[loadScenario].MswHogMin.AddTreeChild(m_designBM[loadScenario].Mfp, "1-4-4/3.1");
                 }
                 if (m_designBM[loadScenario].MswSagMin.TreeChild == null)
                 {
                     m_designBM[loadScenario].MswSagMin.AddTreeChild(fs, tooltip221);
                     m_designBM[loadScenario].MswSagMin.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                     m_designBM[loadScenario].MswSagMin.AddTreeChild(m_designBM[loadScenario].MFn, "1-4-4/3.1");
                 }
 
                 if (designBendingMoment != null && designBendingMoment.Fsw.TreeChild == null)
                 {
                     designBendingMoment.Fsw.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
-                    designBendingMoment.Fsw.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                    designBendingMoment.Fsw.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 }
                 if (currentBendingMomentModel.Cw.TreeChild == null)
                 {
-                    currentBendingMomentModel.Cw.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                    currentBendingMomentModel.Cw.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 }
                 // The f_p shown for the Mfp/MFn nodes is fixed at 1.
                 DataAttribute<double> fp = new DataAttribute<double>(1, "Coefficient, f_p", "-");
@@ -623,9 +623,9 @@ namespace Csrs.RuleEngine
                     m_designBM[loadScenario].Mfp.AddTreeChild(fm, tooltipsw31);
                     m_designBM[loadScenario].Mfp.AddTreeChild(fp, tooltipsw31);
                     m_designBM[loadScenario].Mfp.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
                 if (m_designBM[loadScenario].MFn.TreeChild == null)
                 {
@@ -633,9 +633,9 @@ namespace Csrs.RuleEngine
                     m_designBM[loadScenario].MFn.AddTreeChild(fm, tooltipsw31);
                     m_designBM[loadScenario].MFn.AddTreeChild(fp, tooltipsw31);
                     m_designBM[loadScenario].MFn.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
             }
 
@@ -661,7 +661,7 @@ namespace Csrs.RuleEngine
                 const string tooltip222 = "1-4-4/2.2.2";
                 DataAttribute<double> fm = new DataAttribute<double>(Fm, "Coefficient, f_m", "-");
                 fm.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
-                fm.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                fm.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
 
                 // f_p defaults to 0 when the model has no Ft entry for this scenario.
                 DataAttribute<double> fp = new DataAttribute<double>(0, "Coefficient, f_p", "-");
@@ -686,9 +686,9 @@ namespace Csrs.RuleEngine
 
                     m_designBM[loadScenario].MwvHog.AddTreeChild(fp, tooltipsw31);
                     m_designBM[loadScenario].MwvHog.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].MwvHog.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].MwvHog.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].MwvHog.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].MwvHog.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MwvHog.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MwvHog.AddTreeChild(ppModel.BlockCoeff, tooltip311);
 
                 }
                 if (m_designBM[loadScenario].MwvSag.TreeChild == null)
@@ -699,7 +699,7 @@ namespace Csrs.RuleEngine
                     if (currentBendingMomentModel.FnlSag.TreeChild == null)
                     {
                         currentBendingMomentModel.FnlSag.Description = "Coefficient,fnl-vs";
-                        currentBendingMomentModel.FnlSag.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                        currentBendingMomentModel.FnlSag.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                     }
                     if (designBendingMoment != null)
                     {
@@ -711,20 +711,20 @@ namespace Csrs.RuleEngine
                     }
                     m_designBM[loadScenario].MwvSag.AddTreeChild(fp, tooltipsw31);
                     m_designBM[loadScenario].MwvSag.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].MwvSag.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
-                    m_designBM[loadScenario].MwvSag.AddTreeChild(ppModel.Breadth, tooltip311);
-                    m_designBM[loadScenario].MwvSag.AddTreeChild(ppModel.BlockCoefficient, tooltip311);
+                    m_designBM[loadScenario].MwvSag.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MwvSag.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MwvSag.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
 
                 if (designBendingMoment != null && designBendingMoment.Fm.TreeChild == null)
                 {
                     designBendingMoment.Fm.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
-                    designBendingMoment.Fm.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                    designBendingMoment.Fm.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 }
 
                 if (currentBendingMomentModel.Cw.TreeChild == null)
                 {
-                    currentBendingMomentModel.Cw.AddTreeChild(ppModel.LengthBetweenPerpendicular, tooltip311);
+                    currentBendingMomentModel.Cw.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 }
             }
             catch (Exception e)
@@ -753,7 +753,7 @@ namespace Csrs.RuleEngine
             MwvLC.Value = 0;
             MwhLC.Value = 0;
 
-            CalculationLogger.Instance.LogMessage(string.Format("LoadSet:{0},LoadScenario:{1}", loadSet.LoadSetId.Value, loadSet.DesignLoadScenario.Value), EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
+            CalculationLogger.Instance.LogMessage(string.Format("LoadSet:{0},LoadScenario:{1}", loadSet.Id.Value, loadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
 
             PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
             double mswHog = 0;
@@ -763,28 +763,28 @@ namespace Csrs.RuleEngine
 
             // A scenario without an entry in m_designBM keeps all moments at 0. Values not marked
             // as calculated also fall back to 0.
-            if (m_designBM.ContainsKey(loadSet.DesignLoadScenario.Value))
+            if (m_designBM.ContainsKey(loadSet.LoadScenario.Value))
             {
-                mwvHog = m_designBM[loadSet.DesignLoadScenario.Value].MwvHog.IsCalculated ? m_designBM[loadSet.DesignLoadScenario.Value].MwvHog.Value : mwvHog;
-                mwvSag = m_designBM[loadSet.DesignLoadScenario.Value].MwvSag.IsCalculated ? m_designBM[loadSet.DesignLoadScenario.Value].MwvSag.Value : mwvSag;
+                mwvHog = m_designBM[loadSet.LoadScenario.Value].MwvHog.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MwvHog.Value : mwvHog;
+                mwvSag = m_designBM[loadSet.LoadScenario.Value].MwvSag.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MwvSag.Value : mwvSag;
 
                 // The flooded-part LC3 load set under damage control takes its still-water moments
                 // from the flooding-at-sea scenario, which must then be in m_designBM.
-                if (loadSet.DesignLoadScenario.Value == EnumDesignLoadScenario.SurveyDamageControlCondition && loadSet.LoadSetId.Value == EnumLoadSetId.FloodedPartInPlayLC3)
+                if (loadSet.LoadScenario.Value == EnumDesignLoadScenario.SurveyDamageControlCondition && loadSet.Id.Value == EnumLoadSetId.FloodedPartInPlayLC3)
                 {
                     mswHog = m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswHog.IsCalculated ? m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswHog.Value : mswHog;
                     mswSag = m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswSag.IsCalculated ? m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswSag.Value : mswSag;
                 }
                 else
                 {
-                    mswHog = m_designBM[loadSet.DesignLoadScenario.Value].MswHog.IsCalculated ? m_designBM[loadSet.DesignLoadScenario.Value].MswHog.Value : mswHog;
-                    mswSag = m_designBM[loadSet.DesignLoadScenario.Value].MswSag.IsCalculated ? m_designBM[loadSet.DesignLoadScenario.Value].MswSag.Value : mswSag;
+                    mswHog = m_designBM[loadSet.LoadScenario.Value].MswHog.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MswHog.Value : mswHog;
+                    mswSag = m_designBM[loadSet.LoadScenario.Value].MswSag.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MswSag.Value : mswSag;
                 }
             }
             // Both calls also overwrite MwvLC/MwhLC, so after this method those hold the sagging
             // call's values.
-            SigmHgHog.Value = SigmaHgHogSag(mswHog, mwvHog, mwvSag, hullGirderInterm.AssessmentType.Value, loadSet.DesignLoadScenario.Value, loadSet.LoadType, true, ppModel.LengthBetweenPerpendicular.Value, ppModel.Breadth.Value, ppModel.BlockCoefficient.Value, hullGirderInterm.CalculationPoint.X.Value, hullGirderInterm.CalculationPoint.Y.Value, hullGirderInterm.CalculationPoint.Z.Value, hullGirderInterm.ZNAHG.Value, hullGirderInterm.RowISigmaHGIynmSMm4.Value, hullGirderInterm.ZNMin.Value, cwv, cwh);
-            SigmHgSag.Value = SigmaHgHogSag(mswSag, mwvHog, mwvSag, hullGirderInterm.AssessmentType.Value, loadSet.DesignLoadScenario.Value, loadSet.LoadType, false, ppModel.LengthBetweenPerpendicular.Value, ppModel.Breadth.Value, ppModel.BlockCoefficient.Value, hullGirderInterm.CalculationPoint.X.Value, hullGirderInterm.CalculationPoint.Y.Value, hullGirderInterm.CalculationPoint.Z.Value, hullGirderInterm.ZNAHG.Value, hullGirderInterm.RowISigmaHGIynmSMm4.Value, hullGirderInterm.ZNMin.Value, cwv, cwh);
+            SigmHgHog.Value = SigmaHgHogSag(mswHog, mwvHog, mwvSag, hullGirderInterm.AssessmentType.Value, loadSet.LoadScenario.Value, loadSet.LoadType, true, ppModel.LengthBetweenPerpendiculars.Value, ppModel.MouldedBreadth.Value, ppModel.BlockCoeff.Value, hullGirderInterm.CalculationPoint.X.Value, hullGirderInterm.CalculationPoint.Y.Value, hullGirderInterm.CalculationPoint.Z.Value, hullGirderInterm.ZNAHG.Value, hullGirderInterm.RowISigmaHGIynmSMm4.Value, hullGirderInterm.ZNMin.Value, cwv, cwh);
+            SigmHgSag.Value = SigmaHgHogSag(mswSag, mwvHog, mwvSag, hullGirderInterm.AssessmentType.Value, loadSet.LoadScenario.Value, loadSet.LoadType, false, ppModel.LengthBetweenPerpendiculars.Value, ppModel.MouldedBreadth.Value, ppModel.BlockCoeff.Value, hullGirderInterm.CalculationPoint.X.Value, hullGirderInterm.CalculationPoint.Y.Value, hullGirderInterm.CalculationPoint.Z.Value, hullGirderInterm.ZNAHG.Value, hullGirderInterm.RowISigmaHGIynmSMm4.Value, hullGirderInterm.ZNMin.Value, cwv, cwh);
 
 
             // On equal magnitudes the sagging stress is kept.

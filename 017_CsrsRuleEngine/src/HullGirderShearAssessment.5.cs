@@ -101,8 +101,8 @@ namespace Csrs.RuleEngine
                 var mqswMinNeg = new DataAttribute<double>(bracket._high.ShearForceValues.GetByScenario(design).QswNeg.Value);
                 // The wave shear forces are recomputed at the section's own X, not taken from
                 // either station.
-                m_qwvPos = m_shearForce.GetWaveShearForce(AssessmentType.YieldStrength, design, m_ppmodel.Lbp.Value, m_ppmodel.B.Value, m_ppmodel.ScantlingDraft.Value, m_currentSection.X.Value, true);
-                m_qwvNeg = m_shearForce.GetWaveShearForce(AssessmentType.YieldStrength, design, m_ppmodel.Lbp.Value, m_ppmodel.B.Value, m_ppmodel.ScantlingDraft.Value, m_currentSection.X.Value, false);
+                m_qwvPos = m_shearForce.GetWaveShearForce(AssessmentType.YieldStrength, design, m_ppmodel.LengthBetweenPerpendiculars.Value, m_ppmodel.MouldedBreadth.Value, m_ppmodel.ScantlingDraught.Value, m_currentSection.X.Value, true);
+                m_qwvNeg = m_shearForce.GetWaveShearForce(AssessmentType.YieldStrength, design, m_ppmodel.LengthBetweenPerpendiculars.Value, m_ppmodel.MouldedBreadth.Value, m_ppmodel.ScantlingDraught.Value, m_currentSection.X.Value, false);
 
                 // The values are interpolated linearly between the two station X values. For
                 // example, with LowRange at X 0.40 holding 1000 kN and _high at X 0.50 holding
@@ -200,7 +200,7 @@ namespace Csrs.RuleEngine
                 }
                 // The minimum is interpolated between the aft bulkhead (mqswMaxPos2) and the
                 // forward bulkhead (mqswMaxPos1) at the section X.
-                m_qswMinPos.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.Lbp.Value, qswMinNegFrameCentreline / m_ppmodel.Lbp.Value, mqswMaxPos2.Value, mqswMaxPos1.Value, m_currentSection.X.Value));
+                m_qswMinPos.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, qswMinNegFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, mqswMaxPos2.Value, mqswMaxPos1.Value, m_currentSection.X.Value));
 
                 if (QswMinNegValues.ContainsKey(bracket._high.PositionID.Value))
                 {
@@ -211,7 +211,7 @@ namespace Csrs.RuleEngine
                     mqswMaxNeg2 = QswMinNegValues[bracket.LowRange.PositionID.Value];
                 }
                 // The negative minimum uses the same two bulkhead abscissae as the positive one.
-                m_qswMinNeg.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.Lbp.Value, qswMinNegFrameCentreline / m_ppmodel.Lbp.Value, mqswMaxNeg2.Value, mqswMaxNeg1.Value, m_currentSection.X.Value));
+                m_qswMinNeg.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, qswMinNegFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, mqswMaxNeg2.Value, mqswMaxNeg1.Value, m_currentSection.X.Value));
             }
             // The permissible positive force is the larger of the interpolated value and the
             // bulkhead minimum.

@@ -98,7 +98,7 @@ namespace Csrs.RuleEngine
             // above; SetCalcUnitReference must run first or a stale reference is used.
             var fs = intPressure.CalculatePressureStatic(intermediatePressure.LCP.Z.Value, CalculationUnitReference.Value);
 
-            loadSet.InternalStaticPressure.ReferDependent(InternalStaticPressureType.IP);
+            loadSet.IntPressure1.ReferDependent(InternalStaticPressureType.IP);
             loadSet.Pfs.Document("1-4-6/1.4.1");
 
             // The symbol is appended only once, so repeated calls over several load sets do not
@@ -197,14 +197,14 @@ namespace Csrs.RuleEngine
             pressureCalc.compartment.Area = CalculatePressurePoints(pressureCalc.compartment.Geometry, acceleration.Evaluation, pressureCalc.compartment.SoundingPipeArea,
                 out Aa, out vjPoints);
 
-            loadSet.FullL.Value = CalculateFullLongitudinal(
+            loadSet.Fulll.Value = CalculateFullLongitudinal(
                 intermediatePressure.LCB.Position,
                 pressureType,
                 pressureCalc.compartment.ReferencePoint.Z.Value,
                 intermediatePressure.LCP.Z.Value,
                 packingAreaRatio,
                 acceleration.Ax.Value);
-            loadSet.FullT.Value = CalculateFullTransverse(
+            loadSet.Fullt.Value = CalculateFullTransverse(
                 intermediatePressure.LCB.Position,
                 pressureType,
                 pressureCalc.compartment.ReferencePoint.Z.Value,
@@ -235,16 +235,16 @@ namespace Csrs.RuleEngine
                 hullGirderLoads.Draught.Value,
                 intPressure.OverflowHeight.Value,
                 rho,
-                loadSet.FullL.Value,
-                loadSet.FullT.Value);
+                loadSet.Fulll.Value,
+                loadSet.Fullt.Value);
 
             Log.AddDebug($"\r\nReference Point coordinates: x:{pressureCalc.compartment.ReferencePoint.X.Value},"
                 + $" y:{pressureCalc.compartment.ReferencePoint.Y.Value}, z:{pressureCalc.compartment.ReferencePoint.Z.Value}",
                 EnumCategory.General, EnumPriority.Low);
-            Log.AddDebug($"Full_L:{loadSet.FullL.Value}, Full_T:{loadSet.FullT.Value}",
+            Log.AddDebug($"Full_L:{loadSet.Fulll.Value}, Full_T:{loadSet.Fullt.Value}",
                 EnumCategory.General, EnumPriority.Low);
 
-            loadSet.InternalDynamicPressure.AddTraceUsage(InternalDynamicPressureType.PldX);
+            loadSet.IntPressure2.AddTraceUsage(InternalDynamicPressureType.PldX);
 
             loadSet.Pld.Document("1-4-6/1.3.1");
             // Same one-time append guard as for P_fs, keeping the symbol from repeating across
@@ -256,7 +256,7 @@ namespace Csrs.RuleEngine
 
             // The impact special load case trail is built only when the dynamic pressure has no
             // trail yet, so it is formed once per load set.
-            if (Composite.IntermediateCalc == true && loadSet.InternalDynamicPressure.Trail == null)
+            if (Composite.IntermediateCalc == true && loadSet.IntPressure2.Trail == null)
             {
                 DynamicPressureForImpactSpecialLoadCases_1_2_9(loadSet, hullGirderLoads, acceleration, pressureCalc.compartment, intermediatePressure);
             }

@@ -60,9 +60,9 @@ namespace Csrs.RuleEngine
             // written to the load set below.
             compartment.SetBndryAndMidPoint_xCoordinate(CalcCompartmentDistanceFromAP(compartment.CompartmentDefaultOffsetPoint, acceleration.X, compartment.Xcoord, out x_bhd, out listOfPg));
 
-            loadSet.Full_L.Value = FM_IP(intermediatePressure.LoadCondition.Draught, compartment.CargoContent.ContentType, compartment.ReferencePoint.Z.Value,
+            loadSet.Fulll.Value = FM_IP(intermediatePressure.LoadCondition.Draught, compartment.CargoContent.ContentType, compartment.ReferencePoint.Z.Value,
                 intermediatePressure.LoadPoint.Z.Value, _intPfd, acceleration.LongitudinalAcc.Value);
-            loadSet.Full_T.Value = FT_IP(intermediatePressure.LoadCondition.Draught, compartment.CargoContent.ContentType, compartment.ReferencePoint.Z.Value,
+            loadSet.Fullt.Value = FT_IP(intermediatePressure.LoadCondition.Draught, compartment.CargoContent.ContentType, compartment.ReferencePoint.Z.Value,
                 intermediatePressure.LoadPoint.Z.Value, _hcvPg, acceleration.TransverseAcc.Value);
             loadSet.XReference.Value = XReference.Value;
             loadSet.XBhd.Value = x_bhd;
@@ -70,7 +70,7 @@ namespace Csrs.RuleEngine
             // The P values for Tb are set before IntPressureFd runs.
             SetPValues(intermediatePressure.PressureCondition.Tb);
             double _pfd = intPressure.IntPressureFd(intermediatePressure.LoadPoint, compartment.ReferencePoint, acceleration.X, hullGirderLoads.FsCr.Value,
-                loadSet.Full_L.Value, loadSet.Full_T.Value, ReferenceDepth.Value);
+                loadSet.Fulll.Value, loadSet.Fullt.Value, ReferenceDepth.Value);
             loadSet.Pfd.DynamicPressureType = InternalDynamicPressureType.Spl;
             loadSet.PfdDescription.RuleReference = "1-4-6/1.5.1";
             // The definition text is only appended when it lacks the marker, so repeated calls do
@@ -92,7 +92,7 @@ namespace Csrs.RuleEngine
                 compartment.ReferencePoint.Z.Value),
                 EnumCategory.Information, EnumPriority.High);
 
-            Log(string.Format("Full_L:{0}, Full_T:{1}", loadSet.Full_L.Value, loadSet.Full_T.Value), EnumCategory.Information, EnumPriority.High);
+            Log(string.Format("Full_L:{0}, Full_T:{1}", loadSet.Fulll.Value, loadSet.Fullt.Value), EnumCategory.Information, EnumPriority.High);
 
             Log(string.Format("Pressure (Pfd) : {0}", _pfd), EnumCategory.Information, EnumPriority.High);
 

@@ -87,7 +87,7 @@ namespace Csrs.RuleEngine
             {
                 var eLoadCondition = Eca2eCrmHelper.getLoadingCondition(loadSet.LoadConditionName);
                 var assessmentType = CommonHelper.IsIACS(intermediatePressure.LocationType);
-                var designLoadScenario = VeryConvert.StrToDesignLoadScenario(loadSet.DesignLoadScenario);
+                var designLoadScenario = VeryConvert.StrToDesignLoadScenario(loadSet.LoadScenario);
                 var classNotation = VeryConvert.AssesstypeToClassNotation(VeryServer.GetContext().PrincipleProperties);
                 VESSEL_DATA[] intactVesselData = VeryServer.ItemList;
                 STRUCTURAL_WORK[] intactPArrayArray = VeryServer.pArray;

@@ -53,8 +53,8 @@ namespace Csrs.RuleEngine
                     // Load sets are numbered from 1 and index CHLoadChanes from 0, so load set 1
                     // uses entry 0; a number past the list size throws and ends up in the catch
                     // below.
-                    chLoadCondition = additionalHold.CHLoadChanes[loadSet.Number - 1];
-                    eLoadingCondition = loadSet.LoadingCondition.Value;
+                    chLoadCondition = additionalHold.CHLoadChanes[loadSet.LoadSetIndex - 1];
+                    eLoadingCondition = loadSet.LoadCondition.Value;
                     loadSet.Values.RBC.Val = chLoadCondition.RelativeDensity.Val;
                     // A relative density of zero leaves angle of repose, Zc and Kc unchanged on
                     // the load set, so the pressure comes out from earlier values or zero.
@@ -142,7 +142,7 @@ namespace Csrs.RuleEngine
             {
                 // Load set number 0 takes its values from the additional hold rule; any other
                 // number takes them from that hold's load condition list.
-                if (loadSet.Number == 0)
+                if (loadSet.LoadSetIndex == 0)
                 {
                     CHRuleDefine rule = (CHRuleDefine)m_nonRuleMgr.AdditionalHoldManager.GetAdditionalHoldInfo(intermediatePressure.Compartment.Stiffener, true);
                     // With no rule found, the head stays zero for load set 0.

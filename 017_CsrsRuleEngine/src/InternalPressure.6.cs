@@ -49,13 +49,13 @@ namespace Csrs.RuleEngine
                 {
                     SetNonRuleParameters(intermediatePressure, compartment, loadSet);
                 }
-                if (loadSet.LoadingCondition.ConditionType == EnumLoadingCondition.HoldFlood
-                    || loadSet.LoadingCondition.ConditionType == EnumLoadingCondition.MaxDraught3)
+                if (loadSet.LoadCondition.ConditionType == EnumLoadingCondition.HoldFlood
+                    || loadSet.LoadCondition.ConditionType == EnumLoadingCondition.MaxDraught3)
                 {
                     // The Z coordinate is built from the length between perpendiculars divided by
                     // 1000, plus half the bulk cargo length. For example, 200000 / 1000 + 30 / 2 =
                     // 215.
-                    length = (m_dataQueryAPI.GetLengthBetweenPerpendiculars(intermediatePressure.DataSource.ID) / 1000d) + loadSet.BulkCargo.Length.Value / 2d;
+                    length = (m_dataQueryAPI.GetLengthBetweenPerpendiculars(intermediatePressure.DataSource.ID) / 1000d) + loadSet.DryBulkCargo.Length.Value / 2d;
                     Point3D PointXYZ = new Point3D();
                     PointXYZ.X.Value = xg;
                     PointXYZ.Y.Value = yg;
@@ -70,10 +70,10 @@ namespace Csrs.RuleEngine
                 ax = acceleration.LoadCasePositive.X.Value;
                 ay = acceleration.LoadCasePositive.Y.Value;
 
-                AddCalculationResult($"\r\nHeight of bulk cargo from the inner bottom to the upper surface of bulk cargo,hc: x:{loadSet.BulkCargo.UpperSurfaceofBulkCargo.Value}", EnumCategory.General, EnumPriority.Normal);
+                AddCalculationResult($"\r\nHeight of bulk cargo from the inner bottom to the upper surface of bulk cargo,hc: x:{loadSet.DryBulkCargo.UpperSurfaceofBulkCargo.Value}", EnumCategory.General, EnumPriority.Normal);
                 // Must stay after the acceleration reads, since it uses ax, ay and az as they are
                 // at this point.
-                dynamicBulkCargoPressure = DynamicBulkCargoPressure(phi, loadSet.BulkCargo.SymbolLoadFactor.Value, G, ax, xg, intermediatePressure.LoadPointPosition.X.Value, ay, yg, intermediatePressure.LoadPointPosition.Y.Value, loadSet.BulkCargo.LoadFactor.Value, az, loadSet.BulkCargo.GravityAccelerationFactor.Value, intermediatePressure.LoadPointPosition.Z.Value);
+                dynamicBulkCargoPressure = DynamicBulkCargoPressure(phi, loadSet.DryBulkCargo.SymbolLoadFactor.Value, G, ax, xg, intermediatePressure.LoadPointPosition.X.Value, ay, yg, intermediatePressure.LoadPointPosition.Y.Value, loadSet.DryBulkCargo.LoadFactor.Value, az, loadSet.DryBulkCargo.GravityAccelerationFactor.Value, intermediatePressure.LoadPointPosition.Z.Value);
 
                 // This block only records report data. It does not change the returned pressure.
                 if (Composite.IntermediateCalc)
@@ -84,7 +84,7 @@ namespace Csrs.RuleEngine
                     loadSet.LoadCategory.AddAdditionalData(new AdditionalDataItem
                         (hullGirderLoads.RollAngle.Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
 
-                    loadSet.LoadCategory.AddAdditionalData(loadSet.BulkCargo.SymbolLoadFactor, "1-4-6/Symbols", "");
+                    loadSet.LoadCategory.AddAdditionalData(loadSet.DryBulkCargo.SymbolLoadFactor, "1-4-6/Symbols", "");
                     loadSet.LoadCategory.AddAdditionalData(fbeta, "1-4-3/ 3.2.2", "");
                     loadSet.LoadCategory.AddAdditionalData(new AdditionalDataItem
                         (compartment.COGPosition.X.Value, " X co-ordinate of the volumetric centre of gravity of the cargo hold , x_G", "m"), "1-4-6/Symbols", "");
@@ -95,9 +95,9 @@ namespace Csrs.RuleEngine
                      (compartment.COGPosition.Y.Value, " Y co-ordinate of the volumetric centre of gravity of the cargo hold , y_G", "m"), "1-4-6/Symbols", "");
                     loadSet.LoadCategory.AddAdditionalData(new AdditionalDataItem
                          (intermediatePressure.LoadPointPosition.Y.Value, "y- coordinate of load calculation point, y", "m"), "1-4-6/Symbols", "");
-                    loadSet.LoadCategory.AddAdditionalData(loadSet.BulkCargo.LoadFactor, "1-4-6/Symbols", "");
+                    loadSet.LoadCategory.AddAdditionalData(loadSet.DryBulkCargo.LoadFactor, "1-4-6/Symbols", "");
                     loadSet.LoadCategory.AddAdditionalData(cx, "1-4-3/ 3.2.4", "");
-                    loadSet.LoadCategory.AddAdditionalData(loadSet.BulkCargo.GravityAccelerationFactor, "1-4-6/Symbols", "");
+                    loadSet.LoadCategory.AddAdditionalData(loadSet.DryBulkCargo.GravityAccelerationFactor, "1-4-6/Symbols", "");
                     loadSet.LoadCategory.AddAdditionalData(new AdditionalDataItem
                         (intermediatePressure.LoadPointPosition.Z.Value, "z- coordinate of load calculation point, z", "m"), "1-4-6/Symbols", "");
 

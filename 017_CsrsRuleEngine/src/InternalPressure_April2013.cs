@@ -77,28 +77,28 @@ namespace Csrs.RuleEngine
 
                     // The air pipe height passed in is |zAirPipe - Lbd|, so it is never negative,
                     // even if the pipe top lies below Lbd.
-                    DataAttribute<double> result = intPressure.CalculateInternalPressure_Pls(intermediatePressure.AssessmentType.Value, loadSet.DesignLoadScenario.Value, compartment.HopperSideCoamingUpperL.Value, cType,
+                    DataAttribute<double> result = intPressure.CalculateInternalPressure_Pls(intermediatePressure.AssessmentType.Value, loadSet.LoadScenario.Value, compartment.HopperSideCoamingUpperL.Value, cType,
                         intermediatePressure.LoadPoint.Z.Value, intPressure.ZTop.Value, compartment.Density.Value, compartment.Lbd.Value, ppv, Math.Abs(zAirPipe - compartment.Lbd.Value), pdrop);
 
                     loadSet.StaticLoad.AddPressureType(InternalStaticPressureType.Pls);
                     // The Contains check keeps ", P_ls" from being appended again when the same
                     // load set is evaluated more than once.
-                    if (!loadSet.StaticPressure.Description.Contains("P_ls"))
-                        loadSet.StaticPressure.Description = loadSet.StaticPressure.Description + ", P_ls";
+                    if (!loadSet.IntPressure1.Description.Contains("P_ls"))
+                        loadSet.IntPressure1.Description = loadSet.IntPressure1.Description + ", P_ls";
 
-                    loadSet.StaticPressure.AddReference("1-4-6/1.2");
+                    loadSet.IntPressure1.AddReference("1-4-6/1.2");
                     result.AddReference("1-4-6/1.2.1");
                     if (Composite.IntermediateCalc)
                     {
                         // Earlier intermediate steps on StaticPressure are dropped so that only
                         // the Pls steps remain. If they are cleared before AddIntermediateCalc,
                         // Pls replaces any other static pressure's steps on the same load set.
-                        loadSet.StaticPressure.IntermediateCalculations = null;
+                        loadSet.IntPressure1.IntermediateCalculations = null;
                         if (result.IntermediateCalculations != null)
                         {
                             foreach (Composite composite in result.IntermediateCalculations)
                             {
-                                loadSet.StaticPressure.AddIntermediateCalc(composite, "", "");
+                                loadSet.IntPressure1.AddIntermediateCalc(composite, "", "");
                             }
                         }
                     }
@@ -138,16 +138,16 @@ namespace Csrs.RuleEngine
                     // pressure text on this load set is replaced with the tank testing text. The
                     // Pst results are recorded on DynamicPressure even though the pressure type is
                     // added to StaticLoad.
-                    if (!loadSet.DynamicPressure.Description.Contains("Pst"))
-                        loadSet.DynamicPressure.Description = "Tank testing Pressure, Pst";
+                    if (!loadSet.IntPressure2.Description.Contains("Pst"))
+                        loadSet.IntPressure2.Description = "Tank testing Pressure, Pst";
 
-                    loadSet.DynamicPressure.AddReference("1-4-6/7.1.1");
+                    loadSet.IntPressure2.AddReference("1-4-6/7.1.1");
                     if (Composite.IntermediateCalc)
                     {
-                        if (loadSet.DynamicPressure.IntermediateCalculations != null && loadSet.DynamicPressure.IntermediateCalculations.Count > 0)
-                            loadSet.DynamicPressure.IntermediateCalculations.Clear();
+                        if (loadSet.IntPressure2.IntermediateCalculations != null && loadSet.IntPressure2.IntermediateCalculations.Count > 0)
+                            loadSet.IntPressure2.IntermediateCalculations.Clear();
 
-                        loadSet.DynamicPressure.AddIntermediateCalc(zst, "1-4-6/7.1.1", "");
+                        loadSet.IntPressure2.AddIntermediateCalc(zst, "1-4-6/7.1.1", "");
                         // Which symbols are shown under Zst depends on the compartment and content
                         // type. The branches mirror the inputs each case passes to the testing
                         // height formula; the final else shows only Lbd.
@@ -199,16 +199,16 @@ namespace Csrs.RuleEngine
                     // Earlier static intermediate steps are always cleared, even when intermediate
                     // calculations are switched off, before the bulk cargo method adds its own
                     // steps.
-                    loadSet.StaticPressure.IntermediateCalculations = null;
+                    loadSet.IntPressure1.IntermediateCalculations = null;
                     // The loading condition is added to the load set before Pbs is calculated, so
                     // StaticDryBulkCargoPressure_pbs already sees it.
                     loadSet.AddCondition(LoadingConditions.DryBulkCargoLoadedApparentWeightLoad);
                     loadSet.StaticLoad.AddPressureType(InternalStaticPressureType.Pbs);
 
-                    if (!loadSet.StaticPressure.Description.Contains("P_bs"))
-                        loadSet.StaticPressure.Description = loadSet.StaticPressure.Description + " due to dry bulk cargo, P_bs";
+                    if (!loadSet.IntPressure1.Description.Contains("P_bs"))
+                        loadSet.IntPressure1.Description = loadSet.IntPressure1.Description + " due to dry bulk cargo, P_bs";
 
-                    loadSet.StaticPressure.AddReference("1-4-6/2.4.2");
+                    loadSet.IntPressure1.AddReference("1-4-6/2.4.2");
 
                     result = intPressure.StaticDryBulkCargoPressure_pbs(intermediatePressure, loadSet, compartment);
 
@@ -225,18 +225,18 @@ namespace Csrs.RuleEngine
                     double result = intPressure.CalculateInternalPressure_Pfs(intermediatePressure.LoadPoint.Z.Value, FreeSurfaceHeight.Value);
 
                     loadSet.StaticLoad.AddPressureType(InternalStaticPressureType.Pfs);
-                    if (!loadSet.StaticPressure.Description.Contains("P_fs"))
+                    if (!loadSet.IntPressure1.Description.Contains("P_fs"))
                     {
-                        loadSet.StaticPressure.Description = loadSet.StaticPressure.Description + ", P_fs";
+                        loadSet.IntPressure1.Description = loadSet.IntPressure1.Description + ", P_fs";
                     }
-                    loadSet.StaticPressure.AddReference("1-4-6/1.4.1");
+                    loadSet.IntPressure1.AddReference("1-4-6/1.4.1");
                     if (Composite.IntermediateCalc)
                     {
-                        loadSet.StaticPressure.IntermediateCalculations = null;
-                        loadSet.StaticPressure.AddIntermediateCalc(compartment.Density, "1-1-4/Table 1", "");
-                        loadSet.StaticPressure.AddIntermediateCalc(Formatter.FormatLatex(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
-                        loadSet.StaticPressure.AddIntermediateCalc(FreeSurfaceHeight, "1-4-6/1.4.1", "");
-                        loadSet.StaticPressure.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.Z.Value, "Z coordinate of the considered lcp along vertical axis, Z", "m"), "1-4-6/1.4.1", "");
+                        loadSet.IntPressure1.IntermediateCalculations = null;
+                        loadSet.IntPressure1.AddIntermediateCalc(compartment.Density, "1-1-4/Table 1", "");
+                        loadSet.IntPressure1.AddIntermediateCalc(Formatter.FormatLatex(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                        loadSet.IntPressure1.AddIntermediateCalc(FreeSurfaceHeight, "1-4-6/1.4.1", "");
+                        loadSet.IntPressure1.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.Z.Value, "Z coordinate of the considered lcp along vertical axis, Z", "m"), "1-4-6/1.4.1", "");
                     }
                     Logger.Write(string.Format("Pressure (Pfs) : {0}", result), EnumCategory.General, EnumPriority.Normal);
                     return result;
@@ -291,8 +291,8 @@ namespace Csrs.RuleEngine
                     // accelerations and written back onto the compartment. This overwrites any
                     // reference point set by an earlier pressure on the same compartment.
                     compartment.ReferencePoint = CalculateReferencePoint(compartment.Vertices, acceleration.Accelerations, compartment.CenterOfGravity, out movedDistance, out vertexPoints);
-                    loadSet.FullL.Value = CalculateFullL(intermediatePressure.AssessmentType.Value, contentType, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullL, acceleration.FullLFactor.Value);
-                    loadSet.FullT.Value = CalculateFullT(intermediatePressure.AssessmentType.Value, contentType, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullT, acceleration.FullTFactor.Value);
+                    loadSet.Fulll.Value = CalculateFullL(intermediatePressure.AssessmentType.Value, contentType, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullL, acceleration.FullLFactor.Value);
+                    loadSet.Fullt.Value = CalculateFullT(intermediatePressure.AssessmentType.Value, contentType, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullT, acceleration.FullTFactor.Value);
                     loadSet.ZTop.Value = ZTop.Value;
                     loadSet.MovedDistance.Value = movedDistance;
                     loadSet.VertexPoints = vertexPoints;
@@ -303,23 +303,23 @@ namespace Csrs.RuleEngine
                         // Water ballast always uses a density of 1.025 in Dry and Tropical load
                         // sets, whatever density the compartment stores. Other load sets keep the
                         // compartment density.
-                        if (loadSet.LoadSetID.Value == EnumLoadSetId.Dry || loadSet.LoadSetID.Value == EnumLoadSetId.Tropical)
+                        if (loadSet.ForceFlag.Value == EnumLoadSetId.Dry || loadSet.ForceFlag.Value == EnumLoadSetId.Tropical)
                         {
                             ro = 1.025;
                         }
                     }
 
                     result = intPressure.CalculateInternalPressure_Pld(intermediatePressure.LoadPoint, compartment.ReferencePoint, acceleration.Accelerations, hullGirderLoads.HeadingCorrectionFactor.Value,
-                        intPressure.ZTop.Value, ro, loadSet.FullL.Value, loadSet.FullT.Value);
+                        intPressure.ZTop.Value, ro, loadSet.Fulll.Value, loadSet.Fullt.Value);
 
                     Logger.Write(string.Format("\r\nReference Point coordinates: x:{0}, y:{1}, z:{2}", compartment.ReferencePoint.X.Value, compartment.ReferencePoint.Y.Value, compartment.ReferencePoint.Z.Value), EnumCategory.General, EnumPriority.Normal);
-                    Logger.Write(string.Format("Full_L:{0}, Full_T:{1}", loadSet.FullL.Value, loadSet.FullT.Value), EnumCategory.General, EnumPriority.Normal);
+                    Logger.Write(string.Format("Full_L:{0}, Full_T:{1}", loadSet.Fulll.Value, loadSet.Fullt.Value), EnumCategory.General, EnumPriority.Normal);
 
                     loadSet.DynamicLoad.AddPressureType(InternalDynamicPressureType.Pld);
-                    if (!loadSet.DynamicPressure.Description.Contains("P_ld"))
-                        loadSet.DynamicPressure.Description = loadSet.DynamicPressure.Description + ", P_ld";
+                    if (!loadSet.IntPressure2.Description.Contains("P_ld"))
+                        loadSet.IntPressure2.Description = loadSet.IntPressure2.Description + ", P_ld";
 
-                    loadSet.DynamicPressure.AddReference("1-4-6/1.3.1");
+                    loadSet.IntPressure2.AddReference("1-4-6/1.3.1");
                     // Load-set intermediate steps are added only if none exist yet, so when Pld
                     // and Pfd are calculated on the same load set, whichever runs first supplies
                     // them.
@@ -367,8 +367,8 @@ namespace Csrs.RuleEngine
                     compartment.ReferencePoint = CalculateReferencePoint(compartment.Vertices, acceleration.Accelerations, compartment.CenterOfGravity, out movedDistance, out vertexPoints);
                     // Unlike Pld, Pfd passes the compartment content type unchanged, without
                     // swapping fresh water to HFO.
-                    loadSet.FullL.Value = CalculateFullL(intermediatePressure.AssessmentType.Value, compartment.ContentType.Value, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullL, acceleration.FullLFactor.Value);
-                    loadSet.FullT.Value = CalculateFullT(intermediatePressure.AssessmentType.Value, compartment.ContentType.Value, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullT, acceleration.FullTFactor.Value);
+                    loadSet.Fulll.Value = CalculateFullL(intermediatePressure.AssessmentType.Value, compartment.ContentType.Value, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullL, acceleration.FullLFactor.Value);
+                    loadSet.Fullt.Value = CalculateFullT(intermediatePressure.AssessmentType.Value, compartment.ContentType.Value, compartment.ReferencePoint.Z.Value, intermediatePressure.LoadPoint.Z.Value, fullT, acceleration.FullTFactor.Value);
                     loadSet.ZTop.Value = ZTop.Value;
                     loadSet.MovedDistance.Value = movedDistance;
                     loadSet.VertexPoints = vertexPoints;
@@ -379,20 +379,20 @@ namespace Csrs.RuleEngine
                     SetFreeSurfaceParameters(loadSet, compartment.ReferencePoint.Z.Value, FreeSurfaceHeight.Value);
 
                     result = intPressure.CalculateInternalPressure_Pfd(intermediatePressure.LoadPoint, compartment.ReferencePoint, acceleration.Accelerations, hullGirderLoads.HeadingCorrectionFactor.Value,
-                        loadSet.FullL.Value, loadSet.FullT.Value, FreeSurfaceHeight.Value);
+                        loadSet.Fulll.Value, loadSet.Fullt.Value, FreeSurfaceHeight.Value);
 
                     loadSet.DynamicLoad.AddPressureType(InternalDynamicPressureType.Pfd);
-                    if (!loadSet.DynamicPressure.Description.Contains("P_fd"))
-                        loadSet.DynamicPressure.Description = loadSet.DynamicPressure.Description + ", P_fd";
+                    if (!loadSet.IntPressure2.Description.Contains("P_fd"))
+                        loadSet.IntPressure2.Description = loadSet.IntPressure2.Description + ", P_fd";
 
-                    loadSet.DynamicPressure.AddReference("1-4-6/1.5.1");
+                    loadSet.IntPressure2.AddReference("1-4-6/1.5.1");
                     if (Composite.IntermediateCalc && loadSet.DynamicLoad.IntermediateCalculations == null)
                     {
                         AddLoadSetIntermediateCalc(loadSet, hullGirderLoads, acceleration, compartment, intermediatePressure);
                     }
 
                     Logger.Write(string.Format("\r\nReference Point coordinates: x:{0}, y:{1}, z:{2}", compartment.ReferencePoint.X.Value, compartment.ReferencePoint.Y.Value, compartment.ReferencePoint.Z.Value), EnumCategory.General, EnumPriority.Normal);
-                    Logger.Write(string.Format("Full_L:{0}, Full_T:{1}", loadSet.FullL.Value, loadSet.FullT.Value), EnumCategory.General, EnumPriority.Normal);
+                    Logger.Write(string.Format("Full_L:{0}, Full_T:{1}", loadSet.Fulll.Value, loadSet.Fullt.Value), EnumCategory.General, EnumPriority.Normal);
                     Logger.Write(string.Format("Pressure (Pfd) : {0}", result), EnumCategory.General, EnumPriority.Normal);
                     return result;
                 });
@@ -404,18 +404,18 @@ namespace Csrs.RuleEngine
 
                     // Dynamic intermediate steps are cleared so that
                     // DynamicDryBulkCargoPressure_pbd can record a fresh set.
-                    loadSet.DynamicPressure.IntermediateCalculations = null;
+                    loadSet.IntPressure2.IntermediateCalculations = null;
 
                     loadSet.AddCondition(LoadingConditions.DryBulkCargoLoadedApparentWeightLoad);
 
                     result = intPressure.DynamicDryBulkCargoPressure_pbd(intermediatePressure, loadSet, compartment, acceleration, hullGirderLoads, loadCase, lcf);
 
                     loadSet.DynamicLoad.AddPressureType(InternalDynamicPressureType.Pbd);
-                    loadSet.StaticPressure.AddReference("1-4-6/2.4.2");
-                    loadSet.DynamicPressure.AddReference("1-4-6/2.4.3");
+                    loadSet.IntPressure1.AddReference("1-4-6/2.4.2");
+                    loadSet.IntPressure2.AddReference("1-4-6/2.4.3");
 
-                    if (!loadSet.DynamicPressure.Description.Contains("P_bd"))
-                        loadSet.DynamicPressure.Description = loadSet.DynamicPressure.Description + " due to dry bulk cargo, P_bd";
+                    if (!loadSet.IntPressure2.Description.Contains("P_bd"))
+                        loadSet.IntPressure2.Description = loadSet.IntPressure2.Description + " due to dry bulk cargo, P_bd";
 
                     Logger.Write(string.Format("Pressure (Pbd) : {0}", result), EnumCategory.General, EnumPriority.Normal);
                     return result;
@@ -470,10 +470,10 @@ namespace Csrs.RuleEngine
                 // point set to the centre of gravity in x and y. Its height is the under-deck head
                 // (mm/1000) plus half the cargo thickness. For example, a head of 2000 and a
                 // thickness of 4 give z0 = 2 + 2 = 4 m.
-                if (loadSet.LoadingCondition.Value == EnumLoadingCondition.FullLoad_Harbour ||
-                    loadSet.LoadingCondition.Value == EnumLoadingCondition.DryBulkCargo_Harbour_FullLoad)
+                if (loadSet.LoadCondition.Value == EnumLoadingCondition.FullLoad_Harbour ||
+                    loadSet.LoadCondition.Value == EnumLoadingCondition.DryBulkCargo_Harbour_FullLoad)
                 {
-                    double z0 = PressureHeadQuery.GetNormalHeadUnderDeckHeight(m_dataQueryAPI, intermediatePressure.ModelId.Value) / 1000 + loadSet.BulkCargo.Thickness.Value / 2.0;
+                    double z0 = PressureHeadQuery.GetNormalHeadUnderDeckHeight(m_dataQueryAPI, intermediatePressure.ModelId.Value) / 1000 + loadSet.DryBulkCargo.Thickness.Value / 2.0;
 
                     Point3D reference_point = new Point3D();
                     reference_point.X.Value = xG;
@@ -490,14 +490,14 @@ namespace Csrs.RuleEngine
                 ax = acceleration.Accelerations.X.Value;
                 ay = acceleration.Accelerations.Y.Value;
 
-                Logger.Write(string.Format("\r\nHeight of bulk cargo from the inner bottom to the upper surface of bulk cargo,hc: x:{0}", loadSet.BulkCargo.Hc.Value), EnumCategory.General, EnumPriority.Normal);
+                Logger.Write(string.Format("\r\nHeight of bulk cargo from the inner bottom to the upper surface of bulk cargo,hc: x:{0}", loadSet.DryBulkCargo.Hc.Value), EnumCategory.General, EnumPriority.Normal);
 
                 // The dry cargo factor is 1.0 for DryBulk assessment and 0.5 for every other
                 // assessment type.
                 fdc = intermediatePressure.AssessmentType.Value == AssessmentType.DryBulk ? 1.0 : 0.5;
 
-                pbd = CalculateInternalPressure_Pbd(fBeta, loadSet.BulkCargo.UpperSurfaceZ.Value, breadth, ax, xG, intermediatePressure.LoadPoint.X.Value, ay, yG, intermediatePressure.LoadPoint.Y.Value,
-                    fdc, loadSet.BulkCargo.Factor.Value, az, loadSet.BulkCargo.Density.Value, intermediatePressure.LoadPoint.Z.Value);
+                pbd = CalculateInternalPressure_Pbd(fBeta, loadSet.DryBulkCargo.UpperSurfaceZ.Value, breadth, ax, xG, intermediatePressure.LoadPoint.X.Value, ay, yG, intermediatePressure.LoadPoint.Y.Value,
+                    fdc, loadSet.DryBulkCargo.Factor.Value, az, loadSet.DryBulkCargo.Density.Value, intermediatePressure.LoadPoint.Z.Value);
 
                 if (Composite.IntermediateCalc)
                 {
@@ -505,19 +505,19 @@ namespace Csrs.RuleEngine
                     DataAttribute<double> ayCalc = GetTransverseAcceleration(acceleration, compartment.CenterOfGravity.Z);
                     DataAttribute<double> azCalc = GetVerticalAcceleration(acceleration, compartment.CenterOfGravity.X, compartment.CenterOfGravity.Y);
 
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(hullGirderLoads.HeadingCorrectionFactor.Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(loadSet.BulkCargo.UpperSurfaceZ, "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(axCalc, "1-4-3/ 3.2.2", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(compartment.CenterOfGravity.X.Value, "X co-ordinate of the centre of gravity of the tank , x_G", "m"), "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.X.Value, "x- coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(ayCalc, "1-4-3/ 3.2.3", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(compartment.CenterOfGravity.Y.Value, "Y co-ordinate of the centre of gravity of the tank , y_G", "m"), "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.Y.Value, "y- coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(fdc, "Dry cargo factor, f_dc", "-"), "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(loadSet.BulkCargo.Factor, "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(azCalc, "1-4-3/ 3.2.4", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(loadSet.BulkCargo.Density, "1-4-6/Symbols", "");
-                    loadSet.DynamicPressure.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.Z.Value, "z- coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(hullGirderLoads.HeadingCorrectionFactor.Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(loadSet.DryBulkCargo.UpperSurfaceZ, "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(axCalc, "1-4-3/ 3.2.2", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(compartment.CenterOfGravity.X.Value, "X co-ordinate of the centre of gravity of the tank , x_G", "m"), "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.X.Value, "x- coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(ayCalc, "1-4-3/ 3.2.3", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(compartment.CenterOfGravity.Y.Value, "Y co-ordinate of the centre of gravity of the tank , y_G", "m"), "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.Y.Value, "y- coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(fdc, "Dry cargo factor, f_dc", "-"), "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(loadSet.DryBulkCargo.Factor, "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(azCalc, "1-4-3/ 3.2.4", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(loadSet.DryBulkCargo.Density, "1-4-6/Symbols", "");
+                    loadSet.IntPressure2.AddIntermediateCalc(Formatter.FormatLatex(intermediatePressure.LoadPoint.Z.Value, "z- coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
                 }
             }
             catch (Exception e)
@@ -616,11 +616,11 @@ namespace Csrs.RuleEngine
         {
             // FullL and FullT are forced to 1 when the free surface point lies above z0, except in
             // the WBEmpty and FDFC scenarios.
-            if (loadset.DesignLoadScenario.Value != EnumDesignLoadScenario.WBEmpty
-                && loadset.DesignLoadScenario.Value != EnumDesignLoadScenario.FDFC && zfd > z0)
+            if (loadset.LoadScenario.Value != EnumDesignLoadScenario.WBEmpty
+                && loadset.LoadScenario.Value != EnumDesignLoadScenario.FDFC && zfd > z0)
             {
-                loadset.FullL.Value = 1;
-                loadset.FullT.Value = 1;
+                loadset.Fulll.Value = 1;
+                loadset.Fullt.Value = 1;
             }
         }
     }

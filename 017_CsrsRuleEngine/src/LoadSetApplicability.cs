@@ -236,12 +236,12 @@ namespace Csrs.RuleEngine
 
             // The draught must be set before the dynamic acceleration setup and the hull girder
             // and local scantling setups, since those read loadSet.
-            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadingCondition.GetValue(),
-                        loadSet.LoadSetId.GetValue(),
+            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadCondition.GetValue(),
+                        loadSet.Id.GetValue(),
                         structureType.Strake.GetValue(),
-                        principleParticulars.Lrule.GetValue(),
+                        principleParticulars.RuleLength.GetValue(),
                         principleParticulars.Lopp.GetValue(),
-                        principleParticulars.Draftmidship.GetValue(),
+                        principleParticulars.ScantlingDraught.GetValue(),
                         principleParticulars.SSLlimit.GetValue()));
 
             // Accelerations are worked out only for dynamic load sets. For static sets the
@@ -267,12 +267,12 @@ namespace Csrs.RuleEngine
             // The draught is kept local here and only used for the breadth lookup. The external
             // pressure below reads loadSet.Draught, which an earlier UpdateLodSetDependent call
             // sets.
-            drgdtlc = acceleration.GetLoadingConditionDraught(loadSet.LoadingCondition.GetValue(),
-                        loadSet.LoadSetId.GetValue(),
+            drgdtlc = acceleration.GetLoadingConditionDraught(loadSet.LoadCondition.GetValue(),
+                        loadSet.Id.GetValue(),
                         structureType.Strake.GetValue(),
-                        principleParticulars.Lrule.GetValue(),
+                        principleParticulars.RuleLength.GetValue(),
                         principleParticulars.Lopp.GetValue(),
-                        principleParticulars.Draftmidship.GetValue(),
+                        principleParticulars.ScantlingDraught.GetValue(),
                         principleParticulars.SSLlimit.GetValue());
 
             // B comes back as a half-breadth at the draught and frame position. It is doubled for
@@ -285,7 +285,7 @@ namespace Csrs.RuleEngine
 
             // The ballast sea pressure is set only for deck longitudinal strakes whose load set
             // has the DeckFilling external pressure flag.
-            if (loadSet.ExternalPressureType.HasFlag(ExternalPressureType.DeckFilling) && StrakeTypes.DeckLongitudinalFAG == structureType.Strake.GetValue())
+            if (loadSet.ExtPressureFlag.HasFlag(ExternalPressureType.DeckFilling) && StrakeTypes.DeckLongitudinalFAG == structureType.Strake.GetValue())
             {
                 pressure.ExternalPressure.SetupBallastSea(principleParticulars.ShipType.GetValue(), structureType.Side.GetValue(), principleParticulars.Draftap.GetValue(),
                     principleParticulars.COGX.GetValue(), principleParticulars.COGZ.GetValue(), structureType.CentrePoint.XCoordinate.GetValue(),
@@ -314,12 +314,12 @@ namespace Csrs.RuleEngine
         {
             PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
 
-            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadingCondition.GetValue(),
-                        loadSet.LoadSetId.GetValue(),
+            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadCondition.GetValue(),
+                        loadSet.Id.GetValue(),
                         structureType.Strake.GetValue(),
-                        principleParticulars.Lrule.GetValue(),
+                        principleParticulars.RuleLength.GetValue(),
                         principleParticulars.Lopp.GetValue(),
-                        principleParticulars.Draftmidship.GetValue(),
+                        principleParticulars.ScantlingDraught.GetValue(),
                         principleParticulars.SSLlimit.GetValue()));
 
             // This overload sets the draught and the dynamic acceleration only, leaving the hull

@@ -34,11 +34,11 @@ namespace Csrs.RuleEngine
                 {
                     // The lookup is keyed by the load set's loading condition. A missing entry
                     // throws, which the catch below logs, leaving the trees partly built.
-                    m1Hg.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.Loading_Condition.Value].HogMoment_M1HG, "1-4-4/3.1.1", "");
+                    m1Hg.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.LoadCondition.Value].HogMoment_M1HG, "1-4-4/3.1.1", "");
                 }
                 else
                 {
-                    m1Hg.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.Loading_Condition.Value].SagMoment_M1HG, "1-4-4/3.1.1", "");
+                    m1Hg.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.LoadCondition.Value].SagMoment_M1HG, "1-4-4/3.1.1", "");
                 }
 
                 // Unlike the three sigma nodes, this node is not cleared first, so each call
@@ -68,7 +68,7 @@ namespace Csrs.RuleEngine
                 // The H_P branch takes Fdy as its moment input, whereas the WL_P branch below
                 // takes Swl. This is the only difference in their inputs.
                 _intermediateLoadset.HullGirderStress.Basic_sigma_HG_AllowableBendingStress_MRad_H_P
-                    .AddTreeNode(hgloads.MaximumBendingMoments[loadSet.Loading_Condition.Value].Fdy, "1-4-4/2.2.2", "");
+                    .AddTreeNode(hgloads.MaximumBendingMoments[loadSet.LoadCondition.Value].Fdy, "1-4-4/2.2.2", "");
 
                 // Only load types other than FullLoad add the wave bending moment and the
                 // maximum-moments node; for FullLoad the H_P tree stops at the section properties
@@ -89,11 +89,11 @@ namespace Csrs.RuleEngine
                 vertWaveBendingMoment.AddTreeNode(_intermediateLoadset.HullGirderStress.MaxBMCommonSeaState_M1_LC, "1-4-4/3.5.2", "");
                 if (_intermediateLoadset.HullGirderStress.MaxBMCommonSeaState_M1_LC.Value >= 0)
                 {
-                    vertWaveBendingMoment.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.Loading_Condition.Value].HogMoment_M1HG, "1-4-4/3.1.1", "");
+                    vertWaveBendingMoment.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.LoadCondition.Value].HogMoment_M1HG, "1-4-4/3.1.1", "");
                 }
                 else
                 {
-                    vertWaveBendingMoment.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.Loading_Condition.Value].SagMoment_M1HG, "1-4-4/3.1.1", "");
+                    vertWaveBendingMoment.AddTreeNode(hgloads.MaximumBendingMoments[loadSet.LoadCondition.Value].SagMoment_M1HG, "1-4-4/3.1.1", "");
                 }
 
                 if (_intermediateLoadset.HullGirderStress.Basic_sigma_HG_AllowableBendingStress_MRad_WL_P.Children !=
@@ -109,7 +109,7 @@ namespace Csrs.RuleEngine
                 _intermediateLoadset.HullGirderStress.Basic_sigma_HG_AllowableBendingStress_MRad_WL_P
                     .AddTreeNode(_intermediateLoadset.HullGirderStress.NeutralAxis_Height, "1-6-2/1.1.1", "");
                 _intermediateLoadset.HullGirderStress.Basic_sigma_HG_AllowableBendingStress_MRad_WL_P
-                    .AddTreeNode(hgloads.MaximumBendingMoments[loadSet.Loading_Condition.Value].Swl, "1-4-4/2.2.2", "");
+                    .AddTreeNode(hgloads.MaximumBendingMoments[loadSet.LoadCondition.Value].Swl, "1-4-4/2.2.2", "");
 
                 if (loadSet.LoadType != LoadType.FullLoad)
                 {

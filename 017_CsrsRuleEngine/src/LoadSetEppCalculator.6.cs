@@ -39,7 +39,7 @@ namespace Csrs.RuleEngine
 
                 // R_eH is read from the material model only for these four loading conditions; a
                 // null ReH throws and ends up in the error log.
-                if (loadSet.LoadingCondition == EnumLoadingCondition.HO || loadSet.LoadingCondition == EnumLoadingCondition.DG || loadSet.LoadingCondition == EnumLoadingCondition.BT || loadSet.LoadingCondition == EnumLoadingCondition.BD)
+                if (loadSet.LoadCondition == EnumLoadingCondition.HO || loadSet.LoadCondition == EnumLoadingCondition.DG || loadSet.LoadCondition == EnumLoadingCondition.BT || loadSet.LoadCondition == EnumLoadingCondition.BD)
                 {
                     _intermediateLoadset.AddAssetNode(new AssetNode(mm.ReH.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
                 }
@@ -61,7 +61,7 @@ namespace Csrs.RuleEngine
                     }
                     // Grid spacing is added for any cargo load, and also for the DG, HO, BT and BD
                     // load set ids when there is no cargo load.
-                    if (loadSet.CargoLoad != LoadType.NULL || loadSet.LoadSetId == EnumLoadSetId.DG || loadSet.LoadSetId == EnumLoadSetId.HO || loadSet.LoadSetId == EnumLoadSetId.BT || loadSet.LoadSetId == EnumLoadSetId.BD)
+                    if (loadSet.CargoLoad != LoadType.NULL || loadSet.Id == EnumLoadSetId.DG || loadSet.Id == EnumLoadSetId.HO || loadSet.Id == EnumLoadSetId.BT || loadSet.Id == EnumLoadSetId.BD)
                     {
                         if (loadSet.GeneralGridSpace.Value != null)
                         {

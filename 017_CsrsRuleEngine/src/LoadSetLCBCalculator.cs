@@ -95,8 +95,8 @@ namespace Csrs.RuleEngine
             // calls fill them again from each load case's per-point results.
             this.m_lcbScantling.LcbFillScantlingParameter(loadSet, intermediateLoadSet);
 
-            loadSet.InternalStaticPressure.Description = "Internal static pressure";
-            loadSet.ExternalStaticPressure.Description = "External static pressure";
+            loadSet.IntPressure1.Description = "Internal static pressure";
+            loadSet.ExtPressure1.Description = "External static pressure";
 
             List<LoadSet> lstLoadSet = new List<LoadSet>(5);
             LoadSet m_intermediateLoadsetInfo = null;
@@ -170,12 +170,12 @@ namespace Csrs.RuleEngine
                             _loadset = lstLoadSet[i].CloneNewObject();
                             Acceleration acceleration = CSMCommonUtility.AccelarationFillHGValue(this.CurrentLCB);
                             this.m_dynamicPressureCalculator = new DynamicPressureCalculator(this.Acceleration, this.CurrentAcceleration, acceleration, this.CurrentLocalScantling);
-                            _loadset.InternalDynamicPressure.Description = "Internal dynamic pressure";
-                            _loadset.ExternalDynamicPressure.Description = "External dynamic pressure";
+                            _loadset.IntPressure2.Description = "Internal dynamic pressure";
+                            _loadset.ExtPressure2.Description = "External dynamic pressure";
                             // Dynamic values are cleared on every clone so that a value from a
                             // previous load case cannot be reused for this one.
-                            _loadset.InternalDynamicPressure.Value = null;
-                            _loadset.ExternalDynamicPressure.Value = null;
+                            _loadset.IntPressure2.Value = null;
+                            _loadset.ExtPressure2.Value = null;
                             this.CurrentLocalScantling.Calculation.CurrentLoadPoint = m_LcbIntermediate.LcbInterPiont[i];
                             BConsoleLog.Write("\r\nPressure Calculation for LCP Point X : " + m_LcbIntermediate.LcbInterPiont[i].X.Value + ", Y : " + m_LcbIntermediate.LcbInterPiont[i].Y.Value + ", Z : " + m_LcbIntermediate.LcbInterPiont[i].Z.Value + " " + "\r\n", EnumCategory.General, EnumPriority.Medium);
                             BConsoleLog.Write("\r\nPressure Calculation for LCP Point X : " + m_LcbIntermediate.LcbInterPiont[i].X.Value + ", Y : " + m_LcbIntermediate.LcbInterPiont[i].Y.Value + ", Z : " + m_LcbIntermediate.LcbInterPiont[i].Z.Value + " " + "\r\n", EnumCategory.General, EnumPriority.Medium);
@@ -257,17 +257,17 @@ namespace Csrs.RuleEngine
                 //Internal - Static
                 if (_intermediateLoadset.InternalPressure != InternalPressureType.None && _intermediateLoadset.OverallMaxPressurePoint.Value == null)
                 {
-                    if (_intermediateLoadset.InternalStaticPressure.Value != null)
+                    if (_intermediateLoadset.IntPressure1.Value != null)
                     {
-                        _intermediateLoadset.OverallMaxPressurePoint.Add(_intermediateLoadset.InternalStaticPressure, "", "");
+                        _intermediateLoadset.OverallMaxPressurePoint.Add(_intermediateLoadset.IntPressure1, "", "");
                     }
 
                     //Internal - Dynamic
                     if (_intermediateLoadset.LoadType != LoadType.Design || _intermediateLoadset.LoadSetInfo.LoadSetID == EnumLoadSetId.LCB_FPSO_IntactStn || _intermediateLoadset.LoadSetInfo.LoadSetID == EnumLoadSetId.LCB_ESS_IntactStn)
                     {
-                        if (_intermediateLoadset.InternalDynamicPressure.Value != null)
+                        if (_intermediateLoadset.IntPressure2.Value != null)
                         {
-                            _intermediateLoadset.OverallMaxPressurePoint.Add(_intermediateLoadset.InternalDynamicPressure, "", "");
+                            _intermediateLoadset.OverallMaxPressurePoint.Add(_intermediateLoadset.IntPressure2, "", "");
 
                         }
                     }

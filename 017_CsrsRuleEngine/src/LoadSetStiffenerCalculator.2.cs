@@ -20,8 +20,8 @@ namespace Csrs.RuleEngine
             // Must run first: the descriptions and calculators below are set on the pressure, load
             // and scantling attributes that this call prepares.
             InitializeLoadSet(Vessel, Stiffener, UpperHullGirder, CurrentLoadingCondition, loadSet, LocalScantling, StiffenerSection);
-            loadSet.InternalStaticPressure.Description = "Internal Static Pressure";
-            loadSet.ExternalStaticPressure.Description = "External Static Pressure";
+            loadSet.IntPressure1.Description = "Internal Static Pressure";
+            loadSet.ExtPressure1.Description = "External Static Pressure";
             // The static pressure calculator is registered on the compartment for every load type,
             // including those that later go on to the dynamic path.
             m_staticPressureCalculator = StaticPressureCalculatorFactory.GetRuleCalculator(loadSet, UpperHullGirder, Compartment);
@@ -29,10 +29,10 @@ namespace Csrs.RuleEngine
             // Girder loads are computed only when the load set carries a force; with
             // ForceType.NoForce the static and total load attributes keep their earlier
             // descriptions.
-            if (loadSet.ForceType != ForceType.NoForce)
+            if (loadSet.ForceFlag != ForceType.NoForce)
             {
                 loadSet.StaticLoad.Description = "Static load";
-                loadSet.TotalLoad.Description = "Total load";
+                loadSet.TotalForce.Description = "Total load";
                 m_staticForceCalculator = GirderLoadCalculatorFactory.GetRuleCalculator(Compartment.Pressures.Location.Id, Stiffener.Profile.ProfileType,
                 Stiffener.Orientation, Stiffener.Plate.PlateType, UpperHullGirder, LocalScantling);
                 loadSet.GirderLoad(m_staticForceCalculator);
@@ -67,7 +67,7 @@ namespace Csrs.RuleEngine
                         // Pressure chain: applies when either internal or external pressure is
                         // present. Both this block and the force block below can run for one load
                         // set, adding to the same RequiredNetThickness and RequiredNetModulus.
-                        if (loadSet.InternalPressureType != InternalPressureType.NoForce || loadSet.ExternalPressureType != ExternalPressureType.NoForce)
+                        if (loadSet.IntPressureFlag != InternalPressureType.NoForce || loadSet.ExtPressureFlag != ExternalPressureType.NoForce)
                         {
                             // A newly built attribute that has no dependencies yet, so the null
                             // test that follows is met each time. Its value is the product, for
@@ -102,7 +102,7 @@ namespace Csrs.RuleEngine
                         }
                         // Force chain: the required thickness and modulus are traced to the total
                         // load, Ct and K3 rather than to pressure.
-                        if (loadSet.ForceType != ForceType.NoForce)
+                        if (loadSet.ForceFlag != ForceType.NoForce)
                         {
                             BestScantling.LoadSet.RequiredThickness.AddDependency(BestScantling.DataContainer.RequiredNetThickness, "", "");
                             BestScantling.DataContainer.RequiredNetThickness.AddDependency(BestScantling.LoadSet.TotalLoad, "", "");
@@ -147,8 +147,8 @@ namespace Csrs.RuleEngine
                             c_s.AddDependency(BestScantling.MaterialProperties.YieldStressFactor, "1-6-2/1.1.1", "");
                             // ReH is listed as a Cs dependency only for heavy ballast, part
                             // ballast, part cargo and no cargo loading conditions.
-                            if (loadSet.LoadingCondition.Type == EnumLoadingCondition.HeavyBallast || loadSet.LoadingCondition.Type == EnumLoadingCondition.PartBallast
-                                || loadSet.LoadingCondition.Type == EnumLoadingCondition.PartCargo || loadSet.LoadingCondition.Type == EnumLoadingCondition.NoCargo)
+                            if (loadSet.LoadCondition.Type == EnumLoadingCondition.HeavyBallast || loadSet.LoadCondition.Type == EnumLoadingCondition.PartBallast
+                                || loadSet.LoadCondition.Type == EnumLoadingCondition.PartCargo || loadSet.LoadCondition.Type == EnumLoadingCondition.NoCargo)
                             {
                                 c_s.AddDependency(new DataAttribute<double>(material.ReH.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
                             }
@@ -173,22 +173,22 @@ namespace Csrs.RuleEngine
                     Acceleration acceleration = CurrentLoadingCondition.Acceleration;
                     m_dynamicPressureCalculator = DynamicPressureCalculatorFactory.GetRuleCalculator(UpperHullGirder, HullArea, acceleration, Compartment);
                     m_dynamicHGLoadCalculator = HGLoadCalculatorUtil.GetHGLoadCalculatorForLoadset(loadSet, acceleration, HullArea, LocalScantling);
-                    loadSet.InternalDynamicPressure.Description = "Internal Dynamic Pressure";
-                    loadSet.ExternalDynamicPressure.Description = "External Dynamic Pressure";
+                    loadSet.IntPressure2.Description = "Internal Dynamic Pressure";
+                    loadSet.ExtPressure2.Description = "External Dynamic Pressure";
                     PrepareDynamicPressure(Vessel, Stiffener, loadSet, loadCase, LocalScantling);
                     // Clears the calculation rules that PrepareDynamicPressure may have set,
                     // before the calculator computes the dynamic pressures for this load case.
-                    loadSet.InternalDynamicPressure.CalcRule = null;
-                    loadSet.ExternalDynamicPressure.CalcRule = null;
+                    loadSet.IntPressure2.CalcRule = null;
+                    loadSet.ExtPressure2.CalcRule = null;
                     m_dynamicPressureCalculator.CalculateData(loadSet, loadCase, LocalScantling);
                     // A new calculator is added to the compartment on every load case, so the
                     // compartment collects one per case.
                     Compartment.Pressures.AddCalculator(m_dynamicPressureCalculator);
-                    if (loadSet.ForceType != ForceType.NoForce)
+                    if (loadSet.ForceFlag != ForceType.NoForce)
                     {
                         loadSet.StaticLoad.Description = "Static load";
                         loadSet.DynamicLoad.Description = "Dynamic load";
-                        loadSet.TotalLoad.Description = "Total load";
+                        loadSet.TotalForce.Description = "Total load";
                         m_dynamicForceCalculator =
                             GirderLoadCalculatorFactory.GetRuleCalculator(Compartment.Pressures.Location.Id, Stiffener.Profile.ProfileType,
                                                Stiffener.Orientation, Stiffener.Plate.PlateType, acceleration, loadCase, HullArea,
@@ -214,7 +214,7 @@ namespace Csrs.RuleEngine
                         BestScantling.DataContainer.RequiredNetThickness.Description = "Required net thickness in Load case " + BestScantling.Condition.LoadCase.ToString();
                         BestScantling.DataContainer.RequiredNetModulus.Description = "Required net modulus in Load case " + BestScantling.Condition.LoadCase.ToString();
                         BestScantling.DataContainer.RequiredNetModulus.Unit = "cm3";
-                        if (loadSet.InternalPressureType != InternalPressureType.NoForce || loadSet.ExternalPressureType != ExternalPressureType.NoForce)
+                        if (loadSet.IntPressureFlag != InternalPressureType.NoForce || loadSet.ExtPressureFlag != ExternalPressureType.NoForce)
                         {
                             var chi_Ct_Inertial_DA = new DataAttribute<double>(BestScantling.DataContainer.Chi.Value * BestScantling.DataContainer.Ct.Value, "Product of Chi and shear stress coefficient, CHI-Ct", "-");
                             if (chi_Ct_Inertial_DA.Dependencies == null)
@@ -240,7 +240,7 @@ namespace Csrs.RuleEngine
                             BestScantling.DataContainer.RequiredNetModulus.AddDependency(BestScantling.LoadSet.TotalPressure, "", "");
                             UpdatePressureRuleInfo(BestScantling, loadSet);
                         }
-                        if (loadSet.ForceType != ForceType.NoForce)
+                        if (loadSet.ForceFlag != ForceType.NoForce)
                         {
                             BestScantling.LoadSet.RequiredThickness.AddDependency(BestScantling.DataContainer.RequiredNetThickness, "", "");
                             BestScantling.DataContainer.RequiredNetThickness.AddDependency(BestScantling.LoadSet.TotalLoad, "", "");
@@ -274,8 +274,8 @@ namespace Csrs.RuleEngine
                             c_s.AddDependency(new DataAttribute<double>(BestScantling.DataContainer.CsMax.Value, "Maximum permissible bending stress coefficient, Cs_max", "-"), "1-6-4/Table 1", "");
                             GetMaterialPropertyValue(BestScantling, loadSet, LocalScantling);
                             c_s.AddDependency(BestScantling.MaterialProperties.YieldStressFactor, "1-6-2/1.1.1", "");
-                            if (loadSet.LoadingCondition.Type == EnumLoadingCondition.HeavyBallast || loadSet.LoadingCondition.Type == EnumLoadingCondition.PartBallast
-                                || loadSet.LoadingCondition.Type == EnumLoadingCondition.PartCargo || loadSet.LoadingCondition.Type == EnumLoadingCondition.NoCargo)
+                            if (loadSet.LoadCondition.Type == EnumLoadingCondition.HeavyBallast || loadSet.LoadCondition.Type == EnumLoadingCondition.PartBallast
+                                || loadSet.LoadCondition.Type == EnumLoadingCondition.PartCargo || loadSet.LoadCondition.Type == EnumLoadingCondition.NoCargo)
                             {
                                 c_s.AddDependency(new DataAttribute<double>(material.ReH.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
                             }

@@ -55,8 +55,8 @@ namespace Csrs.RuleEngine
                     // The static pressure children are taken over from the source load set rather
                     // than rebuilt. The nodes added further down attach to whatever list that
                     // assignment leaves.
-                    _intermediateLoadset.LoadSet.StaticPressure.Dependencies = loadSet.StaticPressure.Dependencies;
-                    _intermediateLoadset.LoadSet.StaticPressure.Description = loadSet.StaticPressure.Description;
+                    _intermediateLoadset.LoadSet.StaticPressure.Dependencies = loadSet.IntPressure1.Dependencies;
+                    _intermediateLoadset.LoadSet.StaticPressure.Description = loadSet.IntPressure1.Description;
 
                     if (loadSet.LoadType == LoadType.LadenStandardSeaTrial)
                     {
@@ -76,8 +76,8 @@ namespace Csrs.RuleEngine
                         }
 
                         _intermediateLoadset.LoadSet.TotalPressure.AddDependency(_intermediateLoadset.LoadSet.DynamicPressure, tableNo, string.Empty);
-                        _intermediateLoadset.LoadSet.DynamicPressure.Dependencies = loadSet.DynamicPressure.Dependencies;
-                        _intermediateLoadset.LoadSet.DynamicPressure.Description = loadSet.DynamicPressure.Description;
+                        _intermediateLoadset.LoadSet.DynamicPressure.Dependencies = loadSet.IntPressure2.Dependencies;
+                        _intermediateLoadset.LoadSet.DynamicPressure.Description = loadSet.IntPressure2.Description;
                         _intermediateLoadset.LoadSet.TotalPressure.Description = loadSet.TotalPressure.Description;
                         // This replaces the TotalPressure dependency list just built with the
                         // source load set's list. The static and dynamic links that follow are
@@ -90,10 +90,10 @@ namespace Csrs.RuleEngine
                         _intermediateLoadset.LoadSet.StaticPressure.TableNo = "1-4-6/4.3.1";
                         _intermediateLoadset.LoadSet.DynamicPressure.TableNo = "1-4-6/4.4.2";
                         _intermediateLoadset.LoadSet.TotalPressure.Value = loadSet.TotalPressure.Value;
-                        _intermediateLoadset.LoadSet.StaticPressure.Description = loadSet.StaticPressure.Description;
-                        _intermediateLoadset.LoadSet.StaticPressure.Value = loadSet.StaticPressure.Value;
-                        _intermediateLoadset.LoadSet.DynamicPressure.Description = loadSet.DynamicPressure.Description;
-                        _intermediateLoadset.LoadSet.DynamicPressure.Value = loadSet.DynamicPressure.Value;
+                        _intermediateLoadset.LoadSet.StaticPressure.Description = loadSet.IntPressure1.Description;
+                        _intermediateLoadset.LoadSet.StaticPressure.Value = loadSet.IntPressure1.Value;
+                        _intermediateLoadset.LoadSet.DynamicPressure.Description = loadSet.IntPressure2.Description;
+                        _intermediateLoadset.LoadSet.DynamicPressure.Value = loadSet.IntPressure2.Value;
 
                         NonRuleManager nonRuleManager = NonRuleManager.Instance;
                         // Hold data and rule definitions come from the same collection, keyed by
@@ -467,14 +467,14 @@ namespace Csrs.RuleEngine
             {
                 _intermediateLoadset.LoadSet.TotalPressure.Description = loadSet.TotalPressure.Description;
                 _intermediateLoadset.LoadSet.TotalPressure.AddDependency(_intermediateLoadset.LoadSet.StaticPressure, string.Empty, string.Empty);
-                _intermediateLoadset.LoadSet.StaticPressure.Dependencies = loadSet.StaticPressure.Dependencies;
-                _intermediateLoadset.LoadSet.StaticPressure.Description = loadSet.StaticPressure.Description;
+                _intermediateLoadset.LoadSet.StaticPressure.Dependencies = loadSet.IntPressure1.Dependencies;
+                _intermediateLoadset.LoadSet.StaticPressure.Description = loadSet.IntPressure1.Description;
 
                 if (loadSet.LoadType == LoadType.LadenStandardSeaTrial)
                 {
                     _intermediateLoadset.LoadSet.TotalPressure.AddDependency(_intermediateLoadset.LoadSet.DynamicPressure, string.Empty, string.Empty);
-                    _intermediateLoadset.LoadSet.DynamicPressure.Dependencies = loadSet.DynamicPressure.Dependencies;
-                    _intermediateLoadset.LoadSet.DynamicPressure.Description = loadSet.DynamicPressure.Description;
+                    _intermediateLoadset.LoadSet.DynamicPressure.Dependencies = loadSet.IntPressure2.Dependencies;
+                    _intermediateLoadset.LoadSet.DynamicPressure.Description = loadSet.IntPressure2.Description;
                 }
             }
         }

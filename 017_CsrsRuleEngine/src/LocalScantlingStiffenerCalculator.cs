@@ -75,15 +75,15 @@ namespace Csrs.RuleEngine
             
             // Only load cases 1 to 5, 18 and 19 can invert the symmetry flag; every other load
             // case uses the stiffener's value as it is.
-            if ((CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase1 ||
-                 CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase2 ||
-                 CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase3 ||
-                 CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase4 ||
-                 CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase5 ||
-                 CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase18 ||
-                 CurrentLoadSet.LoadSetId == EnumLoadSetId.Loadcase19)
+            if ((CurrentLoadSet.Id == EnumLoadSetId.Loadcase1 ||
+                 CurrentLoadSet.Id == EnumLoadSetId.Loadcase2 ||
+                 CurrentLoadSet.Id == EnumLoadSetId.Loadcase3 ||
+                 CurrentLoadSet.Id == EnumLoadSetId.Loadcase4 ||
+                 CurrentLoadSet.Id == EnumLoadSetId.Loadcase5 ||
+                 CurrentLoadSet.Id == EnumLoadSetId.Loadcase18 ||
+                 CurrentLoadSet.Id == EnumLoadSetId.Loadcase19)
 
-                && (Math.Abs(HGLoads.VerticalBendingMoments[CurrentLoadSet.LoadSetId]) > Math.Abs(HGLoads.MaxVerticalBendingMomentsTotal[CurrentLoadSet.LoadSetId])))
+                && (Math.Abs(HGLoads.VerticalBendingMoments[CurrentLoadSet.Id]) > Math.Abs(HGLoads.MaxVerticalBendingMomentsTotal[CurrentLoadSet.Id])))
             {
                 // For these load cases, when the vertical bending moment magnitude exceeds the
                 // magnitude of the listed total maximum, the symmetry flag passed to the section
@@ -103,11 +103,11 @@ namespace Csrs.RuleEngine
             // net thickness; the two inputs are not interchangeable.
             CurrentLocalScantling.Check2_1_5_6_1_1_a(CurrentLoadSet.InternalPressure,
                 CurrentStiffener.GetPanelAttached().LongitudinalStiffenerSpacing, CurrentStiffener.GetPanelAttached().GrossThickness,
-                mm.MaterialFactor, CurrentLoadSet.LoadSetId, CurrentLoadSet.ExternalPressure);
+                mm.MaterialFactor, CurrentLoadSet.Id, CurrentLoadSet.ExternalPressure);
 
             CurrentLocalScantling.Check2_1_5_6_1_1_e(CurrentLoadSet.InternalPressure,
                 CurrentStiffener.GetPanelAttached().LongitudinalStiffenerSpacing, mm.YieldStress,
-                CurrentStiffener.GetPanelAttached().NetThickness, CurrentLoadSet.LoadSetId, CurrentLoadSet.ExternalPressure);
+                CurrentStiffener.GetPanelAttached().NetThickness, CurrentLoadSet.Id, CurrentLoadSet.ExternalPressure);
 
             // The coaming check and its report parameters apply only to stiffeners on a hatch
             // coaming strake.

@@ -105,7 +105,7 @@ namespace Csrs.RuleEngine
             // Only the loading scenario with the maximum sag and hog deflection load set gets the
             // fixed factor 1.15; every other combination takes its factor from the strake and ship
             // type.
-            if ((EnumDesignLoadScenario)loadSet.DesignLoadScenario == EnumDesignLoadScenario.Loading && (EnumLoadSetId)loadSet.LoadSetId == EnumLoadSetId.Loading_bending_max_deflection_sag_and_hog)
+            if ((EnumDesignLoadScenario)loadSet.LoadScenario == EnumDesignLoadScenario.Loading && (EnumLoadSetId)loadSet.Id == EnumLoadSetId.Loading_bending_max_deflection_sag_and_hog)
             {
                 Si.Value = 1.15;
             }

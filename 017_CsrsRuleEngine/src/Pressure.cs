@@ -55,25 +55,25 @@ namespace Csrs.RuleEngine
             m_d0 = 0;
             // HasFlag allows a load set to carry both Static and Dynamic types. Each method checks
             // only its own flag.
-            if (loadSet.ExternalPressureType.HasFlag(ExternalPressureType.Static))
+            if (loadSet.ExtPressureFlag.HasFlag(ExternalPressureType.Static))
             {
                 // apply external pressure if applicable for this load-set
                 externalStaticPS = m_extPressure.CalculateExternalPressureByType(ExternalPressureType.Static, intermediatePressure, loadSet.FillLevel.Value);
             }
             //Assign staticPS;
-            loadSet.Staticps.Value = externalStaticPS;
+            loadSet.ExtPressure1.Value = externalStaticPS;
 
             //Assign total external pressure
-            loadSet.Storeyped_Pex.Value = loadSet.m_externalPressureDelegate(loadSet.Staticps.Value, loadSet.Dynamicpw.Value);
+            loadSet.ExternalPressure.Value = loadSet.m_externalPressureDelegate(loadSet.ExtPressure1.Value, loadSet.ExtPressure2.Value);
 
             //Assign total pressure
-            loadSet.TotalPressure.Value = loadSet.m_totalPressureDelegate(loadSet.InternalPressure.Value, loadSet.Storeyped_Pex.Value);
+            loadSet.TotalPressure.Value = loadSet.m_totalPressureDelegate(loadSet.InternalPressure.Value, loadSet.ExternalPressure.Value);
 
             // The Ps and Pex lines format the DataAttribute objects themselves, while P uses
             // .Value. What gets printed therefore depends on ToString of those types.
             Logging.Log("*** Static-S scenario started****", EnumCategory.General, EnumPriority.Normal);
-            Logging.Log(string.Format("Static external pressure,Ps:{0}", loadSet.Staticps), EnumCategory.General, EnumPriority.Normal);
-            Logging.Log(string.Format("Total external pressure,Pex:{0}", loadSet.Storeyped_Pex), EnumCategory.General, EnumPriority.Normal);
+            Logging.Log(string.Format("Static external pressure,Ps:{0}", loadSet.ExtPressure1), EnumCategory.General, EnumPriority.Normal);
+            Logging.Log(string.Format("Total external pressure,Pex:{0}", loadSet.ExternalPressure), EnumCategory.General, EnumPriority.Normal);
             Logging.Log(string.Format("Total pressure,P:{0}", loadSet.TotalPressure.Value), EnumCategory.General, EnumPriority.Normal);
             Logging.Log("*** Static-S scenario ended ****", EnumCategory.General, EnumPriority.Normal);
         }
@@ -98,7 +98,7 @@ namespace Csrs.RuleEngine
 
             m_d0 = 0;
 
-            if (loadSet.ExternalPressureType.HasFlag(ExternalPressureType.Dynamic))
+            if (loadSet.ExtPressureFlag.HasFlag(ExternalPressureType.Dynamic))
             {
                 // The out components are only filled here. Otherwise they keep their 0 initial
                 // values, which are still written to GridElementData.
@@ -106,13 +106,13 @@ namespace Csrs.RuleEngine
             }
 
             //Assign DynamicPw
-            loadSet.Dynamicpw.Value = externalDynamicPW;
+            loadSet.ExtPressure2.Value = externalDynamicPW;
 
             //Assign total external pressure
-            loadSet.Storeyped_Pex.Value = loadSet.m_externalPressureDelegate(loadSet.Staticps.Value, loadSet.Dynamicpw.Value);
+            loadSet.ExternalPressure.Value = loadSet.m_externalPressureDelegate(loadSet.ExtPressure1.Value, loadSet.ExtPressure2.Value);
 
             //Assign total pressure
-            loadSet.TotalPressure.Value = loadSet.m_totalPressureDelegate(loadSet.InternalPressure.Value, loadSet.Storeyped_Pex.Value);
+            loadSet.TotalPressure.Value = loadSet.m_totalPressureDelegate(loadSet.InternalPressure.Value, loadSet.ExternalPressure.Value);
 
             //Assign dynamic components
 
@@ -130,9 +130,9 @@ namespace Csrs.RuleEngine
             loadSet.GridElementData.AdditionalPw.Value = additionalDynamicPW;
 
 
-            Logging.Log(string.Format("Static external pressure,Ps:{0}", loadSet.Staticps), EnumCategory.General, EnumPriority.Normal);
-            Logging.Log(string.Format("Dynamic external pressure,Pw:{0}", loadSet.Dynamicpw), EnumCategory.General, EnumPriority.Normal);
-            Logging.Log(string.Format("Total external pressure,Pex:{0}", loadSet.Storeyped_Pex), EnumCategory.General, EnumPriority.Normal);
+            Logging.Log(string.Format("Static external pressure,Ps:{0}", loadSet.ExtPressure1), EnumCategory.General, EnumPriority.Normal);
+            Logging.Log(string.Format("Dynamic external pressure,Pw:{0}", loadSet.ExtPressure2), EnumCategory.General, EnumPriority.Normal);
+            Logging.Log(string.Format("Total external pressure,Pex:{0}", loadSet.ExternalPressure), EnumCategory.General, EnumPriority.Normal);
             Logging.Log(string.Format("Total pressure,P:{0}", loadSet.TotalPressure.Value), EnumCategory.General, EnumPriority.Normal);
             Logging.Log(string.Format("\r\n*** For LoadCase:{0} pressure calculation ended ***\r\n", loadCase), EnumCategory.General, EnumPriority.Normal);
         }

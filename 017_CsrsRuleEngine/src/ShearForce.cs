@@ -201,7 +201,7 @@ namespace Csrs.RuleEngine
                 if (totalSFOutput.X.NullableEntityValue.HasValue)
                 {
                     totalSFOutput.XByL.NullableEntityValue = totalSFOutput.X.EntityValue /
-                        principleParticularsModel.Lpp.EntityValue;
+                        principleParticularsModel.LengthBetweenPerpendiculars.EntityValue;
                 }
                 // Flp depends on the station's XByL, so it is reset for every station before its
                 // scenarios are evaluated. VeriticalWaveSF_QwvLC reads the most recent value.
@@ -241,10 +241,10 @@ namespace Csrs.RuleEngine
 
                     // The cast truncates toward zero, so wave shear is stored as a whole number.
                     // For example, 812.7 becomes 812.
-                    totalSFItem.QwvPos.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.Lpp.EntityValue,
-                        principleParticularsModel.Breadth.EntityValue, principleParticularsModel.Cb.EntityValue, totalSFOutput.XByL.EntityValue, true);
-                    totalSFItem.QwvNeg.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.Lpp.EntityValue,
-                        principleParticularsModel.Breadth.EntityValue, principleParticularsModel.Cb.EntityValue, totalSFOutput.XByL.EntityValue, false);
+                    totalSFItem.QwvPos.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                        principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, true);
+                    totalSFItem.QwvNeg.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                        principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, false);
                     #endregion
 
                     #region Total Shear Force
@@ -472,7 +472,7 @@ namespace Csrs.RuleEngine
                 totalSFOutput.X.EntityValue = x;
                 // XByL is X divided by Lpp, e.g. X = 75 and Lpp = 150 give 0.5. Lpp must be
                 // non-zero.
-                totalSFOutput.XByL.EntityValue = totalSFOutput.X.EntityValue / principleParticularsModel.Lpp.EntityValue;
+                totalSFOutput.XByL.EntityValue = totalSFOutput.X.EntityValue / principleParticularsModel.LengthBetweenPerpendiculars.EntityValue;
                 foreach (EnumDesignLoadScenario lc in GetApplicableDesignLoadScenarios())
                 {
                     TotalSFItem totalSFItem = new TotalSFItem();
@@ -503,17 +503,17 @@ namespace Csrs.RuleEngine
             foreach (EnumDesignLoadScenario lc in GetApplicableDesignLoadScenarios())
             {
                 TotalSFItem item = totalSFOutput.TotalSFItems[lc];
-                item.Cw.EntityValue = GlobalLoadsRuleManager.CalculateCw(principleParticularsModel.Lpp.EntityValue);
+                item.Cw.EntityValue = GlobalLoadsRuleManager.CalculateCw(principleParticularsModel.LengthBetweenPerpendiculars.EntityValue);
                 // Uses the current Ft, which stays 0 until CalcFt has been called.
-                item.Fp.EntityValue = GlobalLoadsRuleManager.CalculateFp(Ft.EntityValue, principleParticularsModel.Lpp.EntityValue);
-                item.FqwPos.EntityValue = GlobalLoadsRuleManager.CalculateFqw(assessmentType, true, principleParticularsModel.Cb.EntityValue);
-                item.FqwNeg.EntityValue = GlobalLoadsRuleManager.CalculateFqw(assessmentType, false, principleParticularsModel.Cb.EntityValue);
-                item.Fqp.EntityValue = GlobalLoadsRuleManager.CalculateFqp(assessmentType, principleParticularsModel.Cb.EntityValue, totalSFOutput.XByL.EntityValue);
-                item.Fqn.EntityValue = GlobalLoadsRuleManager.CalculateFqn(assessmentType, principleParticularsModel.Cb.EntityValue, totalSFOutput.XByL.EntityValue);
-                item.QwvPos.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.Lpp.EntityValue,
-                    principleParticularsModel.Breadth.EntityValue, principleParticularsModel.Cb.EntityValue, totalSFOutput.XByL.EntityValue, true);
-                item.QwvNeg.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.Lpp.EntityValue,
-                    principleParticularsModel.Breadth.EntityValue, principleParticularsModel.Cb.EntityValue, totalSFOutput.XByL.EntityValue, false);
+                item.Fp.EntityValue = GlobalLoadsRuleManager.CalculateFp(Ft.EntityValue, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue);
+                item.FqwPos.EntityValue = GlobalLoadsRuleManager.CalculateFqw(assessmentType, true, principleParticularsModel.BlockCoeff.EntityValue);
+                item.FqwNeg.EntityValue = GlobalLoadsRuleManager.CalculateFqw(assessmentType, false, principleParticularsModel.BlockCoeff.EntityValue);
+                item.Fqp.EntityValue = GlobalLoadsRuleManager.CalculateFqp(assessmentType, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue);
+                item.Fqn.EntityValue = GlobalLoadsRuleManager.CalculateFqn(assessmentType, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue);
+                item.QwvPos.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                    principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, true);
+                item.QwvNeg.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                    principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, false);
                 // The (int) cast truncates toward zero, e.g. 1234.9 gives 1234 and -1234.9 gives
                 // -1234.
                 item.QTotalPos.EntityValue = (int)ShearForce_QTotal(item.QswPos.EntityValue, item.QwvPos.EntityValue);

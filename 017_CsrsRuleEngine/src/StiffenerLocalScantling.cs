@@ -149,9 +149,9 @@ namespace Csrs.RuleEngine
 
         public override void CalculateLoadSetDependents(IStructureType structureType, LoadSet loadSet)
         {
-            LoadSetCalculation.LoadSetDependents(this, loadSet.LoadSetType.Value, loadSet.LoadSetId.Value);
-            TankDensityCalculation.LoadsetTankDensity(this, loadSet.LoadingCondition.Value, ((StiffenerProperty)structureType).ZLocation.Value);
-            LoadSetCalculation.LoadsetMemberType(this, loadSet.LoadingCondition.Value, ((StiffenerProperty)structureType).StiffenerOrientationType.Value, Csrs.Common.Composite.GetCompareShip);
+            LoadSetCalculation.LoadSetDependents(this, loadSet.LoadSetType.Value, loadSet.Id.Value);
+            TankDensityCalculation.LoadsetTankDensity(this, loadSet.LoadCondition.Value, ((StiffenerProperty)structureType).ZLocation.Value);
+            LoadSetCalculation.LoadsetMemberType(this, loadSet.LoadCondition.Value, ((StiffenerProperty)structureType).StiffenerOrientationType.Value, Csrs.Common.Composite.GetCompareShip);
         }
 
         private void GetLocalScantlingStiffenerCoefficients(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
