@@ -167,7 +167,7 @@ namespace Csrs.RuleEngine
                 // center or flat strakes; every other EPP goes straight to the general selection.
                 if (m_currentEpp.PlatingType.Value == StiffenerPlatingTypes.Longitudinal)
                 {
-                    if (m_currentEpp.StrakeType.Value == StrakeTypes.Bilge || m_currentEpp.StrakeType.Value == StrakeTypes.STRAIGHTCENTER || m_currentEpp.StrakeType.Value == StrakeTypes.FLAT)
+                    if (m_currentEpp.StrakeType.Value == StrakeTypes.Bilge || m_currentEpp.StrakeType.Value == StrakeTypes.STRAIGHTCENTER || m_currentEpp.StrakeType.Value == StrakeTypes.Flat)
                     {
                         if (m_currentEpp.StrakeType.Value == StrakeTypes.Bilge)
                         {
@@ -313,12 +313,12 @@ namespace Csrs.RuleEngine
                 // carrier, then liquid contents on a bulk carrier, then dry bulk or oil cargo on a
                 // tanker or combination carrier.
                 if ((ServicesLocator.Current.ShipType == ShipType.OilTanker || ServicesLocator.Current.ShipType == ShipType.CombinationCarrier)
-                    && (compartment.ContentType.Value == ContentType.BallastWater || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.LiquidCargo || compartment.ContentType.Value == ContentType.FreshWater))
+                    && (compartment.ContentType.Value == ContentType.Ballast_Water || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.Liquid_Cargo || compartment.ContentType.Value == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.TankerLiquidSloshing;
                 }
                 else if (ServicesLocator.Current.ShipType == ShipType.BulkCarrier
-                    && (compartment.ContentType.Value == ContentType.BallastWater || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.LiquidCargo || compartment.ContentType.Value == ContentType.FreshWater))
+                    && (compartment.ContentType.Value == ContentType.Ballast_Water || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.Liquid_Cargo || compartment.ContentType.Value == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.BulkCarrierLiquidSloshing;
                 }
@@ -512,7 +512,7 @@ namespace Csrs.RuleEngine
             {
                 model = m_currentsectionModel.Strakes.FindAll(p => p.StrakeType.Value == m_currentEpp.StrakeType.Value).OrderBy(k => k.FP.Value).FirstOrDefault();
             }
-            else if (m_currentEpp.StrakeType.Value == StrakeTypes.FLAT)
+            else if (m_currentEpp.StrakeType.Value == StrakeTypes.Flat)
             {
                 model = m_currentsectionModel.Strakes.FindAll(p => p.StrakeType.Value == m_currentEpp.StrakeType.Value).OrderByDescending(k => k.AP.Value).FirstOrDefault();
             }
@@ -524,14 +524,14 @@ namespace Csrs.RuleEngine
                 {
                     newModel = model.EPPs.OrderBy(p => p.FP.Value).FirstOrDefault();
                 }
-                else if (m_currentEpp.StrakeType.Value == StrakeTypes.FLAT)
+                else if (m_currentEpp.StrakeType.Value == StrakeTypes.Flat)
                 {
                     newModel = model.EPPs.OrderByDescending(p => p.AP.Value).FirstOrDefault();
                 }
                 if (newModel != null)
                 {
                     // The EPP must share its AP with the outermost EPP of that flat strake.
-                    if (newModel.StrakeType.Value == StrakeTypes.FLAT && newModel.AP.Value == m_currentEpp.AP.Value)
+                    if (newModel.StrakeType.Value == StrakeTypes.Flat && newModel.AP.Value == m_currentEpp.AP.Value)
                     {
                         double stiffenerSpacing = 0.0;
                         List<StiffenerProperty> stiffenerPropertiesModelData = new List<StiffenerProperty>();

@@ -172,7 +172,7 @@ namespace Csrs.RuleEngine
                 // lngNoSloshingMidTankPresent and lpg leave it at zero, and the whole sloshing
                 // block below is skipped.
                 EnumLoadingCondition loadingCondition = 0;
-                if (compartment.ContentType.Value == ContentType.oil)
+                if (compartment.ContentType.Value == ContentType.OIL)
                 {
                     // Oil tanks are checked for sloshing in the full load condition.
                     loadingCondition = EnumLoadingCondition.FullLoadCondition;

@@ -258,7 +258,7 @@ namespace Csrs.RuleEngine
                 // Only these four content types count as liquid cargo when choosing a sloshing
                 // condition; any other content, apart from ballast and fresh water on bulk and ore
                 // carriers, skips sloshing.
-                bool isLiquidCargo = contentType == ContentType.CargoOil || contentType == ContentType.ProductCargo || contentType == ContentType.LiquidCargo || contentType == ContentType.ChemicalCargo;
+                bool isLiquidCargo = contentType == ContentType.CargoOil || contentType == ContentType.ProductCargo || contentType == ContentType.Liquid_Cargo || contentType == ContentType.ChemicalCargo;
 
                 // Bulk and ore carriers are checked first, so a liquid cargo on those ships takes
                 // C1024 and never the oil tanker condition C32.
@@ -270,7 +270,7 @@ namespace Csrs.RuleEngine
                 {
                     sloshingCondition = EnumLoadingCondition.C32;
                 }
-                else if ((shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier) && (contentType == ContentType.BallastWater || contentType == ContentType.FreshWater))
+                else if ((shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier) && (contentType == ContentType.Ballast_Water || contentType == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.C512;
                 }
@@ -546,7 +546,7 @@ namespace Csrs.RuleEngine
                 //Able to check extra condition is available or not by generic property
                 if (AdditionalLoadCondCount > 0)
                 {
-                    if (compartment.CompartmentContentType.Value == ContentType.BallastWater || compartment.CompartmentContentType.Value == ContentType.FuelOil)
+                    if (compartment.CompartmentContentType.Value == ContentType.Ballast_Water || compartment.CompartmentContentType.Value == ContentType.FuelOil)
                         AddtionalDryBulkCargo();
 
                 }

@@ -15,7 +15,7 @@ namespace Csrs.RuleEngine
         {
             switch (_loadScenario)
             {
-                case EnumDesignLoadScenario.Seagoing:
+                case EnumDesignLoadScenario.SeaGoing:
                     return "seagoing";
                 case EnumDesignLoadScenario.BallastWater:
                     return "ballast water exchange";

@@ -109,7 +109,7 @@ namespace Csrs.RuleEngine
             // GetData gives a non-null list here; Add and Remove would throw on null.
             if (shipType == ShipType.Tanker)
             {
-                if (compartment.Content.GetValue() == ContentType.Oil || compartment.Content.GetValue() == ContentType.ClnBallast)
+                if (compartment.Content.GetValue() == ContentType.OIL || compartment.Content.GetValue() == ContentType.ClnBallast)
                 {
                     // The extra floor sets are added only when the section's hold exists and has
                     // an inner bottom.

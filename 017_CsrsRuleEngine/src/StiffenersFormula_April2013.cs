@@ -4,7 +4,6 @@ using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelModule;
-using DistributionFormula = Csrs.RuleEngine.DistributionFormula;
 using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine

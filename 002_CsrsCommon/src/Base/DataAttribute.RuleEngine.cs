@@ -88,7 +88,6 @@ namespace Csrs.Common.Base
         public void AddIntermediate(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediateCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediateValue(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
-        public void AddInput(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddOutput(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddCalculationCheckPoint(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddX1(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }

@@ -22,6 +22,33 @@ namespace Csrs.Common.StructuralObjects
     /// <typeparam name="TValue"></typeparam>
     public class ConcurrentDecisionTable<TKey, TValue> : ConcurrentDictionary<TKey, TValue>
     {
+        public ConcurrentDecisionTable()
+        {
+        }
+
+        /// <summary>
+        /// The name only labels the table where it is declared.
+        /// </summary>
+        public ConcurrentDecisionTable(string name)
+        {
+        }
+
+        /// <summary>
+        /// The date (month, day, year) of the rule edition the table comes from; it only labels
+        /// the table.
+        /// </summary>
+        public ConcurrentDecisionTable(int month, int day, int year)
+        {
+        }
+
+        /// <summary>
+        /// Adds a row, as a collection initializer does; a key added twice throws.
+        /// </summary>
+        public void Add(TKey key, TValue value)
+        {
+            ((IDictionary<TKey, TValue>)this).Add(key, value);
+        }
+
         /// <summary>
         /// Runs the delegate held under key with the given arguments and gives its result.
         /// </summary>

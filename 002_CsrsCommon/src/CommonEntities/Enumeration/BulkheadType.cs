@@ -1,15 +1,13 @@
 namespace Csrs.Common.CommonEntities.Enumeration
 {
     /// <summary>
-    /// The kind of bulkhead a sloshing load acts on, as the rule engine's sloshing formulas take
-    /// it: transverse and longitudinal bulkheads give the sloshing length and breadth, a plane or
-    /// no bulkhead takes neither.
+    /// The direction of a bulkhead, as the sloshing and local scantling formulas take it.
     /// </summary>
     public enum BulkheadType
     {
-        None,
-        Plane,
+        Transverse,
         Longitudinal,
-        Transverse
+        Plane,
+        None
     }
 }

@@ -42,122 +42,171 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NULL,
         SBALLEST,
         WATER,
-        // Members the rule engine uses; not offered in lists.
+        // Members the rule formulas use.
         [Localize("None")]
-        B,
+        OilHCUHorizontal,
         [Localize("None")]
-        BALLAST_TANK,
+        OilHCUVertical,
         [Localize("None")]
-        BALLAST_TANK_AFTER_PEAK,
+        DryVariableLoad,
         [Localize("None")]
-        BALLAST_TANK_FORE_PEAK,
+        DryUniformLoad,
         [Localize("None")]
-        BallastWater,
+        LiquidUniformHeadPoint,
         [Localize("None")]
-        Bilge,
+        LiquidUniformHeadMargin,
         [Localize("None")]
-        BilgeSlopTank,
+        LiquidVariableHeadPoint,
         [Localize("None")]
-        CWB,
+        LiquidVariableHeadMargin,
         [Localize("None")]
-        CargoAndProcessHFO,
+        Severe_Corrosion_Cargo,
         [Localize("None")]
-        CargoHFO,
+        CHTWallSpaces,
         [Localize("None")]
-        CargoOil,
+        Slop_Tank,
         [Localize("None")]
-        CargoTank,
+        Boundary,
         [Localize("None")]
-        ChemicalCargo,
+        Cargo_Hold,
         [Localize("None")]
-        ClnBallast,
+        Liquid_Cargo,
         [Localize("None")]
-        Crudeoil,
+        Dry_Cargo,
         [Localize("None")]
-        DRY_SPACE,
+        Daily_Storage,
         [Localize("None")]
-        Default,
+        Heated_Cargo,
         [Localize("None")]
-        DryBulk,
+        Coal,
         [Localize("None")]
-        DryBulkCargo,
+        Grain,
+        [Localize("None")]
+        Cement,
+        [Localize("None")]
+        General__Cargo,
+        [Localize("None")]
+        Ore,
+        [Localize("None")]
+        Container,
+        [Localize("None")]
+        Timber,
+        [Localize("None")]
+        Logs,
+        [Localize("None")]
+        Steel__Products,
+        [Localize("None")]
+        Refrigerated,
+        [Localize("None")]
+        Tanks,
+        [Localize("None")]
+        Open__Top,
+        [Localize("None")]
+        Complete,
+        [Localize("None")]
+        Partial,
+        [Localize("None")]
+        Foam_Rigid_Isocyanate,
         [Localize("None")]
         DryCargo,
         [Localize("None")]
-        E,
+        OreSolidCargo,
         [Localize("None")]
-        Empty,
+        EmptyHold,
         [Localize("None")]
-        EmptyBallastTank,
+        LiquidMudOther,
         [Localize("None")]
-        FLT,
+        UpToFourCompartments,
         [Localize("None")]
-        FORESEA,
+        Stegbarm,
         [Localize("None")]
-        FRESH_WATER_TANK,
+        Stegbarm_Cofferdam,
         [Localize("None")]
-        FW,
-        [Localize("None")]
-        FullBallastTank,
-        [Localize("None")]
-        HFO,
-        [Localize("None")]
-        HeavyCargo,
-        [Localize("None")]
-        IOil,
-        [Localize("None")]
-        LIQUIDMUD,
-        [Localize("None")]
-        LightCargo,
-        [Localize("None")]
-        LiquidCargo,
-        [Localize("None")]
-        LiquidContaining,
-        [Localize("None")]
-        LiquidContainingFuel,
-        [Localize("None")]
-        MACHINERY_SPACES,
+        DBRC,
         [Localize("None")]
         OIL,
         [Localize("None")]
-        Oil,
+        DBC,
         [Localize("None")]
-        OilCargo,
+        Ballast_Water,
         [Localize("None")]
-        OreCargo,
+        EmptyDryCargo,
         [Localize("None")]
-        PartFilled,
+        ContentTypeClean,
         [Localize("None")]
-        ProductCargo,
+        ContentTypeDirty,
         [Localize("None")]
-        SEAWATER,
+        ContentTypeFreshWater,
         [Localize("None")]
-        SEA_WATER,
+        ContentTypeLiquid,
         [Localize("None")]
-        SWBallast,
+        ContentTypeDryBulk,
         [Localize("None")]
-        Sea,
+        ContentTypeWaterBallast,
         [Localize("None")]
-        Supersturcture,
+        ContentTypeFoam,
         [Localize("None")]
-        TANK,
+        ContentTypeEmpty,
         [Localize("None")]
-        TIGHT_TOW_COMPARTMENT,
+        Water_Fresh,
         [Localize("None")]
-        ToppSide,
+        Liquid,
         [Localize("None")]
-        VOID_SPACE,
+        Water,
         [Localize("None")]
-        WB,
-        [Localize("None")]
-        Weather,
-        [Localize("None")]
-        WetCoating,
-        [Localize("None")]
-        lngNoSloshingMidTankPresent,
-        [Localize("None")]
-        lpg,
-        [Localize("None")]
-        oil
+        CofferDam,
+        // Members the rule engine uses.
+        B = 73,
+        BALLAST_TANK = 74,
+        BALLAST_TANK_AFTER_PEAK = 75,
+        BALLAST_TANK_FORE_PEAK = 76,
+        Bilge = 77,
+        BilgeSlopTank = 78,
+        CWB = 79,
+        CargoAndProcessHFO = 80,
+        CargoHFO = 81,
+        CargoOil = 82,
+        CargoTank = 83,
+        ChemicalCargo = 84,
+        ClnBallast = 85,
+        Crudeoil = 86,
+        DRY_SPACE = 87,
+        Default = 88,
+        DryBulk = 89,
+        DryBulkCargo = 90,
+        E = 91,
+        Empty = 92,
+        EmptyBallastTank = 93,
+        FLT = 94,
+        FORESEA = 95,
+        FRESH_WATER_TANK = 96,
+        FW = 97,
+        FullBallastTank = 98,
+        HFO = 99,
+        HeavyCargo = 100,
+        IOil = 101,
+        LIQUIDMUD = 102,
+        LightCargo = 103,
+        LiquidContaining = 104,
+        LiquidContainingFuel = 105,
+        MACHINERY_SPACES = 106,
+        OilCargo = 107,
+        OreCargo = 108,
+        PartFilled = 109,
+        ProductCargo = 110,
+        SEAWATER = 111,
+        SEA_WATER = 112,
+        SWBallast = 113,
+        Sea = 114,
+        Supersturcture = 115,
+        TANK = 116,
+        TIGHT_TOW_COMPARTMENT = 117,
+        ToppSide = 118,
+        VOID_SPACE = 119,
+        WB = 120,
+        Weather = 121,
+        WetCoating = 122,
+        lngNoSloshingMidTankPresent = 123,
+        lpg = 124
     }
 }

@@ -15,12 +15,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Middle,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        Both,
+        Both = 3,
         [Localize("None")]
-        Compartment1,
+        Compartment1 = 4,
         [Localize("None")]
-        Compartment2,
+        Compartment2 = 5,
         [Localize("None")]
-        VERTICAL_CORRUGATION
+        VERTICAL_CORRUGATION = 6
     }
 }

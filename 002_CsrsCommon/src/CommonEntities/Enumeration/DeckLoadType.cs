@@ -14,12 +14,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HOMOGENEOUS,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        Content,
+        Content = 4,
         [Localize("None")]
-        Heel,
+        Heel = 5,
         [Localize("None")]
-        LocallyDistributed,
+        LocallyDistributed = 6,
         [Localize("None")]
-        Standard
+        Standard = 7
     }
 }

@@ -24,48 +24,156 @@ namespace Csrs.Common.CommonEntities.Enumeration
         None = 5,
         // Members the data-model entities use.
         AALC,
+        // Members the rule formulas use.
+        [Localize("None")]
+        HarborCondition,
+        [Localize("None")]
+        SeagoingConditionAt90ConsumablesFullManning,
+        [Localize("None")]
+        DepartureConsumables100,
+        [Localize("None")]
+        ArrivalConsumables10,
+        [Localize("None")]
+        HeeledAngle_MINUSA,
+        [Localize("None")]
+        TargetBeamCondition,
+        [Localize("None")]
+        EmptyCondition,
+        [Localize("None")]
+        FullLoadCondition,
+        [Localize("None")]
+        FloodedCondition,
+        [Localize("None")]
+        SeaGoing,
+        [Localize("None")]
+        HarbourAndTankTesting,
+        [Localize("None")]
+        Harbour,
+        [Localize("None")]
+        Loaded,
+        [Localize("None")]
+        Ballast,
+        [Localize("None")]
+        PlateBucklingPrebuckling,
+        [Localize("None")]
+        PlateBucklingPostbuckling,
+        [Localize("None")]
+        LocalBuckling,
+        [Localize("None")]
+        UnstiffenedCompression,
+        [Localize("None")]
+        StiffenedInitialBuckling,
+        [Localize("None")]
+        Normal,
+        [Localize("None")]
+        Severe,
+        [Localize("None")]
+        AlsHogging,
+        [Localize("None")]
+        AlsSagging,
+        [Localize("None")]
+        AccidentalSt4,
+        [Localize("None")]
+        FlsHogging,
+        [Localize("None")]
+        BunkerHoldingTest,
+        [Localize("None")]
+        DryDocking,
+        [Localize("None")]
+        HoggingStillWater,
+        [Localize("None")]
+        SaggingStillWater,
+        [Localize("None")]
+        FullLoad3,
+        [Localize("None")]
+        NormalBallast,
+        [Localize("None")]
+        Homogenous,
+        [Localize("None")]
+        AccidentalEnvironmentalCondition,
+        [Localize("None")]
+        JettyLimitConditionEnvironmentalCondition,
+        [Localize("None")]
+        ExtremeEnvironmentalCondition,
+        [Localize("None")]
+        FatigueEnvironmentalCondition,
+        [Localize("None")]
+        HSA_FD1_PEAK,
+        [Localize("None")]
+        HSA_FD2_SQUARE,
+        [Localize("None")]
+        HSA_HUNGING_QD3,
+        [Localize("None")]
+        HSA_HOGGING_QD4,
+        [Localize("None")]
+        Scenario8R2,
+        [Localize("None")]
+        Scenario8R2_2,
+        [Localize("None")]
+        Scenario5,
+        [Localize("None")]
+        Scenario2,
+        [Localize("None")]
+        Scenario4,
+        [Localize("None")]
+        Scenario1,
+        [Localize("None")]
+        Scenario3,
+        [Localize("None")]
+        ExtremeTradeC,
+        [Localize("None")]
+        ExtremeTradingConditionForResultantBendingStress,
+        [Localize("None")]
+        OperationalConditionForStiffeners,
+        [Localize("None")]
+        ExtremeTradingConditionForStiffeners,
+        [Localize("None")]
+        DesignLoadScenario3,
+        [Localize("None")]
+        DesignLoadScenario2,
+        [Localize("None")]
+        DesignLoadScenario1,
         // Members the rule engine uses.
-        Accidental,
-        BallastWater,
-        DesignFloodSeagoing,
-        DesignHarbourTesting,
-        DesignLoadScenarioNotSet,
-        DesignSeagoing,
-        DomainPeak,
-        EmptyNAV1Cond,
-        FDFC,
-        FloodingAtSea,
-        FloodingInHarbour,
-        HOGGING_HOMOGENOUS_ALL_DRY,
-        HSID,
-        HSIDSW,
-        HarbourCdm,
-        HarbourSheltered,
-        HogCdm,
-        HogMaxPartialSpCdm,
-        Hogging,
-        HomogeniousCond,
-        LadenBC1Cond,
-        Loading,
-        LpsBallast,
-        LpsLoaded,
-        MassDistribution,
-        Max,
-        MinMaxCdm,
-        OPERATION,
-        SSD,
-        SagCdm,
-        SagMaxPartialSpCdm,
-        Sagging,
-        ScenarioB,
-        Scenario_S,
-        Seagoing,
-        Sloshing,
-        SurveyDamageControlCondition,
-        SurveyFloodingConditionSeagoing,
-        Uls313Flooding,
-        Uls313Loaded,
-        UlsOperating,
-        WBEmpty
+        Accidental = 61,
+        BallastWater = 62,
+        DesignFloodSeagoing = 63,
+        DesignHarbourTesting = 64,
+        DesignLoadScenarioNotSet = 65,
+        DesignSeagoing = 66,
+        DomainPeak = 67,
+        EmptyNAV1Cond = 68,
+        FDFC = 69,
+        FloodingAtSea = 70,
+        FloodingInHarbour = 71,
+        HOGGING_HOMOGENOUS_ALL_DRY = 72,
+        HSID = 73,
+        HSIDSW = 74,
+        HarbourCdm = 75,
+        HarbourSheltered = 76,
+        HogCdm = 77,
+        HogMaxPartialSpCdm = 78,
+        Hogging = 79,
+        HomogeniousCond = 80,
+        LadenBC1Cond = 81,
+        Loading = 82,
+        LpsBallast = 83,
+        LpsLoaded = 84,
+        MassDistribution = 85,
+        Max = 86,
+        MinMaxCdm = 87,
+        OPERATION = 88,
+        SSD = 89,
+        SagCdm = 90,
+        SagMaxPartialSpCdm = 91,
+        Sagging = 92,
+        ScenarioB = 93,
+        Scenario_S = 94,
+        Sloshing = 95,
+        SurveyDamageControlCondition = 96,
+        SurveyFloodingConditionSeagoing = 97,
+        Uls313Flooding = 98,
+        Uls313Loaded = 99,
+        UlsOperating = 100,
+        WBEmpty = 101
     }
 }

@@ -45,9 +45,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ValidationFailed,
         WARNING = Warning,
         // Members the rule engine uses.
-        BU,
-        ErrorInCalculation,
-        ModelGenerator,
-        Standard
+        BU = 19,
+        ErrorInCalculation = 20,
+        ModelGenerator = 21,
+        Standard = 22
     }
 }

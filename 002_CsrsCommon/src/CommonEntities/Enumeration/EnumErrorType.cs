@@ -43,7 +43,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VALIDATION,
         ValueCannotBeEmpty,
         // Members the rule engine uses.
-        D,
-        TypeA
+        D = 16,
+        TypeA = 17
     }
 }

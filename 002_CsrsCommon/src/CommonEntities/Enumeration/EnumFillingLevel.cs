@@ -13,8 +13,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Empty,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        Full,
+        Full = 3,
         [Localize("None")]
-        LightLoad
+        LightLoad = 4
     }
 }

@@ -11,6 +11,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Others,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        AA1
+        AA1 = 2
     }
 }

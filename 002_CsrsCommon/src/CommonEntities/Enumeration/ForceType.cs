@@ -17,19 +17,24 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Fsc_hs = 32,
         // Members the data-model entities use.
         StaticForce,
+        // Members the rule formulas use.
+        THRUST_COMPRESSION_IMPLOSION = 1 << 16,
+        THRUST_COMPRESSION,
+        VERTICAL_SHEAR,
+        VERTICAL_BENDING,
         // Members the rule engine uses.
-        Concentrated,
-        ConcentratedLoadDynamic,
-        ConcentratedLoadStatic,
-        NoForce,
-        Static_D,
-        Static_D_H,
-        Static_Dynamic,
-        Static_H,
-        Static_S,
-        SteelCoilforceonHopperSide,
-        SteelCoilforceonInnerBottom,
-        TotalSteelCoilForceHopperSide,
-        TotalSteelCoilForceInnerBottom
+        Concentrated = 65540,
+        ConcentratedLoadDynamic = 65541,
+        ConcentratedLoadStatic = 65542,
+        NoForce = 65543,
+        Static_D = 65544,
+        Static_D_H = 65545,
+        Static_Dynamic = 65546,
+        Static_H = 65547,
+        Static_S = 65548,
+        SteelCoilforceonHopperSide = 65549,
+        SteelCoilforceonInnerBottom = 65550,
+        TotalSteelCoilForceHopperSide = 65551,
+        TotalSteelCoilForceInnerBottom = 65552
     }
 }

@@ -55,9 +55,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Z0,
         vpwtbhd,
         // Members the rule engine uses.
-        Corrugated,
-        FrameTypes_BULKHEADS,
-        HullFrame,
-        Stiffener
+        Corrugated = 13,
+        FrameTypes_BULKHEADS = 14,
+        HullFrame = 15,
+        Stiffener = 16
     }
 }

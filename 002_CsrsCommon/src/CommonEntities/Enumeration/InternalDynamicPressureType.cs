@@ -16,8 +16,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pfd = 1 << 9,
         // Members the rule engine uses.
-        INTERNAL_DYNAMIC_PRESSURE_BULKCARGO,
-        PldX,
-        Spl
+        INTERNAL_DYNAMIC_PRESSURE_BULKCARGO = 513,
+        PldX = 514,
+        Spl = 515
     }
 }

@@ -21,9 +21,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pfs = 1 << 8,
         // Members the rule engine uses.
-        Dsa,
-        INTERNAL_STATIC_PRESSURE_BULKCARGO,
-        INTERNAL_STATIC_PRESSURE_TESTING,
-        IP
+        Dsa = 257,
+        INTERNAL_STATIC_PRESSURE_BULKCARGO = 258,
+        INTERNAL_STATIC_PRESSURE_TESTING = 259,
+        IP = 260
     }
 }

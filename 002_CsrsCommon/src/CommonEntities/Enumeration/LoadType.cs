@@ -14,16 +14,22 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         None,
 
+        // Members the rule formulas use.
+        Local_Load,
+        Hull_Girder_Load,
+        StaticPlusDynamic,
+        DYNAMIC,
+        ACTION,
         // Name the load sets use.
         StaticLoad = Static,
         // Members the rule engine uses.
-        Design,
-        Dry,
-        Extreme_Sagging,
-        FullLoad,
-        LadenStandardSeaTrial,
-        NULL,
-        RoutineLoad,
-        S
+        Design = 8,
+        Dry = 9,
+        Extreme_Sagging = 10,
+        FullLoad = 11,
+        LadenStandardSeaTrial = 12,
+        NULL = 13,
+        RoutineLoad = 14,
+        S = 15
     }
 }

@@ -9,9 +9,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         ShearFlow,
         // Members the rule engine uses.
-        DIST_WITHOUT_OPENING,
-        EPPContinuity,
-        Golden,
-        Maximum
+        DIST_WITHOUT_OPENING = 2,
+        EPPContinuity = 3,
+        Golden = 4,
+        Maximum = 5
     }
 }

@@ -26,48 +26,102 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         [Localize("None")]
         CCarrier,
-        // Members the rule engine uses; not offered in lists.
+        /// <summary>
+        /// Other names the data-model entities compare the ship type with: a double hull oil
+        /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
+        /// Not offered in lists.
+        /// </summary>
         [Localize("None")]
-        BULKCARRIERWITHHOPPERTANK,
+        DoubleHullOilTanker = DHOT,
         [Localize("None")]
-        BULKER,
+        SingleSkin,
         [Localize("None")]
-        Bulk,
+        DoubleSkinOilTank,
         [Localize("None")]
-        Bulker,
+        CARGO_SHIP,
         [Localize("None")]
-        CSR_BC,
+        NonSelfPropelled,
         [Localize("None")]
-        CSR_OT,
+        SelfPropelled,
         [Localize("None")]
-        Chemical,
+        BargeCarrier,
         [Localize("None")]
-        CombinationCarrier,
+        Commercial,
+        [Localize("None")]
+        Naval,
+        // Members the rule formulas use.
+        [Localize("None")]
+        Monohull,
+        [Localize("None")]
+        Bulk_Carrier,
+        [Localize("None")]
+        Oil_Carrier,
+        [Localize("None")]
+        Wooden_Ship,
+        [Localize("None")]
+        OPEN_STEEL_VESSEL,
+        [Localize("None")]
+        SSC,
+        [Localize("None")]
+        BULKCARRIER,
+        [Localize("None")]
+        Bulk__Carrier,
         [Localize("None")]
         Container,
         [Localize("None")]
-        Craft,
+        Ro_ro,
         [Localize("None")]
-        Floating_installation,
+        Type0,
         [Localize("None")]
-        GeneralCargo,
+        Type1,
         [Localize("None")]
-        IACS_Common_Structural_Rules_for_Oil_Tankers,
+        Type2,
         [Localize("None")]
-        LiquefiedGasCarrier,
+        BULK_CARRIER,
         [Localize("None")]
-        MPP,
+        OrePlusOilCarrier,
         [Localize("None")]
-        Mineral,
+        BULK,
+        [Localize("None")]
+        Bulk,
         [Localize("None")]
         OilTanker,
         [Localize("None")]
         OreCarrier,
+        // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers,
+        BULKCARRIERWITHHOPPERTANK = 32,
         [Localize("None")]
-        TANKER,
+        BULKER = 33,
         [Localize("None")]
-        Tanker
+        Bulker = 34,
+        [Localize("None")]
+        CSR_BC = 35,
+        [Localize("None")]
+        CSR_OT = 36,
+        [Localize("None")]
+        Chemical = 37,
+        [Localize("None")]
+        CombinationCarrier = 38,
+        [Localize("None")]
+        Craft = 39,
+        [Localize("None")]
+        Floating_installation = 40,
+        [Localize("None")]
+        GeneralCargo = 41,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        [Localize("None")]
+        LiquefiedGasCarrier = 43,
+        [Localize("None")]
+        MPP = 44,
+        [Localize("None")]
+        Mineral = 45,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        [Localize("None")]
+        TANKER = 47,
+        [Localize("None")]
+        Tanker = 48
     }
 }

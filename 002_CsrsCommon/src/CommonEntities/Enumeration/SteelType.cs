@@ -8,8 +8,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MS,
 
         HT,
+        // Members the rule formulas use.
+        Normal,
+        Higher,
         // Members the rule engine uses.
-        ExtraHsh,
-        Hsh
+        ExtraHsh = 4,
+        Hsh = 5
     }
 }

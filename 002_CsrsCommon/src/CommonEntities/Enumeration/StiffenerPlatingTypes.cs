@@ -13,14 +13,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         None,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        NORMAL,
+        NORMAL = 3,
         [Localize("None")]
-        ShellPlating,
+        ShellPlating = 4,
         [Localize("None")]
-        Stiffener,
+        Stiffener = 5,
         [Localize("None")]
-        Symmetrical,
+        Symmetrical = 6,
         [Localize("None")]
-        TransverselyFramed
+        TransverselyFramed = 7
     }
 }

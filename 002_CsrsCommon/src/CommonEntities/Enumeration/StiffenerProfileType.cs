@@ -49,7 +49,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         AngelBulb,
         Bulb,
         Edge,
-        Flat = FLAT,
         IonIFlange,
         LSection,
         NotSelected,
@@ -57,27 +56,60 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Web,
         tTT,
         wWW,
-        // Members the rule engine uses.
-        ANGLE_AND_HP,
-        AngleBar,
-        DE_bulb_angle,
-        FB,
-        FLATBAR,
+        // Members the non-rule calculations use.
+        TFlatBar,
+        T13,
+        // Members the rule formulas use.
+        [Localize("None")]
+        NONE,
+        [Localize("None")]
         FlatBar,
-        FlatBar_HullGirders,
-        Flatbar,
-        HP_HULL,
-        HP_LGROOVE,
-        HP_WELBD,
+        [Localize("None")]
+        BflFlatBar,
+        [Localize("None")]
+        FlatBar_SpecSoft,
+        [Localize("None")]
+        Girder,
+        [Localize("None")]
+        GirderLSect,
+        [Localize("None")]
+        BoxGirder,
+        [Localize("None")]
+        BulbAngle,
+        [Localize("None")]
+        BulbAngleSingleSide,
+        [Localize("None")]
+        BulbFlatParbulb,
+        [Localize("None")]
+        BulbFlatParflg,
+        [Localize("None")]
+        BflBulb,
+        [Localize("None")]
+        GirderTSect,
+        [Localize("None")]
+        HB_INTERNAL,
+        [Localize("None")]
+        HB_SNIPED,
+        [Localize("None")]
+        HB_SNIPED_INTERNAL,
+        [Localize("None")]
+        HB_SNIPED_SYMMETRIC,
+        [Localize("None")]
+        T,
+        [Localize("None")]
+        BULB,
+        [Localize("None")]
+        BULB_ASYMMETRIC,
+        [Localize("None")]
+        FB,
+        [Localize("None")]
+        L_ASYMMETRIC,
+        [Localize("None")]
         L,
-        L_DASH,
-        L_bulb,
-        OptimizedBulb,
-        PROJECTING_ANGLE,
-        PROJECTING_FB,
-        PROJECTING_T,
-        StudStiffenedPlate,
-        T_DASH,
-        T_profile
+        [Localize("None")]
+        T_SYMMETRIC,
+        [Localize("None")]
+        HB,
+        Flat = FLAT
     }
 }

@@ -24,6 +24,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         // Note: New values should get higher numbers,
         // Members the rule engine uses.
-        Slot
+        Slot = 17
     }
 }

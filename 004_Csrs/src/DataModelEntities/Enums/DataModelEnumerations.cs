@@ -44,8 +44,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ConcentratedForce,
         NormalStress,
         Standard,
+        // Members the rule formulas use.
+        Oct2011,
+        Oct2004,
         // Members the rule engine uses.
-        Normal
+        Normal = 42
     }
 
     public enum CargoType
@@ -262,7 +265,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         NotApplicable,
         // Members the rule engine uses.
-        CenterCorrugatedBhd
+        CenterCorrugatedBhd = 67
     }
 
     public enum ConstraintType
