@@ -288,7 +288,7 @@ namespace Csrs.RuleEngine
         /// <param name="l"></param>
         public void CwCalc(double l)
         {
-            Cw.Value = m_nonRuleManager.CwCalculation(l);
+            Cw.Value = HullGirderLoadsFormula_July2012.Cw(l);
         }
 
         public void FswCalc(double x, double l)
@@ -309,16 +309,16 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void MinStillWaterBM_MswMin(AssessmentType assessment, double l, double b, double cb)
         {
-            MwvHogMid.Value = m_nonRuleManager.VerticalWaveBM_Mwv(assessment, true, l, b, cb, Cw.Value, 1, 1, FnlHog.Value);
-            MwvSagMid.Value = m_nonRuleManager.VerticalWaveBM_Mwv(assessment, false, l, b, cb, Cw.Value, 1, 1, FnlSag.Value);
-            MswHogMin.Value = m_nonRuleManager.MinStillWaterBM_MswMin(true, MwvHogMid.Value, l, b, cb, Cw.Value, Fsw.Value);
-            MswSagMin.Value = m_nonRuleManager.MinStillWaterBM_MswMin(false, MwvSagMid.Value, l, b, cb, Cw.Value, Fsw.Value);
+            MwvHogMid.Value = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, true, l, b, cb, Cw.Value, 1, 1, FnlHog.Value);
+            MwvSagMid.Value = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, false, l, b, cb, Cw.Value, 1, 1, FnlSag.Value);
+            MswHogMin.Value = HullGirderLoadsFormula_July2012.MinStillWaterBM_MswMin(true, MwvHogMid.Value, l, b, cb, Cw.Value, Fsw.Value);
+            MswSagMin.Value = HullGirderLoadsFormula_July2012.MinStillWaterBM_MswMin(false, MwvSagMid.Value, l, b, cb, Cw.Value, Fsw.Value);
         }
 
         public void Fnl(AssessmentType assessment, double cb)
         {
-            FnlHog.Value = m_nonRuleManager.Fnl(assessment, true, cb);
-            FnlSag.Value = m_nonRuleManager.Fnl(assessment, false, cb);
+            FnlHog.Value = HullGirderLoadsFormula_July2012.Fnl(assessment, true, cb);
+            FnlSag.Value = HullGirderLoadsFormula_July2012.Fnl(assessment, false, cb);
         }
 
         /// <summary>
@@ -389,7 +389,7 @@ namespace Csrs.RuleEngine
         /// <returns></returns>
         public double VerticalWaveBM_MwvHog(AssessmentType assessment, double l, double b, double cb, double cw, double fp, double fm, double fnlHog)
         {
-            return m_nonRuleManager.VerticalWaveBM_Mwv(assessment, true, l, b, cb, cw, fp, fm, fnlHog);
+            return HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, true, l, b, cb, cw, fp, fm, fnlHog);
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace Csrs.RuleEngine
 
         public double VerticalWaveBM_MwvSag(AssessmentType assessment, double l, double b, double cb, double cw, double fp, double fm, double fnlsag)
         {
-            return m_nonRuleManager.VerticalWaveBM_Mwv(assessment, false, l, b, cb, cw, fp, fm, fnlsag);
+            return HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, false, l, b, cb, cw, fp, fm, fnlsag);
         }
         /// <summary>
         /// Vertical Wave bending moment at load case
@@ -541,7 +541,7 @@ namespace Csrs.RuleEngine
             // Only the LPS scenarios have torsional moments. Every ULS scenario returns 0.
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast)
             {
-                _mwt = m_nonRuleManager.TorsionalWaveBM_Mwt(assessmentType, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value, cb, l, x, b, d, tlc);
+                _mwt = HullGirderLoadsFormula_July2012.TorsionalWaveBM_Mwt(assessmentType, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value, cb, l, x, b, d, tlc);
             }
 
             return _mwt;
@@ -567,7 +567,7 @@ namespace Csrs.RuleEngine
             double _mwh = 0.0;
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
             {
-                _mwh = m_nonRuleManager.HorizontalWaveBM_Mwh(assessmentType, l, Cw.Value, tlc, cb, Fm.Value, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value);
+                _mwh = HullGirderLoadsFormula_July2012.HorizontalWaveBM_Mwh(assessmentType, l, Cw.Value, tlc, cb, Fm.Value, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value);
             }
 
             return _mwh;

@@ -193,15 +193,15 @@ namespace Csrs.RuleEngine
         }
         public void CwCalc(double l)
         {
-            this.Cw.Value = CwCoefficient(l);
+            this.Cw.Value = HullGirderLoadsFormula_July2012.Cw(l);
         }
         public void FswCalc(double x, double l)
         {
-            this.Fsw.Value = FswCoefficient(x, l);
+            this.Fsw.Value = HullGirderLoadsFormula_July2012.Fsw(x, l);
         }
         public void FmCalc(double x, double l)
         {
-            this.Fm.Value = FmCoefficient(x, l);
+            this.Fm.Value = HullGirderLoadsFormula_July2012.Fm(x, l);
         }
         /// <summary>
         /// The heaviest and lighter hold wave moments are taken with f_p = f_m = 1 and the current
@@ -212,15 +212,15 @@ namespace Csrs.RuleEngine
         {
             double heaviestHold;
             double lighterHold;
-            heaviestHold = Mwv(assessment, true, l, b, cb, cw, 1, 1, this.FnlHog.Value);
-            lighterHold = Mwv(assessment, false, l, b, cb, cw, 1, 1, this.FnlSag.Value);
-            this.MswHogMin.Value = MswMin(true, heaviestHold, l, b, cb, this.Cw.Value, this.Fsw.Value);
-            this.MswSagMin.Value = MswMin(false, lighterHold, l, b, cb, this.Cw.Value, this.Fsw.Value);
+            heaviestHold = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, true, l, b, cb, cw, 1, 1, this.FnlHog.Value);
+            lighterHold = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, false, l, b, cb, cw, 1, 1, this.FnlSag.Value);
+            this.MswHogMin.Value = HullGirderLoadsFormula_July2012.MinStillWaterBM_MswMin(true, heaviestHold, l, b, cb, this.Cw.Value, this.Fsw.Value);
+            this.MswSagMin.Value = HullGirderLoadsFormula_July2012.MinStillWaterBM_MswMin(false, lighterHold, l, b, cb, this.Cw.Value, this.Fsw.Value);
         }
         public void Fnl(AssessmentType assessment, double cb)
         {
-            this.FnlHog.Value = FNL(assessment, true, cb);
-            this.FnlSag.Value = FNL(assessment, false, cb);
+            this.FnlHog.Value = HullGirderLoadsFormula_July2012.Fnl(assessment, true, cb);
+            this.FnlSag.Value = HullGirderLoadsFormula_July2012.Fnl(assessment, false, cb);
         }
         /// <summary>
         /// A global assessment takes f_p from the scenario alone. Other assessments use ft and the
@@ -228,7 +228,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public virtual void FpCalc(AssessmentType assessment, EnumDesignLoadScenario loadScenario, double ft, double l)
         {
-            this.Fp.Value = assessment == AssessmentType.Global ? FpFactor(loadScenario) : FpFactor(ft, l);
+            this.Fp.Value = assessment == AssessmentType.Global ? FpFactor(loadScenario) : HullGirderLoadsFormula_July2012.PressureFactor(ft, l);
         }
 
         public void VerticalWaveBM_Mwv(AssessmentType assessment, double l, double b, double cb)
@@ -240,13 +240,13 @@ namespace Csrs.RuleEngine
         public double VerticalWaveBM_MwvHog(AssessmentType assessment, double l, double b, double cb, double cw, double fp, double fm, double fnlHog)
         {
             double vertWaveBMCalc=0;
-            vertWaveBMCalc = Mwv(assessment, true, l, b, cb, cw, fp, fm, fnlHog);
+            vertWaveBMCalc = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, true, l, b, cb, cw, fp, fm, fnlHog);
             return vertWaveBMCalc;
         }
         public double VerticalWaveBM_MwvSag(AssessmentType assessment, double l, double b, double cb, double cw, double fp, double fm, double fnlsag)
         {
             double vertWaveBMCalc=0;
-            vertWaveBMCalc = Mwv(assessment, false, l, b, cb, cw, fp, fm, fnlsag);
+            vertWaveBMCalc = HullGirderLoadsFormula_July2012.VerticalWaveBM_Mwv(assessment, false, l, b, cb, cw, fp, fm, fnlsag);
             return vertWaveBMCalc;
         }
         /// <summary>
@@ -279,7 +279,7 @@ namespace Csrs.RuleEngine
         }
         public void FbetaCalc(AssessmentType assessment, EnumDesignLoadScenario loadScenario, EnumLoadCase loadCase)
         {
-            this.Fbeta.Value = FbetaFactor(assessment, loadScenario, loadCase);
+            this.Fbeta.Value = HullGirderLoadsFormula_July2012.Fbeta(assessment, loadScenario, loadCase);
         }
         #endregion
 
@@ -298,10 +298,10 @@ namespace Csrs.RuleEngine
             double lHgV = 0;
             if (Common.CommonEntities.Enumeration.LoadType.Design == loadType)
             {
-                lHgV = MwhLooppedHG(this.Fbeta.Value, cwh, this.Mwh.Value);
-                lHggg = GetlHg(cwv, assessment, loadScenario, l, b, cb, this.Cw.Value, x, this.Fbeta.Value, this.Fm.Value, this.Fp.Value, mwvhog, mwvSag);
+                lHgV = HullGirderLoadsFormula_July2012.HorizontalWaveBM_MwhLC(this.Fbeta.Value, cwh, this.Mwh.Value);
+                lHggg = HullGirderLoadsFormula_July2012.VerticalWaveBM_MwvLC(cwv, assessment, loadScenario, l, b, cb, this.Cw.Value, x, this.Fbeta.Value, this.Fm.Value, this.Fp.Value, mwvhog, mwvSag);
             }
-            sigmaHg = CalculateSigmaHg(Msw, lHggg, lHgV, z, y, zNA, iyn50, izn50);
+            sigmaHg = HullGirderLoadsFormula_July2012.SigmaHg(Msw, lHggg, lHgV, z, y, zNA, iyn50, izn50);
             if (isHog)
                 Csrs.NonRuleCalculationsModule.CalculationLogger.Instance.LogMessage(string.Format("\n Hog-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
                     , EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
