@@ -50,6 +50,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SUM_LIGHTSHIP_CARGO_STATIC_SEASPRAY,
         DRAFT_TARGETBEAMCONDITION,
         StaticAndDynamic,
-        Static
+        Static,
+        // Members the rule engine uses.
+        DeckFilling = 42,
+        Dynamic = 43,
+        NULL = 44,
+        NoForce = 45,
+        Pds = 46
     }
 }

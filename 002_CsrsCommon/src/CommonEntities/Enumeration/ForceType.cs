@@ -21,6 +21,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         THRUST_COMPRESSION_IMPLOSION = 1 << 16,
         THRUST_COMPRESSION,
         VERTICAL_SHEAR,
-        VERTICAL_BENDING
+        VERTICAL_BENDING,
+        // Members the rule engine uses.
+        Concentrated = 65540,
+        ConcentratedLoadDynamic = 65541,
+        ConcentratedLoadStatic = 65542,
+        NoForce = 65543,
+        Static_D = 65544,
+        Static_D_H = 65545,
+        Static_Dynamic = 65546,
+        Static_H = 65547,
+        Static_S = 65548,
+        SteelCoilforceonHopperSide = 65549,
+        SteelCoilforceonInnerBottom = 65550,
+        TotalSteelCoilForceHopperSide = 65551,
+        TotalSteelCoilForceInnerBottom = 65552
     }
 }

@@ -88,6 +88,41 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         OilTanker,
         [Localize("None")]
-        OreCarrier
+        OreCarrier,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        BULKCARRIERWITHHOPPERTANK = 32,
+        [Localize("None")]
+        BULKER = 33,
+        [Localize("None")]
+        Bulker = 34,
+        [Localize("None")]
+        CSR_BC = 35,
+        [Localize("None")]
+        CSR_OT = 36,
+        [Localize("None")]
+        Chemical = 37,
+        [Localize("None")]
+        CombinationCarrier = 38,
+        [Localize("None")]
+        Craft = 39,
+        [Localize("None")]
+        Floating_installation = 40,
+        [Localize("None")]
+        GeneralCargo = 41,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        [Localize("None")]
+        LiquefiedGasCarrier = 43,
+        [Localize("None")]
+        MPP = 44,
+        [Localize("None")]
+        Mineral = 45,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        [Localize("None")]
+        TANKER = 47,
+        [Localize("None")]
+        Tanker = 48
     }
 }

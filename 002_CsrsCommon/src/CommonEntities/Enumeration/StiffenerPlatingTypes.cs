@@ -10,6 +10,17 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("EppTransverse")]
         Transverse,
         [Localize("None")]
-        None
+        None,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        NORMAL = 3,
+        [Localize("None")]
+        ShellPlating = 4,
+        [Localize("None")]
+        Stiffener = 5,
+        [Localize("None")]
+        Symmetrical = 6,
+        [Localize("None")]
+        TransverselyFramed = 7
     }
 }
