@@ -1,10 +1,6 @@
 using Csrs.Common.CommonEntities;
-using Csrs.Common.CommonEntities.Utilities;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngineModule;
-using Csrs.Serilog;
 using Csrs.StiffenerLibrary;
-using Csrs.StiffenerLibrary.StiffenerLibrary;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,9 +9,6 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.NonRuleCalculationsModule;
-using Csrs.RuleEngineModule;
-using Csrs.RuleEngine.Interfaces;
-using Csrs.RuleEngine.PHD;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
@@ -136,7 +129,7 @@ namespace Csrs.RuleEngine
                 double beta = RuleBeamAlgo.BetaRatio(ratioA, stiffElementModel.LoadedPlateThickness.Value, StrainOnPlateStart, stiffElementModel.YoungsModulus.Value, m_YoungsModE);
                 double ratioCR1 = RuleUtility.ConvertToPreferredUnit(BeamColumnBuckling(stiffElementModel, StrainOnPlateStart, beta, phi), "Beam Column buckling_ CR1");
                 double ratioCR2 = RuleUtility.ConvertToPreferredUnit(TorsionalBuckling(stiffElementModel, StrainOnPlateStart, beta, phi, stiffenerProfile), "Torsional_Buckling_CR2");
-                if (stiffenerProfile == StiffenerProfileType.Flatbar)
+                if (stiffenerProfile == StiffenerProfileType.FlatBar)
                     SigmaCR4 = RuleUtility.ConvertToPreferredUnit(Web_Buckling_Flat_CR4(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flat_CR4");
                 else
                     SigmaCR3 = RuleUtility.ConvertToPreferredUnit(WebBucklingFlangedProfile(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flanged_CR3");

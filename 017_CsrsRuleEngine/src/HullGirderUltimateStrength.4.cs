@@ -1,4 +1,3 @@
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
@@ -183,7 +182,7 @@ namespace Csrs.RuleEngine
         {
             double wsWebHeight = 0;
             //height 
-            if (StiffenerProfileType.FLATBAR == profileType || StiffenerProfileType.PROJECTING_FB == profileType)
+            if (StiffenerProfileType.FlatBar == profileType || StiffenerProfileType.PROJECTING_FB == profileType)
             {
                 wsWebHeight = dw + tf;
             }

@@ -16,6 +16,74 @@ namespace Csrs.Common.Base
     /// </summary>
     public abstract partial class BaseItem
     {
+        protected BaseItem()
+        {
+        }
+
+        /// <summary>
+        /// An item held by parent from its creation.
+        /// </summary>
+        protected BaseItem(BaseItem parent)
+        {
+            Parent = parent;
+        }
+
+        /// <summary>
+        /// Takes child (an item, or a collection of items, whose own properties are registered)
+        /// into this item: it becomes their parent, so that their changes reach it (see SetParent).
+        /// </summary>
+        protected void RegisterProperties(object child)
+        {
+            SetParent(child);
+        }
+
+        /// <summary>
+        /// Tells the listeners that the value of propertyName was set.
+        /// </summary>
+        protected void SetValue(string propertyName)
+        {
+            OnPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Makes every registered attribute of item known to the validation service, so that the
+        /// checks of the properties depending on them find them.
+        /// </summary>
+        protected void PopulateDataDictionaryAttributes(BaseItem item)
+        {
+            foreach (IDataAttribute attribute in item.Attributes.Values)
+            {
+                Csrs.Common.Services.ValidationService.Track(item, attribute);
+            }
+        }
+
+        /// <summary>
+        /// The item that holds this one (Parent).
+        /// </summary>
+        [JsonIgnore]
+        protected BaseItem ItemParent
+        {
+            get { return Parent; }
+        }
+
+        /// <summary>
+        /// The properties that ValidateData() leaves out (the item checks them its own way).
+        /// </summary>
+        [JsonIgnore]
+        protected List<string> NotValidatable
+        {
+            get { return m_notValidatable ?? (m_notValidatable = new List<string>()); }
+        }
+
+        [NonSerialized]
+        private List<string> m_notValidatable;
+
+        /// <summary>
+        /// Told (with the item and the property) when the errors of a property are shown again.
+        /// </summary>
+        [JsonIgnore]
+        public Action<object, string> ErrorsChanged { get; set; }
+
         /// <summary>
         /// The error message on the field key (shown as displayName) of the model model.
         /// </summary>

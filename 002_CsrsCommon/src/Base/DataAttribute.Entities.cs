@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
 {
@@ -61,6 +62,14 @@ namespace Csrs.Common.Base
             Formula.Variables.Add(variable);
         }
 
+        /// <summary>
+        /// AddVariable as the rule formulas call it; their third argument (a note) is always empty.
+        /// </summary>
+        public void AddInput(IDataAttribute variable, string reference, string note)
+        {
+            AddVariable(variable, reference);
+        }
+
         object IDataAttribute.Value
         {
             get { return Value; }
@@ -90,6 +99,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// True while the field is enabled for input (see IsApplicable).
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return IsApplicable; }
+        }
+
+        /// <summary>
         /// True when the attribute holds a value (see HasValue).
         /// </summary>
         public bool IsDefined()
@@ -112,6 +129,22 @@ namespace Csrs.Common.Base
             Value = value;
         }
 
+        // The names the rule formulas use for Set, Get and AddVariable.
+        public void setVal(T value)
+        {
+            Value = value;
+        }
+
+        public T getVal()
+        {
+            return Value;
+        }
+
+        public void setDependencies(IDataAttribute variable, string reference)
+        {
+            AddVariable(variable, reference);
+        }
+
         public void SetValue(T value)
         {
             Value = value;
@@ -123,6 +156,23 @@ namespace Csrs.Common.Base
         public void ClearError()
         {
             RemoveError();
+        }
+
+        public void ClearValidationError()
+        {
+            RemoveError();
+        }
+
+        /// <summary>
+        /// Runs the attribute's own rules on its value (as a change of the value does), its error
+        /// shown under displayName.
+        /// </summary>
+        public void DefaultValidate(string displayName)
+        {
+            if (_parent != null && !_parent._onSerializingorDeserializing && _propName != null)
+            {
+                ValidationService.ValidateResults(_parent, _propName, _value, displayName, this);
+            }
         }
 
         public void OnPropertyChanged(string propertyName)

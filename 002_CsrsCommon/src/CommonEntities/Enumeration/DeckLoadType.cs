@@ -13,6 +13,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FOUR_WEIGHTS,
         HOMOGENEOUS,
         // Members the modeler reads.
-        DeckLine
+        DeckLine = 100,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        Content = 4,
+        [Localize("None")]
+        Heel = 5,
+        [Localize("None")]
+        LocallyDistributed = 6,
+        [Localize("None")]
+        Standard = 7
     }
 }

@@ -21,6 +21,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Peak,
         Side,
         Wing,
-        Undefined
+        Undefined,
+        // Members the rule formulas use.
+        CARGO,
+        Amidships,
+        FullLength,
+        EndRegion,
+        AmidshipsButnotEmpty,
+        DoubleSide,
+        CSRM
     }
 }

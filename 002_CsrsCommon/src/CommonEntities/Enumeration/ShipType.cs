@@ -27,12 +27,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CCarrier,
         /// <summary>
-        /// Other names the data-model entities compare the ship type with: a double hull oil
-        /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
-        /// Not offered in lists.
+        /// Other kinds of ship the data-model entities compare the ship type with; no project of
+        /// this program is one. Not offered in lists.
         /// </summary>
-        [Localize("None")]
-        DoubleHullOilTanker = DHOT,
         [Localize("None")]
         SingleSkin,
         [Localize("None")]
@@ -48,6 +45,84 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Commercial,
         [Localize("None")]
-        Naval
+        Naval,
+        [Localize("None")]
+        Standard,
+        [Localize("None")]
+        NULL,
+        // Members the rule formulas use.
+        [Localize("None")]
+        Monohull,
+        [Localize("None")]
+        Bulk_Carrier,
+        [Localize("None")]
+        Oil_Carrier,
+        [Localize("None")]
+        Wooden_Ship,
+        [Localize("None")]
+        OPEN_STEEL_VESSEL,
+        [Localize("None")]
+        SSC,
+        [Localize("None")]
+        BULKCARRIER,
+        [Localize("None")]
+        Bulk__Carrier,
+        [Localize("None")]
+        Container,
+        [Localize("None")]
+        Ro_ro,
+        [Localize("None")]
+        Type0,
+        [Localize("None")]
+        Type1,
+        [Localize("None")]
+        Type2,
+        [Localize("None")]
+        BULK_CARRIER,
+        [Localize("None")]
+        OrePlusOilCarrier,
+        [Localize("None")]
+        BULK,
+        [Localize("None")]
+        Bulk,
+        [Localize("None")]
+        OilTanker,
+        [Localize("None")]
+        OreCarrier,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        BULKCARRIERWITHHOPPERTANK = 32,
+        [Localize("None")]
+        BULKER = 33,
+        [Localize("None")]
+        Bulker = 34,
+        [Localize("None")]
+        CSR_BC = 35,
+        [Localize("None")]
+        CSR_OT = 36,
+        [Localize("None")]
+        Chemical = 37,
+        [Localize("None")]
+        CombinationCarrier = 38,
+        [Localize("None")]
+        Craft = 39,
+        [Localize("None")]
+        Floating_installation = 40,
+        [Localize("None")]
+        GeneralCargo = 41,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        [Localize("None")]
+        LiquefiedGasCarrier = 43,
+        [Localize("None")]
+        MPP = 44,
+        [Localize("None")]
+        Mineral = 45,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        [Localize("None")]
+        TANKER = 47,
+        [Localize("None")]
+        Tanker = 48
     }
 }

@@ -7,6 +7,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         MS,
 
-        HT
+        HT,
+        // Members the rule formulas use.
+        Normal,
+        Higher,
+        // Members the rule engine uses.
+        ExtraHsh = 4,
+        Hsh = 5
     }
 }

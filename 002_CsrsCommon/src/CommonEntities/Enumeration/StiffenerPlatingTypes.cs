@@ -12,9 +12,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         None,
         // The plating kinds the modeler reads (hard corners, stiffened plate lengths).
-        Hard,
+        Hard = 100,
         Soft,
         VSoft,
-        Unknown
+        Unknown,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        NORMAL = 3,
+        [Localize("None")]
+        ShellPlating = 4,
+        [Localize("None")]
+        Stiffener = 5,
+        [Localize("None")]
+        Symmetrical = 6,
+        [Localize("None")]
+        TransverselyFramed = 7
     }
 }

@@ -2,15 +2,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
 {
     public enum StiffenerProfileType
     {
-        // Members the modeler reads (declared first, so that a value named twice keeps its first name).
-        MarTerior = 101,
-        MarLine,
-        HalfRound,
-        Angle,
-        TBar,
-        Channel,
-        Bracket,
-        Triangular,
         /// <summary>
         /// Numbering starts at 1, so 0 is not a profile. LANG, NANG, HOLB, JBLB and None carry no
         /// Localize attribute, so they have no label key from this enum. None is 15.
@@ -58,7 +49,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         AngelBulb,
         Bulb,
         Edge,
-        Flat = FLAT,
         IonIFlange,
         LSection,
         NotSelected,
@@ -68,7 +58,67 @@ namespace Csrs.Common.CommonEntities.Enumeration
         wWW,
         // Members the non-rule calculations use.
         TFlatBar,
-        T13
-
+        T13,
+        // Members the rule formulas use.
+        [Localize("None")]
+        NONE,
+        [Localize("None")]
+        FlatBar,
+        [Localize("None")]
+        BflFlatBar,
+        [Localize("None")]
+        FlatBar_SpecSoft,
+        [Localize("None")]
+        Girder,
+        [Localize("None")]
+        GirderLSect,
+        [Localize("None")]
+        BoxGirder,
+        [Localize("None")]
+        BulbAngle,
+        [Localize("None")]
+        BulbAngleSingleSide,
+        [Localize("None")]
+        BulbFlatParbulb,
+        [Localize("None")]
+        BulbFlatParflg,
+        [Localize("None")]
+        BflBulb,
+        [Localize("None")]
+        GirderTSect,
+        [Localize("None")]
+        HB_INTERNAL,
+        [Localize("None")]
+        HB_SNIPED,
+        [Localize("None")]
+        HB_SNIPED_INTERNAL,
+        [Localize("None")]
+        HB_SNIPED_SYMMETRIC,
+        [Localize("None")]
+        T,
+        [Localize("None")]
+        BULB,
+        [Localize("None")]
+        BULB_ASYMMETRIC,
+        [Localize("None")]
+        FB,
+        [Localize("None")]
+        L_ASYMMETRIC,
+        [Localize("None")]
+        L,
+        [Localize("None")]
+        T_SYMMETRIC,
+        [Localize("None")]
+        HB,
+        Flat = FLAT,
+        // Members the modeler reads.
+        MarTerior = 101,
+        MarLine,
+        HalfRound,
+        Angle,
+        TBar,
+        Channel,
+        Bracket,
+        Triangular
     }
 }

@@ -15,6 +15,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         None,
         // The region of a strake that is no corrosion sub-strake.
-        Master
+        Master,
+        // Members the rule formulas use.
+        WingTank,
+        CenterTank,
+        Ballast,
+        AfterPeak,
+        ForePeak
     }
 }

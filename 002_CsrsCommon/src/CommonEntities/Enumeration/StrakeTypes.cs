@@ -184,7 +184,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         None = 28,
         // Members the data-model entities use.
-        Berth,
+        Berth = 31,
         Brace,
         Default,
         Fender,
@@ -210,6 +210,371 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ExternalSideShellCalcStrakeType,
         ExternalSideShellFatigue,
         CLS,
-        COLLISION_STRUCT
+        COLLISION_STRUCT,
+        // Members the rule formulas use.
+        [Localize("None")]
+        StrakeBilge,
+        [Localize("None")]
+        StrakeLowerDeck,
+        [Localize("None")]
+        StrakeSuctionBellmouth,
+        [Localize("None")]
+        StrakeUpperBilge,
+        [Localize("None")]
+        StrakeWaterlineIntakeFunnel,
+        [Localize("None")]
+        StrakeKeelPlate,
+        [Localize("None")]
+        StrakeSide,
+        [Localize("None")]
+        StrakeBottomCenter,
+        [Localize("None")]
+        StrakeBottomSide,
+        [Localize("None")]
+        StrakeMainDeck,
+        [Localize("None")]
+        Non,
+        [Localize("None")]
+        SidePlate17,
+        [Localize("None")]
+        SideLongitide1m2,
+        [Localize("None")]
+        SternBracketLarge,
+        [Localize("None")]
+        SternBracketSmall,
+        [Localize("None")]
+        SideLongitide8m,
+        [Localize("None")]
+        IDB,
+        [Localize("None")]
+        BottomPlate,
+        [Localize("None")]
+        InnerBottomPlate,
+        [Localize("None")]
+        VerticalKeelPlate,
+        [Localize("None")]
+        RudderPost,
+        [Localize("None")]
+        CenterLineVertical,
+        [Localize("None")]
+        HorizontalKeelPlate,
+        [Localize("None")]
+        CenterLineHorizontal,
+        [Localize("None")]
+        SternBracketWelded,
+        [Localize("None")]
+        HoppperSideShort,
+        [Localize("None")]
+        VerticalLongitudinalBHD8m,
+        [Localize("None")]
+        HorizontalLongitudinalBHD2m,
+        [Localize("None")]
+        VerticalBHD17,
+        [Localize("None")]
+        HopperSloping17,
+        [Localize("None")]
+        TransverseBHD17,
+        [Localize("None")]
+        DeckStringer,
+        [Localize("None")]
+        CoveringShell,
+        [Localize("None")]
+        HullSheerStrake,
+        [Localize("None")]
+        SSofOpenPSO,
+        [Localize("None")]
+        ForecastleDeckStrake,
+        [Localize("None")]
+        BottomShell,
+        [Localize("None")]
+        TopTanksideAdjacentToBilgeHopperSheer,
+        [Localize("None")]
+        TopTanksideAdjacentToSkin,
+        [Localize("None")]
+        SSofOpenPSObeyond,
+        [Localize("None")]
+        UppermostContinuousStrengthDeck,
+        [Localize("None")]
+        LongitudinalBulkheadUppermostStrake,
+        [Localize("None")]
+        TopWingTankUppermostSlopedStrake,
+        [Localize("None")]
+        OtherContinuousStrengthDeck,
+        [Localize("None")]
+        BulkheadPlatingForNonStrengthDeckExceptTrunk,
+        [Localize("None")]
+        BulwarkPlating,
+        [Localize("None")]
+        SSEIsideofSSCLOSED,
+        [Localize("None")]
+        SuperStrSecondDecksSSofCLOSEDPSO,
+        [Localize("None")]
+        SecondDeckRingForClosedPostionSuperStructure,
+        [Localize("None")]
+        InnerBottomPlating,
+        [Localize("None")]
+        LongitudinalBulkheadPlating,
+        [Localize("None")]
+        WebOfPrimaryMembers,
+        [Localize("None")]
+        SideShellPlating,
+        [Localize("None")]
+        HatchCoamingPlating,
+        [Localize("None")]
+        EndBrackets,
+        [Localize("None")]
+        BilgeKeel,
+        [Localize("None")]
+        InnerBottomLongitudinal,
+        [Localize("None")]
+        InnerBottomTransverse,
+        [Localize("None")]
+        SideLongitudinal,
+        [Localize("None")]
+        SideLongitudinalBulkhead,
+        [Localize("None")]
+        SideTransverseBulkhead,
+        [Localize("None")]
+        CenterlineBulkhead,
+        [Localize("None")]
+        SideFrames,
+        [Localize("None")]
+        SideLongitudinalUpperDeckCollisionDeck,
+        [Localize("None")]
+        SideLongitudinalCollisionDeck,
+        [Localize("None")]
+        SideTransverseWeatherDeck,
+        [Localize("None")]
+        SideLongitudinalWeatherDeck,
+        [Localize("None")]
+        SideTransverseLowerDeck,
+        [Localize("None")]
+        SideLongitudinalLowerDeck,
+        [Localize("None")]
+        SideLongitudinalLowerStool,
+        [Localize("None")]
+        SideTransverseLowerStool,
+        [Localize("None")]
+        SideLongitudinalSlopingPlate,
+        [Localize("None")]
+        SideTransverseSlopingPlate,
+        [Localize("None")]
+        SideStringerSlopingPlate,
+        [Localize("None")]
+        SideLongitudinalTopsideTank,
+        [Localize("None")]
+        BottomTransverse,
+        [Localize("None")]
+        BottomLongitudinal,
+        [Localize("None")]
+        Doublebottom,
+        [Localize("None")]
+        SpecialStrengthendBottom,
+        [Localize("None")]
+        Sidekeel,
+        [Localize("None")]
+        Keelplatewithstringers,
+        [Localize("None")]
+        NONE,
+        [Localize("None")]
+        Bottomshellplating,
+        [Localize("None")]
+        Sheerstrake,
+        [Localize("None")]
+        Bilgestrake,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_STIFFENER,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_STIFFENER_BULK_CARRIER,
+        [Localize("None")]
+        BOTTOM_SHELL_LONGL,
+        [Localize("None")]
+        SIDE_SHELL_PLATING,
+        [Localize("None")]
+        SIDE_SHELL_PLATING_STIFFENER,
+        [Localize("None")]
+        INNER_BOTTOM,
+        [Localize("None")]
+        STRENGTH_DECK_PLATING,
+        [Localize("None")]
+        STRENGTH_DECK_PLATING_STIFFENER,
+        [Localize("None")]
+        BOTTOM_SHELL_STIFFERNER_PANEL,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_STIFFENER_SINGLE_SIDE,
+        [Localize("None")]
+        SIDE_SHELL_STIFFENER_PANEL,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_STIFFENER_CON,
+        [Localize("None")]
+        SIDE_SHELL_PLATING_STIFFENER_CON,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_SINGLE,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_STIFFENER_SINGLE_SIDE_BULK_CARRIER,
+        [Localize("None")]
+        SIDE_TANK_CENTER_TANK_VERTICAL,
+        [Localize("None")]
+        BOTTOM_SHELL_STIFFENER_PANEL,
+        [Localize("None")]
+        SIDE_SHELL_PLATING_SINGLE,
+        [Localize("None")]
+        SIDE_TANK_CENTER_TANK_STIFFENER_SINGLE_SIDE_PANEL,
+        [Localize("None")]
+        BOTTOM_SHELL_PLATING_SLOSHING,
+        [Localize("None")]
+        HULL_PLATE,
+        [Localize("None")]
+        All,
+        [Localize("None")]
+        Bottom_Bilge_after,
+        [Localize("None")]
+        Bottom_Bilge_fore,
+        [Localize("None")]
+        Bottom_Side_after,
+        [Localize("None")]
+        Bottom_Side_fore,
+        [Localize("None")]
+        Double_Side_after,
+        [Localize("None")]
+        Double_Side_fore,
+        [Localize("None")]
+        Keelplate,
+        [Localize("None")]
+        Longitudinal_Bulkhead,
+        [Localize("None")]
+        Transverse_Bulkhead,
+        [Localize("None")]
+        Sheer_Strake,
+        [Localize("None")]
+        Stringer_Plate,
+        [Localize("None")]
+        Face_Bar,
+        [Localize("None")]
+        Bilge_Wingplate,
+        [Localize("None")]
+        Centre_Girder,
+        [Localize("None")]
+        Side_Girder,
+        [Localize("None")]
+        Flat,
+        [Localize("None")]
+        Frame,
+        [Localize("None")]
+        Floor_Bar,
+        [Localize("None")]
+        Bottom_Longitudinal,
+        // Members the rule engine uses.
+        Bilge_ConstituentStrake = 182,
+        BottomCentreline = 183,
+        BottomFloor = 184,
+        BottomGirder = 185,
+        BottomPort = 186,
+        BottomStbd = 187,
+        BottomStrake = 188,
+        BulkHead = 189,
+        BulkheadTank = 190,
+        CPT = 191,
+        CTT = 192,
+        Calculation = 193,
+        Category_A_Bottom_Slamming = 194,
+        Category_A_Double_Bottom_Slamming = 195,
+        CenterlineGirder = 196,
+        Cofferdam = 197,
+        Collisionbulkhead = 198,
+        ConventionalHold = 199,
+        DBS = 200,
+        DampingRitser = 201,
+        DeckLongitudinalFAG = 202,
+        DeckSheer = 203,
+        Deck_ConstituentStrake = 204,
+        Deck_Stb = 205,
+        DefaultStrakeType = 206,
+        DoubleBottomGirder = 207,
+        DoubleBottomStringer = 208,
+        ER_Deck = 209,
+        ER_InnerBottom = 210,
+        ER_Keel = 211,
+        FBK = 212,
+        FlatBottom = 213,
+        FloorAndGirder = 214,
+        FloorsDBS = 215,
+        FloorsFAG = 216,
+        FrameWeb = 217,
+        GrabStopperPlate = 218,
+        GunwaleStrake = 219,
+        HATCHCOVER = 220,
+        HatchType29 = 221,
+        Hoop = 222,
+        HopperInInnerBottom = 223,
+        HopperInInnerHull = 224,
+        HopperNPSidePor = 225,
+        HopperNPSideStbd = 226,
+        HopperPlating = 227,
+        HopperSheerStrakePlating = 228,
+        INTERMEDIATE_TANK_KITTY_CORNER = 229,
+        ISM = 230,
+        ISMS = 231,
+        Inner = 232,
+        InnerBottomMainStrake = 233,
+        InnerBottomMobo = 234,
+        InnerSideLongitudinal = 235,
+        InnerSideStrake = 236,
+        InnerSideTransverse = 237,
+        InterBarrier = 238,
+        LBK = 239,
+        LBT = 240,
+        LBTA = 241,
+        LQD_TRANSV_BLKHEAD_LINING = 242,
+        LQD_VERT_FLAT_PLATE = 243,
+        LWTShellPortOrPore = 244,
+        LngSheer = 245,
+        LongCorrBHD = 246,
+        Longitudinal = 247,
+        LongitudinalBhdPort = 248,
+        LongitudinalBhdStbd = 249,
+        Lower = 250,
+        LowerSideStrake = 251,
+        MAIN_DECK = 252,
+        MainDeck = 253,
+        NearCentreLineBhd = 254,
+        NearCentreLineBhdAftOfBlkhd = 255,
+        NearCentreLineBhdFwdOfBlkhd = 256,
+        No1Cargo = 257,
+        No1DbCargo = 258,
+        OWS = 259,
+        Others = 260,
+        OuterBottom = 261,
+        Outerbottom = 262,
+        Plating = 263,
+        STRAIGHTCENTER = 264,
+        SampsonPost = 265,
+        ShellandDeck_ConstituentStrake = 266,
+        SideShellPort = 267,
+        SideShellStbd = 268,
+        SideShellStrake = 269,
+        SideTank = 270,
+        StrakeType_BottomGirderSide = 271,
+        StrakeType_VerticalWBColumn = 272,
+        Stringer = 273,
+        StringerDeck = 274,
+        TankTop = 275,
+        TopChafeStrake = 276,
+        TopChafeStrake2 = 277,
+        Transverse = 278,
+        TransverseStiffener = 279,
+        Tunnel = 280,
+        UBK = 281,
+        UWSidePSide = 282,
+        Upper = 283,
+        VerticalStiffener = 284,
+        WTDWNSYMMETRICALBILGE = 285,
+        WTDWNUNSYMMETRICALBILGE = 286,
+        WUNSYMMETRICALBILGE = 287,
+        Weatherdeck = 288,
+        Wind_and_Water = 289,
+        ZeroStrake = 290
     }
 }

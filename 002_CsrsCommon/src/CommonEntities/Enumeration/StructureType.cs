@@ -10,5 +10,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Deck = 0,
         Bottom = 1,
+        // Members the rule formulas use.
+        HullGirder,
+        BottomLongitudinal,
+        // Members the rule engine uses.
+        UC1 = 4,
+        UC2 = 5
     }
 }
