@@ -19,6 +19,16 @@ namespace Csrs.Common.StructuralObjects
     public static class ExtensionMethods
     {
         /// <summary>
+        /// The enum's named fields in value order (declaration order among equal values). Each name
+        /// is read with its own attributes, so a value with two names (an alias such as
+        /// StiffenerProfileType.Flat = FLAT) no longer takes whichever name the runtime picks.
+        /// </summary>
+        private static IEnumerable<FieldInfo> EnumFields<T>()
+        {
+            return typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static).OrderBy(f => Convert.ToInt64(f.GetValue(null)));
+        }
+
+        /// <summary>
         /// To Get the list of enum value's from Enumeration Class for Type T.
         /// GetValue will check corresponding Value for Description attribute to get the Description(Name) which needs to be Displayed in Combo
         /// </summary>
@@ -31,10 +41,10 @@ namespace Csrs.Common.StructuralObjects
             if (item == null)
             {
                 item = new List<KeyValuePair<T, string>>();
-                foreach (T cur in Enum.GetValues(typeof(T)))
+                foreach (var fieldInfo in EnumFields<T>())
                 {
                     string description = string.Empty;
-                    var fieldInfo = cur.GetType().GetField(cur.ToString());
+                    T cur = (T)fieldInfo.GetValue(null);
                     // Only attributes declared directly on the enum field are read, because
                     // inherit is false.
                     var descriptionAttributes = (DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
@@ -82,10 +92,10 @@ namespace Csrs.Common.StructuralObjects
             if (item == null)
             {
                 item = new List<KeyValuePair<T, string>>();
-                foreach (T cur in Enum.GetValues(typeof(T)))
+                foreach (var fieldInfo in EnumFields<T>())
                 {
                     string description = string.Empty;
-                    var fieldInfo = cur.GetType().GetField(cur.ToString());
+                    T cur = (T)fieldInfo.GetValue(null);
                     var localizeAttributes = (LocalizeAttribute[])fieldInfo.GetCustomAttributes(typeof(LocalizeAttribute), false);
 
                     if (localizeAttributes != null && localizeAttributes.Length > 0)
@@ -128,10 +138,10 @@ namespace Csrs.Common.StructuralObjects
             if (item == null)
             {
                 item = new ObservableCollection<KeyValuePair<T, string>>();
-                foreach (T cur in Enum.GetValues(typeof(T)))
+                foreach (var fieldInfo in EnumFields<T>())
                 {
                     string description = string.Empty;
-                    var fieldInfo = cur.GetType().GetField(cur.ToString());
+                    T cur = (T)fieldInfo.GetValue(null);
                     var localizeAttributes = (LocalizeAttribute[])fieldInfo.GetCustomAttributes(typeof(LocalizeAttribute), false);
 
                     if (localizeAttributes != null && localizeAttributes.Length > 0)

@@ -75,6 +75,9 @@ namespace devDept.Eyeshot
         public LightSettings Light4 { get; set; }
         public actionType ActionMode { get; set; }
         public displayType DisplayMode { get; set; }
+        public BackgroundSettings Background { get; set; } = new BackgroundSettings();
+        public unitSystemType Units { get; set; }
+        public BorderSettings ViewportBorder { get; set; } = new BorderSettings();
 
         // Control-like state.
         public Size Size { get; set; }
@@ -305,6 +308,11 @@ namespace devDept.Eyeshot
         public OriginSymbol OriginSymbol { get; set; }
     }
 
+    public class BorderSettings
+    {
+        public Color Color { get; set; }
+    }
+
     public class BackgroundSettings
     {
         public BackgroundSettings() { }
@@ -397,6 +405,7 @@ namespace devDept.Eyeshot
             Visible = visible;
         }
         public bool Visible { get; set; }
+        public Color LabelColor { get; set; }
     }
 
     public class CoordinateSystemIcon

@@ -119,6 +119,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TBar,
         Channel,
         Bracket,
-        Triangular
+        Triangular,
+        LProfile,
+        MirroredLBulb
     }
 }

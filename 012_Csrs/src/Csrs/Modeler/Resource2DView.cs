@@ -35,7 +35,7 @@ namespace Csrs.Modeler
             int y = 0;
             // First throws if no CompositeCurve is present even though other entities exist. Only
             // the exact CompositeCurve type matches; subclasses do not.
-            if ( Entities.Count > 0 && DrawPlate && _stiffProfile != StiffenerProfileType.Flatbar )
+            if ( Entities.Count > 0 && DrawPlate && _stiffProfile != StiffenerProfileType.FLAT )
             {
                 var compositeCurve  = Entities.First( p => p.GetType().Equals( typeof(CompositeCurve ) ) )
                     as CompositeCurve ;
@@ -43,7 +43,7 @@ namespace Csrs.Modeler
                 // lower box corner.
                 y = ( int )WorldToScreen( compositeCurve.BoxMin).Y ;
             }
-            else if ( Entities.Count > 0 && DrawPlate && _stiffProfile == StiffenerProfileType.Flatbar )
+            else if ( Entities.Count > 0 && DrawPlate && _stiffProfile == StiffenerProfileType.FLAT )
             {
                  var compositeCurve  = Entities.First( p => p.GetType().Equals( typeof(CompositeCurve ) ) )
                     as CompositeCurve ;
@@ -52,7 +52,7 @@ namespace Csrs.Modeler
                 y = ( int )WorldToScreen( compositeCurve.BoxMin).X ;
             }
 
-            if ( DrawPlate && _stiffProfile != StiffenerProfileType.Flatbar )
+            if ( DrawPlate && _stiffProfile != StiffenerProfileType.FLAT )
             {
                 // Repeat factor 1 with pattern 0x0C0F gives a dashed line. Depth testing is turned
                 // off so the line is not hidden behind model geometry.
@@ -72,7 +72,7 @@ namespace Csrs.Modeler
                  Disable ( GlLineStipple ) ;
                  Enable(GlDepthTest);
             }
-            else if ( DrawPlate && _stiffProfile == StiffenerProfileType.Flatbar )
+            else if ( DrawPlate && _stiffProfile == StiffenerProfileType.FLAT )
             {
                 LineStipple ( 1 , 0x0C0F) ;
                 Enable ( GlLineStipple ) ;

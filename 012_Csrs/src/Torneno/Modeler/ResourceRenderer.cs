@@ -65,7 +65,7 @@ namespace Csrs.Modeler
         public void SetProfileParameters(bool bDrawPlate, Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType _stiffProfile)
         {
             m_resourceCanvas.DrawPlate = bDrawPlate;
-            m_resourceCanvas.StiffenerProfile = _stiffProfile;
+            m_resourceCanvas._stiffProfile = _stiffProfile;
         }
 
         private void InitializeCanvas()

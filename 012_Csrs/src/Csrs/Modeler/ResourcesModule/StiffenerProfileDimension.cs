@@ -146,7 +146,7 @@ namespace Csrs.Modeler.ResourcesModule
             else
             {
                 ExtendMaxZ = comCurve.BoxMax.Z + 0.1 * comCurve.BoxMax.Y;
-                if (stiffernerProType == StiffenerProfileType.Bulb || stiffernerProType == StiffenerProfileType.Channel || stiffernerProType == StiffenerProfileType.AOS)
+                if (stiffernerProType == StiffenerProfileType.Bulb || stiffernerProType == StiffenerProfileType.Channel || stiffernerProType == StiffenerProfileType.AOTE)
                 {
                     flipExtendMaxY = comCurve.BoxMax.Y - 0.1 * comCurve.BoxMin.Y;
                     flipExtendMinY = comCurve.BoxMin.Y + 0.1 * comCurve.BoxMin.Y;
@@ -342,7 +342,7 @@ namespace Csrs.Modeler.ResourcesModule
                         _dimensionList = TProfileExtractDimension(compCurve, dimensionFontSize);
                     }
                     break;
-                case StiffenerProfileType.UTee:
+                case StiffenerProfileType.UTEE:
                     {
                         _dimensionList = UTEEExtractDimension(compCurve, dimensionFontSize);
                     }
@@ -352,17 +352,17 @@ namespace Csrs.Modeler.ResourcesModule
                         _dimensionList = FLATExtractDimension(compCurve, dimensionFontSize);
                     }
                     break;
-                case StiffenerProfileType.NTee:
+                case StiffenerProfileType.NTEE:
                     {
                         _dimensionList = NTEEExtractDimension(compCurve, dimensionFontSize);
                     }
                     break;
-                case StiffenerProfileType.AOS:
+                case StiffenerProfileType.AOTE:
                     {
                         _dimensionList = AOTEExtractDimension(compCurve, dimensionFontSize);
                     }
                     break;
-                case StiffenerProfileType.AOF:
+                case StiffenerProfileType.AOFB:
                     {
                         _dimensionList = AOFBExtractDimension(compCurve, dimensionFontSize);
                     }
