@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using Csrs.StiffenerLibrary;
 using Csrs.Modeler.ResourcesModule;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -7,7 +9,8 @@ using Xunit;
 namespace Csrs.Tests.Modeler
 {
     /// <summary>
-    /// Resource drawings (M4): the bracket drawing built for the resource library view.
+    /// Resource drawings (M4): the stiffener profile and bracket drawings built for the resource
+    /// library view.
     /// </summary>
     public class ModelerTests
     {
@@ -65,6 +68,32 @@ namespace Csrs.Tests.Modeler
             Assert.Contains(bracket.EntityList.OfType<Line>(), l => l.EndPoint.Equals(new Point3D(0, 0, 315)));
             var distances = bracket.Dimension.OfType<LinearDim>().Select(d => d.Distance).ToList();
             Assert.Equal(new[] { 400.0, 100.0, 300.0, 80.0 }, distances);
+        }
+
+        [Fact]
+        public void StiffenerProfileDrawing_DimensionsTheFlatBarTheLibraryRenders()
+        {
+            // The profile the resource view draws comes from the stiffener library: a 200 x 10 flat bar.
+            IInternalApplicationInterface calc = new StiffenerCalculator();
+            calc.ClearInputs();
+            calc.SetProfileInput(Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.FLAT, 10, 200, 0, 0, 0, 0, 0, 90);
+            calc.SetPlateInput(0, 0);
+            calc.CalculateStiffenerProperties();
+            var profile = (CompositeCurve)calc.GetStiffenerProfileForRendering();
+
+            var drawing = new StiffenerProfileDimension();
+            List<Dimension> dimensions = drawing.ExtractDimension(profile, Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.FLAT, 8,
+                ((IExternalApplicationInterface)calc).DimensionPoints());
+
+            // The web thickness across the bar, then the web depth along it.
+            Assert.Equal(new[] { 10.0, 200.0 }, dimensions.OfType<LinearDim>().Select(d => System.Math.Round(d.Distance, 6)));
+
+            var canvas = new devDept.Eyeshot.SingleViewportLayout();
+            canvas.Layers.Add(new devDept.Eyeshot.Layer("ShapeLayer"));
+            canvas.Layers.Add(new devDept.Eyeshot.Layer("DimensionLayer"));
+            drawing.SetDimension(dimensions, canvas, 0, Point3D.Origin, 90);
+            Assert.Equal(2, canvas.Entities.Count);
+            Assert.All(canvas.Entities, e => Assert.Equal(1, e.LayerIndex));
         }
     }
 }

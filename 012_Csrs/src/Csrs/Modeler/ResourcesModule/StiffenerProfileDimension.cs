@@ -77,7 +77,7 @@ namespace Csrs.Modeler.ResourcesModule
             {
                 // Yc runs along Z beside the section at Y = 0.9·BoxMax.Y for general profiles.
                 // Flat bars use 1.5·BoxMax.Y, and MSTF runs it along Y at Z = 0.15·BoxMax.Y.
-                if (stiffenerProType != StiffenerProfileType.MSTF && stiffenerProType != StiffenerProfileType.FlatBar)
+                if (stiffenerProType != StiffenerProfileType.MSTF && stiffenerProType != StiffenerProfileType.FLAT)
                 {
                     basicLength = 0.9 * compCurve.BoxMax.Y;
                     _cglineY = new Line(new Point3D(0, basicLength, 0), new Point3D(0, basicLength, zCoord_MSTF));
@@ -146,7 +146,7 @@ namespace Csrs.Modeler.ResourcesModule
             else
             {
                 ExtendMaxZ = comCurve.BoxMax.Z + 0.1 * comCurve.BoxMax.Y;
-                if (stiffernerProType == StiffenerProfileType.Bulb || stiffernerProType == StiffenerProfileType.Channel || stiffernerProType == StiffenerProfileType.AOTE)
+                if (stiffernerProType == StiffenerProfileType.HOLB || stiffernerProType == StiffenerProfileType.Channel || stiffernerProType == StiffenerProfileType.AOTE)
                 {
                     flipExtendMaxY = comCurve.BoxMax.Y - 0.1 * comCurve.BoxMin.Y;
                     flipExtendMinY = comCurve.BoxMin.Y + 0.1 * comCurve.BoxMin.Y;
@@ -167,20 +167,20 @@ namespace Csrs.Modeler.ResourcesModule
 
             Line _YLine;
             if (stiffernerProType != StiffenerProfileType.MSTF &&
-                    stiffernerProType != StiffenerProfileType.Bulb &&
-                    stiffernerProType != StiffenerProfileType.FlatBar)
+                    stiffernerProType != StiffenerProfileType.HOLB &&
+                    stiffernerProType != StiffenerProfileType.FLAT)
             {
                 _YLine = new Line(new Point3D(0, yCoord_MSTF, ExtendMinZ), new Point3D(0, yCoord_MSTF, ExtendMaxZ));
                 _resourcecanvas.Entities.Add(_YLine, _indexlayer);
             }
-            else if (stiffernerProType == StiffenerProfileType.Bulb)
+            else if (stiffernerProType == StiffenerProfileType.HOLB)
             {
                 // Adding a tenth of ExtendMinZ to itself lengthens the lower end by 10% when it is
                 // negative. For example, -50 becomes -55.
                 _YLine = new Line(new Point3D(0, yCoord_MSTF, ExtendMinZ + 0.1 * ExtendMinZ), new Point3D(0, yCoord_MSTF, ExtendMaxZ));
                 _resourcecanvas.Entities.Add(_YLine, _indexlayer);
             }
-            else if (stiffernerProType == StiffenerProfileType.FlatBar)
+            else if (stiffernerProType == StiffenerProfileType.FLAT)
             {
                 // Exact double comparison: only an angle of exactly 90 gets the tripled lower
                 // extension.
@@ -219,7 +219,7 @@ namespace Csrs.Modeler.ResourcesModule
             _resourcecanvas.Entities.Add(yCoordLabel);
 
             Line _XLine;
-            if (stiffernerProType == StiffenerProfileType.Bulb || stiffernerProType == StiffenerProfileType.FlatBar)
+            if (stiffernerProType == StiffenerProfileType.HOLB || stiffernerProType == StiffenerProfileType.FLAT)
             {
                 // Bulb and flat-bar axes get a fixed extra 20 model units at each end on top of
                 // the proportional extension.
@@ -330,7 +330,7 @@ namespace Csrs.Modeler.ResourcesModule
                         _dimensionList = LProfileExtractDimension(compCurve, dimensionFontSize);
                     }
                     break;
-                case StiffenerProfileType.Bulb:
+                case StiffenerProfileType.HOLB:
                     {
                         _dimensionList = HOLBExtractDimension(compCurve, dimensionFontSize);
                     }
@@ -347,7 +347,7 @@ namespace Csrs.Modeler.ResourcesModule
                         _dimensionList = UTEEExtractDimension(compCurve, dimensionFontSize);
                     }
                     break;
-                case StiffenerProfileType.FlatBar:
+                case StiffenerProfileType.FLAT:
                     {
                         _dimensionList = FLATExtractDimension(compCurve, dimensionFontSize);
                     }
