@@ -66,6 +66,13 @@ namespace Csrs.Common
             CsrsFrameworkHelper.Log(message, category, priority);
         }
 
+        // The forms the modeler calls.
+        public void LogEntry(string message, EnumCategory category, EnumPriority priority = EnumPriority.Low) => CsrsFrameworkHelper.Log(message, category, priority);
+        public void LogEntry(string message, string detail, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message + detail, exception, category, priority);
+        public void LogInfo(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public void LogException(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        public static void Error(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
+
         /// <summary>
         /// Suffix of the log file name: the day the session started, e.g. "20240131".
         /// </summary>

@@ -34,6 +34,10 @@ namespace Csrs.Common.Base
         [field: NonSerialized]
         public event EventHandler<ModelChangedEventArgs> ModelChanged;
 
+        /// <summary>The item takes part in the model (the modeler builds only active stiffeners and groups).</summary>
+        [JsonIgnore]
+        public bool IsActive { get; set; } = true;
+
         #region Identity and time stamp
 
         /// <summary>

@@ -203,6 +203,11 @@ namespace Csrs.Common.Base
     public partial class NDataAttribute<T>
     {
         /// <summary>
+        /// The value the user typed over the calculated one, or null when the user gave none.
+        /// </summary>
+        public T? UserValue { get; set; }
+
+        /// <summary>
         /// The value, or null when none is set.
         /// </summary>
         public new T? GetPropertyValue()

@@ -6,6 +6,7 @@ namespace Csrs.Common.Constants
     public class CommonConstants
     {
         public const string StiffenerProfileValue = "StiffenerProfileValue";
+        public const string ZOOM_FACTOR = "ZOOM_FACTOR";
         public const string MaterialValue = "MaterialValue";
         public const string EndConnectionPSMValue = "EndConnectionPSMValue";
         public const string BusyIndicator = "BusyIndicator";

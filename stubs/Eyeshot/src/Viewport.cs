@@ -217,6 +217,12 @@ namespace devDept.Eyeshot
 
     public class EntityList : List<Entity>
     {
+        /// <summary>The extents are worked out when asked for, so there is nothing to keep up to date.</summary>
+        public void UpdateBoundingBox() { }
+
+        /// <summary>Removes the selected entities.</summary>
+        public void DeleteSelected() => RemoveAll(e => e.Selected);
+
         /// <summary>Adds the entity on the layer at the index.</summary>
         public void Add(Entity entity, int layerIndex)
         {
@@ -534,5 +540,18 @@ namespace devDept.Eyeshot.Labels
         public Color Color { get; set; }
         public ContentAlignment Alignment { get; set; }
         public bool Fill { get; set; }
+    }
+
+    /// <summary>Text at a model point, drawn at a screen offset with a leader back to the point.</summary>
+    public class LeaderAndText : TextOnly
+    {
+        public LeaderAndText(Point3D position, string text, Font font, Color color, Vector2D offset)
+            : base(position, text, font, color)
+        {
+            Offset = offset;
+        }
+        public Vector2D Offset { get; set; }
+        public Color FillColor { get; set; }
+        public ContentAlignment TextAlign { get => Alignment; set => Alignment = value; }
     }
 }

@@ -7,7 +7,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
     /// unassigned. For example, GeometryIDs | StrakeIDs = 3.
     /// </summary>
     [Flags]
-    public enum DisplayModes
+    public enum DisplayModes : ulong
     {
         None = 0,
         GeometryIDs = 1,
@@ -35,6 +35,27 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HideNodes = 8388608,
         HideSeams = 16777216,
         HideStiffeners = 33554432,
-        Wireframe = 67108864
+        Wireframe = 67108864,
+        // Members the modeler reads.
+        BeamView = 134217728,
+        EppDataView = 268435456,
+        EppIDView = 536870912,
+        FatigueWeightingView = 1073741824,
+        HideSeamView = 2147483648,
+        HideStiffenerView = 4294967296,
+        InputDataView = 8589934592,
+        NodeLoadView = 17179869184,
+        NodesView = 34359738368,
+        PlateDeckView = 68719476736,
+        PlateOSideView = 137438953472,
+        PlateSttView = 274877906944,
+        PlateView = 549755813888,
+        SpaceView = 1099511627776,
+        StiffenerDeckView = 2199023255552,
+        StiffenerFatigueWeightingView = 4398046511104,
+        StiffenerSttView = 8796093022208,
+        StiffenerView = 17592186044416,
+        StrakeView = 35184372088832,
+        XBulkStiffenerView = 70368744177664
     }
 }

@@ -95,6 +95,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TRACE_LOAD_TECHNICAL = 60,
         TenaliRequestServing = 61,
         User = 62,
-        Warning = 63
+        Warning = 63,
+        // Members the modeler reads.
+        ErrorMessage = 104,
+        Trace = 105
     }
 }

@@ -29,6 +29,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EndRegion,
         AmidshipsButnotEmpty,
         DoubleSide,
-        CSRM
+        CSRM,
+        // Members the modeler reads.
+        AimCompartment = 18,
+        BHD = 19,
+        EmrCompartment = 20,
+        EtrCompartment = 21,
+        MHParallel = 22,
+        PD = 23,
+        SD = 24
     }
 }

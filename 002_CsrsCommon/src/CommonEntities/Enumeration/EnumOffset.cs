@@ -12,6 +12,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         EccentricOffset,
         MIDPLATE,
-        RelativeOffset
+        RelativeOffset,
+        // Members the modeler reads.
+        [Localize("None")]
+        BEFORE = 6
     }
 }

@@ -58,6 +58,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Corrugated = 13,
         FrameTypes_BULKHEADS = 14,
         HullFrame = 15,
-        Stiffener = 16
+        Stiffener = 16,
+        // Members the modeler reads.
+        WEB_FRAME = 17,
+        LONG_STRUCTURE = 18,
+        AlongBulkHead = 19,
+        Frame_300 = 20,
+        Frame_600 = 21,
+        LONGDECK = 22,
+        None = 23,
+        ParallelMHDeckRegion = 24,
+        STOOL = 25,
+        TOPTRANSVERSTOOL = 26,
+        WeatherDeck = 27
     }
 }

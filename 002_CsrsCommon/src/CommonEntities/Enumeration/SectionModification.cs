@@ -25,6 +25,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         EppModified = 2,
 
-        CompartmentModified = 1
+        CompartmentModified = 1,
+        // Members the modeler reads.
+        General = 128,
+        Grid = 256,
+        StrakePositionUpdated = 512
     }
 }

@@ -123,6 +123,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         TANKER = 47,
         [Localize("None")]
-        Tanker = 48
+        Tanker = 48,
+        // Members the modeler reads.
+        [Localize("None")]
+        General = 49
     }
 }

@@ -21,6 +21,26 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CenterTank,
         Ballast,
         AfterPeak,
-        ForePeak
+        ForePeak,
+        // Members the modeler reads.
+        Above3M = 11,
+        AboveVoid = 12,
+        All = 13,
+        Bal = 14,
+        Below1M = 15,
+        BelowVoid = 16,
+        Between1MAnd3M = 17,
+        CorrosionRegion = 18,
+        LongitudinalBhd = 19,
+        Lower = 20,
+        Middle = 21,
+        NotAssigned = 22,
+        NotIdentified = 23,
+        Tsc = 24,
+        TscBal = 25,
+        Upper = 26,
+        Within1_3DepthRegion = 27,
+        Within3MRegion = 28,
+        Within3pt5MRegion = 29
     }
 }

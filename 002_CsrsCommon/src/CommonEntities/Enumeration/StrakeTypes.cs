@@ -575,6 +575,101 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WUNSYMMETRICALBILGE = 287,
         Weatherdeck = 288,
         Wind_and_Water = 289,
-        ZeroStrake = 290
+        ZeroStrake = 290,
+        // Members the modeler reads.
+        [Localize("None")]
+        WT_BOTTOM_GIRDER = 291,
+        [Localize("None")]
+        Bottom3MetreEI = 292,
+        [Localize("None")]
+        Bottom3MetreTypeStrake = 293,
+        [Localize("None")]
+        BottomHorizontalBHD = 294,
+        [Localize("None")]
+        BottomShellStrake = 295,
+        [Localize("None")]
+        Bottom_Plating = 296,
+        [Localize("None")]
+        Brkt = 297,
+        [Localize("None")]
+        BulkCarrierOuterShellBottomStrake = 298,
+        [Localize("None")]
+        Bulkhead = 299,
+        [Localize("None")]
+        CORROSION_VALUATION_SUBSTRAKE = 300,
+        [Localize("None")]
+        Collar = 301,
+        [Localize("None")]
+        CommonGirder = 302,
+        [Localize("None")]
+        CommonStringer = 303,
+        [Localize("None")]
+        CorrosionSubStrake = 304,
+        [Localize("None")]
+        DOUBLE_BOTTOM = 305,
+        [Localize("None")]
+        DeckSheerStrake = 306,
+        [Localize("None")]
+        Diaphragm = 307,
+        [Localize("None")]
+        E0 = 308,
+        [Localize("None")]
+        Girder = 309,
+        [Localize("None")]
+        GirderStiffener = 310,
+        [Localize("None")]
+        Hopper_Plating = 311,
+        [Localize("None")]
+        ILongitudinalStringer = 312,
+        [Localize("None")]
+        INNERHULLHOPPERSIDE = 313,
+        [Localize("None")]
+        K = 314,
+        [Localize("None")]
+        KeelPlateStrake = 315,
+        [Localize("None")]
+        LBulkHead = 316,
+        [Localize("None")]
+        LCB = 317,
+        [Localize("None")]
+        LONGDECK = 318,
+        [Localize("None")]
+        Longeritudinal = 319,
+        [Localize("None")]
+        LowerDeckStrake = 320,
+        [Localize("None")]
+        NULL = 321,
+        [Localize("None")]
+        OuterBottomPanel = 322,
+        [Localize("None")]
+        OuterShell = 323,
+        [Localize("None")]
+        Parent = 324,
+        [Localize("None")]
+        SharedLongStrake = 325,
+        [Localize("None")]
+        Shell_Plating = 326,
+        [Localize("None")]
+        SliceBulkHead = 327,
+        [Localize("None")]
+        Stem = 328,
+        [Localize("None")]
+        StringerStiffener = 329,
+        [Localize("None")]
+        Stuffer = 330,
+        [Localize("None")]
+        SubStrake = 331,
+        [Localize("None")]
+        Top_Side_Tank = 332,
+        [Localize("None")]
+        Tripping = 333,
+        [Localize("None")]
+        Upper_Deck = 334,
+        [Localize("None")]
+        WING_DECK = 335,
+        [Localize("None")]
+        ZCoamingCenterline = 336,
+        [Localize("None")]
+        ZCoamingWeld = 337
     }
 }

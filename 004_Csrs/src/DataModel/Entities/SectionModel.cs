@@ -1415,5 +1415,8 @@ namespace Csrs.DataModel.Entities
         // the end-point positions of each space.
         public double ScantilingDraughtBreadth { get; set; }
         public Dictionary<int, List<int>> SpaceAndEPPObjects { get; set; } = new Dictionary<int, List<int>>();
+        // Members the modeler reads.
+        public NDataAttribute<double> HorizontalFrameSpacingPC { get; } = new NDataAttribute<double>();
+        public bool IsGridGeometryChanged { get; set; }
     }
 }

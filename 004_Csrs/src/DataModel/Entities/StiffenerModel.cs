@@ -261,5 +261,8 @@ namespace Csrs.DataModel.Entities
             // changing one revalidates the rest.
             AddGroupOfDependents(new string[] { "StiffenerOffset", "StiffenerOffsetNodeID", "StiffenerOffsetValue", "StiffenerCount", "StiffenerSpacing", "StiffenerUserID", "StiffenerOrder" });
         }
+        // Members the modeler reads.
+        public NDataAttribute<double> DefaultStiffenerAngle { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> DefaultPrimaryStiffenerAngle { get; } = new NDataAttribute<double>();
     }
 }

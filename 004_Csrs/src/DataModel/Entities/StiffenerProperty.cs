@@ -944,5 +944,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The profile of the stiffener as the modeler places it (class and root offsets).</summary>
         public StiffenerProfile StiffenerProfile { get; set; } = new StiffenerProfile();
+        // Members the modeler reads.
+        public double Web_Height { get; set; }
+        public double Flange_Length { get; set; }
     }
 }

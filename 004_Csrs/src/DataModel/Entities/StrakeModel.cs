@@ -576,6 +576,9 @@ namespace Csrs.DataModel.Entities
             return x_result;
         }
         #endregion
+        // Members the modeler reads.
+        public List<StrakeModel> StartStrakeConnectionID { get; } = new List<StrakeModel>();
+        public List<int> EndStrakeConnectionID { get; } = new List<int>();
     }
 
 

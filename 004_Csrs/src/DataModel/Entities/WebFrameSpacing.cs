@@ -136,5 +136,8 @@ namespace Csrs.DataModel.Entities
             // Base validation always runs, with the range error passed along when one was found.
             return base.ValidateObject(key, ErrorInfo);
         }
+        // Members the modeler reads.
+        public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
     }
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common.CommonEntities.Enumeration;
+using devDept.Eyeshot.Entities;
+using devDept.Geometry;
 
 namespace Csrs.Modeler
 {
@@ -22,6 +25,33 @@ namespace Csrs.Modeler
         internal double OffSetZ => RootPoint.Z;
 
         private void SetIsPMA(bool isPMA) => m_isPMA = isPMA;
+
+        /// <summary>A stiffener placed on the geometry at a position given as coordinates, with its angle.</summary>
+        internal LongStiffener(ICurve geometry, int id, int geomId, int stiffgrpId, double[] origin, OrientationType sOrient,
+            EnumFlangeDirection flangeOrient, EnumWebDirection webOrient, double angle)
+            : this(id, geomId, stiffgrpId, Utility.DoublesToPointArray3D(origin)[0], geometry, sOrient, flangeOrient, webOrient)
+        {
+            Angle = angle;
+        }
+
+        /// <summary>The ids of the geometries the stiffener is joined to.</summary>
+        internal List<int> ConnectStiffeners { get; } = new List<int>();
+
+        /// <summary>The web is user-defined (such stiffeners are not marked as the first one).</summary>
+        internal bool IsCustomWeb { get; set; }
+
+        internal void SetFirstStiffenerType(bool isFirst) => IsFirstStiffener = isFirst;
+
+        /// <summary>
+        /// Turns the attached plate to the given angle and gives back the resulting web angle,
+        /// attached-plate angle and display angle.
+        /// </summary>
+        internal void CalculateAngleAndDisplayAngle(double attachedPlateAngle, out double angle, out double plateAngle, out double displayAngle)
+        {
+            angle = UpdateAngle(attachedPlateAngle);
+            plateAngle = AttachedPlateAngle;
+            displayAngle = SignedAttachedPlateAngle;
+        }
     }
 
     /// <summary>Plane-geometry helpers of the stiffener drawing (written from their callers).</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -62,6 +63,72 @@ namespace Csrs.Modeler
         /// <summary>Refreshes the label of the moved node.</summary>
         internal void HandleLabelUpdate(int nodeId, SectionModel section, Dictionary<int, Entity> segments) =>
             ParentSection?.m_NodeLabelManager?.UpdateNodeLabels(nodeId);
+
+        /// <summary>The geometry's segments are complete (its strakes cover it).</summary>
+        internal bool IsComplete { get; set; }
+
+        /// <summary>The group of geometries this one was drawn with (connected geometries of one group continue each other).</summary>
+        internal int Group { get; set; }
+
+        /// <summary>Puts the segments in order, end to end (when asked to), so the geometry reads as one curve.</summary>
+        internal void GetMasterCurve(bool sortSegments)
+        {
+            if (sortSegments && CurveList.Count > 1)
+                SortAndOrient();
+            RefreshCurves();
+        }
+
+        /// <summary>True when each segment starts where the one before ends.</summary>
+        internal bool AreClosedCurves()
+        {
+            for (int i = 1; i < CurveList.Count; i++)
+                if (CurveList[i].StartPoint.DistanceTo(CurveList[i - 1].EndPoint) > 1e-3)
+                    return false;
+            return CurveList.Count > 0;
+        }
+
+        /// <summary>End points are being modelled on the geometry (its strakes give way to them).</summary>
+        internal bool CheckStrakeModeling() => EppDefined;
+
+        /// <summary>Strakes are modelled on the geometry.</summary>
+        internal bool CheckStrakeModelingEnabled() => StrakeDefined;
+
+        /// <summary>Number of nodes of the segment that no other segment of the geometry uses.</summary>
+        internal int GetNodeConnectionCount(int segmentId)
+        {
+            if (!NodeList.ContainsKey(segmentId))
+                return 0;
+            return NodeList[segmentId].Count(n => !NodeList.Where(p => p.Key != segmentId).Any(p => p.Value.Contains(n)));
+        }
+
+        /// <summary>Positions along the geometry its reference points sit at: its start and its end.</summary>
+        internal void GetReferencePositons(out double startPosition, out double endPosition)
+        {
+            startPosition = 0;
+            endPosition = CurveList.Count > 0 ? Length() : 0;
+        }
+
+        /// <summary>Length along the geometry from its start to the point.</summary>
+        internal double DistanceAlongCurve(Point3D point) => GetGeometryLengthBetweenCoords(StartPoint, point);
+
+        internal void DistanceAlongCurve(Point3D point, out double length) => length = DistanceAlongCurve(point);
+
+        /// <summary>Sets the handlers of the geometry's modifying and modified events (in place of those it held).</summary>
+        internal void AssignModifiedAndModifyingDelegates(ModifiedDelegate modified, ModifyingDelegate modifying)
+        {
+            RaiseGeometryModifiedEvent = modified;
+            RaiseGeometryModifyingEvent = modifying;
+        }
+
+        /// <summary>Moves the stiffener to the position and gives it the angle.</summary>
+        internal void UpdateStiffener(int stiffId, int geomId, int stiffGrpId, double[] position, OrientationType orientation,
+            EnumFlangeDirection flange, EnumWebDirection web, double angle)
+        {
+            UpdateStiffenerLocation(stiffId, geomId, stiffGrpId, position, orientation, flange, web);
+            LongStiffener stiffener = LongStiffList[stiffGrpId].FirstOrDefault(p => p.ID == stiffId);
+            if (stiffener != null)
+                stiffener.Angle = angle;
+        }
 
         #region Fillet of two lines
         /// <summary>The point the two lines share.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using devDept.Eyeshot;
 using devDept.Geometry;
@@ -84,5 +85,15 @@ namespace Csrs.Modeler
         internal void BeginUpdate() => m_updating = true;
         internal void EndUpdate() => m_updating = false;
         internal bool CheckModelerNotInLoadUnloadState() => !m_updating;
+
+        /// <summary>The view is being drawn (labels are not rebuilt while it is).</summary>
+        internal bool IsDrawn { get; set; }
+
+        /// <summary>Screen position (pixels) of a model point.</summary>
+        internal System.Drawing.Point ToScreenCoordinates(devDept.Geometry.Point3D point)
+        {
+            var screen = WorldToScreen(point);
+            return new System.Drawing.Point((int)Math.Round(screen.X), (int)Math.Round(screen.Y));
+        }
     }
 }

@@ -11,7 +11,6 @@ using Line = devDept.Eyeshot.Entities.Line;
 using Point = devDept.Eyeshot.Entities.Point;
 #endregion
 using StrakeModules = Csrs.DataModel.Entities.StrakeModel;
-using Module = Csrs.DataModel.Entities.Module;
 using devDept.Eyeshot;
 
 namespace Csrs.Modeler

@@ -7,6 +7,7 @@ using Csrs.Modeler.Geometry;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Arc = devDept.Eyeshot.Entities.Arc;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {

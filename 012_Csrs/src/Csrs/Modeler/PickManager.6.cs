@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using sdUnits = Csrs.Common.Units;
 using Point3D = devDept.Geometry.Point3D;
 using Arc = devDept.Eyeshot.Entities.Arc;
 

@@ -187,13 +187,13 @@ namespace Csrs.Modeler
                     }
                     // Segments are grouped under the neighbour geometry, keyed by its own id,
                     // appending across intervals.
-                    if (m_geomList[neighbourId].EPPforGeom.ContainsKey(neighbourId))
+                    if (m_geomList[neighbourId].EPPListOfGeometry.ContainsKey(neighbourId))
                     {
-                        m_geomList[neighbourId].EPPforGeom[neighbourId].AddRange(newEPPs);
+                        m_geomList[neighbourId].EPPListOfGeometry[neighbourId].AddRange(newEPPs);
                     }
                     else
                     {
-                        m_geomList[neighbourId].EPPforGeom.Add(neighbourId, newEPPs);
+                        m_geomList[neighbourId].EPPListOfGeometry.Add(neighbourId, newEPPs);
                     }
                 }
                 m_loggerFacade.Log("GenerateEppforGeometry completed ", Category.Debug, Priority.None);
@@ -330,7 +330,7 @@ namespace Csrs.Modeler
                 }
                 else
                 {
-                    Logger.Log(string.Format("Section geometry exception- LoadEpp failed for {0}", section.EPPId), EnumCategory.Exception, EnumPriority.High);
+                    Logger.LogMessage(string.Format("Section geometry exception- LoadEpp failed for {0}", section.EPPId), EnumCategory.Exception, EnumPriority.High);
                 }
             }
             if (!m_viewPort.ShadowMode)
@@ -401,9 +401,9 @@ namespace Csrs.Modeler
             {
                 var eppList = new List<EndPointPosition>();
                 // geomid 0 means all segments, unless a geometry with id 0 has its own list.
-                if (m_geomList.ContainsKey(geomid) && m_geomList[geomid].EPPforGeom.ContainsKey(geomid))
+                if (m_geomList.ContainsKey(geomid) && m_geomList[geomid].EPPListOfGeometry.ContainsKey(geomid))
                 {
-                    eppList = m_geomList[geomid].EPPforGeom[geomid];
+                    eppList = m_geomList[geomid].EPPListOfGeometry[geomid];
                 }
                 else if (geomid == 0)
                 {

@@ -225,7 +225,7 @@ namespace Csrs.Modeler
             }
             m_spaceLst.Clear();
             _spaces = new List<int>();
-            var strakeList = m_LongStrakeDictionary.SelectMany(x => x.Value).ToList();
+            var strakeList = LongStrakeList.SelectMany(x => x.Value).ToList();
             // The zoom, refresh and hidden Space layer before detection change the viewport state
             // that the detector works in; ZoomFit restores the view afterwards.
             m_viewPort.ZoomIn(1000);
@@ -268,17 +268,17 @@ namespace Csrs.Modeler
                     {
                         if (i > 0)
                         {
-                            var _node = _strk.Nodes.Find(p => p.Point3D == _strk.CurveList[i].StartPoint);
+                            var _node = _strk.StrakePoints.Find(p => p.Point3D == _strk.CurveList[i].StartPoint);
                             // Both branches remove a node with exactly two dimension values, so
                             // the dictionary check does not change the outcome; a start point
                             // matching no node makes _node null and throws here.
                             if (m_InterSecDictionaryForStrake.Values.Where(x => x.Name == _node.DimName).Count() == 0 && _node.DimValue.Count() == 2)
                             {
-                                _strk.Nodes.Remove(_node);
+                                _strk.StrakePoints.Remove(_node);
                             }
                             else if (_node.DimValue.Count() == 2)
                             {
-                                _strk.Nodes.Remove(_node);
+                                _strk.StrakePoints.Remove(_node);
                             }
                         }
                     }

@@ -18,10 +18,10 @@ namespace Csrs.Modeler
         private void InitStrakeNodeConnection(bool _isSpaceModeling)
         {
             m_gloablStrakeNodeList.Clear();
-            var allStrkList = StrakeLists.SelectMany(x => x.Value).ToList();
+            var allStrkList = LongStrakeList.SelectMany(x => x.Value).ToList();
             foreach (var _strk in allStrkList)
             {
-                StrakeModel _strakeModel = m_sectionDataModel.Strakes.Where(s => s.StrakeParent == _strk.EntityData).FirstOrDefault();
+                StrakeModel _strakeModel = m_sectionDataModel.StrakeList.Where(s => s.StrakeParent == _strk.EntityData).FirstOrDefault();
                 if (_strakeModel != null)
                 {
                     // A strake with both TC and c2 at zero is always drawn, whatever its type;
@@ -30,7 +30,7 @@ namespace Csrs.Modeler
                     {
                         _strk.AbleToDraw = true;
                     }
-                    else if (_strakeModel.StrakeType == StrakeTypes.E0 || _strakeModel.StrakeType == StrakeTypes.K)
+                    else if (_strakeModel.MemberType.Value == StrakeTypes.E0 || _strakeModel.MemberType.Value == StrakeTypes.K)
                     {
                         _strk.AbleToDraw = false;
                     }
@@ -123,7 +123,7 @@ namespace Csrs.Modeler
                     {
                         // Add throws on a duplicate key; the nodes come from Distinct and each one
                         // is visited once.
-                        m_InterSecDictionaryForStrake.Add(_ids._id, matchingKeys[0]);
+                        m_InterSecDictionaryForStrake.Add(_ids.NodeId, matchingKeys[0]);
                     }
                 }
             }
@@ -231,7 +231,7 @@ namespace Csrs.Modeler
             {
                 // The node keeps its unrounded coordinates while its id is the rounded key, so
                 // later lookups near it return this first instance.
-                this.m_gloablStrakeNodeList.Add(keyString, new StrakeNode(point3D.X, point3D.Y, point3D.Z) { _id = keyString });
+                this.m_gloablStrakeNodeList.Add(keyString, new StrakeNode(point3D.X, point3D.Y, point3D.Z) { NodeId = keyString });
                 DataModel.Entities.DataModelFactory._instance.SetStrakeNodeMaterialProperty(m_gloablStrakeNodeList[keyString]);
                 return this.m_gloablStrakeNodeList[keyString];
             }
@@ -247,10 +247,10 @@ namespace Csrs.Modeler
                 var _stiffenerIds = StiffenerGeometry.StiffenerIds[_strakeId];
                 // Each space whose strake list includes this strake id is a candidate for the
                 // strake's stiffeners.
-                var _tempspaceId = (m_sectionDataModel.SpaceStrakes.Where(item => item.Value.Contains(_strakeId)).Select(item => item.Key)).ToList();
+                var _tempspaceId = (m_sectionDataModel.StrakeIDListForSpaceID.Where(item => item.Value.Contains(_strakeId)).Select(item => item.Key)).ToList();
                 if (_tempspaceId != null && _tempspaceId.Count > 0)
                 {
-                    var bt = StrakeLists.SelectMany(item => item.Value, (item, _item) => new { item, _item }).Where(p => p._item.EntityData != null && p._item.EntityData.Equals(_strakeId)).Select(t => t.item.Key).ToList();
+                    var bt = LongStrakeList.SelectMany(item => item.Value, (item, _item) => new { item, _item }).Where(p => p._item.EntityData != null && p._item.EntityData.Equals(_strakeId)).Select(t => t.item.Key).ToList();
                     if (bt.Count() > 0)
                     {
                         // Only the first StrakeLists key holding this strake is used to find its
@@ -258,7 +258,7 @@ namespace Csrs.Modeler
                         var _tempSpaceId = bt[0];
                         if (m_geomList.ContainsKey(_tempSpaceId))
                         {
-                            var _tempStiff = m_geomList[_tempSpaceId].Stiffeners.SelectMany(item => item.Value, (item, _item) => new { item, _item }).Where(p => p._item.EntityData != null && _stiffenerIds.Contains((int)p._item.EntityData)).Select(p => p._item).ToList();
+                            var _tempStiff = m_geomList[_tempSpaceId].LongStiffList.SelectMany(item => item.Value, (item, _item) => new { item, _item }).Where(p => p._item.EntityData != null && _stiffenerIds.Contains((int)p._item.EntityData)).Select(p => p._item).ToList();
 
                             var allSpaces = m_spaceLst.FindAll(delegate (LongSpace ls)
                             {

@@ -108,7 +108,7 @@ namespace Csrs.Modeler
         /// </summary>
         internal void CreateStrakeIDListForSpaceID()
         {
-            m_sectionDataModel.SpaceAndStrakeMapping = new Dictionary<int, List<int>>();
+            m_sectionDataModel.StrakeIDListForSpaceID = new Dictionary<int, List<int>>();
             int _count = 0;
             foreach (var _spc in m_spaceLst)
             {
@@ -119,20 +119,20 @@ namespace Csrs.Modeler
                     {
                         // The first strake list for a space id is kept, and later spaces with the
                         // same id are ignored. Logging still runs for every space.
-                        if (!m_sectionDataModel.SpaceAndStrakeMapping.ContainsKey((int)_spc.EntityData))
+                        if (!m_sectionDataModel.StrakeIDListForSpaceID.ContainsKey((int)_spc.EntityData))
                         {
-                            m_sectionDataModel.SpaceAndStrakeMapping.Add((int)_spc.EntityData, _strakList);
+                            m_sectionDataModel.StrakeIDListForSpaceID.Add((int)_spc.EntityData, _strakList);
                         }
                         {
                             m_loggerFacade.Log("Space and Strake Association", Category.Debug, Priority.Medium);
                             foreach (var _strkid in _strakList)
                             {
-                              StrakeModel _strk =  m_sectionDataModel.StrakeList.Where(x=>x.Id== _strkid).FirstOrDefault();
+                              StrakeModel _strk =  m_sectionDataModel.StrakeList.Where(x=>x.StrakeID.Value== _strkid).FirstOrDefault();
                             
                                 // The log shows the loop position (_count), not the space entity
                                 // id. This line assumes every strake id exists in StrakeList,
                                 // because _strk is dereferenced.
-                                m_loggerFacade.Log("Space Id, " + _count.ToString() +", Associated with Strake , "+ ((StrakeTypes?)_strk.StrakeType).ToString() + ",", Category.Debug, Priority.Medium);
+                                m_loggerFacade.Log("Space Id, " + _count.ToString() +", Associated with Strake , "+ ((StrakeTypes?)_strk.MemberType.Value).ToString() + ",", Category.Debug, Priority.Medium);
                             }
 
 
@@ -208,12 +208,12 @@ namespace Csrs.Modeler
             m_dictStiffenerEppList.Clear();
             foreach (var _mdlgeom in m_geomList.Values)
             {
-                foreach (var _stif in _mdlgeom.m_stifferComp)
+                foreach (var _stif in _mdlgeom.LongStiffList)
                 {
                     foreach (var _stiffeners in _stif.Value)
                     {
                         LongStiffener _stiifener = _stiffeners;
-                        var _intersectedSelectdEppList =   _mdlgeom.m_shapesInMatrix.SelectMany(itm => itm.Value, (itm, epp) => new { itm, epp }).Where(_lam => Intersection(_stiifener.m_rectangle, _lam.epp, 1e-14)).Select(_lam=>(int)_lam.epp.EntityData).ToList();
+                        var _intersectedSelectdEppList =   _mdlgeom.EPPListOfGeometry.SelectMany(itm => itm.Value, (itm, epp) => new { itm, epp }).Where(_lam => Intersection(_stiifener.m_rectangle, _lam.epp, 1e-14)).Select(_lam=>(int)_lam.epp.EntityData).ToList();
 
                         if (_intersectedSelectdEppList!= null && !m_dictStiffenerEppList.ContainsKey((int)_stiifener.EntityData))
                         {
@@ -239,8 +239,8 @@ namespace Csrs.Modeler
             int _initStrakeId = 0;
             if (_section.StrakeList.Count > 0)
             {
-                List<StrakeModel> _childStrake = _section.StrakeList.Where(x => x.Childs != null && x.Childs.Count > 0).SelectMany(x => x.Childs).ToList();
-                _initStrakeId = _section.StrakeList.Concat(_childStrake).Max(p => p.Id) + 1;
+                List<StrakeModel> _childStrake = _section.StrakeList.Where(x => x.SubStrake != null && x.SubStrake.Count > 0).SelectMany(x => x.SubStrake).ToList();
+                _initStrakeId = _section.StrakeList.Concat(_childStrake).Max(p => p.StrakeID.Value) + 1;
             }
             else
             {
@@ -260,7 +260,7 @@ namespace Csrs.Modeler
             var _nonSideShell = _section.StrakeList.Where(x => x.PointA.X >= _maxYSS && x.PointB.X >= _maxYSS).ToList();
             return _conRigSide.Union(_nonSideShell).Where(p => (StrakeTypes?)p.StrakeType != StrakeTypes.Shell_Plating
                                                              && (StrakeTypes?)p.StrakeType != StrakeTypes.Bottom_Plating
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Inner_Bottom
+                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.InnerBottom
                                                              && (StrakeTypes?)p.StrakeType != StrakeTypes.Girder
                                                              && (StrakeTypes?)p.StrakeType != StrakeTypes.Top_Side_Tank
                                                              && (StrakeTypes?)p.StrakeType != StrakeTypes.Upper_Deck

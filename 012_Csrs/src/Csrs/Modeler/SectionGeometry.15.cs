@@ -44,7 +44,7 @@ namespace Csrs.Modeler
             if (section == null)
                 return;
 
-            if (section.Geometry.Count == 0)
+            if (section.GeometryList.Count == 0)
                 return;
 
             m_viewPort.BeginUpdate();
@@ -59,7 +59,7 @@ namespace Csrs.Modeler
 
                 ValidateSectionModel(section);
 
-                foreach (Node node in section.Nodes)
+                foreach (Node node in section.GlobalNodeList)
                 {
                     Point3D pt = new Point3D(Convert.ToDouble(node.YCoord), Convert.ToDouble(node.ZCoord), Convert.ToDouble(node.StationNumber));
                     // Coordinates are rounded to 4 decimals before the node is added, so nearly
@@ -67,7 +67,7 @@ namespace Csrs.Modeler
                     AddNode(Convert.ToInt32(node.NodeID), RoundPoint(pt, 4), longitudinalModeling: longitudinalModeling);
                 }
 
-                foreach (Edge edge in section.Edges)
+                foreach (Edge edge in section.GlobalEdgeList)
                 {
                     AddEdge(edge, longitudinalModeling);
                 }
@@ -75,13 +75,13 @@ namespace Csrs.Modeler
                 // ToDictionary throws on a duplicate edge ID, which the catch below logs and ends
                 // the load, leaving the viewport in update mode since EndUpdate is not called
                 // here.
-                Dictionary<int, List<int>> globalEdgeList = section.Edges.Select(items => new
+                Dictionary<int, List<int>> globalEdgeList = section.GlobalEdgeList.Select(items => new
                 {
                     Key = Convert.ToInt32(items.EdgeID),
                     Value = items.NodeIDs
                 }).ToDictionary(p => p.Key, q => q.Value);
 
-                foreach (GeometryModel geom in section.Geometry)
+                foreach (GeometryModel geom in section.GeometryList)
                 {
                     // Geometry, strakes and stiffeners are built only for non-longitudinal loads
                     // and only for geometries not flagged as transverse bulkheads.
@@ -98,13 +98,13 @@ namespace Csrs.Modeler
                 // they depend on both.
                 m_viewPort.ClearEPPAndMarkEPP_CompartmentInto2Dmodel();
 
-                foreach (GeometryModel geom in section.Geometry)
+                foreach (GeometryModel geom in section.GeometryList)
                 {
                     geomID = Convert.ToInt32(geom.GeometryID);
 
-                    foreach (StiffenerModel item in section.Stiffener.Where(x => x.GeometryID == geomID).ToList())
+                    foreach (StiffenerModel item in section.StiffenerGroupList.Where(x => x.GeometryID == geomID).ToList())
                     {
-                        section.StiffenerProperty.FindAll(ip => ip.StiffenerID == item.StiffenerID).ForEach(ip => DisplayFrameDimensionText(item, ip));
+                        section.StiffenersList.FindAll(ip => ip.StiffenerID == item.StiffenerID).ForEach(ip => DisplayFrameDimensionText(item, ip));
                     }
                 }
 
@@ -122,25 +122,25 @@ namespace Csrs.Modeler
         {
             int Count_nodes, Count_edges, Count_Geoms = 0;
 
-            if (section == null || section.Edges.Count() <= 0)
+            if (section == null || section.GlobalEdgeList.Count() <= 0)
                 return;
 
-            Count_nodes = section.Nodes.Select(node => Convert.ToInt32(node.NodeID)).Distinct().ToList().Count;
-            int total_nodes = section.Nodes.Count;
+            Count_nodes = section.GlobalNodeList.Select(node => Convert.ToInt32(node.NodeID)).Distinct().ToList().Count;
+            int total_nodes = section.GlobalNodeList.Count;
 
-            Count_Geoms = section.Geometry.Select(geom => Convert.ToInt32(geom.GeometryID)).Distinct().ToList().Count;
-            int total_geoms = section.Geometry.Count;
+            Count_Geoms = section.GeometryList.Select(geom => Convert.ToInt32(geom.GeometryID)).Distinct().ToList().Count;
+            int total_geoms = section.GeometryList.Count;
 
-            List<int> _edgeList = section.Edges.Select(edge => Convert.ToInt32(edge.EdgeID)).Distinct().ToList();
+            List<int> _edgeList = section.GlobalEdgeList.Select(edge => Convert.ToInt32(edge.EdgeID)).Distinct().ToList();
 
             Count_edges = _edgeList.Count;
 
             // Renumbering runs only when some edge IDs are duplicated among section.Edges; node
             // and geometry counts are computed but do not affect the result.
-            if (Count_edges != section.Edges.Count)
+            if (Count_edges != section.GlobalEdgeList.Count)
             {
                 List<GeometryModel> geomList;
-                geomList = section.Geometry.ToList();
+                geomList = section.GeometryList.ToList();
 
                 int nextEdgeID = _edgeList.Max() + 1;
 
@@ -195,11 +195,11 @@ namespace Csrs.Modeler
                     if (geoID != geomID)
                         continue;
                     mg.CurveList.Add(m_ModelGeometryPoints[nodeID] as ICurve);
-                    if (!mg.m_globalEdgeList.ContainsKey(nodeID))
+                    if (!mg.NodeList.ContainsKey(nodeID))
                     {
                         if (globalEdgeList.ContainsKey(nodeID))
                         {
-                            mg.m_globalEdgeList.Add(nodeID, globalEdgeList[nodeID].ToList());
+                            mg.NodeList.Add(nodeID, globalEdgeList[nodeID].ToList());
                         }
                     }
                 }
@@ -233,7 +233,7 @@ namespace Csrs.Modeler
 
             // Strakes are laid out in order of ascending Y2, each starting where the previous
             // curve ended.
-            List<StrakeModel> strakeList = section.Strakes.Where(tmpStrake => Convert.ToInt32(tmpStrake.GeometryID) == geometryID).OrderBy(tmpStrake => Convert.ToInt32(tmpStrake.Y2)).ToList();
+            List<StrakeModel> strakeList = section.StrakeList.Where(tmpStrake => Convert.ToInt32(tmpStrake.GeometryID) == geometryID).OrderBy(tmpStrake => Convert.ToInt32(tmpStrake.Y2)).ToList();
             if (strakeList.Count < 1)
                 return;
 
@@ -264,11 +264,11 @@ namespace Csrs.Modeler
                     double[] NewYZ = GetConvertedModelerCoordinates(Convert.ToInt32(strakeList[i].GeomEPPID));
                     endPoint = new Point3D(0, NewYZ[1], NewYZ[2]);
 
-                    geom.CreateLongStrake(startPoint, endPoint, out newCurve);
+                    geom.GetStrakePortion(startPoint, endPoint, out newCurve);
                 }
-                else geom.CreateLongStrake(startPoint, Convert.ToDouble(strake.Width), out newCurve);
+                else geom.GetStrakePortion(startPoint, Convert.ToDouble(strake.StrakeWidth.Value), out newCurve);
 
-                AddCurve(geometryID, Convert.ToInt32(strake.StrakeID), newCurve, Convert.ToInt32(strake.StrakeNumber), Convert.ToInt32(strake.StrakeType), assessmentflag);
+                AddCurve(geometryID, Convert.ToInt32(strake.StrakeID), newCurve, Convert.ToInt32(strake.StrakeNumber), Convert.ToInt32(strake.MemberType.Value), assessmentflag);
 
                 // If no curve is produced, the next strake starts from the same point as this one.
                 if (newCurve != null)

@@ -27,7 +27,7 @@ namespace Csrs.Modeler
             {
                 return;
             }
-            var sectionDataModelStiffeners = section.StiffenerProperties.Where(m => m.IsActive).ToList();
+            var sectionDataModelStiffeners = section.StiffenersList.Where(m => m.IsActive).ToList();
             if (sectionDataModelStiffeners.Count() < 1)
             {
                 return;
@@ -35,32 +35,32 @@ namespace Csrs.Modeler
             
             sectionDataModelStiffeners = sectionDataModelStiffeners.ToList();
             var oGeom = m_geomList[geometryID];
-            var stiffGrpList = section.StiffenerModels.Where(t => t.IsActive).ToList();
+            var stiffGrpList = section.StiffenerGroupList.Where(t => t.IsActive).ToList();
             devDept.Geometry.Point3D ptFirstStiff = new devDept.Geometry.Point3D();            
             if (longitudinalModeling)
             {
                 foreach (var stiffenerGrp in stiffGrpList)
                 {
-                    var geometryKeyValue = stiffenerGrp.GridNumberBefore;
+                    var geometryKeyValue = stiffenerGrp.StiffenerOffsetNodeID.Value;
                     // BEFORE-offset groups need their start grid node to exist; other offsets
                     // reuse ptFirstStiff left by the previous group, or the origin for the first
                     // group.
-                    if (m_nodeList.ContainsKey(geometryKeyValue) || ((EnumOffset)stiffenerGrp.EnumOffset) != EnumOffset.BEFORE)
+                    if (m_nodeList.ContainsKey(geometryKeyValue) || stiffenerGrp.StiffenerOffset.Value != EnumOffset.Node)
                     {
-                        if (((EnumOffset)stiffenerGrp.EnumOffset) == EnumOffset.BEFORE)
+                        if (stiffenerGrp.StiffenerOffset.Value == EnumOffset.Node)
                         {
-                            ptFirstStiff = m_nodeList[geometryKeyValue].Point;
+                            ptFirstStiff = m_nodeList[geometryKeyValue].Position;
                         }
-                        var stiffenerList = sectionDataModelStiffeners.Where(stiff => stiff.GroupID == stiffenerGrp.ID).Select(stiff => stiff.ID).ToList();
+                        var stiffenerList = sectionDataModelStiffeners.Where(stiff => stiff.StiffGroupID.Value == stiffenerGrp.StiffenerGroupID.Value).Select(stiff => stiff.ID.Value).ToList();
                         List<double[]> geomList = new List<double[]>();
                         // The last point of this group's geometry becomes the start for the next
                         // group, so groups must be processed in list order.
-                        CreateFirstStiffener(geometryID, ptFirstStiff.ToArray(), stiffenerGrp.DistanceFromBeforeEnd, stiffenerGrp.GridNumberAfter, stiffenerGrp.DistanceFromAfterEnd, 
-                            out geomList, stiffenerGrp.EnumStiffenerLine, longitudinalModeling);
+                        GetStiffPoints(geometryID, ptFirstStiff.ToArray(), stiffenerGrp.StiffenerOffsetValue.Value, stiffenerGrp.StiffenerCount.Value, stiffenerGrp.StiffenerSpacing.Value, 
+                            out geomList, stiffenerGrp.InputMethod.Value, longitudinalModeling);
                         if (geomList != null && geomList.Count > 0)
                         {
-                            CreateStiffener(geometryID, stiffenerGrp.DistanceFromBeforeGrid, stiffenerGrp.GridNumberAfter, stiffenerGrp.DistanceFromAfterGrid,
-                                stiffenerGrp.EnumGridLine, geomList, stiffenerList,section, longitudinalModeling);
+                            AddStiffeners(geometryID, stiffenerGrp.StiffenerGroupID.Value, stiffenerGrp.StiffenerOrientation.Value, stiffenerGrp.StiffenerFlangeDir.Value,
+                                stiffenerGrp.StiffenerWebDir.Value, geomList, stiffenerList,section, longitudinalModeling);
                             ptFirstStiff = devDept.Geometry.Utility.DoublesToPointArray3D(geomList.Last()).First();
                         }
                     }
@@ -70,19 +70,19 @@ namespace Csrs.Modeler
             {
                 // In transverse mode, each stiffener with a non-zero ID is created on its own,
                 // whether or not it is active. A property whose group is not found is skipped.
-                List<StiffenerProperty> tempStiffGrps = section.StiffenerProperties.Where(m => m.ID != 0).ToList();
+                List<StiffenerProperty> tempStiffGrps = section.StiffenersList.Where(m => m.ID != 0).ToList();
                 foreach(var item in tempStiffGrps)
                 {                    
                     List<double[]> geomList = new List<double[]>();                    
-                    var stiffModel = section.StiffenerModels.SingleOrDefault(t => t.ID == item.GroupID);
+                    var stiffModel = section.StiffenerGroupList.SingleOrDefault(t => t.StiffenerGroupID.Value == item.StiffGroupID.Value);
                     // A single entry of {0, web height, flange length} stands in for the position
                     // list used in longitudinal mode.
                     double[] geomNPoint = new double[] { 0, item.Web_Height, item.Flange_Length };
                     geomList.Add(geomNPoint);
                     if (stiffModel != null)
                     {
-                        CreateStiffener(geometryID, 0, item.ID, 0,
-                                stiffModel.EnumGridLine, geomList, new List<int> { item.ID }, section, longitudinalModeling);
+                        AddStiffeners(geometryID, stiffModel.StiffenerGroupID.Value, stiffModel.StiffenerOrientation.Value, stiffModel.StiffenerFlangeDir.Value,
+                                stiffModel.StiffenerWebDir.Value, geomList, new List<int> { item.ID.Value }, section, longitudinalModeling);
                     }
                 }                
             }
@@ -97,17 +97,17 @@ namespace Csrs.Modeler
             var _geom = m_geomList.ContainsKey(iGeomID) ? m_geomList[iGeomID] : null;
             if (_geom != null)
             {
-                if (_geom.Stiffeners.Count > 0)
+                if (_geom.LongStiffList.Count > 0)
                 {
                     // Any custom-web stiffener on the plate leaves all stiffeners unmarked.
-                    if (_geom.Stiffeners.Values.Any(p => p.Any(p1 => p1.IsCustomWeb)))
+                    if (_geom.LongStiffList.Values.Any(p => p.Any(p1 => p1.IsCustomWeb)))
                     {
                         return;
                     }
-                    var stiffGrpList = m_sectionDataModel.StiffenerModels.Where(m => m.IsActive).OrderBy(p => p.ID).ToList().FirstOrDefault();
+                    var stiffGrpList = m_sectionDataModel.StiffenerGroupList.Where(m => m.IsActive).OrderBy(p => p.StiffenerGroupID.Value).ToList().FirstOrDefault();
                     // Returns early when the section has no active stiffener property; the value
                     // itself is only used for this check.
-                    var oFirstStiffenerDM = m_sectionDataModel.StiffenerProperties.Where(m => m.IsActive).Select(tmpStiffener => tmpStiffener).FirstOrDefault();
+                    var oFirstStiffenerDM = m_sectionDataModel.StiffenersList.Where(m => m.IsActive).Select(tmpStiffener => tmpStiffener).FirstOrDefault();
                     if (oFirstStiffenerDM == null)
                     {
                         return;
@@ -115,7 +115,7 @@ namespace Csrs.Modeler
 
                     // The first non-custom-web stiffener in dictionary enumeration order is marked
                     // as the first stiffener.
-                    oFirstStiffener = (from tmp in _geom.Stiffeners
+                    oFirstStiffener = (from tmp in _geom.LongStiffList
                                        from tmpValue in tmp.Value
                                        where !tmpValue.IsCustomWeb
                                        select tmpValue).ToList().FirstOrDefault();
@@ -134,13 +134,13 @@ namespace Csrs.Modeler
             var _geom = m_geomList.ContainsKey(iGeomID) ? m_geomList[iGeomID] : null;
             if (_geom != null)
             {
-                if (_geom.Stiffeners.Count > 0)
+                if (_geom.LongStiffList.Count > 0)
                 {
-                    LongStiffener oFirstStiffener = (from tmp in _geom.Stiffeners
+                    LongStiffener oFirstStiffener = (from tmp in _geom.LongStiffList
                                                      from tmpValue in tmp.Value
                                                      where !tmpValue.IsCustomWeb
                                                      select tmpValue).FirstOrDefault();
-                    _geom.SetAngleForStrakeSeam(GetFirstStiffenerAngle(oFirstStiffener, _geom));                    
+                    _geom.GeomFirstStiffenerAngle = GetFirstStiffenerAngle(oFirstStiffener, _geom);                    
                 }
             }
         }
@@ -177,7 +177,7 @@ namespace Csrs.Modeler
 
         private double[] Point3DToDoubles(Csrs.DataModel.Entities.Point3D value)
         {
-            return value == null ? null : new[] { value.X, value.Y, value.Z };
+            return value == null ? null : new[] { value.X.Value, value.Y.Value, value.Z.Value };
         }      
 
         internal void SetSectionModified(SectionModification modificationFlag = SectionModification.None)
@@ -188,8 +188,8 @@ namespace Csrs.Modeler
             }
             // General takes precedence: when it is set, IsGridGeometryChanged keeps its previous
             // value instead of being reassigned.
-            m_sectionDataModel.IsModified = (((int)modificationFlag & (int)SectionModification.General) == (int)SectionModification.General);
-            if (!m_sectionDataModel.IsModified )
+            m_sectionDataModel.IsDirty = (((int)modificationFlag & (int)SectionModification.General) == (int)SectionModification.General);
+            if (!m_sectionDataModel.IsDirty )
             {
                 m_sectionDataModel.IsGridGeometryChanged = ((int)modificationFlag & (int)SectionModification.Grid) == (int)SectionModification.Grid;
             }
@@ -212,7 +212,7 @@ namespace Csrs.Modeler
             foreach (var nodeId in gridlist.Keys)
             {
                 m_geomList[1].Visible = true;
-                System.Drawing.Point cursorScreenPosition = m_viewPort.ToScreenCoordinates(gridlist[nodeId].Point);
+                System.Drawing.Point cursorScreenPosition = m_viewPort.ToScreenCoordinates(gridlist[nodeId].Position);
                 // A 4x4 pixel box centred on the node's screen position, so the connections found
                 // depend on the current view zoom.
                 Rectangle aperture = new Rectangle(cursorScreenPosition.X - 2,
@@ -233,13 +233,13 @@ namespace Csrs.Modeler
                         ModelGeometry g = (ModelGeometry)e;
                         if (!NodeConnectionsList.ContainsKey(nodeId))
                             NodeConnectionsList.Add(nodeId, new List<int>());
-                        NodeConnectionsList[nodeId].Add(g.ParentID);
+                        NodeConnectionsList[nodeId].Add(g.GeometryID);
                     }
                 }
             }
             // Restores each geometry's prior Selectable flag, keyed by ParentID; this assumes
             // ParentID equals the m_geomList key it was saved under.
-            m_geomList.Values.ToList().ForEach(p => p.Selectable = _selectionState[p.ParentID]);
+            m_geomList.Values.ToList().ForEach(p => p.Selectable = _selectionState[p.GeometryID]);
         }
     }
 }

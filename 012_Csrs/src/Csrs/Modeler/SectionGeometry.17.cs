@@ -24,15 +24,15 @@ namespace Csrs.Modeler
             double _prevstiiflength = 0.0, _currentstifflength = 0.0;
             // Both stiffeners are looked up in the current id's geometry; a stiffener is matched
             // by the first element of its EntityData array.
-            LongStiffener _prevStiff = m_geomList[currentstiffid].StiffenerList.Values.SelectMany(p => p).FirstOrDefault(stiff =>
+            LongStiffener _prevStiff = m_geomList[currentstiffid].LongStiffList.Values.SelectMany(p => p).FirstOrDefault(stiff =>
                 stiff.EntityData is Array && Convert.ToInt32(((object[])stiff.EntityData)[0].ToString()) == prestiffid);
-            LongStiffener _currentStiff = m_geomList[currentstiffid].StiffenerList.Values.SelectMany(p => p).FirstOrDefault(stiff =>
+            LongStiffener _currentStiff = m_geomList[currentstiffid].LongStiffList.Values.SelectMany(p => p).FirstOrDefault(stiff =>
                 stiff.EntityData is Array && Convert.ToInt32(((object[])stiff.EntityData)[0].ToString()) == currentstiffid);
 
             // The predicate reads both start lengths when called, so it sees the values set by the
             // two DistanceAlongCurve calls further down.
-            Predicate<Point3D> _compDel = new Predicate<Point3D>((Point3D pnt) => (Utility.DistanceAlongCurve(pnt, false) == 0 || Utility.DistanceAlongCurve(pnt, false) == _currentstifflength
-            || Utility.DistanceAlongCurve(pnt, false) == _prevstiiflength));
+            Predicate<Point3D> _compDel = new Predicate<Point3D>((Point3D pnt) => (m_geomList[currentstiffid].DistanceAlongCurve(pnt) == 0 || m_geomList[currentstiffid].DistanceAlongCurve(pnt) == _currentstifflength
+            || m_geomList[currentstiffid].DistanceAlongCurve(pnt) == _prevstiiflength));
 
             // If either stiffener is not found, count stays 0.
             if (_prevStiff != null && _currentStiff != null)
@@ -76,7 +76,7 @@ namespace Csrs.Modeler
                     _list.AddRange(this.SplitStrakesFromStrakeReleases().Values.SelectMany(x => x).ToList());
                 foreach (var item in m_geomList.Values)
                 {
-                    _list.AddRange(item.StiffenerList.Values.SelectMany(x => x).ToList());
+                    _list.AddRange(item.LongStiffList.Values.SelectMany(x => x).ToList());
                 }
                 _list.AddRange(this.SplitStrakesIntoSubStrakeForRenewals().Values);
 
@@ -130,10 +130,10 @@ namespace Csrs.Modeler
                     double distance_rev = Utility.CalculateTwoPointDistance(Math.Round(n3.Y, 0), Math.Round(n3.Z, 0), Math.Round(n2.Y, 0), Math.Round(n2.Z, 0));
                     // Only consecutive nodes are linked, and an existing link is never
                     // overwritten.
-                    if (!n2._nodeConnectionList.ContainsKey(n3.GlobalStrakeNodeId))
-                        n2._nodeConnectionList.Add(n3.GlobalStrakeNodeId, distance);
-                    if (!n3._nodeConnectionList.ContainsKey(n2.GlobalStrakeNodeId))
-                        n3._nodeConnectionList.Add(n2.GlobalStrakeNodeId, distance_rev);
+                    if (!n2._nodeConnectionList.ContainsKey(n3.NodeId))
+                        n2._nodeConnectionList.Add(n3.NodeId, distance);
+                    if (!n3._nodeConnectionList.ContainsKey(n2.NodeId))
+                        n3._nodeConnectionList.Add(n2.NodeId, distance_rev);
 
                 }
             }
@@ -152,7 +152,7 @@ namespace Csrs.Modeler
                 double lengthofship;
                 // Tankers use moulded depth and other types use scantling draft; both depth and
                 // draft are multiplied by 1000, for example 20.5 becomes 20500.
-                var _shipdepth = m_projectModel.ShipType == ShipType.tanker ? Convert.ToDouble(m_ppModel.Depth) : Convert.ToDouble(m_ppModel.ScantlingDraft);
+                var _shipdepth = m_projectModel.ShipType == ShipType.Tanker ? Convert.ToDouble(m_ppModel.Depth) : Convert.ToDouble(m_ppModel.ScantlingDraft);
                 this.SplitStrakesIntoSubStrakeForCorrosion(_sectmodel, Math.Round(_shellCorrThickAft, 3),
                     Math.Round(_shellCorrThickMS, 3), Math.Round(_shellCorrThickFwd, 3), Math.Round((Convert.ToDouble(m_ppModel.Draft) * 1000), 3),
                     Math.Round((_shipdepth * 1000), 3), this.GetLengthofship(_sectmodel, out lengthofship), Math.Round(lengthofship, 3));
@@ -178,7 +178,7 @@ namespace Csrs.Modeler
             {
                 foreach (int strakeID in strakeIDList)
                 {
-                    var _strk = strakeList.FirstOrDefault(x => x.StrakeID == strakeID);
+                    var _strk = strakeList.FirstOrDefault(x => x.StrakeId == strakeID);
                     // For space boundaries, a strake whose start and end Y are both 0 is skipped.
                     if (IsSpaceBoun)
                     {

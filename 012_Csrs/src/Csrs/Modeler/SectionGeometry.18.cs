@@ -43,7 +43,7 @@ namespace Csrs.Modeler
         List<LongStrake> list = ((IEnumerable<KeyValuePair<int, List<LongStrake>>>) this.SubStrakeCurveCollectionLater).SelectMany<KeyValuePair<int, List<LongStrake>>, LongStrake>((Func<KeyValuePair<int, List<LongStrake>>, IEnumerable<LongStrake>>) (x => x.Value)).ToList<LongStrake>();
         if (list == null)
         {
-          Logger.Instance().LogEntry("SetStrakeListToSplit - Strake List empty", EnumCategory.Error, EnumPriority.Critical);
+          Logger.Instance.LogEntry("SetStrakeListToSplit - Strake List empty", EnumCategory.Error, EnumPriority.Critical);
         }
         else
         {
@@ -57,13 +57,13 @@ namespace Csrs.Modeler
           // Upper and Middle regions.
           double num2 = _minZDk - 3000.0;
           double num3 = 0.0;
-          List<StrakeModel> list2 = (_section.StrakeList).Where<StrakeModel>((Func<StrakeModel, bool>) (p => p.StrakeType.Value == StrakeTypes.INNER_BOTTOM)).ToList<StrakeModel>();
+          List<StrakeModel> list2 = (_section.StrakeList).Where<StrakeModel>((Func<StrakeModel, bool>) (p => p.MemberType.Value.Value == StrakeTypes.INNER_BOTTOM)).ToList<StrakeModel>();
           if (list2 != null && list2.Count<StrakeModel>() > 0)
           {
             // When inner-bottom strakes exist, the inner-bottom height is the lowest Z of any
             // vertex on their long strakes. Min() throws if the join matches nothing, and the
             // outer catch then ends the whole split.
-            num3 = list.Join<LongStrake, StrakeModel, int, LongStrake>((IEnumerable<StrakeModel>) list2, (Func<LongStrake, int>) (a => a.StrakeId), (Func<StrakeModel, int>) (b => b.StrakeId.Value), (Func<LongStrake, StrakeModel, LongStrake>) ((a, b) => a)).ToList<LongStrake>().SelectMany<LongStrake, devDept.Geometry.Point3D>((Func<LongStrake, IEnumerable<devDept.Geometry.Point3D>>) (p => p.Vertices)).Select<devDept.Geometry.Point3D, double>((Func<devDept.Geometry.Point3D, double>) (p => p.Z)).Min();
+            num3 = list.Join<LongStrake, StrakeModel, int, LongStrake>((IEnumerable<StrakeModel>) list2, (Func<LongStrake, int>) (a => a.StrakeId), (Func<StrakeModel, int>) (b => b.StrakeID.Value), (Func<LongStrake, StrakeModel, LongStrake>) ((a, b) => a)).ToList<LongStrake>().SelectMany<LongStrake, devDept.Geometry.Point3D>((Func<LongStrake, IEnumerable<devDept.Geometry.Point3D>>) (p => p.Vertices)).Select<devDept.Geometry.Point3D, double>((Func<devDept.Geometry.Point3D, double>) (p => p.Z)).Min();
           }
           else
           {
@@ -80,8 +80,8 @@ namespace Csrs.Modeler
           
           foreach (LongStrake longStrake in list)
           {
-            longStrake.SubStrakeList.Clear();
-            longStrake.SubStrakeList.Add(longStrake);
+            longStrake.SubStrakes.Clear();
+            longStrake.SubStrakes.Add(longStrake);
           }
           foreach (StrakeModel strakeModel in _section.StrakeList)
           {
@@ -90,23 +90,23 @@ namespace Csrs.Modeler
               // Child records from an earlier run are removed from the section and from every
               // ChildListUnderStrake entry before new ones are made, so a repeat split does not
               // add duplicates.
-              if (strakeModel.ChildStrakeList != null && strakeModel.ChildStrakeList.Count > 1)
+              if (strakeModel.SubStrake != null && strakeModel.SubStrake.Count > 1)
               {
-                strakeModel.ChildStrakeList.ForEach((Action<StrakeModel>) (p => _section.StrakeList.Remove(p)));
+                strakeModel.SubStrake.ForEach((Action<StrakeModel>) (p => _section.StrakeList.Remove(p)));
                 foreach (int key in _section.ChildListUnderStrake.Keys)
                 {
-                  foreach (StrakeModel childStrake in strakeModel.ChildStrakeList)
+                  foreach (StrakeModel childStrake in strakeModel.SubStrake)
                   {
-                    if (_section.ChildListUnderStrake[key].Contains(childStrake.StrakeId.Value))
-                      _section.ChildListUnderStrake[key].Remove(childStrake.StrakeId.Value);
+                    if (_section.ChildListUnderStrake[key].Contains(childStrake.StrakeID.Value))
+                      _section.ChildListUnderStrake[key].Remove(childStrake.StrakeID.Value);
                   }
                 }
-                strakeModel.ChildStrakeList.Clear();
+                strakeModel.SubStrake.Clear();
               }
             }
             catch (Exception ex)
             {
-              Logger.Instance().LogEntry("Corrosion Substrake split failed for strakemodel in section's StrakeList in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
+              Logger.Instance.LogEntry("Corrosion Substrake split failed for strakemodel in section's StrakeList in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
             }
           }
           // A strake with more than two start points is shared by compartments. It is cut into one
@@ -117,7 +117,7 @@ namespace Csrs.Modeler
           {
             try
             {
-              longStrake1.SubStrakeList.Clear();
+              longStrake1.SubStrakes.Clear();
               for (int index = 0; index < longStrake1.StartPointX.Count - 1; ++index)
               {
                 ICurve crvX;
@@ -131,12 +131,12 @@ namespace Csrs.Modeler
                 LongStrake longStrake3 = CreateStrakeEntity(longStrake1.Location,
                   longStrake1.StrakeId, longStrake1.StrakeName, new StrakeTypes?(StrakeTypes.CORROSION_VALUATION_SUBSTRAKE));
                 this.SetSideInformationForStrakes(longStrake3, crvX);
-                longStrake1.SubStrakeList.Add(longStrake3);
+                longStrake1.SubStrakes.Add(longStrake3);
               }
             }
             catch (Exception ex)
             {
-              Logger.Instance().LogEntry("Corrosion Substrake split failed for strake shared by compartment in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
+              Logger.Instance.LogEntry("Corrosion Substrake split failed for strake shared by compartment in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
             }
           }
           Line line1 = new Line(0.0, maxY, maxZ, 0.0, num1, maxZ);
@@ -179,7 +179,7 @@ namespace Csrs.Modeler
           }
           catch (Exception ex)
           {
-            Logger.Instance().LogEntry("Get2DSize failed as Deck and 3m line", "", ex, EnumCategory.Error, EnumPriority.Critical);
+            Logger.Instance.LogEntry("Get2DSize failed as Deck and 3m line", "", ex, EnumCategory.Error, EnumPriority.Critical);
             return;
           }
 
@@ -196,7 +196,7 @@ namespace Csrs.Modeler
           }
           catch (Exception ex)
           {
-            Logger.Instance().LogEntry("Get2DSize failed as Deck and 1/3m line", "", ex, EnumCategory.Error, EnumPriority.Critical);
+            Logger.Instance.LogEntry("Get2DSize failed as Deck and 1/3m line", "", ex, EnumCategory.Error, EnumPriority.Critical);
             return;
           }
           int[] numArray1 = (int[]) null;
@@ -214,7 +214,7 @@ namespace Csrs.Modeler
           }
           catch (Exception ex)
           {
-            Logger.Instance().LogEntry
+            Logger.Instance.LogEntry
             ("Get2DSize failed as Tsc and Tbal are same", "", ex, EnumCategory.Error, EnumPriority.Critical);
             return;
           }
@@ -260,14 +260,14 @@ namespace Csrs.Modeler
             }
             catch (Exception ex)
             {
-              Logger.Instance().LogEntry("Corrosion Substrake split failed for Strake Id Enclosed in tscBal in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
+              Logger.Instance.LogEntry("Corrosion Substrake split failed for Strake Id Enclosed in tscBal in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
               return;
             }
           }
           this.GetChildStrakeLines(childStrakes, line4, line5, list);
           this.SplitCrossingStrakesByDeckLine(source3, eyeshotDeckLine1, list.Count, num2, num3);
           this.SplitUpperStrakesByInnerBottomLine(_allUpperCrossingsEntityIds, eyeshotDeckLine2, list.Count, num2, num3);
-          Logger.Instance().LogEntry("Corrosion Sub strake Started ", EnumCategory.Trace);
+          Logger.Instance.LogEntry("Corrosion Sub strake Started ", EnumCategory.Trace);
           LongStrake eyeshotStrk = null;
           foreach (Entity eyeshotItem in list3)
           {
@@ -275,33 +275,33 @@ namespace Csrs.Modeler
             // FirstOrDefault returns null when no section strake has this id. The next line would
             // then throw into the outer catch and stop processing the remaining strakes.
             StrakeModel strakeModel = ((IEnumerable<StrakeModel>) this.m_sectionDataModel.StrakeList).FirstOrDefault<StrakeModel>
-              ((Func<StrakeModel, bool>) (p => p.StrakeId.Value == eyeshotStrk.StrakeId));
-            if (strakeModel.ChildStrakeList == null)
+              ((Func<StrakeModel, bool>) (p => p.StrakeID.Value == eyeshotStrk.StrakeId));
+            if (strakeModel.SubStrake == null)
             {
-              strakeModel.ChildStrakeList = new List<StrakeModel>();
+              strakeModel.SubStrake = new List<StrakeModel>();
             }
             // An unsplit strake copies its region to the existing parent record, and no child
             // records are made for it.
-            if (eyeshotStrk.SubStrakeList.Count < 2)
+            if (eyeshotStrk.SubStrakes.Count < 2)
             {
-              strakeModel.Region.Value = eyeshotStrk.GetStrakeRegion();
+              strakeModel.StrakeRegion.Value = eyeshotStrk.GetStrakeRegion();
               
-              Logger.Instance().LogEntry
+              Logger.Instance.LogEntry
                 (string.Format("Parent strakeID = {0} \t parent strake name = {1} \t strake Region = {2}\n", 
                 new object[3] 
                 {
-                   (object) strakeModel.StrakeId.Value,
+                   (object) strakeModel.StrakeID.Value,
                    (object) strakeModel.StrakeName.Value,
-                   (object) strakeModel.Region.Value
+                   (object) strakeModel.StrakeRegion.Value
                 }), EnumCategory.Trace);
             }
             else
             {
               // The strake itself is removed so that only the real pieces become child records.
-              if (eyeshotStrk.SubStrakeList.Contains(eyeshotStrk))
-                eyeshotStrk.SubStrakeList.Remove(eyeshotStrk);
+              if (eyeshotStrk.SubStrakes.Contains(eyeshotStrk))
+                eyeshotStrk.SubStrakes.Remove(eyeshotStrk);
 
-              foreach (LongStrake longStrake4 in eyeshotStrk.SubStrakeList)
+              foreach (LongStrake longStrake4 in eyeshotStrk.SubStrakes)
               {
                 try
                 {
@@ -318,8 +318,8 @@ namespace Csrs.Modeler
                       // Each child takes a fresh id from the section model. It copies the parent's
                       // type, frame, side and top/bottom values, while its own geometry and region
                       // come from the piece.
-                      strakeModel1.StrakeId.Value = this.GetNextStrakeId(this.m_sectionDataModel);
-                      strakeModel1.StrakeType.Value = strakeModel.StrakeType.Value;
+                      strakeModel1.StrakeID.Value = this.GetNextStrakeId(this.m_sectionDataModel);
+                      strakeModel1.MemberType.Value.Value = strakeModel.MemberType.Value.Value;
                       strakeModel1.FrameNumber.Value = strakeModel.FrameNumber.Value;
                       strakeModel1.Side.Value = strakeModel.Side.Value;
                       strakeModel1.TopBottom.Value = strakeModel.TopBottom.Value;
@@ -334,16 +334,16 @@ namespace Csrs.Modeler
                       // its parent strake's region.
                       if (longStrake4.GetStrakeRegion() == StrakeRegions.All)
                         longStrake4.AddSubStrakeRegion(eyeshotStrk.GetStrakeRegion());
-                      strakeModel1.Region.Value = longStrake4.GetStrakeRegion();
-                      if (!strakeModel.ChildStrakeList.Contains(strakeModel1))
-                        strakeModel.ChildStrakeList.Add(strakeModel1);
-                      Logger.Instance().LogEntry(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t Substrake ID = {2}\t, substrake Region = {3}\n", (object) strakeModel.StrakeId.Value, (object) strakeModel.StrakeName.Value, (object) strakeModel1.StrakeId.Value, (object) strakeModel1.Region.Value), EnumCategory.Trace);
+                      strakeModel1.StrakeRegion.Value = longStrake4.GetStrakeRegion();
+                      if (!strakeModel.SubStrake.Contains(strakeModel1))
+                        strakeModel.SubStrake.Add(strakeModel1);
+                      Logger.Instance.LogEntry(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t Substrake ID = {2}\t, substrake Region = {3}\n", (object) strakeModel.StrakeID.Value, (object) strakeModel.StrakeName.Value, (object) strakeModel1.StrakeID.Value, (object) strakeModel1.StrakeRegion.Value), EnumCategory.Trace);
                     }
                   }
                 }
                 catch (Exception ex)
                 {
-                  Logger.Instance().LogEntry("Corrosion substrake split failed for longstrake in eyeshot strake's substrakes in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
+                  Logger.Instance.LogEntry("Corrosion substrake split failed for longstrake in eyeshot strake's substrakes in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Critical);
                 }
               }
             }
@@ -351,7 +351,7 @@ namespace Csrs.Modeler
             // Space layer are left selectable.
             eyeshotItem.Selectable = false;
           }
-          Logger.Instance().LogEntry("Corrosion Sub strake ended", EnumCategory.Trace);
+          Logger.Instance.LogEntry("Corrosion Sub strake ended", EnumCategory.Trace);
 
           foreach (Entity eyeshotItem in ((IEnumerable<Entity>) this.m_viewPort.Entities).Where<Entity>((Func<Entity, bool>) (entity => entity.LayerIndex == this.m_viewPort.Layers.IndexOf("Space"))))
           {
@@ -361,7 +361,7 @@ namespace Csrs.Modeler
       }
       catch (Exception ex)
       {
-        Logger.Instance().LogEntry("Corrosion sub strake split failed in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Normal);
+        Logger.Instance.LogEntry("Corrosion sub strake split failed in SetStrakeListToSplit", "", ex, EnumCategory.Error, EnumPriority.Normal);
       }
     }
   }

@@ -51,7 +51,7 @@ namespace Csrs.Modeler
             var freeSectionGeom = m_geomList[geomId];
             Point3D[] secPTs;
 
-            double? zCoord = freeSectionGeom.Intersection(IntersectionType.Y, yCoord, out secPTs, closestPoint);
+            double? zCoord = freeSectionGeom.GetIntesectionCoord(IntersectionType.Y, yCoord, out secPTs, closestPoint);
 
             // With more than one crossing, bMaxCoordOnly takes the highest Z; otherwise prevLength
             // picks the first crossing at least that far along the curve from its start point. If
@@ -68,7 +68,7 @@ namespace Csrs.Modeler
                     var prevCoord = m_geomList[geomId].StartPoint.ToArray();
                     for (int i = 0; i < secPTs.Count(); i++)
                     {
-                        var curveLength = GetCurveLengthFromPointToPoint(geomId, prevCoord, secPTs[i].ToArray());
+                        var curveLength = GetGeometryLengthBetweenCoords(geomId, prevCoord, secPTs[i].ToArray());
                         if (curveLength >= (double)prevLength)
                         {
                             zCoord = secPTs[i].Z;
@@ -110,7 +110,7 @@ namespace Csrs.Modeler
             var freeSectionGeom = m_geomList[geomId];
             Point3D[] secPTs;
 
-            double? zCoord = freeSectionGeom.Intersection(IntersectionType.Y, yCoord, out secPTs, closestPoint);
+            double? zCoord = freeSectionGeom.GetIntesectionCoord(IntersectionType.Y, yCoord, out secPTs, closestPoint);
             if (secPTs != null && secPTs.Count() > 1)
             {
                 if (bMaxCoordOnly)
@@ -122,7 +122,7 @@ namespace Csrs.Modeler
                     var prevCoord = m_geomList[geomId].StartPoint.ToArray();
                     for (int i = 0; i < secPTs.Count(); i++)
                     {
-                        var curveLength = GetCurveLengthFromPointToPoint(geomId, prevCoord, secPTs[i].ToArray());
+                        var curveLength = GetGeometryLengthBetweenCoords(geomId, prevCoord, secPTs[i].ToArray());
                         if (curveLength >= (double)prevLength)
                         {
                             zCoord = secPTs[i].Z;
@@ -175,7 +175,7 @@ namespace Csrs.Modeler
 
             //  added closestpoint to intersection property for avoiding returning wrong value when
             //  youpoint is more than one value 
-            double? yCoord = freeSectionGeom.Intersection(IntersectionType.Z, zCoord, out secPTs, closestPoint);
+            double? yCoord = freeSectionGeom.GetIntesectionCoord(IntersectionType.Z, zCoord, out secPTs, closestPoint);
 
             if (secPTs != null && secPTs.Count() > 1)
             {
@@ -188,7 +188,7 @@ namespace Csrs.Modeler
                     var prevCoord = m_geomList[geomId].StartPoint.ToArray();
                     for (int i = 0; i < secPTs.Count(); i++)
                     {
-                        var curveLength = GetCurveLengthFromPointToPoint(geomId, prevCoord, secPTs[i].ToArray());
+                        var curveLength = GetGeometryLengthBetweenCoords(geomId, prevCoord, secPTs[i].ToArray());
                         if (curveLength >= (double)prevLength)
                         {
                             yCoord = secPTs[i].Y;
@@ -204,12 +204,12 @@ namespace Csrs.Modeler
 
         internal void GetGeometryLengthAndEndPoint(int geomId, out double width, out double[] coord)
         {
-            GetPreIntersectionGeometry(m_geomList[geomId], out width, out coord);
+            m_geomList[geomId].GetGeometryLengthAndEndPoint(out width, out coord);
         }
 
         internal double[] GetEndPointByCurveLengthFromGivenPoint(int geomId, double[] startCoord, double width)
         {
-            return GetPreITOrPreYIGeometry(m_geomList[geomId], Utility.DoublesToPointArray3D(startCoord)[0], width);
+            return m_geomList[geomId].GetEndPointByCurveLengthFromGivenPoint(Utility.DoublesToPointArray3D(startCoord)[0], width);
         }
 
         internal void GetStiffPoints(int geomId, double[] startCoord, double offset, int stiffCount, double stiffSpacing,
@@ -221,13 +221,13 @@ namespace Csrs.Modeler
                 start = Utility.DoublesToPointArray3D(startCoord)[0];
             }
 
-            StiffenerGeomIntersection(m_geomList[geomId], start, offset, stiffCount, stiffSpacing, out posList,
+            m_geomList[geomId].GetStiffPoints(start, offset, stiffCount, stiffSpacing, out posList,
                 InputType);
         }
 
         internal double GetGeometryLengthBetweenCoords(int geomId, double[] startCoord, double[] endCoord)
         {
-            return LengthBetweenPoints(m_geomList[geomId], Utility.DoublesToPointArray3D(startCoord)[0],
+            return m_geomList[geomId].GetGeometryLengthBetweenCoords(Utility.DoublesToPointArray3D(startCoord)[0],
                 Utility.DoublesToPointArray3D(endCoord)[0]);
 
         }
@@ -312,18 +312,18 @@ namespace Csrs.Modeler
 
         internal void RemoveStrakes(int geomId)
         {
-            if (getStrakeGeomAttributesCollection().ContainsKey(geomId))
+            if (LongStrakeList.ContainsKey(geomId))
             {
-                for (int i = 0; i < getStrakeGeomAttributesCollection()[geomId].Count; i++)
+                for (int i = 0; i < LongStrakeList[geomId].Count; i++)
                 {
-                    RemoveStrakeFromCollections(getStrakeGeomAttributesCollection()[geomId][i]);
+                    RemoveStrakeFromCollections(LongStrakeList[geomId][i]);
                 }
 
                 // DeleteSelected removes whatever entities are selected in the viewport, so this
                 // relies on the current selection.
                 m_viewPort.Entities.DeleteSelected();
 
-                getStrakeGeomAttributesCollection()[geomId].Clear();
+                LongStrakeList[geomId].Clear();
 
                 // The strake list is cleared even if the geometry no longer exists; layer and
                 // completeness are reset only when it does.
@@ -342,31 +342,31 @@ namespace Csrs.Modeler
             iIndex = 0;
             StrakeList = null;
             LongStrake RemoveStrake = null;
-            RemoveStrake = (from strake in getStrakeGeomAttributesCollection()[geomId]
-                where strake.StrakeID == StrakeID
+            RemoveStrake = (from strake in LongStrakeList[geomId]
+                where strake.StrakeId == StrakeID
                 select strake).FirstOrDefault();
 
             if (RemoveStrake != null)
             {
-                iIndex = getStrakeGeomAttributesCollection()[geomId].IndexOf(RemoveStrake);
+                iIndex = LongStrakeList[geomId].IndexOf(RemoveStrake);
                 // The last strake of a geometry is never removed here, so iIndex is set and
                 // StrakeList stays null.
-                if (iIndex == getStrakeGeomAttributesCollection()[geomId].Count - 1)
+                if (iIndex == LongStrakeList[geomId].Count - 1)
                 {
                     return;
                 }
 
                 m_viewPort.Entities.Remove(RemoveStrake);
-                int iRemoveCount = getStrakeGeomAttributesCollection()[geomId].Count - (iIndex);
+                int iRemoveCount = LongStrakeList[geomId].Count - (iIndex);
 
                 StrakeList = new List<LongStrake>(iRemoveCount);
                 // StrakeList holds the whole collection, not just the removed tail, because the
                 // loop below and UpdateStrakePosition index it from iIndex.
-                StrakeList.AddRange(getStrakeGeomAttributesCollection()[geomId]);
+                StrakeList.AddRange(LongStrakeList[geomId]);
 
                 // Everything from the removed strake to the end leaves the collection; the strakes
                 // after it are put back one by one by UpdateStrakePosition.
-                getStrakeGeomAttributesCollection()[geomId].RemoveRange(iIndex, iRemoveCount);
+                LongStrakeList[geomId].RemoveRange(iIndex, iRemoveCount);
 
                 for (int i = iIndex; i < StrakeList.Count; i++)
                 {
@@ -379,7 +379,7 @@ namespace Csrs.Modeler
                 StrakeList.Remove(RemoveStrake);
                 var startPoint = RemoveStrake.StartPoint;
                 UpdateStrakePosition(geomId, StrakeList, startPoint, iIndex);
-                StrakeList = getStrakeGeomAttributesCollection()[geomId];
+                StrakeList = LongStrakeList[geomId];
             }
         }
 
@@ -398,7 +398,7 @@ namespace Csrs.Modeler
 
             // The point one strake length on from startPoint along the curve becomes the next
             // strake's start; the X coordinate is zeroed so only Y and Z take part.
-            _startCoord = GetPreITOrPreYIGeometryPoint(GeomID, _startCoordTemp, strakeList.ElementAt(iIndex).Length());
+            _startCoord = GetEndPointByCurveLengthFromGivenPoint(GeomID, _startCoordTemp, strakeList.ElementAt(iIndex).Length());
 
             // The last strake keeps its own end point so the chain still finishes where it did
             // before; every other strake ends at the computed point.
@@ -406,11 +406,11 @@ namespace Csrs.Modeler
                 ? strakeList.ElementAt(iIndex).EndPoint
                 : Utility.DoublesToPointArray3D(_startCoord)[0];
 
-            getCurveIntersection(getGeom(GeomID), startPoint, pt2D, out var curveIntersection);
+            m_geomList[GeomID].GetStrakePortion(startPoint, pt2D, out ICurve curveIntersection);
 
-            ModifyStrakeGeometry(GeomID, strakeList.ElementAt(iIndex).m_profile, curveIntersection, strakeList.ElementAt(iIndex).TavgValue, eStrakeType, true);
+            AddLongStrake(GeomID, strakeList.ElementAt(iIndex).StrakeId, curveIntersection, strakeList.ElementAt(iIndex).InputMethod, strakeList.ElementAt(iIndex).StrakeType, true);
 
-            getStrakeGeomAttributesCollection()[GeomID].ElementAt(iIndex).RegenMode = regenType.CompileOnly;
+            LongStrakeList[GeomID].ElementAt(iIndex).RegenMode = regenType.CompileOnly;
 
             // Recursion moves one strake per call and stops once iIndex reaches the list count, so
             // call depth grows with the number of strakes after the removed one.
@@ -418,7 +418,7 @@ namespace Csrs.Modeler
 
             updateConnectingStrake(GeomID);
 
-            OnSectionModified(SectionModification.StrakePositionUpdated);
+            SetSectionModified(SectionModification.StrakePositionUpdated);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Csrs.Modeler
                     // strakes are still processed.
                     if (strakeToBeSplitted is null)
                     {
-                        Log($"CorrosionRegionForTscTBalSplit Strake to be splitted is null for strake {_strkModel.StrakeId.ToString()}", EnumCategory.Info, EnumPriority.Critical);
+                        Log($"CorrosionRegionForTscTBalSplit Strake to be splitted is null for strake {_strkModel.StrakeID.ToString()}", EnumCategory.Info, EnumPriority.Critical);
                         continue;
                     }
 
@@ -208,8 +208,8 @@ namespace Csrs.Modeler
         {
             CompositeCurve result = new CompositeCurve();
             clonedCurve = new CompositeCurve();
-            List<StrakeModel> _EIStrakes = section.Strakes.Where(a => a.GetStrakeGridType() == StrakeTypes.Bottom3MetreEI).ToList();
-            List<StrakeModel> _3mTypeStrakes = section.Strakes.Where(a => a.GetStrakeGridType() == StrakeTypes.Bottom3MetreTypeStrake).ToList();
+            List<StrakeModel> _EIStrakes = section.StrakeList.Where(a => a.GetStrakeGridType() == StrakeTypes.Bottom3MetreEI).ToList();
+            List<StrakeModel> _3mTypeStrakes = section.StrakeList.Where(a => a.GetStrakeGridType() == StrakeTypes.Bottom3MetreTypeStrake).ToList();
             StrakeTypes _tempStrakeType = StrakeTypes.CorrosionSubStrake;
             // When no 3 m EI strakes exist, the bottom shell strakes form the polygon edge
             // instead.
@@ -289,13 +289,13 @@ namespace Csrs.Modeler
             Point3D[] poins1 = Curve.Intersection(polgyon, strake);
             if (poins1 != null && poins1.Count() > 0)
             {
-                return strake.EntityId;
+                return strake.StrakeId;
             }
             else
             {
                 if (IsPointInPolygon(strake.StartPoint, polgyon.CurveList) || IsPointInPolygon(strake.EndPoint, polgyon.CurveList))
                 {
-                    return strake.EntityId;
+                    return strake.StrakeId;
                 }
             }
 
@@ -317,7 +317,7 @@ namespace Csrs.Modeler
             bool p2 = IsPointInPolygon(strake.EndPoint, polgyon.CurveList, EPlaneType.YZ);
             if (p1 && p2)
             {
-                return strake.EntityId;
+                return strake.StrakeId;
             }
 
             return -1;

@@ -23,7 +23,7 @@ namespace Csrs.Modeler
 
                 // Finds every space whose plate list already holds this plate ID; a plate bounding
                 // two compartments yields two keys here.
-                var _intersectStrkGrp = _section.SpaceStrakeMap.Where(_group => _group.Value.Contains(_geomID)).Select(_item => _item.Key).ToList();
+                var _intersectStrkGrp = _section.StrakeIDListForSpaceID.Where(_group => _group.Value.Contains(_geomID)).Select(_item => _item.Key).ToList();
 
                 OutershellContentType(_section, Convert.ToInt32(_strk.ExtPlateId), tsc, ref _intersectStrkGrp);
 
@@ -41,14 +41,14 @@ namespace Csrs.Modeler
                             // EntityData below; the two must match for the sub-strake to be
                             // recorded.
                             var _space = m_spaceLst.Find(p => p.EntityID == _spaceid);
-                            foreach (var _strked in _strk.SubStrakes)
+                            foreach (var _strked in _strk.SubStrake)
                             {
                                 var _strkedstartPoint = new Point3D(0, Convert.ToDouble(_strked.BeginPosition_y), Convert.ToDouble(_strked.BeginPosition_z));
                                 var _strkedEnd = new Point3D(0, Convert.ToDouble(_strked.EndPosition_y), Convert.ToDouble(_strked.EndPosition_z));
                                 if (FindSpaceIntersection(_space, _strkedstartPoint) && FindSpaceIntersection(_space, _strkedEnd))
                                 {
-                                    if (_section.SpaceStrakeMap.ContainsKey((int)_space.EntityData))
-                                        _section.SpaceStrakeMap[(int)_space.EntityData].Add(Convert.ToInt32(_strked.ExtPlateId));
+                                    if (_section.StrakeIDListForSpaceID.ContainsKey((int)_space.EntityData))
+                                        _section.StrakeIDListForSpaceID[(int)_space.EntityData].Add(Convert.ToInt32(_strked.ExtPlateId));
                                 }
                             }
                         }
@@ -56,12 +56,12 @@ namespace Csrs.Modeler
                 }
                 else
                 {
-                    var _strklistIds = _strk.SubStrakes.Select(_item => Convert.ToInt32(_item.ExtPlateId)).ToList();
+                    var _strklistIds = _strk.SubStrake.Select(_item => Convert.ToInt32(_item.ExtPlateId)).ToList();
 
                     foreach (var _sectionVal in _intersectStrkGrp)
                     {
-                        if (_section.SpaceStrakeMap.ContainsKey(_sectionVal))
-                            _section.SpaceStrakeMap[_sectionVal].AddRange(_strklistIds);
+                        if (_section.StrakeIDListForSpaceID.ContainsKey(_sectionVal))
+                            _section.StrakeIDListForSpaceID[_sectionVal].AddRange(_strklistIds);
                     }
                 }
             }
@@ -74,20 +74,20 @@ namespace Csrs.Modeler
 
             foreach (var _strk in _strakhvingsubstrk)
             {
-                _geomID = Convert.ToInt32(_strk.GeometryId);
+                _geomID = Convert.ToInt32(_strk.GeometryID.Value);
                 var _stiffenerInfo = new List<int>();
 
                 // Only strakes that already have a stiffener list are split, and the parent list
                 // limits which stiffeners are considered.
-                if (_section.StrakeStiffenerMap.ContainsKey(Convert.ToInt32(_strk.ExtPlateId)))
+                if (_section.StiffenerIDListForStrakeID.ContainsKey(Convert.ToInt32(_strk.ExtPlateId)))
                 {
-                    _stiffenerInfo = _section.StrakeStiffenerMap[Convert.ToInt32(_strk.ExtPlateId)];
+                    _stiffenerInfo = _section.StiffenerIDListForStrakeID[Convert.ToInt32(_strk.ExtPlateId)];
                     var _StrakePoints = new Dictionary<int, List<Point3D>>();
-                    var _lngStrk = StrakeMap[_geomID].FirstOrDefault(p => p._strakDis._stiffenerProperties.EntityId == Convert.ToInt32(_strk.EntityId));
+                    var _lngStrk = LongStrakeList[_geomID].FirstOrDefault(p => p._strakDis._stiffenerProperties.EntityId == Convert.ToInt32(_strk.EntityId));
 
-                    if (_strk.SubStrakes != null)
+                    if (_strk.SubStrake != null)
                     {
-                        _strk.SubStrakes.ForEach(_item =>
+                        _strk.SubStrake.ForEach(_item =>
                         {
                             // Dictionary.Add throws if two sub-strakes share an ExtPlateId.
                             _StrakePoints.Add(Convert.ToInt32(_item.ExtPlateId), new List<Point3D>
@@ -97,7 +97,7 @@ namespace Csrs.Modeler
                             });
                         });
 
-                        var _stiffGrpVal = m_geomList[_geomID].StiffenerGroups.Values
+                        var _stiffGrpVal = m_geomList[_geomID].LongStiffList.Values
                             .SelectMany(stiffgrp => stiffgrp, (stiffgrp, stiff) => new { stiffgrp, stiff })
                             .Where(a => _stiffenerInfo.Contains(a.stiff._strakDis._stiffenerProperties.EntityId))
                             .Select(a => a.stiff).ToList();
@@ -139,16 +139,16 @@ namespace Csrs.Modeler
                                     return (_stiffParam >= p1) && (_stiffParam <= p2);
                                 }).Select(_stiffs => _stiffs.Key).ToList();
 
-                                if (_section.StrakeStiffenerMap.ContainsKey(_strakePoint.Key))
+                                if (_section.StiffenerIDListForStrakeID.ContainsKey(_strakePoint.Key))
                                 {
                                     // Each sub-strake's list replaces any earlier list, so running
                                     // this again recomputes the mapping rather than appending to
                                     // it.
-                                    _section.StrakeStiffenerMap[_strakePoint.Key] = _stiffIds;
+                                    _section.StiffenerIDListForStrakeID[_strakePoint.Key] = _stiffIds;
                                 }
                                 else
                                 {
-                                    _section.StrakeStiffenerMap.Add(_strakePoint.Key, _stiffIds);
+                                    _section.StiffenerIDListForStrakeID.Add(_strakePoint.Key, _stiffIds);
                                 }
                             }
                         }
@@ -161,11 +161,11 @@ namespace Csrs.Modeler
         List<StrakeModel> CheckOuterShell(SectionModel _section)
         {
             List<StrakeModel> _strakhvingsubstrk = null;
-            if (_section != null && _section.Strakes != null && _section.Strakes.Count() > 0)
+            if (_section != null && _section.StrakeList != null && _section.StrakeList.Count() > 0)
             {
                 // Returns null rather than an empty list when the section has no strakes, so
                 // callers must check for null.
-                _strakhvingsubstrk = _section.Strakes.FindAll(p => p.TypeOfStrake == (int)StrakeTypes.InnerBottom ||
+                _strakhvingsubstrk = _section.StrakeList.FindAll(p => p.TypeOfStrake == (int)StrakeTypes.InnerBottom ||
                        p.TypeOfStrake == (int)StrakeTypes.SliceBulkHead
                        || p.TypeOfStrake == (int)StrakeTypes.Brkt
                        || p.TypeOfStrake == (int)StrakeTypes.OuterShell
@@ -177,7 +177,7 @@ namespace Csrs.Modeler
         void OutershellContentType(SectionModel _section, int iStrakeID, double _Tsc, ref List<int> _spacecount)
         {
             // SingleOrDefault throws if two strakes share the same EntityId.
-            var _strake = _section.Strakes.SingleOrDefault(p => p.EntityId == iStrakeID);
+            var _strake = _section.StrakeList.SingleOrDefault(p => p.EntityId == iStrakeID);
             var _selectedStrakehvingSubstrkType = _strake != null ? (StrakeTypes?)_strake.TypeOfStrake : null;
 
             if (_section != null && _strake != null
@@ -255,9 +255,9 @@ namespace Csrs.Modeler
 
             // Section strakes are matched to drawn long strakes by ExtPlateId against StrakeId, so
             // a strake with no drawn counterpart contributes nothing.
-            var _lnSt = _section.Strakes.FindAll(p => p.TypeOfStrake == (int)StrakeTypes.LBulkHead || p.TypeOfStrake == (int)StrakeTypes.InnerHull
+            var _lnSt = _section.StrakeList.FindAll(p => p.TypeOfStrake == (int)StrakeTypes.LBulkHead || p.TypeOfStrake == (int)StrakeTypes.InnerHull
                 || p.TypeOfStrake == (int)StrakeTypes.OuterShell)
-                .SelectMany(item => StrakeMap.Values.SelectMany(p => p).ToList(), (item, _item) => new { item, _item })
+                .SelectMany(item => LongStrakeList.Values.SelectMany(p => p).ToList(), (item, _item) => new { item, _item })
                 .Where(a => a._item.StrakeId == Convert.ToInt32(a.item.ExtPlateId))
                 .Select(a => a._item).ToList();
 

@@ -27,32 +27,32 @@ namespace Csrs.Modeler
             var splitedLine = new List<Point2D>();
             var splitedLine1 = new List<Point2D>();
 
-            var stoolStrakesList = placedStrakes.SelectMany(x => x.Value).ToList();
+            var stoolStrakesList = LongStrakeList.SelectMany(x => x.Value).ToList();
             var stoolRegion = new CompositeCurve();
             var stoolRegion1 = new CompositeCurve();
 
             // Only stool strakes touching the centreline (X of 0 at either end) are kept, lowest
             // first, so index 0 sets the split height; an empty result throws at the next line.
-            allStoolStrakesPt = allStrakesInSection.FindAll(p => p.Strake.StrakeTypeCodeId == StrakeTypes.Stool && (p.Strake.StPoint.X == 0f || p.Strake.EdPoint.X == 0f)).OrderBy(strake => Math.Min(strake.Strake.StPoint.Z, strake.Strake.EdPoint.Z)).ToList();
+            allStoolStrakesPt = allStrakesInSection.FindAll(p => GetLongStrake(p).StrakeType == StrakeTypes.Stool && (GetLongStrake(p).StartPoint.X == 0f || GetLongStrake(p).EndPoint.X == 0f)).OrderBy(strake => Math.Min(GetLongStrake(strake).StartPoint.Z, GetLongStrake(strake).EndPoint.Z)).ToList();
 
             // The threshold is the top Z of the lowest centreline stool strake, and both outlines
             // are split at this height.
-            strakeElevationFilter._comparisionPt = Math.Max(allStoolStrakesPt[0].Strake.StPoint.Z, allStoolStrakesPt[0].Strake.EdPoint.Z);
+            strakeElevationFilter._comparisionPt = Math.Max(GetLongStrake(allStoolStrakesPt[0]).StartPoint.Z, GetLongStrake(allStoolStrakesPt[0]).EndPoint.Z);
 
             // Ordered by lowest Z, so index 0 is the bottom strake of the lower stool and the last
             // entry is the top one; an empty list throws below.
-            stoolStrakes = stoolStrakesList.OrderBy(strake => Math.Min(strake.StPoint.Z, strake.EdPoint.Z)).Where(strakeElevationFilter.IsBelowThreshold).ToList();
+            stoolStrakes = stoolStrakesList.OrderBy(strake => Math.Min(strake.StartPoint.Z, strake.EndPoint.Z)).Where(strakeElevationFilter.IsBelowThreshold).ToList();
 
              // Takes the Y at the strake's lower end, paired with that lower Z, as the lower
              // outline's start corner.
-             var firstPt = new Point2D { X = stoolStrakes[0].StPoint.Z < stoolStrakes[0].EdPoint.Z ? stoolStrakes[0].StPoint.Y : stoolStrakes[0].EdPoint.Y, Y = Math.Min(stoolStrakes[0].StPoint.Z, stoolStrakes[0].EdPoint.Z)};
+             var firstPt = new Point2D { X = stoolStrakes[0].StartPoint.Z < stoolStrakes[0].EndPoint.Z ? stoolStrakes[0].StartPoint.Y : stoolStrakes[0].EndPoint.Y, Y = Math.Min(stoolStrakes[0].StartPoint.Z, stoolStrakes[0].EndPoint.Z)};
             
             // Last stool strake end point
-            var end = new Point2D { X = Math.Min(stoolStrakes[stoolStrakes.Count - 1].StPoint.Y, stoolStrakes[stoolStrakes.Count - 1].EdPoint.Y), Y = stoolStrakes[stoolStrakes.Count - 1].StPoint.Y < stoolStrakes[stoolStrakes.Count - 1].EdPoint.Y ? stoolStrakes[stoolStrakes.Count - 1].StPoint.Z : stoolStrakes[stoolStrakes.Count - 1].EdPoint.Z };
+            var end = new Point2D { X = Math.Min(stoolStrakes[stoolStrakes.Count - 1].StartPoint.Y, stoolStrakes[stoolStrakes.Count - 1].EndPoint.Y), Y = stoolStrakes[stoolStrakes.Count - 1].StartPoint.Y < stoolStrakes[stoolStrakes.Count - 1].EndPoint.Y ? stoolStrakes[stoolStrakes.Count - 1].StartPoint.Z : stoolStrakes[stoolStrakes.Count - 1].EndPoint.Z };
 
             // The closing corner is the upper end of the first centreline girder strake, taking
             // its X as the horizontal coordinate and its top Z.
-            var ptUpper3 = new Point2D { X = firstClGirderStrake.Strake.EdPoint.Z > firstClGirderStrake.Strake.StPoint.Z ? firstClGirderStrake.Strake.EdPoint.X : firstClGirderStrake.Strake.StPoint.X, Y = Math.Max(firstClGirderStrake.Strake.EdPoint.Z, firstClGirderStrake.Strake.StPoint.Z) };
+            var ptUpper3 = new Point2D { X = GetLongStrake(firstClGirderStrake).EndPoint.Z > GetLongStrake(firstClGirderStrake).StartPoint.Z ? GetLongStrake(firstClGirderStrake).EndPoint.X : GetLongStrake(firstClGirderStrake).StartPoint.X, Y = Math.Max(GetLongStrake(firstClGirderStrake).EndPoint.Z, GetLongStrake(firstClGirderStrake).StartPoint.Z) };
 
             // The two added lines run from the strake chain's ends to the girder corner to close
             // the outline; without them SortAndOrient gets an open chain.
@@ -86,16 +86,16 @@ namespace Csrs.Modeler
             }
             // Ordered by highest Z descending, so index 0 is the top strake of the upper stool; an
             // empty list throws on the next line.
-            stoolStrakes1 = stoolStrakesList.OrderByDescending(strake => Math.Max(strake.StPoint.Z, strake.EdPoint.Z)).Where(strakeElevationFilter.IsAboveThreshold).ToList();
+            stoolStrakes1 = stoolStrakesList.OrderByDescending(strake => Math.Max(strake.StartPoint.Z, strake.EndPoint.Z)).Where(strakeElevationFilter.IsAboveThreshold).ToList();
 
-            var firstPt1 = new Point2D { X = stoolStrakes1[0].StPoint.Z > stoolStrakes1[0].EdPoint.Z ? stoolStrakes1[0].StPoint.Y : stoolStrakes1[0].EdPoint.Y, Y = Math.Max(stoolStrakes1[0].StPoint.Z, stoolStrakes1[0].EdPoint.Z)};
+            var firstPt1 = new Point2D { X = stoolStrakes1[0].StartPoint.Z > stoolStrakes1[0].EndPoint.Z ? stoolStrakes1[0].StartPoint.Y : stoolStrakes1[0].EndPoint.Y, Y = Math.Max(stoolStrakes1[0].StartPoint.Z, stoolStrakes1[0].EndPoint.Z)};
 
             // Last stool strake end point
-            var end1 = new Point2D{ X = Math.Min(stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Y, stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Y), Y = stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Y < stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Y ? stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Z : stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Z };
+            var end1 = new Point2D{ X = Math.Min(stoolStrakes1[stoolStrakes1.Count - 1].StartPoint.Y, stoolStrakes1[stoolStrakes1.Count - 1].EndPoint.Y), Y = stoolStrakes1[stoolStrakes1.Count - 1].StartPoint.Y < stoolStrakes1[stoolStrakes1.Count - 1].EndPoint.Y ? stoolStrakes1[stoolStrakes1.Count - 1].StartPoint.Z : stoolStrakes1[stoolStrakes1.Count - 1].EndPoint.Z };
 
             // The corner takes the lowest Y of the last strake and the top Z of the first, so the
             // closing lines form a right angle.
-            var ptUpper31 = new Point2D { X = Math.Min(stoolStrakes1[stoolStrakes1.Count - 1].StPoint.Y, stoolStrakes1[stoolStrakes1.Count - 1].EdPoint.Y), Y = Math.Max(stoolStrakes1[0].StPoint.Z, stoolStrakes1[0].EdPoint.Z) };
+            var ptUpper31 = new Point2D { X = Math.Min(stoolStrakes1[stoolStrakes1.Count - 1].StartPoint.Y, stoolStrakes1[stoolStrakes1.Count - 1].EndPoint.Y), Y = Math.Max(stoolStrakes1[0].StartPoint.Z, stoolStrakes1[0].EndPoint.Z) };
 
             var lowerCurve1 = new Line(Plane.YZ, firstPt1, ptUpper31);
             var upperCurve1 = new Line(Plane.YZ, end1, ptUpper31);
@@ -137,12 +137,12 @@ namespace Csrs.Modeler
             {
                 // Descending by lower Z and then Last gives the stringer with the smallest lower
                 // Z.
-                secondWEBStringer = stringerStrakes.OrderByDescending(stringer => Math.Min(stringer.Strake.EdPoint.Z, stringer.Strake.StPoint.Z)).ToList().Last();
+                secondWEBStringer = stringerStrakes.OrderByDescending(stringer => Math.Min(GetLongStrake(stringer).EndPoint.Z, GetLongStrake(stringer).StartPoint.Z)).ToList().Last();
             }
             StrakeModel strake1 = null;
             StrakeModel strake2 = null;
-            allLongDeckRegionStrakesPt = allStrakesInSection.FindAll(p => p.Strake.StrakeTypeCodeId == StrakeTypes.LONGDECK);
-            allInnerHullHopperSideRegionStrakesPt = allStrakesInSection.FindAll(p => p.Strake.StrakeTypeCodeId == StrakeTypes.INNERHULLHOPPERSIDE);
+            allLongDeckRegionStrakesPt = allStrakesInSection.FindAll(p => GetLongStrake(p).StrakeType == StrakeTypes.LONGDECK);
+            allInnerHullHopperSideRegionStrakesPt = allStrakesInSection.FindAll(p => GetLongStrake(p).StrakeType == StrakeTypes.INNERHULLHOPPERSIDE);
 
             var lowerLimitPoint = GetLongDeckExtreamiParts(allLongDeckRegionStrakesPt, outershellStrakes);
             var firstWEBGirderRegionInnerSidePoint = GetFirstWEBGirderRegionInnerSidePoint(lastGirderStrake, allLongDeckRegionStrakesPt, out strake1);
@@ -168,9 +168,9 @@ namespace Csrs.Modeler
                 // The lower end of the last girder, taking its X as the horizontal coordinate,
                 // followed by a vertical drop to the section bottom and across to max Y to close
                 // the outline.
-                hopperRegionPointList.Add(new Point2D() { X = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.X : lastGirderStrake.Strake.StPoint.X, Y = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.Z : lastGirderStrake.Strake.StPoint.Z });
+                hopperRegionPointList.Add(new Point2D() { X = GetLongStrake(lastGirderStrake).EndPoint.Z < GetLongStrake(lastGirderStrake).StartPoint.Z ? GetLongStrake(lastGirderStrake).EndPoint.X : GetLongStrake(lastGirderStrake).StartPoint.X, Y = GetLongStrake(lastGirderStrake).EndPoint.Z < GetLongStrake(lastGirderStrake).StartPoint.Z ? GetLongStrake(lastGirderStrake).EndPoint.Z : GetLongStrake(lastGirderStrake).StartPoint.Z });
 
-                hopperRegionPointList.Add(new Point2D() { X = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.X : lastGirderStrake.Strake.StPoint.X, Y = m_minZOfSection  });
+                hopperRegionPointList.Add(new Point2D() { X = GetLongStrake(lastGirderStrake).EndPoint.Z < GetLongStrake(lastGirderStrake).StartPoint.Z ? GetLongStrake(lastGirderStrake).EndPoint.X : GetLongStrake(lastGirderStrake).StartPoint.X, Y = m_minZOfSection  });
                 hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = m_minZOfSection});
             }
             else if (secondWEBStringerWEBSidePoint != null)
@@ -179,12 +179,12 @@ namespace Csrs.Modeler
 
                 hopperRegionPointList.Add(new Point2D() { X = firstWEBGirderRegionInnerSidePoint.Y, Y = firstWEBGirderRegionInnerSidePoint.Z });
 
-                hopperRegionPointList.Add(new Point2D() { X = lastGirderStrake.Strake.EdPoint.Z < lastGirderStrake.Strake.StPoint.Z ? lastGirderStrake.Strake.EdPoint.X : lastGirderStrake.Strake.StPoint.X, Y = m_minZOfSection });
+                hopperRegionPointList.Add(new Point2D() { X = GetLongStrake(lastGirderStrake).EndPoint.Z < GetLongStrake(lastGirderStrake).StartPoint.Z ? GetLongStrake(lastGirderStrake).EndPoint.X : GetLongStrake(lastGirderStrake).StartPoint.X, Y = m_minZOfSection });
                 hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = m_minZOfSection });
                 // Uses the Z at the stringer end with the larger X, at both max Y and at that end,
                 // to close the outline back to the start point.
-                hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = secondWEBStringer.Strake.EdPoint.X > secondWEBStringer.Strake.StPoint.X ? secondWEBStringer.Strake.EdPoint.Z : secondWEBStringer.Strake.StPoint.Z });
-                hopperRegionPointList.Add(new Point2D() { X = secondWEBStringer.Strake.EdPoint.X > secondWEBStringer.Strake.StPoint.X ? secondWEBStringer.Strake.EdPoint.X : secondWEBStringer.Strake.StPoint.X, Y = secondWEBStringer.Strake.EdPoint.X > secondWEBStringer.Strake.StPoint.X ? secondWEBStringer.Strake.EdPoint.Z : secondWEBStringer.Strake.StPoint.Z });
+                hopperRegionPointList.Add(new Point2D() { X = m_maxYOfSection, Y = GetLongStrake(secondWEBStringer).EndPoint.X > GetLongStrake(secondWEBStringer).StartPoint.X ? GetLongStrake(secondWEBStringer).EndPoint.Z : GetLongStrake(secondWEBStringer).StartPoint.Z });
+                hopperRegionPointList.Add(new Point2D() { X = GetLongStrake(secondWEBStringer).EndPoint.X > GetLongStrake(secondWEBStringer).StartPoint.X ? GetLongStrake(secondWEBStringer).EndPoint.X : GetLongStrake(secondWEBStringer).StartPoint.X, Y = GetLongStrake(secondWEBStringer).EndPoint.X > GetLongStrake(secondWEBStringer).StartPoint.X ? GetLongStrake(secondWEBStringer).EndPoint.Z : GetLongStrake(secondWEBStringer).StartPoint.Z });
             }
 
             if (hopperRegionPointList != null && m_stiffenerSpanRegion != null)

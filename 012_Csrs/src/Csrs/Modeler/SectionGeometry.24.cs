@@ -20,7 +20,7 @@ namespace Csrs.Modeler
         /// </summary>
         private void AddIntermediateCoorForHopperRegion(List<StrakeModel> _hopperStrakes, List<Point2D> _boundaryPointsHopper, Point3D _hopperOuterShellIntersection, Point3D _hopperLastGirderIntersection)
         {
-            List<LongStrake> _hopperLStakes = m_longStakesDictionary.Values.SelectMany(p => p).ToList().Where(p => _hopperStrakes.Any(q => q.StrakeId == p.StrakeId)).ToList();
+            List<LongStrake> _hopperLStakes = LongStrakeList.Values.SelectMany(p => p).ToList().Where(p => _hopperStrakes.Any(q => q.StrakeID == p.StrakeId)).ToList();
             // Exact Y equality picks the first strake; later steps compare against controlYcoor
             // with a 1e-3 tolerance, so a strake off by rounding here is not found and nothing is
             // added.
@@ -123,18 +123,18 @@ namespace Csrs.Modeler
             List<Point2D> boundaryPoints = new List<Point2D>();
             StrakeModel longtudinalStringer = null;
 
-            List<StrakeModel> topstrakes = allStakes.FindAll(p => p.StrakeType == StrakeTypes.SheerStrake);
+            List<StrakeModel> topstrakes = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.SheerStrake);
             deckStrakes = topstrakes.ToList();
 
             //shiptype selection
             if (shiptype == ShipType.Bulk)
             {
-                outerStrakes = allStakes.FindAll(p => p.StrakeType == StrakeTypes.BulkCarrierOuterShellBottomStrake).ToList();
+                outerStrakes = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.BulkCarrierOuterShellBottomStrake).ToList();
                 if (stringerStrakes != null && stringerStrakes.Count > 0)
                 {
                     // The highest stringer, judged by its upper end, bounds the deck region from
                     // below.
-                    longtudinalStringer = stringerStrakes.OrderByDescending(stringer => Math.Max(stringer.ZEndCoordinate.Value, stringer.ZStartCoordinate.Value)).ToList().First();
+                    longtudinalStringer = stringerStrakes.OrderByDescending(stringer => Math.Max(stringer.EndZ.Value, stringer.StartZ.Value)).ToList().First();
                     StrakeModel outerStrake = null;
                     if (longtudinalStringer != null)
                     {
@@ -145,21 +145,21 @@ namespace Csrs.Modeler
                             boundaryPoints.Add(new Point2D() { X = intersectStrake.Y, Y = intersectStrake.Z });
                             // When the outer shell meets the stringer at its end point, the
                             // polygon continues from the stringer's start; otherwise from its end.
-                            if (intersectStrake.Y == longtudinalStringer.YEndCoordinate.Value && intersectStrake.Z == longtudinalStringer.ZEndCoordinate.Value)
+                            if (intersectStrake.Y == longtudinalStringer.EndY.Value && intersectStrake.Z == longtudinalStringer.EndZ.Value)
                             {
-                                boundaryPoints.Add(new Point2D() { X = longtudinalStringer.YStartCoordinate.Value, Y = longtudinalStringer.ZStartCoordinate.Value });
+                                boundaryPoints.Add(new Point2D() { X = longtudinalStringer.StartY.Value, Y = longtudinalStringer.StartZ.Value });
                                 // Uses the m_maxYOfSection field while the corner below uses the
                                 // maxYOfSection argument.
-                                boundaryPoints.Add(new Point2D() { X = m_maxYOfSection, Y = longtudinalStringer.ZStartCoordinate.Value });
+                                boundaryPoints.Add(new Point2D() { X = m_maxYOfSection, Y = longtudinalStringer.StartZ.Value });
                             }
                             else
                             {
-                                boundaryPoints.Add(new Point2D() { X = longtudinalStringer.YEndCoordinate.Value, Y = longtudinalStringer.ZEndCoordinate.Value });
-                                boundaryPoints.Add(new Point2D() { X = m_maxYOfSection, Y = longtudinalStringer.ZEndCoordinate.Value });
+                                boundaryPoints.Add(new Point2D() { X = longtudinalStringer.EndY.Value, Y = longtudinalStringer.EndZ.Value });
+                                boundaryPoints.Add(new Point2D() { X = m_maxYOfSection, Y = longtudinalStringer.EndZ.Value });
                             }
                             boundaryPoints.Add(new Point2D() { X = maxYOfSection, Y = maxZOfSection });
                             boundaryPoints.Add(new Point2D() { X = 0, Y = maxZOfSection });
-                            boundaryPoints.Add(new Point2D() { X = 0, Y = longtudinalStringer.ZEndCoordinate.Value });
+                            boundaryPoints.Add(new Point2D() { X = 0, Y = longtudinalStringer.EndZ.Value });
                         }
                     }
                 }
@@ -179,10 +179,10 @@ namespace Csrs.Modeler
             }
             else if (shiptype == ShipType.General)
             {
-                sheerStrakes = allStakes.FindAll(p => p.StrakeType == StrakeTypes.DeckSheerStrake);
+                sheerStrakes = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.DeckSheerStrake);
 
                 var sheertIntersection = GetStrakeInstersection(deckStrakes, sheerStrakes);
-                lowerDeckStrakes = m_sectionModel.Strakes.FindAll(p => p.StrakeType == StrakeTypes.LowerDeckStrake);
+                lowerDeckStrakes = m_sectionDataModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.LowerDeckStrake);
                 var deckIntersection = GetStrakeInstersection(lowerDeckStrakes, sheerStrakes);
 
                 if (sheertIntersection != null)

@@ -21,8 +21,8 @@ namespace Csrs.Modeler
 		/// </summary>
 		private void DuctKeelFloorRegion(StrakeModel firstClGirderStrake, List<StrakeModel> clGirderStrakes, List<StrakeModel> waterTightBottomGirderStrakes, List<StrakeModel> girderStrakes, List<StrakeModel> outershellStrakes, List<StrakeModel> innerBottomStrakes, StrakeModel lastGirderStrake)
 		{
-			Root root = unityContainer().Resolve<Root>("Root", new ResolverOverride[0]);
-			WebFrameTableModel dHEmerSectionTbl = root.GetDHEmerSectionTbl();
+			Root root = ServiceLocator.Current.Resolve<Root>("Root");
+			WebFrameTableModel dHEmerSectionTbl = root.WebFrameTableModel;
 			List<Point2D> list = new List<Point2D>();
 			List<Point2D> list2 = new List<Point2D>();
 			StrakeModel strakeModel = null;
@@ -30,7 +30,7 @@ namespace Csrs.Modeler
 			Point3D outerCLBottomHullPoint = GetOuterCLBottomHullPoint(outershellStrakes, innerBottomStrakes);
 			// Drops girders lying on the centre line at both ends, then orders the rest by their
 			// outer Y, largest first, so Last() is the girder nearest the centre line.
-			List<StrakeModel> list3 = waterTightBottomGirderStrakes.Where((StrakeModel p) => ShipModelStructure.DoubleConverter(getStrakeStartY(p)) != 0.0 || !(ShipModelStructure.DoubleConverter(getStrakeEndY(p)) == 0.0)).OrderByDescending((StrakeModel girder) => Math.Max(ShipModelStructure.DoubleConverter(getStrakeStartY(girder)), ShipModelStructure.DoubleConverter(getStrakeEndY(girder)))).ToList();
+			List<StrakeModel> list3 = waterTightBottomGirderStrakes.Where((StrakeModel p) => p.StartY.Value != 0.0 || !(p.EndY.Value == 0.0)).OrderByDescending((StrakeModel girder) => Math.Max(girder.StartY.Value, girder.EndY.Value)).ToList();
 			if (list3 != null && list3.Count > 0)
 			{
 				strakeModel2 = list3.Last();
@@ -39,7 +39,7 @@ namespace Csrs.Modeler
 			{
 				// The nearest girder is kept only if its strake type is WT_BOTTOM_GIRDER;
 				// otherwise strakeModel stays null and the web-frame outline is never recorded.
-				StrakeTypes? strakeTypes = getStrakeType(getStrakeTypeId(strakeModel2));
+				StrakeTypes? strakeTypes = strakeModel2.MemberType.Value;
 				if (strakeTypes == StrakeTypes.WT_BOTTOM_GIRDER)
 				{
 					strakeModel = strakeModel2;
@@ -51,27 +51,27 @@ namespace Csrs.Modeler
 				// passed strake is used as is.
 				firstClGirderStrake = getIsoBufKeelProxim(clGirderStrakes, firstClGirderStrake);
 			}
-			if (dHEmerSectionTbl != null && getWebFrameTableType(dHEmerSectionTbl) != null)
+			if (dHEmerSectionTbl != null && dHEmerSectionTbl.WebFSCollection != null)
 			{
 				// This branch runs when the table has no web-frame entry, or when it lists web
 				// frames but no spacing entry has a percentage at or below the section's
 				// horizontal frame spacing percentage with an inner-hull reference at or above it.
 				// Only the else branch can produce a web-frame outline.
-				if (getFrameType(getWebFrameTableType(dHEmerSectionTbl), FrameType.WEB_FRAME) == null || containsFrameType(getWebFrameMethodType(dHEmerSectionTbl), FrameType.WEB_FRAME) && !getWebFrameSpacingVals(getWebFrameMethodType(dHEmerSectionTbl), FrameType.WEB_FRAME).Any((WebFrameSpacing p) => ShipModelStructure.DoubleConverter(getSpacingPercentage(p)) <= ShipModelStructure.DoubleConverter(getHorizontalFrameSpacingPC(ShipSection)) && !(ShipModelStructure.DoubleConverter(getRefInnerHullPC(p)) < ShipModelStructure.DoubleConverter(getHorizontalFrameSpacingPC(ShipSection)))))
+				if (!dHEmerSectionTbl.WebFSCollection.ContainsKey(FrameType.WEB_FRAME) || dHEmerSectionTbl.WebFrameSpacing.ContainsKey(FrameType.WEB_FRAME) && !dHEmerSectionTbl.WebFrameSpacing[FrameType.WEB_FRAME].Any((WebFrameSpacing p) => p.SpacingPercentage.Value <= m_sectionDataModel.HorizontalFrameSpacingPC.Value && !(p.RefInnerHullPC.Value < m_sectionDataModel.HorizontalFrameSpacingPC.Value)))
 				{
 					// Edge points are taken upper end first, then the other end dropped to the
 					// section's minimum Z, so the outline runs down the girder line whichever way
 					// the strake was drawn.
-					if (firstClGirderStrake != null && ShipModelStructure.DoubleConverter(getStrakeStartZ(firstClGirderStrake)) < ShipModelStructure.DoubleConverter(getStrakeEndZ(firstClGirderStrake)))
+					if (firstClGirderStrake != null && firstClGirderStrake.StartZ.Value < firstClGirderStrake.EndZ.Value)
 					{
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeEndY(firstClGirderStrake)),
-							Y = ShipModelStructure.DoubleConverter(getStrakeEndZ(firstClGirderStrake))
+							X = firstClGirderStrake.EndY.Value,
+							Y = firstClGirderStrake.EndZ.Value
 						});
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeStartY(firstClGirderStrake)),
+							X = firstClGirderStrake.StartY.Value,
 							Y = m_minZOfSection
 						});
 					}
@@ -79,12 +79,12 @@ namespace Csrs.Modeler
 					{
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeStartY(firstClGirderStrake)),
-							Y = ShipModelStructure.DoubleConverter(getStrakeStartZ(firstClGirderStrake))
+							X = firstClGirderStrake.StartY.Value,
+							Y = firstClGirderStrake.StartZ.Value
 						});
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeEndY(firstClGirderStrake)),
+							X = firstClGirderStrake.EndY.Value,
 							Y = m_minZOfSection
 						});
 					}
@@ -93,8 +93,8 @@ namespace Csrs.Modeler
 						// FirstOrDefault gives 0.0 when no inner-bottom strake touches Y = 0, so
 						// the top point can fall to Z = 0; the higher of the two ends is used,
 						// e.g. ends at 2.1 and 2.0 give 2.1.
-						double num = innerBottomStrakes.Where((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeStartY(item)) == 0.0).Select((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeStartZ(item))).FirstOrDefault();
-						double num2 = innerBottomStrakes.Where((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeEndY(item)) == 0.0).Select((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeEndZ(item))).FirstOrDefault();
+						double num = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
+						double num2 = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
 						list2.Add(new Point2D
 						{
 							X = 0.0,
@@ -120,42 +120,42 @@ namespace Csrs.Modeler
 						// The watertight girder opens the web-frame outline from the keel line up
 						// to its upper end, and the centre-line edge added after closes it back
 						// down. The outline therefore spans from the girder to the centre line.
-						if (ShipModelStructure.DoubleConverter(getStrakeStartZ(strakeModel)) < ShipModelStructure.DoubleConverter(getStrakeEndZ(strakeModel)))
+						if (strakeModel.StartZ.Value < strakeModel.EndZ.Value)
 						{
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeStartY(strakeModel)),
+								X = strakeModel.StartY.Value,
 								Y = m_minZOfSection
 							});
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeEndY(strakeModel)),
-								Y = ShipModelStructure.DoubleConverter(getStrakeEndZ(strakeModel))
+								X = strakeModel.EndY.Value,
+								Y = strakeModel.EndZ.Value
 							});
 						}
 						else
 						{
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeEndY(strakeModel)),
+								X = strakeModel.EndY.Value,
 								Y = m_minZOfSection
 							});
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeStartY(strakeModel)),
-								Y = ShipModelStructure.DoubleConverter(getStrakeStartZ(strakeModel))
+								X = strakeModel.StartY.Value,
+								Y = strakeModel.StartZ.Value
 							});
 						}
-						if (firstClGirderStrake != null && ShipModelStructure.DoubleConverter(getStrakeStartZ(firstClGirderStrake)) < ShipModelStructure.DoubleConverter(getStrakeEndZ(firstClGirderStrake)))
+						if (firstClGirderStrake != null && firstClGirderStrake.StartZ.Value < firstClGirderStrake.EndZ.Value)
 						{
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeEndY(firstClGirderStrake)),
-								Y = ShipModelStructure.DoubleConverter(getStrakeEndZ(firstClGirderStrake))
+								X = firstClGirderStrake.EndY.Value,
+								Y = firstClGirderStrake.EndZ.Value
 							});
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeStartY(firstClGirderStrake)),
+								X = firstClGirderStrake.StartY.Value,
 								Y = m_minZOfSection
 							});
 						}
@@ -163,19 +163,19 @@ namespace Csrs.Modeler
 						{
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeStartY(firstClGirderStrake)),
-								Y = ShipModelStructure.DoubleConverter(getStrakeStartZ(firstClGirderStrake))
+								X = firstClGirderStrake.StartY.Value,
+								Y = firstClGirderStrake.StartZ.Value
 							});
 							list.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeEndY(firstClGirderStrake)),
+								X = firstClGirderStrake.EndY.Value,
 								Y = m_minZOfSection
 							});
 						}
 						else if (innerBottomStrakes != null && innerBottomStrakes.Count > 0)
 						{
-							double num3 = innerBottomStrakes.Where((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeStartY(item)) == 0.0).Select((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeStartZ(item))).FirstOrDefault();
-							double num4 = innerBottomStrakes.Where((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeEndY(item)) == 0.0).Select((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeEndZ(item))).FirstOrDefault();
+							double num3 = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
+							double num4 = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
 							list.Add(new Point2D
 							{
 								X = 0.0,
@@ -190,16 +190,16 @@ namespace Csrs.Modeler
 						// The same watertight girder is then added to the longitudinal outline in
 						// the reverse order, upper end first, so it forms that outline's inboard
 						// edge and the outer edge is added below.
-						if (ShipModelStructure.DoubleConverter(getStrakeStartZ(strakeModel)) < ShipModelStructure.DoubleConverter(getStrakeEndZ(strakeModel)))
+						if (strakeModel.StartZ.Value < strakeModel.EndZ.Value)
 						{
 							list2.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeEndY(strakeModel)),
-								Y = ShipModelStructure.DoubleConverter(getStrakeEndZ(strakeModel))
+								X = strakeModel.EndY.Value,
+								Y = strakeModel.EndZ.Value
 							});
 							list2.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeStartY(strakeModel)),
+								X = strakeModel.StartY.Value,
 								Y = m_minZOfSection
 							});
 						}
@@ -207,12 +207,12 @@ namespace Csrs.Modeler
 						{
 							list2.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeStartY(strakeModel)),
-								Y = ShipModelStructure.DoubleConverter(getStrakeStartZ(strakeModel))
+								X = strakeModel.StartY.Value,
+								Y = strakeModel.StartZ.Value
 							});
 							list2.Add(new Point2D
 							{
-								X = ShipModelStructure.DoubleConverter(getStrakeEndY(strakeModel)),
+								X = strakeModel.EndY.Value,
 								Y = m_minZOfSection
 							});
 						}
@@ -223,16 +223,16 @@ namespace Csrs.Modeler
 							m_stiffenerSpanRegion.Add(FrameType.WEB_FRAME, list);
 						}
 					}
-					else if (firstClGirderStrake != null && ShipModelStructure.DoubleConverter(getStrakeStartZ(firstClGirderStrake)) < ShipModelStructure.DoubleConverter(getStrakeEndZ(firstClGirderStrake)))
+					else if (firstClGirderStrake != null && firstClGirderStrake.StartZ.Value < firstClGirderStrake.EndZ.Value)
 					{
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeEndY(firstClGirderStrake)),
-							Y = ShipModelStructure.DoubleConverter(getStrakeEndZ(firstClGirderStrake))
+							X = firstClGirderStrake.EndY.Value,
+							Y = firstClGirderStrake.EndZ.Value
 						});
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeStartY(firstClGirderStrake)),
+							X = firstClGirderStrake.StartY.Value,
 							Y = m_minZOfSection
 						});
 					}
@@ -240,19 +240,19 @@ namespace Csrs.Modeler
 					{
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeStartY(firstClGirderStrake)),
-							Y = ShipModelStructure.DoubleConverter(getStrakeStartZ(firstClGirderStrake))
+							X = firstClGirderStrake.StartY.Value,
+							Y = firstClGirderStrake.StartZ.Value
 						});
 						list2.Add(new Point2D
 						{
-							X = ShipModelStructure.DoubleConverter(getStrakeEndY(firstClGirderStrake)),
+							X = firstClGirderStrake.EndY.Value,
 							Y = m_minZOfSection
 						});
 					}
 					else if (innerBottomStrakes != null && innerBottomStrakes.Count > 0)
 					{
-						double num5 = innerBottomStrakes.Where((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeStartY(item)) == 0.0).Select((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeStartZ(item))).FirstOrDefault();
-						double num6 = innerBottomStrakes.Where((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeEndY(item)) == 0.0).Select((StrakeModel item) => ShipModelStructure.DoubleConverter(getStrakeEndZ(item))).FirstOrDefault();
+						double num5 = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
+						double num6 = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
 						list2.Add(new Point2D
 						{
 							X = 0.0,
@@ -272,30 +272,30 @@ namespace Csrs.Modeler
 			{
 				// The lower end comes first here, the reverse of the inboard edge, so the points
 				// keep going around the outline in one direction.
-				if (ShipModelStructure.DoubleConverter(getStrakeEndZ(lastGirderStrake)) < ShipModelStructure.DoubleConverter(getStrakeStartZ(lastGirderStrake)))
+				if (lastGirderStrake.EndZ.Value < lastGirderStrake.StartZ.Value)
 				{
 					list2.Add(new Point2D
 					{
-						X = ShipModelStructure.DoubleConverter(getStrakeEndY(lastGirderStrake)),
+						X = lastGirderStrake.EndY.Value,
 						Y = m_minZOfSection
 					});
 					list2.Add(new Point2D
 					{
-						X = ShipModelStructure.DoubleConverter(getStrakeStartY(lastGirderStrake)),
-						Y = ShipModelStructure.DoubleConverter(getStrakeStartZ(lastGirderStrake))
+						X = lastGirderStrake.StartY.Value,
+						Y = lastGirderStrake.StartZ.Value
 					});
 				}
 				else
 				{
 					list2.Add(new Point2D
 					{
-						X = ShipModelStructure.DoubleConverter(getStrakeStartY(lastGirderStrake)),
+						X = lastGirderStrake.StartY.Value,
 						Y = m_minZOfSection
 					});
 					list2.Add(new Point2D
 					{
-						X = ShipModelStructure.DoubleConverter(getStrakeEndY(lastGirderStrake)),
-						Y = ShipModelStructure.DoubleConverter(getStrakeEndZ(lastGirderStrake))
+						X = lastGirderStrake.EndY.Value,
+						Y = lastGirderStrake.EndZ.Value
 					});
 				}
 			}

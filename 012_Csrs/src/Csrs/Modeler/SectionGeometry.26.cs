@@ -21,7 +21,7 @@ namespace Csrs.Modeler
         {
             // Monohull parallel-body sections get no deck region here, so the MHParallel label
             // assignment further down is never reached for monohulls.
-            if (shiptype == ShipType.MonoHull && currentRegion == EnumCompartmentRegion.MHParallel)
+            if (shiptype == ShipType.Monohull && currentRegion == EnumCompartmentRegion.MHParallel)
                 return;
 
             var machineryStrakes = new List<StrakeModel>();
@@ -35,7 +35,7 @@ namespace Csrs.Modeler
             machineryStrakes = allStakes.OrderBy(strake => Math.Max(strake.StartY.GetValueOrDefault(),
           strake.EndY.GetValueOrDefault())).Where(strake => strake.Type == StrakeTypes.Bulkhead).ToList();
 
-            stringerStrake = allStakes.FindAll(p => p.Type == StrakeTypes.Frame || p.Type == StrakeTypes.Stringer);
+            stringerStrake = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.Frame || p.MemberType.Value == StrakeTypes.Stringer);
 
             // The frame strake lying furthest outboard by its larger Y.
             strake1 = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),

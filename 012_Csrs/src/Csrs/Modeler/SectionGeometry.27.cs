@@ -62,7 +62,7 @@ namespace Csrs.Modeler
             try
             {
                 var allstrakes = LongStrakeList.Values.SelectMany(p => p).ToList();
-                var strake1 = allstrakes.FirstOrDefault(p => p.Id == strake.GeometryId);
+                var strake1 = allstrakes.FirstOrDefault(p => p.StrakeId == strake.GeometryID.Value);
 
                 // Maps each group-2 geometry that crosses the given strake to its intersection
                 // points. The first entry found supplies both the connection point and the
@@ -72,7 +72,7 @@ namespace Csrs.Modeler
                 if (strakedetails1.Count > 0)
                 {
                     var colection = strakedetails1.FirstOrDefault();
-                    adjacentstrake=SectionDataModel.StrakeList.FirstOrDefault(p => p.GeometryId == colection.Key.Id);
+                    adjacentstrake=m_sectionDataModel.StrakeList.FirstOrDefault(p => p.GeometryID.Value == colection.Key.Id);
                     if(colection.Value!=null && colection.Value.Count()>0)
                         conpt = colection.Value[0];
                     else
@@ -129,7 +129,7 @@ namespace Csrs.Modeler
             }
 
             //Check with shared node and same lie
-            var _connected = m_geomList.Values.ToList().FindAll(p => (p.Id != _selectedGeometry.Id && p.Group == _selectedGeometry.Group) && (p.StartPoint == _connectionpt && p.StartTangent == _tangent) || (p.EndPoint == _connectionpt && p.StartTangent == _tangent));
+            var _connected = m_geomList.Values.ToList().FindAll(p => (p.GeometryID != _selectedGeometry.GeometryID && p.Group == _selectedGeometry.Group) && (p.StartPoint == _connectionpt && p.StartTangent == _tangent) || (p.EndPoint == _connectionpt && p.StartTangent == _tangent));
             if (_connected != null && _connected.Count > 0)
             {
                 connectedgeoms.AddRange(_connected);
@@ -140,14 +140,14 @@ namespace Csrs.Modeler
             if (connectedgeoms.Count == 0)
             {
                 //Check with shared  node
-                var _singleconnecttion = m_geomList.Values.ToList().FindAll(p => (p.Id != _selectedGeometry.Id && p.Group == _selectedGeometry.Group) && (p.StartPoint == _connectionpt) || (p.EndPoint == _connectionpt));
+                var _singleconnecttion = m_geomList.Values.ToList().FindAll(p => (p.GeometryID != _selectedGeometry.GeometryID && p.Group == _selectedGeometry.Group) && (p.StartPoint == _connectionpt) || (p.EndPoint == _connectionpt));
                 if (_singleconnecttion != null && _singleconnecttion.Count > 0)
                 {
                     connectedgeoms.AddRange(_singleconnecttion);
                 }
                 if (connectedgeoms.Count == 0)
                 {
-                    var _shrednods = GetsharedNodeforGeometry(_selectedGeometries.Id);
+                    var _shrednods = GetsharedNodeforGeometry(_selectedGeometries.GeometryID);
                     var _nodes = NodeConnectionList.Where(_item => _shrednods.Contains(_item.Key)).Select(_item => _item.Value.CoordinateValue).ToList();
                     var _lastconnectednode = _nodes.Where(p => p.Z == _nodes.Max(q => q.Z)).FirstOrDefault();
                     if (_lastconnectednode != null)
@@ -160,7 +160,7 @@ namespace Csrs.Modeler
                 {
                     // The later searches can return the selected geometry itself, so it is removed
                     // before the count is checked.
-                    connectedgeoms.RemoveAll(p => p.Id == _selectedGeometry.Id);
+                    connectedgeoms.RemoveAll(p => p.GeometryID == _selectedGeometry.GeometryID);
                 }
             }
             // A single result is returned only when exactly one candidate remains, and an
@@ -198,9 +198,9 @@ namespace Csrs.Modeler
             var _stiffpoint = new Point2D();
             var _startstiffpoint = new Point2D();
             StiffenerProperty webFrameModel = null;
-            if (m_geomList[goemID].StiffenedGrpList != null && m_geomList[goemID].StiffenedGrpList.ContainsKey(_grpid))
+            if (m_geomList[goemID].LongStiffList != null && m_geomList[goemID].LongStiffList.ContainsKey(_grpid))
             {
-                var webGrp = m_geomList[goemID].StiffenedGrpList[_grpid];
+                var webGrp = m_geomList[goemID].LongStiffList[_grpid];
                 if (m_stiffenerSpanRegion != null && webGrp != null)
                 {
                     foreach (var _stiff in webGrp)
@@ -210,7 +210,7 @@ namespace Csrs.Modeler
                         // curve's end become the 2D X and Y tested against the span polygons.
                         _stiffpoint.X = _stiff.CurveList[0].EndPoint.Y;
                         _stiffpoint.Y = _stiff.CurveList[0].EndPoint.Z;
-                        webFrameModel = m_sectionDataModel.StiffenerProperty.Where(p => p.StiffenerName == _stiff.Name).FirstOrDefault();
+                        webFrameModel = m_sectionDataModel.StiffenersList.Where(p => p.StiffenerName == _stiff.Name).FirstOrDefault();
                         double _tolerance = 0.0;
                         bool isLocated = false;
                         foreach (var _type1 in m_stiffenerSpanRegion.Keys)

@@ -32,7 +32,7 @@ namespace Csrs.Modeler
                 if (_strakeId.Count > 0)
                 {
                     StrakeModel _strakeModel = CurrentSection.GetAllstrakeInSection().FirstOrDefault(p => p.Strake_Id == _strakeId.First());
-                    if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonGirder || _strakeModel.StrakeType == (int)StrakeTypes.GirderStiffener))
+                    if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonGirder || _strakeModel.MemberType.Value == (int)StrakeTypes.GirderStiffener))
                     {
                         var frameSize2 = GetAllGirderStrakes(CurrentSection.GetAllstrakeInSection());
                         // The outermost girder is the one with the greatest end or start frame.
@@ -43,7 +43,7 @@ namespace Csrs.Modeler
                         // Only the single outermost girder qualifies. The Where/Contains reduces
                         // to comparing Strake_Id with fs2, and it also matches any other girder
                         // that shares the same Strake_Id.
-                        if (frameSize2.Where(item => item.Strake_Id == fs2.Strake_Id).Select(item => item.Strake_Id).ToList().Contains(_strakeModel.Strake_Id))
+                        if (frameSize2.Where(item => item.StrakeID.Value == fs2.StrakeID.Value).Select(item => item.StrakeID.Value).ToList().Contains(_strakeModel.StrakeID.Value))
                         {
                             if (m_projectModel.ShipType != (int)ShipType.OilTanker)
                             {
@@ -62,7 +62,7 @@ namespace Csrs.Modeler
                             }
                         }
                     }
-                    else if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonStringer || _strakeModel.StrakeType == (int)StrakeTypes.StringerStiffener))
+                    else if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonStringer || _strakeModel.MemberType.Value == (int)StrakeTypes.StringerStiffener))
                     {
                         var FrameSize3 = GetAllstringerStrake(CurrentSection.GetAllstrakeInSection());
                         // Ordering descending and taking Last gives the stringer whose lower end
@@ -70,12 +70,12 @@ namespace Csrs.Modeler
                         // section has no stringer strakes, but that cannot happen here, since the
                         // matched strake itself is a stringer.
                         StrakeModel First_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).Last();
-                        List<int> stringerForFirsttoSort = FrameSize3.Where(item => item.Strake_Id == First_StringerStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
+                        List<int> stringerForFirsttoSort = FrameSize3.Where(item => item.StrakeID.Value == First_StringerStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
                         // The last stringer is the one with the greatest upper end height. The
                         // first and last can be the same strake when only one stringer exists.
                         StrakeModel Last_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).First();
-                        List<int> stringerForLast = FrameSize3.Where(item => item.Strake_Id == Last_StringerStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
-                        if (stringerForFirsttoSort.Contains(_strakeModel.Strake_Id) || stringerForLast.Contains(_strakeModel.Strake_Id))
+                        List<int> stringerForLast = FrameSize3.Where(item => item.StrakeID.Value == Last_StringerStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
+                        if (stringerForFirsttoSort.Contains(_strakeModel.StrakeID.Value) || stringerForLast.Contains(_strakeModel.StrakeID.Value))
                         {
                             // Stringer-end items are flagged only for oil tankers, the reverse of
                             // the girder case, where non-tankers are always flagged.
@@ -102,11 +102,11 @@ namespace Csrs.Modeler
             if (_strakeId.Count > 0)
             {
                 StrakeModel _strakeModel = CurrentSection.GetAllstrakeInSection().FirstOrDefault(p => p.Strake_Id == _strakeId.First());
-                if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonGirder || _strakeModel.StrakeType == (int)StrakeTypes.GirderStiffener))
+                if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonGirder || _strakeModel.MemberType.Value == (int)StrakeTypes.GirderStiffener))
                 {
                     var frameSize2 = GetAllGirderStrakes(CurrentSection.GetAllstrakeInSection());
                     StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndFrame), Convert.ToDouble(girder.StartFrame))).ToList().First();
-                    if (frameSize2.Where(item => item.Strake_Id == fs2.Strake_Id).Select(item => item.Strake_Id).ToList().Contains(_strakeModel.Strake_Id))
+                    if (frameSize2.Where(item => item.StrakeID.Value == fs2.StrakeID.Value).Select(item => item.StrakeID.Value).ToList().Contains(_strakeModel.StrakeID.Value))
                     {
                         if (m_projectModel.ShipType != (int)ShipType.OilTanker)
                         {
@@ -121,14 +121,14 @@ namespace Csrs.Modeler
                         }
                     }
                 }
-                else if (_strakeModel != null && (_strakeModel.StrakeType == (int)StrakeTypes.CommonStringer || _strakeModel.StrakeType == (int)StrakeTypes.StringerStiffener))
+                else if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonStringer || _strakeModel.MemberType.Value == (int)StrakeTypes.StringerStiffener))
                 {
                     var FrameSize3 = GetAllstringerStrake(CurrentSection.GetAllstrakeInSection());
                     StrakeModel First_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).Last();
-                    List<int> firstStringrinSection = FrameSize3.Where(item => item.Strake_Id == First_stringrStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
+                    List<int> firstStringrinSection = FrameSize3.Where(item => item.StrakeID.Value == First_stringrStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
                     StrakeModel Last_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).First();
-                    List<int> lastStringrinSection = FrameSize3.Where(item => item.Strake_Id == Last_stringrStrk.Strake_Id).Select(item => item.Strake_Id).ToList();
-                    if (firstStringrinSection.Contains(_strakeModel.Strake_Id) || lastStringrinSection.Contains(_strakeModel.Strake_Id))
+                    List<int> lastStringrinSection = FrameSize3.Where(item => item.StrakeID.Value == Last_stringrStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
+                    if (firstStringrinSection.Contains(_strakeModel.StrakeID.Value) || lastStringrinSection.Contains(_strakeModel.StrakeID.Value))
                     {
                         if (m_projectModel.ShipType == (int)ShipType.OilTanker)
                         {
@@ -147,7 +147,7 @@ namespace Csrs.Modeler
             // CurrentSection is set.
             if (CurrentSection != null)
             {
-                stringerStrake = allStrakesInSection.FindAll(p => p.StrakeType == (int)StrakeTypes.CommonStringer || p.StrakeType == (int)StrakeTypes.StringerStiffener).ToList();
+                stringerStrake = allStrakesInSection.FindAll(p => p.MemberType.Value == (int)StrakeTypes.CommonStringer || p.MemberType.Value == (int)StrakeTypes.StringerStiffener).ToList();
             }
 
             return stringerStrake;
@@ -159,7 +159,7 @@ namespace Csrs.Modeler
             // A null list yields an empty result instead of throwing.
             if (allStrakesInSection != null)
             {
-                GirderStrake = allStrakesInSection.FindAll(p => p.StrakeType == (int)StrakeTypes.CommonGirder || p.StrakeType == (int)StrakeTypes.GirderStiffener).ToList();
+                GirderStrake = allStrakesInSection.FindAll(p => p.MemberType.Value == (int)StrakeTypes.CommonGirder || p.MemberType.Value == (int)StrakeTypes.GirderStiffener).ToList();
             }
 
             return GirderStrake;

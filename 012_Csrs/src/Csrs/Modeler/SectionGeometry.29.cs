@@ -62,8 +62,8 @@ namespace Csrs.Modeler
         private double GetMaxZofDeck(SectionModel _section)
         {
             double hightofdeck = 0;
-            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DECK).Select(strkList => strkList.GetZDouble());
-            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DECK).Select(strkList => strkList.GetZ1Double());
+            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZDouble());
+            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZ1Double());
             if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
             {
                 // Union drops duplicate heights before the maximum is taken; for Z values {5, 8}
@@ -77,8 +77,8 @@ namespace Csrs.Modeler
         private double GetYForMaxZofDeck(SectionModel _section)
         {
             double hightofdeck = 0;
-            var strakeListYVal = _section.StrakeList.FindAll(p => p.HighTopStrk !=null &&(StrakeTypes)p.HighTopStrk == StrakeTypes.DECK).Select(strkList => strkList.GetYDouble());
-            var oglandYVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DECK).Select(strkList => strkList.GetY1Double());
+            var strakeListYVal = _section.StrakeList.FindAll(p => p.HighTopStrk !=null &&(StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetYDouble());
+            var oglandYVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetY1Double());
             if (strakeListYVal != null && strakeListYVal.Count() > 0 && oglandYVal!=null && oglandYVal.Count()>0)
             {
                 // Returns the smallest Y over both ends of the deck strakes, despite the method
@@ -111,8 +111,8 @@ namespace Csrs.Modeler
         private double GetMinZOfDeck(SectionModel _section)
         {
             double hightofdeck = 0;
-            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DECK).Select(strkList => strkList.GetZDouble());
-            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DECK).Select(strkList => strkList.GetZ1Double());
+            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZDouble());
+            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZ1Double());
             if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
             {
                 hightofdeck = strakeListZVal.Union(oglandZVal).OrderByDescending(strakZval => strakZval).Min();
@@ -128,8 +128,8 @@ namespace Csrs.Modeler
             {
                 // Wing deck strakes are included here, unlike the other deck lookups, so this
                 // result can differ from the deck-only ones.
-                var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && ((StrakeTypes)p.HighTopStrk == StrakeTypes.DECK || (StrakeTypes)p.HighTopStrk == StrakeTypes.WING_DECK)).Select(strkList => strkList.GetYDouble());
-                var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && ((StrakeTypes)p.HighTopStrk == StrakeTypes.DECK || (StrakeTypes)p.HighTopStrk == StrakeTypes.WING_DECK)).Select(strkList => strkList.GetY1Double());
+                var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && ((StrakeTypes)p.HighTopStrk == StrakeTypes.Deck || (StrakeTypes)p.HighTopStrk == StrakeTypes.WING_DECK)).Select(strkList => strkList.GetYDouble());
+                var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && ((StrakeTypes)p.HighTopStrk == StrakeTypes.Deck || (StrakeTypes)p.HighTopStrk == StrakeTypes.WING_DECK)).Select(strkList => strkList.GetY1Double());
                 if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
                 {
                     hightofdeck = strakeListZVal.Union(oglandZVal).OrderByDescending(strakYval => strakYval).Max();
@@ -165,8 +165,8 @@ namespace Csrs.Modeler
             // is needed because the join over item.Value.Values yields the same geometry once per
             // inner entry.
             var _nodegeomIds = (from item in m_geomList
-                               from g1 in item.Value.Values
-                               where item.Value.ContainsKey(nodeId)
+                               from g1 in item.Value.NodeList.Values
+                               where g1.Contains(nodeId)
                                select item).Select(a=>a.Key).ToList().Distinct().ToList();
             if (_nodegeomIds.Count() == geomIds.Count)
             {
@@ -192,7 +192,7 @@ namespace Csrs.Modeler
                     // The geometry id is cast to FrameType to look up a span region, so a geometry
                     // counts as stiffened if it has long stiffeners or a span region keyed by the
                     // same number.
-                    if (m_geomList[geomIds[i]]._longStiffenerList.Count > 0 || m_stiffenerSpanRegion.ContainsKey((FrameType)geomIds[i]))
+                    if (m_geomList[geomIds[i]].LongStiffList.Count > 0 || m_stiffenerSpanRegion.ContainsKey((FrameType)geomIds[i]))
                     {
                         isLongStiffPresent = true;
                         break;

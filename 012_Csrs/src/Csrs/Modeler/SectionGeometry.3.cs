@@ -57,15 +57,15 @@ namespace Csrs.Modeler
                     // angle of 0.
                     var angle = CalculateStiffenerAngle(geomId, Get2DSectionPoint(geomId), stiffenerPosition[i]);
 
-                    if (this.m_geomList[geomId].LongStiffMap.ContainsKey(stiffGrpId)
-                        && this.m_geomList[geomId].LongStiffMap[stiffGrpId].Any(_item => _item.ID == stiffIDlist[i]))
+                    if (this.m_geomList[geomId].LongStiffList.ContainsKey(stiffGrpId)
+                        && this.m_geomList[geomId].LongStiffList[stiffGrpId].Any(_item => _item.ID == stiffIDlist[i]))
                     {
                         // The Any check above already guarantees a match, so this lookup returns
                         // the same stiffener unless the group list changes in between.
-                        stiffener = this.m_geomList[geomId].LongStiffMap[stiffGrpId].Where(_item => _item.ID == stiffIDlist[i]).FirstOrDefault();
+                        stiffener = this.m_geomList[geomId].LongStiffList[stiffGrpId].Where(_item => _item.ID == stiffIDlist[i]).FirstOrDefault();
                         if (stiffener != null)
                         {
-                            stiffener.Update(
+                            stiffener.UpdateStiffenerLocation(
                                 stiffIDlist[i],
                                 geomId,
                                 stiffGrpId,
@@ -111,7 +111,7 @@ namespace Csrs.Modeler
                     {
                         if (longitudinalModeling)
                         {
-                            var sp = this.m_sectionDataModel.StiffenerProperties.Where(_item => _item.ID == stiffIDlist[i]).FirstOrDefault();
+                            var sp = this.m_sectionDataModel.StiffenersList.Where(_item => _item.ID == stiffIDlist[i]).FirstOrDefault();
                             if (sp != null)
                             {
                                 var fs = sp.AttachedPlateAngle;
@@ -122,15 +122,15 @@ namespace Csrs.Modeler
                                 // The chosen angle is pushed onto the stiffener only when its
                                 // source is Calculated; otherwise the stiffener keeps its own
                                 // angle.
-                                if (fs.Source == EnumInputType.Calculated)
+                                if (fs.InputType == EnumInputType.Calculated)
                                     stiffener.AttachedPlateAngle = Convert.ToDouble(fs.Value);
                                 // Each stored angle is written back only when it differs by more
                                 // than 0.001, which avoids rewriting values that already agree.
                                 // For example, 45.0004 against 45.0 is left unchanged.
                                 if (!Utility.DoubleEquals(sp.AttachedPlateAngle.Value, stiffener.AttachedPlateAngle, .001))
                                     sp.AttachedPlateAngle.Value = stiffener.AttachedPlateAngle;
-                                if (!Utility.DoubleEquals(sp.DisplayAngle.Value, stiffener.DisplayAngle, .001))
-                                    sp.DisplayAngle.Value = stiffener.DisplayAngle;
+                                if (!Utility.DoubleEquals(sp.DisplayAngle.Value, stiffener.SignedAttachedPlateAngle, .001))
+                                    sp.DisplayAngle.Value = stiffener.SignedAttachedPlateAngle;
                                 if (!Utility.DoubleEquals(sp.Angle.Value, stiffener.Angle, .001))
                                     sp.Angle.Value = stiffener.Angle;
                             }
@@ -139,7 +139,7 @@ namespace Csrs.Modeler
                     else
                     {
                         // This is reached only if the constructor returned null.
-                        ShowMsgDialog(this, string.Empty, CsrsApplication.Messages("M0006"));
+                        m_dialogservice.ShowMessage(string.Empty, Csrs.Resources.Errors.ResourceManager.GetString("M0006"), System.Windows.MessageBoxButton.OK);
                     }
                 }
                 // One mesh rebuild covers every stiffener in the batch.
@@ -169,20 +169,20 @@ namespace Csrs.Modeler
             }
             ModelGeometry _geomList = this.m_geomList[geomId];
             // When the group is missing, this stays null even after an empty list is added below.
-            List<LongStiffener> stiffenerList = _geomList.LongStiffMap.ContainsKey(stiffGrpId) ? _geomList.LongStiffMap[stiffGrpId] : null;
+            List<LongStiffener> stiffenerList = _geomList.LongStiffList.ContainsKey(stiffGrpId) ? _geomList.LongStiffList[stiffGrpId] : null;
             // Adding the group here means the later lookups through LongStiffMap[stiffGrpId]
             // cannot fail.
             if (stiffenerList == null)
-                this.m_geomList[geomId].LongStiffMap.Add(stiffGrpId, new List<LongStiffener>());
+                this.m_geomList[geomId].LongStiffList.Add(stiffGrpId, new List<LongStiffener>());
 
             foreach (var poi in stiffenerPosition)
             {
                 // Ids are read by the same counter as the positions, so stiffIDList must have at
                 // least as many entries as stiffenerPosition.
-                var stiffenerProperty = this.m_sectionDataModel.StiffenerProperties.Where(_item => _item.ID == stiffIDList[count]).FirstOrDefault();
+                var stiffenerProperty = this.m_sectionDataModel.StiffenersList.Where(_item => _item.ID == stiffIDList[count]).FirstOrDefault();
                 // Positions are matched to existing stiffeners by their index in the group list.
                 // Only positions past the end of that list create new stiffeners.
-                if (count < this.m_geomList[geomId].LongStiffMap[stiffGrpId].Count)
+                if (count < this.m_geomList[geomId].LongStiffList[stiffGrpId].Count)
                 {
                     //// Geom Angle without considering StiffenerModel
                     double geomAngle = this.CalculateStiffenerAngle(geomId, Get2DSectionPoint(geomId), poi);
@@ -206,23 +206,23 @@ namespace Csrs.Modeler
                     if (stiffenerProperty.DisplayAngle.UserValue.HasValue)
                         fs = stiffenerProperty.DisplayAngle;
 
-                    if (fs.Source == EnumInputType.Calculated)
+                    if (fs.InputType == EnumInputType.Calculated)
                     {
                         // Only a Calculated angle is pushed into the geometry's angle map. The
                         // property is then refreshed from the stiffener.
-                        this.m_geomList[geomId].UpdateStiffenerDisplayAngleInLongStiffAngleMap(geomId, stiffGrpId, Convert.ToDouble(fs.Value),
+                        this.m_geomList[geomId].UpdateAngle(geomId, stiffGrpId, Convert.ToDouble(fs.Value),
                             stiffIDList[count]);
 
                         if (stiffener != null)
                         {
                             stiffenerProperty.Angle.Value = stiffener.Angle;
                             stiffenerProperty.AttachedPlateAngle.Value = stiffener.AttachedPlateAngle;
-                            stiffenerProperty.DisplayAngle.Value = stiffener.DisplayAngle;
+                            stiffenerProperty.DisplayAngle.Value = stiffener.SignedAttachedPlateAngle;
                         }
                     }
 
                     if (m_StiffenerLabelManager != null)
-                        this.m_StiffenerLabelManager.UpdateStiffenerLabel(this.m_geomList[geomId].LongStiffMap[stiffGrpId].Find(_item => _item.ID == stiffIDList[count]));
+                        this.m_StiffenerLabelManager.UpdateStiffenerLabel(this.m_geomList[geomId].LongStiffList[stiffGrpId].Find(_item => _item.ID == stiffIDList[count]));
                 }
                 else
                 {
@@ -242,7 +242,7 @@ namespace Csrs.Modeler
                     {
                         stiffenerProperty.Angle.Value = stiffener.Angle;
                         stiffenerProperty.AttachedPlateAngle.Value = stiffener.AttachedPlateAngle;
-                        stiffenerProperty.DisplayAngle.Value = stiffener.DisplayAngle;
+                        stiffenerProperty.DisplayAngle.Value = stiffener.SignedAttachedPlateAngle;
                         this.m_viewPort.Entities.Add(stiffener, this.m_viewPort.Layers.IndexOf("Stiffener"));
                         if (m_StiffenerLabelManager != null)
                             this.m_StiffenerLabelManager.AddStiffenerLabel(stiffener);
@@ -254,21 +254,21 @@ namespace Csrs.Modeler
 
             // Stiffeners beyond the new number of positions are removed. For example, with 3
             // positions and 5 stiffeners, indexes 3 and 4 are removed.
-            if (stiffenerPosition.Count < this.m_geomList[geomId].LongStiffMap[stiffGrpId].Count)
+            if (stiffenerPosition.Count < this.m_geomList[geomId].LongStiffList[stiffGrpId].Count)
             {
                 int index = count;
-                for (; index < this.m_geomList[geomId].LongStiffMap[stiffGrpId].Count; index++)
+                for (; index < this.m_geomList[geomId].LongStiffList[stiffGrpId].Count; index++)
                 {
-                    LongStiffener _stiffener = this.m_geomList[geomId].LongStiffMap[stiffGrpId][index];
+                    LongStiffener _stiffener = this.m_geomList[geomId].LongStiffList[stiffGrpId][index];
                     // Each removed stiffener id is also taken out of every strake list that still
                     // refers to it.
-                    var _corpointKey = this.SectionDataModel.StrakeStiffenerMap
+                    var _corpointKey = this.m_sectionDataModel.StiffenerIDListForStrakeID
                         .Where(p => p.Value.Contains(_stiffener.ID))
                         .Select(_item => _item.Key)
                         .ToList();
                     if (_corpointKey.Count > 0)
                     {
-                        _corpointKey.ForEach(tempKey => this.SectionDataModel.StrakeStiffenerMap[tempKey].Remove(_stiffener.ID));
+                        _corpointKey.ForEach(tempKey => this.m_sectionDataModel.StiffenerIDListForStrakeID[tempKey].Remove(_stiffener.ID));
                     }
 
                     // The primitives are removed first, and the list entries are cut in one step
@@ -276,7 +276,7 @@ namespace Csrs.Modeler
                     this.RemovePrimitive(_stiffener);
                 }
                 // The count is index - count, the number of stiffeners left after the kept ones.
-                this.m_geomList[geomId].LongStiffMap[stiffGrpId].RemoveRange(count, index - count);
+                this.m_geomList[geomId].LongStiffList[stiffGrpId].RemoveRange(count, index - count);
             }
 
             // Corner points and the mesh are rebuilt after the add, move and remove steps so that
@@ -308,7 +308,7 @@ namespace Csrs.Modeler
         {
             // A group id of 0 or less selects the stiffeners that have no group. For a positive
             // id, any property whose group id is null would make .Value throw.
-            List<StiffenerProperty> stiffenersSAP = this.SectionDataModel.StiffenerProperties.FindAll(_item => stiffGrpId > 0 ? _item.StiffenerGroupID.Value == stiffGrpId : _item.StiffenerGroupID == null);
+            List<StiffenerProperty> stiffenersSAP = this.m_sectionDataModel.StiffenersList.FindAll(_item => stiffGrpId > 0 ? _item.StiffGroupID.Value == stiffGrpId : _item.StiffGroupID == null);
             if (stiffenersSAP != null && stiffenersSAP.Count > 0)
             {
                 this.m_geomList[geomId].UpdateStiffenerOrientation(stiffGrpId, stiffenerOrientation, stiffenersSAP);
@@ -337,8 +337,8 @@ namespace Csrs.Modeler
         {
             // The group is selected the same way as in UpdateStiffenerOrientation: an id of 0 or
             // less means stiffeners with no group.
-            List<StiffenerProperty> stiffenersSAP = this.m_sectionDataModel.StiffenerProperties.Where(_item =>
-                    stiffGrpId > 0 ? _item.StiffenerGroupID.Value == stiffGrpId : _item.StiffenerGroupID == null).ToList();
+            List<StiffenerProperty> stiffenersSAP = this.m_sectionDataModel.StiffenersList.Where(_item =>
+                    stiffGrpId > 0 ? _item.StiffGroupID.Value == stiffGrpId : _item.StiffGroupID == null).ToList();
             foreach (var stiffener in stiffenersSAP)
             {
                 double Ax = 0;
@@ -347,10 +347,10 @@ namespace Csrs.Modeler
                 var fs = stiffener.DisplayAngle;
                 // Only stiffeners whose display angle has a user value and whose source is Default
                 // are recomputed for the new web direction.
-                if (stiffener.DisplayAngle.UserValue.HasValue && fs.Source == EnumInputType.Default)
+                if (stiffener.DisplayAngle.UserValue.HasValue && fs.InputType == EnumInputType.Default)
                 {
-                    this.m_geomList[geomId].GetDisplayAngleInLongStiffngerMap(
-                        stiffGrpId, webOrientation, out Ax, out Ay, out A, stiffener.Stiffener.AttachedPlateAngle);
+                    this.m_geomList[geomId].UpdateStiffenerWebOrientation(
+                        stiffGrpId, webOrientation, ref Ax, ref Ay, ref A, stiffener.StiffenerID.Value);
 
                     // The three outputs are the angle, the attached plate angle and the display
                     // angle, in that order.
@@ -377,7 +377,7 @@ namespace Csrs.Modeler
         {
             // This takes the first stiffener model in the group. It is used without a null check
             // when a stiffener is found.
-            var stiffenerModel = m_sectionDataModel.StiffenerModels.FirstOrDefault(model => model.StiffenerGroupID == stiffGrpId);
+            var stiffenerModel = m_sectionDataModel.StiffenerGroupList.FirstOrDefault(model => model.StiffenerGroupID == stiffGrpId);
 
             double geomAngle = 0.0;
             double plateAngle = 0.0;
@@ -387,7 +387,7 @@ namespace Csrs.Modeler
             if (stiffId != 0)
             {
                 // To fetch angle from eyeshot geometry
-                LongStiffener _stiffener = this.m_geomList[geomId].LongStiffMap[stiffGrpId].FirstOrDefault(_item => _item.ID == stiffId);
+                LongStiffener _stiffener = this.m_geomList[geomId].LongStiffList[stiffGrpId].FirstOrDefault(_item => _item.ID == stiffId);
 
                 if (_stiffener != null)
                 {
@@ -418,15 +418,15 @@ namespace Csrs.Modeler
         internal void UpdateAngle(int geomId, int stiffGrpId, double attachedPlateAngle, int stiffId)
         {
             // SingleOrDefault throws if more than one property shares this id.
-            StiffenerProperty stiff = this.m_sectionDataModel.StiffenerProperties.SingleOrDefault(_item => _item.ID == stiffId);
-            if (this.m_geomList[geomId].LongStiffMap.ContainsKey(stiffGrpId))
+            StiffenerProperty stiff = this.m_sectionDataModel.StiffenersList.SingleOrDefault(_item => _item.ID == stiffId);
+            if (this.m_geomList[geomId].LongStiffList.ContainsKey(stiffGrpId))
             {
-                LongStiffener _stiffener = this.m_geomList[geomId].LongStiffMap[stiffGrpId].FirstOrDefault(_item => _item.ID == stiffId);
+                LongStiffener _stiffener = this.m_geomList[geomId].LongStiffList[stiffGrpId].FirstOrDefault(_item => _item.ID == stiffId);
                 if (_stiffener != null && stiff != null)
                 {
                     // The angle comes from the geometry's angle map, and the attached plate angle
                     // is then read back from the stiffener that was updated.
-                    stiff.Angle.Value = this.m_geomList[geomId].UpdateStiffenerDisplayAngleInLongStiffAngleMap(geomId, stiffGrpId, attachedPlateAngle, stiffId);
+                    stiff.Angle.Value = this.m_geomList[geomId].UpdateAngle(geomId, stiffGrpId, attachedPlateAngle, stiffId);
                     stiff.AttachedPlateAngle.Value = _stiffener.AttachedPlateAngle;
                 }
             }

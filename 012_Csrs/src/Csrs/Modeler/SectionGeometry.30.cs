@@ -16,9 +16,9 @@ namespace Csrs.Modeler
         private List<int> GetSpaceBoundaryGeometryNodes()
         {
             List<int> nodes = m_sectionDataModel
-                .GeometryData
-                .Where(geomModel => TypeGeometryMethods.IsSpaceBoundaryGeometry(geomModel))
-                .Select(geomModel => GeometryModelEntityMethods.GetNodesList(geomModel))
+                .GeometryList
+                .Where(geomModel => geomModel.bIsSpaceBoundary)
+                .Select(geomModel => geomModel.GeomNodeList)
                 .SelectMany(p => p)
                 .Distinct()
                 .ToList();
@@ -28,9 +28,9 @@ namespace Csrs.Modeler
             foreach (int nodeId in nodes)
             {
                 IEnumerable<bool> flags = m_sectionDataModel
-                    .GeometryData
-                    .Where(geom => GeometryModelEntityMethods.GetNodesList(geom).Contains(nodeId))
-                    .Select(geom => TypeGeometryMethods.IsSpaceBoundaryGeometry(geom));
+                    .GeometryList
+                    .Where(geom => geom.GeomNodeList.Contains(nodeId))
+                    .Select(geom => geom.bIsSpaceBoundary);
                 // Each node came from a space-boundary geometry, so its flag list is never empty
                 // and All cannot pass vacuously.
                 nodeBoundaryFlags.Add(nodeId, flags.ToList());
@@ -47,7 +47,7 @@ namespace Csrs.Modeler
             // Runs the node scan once, before any label is removed.
             foreach (int nodeId in GetSpaceBoundaryGeometryNodes())
             {
-                NodeLabelManager.RemoveLabel(m_NodeLabelManager, nodeId);
+                m_NodeLabelManager.RemoveLabel(nodeId);
             }
         }
     }

@@ -22,10 +22,10 @@ namespace Csrs.Modeler
         {
             var geom = GetGeometry(geomID);
             if (geom == null) return;
-            if (geom.StiffenerGroups.Count <= 0) return;
-            if (!geom.StiffenerGroups.ContainsKey(stiffGroupID)) return;
+            if (geom.LongStiffList.Count <= 0) return;
+            if (!geom.LongStiffList.ContainsKey(stiffGroupID)) return;
             {
-                geom.StiffenerGroups[stiffGroupID].ForEach((p) =>
+                geom.LongStiffList[stiffGroupID].ForEach((p) =>
                 {
                     // Labels are removed alongside each stiffener entity so that no label remains
                     // for a stiffener that was removed.
@@ -42,7 +42,7 @@ namespace Csrs.Modeler
 
                 // The group is dropped only after its entities are gone. The refresh operations
                 // below then rebuild labels, node layout and MCT data without it.
-                geom.StiffenerGroups.Remove(stiffGroupID);
+                geom.LongStiffList.Remove(stiffGroupID);
 
                 UpdateViewPortLabelStiffenersOperations
                     .Instance(GetCurrentDesignContext(), true);
@@ -82,7 +82,7 @@ namespace Csrs.Modeler
             int nodeId = -1;
             foreach (var csrsNode in m_nodeList.Values)
             {
-                if (csrsNode.Point3D.Equals(pt))
+                if (csrsNode.Position.Equals(pt))
                 {
                     nodeId = (int)csrsNode.EntityData;
                     break;
@@ -101,9 +101,9 @@ namespace Csrs.Modeler
             // method's rules.
             int splitpointID = (int)csrsPoint.EntityData;
             int geomID = (int)geometry.EntityData;
-            List<int> ids = geometry.nodeMapping.Values.SelectMany(x => x).Distinct().ToList();
-            List<int> nodeIDsInGeom = geometry.nodeMapping.Keys.ToList();
-            GetSplitCurves(geometry, csrsPoint.Point3D, out _lowerList, out _upperList);
+            List<int> ids = geometry.NodeList.Values.SelectMany(x => x).Distinct().ToList();
+            List<int> nodeIDsInGeom = geometry.NodeList.Keys.ToList();
+            GetSplitCurves(geometry, csrsPoint.Position, out _lowerList, out _upperList);
         }
 
 
@@ -123,7 +123,7 @@ namespace Csrs.Modeler
                 if (count < 1)
                     return;
 
-                if (!geometry.HasNodeExists(csrsPoint, false, true))
+                if (!geometry.ContainsPoint(csrsPoint, false, true))
                     return;
 
                 _lowerList = new List<int>();
@@ -228,11 +228,11 @@ namespace Csrs.Modeler
                     commonId = (int)(geometry.CurveList[i] as Entity).EntityData;
                     if (i < indexOfCurve)
                     {
-                        _lowerList.AddRange(geometry.nodeMapping[commonId]);
+                        _lowerList.AddRange(geometry.NodeList[commonId]);
                     }
                     else
                     {
-                        _upperList.AddRange(geometry.nodeMapping[commonId]);
+                        _upperList.AddRange(geometry.NodeList[commonId]);
                     }
                 }
             }
@@ -261,16 +261,16 @@ namespace Csrs.Modeler
                 for (i = 0; i < indexOfCurve; i++)
                 {
                     nodeKey = (int)(geometry.CurveList[i] as Entity).EntityData;
-                    nodes = geometry.nodeMapping[nodeKey];
+                    nodes = geometry.NodeList[nodeKey];
                     remlist.AddRange(nodes);
                 }
                 nodeKey = (int)(geometry.CurveList[indexOfCurve] as Entity).EntityData;
-                nodes = geometry.nodeMapping[nodeKey];
+                nodes = geometry.NodeList[nodeKey];
 
                 // Finds the position of the split node inside the split curve's node list. The
                 // node is looked up by exact Point3D equality, and First throws when no node
                 // matches.
-                int _splinept = nodes.IndexOf(m_nodeList.Where(item => { return item.Value.Point3D.Equals(csrsP); }).Select(item => { var kvp = item; return kvp.Key; }).First());
+                int _splinept = nodes.IndexOf(m_nodeList.Where(item => { return item.Value.Position.Equals(csrsP); }).Select(item => { var kvp = item; return kvp.Key; }).First());
                 // Nodes up to and including the split node go below. Distinct drops nodes repeated
                 // where curves meet.
                 remlist.AddRange(nodes.Where((n_item, n_index) => { return n_index <= _splinept; }));
@@ -282,7 +282,7 @@ namespace Csrs.Modeler
                 for (i = indexOfCurve + 1; i < count; i++)
                 {
                     nodeKey = (int)(geometry.CurveList[i] as Entity).EntityData;
-                    nodes = geometry.nodeMapping[nodeKey];
+                    nodes = geometry.NodeList[nodeKey];
                     remlist.AddRange(nodes);
 
                 }
@@ -301,7 +301,7 @@ namespace Csrs.Modeler
             _lowerList = new List<int>();
             _upperList = new List<int>();
             ICurve cutCurve, remainingCurve;
-            geometry.SplitBy(csrsPoint.Point3D, out cutCurve, out remainingCurve);
+            geometry.SplitBy(csrsPoint.Position, out cutCurve, out remainingCurve);
             CompositeCurve ccLower = (CompositeCurve)cutCurve;
             CompositeCurve ccUpper = (CompositeCurve)remainingCurve;
             for (int i = 0; i < geometry.CurveList.Count; i++)

@@ -61,7 +61,7 @@ namespace Csrs.Modeler
 
                 // This is null when there is no section model or no geometry matches the selected
                 // id. The second node branch checks for that before using it.
-                GeometryModel geomData = m_sectionDataModel?.Geometries.FirstOrDefault(p => p.GeometryId.Value == this.m_selectedEPPGeometryId);
+                GeometryModel geomData = m_sectionDataModel?.GeometryList.FirstOrDefault(p => p.GeometryID.Value == this.m_selectedEPPGeometryId);
 
                 //
                 // To display the node-id's of geometry associated with entity ID.
@@ -133,10 +133,10 @@ namespace Csrs.Modeler
                         // geometry are shown again. For example, a geometry with nodes 3, 4 and 7
                         // leaves just those three labels visible.
                         m_NodeLabelManager.ShowLabel(false);
-                        geomData.Nodes.Select(node => node.Node).ToList().ForEach(
+                        geomData.GeomNodeList.ToList().ForEach(
                                                        p =>
                                                        {
-                                                           m_NodeLabelManager.ShowAttachedGeomLabel(p.Value, true);
+                                                           m_NodeLabelManager.ShowAttachedGeomLabel(p, true);
                                                        });
                     }
 
@@ -172,12 +172,12 @@ namespace Csrs.Modeler
                     {
                         // m_strakes only gates the build. The labels come from the section model's
                         // strakes.
-                        if (m_strakes != null && m_strakes.Count != 0)
+                        if (LongStrakeList != null && LongStrakeList.Count != 0)
                         {
                             int strakeLayerIndex = m_viewPort.Layers.IndexOf("StrakeLabels");
                             int additionalLayer = m_viewPort.Layers.IndexOf("StrakeAdditionalLabels");
                             m_StrakeLabelManager = CreateStrakeLabelManager(true, strakeLayerIndex, additionalLayer);
-                            foreach (var strake in m_sectionDataModel.Strakes)
+                            foreach (var strake in m_sectionDataModel.StrakeList)
                             {
                                 m_StrakeLabelManager.AddStrakeLabel(strake);
                             }
@@ -221,7 +221,7 @@ namespace Csrs.Modeler
                                                         m_viewPort.Layers.IndexOf("StiffenerLabels"));
                         m_StiffenerLabelManager.FillLabels(displayMode);
 
-                        foreach (var strake in m_sectionDataModel.Stiffeners)
+                        foreach (var strake in m_sectionDataModel.StiffenersList)
                         {
                             m_StiffenerLabelManager.AddStiffenerLabel(strake);
                         }
@@ -313,7 +313,7 @@ namespace Csrs.Modeler
                         // instead.
                         if (enttList.Count == 0 && this.m_selectedEPPGeometryId != 0)
                         {
-                            HighlightNodeIDsForGeometry(geomData.GeometryId.Value);
+                            HighlightNodeIDsForGeometry(geomData.GeometryID.Value);
                         }
                     }
                 }
@@ -511,7 +511,7 @@ namespace Csrs.Modeler
                         // tangent passed on are those at the curve's end.
                         strake.GetParamFromLength(strake.Length(), out length);
                         var startPoint = strake.PointAt(length);
-                        strake.ShowHideSeam(strake.Length(), startPoint, strake.GetNurbsForm().TangentAt(length));
+                        strake.DrawStrakeBoundary(strake.Length(), startPoint, strake.GetNurbsForm().TangentAt(length));
                     }
                     if (_eppLayerVisible && ent.GetType() == typeof(EndPointPosition))
                     {
@@ -521,7 +521,7 @@ namespace Csrs.Modeler
                         // EPPs without seams are skipped, whereas strakes always get the call.
                         if (epp.NoofSeam > 0)
                         {
-                            epp.ShowHideSeam(epp.Length(), startPoint, epp.GetNurbsForm().TangentAt(length));
+                            epp.DrawEppStrakeBoundary(epp.Length(), startPoint, epp.GetNurbsForm().TangentAt(length));
                         }
                     }
                 }
@@ -539,9 +539,9 @@ namespace Csrs.Modeler
 
             if (m_sectionDataModel != null && geo != null)
             {
-                var geomData = m_sectionDataModel?.Geometries.FirstOrDefault(p => p.GeometryId.Value == geomId);
+                var geomData = m_sectionDataModel?.GeometryList.FirstOrDefault(p => p.GeometryID.Value == geomId);
 
-                var nodeIdList = geomData.Nodes.Select(node => node.Node.Value).ToList();
+                var nodeIdList = geomData.GeomNodeList.ToList();
                 // The first and last nodes are dropped, so only inner nodes are selected. For
                 // example, nodes 1, 2, 3, 4 and 5 select only 2, 3 and 4. This needs at least two
                 // nodes.

@@ -36,19 +36,19 @@ namespace Csrs.Modeler
             {
                 if (!geom.Equals(connectedGeometry))
                 {
-                    connectedGeometry.Add(geom);
+                    connectedGeometry.ConnectWith(geom);
                     // Strakes are keyed by the integer in EntityData, so both geometries must
                     // carry one.
                     int geomId = (int)connectedGeometry.EntityData;
                     int geomId1 = (int)geom.EntityData;
-                    if (!m_strakeList().ContainsKey(geomId))
+                    if (!LongStrakeList.ContainsKey(geomId))
                     {
-                        m_strakeList().Add(geomId, new List<LongStrake>());
+                        LongStrakeList.Add(geomId, new List<LongStrake>());
                     }
-                    List<LongStrake> strakeList = m_strakeList()[geomId];
-                    if (m_strakeList().ContainsKey((int)geom.EntityData))
+                    List<LongStrake> strakeList = LongStrakeList[geomId];
+                    if (LongStrakeList.ContainsKey((int)geom.EntityData))
                     {
-                        List<LongStrake> strakeList1 = m_strakeList()[(int)geom.EntityData];
+                        List<LongStrake> strakeList1 = LongStrakeList[(int)geom.EntityData];
                         if (strakeList != null)
                         {
                             strakeList.AddRange(strakeList1);
@@ -56,7 +56,7 @@ namespace Csrs.Modeler
                         // Clears and removes the absorbed geometry's list so no strake stays keyed
                         // to a geometry that is no longer drawn.
                         strakeList1.Clear();
-                        m_strakeList().Remove((int)geom.EntityData);
+                        LongStrakeList.Remove((int)geom.EntityData);
                     }
                     if (m_viewPort.Entities.Contains(geom))
                     {
@@ -68,7 +68,7 @@ namespace Csrs.Modeler
             {
                 m_viewPort.Entities.Add(connectedGeometry);
             }
-            connectedGeometry.UpdateGeometry();
+            connectedGeometry.RefreshCurves();
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Csrs.Modeler
                     areConnected = geometries[cnt].EndPoint.Equals(geometries[cnt - 1].EndPoint) || geometries[cnt].StartPoint.Equals(geometries[cnt - 1].StartPoint);
                     if (areConnected)
                     {
-                        geometries[cnt].ReverseCurveDir();
+                        geometries[cnt].ReverseDirection();
                         reverseGeometries.Add((int)geometries[cnt].EntityData);
                     }
                     // Checked even after a reversal, because the reversal changes which end is the
@@ -213,7 +213,7 @@ namespace Csrs.Modeler
                             {
                                 // A geometry placed before the chain should end where the chain
                                 // starts; matching by its start means it runs the other way.
-                                reverseGeometries.Add(preGeom.EntityId);
+                                reverseGeometries.Add(preGeom.GeometryID);
                                 start = _preStartEnd.Last();
                             }
                         }
@@ -229,7 +229,7 @@ namespace Csrs.Modeler
                             {
                                 // A geometry placed after the chain should start where the chain
                                 // ends; matching by its end means it runs the other way.
-                                reverseGeometries.Add(postGeom.EntityId);
+                                reverseGeometries.Add(postGeom.GeometryID);
                                 end = _postStartEnd.First();
                             }
                             else if (end == _postStartEnd.First())
@@ -286,7 +286,7 @@ namespace Csrs.Modeler
         internal bool AreClosedCurves(List<ModelGeometry> geometries)
         {
             if (geometries == null || geometries.Count <= 1) { return false; }
-            int nodeid = geometries[0].GetStartNode();
+            int nodeid = geometries[0].GetStartNodeId();
             if (nodeid < 0) { return true; }
             var closedgeometryCount = (from item in geometries
                                        from _node in item.NodeList.Values
@@ -307,26 +307,26 @@ namespace Csrs.Modeler
             }
             catch (Exception e)
             {
-                MessageHandler.logMessage(e.Message, EnumCategory.Model, EnumPriority.High);
+                Logger.LogMessage(e.Message, EnumCategory.Model, EnumPriority.High);
             }
         }
 
         private void InitializeStrakeList(int geomId)
         {
-            if (!m_strakeList().Keys.Contains(geomId))
+            if (!LongStrakeList.Keys.Contains(geomId))
             {
                 List<LongStrake> strakeList = new List<LongStrake>();
 
-                m_strakeList().Add(geomId, strakeList);
+                LongStrakeList.Add(geomId, strakeList);
             }
         }
 
 
         public void RemoveExistingStrakeByStrakeId(int geomId, int strakeId)
         {
-            if (!m_strakeList().ContainsKey(geomId)) { return; }
+            if (!LongStrakeList.ContainsKey(geomId)) { return; }
             // Only the first strake with a matching id is removed.
-            var strake = m_strakeList()[geomId].Count > 0 ? m_strakeList()[geomId].Where(p => p.EntityId == strakeId).FirstOrDefault() : null;
+            var strake = LongStrakeList[geomId].Count > 0 ? LongStrakeList[geomId].Where(p => p.StrakeId == strakeId).FirstOrDefault() : null;
             if (strake != null)
             {
                 if (m_StrakeLabelManager != null)
@@ -334,14 +334,14 @@ namespace Csrs.Modeler
                     m_StrakeLabelManager.RemoveStrakeLabel(strake);
                 }
                 m_viewPort.Entities.Remove(strake);
-                m_strakeList()[geomId].RemoveAt(m_strakeList()[geomId].IndexOf(strake));
+                LongStrakeList[geomId].RemoveAt(LongStrakeList[geomId].IndexOf(strake));
             }
         }
 
         private void AddStrakeInfo(int geomId, LongStrake _strk, bool longitudinalModeling=true)
         {
-            if (!m_strakeList().ContainsKey(geomId)) { return; }
-            m_strakeList()[geomId].Add(_strk);
+            if (!LongStrakeList.ContainsKey(geomId)) { return; }
+            LongStrakeList[geomId].Add(_strk);
             AddStrakeintoEyeShot(_strk, longitudinalModeling);
         }
         
@@ -353,7 +353,7 @@ namespace Csrs.Modeler
                 _strk.Regen(0.01);
                 // The entity data is the strake's position in the viewport list right after it is
                 // added, so it holds only until entities are removed before it.
-                _strk.SetEntityData(m_viewPort.Entities.Count - 1);
+                _strk.EntityData = m_viewPort.Entities.Count - 1;
                 if (m_StrakeLabelManager != null)
                 {
                     m_StrakeLabelManager.AddStrakeLabel(_strk);
@@ -362,7 +362,7 @@ namespace Csrs.Modeler
             }
             catch (Exception ex)
             {
-                MessageHandler.logMessage("Section Geometry Drawing Strakes - Method Name : AddStrakeintoEyeShot, Exception : " + ex.Message, EnumCategory.Model, EnumPriority.High);
+                Logger.LogMessage("Section Geometry Drawing Strakes - Method Name : AddStrakeintoEyeShot, Exception : " + ex.Message, EnumCategory.Model, EnumPriority.High);
             }
         }
         private void RemoveStrakeFromEyeShot(LongStrake _strk)

@@ -45,7 +45,7 @@ namespace Csrs.Modeler
             {
                 // Collects the node ids of all edges of the geometry, once each, since edges share
                 // end nodes.
-                nodeId = m_geomList[geomId].GeometryNodes.Values.SelectMany(p => { return p; }).Distinct();
+                nodeId = m_geomList[geomId].NodeList.Values.SelectMany(p => { return p; }).Distinct();
             }
             else
             {
@@ -68,7 +68,7 @@ namespace Csrs.Modeler
             // Ids with no node in the node list get no label.
             if(m_nodeList.ContainsKey(_id))
             {
-                var nodLbl = new TextOnly(m_nodeList[_id], _id.ToString(), m_labelFont, System.Drawing.Color.Black);                
+                var nodLbl = new TextOnly(m_nodeList[_id].Position, _id.ToString(), m_labelFont, System.Drawing.Color.Black);                
                 m_viewPort.Labels.Add(nodLbl);
 
                 // The label is always added to the viewport, and is also tracked in m_NodeLabels
@@ -141,12 +141,12 @@ namespace Csrs.Modeler
         internal void RemoveEdge(int geomId, int edgeId, bool bDeleteNode = false)
         {
             ModelGeometry geom = m_geomList[geomId];
-            if (geom.GeometryNodes.ContainsKey(edgeId) == false)
+            if (geom.NodeList.ContainsKey(edgeId) == false)
                 return;
 
             // The first node of the edge is dropped from the candidate list, so only the remaining
             // nodes can be deleted below.
-            var nodeList = geom.GeometryNodes[edgeId].ToList<int>();
+            var nodeList = geom.NodeList[edgeId].ToList<int>();
             if(nodeList.Count > 0)
             {
                 nodeList.RemoveAt(0);
@@ -154,9 +154,9 @@ namespace Csrs.Modeler
             // The connection count is read before the connectivity entry for the edge is removed.
             var iCnt = geom.GetNodeConnectionCount(edgeId);
 
-            if (m_nodeGeomConnectivity.ContainsKey(edgeId))
+            if (m_geomIDMapForEdgeID.ContainsKey(edgeId))
             {
-                m_nodeGeomConnectivity.Remove(edgeId);
+                m_geomIDMapForEdgeID.Remove(edgeId);
              }
            
             // Only nodes that no geometry references any more are deleted, and only when the
@@ -219,25 +219,25 @@ namespace Csrs.Modeler
                 }
             }
             // Remove the Edge to Node Mapping
-            foreach (var _nod in geom.GeometryNodes)
+            foreach (var _nod in geom.NodeList)
             {
-                if (m_nodeGeomConnectivity.ContainsKey(_nod.Key))
+                if (m_geomIDMapForEdgeID.ContainsKey(_nod.Key))
                 {
-                    m_nodeGeomConnectivity.Remove(_nod.Key);
+                    m_geomIDMapForEdgeID.Remove(_nod.Key);
                 }
             }
             // Remove the Longitudinal Strake Entities..
             List<LongStrake> strklst;
             // TryGetValue leaves strklst null when the geometry has no strakes, which the check
             // below handles.
-            m_strkGeomAdjacencyList.TryGetValue(geomId, out strklst);
+            LongStrakeList.TryGetValue(geomId, out strklst);
             if(strklst != null)
             {
                 strklst.ForEach(p =>
                 {
                     m_viewPort.Entities.Remove(p);
                 });
-                m_strkGeomAdjacencyList.Remove(geomId);
+                LongStrakeList.Remove(geomId);
             }
             
             // The geometry is taken out of the list before the viewport and cleared afterwards.
@@ -245,13 +245,13 @@ namespace Csrs.Modeler
             m_geomList.Remove(geomId);
             if (m_viewPort.Entities.Contains(geom))
                 m_viewPort.Entities.Remove(geom);
-            geom.Clear();
+            geom.ClearData();
             geom = null;
             if (m_geomList.Count == 0)
                 this.ClearAllStrakes();
             // Any removal marks the model as changed.
-            if (m_modelerViewModel != null && !m_modelerViewModel.IsDirty)
-                m_modelerViewModel.IsDirty = true;
+            if (m_sectionDataModel != null && !m_sectionDataModel.IsDirty)
+                m_sectionDataModel.IsDirty = true;
         }
         
         /// <summary>
@@ -272,7 +272,7 @@ namespace Csrs.Modeler
             List<int> nodeList = new List<int>();
             // The threshold used below depends on whether this geometry is already registered.
             bool bExistingGeometry = m_geomList.ContainsValue(geometry);
-            foreach (var item in geometry.GeometryNodes)
+            foreach (var item in geometry.NodeList)
             {
                 nodeList.AddRange(GetIndependentNodes(item.Value, bExistingGeometry));
             }
@@ -298,15 +298,15 @@ namespace Csrs.Modeler
         
         private void AssignStrkPtsToDataModel()
         {
-            m_strkGeomAdjacencyList.SelectMany(p => { return p.Value; }).ToList().ForEach(_strk =>
+            LongStrakeList.SelectMany(p => { return p.Value; }).ToList().ForEach(_strk =>
             {
                 var _spts = new List<double>();
                 // Strakes with no matching data model entry are skipped.
-                StrakeModel _strkModel = m_sectionDataModel.Strakes.Find(p => p.LongitudinalId == _strk.ID);
+                StrakeModel _strkModel = m_sectionDataModel.StrakeList.Find(p => p.StrakeID.Value == _strk.StrakeId);
                 if(_strkModel != null)
                 {
                     _spts.ToArray();
-                    _strk.Nodes.ForEach(_nod =>
+                    _strk.StrakePoints.ForEach(_nod =>
                     {
                         // A node id of -1 marks a strake point with no model node. Its position is
                         // relative and is shifted by the start reference position of its geometry.
@@ -318,13 +318,13 @@ namespace Csrs.Modeler
                         }
                         else
                         {
-                            _spts.Add(m_nodeList[_nod.NodeID].Position);
+                            _spts.Add(m_geomList[_nod.GeomID].DistanceAlongCurve(m_nodeList[_nod.NodeID].Position));
                         }
                     });
                     // While a section is loading, the computed positions are not written back, so
                     // the loaded data model stays as read.
                     if(!m_isSectionLoading)
-                        _strkModel.VertScantlings.SPts = _spts.ToArray();
+                        _strkModel.StrakePts.Value = _spts.ToArray();
                 }
             });
         }
@@ -372,7 +372,7 @@ namespace Csrs.Modeler
                     {
                         var _currGeom = m_geomList[_connectedpath[i]];
 
-                        Dictionary<Point3D, int> _currdict = m_geomIDPositionList[_connectedpath[i]].ToDictionary(x => x.Key, x => x.Value);
+                        Dictionary<Point3D, int> _currdict = m_globaleppPositionList[_connectedpath[i]].ToDictionary(x => x.Key, x => x.Value);
 
                         bool blReverGeom = false;
                         bool blPrependList = false;
@@ -427,9 +427,9 @@ namespace Csrs.Modeler
                      }
                      );
                 }
-                else if (_connectedpath.Count == 1 && m_geomIDPositionList.ContainsKey(a))
+                else if (_connectedpath.Count == 1 && m_globaleppPositionList.ContainsKey(a))
                 {                    
-                    _connectedpos = m_geomIDPositionList[a];
+                    _connectedpos = m_globaleppPositionList[a];
                 }
 
                 // A path of one geometry with no stored positions is still added, with an empty

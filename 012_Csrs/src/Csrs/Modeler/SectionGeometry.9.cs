@@ -40,21 +40,21 @@ namespace Csrs.Modeler
             _end = strake.EndPoint;
             bool isFullChip = false;
             // Strake model ids are strings, so the numeric id is compared as text.
-            StrakeModel strakemodel = this.SectionModel.Strakes.Where(str => str.Id.Equals(strake.Id.ToString())).FirstOrDefault();
+            StrakeModel strakemodel = this.m_sectionDataModel.StrakeList.Where(str => str.StrakeID.Value == strake.StrakeId).FirstOrDefault();
             bool _isVerticalStake = false;
             // LCB, stem and Z coaming strakes count as vertical and use the 11 and 12 codes.
-            if (strakemodel != null && (strakemodel.Type == StrakeTypes.LCB
-            || strakemodel.Type == StrakeTypes.Stem
-            || strakemodel.Type == StrakeTypes.ZCoamingWeld
-            || strakemodel.Type == StrakeTypes.ZCoamingCenterline))
+            if (strakemodel != null && (strakemodel.MemberType.Value == StrakeTypes.LCB
+            || strakemodel.MemberType.Value == StrakeTypes.Stem
+            || strakemodel.MemberType.Value == StrakeTypes.ZCoamingWeld
+            || strakemodel.MemberType.Value == StrakeTypes.ZCoamingCenterline))
             {
                 _isVerticalStake = true;
             }
-            if (this.SectionModel.NodeConnectionsList.ContainsKey(strake.Id))
+            if (this.NodeConnectionsList.ContainsKey(strake.StrakeId))
             {
                 // ToList gives a separate list, so later changes to it do not alter the stored
                 // connections.
-                _stiffnerId = this.SectionModel.NodeConnectionsList[(int)strake.Id].ToList();
+                _stiffnerId = this.NodeConnectionsList[(int)strake.StrakeId].ToList();
             }
             else
             {
@@ -80,7 +80,7 @@ namespace Csrs.Modeler
             {
                 isFullChip = true;
             }
-            else if (m_geomList[geomID].Stiffeners.Values.SelectMany(p => p).Any(_stiffner => _stiffner.ConnectStiffeners.Contains(geomID)))
+            else if (m_geomList[geomID].LongStiffList.Values.SelectMany(p => p).Any(_stiffner => _stiffner.ConnectStiffeners.Contains(geomID)))
             {
                 isFullChip = true;
 
@@ -117,7 +117,7 @@ namespace Csrs.Modeler
             Predicate<Point3D> _compDel = _point => Math.Abs(_point.X - strake.EndPoint.X) <= 1
                        && Math.Abs(_point.Y - strake.EndPoint.Y) <= 1 && Math.Abs(_point.Z - strake.EndPoint.Z) <= 1;
 
-            var connectingStiffenerList = _geom.Stiffeners
+            var connectingStiffenerList = _geom.LongStiffList
                                             .SelectMany(items => items.Value, (items, item) => new { items, item })
                                             .Where(t2 => t2.items.Value != null).Select(t2 => t2.item);
 
@@ -126,7 +126,7 @@ namespace Csrs.Modeler
             // keep only the first one added. Strake nodes therefore win over stiffener start
             // points.
             Dictionary<double, Point3D> _strakepts = new Dictionary<double, Point3D>();
-            foreach (StrakeNode point in strake.Nodes)
+            foreach (StrakeNode point in strake.StrakePoints)
             {
                 double st;
                 if (_compDel((Point3D)point))
@@ -158,7 +158,7 @@ namespace Csrs.Modeler
             // Entries found near the end get position 0 except on longitudinal stringers. When the
             // strake has no model entry, no such entries are added.
             if (strakemodel != null &&
-                (strakemodel.Type != StrakeTypes.ILongitudinalStringer))
+                (strakemodel.MemberType.Value != StrakeTypes.ILongitudinalStringer))
             {
                 strksz.ForEach(_item =>
                 {
@@ -231,10 +231,10 @@ namespace Csrs.Modeler
                    && Math.Abs(_point.Y - stiffener.EndPoint.Y) <= 1 && Math.Abs(_point.Z - stiffener.EndPoint.Z) <= 1;
             // Drop the stiffener from every existing connection first, so that remapping the same
             // stiffener does not leave it listed twice or under an old strake.
-            List<int> linkedStrakePoint = this.SectionModel.NodeConnectionsList.Where(_item => _item.Value.Contains((int)stiffener.EntityData)).Select(_item => _item.Key).ToList();
+            List<int> linkedStrakePoint = this.NodeConnectionsList.Where(_item => _item.Value.Contains((int)stiffener.EntityData)).Select(_item => _item.Key).ToList();
             if (linkedStrakePoint != null && linkedStrakePoint.Count > 0)
             {
-                linkedStrakePoint.ForEach(item => this.SectionModel.NodeConnectionsList[item].Remove((int)stiffener.EntityData));
+                linkedStrakePoint.ForEach(item => this.NodeConnectionsList[item].Remove((int)stiffener.EntityData));
             }
 
             List<LongStrake> strakelist = this.LongStrakeList.Where(items => items.Value != null).SelectMany(items => items.Value).ToList();
@@ -245,27 +245,27 @@ namespace Csrs.Modeler
                 LongStrake strke = strakelist.FirstOrDefault(p => _compDel(p.StartPoint) || _compDel1(p.EndPoint));
                 if (strke != null)
                 {
-                    if ((!this.SectionModel.NodeConnectionsList.ContainsKey((int)strke.Id)))
+                    if ((!this.NodeConnectionsList.ContainsKey((int)strke.StrakeId)))
                     {
-                        this.SectionModel.NodeConnectionsList.Add((int)strke.Id, new List<int>());
+                        this.NodeConnectionsList.Add((int)strke.StrakeId, new List<int>());
                     }
-                    this.SectionModel.NodeConnectionsList[(int)strke.Id].Add((int)stiffener.EntityData);
-                    StrakeModel strakemodel = this.SectionModel.Strakes.FirstOrDefault(strk => strk.Id.Equals(strke.Id.ToString()));
+                    this.NodeConnectionsList[(int)strke.StrakeId].Add((int)stiffener.EntityData);
+                    StrakeModel strakemodel = this.m_sectionDataModel.StrakeList.FirstOrDefault(strk => strk.StrakeID.Value == strke.StrakeId);
                     if (strakemodel?.StartStrakeConnectionID?.Count > 0)
                     {
                         // Also link the stiffener to a start-connected strake whose end
                         // connections name this strake. int.Parse throws when an id is not
                         // numeric.
-                        StrakeModel _strakemodel = strakemodel.StartStrakeConnectionID.FirstOrDefault(_strk => _strk.EndStrakeConnectionID.Contains(int.Parse(strakemodel.Id)));
+                        StrakeModel _strakemodel = strakemodel.StartStrakeConnectionID.FirstOrDefault(_strk => _strk.EndStrakeConnectionID.Contains(strakemodel.StrakeID.Value));
                         if (_strakemodel != null)
                         {
-                            if ((!this.SectionModel.NodeConnectionsList.ContainsKey(int.Parse(_strakemodel.Id))))
+                            if ((!this.NodeConnectionsList.ContainsKey(_strakemodel.StrakeID.Value)))
                             {
-                                this.SectionModel.NodeConnectionsList.Add(int.Parse(_strakemodel.Id), new List<int>());
+                                this.NodeConnectionsList.Add(_strakemodel.StrakeID.Value, new List<int>());
                             }
                             // Adding does not check for duplicates; the removal step above is what
                             // keeps each id once.
-                            this.SectionModel.NodeConnectionsList[int.Parse(_strakemodel.Id)].Add((int)stiffener.EntityData);
+                            this.NodeConnectionsList[_strakemodel.StrakeID.Value].Add((int)stiffener.EntityData);
                         }
                     }
                 }

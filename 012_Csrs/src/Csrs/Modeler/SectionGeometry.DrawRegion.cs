@@ -93,24 +93,24 @@ namespace Csrs.Modeler
                             lgTransverseList = lgDeckTransverse.OrderBy(p => p.StartPoint.Z < p.EndPoint.Z ? p.StartPoint.Z : p.EndPoint.Z).ToList().FindAll(state.HasSameTypeAsFirstGirder).ToList();
                         }
                     }
-                    lgDiaphramList = frameStrakeList.FindAll(p => p.StrakeType == StrakeTypes.Diaphragm || p.StrakeType == StrakeTypes.Girder).ToList();
+                    lgDiaphramList = frameStrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Diaphragm || p.MemberType.Value == StrakeTypes.Girder).ToList();
 
                     ////// outer strakes 
-                    outerStripList = frameStrakeList.FindAll(p => p.StrakeType == StrakeTypes.OuterBottomPanel).ToList();
+                    outerStripList = frameStrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.OuterBottomPanel).ToList();
 
                     // Checks run in order: PD without SD takes the first branch even if BHD or
                     // Side is also present; BHD or Side reaches the second branch only without PD;
                     // everything else, including a null region list, falls to the generic branch.
-                    if (sectionModel.CompartmentRegion != null && sectionModel.CompartmentRegion.Contains(EnumCompartmentRegion.PD) && !sectionModel.CompartmentRegion.Contains(EnumCompartmentRegion.SD))
+                    if (sectionModel.CurrentSectionRegionList != null && sectionModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.PD) && !sectionModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.SD))
                     {
                         if (lgDeckTransverse.Count > 0)
                             DrawTransverseBulkHead(state._firstClGirderStrake, lgTransverseList, lgSuperTransverseList, lgDeckTransverse, lgDiaphramList, outerStripList, maxGirderDeckTransverse);
 
                         DrawBulkhead(shipType, frameStrakeList, m_maxYOfSection, m_maxZOfSection, lgDiaphramList, lgDeckLongitudinal, EnumCompartmentRegion.PD);
                     }
-                    else if (sectionModel.CompartmentRegion != null
-                        && (sectionModel.CompartmentRegion.Contains(EnumCompartmentRegion.BHD) || sectionModel.CompartmentRegion.Contains(EnumCompartmentRegion.Side))
-                        && !sectionModel.CompartmentRegion.Contains(EnumCompartmentRegion.PD))
+                    else if (sectionModel.CurrentSectionRegionList != null
+                        && (sectionModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.BHD) || sectionModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Side))
+                        && !sectionModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.PD))
                     {
                         DrawBulkhead(shipType, frameStrakeList, m_maxYOfSection, m_maxZOfSection, lgDiaphramList, lgDeckLongitudinal, EnumCompartmentRegion.BHD);
                     }

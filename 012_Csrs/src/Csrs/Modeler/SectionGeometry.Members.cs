@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using devDept.Geometry;
 
@@ -14,14 +16,63 @@ namespace Csrs.Modeler
         internal static double SymbolScale { get; set; } = 50;
         internal static double GetLength() => SymbolScale;
 
-        /// <summary>
-        /// Marks the section model changed: its end-point positions and compartments are to be
-        /// generated again. (Interim: SectionGeometry.16 holds the full form and is not built yet.)
-        /// </summary>
-        internal void SetSectionModified(SectionModification modificationFlag = SectionModification.None)
+        /// <summary>A junction point of the section and, per side, the geometries meeting there.</summary>
+        internal class StrakePoint
         {
-            if (m_sectionDataModel != null && modificationFlag != SectionModification.None)
-                m_sectionDataModel.EppRegen = m_sectionDataModel.CompartmentRegen = true;
+            internal Point3D Node { get; set; }
+            internal Dictionary<int, List<int>> DictSides { get; } = new Dictionary<int, List<int>>();
+        }
+
+        /// <summary>The junction points of the section, by node id.</summary>
+        internal Dictionary<int, StrakePoint> strakePointDictionary { get; } = new Dictionary<int, StrakePoint>();
+
+        /// <summary>Ids of the geometries built on the node.</summary>
+        internal List<int> GetGeometryIdsOfNode(int nodeId) =>
+            m_geomList.Where(g => g.Value.NodeList.Values.Any(n => n.Contains(nodeId))).Select(g => g.Key).ToList();
+
+        /// <summary>Takes every drawn strake off the view.</summary>
+        internal void ClearAllStrakes()
+        {
+            foreach (LongStrake strake in LongStrakeList.Values.SelectMany(p => p))
+            {
+                m_StrakeLabelManager?.RemoveStrakeLabel(strake);
+                m_viewPort.Entities.Remove(strake);
+            }
+            LongStrakeList.Clear();
+        }
+
+        /// <summary>The end-point positions along each chain of connected geometries, by chain.</summary>
+        private readonly Dictionary<int, Dictionary<Point3D, int>> m_positionList = new Dictionary<int, Dictionary<Point3D, int>>();
+
+        /// <summary>Adds the number of positions along the chain to the count of attached points.</summary>
+        private void ColectDownConnection(int pathId, ref int attachedCount)
+        {
+            if (m_positionList.ContainsKey(pathId))
+                attachedCount += m_positionList[pathId].Count;
+        }
+
+        private DesignContext m_designContext;
+
+        /// <summary>What the view shows of this section.</summary>
+        private DesignContext GetCurrentDesignContext() => m_designContext ?? (m_designContext = new DesignContext(this));
+
+        /// <summary>Hides every label, so a display mode shows only the labels its own conditions allow.</summary>
+        private void ResetLabelLayers()
+        {
+            m_StrakeLabelManager?.ShowLabel(false);
+            m_StiffenerLabelManager?.ShowLabel(false);
+            m_NodeLabelManager?.ShowLabel(false);
+            m_EPPLabelManager?.ShowLabel(false);
+            m_CompartmentLabelManager?.ShowLabel(false);
+        }
+
+        /// <summary>Shows the labels of the nodes that geometries are built on.</summary>
+        private void AttachGeometryNodes(INodeLabelManager nodeLabelManager)
+        {
+            if (nodeLabelManager == null)
+                return;
+            foreach (int nodeId in m_geomList.Values.SelectMany(g => g.NodeList.Values.SelectMany(n => n)).Distinct())
+                nodeLabelManager.ShowAttachedGeomLabel(nodeId, true);
         }
 
         /// <summary>Refreshes what is shown at a moved node (its label).</summary>

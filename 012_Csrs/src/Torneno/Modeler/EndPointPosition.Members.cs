@@ -9,5 +9,7 @@ namespace Csrs.Modeler
         internal bool IsWeldColorRequired { get; set; }
         /// <summary>The ids whose colours the position is drawn in.</summary>
         internal List<int> LineColors { get; } = new List<int>();
+        /// <summary>Number of seams on the position (the seam marks are Seam's, which is not built, so none are counted).</summary>
+        internal int NoofSeam { get; set; }
     }
 }

@@ -16,5 +16,14 @@ namespace Csrs.Modeler
 
         /// <summary>True unless the strake lies on the centreline.</summary>
         internal bool IsOutboard() => !(StartPoint.Y == 0 && EndPoint.Y == 0);
+
+        /// <summary>The ids of the geometries the strake is joined to.</summary>
+        internal List<int> ConnectStrakes { get; } = new List<int>();
+
+        /// <summary>The strake runs against the direction of its geometry.</summary>
+        internal bool IsReversed { get; set; }
+
+        /// <summary>The strake ends where its geometry ends (the strakes cover the whole geometry).</summary>
+        internal bool IsValid { get; set; }
     }
 }

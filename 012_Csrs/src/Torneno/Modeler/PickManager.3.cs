@@ -11,7 +11,6 @@ using System.Drawing;
 using Microsoft.Practices.Prism.UnityExtensions;
 using System.Windows;
 using System.Windows.Media;
-using LabelStyle = devDept.Eyeshot.Labels.LabelStyle;
 using Csrs.Common.EventAggregator;
 using System.Linq;
 using Csrs.DataModel.Entities;
@@ -19,7 +18,6 @@ using Colors = System.Windows.Media.Colors;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Media.Media3D;
 using Csrs.Modeler.Utilities;
-using Csrs.Modeler.Sketcher;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities;
 using System.Windows.Threading;
@@ -56,19 +54,19 @@ namespace Csrs.Modeler
                     }
                     else
                     {
-                        OpenMessageBox("", MessageManager.GetMessage("G00068"));
+                        OpenMessageBox("", Csrs.Resources.Errors.ResourceManager.GetString("G00068"));
                         SetDisplayMode(DisplayModeType.GeometryMode);
                     }
                 }
                 else
                 {
-                    OpenMessageBox("", MessageManager.GetMessage("G00285"));
+                    OpenMessageBox("", Csrs.Resources.Errors.ResourceManager.GetString("G00285"));
                     SetDisplayMode(DisplayModeType.GeometryMode);
                 }
             }
             catch (Exception ex)
             {
-                log.Error(new LogEntry(MessageManager.GetMessage("M0029"), ex.Message));
+                log.Error(new LogEntry(Csrs.Resources.Errors.ResourceManager.GetString("M0029"), ex.Message));
             }
             // Selection mode is reset after both success and failure, including after the radius
             // dialog closes.
@@ -191,7 +189,7 @@ namespace Csrs.Modeler
                     messageID = "GE00226";
                 }
 
-                OpenMessageBox(heading, MessageManager.GetMessage(messageID));
+                OpenMessageBox(heading, Csrs.Resources.Errors.ResourceManager.GetString(messageID));
                 ReColorPickedEntity(m_pickList, false);
                 m_pickList.Clear();
                 m_selGeometry.ShowPointInRed(false);

@@ -14,7 +14,6 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Events;
-using PMComponents = Csrs.DataModelEntities.Extensions.PropertyManagerComponentsExtensions.PMComponents;
 
 namespace Csrs.Modeler
 {

@@ -15,6 +15,8 @@ using Csrs.CustomControls;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Interop;
 using Csrs.Common.Constants;
+using Line = devDept.Eyeshot.Entities.Line;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 {

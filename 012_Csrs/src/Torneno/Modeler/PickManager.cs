@@ -33,7 +33,7 @@ namespace Csrs.Modeler
 
         [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         internal static extern IntPtr LoadImage(IntPtr hinst, string lpszName, uint uType, int cxDesired, int cyDesired, uint fuLoad);
-        TornenoHullGirderCadEventsArgs m_TornenoHullGirdercadEventArgs;
+        CsrsHullGirderCadEventsArgs m_TornenoHullGirdercadEventArgs;
         // Identifies a cursor.
         private const int IMAGE_CURSOR = 2;
 
@@ -538,11 +538,11 @@ namespace Csrs.Modeler
         {
             // A new args object is made for each publish, so subscribers never see it change after
             // it is sent.
-            m_TornenoHullGirdercadEventArgs = new TornenoHullGirderCadEventsArgs();
+            m_TornenoHullGirdercadEventArgs = new CsrsHullGirderCadEventsArgs();
             m_TornenoHullGirdercadEventArgs.IsNotSelected = _IsNotSelected;
             m_TornenoHullGirdercadEventArgs.EntTag = _ent_index;
             m_TornenoHullGirdercadEventArgs.Isctrlplusclick = _ctrlplusclick;
-            this.EventAggregator.GetEvent<TornenoHullGirderCadEvents>().Publish(m_TornenoHullGirdercadEventArgs);
+            this.EventAggregator.GetEvent<CsrsHullGirderCadEvents>().Publish(m_TornenoHullGirdercadEventArgs);
 
         }
         

@@ -6,10 +6,11 @@ using System;
 using System.Collections.Generic;
 using devDept.Eyeshot.Entities;
 using System.Linq;
-using ThicknessHistoryEntities = CorrosionEntities.ThicknessHistoryEntities;
 using devDept.Graphics;
 using System.Drawing;
 using System.Data;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {
@@ -35,13 +36,13 @@ namespace Csrs.Modeler
                 // Flattens every strake group into one list; later steps match entries in it by
                 // StrakeID.
                 List<LongStrake> allStrakesListInCurrentSection =
-    m_sectionsStrakeDictionary.SelectMany(x => x.Value).ToList(); //Please use the already grouped dictionary
+    LongStrakeList.SelectMany(x => x.Value).ToList(); //Please use the already grouped dictionary
 
                 // SelectMany followed by ToList never returns null, so an empty strake list does
                 // not reach this branch and the run goes on.
                 if (allStrakesListInCurrentSection == null)
                 {
-                    LoggerClass.Instance.LogInfo("SetStrakeListToSplit - Strake List empty", EnumCategory.Application, EnumPriority.Critical);
+                    Logger.Instance.LogInfo("SetStrakeListToSplit - Strake List empty", EnumCategory.Application, EnumPriority.Critical);
                     return;
                 }
 
@@ -52,7 +53,7 @@ namespace Csrs.Modeler
                 double topZMaxZDK = maxZDK + 500;
                 List<StrakeModel> doubleBottomBhdStrakes = null;
 
-                doubleBottomBhdStrakes = section.StrakeModelList
+                doubleBottomBhdStrakes = section.StrakeList
 .Where(p => p.StrakeInfo.StrakeType == Common.CommonEntities.Enumeration.StrakeTypes.BottomHorizontalBHD)
 .ToList();
 
@@ -64,7 +65,7 @@ namespace Csrs.Modeler
                 if (doubleBottomBhdStrakes != null && doubleBottomBhdStrakes.Count() > 0)
                 {
                     bottomLimitZ = allStrakesListInCurrentSection
-                        .Join(doubleBottomBhdStrakes, a => a.StrakeID, b => b.StrakeTableInfo.StrakeId, (a, b) => a)
+                        .Join(doubleBottomBhdStrakes, a => a.StrakeId, b => b.StrakeTableInfo.StrakeId, (a, b) => a)
                         .ToList()
                         .SelectMany(p => p.Vertices)
                         .Select(a => a.Z)
@@ -85,11 +86,11 @@ namespace Csrs.Modeler
                 // means the strake was not split and takes its own region.
                 foreach (var st in allStrakesListInCurrentSection)
                 {
-                    st.Children.Clear();
-                    st.Children.Add(st);
+                    st.SubStrakes.Clear();
+                    st.SubStrakes.Add(st);
                 }
 
-                foreach (var pt in section.StrakeModelList)
+                foreach (var pt in section.StrakeList)
                 {
                     try
                     {
@@ -112,13 +113,13 @@ namespace Csrs.Modeler
                             pt.CorrosionSubstrakes.Clear();
                         }
 
-                        var item = (allStrakesListInCurrentSection.Where(p => p.StrakeID == pt.StrakeTableInfo.StrakeId)?.FirstOrDefault());
+                        var item = (allStrakesListInCurrentSection.Where(p => p.StrakeId == pt.StrakeTableInfo.StrakeId)?.FirstOrDefault());
 
 
                     }
                     catch (Exception ex)
                     {
-                        LoggerClass.Instance.LogException("Corrosion Substrake split failed for strakemodel in section's StrakeList in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
+                        Logger.Instance.LogException("Corrosion Substrake split failed for strakemodel in section's StrakeList in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
                     }
 
                 }
@@ -151,7 +152,7 @@ namespace Csrs.Modeler
                     }
                     catch (Exception ex)
                     {
-                        LoggerClass.Instance.LogException("Corrosion Substrake split failed for strake shared by compartment in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
+                        Logger.Instance.LogException("Corrosion Substrake split failed for strake shared by compartment in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
                     }
                 }
 
@@ -203,19 +204,19 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                 {
                     if (GetIntersectionDetails(item, this.m_3mPolgon) >= 0)
                     {
-                        lstCompStrake.Add(item.StrakeID);
+                        lstCompStrake.Add(item.StrakeId);
                     }
                     else if (GetContainmentDetails(item, this.m_3mPolgon) >= 0)
                     {
-                        lstCompStrakeWitholdThk.Add(item.StrakeID);
+                        lstCompStrakeWitholdThk.Add(item.StrakeId);
                     }
                     if (GetIntersectionDetails(item, this.m_1_3Polgon) >= 0)
                     {
-                        compStrkCountOnTop.Add(item.StrakeID);
+                        compStrkCountOnTop.Add(item.StrakeId);
                     }
                     else if (GetContainmentDetails(item, this.m_1_3Polgon) >= 0)
                     {
-                        compStrkCountOnTopwithOutThk.Add(item.StrakeID);
+                        compStrkCountOnTopwithOutThk.Add(item.StrakeId);
                     }
                 }
 
@@ -236,7 +237,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                 }
                 catch (Exception ex)
                 {
-                    LoggerClass.Instance.LogException("Get2DSize failed as Tsc and Tbal are same", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
+                    Logger.Instance.LogException("Get2DSize failed as Tsc and Tbal are same", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
                     return;
                 }
 
@@ -269,7 +270,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                     try
                     {
                         var strake = m_viewPort.Entities[id] as LongStrake;
-                        var longSubstake = allLongitudinalBhd.Where(a => a.StrakeTableInfo.StrakeId == strake.StrakeID);
+                        var longSubstake = allLongitudinalBhd.Where(a => a.StrakeTableInfo.StrakeId == strake.StrakeId);
                         if (longSubstake.Count() > 0)
                         {
                             strake.StrakeRegion = StrakeRegions.LongitudinalBhd;
@@ -277,7 +278,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                     }
                     catch (Exception ex)
                     {
-                        LoggerClass.Instance.LogException("Corrosion Substrake split failed for Strake Id Enclosed in tscBal in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
+                        Logger.Instance.LogException("Corrosion Substrake split failed for Strake Id Enclosed in tscBal in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
                         return;
                     }
                 }
@@ -289,14 +290,14 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                 SetTopSubstrakeinformation(compStrkCountOnTop, canvasYSS, allStrakesListInCurrentSection.Count,
                     lstCompStrakeWitholdThk);
 
-                LoggerClass.Instance.LogInfo("Corrosion Sub strake Started ", EnumCategory.Model, EnumPriority.Medium);
+                Logger.Instance.LogInfo("Corrosion Sub strake Started ", EnumCategory.Model, EnumPriority.Medium);
                 LongStrake eyeshotStrk;
                 foreach (var item in strakes)
                 {
                     eyeshotStrk = (item as LongStrake);
                     // FirstOrDefault can return null when no model matches. The access that
                     // follows would then throw, and the outer handler would end the run.
-                    var strakemodel = m_sectionDataModel.StrakeModelList.Where(p => p.StrakeTableInfo.StrakeId == eyeshotStrk.StrakeID)
+                    var strakemodel = m_sectionDataModel.StrakeList.Where(p => p.StrakeTableInfo.StrakeId == eyeshotStrk.StrakeId)
                              .FirstOrDefault();
                     if (strakemodel.CorrosionSubstrakes == null)
                     {
@@ -305,19 +306,19 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                     // A strake that was not split keeps its own region on its model. A split
                     // strake has itself removed from its children so that only the pieces become
                     // sub-strakes.
-                    if (eyeshotStrk.Children.Count < 2)
+                    if (eyeshotStrk.SubStrakes.Count < 2)
                     {
                         strakemodel.SubstrakeInfo.Region = eyeshotStrk.StrakeRegion;
-                        LoggerClass.Instance.LogInfo(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t strake Region = {2}\n",
+                        Logger.Instance.LogInfo(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t strake Region = {2}\n",
                             strakemodel.StrakeTableInfo.StrakeId, strakemodel.StrakeDisplayInfo.StrakeName, strakemodel.SubstrakeInfo.Region), EnumCategory.Model, Common.CommonEntities.Enumeration.EnumPriority.Medium);
                     }
                     else
                     {
-                        if (eyeshotStrk.Children.Contains(eyeshotStrk))
+                        if (eyeshotStrk.SubStrakes.Contains(eyeshotStrk))
                         {
-                            eyeshotStrk.Children.Remove(eyeshotStrk);
+                            eyeshotStrk.SubStrakes.Remove(eyeshotStrk);
                         }
-                        foreach (var longStk in eyeshotStrk.Children)
+                        foreach (var longStk in eyeshotStrk.SubStrakes)
                         {
                             try
                             {
@@ -354,13 +355,13 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                                     }
 
 
-                                    LoggerClass.Instance.LogInfo(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t Substrake ID = {2}\t, substrake Region = {3}\n",
+                                    Logger.Instance.LogInfo(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t Substrake ID = {2}\t, substrake Region = {3}\n",
                                        new object[] { strakemodel.StrakeTableInfo.StrakeId, strakemodel.StrakeDisplayInfo.StrakeName, substrakeEnti.StrakeTableInfo.StrakeId, substrakeEnti.SubstrakeInfo.Region }), EnumCategory.Model, Common.CommonEntities.Enumeration.EnumPriority.Medium);
                                 }
                             }
                             catch (Exception ex)
                             {
-                                LoggerClass.Instance.LogException("Corrosion substrake split failed for longstrake in eyeshot strake's substrakes in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
+                                Logger.Instance.LogException("Corrosion substrake split failed for longstrake in eyeshot strake's substrakes in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Critical);
                             }
                         }
                     }
@@ -372,7 +373,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                 }
 
 
-                LoggerClass.Instance.LogInfo("Corrosion Sub strake ended", EnumCategory.Model, EnumPriority.Medium);
+                Logger.Instance.LogInfo("Corrosion Sub strake ended", EnumCategory.Model, EnumPriority.Medium);
 
                 m_viewPort.Layers[selectedStrakeLayerPositionDB].Visible = visibility;
 
@@ -383,7 +384,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
             }
             catch (Exception ex)
             {
-                LoggerClass.Instance.LogException("Corrosion sub strake split failed in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                Logger.Instance.LogException("Corrosion sub strake split failed in SetStrakeListToSplit", ex, EnumCategory.Application, Common.CommonEntities.Enumeration.EnumPriority.Medium);
             }
 
 

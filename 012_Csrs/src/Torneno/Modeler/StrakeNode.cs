@@ -7,7 +7,7 @@ namespace Csrs.Modeler
     /// <summary>
     /// A point on a strake that also holds an id and connection flags and angles keyed by string.
     /// </summary>
-    internal class StrakeNode : Point3D
+    internal partial class StrakeNode : Point3D
     {
         /// <summary>
         /// Unique Id for each Node

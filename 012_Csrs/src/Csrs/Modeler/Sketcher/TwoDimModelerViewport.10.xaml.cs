@@ -16,10 +16,11 @@ using Csrs.DataModel.Entities;
 using Csrs.Modeler.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Threading;
-using XPP = Csrs.Common.StructuralObjects.ExtremePoints;
 using System.Security.Policy;
 using System.Windows.Automation;
 using Csrs.Modeler.Enum;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

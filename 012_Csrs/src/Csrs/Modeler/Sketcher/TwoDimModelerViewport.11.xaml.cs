@@ -16,6 +16,7 @@ using Point = System.Drawing.Point;
 using Csrs.Common.CommonEntities.Enumeration;
 using Color = System.Drawing.Color;
 using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -3,7 +3,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Geometry;
 using Csrs.Modeler.Interfaces;
-using Csrs.Modeler.Report;
 using Csrs.Modeler.Ruler;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;

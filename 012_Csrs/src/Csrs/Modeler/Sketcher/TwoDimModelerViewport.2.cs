@@ -22,7 +22,6 @@ using System.Windows.Threading;
 using System.Drawing;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
-using Node = devDept.Eyeshot.Entities.Node;
 using Controls = System.Windows.Controls;
 using Point3D = devDept.Geometry.Point3D;
 

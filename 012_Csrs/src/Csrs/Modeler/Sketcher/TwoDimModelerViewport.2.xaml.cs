@@ -14,6 +14,7 @@ using Csrs.Resources;
 using System.Drawing;
 using System.Linq;
 using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

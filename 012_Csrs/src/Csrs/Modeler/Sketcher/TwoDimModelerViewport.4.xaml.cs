@@ -21,6 +21,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -11,6 +11,9 @@ using Csrs.Common;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Constants;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler.Sketcher
 {

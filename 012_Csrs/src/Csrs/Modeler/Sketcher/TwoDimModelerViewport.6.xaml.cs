@@ -19,6 +19,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using System.Drawing;
 using Color = System.Drawing.Color;
 using System.Windows.Interop;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler.Sketcher
 {

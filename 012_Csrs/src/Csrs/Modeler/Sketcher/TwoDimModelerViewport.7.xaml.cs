@@ -16,15 +16,10 @@ using Csrs.Common.CommonEntities;
 using Point2D = devDept.Geometry.Point2D;
 using Point3D = devDept.Geometry.Point3D;
 using Text = devDept.Eyeshot.Entities.Text;
-using Polyline = devDept.Eyeshot.Entities.Polyline;
 using Arc = devDept.Eyeshot.Entities.Arc;
 using Circle = devDept.Eyeshot.Entities.Circle;
-using Ellipse = devDept.Eyeshot.Entities.Ellipse;
-using IGES = devDept.Eyeshot.Translators.IGES;
-using CsrsPenPalette = Csrs.Common.SectionManagementEntities.CsrsPenPalette;
 using Csrs.DataModel;
 using Csrs.Modeler.Constants;
-using System.Text.RegularExpressions;
 
 
 

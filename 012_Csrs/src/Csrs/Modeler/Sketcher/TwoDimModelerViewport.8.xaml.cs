@@ -18,6 +18,7 @@ using System.Windows.Controls;
 using System.Drawing;
 using Csrs.Modeler.Interfaces;
 using Csrs.DataModel;
+using Point3D = devDept.Geometry.Point3D;
 
 
 namespace Csrs.Modeler.Sketcher

@@ -2,6 +2,7 @@ using Csrs.Common.Constants;
 using Csrs.DataModelEntities;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
@@ -14,6 +15,7 @@ using System.Windows.Threading;
 using Point3D = devDept.Geometry.Point3D;
 using UserControl = System.Windows.Controls.UserControl;
 using Csrs.Modeler.Interfaces;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
@@ -138,7 +140,7 @@ namespace Csrs.Modeler.Sketcher
             m_pickAnalyser.HighlightSelectedLongSegments(segmentIds, displayModeType, defSegmentIds);
             ResetSelection(false);
         }
-        void ISketcher.SetSelectedModule(Csrs.Common.EnumModules selectedModule)
+        void ISketcher.SetSelectedModule(EnumModules selectedModule)
         {
             m_pickAnalyser.SetSelectedModule(selectedModule);
         }

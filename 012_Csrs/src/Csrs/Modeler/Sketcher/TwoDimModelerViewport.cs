@@ -10,6 +10,7 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Interfaces;
 using devDept.Graphics;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler.Sketcher
 {

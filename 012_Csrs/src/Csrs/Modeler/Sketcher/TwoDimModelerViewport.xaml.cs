@@ -31,8 +31,14 @@ namespace Csrs.Modeler.Sketcher
     using System.ComponentModel.Design;
     using Point3D = devDept.Geometry.Point3D;
     using Line = devDept.Eyeshot.Entities.Line;
+    using Arc = devDept.Eyeshot.Entities.Arc;
 
     #endregion
+
+    /// <summary>
+    /// Redraws the view for one display mode (the flag is the retain-UI flag SetDisplayMode passes).
+    /// </summary>
+    internal delegate void DisplayDelegate(bool isUiRetaining);
 
     /// <summary>
     /// designer window control for representing Original design as well as LA design

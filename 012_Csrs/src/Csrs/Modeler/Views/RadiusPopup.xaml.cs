@@ -1,0 +1,42 @@
+using System.Windows;
+
+namespace Csrs.Modeler
+{
+    /// <summary>
+    /// Asks for the fillet radius: the menu holds the radius box and the accept, flip and decline
+    /// buttons, whose clicks the pick manager and the fillet operation handle.
+    /// </summary>
+    public partial class RadiusPopup : Window
+    {
+        public RadiusPopup()
+        {
+            InitializeComponent();
+        }
+
+        public event RoutedEventHandler AcceptClick;
+
+        public event RoutedEventHandler DeclineClick;
+
+        public event RoutedEventHandler FlipClick;
+
+        /// <summary>Opens or closes the fillet menu.</summary>
+        public bool IsFilletMenuOpen
+        {
+            get { return FilletMenu.IsOpen; }
+            set { FilletMenu.IsOpen = value; }
+        }
+
+        /// <summary>The fillet operation's name for <see cref="IsFilletMenuOpen"/>.</summary>
+        public bool IsOpen
+        {
+            get { return IsFilletMenuOpen; }
+            set { IsFilletMenuOpen = value; }
+        }
+
+        private void AcceptButton_Click(object sender, RoutedEventArgs e) => AcceptClick?.Invoke(sender, e);
+
+        private void DeclineButton_Click(object sender, RoutedEventArgs e) => DeclineClick?.Invoke(sender, e);
+
+        private void FlipButton_Click(object sender, RoutedEventArgs e) => FlipClick?.Invoke(sender, e);
+    }
+}
