@@ -59,6 +59,12 @@ namespace Csrs.Common
             }
         }
 
+        /// <summary>
+        /// Design load scenario or loading condition of the series, the legend title
+        /// LegendTitleParameterConverter (022) shows.
+        /// </summary>
+        public string ScenarioName { get; set; }
+
         public void RaisePropertyChanged(string propertyName)
         {
             // The null-conditional call makes raising harmless when nothing has subscribed.

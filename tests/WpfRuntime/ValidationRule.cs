@@ -1,6 +1,6 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
-// FrameworkElement, IValueConverter) that the tested classes derive from or name; loaded under
-// Mono in place of PresentationFramework.
+// FrameworkElement, IValueConverter, IMultiValueConverter, Binding.DoNothing) that the tested
+// classes derive from or name; loaded under Mono in place of PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -44,5 +44,18 @@ namespace System.Windows.Data
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);
 
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
+    }
+
+    public interface IMultiValueConverter
+    {
+        object Convert(object[] values, Type targetType, object parameter, CultureInfo culture);
+
+        object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture);
+    }
+
+    public class Binding
+    {
+        /// <summary>The converters' "leave the target as it is" answer.</summary>
+        public static readonly object DoNothing = new object();
     }
 }

@@ -175,6 +175,13 @@ namespace Csrs.Common.Services
         /// </summary>
         public static bool IsRoundIng { get; set; }
 
+        /// <summary>
+        /// Case details and current draft of the session (022 FreeBoardTypeToIndex reads them).
+        /// </summary>
+        public static Csrs.AutoLoadingWD.AutoLoadingJsonModels.CaseDetailJsonModel _caseDetailJsonModel = new Csrs.AutoLoadingWD.AutoLoadingJsonModels.CaseDetailJsonModel();
+
+        public static Csrs.AutoLoadingWD.AutoLoadingJsonModels.DraftData _draftData = new Csrs.AutoLoadingWD.AutoLoadingJsonModels.DraftData();
+
         public static byte[] SerializeToBinary(object value)
         {
             using (var stream = new MemoryStream())

@@ -65,6 +65,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VOID_SPACE,
         WATER,
         WFD_EMPTY_TANK,
-        Frame
+        Frame,
+        // Member the 022 converter shows as empty.
+        Undefined
     }
 }

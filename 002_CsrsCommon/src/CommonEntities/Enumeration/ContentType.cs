@@ -154,6 +154,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Water,
         [Localize("None")]
-        CofferDam
+        CofferDam,
+        // Member the 022 converter shows as empty.
+        [Localize("None")]
+        NotApplicable
     }
 }

@@ -36,6 +36,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         None,
         // Members the data-model entities use.
-        WATER
+        WATER,
+        // Member the 022 converter shows as empty.
+        NotApplicable
     }
 }

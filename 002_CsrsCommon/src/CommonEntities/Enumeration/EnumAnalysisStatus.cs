@@ -13,6 +13,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CalculationError,
 
         // Not applicable
-        NA
+        NA,
+        // Members the 022 status converter maps.
+        OK,
+        NOK,
+        Marginal,
+        NotAvailable
     }
 }

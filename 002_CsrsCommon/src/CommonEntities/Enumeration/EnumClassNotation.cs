@@ -71,6 +71,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         GRAB,
         [Localize("None")]
-        GRAB_X
+        GRAB_X,
+        // Members the 022 converters map.
+        [Localize("None")]
+        B,
+        [Localize("None")]
+        BP,
+        [Localize("None")]
+        BT
     }
 }

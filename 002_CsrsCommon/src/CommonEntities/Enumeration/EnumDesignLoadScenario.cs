@@ -132,6 +132,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         DesignLoadScenario2,
         [Localize("None")]
-        DesignLoadScenario1
+        DesignLoadScenario1,
+        // Members the 022 radio-button converter maps.
+        [Localize("None")]
+        Seagoing,
+        [Localize("None")]
+        HAT,
+        [Localize("None")]
+        FAS,
+        [Localize("None")]
+        FAH
     }
 }

@@ -67,6 +67,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TextBox = textbox,
         Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED
+        UserDefined = USERDEFINED,
+        // Members the 022 font colour converters map.
+        NA,
+        NC,
+        IE,
+        LM,
+        IS
     }
 }

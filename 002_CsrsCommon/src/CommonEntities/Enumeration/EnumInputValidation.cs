@@ -17,7 +17,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ShearEfficiency,
         EndConnectionPSM,
         EndConnectionPSMPlus1,
-        FrameSystem
+        FrameSystem,
+        // Members the 022 validation converter lists.
+        NotApplicable,
+        IsLessThanOne,
+        IsLessThanZero,
+        IsGreaterThanZero,
+        IsGreaterThanOne,
+        IsAlphabet,
+        IsMasterSheetDisabled
     }
 
     /// <summary>

@@ -25,6 +25,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         TropicalFreeboard,
         [Localize("None")]
-        SouthDryCargoFreeboard
+        SouthDryCargoFreeboard,
+        // Members FreeBoardTypeToIndex (022) lists.
+        [Localize("None")]
+        WNA,
+        [Localize("None")]
+        WNIA,
+        [Localize("None")]
+        T,
+        [Localize("None")]
+        SDC,
+        [Localize("None")]
+        SDCW,
+        [Localize("None")]
+        SDCML,
+        [Localize("None")]
+        SDCsR
     }
 }

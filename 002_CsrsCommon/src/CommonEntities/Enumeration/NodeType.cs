@@ -15,6 +15,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ZIntersection,
 
         [Localize("ExistingNode")]
-        ExistingNode
+        ExistingNode,
+        // Members the 022 font colour converter maps.
+        [Localize("None")]
+        Root,
+        [Localize("None")]
+        XLcgNode,
+        [Localize("None")]
+        YLcgNode,
+        [Localize("None")]
+        ZLcbNode
     }
 }

@@ -87,6 +87,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         OilTanker,
         [Localize("None")]
-        OreCarrier
+        OreCarrier,
+        // Members the 022 converters map.
+        [Localize("None")]
+        Tanker,
+        [Localize("None")]
+        LPGCarrier
     }
 }

@@ -75,7 +75,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UnderWater,
         Bending_Moment,
         M,
-        pms
+        pms,
+        // Members the 022 converters map.
+        MS,
+        EC
     }
 
     public enum AxisOrientation
@@ -165,7 +168,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         IndependentTank,
         Others,
         // Members the data-model entities use.
-        NSHELL
+        NSHELL,
+        // Member the 022 converter shows as no selection.
+        Mid
     }
 
     public enum BulkHeadType
@@ -261,7 +266,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NonWallSide,
         CenterLineBulkhead,
         // Members the data-model entities use.
-        NotApplicable
+        NotApplicable,
+        // Members the 022 converter maps.
+        CL,
+        Inline,
+        NotInline
     }
 
     public enum ConstraintType
@@ -353,7 +362,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CENTRE,
         Port,
         Starboard,
-        Center
+        Center,
+        // Member the 022 converter shows as empty.
+        NotApplicable
     }
 
     public enum BracketProfileType
@@ -361,7 +372,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SymmetricalFace,
         AsymmetricalFace,
         SymmetricalFlange,
-        AsymmetricalFlange
+        AsymmetricalFlange,
+        // Members the 022 converter maps.
+        A,
+        B,
+        C,
+        D
     }
 
     public enum BWEMethodType
@@ -376,7 +392,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ByManual,
         USE_BULK_FORMULAS,
         TriAngular,
-        PLATING_NEWMIST
+        PLATING_NEWMIST,
+        // Member the 022 converter shows as empty.
+        NoneIndex
     }
 
     public enum BCLoadingManual

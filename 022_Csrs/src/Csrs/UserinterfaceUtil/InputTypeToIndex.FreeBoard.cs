@@ -1,7 +1,7 @@
 using App.GlobalFunctions;
 using Csrs.AutoLoadingWD.AutoLoadingJsonModels;
 using Csrs.Common.CommonEntities.Enumeration;
-using static Csrs.Common.CommonEntities.CommonService;
+using static Csrs.Common.Services.CommonService;
 using System;
 using System.Globalization;
 using System.Windows;
