@@ -361,6 +361,23 @@ namespace Csrs.Common{
 
             return null;
         }
+
+        /// <summary>
+        /// Task names of a module's views that apply to the current ship type, in table order
+        /// (the report task tree lists them).
+        /// </summary>
+        /// <param name="moduleName">Module name</param>
+        public static IEnumerable<string> GetTaskNames(string moduleName){
+            return m_ViewInfolst.Where(X => X.ModuleName == moduleName && X.ShipType.Contains(AppContext.Current.ShipType.ToString())).Select(X => X.TaskName).ToList();
+        }
+
+        /// <summary>
+        /// Get view name of a module's task
+        /// </summary>
+        public static string GetViewByTask(string moduleName, string taskName){
+            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.ModuleName == moduleName && X.TaskName == taskName);
+            return _viewInfo == null ? null : _viewInfo.Name;
+        }
         #endregion
         #region Workflow ViewName related
 

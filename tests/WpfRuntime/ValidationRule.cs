@@ -1,6 +1,6 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
-// FrameworkElement, IValueConverter, IMultiValueConverter, Binding.DoNothing) that the tested
-// classes derive from or name; loaded under Mono in place of PresentationFramework.
+// FrameworkElement, Window, IValueConverter, IMultiValueConverter, Binding.DoNothing) that the
+// tested classes derive from or name; loaded under Mono in place of PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -33,6 +33,11 @@ namespace System.Windows
 {
     /// <summary>Named by ValidationManager's handlers; no element exists in the tests.</summary>
     public class FrameworkElement
+    {
+    }
+
+    /// <summary>Named by the view models' dialog helpers; no window exists in the tests.</summary>
+    public class Window
     {
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Csrs.Common.HelperUtil
 {
@@ -27,6 +28,15 @@ namespace Csrs.Common.HelperUtil
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The ancestors of node among the items and their descendants: each one whose subtree
+        /// holds node (the report screens keep a chosen group's parents with it).
+        /// </summary>
+        public static IEnumerable<T> FindAllParents<T>(this IEnumerable<T> source, T node, Func<T, IEnumerable<T>> children)
+        {
+            return source.Flatten(children).Where(item => (children(item) ?? Enumerable.Empty<T>()).Flatten(children).Contains(node)).Distinct();
         }
     }
 }

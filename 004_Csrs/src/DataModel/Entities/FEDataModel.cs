@@ -1,6 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
+using Csrs.Common.HelperUtil;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
@@ -141,6 +142,19 @@ namespace Csrs.DataModel.Entities
             {
                 this.m_TankVolumeStatus = value;
                 this.OnPropertyChanged("TankVolumeStatus");
+            }
+        }
+
+        /// <summary>
+        /// The activated model of the open project, the one the report screens work on; null when
+        /// none is activated.
+        /// </summary>
+        public static FEDataModel Instance
+        {
+            get
+            {
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                return root.FEModel.FEDataModels?.Flatten(m => m.Children).FirstOrDefault(m => m.IsActivated.Value);
             }
         }
 

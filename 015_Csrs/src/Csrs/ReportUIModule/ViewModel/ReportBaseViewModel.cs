@@ -133,7 +133,7 @@ namespace Csrs.ReportUIModule.ViewModel
         protected virtual void InitializeToCurrentModel()
         {
             this.InitializeGroupTree();
-            this.InitializeReportOptionsModel();
+            this.InitializeReportOptions();
         }
 
 
@@ -156,16 +156,16 @@ namespace Csrs.ReportUIModule.ViewModel
             if (fe_model != null)
             {
                 var model_group = new GroupNodeModel();
-                model_group.Name = fe_model.DataModel.Name;
+                model_group.Name = fe_model.ModelName.Value;
                 model_group.IsSelected = true;
                 var theParentModelNode = model_group;
 
-                this.m_ModelId = Csrs.DataModelHelper.GetModelNumberFromItemKey(FEDataModel.Instance.ModelItemKey);
-                // Sub-groups are only attached when a substructure is active; otherwise the tree
+                this.m_ModelId = fe_model.ModelId.Value;
+                // Sub-groups are only attached when the model has its groups; otherwise the tree
                 // holds just the model root.
-                if (FEDataModel.Instance.ActiveSubStructureItemKey.Type != null) {
+                if (fe_model.GroupDataInfo != null) {
                     var Special_Folders = new List<string>() { "Fine Mesh Screening", "Fatigue Screening", "Fatigue Assessment" };
-                    var sub_folders = Unity.UnityContainerExtensions.Resolve<ReportGroupTreeHelper>(UnityContainer).GetGroupsData()
+                    var sub_folders = Unity.UnityContainerExtensions.Resolve<ReportGroupTreeHelper>(UnityContainer).RefreshGroupTreeItems()
                         .Where(item => Available_Groups.Contains(item.Name)).ToList();
                     theParentModelNode.SubGroups = new ObservableCollection<GroupNodeModel>(sub_folders);
 
@@ -184,7 +184,7 @@ namespace Csrs.ReportUIModule.ViewModel
             }
         }
 
-        private void InitializeReportOptionsModel()
+        protected void InitializeReportOptions()
         {
             // One options record per model ID; a missing one is created and registered so later
             // visits reuse it.
@@ -211,6 +211,49 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public override void Save(object arg)
         {
+        }
+
+        /// <summary>
+        /// Loads the group tree and the report options of the current model: the base part of
+        /// InitializeToCurrentModel, which the screens' own InitializeToCurrentModel call.
+        /// </summary>
+        protected void SetSelections()
+        {
+            this.InitializeGroupTree();
+            this.InitializeReportOptions();
+        }
+
+        /// <summary>
+        /// Loads the screen again for the current model (the model activated or the screen built).
+        /// </summary>
+        public void RefreshData()
+        {
+            this.InitializeToCurrentModel();
+        }
+
+        /// <summary>
+        /// The report options of all models, which the project's Root keeps.
+        /// </summary>
+        protected ReportOptionsGlobal GetGlobalReportOptionsFromRoot(Root root)
+        {
+            return root.GlobalReportOptionsModel;
+        }
+
+        protected ReportOptionsModel CreateNewReportOptionsModel(int modelId)
+        {
+            return new ReportOptionsModel(modelId);
+        }
+
+        /// <summary>
+        /// Marks the current model's report options as changed, so the report starts again from
+        /// them rather than resuming.
+        /// </summary>
+        protected void SetRestartFlagOnReportOptionsModel(object arg)
+        {
+            if (m_ReportOptionsModel != null)
+            {
+                m_ReportOptionsModel.IsDirty = true;
+            }
         }
 
     }

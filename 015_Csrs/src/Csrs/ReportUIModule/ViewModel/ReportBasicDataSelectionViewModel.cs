@@ -82,7 +82,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 {
                     // First() and the index [0] throw if there are no navigation models or no
                     // child node named "Basic Data"; GetNavigationModels is called twice.
-                    selectedBasicNode = model.GetNavigationModels().ToList()[0].ChildNodes.Where(x => x.NodeName == "Basic Data").First();
+                    selectedBasicNode = model.GetNavigationModels().ToList()[0].ReportNodeModel.Where(x => x.DisplayText == "Basic Data").First();
                 }
 
             }
@@ -111,7 +111,7 @@ namespace Csrs.ReportUIModule.ViewModel
             {
                 // This is read from ReportOptionsModel on each access, so it follows the options
                 // that InitializeReportOptions last loaded.
-                return (ReportOptionsModel.ReportBasicDataModel);
+                return (m_ReportOptionsModel.BasicDataOptions);
             }
         }
 

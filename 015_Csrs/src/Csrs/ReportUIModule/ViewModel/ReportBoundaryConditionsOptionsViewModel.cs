@@ -28,29 +28,28 @@ namespace Csrs.ReportUIModule.ViewModel
             IEventAggregator eventAggregator, IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            Csrs.Common.Helpers.LoggerHelper.LogEnteringMethod(this.GetClassName(), "Boundary Conditions Report Options");
+            Logger.LogHandler(GetType().Name, "Boundary Conditions Report Options");
             UnityContainer = unityContainer;
             m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             ShowEndBeamCmd = new DelegateCommand(ShowEndBeamCmdExecuted);
             ShowRigidLinkCmd = new DelegateCommand(ShowRigidLinkCmdExecuted);
             ShowBCCmd = new DelegateCommand(ShowBCCmdExecuted);
-            Csrs.Common.Helpers.LoggerHelper.LogExitingMethod();
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Boundary Conditions Report Options");
         }  
         #endregion
 
         #region Public Methods
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            Csrs.Common.Helpers.LoggerHelper.LogExitingMethod();
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Boundary Conditions Report Options");
             base.OnNavigatedTo(navigationContext);
         }
 
         protected override void InitializeToCurrentModel()
         {
-            Csrs.Common.Helpers.LoggerHelper.LogEnteringMethod();
-            // If m_ReportOptionsModel is not a ReportBCModel this yields null, and the following
-            // reads, like every Show*Checked getter, then throw.
-            m_ReportBCModel = m_ReportOptionsModel as ReportBCModel;
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Boundary Conditions Report Options");
+            base.InitializeToCurrentModel();
+            m_ReportBCModel = m_ReportOptionsModel.BCOptions;
             // Assigning through the properties rather than the fields raises PropertyChanged, so
             // the bound checkboxes refresh when a different model is loaded.
             ShowEndBeamChecked = m_ReportBCModel.End_Beam_Force_Check;
@@ -62,15 +61,15 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // Cleared first so a message from an earlier invalid state disappears once a box is
             // checked again.
-            Validation_Message = string.Empty;
+            ValidationMessage = string.Empty;
             StringBuilder stringBuilder = new StringBuilder();
             // At least one section must be chosen; with all three unchecked the report would
             // contain nothing, so message GRP0008 is set.
             if(!ShowEndBeamChecked && !ShowRigidLinkChecked && !ShowBCCmdChecked)
             {
-                stringBuilder.Append(Csrs.Common.Helpers.MIRHelper.GetMessageText("GRP0008"));
+                stringBuilder.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0008"));
             }
-            Validation_Message = stringBuilder.ToString();
+            ValidationMessage = stringBuilder.ToString();
         }
         #endregion Public Methods
 

@@ -32,12 +32,12 @@ namespace Csrs.ReportUIModule.ViewModel
         #region methods
         /// <summary>
         /// Clears and refills the same list instance, so callers that keep ClonedGroupTreeItems see
-        /// the new clones. The root object is resolved again on every call.
+        /// the new clones. The activated model is looked up again on every call.
         /// </summary>
         public IEnumerable<GroupNodeModel> RefreshGroupTreeItems()
         {
             m_ClonedGroupTreeItems.Clear();
-            m_ClonedGroupTreeItems.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").MainStructure.GroupNodes.ToList().Select(n => n.Clone()));
+            m_ClonedGroupTreeItems.AddRange(FEDataModel.Instance.GroupDataInfo.GroupTreeItems.ToList().Select(n => n.Clone()));
 
             return m_ClonedGroupTreeItems;
         } 

@@ -42,9 +42,8 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         protected override Csrs.DataModel.Entities.ReportBaseModel ReportModel
         {
-            // The cast throws InvalidCastException if the options model is not OutputItems. The
-            // property returns the loads options held inside that model, not the model itself.
-            get { return ((OutputItems)m_ReportOptionsModel).LoadsOptions; }
+            // The loads options held inside the options model, not the model itself.
+            get { return m_ReportOptionsModel.LoadsModel; }
         } // End of property ReportModel
 
         #endregion

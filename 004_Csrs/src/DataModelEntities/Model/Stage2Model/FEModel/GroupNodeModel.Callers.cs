@@ -1,11 +1,15 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using Csrs.Common.HelperUtil;
 using Csrs.DataModel.Entities;
 using Newtonsoft.Json;
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
 {
     /// <summary>
-    /// The names under which the selection synchronizer and the Patran group names read a node.
+    /// The names under which the selection synchronizer, the Patran group names and the report
+    /// screens (015) read a node.
     /// </summary>
     public partial class GroupNodeModel
     {
@@ -68,6 +72,107 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public string ItemIDName
         {
             get { return this.ID.ToString("0000") + "-" + this.DisplayText; }
+        }
+
+        /// <summary>
+        /// The node's text (DisplayText) under the names the report screens give it.
+        /// </summary>
+        [JsonIgnore]
+        public string Name
+        {
+            get { return this.DisplayText; }
+            set { this.DisplayText = value; }
+        }
+
+        [JsonIgnore]
+        public string strGroupName
+        {
+            get { return this.DisplayText; }
+        }
+
+        [JsonIgnore]
+        public string GroupLabel
+        {
+            get { return this.DisplayText; }
+        }
+
+        /// <summary>
+        /// The node's ID under the names the report screens give it.
+        /// </summary>
+        [JsonIgnore]
+        public int GroupID
+        {
+            get { return this.ID; }
+        }
+
+        [JsonIgnore]
+        public int GroupNodeID
+        {
+            get { return this.ID; }
+        }
+
+        [JsonIgnore]
+        public int NodeCSRSId
+        {
+            get { return this.ID; }
+        }
+
+        [JsonIgnore]
+        public int Id
+        {
+            get { return this.ID; }
+        }
+
+        /// <summary>
+        /// The node's children (its GroupTreeItems).
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> SubGroups
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        private bool m_IsSelected;
+
+        /// <summary>
+        /// Whether the node is chosen in a report screen's group tree.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSelected
+        {
+            get { return m_IsSelected; }
+            set
+            {
+                m_IsSelected = value;
+                this.NotifyPropertyChange("IsSelected");
+            }
+        }
+
+        /// <summary>
+        /// Every node below this one, depth first.
+        /// </summary>
+        public IEnumerable<GroupNodeModel> RecurseCollection()
+        {
+            return (this.GroupTreeItems ?? Enumerable.Empty<GroupNodeModel>()).Flatten(n => n.GroupTreeItems);
+        }
+
+        /// <summary>
+        /// The nodes below this one that have no children.
+        /// </summary>
+        public IEnumerable<GroupNodeModel> AllLeafNodes()
+        {
+            return this.RecurseCollection().Where(n => !n.HasChildren);
+        }
+
+        /// <summary>
+        /// The name a report lists the node under: its text after its parent group's text, as in
+        /// "2D Frame Sections/Frame 12", so sub-groups of the same name stay apart.
+        /// </summary>
+        public string GetSubNodeNameForReport()
+        {
+            GroupNodeModel parent = this.Parent as GroupNodeModel;
+            return parent == null ? this.DisplayText : parent.DisplayText + "/" + this.DisplayText;
         }
     }
 }
