@@ -4,7 +4,6 @@ namespace Csrs.RuleEngine
     using System.Collections.Generic;
 
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.DataModelEntity;
 
     /// <summary>
     /// Implements the BendingMoment Information class
@@ -75,7 +74,7 @@ namespace Csrs.RuleEngine
                     this.m_engineeringData.FPSO,
                     tlc, 
                     cb, 
-                    this.m_principleParticularsModel.TotalBreadth, 
+                    this.m_principleParticularsModel.MouldedBreadth, 
                     FpCoefficientOpenHatch(loadScenario), 
                     this.m_principleParticularsModel.Span);
             }

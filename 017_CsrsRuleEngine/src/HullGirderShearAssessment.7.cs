@@ -1,10 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ModelerEntities;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.RuleAssemblyEntities;
-using Csrs.DataModel.Entities.RuleInputs.ESM;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.StiffenerLibrary;
@@ -165,7 +162,7 @@ namespace Csrs.RuleEngine
                                         // Only oil or water compartments add to the side tank
                                         // volume. Other cargo types, and tanks without a matching
                                         // DHOT or compartment record, add nothing.
-                                        if (compartmentInformation.CargoType.Value == ContentType.Oil || compartmentInformation.CargoType.Value == ContentType.Water)
+                                        if (compartmentInformation.CargoType.Value == ContentType.OIL || compartmentInformation.CargoType.Value == ContentType.WATER)
                                         {
                                             // The side volume accumulates across all matching
                                             // tanks. It is created fresh for each bulkhead, so
@@ -189,7 +186,7 @@ namespace Csrs.RuleEngine
                                     hdr.CompartmentInformationName == cargoHold.Name);
                                     if (compartmentInformation != null)
                                     {
-                                        if (compartmentInformation.CargoType.Value == ContentType.Oil || compartmentInformation.CargoType.Value == ContentType.Water)
+                                        if (compartmentInformation.CargoType.Value == ContentType.OIL || compartmentInformation.CargoType.Value == ContentType.WATER)
                                         {
                                             volumeOfStSideTankFwd.Value += storageTanks.Volume.Value;
                                         }

@@ -11,6 +11,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Distributed,
         // Members the data-model entities use.
         FOUR_WEIGHTS,
-        HOMOGENEOUS
+        HOMOGENEOUS,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        Content = 4,
+        [Localize("None")]
+        Heel = 5,
+        [Localize("None")]
+        LocallyDistributed = 6,
+        [Localize("None")]
+        Standard = 7
     }
 }

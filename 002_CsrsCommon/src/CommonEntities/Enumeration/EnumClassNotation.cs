@@ -72,12 +72,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         GRAB,
         [Localize("None")]
         GRAB_X,
+        // Members the rule engine uses.
+        Classed = 33,
+        Lloyd = 34,
+        Oil = 35,
         // Members the 022 converters map.
         [Localize("None")]
-        B,
+        B = 36,
         [Localize("None")]
-        BP,
+        BP = 37,
         [Localize("None")]
-        BT
+        BT = 38
     }
 }

@@ -133,14 +133,56 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DesignLoadScenario2,
         [Localize("None")]
         DesignLoadScenario1,
+        // Members the rule engine uses.
+        Accidental = 61,
+        BallastWater = 62,
+        DesignFloodSeagoing = 63,
+        DesignHarbourTesting = 64,
+        DesignLoadScenarioNotSet = 65,
+        DesignSeagoing = 66,
+        DomainPeak = 67,
+        EmptyNAV1Cond = 68,
+        FDFC = 69,
+        FloodingAtSea = 70,
+        FloodingInHarbour = 71,
+        HOGGING_HOMOGENOUS_ALL_DRY = 72,
+        HSID = 73,
+        HSIDSW = 74,
+        HarbourCdm = 75,
+        HarbourSheltered = 76,
+        HogCdm = 77,
+        HogMaxPartialSpCdm = 78,
+        Hogging = 79,
+        HomogeniousCond = 80,
+        LadenBC1Cond = 81,
+        Loading = 82,
+        LpsBallast = 83,
+        LpsLoaded = 84,
+        MassDistribution = 85,
+        Max = 86,
+        MinMaxCdm = 87,
+        OPERATION = 88,
+        SSD = 89,
+        SagCdm = 90,
+        SagMaxPartialSpCdm = 91,
+        Sagging = 92,
+        ScenarioB = 93,
+        Scenario_S = 94,
+        Sloshing = 95,
+        SurveyDamageControlCondition = 96,
+        SurveyFloodingConditionSeagoing = 97,
+        Uls313Flooding = 98,
+        Uls313Loaded = 99,
+        UlsOperating = 100,
+        WBEmpty = 101,
         // Members the 022 radio-button converter maps.
         [Localize("None")]
-        Seagoing,
+        Seagoing = 102,
         [Localize("None")]
-        HAT,
+        HAT = 103,
         [Localize("None")]
-        FAS,
+        FAS = 104,
         [Localize("None")]
-        FAH
+        FAH = 105
     }
 }

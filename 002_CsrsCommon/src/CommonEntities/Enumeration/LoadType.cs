@@ -21,6 +21,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DYNAMIC,
         ACTION,
         // Name the load sets use.
-        StaticLoad = Static
+        StaticLoad = Static,
+        // Members the rule engine uses.
+        Design = 8,
+        Dry = 9,
+        Extreme_Sagging = 10,
+        FullLoad = 11,
+        LadenStandardSeaTrial = 12,
+        NULL = 13,
+        RoutineLoad = 14,
+        S = 15
     }
 }

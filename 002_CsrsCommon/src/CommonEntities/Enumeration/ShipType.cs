@@ -27,12 +27,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CCarrier,
         /// <summary>
-        /// Other names the data-model entities compare the ship type with: a double hull oil
-        /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
-        /// Not offered in lists.
+        /// Other kinds of ship the data-model entities compare the ship type with; no project of
+        /// this program is one. Not offered in lists.
         /// </summary>
-        [Localize("None")]
-        DoubleHullOilTanker = DHOT,
         [Localize("None")]
         SingleSkin,
         [Localize("None")]
@@ -49,6 +46,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Commercial,
         [Localize("None")]
         Naval,
+        [Localize("None")]
+        Standard,
+        [Localize("None")]
+        NULL,
         // Members the rule formulas use.
         [Localize("None")]
         Monohull,
@@ -88,10 +89,43 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OilTanker,
         [Localize("None")]
         OreCarrier,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        BULKCARRIERWITHHOPPERTANK = 32,
+        [Localize("None")]
+        BULKER = 33,
+        [Localize("None")]
+        Bulker = 34,
+        [Localize("None")]
+        CSR_BC = 35,
+        [Localize("None")]
+        CSR_OT = 36,
+        [Localize("None")]
+        Chemical = 37,
+        [Localize("None")]
+        CombinationCarrier = 38,
+        [Localize("None")]
+        Craft = 39,
+        [Localize("None")]
+        Floating_installation = 40,
+        [Localize("None")]
+        GeneralCargo = 41,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        [Localize("None")]
+        LiquefiedGasCarrier = 43,
+        [Localize("None")]
+        MPP = 44,
+        [Localize("None")]
+        Mineral = 45,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        [Localize("None")]
+        TANKER = 47,
+        [Localize("None")]
+        Tanker = 48,
         // Members the 022 converters map.
         [Localize("None")]
-        Tanker,
-        [Localize("None")]
-        LPGCarrier
+        LPGCarrier = 49
     }
 }

@@ -46,7 +46,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Standard,
         // Members the rule formulas use.
         Oct2011,
-        Oct2004
+        Oct2004,
+        // Members the rule engine uses.
+        Normal = 42
     }
 
     public enum CargoType
@@ -267,10 +269,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CenterLineBulkhead,
         // Members the data-model entities use.
         NotApplicable,
+        // Members the rule engine uses.
+        CenterCorrugatedBhd = 67,
         // Members the 022 converter maps.
-        CL,
-        Inline,
-        NotInline
+        CL = 68,
+        Inline = 69,
+        NotInline = 70
     }
 
     public enum ConstraintType

@@ -9,11 +9,12 @@ namespace App.GlobalFunctions
     public static class Common
     {
         /// <summary>
-        /// The ship type a case file names; a name ShipType does not hold gives ShipType.None.
+        /// The ship type a case file names, spelt as ShipType spells it (TANKER and Tanker are two
+        /// members); a name ShipType does not hold gives ShipType.None.
         /// </summary>
         public static ShipType GetShipType(string shipType)
         {
-            return Enum.TryParse(shipType, true, out ShipType result) ? result : ShipType.None;
+            return Enum.TryParse(shipType, out ShipType result) ? result : ShipType.None;
         }
     }
 }
