@@ -1,8 +1,11 @@
+using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
+using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.ReportUIModule.ViewModel;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
@@ -52,6 +55,55 @@ namespace Csrs.Tests
             Assert.Equal("ReportBasicData", tasks.TaskID);
             Assert.Equal(new[] { "ReportBasicData" }, tree.ReportNodeModel.SelectMany(n => n.GroupTreeItems).Where(t => t.Selected).Select(t => t.TaskId));
             Assert.True(container.Resolve<ReportNavigationViewModel>("ReportUIModuleModuleNavigation").IsSelected);
+        }
+
+        [Fact]
+        public void FrameReportOptionsAreKeptPerModelAndShownAgain()
+        {
+            CommonSetup.Container();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = "Cargo hold";
+            model.ModelId.Value = 3;
+            model.IsActivated.Value = true;
+            var frameSections = new GroupNodeModel { DisplayText = "2D Frame Sections", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Frame 12" }, new GroupNodeModel { DisplayText = "Frame 20" } } };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { frameSections, new GroupNodeModel { DisplayText = "Compartments" } } };
+            var root = new Root();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel");
+            var events = container.Resolve<IEventAggregator>();
+            events.GetEvent<ModelActivatedEvent>().Publish(3);
+
+            // The activated model's tree, with only the frame sections this report takes.
+            GroupNodeModel modelNode = screen.GroupTreeData.Single();
+            Assert.Equal("Cargo hold", modelNode.Name);
+            GroupNodeModel sections = modelNode.SubGroups.Single();
+            Assert.Equal("2D Frame Sections", sections.Name);
+
+            // Frame 12 picked with its section folder, and its frame properties asked for.
+            GroupNodeModel frame12 = sections.SubGroups[0];
+            screen.SelectedGroups.Add(sections);
+            screen.SelectedGroups.Add(frame12);
+            screen.CurrentClickedGroups.Add(frame12);
+            Assert.False(screen.IncludeFramePropertiesChecked);
+            screen.IncludeFramePropertiesChecked = true;
+            screen.IncludeFramePropertiesCmd.Execute(null);
+            screen.Save(null);
+
+            // Kept in the project's report options of model 3: the deepest picked group only.
+            ReportOptionsModel options = root.GlobalReportOptionsModel.ReportOptions.Single(o => o.ModelID == 3);
+            Assert.Equal(new[] { "Frame 12" }, options.FrameInfoOptions.SelectedGroups);
+            Assert.True(options.FrameInfoOptions.Options["Frame 12"].IncludeFrameProperties);
+            Assert.True(options.IsDirty);
+
+            // Shown again when the model is activated again.
+            events.GetEvent<ModelActivatedEvent>().Publish(3);
+            Assert.Equal(new[] { "2D Frame Sections", "Cargo hold", "Frame 12" }, screen.SelectedGroups.Select(g => g.Name).OrderBy(n => n));
+            screen.CurrentClickedGroups.Clear();
+            screen.CurrentClickedGroups.Add(screen.SelectedGroups.Single(g => g.Name == "Frame 12"));
+            Assert.True(screen.IncludeFramePropertiesChecked);
+            Assert.Single(root.GlobalReportOptionsModel.ReportOptions);
         }
     }
 }

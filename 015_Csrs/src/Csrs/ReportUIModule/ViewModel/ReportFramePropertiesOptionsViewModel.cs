@@ -32,7 +32,7 @@ namespace Csrs.ReportUIModule.ViewModel
             this.IncludeFramePropertiesCmd = new DelegateCommand<object>(IncludeFramePropertiesCmdExecuted, CanIncludeFramePropertiesCmdExecute);
             this.ShearFlowCmd = new DelegateCommand<object>(ShearFlowCmdExecuted, CanShearFlowCmdExecute);
             this.BulkHeadFrameCmd = new DelegateCommand<object>(BulkHeadFrameCmdExecuted, CanBulkHeadFrameCmdExecute);
-            this.InitializeTreeNodes();
+            this.SetSelections();
         }
 
 
@@ -40,26 +40,26 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            this.InitializeTreeNodes();
+            this.SetSelections();
             base.OnNavigatedTo(navigationContext);
         }
 
         protected override void InitializeToCurrentModel()
         {
-            this.InitializeTreeNodes();
+            this.SetSelections();
             this.m_GroupVsOptions.Clear();
-            this.m_ReportFrameInfoOptionsModel = this.m_ReportOptionsModel.ReportFramePropertiesOptions;
+            this.m_ReportFrameInfoOptionsModel = this.m_ReportOptionsModel.FrameInfoOptions;
             // Flattens the tree so every node, root or nested, can be matched against the saved
             // group names and given a default options entry below.
-            var nodes = this.TreeNodes.SelectMany(n => GetAllChildern(n)).Concat(this.TreeNodes).ToList();
+            var nodes = this.GroupTreeData.SelectMany(n => n.RecurseCollection()).Concat(this.GroupTreeData).ToList();
             var checkedNodes = from node in nodes
                 where this.m_ReportFrameInfoOptionsModel.SelectedGroups.Contains(node.GetSubNodeNameForReport())
                 select node;
 
             // Restores the tree selection from the saved group names before the clicked-group set
             // is rebuilt, so the checkbox state can be recomputed from it.
-            var clickedNodes = this.GetSelectedNodes(this.TreeNodes, checkedNodes).ToList();
-            this.SetCurrentClickedGroup(clickedNodes);
+            var clickedNodes = this.CombineLeafNodesWithParents(this.GroupTreeData, checkedNodes).ToList();
+            this.UpdateSelectedGroups(clickedNodes);
 
             // Saved per-group options are copied first so they take precedence over the all-false
             // defaults added below; Add would throw if a name repeated.
@@ -94,14 +94,14 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public override void Validate()
         {
-            bool atleastOneItemHasToBeSelected = this.SelectedNodes.Any();
+            bool atleastOneItemHasToBeSelected = this.SelectedGroups.Any();
             if (!atleastOneItemHasToBeSelected)
             {
-                this.ValidationError = UIResource.GRP0006;
+                this.ValidationMessage = CsrsFrameworkHelper.GetErrorMessage("GRP0006");
                 return;
             }
 
-            this.ValidationError = string.Empty;
+            this.ValidationMessage = string.Empty;
         }
 
         #region Properties
@@ -142,12 +142,12 @@ namespace Csrs.ReportUIModule.ViewModel
             // A selected node that also has a selected descendant is dropped, so only the deepest
             // selected nodes are saved. For example, if a parent and one of its children are both
             // selected, only the child is stored.
-            var invalidEntries = this.SelectedNodes.Where(g =>
+            var invalidEntries = this.SelectedGroups.Where(g =>
             {
-                var children = g.GetAllChildern();
-                return children.Any(c => this.SelectedNodes.Contains(c));
+                var children = g.RecurseCollection();
+                return children.Any(c => this.SelectedGroups.Contains(c));
             }).ToList();
-            var validTreeNodes = this.SelectedNodes.ToList().Except(invalidEntries).ToList();
+            var validTreeNodes = this.SelectedGroups.ToList().Except(invalidEntries).ToList();
             this.m_ReportFrameInfoOptionsModel.SelectedGroups.AddRange(validTreeNodes.Select(x => x.GetSubNodeNameForReport()));
             // Options is cleared before refilling so Add cannot hit a duplicate key, and groups no
             // longer selected leave no stale entries.

@@ -166,13 +166,12 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         }
 
         /// <summary>
-        /// The name a report lists the node under: its text after its parent group's text, as in
-        /// "2D Frame Sections/Frame 12", so sub-groups of the same name stay apart.
+        /// The name a report lists the node under (its text); the frame report keys its options
+        /// by it.
         /// </summary>
         public string GetSubNodeNameForReport()
         {
-            GroupNodeModel parent = this.Parent as GroupNodeModel;
-            return parent == null ? this.DisplayText : parent.DisplayText + "/" + this.DisplayText;
+            return this.DisplayText;
         }
     }
 }
