@@ -64,5 +64,31 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         /// that it is already closing.
         /// </summary>
         Boolean IsWindowClosing { get; set; }
+
+        /// <summary>
+        /// Shows the load case details window modally (the report screens' form); the flags below
+        /// pick the mode it opens in.
+        /// </summary>
+        bool? ShowDialog();
+
+        /// <summary>
+        /// Opened to combine load cases.
+        /// </summary>
+        bool IsOpenedForLoadCaseCombinations { get; set; }
+
+        /// <summary>
+        /// Opened from the fatigue assessment report options.
+        /// </summary>
+        bool IsOpenedFromFatigueAssessmentReportWindow { get; set; }
+
+        /// <summary>
+        /// What the window is opened for; null when opened for none in particular.
+        /// </summary>
+        object ViewOpenedFor { get; set; }
+
+        /// <summary>
+        /// Whether the fatigue assessment group list is refreshed when the window closes.
+        /// </summary>
+        bool refreshFatigueAssessmentGroupList { get; set; }
     }
 }

@@ -2,6 +2,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.HelperUtil;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -51,8 +52,6 @@ namespace Csrs.ReportUIModule.ViewModel
             // collection.
             this.SubScribe();
             this.CurrentClickedGroups= new ObservableCollection<GroupNodeModel>();
-            
-            this.CurrentClickedGroups.CollectionChanged += CurrentClickedGroups_CollectionChanged;
         }
 
         private void SubScribe()
@@ -103,7 +102,25 @@ namespace Csrs.ReportUIModule.ViewModel
             }
         }
 
-        public ObservableCollection<GroupNodeModel> CurrentClickedGroups { get; set; }
+        /// <summary>
+        /// The groups clicked in the tree; a collection set in place of the current one takes over
+        /// its change handler.
+        /// </summary>
+        public ObservableCollection<GroupNodeModel> CurrentClickedGroups
+        {
+            get { return m_CurrentClickedGroups; }
+            set
+            {
+                if (m_CurrentClickedGroups != null)
+                {
+                    m_CurrentClickedGroups.CollectionChanged -= CurrentClickedGroups_CollectionChanged;
+                }
+                m_CurrentClickedGroups = value;
+                m_CurrentClickedGroups.CollectionChanged += CurrentClickedGroups_CollectionChanged;
+            }
+        }
+
+        private ObservableCollection<GroupNodeModel> m_CurrentClickedGroups;
 
         public bool IsSelectedForReport
         {
@@ -214,6 +231,20 @@ namespace Csrs.ReportUIModule.ViewModel
         }
 
         /// <summary>
+        /// The current model's load case control (its strength and fatigue load cases), or null.
+        /// </summary>
+        protected LoadCaseControlModel LoadCaseControl
+        {
+            get { return m_root.LDCSModel.LoadCaseControlDataModels?.FirstOrDefault(m => m.ModelId.Value == m_ModelId); }
+        }
+
+        /// <summary>
+        /// The transverse module rule the hull girder report screens check (GRP0015 when the
+        /// transverse module is not used); null while the project has none.
+        /// </summary>
+        protected TransverseModuleRule Rule1ATM { get; set; }
+
+        /// <summary>
         /// Loads the group tree and the report options of the current model: the base part of
         /// InitializeToCurrentModel, which the screens' own InitializeToCurrentModel call.
         /// </summary>
@@ -256,5 +287,13 @@ namespace Csrs.ReportUIModule.ViewModel
             }
         }
 
+    }
+
+    /// <summary>
+    /// Written from the hull girder report screens: whether the transverse module is used.
+    /// </summary>
+    public class TransverseModuleRule
+    {
+        public bool UseTransverseModule { get; set; }
     }
 }

@@ -84,7 +84,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             InitializeToCurrentModel();
-            NavigatedTo(navigationContext);
+            base.OnNavigatedTo(navigationContext);
         }
 
         /// <summary>
@@ -97,15 +97,15 @@ namespace Csrs.ReportUIModule.ViewModel
             // The map is cleared first because Dictionary.Add throws on a duplicate key, and this
             // method runs again on every navigation.
             m_GroupVsOptions.Clear();
-            m_ReportElemAttributeOptionsModel = m_ReportOptionsModel.ReportElemAttributeOptions;
+            m_ReportElemAttributeOptionsModel = m_ReportOptionsModel.ElemAttrOptions;
 
             // Holds the top-level plate groups plus all their descendants, so nested groups can be
             // matched against the stored IDs.
-            List<GroupNodeModel> allGroups = new List<GroupNodeModel>(Plates.SelectMany(n => getAllChildren(n)).Concat(Plates));
+            List<GroupNodeModel> allGroups = new List<GroupNodeModel>(GroupTreeData.SelectMany(n => n.RecurseCollection()).Concat(GroupTreeData));
             // Only groups whose IDs were stored by an earlier Save count as selected.
             IEnumerable<GroupNodeModel> matchingNodes = allGroups.Where(node => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(node.GroupID));
-            var matchingGroupNodeModels = ERSearch(Plates, matchingNodes).ToList();
-            SelectedGroups = matchingGroupNodeModels;
+            var matchingGroupNodeModels = CombineLeafNodesWithParents(GroupTreeData, matchingNodes).ToList();
+            UpdateSelectedGroups(matchingGroupNodeModels);
 
             //initialize to false if not present
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList().ForEach(x => { m_GroupVsOptions.Add(x.Key, x.Value); });
@@ -135,9 +135,9 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void Validate()
         {
             if (!SelectedGroups.Any())
-                InvalidMessage = StringUtilities.GetString("GRP0005");
+                ValidationMessage = CsrsFrameworkHelper.GetErrorMessage("GRP0005");
             else
-                InvalidMessage = string.Empty;
+                ValidationMessage = string.Empty;
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             get
             {
-                return Global.DataModelProvider.FEModel.Plates.Select(p => p.GroupLabel).ToList();
+                return FEDataModel.Instance.GroupDataInfo.GroupTreeItems.Select(p => p.GroupLabel).ToList();
             }
         }
 
@@ -201,11 +201,11 @@ namespace Csrs.ReportUIModule.ViewModel
             // from an earlier save.
             m_ReportElemAttributeOptionsModel.ReportExsists.Clear();
             m_ReportElemAttributeOptionsModel.GroupAllAttributeOptions.Clear();
-            var matchingGroupNodeModels = SelectedGroups.Where(g => getChildren(g).Any(c => SelectedGroups.Contains(c))).ToList();
+            var matchingGroupNodeModels = SelectedGroups.Where(g => g.RecurseCollection().Any(c => SelectedGroups.Contains(c))).ToList();
             // The remaining groups are the deepest selected ones. Their IDs become the set of
             // groups that have a report.
             var totalSelectedGroups = SelectedGroups.ToList().Except(matchingGroupNodeModels);
-            Extensions.AddRange(m_ReportElemAttributeOptionsModel.ReportExsists, totalSelectedGroups.Select(x=>x.GroupID));
+            m_ReportElemAttributeOptionsModel.ReportExsists.AddRange(totalSelectedGroups.Select(x=>x.GroupID));
 
             // Adding the same GroupID twice here would throw, so the stored groups must have
             // distinct IDs.

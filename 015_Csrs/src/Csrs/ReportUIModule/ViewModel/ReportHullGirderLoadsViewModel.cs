@@ -30,6 +30,11 @@ namespace Csrs.ReportUIModule.ViewModel
         private Action<object> m_loadCaseDetailsCallBack;
         public ObservableCollection<LoadCase> m_SelectedLoadCases;
         public List<LoadCase> m_AllLoadCases = new List<LoadCase>();
+        /// <summary>
+        /// The load cases the report lists, rebuilt from the stored IDs on each save.
+        /// </summary>
+        public List<LoadCase> ReportHGLLoadCases { get; } = new List<LoadCase>();
+
         #endregion Variables
 
         #region Constructor
@@ -71,17 +76,17 @@ namespace Csrs.ReportUIModule.ViewModel
         protected override void InitializeToCurrentModel()
         {
            InitializeReportOptions();
-           m_ReportHGLModel = ReportOptionsModel.ReportHGLModel;
+           m_ReportHGLModel = m_ReportOptionsModel.HGLOptions;
            // The list is cleared first because initialization runs again on every navigation;
            // without it load cases would be added twice.
            m_AllLoadCases.Clear();
             //Populate all load cases
-            if (m_root.Analysis != null)
+            if (LoadCaseControl != null)
             {
-                // The "as" cast yields null when GetAllLoadCases returns another collection type,
-                // so each source is checked before it is added.
-                ObservableCollectionExtention<LoadCase> thicknessMeasureLoadCases = m_root.Analysis.ThicknessMeasureLoadCases.GetAllLoadCases() as ObservableCollectionExtention<LoadCase>;
-                ObservableCollectionExtention<LoadCase> finalAssessmentLoadCases = m_root.Analysis.FinalAssessmentLoadCases.GetAllLoadCases() as ObservableCollectionExtention<LoadCase>;
+                // The model's strength and fatigue load cases; each list is checked before it is
+                // added.
+                ObservableCollectionExtention<LoadCase> thicknessMeasureLoadCases = LoadCaseControl.LoadCases;
+                ObservableCollectionExtention<LoadCase> finalAssessmentLoadCases = LoadCaseControl.FatigueLoadCases;
                 if (thicknessMeasureLoadCases != null)
                 {
                     m_AllLoadCases.AddRange(thicknessMeasureLoadCases);
@@ -98,9 +103,8 @@ namespace Csrs.ReportUIModule.ViewModel
                     // load cases are shown as selected.
                     if (m_ReportHGLModel.LoadCaseIDs.Count > 0)
                     {
-                        // IDs are compared with GetValueOrDefault, so a load case without an ID
-                        // matches the stored ID 0.
-                        selectedLoadCases = m_AllLoadCases.Where(lc => m_ReportHGLModel.LoadCaseIDs.Contains(lc.ID.GetValueOrDefault())).ToList();
+                        // A load case whose ID is unset matches the stored ID 0.
+                        selectedLoadCases = m_AllLoadCases.Where(lc => m_ReportHGLModel.LoadCaseIDs.Contains(lc.LoadCaseID.Value)).ToList();
                         SelectedLoadCases = new ObservableCollection<LoadCase>(selectedLoadCases);
                     }
                     else
@@ -109,7 +113,7 @@ namespace Csrs.ReportUIModule.ViewModel
                         // but SelectedLoadCases is left as it was.
                         foreach (LoadCase item in m_AllLoadCases)
                         {
-                            m_ReportHGLModel.LoadCaseIDs.Add(item.ID.GetValueOrDefault());
+                            m_ReportHGLModel.LoadCaseIDs.Add(item.LoadCaseID.Value);
                         }
                     }
                 }
@@ -167,7 +171,7 @@ namespace Csrs.ReportUIModule.ViewModel
                     int iLoadCaseID = loadCaseID;
                     // IDs with no matching load case are skipped silently; for example, IDs {3, 9}
                     // with only case 3 present save one load case.
-                    LoadCase loadCase = m_AllLoadCases.FirstOrDefault(l => l.ID.GetValueOrDefault() == iLoadCaseID);
+                    LoadCase loadCase = m_AllLoadCases.FirstOrDefault(l => l.LoadCaseID.Value == iLoadCaseID);
                     if (loadCase != null)
                     {
                         loadCases.Add(loadCase);
@@ -184,7 +188,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void Validate()
         {
             string newLine = Environment.NewLine;
-            ErrorText = string.Empty;
+            ValidationMessage = string.Empty;
             var stringBuilder = new StringBuilder();
 
             // Each failed check adds a line break followed by its message, so the error text
@@ -201,18 +205,18 @@ namespace Csrs.ReportUIModule.ViewModel
                 stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0004"));
             }
 
-            // Only the targets whose type matches the current application mode are checked; if no
-            // such entry exists, no target error is reported.
-            ActiveHullGirderTargets activeTargets = ReportTargetValues.Where(p => p.TargetType.GetValueOrDefault() == AppModeManager.CurrentAppMode).FirstOrDefault();
-            if (activeTargets != null && activeTargets.HullGirderTargets != null)
+            // Only the targets of the current model are checked; if no such entry exists, no
+            // target error is reported.
+            ActiveHullGirderTargets activeTargets = m_root.HullGirderTargetsModel.ProjectHullGirderTargets.Where(p => p.ModelId.Value == m_ModelId).FirstOrDefault();
+            if (activeTargets != null && activeTargets.ActiveTargets != null)
             {
-                if (!activeTargets.HullGirderTargets.Any())
+                if (!activeTargets.ActiveTargets.Any())
                 {
                     stringBuilder.Append(newLine);
                     stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0017"));
                 }
             }
-            ErrorText = stringBuilder.ToString();
+            ValidationMessage = stringBuilder.ToString();
         }
 
         #endregion Overrides
@@ -242,7 +246,7 @@ namespace Csrs.ReportUIModule.ViewModel
             //Get the LoadCaseDetails View form and display
             ILoadCaseView loadCaseView = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
             // The live ID list is passed to the form rather than a copy.
-            loadCaseView.DisplayView(m_ReportHGLModel.LoadCaseIDs, true, true, m_loadCaseDetailsCallBack, false, true);
+            loadCaseView.ShowLoadCaseDetails(m_ReportHGLModel.LoadCaseIDs, true, true, m_loadCaseDetailsCallBack, false, true);
             // Setting SelectedLoadCases to null clears the shown selection until the next
             // initialization rebuilds it.
             SelectedLoadCases = null;

@@ -31,6 +31,11 @@ namespace Csrs.ReportUIModule.ViewModel
         public ObservableCollection<LoadCase> m_SelectedLoadCases;
         public List<LoadCase> m_AllLoadcases = new List<LoadCase>();
 
+        /// <summary>
+        /// The load cases the report lists, rebuilt from the stored IDs on each save.
+        /// </summary>
+        public List<LoadCase> ReportHGTLoadCases { get; } = new List<LoadCase>();
+
         #endregion Variables
 
         #region Constructor
@@ -72,18 +77,17 @@ namespace Csrs.ReportUIModule.ViewModel
         protected override void InitializeToCurrentModel()
         {
            InitializeReportOptions();
-            m_ReportHGTModel = ReportOptionsModel.ReportHGTModel;
+            m_ReportHGTModel = m_ReportOptionsModel.HGTOptions;
             // Initialization runs on construction and on each navigation, so the list is cleared
             // to avoid duplicate load cases.
             m_AllLoadcases.Clear();
             //Populate all load cases
-            if (m_root.Analysis != null)
+            if (LoadCaseControl != null)
             {
 
-                // A source whose result is not an ObservableCollectionExtention casts to null and
-                // is left out.
-                ObservableCollectionExtention<LoadCase> thicknessMeasureLoadCases = m_root.Analysis.ThicknessMeasureLoadCases.GetAllLoadCases() as ObservableCollectionExtention<LoadCase>;
-                ObservableCollectionExtention<LoadCase> finalAssessmentLoadCases = m_root.Analysis.FinalAssessmentLoadCases.GetAllLoadCases() as ObservableCollectionExtention<LoadCase>;
+                // The model's strength and fatigue load cases; a missing list is left out.
+                ObservableCollectionExtention<LoadCase> thicknessMeasureLoadCases = LoadCaseControl.LoadCases;
+                ObservableCollectionExtention<LoadCase> finalAssessmentLoadCases = LoadCaseControl.FatigueLoadCases;
                 if (thicknessMeasureLoadCases != null)
                 {
                     m_AllLoadcases.AddRange(thicknessMeasureLoadCases);
@@ -101,14 +105,14 @@ namespace Csrs.ReportUIModule.ViewModel
                     if (m_ReportHGTModel.LoadCaseIDs.Count > 0)
                     {
                         // Load cases without an ID are treated as ID 0 when matched.
-                        selectedLoadCases = m_AllLoadcases.Where(lc => m_ReportHGTModel.LoadCaseIDs.Contains(lc.ID.GetValueOrDefault())).ToList();
+                        selectedLoadCases = m_AllLoadcases.Where(lc => m_ReportHGTModel.LoadCaseIDs.Contains(lc.LoadCaseID.Value)).ToList();
                         SelectedLoadCases = new ObservableCollection<LoadCase>(selectedLoadCases);
                     }
                     else
                     {
                         foreach (var lc in m_AllLoadcases)
                         {
-                            m_ReportHGTModel.LoadCaseIDs.Add(lc.ID.GetValueOrDefault());
+                            m_ReportHGTModel.LoadCaseIDs.Add(lc.LoadCaseID.Value);
                         }
                     }
                 }
@@ -175,7 +179,7 @@ namespace Csrs.ReportUIModule.ViewModel
                     int iLoadCaseID = loadCaseID;
                     // Stored IDs that match no current load case are dropped from the report
                     // without any warning.
-                    LoadCase loadCase = m_AllLoadcases.FirstOrDefault(l => l.ID.GetValueOrDefault() == iLoadCaseID);
+                    LoadCase loadCase = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseID.Value == iLoadCaseID);
                     if (loadCase != null)
                     {
                         loadCases.Add(loadCase);
@@ -191,7 +195,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void Validate()
         {
             string newLine = Environment.NewLine;
-            ErrorText = string.Empty;
+            ValidationMessage = string.Empty;
             StringBuilder stringBuilder = new StringBuilder();
 
             // Messages are appended with a leading newline each time, so their order here is the
@@ -202,12 +206,12 @@ namespace Csrs.ReportUIModule.ViewModel
                 stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0015"));
             }
 
-            // Only the targets for the current application mode count; a missing entry or a null
-            // target list adds no message.
-            ActiveHullGirderTargets activeTargets = ReportTargetValues.Where(p => p.TargetType.GetValueOrDefault() == AppModeManager.CurrentAppMode).FirstOrDefault();
-            if (activeTargets != null && activeTargets.HullGirderTargets != null)
+            // Only the targets of the current model count; a missing entry or a null target list
+            // adds no message.
+            ActiveHullGirderTargets activeTargets = m_root.HullGirderTargetsModel.ProjectHullGirderTargets.Where(p => p.ModelId.Value == m_ModelId).FirstOrDefault();
+            if (activeTargets != null && activeTargets.ActiveTargets != null)
             {
-                if (!activeTargets.HullGirderTargets.Any())
+                if (!activeTargets.ActiveTargets.Any())
                 {
                     stringBuilder.Append(newLine);
                     stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0017"));
@@ -219,7 +223,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 stringBuilder.Append(newLine);
                 stringBuilder.Append(LocalizationHelper.GetLocalizedString("GRP0004"));
             }
-            ErrorText = stringBuilder.ToString() ;
+            ValidationMessage = stringBuilder.ToString() ;
         }
 
         #endregion Overrides
@@ -255,7 +259,7 @@ namespace Csrs.ReportUIModule.ViewModel
             ILoadCaseView loadCaseView = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
             // A copy of the IDs is passed, so the form cannot change the model until Save receives
             // its result.
-            loadCaseView.DisplayView(m_ReportHGTModel.LoadCaseIDs.ToList(), true, true, m_loadCaseDetailsCallBack, false, true);
+            loadCaseView.ShowLoadCaseDetails(m_ReportHGTModel.LoadCaseIDs.ToList(), true, true, m_loadCaseDetailsCallBack, false, true);
         }
 
         #endregion

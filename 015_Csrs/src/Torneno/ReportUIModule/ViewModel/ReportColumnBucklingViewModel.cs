@@ -70,6 +70,12 @@ namespace Csrs.ReportUIModule.ViewModel
         public DelegateCommand OpenLDCSelectionCmd { get; private set; }
 
         private Action<object> m_loadCaseDetailsCallBack;
+        private string m_LDCName;
+
+        /// <summary>
+        /// Whether the report is for beam columns; a report without groups is then invalid.
+        /// </summary>
+        public bool IsBeamColumnsString { get; set; }
 
         #region Initialization
         /// <summary>
@@ -81,16 +87,16 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportColumnBucklingViewModel(IRegionManager regionManager, IEventAggregator eventAggregator,
             IUnityContainer unityContainer) : base(regionManager, eventAggregator, unityContainer)
         {
-            TransactionName = "Column Buckling Report Options";
+            Header = "Column Buckling Report Options";
             UnityContainer = unityContainer;
-            m_root = TornenoFrameworkHelper.ResolveContainerObject<Root>("Root");
+            m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             this.IsBeamColumnsString = true;
             ColumnModelCmd = new DelegateCommand(ColumnModelExecute);
             WorstLoadCaseCmd = new DelegateCommand(WorstLoadCaseExecute, CanWorstLoadCaseExecute);
             OpenLDCSelectionCmd = new DelegateCommand(OpenLDCSelectionExecute);
             
             m_loadCaseDetailsCallBack = new Action<object>(GetSelectedLoadCaseList);
-            NotifyModuleSelection();
+            SetSelections();
         }
 
 
@@ -101,7 +107,7 @@ namespace Csrs.ReportUIModule.ViewModel
         /// <param name="navigationContext"></param>
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            NotifyModuleSelection();
+            SetSelections();
             base.OnNavigatedTo(navigationContext);
         }
 
@@ -114,24 +120,24 @@ namespace Csrs.ReportUIModule.ViewModel
             // A fresh collection is created before NotifyModuleSelection and the model lookups
             // run, so SelectedLoadCases is never null during initialisation.
             SelectedLoadCases = new ObservableCollection<LoadCase>();
-            NotifyModuleSelection();
-            m_ReportClmnBucklingModel = m_ReportOptionsModel as ReportColumnBucklingModel;
+            SetSelections();
+            m_ReportClmnBucklingModel = m_ReportOptionsModel.ClmnBucklingModel;
          
             m_GroupVsOptions = new Dictionary<string, bool>();
             m_GroupVsOptions.Clear();
             
             // Both the top-level nodes and their direct children are gathered, so groups one level
             // down also get an option entry.
-            var groupNodes = (from node in this.Nodes.SelectMany(n => n.Nodes).Concat(this.Nodes)
+            var groupNodes = (from node in this.GroupTreeData.SelectMany(n => n.SubGroups).Concat(this.GroupTreeData)
                               select node).ToList();
 
             var availableNodes = from node in groupNodes
                                  where m_ReportClmnBucklingModel.Groups.Contains(node.strGroupName)
                                  select node;
 
-            GROUPS = this.ExtractGroupNames(this.Nodes, availableNodes).ToList();
+            this.UpdateSelectedGroups(this.CombineLeafNodesWithParents(this.GroupTreeData, availableNodes).ToList());
 
-            m_ReportClmnBucklingModel.GroupsVsCheckType.ToList().ForEach(x =>
+            m_ReportClmnBucklingModel.GroupVsOptions.ToList().ForEach(x =>
             {
                 m_GroupVsOptions.Add(x.Key, x.Value);
             });
@@ -147,9 +153,9 @@ namespace Csrs.ReportUIModule.ViewModel
             m_columnModel = false;
             SelectedLoadCases.Clear();
             m_AllLoadcases.Clear();
-            if (Models.lcModels != null)
+            if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> templCs = Models.lcModels.LoadCases;
+                ObservableCollectionExtention<LoadCase> templCs = LoadCaseControl.LoadCases;
                 m_AllLoadcases.AddRange(templCs);
                 if (m_AllLoadcases.Any())
                 {
@@ -158,17 +164,17 @@ namespace Csrs.ReportUIModule.ViewModel
                     // every load case ID is copied into the model, while the view list
                     // SelectedLoadCases stays empty, which CanWorstLoadCaseExecute reads as all
                     // load cases.
-                    if (m_ReportClmnBucklingModel.SelectedLoadCases.Count > 0)
+                    if (m_ReportClmnBucklingModel.LoadCases.Count > 0)
                     {
                         loadCases = m_AllLoadcases
-                            .Where(lc => m_ReportClmnBucklingModel.SelectedLoadCases.Contains(lc.loadingCase.ID)).ToList();
+                            .Where(lc => m_ReportClmnBucklingModel.LoadCases.Contains(lc.LoadCaseID.Value)).ToList();
                         SelectedLoadCases = new ObservableCollection<LoadCase>(loadCases);
                     }
                     else
                     { //Copy all load cases' in selectedLoadCases list
                         foreach (LoadCase lc in m_AllLoadcases)
                         {
-                            m_ReportClmnBucklingModel.SelectedLoadCases.Add(lc.loadingCase.ID);
+                            m_ReportClmnBucklingModel.LoadCases.Add(lc.LoadCaseID.Value);
                         }
                     }
                 }
@@ -184,21 +190,21 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void Validate()
         {
             string newLine = Environment.NewLine;
-            ValidationMsg = string.Empty;
+            ValidationMessage = string.Empty;
              StringBuilder msg = new StringBuilder();
             // The missing-group message is shown only when the report is for beam columns. The
             // newline is added before the load case message even when no group message precedes
             // it.
-            if (!GroupNodes.Any() && m_ReportClmnBucklingModel.IsBeamColumnsString == true)
+            if (!SelectedGroups.Any() && this.IsBeamColumnsString == true)
             {
-                msg.Append(TornenoFrameworkHelper.GetMessageText("GRP0020"));
+                msg.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0020"));
             }
             if (!m_AllLoadcases.Any())
             {
                 msg.Append(newLine);
-                msg.Append(TornenoFrameworkHelper.GetMessageText("GRP0004"));
+                msg.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0004"));
             }
-             ValidationMsg = msg.ToString();
+             ValidationMessage = msg.ToString();
         }
 
         #region Groups&Validating
@@ -220,11 +226,11 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void OpenLDCSelectionExecute()
         {
-            var view = TornenoFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
+            var view = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
             // The current ID list is handed to the selector so it can show the existing choice.
             // The result comes back through m_loadCaseDetailsCallBack, which is
             // GetSelectedLoadCaseList.
-            view.DisplayLoadCaseView(m_ReportClmnBucklingModel.SelectedLoadCases, single_select: true,isStage2Selected:false, LCDetailsCallBack: m_loadCaseDetailsCallBack, IsStage2UsingAsSelector: true);
+            view.ShowLoadCaseDetails(m_ReportClmnBucklingModel.LoadCases, true, false, m_loadCaseDetailsCallBack);
 
             m_LDCName = null;
             OpenLDCSelectionCmd.RaiseCanExecuteChanged();
@@ -241,16 +247,16 @@ namespace Csrs.ReportUIModule.ViewModel
             {
                 // The model's ID list is replaced before the view list is rebuilt, because the
                 // rebuild reads the model's IDs.
-                m_ReportClmnBucklingModel.SelectedLoadCases.Clear();
-                m_ReportClmnBucklingModel.SelectedLoadCases.AddRange(param as List<Int32>);
+                m_ReportClmnBucklingModel.LoadCases.Clear();
+                m_ReportClmnBucklingModel.LoadCases.AddRange(param as List<Int32>);
            
                 SelectedLoadCases.Clear();
                 List<LoadCase> loadCases = new List<LoadCase>();
-                if (m_ReportClmnBucklingModel.SelectedLoadCases.Count > 0)
+                if (m_ReportClmnBucklingModel.LoadCases.Count > 0)
                 {
-                    foreach (Int32 iLoadCaseID in m_ReportClmnBucklingModel.SelectedLoadCases)
+                    foreach (Int32 iLoadCaseID in m_ReportClmnBucklingModel.LoadCases)
                     {
-                        LoadCase lc = m_AllLoadcases.Where(l => l.loadingCase.ID == iLoadCaseID).FirstOrDefault();
+                        LoadCase lc = m_AllLoadcases.Where(l => l.LoadCaseID.Value == iLoadCaseID).FirstOrDefault();
                         if (lc != null )
                         {
                             loadCases.Add(lc);
@@ -274,11 +280,11 @@ namespace Csrs.ReportUIModule.ViewModel
             // Parents whose child groups are also selected are dropped, so only the innermost
             // selected groups are stored. For example, selecting a parent P and its child C stores
             // just C, while a lone P with no selected children is kept.
-            var addItemsToNodes = (from g in this.GroupNodes
-                                    where g.ChildNodes.Any(c => this.GroupNodes.Contains(c))
+            var addItemsToNodes = (from g in this.SelectedGroups
+                                    where g.RecurseCollection().Any(c => this.SelectedGroups.Contains(c))
                                         select g).ToList();
 
-            var filteredNodes = this.GroupNodes.ToList().Except(addItemsToNodes);
+            var filteredNodes = this.SelectedGroups.ToList().Except(addItemsToNodes);
 
             
             m_ReportClmnBucklingModel.Groups.AddRange(filteredNodes.Select(x => x.strGroupName));
@@ -290,10 +296,10 @@ namespace Csrs.ReportUIModule.ViewModel
 
         private void UpdateGroupOptions()
         {
-            m_ReportClmnBucklingModel.GroupsVsCheckType.Clear();
+            m_ReportClmnBucklingModel.GroupVsOptions.Clear();
 
             m_GroupVsOptions.Where(kvp => m_ReportClmnBucklingModel.Groups.Contains(kvp.Key)).ToList()
-                .ForEach(x => { m_ReportClmnBucklingModel.GroupsVsCheckType.Add(x.Key, x.Value); });
+                .ForEach(x => { m_ReportClmnBucklingModel.GroupVsOptions.Add(x.Key, x.Value); });
         }
 
         /// <summary>
@@ -305,13 +311,13 @@ namespace Csrs.ReportUIModule.ViewModel
             // group is recorded even if it was not seeded.
             this.CurrentClickedGroups.ToList().ForEach(x => { m_GroupVsOptions[x.strGroupName] = this.ColumnModelChecked; });
   
-            m_ReportClmnBucklingModel.GroupsVsCheckType.Clear();
+            m_ReportClmnBucklingModel.GroupVsOptions.Clear();
             // Every selected group in the report model is rewritten with the current check box
             // value, not just the clicked groups. A group that holds the opposite option in
             // m_GroupVsOptions is still overwritten until Save rebuilds the map from
             // m_GroupVsOptions.
             m_GroupVsOptions.Where(kvp => m_ReportClmnBucklingModel.Groups.Contains(kvp.Key)).ToList()
-                .ForEach(x => { m_ReportClmnBucklingModel.GroupsVsCheckType.Add(x.Key, this.ColumnModelChecked); });
+                .ForEach(x => { m_ReportClmnBucklingModel.GroupVsOptions.Add(x.Key, this.ColumnModelChecked); });
         }
 
         /// <summary>

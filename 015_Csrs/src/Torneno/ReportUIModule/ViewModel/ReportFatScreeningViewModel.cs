@@ -8,6 +8,7 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -26,10 +27,10 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportFatScreeningViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            ReportTitle = "Fatigue Screening Report Options";
+            Header = "Fatigue Screening Report Options";
             this.UnityContainer = unityContainer;
             // The root object is resolved by its container name, "Root".
-            this.m_root = TornenoFrameworkHelper.ResolveContainerObject<Root>("Root");
+            this.m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             //Report Command bindings
             this.ShowElementsCmd = new DelegateCommand(this.ShowElementsExecute);
 
@@ -78,8 +79,8 @@ namespace Csrs.ReportUIModule.ViewModel
             // then rebuilt from GroupIdList as it stands. Save has not run yet, so a newly clicked
             // group gets no option until the next sync.
             CurrentClickedGroups.ToList().ForEach(x => { m_GroupVsOptions[x.Id] = this.ShowElementsChecked; });
-            m_ReportFtScrnModel.GroupIdOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportFtScrnModel.GroupIdList.Contains(kvp.Key)).ToList().ForEach(x => { m_ReportFtScrnModel.GroupIdOptions.Add(x.Key, this.ShowElementsChecked); });
+            m_ReportFtScrnModel.GroupVsOptions.Clear();
+            m_GroupVsOptions.Where(kvp => m_ReportFtScrnModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => { m_ReportFtScrnModel.GroupVsOptions.Add(x.Key, this.ShowElementsChecked); });
         }
 
         /// <summary>
@@ -102,9 +103,9 @@ namespace Csrs.ReportUIModule.ViewModel
 
         private void UpdateGroupOptions()
         {
-            m_ReportFtScrnModel.GroupIdOptions.Clear();
+            m_ReportFtScrnModel.GroupVsOptions.Clear();
             // Unlike ShowElementsExecute, each group keeps its own stored flag.
-            m_GroupVsOptions.Where(kvp => m_ReportFtScrnModel.GroupIdList.Contains(kvp.Key)).ToList().ForEach(x => { m_ReportFtScrnModel.GroupIdOptions.Add(x.Key, x.Value); });
+            m_GroupVsOptions.Where(kvp => m_ReportFtScrnModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => { m_ReportFtScrnModel.GroupVsOptions.Add(x.Key, x.Value); });
         }
         public override void Save(object arg)
         {
@@ -112,43 +113,43 @@ namespace Csrs.ReportUIModule.ViewModel
         }
         private void UpdateFatiueScrnChanges()
         {
-            m_ReportFtScrnModel.GroupIdList.Clear();
+            m_ReportFtScrnModel.Groups.Clear();
             // Keeps only the deepest checked groups. For example, with a checked parent P and a
             // checked child C, P is dropped and only C is saved.
             List<GroupNodeModel> clickedGroupList = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c)))
                                                                              .ToList();
                                
             var all_removedList = this.CurrentClickedGroups.ToList().Except(clickedGroupList);
-            m_ReportFtScrnModel.GroupIdList.AddRange(all_removedList.Select(x => x.Id));
-            this.RefreshElementList();
+            m_ReportFtScrnModel.Groups.AddRange(all_removedList.Select(x => x.Id));
+            this.CurrentClickedGroups_CollectionChanged(this, null);
         }
 
         protected override void CurrentClickedGroups_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // This scans all top-level groups, not only the clicked ones. The indexer needs every
             // id to be present in m_GroupVsOptions, which InitializeToCurrentModel ensures.
-            ShowElementsChecked = TheCurrentGroupList.ToList().All(x => m_GroupVsOptions[x.Id]);
+            ShowElementsChecked = GroupTreeData.ToList().All(x => m_GroupVsOptions[x.Id]);
         }
 
         protected override void InitializeToCurrentModel()
         {
-            InitializeToCurrentRootModel();
+            SetSelections();
 
-            m_ReportFtScrnModel = m_ReportOptionsModel as ReportFtScreeningModel;
+            m_ReportFtScrnModel = m_ReportOptionsModel.FtScrnModel;
             // A new dictionary is built on every initialization, so flags that were never copied
             // into GroupIdOptions are lost.
             m_GroupVsOptions = new Dictionary<int, bool>();
             m_GroupVsOptions.Clear();
 
-            List<GroupNodeModel> groupList = TheCurrentGroupList.SelectMany(n => Torneno.Common.Extensions.RecurseCollection(n)).Concat(TheCurrentGroupList).ToList();
+            List<GroupNodeModel> groupList = GroupTreeData.SelectMany(n => n.RecurseCollection()).Concat(GroupTreeData).ToList();
 
-            IEnumerable<GroupNodeModel> filteredGroupList = groupList.Where(node => m_ReportFtScrnModel.GroupIdList.Contains(node.Id));
-            List<GroupNodeModel> filteredGroups = FilterGroupList(TheCurrentGroupList, filteredGroupList).ToList();
+            IEnumerable<GroupNodeModel> filteredGroupList = groupList.Where(node => m_ReportFtScrnModel.Groups.Contains(node.Id));
+            List<GroupNodeModel> filteredGroups = CombineLeafNodesWithParents(GroupTreeData, filteredGroupList).ToList();
 
-            CurrentClickedGroups = filteredGroups;
+            CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(filteredGroups);
             // Stored flags are loaded first. Every other group at any depth then defaults to
             // false, so lookups by id do not throw.
-            m_ReportFtScrnModel.GroupIdOptions.ToList().ForEach(x => { m_GroupVsOptions.Add(x.Key, x.Value); });
+            m_ReportFtScrnModel.GroupVsOptions.ToList().ForEach(x => { m_GroupVsOptions.Add(x.Key, x.Value); });
             groupList.ForEach(x => { if (!m_GroupVsOptions.Keys.Contains(x.Id)) { m_GroupVsOptions.Add(x.Id, false); } });
         }
 
@@ -161,7 +162,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             // Verify if there is no group selected
 
-            if (this.CurrentClickedGroups.Count() == 0 && this.m_ReportFtScrnModel.Status)
+            if (this.CurrentClickedGroups.Count() == 0 && this.m_ReportFtScrnModel.IsSelectedForReport)
             {
                 validMsg.Append("You have not selected any group for Fatigue Screening Report.");
             }

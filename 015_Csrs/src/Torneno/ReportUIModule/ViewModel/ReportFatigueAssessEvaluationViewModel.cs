@@ -27,7 +27,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportFatigueAssessEvaluationViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            ReportTitle = "Fatigue Assessment Report Options";
+            Header = "Fatigue Assessment Report Options";
             // Runs before SelectedLoadCases and the command are created, so initialization must
             // not depend on either.
             InitializeToCurrentModel();
@@ -47,7 +47,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // A container lookup by name, so each call resolves whatever instance is registered
             // under "LoadCaseDetailsView".
-            ILoadCaseView loadCaseView = TornenoFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
+            ILoadCaseView loadCaseView = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
             // These flags are set before ShowDialog because the view reads them to decide which
             // mode it opens in.
             loadCaseView.IsOpenedForLoadCaseCombinations = false;
@@ -61,9 +61,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             get
             {
-                // The cast yields null when the stored options are not
-                // ReportFatigueAssessmentOptions.
-                return this.m_ReportOptionsModel as ReportFatigueAssessmentOptions;
+                return this.m_ReportOptionsModel.FatigueAssessEvaluationModel;
             }
         }
 
@@ -87,18 +85,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
         protected override void InitializeToCurrentModel()
         {
-            InitializeToCurrentRootModel();
-            m_ReportFAModel = m_ReportOptionsModel as ReportFatigueAssessmentOptions;
+            SetSelections();
+            m_ReportFAModel = m_ReportOptionsModel.FatigueAssessEvaluationModel;
 
 
             // The group list is flattened to the top-level groups plus all their descendants, so a
             // stored id matches at any depth.
-            IEnumerable<GroupNodeModel> filteredGroupList = TheCurrentGroupList.SelectMany(n => Torneno.Common.Extensions.RecurseCollection(n)).Concat(TheCurrentGroupList).ToList()
-                .Where(node => m_ReportFAModel.GroupIdList.Contains(node.Id));
-            List<GroupNodeModel> filteredGroups = FilterGroupList(TheCurrentGroupList, filteredGroupList).ToList();
+            IEnumerable<GroupNodeModel> filteredGroupList = GroupTreeData.SelectMany(n => n.RecurseCollection()).Concat(GroupTreeData).ToList()
+                .Where(node => m_ReportFAModel.Groups.Contains(node.Id));
+            List<GroupNodeModel> filteredGroups = CombineLeafNodesWithParents(GroupTreeData, filteredGroupList).ToList();
 
             // Only groups whose ids are stored in GroupIdList start out checked.
-            CurrentClickedGroups = filteredGroups;
+            CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(filteredGroups);
         }
 
         public override void Validate()
@@ -110,7 +108,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             // Verify if there is no group selected
 
-            if (this.CurrentClickedGroups.Count() == 0 && this.m_ReportFAModel.Status)
+            if (this.CurrentClickedGroups.Count() == 0 && this.m_ReportFAModel.IsSelectedForReport)
             {
                 validMsg.Append("You have not selected any group for Fatigue Assessment Report.");
             }
@@ -121,12 +119,12 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void Save(object arg)
         {
             // GroupIdList is rebuilt from scratch, so ids that are no longer checked are dropped.
-            m_ReportFAModel.GroupIdList.Clear();
+            m_ReportFAModel.Groups.Clear();
             // A group counts here when its subtree holds another checked group. If a parent and
             // its child are both checked, only the child is saved.
             List<GroupNodeModel> clickedGroupList = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c))).ToList();
             IEnumerable<GroupNodeModel> all_removedList = this.CurrentClickedGroups.ToList().Except(clickedGroupList);
-            m_ReportFAModel.GroupIdList.AddRange(all_removedList.Select(x => x.Id));
+            m_ReportFAModel.Groups.AddRange(all_removedList.Select(x => x.Id));
         }
         public System.Collections.ObjectModel.ObservableCollection<LoadCase> SelectedLoadCases { get; set; }
     }
