@@ -96,5 +96,10 @@ namespace Csrs.Common.Base
         {
             RaisePropertyChanged(propertyName);
         }
+
+        public void SendPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
     }
 }

@@ -30,7 +30,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportFMScreeningViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            Caption = "Fine Mesh Screening Report Options";
+            Header = "Fine Mesh Screening Report Options";
             UnityContainer = unityContainer;
             m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>( "Root" );
             
@@ -93,15 +93,15 @@ namespace Csrs.ReportUIModule.ViewModel
             // for the report groups only.
             List<GroupNodeModel> Nodes = CurrentClickedGroups.ToList();
             Nodes.ForEach(x => m_GroupVsOptions[x.ID] = ShowElementsChecked);
-            m_ReportFMScrnModel.GroupOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.GroupIDs.Contains(kvp.Key))
+            m_ReportFMScrnModel.GroupVsOptions.Clear();
+            m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.Groups.Contains(kvp.Key))
                             .ToList()
-                            .ForEach(x => m_ReportFMScrnModel.GroupOptions.Add(x.Key, ShowElementsChecked));
+                            .ForEach(x => m_ReportFMScrnModel.GroupVsOptions.Add(x.Key, ShowElementsChecked));
         }
 
         private void WorstLoadCaseExecute()
         {
-            m_ReportFMScrnModel.ShowWorstLC(WorstLoadCaseChecked);
+            m_ReportFMScrnModel.WorstLoadCase = WorstLoadCaseChecked;
         }
 
         /// <summary>
@@ -120,35 +120,35 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void UpdateGroupOptions()
         {
-            m_ReportFMScrnModel.GroupOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.GroupIDs.Contains(kvp.Key))
+            m_ReportFMScrnModel.GroupVsOptions.Clear();
+            m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.Groups.Contains(kvp.Key))
                             .ToList()
-                            .ForEach(x=>m_ReportFMScrnModel.GroupOptions.Add(x.Key, x.Value)
+                            .ForEach(x=>m_ReportFMScrnModel.GroupVsOptions.Add(x.Key, x.Value)
                                     );
         }
         private void OpenLDCSelectionExecute()
         {
             ILoadCaseView view = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>( "LoadCaseDetailsView" );
-            view.ShowFMScreeningLoadDialog( m_ReportFMScrnModel.LoadCaseIDs, true, false, m_loadCaseDetailsCallBack, false, true );
+            view.ShowLoadCaseDetails( m_ReportFMScrnModel.LoadCases, true, false, m_loadCaseDetailsCallBack, false, true );
             // The view is refreshed right after the dialog call, so any selection made in the
             // dialog is expected to have reached the callback by this point.
-            RefreshView( null );
+            RefreshData();
             OpenLDCSelectionCmd.RaiseCanExecuteChanged(); 
         }
 
         public override void Save(object arg)
         {
-            m_ReportFMScrnModel.GroupIDs.Clear();
+            m_ReportFMScrnModel.Groups.Clear();
             // Parents that have a selected child are dropped, so only the innermost selected
             // groups are saved. For example, if A and its child B are both selected, only B's ID
             // is kept.
-            var newGroups = from g in GetUserSelectedGroupNodes()
-                            where g.Children.Any(c => GetUserSelectedGroupNodes().Contains(c))
+            var newGroups = from g in SelectedGroups
+                            where g.RecurseCollection().Any(c => SelectedGroups.Contains(c))
                             select g;
 
-            var list2 = GetUserSelectedGroupNodes().ToList().Except(newGroups);
-            m_ReportFMScrnModel.GroupIDs.AddRange(list2.Select(x => x.ID));
-            SaveReportOptions();
+            var list2 = SelectedGroups.ToList().Except(newGroups);
+            m_ReportFMScrnModel.Groups.AddRange(list2.Select(x => x.ID));
+            UpdateGroupOptions();
         }
 
         private void GetSelectedLoadCaseList(object param)
@@ -156,17 +156,17 @@ namespace Csrs.ReportUIModule.ViewModel
             // A null result leaves the current selection untouched.
             if (param != null)
             {
-                m_ReportFMScrnModel.LoadCaseIDs.Clear();
-                m_ReportFMScrnModel.LoadCaseIDs.AddRange((param as List<int>));
+                m_ReportFMScrnModel.LoadCases.Clear();
+                m_ReportFMScrnModel.LoadCases.AddRange((param as List<int>));
                 m_SelectedLoadCases.Clear();
                 List<LoadCase> selectedLoadCases = new List<LoadCase>();
-                if (m_ReportFMScrnModel.LoadCaseIDs.Count > 0)
+                if (m_ReportFMScrnModel.LoadCases.Count > 0)
                 {
-                    foreach (int iLoadCaseID in m_ReportFMScrnModel.LoadCaseIDs)
+                    foreach (int iLoadCaseID in m_ReportFMScrnModel.LoadCases)
                     {
                         // IDs that match no known load case are skipped, so SelectedLoadCases can
                         // hold fewer items than LoadCaseIDs.
-                        LoadCase l = m_AllLoadcases.FirstOrDefault(p => p.defaultLoadCaseDetails.ID == iLoadCaseID);
+                        LoadCase l = m_AllLoadcases.FirstOrDefault(p => p.LoadCaseID.Value == iLoadCaseID);
                         if (l != null)
                         {
                             selectedLoadCases.Add(l);
@@ -181,7 +181,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // The indexer throws if a clicked group has no entry, so every group in the tree must
             // be seeded during initialisation.
-            DoShowElements_Option_Indeterminate_State(CurrentClickedGroups.All(x => m_GroupVsOptions[x.ID]));
+            ShowElementsChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.ID]);
         }
 
         #endregion
@@ -194,32 +194,32 @@ namespace Csrs.ReportUIModule.ViewModel
         #region Initializations
         protected override void InitializeToCurrentModel()
         {
-            // This runs before InitializeTreeViews, so later code can rely on the collection not
+            // This runs before SetSelections, so later code can rely on the collection not
             // being null.
             SelectedLoadCases = new ObservableCollection<LoadCase>();
-            this.InitializeTreeViews();
-            m_ReportFMScrnModel = (ReportFMScreeningModel)m_ReportOptionsModel;
+            this.SetSelections();
+            m_ReportFMScrnModel = m_ReportOptionsModel.FMScrnModel;
 
             m_GroupVsOptions = new Dictionary<int, bool>();
             m_GroupVsOptions.Clear();
 
            // The flattened list holds every descendant of the root nodes plus the roots
            // themselves, so each group can be looked up by ID.
-           List<GroupNodeModel> AllGroupsFlattened = (from n in m_StrucTreeContextMenuNode 
-                                            from m in n.TreeItemExpanded() 
-                                            select m).Concat(m_StrucTreeContextMenuNode)
+           List<GroupNodeModel> AllGroupsFlattened = (from n in GroupTreeData 
+                                            from m in n.RecurseCollection() 
+                                            select m).Concat(GroupTreeData)
                                                      .ToList();
            
             var ReportGroups = from node in AllGroupsFlattened
-                               where m_ReportFMScrnModel.GroupIDs.Contains(node.ID)
+                               where m_ReportFMScrnModel.Groups.Contains(node.ID)
                                select node;
-            var ReportGroupList = FilterGroupNodes(m_StrucTreeContextMenuNode, ReportGroups).ToList();
+            var ReportGroupList = CombineLeafNodesWithParents(GroupTreeData, ReportGroups).ToList();
 
            
-            SetUserSelectedGroupNodes(ReportGroupList);
+            UpdateSelectedGroups(ReportGroupList);
             // Stored options are loaded first, then every remaining group defaults to false, so no
             // entry is overwritten and each ID appears once.
-            m_ReportFMScrnModel.GroupOptions.ToList().ForEach(x => m_GroupVsOptions.Add(x.Key, x.Value));
+            m_ReportFMScrnModel.GroupVsOptions.ToList().ForEach(x => m_GroupVsOptions.Add(x.Key, x.Value));
             AllGroupsFlattened.ForEach(x =>
                                        {
                                            if (!m_GroupVsOptions.Keys.Contains(x.ID))
@@ -228,11 +228,11 @@ namespace Csrs.ReportUIModule.ViewModel
                                            }
                                        });
                         
-            DoShowElements_Option_Indeterminate_State( false );
+            ShowElementsChecked = false;
             
             m_SelectedLoadCases.Clear();
             this.m_AllLoadcases.Clear();
-            LoadCaseSet lcSet = LoadCaseSet;
+            LoadCaseControlModel lcSet = LoadCaseControl;
             if ( lcSet != null )
             {
                 ObservableCollectionExtention<LoadCase> loadCases = lcSet.LoadCases;
@@ -243,32 +243,32 @@ namespace Csrs.ReportUIModule.ViewModel
                     List<LoadCase> SelectedLoadCases = null;
                     // With no saved load case IDs, every load case goes into the model, but
                     // SelectedLoadCases stays empty.
-                    if ( m_ReportFMScrnModel.LoadCaseIDs.Count > 0 )
+                    if ( m_ReportFMScrnModel.LoadCases.Count > 0 )
                     {
-                        SelectedLoadCases = m_AllLoadcases.Where( lc => m_ReportFMScrnModel.LoadCaseIDs.Contains( lc.defaultLoadCaseDetails.ID ) ).ToList( );
+                        SelectedLoadCases = m_AllLoadcases.Where( lc => m_ReportFMScrnModel.LoadCases.Contains( lc.LoadCaseID.Value ) ).ToList( );
                         this.SelectedLoadCases = new ObservableCollection<LoadCase>( SelectedLoadCases );
                     }
                     else
                     {
                         foreach ( LoadCase lc in m_AllLoadcases )
                         {
-                            m_ReportFMScrnModel.LoadCaseIDs.Add( lc.defaultLoadCaseDetails.ID );
+                            m_ReportFMScrnModel.LoadCases.Add( lc.LoadCaseID.Value );
                         }
                     }
                 }
             }
             // The worst-case option is turned on again each time the model is initialised.
-            m_ReportFMScrnModel.ShowWorstLC( true );
+            m_ReportFMScrnModel.WorstLoadCase = true;
         }
         #endregion
         public override void Validate()
         {
             string NewLine = Environment.NewLine;
-            Caption = string.Empty;
+            Header = string.Empty;
             StringBuilder Print = new StringBuilder();
             // The warning is shown only when neither the tree selection nor the model has any
             // group.
-            if (!GetUserSelectedGroupNodes().Any() && !m_ReportFMScrnModel.GroupIDs.Any())
+            if (!SelectedGroups.Any() && !m_ReportFMScrnModel.Groups.Any())
             {
                 Print.Append( "You have not selected any group for Fine Mesh Screening Report.");
             }
@@ -276,11 +276,11 @@ namespace Csrs.ReportUIModule.ViewModel
             {
                 // A line break is written even when no group message came before it.
                 Print.Append( NewLine );
-                Print.Append(m_root.textResources.GetText("GRP0004"));
+                Print.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0004"));
             }
-            // Caption is reused to carry the validation messages; it is empty when there is
+            // Header is reused to carry the validation messages; it is empty when there is
             // nothing to report.
-            Caption = Print.ToString();
+            Header = Print.ToString();
         }
 
         #region propertiesAndProperties

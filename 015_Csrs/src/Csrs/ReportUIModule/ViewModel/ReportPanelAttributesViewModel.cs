@@ -1,11 +1,13 @@
 using Csrs.Common;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 
@@ -31,7 +33,7 @@ namespace Csrs.ReportUIModule.ViewModel
             FlongCmd = new DelegateCommand<object>(FlongCmdExecuted, CanFlongCmdExecute);
             StfEndTypeCmd = new DelegateCommand<object>(StfEndTypeCmdExecuted, CanStfEndTypeCmdExecute);
             // Makes the Save button re-query its can-execute state once the commands exist.
-            SaveCmd.RaiseCanExecuteChanged();
+            SaveCommand.RaiseCanExecuteChanged();
         }
 
         public DelegateCommand<object> PnlACmd { get; private set; }
@@ -54,7 +56,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // Refreshes Save availability before the base navigation logic runs, since the clicked
             // groups may have changed while this page was away.
-            SaveCmd.RaiseCanExecuteChanged();
+            SaveCommand.RaiseCanExecuteChanged();
             base.OnNavigatedTo(navigationContext);
         }
 
@@ -64,23 +66,23 @@ namespace Csrs.ReportUIModule.ViewModel
             m_GroupVsOptions.Clear();
             // From here on this page reads and writes the report options through
             // m_ReportPnlAttributeOptionsModel. The same object is returned by ReportModel.
-            m_ReportPnlAttributeOptionsModel = m_ReportOptionsModel;
+            m_ReportPnlAttributeOptionsModel = m_ReportOptionsModel.PnlAttributesModel;
 
             // Holds the leaf nodes of each selected group plus the selected groups themselves.
             // Both kinds can carry a saved selection and need an options entry.
-            var allChildNodesWithinSelectedTree = CurrentSelectedTreeGroups.SelectMany(n => n.AllLeafNodes()).Concat(CurrentSelectedTreeGroups).ToList();
+            var allChildNodesWithinSelectedTree = GroupTreeData.SelectMany(n => n.AllLeafNodes()).Concat(GroupTreeData).ToList();
 
             var alreadySelectedLeafNodesInDB =
                 allChildNodesWithinSelectedTree
-                .Where(node => m_ReportPnlAttributeOptionsModel.Select.Contains(node.GroupNodeID));
+                .Where(node => m_ReportPnlAttributeOptionsModel.Groups.Contains(node.GroupNodeID));
 
-            List<GroupNodeModel> alreadySelectedLeafNodesInDBCurrentTree = ApplySelectionOnTree(CurrentSelectedTreeGroups, alreadySelectedLeafNodesInDB).ToList();
+            List<GroupNodeModel> alreadySelectedLeafNodesInDBCurrentTree = CombineLeafNodesWithParents(GroupTreeData, alreadySelectedLeafNodesInDB).ToList();
 
-            CurrentClickedGroups = alreadySelectedLeafNodesInDBCurrentTree;
+            CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(alreadySelectedLeafNodesInDBCurrentTree);
 
             // Saved per-group options go in first so they win over the defaults added next. The
             // Clear above is required because Add throws on a key that is already present.
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList().ForEach(x => m_GroupVsOptions.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList().ForEach(x => m_GroupVsOptions.Add(x.Key, x.Value));
             // Every node in the selected tree, leaves and top groups alike, gets an entry here.
             // The m_GroupVsOptions[...] lookups in the tick handlers and in
             // CurrentClickedGroups_CollectionChanged depend on this. Without it they throw
@@ -105,7 +107,7 @@ namespace Csrs.ReportUIModule.ViewModel
             // empty ValidationMessage marks the page as valid.
             if (!CurrentClickedGroups.Any())
             {
-                ValidationMessage = StaticHelper.ReturnMessageText("GRP0023");
+                ValidationMessage = CsrsFrameworkHelper.GetErrorMessage("GRP0023");
                 return;
             }
             ValidationMessage = string.Empty;
@@ -115,8 +117,8 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             get
             {
-                // Only groups with Active status are offered, listed by display name.
-                return m_EngineModel.AllGroups().SelectStatus(eAttributeStatus.Active).Select(p => p.DisplayName).ToList();
+                // Only the activated model's enabled groups are offered, listed by display name.
+                return FEDataModel.Instance.GroupDataInfo.GroupTreeItems.Where(p => p.IsNodeEnabled.Value).Select(p => p.DisplayText).ToList();
             }
         }
 
@@ -134,16 +136,16 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         protected override void CurrentClickedGroups_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // A tick shows as checked only when every selected tree group has that attribute set.
-            // With no selected tree groups, All returns true, so every box shows as checked.
-            PnlAChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlA);
-            PnlBChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlB);
-            AssessmentMethodChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod);
-            PnlNetThicknessChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness);
-            AlwBlkUtilFacsChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs);
-            AlwBlkUtilFacsdChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd);
-            FlongChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].Flong);
-            StfEndTypeChecked = CurrentSelectedTreeGroups.All(x => m_GroupVsOptions[x.GroupNodeID].StfEndType);
+            // A tick shows as checked only when every clicked group has that attribute set. With no
+            // clicked groups, All returns true, so every box shows as checked.
+            PnlAChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlA);
+            PnlBChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlB);
+            AssessmentMethodChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod);
+            PnlNetThicknessChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness);
+            AlwBlkUtilFacsChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs);
+            AlwBlkUtilFacsdChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd);
+            FlongChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].Flong);
+            StfEndTypeChecked = CurrentClickedGroups.All(x => m_GroupVsOptions[x.GroupNodeID].StfEndType);
         }
 
         /// <summary>
@@ -152,8 +154,8 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public override void Save(object arg)
         {
-            m_ReportPnlAttributeOptionsModel.Select.Clear();
-            m_ReportPnlAttributeOptionsModel.SelectedGroupNames.Clear();
+            m_ReportPnlAttributeOptionsModel.Groups.Clear();
+            m_ReportPnlAttributeOptionsModel.GroupMap.Clear();
 
             // Keeps clicked groups that have at least one of their leaf nodes also clicked. These
             // are left out of what is saved. For example, if group G and its leaf L are both
@@ -166,17 +168,17 @@ namespace Csrs.ReportUIModule.ViewModel
             // ToList.
             IEnumerable<GroupNodeModel> missingAttributes = CurrentClickedGroups.ToList().Except(clickedGroupsWithinModelGroups);
 
-            m_ReportPnlAttributeOptionsModel.Select.AddRange(missingAttributes.Select((x) => x.GroupNodeID));
+            m_ReportPnlAttributeOptionsModel.Groups.AddRange(missingAttributes.Select((x) => x.GroupNodeID));
 
             foreach (GroupNodeModel x in missingAttributes)
-                m_ReportPnlAttributeOptionsModel.SelectedGroupNames.Add(x.GroupNodeID, x.DisplayName);
+                m_ReportPnlAttributeOptionsModel.GroupMap.Add(x.GroupNodeID, x.DisplayText);
 
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             // Only options for IDs saved in Select are written back. Options for other tree nodes
             // stay in m_GroupVsOptions only and are lost on the next InitializeToCurrentModel. The
             // stored values are the same objects held in m_GroupVsOptions, so later ticks alter
             // both.
-            m_GroupVsOptions.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_GroupVsOptions.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -293,27 +295,27 @@ namespace Csrs.ReportUIModule.ViewModel
 
         private void PnlACmdExecuted(object param)
         {
-            // Applies the current tick to each selected tree group. The per-group options are
+            // Applies the current tick to each clicked group. The per-group options are
             // class instances fetched through the indexer, so the change lands in the dictionary.
-            // The loop below then sets the same flag on every entry already in AttributesPerGroup,
+            // The loop below then sets the same flag on every entry already in GroupVsOptions,
             // not only the selected ones.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlA = PnlAChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlA = PnlAChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             // Iterates over a copy, because AttributesPerGroup is cleared and refilled after the
             // loop.
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.PnlA = PnlAChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             // Rebuilds AttributesPerGroup with only the keys present in Select. An entry whose
             // group is no longer selected is dropped here.
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -328,19 +330,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void PnlBCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for PnlB.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlB = PnlBChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlB = PnlBChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.PnlB = PnlBChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -353,19 +355,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void AssessmentMethodCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for AssessmentMethod.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod = AssessmentMethodChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod = AssessmentMethodChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.AssessmentMethod = AssessmentMethodChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -377,19 +379,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void PnlNetThicknessCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for PnlNetThickness.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness = PnlNetThicknessChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness = PnlNetThicknessChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.PnlNetThickness = PnlNetThicknessChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -401,19 +403,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void AlwBlkUtilFacsCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for AlwBlkUtilFacs.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs = AlwBlkUtilFacsChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs = AlwBlkUtilFacsChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.AlwBlkUtilFacs = AlwBlkUtilFacsChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -425,19 +427,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void AlwBlkUtilFacsdCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for AlwBlkUtilFacsd.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -449,19 +451,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void FlongCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for Flong.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].Flong = FlongChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].Flong = FlongChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.Flong = FlongChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 
@@ -473,19 +475,19 @@ namespace Csrs.ReportUIModule.ViewModel
         private void StfEndTypeCmdExecuted(object param)
         {
             // Same steps as the PnlA handler, for StfEndType.
-            CurrentSelectedTreeGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].StfEndType = StfEndTypeChecked);
+            CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].StfEndType = StfEndTypeChecked);
 
             ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
-            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.AttributesPerGroup.ToList())
+            foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 rpredOptPerGrp = rptGrp.Value;
                 rpredOptPerGrp.StfEndType = StfEndTypeChecked;
                 tempDict.Add(rptGrp.Key, rpredOptPerGrp);
             }
-            m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Clear();
-            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Select.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.AttributesPerGroup.Add(x.Key, x.Value));
+            m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
+            tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
 
         }
 

@@ -34,6 +34,7 @@ namespace Csrs.ReportUIModule.ViewModel
         private double m_bucklingUTFValue;
         private Action<Object> m_loadCaseDetailsCallBack;
         private List<LoadCase> m_AllLoadcases = new List<LoadCase>();
+        private object RemovePopup;
 
         #region Constructor
         /// <summary>
@@ -42,7 +43,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportPanelBucklingViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            this.InitializeFlagBasedOnScope(UtilityEnum.Miscellaneous.PanelBuckling, "Panel Buckling Report Options");
+            this.Header = "Panel Buckling Report Options";
             UnityContainer = unityContainer;
             this.m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             this.InitCommands();
@@ -144,7 +145,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 m_bucklingUTFValue = value;
                 // The value is pushed to the model at once, narrowed from double to float. The
                 // model must be assigned before this setter runs.
-                m_ReportBucklingModel.BucklingUtilFactorVal = (float)m_bucklingUTFValue;
+                m_ReportBucklingModel.BucklingUTFValue = (float)m_bucklingUTFValue;
                 this.RaisePropertyChanged("BucklingUTFValue");
             }
         }
@@ -212,26 +213,26 @@ namespace Csrs.ReportUIModule.ViewModel
             // initialised.
             this.InitCommands();
 
-            // This throws InvalidCastException if the base options model is not a panel buckling
-            // model. Every later use of m_ReportBucklingModel depends on this assignment.
-            m_ReportBucklingModel = (ReportPanelBucklingModel)m_ReportOptionsModel;
+            // Every later use of m_ReportBucklingModel depends on this assignment.
+            SetSelections();
+            m_ReportBucklingModel = m_ReportOptionsModel.PnlBucklingModel;
 
             m_GroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
             m_GroupVsOptions.Clear();
 
             //Get the hierarchy of groups with all panels inside the group
-            List<GroupNodeModel> avaialbleGroups = AllGroups.SelectMany(n => GetAllGroupsList(n)).Concat(AllGroups).ToList();
+            List<GroupNodeModel> avaialbleGroups = GroupTreeData.SelectMany(n => n.RecurseCollection()).Concat(GroupTreeData).ToList();
 
-            var alreadySelectedGroup = avaialbleGroups.Where((GroupNodeModel node) => m_ReportBucklingModel.ReportGroupList.Contains(node.NodeCSRSId));
+            var alreadySelectedGroup = avaialbleGroups.Where((GroupNodeModel node) => m_ReportBucklingModel.Groups.Contains(node.NodeCSRSId));
 
 
-            List<GroupNodeModel> currentClickedGroups = GetChainGroups(AllGroups, alreadySelectedGroup).ToList();
-            this.SelectGroups(currentClickedGroups);
+            List<GroupNodeModel> currentClickedGroups = CombineLeafNodesWithParents(GroupTreeData, alreadySelectedGroup).ToList();
+            this.UpdateSelectedGroups(currentClickedGroups);
 
             // When a report is edited, its saved per-group flags are copied first so the defaults
             // added below do not replace them. Add cannot hit a duplicate key here, because the
             // map was just created.
-            m_ReportBucklingModel.GroupOptions.ToList().ForEach(x =>
+            m_ReportBucklingModel.GroupVsOptions.ToList().ForEach(x =>
             {
                 m_GroupVsOptions.Add(x.Key, x.Value); //In the editing case all the groups will already be there in GroupOptions so add the same options
             });
@@ -259,19 +260,19 @@ namespace Csrs.ReportUIModule.ViewModel
 
             m_AllLoadcases.Clear();
             SelectedLoadCases.Clear();
-            if (m_PanelCollection != null)
+            if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> tempAllLoadCases = m_PanelCollection.GetLoadCases();
+                ObservableCollectionExtention<LoadCase> tempAllLoadCases = LoadCaseControl.LoadCases;
 
                 m_AllLoadcases.AddRange(tempAllLoadCases);
                 if (m_AllLoadcases.Any())
                 {
                     List<LoadCase> selectedLoadCases = null;
-                    if (m_ReportBucklingModel.SelectedLoadCaseID.Count > 0)
+                    if (m_ReportBucklingModel.LoadCases.Count > 0)
                     {
                         // Saved ids that no longer match a load case of the panel collection are
                         // not shown, but they stay in SelectedLoadCaseID.
-                        selectedLoadCases = m_AllLoadcases.Where((LoadCase lc) => m_ReportBucklingModel.SelectedLoadCaseID.Contains(lc.LoadCaseCSRSId)).ToList();
+                        selectedLoadCases = m_AllLoadcases.Where((LoadCase lc) => m_ReportBucklingModel.LoadCases.Contains(lc.LoadCaseID.Value)).ToList();
                         SelectedLoadCases = new ObservableCollection<LoadCase>(selectedLoadCases);
                     }
                     else
@@ -281,7 +282,7 @@ namespace Csrs.ReportUIModule.ViewModel
                         // non-empty m_AllLoadcases means all load cases are selected.
                         foreach (LoadCase lc in m_AllLoadcases)
                         {
-                            m_ReportBucklingModel.SelectedLoadCaseID.Add(lc.LoadCaseCSRSId);
+                            m_ReportBucklingModel.LoadCases.Add(lc.LoadCaseID.Value);
                         }
                     }
                 }                
@@ -299,22 +300,22 @@ namespace Csrs.ReportUIModule.ViewModel
 
             // The group check applies only to group reports. Because of else-if, the option check
             // runs only when that first check passes.
-            if (!SelectedGroups.Any() && m_ReportBucklingModel.IsGroupReport)
+            if (!SelectedGroups.Any() && m_ReportBucklingModel.IsSelectedForReport)
             {
-                sb.Append(LoadsMessages.getMessage("GRP0021"));
+                sb.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0021"));
             }
-            else if (!m_ReportBucklingModel.GroupOptions.Values.Any((ReportPanelBucklingOptionsPerGroup option) =>
+            else if (!m_ReportBucklingModel.GroupVsOptions.Values.Any((ReportPanelBucklingOptionsPerGroup option) =>
                     option.MaxUtilizationFactor || option.OverallUtilizationFactor || option.PlateUtilizationFactor || option.StiffenerUtilizationFactor1 || option.StiffenerUtilizationFactor2 || option.SigmaX || option.SigmaY || option.Tau))
             {
                 //none selected.
-                sb.Append(LoadsMessages.getMessage("GRP0019"));
+                sb.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0019"));
             }
             // This checks that the panel collection has any load case at all, not what the user
             // has selected.
             if (!m_AllLoadcases.Any())
             {
                 sb.Append(lineBreak);
-                sb.Append(LoadsMessages.getMessage("GRP0004"));//Please select atleast one Loadcase.
+                sb.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0004"));//Please select atleast one Loadcase.
             }
 
             // An empty message means the options passed validation.
@@ -352,34 +353,34 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             get
             {
-                // Only titles are read, taken from a cloned group model.
-                return FEDataModel.Instance.AllGroups.CloneModel().Select(p => p.Title).ToList();
+                // Only titles are read, those of the activated model's groups.
+                return FEDataModel.Instance.GroupDataInfo.GroupTreeItems.Select(p => p.DisplayText).ToList();
             }
         }
 
         #region Report Config Section
         public override void Save(object arg) //Function call just before opening of report viewer
         {
-            m_ReportBucklingModel.ReportGroupList.Clear();
-            m_ReportBucklingModel.ReportGroupNames.Clear();
+            m_ReportBucklingModel.Groups.Clear();
+            m_ReportBucklingModel.GroupMap.Clear();
 
             // These are the selected groups that have at least one selected child. Except keeps
             // the rest, so only the deepest selected groups are stored. For example, if parent A
             // and its child B are both selected, only B goes into ReportGroupList.
-            List<GroupNodeModel> selectedGroups = this.SelectedGroups.Where(g => g.Nodes.Any((GroupNodeModel c) => SelectedGroups.Contains(c))).ToList();
+            List<GroupNodeModel> selectedGroups = this.SelectedGroups.Where(g => g.RecurseCollection().Any((GroupNodeModel c) => SelectedGroups.Contains(c))).ToList();
             // The Except sequence is lazy and is enumerated twice below. Both passes read the
             // SelectedGroups snapshot taken here, so they give the same groups.
             IEnumerable<GroupNodeModel> groupToRemoveIfAny = this.SelectedGroups.ToList().Except(selectedGroups);
-            m_ReportBucklingModel.ReportGroupList.AddRange(groupToRemoveIfAny.Select(x => x.NodeCSRSId));
+            m_ReportBucklingModel.Groups.AddRange(groupToRemoveIfAny.Select(x => x.NodeCSRSId));
 
             foreach (GroupNodeModel group in groupToRemoveIfAny)
             {
-                m_ReportBucklingModel.ReportGroupNames.Add(group.NodeCSRSId, group.Title);
+                m_ReportBucklingModel.GroupMap.Add(group.NodeCSRSId, group.DisplayText);
             }
 
-            // Group ids and names must be filled before the report is generated, because
-            // generation reads them from the model.
-            this.GenerateAndOpenReport();
+            // Group ids and names must be filled before the group options are kept, because only
+            // the options of the stored groups are.
+            this.UpdateGroupOptions();
         }
 
         private void WorstLoadCaseExecute()
@@ -388,7 +389,7 @@ namespace Csrs.ReportUIModule.ViewModel
         }
         private void ResultValueExecute()
         {
-            m_ReportBucklingModel.DisplayCalculatedResultVal = this.ResultValueChecked;
+            m_ReportBucklingModel.ResultValue = this.ResultValueChecked;
         }
         private void PanelIDExecute()
         {
@@ -397,7 +398,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
         private void BucklingUTFExecute()
         {
-            m_ReportBucklingModel.BucklingUtilFactor = this.BucklingUTFChecked;
+            m_ReportBucklingModel.BucklingUtilizationFac = this.BucklingUTFChecked;
         }
 
         private bool CanWorstLoadCaseExecute()
@@ -411,7 +412,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // The current ids are passed as a copy. The chosen ids come back through
             // GetSelectedLoadCaseList.
-            CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView").LoadCaseDetail_Opened(m_ReportBucklingModel.SelectedLoadCaseID.ToList(), true, false, this.m_loadCaseDetailsCallBack, false, true);
+            CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView").ShowLoadCaseDetails(m_ReportBucklingModel.LoadCases.ToList(), true, false, this.m_loadCaseDetailsCallBack, false, true);
             this.RemovePopup = null;
             ((DelegateCommandBase)this.OpenLDCSelectionCmd).RaiseCanExecuteChanged();
         }
@@ -438,17 +439,17 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             if (param != null)
             {
-                m_ReportBucklingModel.SelectedLoadCaseID.Clear();
-                m_ReportBucklingModel.SelectedLoadCaseID.AddRange(param as List<int>);
+                m_ReportBucklingModel.LoadCases.Clear();
+                m_ReportBucklingModel.LoadCases.AddRange(param as List<int>);
                 SelectedLoadCases.Clear();
                 List<LoadCase> LoadCaseList = new List<LoadCase>();
-                if (m_ReportBucklingModel.SelectedLoadCaseID.Count > 0)
+                if (m_ReportBucklingModel.LoadCases.Count > 0)
                 {
-                    foreach (int iLoadCaseID in m_ReportBucklingModel.SelectedLoadCaseID)
+                    foreach (int iLoadCaseID in m_ReportBucklingModel.LoadCases)
                     {
                         // Ids with no matching load case are skipped in the shown list but kept in
                         // SelectedLoadCaseID.
-                        LoadCase lc = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseCSRSId == iLoadCaseID);
+                        LoadCase lc = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseID.Value == iLoadCaseID);
                         if (lc != null)
                         {
                             LoadCaseList.Add(lc);
@@ -465,11 +466,11 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void UpdateGroupOptions()
         {
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             m_GroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
 
         }
 
@@ -483,7 +484,7 @@ namespace Csrs.ReportUIModule.ViewModel
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
             // ToList takes a snapshot, because GroupOptions is cleared below and a Dictionary
             // cannot be changed while it is being enumerated.
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.MaxUtilizationFactor = MaxUTFChecked;
@@ -492,11 +493,11 @@ namespace Csrs.ReportUIModule.ViewModel
             }
             // GroupOptions is rebuilt with only the ids in ReportGroupList. Entries for groups
             // dropped from the report are lost here.
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void OverallUTFExecute()
@@ -504,18 +505,18 @@ namespace Csrs.ReportUIModule.ViewModel
             CurrentClickedGroups.ToList().ForEach((GroupNodeModel x) => { m_GroupVsOptions[x.NodeCSRSId].OverallUtilizationFactor = OverallUTFChecked; });
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.OverallUtilizationFactor = OverallUTFChecked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void PlateUTFExecute()
@@ -524,18 +525,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.PlateUtilizationFactor = PlateUTFChecked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void StfUTF1Execute()
@@ -544,18 +545,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.StiffenerUtilizationFactor1 = StiffenerUTF1Checked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void StfUTF2Execute()
@@ -563,18 +564,18 @@ namespace Csrs.ReportUIModule.ViewModel
             CurrentClickedGroups.ToList().ForEach((GroupNodeModel x) => { m_GroupVsOptions[x.NodeCSRSId].StiffenerUtilizationFactor2 = StiffenerUTF2Checked; });
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.StiffenerUtilizationFactor2 = StiffenerUTF2Checked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void SigmaXExecute()
@@ -583,18 +584,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.SigmaX = SigmaXChecked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void SigmaYExecute()
@@ -603,18 +604,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.SigmaY = SigmaYChecked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
 
         private void TauExecute()
@@ -623,18 +624,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             ReportPanelBucklingOptionsPerGroup val = new ReportPanelBucklingOptionsPerGroup();
             Dictionary<int, ReportPanelBucklingOptionsPerGroup> tempGroupVsOptions = new Dictionary<int, ReportPanelBucklingOptionsPerGroup>();
-            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp in m_ReportBucklingModel.GroupVsOptions.ToList())
             {
                 val = kvp.Value;
                 val.Tau = TauChecked;
 
                 tempGroupVsOptions.Add(kvp.Key, val);
             }
-            m_ReportBucklingModel.GroupOptions.Clear();
+            m_ReportBucklingModel.GroupVsOptions.Clear();
             tempGroupVsOptions.Where((KeyValuePair<int, ReportPanelBucklingOptionsPerGroup> kvp) =>
             {
-                return m_ReportBucklingModel.ReportGroupList.Contains(kvp.Key);
-            }).ToList().ForEach((x => m_ReportBucklingModel.GroupOptions.Add(x.Key, x.Value)));
+                return m_ReportBucklingModel.Groups.Contains(kvp.Key);
+            }).ToList().ForEach((x => m_ReportBucklingModel.GroupVsOptions.Add(x.Key, x.Value)));
         }
     }
 }

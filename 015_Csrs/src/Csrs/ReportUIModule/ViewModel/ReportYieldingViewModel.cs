@@ -66,7 +66,7 @@ namespace Csrs.ReportUIModule.ViewModel
             Unity.IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            ReportsLogger.ReportsLogger.Log(ReportsLogger.ReportsLogger.GetCurrentMethod(), "Yielding Report Options");
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Yielding Report Options");
             this.UnityContainer = unityContainer;
             m_root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             m_GroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
@@ -88,7 +88,7 @@ namespace Csrs.ReportUIModule.ViewModel
             this.SelectedLoadCases = new ObservableCollection<LoadCase>();
             // Kept in a field so the load case dialog always gets the same callback instance.
             this.m_loadCaseDetailsCallBack = new Action<object>(GetSelectedLoadCaseList);
-            ReportsLogger.ReportsLogger.LogExit();
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Yielding Report Options");
         }
 
         #endregion Public constructors
@@ -103,21 +103,21 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         protected override void InitializeToCurrentModel()
         {
-            ReportsLogger.ReportsLogger.Log(ReportsLogger.ReportsLogger.GetCurrentMethod(), ReportOptionsModel);
-
-            m_ReportYieldingModel = m_ReportOptionsModel as ReportYieldingModel;
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Yielding Report Options");
+            SetSelections();
+            m_ReportYieldingModel = m_ReportOptionsModel.YieldingModel;
             m_GroupVsOptions.Clear();
             // Covers the top-level groups and their direct children only. Groups nested deeper get
             // no entry here.
-            List<GroupNodeModel> DataSourceGroupNodeModels = this.ModelersGroupsNodes.SelectMany(n => n.ChildGroups).Concat(this.ModelersGroupsNodes).ToList();
-            var SelectedNodes = DataSourceGroupNodeModels.Where(node => m_ReportYieldingModel.SelectedGroupIDs.Contains(node.GroupID));
-            var SelectedNodesList = this.GetSelectedGroupNodes(this.ModelersGroupsNodes, SelectedNodes).ToList();
-            this.CurrentClickedGroups = SelectedNodesList;
+            List<GroupNodeModel> DataSourceGroupNodeModels = this.GroupTreeData.SelectMany(n => n.ChildGroups).Concat(this.GroupTreeData).ToList();
+            var SelectedNodes = DataSourceGroupNodeModels.Where(node => m_ReportYieldingModel.Groups.Contains(node.GroupID));
+            var SelectedNodesList = this.CombineLeafNodesWithParents(this.GroupTreeData, SelectedNodes).ToList();
+            this.CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(SelectedNodesList);
 
             // The saved option objects are shared with the report, not copied. A later change
             // through m_GroupVsOptions therefore also changes the saved GroupOptions for that
             // group.
-            m_ReportYieldingModel.GroupOptions.ToList().ForEach(
+            m_ReportYieldingModel.GroupVsOptions.ToList().ForEach(
                    x => { m_GroupVsOptions.Add(x.Key, x.Value); });
 
             // Every listed group needs an entry. The indexer lookups in
@@ -146,19 +146,19 @@ namespace Csrs.ReportUIModule.ViewModel
             m_AllLoadcases.Clear();
             SelectedLoadCases.Clear();
 
-            if (Root.LoadingConditionModels != null)
+            if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> loadCaseEntities = Root.LoadingConditionModels.AllLoadCases();
+                ObservableCollectionExtention<LoadCase> loadCaseEntities = LoadCaseControl.LoadCases;
                 m_AllLoadcases.AddRange(loadCaseEntities);
 
                 if (m_AllLoadcases.Any())
                 {
                     List<LoadCase> listLoadCase = null;
                     // Saved IDs that match no existing load case are dropped from
-                    // SelectedLoadCases, but they stay in LoadCaseOptions.
-                    if (m_ReportYieldingModel.LoadCaseOptions.Count > 0)
+                    // SelectedLoadCases, but they stay in LoadCases.
+                    if (m_ReportYieldingModel.LoadCases.Count > 0)
                     {
-                        listLoadCase = m_AllLoadcases.Where(lc => m_ReportYieldingModel.LoadCaseOptions.Contains(lc.LoadCaseID))
+                        listLoadCase = m_AllLoadcases.Where(lc => m_ReportYieldingModel.LoadCases.Contains(lc.LoadCaseID.Value))
                             .ToList();
 
                         this.SelectedLoadCases = new ObservableCollection<LoadCase>(listLoadCase);
@@ -170,7 +170,7 @@ namespace Csrs.ReportUIModule.ViewModel
                         // list, together with existing load cases, as a valid state.
                         foreach (var item in m_AllLoadcases)
                         {
-                            m_ReportYieldingModel.LoadCaseOptions.Add(item.LoadCaseID);
+                            m_ReportYieldingModel.LoadCases.Add(item.LoadCaseID.Value);
                         }
                     }
                 }
@@ -179,33 +179,33 @@ namespace Csrs.ReportUIModule.ViewModel
 
 
         /// <summary>
-        /// Builds strErrorString and leaves it empty when the settings are valid. The group message
+        /// Builds ValidationMessage and leaves it empty when the settings are valid. The group message
         /// and the no-ticks message exclude each other, so at most one of them appears.
         /// </summary>
         public override void Validate()
         {
             string newLine = Environment.NewLine;
-            this.strErrorString = string.Empty;
+            this.ValidationMessage = string.Empty;
             StringBuilder errorString = new StringBuilder();
             if (!this.SelectedGroups.Any())
             {
-                    errorString.Append(NotificationMessageManager.GetMessage("GRP0022"));
+                    errorString.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0022"));
             }
-            else if(!m_ReportYieldingModel.GroupOptions.Values.Any(option =>
+            else if(!m_ReportYieldingModel.GroupVsOptions.Values.Any(option =>
                 option.Ratio || option.YieldFactor || option.VonMisesStress ||
                 option.NormalStressX || option.NormalStressY || option.ShearStressXY ||
                 option.AxialStress || option.WorstYieldFactor || option.WorstVonMisesStress))
             {
-                errorString.Append(NotificationMessageManager.GetMessage("GRP0018"));
+                errorString.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0018"));
             }
             if (!m_AllLoadcases.Any())
             {
                 // The newline is added even when no group message came before it. The text can
                 // then start with a line break.
                 errorString.Append(newLine);
-                errorString.Append(NotificationMessageManager.GetMessage("GRP0004"));
+                errorString.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0004"));
                 }
-            this.strErrorString = errorString.ToString();
+            this.ValidationMessage = errorString.ToString();
         }
         /// <summary>
         /// Shows a box as ticked only when every clicked group has that result set. For example,
@@ -233,21 +233,21 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public override void Save(Object arg)
         {
-            m_ReportYieldingModel.SelectedGroupIDs.Clear();
-            m_ReportYieldingModel.SelectedGroupNames.Clear();
-            var m_AvailableSelectedGroups = this.SelectedGroups.Where(g => g.Children.Any(c => this.SelectedGroups.Contains(c))).ToList();
+            m_ReportYieldingModel.Groups.Clear();
+            m_ReportYieldingModel.GroupMap.Clear();
+            var m_AvailableSelectedGroups = this.SelectedGroups.Where(g => g.RecurseCollection().Any(c => this.SelectedGroups.Contains(c))).ToList();
             // Except also removes duplicates, so each group ID is added once.
             IEnumerable<GroupNodeModel> ModelersGroupsNodesNotSelected = this.SelectedGroups.ToList().Except(m_AvailableSelectedGroups);
 
-            m_ReportYieldingModel.SelectedGroupIDs.AddRange(ModelersGroupsNodesNotSelected.Select(x => x.GroupID));
+            m_ReportYieldingModel.Groups.AddRange(ModelersGroupsNodesNotSelected.Select(x => x.GroupID));
 
             foreach (GroupNodeModel node in ModelersGroupsNodesNotSelected)
             {
-                // SelectedGroupNames is keyed by GroupID. A repeated ID would throw, but Except
+                // GroupMap is keyed by GroupID. A repeated ID would throw, but Except
                 // above already removes repeats.
-                m_ReportYieldingModel.SelectedGroupNames.Add(node.GroupID, node.GroupName);
+                m_ReportYieldingModel.GroupMap.Add(node.GroupID, node.GroupName);
             }
-            SetExcelUserFilledData();
+            UpdateGroupOptions();
         }
         #endregion Public methods
         #endregion Interface implementation
@@ -399,13 +399,13 @@ namespace Csrs.ReportUIModule.ViewModel
         #region Protected properties
 
         /// <summary>
-        /// Offers only frame groups for this report.
+        /// Offers only frame groups for this report: the activated model's groups at a frame.
         /// </summary>
         protected override List<string> Available_Groups
         {
             get
             {
-                return FEDataModel.Instance.GroupsModel.AllFrameGroups.Select(p => p.GroupName).ToList();
+                return FEDataModel.Instance.GroupDataInfo.GroupTreeItems.Where(p => p.FrameNumber > 0).Select(p => p.GroupName).ToList();
             }
         }
 
@@ -492,15 +492,15 @@ namespace Csrs.ReportUIModule.ViewModel
         #region private members
 
         /// <summary>
-        /// Rebuilds GroupOptions from the working map, keeping only the groups in SelectedGroupIDs.
+        /// Rebuilds GroupOptions from the working map, keeping only the groups in Groups.
         /// </summary>
         void UpdateGroupOptions()
         {
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_GroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_GroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
                  {
-                     m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                     m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
                  });
         }
 
@@ -518,7 +518,7 @@ namespace Csrs.ReportUIModule.ViewModel
             // any object shared with m_GroupVsOptions.
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.YieldFactor = this.YieldFactorChecked;
@@ -527,11 +527,11 @@ namespace Csrs.ReportUIModule.ViewModel
 
             // Cleared before refilling, so the Add calls below cannot hit a key that is already
             // there.
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -542,18 +542,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.VonMisesStress = this.VonMisesStressChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -564,18 +564,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.NormalStressX = this.NormalStressXChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -586,18 +586,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.NormalStressY = this.NormalStressYChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -608,18 +608,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.ShearStressXY = this.ShearStressXYChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -630,18 +630,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.AxialStress = this.AxialStressChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -652,18 +652,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.WorstVonMisesStress = this.WorstVonMisesStressChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -674,18 +674,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.WorstYieldFactor = this.WorstYieldFactorChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -696,18 +696,18 @@ namespace Csrs.ReportUIModule.ViewModel
 
             Dictionary<int, ReportYieldOptionsPerGroup> m_TempGroupVsOptions = new Dictionary<int, ReportYieldOptionsPerGroup>();
             ReportYieldOptionsPerGroup groupVsOptions = new ReportYieldOptionsPerGroup();
-            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupOptions.ToList())
+            foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
                 groupVsOptions.Ratio = this.RatioChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
-            m_ReportYieldingModel.GroupOptions.Clear();
+            m_ReportYieldingModel.GroupVsOptions.Clear();
 
-            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.SelectedGroupIDs.Contains(kvp.Key)).ToList().ForEach(x =>
+            m_TempGroupVsOptions.Where(kvp => m_ReportYieldingModel.Groups.Contains(kvp.Key)).ToList().ForEach(x =>
             {
-                m_ReportYieldingModel.GroupOptions.Add(x.Key, x.Value);
+                m_ReportYieldingModel.GroupVsOptions.Add(x.Key, x.Value);
             });
         }
 
@@ -717,7 +717,7 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         void WorstLoadCaseExecute()
         {
-            m_ReportYieldingModel.SetAllLoadCasesForLoadCombination(WorstLoadCaseChecked);
+            m_ReportYieldingModel.WorstLoadCase = WorstLoadCaseChecked;
             WorstVonMisesStressCmd.RaiseCanExecuteChanged();
             WorstYieldFactorCmd.RaiseCanExecuteChanged();
         }
@@ -725,12 +725,12 @@ namespace Csrs.ReportUIModule.ViewModel
         #endregion private members
 
         /// <summary>
-        /// All loading happens through Initialize, which leads to InitializeToCurrentModel.
+        /// All loading happens through RefreshData, which leads to InitializeToCurrentModel.
         /// </summary>
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            ReportsLogger.ReportsLogger.Log(ReportsLogger.ReportsLogger.GetCurrentMethod());
-            this.Initialize(navigationContext);
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Yielding Report Options");
+            this.RefreshData();
         }
         /// <summary>
         /// &amp;&amp; binds tighter than ||. For example, 3 listed gives true; 1 listed gives
@@ -760,16 +760,16 @@ namespace Csrs.ReportUIModule.ViewModel
         void OpenLDCSelectionExecute()
         {
             Stage2View.ILoadCaseView view = CsrsFrameworkHelper.ResolveContainerObject<Stage2View.ILoadCaseView>("LoadCaseDetailsView");
-            // The dialog gets the current LoadCaseOptions to preset its selection. It reports back
+            // The dialog gets the current LoadCases to preset its selection. It reports back
             // through GetSelectedLoadCaseList.
-            view.ShowLoadCasesView(m_ReportYieldingModel.LoadCaseOptions,
+            view.ShowLoadCaseDetails(m_ReportYieldingModel.LoadCases,
                                       true,
                                       false,
                                       m_loadCaseDetailsCallBack,
                                       false,
                                       true);
             // Clears any earlier message before the next check runs.
-            this.ResponseMessage = null;
+            this.ValidationMessage = null;
             OpenLDCSelectionCmd.RaiseCanExecuteChanged();
         }
         /// <summary>
@@ -779,20 +779,20 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             if (param != null)
             {
-                m_ReportYieldingModel.LoadCaseOptions.Clear();
+                m_ReportYieldingModel.LoadCases.Clear();
                 // The argument is read as a list of load case IDs. The settings are replaced, not
                 // merged.
-                m_ReportYieldingModel.LoadCaseOptions.AddRange(param as List<int>);
+                m_ReportYieldingModel.LoadCases.AddRange(param as List<int>);
                 SelectedLoadCases.Clear();
                 List<LoadCase> selectedLoadCases = new List<LoadCase>();
-                if (m_ReportYieldingModel.LoadCaseOptions.Count > 0)
+                if (m_ReportYieldingModel.LoadCases.Count > 0)
                 {
                     // Follows the order of the IDs the dialog returned. IDs with no matching load
-                    // case are skipped here but stay in LoadCaseOptions.
-                    foreach (var selectedLC in m_ReportYieldingModel.LoadCaseOptions)
+                    // case are skipped here but stay in LoadCases.
+                    foreach (var selectedLC in m_ReportYieldingModel.LoadCases)
                     {
                         int iLoadCaseID = selectedLC;
-                        LoadCase lc = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseID == iLoadCaseID);
+                        LoadCase lc = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseID.Value == iLoadCaseID);
                         if (lc != null)
                             selectedLoadCases.Add(lc);
                     }
