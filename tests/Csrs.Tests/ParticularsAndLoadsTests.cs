@@ -146,5 +146,33 @@ namespace Csrs.Tests
             Assert.True(root.LDCSModel.IsValid());
             Assert.Empty(root.LDCSModel.GetValidationErrors());
         }
+
+        [Fact]
+        public void HullGirderLoadsAndTargets_AreReadyOnlyForTheActivatedModel()
+        {
+            var root = RegisterRoot();
+            Assert.False(root.HullGirderLoadsModel.IsValid());
+            var feModel = new FEDataModel();
+            feModel.ModelId.Value = 5;
+            feModel.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+
+            // Loads: an adjusted item of the activated model is needed.
+            var loads = root.HullGirderLoadsModel;
+            Assert.False(loads.IsValid());
+            Assert.True(loads.HasModelError());
+            var item = new HullGirderLoadItem();
+            item.ModelId.Value = 5;
+            item.IsLoadsAdjusted = true;
+            loads.HullGirderLoads.Add(item);
+            Assert.True(loads.IsValid());
+            Assert.False(loads.HasModelError());
+
+            // Targets: the project's own model is valid; any other instance lacks the results.
+            Assert.True(root.HullGirderTargetsModel.IsValid());
+            var other = new HullGirderTargetsModel();
+            Assert.False(other.IsValid());
+            Assert.Equal("HullGirderTargetsModel55", Assert.Single(other.GetValidationErrors()).ItemPath);
+        }
     }
 }

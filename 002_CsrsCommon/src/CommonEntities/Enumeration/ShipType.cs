@@ -50,6 +50,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Standard,
         [Localize("None")]
         NULL,
+        [Localize("None")]
+        CarFerry,
         // Members the rule formulas use.
         [Localize("None")]
         Monohull,

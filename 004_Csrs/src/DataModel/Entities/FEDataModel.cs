@@ -193,6 +193,11 @@ namespace Csrs.DataModel.Entities
 
         public DataAttribute<int> ModelId { get => m_ModelId; set => m_ModelId = value; }
 
+        /// <summary>
+        /// The frame numbers of the watertight frames of the FE model, aft to fore.
+        /// </summary>
+        public List<int> FEFrameNumbersWatertight { get; set; } = new List<int>();
+
         public DataAttribute<int> GlobalModelId { get => m_GlobalModelId; set => m_GlobalModelId = value; }
 
         public FEDataModel SelectedGlobalModel { get => m_SelectedGlobalModel; set => m_SelectedGlobalModel = value; }

@@ -9,5 +9,20 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FramePropertyDataModel : BaseItem
     {
+        /// <summary>
+        /// The FE model the frame property belongs to.
+        /// </summary>
+        public int ProjectID { get; set; }
+
+        /// <summary>
+        /// The frame the properties are for, its distance from AP (m), and whether the FE model
+        /// has the frame.
+        /// </summary>
+        public int FrameNumber { get; set; }
+
+        public double FrameDistance { get; set; }
+
+        public bool IsFrameOnFEModel { get; set; }
+
     }
 }

@@ -35,7 +35,7 @@ namespace Csrs.DataModel.Entities
                 
                 // A past timestamp is raised to the current time, so the stored value is never
                 // earlier than when it was set, except in sandbox mode where it is kept as given.
-                if ((DateTime.Compare(this._lastUpdateTS, DateTime.Now) < 0) && !SandBoxState.SandBoxMode)
+                if ((DateTime.Compare(this._lastUpdateTS, DateTime.Now) < 0) && !CsrsFrameworkHelper.DisableTSDateCheck())
                     this._lastUpdateTS = DateTime.Now;
             }
             get
@@ -51,7 +51,7 @@ namespace Csrs.DataModel.Entities
                 this.m_FramePropertyDataModels = value;
                 // The new collection is passed to the model service, so replacing the list counts
                 // as a change to this model.
-                ModelService.UpdateModelState(this, value);
+                SetParent(value);
             }
         }
         public bool IncludeFreeEnds{ get; set; }
@@ -69,9 +69,9 @@ namespace Csrs.DataModel.Entities
                 var bHDFramesRange = new FrameNumberRangeFilter();
                 var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-                var feDataModel = ModelService.GetDefaultFEDataModel();
+                var feDataModel = ValidationSupportAPI.GetActivatedFEModel();
 
-                var fullName = _itemID.ToString() + FileSystem.Instance.ModelUnits;
+                var fullName = UniqueID;
 
                 var IsFrameInTable = false;
                 var IsAPFrmInTable = false;
@@ -97,9 +97,9 @@ namespace Csrs.DataModel.Entities
                     // the match.
                     var activeFramePropertyDataModelMinDistanceFromAP = this.FramePropertyDataModels.Min(p => p.FrameDistance);
                     var activeFramePropertyDataModelMaxDistanceFromAP = this.FramePropertyDataModels.Max(p => p.FrameDistance);
-                    IsFrameInTable = root.FrameTableModel.FrameLocations.ToList().Any(x =>
+                    IsFrameInTable = root.FrameTableModel.FLCollection.ToList().Any(x =>
                     x.DistanceFromAP == activeFramePropertyDataModelMinDistanceFromAP);
-                    IsAPFrmInTable = root.FrameTableModel.FrameLocations.ToList().Any(x =>
+                    IsAPFrmInTable = root.FrameTableModel.FLCollection.ToList().Any(x =>
                     x.DistanceFromAP == activeFramePropertyDataModelMaxDistanceFromAP);
                 }
                 // Fails only when neither end distance matches the table; an empty collection
@@ -109,7 +109,7 @@ namespace Csrs.DataModel.Entities
                     var msg = "Default Frame Numbers are not within the Frame Table range";
                     var cpavError = new CsrsValidationError(this.GetType().Name + fullName, null, msg, (this).GetType().Name, false);
 
-                    ModelService.AddCSRSError(cpavError);
+                    LogError(cpavError);
                     return false;
                 }
 
@@ -124,7 +124,7 @@ namespace Csrs.DataModel.Entities
                     var msg = "Frame Properties needs to be calculated for atleast 2 Frames which are on or outside bulkhead frames";
                     var cpavError = new CsrsValidationError(this.GetType().Name + fullName, null, msg, (this).GetType().Name, false);
 
-                    ModelService.AddCSRSError(cpavError);
+                    LogError(cpavError);
                     return false;
                 }
 
@@ -135,13 +135,13 @@ namespace Csrs.DataModel.Entities
                     var msg = "Please provide " + this.GetType().Name + " details in " + this.GetType().Name + " before proceeding further";
                     var cpavError = new CsrsValidationError(this.GetType().Name + fullName, null, msg, (this).GetType().Name, false);
 
-                    ModelService.AddCSRSError(cpavError);
+                    LogError(cpavError);
                     return false;
                 }
 
                 // The error id is the type name plus item id plus model units, the same id used
                 // when adding errors, so this clears any earlier failure.
-                CsrsFrameworkHelper.RemoveValidationErrorById(this.GetType().Name + fullName);
+                ClearSharedError(this.GetType().Name + fullName);
                 return true;
             }
             return false;
@@ -155,8 +155,8 @@ namespace Csrs.DataModel.Entities
 
         public void RemoveError()
         {
-            var fullName = _itemID.ToString() + FileSystem.Instance.ModelUnits;
-            CsrsFrameworkHelper.RemoveValidationErrorById(this.GetType().Name + fullName);
+            var fullName = UniqueID;
+            ClearSharedError(this.GetType().Name + fullName);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Csrs.DataModel.Entities
             var bHDFramesRange = new FrameRangeFilter();
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             var projectModel = root.ProjectModel;
-            var bulkHeadInformation = root.BulkheadInformation;
+            var bulkHeadInformation = root.BulkheadInformationModel;
 
             var bHDFrames = new List<int>();
 
@@ -179,16 +179,16 @@ namespace Csrs.DataModel.Entities
                 (projectModel.GetShipType() == ShipType.CarFerry 
                 && projectModel.GetHullType() != HullType.DoubleHull 
                 && projectModel.GetHullType() != HullType.HybridHull))
-                bHDFrames = bulkHeadInformation.BulkHeadInformations.Select(bhdInfo => bhdInfo.FrameNumber).ToList();
+                bHDFrames = bulkHeadInformation.BHDInfoColl.Select(bhdInfo => bhdInfo.FrameNumber.Value).ToList();
             else
             {
-                bHDFrames = bulkHeadInformation.BHDInformationDHOT.Select(bhdInfo => bhdInfo.FrameNumber).ToList();
+                bHDFrames = bulkHeadInformation.BhdDHOTInfoColl.Select(bhdInfo => bhdInfo.FrameNumber.Value).ToList();
             }
 
             // With no watertight frames both limits are -1, so only a bulkhead at frame -1 would
             // pass the filter.
-            bHDFramesRange.MinFrameNumber = ModelService.GetDefaultFEDataModel().FEFrameNumbersWatertight.Any() ? ModelService.GetDefaultFEDataModel().FEFrameNumbersWatertight.First() : -1;
-            bHDFramesRange.MaxFrameNumber = ModelService.GetDefaultFEDataModel().FEFrameNumbersWatertight.Any() ? ModelService.GetDefaultFEDataModel().FEFrameNumbersWatertight.Last() : -1;
+            bHDFramesRange.MinFrameNumber = ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Any() ? ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.First() : -1;
+            bHDFramesRange.MaxFrameNumber = ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Any() ? ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Last() : -1;
             // Deferred query over a local list; it is evaluated again each time BHDFrames is read.
             this.BHDFrames = bHDFrames.Where(frm => frm >= bHDFramesRange.MinFrameNumber && frm <= bHDFramesRange.MaxFrameNumber);
         }

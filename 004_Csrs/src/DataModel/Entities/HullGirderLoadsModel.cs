@@ -81,7 +81,7 @@ namespace Csrs.DataModel.Entities
                 m_lastUpdateTS = value;
 
                 //Logic to move a past timestamp up to the current time while the application is not loading
-                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !IsApplicationLoading())
+                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !CsrsFrameworkHelper.DisableTSDateCheck())
                 {
                     m_lastUpdateTS = DateTime.Now;
                 }
@@ -101,38 +101,33 @@ namespace Csrs.DataModel.Entities
         {
             Root objroot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-            if (objroot.CurrentModelType == ModelType.AdjustedHullGirderLoads)
-            {
-                if (objroot.ViewHoggingSagging.HasValue)
-                {
-                    return objroot.ViewHoggingSagging.Value ? objroot.HullGirderLoadsModel : objroot.UnadjustedHullGirderLoadsModel;
-                }
-                else
-                {
-                    return objroot.UnadjustedHullGirderLoadsModel;
-                }
-            }
-            else
-            {
-                return objroot.HullGirderLoadsModel;
-            }
+            // The adjusted and the unadjusted loads are items of the one hull girder loads model.
+            return objroot.HullGirderLoadsModel;
         }
 
         /// <summary>
         /// This method validate model
         /// </summary>
         /// <returns></returns>
+        /// <summary>
+        /// The id of the FE model the loads are adjusted for: the activated one (0 when none is).
+        /// </summary>
+        private int GetShipId()
+        {
+            return ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0;
+        }
+
         public override bool IsValid()
         {
             // When not activated this model always reports invalid, and no error is queued or
             // removed.
-            if (IsActivatedIn5Point3())
+            if ((ValidationSupportAPI.GetActivatedFEModel() != null))
             {
-                string theKey = this.GetType().Name + GetValueBase(GetShipId());
+                string theKey = this.GetType().Name + GetShipId();
                 // Looks for the load item whose load case id matches the ship id; a missing item
                 // is treated the same as one that was never adjusted.
-                HullGirderLoadItem itemHullGirder = HullGirderLoads.Where(x => GetValueBase(x.LoadCaseId) == GetValueBase(GetShipId())).FirstOrDefault();
-                if (itemHullGirder == null || !itemHullGirder.IsAdjusted)
+                HullGirderLoadItem itemHullGirder = HullGirderLoads.Where(x => x.ModelId.Value == GetShipId()).FirstOrDefault();
+                if (itemHullGirder == null || !itemHullGirder.IsLoadsAdjusted)
                 {
                     string actionMessgae = "Hull girder loads adjustment results are not available. Please visit Hull Girder Loads task and adjust hull girder loads to proceed further.";
                     // The error key is the type name followed by theKey, which itself starts with
@@ -142,13 +137,13 @@ namespace Csrs.DataModel.Entities
                                                                                 "Loads - Hull Girder Loads", false, EnumErrorType.NONE,
                                                                                 EnumErrorCategory.INPUT, null, "Hull Girder Loads", null,
                                                                                 GetShipId(), 0);
-                    AddValidationErrorToErrorQueue(myErrObj);
+                    LogError(myErrObj);
                     return false;
                 }
                 // Clears any earlier "not adjusted" error under the same key before reporting the
                 // remaining validity state.
-                RemoveValidationsMessages(GetType().Name + theKey);
-                return !IsInvalid;
+                ClearSharedError(GetType().Name + theKey);
+                return !HaveErrors();
             }
             else
             {
@@ -166,7 +161,7 @@ namespace Csrs.DataModel.Entities
         {
             // Only the root instance reports errors, and only input-category errors filed for the
             // current ship id count.
-            if (IsActivatedIn5Point3() && this == Root.GetRootObject(this) && CsrsFrameworkHelper.GetCurrentInMemoryErrorQueues().Any(S => S.ModelType == Root.GetRootObject(this).GetType().Name && S.ErrorCategory == EnumErrorCategory.INPUT && S.Tasks == GetShipId()))
+            if ((ValidationSupportAPI.GetActivatedFEModel() != null) && this == CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderLoadsModel && GetValidationErrors().Any(S => S.ErrorCategory == EnumErrorCategory.INPUT && S.ModelId == GetShipId()))
             {
                 return true;
             }

@@ -46,7 +46,7 @@ namespace Csrs.DataModel.Entities
             {
                 m_lastUpdateTS = value;
 
-                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && CsrsTransactionManagement.DependencyChecksDisabled == false)
+                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && CsrsFrameworkHelper.DisableTSDateCheck() == false)
                 {
                     m_lastUpdateTS = DateTime.Now;
                 }
@@ -56,12 +56,12 @@ namespace Csrs.DataModel.Entities
         {
             // Get the necessary dependency models from csrsRoot.
             var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return csrsRoot.DecisionVariableModel;
+            return csrsRoot.HullGirderLoadsModel;
         }
 
         public override Boolean IsValid()
         {
-            if (this.IsModelActive() == true)
+            if ((ValidationSupportAPI.GetActivatedFEModel() != null) == true)
             {                
                 // Get the necessary dependency models from csrsRoot.
                 var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
@@ -70,7 +70,7 @@ namespace Csrs.DataModel.Entities
                 var HullGirderTargetsModel = csrsRoot.HullGirderTargetsModel;
                 // The key joins project ID and record ID as strings, for example project 3 and
                 // record 12 give "312".
-                var activeModelId = ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID.ToString() + ValidationSupportAPI.GetActivatedFEModel().RecordRoot.RecordID.ToString();
+                var activeModelId = ValidationSupportAPI.GetActivatedFEModel().ModelId.Value.ToString() + ValidationSupportAPI.GetActivatedFEModel().ModelId.Value.ToString();
 
                 // Only the instance held by Root counts as valid; any other instance reports
                 // missing target results.
@@ -78,15 +78,15 @@ namespace Csrs.DataModel.Entities
                 {
                     // Clears the earlier missing-results error for this model and active FE model
                     // before re-checking.
-                    this.ValidationContext.RemoveWhere(s => s.ModelName == this.GetType().Name + activeModelId);
+                    this.ClearSharedError(this.GetType().Name + activeModelId);
                 }
                 else
                 {
                     string strErrorMsg = "Hull girder targets calculation results are not available. Please visit Hull Girder Targets task and calculate hull girder targets to proceed further.";
                     // The model name is the type name plus the active model key, matching what the
                     // removal above looks for.
-                    CsrsValidationError csrsError = new CsrsValidationError(this.GetType().Name + activeModelId, null, strErrorMsg, "HullGirderTargetsModel", ValidationSupportAPI.GetPanelId("HullGirderTargetsModel"),false, EnumErrorType.Major,0, null, ValidationSupportAPI.GetPanelId("HullGirderTargetsModel"), null, ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID,0);
-                    ValidationContext.Add(csrsError);
+                    CsrsValidationError csrsError = new CsrsValidationError(this.GetType().Name + activeModelId, null, strErrorMsg, "HullGirderTargetsModel", ValidationSupportAPI.GetPanelId("HullGirderTargetsModel"),false, EnumErrorType.Major,0, null, ValidationSupportAPI.GetPanelId("HullGirderTargetsModel"), null, ValidationSupportAPI.GetActivatedFEModel().ModelId.Value,0);
+                    LogError(csrsError);
 
                     return false;
 
@@ -102,12 +102,12 @@ namespace Csrs.DataModel.Entities
 
         public override Boolean HasModelError()
         {
-            if (this.IsModelActive())
+            if ((ValidationSupportAPI.GetActivatedFEModel() != null))
             {
                 if (this == ValidationSupportAPI.GetHullGirderTargetsModel())
                 {
                     // Matches errors by bare type name, not the name with the model key appended.
-                    if (CsrsValidationManager.ValidationContext.Any(S => S.ModelName == (ValidationSupportAPI.GetHullGirderTargetsModel()).GetType().Name && S.ErrorCategory == EnumErrorCategory.Loading && S.ProjectId == ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID))
+                    if (GetValidationErrors().Any(S => S.ErrorCategory == EnumErrorCategory.Loading && S.ModelId == ValidationSupportAPI.GetActivatedFEModel().ModelId.Value))
                         return true;
                 }               
             }
@@ -116,9 +116,9 @@ namespace Csrs.DataModel.Entities
 
         private bool IsActiveHullGirderTargetValid(HullGirderTargetsModel model)
         {
-            var activemodelid = ValidationSupportAPI.GetActivatedFEModel().RecordRoot.ProjectID;
+            var activemodelid = ValidationSupportAPI.GetActivatedFEModel().ModelId.Value;
             // At least one target entry must belong to the active model's project.
-            var count = model.ProjectHullGirderTargets.Count(x => x.RecordRoot.ProjectID == activemodelid);
+            var count = model.ProjectHullGirderTargets.Count(x => x.ModelId.Value == activemodelid);
             if(count <= 0)
             {
                 return false;

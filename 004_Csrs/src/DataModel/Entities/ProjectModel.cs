@@ -386,6 +386,22 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The ship type selected for the project (None when none is).
+        /// </summary>
+        public ShipType GetShipType()
+        {
+            return ShipType.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
+        }
+
+        /// <summary>
+        /// The hull type selected for the project (None when none is).
+        /// </summary>
+        public HullType GetHullType()
+        {
+            return HullType.Value ?? Csrs.Common.CommonEntities.Enumeration.HullType.None;
+        }
+
+        /// <summary>
         /// Static function to validate the length of the project path
         /// </summary>
         public static bool IsPathExceedsMaxLength(string _projName, string _projFolder)

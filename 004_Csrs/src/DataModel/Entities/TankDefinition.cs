@@ -31,6 +31,13 @@ namespace Csrs.DataModel.Entities
         public int BusinessObjectID { get; set; }
 
         /// <summary>
+        /// The FE model the tank is defined in, and whether it is in use.
+        /// </summary>
+        public int ProjectID { get; set; }
+
+        public bool IsTankActive { get; set; }
+
+        /// <summary>
         /// The stage the definition was made in.
         /// </summary>
         public StageModelType Item { get; set; }

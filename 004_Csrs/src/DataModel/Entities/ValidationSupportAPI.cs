@@ -19,10 +19,10 @@ namespace Csrs.DataModel.Entities
             // current project state rather than a cached copy.
             var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             List<FEDataModel> allModels = new List<FEDataModel>();
-            GetAllFEDataModels(csrsRoot.FEModelBag, allModels);
+            GetAllFEDataModels(csrsRoot.FEModel, allModels);
             // Only the first activated model in depth-first order is returned; models without a
             // Record are skipped, and null comes back when none is activated.
-            var activatedFEModelData = allModels.FirstOrDefault(fe => fe.Record != null && fe.Record.IsActivated);
+            var activatedFEModelData = allModels.FirstOrDefault(fe => fe.IsActivated.Value);
             return activatedFEModelData;
         }
 
@@ -31,9 +31,9 @@ namespace Csrs.DataModel.Entities
             var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // A null collection is replaced with an empty one here so callers can filter it
             // without a null check; this mutates the shared Root.
-            if (csrsRoot.FramePropertyModel.FramePropertyModels == null)
+            if (csrsRoot.FramePropertyModel.FramePropertyDataModels == null)
             {
-                csrsRoot.FramePropertyModel.FramePropertyModels = new ObservableCollection<FramePropertyDataModel>();
+                csrsRoot.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>();
             }
             return csrsRoot.FramePropertyModel;
         }
@@ -43,17 +43,17 @@ namespace Csrs.DataModel.Entities
             var frameProModel = GetFramePropertiesModel();
             // GetActivatedFEModel is called once per element, and throws if no model is activated,
             // even when the collection is empty it is not called.
-            return frameProModel.FramePropertyModels.Where(x => x.ProjectID == GetActivatedFEModel().RecordRoot.ProjectID).ToList();
+            return frameProModel.FramePropertyDataModels.Where(x => x.ProjectID == GetActivatedFEModel().ModelId.Value).ToList();
         }
 
         public static ObservableCollectionExtention<TankDefinition> GetActiveTankDefinitions()
         {
             // Throws if no FE model is activated, because RecordRoot is read from a null result.
-            var activeModelID = GetActivatedFEModel().RecordRoot.ProjectID;
+            var activeModelID = GetActivatedFEModel().ModelId.Value;
             var csrsRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Tanks must both belong to the active model's project and be flagged active to be
             // included.
-            var activeTanks = csrsRoot.TankDefinitionsBag.Where(item => item.RecordRoot.ProjectID == activeModelID && item.IsTankActive);
+            var activeTanks = csrsRoot.TankDetectionModel.TankDefinitions.Where(item => item.ProjectID == activeModelID && item.IsTankActive);
 
             var tankDefinitions = ConvertToObservableCollection<TankDefinition>(activeTanks);
             
@@ -64,6 +64,22 @@ namespace Csrs.DataModel.Entities
         /// The constraint requires INotifyPropertyChanged so the items can be observed by the
         /// extension collection.
         /// </summary>
+        /// <summary>
+        /// The hull girder targets of the project.
+        /// </summary>
+        public static HullGirderTargetsModel GetHullGirderTargetsModel()
+        {
+            return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderTargetsModel;
+        }
+
+        /// <summary>
+        /// The panel (task) an error of the model modelName is shown under: the model's display name.
+        /// </summary>
+        public static string GetPanelId(string modelName)
+        {
+            return CsrsFrameworkHelper.GetLocalizedDisplayNameForModel(modelName);
+        }
+
         public static ObservableCollectionExtention<T> ConvertToObservableCollection<T> (IEnumerable<T> original) where T : class, INotifyPropertyChanged
         {
             return new ObservableCollectionExtention<T>(original);
@@ -74,9 +90,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private static void GetAllFEDataModels(FEModel feModel, List<FEDataModel> allModels)
         {
-            if (feModel != null && feModel.FEDataModelBag != null)
+            if (feModel != null && feModel.FEDataModels != null)
             {
-                foreach (var fe in feModel.FEDataModelBag)
+                foreach (var fe in feModel.FEDataModels)
                 {
                     GetAllFEDataModels(fe, allModels);
                 }
