@@ -1,12 +1,6 @@
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Extensions;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.Rules;
-using Csrs.DataModel.Services.Entities;
-using Csrs.Modeler.ObjectModel;
-using Csrs.NonRuleCalculationsModule.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;

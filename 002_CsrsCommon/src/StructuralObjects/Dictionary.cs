@@ -48,6 +48,14 @@ namespace Csrs.Common.StructuralObjects
         {
             ((IDictionary<TKey, TValue>)this).Add(key, value);
         }
+
+        /// <summary>
+        /// Runs the delegate held under key with the given arguments and gives its result.
+        /// </summary>
+        public object Execute(TKey key, params object[] args)
+        {
+            return ((System.Delegate)(object)this[key]).DynamicInvoke(args);
+        }
     }
 
    

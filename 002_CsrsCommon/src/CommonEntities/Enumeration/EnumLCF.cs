@@ -35,6 +35,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Czr = 2048,
 
-        Czp = 4096
+        Czp = 4096,
+        // Members the rule engine uses.
+        ACCXG = 4097,
+        ACCYG = 4098,
+        ACCYR = 4099,
+        ACCYS = 4100,
+        CXG = Cxg,
+        CYG = Cyg,
+        CYR = Cyr,
+        CYS = Cys,
+        HullGirder_ALPHA_VBMDynamicLCFNotRelevant = 4101,
+        HullGirder_VBM_CombinedVBMDynamicLCFNotRelevant = 4102,
+        Hw = 4103,
+        LCF2 = 4104,
+        Mwt = 4105,
+        Vw = 4106
     }
 }

@@ -12,6 +12,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Bottom = 1,
         // Members the rule formulas use.
         HullGirder,
-        BottomLongitudinal
+        BottomLongitudinal,
+        // Members the rule engine uses.
+        UC1 = 4,
+        UC2 = 5
     }
 }
