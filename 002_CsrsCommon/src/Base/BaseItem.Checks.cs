@@ -38,6 +38,15 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The value an attribute given to a property setter carries (the type's default for none),
+        /// which the item's own attribute then takes.
+        /// </summary>
+        protected T ValidateSetValue<T>(DataAttribute<T> attribute)
+        {
+            return attribute == null ? default(T) : attribute.Value;
+        }
+
+        /// <summary>
         /// Tells the listeners that the value of propertyName was set.
         /// </summary>
         protected void SetValue(string propertyName)

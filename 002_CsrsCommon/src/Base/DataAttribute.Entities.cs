@@ -181,6 +181,22 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// Tells the views that the value changed, so that they read and check it again.
+        /// </summary>
+        public void OnPropertyChanged()
+        {
+            NotifyPropertyChanged("Value");
+        }
+
+        /// <summary>
+        /// The value before the last change (PrevValue).
+        /// </summary>
+        public T OldValue
+        {
+            get { return PrevValue; }
+        }
+
+        /// <summary>
         /// The attribute stands for its value in expressions.
         /// </summary>
         public static implicit operator T(DataAttribute<T> attribute)

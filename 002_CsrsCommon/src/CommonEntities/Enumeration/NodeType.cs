@@ -15,6 +15,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ZIntersection,
 
         [Localize("ExistingNode")]
-        ExistingNode
+        ExistingNode,
+        /// <summary>
+        /// The node a geometry starts at, as the node rows name it in their IDs; not offered in lists.
+        /// </summary>
+        [Localize("None")]
+        StartNode
     }
 }

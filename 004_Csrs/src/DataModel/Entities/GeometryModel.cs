@@ -59,6 +59,27 @@ namespace Csrs.DataModel.Entities
             set { m_geomId = value; }
         }
 
+        /// <summary>
+        /// Other names of the geometry's ID, name and node rows, as the node checks read them.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> GeometryId
+        {
+            get { return GeometryID; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> Name
+        {
+            get { return GeometryName; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<NodeDisplay> NodesDisplay
+        {
+            get { return GeometryDisplayList; }
+        }
+
         public DataAttribute<int> SectionID
         {
             get { return m_secId; }
@@ -93,6 +114,8 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_geometryDisplayList = value;
+                // The node rows find their geometry (and their checks it) through their parent.
+                SetParent(value);
                 base.NotifyPropertyChanged("GeometryDisplayList");
             }
 

@@ -177,11 +177,28 @@ namespace Csrs.DataModel.Entities
             set { m_intersectionGeometryName = value; }
         }
 
+        /// <summary>
+        /// The geometry the node belongs to.
+        /// </summary>
+        public GeometryModel ParentGeometryModel()
+        {
+            return Parent as GeometryModel;
+        }
+
+        /// <summary>
+        /// The radius of the arc at the node (Radius).
+        /// </summary>
+        [JsonIgnore]
+        public DataAttribute<double?> ArcRadius
+        {
+            get { return m_R; }
+        }
+
         public void SetDefaultValues()
         {
             // Only X gets a default; Y, Z and Radius are checked through the dependent validations
             // set up below.
-            m_X.SetDefault(0);
+            m_X.Value = 0;
         }
 
         /// <summary>
@@ -196,7 +213,7 @@ namespace Csrs.DataModel.Entities
                 // The id needs Parent to be a GeometryModel; with any other parent the cast yields
                 // null and reading GeometryId throws. For GeometryId 12 and NodeID 3 a start node
                 // gives "12ND3" and any other node type gives "12ND3EN".
-                if (this.NodeType.Value == NodeType.StartNode)
+                if (this.NodeType.Value == Csrs.Common.CommonEntities.Enumeration.NodeType.StartNode)
                     return (((this.Parent as GeometryModel).GeometryId.Value) + "ND" + this.NodeID.Value);
                 else
                     return (((this.Parent as GeometryModel).GeometryId.Value) + "ND" + this.NodeID.Value + "EN");
@@ -212,9 +229,9 @@ namespace Csrs.DataModel.Entities
         {
             // The task id is rebuilt from TaskId, or from Node_Task_ID when TaskId is null, before
             // it is used to look up error info for this row.
-            TaskIDDeserializer(TaskId ?? Node_Task_ID);
+            RegisterValidator(Validator ?? new Csrs.DataModelEntities.Model.Modeling.Validations.NodeDisplayValidator(this));
             object[] rowKeyId = { key, this };
-            var ctrlValidityInfo = ModelManagerUtility.GetErrorInfo(TaskId, rowKeyId);
+            var ctrlValidityInfo = Validator.Validate(rowKeyId) ?? string.Empty;
             // The error info is read as "code" or "code,location"; with exactly two parts the
             // second replaces key as the error location, otherwise key is kept.
             var ctrlValidityInfoArr = ctrlValidityInfo.Split(new char[] { ',' });
@@ -236,18 +253,18 @@ namespace Csrs.DataModel.Entities
                 // LongModelinglModel whose Section holds a SectionModel.
                 if (_geomModel.GeometryId.Value != 0)
                 {
-                    if ((_geomModel.Parent as IModelingTask) is LongModelinglModel)
+                    if (_geomModel.Parent is LongModelinglModel)
                     {
-                        _section = _geomModel.Section.Value as SectionModel;
+                        _section = (_geomModel.Parent as LongModelinglModel).SectionList?.FirstOrDefault(s => s.SectionID.Value == _geomModel.SectionID.Value);
                         if (_section != null)
-                            taskName += _section.Name.Value + " - ";
+                            taskName += _section.SectionName.Value + " - ";
                     }
                 }
                 taskName += _geomModel.Name.Value;
                 // With no section, 0 is passed as the section id; the result is the task id object
                 // serialized to JSON and stored as the error's reason.
                 reason = GetTaskID((_section == null) ? 0 : _section.SectionID.Value, _geomModel.GeometryId.Value);
-                ErrorInfo = GlobalErrorManager.Instance.CreateErrorLog(
+                ErrorInfo = new CsrsValidationError(
                     errLocation,
                     string.Empty,
                     ctrlValidityInfo,
@@ -258,9 +275,7 @@ namespace Csrs.DataModel.Entities
                     EnumErrorCategory.Custom,
                     null,
                     reason,
-                    null,
-                    EnumCompanyName.Dorlerel,
-                    EnumModule.DataModelEntities);
+                    null);
             }
             // The base check gets the resolved location, so an error reported with a
             // "code,location" string is placed at that location rather than at key.
@@ -276,8 +291,8 @@ namespace Csrs.DataModel.Entities
             {
                 // SingleOrDefault throws if several sections share this geometry id, and reading
                 // Name throws if none do.
-                if ((this.Parent as IModelingTask) is LongModelinglModel)
-                    taskName += (((this.Parent as LongModelinglModel).Sections.Where(p => p.DataModelSourceGeometryID.Value == _geomModel.GeometryId.Value)).SingleOrDefault()).Name.Value + " - ";
+                if (this.Parent is LongModelinglModel)
+                    taskName += (((this.Parent as LongModelinglModel).SectionList.Where(p => p.SectionID.Value == _geomModel.SectionID.Value)).SingleOrDefault()).SectionName.Value + " - ";
             }
             // Unlike the name built in ValidateObject, this one ends with a trailing " - ".
             taskName += string.Concat(_geomModel.Name.Value) + " - ";
@@ -288,7 +303,7 @@ namespace Csrs.DataModel.Entities
         {
             // The task id joins the section id, the geometry id and this node's id; iImParentID is
             // not used here.
-            CsrsModelingTaskID taskId = ModelManagerUtility.GetRequiredCSRSModelingTaskIdObject(iSecId, iGeomId, this.NodeID.Value);
+            CsrsModelingTaskID taskId = new CsrsModelingTaskID(iSecId, iGeomId, this.NodeID.Value);
             return JObject.FromObject(taskId).ToString();
 
         }

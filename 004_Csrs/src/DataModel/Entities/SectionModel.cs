@@ -438,6 +438,8 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_geometryList = value;
+                // The geometries (and their node checks) find their section through their parent.
+                SetParent(value);
                 SetSectionModelDirtyInfo(value);
             }
         }

@@ -61,7 +61,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					{
 						if (nodeDisp.Z.Value.HasValue)
 						{
-							strError = DEExceptionResourceRepository.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
+							strError = CsrsFrameworkHelper.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
 							return nodeDisp.Y.DisplayName + " " + strError;
 						}
 					}
@@ -69,10 +69,10 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					// The limit is half of 1000 scaled by the project length factor; with a factor
 					// of 1 a Y of 501 fails, while 500.4 rounds to 0 over and passes. An empty Y
 					// converts to 0 and passes.
-					double dblLength = 0.5 * Root.Project.Units.LengthFactor * 1000;
+					double dblLength = 0.5 * Root.PrincipleParticularsModel.MouldedBreadth.Value * 1000;
 					if (Math.Round(Convert.ToDouble(nodeDisp.Y.Value) - dblLength) >= 1)
 					{
-						strError = DEExceptionResourceRepository.GetErrorMessage("G00088") + intNodeDispSequence.ToString();
+						strError = CsrsFrameworkHelper.GetErrorMessage("G00088") + intNodeDispSequence.ToString();
 						return nodeDisp.Y.DisplayName + " " + strError + "," + nodeDisp.Y.PropertyName;
 					}
 
@@ -134,7 +134,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 						{
 							if (intNodeDispSequence != geoModel.NodesDisplay.Count + 1)
 							{
-								strError = DEExceptionResourceRepository.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
+								strError = CsrsFrameworkHelper.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
 								return nodeDisp.Y.DisplayName + " " + strError;
 							}
 						}
@@ -149,7 +149,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					{
 						if (nodeDisp.Y.Value.HasValue)
 						{
-							strError = DEExceptionResourceRepository.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
+							strError = CsrsFrameworkHelper.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
 							return nodeDisp.Z.DisplayName + " " + strError + "," + nodeDisp.Z.PropertyName;
 						}
 					}
@@ -204,7 +204,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 						{
 							if (intNodeDispSequence != geoModel.NodesDisplay.Count + 1)
 							{
-								strError = DEExceptionResourceRepository.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
+								strError = CsrsFrameworkHelper.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
 								return nodeDisp.Z.DisplayName + " " + strError;
 							}
 						}
@@ -221,7 +221,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					{
 						if (nodeDisp.ArcRadius.Value.HasValue == false)
 						{
-							strError = DEExceptionResourceRepository.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
+							strError = CsrsFrameworkHelper.GetErrorMessage("G00075") + intNodeDispSequence.ToString();
 							return nodeDisp.ArcRadius.DisplayName + " " + strError + "," + nodeDisp.ArcRadius.PropertyName;
 						}
 					}
@@ -276,7 +276,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					// neighbour is required.
 					if (!beforeAndCurrentSplined && !afterAndCurrentSplined)
 					{
-						string strError = DEExceptionResourceRepository.GetErrorMessage("G00077");
+						string strError = CsrsFrameworkHelper.GetErrorMessage("G00077");
 						return strError;
 					}
 
