@@ -43,5 +43,31 @@ namespace Csrs.Tests
             Assert.True(node.ValidateData("Y", null));
             Assert.Empty(node.GetValidationErrors());
         }
+
+        [Fact]
+        public void ColumnBuckling_MemberLengthAndSectionDimensionsMustBePositive()
+        {
+            var model = RegisterRoot().ColumnBucklingModel;
+            var column = new ColumnDefinition();
+            column.Name.Value = "C1";
+            model.ColumnBucklingData.Add(new ColumnBucklingData { Columns = new ObservableCollectionExtention<ColumnDefinition> { column } });
+
+            column.MemberLength.Nvalue = 0;
+            Assert.False(column.ValidateData("MemberLength", null));
+            Assert.Contains("GLC0006", Assert.Single(column.GetValidationErrors()).ErrorMessage);
+            column.MemberLength.Nvalue = 3000;
+            Assert.True(column.ValidateData("MemberLength", null));
+
+            // A dimension of the section's type is checked; one of another type is not.
+            var section = new ColumnSectionDefinition();
+            section.Name.Value = "S1";
+            section.SectionType.Nvalue = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section2;
+            section.Tw.Nvalue = 0;
+            Assert.False(section.ValidateData("Tw", null));
+            Assert.Contains("GLC0006", Assert.Single(section.GetValidationErrors()).ErrorMessage);
+            section.Tw.Nvalue = 12;
+            Assert.True(section.ValidateData("Tw", null));
+            Assert.True(section.ValidateData("Bf1", null));
+        }
     }
 }

@@ -47,6 +47,15 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The named properties carry the units they were registered with: the views are told to
+        /// show them again.
+        /// </summary>
+        protected void SetPropertyUnit(string[] propertyNames)
+        {
+            RaisePropertyChanged(propertyNames);
+        }
+
+        /// <summary>
         /// Tells the listeners that the value of propertyName was set.
         /// </summary>
         protected void SetValue(string propertyName)

@@ -23,7 +23,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_ColumnBucklingData = value;
-                InvalidateValidator(value);
+                SetParent(value);
             }
         }
 
@@ -33,7 +33,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_ColumnSections = value;
-                InvalidateValidator(value);
+                SetParent(value);
             }
         }
         /// <summary>
@@ -43,7 +43,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return root.BucklingModel;
+            return root.StrengthAssessmentModel;
         }
         public override DateTime LastUpdateTS { 
             get => m_lastUpdateTS;   
@@ -52,7 +52,7 @@ namespace Csrs.DataModel.Entities
                 // A timestamp earlier than now is raised to now, so the model never reports an
                 // update time in the past; during the initial sync, the value given is kept as is
                 // so stored times are restored.
-                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !Root.InitialSync)
+                if (DateTime.Compare(m_lastUpdateTS, DateTime.Now) < 0 && !Csrs.Common.CsrsFrameworkHelper.DisableTSDateCheck())
                     m_lastUpdateTS = DateTime.Now; }  
         }
     }

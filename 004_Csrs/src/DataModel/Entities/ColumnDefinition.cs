@@ -34,7 +34,7 @@ namespace Csrs.DataModel.Entities
             ElementIds = new ObservableCollection<int>();
             RegisterProperties();
             Evaluation = new ColumnBucklingEvaluation();
-            m_ValidateOnCollectionChange = false;
+            IsLoaded = true;
         }
 
         public DataAttribute<string> Name { get; set; }
@@ -59,23 +59,23 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public void ClearEvalResults()
         {
-            Evaluation.BucklingResults.Clear();
-            Evaluation.BucklingAdequacy.Set(null);
-            Evaluation.GoverningElementID.Set(null);
-            Evaluation.MemberAddeqError = false;
+            Evaluation.EvalResults.Clear();
+            Evaluation.MaxNormUtilFactor.ClearValue();
+            Evaluation.WorstLoadCase.ClearValue();
+            Evaluation.ResultPassed = false;
         }
         private void RegisterProperties()
         {
             string resourceFile = "Csrs.Resources.ColumnBucklingLabels";
-            Name = (DataAttribute<string>)RegisterNewProperty(Name_Prop, ValidateData, "ColumnNameStag", resourceFile);
-            MatType = (NDataAttribute<MaterialType>)RegisterNewNullProperty(MatType_Prop, ValidateData, "MaterialTypeStag", resourceFile);
-            StructureType = (NDataAttribute<ColumnStructureType>)RegisterNewNullProperty(StructureType_Prop, ValidateData, "StructureTypeStag", resourceFile);
-            Direction = (NDataAttribute<AxialDirection>)RegisterNewNullProperty(Direction_Prop, ValidateData, "DirectionStag", resourceFile);
-            MemberLength = (NDataAttribute<double>)RegisterNewNullProperty(MemberLength_Prop, ValidateData, "MemberLengthStag", resourceFile);
-            EndConstraints = (NDataAttribute<EndConstraints>)RegisterNewNullProperty(EndConstraints_Prop, ValidateData, "EndConstrainStag", resourceFile);
+            Name = RegisterNewProperty<string>(Name_Prop, ValidateData, CsrsFrameworkHelper.GetResourceText("ColumnNameStag", resourceFile));
+            MatType = RegisterNewNullProperty<MaterialType>(MatType_Prop, ValidateData, CsrsFrameworkHelper.GetResourceText("MaterialTypeStag", resourceFile));
+            StructureType = RegisterNewNullProperty<ColumnStructureType>(StructureType_Prop, ValidateData, CsrsFrameworkHelper.GetResourceText("StructureTypeStag", resourceFile));
+            Direction = RegisterNewNullProperty<AxialDirection>(Direction_Prop, ValidateData, CsrsFrameworkHelper.GetResourceText("DirectionStag", resourceFile));
+            MemberLength = RegisterNewNullProperty<double>(MemberLength_Prop, ValidateData, CsrsFrameworkHelper.GetResourceText("MemberLengthStag", resourceFile));
+            EndConstraints = RegisterNewNullProperty<EndConstraints>(EndConstraints_Prop, ValidateData, CsrsFrameworkHelper.GetResourceText("EndConstrainStag", resourceFile));
             // All six registered properties go into the exclusion list together; a new property
             // registered here should be added to it as well.
-            m_Exclusions.Add(new string[] { Name.Name, MatType.Name, StructureType.Name, EndConstraints.Name, MemberLength.Name, Direction.Name });
+            NotValidatable.AddRange(new string[] { Name.Name, MatType.Name, StructureType.Name, EndConstraints.Name, MemberLength.Name, Direction.Name });
         }
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
@@ -90,33 +90,33 @@ namespace Csrs.DataModel.Entities
         private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
             // Do not validate fields that are not applicable for beams.
-            if (prop.Equals(Direction) && StructureType.HasValue() && StructureType.Value == ColumnStructureType.Beam)
+            if (prop.Equals(Direction) && StructureType.HasValue && StructureType.Value == ColumnStructureType.Beam)
             {
                 return;
             }
 
             if (prop.Equals(MemberLength))
             {
-                if (!prop.HasValue() || (double)prop.Get() <= 0.0)
+                if (!prop.HasValue || (double)prop.Value <= 0.0)
                 {
                     // The message is the field label, a resource text and the column name, so the
                     // user can tell which column failed.
-                    string sErrMsg = prop.DisplayName + LanguageResources.Retrieve("GLC0006") + string.Format(LanguageResources.Retrieve("ColumnNameIdStag", "Csrs.Resources.ColumnBucklingLabels"), Name.Value);
+                    string sErrMsg = prop.DisplayName + CsrsFrameworkHelper.GetErrorMessage("GLC0006") + string.Format(CsrsFrameworkHelper.GetResourceText("ColumnNameIdStag", "Csrs.Resources.ColumnBucklingLabels"), Name.Value);
                     // Errors are not published and are reported as UI errors tied to the current
                     // project.
-                    ErrorInfo = new CsrsValidationError(prop.Name, "", sErrMsg, "ColumnBucklingModel", allowPublish: false,
+                    ErrorInfo = new CsrsValidationError(prop.Name, "", sErrMsg, "ColumnBucklingModel", allowNavigation: false,
                         Common.CommonEntities.Enumeration.EnumErrorType.ValueCannotBeEmpty,
-                        Common.CommonEntities.Enumeration.EnumErrorCategory.UIError, "", "", CsrsFrameworkHelper.GetRoot().Project.Moniker);
+                        Common.CommonEntities.Enumeration.EnumErrorCategory.UIError, "", "", 0);
                 }
             }
             else
             {
-                if (!prop.HasValue())
+                if (!prop.HasValue)
                 {
-                    string sErrMsg = prop.DisplayName + LanguageResources.Retrieve("GLC0008") + string.Format(LanguageResources.Retrieve("ColumnNameIdStag", "Csrs.Resources.ColumnBucklingLabels"), Name.Value);
-                    ErrorInfo = new CsrsValidationError(prop.Name, "", sErrMsg, "ColumnBucklingModel", allowPublish: false,
+                    string sErrMsg = prop.DisplayName + CsrsFrameworkHelper.GetErrorMessage("GLC0008") + string.Format(CsrsFrameworkHelper.GetResourceText("ColumnNameIdStag", "Csrs.Resources.ColumnBucklingLabels"), Name.Value);
+                    ErrorInfo = new CsrsValidationError(prop.Name, "", sErrMsg, "ColumnBucklingModel", allowNavigation: false,
                     Common.CommonEntities.Enumeration.EnumErrorType.ValueCannotBeEmpty,
-                    Common.CommonEntities.Enumeration.EnumErrorCategory.UIError, "", "", CsrsFrameworkHelper.GetRoot().Project.Moniker);
+                    Common.CommonEntities.Enumeration.EnumErrorCategory.UIError, "", "", 0);
                 }
             }
         }

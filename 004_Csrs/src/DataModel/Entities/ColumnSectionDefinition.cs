@@ -126,8 +126,8 @@ namespace Csrs.DataModel.Entities
                 // SetProperty runs before Root is set. A null value is stored and then fails when
                 // Root is assigned.
                 m_SectionProp = value;
-                SetProperty("SectionProp", value);
-                m_SectionProp.Root = this;
+                SetParent(value);
+                m_SectionProp.Section = this;
             }
         }
 
@@ -142,21 +142,21 @@ namespace Csrs.DataModel.Entities
 
             // Each dimension is registered under its enum name. ValidateProperty matches keys
             // against those names, so the registered names and the enum must stay in step.
-            SectionType = RegisterNewNullProperty<ColumnSectionType>("SectionType", ValidateData, LocalizedResourceManager.GetString("SectionType", resourcePath), false, null, EnumInputType.Textbox);
-            Dwt = RegisterNewNullProperty<double>(ColumnSectionDimensions.Dwt.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Dwt.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Tw = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tw.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Tw.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Bf = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Bf.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Bfu = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bfu.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Bfu.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Bf1 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf1.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Bf1.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Bf2 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf2.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Bf2.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Bf3 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf3.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Bf3.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Tf = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Tf.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Tf1 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf1.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Tf1.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Tf2 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf2.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Tf2.ToString(), resourcePath), false, null, EnumInputType.Textbox);
-            Tf3 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf3.ToString(), ValidateData, LocalizedResourceManager.GetString(ColumnSectionDimensions.Tf3.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            SectionType = RegisterNewNullProperty<ColumnSectionType>("SectionType", ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText("SectionType", resourcePath), false, null, EnumInputType.Textbox);
+            Dwt = RegisterNewNullProperty<double>(ColumnSectionDimensions.Dwt.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Dwt.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Tw = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tw.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Tw.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Bf = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Bf.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Bfu = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bfu.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Bfu.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Bf1 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf1.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Bf1.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Bf2 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf2.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Bf2.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Bf3 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Bf3.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Bf3.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Tf = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Tf.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Tf1 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf1.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Tf1.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Tf2 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf2.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Tf2.ToString(), resourcePath), false, null, EnumInputType.Textbox);
+            Tf3 = RegisterNewNullProperty<double>(ColumnSectionDimensions.Tf3.ToString(), ValidateData, Csrs.Common.CsrsFrameworkHelper.GetResourceText(ColumnSectionDimensions.Tf3.ToString(), resourcePath), false, null, EnumInputType.Textbox);
             // Validation runs once all properties exist. At this point SectionType has no value
             // yet, because the constructor sets it only after this method returns.
-            ValidateSelf();
+            ValidateData();
         }
         /// <summary>
         /// Gets a unique key to recognize the instance of the model.
@@ -180,20 +180,20 @@ namespace Csrs.DataModel.Entities
             // Collects the keys for Section1 to Section3 with no duplicates. Section4_Dimensions
             // adds nothing new, since it equals Section2_Dimensions.
             var dimensions = Section1_Dimensions.Union(Section2_Dimensions).Union(Section3_Dimensions).Distinct();
-            AddValidationKeys(dimensions.Select(enu => enu.ToString()).ToArray());
+            RegisterValidatableList(dimensions.Select(enu => enu.ToString()).ToArray());
         }
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // The property check may replace ErrorInfo before the base validation receives it.
-            ValidateProperty(ref key, GetValueOfProperty(key), ref ErrorInfo);
+            ValidateProperty(ref key, GetItem(key), ref ErrorInfo);
             return base.ValidateObject(key, ErrorInfo);
         }
         private void ValidateProperty(ref string key, IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
             // Starts empty, so any section type without a case below produces no dimension errors.
             List<ColumnSectionDimensions> dimensions = new List<ColumnSectionDimensions>();
-            // Reading .Value.Value needs SectionType to hold a value.
-            switch (SectionType.Nvalue.Value)
+            // With no section type set, no dimension is checked.
+            switch (SectionType.Nvalue)
             {
                 case ColumnSectionType.Section1:
                     dimensions = Section1_Dimensions; break;
@@ -214,9 +214,8 @@ namespace Csrs.DataModel.Entities
                 {
                     // The message is built from localized pieces: the dimension label, the
                     // property name, a shared fragment, and the formatted section name.
-                    string strProperty = LocalizedResourceManager.GetString("DimensionNameStag", "Csrs.Resources.ColumnBucklingLabels") + prop.Name + LocalizedResourceManager.GetString("GLC0006") + string.Format(LocalizedResourceManager.GetString("SectionNameStag", "Csrs.Resources.ColumnBucklingLabels"), Name);
-                    ErrorInfo = new CsrsValidationError(prop as IDataAttribute, "", strProperty, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.DataError, "", "",
-                    Csrs.Common.GlobalSettings.safeString(CommonEnumerationHelper.getEnumInfo().unexpectedErrorNumber));
+                    string strProperty = Csrs.Common.CsrsFrameworkHelper.GetResourceText("DimensionNameStag", "Csrs.Resources.ColumnBucklingLabels") + prop.Name + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GLC0006") + string.Format(Csrs.Common.CsrsFrameworkHelper.GetResourceText("SectionNameStag", "Csrs.Resources.ColumnBucklingLabels"), Name);
+                    ErrorInfo = new CsrsValidationError(prop.PropName, "", strProperty, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.DataError, "", "");
                 }
             }
         }

@@ -100,14 +100,14 @@ namespace Csrs.DataModel.Entities
 			// The registered names ("Apill", "Iy", "Isv", "Y0", ...) are what validation errors
 			// and the allowed-zero list match on, so renaming one changes both the error text and
 			// the exemption lookup.
-			Apill = RegisterNewNullProperty<double>("Apill", ValidateData, "AreaField".GetLocalized(resource), "AreaField".GetLocalized(resource), "cm2");
-			MomentOfInertiaY = RegisterNewNullProperty<double>("Iy", ValidateData, "ConsA".GetLocalized(resource), "ConsA".GetLocalized(resource), "cm4");
-			MomentOfInertiaZ = RegisterNewNullProperty<double>("Iz", ValidateData, "ConsB".GetLocalized(resource), "ConsB".GetLocalized(resource), "cm4");
-			TorsionalConstant = RegisterNewNullProperty<double>("Isv", ValidateData, "ConsE".GetLocalized(resource), "ConsE".GetLocalized(resource), "cm4");
-			Ipol = RegisterNewNullProperty<double>("Ipol", ValidateData, "ConsC".GetLocalized(resource), "ConsC".GetLocalized(resource), "cm4");
-			Cwarp = RegisterNewNullProperty<double>("Cwarp", ValidateData, "ConsD".GetLocalized(resource), "ConsD".GetLocalized(resource), "cm6");
-			ShearCentreY = RegisterNewNullProperty<double>("Y0", ValidateData, "ConsF".GetLocalized(resource), "ConsF".GetLocalized(resource), "cm");
-			ShearCentreZ = RegisterNewNullProperty<double>("Z0", ValidateData, "ConsG".GetLocalized(resource), "ConsG".GetLocalized(resource), "cm");
+			Apill = RegisterNewNullProperty<double>("Apill", ValidateData, "AreaField".Get(resource), "AreaField".Get(resource), "cm2");
+			MomentOfInertiaY = RegisterNewNullProperty<double>("Iy", ValidateData, "ConsA".Get(resource), "ConsA".Get(resource), "cm4");
+			MomentOfInertiaZ = RegisterNewNullProperty<double>("Iz", ValidateData, "ConsB".Get(resource), "ConsB".Get(resource), "cm4");
+			TorsionalConstant = RegisterNewNullProperty<double>("Isv", ValidateData, "ConsE".Get(resource), "ConsE".Get(resource), "cm4");
+			Ipol = RegisterNewNullProperty<double>("Ipol", ValidateData, "ConsC".Get(resource), "ConsC".Get(resource), "cm4");
+			Cwarp = RegisterNewNullProperty<double>("Cwarp", ValidateData, "ConsD".Get(resource), "ConsD".Get(resource), "cm6");
+			ShearCentreY = RegisterNewNullProperty<double>("Y0", ValidateData, "ConsF".Get(resource), "ConsF".Get(resource), "cm");
+			ShearCentreZ = RegisterNewNullProperty<double>("Z0", ValidateData, "ConsG".Get(resource), "ConsG".Get(resource), "cm");
 
 			// Has default value
 			m_Prop_Allowed_Zero.Add(ShearCentreY.Name);
@@ -136,10 +136,10 @@ namespace Csrs.DataModel.Entities
 		/// </summary>
 		protected override Boolean ValidateObject(string key, CsrsValidationError ErrorInfo)
 		{
-			//Compare and report changes
-			CompareAllProperties(ref key, ErrorValue<Object>(key), ref ErrorInfo);
+			// The property check gives the property's error.
+			ValidateProperty(ref key, GetItem(key), ref ErrorInfo);
 
-			return ValidateProperty(key, ErrorInfo);
+			return base.ValidateObject(key, ErrorInfo);
 		}
 
 		/// <summary>
@@ -164,14 +164,14 @@ namespace Csrs.DataModel.Entities
 			{
 				// Values go back to null rather than zero so that validation reports them as
 				// missing until they are recalculated.
-				prop.SetDataValue(null);
+				prop.Nvalue = null;
 				// Clearing the change record right after nulling keeps the reset itself from
 				// showing up as a user edit.
-				prop.ResetChanges();
+				prop.RemoveError();
 			}
 
 			// Without this call the UI doesn't show the right chaged properties
-			ResetAllProperties();
+			RaisePropertyChanged(props.Select(p => p.PropName).ToArray());
 		}
 
 		/// <summary>
@@ -187,25 +187,25 @@ namespace Csrs.DataModel.Entities
 				return;
 
 			// For those props does not have values
-			if (prop.GetDataValueNoRule() == null)
+			if ((prop as INDataAttribute)?.GetNValue == null)
 			{
 				// The message is built from the property's registered name (for example "Iy"), the
 				// GLC0008 text and the section name, so Section must be set before validation runs
 				// or this line throws.
-				String InfoString = prop.Name + ColumnSectionErrorCodeConstants.GetErrorMessage("GLC0008")
-					+ String.Format(nameof(ErrorMessageStrings.SectionNameStag).GetLocalized("Csrs.Resources.ColumnBucklingLabels"), Section.Name.GetDataCopy());
+				String InfoString = prop.Name + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GLC0008")
+					+ String.Format("SectionNameStag".Get("Csrs.Resources.ColumnBucklingLabels"), Section.Name.Value);
 
 				ErrorInfo = new CsrsValidationError(prop.Name, "",
-				  InfoString, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.OtherError, "", "", System.Reflection.MethodBase.GetCurrentMethod().Name.GetPropertyLabel(), 0);
+				  InfoString, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.OtherError, "", "", 0, 0);
 			}
 			// Values must be greater than zero
-			else if ((Double)prop.GetDataValueNoRule() <= 0)
+			else if ((Double)(prop as INDataAttribute).GetNValue <= 0)
 			{
-				String InfoStringNotZeroValue = prop.Name + ColumnSectionErrorCodeConstants.GetErrorMessage("GLC0006")
-				+ String.Format(nameof(ErrorMessageStrings.SectionNameStag).GetLocalized("Csrs.Resources.ColumnBucklingLabels"), Section.Name.GetDataCopy());
+				String InfoStringNotZeroValue = prop.Name + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GLC0006")
+				+ String.Format("SectionNameStag".Get("Csrs.Resources.ColumnBucklingLabels"), Section.Name.Value);
 
 				ErrorInfo = new CsrsValidationError(prop.Name, "",
-				InfoStringNotZeroValue, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.OtherError, "", "", System.Reflection.MethodBase.GetCurrentMethod().Name.GetPropertyLabel(), 0);
+				InfoStringNotZeroValue, "ColumnBucklingModel", false, EnumErrorType.Error, EnumErrorCategory.OtherError, "", "", 0, 0);
 			}
 		}
 	}
