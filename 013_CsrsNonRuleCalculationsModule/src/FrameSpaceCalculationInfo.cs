@@ -48,35 +48,35 @@ namespace Csrs.NonRuleCalculationsModule
 
             // The location list is rebuilt from scratch on every call, so locations entered
             // elsewhere in this collection are lost.
-            if (m_frametablemodel.CollFrameLocation != null)
+            if (m_frametablemodel.FLCollection != null)
             {
-                m_frametablemodel.CollFrameLocation.Clear();
+                m_frametablemodel.FLCollection.Clear();
             }
             else
             {
-                m_frametablemodel.CollFrameLocation = new ObservableCollectionExtention<FrameLocation>();
+                m_frametablemodel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
             }
 
             // Spacing rows are walked in collection order, and each new location is placed
             // relative to the previous one. The rows must therefore be ordered from aft to forward
             // and must follow on from each other without gaps.
-            foreach (FrameSpacing _frameSpacing in m_frametablemodel.CollFrameSpacing)
+            foreach (FrameSpacing _frameSpacing in m_frametablemodel.FSCollection)
             {
                 // Rows with zero spacing add no frames. This keeps a degenerate row from stacking
                 // several frame numbers at the same position.
-                if(_frameSpacing.space.Value != 0)
+                if(_frameSpacing.Spacing.Value != 0)
                 {
-                    for (int _frameIndex = _frameSpacing.frameno.Value; _frameIndex <= _frameSpacing.framenoto.Value; _frameIndex++)
+                    for (int _frameIndex = _frameSpacing.StartFrame.Value; _frameIndex <= _frameSpacing.EndFrame.Value; _frameIndex++)
                     {
                         // SingleOrDefault expects frame numbers to be unique in the list. A frame
                         // number already placed by an earlier, overlapping row is skipped, so the
                         // first row that covers a frame decides its position.
-                        frameLocation = m_frametablemodel.CollFrameLocation.Where(searchItem => searchItem.number.Value == _frameIndex).SingleOrDefault();
+                        frameLocation = m_frametablemodel.FLCollection.Where(searchItem => searchItem.FrameNumber.Value == _frameIndex).SingleOrDefault();
 
                         if (frameLocation == null)
                         {
                             frameLocation = new FrameLocation();
-                            frameLocation.frameNumber.AssignValue(_frameSpacing.framecount.Value);
+                            frameLocation.FrameSpacingID.AssignValue(_frameSpacing.ID.Value);
 
                             // Only the very first frame gets an absolute position. Every later
                             // frame, even in a later spacing row, is chained from the one before
@@ -84,37 +84,37 @@ namespace Csrs.NonRuleCalculationsModule
                             if (nearestFrameLocation == null)
                             {
                                 frameLocation.ByType.AssignValue(1);
-                                frameLocation.number.AssignValue(Convert.ToInt32(_frameSpacing.frameno.Value));
+                                frameLocation.FrameNumber.AssignValue(Convert.ToInt32(_frameSpacing.StartFrame.Value));
                                 // When the first row ends at a negative frame number, the first
                                 // frame lies aft of frame 0. Its distance is built from the length
                                 // of this row plus the other negative rows lying forward of it.
-                                if (Convert.ToInt32(_frameSpacing.framenoto.Value) < 0)
+                                if (Convert.ToInt32(_frameSpacing.EndFrame.Value) < 0)
                                 {
                                     // Spacing is in millimetres and distance is in metres, hence
                                     // the division by 1000. For example, frames -5 to -1 at 700 mm
                                     // give (-5 - -1) * 700 / 1000 = -2.8 m.
-                                    frameLocation.Distance.AssignValue((Convert.ToInt32(_frameSpacing.frameno.Value) - Convert.ToInt32(_frameSpacing.framenoto.Value)) * _frameSpacing.space.Value / 1000);
+                                    frameLocation.DistanceFromAP.AssignValue((Convert.ToInt32(_frameSpacing.StartFrame.Value) - Convert.ToInt32(_frameSpacing.EndFrame.Value)) * _frameSpacing.Spacing.Value / 1000);
 
                                     // Only rows that start at a negative frame number and lie
                                     // forward of the first row count here. Rows starting at or
                                     // above frame 0 do not contribute.
-                                    var lstFrameSpace = m_frametablemodel.CollFrameSpacing.Where(x => x.frameno.Value < 0 &&
-                                        x.frameno.Value != _frameSpacing.frameno.Value && x.frameno.Value > _frameSpacing.frameno.Value);
+                                    var lstFrameSpace = m_frametablemodel.FSCollection.Where(x => x.StartFrame.Value < 0 &&
+                                        x.StartFrame.Value != _frameSpacing.StartFrame.Value && x.StartFrame.Value > _frameSpacing.StartFrame.Value);
 
                                     if (lstFrameSpace != null)
                                     {
                                         foreach (var item in lstFrameSpace)
                                         {
-                                            if (Convert.ToInt32(item.framenoto.Value) < 0)
+                                            if (Convert.ToInt32(item.EndFrame.Value) < 0)
                                             {
-                                                frameLocation.Distance.AssignValue(frameLocation.Distance.Value + ((Convert.ToInt32(item.frameno.Value) - Convert.ToInt32(item.framenoto.Value)) * item.space.Value / 1000));
+                                                frameLocation.DistanceFromAP.AssignValue(frameLocation.DistanceFromAP.Value + ((Convert.ToInt32(item.StartFrame.Value) - Convert.ToInt32(item.EndFrame.Value)) * item.Spacing.Value / 1000));
                                             }
                                             else
                                             {
                                                 // A negative row that ends at or beyond frame 0
                                                 // contributes only its part aft of frame 0, which is
                                                 // frameno * space.
-                                                frameLocation.Distance.AssignValue(frameLocation.Distance.Value + (Convert.ToInt32(item.frameno.Value) * item.space.Value / 1000));
+                                                frameLocation.DistanceFromAP.AssignValue(frameLocation.DistanceFromAP.Value + (Convert.ToInt32(item.StartFrame.Value) * item.Spacing.Value / 1000));
                                             }
                                         }
                                     }
@@ -123,48 +123,48 @@ namespace Csrs.NonRuleCalculationsModule
                                 {
                                     // A first row starting at or forward of frame 0 is placed at
                                     // frameno * space. For example, frame 3 at 800 mm gives 2.4 m.
-                                    frameLocation.Distance.AssignValue(Convert.ToInt32(_frameSpacing.frameno.Value) * _frameSpacing.space.Value / 1000);
+                                    frameLocation.DistanceFromAP.AssignValue(Convert.ToInt32(_frameSpacing.StartFrame.Value) * _frameSpacing.Spacing.Value / 1000);
                                 }
                                 // SumOfAdditional is in millimetres and shifts the whole chain,
                                 // because later frames inherit this start.
-                                frameLocation.Distance.AssignValue(frameLocation.Distance.Value + m_frametablemodel.SumOfAdditional.Value / 1000);
+                                frameLocation.DistanceFromAP.AssignValue(frameLocation.DistanceFromAP.Value + m_frametablemodel.APToFR0Dist.Value / 1000);
 
                                 // X is measured from the aft end, so AftEndDistance is subtracted
                                 // from the frame-table distance.
-                                frameLocation.X.AssignValue(frameLocation.Distance.Value - m_principleParticularsModel.AftEndDistance.Value);
+                                frameLocation.DistanceFromAE.AssignValue(frameLocation.DistanceFromAP.Value - m_principleParticularsModel.AEToAPDist.Value);
                             }
                             else
                             {
                                 frameLocation.ByType.AssignValue(nearestFrameLocation.ByType.Value + 1);
-                                frameLocation.number.AssignValue(Convert.ToInt32(_frameIndex));
+                                frameLocation.FrameNumber.AssignValue(Convert.ToInt32(_frameIndex));
 
                                 // Each following frame lies one spacing of its own row forward of
                                 // the previous frame. For example, 12.0 m + 800 / 1000 gives 12.8
                                 // m.
-                                frameLocation.Distance.AssignValue(nearestFrameLocation.Distance.Value + (_frameSpacing.space.Value / 1000));
-                                frameLocation.X.AssignValue(nearestFrameLocation.X.Value + (_frameSpacing.space.Value / 1000));
+                                frameLocation.DistanceFromAP.AssignValue(nearestFrameLocation.DistanceFromAP.Value + (_frameSpacing.Spacing.Value / 1000));
+                                frameLocation.DistanceFromAE.AssignValue(nearestFrameLocation.DistanceFromAE.Value + (_frameSpacing.Spacing.Value / 1000));
                             }
 
                             // XL is X as a fraction of LPP. For example, X 90 m with LPP 180 m
                             // gives 0.5. An LPP of zero gives infinity or NaN.
-                            frameLocation.XL.AssignValue(frameLocation.X.Value / m_principleParticularsModel.LPP.Value);
+                            frameLocation.XL.AssignValue(frameLocation.DistanceFromAE.Value / m_principleParticularsModel.LengthBetweenPerpendiculars.Value);
 
                             // These values are marked as calculated, to tell them apart from
                             // values entered by the user.
-                            frameLocation.number.AssignValue(EnumInputType.Calculated);
-                            frameLocation.Distance.AssignValue(EnumInputType.Calculated);
+                            frameLocation.FrameNumber.AssignValue(EnumInputType.Calculated);
+                            frameLocation.DistanceFromAP.AssignValue(EnumInputType.Calculated);
                             frameLocation.XL.AssignValue(EnumInputType.Calculated);
-                            frameLocation.X.AssignValue(EnumInputType.Calculated);
+                            frameLocation.DistanceFromAE.AssignValue(EnumInputType.Calculated);
 
                             nearestFrameLocation = frameLocation;
-                            m_frametablemodel.CollFrameLocation.Add(frameLocation);
+                            m_frametablemodel.FLCollection.Add(frameLocation);
                         }
                     }
                 }
             }
 
             stopWatch.Stop();
-            LogWriter.WriteLog(string.Format("Frame table, Frame locations calculation execution time - {0}",
+            CsrsFrameworkHelper.Log(string.Format("Frame table, Frame locations calculation execution time - {0}",
                 stopWatch.Elapsed), EnumCategory.Functional, EnumPriority.High);
         }
 
@@ -183,11 +183,11 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // Frames are matched by frame number, not by list position. Numbers in the range
                 // that have no location are ignored.
-                frameLocation = m_frametablemodel.CollFrameLocation.Where(frameLocation1 => frameLocation1.number.Value == _frameNumberIndex).FirstOrDefault();
+                frameLocation = m_frametablemodel.FLCollection.Where(frameLocation1 => frameLocation1.FrameNumber.Value == _frameNumberIndex).FirstOrDefault();
 
                 if (frameLocation != null)
                 {
-                    m_frametablemodel.CollFrameLocation.Remove(frameLocation);
+                    m_frametablemodel.FLCollection.Remove(frameLocation);
                 }
             }
         }
@@ -204,15 +204,15 @@ namespace Csrs.NonRuleCalculationsModule
             // offset is the millimetres forward of it. For example, X 12.4 m and distance 12.9 m
             // give an offset of 500. If no frame lies at or aft of the distance, both ref values
             // are left unchanged.
-            FrameLocation frameLocation = (from item in m_frametablemodel.CollFrameLocation
-                                           where item.X.Value <= distance.Value
-                                           orderby item.X.Value descending
+            FrameLocation frameLocation = (from item in m_frametablemodel.FLCollection
+                                           where item.DistanceFromAE.Value <= distance.Value
+                                           orderby item.DistanceFromAE.Value descending
                                            select item).FirstOrDefault();
 
             if (frameLocation != null)
             {
-                frameNumber = frameLocation.number.Value;
-                offset = (distance.Value - frameLocation.X.Value) * 1000;
+                frameNumber = frameLocation.FrameNumber.Value;
+                offset = (distance.Value - frameLocation.DistanceFromAE.Value) * 1000;
             }
         }
 
@@ -226,9 +226,9 @@ namespace Csrs.NonRuleCalculationsModule
         {
             // Returns null when the frame number has no location, and callers rely on this to
             // supply their own default. The offset is in millimetres, so 500 adds 0.5 m.
-            var dis = (from frameLocation in m_frametablemodel.CollFrameLocation
-                       where frameLocation.number.Value == frameNumber.Value
-                       select frameLocation.X).FirstOrDefault();
+            var dis = (from frameLocation in m_frametablemodel.FLCollection
+                       where frameLocation.FrameNumber.Value == frameNumber.Value
+                       select frameLocation.DistanceFromAE).FirstOrDefault();
 
             if (dis != null)
                 return new DataAttribute<double>(dis.Value + offset.Value / 1000);
@@ -254,34 +254,34 @@ namespace Csrs.NonRuleCalculationsModule
 
             webFrameFrameLocation = null;
 
-            if (WebFrameTableModel.Instance.WebFrameLocations != null)
+            if (WebFrameTableModel.Instance.WebFLCollection != null)
             {
-                if (WebFrameTableModel.Instance.WebFrameLocations.Keys.Contains(frameType))
+                if (WebFrameTableModel.Instance.WebFLCollection.Keys.Contains(frameType))
                 {
-                    WebFrameTableModel.Instance.WebFrameLocations[frameType].Clear();
+                    WebFrameTableModel.Instance.WebFLCollection[frameType].Clear();
                 }
                 else
                 {
-                    WebFrameTableModel.Instance.WebFrameLocations.Add(frameType,
+                    WebFrameTableModel.Instance.WebFLCollection.Add(frameType,
                         new ObservableCollectionExtention<WebFrameLocation>());
                 }
             }
             else
             {
-                WebFrameTableModel.Instance.WebFrameLocations =
+                WebFrameTableModel.Instance.WebFLCollection =
                     new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>>();
-                WebFrameTableModel.Instance.WebFrameLocations.Add(frameType,
+                WebFrameTableModel.Instance.WebFLCollection.Add(frameType,
                     new ObservableCollectionExtention<WebFrameLocation>());
             }
 
             ObservableCollectionExtention<WebFrameLocation> webframeLocationList =
-                WebFrameTableModel.Instance.WebFrameLocations[frameType];
+                WebFrameTableModel.Instance.WebFLCollection[frameType];
 
             // Only rows with a non-zero spacing are used. A zero spacing would never advance
             // totalSpace and the loop would not end. The frame type must already be a key in
             // CollWebFrameSpacing.
-            IEnumerable<WebFrameSpacing> lstwebframeSpacing = WebFrameTableModel.Instance.CollWebFrameSpacing[frameType].
-                Where((p) => p.space.Value != 0);
+            IEnumerable<WebFrameSpacing> lstwebframeSpacing = WebFrameTableModel.Instance.WebFSCollection[frameType].
+                Where((p) => p.NoOfFSBtwnWF.Value != 0);
 
             int count = lstwebframeSpacing.Count();
             int index = 0;
@@ -290,13 +290,13 @@ namespace Csrs.NonRuleCalculationsModule
             foreach (WebFrameSpacing _webFrameSpace in lstwebframeSpacing)
             {
                 int frameindex = 0;
-                totalSpace = _webFrameSpace.frameno.Value;
+                totalSpace = _webFrameSpace.StartFrame.Value;
                 // Web frame numbers run on across rows, continuing from the count already in the
                 // list.
                 webframePreviewMaxlocation = webframeLocationList.Count;
 
                 index++;
-                frameindex = _webFrameSpace.framenoto.Value;
+                frameindex = _webFrameSpace.EndFrame.Value;
 
                 // Only the last row also places a web frame at its end frame, because there is no
                 // following row to place it.
@@ -305,7 +305,7 @@ namespace Csrs.NonRuleCalculationsModule
                     frameindex = frameindex + 1;
                 }
 
-                int frameSpaceIndex = _webFrameSpace.frameno.Value;
+                int frameSpaceIndex = _webFrameSpace.StartFrame.Value;
                 while (frameSpaceIndex <= frameindex)
                 {
 
@@ -313,7 +313,7 @@ namespace Csrs.NonRuleCalculationsModule
                     // stopping here avoids placing that web frame twice.
                     if (frameSpaceIndex == frameindex)
                     {
-                        WebFrameSpacing _webFrameSpace1 = lstwebframeSpacing.Where(item => item.frameno.Value == _webFrameSpace.framenoto.Value).FirstOrDefault();
+                        WebFrameSpacing _webFrameSpace1 = lstwebframeSpacing.Where(item => item.StartFrame.Value == _webFrameSpace.EndFrame.Value).FirstOrDefault();
                         if (_webFrameSpace1 != null)
                         {
                             break;
@@ -321,22 +321,22 @@ namespace Csrs.NonRuleCalculationsModule
                     }
 
                     webFrameFrameLocation = new WebFrameLocation();
-                    webFrameFrameLocation.frameno.AssignValue(_webFrameSpace.framecount.Value);
+                    webFrameFrameLocation.WebFrameSpaceID.AssignValue(_webFrameSpace.ID.Value);
                     webframePreviewMaxlocation = webframePreviewMaxlocation + 1;
-                    webFrameFrameLocation.number.AssignValue(webframePreviewMaxlocation);
+                    webFrameFrameLocation.WebFrameNumber.AssignValue(webframePreviewMaxlocation);
 
-                    webFrameFrameLocation.offSet.AssignValue(frameSpaceIndex);
+                    webFrameFrameLocation.FrameNumber.AssignValue(frameSpaceIndex);
 
                     // The offset in the web frame table is interpolated between the frame and the following frame.
-                    framex = m_frametablemodel.CollFrameLocation.Where(item => item.number.Value == webFrameFrameLocation.offSet.Value).Select(i => i.X.Value).FirstOrDefault();
-                    nextFramex = m_frametablemodel.CollFrameLocation.Where(item => item.number.Value == webFrameFrameLocation.offSet.Value + 1).Select(i => i.X.Value).FirstOrDefault();
+                    framex = m_frametablemodel.FLCollection.Where(item => item.FrameNumber.Value == webFrameFrameLocation.FrameNumber.Value).Select(i => i.DistanceFromAE.Value).FirstOrDefault();
+                    nextFramex = m_frametablemodel.FLCollection.Where(item => item.FrameNumber.Value == webFrameFrameLocation.FrameNumber.Value + 1).Select(i => i.DistanceFromAE.Value).FirstOrDefault();
 
                     // The fractional frame position is interpolated over the length of that frame
                     // space. For example, totalSpace 10.5 with frame 10 at 8.0 m and frame 11 at
                     // 8.8 m gives an offset of 0.4 m and an X of 8.4 m.
-                    webFrameFrameLocation.FrameOffset.AssignValue((totalSpace - Math.Floor(totalSpace)) * (nextFramex - framex));
-                    totalSpace += _webFrameSpace.space.Value;
-                    webFrameFrameLocation.Xvalue.AssignValue(Math.Round(framex + webFrameFrameLocation.FrameOffset.Value, 3));
+                    webFrameFrameLocation.Offset.AssignValue((totalSpace - Math.Floor(totalSpace)) * (nextFramex - framex));
+                    totalSpace += _webFrameSpace.NoOfFSBtwnWF.Value;
+                    webFrameFrameLocation.XDistanceFromAE.AssignValue(Math.Round(framex + webFrameFrameLocation.Offset.Value, 3));
 
                     webframeLocationList.Add(webFrameFrameLocation);
 
@@ -346,7 +346,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
             }
             stopWatch.Stop();
-            LogWriter.WriteLog(string.Format("For frame type {0}, Web frame table Web frame locations calculation execution time - {1}",
+            CsrsFrameworkHelper.Log(string.Format("For frame type {0}, Web frame table Web frame locations calculation execution time - {1}",
                               frameType.ToString(), stopWatch.Elapsed), EnumCategory.Functional, EnumPriority.High);
             // The logging reads the list just built for this frame type, so it has to run after
             // the calculation.
@@ -360,17 +360,17 @@ namespace Csrs.NonRuleCalculationsModule
         /// <param name="frameType">frame type</param>
         private void DoWebFrameTableLogging(Csrs.Common.CommonEntities.Enumeration.FrameType frameType)
         {
-            LogWriter.WriteLog(string.Format("\n Web Frame Table - frame locations Logging Started - Frame Type:{0}",
+            CsrsFrameworkHelper.Log(string.Format("\n Web Frame Table - frame locations Logging Started - Frame Type:{0}",
                 frameType.ToString()), EnumCategory.General, EnumPriority.Medium);
 
-            foreach (WebFrameLocation webFrameLocation in WebFrameTableModel.Instance.WebFrameLocations[frameType])
+            foreach (WebFrameLocation webFrameLocation in WebFrameTableModel.Instance.WebFLCollection[frameType])
             {
-                LogWriter.WriteLog(string.Format("FrameNumber:{0}, \rOffset:{1}, \rWebFrameNumber:{2}, \rXDistanceFromAE:{3}",
-                    webFrameLocation.offSet.Value, webFrameLocation.FrameOffset.Value,
-                    webFrameLocation.number.Value, webFrameLocation.Xvalue.Value), EnumCategory.General, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(string.Format("FrameNumber:{0}, \rOffset:{1}, \rWebFrameNumber:{2}, \rXDistanceFromAE:{3}",
+                    webFrameLocation.FrameNumber.Value, webFrameLocation.Offset.Value,
+                    webFrameLocation.WebFrameNumber.Value, webFrameLocation.XDistanceFromAE.Value), EnumCategory.General, EnumPriority.Medium);
             }
 
-            LogWriter.WriteLog(string.Format("Web Frame Table - frame locations Logging Ended - Frame Type:{0}",
+            CsrsFrameworkHelper.Log(string.Format("Web Frame Table - frame locations Logging Ended - Frame Type:{0}",
                 frameType.ToString()), EnumCategory.General, EnumPriority.Medium);
         }
 
@@ -388,11 +388,11 @@ namespace Csrs.NonRuleCalculationsModule
             for (int _frameNumberIndex = startFrame;
                 _frameNumberIndex <= endFrame; _frameNumberIndex++)
             {
-                webFrameFrameLocation = WebFrameTableModel.Instance.WebFrameLocations[webFrameType].Where
-                    (frameLocation => frameLocation.number.Value == _frameNumberIndex).FirstOrDefault();
+                webFrameFrameLocation = WebFrameTableModel.Instance.WebFLCollection[webFrameType].Where
+                    (frameLocation => frameLocation.WebFrameNumber.Value == _frameNumberIndex).FirstOrDefault();
                 if (webFrameFrameLocation != null)
                 {
-                    WebFrameTableModel.Instance.WebFrameLocations[webFrameType].Remove(webFrameFrameLocation);
+                    WebFrameTableModel.Instance.WebFLCollection[webFrameType].Remove(webFrameFrameLocation);
                 }
             }
         }
@@ -405,26 +405,26 @@ namespace Csrs.NonRuleCalculationsModule
         {
             FrameLocation tempFrameLocation = null;
             // The midship target is half of LPP, measured from the aft end.
-            double xValue = m_principleParticularsModel.LPP.Value * 0.50;
+            double xValue = m_principleParticularsModel.LengthBetweenPerpendiculars.Value * 0.50;
             int i = 1;
 
-            if (m_frametablemodel.CollFrameLocation != null)
+            if (m_frametablemodel.FLCollection != null)
             {
-                foreach (FrameLocation frameLocation in m_frametablemodel.CollFrameLocation)
+                foreach (FrameLocation frameLocation in m_frametablemodel.FLCollection)
                 {
                     // Each location is paired with the next one in the list. The search therefore
                     // assumes the list is ordered by X, and the last location has no pair.
-                    if (m_frametablemodel.CollFrameLocation.Count != i)
+                    if (m_frametablemodel.FLCollection.Count != i)
                     {
-                        tempFrameLocation = m_frametablemodel.CollFrameLocation.ElementAt(i);
+                        tempFrameLocation = m_frametablemodel.FLCollection.ElementAt(i);
 
-                        if (frameLocation.X.Value <= xValue && tempFrameLocation.X.Value >= xValue)
+                        if (frameLocation.DistanceFromAE.Value <= xValue && tempFrameLocation.DistanceFromAE.Value >= xValue)
                         {
-                            MidshipFrameNumber = frameLocation.number.Value;
+                            MidshipFrameNumber = frameLocation.FrameNumber.Value;
                             // The offset is in millimetres and is truncated to a whole number. For
                             // example, 0.4567 m gives 456. If no pair brackets the target, both
                             // ref values are left unchanged.
-                            MidshipOffset = (int)((xValue - frameLocation.X.Value) * 1000);
+                            MidshipOffset = (int)((xValue - frameLocation.DistanceFromAE.Value) * 1000);
                             break;
                         }
                         i++;
@@ -442,15 +442,15 @@ namespace Csrs.NonRuleCalculationsModule
         /// <param name="offset">offset.</param>
         public void GetSectionXValue(ref double secXValue, ref double secXLValue, int frameNumber, double offset)
         {
-            if (m_frametablemodel.CollFrameLocation != null)
+            if (m_frametablemodel.FLCollection != null)
             {
-                FrameLocation frameLocation = m_frametablemodel.CollFrameLocation.Where
-                    (frameLocation1 => frameLocation1.number.Value == frameNumber).SingleOrDefault();
+                FrameLocation frameLocation = m_frametablemodel.FLCollection.Where
+                    (frameLocation1 => frameLocation1.FrameNumber.Value == frameNumber).SingleOrDefault();
 
                 if (frameLocation != null)
                 {
-                    secXValue = frameLocation.X.Value + (offset / 1000);
-                    secXLValue = secXValue / m_principleParticularsModel.LPP.Value;
+                    secXValue = frameLocation.DistanceFromAE.Value + (offset / 1000);
+                    secXLValue = secXValue / m_principleParticularsModel.LengthBetweenPerpendiculars.Value;
                 }
             }
         }
@@ -467,21 +467,21 @@ namespace Csrs.NonRuleCalculationsModule
 
             double frameValue = 0;
 
-            if (m_frametablemodel.CollFrameLocation != null)
+            if (m_frametablemodel.FLCollection != null)
             {
-                foreach (FrameLocation frameLocation in m_frametablemodel.CollFrameLocation)
+                foreach (FrameLocation frameLocation in m_frametablemodel.FLCollection)
                 {
                     // If the frame is not found, frameValue stays 0 and is checked as a position
                     // at the aft end.
-                    if (frameLocation.number.Value == midshipFrame)
+                    if (frameLocation.FrameNumber.Value == midshipFrame)
                     {
-                        frameValue = frameLocation.X.Value + Convert.ToDouble(midshipOffset) / 1000;
+                        frameValue = frameLocation.DistanceFromAE.Value + Convert.ToDouble(midshipOffset) / 1000;
                         break;
                     }
                 }
                 // The bounds are inclusive: the section must lie from 0.3 LPP to 0.7 LPP.
-                if ((frameValue >= (0.30 * m_principleParticularsModel.LPP.Value)) &&
-                    (frameValue <= (0.70 * m_principleParticularsModel.LPP.Value)))
+                if ((frameValue >= (0.30 * m_principleParticularsModel.LengthBetweenPerpendiculars.Value)) &&
+                    (frameValue <= (0.70 * m_principleParticularsModel.LengthBetweenPerpendiculars.Value)))
                 {
                     midShitSectionValidation = true;
                 }
@@ -508,21 +508,21 @@ namespace Csrs.NonRuleCalculationsModule
             int i = 1;
             WebFrameLocation webFrameLocationBef = null;
             ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>> webFrameLocations =
-                WebFrameTableModel.Instance.WebFrameLocations;
+                WebFrameTableModel.Instance.WebFLCollection;
             if (webFrameLocations != null && webFrameLocations.Count > 0 && webFrameLocations.Keys.Contains(webFrameType))
             {
-                foreach (WebFrameLocation webFrameLocationAfter in WebFrameTableModel.Instance.WebFrameLocations[webFrameType])
+                foreach (WebFrameLocation webFrameLocationAfter in WebFrameTableModel.Instance.WebFLCollection[webFrameType])
                 {
-                    if (WebFrameTableModel.Instance.WebFrameLocations[webFrameType].Count == i)
+                    if (WebFrameTableModel.Instance.WebFLCollection[webFrameType].Count == i)
                     {
                         break;
                     }
-                    webFrameLocationBef = WebFrameTableModel.Instance.WebFrameLocations[webFrameType].ElementAt(i);
+                    webFrameLocationBef = WebFrameTableModel.Instance.WebFLCollection[webFrameType].ElementAt(i);
                     // The section offset is compared with the sequential web frame numbers, and
                     // the span is the X difference of that pair.
-                    if (webFrameLocationAfter.number.Value <= section.offset.Value && webFrameLocationBef.number.Value > section.offset.Value)
+                    if (webFrameLocationAfter.WebFrameNumber.Value <= section.X.Value && webFrameLocationBef.WebFrameNumber.Value > section.X.Value)
                     {
-                        span = webFrameLocationBef.Xvalue.Value - webFrameLocationAfter.Xvalue.Value;
+                        span = webFrameLocationBef.XDistanceFromAE.Value - webFrameLocationAfter.XDistanceFromAE.Value;
                         break;
                     }
                     i++;
@@ -547,51 +547,51 @@ namespace Csrs.NonRuleCalculationsModule
 
             // With bulkheads on both sides, the right-side table is left out for shear, so shear
             // only looks at the left side.
-            if (bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.Both)
+            if (bhFrameTableModel.BHDFrameType.Value == BHDFrameType.Both)
             {
-                lstBulkheadItems.AddRange(bhFrameTableModel.LongitudinalBHFrame.LeftSideBulkFrameTable.CollBulkHead.ToList());
+                lstBulkheadItems.AddRange(bhFrameTableModel.BHDDHOTInfo.SideTank.BHCollection.ToList());
 
                 if (!isShear)
                 {
-                    lstBulkheadItems.AddRange(bhFrameTableModel.LongitudinalBHFrame.RightSideBulkFrameTable.CollBulkHead.ToList());
+                    lstBulkheadItems.AddRange(bhFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection.ToList());
                 }
             }
             // For the single-side and centreline layouts, the centreline table is used.
-            if (bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.OnlyLeft || 
-                bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.OnlyRight ||
-                bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.Centreline)
+            if (bhFrameTableModel.BHDFrameType.Value == BHDFrameType.OnlyLeft || 
+                bhFrameTableModel.BHDFrameType.Value == BHDFrameType.OnlyRight ||
+                bhFrameTableModel.BHDFrameType.Value == BHDFrameType.Centreline)
             {
-                lstBulkheadItems.AddRange(bhFrameTableModel.CenterlinBulkFrameTable.CollBulkHead.ToList());
+                lstBulkheadItems.AddRange(bhFrameTableModel.BHDInfo.BHCollection.ToList());
             }
 
-            foreach (Bulkhead foreBh in lstBulkheadItems.OrderBy(item => item.frame.Value))
+            foreach (Bulkhead foreBh in lstBulkheadItems.OrderBy(item => item.FrameNumber.Value))
             {
                 // A bulkhead frame with no location counts as X 0, so it never lies forward of a
                 // positive section offset.
-                dis1 = (GetXDistanceFromAE(foreBh.frame, new DataAttribute<double>(0.0)) ?? new DataAttribute<double>(0.0)).Value;
+                dis1 = (GetXDistanceFromAE(foreBh.FrameNumber, new DataAttribute<double>(0.0)) ?? new DataAttribute<double>(0.0)).Value;
 
                 // The forward search is strict (greater than) and the aft search is strict (less
                 // than). A bulkhead exactly at the section offset is therefore in neither search.
                 // If nothing is found on a side, that distance stays 0.
-                if (dis1 > section.offset.Value)
+                if (dis1 > section.X.Value)
                 {
                     distanceTop = dis1;
                     break;
                 }
             }
 
-            foreach (Bulkhead aftBh in lstBulkheadItems.OrderByDescending(item => item.frame.Value))
+            foreach (Bulkhead aftBh in lstBulkheadItems.OrderByDescending(item => item.FrameNumber.Value))
             {
-                dis2 = (GetXDistanceFromAE(aftBh.frame, new DataAttribute<double>(0.0)) ?? new DataAttribute<double>(0.0)).Value;
+                dis2 = (GetXDistanceFromAE(aftBh.FrameNumber, new DataAttribute<double>(0.0)) ?? new DataAttribute<double>(0.0)).Value;
 
-                if (dis2 < section.offset.Value)
+                if (dis2 < section.X.Value)
                 {
                     distanceBottom = dis2;
                     break;
                 }
             }
             // On a tie, the aft bulkhead is chosen.
-            dis1 = (distanceTop - section.offset.Value) >= (section.offset.Value - distanceBottom) ? distanceBottom : distanceTop;
+            dis1 = (distanceTop - section.X.Value) >= (section.X.Value - distanceBottom) ? distanceBottom : distanceTop;
             return dis1;
         }
 
@@ -611,21 +611,21 @@ namespace Csrs.NonRuleCalculationsModule
             // Web frames of every frame type are pooled. WebFrameLocations must not be null here.
             foreach (FrameType frameType in Enum.GetValues(typeof(FrameType)))
             {
-                if (bhFrameTableModel.WebFrameLocations.Keys.Contains(frameType))
+                if (bhFrameTableModel.WebFLCollection.Keys.Contains(frameType))
                 {
-                    lstWebFrameItems.AddRange(bhFrameTableModel.WebFrameLocations[frameType]);
+                    lstWebFrameItems.AddRange(bhFrameTableModel.WebFLCollection[frameType]);
                 }
             }
 
             if (!fromaft)
             {
-                foreach (WebFrameLocation foreWebFrame in lstWebFrameItems.OrderBy(item => item.offSet.Value))
+                foreach (WebFrameLocation foreWebFrame in lstWebFrameItems.OrderBy(item => item.FrameNumber.Value))
                 {
                     // Forward means strictly forward of the section. Aft (below) includes a web
                     // frame exactly at the section. Either search returns 0 when nothing is found.
-                    if (foreWebFrame.Xvalue.Value > section.offset.Value)
+                    if (foreWebFrame.XDistanceFromAE.Value > section.X.Value)
                     {
-                        distanceTop = foreWebFrame.Xvalue.Value;
+                        distanceTop = foreWebFrame.XDistanceFromAE.Value;
                         break;
                     }
                 }
@@ -633,11 +633,11 @@ namespace Csrs.NonRuleCalculationsModule
             }
             if (fromaft)
             {
-                foreach (WebFrameLocation aftWebFrame in lstWebFrameItems.OrderByDescending(item => item.offSet.Value))
+                foreach (WebFrameLocation aftWebFrame in lstWebFrameItems.OrderByDescending(item => item.FrameNumber.Value))
                 {
-                    if (aftWebFrame.Xvalue.Value <= section.offset.Value)
+                    if (aftWebFrame.XDistanceFromAE.Value <= section.X.Value)
                     {
-                        distanceBottom = aftWebFrame.Xvalue.Value;
+                        distanceBottom = aftWebFrame.XDistanceFromAE.Value;
                         break;
                     }
                 }
@@ -659,19 +659,19 @@ namespace Csrs.NonRuleCalculationsModule
             WebFrameTableModel bhFrameTableModel = WebFrameTableModel.Instance;
             List<WebFrameLocation> lstWebFrameItems = new List<WebFrameLocation>();
 
-            if (bhFrameTableModel.WebFrameLocations.Keys.Contains(frame))
+            if (bhFrameTableModel.WebFLCollection.Keys.Contains(frame))
             {
-                lstWebFrameItems.AddRange(bhFrameTableModel.WebFrameLocations[frame]);
+                lstWebFrameItems.AddRange(bhFrameTableModel.WebFLCollection[frame]);
             }
 
             if (!aftdirection)
             {
-                lstWebFrameItems = lstWebFrameItems.OrderBy(item => item.offSet.Value).ToList();
-                foreach (WebFrameLocation foreWebFrame in lstWebFrameItems.OrderBy(item => item.offSet.Value))
+                lstWebFrameItems = lstWebFrameItems.OrderBy(item => item.FrameNumber.Value).ToList();
+                foreach (WebFrameLocation foreWebFrame in lstWebFrameItems.OrderBy(item => item.FrameNumber.Value))
                 {
-                    if (foreWebFrame.Xvalue.Value > distance)
+                    if (foreWebFrame.XDistanceFromAE.Value > distance)
                     {
-                        distanceTop = foreWebFrame.Xvalue.Value;
+                        distanceTop = foreWebFrame.XDistanceFromAE.Value;
                         break;
                     }
                 }
@@ -679,14 +679,14 @@ namespace Csrs.NonRuleCalculationsModule
             }
             if (aftdirection)
             {
-                lstWebFrameItems = lstWebFrameItems.OrderByDescending(item => item.offSet.Value).ToList();
+                lstWebFrameItems = lstWebFrameItems.OrderByDescending(item => item.FrameNumber.Value).ToList();
                 foreach (WebFrameLocation aftWebFrame in lstWebFrameItems)
                 {
                     // Both values are rounded to 3 decimals, so a web frame within 0.0005 m of the
                     // distance counts as being at it and is not taken as the aft one.
-                    if (Math.Round(aftWebFrame.Xvalue.Value, 3) < Math.Round(distance, 3))
+                    if (Math.Round(aftWebFrame.XDistanceFromAE.Value, 3) < Math.Round(distance, 3))
                     {
-                        distanceBottom = aftWebFrame.Xvalue.Value;
+                        distanceBottom = aftWebFrame.XDistanceFromAE.Value;
                         break;
                     }
                 }
@@ -721,32 +721,32 @@ namespace Csrs.NonRuleCalculationsModule
         public double GetXDistanceBetweenTwoWebFrameStructure(int sectionID, FrameType frameType)
         {
             double distanceTop = 0, distanceBottom = 0, result = 0;
-            SectionModel section = SectionModelList.Instance.GetSection(sectionID);
+            SectionModel section = LongModelinglModel.Instance.GetSection(sectionID);
             WebFrameTableModel bhFrameTableModel = WebFrameTableModel.Instance;
             List<WebFrameLocation> lstWebFrameItems = new List<WebFrameLocation>();
 
-            if (bhFrameTableModel.WebFrameLocations.Keys.Contains(frameType))
+            if (bhFrameTableModel.WebFLCollection.Keys.Contains(frameType))
             {
-                lstWebFrameItems.AddRange(bhFrameTableModel.WebFrameLocations[frameType]);
+                lstWebFrameItems.AddRange(bhFrameTableModel.WebFLCollection[frameType]);
             }
 
-            foreach (WebFrameLocation foreWebFrame in lstWebFrameItems.OrderBy(item => item.offSet.Value))
+            foreach (WebFrameLocation foreWebFrame in lstWebFrameItems.OrderBy(item => item.FrameNumber.Value))
             {
                 // The forward web frame is strictly forward of the section and the aft one is at
                 // or aft of it. If either is missing it counts as 0, so the difference no longer
                 // gives a span.
-                if (foreWebFrame.Xvalue.Value > section.offset.Value)
+                if (foreWebFrame.XDistanceFromAE.Value > section.X.Value)
                 {
-                    distanceTop = foreWebFrame.Xvalue.Value;
+                    distanceTop = foreWebFrame.XDistanceFromAE.Value;
                     break;
                 }
             }
 
-            foreach (WebFrameLocation aftWebFrame in lstWebFrameItems.OrderByDescending(item => item.offSet.Value))
+            foreach (WebFrameLocation aftWebFrame in lstWebFrameItems.OrderByDescending(item => item.FrameNumber.Value))
             {
-                if (aftWebFrame.Xvalue.Value <= section.offset.Value)
+                if (aftWebFrame.XDistanceFromAE.Value <= section.X.Value)
                 {
-                    distanceBottom = aftWebFrame.Xvalue.Value;
+                    distanceBottom = aftWebFrame.XDistanceFromAE.Value;
                     break;
                 }
             }
@@ -765,39 +765,39 @@ namespace Csrs.NonRuleCalculationsModule
         public DataAttribute<int> GetNearestBulkheadFrameNumber(int sectionId, bool fromAft, bool shear)
         {
             SectionModel section = null;
-            section = SectionModelList.Instance.GetSection(sectionId);
+            section = LongModelinglModel.Instance.GetSection(sectionId);
             
             BulkheadFrameTableModel bhFrameTableModel = BulkheadFrameTableModel.Instance;
             List<Bulkhead> lstBulkheadItems = new List<Bulkhead>();
 
-            if (bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.Both)
+            if (bhFrameTableModel.BHDFrameType.Value == BHDFrameType.Both)
             {
-                lstBulkheadItems.AddRange(bhFrameTableModel.LongitudinalBHFrame.LeftSideBulkFrameTable.CollBulkHead.ToList());
+                lstBulkheadItems.AddRange(bhFrameTableModel.BHDDHOTInfo.SideTank.BHCollection.ToList());
 
                 if (!shear)
                 {
-                    lstBulkheadItems.AddRange(bhFrameTableModel.LongitudinalBHFrame.RightSideBulkFrameTable.CollBulkHead.ToList());
+                    lstBulkheadItems.AddRange(bhFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection.ToList());
                 }
             }
-            if (bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.OnlyLeft || 
-                    bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.OnlyRight ||
-                    bhFrameTableModel.LShipBulkFrameType.Value == BHDFrameType.Centreline)
+            if (bhFrameTableModel.BHDFrameType.Value == BHDFrameType.OnlyLeft || 
+                    bhFrameTableModel.BHDFrameType.Value == BHDFrameType.OnlyRight ||
+                    bhFrameTableModel.BHDFrameType.Value == BHDFrameType.Centreline)
             {
-                lstBulkheadItems.AddRange(bhFrameTableModel.CenterlinBulkFrameTable.CollBulkHead.ToList());
+                lstBulkheadItems.AddRange(bhFrameTableModel.BHDInfo.BHCollection.ToList());
             }
             
             // For this lookup, at least one bulkhead must lie on the requested side, because
-            // .frame is read from the result. Aft includes a bulkhead at the section's frame, and
+            // .FrameNumber is read from the result. Aft includes a bulkhead at the section's frame, and
             // forward is strictly beyond it.
             if (!fromAft)
             {
-                return lstBulkheadItems.OrderBy(item => item.frame.Value).FirstOrDefault(item => 
-                    item.frame.Value > section.frameNo.Value).frame;
+                return lstBulkheadItems.OrderBy(item => item.FrameNumber.Value).FirstOrDefault(item => 
+                    item.FrameNumber.Value > section.FrameNo.Value).FrameNumber;
             }
             if (fromAft)
             {
-                return lstBulkheadItems.OrderByDescending(item => item.frame.Value).FirstOrDefault(item => 
-                    item.frame.Value <= section.frameNo.Value).frame;
+                return lstBulkheadItems.OrderByDescending(item => item.FrameNumber.Value).FirstOrDefault(item => 
+                    item.FrameNumber.Value <= section.FrameNo.Value).FrameNumber;
             }
 
             return new DataAttribute<int>(0);
@@ -813,15 +813,15 @@ namespace Csrs.NonRuleCalculationsModule
         {
             SectionModel section = null;
             BulkheadFrameTableModel bhFrameTableModel = BulkheadFrameTableModel.Instance;
-            CargoHoldBC cargoholdBCDefine = CargoHoldBCDefine.Instance.CargoHoldBC;
+            CargoHoldBC cargoholdBCDefine = CargoTankModel.Instance.CTBCColl;
             SteelCoilModel steelCoilModel = SteelCoilModel.Instance;
-            section = SectionModelList.Instance.GetSection(sectionId);
+            section = LongModelinglModel.Instance.GetSection(sectionId);
 
             // The hold found is the one whose start bulkhead frame is at or aft of the section's
             // frame and whose end bulkhead frame is strictly forward of it. A section on an end
             // bulkhead belongs to the next hold.
-            CargoHold _cargoHold = bhFrameTableModel.CenterlinBulkFrameTable.CargoHoldCollection.FirstOrDefault(o =>
-                    o.startBHFrame.Value <= section.frameNo.Value && o.endBHFrame.Value > section.frameNo.Value);
+            CargoHold _cargoHold = bhFrameTableModel.BHDInfo.CHCollection.FirstOrDefault(o =>
+                    o.StartFrameNumber.Value <= section.FrameNo.Value && o.EndFrameNumber.Value > section.FrameNo.Value);
 
             // Pull back the default Cargo hold based on the current Cargo Hold
             if (isCHmodel && _cargoHold != null && cargoholdBCDefine != null)
@@ -829,11 +829,11 @@ namespace Csrs.NonRuleCalculationsModule
                 // The caller receives either a cargo hold rule definition or a steel coil hold,
                 // depending on isCHmodel, and must cast the result. The return is null when no
                 // hold or match is found.
-                return cargoholdBCDefine.LstChRuleDefines.FirstOrDefault(o => o.ID.Value.Equals(_cargoHold.CargoHoldType.Value));
+                return cargoholdBCDefine.CHRuleDefineColl.FirstOrDefault(o => o.HoldID.Value.Equals(_cargoHold.TankID.Value));
             }
-            else if (!isCHmodel && _cargoHold != null && steelCoilModel != null && steelCoilModel.LstHolds != null && steelCoilModel.LstHolds.Count > 0)
+            else if (!isCHmodel && _cargoHold != null && steelCoilModel != null && steelCoilModel.HoldColl != null && steelCoilModel.HoldColl.Count > 0)
             {
-                return steelCoilModel.LstHolds.FirstOrDefault(o => o.HoldType.Value.Equals(_cargoHold.CargoHoldType.Value));
+                return steelCoilModel.HoldColl.FirstOrDefault(o => o.HoldID.Value.Equals(_cargoHold.TankID.Value));
             }
             return null;
         }
@@ -850,15 +850,15 @@ namespace Csrs.NonRuleCalculationsModule
             FrameLocation frameLocation;
             double result = 0.0;
             if (!aft)
-                frameLocation = (from p in m_frametablemodel.CollFrameLocation where (p.number.Value == frameNo + framespace) select p).FirstOrDefault();
+                frameLocation = (from p in m_frametablemodel.FLCollection where (p.FrameNumber.Value == frameNo + framespace) select p).FirstOrDefault();
             else
-                frameLocation = (from p in m_frametablemodel.CollFrameLocation where (p.number.Value == frameNo - framespace) select p).FirstOrDefault();
+                frameLocation = (from p in m_frametablemodel.FLCollection where (p.FrameNumber.Value == frameNo - framespace) select p).FirstOrDefault();
 
             if (frameLocation != null)
             {
                 // The frame was found just above, so GetXDistanceFromAE returns a value here. A
                 // frame number missing from the list gives 0.
-                result = GetXDistanceFromAE(new DataAttribute<int>(frameLocation.number.Value), new DataAttribute<double>(0.0)).Value;
+                result = GetXDistanceFromAE(new DataAttribute<int>(frameLocation.FrameNumber.Value), new DataAttribute<double>(0.0)).Value;
             }
             return result;
         }
@@ -874,27 +874,51 @@ namespace Csrs.NonRuleCalculationsModule
         {
             int numberOfwebFrames = 0;
             ObservableCollectionExtention<WebFrameLocation> webFrameLocations = null;
-            SectionModel section = SectionModelList.Instance.GetSection(sectioId);
+            SectionModel section = LongModelinglModel.Instance.GetSection(sectioId);
 
 
             ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>> webFLocations =
-                WebFrameTableModel.Instance.WebFrameLocations;
+                WebFrameTableModel.Instance.WebFLCollection;
             if (webFLocations == null)
             {
                 return 0;
             }
 
-            if (webFLocations.Keys.Contains(FrameType.FrameType15))
+            if (webFLocations.Keys.Contains(FrameType.Floor))
             {
-                webFrameLocations = webFLocations[FrameType.FrameType15];
+                webFrameLocations = webFLocations[FrameType.Floor];
             }
             if (webFrameLocations != null)
             {
-                // Only frame type FrameType15 is counted. Both ends are excluded, so web frames on
+                // Only the floor web frames are counted. Both ends are excluded, so web frames on
                 // strtFrame or endFrame do not count.
-                numberOfwebFrames = webFrameLocations.Where(p => p.offSet.Value > strtFrame && p.offSet.Value < endFrame).Count();
+                numberOfwebFrames = webFrameLocations.Where(p => p.FrameNumber.Value > strtFrame && p.FrameNumber.Value < endFrame).Count();
             }
             return numberOfwebFrames;
+        }
+    
+        /// <summary>
+        /// Distance from AE of a frame and offset (mm); null when the frame has no location.
+        /// </summary>
+        public DataAttribute<double> GetFramePosition(int frameNumber, double offset)
+        {
+            return GetXDistanceFromAE(new DataAttribute<int>(frameNumber), new DataAttribute<double>(offset));
+        }
+
+        /// <summary>
+        /// Longitudinal position (from AE) of a frame and offset (mm), where a vertical member stands.
+        /// </summary>
+        public DataAttribute<double> GetDistFromBaseLineVer(int frameNumber, double offset)
+        {
+            return GetFramePosition(frameNumber, offset);
+        }
+
+        /// <summary>
+        /// Horizontal length between two frames.
+        /// </summary>
+        public double GetTotalLengthHz(int startFrameNo, int endFrameNo)
+        {
+            return GetXDistanceBetweenFrameLocations(startFrameNo, endFrameNo);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Csrs.Tests
     [Collection("Common")]
     public class FrameTableTests
     {
-        private static FrameSpacing Range(int start, int end, double spacing)
+        internal static FrameSpacing Range(int start, int end, double spacing)
         {
             var range = new FrameSpacing();
             range.StartFrame.Nvalue = start;

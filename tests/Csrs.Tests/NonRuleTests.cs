@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Unity;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.NonRuleCalculationsModule;
 using Xunit;
@@ -9,6 +14,7 @@ namespace Csrs.Tests
     /// 013 non-rule calculations: range expression tables, linear interpolation tables and the
     /// geometry helpers the rule formulas look values up in.
     /// </summary>
+    [Collection("Common")]
     public class NonRuleTests
     {
         private delegate double Formula(double x);
@@ -126,6 +132,52 @@ namespace Csrs.Tests
             Assert.Equal(-Math.Acos(0.75), spans.CalculateBetaDash(0.3, 2, 1.5, StrakeTypes.None, EnumDirection.Longitudinal), 12);
             Assert.Equal(0.0, spans.CalculateBetaDash(0.7, 2, 1.5, StrakeTypes.DeckPlatingCalc, EnumDirection.Transverse));
             Assert.Equal(0.0, spans.CalculateBetaDash(0.7, 1.5, 1.5, StrakeTypes.None, EnumDirection.Transverse));
+        }
+
+        [Fact]
+        public void FrameLocationsAndWebFramesFromTheFrameTable()
+        {
+            // Frames 0-10 at 800 mm and 10-20 at 700 mm; frame 0 lies 1000 mm forward of AP, AP 0.5 m forward of AE.
+            var root = new Root();
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { FrameTableTests.Range(0, 10, 800), FrameTableTests.Range(10, 20, 700) };
+            root.FrameTableModel.APToFR0Dist.Value = 1000;
+            root.PrincipleParticularsModel.AEToAPDist.Value = 0.5;
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 100;
+            var floors = new WebFrameSpacing();
+            floors.StartFrame.Nvalue = 0;
+            floors.EndFrame.Nvalue = 20;
+            floors.NoOfFSBtwnWF.Nvalue = 4;
+            root.WebFrameTableModel.WebFSCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>>
+            {
+                { FrameType.Floor, new ObservableCollectionExtention<WebFrameSpacing> { floors } }
+            };
+            Common.CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+
+            var frames = new FrameSpaceCalculationInfo();
+            frames.CalculateFrameLocations();
+
+            var locations = root.FrameTableModel.FLCollection;
+            Assert.Equal(21, locations.Count);                       // frame 10 is placed once
+            Assert.Equal(1.0, locations[0].DistanceFromAP.Value, 9);
+            Assert.Equal(0.5, locations[0].DistanceFromAE.Value, 9);
+            Assert.Equal(8.5, locations[10].DistanceFromAE.Value, 9);
+            Assert.Equal(15.5, locations[20].DistanceFromAE.Value, 9);
+            Assert.Equal(0.155, locations[20].XL.Value, 9);
+
+            int frame = 0;
+            double offset = 0;
+            frames.GetFrameNumber(new DataAttribute<double>(9.0), ref frame, ref offset);
+            Assert.Equal(10, frame);
+            Assert.Equal(500, offset, 6);
+            Assert.Equal(10.0, frames.GetXDistanceFromAE(new DataAttribute<int>(12), new DataAttribute<double>(100)).Value, 9);
+            Assert.Equal(15.0, frames.GetXDistanceBetweenFrameLocations(0, 20), 9);
+
+            // Floors every 4 frame spaces from frame 0, the last row also placing its end frame 20.
+            frames.CalculateWebFrameLocations(FrameType.Floor);
+            var webFrames = root.WebFrameTableModel.WebFLCollection[FrameType.Floor];
+            Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, webFrames.Select(w => w.FrameNumber.Value));
+            Assert.Equal(6.9, webFrames[2].XDistanceFromAE.Value, 9);
+            Assert.Equal(4, frames.CalcNumberOfFloorBtwFrames(0, 0, 20));
         }
     }
 }

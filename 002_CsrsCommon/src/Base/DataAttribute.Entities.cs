@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.Common.Base
 {
@@ -116,6 +117,10 @@ namespace Csrs.Common.Base
         {
             Value = value;
         }
+
+        public void AssignValue(T value) => Value = value;
+
+        public void AssignValue(EnumInputType inputType) => InputType = inputType;
 
         /// <summary>
         /// Removes the attribute's error.

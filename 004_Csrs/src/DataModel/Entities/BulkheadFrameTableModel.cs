@@ -15,6 +15,11 @@ namespace Csrs.DataModel.Entities
     /// </summary>
     public class BulkheadFrameTableModel : BaseItem
     {
+        /// <summary>
+        /// The BulkheadFrameTableModel of the open project's Root.
+        /// </summary>
+        public static BulkheadFrameTableModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel;
+
         private DataAttribute<BHDFrameType> m_bhdFrametype;
         private BHDFrameTable m_bhdInfo;
         private BHDFrameTableDHOT m_bhdDHOTInfo;

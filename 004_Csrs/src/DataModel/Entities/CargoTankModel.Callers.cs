@@ -11,6 +11,16 @@ namespace Csrs.DataModel.Entities
     public class CargoTankModel : BaseItem
     {
         /// <summary>
+        /// The CargoTankModel of the open project's Root.
+        /// </summary>
+        public static CargoTankModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CargoTankModel;
+
+        /// <summary>
+        /// The cargo hold rule definitions of the model.
+        /// </summary>
+        public CargoHoldBC CTBCColl { get; set; }
+
+        /// <summary>
         /// The validator the cargo hold rows (CHRuleDefine, CHAdditional) check their input with.
         /// </summary>
         public CargoTankValidator CreateCargoTankValidator()

@@ -21,6 +21,8 @@ namespace Csrs.DataModel.Entities
         private DataAttribute<double> m_distFromAE;
         private DataAttribute<double> m_ruleLength;
         private DataAttribute<string> m_textID;
+        private DataAttribute<double> m_xl;
+        private DataAttribute<int> m_byType;
         private bool m_Isselected;
         private DateTime m_lastUpdateTS;
 
@@ -44,6 +46,8 @@ namespace Csrs.DataModel.Entities
             // Frame number as a nullable double, kept next to the integer frame number.
             this.m_frameNumberDouble = RegisterNewNullProperty<double>("FrameNumberDouble", ValidateData, null, false, null, EnumInputType.Normal);
             this.m_textID = RegisterNewProperty<string>("TextID", ValidateData, null, false, null, EnumInputType.Normal);
+            this.m_xl = RegisterNewProperty<double>("XL", ValidateData, "X/L", false, null, EnumInputType.Normal);
+            this.m_byType = RegisterNewProperty<int>("ByType", ValidateData, null, false, null, EnumInputType.Normal);
         }
 
         #region Public Properties
@@ -97,6 +101,24 @@ namespace Csrs.DataModel.Entities
         {
             get { return this.m_ruleLength; }
             set { this.m_ruleLength = value; }
+        }
+
+        /// <summary>
+        /// Distance from AE as a fraction of LPP.
+        /// </summary>
+        public DataAttribute<double> XL
+        {
+            get { return this.m_xl; }
+            set { this.m_xl = value; }
+        }
+
+        /// <summary>
+        /// Position of the location in the table, counted from 1 at the first frame.
+        /// </summary>
+        public DataAttribute<int> ByType
+        {
+            get { return this.m_byType; }
+            set { this.m_byType = value; }
         }
 
         public DataAttribute<string> TextID

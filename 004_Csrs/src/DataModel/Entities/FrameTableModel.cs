@@ -12,6 +12,11 @@ namespace Csrs.DataModel.Entities
 {
     public class FrameTableModel : BaseItem
     {
+        /// <summary>
+        /// The FrameTableModel of the open project's Root.
+        /// </summary>
+        public static FrameTableModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel;
+
         #region member variables
 
         private DataAttribute<double> m_distFromApToFrame0;

@@ -10,5 +10,17 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class Hold : BaseItem
     {
+        private DataAttribute<string> m_holdID;
+
+        public Hold()
+        {
+            m_holdID = RegisterNewProperty<string>("HoldID", ValidateData, "Hold ID", false);
+        }
+
+        public DataAttribute<string> HoldID
+        {
+            get { return m_holdID; }
+            set { m_holdID = value; }
+        }
     }
 }

@@ -8,6 +8,16 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class LongModelinglModel : BaseItem
     {
+        /// <summary>
+        /// The LongModelinglModel of the open project's Root.
+        /// </summary>
+        public static LongModelinglModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LongModelinglModel;
+
+        /// <summary>
+        /// The section of the given id, or null.
+        /// </summary>
+        public SectionModel GetSection(int sectionId) => SectionList?.FirstOrDefault(s => s.SectionID.Value == sectionId);
+
         public LongModelinglModel()
         {
             m_sectionList = new ObservableCollectionExtention<SectionModel>();

@@ -17,6 +17,11 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PrincipleParticularsModel : BaseItem
     {
+        /// <summary>
+        /// The PrincipleParticularsModel of the open project's Root.
+        /// </summary>
+        public static PrincipleParticularsModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+
         private DataAttribute<double> m_lpp;
         private DataAttribute<double> m_extremeLWL;
         private NDataAttribute<bool> m_rudderStock;

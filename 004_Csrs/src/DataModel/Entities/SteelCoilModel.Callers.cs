@@ -10,5 +10,15 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class SteelCoilModel : BaseItem
     {
+        /// <summary>
+        /// The SteelCoilModel of the open project's Root.
+        /// </summary>
+        public static SteelCoilModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SteelCoilModel;
+
+        /// <summary>
+        /// The holds of the model.
+        /// </summary>
+        public Common.StructuralObjects.ObservableCollectionExtention<Hold> HoldColl { get; set; }
+
     }
 }

@@ -16,6 +16,11 @@ namespace Csrs.DataModel.Entities
     /// </summary>
     public class WebFrameTableModel : BaseItem
     {
+        /// <summary>
+        /// The WebFrameTableModel of the open project's Root.
+        /// </summary>
+        public static WebFrameTableModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").WebFrameTableModel;
+
         private ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>> m_frameSpacingColl = null;
         private ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>> m_frameLocColl = null;
 
