@@ -33,18 +33,18 @@ namespace Csrs.NonRuleCalculationsModule
         public void InitaliseTransBHDs(int sectionID)
         {
             m_secId = sectionID;
-            int cargoID = m_apiManager.GetCargoIdBasedOnSectionId(sectionID);
+            int cargoID = m_apiManager.GetCargoHoldIdBySectionId(sectionID);
 
-            BulkheadFrameTableModel bulkheadFrames = new BulkheadFrameTableModel();
-            BulkheadInformationModel bulkheadInfoModel = new BulkheadInformationModel();
+            BulkheadFrameTableModel bulkheadFrames = BulkheadFrameTableModel.Instance;
+            BulkheadInformationModel bulkheadInfoModel = BulkheadInformationModel.Instance;
 
             // The cargo hold is chosen by the cargo id of the section. The bulkheads are then
             // matched by frame number to the hold's aft start frame and forward end frame.
-            CargoHold cargoHold = bulkheadFrames.CargoHoldModel.CargoHoldList.FirstOrDefault(p => p.CargoHoldId.Value == cargoID);
+            CargoHold cargoHold = bulkheadFrames.BHDInfo.CHCollection.FirstOrDefault(p => p.CargoID.Value == cargoID);
             // If no bulkhead matches a frame, the field is null and the length and point methods
             // fall back to their defaults.
-            m_aftBHD = bulkheadInfoModel.BulkheadInformationList.FirstOrDefault(p => p.FrameNo.Value == cargoHold.AftStartFrame.Value);
-            m_fwdBHD = bulkheadInfoModel.BulkheadInformationList.FirstOrDefault(p => p.FrameNo.Value == cargoHold.FwdEndFrame.Value);
+            m_aftBHD = bulkheadInfoModel.BHDInfoColl.FirstOrDefault(p => p.FrameNumber.Value == cargoHold.StartFrameNumber.Value);
+            m_fwdBHD = bulkheadInfoModel.BHDInfoColl.FirstOrDefault(p => p.FrameNumber.Value == cargoHold.EndFrameNumber.Value);
         }
 
         /// <summary>
@@ -60,13 +60,13 @@ namespace Csrs.NonRuleCalculationsModule
                 // Where a bulkhead has a stool, the length is measured to the stool's edge frame
                 // instead of the bulkhead frame, so this length is never taken from the bulkhead
                 // frames on a side that has a stool.
-                if (m_aftBHD.HasStool.Value)
+                if (m_aftBHD.IsLowerStool.Value)
                 {
-                    number = m_fwdBHD.HasStool.Value ? m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.StoolFwdFrame.Value, m_fwdBHD.StoolAftFrame.Value) : m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.StoolFwdFrame.Value, m_fwdBHD.FrameNo.Value);
+                    number = m_fwdBHD.IsLowerStool.Value ? m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.ForwardFN.Value, m_fwdBHD.AfterFN.Value) : m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.ForwardFN.Value, m_fwdBHD.FrameNumber.Value);
                 }
                 else
                 {
-                    number = m_fwdBHD.HasStool.Value ? m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.FrameNo.Value, m_fwdBHD.StoolAftFrame.Value) : m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.FrameNo.Value, m_fwdBHD.FrameNo.Value);
+                    number = m_fwdBHD.IsLowerStool.Value ? m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.FrameNumber.Value, m_fwdBHD.AfterFN.Value) : m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.FrameNumber.Value, m_fwdBHD.FrameNumber.Value);
                 }
             }
             return number;
@@ -83,7 +83,7 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // The length runs from bulkhead frame to bulkhead frame and ignores stools. It
                 // returns 0 when either bulkhead is missing.
-                number = m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.FrameNo.Value, m_fwdBHD.FrameNo.Value);
+                number = m_frameSpaceInfo.GetTotalLengthHz(m_aftBHD.FrameNumber.Value, m_fwdBHD.FrameNumber.Value);
             }
             return number;
         }
@@ -100,15 +100,15 @@ namespace Csrs.NonRuleCalculationsModule
             List<StrakeModel> bottomStrakes = new List<StrakeModel>();
             List<StrakeModel> intermediateStrakes = new List<StrakeModel>();
             List<StrakeModel> topStrakes = new List<StrakeModel>();
-            SectionModel sectionModel = new SectionModel(sectionId);
+            SectionModel sectionModel = LongModelinglModel.Instance.GetSection(sectionId);
             List<StrakeModel> stoolList = new List<StrakeModel>();
-            if (sectionModel != null && sectionModel.StrakeCollections != null && sectionModel.StrakeCollections.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
             {
-                bottomStrakes = sectionModel.StrakeCollections.FindAll(p => p.StrakeType.Value == StrakeTypes.LowerBottom);
-                intermediateStrakes = sectionModel.StrakeCollections.FindAll(p => p.StrakeType.Value == StrakeTypes.TransverseBulkhead);
-                topStrakes = sectionModel.StrakeCollections.FindAll(p => p.StrakeType.Value == StrakeTypes.UpperBottom);
+                bottomStrakes = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.InnerBottom);
+                intermediateStrakes = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.TransverseBulkhead);
+                topStrakes = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Deck);
 
-                stoolList = sectionModel.StrakeCollections.FindAll(p => p.StrakeType.Value == StrakeTypes.Stool);
+                stoolList = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Stool);
 
                 if (bottomStrakes.Count > 0 && intermediateStrakes.Count > 0 && topStrakes.Count > 0)
                 {
@@ -196,25 +196,25 @@ namespace Csrs.NonRuleCalculationsModule
                 // For a corrugated bulkhead, the aft X is moved by the corrugation offset. The
                 // left points take the aft bulkhead's X and the right points take the forward
                 // bulkhead's X.
-                if (m_aftBHD.IsCorrugated.Value)
+                if (m_aftBHD.IsCorrugatedBHD.Value)
                 {
-                    ll.X.Value = distFrmBaseLine = (m_frameSpaceInfo.GetDistFromBaseLineVer(m_aftBHD.FrameNo.Value, 0.0).Value + m_aftBHD.CorrugationOffset.Value);
+                    ll.X.Value = distFrmBaseLine = (m_frameSpaceInfo.GetDistFromBaseLineVer(m_aftBHD.FrameNumber.Value, 0.0).Value + m_aftBHD.BHDIntersecOffSet.Value);
                     lu.X.Value = distFrmBaseLine;
                 }
                 else
                 {
-                    ll.X.Value = distFrmBaseLine = m_frameSpaceInfo.GetDistFromBaseLineVer(m_aftBHD.FrameNo.Value, 0.0).Value;
+                    ll.X.Value = distFrmBaseLine = m_frameSpaceInfo.GetDistFromBaseLineVer(m_aftBHD.FrameNumber.Value, 0.0).Value;
                     lu.X.Value = distFrmBaseLine;
                 }
 
-                if (m_fwdBHD.IsCorrugated.Value)
+                if (m_fwdBHD.IsCorrugatedBHD.Value)
                 {
-                    ru.X.Value = distFrmBaseLine = (m_frameSpaceInfo.GetDistFromBaseLineVer(m_fwdBHD.FrameNo.Value, 0.0).Value + m_aftBHD.CorrugationOffset.Value);
+                    ru.X.Value = distFrmBaseLine = (m_frameSpaceInfo.GetDistFromBaseLineVer(m_fwdBHD.FrameNumber.Value, 0.0).Value + m_fwdBHD.BHDIntersecOffSet.Value);
                     rl.X.Value = distFrmBaseLine;
                 }
                 else
                 {
-                    ru.X.Value = distFrmBaseLine = m_frameSpaceInfo.GetDistFromBaseLineVer(m_fwdBHD.FrameNo.Value, 0.0).Value;
+                    ru.X.Value = distFrmBaseLine = m_frameSpaceInfo.GetDistFromBaseLineVer(m_fwdBHD.FrameNumber.Value, 0.0).Value;
                     rl.X.Value = distFrmBaseLine;
                 }
 
@@ -226,16 +226,16 @@ namespace Csrs.NonRuleCalculationsModule
                     // The lower edge sits on the inner bottom raised by the lower stool, and the
                     // upper edge adds m_lcg. For example, (1200 + 1500) / 1000 = 2.7 and (1200 +
                     // 1500 + 8000) / 1000 = 10.7.
-                    rl.Z.Value = distFrmBaseLine = (m_apiManager.GetInnerBottomDepth(m_secId) + m_lowerStoolHeight) / 1000;
+                    rl.Z.Value = distFrmBaseLine = (m_apiManager.GetDoubleBottomHeight(m_secId) + m_lowerStoolHeight) / 1000;
                     ll.Z.Value = distFrmBaseLine;
-                    ru.Z.Value = distFrmBaseLine = (m_apiManager.GetInnerBottomDepth(m_secId) + m_lowerStoolHeight + m_lcg) / 1000;
+                    ru.Z.Value = distFrmBaseLine = (m_apiManager.GetDoubleBottomHeight(m_secId) + m_lowerStoolHeight + m_lcg) / 1000;
                     lu.Z.Value = distFrmBaseLine;
                 }
                 else
                 {
-                    rl.Z.Value = distFrmBaseLine = m_apiManager.GetInnerBottomDepth(m_secId) / 1000;
+                    rl.Z.Value = distFrmBaseLine = m_apiManager.GetDoubleBottomHeight(m_secId) / 1000;
                     ll.Z.Value = distFrmBaseLine;
-                    ru.Z.Value = distFrmBaseLine = (m_apiManager.GetInnerBottomDepth(m_secId) + m_lcg) / 1000;
+                    ru.Z.Value = distFrmBaseLine = (m_apiManager.GetDoubleBottomHeight(m_secId) + m_lcg) / 1000;
                     lu.Z.Value = distFrmBaseLine;
                 }
             }
@@ -255,7 +255,7 @@ namespace Csrs.NonRuleCalculationsModule
             double bb = 0;
             // Half the inner bottom breadth minus the lower stool offset. For example, a breadth
             // of 20 and m_bs_Bot of 3 give 10 - 3 = 7.
-            bb = ((m_apiManager.GetInnerBottomBreadth(sectionId) / 2) - m_bs_Bot);
+            bb = ((m_apiManager.GetDoubleBottomBreadth(sectionId) / 2) - m_bs_Bot);
             return bb;
         }
 

@@ -31,19 +31,19 @@ namespace Csrs.NonRuleCalculationsModule
             if (sectionId < 0)
             {
                 var modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-                var section = modelManager.GetStiffenedPanelEntities().FirstOrDefault(a => modelManager.GetCargoHoldID(a.ID.Value) == cargoHoldId);
+                var section = LongModelinglModel.Instance.SectionList.FirstOrDefault(a => modelManager.GetCargoHoldIdBySectionId(a.SectionID.Value) == cargoHoldId);
                 if (isLoadsCargoHold)
                 {
                     if (section != null && section.HasForeAftBhds.Value)
                     {
-                        sectionId = section.ID.Value;
+                        sectionId = section.SectionID.Value;
                     }
                 }
                 else
                 {
                     if (section != null)
                     {
-                        sectionId = section.ID.Value;
+                        sectionId = section.SectionID.Value;
                     }
                 }
             }

@@ -285,41 +285,41 @@ namespace Csrs.NonRuleCalculationsModule
             double d_cb_SBframe = 0, sub_MagHge_SBframe = 0, sub_MagHgb_SBframe = 0, sub_HalfMagHgb_SBframe = 0;
             bool isFinalTypeStool = false;
             double x_Bh_SBframe = 0, x_AfVr_BB = 0, x_FfVr_BB = 0;
-            DataModel.Entities.SectionModel section = o_dataQueryAPI.GetSectionModel(sectionID);
+            DataModel.Entities.SectionModel section = LongModelinglModel.Instance.GetSection(sectionID);
             try
             {
                 this.m_frameSpaceInfo = new FrameSpaceCalculationInfo();
 
                 //Depth of Double bottom
-                double H_DB = (o_dataQueryAPI.GetWebSpacingAcrossSection(sectionID) / 1000);
+                double H_DB = (o_dataQueryAPI.GetDoubleBottomHeight(sectionID) / 1000);
                 //Access Csr_BulkheadFrameTable Table for Cargo Hold
-                BulkheadFrameTableModel objFrameTable = o_dataQueryAPI.GetFrameTableModel();
-                BulkheadInformationModel objBulkheadAft = o_dataQueryAPI.GetBulkHeadDetails();
+                BulkheadFrameTableModel objFrameTable = BulkheadFrameTableModel.Instance;
+                BulkheadInformationModel objBulkheadAft = BulkheadInformationModel.Instance;
                 // If the frame table has no holds this placeholder stays in use; if a lookup finds
                 // no match it becomes null and the bulkhead lookups are skipped.
                 CargoHold o_cargoHold = new CargoHold();
-                if (objFrameTable != null && objFrameTable.CargoHolds != null && objFrameTable.CargoHolds.Items != null)
+                if (objFrameTable != null && objFrameTable.BHDInfo != null && objFrameTable.BHDInfo.CHCollection != null)
                 {
-                    o_cargoHold = (CargoHold)(objFrameTable.CargoHolds.Items.FirstOrDefault(p => p.CargoHoldID.Value == cargoHoldID));
+                    o_cargoHold = (CargoHold)(objFrameTable.BHDInfo.CHCollection.FirstOrDefault(p => p.CargoID.Value == cargoHoldID));
                 }
 
                 BulkheadInformation o_itemSB = new BulkheadInformation();
                 BulkheadInformation o_itemSBNext = new BulkheadInformation();
                 // Half the frame spacing of the section, passed on as b1 for both bulkheads.
-                d_cb_SBframe = (o_dataQueryAPI.GetPresentSectionFrameSpace(sectionID)) / 2.0;
+                d_cb_SBframe = (m_frameSpaceInfo.GetXDistanceBetweenFrameLocations(section.FrameNo.Value, section.FrameNo.Value + 1)) / 2.0;
 
                 if (objBulkheadAft != null && o_cargoHold != null)
                 {
-                    o_itemSB = (BulkheadInformation)(objBulkheadAft.BulkHeadInformations.FirstOrDefault(p => p.FrameNo.Value
-                        == o_cargoHold.ForwardBulkhead.FrameNumber));
-                    o_itemSBNext = (BulkheadInformation)(objBulkheadAft.BulkHeadInformations.FirstOrDefault(p => p.FrameNo.Value
-                        == o_cargoHold.AfterBulkhead.FrameNumber));
+                    o_itemSB = (BulkheadInformation)(objBulkheadAft.BHDInfoColl.FirstOrDefault(p => p.FrameNumber.Value
+                        == o_cargoHold.EndFrameNumber.Value));
+                    o_itemSBNext = (BulkheadInformation)(objBulkheadAft.BHDInfoColl.FirstOrDefault(p => p.FrameNumber.Value
+                        == o_cargoHold.StartFrameNumber.Value));
                 }
 
                 // A stool is only computed when both tank depths are set and non-zero; otherwise
                 // that side adds zero volume.
-                if (o_itemSB != null && ((ValueExtension<Double>)(o_itemSB.TankDepthAft)).IsNotNullAndZero()
-                    && ((ValueExtension<Double>)(o_itemSB.TankDepthFwd)).IsNotNullAndZero())
+                if (o_itemSB != null && ((ValueExtension<Double>)(o_itemSB.AfterHeight)).IsNotNullAndZero()
+                    && ((ValueExtension<Double>)(o_itemSB.ForwardHeight)).IsNotNullAndZero())
                 {
                     // Dividing by 2000 gives half the distance, while the other distances are
                     // divided by 1000 only.
@@ -334,21 +334,21 @@ namespace Csrs.NonRuleCalculationsModule
                     // after bulkhead uses the Aft heights instead.
                     sub_MagHge_SBframe = section.KeelHeight.Value / 1000.0 - d_cb_SBframe;
                     sub_MagHgb_SBframe = section.DeckHeight.Value / 1000.0 - sub_MagHge_SBframe - d_cb_SBframe;
-                    x_Bh_SBframe = m_frameSpaceInfo.GetFramePosition(o_itemSB.FrameNo.Value, 0.0).Value;
-                    x_AfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSB.AftFrameNo.Value, 0.0).Value;
-                    x_FfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSB.FwdFrameNo.Value, 0.0).Value;
+                    x_Bh_SBframe = m_frameSpaceInfo.GetFramePosition(o_itemSB.FrameNumber.Value, 0.0).Value;
+                    x_AfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSB.AfterFN.Value, 0.0).Value;
+                    x_FfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSB.ForwardFN.Value, 0.0).Value;
                     d_halfHge_SBframe = d_Hge_SBframe / 2.0;
                     sub_HalfMagHgb_SBframe = sub_MagHgb_SBframe / 2.0;
                     isFinalTypeStool = true;
                     // A forward orientation adds the half width a, an aft one subtracts it, and
                     // any other orientation uses the bare frame distance.
-                    if (o_itemSB.OrientationType.Value == CorrDirectionTypes.Forward)
+                    if (o_itemSB.CorrDirection.Value == CorrDirectionTypes.Fore)
                     {
                         d_bOrD_SBframe = x_Bh_SBframe - x_AfVr_BB + aVr_BB;
                     }
                     else
                     {
-                        d_bOrD_SBframe = o_itemSB.OrientationType.Value == CorrDirectionTypes.Aft
+                        d_bOrD_SBframe = o_itemSB.CorrDirection.Value == CorrDirectionTypes.Aft
                             ? x_Bh_SBframe - x_AfVr_BB - aVr_BB : x_Bh_SBframe - x_AfVr_BB;
                     }
                     // The argument order here does not follow the parameter names of Calculate;
@@ -363,8 +363,8 @@ namespace Csrs.NonRuleCalculationsModule
                     Vol_Stool_SB = 0;
                 }
 
-                if (o_itemSBNext != null && ((ValueExtension<Double>)(o_itemSBNext.TankDepthAft)).IsNotNullAndZero() &&
-                    ((ValueExtension<Double>)(o_itemSBNext.TankDepthFwd)).IsNotNullAndZero())
+                if (o_itemSBNext != null && ((ValueExtension<Double>)(o_itemSBNext.AfterHeight)).IsNotNullAndZero() &&
+                    ((ValueExtension<Double>)(o_itemSBNext.ForwardHeight)).IsNotNullAndZero())
                 {
                     aVr_BB = (o_itemSBNext.DistFrSteelAft.Value) / 2000;
                     bOrDVr_BB = (o_itemSBNext.DistAftToSteelFwd.Value) / 1000;
@@ -373,21 +373,21 @@ namespace Csrs.NonRuleCalculationsModule
                         ? d_hsf_SBframe - bOrDVr_BB : bOrDVr_BB - d_hsf_SBframe;
                     sub_MagHge_SBframe = section.AftKeelHeight.Value / 1000.0 - d_cb_SBframe;
                     sub_MagHgb_SBframe = section.AftDeckHeight.Value / 1000.0 - sub_MagHge_SBframe - d_cb_SBframe;
-                    x_Bh_SBframe = m_frameSpaceInfo.GetFramePosition(o_itemSBNext.FrameNo.Value, 0.0).Value;
-                    x_AfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSBNext.AftFrameNo.Value, 0.0).Value;
-                    x_FfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSBNext.FwdFrameNo.Value, 0.0).Value;
+                    x_Bh_SBframe = m_frameSpaceInfo.GetFramePosition(o_itemSBNext.FrameNumber.Value, 0.0).Value;
+                    x_AfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSBNext.AfterFN.Value, 0.0).Value;
+                    x_FfVr_BB = m_frameSpaceInfo.GetFramePosition(o_itemSBNext.ForwardFN.Value, 0.0).Value;
                     d_halfHge_SBframe = d_Hge_SBframe / 2.0;
                     sub_HalfMagHgb_SBframe = sub_MagHgb_SBframe / 2.0;
                     // The after bulkhead is passed baft = false, so the scenario methods sum the
                     // opposite terms compared with the forward bulkhead.
                     isFinalTypeStool = false;
-                    if (o_itemSBNext.OrientationType.Value == CorrDirectionTypes.Forward)
+                    if (o_itemSBNext.CorrDirection.Value == CorrDirectionTypes.Fore)
                     {
                         d_bOrD_SBframe = x_Bh_SBframe - x_AfVr_BB + aVr_BB;
                     }
                     else
                     {
-                        d_bOrD_SBframe = o_itemSBNext.OrientationType.Value == CorrDirectionTypes.Aft
+                        d_bOrD_SBframe = o_itemSBNext.CorrDirection.Value == CorrDirectionTypes.Aft
                             ? x_Bh_SBframe - x_AfVr_BB - aVr_BB : x_Bh_SBframe - x_AfVr_BB;
                     }
                     Vol_Stool_BB = 2.0 * Calculate(aVr_BB, d_bOrD_SBframe, x_FfVr_BB, x_AfVr_BB, d_cb_SBframe,
@@ -400,18 +400,18 @@ namespace Csrs.NonRuleCalculationsModule
                 }
 
 
-                CargoTankModel cargoTankModel = o_dataQueryAPI.GetCargoTankModel();
+                CargoTankModel cargoTankModel = CargoTankModel.Instance;
                 // cargoTankModel is read without a null check; an exception from a null value is
                 // handled by the catch below.
-                if (cargoTankModel.CHRuleDefineModel != null && cargoTankModel.CHRuleDefineModel.CHRuleDefines != null)
+                if (cargoTankModel.CTBCColl != null && cargoTankModel.CTBCColl.CHRuleDefineColl != null)
                 {
-                    CHRuleDefine o_CHRuleDefine = (CHRuleDefine)(cargoTankModel.CHRuleDefineModel.CHRuleDefines.FirstOrDefault(
-                        o => o.ModelCargoHoldCode.Value == o_cargoHold.ChCode.Value));
+                    CHRuleDefine o_CHRuleDefine = (CHRuleDefine)(cargoTankModel.CTBCColl.CHRuleDefineColl.FirstOrDefault(
+                        o => o.HoldID.Value == o_cargoHold.TankID.Value));
                     // A stool volume entered by hand is never overwritten, but vts still returns
                     // the computed value.
-                    if (o_CHRuleDefine != null && o_CHRuleDefine.StoolVolume.InputType != EnumInputType.Manual)
+                    if (o_CHRuleDefine != null && o_CHRuleDefine.VTS.InputType != EnumInputType.Manual)
                     {
-                        o_CHRuleDefine.StoolVolume.Value = (Vol_Stool_SB + Vol_Stool_BB);
+                        o_CHRuleDefine.VTS.Value = (Vol_Stool_SB + Vol_Stool_BB);
                     }
                     vts = (Vol_Stool_SB + Vol_Stool_BB);
                 }
@@ -426,7 +426,7 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // Errors are reported through the data API and not rethrown, so the caller sees
                 // only that vts is null.
-                o_dataQueryAPI.HandleApplicationException(ex, EnumCategory.Model, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Model, EnumPriority.High);
             }
         }
     }

@@ -37,6 +37,7 @@ namespace Csrs.DataModel.Entities
         private NDataAttribute<int> m_afterFrameNumber;
         private NDataAttribute<int> m_forwardFrameNumber;
         private NDataAttribute<int> m_BHDIntersecOffSet;
+        private NDataAttribute<double> m_distFrSteelAft, m_distAftToSteelFwd, m_widthLowerStrakeDetailAft;
         /// <summary>
         /// This is the public backing field for IsFirstorLastRow, which the setter does not notify.
         /// </summary>
@@ -57,6 +58,9 @@ namespace Csrs.DataModel.Entities
             m_afterFrameNumber = RegisterNewNullProperty<int>("AfterFN", ValidateData, "Aft Frame Number", true, null, EnumInputType.textbox);
             m_forwardFrameNumber = RegisterNewNullProperty<int>("ForwardFN", ValidateData, "Fwd Frame Number", true, null, EnumInputType.textbox);
             m_BHDIntersecOffSet = RegisterNewNullProperty<int>("BHDIntersecOffSet", ValidateData, "BHD Intersection OffSet", true, "mm", EnumInputType.textbox);
+            m_distFrSteelAft = RegisterNewNullProperty<double>("DistFrSteelAft", ValidateData, "Stool width at top", true, "mm", EnumInputType.textbox);
+            m_distAftToSteelFwd = RegisterNewNullProperty<double>("DistAftToSteelFwd", ValidateData, "Stool width at bottom", true, "mm", EnumInputType.textbox);
+            m_widthLowerStrakeDetailAft = RegisterNewNullProperty<double>("WidthLowerStrakeDetailAft", ValidateData, "Stool height", true, "mm", EnumInputType.textbox);
             // The bulkhead type is registered last, and its backing field is declared further down
             // with the UI state flags.
             m_bulkHeadType = RegisterNewProperty<BulkHeadType>("TypeOfBulkHead",ValidateData, "Type of Bulkhead", true, null, EnumInputType.textbox);
@@ -253,6 +257,14 @@ namespace Csrs.DataModel.Entities
                 RaisePropertyChanged("ForwardFN");
             }
         }
+
+        /// <summary>
+        /// Stool dimensions the TCB stool volume reads (mm): the width at the top of the stool,
+        /// the width at its foot and its height.
+        /// </summary>
+        public NDataAttribute<double> DistFrSteelAft { get => m_distFrSteelAft; set => m_distFrSteelAft = value; }
+        public NDataAttribute<double> DistAftToSteelFwd { get => m_distAftToSteelFwd; set => m_distAftToSteelFwd = value; }
+        public NDataAttribute<double> WidthLowerStrakeDetailAft { get => m_widthLowerStrakeDetailAft; set => m_widthLowerStrakeDetailAft = value; }
 
         public NDataAttribute<int> BHDIntersecOffSet
         {

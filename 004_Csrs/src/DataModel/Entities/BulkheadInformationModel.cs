@@ -14,6 +14,11 @@ namespace Csrs.DataModel.Entities
     /// </summary>
     public class BulkheadInformationModel : BaseItem
     {
+        /// <summary>
+        /// The BulkheadInformationModel of the open project's Root.
+        /// </summary>
+        public static BulkheadInformationModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel;
+
         private DataAttribute<BHDFrameType> m_bhdFrametype;
 
         private ObservableCollectionExtention<BulkheadInformation> m_bulkHeadInformation;

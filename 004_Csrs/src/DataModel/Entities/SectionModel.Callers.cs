@@ -17,6 +17,20 @@ namespace Csrs.DataModel.Entities
         public string CloneFrameNo { get; set; }
 
         /// <summary>
+        /// Heights (mm) of the keel side and the deck side of the transverse bulkhead stools at the
+        /// forward and at the aft bulkhead of the section's hold, as the TCB stool volume reads them.
+        /// </summary>
+        public DataAttribute<double> KeelHeight { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DeckHeight { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> AftKeelHeight { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> AftDeckHeight { get; set; } = new DataAttribute<double>();
+
+        /// <summary>
+        /// True when the section's hold is closed by a forward and an aft bulkhead.
+        /// </summary>
+        public DataAttribute<bool> HasForeAftBhds { get; set; } = new DataAttribute<bool>();
+
+        /// <summary>
         /// Sectional properties (neutral axis height, moments of inertia) and local orientation of
         /// the section, as IntermediateHullGirder.Initialize reads them.
         /// </summary>
