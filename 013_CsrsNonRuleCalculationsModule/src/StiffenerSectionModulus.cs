@@ -79,7 +79,7 @@ namespace Csrs.NonRuleCalculationsModule
 
             StiffenerUtility.CalcStiffenerLcbModulus(m_StiffenerSectionModulusInfo, MMrequired);
             stopwatch.Stop();
-            LogHandler.LogDebug(string.Format("Sectional properties calculation execution time - {0}", stopwatch.Elapsed),
+            CsrsFrameworkHelper.Log(string.Format("Sectional properties calculation execution time - {0}", stopwatch.Elapsed),
                                       EnumCategory.Performance, EnumPriority.Lowest);
         }
 
@@ -123,7 +123,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                LogHandler.LogException("Stiffener sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
+                CsrsFrameworkHelper.Log("Stiffener sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                LogHandler.LogException("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
+                CsrsFrameworkHelper.Log("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                LogHandler.LogException("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
+                CsrsFrameworkHelper.Log("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
             }
 
             return lcbSecModulus;

@@ -269,13 +269,13 @@ namespace Csrs.NonRuleCalculationsModule
                 // must have filled these slots before this line. A slot left at zero yields
                 // infinity.
                 m_GrsSectionalProperties.m_SMtop = m_GrsSectionalProperties.m_Iyy / m_vd[0];
-                bl_logger.Logger.Log("\r\n\r\nGross Sectional properties Results ", EnumCategory.Calculation, EnumPriority.Low);
-                bl_logger.Logger.Log(string.Format("\r\n\r\nNeutralAxisY(m):{0},NeutralAxisZ(m):{1},SectionModulusBottom(m^3):{2},SectionModulusTop(m^3):{3},MomentOfInertiaY(m^4):{4},MomentOfInertiaYZ(m^4):{5},MomentOfInertiaZ(m^4):{6} ", m_GrsSectionalProperties.m_NAy, m_GrsSectionalProperties.m_NAz, m_GrsSectionalProperties.m_SMbot, m_GrsSectionalProperties.m_SMtop, m_GrsSectionalProperties.m_Iyy, m_GrsSectionalProperties.m_Iyz, m_GrsSectionalProperties.m_Izz), EnumCategory.Calculation, EnumPriority.Low);
+                CsrsFrameworkHelper.Log("\r\n\r\nGross Sectional properties Results ", EnumCategory.Calculation, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("\r\n\r\nNeutralAxisY(m):{0},NeutralAxisZ(m):{1},SectionModulusBottom(m^3):{2},SectionModulusTop(m^3):{3},MomentOfInertiaY(m^4):{4},MomentOfInertiaYZ(m^4):{5},MomentOfInertiaZ(m^4):{6} ", m_GrsSectionalProperties.m_NAy, m_GrsSectionalProperties.m_NAz, m_GrsSectionalProperties.m_SMbot, m_GrsSectionalProperties.m_SMtop, m_GrsSectionalProperties.m_Iyy, m_GrsSectionalProperties.m_Iyz, m_GrsSectionalProperties.m_Izz), EnumCategory.Calculation, EnumPriority.Low);
                 m_NetSectionalProperties_HG.m_SMbot = m_NetSectionalProperties_HG.m_Iyy / m_NetSectionalProperties_HG.m_NAz;
                 m_NetSectionalProperties_HG.m_SMtop = m_NetSectionalProperties_HG.m_Iyy / m_vd[2];
-                bl_logger.Logger.Log("\r\n\r\nNet Sectional properties Results ", EnumCategory.Calculation, EnumPriority.Low);
+                CsrsFrameworkHelper.Log("\r\n\r\nNet Sectional properties Results ", EnumCategory.Calculation, EnumPriority.Low);
 
-                bl_logger.Logger.Log(string.Format("\r\n\r\nNeutralAxisY(m):{0},NeutralAxisZ(m):{1},SectionModulusBottom(m^3):{2},SectionModulusTop(m^3):{3},MomentOfInertiaY(m^4):{4},MomentOfInertiaYZ(m^4):{5},MomentOfInertiaZ(m^4):{6} ", m_NetSectionalProperties_HG.m_NAy, m_NetSectionalProperties_HG.m_NAz, m_NetSectionalProperties_HG.m_SMbot, m_NetSectionalProperties_HG.m_SMtop, m_NetSectionalProperties_HG.m_Iyy, m_NetSectionalProperties_HG.m_Iyz, m_NetSectionalProperties_HG.m_Izz), EnumCategory.Calculation, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("\r\n\r\nNeutralAxisY(m):{0},NeutralAxisZ(m):{1},SectionModulusBottom(m^3):{2},SectionModulusTop(m^3):{3},MomentOfInertiaY(m^4):{4},MomentOfInertiaYZ(m^4):{5},MomentOfInertiaZ(m^4):{6} ", m_NetSectionalProperties_HG.m_NAy, m_NetSectionalProperties_HG.m_NAz, m_NetSectionalProperties_HG.m_SMbot, m_NetSectionalProperties_HG.m_SMtop, m_NetSectionalProperties_HG.m_Iyy, m_NetSectionalProperties_HG.m_Iyz, m_NetSectionalProperties_HG.m_Izz), EnumCategory.Calculation, EnumPriority.Low);
 
                 HGSectionModulus deck_hGSectionModulus = HGSectionModulus.Create();
                 // Deck entries take the top moduli. Each value passes through
@@ -306,7 +306,7 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // Any failure is only logged. Results assigned before the failure stay in place,
                 // so the section may hold a partially updated state.
-                bl_logger.Logger.Log("Stiffener Section Modulus Info - Exception", e, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", e, EnumCategory.Exception, EnumPriority.High);
             }
 
         }

@@ -87,7 +87,7 @@ namespace Csrs.NonRuleCalculationsModule
                                 StiffenerProperty stiffProp = m_currSection.GetStiffeners().FirstOrDefault(Si => Si.GetStiffenerId() == _stiffnrid);
                                 if (stiffProp == null)
                                 {
-                                    NLogHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
+                                    CsrsFrameworkHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
                                     continue;
                                 }
                                 // The calculator is shared; init clears its state before loading
@@ -138,7 +138,7 @@ namespace Csrs.NonRuleCalculationsModule
                             }
                             catch (Exception ex)
                             {
-                                NLogHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.Medium);
+                                CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.Medium);
                             }
                         }
                     }
@@ -161,7 +161,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
                 catch (Exception ex)
                 {
-                    NLogHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.High);
+                    CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.High);
                 }
             }
         }
@@ -220,7 +220,7 @@ namespace Csrs.NonRuleCalculationsModule
                                 StiffenerProperty stiffProp = m_currSection.GetStiffeners().FirstOrDefault(Si => Si.GetStiffenerId() == _stiffnrid);
                                 if (stiffProp == null)
                                 {
-                                    NLogHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
+                                    CsrsFrameworkHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
                                     continue;
                                 }
                                 m_calculateProperties.ClearInputs();
@@ -253,7 +253,7 @@ namespace Csrs.NonRuleCalculationsModule
                             }
                             catch (Exception ex)
                             {
-                                NLogHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.High);
+                                CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.High);
                             }
 
                         }
@@ -271,7 +271,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
                 catch (Exception ex)
                 {
-                    NLogHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.High);
+                    CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Logical, EnumPriority.High);
                 }
             }
         }
@@ -302,7 +302,7 @@ namespace Csrs.NonRuleCalculationsModule
 
                 if (eyeshotDataOut == null)
                 {
-                    NLogHelper.Log(String.Format("GenerateNetSectProp Strake {0} exception ", currStrake.GetAssemblyId().Value), EnumCategory.Logical, EnumPriority.Medium);
+                    CsrsFrameworkHelper.Log(String.Format("GenerateNetSectProp Strake {0} exception ", currStrake.GetAssemblyId().Value), EnumCategory.Logical, EnumPriority.Medium);
                 }
                 // Only the first result for a strake id is kept; later runs for the same id never
                 // replace it.

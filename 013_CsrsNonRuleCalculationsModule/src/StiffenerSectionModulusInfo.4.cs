@@ -109,7 +109,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             else
             {
-                SharedServices.MessageService.WriteToLog(string.Format("Sec Properties: Duplicate Strake ID {0} found", currStrake.ID),
+                CsrsFrameworkHelper.Log(string.Format("Sec Properties: Duplicate Strake ID {0} found", currStrake.ID),
                     EnumCategory.Operational, EnumPriority.Medium);
             }
 
@@ -140,7 +140,7 @@ namespace Csrs.NonRuleCalculationsModule
                 // 0.0125 area is written as 12500, so the stored units are assumed to be
                 // metre-based.
                 var strGrsStrakesec = "GrossStrake"+ "," + currStrake.ParentCollectionID.ToString() + "," + currStrake.Name + "," + currStrake.ID.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.Centerline.StartPoint.Y.ToString() + ", Start Z : " + currStrake.Centerline.StartPoint.Z.ToString() + " , End Y : " + currStrake.Centerline.EndPoint.Y.ToString() + " , End Z : " + currStrake.Centerline.EndPoint.Z.ToString();
-                SharedServices.MessageService.WriteToLog(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
             }
             else
             {
@@ -156,7 +156,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
 
                 var strGrsStrakesec = "GrossStrake" + "," + currStrake.ParentCollectionID.ToString() + "," + currStrake.Name + "," + currStrake.ID.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.Centerline.StartPoint.Y.ToString() + ", Start Z : " + currStrake.Centerline.StartPoint.Z.ToString() + " , End Y : " + currStrake.Centerline.EndPoint.Y.ToString() + " , End Z : " + currStrake.Centerline.EndPoint.Z.ToString();
-                SharedServices.MessageService.WriteToLog(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
             }
 
 

@@ -82,7 +82,7 @@ namespace Csrs.NonRuleCalculationsModule
                             + "," + (sectionProperties.m_Izz * 1000000000000) + "," + (sectionProperties.m_Iyz * 1000000000000)
                             + ", Stiffener Angle : " + currStiffener.StiffenerAngle.Value + ", Attached Plate Angle : " + currStiffener.AttachedPlateAngle.Value;
                     #endregion LS-46562
-                    CSRulesService.WriteLog(displayMessage, EnumCategory.Debugger, EnumPriority.High);
+                    CsrsFrameworkHelper.Log(displayMessage, EnumCategory.Debugger, EnumPriority.High);
                 }
                 else
                 {
@@ -110,7 +110,7 @@ namespace Csrs.NonRuleCalculationsModule
                             + ", Stiffener Angle : " + currStiffener.StiffenerAngle.Value + ", Attached Plate Angle : " + currStiffener.AttachedPlateAngle.Value;
                     #endregion LS-46562
 
-                    CSRulesService.WriteLog(displayMessage, EnumCategory.Debugger, EnumPriority.High);
+                    CsrsFrameworkHelper.Log(displayMessage, EnumCategory.Debugger, EnumPriority.High);
                 }
                 #endregion LS-34267
             }

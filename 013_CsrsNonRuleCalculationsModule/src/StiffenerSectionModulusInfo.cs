@@ -5,6 +5,7 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Microsoft.Practices.Unity;
 using Csrs.Common;
+using Csrs.Common.Base;
 using Csrs.StiffenerLibrary;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
@@ -75,41 +76,41 @@ namespace Csrs.NonRuleCalculationsModule
                 // The calculator is registered under the name "StiffenerCalculatorAPI" only when
                 // resolving it yields null. The ContainerControlledLifetimeManager makes every
                 // later resolve return the same instance.
-                if (App.Container.Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI") == null)
+                if (Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI") == null)
                 {
-                    App.Container.RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+                    Composite.GetUnityContainer().RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
                 }
                 // The cast assumes the registered implementation also implements
                 // IEyeshotCalculatorKernel. If it does not, an InvalidCastException goes to the
                 // catch and nothing after this line is set.
-                m_eyeshot = (IEyeshotCalculatorKernel)App.Container.Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
-                m_ppModel = App.PrincipleParticularsDataModel;
+                m_eyeshot = (IEyeshotCalculatorKernel)Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
+                m_ppModel = PrincipleParticularsModel.Instance;
                 m_curSectID = sectionID;
 
-                m_modelManager = App.Container.Resolve<ModelManager>();
-                m_currSection = m_modelManager.getSection(m_curSectID);
+                m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+                m_currSection = LongModelinglModel.Instance.GetSection(m_curSectID);
 
                 // When the section ID is not found, the strake, stiffener and equivalent plate
                 // lists stay null. Construction still continues, so callers must expect null
                 // lists.
                 if (m_currSection != null)
                 {
-                    m_curstrakeList = m_modelManager.getStrakesBySection(m_currSection);
+                    m_curstrakeList = m_currSection.StrakeList;
                     // Strakes are ordered by numeric IndexNo, then numeric StrakeOrder, then Type,
                     // so later steps see a stable order. Convert.ToInt32 throws on a non-numeric
                     // IndexNo or StrakeOrder, and the catch below then leaves the remaining fields
                     // unset.
-                    m_curstrakeList = m_curstrakeList.OrderBy(p=> Convert.ToInt32(p.IndexNo)).ThenBy(p=> Convert.ToInt32(p.StrakeOrder)).ThenBy(p => (p.Type)).ToList();
-                    m_curstiffList = m_modelManager.getAllStiffenersBySection(m_currSection);
-                    m_curEPPList = m_modelManager.getAlleEquivalentPlateBySection(m_currSection);
+                    m_curstrakeList = m_curstrakeList.OrderBy(p=> Convert.ToInt32(p.StrakeID.Value)).ThenBy(p=> Convert.ToInt32(p.InternalStrakeID.Value)).ThenBy(p => (p.MemberType.Value)).ToList();
+                    m_curstiffList = m_currSection.StiffenersList;
+                    m_curEPPList = m_currSection.EppList;
                 }
 
-                var currenState = App.ProjectDataModel;
+                var currenState = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                 // Returning here when there is no project model skips the profile library, the
                 // calculator and the property stores. Those fields stay null or at their defaults.
                 if (currenState == null) return;
 
-                m_currentprofileList = m_modelManager.getAllProfileLibraryStiffenders(currenState);
+                m_currentprofileList = currenState.ProjectLibrary.StiffenersList;
                 m_calculateProperties = stiffenerCalculator;
                 m_stiffnrAngle = 0;
 
@@ -150,7 +151,7 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // Every exception is only logged at low priority and never rethrown. An object
                 // whose construction failed partway still reaches the caller.
-                ex.Log("Stiffener Section Modulus Info - Exception", EnumCategory.Application, EnumPriority.Low);
+                CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Application, EnumPriority.Low);
             }
         }
 
@@ -163,31 +164,31 @@ namespace Csrs.NonRuleCalculationsModule
             // stores and none of the gross and net hull dictionaries.
             try
             {
-                if (App.Container.Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI") == null)
+                if (Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI") == null)
                 {
-                    App.Container.RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+                    Composite.GetUnityContainer().RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
                 }
-                m_eyeshot = (IEyeshotCalculatorKernel)App.Container.Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
-                m_ppModel = App.PrincipleParticularsDataModel;
+                m_eyeshot = (IEyeshotCalculatorKernel)Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
+                m_ppModel = PrincipleParticularsModel.Instance;
                 m_curSectID = sectionID;
 
-                m_modelManager = App.Container.Resolve<ModelManager>();
-                m_currSection = m_modelManager.getSection(m_curSectID);
+                m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+                m_currSection = LongModelinglModel.Instance.GetSection(m_curSectID);
 
                 if (m_currSection != null)
                 {
                     // Unlike the hull constructor, the strakes are kept in the order the model
                     // manager returns them, without sorting.
-                    m_curstrakeList = m_modelManager.getStrakesBySection(m_currSection);
-                    m_curstiffList = m_modelManager.getAllStiffenersBySection(m_currSection);
-                    m_curEPPList = m_modelManager.getAlleEquivalentPlateBySection(m_currSection);
+                    m_curstrakeList = m_currSection.StrakeList;
+                    m_curstiffList = m_currSection.StiffenersList;
+                    m_curEPPList = m_currSection.EppList;
                    
                 }
 
-                var currenState = App.ProjectDataModel;
+                var currenState = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                 if (currenState == null) return;
 
-                m_currentprofileList = m_modelManager.getAllProfileLibraryStiffenders(currenState);
+                m_currentprofileList = currenState.ProjectLibrary.StiffenersList;
                 m_calculateProperties = stiffenerCalculator;
                 m_stiffnrAngle = 0;
 
@@ -200,7 +201,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                ex.Log("Stiffener Section Modulus Info - Exception", EnumCategory.Application, EnumPriority.Low);
+                CsrsFrameworkHelper.Log("Stiffener Section Modulus Info - Exception", ex, EnumCategory.Application, EnumPriority.Low);
             }
         }
     }

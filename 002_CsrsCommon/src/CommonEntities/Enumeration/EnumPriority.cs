@@ -19,8 +19,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Normal,
         Level2,
         Critical,
-        // Member the non-rule calculations use.
+        // Members the non-rule calculations use.
         Default,
+        Lowest,
         // Other spellings the data-model module uses.
         HIGH = High,
         CRITICAL = Critical,

@@ -401,6 +401,20 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// Local scantling results of a stiffener on a longitudinal corrugated bulkhead (cm3, mm):
+        /// the plastic section moduli at the lower end (Zpt, with the plate at 0.8 of its
+        /// thickness), at mid-span (Zpm) and at the lower end (Zpl), their ratio to the required
+        /// one, the plate thicknesses used and the attached plate's Sma.
+        /// </summary>
+        public NDataAttribute<double> Zpt { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Zpm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Zpl { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> ZptZpp { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Tpt { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Tpt_mill { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Sma { get; set; } = new NDataAttribute<double>();
+
+        /// <summary>
         /// Corrosion Addition 
         /// </summary>
         public NDataAttribute<double> CorrosionAddition

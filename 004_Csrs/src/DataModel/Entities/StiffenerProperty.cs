@@ -670,6 +670,12 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        /// The longitudinal corrugated bulkhead whose plate the stiffener is attached to.
+        /// </summary>
+        [CompareIgnore]
+        public StrakeMemberTypeModel LcbPlateAttached { get; set; }
+
         [CompareIgnore]
         public DataAttribute<double> MinThickness
         {

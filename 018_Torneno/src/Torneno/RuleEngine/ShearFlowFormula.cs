@@ -1,6 +1,6 @@
 using System;
 
-namespace Torneno.RuleEngine
+namespace Csrs.RuleEngine.ShearFlow
 {
     public class ShearFlowFormula
     {

@@ -6,8 +6,6 @@ using devDept.Geometry;
 using Line = devDept.Eyeshot.Entities.Line;
 using Curve = devDept.Eyeshot.Entities.Curve;
 using Csrs.Common;
-using Csrs.Core.Entities;
-using Csrs.Core.Helpers;
 using System.Collections;
 
 namespace Csrs.RuleEngine.ShearFlow

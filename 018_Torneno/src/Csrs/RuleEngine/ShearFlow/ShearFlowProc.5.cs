@@ -1,5 +1,4 @@
 using Csrs.Common;
-using Csrs.GeometryHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

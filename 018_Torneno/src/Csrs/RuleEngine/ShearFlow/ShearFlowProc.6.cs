@@ -1,7 +1,3 @@
-using Csrs.DataContracts;
-using Csrs.Interface.DataContracts;
-using Csrs.RuleEngine.ShearFlow.ShearModel;
-using CSRS_Process.Csrs.RuleEngine.ShearFlow.ShearModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,9 +2,6 @@
 
 namespace Csrs.RuleEngine.ShearFlow
 {
-    using Csrs.RuleEngine.ShearFlow.Helper;
-    using Csrs.RuleEngine.ShearFlow.Model;
-    using Csrs.RuleEngine.ShearFlow.Utilities;
 
     using devDept.Geometry;
 

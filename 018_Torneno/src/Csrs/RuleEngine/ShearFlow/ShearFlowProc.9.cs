@@ -1,12 +1,5 @@
-using csrs.cnx;
-using csrs.cnx.Extended.Helper;
-using csrs.contents;
-using csrs.contents.Extended;
-using csrs.contents.Extended.Helper;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using RuleEngineStage2.MLCParser;
-using RuleEngineStage2.SubModule;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Torneno.RuleEngine.ProfileModeling;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System;

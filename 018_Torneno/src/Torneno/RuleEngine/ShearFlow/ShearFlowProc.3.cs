@@ -10,20 +10,6 @@ namespace Csrs.RuleEngine.ShearFlow
     /// </summary>
     public partial class ShearFlowProc
     {
-        private ClosedCell InnerCell;
-        private ShearNode FirstNode;
-        private ShearNode LastNode;
-        private ShearElement FirstElement;
-        private ShearElement LastElement;
-        private List<ShearElement> UnconnectDPathElemLst;
-        private ShearFlowModel m_sectionModel;
-        private List<ShearElement> m_shearElementLst;
-        private Dictionary<int, List<ShearElement>> m_shearJunctionNodes;
-        private List<DeterminateShearFlowPath> m_determinatePath;
-        private Dictionary<int, List<ShearElement>> m_startNodeElemLstMap;
-        private Dictionary<int, List<ShearElement>> m_endNodeElemLstMap;
-        private int m_SpaceId;
-
         private void CreateNextSlit(Dictionary<int, List<ShearElement>> _cellElementHasJunctionNodeMap, int endNodeId)
         {
 

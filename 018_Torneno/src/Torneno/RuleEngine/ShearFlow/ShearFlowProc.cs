@@ -3,18 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using devDept.Geometry;
 using devDept.Eyeshot;
-using com.ohbock.gpf;
 using devDept.Eyeshot.Entities;
-using devDept.Data.Exchange;
-using devDept.Data.Exchange.Parasolid;
 using devDept.Serialization;
-using devDept.Eyeshot.Environment;
-using devDept.Eyeshot.Control;
 using devDept.Graphics;
-using devDept.Eyeshot.Translators;
-using devDept.Geometry.Serialization;
-using Torneno.RuleEngine;
-using Torneno.RuleEngine.Shared;
 
 namespace Csrs.RuleEngine.ShearFlow
 {
