@@ -43,6 +43,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Functional,
         Generic,
         Model,
+        // Members the rule formulas use.
+        CalculationDebugging,
         // Errors of any source are logged as errors.
         Errors = Error,
         FileError = Error,

@@ -8,11 +8,10 @@ using TORNENO.RuleEngineWrapper;
 
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.RuleEngineStage2Module;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
-public class ManagedVolCmd : ManagedRuleCommand
+public partial class ManagedVolCmd : ManagedRuleCommand
 {
     
     private ObservableCollectionExtention<TankDefinition> compList_;
