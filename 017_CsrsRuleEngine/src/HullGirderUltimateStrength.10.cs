@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
-using Csrs.NonRuleCalculations;
 using Csrs.Interfaces;
-using static Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {

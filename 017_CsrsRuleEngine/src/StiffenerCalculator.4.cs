@@ -2,13 +2,9 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Entities.DataSection;
-using Csrs.Interfaces.DataModel.Entities;
-using Csrs.Interfaces.DataModel.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using cds = Csrs.DataModel.Services;
 
 namespace Csrs.RuleEngine
 {

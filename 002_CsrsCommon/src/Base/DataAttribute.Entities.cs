@@ -1,6 +1,7 @@
 using System;
 using Csrs.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
 {
@@ -99,6 +100,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// True while the field is enabled for input (see IsApplicable).
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return IsApplicable; }
+        }
+
+        /// <summary>
         /// True when the attribute holds a value (see HasValue).
         /// </summary>
         public bool IsDefined()
@@ -152,6 +161,23 @@ namespace Csrs.Common.Base
         public void ClearError()
         {
             RemoveError();
+        }
+
+        public void ClearValidationError()
+        {
+            RemoveError();
+        }
+
+        /// <summary>
+        /// Runs the attribute's own rules on its value (as a change of the value does), its error
+        /// shown under displayName.
+        /// </summary>
+        public void DefaultValidate(string displayName)
+        {
+            if (_parent != null && !_parent._onSerializingorDeserializing && _propName != null)
+            {
+                ValidationService.ValidateResults(_parent, _propName, _value, displayName, this);
+            }
         }
 
         public void OnPropertyChanged(string propertyName)

@@ -71,6 +71,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         GRAB,
         [Localize("None")]
-        GRAB_X
+        GRAB_X,
+        // Members the rule engine uses.
+        Classed = 33,
+        Lloyd = 34,
+        Oil = 35
     }
 }

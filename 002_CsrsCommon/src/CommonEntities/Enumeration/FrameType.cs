@@ -53,6 +53,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UPPERSTOOL = UpperStool,
         WEB,
         Z0,
-        vpwtbhd
+        vpwtbhd,
+        // Members the rule engine uses.
+        Corrugated = 13,
+        FrameTypes_BULKHEADS = 14,
+        HullFrame = 15,
+        Stiffener = 16
     }
 }

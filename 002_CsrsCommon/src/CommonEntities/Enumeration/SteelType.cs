@@ -10,6 +10,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HT,
         // Members the rule formulas use.
         Normal,
-        Higher
+        Higher,
+        // Members the rule engine uses.
+        ExtraHsh = 4,
+        Hsh = 5
     }
 }

@@ -46,7 +46,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Standard,
         // Members the rule formulas use.
         Oct2011,
-        Oct2004
+        Oct2004,
+        // Members the rule engine uses.
+        Normal = 42
     }
 
     public enum CargoType
@@ -261,7 +263,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NonWallSide,
         CenterLineBulkhead,
         // Members the data-model entities use.
-        NotApplicable
+        NotApplicable,
+        // Members the rule engine uses.
+        CenterCorrugatedBhd = 67
     }
 
     public enum ConstraintType
