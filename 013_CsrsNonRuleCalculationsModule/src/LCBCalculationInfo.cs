@@ -24,7 +24,7 @@ namespace Csrs.NonRuleCalculationsModule
         public LCBCalculationInfo()
         {
             m_frameSpaceInfo = new FrameSpaceCalculationInfo();
-            m_apiManager = CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModelModule.ModelManager>("ModelManager");
+            m_apiManager = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
         }
 
         /// <summary>
@@ -193,12 +193,12 @@ namespace Csrs.NonRuleCalculationsModule
             if (m_aftBHD != null && m_fwdBHD != null)
             {
                 double distFrmBaseLine;
-                // For a corrugated bulkhead, the aft X is moved by the corrugation offset. The
-                // left points take the aft bulkhead's X and the right points take the forward
-                // bulkhead's X.
+                // For a corrugated bulkhead, the X is moved by the corrugation offset (mm from the
+                // bulkhead frame). The left points take the aft bulkhead's X and the right points
+                // take the forward bulkhead's X.
                 if (m_aftBHD.IsCorrugatedBHD.Value)
                 {
-                    ll.X.Value = distFrmBaseLine = (m_frameSpaceInfo.GetDistFromBaseLineVer(m_aftBHD.FrameNumber.Value, 0.0).Value + m_aftBHD.BHDIntersecOffSet.Value);
+                    ll.X.Value = distFrmBaseLine = m_frameSpaceInfo.GetDistFromBaseLineVer(m_aftBHD.FrameNumber.Value, m_aftBHD.BHDIntersecOffSet.Value).Value;
                     lu.X.Value = distFrmBaseLine;
                 }
                 else
@@ -209,7 +209,7 @@ namespace Csrs.NonRuleCalculationsModule
 
                 if (m_fwdBHD.IsCorrugatedBHD.Value)
                 {
-                    ru.X.Value = distFrmBaseLine = (m_frameSpaceInfo.GetDistFromBaseLineVer(m_fwdBHD.FrameNumber.Value, 0.0).Value + m_fwdBHD.BHDIntersecOffSet.Value);
+                    ru.X.Value = distFrmBaseLine = m_frameSpaceInfo.GetDistFromBaseLineVer(m_fwdBHD.FrameNumber.Value, m_fwdBHD.BHDIntersecOffSet.Value).Value;
                     rl.X.Value = distFrmBaseLine;
                 }
                 else

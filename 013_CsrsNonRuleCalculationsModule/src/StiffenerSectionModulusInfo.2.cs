@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelModule;
@@ -67,8 +68,8 @@ namespace Csrs.NonRuleCalculationsModule
                 m_NetSectionalProperties_HG = DataModelModule.SectionalProperties.Create();
                 // CalculateXYSymm and CalculateEffBreadth must run first because they fill the
                 // part dictionaries read below.
-                CalculateXYSymm();
-                CalculateEffBreadth(false);
+                CalculateGrossSectionalProperties();
+                CalculateNetSectionalProperties(false);
                 m_vd = new double[3];
                 // Despite the variable name, both the asymmetric and symmetric gross parts are
                 // summed.
@@ -258,7 +259,7 @@ namespace Csrs.NonRuleCalculationsModule
                 hgResult.HGMinLocation.LocalNetStiffenerSectionProp = lclFlangeProp;
                 hgResult.HGMinLocation.LocalNetStrakeSectionProp = stfLocalFlangeprop;
                 // Must run before the moduli are computed, because the deck moduli read m_vd.
-                CalculateAllGirderStrength();
+                CalculateVD();
                 // Bottom modulus divides by NAz because NAz is the height of the neutral axis
                 // above the z origin, taken here as the bottom. For example, Iyy 120 m^4 with NAz
                 // 8 m gives 15 m^3. A zero NAz gives infinity from double division rather than an

@@ -2,6 +2,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;
@@ -47,7 +48,7 @@ namespace Csrs.NonRuleCalculationsModule
                     // last processed strake is reused, so list order matters.
                     if (currStrake.GetStrakeType() != prevStrakeType || currStrake.GetAssemblyTypeId().Value != prevStrakeTypeId)
                     {
-                        stiffAngle = GetStiffnerAngle(currStrake);
+                        stiffAngle = CalcAngleForOffset(currStrake);
                         prevStrakeTypeId = currStrake.GetAssemblyTypeId().Value;
                         prevStrakeType = currStrake.GetStrakeType().Value;
                     }
@@ -59,7 +60,7 @@ namespace Csrs.NonRuleCalculationsModule
                         // the previous one when this is the last. With a single strake this gives
                         // index -1 and throws, and the outer catch skips the strake.
                         int neighbourIndex = m_curstrakeList.IndexOf(m_curstrakeList.LastOrDefault()) == currIndex ? currIndex - 1 : currIndex + 1;
-                        stiffAngle = GetStiffnerAngle(m_curstrakeList[neighbourIndex]);
+                        stiffAngle = CalcAngleForOffset(m_curstrakeList[neighbourIndex]);
                     }
 
                     //PRM changes - more than one stiffener will run in this loop if present on a single shell.
@@ -94,8 +95,8 @@ namespace Csrs.NonRuleCalculationsModule
                                 // each stiffener's data, and must come before the data and weld
                                 // edge are set.
                                 m_calculateProperties.ClearInputs();
-                                GetSectionPropertyCalcData(stiffProp, out stiffType);
-                                DrawBottomWeldEdgeNetSection(stiffProp);
+                                SetProfileInputGross(stiffProp, out stiffType);
+                                SetStiffenerLocation(stiffProp);
                                 if (isTransomStrake)
                                 {
                                     // On a transom strake a stiffener angled in [0, 90) or (270,
@@ -118,7 +119,7 @@ namespace Csrs.NonRuleCalculationsModule
                                 {
                                     m_calculateProperties.setGrossSectionLocation(new double[] { m_xLoc, stiffProp.GetYCoordinDbl().Value, stiffProp.GetZCoordinDbl().Value });
                                 }
-                                GetYWebHeightData(stiffProp, stiffType);
+                                CalculateGrsSectProp_Stifnr(stiffProp, stiffType);
                                 yWebHeight = CommonLibCOnst.StrakeUtility.GetStiffenerEffectiveWidth(m_currSection.GetPlateWidth().Value, stiffProp.GetEccentricity().Value);
                                 CommonLibCOnst.StrakeUtility.GetStiffenerEdgeHeight(m_currSection.GetPlateWidth().Value, ref yTopEdge, stiffProp.GetEccentricity().Value);
                                 // The value stored as Area is the effective width plus half the
@@ -153,7 +154,7 @@ namespace Csrs.NonRuleCalculationsModule
                     // carried angle.
                     if (currStrake.GetStrakeType() != StrakeTypes.STRAKE_TYPE_HALF_BULB_REV)
                     {
-                        GenerateCalcSectProp_Strake(currStrake, stiffAngle, isTransomStrake, strakeProperties);
+                        CalculateGrsSectProp_Strake(currStrake, stiffAngle, isTransomStrake, strakeProperties);
                         // A null angle is stored as 0, so the next strake of the same type reuses
                         // 0 rather than a null.
                         m_stiffnrAngle = stiffAngle ?? 0;
@@ -193,7 +194,7 @@ namespace Csrs.NonRuleCalculationsModule
 
                     if (currStrake.GetStrakeType() != prevStrakeType || currStrake.GetAssemblyTypeId().Value != prevStrakeTypeId)
                     {
-                        stiffAngle = GetStiffnerAngle(currStrake);
+                        stiffAngle = CalcAngleForOffset(currStrake);
                         prevStrakeTypeId = currStrake.GetAssemblyTypeId().Value;
                         prevStrakeType = currStrake.GetStrakeType().Value;
                     }
@@ -202,7 +203,7 @@ namespace Csrs.NonRuleCalculationsModule
                     {
                         int currIndex = m_curstrakeList.IndexOf(currStrake);
                         int neighbourIndex = m_curstrakeList.IndexOf(m_curstrakeList.LastOrDefault()) == currIndex ? currIndex - 1 : currIndex + 1;
-                        stiffAngle = GetStiffnerAngle(m_curstrakeList[neighbourIndex]);
+                        stiffAngle = CalcAngleForOffset(m_curstrakeList[neighbourIndex]);
                     }
 
                     //PRM changes - more than one stiffener will run in this loop if present on a single shell.
@@ -228,9 +229,9 @@ namespace Csrs.NonRuleCalculationsModule
                                 // In the net pass the taper position is worked out first and
                                 // passed in as the web height data, and it is flipped with the
                                 // plate height on transom strakes.
-                                yWebHeight = CalculateStrakeTaperPosition(true, stiffProp, currStrake);
-                                SetSectionPropertyCalcData(stiffProp, yWebHeight, out stiffType);
-                                DrawBottomWeldEdgeNetSection(stiffProp);
+                                yWebHeight = SetCorrosionValues(true, stiffProp, currStrake);
+                                SetProfileInputNet(stiffProp, yWebHeight, out stiffType);
+                                SetStiffenerLocation(stiffProp);
                                 // Transom stiffener
                                 if (isTransomStrake)
                                 {
@@ -249,7 +250,7 @@ namespace Csrs.NonRuleCalculationsModule
                                 {
                                     m_calculateProperties.setGrossSectionLocation(new double[] { m_xLoc, stiffProp.GetYCoordinDbl().Value, stiffProp.GetZCoordinDbl().Value });
                                 }
-                                StiffenerNetSectionalProperties(stiffProp, true, stiffType, generateFlag);
+                                CalculateNetSectProp_Stifnr(stiffProp, true, stiffType, generateFlag);
                             }
                             catch (Exception ex)
                             {
@@ -292,7 +293,7 @@ namespace Csrs.NonRuleCalculationsModule
                 webHeight = currStrake.GetPlateHeight().Value;
             }
 
-            double taperValue = CalculateStrakeTaperPosition(hgFlag, null, currStrake);
+            double taperValue = SetCorrosionValues(hgFlag, null, currStrake);
             webHeight -= taperValue;
 
             if (m_eyeshot != null) m_eyeshot.clearDrawingsInSection();
@@ -330,7 +331,7 @@ namespace Csrs.NonRuleCalculationsModule
             SectionalProperties netSecProp = null;
             if (m_sectionProperties != null)
             {
-                netSecProp = GeometricProperties.FillNetSectionalProperties(m_sectionProperties, false);
+                netSecProp = new SectionalProperties(m_sectionProperties, false);
             }
             // First result per stiffener id wins, and a null result is cached too.
             if (generateFlag && !NetSectionalPropertiesByStiffID.ContainsKey(stiffnrid))
@@ -352,7 +353,7 @@ namespace Csrs.NonRuleCalculationsModule
             m_calculateProperties.getUltimateSectionalProperties(strakeNetSectionalProperty, ref sectionProperties, vertices, curveVertices);
             if (sectionProperties != null)
             {
-                ultimateSectionalProperties = GeometricProperties.FillNetSectionalProperties(sectionProperties, true);
+                ultimateSectionalProperties = new SectionalProperties(sectionProperties, true);
             }
             return ultimateSectionalProperties;
         }

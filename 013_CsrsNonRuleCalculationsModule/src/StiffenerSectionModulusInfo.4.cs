@@ -46,7 +46,7 @@ namespace Csrs.NonRuleCalculationsModule
                 avgThickness = avgThickness + lseWebMTthk;
 
                 m_calculateProperties.AssignAppliedPressure(lseflMTthk, lseflMTthk, lseWebMTthk);
-                CalculateDimensions(currStiffener, lseWebMTthk, out message);
+                SetProfileInputNet(currStiffener, lseWebMTthk, out message);
                 m_calculateProperties.AssignBarType(currStiffener.StiffenerType.GetEnumValue<StiffenerBarType>(), false, false);
                 // Boundary conditions are skipped when width or the adjusted thickness is not
                 // positive, and the calculator keeps whatever ResetProperties left.
@@ -93,14 +93,14 @@ namespace Csrs.NonRuleCalculationsModule
             var lseModel = m_localScantRes.LSStrakeDictionary.FirstOrDefault(o => o.StrakeID == currStrake.ID);
             if (lseModel != null)
             {
-                lseModel.LatticeNAUsingArea = KernelUtility.RoundFormatter(m_sectionProperties, true);
+                lseModel.LatticeNAUsingArea = new SectionalProperties(m_sectionProperties, true);
                 // AttachedShellCoating acts as a percentage factor on area, e.g. 80 gives 0.8 ×
                 // area. With no coating value the factor is 0, so the stored area and all scaled
                 // properties come out as zero.
                 lseModel.GrossAreSymmStrake = lseModel.LatticeNAUsingArea.Area * (attSurfcoatingVal / 100);
             }
 
-            SectionalProperties symSecPropStrake = KernelUtility.RoundFormatter(m_sectionProperties, true);
+            SectionalProperties symSecPropStrake = new SectionalProperties(m_sectionProperties, true);
             // The first entry for an ID wins; a repeated strake ID is logged and its neutral axis
             // height is not overwritten. The sums below are still added for the repeat.
             if (!(_strakeGrsNazDictionay.ContainsKey(currStrake.ID)))

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.StiffenerLibrary;
 
@@ -60,7 +61,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
                 else
                 {
-                    m_logMessege("Sec Properties: Duplicate Stiffener ID " + Convert.ToInt32(currStiffener.ProfilePropertyID) + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log("Sec Properties: Duplicate Stiffener ID " + Convert.ToInt32(currStiffener.ProfilePropertyID) + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
                 }
 
                 // A nonzero symmetric thickness means the section is mirrored about the z axis, so
@@ -78,7 +79,7 @@ namespace Csrs.NonRuleCalculationsModule
 
                     // The totals are keyed by name, so "StiffSymGrs" and "StiffAsymGrs" must
                     // already exist in _stiffSectionProp; otherwise the indexer throws.
-                    _stiffSectionProp["StiffSymGrs"] = SectionPropertyProvider.AddSectionalProperties(_stiffSectionProp["StiffSymGrs"], copyOfSectionProperties);
+                    _stiffSectionProp["StiffSymGrs"] = _stiffSectionProp["StiffSymGrs"] + copyOfSectionProperties;
 
                     // On a duplicate ID the first area is kept silently, even though the duplicate
                     // was still summed into the total.
@@ -91,7 +92,7 @@ namespace Csrs.NonRuleCalculationsModule
                     // 1e3 and inertias times 1e12, which matches metres to millimetres.
                     String str = "StiffenerGrs ," + Convert.ToInt32(currStiffener.ProfilePropertyID).ToString() + "," + profileDesc + ",Gross," + currStiffener.StiffLength.ToString() + "," + currStiffener.StiffSpacing.ToString() + "," + Convert.ToDouble(currStiffener.SymmetricThickness).ToString() + "," + Convert.ToDouble(currStiffener.CorrosionThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString() + ", Stiffener Angle : " + Convert.ToDouble(currStiffener.StiffenerAngle).ToString() + ", Attached Plate Angle : " + Convert.ToDouble(currStiffener.AttachedPlateAngle).ToString();
 
-                    m_logMessege(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
                 else
                 {
@@ -102,7 +103,7 @@ namespace Csrs.NonRuleCalculationsModule
                     copyOfSectionProperties.m_Iyz = copyOfSectionProperties.m_Iyz * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
                     copyOfSectionProperties.m_Izz = copyOfSectionProperties.m_Izz * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
 
-                    _stiffSectionProp["StiffAsymGrs"] = SectionPropertyProvider.AddSectionalProperties(_stiffSectionProp["StiffAsymGrs"], copyOfSectionProperties);
+                    _stiffSectionProp["StiffAsymGrs"] = _stiffSectionProp["StiffAsymGrs"] + copyOfSectionProperties;
 
                     if (!_stiffsGrsAreaDictionay.ContainsKey(Convert.ToInt32(currStiffener.ProfilePropertyID)))
                     {
@@ -111,7 +112,7 @@ namespace Csrs.NonRuleCalculationsModule
 
                     String str = "StiffenerGrs ," + Convert.ToInt32(currStiffener.ProfilePropertyID).ToString() + "," + profileDesc + ",Gross," + currStiffener.StiffLength.ToString() + "," + currStiffener.StiffSpacing.ToString() + "," + Convert.ToDouble(currStiffener.SymmetricThickness).ToString() + "," + Convert.ToDouble(currStiffener.CorrosionThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString() + ", Stiffener Angle : " + Convert.ToDouble(currStiffener.StiffenerAngle).ToString() + ", Attached Plate Angle : " + Convert.ToDouble(currStiffener.AttachedPlateAngle).ToString();
 
-                    m_logMessege(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
             }
         }
@@ -124,7 +125,7 @@ namespace Csrs.NonRuleCalculationsModule
         {
             // This fills m_sectionProperties for the strake. When generateFlag is true, that
             // output is the only effect and nothing is recorded or summed.
-            SectionCalculator.CalculateStrakeSectionalProperty(this, currStrake, hgFlag, stiffnrAngle, centerlineFlag, generateFlag, out m_sectionProperties, stiffRootPoint);
+            GenerateNetSectProp_Strake(currStrake, hgFlag, stiffnrAngle, centerlineFlag, generateFlag, out m_sectionProperties, stiffRootPoint);
 
             if (!generateFlag)
             {
@@ -148,7 +149,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
                 else
                 {
-                    m_logMessege("Sec Properties: Duplicate Strake ID " + Convert.ToInt32(currStrake.strakePlate.PlatePropertyID) + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log("Sec Properties: Duplicate Strake ID " + Convert.ToInt32(currStrake.strakePlate.PlatePropertyID) + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
                 }
 
                 // A strake is treated as mirrored if either its symmetric thickness or its
@@ -164,7 +165,7 @@ namespace Csrs.NonRuleCalculationsModule
                     copyOfSectionProperties.m_Iyz = 0;
                     // "StrakeSymNet" and "StrakeAsymNet" must be present in _strakeSectionProp
                     // before the first call.
-                    _strakeSectionProp["StrakeSymNet"] = SectionPropertyProvider.AddSectionalProperties(_strakeSectionProp["StrakeSymNet"], copyOfSectionProperties);
+                    _strakeSectionProp["StrakeSymNet"] = _strakeSectionProp["StrakeSymNet"] + copyOfSectionProperties;
 
                     if (!_strakeNetAreaDictionay.ContainsKey(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID)))
                     {
@@ -175,7 +176,7 @@ namespace Csrs.NonRuleCalculationsModule
                     // The strake thickness is truncated to an integer for the log only; it plays
                     // no part in the calculation.
                     String str = "NetStrake," + currStrake.strakePlate.StrakeNumber.ToString() + "," + currStrake.strakePlate.StrakeName + "," + Convert.ToInt32(currStrake.strakePlate.StrakeThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString();
-                    m_logMessege(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
                 else
                 {
@@ -184,7 +185,7 @@ namespace Csrs.NonRuleCalculationsModule
                     copyOfSectionProperties.m_Iyz = copyOfSectionProperties.m_Iyz * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
                     copyOfSectionProperties.m_Izz = copyOfSectionProperties.m_Izz * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
 
-                    _strakeSectionProp["StrakeAsymNet"] = SectionPropertyProvider.AddSectionalProperties(_strakeSectionProp["StrakeAsymNet"], copyOfSectionProperties);
+                    _strakeSectionProp["StrakeAsymNet"] = _strakeSectionProp["StrakeAsymNet"] + copyOfSectionProperties;
 
                     if (!_strakeNetAreaDictionay.ContainsKey(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID)))
                     {
@@ -192,7 +193,7 @@ namespace Csrs.NonRuleCalculationsModule
                     }
 
                     String str = "NetStrake," + currStrake.strakePlate.StrakeNumber.ToString() + "," + currStrake.strakePlate.StrakeName + "," + Convert.ToInt32(currStrake.strakePlate.StrakeThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString();
-                    m_logMessege(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
             }
         }

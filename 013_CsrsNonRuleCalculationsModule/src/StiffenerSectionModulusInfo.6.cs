@@ -1,6 +1,7 @@
 #region Imports
 
 using Csrs.Common.Base;
+using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;
@@ -22,7 +23,7 @@ namespace Csrs.NonRuleCalculationsModule
         /// </summary>
         private void CalculateNetSectProp_Stifnr(StiffenerProperty currStiffener, bool hgFlag, string profileDesc, bool generateFlag)
         {
-            var sectionProperties = CalculateSectionProperties(currStiffener.IdentificationNo.Value, generateFlag);
+            var sectionProperties = GenerateNetSectProp_Stiff(currStiffener.IdentificationNo.Value, generateFlag);
 
             if (!generateFlag)
             {
@@ -64,7 +65,7 @@ namespace Csrs.NonRuleCalculationsModule
                     // Each net section goes through SelectSectionProp against the current
                     // "StiffSymNet" entry, so that key must already exist in _stiffSectionProp or
                     // the indexer throws.
-                    _stiffSectionProp["StiffSymNet"] = SelectSectionProp(_stiffSectionProp["StiffSymNet"], sectionProperties);
+                    _stiffSectionProp["StiffSymNet"] = _stiffSectionProp["StiffSymNet"] + sectionProperties;
 
                     // Only the first net area for an identification number is kept; later calls
                     // for the same stiffener leave the stored value unchanged.
@@ -95,7 +96,7 @@ namespace Csrs.NonRuleCalculationsModule
 
                     // "StiffAsymNet" must already exist in _stiffSectionProp, as with the
                     // symmetric key.
-                    _stiffSectionProp["StiffAsymNet"] = SelectSectionProp(_stiffSectionProp["StiffAsymNet"], sectionProperties);
+                    _stiffSectionProp["StiffAsymNet"] = _stiffSectionProp["StiffAsymNet"] + sectionProperties;
 
                     if (!_stiffsNetAreaDictionay.ContainsKey(currStiffener.IdentificationNo.Value))
                     {
@@ -134,7 +135,7 @@ namespace Csrs.NonRuleCalculationsModule
                 // GetAttachedPlateThickness also fills reh and corrosionAddition, so it must run
                 // before CalculatePlateCorrosion uses that corrosion value.
                 plateThickness = ConvertToDouble(GetAttachedPlateThickness(currStiffener.AttachedStrakeId.Value, currStiffener, plateReh, ref reh, ref corrosionAddition), "");
-                var plateCorrosion = CalculatePlateCorrosion(corrosionAddition, currStiffener);
+                var plateCorrosion = SetCorrosionValuesLS(corrosionAddition, currStiffener);
                 SetProfileInputNet(currStiffener, plateCorrosion, out profileDesc);
                 m_calculateProperties.StiffenerOrientation(currStiffener.AttachedPlateAngle.Value, false, false);
                 // No plate is created unless both width and thickness are positive, so the result
@@ -192,7 +193,7 @@ namespace Csrs.NonRuleCalculationsModule
                 if (stiffenerProfile.StiffenerType.Value == StiffenerProfileType.Slotted)
                 {
                     var corrosion = 0.0d;
-                    CreateFlatProfile(stiffenerProfile, corrosion);
+                    PmaPropertiesInActualShape(stiffenerProfile, corrosion);
                 }
                 else
                 {
@@ -219,11 +220,11 @@ namespace Csrs.NonRuleCalculationsModule
                 // and leave profileDesc null, so the log shows an empty description for them.
                 if (stiffenerProfile.StiffenerType.Value == StiffenerProfileType.Slotted)
                 {
-                    CreateFlatProfile(stiffenerProfile, _plateCorrosion);
+                    PmaPropertiesInActualShape(stiffenerProfile, _plateCorrosion);
                 }
                 else if (stiffenerProfile.StiffenerType.Value == StiffenerProfileType.Sandglass)
                 {
-                    CreateFlatProfile(stiffenerProfile, _plateCorrosion);
+                    PmaPropertiesInActualShape(stiffenerProfile, _plateCorrosion);
                 }
                 else
                 {

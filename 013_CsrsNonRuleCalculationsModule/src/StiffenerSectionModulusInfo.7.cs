@@ -298,7 +298,7 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // When CalculateVH fails, the deck values set above are still stored below as the
                 // maxima.
-                InternalHelper.ShowError("VD Calculation Failed", EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("VD Calculation Failed", EnumCategory.Error, EnumPriority.High);
             }
             m_GrsSectionalProperties.SetPositionOfMaxVDGrYInMM(m_maxY);
             m_GrsSectionalProperties.SetPositionYZPositionOfMaxVDInMM(m_maxZ);

@@ -87,7 +87,7 @@ namespace Csrs.NonRuleCalculationsModule
                 m_ppModel = PrincipleParticularsModel.Instance;
                 m_curSectID = sectionID;
 
-                m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+                m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
                 m_currSection = LongModelinglModel.Instance.GetSection(m_curSectID);
 
                 // When the section ID is not found, the strake, stiffener and equivalent plate
@@ -172,7 +172,7 @@ namespace Csrs.NonRuleCalculationsModule
                 m_ppModel = PrincipleParticularsModel.Instance;
                 m_curSectID = sectionID;
 
-                m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+                m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
                 m_currSection = LongModelinglModel.Instance.GetSection(m_curSectID);
 
                 if (m_currSection != null)

@@ -30,7 +30,7 @@ namespace Csrs.NonRuleCalculationsModule
             m_CBStoolCalculationInfo = new TCBStoolCalculationInfo();
             if (sectionId < 0)
             {
-                var modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+                var modelManager = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
                 var section = LongModelinglModel.Instance.SectionList.FirstOrDefault(a => modelManager.GetCargoHoldIdBySectionId(a.SectionID.Value) == cargoHoldId);
                 if (isLoadsCargoHold)
                 {

@@ -277,7 +277,7 @@ namespace Csrs.NonRuleCalculationsModule
             // vts stays null if an exception is caught or the rule definitions are missing, so
             // callers can tell a failed run from a zero volume.
             vts = null;
-            IDataQueryAPI o_dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+            IDataQueryAPI o_dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
 
             double Vol_Stool_BB = 0;
             double Vol_Stool_SB = 0;

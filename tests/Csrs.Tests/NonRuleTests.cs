@@ -6,6 +6,10 @@ using Csrs.DataModel.Entities;
 using Unity;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.NonRuleCalculationsModule;
+using Csrs.DataModelModule;
+using System.Collections.Generic;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using Xunit;
 
 namespace Csrs.Tests
@@ -178,6 +182,170 @@ namespace Csrs.Tests
             Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, webFrames.Select(w => w.FrameNumber.Value));
             Assert.Equal(6.9, webFrames[2].XDistanceFromAE.Value, 9);
             Assert.Equal(4, frames.CalcNumberOfFloorBtwFrames(0, 0, 20));
+        }
+
+        /// <summary>
+        /// The section queries of IDataQueryAPI answered from a table (other queries give their default).
+        /// </summary>
+        private class Queries : RealProxy
+        {
+            private readonly Dictionary<string, object> m_answers;
+
+            private Queries(Dictionary<string, object> answers) : base(typeof(IDataQueryAPI)) { m_answers = answers; }
+
+            public static IDataQueryAPI Register(Dictionary<string, object> answers)
+            {
+                var api = (IDataQueryAPI)new Queries(answers).GetTransparentProxy();
+                Common.CommonSetup.Container().RegisterInstance(typeof(IDataQueryAPI), "DataQueryAPI", api);
+                return api;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
+                object answer;
+                if (!m_answers.TryGetValue(call.MethodName, out answer))
+                {
+                    answer = returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null;
+                }
+                return new ReturnMessage(answer, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private static StrakeModel Strake(StrakeTypes type, double y1, double z1, double y2, double z2)
+        {
+            var strake = new StrakeModel();
+            strake.MemberType.Value = type;
+            strake.StartY.Value = y1;
+            strake.StartZ.Value = z1;
+            strake.EndY.Nvalue = y2;
+            strake.EndZ.Nvalue = z2;
+            return strake;
+        }
+
+        private static BulkheadInformation Bulkhead(int frame, int afterFrame, int forwardFrame)
+        {
+            var bulkhead = new BulkheadInformation();
+            bulkhead.FrameNumber.Value = frame;
+            bulkhead.AfterFN.Nvalue = afterFrame;
+            bulkhead.ForwardFN.Nvalue = forwardFrame;
+            return bulkhead;
+        }
+
+        /// <summary>
+        /// A project with frames 0-40 every metre (frame n at n m from AE), hold 1 (tank "CH1")
+        /// between the bulkheads at frames 10 and 30, and section 7 at frame 20.
+        /// </summary>
+        private static Root HoldBetweenTwoBulkheads(BulkheadInformation aft, BulkheadInformation fwd, SectionModel section)
+        {
+            var root = new Root();
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { FrameTableTests.Range(0, 40, 1000) };
+            root.FrameTableModel.APToFR0Dist.Value = 0;
+            root.PrincipleParticularsModel.AEToAPDist.Value = 0;
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 100;
+            var hold = new CargoHold();
+            hold.CargoID.Value = 1;
+            hold.TankID.Value = "CH1";
+            hold.StartFrameNumber.Value = 10;
+            hold.EndFrameNumber.Value = 30;
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold> { hold } };
+            root.BulkheadInformationModel.BHDInfoColl = new ObservableCollectionExtention<BulkheadInformation> { aft, fwd };
+            section.SectionID.Value = 7;
+            section.FrameNo.Nvalue = 20;
+            root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
+            Common.CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            new FrameSpaceCalculationInfo().CalculateFrameLocations();
+            return root;
+        }
+
+        [Fact]
+        public void LcbGeometryBetweenTheStoolsOfTheHoldsBulkheads()
+        {
+            // Inner bottom at 1500 mm, lower stool up to 3500 (its top 3000 mm off centre), the
+            // bulkhead to 15000, upper stool up to the deck at 17000 (its bottom 4000 mm off centre).
+            var section = new SectionModel();
+            section.StrakeList = new List<StrakeModel>
+            {
+                Strake(StrakeTypes.InnerBottom, 0, 1500, 8000, 1500),
+                Strake(StrakeTypes.Stool, 3000, 1500, 2000, 3500),
+                Strake(StrakeTypes.TransverseBulkhead, 2000, 3500, 2000, 15000),
+                Strake(StrakeTypes.Stool, 2000, 15000, 4000, 17000),
+                Strake(StrakeTypes.Deck, 4000, 17000, 8000, 17000),
+            };
+            // Both bulkheads have lower stools (aft one reaching frame 12, forward one from frame 28);
+            // the forward one is corrugated, its line 500 mm forward of frame 30.
+            var aft = Bulkhead(10, 8, 12);
+            aft.IsLowerStool.Value = true;
+            var fwd = Bulkhead(30, 28, 32);
+            fwd.IsLowerStool.Value = true;
+            fwd.IsCorrugatedBHD.Value = true;
+            fwd.BHDIntersecOffSet.Nvalue = 500;
+            HoldBetweenTwoBulkheads(aft, fwd, section);
+            Queries.Register(new Dictionary<string, object>
+            {
+                { "GetCargoHoldIdBySectionId", 1 }, { "GetDoubleBottomHeight", 1500.0 }, { "GetDoubleBottomBreadth", 20.0 },
+            });
+
+            LCBModel lcb = new LCBCalculationInfo().GetLCBModel(7);
+
+            Assert.Equal(20.0, lcb.LengthOfCargoTankLdk.Value, 9);     // frame 10 to frame 30
+            Assert.Equal(16.0, lcb.LengthOfCargoTankLib.Value, 9);     // stool edges, frames 12 to 28
+            Assert.Equal(11.5, lcb.Lcg.Value, 9);
+            Assert.True(lcb.IsLowerStoolConsidered.Value);
+            Assert.True(lcb.IsUpperStoolConsidered.Value);
+            Assert.Equal(2.0, lcb.LowerStoolHeight.Value, 9);
+            Assert.Equal(2.0, lcb.UpperStoolHeight.Value, 9);
+            Assert.Equal(6.0, lcb.BsBot.Value, 9);
+            Assert.Equal(8.0, lcb.BsTop.Value, 9);
+            Assert.Equal(7.0, lcb.InnerBottomBreadth.Value, 9);        // 20 / 2 - 3
+            Assert.Equal(10.0, lcb.LeftLowerPoint.X.Value, 9);
+            Assert.Equal(3.5, lcb.LeftLowerPoint.Z.Value, 9);           // inner bottom + lower stool
+            Assert.Equal(15.0, lcb.LeftUpperPoint.Z.Value, 9);          // + the bulkhead's 11.5 m
+            // The corrugation offset is in mm: 30 m + 0.5 m.
+            Assert.Equal(30.5, lcb.RightUpperPoint.X.Value, 9);
+            Assert.Equal(30.5, lcb.RightLowerPoint.X.Value, 9);
+        }
+
+        [Fact]
+        public void TcbStoolVolumeOfTheAftBulkheadsStoolIsWrittenToTheHoldsRuleRow()
+        {
+            var section = new SectionModel();
+            section.AftKeelHeight.Value = 3000;
+            section.AftDeckHeight.Value = 15000;
+            // The aft bulkhead (frame 10) stands on a stool 2 m wide at the top, 4 m at the bottom,
+            // 1.5 m high, corrugations facing forward, reaching from frame 8 to frame 12; the forward
+            // bulkhead has no stool (no heights).
+            var aft = Bulkhead(10, 8, 12);
+            aft.AfterHeight.Nvalue = 1500;
+            aft.ForwardHeight.Nvalue = 1500;
+            aft.DistFrSteelAft.Nvalue = 2000;
+            aft.DistAftToSteelFwd.Nvalue = 4000;
+            aft.WidthLowerStrakeDetailAft.Nvalue = 1500;
+            aft.CorrDirection.Value = CorrDirectionTypes.Fore;
+            var fwd = Bulkhead(30, 28, 32);
+            var root = HoldBetweenTwoBulkheads(aft, fwd, section);
+            var rule = new CHRuleDefine();
+            rule.HoldID.Value = "CH1";
+            root.CargoTankModel.CTBCColl = new CargoHoldBC { CHRuleDefineColl = new ObservableCollectionExtention<CHRuleDefine> { rule } };
+            Queries.Register(new Dictionary<string, object> { { "GetDoubleBottomHeight", 1800.0 } });
+
+            double? vts;
+            new TCBStoolCalculation().CalculateStoolVolume(1, 7, out vts);
+
+            // a = 2 / 2, b = X(10) - X(8) + a = 3, frames 12 and 8, half frame space 0.5, keel 3 - 0.5,
+            // deck 15 - 2.5 - 0.5, |1.5 - 4|, stool 4 and 1.5 m, double bottom 1.8 m; both sides.
+            double expected = 2.0 * new TCBStoolCalculationInfo().Calculate(1.0, 3.0, 12.0, 8.0, 0.5, 2.5, 12.0, 6.0, 2.5, 1.25, 4.0, 1.5, 1.8, false);
+            Assert.True(expected > 0);
+            Assert.Equal(expected, vts.Value, 9);
+            Assert.Equal(expected, rule.VTS.Value, 9);
+
+            // A volume entered by hand stays; the calculated one is still returned.
+            rule.VTS.Value = 99;
+            rule.VTS.InputType = EnumInputType.Manual;
+            new TCBStoolCalculation().CalculateStoolVolume(1, 7, out vts);
+            Assert.Equal(99, rule.VTS.Value);
+            Assert.Equal(expected, vts.Value, 9);
         }
     }
 }
