@@ -46,7 +46,7 @@ namespace Csrs.NonRuleCalculationsModule
                 avgThickness = avgThickness + lseWebMTthk;
 
                 m_calculateProperties.AssignAppliedPressure(lseflMTthk, lseflMTthk, lseWebMTthk);
-                CalculateDimensions(currStiffener, lseWebMTthk, out message);
+                SetProfileInputNet(currStiffener, lseWebMTthk, out message);
                 m_calculateProperties.AssignBarType(currStiffener.StiffenerType.GetEnumValue<StiffenerBarType>(), false, false);
                 // Boundary conditions are skipped when width or the adjusted thickness is not
                 // positive, and the calculator keeps whatever ResetProperties left.
@@ -93,14 +93,14 @@ namespace Csrs.NonRuleCalculationsModule
             var lseModel = m_localScantRes.LSStrakeDictionary.FirstOrDefault(o => o.StrakeID == currStrake.ID);
             if (lseModel != null)
             {
-                lseModel.LatticeNAUsingArea = KernelUtility.RoundFormatter(m_sectionProperties, true);
+                lseModel.LatticeNAUsingArea = new SectionalProperties(m_sectionProperties, true);
                 // AttachedShellCoating acts as a percentage factor on area, e.g. 80 gives 0.8 ×
                 // area. With no coating value the factor is 0, so the stored area and all scaled
                 // properties come out as zero.
                 lseModel.GrossAreSymmStrake = lseModel.LatticeNAUsingArea.Area * (attSurfcoatingVal / 100);
             }
 
-            SectionalProperties symSecPropStrake = KernelUtility.RoundFormatter(m_sectionProperties, true);
+            SectionalProperties symSecPropStrake = new SectionalProperties(m_sectionProperties, true);
             // The first entry for an ID wins; a repeated strake ID is logged and its neutral axis
             // height is not overwritten. The sums below are still added for the repeat.
             if (!(_strakeGrsNazDictionay.ContainsKey(currStrake.ID)))
@@ -109,7 +109,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             else
             {
-                SharedServices.MessageService.WriteToLog(string.Format("Sec Properties: Duplicate Strake ID {0} found", currStrake.ID),
+                CsrsFrameworkHelper.Log(string.Format("Sec Properties: Duplicate Strake ID {0} found", currStrake.ID),
                     EnumCategory.Operational, EnumPriority.Medium);
             }
 
@@ -140,7 +140,7 @@ namespace Csrs.NonRuleCalculationsModule
                 // 0.0125 area is written as 12500, so the stored units are assumed to be
                 // metre-based.
                 var strGrsStrakesec = "GrossStrake"+ "," + currStrake.ParentCollectionID.ToString() + "," + currStrake.Name + "," + currStrake.ID.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.Centerline.StartPoint.Y.ToString() + ", Start Z : " + currStrake.Centerline.StartPoint.Z.ToString() + " , End Y : " + currStrake.Centerline.EndPoint.Y.ToString() + " , End Z : " + currStrake.Centerline.EndPoint.Z.ToString();
-                SharedServices.MessageService.WriteToLog(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
             }
             else
             {
@@ -156,7 +156,7 @@ namespace Csrs.NonRuleCalculationsModule
                 }
 
                 var strGrsStrakesec = "GrossStrake" + "," + currStrake.ParentCollectionID.ToString() + "," + currStrake.Name + "," + currStrake.ID.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.Centerline.StartPoint.Y.ToString() + ", Start Z : " + currStrake.Centerline.StartPoint.Z.ToString() + " , End Y : " + currStrake.Centerline.EndPoint.Y.ToString() + " , End Z : " + currStrake.Centerline.EndPoint.Z.ToString();
-                SharedServices.MessageService.WriteToLog(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
             }
 
 

@@ -21,6 +21,11 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class CargoTankModel : BaseItem
     {
+        /// <summary>
+        /// The CargoTankModel of the open project's Root.
+        /// </summary>
+        public static CargoTankModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CargoTankModel;
+
         #region Field(s)
 
         private CargoTankDHOT m_cTDHOTColl;
