@@ -32,8 +32,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Not offered in lists.
         /// </summary>
         [Localize("None")]
-        DoubleHullOilTanker = DHOT,
-        [Localize("None")]
         SingleSkin,
         [Localize("None")]
         DoubleSkinOilTank,
@@ -87,6 +85,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         OilTanker,
         [Localize("None")]
-        OreCarrier
+        OreCarrier,
+        // Last, so that it takes no number from the members after it.
+        DoubleHullOilTanker = DHOT
     }
 }
