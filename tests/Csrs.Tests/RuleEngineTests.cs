@@ -194,5 +194,15 @@ namespace Csrs.Tests
             Assert.Equal(1.0 * 300 * 300 * 12 / 2000.0 + (2 * 0.75 - 1) * 1500 * 310 / 1000.0,
                 PlasticSectionModulusFormula_April2013.EffectiveNetPlasticModulus_Zpl(1.0, 300, 12, 0.75, 1500, 310, 40, 80), 9);
         }
+    
+
+        [Fact]
+        public void EnumMembersTheRuleTablesKeyOnDoNotShareANumber()
+        {
+            // An alias placed mid-enum made the members after it repeat earlier numbers.
+            Assert.NotEqual((int)ShipType.CCarrier, (int)ShipType.SingleSkin);
+            Assert.NotEqual((int)StrakeTypes.LongitudinalCorrugatedBulkhead, (int)StrakeTypes.Berth);
+            Assert.NotEqual((int)StiffenerProfileType.BTEE, (int)StiffenerProfileType.IonIFlange);
+        }
     }
 }
