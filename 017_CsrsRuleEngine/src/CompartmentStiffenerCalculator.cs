@@ -1,8 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constant;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Context;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
@@ -249,7 +247,7 @@ namespace Csrs.RuleEngine
             PressureCalculator.InitializeLoadCase(CurrentLoadSetApplicability, compartment, CurrentStiffener, Lcf, CurrentPressure);
 
             //Sloshing and local scantling requirements are not evaluated for cofferdams
-            if (compartment.CompartmentContentType.Value != ContentType.Cofferdam)
+            if (compartment.CompartmentContentType.Value != ContentType.COFFERDAM)
             {
                 double sloshingPressure = 0d;
                 double requiredShearArea = 0d;
@@ -260,7 +258,7 @@ namespace Csrs.RuleEngine
                 // Only these four content types count as liquid cargo when choosing a sloshing
                 // condition; any other content, apart from ballast and fresh water on bulk and ore
                 // carriers, skips sloshing.
-                bool isLiquidCargo = contentType == ContentType.CargoOil || contentType == ContentType.ProductCargo || contentType == ContentType.LiquidCargo || contentType == ContentType.ChemicalCargo;
+                bool isLiquidCargo = contentType == ContentType.CargoOil || contentType == ContentType.ProductCargo || contentType == ContentType.Liquid_Cargo || contentType == ContentType.ChemicalCargo;
 
                 // Bulk and ore carriers are checked first, so a liquid cargo on those ships takes
                 // C1024 and never the oil tanker condition C32.
@@ -272,7 +270,7 @@ namespace Csrs.RuleEngine
                 {
                     sloshingCondition = EnumLoadingCondition.C32;
                 }
-                else if ((shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier) && (contentType == ContentType.BallastWater || contentType == ContentType.FreshWater))
+                else if ((shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier) && (contentType == ContentType.Ballast_Water || contentType == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.C512;
                 }
@@ -548,7 +546,7 @@ namespace Csrs.RuleEngine
                 //Able to check extra condition is available or not by generic property
                 if (AdditionalLoadCondCount > 0)
                 {
-                    if (compartment.CompartmentContentType.Value == ContentType.BallastWater || compartment.CompartmentContentType.Value == ContentType.FuelOil)
+                    if (compartment.CompartmentContentType.Value == ContentType.Ballast_Water || compartment.CompartmentContentType.Value == ContentType.FuelOil)
                         AddtionalDryBulkCargo();
 
                 }
@@ -737,7 +735,7 @@ namespace Csrs.RuleEngine
                             openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                             openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(openRatio.SloshingLength, "1-4-6/6.3.2", "");
                             openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(fslhAlt, "1-4-6/6.3.3", "");
-                            openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.L.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
+                            openRatio.LongitudinalSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.RuleLength.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
                         }
                         if (openRatio.TransverseSloshingPressureHighDensity.CalculationCheckPoints == null)
                         {
@@ -745,7 +743,7 @@ namespace Csrs.RuleEngine
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(openRatio.SloshingBreadth, "1-4-6/6.3.2", "");
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(fslhAlt, "1-4-6/6.3.3", "");
-                            openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.B.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
+                            openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.MouldedBreadth.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
                             openRatio.TransverseSloshingPressureHighDensity.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(openRatio.MetacentricHeight.GetModifiedValue(), "Metacentric height, GM", "m"), "1-4-3/2.1.1", "");
                         }
                     }
@@ -761,7 +759,7 @@ namespace Csrs.RuleEngine
                         pslModifiedHeight.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                         pslModifiedHeight.AddCalculationCheckPoint(openRatio.SloshingLength, "1-4-6/6.3.2", "");
                         pslModifiedHeight.AddCalculationCheckPoint(fslh, "1-4-6/6.3.3", "");
-                        pslModifiedHeight.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.L.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
+                        pslModifiedHeight.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.RuleLength.GetModifiedValue(), "Length of the ship, L", "m"), "1-1-4/Table 2", "");
                     }
 
                     if (openRatio.SloshingLength.CalculationCheckPoints == null)
@@ -808,7 +806,7 @@ namespace Csrs.RuleEngine
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(fslh, "1-4-6/6.3.3", "");
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(openRatio.SloshingBreadth, "1-4-6/6.4.2", "");
-                        openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.B.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
+                        openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(principleParticularsModel.MouldedBreadth.GetModifiedValue(), "breadth of the ship, B", "m"), "1-1-4/Table 2", "");
                         openRatio.TransverseSloshingPressure.AddCalculationCheckPoint(DataAttribute<double>.NewDataAttribute(openRatio.MetacentricHeight.GetModifiedValue(), "Metacentric height, GM", "m"), "1-4-3/2.1.1", "");
                     }
 

@@ -339,7 +339,7 @@ namespace Csrs.RuleEngine
 
             // FindAll returns an empty list, never null, when nothing matches, so the loop simply
             // adds nothing.
-            var lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.BilgeStrake);
+            var lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.Bilgestrake);
             this.Trace("Area of Bilge Strake", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             this.Trace("StrakeName\t\t\t\tArea", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             foreach (StrakeModel strake in lstAreaStrake)

@@ -1,6 +1,4 @@
-using Csrs.Common.Resources;
 using Csrs.DataModel.Entities;
-using Csrs.DataModel.Services;
 using System;
 using System.Linq;
 

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
 {
@@ -98,6 +99,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// True while the field is enabled for input (see IsApplicable).
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return IsApplicable; }
+        }
+
+        /// <summary>
         /// True when the attribute holds a value (see HasValue).
         /// </summary>
         public bool IsDefined()
@@ -147,6 +156,23 @@ namespace Csrs.Common.Base
         public void ClearError()
         {
             RemoveError();
+        }
+
+        public void ClearValidationError()
+        {
+            RemoveError();
+        }
+
+        /// <summary>
+        /// Runs the attribute's own rules on its value (as a change of the value does), its error
+        /// shown under displayName.
+        /// </summary>
+        public void DefaultValidate(string displayName)
+        {
+            if (_parent != null && !_parent._onSerializingorDeserializing && _propName != null)
+            {
+                ValidationService.ValidateResults(_parent, _propName, _value, displayName, this);
+            }
         }
 
         public void OnPropertyChanged(string propertyName)

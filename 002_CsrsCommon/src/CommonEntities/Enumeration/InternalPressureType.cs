@@ -39,6 +39,25 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SecondaryStaticAndDynamic,
         SecondaryStatic,
         StaticAndDynamic,
-        Static
+        Static,
+        // Members the rule engine uses.
+        BulkHead = 524,
+        BulkHead_withDynamicPressure = 525,
+        Fe = 526,
+        Fs = 527,
+        Ld = 528,
+        Ls = 529,
+        NULL = 530,
+        NoForce = 531,
+        P16_DryBulkCargoLoad = 532,
+        P1_UniformLoad = 533,
+        P256_SlammingLoad = 534,
+        P2_DynamicPressure = 535,
+        P32_DryBulkDeepTank = 536,
+        P4_TankTestingLoad = 537,
+        P512_DeepTank = 538,
+        P8_10131FwdAft = 539,
+        Sea = 540,
+        St = 541
     }
 }

@@ -27,9 +27,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CCarrier,
         /// <summary>
-        /// Other names the data-model entities compare the ship type with: a double hull oil
-        /// tanker is the DHOT of the rule engine; the other kinds are no project of this program.
-        /// Not offered in lists.
+        /// Other kinds of ship the data-model entities compare the ship type with; no project of
+        /// this program is one. Not offered in lists.
         /// </summary>
         [Localize("None")]
         SingleSkin,
@@ -47,6 +46,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Commercial,
         [Localize("None")]
         Naval,
+        [Localize("None")]
+        Standard,
+        [Localize("None")]
+        NULL,
         // Members the rule formulas use.
         [Localize("None")]
         Monohull,
@@ -86,6 +89,41 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OilTanker,
         [Localize("None")]
         OreCarrier,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        BULKCARRIERWITHHOPPERTANK = 35,
+        [Localize("None")]
+        BULKER = 36,
+        [Localize("None")]
+        Bulker = 37,
+        [Localize("None")]
+        CSR_BC = 38,
+        [Localize("None")]
+        CSR_OT = 39,
+        [Localize("None")]
+        Chemical = 40,
+        [Localize("None")]
+        CombinationCarrier = 41,
+        [Localize("None")]
+        Craft = 42,
+        [Localize("None")]
+        Floating_installation = 43,
+        [Localize("None")]
+        GeneralCargo = 44,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 45,
+        [Localize("None")]
+        LiquefiedGasCarrier = 46,
+        [Localize("None")]
+        MPP = 47,
+        [Localize("None")]
+        Mineral = 48,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 49,
+        [Localize("None")]
+        TANKER = 50,
+        [Localize("None")]
+        Tanker = 51,
         // Last, so that it takes no number from the members after it.
         DoubleHullOilTanker = DHOT
     }

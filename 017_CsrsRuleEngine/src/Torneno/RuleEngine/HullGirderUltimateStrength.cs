@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torneno.DataModel.Entities;
-using Torneno.DataModelModule;
-using Torneno.DataModelModule.Manager;
-using Torneno.Common.CommonEntities.Enumeration;
-using Torneno.Common.CustomExceptions;
-using Torneno.StiffenerLibrary.Entity;
-using Torneno.StiffenerLibrary.Helper;
-using DMA = Torneno.DataModelModule.Adapters;
-using Torneno.StiffenerLibrary.Helper.Entity;
+using Csrs.DataModel.Entities;
 
-namespace Torneno.RuleEngine
+namespace Csrs.RuleEngine
 {
     public partial class HullGirderUltimateStrength
     {    

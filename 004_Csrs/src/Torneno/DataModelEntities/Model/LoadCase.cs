@@ -80,6 +80,73 @@ namespace Csrs.DataModelEntities.Model
             }
         }
 
+        /// <summary>
+        /// The number of the load case (LoadCaseID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> Number
+        {
+            get { return LoadCaseID; }
+        }
+
+        /// <summary>
+        /// The case is in use: its pattern is defined (IsDefinedPattern); its SWBM/SWSF
+        /// adjustments are checked only then.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> Activated
+        {
+            get { return IsDefinedPattern; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsCopyLoadCaseEnabled
+        {
+            get { return IsDefinedPattern.Value; }
+        }
+
+        /// <summary>
+        /// Other names of the case's values, as the load case checks read them: its name (the
+        /// loading condition), its hold case (the EDW), its number (LoadCaseID), the bending moment
+        /// and shear force adjustments (SWBM, SWSF), and the analysis type of the load case control
+        /// that holds it.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> LoadCaseName
+        {
+            get { return LoadCondition; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> HoldCase
+        {
+            get { return EDW; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> HoldID
+        {
+            get { return LoadCaseID; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ClsSWBM BendingMomentOH
+        {
+            get { return SWBM; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ClsSWSF ShearForceOH
+        {
+            get { return SWSF; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<LDCSAnalysisType> AnalysisType
+        {
+            get { return (Parent as LoadCaseControlModel)?.AnalysisType ?? new DataAttribute<LDCSAnalysisType>(LDCSAnalysisType.None); }
+        }
+
         public DataAttribute<string> LoadPatternID
         {
             get
@@ -198,8 +265,8 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_SWBM = value;
-                // The changed object itself is passed here, not a property name string as the
-                // other setters pass.
+                // The adjustment checks its case through its parent.
+                SetParent(value);
                 OnPropertyChanged("SWBM");
             }
         }
@@ -213,6 +280,8 @@ namespace Csrs.DataModelEntities.Model
             set
             {
                 m_SWSF = value;
+                // The adjustment checks its case through its parent.
+                SetParent(value);
                 OnPropertyChanged("SWSF");
             }
         }
