@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Microsoft.Practices.Unity;
 
@@ -416,6 +417,22 @@ namespace Csrs.RuleEngine
 
         #region Methods
         /// <summary>
+        /// The principal particulars of the project the program holds (its Root).
+        /// </summary>
+        protected static PrincipleParticularsModel VesselInformation
+        {
+            get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel; }
+        }
+
+        /// <summary>
+        /// The bulkhead frame table of the project the program holds (its Root).
+        /// </summary>
+        private static BulkheadFrameTableModel BulkheadFrameTable
+        {
+            get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel; }
+        }
+
+        /// <summary>
         /// Clones the specified acceleration.
         /// </summary>
         /// <returns>instance of this object</returns>
@@ -424,7 +441,7 @@ namespace Csrs.RuleEngine
             // Resolves the new instance through the container so that registered overrides apply,
             // then gives it its own intermediate copy so the two objects never share the storage
             // all these properties delegate to.
-            Acceleration currentAcceleration = ContextRegistry.DependencyHandler.Resolve<Acceleration>(ContextRegistry.ApplicationContext.ResolverOverrides);
+            Acceleration currentAcceleration = UnityInitializer.Resolver.Resolve<Acceleration>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
 
             // This clones the fresh instance's intermediate data, not this one's; the values from
             // this instance are written field by field below.
@@ -479,10 +496,10 @@ namespace Csrs.RuleEngine
             // AccCOG gets a new point so that later writes to the copy's coordinates cannot reach
             // this instance's point.
             currentAcceleration.AccCOG = new Point3D();
-            currentAcceleration.AccCOG.X = new DataAttribute<double>(this.AccCOG.X.Value);
-            currentAcceleration.AccCOG.LongitudinalX = new DataAttribute<double>(this.AccCOG.LongitudinalX.Value);
-            currentAcceleration.AccCOG.Y = new DataAttribute<double>(this.AccCOG.Y.Value);
-            currentAcceleration.AccCOG.Z = new DataAttribute<double>(this.AccCOG.Z.Value);
+            currentAcceleration.AccCOG.X = new NDataAttribute<double>(this.AccCOG.X.Value);
+            currentAcceleration.AccCOG.X_AE = new NDataAttribute<double>(this.AccCOG.X_AE.Value);
+            currentAcceleration.AccCOG.Y = new NDataAttribute<double>(this.AccCOG.Y.Value);
+            currentAcceleration.AccCOG.Z = new NDataAttribute<double>(this.AccCOG.Z.Value);
 
             return currentAcceleration;
         }
@@ -501,35 +518,35 @@ namespace Csrs.RuleEngine
             this.FbkCalc();
             this.A0Calc();
 
-            this.FpsCalc(loadSet.LoadScenario.DesignLoadScenario);
-            this.FtCalc(loadSet.Tlc.Value);
+            this.FpsCalc(loadSet.LoadScenario.Value);
+            this.FtCalc(loadSet.Draught.Value);
 
-            this.PhiCalc(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
-            this.AccSurge_Asurge(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
-            this.AccSway_Asway(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
-            this.Heave_Aheave(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
+            this.PhiCalc(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
+            this.AccSurge_Asurge(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
+            this.AccSway_Asway(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
+            this.Heave_Aheave(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
 
             // FpRollAcc must be set before RollAngle_ThetaCalc and AccRoll_Aroll read it.
-            this.Fp_RollAcceleration(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
+            this.Fp_RollAcceleration(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
 
             // R must be set before LongAccPitch_Apitchx and TransAccRoll_Arolly, which measure
             // lever arms from it.
-            this.RCalc(loadSet.Tlc.Value);
+            this.RCalc(loadSet.Draught.Value);
             // The pitch period feeds CalcAccPitch_Apitch, so it has to run first.
             this.PitchPeriod_Tphi();
-            this.CalcAccPitch_Apitch(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
+            this.CalcAccPitch_Apitch(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
             // The compartment's centre of gravity enters only here and in the two roll components;
             // everything above it depends on the load set alone.
-            this.LongAccPitch_Apitchx(compartment.Cog);
-            this.VertAccPitch_Apitchz(compartment.Cog);
+            this.LongAccPitch_Apitchx(compartment.COG);
+            this.VertAccPitch_Apitchz(compartment.COG);
             // The roll period must exist before the roll angle and roll acceleration, which both
             // take Ttheta.Value.
-            this.RollPeroid_Ttheta(loadSet.Condition.LoadingCondition);
+            this.RollPeroid_Ttheta(loadSet.LoadCondition.Value);
             this.RollAngle_ThetaCalc();
-            this.AccRoll_Aroll(structureType.Assessment.AssessmentType, loadSet.LoadScenario.DesignLoadScenario);
+            this.AccRoll_Aroll(structureType.CurrentAssessment.Value, loadSet.LoadScenario.Value);
             // The roll components need Aroll from the previous line and R from RCalc.
-            this.TransAccRoll_Arolly(compartment.Cog);
-            this.VertAccRoll_Arollz(compartment.Cog);
+            this.TransAccRoll_Arolly(compartment.COG);
+            this.VertAccRoll_Arollz(compartment.COG);
 
         }
 
@@ -539,7 +556,7 @@ namespace Csrs.RuleEngine
         public double DraughtCalc(EnumLoadingCondition loadCondition, EnumLoadSetId loadSet, StrakeTypes strakeType, double tsc, double tbal, double tbal_h, double tbal_n)
         {
             // Read up front but used only for load set 13 on bulkhead strakes.
-            BulkheadFrameTableModel bulkheadFrameTable = ModelContainer.BulkheadFrameTable;
+            BulkheadFrameTableModel bulkheadFrameTable = BulkheadFrameTable;
             // Bulkhead strakes in load set 1 take a fixed fraction of the scantling draught, for
             // example 0.9 × 20 m = 18 m, and skip the general rule.
             if (strakeType == StrakeTypes.TransverseBulkhead || strakeType == StrakeTypes.LongitudinalBulkhead)
@@ -557,13 +574,13 @@ namespace Csrs.RuleEngine
             {
                 if (loadSet == EnumLoadSetId.LoadSet13)
                 {
-                    if (bulkheadFrameTable.SelectedFrame.FrameType == BHDFrameType.Horizontal || bulkheadFrameTable.SelectedFrame.FrameType == BHDFrameType.Combined)
+                    if (bulkheadFrameTable.BHDFrameType.Value == BHDFrameType.Horizontal || bulkheadFrameTable.BHDFrameType.Value == BHDFrameType.Combined)
                     {
                         return 0.25 * tsc;
                     }
 
                     // Any other frame type falls through to the general draught calculation below.
-                    if (bulkheadFrameTable.SelectedFrame.FrameType == BHDFrameType.Vertical)
+                    if (bulkheadFrameTable.BHDFrameType.Value == BHDFrameType.Vertical)
                     {
                         return 0.33 * tsc;
                     }
@@ -572,7 +589,7 @@ namespace Csrs.RuleEngine
 
             // Every case not handled above, including all non-bulkhead strakes, uses the shared
             // draught rule.
-            return Utility.CalculateDraught(loadCondition, loadSet, tsc, tbal, tbal_h, tbal_n);
+            return AccelerationFormula_Oct2011.GetDraught(loadCondition, loadSet, tsc, tbal, tbal_h, tbal_n);
         }
 
         /// <summary>
@@ -712,9 +729,9 @@ namespace Csrs.RuleEngine
             double result = 0;
             // Each factor's value comes from the factor table; the list checks below add Ft only
             // as a reference entry.
-            this.Cxg.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Cxg, frameDistaceX, this.Ft.Value, l));
-            this.Cxs.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Cxs, frameDistaceX, this.Ft.Value, l));
-            this.Cxp.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Cxp, frameDistaceX, this.Ft.Value, l));
+            this.Cxg.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Cxg, frameDistaceX, this.Ft.Value, l));
+            this.Cxs.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Cxs, frameDistaceX, this.Ft.Value, l));
+            this.Cxp.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Cxp, frameDistaceX, this.Ft.Value, l));
 
             // Cases outside a list keep the table factor with no Ft entry in its reference trail.
             if (lstCxg.Contains(loadCase))
@@ -733,8 +750,8 @@ namespace Csrs.RuleEngine
             }
             // Phi is stored in degrees, so it is converted to radians before it goes into the
             // combination.
-            result = Utility.AxCalculation(this.Cxg.Value, Utility.ConvertDegreeInRadians(this.Phi.Value), this.Cxs.Value, this.Asurge.Value, this.Cxp.Value, this.ApitchX.Value);
-            Logger.LogWriter("AX:" + result, EnumCategory.Logic, EnumPriority.Low);
+            result = AccelerationFormula_Oct2011.CalcLongAccAtPoint_Ax(this.Cxg.Value, CGD.ToRadians(this.Phi.Value), this.Cxs.Value, this.Asurge.Value, this.Cxp.Value, this.ApitchX.Value);
+            CsrsFrameworkHelper.Log("AX:" + result, EnumCategory.Logic, EnumPriority.Low);
             return result;
         }
 
@@ -747,9 +764,9 @@ namespace Csrs.RuleEngine
 
 
             double result = 0;
-            this.Cyg.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Cyg, frameDistaceX, this.Ft.Value, l));
-            this.Cys.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Cys, frameDistaceX, this.Ft.Value, l));
-            this.Cyr.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Cyr, frameDistaceX, this.Ft.Value, l));
+            this.Cyg.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Cyg, frameDistaceX, this.Ft.Value, l));
+            this.Cys.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Cys, frameDistaceX, this.Ft.Value, l));
+            this.Cyr.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Cyr, frameDistaceX, this.Ft.Value, l));
 
             if (lstCyg.Contains(loadCase))
             {
@@ -768,10 +785,10 @@ namespace Csrs.RuleEngine
 
             // Theta is stored in degrees and is converted to radians here, the same way Phi is in
             // Ax.
-            result = Utility.AyCalculation(this.Cyg.Value, Utility.ConvertDegreeInRadians(this.Theta.Value), this.Cys.Value, this.Asway.Value, this.Cyr.Value, this.ArollY.Value);
+            result = AccelerationFormula_Oct2011.CalcTransAccAtPoint_Ay(this.Cyg.Value, CGD.ToRadians(this.Theta.Value), this.Cys.Value, this.Asway.Value, this.Cyr.Value, this.ArollY.Value);
 
 
-            Logger.LogWriter("AY:" + result, EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log("AY:" + result, EnumCategory.Logic, EnumPriority.Low);
             return result;
         }
 
@@ -783,9 +800,9 @@ namespace Csrs.RuleEngine
         {
             double result = 0;
 
-            this.Czh.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Czh, frameDistaceX, this.Ft.Value, l));
-            this.Czr.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Czr, frameDistaceX, this.Ft.Value, l));
-            this.Czp.Update(lcf.GetLCF(assessment, loadCase, EnumLCF.Czp, frameDistaceX, this.Ft.Value, l));
+            this.Czh.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Czh, frameDistaceX, this.Ft.Value, l));
+            this.Czr.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Czr, frameDistaceX, this.Ft.Value, l));
+            this.Czp.Update(lcf.GetLCFValue(assessment, loadCase, EnumLCF.Czp, frameDistaceX, this.Ft.Value, l));
 
             if (lstCzh.Contains(loadCase))
             {
@@ -804,8 +821,8 @@ namespace Csrs.RuleEngine
 
 
 
-            result = Utility.AzCalculation(this.Czh.Value, this.Aheave.Value, this.Czr.Value, this.ArollZ.Value, this.Czp.Value, this.ApitchZ.Value);
-            Logger.LogWriter("AZ:" + result, EnumCategory.Logic, EnumPriority.Low);
+            result = AccelerationFormula_Oct2011.CalcVertAccAtPoint_Az(this.Czh.Value, this.Aheave.Value, this.Czr.Value, this.ArollZ.Value, this.Czp.Value, this.ApitchZ.Value);
+            CsrsFrameworkHelper.Log("AZ:" + result, EnumCategory.Logic, EnumPriority.Low);
             return result;
         }
 
@@ -815,8 +832,8 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void EnvLongAcc_Axenv()
         {
-            this.AxEnv.Update(Utility.AccEnvelopeX(this.Asurge.Value, ModelContainer.VesselInformation.RuleLength.Value, this.Phi.Value, this.ApitchX.Value));
-            Logger.LogWriter("AxEnvelope:" + this.AxEnv.Value, EnumCategory.Logic, EnumPriority.Low);
+            this.AxEnv.Update(AccelerationFormula_Oct2011.CalcEnvLongAcc_Axenv(this.Asurge.Value, VesselInformation.RuleLength.Value, this.Phi.Value, this.ApitchX.Value));
+            CsrsFrameworkHelper.Log("AxEnvelope:" + this.AxEnv.Value, EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -825,8 +842,8 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void EnvTransAcc_Ayenv()
         {
-            this.AyEnv.Update(Utility.AccEnvelopeY(this.Asway.Value, this.Theta.Value, this.ArollY.Value));
-            Logger.LogWriter("AyEnvelope:" + this.AyEnv.Value, EnumCategory.Logic, EnumPriority.Low);
+            this.AyEnv.Update(AccelerationFormula_Oct2011.CalcEnvTransAcc_Ayenv(this.Asway.Value, this.Theta.Value, this.ArollY.Value));
+            CsrsFrameworkHelper.Log("AyEnvelope:" + this.AyEnv.Value, EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -835,8 +852,8 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void EnvVertAcc_Azenv()
         {
-            this.AzEnv.Update(Utility.AccEnvelopeZ(this.Aheave.Value, ModelContainer.VesselInformation.RuleLength.Value, this.ApitchZ.Value, this.ArollZ.Value));
-            Logger.LogWriter("AzEnvelope:" + this.AzEnv.Value, EnumCategory.Logic, EnumPriority.Low);
+            this.AzEnv.Update(AccelerationFormula_Oct2011.CalcEnvVertAcc_Azenv(this.Aheave.Value, VesselInformation.RuleLength.Value, this.ApitchZ.Value, this.ArollZ.Value));
+            CsrsFrameworkHelper.Log("AzEnvelope:" + this.AzEnv.Value, EnumCategory.Logic, EnumPriority.Low);
         }
         #region Load set dependent calculation method
 
@@ -846,21 +863,21 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void A0Calc()
         {
-            PrincipleParticularsModel vesselInformation = ModelContainer.VesselInformation;
+            PrincipleParticularsModel vesselInformation = VesselInformation;
 
             // A0 depends only on vessel particulars, so recomputing it for each load set gives the
             // same value.
-            this.A0.Update(FpSlammingEquations.A0Calc(vesselInformation.RuleLength.Value, vesselInformation.LoadingLBPBlockCoeffficient.Value));
+            this.A0.Update(AccelerationFormula_Oct2011.CalcAccparameter_A0(vesselInformation.RuleLength.Value, vesselInformation.BlockCoeff.Value));
             // References are attached only the first time, while the section list is still null;
             // later calls change the value and keep the existing trail.
             if (this.A0.RuleReferenceSection == null)
             {
-                this.A0.Update(vesselInformation.LoadingLBPBlockCoeffficient, "1-1-4/Table 2", "");
+                this.A0.Update(vesselInformation.BlockCoeff, "1-1-4/Table 2", "");
                 this.A0.Update(vesselInformation.RuleLength, "1-1-4/Table 2", "");
             }
 
-            Logger.LogWriter(String.Format("A0 Calculation-> RuleLength:{0}, BlockCoefficient:{1}, A0:{2}",
-               vesselInformation.RuleLength.Value, vesselInformation.LoadingLBPBlockCoeffficient.Value, this.A0.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(String.Format("A0 Calculation-> RuleLength:{0}, BlockCoefficient:{1}, A0:{2}",
+               vesselInformation.RuleLength.Value, vesselInformation.BlockCoeff.Value, this.A0.Value), EnumCategory.Logic, EnumPriority.Low);
 
         }
 
@@ -871,7 +888,7 @@ namespace Csrs.RuleEngine
         {
             // Written through CurrentAcceleration directly, which is the same storage the Fbk
             // property uses.
-            this.CurrentAcceleration.Fbk.Update(FbkCalculator.Calc(ModelContainer.VesselInformation.FbkConstant.Value));
+            this.CurrentAcceleration.Fbk.Update(AccelerationFormula_Oct2011.CalcFbk(VesselInformation.BilgeKeel.Value));
         }
 
         /// <summary>
@@ -880,8 +897,8 @@ namespace Csrs.RuleEngine
         /// <param name="loadScenario"></param>
         public void FpsCalc(EnumDesignLoadScenario loadScenario)
         {
-            this.CurrentAcceleration.Fps.Update(FpSlammingEquations.FpsValue(loadScenario));
-            Logger.LogWriter(String.Format("\r\nFps Calculation-> LoadScenario:{0}, Fps:{1}", loadScenario, this.CurrentAcceleration.Fps.Value), EnumCategory.Logic, EnumPriority.Low);
+            this.CurrentAcceleration.Fps.Update(AccelerationFormula_Oct2011.CalcFps(loadScenario));
+            CsrsFrameworkHelper.Log(String.Format("\r\nFps Calculation-> LoadScenario:{0}, Fps:{1}", loadScenario, this.CurrentAcceleration.Fps.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -893,19 +910,19 @@ namespace Csrs.RuleEngine
         {
             // The pitch angle coefficient has to be computed first because PhiValue takes it as an
             // input.
-            this.FpPitchAngle.Update(FpSlammingEquations.FpPitchAngleValue(assessment, loadscenario,
-                    ModelContainer.VesselInformation.RuleLength.Value, this.Ft.Value));
-            this.Phi.Update(FpSlammingEquations.PhiValue(assessment, loadscenario, ModelContainer.VesselInformation.RuleLength.Value, this.Ft.Value, this.FpPitchAngle.Value));
+            this.FpPitchAngle.Update(AccelerationFormula_Oct2011.Fp_PitchMotion(assessment, loadscenario,
+                    VesselInformation.RuleLength.Value, this.Ft.Value));
+            this.Phi.Update(AccelerationFormula_Oct2011.CalcPitchAngle_Phi(assessment, loadscenario, VesselInformation.RuleLength.Value, this.Ft.Value, this.FpPitchAngle.Value));
 
             // The gravity entry records the constant 9.81 m/s2 as an input in the reference trail;
             // it is not passed to the calculation here.
             if (this.Phi.RuleReferenceSection == null)
             {
                 this.Phi.Update(this.FpPitchAngle, "1-4-3/ 2.1.2", "");
-                this.Phi.Update(ModelContainer.VesselInformation.RuleLength, "1-1-4/Table 2", "");
+                this.Phi.Update(VesselInformation.RuleLength, "1-1-4/Table 2", "");
                 this.Phi.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
             }
-            Logger.LogWriter(String.Format("\r\nPhi Calculation-> AssessmentType:{0}, DesignLoadScenario:{1}, Phi:{2}", assessment, loadscenario, this.Phi.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(String.Format("\r\nPhi Calculation-> AssessmentType:{0}, DesignLoadScenario:{1}, Phi:{2}", assessment, loadscenario, this.Phi.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -917,7 +934,7 @@ namespace Csrs.RuleEngine
         {
             // Receives the surge coefficient as an out value alongside the acceleration.
             double Acc = 0;
-            this.Asurge.Update(FpSlammingEquations.SurgeAccValue(assessment, loadscenario, ModelContainer.VesselInformation.RuleLength.Value,
+            this.Asurge.Update(AccelerationFormula_Oct2011.CalcAccSurge_Asurge(assessment, loadscenario, VesselInformation.RuleLength.Value,
                 this.A0.Value, this.Ft.Value, out Acc));
 
             // On the first call the reference entry points to FpSurgeAcceleration before that
@@ -930,8 +947,8 @@ namespace Csrs.RuleEngine
             }
 
             this.FpSurgeAcceleration.Update(Acc);
-            Logger.LogWriter(string.Format("\r\nSurge Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asurge:{5}",
-                assessment, loadscenario, ModelContainer.VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Asurge.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nSurge Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asurge:{5}",
+                assessment, loadscenario, VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Asurge.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -944,7 +961,7 @@ namespace Csrs.RuleEngine
             double Acc = 0;
             // Sway is scaled with moulded breadth rather than rule length, although the log line
             // below prints rule length.
-            this.Asway.Update(FpSlammingEquations.SwayAccValue(assessment, loadscenario, ModelContainer.VesselInformation.MouldedBreadth.Value,
+            this.Asway.Update(AccelerationFormula_Oct2011.CalcAccSway_Asway(assessment, loadscenario, VesselInformation.MouldedBreadth.Value,
                 this.A0.Value, this.Ft.Value, out Acc));
             this.FpSwayAcceleration.Update(Acc);
             if (this.Asway.RuleReferenceSection == null)
@@ -953,8 +970,8 @@ namespace Csrs.RuleEngine
                 this.Asway.Update(this.A0, "1-4-3/Symbols", "");
                 this.Asway.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", "");
             }
-            Logger.LogWriter(string.Format("\r\nSway Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asway:{5}",
-                assessment, loadscenario, ModelContainer.VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Asway.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nSway Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asway:{5}",
+                assessment, loadscenario, VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Asway.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -967,7 +984,7 @@ namespace Csrs.RuleEngine
             // The heave coefficient comes back as an out value and is stored before the references
             // are attached.
             double Acc = 0;
-            this.Aheave.Update(FpSlammingEquations.HeaveAccValue(assessment, loadscenario, ModelContainer.VesselInformation.RuleLength.Value,
+            this.Aheave.Update(AccelerationFormula_Oct2011.CalcAccHeave_Aheave(assessment, loadscenario, VesselInformation.RuleLength.Value,
                 this.A0.Value, this.Ft.Value, out Acc));
             this.FpHeaveAcceleration.Update(Acc);
             if (this.Aheave.RuleReferenceSection == null)
@@ -976,8 +993,8 @@ namespace Csrs.RuleEngine
                 this.Aheave.Update(this.A0, "1-4-3/Symbols", "");
                 this.Aheave.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
             }
-            Logger.LogWriter(string.Format("\r\nHeave Acceleration->AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Aheave:{5}",
-                      assessment, loadscenario, ModelContainer.VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Aheave.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nHeave Acceleration->AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Aheave:{5}",
+                      assessment, loadscenario, VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Aheave.Value), EnumCategory.Logic, EnumPriority.Low);
 
         }
 
@@ -989,7 +1006,7 @@ namespace Csrs.RuleEngine
         {
             // Ft is the ratio of load condition draught to scantling draught; for example 15 m /
             // 20 m gives 0.75.
-            this.Ft.Update(FpSlammingEquations.Ft(tlc, ModelContainer.VesselInformation.DraughtScantling.Value));
+            this.Ft.Update(AccelerationFormula_Oct2011.CalcFt(tlc, VesselInformation.ScantlingDraught.Value));
             // Unlike most attributes here, the trail is cleared and rebuilt on every call because
             // TLC changes from one load set to the next.
             if (this.Ft.RuleReferenceSection != null)
@@ -1000,9 +1017,9 @@ namespace Csrs.RuleEngine
             }
 
             this.Ft.Update(new DataAttribute<double>(tlc, "Midship draught for loading condition, TLC", "m"), "1-1-4/Table 2", "");
-            this.Ft.Update(ModelContainer.VesselInformation.DraughtScantling, "1-1-4/Table 2", "");
-            Logger.LogWriter(string.Format("\r\nFt Calculation-> Tlc:{0}, Scantling Draught:{1}, Ft:{2}",
-                tlc, ModelContainer.VesselInformation.DraughtScantling.Value, this.Ft.Value), EnumCategory.Logic, EnumPriority.Low);
+            this.Ft.Update(VesselInformation.ScantlingDraught, "1-1-4/Table 2", "");
+            CsrsFrameworkHelper.Log(string.Format("\r\nFt Calculation-> Tlc:{0}, Scantling Draught:{1}, Ft:{2}",
+                tlc, VesselInformation.ScantlingDraught.Value, this.Ft.Value), EnumCategory.Logic, EnumPriority.Low);
 
         }
 
@@ -1015,8 +1032,8 @@ namespace Csrs.RuleEngine
         {
             // The roll coefficient depends on the scenario, Ft and moulded breadth; the roll angle
             // and roll acceleration both reuse it.
-            this.FpRollAcc.Update(FpSlammingEquations.CalculateFp(assessmentType, this.Ft.Value,
-                loadScenario, ModelContainer.VesselInformation.MouldedBreadth.Value));
+            this.FpRollAcc.Update(AccelerationFormula_Oct2011.Fp_RollAcceleration(assessmentType, this.Ft.Value,
+                loadScenario, VesselInformation.MouldedBreadth.Value));
         }
 
         /// <summary>
@@ -1027,7 +1044,7 @@ namespace Csrs.RuleEngine
         {
             // R depends on moulded depth and the current draught, so its trail is rebuilt on each
             // call in the same way as Ft's.
-            this.R.Update(Utility.CalculateR(ModelContainer.VesselInformation.MouldedDepth.Value, tlc));
+            this.R.Update(AccelerationFormula_Oct2011.CalcR(VesselInformation.MouldedDepth.Value, tlc));
             if (this.R.RuleReferenceSection != null)
             {
 
@@ -1036,9 +1053,9 @@ namespace Csrs.RuleEngine
             }
 
             this.R.Update(new DataAttribute<double>(tlc, "Midship draught at considered loading condition,Tlc", "m"), "1-4-3/Symbols", "");
-            this.R.Update(new DataAttribute<double>(ModelContainer.VesselInformation.MouldedDepth.Value, "Moulded depth of ship", "m"), "1-4-3/Symbols", "");
-            Logger.LogWriter(string.Format("\r\nVertical coordinate of the ship rotation centre-> Moulded Depth:{0}, tlc:{1}, R:{2}",
-                ModelContainer.VesselInformation.MouldedDepth.Value, tlc, this.R.Value), EnumCategory.Logic, EnumPriority.Low);
+            this.R.Update(new DataAttribute<double>(VesselInformation.MouldedDepth.Value, "Moulded depth of ship", "m"), "1-4-3/Symbols", "");
+            CsrsFrameworkHelper.Log(string.Format("\r\nVertical coordinate of the ship rotation centre-> Moulded Depth:{0}, tlc:{1}, R:{2}",
+                VesselInformation.MouldedDepth.Value, tlc, this.R.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -1049,7 +1066,7 @@ namespace Csrs.RuleEngine
             double Lamdaphi = 0;
             // The pitch wavelength comes back through an out value and is stored in LamdaPhi so
             // that it can appear as a reference entry.
-            this.Tphi.Update(Utility.CalculateTphi(this.Ft.Value, ModelContainer.VesselInformation.RuleLength.Value, out Lamdaphi));
+            this.Tphi.Update(AccelerationFormula_Oct2011.CalcPitchPeriod_Tphi(this.Ft.Value, VesselInformation.RuleLength.Value, out Lamdaphi));
             this.LamdaPhi.Update(Lamdaphi);
             if (this.Tphi.RuleReferenceSection == null)
             {
@@ -1058,10 +1075,10 @@ namespace Csrs.RuleEngine
                 // derivation under Tphi.
                 this.Tphi.Update(this.LamdaPhi, "1-4-3/2.1.2", "");
                 this.LamdaPhi.Update(this.Ft, "1-4-3/Symbols", "");
-                this.LamdaPhi.Update(ModelContainer.VesselInformation.RuleLength, "1-1-4/Table 2", "");
+                this.LamdaPhi.Update(VesselInformation.RuleLength, "1-1-4/Table 2", "");
             }
-            Logger.LogWriter(string.Format("\r\nPitch Period-> RuleLength:{0}, Ft:{1}, Tphi:{2}",
-                ModelContainer.VesselInformation.RuleLength.Value, this.Ft.Value, this.Tphi.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nPitch Period-> RuleLength:{0}, Ft:{1}, Tphi:{2}",
+                VesselInformation.RuleLength.Value, this.Ft.Value, this.Tphi.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -1075,7 +1092,7 @@ namespace Csrs.RuleEngine
             double fpPitchAcceleration = 0;
             // Returns the pitch acceleration and also gives back aPhi and the pitch coefficient
             // through out values; both are stored below for reporting.
-            this.Apitch.Update(FpSlammingEquations.PitchAccValue(assessmentType, loadScenario, ModelContainer.VesselInformation.RuleLength.Value,
+            this.Apitch.Update(AccelerationFormula_Oct2011.CalcAccPitch_Apitch(assessmentType, loadScenario, VesselInformation.RuleLength.Value,
                 this.Tphi.Value, this.Ft.Value, out aPhi, out fpPitchAcceleration));
 
             this.APhi.Update(aPhi);
@@ -1085,14 +1102,14 @@ namespace Csrs.RuleEngine
             {
                 this.Apitch.Update(this.FpPitchAcceleration, "1-4-3/Symbols", "");
                 this.Apitch.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
-                this.Apitch.Update(ModelContainer.VesselInformation.RuleLength, "1-1-4/Table 2", "");
+                this.Apitch.Update(VesselInformation.RuleLength, "1-1-4/Table 2", "");
                 this.Apitch.Update(this.Phi, "1-4-3/2.1.2", "");
                 this.Apitch.Update(this.Tphi, "1-4-3/2.1.2", "");
             }
 
             // The value logged as Phi is Tphi.Value.
-            Logger.LogWriter(string.Format("\r\nPitch Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, Phi:{3}, Ft:{4}, Apitch:{5}",
-                assessmentType, loadScenario, ModelContainer.VesselInformation.RuleLength.Value, this.Tphi.Value, this.Ft.Value, this.Apitch.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nPitch Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, Phi:{3}, Ft:{4}, Apitch:{5}",
+                assessmentType, loadScenario, VesselInformation.RuleLength.Value, this.Tphi.Value, this.Ft.Value, this.Apitch.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -1102,8 +1119,8 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void LongAccPitch_Apitchx(Point3D cog)
         {
-            this.ApitchX.Update(Utility.CalculateApitchx(this.Apitch.Value, cog.Z.Value, this.R.Value));
-            Logger.LogWriter(string.Format("\r\nLongitudinal Pitch Acceleration-> cogz:{0}, R:{1}, Apitch:{2}, ApitchX:{3}",
+            this.ApitchX.Update(AccelerationFormula_Oct2011.CalcLongAccPitch_Apitchx(this.Apitch.Value, cog.Z.Value, this.R.Value));
+            CsrsFrameworkHelper.Log(string.Format("\r\nLongitudinal Pitch Acceleration-> cogz:{0}, R:{1}, Apitch:{2}, ApitchX:{3}",
                 cog.Z.Value, this.R.Value, this.Apitch.Value, this.ApitchX.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
@@ -1113,9 +1130,9 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void VertAccPitch_Apitchz(Point3D cog)
         {
-            this.ApitchZ.Update(Utility.CalculateApitchz(this.Apitch.Value, cog.LongitudinalX.Value, ModelContainer.VesselInformation.RuleLength.Value));
-            Logger.LogWriter(string.Format("\r\nVertical Acceleration Pitch-> cogx:{0}, R:{1}, Apitch:{2}, ApitchZ:{3}", cog.LongitudinalX.Value,
-                ModelContainer.VesselInformation.RuleLength.Value, this.Apitch.Value, this.ApitchZ.Value), EnumCategory.Logic, EnumPriority.Low);
+            this.ApitchZ.Update(AccelerationFormula_Oct2011.CalcVertAccPitch_Apitchz(this.Apitch.Value, cog.X_AE.Value, VesselInformation.RuleLength.Value));
+            CsrsFrameworkHelper.Log(string.Format("\r\nVertical Acceleration Pitch-> cogx:{0}, R:{1}, Apitch:{2}, ApitchZ:{3}", cog.X_AE.Value,
+                VesselInformation.RuleLength.Value, this.Apitch.Value, this.ApitchZ.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -1128,8 +1145,8 @@ namespace Csrs.RuleEngine
             double metacentricHeight = 0;
             // The roll factor comes from the application context, not the vessel data; the radius
             // of gyration and GM are returned as out values.
-            this.Ttheta.Update(Utility.CalculateTtheta(loadCondition, ContextRegistry.ApplicationContext.RollFactor,
-                ModelContainer.VesselInformation.MouldedBreadth.Value, out rollRadius, out metacentricHeight));
+            this.Ttheta.Update(AccelerationFormula_Oct2011.CalcRollPeroid_Ttheta(loadCondition, Csrs.Common.AppContext.Instance.RuleEngineShipType,
+                VesselInformation.MouldedBreadth.Value, out rollRadius, out metacentricHeight));
 
             this.Kr.Update(rollRadius);
             this.Gm.Update(metacentricHeight);
@@ -1141,18 +1158,18 @@ namespace Csrs.RuleEngine
                 // existing trail is not duplicated.
                 if (this.Kr.RuleReferenceSection == null)
                 {
-                    this.Kr.Update(new DataAttribute<double>(ModelContainer.VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
+                    this.Kr.Update(new DataAttribute<double>(VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
                 }
                 if (this.Gm.RuleReferenceSection == null)
                 {
-                    this.Gm.Update(new DataAttribute<double>(ModelContainer.VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
+                    this.Gm.Update(new DataAttribute<double>(VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
                 }
                 this.Ttheta.Update(this.Kr, "1-4-3/2.1.1", "");
                 this.Ttheta.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 this.Ttheta.Update(this.Gm, "1-4-3/2.1.1", "");
             }
-            Logger.LogWriter(string.Format("\r\nRoll Period Ttheta Acc-> Loading Condition:{0}, Moulded Breadth:{1}, Ttheta:{2}",
-                loadCondition, ModelContainer.VesselInformation.MouldedBreadth.Value, this.Ttheta.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nRoll Period Ttheta Acc-> Loading Condition:{0}, Moulded Breadth:{1}, Ttheta:{2}",
+                loadCondition, VesselInformation.MouldedBreadth.Value, this.Ttheta.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -1162,8 +1179,8 @@ namespace Csrs.RuleEngine
         {
             // The roll angle needs Ttheta, FpRollAcc and Fbk, which must all be computed before
             // this call.
-            this.Theta.Update(Utility.CalculateThetaValue(this.Ttheta.Value, this.FpRollAcc.Value,
-                this.Fbk.Value, ModelContainer.VesselInformation.MouldedBreadth.Value));
+            this.Theta.Update(AccelerationFormula_Oct2011.CalcRollAngle_Theta(this.Ttheta.Value, this.FpRollAcc.Value,
+                this.Fbk.Value, VesselInformation.MouldedBreadth.Value));
 
             if (this.Theta.RuleReferenceSection == null)
             {
@@ -1172,10 +1189,10 @@ namespace Csrs.RuleEngine
                 // follow later updates of FpRollAcc.
                 this.Theta.Update(new DataAttribute<double>(this.FpRollAcc.Value, "Coefficient, fps", "-"), "1-4-3/ 2.1.1", "");
                 this.Theta.Update(this.Fbk, "1-4-3/2.1.1", "");
-                this.Theta.Update(new DataAttribute<double>(ModelContainer.VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
+                this.Theta.Update(new DataAttribute<double>(VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
             }
-            Logger.LogWriter(string.Format("\r\nRoll Angle theta Acc-> tTheta:{0}, fp:{1}, fbk:{2}, b:{3}", this.Ttheta.Value,
-                this.FpRollAcc.Value, this.Fbk.Value, ModelContainer.VesselInformation.MouldedBreadth.Value), EnumCategory.Logic, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\nRoll Angle theta Acc-> tTheta:{0}, fp:{1}, fbk:{2}, b:{3}", this.Ttheta.Value,
+                this.FpRollAcc.Value, this.Fbk.Value, VesselInformation.MouldedBreadth.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
         /// <summary>
@@ -1188,9 +1205,9 @@ namespace Csrs.RuleEngine
             // The roll angle is computed again with the coefficient fixed at 1, giving the
             // unscaled angle that RollAccValue takes separately from FpRollAcc.
             double fg = 1;
-            double AccRoll = Utility.CalculateThetaValue(this.Ttheta.Value, fg, this.Fbk.Value, ModelContainer.VesselInformation.MouldedBreadth.Value);
-            this.Aroll.Update(FpSlammingEquations.RollAccValue(assessmentType, loadScenario, this.Ttheta.Value, AccRoll,
-                this.Fbk.Value, this.FpRollAcc.Value, ModelContainer.VesselInformation.MouldedBreadth.Value, this.Ft.Value));
+            double AccRoll = AccelerationFormula_Oct2011.CalcRollAngle_Theta(this.Ttheta.Value, fg, this.Fbk.Value, VesselInformation.MouldedBreadth.Value);
+            this.Aroll.Update(AccelerationFormula_Oct2011.CalcAccRoll_Aroll(assessmentType, loadScenario, this.Ttheta.Value, AccRoll,
+                this.Fbk.Value, this.FpRollAcc.Value, VesselInformation.MouldedBreadth.Value, this.Ft.Value));
 
             if (this.Aroll.RuleReferenceSection == null)
             {
@@ -1204,9 +1221,9 @@ namespace Csrs.RuleEngine
                 this.Aroll.Update(this.Ttheta, "1-4-3/2.1.1", "");
             }
 
-            Logger.LogWriter(string.Format("\r\nRoll Acceleration-> AssessmentType:{0}, LoadScenario:{1}, Ttheta:{2}, Fbk:{3}, MouldedBreadth:{4}," +
+            CsrsFrameworkHelper.Log(string.Format("\r\nRoll Acceleration-> AssessmentType:{0}, LoadScenario:{1}, Ttheta:{2}, Fbk:{3}, MouldedBreadth:{4}," +
                 " Ft:{5}, AccRoll:{6}, Theta:{7}, FpRollAcc:{8}", assessmentType, loadScenario, this.Ttheta.Value, this.Fbk.Value,
-                ModelContainer.VesselInformation.MouldedBreadth.Value, this.Ft.Value, this.Aroll.Value,
+                VesselInformation.MouldedBreadth.Value, this.Ft.Value, this.Aroll.Value,
                 this.Theta.Value, this.FpRollAcc.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
@@ -1216,9 +1233,9 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void TransAccRoll_Arolly(Point3D cog)
         {
-            this.ArollY.Update(Utility.CalculateArollY(this.Aroll.Value, cog.Z.Value, this.R.Value));
+            this.ArollY.Update(AccelerationFormula_Oct2011.CalcTransAccRoll_Arolly(this.Aroll.Value, cog.Z.Value, this.R.Value));
 
-            Logger.LogWriter(string.Format("\r\nTransverse acceleration Roll-> Aroll:{0}, Cogz:{1}, R:{2}, ArollY:{3}", this.Aroll.Value,
+            CsrsFrameworkHelper.Log(string.Format("\r\nTransverse acceleration Roll-> Aroll:{0}, Cogz:{1}, R:{2}, ArollY:{3}", this.Aroll.Value,
                 cog.Z.Value, this.R.Value, this.ArollY.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 
@@ -1228,9 +1245,9 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void VertAccRoll_Arollz(Point3D cog)
         {
-            this.ArollZ.Update(Utility.CalculateArollZ(this.Aroll.Value, cog.Y.Value));
+            this.ArollZ.Update(AccelerationFormula_Oct2011.CalcVertAccRoll_Arollz(this.Aroll.Value, cog.Y.Value));
 
-            Logger.LogWriter(string.Format("\r\nVertical acceleration Roll-> Aroll:{0}, Cogy:{1}, ArollZ:{2}", this.Aroll.Value,
+            CsrsFrameworkHelper.Log(string.Format("\r\nVertical acceleration Roll-> Aroll:{0}, Cogy:{1}, ArollZ:{2}", this.Aroll.Value,
                 cog.Y.Value, this.ArollZ.Value), EnumCategory.Logic, EnumPriority.Low);
         }
 

@@ -2,6 +2,7 @@ using System;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
+using Csrs.Common.Base;
 using Csrs.DataModelModule;
 
 namespace Csrs.RuleEngine
@@ -19,30 +20,30 @@ namespace Csrs.RuleEngine
         {
             // Roll acceleration depends on Ft, so Ft must already be set for this assessment and
             // scenario before this runs.
-            GetAroll().Value = CommonCalc.RollAcceleration(assessmentType, GetFt().Value, loadScenario, ModelData.GetRules().ShipLength.Value);
+            Aroll.Value = AccelerationFormula_Apr2013.Fp_RollAcceleration(assessmentType, Ft.Value, loadScenario, VesselInformation.LengthBetweenPerpendiculars.Value);
         }
         //Calculates the value of φ as per Sct 1-4-3/2.1.2
         public override void PhiCalc(AssessmentType assessment, EnumDesignLoadScenario loadscenario)
         {
             // The roll angle must be stored before Phi is computed because the next line reads it
-            // back through GetRollAngle().Value.
-            GetRollAngle().Value = CommonCalc.RollAngle(assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetFt().Value);
-            GetPhil().Value = CommonCalc.Phi(assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetFt().Value, GetRollAngle().Value);
+            // back through FpPitchAngle.Value.
+            FpPitchAngle.Value = AccelerationFormula_Apr2013.Fp_PitchMotion(assessment, loadscenario, VesselInformation.RuleLength.Value, Ft.Value);
+            Phi.Value = AccelerationFormula_Apr2013.CalcPitchAngle_Phi(assessment, loadscenario, VesselInformation.RuleLength.Value, Ft.Value, FpPitchAngle.Value);
 
             // Calculation steps are attached only while the list is still null, so a repeated call
             // for another assessment or scenario updates Value but keeps the first set of steps
             // instead of duplicating them.
-            if (GetPhil().CalculationSteps == null)
+            if (Phi.Formula == null)
             {
-                GetPhil().AddCalculationStep(GetRollAngle(), "1-4-3/2.1.2", String.Empty);
-                GetPhil().AddCalculationStep(ModelData.GetRules().RuleLength, "1-1-4/Table 2", String.Empty);
+                Phi.AddInput(FpPitchAngle, "1-4-3/2.1.2", String.Empty);
+                Phi.AddInput(VesselInformation.RuleLength, "1-1-4/Table 2", String.Empty);
                 // Gravity is recorded as a fixed 9.81 m/s2 for the calculation trace only; the
                 // helper calls do not take it as an input.
-                GetPhil().AddCalculationStep(new CalculationParameter(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
+                Phi.AddInput(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
             }
             // Each calculation is logged with its assessment type and scenario so results for
             // different scenarios can be told apart in the log.
-            ModelerLogger.WriteLog(string.Format("\r\nPhi Calculation-> AssessmentType:{0}, DesignLoadScenario:{1}, Phi:{2}", assessment, loadscenario, GetPhil().Value), EnumCategory.Info, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nPhi Calculation-> AssessmentType:{0}, DesignLoadScenario:{1}, Phi:{2}", assessment, loadscenario, Phi.Value), EnumCategory.Info, EnumPriority.Normal);
         }
         //The peak surge acceleration ASURGE (positive forward), in m/s2, is to be taken
         //as the greater of:
@@ -53,17 +54,17 @@ namespace Csrs.RuleEngine
             double surgeFactor = 0.0;
             // Surge uses RuleLength while roll and sway use ShipLength; keep each length as passed
             // since the helper formulas differ per component.
-            GetAsurge().Value = CommonCalc.SurgeAcceleration(assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetA0().Value, GetFt().Value, out surgeFactor);
-            if (GetAsurge().CalculationSteps == null)
+            Asurge.Value = AccelerationFormula_Apr2013.CalcAccSurge_Asurge(assessment, loadscenario, VesselInformation.RuleLength.Value, A0.Value, Ft.Value, out surgeFactor);
+            if (Asurge.Formula == null)
             {
-                GetAsurge().AddCalculationStep(GetSurgeFactor(), "1-4-3/Symbols", String.Empty);
-                GetAsurge().AddCalculationStep(new CalculationParameter(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
-                GetAsurge().AddCalculationStep(GetA0(), "1-4-3/Symbols", String.Empty);
+                Asurge.AddInput(FpSurgeAcceleration, "1-4-3/Symbols", String.Empty);
+                Asurge.AddInput(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
+                Asurge.AddInput(A0, "1-4-3/Symbols", String.Empty);
             }
             // The surge factor is written after the steps are attached, so on the first call the
             // step refers to the same parameter object that receives the new factor here.
-            GetSurgeFactor().Value = surgeFactor;
-            ModelerLogger.WriteLog(string.Format("\r\nSurge Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asurge:{5}", assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetA0().Value, GetFt().Value, GetAsurge().Value), EnumCategory.Info, EnumPriority.Normal);
+            FpSurgeAcceleration.Value = surgeFactor;
+            CsrsFrameworkHelper.Log(string.Format("\r\nSurge Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asurge:{5}", assessment, loadscenario, VesselInformation.RuleLength.Value, A0.Value, Ft.Value, Asurge.Value), EnumCategory.Info, EnumPriority.Normal);
         }
         //The peak sway acceleration Asway (positive to port), in m/s2, is to be taken as the
         //greater of:
@@ -74,15 +75,15 @@ namespace Csrs.RuleEngine
             double swayFactor = 0.0;
             // The log line below prints RuleLength although this call is given ShipLength, so the
             // logged length may not be the one used.
-            GetAsway().Value = CommonCalc.SwayAcceleration(assessment, loadscenario, ModelData.GetRules().ShipLength.Value, GetA0().Value, GetFt().Value, out swayFactor);
-            GetSwayFactor().Value = swayFactor;
-            if (GetAsway().CalculationSteps == null)
+            Asway.Value = AccelerationFormula_Apr2013.CalcAccSway_Asway(assessment, loadscenario, VesselInformation.LengthBetweenPerpendiculars.Value, A0.Value, Ft.Value, out swayFactor);
+            FpSwayAcceleration.Value = swayFactor;
+            if (Asway.Formula == null)
             {
-                GetAsway().AddCalculationStep(GetSwayFactor(), "1-4-3/Symbols", String.Empty);
-                GetAsway().AddCalculationStep(GetA0(), "1-4-3/Symbols", String.Empty);
-                GetAsway().AddCalculationStep(new CalculationParameter(9.81, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", String.Empty);
+                Asway.AddInput(FpSwayAcceleration, "1-4-3/Symbols", String.Empty);
+                Asway.AddInput(A0, "1-4-3/Symbols", String.Empty);
+                Asway.AddInput(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", String.Empty);
             }
-            ModelerLogger.WriteLog(string.Format("\r\nSway Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asway:{5}", assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetA0().Value, GetFt().Value, GetAsway().Value), EnumCategory.Info, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nSway Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asway:{5}", assessment, loadscenario, VesselInformation.RuleLength.Value, A0.Value, Ft.Value, Asway.Value), EnumCategory.Info, EnumPriority.Normal);
         }
         //The peak heave acceleration AHEAVE (positive up), in m/s2, is to be taken as the
         //greater of:
@@ -91,15 +92,15 @@ namespace Csrs.RuleEngine
         public override void Heave_Aheave(AssessmentType assessment, EnumDesignLoadScenario loadscenario)
         {
             double heaveFactor = 0.0;
-            GetAheave().Value = CommonCalc.HeaveAcceleration(assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetA0().Value, GetFt().Value, out heaveFactor);
-            GetHeaveFactor().Value = heaveFactor;
-            if (GetAheave().CalculationSteps == null)
+            Aheave.Value = AccelerationFormula_Apr2013.CalcAccHeave_Aheave(assessment, loadscenario, VesselInformation.RuleLength.Value, A0.Value, Ft.Value, out heaveFactor);
+            FpHeaveAcceleration.Value = heaveFactor;
+            if (Aheave.Formula == null)
             {
-                GetAheave().AddCalculationStep(GetHeaveFactor(), "1-4-3/Symbols", String.Empty);
-                GetAheave().AddCalculationStep(GetA0(), "1-4-3/Symbols", String.Empty);
-                GetAheave().AddCalculationStep(new CalculationParameter(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
+                Aheave.AddInput(FpHeaveAcceleration, "1-4-3/Symbols", String.Empty);
+                Aheave.AddInput(A0, "1-4-3/Symbols", String.Empty);
+                Aheave.AddInput(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
             }
-            ModelerLogger.WriteLog(string.Format("\r\nHeave Acceleration->AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Aheave:{5}", assessment, loadscenario, ModelData.GetRules().RuleLength.Value, GetA0().Value, GetFt().Value, GetAheave().Value), EnumCategory.Info, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nHeave Acceleration->AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Aheave:{5}", assessment, loadscenario, VesselInformation.RuleLength.Value, A0.Value, Ft.Value, Aheave.Value), EnumCategory.Info, EnumPriority.Normal);
         }
 
         //The peak pitch acceleration Apitch (clockwise positive), in rad/s2, is to be taken
@@ -110,24 +111,24 @@ namespace Csrs.RuleEngine
         {
             double pitchFactor = 0.0;
             double Psi = 0.0;
-            // Pitch reads GetPitchPhi(), not GetPhil(); PhiCalc fills only GetPhil(), so PitchPhi
-            // has to be set separately before this call.
-            GetApitch().Value = CommonCalc.PitchAcceleration(assessmentType, loadScenario, ModelData.GetRules().RuleLength.Value, GetPitchPhi().Value, GetFt().Value, out pitchFactor, out Psi);
-            GetPitchFactor().Value = pitchFactor;
+            // Pitch reads the pitch period Tphi, not Phi; PhiCalc fills only Phi, so Tphi has to
+            // be set (PitchPeriod_Tphi) before this call.
+            Apitch.Value = AccelerationFormula_Apr2013.CalcAccPitch_Apitch(assessmentType, loadScenario, VesselInformation.RuleLength.Value, Tphi.Value, Ft.Value, out pitchFactor, out Psi);
+            FpPitchAcceleration.Value = pitchFactor;
             // Psi is produced by the helper and stored here so the Psi calculation step reports
             // the value actually used.
-            GetPsi().Value = Psi;
-            if (GetApitch().CalculationSteps == null)
+            APhi.Value = Psi;
+            if (Apitch.Formula == null)
             {
                 // The Phi from PhiCalc is listed as a step even though the value passed to the
-                // formula is PitchPhi.
-                GetApitch().AddCalculationStep(GetPhil(), "1-4-3/2.1.2", String.Empty);
-                GetApitch().AddCalculationStep(GetPsi(), "1-4-3/Symbols", String.Empty);
-                GetApitch().AddCalculationStep(new CalculationParameter(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
-                GetApitch().AddCalculationStep(ModelData.GetRules().RuleLength, "1-1-4/Table 2", String.Empty);
-                GetApitch().AddCalculationStep(GetPitchPhi(), "1-4-3/2.1.2", String.Empty);
+                // formula is Tphi.
+                Apitch.AddInput(Phi, "1-4-3/2.1.2", String.Empty);
+                Apitch.AddInput(APhi, "1-4-3/Symbols", String.Empty);
+                Apitch.AddInput(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", String.Empty);
+                Apitch.AddInput(VesselInformation.RuleLength, "1-1-4/Table 2", String.Empty);
+                Apitch.AddInput(Tphi, "1-4-3/2.1.2", String.Empty);
             }
-            ModelerLogger.WriteLog(string.Format("\r\nPitch Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, Phi:{3}, Ft:{4}, Apitch:{5}", assessmentType, loadScenario, ModelData.GetRules().RuleLength.Value, GetPitchPhi().Value, GetFt().Value, GetApitch().Value), EnumCategory.Info, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nPitch Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, Phi:{3}, Ft:{4}, Apitch:{5}", assessmentType, loadScenario, VesselInformation.RuleLength.Value, Tphi.Value, Ft.Value, Apitch.Value), EnumCategory.Info, EnumPriority.Normal);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.RuleEngine;
+using Unity;
 using Xunit;
 
 namespace Csrs.Tests
@@ -9,6 +10,7 @@ namespace Csrs.Tests
     /// <summary>
     /// 017 rule engine: rule formula classes (stiffness and proportions, buckling of columns).
     /// </summary>
+    [Collection("Common")]
     public class RuleEngineTests
     {
         [Fact]
@@ -203,6 +205,42 @@ namespace Csrs.Tests
             Assert.NotEqual((int)ShipType.CCarrier, (int)ShipType.SingleSkin);
             Assert.NotEqual((int)StrakeTypes.LongitudinalCorrugatedBulkhead, (int)StrakeTypes.Berth);
             Assert.NotEqual((int)StiffenerProfileType.BTEE, (int)StiffenerProfileType.IonIFlange);
+        }
+    
+
+        [Fact]
+        public void AccelerationCalculatorTakesTheShipFromTheProjectAndTheFormulasFromTheTables()
+        {
+            var root = new Csrs.DataModel.Entities.Root();
+            Csrs.Tests.Common.CommonSetup.Container().RegisterInstance(typeof(Csrs.DataModel.Entities.Root), "Root", root);
+            var ship = root.PrincipleParticularsModel;
+            ship.RuleLength.Value = 200;
+            ship.BlockCoeff.Value = 0.8;
+            ship.MouldedBreadth.Value = 32;
+            ship.MouldedDepth.Value = 20;
+            ship.ScantlingDraught.Value = 12;
+            var structure = new Csrs.DataModel.Entities.EPPModel();
+            structure.CurrentAssessment.Value = AssessmentType.Design;
+            var loadSet = new Csrs.DataModel.Entities.LoadSet();
+            loadSet.LoadScenario.Value = EnumDesignLoadScenario.HarborCondition;
+            loadSet.LoadCondition.Value = EnumLoadingCondition.LightShip;
+            loadSet.Draught.Value = 6;
+            var compartment = new Csrs.DataModel.Entities.CompartmentInformation { COG = new Csrs.DataModel.Entities.Point3D() };
+            compartment.COG.X_AE.Value = 150;
+            compartment.COG.Y.Value = 5;
+            compartment.COG.Z.Value = 15;
+
+            var acc = new Acceleration();
+            acc.CalculateLoadSetDependents(structure, loadSet, compartment);
+
+            double a0 = (1.58 - 0.47 * 0.8) * (2.4 / Math.Sqrt(200) + 34 / 200.0 - 600 / (200.0 * 200));
+            Assert.Equal(a0, acc.A0.Value, 9);
+            Assert.Equal(0.5, acc.Ft.Value, 9);
+            // Harbour condition: fps 1.0; R = min(D/4 + T/2, D/2) = 8.
+            Assert.Equal(1.0 * a0 * 9.81, acc.Aheave.Value, 9);
+            Assert.Equal(8, acc.R.Value, 9);
+            Assert.Equal(acc.Apitch.Value * (150 - 0.45 * 200), acc.ApitchZ.Value, 9);
+            Assert.Equal(acc.Aroll.Value * 5, acc.ArollZ.Value, 9);
         }
     }
 }

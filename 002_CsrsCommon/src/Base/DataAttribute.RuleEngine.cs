@@ -71,6 +71,7 @@ namespace Csrs.Common.Base
         public List<IDataAttribute> Composites { get { return Formula?.Variables; } }
         public List<IDataAttribute> IntermediateCalculations { get { return Formula?.Variables; } }
         public List<IDataAttribute> ReferenceNodes { get { return Formula?.Variables; } }
+        public List<IDataAttribute> RuleReferenceSection { get { return Formula?.Variables; } }
 
         /// <summary>
         /// The inputs of the formula of the value, started when there is none yet.
@@ -96,6 +97,8 @@ namespace Csrs.Common.Base
         public void Evaluate(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void TagToFollow(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void CreateBySetupCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        public void Update(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
+        public void Update(T value) { Value = value; }
 
         public static DataAttribute<T> NewDataAttribute(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }
         public static DataAttribute<T> Create(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }
