@@ -14,6 +14,11 @@ namespace Csrs.DataModel.Entities
     /// </summary> 
     public class SteelCoilModel : BaseItem
     {
+        /// <summary>
+        /// The SteelCoilModel of the open project's Root.
+        /// </summary>
+        public static SteelCoilModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SteelCoilModel;
+
         private NDataAttribute<int> m_lCCount;
         private Common.StructuralObjects.ObservableCollectionExtention<Hold> m_holdColl;
 
