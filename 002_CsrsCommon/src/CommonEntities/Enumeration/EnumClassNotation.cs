@@ -75,6 +75,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the rule engine uses.
         Classed = 33,
         Lloyd = 34,
-        Oil = 35
+        Oil = 35,
+        [Localize("None")]
+        BulkCarrierESP,
+        [Localize("None")]
+        BulkCarrierESPlusGrabLoad
     }
 }

@@ -174,6 +174,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Uls313Flooding = 98,
         Uls313Loaded = 99,
         UlsOperating = 100,
-        WBEmpty = 101
+        WBEmpty = 101,
+        [Localize("None")]
+        FullLoad,
+        [Localize("None")]
+        HX_R2
     }
 }

@@ -124,6 +124,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TANKER = 50,
         [Localize("None")]
         Tanker = 51,
+        [Localize("None")]
+        SingleCargo,
         // Last, so that it takes no number from the members after it.
         DoubleHullOilTanker = DHOT
     }
