@@ -203,6 +203,7 @@ namespace Csrs.Tests
         {
             // An alias placed mid-enum made the members after it repeat earlier numbers.
             Assert.NotEqual((int)ShipType.CCarrier, (int)ShipType.SingleSkin);
+            Assert.NotEqual((int)ShipType.OreCarrier, (int)ShipType.BULKCARRIERWITHHOPPERTANK);
             Assert.NotEqual((int)StrakeTypes.LongitudinalCorrugatedBulkhead, (int)StrakeTypes.Berth);
             Assert.NotEqual((int)StiffenerProfileType.BTEE, (int)StiffenerProfileType.IonIFlange);
         }

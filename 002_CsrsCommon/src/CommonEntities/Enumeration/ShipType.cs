@@ -93,42 +93,43 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OreCarrier,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        BULKCARRIERWITHHOPPERTANK = 35,
+        BULKCARRIERWITHHOPPERTANK,
         [Localize("None")]
-        BULKER = 36,
+        BULKER,
         [Localize("None")]
-        Bulker = 37,
+        Bulker,
         [Localize("None")]
-        CSR_BC = 38,
+        CSR_BC,
         [Localize("None")]
-        CSR_OT = 39,
+        CSR_OT,
         [Localize("None")]
-        Chemical = 40,
+        Chemical,
         [Localize("None")]
-        CombinationCarrier = 41,
+        CombinationCarrier,
         [Localize("None")]
-        Craft = 42,
+        Craft,
         [Localize("None")]
-        Floating_installation = 43,
+        Floating_installation,
         [Localize("None")]
-        GeneralCargo = 44,
+        GeneralCargo,
         [Localize("None")]
-        IACS_Common_Structural_Rules_for_Oil_Tankers = 45,
+        IACS_Common_Structural_Rules_for_Oil_Tankers,
         [Localize("None")]
-        LiquefiedGasCarrier = 46,
+        LiquefiedGasCarrier,
         [Localize("None")]
-        MPP = 47,
+        MPP,
         [Localize("None")]
-        Mineral = 48,
+        Mineral,
         [Localize("None")]
-        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 49,
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers,
         [Localize("None")]
-        TANKER = 50,
+        TANKER,
         [Localize("None")]
-        Tanker = 51,
+        Tanker,
         [Localize("None")]
         SingleCargo,
-        // Last, so that it takes no number from the members after it.
+        // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
+        [Localize("None")]
         DoubleHullOilTanker = DHOT
     }
 }
