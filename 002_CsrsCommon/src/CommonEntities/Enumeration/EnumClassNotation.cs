@@ -76,12 +76,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Classed = 33,
         Lloyd = 34,
         Oil = 35,
+        [Localize("None")]
+        BulkCarrierESP,
+        [Localize("None")]
+        BulkCarrierESPlusGrabLoad,
         // Members the 022 converters map.
         [Localize("None")]
-        B = 36,
+        B,
         [Localize("None")]
-        BP = 37,
+        BP,
         [Localize("None")]
-        BT = 38
+        BT
     }
 }

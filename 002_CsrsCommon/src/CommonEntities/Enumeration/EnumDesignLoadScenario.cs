@@ -175,14 +175,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Uls313Loaded = 99,
         UlsOperating = 100,
         WBEmpty = 101,
+        [Localize("None")]
+        FullLoad,
+        [Localize("None")]
+        HX_R2,
         // Members the 022 radio-button converter maps.
         [Localize("None")]
-        Seagoing = 102,
+        Seagoing,
         [Localize("None")]
-        HAT = 103,
+        HAT,
         [Localize("None")]
-        FAS = 104,
+        FAS,
         [Localize("None")]
-        FAH = 105
+        FAH
     }
 }
