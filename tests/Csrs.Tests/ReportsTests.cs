@@ -105,5 +105,37 @@ namespace Csrs.Tests
             Assert.True(screen.IncludeFramePropertiesChecked);
             Assert.Single(root.GlobalReportOptionsModel.ReportOptions);
         }
+
+        [Fact]
+        public void ReloadedPanelAttributeScreenShowsTheKeptTicksOfClickedGroups()
+        {
+            CommonSetup.Container();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = "Cargo hold";
+            model.ModelId.Value = 4;
+            model.IsActivated.Value = true;
+            var deck = new GroupNodeModel { DisplayText = "Deck" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Panels", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck } } } };
+            var root = new Root();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            var kept = new ReportOptionsModel(4);
+            kept.PnlAttributesModel.Groups.Add(deck.ID);
+            kept.PnlAttributesModel.GroupVsOptions.Add(deck.ID, new ReportPanelAttrOptionsPerGroup { PnlA = true });
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportPanelAttributesViewModel>("ReportPanelAttributesViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportPanelAttributesViewModel>("ReportPanelAttributesViewModel");
+
+            // The reload clicks the kept group again, with a collection of its own.
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(4);
+            Assert.Contains(screen.CurrentClickedGroups, g => g.ID == deck.ID);
+            Assert.False(screen.PnlAChecked);
+
+            // Clicking in that collection shows the kept tick.
+            GroupNodeModel deckNode = screen.CurrentClickedGroups.Single(g => g.ID == deck.ID);
+            screen.CurrentClickedGroups.Clear();
+            screen.CurrentClickedGroups.Add(deckNode);
+            Assert.True(screen.PnlAChecked);
+        }
     }
 }
