@@ -69,5 +69,33 @@ namespace Csrs.Tests
             Assert.True(section.ValidateData("Tw", null));
             Assert.True(section.ValidateData("Bf1", null));
         }
+
+        [Fact]
+        public void FatigueHotSpot_AskForAValidBeamWhenNoneIsGiven()
+        {
+            RegisterRoot();
+            var hotSpot = new FatigueHotSpotDefinition();
+            hotSpot.GroupName.Value = "HS1";
+            hotSpot.HotType.Value = "Plate";
+
+            Assert.False(hotSpot.ValidateData("BeamID", null));
+            Assert.EndsWith("Beam ID for HS1", Assert.Single(hotSpot.GetValidationErrors()).ErrorMessage);
+
+            // A copy takes over the values of the hot spot.
+            hotSpot.PlateAngle.Nvalue = 90;
+            var copy = (FatigueHotSpotDefinition)hotSpot.Clone();
+            Assert.Equal(90, copy.PlateAngle.Nvalue);
+        }
+
+        [Fact]
+        public void Point3D_ValidatesItsCoordinateOnce()
+        {
+            var point = new Point3D();
+            point.X.Nvalue = 2.5;
+            Assert.True(point.ValidateData("X", null));
+            Assert.True(point.HasValue);
+            point.ResetToEmpty();
+            Assert.False(point.HasValue);
+        }
     }
 }

@@ -76,6 +76,22 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The item's place in the list of its parent that holds it (-1 when none does).
+        /// </summary>
+        public int GetIndex()
+        {
+            foreach (var property in Parent?.GetType().GetProperties() ?? new System.Reflection.PropertyInfo[0])
+            {
+                if (property.GetIndexParameters().Length == 0 && typeof(System.Collections.IList).IsAssignableFrom(property.PropertyType)
+                    && property.GetValue(Parent) is System.Collections.IList list && list.Contains(this))
+                {
+                    return list.IndexOf(this);
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// The item that holds this one (Parent).
         /// </summary>
         [JsonIgnore]
@@ -267,6 +283,15 @@ namespace Csrs.Common.Base
         protected string GetConfigurationValue(string key)
         {
             return GetConfigurationValue(key, "Csrs.Resources.Errors");
+        }
+
+        /// <summary>
+        /// True when propName is one of the properties the item's checks are asked for (see
+        /// RegisterValidatableList; all of them when none were named).
+        /// </summary>
+        protected bool IsRequestedProperty(string propName)
+        {
+            return m_validatable == null || m_validatable.Contains(propName);
         }
 
         /// <summary>

@@ -99,6 +99,22 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// True for a field that only shows its value.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get { return InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.ReadOnly; }
+        }
+
+        /// <summary>
+        /// Sets the value back to its type's default.
+        /// </summary>
+        public void Clear()
+        {
+            Value = default(T);
+        }
+
+        /// <summary>
         /// True while the field is enabled for input (see IsApplicable).
         /// </summary>
         public bool IsEnabled
@@ -243,6 +259,14 @@ namespace Csrs.Common.Base
         public double? DoubleValue
         {
             get { return Nvalue.HasValue ? Convert.ToDouble(Nvalue.Value) : (double?)null; }
+        }
+
+        /// <summary>
+        /// Sets the value back to none.
+        /// </summary>
+        public new void Clear()
+        {
+            Nvalue = null;
         }
 
         /// <summary>

@@ -23,6 +23,26 @@ namespace Csrs.Common.Validation
         }
 
         /// <summary>
+        /// The error errorMessage of the property key in the section (task) ruleSection.
+        /// </summary>
+        public static CsrsValidationError CreateValidationError(string key, string displayName, string errorMessage, string model, string ruleSection,
+            bool allowNavigation, EnumErrorType errTyp, EnumErrorCategory errCategory, string msgFormat, string taskID, string className, int modelId, int iWorkFlowID)
+        {
+            return new CsrsValidationError(key, displayName, errorMessage, model, ruleSection, allowNavigation, errTyp, errCategory, msgFormat, taskID, className, modelId, iWorkFlowID);
+        }
+
+        /// <summary>
+        /// The error of a business rule (ruleSection), shown in the error list at once.
+        /// </summary>
+        public static CsrsValidationError CreateAndLogError(string key, string displayName, string errorMessage, string model, string ruleSection,
+            bool allowNavigation, EnumErrorType errTyp, EnumErrorCategory errCategory, string msgFormat, string taskID, string className, int modelId, int iWorkFlowID)
+        {
+            var error = new CsrsValidationError(key, displayName, errorMessage, model, ruleSection, allowNavigation, errTyp, errCategory, msgFormat, taskID, className, modelId, iWorkFlowID);
+            ValidationManager.AddError(error);
+            return error;
+        }
+
+        /// <summary>
         /// CreateErrorInfo with the message format and the class the error is raised by.
         /// </summary>
         public static CsrsValidationError CreateCSRSValidationErrorInfo(string key, string displayName, string errorMessage, string model,

@@ -41,6 +41,11 @@ namespace Csrs.Interfaces
         string ItemName();
 
         /// <summary>
+        /// True for a field that only shows its value.
+        /// </summary>
+        bool IsReadOnly { get; }
+
+        /// <summary>
         /// False once a check has marked the value invalid.
         /// </summary>
         bool IsValid { get; set; }

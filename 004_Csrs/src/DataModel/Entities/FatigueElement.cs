@@ -34,7 +34,7 @@ namespace Csrs.DataModel.Entities
 
             // Only ElementID carries validation rules; BeamID and the stress-read properties are
             // registered but not checked here.
-            this.AddValidationRules(new string[] { m_elementID.GetPropertyName() });
+            this.RegisterValidatableList(new string[] { m_elementID.GetPropertyName() });
         }
 
         /// <summary >
@@ -78,6 +78,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Validate the Object
         /// </summary>
+        /// <summary>
+        /// The kind of structural component the element is, as its errors carry it.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ComponentType { get; set; } = new DataAttribute<int>(0);
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // A FatigueHotSpotDefinition parent is needed both for the skip rule below and for
@@ -85,9 +91,9 @@ namespace Csrs.DataModel.Entities
             FatigueHotSpotDefinition structureType = this.GetParent() as FatigueHotSpotDefinition;
             if ((structureType != null))
             {
-                bool IsCruciform = structureType.StructureTypes.GetDisplayMemberValue() == "CruciformFlange";
-                bool IsLateralConnection = structureType.StructureLocation.GetPropertyValue() == FatigueStructureDetails.RadiusedLowerHopperKnuckle;
-                bool IsHotSpot3 = structureType.HotSpots.GetPropertyValue() == FatigueHotSpotLocation.HotSpot3;
+                bool IsCruciform = structureType.JointType.Nvalue?.ToString() == "CruciformFlange";
+                bool IsLateralConnection = structureType.StructureDetail.Nvalue == FatigueStructureDetails.RadiusedLowerHopperKnuckle;
+                bool IsHotSpot3 = structureType.HotSpotLocation.Nvalue == FatigueHotSpotLocation.HotSpot3;
 
                 // For a cruciform flange at a radiused lower hopper knuckle, hot spot 3, the
                 // element check is skipped and the entry is always valid, and any earlier error
@@ -105,15 +111,15 @@ namespace Csrs.DataModel.Entities
             {
                 // Same key scheme as screening elements: sub-structure, context type, row and
                 // component type keep each row's error distinct.
-                string strKey = key + structureType.SubStructure.GetPropertyValue() + this.m_context.GetType().Name + this.GetIndex().ToString() + this.ComponentType.GetPropertyValue();
+                string strKey = key + structureType.GroupName.Value + this.GetParent().GetType().Name + this.GetIndex().ToString() + this.ComponentType.GetPropertyValue();
                 #region Frame the error and set to Error Manager
                 if (!IsValidElement.Item2)
                 {
                     string sPropertyName = "Element ID ";
                     // Errors are filed under the fatigue assessment model and section, so they are
                     // listed apart from screening errors on the same element ID.
-                    CsrsValidationError Error = CreateErrorInfo(this.m_elementID.GetPropertyName() + strKey, sPropertyName,
-                        IsValidElement.Item1 + ": " + structureType.SubStructure.GetPropertyValue(),
+                    CsrsValidationError Error = new CsrsValidationError(this.m_elementID.GetPropertyName() + strKey, sPropertyName,
+                        IsValidElement.Item1 + ": " + structureType.GroupName.Value,
                         "FatigueAssessmentModel", "Fatigue Assessment",
                         true, EnumErrorType.Error, EnumErrorCategory.Input, "",
                         "Fatigue Assessment", "", ComponentType.GetPropertyValue());
@@ -125,7 +131,7 @@ namespace Csrs.DataModel.Entities
                     // Must use the same key as addError so the earlier error for this row is
                     // removed.
                     ErrorManager.RemoveError(this.m_elementID.GetPropertyName() + strKey);
-                    this.m_elementID.ClearErrors();
+                    this.m_elementID.ClearError();
 
                 }
                 #endregion
@@ -141,8 +147,8 @@ namespace Csrs.DataModel.Entities
             string sMessage = string.Empty;
             bool bStatus = true;
 
-            IFEValidator FEValidator = this.Container.Resolve<IFEValidator>("FEValidator");
-            if (!FEValidator.IsValidBeamElementId(m_elementID.GetPropertyValue()))
+            IFEValidator FEValidator = CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator");
+            if (!FEValidator.IsValidStiffener(m_elementID.Value))
             {
                 sMessage = "Please Enter a Valid Beam Element ID in at Row {0}";
                 // Row shown to the user is one-based: index 2 is reported as row 3.

@@ -11,6 +11,7 @@ using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
 using System;
+using Csrs.Common;
 using System.Linq;
 using Csrs.Common.Validation;
 using MaterialType = Csrs.Common.CommonEntities.Enumeration.MaterialType;
@@ -93,8 +94,8 @@ namespace Csrs.DataModel.Entities
             // The mediator is resolved by the registered name "FatigueScrnGTOperations", with this
             // node passed as the "groupNode" constructor argument, so each sub-structure gets its
             // own mediator.
-            BusinessObjectMediator = ServiceLocator.Container.Resolve<IGroupTreeOperationsMediator>("FatigueScrnGTOperations", new ParameterOverride("groupNode", this));
-            Status = GroupTreeNodeStatus.EmptyGroup;
+            BusinessObjectMediator = CsrsFrameworkHelper.Container.Resolve<IGroupTreeOperationsMediator>("FatigueScrnGTOperations", new ParameterOverride("groupNode", this));
+            NodeStatus = GroupTreeNodeStatus.EmptyGroup;
             m_isScreeningExecuted.Value = false;
             // Both axes start in node mode (1), so initially the vectors are not required and the
             // axis nodes are validated as FE nodes.
@@ -107,7 +108,7 @@ namespace Csrs.DataModel.Entities
             // Lists the columns that affect the node, vector and angle checks. These names are
             // read from attributes created above, so this assignment must come after the
             // registrations.
-            PropertiesChanged = new string[]{
+            AddGroupOfDependents(new string[]{
                 YAxisVector.ColumnName,
                 YAxisNode.ColumnName,
                 XAxisVector.ColumnName,
@@ -116,9 +117,9 @@ namespace Csrs.DataModel.Entities
                 IsPlateAngle90.ColumnName,
                 T1n50.ColumnName,
                 T2n50.ColumnName
-             };
+             });
             // Validation is not rerun when the element collection changes.
-            m_ValidateOnCollectionChange = false;
+            IsLoaded = true;
         }
 
         /// <summary>
@@ -206,7 +207,7 @@ namespace Csrs.DataModel.Entities
             get { return m_elementList; }
             // Setting the collection raises a change notification and then refreshes the group
             // count from the new collection.
-            set { m_elementList = value; OnPropertyChanged("Elements"); UpdateCount(value); }
+            set { m_elementList = value; OnPropertyChanged("Elements"); NodeStatus = value == null || value.Count == 0 ? GroupTreeNodeStatus.EmptyGroup : GroupTreeNodeStatus.Normal; }
         }
 
         /// <summary>
@@ -360,17 +361,26 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Method to validate Group Node model properties
         /// </summary>
+        /// <summary>
+        /// The name of the hot spot group (its DisplayText).
+        /// </summary>
+        [JsonIgnore]
+        public string Name
+        {
+            get { return DisplayText; }
+        }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // Context menu, system-defined and enabled flags are UI state and are never validated.
             // Keys that do not map to a data attribute are treated as valid.
-            if (key != "ShowContextMenu" && key != "IsSystemDefined" && key != "IsNodeEnabled" && GetDataAttribute(key) != null)
+            if (key != "ShowContextMenu" && key != "IsSystemDefined" && key != "IsNodeEnabled" && GetItem(key) != null)
             {
-                var prop = GetDataAttribute(key);
+                var prop = GetItem(key);
                 // The business-rule checks run first and may replace ErrorInfo. The base
                 // validation result is what this method returns.
                 ValidateProperty(ref key, prop, ref ErrorInfo);
-                return ValidateProperty(key, ErrorInfo);
+                return base.ValidateObject(key, ErrorInfo);
             }
             return true;
         }
@@ -387,11 +397,9 @@ namespace Csrs.DataModel.Entities
         {
             if (prop == null)
                 return;
-            // The screening view ID is read before any error is created, so every logged error is
-            // linked to that view. The nullable is unwrapped with .Value, which assumes the view
-            // is registered.
-            int viewID = MasterMediator.GetPluginViewID("FatigueFMScreeningView").Value;
-            if (prop != null && !prop.HasInvalidValue)
+            // No plug-in view of this program carries an ID: the errors are linked to none.
+            int viewID = 0;
+            if (prop != null && !prop.HasValue)
             {
                 
                 // Handles the case where the value is missing or not valid, which is when a blank
@@ -415,7 +423,7 @@ namespace Csrs.DataModel.Entities
                     string Rule = "Fatigue Screening";
                     // The error key combines the column name with the next HashValue, so repeated
                     // errors on the same column get different keys.
-                    ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                    ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                     
                 }
 
@@ -435,11 +443,11 @@ namespace Csrs.DataModel.Entities
                     int.TryParse(prop.Value.ToString(), out hotSpotNode);
                     // The existence check runs only when a hot spot node is entered. A blank hot
                     // spot node is never looked up.
-                    if (HotSpotNodeID.Nvalue.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(hotSpotNode))
+                    if (HotSpotNodeID.Nvalue.HasValue && !CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator").IsValidNode(hotSpotNode))
                     {
                         string Error = string.Format("Please Enter a Valid {0} for Hot Spot Name {1}", prop.NameForErrorDisplay, this.Name);
                         string Rule = "Fatigue Screening";
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                         
                     }
                     // The hot spot node must differ from both axis nodes. For example, hot spot
@@ -451,7 +459,7 @@ namespace Csrs.DataModel.Entities
                             prop.NameForErrorDisplay, XAxisNode.ColumnName, YAxisNode.ColumnName, this.Name);
                         string Rule = "Fatigue Screening";
 
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
 
                     }
                 }
@@ -461,12 +469,12 @@ namespace Csrs.DataModel.Entities
                     int intXAxisNode;
                     // A value that cannot be parsed leaves intXAxisNode at 0.
                     int.TryParse(prop.Value.ToString(), out intXAxisNode);
-                    if (XAxisNode.Nvalue.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(intXAxisNode))
+                    if (XAxisNode.Nvalue.HasValue && !CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator").IsValidNode(intXAxisNode))
                     {
                         string Error = string.Format("Please Enter a Valid {0} for Hot Spot Name {1}", prop.NameForErrorDisplay, this.Name);
                         string Rule = "Fatigue Screening";
 
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                         
                     }
                     // The X axis node must not reuse the hot spot node or the Y axis node.
@@ -477,7 +485,7 @@ namespace Csrs.DataModel.Entities
                             prop.NameForErrorDisplay, HotSpotNodeID.ColumnName, YAxisNode.ColumnName, this.Name);
                         string Rule = "Fatigue Screening";
 
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                         
                     }
                 }
@@ -486,12 +494,12 @@ namespace Csrs.DataModel.Entities
                     int intYAxisNode;
                     // A value that cannot be parsed leaves intYAxisNode at 0.
                     int.TryParse(prop.Value.ToString(), out intYAxisNode);
-                    if (YAxisNode.Nvalue.HasValue && !ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").NodeExists(intYAxisNode))
+                    if (YAxisNode.Nvalue.HasValue && !CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator").IsValidNode(intYAxisNode))
                     {
                         string Error = string.Format("Please Enter a Valid {0} for Hot Spot Name {1}", prop.NameForErrorDisplay, this.Name);
                         string Rule = "Fatigue Screening";
 
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                     }
                     // The Y axis node must not reuse the hot spot node or the X axis node.
                     if (HotSpotNodeID.Nvalue.HasValue && HotSpotNodeID.Value == intYAxisNode ||
@@ -501,7 +509,7 @@ namespace Csrs.DataModel.Entities
                             prop.NameForErrorDisplay, HotSpotNodeID.ColumnName, XAxisNode.ColumnName, this.Name);
                         string Rule = "Fatigue Screening";
 
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
 
                     }
                 }
@@ -515,12 +523,12 @@ namespace Csrs.DataModel.Entities
                     // This passes the stored attribute values, not the parsed locals, so the nodes
                     // tested are the ones currently held on the model.
                     if (XAxisNode.Nvalue.HasValue && HotSpotNodeID.Nvalue.HasValue &&
-                        ServiceLocator.Container.Resolve<IFEValidator>("FEValidator").IsCoLinear(m_hotSpotNodeID.Value, XAxisNode.Value, YAxisNode.Value))
+                        CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator").AreNodesInStLine(m_hotSpotNodeID.Value, XAxisNode.Value, YAxisNode.Value))
                     {
                         string Error = string.Format("{0}, {1}, {2} cannot be colinear for Hot Spot Name {3}",
                             "HotSpotNodeID", "XAxisNode", "YAxisNode", this.Name);
                         string Rule = "Fatigue Screening";
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule,"", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule,"", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                     }
                 }
             }
@@ -539,7 +547,7 @@ namespace Csrs.DataModel.Entities
 
                     string Rule = "Fatigue Screening";
 
-                    ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                    ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                 }
                 else
                 {
@@ -563,7 +571,7 @@ namespace Csrs.DataModel.Entities
 
                         string Rule = "Fatigue Screening";
 
-                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", MasterMediator.CurrentProject.ProjectID.Value, viewID);
+                        ErrorInfo = CsrsValidationError.CreateAndLogError(prop.ColumnName + HashValue.GetNextValue().ToString() + "FatigueScreeningModel", "", Error, "FatigueScreeningModel", Rule, true, EnumErrorType.ValidationError, EnumErrorCategory.BusinessRulesValidation, "", Rule, "", (ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value ?? 0), viewID);
                     }
                 }
             }
@@ -579,7 +587,7 @@ namespace Csrs.DataModel.Entities
                 } 
                 if(m_xAxisDef.Value == 2 && XAxisNode.HasValue)
                 {
-                    this.XAxisNode.Reset();
+                    this.XAxisNode.ClearValue();
                 }
                 if (m_yAxisDef.Value == 1 && this.YAxisVector.HasValue)
                 {
@@ -587,7 +595,7 @@ namespace Csrs.DataModel.Entities
                 } 
                 if(m_yAxisDef.Value == 2 && YAxisNode.HasValue)
                 {
-                    this.YAxisNode.Reset();
+                    this.YAxisNode.ClearValue();
                 }
 
             }

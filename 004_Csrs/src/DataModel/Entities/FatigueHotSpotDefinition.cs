@@ -3,6 +3,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Validation;
+using Csrs.DataModelEntities.Model;
 
 using Csrs.DataModel.Entities.Enums;
 
@@ -217,7 +218,7 @@ namespace Csrs.DataModel.Entities
         {
             RegisterProperties();
 
-            ValidateProperties(new String[] {YAxisNodeID.PropertyName,
+            RegisterValidatableList(new String[] {YAxisNodeID.PropertyName,
             XAxisNodeID.PropertyName,
             BeamDepth.PropertyName,
             ReH.PropertyName,
@@ -588,7 +589,7 @@ namespace Csrs.DataModel.Entities
                 // items inside the existing collection does neither through this setter.
                 m_ElementList = value;
                 NotifyPropertyChanged("ElementList");
-                ValidateNotifyDependents(value);
+                OnCollectionChanged(this, value);
             }
         }
 
@@ -1379,7 +1380,7 @@ namespace Csrs.DataModel.Entities
                 // and dependent validation.
                 m_WebElementList = value;
                 NotifyPropertyChanged("WebElementList");
-                ValidateNotifyDependents(value);
+                OnCollectionChanged(this, value);
             }
         }
 
@@ -1414,6 +1415,59 @@ namespace Csrs.DataModel.Entities
 
 
         #endregion
+        /// <summary>
+        /// The hot spot as the messages name it (its group name).
+        /// </summary>
+        private string Entity
+        {
+            get { return GroupName.Value; }
+        }
+
+        /// <summary>
+        /// The context parameters the checks read (only whether the mesh is merged). Written
+        /// from its callers: nothing in this build supplies a context, so it stays null unless
+        /// set, and the full ValidateProperty rules apply.
+        /// </summary>
+        public HotSpotContextParameters R_PARAMS { get; set; }
+
+        /// <summary>
+        /// Refreshes R_PARAMS from the current context before a check. Written from its caller:
+        /// no context source is held in this build, so the parameters last set are kept.
+        /// </summary>
+        private void QueryContext()
+        {
+        }
+
+        /// <summary>
+        /// Context parameters of a hot spot check, written from their one caller.
+        /// </summary>
+        public class HotSpotContextParameters
+        {
+            /// <summary>Whether the fine mesh is merged; then only the reduced checks run.</summary>
+            public bool IsMeshMerged { get; set; }
+        }
+
+        /// <summary>
+        /// Takes over the values of every registered property of node. A copy made by the copy
+        /// constructor has no properties yet, so they are registered first.
+        /// </summary>
+        public void LoadFromNode(FatigueHotSpotDefinition node)
+        {
+            if (m_GroupName == null)
+            {
+                RegisterProperties();
+            }
+            foreach (var pair in node.Attributes)
+            {
+                IDataAttribute target = GetItem(pair.Key);
+                var value = pair.Value.GetType().GetProperty("Nvalue") ?? pair.Value.GetType().GetProperty("Value");
+                if (target != null && value != null && value.CanWrite)
+                {
+                    value.SetValue(target, value.GetValue(pair.Value));
+                }
+            }
+        }
+
         /// <summary>
         /// The copy constructor only hands the source to the base class. All property values are
         /// then taken over by LoadFromNode.
@@ -1494,7 +1548,7 @@ namespace Csrs.DataModel.Entities
             m_StrbeamID = RegisterNewProperty<string>("BeamIDStr", ValidateData, "Beam List");
             // The display names for BeamDepth and ReH come from the FatigueAssessmentLabels
             // resource rather than literal text.
-            m_BeamDepth = RegisterNewNullProperty<double>("BeamDepth", ValidateData, (AppData.Instance.GetStringResource(Properties.Resources.ResourceManager, strSEL_RESOURCE_FILE, "ThicknessBktToetn50")));
+            m_BeamDepth = RegisterNewNullProperty<double>("BeamDepth", ValidateData, (CsrsFrameworkHelper.GetResourceText("ThicknessBktToetn50", strSEL_RESOURCE_FILE)));
             m_ISAutoProperty = RegisterNewNullProperty<bool>("ISAutoProperty", ValidateData, "Auto calculate");
 
             m_StressReadoutXwt = RegisterNewNullProperty<double>("StressReadoutXwt", ValidateData, "Stress Read out Xwt");
@@ -1512,7 +1566,7 @@ namespace Csrs.DataModel.Entities
 
             m_IsLegLengthCF_t1 = RegisterNewProperty<bool>("IsLegLengthCruciForm_t1", ValidateData, "Leg Length Cruci Form");
 
-            m_ReH = RegisterNewNullProperty<double>("ReH", ValidateData, (AppData.Instance.GetStringResource(Properties.Resources.ResourceManager, strSEL_RESOURCE_FILE, "YieldStressReH")));
+            m_ReH = RegisterNewNullProperty<double>("ReH", ValidateData, (CsrsFrameworkHelper.GetResourceText("YieldStressReH", strSEL_RESOURCE_FILE)));
             m_ToeDistance = RegisterNewNullProperty<double>("ToeDistance", ValidateData, "Toe Distance");
 
             m_LowestFatElemID = RegisterNewNullProperty<int>("LowestFatElemID", ValidateData, "LowestFatElemID");
@@ -1597,7 +1651,7 @@ namespace Csrs.DataModel.Entities
                     // Create the validation error
                     ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                     EnumErrorType.Error, EnumErrorCategory.Numeric,
-                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                 }
 
             }
@@ -1666,7 +1720,7 @@ namespace Csrs.DataModel.Entities
                     // Create the validation error
                     ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                     EnumErrorType.Error, EnumErrorCategory.Numeric,
-                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                 }
 
                 else if (!prop.PropertyName.Equals("WeldJointCategoryLeg2")
@@ -1690,7 +1744,7 @@ namespace Csrs.DataModel.Entities
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                 }
             }
@@ -1757,28 +1811,28 @@ namespace Csrs.DataModel.Entities
                     {
                         // The validator is resolved by the name "FEValidator" from the Unity
                         // container at each call, not cached.
-                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
-                        if (!validator.HasFENode(nodeID))
+                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(CsrsFrameworkHelper.Container, "FEValidator");
+                        if (!validator.IsValidNode(nodeID))
                         {
                             string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                             string displayName = "Fatigue Assessment";
                             // Create the validation error
                             ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                             EnumErrorType.Error, EnumErrorCategory.Numeric,
-                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                         }
                     }
                     else if (HotType.Value == "FreeEdge" || HotType.Value == "TypeB")
                     {
-                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
-                        if (HotSpotNodeID.Nvalue.HasValue && !validator.HasFENode(nodeID))
+                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(CsrsFrameworkHelper.Container, "FEValidator");
+                        if (HotSpotNodeID.Nvalue.HasValue && !validator.IsValidNode(nodeID))
                         {
                             string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                             string displayName = "Fatigue Assessment";
                             // Create the validation error
                             ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                             EnumErrorType.Error, EnumErrorCategory.Numeric,
-                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                         }
                     }
 
@@ -1791,7 +1845,7 @@ namespace Csrs.DataModel.Entities
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                 }
                 else if (prop.PropertyName == "XAxisNodeID")
@@ -1802,15 +1856,15 @@ namespace Csrs.DataModel.Entities
                     //Validating XAxisNodeID
                     if (XAxisNodeID.Nvalue.HasValue)
                     {
-                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
-                        if (!validator.HasFENode(nodeID))
+                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(CsrsFrameworkHelper.Container, "FEValidator");
+                        if (!validator.IsValidNode(nodeID))
                         {
                             string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                             string displayName = "Fatigue Assessment";
                             // Create the validation error
                             ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                             EnumErrorType.Error, EnumErrorCategory.Numeric,
-                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                         }
                     }
 
@@ -1822,14 +1876,14 @@ namespace Csrs.DataModel.Entities
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                     else
                     {
                         // When the X-axis node clashes with neither of the other two nodes, the
                         // error stored under the key YAxisNodeID0FEModel is removed. Clearing a
                         // clash therefore also releases an error recorded from the Y-axis side.
-                        CsrsValidationError.RemoveValidationError("YAxisNodeID0FEModel");
+                        ValidationManager.RemoveError("YAxisNodeID0FEModel");
                     }
                 }
                 else if (prop.PropertyName == "YAxisNodeID")
@@ -1840,15 +1894,15 @@ namespace Csrs.DataModel.Entities
                     //Validating YAxisNodeID
                     if (YAxisNodeID.Nvalue.HasValue)
                     {
-                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
-                        if (!validator.HasFENode(nodeIDY))
+                        IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(CsrsFrameworkHelper.Container, "FEValidator");
+                        if (!validator.IsValidNode(nodeIDY))
                         {
                             string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                             string displayName = "Fatigue Assessment";
                             // Create the validation error
                             ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                             EnumErrorType.Error, EnumErrorCategory.Numeric,
-                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                         }
                     }
 
@@ -1859,13 +1913,13 @@ namespace Csrs.DataModel.Entities
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                     else
                     {
                         // This mirrors the X-axis branch. With no clash, the error stored under
                         // XAxisNodeID0FEModel is removed.
-                        CsrsValidationError.RemoveValidationError("XAxisNodeID0FEModel");
+                        ValidationManager.RemoveError("XAxisNodeID0FEModel");
                     }
                 }
             }
@@ -1878,15 +1932,15 @@ namespace Csrs.DataModel.Entities
                 int.TryParse(prop.Value.ToString(), out Id);
                 if (BeamID.Nvalue.HasValue)
                 {
-                    IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
-                    if (!validator.HasBeamElement(Id))
+                    IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(CsrsFrameworkHelper.Container, "FEValidator");
+                    if (!validator.IsValidStiffener(Id))
                     {
                         string msg = string.Format("Please Enter a Valid {0} for {1}", "Beam ID", Entity);
                         string displayName = "Fatigue Assessment";
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                 }
                 else
@@ -1896,7 +1950,7 @@ namespace Csrs.DataModel.Entities
                     // Create the validation error
                     ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                     EnumErrorType.Error, EnumErrorCategory.Numeric,
-                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                 }
             }
 
@@ -1904,17 +1958,17 @@ namespace Csrs.DataModel.Entities
             {
                 int Id = 0;
                 int.TryParse(prop.Value.ToString(), out Id);
-                IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(ServiceLocator.Container, "FEValidator");
+                IFEValidator validator = UnityContainerExtensions.Resolve<IFEValidator>(CsrsFrameworkHelper.Container, "FEValidator");
                 // A blank PlateID passes this check. A filled one must be a quad element known to
                 // HasQuadWithNCS.
-                if (PlateID.Nvalue.HasValue && !validator.HasQuadWithNCS(Id))
+                if (PlateID.Nvalue.HasValue && !validator.IsValidPlate(Id))
                 {
                     string msg = string.Format("Please Enter a Valid {0} for {1}", prop.DisplayName, Entity);
                     string displayName = "Fatigue Assessment";
                     // Create the validation error
                     ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                     EnumErrorType.Error, EnumErrorCategory.Numeric,
-                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                 }
             }
 
@@ -1935,7 +1989,7 @@ namespace Csrs.DataModel.Entities
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                 }
             }
@@ -1953,7 +2007,7 @@ namespace Csrs.DataModel.Entities
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                         EnumErrorType.Error, EnumErrorCategory.Numeric,
-                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                              "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                 }
             }
@@ -1962,7 +2016,7 @@ namespace Csrs.DataModel.Entities
             {
                 // A toe distance is required only when the weld joint category is TJoint or
                 // Cruciform. For any other category it may be left blank.
-                if (m_WeldJointCategory.Value == WeldJointCategory.TJoint || m_WeldJointCategory.Value == WeldJointCategory.Cruciform)
+                if (m_WeldJointCategory.Value == Enums.WeldJointCategory.TJoint || m_WeldJointCategory.Value == Enums.WeldJointCategory.Cruciform)
                 {
                     if (m_ToeDistance != null)
                     {
@@ -1973,7 +2027,7 @@ namespace Csrs.DataModel.Entities
                             // Create the validation error
                             ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                             EnumErrorType.Error, EnumErrorCategory.Numeric,
-                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                                  "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                         }
                     }
                 }
@@ -1990,7 +2044,7 @@ namespace Csrs.DataModel.Entities
                         String displayName = "Fatigue Assessment";
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true, EnumErrorType.Error, EnumErrorCategory.Numeric,
-                                "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                                "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
 
                     }
                 }
@@ -2007,7 +2061,7 @@ namespace Csrs.DataModel.Entities
                         String displayName = "Fatigue Assessment";
                         // Create the validation error
                         ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true, EnumErrorType.Error, EnumErrorCategory.Numeric,
-                        "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                        "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     }
                 }
             }
@@ -2035,7 +2089,7 @@ namespace Csrs.DataModel.Entities
                     // Create the validation error
                     ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                     EnumErrorType.Error, EnumErrorCategory.Numeric,
-                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                     // Stops after the format error so that a wrong part count does not also
                     // produce the all-zero message.
                     return;
@@ -2061,7 +2115,7 @@ namespace Csrs.DataModel.Entities
                     // Create the validation error
                     ErrorInfo = CsrsValidationError.CreateValidationError(prop.PropertyName + DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name) + "FatigueAssessmentModel", "", msg, "FatigueAssessmentModel", displayName, true,
                     EnumErrorType.Error, EnumErrorCategory.Numeric,
-                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(FeatureAttributes.Instance.ServiceClassCollection[GetType().Name].Feature), nMsgCategory);
+                          "", displayName, "", DataAttributeHelper.GetEnumValueFromFeatureName(GetType().Name), nMsgCategory);
                 }
             }
         }

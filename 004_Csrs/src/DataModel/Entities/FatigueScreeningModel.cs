@@ -35,7 +35,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_lastUpdateTS = value;
-                if (System.DateTime.Compare(m_lastUpdateTS, System.DateTime.Now) < 0 && !this.IsModified())
+                if (System.DateTime.Compare(m_lastUpdateTS, System.DateTime.Now) < 0 && !this.IsDirty)
                 {
                     m_lastUpdateTS = System.DateTime.Now;
                 }
@@ -54,7 +54,7 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_fatigueScreening = value;
-                SetValue(this, value);
+                SetParent(value);
             }
         }
 
@@ -70,7 +70,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root TRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return TRoot.FatigueModel;
+            return TRoot.FatigueAssessmentModel;
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public override bool IsValid()
         {
-            return this.IsModified();
+            return this.IsDirty;
         }
         #endregion
     }
@@ -95,7 +95,7 @@ namespace Csrs.DataModel.Entities
             // ElementID is nullable and is the only property given validation rules, so only it
             // triggers ValidateObject.
             this.m_elementID = this.RegisterNewNullProperty<int>("ElementID", this.ValidateData, "ElementID");
-            this.AddValidationRules(new string[] { m_elementID.GetPropertyName() });
+            this.RegisterValidatableList(new string[] { m_elementID.GetPropertyName() });
         }
 
 
@@ -111,6 +111,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Validate the Object
         /// </summary>
+        /// <summary>
+        /// The kind of structural component the element is, as its errors carry it.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ComponentType { get; set; } = new DataAttribute<int>(0);
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // The element check runs even without a FatigueFMSubStructure parent; in that case its
@@ -122,14 +128,14 @@ namespace Csrs.DataModel.Entities
                 // The key joins sub-structure, context type, row index and component type, so the
                 // same element ID on different rows or sub-structures gets its own error entry and
                 // clearing one leaves the others.
-                string strKey = key + StructureType.SubStructure.GetPropertyValue() + this.m_context.GetType().Name + this.GetIndex().ToString() + this.ComponentType.GetPropertyValue();
+                string strKey = key + StructureType.GroupName + this.GetParent().GetType().Name + this.GetIndex().ToString() + this.ComponentType.GetPropertyValue();
 
                 #region Frame the error and set to Error Manager
                 if (!IsValidElement.Item2)
                 {
                     string sPropertyName = "Element ID ";
-                    CsrsValidationError Error = CreateErrorInfo(this.m_elementID.GetPropertyName() + strKey, sPropertyName,
-                        IsValidElement.Item1 + ": " + StructureType.SubStructure.GetPropertyValue(),
+                    CsrsValidationError Error = new CsrsValidationError(this.m_elementID.GetPropertyName() + strKey, sPropertyName,
+                        IsValidElement.Item1 + ": " + StructureType.GroupName,
                         "FatigueScreeningModel", "Fatigue Screening",
                         true, EnumErrorType.Error, EnumErrorCategory.Input, "",
                         "Fatigue Screening", "", ComponentType.GetPropertyValue());
@@ -142,7 +148,7 @@ namespace Csrs.DataModel.Entities
                     // The removal key must match the one built for addError exactly, or a stale
                     // error stays listed after the row becomes valid.
                     ErrorManager.RemoveError(this.m_elementID.GetPropertyName() + strKey);
-                    this.m_elementID.ClearErrors();
+                    this.m_elementID.ClearError();
                 }
 
                 #endregion
@@ -158,8 +164,8 @@ namespace Csrs.DataModel.Entities
             string sMessage = string.Empty;
             bool bStatus = true;
 
-            IFEValidator FEValidator = this.Container.Resolve<IFEValidator>("FEValidator");
-            if (!FEValidator.IsValidPlateElementId(m_elementID.GetPropertyValue()))
+            IFEValidator FEValidator = CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator");
+            if (!FEValidator.IsValidPlate(m_elementID.Value))
             {
                 sMessage = "Please Enter a Valid Plate Element in at Row {0}";
                 // Row numbers shown to the user are one-based, so index 0 is reported as row 1.

@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
@@ -46,7 +47,7 @@ namespace Csrs.DataModel.Entities
 
             // Only ElementID is mandatory; the two stresses may stay unset.
             AddMandatoryCheckRules(new string[]{
-                                                 ((DataAttribute)this.m_elementID).BindingPropertyName,
+                                                 this.m_elementID.PropertyName,
                                                });
 
             // The Id is unique id of the row object
@@ -122,6 +123,19 @@ namespace Csrs.DataModel.Entities
         /// to this row and element. ErrorInfo is a by-value parameter, so the new object only
         /// reaches the base call, not the caller.
         /// </summary>
+        /// <summary>
+        /// The sub-structure the row belongs to, and the FE file of its fine mesh.
+        /// </summary>
+        private BaseItem DataObject
+        {
+            get { return Parent; }
+        }
+
+        private DataAttribute<string> FEMFileName
+        {
+            get { return (Parent as StrengthFMSubStructure)?.FEMFileName ?? new DataAttribute<string>(string.Empty); }
+        }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             var blockFile = FEMFileName.Value;
@@ -131,19 +145,14 @@ namespace Csrs.DataModel.Entities
                 // The row id is narrowed from Int64 by Convert.ToInt32, which throws once Id
                 // exceeds int.MaxValue.
                 ErrorInfo = new CsrsValidationError(
-                    key: key,
-                    uniqueRowId: Convert.ToInt32(this.Id),
-                    nativeErrorString: blockFile,
-                    sheetName: "FineMeshScreeningModel",
-                    componentName: "Fine Mesh Screening",
-                    isMandatory: true,
-                    errorType: EnumErrorType.ERROR,
-                    errorCategory: EnumErrorCategory.SCREENING,
-                    stfLocation: string.Empty,
-                    stfInfo: string.Empty,
-                    colInfo: string.Empty,
-                    rowInfo: this.ElementID.Value.ToString(),
-                    colIndex: 0);
+                    key,
+                    this.ElementID.Value.ToString(),
+                    blockFile,
+                    "FineMeshScreeningModel",
+                    "Fine Mesh Screening",
+                    true,
+                    EnumErrorType.ERROR,
+                    EnumErrorCategory.SCREENING);
             }
 
             return base.ValidateObject(key, ErrorInfo);
@@ -160,13 +169,13 @@ namespace Csrs.DataModel.Entities
             // Parameter validation runs first, and the element check runs only if the parameters
             // pass, so only one message is ever returned. An empty string means the element is
             // valid.
-            if (!Unity.UnityContainer.Resolve<IFEValidator>("FEValidator").ValidateFineMeshElementParams(this.m_elementID.Value))
+            if (!CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator").IsValidElement(this.m_elementID.Value))
             {
-                errMessage = string.Format(AppResourceWrapper.GetErrorString("GFM0003"), this.m_elementID.Value);
+                errMessage = string.Format(CsrsFrameworkHelper.GetErrorMessage("GFM0003"), this.m_elementID.Value);
             }
-            else if (!Unity.UnityContainer.Resolve<IFEValidator>("FEValidator").ValidateFineMeshElement(this.m_elementID.Value))
+            else if (!CsrsFrameworkHelper.Container.Resolve<IFEValidator>("FEValidator").IsValidPlate(this.m_elementID.Value))
             {
-                errMessage = string.Format(AppResourceWrapper.GetErrorString("GFM0004"), this.m_elementID.Value);
+                errMessage = string.Format(CsrsFrameworkHelper.GetErrorMessage("GFM0004"), this.m_elementID.Value);
             }
             return errMessage;
         }

@@ -30,7 +30,7 @@ namespace Csrs.DataModel.Entities
             {
                 // Each coordinate getter runs CheckDataProperty on its attribute before returning
                 // it.
-                CheckDataProperty(m_x, "X");
+                CsrsFrameworkHelper.CheckAndRaiseExceptionIfLocked(m_x, "X");
                 return m_x;
             }
             set
@@ -45,7 +45,7 @@ namespace Csrs.DataModel.Entities
         {
             get
             {
-                CheckDataProperty(m_x_ae, "X_AE");
+                CsrsFrameworkHelper.CheckAndRaiseExceptionIfLocked(m_x_ae, "X_AE");
                 return m_x_ae;
             }
             set
@@ -61,7 +61,7 @@ namespace Csrs.DataModel.Entities
         {
             get
             {
-                CheckDataProperty(m_y, "Y");
+                CsrsFrameworkHelper.CheckAndRaiseExceptionIfLocked(m_y, "Y");
                 return m_y;
             }
             set
@@ -77,7 +77,7 @@ namespace Csrs.DataModel.Entities
         {
             get
             {
-                CheckDataProperty(m_z, "Z");
+                CsrsFrameworkHelper.CheckAndRaiseExceptionIfLocked(m_z, "Z");
                 return m_z;
             }
             set
@@ -106,6 +106,47 @@ namespace Csrs.DataModel.Entities
         /// centre of gravity, "3DPTS" plus the container tag, a dot and the tag for a listed
         /// compartment point, otherwise the bare tag.
         /// </summary>
+        /// <summary>
+        /// The item that holds the point.
+        /// </summary>
+        private BaseItem Container
+        {
+            get { return Parent; }
+        }
+
+        /// <summary>
+        /// The weight at the point.
+        /// </summary>
+        public DataAttribute<double> W { get; set; } = new DataAttribute<double>();
+
+        /// <summary>
+        /// The name the point goes by as a column of its holder (its ID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string ColumnName
+        {
+            get { return UniqueID; }
+        }
+
+        /// <summary>
+        /// True when one of the coordinates holds a value.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool HasValue
+        {
+            get { return m_x.Nvalue.HasValue || m_y.Nvalue.HasValue || m_z.Nvalue.HasValue; }
+        }
+
+        /// <summary>
+        /// Clears the coordinates.
+        /// </summary>
+        public void ResetToEmpty()
+        {
+            m_x.Nvalue = null;
+            m_y.Nvalue = null;
+            m_z.Nvalue = null;
+        }
+
         public override string UniqueID
         {
             get
@@ -113,30 +154,30 @@ namespace Csrs.DataModel.Entities
                 if (Container is CompartmentInformation)
                 {
                     var R = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                    if (R.Pscv.CompartmentInformationList != null)
+                    if (R.CompartmentInformationModel.CompInfoColl != null)
                     {
                         // The centre-of-gravity check runs first, so a point that is both a centre
                         // of gravity and in a point list gets the "COG" form.
-                        if (R.Pscv.CompartmentInformationList.Any(C => C.CenterOfGravity != null && C.CenterOfGravity == this))
+                        if (R.CompartmentInformationModel.CompInfoColl.Any(C => C.COG != null && C.COG == this))
 
-                            return "COG" + UniqueTag;
+                            return "COG" + base.UniqueID;
 
-                        else if (R.Pscv.CompartmentInformationList.Any(C => C.Point3DList != null && C.Point3DList.Any(T => T != null && T == this)))
-                            return $"3DPTS{(Container as CompartmentInformation).UniqueTag}."  + UniqueTag;
+                        else if (R.CompartmentInformationModel.CompInfoColl.Any(C => C.ThreeDPoints != null && C.ThreeDPoints.Any(T => T != null && T == this)))
+                            return $"3DPTS{(Container as CompartmentInformation).UniqueID}."  + base.UniqueID;
 
                         // Reached when the container is a compartment but no compartment refers to
                         // this point.
-                        return UniqueTag;
+                        return base.UniqueID;
                     }
 
                 }
-                return UniqueTag;
+                return base.UniqueID;
             }
         }
         private void AddValidationRules()
         {
             // Groups X, Y and Z into one validation rule set; X_AE is not part of it.
-            DataValidationRuleList.Add(new List<string> { m_x.Name, m_y.Name, m_z.Name });
+            AddGroupOfDependents(new string[] { m_x.Name, m_y.Name, m_z.Name });
 
         }
 
@@ -144,8 +185,8 @@ namespace Csrs.DataModel.Entities
         {
             // ErrorInfo is passed by value into this method, so an error built by ValidateProperty
             // does not reach ValidateData here.
-            ValidateProperty(key, GetDataAttribute(key), ref ErrorInfo);
-            return ValidateData(key, ErrorInfo);
+            ValidateProperty(key, GetItem(key), ref ErrorInfo);
+            return base.ValidateObject(key, ErrorInfo);
         }
         /// <summary>
         /// Builds a row-based error for points inside a compartment; the row is the position in the
@@ -158,27 +199,27 @@ namespace Csrs.DataModel.Entities
             var msg = string.Empty;
             if (this.Container != null)
             {
-                if (this.UniqueID == "COG" + UniqueTag)
+                if (this.UniqueID == "COG" + base.UniqueID)
                 {
                     // IndexOf returns -1 when the point is absent, giving row 0; a null list gives
                     // a null row.
-                    rowIndex = (Container as CompartmentInformation)?.Point3DList?.IndexOf(this) + 1;
-                    msg = $@"Compartment Information: {((IDataAttribute)_attribute).Tag}";
+                    rowIndex = (Container as CompartmentInformation)?.ThreeDPoints?.IndexOf(this) + 1;
+                    msg = $@"Compartment Information: {((IDataAttribute)_attribute).DisplayName}";
                 }
-                else if (this.UniqueID == $"3DPTS{(Container as CompartmentInformation)?.UniqueTag}." + UniqueTag)
+                else if (this.UniqueID == $"3DPTS{(Container as CompartmentInformation)?.UniqueID}." + base.UniqueID)
                 {
-                    rowIndex = (Container as CompartmentInformation).Point3DList?.IndexOf(this) + 1;
-                    msg = $"{(Container as CompartmentInformation)?.ComptDescription ?? "Compartment Information"}" + $": Tank Top- {((IDataAttribute)_attribute).Tag}";
+                    rowIndex = (Container as CompartmentInformation).ThreeDPoints?.IndexOf(this) + 1;
+                    msg = $"{(Container as CompartmentInformation)?.CompartmentName.Value ?? "Compartment Information"}" + $": Tank Top- {((IDataAttribute)_attribute).DisplayName}";
                 }
                 // The doubled braces keep a literal {0} placeholder for later formatting, e.g.
                 // "{0} at Row 3".
                 string message = $@"{{0}} at Row {rowIndex}";
 
                 var R = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                var _isSessiondataList = R.IfExist().SessionDataList != null;
+                var _isSessiondataList = R != null;
                 // rule is set to "N0000" above and never changed, so this ordinal comparison is
                 // always zero and the error is never assigned.
-                if (this.Container is CompartmentInformation && R.Pscv.CompartmentInformationList != null && string.Compare(key, nameof(X_AE)) != 0 && string.CompareOrdinal(rule, "N0000") != 0)
+                if (this.Container is CompartmentInformation && R.CompartmentInformationModel.CompInfoColl != null && string.Compare(key, nameof(X_AE)) != 0 && string.CompareOrdinal(rule, "N0000") != 0)
                 {
                     ErrorInfo = new CsrsValidationError(key, msg, rule, (this).GetType().Name, true, EnumErrorType.Error, EnumErrorCategory.SscQuery, message);
                 }

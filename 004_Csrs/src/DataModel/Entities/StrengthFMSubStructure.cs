@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common.Base;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
 namespace Csrs.DataModel.Entities
@@ -10,6 +11,11 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class StrengthFMSubStructure : GroupModel
     {
+        /// <summary>
+        /// The FE file of the sub-structure's fine mesh (empty when none is given).
+        /// </summary>
+        public DataAttribute<string> FEMFileName { get; set; } = new DataAttribute<string>(string.Empty);
+
         public StrengthFMSubStructure()
         {
         }
