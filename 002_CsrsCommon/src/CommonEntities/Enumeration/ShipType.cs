@@ -93,38 +93,40 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OreCarrier,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        BULKCARRIERWITHHOPPERTANK = 32,
+        BULKCARRIERWITHHOPPERTANK = 35,
         [Localize("None")]
-        BULKER = 33,
+        BULKER = 36,
         [Localize("None")]
-        Bulker = 34,
+        Bulker = 37,
         [Localize("None")]
-        CSR_BC = 35,
+        CSR_BC = 38,
         [Localize("None")]
-        CSR_OT = 36,
+        CSR_OT = 39,
         [Localize("None")]
-        Chemical = 37,
+        Chemical = 40,
         [Localize("None")]
-        CombinationCarrier = 38,
+        CombinationCarrier = 41,
         [Localize("None")]
-        Craft = 39,
+        Craft = 42,
         [Localize("None")]
-        Floating_installation = 40,
+        Floating_installation = 43,
         [Localize("None")]
-        GeneralCargo = 41,
+        GeneralCargo = 44,
         [Localize("None")]
-        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 45,
         [Localize("None")]
-        LiquefiedGasCarrier = 43,
+        LiquefiedGasCarrier = 46,
         [Localize("None")]
-        MPP = 44,
+        MPP = 47,
         [Localize("None")]
-        Mineral = 45,
+        Mineral = 48,
         [Localize("None")]
-        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 49,
         [Localize("None")]
-        TANKER = 47,
+        TANKER = 50,
         [Localize("None")]
-        Tanker = 48
+        Tanker = 51,
+        // Last, so that it takes no number from the members after it.
+        DoubleHullOilTanker = DHOT
     }
 }
