@@ -1,4 +1,7 @@
+using System.Collections.ObjectModel;
 using System.Linq;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Xunit;
@@ -96,6 +99,44 @@ namespace Csrs.Tests
             Assert.True(point.HasValue);
             point.ResetToEmpty();
             Assert.False(point.HasValue);
+        }
+
+        [Fact]
+        public void BoundaryConstraint_AftFrameMustBeAWholeWebFrameUpToTheFirstBulkhead()
+        {
+            var root = RegisterRoot();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var bulkheads = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<BulkheadInformation> { new BulkheadInformation(), new BulkheadInformation() };
+            bulkheads[0].FrameNumber.Value = 30;
+            bulkheads[1].FrameNumber.Value = 90;
+            root.BulkheadInformationModel.BHDInfoColl = bulkheads;
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.FEFrameNumbersWatertight = Enumerable.Range(1, 12).Select(i => i * 10).ToList();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            root.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>
+            {
+                new FramePropertyDataModel { FrameNumber = 10 },
+                new FramePropertyDataModel { FrameNumber = 20, IsWebFrame = true },
+            };
+            var aft = new BoundaryConstraints { ConstraintType = ConstraintType.AFT, ModelTypeEnum = new DataAttribute<ModelType>(ModelType.LOCAL_MODEL) };
+            var fore = new BoundaryConstraints { ConstraintType = ConstraintType.SingleConstraint, ModelTypeEnum = new DataAttribute<ModelType>(ModelType.LOCAL_MODEL) };
+            root.BoundaryConditionsModel.BoundaryConditionsDataModel.Add(new BoundaryConditionsDataModel { MODEL_TYPE = "LOCAL_MODEL", AftConstraints = aft, ForeConstraints = fore });
+
+            aft.FrameNumber.Nvalue = 50;
+            Assert.False(aft.ValidateData("FrameNumber", null));
+            Assert.Equal("value must be between aft end frame and bulkhead frame.", Assert.Single(aft.GetValidationErrors()).ErrorMessage);
+
+            aft.FrameNumber.Nvalue = 10;
+            Assert.False(aft.ValidateData("FrameNumber", null));
+            Assert.Equal("GBC0006", Assert.Single(aft.GetValidationErrors()).ErrorMessage);
+
+            aft.FrameNumber.Nvalue = 20;
+            Assert.True(aft.ValidateData("FrameNumber", null));
+
+            // The node is asked for at the forward end of a model that is not the foremost one.
+            Assert.False(fore.ValidateData("NodeId", null));
+            Assert.Equal("GBC0009", Assert.Single(fore.GetValidationErrors()).ErrorMessage);
         }
     }
 }

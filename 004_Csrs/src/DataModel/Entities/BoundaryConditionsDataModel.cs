@@ -9,5 +9,53 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class BoundaryConditionsDataModel : BaseItem
     {
+        private BoundaryConstraints m_AftConstraints;
+        private BoundaryConstraints m_ForeConstraints;
+
+        /// <summary>
+        /// The kind of FE model (a ModelType name, e.g. "FOREMOST") the conditions are for.
+        /// </summary>
+        public string MODEL_TYPE { get; set; }
+
+        /// <summary>
+        /// The constraint at the aft end of the model, and the one at its forward end.
+        /// </summary>
+        public BoundaryConstraints AftConstraints
+        {
+            get { return m_AftConstraints; }
+            set
+            {
+                m_AftConstraints = value;
+                SetParent(value);
+                NotifyPropertyChanged(nameof(AftConstraints));
+            }
+        }
+
+        public BoundaryConstraints ForeConstraints
+        {
+            get { return m_ForeConstraints; }
+            set
+            {
+                m_ForeConstraints = value;
+                SetParent(value);
+                NotifyPropertyChanged(nameof(ForeConstraints));
+            }
+        }
+
+        /// <summary>
+        /// Lets the views know both constraints changed, and with validate also checks them again.
+        /// (The constraint check calls it by the name PropertyChanged, which the change event of
+        /// the item already holds.)
+        /// </summary>
+        public void ConstraintsChanged(bool validate)
+        {
+            NotifyPropertyChanged(nameof(AftConstraints));
+            NotifyPropertyChanged(nameof(ForeConstraints));
+            if (validate)
+            {
+                AftConstraints?.ValidateData();
+                ForeConstraints?.ValidateData();
+            }
+        }
     }
 }

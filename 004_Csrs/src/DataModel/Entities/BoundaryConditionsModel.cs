@@ -11,7 +11,7 @@ using Csrs.Common.Validation;
 using Newtonsoft.Json;
 namespace Csrs.DataModel.Entities
 {
-    public class BoundaryConditionsModel : BaseItem
+    public class BoundaryConditionsModel : BaseItem, ICsrsModel
     {
         private ObservableCollectionExtention<BoundaryConditionsDataModel> m_BoundaryConditionsDataModels;
 
@@ -31,9 +31,9 @@ namespace Csrs.DataModel.Entities
             {
                 _lastUpdateTS = value;
                 // A timestamp earlier than now is replaced by the current time unless
-                // BigInteger.Instance.BigIntegerLastUpdateTS() returns true, so a past value is
+                // CsrsFrameworkHelper.DisableTSDateCheck() returns true, so a past value is
                 // kept only in that case.
-                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && !BigInteger.Instance.BigIntegerLastUpdateTS())
+                if (DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0 && !CsrsFrameworkHelper.DisableTSDateCheck())
                     _lastUpdateTS = DateTime.Now;
             }
         }
@@ -47,9 +47,9 @@ namespace Csrs.DataModel.Entities
             set
             {
                 m_BoundaryConditionsDataModels = value;
-                // The field is assigned before DeepCopyObservableCollection runs, so the getter
-                // already returns the new collection during the copy.
-                ObjectCloneComponent.DeepCopyObservableCollection<BoundaryConditionsDataModel>(this, value);
+                // The field is assigned before the items are given this model as parent, so the
+                // getter already returns the new collection meanwhile.
+                SetParent(value);
 
             }
         }
@@ -71,7 +71,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return root.BoundaryConditionsDataModel;
+            return root.BoundaryConditionsModel;
         }
         public override bool HasModelError()
         {
@@ -79,13 +79,22 @@ namespace Csrs.DataModel.Entities
             if (false == ((ICsrsModel)this).IsEnable()) return false;
 
             //Check for model error
-            if (ErrorCollection.Any(S => S.AssociativeModelName == this.GetType().Name && S.ErrorCategory == EnumErrorCategory.ModelError
-                && S.ErrorKey == GetBoundaryConditionsItemKey(BoundaryConditionsItemKeyType.Model)))
+            if (ValidationManager.ErrorList.Any(S => S.Model == this.GetType().Name && S.ErrorCategory == EnumErrorCategory.ModelError
+                && S.Key == Err_Key_InvalidFixFile))
             {
                 return true;
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The dependency table lists the boundary conditions view for every ship type
+        /// (BulkCarrier|DHOTWithCorr|DHOTWithoutCorr), so the model is always in use.
+        /// </summary>
+        bool ICsrsModel.IsEnable()
+        {
+            return true;
         }
     }
 }

@@ -176,7 +176,7 @@ namespace Csrs.DataModel.Entities
         public Boolean IsForeMost()
         {
             // Same test ValidateProperty uses to switch to the FOREMOST frame and node rules.
-            return this.ModelTypeEnum.Value == ModelType.FOREMOST;
+            return this.ModelTypeEnum.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.FOREMOST;
         }
 
         public ConstraintType ConstraintType
@@ -238,7 +238,7 @@ namespace Csrs.DataModel.Entities
         {
             // Changing any of these three revalidates the others, as the frame, node and height
             // checks share the same range and model state.
-            AddDependentProperties(this, new string[]
+            AddGroupOfDependents(new string[]
            {
                 m_FrameNumber.Name,
                 m_NeutralAxisHeight.Name,
@@ -265,11 +265,11 @@ namespace Csrs.DataModel.Entities
             Boolean isCheckForeModel = false;
             // Node checks apply only to the aft end of a FOREMOST model and only to the forward
             // end of any other model, set via isCheckNode below.
-            if (this.ModelTypeEnum.Value == ModelType.FOREMOST)
+            if (this.ModelTypeEnum.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.FOREMOST)
                 isCheckForeModel = true;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-            var conditionsModel = root.BHDBoundaryConditions;
+            var conditionsModel = root.BoundaryConditionsModel.BoundaryConditionsDataModel;
             string sourceType;
 
             // sourceType is built but not read afterwards in this method.
@@ -285,7 +285,7 @@ namespace Csrs.DataModel.Entities
 
                     // Called before reading AftConstraints and ForeConstraints so the ordering
                     // check below sees their current state.
-                    conditionsDataModel.PropertyChanged(false);
+                    conditionsDataModel.ConstraintsChanged(false);
 
                     var constraints = conditionsDataModel.AftConstraints;
 
@@ -293,21 +293,22 @@ namespace Csrs.DataModel.Entities
 
                     // First and Last take the ends of FrameNumbers as stored, so the aft and
                     // forward limits are only correct while that list stays in ascending order.
-                    var minApFrm = this.m_Root.FrameNumbers.First();
-                    var maxApFrm = this.m_Root.FrameNumbers.Last();
+                    var frameNumbers = ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight;
+                    var minApFrm = frameNumbers.First();
+                    var maxApFrm = frameNumbers.Last();
 
-                    root.FOREFRAMEPROPERTYDATAMODEL.ToList();
+                    root.FramePropertyModel.DetermineBHDFrames();
 
                     // Max and Min throw on an empty sequence, so validation of any key needs at
                     // least one fore frame property row once a matching conditions model exists.
-                    validValues.MaxBHDFrame = root.FOREFRAMEPROPERTYDATAMODEL.ToList().Select(fl => fl.WFRAMENO).ToList().Max();
-                    var minBDFrm = root.FOREFRAMEPROPERTYDATAMODEL.ToList().Select(fl => fl.WFRAMENO).ToList().Min();
+                    validValues.MaxBHDFrame = root.FramePropertyModel.BHDFrames.ToList().Max();
+                    var minBDFrm = root.FramePropertyModel.BHDFrames.ToList().Min();
 
-                    var allWebFrames = new List<int>(root.FRAMEPROPERTYDATAMODEL.
-                        ToList().Where(fl => fl.FRAME_TYPE == ((int)FrameType.WEB).ToString()).
-                        ToList().Select(fl => Convert.ToInt32(fl.FRAME_LOC)));
+                    var allWebFrames = new List<int>(root.FramePropertyModel.FramePropertyDataModels.
+                        ToList().Where(fl => fl.IsWebFrame).
+                        ToList().Select(fl => fl.FrameNumber));
 
-                    var allFractionFrames = root.FOREFRAMEPROPERTYDATAMODEL.Where(x => x.IS_FRACTIONAL.Equals(((int)EnumYesNo.YES).ToString())).OrderBy(frm => frm.FRAME_NO).ToList();
+                    var allFractionFrames = root.FramePropertyModel.FramePropertyDataModels.Where(x => x.IsFractional).OrderBy(frm => frm.FrameNumber).ToList();
 
                     string verifyStatementFrm = "";
                     string verifyStatement = "";
@@ -368,13 +369,13 @@ namespace Csrs.DataModel.Entities
                     {
                         if (!this.m_FrameNumber.Nvalue.HasValue)
                         {
-                            string errorCode = string.Format(ICSRSResourceManager.GetString("GBC0010"), verifyStatement);
-                            ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                            string errorCode = string.Format(CsrsFrameworkHelper.GetErrorMessage("GBC0010"), verifyStatement);
+                            ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                         }
 
                         if (this.m_FrameNumber.Nvalue.HasValue)
                         {
-                            var fractionalFrame = root.FRAMEPROPERTYDATAMODEL.FirstOrDefault(x => x.FRAME_NO == this.m_FrameNumber.Nvalue.Value);
+                            var fractionalFrame = root.FramePropertyModel.FramePropertyDataModels.FirstOrDefault(x => x.FrameNumber == this.m_FrameNumber.Nvalue.Value);
 
                             // Range check comes first, so a frame outside the allowed span reports
                             // only the range message as Critical even when it is also missing,
@@ -388,31 +389,31 @@ namespace Csrs.DataModel.Entities
                                     validationMessage = "value must be between " + validValues.minFrm.ToString() + " and " + validValues.maxFrm.ToString();
                                 }
 
-                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, this.ConstraintType.ToString() + this.m_FrameNumber.Value.ToString(), validationMessage, "BoundaryConditionsModel", true, EnumErrorType.Critical, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, this.ConstraintType.ToString() + this.m_FrameNumber.Value.ToString(), validationMessage, "BoundaryConditionsModel", true, EnumErrorType.Critical, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                             }
-                            else if (!this.m_Root.FrameNumbers.Contains(this.m_FrameNumber.Nvalue.Value))
+                            else if (!frameNumbers.Contains(this.m_FrameNumber.Nvalue.Value))
                             {
-                                string message = string.Format(ICSRSResourceManager.GetString("GBC0005"), this.m_FrameNumber.Nvalue.Value.ToString());
-                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", message, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                                string message = string.Format(CsrsFrameworkHelper.GetErrorMessage("GBC0005"), this.m_FrameNumber.Nvalue.Value.ToString());
+                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", message, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                             }
-                            else if (fractionalFrame == null || fractionalFrame.IS_FRACTIONAL == ((int)EnumYesNo.YES).ToString())
+                            else if (fractionalFrame == null || fractionalFrame.IsFractional)
                             {
-                                string message = string.Format(ICSRSResourceManager.GetString("GBC0012"), this.m_FrameNumber.Nvalue.Value.ToString());
-                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", message, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                                string message = string.Format(CsrsFrameworkHelper.GetErrorMessage("GBC0012"), this.m_FrameNumber.Nvalue.Value.ToString());
+                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, "", message, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                             }
-                            else if (!root.FRAMEPROPERTYDATAMODEL.Where(x => x.FRAME_NO == this.m_FrameNumber.Nvalue.Value).FirstOrDefault().IsWebFrame)
+                            else if (!root.FramePropertyModel.FramePropertyDataModels.Where(x => x.FrameNumber == this.m_FrameNumber.Nvalue.Value).FirstOrDefault().IsWebFrame)
                             {
 
-                                string errorCode = ICSRSResourceManager.GetString("GBC0006");
-                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, this.ConstraintType.ToString() + this.m_FrameNumber.Value.ToString(), errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                                string errorCode = CsrsFrameworkHelper.GetErrorMessage("GBC0006");
+                                ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, this.ConstraintType.ToString() + this.m_FrameNumber.Value.ToString(), errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                             }
                             /* Aft constraint frame must lie before the fore constraint frame */
-                            else if (foreConstraints.FrameNumber.Value.HasValue && constraints.FrameNumber.Value.HasValue)
+                            else if (foreConstraints.FrameNumber.Nvalue.HasValue && constraints.FrameNumber.Nvalue.HasValue)
                             {
                                 if (constraints.FrameNumber.Value >= foreConstraints.FrameNumber.Value)
                                 {
-                                    string condition = ICSRSResourceManager.GetString("GBC0001");
-                                    ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, verifyStatement + constraints.FrameNumber.Value.ToString(), String.Format(condition), "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                                    string condition = CsrsFrameworkHelper.GetErrorMessage("GBC0001");
+                                    ErrorInfo = new CsrsValidationError(m_FrameNumber.Name, verifyStatement + constraints.FrameNumber.Value.ToString(), String.Format(condition), "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                                 }
                             }
 
@@ -426,8 +427,8 @@ namespace Csrs.DataModel.Entities
                         // a null id to 0.
                         if (m_NodeId.Value == null || m_NodeId.Value <= 0)
                         {
-                            string errorCode = string.Format(ICSRSResourceManager.GetString("GBC0009"), verifyStatement);
-                            ErrorInfo = new CsrsValidationError(m_NodeId.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                            string errorCode = string.Format(CsrsFrameworkHelper.GetErrorMessage("GBC0009"), verifyStatement);
+                            ErrorInfo = new CsrsValidationError(m_NodeId.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                             // Returns before the neutral axis check; the two keys differ, so this
                             // only skips work.
                             return;
@@ -439,8 +440,8 @@ namespace Csrs.DataModel.Entities
                     {
                         if (!this.m_NeutralAxisHeight.Nvalue.HasValue)
                         {
-                            string errorCode = string.Format(ICSRSResourceManager.GetString("GBC0008"), verifyStatement);
-                            ErrorInfo = new CsrsValidationError(m_NeutralAxisHeight.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", root.JOB_NO);
+                            string errorCode = string.Format(CsrsFrameworkHelper.GetErrorMessage("GBC0008"), verifyStatement);
+                            ErrorInfo = new CsrsValidationError(m_NeutralAxisHeight.Name, "", errorCode, "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", Csrs.Common.AppContext.Current.ModelID);
                         }
                     }
                 }

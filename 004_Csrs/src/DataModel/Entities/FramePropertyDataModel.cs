@@ -24,5 +24,13 @@ namespace Csrs.DataModel.Entities
 
         public bool IsFrameOnFEModel { get; set; }
 
+        /// <summary>
+        /// Whether the frame is a web frame, and whether it is a fractional frame (the boundary
+        /// constraint check takes only whole web frames).
+        /// </summary>
+        public bool IsWebFrame { get; set; }
+
+        public bool IsFractional { get; set; }
+
     }
 }
