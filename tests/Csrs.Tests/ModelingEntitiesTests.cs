@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Xunit;
@@ -137,6 +138,41 @@ namespace Csrs.Tests
             // The node is asked for at the forward end of a model that is not the foremost one.
             Assert.False(fore.ValidateData("NodeId", null));
             Assert.Equal("GBC0009", Assert.Single(fore.GetValidationErrors()).ErrorMessage);
+        }
+
+        [Fact]
+        public void BoundaryConditionsModel_HasAModelErrorWhileItsFixFileErrorIsListed()
+        {
+            RegisterRoot();
+            ValidationManager.ClearError();
+            var model = new BoundaryConditionsModel();
+            Assert.False(model.HasModelError());
+            ValidationManager.AddError(new CsrsValidationError(BoundaryConditionsModel.Err_Key_InvalidFixFile, "", "Model Constraints are not generated.",
+                "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.ModelError));
+            Assert.True(model.HasModelError());
+            Assert.False(model.IsValid());
+            ValidationManager.ClearError();
+        }
+
+        [Fact]
+        public void EnforcedBoundaryConditions_AskForTheNodalDisplacementsUntilTheTabsSettingsAreChangedAndValid()
+        {
+            RegisterRoot();
+            ValidationManager.ClearError();
+            var model = new EnforcedBoundaryConditionsModel();
+            const string tabKey = "EnforcedBoundaryConditionsModel73EnforceBoundaryConditions";
+
+            Assert.False(model.IsValid());
+            Assert.Equal("Please map Nodal displacements in Enforce Boundary Conditions to proceed further.", ValidationManager.GetError(tabKey).ErrorMessage);
+
+            var settings = new EnforcedBoundaryConditionsDataModel { SubTabName = (int)Csrs.Common.CommonEntities.CurrentTabItems.EnforceBoundaryConditions };
+            model.EBCDataModels.Add(settings);
+            Assert.False(model.IsValid());   // not changed yet
+
+            settings.IsDirty = true;
+            Assert.True(model.IsValid());
+            Assert.Null(ValidationManager.GetError(tabKey));
+            Assert.True(settings.IsMinXChecked && settings.IsMaxZChecked && !settings.IsNodalDisplacementsMapped);
         }
     }
 }

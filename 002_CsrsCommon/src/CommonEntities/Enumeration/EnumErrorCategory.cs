@@ -48,6 +48,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BU = 19,
         ErrorInCalculation = 20,
         ModelGenerator = 21,
-        Standard = 22
+        Standard = 22,
+        // A step the user has not completed yet (the enforced boundary conditions model).
+        NotValidated
     }
 }

@@ -44,6 +44,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ValueCannotBeEmpty,
         // Members the rule engine uses.
         D = 16,
-        TypeA = 17
+        TypeA = 17,
+        // A step the user has not completed yet (the enforced boundary conditions model).
+        NotValidated
     }
 }

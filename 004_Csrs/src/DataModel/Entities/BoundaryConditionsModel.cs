@@ -89,12 +89,12 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// The dependency table lists the boundary conditions view for every ship type
-        /// (BulkCarrier|DHOTWithCorr|DHOTWithoutCorr), so the model is always in use.
+        /// In use when the dependency table lists a view of the model for the current ship type
+        /// (the boundary conditions view is listed for BulkCarrier, DHOTWithCorr and DHOTWithoutCorr).
         /// </summary>
         bool ICsrsModel.IsEnable()
         {
-            return true;
+            return CsrsManageDependency.GetTaskNameKey(GetType().Name) != null;
         }
     }
 }

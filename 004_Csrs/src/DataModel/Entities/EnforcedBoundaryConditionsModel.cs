@@ -5,6 +5,7 @@ using Csrs.Common.Validation;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -39,6 +40,12 @@ namespace Csrs.DataModel.Entities
 
 
 
+        /// <summary>
+        /// Set when an error of the model is already known; then IsValid neither records nor
+        /// clears the tab's error. Written from its callers.
+        /// </summary>
+        public bool ErrorExists { get; set; }
+
         public override DateTime LastUpdateTS
         {
             get
@@ -49,7 +56,7 @@ namespace Csrs.DataModel.Entities
             {
                 // The assigned value is ignored: the stamp moves only to the current time, only
                 // outside test data, and only forward, so it never goes back.
-                if (!TestData && System.DateTime.Compare(m_LastUpdateTS, DateTime.Now) < 0)
+                if (!CsrsFrameworkHelper.DisableTSDateCheck() && System.DateTime.Compare(m_LastUpdateTS, DateTime.Now) < 0)
                 {
                     m_LastUpdateTS = DateTime.Now;
                 }
@@ -60,7 +67,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return root.EnforceBoundaryConditionsModel;
+            return root.EnforcedBoundaryConditionsModel;
         }
 
 
@@ -80,13 +87,13 @@ namespace Csrs.DataModel.Entities
                 {
                     //update error
 
-                    var error = ErrorRepositoary.CreateCsrsError(tabName, null, "Please map Nodal displacements in Enforce Boundary Conditions to proceed further.", "Enforce Boundary Conditions Model", "Enforce Boundary Conditions", false, Enumeration.EnumErrorType.NotValidated, Enumeration.EnumErrorCategory.NotValidated, null, "Enforce Boundary Conditions", null, (Convert.ToInt32(CurrentTabItems.EnforceBoundaryConditions)));
-                    ErrorRepositoary.UpdateError(error);
+                    var error = CsrsValidationError.CreateValidationError(tabName, null, "Please map Nodal displacements in Enforce Boundary Conditions to proceed further.", "Enforce Boundary Conditions Model", "Enforce Boundary Conditions", false, Enumeration.EnumErrorType.NotValidated, Enumeration.EnumErrorCategory.NotValidated, null, "Enforce Boundary Conditions", null, 0, (Convert.ToInt32(CurrentTabItems.EnforceBoundaryConditions)));
+                    ValidationManager.AddError(error);
                     return false;
                 }
                 else
                 {
-                    ErrorRepositoary.ClearErrors(tabName);
+                    ValidationManager.RemoveError(tabName);
                     // Clearing the tab error first means HasModelError reflects only other
                     // NotValidated errors for this model and tab.
                     return !this.HasModelError();
@@ -99,7 +106,8 @@ namespace Csrs.DataModel.Entities
         {
             // Only reports errors when this model is the focusable one; otherwise it always
             // returns false.
-            if (!this.ErrorExists && this == this.FocusableModel && Errors.Any(S => S.TableObjectError == this.FocusableModel.GetType().Name && S.ErrorCategory == Enumeration.EnumErrorCategory.NotValidated && S.SubTabName == Convert.ToInt32(CurrentTabItems.EnforceBoundaryConditions)))
+            var focusableModel = CsrsManageDependency.GetModelByView(Csrs.Common.AppContext.Current.CurrentView);
+            if (!this.ErrorExists && this == focusableModel && ValidationManager.ErrorList.Any(S => S.Model == focusableModel.GetType().Name && S.ErrorCategory == Enumeration.EnumErrorCategory.NotValidated && S.WorkFlowID == Convert.ToInt32(CurrentTabItems.EnforceBoundaryConditions)))
             {
                 return true;
             }
