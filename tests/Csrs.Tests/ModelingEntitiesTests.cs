@@ -1,4 +1,8 @@
+using System.Collections.ObjectModel;
 using System.Linq;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Xunit;
@@ -68,6 +72,107 @@ namespace Csrs.Tests
             section.Tw.Nvalue = 12;
             Assert.True(section.ValidateData("Tw", null));
             Assert.True(section.ValidateData("Bf1", null));
+        }
+
+        [Fact]
+        public void FatigueHotSpot_AskForAValidBeamWhenNoneIsGiven()
+        {
+            RegisterRoot();
+            var hotSpot = new FatigueHotSpotDefinition();
+            hotSpot.GroupName.Value = "HS1";
+            hotSpot.HotType.Value = "Plate";
+
+            Assert.False(hotSpot.ValidateData("BeamID", null));
+            Assert.EndsWith("Beam ID for HS1", Assert.Single(hotSpot.GetValidationErrors()).ErrorMessage);
+
+            // A copy takes over the values of the hot spot.
+            hotSpot.PlateAngle.Nvalue = 90;
+            var copy = (FatigueHotSpotDefinition)hotSpot.Clone();
+            Assert.Equal(90, copy.PlateAngle.Nvalue);
+        }
+
+        [Fact]
+        public void Point3D_ValidatesItsCoordinateOnce()
+        {
+            var point = new Point3D();
+            point.X.Nvalue = 2.5;
+            Assert.True(point.ValidateData("X", null));
+            Assert.True(point.HasValue);
+            point.ResetToEmpty();
+            Assert.False(point.HasValue);
+        }
+
+        [Fact]
+        public void BoundaryConstraint_AftFrameMustBeAWholeWebFrameUpToTheFirstBulkhead()
+        {
+            var root = RegisterRoot();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var bulkheads = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<BulkheadInformation> { new BulkheadInformation(), new BulkheadInformation() };
+            bulkheads[0].FrameNumber.Value = 30;
+            bulkheads[1].FrameNumber.Value = 90;
+            root.BulkheadInformationModel.BHDInfoColl = bulkheads;
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.FEFrameNumbersWatertight = Enumerable.Range(1, 12).Select(i => i * 10).ToList();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            root.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>
+            {
+                new FramePropertyDataModel { FrameNumber = 10 },
+                new FramePropertyDataModel { FrameNumber = 20, IsWebFrame = true },
+            };
+            var aft = new BoundaryConstraints { ConstraintType = ConstraintType.AFT, ModelTypeEnum = new DataAttribute<ModelType>(ModelType.LOCAL_MODEL) };
+            var fore = new BoundaryConstraints { ConstraintType = ConstraintType.SingleConstraint, ModelTypeEnum = new DataAttribute<ModelType>(ModelType.LOCAL_MODEL) };
+            root.BoundaryConditionsModel.BoundaryConditionsDataModel.Add(new BoundaryConditionsDataModel { MODEL_TYPE = "LOCAL_MODEL", AftConstraints = aft, ForeConstraints = fore });
+
+            aft.FrameNumber.Nvalue = 50;
+            Assert.False(aft.ValidateData("FrameNumber", null));
+            Assert.Equal("value must be between aft end frame and bulkhead frame.", Assert.Single(aft.GetValidationErrors()).ErrorMessage);
+
+            aft.FrameNumber.Nvalue = 10;
+            Assert.False(aft.ValidateData("FrameNumber", null));
+            Assert.Equal("GBC0006", Assert.Single(aft.GetValidationErrors()).ErrorMessage);
+
+            aft.FrameNumber.Nvalue = 20;
+            Assert.True(aft.ValidateData("FrameNumber", null));
+
+            // The node is asked for at the forward end of a model that is not the foremost one.
+            Assert.False(fore.ValidateData("NodeId", null));
+            Assert.Equal("GBC0009", Assert.Single(fore.GetValidationErrors()).ErrorMessage);
+        }
+
+        [Fact]
+        public void BoundaryConditionsModel_HasAModelErrorWhileItsFixFileErrorIsListed()
+        {
+            RegisterRoot();
+            ValidationManager.ClearError();
+            var model = new BoundaryConditionsModel();
+            Assert.False(model.HasModelError());
+            ValidationManager.AddError(new CsrsValidationError(BoundaryConditionsModel.Err_Key_InvalidFixFile, "", "Model Constraints are not generated.",
+                "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.ModelError));
+            Assert.True(model.HasModelError());
+            Assert.False(model.IsValid());
+            ValidationManager.ClearError();
+        }
+
+        [Fact]
+        public void EnforcedBoundaryConditions_AskForTheNodalDisplacementsUntilTheTabsSettingsAreChangedAndValid()
+        {
+            RegisterRoot();
+            ValidationManager.ClearError();
+            var model = new EnforcedBoundaryConditionsModel();
+            const string tabKey = "EnforcedBoundaryConditionsModel73EnforceBoundaryConditions";
+
+            Assert.False(model.IsValid());
+            Assert.Equal("Please map Nodal displacements in Enforce Boundary Conditions to proceed further.", ValidationManager.GetError(tabKey).ErrorMessage);
+
+            var settings = new EnforcedBoundaryConditionsDataModel { SubTabName = (int)Csrs.Common.CommonEntities.CurrentTabItems.EnforceBoundaryConditions };
+            model.EBCDataModels.Add(settings);
+            Assert.False(model.IsValid());   // not changed yet
+
+            settings.IsDirty = true;
+            Assert.True(model.IsValid());
+            Assert.Null(ValidationManager.GetError(tabKey));
+            Assert.True(settings.IsMinXChecked && settings.IsMaxZChecked && !settings.IsNodalDisplacementsMapped);
         }
     }
 }
