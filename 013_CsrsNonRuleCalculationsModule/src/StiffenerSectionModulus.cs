@@ -107,7 +107,7 @@ namespace Csrs.NonRuleCalculationsModule
                     m_calculateProperties = Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
                 }
 
-                m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.ID.Value, false, m_calculateProperties);
+                m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.SectionID.Value, false, m_calculateProperties);
 
                 double[] scantlings = StiffenerUtility.GetStiffenerLocalScantlingProperties(m_StiffenerSectionModulusInfo, currentstiffnr, 0.8 * currentstiffnr.LcbPlateAttached.Thickness.Value, attachedstrake, sma, out reh);
 
@@ -143,7 +143,7 @@ namespace Csrs.NonRuleCalculationsModule
                 m_calculateProperties = Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
             }
 
-            m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.ID.Value, false, m_calculateProperties);
+            m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.SectionID.Value, false, m_calculateProperties);
 
             double[] scantlings = StiffenerUtility.GetStiffenerLocalScantlingProperties(m_StiffenerSectionModulusInfo, currentstiffnr);
 

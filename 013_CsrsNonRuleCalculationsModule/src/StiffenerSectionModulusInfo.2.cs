@@ -18,54 +18,31 @@ namespace Csrs.NonRuleCalculationsModule
         {
             try
             {
-                AssessmentSectionModel asec = DataModelServices.GetAssessmentSection(m_curSectID);
-                HullGirderResultsModel hgResult = null;
-                if (asec.HGResultItems.ContainsKey(AnalysisType.Vertical))
-                {
-                    hgResult = (HullGirderResultsModel)asec.HGResultItems[AnalysisType.Vertical];
-                }
+                // The section's hull girder results (SectionModel.HGmodel) receive the section
+                // moduli; a section without results gets a new results object.
+                HullGirderResultsModel hgResult = m_currSection.HGmodel;
                 if (hgResult == null)
                 {
-                    HullGirderResultsModel hgRes = DataModelModule.HullGirderResultsModel.Create();
-                    hgRes.HGMinLocation = DataModelModule.HGMinLocationResult.Create();
-                    hgRes.HGMaxLocation = DataModelModule.HGMaxLocationResult.Create();
-                    hgRes.HGMinLocation.VerticalHullGirderResultsMinLocationItems = new Dictionary<EnumDesignLoadScenario, TotalBMItem>();
-                    hgRes.HGMinLocation.HullGirderStrength = DataModelModule.HullGirderStrength.Create();
-                    hgRes.HGMinLocation.HullGirderStrength.LSBending = new Dictionary<StructureType, LSBending>();
-                    hgRes.HGMinLocation.HullGirderStrength.PermissibleStress = new Dictionary<StructureType, PermissibleStress>();
-                    hgRes.HGMinLocation.ActualBM = DataModelModule.ActualBM.Create();
-                    hgRes.HGMinLocation.SectionModulus = new Dictionary<StructureType, HGSectionModulus>();
-                    hgRes.HGMinLocation.HTSMaterialsResults = new Dictionary<Tuple<int, StructureType>, HTSMaterials>();
-                    // The new result object is stored and used only when no Vertical entry exists.
-                    // In every other case hgResult keeps its earlier value.
-                    if (!asec.HGResultItems.ContainsKey(AnalysisType.Vertical))
-                    {
-                        asec.HGResultItems.Add(AnalysisType.Vertical, hgRes);
-                        hgResult = hgRes;
-                    }
+                    hgResult = new HullGirderResultsModel();
                 }
-                if (hgResult.HGMinLocation != null)
+                if (hgResult.HGMinLocation == null)
                 {
-                    // A new dictionary is required on every call because Deck and Bottom are added
-                    // with Add further down. Reusing the previous dictionary would throw on the
-                    // second run.
-                    hgResult.HGMinLocation.SectionModulus = new Dictionary<StructureType, HGSectionModulus>();
+                    hgResult.HGMinLocation = new HGMinLocationResult();
+                    hgResult.HGMaxLocation = new HGMaxLocationResult();
                 }
-                else
-                {
-                    hgResult.HGMinLocation = DataModelModule.HGMinLocationResult.Create();
-                    hgResult.HGMinLocation.SectionModulus = new Dictionary<StructureType, HGSectionModulus>(); 
-                }
+                // A new dictionary is required on every call because Deck and Bottom are added
+                // with Add further down. Reusing the previous dictionary would throw on the
+                // second run.
+                hgResult.HGMinLocation.SectionModulus = new Dictionary<StructureType, HGSectionModulus>();
 
-               
                 m_xLoc = xloc;
                 // This exit comes after hgResult has been attached and its SectionModulus reset.
                 // With no stiffeners, plates or profiles, the section keeps an empty modulus
                 // dictionary and no new sectional properties.
                 if (m_curstiffList.Count == 0 || m_curEPPList.Count == 0 || m_currentprofileList.Count == 0)
                     return;
-                m_GrsSectionalProperties = DataModelModule.SectionalProperties.Create();
-                m_NetSectionalProperties_HG = DataModelModule.SectionalProperties.Create();
+                m_GrsSectionalProperties = new SectionalProperties();
+                m_NetSectionalProperties_HG = new SectionalProperties();
                 // CalculateXYSymm and CalculateEffBreadth must run first because they fill the
                 // part dictionaries read below.
                 CalculateGrossSectionalProperties();
@@ -133,62 +110,62 @@ namespace Csrs.NonRuleCalculationsModule
                 m_GrsSectionalProperties.m_Iyz = sumStrake_IYZi + sumStiff_IYZi;
 
 
-                SectionalProperties stfLocalPlateprop = DataModelModule.SectionalProperties.Create();
-                SectionalProperties stfLocalFlangeprop = DataModelModule.SectionalProperties.Create();
+                SectionalProperties stfLocalPlateprop = new SectionalProperties();
+                SectionalProperties stfLocalFlangeprop = new SectionalProperties();
                 // Local strake results are split by item. Asym plate items are accumulated into
                 // the set stored as gross, and Sym items into the set stored as net. A null item
                 // is skipped, so a strake may contribute to only one set.
                 foreach (LSStrake local in m_localScantRes.LSStrakes)
                 {
-                    if (local.LocalPlateItemAsym != null)
+                    if (local.StrakeGrossSectionalProperties != null)
                     {
-                        stfLocalPlateprop.m_Area += local.LocalPlateItemAsym.m_Area;
-                        stfLocalPlateprop.m_AreaCentroidProdcutIyy += local.LocalPlateItemAsym.m_AreaCentroidProdcutIyy;
-                        stfLocalPlateprop.m_AreaCentroidProdcutIzz += local.LocalPlateItemAsym.m_AreaCentroidProdcutIzz;
+                        stfLocalPlateprop.m_Area += local.StrakeGrossSectionalProperties.m_Area;
+                        stfLocalPlateprop.m_AreaCentroidProdcutIyy += local.StrakeGrossSectionalProperties.m_AreaCentroidProdcutIyy;
+                        stfLocalPlateprop.m_AreaCentroidProdcutIzz += local.StrakeGrossSectionalProperties.m_AreaCentroidProdcutIzz;
                         // Neutral axis values are added up here, not weighted by area. The stored
                         // value is therefore a sum, not a centroid.
-                        stfLocalPlateprop.NeutralAxisY._Value += ((local.LocalPlateItemAsym.NeutralAxisY._Value));
-                        stfLocalPlateprop.NeutralAxisZ._Value += ((local.LocalPlateItemAsym.NeutralAxisZ._Value));
-                        stfLocalPlateprop.m_Iyy += local.LocalPlateItemAsym.m_Iyy;
-                        stfLocalPlateprop.m_Izz += local.LocalPlateItemAsym.m_Izz;
+                        stfLocalPlateprop.m_NAy += ((local.StrakeGrossSectionalProperties.m_NAy));
+                        stfLocalPlateprop.m_NAz += ((local.StrakeGrossSectionalProperties.m_NAz));
+                        stfLocalPlateprop.m_Iyy += local.StrakeGrossSectionalProperties.m_Iyy;
+                        stfLocalPlateprop.m_Izz += local.StrakeGrossSectionalProperties.m_Izz;
                     }
-                    if (local.LocalPlateItemSym != null)
+                    if (local.StrakeNetSectionalProperties != null)
                     {
-                        stfLocalFlangeprop.m_Area += local.LocalPlateItemSym.m_Area;
-                        stfLocalFlangeprop.m_AreaCentroidProdcutIyy += local.LocalPlateItemSym.m_AreaCentroidProdcutIyy;
-                        stfLocalFlangeprop.m_AreaCentroidProdcutIzz += local.LocalPlateItemSym.m_AreaCentroidProdcutIzz;
-                        stfLocalFlangeprop.NeutralAxisY._Value += (local.LocalPlateItemSym.NeutralAxisY._Value);
-                        stfLocalFlangeprop.NeutralAxisZ._Value += (local.LocalPlateItemSym.NeutralAxisZ._Value);
-                        stfLocalFlangeprop.m_Iyy += local.LocalPlateItemSym.m_Iyy;
-                        stfLocalFlangeprop.m_Izz += local.LocalPlateItemSym.m_Izz;
+                        stfLocalFlangeprop.m_Area += local.StrakeNetSectionalProperties.m_Area;
+                        stfLocalFlangeprop.m_AreaCentroidProdcutIyy += local.StrakeNetSectionalProperties.m_AreaCentroidProdcutIyy;
+                        stfLocalFlangeprop.m_AreaCentroidProdcutIzz += local.StrakeNetSectionalProperties.m_AreaCentroidProdcutIzz;
+                        stfLocalFlangeprop.m_NAy += (local.StrakeNetSectionalProperties.m_NAy);
+                        stfLocalFlangeprop.m_NAz += (local.StrakeNetSectionalProperties.m_NAz);
+                        stfLocalFlangeprop.m_Iyy += local.StrakeNetSectionalProperties.m_Iyy;
+                        stfLocalFlangeprop.m_Izz += local.StrakeNetSectionalProperties.m_Izz;
                     }
 
                 }
-                SectionalProperties lclPlateProp = DataModelModule.SectionalProperties.Create();
-                SectionalProperties lclFlangeProp = DataModelModule.SectionalProperties.Create();
+                SectionalProperties lclPlateProp = new SectionalProperties();
+                SectionalProperties lclFlangeProp = new SectionalProperties();
                 // Same split for local stiffeners. Asym flange items end up as the gross stiffener
                 // properties, and Sym items as the net ones.
                 foreach (LSStiffener local in m_localScantRes.LSStiffeners)
                 {
-                    if (local.LocalFlangeItemAsym != null)
+                    if (local.StiffnrGrossSectionalProperties != null)
                     {
-                        lclPlateProp.m_Area += local.LocalFlangeItemAsym.m_Area;
-                        lclPlateProp.m_AreaCentroidProdcutIyy += local.LocalFlangeItemAsym.m_AreaCentroidProdcutIyy;
-                        lclPlateProp.m_AreaCentroidProdcutIzz += local.LocalFlangeItemAsym.m_AreaCentroidProdcutIzz;
-                        lclPlateProp.NeutralAxisY._Value += ((local.LocalFlangeItemAsym.NeutralAxisY._Value));
-                        lclPlateProp.NeutralAxisZ._Value += ((local.LocalFlangeItemAsym.NeutralAxisZ._Value));
-                        lclPlateProp.m_Iyy += local.LocalFlangeItemAsym.m_Iyy;
-                        lclPlateProp.m_Izz += local.LocalFlangeItemAsym.m_Izz;
+                        lclPlateProp.m_Area += local.StiffnrGrossSectionalProperties.m_Area;
+                        lclPlateProp.m_AreaCentroidProdcutIyy += local.StiffnrGrossSectionalProperties.m_AreaCentroidProdcutIyy;
+                        lclPlateProp.m_AreaCentroidProdcutIzz += local.StiffnrGrossSectionalProperties.m_AreaCentroidProdcutIzz;
+                        lclPlateProp.m_NAy += ((local.StiffnrGrossSectionalProperties.m_NAy));
+                        lclPlateProp.m_NAz += ((local.StiffnrGrossSectionalProperties.m_NAz));
+                        lclPlateProp.m_Iyy += local.StiffnrGrossSectionalProperties.m_Iyy;
+                        lclPlateProp.m_Izz += local.StiffnrGrossSectionalProperties.m_Izz;
                     }
-                    if (local.LocalFlangeItemSym != null)
+                    if (local.StiffnrNetSectionalProperties != null)
                     {
-                        lclFlangeProp.m_Area += local.LocalFlangeItemSym.m_Area;
-                        lclFlangeProp.m_AreaCentroidProdcutIyy += local.LocalFlangeItemSym.m_AreaCentroidProdcutIyy;
-                        lclFlangeProp.m_AreaCentroidProdcutIzz += local.LocalFlangeItemSym.m_AreaCentroidProdcutIzz;
-                        lclFlangeProp.NeutralAxisY._Value += (local.LocalFlangeItemSym.NeutralAxisY._Value);
-                        lclFlangeProp.NeutralAxisZ._Value += (local.LocalFlangeItemSym.NeutralAxisZ._Value);
-                        lclFlangeProp.m_Iyy += local.LocalFlangeItemSym.m_Iyy;
-                        lclFlangeProp.m_Izz += local.LocalFlangeItemSym.m_Izz;
+                        lclFlangeProp.m_Area += local.StiffnrNetSectionalProperties.m_Area;
+                        lclFlangeProp.m_AreaCentroidProdcutIyy += local.StiffnrNetSectionalProperties.m_AreaCentroidProdcutIyy;
+                        lclFlangeProp.m_AreaCentroidProdcutIzz += local.StiffnrNetSectionalProperties.m_AreaCentroidProdcutIzz;
+                        lclFlangeProp.m_NAy += (local.StiffnrNetSectionalProperties.m_NAy);
+                        lclFlangeProp.m_NAz += (local.StiffnrNetSectionalProperties.m_NAz);
+                        lclFlangeProp.m_Iyy += local.StiffnrNetSectionalProperties.m_Iyy;
+                        lclFlangeProp.m_Izz += local.StiffnrNetSectionalProperties.m_Izz;
                     }
                 }
 
@@ -278,30 +255,24 @@ namespace Csrs.NonRuleCalculationsModule
 
                 CsrsFrameworkHelper.Log(string.Format("\r\n\r\nNeutralAxisY(m):{0},NeutralAxisZ(m):{1},SectionModulusBottom(m^3):{2},SectionModulusTop(m^3):{3},MomentOfInertiaY(m^4):{4},MomentOfInertiaYZ(m^4):{5},MomentOfInertiaZ(m^4):{6} ", m_NetSectionalProperties_HG.m_NAy, m_NetSectionalProperties_HG.m_NAz, m_NetSectionalProperties_HG.m_SMbot, m_NetSectionalProperties_HG.m_SMtop, m_NetSectionalProperties_HG.m_Iyy, m_NetSectionalProperties_HG.m_Iyz, m_NetSectionalProperties_HG.m_Izz), EnumCategory.Calculation, EnumPriority.Low);
 
-                HGSectionModulus deck_hGSectionModulus = HGSectionModulus.Create();
+                HGSectionModulus deck_hGSectionModulus = new HGSectionModulus();
                 // Deck entries take the top moduli. Each value passes through
                 // GetSectionModulusResult before it is stored.
-                deck_hGSectionModulus.NetSectionModulus._Value = CommonUtilities.GetSectionModulusResult(m_NetSectionalProperties_HG.m_SMtop, "Net Section Modulus");
-                deck_hGSectionModulus.GrossSectionModulus._Value = CommonUtilities.GetSectionModulusResult(m_GrsSectionalProperties.m_SMtop, "Gross Section Modulus");
+                deck_hGSectionModulus.Zn50Off.Value = RuleDataValidator.ValidateResult(m_NetSectionalProperties_HG.m_SMtop, "Net Section Modulus");
+                deck_hGSectionModulus.ZgrsOff.Value = RuleDataValidator.ValidateResult(m_GrsSectionalProperties.m_SMtop, "Gross Section Modulus");
                 hgResult.HGMinLocation.SectionModulus.Add(StructureType.Deck, deck_hGSectionModulus);
 
-                HGSectionModulus bottom_hGSectionModulus = HGSectionModulus.Create();
-                bottom_hGSectionModulus.NetSectionModulus._Value = CommonUtilities.GetSectionModulusResult(m_NetSectionalProperties_HG.m_SMbot, "Net Section Modulus");
-                bottom_hGSectionModulus.GrossSectionModulus._Value = CommonUtilities.GetSectionModulusResult(m_GrsSectionalProperties.m_SMbot, "Gross Section Modulus");
+                HGSectionModulus bottom_hGSectionModulus = new HGSectionModulus();
+                bottom_hGSectionModulus.Zn50Off.Value = RuleDataValidator.ValidateResult(m_NetSectionalProperties_HG.m_SMbot, "Net Section Modulus");
+                bottom_hGSectionModulus.ZgrsOff.Value = RuleDataValidator.ValidateResult(m_GrsSectionalProperties.m_SMbot, "Gross Section Modulus");
                 hgResult.HGMinLocation.SectionModulus.Add(StructureType.Bottom, bottom_hGSectionModulus);
                 // MomentOfInertia is expected to exist already on HGMinLocation. It is not created
                 // in this method.
-                hgResult.HGMinLocation.MomentOfInertia.GrossIyy._Value = m_GrsSectionalProperties.m_Iyy;
-                hgResult.HGMinLocation.MomentOfInertia.NetIyy._Value = m_NetSectionalProperties_HG.m_Iyy;
-                // The section model receives the same property objects and result object, not
-                // copies. Later changes to these fields are visible through it.
-                SectionModel ass = DataModelServices.GetSectionModel(m_curSectID);
-                if (ass != null)
-                {
-                    ass.GrossSectionalProperties = m_GrsSectionalProperties;
-                    ass.NetSectionalProperties = m_NetSectionalProperties_HG;
-                    ass.HullGirderResults = hgResult;
-                }
+                hgResult.HGMinLocation.MomentOfInertia.GrossIyy.Value = m_GrsSectionalProperties.m_Iyy;
+                hgResult.HGMinLocation.MomentOfInertia.NetIyy.Value = m_NetSectionalProperties_HG.m_Iyy;
+                m_currSection.SectProp_Grs = m_GrsSectionalProperties;
+                m_currSection.SectProp_Net = m_NetSectionalProperties_HG;
+                m_currSection.HGmodel = hgResult;
             }
             catch (Exception e)
             {

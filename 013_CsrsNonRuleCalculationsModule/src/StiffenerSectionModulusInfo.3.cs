@@ -6,8 +6,6 @@ using Csrs.Common;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.StiffenerLibrary;
-using CommonLibCOnst = Csrs.Common.CommonEntities.Constants.CommonConstants;
-using Csrs.DataModel;
 
 namespace Csrs.NonRuleCalculationsModule
 {
@@ -28,17 +26,17 @@ namespace Csrs.NonRuleCalculationsModule
                 try
                 {
                     // Left angle strakes are skipped entirely, in both the gross and net passes.
-                    if (currStrake.GetStrakeType() == StrakeTypes.STRAKE_TYPE_ANGLE_L) continue;
+                    if (currStrake.MemberType.Value == StrakeTypes.STRAKE_TYPE_ANGLE_L) continue;
 
                     bool isTransomStrake = false;
                     // A strake with zero arc and zero rake is treated as transom; the stiffener
                     // location is then shifted along Y by half the plate height.
-                    if (currStrake.GetStrakeArc().Value == 0d && currStrake.GetStrakeRake().Value == 0d)
+                    if (currStrake.Radius.Value == 0d && currStrake.EndZ.Value == currStrake.StartZ.Value)
                     {
                         isTransomStrake = true;
                     }
 
-                    List<int> stiffnrIdsForCurrStrake = m_modelManager.GetStiffenerIdByAssmbly(m_curSectID, currStrake.GetAssemblyId().Value);
+                    List<int> stiffnrIdsForCurrStrake = m_modelManager.GetAttachedStiffnerIdsByStrakeId(m_curSectID, currStrake.StrakeID.Value);
                     double[] strakeProperties = null;
 
                     double? stiffAngle = m_stiffnrAngle;
@@ -46,11 +44,11 @@ namespace Csrs.NonRuleCalculationsModule
                     // The angle is recomputed only when strake type or assembly type changes from
                     // the previous strake; otherwise the angle carried in m_stiffnrAngle from the
                     // last processed strake is reused, so list order matters.
-                    if (currStrake.GetStrakeType() != prevStrakeType || currStrake.GetAssemblyTypeId().Value != prevStrakeTypeId)
+                    if (currStrake.MemberType.Value != prevStrakeType || currStrake.InternalStrakeID.Value != prevStrakeTypeId)
                     {
                         stiffAngle = CalcAngleForOffset(currStrake);
-                        prevStrakeTypeId = currStrake.GetAssemblyTypeId().Value;
-                        prevStrakeType = currStrake.GetStrakeType().Value;
+                        prevStrakeTypeId = currStrake.InternalStrakeID.Value;
+                        prevStrakeType = currStrake.MemberType.Value.Value;
                     }
 
                     if (!stiffAngle.HasValue)
@@ -66,26 +64,18 @@ namespace Csrs.NonRuleCalculationsModule
                     //PRM changes - more than one stiffener will run in this loop if present on a single shell.
                     if (stiffnrIdsForCurrStrake.Count > 0)
                     {
-                        double[] stiffVertices = new double[3];
-                        double yBottomEdge = 0d, yTopEdge = 0d, yWebHeight = 0d;
                         foreach (int _stiffnrid in stiffnrIdsForCurrStrake)
                         {
                             try
                             {
-                                // The buffers are shared across stiffeners on this strake, so zero
-                                // them so a failed or partial calculation cannot carry the
-                                // previous stiffener's numbers.
-                                yBottomEdge = yTopEdge = yWebHeight = 0d;
-                                stiffVertices[0] = stiffVertices[1] = stiffVertices[2] = 0d;
-
                                 string stiffType = null;
 
                                 // Reset for every stiffener because the transom flip below negates
                                 // it; without the reset a second stiffener on the same strake
                                 // would start from the flipped sign.
-                                webHeight = currStrake.GetPlateHeight().Value;
+                                webHeight = currStrake.Thickness.Value.Value;
 
-                                StiffenerProperty stiffProp = m_currSection.GetStiffeners().FirstOrDefault(Si => Si.GetStiffenerId() == _stiffnrid);
+                                StiffenerProperty stiffProp = m_currSection.StiffenersList.FirstOrDefault(Si => Si.StiffenerID.Value == _stiffnrid);
                                 if (stiffProp == null)
                                 {
                                     CsrsFrameworkHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
@@ -103,9 +93,9 @@ namespace Csrs.NonRuleCalculationsModule
                                     // 360] points the other way, so the plate height is negated
                                     // and the half-height shift goes up instead of down. Angles of
                                     // exactly 90 to 270 keep the positive height.
-                                    if (stiffProp.GetStiffenerAngle().Value >= 0d && stiffProp.GetStiffenerAngle().Value < 90d || stiffProp.GetStiffenerAngle().Value > 270d && stiffProp.GetStiffenerAngle().Value <= 360d)
+                                    if (stiffProp.Angle.Value >= 0d && stiffProp.Angle.Value < 90d || stiffProp.Angle.Value > 270d && stiffProp.Angle.Value <= 360d)
                                     {
-                                        webHeight = -currStrake.GetPlateHeight().Value;
+                                        webHeight = -currStrake.Thickness.Value.Value;
                                     }
                                 }
 
@@ -113,29 +103,13 @@ namespace Csrs.NonRuleCalculationsModule
                                 {
                                     // Example: Y = 500 with plate height 20 gives 490 for an
                                     // unflipped transom stiffener and 510 for a flipped one.
-                                    m_calculateProperties.setGrossSectionLocation(new double[] { m_xLoc, stiffProp.GetYCoordinDbl().Value - webHeight / 2, stiffProp.GetZCoordinDbl().Value });
+                                    m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, stiffProp.StiffenerY.Value - webHeight / 2, stiffProp.StiffenerZ.Value });
                                 }
                                 else
                                 {
-                                    m_calculateProperties.setGrossSectionLocation(new double[] { m_xLoc, stiffProp.GetYCoordinDbl().Value, stiffProp.GetZCoordinDbl().Value });
+                                    m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, stiffProp.StiffenerY.Value, stiffProp.StiffenerZ.Value });
                                 }
                                 CalculateGrsSectProp_Stifnr(stiffProp, stiffType);
-                                yWebHeight = CommonLibCOnst.StrakeUtility.GetStiffenerEffectiveWidth(m_currSection.GetPlateWidth().Value, stiffProp.GetEccentricity().Value);
-                                CommonLibCOnst.StrakeUtility.GetStiffenerEdgeHeight(m_currSection.GetPlateWidth().Value, ref yTopEdge, stiffProp.GetEccentricity().Value);
-                                // The value stored as Area is the effective width plus half the
-                                // edge height, not the area returned by getGrossSectionProperties.
-                                yBottomEdge = yWebHeight + yTopEdge / 2;
-                                m_calculateProperties.getGrossSectionProperties(ref stiffVertices);
-
-                                if (stiffProp.GetSectionalProperties() == null)
-                                {
-                                    stiffProp.SetSectionalProperties(new SectionalProperties());
-                                }
-                                stiffProp.GetSectionalProperties().Area.SetValue(yBottomEdge);
-                                // The moments from the calculator are divided by 1000 before
-                                // storing.
-                                stiffProp.GetSectionalProperties().MomentX.SetValue(stiffVertices[1] / 1000);
-                                stiffProp.GetSectionalProperties().MomentZ.SetValue(stiffVertices[2] / 1000);
                             }
                             catch (Exception ex)
                             {
@@ -147,12 +121,12 @@ namespace Csrs.NonRuleCalculationsModule
                     {
                         // A strake with no stiffeners still gets a fixed orientation for half-bulb
                         // types so its own plate section is drawn the right way round.
-                        if (currStrake.GetStrakeType() == StrakeTypes.STRAKE_TYPE_HALF_BULB) stiffAngle = 135;
-                        else if (currStrake.GetStrakeType() == StrakeTypes.STRAKE_TYPE_HALF_BULB_R) stiffAngle = 315;
+                        if (currStrake.MemberType.Value == StrakeTypes.STRAKE_TYPE_HALF_BULB) stiffAngle = 135;
+                        else if (currStrake.MemberType.Value == StrakeTypes.STRAKE_TYPE_HALF_BULB_R) stiffAngle = 315;
                     }
                     // Reverse half-bulb strakes produce no strake section and do not update the
                     // carried angle.
-                    if (currStrake.GetStrakeType() != StrakeTypes.STRAKE_TYPE_HALF_BULB_REV)
+                    if (currStrake.MemberType.Value != StrakeTypes.STRAKE_TYPE_HALF_BULB_REV)
                     {
                         CalculateGrsSectProp_Strake(currStrake, stiffAngle, isTransomStrake, strakeProperties);
                         // A null angle is stored as 0, so the next strake of the same type reuses
@@ -179,24 +153,24 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 try
                 {
-                    if (currStrake.GetStrakeType() == StrakeTypes.STRAKE_TYPE_ANGLE_L) continue;
+                    if (currStrake.MemberType.Value == StrakeTypes.STRAKE_TYPE_ANGLE_L) continue;
 
                     bool isTransomStrake = false;
-                    if (currStrake.GetStrakeArc().Value == 0d && currStrake.GetStrakeRake().Value == 0d)
+                    if (currStrake.Radius.Value == 0d && currStrake.EndZ.Value == currStrake.StartZ.Value)
                     {
                         isTransomStrake = true;
                     }
 
-                    List<int> stiffnrIdsForCurrStrake = m_modelManager.GetStiffenerIdByAssmbly(m_curSectID, currStrake.GetAssemblyId().Value);
+                    List<int> stiffnrIdsForCurrStrake = m_modelManager.GetAttachedStiffnerIdsByStrakeId(m_curSectID, currStrake.StrakeID.Value);
                     double[] strakeProperties = null;
 
                     double? stiffAngle = m_stiffnrAngle;
 
-                    if (currStrake.GetStrakeType() != prevStrakeType || currStrake.GetAssemblyTypeId().Value != prevStrakeTypeId)
+                    if (currStrake.MemberType.Value != prevStrakeType || currStrake.InternalStrakeID.Value != prevStrakeTypeId)
                     {
                         stiffAngle = CalcAngleForOffset(currStrake);
-                        prevStrakeTypeId = currStrake.GetAssemblyTypeId().Value;
-                        prevStrakeType = currStrake.GetStrakeType().Value;
+                        prevStrakeTypeId = currStrake.InternalStrakeID.Value;
+                        prevStrakeType = currStrake.MemberType.Value.Value;
                     }
 
                     if (!stiffAngle.HasValue)
@@ -216,9 +190,9 @@ namespace Csrs.NonRuleCalculationsModule
                                 double yWebHeight = 0d;
                                 string stiffType = null;
 
-                                webHeight = currStrake.GetPlateHeight().Value;
+                                webHeight = currStrake.Thickness.Value.Value;
 
-                                StiffenerProperty stiffProp = m_currSection.GetStiffeners().FirstOrDefault(Si => Si.GetStiffenerId() == _stiffnrid);
+                                StiffenerProperty stiffProp = m_currSection.StiffenersList.FirstOrDefault(Si => Si.StiffenerID.Value == _stiffnrid);
                                 if (stiffProp == null)
                                 {
                                     CsrsFrameworkHelper.Log(String.Format("\r\n*** Section Modulus Info - Stiffener ID: {0} not found\r\n", _stiffnrid), EnumCategory.Logical, EnumPriority.Medium);
@@ -235,7 +209,7 @@ namespace Csrs.NonRuleCalculationsModule
                                 // Transom stiffener
                                 if (isTransomStrake)
                                 {
-                                    if (stiffProp.GetStiffenerAngle().Value >= 0d && stiffProp.GetStiffenerAngle().Value < 90d || stiffProp.GetStiffenerAngle().Value > 270d && stiffProp.GetStiffenerAngle().Value <= 360d)
+                                    if (stiffProp.Angle.Value >= 0d && stiffProp.Angle.Value < 90d || stiffProp.Angle.Value > 270d && stiffProp.Angle.Value <= 360d)
                                     {
                                         webHeight = -webHeight;
                                         yWebHeight = -yWebHeight;
@@ -244,11 +218,11 @@ namespace Csrs.NonRuleCalculationsModule
 
                                 if (isTransomStrake)
                                 {
-                                    m_calculateProperties.setGrossSectionLocation(new double[] { m_xLoc, stiffProp.GetYCoordinDbl().Value - webHeight / 2, stiffProp.GetZCoordinDbl().Value });
+                                    m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, stiffProp.StiffenerY.Value - webHeight / 2, stiffProp.StiffenerZ.Value });
                                 }
                                 else
                                 {
-                                    m_calculateProperties.setGrossSectionLocation(new double[] { m_xLoc, stiffProp.GetYCoordinDbl().Value, stiffProp.GetZCoordinDbl().Value });
+                                    m_calculateProperties.SetStiffenerRootPoint(new double[] { m_xLoc, stiffProp.StiffenerY.Value, stiffProp.StiffenerZ.Value });
                                 }
                                 CalculateNetSectProp_Stifnr(stiffProp, true, stiffType, generateFlag);
                             }
@@ -261,12 +235,12 @@ namespace Csrs.NonRuleCalculationsModule
                     }
                     else
                     {
-                        if (currStrake.GetStrakeType() == StrakeTypes.STRAKE_TYPE_HALF_BULB) stiffAngle = 135;
-                        else if (currStrake.GetStrakeType() == StrakeTypes.STRAKE_TYPE_HALF_BULB_R) stiffAngle = 315;
+                        if (currStrake.MemberType.Value == StrakeTypes.STRAKE_TYPE_HALF_BULB) stiffAngle = 135;
+                        else if (currStrake.MemberType.Value == StrakeTypes.STRAKE_TYPE_HALF_BULB_R) stiffAngle = 315;
                     }
-                    if (currStrake.GetStrakeType() != StrakeTypes.STRAKE_TYPE_HALF_BULB_REV)
+                    if (currStrake.MemberType.Value != StrakeTypes.STRAKE_TYPE_HALF_BULB_REV)
                     {
-                        GenerateNetSectProp_Strake(currStrake, true, stiffAngle, isTransomStrake, generateFlag, strakeProperties);
+                        GenerateNetSectProp_Strake(currStrake, true, stiffAngle, isTransomStrake, generateFlag, out strakeProperties);
                         m_stiffnrAngle = stiffAngle ?? 0;
                     }
                 }
@@ -288,33 +262,33 @@ namespace Csrs.NonRuleCalculationsModule
             _sectionProperties = new double[12];
 
             double webHeight = 0d;
-            if (currStrake.GetPlateHeight().HasValue)
+            if (currStrake.Thickness.Value.HasValue)
             {
-                webHeight = currStrake.GetPlateHeight().Value;
+                webHeight = currStrake.Thickness.Value.Value;
             }
 
             double taperValue = SetCorrosionValues(hgFlag, null, currStrake);
             webHeight -= taperValue;
 
-            if (m_eyeshot != null) m_eyeshot.clearDrawingsInSection();
+            if (m_eyeshot != null) m_eyeshot.ClearKernelInputs();
             if (generateFlag)
             {
-                m_calculateProperties.setNetStrakeSectionParameters(currStrake.GetPlateLocation().Value, webHeight, taperValue, centerlineFlag, stiffnrAngle, ref eyeshotDataOut);
+                m_calculateProperties.GetNetSectionalPropertiesEyeshotObject(currStrake.StrakePts.Value, webHeight, taperValue, centerlineFlag, stiffnrAngle, out eyeshotDataOut);
 
                 if (eyeshotDataOut == null)
                 {
-                    CsrsFrameworkHelper.Log(String.Format("GenerateNetSectProp Strake {0} exception ", currStrake.GetAssemblyId().Value), EnumCategory.Logical, EnumPriority.Medium);
+                    CsrsFrameworkHelper.Log(String.Format("GenerateNetSectProp Strake {0} exception ", currStrake.StrakeID.Value), EnumCategory.Logical, EnumPriority.Medium);
                 }
                 // Only the first result for a strake id is kept; later runs for the same id never
                 // replace it.
-                if (!NetSPEyeshotByStrakeID.ContainsKey(currStrake.GetAssemblyId().Value) && eyeshotDataOut != null)
+                if (!NetSPEyeshotByStrakeID.ContainsKey(currStrake.StrakeID.Value) && eyeshotDataOut != null)
                 {
-                    NetSPEyeshotByStrakeID.Add(currStrake.GetAssemblyId().Value, eyeshotDataOut);
+                    NetSPEyeshotByStrakeID.Add(currStrake.StrakeID.Value, eyeshotDataOut);
                 }
             }
             else
             {
-                m_calculateProperties.setNetStrakeSectionParameters(currStrake.GetPlateLocation().Value, webHeight, taperValue, centerlineFlag, stiffnrAngle, ref _sectionProperties, stiffRootPoint);
+                m_calculateProperties.GetPlateProfilePropertiesByCurveNet(currStrake.StrakePts.Value, webHeight, taperValue, centerlineFlag, stiffnrAngle, out _sectionProperties, stiffRootPoint);
             }
         }
 
@@ -350,7 +324,7 @@ namespace Csrs.NonRuleCalculationsModule
         {
             double[] sectionProperties = null;
             SectionalProperties ultimateSectionalProperties = null;
-            m_calculateProperties.getUltimateSectionalProperties(strakeNetSectionalProperty, ref sectionProperties, vertices, curveVertices);
+            m_calculateProperties.CalcNetSectionalProperties(strakeNetSectionalProperty, out sectionProperties, vertices, curveVertices);
             if (sectionProperties != null)
             {
                 ultimateSectionalProperties = new SectionalProperties(sectionProperties, true);

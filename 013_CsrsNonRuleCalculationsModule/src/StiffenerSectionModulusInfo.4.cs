@@ -26,49 +26,49 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 double lseflMTthk = 0.0;
                 double lseWebMTthk = 0.0;
-                m_calculateProperties.ResetProperties();
-                var lseModel = m_localScantRes.LSStiffenerDictionary.FirstOrDefault(o => o.StiffenerID == currStiffener.ID);
+                m_calculateProperties.ClearInputs();
+                var lseModel = m_localScantRes.LSStiffeners.FirstOrDefault(o => o.StiffenerID.Value == currStiffener.StiffenerID.Value);
 
                 if (lseModel != null)
                 {
-                    lseflMTthk = (0.5 * lseModel.FlangeMTThickness);
+                    lseflMTthk = (0.5 * lseModel.CorrosionAddition.Value);
                 }
 
-                var strakeModel = m_localScantRes.LSStrakeDictionary.FirstOrDefault(o => o.StrakeID == attachedstrake.ID);
+                var strakeModel = m_localScantRes.LSStrakes.FirstOrDefault(o => o.StrakeID.Value == attachedstrake.StrakeID.Value);
 
                 if (strakeModel != null)
                 {
-                    lseWebMTthk = (0.5 * strakeModel.MTThickness);
+                    lseWebMTthk = (0.5 * strakeModel.CorrosionAddition.Value);
                 }
                 // Half the strake MT thickness is added to the average plate thickness before the
                 // boundary conditions are set, while half the flange MT thickness goes only into
                 // the flange arguments.
                 avgThickness = avgThickness + lseWebMTthk;
 
-                m_calculateProperties.AssignAppliedPressure(lseflMTthk, lseflMTthk, lseWebMTthk);
+                m_calculateProperties.SetCorrosionValues(lseflMTthk, lseflMTthk, lseWebMTthk);
                 SetProfileInputNet(currStiffener, lseWebMTthk, out message);
-                m_calculateProperties.AssignBarType(currStiffener.StiffenerType.GetEnumValue<StiffenerBarType>(), false, false);
+                m_calculateProperties.StiffenerOrientation(currStiffener.AttachedPlateAngle.Value, false, false);
                 // Boundary conditions are skipped when width or the adjusted thickness is not
                 // positive, and the calculator keeps whatever ResetProperties left.
                 if (width > 0 && avgThickness > 0)
                 {
-                    m_calculateProperties.SetBoundaryConditions(width, avgThickness); 
+                    m_calculateProperties.SetPlateInput(width, avgThickness); 
                 }
-                m_calculateProperties.AssignBoundaryLength(new double[3]);
-                m_calculateProperties.RunCalculations();
+                m_calculateProperties.SetStiffenerRootPoint(new double[3]);
+                m_calculateProperties.CalculateStiffenerProperties();
                 m_calculateProperties.GetStiffenerProperties(out m_sectionProperties, lpe_lse);
-                var currprofType = m_currentprofileList.FirstOrDefault(o => o.ID == currStiffener.StiffenerType);
+                var currprofType = m_currentprofileList.FirstOrDefault(o => o.StiffProfID.Value == currStiffener.StiffProfile.Value);
                 // currprofType is taken from FirstOrDefault without a check, so a stiffener type
                 // missing from m_currentprofileList fails here. Flat bars on plate skip the
                 // bottom-to-top-tip properties.
-                if (currprofType.ProfileID != (int)Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.FlatBarOnPlate) //For Non Symmertic Section.
+                if (currprofType.ProfileType.Value != Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.FLAT) //For Non Symmertic Section.
                 {
-                    double[] AsymPropertiesBottom = m_calculateProperties.CalculateSectionPropBottomToTopTip(0.0);
+                    double[] AsymPropertiesBottom = m_calculateProperties.GetwebFlangeArea(0.0);
                     // Cached once per stiffener ID; later calls with a different width or
                     // thickness do not replace the first stored result.
-                    if (!NetFlangeWebAreaByStiffID.ContainsKey(currStiffener.ID))
+                    if (!NetFlangeWebAreaByStiffID.ContainsKey(currStiffener.StiffenerID.Value))
                     {
-                        NetFlangeWebAreaByStiffID.Add(currStiffener.ID, AsymPropertiesBottom);
+                        NetFlangeWebAreaByStiffID.Add(currStiffener.StiffenerID.Value, AsymPropertiesBottom);
                     }
                 }
             }
@@ -81,41 +81,38 @@ namespace Csrs.NonRuleCalculationsModule
            , double[] stiffRootPoint = null)
         {
             double attSurfcoatingVal = 0;
-            if (currStrake.AttachedShellCoating.HasValue)
+            // The strake's bending efficiency (%) scales its contribution.
+            if (currStrake.StrakeBMCapacity.Nvalue.HasValue)
             {
-                attSurfcoatingVal = currStrake.AttachedShellCoating.Value;
+                attSurfcoatingVal = currStrake.StrakeBMCapacity.Nvalue.Value;
             }
             if (m_eyeshot != null)
-                m_eyeshot.ResetProperties();
+                m_eyeshot.ClearKernelInputs();
 
-            m_calculateProperties.CalculateSectionPropStrake(currStrake.ThkAverage, attSurfcoatingVal, centerlineFlag
-            , stiffnrAngle, ref m_sectionProperties, stiffRootPoint);
-            var lseModel = m_localScantRes.LSStrakeDictionary.FirstOrDefault(o => o.StrakeID == currStrake.ID);
+            m_calculateProperties.GetPlateProfilePropertiesByCurveGross(currStrake.StrakePts.Value, currStrake.Thickness.Value ?? 0d, centerlineFlag
+            , stiffnrAngle, out m_sectionProperties, stiffRootPoint);
+            var lseModel = m_localScantRes.LSStrakes.FirstOrDefault(o => o.StrakeID.Value == currStrake.StrakeID.Value);
             if (lseModel != null)
             {
-                lseModel.LatticeNAUsingArea = new SectionalProperties(m_sectionProperties, true);
-                // AttachedShellCoating acts as a percentage factor on area, e.g. 80 gives 0.8 ×
-                // area. With no coating value the factor is 0, so the stored area and all scaled
-                // properties come out as zero.
-                lseModel.GrossAreSymmStrake = lseModel.LatticeNAUsingArea.Area * (attSurfcoatingVal / 100);
+                lseModel.StrakeGrossSectionalProperties = new SectionalProperties(m_sectionProperties, true);
             }
 
             SectionalProperties symSecPropStrake = new SectionalProperties(m_sectionProperties, true);
             // The first entry for an ID wins; a repeated strake ID is logged and its neutral axis
             // height is not overwritten. The sums below are still added for the repeat.
-            if (!(_strakeGrsNazDictionay.ContainsKey(currStrake.ID)))
+            if (!(_strakeGrsNazDictionay.ContainsKey(currStrake.StrakeID.Value)))
             {
-                _strakeGrsNazDictionay.Add(currStrake.ID, symSecPropStrake.m_NAz);
+                _strakeGrsNazDictionay.Add(currStrake.StrakeID.Value, symSecPropStrake.m_NAz);
             }
             else
             {
-                CsrsFrameworkHelper.Log(string.Format("Sec Properties: Duplicate Strake ID {0} found", currStrake.ID),
+                CsrsFrameworkHelper.Log(string.Format("Sec Properties: Duplicate Strake ID {0} found", currStrake.StrakeID.Value),
                     EnumCategory.Operational, EnumPriority.Medium);
             }
 
             // A strake counts as off-centreline if either end has a non-zero Y; only a strake
             // lying wholly on Y = 0 is kept single.
-            if (currStrake.Centerline.StartPoint.Y != 0 || currStrake.Centerline.EndPoint.Y != 0)
+            if (currStrake.StartY.Value != 0 || currStrake.EndY.Value != 0)
             {
                 // Mirrors an off-centreline strake to both sides: Izz is moved by the
                 // parallel-axis term A·NAy² and doubled, so the mirrored pair's neutral axis sits
@@ -131,15 +128,15 @@ namespace Csrs.NonRuleCalculationsModule
                 // indexer read throws.
                 _strakeSectionProp["StrakeSymGrs"] = _strakeSectionProp["StrakeSymGrs"] + symSecPropStrake;
 
-                if (!(_strakeGrsAreaDictionay.ContainsKey(currStrake.ID)))
+                if (!(_strakeGrsAreaDictionay.ContainsKey(currStrake.StrakeID.Value)))
                 {
-                    _strakeGrsAreaDictionay.Add(currStrake.ID, symSecPropStrake.m_Area);
+                    _strakeGrsAreaDictionay.Add(currStrake.StrakeID.Value, symSecPropStrake.m_Area);
                 }
 
                 // Log values are scaled by 1e6 for area, 1e3 for NA and 1e12 for inertias, e.g.
                 // 0.0125 area is written as 12500, so the stored units are assumed to be
                 // metre-based.
-                var strGrsStrakesec = "GrossStrake"+ "," + currStrake.ParentCollectionID.ToString() + "," + currStrake.Name + "," + currStrake.ID.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.Centerline.StartPoint.Y.ToString() + ", Start Z : " + currStrake.Centerline.StartPoint.Z.ToString() + " , End Y : " + currStrake.Centerline.EndPoint.Y.ToString() + " , End Z : " + currStrake.Centerline.EndPoint.Z.ToString();
+                var strGrsStrakesec = "GrossStrake"+ "," + currStrake.SectionID.Value.ToString() + "," + currStrake.StrakeName.Value + "," + currStrake.StrakeID.Value.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.StartY.Value.ToString() + ", Start Z : " + currStrake.StartZ.Value.ToString() + " , End Y : " + currStrake.EndY.Value.ToString() + " , End Z : " + currStrake.EndZ.Value.ToString();
                 CsrsFrameworkHelper.Log(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
             }
             else
@@ -150,12 +147,12 @@ namespace Csrs.NonRuleCalculationsModule
                 symSecPropStrake.m_Izz = symSecPropStrake.m_Izz * (attSurfcoatingVal / 100);
                 _strakeSectionProp["StrakeAsymGrs"] = _strakeSectionProp["StrakeAsymGrs"] + symSecPropStrake;
 
-                if (!(_strakeGrsAreaDictionay.ContainsKey(currStrake.ID)))
+                if (!(_strakeGrsAreaDictionay.ContainsKey(currStrake.StrakeID.Value)))
                 {
-                    _strakeGrsAreaDictionay.Add(currStrake.ID, symSecPropStrake.m_Area);
+                    _strakeGrsAreaDictionay.Add(currStrake.StrakeID.Value, symSecPropStrake.m_Area);
                 }
 
-                var strGrsStrakesec = "GrossStrake" + "," + currStrake.ParentCollectionID.ToString() + "," + currStrake.Name + "," + currStrake.ID.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.Centerline.StartPoint.Y.ToString() + ", Start Z : " + currStrake.Centerline.StartPoint.Z.ToString() + " , End Y : " + currStrake.Centerline.EndPoint.Y.ToString() + " , End Z : " + currStrake.Centerline.EndPoint.Z.ToString();
+                var strGrsStrakesec = "GrossStrake" + "," + currStrake.SectionID.Value.ToString() + "," + currStrake.StrakeName.Value + "," + currStrake.StrakeID.Value.ToString() + "," + (symSecPropStrake.m_Area * 1000000).ToString() + "," + (symSecPropStrake.m_NAy * 1000).ToString() + "," + (symSecPropStrake.m_NAz * 1000).ToString() + "," + (symSecPropStrake.m_Iyy * 1000000000000).ToString() + "," + (symSecPropStrake.m_Izz * 1000000000000).ToString() + "," + (symSecPropStrake.m_Iyz * 1000000000000).ToString() + ", Strake Start Y : " + currStrake.StartY.Value.ToString() + ", Start Z : " + currStrake.StartZ.Value.ToString() + " , End Y : " + currStrake.EndY.Value.ToString() + " , End Z : " + currStrake.EndZ.Value.ToString();
                 CsrsFrameworkHelper.Log(strGrsStrakesec, EnumCategory.SectModWrite, EnumPriority.Medium);
             }
 

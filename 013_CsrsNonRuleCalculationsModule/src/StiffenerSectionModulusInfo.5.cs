@@ -25,54 +25,50 @@ namespace Csrs.NonRuleCalculationsModule
             // directly.
             if (m_localScantRes != null)
             {
-                CalcInstanceProvider.GetAppInstanceForSectionProperties(m_calculateProperties);
-
-                CalcInstanceProvider.GetAppInstanceForStiffenerCalculationResults(
-                    m_calculateProperties, ref m_sectionProperties, null);
+                m_calculateProperties.CalculateStiffenerProperties();
+                m_calculateProperties.GetStiffenerProperties(out m_sectionProperties, null);
 
                 // This copy is the one scaled, mirrored and summed below, while the per-item
                 // LSStiffener entry gets its own fresh copy, so later edits to one do not touch
                 // the other.
-                SectionalProperties copyOfSectionProperties = SectionPropertyProvider.Get_RawSectionalProperty_Gross(
-                    m_sectionProperties);
+                SectionalProperties copyOfSectionProperties = new SectionalProperties(m_sectionProperties, false);
 
                 // Stiffeners are matched to local scantling entries by comparing LSSectionCode
                 // with the profile code as a string; when nothing matches, only the per-item
                 // record is skipped and the totals are still updated.
-                LSStiffener currLSStiffner = System.Linq.Enumerable.FirstOrDefault(m_localScantRes.LSStiffenerList, bpData => bpData.LSSectionCode == currStiffener.ProfilePropertyCode.ToString());
+                LSStiffener currLSStiffner = System.Linq.Enumerable.FirstOrDefault(m_localScantRes.LSStiffeners, bpData => bpData.StiffenerID.Value == currStiffener.StiffenerID.Value);
 
                 if (currLSStiffner != null)
                 {
-                    currLSStiffner.SectionalProperties = SectionPropertyProvider.Get_RawSectionalProperty_Gross(m_sectionProperties);
+                    currLSStiffner.StiffnrGrossSectionalProperties = new SectionalProperties(m_sectionProperties, false);
 
-                    // Only the recorded area is scaled by thickness (per cent); the other
-                    // properties of the recorded entry stay raw. With an area of 0.5 and
-                    // GrossThickness 12 the recorded area is 0.5 * 0.12 = 0.06.
-                    currLSStiffner.SectionalProperties.m_Area = copyOfSectionProperties.m_Area * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
+                    // Only the recorded area is scaled by the bending efficiency (per cent); the
+                    // other properties of the recorded entry stay raw.
+                    currLSStiffner.StiffnrGrossSectionalProperties.m_Area = copyOfSectionProperties.m_Area * (currStiffener.BendingCapacity.Value / 100);
                 }
 
                 // The neutral axis height is taken before any scaling or mirroring. A repeated ID
                 // keeps its first value, is logged as an error, and is still added to the totals
                 // below.
-                if (!_stiffGrsNazDictionay.ContainsKey(Convert.ToInt32(currStiffener.ProfilePropertyID)))
+                if (!_stiffGrsNazDictionay.ContainsKey(currStiffener.StiffenerID.Value))
                 {
-                    _stiffGrsNazDictionay.Add(Convert.ToInt32(currStiffener.ProfilePropertyID),
+                    _stiffGrsNazDictionay.Add(currStiffener.StiffenerID.Value,
                     copyOfSectionProperties.m_NAz);
                 }
                 else
                 {
-                    CsrsFrameworkHelper.Log("Sec Properties: Duplicate Stiffener ID " + Convert.ToInt32(currStiffener.ProfilePropertyID) + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log("Sec Properties: Duplicate Stiffener ID " + currStiffener.StiffenerID.Value + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
                 }
 
-                // A nonzero symmetric thickness means the section is mirrored about the z axis, so
-                // it is counted twice and its centroid moves onto y = 0.
-                if (Convert.ToDouble(currStiffener.SymmetricThickness) != 0)
+                // A stiffener off the centreline (Y not 0) stands on both sides of the section: it
+                // is counted twice and its centroid moves onto y = 0.
+                if (currStiffener.StiffenerY.Value != 0)
                 {
                     // Sym section
-                    copyOfSectionProperties.m_Izz = (copyOfSectionProperties.m_Izz + copyOfSectionProperties.m_Area * Math.Pow(copyOfSectionProperties.m_NAy, 2)) * 2 * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
-                    copyOfSectionProperties.m_Area = 2 * copyOfSectionProperties.m_Area * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
+                    copyOfSectionProperties.m_Izz = (copyOfSectionProperties.m_Izz + copyOfSectionProperties.m_Area * Math.Pow(copyOfSectionProperties.m_NAy, 2)) * 2 * (currStiffener.BendingCapacity.Value / 100);
+                    copyOfSectionProperties.m_Area = 2 * copyOfSectionProperties.m_Area * (currStiffener.BendingCapacity.Value / 100);
                     copyOfSectionProperties.m_NAy = 0;
-                    copyOfSectionProperties.m_Iyy = 2 * copyOfSectionProperties.m_Iyy * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
+                    copyOfSectionProperties.m_Iyy = 2 * copyOfSectionProperties.m_Iyy * (currStiffener.BendingCapacity.Value / 100);
                     // The product of inertia of the two mirrored halves cancels, so it is set to
                     // zero rather than scaled.
                     copyOfSectionProperties.m_Iyz = 0;
@@ -83,14 +79,14 @@ namespace Csrs.NonRuleCalculationsModule
 
                     // On a duplicate ID the first area is kept silently, even though the duplicate
                     // was still summed into the total.
-                    if (!_stiffsGrsAreaDictionay.ContainsKey(Convert.ToInt32(currStiffener.ProfilePropertyID)))
+                    if (!_stiffsGrsAreaDictionay.ContainsKey(currStiffener.StiffenerID.Value))
                     {
-                        _stiffsGrsAreaDictionay.Add(Convert.ToInt32(currStiffener.ProfilePropertyID), copyOfSectionProperties.m_Area);
+                        _stiffsGrsAreaDictionay.Add(currStiffener.StiffenerID.Value, copyOfSectionProperties.m_Area);
                     }
 
                     // The log line converts base units for output: area times 1e6, lengths times
                     // 1e3 and inertias times 1e12, which matches metres to millimetres.
-                    String str = "StiffenerGrs ," + Convert.ToInt32(currStiffener.ProfilePropertyID).ToString() + "," + profileDesc + ",Gross," + currStiffener.StiffLength.ToString() + "," + currStiffener.StiffSpacing.ToString() + "," + Convert.ToDouble(currStiffener.SymmetricThickness).ToString() + "," + Convert.ToDouble(currStiffener.CorrosionThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString() + ", Stiffener Angle : " + Convert.ToDouble(currStiffener.StiffenerAngle).ToString() + ", Attached Plate Angle : " + Convert.ToDouble(currStiffener.AttachedPlateAngle).ToString();
+                    String str = "StiffenerGrs ," + currStiffener.StiffenerID.Value.ToString() + "," + profileDesc + ",Gross," + currStiffener.TotalSpan.Value.ToString() + "," + currStiffener.SecondaryStiffSpacing.Value.ToString() + "," + currStiffener.StiffenerY.Value.ToString() + "," + currStiffener.CorrosionAddition.Value.ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString() + ", Stiffener Angle : " + currStiffener.Angle.Value.ToString() + ", Attached Plate Angle : " + currStiffener.AttachedPlateAngle.Value.ToString();
 
                     CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
@@ -98,19 +94,19 @@ namespace Csrs.NonRuleCalculationsModule
                 {
                     // Without mirroring, every property except NAy and NAz scales linearly with
                     // thickness, so both neutral axis coordinates stay as they are.
-                    copyOfSectionProperties.m_Area = copyOfSectionProperties.m_Area * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
-                    copyOfSectionProperties.m_Iyy = copyOfSectionProperties.m_Iyy * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
-                    copyOfSectionProperties.m_Iyz = copyOfSectionProperties.m_Iyz * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
-                    copyOfSectionProperties.m_Izz = copyOfSectionProperties.m_Izz * (Convert.ToDouble(currStiffener.GrossThickness) / 100);
+                    copyOfSectionProperties.m_Area = copyOfSectionProperties.m_Area * (currStiffener.BendingCapacity.Value / 100);
+                    copyOfSectionProperties.m_Iyy = copyOfSectionProperties.m_Iyy * (currStiffener.BendingCapacity.Value / 100);
+                    copyOfSectionProperties.m_Iyz = copyOfSectionProperties.m_Iyz * (currStiffener.BendingCapacity.Value / 100);
+                    copyOfSectionProperties.m_Izz = copyOfSectionProperties.m_Izz * (currStiffener.BendingCapacity.Value / 100);
 
                     _stiffSectionProp["StiffAsymGrs"] = _stiffSectionProp["StiffAsymGrs"] + copyOfSectionProperties;
 
-                    if (!_stiffsGrsAreaDictionay.ContainsKey(Convert.ToInt32(currStiffener.ProfilePropertyID)))
+                    if (!_stiffsGrsAreaDictionay.ContainsKey(currStiffener.StiffenerID.Value))
                     {
-                        _stiffsGrsAreaDictionay.Add(Convert.ToInt32(currStiffener.ProfilePropertyID), copyOfSectionProperties.m_Area);
+                        _stiffsGrsAreaDictionay.Add(currStiffener.StiffenerID.Value, copyOfSectionProperties.m_Area);
                     }
 
-                    String str = "StiffenerGrs ," + Convert.ToInt32(currStiffener.ProfilePropertyID).ToString() + "," + profileDesc + ",Gross," + currStiffener.StiffLength.ToString() + "," + currStiffener.StiffSpacing.ToString() + "," + Convert.ToDouble(currStiffener.SymmetricThickness).ToString() + "," + Convert.ToDouble(currStiffener.CorrosionThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString() + ", Stiffener Angle : " + Convert.ToDouble(currStiffener.StiffenerAngle).ToString() + ", Attached Plate Angle : " + Convert.ToDouble(currStiffener.AttachedPlateAngle).ToString();
+                    String str = "StiffenerGrs ," + currStiffener.StiffenerID.Value.ToString() + "," + profileDesc + ",Gross," + currStiffener.TotalSpan.Value.ToString() + "," + currStiffener.SecondaryStiffSpacing.Value.ToString() + "," + currStiffener.StiffenerY.Value.ToString() + "," + currStiffener.CorrosionAddition.Value.ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString() + ", Stiffener Angle : " + currStiffener.Angle.Value.ToString() + ", Attached Plate Angle : " + currStiffener.AttachedPlateAngle.Value.ToString();
 
                     CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
@@ -129,70 +125,70 @@ namespace Csrs.NonRuleCalculationsModule
 
             if (!generateFlag)
             {
-                LSStrake net_currLSStrake = System.Linq.Enumerable.FirstOrDefault(m_localScantRes.LSStrakeList, bpData => bpData.LSSectionCode == currStrake.strakePlate.PlatePropertyCode.ToString());
+                LSStrake net_currLSStrake = System.Linq.Enumerable.FirstOrDefault(m_localScantRes.LSStrakes, bpData => bpData.StrakeID.Value == currStrake.StrakeID.Value);
 
                 if (net_currLSStrake != null)
                 {
-                    net_currLSStrake.SectionalProperties = SectionPropertyProvider.Get_RawSectionalProperty_Net(m_sectionProperties);
+                    net_currLSStrake.StrakeNetSectionalProperties = new SectionalProperties(m_sectionProperties, true);
 
-                    // The net values are scaled by CorrosionThickness, not by the strake
-                    // thickness. Every scaling in this method uses that field.
-                    net_currLSStrake.SectionalProperties.m_Area = net_currLSStrake.SectionalProperties.m_Area * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
+                    // The net values are scaled by the strake's bending efficiency (%), as every
+                    // scaling in this method is.
+                    net_currLSStrake.StrakeNetSectionalProperties.m_Area = net_currLSStrake.StrakeNetSectionalProperties.m_Area * (currStrake.StrakeBMCapacity.Value / 100);
                 }
 
-                SectionalProperties copyOfSectionProperties = SectionPropertyProvider.Get_RawSectionalProperty_Net(m_sectionProperties);
+                SectionalProperties copyOfSectionProperties = new SectionalProperties(m_sectionProperties, true);
 
-                if (!_strakeNetNazDictionay.ContainsKey(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID)))
+                if (!_strakeNetNazDictionay.ContainsKey(currStrake.StrakeID.Value))
                 {
-                    _strakeNetNazDictionay.Add(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID),
+                    _strakeNetNazDictionay.Add(currStrake.StrakeID.Value,
                         copyOfSectionProperties.m_NAz);
                 }
                 else
                 {
-                    CsrsFrameworkHelper.Log("Sec Properties: Duplicate Strake ID " + Convert.ToInt32(currStrake.strakePlate.PlatePropertyID) + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
+                    CsrsFrameworkHelper.Log("Sec Properties: Duplicate Strake ID " + currStrake.StrakeID.Value + " found", EnumCategory.Normal, EnumPriority.ErrorOccured);
                 }
 
-                // A strake is treated as mirrored if either its symmetric thickness or its
-                // symmetric corrosion thickness is nonzero.
-                if (Convert.ToDouble(currStrake.strakePlate.SymmetricThickness) != 0 || Convert.ToDouble(currStrake.strakePlate.SymmetricCorrosionThickness) != 0)
+                // A strake off the centreline (either end's Y not 0) is mirrored, as in the gross
+                // pass.
+                if (currStrake.StartY.Value != 0 || currStrake.EndY.Value != 0)
                 {
                     // The parallel-axis shift has to come before Area and NAy are overwritten, as
                     // in the stiffener case.
-                    copyOfSectionProperties.m_Izz = (copyOfSectionProperties.m_Izz + copyOfSectionProperties.m_Area * Math.Pow(copyOfSectionProperties.m_NAy, 2)) * 2 * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
-                    copyOfSectionProperties.m_Area = 2 * copyOfSectionProperties.m_Area * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
+                    copyOfSectionProperties.m_Izz = (copyOfSectionProperties.m_Izz + copyOfSectionProperties.m_Area * Math.Pow(copyOfSectionProperties.m_NAy, 2)) * 2 * (currStrake.StrakeBMCapacity.Value / 100);
+                    copyOfSectionProperties.m_Area = 2 * copyOfSectionProperties.m_Area * (currStrake.StrakeBMCapacity.Value / 100);
                     copyOfSectionProperties.m_NAy = 0;
-                    copyOfSectionProperties.m_Iyy = 2 * copyOfSectionProperties.m_Iyy * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
+                    copyOfSectionProperties.m_Iyy = 2 * copyOfSectionProperties.m_Iyy * (currStrake.StrakeBMCapacity.Value / 100);
                     copyOfSectionProperties.m_Iyz = 0;
                     // "StrakeSymNet" and "StrakeAsymNet" must be present in _strakeSectionProp
                     // before the first call.
                     _strakeSectionProp["StrakeSymNet"] = _strakeSectionProp["StrakeSymNet"] + copyOfSectionProperties;
 
-                    if (!_strakeNetAreaDictionay.ContainsKey(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID)))
+                    if (!_strakeNetAreaDictionay.ContainsKey(currStrake.StrakeID.Value))
                     {
-                        _strakeNetAreaDictionay.Add(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID),
+                        _strakeNetAreaDictionay.Add(currStrake.StrakeID.Value,
                             copyOfSectionProperties.m_Area);
                     }
 
                     // The strake thickness is truncated to an integer for the log only; it plays
                     // no part in the calculation.
-                    String str = "NetStrake," + currStrake.strakePlate.StrakeNumber.ToString() + "," + currStrake.strakePlate.StrakeName + "," + Convert.ToInt32(currStrake.strakePlate.StrakeThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString();
+                    String str = "NetStrake," + currStrake.StrakeID.Value.ToString() + "," + currStrake.StrakeName.Value + "," + Convert.ToInt32(currStrake.Thickness.Value ?? 0d).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString();
                     CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
                 else
                 {
-                    copyOfSectionProperties.m_Area = copyOfSectionProperties.m_Area * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
-                    copyOfSectionProperties.m_Iyy = copyOfSectionProperties.m_Iyy * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
-                    copyOfSectionProperties.m_Iyz = copyOfSectionProperties.m_Iyz * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
-                    copyOfSectionProperties.m_Izz = copyOfSectionProperties.m_Izz * (Convert.ToDouble(currStrake.strakePlate.CorrosionThickness) / 100);
+                    copyOfSectionProperties.m_Area = copyOfSectionProperties.m_Area * (currStrake.StrakeBMCapacity.Value / 100);
+                    copyOfSectionProperties.m_Iyy = copyOfSectionProperties.m_Iyy * (currStrake.StrakeBMCapacity.Value / 100);
+                    copyOfSectionProperties.m_Iyz = copyOfSectionProperties.m_Iyz * (currStrake.StrakeBMCapacity.Value / 100);
+                    copyOfSectionProperties.m_Izz = copyOfSectionProperties.m_Izz * (currStrake.StrakeBMCapacity.Value / 100);
 
                     _strakeSectionProp["StrakeAsymNet"] = _strakeSectionProp["StrakeAsymNet"] + copyOfSectionProperties;
 
-                    if (!_strakeNetAreaDictionay.ContainsKey(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID)))
+                    if (!_strakeNetAreaDictionay.ContainsKey(currStrake.StrakeID.Value))
                     {
-                        _strakeNetAreaDictionay.Add(Convert.ToInt32(currStrake.strakePlate.PlatePropertyID), copyOfSectionProperties.m_Area);
+                        _strakeNetAreaDictionay.Add(currStrake.StrakeID.Value, copyOfSectionProperties.m_Area);
                     }
 
-                    String str = "NetStrake," + currStrake.strakePlate.StrakeNumber.ToString() + "," + currStrake.strakePlate.StrakeName + "," + Convert.ToInt32(currStrake.strakePlate.StrakeThickness).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString();
+                    String str = "NetStrake," + currStrake.StrakeID.Value.ToString() + "," + currStrake.StrakeName.Value + "," + Convert.ToInt32(currStrake.Thickness.Value ?? 0d).ToString() + "," + (copyOfSectionProperties.m_Area * 1000000).ToString() + "," + (copyOfSectionProperties.m_NAy * 1000).ToString() + "," + (copyOfSectionProperties.m_NAz * 1000).ToString() + "," + (copyOfSectionProperties.m_Iyy * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Izz * 1000000000000).ToString() + "," + (copyOfSectionProperties.m_Iyz * 1000000000000).ToString();
                     CsrsFrameworkHelper.Log(str, EnumCategory.Timestamp, EnumPriority.ErrorOccured);
                 }
             }

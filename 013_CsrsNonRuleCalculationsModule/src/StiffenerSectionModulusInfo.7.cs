@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
@@ -22,68 +23,58 @@ namespace Csrs.NonRuleCalculationsModule
         {
             var pmaProperty = currentStiffnr as PMA;
             var pmaModel = new ObservableCollectionExtention<StiffenerModelPMA>();
-            m_currentprofileList = currentStiffnr.GetCurrentProfileList();
-            pmaModel = pmaProperty.GetStiffenerModelPMAList();
+            pmaModel = pmaProperty.PMACollection;
             // The primary stiffener is registered first with a zero trailing value. The secondary
             // stiffeners are added to it afterwards.
-            m_calculateProperties.SetStiffenerProperties(
-                        pmaProperty.GetStiffenerProfile(currentStiffnr),
-                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetStiffenerSpacing(currentStiffnr)),
-                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetStiffenerWebHeight(currentStiffnr)),
-                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetStiffenerWebThickness(currentStiffnr)),
-                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetStiffenerFlangewidth(currentStiffnr)),
-                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetFlangeThickness(currentStiffnr)), 0d);
+            m_calculateProperties.InitializePMAStiffener(
+                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.TW.Value),
+                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.DW.Value),
+                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.BF.Value),
+                        InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.TF.Value), 0d);
 
             // Entries with zero or negative spacing, or with the "No Stiffener" material, are not
             // added to the kernel.
-            foreach (StiffenerModelPMA item in pmaModel.Where(p => InternalHelper.ConvertToMeterFromMillimeter(p.GetSecondarySpacings()) > 0
-                && p.GetSecondaryStfMaterialtype() != "No Stiffener"))
+            foreach (StiffenerModelPMA item in pmaModel.Where(p => InternalHelper.ConvertToMeterFromMillimeter(p.Distance.Value) > 0
+                && p.Description.Value != "No Stiffener"))
             {
                 var currentPmaStiffnr = item;
                 // SingleOrDefault throws when two profiles share the ID. When no profile matches,
                 // secondaryStiffnr is null and the next line dereferences it.
-                StiffenersModel secondaryStiffnr = m_currentprofileList.SingleOrDefault(s => s.GetStiffenerID() == currentPmaStiffnr.GetSecondaryStfMaterialID());
-                StiffenerProfileType stifftype = secondaryStiffnr.GetStiffenerProfile();
+                StiffenersModel secondaryStiffnr = m_currentprofileList.SingleOrDefault(s => s.StiffProfID.Value == currentPmaStiffnr.StiffID.Value);
+                var stifftype = (Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)secondaryStiffnr.ProfileType.Value;
                 double[] stiffenerOffset = null;
                 // 90 is the default orientation angle. Only port side switches it to 270; any
                 // other orientation keeps 90 with a null offset.
                 int b = 90;
-                if (currentPmaStiffnr.GetOrientationType() == EnumOrientation.Portside)
+                if (currentPmaStiffnr.Orientation.Value == EnumOrientation.Portside)
                 {
                     b = 270;
                     // On the port side the secondary stiffener sits at minus half the primary
                     // spacing, moved inward by the plate corrosion. Starboard mirrors this.
-                    stiffenerOffset = new double[] { 0, InternalHelper.ConvertToMeterFromMillimeter(item.GetSecondarySpacings()), -InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetStiffenerSpacing(currentStiffnr) / 2) + PlateCorrosion };
+                    stiffenerOffset = new double[] { 0, InternalHelper.ConvertToMeterFromMillimeter(item.Distance.Value), -InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.S.Value / 2) + PlateCorrosion };
                 }
-                else if (currentPmaStiffnr.GetOrientationType() == EnumOrientation.Starboardside)
+                else if (currentPmaStiffnr.Orientation.Value == EnumOrientation.Starboardside)
                 {
-                    stiffenerOffset = new double[] { 0, InternalHelper.ConvertToMeterFromMillimeter(item.GetSecondarySpacings()), InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.GetStiffenerSpacing(currentStiffnr) / 2) - PlateCorrosion };
+                    stiffenerOffset = new double[] { 0, InternalHelper.ConvertToMeterFromMillimeter(item.Distance.Value), InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.S.Value / 2) - PlateCorrosion };
                 }
-                if (secondaryStiffnr.CheckTypeOfStiffenerforPMA())
-                {
-                    secondaryStiffnr.SetCheckOrientationFlagForRolledStiffenerDimensions(true);
-                }
-                else
-                { secondaryStiffnr.SetCheckOrientationFlagForRolledStiffenerDimensions(false); }
-                m_calculateProperties.SetStiffenerProperties(
+                m_calculateProperties.AddProfileInputPMAMultiStiffener(
                     stifftype,
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetStiffenerSpacing()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetStiffenerWebHeight()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetStiffenerWebThickness()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetStiffenerFlangewidth()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetFlangeThickness()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetRollerRadius1()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetRollerRadius2()),
-                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.GetEndslope()),
-                    b, secondaryStiffnr.CheckTypeOfStiffenerforPMA(),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.TW.Value),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.DW.Value),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.BF.Value),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.TF.Value),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.R1.Value),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.R2.Value),
+                    InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.R3.Value),
+                    0d, 0d, b, secondaryStiffnr.StiffenerFlangeDir.Value,
                     false, stiffenerOffset);
             }
         }
 
         private void SetStiffenerLocation(StiffenerProperty currentStifnr)
         {
-            EnumFlangeDirection flangeDirection = currentStifnr.GetFlangeDirectionType();
-            double EL = InternalHelper.ConvertToMeterFromMillimeter(currentStifnr.GetAttachedPlateThickness());
+            EnumFlangeDirection flangeDirection = currentStifnr.StiffenerFlangeDir.Value;
+            double EL = currentStifnr.AttachedPlateAngle.Value;
             bool bOrientation = true;
             bool bNegLoadSign = false;
 
@@ -92,7 +83,7 @@ namespace Csrs.NonRuleCalculationsModule
                 bOrientation = false;
             }
 
-            if (currentStifnr.GetOrientationType() == OrientationType.Portside)
+            if (currentStifnr.StiffenerOrientation.Value == OrientationType.Portside)
             {
                 bNegLoadSign = true;
             }
@@ -105,7 +96,7 @@ namespace Csrs.NonRuleCalculationsModule
                 bNegLoadSign = !bNegLoadSign;
             }
 
-            m_calculateProperties.SetStiffenerLocation(EL, bOrientation, bNegLoadSign);
+            m_calculateProperties.StiffenerOrientation(EL, bOrientation, bNegLoadSign);
         }
 
         #endregion PMA(Stiff-Plate)
@@ -120,15 +111,15 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // With both a stiffener and a strake given, half of each corrosion value is
                 // applied. The factor of 0.5 does not depend on hgFlag.
-                var currlocalstrake = m_localScantRes.LocalStrakeResults.FirstOrDefault(p => p.CurrentStrakeIndexNumber == currentStrake.Index && p.CurrentStrakeListIndex == currentStrake.GetStrakeListIndex());
+                var currlocalstrake = m_localScantRes.LSStrakes.FirstOrDefault(p => p.StrakeID.Value == currentStrake.StrakeID.Value);
                 if (currlocalstrake != null)
                 {
-                    currhllthickness = (0.5 * InternalHelper.ConvertToMeterFromMillimeter(currlocalstrake.CorrosionValueHlleeslMM));
+                    currhllthickness = (0.5 * InternalHelper.ConvertToMeterFromMillimeter(currlocalstrake.CorrosionAddition.Value));
                 }
-                var currlocalstiff = m_localScantRes.LocalStiffenersResults.FirstOrDefault(p => p.CurrentStiffenerIndexNumber == currentStifnr.Index && p.CurrentStiffenerListIndex == currentStifnr.GetStiffenerListIndex());
+                var currlocalstiff = m_localScantRes.LSStiffeners.FirstOrDefault(p => p.StiffenerID.Value == currentStifnr.StiffenerID.Value);
                 if (currlocalstiff != null)
                 {
-                    currdiameter = (0.5 * InternalHelper.ConvertToMeterFromMillimeter(currlocalstiff.CorrosionValueThicknessMM));
+                    currdiameter = (0.5 * InternalHelper.ConvertToMeterFromMillimeter(currlocalstiff.CorrosionAddition.Value));
                 }
                 m_calculateProperties.SetCorrosionValues(currdiameter, currdiameter, currhllthickness);
             }
@@ -137,15 +128,15 @@ namespace Csrs.NonRuleCalculationsModule
                 // With only a stiffener given, the strake is found through its adjacent strake
                 // index. The full stiffener corrosion is used unless hgFlag halves it. The plate
                 // value is always halved.
-                var currlocalstrake = m_localScantRes.LocalStrakeResults.FirstOrDefault(p => p.CurrentStrakeIndexNumber == currentStifnr.GetStrakeAdjacentPortStbdSide() && p.CurrentStrakeListIndex == currentStifnr.GetStrakeListIndex());
+                var currlocalstrake = m_localScantRes.LSStrakes.FirstOrDefault(p => p.StrakeID.Value == m_modelManager.GetAttachedStrakeIdByStiffenerId(m_curSectID, currentStifnr.StiffenerID.Value));
                 if (currlocalstrake != null)
                 {
-                    currhllthickness = (0.5 * InternalHelper.ConvertToMeterFromMillimeter(currlocalstrake.CorrosionValueHlleeslMM));
+                    currhllthickness = (0.5 * InternalHelper.ConvertToMeterFromMillimeter(currlocalstrake.CorrosionAddition.Value));
                 }
-                var currlocalstiff = m_localScantRes.LocalStiffenersResults.FirstOrDefault(p => p.CurrentStiffenerIndexNumber == currentStifnr.GetStiffenerID() && p.CurrentStiffenerListIndex == currentStifnr.GetStiffenerListIndex());
+                var currlocalstiff = m_localScantRes.LSStiffeners.FirstOrDefault(p => p.StiffenerID.Value == currentStifnr.StiffenerID.Value);
                 if (currlocalstiff != null)
                 {
-                    currdiameter = InternalHelper.ConvertToMeterFromMillimeter(currlocalstiff.CorrosionValueThicknessMM);
+                    currdiameter = InternalHelper.ConvertToMeterFromMillimeter(currlocalstiff.CorrosionAddition.Value);
                 }
                 if (hgFlag)
                 {
@@ -157,10 +148,10 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // With only a strake given, nothing is sent to the kernel and only the plate
                 // deduction is returned. currentStrake must not be null here.
-                var currlocalstrake = m_localScantRes.LocalStrakeResults.FirstOrDefault(p => p.CurrentStrakeIndexNumber == currentStrake.Index && p.CurrentStrakeListIndex == currentStrake.GetStrakeListIndex());
+                var currlocalstrake = m_localScantRes.LSStrakes.FirstOrDefault(p => p.StrakeID.Value == currentStrake.StrakeID.Value);
                 if (currlocalstrake != null)
                 {
-                    currhllthickness = InternalHelper.ConvertToMeterFromMillimeter(currlocalstrake.CorrosionValueHlleeslMM);
+                    currhllthickness = InternalHelper.ConvertToMeterFromMillimeter(currlocalstrake.CorrosionAddition.Value);
                 }
                 if (hgFlag)
                 {
@@ -181,11 +172,11 @@ namespace Csrs.NonRuleCalculationsModule
 
             if (currentStifnr != null)
             {
-                var currlocalstiff = m_localScantRes.LocalStiffenersResults.FirstOrDefault(p => p.CurrentStiffenerIndexNumber == currentStifnr.GetStiffenerID() && p.CurrentStiffenerListIndex == currentStifnr.GetStiffenerListIndex());
+                var currlocalstiff = m_localScantRes.LSStiffeners.FirstOrDefault(p => p.StiffenerID.Value == currentStifnr.StiffenerID.Value);
                 if (currlocalstiff != null)
                 {
                     // The full stiffener corrosion is applied here, with no halving.
-                    currdiameter = InternalHelper.ConvertToMeterFromMillimeter(currlocalstiff.CorrosionValueThicknessMM);
+                    currdiameter = InternalHelper.ConvertToMeterFromMillimeter(currlocalstiff.CorrosionAddition.Value);
                 }
                 m_calculateProperties.SetCorrosionValues(currdiameter, currdiameter, currhllthickness);
             }
@@ -206,10 +197,10 @@ namespace Csrs.NonRuleCalculationsModule
             // Lever arm of a point above the gross neutral axis, scaled by 0.9 + 0.2*y/B. At y = 0
             // the factor is 0.9; at y = B it is 1.1. Both z and y are given in metres and
             // converted to mm, so the lever arm comes out in mm.
-            double VDG = (drafMeters - m_GrsSectionalProperties.m_NAz) * (0.9 + (0.2 * yPosn / InternalHelper.ConvertToMeterFromMillimeter(m_ppModel.GetBreadth())));
+            double VDG = (drafMeters - m_GrsSectionalProperties.m_NAz) * (0.9 + (0.2 * yPosn / InternalHelper.ConvertToMeterFromMillimeter(m_ppModel.MouldedBreadth.Value)));
             // The net (HG) maximum is tracked on its own and can come from a different point than
             // the gross one. The stored Y/Z position follows only the gross maximum.
-            m_maxVDN = Math.Max(m_maxVDN, (drafMeters - m_NetSectionalProperties_HG.m_NAz) * (0.9 + (0.2 * yPosn / InternalHelper.ConvertToMeterFromMillimeter(m_ppModel.GetBreadth()))));
+            m_maxVDN = Math.Max(m_maxVDN, (drafMeters - m_NetSectionalProperties_HG.m_NAz) * (0.9 + (0.2 * yPosn / InternalHelper.ConvertToMeterFromMillimeter(m_ppModel.MouldedBreadth.Value))));
             // Only a new gross maximum moves the stored point and raises the "max calculated" flag
             // on both property sets.
             if (m_maxVDG < VDG)
@@ -218,8 +209,8 @@ namespace Csrs.NonRuleCalculationsModule
                 m_maxY = yPosn;
                 m_maxZ = drafMeters;
 
-                m_GrsSectionalProperties.SetIsMaxValueCalculatedFlag(true);
-                m_NetSectionalProperties_HG.SetIsMaxValueCalculatedFlag(true);
+                m_GrsSectionalProperties.IsVdFlag = true;
+                m_NetSectionalProperties_HG.IsVdFlag = true;
             }
         }
 
@@ -228,11 +219,11 @@ namespace Csrs.NonRuleCalculationsModule
             double ydeckmm = 0;
             double vDeck;
             double[] vd = new double[6];
-            var pointdeckY = m_modelManager.GetPointsForDeckAndBottom(m_curSectID, false);
+            var pointdeckY = m_modelManager.GetZFreeboardDeckAtSideBySectionId(m_curSectID, false);
 
-            InternalHelper.ConvertUnit(InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Y), "m", "mm", ref ydeckmm);
-            m_GrsSectionalProperties.SetPositionOfDeckInMM(ydeckmm);
-            m_NetSectionalProperties_HG.SetPositionOfDeckInMM(ydeckmm);
+            InternalHelper.ConvertUnit(InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Y.Value), "m", "mm", ref ydeckmm);
+            m_GrsSectionalProperties.Zd.Value = ydeckmm;
+            m_NetSectionalProperties_HG.Zd.Value = ydeckmm;
             // The deck distance is divided by 0.9 so that the search limit passed to CalculateVH
             // covers points whose scaled lever arm could exceed the deck value. Example: deck
             // 20000 mm with NA at 11000 mm gives 11000 + 9000/0.9 = 21000 mm.
@@ -247,8 +238,8 @@ namespace Csrs.NonRuleCalculationsModule
             m_maxVDG = this.m_vd[0];
             m_maxVDN = this.m_vd[2];
             vd[0] = 0;
-            vd[1] = InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Z);
-            vd[2] = InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Y);
+            vd[1] = InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Z.Value);
+            vd[2] = InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Y.Value);
             vd[3] = 0;
             vd[4] = 0;
             // vDeck is in mm, and the other entries are in metres, so it is scaled by 1000 here.
@@ -256,41 +247,41 @@ namespace Csrs.NonRuleCalculationsModule
 
             // The flags are cleared before the search. They stay false when no point beats the
             // deck.
-            m_GrsSectionalProperties.SetIsMaxValueCalculatedFlag(false);
-            m_NetSectionalProperties_HG.SetIsMaxValueCalculatedFlag(false);
-            bool cb = m_eyeshot.CalculateVH(vd);
+            m_GrsSectionalProperties.IsVdFlag = false;
+            m_NetSectionalProperties_HG.IsVdFlag = false;
+            bool cb = m_eyeshot.SetVDCalculationPoint(vd);
             if (cb)
             {
-                // Only port-side strakes and stiffeners are searched. Strakes are visited in
-                // ascending order of their HLL value.
-                List<StrakeModel> strakelist = m_currSection.GetStrakesList().Where(strake => strake.GetSideType() == SideType.PortSide).OrderBy(strake => InternalHelper.ConvertToMeterFromMillimeter(strake.GetHllThickness())).ToList();
-                List<StiffenerProperty> m_StiffenerPropertyList = m_currSection.GetStiffenersList().FindAll(currstiff => (currstiff.GetOrientationType() == OrientationType.Portside));
+                // Only port-side strakes (Y not below 0) and port-side stiffeners are searched.
+                // Strakes are visited in ascending order of their start height.
+                List<StrakeModel> strakelist = m_currSection.StrakeList.Where(strake => strake.StartY.Value >= 0 && strake.EndY.Value >= 0).OrderBy(strake => InternalHelper.ConvertToMeterFromMillimeter(strake.StartZ.Value)).ToList();
+                List<StiffenerProperty> m_StiffenerPropertyList = m_currSection.StiffenersList.FindAll(currstiff => (currstiff.StiffenerOrientation.Value == OrientationType.Portside));
                 foreach (var item in strakelist)
                 {
                     // Both the gross point and the net point of each strake are tested. Only
                     // points that CheckItIsInside accepts can update the maximum.
-                    if (m_eyeshot.CheckItIsInside(InternalHelper.ConvertToMeterFromMillimeter(item.GetMinSpecThickness()), InternalHelper.ConvertToMeterFromMillimeter(item.GetHllThickness())))
+                    if (m_eyeshot.IsPointInsidePolygon(InternalHelper.ConvertToMeterFromMillimeter(item.StartY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.StartZ.Value)))
                     {
-                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.GetMinSpecThickness()), InternalHelper.ConvertToMeterFromMillimeter(item.GetHllThickness()));
+                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.StartY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.StartZ.Value));
                     }
 
-                    if (m_eyeshot.CheckItIsInside(InternalHelper.ConvertToMeterFromMillimeter(item.GetNetPropThickness()), InternalHelper.ConvertToMeterFromMillimeter(item.GetNetHllThickness())))
+                    if (m_eyeshot.IsPointInsidePolygon(InternalHelper.ConvertToMeterFromMillimeter(item.EndY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.EndZ.Value)))
                     {
-                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.GetNetPropThickness()), InternalHelper.ConvertToMeterFromMillimeter(item.GetNetHllThickness()));
+                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.EndY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.EndZ.Value));
                     }
                 }
 
                 foreach (var item in m_StiffenerPropertyList)
                 {
-                    if (m_eyeshot.CheckItIsInside(InternalHelper.ConvertToMeterFromMillimeter(item.GetMinSpecThickness()), InternalHelper.ConvertToMeterFromMillimeter(item.GetAttachedPlateHllThickness())))
+                    if (m_eyeshot.IsPointInsidePolygon(InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerZ.Value)))
                     {
-                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.GetMinSpecThickness()), InternalHelper.ConvertToMeterFromMillimeter(item.GetAttachedPlateHllThickness()));
+                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerZ.Value));
                     }
                     // The stiffener point is in mm. ConvertToMeterFromMillimeter and * 1000
                     // together keep it in the units that the other candidates here are passed in.
-                    if (m_eyeshot.CheckItIsInside(InternalHelper.ConvertToMeterFromMillimeter(item.GetStiffenerPoint().Z) * 1000, InternalHelper.ConvertToMeterFromMillimeter(item.GetStiffenerPoint().Y) * 1000))
+                    if (m_eyeshot.IsPointInsidePolygon(InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerTopPosition.Z.Value) * 1000, InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerTopPosition.Y.Value) * 1000))
                     {
-                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.GetStiffenerPoint().Z) * 1000, InternalHelper.ConvertToMeterFromMillimeter(item.GetStiffenerPoint().Y) * 1000);
+                        MaxVDPoint(InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerTopPosition.Z.Value) * 1000, InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerTopPosition.Y.Value) * 1000);
                     }
                 }
             }
@@ -300,14 +291,14 @@ namespace Csrs.NonRuleCalculationsModule
                 // maxima.
                 CsrsFrameworkHelper.Log("VD Calculation Failed", EnumCategory.Error, EnumPriority.High);
             }
-            m_GrsSectionalProperties.SetPositionOfMaxVDGrYInMM(m_maxY);
-            m_GrsSectionalProperties.SetPositionYZPositionOfMaxVDInMM(m_maxZ);
-            m_NetSectionalProperties_HG.SetPositionOfMaxVDGrYInMM(m_maxY);
-            m_NetSectionalProperties_HG.SetPositionYZPositionOfMaxVDInMM(m_maxZ);
+            m_GrsSectionalProperties.Yt.Value = m_maxY;
+            m_GrsSectionalProperties.Zt.Value = m_maxZ;
+            m_NetSectionalProperties_HG.Yt.Value = m_maxY;
+            m_NetSectionalProperties_HG.Zt.Value = m_maxZ;
             // The assignment writes the maximum back into m_vd and also passes it to the property
             // set.
-            m_GrsSectionalProperties.SetGrsVd(this.m_vd[0] = m_maxVDG);
-            m_NetSectionalProperties_HG.SetGrsVd(this.m_vd[2] = m_maxVDN);
+            m_GrsSectionalProperties.Vd.Value = this.m_vd[0] = m_maxVDG;
+            m_NetSectionalProperties_HG.Vd.Value = this.m_vd[2] = m_maxVDN;
         }
 
         #endregion Calculation

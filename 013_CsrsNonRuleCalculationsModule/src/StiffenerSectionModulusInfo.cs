@@ -88,6 +88,7 @@ namespace Csrs.NonRuleCalculationsModule
                 m_curSectID = sectionID;
 
                 m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
+                m_localScantRes = LocalScantlingResultsModel.Instance;
                 m_currSection = LongModelinglModel.Instance.GetSection(m_curSectID);
 
                 // When the section ID is not found, the strake, stiffener and equivalent plate
@@ -173,6 +174,7 @@ namespace Csrs.NonRuleCalculationsModule
                 m_curSectID = sectionID;
 
                 m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
+                m_localScantRes = LocalScantlingResultsModel.Instance;
                 m_currSection = LongModelinglModel.Instance.GetSection(m_curSectID);
 
                 if (m_currSection != null)

@@ -7,6 +7,9 @@ using Unity;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.DataModelModule;
+using Csrs.StiffenerLibrary;
+using Microsoft.Practices.Unity;
+using Csrs.Common;
 using System.Collections.Generic;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -346,6 +349,74 @@ namespace Csrs.Tests
             new TCBStoolCalculation().CalculateStoolVolume(1, 7, out vts);
             Assert.Equal(99, rule.VTS.Value);
             Assert.Equal(expected, vts.Value, 9);
+        }
+
+        /// <summary>
+        /// A project whose stiffener library holds a 200 x 10 flat bar (profile 5), the stiffener
+        /// calculator registered as the program registers it, and a stiffener of that profile
+        /// standing at 90 degrees on its plate.
+        /// </summary>
+        private static StiffenerProperty FlatBarStiffener()
+        {
+            var root = new Root();
+            var flat = new StiffenersModel();
+            flat.StiffProfID.Value = 5;
+            flat.ProfileType.Value = StiffenerProfileType.FLAT;
+            flat.TW.Value = 10;
+            flat.DW.Value = 200;
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel> { flat };
+            var container = Common.CommonSetup.Container();
+            container.RegisterInstance(typeof(Root), "Root", root);
+            container.RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+            Queries.Register(new Dictionary<string, object>());
+            LocalScantlingResultsModel.Instance = new LocalScantlingResultsModel();
+
+            var stiffener = new StiffenerProperty();
+            stiffener.StiffenerID.Value = 3;
+            stiffener.SectionID.Value = 7;
+            stiffener.StiffProfile.Value = 5;
+            stiffener.Angle.Value = 90;
+            stiffener.AttachedPlateAngle.Nvalue = 90;
+            return stiffener;
+        }
+
+        [Fact]
+        public void SectionModulusOfAStiffenersProfile()
+        {
+            var stiffener = FlatBarStiffener();
+            var results = new LSStiffener();
+
+            double[] p = new NonRuleManager().SectionalProperties.CalcLocalScantlingSP(stiffener, results);
+
+            Assert.Equal(20, p[0], 6);                        // 200 x 10 mm: 20 cm2
+            Assert.Equal(66.6667, results.Zpm.Value, 3);      // 10 * 200^2 / 6 mm3 = 66.67 cm3
+            Assert.Equal(66.6667, results.Zpl.Value, 3);
+        }
+
+        [Fact]
+        public void GrossAndNetPropertiesOfAStiffenerWithItsPlate()
+        {
+            var stiffener = FlatBarStiffener();
+            var plate = new StrakeModel();
+            plate.StrakeID.Value = 8;
+            var calculator = CsrsFrameworkHelper.ResolveContainerObject<IInternalApplicationInterface>("StiffenerCalculatorAPI");
+
+            // 500 mm of 12 mm plate: bar 20 cm2 + plate 60 cm2.
+            double[] gross = new StiffenerSectionModulusInfo(7, calculator).CalcSectionalPropertyByWidth_AvgThickness(stiffener, 500, plate, 12, null);
+            Assert.Equal(80, gross[0], 6);
+
+            // Corrosion additions of 2 mm on the stiffener and the plate in the local scantling
+            // results: half of each comes off the web (1 mm, half of it off its depth) and the plate,
+            // whose given average thickness is raised by that half first.
+            LocalScantlingResultsModel.Instance.LSStiffeners.Add(new LSStiffener());
+            LocalScantlingResultsModel.Instance.LSStiffeners[0].StiffenerID.Nvalue = 3;
+            LocalScantlingResultsModel.Instance.LSStiffeners[0].CorrosionAddition.Nvalue = 2;
+            LocalScantlingResultsModel.Instance.LSStrakes.Add(new LSStrake());
+            LocalScantlingResultsModel.Instance.LSStrakes[0].StrakeID.Nvalue = 8;
+            LocalScantlingResultsModel.Instance.LSStrakes[0].CorrosionAddition.Nvalue = 2;
+            double[] net = new StiffenerSectionModulusInfo(7, calculator).CalcSectionalPropertyByWidth_AvgThickness(stiffener, 500, plate, 12, null);
+            Assert.Equal(9 * 199.5 / 100 + 500 * 12 / 100.0, net[0], 6);
+            Assert.True(net[6] < gross[6]);
         }
     }
 }

@@ -91,6 +91,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TRACE_LOAD_TECHNICAL = 60,
         TenaliRequestServing = 61,
         User = 62,
-        Warning = 63
+        Warning = 63,
+        Logical = Logic,
+        Debugger = Debug,
+        Operational = 64,
+        SectModWrite = 65,
+        Timestamp = 66
     }
 }

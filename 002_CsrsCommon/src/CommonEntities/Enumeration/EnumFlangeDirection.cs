@@ -8,6 +8,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         StartPoint = 1,
         EndPoint = 2,
         // Members the data-model entities use.
-        Side
+        Side,
+        // Members the section modulus calculation uses.
+        FORWARD
     }
 }

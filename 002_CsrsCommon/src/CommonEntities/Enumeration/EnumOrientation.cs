@@ -6,6 +6,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// Down is 0, so an unset orientation reads as Down.
         /// </summary>
         Down,
-        Up
+        Up,
+        // Members the section modulus calculation uses.
+        Portside,
+        Starboardside
     }
 }

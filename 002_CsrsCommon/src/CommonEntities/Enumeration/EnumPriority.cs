@@ -42,6 +42,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Major = 18,
         MediumPriority = 19,
         NORMAL = Normal,
-        VeryHigh = 20
+        VeryHigh = 20,
+        ErrorOccured = 21
     }
 }

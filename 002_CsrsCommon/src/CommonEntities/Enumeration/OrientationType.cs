@@ -8,6 +8,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CaseA = 1,
         CaseB = 2,
         // Members the data-model entities use.
-        OnPanel
+        OnPanel,
+        // Members the section modulus calculation uses.
+        Portside,
+        Down
     }
 }

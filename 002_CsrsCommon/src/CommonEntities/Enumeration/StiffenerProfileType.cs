@@ -110,6 +110,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         T_SYMMETRIC,
         [Localize("None")]
         HB,
+        // Members the section modulus calculation uses.
+        Sandglass,
         Flat = FLAT
     }
 }

@@ -573,6 +573,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WUNSYMMETRICALBILGE = 287,
         Weatherdeck = 288,
         Wind_and_Water = 289,
-        ZeroStrake = 290
+        ZeroStrake = 290,
+        STRAKE_TYPE_ANGLE_L = 291,
+        STRAKE_TYPE_ANGLE_R = 292,
+        STRAKE_TYPE_HALF_BULB = 293,
+        STRAKE_TYPE_HALF_BULB_R = 294,
+        STRAKE_TYPE_HALF_BULB_REV = 295
     }
 }

@@ -40,5 +40,14 @@ namespace Csrs.DataModel.Entities
         public Point3D LeftUpperPoint { get; set; }
         public Point3D RightUpperPoint { get; set; }
         public Point3D RightLowerPoint { get; set; }
+
+        /// <summary>
+        /// Section moduli of the corrugation: at the lower end and mid-span (lowest strake), and
+        /// at the upper end (middle strake), plain and with the attached stiffener.
+        /// </summary>
+        public DataAttribute<double> _LowerSM_Min_StiffenerSM { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> _MidSM_Min_StiffenerSM { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> _UpperSM_Min_StiffenerSM { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> _UpperSM_Min_StiffenerSM_AttachedStiff { get; set; } = new DataAttribute<double>();
     }
 }

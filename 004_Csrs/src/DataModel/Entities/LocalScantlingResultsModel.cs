@@ -11,5 +11,13 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class LocalScantlingResultsModel : BaseItem
     {
+        /// <summary>
+        /// The project's local scantling results, which the calculations read and fill.
+        /// </summary>
+        public static LocalScantlingResultsModel Instance { get; set; } = new LocalScantlingResultsModel();
+
+        public List<LSStrake> LSStrakes { get; set; } = new List<LSStrake>();
+
+        public List<LSStiffener> LSStiffeners { get; set; } = new List<LSStiffener>();
     }
 }
