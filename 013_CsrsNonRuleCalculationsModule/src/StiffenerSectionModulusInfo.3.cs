@@ -240,7 +240,7 @@ namespace Csrs.NonRuleCalculationsModule
                     }
                     if (currStrake.MemberType.Value != StrakeTypes.STRAKE_TYPE_HALF_BULB_REV)
                     {
-                        GenerateNetSectProp_Strake(currStrake, true, stiffAngle, isTransomStrake, generateFlag, out strakeProperties);
+                        CalculateNetSectProp_Strake(currStrake, true, stiffAngle, isTransomStrake, generateFlag, strakeProperties);
                         m_stiffnrAngle = stiffAngle ?? 0;
                     }
                 }

@@ -418,5 +418,42 @@ namespace Csrs.Tests
             Assert.Equal(9 * 199.5 / 100 + 500 * 12 / 100.0, net[0], 6);
             Assert.True(net[6] < gross[6]);
         }
+
+        [Fact]
+        public void HullGirderPropertiesOfASectionCountEachPartOnBothSidesGrossAndNet()
+        {
+            // Section 7: a 10 mm deck strake from the centreline out to 2000 mm and one 200 x 10
+            // flat bar on it 1000 mm off the centreline, both fully effective; no corrosion.
+            var stiffener = FlatBarStiffener();
+            stiffener.Angle.Value = 0;
+            stiffener.StiffenerY.Value = 1000;
+            stiffener.BendingCapacity.Nvalue = 100;
+            var deck = Strake(StrakeTypes.Deck, 0, 0, 2000, 0);
+            deck.StrakeID.Value = 8;
+            deck.Thickness.Value = 10;
+            deck.StrakePts.Value = new double[] { 0, 0, 0, 0, 2000, 0 };
+            deck.StrakeBMCapacity.Nvalue = 100;
+            var section = new SectionModel();
+            section.SectionID.Value = 7;
+            section.StrakeList = new List<StrakeModel> { deck };
+            section.StiffenersList = new List<StiffenerProperty> { stiffener };
+            section.EppList = new List<EPPModel> { new EPPModel() };
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
+            var deckAtSide = new Point3D();
+            deckAtSide.Y.Nvalue = 2000;
+            deckAtSide.Z.Nvalue = 0;
+            Queries.Register(new Dictionary<string, object>
+            {
+                { "GetAttachedStiffnerIdsByStrakeId", new List<int> { 3 } }, { "GetZFreeboardDeckAtSideBySectionId", deckAtSide },
+            });
+
+            new NonRuleManager().SectionalProperties.CalculateSectionalProperties(7);
+
+            // Both halves: plate 2 x 0.02 m2, bar 2 x 0.002 m2; the net section (no corrosion) alike.
+            Assert.Equal(0.044, section.SectProp_Grs.m_Area, 9);
+            Assert.Equal(0.044, section.SectProp_Net.m_Area, 9);
+            Assert.Equal(section.SectProp_Grs.m_Iyy, section.SectProp_Net.m_Iyy, 12);
+        }
     }
 }
