@@ -50,6 +50,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Standard,
         [Localize("None")]
         NULL,
+        [Localize("None")]
+        CarFerry,
         // Members the rule formulas use.
         [Localize("None")]
         Monohull,
@@ -91,38 +93,43 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OreCarrier,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        BULKCARRIERWITHHOPPERTANK = 32,
+        BULKCARRIERWITHHOPPERTANK,
         [Localize("None")]
-        BULKER = 33,
+        BULKER,
         [Localize("None")]
-        Bulker = 34,
+        Bulker,
         [Localize("None")]
-        CSR_BC = 35,
+        CSR_BC,
         [Localize("None")]
-        CSR_OT = 36,
+        CSR_OT,
         [Localize("None")]
-        Chemical = 37,
+        Chemical,
         [Localize("None")]
-        CombinationCarrier = 38,
+        CombinationCarrier,
         [Localize("None")]
-        Craft = 39,
+        Craft,
         [Localize("None")]
-        Floating_installation = 40,
+        Floating_installation,
         [Localize("None")]
-        GeneralCargo = 41,
+        GeneralCargo,
         [Localize("None")]
-        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        IACS_Common_Structural_Rules_for_Oil_Tankers,
         [Localize("None")]
-        LiquefiedGasCarrier = 43,
+        LiquefiedGasCarrier,
         [Localize("None")]
-        MPP = 44,
+        MPP,
         [Localize("None")]
-        Mineral = 45,
+        Mineral,
         [Localize("None")]
-        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers,
         [Localize("None")]
-        TANKER = 47,
+        TANKER,
         [Localize("None")]
-        Tanker = 48
+        Tanker,
+        [Localize("None")]
+        SingleCargo,
+        // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
+        [Localize("None")]
+        DoubleHullOilTanker = DHOT
     }
 }
