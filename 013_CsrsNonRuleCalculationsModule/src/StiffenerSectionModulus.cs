@@ -79,7 +79,7 @@ namespace Csrs.NonRuleCalculationsModule
 
             StiffenerUtility.CalcStiffenerLcbModulus(m_StiffenerSectionModulusInfo, MMrequired);
             stopwatch.Stop();
-            LogHandler.LogDebug(string.Format("Sectional properties calculation execution time - {0}", stopwatch.Elapsed),
+            CsrsFrameworkHelper.Log(string.Format("Sectional properties calculation execution time - {0}", stopwatch.Elapsed),
                                       EnumCategory.Performance, EnumPriority.Lowest);
         }
 
@@ -107,7 +107,7 @@ namespace Csrs.NonRuleCalculationsModule
                     m_calculateProperties = Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
                 }
 
-                m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.ID.Value, false, m_calculateProperties);
+                m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.SectionID.Value, false, m_calculateProperties);
 
                 double[] scantlings = StiffenerUtility.GetStiffenerLocalScantlingProperties(m_StiffenerSectionModulusInfo, currentstiffnr, 0.8 * currentstiffnr.LcbPlateAttached.Thickness.Value, attachedstrake, sma, out reh);
 
@@ -123,7 +123,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                LogHandler.LogException("Stiffener sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
+                CsrsFrameworkHelper.Log("Stiffener sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Csrs.NonRuleCalculationsModule
                 m_calculateProperties = Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
             }
 
-            m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.ID.Value, false, m_calculateProperties);
+            m_StiffenerSectionModulusInfo = StiffenerUtility.GetStiffenerSectionModulusInfo(currentstiffnr.SectionID.Value, false, m_calculateProperties);
 
             double[] scantlings = StiffenerUtility.GetStiffenerLocalScantlingProperties(m_StiffenerSectionModulusInfo, currentstiffnr);
 
@@ -167,7 +167,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                LogHandler.LogException("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
+                CsrsFrameworkHelper.Log("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Csrs.NonRuleCalculationsModule
             }
             catch (Exception ex)
             {
-                LogHandler.LogException("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
+                CsrsFrameworkHelper.Log("LCB sectional properties calculation failed", ex, EnumCategory.Calculation, EnumPriority.Lowest);
             }
 
             return lcbSecModulus;

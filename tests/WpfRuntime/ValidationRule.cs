@@ -1,6 +1,7 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
-// FrameworkElement, IValueConverter, the message box enums and Window) that the tested classes
-// derive from or name; loaded under Mono in place of PresentationFramework.
+// FrameworkElement, Window, IValueConverter, IMultiValueConverter, Binding.DoNothing, the message
+// box enums) that the tested classes derive from or name; loaded under Mono in place of
+// PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -55,5 +56,18 @@ namespace System.Windows.Data
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);
 
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
+    }
+
+    public interface IMultiValueConverter
+    {
+        object Convert(object[] values, Type targetType, object parameter, CultureInfo culture);
+
+        object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture);
+    }
+
+    public class Binding
+    {
+        /// <summary>The converters' "leave the target as it is" answer.</summary>
+        public static readonly object DoNothing = new object();
     }
 }

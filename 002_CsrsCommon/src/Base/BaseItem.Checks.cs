@@ -38,6 +38,24 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The value an attribute given to a property setter carries (the type's default for none),
+        /// which the item's own attribute then takes.
+        /// </summary>
+        protected T ValidateSetValue<T>(DataAttribute<T> attribute)
+        {
+            return attribute == null ? default(T) : attribute.Value;
+        }
+
+        /// <summary>
+        /// The named properties carry the units they were registered with: the views are told to
+        /// show them again.
+        /// </summary>
+        protected void SetPropertyUnit(string[] propertyNames)
+        {
+            RaisePropertyChanged(propertyNames);
+        }
+
+        /// <summary>
         /// Tells the listeners that the value of propertyName was set.
         /// </summary>
         protected void SetValue(string propertyName)
@@ -55,6 +73,22 @@ namespace Csrs.Common.Base
             {
                 Csrs.Common.Services.ValidationService.Track(item, attribute);
             }
+        }
+
+        /// <summary>
+        /// The item's place in the list of its parent that holds it (-1 when none does).
+        /// </summary>
+        public int GetIndex()
+        {
+            foreach (var property in Parent?.GetType().GetProperties() ?? new System.Reflection.PropertyInfo[0])
+            {
+                if (property.GetIndexParameters().Length == 0 && typeof(System.Collections.IList).IsAssignableFrom(property.PropertyType)
+                    && property.GetValue(Parent) is System.Collections.IList list && list.Contains(this))
+                {
+                    return list.IndexOf(this);
+                }
+            }
+            return -1;
         }
 
         /// <summary>
@@ -249,6 +283,15 @@ namespace Csrs.Common.Base
         protected string GetConfigurationValue(string key)
         {
             return GetConfigurationValue(key, "Csrs.Resources.Errors");
+        }
+
+        /// <summary>
+        /// True when propName is one of the properties the item's checks are asked for (see
+        /// RegisterValidatableList; all of them when none were named).
+        /// </summary>
+        protected bool IsRequestedProperty(string propName)
+        {
+            return m_validatable == null || m_validatable.Contains(propName);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
@@ -99,6 +100,22 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// True for a field that only shows its value.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get { return InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.ReadOnly; }
+        }
+
+        /// <summary>
+        /// Sets the value back to its type's default.
+        /// </summary>
+        public void Clear()
+        {
+            Value = default(T);
+        }
+
+        /// <summary>
         /// True while the field is enabled for input (see IsApplicable).
         /// </summary>
         public bool IsEnabled
@@ -150,6 +167,10 @@ namespace Csrs.Common.Base
             Value = value;
         }
 
+        public void AssignValue(T value) => Value = value;
+
+        public void AssignValue(EnumInputType inputType) => InputType = inputType;
+
         /// <summary>
         /// Removes the attribute's error.
         /// </summary>
@@ -178,6 +199,22 @@ namespace Csrs.Common.Base
         public void OnPropertyChanged(string propertyName)
         {
             NotifyPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Tells the views that the value changed, so that they read and check it again.
+        /// </summary>
+        public void OnPropertyChanged()
+        {
+            NotifyPropertyChanged("Value");
+        }
+
+        /// <summary>
+        /// The value before the last change (PrevValue).
+        /// </summary>
+        public T OldValue
+        {
+            get { return PrevValue; }
         }
 
         /// <summary>
@@ -232,6 +269,14 @@ namespace Csrs.Common.Base
         public double? DoubleValue
         {
             get { return Nvalue.HasValue ? Convert.ToDouble(Nvalue.Value) : (double?)null; }
+        }
+
+        /// <summary>
+        /// Sets the value back to none.
+        /// </summary>
+        public new void Clear()
+        {
+            Nvalue = null;
         }
 
         /// <summary>

@@ -43,10 +43,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Functional,
         Generic,
         Model,
-        // Members the modeler uses.
-        Admin = 100,
-        Modeling = 101,
-        Strake = 102,
         // Members the rule formulas use.
         CalculationDebugging,
         // Errors of any source are logged as errors.
@@ -96,8 +92,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TenaliRequestServing = 61,
         User = 62,
         Warning = 63,
+        Logical = Logic,
+        Debugger = Debug,
+        Operational = 64,
+        SectModWrite = 65,
+        Timestamp = 66,
         // Members the modeler reads.
-        ErrorMessage = 104,
-        Trace = 105
+        ErrorMessage = 67,
+        Trace = 68,
+        Admin = 69,
+        Modeling = 70,
+        Strake = 71
     }
 }

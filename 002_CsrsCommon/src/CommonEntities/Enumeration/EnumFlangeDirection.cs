@@ -9,8 +9,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EndPoint = 2,
         // Members the data-model entities use.
         Side,
+        // Members the section modulus calculation uses.
+        FORWARD,
         // Members the modeler reads.
-        Port,
-        Starboard
+        Port = 5,
+        Starboard = 6
     }
 }

@@ -68,7 +68,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Textbox = textbox,
         USERDEFINED,
         UserDefined = USERDEFINED,
+        // Members the 022 font colour converters map.
+        NA,
+        NC,
+        IE,
+        LM,
+        IS,
         // Members the modeler reads.
-        Plate
+        Plate = 40
     }
 }

@@ -7,7 +7,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Down,
         Up,
+        // Members the section modulus calculation uses.
+        Portside,
+        Starboardside,
         // Members the modeler reads.
-        Parallel
+        Parallel = 4
     }
 }

@@ -19,28 +19,30 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Normal,
         Level2,
         Critical,
-        // Member the non-rule calculations use.
+        // Members the non-rule calculations use.
         Default,
+        Lowest,
         // Other spellings the data-model module uses.
         HIGH = High,
         CRITICAL = Critical,
         Logcat_Low_Priority = Low,
         // Members the rule engine uses.
-        ErrorRaisedInDevelopment = 8,
-        ErrorRaisedInProduction = 9,
-        Exception = 10,
-        Extreme = 11,
-        FATAL = 12,
-        Failures = 13,
-        Highest = 14,
-        INFORMATION = 15,
-        Info = 16,
+        ErrorRaisedInDevelopment = 9,
+        ErrorRaisedInProduction = 10,
+        Exception = 11,
+        Extreme = 12,
+        FATAL = 13,
+        Failures = 14,
+        Highest = 15,
+        INFORMATION = 16,
+        Info = 17,
         LOW = Low,
-        Level1 = 17,
+        Level1 = 18,
         MEDIUM = Medium,
-        Major = 18,
-        MediumPriority = 19,
+        Major = 19,
+        MediumPriority = 20,
         NORMAL = Normal,
-        VeryHigh = 20
+        VeryHigh = 21,
+        ErrorOccured = 22
     }
 }

@@ -15,6 +15,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ZIntersection,
 
         [Localize("ExistingNode")]
-        ExistingNode
+        ExistingNode,
+        /// <summary>
+        /// The node a geometry starts at, as the node rows name it in their IDs; not offered in lists.
+        /// </summary>
+        [Localize("None")]
+        StartNode,
+        // Members the 022 font colour converter maps.
+        [Localize("None")]
+        Root,
+        [Localize("None")]
+        XLcgNode,
+        [Localize("None")]
+        YLcgNode,
+        [Localize("None")]
+        ZLcbNode
     }
 }

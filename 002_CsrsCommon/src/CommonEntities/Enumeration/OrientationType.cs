@@ -9,8 +9,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CaseB = 2,
         // Members the data-model entities use.
         OnPanel,
+        // Members the section modulus calculation uses.
+        Portside,
+        Down,
         // Members the modeler reads.
-        Forward,
-        Reverse
+        Forward = 6,
+        Reverse = 7
     }
 }

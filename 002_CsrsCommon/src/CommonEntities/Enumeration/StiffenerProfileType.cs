@@ -110,17 +110,29 @@ namespace Csrs.Common.CommonEntities.Enumeration
         T_SYMMETRIC,
         [Localize("None")]
         HB,
+        // Members the section modulus calculation uses.
+        Sandglass,
         Flat = FLAT,
         // Members the modeler reads.
-        MarTerior = 101,
-        MarLine,
-        HalfRound,
-        Angle,
-        TBar,
-        Channel,
-        Bracket,
-        Triangular,
-        LProfile,
-        MirroredLBulb
+        [Localize("None")]
+        MarTerior = 54,
+        [Localize("None")]
+        MarLine = 55,
+        [Localize("None")]
+        HalfRound = 56,
+        [Localize("None")]
+        Angle = 57,
+        [Localize("None")]
+        TBar = 58,
+        [Localize("None")]
+        Channel = 59,
+        [Localize("None")]
+        Bracket = 60,
+        [Localize("None")]
+        Triangular = 61,
+        [Localize("None")]
+        LProfile = 62,
+        [Localize("None")]
+        MirroredLBulb = 63
     }
 }

@@ -209,8 +209,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ExternalBottomPlatingFatigueCalc,
         ExternalSideShellCalcStrakeType,
         ExternalSideShellFatigue,
-        CLS,
-        COLLISION_STRUCT,
         // Members the rule formulas use.
         [Localize("None")]
         StrakeBilge,
@@ -576,100 +574,109 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Weatherdeck = 288,
         Wind_and_Water = 289,
         ZeroStrake = 290,
+        STRAKE_TYPE_ANGLE_L = 291,
+        STRAKE_TYPE_ANGLE_R = 292,
+        STRAKE_TYPE_HALF_BULB = 293,
+        STRAKE_TYPE_HALF_BULB_R = 294,
+        STRAKE_TYPE_HALF_BULB_REV = 295,
         // Members the modeler reads.
         [Localize("None")]
-        WT_BOTTOM_GIRDER = 291,
+        WT_BOTTOM_GIRDER = 296,
         [Localize("None")]
-        Bottom3MetreEI = 292,
+        Bottom3MetreEI = 297,
         [Localize("None")]
-        Bottom3MetreTypeStrake = 293,
+        Bottom3MetreTypeStrake = 298,
         [Localize("None")]
-        BottomHorizontalBHD = 294,
+        BottomHorizontalBHD = 299,
         [Localize("None")]
-        BottomShellStrake = 295,
+        BottomShellStrake = 300,
         [Localize("None")]
-        Bottom_Plating = 296,
+        Bottom_Plating = 301,
         [Localize("None")]
-        Brkt = 297,
+        Brkt = 302,
         [Localize("None")]
-        BulkCarrierOuterShellBottomStrake = 298,
+        BulkCarrierOuterShellBottomStrake = 303,
         [Localize("None")]
-        Bulkhead = 299,
+        Bulkhead = 304,
         [Localize("None")]
-        CORROSION_VALUATION_SUBSTRAKE = 300,
+        CORROSION_VALUATION_SUBSTRAKE = 305,
         [Localize("None")]
-        Collar = 301,
+        Collar = 306,
         [Localize("None")]
-        CommonGirder = 302,
+        CommonGirder = 307,
         [Localize("None")]
-        CommonStringer = 303,
+        CommonStringer = 308,
         [Localize("None")]
-        CorrosionSubStrake = 304,
+        CorrosionSubStrake = 309,
         [Localize("None")]
-        DOUBLE_BOTTOM = 305,
+        DOUBLE_BOTTOM = 310,
         [Localize("None")]
-        DeckSheerStrake = 306,
+        DeckSheerStrake = 311,
         [Localize("None")]
-        Diaphragm = 307,
+        Diaphragm = 312,
         [Localize("None")]
-        E0 = 308,
+        E0 = 313,
         [Localize("None")]
-        Girder = 309,
+        Girder = 314,
         [Localize("None")]
-        GirderStiffener = 310,
+        GirderStiffener = 315,
         [Localize("None")]
-        Hopper_Plating = 311,
+        Hopper_Plating = 316,
         [Localize("None")]
-        ILongitudinalStringer = 312,
+        ILongitudinalStringer = 317,
         [Localize("None")]
-        INNERHULLHOPPERSIDE = 313,
+        INNERHULLHOPPERSIDE = 318,
         [Localize("None")]
-        K = 314,
+        K = 319,
         [Localize("None")]
-        KeelPlateStrake = 315,
+        KeelPlateStrake = 320,
         [Localize("None")]
-        LBulkHead = 316,
+        LBulkHead = 321,
         [Localize("None")]
-        LCB = 317,
+        LCB = 322,
         [Localize("None")]
-        LONGDECK = 318,
+        LONGDECK = 323,
         [Localize("None")]
-        Longeritudinal = 319,
+        Longeritudinal = 324,
         [Localize("None")]
-        LowerDeckStrake = 320,
+        LowerDeckStrake = 325,
         [Localize("None")]
-        NULL = 321,
+        NULL = 326,
         [Localize("None")]
-        OuterBottomPanel = 322,
+        OuterBottomPanel = 327,
         [Localize("None")]
-        OuterShell = 323,
+        OuterShell = 328,
         [Localize("None")]
-        Parent = 324,
+        Parent = 329,
         [Localize("None")]
-        SharedLongStrake = 325,
+        SharedLongStrake = 330,
         [Localize("None")]
-        Shell_Plating = 326,
+        Shell_Plating = 331,
         [Localize("None")]
-        SliceBulkHead = 327,
+        SliceBulkHead = 332,
         [Localize("None")]
-        Stem = 328,
+        Stem = 333,
         [Localize("None")]
-        StringerStiffener = 329,
+        StringerStiffener = 334,
         [Localize("None")]
-        Stuffer = 330,
+        Stuffer = 335,
         [Localize("None")]
-        SubStrake = 331,
+        SubStrake = 336,
         [Localize("None")]
-        Top_Side_Tank = 332,
+        Top_Side_Tank = 337,
         [Localize("None")]
-        Tripping = 333,
+        Tripping = 338,
         [Localize("None")]
-        Upper_Deck = 334,
+        Upper_Deck = 339,
         [Localize("None")]
-        WING_DECK = 335,
+        WING_DECK = 340,
         [Localize("None")]
-        ZCoamingCenterline = 336,
+        ZCoamingCenterline = 341,
         [Localize("None")]
-        ZCoamingWeld = 337
+        ZCoamingWeld = 342,
+        [Localize("None")]
+        CLS = 343,
+        [Localize("None")]
+        COLLISION_STRUCT = 344
     }
 }

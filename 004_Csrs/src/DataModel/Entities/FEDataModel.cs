@@ -1,6 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
+using Csrs.Common.HelperUtil;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
@@ -145,6 +146,19 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The activated model of the open project, the one the report screens work on; null when
+        /// none is activated.
+        /// </summary>
+        public static FEDataModel Instance
+        {
+            get
+            {
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                return root.FEModel.FEDataModels?.Flatten(m => m.Children).FirstOrDefault(m => m.IsActivated.Value);
+            }
+        }
+
+        /// <summary>
         /// This is shared by all instances and can be set only from inside this class.
         /// </summary>
         public static int NewModelId
@@ -192,6 +206,11 @@ namespace Csrs.DataModel.Entities
         }
 
         public DataAttribute<int> ModelId { get => m_ModelId; set => m_ModelId = value; }
+
+        /// <summary>
+        /// The frame numbers of the watertight frames of the FE model, aft to fore.
+        /// </summary>
+        public List<int> FEFrameNumbersWatertight { get; set; } = new List<int>();
 
         public DataAttribute<int> GlobalModelId { get => m_GlobalModelId; set => m_GlobalModelId = value; }
 

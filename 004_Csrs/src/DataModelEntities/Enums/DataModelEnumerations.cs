@@ -77,7 +77,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UnderWater,
         Bending_Moment,
         M,
-        pms
+        pms,
+        // Members the 022 converters map.
+        MS,
+        EC
     }
 
     public enum AxisOrientation
@@ -167,7 +170,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         IndependentTank,
         Others,
         // Members the data-model entities use.
-        NSHELL
+        NSHELL,
+        // Member the 022 converter shows as no selection.
+        Mid
     }
 
     public enum BulkHeadType
@@ -265,7 +270,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         NotApplicable,
         // Members the rule engine uses.
-        CenterCorrugatedBhd = 67
+        CenterCorrugatedBhd = 67,
+        // Members the 022 converter maps.
+        CL = 68,
+        Inline = 69,
+        NotInline = 70
     }
 
     public enum ConstraintType
@@ -357,7 +366,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CENTRE,
         Port,
         Starboard,
-        Center
+        Center,
+        // Member the 022 converter shows as empty.
+        NotApplicable
     }
 
     public enum BracketProfileType
@@ -365,7 +376,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SymmetricalFace,
         AsymmetricalFace,
         SymmetricalFlange,
-        AsymmetricalFlange
+        AsymmetricalFlange,
+        // Members the 022 converter maps.
+        A,
+        B,
+        C,
+        D
     }
 
     public enum BWEMethodType
@@ -380,7 +396,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ByManual,
         USE_BULK_FORMULAS,
         TriAngular,
-        PLATING_NEWMIST
+        PLATING_NEWMIST,
+        // Member the 022 converter shows as empty.
+        NoneIndex
     }
 
     public enum BCLoadingManual

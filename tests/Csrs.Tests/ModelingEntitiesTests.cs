@@ -1,0 +1,178 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 004's geometry node rows, column buckling, fatigue hot spots and FE entities, each checked
+    /// by its own validation against the "Root" of the container. The error texts of
+    /// Csrs.Resources.Errors are the codes themselves.
+    /// </summary>
+    [Collection("Common")]
+    public class ModelingEntitiesTests
+    {
+        private static Root RegisterRoot()
+        {
+            var root = new Root();
+            Common.CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            return root;
+        }
+
+        [Fact]
+        public void NodeDisplay_NeedsYWithZ_AndYWithinHalfTheBreadth()
+        {
+            var root = RegisterRoot();
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+            var geometry = new GeometryModel();
+            new SectionModel { GeometryList = new ObservableCollectionExtention<GeometryModel> { geometry } };
+            var node = new NodeDisplay();
+            geometry.GeometryDisplayList = new ObservableCollectionExtention<NodeDisplay> { node };
+            Assert.Same(geometry, node.ParentGeometryModel());
+
+            node.Z.Value = 100;
+            Assert.False(node.ValidateData("Y", null));
+            Assert.Equal("Y(mm) G000751", Assert.Single(node.GetValidationErrors()).ErrorMessage);
+
+            node.Y.Value = 17000;
+            Assert.False(node.ValidateData("Y", null));
+            Assert.Equal("Y(mm) G000881", Assert.Single(node.GetValidationErrors()).ErrorMessage);
+
+            node.Y.Value = 8000;
+            Assert.True(node.ValidateData("Y", null));
+            Assert.Empty(node.GetValidationErrors());
+        }
+
+        [Fact]
+        public void ColumnBuckling_MemberLengthAndSectionDimensionsMustBePositive()
+        {
+            var model = RegisterRoot().ColumnBucklingModel;
+            var column = new ColumnDefinition();
+            column.Name.Value = "C1";
+            model.ColumnBucklingData.Add(new ColumnBucklingData { Columns = new ObservableCollectionExtention<ColumnDefinition> { column } });
+
+            column.MemberLength.Nvalue = 0;
+            Assert.False(column.ValidateData("MemberLength", null));
+            Assert.Contains("GLC0006", Assert.Single(column.GetValidationErrors()).ErrorMessage);
+            column.MemberLength.Nvalue = 3000;
+            Assert.True(column.ValidateData("MemberLength", null));
+
+            // A dimension of the section's type is checked; one of another type is not.
+            var section = new ColumnSectionDefinition();
+            section.Name.Value = "S1";
+            section.SectionType.Nvalue = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section2;
+            section.Tw.Nvalue = 0;
+            Assert.False(section.ValidateData("Tw", null));
+            Assert.Contains("GLC0006", Assert.Single(section.GetValidationErrors()).ErrorMessage);
+            section.Tw.Nvalue = 12;
+            Assert.True(section.ValidateData("Tw", null));
+            Assert.True(section.ValidateData("Bf1", null));
+        }
+
+        [Fact]
+        public void FatigueHotSpot_AskForAValidBeamWhenNoneIsGiven()
+        {
+            RegisterRoot();
+            var hotSpot = new FatigueHotSpotDefinition();
+            hotSpot.GroupName.Value = "HS1";
+            hotSpot.HotType.Value = "Plate";
+
+            Assert.False(hotSpot.ValidateData("BeamID", null));
+            Assert.EndsWith("Beam ID for HS1", Assert.Single(hotSpot.GetValidationErrors()).ErrorMessage);
+
+            // A copy takes over the values of the hot spot.
+            hotSpot.PlateAngle.Nvalue = 90;
+            var copy = (FatigueHotSpotDefinition)hotSpot.Clone();
+            Assert.Equal(90, copy.PlateAngle.Nvalue);
+        }
+
+        [Fact]
+        public void Point3D_ValidatesItsCoordinateOnce()
+        {
+            var point = new Point3D();
+            point.X.Nvalue = 2.5;
+            Assert.True(point.ValidateData("X", null));
+            Assert.True(point.HasValue);
+            point.ResetToEmpty();
+            Assert.False(point.HasValue);
+        }
+
+        [Fact]
+        public void BoundaryConstraint_AftFrameMustBeAWholeWebFrameUpToTheFirstBulkhead()
+        {
+            var root = RegisterRoot();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var bulkheads = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<BulkheadInformation> { new BulkheadInformation(), new BulkheadInformation() };
+            bulkheads[0].FrameNumber.Value = 30;
+            bulkheads[1].FrameNumber.Value = 90;
+            root.BulkheadInformationModel.BHDInfoColl = bulkheads;
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.FEFrameNumbersWatertight = Enumerable.Range(1, 12).Select(i => i * 10).ToList();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            root.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>
+            {
+                new FramePropertyDataModel { FrameNumber = 10 },
+                new FramePropertyDataModel { FrameNumber = 20, IsWebFrame = true },
+            };
+            var aft = new BoundaryConstraints { ConstraintType = ConstraintType.AFT, ModelTypeEnum = new DataAttribute<ModelType>(ModelType.LOCAL_MODEL) };
+            var fore = new BoundaryConstraints { ConstraintType = ConstraintType.SingleConstraint, ModelTypeEnum = new DataAttribute<ModelType>(ModelType.LOCAL_MODEL) };
+            root.BoundaryConditionsModel.BoundaryConditionsDataModel.Add(new BoundaryConditionsDataModel { MODEL_TYPE = "LOCAL_MODEL", AftConstraints = aft, ForeConstraints = fore });
+
+            aft.FrameNumber.Nvalue = 50;
+            Assert.False(aft.ValidateData("FrameNumber", null));
+            Assert.Equal("value must be between aft end frame and bulkhead frame.", Assert.Single(aft.GetValidationErrors()).ErrorMessage);
+
+            aft.FrameNumber.Nvalue = 10;
+            Assert.False(aft.ValidateData("FrameNumber", null));
+            Assert.Equal("GBC0006", Assert.Single(aft.GetValidationErrors()).ErrorMessage);
+
+            aft.FrameNumber.Nvalue = 20;
+            Assert.True(aft.ValidateData("FrameNumber", null));
+
+            // The node is asked for at the forward end of a model that is not the foremost one.
+            Assert.False(fore.ValidateData("NodeId", null));
+            Assert.Equal("GBC0009", Assert.Single(fore.GetValidationErrors()).ErrorMessage);
+        }
+
+        [Fact]
+        public void BoundaryConditionsModel_HasAModelErrorWhileItsFixFileErrorIsListed()
+        {
+            RegisterRoot();
+            ValidationManager.ClearError();
+            var model = new BoundaryConditionsModel();
+            Assert.False(model.HasModelError());
+            ValidationManager.AddError(new CsrsValidationError(BoundaryConditionsModel.Err_Key_InvalidFixFile, "", "Model Constraints are not generated.",
+                "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.ModelError));
+            Assert.True(model.HasModelError());
+            Assert.False(model.IsValid());
+            ValidationManager.ClearError();
+        }
+
+        [Fact]
+        public void EnforcedBoundaryConditions_AskForTheNodalDisplacementsUntilTheTabsSettingsAreChangedAndValid()
+        {
+            RegisterRoot();
+            ValidationManager.ClearError();
+            var model = new EnforcedBoundaryConditionsModel();
+            const string tabKey = "EnforcedBoundaryConditionsModel73EnforceBoundaryConditions";
+
+            Assert.False(model.IsValid());
+            Assert.Equal("Please map Nodal displacements in Enforce Boundary Conditions to proceed further.", ValidationManager.GetError(tabKey).ErrorMessage);
+
+            var settings = new EnforcedBoundaryConditionsDataModel { SubTabName = (int)Csrs.Common.CommonEntities.CurrentTabItems.EnforceBoundaryConditions };
+            model.EBCDataModels.Add(settings);
+            Assert.False(model.IsValid());   // not changed yet
+
+            settings.IsDirty = true;
+            Assert.True(model.IsValid());
+            Assert.Null(ValidationManager.GetError(tabKey));
+            Assert.True(settings.IsMinXChecked && settings.IsMaxZChecked && !settings.IsNodalDisplacementsMapped);
+        }
+    }
+}
