@@ -10,6 +10,9 @@ namespace Csrs.Common.Base
     /// </summary>
     public partial class DataAttribute<T>
     {
+        /// <summary>The value (the type's default when none was set).</summary>
+        public T GetValueOrDefault() => Value;
+
         /// <summary>
         /// Name of the property the attribute holds in its item.
         /// </summary>

@@ -1095,6 +1095,9 @@ namespace devDept.Eyeshot.Entities
 
         /// <summary>The plane surface bounded by the closed curve.</summary>
         public static PlanarSurface CreatePlanar(ICurve boundary) => new PlanarSurface(boundary);
+
+        /// <summary>The curves of the surface's outline.</summary>
+        public ICurve[] ExtractEdges() => ContourList.SelectMany(c => c.GetIndividualCurves()).ToArray();
     }
 
     /// <summary>A plane surface bounded by one closed curve.</summary>

@@ -118,6 +118,10 @@ namespace devDept.Eyeshot
         public void Update() { }
         public bool Focus() => true;
         public virtual void ZoomFit() { }
+
+        /// <summary>Zooms in or out by a number of pixels' worth (the camera's zoom factor keeps it; nothing is drawn).</summary>
+        public void ZoomIn(int pixels) => Camera.ZoomFactor *= 1 + pixels / 1000.0;
+        public void ZoomOut(int pixels) => Camera.ZoomFactor /= 1 + pixels / 1000.0;
         public virtual void ZoomCamera(Point mousePos, int dy) => Camera.ZoomFactor *= dy >= 0 ? 1.25 : 0.8;
         public virtual void ZoomCamera(int dy) => ZoomCamera(Point.Empty, dy);
         public virtual void ZoomCamera(int dy, double zoomSpeed) => ZoomCamera(Point.Empty, dy);
@@ -219,6 +223,13 @@ namespace devDept.Eyeshot
     {
         /// <summary>The extents are worked out when asked for, so there is nothing to keep up to date.</summary>
         public void UpdateBoundingBox() { }
+
+        /// <summary>Adds the entities on the named layer.</summary>
+        public void AddRange(IEnumerable<Entity> entities, string layerName)
+        {
+            foreach (Entity entity in entities.ToList())
+                Add(entity, layerName);
+        }
 
         /// <summary>Removes the selected entities.</summary>
         public void DeleteSelected() => RemoveAll(e => e.Selected);

@@ -677,6 +677,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CLS = 343,
         [Localize("None")]
-        COLLISION_STRUCT = 344
+        COLLISION_STRUCT = 344,
+        [Localize("None")]
+        ShellCLGirder = 345
     }
 }

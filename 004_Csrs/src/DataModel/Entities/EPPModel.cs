@@ -420,5 +420,7 @@ namespace Csrs.DataModel.Entities
         {
             calculator.Visit(this);
         }
+        // Members the modeler reads.
+        public List<int> StrakeIdList { get; } = new List<int>();
     }
 }

@@ -161,5 +161,7 @@ namespace Csrs.DataModel.Entities
             GeometryName,
             GeometryID
         }
+        // Members the modeler reads.
+        public bool IsTransverseBhdFlag { get; set; }
     }
 }

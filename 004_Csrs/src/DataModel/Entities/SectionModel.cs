@@ -1420,5 +1420,10 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         public NDataAttribute<double> HorizontalFrameSpacingPC { get; } = new NDataAttribute<double>();
         public bool IsGridGeometryChanged { get; set; }
+        private bool m_isSectionHull;
+        public bool IsSectionHull() => m_isSectionHull;
+        public void IsSectionHull(bool isHull) => m_isSectionHull = isHull;
+        public bool HasSpaces => StrakeIDListForSpaceID != null && StrakeIDListForSpaceID.Count > 0;
+        public List<int> StrakeIntersections { get; } = new List<int>();
     }
 }

@@ -47,5 +47,8 @@ namespace Csrs.DataModel.Entities
         public int XDist { get; set; }
         public int YDist { get; set; }
         public int ZDist { get; set; }
+        // Members the modeler reads.
+        public FrameType? RejectedLProfileFrame { get; private set; }
+        public void Reject_L_Profile(FrameType frameSpacing) => RejectedLProfileFrame = frameSpacing;
     }
 }

@@ -579,6 +579,8 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         public List<StrakeModel> StartStrakeConnectionID { get; } = new List<StrakeModel>();
         public List<int> EndStrakeConnectionID { get; } = new List<int>();
+        public bool Inline { get; private set; }
+        public void IsInline(bool inline) => Inline = inline;
     }
 
 

@@ -37,6 +37,17 @@ namespace Csrs.Modeler
         /// <summary>The ids of the geometries the stiffener is joined to.</summary>
         internal List<int> ConnectStiffeners { get; } = new List<int>();
 
+        /// <summary>The outline of the box the stiffener's profile takes up in the section plane.</summary>
+        internal ICurve m_rectangle
+        {
+            get
+            {
+                Regen(0.01);
+                return new LinearPath(new Point3D(0, BoxMin.Y, BoxMin.Z), new Point3D(0, BoxMax.Y, BoxMin.Z),
+                    new Point3D(0, BoxMax.Y, BoxMax.Z), new Point3D(0, BoxMin.Y, BoxMax.Z), new Point3D(0, BoxMin.Y, BoxMin.Z));
+            }
+        }
+
         /// <summary>The web is user-defined (such stiffeners are not marked as the first one).</summary>
         internal bool IsCustomWeb { get; set; }
 

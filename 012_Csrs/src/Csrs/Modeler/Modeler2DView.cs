@@ -89,6 +89,21 @@ namespace Csrs.Modeler
         /// <summary>The view is being drawn (labels are not rebuilt while it is).</summary>
         internal bool IsDrawn { get; set; }
 
+        /// <summary>The view draws without regenerating (a background copy of the section).</summary>
+        internal bool ShadowMode { get; set; }
+
+        /// <summary>Clears the end-point positions of the loaded section and marks them again from its data model.</summary>
+        internal void ClearEPPAndMarkEPP_CompartmentInto2Dmodel()
+        {
+            SectionGeometry section = SectionGeometry.CurrentLayout;
+            if (section == null)
+                return;
+            foreach (EndPointPosition epp in section.EPPList.Values)
+                Entities.Remove(epp);
+            section.EPPList.Clear();
+            section.LoadEpp();
+        }
+
         /// <summary>Screen position (pixels) of a model point.</summary>
         internal System.Drawing.Point ToScreenCoordinates(devDept.Geometry.Point3D point)
         {

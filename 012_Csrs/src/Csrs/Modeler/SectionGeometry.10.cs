@@ -33,7 +33,7 @@ namespace Csrs.Modeler
             bool bIsNeighbourEPPExist = true;
             int interid = 0;
             List<Point3D> _positionList;
-            _positionList = m_EPPforGeom[geomId].Keys.ToList();
+            _positionList = m_globaleppPositionList[geomId].Keys.ToList();
             for (int i = 1; i < _positionList.Count; i++)//for all epp points
             {
                 var _bufferlength = 0.0;
@@ -42,25 +42,25 @@ namespace Csrs.Modeler
                 // it, the geometry being processed wins, otherwise the first match is used.
                 // FirstOrDefault yields 0 on no match, which then fails the ContainsKey check
                 // below.
-                List<int> intervalNeighbours = m_EPPforGeom.Keys.ToList().Where(key => m_EPPforGeom[key].ContainsKey(_positionList[i - 1]) && m_EPPforGeom[key].ContainsKey(_positionList[i])).ToList();
+                List<int> intervalNeighbours = m_globaleppPositionList.Keys.ToList().Where(key => m_globaleppPositionList[key].ContainsKey(_positionList[i - 1]) && m_globaleppPositionList[key].ContainsKey(_positionList[i])).ToList();
                 int neighbourId = intervalNeighbours.Count > 1 && intervalNeighbours.Contains(geomId) ? geomId : intervalNeighbours.FirstOrDefault();
                 if (m_geomList.ContainsKey(neighbourId))
                 {
                     // A null curve means no piece of the neighbour lies between the two positions;
                     // only the empty newEPPs list is attached then.
-                    GetCurveFromPointOnLine(m_geomList[neighbourId], _positionList[i - 1], _positionList[i],
+                    m_geomList[neighbourId].GetEPPPortion( _positionList[i - 1], _positionList[i],
                                       out ICurve _epp);
                     // Captured before any AddEpp so the single-curve branch can index the segment
                     // it just added as count + 1.
-                    int _eppcount = m_EPPs.Count;
+                    int _eppcount = m_eppList.Count;
                     int _capid = 0;
                     if (_epp != null)
                     {
                         // Identifiers are classified by their last digit (id % 10): 1 marks an
                         // intermediate position, 0, 2 and 3 end a run, and 3 on both ends makes a
                         // half-lap chain label.
-                        int currentidentifier = m_EPPforGeom[geomId][_positionList[i]];
-                        int previousidentifier = m_EPPforGeom[geomId][_positionList[i - 1]];
+                        int currentidentifier = m_globaleppPositionList[geomId][_positionList[i]];
+                        int previousidentifier = m_globaleppPositionList[geomId][_positionList[i - 1]];
                         //For making individual bufferlength
                         ICurve[] indEPP = _epp.GetIndividualCurves();
                         //EPP Merge Manually Start
@@ -68,7 +68,7 @@ namespace Csrs.Modeler
                         {
                             var _span = 0;
                             bool firstcall = true;
-                            int identifier = m_EPPforGeom[geomId][_positionList[i - 1]];
+                            int identifier = m_globaleppPositionList[geomId][_positionList[i - 1]];
 
                             CompositeCurve _ccrv = new CompositeCurve();
                             for (int j = 0; j < indEPP.Count() - 1; j++)
@@ -115,8 +115,8 @@ namespace Csrs.Modeler
                                                     // m_EPPs keys being 1..Count with no gaps; AddEpp
                                                     // skips duplicate ids, which would make the
                                                     // following lookup return a different segment.
-                                                    AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _bufferlength, m_EPPs.Count + 1, currentidentifier, previousidentifier);
-                                                    newEPPs.Add(m_EPPs[m_EPPs.Count]);
+                                                    AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _bufferlength, m_eppList.Count + 1, currentidentifier, previousidentifier);
+                                                    newEPPs.Add(m_eppList[m_eppList.Count]);
                                                     continue;
                                                 }
                                                 continue;
@@ -138,8 +138,8 @@ namespace Csrs.Modeler
                                             _length = Vector3D.Subtract(_ccrv.StartPoint, _ccrv.EndPoint).Length;
                                             _capid = 0;
                                         }
-                                        AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _length, m_EPPs.Count + 1, _span, previousidentifier);
-                                        newEPPs.Add(m_EPPs[m_EPPs.Count]);
+                                        AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _length, m_eppList.Count + 1, _span, previousidentifier);
+                                        newEPPs.Add(m_eppList[m_eppList.Count]);
                                         // The piece after the corner starts a new segment.
                                         _ccrv = new CompositeCurve(nextCurve);
                                         // When the corner is at the last joint, the remaining
@@ -155,8 +155,8 @@ namespace Csrs.Modeler
                                             {
                                                 _length = GetBreadth(ref bIsNeighbourEPPExist, ref interid, out _capid, ref eppdisplayid, currentidentifier, _ccrv.EndPoint, _ccrv);
                                             }
-                                            AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _length, m_EPPs.Count + 1, currentidentifier, previousidentifier);
-                                            newEPPs.Add(m_EPPs[m_EPPs.Count]);
+                                            AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _length, m_eppList.Count + 1, currentidentifier, previousidentifier);
+                                            newEPPs.Add(m_eppList[m_eppList.Count]);
                                         }
 
                                     }
@@ -169,8 +169,8 @@ namespace Csrs.Modeler
                                         if (_ccrv.CurveList.Count > 0 && j + 1 == indEPP.Count() - 1)
                                         {
                                             _bufferlength = GetBreadth(ref bIsNeighbourEPPExist, ref interid, out _capid, ref eppdisplayid, currentidentifier, _positionList[i], _ccrv);
-                                            AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _bufferlength, m_EPPs.Count + 1, currentidentifier, previousidentifier);
-                                            newEPPs.Add(m_EPPs[m_EPPs.Count]);
+                                            AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _ccrv, _bufferlength, m_eppList.Count + 1, currentidentifier, previousidentifier);
+                                            newEPPs.Add(m_eppList[m_eppList.Count]);
                                         }
                                     }
                                 }
@@ -180,7 +180,7 @@ namespace Csrs.Modeler
                         {
                             _bufferlength = GetBreadth(ref bIsNeighbourEPPExist, ref interid, out _capid, ref eppdisplayid, currentidentifier, _positionList[i], _epp);
                             AddsingleEpp(ref _capid, ref eppdisplayid, neighbourId, _epp, _bufferlength, _eppcount + 1, currentidentifier, previousidentifier);
-                            newEPPs.Add(m_EPPs[_eppcount + 1]);
+                            newEPPs.Add(m_eppList[_eppcount + 1]);
 
                         }
                         //EPP Merge Manually End
@@ -264,8 +264,8 @@ namespace Csrs.Modeler
 
                         // Selects the last _cnt segments added, i.e. the open run; relies on
                         // contiguous ids.
-                        List<EndPointPosition> filteredEPPs = (m_EPPs.Where(item => item.Key > m_EPPs.Count - _cnt).Select(item => item.Value).ToList());
-                        EndPointPosition _tempepp = filteredEPPs.Find(item => item.ID == m_EPPs.Count - _cnt + 1);
+                        List<EndPointPosition> filteredEPPs = (m_eppList.Where(item => item.Key > m_eppList.Count - _cnt).Select(item => item.Value).ToList());
+                        EndPointPosition _tempepp = filteredEPPs.Find(item => item.EppID == m_eppList.Count - _cnt + 1);
                         if (_tempepp != null)
                         {
                             // Breadth is measured from the run's first segment start to the
@@ -275,8 +275,8 @@ namespace Csrs.Modeler
                         _interid = 0;
                         while (_interid < filteredEPPs.Count)//correcting _interid for EPPlabels
                         {
-                            filteredEPPs[_interid].BreadthSQN = _buffer;
-                            filteredEPPs[_interid].EPPLabel = (eppdisplayid.ToString() + "-" + (_interid + 1).ToString());
+                            filteredEPPs[_interid].Eppbreadth = _buffer;
+                            filteredEPPs[_interid].EppLabel = (eppdisplayid.ToString() + "-" + (_interid + 1).ToString());
                             _interid++;
                         }
                         // Returned _interid is the next suffix for the closing segment, e.g. a run
@@ -304,7 +304,7 @@ namespace Csrs.Modeler
         /// </summary>
         internal bool IsExistInEPPCurvelist(ICurve _curve)
         {
-            if (m_EPPs.ToList().Where(item => item.Value.CurveList.Contains(_curve)).Select(item => item.Key).ToList().Count > 0)
+            if (m_eppList.ToList().Where(item => item.Value.CurveList.Contains(_curve)).Select(item => item.Key).ToList().Count > 0)
                 return true;
             return false;
         }
@@ -312,25 +312,25 @@ namespace Csrs.Modeler
         {
             // Rebuilds segments from the saved model; positions are placed in the plane x = 0
             // using distance from datum as y and depth as z.
-            foreach (var section in m_sectionDataModel.ChainLap.EPPModels)
+            foreach (var section in m_sectionDataModel.EppList)
             {
                 ICurve _eppcurve = null;
-                GetCurveFromPointOnLine(m_geomList[section.ProfileId],
-                                        new Point3D(0, section.StartRefEntityPointPropertyModel.DistanceFromDatum,
-                                                        section.StartRefEntityPointPropertyModel.Depth),
-                                        new Point3D(0, section.EndRefEntityPointPropertyModel.DistanceFromDatum,
-                                                        section.EndRefEntityPointPropertyModel.Depth),
+                m_geomList[section.RefGeomID.Value].GetEPPPortion(
+                                        new Point3D(0, section.StartY.Value,
+                                                        section.StartZ.Value),
+                                        new Point3D(0, section.EndY.Value,
+                                                        section.EndZ.Value),
                                         out _eppcurve);
                 if (_eppcurve != null)
                 {
                     // Stored labels are restored as saved and identifier is 0, so no renumbering
                     // takes place on load.
-                    AddEpp(section.ProfileId, _eppcurve, section.EPPId,
-                            section.EPPBranchStyleModel.Breadth.Value, section.AlphabetAssigned, 0, section.IsLCBMarker);
+                    AddEpp(section.RefGeomID.Value, _eppcurve, section.EPPId.Value,
+                            section.EPPBreadth.Value ?? 0, section.EPPLabel.Value, 0, section.IsLCBEPP);
                 }
                 else
                 {
-                    Logger.LogMessage(string.Format("Section geometry exception- LoadEpp failed for {0}", section.EPPId), EnumCategory.Exception, EnumPriority.High);
+                    Csrs.Common.Logger.LogMessage(string.Format("Section geometry exception- LoadEpp failed for {0}", section.EPPId.Value), EnumCategory.Exception, EnumPriority.High);
                 }
             }
             if (!m_viewPort.ShadowMode)
@@ -367,19 +367,19 @@ namespace Csrs.Modeler
                 var arc = arcList.Find(item => item.StartPoint.Z == _minZ || item.EndPoint.Z == _minZ);
                 if (arc != null && arc.StartPoint.Z == _minZ)
                 {
-                    _tempepp.SetArcStartrefpoint(arc.StartPoint);
+                    _tempepp.ArcStartPoint = arc.StartPoint;
                 }
                 else if (arc != null && arc.EndPoint.Z == _minZ)
                 {
-                    _tempepp.SetArcStartrefpoint(arc.EndPoint);
+                    _tempepp.ArcStartPoint = arc.EndPoint;
                 }
             }
 
             // The entity was already added to the viewport by AddEPPCurve; a duplicate id keeps
             // the first stored segment while the new one stays drawn.
-            if (!m_EPPs.ContainsKey(eppId))
+            if (!m_eppList.ContainsKey(eppId))
             {
-                m_EPPs.Add(eppId, _tempepp);
+                m_eppList.Add(eppId, _tempepp);
             }
         }
 
@@ -397,7 +397,7 @@ namespace Csrs.Modeler
         }
         internal void AddLabelsforEPP(int geomid)
         {
-            if (m_EPPs.Count > 0)
+            if (m_eppList.Count > 0)
             {
                 var eppList = new List<EndPointPosition>();
                 // geomid 0 means all segments, unless a geometry with id 0 has its own list.
@@ -407,7 +407,7 @@ namespace Csrs.Modeler
                 }
                 else if (geomid == 0)
                 {
-                    eppList = m_EPPs.Values.ToList();
+                    eppList = m_eppList.Values.ToList();
                 }
                 if (eppList.Count > 0)
                 {
@@ -424,13 +424,13 @@ namespace Csrs.Modeler
         /// </summary>
         internal void AddLabelsforEPP(EndPointPosition _epp)
         {
-            if (m_EPPs.Count > 0)
+            if (m_eppList.Count > 0)
             {
                 // Labels sit at the midpoint by arc length, not by parameter, so they stay centred
                 // on uneven curves.
                 double _midLength = _epp.Length() / 2;
                 _epp.GetParamFromLength(_midLength, out double param);
-                LeaderAndText _llabel = new LeaderAndText(_epp.PointAt(param), _epp.EPPLabel, m_eppLabelFont
+                LeaderAndText _llabel = new LeaderAndText(_epp.PointAt(param), _epp.EppLabel, m_eppLabelFont
                                                         , Color.MediumSeaGreen, new Vector2D());
                 _llabel.Fill = false;
                 _llabel.FillColor = Color.DeepSkyBlue;
@@ -447,7 +447,7 @@ namespace Csrs.Modeler
         internal void GetEppLength()
         {
             List<EndPointPosition> _epplist = new List<EndPointPosition>();
-            if (m_EPPs != null && m_EPPs.Count > 0) { _epplist = m_EPPs.Values.ToList(); };
+            if (m_eppList != null && m_eppList.Count > 0) { _epplist = m_eppList.Values.ToList(); };
             foreach (var epp in _epplist)
             {
                 // Rounded to whole units for display only; the label is placed using the unrounded

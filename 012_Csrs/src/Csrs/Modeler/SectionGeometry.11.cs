@@ -16,6 +16,7 @@ using System.Windows.Forms;
 using Point3D = devDept.Geometry.Point3D;
 using Line = devDept.Eyeshot.Entities.Line;
 
+using Label = devDept.Eyeshot.Labels.Label;
 namespace Csrs.Modeler
 {
     internal partial class SectionGeometry : ISerializable
@@ -57,16 +58,16 @@ namespace Csrs.Modeler
             }
             // Try the averaged point first, then fall back to the box top or right edge, and
             // finally to the box corner if no candidate lies inside the outline.
-            if (Utility.PointInPolygon<Point2D>(new Point2D(_topY, _topZ), uppershape))
+            if (Utility.PointInPolygon(new Point2D(_topY, _topZ), uppershape))
             {
                 // Space to be tagged in space itself
                 item = new TextOnly(new Point3D(0, _topY, _topZ), _lngDataTag.ToString(), new Font("Arial", 10f), Color.Black);
             }
-            else if (Utility.PointInPolygon<Point2D>(new Point2D(_topY, _lng.BoxMax.Z), uppershape))
+            else if (Utility.PointInPolygon(new Point2D(_topY, _lng.BoxMax.Z), uppershape))
             {
                 item = new TextOnly(new Point3D(0, _topY, _lng.BoxMax.Z), _lngDataTag.ToString(), new Font("Arial", 10f), Color.Black);
             }
-            else if (Utility.PointInPolygon<Point2D>(new Point2D(_lng.BoxMax.Y, _topZ), uppershape))
+            else if (Utility.PointInPolygon(new Point2D(_lng.BoxMax.Y, _topZ), uppershape))
             {
                 item = new TextOnly(new Point3D(0, _topY, _lng.BoxMax.Z), _lngDataTag.ToString(), new Font("Arial", 10f), Color.Black);
             }
@@ -235,16 +236,16 @@ namespace Csrs.Modeler
             m_viewPort.Refresh();
             m_viewPort.ZoomFit();
             var _spaceDetector = new SpaceDetector();
-            _spaceDetector.Detect(m_gloablStrakeNodeList, strakeList, this);
-            m_spaceLst = _spaceDetector.m_spaceLayer;
-            m_viewPort.Entities.AddRange(_spaceDetector.m_spaceLayer, "Space");
+            _spaceDetector.CreateSpace(m_gloablStrakeNodeList, strakeList, this);
+            m_spaceLst = _spaceDetector.SpaceList;
+            m_viewPort.Entities.AddRange(_spaceDetector.SpaceList, "Space");
             // Detected spaces are trimmed first against the non-vertical strakes, then against the
             // detector's compartment layer.
             var nonVerticalStrakes = strakeList.Where(p => !p.isVertical);
             var temp1 = nonVerticalStrakes.ToList();
             RemoveSpaceIntersections(m_spaceLst, temp1);
 
-            RemoveSpaceIntersections(m_spaceLst, _spaceDetector.m_compLayer);
+            RemoveSpaceIntersections(m_spaceLst, _spaceDetector.OverHangingStrakes);
             m_viewPort.Refresh();
             _spaces = m_spaceLst.Select(temp => (int)temp.EntityData).ToList();
             // Strake links and derived data are updated only after the space list is final, and
@@ -268,7 +269,7 @@ namespace Csrs.Modeler
                     {
                         if (i > 0)
                         {
-                            var _node = _strk.StrakePoints.Find(p => p.Point3D == _strk.CurveList[i].StartPoint);
+                            var _node = _strk.StrakePoints.Find(p => p.Equals(_strk.CurveList[i].StartPoint));
                             // Both branches remove a node with exactly two dimension values, so
                             // the dictionary check does not change the outcome; a start point
                             // matching no node makes _node null and throws here.

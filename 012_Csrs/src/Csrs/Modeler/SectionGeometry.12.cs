@@ -21,12 +21,12 @@ namespace Csrs.Modeler
             var allStrkList = LongStrakeList.SelectMany(x => x.Value).ToList();
             foreach (var _strk in allStrkList)
             {
-                StrakeModel _strakeModel = m_sectionDataModel.StrakeList.Where(s => s.StrakeParent == _strk.EntityData).FirstOrDefault();
+                StrakeModel _strakeModel = m_sectionDataModel.StrakeList.Where(s => s.StrakeID.Value == _strk.StrakeId).FirstOrDefault();
                 if (_strakeModel != null)
                 {
                     // A strake with both TC and c2 at zero is always drawn, whatever its type;
                     // otherwise types E0 and K are left out.
-                    if (_strakeModel.StrakeDimensions.TC == 0 && _strakeModel.StrakeDimensions.c2 == 0)
+                    if (_strakeModel.Tc1.Value == 0 && _strakeModel.Tc2.Value == 0)
                     {
                         _strk.AbleToDraw = true;
                     }
@@ -55,7 +55,7 @@ namespace Csrs.Modeler
                 // here so the screen crossing query can find them.
                 oldSel &= _strkTemp.Selectable;
                 _strkTemp.Selectable = true;
-                _strkTemp.ConnectedStrakeNodeList.Clear();
+                _strkTemp.StrakePoints.Clear();
             }
             if (_isSpaceModeling)
             {
@@ -66,9 +66,9 @@ namespace Csrs.Modeler
                     StrakeNode _stNodeStart = GetStrakeNodeFromGlobalList(_strkTemp.StartPoint);
                     StrakeNode _stNodeEnd = GetStrakeNodeFromGlobalList(_strkTemp.EndPoint);
 
-                    _strkTemp.ConnectedStrakeNodeList.Add(_stNodeStart);
-                    _strkTemp.ConnectedStrakeNodeList.Add(_stNodeEnd);
-                    _strkTemp.AddCurveData(_isSpaceModeling);
+                    _strkTemp.StrakePoints.Add(_stNodeStart);
+                    _strkTemp.StrakePoints.Add(_stNodeEnd);
+                    _strkTemp.SortPointsInYAscAndZAsc(_isSpaceModeling);
                 }
             }
             else
@@ -81,9 +81,9 @@ namespace Csrs.Modeler
                     StrakeNode _stNodeStart = new StrakeNode(_strkTemp.StartPoint.X, _strkTemp.StartPoint.Y, _strkTemp.StartPoint.Z);
                     StrakeNode _stNodeEnd = new StrakeNode(_strkTemp.EndPoint.X, _strkTemp.EndPoint.Y, _strkTemp.EndPoint.Z);
 
-                    _strkTemp.ConnectedStrakeNodeList.Add(_stNodeStart);
-                    _strkTemp.ConnectedStrakeNodeList.Add(_stNodeEnd);
-                    _strkTemp.AddCurveData(_isSpaceModeling);
+                    _strkTemp.StrakePoints.Add(_stNodeStart);
+                    _strkTemp.StrakePoints.Add(_stNodeEnd);
+                    _strkTemp.SortPointsInYAscAndZAsc(_isSpaceModeling);
 
                 }
             }
@@ -98,23 +98,23 @@ namespace Csrs.Modeler
                         StrakeNode _stNodeEnd = GetStrakeNodeFromGlobalList(crv.EndPoint);
                         // Curve end points are appended only if not already present, so each node
                         // appears once per strake.
-                        if (!_strkTemp.ConnectedStrakeNodeList.Contains(_stNodeStart))
+                        if (!_strkTemp.StrakePoints.Contains(_stNodeStart))
                         {
-                            _strkTemp.ConnectedStrakeNodeList.Add(_stNodeStart);
+                            _strkTemp.StrakePoints.Add(_stNodeStart);
                         }
-                        if (!_strkTemp.ConnectedStrakeNodeList.Contains(_stNodeEnd))
+                        if (!_strkTemp.StrakePoints.Contains(_stNodeEnd))
                         {
-                            _strkTemp.ConnectedStrakeNodeList.Add(_stNodeEnd);
+                            _strkTemp.StrakePoints.Add(_stNodeEnd);
                         }
                     }
 
-                    _strkTemp.AddCurveData(_isSpaceModeling);
+                    _strkTemp.SortPointsInYAscAndZAsc(_isSpaceModeling);
                 }
-                List<StrakeNode> _sharedNode = allStrkList.SelectMany(p => p.ConnectedStrakeNodeList).Distinct().ToList();
+                List<StrakeNode> _sharedNode = allStrkList.SelectMany(p => p.StrakePoints).Distinct().ToList();
                 m_InterSecDictionaryForStrake = new Dictionary<string, LongStrake>();
                 foreach (StrakeNode _ids in _sharedNode)
                 {
-                    List<LongStrake> matchingKeys = allStrkList.SelectMany(_strk => _strk.ConnectedStrakeNodeList, (_strk, _nodeList) => new { _strk, _nodeList })
+                    List<LongStrake> matchingKeys = allStrkList.SelectMany(_strk => _strk.StrakePoints, (_strk, _nodeList) => new { _strk, _nodeList })
                                                                                         .Where(a => a._nodeList.EntityData == _ids.EntityData)
                                                                                         .Select(a => a._strk).Distinct().ToList();
                     // Only nodes touched by a single strake are recorded, so free ends land in the
@@ -133,8 +133,8 @@ namespace Csrs.Modeler
 
                 // The first and last entries in the node list are taken as the strake's ends and
                 // checked for strakes passing through them.
-                GetNearByPassingStrake(_strkTemp.ConnectedStrakeNodeList[0], 2, _strkTemp, _isSpaceModeling);
-                GetNearByPassingStrake(_strkTemp.ConnectedStrakeNodeList[_strkTemp.ConnectedStrakeNodeList.Count() - 1], 2, _strkTemp, _isSpaceModeling);
+                GetNearByPassingStrake(_strkTemp.StrakePoints[0], 2, _strkTemp, _isSpaceModeling);
+                GetNearByPassingStrake(_strkTemp.StrakePoints[_strkTemp.StrakePoints.Count() - 1], 2, _strkTemp, _isSpaceModeling);
             }
             if (_isSpaceModeling)
             {
@@ -143,24 +143,24 @@ namespace Csrs.Modeler
                 {
 
 
-                    for (int idx = 0; idx < _strkTemp.ConnectedStrakeNodeList.Count - 1; idx++)
+                    for (int idx = 0; idx < _strkTemp.StrakePoints.Count - 1; idx++)
                     {
-                        var pt1 = _strkTemp.ConnectedStrakeNodeList[idx];
-                        var pt2 = _strkTemp.ConnectedStrakeNodeList[idx + 1];
+                        var pt1 = _strkTemp.StrakePoints[idx];
+                        var pt2 = _strkTemp.StrakePoints[idx + 1];
                         // Both distances come from coordinates rounded to whole units, so nodes a
                         // fraction apart count as coincident; dist1 and dist2 are equal because
                         // the distance is symmetric.
-                        var dist1 = GetLengthBetweenPt(Math.Round(pt1.Y, 0), Math.Round(pt1.Z, 0), Math.Round(pt2.Y, 0), Math.Round(pt2.Z, 0));
-                        var dist2 = GetLengthBetweenPt(Math.Round(pt2.Y, 0), Math.Round(pt2.Z, 0), Math.Round(pt1.Y, 0), Math.Round(pt1.Z, 0));
+                        var dist1 = devDept.Geometry.Utility.CalculateTwoPointDistance(Math.Round(pt1.Y, 0), Math.Round(pt1.Z, 0), Math.Round(pt2.Y, 0), Math.Round(pt2.Z, 0));
+                        var dist2 = devDept.Geometry.Utility.CalculateTwoPointDistance(Math.Round(pt2.Y, 0), Math.Round(pt2.Z, 0), Math.Round(pt1.Y, 0), Math.Round(pt1.Z, 0));
                         // The ContainsKey checks keep one entry per neighbour, so a node shared by
                         // several strakes keeps the distance recorded first.
-                        if (!pt1.PtProp.ContainsKey(pt2._id))
+                        if (!pt1._nodeConnectionList.ContainsKey(pt2.NodeId))
                         {
-                            pt1.PtProp.Add(pt2._id, dist1);
+                            pt1._nodeConnectionList.Add(pt2.NodeId, dist1);
                         }
-                        if (!pt2.PtProp.ContainsKey(pt1._id))
+                        if (!pt2._nodeConnectionList.ContainsKey(pt1.NodeId))
                         {
-                            pt2.PtProp.Add(pt1._id, dist2);
+                            pt2._nodeConnectionList.Add(pt1.NodeId, dist2);
                         }
 
                     }
@@ -186,7 +186,7 @@ namespace Csrs.Modeler
         private System.Drawing.Point GetMousePt(devDept.Geometry.Point3D pt)
         {
             System.Drawing.Point m_StartPoint = new System.Drawing.Point();
-            var pt1 = m_viewPort.WorldToScreen(pt.X, pt.Y, pt.Z);
+            var pt1 = m_viewPort.WorldToScreen(pt);
             m_StartPoint.X = (int)pt1.X;
             // Screen Y is flipped against the viewport height to get a top-down pixel position for
             // the crossing query.
@@ -209,7 +209,7 @@ namespace Csrs.Modeler
                     {
                         // Without a source strake, 0 is passed as its id.
                         int strakeId = _strk != null ? _strk.StrakeId : 0;
-                        tempStrk.AddSharedPoint(pt3D, strakeId, isSpaceModeling);
+                        tempStrk.AddPassthruPoint(pt3D, strakeId, isSpaceModeling);
                     }
 
                 }
@@ -232,7 +232,6 @@ namespace Csrs.Modeler
                 // The node keeps its unrounded coordinates while its id is the rounded key, so
                 // later lookups near it return this first instance.
                 this.m_gloablStrakeNodeList.Add(keyString, new StrakeNode(point3D.X, point3D.Y, point3D.Z) { NodeId = keyString });
-                DataModel.Entities.DataModelFactory._instance.SetStrakeNodeMaterialProperty(m_gloablStrakeNodeList[keyString]);
                 return this.m_gloablStrakeNodeList[keyString];
             }
         }
@@ -240,11 +239,11 @@ namespace Csrs.Modeler
         internal Dictionary<int, List<int>> CreateStiffenerListForSpaceID()
         {
             // The space-to-stiffener map is rebuilt from nothing on every call.
-            m_sectionDataModel.Spaces = new Dictionary<int, List<int>>();
+            m_sectionDataModel.StiffenerListForSpaceID = new Dictionary<int, List<int>>();
 
-            foreach (var _strakeId in StiffenerGeometry.StiffenerIds.Keys)
+            foreach (var _strakeId in m_sectionDataModel.StiffenerIDListForStrakeID.Keys)
             {
-                var _stiffenerIds = StiffenerGeometry.StiffenerIds[_strakeId];
+                var _stiffenerIds = m_sectionDataModel.StiffenerIDListForStrakeID[_strakeId];
                 // Each space whose strake list includes this strake id is a candidate for the
                 // strake's stiffeners.
                 var _tempspaceId = (m_sectionDataModel.StrakeIDListForSpaceID.Where(item => item.Value.Contains(_strakeId)).Select(item => item.Key)).ToList();
@@ -270,14 +269,14 @@ namespace Csrs.Modeler
                                 {
                                     List<int> _refStiffenerLst;
                                     int tempSpaceHierarchy = (int)_tSpace.EntityData;
-                                    if (m_sectionDataModel.Spaces.ContainsKey(tempSpaceHierarchy))
+                                    if (m_sectionDataModel.StiffenerListForSpaceID.ContainsKey(tempSpaceHierarchy))
                                     {
-                                        _refStiffenerLst = m_sectionDataModel.Spaces[tempSpaceHierarchy];
+                                        _refStiffenerLst = m_sectionDataModel.StiffenerListForSpaceID[tempSpaceHierarchy];
                                     }
                                     else
                                     {
                                         _refStiffenerLst = new List<int>();
-                                        m_sectionDataModel.Spaces.Add(tempSpaceHierarchy, _refStiffenerLst);
+                                        m_sectionDataModel.StiffenerListForSpaceID.Add(tempSpaceHierarchy, _refStiffenerLst);
                                     }
                                     foreach (var _tempStiffLong in _tempStiff)
                                     {
@@ -297,7 +296,7 @@ namespace Csrs.Modeler
                     }
                 }
             }
-            return m_sectionDataModel.Spaces;
+            return m_sectionDataModel.StiffenerListForSpaceID;
         }
     }
 }

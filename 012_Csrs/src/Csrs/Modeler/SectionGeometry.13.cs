@@ -34,28 +34,28 @@ namespace Csrs.Modeler
         {
             double _startlength=0;double _endlength=0;
             
-            Strake_Epp = new Dictionary<int, List<int>>();
+            m_sectionDataModel.EppIDlistForStrakeID = new Dictionary<int, List<int>>();
             int _geomId=0;
             Predicate<Point3D> OutpointExpression = _point =>
             {
                 return _point.X > 0 && _point.Y > 0;
             };
-            foreach (var geomID in m_sectionalAreaBoundaryDict.Keys)
+            foreach (var geomID in LongStrakeList.Keys)
             {
                 _geomId = geomID;
                 // A geometry with no shapes entry under its own id is skipped, so its strakes get
                 // no entry.
-                if (m_geomList[geomID].m_shapesInMatrix.ContainsKey(geomID))
+                if (m_geomList[geomID].EPPListOfGeometry.ContainsKey(geomID))
                 {
                     {
-                        var _shpesInMatrix = m_geomList[geomID].m_shapesInMatrix[geomID];
-                        foreach (LongStrake _strk in m_sectionalAreaBoundaryDict[geomID])
+                        var _shpesInMatrix = m_geomList[geomID].EPPListOfGeometry[geomID];
+                        foreach (LongStrake _strk in LongStrakeList[geomID])
                         {
                             // The start and end lengths are rounded to 6 decimals, but the linking
                             // below does not use them.
-                            FindStartLength(m_geomList[geomID], _strk.StartPoint, out _startlength);
+                            m_geomList[geomID].DistanceAlongCurve(_strk.StartPoint, out _startlength);
                             _startlength = Math.Round(_startlength, 6);
-                            FindStartLength(m_geomList[geomID], _strk.EndPoint, out _endlength);
+                            m_geomList[geomID].DistanceAlongCurve(_strk.EndPoint, out _endlength);
                             _endlength = Math.Round(_endlength, 6);
                             foreach (var epp in _shpesInMatrix)
                             {
@@ -70,13 +70,13 @@ namespace Csrs.Modeler
                                             // matches, so the same EPP id can appear in several
                                             // strake lists. Only EPPs whose start and end points
                                             // both have positive X and Y are linked.
-                                            if (!Strake_Epp.ContainsKey((int)_strk.EntityData))
+                                            if (!m_sectionDataModel.EppIDlistForStrakeID.ContainsKey((int)_strk.EntityData))
                                             {
-                                                Strake_Epp.Add((int)_strk.EntityData, new List<int>());
-                                                Strake_Epp[(int)_strk.EntityData].Add((int)_eppEnt.EntityData);
+                                                m_sectionDataModel.EppIDlistForStrakeID.Add((int)_strk.EntityData, new List<int>());
+                                                m_sectionDataModel.EppIDlistForStrakeID[(int)_strk.EntityData].Add((int)_eppEnt.EntityData);
                                             }
                                             else
-                                                Strake_Epp[(int)_strk.EntityData].Add((int)_eppEnt.EntityData);
+                                                m_sectionDataModel.EppIDlistForStrakeID[(int)_strk.EntityData].Add((int)_eppEnt.EntityData);
                                             // Only these four EPP kinds record the strake back on
                                             // their EPPModel. Every model entry whose Id matches
                                             // gets the strake id, even if the id is already there.
@@ -84,7 +84,7 @@ namespace Csrs.Modeler
                                                 _eppEnt is LongInnerBulkHead ||
                                                 _eppEnt is LongBottom_UShell ||
                                                 _eppEnt is LongDiaphram) && m_sectionDataModel != null)
-                                                m_sectionDataModel.EppList.Where(temp => temp.Id == (int)_eppEnt.EntityData).ToList().ForEach(AddEppId);
+                                                m_sectionDataModel.EppList.Where(temp => temp.EPPId.Value == (int)_eppEnt.EntityData).ToList().ForEach(AddEppId);
                                         }
                                     }
                                 }
@@ -100,7 +100,7 @@ namespace Csrs.Modeler
                     }
                 }
             }
-            return Strake_Epp;
+            return m_sectionDataModel.EppIDlistForStrakeID;
         }
         /// <summary>
         /// Rebuilds SpaceAndStrakeMapping from m_spaceLst, and needs m_sectionDataModel to be set.
@@ -113,9 +113,9 @@ namespace Csrs.Modeler
             foreach (var _spc in m_spaceLst)
             {
                 _count++;
-                if(_spc.GetStrakeList() != null)
+                if(_spc.GetAttachedGeometries() != null)
                 {
-                    List<int> _strakList = _spc.GetStrakeList().Select(temp => (int)temp.EntityData).ToList();
+                    List<int> _strakList = _spc.GetAttachedGeometries().Select(temp => (int)temp.EntityData).ToList();
                     {
                         // The first strake list for a space id is kept, and later spaces with the
                         // same id are ignored. Logging still runs for every space.
@@ -205,7 +205,7 @@ namespace Csrs.Modeler
         /// </summary>
         internal Dictionary<int,List<int>> GetEPPForStiffener()
         {
-            m_dictStiffenerEppList.Clear();
+            m_sectionDataModel.EppListForStiffenerID.Clear();
             foreach (var _mdlgeom in m_geomList.Values)
             {
                 foreach (var _stif in _mdlgeom.LongStiffList)
@@ -215,15 +215,15 @@ namespace Csrs.Modeler
                         LongStiffener _stiifener = _stiffeners;
                         var _intersectedSelectdEppList =   _mdlgeom.EPPListOfGeometry.SelectMany(itm => itm.Value, (itm, epp) => new { itm, epp }).Where(_lam => Intersection(_stiifener.m_rectangle, _lam.epp, 1e-14)).Select(_lam=>(int)_lam.epp.EntityData).ToList();
 
-                        if (_intersectedSelectdEppList!= null && !m_dictStiffenerEppList.ContainsKey((int)_stiifener.EntityData))
+                        if (_intersectedSelectdEppList!= null && !m_sectionDataModel.EppListForStiffenerID.ContainsKey((int)_stiifener.EntityData))
                         {
-                            m_dictStiffenerEppList.Add((int)_stiifener.EntityData, _intersectedSelectdEppList);
+                            m_sectionDataModel.EppListForStiffenerID.Add((int)_stiifener.EntityData, _intersectedSelectdEppList);
                         }
 
                     }
                 }
             }
-            return m_dictStiffenerEppList;
+            return m_sectionDataModel.EppListForStiffenerID;
         }
         
         #endregion
@@ -256,17 +256,17 @@ namespace Csrs.Modeler
         /// </summary>
         private List<StrakeModel> FindOuterShell(SectionModel _section, double _maxYSS)
         {
-            var _conRigSide = _section.StrakeList.Where(p => p.PointA.Y == 0 || p.PointB.Y == 0).ToList();
-            var _nonSideShell = _section.StrakeList.Where(x => x.PointA.X >= _maxYSS && x.PointB.X >= _maxYSS).ToList();
-            return _conRigSide.Union(_nonSideShell).Where(p => (StrakeTypes?)p.StrakeType != StrakeTypes.Shell_Plating
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Bottom_Plating
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.InnerBottom
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Girder
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Top_Side_Tank
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Upper_Deck
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.NULL
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Longitudinal_Bulkhead
-                                                             && (StrakeTypes?)p.StrakeType != StrakeTypes.Hopper_Plating)
+            var _conRigSide = _section.StrakeList.Where(p => p.StartZ.Value == 0 || p.EndZ.Value == 0).ToList();
+            var _nonSideShell = _section.StrakeList.Where(x => x.StartY.Value >= _maxYSS && x.EndY.Value >= _maxYSS).ToList();
+            return _conRigSide.Union(_nonSideShell).Where(p => (StrakeTypes?)p.MemberType.Value != StrakeTypes.Shell_Plating
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.Bottom_Plating
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.InnerBottom
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.Girder
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.Top_Side_Tank
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.Upper_Deck
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.NULL
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.Longitudinal_Bulkhead
+                                                             && (StrakeTypes?)p.MemberType.Value != StrakeTypes.Hopper_Plating)
                 .ToList();
         }
 

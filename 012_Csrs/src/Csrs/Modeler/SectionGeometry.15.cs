@@ -27,7 +27,7 @@ namespace Csrs.Modeler
         {
             if (m_viewPort.CheckModelerNotInLoadUnloadState())
             {
-                if (GlobalData.Current.GetActiveSectionModel().StiffenerProperty.Count() > 0 && GlobalData.Current.GetActiveSectionModel().Strakes.Count() > 0)
+                if (m_sectionDataModel.StiffenersList.Count() > 0 && m_sectionDataModel.StrakeList.Count() > 0)
                 {
                     m_viewPort.ClearEPPAndMarkEPP_CompartmentInto2Dmodel();
                 }
@@ -61,15 +61,15 @@ namespace Csrs.Modeler
 
                 foreach (Node node in section.GlobalNodeList)
                 {
-                    Point3D pt = new Point3D(Convert.ToDouble(node.YCoord), Convert.ToDouble(node.ZCoord), Convert.ToDouble(node.StationNumber));
+                    Point3D pt = new Point3D(Convert.ToDouble(node.Y.Value), Convert.ToDouble(node.Z.Value), Convert.ToDouble(node.X.Value));
                     // Coordinates are rounded to 4 decimals before the node is added, so nearly
                     // equal inputs map to the same point.
-                    AddNode(Convert.ToInt32(node.NodeID), RoundPoint(pt, 4), longitudinalModeling: longitudinalModeling);
+                    LoadPoint(Convert.ToInt32(node.NodeID), ModelGeometry.RoundOffPoint(pt, 4), longitudinalModeling: longitudinalModeling);
                 }
 
                 foreach (Edge edge in section.GlobalEdgeList)
                 {
-                    AddEdge(edge, longitudinalModeling);
+                    LoadEdge(edge, longitudinalModeling);
                 }
 
                 // ToDictionary throws on a duplicate edge ID, which the catch below logs and ends
@@ -78,7 +78,7 @@ namespace Csrs.Modeler
                 Dictionary<int, List<int>> globalEdgeList = section.GlobalEdgeList.Select(items => new
                 {
                     Key = Convert.ToInt32(items.EdgeID),
-                    Value = items.NodeIDs
+                    Value = items.NodeList
                 }).ToDictionary(p => p.Key, q => q.Value);
 
                 foreach (GeometryModel geom in section.GeometryList)
@@ -104,7 +104,7 @@ namespace Csrs.Modeler
 
                     foreach (StiffenerModel item in section.StiffenerGroupList.Where(x => x.GeometryID == geomID).ToList())
                     {
-                        section.StiffenersList.FindAll(ip => ip.StiffenerID == item.StiffenerID).ForEach(ip => DisplayFrameDimensionText(item, ip));
+                        section.StiffenersList.FindAll(ip => ip.StiffGroupID.Value == item.StiffenerGroupID.Value).ForEach(ip => DisplayFrameDimensionText(item, ip));
                     }
                 }
 
@@ -149,7 +149,7 @@ namespace Csrs.Modeler
                 // first renumbered edge becomes 8 and the next 9.
                 geomList.ForEach(geom =>
                 {
-                    List<int> oldEdgeList = geom.EdgeOrderList.Select(id => Convert.ToInt32(id)).Distinct().ToList();
+                    List<int> oldEdgeList = geom.EdgeList.Select(id => Convert.ToInt32(id)).Distinct().ToList();
                     oldEdgeList.ForEach(currID =>
                     {
                         if (!_edgeList.Contains(currID))
@@ -158,7 +158,7 @@ namespace Csrs.Modeler
                             // IndexOf replaces only the first occurrence of currID in
                             // EdgeOrderList, and oldEdgeList is distinct, so a repeated entry
                             // keeps its old ID after the first is renumbered.
-                            geom.EdgeOrderList[geom.EdgeOrderList.IndexOf(currID)] = nextEdgeID;
+                            geom.EdgeList[geom.EdgeList.IndexOf(currID)] = nextEdgeID;
                             nextEdgeID++;
                         }
                     });
@@ -181,7 +181,7 @@ namespace Csrs.Modeler
 
             mg.EntityData = geomID;
 
-            List<int> nodeIDList = geometry.Nodes.Where(node => node.IsClosed == true).Select(node => Convert.ToInt32(node.NodeID)).ToList().Distinct().ToList();
+            List<int> nodeIDList = geometry.EdgeList.Distinct().ToList();
 
             foreach (int nodeID in nodeIDList)
             {
@@ -190,11 +190,11 @@ namespace Csrs.Modeler
                 // The node ID is used as the key into the point and edge maps; a curve is taken
                 // only when the map assigns it to this geometry, and a missing entry yields 0 from
                 // TryGetValue.
-                if (m_ModelGeometryPoints.ContainsKey(nodeID))
+                if (m_segmentsList.ContainsKey(nodeID))
                 {
                     if (geoID != geomID)
                         continue;
-                    mg.CurveList.Add(m_ModelGeometryPoints[nodeID] as ICurve);
+                    mg.CurveList.Add(m_segmentsList[nodeID] as ICurve);
                     if (!mg.NodeList.ContainsKey(nodeID))
                     {
                         if (globalEdgeList.ContainsKey(nodeID))
@@ -233,7 +233,7 @@ namespace Csrs.Modeler
 
             // Strakes are laid out in order of ascending Y2, each starting where the previous
             // curve ended.
-            List<StrakeModel> strakeList = section.StrakeList.Where(tmpStrake => Convert.ToInt32(tmpStrake.GeometryID) == geometryID).OrderBy(tmpStrake => Convert.ToInt32(tmpStrake.Y2)).ToList();
+            List<StrakeModel> strakeList = section.StrakeList.Where(tmpStrake => Convert.ToInt32(tmpStrake.GeometryID) == geometryID).OrderBy(tmpStrake => Convert.ToInt32(tmpStrake.EndY.Value)).ToList();
             if (strakeList.Count < 1)
                 return;
 
@@ -261,14 +261,14 @@ namespace Csrs.Modeler
                 // on that point instead of using its width; the others are sized by width alone.
                 if (i == strakeList.Count - 1)
                 {
-                    double[] NewYZ = GetConvertedModelerCoordinates(Convert.ToInt32(strakeList[i].GeomEPPID));
+                    double[] NewYZ = new[] { 0, strakeList[i].EndY.Value, strakeList[i].EndZ.Value };
                     endPoint = new Point3D(0, NewYZ[1], NewYZ[2]);
 
                     geom.GetStrakePortion(startPoint, endPoint, out newCurve);
                 }
                 else geom.GetStrakePortion(startPoint, Convert.ToDouble(strake.StrakeWidth.Value), out newCurve);
 
-                AddCurve(geometryID, Convert.ToInt32(strake.StrakeID), newCurve, Convert.ToInt32(strake.StrakeNumber), Convert.ToInt32(strake.MemberType.Value), assessmentflag);
+                AddLongStrake(geometryID, strake.StrakeID.Value, newCurve, strake.InputMethod.Value, strake.MemberType.Value, assessmentflag);
 
                 // If no curve is produced, the next strake starts from the same point as this one.
                 if (newCurve != null)

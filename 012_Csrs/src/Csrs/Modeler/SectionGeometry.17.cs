@@ -72,8 +72,8 @@ namespace Csrs.Modeler
                 _list.AddRange(m_geomList.Values.Where(p => p.CurveList.Count > 0).ToList());
                 // The release split is computed twice here, once for the check and once for the
                 // entities.
-                if (this.SplitStrakesFromStrakeReleases().Count > 0)
-                    _list.AddRange(this.SplitStrakesFromStrakeReleases().Values.SelectMany(x => x).ToList());
+                if (this.LongStrakeList.Count > 0)
+                    _list.AddRange(this.LongStrakeList.Values.SelectMany(x => x).ToList());
                 foreach (var item in m_geomList.Values)
                 {
                     _list.AddRange(item.LongStiffList.Values.SelectMany(x => x).ToList());
@@ -85,7 +85,7 @@ namespace Csrs.Modeler
             }
             catch (Exception ex)
             {
-                Debug.WriteLine(CreateLogMsg(ex.Message, null));
+                Debug.WriteLine(ex.Message);
                 // On any failure the caller gets null, not an empty list.
                 return default(List<Entity>);
             }
@@ -98,7 +98,7 @@ namespace Csrs.Modeler
             // The global node list is cleared first, so repeated calls rebuild the nodes instead
             // of adding to them.
             m_gloablStrakeNodeList.Clear();
-            var allStrakeList = this.SplitStrakesFromStrakeReleases().SelectMany(x => x.Value).ToList();
+            var allStrakeList = this.LongStrakeList.SelectMany(x => x.Value).ToList();
 
             //create n nodes for a strake, n refers to Y_Coordinate field
             var _srlist = model.StrakeList;
@@ -106,11 +106,11 @@ namespace Csrs.Modeler
             {
                 // Each strake needs a matching section strake entry; its Y_Coordinates string is a
                 // comma-separated list of doubles turned into points.
-                var yCoord = _srlist.Where(_ => _.StrakeExtID == _strk.StrakeID).FirstOrDefault().Y_Coordinates;
-                foreach (var pnt in Utility.DoublesToPointArray3D(yCoord.Split(',').Select(a => Convert.ToDouble(a)).ToArray()))
+                var yCoord = _srlist.Where(_ => _.StrakeID.Value == _strk.StrakeId).FirstOrDefault().StrakePts.Value;
+                foreach (var pnt in Utility.DoublesToPointArray3D(yCoord))
                 {
-                    StrakeNode node = new StrakeNode(this, pnt);
-                    _strk._nodeList.Add(node);
+                    StrakeNode node = new StrakeNode(pnt.X, pnt.Y, pnt.Z);
+                    _strk.StrakePoints.Add(node);
                     // The line is rebuilt after every added node, so it always spans the nodes
                     // added so far.
                     _strk.CreateLine(true);
@@ -120,10 +120,10 @@ namespace Csrs.Modeler
             //Adjacent nodes of each strake are connected
             foreach (var _strk in allStrakeList)
             {
-                for (int index = 0; index < _strk._nodeList.Count - 1; index++)
+                for (int index = 0; index < _strk.StrakePoints.Count - 1; index++)
                 {
-                    StrakeNode n2 = _strk._nodeList[index];
-                    StrakeNode n3 = _strk._nodeList[index + 1];
+                    StrakeNode n2 = _strk.StrakePoints[index];
+                    StrakeNode n3 = _strk.StrakePoints[index + 1];
                     // Coordinates are rounded to whole units before measuring, so both directions
                     // store the same distance for the pair.
                     double distance = Utility.CalculateTwoPointDistance(Math.Round(n2.Y, 0), Math.Round(n2.Z, 0), Math.Round(n3.Y, 0), Math.Round(n3.Z, 0));
@@ -145,34 +145,34 @@ namespace Csrs.Modeler
         {
             try
             {
-                var _sectmodel = this.GetModel();
+                var _sectmodel = this.m_sectionDataModel;
                 var _shellCorrThickAft = this.GetShellCorrosionThicknessAft(_sectmodel);
                 var _shellCorrThickMS = this.GetShellCorrosionThicknessMidship(_sectmodel);
                 var _shellCorrThickFwd = this.GetShellCorrosionThicknessFwd(_sectmodel);
                 double lengthofship;
                 // Tankers use moulded depth and other types use scantling draft; both depth and
                 // draft are multiplied by 1000, for example 20.5 becomes 20500.
-                var _shipdepth = m_projectModel.ShipType == ShipType.Tanker ? Convert.ToDouble(m_ppModel.Depth) : Convert.ToDouble(m_ppModel.ScantlingDraft);
+                var _shipdepth = m_projectModel.ShipType == ShipType.Tanker ? Convert.ToDouble(m_ppModel.MouldedDepth.Value) : Convert.ToDouble(m_ppModel.ScantlingDraught.Value);
                 this.SplitStrakesIntoSubStrakeForCorrosion(_sectmodel, Math.Round(_shellCorrThickAft, 3),
-                    Math.Round(_shellCorrThickMS, 3), Math.Round(_shellCorrThickFwd, 3), Math.Round((Convert.ToDouble(m_ppModel.Draft) * 1000), 3),
+                    Math.Round(_shellCorrThickMS, 3), Math.Round(_shellCorrThickFwd, 3), Math.Round((Convert.ToDouble(m_ppModel.ScantlingDraught.Value) * 1000), 3),
                     Math.Round((_shipdepth * 1000), 3), this.GetLengthofship(_sectmodel, out lengthofship), Math.Round(lengthofship, 3));
 
                 // Sub-strake ids are renumbered after the split so they follow the Y axis and
                 // asset number.
                 this.ReorderCorrosionSubStrakeIdBasedOnYaxisAndAssetNumber(m_sectionDataModel);
             }
-            catch (Exception ex) { ErrorLogger.LogExceptionErrorMessage($"Corrosion Substrake split failed in SplitStrakesIntoSubStrakeForCorrosion", ex, EnumCategory.ErrorMessage, EnumPriority.Medium); }
+            catch (Exception ex) { Csrs.Common.Logger.Instance.LogException($"Corrosion Substrake split failed in SplitStrakesIntoSubStrakeForCorrosion", ex, EnumCategory.ErrorMessage, EnumPriority.Medium); }
         }
 
         private CompositeCurve CreateCompositeCurve(SectionModel section, StrakeTypes strakeType, CompositeCurve curve, bool IsSpaceBoun)
         {
 
 
-            List<LongStrake> strakeList = this.SplitStrakesFromStrakeReleases().SelectMany(x => x.Value).ToList();
+            List<LongStrake> strakeList = this.LongStrakeList.SelectMany(x => x.Value).ToList();
 
             // Strakes of the given member type are taken in order of their larger X coordinate,
             // highest first.
-            var strakeIDList = section.StrakeList.Where(a => a.MemberType.ToLower() == strakeType.ToString().ToLower()).ToList().OrderByDescending(a => Math.Max(Convert.ToDouble(a.Xcoord), Convert.ToDouble(a.Xecoord))).Select(b => Convert.ToInt32(b.StrakeExtID)).ToList();
+            var strakeIDList = section.StrakeList.Where(a => a.MemberType.Value == strakeType).ToList().OrderByDescending(a => Math.Max(a.StartY.Value, a.EndY.Value)).Select(b => b.StrakeID.Value).ToList();
 
             if (strakeIDList != null && strakeIDList.Count > 0)
             {

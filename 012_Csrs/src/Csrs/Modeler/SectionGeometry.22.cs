@@ -19,13 +19,13 @@ namespace Csrs.Modeler
         {
             foreach (var _strk in _strakhvingsubstrk)
             {
-                var _geomID = Convert.ToInt32(_strk.ExtPlateId);
+                var _geomID = Convert.ToInt32(_strk.StrakeID.Value);
 
                 // Finds every space whose plate list already holds this plate ID; a plate bounding
                 // two compartments yields two keys here.
                 var _intersectStrkGrp = _section.StrakeIDListForSpaceID.Where(_group => _group.Value.Contains(_geomID)).Select(_item => _item.Key).ToList();
 
-                OutershellContentType(_section, Convert.ToInt32(_strk.ExtPlateId), tsc, ref _intersectStrkGrp);
+                OutershellContentType(_section, Convert.ToInt32(_strk.StrakeID.Value), tsc, ref _intersectStrkGrp);
 
                 // With more than two entries (space keys plus the marker added above), each
                 // sub-strake is placed only in the spaces that contain both of its ends. With two
@@ -40,15 +40,15 @@ namespace Csrs.Modeler
                             // The space is looked up by EntityID, but the map is keyed by
                             // EntityData below; the two must match for the sub-strake to be
                             // recorded.
-                            var _space = m_spaceLst.Find(p => p.EntityID == _spaceid);
+                            var _space = m_spaceLst.Find(p => p.SpaceID == _spaceid);
                             foreach (var _strked in _strk.SubStrake)
                             {
-                                var _strkedstartPoint = new Point3D(0, Convert.ToDouble(_strked.BeginPosition_y), Convert.ToDouble(_strked.BeginPosition_z));
-                                var _strkedEnd = new Point3D(0, Convert.ToDouble(_strked.EndPosition_y), Convert.ToDouble(_strked.EndPosition_z));
+                                var _strkedstartPoint = new Point3D(0, Convert.ToDouble(_strked.StartY.Value), Convert.ToDouble(_strked.StartZ.Value));
+                                var _strkedEnd = new Point3D(0, Convert.ToDouble(_strked.EndY.Value), Convert.ToDouble(_strked.EndZ.Value));
                                 if (FindSpaceIntersection(_space, _strkedstartPoint) && FindSpaceIntersection(_space, _strkedEnd))
                                 {
                                     if (_section.StrakeIDListForSpaceID.ContainsKey((int)_space.EntityData))
-                                        _section.StrakeIDListForSpaceID[(int)_space.EntityData].Add(Convert.ToInt32(_strked.ExtPlateId));
+                                        _section.StrakeIDListForSpaceID[(int)_space.EntityData].Add(Convert.ToInt32(_strked.StrakeID.Value));
                                 }
                             }
                         }
@@ -56,7 +56,7 @@ namespace Csrs.Modeler
                 }
                 else
                 {
-                    var _strklistIds = _strk.SubStrake.Select(_item => Convert.ToInt32(_item.ExtPlateId)).ToList();
+                    var _strklistIds = _strk.SubStrake.Select(_item => Convert.ToInt32(_item.StrakeID.Value)).ToList();
 
                     foreach (var _sectionVal in _intersectStrkGrp)
                     {
@@ -79,27 +79,27 @@ namespace Csrs.Modeler
 
                 // Only strakes that already have a stiffener list are split, and the parent list
                 // limits which stiffeners are considered.
-                if (_section.StiffenerIDListForStrakeID.ContainsKey(Convert.ToInt32(_strk.ExtPlateId)))
+                if (_section.StiffenerIDListForStrakeID.ContainsKey(Convert.ToInt32(_strk.StrakeID.Value)))
                 {
-                    _stiffenerInfo = _section.StiffenerIDListForStrakeID[Convert.ToInt32(_strk.ExtPlateId)];
+                    _stiffenerInfo = _section.StiffenerIDListForStrakeID[Convert.ToInt32(_strk.StrakeID.Value)];
                     var _StrakePoints = new Dictionary<int, List<Point3D>>();
-                    var _lngStrk = LongStrakeList[_geomID].FirstOrDefault(p => p._strakDis._stiffenerProperties.EntityId == Convert.ToInt32(_strk.EntityId));
+                    var _lngStrk = LongStrakeList[_geomID].FirstOrDefault(p => p.StrakeId == Convert.ToInt32(_strk.StrakeID.Value));
 
                     if (_strk.SubStrake != null)
                     {
                         _strk.SubStrake.ForEach(_item =>
                         {
                             // Dictionary.Add throws if two sub-strakes share an ExtPlateId.
-                            _StrakePoints.Add(Convert.ToInt32(_item.ExtPlateId), new List<Point3D>
+                            _StrakePoints.Add(Convert.ToInt32(_item.StrakeID.Value), new List<Point3D>
                             {
-                                new Point3D(0, Convert.ToDouble(_item.BeginPosition_y), Convert.ToDouble(_item.BeginPosition_z)),
-                                new Point3D(0, Convert.ToDouble(_item.EndPosition_y), Convert.ToDouble(_item.EndPosition_z))
+                                new Point3D(0, Convert.ToDouble(_item.StartY.Value), Convert.ToDouble(_item.StartZ.Value)),
+                                new Point3D(0, Convert.ToDouble(_item.EndY.Value), Convert.ToDouble(_item.EndZ.Value))
                             });
                         });
 
                         var _stiffGrpVal = m_geomList[_geomID].LongStiffList.Values
                             .SelectMany(stiffgrp => stiffgrp, (stiffgrp, stiff) => new { stiffgrp, stiff })
-                            .Where(a => _stiffenerInfo.Contains(a.stiff._strakDis._stiffenerProperties.EntityId))
+                            .Where(a => _stiffenerInfo.Contains(a.stiff.ID))
                             .Select(a => a.stiff).ToList();
 
                         var _stiffPoints = new Dictionary<int, Point3D>();
@@ -110,9 +110,9 @@ namespace Csrs.Modeler
                             {
                                 // The stiffener point uses its x position together with the
                                 // strake's y and z, and is projected onto the long strake.
-                                var _stiffPos = Convert.ToDouble(_item._strakDis._stiffenerProperties.BeginPosition_x);
-                                _stiffPoints.Add(_item._strakDis._stiffenerProperties.EntityId,
-                                new Point3D(_stiffPos, _item._strakDis.YVal, _item._strakDis.ZVal));
+                                var _stiffPos = _item.RootPoint.X;
+                                _stiffPoints.Add(_item.ID,
+                                new Point3D(_stiffPos, _item.RootPoint.Y, _item.RootPoint.Z));
                             });
 
                             foreach (var _strakePoint in _StrakePoints)
@@ -165,11 +165,11 @@ namespace Csrs.Modeler
             {
                 // Returns null rather than an empty list when the section has no strakes, so
                 // callers must check for null.
-                _strakhvingsubstrk = _section.StrakeList.FindAll(p => p.TypeOfStrake == (int)StrakeTypes.InnerBottom ||
-                       p.TypeOfStrake == (int)StrakeTypes.SliceBulkHead
-                       || p.TypeOfStrake == (int)StrakeTypes.Brkt
-                       || p.TypeOfStrake == (int)StrakeTypes.OuterShell
-                       || p.TypeOfStrake == (int)StrakeTypes.Stuffer).ToList();
+                _strakhvingsubstrk = _section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.InnerBottom ||
+                       p.MemberType.Value == StrakeTypes.SliceBulkHead
+                       || p.MemberType.Value == StrakeTypes.Brkt
+                       || p.MemberType.Value == StrakeTypes.OuterShell
+                       || p.MemberType.Value == StrakeTypes.Stuffer).ToList();
             }
             return _strakhvingsubstrk;
         }
@@ -177,8 +177,8 @@ namespace Csrs.Modeler
         void OutershellContentType(SectionModel _section, int iStrakeID, double _Tsc, ref List<int> _spacecount)
         {
             // SingleOrDefault throws if two strakes share the same EntityId.
-            var _strake = _section.StrakeList.SingleOrDefault(p => p.EntityId == iStrakeID);
-            var _selectedStrakehvingSubstrkType = _strake != null ? (StrakeTypes?)_strake.TypeOfStrake : null;
+            var _strake = _section.StrakeList.SingleOrDefault(p => p.StrakeID.Value == iStrakeID);
+            var _selectedStrakehvingSubstrkType = _strake != null ? (StrakeTypes?)_strake.MemberType.Value : null;
 
             if (_section != null && _strake != null
                 && (_selectedStrakehvingSubstrkType == StrakeTypes.InnerBottom
@@ -206,7 +206,7 @@ namespace Csrs.Modeler
                 // Tsc is multiplied by 1000 to match the strake z positions, so Tsc is in metres
                 // and positions in millimetres; e.g. Tsc 12.5 gives a 12500 threshold. A plate
                 // with either end below that waterline is marked 100, otherwise 101.
-                if (Convert.ToDouble(_strake.BeginPosition_z) < (_Tsc * 1000) || Convert.ToDouble(_strake.EndPosition_z) < (_Tsc * 1000))
+                if (Convert.ToDouble(_strake.StartZ.Value) < (_Tsc * 1000) || Convert.ToDouble(_strake.EndZ.Value) < (_Tsc * 1000))
                 {
                     _spacecount.Add(100);
                 }
@@ -232,7 +232,7 @@ namespace Csrs.Modeler
                     _endPlateInt = FindSpaceIntersection(m_spaceLst[i], _item.EndPoint);
                     if (_startPlateInt && _endPlateInt)
                     {
-                        m_spaceLst[i]._lnStrakLst.Add(_item);
+                        m_spaceLst[i].StrakeList.Add(_item);
                         break;
                     }
                 }
@@ -250,15 +250,15 @@ namespace Csrs.Modeler
         {
             // Beam is halved for the half-breadth and multiplied by 1000 to give millimetres; e.g.
             // beam 32 gives 16000. This is also the result when nothing is crossed.
-            double _maxBeam = (Convert.ToDouble(m_ppModel.Beam) / 2d) * 1000.0;
+            double _maxBeam = (Convert.ToDouble(m_ppModel.MouldedBreadth.Value) / 2d) * 1000.0;
             double _distToStarboard = _maxBeam;
 
             // Section strakes are matched to drawn long strakes by ExtPlateId against StrakeId, so
             // a strake with no drawn counterpart contributes nothing.
-            var _lnSt = _section.StrakeList.FindAll(p => p.TypeOfStrake == (int)StrakeTypes.LBulkHead || p.TypeOfStrake == (int)StrakeTypes.InnerHull
-                || p.TypeOfStrake == (int)StrakeTypes.OuterShell)
+            var _lnSt = _section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.LBulkHead || p.MemberType.Value == StrakeTypes.InnerHull
+                || p.MemberType.Value == StrakeTypes.OuterShell)
                 .SelectMany(item => LongStrakeList.Values.SelectMany(p => p).ToList(), (item, _item) => new { item, _item })
-                .Where(a => a._item.StrakeId == Convert.ToInt32(a.item.ExtPlateId))
+                .Where(a => a._item.StrakeId == Convert.ToInt32(a.item.StrakeID.Value))
                 .Select(a => a._item).ToList();
 
             // A horizontal line at height zVal runs from the centreline to the half-breadth, so
@@ -283,11 +283,11 @@ namespace Csrs.Modeler
         private List<int> GetIntersectionNodes(int geomID)
         {
             // Returns null, not an empty list, when there is no current section.
-            if (m_geomList.Values == null || CurrentSection == null)
+            if (m_geomList.Values == null || m_sectionDataModel == null)
                 return null;
-            var _listNode = CurrentSection.GeometryList.SelectMany(geoms => geoms.NodeDisplays, (geoms, nodes) => new { geoms, nodes })
-                    .Where(a => a.geoms.EntityId.Equals(geomID))
-                    .Select(a => Convert.ToInt32(a.nodes.NodeId)).ToList();
+            var _listNode = m_sectionDataModel.GeometryList.SelectMany(geoms => geoms.GeometryDisplayList, (geoms, nodes) => new { geoms, nodes })
+                    .Where(a => a.geoms.GeometryID.Value == geomID)
+                    .Select(a => a.nodes.NodeID.Value).ToList();
 
             return _listNode;
         }

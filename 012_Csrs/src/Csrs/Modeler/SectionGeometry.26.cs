@@ -33,17 +33,17 @@ namespace Csrs.Modeler
 
             // Bulkhead strakes ordered by their outboard Y, the larger of start and end.
             machineryStrakes = allStakes.OrderBy(strake => Math.Max(strake.StartY.GetValueOrDefault(),
-          strake.EndY.GetValueOrDefault())).Where(strake => strake.Type == StrakeTypes.Bulkhead).ToList();
+          strake.EndY.GetValueOrDefault())).Where(strake => strake.MemberType.Value == StrakeTypes.Bulkhead).ToList();
 
             stringerStrake = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.Frame || p.MemberType.Value == StrakeTypes.Stringer);
 
             // The frame strake lying furthest outboard by its larger Y.
             strake1 = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
                    strake.EndY.GetValueOrDefault())).Where(strake =>
-                    (strake.Type == StrakeTypes.Frame)).ToList().FirstOrDefault();
+                    (strake.MemberType.Value == StrakeTypes.Frame)).ToList().FirstOrDefault();
             var strake3 = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
                    strake.EndY.GetValueOrDefault())).Where(strake =>
-                    (strake.Type == StrakeTypes.Stringer)).ToList().FirstOrDefault();
+                    (strake.MemberType.Value == StrakeTypes.Stringer)).ToList().FirstOrDefault();
             strake1 = stringerStrake.GetClosestStakeforCoordinates(strake1);
             // The frame/stringer route needs both a stringer and a frame; otherwise bulkheads are
             // tried.
@@ -79,7 +79,7 @@ namespace Csrs.Modeler
                 {
                     // Only bulkheads for which GetGeomtryEndPoints finds end points against the
                     // outer shell are kept.
-                    Point3D strakeEndpoints = GetGeomtryEndPoints(strake, outershellStrakes, out tempStrake);
+                    Point3D strakeEndpoints = GetStakeIntersectionPoint(strake, outershellStrakes, out tempStrake);
 
                     if (strakeEndpoints != null)
                     {
@@ -159,16 +159,16 @@ namespace Csrs.Modeler
                 {
                     // A listed strake starting where this one ends pushes this strake's end out to
                     // that strake's end.
-                    strakeModel.EndY = tempStrake.EndY.GetValueOrDefault();
-                    strakeModel.EndZ = tempStrake.EndZ.GetValueOrDefault();
+                    strakeModel.EndY.Value = tempStrake.EndY.GetValueOrDefault();
+                    strakeModel.EndZ.Value = tempStrake.EndZ.GetValueOrDefault();
                 }
                 else if (new Point3D(0, tempStrake.EndY.GetValueOrDefault(), tempStrake.EndZ.GetValueOrDefault())
                         == new Point3D(0, strakeModel.StartY.GetValueOrDefault(), strakeModel.StartZ.GetValueOrDefault()))
                 {
                     // A listed strake ending where this one starts pulls this strake's start back
                     // to that strake's start.
-                    strakeModel.StartY = tempStrake.StartY.GetValueOrDefault();
-                    strakeModel.StartZ = tempStrake.StartZ.GetValueOrDefault();
+                    strakeModel.StartY.Value = tempStrake.StartY.GetValueOrDefault();
+                    strakeModel.StartZ.Value = tempStrake.StartZ.GetValueOrDefault();
                 }
                 strakeModel.IsInline(false);
             }

@@ -28,8 +28,8 @@ namespace Csrs.Modeler
                     // Each strake model is matched to its stored geometry by strake number. Every
                     // geometry from group 1 is then tested against every geometry from group 2,
                     // with a 0.01 tolerance.
-                    var strakedetails1 = LongStrakeList.Values.SelectMany(p => p).ToList().SelectMany(item1 => strakeList1, (item1, item2) => new { item1, item2 }).Where(a => a.item1.StrakeNumber == a.item2.StrakeProperty.Number).Select(a => a.item1).ToList();
-                    var strakedetails2 = LongStrakeList.Values.SelectMany(p => p).ToList().SelectMany(item1 => strakeList2, (item1, item2) => new { item1, item2 }).Where(a => a.item1.StrakeNumber == a.item2.StrakeProperty.Number).Select(a => a.item1).ToList();
+                    var strakedetails1 = LongStrakeList.Values.SelectMany(p => p).ToList().SelectMany(item1 => strakeList1, (item1, item2) => new { item1, item2 }).Where(a => a.item1.StrakeId == a.item2.StrakeID.Value).Select(a => a.item1).ToList();
+                    var strakedetails2 = LongStrakeList.Values.SelectMany(p => p).ToList().SelectMany(item1 => strakeList2, (item1, item2) => new { item1, item2 }).Where(a => a.item1.StrakeId == a.item2.StrakeID.Value).Select(a => a.item1).ToList();
                     // Several crossings may be found, and only the first one in list order is
                     // returned. The result is null when either list is null or empty, or when no
                     // pair intersects.
@@ -67,12 +67,12 @@ namespace Csrs.Modeler
                 // Maps each group-2 geometry that crosses the given strake to its intersection
                 // points. The first entry found supplies both the connection point and the
                 // adjacent strake, and both stay null when nothing crosses.
-                var strakedetails1 = allstrakes.SelectMany(item1 => strakeList2, (item1, item2) => new { item1, item2 }).Where(a => a.item1.StrakeNumber == a.item2.StrakeProperty.Number).Select(a => a.item1).ToList().Where(p => Curve.Intersection(p, strake1, 0.01) != null && Curve.Intersection(p, strake1, 0.01).Count() > 0).Select(p => new { p, intersection = Curve.Intersection(p, strake1, 0.01) }).ToDictionary(p => p.p, p => p.intersection);
+                var strakedetails1 = allstrakes.SelectMany(item1 => strakeList2, (item1, item2) => new { item1, item2 }).Where(a => a.item1.StrakeId == a.item2.StrakeID.Value).Select(a => a.item1).ToList().Where(p => Curve.Intersection(p, strake1, 0.01) != null && Curve.Intersection(p, strake1, 0.01).Count() > 0).Select(p => new { p, intersection = Curve.Intersection(p, strake1, 0.01) }).ToDictionary(p => p.p, p => p.intersection);
                
                 if (strakedetails1.Count > 0)
                 {
                     var colection = strakedetails1.FirstOrDefault();
-                    adjacentstrake=m_sectionDataModel.StrakeList.FirstOrDefault(p => p.GeometryID.Value == colection.Key.Id);
+                    adjacentstrake=m_sectionDataModel.StrakeList.FirstOrDefault(p => p.GeometryID.Value == colection.Key.StrakeId);
                     if(colection.Value!=null && colection.Value.Count()>0)
                         conpt = colection.Value[0];
                     else
@@ -91,7 +91,7 @@ namespace Csrs.Modeler
             {
                 foreach (StrakeModel  item in _strakelist)
                 {
-                    double[] pts = item.CoordinateProperty.Coordinates;
+                    double[] pts = item.StrakePts.Value;
                     if (pts != null)
                     {
                         int len = pts.Count();
@@ -148,7 +148,7 @@ namespace Csrs.Modeler
                 if (connectedgeoms.Count == 0)
                 {
                     var _shrednods = GetsharedNodeforGeometry(_selectedGeometries.GeometryID);
-                    var _nodes = NodeConnectionList.Where(_item => _shrednods.Contains(_item.Key)).Select(_item => _item.Value.CoordinateValue).ToList();
+                    var _nodes = m_nodeList.Where(_item => _shrednods.Contains(_item.Key)).Select(_item => _item.Value.Position).ToList();
                     var _lastconnectednode = _nodes.Where(p => p.Z == _nodes.Max(q => q.Z)).FirstOrDefault();
                     if (_lastconnectednode != null)
                     {
@@ -210,7 +210,7 @@ namespace Csrs.Modeler
                         // curve's end become the 2D X and Y tested against the span polygons.
                         _stiffpoint.X = _stiff.CurveList[0].EndPoint.Y;
                         _stiffpoint.Y = _stiff.CurveList[0].EndPoint.Z;
-                        webFrameModel = m_sectionDataModel.StiffenersList.Where(p => p.StiffenerName == _stiff.Name).FirstOrDefault();
+                        webFrameModel = m_sectionDataModel.StiffenersList.Where(p => p.ID.Value == _stiff.ID).FirstOrDefault();
                         double _tolerance = 0.0;
                         bool isLocated = false;
                         foreach (var _type1 in m_stiffenerSpanRegion.Keys)
@@ -237,14 +237,14 @@ namespace Csrs.Modeler
                             }
 
                         }
-                        if (_type.Count == 0 && m_sectionDataModel != null && m_sectionDataModel.CompartmentType != null)
+                        if (_type.Count == 0 && m_sectionDataModel != null && m_sectionDataModel.CurrentSectionRegionList != null)
                         {
                             // The start point is tried only when the end point matched no region
                             // and the compartment types allow it: AIM is absent or ETR is present,
                             // and EMR is absent.
-                            if (!m_sectionDataModel.CompartmentType.Contains(EnumCompartmentRegion.AimCompartment) || m_sectionDataModel.CompartmentType.Contains(EnumCompartmentRegion.EtrCompartment))
+                            if (!m_sectionDataModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.AimCompartment) || m_sectionDataModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.EtrCompartment))
                             {
-                                if (!m_sectionDataModel.CompartmentType.Contains(EnumCompartmentRegion.EmrCompartment))
+                                if (!m_sectionDataModel.CurrentSectionRegionList.Contains(EnumCompartmentRegion.EmrCompartment))
                                 {
                                     // A stiffener whose span lies in an EMR compartment is skipped
                                     // here and keeps whatever framing region it already had,
@@ -280,7 +280,7 @@ namespace Csrs.Modeler
                                         // below is not reached for it.
                                         if (_type.Count == 0)
                                         {
-                                            webFrameModel.FrameProperty.FramingRegion = FrameType.Longitudinal;
+                                            webFrameModel.StiffenerFrameType.Value = FrameType.Longitudinal;
                                             continue;
                                         }
                                     }
@@ -289,15 +289,15 @@ namespace Csrs.Modeler
                         }
                         // This is reached with an empty list only when the start-point fallback
                         // did not run, so an unplaced stiffener falls back to None.
-                        if (_type.Count == 0 && m_sectionDataModel != null && m_sectionDataModel.CompartmentType != null)
+                        if (_type.Count == 0 && m_sectionDataModel != null && m_sectionDataModel.CurrentSectionRegionList != null)
                         {
 
-                            webFrameModel.FrameProperty.FramingRegion = FrameType.None;
+                            webFrameModel.StiffenerFrameType.Value = FrameType.None;
                         }
 
                         if (_type.Count() > 0 && webFrameModel != null)
                         {
-                            webFrameModel.FrameProperty.FramingRegion = _type[0];
+                            webFrameModel.StiffenerFrameType.Value = _type[0];
                         }
                     }
                 }

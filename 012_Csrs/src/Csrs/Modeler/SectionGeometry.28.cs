@@ -21,34 +21,34 @@ namespace Csrs.Modeler
             // Looked up before the null check on stiff, so a null argument throws here rather than
             // returning false. TemplateProperty is dereferenced without a null check wherever a
             // rejection happens.
-            var TemplateProperty = CurrentSection.GetAllstiffenerProperty().FirstOrDefault(p => p.Id == stiff.StiffenerPropertyId);
+            var TemplateProperty = m_sectionDataModel.StiffenersList.FirstOrDefault(p => p.ID.Value == stiff.ID);
 
             if (stiff != null)
             {
                 // Only the first strake returned is considered. An empty result leaves the flag
                 // false.
-                List<int> _strakeId = GetLongitudinalPosition(false, stiff.Id, CurrentSection.StiffenerStartPoint);
+                List<int> _strakeId = GetLongitudinalPosition(stiff.RootPoint);
 
                 if (_strakeId.Count > 0)
                 {
-                    StrakeModel _strakeModel = CurrentSection.GetAllstrakeInSection().FirstOrDefault(p => p.Strake_Id == _strakeId.First());
-                    if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonGirder || _strakeModel.MemberType.Value == (int)StrakeTypes.GirderStiffener))
+                    StrakeModel _strakeModel = m_sectionDataModel.StrakeList.FirstOrDefault(p => p.StrakeID.Value == _strakeId.First());
+                    if (_strakeModel != null && (_strakeModel.MemberType.Value == StrakeTypes.CommonGirder || _strakeModel.MemberType.Value == StrakeTypes.GirderStiffener))
                     {
-                        var frameSize2 = GetAllGirderStrakes(CurrentSection.GetAllstrakeInSection());
+                        var frameSize2 = GetAllGirderStrakes(m_sectionDataModel.StrakeList);
                         // The outermost girder is the one with the greatest end or start frame.
                         // Equal maxima are resolved by source order, because OrderByDescending is
                         // stable. With girders at frames (2,5) and (7,3), keys are 5 and 7, so the
                         // second is chosen.
-                        StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndFrame), Convert.ToDouble(girder.StartFrame))).ToList().First();
+                        StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndY.Value), Convert.ToDouble(girder.StartY.Value))).ToList().First();
                         // Only the single outermost girder qualifies. The Where/Contains reduces
                         // to comparing Strake_Id with fs2, and it also matches any other girder
                         // that shares the same Strake_Id.
                         if (frameSize2.Where(item => item.StrakeID.Value == fs2.StrakeID.Value).Select(item => item.StrakeID.Value).ToList().Contains(_strakeModel.StrakeID.Value))
                         {
-                            if (m_projectModel.ShipType != (int)ShipType.OilTanker)
+                            if (m_projectModel.ShipType.Value != ShipType.OilTanker)
                             {
                                 flagForToReduceHeightFromtomorrow = true;
-                                TemplateProperty.Profile.Reject_L_Profile(FrameType.Frame_300);
+                                TemplateProperty.StiffenerProfile.Reject_L_Profile(FrameType.Frame_300);
                             }
                             else
                             {
@@ -57,31 +57,31 @@ namespace Csrs.Modeler
                                 if (!m_stiffenerSpanRegion.ContainsKey(FrameType.Frame_600))
                                 {
                                     flagForToReduceHeightFromtomorrow = true;
-                                    TemplateProperty.Profile.Reject_L_Profile(FrameType.Frame_300);
+                                    TemplateProperty.StiffenerProfile.Reject_L_Profile(FrameType.Frame_300);
                                 }
                             }
                         }
                     }
-                    else if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonStringer || _strakeModel.MemberType.Value == (int)StrakeTypes.StringerStiffener))
+                    else if (_strakeModel != null && (_strakeModel.MemberType.Value == StrakeTypes.CommonStringer || _strakeModel.MemberType.Value == StrakeTypes.StringerStiffener))
                     {
-                        var FrameSize3 = GetAllstringerStrake(CurrentSection.GetAllstrakeInSection());
+                        var FrameSize3 = GetAllstringerStrake(m_sectionDataModel.StrakeList);
                         // Ordering descending and taking Last gives the stringer whose lower end
                         // height is smallest, so the lowest stringer is "first". Throws if the
                         // section has no stringer strakes, but that cannot happen here, since the
                         // matched strake itself is a stringer.
-                        StrakeModel First_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).Last();
+                        StrakeModel First_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndZ.Value), Convert.ToDouble(stringer.StartZ.Value))).Last();
                         List<int> stringerForFirsttoSort = FrameSize3.Where(item => item.StrakeID.Value == First_StringerStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
                         // The last stringer is the one with the greatest upper end height. The
                         // first and last can be the same strake when only one stringer exists.
-                        StrakeModel Last_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).First();
+                        StrakeModel Last_StringerStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndZ.Value), Convert.ToDouble(stringer.StartZ.Value))).First();
                         List<int> stringerForLast = FrameSize3.Where(item => item.StrakeID.Value == Last_StringerStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
                         if (stringerForFirsttoSort.Contains(_strakeModel.StrakeID.Value) || stringerForLast.Contains(_strakeModel.StrakeID.Value))
                         {
                             // Stringer-end items are flagged only for oil tankers, the reverse of
                             // the girder case, where non-tankers are always flagged.
-                            if (m_projectModel.ShipType == (int)ShipType.OilTanker)
+                            if (m_projectModel.ShipType.Value == ShipType.OilTanker)
                             {
-                                TemplateProperty.Profile.Reject_L_Profile(FrameType.Frame_300);
+                                TemplateProperty.StiffenerProfile.Reject_L_Profile(FrameType.Frame_300);
                                 flagForToReduceHeightFromtomorrow = true;
                             }
                         }
@@ -97,18 +97,18 @@ namespace Csrs.Modeler
         internal bool IsCommonStringerOrGirderEPP(int eppId)
         {
             bool flagForToReduceHeightFromtomorrow = false;
-            var _strakeId = GetLongitudinalPosition(false, eppId, CurrentSection.ProfileStartPoint);
+            var _strakeId = GetLongitudinalPosition(m_eppList.ContainsKey(eppId) ? m_eppList[eppId].StartPoint : null);
 
             if (_strakeId.Count > 0)
             {
-                StrakeModel _strakeModel = CurrentSection.GetAllstrakeInSection().FirstOrDefault(p => p.Strake_Id == _strakeId.First());
-                if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonGirder || _strakeModel.MemberType.Value == (int)StrakeTypes.GirderStiffener))
+                StrakeModel _strakeModel = m_sectionDataModel.StrakeList.FirstOrDefault(p => p.StrakeID.Value == _strakeId.First());
+                if (_strakeModel != null && (_strakeModel.MemberType.Value == StrakeTypes.CommonGirder || _strakeModel.MemberType.Value == StrakeTypes.GirderStiffener))
                 {
-                    var frameSize2 = GetAllGirderStrakes(CurrentSection.GetAllstrakeInSection());
-                    StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndFrame), Convert.ToDouble(girder.StartFrame))).ToList().First();
+                    var frameSize2 = GetAllGirderStrakes(m_sectionDataModel.StrakeList);
+                    StrakeModel fs2 = frameSize2.OrderByDescending(girder => Math.Max(Convert.ToDouble(girder.EndY.Value), Convert.ToDouble(girder.StartY.Value))).ToList().First();
                     if (frameSize2.Where(item => item.StrakeID.Value == fs2.StrakeID.Value).Select(item => item.StrakeID.Value).ToList().Contains(_strakeModel.StrakeID.Value))
                     {
-                        if (m_projectModel.ShipType != (int)ShipType.OilTanker)
+                        if (m_projectModel.ShipType.Value != ShipType.OilTanker)
                         {
                             flagForToReduceHeightFromtomorrow = true;
                         }
@@ -121,16 +121,16 @@ namespace Csrs.Modeler
                         }
                     }
                 }
-                else if (_strakeModel != null && (_strakeModel.MemberType.Value == (int)StrakeTypes.CommonStringer || _strakeModel.MemberType.Value == (int)StrakeTypes.StringerStiffener))
+                else if (_strakeModel != null && (_strakeModel.MemberType.Value == StrakeTypes.CommonStringer || _strakeModel.MemberType.Value == StrakeTypes.StringerStiffener))
                 {
-                    var FrameSize3 = GetAllstringerStrake(CurrentSection.GetAllstrakeInSection());
-                    StrakeModel First_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).Last();
+                    var FrameSize3 = GetAllstringerStrake(m_sectionDataModel.StrakeList);
+                    StrakeModel First_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Min(Convert.ToDouble(stringer.EndZ.Value), Convert.ToDouble(stringer.StartZ.Value))).Last();
                     List<int> firstStringrinSection = FrameSize3.Where(item => item.StrakeID.Value == First_stringrStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
-                    StrakeModel Last_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndHeight), Convert.ToDouble(stringer.StartHeight))).First();
+                    StrakeModel Last_stringrStrk = FrameSize3.OrderByDescending(stringer => Math.Max(Convert.ToDouble(stringer.EndZ.Value), Convert.ToDouble(stringer.StartZ.Value))).First();
                     List<int> lastStringrinSection = FrameSize3.Where(item => item.StrakeID.Value == Last_stringrStrk.StrakeID.Value).Select(item => item.StrakeID.Value).ToList();
                     if (firstStringrinSection.Contains(_strakeModel.StrakeID.Value) || lastStringrinSection.Contains(_strakeModel.StrakeID.Value))
                     {
-                        if (m_projectModel.ShipType == (int)ShipType.OilTanker)
+                        if (m_projectModel.ShipType.Value == ShipType.OilTanker)
                         {
                             flagForToReduceHeightFromtomorrow = true;
                         }
@@ -145,9 +145,9 @@ namespace Csrs.Modeler
 
             // Guards on CurrentSection, not on the list, so a null list throws while
             // CurrentSection is set.
-            if (CurrentSection != null)
+            if (m_sectionDataModel != null)
             {
-                stringerStrake = allStrakesInSection.FindAll(p => p.MemberType.Value == (int)StrakeTypes.CommonStringer || p.MemberType.Value == (int)StrakeTypes.StringerStiffener).ToList();
+                stringerStrake = allStrakesInSection.FindAll(p => p.MemberType.Value == StrakeTypes.CommonStringer || p.MemberType.Value == StrakeTypes.StringerStiffener).ToList();
             }
 
             return stringerStrake;
@@ -159,7 +159,7 @@ namespace Csrs.Modeler
             // A null list yields an empty result instead of throwing.
             if (allStrakesInSection != null)
             {
-                GirderStrake = allStrakesInSection.FindAll(p => p.MemberType.Value == (int)StrakeTypes.CommonGirder || p.MemberType.Value == (int)StrakeTypes.GirderStiffener).ToList();
+                GirderStrake = allStrakesInSection.FindAll(p => p.MemberType.Value == StrakeTypes.CommonGirder || p.MemberType.Value == StrakeTypes.GirderStiffener).ToList();
             }
 
             return GirderStrake;

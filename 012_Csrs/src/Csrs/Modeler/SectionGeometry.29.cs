@@ -62,8 +62,8 @@ namespace Csrs.Modeler
         private double GetMaxZofDeck(SectionModel _section)
         {
             double hightofdeck = 0;
-            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZDouble());
-            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZ1Double());
+            var strakeListZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.Deck).Select(strkList => strkList.StartZ.Value);
+            var oglandZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.Deck).Select(strkList => strkList.EndZ.Value);
             if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
             {
                 // Union drops duplicate heights before the maximum is taken; for Z values {5, 8}
@@ -77,8 +77,8 @@ namespace Csrs.Modeler
         private double GetYForMaxZofDeck(SectionModel _section)
         {
             double hightofdeck = 0;
-            var strakeListYVal = _section.StrakeList.FindAll(p => p.HighTopStrk !=null &&(StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetYDouble());
-            var oglandYVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetY1Double());
+            var strakeListYVal = _section.StrakeList.FindAll(p => p.MemberType.Value !=null &&(StrakeTypes)p.MemberType.Value == StrakeTypes.Deck).Select(strkList => strkList.StartY.Value);
+            var oglandYVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.Deck).Select(strkList => strkList.EndY.Value);
             if (strakeListYVal != null && strakeListYVal.Count() > 0 && oglandYVal!=null && oglandYVal.Count()>0)
             {
                 // Returns the smallest Y over both ends of the deck strakes, despite the method
@@ -92,8 +92,8 @@ namespace Csrs.Modeler
         {
             bool isDoubleBottomTank = false;
             _hightofdblbtmtank = 0;
-            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DOUBLE_BOTTOM).Select(strkList => strkList.GetZDouble());
-            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.DOUBLE_BOTTOM).Select(strkList => strkList.GetZ1Double());
+            var strakeListZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.DOUBLE_BOTTOM).Select(strkList => strkList.StartZ.Value);
+            var oglandZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.DOUBLE_BOTTOM).Select(strkList => strkList.EndZ.Value);
             if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
             {
                 // The lowest Z over both ends of the double-bottom strakes is taken. A lowest
@@ -111,8 +111,8 @@ namespace Csrs.Modeler
         private double GetMinZOfDeck(SectionModel _section)
         {
             double hightofdeck = 0;
-            var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZDouble());
-            var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && (StrakeTypes)p.HighTopStrk == StrakeTypes.Deck).Select(strkList => strkList.GetZ1Double());
+            var strakeListZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.Deck).Select(strkList => strkList.StartZ.Value);
+            var oglandZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && (StrakeTypes)p.MemberType.Value == StrakeTypes.Deck).Select(strkList => strkList.EndZ.Value);
             if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
             {
                 hightofdeck = strakeListZVal.Union(oglandZVal).OrderByDescending(strakZval => strakZval).Min();
@@ -128,8 +128,8 @@ namespace Csrs.Modeler
             {
                 // Wing deck strakes are included here, unlike the other deck lookups, so this
                 // result can differ from the deck-only ones.
-                var strakeListZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && ((StrakeTypes)p.HighTopStrk == StrakeTypes.Deck || (StrakeTypes)p.HighTopStrk == StrakeTypes.WING_DECK)).Select(strkList => strkList.GetYDouble());
-                var oglandZVal = _section.StrakeList.FindAll(p => p.HighTopStrk != null && ((StrakeTypes)p.HighTopStrk == StrakeTypes.Deck || (StrakeTypes)p.HighTopStrk == StrakeTypes.WING_DECK)).Select(strkList => strkList.GetY1Double());
+                var strakeListZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && ((StrakeTypes)p.MemberType.Value == StrakeTypes.Deck || (StrakeTypes)p.MemberType.Value == StrakeTypes.WING_DECK)).Select(strkList => strkList.StartY.Value);
+                var oglandZVal = _section.StrakeList.FindAll(p => p.MemberType.Value != null && ((StrakeTypes)p.MemberType.Value == StrakeTypes.Deck || (StrakeTypes)p.MemberType.Value == StrakeTypes.WING_DECK)).Select(strkList => strkList.EndY.Value);
                 if (strakeListZVal != null && strakeListZVal.Count() > 0 && oglandZVal != null && oglandZVal.Count() > 0)
                 {
                     hightofdeck = strakeListZVal.Union(oglandZVal).OrderByDescending(strakYval => strakYval).Max();
@@ -152,7 +152,7 @@ namespace Csrs.Modeler
                
                 // Returns a new array of the stored node's coordinates, or null when the id is
                 // unknown, so callers must check for null.
-                return m_nodeList[id].ToArray();
+                return m_nodeList[id].Position.ToArray();
             }
             return null;
         }
@@ -217,7 +217,7 @@ namespace Csrs.Modeler
             {
                 // True only when some spline entry of this geometry contains the node id; an
                 // unknown geometry id also gives false.
-                if (m_geomList[geomId].Where(item => item.Value.Contains(nodeId)).Count() > 0)
+                if (m_geomList[geomId].NodeList.Where(item => item.Value.Contains(nodeId)).Count() > 0)
                 {
                     IsValidSplineExist = true;
                 }
@@ -253,7 +253,7 @@ namespace Csrs.Modeler
             }
             // Runs after the global strake node list is cleared, so that list is rebuilt from
             // empty.
-            GloablStrakeNodeList();
+            InitStrakeNodeConnection(true);
 
             if (m_stiffenerSpanRegion != null)
             {
@@ -265,7 +265,7 @@ namespace Csrs.Modeler
             }
             // Common EPPs are created again only after every EPP list has been emptied, so the
             // section is left holding just the common ones.
-            CreateCommonEpps();
+            LoadEpp();
         }
 
         private void RemoveAllEyeShotEntities()

@@ -24,7 +24,7 @@ namespace Csrs.Modeler
         internal void DrawRegions()
         {
             SectionBuildState state = new SectionBuildState();
-            SectionModel sectionModel = CurrentSection;
+            SectionModel sectionModel = m_sectionDataModel;
             List<StrakeModel> frameStrakeList = new List<StrakeModel>();
             state._firstClGirderStrake = null;
             StrakeModel maxGirderDeckTransverse = null;
@@ -37,7 +37,7 @@ namespace Csrs.Modeler
 
             // Read outside the try block, so a missing vessel type throws to the caller instead of
             // showing a message box.
-            ShipType shipType = m_projectModel.m_typeOfVessel.ShipType.Value;
+            ShipType shipType = m_projectModel.ShipType.Value ?? ShipType.None;
             try
             {
                 ///// Region Data
@@ -53,13 +53,13 @@ namespace Csrs.Modeler
 
                     // A null deserialization result leaves frameStrakeList as the empty list
                     // created above.
-                    object frameStranks = JsonConvert.DeserializeObject(sectionModel.StranksData, typeof(List<StrakeModel>));
+                    object frameStranks = sectionModel.StrakeList;
 
                     if (frameStranks != null)
                         frameStrakeList = (List<StrakeModel>)frameStranks;
 
                     vertexBuffer._StrakeVertices = new List<Point3D>();
-                    m_sectionParts.Values.SelectMany(p => p).ToList().ForEach(vertexBuffer.CollectVertices);
+                    LongStrakeList.Values.SelectMany(p => p).ToList().ForEach(vertexBuffer.CollectVertices);
                     // Min and Max throw on an empty vertex list, so a section with no parts ends
                     // in the catch below and draws no regions.
                     m_minZOfSection = vertexBuffer._StrakeVertices.Min(p => p.Z);
@@ -77,20 +77,20 @@ namespace Csrs.Modeler
                     {
                         // Sorted by the lower of start and end Z, so the list runs bottom to top
                         // whichever way each strake was drawn.
-                        lgSuperTransverseList = lgDeckTransverse.OrderBy(p => p.StartPoint.Z < p.EndPoint.Z ? p.StartPoint.Z : p.EndPoint.Z).ToList().FindAll(p => p.StrakeType == StrakeTypes.ShellCLGirder).ToList();
+                        lgSuperTransverseList = lgDeckTransverse.OrderBy(p => p.StartZ.Value < p.EndZ.Value ? p.StartZ.Value : p.EndZ.Value).ToList().FindAll(p => p.MemberType.Value == StrakeTypes.ShellCLGirder).ToList();
                         // The first CL girder is a deck transverse with an end at Z = 0; when none
                         // exists, lgTransverseList stays empty.
-                        state._firstClGirderStrake = lgDeckTransverse.FirstOrDefault(p => p.End1.Z == 0 || p.End2.Z == 0);
+                        state._firstClGirderStrake = lgDeckTransverse.FirstOrDefault(p => p.StartZ.Value == 0 || p.EndZ.Value == 0);
 
                         // Highest girder by its upper end; with more than one deck transverse
                         // GetMinGirderStrake may replace it.
-                        maxGirderDeckTransverse = lgDeckTransverse.OrderByDescending(girder => Math.Max(girder.End1.Z, girder.End2.Z)).ToList().First();
+                        maxGirderDeckTransverse = lgDeckTransverse.OrderByDescending(girder => Math.Max(girder.StartZ.Value, girder.EndZ.Value)).ToList().First();
                         if (lgDeckTransverse.Count > 1)
                             maxGirderDeckTransverse = GetMinGirderStrake(lgDeckTransverse, maxGirderDeckTransverse);
 
                         if (state._firstClGirderStrake != null)
                         {
-                            lgTransverseList = lgDeckTransverse.OrderBy(p => p.StartPoint.Z < p.EndPoint.Z ? p.StartPoint.Z : p.EndPoint.Z).ToList().FindAll(state.HasSameTypeAsFirstGirder).ToList();
+                            lgTransverseList = lgDeckTransverse.OrderBy(p => p.StartZ.Value < p.EndZ.Value ? p.StartZ.Value : p.EndZ.Value).ToList().FindAll(state.HasSameTypeAsFirstGirder).ToList();
                         }
                     }
                     lgDiaphramList = frameStrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Diaphragm || p.MemberType.Value == StrakeTypes.Girder).ToList();

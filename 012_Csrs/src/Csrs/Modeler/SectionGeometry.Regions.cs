@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using devDept.Geometry;
 using Point3D = devDept.Geometry.Point3D;
@@ -113,6 +114,77 @@ namespace Csrs.Modeler
                 points.Add(new Point2D { X = p.Y, Y = p.Z });
         }
 
+        /// <summary>The lowest point of the section, the origin its stiffener-span outlines are measured from.</summary>
+        private Point3D m_sectionOrigin;
+
+        private void SectionMidPointAndAxisData(Point3D origin) => m_sectionOrigin = origin;
+
+        /// <summary>The deck transverses: girders of the section (centre-line and other girders, watertight or not).</summary>
+        private static List<StrakeModel> GetDeckTransverseStrakes(List<StrakeModel> strakes) =>
+            strakes.FindAll(p => p.MemberType.Value == StrakeTypes.ShellCLGirder || p.MemberType.Value == StrakeTypes.WatertightBottomGirder
+                || p.MemberType.Value == StrakeTypes.NontightBottomGirder || p.MemberType.Value == StrakeTypes.WT_BOTTOM_GIRDER
+                || p.MemberType.Value == StrakeTypes.CommonGirder || p.MemberType.Value == StrakeTypes.GirderStiffener);
+
+        /// <summary>The deck longitudinals: deck strakes of the section.</summary>
+        private static List<StrakeModel> GetDeckLongitudinalStrakes(List<StrakeModel> strakes) =>
+            strakes.FindAll(p => p.MemberType.Value == StrakeTypes.Deck || p.MemberType.Value == StrakeTypes.LONGDECK || p.MemberType.Value == StrakeTypes.StrengthDeck);
+
+        /// <summary>Of the girders, the one whose upper end is lowest (the given one when there is only it).</summary>
+        private static StrakeModel GetMinGirderStrake(List<StrakeModel> girders, StrakeModel girder) =>
+            girders.OrderBy(p => Math.Max(p.StartZ.Value, p.EndZ.Value)).FirstOrDefault() ?? girder;
+
+        /// <summary>The strakes of the outer shell (keel, bottom, bilge, side shell and the outer-shell kinds).</summary>
+        private static List<StrakeModel> OuterShellStrakes(List<StrakeModel> strakes) =>
+            strakes.FindAll(p => p.MemberType.Value == StrakeTypes.Keel || p.MemberType.Value == StrakeTypes.Bottom || p.MemberType.Value == StrakeTypes.Bilge
+                || p.MemberType.Value == StrakeTypes.SideShell || p.MemberType.Value == StrakeTypes.OuterShell || p.MemberType.Value == StrakeTypes.BulkCarrierOuterShellBottomStrake);
+
+        /// <summary>
+        /// The deck, hopper and (for machinery and ends) deck-side outlines of the section: the
+        /// region builders get the section's shell, stringer and girder strakes.
+        /// </summary>
+        private void DrawBulkhead(ShipType shipType, List<StrakeModel> strakes, double maxYOfSection, double maxZOfSection,
+            List<StrakeModel> diaphragms, List<StrakeModel> deckLongitudinals, EnumCompartmentRegion region = EnumCompartmentRegion.Undefined)
+        {
+            List<StrakeModel> outerShell = OuterShellStrakes(strakes);
+            List<StrakeModel> stringers = GetAllstringerStrake(strakes);
+            List<StrakeModel> girders = GetAllGirderStrakes(strakes);
+            StrakeModel lastGirder = girders.OrderByDescending(p => Math.Max(p.StartY.Value, p.EndY.Value)).FirstOrDefault();
+            if (region == EnumCompartmentRegion.Undefined)
+                DeckRegion(shipType, strakes, maxYOfSection, maxZOfSection, outerShell, stringers);
+            else
+                DeckRegionForMachineryOrAftFore(shipType, strakes, maxYOfSection, maxZOfSection, outerShell, stringers, region);
+            if (lastGirder != null)
+                HopperRegion(outerShell, strakes, girders, stringers, lastGirder);
+        }
+
+        /// <summary>The duct-keel / floor outlines between the centre-line girder and the outboard girders.</summary>
+        private void DrawTransverseBulkHead(StrakeModel firstClGirder, List<StrakeModel> clGirders, List<StrakeModel> superTransverses,
+            List<StrakeModel> deckTransverses, List<StrakeModel> diaphragms, List<StrakeModel> outerStrips, StrakeModel lastGirder)
+        {
+            List<StrakeModel> innerBottom = m_sectionDataModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.InnerBottom || p.MemberType.Value == StrakeTypes.InnerBottom);
+            List<StrakeModel> watertightGirders = deckTransverses.FindAll(p => p.MemberType.Value == StrakeTypes.WatertightBottomGirder || p.MemberType.Value == StrakeTypes.WT_BOTTOM_GIRDER);
+            DuctKeelFloorRegion(firstClGirder, clGirders, watertightGirders, deckTransverses, outerStrips.Concat(OuterShellStrakes(m_sectionDataModel.StrakeList)).ToList(), innerBottom, lastGirder);
+        }
+
+        /// <summary>The stool outlines of the transverse bulkhead (tankers).</summary>
+        private void TransverseBulkHead(List<StrakeModel> diaphragms, List<StrakeModel> strakes, List<StrakeModel> deckTransverses,
+            List<StrakeModel> deckLongitudinals, StrakeModel lowestGirder)
+        {
+            if (lowestGirder != null && strakes.Any(p => p.MemberType.Value == StrakeTypes.Stool))
+                StoolRegion(strakes, lowestGirder);
+        }
+
+        /// <summary>The stool outlines against the half-breadth bulkhead (bulk carriers).</summary>
+        private void SideLongitudinalBulkHead(List<StrakeModel> strakes, StrakeModel firstClGirder)
+        {
+            if (firstClGirder != null && strakes.Any(p => p.MemberType.Value == StrakeTypes.Stool))
+                StoolRegion(strakes, firstClGirder);
+        }
+
+        /// <summary>Whether the point lies inside the space or on its boundary.</summary>
+        private static bool FindSpaceIntersection(LongSpace space, Point3D point) =>
+            space != null && point != null && Utility.PointInPolygon(new Point2D(point.Y, point.Z), space.SpacePtList, 1) != pointStatusType.Outside;
+
         /// <summary>The two ends of a strake in the section plane (Y, Z).</summary>
         private static IEnumerable<Point3D> Ends(StrakeModel strake)
         {
@@ -144,5 +216,48 @@ namespace Csrs.Modeler
         internal bool IsBelowThreshold(LongStrake strake) => Math.Max(strake.StartPoint.Z, strake.EndPoint.Z) <= _comparisionPt;
 
         internal bool IsAboveThreshold(LongStrake strake) => Math.Min(strake.StartPoint.Z, strake.EndPoint.Z) >= _comparisionPt;
+    }
+
+    /// <summary>What DrawRegions carries between its steps: the first centre-line girder and the region log.</summary>
+    internal class SectionBuildState
+    {
+        internal StrakeModel _firstClGirderStrake;
+        internal string str = "";
+
+        /// <summary>The strake is of the first centre-line girder's member type.</summary>
+        internal bool HasSameTypeAsFirstGirder(StrakeModel strake) =>
+            _firstClGirderStrake != null && strake.MemberType.Value == _firstClGirderStrake.MemberType.Value;
+
+        internal void Append(string text) => str += text;
+    }
+
+    /// <summary>Gathers the vertices of the section's drawn strakes (their extent gives the section's size).</summary>
+    internal class StrakeVertexBuffer
+    {
+        internal List<Point3D> _StrakeVertices = new List<Point3D>();
+
+        internal void CollectVertices(devDept.Eyeshot.Entities.Entity entity)
+        {
+            if (entity is ICurve curve)
+            {
+                _StrakeVertices.Add(curve.StartPoint);
+                _StrakeVertices.Add(curve.EndPoint);
+            }
+        }
+    }
+
+    /// <summary>Queries of strake lists the region pieces use.</summary>
+    internal static class StrakeModelListExtensions
+    {
+        /// <summary>The strake of the list nearest to the given one (by their nearest ends); the given strake itself when it is in the list, null for none.</summary>
+        internal static StrakeModel GetClosestStakeforCoordinates(this List<StrakeModel> strakes, StrakeModel strake)
+        {
+            if (strake == null || strakes == null || strakes.Count == 0)
+                return strake;
+            if (strakes.Contains(strake))
+                return strake;
+            Point3D[] ends = { new Point3D(0, strake.StartY.Value, strake.StartZ.Value), new Point3D(0, strake.EndY.Value, strake.EndZ.Value) };
+            return strakes.OrderBy(p => ends.Min(e => Math.Min(e.DistanceTo(new Point3D(0, p.StartY.Value, p.StartZ.Value)), e.DistanceTo(new Point3D(0, p.EndY.Value, p.EndZ.Value))))).First();
+        }
     }
 }

@@ -68,6 +68,22 @@ namespace Csrs.Modeler
             m_viewPort.Entities.Regen();
         }
 
+        /// <summary>Shows the display id of a stiffener of the group at its position.</summary>
+        private void DisplayFrameDimensionText(Csrs.DataModel.Entities.StiffenerModel group, Csrs.DataModel.Entities.StiffenerProperty stiffener)
+        {
+            var label = new devDept.Eyeshot.Labels.TextOnly(new Point3D(0, stiffener.StiffenerY.Value, stiffener.StiffenerZ.Value),
+                stiffener.StiffDisplayID.Value ?? stiffener.StiffenerID.Value.ToString(), m_labelFont, System.Drawing.Color.Black);
+            m_viewPort.Labels.Add(label);
+        }
+
+        /// <summary>The stiffener's span lies in an engine-room (EMR) compartment: the section's own compartment region is EMR.</summary>
+        private bool IsStiffenerSpaneInEmrCompartment(LongStiffener stiffener) =>
+            m_sectionDataModel?.CurrentSectionRegionList != null && m_sectionDataModel.CurrentSectionRegionList.Contains(Csrs.Common.CommonEntities.Enumeration.EnumCompartmentRegion.EmrCompartment);
+
+        /// <summary>Whether the two curves meet (within the tolerance).</summary>
+        private static bool Intersection(ICurve first, ICurve second, double tolerance) =>
+            Curve.Intersection(first, second, tolerance)?.Length > 0;
+
         /// <summary>Takes an entity (and its label) off the view.</summary>
         internal void RemovePrimitive(Entity entity)
         {

@@ -60,6 +60,21 @@ namespace Csrs.Modeler
             m_viewPort.Entities.Remove(strake);
         }
 
+        /// <summary>Ids of the drawn strakes the point lies on (none for no point).</summary>
+        private List<int> GetLongitudinalPosition(Point3D point)
+        {
+            var ids = new List<int>();
+            if (point == null)
+                return ids;
+            foreach (LongStrake strake in LongStrakeList.Values.SelectMany(p => p))
+            {
+                double t;
+                if (strake.CurveList.Count > 0 && strake.ClosestPointTo(point, out t) && strake.PointAt(t).DistanceTo(point) < 1)
+                    ids.Add(strake.StrakeId);
+            }
+            return ids;
+        }
+
         /// <summary>Redraws the strakes of the geometry after the ones before them moved.</summary>
         private void updateConnectingStrake(int geomId)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Csrs.Modeler
@@ -19,6 +20,25 @@ namespace Csrs.Modeler
 
         /// <summary>The ids of the geometries the strake is joined to.</summary>
         internal List<int> ConnectStrakes { get; } = new List<int>();
+
+        /// <summary>Rebuilds the strake as straight lines through its junctions, in order.</summary>
+        internal void CreateLine(bool regen)
+        {
+            CurveList.Clear();
+            for (int i = 1; i < StrakePoints.Count; i++)
+                CurveList.Add(new devDept.Eyeshot.Entities.Line(StrakePoints[i - 1], StrakePoints[i]));
+            if (regen && CurveList.Count > 0)
+                Regen(0.01);
+        }
+
+        /// <summary>The strake runs straight up (its ends share their Y).</summary>
+        internal bool isVertical => CurveList.Count > 0 && Math.Abs(StartPoint.Y - EndPoint.Y) < 1e-3;
+
+        /// <summary>The strake's name on its junctions' dimensions: its id.</summary>
+        internal string Name => StrakeId.ToString();
+
+        /// <summary>The strake takes part in the drawing of spaces (not a strake the section leaves out of them).</summary>
+        internal bool AbleToDraw { get; set; } = true;
 
         /// <summary>The strake runs against the direction of its geometry.</summary>
         internal bool IsReversed { get; set; }

@@ -17,6 +17,10 @@ namespace Csrs.Modeler
         /// <summary>The entity the junction belongs to.</summary>
         internal object EntityData { get; set; }
 
+        /// <summary>Name of the strake whose dimension the junction carries, and the dimension values at it.</summary>
+        internal string DimName { get; set; }
+        internal List<double> DimValue { get; } = new List<double>();
+
         /// <summary>Distances to the junctions this one is joined to, by their ids.</summary>
         internal Dictionary<string, double> _nodeConnectionList { get; } = new Dictionary<string, double>();
     }
