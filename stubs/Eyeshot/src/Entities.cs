@@ -224,6 +224,8 @@ namespace devDept.Eyeshot.Entities
             return true;
         }
 
+        public bool SubCurve(double t1, double t2, out ICurve subCurve) => SubCurve(PointAt(t1), PointAt(t2), out subCurve);
+
         public bool SplitBy(Point3D point, out ICurve lowerCurve, out ICurve upperCurve)
         {
             lowerCurve = upperCurve = null;
@@ -390,6 +392,16 @@ namespace devDept.Eyeshot.Entities
     public class Line : Curve
     {
         private Point3D m_start, m_end;
+
+        /// <summary>Unit vector from the start to the end.</summary>
+        public Vector3D Direction
+        {
+            get
+            {
+                var d = new Vector3D(m_start, m_end);
+                return d.Length == 0 ? d : d * (1 / d.Length);
+            }
+        }
 
         public Line(Point3D start, Point3D end)
         {
@@ -1088,6 +1100,9 @@ namespace devDept.Eyeshot.Entities
 
 namespace devDept.Eyeshot.Entities
 {
+    /// <summary>Outcome of a surface-curve operation.</summary>
+    public enum ssiFailureType { Success, Failed }
+
     /// <summary>A plane surface bounded by closed contours; only its outline vertices are used.</summary>
     public class Surface : Region
     {
@@ -1109,6 +1124,37 @@ namespace devDept.Eyeshot.Entities
         public PlanarSurface(PlanarSurface other) : this((ICurve)((Entity)other.ContourList[0]).Clone())
         {
             CopyBaseTo(this, other);
+        }
+
+        /// <summary>
+        /// Keeps the part of the surface on one side of the cutting curve's chord (in the Y-Z
+        /// plane of the section): the left side, looking from its start to its end, when asked
+        /// to keep that side, else the right. Fails when nothing or everything would be kept.
+        /// </summary>
+        public ssiFailureType TrimBy(ICurve cuttingCurve, bool keepLeft)
+        {
+            var polygon = ContourList[0].GetPointsByLengthTolerance(0.01).ToList();
+            Point3D a = cuttingCurve.StartPoint, b = cuttingCurve.EndPoint;
+            double Side(Point3D p) => ((b.Y - a.Y) * (p.Z - a.Z) - (b.Z - a.Z) * (p.Y - a.Y)) * (keepLeft ? 1 : -1);
+            var kept = new List<Point3D>();
+            for (int i = 0; i < polygon.Count; i++)
+            {
+                Point3D p = polygon[i], q = polygon[(i + 1) % polygon.Count];
+                double sp = Side(p), sq = Side(q);
+                if (sp >= 0)
+                    kept.Add(p);
+                if ((sp > 0 && sq < 0) || (sp < 0 && sq > 0))
+                {
+                    double t = sp / (sp - sq);
+                    kept.Add(new Point3D(p.X + (q.X - p.X) * t, p.Y + (q.Y - p.Y) * t, p.Z + (q.Z - p.Z) * t));
+                }
+            }
+            if (kept.Count < 3 || kept.Count == polygon.Count && polygon.All(p => Side(p) >= 0))
+                return ssiFailureType.Failed;
+            kept.Add(kept[0]);
+            ContourList = new List<ICurve> { new LinearPath(kept) };
+            Regen(0.01);
+            return ssiFailureType.Success;
         }
 
         private static void CopyBaseTo(Entity target, Entity source)

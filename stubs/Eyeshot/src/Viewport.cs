@@ -20,6 +20,17 @@ namespace devDept.Eyeshot
     public enum backgroundStyleType { Solid, LinearGradient, CubicGradient }
     public enum projectionType { Perspective, Orthographic }
     public enum displayType { Wireframe, Shaded, Rendered, Flat, HiddenLines }
+    public enum hiddenLinesColorMethodType { EntityColor, SingleColor }
+    public enum edgeColorMethodType { EntityColor, SingleColor }
+    public enum silhouettesDrawingType { Never, LastFrame, Always }
+
+    /// <summary>How the hidden-lines display draws (kept; nothing is drawn).</summary>
+    public class HiddenLinesSettings
+    {
+        public hiddenLinesColorMethodType ColorMethod { get; set; }
+        public edgeColorMethodType EdgeColorMethod { get; set; }
+        public silhouettesDrawingType SilhouettesDrawingMode { get; set; }
+    }
     public enum originSymbolStyleType { Ball, CharAtModelOrigin }
     public enum rotationStyleType { Trackball, WorldUpXY, WorldUpZ }
     public enum rotationCenterType { Target, CursorLocation, Point }
@@ -117,6 +128,8 @@ namespace devDept.Eyeshot
         public void Refresh() { }
         public void Update() { }
         public bool Focus() => true;
+        public HiddenLinesSettings HiddenLines { get; } = new HiddenLinesSettings();
+
         public virtual void ZoomFit() { }
 
         /// <summary>Zooms in or out by a number of pixels' worth (the camera's zoom factor keeps it; nothing is drawn).</summary>
@@ -168,10 +181,11 @@ namespace devDept.Eyeshot
         }
 
         /// <summary>The last entity whose box holds the screen point (within 2 pixels), or null.</summary>
-        public Entity GetEntityUnderMouseCursor(Point screen)
+        /// <summary>Index of the topmost entity under the screen point; -1 for none.</summary>
+        public int GetEntityUnderMouseCursor(Point screen)
         {
             var hits = GetAllCrossingEntities(new Rectangle(screen.X - 2, screen.Y - 2, 4, 4));
-            return hits.Length == 0 ? null : Entities[hits[hits.Length - 1]];
+            return hits.Length == 0 ? -1 : hits[hits.Length - 1];
         }
 
         /// <summary>Indices of the entities whose box meets the screen rectangle (Y from the top).</summary>
@@ -223,6 +237,14 @@ namespace devDept.Eyeshot
     {
         /// <summary>The extents are worked out when asked for, so there is nothing to keep up to date.</summary>
         public void UpdateBoundingBox() { }
+
+        /// <summary>Adds the entity on the layer at the index, in its own colour.</summary>
+        public void Add(Entity entity, int layerIndex, Color color)
+        {
+            entity.Color = color;
+            entity.ColorMethod = colorMethodType.byEntity;
+            Add(entity, layerIndex);
+        }
 
         /// <summary>Adds the entities on the named layer.</summary>
         public void AddRange(IEnumerable<Entity> entities, string layerName)

@@ -25,7 +25,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         IsGreaterThanZero,
         IsGreaterThanOne,
         IsAlphabet,
-        IsMasterSheetDisabled
+        IsMasterSheetDisabled,
+        // Members the modeler reads.
+        TemplateValue = 20,
+        Constants = 21,
+        ValueRange = 22,
+        Threshold = 23,
+        ExactValue = 24
     }
 
     /// <summary>
@@ -35,6 +41,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
     {
         Strake,
         Stiffener,
-        Epp
+        Epp,
+        // Members the modeler reads.
+        Value = 3,
+        ValueRange = 4,
+        Threshold = 5
     }
 }

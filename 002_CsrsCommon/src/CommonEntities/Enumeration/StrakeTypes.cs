@@ -679,6 +679,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         COLLISION_STRUCT = 344,
         [Localize("None")]
-        ShellCLGirder = 345
+        ShellCLGirder = 345,
+        [Localize("None")]
+        LCBOutput = 346
     }
 }

@@ -317,5 +317,13 @@ namespace Csrs.DataModel.Entities
         {
             AddDependentValidation("Y", "Z", "Radius");
         }
+        // Members the modeler reads.
+        [Newtonsoft.Json.JsonIgnore] public bool IsInitializing { get; set; }
+        public DataAttribute<string> Label { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> Group { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> Description { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> Material { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> Remark { get; set; } = new DataAttribute<string>();
+        [Newtonsoft.Json.JsonIgnore] public object Entity { get; set; }
     }
 }

@@ -238,9 +238,9 @@ namespace Csrs.Modeler
                 StiffenerProperty stiffenerProperty = null;
 
                 #endregion
-                if (m_selectedSection != null && m_selectedSection.StiffenerProperties != null && m_selectedSection.StiffenerProperties.Count > 0)
+                if (m_selectedSection != null && m_selectedSection.StiffenersList != null && m_selectedSection.StiffenersList.Count > 0)
                 {
-                    stiffenerProperty = m_selectedSection.StiffenerProperties.Where(sp => stiffener.IsDefinedBy(sp)).FirstOrDefault();
+                    stiffenerProperty = m_selectedSection.StiffenersList.Where(sp => stiffener.IsDefinedBy(sp)).FirstOrDefault();
                 }
                 if (stiffenerProperty != null)
                 {

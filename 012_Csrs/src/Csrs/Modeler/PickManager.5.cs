@@ -199,10 +199,10 @@ namespace Csrs.Modeler
             m_viewport.CurrentOperation.ExistingNodeId = (int)selNode.EntityData;
             m_viewport.CurrentOperation.NodeID = (int)selNode.EntityData;
             m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
-            m_viewport.CurrentOperation.X = selNode.Point.X;
-            m_viewport.CurrentOperation.Y = selNode.Point.Y;
+            m_viewport.CurrentOperation.X = selNode.Position.X;
+            m_viewport.CurrentOperation.Y = selNode.Position.Y;
             m_viewport.CurrentOperation.YInputType = EnumInputType.Input;
-            m_viewport.CurrentOperation.Z = selNode.Point.Z;
+            m_viewport.CurrentOperation.Z = selNode.Position.Z;
             m_viewport.CurrentOperation.ZInputType = EnumInputType.Input;
             m_viewport.CurrentOperation.IsInitialized = false;
 

@@ -196,7 +196,7 @@ namespace Csrs.Modeler
 
             internal bool ContainsGeometry(ModelGeometry geoms)
             {
-                return reverseGeometries.Contains(geoms.Id);
+                return reverseGeometries.Contains(geoms.GeometryID);
             }
 
             /// <summary>
@@ -292,12 +292,12 @@ namespace Csrs.Modeler
 
             internal bool ContainsStrakeSegment(LongStrake p)
             {
-                return segmentIds.Contains(p.Id);
+                return segmentIds.Contains(p.StrakeId);
             }
 
             internal bool ContainsStrakeDefSegment(LongStrake p)
             {
-                return defSegmentIds.Contains(p.Id);
+                return defSegmentIds.Contains(p.StrakeId);
             }
 
             internal bool IsStrakeEntity(Entity strakes)
@@ -457,7 +457,7 @@ namespace Csrs.Modeler
                 if (s is LongStrake)
                 {
                     // Only LongStrake entities contribute ids; other entities are ignored.
-                    _strakeIdList.Add((s as LongStrake).Id);
+                    _strakeIdList.Add((s as LongStrake).StrakeId);
                 }
             }
         }

@@ -51,6 +51,9 @@ namespace Csrs.Modeler
                 attachedCount += m_positionList[pathId].Count;
         }
 
+        /// <summary>The data model of the loaded section.</summary>
+        internal Csrs.DataModel.Entities.SectionModel SectionDataModel => m_sectionDataModel;
+
         private DesignContext m_designContext;
 
         /// <summary>What the view shows of this section.</summary>

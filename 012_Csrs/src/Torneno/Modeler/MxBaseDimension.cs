@@ -107,7 +107,8 @@ namespace Csrs.Modeler
                 m_viewPort.ScreenToWorld(e.Location, plane, out closestPointOnDimensionLine);
                 m_viewPort.FindClosestVertex(e.Location, SELECTIONTOLERANCE, out closestCursorPoint);
 
-                Entity selectedentity = m_viewPort.GetEntityUnderMouseCursor(e.Location);
+                int selectedIndex = m_viewPort.GetEntityUnderMouseCursor(e.Location);
+                Entity selectedentity = selectedIndex < 0 ? null : m_viewPort.Entities[selectedIndex];
                 // Before the second click the preview point follows the snapped vertex, or the
                 // plane point when no vertex is near.
                 if (this.ClicksCount != 2)
@@ -166,7 +167,8 @@ namespace Csrs.Modeler
                 plane = Plane.YZ;
                 if (selectedPt == null)
                     m_viewPort.ScreenToWorld(e.Location, plane, out selectedPt);
-                Entity selectedentity = m_viewPort.GetEntityUnderMouseCursor(e.Location);
+                int selectedIndex = m_viewPort.GetEntityUnderMouseCursor(e.Location);
+                Entity selectedentity = selectedIndex < 0 ? null : m_viewPort.Entities[selectedIndex];
 
                 if (!MainWindow._isdimensionTextFocused)
                 {

@@ -201,7 +201,7 @@ namespace Csrs.Modeler
                                 SelectEntities(entities, false);
                                 entities.Clear();
                                 List<int> _selStiffGroup = SelectedSegments.Select(stiffGrp => Convert.ToInt32((stiffGrp as TS).StiffGroupID)).ToList();
-                                entities = m_selGeometry.StiffenerList.Where(tmp => _selStiffGroup.Contains(tmp.Key)).Select(tmp => tmp.Value)
+                                entities = m_selGeometry.LongStiffList.Where(tmp => _selStiffGroup.Contains(tmp.Key)).Select(tmp => tmp.Value)
                                     .SelectMany(tmp => tmp, (tmp, tmp1) => tmp1).ToList<Entity>();
                                 break;
                             }
@@ -299,7 +299,7 @@ namespace Csrs.Modeler
             SelectEntities(entities, false);
             entities.Clear();
             _selStiffGroup = SelectedSegments.Select(stiffGrp => Convert.ToInt32((stiffGrp as VS).PropertyDefID)).ToList();
-            entities = m_selGeometry.StiffenerList.Values
+            entities = m_selGeometry.LongStiffList.Values
                 .SelectMany(stiff => stiff, (stiff, stiffeners) => new { stiff, stiffeners })
                 .Where(a => _selStiffGroup.Contains(a.stiffeners.PropertyID)).Select(a => a.stiffeners).ToList<Entity>();
         }

@@ -68,11 +68,11 @@ namespace Csrs.Modeler
                         // chain, not from picking order.
                         List<int> orders = new List<int>(geometries.Count);
 
-                        int connectedGeometryId = connectedGeometry.Id;
+                        int connectedGeometryId = connectedGeometry.GeometryID;
 
                         // ConnectionOrder records the ids in chain order. For example, picks 7, 3,
                         // 5 that chain as 3-5-7 give [3, 5, 7].
-                        orders.AddRange(sortedGeomtries.Select(geoms => geoms.Id));
+                        orders.AddRange(sortedGeomtries.Select(geoms => geoms.GeometryID));
 
                         foreach (var item in sortedGeomtries)
                         {
@@ -80,7 +80,7 @@ namespace Csrs.Modeler
                             // its geometry set merged. The result itself stays visible.
                             if (!item.Equals(connectedGeometry))
                             {
-                                connectedGeometryId = item.Id;
+                                connectedGeometryId = item.GeometryID;
                                 item.Visible = false;
 
                                 Section.MergeGeometrySets(m_section, connectedGeometryId);
@@ -94,9 +94,9 @@ namespace Csrs.Modeler
                         // can rebuild the same connection.
                         m_eventArgs = new CADEventArgs();
                         m_eventArgs.Add("Operation", "Connect");
-                        m_eventArgs.Add("Id", connectedGeometry.Id);
+                        m_eventArgs.Add("Id", connectedGeometry.GeometryID);
                         m_eventArgs.Add("Type", connectedGeometry.GetType());
-                        m_eventArgs.Add("ConnectedGeometry", connectedGeometry.Id);
+                        m_eventArgs.Add("ConnectedGeometry", connectedGeometry.GeometryID);
                         m_eventArgs.Add("AttachedGeometries", new List<int>());
                         m_eventArgs.Add("ReverseGeometries", reverseGeometries);
                         m_eventArgs.Add("SelectedGeometry", selGeom);

@@ -209,7 +209,7 @@ namespace Csrs.Modeler
                         // Stiffener ids are looked up in the selected section's properties, then
                         // matched to view entities by Id. Each id can yield several LongStiffener
                         // entities.
-                        stiffeners = segmentIds != null && segmentIds.Count > 0 ? m_selectedSection.StiffenerProperties.Where(k => segmentIds.Contains(k.Id)).ToList() : null;
+                        stiffeners = segmentIds != null && segmentIds.Count > 0 ? m_selectedSection.StiffenersList.Where(k => segmentIds.Contains(k.Id)).ToList() : null;
                         if (stiffeners != null && stiffeners.Count > 0)
                         {
                             stiffeners.ForEach(p => longStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.Id == p.Id)));
@@ -217,7 +217,7 @@ namespace Csrs.Modeler
 
                         if (defSegmentIds != null && defSegmentIds.Count > 0)
                         {
-                            var stiffenerProp = m_selectedSection.StiffenerProperties.Where(k => defSegmentIds.Contains(k.Id)).ToList();
+                            var stiffenerProp = m_selectedSection.StiffenersList.Where(k => defSegmentIds.Contains(k.Id)).ToList();
                             if (stiffenerProp != null && stiffenerProp.Count > 0)
                             {
                                 stiffenerProp.ForEach(p => defStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.Id == p.Id)));
@@ -413,7 +413,7 @@ namespace Csrs.Modeler
                 defEntityForHighlight.Where(p => p is LongStrake || p is LongStiffener).ToList().ForEach(entity =>
                 {
                     if (entity is LongStrake)
-                        idList.Add(((LongStrake)entity).Id);
+                        idList.Add(((LongStrake)entity).StrakeId);
                     else if (entity is LongStiffener)
                         idList.Add(((LongStiffener)entity).Id);
                 });
@@ -425,7 +425,7 @@ namespace Csrs.Modeler
             {
                 if (item is LongStrake)
                 {
-                    int id = ((LongStrake)item).Id;
+                    int id = ((LongStrake)item).StrakeId;
                     if (idList.Contains(id))
                     {
                         UpdateEntityLayerForAssessment(bSelect, item, true);

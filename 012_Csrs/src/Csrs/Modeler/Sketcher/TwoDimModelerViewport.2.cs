@@ -273,7 +273,7 @@ namespace Csrs.Modeler.Sketcher
                 {
                     // Each matching key can hold several stiffeners, and all of them are flattened
                     // into one list for deletion.
-                    List<LongStiffener> deletestiffs = m_section.m_geomList[m_selectedGeomID].StiffenerList.Where(item => modifiedEdges.Contains(item.Key)).SelectMany(item => item.Value, (pair, p) => p).ToList();
+                    List<LongStiffener> deletestiffs = m_section.m_geomList[m_selectedGeomID].LongStiffList.Where(item => modifiedEdges.Contains(item.Key)).SelectMany(item => item.Value, (pair, p) => p).ToList();
                     m_pickAnalyser.DeleteGeomSegment(null, null,null, deletestiffs, null);
                 }
             }

@@ -168,7 +168,7 @@ namespace Csrs.Modeler.Sketcher
             EnumFlangeDirection flangeOrientation, EnumWebDirection webOrientation,
             List<double[]> stiffenerPosition, List<int> stiffIDList,SectionModel pSectionModel)
         {
-            m_section.CreateStiffener(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
+            m_section.AddStiffeners(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
                 webOrientation, stiffenerPosition, stiffIDList, pSectionModel);
 
             ((ISketcher)this).RegenerateModel(false);
@@ -209,7 +209,7 @@ namespace Csrs.Modeler.Sketcher
 
                 if (pnode != null && m_section.m_nodeList != null && m_section.m_nodeList.Count > 0)
                 {
-                    Point3D pcenter = pnode.Point;
+                    Point3D pcenter = pnode.Position;
                     // Checks whether the node point lies on the geometry; the two flags are passed
                     // to the geometry's Contains as they stand.
                     geomNodeInterSection = m_section.m_geomList[geomid].Contains(pcenter, true, false);
@@ -300,7 +300,7 @@ namespace Csrs.Modeler.Sketcher
             // and does not regenerate the model.
             int stiffId = _stiffid;
             Point3D pStiffPoint = m_section.m_geomList[_geomid].UpdateStiffenerProfile(_grpid, stiffId, _profModel);
-            StiffenerProperty pStiffProp = SelectedSection.StiffenerProperties.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
+            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
 
             if (pStiffProp != null)
             {

@@ -396,7 +396,7 @@ namespace Csrs.Modeler.Geometry
             n.Radius.Value = node.Radius.Value;
             n.Description.Value = node.Description.Value;
             n.Material.Value = node.Material.Value;
-            n.Id = node.Id;
+            n.NodeID.Value = node.NodeID.Value;
             n.Remark.Value = node.Remark.Value;
             n.NodeType.Value = node.NodeType.Value;
 
@@ -405,19 +405,19 @@ namespace Csrs.Modeler.Geometry
             switch (opType)
             {
                 case NodeChangeOperationType.NodeType:
-                    n.NodeType.Value = node.NodeType.OriginalValue;
+                    n.NodeType.Value = node.NodeType.PrevValue;
                     break;
                 case NodeChangeOperationType.Y:
-                    n.Y.Value = node.Y.OriginalValue;
+                    n.Y.Value = node.Y.PrevValue;
                     break;
                 case NodeChangeOperationType.Z:
-                    n.Z.Value = node.Z.OriginalValue;
+                    n.Z.Value = node.Z.PrevValue;
                     break;
                 case NodeChangeOperationType.ConnectionType:
-                    n.ConnectionType.Value = node.ConnectionType.OriginalValue;
+                    n.ConnectionType.Value = node.ConnectionType.PrevValue;
                     break;
                 case NodeChangeOperationType.Radius:
-                    n.Radius.Value = node.Radius.OriginalValue;
+                    n.Radius.Value = node.Radius.PrevValue;
                     break;
                 case NodeChangeOperationType.Selection:
                     break;

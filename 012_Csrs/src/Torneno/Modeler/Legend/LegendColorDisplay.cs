@@ -50,7 +50,7 @@ namespace Csrs.Modeler.Legend
                                 join tmpColor in ColorScema on Convert.ToString(d.Value) equals Convert.ToString(tmpColor.Key)
                                 select new { key = p.Key, key1 = d.Key, value = tmpColor.Value }).ToList();
 
-                var listEPPs = m_sectionGeometry.m_eppList.Values.ToList();
+                var listEPPs = m_sectionGeometry.EPPList.Values.ToList();
 
                 tempList.ForEach(p =>
                 {
@@ -60,7 +60,7 @@ namespace Csrs.Modeler.Legend
                     {
                         // SingleOrDefault throws if two end points carry the same EntityData
                         // number. Entities whose EntityData is not an integer make Convert.ToInt32
-                        // throw a FormatException, and only TornenoException is caught here.
+                        // throw a FormatException, and only CsrsException is caught here.
                         var Selectediem = listEPPs.SingleOrDefault(p1 => Convert.ToInt32(p1.EntityData) == p.key1);
                         if (Selectediem != null)
                         {
@@ -73,9 +73,9 @@ namespace Csrs.Modeler.Legend
 
                 });
             }
-            catch (TornenoException Csrsex)
+            catch (CsrsException Csrsex)
             {
-                MessageBoxEx.Show(Csrsex.Message,EnumCategory.Fatal, EnumPriority.High);
+                CsrsMessageBox.Show(Csrsex);
             }
         }
 
@@ -85,7 +85,7 @@ namespace Csrs.Modeler.Legend
         /// </summary>
         public void SetDefaultColorForEpps(colorMethodType byLayerOrEntity, System.Drawing.Color entityColor, int lineweight = 1)
         {
-            m_sectionGeometry.m_eppList.Values.ToList().ForEach(p =>
+            m_sectionGeometry.EPPList.Values.ToList().ForEach(p =>
                 {
                     p.Color = entityColor;
                     p.ColorMethod = byLayerOrEntity;
@@ -117,10 +117,10 @@ namespace Csrs.Modeler.Legend
                     displayValue = Convert.ToDouble(String.Format("{0:0.000}", Convert.ToDouble(val)));
                 }
             }
-            catch (TornenoException ex)
+            catch (CsrsException ex)
             {
                 displayValue = 0;
-                MessageBoxEx.Show(ex.Message, EnumCategory.Fatal, EnumPriority.High);
+                CsrsMessageBox.Show(ex);
             }
             return displayValue;
         }
@@ -141,10 +141,10 @@ namespace Csrs.Modeler.Legend
 
                 // Flattens every strake group into one list. SingleOrDefault below therefore
                 // throws if two strakes in different groups share an id.
-                var listLongStrakes = m_sectionGeometry.m_longStrakes.SelectMany(tmp => tmp.Value, (tmp, tmpStrake) => tmpStrake).ToList();
+                var listLongStrakes = m_sectionGeometry.LongStrakeList.SelectMany(tmp => tmp.Value, (tmp, tmpStrake) => tmpStrake).ToList();
 
                 var geomList = m_sectionGeometry.m_geomList.Select(tmpGeomList => tmpGeomList.Value);
-                var listLongStiffners = geomList.SelectMany(tmpGeom => tmpGeom.m_longStiffener).SelectMany(
+                var listLongStiffners = geomList.SelectMany(tmpGeom => tmpGeom.LongStiffList).SelectMany(
                      tmpStiffList => tmpStiffList.Value, (tmpGeom, tmpStiff) => tmpStiff).ToList();
 
                 tempList.ForEach(p =>
@@ -167,7 +167,7 @@ namespace Csrs.Modeler.Legend
                     {
                         // SingleOrDefault throws if two stiffeners share a StiffenerProgram
                         // number.
-                        var Selectediem = listLongStiffners.SingleOrDefault(p1 => Convert.ToInt32(p1.StiffenerProgram) == p.key1);
+                        var Selectediem = listLongStiffners.SingleOrDefault(p1 => p1.ID == p.key1);
                         if (Selectediem != null)
                         {
                             Selectediem.Color = p.value;
@@ -187,10 +187,10 @@ namespace Csrs.Modeler.Legend
                                 join tmpColor in ColorScema on Convert.ToString(d.Value) equals Convert.ToString(tmpColor.Key)
                                 select new { key = p.Key, key1 = d.Key, value = tmpColor.Value }).ToList();
 
-                var listLongStrakes = m_sectionGeometry.m_longStrakes.SelectMany(tmp => tmp.Value, (tmp, tmpStrake) => tmpStrake).ToList();
+                var listLongStrakes = m_sectionGeometry.LongStrakeList.SelectMany(tmp => tmp.Value, (tmp, tmpStrake) => tmpStrake).ToList();
 
                 var geomList = m_sectionGeometry.m_geomList.Select(tmpGeomList => tmpGeomList.Value);
-                var listLongStiffners = geomList.SelectMany(tmpGeom => tmpGeom.m_longStiffener).SelectMany(
+                var listLongStiffners = geomList.SelectMany(tmpGeom => tmpGeom.LongStiffList).SelectMany(
                      tmpStiffList => tmpStiffList.Value, (tmpGeom, tmpStiff) => tmpStiff).ToList();
 
                 tempList.ForEach(p =>
@@ -209,7 +209,7 @@ namespace Csrs.Modeler.Legend
                     }
                     if (p.key == EnumInputValidationType.Threshold)
                     {
-                        var Selectediem = listLongStiffners.SingleOrDefault(p1 => Convert.ToInt32(p1.StiffenerProgram) == p.key1);
+                        var Selectediem = listLongStiffners.SingleOrDefault(p1 => p1.ID == p.key1);
                         if (Selectediem != null)
                         {
                             Selectediem.Color = p.value;
@@ -235,8 +235,8 @@ namespace Csrs.Modeler.Legend
         {
             string name = StrakeTypes.LCBOutput.ToString();
 
-            List<Csrs.DataModel.Entities.StrakeModel> testStrakes = m_sectionGeometry.physicalModel.Strakes.Where(p => p.StrakeType == StrakeTypes.LCBOutput).ToList();
-            List<System.Drawing.Color> colorList = MiscellaneousColor.getListColor();
+            List<Csrs.DataModel.Entities.StrakeModel> testStrakes = m_sectionGeometry.SectionDataModel.StrakeList.Where(p => p.MemberType.Value == StrakeTypes.LCBOutput).ToList();
+            List<System.Drawing.Color> colorList = ColorProvider.GetColors();
             // Switches the viewport to hidden-line display with single-colour lines, so the filled
             // panels read as solid colours.
             m_sectionGeometry.m_viewPort.DisplayMode = devDept.Eyeshot.displayType.HiddenLines;
@@ -245,7 +245,7 @@ namespace Csrs.Modeler.Legend
             m_sectionGeometry.m_viewPort.HiddenLines.SilhouettesDrawingMode = silhouettesDrawingType.LastFrame;
             foreach (Csrs.DataModel.Entities.StrakeModel strk in testStrakes)
             {
-                foreach (Csrs.DataModel.Entities.StrakeMemberTypeModel tmpStrakeMemberType in strk.StrakeMemberType)
+                foreach (Csrs.DataModel.Entities.StrakeMemberTypeModel tmpStrakeMemberType in strk.LongCorrBulkHeadModel)
                 {
                     // These are fixed offsets along the Y axis. The flange fills the gap between
                     // length and webWidth, so webWidth must stay greater than length.
@@ -256,7 +256,7 @@ namespace Csrs.Modeler.Legend
                     // The legend key is the string form of SBAP. It matches existing keys only if
                     // they were also stored as strings, because object keys compare by type and
                     // value.
-                    object webValue = Convert.ToString(tmpStrakeMemberType.SBAP);
+                    object webValue = Convert.ToString(tmpStrakeMemberType.WebThickness.Value);
                     // The next palette colour is chosen by the current legend size. ElementAt
                     // throws once the legend has as many entries as the palette has colours.
                     int IndexColor = ColorScema.Count;
@@ -273,18 +273,18 @@ namespace Csrs.Modeler.Legend
                     }
 
                     Quad lcbWeb = new Quad(
-                        new Point3D(0, strk.CLPosition, strk.Height),
-                        new Point3D(0, strk.CLPosition + length, strk.Height),
-                        new Point3D(0, strk.Distance + length, strk.CheckPoint1),
-                        new Point3D(0, strk.Distance, strk.CheckPoint1));
+                        new Point3D(0, strk.StartY.Value, strk.StartZ.Value),
+                        new Point3D(0, strk.StartY.Value + length, strk.StartZ.Value),
+                        new Point3D(0, strk.EndY.Value + length, strk.EndZ.Value),
+                        new Point3D(0, strk.EndY.Value, strk.EndZ.Value));
 
-                    (lcbWeb as Entity).EntityData = name + "web" + strk.StrakeId.ToString() + tmpStrakeMemberType.StrakeMemberId.ToString();
+                    (lcbWeb as Entity).EntityData = name + "web" + strk.StrakeID.ToString() + tmpStrakeMemberType.ID.Value.ToString();
                     (lcbWeb as Entity).Color = lcbColorweb;
                     (lcbWeb as Entity).ColorMethod = colorMethodType.byEntity;
                     m_sectionGeometry.m_viewPort.Entities.Add(lcbWeb);
                     (lcbWeb as Entity).Selectable = false;
 
-                    object flangePValue = Convert.ToString(tmpStrakeMemberType.SBFP);
+                    object flangePValue = Convert.ToString(tmpStrakeMemberType.FlgPThickness.Value);
                     // The index is re-read here because the web value may have just grown the
                     // legend.
                     IndexColor = ColorScema.Count;
@@ -300,13 +300,13 @@ namespace Csrs.Modeler.Legend
                         ColorScema.Add(flangePValue, lcbColorFlange);
                     }
                     Quad lcbflangeP = new Quad(
-                        new Point3D(0, strk.CLPosition + length, strk.Height),
-                        new Point3D(0, strk.CLPosition + webWidth, strk.Height),
-                        new Point3D(0, strk.Distance + webWidth, strk.CheckPoint1),
-                        new Point3D(0, strk.Distance + length, strk.CheckPoint1));
+                        new Point3D(0, strk.StartY.Value + length, strk.StartZ.Value),
+                        new Point3D(0, strk.StartY.Value + webWidth, strk.StartZ.Value),
+                        new Point3D(0, strk.EndY.Value + webWidth, strk.EndZ.Value),
+                        new Point3D(0, strk.EndY.Value + length, strk.EndZ.Value));
 
 
-                    (lcbflangeP as Entity).EntityData = name + "flangeP" + strk.StrakeId.ToString() + tmpStrakeMemberType.StrakeMemberId.ToString();
+                    (lcbflangeP as Entity).EntityData = name + "flangeP" + strk.StrakeID.ToString() + tmpStrakeMemberType.ID.Value.ToString();
                     (lcbflangeP as Entity).Color = lcbColorFlange;
                     (lcbflangeP as Entity).ColorMethod = colorMethodType.byEntity;
                     m_sectionGeometry.m_viewPort.Entities.Add(lcbflangeP);
@@ -324,8 +324,8 @@ namespace Csrs.Modeler.Legend
         /// </summary>
         public void SetDefaultColorForEntity(colorMethodType byLayerOrEntity, System.Drawing.Color entityColor, bool strake, bool stiffner, int lineweight = 1)
         {
-            var listLongStrakes = m_sectionGeometry.m_longStrakes.SelectMany(tmp => tmp.Value, (tmp, tmpStrake) => tmpStrake).ToList();
-            var listLongStiffners = m_sectionGeometry.m_geomList.Select(tmpGeomList => tmpGeomList.Value).SelectMany(tmpGeom => tmpGeom.m_longStiffener).SelectMany(
+            var listLongStrakes = m_sectionGeometry.LongStrakeList.SelectMany(tmp => tmp.Value, (tmp, tmpStrake) => tmpStrake).ToList();
+            var listLongStiffners = m_sectionGeometry.m_geomList.Select(tmpGeomList => tmpGeomList.Value).SelectMany(tmpGeom => tmpGeom.LongStiffList).SelectMany(
                      tmpStiffList => tmpStiffList.Value, (tmpGeom, tmpStiff) => tmpStiff).ToList();
             if (strake)
             {

@@ -79,19 +79,19 @@ namespace Csrs.Modeler.Report
                 EPPModel epp = null;
                 // EPPs[i - 1] is read for i from 1 to Count - 1, so the last entry never gets a
                 // label. A list with zero or one entry draws nothing.
-                for (int i = 1; i < _modellingSectionMode.EPPs.Count; i++)
+                for (int i = 1; i < _modellingSectionMode.EppList.Count; i++)
                 {
-                    epp = _modellingSectionMode.EPPs[i - 1];
-                    string _EppId = Convert.ToInt32(epp.Id).ToString();
+                    epp = _modellingSectionMode.EppList[i - 1];
+                    string _EppId = Convert.ToInt32(epp.EPPId.Value).ToString();
                     // These two points are reused on every pass, and only Y and Z are overwritten,
                     // so X stays 0.
-                    _EppstartPoint.Y = epp.StartPoint.Y;
-                    _EppstartPoint.Z = epp.StartPoint.Z;
-                    _EppendPoint.Y = epp.EndPoint.Y;
-                    _EppendPoint.Z = epp.EndPoint.Z;
+                    _EppstartPoint.Y = epp.StartY.Value;
+                    _EppstartPoint.Z = epp.StartZ.Value;
+                    _EppendPoint.Y = epp.EndY.Value;
+                    _EppendPoint.Z = epp.EndZ.Value;
                     // The midpoint is cloned because EppLabel moves the point it is given. Each
                     // pass therefore gets its own point.
-                    Point3D _textPointEpp = (new Line(new Point3D(0, epp.StartPoint.Y, epp.StartPoint.Z), new Point3D(0, epp.EndPoint.Y, epp.EndPoint.Z)).MidPoint as Point3D).Clone() as Point3D;
+                    Point3D _textPointEpp = (new Line(new Point3D(0, epp.StartY.Value, epp.StartZ.Value), new Point3D(0, epp.EndY.Value, epp.EndZ.Value)).MidPoint as Point3D).Clone() as Point3D;
                     EppLabel(_EppstartPoint, _EppendPoint, _textPointEpp, _EppId, "", _EppLayer);
                 }
             }
@@ -250,8 +250,8 @@ namespace Csrs.Modeler.Report
                 Point3D _textPoint17 = new Point3D();
                 // SequenceNo keys the stiffener lookup and TankGiId selects the geometry group. A
                 // missing key in m_geomList throws, and the catch below swallows it.
-                int id = Convert.ToInt32(strake.SequenceNo);
-                int section = Convert.ToInt32(strake.TankGiId);
+                int id = strake.StrakeID.Value;
+                int section = strake.GeometryID.Value;
                 // Flip Points
                 if (Math.Round(_strakestartPt.Y) < Math.Round(_strakeendPt.Y))
                 {
@@ -263,10 +263,10 @@ namespace Csrs.Modeler.Report
                 pln.Rotate(Math.Atan2(_strakestartPt.Z - _strakeendPt.Z, _strakestartPt.Y - _strakeendPt.Y), Vector3D.AxisX, Point3D.Origin);
                 //Vector Perpendicular to the Straight Line
                 Vector3D perpendicular = Vector3D.Cross(new Vector3D(1, 0, 0), new Vector3D(_strakestartPt, _strakeendPt));
-                if (m_section?._stiffenerIds != null && m_section._stiffenerIds.ContainsKey(id))
+                if (m_section?.SectionDataModel?.StiffenerIDListForStrakeID != null && m_section.SectionDataModel.StiffenerIDListForStrakeID.ContainsKey(id))
                 {
-                    List<int>_stiffids = m_section._stiffenerIds[id].ToList();
-                    List<LongStiffener> stfrs = m_section.m_geomList[ section].Values.SelectMany(x => x).ToList().FindAll(p => _stiffids.Contains(p.MembId));
+                    List<int>_stiffids = m_section.SectionDataModel.StiffenerIDListForStrakeID[id].ToList();
+                    List<LongStiffener> stfrs = m_section.m_geomList[ section].LongStiffList.Values.SelectMany(x => x).ToList().FindAll(p => _stiffids.Contains(p.ID));
                     if (stfrs.Count>0)
                     {
                         // Only the first curve of the first matching stiffener sets the side. If
@@ -392,15 +392,15 @@ namespace Csrs.Modeler.Report
             Point3D _strakepoint2 = new Point3D();
             try
             {
-                foreach (StrakeModel strake in _modellingSectionMode.Strakes)
+                foreach (StrakeModel strake in _modellingSectionMode.StrakeList)
                 {
                     // The two points are reused for every strake. Only Y and Z are set, so X stays
                     // 0.
-                    _strakepoint1.Y = strake.StartPoint.Y;
-                    _strakepoint1.Z = strake.StartPoint.Z;
-                    _strakepoint2.Y = strake.EndPoint.Y;
-                    _strakepoint2.Z = strake.EndPoint.Z;
-                    _TankId = ((double)(Math.Round(strake.TankUnitId))).ToString();
+                    _strakepoint1.Y = strake.StartY.Value;
+                    _strakepoint1.Z = strake.StartZ.Value;
+                    _strakepoint2.Y = strake.EndY.Value;
+                    _strakepoint2.Z = strake.EndZ.Value;
+                    _TankId = strake.StrakeID.Value.ToString();
 
                     // These strings are not reset per strake, so a null Material or Thickness, or
                     // a missing StrakeLength, keeps the previous strake's text.
@@ -412,18 +412,18 @@ namespace Csrs.Modeler.Report
                     {
                         _thickness = strake.Thickness.ToString();
                     }
-                    if (strake.StrakeLength.HasValue)
+                    if (strake.StrakeWidth.HasValue)
                     {
-                        _strakeLength = strake.StrakeLength.ToString();
+                        _strakeLength = strake.StrakeWidth.Value.ToString();
                     }
                     if (displayMode == DisplayModeType.AssementStrakeMode)
                     {
                         // A strake found in both lists is drawn twice.
-                        if (defStrakes.Contains(Convert.ToInt32(strake.SequenceNo)))
+                        if (defStrakes.Contains(strake.StrakeID.Value))
                         {
                             DrawtextForStakeReport(strake, _strakepoint1, _strakepoint2, "", _material, 150, true);
                         }
-                        if (ErrorStrakes.Contains(Convert.ToInt32(strake.SequenceNo)))
+                        if (ErrorStrakes.Contains(strake.StrakeID.Value))
                         {
                             DrawtextForStakeReport(strake, _strakepoint1, _strakepoint2, "", _material, 150, true);
                         }
