@@ -168,5 +168,47 @@ namespace Csrs.Tests.Modeler
             Assert.Contains(spaces, s => s.AssocaiatedStrakeList.OrderBy(i => i).SequenceEqual(new[] { 2, 3, 4, 7 }));
             Assert.All(spaces.Where(s => !s.AssocaiatedStrakeList.Contains(7)), s => Assert.Equal(6, s.AssocaiatedStrakeList.Count));
         }
+
+        [Fact]
+        public void SpaceCreation_PlacesEachStiffenerInTheCompartmentItsWebRunsInto()
+        {
+            PlaceCursors();
+            var section = TwoCells();
+            // On the middle wall (strake 7, drawn upwards) the web points to starboard, into the
+            // right cell; on the bottom of the left cell (strake 1) it points down, out of the box.
+            section.StiffenersList = new List<StiffenerProperty> { Stiffener(13, 7, 5000, 2000), Stiffener(11, 1, 2500, 0) };
+            section.StiffenerIDListForStrakeID = new Dictionary<int, List<int>> { { 7, new List<int> { 13 } }, { 1, new List<int> { 11 } } };
+            section.CompartmentList = new List<CompartmentModel> { Compartment(2), Compartment(3) };
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+            var geometry = SectionGeometry.CurrentLayout;
+            geometry.AllocateSectionTopologyLayers(section);
+
+            Assert.True(geometry.CreateSpace(out List<int> spaces, section));
+
+            // Spaces 2 and 3 are the left and right cells (1 is the outline round both).
+            Assert.Equal(new[] { 1, 2, 3 }, spaces);
+            Assert.Contains(13, section.StiffenerListForSpaceID[3]);
+            Assert.DoesNotContain(13, section.StiffenerListForSpaceID[2]);
+            Assert.DoesNotContain(section.StiffenerListForSpaceID.Values, list => list.Contains(11));
+        }
+
+        private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)
+        {
+            var stiffener = new StiffenerProperty();
+            stiffener.ID = new Csrs.Common.Base.DataAttribute<int>(id);
+            stiffener.StiffenerID.Value = id;
+            stiffener.GeometryID.Value = geometry;
+            stiffener.StiffGroupID.Value = 1;
+            stiffener.StiffenerY.Value = y; stiffener.StiffenerZ.Value = z;
+            return stiffener;
+        }
+
+        private static CompartmentModel Compartment(int id)
+        {
+            var compartment = new CompartmentModel();
+            compartment.CompartmentId.Value = id;
+            return compartment;
+        }
     }
 }

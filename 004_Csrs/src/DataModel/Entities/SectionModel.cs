@@ -1423,7 +1423,7 @@ namespace Csrs.DataModel.Entities
         private bool m_isSectionHull;
         public bool IsSectionHull() => m_isSectionHull;
         public void IsSectionHull(bool isHull) => m_isSectionHull = isHull;
-        public bool HasSpaces => StrakeIDListForSpaceID != null && StrakeIDListForSpaceID.Count > 0;
+        public bool HasSpaces => CompartmentList != null && CompartmentList.Count > 0;
         public List<int> StrakeIntersections { get; } = new List<int>();
     }
 }

@@ -4,6 +4,9 @@ using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using devDept.Geometry;
 
+// The tests drive the section geometry (the sketcher's core, which runs without WPF) directly.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Csrs.Tests")]
+
 namespace Csrs.Modeler
 {
     /// <summary>Members of the section its pieces and entities use that no piece holds (written from those callers).</summary>
