@@ -193,6 +193,45 @@ namespace Csrs.Tests.Modeler
             Assert.DoesNotContain(section.StiffenerListForSpaceID.Values, list => list.Contains(11));
         }
 
+        [Fact]
+        public void CrossSectionSketcher_AddsMovesAndDeletesAStiffenerAndAStrake()
+        {
+            PlaceCursors();
+            var section = LSection();
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+            var sketch = SectionGeometry.CurrentLayout;
+            var plate = sketch.m_geomList[1];
+
+            // A stiffener of a new group on the bottom, then the same stiffener moved along it.
+            sketch.AddStiffeners(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 2000.0, 0 } }, new List<int> { 21 }, section);
+            LongStiffener added = Assert.Single(plate.LongStiffList[5]);
+            Assert.Equal(2000, added.RootPoint.Y, 6);
+            Assert.Contains(added, sketch.m_viewPort.Entities);
+            sketch.AddStiffeners(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 3000.0, 0 } }, new List<int> { 21 }, section);
+            Assert.Same(added, Assert.Single(plate.LongStiffList[5]));
+            Assert.Equal(3000, added.RootPoint.Y, 6);
+            sketch.RemoveStiffenerGroup(1, 5);
+            Assert.False(plate.LongStiffList.ContainsKey(5));
+            Assert.DoesNotContain(added, sketch.m_viewPort.Entities);
+
+            // A strake over part of the bottom, redrawn over another part, then taken off.
+            plate.GetStrakePortion(new devDept.Geometry.Point3D(0, 0, 0), new devDept.Geometry.Point3D(0, 2000, 0), out devDept.Geometry.ICurve first);
+            sketch.AddLongStrake(1, 9, first, EnumInputMethod.Girth, StrakeTypes.Bottom);
+            LongStrake strake = Assert.Single(sketch.LongStrakeList[1], p => p.StrakeId == 9);
+            Assert.Equal(2000, strake.EndPoint.Y, 6);
+            plate.GetStrakePortion(new devDept.Geometry.Point3D(0, 1000, 0), new devDept.Geometry.Point3D(0, 4000, 0), out devDept.Geometry.ICurve second);
+            sketch.AddLongStrake(1, 9, second, EnumInputMethod.Girth, StrakeTypes.Bottom);
+            strake = Assert.Single(sketch.LongStrakeList[1], p => p.StrakeId == 9);
+            Assert.Equal(1000, strake.StartPoint.Y, 6);
+            Assert.Equal(4000, strake.EndPoint.Y, 6);
+            sketch.RemoveExistingStrakeByStrakeId(1, 9);
+            Assert.DoesNotContain(sketch.LongStrakeList[1], p => p.StrakeId == 9);
+            Assert.DoesNotContain(strake, sketch.m_viewPort.Entities);
+        }
+
         private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)
         {
             var stiffener = new StiffenerProperty();

@@ -95,6 +95,11 @@ namespace Csrs.Modeler
                             angle);
                         if (stiffener != null)
                         {
+                            // The new stiffener joins its group on the geometry, where a later
+                            // call finds it to move it and a group removal finds it to delete it.
+                            if (!this.m_geomList[geomId].LongStiffList.ContainsKey(stiffGrpId))
+                                this.m_geomList[geomId].LongStiffList.Add(stiffGrpId, new List<LongStiffener>());
+                            this.m_geomList[geomId].LongStiffList[stiffGrpId].Add(stiffener);
                             // The entity goes into the "Stiffener" layer. If that layer does not
                             // exist, IndexOf gives -1.
                             this.m_viewPort.Entities.Add(stiffener, this.m_viewPort.Layers.IndexOf("Stiffener"));
