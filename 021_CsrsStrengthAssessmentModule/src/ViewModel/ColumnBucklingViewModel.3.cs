@@ -14,7 +14,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static Csrs.Stage2.Common.WpfGridDataHelper;
+using ColumnDefinition = Csrs.DataModel.Entities.ColumnDefinition;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

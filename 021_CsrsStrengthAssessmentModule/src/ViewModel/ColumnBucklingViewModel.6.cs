@@ -18,6 +18,7 @@ using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using TORNENO.RuleEngineWrapper.DAC;
+using ColumnDefinition = Csrs.DataModel.Entities.ColumnDefinition;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -17,7 +17,6 @@ using Csrs.Common.HelperUtil;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
-using static Csrs.Common.CommonEntities.Constants;
 using Csrs.DataModelEntities.Model;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

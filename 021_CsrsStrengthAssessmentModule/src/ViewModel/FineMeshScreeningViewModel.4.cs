@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Csrs.Common.Logging;
 using System.Windows.Controls;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

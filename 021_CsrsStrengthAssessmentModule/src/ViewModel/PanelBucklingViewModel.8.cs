@@ -14,7 +14,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using static Csrs.Stage2.Common.CsrsReport;
-using Attribute = Csrs.DataModel.Entities.Attribute;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.Logging;
 using Csrs.DataModelEntities;
 using Infragistics.Documents.Excel;
 using System;

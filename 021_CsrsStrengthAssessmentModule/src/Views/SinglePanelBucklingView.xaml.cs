@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Constants;
 using Csrs.Common.Helpers;
-using Csrs.Common.Logging;
 using Csrs.Common.Services;
 using Csrs.DataModelEntities;
 using Infragistics.Controls.Grids;
@@ -12,7 +11,6 @@ using Infragistics.Windows.Helpers;
 using Infragistics.Windows.Licensing;
 using Infragistics.Windows.Tools;
 using Microsoft.Practices.Unity;
-using RuleEngine;
 using System;
 using System.Windows;
 using static Csrs.Common.Constants.DBConstants;

@@ -9,5 +9,10 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PanelBucklingDataItem : BaseItem
     {
+        /// <summary>First frame of the evaluation range; null until set.</summary>
+        public int? StartFrame { get; set; }
+
+        /// <summary>Last frame of the evaluation range; null until set.</summary>
+        public int? EndFrame { get; set; }
     }
 }

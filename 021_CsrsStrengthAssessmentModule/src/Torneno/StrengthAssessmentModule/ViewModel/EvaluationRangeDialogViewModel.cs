@@ -1,5 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;

@@ -1,7 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using System;
-using DisplayRange = Torneno.Common.CommonEntities.Enumeration.DisplayRange;
+using DisplayRange = Csrs.Common.CommonEntities.Enumeration.DisplayRange;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

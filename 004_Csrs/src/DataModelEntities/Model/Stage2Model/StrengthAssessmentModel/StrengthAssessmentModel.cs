@@ -5,6 +5,8 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using System.Xml.Serialization;
+using System.Collections.Generic;
+using System.Linq;
 
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel
@@ -20,6 +22,21 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel
         public StrengthAssessmentModel()
         {
         }
+
+        /// <summary>
+        /// The StrengthAssessmentModel of the open project's Root.
+        /// </summary>
+        public static StrengthAssessmentModel Instance => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").StrengthAssessmentModel;
+
+        /// <summary>
+        /// The panel buckling item whose evaluation range (start and end frame) the range dialog edits.
+        /// </summary>
+        public PanelBucklingDataItem PanelBucklingItem { get; set; } = new PanelBucklingDataItem();
+
+        /// <summary>
+        /// The frame numbers of the project's frame table, offered as evaluation range ends.
+        /// </summary>
+        public List<int> FramesDataCollection => FrameTableModel.Instance.FLCollection.Select(f => f.FrameNumber.Value).ToList();
 
 
 
