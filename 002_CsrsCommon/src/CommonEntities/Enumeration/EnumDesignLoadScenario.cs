@@ -178,6 +178,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         FullLoad,
         [Localize("None")]
-        HX_R2
+        HX_R2,
+        // Members the 022 radio-button converter maps.
+        [Localize("None")]
+        Seagoing,
+        [Localize("None")]
+        HAT,
+        [Localize("None")]
+        FAS,
+        [Localize("None")]
+        FAH
     }
 }
