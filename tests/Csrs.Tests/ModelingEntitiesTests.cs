@@ -174,5 +174,80 @@ namespace Csrs.Tests
             Assert.Null(ValidationManager.GetError(tabKey));
             Assert.True(settings.IsMinXChecked && settings.IsMaxZChecked && !settings.IsNodalDisplacementsMapped);
         }
+
+        [Fact]
+        public void FEImportInfo_FramesWithinTheFrameTable_AndAxesInAValidConvention()
+        {
+            var root = RegisterRoot();
+            root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            foreach (int frame in new[] { 10, 100, 200 })
+            {
+                var location = new FrameLocation();
+                location.FrameNumber.Value = frame;
+                root.FrameTableModel.FLCollection.Add(location);
+            }
+            var import = new FEModel_ImportInfoModel();
+
+            import.StartFrame.Value = 5;
+            import.EndFrame.Value = 150;
+            Assert.False(import.ValidateData("StartFrame", null));
+            Assert.Equal("GIM0006", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            // The start frame's error is kept under the start frame until its check passes.
+            import.StartFrame.Value = 160;
+            Assert.False(import.ValidateData("StartFrame", null));
+            Assert.Equal("GIM0008", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            import.StartFrame.Value = 20;
+            Assert.True(import.ValidateData("StartFrame", null));
+            Assert.Empty(import.GetValidationErrors());
+
+            // X, Y and Z all along X is no orientation; the CSR convention needs no check.
+            import.IsCSRConvention.Value = false;
+            import.XAxis.Value = AxisOrientation.X;
+            import.YAxis.Value = AxisOrientation.X;
+            import.ZAxis.Value = AxisOrientation.X;
+            Assert.False(import.ValidateData("YAxis", null));
+            Assert.Equal("GIM0009", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            import.YAxis.Value = AxisOrientation.Y;
+            import.ZAxis.Value = AxisOrientation.Z;
+            Assert.True(import.ValidateData("ZAxis", null));
+            Assert.Empty(import.GetValidationErrors());
+
+            import.FilePath.Value = "";
+            Assert.False(import.ValidateData("FilePath", null));
+            Assert.Equal("Please select a Model file", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            Assert.False(import.FilePath.IsValid);
+        }
+
+        [Fact]
+        public void ElementAttributes_AskForUndetectedTanksThenForTheCorrosion()
+        {
+            var root = RegisterRoot();
+            ValidationManager.ClearError();
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.ModelId.Value = 7;
+            feModel.ModelName.Value = "Hold";
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            var tank = new TankDefinition { ProjectID = 7, IsTankActive = true, TankName = "WBT1", CompartmentTankType = CompartmentTankType.Ballast };
+            root.TankDetectionModel.TankDefinitions = new ObservableCollection<TankDefinition> { tank };
+            root.FEModel.FEModel_ImportModelInfoCollectionItems.Add(new FEModel_ImportInfoModel { ModelId = 7 });
+            var model = root.ElementAttributesModel;
+            var attributes = new ElementAttributesDataModel { ModelId = 7 };
+            model.ElemAttrDataModels = new ObservableCollectionExtention<ElementAttributesDataModel> { attributes };
+
+            Assert.False(model.IsValid());   // nothing changed yet
+            model.IsDirty = true;
+            Assert.False(model.IsValid());
+            Assert.Equal("Please detect WBT1, tanks before performing Frame Properties", ValidationManager.GetError("ElementAttributesModel7Hold").ErrorMessage);
+
+            tank.IsDetected = true;
+            Assert.False(model.IsValid());
+            Assert.Equal("Corrosion should be calculated before moving to the next task.", ValidationManager.GetError("7ElementAttributesModelCorrCalc").ErrorMessage);
+
+            attributes.IsCorrosionCalc = true;
+            Assert.True(model.IsValid());
+            Assert.Null(ValidationManager.GetError("7ElementAttributesModelCorrCalc"));
+            Assert.Null(ValidationManager.GetError("ElementAttributesModel7Hold"));
+        }
     }
 }

@@ -82,6 +82,15 @@ namespace Csrs.Common.Base
         public bool IsValid { get; set; } = true;
 
         /// <summary>
+        /// Marks the value invalid (IsValid false). The message is the one the entity's error
+        /// for the field carries, so the field itself keeps only the state.
+        /// </summary>
+        public void SetInvalid(string message)
+        {
+            IsValid = false;
+        }
+
+        /// <summary>
         /// The validation key of the property ("Type-Property"), which errors on it are kept under.
         /// </summary>
         public string ItemName()

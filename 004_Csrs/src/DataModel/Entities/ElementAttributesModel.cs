@@ -67,7 +67,7 @@ namespace Csrs.DataModel.Entities
                 m_ElemAttribtsDataMdls = value;
                 // Assigning a new collection registers it for dependent model validation; changing
                 // the field directly would leave the new collection unregistered.
-                ObservableCollectionHelper.RegisterObservableCollectionWithDependentModelValidation(this, value);
+                OnCollectionChanged(this, value);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Csrs.DataModel.Entities
         {
             Root csrsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Null when the root, its data or its element attribute model is not available.
-            return csrsModel?.CsrsData?.ElemAtrMdl;
+            return csrsModel?.ElementAttributesModel;
         }
 
         /// <summary>
@@ -97,22 +97,22 @@ namespace Csrs.DataModel.Entities
         {
             // The checks below run only for an edited model; an unedited model always reports
             // invalid without adding or clearing any error.
-            if (IsModelEdited(this))
+            if (IsDirty)
             {
-                FEDataModel activeModel = DataPersistenceHelper.GetActiveDataModel();
+                FEDataModel activeModel = ValidationSupportAPI.GetActivatedFEModel();
                 Root csrModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
                 // This id-plus-name string is appended to the type name to key the tank detection
                 // error, so the same key clears it at the end.
-                string assemblyQualifiedName = Convert.ToString(activeModel.Id) + (Convert.ToString(activeModel.Name));
+                string assemblyQualifiedName = Convert.ToString(activeModel.ModelId.Value) + (Convert.ToString(activeModel.ModelName.Value));
                 List<TankDefinition> TankDefinitionColl = new List<TankDefinition>();
                 // With no tank definitions the list stays empty and the detection check passes.
-                if (csrModel.CsrsData.TnkDefModel.TankDefinitionColl != null)
+                if (csrModel.TankDetectionModel.TankDefinitions != null)
                 {
                     // Only tanks of the active model that are not gas free, are selected and are
                     // not yet detected remain; each of these blocks the save.
-                    TankDefinitionColl = csrModel.CsrsData.TnkDefModel.TankDefinitionColl.Where(x => x.FEDataModel == Convert.ToString(activeModel.Id) && x.CompartmentTankType != CompartmentTankType.GasFree).ToList();
-                    TankDefinitionColl = TankDefinitionColl.Where(x => x.IsSelected).ToList();
+                    TankDefinitionColl = csrModel.TankDetectionModel.TankDefinitions.Where(x => x.ProjectID == activeModel.ModelId.Value && x.CompartmentTankType != CompartmentTankType.GasFree).ToList();
+                    TankDefinitionColl = TankDefinitionColl.Where(x => x.IsTankActive).ToList();
                     TankDefinitionColl = TankDefinitionColl.Where(x => !x.IsDetected).ToList();
                 }
 
@@ -130,7 +130,7 @@ namespace Csrs.DataModel.Entities
                     // The message lists all undetected tank names at once, so the user can detect
                     // them in one pass.
                     string resultString = "Please detect " + sbTankName.ToString() + " tanks before performing Frame Properties";
-                    CsrsValidationError csvErr = CsrsValidationHelper.CreateCsrsValidationError(
+                    CsrsValidationError csvErr = CsrsValidationError.CreateValidationError(
                         GetType().Name + assemblyQualifiedName,
                         null,
                         resultString,
@@ -142,19 +142,19 @@ namespace Csrs.DataModel.Entities
                         null,
                         this.GetType().Name,
                         null,
-                        Convert.ToString(activeModel.Id),
+                        activeModel.ModelId.Value,
                         0);
-                    CsrsValidationHelper.AddValidationError(csvErr);
+                    CsrsFrameworkHelper.AddValidationError(csvErr);
                     return false;
                 }
 
                 // Only the first import record and the first attribute record of the active model
                 // are consulted.
-                var TankDefFEModel = (from x in csrModel.CsrsData.FEImportInfoModel
-                                      where x.FEDataModel == Convert.ToString(activeModel.Id)
+                var TankDefFEModel = (from x in csrModel.FEModel.FEModel_ImportModelInfoCollectionItems
+                                      where x.ModelId == activeModel.ModelId.Value
                                       select x).FirstOrDefault();
                 var TankAttDataModel = (from x in ElemAttrDataModels
-                                        where x.FEDataModel == Convert.ToString(activeModel.Id)
+                                        where x.ModelId == activeModel.ModelId.Value
                                         select x).FirstOrDefault();
 
                 // The corrosion check applies only once the model's FE import is loaded and an
@@ -163,12 +163,12 @@ namespace Csrs.DataModel.Entities
                 if (TankDefFEModel != null && TankAttDataModel != null && TankDefFEModel.IsLoaded)
                 {
                     // Corrosion must be calculated before moving to the next task
-                    if (!TankAttDataModel.CorrosestionCalculated)
+                    if (!TankAttDataModel.IsCorrosionCalc)
                     {
                         var resultString = "Corrosion should be calculated before moving to the next task.";
                         string validationItemCategory = "Element Attributes";
-                        var csvErr = CsrsValidationHelper.CreateCsrsValidationError(
-                                                                     Convert.ToString(activeModel.Id) + "ElementAttributesModelCorrCalc",
+                        var csvErr = CsrsValidationError.CreateValidationError(
+                                                                     Convert.ToString(activeModel.ModelId.Value) + "ElementAttributesModelCorrCalc",
                                                                      string.Empty,
                                                                      resultString,
                                                                      "ElementAttributesModel",
@@ -179,22 +179,22 @@ namespace Csrs.DataModel.Entities
                                                                      string.Empty,
                                                                      validationItemCategory,
                                                                      string.Empty,
-                                                                     Convert.ToString(activeModel.Id),
+                                                                     activeModel.ModelId.Value,
                                                                      0);
-                        CsrsValidationHelper.AddValidationError(csvErr);
+                        CsrsFrameworkHelper.AddValidationError(csvErr);
                         return false;
                     }
                     else
                     {
                         // This key must match the one used when the corrosion error is raised, or
                         // a stale error would remain after calculation.
-                        CsrsValidationHelper.RemoveValidationErrors(Convert.ToString(activeModel.Id) + "ElementAttributesModelCorrCalc");
+                        ValidationManager.RemoveError(Convert.ToString(activeModel.ModelId.Value) + "ElementAttributesModelCorrCalc");
                     }
                 }
 
                 // Reaching here means all selected tanks are detected, so the tank detection error
                 // under this key is cleared.
-                CsrsValidationHelper.RemoveValidationErrors(GetType().Name + assemblyQualifiedName);
+                ValidationManager.RemoveError(GetType().Name + assemblyQualifiedName);
                 return true;
             }
             // Returning false for an unedited model lets the caller treat it as having nothing to

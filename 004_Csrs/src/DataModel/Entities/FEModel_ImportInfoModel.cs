@@ -107,7 +107,7 @@ namespace Csrs.DataModel.Entities
                 // and only while the cache configuration key is absent.
                 if (DateTime.Compare(this.m_lastUpdateTS, DateTime.Now) < 0)
                 {
-                    if (!CsrsFrameworkHelper.IsGlobalConfigurationFound(Constants.CACHE_CONFIG_KEY))
+                    if (!CsrsFrameworkHelper.DisableTSDateCheck())
                     {
                         this.m_lastUpdateTS = DateTime.Now;
                     }
@@ -224,10 +224,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private void AddValidationRules()
         {
-            // Registers the listed properties with the validator as dependencies. Length, force,
+            // Makes the listed properties re-validate together. Length, force,
             // mass, gross model and the translations are not listed.
-            Validator.RegisterDependencyProperties(
-                this,
+            AddGroupOfDependents(new string[] {
                 m_ModelFileFormat.Name,
                 m_FilePath.Name,
                 m_Is3Hold.Name,
@@ -237,7 +236,7 @@ namespace Csrs.DataModel.Entities
                 m_EndFrame.Name,
                 m_XAxis.Name,
                 m_YAxis.Name,
-                m_ZAxis.Name);
+                m_ZAxis.Name });
         }
 
         /// <summary>
@@ -251,14 +250,14 @@ namespace Csrs.DataModel.Entities
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Min and Max throw InvalidOperationException when Root has no frame locations. They
             // run for every key, including the file path and axes, not just for the frame range.
-            int minStartFrame = root.FrameLocations.Value.Select(x => x.FrameNumber.Value).Min();
-            int maxEndFrame = root.FrameLocations.Value.Select(x => x.FrameNumber.Value).Max();
+            int minStartFrame = root.FrameLocations.Select(x => x.FrameNumber.Value).Min();
+            int maxEndFrame = root.FrameLocations.Select(x => x.FrameNumber.Value).Max();
             List<string> modelFileExtnList = new List<string>() { "nas", "bdf", "dat" };
             // Errors are stored per field, project id and project name. For example, key
             // "StartFrame" in project 12 named "Hull" gives "StartFrame12Hull". Every
             // RemoveByTriggeringField call must build the key the same way, or stale errors are
             // never removed.
-            string triggeringFieldKey = key + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value;
+            string triggeringFieldKey = key + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName;
             if (string.Compare(key, this.m_FilePath.Name) == 0)
             {
                 if (string.IsNullOrEmpty(this.m_FilePath.Value))
@@ -273,7 +272,7 @@ namespace Csrs.DataModel.Entities
                    EnumErrorCategory.Unknown,
                    string.Empty,
                    string.Empty,
-                   CommonApplication.CurrentProject.ProjectId.Value,
+                   Csrs.Common.AppContext.Current.ModelID,
                    0);
                     this.m_FilePath.SetInvalid("Please select a model");
                 }
@@ -289,25 +288,25 @@ namespace Csrs.DataModel.Entities
                    EnumErrorCategory.Unknown,
                    string.Empty,
                    string.Empty,
-                   CommonApplication.CurrentProject.ProjectId.Value,
+                   Csrs.Common.AppContext.Current.ModelID,
                    0);
-                    this.m_FilePath.SetInvalid(CommonApplication.GetErrorMessage("GIM0004"));
+                    this.m_FilePath.SetInvalid(CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0004"));
                 }
                 else if (!modelFileExtnList.Contains(this.m_FilePath.Value.Substring(this.m_FilePath.Value.LastIndexOf('.') + 1).ToLower()))
                 {
                     ErrorInfo = new CsrsValidationError(
                    this.m_FilePath.Name,
                    this.m_FilePath.DisplayName,
-                   CommonApplication.GetErrorMessage("GIM0005"),
+                   CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0005"),
                    "Import Model",
                    false,
                    EnumErrorType.Error,
                    EnumErrorCategory.Unknown,
                    string.Empty,
                    string.Empty,
-                   CommonApplication.CurrentProject.ProjectId.Value,
+                   Csrs.Common.AppContext.Current.ModelID,
                    0);
-                    this.m_FilePath.SetInvalid(CommonApplication.GetErrorMessage("GIM0005"));
+                    this.m_FilePath.SetInvalid(CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0005"));
                 }
                 else
                 {
@@ -332,67 +331,67 @@ namespace Csrs.DataModel.Entities
                         ErrorInfo = new CsrsValidationError(
                            this.m_StartFrame.Name,
                            this.m_StartFrame.DisplayName,
-                           CommonApplication.GetErrorMessage("GIM0006"),
+                           CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0006"),
                            "Import Model",
                            false,
                            EnumErrorType.Error,
                            EnumErrorCategory.Unknown,
                            string.Empty,
                            string.Empty,
-                           CommonApplication.CurrentProject.ProjectId.Value,
+                           Csrs.Common.AppContext.Current.ModelID,
                            0);
-                        this.m_StartFrame.SetInvalid(CommonApplication.GetErrorMessage("GIM0006"));
+                        this.m_StartFrame.SetInvalid(CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0006"));
                     }
                     else if (this.m_EndFrame.Value > maxEndFrame)
                     {
                         ErrorInfo = new CsrsValidationError(
                            this.m_EndFrame.Name,
                            this.m_EndFrame.DisplayName,
-                           CommonApplication.GetErrorMessage("GIM0007"),
+                           CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0007"),
                            "Import Model",
                            false,
                            EnumErrorType.Error,
                            EnumErrorCategory.Unknown,
                            string.Empty,
                            string.Empty,
-                           CommonApplication.CurrentProject.ProjectId.Value,
+                           Csrs.Common.AppContext.Current.ModelID,
                            0);
-                        this.m_EndFrame.SetInvalid(CommonApplication.GetErrorMessage("GIM0007"));
+                        this.m_EndFrame.SetInvalid(CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0007"));
                     }
                     else if (this.m_StartFrame.Value >= this.m_EndFrame.Value)
                     {
                         ErrorInfo = new CsrsValidationError(
                            this.m_EndFrame.Name,
                            this.m_EndFrame.DisplayName,
-                           CommonApplication.GetErrorMessage("GIM0008"),
+                           CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0008"),
                            "Import Model",
                            false,
                            EnumErrorType.Error,
                            EnumErrorCategory.Unknown,
                            string.Empty,
                            string.Empty,
-                           CommonApplication.CurrentProject.ProjectId.Value,
+                           Csrs.Common.AppContext.Current.ModelID,
                            0);
-                        this.m_EndFrame.SetInvalid(CommonApplication.GetErrorMessage("GIM0008"));
+                        this.m_EndFrame.SetInvalid(CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0008"));
                     }
                     else
                     {
                         // Both frame keys are cleared because an edit to one field can fix an
                         // error recorded against the other.
-                        RemoveByTriggeringField(this.m_EndFrame.Name + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value);
-                        RemoveByTriggeringField(this.m_StartFrame.Name + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value);
+                        RemoveByTriggeringField(this.m_EndFrame.Name + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName);
+                        RemoveByTriggeringField(this.m_StartFrame.Name + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName);
                     }
                 }
                 else
                 {
-                    RemoveByTriggeringField(this.m_EndFrame.Name + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value);
-                    RemoveByTriggeringField(this.m_StartFrame.Name + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value);
+                    RemoveByTriggeringField(this.m_EndFrame.Name + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName);
+                    RemoveByTriggeringField(this.m_StartFrame.Name + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName);
                 }
 
                 // Frame keys return here, so the axis block below never runs for them. The result
                 // is stored under the key of the edited field, which may differ from the field the
                 // error names.
-                return this.ProcessValidationResult(triggeringFieldKey, ErrorInfo);
+                return base.ValidateObject(triggeringFieldKey, ErrorInfo);
             }
 
             if (string.Compare(key, m_XAxis.Name) == 0 || string.Compare(key, m_YAxis.Name) == 0 || string.Compare(key, m_ZAxis.Name) == 0)
@@ -407,27 +406,27 @@ namespace Csrs.DataModel.Entities
                     ErrorInfo = new CsrsValidationError(
                        "ConventionErrorKey",
                        "Convention Error:",
-                       CommonApplication.GetErrorMessage("GIM0009"),
+                       CsrsFrameworkHelper.GetExceptionErrorMessage("GIM0009"),
                        "Import Model",
                        false,
                        EnumErrorType.Error,
                        EnumErrorCategory.Unknown,
                        string.Empty,
                        string.Empty,
-                       CommonApplication.CurrentProject.ProjectId.Value,
+                       Csrs.Common.AppContext.Current.ModelID,
                        0);
                     // The key is rebuilt from the shared name so the result is stored under the
                     // convention entry, not under the axis that triggered it.
-                    triggeringFieldKey = "ConventionErrorKey" + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value;
+                    triggeringFieldKey = "ConventionErrorKey" + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName;
                 }
                 else
                 {
-                    triggeringFieldKey = "ConventionErrorKey" + CommonApplication.CurrentProject.ProjectId.Value.ToString() + CommonApplication.CurrentProject.ProjectName.Value;
+                    triggeringFieldKey = "ConventionErrorKey" + Csrs.Common.AppContext.Current.ModelID.ToString() + Csrs.Common.AppContext.Current.ProjectName;
                     RemoveByTriggeringField(triggeringFieldKey);
                 }
             }
 
-            return this.ProcessValidationResult(triggeringFieldKey, ErrorInfo);
+            return base.ValidateObject(triggeringFieldKey, ErrorInfo);
         }
 
         /// <summary>

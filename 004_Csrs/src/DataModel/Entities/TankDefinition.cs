@@ -38,6 +38,14 @@ namespace Csrs.DataModel.Entities
         public bool IsTankActive { get; set; }
 
         /// <summary>
+        /// The tank's name, and whether the tank was found in the FE model (the element attributes
+        /// check asks for the selected tanks not detected yet).
+        /// </summary>
+        public string TankName { get; set; }
+
+        public bool IsDetected { get; set; }
+
+        /// <summary>
         /// The stage the definition was made in.
         /// </summary>
         public StageModelType Item { get; set; }
