@@ -1,0 +1,141 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
+using Csrs.Common.EventAggregator;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.ReportUIModule.ViewModel;
+using Csrs.Tests.Common;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Xunit;
+using CommonAppContext = Csrs.Common.AppContext;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 015 reports: the report task tree of a project and the report option screens, through
+    /// the navigation mediator and the view models as the report module registers them.
+    /// </summary>
+    [Collection("Common")]
+    public class ReportsTests
+    {
+        private static IUnityContainer RegisterReportModule(Root root)
+        {
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterInstance(typeof(Root), "Root", root);
+            container.RegisterInstance<IRegionManager>(new RegionManager());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterType<ReportNavigationViewModel>("ReportUIModuleModuleNavigation", new ContainerControlledLifetimeManager());
+            container.RegisterType<INavigation, ReportNavigationViewModel>("ReportUIModuleModuleNavigation");
+            container.RegisterType<ReportTaskViewModel>("ReportUIModuleTaskNavigation", new ContainerControlledLifetimeManager());
+            container.RegisterType<INavigation, ReportTaskViewModel>("ReportUIModuleTaskNavigation");
+            return container;
+        }
+
+        [Fact]
+        public void ReportTaskTreeListsTheProjectsReportTasksAndSelectsTheFirst()
+        {
+            var root = new Root();
+            root.ProjectModel.ProjectName.Value = "Bulker 82k";
+            IUnityContainer container = RegisterReportModule(root);
+            CommonAppContext.Current.ShipType = ShipType.BulkCarrier;
+
+            // The report navigation item opens the module on its basic data task.
+            Assert.True(new NavigationMediator().NavigateToTask(CsrsModule.ReportUIModule, CsrsTask.ReportBasicData, null));
+
+            var tasks = container.Resolve<ReportTaskViewModel>("ReportUIModuleTaskNavigation");
+            ReportTreeModel tree = tasks.GetNavigationModels().Single();
+            Assert.Equal("Bulker 82k", tree.ProjectName);
+            Assert.Equal(new[] { "Basic Data", "FE Model", "Loads", "Strength Assessment", "Fatigue Assessment" }, tree.ReportNodeModel.Select(n => n.DisplayText));
+            Assert.Equal(new[] { "ReportFEModel", "ReportElemAttributes", "ReportFrameProperties", "ReportBoundaryConditions" }, tree.ReportNodeModel[1].GroupTreeItems.Select(t => t.TaskId));
+            Assert.Equal(18, tree.ReportNodeModel.Sum(n => n.GroupTreeItems.Count));
+            Assert.Equal("ReportBasicData", tasks.TaskID);
+            Assert.Equal(new[] { "ReportBasicData" }, tree.ReportNodeModel.SelectMany(n => n.GroupTreeItems).Where(t => t.Selected).Select(t => t.TaskId));
+            Assert.True(container.Resolve<ReportNavigationViewModel>("ReportUIModuleModuleNavigation").IsSelected);
+        }
+
+        [Fact]
+        public void FrameReportOptionsAreKeptPerModelAndShownAgain()
+        {
+            CommonSetup.Container();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = "Cargo hold";
+            model.ModelId.Value = 3;
+            model.IsActivated.Value = true;
+            var frameSections = new GroupNodeModel { DisplayText = "2D Frame Sections", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Frame 12" }, new GroupNodeModel { DisplayText = "Frame 20" } } };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { frameSections, new GroupNodeModel { DisplayText = "Compartments" } } };
+            var root = new Root();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel");
+            var events = container.Resolve<IEventAggregator>();
+            events.GetEvent<ModelActivatedEvent>().Publish(3);
+
+            // The activated model's tree, with only the frame sections this report takes.
+            GroupNodeModel modelNode = screen.GroupTreeData.Single();
+            Assert.Equal("Cargo hold", modelNode.Name);
+            GroupNodeModel sections = modelNode.SubGroups.Single();
+            Assert.Equal("2D Frame Sections", sections.Name);
+
+            // Frame 12 picked with its section folder, and its frame properties asked for.
+            GroupNodeModel frame12 = sections.SubGroups[0];
+            screen.SelectedGroups.Add(sections);
+            screen.SelectedGroups.Add(frame12);
+            screen.CurrentClickedGroups.Add(frame12);
+            Assert.False(screen.IncludeFramePropertiesChecked);
+            screen.IncludeFramePropertiesChecked = true;
+            screen.IncludeFramePropertiesCmd.Execute(null);
+            screen.Save(null);
+
+            // Kept in the project's report options of model 3: the deepest picked group only.
+            ReportOptionsModel options = root.GlobalReportOptionsModel.ReportOptions.Single(o => o.ModelID == 3);
+            Assert.Equal(new[] { "Frame 12" }, options.FrameInfoOptions.SelectedGroups);
+            Assert.True(options.FrameInfoOptions.Options["Frame 12"].IncludeFrameProperties);
+            Assert.True(options.IsDirty);
+
+            // Shown again when the model is activated again.
+            events.GetEvent<ModelActivatedEvent>().Publish(3);
+            Assert.Equal(new[] { "2D Frame Sections", "Cargo hold", "Frame 12" }, screen.SelectedGroups.Select(g => g.Name).OrderBy(n => n));
+            screen.CurrentClickedGroups.Clear();
+            screen.CurrentClickedGroups.Add(screen.SelectedGroups.Single(g => g.Name == "Frame 12"));
+            Assert.True(screen.IncludeFramePropertiesChecked);
+            Assert.Single(root.GlobalReportOptionsModel.ReportOptions);
+        }
+
+        [Fact]
+        public void ReloadedPanelAttributeScreenShowsTheKeptTicksOfClickedGroups()
+        {
+            CommonSetup.Container();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = "Cargo hold";
+            model.ModelId.Value = 4;
+            model.IsActivated.Value = true;
+            var deck = new GroupNodeModel { DisplayText = "Deck" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Panels", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck } } } };
+            var root = new Root();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            var kept = new ReportOptionsModel(4);
+            kept.PnlAttributesModel.Groups.Add(deck.ID);
+            kept.PnlAttributesModel.GroupVsOptions.Add(deck.ID, new ReportPanelAttrOptionsPerGroup { PnlA = true });
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportPanelAttributesViewModel>("ReportPanelAttributesViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportPanelAttributesViewModel>("ReportPanelAttributesViewModel");
+
+            // The reload clicks the kept group again, with a collection of its own.
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(4);
+            Assert.Contains(screen.CurrentClickedGroups, g => g.ID == deck.ID);
+            Assert.False(screen.PnlAChecked);
+
+            // Clicking in that collection shows the kept tick.
+            GroupNodeModel deckNode = screen.CurrentClickedGroups.Single(g => g.ID == deck.ID);
+            screen.CurrentClickedGroups.Clear();
+            screen.CurrentClickedGroups.Add(deckNode);
+            Assert.True(screen.PnlAChecked);
+        }
+    }
+}
