@@ -249,5 +249,40 @@ namespace Csrs.Tests
             Assert.Null(ValidationManager.GetError("7ElementAttributesModelCorrCalc"));
             Assert.Null(ValidationManager.GetError("ElementAttributesModel7Hold"));
         }
+
+        [Fact]
+        public void Solution_IsValidOnceTheActiveModelsAssessmentResultsAreOnDisk()
+        {
+            var root = RegisterRoot();
+            ValidationManager.ClearError();
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "w004-solution-" + System.Guid.NewGuid().ToString("N"));
+            root.ProjectModel.ProjectFolder.Value = folder;
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.ModelId.Value = 3;
+            feModel.ModelName.Value = "Hold";
+            feModel.FEModelType.Value = ModelType.BC_GlobalCargoHold;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            var solution = root.SolutionModel;
+
+            Assert.False(solution.IsValid());
+            Assert.Equal("Please run the Solution to proceed further.", ValidationManager.GetError("SolutionModel3Hold").ErrorMessage);
+            solution.SolutionDataModels.Add(new Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel { ModelID = 3 });
+            Assert.False(solution.IsValid());
+
+            // Results written: the solution is valid (it was reported invalid exactly then).
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "3-Assessment"));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "3-Assessment", "Assessment.h5"), "");
+            try
+            {
+                Assert.True(solution.IsValid());
+                Assert.Null(ValidationManager.GetError("SolutionModel3Hold"));
+                Assert.Same(root.FEModel, solution.GetDependentModel());
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -449,7 +449,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FullShipModel,
         WingTankModel,
         BC_GlobalCargoHold,
-        FOREMOST
+        FOREMOST,
+        // The stage-4 model the solution check looks for results of under its own folder.
+        Stage4Model
     }
 }
 

@@ -56,14 +56,14 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
             {
                 return _lastUpdateTS;
             }
-            // Any value earlier than now is replaced with the current time unless replay is on, so
-            // only replay can store a past timestamp.
+            // Any value earlier than now is replaced with the current time unless the time stamp
+            // check is off (DisableTSDateCheck), so only then can a past timestamp be stored.
             set
             {
                 _lastUpdateTS = value;
                 //Keep default value set
                 if ((DateTime.Compare(_lastUpdateTS, DateTime.Now) < 0) &&
-                    (!ViewModel.ReplayMode.ReplayPlayMode.DataReplayOn))
+                    (!CsrsFrameworkHelper.DisableTSDateCheck()))
                 {
                     _lastUpdateTS = DateTime.Now;
                 }
@@ -76,7 +76,8 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
             set
             {
                 m_SolutionDataModels = value;
-                NotifyPropertyChange("SolutionDataModels", value);
+                SetParent(value);
+                NotifyPropertyChanged("SolutionDataModels");
             }
         }
 
@@ -105,57 +106,58 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
         /// </summary>
         public override bool IsValid()
         {
+            // The current model of the stage is the activated FE model.
+            Csrs.DataModel.Entities.FEDataModel currentModel = Csrs.DataModel.Entities.ValidationSupportAPI.GetActivatedFEModel();
             // Stage 4 models look for the solver result file (.xdb) under the solution entry's own
             // folder. Other stages look for Assessment.h5 under the working directory.
-            if (Csrs.Common.CommonEntities.ModelDefinition.GetModelType(CSRSModels.StageCurrentModel) == ModelType.Stage4Model)
+            if (currentModel != null && currentModel.FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.Stage4Model)
             {
-                if (ModelDefinition.IsAssessmentModelExecution(this))
+                if (currentModel != null)
                 {
                     // The error key is the type name plus this string, so the add and the
                     // RemoveError call below must build the same key or a stale error stays.
-                    string modelName = ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString() + ModelDefinition.GetReadableModelTypeShortName(CSRSModels.StageCurrentModel);
-                    // Finds the solution entry whose ViewName equals the qualified model type;
-                    // only the first match is used.
-                    SolutionDataModel solutionDataModel = this.SolutionDataModels.Where(x => x.ViewName == Csrs.DataModel.Entities.ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString()).FirstOrDefault();
+                    string modelName = currentModel.ModelId.Value.ToString() + currentModel.ModelName.Value;
+                    // Finds the solution entry of the current model; only the first match is used.
+                    SolutionDataModel solutionDataModel = this.SolutionDataModels.Where(x => x.ModelID == currentModel.ModelId.Value).FirstOrDefault();
                     if (solutionDataModel == null)
                     {
                         string message = "Please run the Solution to proceed further.";
-                        CsrsValidationError error1 = ValidationErrorHelper.ValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.DEFAULT, null, "Solution", null, ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString());
-                        ValidationManager.Instance.AddAndBroadcastError(error1);
+                        CsrsValidationError error1 = CsrsValidationError.CreateValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.Error, null, "Solution", null, currentModel.ModelId.Value, 0);
+                        ValidationManager.AddError(error1);
                         return false;
                     }
                     else
                     {
-                        // Built as FilePath + "\L" + short name + ".xdb", with a Windows separator
-                        // hard-coded; a trailing separator in FilePath gives a doubled one.
-                        string xdbFilePath = solutionDataModel.FilePath + "\\L" + ModelDefinition.GetReadableModelTypeShortName(CSRSModels.StageCurrentModel) + ".xdb";
+                        // Built as the solution folder + "\L" + model name + ".xdb", with a Windows
+                        // separator hard-coded; a trailing separator in the folder gives a doubled one.
+                        string xdbFilePath = solutionDataModel.NastranSolutionFolderPath + "\\L" + currentModel.ModelName.Value + ".xdb";
                         if (!File.Exists(xdbFilePath))
                         {
                             string message = "Please run the Solution to proceed further.";
-                            CsrsValidationError error1 = ValidationErrorHelper.ValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.DEFAULT, null, "Solution", null, ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString());
-                            ValidationManager.Instance.AddAndBroadcastError(error1);
+                            CsrsValidationError error1 = CsrsValidationError.CreateValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.Error, null, "Solution", null, currentModel.ModelId.Value, 0);
+                            ValidationManager.AddError(error1);
                             return false;
                         }
                         // The error is cleared only once the file exists, so it disappears after
                         // the next successful check.
-                        ValidationManager.Instance.RemoveError(this.GetType().Name + modelName);
-                        // The result is the negation of base.IsValid(), so any change to the base
-                        // return meaning flips this method.
-                        return !base.IsValid();
+                        ValidationManager.RemoveError(this.GetType().Name + modelName);
+                        // With the results on disk the model is valid when its own input is
+                        // (base.IsValid is true for valid input).
+                        return base.IsValid();
                     }
                 }
             }
             else
             {
-                if (ModelDefinition.IsAssessmentModelExecution(this))
+                if (currentModel != null)
                 {
-                    string modelName = ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString() + ModelDefinition.GetReadableModelTypeShortName(CSRSModels.StageCurrentModel);
-                    SolutionDataModel solutionDataModel = this.SolutionDataModels.Where(x => x.ViewName == Csrs.DataModel.Entities.ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString()).FirstOrDefault();
+                    string modelName = currentModel.ModelId.Value.ToString() + currentModel.ModelName.Value;
+                    SolutionDataModel solutionDataModel = this.SolutionDataModels.Where(x => x.ModelID == currentModel.ModelId.Value).FirstOrDefault();
                     if (solutionDataModel == null)
                     {
                         string message = "Please run the Solution to proceed further.";
-                        CsrsValidationError error1 = ValidationErrorHelper.ValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.DEFAULT, null, "Solution", null, ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString());
-                        ValidationManager.Instance.AddAndBroadcastError(error1);
+                        CsrsValidationError error1 = CsrsValidationError.CreateValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.Error, null, "Solution", null, currentModel.ModelId.Value, 0);
+                        ValidationManager.AddError(error1);
                         return false;
                     }
                     else
@@ -163,19 +165,19 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
                         // Root is resolved from the container by name; a missing registration
                         // fails here rather than returning null handling.
                         Csrs.DataModel.Entities.Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root");
-                        // Folder is "<WorkingDirectoryPath>\<qualified type><hyphen>Assessment";
+                        // Folder is "<project folder>\<model id>-Assessment";
                         // only the working directory is trimmed.
-                        string executionFilePath = root.WorkingDirectoryPath.Trim() + "\\" + ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString() + Constants.HYPHEN + "Assessment";
+                        string executionFilePath = root.ProjectModel.ProjectFolder.Value.Trim() + "\\" + currentModel.ModelId.Value.ToString() + "-" + "Assessment";
                         string h5FilePath = executionFilePath + "\\Assessment.h5";
                         if (!File.Exists(h5FilePath))
                         {
                             string message = "Please run the Solution to proceed further.";
-                            CsrsValidationError error1 = ValidationErrorHelper.ValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.DEFAULT, null, "Solution", null, ModelDefinition.GetModelQualifiedType(CSRSModels.StageCurrentModel).ToString());
-                            ValidationManager.Instance.AddAndBroadcastError(error1);
+                            CsrsValidationError error1 = CsrsValidationError.CreateValidationError(this.GetType().Name + modelName, null, message, "Solution Model", "Solution - Solution", false, Common.CommonEntities.Enumeration.EnumErrorType.BLOCKING, EnumErrorCategory.Error, null, "Solution", null, currentModel.ModelId.Value, 0);
+                            ValidationManager.AddError(error1);
                             return false;
                         }
-                        ValidationManager.Instance.RemoveError(this.GetType().Name + modelName);
-                        return !base.IsValid();
+                        ValidationManager.RemoveError(this.GetType().Name + modelName);
+                        return base.IsValid();
                     }
                 }
             }
@@ -189,9 +191,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
         public override BaseItem GetDependentModel()
         {
             Csrs.DataModel.Entities.Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root");
-            if (ModelDefinition.GetModelType(CSRSModels.StageCurrentModel) == ModelType.Stage4Model)
+            var currentModel = Csrs.DataModel.Entities.ValidationSupportAPI.GetActivatedFEModel();
+            if (currentModel != null && currentModel.FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.Stage4Model)
             {
-                return root.Solution;
+                return root.SolutionModel;
             }
             return root.FEModel;           
         }
