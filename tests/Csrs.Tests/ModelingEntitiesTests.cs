@@ -284,5 +284,29 @@ namespace Csrs.Tests
                 System.IO.Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void TransverseSectionAndAssessment_KeepTheirValuesAndDependOnTheTransverseModeling()
+        {
+            var root = RegisterRoot();
+            var section = new TxSectionModel();
+            section.TxSectionID.Nvalue = 12;
+            Assert.Equal("12", section.UniqueID);
+            var named = new TxSectionModel();
+            named.TxSectionName.Value = "Frame 120";
+            var name = section.TxSectionName;
+            section.TxSectionName = named.TxSectionName;
+            Assert.Same(name, section.TxSectionName);   // the registered attribute is kept
+            Assert.Equal("Frame 120", section.TxSectionName.Value);
+            Assert.True(section.ValidateData());        // no field validator: nothing to report
+
+            var point = new TxAssEppModel();
+            Assert.Equal(EnumLoadingCondition.Homogeneous, point.LoadCondition.Value);
+            Assert.True(point.IsAssessmentFailed.Nvalue);
+            Assert.Empty(point.CompartmentList);
+            Assert.Null(point.DesignLoadSet);
+
+            Assert.Same(root.TxModelingModel, new TxAssessmentModel().GetDependentModel());
+        }
     }
 }

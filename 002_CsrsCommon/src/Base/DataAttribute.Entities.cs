@@ -82,6 +82,16 @@ namespace Csrs.Common.Base
         public bool IsValid { get; set; } = true;
 
         /// <summary>
+        /// Gives the attribute the value it starts with: set as loaded data (no old value kept,
+        /// no notification or validation), as RegisterNewProperty does with a default value.
+        /// </summary>
+        public void InitializeDefaultValue(T value)
+        {
+            _old = value;
+            _value = value;
+        }
+
+        /// <summary>
         /// Marks the value invalid (IsValid false). The message is the one the entity's error
         /// for the field carries, so the field itself keeps only the state.
         /// </summary>

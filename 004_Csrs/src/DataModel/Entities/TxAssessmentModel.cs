@@ -71,9 +71,9 @@ namespace Csrs.DataModel.Entities
             // The dependent model comes from the shared container, not from this object, so every
             // assessment model returns the same root result.
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            // Returns whatever Result0 holds at the time of the call, which may be null if no
-            // result has been set.
-            return root.Result0;
+            // The assessed sections come from the transverse modeling, so that is the model the
+            // assessment depends on.
+            return root.TxModelingModel;
         }
         #endregion
     }

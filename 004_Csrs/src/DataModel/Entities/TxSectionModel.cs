@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
@@ -24,12 +25,12 @@ namespace Csrs.DataModel.Entities
         {
             Initilize();
 
-            // These resource keys are passed to be skipped during validation of this section.
-            IgnoreValidationKeyForTSection(new[]
+            // The section name and the offset drop-down are skipped during validation of this
+            // section (the hull form header it also names is no field of this model).
+            NotValidatable.AddRange(new[]
                 {
-                    TxSecInfoResources.TxSectionInfoName,
-                    TxSecInfoResources.OffsetDropDownKey,
-                    TxSecInfoResources.HullFormHeaderKey,
+                    m_txSectionName.PropertyName,
+                    m_offset.PropertyName,
                 });
         }
 
@@ -100,9 +101,9 @@ namespace Csrs.DataModel.Entities
             }
             set
             {
-                // The setter copies only BackingData into the existing attribute, so the
+                // The setter copies only the value into the existing attribute, so the
                 // registered attribute object is kept and a null value throws.
-                m_txSectionName.BackingData = value.BackingData;
+                m_txSectionName.Value = value.Value;
             }
         }
         public NDataAttribute<int> FrameNo
@@ -175,7 +176,7 @@ namespace Csrs.DataModel.Entities
         public override string UniqueID
         {
             // Takes the section id as its text, so it depends on the id value that is held.
-            get { return TxSectionID.BackingData.ToString(); }
+            get { return TxSectionID.Nvalue.ToString(); }
         }
 
         #region Methods
@@ -213,15 +214,13 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
-            string error = EnumErrorMessageKey.N0000.ToString();
-            // Creates the error manager on first use, so the lookup below never runs on a null
-            // manager.
-            _=  ValidationErrorManager ?? (ValidationErrorManager = new ValidationErrorLogManager());
-            error = ValidationErrorManager.GetValidationMessage(key);
+            string error = "N0000";
+            // The message comes from the section's own field validator ("" when it has none).
+            error = this.GetValidationErrorID(key, this);
 
 
-            if (!string.IsNullOrEmpty(error) && String.Compare(error, EnumErrorMessageKey.N0000.ToString(), true) != 0)
-                ErrorInfo = ValidationManager.GetValidationError(key, "", error, GetType().Name, ResourceManager.GetInstance().GetString("TransverseModeling", "Csrs.Resources.TxSectionInfo") + " - " + m_txSectionName.BackingData);
+            if (!string.IsNullOrEmpty(error) && String.Compare(error, "N0000", true) != 0)
+                ErrorInfo = new CsrsValidationError(key, "", error, GetType().Name, CsrsFrameworkHelper.GetResourceText("TransverseModeling", "Csrs.Resources.TxSectionInfo") + " - " + m_txSectionName.Value);
 
             // The error built above is assigned only to the local parameter, so the base call
             // receives it through that argument alone.
