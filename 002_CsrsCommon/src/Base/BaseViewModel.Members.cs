@@ -55,6 +55,16 @@ namespace Csrs.Common.Base
         private DelegateCommand<object> m_addCommand;
 
         /// <summary>
+        /// Bound to a view's Loaded event: marks the view model loaded.
+        /// </summary>
+        public System.Windows.Input.ICommand LoadCommand
+        {
+            get { return m_loadCommand ?? (m_loadCommand = new Command.BaseCommand(arg => IsLoaded = true)); }
+        }
+
+        private System.Windows.Input.ICommand m_loadCommand;
+
+        /// <summary>
         /// The base only ends editing, as Update does.
         /// </summary>
         public virtual void Add(object arg)

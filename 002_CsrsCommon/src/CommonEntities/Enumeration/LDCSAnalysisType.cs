@@ -13,6 +13,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Both,
         // Members the data-model entities use.
-        Pressure
+        Pressure,
+        // Case types the enforced boundary conditions set their analyses from.
+        CSRS,
+        WARPSFracture,
+        WARPSLeak
     }
 }

@@ -7,6 +7,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Strength = 1,
 
-        Fatigue
+        Fatigue,
+        // Members the enforced boundary conditions use: the pressure the load cases come from
+        // (hydrostatic, Kpc or maximum pressure) and the analysis the nodes are taken for.
+        Hydrostatic,
+        Kpc,
+        MaxPressure,
+        Full,
+        Structure
     }
 }

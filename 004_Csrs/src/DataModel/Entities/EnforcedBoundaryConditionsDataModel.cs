@@ -42,6 +42,21 @@ namespace Csrs.DataModel.Entities
             m_IsNodalDisplacementsMapped = false;
         }
         #region"------------------------------Public Propertys-------------------------------"
+        // The names the enforced boundary conditions view model gives these members: the node
+        // pairs, the FE model, whether the mapping was applied, and the six cutting-plane bounds.
+        public ObservableCollection<BoundaryConditions> ObservableBoundaryConditions { get { return NodeIDList; } }
+        public int FEDataModelID { get { return ModelId; } set { ModelId = value; } }
+        public bool IsEBCAppliedSuccessfully { get { return IsNodalDisplacementsMapped; } set { IsNodalDisplacementsMapped = value; } }
+        public bool CheckForMinusRow { get { return IsMinXChecked; } set { IsMinXChecked = value; } }
+        public bool CheckForPlusRow { get { return IsMaxXChecked; } set { IsMaxXChecked = value; } }
+        public bool CheckForRightRow { get { return IsMinYChecked; } set { IsMinYChecked = value; } }
+        public bool CheckForLeftRow { get { return IsMaxYChecked; } set { IsMaxYChecked = value; } }
+        public bool CheckForBottomRow { get { return IsMinZChecked; } set { IsMinZChecked = value; } }
+        public bool CheckForTopRow { get { return IsMaxZChecked; } set { IsMaxZChecked = value; } }
+
+        /// <summary>The analysis the nodes are mapped for (Full or Structure).</summary>
+        public PressureAnalysisType AnalysisType { get; set; }
+
         /// <summary>
         /// Sets the Model ID
         /// </summary>
@@ -177,7 +192,7 @@ namespace Csrs.DataModel.Entities
                 m_LastUpdateTS = value;
                 // An unmodified model with a past timestamp is restamped with the current time; a
                 // modified one keeps the value assigned.
-                if (System.DateTime.Compare(m_LastUpdateTS, System.DateTime.Now) < 0 && !this.IsModified())
+                if (System.DateTime.Compare(m_LastUpdateTS, System.DateTime.Now) < 0 && !this.IsDirty)
                 {
                     m_LastUpdateTS = System.DateTime.Now;
                 }
@@ -192,7 +207,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root TRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return TRoot.EnforcedBoundaryConditions;
+            return TRoot.EnforcedBoundaryConditionsModel;
         }
         /// <summary>
         /// This function checks if the Enforced Boundary Conditions model is Modified and free of validation errors
@@ -201,10 +216,10 @@ namespace Csrs.DataModel.Entities
         {
             // An unmodified section is never valid, even with no errors; a modified one is valid
             // only when it has no validation errors.
-            if (this.IsModified())
+            if (this.IsDirty)
             {
                 // The name is inverted: true here means there are no errors.
-                bool hasError = !this.HasValidationErrors();
+                bool hasError = !this.HaveErrors();
                 return hasError;
             }
             return false;
@@ -222,10 +237,10 @@ namespace Csrs.DataModel.Entities
             // the UI root, and the error manager holds a ValidationFailed entry from this type for
             // the enforced boundary conditions section; errors on an inactive section are not
             // reported.
-            if (this.IsModified() && (Object.ReferenceEquals(this, CsrsFrameworkHelper.ResolveContainerObject<UIRoot>().ActiveSection)) &&
-                ErrorManager.items.Any(S => S.SourceModel == (this.GetType()).Name &&
+            if (this.IsDirty && (Object.ReferenceEquals(this, CsrsFrameworkHelper.ResolveContainerObject<UIRoot>().ActiveSection)) &&
+                ValidationManager.ErrorList.Any(S => S.Model == (this.GetType()).Name &&
                                                   S.ErrorCategory == EnumErrorCategory.ValidationFailed &&
-                                                  S.SectionName == CsrsSections.EnforcedBoundaryConditions.GetStringValue()))
+                                                  S.Source == "Enforced Boundary Conditions"))
             {
                 return true;
             }
@@ -266,6 +281,12 @@ namespace Csrs.DataModel.Entities
             /// <summary>
             /// Gets or Sets the Local Model Node ID
             /// </summary>
+            /// <summary>The view model's name for OrigModelNodeID.</summary>
+            public NDataAttribute<int> OriginalModelNodeID
+            {
+                get { return m_OrigModelNodeID; }
+            }
+
             public NDataAttribute<int> LocalModelNodeID
             {
                 get { return m_LocalModelNodeID; }
@@ -278,7 +299,7 @@ namespace Csrs.DataModel.Entities
             /// </summary>
             private void AddValidationRules()
             {
-                AddValidationRules(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
+                LoadValidationRules(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
             }
 
 
@@ -300,12 +321,19 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private void ValidateProperty(ref String key, Interfaces.IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
-            int SecIndex = CsrsFrameworkHelper.STAAValidator("FatigueAssessmentView").Value;
+            int SecIndex = CsrsManageDependency.GetWorkflowByView("FatigueAssessmentView").Value;
             int ModelValue;
-            int.TryParse(prop.GetPropertyValue().ToString(), out ModelValue);
+            int.TryParse(Convert.ToString(prop.Value), out ModelValue);
         }
     }
 
 
 
+    /// <summary>
+    /// The section the user works in, as HasModelError compares it with the model.
+    /// </summary>
+    public class UIRoot
+    {
+        public BaseItem ActiveSection { get; set; }
+    }
 }

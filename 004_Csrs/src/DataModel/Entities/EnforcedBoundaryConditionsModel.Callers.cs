@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
@@ -10,5 +11,7 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class EnforcedBoundaryConditionsModel : BaseItem
     {
+        /// <summary>The enforced boundary conditions of each local model.</summary>
+        public ObservableCollection<EnforcedBoundaryConditionsDataModel> EBCDataModels { get; set; } = new ObservableCollection<EnforcedBoundaryConditionsDataModel>();
     }
 }

@@ -199,6 +199,20 @@ namespace Csrs.DataModel.Entities
 
         public DataAttribute<string> ModelName { get => m_ModelName; set => m_ModelName = value; }
 
+        // The names the FE screens give the model's id, name and parent model.
+        public DataAttribute<int> DataModelID { get => m_ModelId; }
+        public DataAttribute<string> DataModelName { get => m_ModelName; }
+        public BaseItem ParentModel { get => Parent; }
+
+        /// <summary>
+        /// The model's folder: ModelFolder under the open project's folder.
+        /// </summary>
+        public string GetDataModelFolder()
+        {
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return System.IO.Path.Combine(root.ProjectModel.ProjectFolder.Value ?? string.Empty, ModelFolder?.Value ?? string.Empty);
+        }
+
         public DataAttribute<ModelType> FEModelType { get => m_FEModelType; set => m_FEModelType = value; }
 
         public DataAttribute<bool> IsActivated { get => m_IsActivated; set => m_IsActivated = value; }

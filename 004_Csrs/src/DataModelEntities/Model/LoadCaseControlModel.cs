@@ -293,6 +293,18 @@ namespace Csrs.DataModelEntities.Model
 
 
 
+        /// <summary>The load cases as the enforced boundary conditions list them.</summary>
+        public ObservableCollectionExtention<LoadCase> LstLoadCases
+        {
+            get { return LoadCases; }
+        }
+
+        /// <summary>Id of the load case chosen for viewing, and the pressure its cases come from
+        /// (Kpc unless the case type asks for another).</summary>
+        public int SelectedLoadCase { get; set; }
+
+        public PressureAnalysisType SelectedPressureAnalysisType { get; set; } = PressureAnalysisType.Kpc;
+
         public ObservableCollectionExtention<LoadPattern> FatigueLoadPatterns
         {
             get

@@ -34,7 +34,7 @@ using Csrs.CustomControls;
 
 namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 {
-    public class EnforceBoundaryConditionsViewModel : BaseViewModel
+    public partial class EnforceBoundaryConditionsViewModel : BaseViewModel
     {
         #region Private Variables
 
@@ -64,11 +64,11 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 
         private int? iWorkFlowID;
 
-        private CsrsValidationError OriginalNodeIDError = new CsrsValidationError("Original NodeID" + CsrsValidationManager.Instance.ErrorCount.ToString() + "EnforcedBoundaryConditionsModel", "",
+        private CsrsValidationError OriginalNodeIDError = new CsrsValidationError("Original NodeID" + ValidationManager.ErrorCount.ToString() + "EnforcedBoundaryConditionsModel", "",
             "Please enter a valid Original NodeID.", "EnforcedBoundaryConditionsModel", "Enforced Boundary Conditions", true,
             EnumErrorType.Error, EnumErrorCategory.Input, "", "Enforced Boundary Conditions", "", 0, 0);
 
-        private CsrsValidationError LocalNodeIDError = new CsrsValidationError("Local NodeID" + CsrsValidationManager.Instance.ErrorCount.ToString() + "EnforcedBoundaryConditionsModel", "",
+        private CsrsValidationError LocalNodeIDError = new CsrsValidationError("Local NodeID" + ValidationManager.ErrorCount.ToString() + "EnforcedBoundaryConditionsModel", "",
             "Please enter a valid Local NodeID.", "EnforcedBoundaryConditionsModel", "Enforced Boundary Conditions", true,
             EnumErrorType.Error, EnumErrorCategory.Input, "", "Enforced Boundary Conditions", "", 0, 0);
 
@@ -258,7 +258,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                 
                 // This reads loadCaseDetailsWindow, so it is only valid after OpenLoadCaseDetails
                 // has created the window.
-                IsLoadCaseEnabled = loadCaseDetailsWindow.IsLoadCaseDetailsChanged;
+                IsLoadCaseEnabled = loadCaseDetailsWindow.IsWindowClosing;
             }
         }
 
@@ -394,7 +394,9 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             m_socketService = socketService;
             m_dialogService = dialog;
             // First throws if the case's FE data model is not in the assessment list.
-            FEDataModel = DataModelInstance.CSRSAssessmentDataModel.LstFEDataModel.First(x => x.DataModelID == CaseData.GetCaseData.FEDataModel.DataModelID);
+            FEDataModel = CaseData.GetCaseData.FEDataModel;
+            LoadCaseControlModel = CaseData.GetCaseData.LoadCaseControlModel;
+            LocalLoadsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LocalLoadsLMModel;
             // All six model bounds are marked as calculated rather than entered by the user.
             FEDataModel.XMin.InputType = EnumInputType.Calculated;
             FEDataModel.XMax.InputType = EnumInputType.Calculated;
@@ -404,7 +406,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             FEDataModel.ZMax.InputType = EnumInputType.Calculated;
             IsStrengthChecked = true;
             IsShowBoundaryChecked = false;
-            iWorkFlowID = WindowID.CSRSScreenIdentifier("EnforceBoundaryConditionsView");
+            iWorkFlowID = CsrsManageDependency.GetWorkflowByView("EnforceBoundaryConditionsView");
         }
 
         #region Properties
@@ -441,7 +443,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             
                 // Only rows that have a local node ID take part. Two rows with the same local node
                 // stop Apply, while empty rows never count as duplicates.
-                if (EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Where(p => p.LocalModelNodeID.Value.HasValue).GroupBy(x => x.LocalModelNodeID.Value)
+                if (EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Where(p => p.LocalModelNodeID.Nvalue.HasValue).GroupBy(x => x.LocalModelNodeID.Value)
                     .Where(g => g.Count() > 1).Any())
                 {
                     m_dialogService.ShowMessageBox("Enforced Boundary Conditions", "Local Model NodeIds should be distinct.",
@@ -474,8 +476,8 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 
             // Each row must be fully filled or fully empty. A row with only one of the two node
             // IDs blocks Apply.
-            if (EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(p => !p.OriginalModelNodeID.Value.HasValue && p.LocalModelNodeID.Value.HasValue) ||
-                EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(p => p.OriginalModelNodeID.Value.HasValue && !p.LocalModelNodeID.Value.HasValue))
+            if (EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(p => !p.OriginalModelNodeID.Nvalue.HasValue && p.LocalModelNodeID.Nvalue.HasValue) ||
+                EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(p => p.OriginalModelNodeID.Nvalue.HasValue && !p.LocalModelNodeID.Nvalue.HasValue))
             {
                 m_dialogService.ShowMessageBox("Enforced Boundary Conditions - Apply", "Corresponding Original Model NodeIds or Local Model NodeIds cannot be blank.",
                                 MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -485,10 +487,10 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 
             IProgressbar progressbar;
             progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbar.SetBusy("Applying Nodal Displacements");
+            progressbar.SetProgressForPatran("Applying Nodal Displacements");
 
             // The nodal displacement work runs through the progress bar on a background call.
-            progressbar.RunInBackground(ApplyingNodalDisplacements, null, null,
+            progressbar.SetIndeterminateProgress(ApplyingNodalDisplacements, null, null,
                 string.Empty);
             IsResetEnabledforEBC = true;
 
@@ -526,7 +528,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             EnforcedBoundaryConditionsModelobj.IsEBCAppliedSuccessfully = true;
             // The progress bar is released here. Any exception thrown earlier skips this call and
             // leaves the bar busy.
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetNotBusy();
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
         }
 
         /// <summary>
@@ -554,8 +556,8 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                 // Clear just above is repeated.
                 BindNodeList();
                 areValidNodes = true;
-                ClearValidationMessage(OriginalNodeIDError);
-                ClearValidationMessage(LocalNodeIDError);
+                RemoveErrorSource(OriginalNodeIDError.Key);
+                RemoveErrorSource(LocalNodeIDError.Key);
                 IsShowBoundaryChecked = false;
                 EnforcedBoundaryConditionsModelobj.IsEBCAppliedSuccessfully = false;
                 LstLoadCases.Clear();
@@ -586,7 +588,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 
                 IsBusy = true;
 
-                ShowProgress("Reset data in progress");
+                SetPatranBusy("Reset data in progress");
 
                 IsResetEnabledforEBC = false;
 
@@ -596,11 +598,11 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 
         private static void SetPatranBusy(string message)
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetBusy(message);
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetProgressForPatran(message);
         }
         private void SetPatranFree()
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetNotBusy();
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
         }
 
         private void OpenLoadCaseDetails()
@@ -615,7 +617,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             
             // Kpc opens the details window in KPC mode. Every other analysis type opens it in the
             // opposite mode.
-            loadCaseDetailsWindow.CallLoadCaseDetails(isKPC, !isKPC, m_loadCaseDetailsCallBack, true,false);
+            loadCaseDetailsWindow.ShowLoadCaseDetailsWithoutSelection(isKPC, !isKPC, m_loadCaseDetailsCallBack, true,false);
         }
 
         private void OnViewConstraints()
@@ -628,7 +630,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
         }
         private void Initialize()
         {
-            ViewTitle = "Enforced Boundary Conditions";
+            Header = "Enforced Boundary Conditions";
             ApplyCommand = new RelayCommand(OnApplyCommand);
             ResetCommand = new RelayCommand(OnResetCommand);
             IsResetEnabledforEBC = false;
@@ -711,7 +713,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             str.Append("csrs_lm_ebc.manual_map|");
             // The preprocessor numbers grid rows from 1, so grid index 0 is sent as row 1.
             str.AppendFormat("{0}|", ElemSelectedIndex + 1);
-            if ((EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex]).OriginalModelNodeID.Value.HasValue)
+            if ((EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex]).OriginalModelNodeID.Nvalue.HasValue)
             {
                 // A missing ID is sent as an empty field, so the message always has row, original
                 // and local fields. For example, row 3 with only an original node 1001 sends
@@ -722,7 +724,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             {
                 str.AppendFormat("{0}|", "");
             }
-            if ((EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex]).LocalModelNodeID.Value.HasValue)
+            if ((EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex]).LocalModelNodeID.Nvalue.HasValue)
             {
                 str.AppendFormat((EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex]).LocalModelNodeID.Value + "|");
             }
@@ -786,7 +788,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
         public override void OnNavigatedFrom(NavigationContext navigationContext)
         {
             if(loadCaseDetailsWindow!=null)
-                loadCaseDetailsWindow.Close();
+                loadCaseDetailsWindow.CloseLoadCaseDetails();
             IsLoadCaseEnabled = true; //If user navigates away from this screen, we should enable the control.
             StringBuilder str = new StringBuilder();
             str.Append("csrs_lm_ebc.destruct|");
@@ -804,7 +806,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 
         private void DisplayContextMenu(object obj)
         {
-            ((obj as RoutedEventArgs).Source as CsrsXamDataGrid).DisplayGridContextMenu(GridContextMenu.EditGrid);
+            ((obj as RoutedEventArgs).Source as CsrsXamDataGrid).ShowContextMenu = GridContextMenu.EditGrid;
         }
 
         private void socketServices_MessageReceived(object sender, MessageEventArgs e)
@@ -857,21 +859,21 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                     // An invalid original node only raises the error while at least one row has an
                     // original node ID. On an empty grid the flag is ignored.
                     if (split_args[3] != "BLANK" && !Boolean.Parse(split_args[3]) &&
-                        EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(x => x.OriginalModelNodeID.Value.HasValue))
+                        EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(x => x.OriginalModelNodeID.Nvalue.HasValue))
                     {
                         areValidNodes = false;
-                        IsValidatable(OriginalNodeIDError);
+                        AddErrorSource(OriginalNodeIDError);
                     }
                     else
                     {
-                        ClearValidationMessage(OriginalNodeIDError);
+                        RemoveErrorSource(OriginalNodeIDError.Key);
                         areValidNodes = true;
                     }
                     if (split_args[4] != "BLANK" && !Boolean.Parse(split_args[4]) &&
-                        EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(x => x.LocalModelNodeID.Value.HasValue))
+                        EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions.Any(x => x.LocalModelNodeID.Nvalue.HasValue))
                     {
                         areValidNodes = false;
-                        IsValidatable(LocalNodeIDError);
+                        AddErrorSource(LocalNodeIDError);
                     }
                     else
                     {
@@ -879,7 +881,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                         // result here resets the flag to true even when the original check just
                         // set it to false, so Apply only sees the local outcome.
                         areValidNodes = true;
-                        ClearValidationMessage(LocalNodeIDError);
+                        RemoveErrorSource(LocalNodeIDError.Key);
                     }
                 }
             }
@@ -925,7 +927,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                 // reset button is enabled, so clearing alone never enables Reset.
                 if (String.IsNullOrEmpty(split_args[2].Trim()))
                 {
-                    EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex].LocalModelNodeID.Value = null;
+                    EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex].LocalModelNodeID.Nvalue = null;
                     return;
                 }
                 // int.Parse throws if the preprocessor sends a non-numeric ID. The value lands in
@@ -952,7 +954,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                     // original node and leaves Reset unchanged.
                     if (String.IsNullOrEmpty(Nodes[0].Trim()))
                     {
-                        EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex].OriginalModelNodeID.Value = null;
+                        EnforcedBoundaryConditionsModelobj.ObservableBoundaryConditions[ElemSelectedIndex].OriginalModelNodeID.Nvalue = null;
                         return;
                     }
                     IsResetEnabledforEBC = true;

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
+using Csrs.EnforceBoundaryConditions;
+using Csrs.EnforceBoundaryConditionsModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.Tests.Common;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Modularity;
+using Microsoft.Practices.ServiceLocation;
+using Microsoft.Practices.Prism.Regions;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// The dialog service and progress bar of the FE screens as a test drives them: every question
+    /// is answered with the given result, and background work runs at once.
+    /// </summary>
+    internal class AnsweringDialogs : IDialogService, IProgressbar
+    {
+        public MessageBoxResult Answer = MessageBoxResult.Yes;
+        public string LastMessage;
+
+        public MessageBoxResult ShowMessageBox(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon, Window owner = null) { LastMessage = message; return Answer; }
+        public MessageBoxResult ShowMessage(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+        public MessageBoxResult Show(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+        public MessageBoxResult ShowDialog(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+        public bool? IsConfirmed(string caption, string message, MessageBoxButton msgButton = MessageBoxButton.YesNo) { LastMessage = message; return Answer == MessageBoxResult.Yes; }
+
+        public void SetIndeterminateProgress(Action doWork, Action doCancel = null, Action continueWith = null, string progressMsg = "") { doWork(); continueWith?.Invoke(); }
+        public TResult SetIndeterminateProgress<TResult>(Func<TResult> doWork, Action doCancel = null, Action continueWith = null) { return doWork(); }
+        public void SetProgress(Action doWork, Action doCancel = null, Action continueWith = null) { doWork(); }
+        public void SetProgressPercentage(double progressValue) { }
+        public void SetProgressMessage(string message) { }
+        public void SetMaxLoop(int loop) { }
+        public void SetProgressForPatran(string message) { }
+        public void SetProgressForPatran_Batchrerun(string message) { }
+        public void SetProgressForPatranAtIdle(string message) { }
+        public void CloseProgressForPatran() { }
+        public void SetProgressForPatran(string message, bool NoProgress) { }
+    }
+
+    /// <summary>
+    /// What the bootstrapper gives the modules: region manager, view registry, module manager and
+    /// navigation mediator, with the test's dialogs as dialog service and progress bar and the
+    /// Patran stand-in's socket.
+    /// </summary>
+    internal static class FEScreens
+    {
+        public static AnsweringDialogs Register(IUnityContainer container, ISocketServices socket)
+        {
+            if (!container.IsRegistered<IRegionManager>())
+            {
+                container.RegisterInstance<IServiceLocator>(ServiceLocator.Current);
+                container.RegisterInstance<IRegionManager>(new RegionManager());
+                container.RegisterType<IRegionViewRegistry, RegionViewRegistry>(new ContainerControlledLifetimeManager());
+                container.RegisterInstance<IModuleManager>(new ModuleManager(null, null, null));
+                container.RegisterType<INavigationMediator, NavigationMediator>(new ContainerControlledLifetimeManager());
+            }
+            var dialogs = new AnsweringDialogs();
+            container.RegisterInstance<IDialogService>(dialogs);
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            container.RegisterInstance<ISocketServices>(socket);
+            return dialogs;
+        }
+
+        /// <summary>
+        /// The last commands the Patran stand-in logged, from the last one equal to first, once
+        /// count of them have arrived (it logs them as they come).
+        /// </summary>
+        public static string[] PatranReceived(string first, int count)
+        {
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+            string[] received = new string[0];
+            for (int i = 0; i < 300 && received.Length < count; i++)
+            {
+                Thread.Sleep(50);
+                string[] lines = File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+                received = lines.Skip(Math.Max(0, Array.LastIndexOf(lines, first))).ToArray();
+            }
+            return received;
+        }
+    }
+
+    /// <summary>
+    /// 006 enforced boundary conditions of a local FE model, through the module's registration
+    /// and the view model's commands, over the Patran and rule engine stand-ins.
+    /// </summary>
+    [Collection("Common")]
+    public class EnforceBoundaryConditionsTests
+    {
+        [Fact]
+        public void ApplyAndReset_SendTheirPatranCommandsAndResetDeletesTheModelFiles()
+        {
+            var container = CommonSetup.Container();
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Hold", "Hatch"));
+            var root = new Root();
+            root.ProjectModel.ProjectFolder.Value = folder;
+            var hatch = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            hatch.ModelName.Value = "Hatch";
+            hatch.ModelId.Value = 2;
+            hatch.IsActivated.Value = true;
+            hatch.ModelFolder = new Csrs.Common.Base.DataAttribute<string>(Path.Combine("Hold", "Hatch"));
+            var hold = new FEDataModel { Children = new ObservableCollection<FEDataModel> { hatch } };
+            hold.ModelName.Value = "Hold";
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { hold };
+            var cases = new LoadCaseControlModel();
+            cases.ModelId.Value = 2;
+            cases.AnalysisType.Value = LDCSAnalysisType.CSRS;
+            var loadCase = new LoadCase();
+            loadCase.LoadCaseID.Value = 7;
+            cases.LoadCases.Add(loadCase);
+            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+
+            container.RegisterInstance(typeof(Root), "Root", root);
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs = FEScreens.Register(container, socket);
+            try
+            {
+                // As the module registers it (the module's Initialize also names its views, which
+                // need WPF).
+                container.RegisterType<IViewModel, EnforceBoundaryConditionsViewModel>("EnforceBoundaryConditionsViewModel");
+                var vm = (EnforceBoundaryConditionsViewModel)container.Resolve<IViewModel>("EnforceBoundaryConditionsViewModel");
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("EnforceBoundaryConditionsView", UriKind.Relative)));
+                Assert.Equal(5, vm.BCItems.Count);
+                Assert.Equal(7, vm.LstLoadCases.Single().Value);
+
+                vm.BCItems[0].OrigModelNodeID.Value = 1001;
+                vm.BCItems[0].LocalModelNodeID.Value = 5;
+                vm.ApplyCommand.Execute(null);
+                Assert.True(vm.EBCModel.IsEBCAppliedSuccessfully);
+                Assert.Equal("Nodal displacements applied successfully!", dialogs.LastMessage);
+
+                vm.ViewConstraintsCmd.Execute();
+                string model = Path.Combine(folder, "Hold", "Hatch");
+                File.WriteAllText(Path.Combine(model, "Assessment.h5"), "");
+                File.WriteAllText(Path.Combine(model, "Hatch_FIX.dat"), "");
+                vm.ResetCommand.Execute(null);
+
+                Assert.False(File.Exists(Path.Combine(model, "Assessment.h5")));
+                Assert.False(File.Exists(Path.Combine(model, "Hatch_FIX.dat")));
+                Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
+                Assert.False(vm.BCItems[0].OrigModelNodeID.Nvalue.HasValue);
+                Assert.Equal(new[] { "csrs_lm_ebc.construct|", "csrs_lm_ebc.apply_constraints|", "csrs_lm_ebc.set_loadcase|7|", "csrs_lm_ebc.reset|" },
+                    FEScreens.PatranReceived("csrs_lm_ebc.construct|", 4));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
