@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
@@ -150,6 +151,10 @@ namespace Csrs.Common.Base
             Value = value;
         }
 
+        public void AssignValue(T value) => Value = value;
+
+        public void AssignValue(EnumInputType inputType) => InputType = inputType;
+
         /// <summary>
         /// Removes the attribute's error.
         /// </summary>
@@ -178,6 +183,22 @@ namespace Csrs.Common.Base
         public void OnPropertyChanged(string propertyName)
         {
             NotifyPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Tells the views that the value changed, so that they read and check it again.
+        /// </summary>
+        public void OnPropertyChanged()
+        {
+            NotifyPropertyChanged("Value");
+        }
+
+        /// <summary>
+        /// The value before the last change (PrevValue).
+        /// </summary>
+        public T OldValue
+        {
+            get { return PrevValue; }
         }
 
         /// <summary>
