@@ -39,6 +39,15 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentTypesShowInSingular()
+        {
+            var converter = new PluralToSingularConverter();
+            Assert.Equal("Double Bottom Tank", converter.Convert(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DoubleBottomTanks, typeof(string), null, null));
+            Assert.Equal("Fore and Aft Peak Tank", converter.Convert("ForeAftPeakTank", typeof(string), null, null));
+            Assert.Equal("None", converter.Convert(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.None, typeof(string), null, null));
+        }
+
+        [Fact]
         public void GroupTreeShowsNameBeforeFirstUnderscore()
         {
             var converter = new GroupNameConverter();

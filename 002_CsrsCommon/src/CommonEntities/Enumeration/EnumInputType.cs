@@ -67,6 +67,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TextBox = textbox,
         Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED
+        UserDefined = USERDEFINED,
+        // Where a group tree value came from: the sub-modeler, the user, or both.
+        SubModeler,
+        SubUser,
+        Mixed
     }
 }

@@ -60,7 +60,9 @@ namespace Csrs.DataModel.Entities
         EmptyGroup,
         Normal,
         EvaluationFailed,
-        EvaluationPassed
+        EvaluationPassed,
+        // A group no longer attached to the model's elements (shown gray).
+        Detached
     }
 
     /// <summary>

@@ -209,6 +209,14 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<string> DataModelName { get => m_ModelName; }
         public BaseItem ParentModel { get => Parent; }
 
+        /// <summary>Whether the tree shows the model's type after its name.</summary>
+        public bool ShowModelType { get; set; }
+
+        /// <summary>Whether loads are applied to the model, and whether it has its transverse
+        /// dimensions (null until known); the FE model can be imported again only without loads.</summary>
+        public bool? HasLoad { get; set; }
+        public bool? HasTransDim { get; set; }
+
         /// <summary>
         /// The model's folder: ModelFolder under the open project's folder.
         /// </summary>

@@ -73,14 +73,14 @@ namespace Csrs.FEModelModule.Converters
             // label from the combo box values is appended after a hyphen.
             if (!feDataModel.ShowModelType)
             {
-                return feDataModel.Model.Name;
+                return feDataModel.ModelName.Value;
             }
 
-            var modelTypeName = ExtensionMethods.GetValuesForComboBox<ModelType>(feDataModel.Model.ModelType).First(x => x.Key == feDataModel.Model.ModelType).Value;
+            var modelTypeName = ExtensionMethods.GetValuesForComboBox<ModelType>(feDataModel.FEModelType.Value).First(x => x.Key == feDataModel.FEModelType.Value).Value;
 
             StringBuilder stringBuilder = new StringBuilder();
             // For a model named "M1" whose type label is "Full", this gives "M1-Full".
-            stringBuilder.AppendFormat("{0}-{1}", feDataModel.Model.Name, modelTypeName);
+            stringBuilder.AppendFormat("{0}-{1}", feDataModel.ModelName.Value, modelTypeName);
 
             return stringBuilder.ToString();
         }

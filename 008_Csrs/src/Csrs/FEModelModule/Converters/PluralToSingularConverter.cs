@@ -12,7 +12,7 @@ namespace Csrs.FEModelModule.Converters
         {
             // Compares by enum name text, so the value may be the enum itself or its name string;
             // anything unmatched is shown by its own ToString.
-            if (value.ToString() == Compartmenttype.CargoTank.ToString())
+            if (value.ToString() == Compartmenttype.CargoTanks.ToString())
             {
                 return "Cargo Tank";
             }
@@ -22,22 +22,22 @@ namespace Csrs.FEModelModule.Converters
                 return "Chain Locker";
             }
 
-            if (value.ToString() == Compartmenttype.Cofferdam.ToString())
+            if (value.ToString() == Compartmenttype.Cofferdams.ToString())
             {
                 return "Cofferdam";
             }
 
-            if (value.ToString() == Compartmenttype.ConnectedTank.ToString())
+            if (value.ToString() == Compartmenttype.ConnectedTanks.ToString())
             {
                 return "Connected Tank";
             }
 
-            if (value.ToString() == Compartmenttype.DoubleBottomTank.ToString())
+            if (value.ToString() == Compartmenttype.DoubleBottomTanks.ToString())
             {
                 return "Double Bottom Tank";
             }
 
-            if (value.ToString() == Compartmenttype.DoubleSideTank.ToString())
+            if (value.ToString() == Compartmenttype.DoubleSideTanks.ToString())
             {
                 return "Double Side Tank";
             }
@@ -52,7 +52,7 @@ namespace Csrs.FEModelModule.Converters
                 return "External Tank";
             }
 
-            if (value.ToString() == Compartmenttype.ForeAndAftPeakTank.ToString())
+            if (value.ToString() == Compartmenttype.ForeAftPeakTank.ToString())
             {
                 return "Fore and Aft Peak Tank";
             }
@@ -61,19 +61,19 @@ namespace Csrs.FEModelModule.Converters
             {
                 return "Heavy";
             }
-            if (value.ToString() == Compartmenttype.HeavyAndballast.ToString())
+            if (value.ToString() == Compartmenttype.HeavyandBallast.ToString())
             {
                 return "Heavy and Ballast";
             }
-            if (value.ToString() == Compartmenttype.HopperSideTank.ToString())
+            if (value.ToString() == Compartmenttype.HopperSideTanks.ToString())
             {
                 return "Hopper Side Tank";
             }
-            if (value.ToString() == Compartmenttype.IndependentTank.ToString())
+            if (value.ToString() == Compartmenttype.IndependentTanks.ToString())
             {
                 return "Independent Tank";
             }
-            if (value.ToString() == Compartmenttype.JShapeTank.ToString())
+            if (value.ToString() == Compartmenttype.JShapeTanks.ToString())
             {
                 return "J-Shape Tank";
             }
@@ -81,12 +81,12 @@ namespace Csrs.FEModelModule.Converters
             {
                 return "Light";
             }
-            if (value.ToString() == Compartmenttype.LightAndBallast.ToString())
+            if (value.ToString() == Compartmenttype.LightandBallast.ToString())
             {
                 return "Light and Ballast";
             }
             // NotSpecified is displayed as "None".
-            if (value.ToString() == Compartmenttype.NotSpecified.ToString())
+            if (value.ToString() == Compartmenttype.None.ToString())
             {
                 return "None";
             }
@@ -102,11 +102,11 @@ namespace Csrs.FEModelModule.Converters
             {
                 return "Slop";
             }
-            if (value.ToString() == Compartmenttype.TopSideTank.ToString())
+            if (value.ToString() == Compartmenttype.TopSideTanks.ToString())
             {
                 return "Top Side Tank";
             }
-            if (value.ToString() == Compartmenttype.UShapeTank.ToString())
+            if (value.ToString() == Compartmenttype.UShapeTanks.ToString())
             {
                 return "U-Shape Tank";
             }

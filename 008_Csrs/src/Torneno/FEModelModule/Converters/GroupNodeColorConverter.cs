@@ -35,9 +35,9 @@ namespace Csrs.FEModelModule.Converters
                     return new SolidColorBrush(Colors.Gray);
                 case GroupTreeNodeStatus.Normal:
                     return new SolidColorBrush(Colors.Black);
-                case GroupTreeNodeStatus.Error:
+                case GroupTreeNodeStatus.EvaluationFailed:
                     return new SolidColorBrush(Colors.Red);
-                case GroupTreeNodeStatus.OK:
+                case GroupTreeNodeStatus.EvaluationPassed:
                     return new SolidColorBrush(Colors.Green);
                 // Status values not listed above fall back to gray, the same as Detached.
                 default:

@@ -62,6 +62,12 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         }
 
         /// <summary>
+        /// Whether the user has edited the node: the tree shows it with the edited icon.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsEdit { get; set; }
+
+        /// <summary>
         /// The group's name in Patran: the ID as four digits, a dash and the name ("0001-Name").
         /// </summary>
         [JsonIgnore]
