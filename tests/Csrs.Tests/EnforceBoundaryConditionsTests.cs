@@ -25,7 +25,7 @@ namespace Csrs.Tests
     /// The dialog service and progress bar of the FE screens as a test drives them: every question
     /// is answered with the given result, and background work runs at once.
     /// </summary>
-    internal class AnsweringDialogs : IDialogService, IProgressbar
+    internal class AnsweringDialogs : IDialogService, IProgressbar, ICsrsApplicationBusyService
     {
         public MessageBoxResult Answer = MessageBoxResult.Yes;
         public string LastMessage;
@@ -47,6 +47,7 @@ namespace Csrs.Tests
         public void SetProgressForPatranAtIdle(string message) { }
         public void CloseProgressForPatran() { }
         public void SetProgressForPatran(string message, bool NoProgress) { }
+        public void SetApplicationState(string message, bool isBusy) { }
     }
 
     /// <summary>
@@ -69,6 +70,7 @@ namespace Csrs.Tests
             var dialogs = new AnsweringDialogs();
             container.RegisterInstance<IDialogService>(dialogs);
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            container.RegisterInstance<ICsrsApplicationBusyService>(dialogs);
             container.RegisterInstance<ISocketServices>(socket);
             return dialogs;
         }

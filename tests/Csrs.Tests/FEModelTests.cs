@@ -57,3 +57,66 @@ namespace Csrs.Tests
         }
     }
 }
+
+namespace Csrs.Tests
+{
+    using System;
+    using System.Collections.ObjectModel;
+    using Csrs.Common.Interfaces;
+    using Csrs.DataModel.Entities;
+    using Csrs.FEModelModule.ViewModel;
+    using Csrs.Tests.Common;
+    using Microsoft.Practices.Prism.Regions;
+
+    /// <summary>
+    /// 008 FE model screens through their view models' commands (registered as the module
+    /// registers them) over the Patran stand-in.
+    /// </summary>
+    [Collection("Common")]
+    public class FEModelScreenTests
+    {
+        /// <summary>An activated FE model under a fresh Root.</summary>
+        internal static FEDataModel ActivatedModel(IUnityContainer container, string name)
+        {
+            var root = new Root();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = name;
+            model.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            container.RegisterInstance(typeof(Root), "Root", root);
+            return model;
+        }
+
+        [Fact]
+        public void ElementMapping_SendsFindParentsWithTheElementLengthAndMarksTheModelMapped()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            var container = CommonSetup.Container();
+            FEDataModel model = ActivatedModel(container, "Hatch");
+            model.MinimumMeshSize.Value = 10f;
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs = FEScreens.Register(container, socket);
+            try
+            {
+                container.RegisterType<IViewModel, ElementsMappingViewModel>("ElementsMappingViewModel");
+                var vm = (ElementsMappingViewModel)container.Resolve<IViewModel>("ElementsMappingViewModel");
+                // The element length starts at 80 % of the mesh size.
+                Assert.Equal("8", vm.MinMeshsize);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("ElementsMappingView", UriKind.Relative)));
+                vm.MinMeshsize = "6.5";
+                vm.MapElementsCommand.Execute(null);
+
+                Assert.True(model.IsElementMappingDone);
+                Assert.True(vm.IsMappingDone);
+                Assert.Equal("Elements mapped successfully!", dialogs.LastMessage);
+                Assert.Equal(new[] { "csrs_fm_map.construct|10|", "csrs_FM_map.find_parents|6.5|15|130|" },
+                    FEScreens.PatranReceived("csrs_fm_map.construct|10|", 2));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+    }
+}

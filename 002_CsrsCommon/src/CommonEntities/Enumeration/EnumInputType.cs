@@ -71,6 +71,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Where a group tree value came from: the sub-modeler, the user, or both.
         SubModeler,
         SubUser,
-        Mixed
+        Mixed,
+        // An element length at its default percentage of the mesh size, or set by the user.
+        Percentage,
+        CustomConstraints
     }
 }

@@ -461,6 +461,15 @@ namespace Csrs.DataModel.Entities
 
         public bool IsElementMappingDone { get; set; }
 
+        // The names the element mapping screen gives the meshing values: the local model's mesh
+        // size, the user's element length (80 % of it by default), the longest element the
+        // mapping takes, and whether the mapping is done.
+        public DataAttribute<float> LocalModelLength { get => m_MinimumMeshSize; }
+        public DataAttribute<float> EditElementLength { get => m_MinimumMeshSize_UD; }
+        public float MaximumElementLength { get => m_MinimumMeshSize.Value; }
+        public bool IsEditElementSelected { get => IsElementMappingDone; }
+        public bool LocalmodelMapping { get => IsElementMappingDone; set => IsElementMappingDone = value; }
+
         #endregion
 
         #endregion

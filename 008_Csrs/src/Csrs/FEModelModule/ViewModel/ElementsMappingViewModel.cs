@@ -35,12 +35,12 @@ namespace Csrs.FEModelModule.ViewModel
         public ElementsMappingViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, ISocketServices socketServices, IUnityContainer container, ICsrsApplicationBusyService applicationService, IDialogService dialogService)
             : base(regionManager, eventAggregator)
         {
-            CsrsFrameworkHelper.SetRunningStateChanged(this, "Elements Mapping");
+            CommonMethods.ActivityLog("Elements Mapping", EnumCategory.Info, EnumPriority.High);
 
             editText = "Edit";
             m_SocketService = socketServices;
             m_dialogService = dialogService;
-            FEDataModel = BaseViewModel.FEDataModel;
+            FEDataModel = CaseData.GetCaseData.FEDataModel;
             // The default element length is 80% of the local model length (e.g. 10.0 gives 8.0);
             // it is restored when unset or when a Percentage value no longer matches, compared to
             // 3 decimals.
@@ -211,7 +211,7 @@ namespace Csrs.FEModelModule.ViewModel
             catch
             {
                 // On any failure the busy indicator is cleared so the screen is not left blocked.
-                CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetFree();
+                CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
                 IsMappingDone = false;
             }
         }
@@ -312,11 +312,11 @@ namespace Csrs.FEModelModule.ViewModel
         }
         private static void SetPatranBusy(string message)
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetBusy(message);
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetProgressForPatran(message);
         }
         private void SetPatranFree()
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetFree();
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
         }
 
         private void HandleErrorFromPatran(string message)
