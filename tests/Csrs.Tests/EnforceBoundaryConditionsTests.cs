@@ -14,8 +14,6 @@ using Csrs.EnforceBoundaryConditionsModule.ViewModel;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
-using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Prism.Regions;
 using Xunit;
 
@@ -51,28 +49,24 @@ namespace Csrs.Tests
     }
 
     /// <summary>
-    /// What the bootstrapper gives the modules: region manager, view registry, module manager and
-    /// navigation mediator, with the test's dialogs as dialog service and progress bar and the
-    /// Patran stand-in's socket.
+    /// What the bootstrapper gives the modules, in a child of the application's container (the
+    /// start's own registrations stay as they are): region manager, navigation mediator, the
+    /// test's dialogs as dialog service and busy service, and the Patran stand-in's socket; the
+    /// dialogs are also the "Progressbar" the view models resolve from the application's container.
     /// </summary>
     internal static class FEScreens
     {
-        public static AnsweringDialogs Register(IUnityContainer container, ISocketServices socket)
+        public static IUnityContainer Register(IUnityContainer container, ISocketServices socket, out AnsweringDialogs dialogs)
         {
-            if (!container.IsRegistered<IRegionManager>())
-            {
-                container.RegisterInstance<IServiceLocator>(ServiceLocator.Current);
-                container.RegisterInstance<IRegionManager>(new RegionManager());
-                container.RegisterType<IRegionViewRegistry, RegionViewRegistry>(new ContainerControlledLifetimeManager());
-                container.RegisterInstance<IModuleManager>(new ModuleManager(null, null, null));
-                container.RegisterType<INavigationMediator, NavigationMediator>(new ContainerControlledLifetimeManager());
-            }
-            var dialogs = new AnsweringDialogs();
-            container.RegisterInstance<IDialogService>(dialogs);
+            dialogs = new AnsweringDialogs();
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
-            container.RegisterInstance<ICsrsApplicationBusyService>(dialogs);
-            container.RegisterInstance<ISocketServices>(socket);
-            return dialogs;
+            IUnityContainer screens = container.CreateChildContainer();
+            screens.RegisterInstance<IRegionManager>(new RegionManager());
+            screens.RegisterType<INavigationMediator, NavigationMediator>(new ContainerControlledLifetimeManager());
+            screens.RegisterInstance<IDialogService>(dialogs);
+            screens.RegisterInstance<ICsrsApplicationBusyService>(dialogs);
+            screens.RegisterInstance<ISocketServices>(socket);
+            return screens;
         }
 
         /// <summary>
@@ -126,7 +120,8 @@ namespace Csrs.Tests
 
             container.RegisterInstance(typeof(Root), "Root", root);
             var (socket, patran) = SocketTests.StartPatran();
-            AnsweringDialogs dialogs = FEScreens.Register(container, socket);
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
             try
             {
                 // As the module registers it (the module's Initialize also names its views, which

@@ -95,7 +95,8 @@ namespace Csrs.Tests
             FEDataModel model = ActivatedModel(container, "Hatch");
             model.MinimumMeshSize.Value = 10f;
             var (socket, patran) = SocketTests.StartPatran();
-            AnsweringDialogs dialogs = FEScreens.Register(container, socket);
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
             try
             {
                 container.RegisterType<IViewModel, ElementsMappingViewModel>("ElementsMappingViewModel");
