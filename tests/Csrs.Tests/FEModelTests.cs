@@ -62,8 +62,12 @@ namespace Csrs.Tests
 {
     using System;
     using System.Collections.ObjectModel;
+    using System.IO;
+    using System.Linq;
+    using Csrs.Common.EventAggregator;
     using Csrs.Common.Interfaces;
     using Csrs.DataModel.Entities;
+    using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
     using Csrs.FEModelModule.ViewModel;
     using Csrs.Tests.Common;
     using Microsoft.Practices.Prism.Regions;
@@ -117,6 +121,50 @@ namespace Csrs.Tests
             {
                 socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                 patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
+        public void ImportGroups_SendsTheGroupFilesThenCreatesAndReplacesTheChosenGroupsUnderTheProject()
+        {
+            var container = CommonSetup.Container();
+            string file = Path.Combine(Path.GetTempPath(), "groups-" + Guid.NewGuid().ToString("N") + ".ses");
+            File.WriteAllText(file, "");
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, ImportGroupsViewModel>("ImportGroupsViewModel");
+                var vm = (ImportGroupsViewModel)container.Resolve<IViewModel>("ImportGroupsViewModel");
+                var project = new Csrs.FEModelModule.ViewModel.ProjectModel();
+                var deck = new GroupModel { DisplayText = "Deck" };
+                project.ChildNodes = new ObservableCollection<GroupNodeModel> { deck };
+                vm.Context = ImportContext.ImportGroups;
+                vm.CurrentGroup = project;
+                GroupsImportedEventArgs imported = null;
+                vm.EventAggregator.GetEvent<GroupsImportedEvent>().Subscribe(a => imported = a);
+
+                vm.FilePaths.Add(file);
+                vm.OkCommand.Execute(null);
+                // The user keeps a new group and replaces the existing one (the rows of Patran's
+                // summary).
+                vm.ImportGroupOptions.Add(new ImportGroupOption { GroupName = "Hull", UniqueGroup = true });
+                vm.ImportGroupOptions.Add(new ImportGroupOption { GroupName = "Deck", UniqueGroup = true, Replace = true, ExistingGroup = deck });
+                vm.ApplyCommand.Execute();
+
+                GroupNodeModel hull = project.ChildNodes.Single(g => g.DisplayText == "Hull");
+                Assert.Same(project, imported.ContainerGroup);
+                Assert.Equal(new object[] { hull, deck }, imported.ImportedGroups);
+                Assert.True(vm.MyDialogResult);
+                Assert.Equal(new[] { "csrs_file.import_patran|" + file, "csrs_file.import_process|False|Hull,CREATE," + hull.ID + "|Deck,REPLACE," + deck.ID },
+                    FEScreens.PatranReceived("csrs_file.import_patran|" + file, 2));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                File.Delete(file);
             }
         }
     }

@@ -106,5 +106,10 @@ namespace Csrs.Common.Base
         {
             RaisePropertyChanged(propertyName);
         }
+
+        public void FirePropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
     }
 }

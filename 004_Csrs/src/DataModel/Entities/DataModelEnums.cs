@@ -62,7 +62,9 @@ namespace Csrs.DataModel.Entities
         EvaluationFailed,
         EvaluationPassed,
         // A group no longer attached to the model's elements (shown gray).
-        Detached
+        Detached,
+        // A group whose import has been processed.
+        Processed
     }
 
     /// <summary>

@@ -248,10 +248,10 @@ namespace Csrs.FEModelModule.ViewModel
 
                 m_SocketComm.SendMessage(message.ToString());
 
-                _strProgressbarMsg = (Context == ImportContext.ImportGroups) ? CsrsMessages.GetMessage("PFE0008") : CsrsMessages.GetMessage("PFE0010");
+                _strProgressbarMsg = (Context == ImportContext.ImportGroups) ? ErrorMessageKeys.GetErrorName("PFE0008") : ErrorMessageKeys.GetErrorName("PFE0010");
                 // The progress indicator stays open until a reply or an error arrives from the
                 // socket.
-                m_bsyIndicator.Progress(_strProgressbarMsg, true);
+                m_bsyIndicator.SetProgressForPatran(_strProgressbarMsg, true);
             }
         }
 
@@ -292,11 +292,11 @@ namespace Csrs.FEModelModule.ViewModel
                 importGroupOption.GroupSelected = true;
                 // The creation choice is offered only when a same-named group already exists under
                 // CurrentGroup.
-                importGroupOption.CreationOptionActive = (existingGroup != null);
+                importGroupOption.Exists = (existingGroup != null);
                 importGroupOption.ExistingGroup = existingGroup;
                 // Creation is preselected when there is no existing group, or when the existing
                 // one has the Processed status.
-                importGroupOption.CreationOption = (existingGroup == null || existingGroup.GroupStatus == Csrs.DataModel.Entities.GroupTreeNodeStatus.Processed);
+                importGroupOption.CreationOption = (existingGroup == null || existingGroup.NodeStatus == Csrs.DataModel.Entities.GroupTreeNodeStatus.Processed);
                 importGroupOption.UniqueGroup = isUnique;
                 ImportGroupOptions.Add(importGroupOption);
             }
@@ -319,12 +319,12 @@ namespace Csrs.FEModelModule.ViewModel
                 message.AppendFormat("|{0}", option.GroupName);
                 if (option.UniqueGroup)
                 {
-                    if (option.ReplaceOption)
+                    if (option.Replace)
                     {
                         message.AppendFormat(",{0}", "REPLACE");
                         // With REPLACE or MERGE, ExistingGroup must be non-null, because its Id is
                         // written into the message.
-                        message.AppendFormat(",{0}", option.ExistingGroup.Id.Value);
+                        message.AppendFormat(",{0}", option.ExistingGroup.ID);
                         finalGroups.Add(option.ExistingGroup);
                     }
                     else
@@ -333,34 +333,34 @@ namespace Csrs.FEModelModule.ViewModel
                         // The new node is added to the tree before the message is sent, so the Id
                         // written into the message is the Id of the node that will be announced.
                         var newGroup = CreateGroup(option.GroupName);
-                        message.AppendFormat(",{0}", newGroup.Id.Value);
+                        message.AppendFormat(",{0}", newGroup.ID);
                         finalGroups.Add(newGroup);
                     }
                 }
-                else if (option.GroupSplit)
+                else if (option.CreateAnother)
                 {
-                    if (option.ReplaceOption)
+                    if (option.Replace)
                     {
                         message.AppendFormat(",{0}", "RENAME");
                         var renamedGroup = CreateAnotherGroupFrom(option.ExistingGroup);
-                        message.AppendFormat(",{0}", renamedGroup.Id.Value);
+                        message.AppendFormat(",{0}", renamedGroup.ID);
                         finalGroups.Add(renamedGroup);
                     }
                     else
                     {
                         message.AppendFormat(",{0}", "CREATE");
                         var newGroup = CreateGroup(option.GroupName);
-                        message.AppendFormat(",{0}", newGroup.Id.Value);
+                        message.AppendFormat(",{0}", newGroup.ID);
                         finalGroups.Add(newGroup);
                     }
                 }
-                else if (option.UpdateGroup)
+                else if (option.Merge)
                 {
                     message.AppendFormat(",{0}", "MERGE");
-                    message.AppendFormat(",{0}", (option as ImportGroupOption).ExistingGroup.Id.Value);
+                    message.AppendFormat(",{0}", (option as ImportGroupOption).ExistingGroup.ID);
                     finalGroups.Add(option.ExistingGroup);
                 }
-                else if (option.DoNothing)
+                else if (option.DontImport)
                 {
                     // Skipped groups are not added to finalGroups, so they are not announced.
                     message.AppendFormat(",{0}", "SKIP");
@@ -370,12 +370,12 @@ namespace Csrs.FEModelModule.ViewModel
             m_SocketComm.SendMessage(message.ToString());
 
             var args = new GroupsImportedEventArgs();
-            args.ParentGroup = CurrentGroup;
-            args.ItemsToAdd = new List<object>();
+            args.ContainerGroup = CurrentGroup;
+            args.ImportedGroups = new List<object>();
             // finalGroups is a field and is never cleared here, so a second Apply on the same
             // instance would announce the earlier groups again.
             var importedGroups = finalGroups.Cast<object>();
-            args.ItemsToAdd.AddRange(importedGroups);
+            args.ImportedGroups.AddRange(importedGroups);
             EventAggregator.GetEvent<GroupsImportedEvent>().Publish(args);
 
             // Setting the result to true does not unsubscribe the socket events; only a non-true
@@ -494,12 +494,12 @@ namespace Csrs.FEModelModule.ViewModel
                 message.AppendFormat("{0}", filePath);
                 // CurrentGroup must have an Id value, because the elements are imported into that
                 // group.
-                message.AppendFormat("|{0}", CurrentGroup.Id.Value);
+                message.AppendFormat("|{0}", CurrentGroup.ID);
 
                 m_SocketComm.SendMessage(message.ToString());
 
-                _strProgressbarMsg = CsrsMessages.GetMessage("PFE0009");
-                m_bsyIndicator.Progress(_strProgressbarMsg, true);
+                _strProgressbarMsg = ErrorMessageKeys.GetErrorName("PFE0009");
+                m_bsyIndicator.SetProgressForPatran(_strProgressbarMsg, true);
             }
         }
 
@@ -586,7 +586,7 @@ namespace Csrs.FEModelModule.ViewModel
 
         void m_SocketComm_MessageReceived(object sender, MessageEventArgs e)
         {
-            m_bsyIndicator.CloseProgress();
+            m_bsyIndicator.CloseProgressForPatran();
             if (e.Message.Contains("GroupNamesImported"))
             {
                 // The summary rows fill a bound ObservableCollection, so they are built on the UI
@@ -606,13 +606,13 @@ namespace Csrs.FEModelModule.ViewModel
 
         private void ErrorAccuiredResetRequiredItems(string message)
         {
-            m_bsyIndicator.CloseProgress();
-            var csrsException = new CsrsException(message.Trim(), null);
+            m_bsyIndicator.CloseProgressForPatran();
+            var csrsException = new CsrsException(message.Trim(), (string)null);
             if (Context == ImportContext.ImportGroups || Context == ImportContext.ImportSections)
             {
                 // Errors are logged only for group and section imports. For element imports the
                 // progress indicator is only closed.
-                csrsException.LogError(Context.ToString());
+                csrsException.Log();
             }
         }
 

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System.Windows.Media;
 using Csrs.DataModel.Entities;
+using ProjectModel = Csrs.FEModelModule.ViewModel.ProjectModel;
 
 namespace Csrs.FEModelModule.Converters
 {

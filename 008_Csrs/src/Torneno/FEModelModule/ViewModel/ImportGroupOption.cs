@@ -22,6 +22,13 @@ namespace Csrs.FEModelModule.ViewModel
         public bool DontImport { get; set; }
         public string NewGroupName { get; set; }
         /// <summary>
+        /// Whether the row is to be imported, whether Patran reported the name as unique, and
+        /// whether a new group is preselected (no existing group, or one already processed).
+        /// </summary>
+        public bool GroupSelected { get; set; }
+        public bool UniqueGroup { get; set; }
+        public bool CreationOption { get; set; }
+        /// <summary>
         /// Group already in the model under GroupName, when Exists is set.
         /// </summary>
         public GroupNodeModel ExistingGroup { get; set; }

@@ -52,6 +52,13 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         /// <value>
         /// La colección de hijos del modelo de nodo de grupo.
         /// </value>
+        /// <summary>The import screen's name for Children.</summary>
+        public ObservableCollection<GroupNodeModel> ChildNodes
+        {
+            get { return Children; }
+            set { Children = value; }
+        }
+
         public ObservableCollection<GroupNodeModel> Children
         {
             get

@@ -67,6 +67,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         [JsonIgnore]
         public bool IsEdit { get; set; }
 
+        /// <summary>Whether the node is selected in the tree.</summary>
+        [JsonIgnore]
+        public bool IsSelected { get; set; }
+
         /// <summary>
         /// The group's name in Patran: the ID as four digits, a dash and the name ("0001-Name").
         /// </summary>
