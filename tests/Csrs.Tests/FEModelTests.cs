@@ -167,5 +167,38 @@ namespace Csrs.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void LocalFEModel_LocksTheOriginalModelOfAnImportedModelAndDrivesPatran()
+        {
+            var container = CommonSetup.Container();
+            FEDataModel model = ActivatedModel(container, "Hatch");
+            var original = new GroupModel { DisplayText = "Original Model" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { original } };
+            model.ModelState.Value = Csrs.Common.CommonEntities.Enumeration.FEDataModelState.Imported;
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, FineMeshFEModelViewModel>("FineMeshFEModelViewModel");
+                var vm = (FineMeshFEModelViewModel)container.Resolve<IViewModel>("FineMeshFEModelViewModel");
+
+                Assert.True(vm.IsModelImported);
+                Assert.True(original.IsSelected);
+                Assert.Equal(GroupTreeNodeStatus.Lock, original.NodeStatus);
+                Assert.Equal(Csrs.Common.CommonEntities.Enumeration.EnumInputType.ExperimentallyMeasured, model.XFExt.Type);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("FineMeshFEModelView", UriKind.Relative)));
+                vm.ShowMarkCuttingEdge.Execute(true);
+                vm.OnNavigatedFrom(null);
+                Assert.Equal(new[] { "torneno_lm.construct|", "torneno_lm.CuttingEdgeOn|True|", "torneno_lm.destruct|" },
+                    FEScreens.PatranReceived("torneno_lm.construct|", 3));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
     }
 }

@@ -64,7 +64,9 @@ namespace Csrs.DataModel.Entities
         // A group no longer attached to the model's elements (shown gray).
         Detached,
         // A group whose import has been processed.
-        Processed
+        Processed,
+        // A node the user may not change (the original model of a local FE model).
+        Lock
     }
 
     /// <summary>

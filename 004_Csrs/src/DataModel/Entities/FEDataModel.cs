@@ -470,6 +470,15 @@ namespace Csrs.DataModel.Entities
         public bool IsEditElementSelected { get => IsElementMappingDone; }
         public bool LocalmodelMapping { get => IsElementMappingDone; set => IsElementMappingDone = value; }
 
+        // The force (F) and moment (M) extents of a local model along X, Y and Z, as the local
+        // FE model screen sets them: each a minimum and how it was entered.
+        public FEExtent XFExt { get; } = new FEExtent();
+        public FEExtent YFExt { get; } = new FEExtent();
+        public FEExtent ZFExt { get; } = new FEExtent();
+        public FEExtent XMExt { get; } = new FEExtent();
+        public FEExtent YMExt { get; } = new FEExtent();
+        public FEExtent ZMExt { get; } = new FEExtent();
+
         #endregion
 
         #endregion
@@ -608,5 +617,16 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// One extent of a local FE model: its minimum and how it was entered.
+    /// </summary>
+    [Serializable]
+    public class FEExtent
+    {
+        public float Min { get; set; }
+
+        public EnumInputType Type { get; set; }
     }
 }

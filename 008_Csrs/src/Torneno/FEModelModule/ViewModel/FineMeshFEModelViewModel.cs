@@ -31,7 +31,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             get 
             {
-                return MainWindowViewModel.Instance.FEDataModel.FEDataModelState == FEDataModelState.Imported;
+                return FEDataModel.ModelState.Value == FEDataModelState.Imported;
             }
         }
 
@@ -49,11 +49,11 @@ namespace Csrs.FEModelModule.ViewModel
             // Finds the entry in the shared collection whose hash code matches the main window's
             // model; First throws if none matches, so construction fails when the model is absent
             // from ModelSetup.
-            FEDataModel = DataModel.ModelSetup.Instance.DataModelCollection.First(x => x.GetHashCode() == MainWindowViewModel.Instance.FEDataModel.GetHashCode());
+            FEDataModel = CaseData.GetCaseData.FEDataModel;
             this.ShowMarkCuttingEdge = new BaseCommand(OnShowMarkCuttingEdge);
 
             // For a model not yet imported, the force and moment minimums start at zero.
-            if (MainWindowViewModel.Instance.FEDataModel.FEDataModelState == FEDataModelState.NotImported)
+            if (FEDataModel.ModelState.Value == FEDataModelState.NotImported)
             {
                 FEDataModel.XFExt.Min = 0;
                 FEDataModel.YFExt.Min = 0;
@@ -65,7 +65,7 @@ namespace Csrs.FEModelModule.ViewModel
             this.OpenFELocalModelViewCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(() =>
             {
 
-                System.Windows.Window window = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<System.Windows.Window>(ContainerLocator.Container, "ImportFELocalModelView");
+                System.Windows.Window window = CsrsFrameworkHelper.ResolveContainerObject<System.Windows.Window>("ImportFELocalModelView");
                 window.ShowDialog();
 
                 // The dialog is modal, so the import state is final by this point; raising the
@@ -76,7 +76,7 @@ namespace Csrs.FEModelModule.ViewModel
                 // After a successful import all six force and moment inputs are marked as
                 // measured; otherwise their minimums are reset to zero, matching the not-imported
                 // setup in the constructor.
-                if (MainWindowViewModel.Instance.FEDataModel.FEDataModelState == FEDataModelState.Imported)
+                if (FEDataModel.ModelState.Value == FEDataModelState.Imported)
                 {
                     FEDataModel.XFExt.Type = EnumInputType.ExperimentallyMeasured;
                     FEDataModel.YFExt.Type = EnumInputType.ExperimentallyMeasured;
@@ -148,33 +148,33 @@ namespace Csrs.FEModelModule.ViewModel
         /// <summary>
         /// m_socketService_MessageReceived
         /// </summary>
-        private void socketServices_MessageReceived(object sender, Torneno.Stage2.Common.MessageEventArgs e)
+        private void socketServices_MessageReceived(object sender, Csrs.Stage2.Common.MessageEventArgs e)
         {
             if (System.Windows.Application.Current != null)
             {
                 // Socket events arrive off the UI thread, so handling is marshalled to the
                 // dispatcher; the null check skips this while the application is shutting down.
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action<Torneno.Stage2.Common.MessageEventArgs>(this.HandleMessageFromPatron), e);
+                System.Windows.Application.Current.Dispatcher.Invoke(new Action<Csrs.Stage2.Common.MessageEventArgs>(this.HandleMessageFromPatron), e);
             }
         }
 
         /// <summary>
         /// m_SocketService_ErrorDetected
         /// </summary>
-        private void m_SocketService_ErrorDetected(object sender, Torneno.Stage2.Common.MessageEventArgs e)
+        private void m_SocketService_ErrorDetected(object sender, Csrs.Stage2.Common.MessageEventArgs e)
         {
             // Unlike the message handler, this has no null check on Application.Current, so an
             // error raised after shutdown throws here.
-            Application.Current.Dispatcher.Invoke(new Action<Torneno.Stage2.Common.MessageEventArgs>(this.HandleErrorFromPatron), e);
+            Application.Current.Dispatcher.Invoke(new Action<Csrs.Stage2.Common.MessageEventArgs>(this.HandleErrorFromPatron), e);
         }
 
-        private void HandleErrorFromPatron(Torneno.Stage2.Common.MessageEventArgs args)
+        private void HandleErrorFromPatron(Csrs.Stage2.Common.MessageEventArgs args)
         {
             // The server's error text is trimmed before being shown to the user.
-            m_dialogService.ShowIncompleteLoadError(args.Message.Trim());
+            m_dialogService.ShowMessageBox("Local FE Model", args.Message.Trim(), MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
-        private void HandleMessageFromPatron(Torneno.Stage2.Common.MessageEventArgs args)
+        private void HandleMessageFromPatron(Csrs.Stage2.Common.MessageEventArgs args)
         {
         }
 
@@ -203,14 +203,14 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="strParentNode">Header of the parent node.</param>
         private void SetGroupTreeEnableDisable(string strParentNode, bool isNodeEnable = true)
         {
-            if (MainWindowViewModel.Instance.FEDataModel.FEDataModelState == FEDataModelState.Imported)
+            if (FEDataModel.ModelState.Value == FEDataModelState.Imported)
             {
                 // FirstOrDefault yields null when no node has this header or it is not a
                 // GroupModel, and the next line then throws; the header must match an existing
                 // group node exactly.
-                var declaredModelNode = MainWindowViewModel.Instance.FEDataModel.FEModels.GroupTreeNodes.Where(item => item.Header == strParentNode).FirstOrDefault() as GroupModel;
-                declaredModelNode.IsChecked = true;
-                declaredModelNode.GroupNodeStatus = GroupTreeNodeStatus.Lock;
+                var declaredModelNode = FEDataModel.GroupDataInfo.GroupTreeItems.Where(item => item.DisplayText == strParentNode).FirstOrDefault() as GroupModel;
+                declaredModelNode.IsSelected = true;
+                declaredModelNode.NodeStatus = GroupTreeNodeStatus.Lock;
             }
         }
     }
