@@ -1,5 +1,5 @@
-// Test-only stand-in: the non-visual WPF types the view models name (message box answers, the
-// application with no current instance, the window type of dialog owners).
+// Test-only stand-in: the non-visual WPF types the view models name (message box answers and the
+// application with no current instance).
 namespace System.Windows
 {
     public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
@@ -15,9 +15,5 @@ namespace System.Windows
         {
             get { return null; }
         }
-    }
-
-    public class Window
-    {
     }
 }

@@ -111,5 +111,10 @@ namespace Csrs.Common.Base
         {
             RaisePropertyChanged(propertyName);
         }
+
+        public void SendPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
     }
 }

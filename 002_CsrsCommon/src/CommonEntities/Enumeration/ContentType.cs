@@ -207,6 +207,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Weather = 121,
         WetCoating = 122,
         lngNoSloshingMidTankPresent = 123,
-        lpg = 124
+        lpg = 124,
+        // Member the 022 converter shows as empty.
+        [Localize("None")]
+        NotApplicable = 125
     }
 }

@@ -68,6 +68,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Textbox = textbox,
         USERDEFINED,
         UserDefined = USERDEFINED,
+        // Members the 022 font colour converters map.
+        NA,
+        NC,
+        IE,
+        LM,
+        IS,
         // Where a group tree value came from: the sub-modeler, the user, or both.
         SubModeler,
         SubUser,

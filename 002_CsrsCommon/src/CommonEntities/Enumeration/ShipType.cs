@@ -128,6 +128,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Tanker,
         [Localize("None")]
         SingleCargo,
+        // Members the 022 converters map.
+        [Localize("None")]
+        LPGCarrier,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT

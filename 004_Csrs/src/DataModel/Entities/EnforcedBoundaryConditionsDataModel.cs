@@ -85,6 +85,12 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        /// The number of the tab (CurrentTabItems) the settings belong to. Written from its caller
+        /// (EnforcedBoundaryConditionsModel.IsValid).
+        /// </summary>
+        public int SubTabName { get; set; }
+
         public bool IsNodalDisplacementsMapped
         {
             get
@@ -219,7 +225,7 @@ namespace Csrs.DataModel.Entities
             if (this.IsDirty)
             {
                 // The name is inverted: true here means there are no errors.
-                bool hasError = !this.HaveErrors();
+                bool hasError = !(this.GetValidationErrors().Count > 0);
                 return hasError;
             }
             return false;
@@ -233,20 +239,25 @@ namespace Csrs.DataModel.Entities
         /// False - otherwise</returns>
         public override bool HasModelError()
         {
-            // Reports a model error only when the section is modified, is the active section in
-            // the UI root, and the error manager holds a ValidationFailed entry from this type for
-            // the enforced boundary conditions section; errors on an inactive section are not
+            // Reports a model error only when the section is modified, is the section of the
+            // activated FE model, and the error list holds a ValidationFailed entry from this type
+            // for the enforced boundary conditions section; errors on an inactive section are not
             // reported.
-            if (this.IsDirty && (Object.ReferenceEquals(this, CsrsFrameworkHelper.ResolveContainerObject<UIRoot>().ActiveSection)) &&
+            if (this.IsDirty && this.ModelId == ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value &&
                 ValidationManager.ErrorList.Any(S => S.Model == (this.GetType()).Name &&
                                                   S.ErrorCategory == EnumErrorCategory.ValidationFailed &&
-                                                  S.Source == "Enforced Boundary Conditions"))
+                                                  S.Source == EnforcedBoundaryConditionsSection))
             {
                 return true;
             }
             return false;
         }
         #endregion
+        /// <summary>
+        /// The section the enforced boundary conditions view files its errors under.
+        /// </summary>
+        private const string EnforcedBoundaryConditionsSection = "Enforced Boundary Conditions";
+
         #region Node ID
         private System.Collections.ObjectModel.ObservableCollection<BoundaryConditions> m_NodeIDList = new System.Collections.ObjectModel.ObservableCollection<BoundaryConditions>();
         
@@ -299,7 +310,7 @@ namespace Csrs.DataModel.Entities
             /// </summary>
             private void AddValidationRules()
             {
-                LoadValidationRules(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
+                RegisterValidatableList(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
             }
 
 
@@ -329,11 +340,4 @@ namespace Csrs.DataModel.Entities
 
 
 
-    /// <summary>
-    /// The section the user works in, as HasModelError compares it with the model.
-    /// </summary>
-    public class UIRoot
-    {
-        public BaseItem ActiveSection { get; set; }
-    }
 }
