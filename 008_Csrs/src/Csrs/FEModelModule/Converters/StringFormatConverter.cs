@@ -34,7 +34,7 @@ namespace Csrs.FEModelModule.Converters
                 {
                     // Life is read only when IsEvaluated is true, so an unevaluated sub-structure
                     // shows "Not Evaluated". For example, 12.34567 becomes "Fatigue Life: 12.346".
-                    fatigueLife = owner.IsEvaluated ? owner.Life.Value.ToString("F3") : "Not Evaluated";
+                    fatigueLife = owner.TF.Nvalue.HasValue ? owner.TF.Value.ToString("F3") : "Not Evaluated";
                 }
                 strReturnValue = string.Format("Fatigue Life: {0}", fatigueLife);
             }
@@ -46,7 +46,7 @@ namespace Csrs.FEModelModule.Converters
                 {
                     // A hot spot counts as evaluated when HotSpotLife has a value, rather than
                     // through a separate flag.
-                    life = owner.HotSpotLife.HasValue ? owner.HotSpotLife.Value.ToString("F3") : "Not Evaluated";
+                    life = owner.FatigueLife.Nvalue.HasValue ? owner.FatigueLife.Value.ToString("F3") : "Not Evaluated";
                 }
                 strReturnValue = string.Format("Fatigue Life: {0}", life);
             }
