@@ -73,6 +73,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NC,
         IE,
         LM,
-        IS
+        IS,
+        // Where a group tree value came from: the sub-modeler, the user, or both.
+        SubModeler,
+        SubUser,
+        Mixed,
+        // An element length at its default percentage of the mesh size, or set by the user.
+        Percentage,
+        CustomConstraints
     }
 }
