@@ -2,6 +2,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;

@@ -3,6 +3,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.HelperUtil;
 using Csrs.Common.CommonEntities.Enumeration;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;

@@ -1,61 +1,18 @@
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
-using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 
 namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
 {
     /// <summary>
-    /// View model of the enforced boundary conditions task list: its button's ViewCommand takes
-    /// "module,view,..." and selects that task through the navigation mediator.
+    /// View model of the enforced boundary conditions task list (the common task list).
     /// </summary>
-    public class EnforceBoundaryConditionsTaskViewModel : BaseViewModel, INavigation
+    public class EnforceBoundaryConditionsTaskViewModel : TaskNavigationViewModel
     {
-        private readonly INavigationMediator m_mediator;
-        private string m_taskID;
-
         public EnforceBoundaryConditionsTaskViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, INavigationMediator mediator)
-            : base(regionManager, eventAggregator)
+            : base(regionManager, eventAggregator, mediator)
         {
-            m_mediator = mediator;
-            ViewCommand = new DelegateCommand<string>(OnViewCommand);
-        }
-
-        public DelegateCommand<string> ViewCommand { get; private set; }
-
-        private void OnViewCommand(string parameter)
-        {
-            string[] parts = parameter.Split(',');
-            m_mediator.NavigateTo(parts[0], parts[1]);
-        }
-
-        public string TaskID
-        {
-            get { return m_taskID; }
-        }
-
-        bool INavigation.Navigate(string ID)
-        {
-            m_taskID = ID;
-            RaisePropertyChanged("TaskID");
-            return true;
-        }
-
-        bool INavigation.IsSelected(string ID)
-        {
-            return ID == m_taskID;
-        }
-
-        void INavigation.UnSelect()
-        {
-            m_taskID = null;
-            RaisePropertyChanged("TaskID");
-        }
-
-        bool INavigation.IsValid(string ID)
-        {
-            return true;
         }
     }
 }

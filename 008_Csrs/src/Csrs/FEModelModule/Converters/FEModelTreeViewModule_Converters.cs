@@ -9,6 +9,7 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using System.Windows;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 using System.Globalization;
 using Csrs.Common.StructuralObjects;
 

@@ -1,49 +1,18 @@
 using Csrs.Common.Base;
-using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 
 namespace Csrs.FEModelModule.ViewModel
 {
     /// <summary>
-    /// View model of the FE model task list (registered as "FEModelModuleTaskNavigation"): it keeps
-    /// the task the navigation selected.
+    /// View model of the FE model task list (registered as "FEModelModuleTaskNavigation"): the
+    /// common task list; it keeps the task the navigation selected.
     /// </summary>
-    public class FEModelTaskViewModel : BaseViewModel, INavigation
+    public class FEModelTaskViewModel : TaskNavigationViewModel
     {
-        private string m_taskID;
-
         public FEModelTaskViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
-            : base(regionManager, eventAggregator)
+            : base(regionManager, eventAggregator, null)
         {
-        }
-
-        public string TaskID
-        {
-            get { return m_taskID; }
-        }
-
-        bool INavigation.Navigate(string ID)
-        {
-            m_taskID = ID;
-            RaisePropertyChanged("TaskID");
-            return true;
-        }
-
-        bool INavigation.IsSelected(string ID)
-        {
-            return ID == m_taskID;
-        }
-
-        void INavigation.UnSelect()
-        {
-            m_taskID = null;
-            RaisePropertyChanged("TaskID");
-        }
-
-        bool INavigation.IsValid(string ID)
-        {
-            return true;
         }
     }
 

@@ -1,0 +1,61 @@
+using Csrs.Common.Interfaces;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+
+namespace Csrs.Common.Base
+{
+    /// <summary>
+    /// View model of a module's task list: it keeps the task the navigation selected, and its
+    /// buttons' ViewCommand takes "module,view" and selects that task through the navigation
+    /// mediator.
+    /// </summary>
+    public class TaskNavigationViewModel : BaseViewModel, INavigation
+    {
+        private readonly INavigationMediator m_mediator;
+        private string m_taskID;
+
+        public TaskNavigationViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, INavigationMediator mediator)
+            : base(regionManager, eventAggregator)
+        {
+            m_mediator = mediator;
+            ViewCommand = new DelegateCommand<string>(OnViewCommand);
+        }
+
+        public DelegateCommand<string> ViewCommand { get; private set; }
+
+        private void OnViewCommand(string parameter)
+        {
+            string[] parts = parameter.Split(',');
+            m_mediator.NavigateTo(parts[0], parts[1]);
+        }
+
+        public string TaskID
+        {
+            get { return m_taskID; }
+        }
+
+        bool INavigation.Navigate(string ID)
+        {
+            m_taskID = ID;
+            RaisePropertyChanged("TaskID");
+            return true;
+        }
+
+        bool INavigation.IsSelected(string ID)
+        {
+            return ID == m_taskID;
+        }
+
+        void INavigation.UnSelect()
+        {
+            m_taskID = null;
+            RaisePropertyChanged("TaskID");
+        }
+
+        bool INavigation.IsValid(string ID)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace Csrs.Common.CommonEntities
+{
+    /// <summary>
+    /// Kind of the model the user works on, as the task views read it (DK models offer buckling
+    /// evaluation only).
+    /// </summary>
+    public enum ModelType
+    {
+        FE,
+        DK
+    }
+
+    /// <summary>
+    /// The model component the application has selected; the task views show their tasks for its
+    /// kind. Until another is selected it is an FE model.
+    /// </summary>
+    public class ModelComponentEntity
+    {
+        private static readonly ModelComponentEntity s_instance = new ModelComponentEntity();
+
+        public static ModelComponentEntity GetInstance()
+        {
+            return s_instance;
+        }
+
+        public ModelComponent SelectedModel { get; set; } = new ModelComponent();
+    }
+
+    /// <summary>
+    /// A selected model component: its kind.
+    /// </summary>
+    public class ModelComponent
+    {
+        public ModelType ModelType { get; set; } = ModelType.FE;
+    }
+}
