@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using CSRS.DAC;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.StrengthAssessmentModule.ViewModel;
@@ -51,6 +54,45 @@ namespace Csrs.Tests
             Assert.True(applied);
             Assert.Equal(10, root.StrengthAssessmentModel.PanelBucklingItem.StartFrame);
             Assert.Equal(12, root.StrengthAssessmentModel.PanelBucklingItem.EndFrame);
+        }
+
+        [Fact]
+        public void ColumnSectionName_MustBeGivenAndNotTakenInAnyCase()
+        {
+            Root root = RegisterRoot();
+            var section = new ColumnSectionDefinition();
+            section.Name.Value = "Pillar-1";
+            root.ColumnBucklingModel.ColumnSections.Add(section);
+            var rule = new ColumnSectionNameValidator();
+
+            Assert.False(rule.Validate("", CultureInfo.InvariantCulture).IsValid);
+            Assert.False(rule.Validate("PILLAR-1", CultureInfo.InvariantCulture).IsValid);
+            Assert.True(rule.Validate("Pillar-2", CultureInfo.InvariantCulture).IsValid);
+        }
+
+        /// <summary>
+        /// A column's element rows check themselves against their list and against the FE data
+        /// the rule engine read (stand-in): a repeated id, an id the model lacks.
+        /// </summary>
+        [Fact]
+        public void ColumnElementRows_FlagRepeatedAndUnknownElements()
+        {
+            var fe = new FeData();
+            fe.ElementTypes.Add(101, 1);
+            fe.ElementTypes.Add(102, 2);
+            SharedMemory.FeBlocks["columns-fe"] = fe;
+            Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("columns-fe"));
+
+            var rows = new Csrs.Common.HelperUtil.HasParentObservableCollection<ColumnElementViewModel>
+            {
+                new ColumnElementViewModel(101), new ColumnElementViewModel(102), new ColumnElementViewModel(101), new ColumnElementViewModel(999)
+            };
+
+            Assert.Equal("Duplicate Element Id.", rows[0]["ElementId"]);
+            Assert.Equal(string.Empty, rows[1]["ElementId"]);
+            Assert.Equal("Element Id does not exist", rows[3]["ElementId"]);
+            rows.RemoveAt(2);
+            Assert.Equal(string.Empty, rows[0]["ElementId"]);
         }
     }
 }

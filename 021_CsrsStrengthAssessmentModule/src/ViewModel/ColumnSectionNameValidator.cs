@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Controls;
+using Csrs.Common;
 using Csrs.DataModel.Entities;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -12,7 +13,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         }
 
         /// <summary>
-        /// Rejects null or empty names, and names already in ModelUpdate.SectionList, compared
+        /// Rejects null or empty names, and names of the open project's column sections, compared
         /// case-insensitively. When that list is null, any non-empty name passes.
         /// </summary>
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
@@ -24,8 +25,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
             else
             {
-                ObservableCollection<ColumnSectionDefinition> SectionCol = (ModelUpdate.SectionList);
-                if (SectionCol != null && SectionCol.Any(s => s.sectionName.ToLower().Equals(strValue.ToLower())))
+                ObservableCollection<ColumnSectionDefinition> SectionCol = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ColumnBucklingModel.ColumnSections;
+                if (SectionCol != null && SectionCol.Any(s => s.Name.Value.ToLower().Equals(strValue.ToLower())))
                 {
                     return new ValidationResult(false, "This name is already in use. Please give different name.");
                 }

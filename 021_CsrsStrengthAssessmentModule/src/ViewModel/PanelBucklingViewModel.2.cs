@@ -5,7 +5,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Csrs.StrengthAssessmentModule.Utilities;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;

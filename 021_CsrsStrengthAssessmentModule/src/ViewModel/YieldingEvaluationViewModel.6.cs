@@ -6,7 +6,6 @@ using Csrs.Common.Validation;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
-using Csrs.StrengthAssessmentModule.Utilities;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using Csrs.Common.Validation;
-using Csrs.StrengthAssessmentModule.Utilities;
 using Infragistics.Documents.Excel;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;

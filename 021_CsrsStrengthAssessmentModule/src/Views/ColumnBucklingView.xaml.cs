@@ -7,7 +7,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.CustomControls;
 using Csrs.StrengthAssessmentModule.ViewModel;
-using Csrs.StrengthAssessmentModule.Utilities;
 
 using Infragistics.Windows.DataPresenter;
 using Microsoft.Practices.Unity;
