@@ -308,5 +308,21 @@ namespace Csrs.Tests
 
             Assert.Same(root.TxModelingModel, new TxAssessmentModel().GetDependentModel());
         }
+
+        [Fact]
+        public void QuickBucklingPanel_HoldsItsInputsAndBelongsToThePanelBuckling()
+        {
+            var root = RegisterRoot();
+            var panel = new QuickBucklingModel();
+            panel.Length.Value = 3200;
+            panel.Length_Default.Value = 3000;
+            panel.ModelId.Value = 4;
+            Assert.Equal(3200, panel.Length.Value);
+            Assert.Equal(3000, panel.Length_Default.Value);
+            Assert.True(panel.ValidateData());
+            Assert.Empty(panel.GetValidationErrors());
+            Assert.True(panel.IsValid());
+            Assert.Same(root.PanelBucklingModel, panel.GetDependentModel());
+        }
     }
 }

@@ -147,10 +147,10 @@ namespace Csrs.DataModel.Entities
             // Model Id and Row Number are the only properties registered without ValidateData and
             // with the flag set to true, so they follow a different validation path from the panel
             // inputs.
-            m_ModelId = RegisterNewProperty<int>(nameof(ModelId), "Model Id", true, null, EnumInputType.AssessmentCalc);
+            m_ModelId = RegisterNewProperty<int>(nameof(ModelId), null, "Model Id", true, null, EnumInputType.AssessmentCalc);
             // The property name "RowNumber" matches the public property, while the backing field
             // is named m_Rowno.
-            m_Rowno = RegisterNewProperty<int>("RowNumber", "Row Number", true, null, EnumInputType.AssessmentCalc);
+            m_Rowno = RegisterNewProperty<int>("RowNumber", null, "Row Number", true, null, EnumInputType.AssessmentCalc);
 
             m_PanelID = RegisterNewProperty<int>(nameof(PanelID), ValidateData, "Panel ID", false, null, EnumInputType.AssessmentCalc);
             m_PanelType = RegisterNewProperty<String>(nameof(PanelType), ValidateData, "Panel Type", false, null, EnumInputType.AssessmentCalc);
@@ -1578,14 +1578,11 @@ namespace Csrs.DataModel.Entities
             {
                 _lastUpdateTS = value;
                 // The stored timestamp is replaced by the current local time only when it lies in
-                // the past and the UI clock is not in UTC, so a future value or any value under
-                // UTC mode is kept exactly as assigned.
+                // the past and the time stamp check is on, so a future value, or any value while
+                // the check is off (DisableTSDateCheck), is kept exactly as assigned.
                 if (_lastUpdateTS.CompareTo(DateTime.Now) < 0)
                 {
-                    // In UTC mode the assigned value is kept even when it is earlier than
-                    // DateTime.Now, because comparing a UTC value against local time would
-                    // otherwise overwrite valid timestamps.
-                    if (!CsrsFrameworkHelper.IsUITimeInUTC())
+                    if (!CsrsFrameworkHelper.DisableTSDateCheck())
                     {
                         _lastUpdateTS = DateTime.Now;
                     }
@@ -1599,9 +1596,8 @@ namespace Csrs.DataModel.Entities
             // result is used without a null check.
             Root rootEntity = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-            // The dependent model is the entity in Root whose UUID equals this item's Version
-            // UUID, so Version must be set before this is called.
-            return rootEntity.FindEntityByUUID(Version.UUID);
+            // The quick buckling panels are the panels of the panel buckling model.
+            return rootEntity.PanelBucklingModel;
         }
 
         /// <summary>
@@ -1625,13 +1621,13 @@ namespace Csrs.DataModel.Entities
 
         protected override bool ValidateObject(String key, CsrsValidationError ErrorInfo)
         {
-            // The validation key is the property key joined directly to this item's Key, so two
-            // panels validating the same property produce distinct keys, for example "Length" with
-            // Key 42 gives "Length42".
-            String fullkey = key + this.Key.ToString();
-            // This passes the composed key and the error holder to a ValidateField overload taking
-            // two arguments; the private three-argument overload below is a different method.
-            return ValidateField(fullkey, ErrorInfo);
+            // The validation key is the property key joined directly to this item's UniqueID, so
+            // two panels validating the same property produce distinct keys, for example
+            // "Length" with UniqueID "QuickBucklingModel42" gives "LengthQuickBucklingModel42".
+            String fullkey = key + this.UniqueID.ToString();
+            // The composed key and the error holder go to the base check; the private
+            // three-argument ValidateField below is a different method.
+            return base.ValidateObject(fullkey, ErrorInfo);
         }
 
         /// <summary>
@@ -1646,17 +1642,17 @@ namespace Csrs.DataModel.Entities
                 // an empty string, produces an error.
                 if (error != "N0000")
                 {
-                    ErrorInfo = ErrorInfo = CsrsValidationError.CreateError(key, "", error, "QuickBucklingModel", this.GetType().Name);
+                    ErrorInfo = ErrorInfo = new CsrsValidationError(key, "", error, "QuickBucklingModel", className: this.GetType().Name);
                 }
                 else
                 {
                     CsrsValidationError e = null;
-                    // Matching uses Contains on the location, so a key that is a substring of
+                    // Matching uses Contains on the error's key path, so a key that is a substring of
                     // another location can match that other entry; only the first match is deleted
                     // per call.
-                    e = ErrorList.FirstOrDefault(x => x.Location.Contains(key));
+                    e = ValidationManager.ErrorList.FirstOrDefault(x => x.ItemPath.Contains(key));
                     if (e != null)
-                        DeleteError(e);
+                        ValidationManager.RemoveError(e);
                 }
 
             }
