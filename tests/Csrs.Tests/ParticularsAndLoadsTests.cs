@@ -174,5 +174,15 @@ namespace Csrs.Tests
             Assert.False(other.IsValid());
             Assert.Equal("HullGirderTargetsModel55", Assert.Single(other.GetValidationErrors()).ItemPath);
         }
+
+        [Fact]
+        public void Shear_OwnsItsEmptyLbhInputs()
+        {
+            var shear = new Shear();
+            Assert.Same(shear, shear.LbhInputInfo.Parent);
+            Assert.Null(shear.LbhInputInfo.WCt.Nvalue);
+            Assert.Null(shear.ShearInfo);
+            Assert.Null(shear.SectionShearCapacity);
+        }
     }
 }

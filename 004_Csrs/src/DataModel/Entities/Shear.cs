@@ -64,10 +64,11 @@ namespace Csrs.DataModel.Entities
         public Shear()
         {
             m_shearInfo = null;
-            // The L/B/H input model is built eagerly from a settings file under the add-in
-            // assembly path. That means the add-in initialization info must be ready before any
-            // Shear is constructed. The model also receives this instance as its owner.
-            m_lbhInputInfo = new LBHInputInformationModel(System.IO.Path.Combine(AddinInitializationInfo.Instance().AssemblyPath, WritePath.SettingFolder + "\\" + FileName.GeomPropShear), this);
+            // The L/B/H input model is built eagerly, with this instance as its owner (parent).
+            // Its inputs start empty: the add-in settings file (GeomPropShear) it was read from
+            // is no part of this program.
+            m_lbhInputInfo = new LBHInputInformationModel();
+            SetParent(m_lbhInputInfo);
             m_sectionShearCapacity = null;
             // The sectional properties and ShearForce start unset. Consumers must assign them
             // before use.
