@@ -53,14 +53,15 @@ namespace Csrs.DataModel.Entities
             // The dialog service is resolved from the container once per instance and is used by
             // every failed coordinate check.
             m_dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
-            AddValidationRules();
+            // The properties are registered before the rules that name them.
             RegisterProperties();
+            AddValidationRules();
         }
 
         #region  Validations
         private void AddValidationRules()
         {
-            ValidationRules.CreateRelationship(this, m_MirrorE.GetPropertyName(), m_MirrorS.GetPropertyName(), m_XE.GetPropertyName(), m_XS.GetPropertyName(), "ShapeUniqueID");
+            AddGroupOfDependents(new[] { m_MirrorE.GetPropertyName(), m_MirrorS.GetPropertyName(), m_XE.GetPropertyName(), m_XS.GetPropertyName(), "ShapeUniqueID" });
         }
 
         /// <summary>
@@ -69,11 +70,11 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private void RemoveTankDefintionErrors(bool bValid)
         {
-            TankDefinition tankDefinition = Model as TankDefinition;
+            TankDefinition tankDefinition = Parent as TankDefinition;
 
             // Errors on the tank definition are removed only when both coordinates are set and
             // both shapes exist with non-zero XSeg. End coordinates must also have been entered on
-            // the definition. If Model is not a TankDefinition, nothing is removed.
+            // the definition. If the parent is not a TankDefinition, nothing is removed.
             if (bValid)
             {
                 if (m_XS.GetPropertyValue().HasValue && ShapeS != null && ShapeS.XSeg != 0)
@@ -96,7 +97,7 @@ namespace Csrs.DataModel.Entities
             bool valid = true;
 
             // Only the XS and XE keys run range checks. Any other key leaves valid at true, so
-            // IsValid becomes true for that call.
+            // LastCheckPassed becomes true for that call.
             if (string.Compare(key, m_XS.GetPropertyName()) == 0)
             {
                 string strValue = string.Empty;
@@ -107,7 +108,7 @@ namespace Csrs.DataModel.Entities
                 if (string.Compare(strValue, "N0000") != 0)
                 {
                     valid = false;
-                    XS.AddOrUpdateError(XS.UniqueID);
+                    XS.SetError(strValue);
                 }
                 else
                 {
@@ -125,7 +126,7 @@ namespace Csrs.DataModel.Entities
                 if (string.Compare(strValue, "N0000") != 0)
                 {
                     valid = false;
-                    XE.AddOrUpdateError(XE.UniqueID);
+                    XE.SetError(strValue);
                 }
                 else
                 {
@@ -136,9 +137,9 @@ namespace Csrs.DataModel.Entities
 
             base.IsActive = false;
 
-            // IsValid reflects only the key validated in this call. A failure on XS can be
+            // LastCheckPassed reflects only the key validated in this call. A failure on XS can be
             // overwritten by a later passing XE check.
-            IsValid = valid;
+            LastCheckPassed = valid;
 
             return (base.ValidateObject(key, ErrorInfo));
         }
@@ -151,7 +152,7 @@ namespace Csrs.DataModel.Entities
                 // "N0000", so ValidateObject marks XS as in error.
                 if (!this.XS.GetPropertyValue().HasValue)
                 {
-                    return LoadMessage.GetMessage("G0006");
+                    return CsrsFrameworkHelper.GetErrorMessage("G0006");
                 }
                 // With exactly one range, both coordinates are checked against that single range.
                 // With more than one, the first and last ranges are compared pairwise.
@@ -172,20 +173,20 @@ namespace Csrs.DataModel.Entities
                     // passes.
                     if (XE.GetPropertyValue().HasValue == true)
                     {
-                        check1 = (firstRange.XLimit) <= (XE.GetPropertyValue().Value) &&
-                            ((XE.GetPropertyValue().Value) <= firstRange.X1);
-                        check2 = (lastRange.XLimit) <= (XE.GetPropertyValue().Value) &&
-                            ((XE.GetPropertyValue().Value) <= lastRange.X1);
+                        check1 = (firstRange.StartX) <= (XE.GetPropertyValue().Value) &&
+                            ((XE.GetPropertyValue().Value) <= firstRange.EndX);
+                        check2 = (lastRange.StartX) <= (XE.GetPropertyValue().Value) &&
+                            ((XE.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
                     // For XS, check3 means it lies in the first range and check4 means it lies in
                     // the last.
                     if (XS.GetPropertyValue().HasValue == true)
                     {
-                        check3 = (firstRange.XLimit) <= (XS.GetPropertyValue().Value) &&
-                             ((XS.GetPropertyValue().Value) <= firstRange.X1);
-                        check4 = (lastRange.XLimit) <= (XS.GetPropertyValue().Value) &&
-                            ((XS.GetPropertyValue().Value) <= lastRange.X1);
+                        check3 = (firstRange.StartX) <= (XS.GetPropertyValue().Value) &&
+                             ((XS.GetPropertyValue().Value) <= firstRange.EndX);
+                        check4 = (lastRange.StartX) <= (XS.GetPropertyValue().Value) &&
+                            ((XS.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
 
@@ -198,7 +199,7 @@ namespace Csrs.DataModel.Entities
                             // true, so the pair is refused.
                             if ((check1 && check4) || (check2 && check3))
                             {
-                                m_dialogService.ShowMessageBoxOK("Invalid X Co-ord", "The Value of End-X coord (m) and Start-X coord (m) coord must lie in the Same Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                                m_dialogService.ShowMessageBox("Invalid X Co-ord", "The Value of End-X coord (m) and Start-X coord (m) coord must lie in the Same Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                                 // Raising the change for XS after the dialog lets bound views
                                 // refresh their error display.
                                 SignalPropertyChanged("XS");
@@ -209,7 +210,7 @@ namespace Csrs.DataModel.Entities
 
                     if (check3 == false && check4 == false)
                     {
-                        m_dialogService.ShowMessageBoxOK("Invalid X Co-ord", "The Value of Start-X coord (m) must lie in one of the valid Ranges.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("Invalid X Co-ord", "The Value of Start-X coord (m) must lie in one of the valid Ranges.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XS");
                         return "The Value of X-Start must lie in one of the valid Ranges.";
                     }
@@ -221,7 +222,7 @@ namespace Csrs.DataModel.Entities
                         // rejected.
                         if (XE.GetPropertyValue() <= XS.GetPropertyValue() && XE.GetPropertyValue().HasValue && XS.GetPropertyValue().HasValue)
                         {
-                            m_dialogService.ShowMessageBoxOK("Invalid X Co-ord", "The Value of End-X coord (m) cannot be smaller than or equal to Start-X coord (m). Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                            m_dialogService.ShowMessageBox("Invalid X Co-ord", "The Value of End-X coord (m) cannot be smaller than or equal to Start-X coord (m). Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                             SignalPropertyChanged("XS");
                             return "The Value of End-X coord (m) cannot be smaller than or equal to Start-X coord (m). Please enter a valid value.";
                         }
@@ -229,7 +230,7 @@ namespace Csrs.DataModel.Entities
                     }
                     else if (XE.GetPropertyValue().HasValue == true && XS.GetPropertyValue().HasValue == true)
                     {
-                        m_dialogService.ShowMessageBoxOK("Invalid X Co-ord", "Start-X coord (m) and End-X coord (m) must lie in the same section.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("Invalid X Co-ord", "Start-X coord (m) and End-X coord (m) must lie in the same section.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XS");
                         return "Start-X and End-X must lie in the same section.";
                     }
@@ -239,18 +240,18 @@ namespace Csrs.DataModel.Entities
                     var rangeList = this.RangeList.First();
                     // XS is known to have a value here, because the unset case already returned at
                     // the top of the method.
-                    bool check = ((rangeList.XLimit <= XS.GetPropertyValue()) &&
-                           (XS.GetPropertyValue() <= rangeList.X1));
+                    bool check = ((rangeList.StartX <= XS.GetPropertyValue()) &&
+                           (XS.GetPropertyValue() <= rangeList.EndX));
                     if (!check)
                     {
-                        m_dialogService.ShowMessageBoxOK("Invalid X coord", "Start-X coord (m) and End-X coord (m) must lie in the Valid Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("Invalid X coord", "Start-X coord (m) and End-X coord (m) must lie in the Valid Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XS");
                         return "Start-X coord (m) and End-X coord (m) must lie in the Valid Range.";
                     }
 
                     if (XE.GetPropertyValue()<= XS.GetPropertyValue() && XE.GetPropertyValue().HasValue && XS.GetPropertyValue().HasValue)
                     {
-                        m_dialogService.ShowMessageBoxOK("Invalid X Co-ord", "The Value of End-X coord (m) coord cannot be smaller than or equal to Start-X coord (m). Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("Invalid X Co-ord", "The Value of End-X coord (m) coord cannot be smaller than or equal to Start-X coord (m). Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XS");
                         return "The Value of End-X coord (m) cannot be smaller than or equal to Start-X coord (m). Please enter a valid value.";
                     }
@@ -265,7 +266,7 @@ namespace Csrs.DataModel.Entities
                 // Any exception, including First/Last on an empty RangeList or a null RangeList,
                 // is logged and control falls through to return "N0000", the same result as a
                 // passing check.
-                Logger.LogError(ex.Message, EnumCategory.DataModel, EnumPriority.Low);
+                Logger.LogMessage(ex.Message, EnumCategory.DataModel, EnumPriority.Low);
             }
             return "N0000";
         }
@@ -277,7 +278,7 @@ namespace Csrs.DataModel.Entities
             {
                 if (!this.XE.GetPropertyValue().HasValue)
                 {
-                    return LoadMessage.GetMessage("G0006");
+                    return CsrsFrameworkHelper.GetErrorMessage("G0006");
                 }
                 bool m_bTankUndoReDoFlag = RangeList.Count == 1;
                 if (!m_bTankUndoReDoFlag)
@@ -291,18 +292,18 @@ namespace Csrs.DataModel.Entities
                     bool check4 = false;
                     if (this.XE.GetPropertyValue().HasValue == true)
                     {
-                        check1 = (firstRange.XLimit) <= (this.XE.GetPropertyValue().Value) &&
-                          ((this.XE.GetPropertyValue().Value) <= firstRange.X1);
-                        check2 = (lastRange.XLimit <= this.XE.GetPropertyValue().Value) &&
-                            ((this.XE.GetPropertyValue().Value) <= lastRange.X1);
+                        check1 = (firstRange.StartX) <= (this.XE.GetPropertyValue().Value) &&
+                          ((this.XE.GetPropertyValue().Value) <= firstRange.EndX);
+                        check2 = (lastRange.StartX <= this.XE.GetPropertyValue().Value) &&
+                            ((this.XE.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
                     if (this.XS.GetPropertyValue().HasValue == true)
                     {
-                        check3 = (firstRange.XLimit) <= (this.XS.GetPropertyValue().Value) &&
-                           ((this.XS.GetPropertyValue().Value) <= firstRange.X1);
-                        check4 = (lastRange.XLimit) <= (this.XS.GetPropertyValue().Value) &&
-                            ((this.XS.GetPropertyValue().Value) <= lastRange.X1);
+                        check3 = (firstRange.StartX) <= (this.XS.GetPropertyValue().Value) &&
+                           ((this.XS.GetPropertyValue().Value) <= firstRange.EndX);
+                        check4 = (lastRange.StartX) <= (this.XS.GetPropertyValue().Value) &&
+                            ((this.XS.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
                     if (this.XE.GetPropertyValue().HasValue == true)
@@ -311,7 +312,7 @@ namespace Csrs.DataModel.Entities
                         {
                             if ((check1 && check4) || (check2 && check3))
                             {
-                                m_dialogService.ShowMessageBoxOK("End-X", "The Value of X-End and X-Start must lie in the Same Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                                m_dialogService.ShowMessageBox("End-X", "The Value of X-End and X-Start must lie in the Same Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                                 SignalPropertyChanged("XE");
                                 return "The Value of X-End and X-Start must lie in the Same Range.";
                             }
@@ -322,7 +323,7 @@ namespace Csrs.DataModel.Entities
                     // check runs.
                     if (check1 == false && check2 == false)
                     {
-                        m_dialogService.ShowMessageBoxOK("End-X", "The Value of X-End must lie in one of the valid Ranges.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("End-X", "The Value of X-End must lie in one of the valid Ranges.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XE");
                         return "The Value of X-End must lie in one of the valid Ranges.";
                     }
@@ -334,7 +335,7 @@ namespace Csrs.DataModel.Entities
                         // unset XS skips this test.
                         if (this.XE.GetPropertyValue() <= this.XS.GetPropertyValue() && this.XE.GetPropertyValue().HasValue && this.XS.GetPropertyValue().HasValue)
                         {
-                            m_dialogService.ShowMessageBoxOK("End-X", "The Value of X-End cannot be smaller than or equal to XS. Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                            m_dialogService.ShowMessageBox("End-X", "The Value of X-End cannot be smaller than or equal to XS. Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                             SignalPropertyChanged("XE");
                             return "The Value of X-End cannot be smaller than or equal to XS. Please enter a valid value.";
                         }
@@ -342,7 +343,7 @@ namespace Csrs.DataModel.Entities
                     }
                     else if (this.XE.GetPropertyValue().HasValue == true && this.XS.GetPropertyValue().HasValue == true)
                     {
-                        m_dialogService.ShowMessageBoxOK("End-X", "Start-X and End-X must lie in the same section.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("End-X", "Start-X and End-X must lie in the same section.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XE");
                         return "Start-X and End-X must lie in the same section.";
                     }
@@ -352,18 +353,18 @@ namespace Csrs.DataModel.Entities
                     var rangeList = this.RangeList.First();
                     // Value cannot throw here, because an unset XE returned earlier with the
                     // loaded message.
-                    bool check = ((rangeList.XLimit <= this.XE.GetPropertyValue().Value) &&
-                           (this.XE.GetPropertyValue().Value <= rangeList.X1));
+                    bool check = ((rangeList.StartX <= this.XE.GetPropertyValue().Value) &&
+                           (this.XE.GetPropertyValue().Value <= rangeList.EndX));
                     if (!check)
                     {
-                        m_dialogService.ShowMessageBoxOK("End-X", "Start-X and End-X must lie in the Valid Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("End-X", "Start-X and End-X must lie in the Valid Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XE");
                         return "Start-X and End-X must lie in the Valid Range.";
                     }
 
                     if (this.XE.GetPropertyValue() <= this.XS.GetPropertyValue() && this.XE.GetPropertyValue().HasValue && this.XS.GetPropertyValue().HasValue)
                     {
-                        m_dialogService.ShowMessageBoxOK("End-X", "The Value of X-End cannot be smaller than or equal to XS. Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("End-X", "The Value of X-End cannot be smaller than or equal to XS. Please enter a valid value.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XE");
                         return "The Value of X-End cannot be smaller than or equal to XS. Please enter a valid value.";
                     }
@@ -375,7 +376,7 @@ namespace Csrs.DataModel.Entities
             catch (Exception ex)
             {
 
-                Logger.LogError(ex.Message, EnumCategory.DataModel, EnumPriority.Low);
+                Logger.LogMessage(ex.Message, EnumCategory.DataModel, EnumPriority.Low);
             }
             return "N0000";
         }
@@ -418,9 +419,9 @@ namespace Csrs.DataModel.Entities
             {
                 m_ShapeE = value;
                 // Assigning a shape re-runs the End-X check, which can show a warning dialog
-                // during the assignment. IsValid is updated before the change notification is
+                // during the assignment. LastCheckPassed is updated before the change notification is
                 // raised.
-                IsValid = (String.Compare(XERelationship(), "N0000") == 0);
+                LastCheckPassed = (String.Compare(XERelationship(), "N0000") == 0);
                 SignalPropertyChanged("ShapeE");
                 SetDependencyTankShapeListEnumeration(value);
             }
@@ -433,7 +434,7 @@ namespace Csrs.DataModel.Entities
             {
                 m_ShapeS = value;
                 // This setter also re-runs the End-X check.
-                IsValid = (String.Compare(XERelationship(), "N0000") == 0);
+                LastCheckPassed = (String.Compare(XERelationship(), "N0000") == 0);
                 SignalPropertyChanged("ShapeS");
                 SetDependencyTankShapeListEnumeration(value);
             }
@@ -484,26 +485,43 @@ namespace Csrs.DataModel.Entities
         {
             get
             {
-                // The identifier concatenates BaseID with the DTSID Guid text, so each section
+                // The identifier concatenates the base UniqueID with the DTSID Guid text, so each section
                 // gets a distinct key under the same base.
-                return this.BaseID.ToString() + DTSID.GetPropertyValue().ToString();
+                return base.UniqueID.ToString() + DTSID.GetPropertyValue().ToString();
             }
         }
         #endregion
+
+        /// <summary>
+        /// Whether the last coordinate check passed (only the key checked last counts). The
+        /// checks call it IsValid, which BaseItem already holds as its validity check; written
+        /// from its callers.
+        /// </summary>
+        [JsonIgnore]
+        public bool LastCheckPassed { get; set; }
+
+        /// <summary>
+        /// A start or end shape was chosen: the fields that depend on the shape (the mirror flags
+        /// and the X coordinates, grouped with "ShapeUniqueID") are told. Written from its callers.
+        /// </summary>
+        private void SetDependencyTankShapeListEnumeration(ShapeDefinition shape)
+        {
+            SignalPropertyChanged("ShapeUniqueID");
+        }
 
         private void RegisterProperties()
         {
             // Mirror flags are registered with a default of false. XE and XS are registered
             // without a default, so they start unset.
-            m_MirrorE = base.RegisterNewProperty("MirrorE", ValidateData, "MirrorE", false);
-            m_MirrorS = base.RegisterNewProperty("MirrorS", ValidateData, "MirrorS", false);
-            m_XE = base.RegisterNewProperty("XE", ValidateData, "XE");
-            m_XS = base.RegisterNewProperty("XS", ValidateData, "XS");
+            m_MirrorE = base.RegisterNewProperty<bool>("MirrorE", ValidateData, "MirrorE", false);
+            m_MirrorS = base.RegisterNewProperty<bool>("MirrorS", ValidateData, "MirrorS", false);
+            m_XE = base.RegisterNewProperty<double?>("XE", ValidateData, "XE");
+            m_XS = base.RegisterNewProperty<double?>("XS", ValidateData, "XS");
 
             // Shape IDs are registered as nullable properties, so a section can exist before
             // either shape is chosen.
-            m_iShapeS = base.RegisterNewNullProperty("StartShapeID", ValidateData, "Start Shape ID");
-            m_iShapeE = base.RegisterNewNullProperty("EndShapeID", ValidateData, "End Shape ID");
+            m_iShapeS = base.RegisterNewNullProperty<int>("StartShapeID", ValidateData, "Start Shape ID");
+            m_iShapeE = base.RegisterNewNullProperty<int>("EndShapeID", ValidateData, "End Shape ID");
         }
     }
 }
