@@ -2,7 +2,6 @@ using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Geometry;
 using devDept.Eyeshot.Entities;
-using Fusion.Eyeshot;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -12,7 +11,6 @@ using Line = devDept.Eyeshot.Entities.Line;
 using Point = devDept.Eyeshot.Entities.Point;
 #endregion
 using StrakeModules = Csrs.DataModel.Entities.StrakeModel;
-using Module = Csrs.DataModel.Entities.Module;
 using devDept.Eyeshot;
 
 namespace Csrs.Modeler

@@ -4,10 +4,7 @@ using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.Logging;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.ServiceResponse;
 using Csrs.DataModel.Entities;
-using Csrs.Framework.Logger;
-using Csrs.Modeler.IModelComponents;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,6 +12,8 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Windows.Input;
+using Point3D = devDept.Geometry.Point3D;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 {
@@ -188,13 +187,13 @@ namespace Csrs.Modeler
                     }
                     // Segments are grouped under the neighbour geometry, keyed by its own id,
                     // appending across intervals.
-                    if (m_geomList[neighbourId].EPPforGeom.ContainsKey(neighbourId))
+                    if (m_geomList[neighbourId].EPPListOfGeometry.ContainsKey(neighbourId))
                     {
-                        m_geomList[neighbourId].EPPforGeom[neighbourId].AddRange(newEPPs);
+                        m_geomList[neighbourId].EPPListOfGeometry[neighbourId].AddRange(newEPPs);
                     }
                     else
                     {
-                        m_geomList[neighbourId].EPPforGeom.Add(neighbourId, newEPPs);
+                        m_geomList[neighbourId].EPPListOfGeometry.Add(neighbourId, newEPPs);
                     }
                 }
                 m_loggerFacade.Log("GenerateEppforGeometry completed ", Category.Debug, Priority.None);
@@ -331,7 +330,7 @@ namespace Csrs.Modeler
                 }
                 else
                 {
-                    Logger.Log(string.Format("Section geometry exception- LoadEpp failed for {0}", section.EPPId), EnumCategory.Exception, EnumPriority.High);
+                    Logger.LogMessage(string.Format("Section geometry exception- LoadEpp failed for {0}", section.EPPId), EnumCategory.Exception, EnumPriority.High);
                 }
             }
             if (!m_viewPort.ShadowMode)
@@ -402,9 +401,9 @@ namespace Csrs.Modeler
             {
                 var eppList = new List<EndPointPosition>();
                 // geomid 0 means all segments, unless a geometry with id 0 has its own list.
-                if (m_geomList.ContainsKey(geomid) && m_geomList[geomid].EPPforGeom.ContainsKey(geomid))
+                if (m_geomList.ContainsKey(geomid) && m_geomList[geomid].EPPListOfGeometry.ContainsKey(geomid))
                 {
-                    eppList = m_geomList[geomid].EPPforGeom[geomid];
+                    eppList = m_geomList[geomid].EPPListOfGeometry[geomid];
                 }
                 else if (geomid == 0)
                 {

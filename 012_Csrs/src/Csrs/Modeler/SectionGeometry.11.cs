@@ -1,15 +1,10 @@
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.CommonEntities.Helper;
-using Csrs.Common.Modeler;
-using Csrs.Common.Modeler.Interface;
-using Csrs.Common.Modeler.Strategy;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Enum;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
-using devDept.Eyeshot.Rendering;
 using devDept.Geometry;
 using devDept.Graphics;
 using System;
@@ -18,6 +13,8 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler
 {
@@ -133,7 +130,7 @@ namespace Csrs.Modeler
                 if (labelPoints.Count == 2) LabelPoint.Z = labelPoints.Average(point => point.Z);
 
                 var IsPointInPolygon =
-                    Utility.PointInPolygon(LabelPoint, space.SpaceCurve.CurveList, EPlaneType.YZ);
+                    HelperMethods.IsPointInsidePolygon(LabelPoint, space.SpaceCurve.CurveList, EPlaneType.YZ);
 
                 // If the centred point still falls outside the outline, use a long line through
                 // the corner and the moved point, extended 50000 units in both directions, and
@@ -228,7 +225,7 @@ namespace Csrs.Modeler
             }
             m_spaceLst.Clear();
             _spaces = new List<int>();
-            var strakeList = m_LongStrakeDictionary.SelectMany(x => x.Value).ToList();
+            var strakeList = LongStrakeList.SelectMany(x => x.Value).ToList();
             // The zoom, refresh and hidden Space layer before detection change the viewport state
             // that the detector works in; ZoomFit restores the view afterwards.
             m_viewPort.ZoomIn(1000);
@@ -271,17 +268,17 @@ namespace Csrs.Modeler
                     {
                         if (i > 0)
                         {
-                            var _node = _strk.Nodes.Find(p => p.Point3D == _strk.CurveList[i].StartPoint);
+                            var _node = _strk.StrakePoints.Find(p => p.Point3D == _strk.CurveList[i].StartPoint);
                             // Both branches remove a node with exactly two dimension values, so
                             // the dictionary check does not change the outcome; a start point
                             // matching no node makes _node null and throws here.
                             if (m_InterSecDictionaryForStrake.Values.Where(x => x.Name == _node.DimName).Count() == 0 && _node.DimValue.Count() == 2)
                             {
-                                _strk.Nodes.Remove(_node);
+                                _strk.StrakePoints.Remove(_node);
                             }
                             else if (_node.DimValue.Count() == 2)
                             {
-                                _strk.Nodes.Remove(_node);
+                                _strk.StrakePoints.Remove(_node);
                             }
                         }
                     }

@@ -4,9 +4,7 @@ using Csrs.Modeler.Structures;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.CustomControls;
-using Csrs.CustomControls.CustomControlsEntities.ControlParameters;
 using Csrs.DataModel.Entities;
-using Csrs.Language;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -20,6 +18,7 @@ using System.Windows.Controls;
 using System.Drawing;
 using Csrs.Modeler.Interfaces;
 using Csrs.DataModel;
+using Point3D = devDept.Geometry.Point3D;
 
 
 namespace Csrs.Modeler.Sketcher
