@@ -1,6 +1,7 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
-// FrameworkElement, Window, IValueConverter, IMultiValueConverter, Binding.DoNothing) that the
-// tested classes derive from or name; loaded under Mono in place of PresentationFramework.
+// FrameworkElement, Window, IValueConverter, IMultiValueConverter, Binding.DoNothing, the message
+// box enums) that the tested classes derive from or name; loaded under Mono in place of
+// PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -36,10 +37,16 @@ namespace System.Windows
     {
     }
 
-    /// <summary>Named by the view models' dialog helpers; no window exists in the tests.</summary>
-    public class Window
+    /// <summary>Named by the dialog service's signatures (the owner); no window is opened in the tests.</summary>
+    public class Window : FrameworkElement
     {
     }
+
+    public enum MessageBoxButton { OK = 0, OKCancel = 1, YesNoCancel = 3, YesNo = 4 }
+
+    public enum MessageBoxImage { None = 0, Hand = 16, Error = 16, Stop = 16, Question = 32, Exclamation = 48, Warning = 48, Asterisk = 64, Information = 64 }
+
+    public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
 }
 
 namespace System.Windows.Data

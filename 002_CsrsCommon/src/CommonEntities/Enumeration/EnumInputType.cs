@@ -42,17 +42,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         ALPHANUMERIC,
         AUTOCALCULATED,
-        Alphanumeric = ALPHANUMERIC,
         AlwaysDisplay,
         Calculation,
         ComboBox,
         DOUBLE,
         Data,
         Decimal,
-        Double = DOUBLE,
         Dropdown,
         Float,
-        INPUT = Input,
         LEN,
         LIST,
         NON_EDITABLE,
@@ -61,18 +58,31 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Specification,
         String,
         SuggestedOutput,
-        TEXTBOX = textbox,
         TWoInputsInARow,
-        Text = TEXT,
-        TextBox = textbox,
-        Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED,
         // Members the 022 font colour converters map.
         NA,
         NC,
         IE,
         LM,
-        IS
+        IS,
+        // Where a group tree value came from: the sub-modeler, the user, or both.
+        SubModeler,
+        SubUser,
+        Mixed,
+        // An element length at its default percentage of the mesh size, or set by the user.
+        Percentage,
+        CustomConstraints,
+        // Members the modeler reads.
+        Plate,
+        // Other spellings of the members above (last, so that they number nothing).
+        Alphanumeric = ALPHANUMERIC,
+        Double = DOUBLE,
+        INPUT = Input,
+        TEXTBOX = textbox,
+        Text = TEXT,
+        TextBox = textbox,
+        Textbox = textbox,
+        UserDefined = USERDEFINED
     }
 }

@@ -60,7 +60,13 @@ namespace Csrs.DataModel.Entities
         EmptyGroup,
         Normal,
         EvaluationFailed,
-        EvaluationPassed
+        EvaluationPassed,
+        // A group no longer attached to the model's elements (shown gray).
+        Detached,
+        // A group whose import has been processed.
+        Processed,
+        // A node the user may not change (the original model of a local FE model).
+        Lock
     }
 
     /// <summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using devDept.Eyeshot.Controls;
-using devDept.Eyeshot.Translators;
 using devDept.Serialization;
 using devDept.Graphics;
 using System.Data;
@@ -13,45 +11,21 @@ using System.Drawing;
 using Microsoft.Practices.Prism.UnityExtensions;
 using System.Windows;
 using System.Windows.Media;
-using LabelStyle = devDept.Eyeshot.Labels.LabelStyle;
 using Csrs.Common.EventAggregator;
 using System.Linq;
 using Csrs.DataModel.Entities;
-using Csrs.Common.CommonEntities.Interfaces;
-using MModelerApi;
-using Csrs.ModelerCommunication;
 using Colors = System.Windows.Media.Colors;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModel.Define;
-using MModelerApi.ModelerEntities;
-using Csrs.Common.CommonEntities.Memento;
 using System.Windows.Media.Media3D;
 using Csrs.Modeler.Utilities;
-using Csrs.Modeler.Sketcher;
 using System.Windows.Controls;
-using Csrs.Common.Log;
-using Microsoft.Practices.ObjectBuilder2;
-using Csrs.DataModel.Entities.Geometry;
-using Csrs.DataModelEntities.Entities;
 using Csrs.Common.CommonEntities;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using Csrs.Common.Dialog;
 using System.Runtime.Remoting.Messaging;
-using Csrs.Common.TornenoMessageBox;
 using System.ComponentModel;
-using Csrs.CustomControls.Dialog;
-using Csrs.CustomControls.Popup;
-using devDept.Eyeshot.Translators.Native;
-using Csrs.Modeler.EventManager;
-using Csrs.Modeler.LocalDB;
-using Csrs.Modeler.EntityHandlers;
 using Csrs.Modeler.Event.Operations;
-using devDept.Eyeshot.Entities.Collections;
-using Csrs.DataModel.Entities.Geometry.ExpansionJoint;
-using Csrs.Modeler.EventHandlers;
-using Csrs.Common.CommonEntities.Highlight;
-using Csrs.Common.Utils.File.Gltf;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler
 {
@@ -80,19 +54,19 @@ namespace Csrs.Modeler
                     }
                     else
                     {
-                        OpenMessageBox("", MessageManager.GetMessage("G00068"));
+                        OpenMessageBox("", Csrs.Resources.Errors.ResourceManager.GetString("G00068"));
                         SetDisplayMode(DisplayModeType.GeometryMode);
                     }
                 }
                 else
                 {
-                    OpenMessageBox("", MessageManager.GetMessage("G00285"));
+                    OpenMessageBox("", Csrs.Resources.Errors.ResourceManager.GetString("G00285"));
                     SetDisplayMode(DisplayModeType.GeometryMode);
                 }
             }
             catch (Exception ex)
             {
-                log.Error(new LogEntry(MessageManager.GetMessage("M0029"), ex.Message));
+                log.Error(new LogEntry(Csrs.Resources.Errors.ResourceManager.GetString("M0029"), ex.Message));
             }
             // Selection mode is reset after both success and failure, including after the radius
             // dialog closes.
@@ -215,7 +189,7 @@ namespace Csrs.Modeler
                     messageID = "GE00226";
                 }
 
-                OpenMessageBox(heading, MessageManager.GetMessage(messageID));
+                OpenMessageBox(heading, Csrs.Resources.Errors.ResourceManager.GetString(messageID));
                 ReColorPickedEntity(m_pickList, false);
                 m_pickList.Clear();
                 m_selGeometry.ShowPointInRed(false);

@@ -7,7 +7,7 @@ namespace Csrs.Modeler
     /// <summary>
     /// A point on a strake that also holds an id and connection flags and angles keyed by string.
     /// </summary>
-    internal class StrakeNode : Point3D
+    internal partial class StrakeNode : Point3D
     {
         /// <summary>
         /// Unique Id for each Node
@@ -42,6 +42,9 @@ namespace Csrs.Modeler
         /// dictionary.
         /// </summary>
         public StrakeNode(double p, double p_2, double p_3) : base(p, p_2, p_3) { }
+
+        /// <summary>The directions (degrees) to the neighbouring junctions, by their ids.</summary>
+        public Dictionary<string, double> GetAngleCollection() => NodeConnectivityListAngle;
 
         public void InitAngleList()
         {

@@ -10,19 +10,17 @@ using devDept.Graphics;
 using devDept.Geometry;
 using devDept.Serialization;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Translators;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Enums;
 using Csrs.Modeler.Interfaces;
-using EbNet.Logging;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Threading;
-using XPP = Csrs.Common.StructuralObjects.ExtremePoints;
 using System.Security.Policy;
 using System.Windows.Automation;
 using Csrs.Modeler.Enum;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

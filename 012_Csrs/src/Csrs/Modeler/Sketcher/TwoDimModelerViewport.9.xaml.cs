@@ -1,10 +1,8 @@
 using Csrs.Common.Constants;
-using Csrs.Common.ModelerEventAggregator.Events;
-using Csrs.Common.Resources;
 using Csrs.DataModelEntities;
-using Csrs.Common.Prism.Events.Jumbo;
 using Csrs.DataModel.Entities;
 using devDept.Eyeshot;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
@@ -15,9 +13,9 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Point3D = devDept.Geometry.Point3D;
-using Csrs.Modeler.QueryHandler;
 using UserControl = System.Windows.Controls.UserControl;
 using Csrs.Modeler.Interfaces;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
@@ -142,7 +140,7 @@ namespace Csrs.Modeler.Sketcher
             m_pickAnalyser.HighlightSelectedLongSegments(segmentIds, displayModeType, defSegmentIds);
             ResetSelection(false);
         }
-        void ISketcher.SetSelectedModule(Csrs.Common.EnumModules selectedModule)
+        void ISketcher.SetSelectedModule(EnumModules selectedModule)
         {
             m_pickAnalyser.SetSelectedModule(selectedModule);
         }
