@@ -201,13 +201,6 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
-        /// Set while an entity's own checks run (DTSTankData holds it during its coordinate
-        /// checks). Written from its caller.
-        /// </summary>
-        [Newtonsoft.Json.JsonIgnore]
-        public bool IsActive { get; set; }
-
-        /// <summary>
         /// True when the item's validity is to be checked (it is loaded; see EnableValidationState).
         /// </summary>
         public bool IsValidStateChanged()
