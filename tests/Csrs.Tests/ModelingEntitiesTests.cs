@@ -324,5 +324,48 @@ namespace Csrs.Tests
             Assert.True(panel.IsValid());
             Assert.Same(root.PanelBucklingModel, panel.GetDependentModel());
         }
+
+        private sealed class RecordingDialogs : Csrs.Common.IDialogService
+        {
+            public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+            public System.Windows.MessageBoxResult ShowMessageBox(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon, System.Windows.Window owner = null)
+            {
+                Messages.Add(message);
+                return System.Windows.MessageBoxResult.OK;
+            }
+            public System.Windows.MessageBoxResult ShowMessage(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public System.Windows.MessageBoxResult Show(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public System.Windows.MessageBoxResult ShowDialog(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public bool? IsConfirmed(string caption, string message, System.Windows.MessageBoxButton msgButton = System.Windows.MessageBoxButton.YesNo) { return true; }
+        }
+
+        [Fact]
+        public void TankSection_StartAndEndXMustLieInOneValidRange()
+        {
+            var dialogs = new RecordingDialogs();
+            Common.CommonSetup.Container().RegisterInstance(typeof(Csrs.Common.IDialogService), dialogs);
+            var section = new DTSTankData();   // threw before: its rules named properties not registered yet
+            section.RangeList = new System.Collections.Generic.List<RangeTuple>
+            {
+                new RangeTuple { StartX = 0, EndX = 10 },
+                new RangeTuple { StartX = 20, EndX = 30 },
+            };
+
+            section.ValidateData("XS", null);
+            Assert.False(section.LastCheckPassed);
+            Assert.Equal("G0006", section.XS[null]);
+
+            section.XE.Value = 5;
+            section.XS.Value = 25;
+            section.ValidateData("XS", null);
+            Assert.False(section.LastCheckPassed);
+            Assert.Equal("The Value of X-End and X-Start must lie in the Same Range.", section.XS[null]);
+            Assert.Equal("The Value of End-X coord (m) and Start-X coord (m) coord must lie in the Same Range.", dialogs.Messages.Last());
+
+            section.XS.Value = 2;
+            section.ValidateData("XS", null);
+            Assert.True(section.LastCheckPassed);
+            Assert.Null(section.XS[null]);
+        }
     }
 }
