@@ -151,6 +151,12 @@ namespace Csrs.Tests
             Assert.Empty(root.TankDetectionModel.TankDefinitions);
             Assert.Empty(root.LocalLoadsLMModel.LstLoadCases);
             Assert.Empty(root.GlobalReportOptionsModel.ReportOptions);
+            // The models of their own files start with empty collections.
+            Assert.Empty(root.BoundaryConditionsModel.BoundaryConditionsDataModel);
+            Assert.Empty(root.EnforcedBoundaryConditionsModel.EBCDataModels);
+            Assert.Empty(root.ElementAttributesModel.ElemAttrDataModels);
+            Assert.Empty(root.SolutionModel.SolutionDataModels);
+            Assert.Empty(root.FEModel.FEModel_ImportModelInfoCollectionItems);
 
             // Report options of a model: the worst load case is reported after the chosen ones.
             var options = new ReportOptionsModel(3);
