@@ -22,13 +22,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DataError,
         DataValidation,
         DependentElementAttribut,
-        ERROR = Error,
         ErrorCategory1,
         Frame,
-        General = GENERAL,
         INPUT,
         INPUT_VALIDATION,
-        Input = INPUT,
         InputContent,
         InvalidValue,
         Loading,
@@ -43,13 +40,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Unknown,
         VALIDATION,
         ValidationFailed,
-        WARNING = Warning,
         // Members the rule engine uses.
-        BU = 19,
-        ErrorInCalculation = 20,
-        ModelGenerator = 21,
-        Standard = 22,
+        BU,
+        ErrorInCalculation,
+        ModelGenerator,
+        Standard,
         // A step the user has not completed yet (the enforced boundary conditions model).
-        NotValidated
+        NotValidated,
+        ERROR = Error,
+        General = GENERAL,
+        Input = INPUT,
+        WARNING = Warning
     }
 }

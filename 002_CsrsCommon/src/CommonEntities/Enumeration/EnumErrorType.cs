@@ -31,21 +31,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BLANK,
         BLOCKING,
         Critical,
-        ERROR = Error,
         ErrorUserViewable,
         FATAL,
         Information,
         Major,
         NONE,
-        None = NONE,
         Notification,
         ScreenLevelInBoundError,
         VALIDATION,
         ValueCannotBeEmpty,
         // Members the rule engine uses.
-        D = 16,
-        TypeA = 17,
+        D,
+        TypeA,
         // A step the user has not completed yet (the enforced boundary conditions model).
-        NotValidated
+        NotValidated,
+        ERROR = Error,
+        None = NONE
     }
 }
