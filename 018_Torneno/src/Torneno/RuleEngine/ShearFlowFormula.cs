@@ -2,7 +2,7 @@ using System;
 
 namespace Csrs.RuleEngine.ShearFlow
 {
-    public class ShearFlowFormula
+    public partial class ShearFlowFormula
     {
         public ShearFlowFormula() { }
 

@@ -98,7 +98,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     {
                         NeedTosearchDetDelements.Add(sameNodeEelements[j]);
                         Negativelements.Add(sameNodeEelement);
-                        double det_dis = ccw(y1, z1, y2, z2, y, z);
+                        double det_dis = ccw(new Point3D(y1, z1, 0), new Point3D(y2, z2, 0), new Point3D(y, z, 0));
                         DetDisList.Add(det_dis);
 
                     }
@@ -110,7 +110,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     {
                         PositivelementsList.Add(sameNodeEelement);
                         Positiveelements.Add(sameNodeEelements[j]);
-                        double det_dis = ccw(y1, z1, y2, z2, y, z);
+                        double det_dis = ccw(new Point3D(y1, z1, 0), new Point3D(y2, z2, 0), new Point3D(y, z, 0));
                         PositivelementsDetDisList.Add(det_dis);
                     }
                 }

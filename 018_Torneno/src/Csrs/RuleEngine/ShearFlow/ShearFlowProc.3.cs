@@ -25,7 +25,7 @@ namespace Csrs.RuleEngine.ShearFlow
             // single-cell case the result is stored directly with no junction bookkeeping.
             if (startNode.Number == longSpace.CellspaceId && oneCell)
             {
-                SingleCell(curElement, remainElements, longSpace, _shearFlowSpaceList);
+                SaveCell(curElement, remainElements, longSpace, _shearFlowSpaceList);
                 return;
             }
 
@@ -33,7 +33,7 @@ namespace Csrs.RuleEngine.ShearFlow
             // shared junction information has to be updated rather than just storing one cell.
             if (startNode.Number == longSpace.CellspaceId && m_curJuncIdLst.Count >= 1 && !IsRightSideSecond)
             {
-                UpdateClosedCellSpaceInformation(startNode, curElement, curvJunctionElementList, remainElements, longSpace, _shearFlowSpaceList);
+                SaveNormalCell(startNode, curElement, curvJunctionElementList, remainElements, longSpace, _shearFlowSpaceList);
                 return;
             }
 
@@ -46,7 +46,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     // The element order has to match the direction CheckCellDirection expects.
                     // When no junction was crossed and the direction is wrong, the list is
                     // reversed before the cell is stored.
-                    bElemResult = CheckCellDirection(bFirstInst);
+                    bElemResult = DetermineCellOrientation(bFirstInst);
 
                     if (m_curJuncIdLst.Count == 0 && !bElemResult)
                     {
@@ -57,21 +57,21 @@ namespace Csrs.RuleEngine.ShearFlow
                         {
                             // Elements are restored so that other cells in the same space can
                             // reuse them. Without this they would stay consumed by this cell.
-                            RestoreElement(longSpace.ShearElements[i]);
+                            flipNodes(longSpace.ShearElements[i]);
                         }
                     }
 
                     // The cell is stored before the temporary junctions are rolled back and before
                     // the next start node is chosen, because both of those steps read the state
                     // this cell leaves behind.
-                    SingleCell(curElement, remainElements, longSpace, _shearFlowSpaceList);
+                    SaveCell(curElement, remainElements, longSpace, _shearFlowSpaceList);
 
                     //현재 element를 이용해 만든 cell의 계산이 끝났으므로 더 이상 임시로
                     //등록된 junction node는 필요 없으므로 원상태로 되돌린다
-                    RestoreJunctionNodes(m_TmpJunctionNodes);
+                    ClearJuncMapLst(m_TmpJunctionNodes);
 
                     //추가 cell을 계산하기 위해 현재까지 나온 cell을 이용해 시작노드를 결정한다.
-                    DetermineNextStartNode(startNode, curElement, curvJunctionElementList);
+                    HandleJunctionNodes(startNode, curElement, curvJunctionElementList);
 
                     // Further cells are searched only while unassigned elements remain. Otherwise
                     // the right-side pass is marked finished so it does not run again.
@@ -81,12 +81,12 @@ namespace Csrs.RuleEngine.ShearFlow
                         {
                             // This return skips the two-junction call, so the two handlers never
                             // both run for the same closure.
-                            Call_EndNode(startNode, curvJunctionElementList, remainElements, longSpace.CellspaceId);
+                            TraverseUnclosedPath(startNode, curvJunctionElementList, remainElements, longSpace.CellspaceId);
                             return;
                         }
                         if (m_twoJunctionNode)
                         {
-                            Call_EndNode_2424(startNode, curvJunctionElementList, remainElements, longSpace.CellspaceId);
+                            TraverseUnclosedPathSecond(startNode, curvJunctionElementList, remainElements, longSpace.CellspaceId);
                         }
                     }
                     else
@@ -122,7 +122,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     longSpace.ShearElements[i].SetIsPositiveSF(true);
                     longSpace.ShearElements[i].LinkNeighborCellspaces.Clear();
-                    RestoreElement(longSpace.ShearElements[i]);
+                    flipNodes(longSpace.ShearElements[i]);
                     unClosedPath.ShearElements.Add(longSpace.ShearElements[i]);
                     unClosedPath.Flag = -1;
                 }
@@ -157,7 +157,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     bool bResult = false;
 
                     var tmp = longSpace.ShearElements;
-                    bResult = CheckCellDirection(tmp);
+                    bResult = DetermineCellOrientation(tmp);
 
                     if (!bResult)
                     {
@@ -166,10 +166,10 @@ namespace Csrs.RuleEngine.ShearFlow
                         //동일 cell space 내의 다른 cell을 찾기 위해 element를 복원한다.
                         for (int i = 0; i < longSpace.ShearElements.Count; i++)
                         {
-                            RestoreElement(longSpace.ShearElements[i]);
+                            flipNodes(longSpace.ShearElements[i]);
                         }
                     }
-                    SingleCell(curElement, remainElements, longSpace, _shearFlowSpaceList);
+                    SaveCell(curElement, remainElements, longSpace, _shearFlowSpaceList);
                     return;
                 }
                 else if (m_curJuncIdLst.Count > 1) // multi junc
@@ -180,14 +180,14 @@ namespace Csrs.RuleEngine.ShearFlow
                     longSpace.CurrentJunctionNodeID = startNode.Number;
 
                     var firstBranch = longSpace.ShearElements[longSpace.ShearElements.Count - 1];
-                    firstBranch.LinkNeighborCellspaces.Add(longSpace.CellspaceId);
+                    firstBranch.LinkNeighborCellspaces.Add(longSpace.ID);
 
                     for (int i = 0; i < longSpace.ShearElements.Count; i++)
                     {
                         longSpace.ShearElements[i].SetIsPositiveSF(false);
 
                         longSpace.ShearElements[i].LinkNeighborCellspaces.Clear();
-                        RestoreElement(longSpace.ShearElements[i]);
+                        flipNodes(longSpace.ShearElements[i]);
 
                         remainElements.Add(longSpace.ShearElements[i]);
                     }
@@ -255,7 +255,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     m_TmpJunctionNodes[juncNodeId].Remove(curElement);
                 }
 
-                RestoreJunctionNodes(m_TmpJunctionNodes);
+                ClearJuncMapLst(m_TmpJunctionNodes);
 
                 // The junction and the element that reached it are recorded as a pair. The branch
                 // handling above relies on the two lists keeping the same order.
@@ -276,7 +276,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 if (m_shearJunctionNodes[juncNodeId].Count > 0)
                 {
-                    nextElement = FindNextJunctionElement(juncNodeId, curElement, m_shearJunctionNodes[juncNodeId]);
+                    nextElement = DetermineClockWiseElement(juncNodeId, curElement, m_shearJunctionNodes[juncNodeId]);
 
                     // Picking an element that is already in the cell means the trace has looped
                     // back on itself, so it stops with an exception.
@@ -296,7 +296,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     if ((object)nextElement != null)
                     {
-                        nextElement.LinkNeighborCellspaces.Add(longSpace.CellspaceId);
+                        nextElement.LinkNeighborCellspaces.Add(longSpace.ID);
 
                         longSpace.ShearElements.Add(nextElement);
 
@@ -339,7 +339,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                         for (int i = 0; i < longSpace.ShearElements.Count; i++)
                         {
-                            RestoreElement(longSpace.ShearElements[i]);
+                            flipNodes(longSpace.ShearElements[i]);
                             longSpace.ShearElements[i].SetIsPositiveSF(true);
                         }
                         longSpace.ShearElements.Reverse();
@@ -365,7 +365,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 if (tmpList.Count > 0)
                 {
-                    nextElement = FindNextElement(nextStartNode, tmpList, longSpace.CellspaceId);
+                    nextElement = FindStartElementFromNode(nextStartNode, tmpList, longSpace.CellspaceId);
 
                     if (longSpace.ShearElements.Contains(nextElement))
                     {
@@ -386,7 +386,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 // open-path handling below runs.
                 if ((object)nextElement != null && nextElement.ID != 0)
                 {
-                    nextElement.LinkNeighborCellspaces.Add(longSpace.CellspaceId);
+                    nextElement.LinkNeighborCellspaces.Add(longSpace.ID);
                     longSpace.ShearElements.Add(nextElement);
                 }
                 else
@@ -399,7 +399,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     for (int i = 0; i < longSpace.ShearElements.Count; i++)
                     {
-                        RestoreElement(longSpace.ShearElements[i]);
+                        flipNodes(longSpace.ShearElements[i]);
                         longSpace.ShearElements[i].SetIsPositiveSF(true);
                     }
                     longSpace.ShearElements.Reverse();
@@ -434,7 +434,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 {
                     tmpList = m_shearElementLst.Select(s => s).ToList();
 
-                    nextElement = FindNextElement(nextStartNode, tmpList, longSpace.CellspaceId);
+                    nextElement = FindStartElementFromNode(nextStartNode, tmpList, longSpace.CellspaceId);
 
                     if (longSpace.ShearElements.Contains(nextElement))
                     {
@@ -452,7 +452,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     if ((object)nextElement != null && nextElement.ID !=0)
                     {
-                        nextElement.LinkNeighborCellspaces.Add(longSpace.CellspaceId);
+                        nextElement.LinkNeighborCellspaces.Add(longSpace.ID);
                         longSpace.ShearElements.Add(nextElement);
                     }
                     else
@@ -465,7 +465,7 @@ namespace Csrs.RuleEngine.ShearFlow
                         
                         for (int i = 0; i < longSpace.ShearElements.Count; i++)
                         {
-                            RestoreElement(longSpace.ShearElements[i]);
+                            flipNodes(longSpace.ShearElements[i]);
                             longSpace.ShearElements[i].SetIsPositiveSF(true);
                         }
                         longSpace.ShearElements.Reverse();
@@ -496,30 +496,27 @@ namespace Csrs.RuleEngine.ShearFlow
             // The recursion budget is twice the element count, so with 25 elements the trace may
             // recurse at most 50 times before it is treated as a runaway loop and an exception is
             // thrown.
-            if (m_shearElementLst.Count > 20)
+            if (m_recursiveCount < (m_shearElementLst.Count)*2)
             {
-                if (m_recursiveCount < (m_shearElementLst.Count)*2)
+                if ((object)nextElement != null && nextElement.ID != 0)
                 {
-                    if ((object)nextElement != null && nextElement.ID != 0)
-                    {
-                        // The recursive call continues from the junction or cell start that was
-                        // reached, with the last element added as the element the trace arrived
-                        // on.
-                        DetermineClosedCellElements(nextStartNode, nextElement, curvJunctionElementList, remainElements, longSpace, _shearFlowSpaceList);
-                    }
+                    // The recursive call continues from the junction or cell start that was
+                    // reached, with the last element added as the element the trace arrived
+                    // on.
+                    DetermineClosedCellElements(nextStartNode, nextElement, curvJunctionElementList, remainElements, longSpace, _shearFlowSpaceList);
+                }
+            }
+            else
+            {
+                Exception e = new Exception();
+                if (e.Data.Contains("UserMessage"))
+                {
+                    e.Data["UserMessage"] = "DetermineClosedCellElements";
+                    throw e;
                 }
                 else
                 {
-                    Exception e = new Exception();
-                    if (e.Data.Contains("UserMessage"))
-                    {
-                        e.Data["UserMessage"] = "DetermineClosedCellElements";
-                        throw e;
-                    }
-                    else
-                    {
-                        throw e;
-                    }
+                    throw e;
                 }
             }
         }

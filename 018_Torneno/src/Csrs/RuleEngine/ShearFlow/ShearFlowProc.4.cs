@@ -205,10 +205,8 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 connectedNodeLst.ForEach(nd => _nodeYList.Add(Math.Round(nd.Position.Y, rp.digitValue)));
 
-                // An element qualifies only if both Y and Z agree at its two ends, i.e. a
-                // zero-length element after rounding.
-                nearElems = connectedList.FindAll(p => Math.Round(p.StartNode.Position.Z, rp.digitValue) == Math.Round(p.EndNode.Position.Z, rp.digitValue)
-                                                            && Math.Round(p.StartNode.Position.Y, rp.digitValue) == Math.Round(p.EndNode.Position.Y, rp.digitValue));
+                // Horizontal candidates: start and end Z agree after rounding, as on the right side.
+                nearElems = connectedList.FindAll(p => Math.Round(p.StartNode.Position.Z, rp.digitValue) == Math.Round(p.EndNode.Position.Z, rp.digitValue));
                 var selectedElems = new List<ShearElement>();
 
                 if (nearElems.Count > 1)
@@ -279,7 +277,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 // If nd's key is absent, tmpElm stays null and this line throws.
                 if (tmpElm.EndNode.Key == nd.Key)
                 {
-                    this.AddPrvJunctionElementNode(tmpElm);
+                    this.AddNodeElementMapping(tmpElm);
                 }
             }
 
@@ -505,7 +503,7 @@ namespace Csrs.RuleEngine.ShearFlow
                         // The mapping is recorded only when the element ends at the junction and
                         // is not yet mapped, so a repeat call does not add it twice.
                         if (nextElement.EndNode.Key == m_prevJuncIdLst[i] && nextElement.NodeMapping.Count == 0)
-                            this.AddPrvJunctionElementNode(nextElement);
+                            this.AddNodeElementMapping(nextElement);
                         return nextElement;
                     }
                 }

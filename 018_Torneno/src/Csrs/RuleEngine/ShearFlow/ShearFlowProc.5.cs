@@ -39,12 +39,12 @@ namespace Csrs.RuleEngine.ShearFlow
             if (prevJunctionElementList.Count == 0 && _shearFlowSpaceList.Count == 0) //Start 
             {
                 determineStartNode = m_minShearNode;
-                structuredStartSegment = getValidFirstNextElement(determineStartNode, remainElements, _shearFlowSpace.TouchPoints);
+                structuredStartSegment = FindStartElementFromNode(determineStartNode, remainElements, _shearFlowSpace.TouchPoints);
                 // The first element must point away from the minimum node, so the walk heads away
                 // from the starting point.
                 if (structuredStartSegment.EndNode.Id == determineStartNode.Id)
                 {
-                    ChangeElementDirection(structuredStartSegment);
+                    flipNodes_force(structuredStartSegment);
                 }
             }
             else if (m_twoJunctionNode) //삼각형 형태  2nd cell, 3rd cell ~ end
@@ -52,7 +52,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 //m_shearNodeJunctionNodes 의 2개 key 중 큰 key 값을 가지는 element를 시작으로 shearFlow 방향을 정해야 한다.
                 int keyValue = m_shearJunctionNodes.Keys.ToList()[1];
                 determineStartNode = m_ShearNodeMap[keyValue];
-                structuredStartSegment = getValidFirstNextElement(determineStartNode, remainElements, _shearFlowSpace.TouchPoints);
+                structuredStartSegment = FindStartElementFromNode(determineStartNode, remainElements, _shearFlowSpace.TouchPoints);
             }
             else if (prevJunctionElementList.Count > 1 && IsRightSideFirst) // 오른쪽 부터 shearFlow Space결정
             {
@@ -69,7 +69,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     // The element's direction is flipped so that it leaves the junction node.
                     if (structuredStartSegment.EndNode.Id == keyValue)
                     {
-                        ChangeElementDirection(structuredStartSegment);
+                        flipNodes_force(structuredStartSegment);
                     }
                 }
                 else { Exception e = new Exception(); throw e; }
@@ -101,14 +101,14 @@ namespace Csrs.RuleEngine.ShearFlow
                 _shearFlowSpaceList[m_SpaceId - 2].Elements[0].vectorSum = 0;
                 if (remainElements.Count > 0)
                 {
-                    JunctionExitHandler(_shearFlowSpaceList[m_SpaceId - 2].Elements[0].StartNode, prevJunctionElementList, remainElements, _shearFlowSpaceList[m_SpaceId - 2].TouchPoints);
+                    TraverseTwoJunctionPath(_shearFlowSpaceList[m_SpaceId - 2].Elements[0].StartNode, prevJunctionElementList, remainElements, _shearFlowSpaceList[m_SpaceId - 2].TouchPoints);
                 }
                 IsRightSideSecond = true;
                 IsRightSideFirst = false;
             }
             else if (prevJunctionElementList.Count > 0)
             {
-                structuredStartSegment = getNextElements(prevJunctionElementList, _shearFlowSpace.TouchPoints);
+                structuredStartSegment = FindNextCellStartElement(prevJunctionElementList, _shearFlowSpace.TouchPoints);
             }
             else if (prevJunctionElementList.Count == 0 && IsSavedStartElement)
             {
@@ -118,8 +118,8 @@ namespace Csrs.RuleEngine.ShearFlow
             {
                 if (IsClosed == true) //closed cell
                 {
-                    UpdateJunctionPrevNodeList(m_TmpJunctionNodes);
-                    structuredStartSegment = GetNextElementFromPrevJunctionElements(remainElements, _shearFlowSpace.TouchPoints, filterdReamins);
+                    CleanMapLst(m_TmpJunctionNodes);
+                    structuredStartSegment = FindRightSideStartElementFirst(remainElements, _shearFlowSpace.TouchPoints, filterdReamins);
                     // The removed element is taken out of the pending junction list at whichever
                     // end touches a junction. If it only touches at its end node, it is reversed
                     // so that it starts there.
@@ -136,7 +136,7 @@ namespace Csrs.RuleEngine.ShearFlow
                         {
                             m_TmpJunctionNodes[structuredStartSegment.EndNode.Id].Remove(structuredStartSegment);
                         }
-                        ChangeElementDirection(structuredStartSegment);
+                        flipNodes_force(structuredStartSegment);
                     }
                 }
                 else //inner cells - after closed first
@@ -150,11 +150,11 @@ namespace Csrs.RuleEngine.ShearFlow
                     }
                     else if (SavedPrevJunctionElementList.Count > 0)
                     {
-                        ExceptJunctionPrevNodeList(SavedPrevJunctionElementList);
-                        UpdateSavedPrevNodesByRemainElement(SavedPrevJunctionElementList);
+                        RemoveUsedElement(SavedPrevJunctionElementList);
+                        ClearJuncMapLst(SavedPrevJunctionElementList);
                         if (SavedPrevJunctionElementList.Count > 0 && !IsRightSideFirst)
                         {
-                            structuredStartSegment = GetDeterminatePathInitialElement();
+                            structuredStartSegment = FindNewStartElement();
                             // The start element is removed from remainElements here, so it is not
                             // used again. The later Contains check then finds nothing to remove.
                             if (remainElements.Contains(structuredStartSegment))
@@ -222,11 +222,11 @@ namespace Csrs.RuleEngine.ShearFlow
                     remainElements.Remove(structuredStartSegment);
                 }
 
-                junctionElementsFilter(structuredStartSegment.EndNode, structuredStartSegment, _closedCellTempJunctionIDs, remainElements, _shearFlowSpace, _shearFlowSpaceList);
+                DetermineClosedCellElements(structuredStartSegment.EndNode, structuredStartSegment, _closedCellTempJunctionIDs, remainElements, _shearFlowSpace, _shearFlowSpaceList);
                 // A copy is taken so that later changes to _closedCellTempJunctionIDs do not alter
                 // the junction list passed to the recursion.
                 prevJunctionElementList = new Dictionary<int, List<ShearElement>>(_closedCellTempJunctionIDs);
-                UpdateSavedPrevNodesByRemainElement(prevJunctionElementList);
+                ClearJuncMapLst(prevJunctionElementList);
                 // GetDeterminatePathInitialElement곳에서 나머지 prevNodeJunctions을 비교후 남은 것이 2개 이상일 때 SavedPrevJunctionElement에 넣는 기준을 0보다 큼 보다는 2개 이상일 때 SavedPrevJunctionElement에 저장 하자.
                 //UnClosedDeterminate을 3개 이상의 Elment가 남았을 때 시작
                 if ((prevJunctionElementList.Count > 2 && _shearFlowSpace.TouchPoints != 1) || (_shearFlowSpace.TouchPoints == 1 && prevJunctionElementList.Count > 3))
@@ -299,6 +299,8 @@ namespace Csrs.RuleEngine.ShearFlow
                 var xalShearElements = m_shearElementLst.ToList();
 
                 CreateClosedCells(m_sectionModel.m_gloablShearNodeList, xalShearElements, closedSegmentList);
+                // The closed cells are the ones the indeterminate flow is solved for.
+                m_sectionModel.SpaceLst = closedSegmentList;
 
                 ShearSpaceModel space;
                 foreach (var item in closedSegmentList)

@@ -39,7 +39,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
 				foreach (var item in _determinatePathList)
 				{
-					SaveInnerCellDeterminatePath(item);
+					flipNodes(item);
 				}
 				var lastElem = _determinatePathList[_determinatePathList.Count - 1];
 
@@ -150,7 +150,7 @@ namespace Csrs.RuleEngine.ShearFlow
 						if (StartElem.EndNode.Id == space.Endnode.Id
 							&& StartElem.EndNode.IsEndPath)
 						{
-							SaveInnerCellDeterminatePath(StartElem);
+							flipNodes(StartElem);
 						}
 
 						preEndNode = StartElem.StartNode.Id;
@@ -177,7 +177,7 @@ namespace Csrs.RuleEngine.ShearFlow
 						// points against the walk direction and is saved as its own path.
 						if (prevEndNode.Id == currentElement.EndNode.Id)
 						{
-							SaveInnerCellDeterminatePath(currentElement);
+							flipNodes(currentElement);
 						}
 						// build Determinate path
 						ShearElement SecondElement = JunctionelementList.Find(
@@ -355,7 +355,7 @@ namespace Csrs.RuleEngine.ShearFlow
 							currentElement = SecondElement;
 							if (prevEndNode.Id == currentElement.EndNode.Id && !currentElement.pathflag)
 							{
-								SaveInnerCellDeterminatePath(currentElement);
+								flipNodes(currentElement);
 							}
 						}
 

@@ -44,16 +44,16 @@ namespace Csrs.RuleEngine.ShearFlow
                 #region 폐쇄 경로의 시작부재 구하기
                 {
                     //시작부재의 방향이 반대일 경우 뒤집어줌
-                    if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
                         // SwapNode turns the element so its EndPoint becomes the next node to
                         // search from. Every step below depends on this orientation.
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
                     determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
                     // Removal comes after orienting, so the next search in remainElements cannot
                     // pick this element again.
@@ -64,20 +64,20 @@ namespace Csrs.RuleEngine.ShearFlow
                 #region 폐쇄 경로 시작 부재 다음 부터 경로 추적하기
                 {
                     //폐쇄 경로 시작 부재 다음 부재 순회 
-                    selectedShearElement = remainElements.FindAll(x => x.StartPoint == nextStartNode || x.EndPoint == nextStartNode).FirstOrDefault();
+                    selectedShearElement = remainElements.FindAll(x => x.StartNode == nextStartNode || x.EndNode == nextStartNode).FirstOrDefault();
 
 
                     //시작부재의 방향이 반대일 경우 뒤집어줌
-                    if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
                         // Same orientation rule as for the start element: the element must leave
                         // the current node through its EndPoint.
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
                     determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
 
 
@@ -99,18 +99,18 @@ namespace Csrs.RuleEngine.ShearFlow
                 while (!m_shearJunctionNodes.ContainsKey(nextStartNode.entityID))
                 {
                     //폐쇄 경로 시작 부재 다음 부재 순회 
-                    selectedShearElement = remainElements.FindAll(x => x.StartPoint == nextStartNode || x.EndPoint == nextStartNode).FirstOrDefault();
+                    selectedShearElement = remainElements.FindAll(x => x.StartNode == nextStartNode || x.EndNode == nextStartNode).FirstOrDefault();
 
                     // Elements are matched against the current node by reference in the search
                     // above, but orientation is decided by entityID.
-                    if ( selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if ( selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
                     determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
 
 
@@ -151,15 +151,15 @@ namespace Csrs.RuleEngine.ShearFlow
                     // Of the elements left at the junction, GetMostCloseEdge picks the one that
                     // continues this path. The first of the others is kept as the start of a later
                     // traversal.
-                    ShearElement returnElem = GetMostCloseEdge(nextStartNode.entityID, selectedShearElement, tmpRmvLst);
+                    ShearElement returnElem = DetermineClockWiseElement(nextStartNode.entityID, selectedShearElement, tmpRmvLst);
                     tmpRmvLst.Remove(returnElem);
                     unClosingElem = tmpRmvLst[0];
 
                     // This is a reference comparison, unlike the entityID checks elsewhere. The
                     // saved element is turned to leave the junction node.
-                    if (unClosingElem.EndPoint == nextStartNode)
+                    if (unClosingElem.EndNode == nextStartNode)
                     {
-                        SwapNode(unClosingElem);
+                        flipNodes(unClosingElem);
                     }
 
                     // These three fields hand the deferred branch (element and node) to a later
@@ -170,14 +170,14 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     selectedShearElement = returnElem;
 
-                    if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
                     determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
                     //20210804 막힌 경로 처리 추가
 
@@ -192,17 +192,17 @@ namespace Csrs.RuleEngine.ShearFlow
                     {
                         //polyline, button 등이 가운데에 포함되는 경우이리 위 순서의 역순으로 순회하면서 막히는 부분에서는 
                         //remainElement 중에 이미 사용된 부분을 제외하고 시작점으로 가능한 부재를 찾아냄 2021.08.05
-                        selectedShearElement =  skippedEle.FindAll(x => x.StartPoint == nextStartNode || x.EndPoint == nextStartNode).FirstOrDefault();
+                        selectedShearElement =  skippedEle.FindAll(x => x.StartNode == nextStartNode || x.EndNode == nextStartNode).FirstOrDefault();
                         // Same orientation step as the main loop, applied to the continuation past
                         // the junction.
-                        if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                        if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                         {
-                            SwapNode(selectedShearElement);
+                            flipNodes(selectedShearElement);
                         }
 
                         selectedShearElement.UserData1 = true;
                         determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                        nextStartNode = selectedShearElement.EndPoint;
+                        nextStartNode = selectedShearElement.EndNode;
 
                         if (skippedEle.Contains(selectedShearElement))
                         {
@@ -273,9 +273,9 @@ namespace Csrs.RuleEngine.ShearFlow
                 }
                
 
-                if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                 {
-                    SwapNode(selectedShearElement);
+                    flipNodes(selectedShearElement);
                 }
 
                 // The start element is flagged and added to the path even when it is not in
@@ -293,22 +293,22 @@ namespace Csrs.RuleEngine.ShearFlow
                     // the method.
                     lstRmv.Add(selectedShearElement);
                 }
-                nextStartNode = selectedShearElement.EndPoint;
+                nextStartNode = selectedShearElement.EndNode;
 
 
                 #region 폐쇄 경로 시작 부재 다음 부터 경로 추적하기
                 {
                     //폐쇄 경로 시작 부재 다음 부재 순회 
-                    selectedShearElement = remainElements.FindAll(x => x.StartPoint.entityID == nextStartNode.entityID || x.EndPoint.entityID == nextStartNode.entityID).FirstOrDefault();
+                    selectedShearElement = remainElements.FindAll(x => x.StartNode.entityID == nextStartNode.entityID || x.EndNode.entityID == nextStartNode.entityID).FirstOrDefault();
 
-                    if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
                     determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
 
 
@@ -326,11 +326,11 @@ namespace Csrs.RuleEngine.ShearFlow
                 while (!m_shearJunctionNodes.ContainsKey(nextStartNode.entityID))
                 {
                     //폐쇄 경로 시작 부재 다음 부재 순회 
-                    selectedShearElement = remainElements.FindAll(x => x.StartPoint.entityID == nextStartNode.entityID || x.EndPoint.entityID == nextStartNode.entityID).FirstOrDefault();
+                    selectedShearElement = remainElements.FindAll(x => x.StartNode.entityID == nextStartNode.entityID || x.EndNode.entityID == nextStartNode.entityID).FirstOrDefault();
 
-                    if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
@@ -345,7 +345,7 @@ namespace Csrs.RuleEngine.ShearFlow
                     }
                     
                     // The node advances after removal here. The order does not affect the result.
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
                 }
                 // The last element was already removed inside the loop, so this check finds
                 // nothing unless the loop did not run.
@@ -376,11 +376,11 @@ namespace Csrs.RuleEngine.ShearFlow
                     // This works on a copy, so the picks below do not change m_shearJunctionNodes.
                     List<ShearElement> lst = new List<ShearElement>(m_shearJunctionNodes[nextStartNode.entityID]);
 
-                    ShearElement returnElem = GetMostCloseEdge(nextStartNode.entityID, selectedShearElement, lst);
+                    ShearElement returnElem = DetermineClockWiseElement(nextStartNode.entityID, selectedShearElement, lst);
 
-                    if (returnElem.EndPoint == nextStartNode)
+                    if (returnElem.EndNode == nextStartNode)
                     {
-                        SwapNode(returnElem);
+                        flipNodes(returnElem);
                     }
 
                     selectedShearElement = returnElem;
@@ -397,17 +397,17 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     selectedShearElement.UserData1 = true;
                     determinateShearFlowPath2.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
                     // Walks on until the next junction node, with the same orient, remove and flag
                     // steps as the first path.
                     while (!m_shearJunctionNodes.ContainsKey(nextStartNode.entityID))
                     {
-                        selectedShearElement = remainElements.FindAll(x => x.StartPoint.entityID == nextStartNode.entityID || x.EndPoint.entityID == nextStartNode.entityID).FirstOrDefault();
+                        selectedShearElement = remainElements.FindAll(x => x.StartNode.entityID == nextStartNode.entityID || x.EndNode.entityID == nextStartNode.entityID).FirstOrDefault();
 
-                        if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                        if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                         {
-                            SwapNode(selectedShearElement);
+                            flipNodes(selectedShearElement);
                         }
 
                         if (remainElements.Contains(selectedShearElement))
@@ -415,7 +415,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                         selectedShearElement.UserData1 = true;
                         determinateShearFlowPath2.pathLink.Add(selectedShearElement);
-                        nextStartNode = selectedShearElement.EndPoint;
+                        nextStartNode = selectedShearElement.EndNode;
                     }
 
 
@@ -431,15 +431,15 @@ namespace Csrs.RuleEngine.ShearFlow
                     // continuation is chosen.
                     List<ShearElement> lst2 = new List<ShearElement>(m_shearJunctionNodes[nextStartNode.entityID]);
                     lst2.Remove(selectedShearElement);
-                    selectedShearElement = GetMostCloseEdge(nextStartNode.entityID, selectedShearElement, lst2);
+                    selectedShearElement = DetermineClockWiseElement(nextStartNode.entityID, selectedShearElement, lst2);
                     lst2.Remove(selectedShearElement);
                     // If another element remains there and it has no ConnectedElements, it and the
                     // node are kept as m_finalElement and m_finalNode for a later step.
                     if (lst2.Count > 0 && lst2[0].ConnectedElements.Count == 0)
                     {
-                        if(selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                        if(selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                         {
-                            SwapNode(selectedShearElement);
+                            flipNodes(selectedShearElement);
                         }
 
                         m_finalElement = lst2[0];
@@ -519,9 +519,9 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 #region 폐쇄 경로 시작부재 구하기
 
-                if(selectedShearElement.EndPoint.entityID==nextStartNode.entityID)
+                if(selectedShearElement.EndNode.entityID==nextStartNode.entityID)
                 {
-                    SwapNode(selectedShearElement);
+                    flipNodes(selectedShearElement);
                 }
 
                 selectedShearElement.UserData1 = true;
@@ -531,7 +531,7 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 #endregion
 
-                nextStartNode = selectedShearElement.EndPoint;
+                nextStartNode = selectedShearElement.EndNode;
 
                 #region 폐쇄경로 시작부재 다음 ~ 폐쇄 직전 전까지 의 부재 순회 
 
@@ -543,18 +543,18 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     //폐쇄 경로 시작 부재 다음 부재 순회 
                     selectedShearElement = remainElements
-                        .FindAll(x => x.StartPoint == nextStartNode || x.EndPoint == nextStartNode).FirstOrDefault();
+                        .FindAll(x => x.StartNode == nextStartNode || x.EndNode == nextStartNode).FirstOrDefault();
 
-                    if (selectedShearElement.EndPoint.entityID == nextStartNode.entityID)
+                    if (selectedShearElement.EndNode.entityID == nextStartNode.entityID)
                     {
-                        SwapNode(selectedShearElement);
+                        flipNodes(selectedShearElement);
                     }
 
                     selectedShearElement.UserData1 = true;
 
 
                     determinateShearFlowPath.pathLink.Add(selectedShearElement);
-                    nextStartNode = selectedShearElement.EndPoint;
+                    nextStartNode = selectedShearElement.EndNode;
 
                     remainElements.Remove(selectedShearElement);
                 }
@@ -580,14 +580,14 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 #region 전단경로가 1개임, second이 두번째로 Junction이 있는 곳을 찾고 이경로를 기준으로 전단경으로 다시 재정렬해줌
                 // This overload also takes spaceId into account when choosing the edge.
-                selectedShearElement = GetMostCloseEdge(nextStartNode, shearJuncElements, spaceId);
+                selectedShearElement = FindStartElementFromNode(nextStartNode, shearJuncElements, spaceId);
                 #endregion
 
                 // The null check guards the swap only. A null result is still stored and returned
                 // below.
-                if (selectedShearElement != null && selectedShearElement.EndPoint == nextStartNode)
+                if (selectedShearElement != null && selectedShearElement.EndNode == nextStartNode)
                 {
-                    SwapNode(selectedShearElement);
+                    flipNodes(selectedShearElement);
                 }
 
                 #region Refactoring에 문제

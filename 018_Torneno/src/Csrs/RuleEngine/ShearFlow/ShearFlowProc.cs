@@ -410,14 +410,10 @@ namespace Csrs.RuleEngine.ShearFlow
                     this.FindMainFlowPath();
 
                 // The steps after this depend on each other: path flows, then indeterminate flows,
-                // their sum, the correction and finally the shear center, which uses the corrected
-                // flow.
+                // then their sum.
                 this.CalculatePathShearFlow();
                 this.ProcessIndeterminateShearFlow();
                 this.SumShearFlow();
-                this.CorrectShearFlow();
-                this.CalculateShearCenter();
-                this.WriteResults();
 
                 status = true;
                 CleanUp();
@@ -444,8 +440,8 @@ namespace Csrs.RuleEngine.ShearFlow
                 m_shearElementLst = new List<ShearElement>(m_sectionModel.ShearElementList);
                 foreach (ShearElement preShrEl in m_shearElementLst)
                 {
-                    RegisterElementNodes(preShrEl);
-                    RegisterElementJunctions(preShrEl);
+                    AddShearNodes(preShrEl);
+                    IdentifyShearElements(preShrEl);
                     m_NodeListForIndividualElement.Clear();
                     // Element ids must be unique. The junction maps and this map are not cleared
                     // here, so running this twice on one instance throws on Add.

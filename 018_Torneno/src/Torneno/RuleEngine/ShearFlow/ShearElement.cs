@@ -10,7 +10,7 @@ namespace Csrs.RuleEngine.ShearFlow
     /// geometry, ShearNodePoints holds the shared nodes built from NodePts, and the remaining
     /// fields carry per-element flow and section results.
     /// </summary>
-    public class ShearElement : CompositeCurve
+    public partial class ShearElement : CompositeCurve
     {
         int m_elementId, m_associatedElementID;
         List<int> m_attachedElementIds;

@@ -10,7 +10,7 @@ namespace Csrs.RuleEngine.ShearFlow
     /// Holds a whole section for shear flow work: elements, nodes, cells and stiffeners. It also
     /// builds the node graph that joins elements meeting at the same point.
     /// </summary>
-    public class ShearFlowModel
+    public partial class ShearFlowModel
     {
         int m_SecID;
         double m_DistanceAP;
@@ -258,8 +258,8 @@ namespace Csrs.RuleEngine.ShearFlow
                     sn2 = s.ShearNodePoints[j + 1];
                     // Edge lengths use coordinates rounded to whole units, and only consecutive
                     // points along each element are linked. Both directions get an entry.
-                    double dist = Utility.GetDistance(Math.Round(sn1.Y, 0), Math.Round(sn1.Z, 0), Math.Round(sn2.Y, 0), Math.Round(sn2.Z, 0));
-                    double dist2 = Utility.GetDistance(Math.Round(sn2.Y, 0), Math.Round(sn2.Z, 0), Math.Round(sn1.Y, 0), Math.Round(sn1.Z, 0));
+                    double dist = new Point2D(Math.Round(sn1.Y, 0), Math.Round(sn1.Z, 0)).DistanceTo(new Point2D(Math.Round(sn2.Y, 0), Math.Round(sn2.Z, 0)));
+                    double dist2 = new Point2D(Math.Round(sn2.Y, 0), Math.Round(sn2.Z, 0)).DistanceTo(new Point2D(Math.Round(sn1.Y, 0), Math.Round(sn1.Z, 0)));
 
                     // A node pair that two elements share keeps the first length it was given.
                     // Later duplicates are skipped rather than overwritten.

@@ -1048,7 +1048,7 @@ namespace Csrs.RuleEngine.ShearFlow
             // on take part in the element lists built below.
             colCells = new LinkedList<SHR_Cell>();
             colVoids = new LinkedList<SHR_Cell>();
-            setStartPt("0=0=0");// must run if Segments and BranchPts are not null
+            setStartPt();// must run if Segments and BranchPts are not null
             bool bFirst = true;
             string stP = StartPt_CW;
 
@@ -1165,7 +1165,7 @@ namespace Csrs.RuleEngine.ShearFlow
             HShell_CCW = new SHR_path_p();
             colCells = new LinkedList<SHR_Cell>();
             colVoids = new LinkedList<SHR_Cell>();
-            setStartPt("0=0=0");// must run if Segments and BranchPts are not null
+            setStartPt();// must run if Segments and BranchPts are not null
             bool bFirst = true;
             string stP = StartPt_CW;
 

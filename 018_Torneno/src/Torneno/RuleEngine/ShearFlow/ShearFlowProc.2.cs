@@ -22,7 +22,7 @@ namespace Csrs.RuleEngine.ShearFlow
             // Keeps every node whose |Y| is within bMaxYEpsilon of the smallest rounded |Y|, so
             // the centreline is the column of nodes nearest Y = 0 even when no node lies exactly
             // on it.
-            List<ShearNode> sortNodeZList = m_ShearNodeLst.FindAll(n => Math.Abs(Math.Abs(n.Y) - nodeYList.Min()) < ShearFlowModule3.View.BasicConfigForm.bMaxYEpsilon).ToList();//找到最靠近中心線的所有點
+            List<ShearNode> sortNodeZList = m_ShearNodeLst.FindAll(n => Math.Abs(Math.Abs(n.Y) - nodeYList.Min()) < CenterlineYTolerance).ToList();//找到最靠近中心線的所有點
 
             List<double> nodeZList = new List<double>();
             sortNodeZList.ForEach(Node => nodeZList.Add(Math.Round(Node.Z, 1)));
@@ -30,7 +30,7 @@ namespace Csrs.RuleEngine.ShearFlow
             // From that column, picks the first node whose Z is within bMaxZEpsilon of the lowest
             // rounded Z, i.e. the keel point. If no node falls within the tolerance,
             // m_minShearNode is left null.
-            m_minShearNode = sortNodeZList.FirstOrDefault(n => Math.Abs(n.Z - nodeZList.Min()) < ShearFlowModule3.View.BasicConfigForm.bMaxZEpsilon);
+            m_minShearNode = sortNodeZList.FirstOrDefault(n => Math.Abs(n.Z - nodeZList.Min()) < KeelZTolerance);
         }
 
         //鑑別剪力元素，並將元素加入Dictionary
@@ -223,7 +223,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 // taken as starting from this slit.
                 InnerCell.SlitNode = InnerCell.ShearElemLst[0].TNode;
                 InnerCell.SlitElement = InnerCell.ShearElemLst[0];
-                InnerCell.SlitElement.IsSlit = true;
+                InnerCell.SlitElement.IsSlitElement = true;
                 var attacheElemIDLst = new List<int>();
                 InnerCell.ShearElemLst.ForEach(shearElem => attacheElemIDLst.Add(shearElem.ID));
 

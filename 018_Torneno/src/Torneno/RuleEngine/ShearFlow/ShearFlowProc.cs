@@ -37,7 +37,7 @@ namespace Csrs.RuleEngine.ShearFlow
                      var SelList = new List<ShearElement>(this.m_shearElementLst);
                     if (SelList.Count > 0)
                     {
-                        e = this.GetConnectedElement(node, SelList, -1);
+                        e = this.FindStartElementFromNode(node, SelList, -1);
                     }
                     else
                     {
@@ -79,7 +79,7 @@ namespace Csrs.RuleEngine.ShearFlow
                         // just removed from m_shearElementLst.
                         SelList = (from s in this.m_shearElementLst
                                    select s).ToList<ShearElement>();
-                        e = this.GetConnectedElement(node2, SelList, -1);
+                        e = this.FindStartElementFromNode(node2, SelList, -1);
                         if (e != null && e.Id != 0)
                         {
                             e.TrvAlongBranch.Add(-1);
