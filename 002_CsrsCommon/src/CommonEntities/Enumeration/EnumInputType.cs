@@ -67,6 +67,19 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TextBox = textbox,
         Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED
+        UserDefined = USERDEFINED,
+        // Members the 022 font colour converters map.
+        NA,
+        NC,
+        IE,
+        LM,
+        IS,
+        // Where a group tree value came from: the sub-modeler, the user, or both.
+        SubModeler,
+        SubUser,
+        Mixed,
+        // An element length at its default percentage of the mesh size, or set by the user.
+        Percentage,
+        CustomConstraints
     }
 }

@@ -42,6 +42,21 @@ namespace Csrs.DataModel.Entities
             m_IsNodalDisplacementsMapped = false;
         }
         #region"------------------------------Public Propertys-------------------------------"
+        // The names the enforced boundary conditions view model gives these members: the node
+        // pairs, the FE model, whether the mapping was applied, and the six cutting-plane bounds.
+        public ObservableCollection<BoundaryConditions> ObservableBoundaryConditions { get { return NodeIDList; } }
+        public int FEDataModelID { get { return ModelId; } set { ModelId = value; } }
+        public bool IsEBCAppliedSuccessfully { get { return IsNodalDisplacementsMapped; } set { IsNodalDisplacementsMapped = value; } }
+        public bool CheckForMinusRow { get { return IsMinXChecked; } set { IsMinXChecked = value; } }
+        public bool CheckForPlusRow { get { return IsMaxXChecked; } set { IsMaxXChecked = value; } }
+        public bool CheckForRightRow { get { return IsMinYChecked; } set { IsMinYChecked = value; } }
+        public bool CheckForLeftRow { get { return IsMaxYChecked; } set { IsMaxYChecked = value; } }
+        public bool CheckForBottomRow { get { return IsMinZChecked; } set { IsMinZChecked = value; } }
+        public bool CheckForTopRow { get { return IsMaxZChecked; } set { IsMaxZChecked = value; } }
+
+        /// <summary>The analysis the nodes are mapped for (Full or Structure).</summary>
+        public PressureAnalysisType AnalysisType { get; set; }
+
         /// <summary>
         /// Sets the Model ID
         /// </summary>
@@ -69,6 +84,12 @@ namespace Csrs.DataModel.Entities
                 this.OnPropertyChanged("NodeIDList");
             }
         }
+
+        /// <summary>
+        /// The number of the tab (CurrentTabItems) the settings belong to. Written from its caller
+        /// (EnforcedBoundaryConditionsModel.IsValid).
+        /// </summary>
+        public int SubTabName { get; set; }
 
         public bool IsNodalDisplacementsMapped
         {
@@ -177,7 +198,7 @@ namespace Csrs.DataModel.Entities
                 m_LastUpdateTS = value;
                 // An unmodified model with a past timestamp is restamped with the current time; a
                 // modified one keeps the value assigned.
-                if (System.DateTime.Compare(m_LastUpdateTS, System.DateTime.Now) < 0 && !this.IsModified())
+                if (System.DateTime.Compare(m_LastUpdateTS, System.DateTime.Now) < 0 && !this.IsDirty)
                 {
                     m_LastUpdateTS = System.DateTime.Now;
                 }
@@ -192,7 +213,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root TRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return TRoot.EnforcedBoundaryConditions;
+            return TRoot.EnforcedBoundaryConditionsModel;
         }
         /// <summary>
         /// This function checks if the Enforced Boundary Conditions model is Modified and free of validation errors
@@ -201,10 +222,10 @@ namespace Csrs.DataModel.Entities
         {
             // An unmodified section is never valid, even with no errors; a modified one is valid
             // only when it has no validation errors.
-            if (this.IsModified())
+            if (this.IsDirty)
             {
                 // The name is inverted: true here means there are no errors.
-                bool hasError = !this.HasValidationErrors();
+                bool hasError = !(this.GetValidationErrors().Count > 0);
                 return hasError;
             }
             return false;
@@ -218,20 +239,25 @@ namespace Csrs.DataModel.Entities
         /// False - otherwise</returns>
         public override bool HasModelError()
         {
-            // Reports a model error only when the section is modified, is the active section in
-            // the UI root, and the error manager holds a ValidationFailed entry from this type for
-            // the enforced boundary conditions section; errors on an inactive section are not
+            // Reports a model error only when the section is modified, is the section of the
+            // activated FE model, and the error list holds a ValidationFailed entry from this type
+            // for the enforced boundary conditions section; errors on an inactive section are not
             // reported.
-            if (this.IsModified() && (Object.ReferenceEquals(this, CsrsFrameworkHelper.ResolveContainerObject<UIRoot>().ActiveSection)) &&
-                ErrorManager.items.Any(S => S.SourceModel == (this.GetType()).Name &&
+            if (this.IsDirty && this.ModelId == ValidationSupportAPI.GetActivatedFEModel()?.ModelId.Value &&
+                ValidationManager.ErrorList.Any(S => S.Model == (this.GetType()).Name &&
                                                   S.ErrorCategory == EnumErrorCategory.ValidationFailed &&
-                                                  S.SectionName == CsrsSections.EnforcedBoundaryConditions.GetStringValue()))
+                                                  S.Source == EnforcedBoundaryConditionsSection))
             {
                 return true;
             }
             return false;
         }
         #endregion
+        /// <summary>
+        /// The section the enforced boundary conditions view files its errors under.
+        /// </summary>
+        private const string EnforcedBoundaryConditionsSection = "Enforced Boundary Conditions";
+
         #region Node ID
         private System.Collections.ObjectModel.ObservableCollection<BoundaryConditions> m_NodeIDList = new System.Collections.ObjectModel.ObservableCollection<BoundaryConditions>();
         
@@ -266,6 +292,12 @@ namespace Csrs.DataModel.Entities
             /// <summary>
             /// Gets or Sets the Local Model Node ID
             /// </summary>
+            /// <summary>The view model's name for OrigModelNodeID.</summary>
+            public NDataAttribute<int> OriginalModelNodeID
+            {
+                get { return m_OrigModelNodeID; }
+            }
+
             public NDataAttribute<int> LocalModelNodeID
             {
                 get { return m_LocalModelNodeID; }
@@ -278,7 +310,7 @@ namespace Csrs.DataModel.Entities
             /// </summary>
             private void AddValidationRules()
             {
-                AddValidationRules(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
+                RegisterValidatableList(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
             }
 
 
@@ -300,9 +332,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         private void ValidateProperty(ref String key, Interfaces.IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
-            int SecIndex = CsrsFrameworkHelper.STAAValidator("FatigueAssessmentView").Value;
+            int SecIndex = CsrsManageDependency.GetWorkflowByView("FatigueAssessmentView").Value;
             int ModelValue;
-            int.TryParse(prop.GetPropertyValue().ToString(), out ModelValue);
+            int.TryParse(Convert.ToString(prop.Value), out ModelValue);
         }
     }
 

@@ -1,6 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
+using Csrs.Common.HelperUtil;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
@@ -145,6 +146,19 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The activated model of the open project, the one the report screens work on; null when
+        /// none is activated.
+        /// </summary>
+        public static FEDataModel Instance
+        {
+            get
+            {
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                return root.FEModel.FEDataModels?.Flatten(m => m.Children).FirstOrDefault(m => m.IsActivated.Value);
+            }
+        }
+
+        /// <summary>
         /// This is shared by all instances and can be set only from inside this class.
         /// </summary>
         public static int NewModelId
@@ -203,6 +217,28 @@ namespace Csrs.DataModel.Entities
         public FEDataModel SelectedGlobalModel { get => m_SelectedGlobalModel; set => m_SelectedGlobalModel = value; }
 
         public DataAttribute<string> ModelName { get => m_ModelName; set => m_ModelName = value; }
+
+        // The names the FE screens give the model's id, name and parent model.
+        public DataAttribute<int> DataModelID { get => m_ModelId; }
+        public DataAttribute<string> DataModelName { get => m_ModelName; }
+        public BaseItem ParentModel { get => Parent; }
+
+        /// <summary>Whether the tree shows the model's type after its name.</summary>
+        public bool ShowModelType { get; set; }
+
+        /// <summary>Whether loads are applied to the model, and whether it has its transverse
+        /// dimensions (null until known); the FE model can be imported again only without loads.</summary>
+        public bool? HasLoad { get; set; }
+        public bool? HasTransDim { get; set; }
+
+        /// <summary>
+        /// The model's folder: ModelFolder under the open project's folder.
+        /// </summary>
+        public string GetDataModelFolder()
+        {
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return System.IO.Path.Combine(root.ProjectModel.ProjectFolder.Value ?? string.Empty, ModelFolder?.Value ?? string.Empty);
+        }
 
         public DataAttribute<ModelType> FEModelType { get => m_FEModelType; set => m_FEModelType = value; }
 
@@ -439,6 +475,24 @@ namespace Csrs.DataModel.Entities
 
         public bool IsElementMappingDone { get; set; }
 
+        // The names the element mapping screen gives the meshing values: the local model's mesh
+        // size, the user's element length (80 % of it by default), the longest element the
+        // mapping takes, and whether the mapping is done.
+        public DataAttribute<float> LocalModelLength { get => m_MinimumMeshSize; }
+        public DataAttribute<float> EditElementLength { get => m_MinimumMeshSize_UD; }
+        public float MaximumElementLength { get => m_MinimumMeshSize.Value; }
+        public bool IsEditElementSelected { get => IsElementMappingDone; }
+        public bool LocalmodelMapping { get => IsElementMappingDone; set => IsElementMappingDone = value; }
+
+        // The force (F) and moment (M) extents of a local model along X, Y and Z, as the local
+        // FE model screen sets them: each a minimum and how it was entered.
+        public FEExtent XFExt { get; } = new FEExtent();
+        public FEExtent YFExt { get; } = new FEExtent();
+        public FEExtent ZFExt { get; } = new FEExtent();
+        public FEExtent XMExt { get; } = new FEExtent();
+        public FEExtent YMExt { get; } = new FEExtent();
+        public FEExtent ZMExt { get; } = new FEExtent();
+
         #endregion
 
         #endregion
@@ -577,5 +631,16 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// One extent of a local FE model: its minimum and how it was entered.
+    /// </summary>
+    [Serializable]
+    public class FEExtent
+    {
+        public float Min { get; set; }
+
+        public EnumInputType Type { get; set; }
     }
 }
