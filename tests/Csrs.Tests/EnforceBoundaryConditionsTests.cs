@@ -94,11 +94,13 @@ namespace Csrs.Tests
     [Collection("Common")]
     public class EnforceBoundaryConditionsTests
     {
-        [Fact]
-        public void ApplyAndReset_SendTheirPatranCommandsAndResetDeletesTheModelFiles()
+        /// <summary>
+        /// An activated local model "Hatch" (id 2) under "Hold" in a project folder, with one
+        /// load case (7) of a CSRS analysis; the screen resolved as the module registers it (its
+        /// Initialize also names its views, which need WPF) and opened.
+        /// </summary>
+        private static EnforceBoundaryConditionsViewModel OpenScreen(IUnityContainer container, string folder)
         {
-            var container = CommonSetup.Container();
-            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Hold", "Hatch"));
             var root = new Root();
             root.ProjectModel.ProjectFolder.Value = folder;
@@ -117,18 +119,24 @@ namespace Csrs.Tests
             loadCase.LoadCaseID.Value = 7;
             cases.LoadCases.Add(loadCase);
             root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
 
-            container.RegisterInstance(typeof(Root), "Root", root);
+            container.RegisterType<IViewModel, EnforceBoundaryConditionsViewModel>("EnforceBoundaryConditionsViewModel");
+            var vm = (EnforceBoundaryConditionsViewModel)container.Resolve<IViewModel>("EnforceBoundaryConditionsViewModel");
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("EnforceBoundaryConditionsView", UriKind.Relative)));
+            return vm;
+        }
+
+        [Fact]
+        public void ApplyAndReset_SendTheirPatranCommandsAndResetDeletesTheModelFiles()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
             var (socket, patran) = SocketTests.StartPatran();
             AnsweringDialogs dialogs;
-            container = FEScreens.Register(container, socket, out dialogs);
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
             try
             {
-                // As the module registers it (the module's Initialize also names its views, which
-                // need WPF).
-                container.RegisterType<IViewModel, EnforceBoundaryConditionsViewModel>("EnforceBoundaryConditionsViewModel");
-                var vm = (EnforceBoundaryConditionsViewModel)container.Resolve<IViewModel>("EnforceBoundaryConditionsViewModel");
-                vm.OnNavigatedTo(new NavigationContext(null, new Uri("EnforceBoundaryConditionsView", UriKind.Relative)));
+                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
                 Assert.Equal(5, vm.BCItems.Count);
                 Assert.Equal(7, vm.LstLoadCases.Single().Value);
 
@@ -150,6 +158,42 @@ namespace Csrs.Tests
                 Assert.False(vm.BCItems[0].OrigModelNodeID.Nvalue.HasValue);
                 Assert.Equal(new[] { "csrs_lm_ebc.construct|", "csrs_lm_ebc.apply_constraints|", "csrs_lm_ebc.set_loadcase|7|", "csrs_lm_ebc.reset|" },
                     FEScreens.PatranReceived("csrs_lm_ebc.construct|", 4));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Apply_RefusesDuplicateLocalNodesHalfRowsAndNoBoundWithTheirMessages()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+            try
+            {
+                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
+                vm.BCItems[0].OrigModelNodeID.Value = 1001;
+                vm.BCItems[0].LocalModelNodeID.Value = 5;
+                vm.BCItems[1].OrigModelNodeID.Value = 1002;
+                vm.BCItems[1].LocalModelNodeID.Value = 5;
+                vm.ApplyCommand.Execute(null);
+                Assert.Equal("Local Model NodeIds should be distinct.", dialogs.LastMessage);
+
+                vm.BCItems[1].LocalModelNodeID.Nvalue = null;
+                vm.ApplyCommand.Execute(null);
+                Assert.Equal("Corresponding Original Model NodeIds or Local Model NodeIds cannot be blank.", dialogs.LastMessage);
+
+                vm.BCItems[1].OrigModelNodeID.Nvalue = null;
+                vm.EBCModel.CheckForBottomRow = vm.EBCModel.CheckForTopRow = vm.EBCModel.CheckForLeftRow = false;
+                vm.EBCModel.CheckForRightRow = vm.EBCModel.CheckForPlusRow = vm.EBCModel.CheckForMinusRow = false;
+                vm.ApplyCommand.Execute(null);
+                Assert.Equal("Please check atleast one model bound in the Constrain Cutting Plane table to proceed further.", dialogs.LastMessage);
+                Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
             }
             finally
             {
