@@ -171,9 +171,9 @@ namespace Csrs.Tests
         public void Apply_RefusesDuplicateLocalNodesHalfRowsAndNoBoundWithTheirMessages()
         {
             string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
-            var (socket, patran) = SocketTests.StartPatran();
+            // No Patran: the refused applies send nothing, and commands to an unattached link are dropped.
             AnsweringDialogs dialogs;
-            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
             try
             {
                 EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
@@ -197,8 +197,6 @@ namespace Csrs.Tests
             }
             finally
             {
-                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
-                patran.WaitForExit(15000);
                 Directory.Delete(folder, true);
             }
         }
