@@ -343,7 +343,21 @@ namespace Csrs.Tests
         public void TankSection_StartAndEndXMustLieInOneValidRange()
         {
             var dialogs = new RecordingDialogs();
-            Common.CommonSetup.Container().RegisterInstance(typeof(Csrs.Common.IDialogService), dialogs);
+            var container = Common.CommonSetup.Container();
+            var appDialogs = container.Resolve<Csrs.Common.IDialogService>();
+            container.RegisterInstance(typeof(Csrs.Common.IDialogService), dialogs);
+            try
+            {
+                TankSectionRanges(dialogs);
+            }
+            finally
+            {
+                container.RegisterInstance(typeof(Csrs.Common.IDialogService), appDialogs);
+            }
+        }
+
+        private static void TankSectionRanges(RecordingDialogs dialogs)
+        {
             var section = new DTSTankData();   // threw before: its rules named properties not registered yet
             section.RangeList = new System.Collections.Generic.List<RangeTuple>
             {
