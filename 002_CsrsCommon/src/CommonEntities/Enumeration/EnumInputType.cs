@@ -42,17 +42,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         ALPHANUMERIC,
         AUTOCALCULATED,
-        Alphanumeric = ALPHANUMERIC,
         AlwaysDisplay,
         Calculation,
         ComboBox,
         DOUBLE,
         Data,
         Decimal,
-        Double = DOUBLE,
         Dropdown,
         Float,
-        INPUT = Input,
         LEN,
         LIST,
         NON_EDITABLE,
@@ -61,13 +58,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Specification,
         String,
         SuggestedOutput,
-        TEXTBOX = textbox,
         TWoInputsInARow,
-        Text = TEXT,
-        TextBox = textbox,
-        Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED,
         // Members the 022 font colour converters map.
         NA,
         NC,
@@ -80,6 +72,17 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Mixed,
         // An element length at its default percentage of the mesh size, or set by the user.
         Percentage,
-        CustomConstraints
+        CustomConstraints,
+        // Members the modeler reads.
+        Plate,
+        // Other spellings of the members above (last, so that they number nothing).
+        Alphanumeric = ALPHANUMERIC,
+        Double = DOUBLE,
+        INPUT = Input,
+        TEXTBOX = textbox,
+        Text = TEXT,
+        TextBox = textbox,
+        Textbox = textbox,
+        UserDefined = USERDEFINED
     }
 }

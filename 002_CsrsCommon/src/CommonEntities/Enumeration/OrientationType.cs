@@ -11,6 +11,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OnPanel,
         // Members the section modulus calculation uses.
         Portside,
-        Down
+        Down,
+        // Members the modeler reads.
+        Forward = 6,
+        Reverse = 7
     }
 }

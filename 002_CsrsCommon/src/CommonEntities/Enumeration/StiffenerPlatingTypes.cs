@@ -11,6 +11,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Transverse,
         [Localize("None")]
         None,
+        // The plating kinds the modeler reads (hard corners, stiffened plate lengths).
+        Hard = 100,
+        Soft,
+        VSoft,
+        Unknown,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
         NORMAL = 3,

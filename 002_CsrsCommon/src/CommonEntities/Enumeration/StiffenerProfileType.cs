@@ -112,6 +112,27 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HB,
         // Members the section modulus calculation uses.
         Sandglass,
-        Flat = FLAT
+        Flat = FLAT,
+        // Members the modeler reads.
+        [Localize("None")]
+        MarTerior = 54,
+        [Localize("None")]
+        MarLine = 55,
+        [Localize("None")]
+        HalfRound = 56,
+        [Localize("None")]
+        Angle = 57,
+        [Localize("None")]
+        TBar = 58,
+        [Localize("None")]
+        Channel = 59,
+        [Localize("None")]
+        Bracket = 60,
+        [Localize("None")]
+        Triangular = 61,
+        [Localize("None")]
+        LProfile = 62,
+        [Localize("None")]
+        MirroredLBulb = 63
     }
 }

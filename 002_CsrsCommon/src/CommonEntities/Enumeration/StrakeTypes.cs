@@ -578,6 +578,105 @@ namespace Csrs.Common.CommonEntities.Enumeration
         STRAKE_TYPE_ANGLE_R = 292,
         STRAKE_TYPE_HALF_BULB = 293,
         STRAKE_TYPE_HALF_BULB_R = 294,
-        STRAKE_TYPE_HALF_BULB_REV = 295
+        STRAKE_TYPE_HALF_BULB_REV = 295,
+        // Members the modeler reads.
+        [Localize("None")]
+        WT_BOTTOM_GIRDER = 296,
+        [Localize("None")]
+        Bottom3MetreEI = 297,
+        [Localize("None")]
+        Bottom3MetreTypeStrake = 298,
+        [Localize("None")]
+        BottomHorizontalBHD = 299,
+        [Localize("None")]
+        BottomShellStrake = 300,
+        [Localize("None")]
+        Bottom_Plating = 301,
+        [Localize("None")]
+        Brkt = 302,
+        [Localize("None")]
+        BulkCarrierOuterShellBottomStrake = 303,
+        [Localize("None")]
+        Bulkhead = 304,
+        [Localize("None")]
+        CORROSION_VALUATION_SUBSTRAKE = 305,
+        [Localize("None")]
+        Collar = 306,
+        [Localize("None")]
+        CommonGirder = 307,
+        [Localize("None")]
+        CommonStringer = 308,
+        [Localize("None")]
+        CorrosionSubStrake = 309,
+        [Localize("None")]
+        DOUBLE_BOTTOM = 310,
+        [Localize("None")]
+        DeckSheerStrake = 311,
+        [Localize("None")]
+        Diaphragm = 312,
+        [Localize("None")]
+        E0 = 313,
+        [Localize("None")]
+        Girder = 314,
+        [Localize("None")]
+        GirderStiffener = 315,
+        [Localize("None")]
+        Hopper_Plating = 316,
+        [Localize("None")]
+        ILongitudinalStringer = 317,
+        [Localize("None")]
+        INNERHULLHOPPERSIDE = 318,
+        [Localize("None")]
+        K = 319,
+        [Localize("None")]
+        KeelPlateStrake = 320,
+        [Localize("None")]
+        LBulkHead = 321,
+        [Localize("None")]
+        LCB = 322,
+        [Localize("None")]
+        LONGDECK = 323,
+        [Localize("None")]
+        Longeritudinal = 324,
+        [Localize("None")]
+        LowerDeckStrake = 325,
+        [Localize("None")]
+        NULL = 326,
+        [Localize("None")]
+        OuterBottomPanel = 327,
+        [Localize("None")]
+        OuterShell = 328,
+        [Localize("None")]
+        Parent = 329,
+        [Localize("None")]
+        SharedLongStrake = 330,
+        [Localize("None")]
+        Shell_Plating = 331,
+        [Localize("None")]
+        SliceBulkHead = 332,
+        [Localize("None")]
+        Stem = 333,
+        [Localize("None")]
+        StringerStiffener = 334,
+        [Localize("None")]
+        Stuffer = 335,
+        [Localize("None")]
+        SubStrake = 336,
+        [Localize("None")]
+        Top_Side_Tank = 337,
+        [Localize("None")]
+        Tripping = 338,
+        [Localize("None")]
+        Upper_Deck = 339,
+        [Localize("None")]
+        WING_DECK = 340,
+        [Localize("None")]
+        ZCoamingCenterline = 341,
+        [Localize("None")]
+        ZCoamingWeld = 342,
+        [Localize("None")]
+        CLS = 343,
+        [Localize("None")]
+        COLLISION_STRUCT = 344
     }
 }

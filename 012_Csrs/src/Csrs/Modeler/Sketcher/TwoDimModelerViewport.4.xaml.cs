@@ -9,22 +9,19 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.Utilities;
-using Csrs.Common.Views;
 using Csrs.DataModel.Entities;
-using Csrs.Ioc;
 using Csrs.Modeler.Geometry;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Ruler;
 using Csrs.Modeler.Structures;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Graphics;
 using devDept.Geometry;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
+using Arc = devDept.Eyeshot.Entities.Arc;
 
 namespace Csrs.Modeler.Sketcher
 {
