@@ -109,7 +109,7 @@ namespace Csrs.RuleEngine
             MwvSagMid = new DataAttribute<double>(0);
             // This reads the principal particulars from the shared model. L and CBMidShip must
             // already hold values when the object is constructed.
-            m_principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>();
+            m_principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
 
             CwCalc(m_principleParticularsModel.RuleLength.Value);
             FpCalc(AssessmentType.Strength, m_principleParticularsModel.RuleLength.Value);
@@ -293,12 +293,12 @@ namespace Csrs.RuleEngine
 
         public void FswCalc(double x, double l)
         {
-            Fsw.Value = m_nonRuleManager.X_lCalculation(m_nonRuleManager.X_LCalculation(x, l), "");
+            Fsw.Value = HullGirderLoadsFormula_July2012.Fsw(x, l);
         }
 
         public void FmCalc(double x, double l)
         {
-            Fm.Value = m_nonRuleManager.X_lCalculation(m_nonRuleManager.F_mCalculation(x, l), "");
+            Fm.Value = HullGirderLoadsFormula_July2012.Fm(x, l);
         }
 
 
@@ -336,7 +336,7 @@ namespace Csrs.RuleEngine
                 {
                     if (_item != EnumDesignLoadScenario.UlsOperating)
                     {
-                        FpCoefficient.Add(_item, EnumDesignLoadScenario_DB.ToFactor(_item));
+                        FpCoefficient.Add(_item, AccelerationFormula_Oct2011.CalcFps(_item));
                     }
                 }
 
@@ -347,7 +347,7 @@ namespace Csrs.RuleEngine
                 {
                     if (_item != EnumDesignLoadScenario.UlsOperating)
                     {
-                        FpCoefficient.Add(_item, EnumDesignLoadScenario_DB.ToFactor(Ft.Value, l));
+                        FpCoefficient.Add(_item, HullGirderLoadsFormula_July2012.PressureFactor(Ft.Value, l));
                     }
                 }
             }
@@ -372,11 +372,11 @@ namespace Csrs.RuleEngine
                 }
                 else
                 {
-                    Log.Write(string.Format("VerticalWaveBM_MwvHog FP missing for LoadScenario :{0}", loadScenario), EnumCategory.Error, EnumPriority.Normal);
+                    CsrsFrameworkHelper.Log(string.Format("VerticalWaveBM_MwvHog FP missing for LoadScenario :{0}", loadScenario), EnumCategory.Error, EnumPriority.Normal);
                 }
             }
 
-            Log.Write(string.Format("\r\nVerticalWaveBM_MwvHog\r\nAssessmentType:{0}\r\nLoadSceanrio:{1}\r\nLength:{2}\r\nMoulded BreadthX:{3}\r\nBlock Coefficient:{4}\r\nVetical Wave Bending Moment Hog:{5}",
+            CsrsFrameworkHelper.Log(string.Format("\r\nVerticalWaveBM_MwvHog\r\nAssessmentType:{0}\r\nLoadSceanrio:{1}\r\nLength:{2}\r\nMoulded BreadthX:{3}\r\nBlock Coefficient:{4}\r\nVetical Wave Bending Moment Hog:{5}",
                 assessment, loadScenario, l, b, cb, _mwvHog), EnumCategory.Debug, EnumPriority.Normal);
 
             return _mwvHog;
@@ -409,11 +409,11 @@ namespace Csrs.RuleEngine
                 }
                 else
                 {
-                    Log.Write(string.Format("VerticalWaveBM_MwvSag FP missing for LoadScenario :{0}", loadScenario), EnumCategory.Error, EnumPriority.Normal);
+                    CsrsFrameworkHelper.Log(string.Format("VerticalWaveBM_MwvSag FP missing for LoadScenario :{0}", loadScenario), EnumCategory.Error, EnumPriority.Normal);
                 }
             }
 
-            Log.Write(string.Format("\r\nVerticalWaveBM_MwvSag\r\nAssessmentType:{0}\r\nLoadSceanrio:{1}\r\nLength:{2}\r\nMoulded BreadthX:{3}\r\nBlock Coefficient:{4}\r\nVetical Wave Bending Moment Sag:{5}",
+            CsrsFrameworkHelper.Log(string.Format("\r\nVerticalWaveBM_MwvSag\r\nAssessmentType:{0}\r\nLoadSceanrio:{1}\r\nLength:{2}\r\nMoulded BreadthX:{3}\r\nBlock Coefficient:{4}\r\nVetical Wave Bending Moment Sag:{5}",
                 assessment, loadScenario, l, b, cb, _mwvSag), EnumCategory.Debug, EnumPriority.Normal);
 
             return _mwvSag;
@@ -445,15 +445,15 @@ namespace Csrs.RuleEngine
             // result.
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded || loadScenario == EnumDesignLoadScenario.Uls313Flooding)
             {
-                var loadingCondition = m_nonRuleManager.LoadingCondition(assessmentType, loadScenario, loadCase);
+                var loadingCondition = HullGirderLoadsFormula_July2012.Fbeta(assessmentType, loadScenario, loadCase);
                 // Ft must already be set by CalcFt for the current loading condition. Otherwise
                 // the load case factors are built from a stale value, or from the initial 0.
-                var factors = m_nonRuleManager.LoadCaseFactors(assessmentType, loadCase, EnumLCF.Vw, Ft.Value, m_nonRuleManager.Tf(loadCase, xlRatio, Ft.Value, fxl));
+                var factors = LoadCombinationFactorFormula_Oct2011.GetLCF(assessmentType, loadCase, EnumLCF.Vw, Ft.Value, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(loadCase, xlRatio, Ft.Value, fxl));
 
-                _mwvLC = m_nonRuleManager.VerticalWaveBM_MwvLC(loadingCondition, factors, mwvHog, mwvSag);
+                _mwvLC = HullGirderLoadsFormula_July2012.VeriticalWaveBM_MwvLC(loadingCondition, factors, mwvHog, mwvSag);
             }
 
-            Log.Write(string.Format("\r\nVerticalWaveBM_MwvLC\r\nLoadSceanrio:{0}\r\nAssessmentType:{1}\r\nLoadcase:{2}\r\nxlRatio:{3}\r\nfxl:{4}\r\nmwvHog:{5}\r\nmwvSag:{6}\r\nVerticalWaveBM_MwvLC:{7}",
+            CsrsFrameworkHelper.Log(string.Format("\r\nVerticalWaveBM_MwvLC\r\nLoadSceanrio:{0}\r\nAssessmentType:{1}\r\nLoadcase:{2}\r\nxlRatio:{3}\r\nfxl:{4}\r\nmwvHog:{5}\r\nmwvSag:{6}\r\nVerticalWaveBM_MwvLC:{7}",
                 loadScenario, assessmentType, loadCase, xlRatio, fxl, mwvHog, mwvSag, _mwvLC), EnumCategory.Debug, EnumPriority.Normal);
 
             return _mwvLC;
@@ -474,7 +474,7 @@ namespace Csrs.RuleEngine
             double _mswHog = 0;
 
             _mswHog = StillWaterBM_MswHog(loadScenario, mswHogPermissible, mswHogSeagoing, MswHogMin.Value);
-            Log.Write(string.Format("\r\nStillWaterBM_MswHog\r\nLoadSceanrio:{0}\r\nmswHogPermissible:{1}\r\nmswHogSeagoing:{2}\r\n_mswHog:{3}",
+            CsrsFrameworkHelper.Log(string.Format("\r\nStillWaterBM_MswHog\r\nLoadSceanrio:{0}\r\nmswHogPermissible:{1}\r\nmswHogSeagoing:{2}\r\n_mswHog:{3}",
                 loadScenario, mswHogPermissible, mswHogSeagoing, _mswHog), EnumCategory.Debug, EnumPriority.Normal);
             return _mswHog;
         }
@@ -501,7 +501,7 @@ namespace Csrs.RuleEngine
             double _mswSag = 0;
 
             _mswSag = StillWaterBM_MswSag(loadScenario, mswSagPermissible, mswSagSeagoing, MswSagMin.Value);
-            Log.Write(string.Format("\r\nStillWaterBM_MswSag\r\nLoadSceanrio:{0}\r\nmswSagPermissible:{1}\r\nmswSagSeagoing:{2}\r\n_mswSag:{3}",
+            CsrsFrameworkHelper.Log(string.Format("\r\nStillWaterBM_MswSag\r\nLoadSceanrio:{0}\r\nmswSagPermissible:{1}\r\nmswSagSeagoing:{2}\r\n_mswSag:{3}",
                 loadScenario, mswSagPermissible, mswSagSeagoing, _mswSag), EnumCategory.Debug, EnumPriority.Normal);
             return _mswSag;
         }
@@ -523,15 +523,15 @@ namespace Csrs.RuleEngine
 
             _mtotal = hog + sag;
 
-            Log.Write(string.Format("\r\nBending Moment Total\r\nHog:{0}\r\nSag:{1}\r\nTotal BM:{2}", hog, sag, _mtotal), EnumCategory.Debug, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nBending Moment Total\r\nHog:{0}\r\nSag:{1}\r\nTotal BM:{2}", hog, sag, _mtotal), EnumCategory.Debug, EnumPriority.Normal);
             return _mtotal;
 
         }
 
         public void CalcFt(double tsc, EnumLoadingCondition loadingCondition, EnumLoadSetId loadSet, double tbal, double tbal_h, double tbal_n)
         {
-            var cargoTankFillingHeight = m_nonRuleManager.LookupTcHeightOnHoldingCriteria(loadingCondition, loadSet, tsc, tbal, tbal_h, tbal_n);
-            Ft.Value = m_nonRuleManager.CargoTankFillingHeightCalculation(cargoTankFillingHeight, tsc);
+            var cargoTankFillingHeight = AccelerationFormula_Oct2011.GetDraught(loadingCondition, loadSet, tsc, tbal, tbal_h, tbal_n);
+            Ft.Value = AccelerationFormula_Oct2011.CalcFt(cargoTankFillingHeight, tsc);
         }
 
         public virtual double TorsionalWaveBM_Mwt(EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, double cb,
@@ -541,7 +541,7 @@ namespace Csrs.RuleEngine
             // Only the LPS scenarios have torsional moments. Every ULS scenario returns 0.
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast)
             {
-                _mwt = HullGirderLoadsFormula_July2012.TorsionalWaveBM_Mwt(assessmentType, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value, cb, l, x, b, d, tlc);
+                _mwt = HullGirderLoadsFormula_July2012.TorsionalWaveBM_Mwt(assessmentType, AccelerationFormula_Oct2011.CalcFps(loadScenario), Ft.Value, cb, l, x, b, d, tlc);
             }
 
             return _mwt;
@@ -554,9 +554,9 @@ namespace Csrs.RuleEngine
             double _MwtLC = 0;
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast)
             {
-                var loadingCondition = m_nonRuleManager.LoadingCondition(assessmentType, loadScenario, loadCase);
-                var factors = m_nonRuleManager.LoadCaseFactors(assessmentType, loadCase, EnumLCF.Mwt, Ft.Value, m_nonRuleManager.Tf(loadCase, xlRatio, Ft.Value, fxl));
-                _MwtLC = m_nonRuleManager.TorsionalWaveBM_MwtLC(loadingCondition, factors, mwt);
+                var loadingCondition = HullGirderLoadsFormula_July2012.Fbeta(assessmentType, loadScenario, loadCase);
+                var factors = LoadCombinationFactorFormula_Oct2011.GetLCF(assessmentType, loadCase, EnumLCF.Mwt, Ft.Value, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(loadCase, xlRatio, Ft.Value, fxl));
+                _MwtLC = HullGirderLoadsFormula_July2012.TorsionalWaveBM_MwtLC(loadingCondition, factors, mwt);
             }
 
             return _MwtLC;
@@ -567,7 +567,7 @@ namespace Csrs.RuleEngine
             double _mwh = 0.0;
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
             {
-                _mwh = HullGirderLoadsFormula_July2012.HorizontalWaveBM_Mwh(assessmentType, l, Cw.Value, tlc, cb, Fm.Value, EnumDesignLoadScenario_DB.ToFactor(loadScenario), Ft.Value);
+                _mwh = HullGirderLoadsFormula_July2012.HorizontalWaveBM_Mwh(assessmentType, l, Cw.Value, tlc, cb, Fm.Value, AccelerationFormula_Oct2011.CalcFps(loadScenario), Ft.Value);
             }
 
             return _mwh;
@@ -579,10 +579,10 @@ namespace Csrs.RuleEngine
             double _mwhLC = 0;
             if (loadScenario == EnumDesignLoadScenario.LpsLoaded || loadScenario == EnumDesignLoadScenario.LpsBallast || loadScenario == EnumDesignLoadScenario.Uls313Loaded)
             {
-                var loadingCondition = m_nonRuleManager.LoadingCondition(assessmentType, loadScenario, loadCase);
-                var factors = m_nonRuleManager.LoadCaseFactors(assessmentType, loadCase, EnumLCF.Hw, Ft.Value, m_nonRuleManager.Tf(loadCase, xlRatio, Ft.Value, fxl));
+                var loadingCondition = HullGirderLoadsFormula_July2012.Fbeta(assessmentType, loadScenario, loadCase);
+                var factors = LoadCombinationFactorFormula_Oct2011.GetLCF(assessmentType, loadCase, EnumLCF.Hw, Ft.Value, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(loadCase, xlRatio, Ft.Value, fxl));
 
-                _mwhLC = m_nonRuleManager.HorizontalWaveBM_MwhLC(loadingCondition, factors, mwh);
+                _mwhLC = HullGirderLoadsFormula_July2012.HorizontalWaveBM_MwhLC(loadingCondition, factors, mwh);
             }
             return _mwhLC;
         }
@@ -590,21 +590,21 @@ namespace Csrs.RuleEngine
 
         public void CalculateBendingMomentAtMidShip()
         {
-            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+            BendingMomentModel _bendingMomentModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel;
 
-            PermissibleBM _permissibleBM = _bendingMomentModel.PermissibleBM[BMInputType.MIDSHIP][0];
+            PermissibleBM _permissibleBM = _bendingMomentModel.PSWBM[BMInputType.MIDSHIP][0];
             AssessmentType _assessmentType = AssessmentType.Strength;
 
             // Only the MIDSHIP entry is replaced, so the results for any other input type are
             // kept.
-            if (_bendingMomentModel.TotalBMAtLoadCasesOutput != null)
+            if (_bendingMomentModel.TotalBM != null)
             {
-                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.MIDSHIP] = new ObservableCollection<TotalBMOutput>();
+                _bendingMomentModel.TotalBM[BMInputType.MIDSHIP] = new ObservableCollectionExtention<TotalBMOutput>();
             }
             else
             {
-                _bendingMomentModel.TotalBMAtLoadCasesOutput = new Dictionary<BMInputType, ObservableCollection<TotalBMOutput>>();
-                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.MIDSHIP] = new ObservableCollection<TotalBMOutput>();
+                _bendingMomentModel.TotalBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<TotalBMOutput>>();
+                _bendingMomentModel.TotalBM[BMInputType.MIDSHIP] = new ObservableCollectionExtention<TotalBMOutput>();
             }
 
 
@@ -616,37 +616,37 @@ namespace Csrs.RuleEngine
             _bendingMomentModel.FnlSag.Value = FnlSag.Value;
             // The coefficient dictionary is shared by reference, not copied. A later change to
             // FpCoefficient also shows up in the model.
-            _bendingMomentModel.FpValues = FpCoefficient;
+            _bendingMomentModel.FpCoefficient = FpCoefficient;
 
             foreach (var percentage in percentageConsidered)
             {
                 double _midShipHogMwv = 0, _midShipSagMwv = 0;
                 TotalBMOutput totalBMItem = new TotalBMOutput();
-                totalBMItem.BMAtMidShip = new MidShipBendingMoment();
-                totalBMItem.XCoordinate.Value = percentage * m_principleParticularsModel.RuleLength.Value;
-                NonRuleManager.OrdinationCalculator.CalculateOrdination(new DataAttribute<double>(((DataAttribute<double>)totalBMItem.XCoordinate).Value), ref _ordinationNumber, ref _ordinationPoint);
-                totalBMItem.OrdinationNumber.Value = _ordinationNumber;
-                totalBMItem.OrdinationPoint.Value = (int)_ordinationPoint;
-                totalBMItem.PercentageConsidered.Value = percentage;
+                totalBMItem.BMItem = new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem>();
+                totalBMItem.X.Value = percentage * m_principleParticularsModel.RuleLength.Value;
+                NonRuleManager.FrameSpaceInfo.GetFrameNumber(new DataAttribute<double>(((DataAttribute<double>)totalBMItem.X).Value), ref _ordinationNumber, ref _ordinationPoint);
+                totalBMItem.FrameNumber.Value = _ordinationNumber;
+                totalBMItem.Offset.Value = (int)_ordinationPoint;
+                totalBMItem.XLRatio.Value = percentage;
 
                 // The key is the same double literal taken from percentageConsidered, so exact
                 // floating-point matching works here. A key computed as x / L could miss an entry
                 // even when it is close.
-                _midShipHogMwv = sm_midShipBMDecTable[((DataAttribute<double>)totalBMItem.PercentageConsidered).Value](((DataAttribute<double>)_permissibleBM.HogSeaGoing).Value);
-                _midShipSagMwv = sm_midShipBMDecTable[((DataAttribute<double>)totalBMItem.PercentageConsidered).Value](((DataAttribute<double>)_permissibleBM.SagSeaGoing).Value);
+                _midShipHogMwv = sm_midShipBMDecTable[((DataAttribute<double>)totalBMItem.XLRatio).Value](((DataAttribute<double>)_permissibleBM.MswHog).Value);
+                _midShipSagMwv = sm_midShipBMDecTable[((DataAttribute<double>)totalBMItem.XLRatio).Value](((DataAttribute<double>)_permissibleBM.MswSag).Value);
 
                 // Fsw and Fm are instance state. They must be recomputed for each station before
                 // BendingMomentCalculation reads them.
-                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.RuleLength.Value);
-                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, m_principleParticularsModel.RuleLength.Value);
+                FswCalc(((DataAttribute<double>)totalBMItem.X).Value, m_principleParticularsModel.RuleLength.Value);
+                FmCalc(((DataAttribute<double>)totalBMItem.X).Value, m_principleParticularsModel.RuleLength.Value);
                 totalBMItem.Fm.Value = Fm.Value;
                 totalBMItem.Fsw.Value = Fsw.Value;
 
                 foreach (EnumDesignLoadScenario loadScenario in GetApplicableDesignLoadScenarios())
                 {
                     TotalBMItem bmItem = new TotalBMItem();
-                    ((DataAttribute<double>)bmItem.BMXLSW).Value = 0;
-                    ((DataAttribute<double>)bmItem.BMXGSW).Value = 0;
+                    ((DataAttribute<double>)bmItem.MswHogCalculated).Value = 0;
+                    ((DataAttribute<double>)bmItem.MswSagCalculated).Value = 0;
                     this.BendingMomentCalculation(true,
                                                  percentage,
                                                  loadScenario,
@@ -655,62 +655,62 @@ namespace Csrs.RuleEngine
                                                   _midShipHogMwv,
                                                   _midShipSagMwv,
                                                   out bmItem);
-                    totalBMItem.BMAtMidShip[loadScenario] = bmItem;
+                    totalBMItem.BMItem[loadScenario] = bmItem;
                 }
 
-                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.MIDSHIP].Add(totalBMItem);
+                _bendingMomentModel.TotalBM[BMInputType.MIDSHIP].Add(totalBMItem);
             }
         }
 
         public void CalculateBendingMomentForEnvelopCurve()
         {
-            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
-            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+            PrincipleParticularsModel _principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+            BendingMomentModel _bendingMomentModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel;
             AssessmentType _assessmentType = AssessmentType.Strength;
 
-            if (_bendingMomentModel.TotalBMAtLoadCasesOutput != null)
+            if (_bendingMomentModel.TotalBM != null)
             {
-                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.ARRIVAL] = new ObservableCollection<TotalBMOutput>();
+                _bendingMomentModel.TotalBM[BMInputType.ARRIVAL] = new ObservableCollectionExtention<TotalBMOutput>();
             }
             else
             {
-                _bendingMomentModel.TotalBMAtLoadCasesOutput = new Dictionary<BMInputType, ObservableCollection<TotalBMOutput>>();
-                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.ARRIVAL] = new ObservableCollection<TotalBMOutput>();
+                _bendingMomentModel.TotalBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<TotalBMOutput>>();
+                _bendingMomentModel.TotalBM[BMInputType.ARRIVAL] = new ObservableCollectionExtention<TotalBMOutput>();
             }
 
             _bendingMomentModel.Cw.Value = Cw.Value;
             _bendingMomentModel.FnlHog.Value = FnlHog.Value;
             _bendingMomentModel.FnlSag.Value = FnlSag.Value;
-            _bendingMomentModel.FpValues = FpCoefficient;
+            _bendingMomentModel.FpCoefficient = FpCoefficient;
             // Stations without an ordinate number are skipped. They have no x-coordinate to
             // compute.
-            foreach (var item in _bendingMomentModel.PermissibleBM[BMInputType.ARRIVAL].Where(p => p.OrdinationNumber.Value.HasValue))
+            foreach (var item in _bendingMomentModel.PSWBM[BMInputType.ARRIVAL].Where(p => p.FrameNo.Nvalue.HasValue))
             {
                 TotalBMOutput totalBMItem = new TotalBMOutput();
-                totalBMItem.BMAtMidShip = new MidShipBendingMoment();
-                totalBMItem.OrdinationNumber.Value = item.OrdinationNumber.Value;
+                totalBMItem.BMItem = new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem>();
+                totalBMItem.FrameNumber.Value = item.FrameNo.Value;
 
-                totalBMItem.OrdinationPoint.Value = item.OrdinationPoint.Value;
+                totalBMItem.Offset.Value = item.Offset.Value;
 
-                DataAttribute<double> _xCoordinate = NonRuleManager.OrdinationCalculator.CalculateXCoordinate(totalBMItem.OrdinationNumber, new DataAttribute<double>(((DataAttribute<int>)item.OrdinationPoint).Value));
+                DataAttribute<double> _xCoordinate = NonRuleManager.FrameSpaceInfo.GetXDistanceFromAE(totalBMItem.FrameNumber, new DataAttribute<double>(((DataAttribute<int>)item.Offset).Value));
                 if (_xCoordinate != null)
                 {
-                    ((DataAttribute<double>)totalBMItem.XCoordinate).Value = _xCoordinate.Value;
+                    ((DataAttribute<double>)totalBMItem.X).Value = _xCoordinate.Value;
                 }
 
-                if (totalBMItem.XCoordinate.Value.HasValue)
+                if (totalBMItem.X.Nvalue.HasValue)
                 {
                     // PercentageConsidered stays empty when no x-coordinate can be found for the
                     // ordinate. SigmaHgSloshingCalc then cannot match or interpolate that row.
-                    totalBMItem.PercentageConsidered.Value = ((DataAttribute<double>)totalBMItem.XCoordinate).Value / _principleParticularsModel.RuleLength.Value;
+                    totalBMItem.XLRatio.Value = ((DataAttribute<double>)totalBMItem.X).Value / _principleParticularsModel.RuleLength.Value;
                 }
 
                 double _envelopeCurveHogMwv, _envelopeCurveSagMwv;
-                _envelopeCurveHogMwv = ((DataAttribute<double>)item.HogSeaGoing).Value;
-                _envelopeCurveSagMwv = ((DataAttribute<double>)item.SagSeaGoing).Value;
+                _envelopeCurveHogMwv = ((DataAttribute<double>)item.MswHog).Value;
+                _envelopeCurveSagMwv = ((DataAttribute<double>)item.MswSag).Value;
 
-                FswCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.RuleLength.Value);
-                FmCalc(((DataAttribute<double>)totalBMItem.XCoordinate).Value, _principleParticularsModel.RuleLength.Value);
+                FswCalc(((DataAttribute<double>)totalBMItem.X).Value, _principleParticularsModel.RuleLength.Value);
+                FmCalc(((DataAttribute<double>)totalBMItem.X).Value, _principleParticularsModel.RuleLength.Value);
                 totalBMItem.Fm.Value = Fm.Value;
                 totalBMItem.Fsw.Value = Fsw.Value;
 
@@ -723,9 +723,9 @@ namespace Csrs.RuleEngine
                                                                       _envelopeCurveHogMwv,
                                                                       _envelopeCurveSagMwv,
                                                                       out bmItem);
-                    totalBMItem.BMAtMidShip[loadScenario] = bmItem;
+                    totalBMItem.BMItem[loadScenario] = bmItem;
                 }
-                _bendingMomentModel.TotalBMAtLoadCasesOutput[BMInputType.ARRIVAL].Add(totalBMItem);
+                _bendingMomentModel.TotalBM[BMInputType.ARRIVAL].Add(totalBMItem);
 
             }
 
@@ -740,11 +740,11 @@ namespace Csrs.RuleEngine
             double _permissibleSagSeagoing,
             out TotalBMItem _totalBMItem)
         {
-            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+            PrincipleParticularsModel _principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
 
             _totalBMItem = new TotalBMItem();
-            ((DataAttribute<double>)_totalBMItem.BMXLSW).Value = 0;
-            ((DataAttribute<double>)_totalBMItem.BMXGSW).Value = 0;
+            ((DataAttribute<double>)_totalBMItem.MswHogCalculated).Value = 0;
+            ((DataAttribute<double>)_totalBMItem.MswSagCalculated).Value = 0;
 
 
             // For a null user value, the ternary assigns the null itself, so BMXLSW and BMXGSW
@@ -754,14 +754,14 @@ namespace Csrs.RuleEngine
             {
                 if (!isMidShip_LoadCalculation && xl <= 0)
                 {
-                    _totalBMItem.BMXLSW.Value = (!_permissible.HogSeaGoing.Value.HasValue) ? _permissible.HogSeaGoing.Value : ((DataAttribute<double>)_permissible.HogSeaGoing).Value;
-                    _totalBMItem.BMXGSW.Value = (!_permissible.SagSeaGoing.Value.HasValue) ? _permissible.SagSeaGoing.Value : ((DataAttribute<double>)_permissible.SagSeaGoing).Value;
+                    _totalBMItem.MswHogCalculated.Nvalue = (!_permissible.MswHog.Nvalue.HasValue) ? _permissible.MswHog.Nvalue : ((DataAttribute<double>)_permissible.MswHog).Value;
+                    _totalBMItem.MswSagCalculated.Nvalue = (!_permissible.MswSag.Nvalue.HasValue) ? _permissible.MswSag.Nvalue : ((DataAttribute<double>)_permissible.MswSag).Value;
 
                 }
                 else
                 {
-                    _totalBMItem.BMXLSW.Value = (!_permissible.HogSeaGoing.Value.HasValue) ? _permissible.HogSeaGoing.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.HogSeaGoing).Value);
-                    _totalBMItem.BMXGSW.Value = (!_permissible.SagSeaGoing.Value.HasValue) ? _permissible.SagSeaGoing.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.SagSeaGoing).Value);
+                    _totalBMItem.MswHogCalculated.Nvalue = (!_permissible.MswHog.Nvalue.HasValue) ? _permissible.MswHog.Nvalue : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.MswHog).Value);
+                    _totalBMItem.MswSagCalculated.Nvalue = (!_permissible.MswSag.Nvalue.HasValue) ? _permissible.MswSag.Nvalue : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.MswSag).Value);
                 }
             }
 
@@ -769,13 +769,13 @@ namespace Csrs.RuleEngine
             {
                 if (!isMidShip_LoadCalculation && xl <= 0)
                 {
-                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Loaded.Value.HasValue) ? _permissible.HogUls313Loaded.Value : ((DataAttribute<double>)_permissible.HogUls313Loaded).Value;
-                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Loaded.Value.HasValue) ? _permissible.SagUls313Loaded.Value : ((DataAttribute<double>)_permissible.SagUls313Loaded).Value;
+                    _totalBMItem.MswHogCalculated.Nvalue = (!_permissible.MswPHog.Nvalue.HasValue) ? _permissible.MswPHog.Nvalue : ((DataAttribute<double>)_permissible.MswPHog).Value;
+                    _totalBMItem.MswSagCalculated.Nvalue = (!_permissible.MswPSag.Nvalue.HasValue) ? _permissible.MswPSag.Nvalue : ((DataAttribute<double>)_permissible.MswPSag).Value;
                 }
                 else
                 {
-                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Loaded.Value.HasValue) ? _permissible.HogUls313Loaded.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.HogUls313Loaded).Value);
-                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Loaded.Value.HasValue) ? _permissible.SagUls313Loaded.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.SagUls313Loaded).Value);
+                    _totalBMItem.MswHogCalculated.Nvalue = (!_permissible.MswPHog.Nvalue.HasValue) ? _permissible.MswPHog.Nvalue : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.MswPHog).Value);
+                    _totalBMItem.MswSagCalculated.Nvalue = (!_permissible.MswPSag.Nvalue.HasValue) ? _permissible.MswPSag.Nvalue : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.MswPSag).Value);
                 }
             }
 
@@ -783,14 +783,14 @@ namespace Csrs.RuleEngine
             {
                 if (!isMidShip_LoadCalculation && xl <= 0)
                 {
-                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Flooding.Value.HasValue) ? _permissible.HogUls313Flooding.Value : ((DataAttribute<double>)_permissible.HogUls313Flooding).Value;
-                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Flooding.Value.HasValue) ? _permissible.SagUls313Flooding.Value : ((DataAttribute<double>)_permissible.SagUls313Flooding).Value;
+                    _totalBMItem.MswHogCalculated.Nvalue = (!_permissible.MswFHog.Nvalue.HasValue) ? _permissible.MswFHog.Nvalue : ((DataAttribute<double>)_permissible.MswFHog).Value;
+                    _totalBMItem.MswSagCalculated.Nvalue = (!_permissible.MswFSag.Nvalue.HasValue) ? _permissible.MswFSag.Nvalue : ((DataAttribute<double>)_permissible.MswFSag).Value;
 
                 }
                 else
                 {
-                    _totalBMItem.BMXLSW.Value = (!_permissible.HogUls313Flooding.Value.HasValue) ? _permissible.HogUls313Flooding.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.HogUls313Flooding).Value);
-                    _totalBMItem.BMXGSW.Value = (!_permissible.SagUls313Flooding.Value.HasValue) ? _permissible.SagUls313Flooding.Value : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.SagUls313Flooding).Value);
+                    _totalBMItem.MswHogCalculated.Nvalue = (!_permissible.MswFHog.Nvalue.HasValue) ? _permissible.MswFHog.Nvalue : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.MswFHog).Value);
+                    _totalBMItem.MswSagCalculated.Nvalue = (!_permissible.MswFSag.Nvalue.HasValue) ? _permissible.MswFSag.Nvalue : sm_midShipBMDecTable[xl](((DataAttribute<double>)_permissible.MswFSag).Value);
                 }
             }
 
@@ -803,8 +803,8 @@ namespace Csrs.RuleEngine
 
             // An empty permissible value propagates as empty. The still-water rule is only applied
             // when a value exists.
-            _totalBMItem.MswHog.Value = (!_totalBMItem.BMXLSW.Value.HasValue) ? _totalBMItem.BMXLSW.Value : StillWaterBM_MswHog(_loadScenario, ((DataAttribute<double>)_totalBMItem.BMXLSW).Value, _permissibleHogSeagoing);
-            _totalBMItem.MswSag.Value = (!_totalBMItem.BMXGSW.Value.HasValue) ? _totalBMItem.BMXGSW.Value : StillWaterBM_MswSag(_loadScenario, ((DataAttribute<double>)_totalBMItem.BMXGSW).Value, _permissibleSagSeagoing);
+            _totalBMItem.MswHog.Nvalue = (!_totalBMItem.MswHogCalculated.Nvalue.HasValue) ? _totalBMItem.MswHogCalculated.Nvalue : StillWaterBM_MswHog(_loadScenario, ((DataAttribute<double>)_totalBMItem.MswHogCalculated).Value, _permissibleHogSeagoing);
+            _totalBMItem.MswSag.Nvalue = (!_totalBMItem.MswSagCalculated.Nvalue.HasValue) ? _totalBMItem.MswSagCalculated.Nvalue : StillWaterBM_MswSag(_loadScenario, ((DataAttribute<double>)_totalBMItem.MswSagCalculated).Value, _permissibleSagSeagoing);
 
             if (_loadScenario == EnumDesignLoadScenario.LpsLoaded || EnumDesignLoadScenario.LpsBallast == _loadScenario || _loadScenario == EnumDesignLoadScenario.Uls313Loaded)
             {
@@ -817,19 +817,19 @@ namespace Csrs.RuleEngine
                 }
                 else
                 {
-                    Log.Write(string.Format("BendingMomentCalculation FP missing for LoadScenario :{0}", _loadScenario), EnumCategory.Error, EnumPriority.Normal);
+                    CsrsFrameworkHelper.Log(string.Format("BendingMomentCalculation FP missing for LoadScenario :{0}", _loadScenario), EnumCategory.Error, EnumPriority.Normal);
                 }
             }
 
             // MTotal is used when either part is present. Here the Value read of an empty part is
             // taken as 0, and the sum is truncated to an int.
-            _totalBMItem.ResHogTotalBendingMoment.Value = (_totalBMItem.BMXLSW.Value.HasValue || _totalBMItem.MwvHog.Value.HasValue) ? (int)MTotal(((DataAttribute<double>)_totalBMItem.BMXLSW).Value, ((DataAttribute<double>)_totalBMItem.MwvHog).Value) : _totalBMItem.BMXLSW.Value;
-            _totalBMItem.ResSagTotalBendingMoment.Value = (_totalBMItem.BMXGSW.Value.HasValue || _totalBMItem.MwvSag.Value.HasValue) ? (int)MTotal(((DataAttribute<double>)_totalBMItem.BMXGSW).Value, ((DataAttribute<double>)_totalBMItem.MwvSag).Value) : _totalBMItem.BMXGSW.Value;
+            _totalBMItem.MTotalHog.Nvalue = (_totalBMItem.MswHogCalculated.Nvalue.HasValue || _totalBMItem.MwvHog.Nvalue.HasValue) ? (int)MTotal(((DataAttribute<double>)_totalBMItem.MswHogCalculated).Value, ((DataAttribute<double>)_totalBMItem.MwvHog).Value) : _totalBMItem.MswHogCalculated.Nvalue;
+            _totalBMItem.MTotalSag.Nvalue = (_totalBMItem.MswSagCalculated.Nvalue.HasValue || _totalBMItem.MwvSag.Nvalue.HasValue) ? (int)MTotal(((DataAttribute<double>)_totalBMItem.MswSagCalculated).Value, ((DataAttribute<double>)_totalBMItem.MwvSag).Value) : _totalBMItem.MswSagCalculated.Nvalue;
         }
 
         public void StillWaterTreeCreation(TotalBMItem _totalBMItem)
         {
-            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+            PrincipleParticularsModel _principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
 
             _totalBMItem.MswHog.AddChild(MswHogMin, "", "");
             MswHogMin.AddChild(Fsw, "", "");
@@ -848,21 +848,21 @@ namespace Csrs.RuleEngine
 
         public void CalculateXLRatioForMaxStillWaterBendingMoment()
         {
-            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
-            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+            PrincipleParticularsModel _principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+            BendingMomentModel _bendingMomentModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel;
 
-            foreach (MaxSWBMForUS _maxSWBM in _bendingMomentModel.MaxSWBMForUS)
+            foreach (MaxSWBMForUS _maxSWBM in _bendingMomentModel.SWBMForUS)
             {
                 // The x-coordinate is recomputed only when an ordinate number is set. Otherwise
                 // the stored x is kept. XLRatio is then derived from whichever x results.
-                _maxSWBM.XCoordinate.Value = !_maxSWBM.OrdinationNumber.Value.HasValue ? _maxSWBM.XCoordinate.Value : NonRuleManager.OrdinationCalculator.CalculateXCoordinate(_maxSWBM.OrdinationNumber, new DataAttribute<double>(((DataAttribute<int>)_maxSWBM.OrdinationPoint).Value)).Value;
-                _maxSWBM.XLRatio.Value = !_maxSWBM.XCoordinate.Value.HasValue ? _maxSWBM.XLRatio.Value : ((DataAttribute<double>)_maxSWBM.XCoordinate).Value / _principleParticularsModel.RuleLength.Value;
+                _maxSWBM.X.Nvalue = !_maxSWBM.FrameNo.Nvalue.HasValue ? _maxSWBM.X.Nvalue : NonRuleManager.FrameSpaceInfo.GetXDistanceFromAE(_maxSWBM.FrameNo, new DataAttribute<double>(((DataAttribute<int>)_maxSWBM.Offset).Value)).Value;
+                _maxSWBM.XLRatio.Nvalue = !_maxSWBM.X.Nvalue.HasValue ? _maxSWBM.XLRatio.Nvalue : ((DataAttribute<double>)_maxSWBM.X).Value / _principleParticularsModel.RuleLength.Value;
             }
         }
 
         public DataAttribute<double> SigmaHgSloshingCalc(double z, double zNA, double iyn50, double x)
         {
-            double _xl = x / ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value;
+            double _xl = x / CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value;
             DataAttribute<double> _sigmaHg = new DataAttribute<double>(0, "Normal Stress, sigma_hg", "N/mm2");
             DataAttribute<double> _msw = new DataAttribute<double>(0, "Still water bending moment,Msw", "kNm");
             DataAttribute<double> _mswHog = new DataAttribute<double>(0, "Permissible bending moment in hogging conditions, Msw-h", "kNm");
@@ -871,14 +871,14 @@ namespace Csrs.RuleEngine
             DataAttribute<double> _mswSagMin = new DataAttribute<double>(0, "Minimum still water bending moment in Sagging conditions,Msw-s-min", "kNm");
             DataAttribute<double> _userMswHog = new DataAttribute<double>(0, "User defined severe still water bending moment in hogging condition", "kNm");
             DataAttribute<double> _userMswSag = new DataAttribute<double>(0, "User defined severe still water bending moment in sagging condition", "kNm");
-            BendingMomentModel _bendingMomentModel = BendingMoment.Instance();
+            BendingMomentModel _bendingMomentModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel;
             // The exact-match search compares doubles for equality. A station whose ratio differs
             // only by rounding is not treated as an exact match and falls through to interpolation
             // instead.
-            TotalBMOutput _bmAtX = _bendingMomentModel.TotalBMAtLoadCasesOutput[_bendingMomentModel.SelectedBMInputType].SingleOrDefault(searchItem => ((DataAttribute<double>)searchItem.PercentageConsidered).Value == _xl);
-            FmCalc(x, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value);
-            FswCalc(x, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value);
-            MinStillWaterBM_MswMin(AssessmentType.Strength, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().B.Value, ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().CBMidShip.Value);
+            TotalBMOutput _bmAtX = _bendingMomentModel.TotalBM[_bendingMomentModel.InputType].SingleOrDefault(searchItem => ((DataAttribute<double>)searchItem.XLRatio).Value == _xl);
+            FmCalc(x, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value);
+            FswCalc(x, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value);
+            MinStillWaterBM_MswMin(AssessmentType.Strength, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.MouldedBreadth.Value, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.BlockCoeff.Value);
             TotalBMOutput _bmAfter = new TotalBMOutput();
             TotalBMOutput _bmBefore = new TotalBMOutput();
             // Without an exact match, the value is interpolated linearly between the nearest
@@ -886,20 +886,20 @@ namespace Csrs.RuleEngine
             // only the rule minimums apply.
             if (_bmAtX == null)
             {
-                _bmAfter = _bendingMomentModel.TotalBMAtLoadCasesOutput[_bendingMomentModel.SelectedBMInputType].Where(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value > _xl).OrderBy(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value).FirstOrDefault();
-                _bmBefore = _bendingMomentModel.TotalBMAtLoadCasesOutput[_bendingMomentModel.SelectedBMInputType].Where(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value < _xl).OrderByDescending(_bmTotal => ((DataAttribute<double>)_bmTotal.PercentageConsidered).Value).FirstOrDefault();
+                _bmAfter = _bendingMomentModel.TotalBM[_bendingMomentModel.InputType].Where(_bmTotal => ((DataAttribute<double>)_bmTotal.XLRatio).Value > _xl).OrderBy(_bmTotal => ((DataAttribute<double>)_bmTotal.XLRatio).Value).FirstOrDefault();
+                _bmBefore = _bendingMomentModel.TotalBM[_bendingMomentModel.InputType].Where(_bmTotal => ((DataAttribute<double>)_bmTotal.XLRatio).Value < _xl).OrderByDescending(_bmTotal => ((DataAttribute<double>)_bmTotal.XLRatio).Value).FirstOrDefault();
                 if (_bmAfter != null && _bmBefore != null)
                 {
                     // Only the LpsLoaded user values feed the sloshing stress. Example: 0.3 → 800
                     // and 0.4 → 1000 give 900 at x/L = 0.35.
-                    _userMswHog.Value = m_nonRuleManager.Interpolate(((DataAttribute<double>)_bmBefore.PercentageConsidered).Value, ((DataAttribute<double>)_bmAfter.PercentageConsidered).Value, ((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, ((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, _xl);
-                    _userMswSag.Value = m_nonRuleManager.Interpolate(((DataAttribute<double>)_bmBefore.PercentageConsidered).Value, ((DataAttribute<double>)_bmAfter.PercentageConsidered).Value, ((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, ((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, _xl);
+                    _userMswHog.Value = LinearInterpolation<double, double, double>.LinearInterPolation(((DataAttribute<double>)_bmBefore.XLRatio).Value, ((DataAttribute<double>)_bmAfter.XLRatio).Value, ((DataAttribute<double>)_bmBefore.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated).Value, ((DataAttribute<double>)_bmAfter.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated).Value, _xl);
+                    _userMswSag.Value = LinearInterpolation<double, double, double>.LinearInterPolation(((DataAttribute<double>)_bmBefore.XLRatio).Value, ((DataAttribute<double>)_bmAfter.XLRatio).Value, ((DataAttribute<double>)_bmBefore.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated).Value, ((DataAttribute<double>)_bmAfter.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated).Value, _xl);
                 }
             }
             else
             {
-                _userMswHog.Value = ((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value;
-                _userMswSag.Value = ((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value;
+                _userMswHog.Value = ((DataAttribute<double>)_bmAtX.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated).Value;
+                _userMswSag.Value = ((DataAttribute<double>)_bmAtX.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated).Value;
             }
             _mswHogMin.Value = MswHogMin.Value;
             _mswSagMin.Value = MswSagMin.Value;
@@ -910,8 +910,8 @@ namespace Csrs.RuleEngine
             // The stress uses the larger of the hog value and the sag magnitude. Example: hog 900
             // and sag −1200 give Msw = 1200.
             _msw.Value = Math.Max(_mswHog.Value, Math.Abs(_mswSag.Value));
-            Log.Write(string.Format("\r\nz : {0}, zNA : {1}, iyn50 : {2}, Msw {3}", z, zNA, iyn50, _msw), EnumCategory.Debug, EnumPriority.Normal);
-            _sigmaHg.Value = m_nonRuleManager.HullGirderStress_SigmaHg(z, zNA, iyn50, _msw.Value);
+            CsrsFrameworkHelper.Log(string.Format("\r\nz : {0}, zNA : {1}, iyn50 : {2}, Msw {3}", z, zNA, iyn50, _msw), EnumCategory.Debug, EnumPriority.Normal);
+            _sigmaHg.Value = HullGirderLoadsFormula_July2012.SigmaHgSloshing(z, zNA, iyn50, _msw.Value);
             // The calculation tree is built only when intermediate results are requested. The
             // stress value is the same either way.
             if (Composite.IntermediateCalc)
@@ -930,25 +930,25 @@ namespace Csrs.RuleEngine
                 }
                 if (_bmAfter != null && _bmBefore != null)
                 {
-                    _userMswHog.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
-                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system, x1", "m"), "1-1-4/2.2.2", "");
-                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, "User defined still water bending moment, Msw 1", "KNm"), "1-1-4/2.2.2", "");
-                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x2", "m"), "1-1-4/2.2.2", "");
-                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, "User defined still water bending moment, Msw 2", "KNm"), "1-1-4/2.2.2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system, x1", "m"), "1-1-4/2.2.2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, "User defined vertical still water Bending moment, Msw 1", "KNm"), "1-1-4/2.2.2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x2", "m"), "1-1-4/2.2.2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, "User defined vertical still water Bending moment, Msw 2", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.X).Value, "x-coordinate of calculation point with respect to coordinate system, x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated).Value, "User defined still water bending moment, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.X).Value, "x-coordinate of calculation point with respect to coordinate system,x2", "m"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated).Value, "User defined still water bending moment, Msw 2", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.X).Value, "x-coordinate of calculation point with respect to coordinate system, x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmBefore.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated).Value, "User defined vertical still water Bending moment, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.X).Value, "x-coordinate of calculation point with respect to coordinate system,x2", "m"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAfter.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated).Value, "User defined vertical still water Bending moment, Msw 2", "KNm"), "1-1-4/2.2.2", "");
                 }
                 else if (_bmAtX != null)
                 {
-                    _userMswHog.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
-                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x1", "m"), "1-1-4/2.2.2", "");
-                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXLSW).Value, "User defined still water bending moment at location X1, Msw 1", "KNm"), "1-1-4/2.2.2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(ModelManager.GetInstance().GetModel<PrincipleParticularsModel>().L.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.XCoordinate).Value, "x-coordinate of calculation point with respect to coordinate system,x1", "m"), "1-1-4/2.2.2", "");
-                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].BMXGSW).Value, "User defined still water bending moment at location X1, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.X).Value, "x-coordinate of calculation point with respect to coordinate system,x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswHog.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated).Value, "User defined still water bending moment at location X1, Msw 1", "KNm"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value, "Rule length, L", "m"), "1-1-4/Table2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.X).Value, "x-coordinate of calculation point with respect to coordinate system,x1", "m"), "1-1-4/2.2.2", "");
+                    _userMswSag.AddChild(new DataAttribute<double>(((DataAttribute<double>)_bmAtX.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated).Value, "User defined still water bending moment at location X1, Msw 1", "KNm"), "1-1-4/2.2.2", "");
                 }
                 _mswHog.AddChild(_userMswHog, "", "");
                 _mswSag.AddChild(_userMswSag, "", "");
@@ -961,16 +961,16 @@ namespace Csrs.RuleEngine
 
         private DataAttribute<double> SigmaHgSloshingTreeCreation(TotalBMOutput _totalBMitem, DataAttribute<double> _sigmaHg, DataAttribute<double> _MswHog, DataAttribute<double> _MswSag, DataAttribute<double> _Msw, DataAttribute<double> _Mswh, DataAttribute<double> _Msws)
         {
-            PrincipleParticularsModel _principleParticularsModel = ModelManager.GetInstance().GetModel<PrincipleParticularsModel>() as PrincipleParticularsModel;
+            PrincipleParticularsModel _principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
 
             Fsw.Description = "Distribution factor along the ship length, f_sw";
             Fsw.Unit = "m";
 
-            _totalBMitem.XCoordinate.Description = "x-coordinate of calculation point with respect to coordinate system,x";
-            _totalBMitem.XCoordinate.Unit = "m";
+            _totalBMitem.X.Description = "x-coordinate of calculation point with respect to coordinate system,x";
+            _totalBMitem.X.Unit = "m";
 
 
-            Fsw.AddChild(_totalBMitem.XCoordinate, "", "");
+            Fsw.AddChild(_totalBMitem.X, "", "");
             Fsw.AddChild(_principleParticularsModel.RuleLength, "", "");
 
             CwCalc(_principleParticularsModel.RuleLength.Value);
@@ -978,8 +978,8 @@ namespace Csrs.RuleEngine
             Cw.Description = "Wave coefficient,Cw";
             Cw.Unit = "m";
 
-            _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Description = "Vertical wave bending moment in hogging condition, Mwv_h-mid";
-            _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Unit = "kNm";
+            _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Description = "Vertical wave bending moment in hogging condition, Mwv_h-mid";
+            _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Unit = "kNm";
 
 
             FnlHog.Description = "Coefficient, fnl_vh";
@@ -992,15 +992,15 @@ namespace Csrs.RuleEngine
                 Cw.AddChild(_principleParticularsModel.RuleLength, "", "");
             }
 
-            if (_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Children == null)
+            if (_totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.Children == null)
             {
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(FnlHog, "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(Cw, "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.BlockCoeff, "1-1-4/Table 2", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.RuleLength, "1-1-4/Table 4", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.MouldedBreadth, "1-1-4/Table 2", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(FnlHog, "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(Cw, "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.BlockCoeff, "1-1-4/Table 2", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.RuleLength, "1-1-4/Table 4", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid.AddChild(_principleParticularsModel.MouldedBreadth, "1-1-4/Table 2", "");
             }
 
             if (_MswHog.Children == null)
@@ -1010,24 +1010,24 @@ namespace Csrs.RuleEngine
                 _MswHog.AddChild(_principleParticularsModel.RuleLength, "", "");
                 _MswHog.AddChild(_principleParticularsModel.MouldedBreadth, "", "");
                 _MswHog.AddChild(_principleParticularsModel.BlockCoeff, "", "");
-                _MswHog.AddChild(_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvHogMid, "1-4-4/3.1", "");
+                _MswHog.AddChild(_totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvHogMid, "1-4-4/3.1", "");
             }
 
-            if (_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Children == null)
+            if (_totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Children == null)
             {
 
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Description = "Vertical wave bending moment in sagging condition, Mwv_s-mid";
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Unit = "kNm";
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Description = "Vertical wave bending moment in sagging condition, Mwv_s-mid";
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.Unit = "kNm";
 
                 FnlSag.Description = "Coefficient, fnl_vs";
                 FnlSag.Unit = "-";
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(FnlSag, "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(Cw, "1-4-4/3.1.1", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.BlockCoeff, "1-1-4/Table 2", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.RuleLength, "1-1-4/Table 4", "");
-                _totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.MouldedBreadth, "1-1-4/Table 2", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(FnlSag, "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_m", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(new DataAttribute<double>(1, "Coefficient, f_p", "-"), "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(Cw, "1-4-4/3.1.1", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.BlockCoeff, "1-1-4/Table 2", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.RuleLength, "1-1-4/Table 4", "");
+                _totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid.AddChild(_principleParticularsModel.MouldedBreadth, "1-1-4/Table 2", "");
             }
 
             // The Msw-h, Msw-s and Msw links are added only the first time, along with the sag
@@ -1039,7 +1039,7 @@ namespace Csrs.RuleEngine
                 _MswSag.AddChild(_principleParticularsModel.RuleLength, "", "");
                 _MswSag.AddChild(_principleParticularsModel.MouldedBreadth, "", "");
                 _MswSag.AddChild(_principleParticularsModel.BlockCoeff, "", "");
-                _MswSag.AddChild(_totalBMitem.BMAtMidShip[EnumDesignLoadScenario.LpsLoaded].MwvSagMid, "1-4-4/3.1", "");
+                _MswSag.AddChild(_totalBMitem.BMItem[EnumDesignLoadScenario.LpsLoaded].MwvSagMid, "1-4-4/3.1", "");
 
 
 

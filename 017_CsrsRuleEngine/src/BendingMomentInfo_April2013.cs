@@ -28,7 +28,7 @@ namespace Csrs.RuleEngine
 
             // The constructor always fills the coefficients for the open-hatch case, whatever
             // assessment type is used later.
-            this.FpCalc(AssessmentType.OpenHatch, this.m_principleParticularsModel.Length);
+            this.FpCalc(AssessmentType.OpenHatch, this.m_principleParticularsModel.RuleLength.Value);
         }
 
         public Dictionary<EnumDesignLoadScenario, double> FpCoefficient
@@ -68,15 +68,15 @@ namespace Csrs.RuleEngine
             {
                 // The coefficient is computed here from the scenario rather than read from
                 // FpCoefficient, so replacing that dictionary does not change this result.
-                mwh = MwhCalc(
+                mwh = HullGirderLoadsFormula_April2013.HorizontalWaveBM_Mwh(
                     assessmentType, 
                     l, 
-                    this.m_engineeringData.FPSO,
+                    this.Cw.Value,
                     tlc, 
                     cb, 
-                    this.m_principleParticularsModel.MouldedBreadth, 
-                    FpCoefficientOpenHatch(loadScenario), 
-                    this.m_principleParticularsModel.Span);
+                    this.Fm.Value, 
+                    AccelerationFormula_Oct2011.CalcFps(loadScenario), 
+                    this.Ft.Value);
             }
 
             return mwh;
@@ -95,7 +95,7 @@ namespace Csrs.RuleEngine
                     {
                         // Dictionary.Add throws on a key that is already present, so FpCalc must
                         // run on an empty dictionary; calling it twice without clearing fails.
-                        this.m_fpCoefficient.Add(e, FpCoefficientOpenHatch(e));
+                        this.m_fpCoefficient.Add(e, AccelerationFormula_Oct2011.CalcFps(e));
                     }
                 }
             }
@@ -107,7 +107,7 @@ namespace Csrs.RuleEngine
                     {
                         // Every scenario gets the same value here, because the coefficient depends
                         // only on span and length, not on the scenario.
-                        this.m_fpCoefficient.Add(e, FpCoefficientL40(this.m_principleParticularsModel.Span, l));
+                        this.m_fpCoefficient.Add(e, HullGirderLoadsFormula_April2013.PressureFactor(this.Ft.Value, l));
                     }
                 }
             }
@@ -140,10 +140,10 @@ namespace Csrs.RuleEngine
             // Unlike the horizontal moment, Max is not included, so it yields 0.0 here.
             if ((loadScenario == EnumDesignLoadScenario.Hogging) || (loadScenario == EnumDesignLoadScenario.Sagging))
             {
-                mwt = MwtForFinalHogging_Sagging(
+                mwt = HullGirderLoadsFormula_April2013.TorsionalWaveBM_Mwt(
                     assessmentType,
-                    FpCoefficientOpenHatch(loadScenario),
-                    this.m_principleParticularsModel.Span, 
+                    AccelerationFormula_Oct2011.CalcFps(loadScenario),
+                    this.Ft.Value, 
                     cb, 
                     l, 
                     x, 

@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Csrs.Common.StructuralObjects;
 
 namespace Csrs.RuleEngine
 {
@@ -63,7 +64,7 @@ namespace Csrs.RuleEngine
         {
             // The rule factor is derived from the two draughts passed in and replaces the default
             // of 0.
-            this.Ft.EntityValue = GlobalLoadsRuleManager.CalculateFtFactor(tlc, tsc);
+            this.Ft.EntityValue = AccelerationFormula_Oct2011.CalcFt(tlc, tsc);
         }
 
         /// <summary>
@@ -73,7 +74,7 @@ namespace Csrs.RuleEngine
         public void CalcFlp(double fxl)
         {
             // Depends on the x/L position, so it must be recomputed for each station.
-            this.Flp.EntityValue = GlobalLoadsRuleManager.CalculateFLP(fxl);
+            this.Flp.EntityValue = HullGirderLoadsFormula_July2012.LoadPointSign(fxl);
         }
 
         #region Vertical wave bending moment Qwv
@@ -96,7 +97,7 @@ namespace Csrs.RuleEngine
             // such as harbour, returns 0.
             if (loadScenario is EnumDesignLoadScenario.HogCdm || loadScenario is EnumDesignLoadScenario.SagCdm || loadScenario is EnumDesignLoadScenario.MinMaxCdm)
             {
-                qwvValue = GlobalLoadsRuleManager.CalculateVwbmQwv(assessmentType, loadScenario.ToEnumVWBMType(), Ft.EntityValue, cb, fxl, l, b, isPositive);
+                qwvValue = HullGirderLoadsFormula_July2012.VeriticalWaveSF_Qwv(assessmentType, AccelerationFormula_Oct2011.CalcFps(loadScenario), Ft.EntityValue, cb, fxl, l, b, isPositive);
             }
 
             return qwvValue;
@@ -117,9 +118,9 @@ namespace Csrs.RuleEngine
             // The sign and factor come from the assessment type, scenario and load case. The
             // factor uses LCF2 together with the current Ft and Flp, so CalcFt and CalcFlp must
             // run first.
-            double signLc = PSMyRuleManager.DetermineSIGNLC(assessmentType, loadScenario, loadCase);
-            double fwbmLc = PSMyRuleManager.DetermineFWBMLC(assessmentType, loadCase, EnumLCF.LCF2, Ft.EntityValue, Flp.EntityValue);
-            return GlobalLoadsRuleManager.CalculateQwvLC(signLc, fwbmLc, qwvPos, qwvNeg);
+            double signLc = HullGirderLoadsFormula_July2012.Fbeta(assessmentType, loadScenario, loadCase);
+            double fwbmLc = LoadCombinationFactorFormula_Oct2011.GetLCF(assessmentType, loadCase, EnumLCF.LCF2, Ft.EntityValue, Flp.EntityValue);
+            return HullGirderLoadsFormula_July2012.VeriticalWaveSF_QwvLC(signLc, fwbmLc, qwvPos, qwvNeg);
         }
         #endregion Vertical wave bending moment Qwv
 
@@ -143,7 +144,7 @@ namespace Csrs.RuleEngine
         {
             // Chooses between the permissible, seagoing and minimum values according to the
             // scenario, ship type and sign.
-            return GlobalLoadsRuleManager.CalculateStillWaterSFQsw(loadScenario, shiptype, qswPosPermissible, qswNegPersmissible,
+            return HullGirderLoadsFormula_July2012.StillWaterSF_Qsw(loadScenario, shiptype, qswPosPermissible, qswNegPersmissible,
                 qswPosPermissibleSeagoing, qswNegPersmissibleSeagoing, qswPosMin, qswNegMin, isPositive);
         }
         #endregion Still Water Vertical Shear Force Qsw
@@ -161,7 +162,7 @@ namespace Csrs.RuleEngine
         /// <returns></returns>
         public double ShearForce_QTotal(EnumDesignLoadScenario loadScenario, EnumLoadCase loadCase, double qswPos, double qswNeg, double qwvlc)
         {
-            return PSMyRuleManager.DetermineQTotal(loadScenario, loadCase, qswPos, qswNeg, qwvlc);
+            return HullGirderLoadsFormula_July2012.ShearForce_QTotal(loadScenario, loadCase, qswPos, qswNeg, qwvlc);
         }
 
         /// <summary>
@@ -179,61 +180,61 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateShearForce()
         {
-            PrincipleParticularsModel principleParticularsModel = DataModelContext.PrincipleParticulars;
-            ShearForceModel shearForceModel = DataModelContext.ShearForceModel;
+            PrincipleParticularsModel principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+            ShearForceModel shearForceModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ShearForceModel;
             AssessmentType assessmentType = AssessmentType.Longitudinal;
             // The collection is replaced on every call, so earlier results are discarded rather
             // than merged.
-            shearForceModel.TotalSFOutputs = new ObservableCollection<TotalSFOutput>();
-            foreach (PermissibleSF permissibleSF in shearForceModel.PermissibleSFs)
+            shearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>();
+            foreach (PermissibleSF permissibleSF in shearForceModel.PSWSF)
             {
                 TotalSFOutput totalSFOutput = new TotalSFOutput();
-                totalSFOutput.TotalSFItems = new Dictionary<EnumDesignLoadScenario, TotalSFItem>();
-                totalSFOutput.FrameNo.NullableEntityValue = permissibleSF.FrameNo.NullableEntityValue;
-                totalSFOutput.FrameOffset.NullableEntityValue = permissibleSF.FrameOffset.NullableEntityValue;
+                totalSFOutput.SFItem = new ObservableDictionary<EnumDesignLoadScenario, TotalSFItem>();
+                totalSFOutput.FrameNumber.NullableEntityValue = permissibleSF.FrameNo.NullableEntityValue;
+                totalSFOutput.Offset.NullableEntityValue = permissibleSF.Offset.NullableEntityValue;
                 // The station's frame number and offset are turned into a longitudinal X. XByL
                 // below is derived from that X.
-                totalSFOutput.X.NullableEntityValue = m_nonRuleManager.FrameCalculations.GetXLocation(totalSFOutput.FrameNo,
-                    new DataAttribute<double>(permissibleSF.FrameOffset.EntityValue)).EntityValue;
+                totalSFOutput.X.NullableEntityValue = m_nonRuleManager.FrameSpaceInfo.GetXDistanceFromAE(totalSFOutput.FrameNumber,
+                    new DataAttribute<double>(permissibleSF.Offset.EntityValue)).EntityValue;
 
                 // When the frame lookup gives no X, XByL is not assigned for this station and
                 // keeps whatever the new TotalSFOutput holds.
                 if (totalSFOutput.X.NullableEntityValue.HasValue)
                 {
-                    totalSFOutput.XByL.NullableEntityValue = totalSFOutput.X.EntityValue /
+                    totalSFOutput.XLRatio.NullableEntityValue = totalSFOutput.X.EntityValue /
                         principleParticularsModel.LengthBetweenPerpendiculars.EntityValue;
                 }
                 // Flp depends on the station's XByL, so it is reset for every station before its
                 // scenarios are evaluated. VeriticalWaveSF_QwvLC reads the most recent value.
-                CalcFlp(totalSFOutput.XByL.EntityValue);
+                CalcFlp(totalSFOutput.XLRatio.EntityValue);
 
                 foreach (EnumDesignLoadScenario lc in GetApplicableDesignLoadScenarios())
                 {
                     TotalSFItem totalSFItem = new TotalSFItem();
                     // The zeros remain only for scenarios that match none of the branches below.
                     // The four listed scenarios replace them, possibly with null.
-                    totalSFItem.QswPos.EntityValue = 0d;
-                    totalSFItem.QswNeg.EntityValue = 0d;
+                    totalSFItem.QswFPos.EntityValue = 0d;
+                    totalSFItem.QswFNeg.EntityValue = 0d;
 
                     #region Still Water Vertical Shear Force Qsw
                     // Hog and sag share the seagoing permissible values. MinMax and harbour each
                     // have their own pair.
                     if (lc == EnumDesignLoadScenario.HogCdm || lc == EnumDesignLoadScenario.SagCdm)
                     {
-                        totalSFItem.QswPos.NullableEntityValue = permissibleSF.QswPos.NullableEntityValue.HasValue ? permissibleSF.QswPos.EntityValue : (double?)null;
-                        totalSFItem.QswNeg.NullableEntityValue = permissibleSF.QswNeg.NullableEntityValue.HasValue ? permissibleSF.QswNeg.EntityValue : (double?)null;
+                        totalSFItem.QswFPos.NullableEntityValue = permissibleSF.QswPos.NullableEntityValue.HasValue ? permissibleSF.QswPos.EntityValue : (double?)null;
+                        totalSFItem.QswFNeg.NullableEntityValue = permissibleSF.QswNeg.NullableEntityValue.HasValue ? permissibleSF.QswNeg.EntityValue : (double?)null;
                     }
                     if (lc == EnumDesignLoadScenario.MinMaxCdm)
                     {
-                        totalSFItem.QswPos.NullableEntityValue = permissibleSF.QswMinMaxPos.NullableEntityValue.HasValue ? permissibleSF.QswMinMaxPos.EntityValue : (double?)null;
+                        totalSFItem.QswFPos.NullableEntityValue = permissibleSF.QswFPos.NullableEntityValue.HasValue ? permissibleSF.QswFPos.EntityValue : (double?)null;
                         // Copying the nullable directly gives the same result as the HasValue
                         // checks used in the other branches.
-                        totalSFItem.QswNeg.NullableEntityValue = permissibleSF.QswMinMaxNeg.NullableEntityValue;
+                        totalSFItem.QswFNeg.NullableEntityValue = permissibleSF.QswFNeg.NullableEntityValue;
                     }
                     if (lc == EnumDesignLoadScenario.HarbourCdm)
                     {
-                        totalSFItem.QswPos.NullableEntityValue = permissibleSF.QswHarbourPos.NullableEntityValue.HasValue ? permissibleSF.QswHarbourPos.EntityValue : (double?)null;
-                        totalSFItem.QswNeg.NullableEntityValue = permissibleSF.QswHarbourNeg.NullableEntityValue.HasValue ? permissibleSF.QswHarbourNeg.EntityValue : (double?)null;
+                        totalSFItem.QswFPos.NullableEntityValue = permissibleSF.QswPPos.NullableEntityValue.HasValue ? permissibleSF.QswPPos.EntityValue : (double?)null;
+                        totalSFItem.QswFNeg.NullableEntityValue = permissibleSF.QswPNeg.NullableEntityValue.HasValue ? permissibleSF.QswPNeg.EntityValue : (double?)null;
                     }
                     #endregion Still Water Vertical Shear Force Qsw
 
@@ -241,26 +242,26 @@ namespace Csrs.RuleEngine
 
                     // The cast truncates toward zero, so wave shear is stored as a whole number.
                     // For example, 812.7 becomes 812.
-                    totalSFItem.QwvPos.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
-                        principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, true);
-                    totalSFItem.QwvNeg.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
-                        principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, false);
+                    totalSFItem.QwvFPos.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                        principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XLRatio.EntityValue, true);
+                    totalSFItem.QwvFNeg.NullableEntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                        principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XLRatio.EntityValue, false);
                     #endregion
 
                     #region Total Shear Force
 
                     // The total is produced only when the still-water value exists. A missing Qsw
                     // leaves the total null, even though Qwv is always set.
-                    totalSFItem.QTotalPos.NullableEntityValue = totalSFItem.QswPos.NullableEntityValue.HasValue
-                        ? (int)ShearForce_QTotal(totalSFItem.QswPos.EntityValue, totalSFItem.QwvPos.EntityValue) : (double?)null;
-                    totalSFItem.QTotalNeg.NullableEntityValue = totalSFItem.QswNeg.NullableEntityValue.HasValue
-                        ? (int)ShearForce_QTotal(totalSFItem.QswNeg.EntityValue, totalSFItem.QwvNeg.EntityValue) : (double?)null;
+                    totalSFItem.QTotalPos.NullableEntityValue = totalSFItem.QswFPos.NullableEntityValue.HasValue
+                        ? (int)ShearForce_QTotal(totalSFItem.QswFPos.EntityValue, totalSFItem.QwvFPos.EntityValue) : (double?)null;
+                    totalSFItem.QTotalNeg.NullableEntityValue = totalSFItem.QswFNeg.NullableEntityValue.HasValue
+                        ? (int)ShearForce_QTotal(totalSFItem.QswFNeg.EntityValue, totalSFItem.QwvFNeg.EntityValue) : (double?)null;
                     #endregion Total Shear Force
                     // Add throws on a repeated key. This holds only because
                     // GetApplicableDesignLoadScenarios yields each scenario once.
-                    totalSFOutput.TotalSFItems.Add(lc, totalSFItem);
+                    totalSFOutput.SFItem.Add(lc, totalSFItem);
                 }
-                shearForceModel.TotalSFOutputs.Add(totalSFOutput);
+                shearForceModel.TotalSF.Add(totalSFOutput);
             }
         }
 
@@ -275,25 +276,25 @@ namespace Csrs.RuleEngine
 
         private void StillWaterSF_QswMin(EnumDesignLoadScenario loadScenario)
         {
-            PrincipleParticularsModel principleParticularsModel = DataModelContext.PrincipleParticulars;
-            BulkheadFrameTableModel bhdFrameTableModel = DataModelContext.BulkheadFrameTableModel;
-            CargoTankDHOT cargoContainer = UoaContainer.Current.CargoTankDHOT;
+            PrincipleParticularsModel principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+            BulkheadFrameTableModel bhdFrameTableModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel;
+            CargoTankDHOT cargoContainer = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CargoTankModel.CTDHOTColl;
             List<Bulkhead> bulkheadlist = new List<Bulkhead>();
             // The table that supplies bulkheads depends on the frame type. AtEvery uses the
             // bulkhead frame table, and every other type uses the cargo tank table.
-            if (bhdFrameTableModel.BulkheadFrameType.EntityValue == BHDFrameType.AtEvery)
+            if (bhdFrameTableModel.BHDFrameType.EntityValue == BHDFrameType.AtEvery)
             {
-                bulkheadlist = bhdFrameTableModel.BulkheadFrameTable.BulkHeads.ToList();
+                bulkheadlist = bhdFrameTableModel.BHDInfo.BHCollection.ToList();
             }
             else
             {
-                bulkheadlist = bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.BulkHeads.ToList();
+                bulkheadlist = bhdFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection.ToList();
             }
             foreach (var bulkhead in bulkheadlist)
             { 
                 double gmcAft = 0d, gmcFwd = 0d, lcgAftLoaded = 0d, lcgFwdLoaded = 0d, vcgAftLoaded = 0d, vcgFwdLoaded = 0d,
                     cargoVolumeAft = 0d, cargoVolumeFwd = 0d, qswMinPos = 0d, qswMinPosFwd = 0d, qswMinNeg = 0d, qswMinNegFwd = 0d;
-                double frameNo = bulkhead.FrameNo.EntityValue;
+                double frameNo = bulkhead.FrameNumber.Value;
                 // The position code passed to the rule calculation is 2 for AtEvery and 3 for the
                 // schedule or tank-sheet path. It stays 0 when neither branch applies.
                 int frameNoPostion = 0;
@@ -302,91 +303,91 @@ namespace Csrs.RuleEngine
                 List<CargoHold> _cargoHoldFwds = new List<CargoHold>();
                 CargoHold _cargoHoldAft = null, _cargoHoldFwd = null;
 
-                if (bhdFrameTableModel.BulkheadFrameType.EntityValue == BHDFrameType.AtEvery)
+                if (bhdFrameTableModel.BHDFrameType.EntityValue == BHDFrameType.AtEvery)
                 {
                     frameNoPostion = 2;
                     // Takes the first bulkhead in list order whose frame is below this one. This
                     // is the nearest aft bulkhead only if the list is ordered nearest-first.
-                    _bulkHeadAft = bhdFrameTableModel.BulkheadFrameTable.BulkHeads
-                        .FirstOrDefault(p => p.FrameNo.EntityValue < frameNo);
+                    _bulkHeadAft = bhdFrameTableModel.BHDInfo.BHCollection
+                        .FirstOrDefault(p => p.FrameNumber.Value < frameNo);
                     if (_bulkHeadAft != null)
                     {
                         // The aft hold is the compartment spanning the aft bulkhead, starting at
                         // or before it and ending after it.
-                        _cargoHoldAft = bhdFrameTableModel.BulkheadFrameTable.Compartments
-                                .FirstOrDefault(o => o.AftBulkheadFrame.EntityValue <= _bulkHeadAft.FrameNo.EntityValue &&
-                                o.ForwardBulkheadFrame.EntityValue > _bulkHeadAft.FrameNo.EntityValue);
+                        _cargoHoldAft = bhdFrameTableModel.BHDInfo.CHCollection
+                                .FirstOrDefault(o => o.StartFrame.Value <= _bulkHeadAft.FrameNumber.EntityValue &&
+                                o.EndFrame.Value > _bulkHeadAft.FrameNumber.EntityValue);
                     }
-                    _bulkHeadFwd = bhdFrameTableModel.BulkheadFrameTable.BulkHeads
-                        .FirstOrDefault(p => p.FrameNo.EntityValue > frameNo);
+                    _bulkHeadFwd = bhdFrameTableModel.BHDInfo.BHCollection
+                        .FirstOrDefault(p => p.FrameNumber.Value > frameNo);
 
                     if (_bulkHeadFwd != null)
                     {
                         // The forward hold must end exactly at the forward bulkhead frame, unlike
                         // the aft match.
-                        _cargoHoldFwd = bhdFrameTableModel.BulkheadFrameTable.Compartments
-                                .FirstOrDefault(o => o.AftBulkheadFrame.EntityValue <= _bulkHeadFwd.FrameNo.EntityValue &&
-                                o.ForwardBulkheadFrame.EntityValue == _bulkHeadFwd.FrameNo.EntityValue);
+                        _cargoHoldFwd = bhdFrameTableModel.BHDInfo.CHCollection
+                                .FirstOrDefault(o => o.StartFrame.Value <= _bulkHeadFwd.FrameNumber.EntityValue &&
+                                o.EndFrame.Value == _bulkHeadFwd.FrameNumber.EntityValue);
                     }
                 }
-                else if (bhdFrameTableModel.BulkheadFrameType.EntityValue == BHDFrameType.FromSchedule ||
-                    (bhdFrameTableModel.BulkheadFrameType.EntityValue == BHDFrameType.FromTankInformationSheet &&
-                    bhdFrameTableModel.CargoTankFrameTable.CargoHoldIdList.Compartments != null &&
-                    bhdFrameTableModel.CargoTankFrameTable.CargoHoldIdList.Compartments.Count > 0 &&
-                    bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.Compartments != null &&
-                    bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.Compartments.Count > 0))
+                else if (bhdFrameTableModel.BHDFrameType.EntityValue == BHDFrameType.FromSchedule ||
+                    (bhdFrameTableModel.BHDFrameType.EntityValue == BHDFrameType.FromTankInformationSheet &&
+                    bhdFrameTableModel.BHDDHOTInfo.SideTank.CHCollection != null &&
+                    bhdFrameTableModel.BHDDHOTInfo.SideTank.CHCollection.Count > 0 &&
+                    bhdFrameTableModel.BHDDHOTInfo.CentreTank.CHCollection != null &&
+                    bhdFrameTableModel.BHDDHOTInfo.CentreTank.CHCollection.Count > 0))
                 {
                     frameNoPostion = 3;
 
-                    _bulkHeadAft = bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.BulkHeads
-                        .FirstOrDefault(p => p.FrameNo.EntityValue < frameNo);
+                    _bulkHeadAft = bhdFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection
+                        .FirstOrDefault(p => p.FrameNumber.Value < frameNo);
                     if (_bulkHeadAft != null)
                     {
                         // All holds spanning the bulkhead are collected so that their cargo
                         // volumes can be summed below.
-                        _cargoHoldAfts = bhdFrameTableModel.CargoTankFrameTable.CargoHoldIdList.Compartments
-                            .Where(o => o.AftBulkheadFrame.EntityValue <= _bulkHeadAft.FrameNo.EntityValue &&
-                            o.ForwardBulkheadFrame.EntityValue > _bulkHeadAft.FrameNo.EntityValue).ToList();
-                        _cargoHoldAft = bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.Compartments
-                            .FirstOrDefault(o => o.AftBulkheadFrame.EntityValue <= _bulkHeadAft.FrameNo.EntityValue &&
-                            o.ForwardBulkheadFrame.EntityValue > _bulkHeadAft.FrameNo.EntityValue);
+                        _cargoHoldAfts = bhdFrameTableModel.BHDDHOTInfo.SideTank.CHCollection
+                            .Where(o => o.StartFrame.Value <= _bulkHeadAft.FrameNumber.EntityValue &&
+                            o.EndFrame.Value > _bulkHeadAft.FrameNumber.EntityValue).ToList();
+                        _cargoHoldAft = bhdFrameTableModel.BHDDHOTInfo.CentreTank.CHCollection
+                            .FirstOrDefault(o => o.StartFrame.Value <= _bulkHeadAft.FrameNumber.EntityValue &&
+                            o.EndFrame.Value > _bulkHeadAft.FrameNumber.EntityValue);
                     }
 
-                    _bulkHeadFwd = bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.BulkHeads
-                        .FirstOrDefault(p => p.FrameNo.EntityValue > frameNo);
+                    _bulkHeadFwd = bhdFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection
+                        .FirstOrDefault(p => p.FrameNumber.Value > frameNo);
                     if (_bulkHeadFwd != null)
                     {
-                        _cargoHoldFwds = bhdFrameTableModel.CargoTankFrameTable.CargoHoldIdList.Compartments
-                            .Where(o => o.AftBulkheadFrame.EntityValue <= _bulkHeadFwd.FrameNo.EntityValue &&
-                            o.ForwardBulkheadFrame.EntityValue > _bulkHeadFwd.FrameNo.EntityValue).ToList();
-                        _cargoHoldFwd = bhdFrameTableModel.CargoTankFrameTable.CargoTankBulkHeads.Compartments
-                            .FirstOrDefault(o => o.AftBulkheadFrame.EntityValue <= _bulkHeadFwd.FrameNo.EntityValue &&
-                            o.ForwardBulkheadFrame.EntityValue > _bulkHeadFwd.FrameNo.EntityValue);
+                        _cargoHoldFwds = bhdFrameTableModel.BHDDHOTInfo.SideTank.CHCollection
+                            .Where(o => o.StartFrame.Value <= _bulkHeadFwd.FrameNumber.EntityValue &&
+                            o.EndFrame.Value > _bulkHeadFwd.FrameNumber.EntityValue).ToList();
+                        _cargoHoldFwd = bhdFrameTableModel.BHDDHOTInfo.CentreTank.CHCollection
+                            .FirstOrDefault(o => o.StartFrame.Value <= _bulkHeadFwd.FrameNumber.EntityValue &&
+                            o.EndFrame.Value > _bulkHeadFwd.FrameNumber.EntityValue);
                     }
-                    if (bhdFrameTableModel.BulkheadFrameType.EntityValue == BHDFrameType.FromTankInformationSheet ||
-                        bhdFrameTableModel.BulkheadFrameType.EntityValue == BHDFrameType.FromSchedule)
+                    if (bhdFrameTableModel.BHDFrameType.EntityValue == BHDFrameType.FromTankInformationSheet ||
+                        bhdFrameTableModel.BHDFrameType.EntityValue == BHDFrameType.FromSchedule)
                     {
-                        if (cargoContainer.CargoTanks != null && cargoContainer.TankInformations != null &&
-                            cargoContainer.CargoTanks.Count > 0 && cargoContainer.TankInformations.Count > 0)
+                        if (cargoContainer.CargoTankColl != null && cargoContainer.TankInfoColl != null &&
+                            cargoContainer.CargoTankColl.Count > 0 && cargoContainer.TankInfoColl.Count > 0)
                         {
                             foreach (CargoHold _cargoHold in _cargoHoldAfts)
                             {
-                                var cargoTankAft = cargoContainer.CargoTanks.FirstOrDefault(a => a.TankInformationId.EntityValue.Equals(_cargoHold.HoldId.EntityValue));
-                                var compartmentInformation = DataModelContext.CompartmentInformationModel.CompartmentInformation.FirstOrDefault(p => p.TankId.EntityValue == _cargoHold.HoldId.EntityValue);
+                                var cargoTankAft = cargoContainer.CargoTankColl.FirstOrDefault(a => a.HoldId.Value.Equals(_cargoHold.HoldId.EntityValue));
+                                var compartmentInformation = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl.FirstOrDefault(p => p.CompartmentName.Value == _cargoHold.HoldId.EntityValue);
                                 // Only heavy or light cargo volumes are added. Other content types
                                 // leave the total unchanged.
                                 if (compartmentInformation.ContentType.EntityValue == ContentType.HeavyCargo || compartmentInformation.ContentType.EntityValue == ContentType.LightCargo)
                                 {
-                                    cargoVolumeAft += cargoTankAft.CargoVolume.EntityValue;
+                                    cargoVolumeAft += cargoTankAft.VST.EntityValue;
                                 }
                             }
                             foreach (CargoHold _cargoHoldForward in _cargoHoldFwds)
                             {
-                                var cargoTankFwd = cargoContainer.CargoTanks.FirstOrDefault(a => a.TankInformationId.EntityValue.Equals(_cargoHoldForward.HoldId.EntityValue));
-                                var compartmentInformation = DataModelContext.CompartmentInformationModel.CompartmentInformation.FirstOrDefault(p => p.TankId.EntityValue == _cargoHoldForward.HoldId.EntityValue);
+                                var cargoTankFwd = cargoContainer.CargoTankColl.FirstOrDefault(a => a.HoldId.Value.Equals(_cargoHoldForward.HoldId.EntityValue));
+                                var compartmentInformation = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl.FirstOrDefault(p => p.CompartmentName.Value == _cargoHoldForward.HoldId.EntityValue);
                                 if (compartmentInformation.ContentType.EntityValue == ContentType.HeavyCargo || compartmentInformation.ContentType.EntityValue == ContentType.LightCargo)
                                 {
-                                    cargoVolumeFwd += cargoTankFwd.CargoVolume.EntityValue;
+                                    cargoVolumeFwd += cargoTankFwd.VST.EntityValue;
                                 }
                             }
                         }
@@ -397,32 +398,32 @@ namespace Csrs.RuleEngine
                 // A missing hold on one side leaves that side's minimum at 0.
                 if (_cargoHoldAft != null)
                 {
-                    TankInformation _tankInformationAft = cargoContainer.TankInformations.FirstOrDefault(a => a.Id.EntityValue.Equals(_cargoHoldAft.HoldId.EntityValue));
-                    gmcAft = _tankInformationAft.TankHullGeometricY.EntityValue;
-                    lcgAftLoaded = _tankInformationAft.TankTotalGeometricZ.EntityValue;
-                    vcgAftLoaded = _tankInformationAft.TankCenterOfGravity.EntityValue;
+                    TankInformation _tankInformationAft = cargoContainer.TankInfoColl.FirstOrDefault(a => a.TankID.Value.Equals(_cargoHoldAft.HoldId.EntityValue));
+                    gmcAft = _tankInformationAft.LC.EntityValue;
+                    lcgAftLoaded = _tankInformationAft.BLocal.EntityValue;
+                    vcgAftLoaded = _tankInformationAft.VCT.EntityValue;
                     // The positive and negative minimums use identical inputs and differ only in
                     // the sign flag.
-                    qswMinPos = GlobalLoadsRuleManager.CalculateStillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
+                    qswMinPos = HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
                                                                         lcgAftLoaded, gmcAft, cargoVolumeAft, vcgAftLoaded, CGD.sm_seaDensity, CGD.sm_g, true);
-                    qswMinNeg = GlobalLoadsRuleManager.CalculateStillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
+                    qswMinNeg = HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
                                                                         lcgAftLoaded, gmcAft, cargoVolumeAft, vcgAftLoaded, CGD.sm_seaDensity, CGD.sm_g, false);
                 }
 
                 if (_cargoHoldFwd != null)
                 {
-                    TankInformation _tankInformationFwd = cargoContainer.TankInformations.FirstOrDefault(a => a.Id.EntityValue.Equals(_cargoHoldFwd.HoldId.EntityValue));
-                    gmcFwd = _tankInformationFwd.TankHullGeometricY.EntityValue;
-                    lcgFwdLoaded = _tankInformationFwd.TankTotalGeometricZ.EntityValue;
-                    vcgFwdLoaded = _tankInformationFwd.TankCenterOfGravity.EntityValue;
-                    qswMinPosFwd = GlobalLoadsRuleManager.CalculateStillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
+                    TankInformation _tankInformationFwd = cargoContainer.TankInfoColl.FirstOrDefault(a => a.TankID.Value.Equals(_cargoHoldFwd.HoldId.EntityValue));
+                    gmcFwd = _tankInformationFwd.LC.EntityValue;
+                    lcgFwdLoaded = _tankInformationFwd.BLocal.EntityValue;
+                    vcgFwdLoaded = _tankInformationFwd.VCT.EntityValue;
+                    qswMinPosFwd = HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
                                                                         lcgFwdLoaded, gmcFwd, cargoVolumeFwd, vcgFwdLoaded, CGD.sm_seaDensity, CGD.sm_g, true);
-                    qswMinNegFwd = GlobalLoadsRuleManager.CalculateStillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
+                    qswMinNegFwd = HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(loadScenario, frameNoPostion, principleParticularsModel.ScantlingDraught.EntityValue,
                                                                         lcgFwdLoaded, gmcFwd, cargoVolumeFwd, vcgFwdLoaded, CGD.sm_seaDensity, CGD.sm_g, false);
                 }
                 // The bulkhead position is taken at zero frame offset. The frame number is
                 // truncated to an int.
-                double x = m_nonRuleManager.FrameCalculations.GetXLocation(new DataAttribute<int>((int)frameNo), new DataAttribute<double>(0d)).EntityValue;
+                double x = m_nonRuleManager.FrameSpaceInfo.GetXDistanceFromAE(new DataAttribute<int>((int)frameNo), new DataAttribute<double>(0d)).EntityValue;
                 // For a repeated X, the first value stored is kept and later ones are ignored.
                 if (!QswMinPosValues.ContainsKey(x))
                 {
@@ -449,50 +450,50 @@ namespace Csrs.RuleEngine
             // lookups return the same entry, so the interpolation spans zero width. If x lies
             // before the first key, this is the default pair (0, 0).
             KeyValuePair<double, double> bounding = qswMin.OrderByDescending(p => p.Key).FirstOrDefault(p => p.Key <= x);
-            return CommonUtility.LinearInterpolationForX(bounding.Key, bounded.Key, bounding.Value, bounded.Value, x);
+            return LinearInterpolation<double, double, double>.LinearInterPolation(bounding.Key, bounded.Key, bounding.Value, bounded.Value, x);
         }
 
         public TotalSFOutput CalculateShearForceAtXLocation(double x)
         {
-            PrincipleParticularsModel principleParticularsModel = DataModelContext.PrincipleParticulars;
-            ShearForceModel shearForceModel = DataModelContext.ShearForceModel;
+            PrincipleParticularsModel principleParticularsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+            ShearForceModel shearForceModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ShearForceModel;
             AssessmentType assessmentType = AssessmentType.Longitudinal;
             // Requires exact double equality with a stored station X. SingleOrDefault throws if
             // two stations share the same X, so station positions must be unique.
-            TotalSFOutput totalSFOutput = shearForceModel.TotalSFOutputs.Where(a => a.X.EntityValue == x)?.SingleOrDefault();
+            TotalSFOutput totalSFOutput = shearForceModel.TotalSF.Where(a => a.X.EntityValue == x)?.SingleOrDefault();
             TotalSFOutput tsfOutputAft = null, tsfOutputFwd = null;
             if (totalSFOutput == null)
             {
                 // Takes the first station in collection order whose X exceeds x, and the last
                 // whose X is below x. This brackets x correctly only while TotalSFOutputs stays in
                 // ascending X order, which is the order of PermissibleSFs.
-                tsfOutputAft = shearForceModel.TotalSFOutputs.Where(a => a.X.EntityValue > x)?.FirstOrDefault();
-                tsfOutputFwd = shearForceModel.TotalSFOutputs.Where(a => a.X.EntityValue < x)?.LastOrDefault();
+                tsfOutputAft = shearForceModel.TotalSF.Where(a => a.X.EntityValue > x)?.FirstOrDefault();
+                tsfOutputFwd = shearForceModel.TotalSF.Where(a => a.X.EntityValue < x)?.LastOrDefault();
                 totalSFOutput = new TotalSFOutput();
                 totalSFOutput.X.EntityValue = x;
                 // XByL is X divided by Lpp, e.g. X = 75 and Lpp = 150 give 0.5. Lpp must be
                 // non-zero.
-                totalSFOutput.XByL.EntityValue = totalSFOutput.X.EntityValue / principleParticularsModel.LengthBetweenPerpendiculars.EntityValue;
+                totalSFOutput.XLRatio.EntityValue = totalSFOutput.X.EntityValue / principleParticularsModel.LengthBetweenPerpendiculars.EntityValue;
                 foreach (EnumDesignLoadScenario lc in GetApplicableDesignLoadScenarios())
                 {
                     TotalSFItem totalSFItem = new TotalSFItem();
-                    totalSFItem.QswPos.EntityValue = 0d;
-                    totalSFItem.QswNeg.EntityValue = 0d;
+                    totalSFItem.QswFPos.EntityValue = 0d;
+                    totalSFItem.QswFNeg.EntityValue = 0d;
                     // Only still-water values are interpolated between the two neighbouring
                     // stations. Wave and total values for the new point are recomputed below from
                     // its own XByL.
-                    totalSFItem.QswPos.EntityValue = CommonUtility.LinearInterpolationForX(tsfOutputFwd.X.EntityValue, tsfOutputAft.X.EntityValue
-                        , tsfOutputFwd.TotalSFItems[lc].QswPos.EntityValue, tsfOutputAft.TotalSFItems[lc].QswPos.EntityValue, x);
-                    totalSFItem.QswNeg.EntityValue = CommonUtility.LinearInterpolationForX(tsfOutputFwd.X.EntityValue, tsfOutputAft.X.EntityValue
-                        , tsfOutputFwd.TotalSFItems[lc].QswNeg.EntityValue, tsfOutputAft.TotalSFItems[lc].QswNeg.EntityValue, x);
+                    totalSFItem.QswFPos.EntityValue = LinearInterpolation<double, double, double>.LinearInterPolation(tsfOutputFwd.X.EntityValue, tsfOutputAft.X.EntityValue
+                        , tsfOutputFwd.SFItem[lc].QswFPos.EntityValue, tsfOutputAft.SFItem[lc].QswFPos.EntityValue, x);
+                    totalSFItem.QswFNeg.EntityValue = LinearInterpolation<double, double, double>.LinearInterPolation(tsfOutputFwd.X.EntityValue, tsfOutputAft.X.EntityValue
+                        , tsfOutputFwd.SFItem[lc].QswFNeg.EntityValue, tsfOutputAft.SFItem[lc].QswFNeg.EntityValue, x);
 
                     // A freshly created TotalSFOutput is not assumed to carry a dictionary, so one
                     // is made before the first Add.
-                    if (totalSFOutput.TotalSFItems == null)
+                    if (totalSFOutput.SFItem == null)
                     {
-                        totalSFOutput.TotalSFItems = new Dictionary<EnumDesignLoadScenario, TotalSFItem>();
+                        totalSFOutput.SFItem = new ObservableDictionary<EnumDesignLoadScenario, TotalSFItem>();
                     }
-                    totalSFOutput.TotalSFItems.Add(lc, totalSFItem);
+                    totalSFOutput.SFItem.Add(lc, totalSFItem);
                 }
                
             }
@@ -502,22 +503,22 @@ namespace Csrs.RuleEngine
             // values.
             foreach (EnumDesignLoadScenario lc in GetApplicableDesignLoadScenarios())
             {
-                TotalSFItem item = totalSFOutput.TotalSFItems[lc];
-                item.Cw.EntityValue = GlobalLoadsRuleManager.CalculateCw(principleParticularsModel.LengthBetweenPerpendiculars.EntityValue);
+                TotalSFItem item = totalSFOutput.SFItem[lc];
+                item.Cw.EntityValue = HullGirderLoadsFormula_July2012.Cw(principleParticularsModel.LengthBetweenPerpendiculars.EntityValue);
                 // Uses the current Ft, which stays 0 until CalcFt has been called.
-                item.Fp.EntityValue = GlobalLoadsRuleManager.CalculateFp(Ft.EntityValue, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue);
-                item.FqwPos.EntityValue = GlobalLoadsRuleManager.CalculateFqw(assessmentType, true, principleParticularsModel.BlockCoeff.EntityValue);
-                item.FqwNeg.EntityValue = GlobalLoadsRuleManager.CalculateFqw(assessmentType, false, principleParticularsModel.BlockCoeff.EntityValue);
-                item.Fqp.EntityValue = GlobalLoadsRuleManager.CalculateFqp(assessmentType, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue);
-                item.Fqn.EntityValue = GlobalLoadsRuleManager.CalculateFqn(assessmentType, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue);
-                item.QwvPos.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
-                    principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, true);
-                item.QwvNeg.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
-                    principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XByL.EntityValue, false);
+                item.Fp.EntityValue = HullGirderLoadsFormula_July2012.PressureFactor(Ft.EntityValue, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue);
+                item.FnlHog.EntityValue = HullGirderLoadsFormula_July2012.Fnl(assessmentType, true, principleParticularsModel.BlockCoeff.EntityValue);
+                item.FnlSag.EntityValue = HullGirderLoadsFormula_July2012.Fnl(assessmentType, false, principleParticularsModel.BlockCoeff.EntityValue);
+                item.FqPos.EntityValue = HullGirderLoadsFormula_July2012.ShearForceFactorPositive(assessmentType, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XLRatio.EntityValue);
+                item.FqNeg.EntityValue = HullGirderLoadsFormula_July2012.ShearForceFactorNegative(assessmentType, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XLRatio.EntityValue);
+                item.QwvFPos.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                    principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XLRatio.EntityValue, true);
+                item.QwvFNeg.EntityValue = (int)VeriticalWaveSF_Qwv(assessmentType, lc, principleParticularsModel.LengthBetweenPerpendiculars.EntityValue,
+                    principleParticularsModel.MouldedBreadth.EntityValue, principleParticularsModel.BlockCoeff.EntityValue, totalSFOutput.XLRatio.EntityValue, false);
                 // The (int) cast truncates toward zero, e.g. 1234.9 gives 1234 and -1234.9 gives
                 // -1234.
-                item.QTotalPos.EntityValue = (int)ShearForce_QTotal(item.QswPos.EntityValue, item.QwvPos.EntityValue);
-                item.QTotalNeg.EntityValue = (int)ShearForce_QTotal(item.QswNeg.EntityValue, item.QwvNeg.EntityValue);
+                item.QTotalPos.EntityValue = (int)ShearForce_QTotal(item.QswFPos.EntityValue, item.QwvFPos.EntityValue);
+                item.QTotalNeg.EntityValue = (int)ShearForce_QTotal(item.QswFNeg.EntityValue, item.QwvFNeg.EntityValue);
             }
             return totalSFOutput;
         }
