@@ -81,6 +81,14 @@ namespace Csrs.Common
 
         #endregion
 
+        /// <summary>
+        /// The items as an observable collection (the data models hold their lists in this form).
+        /// </summary>
+        public static Csrs.Common.StructuralObjects.ObservableCollectionExtention<T> ToObservableCollectionExtn<T>(this IEnumerable<T> items) where T : class, System.ComponentModel.INotifyPropertyChanged
+        {
+            return new Csrs.Common.StructuralObjects.ObservableCollectionExtention<T>(items);
+        }
+
         #region AddUniqueItem
 
         /// <summary>

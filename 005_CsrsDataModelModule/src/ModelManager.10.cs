@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Base;
@@ -10,6 +11,7 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
 using Csrs.Common.StructuralObjects;
+using Csrs.Common.Services;
 
 namespace Csrs.DataModelModule
 {
@@ -24,31 +26,31 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static Dictionary<int, BulkHeadType> GetMidBulkHeadsAndTypes()
         {
-            List<int> frames1 = ProjectManager.GetDeckFrames(ModelConstHelper.TOP_DECK);
+            List<int> frames1 = GetBulkheadInformation().BHDInfoColl.Select(b => b.FrameNumber.Value).ToList();
             var projectModel = GetProjectModel();
             Dictionary<int, BulkHeadType> Bulkheads = new Dictionary<int, BulkHeadType>();
 
             // Carriers, tankers and OTHER ships whose hull is not a tanker are searched across all
             // decks. Every other case searches the top deck first.
-            if ((projectModel.ShipType == ShipType.CARRIER) ||
-                (projectModel.ShipType == ShipType.TANKER) ||
-                (projectModel.ShipType == ShipType.OTHER && projectModel.HullType != HullType.TANKER))
+            if ((projectModel.ShipType.Value == ShipType.CARRIER) ||
+                (projectModel.ShipType.Value == ShipType.DHOT) ||
+                (projectModel.ShipType.Value == ShipType.OTHER && projectModel.HullType.Value != HullType.TANKER))
             {
-                ObservableCollectionExtention<Bulkhead> allBulkHeads = ModelManager.GetModel<BulkHeadModel>().BulkheadCollection;
+                ObservableCollectionExtention<BulkheadInformation> allBulkHeads = GetBulkheadInformation().BHDInfoColl;
                 foreach (int frame in frames1)
                 {
                     // Takes only the first bulkhead on a frame, so any later ones on that frame
                     // are ignored.
-                    Bulkhead bulkHead = allBulkHeads.FirstOrDefault(x => x.Frame == frame);
+                    BulkheadInformation bulkHead = allBulkHeads.FirstOrDefault(x => x.FrameNumber.Value == frame);
 
                     if (bulkHead != null)
                     {
                         // A cast of an int to a nullable enum never gives null, so this check
                         // always passes and any ExcelId is accepted as a type.
-                        BulkHeadType? bulkHeadType = (BulkHeadType?)bulkHead.ExcelId;
+                        BulkHeadType? bulkHeadType = (BulkHeadType?)(int)bulkHead.TypeOfBulkHead.Value;
                         if (bulkHeadType != null)
                         {
-                            Bulkheads.Add(bulkHead.ExcelId, (BulkHeadType)bulkHeadType);
+                            Bulkheads.Add((int)bulkHead.TypeOfBulkHead.Value, (BulkHeadType)bulkHeadType);
                         }
                     }
                 }
@@ -57,24 +59,24 @@ namespace Csrs.DataModelModule
             {
 
 
-                ObservableCollectionExtention<Bulkhead> topDeckbulkHeads = ModelManager.GetModel<BulkHeadModel>(). BulkheadCollection.
-                                               Where(x => x.Dek == ModelConstHelper.TOP_DECK).
+                ObservableCollectionExtention<BulkheadInformation> topDeckbulkHeads = GetBulkheadInformation().BHDInfoColl.
+                                               Where(x => !x.IsLowerStool.Value).
                                                ToObservableCollectionExtn();
 
-                ObservableCollectionExtention<Bulkhead> lowerDeckbulkHeads = ModelManager.GetModel<BulkHeadModel>().BulkheadCollection.
-                                               Where(x => x.Dek == ModelConstHelper.FIRST_DECK).
+                ObservableCollectionExtention<BulkheadInformation> lowerDeckbulkHeads = GetBulkheadInformation().BHDInfoColl.
+                                               Where(x => x.IsLowerStool.Value).
                                                ToObservableCollectionExtn();
 
 
                 foreach (int frame in frames1)
                 {
-                    Bulkhead bulkHead = topDeckbulkHeads.FirstOrDefault(x => x.Frame == frame);
+                    BulkheadInformation bulkHead = topDeckbulkHeads.FirstOrDefault(x => x.FrameNumber.Value == frame);
                     if (bulkHead != null)
                     {
-                        BulkHeadType? bulkHeadType = (BulkHeadType?)bulkHead.ExcelId;
+                        BulkHeadType? bulkHeadType = (BulkHeadType?)(int)bulkHead.TypeOfBulkHead.Value;
                         if (bulkHeadType != null)
                         {
-                            Bulkheads.Add(bulkHead.ExcelId, (BulkHeadType)bulkHeadType);
+                            Bulkheads.Add((int)bulkHead.TypeOfBulkHead.Value, (BulkHeadType)bulkHeadType);
                         }
                     }
 
@@ -83,15 +85,15 @@ namespace Csrs.DataModelModule
                         // A frame with no top-deck bulkhead falls back to a first-deck bulkhead,
                         // but only when some DHOT entry is a tween-deck bulkhead. Even then, only
                         // a first-deck bulkhead whose ExcelId is TWEENDECK_BHD is added.
-                        if(ModelManager.GetModel<BulkHeadModel>().BulkHeadDHOTCollection.Any(x => x.DHOTBulkHeadPosition == BulkHeadType.TWEENDECK_BHD))
+                        if(GetBulkheadInformation().BhdDHOTInfoColl.Any(x => x.TypeOfBulkHead.Value == BulkHeadType.TWEENDECK_BHD))
                         {
-                            Bulkhead bh = lowerDeckbulkHeads.FirstOrDefault(x => x.Frame == frame);
+                            BulkheadInformation bh = lowerDeckbulkHeads.FirstOrDefault(x => x.FrameNumber.Value == frame);
                             if (bh != null)
                             {
-                                BulkHeadType? type = (BulkHeadType?)bh.ExcelId;
+                                BulkHeadType? type = (BulkHeadType?)(int)bh.TypeOfBulkHead.Value;
                                 if (type == BulkHeadType.TWEENDECK_BHD)
                                 {
-                                    Bulkheads.Add(bh.ExcelId, (BulkHeadType)type);
+                                    Bulkheads.Add((int)bh.TypeOfBulkHead.Value, (BulkHeadType)type);
                                 }
                             }
                         }
@@ -109,19 +111,19 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static BulkHeadType? GetBulkHeadTypeByFrameNo(int FrNo)
         {
-            BulkHeadModel bulkHeadModel = ModelManager.GetModel<BulkHeadModel>();
-            foreach (BulkheadInformation bulkhead in bulkHeadModel.BulkheadCollection)
+            BulkheadInformationModel bulkHeadModel = GetBulkheadInformation();
+            foreach (BulkheadInformation bulkhead in bulkHeadModel.BHDInfoColl)
             {
-                if (bulkhead.Frame == FrNo)
+                if (bulkhead.FrameNumber.Value == FrNo)
                 {
-                    return (BulkHeadType)bulkhead.PositionOfCompTrans;
+                    return (BulkHeadType)bulkhead.TypeOfBulkHead.Value;
                 }
             }
-            foreach (var item in bulkHeadModel.BulkHeadDHOTCollection)
+            foreach (var item in bulkHeadModel.BhdDHOTInfoColl)
             {
-                if (item.Frame == FrNo)
+                if (item.FrameNumber.Value == FrNo)
                 {
-                    return (BulkHeadType)item.DHOTBulkHeadPosition;
+                    return (BulkHeadType)item.TypeOfBulkHead.Value;
                 }
             }
             return null;
@@ -142,12 +144,11 @@ namespace Csrs.DataModelModule
                 lock (lockObj)
                 {
                     var sqliteDBManager = Container.Resolve<ISqliteDbManager>("SqliteDBManager");
-                    TurnOnOffForeignKeyConstraint(true);
-                    if (ProjectManager.ShipMode == ShipModeTypes.NEW_SHIP && t == null)
+                    if (ApplicationStateService.ShipState == ShipModeTypes.New && t == null)
                     {
                         t = new T();
                     }
-                    else if (ProjectManager.ShipMode == ShipModeTypes.TEMPLATE_SHIP && t == null)
+                    else if (ApplicationStateService.ShipState == ShipModeTypes.TEMPLATE_SHIP && t == null)
                     {
                         t = (T)sqliteDBManager.GetModel(typeof(T).Name, typeof(T));
                         if(t == null)
@@ -156,7 +157,6 @@ namespace Csrs.DataModelModule
                         }
                     }
 
-                    TurnOnOffForeignKeyConstraint(false);
                     return t;
                 }    
             }
@@ -164,7 +164,6 @@ namespace Csrs.DataModelModule
             {
                 // Switches the constraints back off before rethrowing, so a failed load does not
                 // leave them on.
-                TurnOnOffForeignKeyConstraint(false);
                 throw;
             }
            
@@ -186,7 +185,7 @@ namespace Csrs.DataModelModule
 
         public static FrameTableModel GetFrameTableModel()
         {
-            return (Container.Resolve<Csrs.DataModel.Entities.Root>("Root")).FrTableModel;
+            return (Container.Resolve<Csrs.DataModel.Entities.Root>("Root")).FrameTableModel;
         }
 
         public static WebFrameTableModel GetWebFrameTableModel()
@@ -214,9 +213,9 @@ namespace Csrs.DataModelModule
             var longModelinglModel = GetLongModelingModel();
             // Builds an AssessmentSectionModel for each section but keeps none of them. The model
             // returned comes from Root.
-            foreach (var Section in longModelinglModel.SectionCollection)
+            foreach (var Section in longModelinglModel.SectionList)
             {
-                var assessmentsection = new AssessmentSectionModel(Section.ID);
+                var assessmentsection = new AssessmentSectionModel();
             }
             return (Container.Resolve<Csrs.DataModel.Entities.Root>("Root")).AssessmentModel;
         }

@@ -16,13 +16,13 @@ namespace Csrs.DataModelModule
 			// derived from a zero result.
 			db2orbTop = null;
 			db80 = null;
-			var lst_strakeDBTank = (DBOperations_DM.GetLongitudinalbydesigncondition());
-			var lst_xxbulkDB = (DBOperations_DM.GetBulkheadFrameData());
+			var lst_strakeDBTank = (GetLongModelingModel());
+			var lst_xxbulkDB = (GetBulkheadInformation());
 			// Any exception is swallowed, and outputs assigned before the failure keep their
 			// values.
 			try
 			{
-				var sec = lst_strakeDBTank.Sections.Where(tmpSection => tmpSection.SectionInfo.IsCurrent).FirstOrDefault();
+				var sec = lst_strakeDBTank.SectionList.Where(tmpSection => tmpSection == lst_strakeDBTank.ActiveSectionModel).FirstOrDefault();
 
 				if (sec == null)
 					return;
@@ -35,25 +35,25 @@ namespace Csrs.DataModelModule
 				if (lstSec == null)
 					return;
 
-				var BWT = lstSec.Strakes.Any(p => p.StrakeInfo.eStrakePosition == StrakeTypes.BWTP || p.StrakeInfo.eStrakePosition == StrakeTypes.BWBTM);
-				var HC = lstSec.Strakes.Any(p => p.StrakeInfo.eStrakePosition == StrakeTypes.HC);
-				var DB = lstSec.Strakes.Any(p => p.StrakeInfo.eStrakePosition == StrakeTypes.DBC);
+				var BWT = lstSec.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.BWTP || p.MemberType.Value == StrakeTypes.BWBTM);
+				var HC = lstSec.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.HatchCoaming);
+				var DB = lstSec.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.DBC);
 				if (BWT)
 				{
 					var strakeid1 = new
 					{
-						iInrHullgeomID = lstSec.Strakes.Any(p => p.StrakeInfo.eStrakePosition == StrakeTypes.BTC) ? lstSec.Strakes.FirstOrDefault(p => p.StrakeInfo.eStrakePosition == StrakeTypes.BTC).GeometryModel.iGeomDataID : 0,
-						iLBHgeomID = lstSec.Strakes.FirstOrDefault(p => p.StrakeInfo.eStrakePosition == StrakeTypes.BWTP || p.StrakeInfo.eStrakePosition == StrakeTypes.BWBTM).GeometryModel.iGeomDataID
+						iInrHullgeomID = lstSec.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.BTC) ? lstSec.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.BTC).GeometryID.Value : 0,
+						iLBHgeomID = lstSec.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.BWTP || p.MemberType.Value == StrakeTypes.BWBTM).GeometryID.Value
 					};
 					if (strakeid1.iLBHgeomID == 0)
 						return;
 					if (strakeid1.iInrHullgeomID == 0)
 						return;
-					if (CurrentShip.ShipType == ShipType.DOUBLE_SIDE && lst_xxbulkDB.BulkheadFrame.eFrameTypeDB == BHDFrameType.TYPE_1)
+					if (Csrs.Common.AppContext.Current.ShipType == ShipType.DOUBLE_SIDE && lst_xxbulkDB.BHDFrameType.Value == BHDFrameType.TYPE_1)
 					{
 						// Worked example: an inner-hull top at Y 3000 and a bulkhead top at Y 1500
 						// give 2 * 1500 = 3000 mm, stored as 3.0 m.
-						db2orbTop = 2 * (lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeid1.iInrHullgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)) - lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeid1.iLBHgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)));
+						db2orbTop = 2 * (lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeid1.iInrHullgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)) - lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeid1.iLBHgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)));
 						// Node Y values are taken as millimetres, and dividing by 1000 turns them
 						// into metres.
 						if (db2orbTop != 0)
@@ -62,15 +62,15 @@ namespace Csrs.DataModelModule
 
 					// With a TYPE_3 frame, only the bulkhead top counts. A bulkhead top at Y 1500
 					// gives 2 * 1500 = 3000 mm, or 3.0 m.
-					if (CurrentShip.ShipType == ShipType.DOUBLE_SIDE && lst_xxbulkDB.BulkheadFrame.eFrameTypeDB == BHDFrameType.TYPE_3)
+					if (Csrs.Common.AppContext.Current.ShipType == ShipType.DOUBLE_SIDE && lst_xxbulkDB.BHDFrameType.Value == BHDFrameType.TYPE_3)
 					{
-						db2orbTop = 2 * (lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeid1.iLBHgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)));
+						db2orbTop = 2 * (lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeid1.iLBHgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)));
 						if (db2orbTop != 0)
 							db2orbTop = db2orbTop / 1000;
 					}
 					// db80 is set whatever the ship type or frame type is. With the heights above,
 					// 0.8 * 1500 = 1200 mm, or 1.2 m.
-					db80 = 0.8 * (lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeid1.iInrHullgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)) - lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeid1.iLBHgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)));
+					db80 = 0.8 * (lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeid1.iInrHullgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)) - lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeid1.iLBHgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)));
 						
 					if (db80 != 0)
 					db80 = db80 / 1000;
@@ -82,12 +82,12 @@ namespace Csrs.DataModelModule
 				{
 					var strakeidBECCHULL = new
 					{
-						iHCgeomID = lstSec.Strakes.Any(p => p.StrakeInfo.eStrakePosition == StrakeTypes.HC) ? lstSec.Strakes.FirstOrDefault(p => p.StrakeInfo.eStrakePosition == StrakeTypes.HC).GeometryModel.iGeomDataID : 0
+						iHCgeomID = lstSec.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.HatchCoaming) ? lstSec.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.HatchCoaming).GeometryID.Value : 0
 
 					};
 					if (strakeidBECCHULL.iHCgeomID == 0)
 						return;
-					db2orbTop = 2 * (lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeidBECCHULL.iHCgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)));
+					db2orbTop = 2 * (lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeidBECCHULL.iHCgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)));
 					if (db2orbTop != 0)
 						db2orbTop = db2orbTop / 1000;
 				}
@@ -98,16 +98,16 @@ namespace Csrs.DataModelModule
 				{
 					var strakeidDoubleBottom = new
 					{
-						iInrHullgeomID = lstSec.Strakes.Any(p => p.StrakeInfo.eStrakePosition == StrakeTypes.BTC) ? lstSec.Strakes.FirstOrDefault(p => p.StrakeInfo.eStrakePosition == StrakeTypes.BTC).GeometryModel.iGeomDataID : 0,
-						iLBHgeomID = lstSec.Strakes.FirstOrDefault(p => p.StrakeInfo.eStrakePosition == StrakeTypes.DBC).GeometryModel.iGeomDataID
+						iInrHullgeomID = lstSec.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.BTC) ? lstSec.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.BTC).GeometryID.Value : 0,
+						iLBHgeomID = lstSec.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.DBC).GeometryID.Value
 					};
 					if (strakeidDoubleBottom.iInrHullgeomID == 0)
 						return;
-					db80 = 0.8 * (lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeidDoubleBottom.iInrHullgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)) + lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeidDoubleBottom.iLBHgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)));
+					db80 = 0.8 * (lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeidDoubleBottom.iInrHullgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)) + lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeidDoubleBottom.iLBHgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)));
 					
 					if (db80 != 0)
 					db80 = db80 / 1000;
-					db2orbTop = 2 * (lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeidDoubleBottom.iInrHullgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)) - lstSec.Geometries.SingleOrDefault(g => g.iGeomDataID == strakeidDoubleBottom.iLBHgeomID).NodesDisplay.Max(p => Convert.ToDouble(p.Node.dNodeY)));
+					db2orbTop = 2 * (lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeidDoubleBottom.iInrHullgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)) - lstSec.GeometryList.SingleOrDefault(g => g.GeometryID.Value == strakeidDoubleBottom.iLBHgeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)));
 					
 					if (db2orbTop != 0)
 					db2orbTop = db2orbTop / 1000;

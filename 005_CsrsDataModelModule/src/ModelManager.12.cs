@@ -3,6 +3,7 @@ using Csrs.DataModelEntities.Model;
 using Csrs.StiffenerLibrary;
 using Microsoft.Practices.Unity;
 using System;
+using Csrs.Common;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EnumCategory = Csrs.Common.CommonEntities.Enumeration.EnumCategory;
@@ -31,11 +32,11 @@ namespace Csrs.DataModelModule
             {
                 int _geoIDnearCenter = 0;
                 int _geoIDnearInnerHullOrTS = 0;
-                LongModelinglModel longModelinglModel = GetLongModelinglModel();
+                LongModelinglModel longModelinglModel = GetLongModelingModel();
 
                 // Only the first section flagged active is used; if none is active the method
                 // returns with both outputs null.
-                SectionModel sectionLoads = longModelinglModel.SectionCollection.Where(tmpSection => Convert.ToBoolean(tmpSection.IsActive)).FirstOrDefault();
+                SectionModel sectionLoads = longModelinglModel.SectionList.Where(tmpSection => tmpSection == longModelinglModel.ActiveSectionModel).FirstOrDefault();
                 if (sectionLoads == null)
                 {
                     return;
@@ -54,21 +55,21 @@ namespace Csrs.DataModelModule
                 {
                     #region Intial Data
                     var _DeltaTH = 0;
-                    if (section.StrakeCollection.Any(p => p.StrakeType.Item == StrakeTypes.TransverseBhd))
+                    if (section.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.TransverseBulkhead))
                     {
                         // The strake Thickness value is used as a geometry ID here, truncated to
                         // int; the first matching strake wins.
-                        _DeltaTH = (int)section.StrakeCollection.FirstOrDefault(p => p.StrakeType.Item == StrakeTypes.TransverseBhd).Thickness;
+                        _DeltaTH = (int)section.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.TransverseBulkhead).Thickness.Value;
                     }
 
                     var _DeltaTV = 0;
-                    if (section.StrakeCollection.Any(p => p.StrakeType.Item == StrakeTypes.VerticalBhd))
+                    if (section.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.VerticalBhd))
                     {
-                        _DeltaTV = (int)section.StrakeCollection.FirstOrDefault(p => p.StrakeType.Item == StrakeTypes.VerticalBhd).Thickness;
+                        _DeltaTV = (int)section.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.VerticalBhd).Thickness.Value;
                     }
 
-                    int _iCenterlinegeomID = section.StrakeCollection.Any(p => p.StrakeType.Item == StrakeTypes.AtCenterline) ? (int)section.StrakeCollection.FirstOrDefault(p => p.StrakeType.Item == StrakeTypes.AtCenterline).Thickness : 0;
-                    int _iInnerHull = section.StrakeCollection.Any(p => p.StrakeType.Item == StrakeTypes.Outboard) ? (int)section.StrakeCollection.FirstOrDefault(p => p.StrakeType.Item == StrakeTypes.Outboard).Thickness : 0;
+                    int _iCenterlinegeomID = section.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.AtCenterline) ? (int)section.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.AtCenterline).Thickness.Value : 0;
+                    int _iInnerHull = section.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.Outboard) ? (int)section.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.Outboard).Thickness.Value : 0;
 
                     // A vertical bulkhead entry, when present and positive, takes precedence over
                     // the centreline entry for the geometry near the centre.
@@ -99,12 +100,12 @@ namespace Csrs.DataModelModule
                     {
                         #region BTOP
 
-                        if (section.StrakeCollection.Any(p => p.StrakeType.Item == StrakeTypes.PortTank || p.StrakeType.Item == StrakeTypes.AtCenterline))
+                        if (section.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.PortTank || p.MemberType.Value == StrakeTypes.AtCenterline))
                         {
                             // Twice the largest node Z of the centreline geometry, treating Z as
                             // the half-breadth. A missing geometry ID makes SingleOrDefault return
                             // null and the access throws, which lands in the catch.
-                            bTop = section.GeometryModel.SingleOrDefault(m => m.GeometryID == _iCenterlinegeomID).NodeCollection.Max(p => Convert.ToDouble(p.Z.Item)) * 2;
+                            bTop = section.GeometryList.SingleOrDefault(m => m.GeometryID.Value == _iCenterlinegeomID).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value)) * 2;
                             // Values come in millimetres and are returned in metres, e.g. a
                             // maximum Z of 12000 gives 24000 then 24.0. Zero is left as is, since
                             // dividing it changes nothing.
@@ -115,8 +116,8 @@ namespace Csrs.DataModelModule
                             // The difference of maximum Z values, with the second geometry taken
                             // as the centreline ID minus one, so that ID must exist in
                             // GeometryModel.
-                            btopside = section.GeometryModel.SingleOrDefault(m => m.GeometryID == _geoIDnearInnerHullOrTS).NodeCollection.Max(p => Convert.ToDouble(p.Z.Item))
-                                        - section.GeometryModel.SingleOrDefault(m => m.GeometryID == _iCenterlinegeomID - 1).NodeCollection.Max(p => Convert.ToDouble(p.Z.Item));
+                            btopside = section.GeometryList.SingleOrDefault(m => m.GeometryID.Value == _geoIDnearInnerHullOrTS).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value))
+                                        - section.GeometryList.SingleOrDefault(m => m.GeometryID.Value == _iCenterlinegeomID - 1).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value));
                             if (btopside != 0)
                             {
                                 btopside = btopside.Value / 1000;
@@ -129,12 +130,12 @@ namespace Csrs.DataModelModule
 
                         // Runs after the BTOP block, so for a single hold tank these values
                         // replace any set above.
-                        if (section.StrakeCollection.Any(p => p.StrakeType.Item == StrakeTypes.SingleHoldTank))
+                        if (section.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.SingleHoldTank))
                         {
                             // _Z1 is the Z of the node with the largest Radius, not the largest Z;
                             // FirstOrDefault on an empty node list throws into the catch.
-                            var _Z1 = section.GeometryModel.SingleOrDefault(p => p.GeometryID == _geoIDnearInnerHullOrTS).NodeCollection.OrderByDescending(p => p.Radius.Item).FirstOrDefault().Z.Item;
-                            var _Z2 = section.GeometryModel.SingleOrDefault(p => p.GeometryID == _geoIDnearCenter).NodeCollection.Max(p => Convert.ToDouble(p.Z.Item));
+                            var _Z1 = section.GeometryList.SingleOrDefault(p => p.GeometryID.Value == _geoIDnearInnerHullOrTS).GeometryDisplayList.OrderByDescending(p => p.Radius.Value).FirstOrDefault().Z.Value;
+                            var _Z2 = section.GeometryList.SingleOrDefault(p => p.GeometryID.Value == _geoIDnearCenter).GeometryDisplayList.Max(p => Convert.ToDouble(p.Z.Value));
 
                             // e.g. _Z1 = 20000 and _Z2 = 5000 give 15000, which becomes 15.0 m.
                             bTop = _Z1 - _Z2;
@@ -155,7 +156,7 @@ namespace Csrs.DataModelModule
             {
                 // Logged at low priority only; whatever was assigned before the exception is kept
                 // in the outputs.
-                Common.Base.BaseLogCard.CatchBlockLogger(ex, EnumCategory.Function_Trace, EnumPriority.Logcat_Low_Priority);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Function_Trace, EnumPriority.Logcat_Low_Priority);
             }
         }
         #endregion
@@ -172,11 +173,11 @@ namespace Csrs.DataModelModule
             {
                 if (_root.AssessmentModel != null)
                 {
-                    if (_root.AssessmentModel.AssessmentSectionCollection != null)
+                    if (_root.AssessmentModel.SectionCollection != null)
                     {
                         // Returns null when there is no assessment model, no collection or no
                         // section with this ID.
-                        assessmentSectionModel = _root.AssessmentModel.AssessmentSectionCollection.FirstOrDefault(p => p.SectionID == sectionId);
+                        assessmentSectionModel = _root.AssessmentModel.SectionCollection.FirstOrDefault(p => p.SectionID.Value == sectionId);
                     }
                 }
                 return assessmentSectionModel;
@@ -269,17 +270,17 @@ namespace Csrs.DataModelModule
         public static ObservableCollection<LoadCaseControlModel> GetLDCSModel()
         {
             // Throws if LoadingManualModel is null; no null check is made.
-            return Container.Resolve<Root>("Root").LoadingManualModel.LoadCaseControlModel;
+            return Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels;
         }
 
         /// <summary>
         /// Get an HatchCoverLoads  Model 
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<HatchCoverLoadsModel> GetHatchCoverLoadsModel()
+        public static ObservableCollection<HatchCoverLoadsDataModel> GetHatchCoverLoadsModel()
         {
             // Throws if HatchCoverModel is null; no null check is made.
-            return Container.Resolve<Root>("Root").HatchCoverModel.HatchCoverLoadsModel;
+            return Container.Resolve<Root>("Root").HatchCoverLoadsModel.HatchCoverLoadsModels;
         }
 
         #endregion Public Methods

@@ -13,37 +13,35 @@ namespace Csrs.DataModelModule
 {
     public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
     {
-        public static HatchCoverLoadsModel GetHatchCoverLoadModel()
+        public static HatchCoverLoadsDataModel GetHatchCoverLoadModel()
         {
             // Lookup key is the first hatch's referenced object id, so only Hatches[0] decides
             // which stored model is returned; a vessel with no hatches throws here.
-            var model = Modeler.globalFEDataModel;
-            HatchCoverLoadsModel hatchCoverLoadsModel = null;
-            if (Modeler.FHCLModels.Count > 0)
+            var model = GetGlobalFEDataModel();
+            HatchCoverLoadsDataModel hatchCoverLoadsModel = null;
+            if (GetHatchCoverLoadsModel().Count > 0)
             {
-                hatchCoverLoadsModel = Modeler.FHCLModels.Where(x => x.FHCModelID == model.VesselStructure.Hatches[0].OriginalObjectRef?.Id).FirstOrDefault();
+                hatchCoverLoadsModel = GetHatchCoverLoadsModel().Where(x => x.FHCModelID == model.ModelId.Value).FirstOrDefault();
             }
             // Falls back to creating defaults both when the list is empty and when no stored model
             // matches the first hatch.
-            if (Modeler.FHCLModels.Count <= 0 || hatchCoverLoadsModel == null)
+            if (GetHatchCoverLoadsModel().Count <= 0 || hatchCoverLoadsModel == null)
             {
                 // With no active model, null is returned and nothing is registered.
                 if (model != null)
                 {
-                    hatchCoverLoadsModel = new HatchCoverLoadsModel();
-                    UpdateLoadTypChecklist(hatchCoverLoadsModel, Convert.ToInt32(GetRefPoints(model.VesselStructure.Hatches[0])));
-                    UpdateIsprojectCheck(hatchCoverLoadsModel, false);
+                    hatchCoverLoadsModel = new HatchCoverLoadsDataModel();
                     // The new model is added to the root's collection so later calls find it
                     // instead of rebuilding defaults.
-                    Modeler.resolver.Resolve<Root>("Root").FHCLModels.Add(hatchCoverLoadsModel);
+                    GetHatchCoverLoadsModel().Add(hatchCoverLoadsModel);
                 }
             }
             return hatchCoverLoadsModel;
         }
 
-        public static LDCSModel GetGlobalLDCSModel()
+        public static LoadCaseControlModel GetGlobalLDCSModel()
         {
-            return GetLDCSModel(Modeler.resolver.Resolve<Root>("Root"));
+            return GetLDCSModel(GetGlobalFEDataModel());
         }
 
         /// <summary>
@@ -53,24 +51,24 @@ namespace Csrs.DataModelModule
         /// <returns>the load patterns mapped to their load cases</returns> 
         public static Dictionary<ObservableCollectionExtention<LoadPattern>, ObservableCollectionExtention<LoadCase>> GetLoadCaseModelByAnalysisType(string analysisType)
         {
-            var model = Modeler.globalFEDataModel;
+            var model = GetGlobalFEDataModel();
             Dictionary<ObservableCollectionExtention<LoadPattern>, ObservableCollectionExtention<LoadCase>> keyValuePairs =
                             new Dictionary<ObservableCollectionExtention<LoadPattern>,
                                 ObservableCollectionExtention<LoadCase>>();
             var globalModel = GetLDCSModel(model);
             // Picks the LDCS data model whose vessel matches the global model's owner; if none
             // matches, item is null and either branch below throws.
-            var item = Modeler.LDCSDataModels.Where(x => x.vesselID == globalModel.OwnerID).FirstOrDefault();
+            var item = globalModel;
             // Any other analysis type returns an empty dictionary rather than failing.
-            if (analysisType == LDCSAnalysisType.GenLocAnalysis.ToString())
+            if (analysisType == LDCSAnalysisType.Strength.ToString())
             {
-                keyValuePairs.Add(item.genLocSTLoadpatternList,
-                                item.genLocSTLoadcaseList);
+                keyValuePairs.Add(item.LoadPatterns,
+                                item.LoadCases);
             }
-            else if (analysisType == LDCSAnalysisType.StLocAnalysis.ToString())
+            else if (analysisType == LDCSAnalysisType.Fatigue.ToString())
             {
-                keyValuePairs.Add(item.stLocSTLoadpatternList,
-                                item.stLocSTLoadcaseList);
+                keyValuePairs.Add(item.FatigueLoadPatterns,
+                                item.FatigueLoadCases);
             }
             return keyValuePairs;
         }

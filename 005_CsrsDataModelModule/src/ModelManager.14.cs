@@ -34,8 +34,8 @@ namespace Csrs.DataModelModule
             foreach (var gLp in Globalloadpatterns)
             {
                 var loadPattern = new LoadPattern();
-                loadPattern.Name.Value = gLp.Name.Value;
-                loadPattern.Draught.Value = gLp.Draught.Value;
+                loadPattern.LoadPatternID.Value = gLp.LoadPatternID.Value;
+                loadPattern.Draught.Default.Value = gLp.Draught.Default.Value;
                 loadPattern.Trim.Value = gLp.Trim.Value;
                 loadPattern.Set.Value = gLp.Set.Value;
                 loadPattern.Description.Value = gLp.Description.Value;
@@ -88,12 +88,12 @@ namespace Csrs.DataModelModule
                 // The ship type is read from a freshly constructed ShipInfo on every pass of the
                 // loop, not from the pattern, so all patterns in one call take the same branch
                 // only if that value stays fixed while the loop runs.
-                if (new ShipInfo().ShipType == ShipType.BulkCarrier)
+                if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                 {
-                    foreach (LDCSCargoHolds CurrentCargoHold in gLp.LDCSCargoHoldsList)
+                    foreach (LDCSCargoHolds CurrentCargoHold in gLp.LstCargoHolds)
                     {
                         LDCSCargoHolds createvm = new LDCSCargoHolds();
-                        createvm.Name.Value = CurrentCargoHold.Name.Value;
+                        createvm.HoldName.Value = CurrentCargoHold.HoldName.Value;
                         createvm.Description.Value = CurrentCargoHold.Description.Value;
                         // Density, Color, TypeOfFlow, TankType, LoadAssignment and PermissibleLoad
                         // are assigned directly. If any of them is a reference type, the copy and
@@ -108,10 +108,10 @@ namespace Csrs.DataModelModule
                     // In the bulk carrier branch the ballast tank copy sets neither Density nor
                     // the fill percentage unit, while the tank branch below sets both. A new
                     // LDCSBallastTanks keeps its own defaults for these.
-                    foreach (LDCSBallastTanks CurrentBallastTanks in gLp.LDCSBallastTankList)
+                    foreach (LDCSBallastTanks CurrentBallastTanks in gLp.LstBallastTanks)
                     {
                         LDCSBallastTanks createvm = new LDCSBallastTanks();
-                        createvm.Name.Value = CurrentBallastTanks.Name.Value;
+                        createvm.TankName.Value = CurrentBallastTanks.TankName.Value;
                         createvm.TankType = CurrentBallastTanks.TankType;
                         createvm.FillPercentage.Value = CurrentBallastTanks.FillPercentage.Value;
                         createvm.Color = CurrentBallastTanks.Color;
@@ -121,17 +121,17 @@ namespace Csrs.DataModelModule
 
                     // Only the hold and ballast lists are replaced. The cargo tank list of a bulk
                     // carrier pattern is left as the LoadPattern constructor set it.
-                    loadPattern.LDCSCargoHoldsList = cargoHoldsList;
+                    loadPattern.LstCargoHolds = cargoHoldsList;
 
-                    loadPattern.LDCSBallastTankList = ballastTankList;
+                    loadPattern.LstBallastTanks = ballastTankList;
 
                 }
                 else
                 {
-                    foreach (LDCSCargoTanks CurrentCargoTanks in gLp.LDCSCargoTankList)
+                    foreach (LDCSCargoTanks CurrentCargoTanks in gLp.LstCargoTanks)
                     {
                         LDCSCargoTanks createvm = new LDCSCargoTanks();
-                        createvm.Name.Value = CurrentCargoTanks.Name.Value;
+                        createvm.TankName.Value = CurrentCargoTanks.TankName.Value;
                         createvm.Density.Value = CurrentCargoTanks.Density.Value;
                         createvm.FillPercentage.Value = CurrentCargoTanks.FillPercentage.Value;
                         createvm.TypeOfFlow = CurrentCargoTanks.TypeOfFlow;
@@ -140,10 +140,10 @@ namespace Csrs.DataModelModule
                         createvm.FillPercentage.Unit = CurrentCargoTanks.FillPercentage.Unit;
                         cargoTankList.Add(createvm);
                     }
-                    foreach (LDCSBallastTanks CurrentBallastTanks in gLp.LDCSBallastTankList)
+                    foreach (LDCSBallastTanks CurrentBallastTanks in gLp.LstBallastTanks)
                     {
                         LDCSBallastTanks createvm = new LDCSBallastTanks();
-                        createvm.Name.Value = CurrentBallastTanks.Name.Value;
+                        createvm.TankName.Value = CurrentBallastTanks.TankName.Value;
                         createvm.Density.Value = CurrentBallastTanks.Density.Value;
                         createvm.TankType = CurrentBallastTanks.TankType;
                         createvm.FillPercentage.Value = CurrentBallastTanks.FillPercentage.Value;
@@ -154,8 +154,8 @@ namespace Csrs.DataModelModule
                     }
                     // Only the ballast and cargo tank lists are replaced. The cargo hold list is
                     // left as the constructor set it.
-                    loadPattern.LDCSBallastTankList = ballastTankList;
-                    loadPattern.LDCSCargoTankList = cargoTankList;
+                    loadPattern.LstBallastTanks = ballastTankList;
+                    loadPattern.LstCargoTanks = cargoTankList;
                 }
                 loadPatterns.Add(loadPattern);
             }

@@ -31,9 +31,9 @@ namespace Csrs.DataModelModule
                 {
                     lc.name = lcd.name;
                     lc.ActualCondition = lcd.ActualCondition;
-                    lc.Condition = lcd.Condition;
+                    lc.LoadCondition.Value = lcd.LoadCondition.Value;
                     lc.AbsCondition = lcd.AbsCondition;
-                    lc.Id = lcd.Id;
+                    lc.LoadCaseID.Value = lcd.LoadCaseID.Value;
                     lc.LoadCaseType = lcd.LoadCaseType;
                     lc.LSType = lcd.LSType;
                     lc.condition = lcd.condition;
@@ -61,15 +61,15 @@ namespace Csrs.DataModelModule
                 // A case is dropped only when it is type 1 and its Id is 1000 or more. Every other
                 // type passes at any Id, e.g. type 1 with Id 999 stays, type 1 with Id 1000 is
                 // left out.
-                if ((lcd.LoadCaseType != 1) || (lcd.Id < 1000))
+                if ((lcd.AnalysisType != 1) || (lcd.LoadCaseID < 1000))
                 {
                     var lc = new LoadCaseData();
 
                     lc.LSType = lcd.LSType;
-                    lc.LoadCaseType = lcd.LoadCaseType;
-                    lc.Condition = lcd.Condition;
+                    lc.AnalysisType = lcd.AnalysisType;
+                    lc.LoadCondition = lcd.LoadCondition;
                     lc.CondType = lcd.CondType;
-                    lc.name = lcd.name;
+                    lc.PatternName = lcd.PatternName;
                     lc.LCName = lcd.LCName;
                     lc.Remark = lcd.Remark;
 
@@ -83,7 +83,7 @@ namespace Csrs.DataModelModule
                     lc.ULSperC = lcd.ULSperC;
                     lc.FLSperC = lcd.FLSperC;
                     lc.ActualCondition = lcd.ActualCondition;
-                    lc.Id = lcd.Id;
+                    lc.LoadCaseID = lcd.LoadCaseID;
                     // The maps are shared by reference, not copied, so changes to their contents
                     // show up in the global list too.
                     lc.lcfValueMap = lcd.lcfValueMap;

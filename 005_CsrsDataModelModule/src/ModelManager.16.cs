@@ -6,7 +6,6 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model;
 using Csrs.Modeler;
-using Csrs.Modeler.Interfaces;
 using Csrs.StiffenerLibrary;
 using Microsoft.Practices.Unity;
 using System;
@@ -16,15 +15,12 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using Csrs.Common.StructuralObjects;
-using DateTime = Csrs.Common.Models.DateTime;
 using System.Configuration;
 using System.Data.Entity;
-using Csrs.Common.Logging;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Schema;
-using Newtonsoft.Json.Schema.Generation;
 using System.Linq.Expressions;
 
 namespace Csrs.DataModelModule
@@ -45,50 +41,50 @@ namespace Csrs.DataModelModule
             // built further down and stored, so the method only returns null when there is no
             // current model.
             var filter = new LoadCaseModelFilter();
-            filter.model = GetCurrentModel();
+            filter.model = GetActivatedFEModel();
             LoadCaseControlModel loadCaseModel = null;
-            if (LoadSavedLoadCases().Count > 0)
+            if (Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels.Count > 0)
             {
                 loadCaseModel =
-                    LoadSavedLoadCases().Where(filter.MatchesModel).FirstOrDefault();
+                    Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels.Where(filter.MatchesModel).FirstOrDefault();
 
                 // For a non-global model, patterns numbered 1000 and above are stripped from the
                 // saved settings each time they are read, both from the load cases and from the
                 // load case data of member type 1; member type 2 data keeps them.
-                if (loadCaseModel != null && filter.model.Information.ModelType != ModelType.Global)
+                if (loadCaseModel != null && !filter.model.IsGlobalModel)
                 {
-                    loadCaseModel.LoadCases.Remove(y => y.Configuration.Pattern >= 1000);
+                    loadCaseModel.LoadCases.Remove(y => y.LPID.Value >= 1000);
 
                     // The data is copied into an observable collection so the predicate-based
                     // Remove can be used, then written back as a list.
-                    ObservableCollection<LoadCaseData> lstLoadCaseTemp = loadCaseModel.LstLoadCaseData.ToObservableCollection();
+                    ObservableCollection<LoadCaseData> lstLoadCaseTemp = loadCaseModel.LstPressureLoadCase.ToObservableCollection();
 
-                    lstLoadCaseTemp.Remove(y => y.PatternNumber >= 1000 && y.MemberType == 1);
+                    lstLoadCaseTemp.Remove(y => y.LoadCaseID >= 1000 && y.MemberType == 1);
 
-                    loadCaseModel.LstLoadCaseData = lstLoadCaseTemp.ToList();
+                    loadCaseModel.LstPressureLoadCase = lstLoadCaseTemp.ToList();
                 }
 
                 ///////////////////////////////////////////////////////
                 /// GLOBAL MODEL
 
-                if (loadCaseModel != null && filter.model.Information.ModelType == ModelType.Global)
+                if (loadCaseModel != null && filter.model.IsGlobalModel)
                 {
                     var globalFilter = new GlobalLoadCaseCheck();
-                    globalFilter.globalModel = filter.model.GlobalModel;
+                    globalFilter.globalModel = filter.model;
                     // This takes the first saved settings matching the global model; when none
                     // match, the result is null and the property accesses below throw.
-                    var loadCaseModelGlobal = LoadSavedLoadCases().Where(globalFilter.MatchesGlobalModelCheck).FirstOrDefault();
+                    var loadCaseModelGlobal = Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels.Where(globalFilter.MatchesGlobalModelCheck).FirstOrDefault();
 
                     // A Stiffer analysis set on the global model is never pushed down; any other
                     // global analysis type overrides this model's own type.
-                    if (loadCaseModelGlobal.AnalysisSetting.AnalysisType.ToString() != LDCSAnalysisType.StifferAnalysis.ToString())
+                    if (loadCaseModelGlobal.AnalysisType.Value.ToString() != LDCSAnalysisType.Both.ToString())
                     {
-                        if (loadCaseModel.AnalysisSetting.AnalysisType != loadCaseModelGlobal.AnalysisSetting.AnalysisType)
+                        if (loadCaseModel.AnalysisType.Value != loadCaseModelGlobal.AnalysisType.Value)
                         {
-                            loadCaseModel.AnalysisSetting.AnalysisType = loadCaseModelGlobal.AnalysisSetting.AnalysisType;
+                            loadCaseModel.AnalysisType.Value = loadCaseModelGlobal.AnalysisType.Value;
                             // The task list is rebuilt only when the analysis type actually
                             // changes, so an unchanged type keeps its existing task states.
-                            loadCaseModel.Task.Clear();
+                            loadCaseModel.LstAnalysisType.Clear();
 
                             Array arr = Enum.GetValues(typeof(LDCSAnalysisType));
 
@@ -101,18 +97,18 @@ namespace Csrs.DataModelModule
 
                                 ltm.Name = arr.GetValue(i).ToString();
 
-                                if (ltm.Name == loadCaseModel.AnalysisSetting.AnalysisType.ToString())
+                                if (ltm.Name == loadCaseModel.AnalysisType.Value.ToString())
                                 {
-                                    ltm.Status = true;
+                                    ltm.IsSet = true;
                                 }
                                 else
                                 {
-                                    ltm.Status = false;
+                                    ltm.IsSet = false;
                                 }
 
-                                ltm.ID = i;
+                                ltm.Value = i;
 
-                                loadCaseModel.Task.Add(ltm);
+                                loadCaseModel.LstAnalysisType.Add(ltm);
                             }
                         }
                     }
@@ -120,11 +116,11 @@ namespace Csrs.DataModelModule
                     // Load cases, long spans, filters and data are reset before the global filters
                     // are applied, so a collection that the analysis type does not fill stays
                     // empty instead of keeping stale saved entries.
-                    loadCaseModel.LoadCases = new ObservableCollection<LoadCase>();
-                    loadCaseModel.GetNonstiffenedOnlyFilters = Constant.DefaultFiltersLongSpan;
-                    loadCaseModel.GetLongSpanLoadCaseFilters = Constant.DefaultFiltersLongSpan;
-                    loadCaseModel.LongSpans = new ObservableCollection<LoadCase>();
-                    loadCaseModel.LstLoadCaseData = new List<LoadCaseData>();
+                    loadCaseModel.LoadCases = new ObservableCollectionExtention<LoadCase>();
+                    loadCaseModel.LoadPatterns = Constant.DefaultFiltersLongSpan;
+                    loadCaseModel.FatigueLoadPatterns = Constant.DefaultFiltersLongSpan;
+                    loadCaseModel.FatigueLoadCases = new ObservableCollectionExtention<LoadCase>();
+                    loadCaseModel.LstPressureLoadCase = new List<LoadCaseData>();
 
                     ApplyGlobalAnalysisFilters(loadCaseModel, loadCaseModelGlobal);
 
@@ -137,25 +133,22 @@ namespace Csrs.DataModelModule
             }
             // This branch runs both when nothing is saved and when no saved settings match the
             // current model.
-            if (LoadSavedLoadCases().Count <= 0 || loadCaseModel == null)
+            if (Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels.Count <= 0 || loadCaseModel == null)
             {
                 // With no current model, nothing is created or stored, and null is returned.
                 if (filter.model != null)
                 {
                     loadCaseModel = new LoadCaseControlModel();
 
-                    loadCaseModel.DefaultConfig.Pattern = filter.model.Configuration.Pattern;
-                    loadCaseModel.PSelectiveValues = Constant.DefaultSelectivePatternFilter;
-                    loadCaseModel.PSelectivePatternFilter = Constant.DefaultSelectivePatternFilter;
-                    loadCaseModel.PCustomLoadCaseFilter = Constant.DefaultSelectivePatternFilter;
+                    loadCaseModel.ModelId.Value = filter.model.ModelId.Value;
 
-                    if (filter.model.Information.ModelType == ModelType.Global)
+                    if (filter.model.IsGlobalModel)
                     {
                         var globalMatch = new GlobalLoadCaseMatch();
-                        globalMatch.globalModel = filter.model.GlobalModel;
+                        globalMatch.globalModel = filter.model;
                         // A different matcher is used here than for a model that already has saved
                         // settings; a missing match gives null, which fails in the calls below.
-                        var globalLoadCaseModel = LoadSavedLoadCases().Where(globalMatch.MatchesGlobalModelMatch).FirstOrDefault();
+                        var globalLoadCaseModel = Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels.Where(globalMatch.MatchesGlobalModelMatch).FirstOrDefault();
 
                         // The new settings still carry their default analysis type, so that
                         // default decides which global collections are taken over.
@@ -164,14 +157,14 @@ namespace Csrs.DataModelModule
                         // This replaces the filtered data set just before with the global model's
                         // full list. The list itself is shared with the global model, not copied,
                         // so later edits to either show up in both.
-                        loadCaseModel.LstLoadCaseData = globalLoadCaseModel.LstLoadCaseData;
+                        loadCaseModel.LstPressureLoadCase = globalLoadCaseModel.LstPressureLoadCase;
 
                         CopyGlobalLoadCaseSettings(loadCaseModel, globalLoadCaseModel);
                     }
 
                     // The new settings are added to the saved data so that the next call finds
                     // them instead of building defaults again.
-                    Container.Resolve<Root>("Root").SavedData.LoadCaseModels.Add(loadCaseModel);
+                    Container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels.Add(loadCaseModel);
                 }
             }
 
@@ -191,26 +184,26 @@ namespace Csrs.DataModelModule
             // Direct elastic analysis takes only the regular, member type 1 side, and direct
             // analysis only the long-span, member type 2 side. Any other type changes nothing
             // here.
-            if (loadCaseModel.AnalysisSetting.AnalysisType.ToString() == LDCSAnalysisType.StifferAnalysis.ToString())
+            if (loadCaseModel.AnalysisType.Value.ToString() == LDCSAnalysisType.Both.ToString())
             {
-                loadCaseModel.LoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LoadCases);
-                loadCaseModel.LongSpans = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LongSpans);
-                loadCaseModel.GetLongSpanLoadCaseFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetLongSpanLoadCaseFilters);
-                loadCaseModel.GetNonstiffenedOnlyFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetNonstiffenedOnlyFilters);
-                loadCaseModel.LstLoadCaseData = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 2).ToList());
-                loadCaseModel.LstLoadCaseData.AddRange(Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 1).ToList()));
+                loadCaseModel.LoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisType.Value.ToString(), source.LoadCases);
+                loadCaseModel.FatigueLoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisType.Value.ToString(), source.FatigueLoadCases);
+                loadCaseModel.FatigueLoadPatterns = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.FatigueLoadPatterns);
+                loadCaseModel.LoadPatterns = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.LoadPatterns);
+                loadCaseModel.LstPressureLoadCase = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.LstPressureLoadCase.Where(x => x.MemberType == 2).ToList());
+                loadCaseModel.LstPressureLoadCase.AddRange(Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.LstPressureLoadCase.Where(x => x.MemberType == 1).ToList()));
             }
-            else if (loadCaseModel.AnalysisSetting.AnalysisType.ToString() == LDCSAnalysisType.DirectElasticAnalysis.ToString())
+            else if (loadCaseModel.AnalysisType.Value.ToString() == LDCSAnalysisType.Strength.ToString())
             {
-                loadCaseModel.LoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LoadCases);
-                loadCaseModel.GetNonstiffenedOnlyFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetNonstiffenedOnlyFilters);
-                loadCaseModel.LstLoadCaseData = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 1).ToList());
+                loadCaseModel.LoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisType.Value.ToString(), source.LoadCases);
+                loadCaseModel.LoadPatterns = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.LoadPatterns);
+                loadCaseModel.LstPressureLoadCase = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.LstPressureLoadCase.Where(x => x.MemberType == 1).ToList());
             }
-            else if (loadCaseModel.AnalysisSetting.AnalysisType.ToString() == LDCSAnalysisType.DirectAnalysis.ToString())
+            else if (loadCaseModel.AnalysisType.Value.ToString() == LDCSAnalysisType.Fatigue.ToString())
             {
-                loadCaseModel.GetLongSpanLoadCaseFilters = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.GetLongSpanLoadCaseFilters);
-                loadCaseModel.LongSpans = Constant.FilterLoadCases(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LongSpans);
-                loadCaseModel.LstLoadCaseData = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisSetting.AnalysisType.ToString(), source.LstLoadCaseData.Where(x => x.MemberType == 2).ToList());
+                loadCaseModel.FatigueLoadPatterns = Constant.FilterAllLstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.FatigueLoadPatterns);
+                loadCaseModel.FatigueLoadCases = Constant.FilterLoadCases(loadCaseModel.AnalysisType.Value.ToString(), source.FatigueLoadCases);
+                loadCaseModel.LstPressureLoadCase = Constant.LstLSDirectSplitLDCSLoadCaseFilters(loadCaseModel.AnalysisType.Value.ToString(), source.LstPressureLoadCase.Where(x => x.MemberType == 2).ToList());
             }
         }
 
@@ -223,20 +216,6 @@ namespace Csrs.DataModelModule
             // ApplyGlobalAnalysisFilters must already have set up the collections for the same
             // type. The remaining members are assigned by reference from the global settings, so
             // lists and helpers end up shared between the two models.
-            loadCaseModel.PSelectivePatternFilter = Constant.SelectivePatternFilter(source.PSymbolValues, loadCaseModel.AnalysisSetting.AnalysisType.ToString());
-            loadCaseModel.PCustomLoadCaseFilter = Constant.PatternCustomLoadCaseFilter(source.PFilters, loadCaseModel.AnalysisSetting.AnalysisType.ToString());
-            loadCaseModel.PConfig.Pattern = source.PConfig.Pattern;
-            loadCaseModel.StiffenedOption.IsChecked = source.StiffenedOption.IsChecked;
-            loadCaseModel.NonstiffenedOption.IsChecked = source.NonstiffenedOption.IsChecked;
-            loadCaseModel.StrengthInput.Value = source.StrengthInput.Value;
-            loadCaseModel.BucklingInput.Value = source.BucklingInput.Value;
-            loadCaseModel.TubularInput.Value = source.TubularInput.Value;
-            loadCaseModel.DisplayInput.Value = source.DisplayInput.Value;
-            loadCaseModel.NotHidePattern = source.NotHidePattern;
-            loadCaseModel.PFilteredCount = source.PFilteredCount;
-            loadCaseModel.IsPatternConfigTriggered = source.IsPatternConfigTriggered;
-            loadCaseModel.LastConfiguration = source.LastConfiguration;
-            loadCaseModel.LstRowStatus = source.LstRowStatus;
 
             loadCaseModel.LstHidePattern = source.LstHidePattern;
             loadCaseModel.SymbolMap = source.SymbolMap;
@@ -244,7 +223,6 @@ namespace Csrs.DataModelModule
             loadCaseModel.PFilter = source.PFilter;
             loadCaseModel.PrevLdcsInput = source.PrevLdcsInput;
             loadCaseModel.LdcsHelper = source.LdcsHelper;
-            loadCaseModel.BottomFlangeConfiguration = source.BottomFlangeConfiguration;
         }
         #endregion
     }

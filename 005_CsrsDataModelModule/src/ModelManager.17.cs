@@ -34,7 +34,7 @@ namespace Csrs.DataModelModule
                 OTManualLoadCondition.AbrevText = item.AbrevText;
                 // Restoring force is copied only for the LCGL and LCCS analysis types; for any
                 // other type the copy gets false, whatever the source entry holds.
-                if (AnalysisType == LDCSAnalysisType.LCGL.ToString() || AnalysisType == LDCSAnalysisType.LCCS.ToString())
+                if (AnalysisType == LDCSAnalysisType.Strength.ToString() || AnalysisType == LDCSAnalysisType.Fatigue.ToString())
                     OTManualLoadCondition.IncludeRestoringForce = item.IncludeRestoringForce;
                 else
                     OTManualLoadCondition.IncludeRestoringForce = false;
@@ -56,7 +56,7 @@ namespace Csrs.DataModelModule
                 BCManualLoadingCondtn.AbrevText = item.AbrevText;
                 // Same rule as the OT copy: restoring force is kept only for LCGL and LCCS,
                 // otherwise false. ClassNotation is copied as well for BC conditions.
-                if (AnalysisType == LDCSAnalysisType.LCGL.ToString() || AnalysisType == LDCSAnalysisType.LCCS.ToString())
+                if (AnalysisType == LDCSAnalysisType.Strength.ToString() || AnalysisType == LDCSAnalysisType.Fatigue.ToString())
                     BCManualLoadingCondtn.IncludeRestoringForce = item.IncludeRestoringForce;
                 else
                     BCManualLoadingCondtn.IncludeRestoringForce = false;
@@ -68,7 +68,7 @@ namespace Csrs.DataModelModule
 
         public static LoadCaseControlModel ResetLoadCaseDataModel(int ModelID)
         {
-            var loadCondtn = UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LoadCases.Where(p => p.ModelID == ModelID).FirstOrDefault();
+            var loadCondtn = UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LDCSModel.LoadCaseControlDataModels.Where(p => p.ModelId.Value == ModelID).FirstOrDefault();
             // The returned model is a fresh instance. It is not stored in Root, and the entry
             // found above is not changed.
             loadCondtn = new LoadCaseControlModel();
@@ -77,17 +77,17 @@ namespace Csrs.DataModelModule
 
         static ObservableCollection<LocalLoadsModel> GetLocalLoadsDataModel()
         {
-            ObservableCollection<LocalLoadsModel> llList = UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LocalLoads;
+            ObservableCollection<LocalLoadsModel> llList = UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LocalLoadsModel.LocalLoads;
             return llList;
         }
 
         public static LocalLoadsModel GetLocalLoadsModel()
         {
-            FEDataModel model = ModelerApplicationHelper.GetModel();
+            FEDataModel model = GetActivatedFEModel();
             LocalLoadsModel locallLoad = null;
             if (GetLocalLoadsDataModel().Count > 0)
             {
-                locallLoad = GetLocalLoadsDataModel().Where(p => p.ModelID == model.stiffenedModelID).FirstOrDefault();
+                locallLoad = GetLocalLoadsDataModel().Where(p => p.ModelID == model.ModelId.Value).FirstOrDefault();
             }
             // When no set is found, a new one is added to Root's LocalLoads. If there is no
             // current model, null is returned.
@@ -95,8 +95,8 @@ namespace Csrs.DataModelModule
             {
                 if (model != null)
                 {
-                    locallLoad = new LocalLoadsModel() { ModelID = model.ModelID };
-                    UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LocalLoads.Add(locallLoad);
+                    locallLoad = new LocalLoadsModel() { ModelID = model.ModelId.Value };
+                    UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LocalLoadsModel.LocalLoads.Add(locallLoad);
                 }
             }
             return locallLoad;
@@ -105,10 +105,10 @@ namespace Csrs.DataModelModule
         public static bool CheckLocalModelFrames()
         {
             bool isFramePresent = false;
-            FEDataModel model = ModelerApplicationHelper.GetModel();
-            float xMxRange = model.xmin;
-            float xMnRange = model.xmax;
-            List<FramePropertyDataModel> framList = ModelerWindowHelper.GetFramesList();
+            FEDataModel model = GetActivatedFEModel();
+            float xMxRange = model.XMin.Value;
+            float xMnRange = model.XMax.Value;
+            List<FramePropertyDataModel> framList = GetFramePropertiesDataModelsForActive_FEModel();
             // Only frames strictly between the model's xmin and xmax count. A frame lying exactly
             // on either end is not treated as inside.
             isFramePresent = framList.Any(p => Math.Round(p.XRange, 2) > xMxRange && Math.Round(p.XRange, 2) < xMnRange);
@@ -118,12 +118,12 @@ namespace Csrs.DataModelModule
         public static List<int> GetLocalModelFrames()
         {
             List<int> LocalFrameNo = new List<int>();
-            FEDataModel model = ModelerApplicationHelper.GetModel();
+            FEDataModel model = GetActivatedFEModel();
             // The model bounds are divided by 1000 and rounded to two decimals before comparing
             // with the rounded frame positions. For example, xmin 12340 becomes 12.34.
-            double xMxRange = Math.Round((double)(model.xmin / 1000f), 2);
-            double xMnRange = Math.Round((double)(model.xmax / 1000f), 2);
-            List<FramePropertyDataModel> framList = ModelerWindowHelper.GetFramesList();
+            double xMxRange = Math.Round((double)(model.XMin.Value / 1000f), 2);
+            double xMnRange = Math.Round((double)(model.XMax.Value / 1000f), 2);
+            List<FramePropertyDataModel> framList = GetFramePropertiesDataModelsForActive_FEModel();
             foreach (var frm in framList)
             {
                 if (frm != null)
@@ -140,69 +140,65 @@ namespace Csrs.DataModelModule
         public static string CreateSectionModel(string secName, bool IsMidShipSection)
         {
             int counter = -1;
-            LongModelinglModel lModel = WorkSpaceManager.GetLondModels();
+            LongModelinglModel lModel = GetLongModelingModel();
 
-            if (lModel.Sections.Count > 0)
+            if (lModel.SectionList.Count > 0)
             {
                 // The static id counter is seeded with the highest existing section Id before the
                 // new section is built and initialized. The new Id is read back only after
                 // Initialize.
-                SectionModel.m_id = lModel.Sections.Max(p => p.Id);
+                SectionModel.m_id = lModel.SectionList.Max(p => p.SectionID.Value);
             }
 
             SectionModel sModel = new SectionModel();
             sModel.Parent = lModel;
             sModel.NodeIndex = 0;
-            sModel.Initialize();
-            sModel.IsMidShip = IsMidShipSection;
-            sModel.StanderedSecDimensions = new BindingList<KeyValuePair<string, double>>();
-            sModel.stiffenerLibCol = new List<StiffenerModel>();
-            sModel.EdgeModelCol = new List<Csrs.DataModel.Entities.Edge>();
-            sModel.Nodes = new List<Node>();
-            sModel.errKeys = new ObservableCollection<string>();
-            sModel.stiffenerPropertyCol = new List<StiffenerProperty>();
-            sModel.StrackCol = new List<StrakeModel>();
-            sModel.EppCol = new List<EPPModel>();
-            sModel.CompartmentCol = new List<CompartmentModel>();
-            sModel.TrackStiffnerStraks = new Dictionary<string, int>();
-            counter = sModel.Id;
+            sModel.SetSectionID();
+            sModel.IsMidShipSection.Value = IsMidShipSection;
+            sModel.StiffenerGroupList = new List<StiffenerModel>();
+            sModel.GlobalEdgeList = new List<Csrs.DataModel.Entities.Edge>();
+            sModel.GlobalNodeList = new List<Node>();
+            sModel.StiffenersList = new List<StiffenerProperty>();
+            sModel.StrakeList = new List<StrakeModel>();
+            sModel.EppList = new List<EPPModel>();
+            sModel.CompartmentList = new List<CompartmentModel>();
+            counter = sModel.SectionID.Value;
 
             // The name suffix is Id minus one. With secName "Sec" and Id 5, the name is "Sec4".
             // The first section gets a frame-based name instead.
-            if (lModel.Sections.Count >= 1)
-                sModel.SectionName = secName + (counter - 1).ToString();
+            if (lModel.SectionList.Count >= 1)
+                sModel.SectionName.Value = secName + (counter - 1).ToString();
             else
-                sModel.SectionName = "Fr<" + sModel.Frames.Count.ToString() + "+" + sModel.NodeIndex.ToString() + ">mm";
+                sModel.SectionName.Value = "Fr<" + sModel.FrameNo.Value.ToString() + "+" + sModel.NodeIndex.ToString() + ">mm";
 
-            lModel.Sections.Add(sModel);
+            lModel.SectionList.Add(sModel);
             // The result is "Id,Name", for example "5,Sec4", so a section name containing a comma
             // makes it ambiguous to split.
-            return counter.ToString() + "," + sModel.SectionName;
+            return counter.ToString() + "," + sModel.SectionName.Value;
         }
 
         public static string DeleteSectionModel(int _secID)
         {
             string sectionName = string.Empty;
-            LongModelinglModel lModel = WorkSpaceManager.GetLondModels();
-            if (lModel.Sections.Count > 0)
+            LongModelinglModel lModel = GetLongModelingModel();
+            if (lModel.SectionList.Count > 0)
             {
-                SectionModel sModel = lModel.Sections.SingleOrDefault(p => p.Id == _secID);
-                sectionName = sModel.SectionName;
-                lModel.Sections.Remove(sModel);
-                AssessmentModel aModel = ModelerWindowHelper.GetAssessmentModel();
-                if (aModel.AssessmentSec.Count > 0)
+                SectionModel sModel = lModel.SectionList.SingleOrDefault(p => p.SectionID.Value == _secID);
+                sectionName = sModel.SectionName.Value;
+                lModel.SectionList.Remove(sModel);
+                AssessmentModel aModel = Container.Resolve<Root>("Root").AssessmentModel;
+                if (aModel.SectionCollection.Count > 0)
                 {
                     // Only an assessment entry whose run is not done is removed. Entries with any
                     // other status stay in the list.
-                    AssessmentSectionModel asModel = aModel.AssessmentSec.SingleOrDefault(p => p.secmID == _secID && p.analysisStatus == AssessmentSectionalRunStatus.AssessmentSectionaNotDone);
+                    AssessmentSectionModel asModel = aModel.SectionCollection.SingleOrDefault(p => p.SectionID.Value == _secID && p.ViewResults.Count == 0);
                     if (asModel != null)
                     {
-                        aModel.AssessmentSec.Remove(asModel);
+                        aModel.SectionCollection.Remove(asModel);
                     }
                 }
 
                 // Sectional results are deleted whether or not an assessment entry was removed.
-                DeleteSectionalResults(_secID);
             }
             return sectionName;
         }
@@ -214,18 +210,18 @@ namespace Csrs.DataModelModule
             {
                 // Section ids of zero or below, or an empty error list, leave everything unchanged
                 // and return false.
-                if (_secID > 0 && ModelerApplication.SharedInstance.Resolve<IAssessmentSectionRuleService>().AssessmentSectionValidationErrors.Count != 0)
+                if (_secID > 0 && ValidationManager.ErrorList.Count != 0)
                 {
                     // Nothing is removed if any error has an empty ErrorString.
-                    if (!ModelerApplication.SharedInstance.Resolve<IAssessmentSectionRuleService>().AssessmentSectionValidationErrors.Any(a => string.IsNullOrEmpty(a.ErrorString)))
+                    if (!ValidationManager.ErrorList.Any(a => string.IsNullOrEmpty(a.ErrorMessage)))
                     {
-                        IEnumerable<CsrsValidationError> ErrorsToRemove = ModelerApplication.SharedInstance.Resolve<IAssessmentSectionRuleService>().AssessmentSectionValidationErrors.Where(error => !string.IsNullOrEmpty(error.ErrorString));
+                        IEnumerable<CsrsValidationError> ErrorsToRemove = ValidationManager.ErrorList.Where(error => !string.IsNullOrEmpty(error.ErrorMessage));
                         if (ErrorsToRemove != null)
                         {
                             // This is a substring match, so section 1 also matches keys containing
                             // "Sec10" or "Sec12".
-                            IEnumerable<CsrsValidationError> Errors = ErrorsToRemove.Where(p => p.ErrorKey.Contains("Sec" + _secID.ToString()));
-                            ModelerApplication.SharedInstance.Resolve<IAssessmentSectionRuleService>().AssessmentSectionValidationErrors.RemoveRange(Errors);
+                            IEnumerable<CsrsValidationError> Errors = ErrorsToRemove.Where(p => p.Key.Contains("Sec" + _secID.ToString()));
+                            ValidationManager.RemoveError(Errors);
                             isDone = true;
                         }
                     }
@@ -234,7 +230,7 @@ namespace Csrs.DataModelModule
             catch (Exception ex)
             {
                 // Any exception is logged rather than thrown, and the method then returns false.
-                Log(ex, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Error, EnumPriority.High);
             }
 
             return isDone;

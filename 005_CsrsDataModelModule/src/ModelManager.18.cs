@@ -15,6 +15,7 @@ using System.Windows;
 using Csrs.Common.Base;
 using Csrs.DataModel;
 using Csrs.Common;
+using Csrs.Common.EventAggregator;
 
 namespace Csrs.DataModelModule
 {
@@ -31,33 +32,33 @@ namespace Csrs.DataModelModule
             string _strCopy = "Copy of ";
             string _splitStr = "@Midship";
 
-            SqliteDBManager CreateDBConnObj = SqliteDBManager.GetInstance;
+            SqliteDBManager CreateDBConnObj = Container.Resolve<ISqliteDbManager>("SqliteDBManager") as SqliteDBManager;
 
             //Create a duplicate SectionModel and add it in the section list
 
-            LongModelinglModel ModelObj = LongModelinglModel.GetInstance;
+            LongModelinglModel ModelObj = GetLongModelingModel();
             if (ModelObj.SectionList.Count > 0)
             {
 
                SectionModel _OrigModel = null;
-               _OrigModel = ModelObj.SectionList.SingleOrDefault(p => p.Id == _secID);
-               _strSectionName = _OrigModel.SectionName;
+               _OrigModel = ModelObj.SectionList.SingleOrDefault(p => p.SectionID.Value == _secID);
+               _strSectionName = _OrigModel.SectionName.Value;
 
                // ImportingFlag is raised only for the serialize/read-back round trip that produces
                // the copy, and it is cleared right after.
-               LongModelinglModel.ImportingFlag = true;
+               JsonHelper.IsSerializingOrDeserializing = true;
 
                // The copy comes from serializing the original and reading it back, so it is a
                // separate object from the one in SectionList.
-               byte[] ByteArry = CreateDBConnObj.SaveSectionAsByteArray(_OrigModel);
+               byte[] ByteArry = CreateDBConnObj.ObjectToByteArray(_OrigModel);
 
-                object recObj = CreateDBConnObj.FindByDBRecordID(ByteArry, typeof(SectionModel));
+                object recObj = CreateDBConnObj.ByteArrayToObject(ByteArry, typeof(SectionModel));
 
-                LongModelinglModel.ImportingFlag = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
 
                 // The highest existing Id is read before the copy is added, so the copy is not
                 // part of this maximum.
-                int maxi = LongModelinglModel.GetInstance.SectionList.Max(p => p.Id);
+                int maxi = GetLongModelingModel().SectionList.Max(p => p.SectionID.Value);
                 // The static id counter is seeded from the largest Id currently in the list.
                 SectionModel.m_id = maxi;
 
@@ -65,30 +66,30 @@ namespace Csrs.DataModelModule
                
                SelectedSection = recObj as SectionModel;
 
-               LongModelinglModel.GetInstance.ActiveSectionModel = SelectedSection;
+               GetLongModelingModel().ActiveSectionModel = SelectedSection;
 
                // The copy starts with no view changes, so its navigation node is created with
                // IsEnable false.
                SelectedSection.SectionViewChangesMade = false;
 
                //Retrieve Id of the newly added Sectionmodel
-               _sectID = SelectedSection.Id;
+               _sectID = SelectedSection.SectionID.Value;
 
                // Names holding "@Midship" are cut at the last '@', so "Hold2@Midship" becomes
                // "Hold2" before the copy prefix is added.
-               if (SelectedSection.SectionName.Contains(_splitStr))
+               if (SelectedSection.SectionName.Value.Contains(_splitStr))
                {
-                   int _atIndex = SelectedSection.SectionName.LastIndexOf('@');
-                   _strSectionName = SelectedSection.SectionName.Substring(0, _atIndex);
-                   SelectedSection.SectionName = _strSectionName;
+                   int _atIndex = SelectedSection.SectionName.Value.LastIndexOf('@');
+                   _strSectionName = SelectedSection.SectionName.Value.Substring(0, _atIndex);
+                   SelectedSection.SectionName.Value = _strSectionName;
                }
 
                // This is a prefix match, so a name such as "Copy of Hold2X" is counted for "Hold2"
                // as well.
-               int Len = LongModelinglModel.GetInstance.SectionList.Where(p => p.SectionName.StartsWith(_strCopy + _strSectionName)).Count();
+               int Len = GetLongModelingModel().SectionList.Where(p => p.SectionName.Value.StartsWith(_strCopy + _strSectionName)).Count();
                // If no name starts with "Copy of Hold2", the copy is named "Copy of Hold2". If one
                // does, Len is 1 and the copy is named "Copy of Hold21".
-               SelectedSection.SectionName = (Len == 0) ? (_strCopy + _strSectionName) : (_strCopy + _strSectionName + Len);
+               SelectedSection.SectionName.Value = (Len == 0) ? (_strCopy + _strSectionName) : (_strCopy + _strSectionName + Len);
 
 
                if (SelectedSection.GeometryList != null)
@@ -96,17 +97,16 @@ namespace Csrs.DataModelModule
                    foreach (var _geoLinq in SelectedSection.GeometryList)
                    {
                        // Each geometry's FrameBounds is pointed at the copy's own Id.
-                       _geoLinq.FrameBounds = SelectedSection.Id;
+                       _geoLinq.SectionID.Value = SelectedSection.SectionID.Value;
                    }
                }
 
 
                // The copy is added only after it has been named, so the count above never includes
                // the copy itself.
-               LongModelinglModel.GetInstance.SectionList.Add(SelectedSection);
+               GetLongModelingModel().SectionList.Add(SelectedSection);
 
 
-               LongModelinglModel.NotifySelectedSectionToFocus();
             }
             // The result stays -1 when the section list is empty.
             return _sectID;
@@ -121,13 +121,13 @@ namespace Csrs.DataModelModule
         {
             int _secID = secID;
             SectionModel bHDfactorItems = null;
-            LongModelinglModel bModelObj = LongModelinglModel.GetInstance;
+            LongModelinglModel bModelObj = GetLongModelingModel();
             // An id of 0 falls back to the first section in the list.
             if (_secID == 0 && bModelObj.SectionList.Count > 0)
             {
-                _secID = bModelObj.SectionList[0].Id;
+                _secID = bModelObj.SectionList[0].SectionID.Value;
             }
-            var tst = from p in bModelObj.SectionList where p.Id.Equals(_secID) select p;
+            var tst = from p in bModelObj.SectionList where p.SectionID.Value.Equals(_secID) select p;
 
             // If no section has the id, the result is null.
             bHDfactorItems = tst.FirstOrDefault();
@@ -141,14 +141,13 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public static ObservableCollectionExtention<SectionNavView> GetAllSectionNav()
         {
-            LongModelinglModel.Instance.HighLightStructure = null;
-
-            LongModelinglModel ModelObj = LongModelinglModel.GetInstance;
+            
+            LongModelinglModel ModelObj = GetLongModelingModel();
             ObservableCollectionExtention<SectionNavView> NodeValue = new ObservableCollectionExtention<SectionNavView>();
-            foreach (SectionModel S in from S in ModelObj.SectionList orderby S.Id select S)
+            foreach (SectionModel S in from S in ModelObj.SectionList orderby S.SectionID.Value select S)
             {
 
-                SectionNavView SectionNode = new SectionNavView(S.Id, S.SectionName);
+                SectionNavView SectionNode = new SectionNavView(S.SectionID.Value, S.SectionName.Value);
                 // A section's node is enabled only when its view has changes.
                 SectionNode.IsEnable = S.SectionViewChangesMade;
                 SectionNode.IsSeaState = S.IsSeaState;
@@ -158,7 +157,7 @@ namespace Csrs.DataModelModule
                     // Geometries of type Others get no node in the navigation tree.
                     if (GeomModel.StructureType != EnumStructureType.Others)
                     {
-                        GeomNavView StrucNode = new GeomNavView(GeomModel.Id, GeomModel.Name, SectionNode.Id);
+                        GeomNavView StrucNode = new GeomNavView(GeomModel.GeometryID.Value, GeomModel.GeometryName.Value, SectionNode.Id);
                         StrucNode.StructureType = GeomModel.StructureType;
                         SectionNode.StructureList.Add(StrucNode);
                     }
@@ -176,18 +175,18 @@ namespace Csrs.DataModelModule
         /// <param name="sectionID">The section ID.</param>
         public static void IdentifyCurrentSectionsRegion(int sectionID)
         {
-            SectionModel _CurrentSection = GetSectionModelForID(sectionID);
+            SectionModel _CurrentSection = GetSectionModel(sectionID);
 
             double _aftPerpPoint = 0;
             if (_CurrentSection != null)
             {
 
-                LongModelinglModel _model = LongModelinglModel.Instance;
+                LongModelinglModel _model = GetLongModelingModel();
 
                 // The AFP value is divided by 1000 so it can be compared with the frame positions.
-                _aftPerpPoint = DataQueryAPI.GetSectionAFP(sectionID) / 1000.0;
+                _aftPerpPoint = _CurrentSection.XL.Value;
 
-                var _bulkHeadTableModel = DataQueryAPI.GetBHDTableModelForSection();
+                var _bulkHeadTableModel = GetBulkheadInformation();
 
                 List<EnumCompartmentRegion> listCompartmentRegion = new List<EnumCompartmentRegion>();
 
@@ -196,32 +195,32 @@ namespace Csrs.DataModelModule
                 double _midRegion = 0;
                 double _aftRegion = 0;
 
-                if (_bulkHeadTableModel != null && _bulkHeadTableModel.SelectedBulkHeadType != null)
+                if (_bulkHeadTableModel != null && _bulkHeadTableModel.BHDInfoColl != null)
                 {
 
                     // Pipe-tunnel bulkheads take their three bounds from different frame lookups
                     // than the other bulkhead types.
-                    if (_bulkHeadTableModel.SelectedBulkHeadType.BHDFrameType != BHDFrameType.HALL_PIPE_TUNNEL)
+                    if (_bulkHeadTableModel.BHDFrameType.Value != BHDFrameType.HALL_PIPE_TUNNEL)
                     {
-                        if (_bulkHeadTableModel.SelectedBulkHeadType.BulkHeadList.Count > 0)
+                        if (_bulkHeadTableModel.BHDInfoColl.Count > 0)
                         {
 
-                            FrameLocation frame = _model.FrameLocationList.SingleOrDefault(_fore);
+                            FrameLocation frame = GetFrameTableModel().FLCollection.SingleOrDefault(_fore);
                             if (frame != null)
                             {
-                                _foreRegion = frame.Frame;
+                                _foreRegion = frame.DistanceFromAP.Value;
                             }
 
-                            frame = _model.FrameLocationList.SingleOrDefault(_mid);
+                            frame = GetFrameTableModel().FLCollection.SingleOrDefault(_mid);
                             if (frame != null)
                             {
-                                _midRegion = frame.Frame;
+                                _midRegion = frame.DistanceFromAP.Value;
                             }
 
-                            frame = _model.FrameLocationList.SingleOrDefault(_aft);
+                            frame = GetFrameTableModel().FLCollection.SingleOrDefault(_aft);
                             if (frame != null)
                             {
-                                _aftRegion = frame.Frame;
+                                _aftRegion = frame.DistanceFromAP.Value;
                             }
                         }
                     }
@@ -229,19 +228,19 @@ namespace Csrs.DataModelModule
                     {
                         // Here the bounds are set only when the vertical columns hold at least one
                         // stiffener.
-                        if (_bulkHeadTableModel.SelectedBulkHeadType.VerticalColumnList.SelectMany(d => d.StiffenerList).ToList().Count > 0)
+                        if (_bulkHeadTableModel.BhdDHOTInfoColl.Count > 0)
                         {
-                            FrameLocation frame = _model.FrameLocationList.SingleOrDefault(_afterHP);
+                            FrameLocation frame = GetFrameTableModel().FLCollection.SingleOrDefault(_afterHP);
                             if (frame != null)
-                                _foreRegion = frame.Frame;
+                                _foreRegion = frame.DistanceFromAP.Value;
 
-                            frame = _model.FrameLocationList.SingleOrDefault(_fore_2);
+                            frame = GetFrameTableModel().FLCollection.SingleOrDefault(_fore_2);
                             if (frame != null)
-                                _midRegion = frame.Frame;
+                                _midRegion = frame.DistanceFromAP.Value;
 
-                            frame = _model.FrameLocationList.SingleOrDefault(_fore_1);
+                            frame = GetFrameTableModel().FLCollection.SingleOrDefault(_fore_1);
                             if (frame != null)
-                                _aftRegion = frame.Frame;
+                                _aftRegion = frame.DistanceFromAP.Value;
                         }
 
                     }
@@ -284,7 +283,7 @@ namespace Csrs.DataModelModule
                     }
                 }
                 // This also runs when no region was found, with an empty list.
-                ChangeCompartmentProperties(_CurrentSection, listCompartmentRegion);
+                _CurrentSection.CurrentSectionRegionList = listCompartmentRegion;
             }
         }
 

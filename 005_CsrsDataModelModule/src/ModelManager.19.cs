@@ -10,7 +10,6 @@ namespace Csrs.DataModelModule
     using System;
     using System.Collections.Generic;
     using System.Xml.Linq;
-    using Csrs.Modeler.Interfaces;
 
     /// <summary>
     /// This module contains implementation of manager class.Manages different section entities of model.
@@ -27,96 +26,95 @@ namespace Csrs.DataModelModule
         public static EnumCompartmentRegion GetCurrentRegionForFrameNo(int frameno)
         {
             // Query for getting Current Compartment Region
-            FrameTableModel _frameTableModel = Session.GetFrameTable();
-            PrincipleParticularsModel _principleParticularsModel = Session.GetPrincipleParticulars();
+            FrameTableModel _frameTableModel = GetFrameTableModel();
+            PrincipleParticularsModel _principleParticularsModel = GetPrincipleParticularsModel();
 
             double loc = 0.0;
             List<EnumCompartmentRegion> regionList = new List<EnumCompartmentRegion>();
             EnumCompartmentRegion _currentRegion = EnumCompartmentRegion.None;
 
             if (_frameTableModel == null || _principleParticularsModel == null ||
-                _frameTableModel.FrameLocations == null || _frameTableModel.FrameLocations.Count == 0)
+                _frameTableModel.FLCollection == null || _frameTableModel.FLCollection.Count == 0)
             {
                 return _currentRegion;
             }
 
-            FrameLocation _loc = _frameTableModel.FrameLocations.FirstOrDefault(x => x.FrameNoUI == frameno);
+            FrameLocation _loc = _frameTableModel.FLCollection.FirstOrDefault(x => x.FrameNumber.Value == frameno);
 
             if (_loc != null)
             {
-                // Position is frame-from-zero times frame spacing. The multiply by 1000 here and
-                // the divide by 1000 below cancel, so for 10 frames at 0.8 spacing locInMeter is
-                // 8. An unknown frame number leaves loc at 0.
-                loc = (double)_loc.LocationOfZeroFrame * (double)_principleParticularsModel.FrameSpace;
+                // Position is the frame's distance from AP. The multiply by 1000 here and the
+                // divide by 1000 below cancel. An unknown frame number leaves loc at 0.
+                loc = (double)_loc.DistanceFromAP.Value;
                 loc = loc * 1000;
             }
 
             // convert from mm to m
             double locInMeter = loc / 1000;
 
-            var _bulkHeadTableModel = Session.GetBulkHeadTable();
+            var _bulkHeadTableModel = GetBulkheadInformation();
 
             double _minframeloc = 0;
             double _maxFrameAftLoc = 0;
             double _maxFrameMachineryLoc = 0;
 
             // With no bulkhead table, regionList stays empty and the method returns AF.
-            if (_bulkHeadTableModel != null && _bulkHeadTableModel.Bulkheads != null)
+            if (_bulkHeadTableModel != null && _bulkHeadTableModel.BHDInfoColl != null)
             {
                 // Seven-compartment layouts take their three boundaries from the cargo-area
                 // bulkhead types. All other layouts use BHD_Min, BHD_Aft and BHD_MEM. A boundary
                 // type not found in the frame table stays at 0.
-                if (_bulkHeadTableModel.Type != BHDFrameType.BHDFRAME_7_Cmpt)
+                if (_bulkHeadTableModel.BHDFrameType.Value != BHDFrameType.BHDFRAME_7_Cmpt)
                 {
-                    if (_bulkHeadTableModel.Bulkheads.Count > 0)
+                    if (_bulkHeadTableModel.BHDInfoColl.Count > 0)
                     {
                         // SingleOrDefault throws if more than one frame carries the same bulkhead
                         // type.
-                        FrameLocation frameLoc = Session.GetFrameTable().FrameLocations
+                        FrameLocation frameLoc = GetFrameTableModel().FLCollection
                             .SingleOrDefault(x => x.BhdType == BHDType.BHD_Min);
                         if (frameLoc != null)
                         {
-                            _minframeloc = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            _minframeloc = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations
+                        frameLoc = GetFrameTableModel().FLCollection
                             .SingleOrDefault(x => x.BhdType == BHDType.BHD_Aft);
                         if (frameLoc != null)
                         {
-                            _maxFrameAftLoc = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            _maxFrameAftLoc = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations
+                        frameLoc = GetFrameTableModel().FLCollection
                             .SingleOrDefault(x => x.BhdType == BHDType.BHD_MEM);
                         if (frameLoc != null)
                         {
-                            _maxFrameMachineryLoc = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            _maxFrameMachineryLoc = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
                     }
                 }
                 else
                 {
-                    if (_bulkHeadTableModel.CargoAreaBulkHeads.Bulkheads.Count > 0)
+                    if (_bulkHeadTableModel.BhdDHOTInfoColl.Count > 0)
                     {
-                        FrameLocation frameLoc = Session.GetFrameTable().FrameLocations
+                        FrameLocation frameLoc = GetFrameTableModel().FLCollection
                             .SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoAftCompartment);
                         if (frameLoc != null)
                         {
-                            _minframeloc = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            _minframeloc = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations
+                        frameLoc = GetFrameTableModel().FLCollection
                             .SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoAFTOfMachinary);
                         if (frameLoc != null)
                         {
-                            _maxFrameAftLoc = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            _maxFrameAftLoc = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations
+                        frameLoc = GetFrameTableModel().FLCollection
                             .SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoFWDOfMachinary);
                         if (frameLoc != null)
                         {
-                            _maxFrameMachineryLoc = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            _maxFrameMachineryLoc = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
                     }
                 }
@@ -187,71 +185,71 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void GetBoundaryOfCompartmentRegion(out double aft, out double machinary, out double cargo)
         {
-            var _bulkHeadTableModel = Session.GetBulkHeadTable();
+            var _bulkHeadTableModel = GetBulkheadInformation();
 
             // Initialize as Zero
             aft = 0.0;
             machinary = 0.0;
             cargo = 0.0;
 
-            if (_bulkHeadTableModel != null && _bulkHeadTableModel.Bulkheads != null)
+            if (_bulkHeadTableModel != null && _bulkHeadTableModel.BHDInfoColl != null)
             {
-                if (_bulkHeadTableModel.Type != BHDFrameType.BHDFRAME_7_Cmpt)
+                if (_bulkHeadTableModel.BHDFrameType.Value != BHDFrameType.BHDFRAME_7_Cmpt)
                 {
-                    if (_bulkHeadTableModel.Bulkheads.Count > 0)
+                    if (_bulkHeadTableModel.BHDInfoColl.Count > 0)
                     {
                         // SingleOrDefault throws when two frames share this bulkhead type.
-                        FrameLocation frameLoc = Session.GetFrameTable().FrameLocations.SingleOrDefault(x => x.BhdType == BHDType.BHD_Min);
+                        FrameLocation frameLoc = GetFrameTableModel().FLCollection.SingleOrDefault(x => x.BhdType == BHDType.BHD_Min);
 
                         if (frameLoc != null)
                         {
                             // Boundary between Regions A and Machinary
-                            aft = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            aft = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations.SingleOrDefault(x => x.BhdType == BHDType.BHD_Aft);
+                        frameLoc = GetFrameTableModel().FLCollection.SingleOrDefault(x => x.BhdType == BHDType.BHD_Aft);
 
                         if (frameLoc != null)
                         {
                             // Boundary between Aft and Machinary
-                            machinary = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            machinary = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations.SingleOrDefault(x => x.BhdType == BHDType.BHD_MEM);
+                        frameLoc = GetFrameTableModel().FLCollection.SingleOrDefault(x => x.BhdType == BHDType.BHD_MEM);
 
                         if (frameLoc != null)
                         {
                             // Boundary between Machinary and Cargo
-                            cargo = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            cargo = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
                     }
                 }
                 else
                 {
-                    if (_bulkHeadTableModel.CargoAreaBulkHeads.Bulkheads.Count > 0)
+                    if (_bulkHeadTableModel.BhdDHOTInfoColl.Count > 0)
                     {
-                        FrameLocation frameLoc = Session.GetFrameTable().FrameLocations.SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoAftCompartment);
+                        FrameLocation frameLoc = GetFrameTableModel().FLCollection.SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoAftCompartment);
 
                         if (frameLoc != null)
                         {
                             // Boundary between Region A and Machinary
-                            aft = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            aft = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations.SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoAFTOfMachinary);
+                        frameLoc = GetFrameTableModel().FLCollection.SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoAFTOfMachinary);
 
                         if (frameLoc != null)
                         {
                             // Boundary between Aft and Machinary
-                            machinary = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            machinary = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
 
-                        frameLoc = Session.GetFrameTable().FrameLocations.SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoFWDOfMachinary);
+                        frameLoc = GetFrameTableModel().FLCollection.SingleOrDefault(x => x.BhdType == BHDType.BHD_CargoFWDOfMachinary);
 
                         if (frameLoc != null)
                         {
                             // Boundary between Machinary and Cargo
-                            cargo = Convert.ToDouble(frameLoc.LocationOfZeroFrame);
+                            cargo = Convert.ToDouble(frameLoc.DistanceFromAP.Value);
                         }
                     }
                 }
@@ -267,42 +265,41 @@ namespace Csrs.DataModelModule
         {
             int maxIndex = -1;
 
-            LongModelinglModel _longModelinglModel = Session.GetLongitudinalModeling();
+            LongModelinglModel _longModelinglModel = GetLongModelingModel();
 
             SectionModel secModel = ModelManager.GetSection(secID);             // Get the section by secID
 
             // Create New Geometry
             GeometryModel geomModel = new GeometryModel();
 
-            ModelManager.DuplicateEdgeList(geomModel, secModel);
 
             // Assigning New ID
             geomModel.MeshSize = Convert.ToInt32(secModel.MeshSize);
             // Uses the maximum rather than the count so numbers stay unique after deletions leave
             // gaps.
-            geomModel.GeometryNo = secModel.Geometries.Count == 0 ? secModel.Geometries.Count + 1 : secModel.Geometries.Max(p => p.GeometryNo) + 1;
+            geomModel.GeometryID.Value = secModel.GeometryList.Count == 0 ? secModel.GeometryList.Count + 1 : secModel.GeometryList.Max(p => p.GeometryID.Value) + 1;
 
             // New GeoModel Index
-            if (secModel.Geometries.Count > 0)
+            if (secModel.GeometryList.Count > 0)
             {
                 // maxIndex always equals the GeometryNo assigned above and only feeds the default
                 // name.
-                maxIndex = secModel.Geometries.Max(p => p.GeometryNo) + 1;
+                maxIndex = secModel.GeometryList.Max(p => p.GeometryID.Value) + 1;
             }
             else
             {
-                maxIndex = secModel.Geometries.Count + 1;
+                maxIndex = secModel.GeometryList.Count + 1;
             }
 
             // GeoModelIndex is numbered independently of GeometryNo, from its own maximum.
-            geomModel.GeoModelIndex = secModel.Geometries.Count > 0 ?
-                secModel.Geometries.Max(p => p.GeoModelIndex) + 1 : secModel.Geometries.Count + 1;
-            geomModel.Direction = DirectionType.DIR_LongitudinalGird;
-            geomModel.Name = ModelManager.GetUniqueGeometryName("Geometry" + maxIndex, secModel);
+            geomModel.GeometryOrder = secModel.GeometryList.Count > 0 ?
+                secModel.GeometryList.Max(p => p.GeometryOrder) + 1 : secModel.GeometryList.Count + 1;
+            geomModel.GeomDir.Value = DirectionType.DIR_LongitudinalGird;
+            geomModel.GeometryName.Value = ModelManager.GetUniqueGeometryName("Geometry" + maxIndex, secModel);
             geomModel.IsCloned = false;
             // The geometry is appended only after all numbering, so the Max calls above see the
             // existing geometries only.
-            secModel.Geometries.Add(geomModel);
+            secModel.GeometryList.Add(geomModel);
 
             return geomModel;
         }
@@ -316,9 +313,9 @@ namespace Csrs.DataModelModule
         public static string GetUniqueGeometryName(string GeometryName, SectionModel _secModel)
         {
             string OriginalName = GeometryName;
-            foreach (GeometryModel geometry in _secModel.Geometries)
+            foreach (GeometryModel geometry in _secModel.GeometryList)
             {
-                if (geometry.Name == GeometryName)
+                if (geometry.GeometryName.Value == GeometryName)
                 {
                     int number = 1;
                     // The text after the original base name is the numeric suffix added by an
@@ -353,7 +350,7 @@ namespace Csrs.DataModelModule
             SectionModel secModel = ModelManager.GetSection(secID);
             // Matches on GeometryNo, so geomID is the per-section number, not a database key.
             // Returns null when no geometry has that number.
-            queryResult = from p in secModel.Geometries where p.GeometryNo == geomID select p;
+            queryResult = from p in secModel.GeometryList where p.GeometryID.Value == geomID select p;
             geomModel = queryResult.FirstOrDefault();
 
             return geomModel;
@@ -366,14 +363,14 @@ namespace Csrs.DataModelModule
             GeometryModel geomModel = ModelManager.GetGeometryModel(secId, geomId);
 
             // Get all edges that matches the given geometry ID
-            var _edgeList = ModelManager.GetEdgeList(secId, geomId);
+            var _edgeList = ModelManager.GetGeometryEdgeList(secId, geomId);
 
             // Global edges are matched with Contains, so removal depends on the edge type's
             // equality. This happens before the geometry itself is removed from the section.
-            section.GlobalEdges.RemoveAll(edge => _edgeList.Contains(edge));
+            section.GlobalEdgeList.RemoveAll(edge => _edgeList.Contains(edge));
 
             // Remove Geometry
-            section.Geometries.Remove(geomModel);
+            section.GeometryList.Remove(geomModel);
         }
 
         /// <summary>
@@ -390,15 +387,15 @@ namespace Csrs.DataModelModule
                 return;
             }
 
-            _curGeometry.UniqueNodes.Clear();
+            _curGeometry.GeomNodeList.Clear();
             _curGeometry.UniqueStiffeners.Clear();
 
             // Get All Unique Node Indexes
-            List<int> nodeIndexes = _curGeometry.NodeDisplayList.Select(p => p.UniqueNodeIndex).ToList();
-            _curGeometry.UniqueNodes.AddRange(nodeIndexes.Distinct());
+            List<int> nodeIndexes = _curGeometry.GeometryDisplayList.Select(p => p.NodeID.Value).ToList();
+            _curGeometry.GeomNodeList.AddRange(nodeIndexes.Distinct());
 
             // Get All Unique Stiffeners
-            List<int> uniqueStiffenerIndexes = _curGeometry.NodeDisplayList.Select(p => p.StiffenerNo).ToList();
+            List<int> uniqueStiffenerIndexes = _curGeometry.GeometryDisplayList.Select(p => p.StiffenerNo).ToList();
             // List.Remove drops only the first entry equal to 0.
             uniqueStiffenerIndexes.Remove(0);
             _curGeometry.UniqueStiffeners.AddRange(uniqueStiffenerIndexes.Distinct());

@@ -40,7 +40,7 @@ namespace Csrs.DataModelModule
             {
                 // Switched off here as well, so a failed read does not leave preloading on.
                 ApplicationStateService.CanPreloadFrames(false);
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
             }
             return loadBrackets;
         }
@@ -59,29 +59,29 @@ namespace Csrs.DataModelModule
                 object objMaterial = dbManager.GetRecord("MaterialResource", typeof(IEnumerable<MaterialModel>));
                 if (objMaterial != null)
                 {
-                    var materialResource = ToObservableCollectionExtention<MaterialModel>(objMaterial as IEnumerable<MaterialModel>);
+                    var materialResource = ConvertToObservableCollection<MaterialModel>(objMaterial as IEnumerable<MaterialModel>);
                     if (materialResource != null)
-                        root.ProjectAttributes.MaterialLibrary = materialResource;
+                        root.ProjectLibrary.MaterialList = materialResource;
                 }
                 var sectionResource = (ObservableCollectionExtention<StiffenersModel>)dbManager.GetRecord("StiffenerResource", typeof(ObservableCollectionExtention<StiffenersModel>));
                 if (sectionResource != null)
                 {
-                    root.ProjectAttributes.StiffenerLibrary = sectionResource;
+                    root.ProjectLibrary.StiffenersList = sectionResource;
                 }
                 var endconnResource = (ObservableCollectionExtention<EndConnectionModel>)dbManager.GetRecord("ECResource", typeof(ObservableCollectionExtention<EndConnectionModel>));
                 if (endconnResource != null)
                 {
-                    root.ProjectAttributes.EndConnectionLibrary = endconnResource;
+                    root.ProjectLibrary.ECList = endconnResource;
                 }
                 var bracketResource = (ObservableCollectionExtention<BracketModel>)dbManager.GetRecord("BResource", typeof(ObservableCollectionExtention<BracketModel>));
                 if (bracketResource != null)
                 {
-                    root.ProjectAttributes.BracketLibrary = bracketResource;
+                    root.ProjectLibrary.BracketsList = bracketResource;
                 }
             }
             catch (Exception ex)
             {
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
             }
         }
 
@@ -107,13 +107,13 @@ namespace Csrs.DataModelModule
                     string newFilePath = root.ProjectModel.ProjectFolder.Value;
                     // The module names are captured before writing so the recent-projects entry
                     // lists the modules present at save time.
-                    List<string> completedModules = new List<string>(root.FEDataModel.Value.Select(p => p.ModuleName.Value));
+                    List<string> completedModules = new List<string>(root.FEModel.FEDataModels.Select(p => p.ModelName.Value));
 
                     if (string.IsNullOrEmpty(newFilePath) || string.IsNullOrEmpty(newFileName))
                     {
                         return true;
                     }
-                    CommonHelper.CreateDirectory(newFilePath);
+                    Directory.CreateDirectory(newFilePath);
                     // The file name is folder, backslash, name and the configured extension. For
                     // example, folder C:\P, name Ship and extension .db give C:\P\Ship.db.
                     string fileName = newFilePath + @"\" + newFileName + ConfigurationManager.AppSettings["FileExtenstion"].ToString();
@@ -122,17 +122,17 @@ namespace Csrs.DataModelModule
                     // in Create mode is written fresh. An existing file in Create mode is refused
                     // until m_CreateMode is set. A missing file in Open mode is written fresh.
                     // Every other case overwrites the file.
-                    if (File.Exists(fileName) == false && ApplicationStateService.ShipMode == ShipModeTypes.Create)
+                    if (File.Exists(fileName) == false && ApplicationStateService.ShipState == ShipModeTypes.Create)
                     {
                         DateTime lastModifieDate = root.LastModifiedDate;
                         if (DateTime.Compare(lastModifieDate, lastModifiedDate) != 0) return fileSaved;
                         flagSaveConfirmation = true;
                     }
-                    else if (File.Exists(fileName) == true && ApplicationStateService.ShipMode == ShipModeTypes.Create && !m_CreateMode)
+                    else if (File.Exists(fileName) == true && ApplicationStateService.ShipState == ShipModeTypes.Create && !m_CreateMode)
                     {
                         return false;
                     }
-                    else if (File.Exists(fileName) == false && ApplicationStateService.ShipMode == ShipModeTypes.Open)
+                    else if (File.Exists(fileName) == false && ApplicationStateService.ShipState == ShipModeTypes.Open)
                     {
                         flagSaveConfirmation = true;
                     }
@@ -144,7 +144,7 @@ namespace Csrs.DataModelModule
                         // regardless of it.
                         SaveOverrideProject();
                         sw1.Stop();
-                        GeneralException.ResultEntry(string.Format("{0} loading time - {1}", "SaveOverrideProject function time", sw1.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                        CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "SaveOverrideProject function time", sw1.Elapsed), EnumCategory.Performance, EnumPriority.High);
                         fileSaved = true;
                         System.GC.Collect();
                     }
@@ -158,13 +158,13 @@ namespace Csrs.DataModelModule
                         sw2.Start();
                         SaveRootToSqlite(fileName);
                         sw2.Stop();
-                        GeneralException.ResultEntry(string.Format("{0} loading time - {1}", "SaveRootToSqlite function time", sw2.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                        CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "SaveRootToSqlite function time", sw2.Elapsed), EnumCategory.Performance, EnumPriority.High);
 
                         var sw3 = new System.Diagnostics.Stopwatch();
                         sw3.Start();
                         RecentProjectService.SaveOverride(newFileName, fileName, completedModules);
                         sw3.Stop();
-                        GeneralException.ResultEntry(string.Format("{0} loading time - {1}", "RecentProjectService.SaveOverride function time", sw3.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                        CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "RecentProjectService.SaveOverride function time", sw3.Elapsed), EnumCategory.Performance, EnumPriority.High);
                         CloudService.Save(newFileName);
 
                         System.GC.Collect();
@@ -174,13 +174,13 @@ namespace Csrs.DataModelModule
                         fileSaved = true;
                     }
                     sw.Stop();
-                    GeneralException.ResultEntry(string.Format("{0} loading time - {1}", "Save Project function time", sw.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                    CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "Save Project function time", sw.Elapsed), EnumCategory.Performance, EnumPriority.High);
                 }
             }
             catch (Exception ex)
             {
                 fileSaved = false;
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
             }
             return fileSaved;
         }
@@ -199,7 +199,7 @@ namespace Csrs.DataModelModule
                 var lastModifiedDate = root.LastModifiedDate;
                 string newFileName = root.ProjectModel.ProjectName.Value;
                 string newFilePath = root.ProjectModel.ProjectFolder.Value;
-                List<string> completedModules = new List<string>(root.FEDataModel.Value.Select(p => p.ModuleName.Value));
+                List<string> completedModules = new List<string>(root.FEModel.FEDataModels.Select(p => p.ModelName.Value));
 
                 if (string.IsNullOrEmpty(newFilePath) || string.IsNullOrEmpty(newFileName))
                 {
@@ -221,19 +221,19 @@ namespace Csrs.DataModelModule
                 sw.Start();
                 SaveRootToSqlite(fileName);
                 sw.Stop();
-                GeneralException.ResultEntry(string.Format("{0} loading time - {1}", "SaveRootToSqlite function time", sw.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "SaveRootToSqlite function time", sw.Elapsed), EnumCategory.Performance, EnumPriority.High);
                 m_CreateMode = true;
 
                 var sw1 = new System.Diagnostics.Stopwatch();
                 sw1.Start();
                 RecentProjectService.SaveOverride(newFileName, fileName, completedModules);
                 sw1.Stop();
-                GeneralException.ResultEntry(string.Format("{0} loading time - {1}", "RecentProjectService.SaveOverride function time", sw1.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "RecentProjectService.SaveOverride function time", sw1.Elapsed), EnumCategory.Performance, EnumPriority.High);
                 CloudService.Save(newFileName);
             }
             catch (Exception ex)
             {
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
                 return false;
             }
             return true;
@@ -276,7 +276,7 @@ namespace Csrs.DataModelModule
         {
             if (setAsNull)
             {
-                prop.Value = null;
+                prop.Nvalue = null;
             }
             else
             {
@@ -305,7 +305,7 @@ namespace Csrs.DataModelModule
                     {
                         return fileSaved;
                     }
-                    CommonHelper.CreateDirectory(newFilePath);
+                    Directory.CreateDirectory(newFilePath);
                     string fileName = newFilePath + @"\" + newTempFileName + ConfigurationManager.AppSettings["FileExtenstion"].ToString();
                     // An existing temporary file is reopened and written over. Otherwise a new one
                     // is created.
@@ -316,13 +316,13 @@ namespace Csrs.DataModelModule
 
                     SaveRootToSqlite(fileName);
                     fileSaved = true;
-                    BaseDataModelManager.DisableEmptyUdlFolder(newFileName, fileName);
+
                 }
             }
             catch (Exception ex)
             {
                 fileSaved = false;
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
             }
             return fileSaved;
         }
@@ -372,17 +372,17 @@ namespace Csrs.DataModelModule
                         catch
                         {
                             string message = string.Format("Unable to SetValue for {0} in the ROOT", property.Name);
-                            GeneralException.ResultEntry(message, EnumCategory.Performance, EnumPriority.Low);
+                            CsrsFrameworkHelper.Log(message, EnumCategory.Performance, EnumPriority.Low);
                             continue;
                         }
                     }
                 }
                 sw.Stop();
-                GeneralException.ResultEntry(string.Format("{0} time - {1}", "Loading Longitudinal modeling Data_Parallel", sw.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Loading Longitudinal modeling Data_Parallel", sw.Elapsed), EnumCategory.Performance, EnumPriority.High);
 
-                ModelManager.LoadSectionResourcesAsynchronously();
+                ModelManager.LoadSectionResourcesAsynchronously(_root);
 
-                ApplicationStateService.InitializeDesignData(_root);
+
                 ApplicationStateService.CanPreloadFrames(false);
                 Action<object> disableInValidModelFolder = ApplicationStateService.DisableInValidModelFolder;
                 disableInValidModelFolder(null);
@@ -391,7 +391,7 @@ namespace Csrs.DataModelModule
             {
                 // Preloading is cleared on failure as well, so the flag is never left set.
                 ApplicationStateService.CanPreloadFrames(false);
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
             }
         }
 
@@ -410,7 +410,7 @@ namespace Csrs.DataModelModule
             catch (Exception ex)
             {
                 m_bFileLoadCompleted = true;
-                GeneralException.HandleException(ex, EnumCategory.Core, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Core, EnumPriority.High);
             }
         }
 

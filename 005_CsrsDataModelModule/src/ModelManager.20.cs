@@ -4,6 +4,7 @@ using Csrs.DataModel.Entities;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using System;
+using Csrs.Common;
 using System.Collections.Generic;
 using System.Linq;
 namespace Csrs.DataModelModule
@@ -27,18 +28,18 @@ namespace Csrs.DataModelModule
         {
             bool isValidResult = false;
             int newNodeID = -1;
-            var sectionList = sectionRepo.Value.SectionByID(secID);
+            var sectionList = GetSectionModel(secID);
 
-            GeometryModel geomModel = geomRepo.Value.GeometryByID(secID, geomID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
             // A negative or out-of-range index means append: with 4 displays, an index of -1 or 9
             // becomes 4.
-            iNodeIndex = iNodeIndex >= 0 && iNodeIndex < geomModel.NodeDisplays.Count ? iNodeIndex : geomModel.NodeDisplays.Count;
+            iNodeIndex = iNodeIndex >= 0 && iNodeIndex < geomModel.GeometryDisplayList.Count ? iNodeIndex : geomModel.GeometryDisplayList.Count;
 
             // The display is inserted only when the geometry does not already hold it, so a
             // repeated call does not place it twice in the draw order.
-            if (!geomModel.NodeDisplays.Contains(geomDisplayModel))
+            if (!geomModel.GeometryDisplayList.Contains(geomDisplayModel))
             {
-                geomModel.NodeDisplays.Insert(iNodeIndex, geomDisplayModel);
+                geomModel.GeometryDisplayList.Insert(iNodeIndex, geomDisplayModel);
             }
 
             Node node = null;
@@ -48,7 +49,7 @@ namespace Csrs.DataModelModule
             {
                 // Section nodes are matched by their display string, so two displays that format
                 // the same share one node.
-                node = sectionList.Nodes.Where(p => p.DisplayCoordinate == geomDisplayModel.ToString())?.FirstOrDefault();
+                node = sectionList.GlobalNodeList.Where(p => p.DisplayCoordinate == geomDisplayModel.ToString())?.FirstOrDefault();
             }
 
             if (node == null)
@@ -57,8 +58,8 @@ namespace Csrs.DataModelModule
                 if (geomDisplayModel.Z.HasValue)
                 {
 
-                    node = NodeFactory.CreateNode(geomDisplayModel.ID, geomDisplayModel.ToString(), geomDisplayModel.Y.Value, geomDisplayModel.Z.Value);
-                    nodeRepo.Value.AddNode(node, sectionList);
+                    node = NodeFactory.CreateNode(geomDisplayModel.NodeID.Value, geomDisplayModel.ToString(), geomDisplayModel.Y.Value, geomDisplayModel.Z.Value);
+                    sectionList.GlobalNodeList.AddUniqueItem(node);
                     // The method reports true only when a new node was created. Reusing an
                     // existing node returns false, even though that node is still linked to the
                     // geometry below.
@@ -71,9 +72,9 @@ namespace Csrs.DataModelModule
                 // The repository has already added the node, so AddUniqueItem keeps the section
                 // list free of duplicates. The node id is linked into the geometry whether the
                 // node was new or reused.
-                sectionList.Nodes.AddUniqueItem(node);
-                geomModel.NodeIds.AddUniqueItem(node.ID);
-                newNodeID = node.ID;
+                sectionList.GlobalNodeList.AddUniqueItem(node);
+                geomModel.GeomNodeList.AddUniqueItem(node.NodeID.Value);
+                newNodeID = node.NodeID.Value;
             }
             return isValidResult;
         }
@@ -81,17 +82,17 @@ namespace Csrs.DataModelModule
 
         public static void DeleteNode(int secID, int nodeID)
         {
-            var sectionList = sectionRepo.Value.SectionByID(secID);
-            if (sectionList != null && sectionList.Nodes != null && sectionList.Nodes.Count > 0)
+            var sectionList = GetSectionModel(secID);
+            if (sectionList != null && sectionList.GlobalNodeList != null && sectionList.GlobalNodeList.Count > 0)
             {
-                Node node = sectionList.Nodes.Where(p => p.ID == nodeID)?.FirstOrDefault();
+                Node node = sectionList.GlobalNodeList.Where(p => p.NodeID.Value == nodeID)?.FirstOrDefault();
                 if (node != null)
                 {
                     // Only the section's global list is changed; geometry NodeIds and edge NodeIDs
                     // that refer to this node are left as they are.
-                    if (sectionList.Nodes.Contains(node))
+                    if (sectionList.GlobalNodeList.Contains(node))
                     {
-                        sectionList.Nodes.Remove(node);
+                        sectionList.GlobalNodeList.Remove(node);
                     }
                 }
             }
@@ -107,10 +108,10 @@ namespace Csrs.DataModelModule
         /// <returns>result is available</returns>
         public static StiffenerProperty IsExistingNodeInGlobalList(int secID, double x, double y, double z)
         {
-            SectionModel section = sectionRepo.Value.SectionByID(secID);
+            SectionModel section = GetSectionModel(secID);
             // Only Y and Z are compared, using exact double equality; the x argument plays no part
             // in the match.
-            var result = section.StiffenerProperties.Where(node => node.Y == y && node.Z == z).FirstOrDefault();
+            var result = section.StiffenersList.Where(node => node.StiffenerY == y && node.StiffenerZ == z).FirstOrDefault();
             return result;
         }
 
@@ -130,16 +131,16 @@ namespace Csrs.DataModelModule
                 return isValidResult;
             }
 
-            var sectionList = sectionRepo.Value.SectionByID(secID);
+            var sectionList = GetSectionModel(secID);
             // A match in the section's global nodes or in this geometry's display list is enough
             // to return true.
-            IEnumerable<Node> nodes = sectionList.Nodes.Where(p => nodeDisplay.Equals(p.DisplayCoordinate));
+            IEnumerable<Node> nodes = sectionList.GlobalNodeList.Where(p => nodeDisplay.Equals(p.DisplayCoordinate));
             isValidResult = nodes.Count() > 0;
 
-            GeometryModel geomModel = geomRepo.Value.GeometryByID(secID, geomID);
-            if (geomModel.NodeDisplays != null)
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
+            if (geomModel.GeometryDisplayList != null)
             {
-                isValidResult |= geomModel.NodeDisplays.Contains(nodeDisplay);
+                isValidResult |= geomModel.GeometryDisplayList.Contains(nodeDisplay);
             }
             return isValidResult;
         }
@@ -154,10 +155,10 @@ namespace Csrs.DataModelModule
         {
             bool isValidResult = false;
 
-            var sectionList = sectionRepo.Value.SectionByID(secID);
+            var sectionList = GetSectionModel(secID);
             // Exact equality, so coordinates that differ only by rounding are treated as different
             // nodes.
-            Node matchedNode = sectionList.Nodes.Where(p => p.Y == Y && p.Z == Z).FirstOrDefault();
+            Node matchedNode = sectionList.GlobalNodeList.Where(p => p.Y == Y && p.Z == Z).FirstOrDefault();
             if (matchedNode != null)
             {
                 isValidResult = true;
@@ -173,12 +174,12 @@ namespace Csrs.DataModelModule
         public static int GetNodeId(int secID)
         {
             int nodeID = 0;
-            var sectionList = sectionRepo.Value.SectionByID(secID);
-            if (sectionList.Nodes.Count > 0)
+            var sectionList = GetSectionModel(secID);
+            if (sectionList.GlobalNodeList.Count > 0)
             {
                 // The next id is one above the highest id in use, and 1 for an empty section. Gaps
                 // left by deleted nodes are never reused.
-                nodeID = sectionList.Nodes.Max(p => p.ID) + 1;
+                nodeID = sectionList.GlobalNodeList.Max(p => p.NodeID.Value) + 1;
             }
             else
             {
@@ -198,11 +199,11 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public static Node GetNode(int secId, int geomId, int edgeId, int nodeId)
         {
-            Edge edge = edgeRepo.Value.EdgeByID(secId, geomId, edgeId);
-            SectionModel section = sectionRepo.Value.SectionByID(secId);
+            Edge edge = GetEdge(secId, geomId, edgeId);
+            SectionModel section = GetSectionModel(secId);
             // The node is looked up in the section's global list by id. The edge that is fetched
             // plays no part in the result.
-            Node node = section.Nodes.Where(p => p.ID == nodeId).FirstOrDefault();
+            Node node = section.GlobalNodeList.Where(p => p.NodeID.Value == nodeId).FirstOrDefault();
             return node;
         }
 
@@ -215,14 +216,14 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public static int GetPreviusNodeId(int secID, int geomID, NodeDisplay nodeDisplay)
         {
-            GeometryModel geomModel = geomRepo.Value.GeometryByID(secID, geomID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
             int nodeId = 0;
             // IndexOf gives -1 when the display is missing, and the first display has no
             // predecessor; both cases return 0.
-            int prevIndex = geomModel.NodeDisplays.ToList().IndexOf(nodeDisplay) - 1;
+            int prevIndex = geomModel.GeometryDisplayList.ToList().IndexOf(nodeDisplay) - 1;
             if (prevIndex >= 0)
             {
-                nodeId = geomModel.NodeDisplays[prevIndex].ID;
+                nodeId = geomModel.GeometryDisplayList[prevIndex].NodeID.Value;
             }
             return nodeId;
         }
@@ -241,9 +242,9 @@ namespace Csrs.DataModelModule
                 // in the result cannot be told apart from one that is absent.
                 return coordArray;
             }
-            coordArray[0] = nodeDisplay.X ?? 0;
-            coordArray[1] = nodeDisplay.Y ?? 0;
-            coordArray[2] = nodeDisplay.Z ?? 0;
+            coordArray[0] = nodeDisplay.X.Value ?? 0;
+            coordArray[1] = nodeDisplay.Y.Value ?? 0;
+            coordArray[2] = nodeDisplay.Z.Value ?? 0;
             return coordArray;
         }
 
@@ -274,8 +275,8 @@ namespace Csrs.DataModelModule
         public static double[] GetNodePoints(int secID, int nodeId)
         {
             double[] nodes = new double[3];
-            var sectionList = sectionRepo.Value.SectionByID(secID);
-            Node node = sectionList.Nodes.Where(p => p.ID == nodeId)?.FirstOrDefault();
+            var sectionList = GetSectionModel(secID);
+            Node node = sectionList.GlobalNodeList.Where(p => p.NodeID.Value == nodeId)?.FirstOrDefault();
             // An unknown id leaves the array as all zeros.
             if (node != null)
             {
@@ -295,12 +296,12 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public static NodeDisplay GetPreviousNodeDisplay(int secID, int geomID, NodeDisplay nodeDisplay)
         {
-            GeometryModel geomModel = geomRepo.Value.GeometryByID(secID, geomID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
             NodeDisplay prevNodeDisplay = null;
-            int prevIndex = geomModel.NodeDisplays.ToList().IndexOf(nodeDisplay) - 1;
-            if ((prevIndex) >= 0 && prevIndex < geomModel.NodeDisplays.Count)
+            int prevIndex = geomModel.GeometryDisplayList.ToList().IndexOf(nodeDisplay) - 1;
+            if ((prevIndex) >= 0 && prevIndex < geomModel.GeometryDisplayList.Count)
             {
-                prevNodeDisplay = geomModel.NodeDisplays[prevIndex];
+                prevNodeDisplay = geomModel.GeometryDisplayList[prevIndex];
             }
             return prevNodeDisplay;
         }
@@ -314,14 +315,14 @@ namespace Csrs.DataModelModule
         /// <returns></returns>
         public static NodeDisplay GetSuccessiveNodeDisplay(int secID, int geomID, NodeDisplay nodeDisplay)
         {
-            GeometryModel geomModel = geomRepo.Value.GeometryByID(secID, geomID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
             NodeDisplay prevNodeDisplay = null;
-            int nextIndex = geomModel.NodeDisplays.ToList().IndexOf(nodeDisplay) + 1;
+            int nextIndex = geomModel.GeometryDisplayList.ToList().IndexOf(nodeDisplay) + 1;
             // The check nextIndex > 0 excludes a display that is not found: IndexOf gives -1, so
             // nextIndex is 0, and the method returns null instead of the first display.
-            if (geomModel.NodeDisplays.Count > nextIndex && nextIndex > 0)
+            if (geomModel.GeometryDisplayList.Count > nextIndex && nextIndex > 0)
             {
-                prevNodeDisplay = geomModel.NodeDisplays[nextIndex];
+                prevNodeDisplay = geomModel.GeometryDisplayList[nextIndex];
             }
             return prevNodeDisplay;
         }
@@ -334,33 +335,33 @@ namespace Csrs.DataModelModule
             {
                 return isUpdated;
             }
-            List<Edge> edges = edgeRepo.Value.EdgesByGeomID(secID, geomID);
+            List<Edge> edges = GetGeometryEdgeList(secID, geomID);
 
-            Edge selectedEdge = edges.FirstOrDefault(p => p.ID == edgeID);
+            Edge selectedEdge = edges.FirstOrDefault(p => p.EdgeID == edgeID);
             int index = 0, changedIndex = 0;
             if (selectedEdge != null && selectedEdge.ConnectionType == ConnectionType.Connected)
             {
                 // UpdateEdge only rewrites a Connected edge: it finds whichever of the first two
                 // passed ids is already on the edge and writes the other id into a neighbouring
                 // slot; any other edge just takes the passed list as its node list.
-                int reqIndex = selectedEdge.NodeIDs.IndexOf(nodeIDs[0]);
+                int reqIndex = selectedEdge.NodeList.IndexOf(nodeIDs[0]);
                 if (reqIndex >= 0)
                 {
                     // An anchor at the first slot writes into the slot after it, so the start node
                     // itself is kept.
-                    if (selectedEdge.NodeIDs.IndexOf(nodeIDs[0]) == 0)
+                    if (selectedEdge.NodeList.IndexOf(nodeIDs[0]) == 0)
                     {
-                        index = selectedEdge.NodeIDs.IndexOf(nodeIDs[0]) + 1;
+                        index = selectedEdge.NodeList.IndexOf(nodeIDs[0]) + 1;
                     }
-                    else if (selectedEdge.NodeIDs.IndexOf(nodeIDs[0]) == selectedEdge.NodeIDs.Count() - 2)
+                    else if (selectedEdge.NodeList.IndexOf(nodeIDs[0]) == selectedEdge.NodeList.Count() - 2)
                     {
-                        index = selectedEdge.NodeIDs.IndexOf(nodeIDs[0]) + 1;
+                        index = selectedEdge.NodeList.IndexOf(nodeIDs[0]) + 1;
                     }
                     else
                     {
                         // An anchor in any other position writes into the slot before it. With
                         // five ids, an anchor at slot 2 writes slot 1.
-                        index = selectedEdge.NodeIDs.IndexOf(nodeIDs[0]) - 1;
+                        index = selectedEdge.NodeList.IndexOf(nodeIDs[0]) - 1;
                     }
                     changedIndex = nodeIDs[1];
                 }
@@ -368,26 +369,26 @@ namespace Csrs.DataModelModule
                 {
                     // The first passed id is not on the edge, so the second id is used as the
                     // anchor and the first id is the value written.
-                    if (selectedEdge.NodeIDs.IndexOf(nodeIDs[1]) == 0)
+                    if (selectedEdge.NodeList.IndexOf(nodeIDs[1]) == 0)
                     {
-                        index = selectedEdge.NodeIDs.IndexOf(nodeIDs[1]) + 1;
+                        index = selectedEdge.NodeList.IndexOf(nodeIDs[1]) + 1;
                     }
-                    else if (selectedEdge.NodeIDs.IndexOf(nodeIDs[1]) == (selectedEdge.NodeIDs.Count() - 2))
+                    else if (selectedEdge.NodeList.IndexOf(nodeIDs[1]) == (selectedEdge.NodeList.Count() - 2))
                     {
-                        index = selectedEdge.NodeIDs.IndexOf(nodeIDs[1]) + 1;
+                        index = selectedEdge.NodeList.IndexOf(nodeIDs[1]) + 1;
                     }
                     else
                     {
-                        index = selectedEdge.NodeIDs.IndexOf(nodeIDs[1]) - 1;
+                        index = selectedEdge.NodeList.IndexOf(nodeIDs[1]) - 1;
                     }
                     changedIndex = nodeIDs[0];
                 }
                 // The replacement is written into the edge's own list, and the caller's list is
                 // then refilled from it, so through the ref parameter the caller sees the edge's
                 // full updated order.
-                selectedEdge.NodeIDs[index] = changedIndex;
+                selectedEdge.NodeList[index] = changedIndex;
                 nodeIDs.Clear();
-                nodeIDs.AddRange(selectedEdge.NodeIDs);
+                nodeIDs.AddRange(selectedEdge.NodeList);
             }
 
             if (selectedEdge != null)
@@ -395,11 +396,11 @@ namespace Csrs.DataModelModule
                 // Every edge found with this id gets its node list replaced by the caller's list.
                 // The start and end ids are then set from the first and last entries, so these
                 // stay in step with the list.
-                selectedEdge.NodeIDs.Clear();
-                selectedEdge.NodeIDs.AddRange(nodeIDs);
+                selectedEdge.NodeList.Clear();
+                selectedEdge.NodeList.AddRange(nodeIDs);
 
-                selectedEdge.StartNode.ID = nodeIDs[0];
-                selectedEdge.EndNode.ID = nodeIDs[nodeIDs.Count - 1];
+                selectedEdge.StartNodeID.Value = nodeIDs[0];
+                selectedEdge.EndNodeID.Value = nodeIDs[nodeIDs.Count - 1];
             }
             // The result stays false on every path, including after the edge has been rewritten.
             return isUpdated;

@@ -18,24 +18,24 @@ namespace Csrs.DataModelModule
         public static bool UpdateNodeDisplay(int secID, int geomID, NodeDisplay nodeDisplay)
         {
             var result = false;
-            var secmdl = secModelAccess.GetSecModelById(secID);
-            var geommdl = geometryAccess.GetAllGeometryOfElement(secID, geomID);
+            var secmdl = GetSectionModel(secID);
+            var geommdl = GetGeometryModel(secID, geomID);
 
-            var targetNd = geommdl.nodeDisplays.FirstOrDefault(x => x.NodeID.Equals(nodeDisplay.NodeID));
+            var targetNd = geommdl.GeometryDisplayList.FirstOrDefault(x => x.NodeID.Value.Equals(nodeDisplay.NodeID.Value));
 
 
             targetNd = nodeDisplay;
-            var val = secmdl.Nodes.FirstOrDefault(x => x.ID.Equals(targetNd.NodeStateID));
+            var val = secmdl.GlobalNodeList.FirstOrDefault(x => x.NodeID.Value.Equals(targetNd.NodeID.Value));
             if (val != null)
             {
-                (val).Northing = (targetNd.Northing.Value);
-                (val).Easting = (targetNd.Easting.Value);
+                (val).Z.Value = (targetNd.Z.Value ?? 0);
+                (val).Y.Value = (targetNd.Y.Value ?? 0);
             }
 
-            var edg = secmdl.Edges.FirstOrDefault(x => x.ID.Equals(targetNd.EdgeStateID));
+            var edg = secmdl.GlobalEdgeList.FirstOrDefault(x => x.EdgeID.Value.Equals(targetNd.EdgeId.Value));
             if (edg != null)
             {
-                var tpl = Tuple.Create(edg.ConnectionType, targetNd.ConnectionType);
+                var tpl = Tuple.Create(edg.ConnectionType.Value, targetNd.ConnectionType.Value);
                 if (m_convertConenction.ContainsKey(tpl))
                 {
                     result = m_convertConenction[tpl](secID, geomID, targetNd);
@@ -43,7 +43,7 @@ namespace Csrs.DataModelModule
                 else if (edg.ConnectionType == ConnectionType.Arc && targetNd.ConnectionType == ConnectionType.Arc)
                 {
                     //no change just update the data in cache
-                    ((Arc)edg).Radius = targetNd.Radius.Value;
+                    ((Arc)edg).Radius.Value = targetNd.Radius.Value ?? 0;
                 }
             }
             return result;
@@ -54,17 +54,17 @@ namespace Csrs.DataModelModule
             // Any exception makes the conversion report false.
             try
             {
-                var secmdl = secModelAccess.GetSecModelById(secID);
-                var geommdl = geometryAccess.GetAllGeometryOfElement(secID, geomID);
-                var edg = edgeAccess.GetEdgeById(secID, geomID, nodeDisplay.EdgeStateID.Value);
+                var secmdl = GetSectionModel(secID);
+                var geommdl = GetGeometryModel(secID, geomID);
+                var edg = GetEdge(secID, geomID, nodeDisplay.EdgeId.Value);
                 // The old edge is removed first, and the replacement is built from the node
                 // display.
-                edgeAccess.RemoveEdgeById(secID, geomID, edg.ID);
-                int id = AddArc(secID, geomID, nodeDisplay);
-                var arc = edgeAccess.GetEdgeById(secID, geomID, id);
-                nodeDisplay.EdgeStateID = id;
+                RemoveEdge(secID, geomID, edg.EdgeID);
+                int id = CreateArc(secID, geomID, nodeDisplay);
+                var arc = GetEdge(secID, geomID, id);
+                nodeDisplay.EdgeId.Value = id;
                 // AddUniqueItem keeps the geometry's edge list free of a repeated id.
-                geommdl.Edges.AddUniqueItem(id);
+                geommdl.EdgeList.AddUniqueItem(id);
                 edg = arc;
                 return true;
             }
@@ -77,12 +77,12 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                var secmdl = secModelAccess.GetSecModelById(secID);
-                var geommdl = geometryAccess.GetAllGeometryOfElement(secID, geomID);
-                var edg = edgeAccess.GetEdgeById(secID, geomID, nodeDisplay.EdgeStateID.Value);
-                edgeAccess.RemoveEdgeById(secID, geomID, edg.ID);
-                int id = AddSpline(secID, geomID, nodeDisplay);
-                edg = edgeAccess.GetEdgeById(secID, geomID, id);
+                var secmdl = GetSectionModel(secID);
+                var geommdl = GetGeometryModel(secID, geomID);
+                var edg = GetEdge(secID, geomID, nodeDisplay.EdgeId.Value);
+                RemoveEdge(secID, geomID, edg.EdgeID);
+                int id = CreateSpline(secID, geomID, nodeDisplay);
+                edg = GetEdge(secID, geomID, id);
                 return true;
             }
             catch (Exception ex)
@@ -94,17 +94,17 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                var secmdl = secModelAccess.GetSecModelById(secID);
-                var geommdl = geometryAccess.GetAllGeometryOfElement(secID, geomID);
-                var edg = edgeAccess.GetEdgeById(secID, geomID, nodeDisplay.EdgeStateID.Value);
-                edgeAccess.RemoveEdgeById(secID, geomID, edg.ID);
-                int id = AddLineSegment(secID, geomID, nodeDisplay);
-                var line = edgeAccess.GetEdgeById(secID, geomID, id);
-                nodeDisplay.EdgeStateID = id;
+                var secmdl = GetSectionModel(secID);
+                var geommdl = GetGeometryModel(secID, geomID);
+                var edg = GetEdge(secID, geomID, nodeDisplay.EdgeId.Value);
+                RemoveEdge(secID, geomID, edg.EdgeID);
+                int id = CreateLine(secID, geomID, nodeDisplay);
+                var line = GetEdge(secID, geomID, id);
+                nodeDisplay.EdgeId.Value = id;
                 // A line has no radius or direction, so the arc-only values are cleared.
                 nodeDisplay.Radius = null;
                 nodeDisplay.IsClockwise = false;
-                geommdl.Edges.AddUniqueItem(id);
+                geommdl.EdgeList.AddUniqueItem(id);
                 edg = line;
                 return true;
             }
@@ -117,15 +117,15 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                var secmdl = secModelAccess.GetSecModelById(secID);
-                var geommdl = geometryAccess.GetAllGeometryOfElement(secID, geomID);
-                var edg = edgeAccess.GetEdgeById(secID, geomID, nodeDisplay.EdgeStateID.Value);
-                edgeAccess.RemoveEdgeById(secID, geomID, edg.ID);
-                int id = AddSpline(secID, geomID, nodeDisplay);
+                var secmdl = GetSectionModel(secID);
+                var geommdl = GetGeometryModel(secID, geomID);
+                var edg = GetEdge(secID, geomID, nodeDisplay.EdgeId.Value);
+                RemoveEdge(secID, geomID, edg.EdgeID);
+                int id = CreateSpline(secID, geomID, nodeDisplay);
                 // A spline has no radius or direction, so the arc-only values are cleared.
                 nodeDisplay.Radius = null;
                 nodeDisplay.IsClockwise = false;
-                edg = edgeAccess.GetEdgeById(secID, geomID, id);
+                edg = GetEdge(secID, geomID, id);
                 return true;
             }
             catch (Exception ex)
@@ -137,91 +137,91 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                var secmdl = secModelAccess.GetSecModelById(secID);
-                var edg = edgeAccess.GetEdgeById(secID, geomID, nodeDisplay.EdgeStateID.Value);
-                int edgeId = edg.ID;
-                NodeDisplay nxtNd = nodeDisplayAccess.GetNextNodeDisplay(secID, geomID, nodeDisplay);
-                NodeDisplay prvNd = nodeDisplayAccess.GetPreviousNodeDisplay(secID, geomID, nodeDisplay);
+                var secmdl = GetSectionModel(secID);
+                var edg = GetEdge(secID, geomID, nodeDisplay.EdgeId.Value);
+                int edgeId = edg.EdgeID;
+                NodeDisplay nxtNd = GetSuccessiveNodeDisplay(secID, geomID, nodeDisplay);
+                NodeDisplay prvNd = GetPreviousNodeDisplay(secID, geomID, nodeDisplay);
                 // The arc is added before the spline is split, so its id is known for the final
                 // assignment.
-                int arcId = AddArc(secID, geomID, nodeDisplay);
+                int arcId = CreateArc(secID, geomID, nodeDisplay);
 
                 int nodemergeid = 0;
                 if (prvNd != null && prvNd.ConnectionType == ConnectionType.Spline)
                 {
-                    var ndlen = edg.nodeIds.Count;
-                    var ndindex = edg.nodeIds.IndexOf(nodeDisplay.NodeStateID.Value);
+                    var ndlen = edg.NodeList.Count;
+                    var ndindex = edg.NodeList.IndexOf(nodeDisplay.NodeID.Value);
                     // This holds only when the node is past the start of the spline (index above
                     // 0). A node not found gives -1, so the check fails and the split is skipped.
                     if ((ndlen - ndindex) < ndlen)
                     {
                         // Takes the tail of the spline, starting with the edited node. With 5
                         // nodes and the node at index 2, this is 3 nodes.
-                        var nxtNodes = edg.nodeIds.GetRange(ndindex, ndlen - ndindex).ToList();
+                        var nxtNodes = edg.NodeList.GetRange(ndindex, ndlen - ndindex).ToList();
                         // The tail needs at least two nodes to form its own edge.
                         var ready = nxtNodes.Count >= 2;
 
                         // Collects the displays of the tail nodes, not counting the edited node,
                         // so they can be pointed at the new edge.
-                        var lst = geometryAccess.GetAllGeometryOfElement(secID, geomID).nodeDisplays.Where(fl =>
-                                fl.NodeStateID != nodeDisplay.NodeStateID
-                                && nxtNodes.Any(id => id == fl.NodeStateID))
+                        var lst = GetGeometryModel(secID, geomID).GeometryDisplayList.Where(fl =>
+                                fl.NodeID.Value != nodeDisplay.NodeID.Value
+                                && nxtNodes.Any(id => id == fl.NodeID.Value))
                             .ToList();
                         if (ready)
                         {
-                            secmdl.Edges.Remove(edg);
-                            var geom = secmdl.Geometries.FirstOrDefault(x => x.Id == geomID);
-                            if (geom != null) geom.Edges.Remove(edgeId);
+                            secmdl.GlobalEdgeList.Remove(edg);
+                            var geom = secmdl.GeometryList.FirstOrDefault(x => x.GeometryID.Value == geomID);
+                            if (geom != null) geom.EdgeList.Remove(edgeId);
                             // The tail becomes a separate edge, and the old spline is taken out of
                             // both the section and the geometry before it.
-                            nodemergeid = edgeAccess.AddArcWOCenter(secID, geomID,
+                            nodemergeid = CreateSpline(secID, geomID,
                                 nxtNodes, 0);
                             // The shared edge object takes the new id, so the later branch for a
                             // following spline node picks up this id.
-                            edg.ID = nodemergeid;
+                            edg.EdgeID.Value = nodemergeid;
                         }
 
                         if (nodemergeid > 0)
                         {
                             foreach (NodeDisplay n1 in lst)
                             {
-                                n1.ConnectionType = ConnectionType.Spline;
-                                n1.EdgeStateID = nodemergeid;
+                                n1.ConnectionType.Value = ConnectionType.Spline;
+                                n1.EdgeId.Value = nodemergeid;
                             }
                         }
 
                         // Cuts the original node list back to the nodes before the edited one.
                         // With 5 nodes and index 2, 2 nodes are left.
-                        edg.nodeIds.RemoveRange(ndindex, ndlen - ndindex);
+                        edg.NodeList.RemoveRange(ndindex, ndlen - ndindex);
                     }
                 }
                 else if (prvNd != null)
                 {
-                    edg.nodeIds.Remove(nodeDisplay.NodeStateID.Value);
+                    edg.NodeList.Remove(nodeDisplay.NodeID.Value);
                 }
                 if (nxtNd != null && nxtNd.ConnectionType == ConnectionType.Spline)
                 {
-                    edg.nodeIds.Remove(nodeDisplay.NodeStateID.Value);
-                    nodemergeid = (edg.ID);
+                    edg.NodeList.Remove(nodeDisplay.NodeID.Value);
+                    nodemergeid = (edg.EdgeID);
                 }
                 else if (nxtNd != null)
                 {
-                    edg.nodeIds.Remove(nodeDisplay.NodeStateID.Value);
+                    edg.NodeList.Remove(nodeDisplay.NodeID.Value);
                     // A spline with fewer than two nodes can't stay, so it is dropped from the
                     // section and from the geometry's edge list.
-                    if (edg.nodeIds.Count < 2)
+                    if (edg.NodeList.Count < 2)
                     {
-                        secmdl.Edges.Remove(edg);
-                        var pn = secmdl.Geometries.FirstOrDefault(x => x.Id == geomID);
+                        secmdl.GlobalEdgeList.Remove(edg);
+                        var pn = secmdl.GeometryList.FirstOrDefault(x => x.GeometryID.Value == geomID);
                         if (pn != null)
                         {
-                            pn.Edges.Remove(edgeId);
+                            pn.EdgeList.Remove(edgeId);
                         }
                     }
                 }
-                edg = edgeAccess.GetEdgeById(secID, geomID, arcId);
+                edg = GetEdge(secID, geomID, arcId);
                 // The edited node now belongs to the new arc.
-                nodeDisplay.EdgeStateID = arcId;
+                nodeDisplay.EdgeId.Value = arcId;
                 return true;
             }
             catch (Exception ex)

@@ -30,48 +30,48 @@ namespace Csrs.DataModelModule
             {
                 SectionModel sctModel = GetSectionModel(secID);
                 //find the spline that contains the specified node display
-                Edge spline = GetSplineContainingSelectedNode(secID, selectedGeomID, nodeDisplay.Edge_ID.Value);
-                int splineID = spline.ID.Value;
-                NodeDisplay prevNode = GetNodeDisplayBefore(secID, selectedGeomID, nodeDisplay);
-                NodeDisplay nextNode = GetNodeDisplayAfter(secID, selectedGeomID, nodeDisplay);
+                Edge spline = GetEdge(secID, selectedGeomID, nodeDisplay.EdgeId.Value);
+                int splineID = spline.EdgeID.Value;
+                NodeDisplay prevNode = GetPreviousNodeDisplay(secID, selectedGeomID, nodeDisplay);
+                NodeDisplay nextNode = GetSuccessiveNodeDisplay(secID, selectedGeomID, nodeDisplay);
                 // This is captured before any splitting because the branches below can relink the
                 // selected node; it is restored at the end.
-                int selectedDisplayEdgeID = GetGeometryEdgeIDOfNodeDisplayModel(secID, selectedGeomID, nodeDisplay);
+                int selectedDisplayEdgeID = nodeDisplay.EdgeId.Value;
                 int lineID = 0;
                 //when the node segment to the right of the selected node is a spline
-                if (nextNode != null && nextNode.Type.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline)
+                if (nextNode != null && nextNode.ConnectionType.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline)
                 {
-                    int count = spline.NodeDisplayIdList.Count;
+                    int count = spline.NodeList.Count;
                     // The selected node starts the part that is split off. For example, with count
                     // 5 and index 2, GetRange(2, 3) moves nodes 2 to 4 into the new edge and
                     // RemoveRange(2, 3) leaves nodes 0 and 1 in the spline.
-                    int selectedVertexIndex = spline.NodeDisplayIdList.IndexOf(nodeDisplay.Id.Value);
+                    int selectedVertexIndex = spline.NodeList.IndexOf(nodeDisplay.NodeID.Value);
                     //if the selected node is not the first vertex in the spline
                     if (count - selectedVertexIndex < count)
                     {
                         //logic for creating spline
-                        List<int> restNodes = spline.NodeDisplayIdList.GetRange(selectedVertexIndex, count - selectedVertexIndex).ToList<int>();
+                        List<int> restNodes = spline.NodeList.GetRange(selectedVertexIndex, count - selectedVertexIndex).ToList<int>();
                         // An edge needs at least two nodes, so with fewer the spline is left in
                         // place and no line is created.
                         bool validSpline = restNodes.Count >= 2;
                         // These vertices are collected before the split so they can be linked to
                         // the new edge afterwards.
-                        List<NodeDisplay> splineVertexNodeDisplays = GetGeometryModel(secID, geomID).NodeDisplaysModel.Where(e => restNodes.Contains(e.Id.Value)).ToList();
+                        List<NodeDisplay> splineVertexNodeDisplays = GetGeometryModel(secID, geomID).GeometryDisplayList.Where(e => restNodes.Contains(e.NodeID.Value)).ToList();
                         if (validSpline)
                         {
                             //remove from spline list
-                            sctModel.Edges.Remove(spline);
+                            sctModel.GlobalEdgeList.Remove(spline);
                             //remove splineID
-                            GeometryModel geoModel = sctModel.GeometryModels.FirstOrDefault(e => e.ID.Value == geomID);
+                            GeometryModel geoModel = sctModel.GeometryList.FirstOrDefault(e => e.GeometryID.Value == geomID);
                             if (geoModel != null)
                             {
-                                geoModel.EdgeIDsList.Remove(splineID);
+                                geoModel.EdgeList.Remove(splineID);
                             }
                             lineID = CreateLine(secID, selectedGeomID, restNodes, 0);
                             // The spline object has already been taken out of the section, so this
                             // gives it the new line's ID; the left-hand branch below then reads
                             // that ID back through spline.ID.
-                            spline.ID.Value = lineID;
+                            spline.EdgeID.Value = lineID;
                         }
                         // lineID stays 0 when no line was created, and then the vertices keep
                         // their old type and edge link.
@@ -79,45 +79,45 @@ namespace Csrs.DataModelModule
                         {
                             foreach (var vertex in splineVertexNodeDisplays)
                             {
-                                vertex.Type.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline;
-                                vertex.Edge_ID.Value = lineID;
+                                vertex.ConnectionType.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline;
+                                vertex.EdgeId.Value = lineID;
                             }
                         }
 
                         //remove rest of the nodes
-                        spline.NodeDisplayIdList.RemoveRange(selectedVertexIndex, count - selectedVertexIndex);
+                        spline.NodeList.RemoveRange(selectedVertexIndex, count - selectedVertexIndex);
                     }
                 }//when the node segment to the right of the selected node is not a spline
                 else if (nextNode != null)
                 {
-                    spline.NodeDisplayIdList.Remove(nodeDisplay.Id.Value);
+                    spline.NodeList.Remove(nodeDisplay.NodeID.Value);
                 }
                 //when the node segment to the left of the selected node is a spline
-                if (prevNode != null && prevNode.Type.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline)
+                if (prevNode != null && prevNode.ConnectionType.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Spline)
                 {
-                    spline.NodeDisplayIdList.Remove(nodeDisplay.Id.Value);
-                    lineID = spline.ID.Value;
+                    spline.NodeList.Remove(nodeDisplay.NodeID.Value);
+                    lineID = spline.EdgeID.Value;
                 }//when the node segment to the left of the selected node is not a spline
                 else if (prevNode != null)
                 {
                     // remove the selected node drom spline
-                    spline.NodeDisplayIdList.Remove(nodeDisplay.Id.Value);
+                    spline.NodeList.Remove(nodeDisplay.NodeID.Value);
 
                     // A spline left with fewer than two nodes is removed from both the section
                     // edge list and the geometry's edge ID list, so the two lists stay in step.
-                    if (spline.NodeDisplayIdList.Count < 2)
+                    if (spline.NodeList.Count < 2)
                     {
-                        sctModel.Edges.Remove(spline);
-                        GeometryModel geoModel = sctModel.GeometryModels.FirstOrDefault(g => g.ID.Value == geomID);
+                        sctModel.GlobalEdgeList.Remove(spline);
+                        GeometryModel geoModel = sctModel.GeometryList.FirstOrDefault(g => g.GeometryID.Value == geomID);
                         if (geoModel != null)
                         {
-                            geoModel.EdgeIDsList.Remove(splineID);
+                            geoModel.EdgeList.Remove(splineID);
                         }
                     }
                 }
-                spline = GetSplineContainingSelectedNode(secID, geomID, selectedDisplayEdgeID);
+                spline = GetEdge(secID, geomID, selectedDisplayEdgeID);
                 // The selected node points back to the edge it belonged to before the conversion.
-                nodeDisplay.Edge_ID.Value = selectedDisplayEdgeID;
+                nodeDisplay.EdgeId.Value = selectedDisplayEdgeID;
             }
             catch (Exception)
             {                
@@ -139,9 +139,9 @@ namespace Csrs.DataModelModule
         {
             GeometryModel geomModel = GetGeometryModel(secID, geomID);
             SectionModel sctModel = GetSectionModel(secID);
-            Edge edge = GetSplineContainingSelectedNode(secID, geomID, edgeID);
-            sctModel.Edges.Remove(edge);
-            geomModel.EdgeIDsList.Remove(edgeID);
+            Edge edge = GetEdge(secID, geomID, edgeID);
+            sctModel.GlobalEdgeList.Remove(edge);
+            geomModel.EdgeList.Remove(edgeID);
         }
 
         /// <summary>
@@ -154,21 +154,21 @@ namespace Csrs.DataModelModule
             SectionModel sctModel = GetSectionModel(secID);
             GeometryModel geomModel = GetGeometryModel(secID, geomID);
             Arc arc = new Arc();
-            arc.ID.Value = GetNewEdgeID(secID);
+            arc.EdgeID.Value = GetNextEdgeID(secID);
             // A node without a radius gives the arc a radius of 0.
             arc.Radius.Value = (double)geomDisplayModel.Radius.Value.GetValueOrDefault();
-            arcID = arc.ID.Value;
-            arc.NodeDisplayIdList = new List<int>();
+            arcID = arc.EdgeID.Value;
+            arc.NodeList = new List<int>();
             // AddUniqueItem skips duplicates, so if the previous node ID equals the given node's
             // ID the arc holds only one node.
-            arc.NodeDisplayIdList.AddUniqueItem(GetPreviousNodeDisplayID(secID, geomID, geomDisplayModel));
-            arc.NodeDisplayIdList.AddUniqueItem(geomDisplayModel.Id.Value);
-            arc.Type.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Arc;
-            arc.GeometryID.Value = geomID;
+            arc.NodeList.AddUniqueItem(GetPreviusNodeId(secID, geomID, geomDisplayModel));
+            arc.NodeList.AddUniqueItem(geomDisplayModel.NodeID.Value);
+            arc.ConnectionType.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Arc;
+            arc.GeomID.Value = geomID;
             arc.GroupID.Value = geomDisplayModel.GroupID.Value;
-            sctModel.Edges.AddUniqueItem<Edge>(arc);
-            geomModel.EdgeIDsList.AddUniqueItem(arc.ID.Value);
-            geomDisplayModel.Edge_ID.Value = arcID;
+            sctModel.GlobalEdgeList.AddUniqueItem<Edge>(arc);
+            geomModel.EdgeList.AddUniqueItem(arc.EdgeID.Value);
+            geomDisplayModel.EdgeId.Value = arcID;
             return arcID;
         }
 
@@ -179,7 +179,7 @@ namespace Csrs.DataModelModule
         public static int CreateLine(int secID, int geomID, NodeDisplay geomDisplayModel)
         {
             int lineID = -1;
-            string connectionType = geomDisplayModel.Type.Value.ToString();
+            string connectionType = geomDisplayModel.ConnectionType.Value.ToString();
             SectionModel sctModel = GetSectionModel(secID);
             GeometryModel geomModel = GetGeometryModel(secID, geomID);
             Edge edge = null;
@@ -187,20 +187,20 @@ namespace Csrs.DataModelModule
             {
                 Line line = new Line();
                 edge = line;
-                edge.ID.Value = GetNewEdgeID(secID);
-                edge.NodeDisplayIdList = new List<int>();
-                lineID = line.ID.Value;
+                edge.EdgeID.Value = GetNextEdgeID(secID);
+                edge.NodeList = new List<int>();
+                lineID = line.EdgeID.Value;
             }
             // The line spans from the previous node display to the given node, in that order.
-            edge.NodeDisplayIdList.AddUniqueItem(GetPreviousNodeDisplayID(secID, geomID, geomDisplayModel));
-            edge.NodeDisplayIdList.AddUniqueItem(geomDisplayModel.Id.Value);
-            edge.GeometryID.Value = geomID;
-            edge.Type.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Line;
+            edge.NodeList.AddUniqueItem(GetPreviusNodeId(secID, geomID, geomDisplayModel));
+            edge.NodeList.AddUniqueItem(geomDisplayModel.NodeID.Value);
+            edge.GeomID.Value = geomID;
+            edge.ConnectionType.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Line;
             edge.GroupID.Value = geomDisplayModel.GroupID.Value;
-            sctModel.Edges.AddUniqueItem<Edge>(edge);
-            geomModel.EdgeIDsList.AddUniqueItem(edge.ID.Value);
+            sctModel.GlobalEdgeList.AddUniqueItem<Edge>(edge);
+            geomModel.EdgeList.AddUniqueItem(edge.EdgeID.Value);
             // This links the given node to the new line, the same way CreateArc does.
-            geomDisplayModel.Edge_ID.Value = lineID;
+            geomDisplayModel.EdgeId.Value = lineID;
             return lineID;
         }
 

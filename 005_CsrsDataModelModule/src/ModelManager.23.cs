@@ -21,14 +21,14 @@ namespace Csrs.DataModelModule
 		{
 			int _retValue = -1;
 			SectionModel _secCrtSection = GetSection(secID);
-			GeometryModel _geomCrtGeom = GetGeometry(secID, geomID);
+			GeometryModel _geomCrtGeom = GetGeometryModel(secID, geomID);
 			if (_secCrtSection == null || _geomCrtGeom == null || geomDisplayModel == null)
 			{
 				return _retValue;
 			}
 
-			NodeDisplay _geomNodesPrevious = FindPrevNode(secID, geomID, geomDisplayModel);
-			NodeDisplay _geomNodesNext = FindNextNode(secID, geomID, geomDisplayModel);
+			NodeDisplay _geomNodesPrevious = GetPreviousNodeDisplay(secID, geomID, geomDisplayModel);
+			NodeDisplay _geomNodesNext = GetSuccessiveNodeDisplay(secID, geomID, geomDisplayModel);
 
 			Edge _crtSplineEdge = null;
 
@@ -36,7 +36,7 @@ namespace Csrs.DataModelModule
 			List<int> _intAllNodes = new List<int>();
 			List<NodeDisplay> _nodeAllNodeDisplay = new List<NodeDisplay>();
 
-			_crtNodeIndex_end = _geomCrtGeom.NodeDisplays.IndexOf(geomDisplayModel);
+			_crtNodeIndex_end = _geomCrtGeom.GeometryDisplayList.IndexOf(geomDisplayModel);
 			// A node not in this geometry returns -1, the same failure value as a missing section
 			// or geometry.
 			if (_crtNodeIndex_end == -1)
@@ -47,20 +47,20 @@ namespace Csrs.DataModelModule
 			// belongs to the run.
 			for (int i = _crtNodeIndex_end; i >= 0; i--)
 			{
-				NodeDisplay _ndCrtNode = _geomCrtGeom.NodeDisplays[i];
+				NodeDisplay _ndCrtNode = _geomCrtGeom.GeometryDisplayList[i];
 				_intAllNodes.Insert(0, _ndCrtNode.NodeID.Value);
 				_nodeAllNodeDisplay.AddUniqueItem(_ndCrtNode);
 
-				if (_ndCrtNode.ConnectionInformation.Type != ConnectionType.CONNECTION_CONTINUOUS && _ndCrtNode.ConnectionInformation.Type != ConnectionType.CONNECTION_NONE)
+				if (_ndCrtNode.ConnectionType.Value != ConnectionType.CONNECTION_CONTINUOUS && _ndCrtNode.ConnectionType.Value != ConnectionType.CONNECTION_NONE)
 					break;
 			}
 
 			// Walk forwards and stop before the first node that is neither continuous nor none;
 			// unlike the backward walk, that node is not added to the run.
-			for (int i = _crtNodeIndex_end + 1; i < _geomCrtGeom.NodeDisplays.Count; i++)
+			for (int i = _crtNodeIndex_end + 1; i < _geomCrtGeom.GeometryDisplayList.Count; i++)
 			{
-				NodeDisplay _ndCrtNode = _geomCrtGeom.NodeDisplays[i];
-				if (_ndCrtNode.ConnectionInformation.Type != ConnectionType.CONNECTION_CONTINUOUS && _ndCrtNode.ConnectionInformation.Type != ConnectionType.CONNECTION_NONE)
+				NodeDisplay _ndCrtNode = _geomCrtGeom.GeometryDisplayList[i];
+				if (_ndCrtNode.ConnectionType.Value != ConnectionType.CONNECTION_CONTINUOUS && _ndCrtNode.ConnectionType.Value != ConnectionType.CONNECTION_NONE)
 					break;
 				_intAllNodes.Add(_ndCrtNode.NodeID.Value);
 				_nodeAllNodeDisplay.AddUniqueItem(_ndCrtNode);
@@ -69,27 +69,27 @@ namespace Csrs.DataModelModule
 			// Re-read the position within the collected run so the selected node is inserted back
 			// at the same place after the edge's node list is rebuilt.
 			_crtNodeIndex_end = _intAllNodes.IndexOf(geomDisplayModel.NodeID.Value);
-			var _intSelectedNodes = _nodeAllNodeDisplay.Where(nd => nd != geomDisplayModel).Select(nodes => nodes.EdgeID.Value).ToList();
+			var _intSelectedNodes = _nodeAllNodeDisplay.Where(nd => nd != geomDisplayModel).Select(nodes => nodes.EdgeId.Value).ToList();
 
 			// Reuse the first continuous edge already referenced by another node of the run; only
 			// when none exists is a new spline made.
-			_crtSplineEdge = _intSelectedNodes.Select(nid => new { nid, edge = GetEdge(secID, geomID, nid) }).Where(a => a.edge != null && a.edge.ConnectionInformation.Type == ConnectionType.CONNECTION_CONTINUOUS).Select(a => a.edge).FirstOrDefault();
+			_crtSplineEdge = _intSelectedNodes.Select(nid => new { nid, edge = GetEdge(secID, geomID, nid) }).Where(a => a.edge != null && a.edge.ConnectionType.Value == ConnectionType.CONNECTION_CONTINUOUS).Select(a => a.edge).FirstOrDefault();
 			if (_crtSplineEdge != null)
 			{
-				_crtSplineEdge.NodeModelIDs.Clear();
-				_crtSplineEdge.NodeModelIDs.AddRange(_intAllNodes.Distinct());
+				_crtSplineEdge.NodeList.Clear();
+				_crtSplineEdge.NodeList.AddRange(_intAllNodes.Distinct());
 			}
 			else
 			{
-				if (geomDisplayModel.ConnectionInformation.Type == ConnectionType.CONNECTION_CONTINUOUS)
+				if (geomDisplayModel.ConnectionType.Value == ConnectionType.CONNECTION_CONTINUOUS)
 				{
-					_crtSplineEdge = BaseModelManager.CreateSpline();
-					_crtSplineEdge.NodeModelIDs = new List<int>();
-					_crtSplineEdge.ID.Value = GetNextEdgeID(secID);
-					_crtSplineEdge.NodeModelIDs.AddUniqueItem(GetPrevNodeID(secID, geomID, geomDisplayModel));
+					_crtSplineEdge = new Spline();
+					_crtSplineEdge.NodeList = new List<int>();
+					_crtSplineEdge.EdgeID.Value = GetNextEdgeID(secID);
+					_crtSplineEdge.NodeList.AddUniqueItem(GetPreviusNodeId(secID, geomID, geomDisplayModel));
 					// A new spline holds only the previous node id, so the selected node is
 					// appended after it, at index 1 when that id was added.
-					_crtNodeIndex_end = _crtSplineEdge.NodeModelIDs.Count;
+					_crtNodeIndex_end = _crtSplineEdge.NodeList.Count;
 				}
 				else
 				{
@@ -101,23 +101,23 @@ namespace Csrs.DataModelModule
 			{
 				// Remove the selected node before reinserting it, so it appears exactly once and
 				// at the computed position.
-				if (_crtSplineEdge.NodeModelIDs.Contains(geomDisplayModel.NodeID.Value))
+				if (_crtSplineEdge.NodeList.Contains(geomDisplayModel.NodeID.Value))
 				{
-					_crtSplineEdge.NodeModelIDs.Remove(geomDisplayModel.NodeID.Value);
+					_crtSplineEdge.NodeList.Remove(geomDisplayModel.NodeID.Value);
 				}
 
-				_retValue = _crtSplineEdge.ID.Value;
+				_retValue = _crtSplineEdge.EdgeID.Value;
 
-				_crtSplineEdge.ConnectionInformation.Type = ConnectionType.CONNECTION_CONTINUOUS;
-				_crtSplineEdge.GeometryID.Value = geomID;
+				_crtSplineEdge.ConnectionType.Value = ConnectionType.CONNECTION_CONTINUOUS;
+				_crtSplineEdge.GeomID.Value = geomID;
 
-				_crtSplineEdge.NodeModelIDs.Insert(_crtNodeIndex_end, geomDisplayModel.NodeID.Value);
-				_crtSplineEdge.ParentID.Value = geomDisplayModel.ParentID.Value;
-				_secCrtSection.EdgeModels.AddUniqueItem(_crtSplineEdge);
-				_geomCrtGeom.Edges.AddUniqueItem(_crtSplineEdge.ID.Value);
-				_secCrtSection.StrakeModels.FindAll(a => a.ParentID.Value == geomID).ToList().Clear();
+				_crtSplineEdge.NodeList.Insert(_crtNodeIndex_end, geomDisplayModel.NodeID.Value);
+				_crtSplineEdge.GeomID.Value = geomDisplayModel.ParentID.Value;
+				_secCrtSection.GlobalEdgeList.AddUniqueItem(_crtSplineEdge);
+				_geomCrtGeom.EdgeList.AddUniqueItem(_crtSplineEdge.EdgeID.Value);
+				_secCrtSection.StrakeList.FindAll(a => a.GeometryID.Value == geomID).ToList().Clear();
 
-				geomDisplayModel.EdgeID.Value = _retValue;
+				geomDisplayModel.EdgeId.Value = _retValue;
 			}
 
 				return _retValue;
@@ -136,29 +136,29 @@ namespace Csrs.DataModelModule
                 return -1;
 
 			SectionModel _secCrtSection = GetSection(secID);
-			GeometryModel _geomCrtGeom = GetGeometry(secID, geomID);
-			Spline _splSpline = BaseModelManager.CreateSpline();
-            _splSpline.NodeModelIDs = new List<int>();
-			_splSpline.NodeModelIDs.AddRange(nodeIDs);
-			_splSpline.ConnectionInformation.Type = ConnectionType.CONNECTION_CONTINUOUS;
-			_splSpline.GeometryID.Value = geomID;
+			GeometryModel _geomCrtGeom = GetGeometryModel(secID, geomID);
+			Spline _splSpline = new Spline();
+            _splSpline.NodeList = new List<int>();
+			_splSpline.NodeList.AddRange(nodeIDs);
+			_splSpline.ConnectionType.Value = ConnectionType.CONNECTION_CONTINUOUS;
+			_splSpline.GeomID.Value = geomID;
 			Edge check = GetEdge(secID, geomID, edgeID);
 			if (check != null)
             {
-                _splSpline.ID.Value = edgeID;
-				int index = _secCrtSection.EdgeModels.IndexOf(check);
+                _splSpline.EdgeID.Value = edgeID;
+				int index = _secCrtSection.GlobalEdgeList.IndexOf(check);
                 // Replacing in place keeps the edge's position in the section list; the following
                 // AddUniqueItem then only adds when the edge was new.
-                _secCrtSection.EdgeModels[index] = _splSpline;
+                _secCrtSection.GlobalEdgeList[index] = _splSpline;
             }
             else
             {
-                _splSpline.ID.Value = GetNextEdgeID(secID);
+                _splSpline.EdgeID.Value = GetNextEdgeID(secID);
 
             }
-			_secCrtSection.EdgeModels.AddUniqueItem(_splSpline);
-			_geomCrtGeom.Edges.AddUniqueItem(_splSpline.ID.Value);
-            return _splSpline.ID.Value;  
+			_secCrtSection.GlobalEdgeList.AddUniqueItem(_splSpline);
+			_geomCrtGeom.EdgeList.AddUniqueItem(_splSpline.EdgeID.Value);
+            return _splSpline.EdgeID.Value;  
         }
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace Csrs.DataModelModule
 				return -1;
 			if (node.X.Value == null ||
 				node.Y.Value == null ||
-				(node.ConnectionInformation.Type == ConnectionType.CONNECTION_END
+				(node.ConnectionType.Value == ConnectionType.CONNECTION_END
 				&& (node.Direction.Value == null))
 				)
 			{
@@ -183,14 +183,14 @@ namespace Csrs.DataModelModule
 
 			// Connection none creates no edge and returns 0, which is not an edge id, since
 			// GetNextEdgeID starts at 1.
-			switch (node.ConnectionInformation.Type)
+			switch (node.ConnectionType.Value)
 			{
 				case ConnectionType.CONNECTION_END:
-					return CreateEndConnection(secID, geomID, node);
+					return CreateLine(secID, geomID, node);
 				case ConnectionType.CONNECTION_START:
-					return CreateStartConnection(secID, geomID, node);
+					return CreateLine(secID, geomID, node);
 				case ConnectionType.CONNECTION_CONTINUOUS:
-					return CreateContinuousConnection(secID, geomID, node);
+					return CreateSpline(secID, geomID, node);
 				case ConnectionType.CONNECTION_NONE:
 					return 0;
 				default:
@@ -203,18 +203,18 @@ namespace Csrs.DataModelModule
 		public static List<int> GetEdgeNodeList(int secID, int geomID, int edgeID)
 		{
 			SectionModel _secCrtSection = GetSection(secID);
-			GeometryModel _geomCrtGeom = GetGeometry(secID, geomID);
-			Edge cSpline = _secCrtSection.EdgeModels.FirstOrDefault(a => a.ID.Value == edgeID && a.GeometryID.Value == geomID);
+			GeometryModel _geomCrtGeom = GetGeometryModel(secID, geomID);
+			Edge cSpline = _secCrtSection.GlobalEdgeList.FirstOrDefault(a => a.EdgeID.Value == edgeID && a.GeomID.Value == geomID);
 			if (cSpline != null)
-				return cSpline.NodeModelIDs;
+				return cSpline.NodeList;
 			return null;
 		}
 
 		public static Edge GetEdge(int secID, int geomID, int edgeID)
 		{
 			SectionModel _secCrtSection = GetSection(secID);
-			GeometryModel _geomCrtGeom = GetGeometry(secID, geomID);
-			Edge cSpline = _secCrtSection.EdgeModels.FirstOrDefault(a => a.ID.Value == edgeID && a.GeometryID.Value == geomID);
+			GeometryModel _geomCrtGeom = GetGeometryModel(secID, geomID);
+			Edge cSpline = _secCrtSection.GlobalEdgeList.FirstOrDefault(a => a.EdgeID.Value == edgeID && a.GeomID.Value == geomID);
 			return cSpline;
 		}
 
@@ -229,7 +229,7 @@ namespace Csrs.DataModelModule
 			SectionModel _secCrtSection = GetSection(secID);
 			if (_secCrtSection != null)
 			{
-				nextID = (_secCrtSection.EdgeModels.Count > 0) ? _secCrtSection.EdgeModels.Max(p => p.ID.Value) : 0;
+				nextID = (_secCrtSection.GlobalEdgeList.Count > 0) ? _secCrtSection.GlobalEdgeList.Max(p => p.EdgeID.Value) : 0;
 			}
 			return nextID + 1;
 		}
@@ -238,24 +238,21 @@ namespace Csrs.DataModelModule
 		{
 			SectionModel _secCrtSection = GetSection(secID);
 			
-			return _secCrtSection.EdgeModels.FindAll(a => a.GeometryID.Value == geomID);
+			return _secCrtSection.GlobalEdgeList.FindAll(a => a.GeomID.Value == geomID);
 		}
 
 		public static StrakeModel CreateStrake(int secID, int geomID)
 		{
 			SectionModel _secCrtSection = GetSection(secID);
-			GeometryModel _geomCrtGeom = GetGeometry(secID, geomID);
+			GeometryModel _geomCrtGeom = GetGeometryModel(secID, geomID);
 			StrakeModel _strakeCrt = new StrakeModel();
-			_strakeCrt.InitSection(_secCrtSection);
-			_strakeCrt.InitRegion();
-			_strakeCrt.ID.Value = CreateStrakeID(_secCrtSection);
-			_strakeCrt.TreeParentID = _strakeCrt.ID.Value;
-			_strakeCrt.ParentID.Value = geomID;
+			_strakeCrt.SectionID.Value = _secCrtSection.SectionID.Value;
+			_strakeCrt.StrakeID.Value = CreateStrakeID(_secCrtSection);
+			_strakeCrt.GeometryID.Value = geomID;
 			// Running index within the geometry: with three strakes already under this geometry
 			// the new one gets 4.
-			_strakeCrt.StrakeIndex.Value = _secCrtSection.StrakeModels.Count(a => a.ParentID.Value == geomID) + 1;
-			_strakeCrt.PlateID = Meta.CreatePlateID();
-			_secCrtSection.StrakeModels.AddUniqueItem(_strakeCrt);
+			_strakeCrt.InternalStrakeID.Value = _secCrtSection.StrakeList.Count(a => a.GeometryID.Value == geomID) + 1;
+			_secCrtSection.StrakeList.AddUniqueItem(_strakeCrt);
 			return _strakeCrt;
 		}
 
@@ -267,26 +264,26 @@ namespace Csrs.DataModelModule
 		private static int CreateStrakeID(SectionModel _section)
 		{
 			int _nn = 0;
-			if (_section.StrakeModels.Count > 0)
+			if (_section.StrakeList.Count > 0)
 			{
 				#region New Version for Strake Group
 				// Get All Strakes
-				List<StrakeModel> _geoms = _section.StrakeModels
-					.Where(x => x.SubStrakes != null && x.SubStrakes.Count > 0)
-					.SelectMany(x => x.SubStrakes)
+				List<StrakeModel> _geoms = _section.StrakeList
+					.Where(x => x.SubStrake != null && x.SubStrake.Count > 0)
+					.SelectMany(x => x.SubStrake)
 					.ToList();
 
-				IEnumerable<StrakeModel> _all = _section.StrakeModels
+				IEnumerable<StrakeModel> _all = _section.StrakeList
 					.Concat(_geoms);
 
 				// Strakes 1, 2 and a sub-strake 7 give the id 8.
-				return _nn = _all.Max(p => p.ID.Value) + 1;
+				return _nn = _all.Max(p => p.StrakeID.Value) + 1;
 				#endregion
 			}
 			else
 			{
 				// Only reached for an empty list, so this always yields 1.
-				_nn = _section.StrakeModels.Count + 1;
+				_nn = _section.StrakeList.Count + 1;
 			}
 			return _nn;
 		}

@@ -27,34 +27,34 @@ namespace Csrs.DataModelModule
             List<StrakeModel> lstrks = new List<StrakeModel>();
             // Top-level strakes carry ParentID -2; only they are split into sub-strakes here.
             lstrks = _section.StrakeList
-                .FindAll(p => p.ParentID.Value == -2);
+                .FindAll(p => p.GeometryID.Value == -2);
             foreach (StrakeModel _strk in lstrks)
             {
                 // Children are rebuilt from scratch on every call, so earlier sub-strakes are
                 // dropped from the parent's list. Sub-strakes created by earlier calls are not
                 // removed from StrakeList.
-                _strk.Children = new List<StrakeModel>();
+                _strk.SubStrake = new List<StrakeModel>();
                 //get all the intersections with the sections
-                List<Point3D> Ptslist = _section.LineDefinition[_strk.StrakeID.Value].Keys.ToList();
+                List<Point3D> Ptslist = _section.StrakeListToSplit[_strk.StrakeID.Value].Keys.ToList();
                 // Boundary points pack two values into Y and Z: p1 holds the circular start and
                 // end, p2 the U start and end. X is 0 so they match the boundary test below.
                 Point3D p1 = new Point3D();
                 p1.X.Value = 0.0;
-                p1.Y.Value = _strk.StartCircularPosition.Value;
-                p1.Z.Value = _strk.EndCircularPosition.Value;
+                p1.Y.Value = _strk.StartY.Value;
+                p1.Z.Value = _strk.StartZ.Value;
                 Point3D p2 = new Point3D();
                 p2.X.Value = 0.0;
-                p2.Y.Value = _strk.StartUPosition.Value;
-                p2.Z.Value = _strk.EndUPosition.Value;
+                p2.Y.Value = _strk.EndY.Value;
+                p2.Z.Value = _strk.EndZ.Value;
                 // The boundary point is added only when no point with X at 0 already sits at the
                 // circular start or end position, so it is not added twice.
-                if (!Ptslist.Any(p => (p.Y.Value == _strk.StartCircularPosition.Value || p.Y.Value == _strk.EndCircularPosition.Value) ? Entity.doubleequal(p.X.Value, 0.0) : false))
+                if (!Ptslist.Any(p => (p.Y.Value == _strk.StartY.Value || p.Y.Value == _strk.StartZ.Value) ? Math.Abs(p.X.Value - 0.0) < 0.001 : false))
                 {
                     Ptslist.Insert(0, p1);
                 }
                 // This test is the same as the one above, so after p1 is inserted it finds p1 and
                 // p2 is never appended.
-                if (!Ptslist.Any(p => (p.Y.Value == _strk.StartCircularPosition.Value || p.Y.Value == _strk.EndCircularPosition.Value) ? Entity.doubleequal(p.X.Value, 0.0) : false))
+                if (!Ptslist.Any(p => (p.Y.Value == _strk.StartY.Value || p.Y.Value == _strk.StartZ.Value) ? Math.Abs(p.X.Value - 0.0) < 0.001 : false))
                 {
                     Ptslist.Add(p2);
                 }
@@ -63,20 +63,20 @@ namespace Csrs.DataModelModule
                 // 3 sub-strakes.
                 for (int i = 1; i < Ptslist.Count; i++)
                 {
-                    _strk.Children.Add(CreateSubStrakeBasedUponPrentStrake
+                    _strk.SubStrake.Add(CreateSubStrakeBasedUponPrentStrake
                         (_section, Ptslist[i - 1], Ptslist[i], _strk));
                 }
             }
             // All other strakes, including the sub-strakes just added, list themselves as their
             // only child so that every non-top-level entry has a non-empty Children list.
             lstrks = _section.StrakeList
-                .FindAll(p => p.ParentID.Value != -2);
+                .FindAll(p => p.GeometryID.Value != -2);
             lstrks.ForEach(delegate(StrakeModel p)
             {
                 // An existing Children list is kept and the strake is appended to it, so repeated
                 // calls add the same strake more than once.
-                p.Children = p.Children != null ? p.Children : (p.Children = new List<StrakeModel>());
-                p.Children.Add(p);
+                p.SubStrake = p.SubStrake != null ? p.SubStrake : (p.SubStrake = new List<StrakeModel>());
+                p.SubStrake.Add(p);
             });
         }
         /// <summary>
@@ -91,8 +91,8 @@ namespace Csrs.DataModelModule
             (SectionModel _section, Point3D _startpt, Point3D _endpt, StrakeModel _parentstrk)
         {
             StrakeModel substrk = new StrakeModel();
-            substrk.Geometry = _parentstrk.Geometry;
-            substrk.ResetChildren();
+            substrk.GeometryID.Value = _parentstrk.GeometryID.Value;
+            substrk.SubStrake = new List<StrakeModel>();
             // An empty StrakeList gives ID 1. A null StrakeList skips this branch and fails in the
             // else branch.
             if (_section.StrakeList != null && _section.StrakeList.Count == 0)
@@ -102,40 +102,40 @@ namespace Csrs.DataModelModule
             else
             {
                 //Get the max of the existing strake ids and return maxstrakeid+1
-                var lsttemp = _section.StrakeList.Where(p => p.Children != null ? p.Children.Count > 0 : false).ToList();
-                var lsttemp_ = lsttemp.SelectMany(tmp => tmp.Children, (tmp, tmp1) => tmp1).ToList();
+                var lsttemp = _section.StrakeList.Where(p => p.SubStrake != null ? p.SubStrake.Count > 0 : false).ToList();
+                var lsttemp_ = lsttemp.SelectMany(tmp => tmp.SubStrake, (tmp, tmp1) => tmp1).ToList();
                 substrk.StrakeID.Value = lsttemp_.Count != 0 ? lsttemp_.Max(p => p.StrakeID.Value) + 1
                     : _section.StrakeList.Max(p => p.StrakeID.Value) + 1;
             }
             // The start point supplies the circular start and end, and the end point supplies the
             // U start and end, matching how p1 and p2 pack them.
-            substrk.StartCircularPosition.Value = _startpt.Y.Value;
-            substrk.EndCircularPosition.Value = _startpt.Z.Value;
+            substrk.StartY.Value = _startpt.Y.Value;
+            substrk.StartZ.Value = _startpt.Z.Value;
 
-            substrk.StartUPosition.Value = _endpt.Y.Value;
-            substrk.EndUPosition.Value = _endpt.Z.Value;
+            substrk.EndY.Value = _endpt.Y.Value;
+            substrk.EndZ.Value = _endpt.Z.Value;
 
             substrk.MemberType.Value = _parentstrk.MemberType.Value;
             substrk.Material.Value = _parentstrk.Material.Value;
             substrk.Thickness.Value = _parentstrk.Thickness.Value;
-            substrk.StrakeType.Value = _parentstrk.StrakeType.Value;
+            substrk.MemberType.Value = _parentstrk.MemberType.Value;
             substrk.CorrosionAddition.Value = _parentstrk.CorrosionAddition.Value;
 
             ELineType startpttyp;
             ELineType endpttyp;
             // The start and end points are looked up separately in the parent's line map; a point
             // absent from it counts as Undefined, which covers the inserted boundary points.
-            if (_section.LineDefinition[_parentstrk.StrakeID.Value].ContainsKey(_startpt))
+            if (_section.StrakeListToSplit[_parentstrk.StrakeID.Value].ContainsKey(_startpt))
             {
-                startpttyp = _section.LineDefinition[_parentstrk.StrakeID.Value][_startpt];
+                startpttyp = _section.StrakeListToSplit[_parentstrk.StrakeID.Value][_startpt];
             }
             else
             {
                 startpttyp = ELineType.Undefined;
             }
-            if (_section.LineDefinition[_parentstrk.StrakeID.Value].ContainsKey(_endpt))
+            if (_section.StrakeListToSplit[_parentstrk.StrakeID.Value].ContainsKey(_endpt))
             {
-                endpttyp = _section.LineDefinition[_parentstrk.StrakeID.Value][_endpt];
+                endpttyp = _section.StrakeListToSplit[_parentstrk.StrakeID.Value][_endpt];
             }
             else
             {
@@ -146,37 +146,37 @@ namespace Csrs.DataModelModule
             // sub-strake's ends can change its mapping. A pair not listed leaves StrakeMapping at
             // its default value.
             if (startpttyp == ELineType.Undefined && endpttyp == ELineType.Outer)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER;
             else if (startpttyp == ELineType.Inner && endpttyp == ELineType.Inner)
-                substrk.StrakeMapping.Value = StrakeRegions.INNER;
+                substrk.StrakeRegion.Value = StrakeRegions.INNER;
             else if (startpttyp == ELineType.Undefined && endpttyp == ELineType.Inner)
-                substrk.StrakeMapping.Value = StrakeRegions.INNER_END;
+                substrk.StrakeRegion.Value = StrakeRegions.INNER_END;
             else if (startpttyp == ELineType.Undefined && endpttyp == ELineType.Outer1st)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER;
             else if (startpttyp == ELineType.Outer && endpttyp == ELineType.Inner1st)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER_END;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER_END;
 
             else if (startpttyp == ELineType.Inner1st && endpttyp == ELineType.Inner)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER;
             else if (startpttyp == ELineType.Inner1st && endpttyp == ELineType.Outer1st)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER;
             else if (startpttyp == ELineType.Inner && endpttyp == ELineType.Outer1st)
-                substrk.StrakeMapping.Value = StrakeRegions.INNER;
+                substrk.StrakeRegion.Value = StrakeRegions.INNER;
 
 
             else if (startpttyp == ELineType.Outer1st && endpttyp == ELineType.Inner)
-                substrk.StrakeMapping.Value = StrakeRegions.INNER_END;
+                substrk.StrakeRegion.Value = StrakeRegions.INNER_END;
             else if (startpttyp == ELineType.Outer1st && endpttyp == ELineType.Undefined)
-                substrk.StrakeMapping.Value = StrakeRegions.INNER_END;
+                substrk.StrakeRegion.Value = StrakeRegions.INNER_END;
 
             else if (startpttyp == ELineType.Inner && endpttyp == ELineType.Undefined)
-                substrk.StrakeMapping.Value = StrakeRegions.BOTHRILLS;
+                substrk.StrakeRegion.Value = StrakeRegions.BOTHRILLS;
 
 
             else if (startpttyp == ELineType.Undefined && endpttyp == ELineType.Undefined)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER;
             else if (startpttyp == ELineType.Outer && endpttyp == ELineType.Undefined)
-                substrk.StrakeMapping.Value = StrakeRegions.OUTER_END;
+                substrk.StrakeRegion.Value = StrakeRegions.OUTER_END;
 
             // The sub-strake is added to the section's StrakeList, so it counts toward the ID of
             // the next sub-strake.
@@ -197,7 +197,7 @@ namespace Csrs.DataModelModule
             var section = GetSection(secID);
             // Every strake of this geometry is removed, sub-strakes included. The method returns
             // false even when strakes were removed.
-            section.StrakeList.RemoveAll(p => p.geomIndex == geomID);
+            section.StrakeList.RemoveAll(p => p.GeometryID.Value == geomID);
             return success;
         }
 
@@ -215,11 +215,11 @@ namespace Csrs.DataModelModule
             var section = GetSection(secID);
             // Only strakes matching both the geometry and Index are removed. The result is always
             // false.
-            section.StrakeList.RemoveAll(p => p.geomIndex == geomID && p.Index == strakeID);
+            section.StrakeList.RemoveAll(p => p.GeometryID.Value == geomID && p.StrakeID.Value == strakeID);
 
-            if (section.Strakes != null)
+            if (section.StrakeList != null)
             {
-                var count = section.Strakes.Count;
+                var count = section.StrakeList.Count;
             }
             return success;
         }
@@ -233,13 +233,13 @@ namespace Csrs.DataModelModule
         {
             var section = GetSection(secID);
 
-            List<StrakeModel> strakeList = section.StrakeList.FindAll(p => p.geomIndex == geomID).ToList();
+            List<StrakeModel> strakeList = section.StrakeList.FindAll(p => p.GeometryID.Value == geomID).ToList();
             Comparison<StrakeModel> comparison = delegate(StrakeModel p, StrakeModel q)
             {
                 // Strakes are ordered by ascending ParentID only, so top-level strakes (-2) come
                 // before sub-strakes. List.Sort is not stable, so the order within one ParentID is
                 // not fixed.
-                return p.ParentID.Value != q.ParentID.Value ? p.ParentID.Value > q.ParentID.Value ? 1 : -1 : 0;
+                return p.GeometryID.Value != q.GeometryID.Value ? p.GeometryID.Value > q.GeometryID.Value ? 1 : -1 : 0;
             };
             strakeList.Sort(comparison);
             return strakeList;
@@ -270,11 +270,11 @@ namespace Csrs.DataModelModule
         public static bool IsExistingStiffenerGroup(int secID, int geomID, StiffenerModel stiffModel)
         {
             bool success = false;
-            var geom = GetGeometry(secID, geomID);
+            var geom = GetGeometryModel(secID, geomID);
             var section = GetSection(secID);
             // Membership is tested with Contains, so the result depends on StiffenerModel's
             // equality, by reference unless Equals is overridden.
-            if (GetStiffeners(secID, geomID).Contains(stiffModel))
+            if (GetStiffenerGroupList(secID, geomID).Contains(stiffModel))
                 success = true;
             return success;
         }

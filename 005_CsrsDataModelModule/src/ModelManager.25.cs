@@ -18,68 +18,68 @@ namespace Csrs.DataModelModule
         /// Builds a new group with defaults but does not add it to the section. Call
         /// AddStiffenerGroup to store it.
         /// </summary>
-        public static StiffenerModel CreateStiffenerGroup(int secID, int geomID, StrakeTypes? strType = StrakeTypes.OuterBottom)
+        public static StiffenerModel CreateStiffenerGroup(int secID, int geomID, StrakeTypes? strType = StrakeTypes.Bottom)
         {
-            GeometryModel geomModel = GetGeomModel(secID, geomID);
+            GeometryModel geomModel = GetGeometryModel(secID, geomID);
             SectionModel section = GetSection(secID);
-            StiffenerModel stiffModel = CreateStiffenerModel();
-            stiffModel.Section = section;
-            SetDefault(stiffModel);
-            var count = section.StiffenerList.Count;
+            StiffenerModel stiffModel = new StiffenerModel();
+            stiffModel.Parent = section;
+            stiffModel.SetDefaultValues();
+            var count = section.StiffenerGroupList.Count;
             if (count > 0)
             {
                 // New group IDs are one past the highest ID in the whole section, not per
                 // geometry, so IDs stay unique across geometries. For example, IDs 1, 2 and 5 give
                 // 6.
-                stiffModel.ID.Value = section.StiffenerList.Max(p => p.ID.Value) + 1;
+                stiffModel.StiffenerGroupID.Value = section.StiffenerGroupList.Max(p => p.StiffenerGroupID.Value) + 1;
                 // From here on, count holds only the groups already on this geometry. Line 45
                 // relies on this.
-                count = section.StiffenerList.Count(p => p.GeomID.Value == geomID);
+                count = section.StiffenerGroupList.Count(p => p.GeometryID.Value == geomID);
             }
-            else { stiffModel.ID.Value = count + 1; }
-            stiffModel.OrderID = stiffModel.ID.Value;
-            stiffModel.GeomID.Value = geomID;
-            stiffModel.Offset.Value = EnumOffset.OffsetMiddle;
+            else { stiffModel.StiffenerGroupID.Value = count + 1; }
+            stiffModel.StiffenerGroupDisplayID.Value = stiffModel.StiffenerGroupID.Value;
+            stiffModel.GeometryID.Value = geomID;
+            stiffModel.StiffenerOffset.Value = EnumOffset.OffsetMiddle;
             // MakeDynamic marks the offset as a default that can still be recalculated.
-            stiffModel.Offset.InputType = EnumInputType.MakeDynamic;
+            stiffModel.StiffenerOffset.InputType = EnumInputType.MakeDynamic;
             // Only these outer-bottom strake types force a longitudinal orientation. Any other
             // type keeps the orientation set by SetDefault.
             if (strType == StrakeTypes.OuterBottomSeallates || strType == StrakeTypes.OuterBottomWithLongiWithoutLower
                || strType == StrakeTypes.OuterBottomWithLower ||
                strType == StrakeTypes.OuterBottomWithoutLongi)
             {
-                stiffModel.Orientation.Value = OrientationType.Longitudinal;
+                stiffModel.StiffenerOrientation.Value = OrientationType.Longitudinal;
             }
             // If this geometry has no groups yet, the group list value becomes 1. Otherwise it is
             // one past the highest group ID in the section.
-            var max = count>0 ? section.StiffenerList.Max(p => p.ID.Value) : count;
-            stiffModel.StiffenerGroupList.Value = max + 1;
+            var max = count>0 ? section.StiffenerGroupList.Max(p => p.StiffenerGroupID.Value) : count;
+            stiffModel.StiffenerGroupDisplayID.Value = max + 1;
             // The group number is shown read-only so the user cannot change it.
-            stiffModel.StiffenerGroupList.InputType = EnumInputType.Read;
+            stiffModel.StiffenerGroupDisplayID.InputType = EnumInputType.Read;
             return stiffModel;
         }
 
         public static void AddStiffenerGroup(int secID, int geomID, StiffenerModel stiffModel)
         {
             var section = ModelManager.GetSection(secID);
-            section.StiffenerList.AddUniqueItem(stiffModel);
-            var geomModel = GetGeomModel(secID, geomID);
+            section.StiffenerGroupList.AddUniqueItem(stiffModel);
+            var geomModel = GetGeometryModel(secID, geomID);
         }
 
         public static List<StiffenerModel> GetStiffenerGroupList(int secID, int geomID)
         {
             SectionModel section = GetSection(secID);
-            return section.StiffenerList.FindAll(p => p.GeomID.Value == geomID);
+            return section.StiffenerGroupList.FindAll(p => p.GeometryID.Value == geomID);
         }
         public static List<StiffenerProperty> GetAllStiffenersList(int secID, int geomID)
         {
             SectionModel section = GetSection(secID);
-            return section.AllStiffenersList.FindAll(p => p.GeomID.Value == geomID);
+            return section.StiffenersList.FindAll(p => p.GeometryID.Value == geomID);
         }
         public static List<StiffenerProperty> GetStiffenersListInStiffGroup(int secID, int geomID, int stiffGrpID)
         {
             SectionModel section = GetSection(secID);
-            return section.AllStiffenersList.FindAll(p => p.GeomID.Value == geomID && p.StiffenerGroupList.Value == stiffGrpID);
+            return section.StiffenersList.FindAll(p => p.GeometryID.Value == geomID && p.StiffGroupID.Value == stiffGrpID);
         }
 
         public static bool IsStiffenerDefinedForGeometry(int secID, int geomID)
@@ -89,7 +89,7 @@ namespace Csrs.DataModelModule
         public static StiffenerModel GetStiffenerModel(int secID, int geomID, int stiffGroupId)
         {
             SectionModel section = GetSection(secID);
-            var stiff = section.StiffenerList.FirstOrDefault(p => p.GeomID.Value == geomID && p.ID.Value == stiffGroupId);
+            var stiff = section.StiffenerGroupList.FirstOrDefault(p => p.GeometryID.Value == geomID && p.StiffenerGroupID.Value == stiffGroupId);
             return stiff;
         }
         /// <summary>
@@ -100,7 +100,7 @@ namespace Csrs.DataModelModule
             ref List<int> stiffID)
         {
             SectionModel section = GetSection(secId);
-            GeometryModel geomModel = GetGeomModel(secId, geomID);
+            GeometryModel geomModel = GetGeometryModel(secId, geomID);
             // If no group matches stiffGroupId, stiff is null and the loop fails on its first
             // entry.
             StiffenerModel stiff = GetStiffenerModel(secId, geomID, stiffGroupId);
@@ -109,56 +109,53 @@ namespace Csrs.DataModelModule
             string name = null;
             foreach (var values in posList)
             {
-                if (stiff.Annotation.Value != null)
+                if (stiff.StiffenerUserID.Value != null)
                 {
-                    if (stiff.Order.Value == EnumIDOrder.Yes)
+                    if (stiff.StiffenerOrder.Value == EnumIDOrder.Yes)
                     {
-                        name = stiff.Annotation.Value + count1.ToString();
+                        name = stiff.StiffenerUserID.Value + count1.ToString();
                     }
                 }
                 else
                 {
                     // Without an annotation the default name is "St<groupID>_<n>", where n counts
                     // from 1 within this call.
-                    name = "St" + stiff.ID.Value.ToString() + "_" + count1.ToString();
+                    name = "St" + stiff.StiffenerGroupID.Value.ToString() + "_" + count1.ToString();
                 }
-                stiffener = CreateStiffenerProperty(stiff, name, values[1], values[2]);
-                stiffener.Section = section;
-                stiffener.UpdateValues(name, values[1], values[2]);
+                stiffener = new StiffenerProperty(name, values[1], values[2]);
+                stiffener.Parent = section;
+                stiffener.SetDefaultValues(name, values[1], values[2]);
                 // The ID is recomputed on every pass, because the previous stiffener is already in
                 // AllStiffenersList. This gives consecutive unique IDs.
-                stiffener.ID.Value = section.AllStiffenersList.Count > 0 ? section.AllStiffenersList.Max(p => p.ID.Value) + 1 : section.AllStiffenersList.Count + 1;
-                stiffener.OrderID = stiffener.ID.Value;
+                stiffener.ID.Value = section.StiffenersList.Count > 0 ? section.StiffenersList.Max(p => p.ID.Value) + 1 : section.StiffenersList.Count + 1;
                 stiffID.Add(stiffener.ID.Value);
-                stiffener.StiffenerGroupList.Value = stiffGroupId;
-                stiffener.GeomID.Value = geomID;
-                var stiffName = stiffener.Name;
+                stiffener.StiffGroupID.Value = stiffGroupId;
+                stiffener.GeometryID.Value = geomID;
+                var stiffName = stiffener.StiffDisplayID;
                 // If no name was set, the fallback is the number of stiffeners on this geometry
                 // plus one.
-                stiffName.Value = stiffName.Value ?? (section.AllStiffenersList.Count(p => p.GeomID.Value == geomID) + 1).ToString();
-                stiffener.Name.InputType = EnumInputType.Read;
-                stiffener.Orientation.Value = stiff.Orientation.Value;
-                stiffener.CSTemp.Value = stiff.CSTypeTemp.Value;
+                stiffName.Value = stiffName.Value ?? (section.StiffenersList.Count(p => p.GeometryID.Value == geomID) + 1).ToString();
+                stiffener.StiffDisplayID.InputType = EnumInputType.Read;
+                stiffener.StiffenerOrientation.Value = stiff.StiffenerOrientation.Value;
                 // The web angle is derived only for a dynamic angle: 90 for longitudinal, 0 for
                 // symmetric and 180 for transverse. Any other web direction leaves the angle
                 // unchanged.
                 if (stiffener.Angle.InputType == EnumInputType.MakeDynamic)
                 {
-                    if (stiff.WebDirection.Value == EnumWebDirection.Longitudinal)
+                    if (stiff.StiffenerWebDir.Value == EnumWebDirection.Longitudinal)
                     {
                         stiffener.Angle.Value = 90;
                     }
-                    else if (stiff.WebDirection.Value == EnumWebDirection.Symmetric)
+                    else if (stiff.StiffenerWebDir.Value == EnumWebDirection.Symmetric)
                     {
                         stiffener.Angle.Value = 0;
                     }
-                    else if (stiff.WebDirection.Value == EnumWebDirection.Transverse)
+                    else if (stiff.StiffenerWebDir.Value == EnumWebDirection.Transverse)
                     {
                         stiffener.Angle.Value = 180;
                     }
                 }
-                stiffener.OptimizationCount = StiffenerLibrary.Optimization.StiffenerOptimization.getStiffenerOptimizationCount();
-                section.AllStiffenersList.AddUniqueItem(stiffener);
+                section.StiffenersList.AddUniqueItem(stiffener);
                 count1++;
             }
         }

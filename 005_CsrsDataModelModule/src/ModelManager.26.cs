@@ -31,8 +31,8 @@ namespace Csrs.DataModelModule
 
 
 
-            StiffenerModel stiffGrp = GetStiffenerModelWithId(secId, geomID, stiffGroupId);
-            List<StiffenerProperty> stiffenerProps = ModelManager.GetAllStiffenersByGroupId(secId, geomID, stiffGroupId);
+            StiffenerModel stiffGrp = GetStiffenerModel(secId, geomID, stiffGroupId);
+            List<StiffenerProperty> stiffenerProps = ModelManager.GetStiffenersListInStiffGroup(secId, geomID, stiffGroupId);
 
             StiffenerProperty stiffener = null;
             String strid = string.Empty;
@@ -43,7 +43,7 @@ namespace Csrs.DataModelModule
             int i = 0;
             foreach (Double[] pos in posList)
             {
-                stiffener = GetStiffenerFromPosition(secId, pos[0], pos[1], pos[2]);
+                stiffener = IsExistingNodeInGlobalList(secId, pos[0], pos[1], pos[2]);
                 if (stiffener != null)
                 {
                     listExistingPos.Add(pos);
@@ -52,84 +52,78 @@ namespace Csrs.DataModelModule
                 // IDs are the group prefix plus a 1-based index, e.g. prefix "L" and i = 2 gives
                 // "L3"; the alphanumeric prefix applies only when IDorderX is set, otherwise
                 // IDOrder is used.
-                if (stiffGrp.IDorderX != null && stiffGrp.XIDorder == EnumIDOrder.alphaNumeric)
+                if (stiffGrp.StiffenerOrder != null && stiffGrp.StiffenerOrder == EnumIDOrder.alphaNumeric)
                 {
-                    strid = stiffGrp.IDorderX + (i + 1).ToString();
+                    strid = stiffGrp.StiffenerOrder + (i + 1).ToString();
                 }
                 else
                 {
-                    strid = (stiffGrp.IDOrder).ToString() + (i + 1).ToString();
+                    strid = (stiffGrp.StiffenerOrder).ToString() + (i + 1).ToString();
                 }
 
 
                 if (i < (stiffenerProps.Count))
                 {
-                    stiffenerProps[i].CenterZ = Convert.ToDouble(pos[1]);
-                    stiffenerProps[i].CenterY = Convert.ToDouble(pos[2]);
-                    stiffenerProps[i].SetOffSet(stiffGrp.EnumOffset);
-                    stiffenerProps[i].HAB = stiffGrp.HAB;
+                    stiffenerProps[i].StiffenerZ.Value = Convert.ToDouble(pos[1]);
+                    stiffenerProps[i].StiffenerY.Value = Convert.ToDouble(pos[2]);
                     // Rotation is set from the web direction only for PLC-oriented stiffeners; a
                     // direction other than Forward, Backward or Reverse leaves RotationAngle
                     // unchanged.
-                    if (stiffenerProps[i].EnumStiffenerOrientationMethod == EnumInputType.PLC)
+                    if (stiffenerProps[i].Angle.InputType == EnumInputType.PLC)
                     {
-                        if (stiffGrp.GeometryType == EnumWebDirection.Forward)
+                        if (stiffGrp.StiffenerWebDir.Value == EnumWebDirection.Forward)
                         {
-                            stiffenerProps[i].RotationAngle = 90;
+                            stiffenerProps[i].Angle.Value = 90;
                         }
-                        else if (stiffGrp.GeometryType == EnumWebDirection.Backward)
+                        else if (stiffGrp.StiffenerWebDir.Value == EnumWebDirection.Backward)
                         {
-                            stiffenerProps[i].RotationAngle = 0;
+                            stiffenerProps[i].Angle.Value = 0;
                         }
-                        else if (stiffGrp.GeometryType == EnumWebDirection.Reverse)
+                        else if (stiffGrp.StiffenerWebDir.Value == EnumWebDirection.Reverse)
                         {
-                            stiffenerProps[i].RotationAngle = 180;
+                            stiffenerProps[i].Angle.Value = 180;
                         }
-                        stiffenerProps[i].InputMethodForOrientation = EnumInputType.PLC;
+                        stiffenerProps[i].Angle.InputType = EnumInputType.PLC;
                     }
-                    stiffenerProps[i].ID = strid;
-                    stiffID.Add(stiffenerProps[i].Id);
+                    stiffenerProps[i].StiffDisplayID.Value = strid;
+                    stiffID.Add(stiffenerProps[i].StiffenerID.Value);
                 }
                 else
                 {
                     StiffenerProperty newStiff = new StiffenerProperty();
-                    newStiff.Section = secModel;
-                    newStiff.SetgeneralFlexInputElement(strid, pos[1], pos[2]);
+                    newStiff.Parent = secModel;
+                    newStiff.SetDefaultValues(strid, pos[1], pos[2]);
 
                     // New Ids continue from the highest Id in the whole section, not the group, so
                     // they stay unique when earlier Ids were deleted; an empty list starts at 1.
-                    newStiff.Id = secModel.StiffenerPropertyList.Count > 0 ?
-                        secModel.StiffenerPropertyList.Max(p => p.Id) + 1 : secModel.StiffenerPropertyList.Count + 1;
-                    newStiff.OriginalId = newStiff.Id;
+                    newStiff.StiffenerID.Value = secModel.StiffenersList.Count > 0 ?
+                        secModel.StiffenersList.Max(p => p.StiffenerID.Value) + 1 : secModel.StiffenersList.Count + 1;
                     // Added to stiffenerProps so the index keeps matching posList for the next
                     // pass and for the removal step.
                     stiffenerProps.Add(newStiff);
 
-                    newStiff.GroupID = stiffGroupId;
-                    newStiff.GeometryID = geomID;
-                    newStiff.enumInputType = EnumInputType.MinMax;
-                    newStiff.SetOffSet(stiffGrp.EnumOffset);
-                    newStiff.HAB = stiffGrp.HAB;
+                    newStiff.StiffGroupID.Value = stiffGroupId;
+                    newStiff.GeometryID.Value = geomID;
 
-                    if (newStiff.EnumStiffenerOrientationMethod == EnumInputType.PLC)
+                    if (newStiff.Angle.InputType == EnumInputType.PLC)
                     {
-                        if (stiffGrp.GeometryType == EnumWebDirection.Forward)
+                        if (stiffGrp.StiffenerWebDir.Value == EnumWebDirection.Forward)
                         {
-                            newStiff.RotationAngle = 90;
+                            newStiff.Angle.Value = 90;
                         }
-                        else if (stiffGrp.GeometryType == EnumWebDirection.Backward)
+                        else if (stiffGrp.StiffenerWebDir.Value == EnumWebDirection.Backward)
                         {
-                            newStiff.RotationAngle = 0;
+                            newStiff.Angle.Value = 0;
                         }
-                        else if (stiffGrp.GeometryType == EnumWebDirection.Reverse)
+                        else if (stiffGrp.StiffenerWebDir.Value == EnumWebDirection.Reverse)
                         {
-                            newStiff.RotationAngle = 180;
+                            newStiff.Angle.Value = 180;
                         }
-                        newStiff.InputMethodForOrientation = EnumInputType.PLC;
+                        newStiff.Angle.InputType = EnumInputType.PLC;
                     }
                                         
-                    secModel.StiffenerPropertyList.AddUniqueItem(newStiff);
-                    stiffID.Add(newStiff.Id);
+                    secModel.StiffenersList.AddUniqueItem(newStiff);
+                    stiffID.Add(newStiff.StiffenerID.Value);
                 }
                 i++;
             }
@@ -143,8 +137,7 @@ namespace Csrs.DataModelModule
                 // is back to posList.Count entries.
                 for (int j = posList.Count; j < stiffenerProps.Count; )
                 {
-                    secModel.StiffenerPropertyList.Remove(stiffenerProps[j]);
-                    stiffenerProps[j].RemoveAffectedEditedComps();
+                    secModel.StiffenersList.Remove(stiffenerProps[j]);
                     stiffenerProps.Remove(stiffenerProps[j]);
                 }
             }
@@ -174,22 +167,22 @@ namespace Csrs.DataModelModule
             {
                 // _stiffGrp is dereferenced here without the null check made in the other branch,
                 // so a Boundary call needs a group.
-                min_Pt = ModelManager.GetStiffenerStartPoint(secID, _stiffGrp.GroupID);
+                min_Pt = ModelManager.GetStiffenerStartPoint(secID, geomId, _stiffGrp, EnumOffset.Node);
             }
-            else if (_stiffGrp != null && _stiffGrp.IsDefined)
+            else if (_stiffGrp != null && _stiffGrp.IsStiffenerCreated.Value)
             {
-                condE.stiffGroupId = _stiffGrp.GroupID;
+                condE.stiffGroupId = _stiffGrp.StiffenerGroupID;
 
-                bool exists = SecModel.StiffenerPropertyList.FindAll(condE.MatchesPropertyGroup).Count > 0;
+                bool exists = SecModel.StiffenersList.FindAll(condE.MatchesPropertyGroup).Count > 0;
                 if (exists)
                 {
                     min_Pt[0] = 0;
-                    min_Pt[1] = SecModel.StiffenerPropertyList.FindAll(condE.MatchesPropertyGroupGeometry)
+                    min_Pt[1] = SecModel.StiffenersList.FindAll(condE.MatchesPropertyGroupGeometry)
                       .Last<StiffenerProperty>()
-                      .CenterZ;
-                    min_Pt[2] = (double)SecModel.StiffenerPropertyList.FindAll(condE.MatchesPropertyGeometryGroup)
+                      .StiffenerZ.Value;
+                    min_Pt[2] = (double)SecModel.StiffenersList.FindAll(condE.MatchesPropertyGeometryGroup)
                      .Last<StiffenerProperty>()
-                     .CenterY;
+                     .StiffenerY.Value;
                 }
             }
             else
@@ -212,7 +205,7 @@ namespace Csrs.DataModelModule
             {
                 SectionModel secModel = GetSectionModel(secId);
 
-                List<StiffenerModel> stiffGroups = ModelManager.GetAllStiffenerModel(secId, geomID);
+                List<StiffenerModel> stiffGroups = ModelManager.GetStiffenerGroupList(secId, geomID);
                 StiffenerModel stiffGroup = stiffGroups.FirstOrDefault(condDSG.MatchesModelGroup);
 
 
@@ -221,11 +214,11 @@ namespace Csrs.DataModelModule
                     return false;
 
                 //load stiffeners in the group
-                List<StiffenerProperty> StifferList = secModel.StiffenerPropertyList.Where(condDSG.MatchesPropertyGroupOnly).ToList();
+                List<StiffenerProperty> StifferList = secModel.StiffenersList.Where(condDSG.MatchesPropertyGroupOnly).ToList();
 
                 // Clear current stiffener group and stiffeners belongs to group in Section object.
-                secModel.StiffenerPropertyList.RemoveAll(condDSG.MatchesPropertyGroupCheck);
-                secModel.StiffenerModelList.Remove(stiffGroup);
+                secModel.StiffenersList.RemoveAll(condDSG.MatchesPropertyGroupCheck);
+                secModel.StiffenerGroupList.Remove(stiffGroup);
                 return true;
             }
             catch (Exception)
@@ -239,14 +232,14 @@ namespace Csrs.DataModelModule
 
             SectionModel secModel = GetSectionModel(secId);
 
-            List<StiffenerProperty> list = ModelManager.GetAllStiffenersByGroupId(secId, geomId, stiffGrpID);
+            List<StiffenerProperty> list = ModelManager.GetStiffenersListInStiffGroup(secId, geomId, stiffGrpID);
 
             // list[0] requires at least one stiffener in the group; an empty group throws here.
-            int masterGeomIdIndex = secModel.StiffenerPropertyList.IndexOf(list[0]);
+            int masterGeomIdIndex = secModel.StiffenersList.IndexOf(list[0]);
 
             foreach (var item in list)
             {
-                secModel.StiffenerPropertyList.Remove(item);
+                secModel.StiffenersList.Remove(item);
             }
         }
 
@@ -260,26 +253,26 @@ namespace Csrs.DataModelModule
             SectionModel secModel = GetSectionModel(sectionId);
             if (secModel != null)
             {
-                foreach (StiffenerProperty stiff in secModel.StiffenerPropertyList)
+                foreach (StiffenerProperty stiff in secModel.StiffenersList)
                 {
                     Point3D point1 = new Point3D();
                     double x1a = 0;
                     double yb1 = 0;
                     double stiffWeb = 0;
                     double thickness = 0;
-                    x1a = GetZfromLocation(secModel.Id, stiff.ID);
-                    GetEdgeProperties(secModel.Id, out thickness, stiff.ID);
+                    x1a = GetZfromLocation(secModel.SectionID.Value, stiff.StiffenerID.Value);
+                    GetEdgeProperties(secModel.SectionID.Value, out thickness, stiff.StiffenerID.Value);
                     stiffWeb = thickness / 2;
                     yb1 = x1a + stiffWeb;
-                    point1.Z = yb1;
-                    point1.X = stiff.CenterZ / 1000;
-                    point1.Y = stiff.CenterY / 1000;
-                    stiff.SetStiffenerLcp(point1);
+                    point1.Z.Value = yb1;
+                    point1.X.Value = stiff.StiffenerZ.Value / 1000;
+                    point1.Y.Value = stiff.StiffenerY.Value / 1000;
+                    stiff.Lcp = point1;
                     // Guarantees LCP is never left null after this pass, whatever SetStiffenerLcp
                     // did.
-                    if (stiff.LCP == null)
+                    if (stiff.Lcp == null)
                     {
-                        stiff.LCP = new Point3D();
+                        stiff.Lcp = new Point3D();
                     }
                 }
             }
@@ -289,7 +282,7 @@ namespace Csrs.DataModelModule
 
         public static bool IsEPPDefinedForGeometry(int secID, int geomID)
         {
-            return ModelManager.GetAllEPPModels(secID, geomID).Count() > 0;
+            return ModelManager.GetEPPList(secID, geomID).Count() > 0;
         }
 
         /// <summary>
@@ -300,7 +293,7 @@ namespace Csrs.DataModelModule
         public static void CreateEPPs(int secID, int geomID, Dictionary<int, bool> listEpp)
         {
             SectionModel secModel = GetSectionModel(secID);
-            secModel.EPPList.Clear();
+            secModel.EppList.Clear();
 
 
             if (listEpp == null)
@@ -314,29 +307,29 @@ namespace Csrs.DataModelModule
             foreach (int eppCode in listEpp.Keys)
             {
                 EPPModel newEPPModel = new EPPModel();
-                newEPPModel.GeometryID = eppCode;
+                newEPPModel.RefGeomID.Value = eppCode;
                 newEPPModel.TransverseCode = EnumInputType.MinMax;
-                newEPPModel.LCP = new Point3D();
+                newEPPModel.Lcp = new Point3D();
                 newEPPModel.Dim = string.Empty;
 
-                secModel.EPPList.AddUniqueItem(newEPPModel);
+                secModel.EppList.AddUniqueItem(newEPPModel);
 
                 if (listEpp[eppCode]) //Define individual
                 {
                     for (int i = 1; i < 3; i++)
                     {
                         EPPModel newEPPModelSub = new EPPModel();
-                        newEPPModelSub.GeometryID = (eppIDs.Max() + 1);
+                        newEPPModelSub.RefGeomID.Value = (eppIDs.Max() + 1);
                         newEPPModelSub.TransverseCode = EnumInputType.MinMax;
-                        eppIDs.Add(newEPPModelSub.GeometryID);
+                        eppIDs.Add(newEPPModelSub.RefGeomID.Value);
                         newEPPModelSub.Applicable = true;
-                        newEPPModel.LCP = new Point3D();
+                        newEPPModel.Lcp = new Point3D();
                         // The sub-entry records its parent's GeometryID in Dim, which is how it
                         // links back to the parent entry.
-                        newEPPModelSub.Dim = newEPPModel.GeometryID.ToString();
+                        newEPPModelSub.Dim = newEPPModel.RefGeomID.Value.ToString();
                         newEPPModelSub.CalcInputCode = EnumInputType.MinMax;
                         newEPPModelSub.PlatingType = StiffenerPlatingTypes.Plating;
-                        secModel.EPPList.AddUniqueItem(newEPPModelSub);
+                        secModel.EppList.AddUniqueItem(newEPPModelSub);
                     }
                     newEPPModel.Applicable = true;
                     newEPPModel.PlatingType = StiffenerPlatingTypes.Plating;

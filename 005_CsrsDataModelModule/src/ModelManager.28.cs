@@ -24,16 +24,16 @@ namespace Csrs.DataModelModule
 
                 // Symmetric RD build-ups take their breadth from the attached strake's member
                 // dimensions; every other panel takes it from its own geometry or its group.
-                if (!BuildUpStiffenerTypeMappingStructure.ICFSymmetricRDQuery(epp))
+                if (!epp.IsLCBEPP)
                 {
                     
 
-                    if (BuildUpStiffenerTypeMappingStructure.GetEPPStiffenerTypeFromGeometryObject(BuildUpStiffenerTypeMappingStructure.GetEPPFrameTypeId(epp)) == StiffenerPlatingTypes.Stiffener)
+                    if (epp.IsStiffener.Value)
                     {
                         double depth = 0;
                         // The depth is looked up by the section's frame type, not by this panel,
                         // so every stiffener panel in the section gets the same value.
-                        LibraryManagement.GetDepthStiffenerFrameBar(ModelManager.GetEPPId(ModelManager.GetSectionFrameType(section)), out depth);
+                        depth = epp.EPPBreadth.Value ?? 0;
                         eppBreadth = depth;
                     }
                     else if (ModelManager.GetEPPLabel(epp).Contains("-"))
@@ -51,7 +51,7 @@ namespace Csrs.DataModelModule
                             // without a dash fails the test instead of throwing.
                             return _smpLabel[0].Trim().Equals(labelParts[0].Trim()) && _smpLabel.Length > 1 && _smpLabel[1].Trim().Equals(labelParts[1].Trim());
                         };
-                        Func<EPPModel, bool> IsFlagSet = item => item.X.Equals(item.Secid);
+                        Func<EPPModel, bool> IsFlagSet = item => item.X.Equals(item.SectionID.Value);
                         Func<EPPModel, bool> IsLastInGroup = item =>
                         {
 
@@ -86,7 +86,7 @@ namespace Csrs.DataModelModule
                     //CalculateEPPBreadth for RD Stiffeners;
                     var _attachedStrkid = ModelManager.GetStrakesAttachedToStiffenersOnEitherSide(false, ModelManager.GetEPPId(ModelManager.GetModelEPP(epp)), ModelManager.GetSectionStrakes(section));
                     // Only TYPF1 strakes attached to the stiffener are used for RD breadth.
-                    Func<StrakeModel, bool> MatchesAttachedStrake = p => _attachedStrkid.Contains(p.Id) && new[] { (int)StrakeTypes.TYPF1 }.Contains((int)(p.Stkid));
+                    Func<StrakeModel, bool> MatchesAttachedStrake = p => _attachedStrkid.Contains(p.StrakeID.Value) && new[] { (int)StrakeTypes.TYPF1 }.Contains((int)(p.StrakeID.Value));
                     if (_attachedStrkid.Count > 0)
                     {
                         var _strkModel = ModelManager.GetModelStrake(section).FirstOrDefault(MatchesAttachedStrake);
@@ -99,18 +99,18 @@ namespace Csrs.DataModelModule
                             // "-W" is treated as a flange.
                             if (ModelManager.GetEPPLabel(epp).Contains("-F1"))
                             {
-                                eppBreadth = line.OfSBLengthL.Value + (2 * line.PitchOfSBBreadth1.Value);
+                                eppBreadth = line.DimensionA1.Value + (2 * line.DimensionE1.Value);
                             }
                             else if (ModelManager.GetEPPLabel(epp).Contains("-F2"))
                             {
-                                eppBreadth = (line.EndOfStrakeCa1.Value + (2 * line.PitchOfLongBreadth1.Value));
+                                eppBreadth = (line.DimensionA2.Value + (2 * line.DimensionE2.Value));
                             }
                             else if (ModelManager.GetEPPLabel(epp).Contains("-W"))
                             {
                                 // The web breadth is the hypotenuse of the two strake end widths,
                                 // e.g. B1 = 300 and B2 = 400 give sqrt(90000 + 160000) = 500.
-                                double eppModelF1F2Wdith = Math.Pow(line.EndOfStrakeB1.Value.Value, 2);
-                                eppBreadth = Math.Sqrt(eppModelF1F2Wdith + Math.Pow(line.EndOfStrakeB2.Value.Value, 2));
+                                double eppModelF1F2Wdith = Math.Pow(line.DimensionC.Value.Value, 2);
+                                eppBreadth = Math.Sqrt(eppModelF1F2Wdith + Math.Pow(line.DimensionD.Value.Value, 2));
                             }
                         }
                     }
@@ -130,8 +130,8 @@ namespace Csrs.DataModelModule
                 var ourOuterBoundaryLines = ModelManager.GetModelStrake(section).Where(p => ModelManager.GetStrakeType(p) == StrakeTypes.OOBL).ToList();
                 if (ourOuterBoundaryLines.Count > 0)
                 {
-                    var listOfOuterBoundLines = ourOuterBoundaryLines.Select(p => p.X.Value).ToList();
-                    var listOfOutBoundaryLiness = ourOuterBoundaryLines.Select(p => p.Z.Value).ToList();
+                    var listOfOuterBoundLines = ourOuterBoundaryLines.Select(p => p.StartZ.Value).ToList();
+                    var listOfOutBoundaryLiness = ourOuterBoundaryLines.Select(p => p.EndZ.Value).ToList();
                     // X and Z values go into one pool, so the height is the overall span of both
                     // coordinates, not the Z range alone.
                     var ouOfBounLines = listOfOuterBoundLines.Concat(listOfOutBoundaryLiness).ToList();
@@ -162,7 +162,7 @@ namespace Csrs.DataModelModule
                 // The map is rebuilt from scratch on each call, so points from an earlier geometry
                 // never linger.
                 ModelManager.VLCP(section).Clear();
-                var horizontalEpp = ModelManager.GetModelEPPFrameType(section).FindAll(p => { return (!ModelManager.GetEPPLabel(p).Contains("-") && !BuildUpStiffenerTypeMappingStructure.ICFSymmetricRDQuery(p)); });
+                var horizontalEpp = ModelManager.GetModelEPPFrameType(section).FindAll(p => { return (!ModelManager.GetEPPLabel(p).Contains("-") && !p.IsLCBEPP); });
                 // A panel whose start and end match in both Y and Z falls into both the Y-equal
                 // and Z-equal lists. Because only the first insert of an id is kept, the Y-equal
                 // pass wins.
@@ -170,8 +170,8 @@ namespace Csrs.DataModelModule
                 var twobyTwoOddepps = horizontalEpp.Where(item => item.StartZ.Value == item.EndZ.Value).ToList();
                 var oddEpps = horizontalEpp.Where(item => item.StartY.Value != item.EndY.Value && !(item.StartZ.Value == item.EndZ.Value)).ToList();
                 ModelManager.CalculateLcpForhorizontalEpps(section, horEpps);
-                ModelManager.CalculateLcpForTwoByTwoEpps(section, twobyTwoOddepps);
-                ModelManager.CalculateLcpForInclinedEpps(section, oddEpps);
+                ModelManager.CalculateLcpForVerticalEpps(section, twobyTwoOddepps);
+                ModelManager.CalculateLcpForinclindEpps(section, oddEpps);
                 // LCB and sub-panel points are set after the plain panels, and ContainsKey skips
                 // any id that already has a point.
                 ModelManager.SetLCPForLCBEPPs(section);
@@ -181,14 +181,14 @@ namespace Csrs.DataModelModule
 
         public static void SetLCPForLCBEPPs(SectionModel section)
         {
-            var lcbEpps = ModelManager.GetModelEPPFrameType(section).Where(p => BuildUpStiffenerTypeMappingStructure.ICFSymmetricRDQuery(p)).ToList<EPPModel>();
+            var lcbEpps = ModelManager.GetModelEPPFrameType(section).Where(p => p.IsLCBEPP).ToList<EPPModel>();
             foreach (var lcbEpp in lcbEpps)
             {
                 var _lcp = new double[3];
                 // Slot 0 holds the panel breadth and slots 1 and 2 hold the coordinates filled in
                 // by reference.
                 _lcp[0] = ModelManager.GetEPPBreadthForDimension(section, lcbEpp);
-                ModelManager.GetX_Y_Coordinates_For_LCBEPP(lcbEpp, section, ref _lcp);
+                ModelManager.CalculateLCPYAndZCoordinateForLCBEPP(lcbEpp, section, ref _lcp);
                 if (!ModelManager.VLCP(section).ContainsKey(ModelManager.GetEPPId(ModelManager.GetModelEPP(lcbEpp))))
                 {
                     ModelManager.VLCP(section).Add(ModelManager.GetEPPId(ModelManager.GetModelEPP(lcbEpp)), _lcp);
@@ -200,7 +200,7 @@ namespace Csrs.DataModelModule
         }
         public static void SetLCPForSubEPPs(SectionModel _section)
         {
-            var subepps = ModelManager.GetModelEPPFrameType( _section).FindAll(p => (ModelManager.GetEPPLabel(p).Contains("-") && !BuildUpStiffenerTypeMappingStructure.ICFSymmetricRDQuery(p)));
+            var subepps = ModelManager.GetModelEPPFrameType( _section).FindAll(p => (ModelManager.GetEPPLabel(p).Contains("-") && !p.IsLCBEPP));
             foreach (var ep in subepps)
             {
                 if (!ModelManager.VLCP(_section).ContainsKey(ModelManager.GetEPPId(ModelManager.GetModelEPP(ep))))
@@ -215,7 +215,7 @@ namespace Csrs.DataModelModule
                         // for the unsuffixed part needs Length 1, while this filter needs more
                         // than one piece, so the left part is never found here and line 193 throws
                         // on null.
-                        return _smpLabel[0].Trim().Equals(labelParts[0].Trim()) && _smpLabel.Length > 1 && _smpLabel[1].Trim().Equals(labelParts[1].Trim()) && (item.X == null || item.X == item.Secid);
+                        return _smpLabel[0].Trim().Equals(labelParts[0].Trim()) && _smpLabel.Length > 1 && _smpLabel[1].Trim().Equals(labelParts[1].Trim()) && (item.X == null || item.X == item.SectionID.Value);
                     };
                     Func<EPPModel, bool> IsGroupFlagSet = item =>
                     {
@@ -234,15 +234,15 @@ namespace Csrs.DataModelModule
                     // shared Z chooses the X routine; anything else counts as inclined.
                     if (_rightEppSameSubGrp.StartY.Value == _leftEppSameSubGrp.EndY.Value)
                     {
-                        ModelManager.CalculateLCPForValueAtY(_section, _eppsFallinSameGrp);
+                        ModelManager.CalculateLcpForVerticalSubEpps(_section, _eppsFallinSameGrp);
                     }
                     else if (_rightEppSameSubGrp.StartZ.Value == _leftEppSameSubGrp.EndZ.Value)
                     {
-                        ModelManager.CalculateLCPForValueAtX(_section, _eppsFallinSameGrp);
+                        ModelManager.CalculateLcpForhorizontalSubEpps(_section, _eppsFallinSameGrp);
                     }
                     else
                     {
-                        ModelManager.CalculateLCPForOddEpps(_section, _eppsFallinSameGrp);
+                        ModelManager.CalculateLcpForInclindSubEpps(_section, _eppsFallinSameGrp);
                     }
 
                 }
@@ -263,13 +263,13 @@ namespace Csrs.DataModelModule
 
                     // Plating panels read their coordinates from their own geometry; stiffeners
                     // are computed against the section using a one-item list.
-                    if (BuildUpStiffenerTypeMappingStructure.GetEPPStiffenerTypeFromGeometryObject(BuildUpStiffenerTypeMappingStructure.GetEPPFrameTypeId(item)) == StiffenerPlatingTypes.Plating)
+                    if (!item.IsStiffener.Value)
                     {
-                        EPPGeometryDBOperations.GetEPPYandZAxisValuesForHorizontalLCPCaluclation(item, item, EnumEppAllignment.MID, ref _lcp);
+                        CalculateLCPYAndZCoordinateForLongitudinal(item, item, EnumEppAllignment.MID, ref _lcp);
                     }
                     else
                     {
-                        ModelManager.GetYandZAxisValuesForHorizontalLCPCaluclation(_section, epplst, item, EnumEppAllignment.MID, ref _lcp);
+                        ModelManager.CalculateLCPYAndZCoordinateForTranseverse(_section, epplst, item, EnumEppAllignment.MID, ref _lcp);
                     }
                     if (!ModelManager.VLCP(_section).ContainsKey(ModelManager.GetEPPId(ModelManager.GetModelEPP(item))))
                     {

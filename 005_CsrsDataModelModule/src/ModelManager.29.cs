@@ -10,22 +10,11 @@ using Csrs.Modeler;
 using Microsoft.Practices.Unity;
 
 using Csrs.Common;
-using Point = Csrs.DataModel.Entities.Point;
 using Newtonsoft.Json;
-using LoadModelDTO = Csrs.DataModel.Entities.LoadModelDTO;
-using LightDisplacementCurve = Csrs.DataModel.Entities.LightDisplacementCurve;
-using Force = Csrs.DataModel.Entities.Force;
-using Displacement = Csrs.DataModel.Entities.Displacement;
 using Csrs.Common.Base;
 using MicrosoftRegistry = Microsoft.Win32.Registry;
-using gprof = Csrs.DataModelEntities.GlobalPropertyDefinition;
-using compId = Csrs.StructuralData.CompIdentificationMethodology;
-using MTransManager = Csrs.StructuralData.MemberTransformerManager;
 using System.Data.SQLite;
-using s2Modec = Csrs.Stage2.Common.StiffenerIdentificationMethodology;
-using s2frameApp = Csrs.Stage2.Common.FrameIdentificationApplication;
 using Csrs.StiffenerLibrary;
-using Model = Csrs.CsrModeler.Modeler;
 
 namespace Csrs.DataModelModule
 {
@@ -43,27 +32,27 @@ namespace Csrs.DataModelModule
         {
             if (allignment == EnumEppAllignment.InboardOutBoard)
             {
-                _coord[1] = Math.Max(_firstEPP.UnFairedLRPPoints.MinEndPoint.X, _lastEPP.UnFairedLRPPoints.MaxEndPoint.X);
-                _coord[2] = _firstEPP.UnFairedLRPPoints.MaxEndPoint.Z;
+                _coord[1] = Math.Max(_firstEPP.StartY.Value, _lastEPP.EndY.Value);
+                _coord[2] = _firstEPP.EndZ.Value;
             }
             else if (allignment == EnumEppAllignment.Outboardinboard)
             {
-                _coord[1] = _firstEPP.UnFairedLRPPoints.MinEndPoint.X;
-                _coord[2] = Math.Min(_firstEPP.UnFairedLRPPoints.MaxEndPoint.Z, _lastEPP.UnFairedLRPPoints.MinEndPoint.Z);
+                _coord[1] = _firstEPP.StartY.Value;
+                _coord[2] = Math.Min(_firstEPP.EndZ.Value, _lastEPP.StartZ.Value);
             }
             else
             {
-                _coord[2] = Math.Min(_firstEPP.UnFairedLRPPoints.MaxEndPoint.Z, _lastEPP.UnFairedLRPPoints.MinEndPoint.Z);
+                _coord[2] = Math.Min(_firstEPP.EndZ.Value, _lastEPP.StartZ.Value);
                 // Exact double equality works here because _coord[2] was copied from one of these
                 // two values by Math.Min. If neither branch matches, _coord[1] keeps its incoming
                 // value.
-                if (_firstEPP.UnFairedLRPPoints.MaxEndPoint.Z == _coord[2])
+                if (_firstEPP.EndZ.Value == _coord[2])
                 {
-                    _coord[1] = _firstEPP.UnFairedLRPPoints.MinEndPoint.X;
+                    _coord[1] = _firstEPP.StartY.Value;
                 }
-                else if (_lastEPP.UnFairedLRPPoints.MinEndPoint.Z == _coord[2])
+                else if (_lastEPP.StartZ.Value == _coord[2])
                 {
-                    _coord[1] = _lastEPP.UnFairedLRPPoints.MaxEndPoint.X;
+                    _coord[1] = _lastEPP.EndY.Value;
                 }
             }
         }
@@ -80,8 +69,8 @@ namespace Csrs.DataModelModule
             StrakeModel strk = null;
             // Only the first attached strake id is used. If there is none, the id is 0 and strk is
             // normally null, which leaves _coord unchanged.
-            db._strkid = section.GetStrakesId(ModelDiscritizer.LRPObject._bheads, false, epp.Epp_Id, section.Identifier).FirstOrDefault();
-            strk = section.Strakes.Where(db.MatchesStrakeId).FirstOrDefault();
+            db._strkid = GetStrakesId(section.SectionID.Value, epp.EPPId.Value).FirstOrDefault();
+            strk = section.StrakeList.Where(db.MatchesStrakeId).FirstOrDefault();
             if (_eppsFallinSameGrp != null)
             {
                 _eppsFallinSameGrp.ForEach(db.DetectBilge);
@@ -91,11 +80,11 @@ namespace Csrs.DataModelModule
             // points, the code falls through to them.
             if (db._isbilge == true)
             {
-                EPPModel firstepp = _eppsFallinSameGrp.Where((EPPModel _eppmodel) => { return _eppmodel.UnFairedLRPPoints != null; }).FirstOrDefault();
+                EPPModel firstepp = _eppsFallinSameGrp.Where((EPPModel _eppmodel) => { return _eppmodel.StartY != null; }).FirstOrDefault();
                 if (firstepp != null)
                 {
-                    _coord[1] = firstepp.UnFairedLRPPoints.MinEndPoint.X;
-                    _coord[2] = firstepp.UnFairedLRPPoints.MinEndPoint.Z;
+                    _coord[1] = firstepp.StartY.Value;
+                    _coord[2] = firstepp.StartZ.Value;
                     return;
                 }
             }
@@ -105,22 +94,22 @@ namespace Csrs.DataModelModule
             {
                 if (allignment == EnumEppAllignment.InboardOutBoard)
                 {
-                    _x1 = Math.Max(strk.StrakeStartY, strk.StrakeEndY);
-                    _x2 = Math.Max(epp.UnFairedLRPPoints.MinEndPoint.X, epp.UnFairedLRPPoints.MaxEndPoint.X);
+                    _x1 = Math.Max(strk.StartY.Value, strk.EndY.Value);
+                    _x2 = Math.Max(epp.StartY.Value, epp.EndY.Value);
 
                     // Y is clipped to the outboard extent of whichever of the strake or the
                     // element ends first. Example: strake max Y 5.0 and element max X 4.2 give
                     // 4.2.
                     _coord[1] = Math.Min(_x1, _x2);
-                    _coord[2] = epp.UnFairedLRPPoints.MaxEndPoint.Z;
+                    _coord[2] = epp.EndZ.Value;
                 }
                 else if (allignment == EnumEppAllignment.Outboardinboard)
                 {
-                    _coord[1] = epp.UnFairedLRPPoints.MinEndPoint.X;
+                    _coord[1] = epp.StartY.Value;
                     // The strake's StrakStartX/StrakEndX are compared against element Z values, so
                     // for strakes these fields carry the vertical coordinate.
-                    _x1 = Math.Min(strk.StrakStartX, strk.StrakEndX);
-                    _x2 = Math.Min(epp.UnFairedLRPPoints.MaxEndPoint.Z, epp.UnFairedLRPPoints.MinEndPoint.Z);
+                    _x1 = Math.Min(strk.StartZ.Value, strk.EndZ.Value);
+                    _x2 = Math.Min(epp.EndZ.Value, epp.StartZ.Value);
                     // The load point is placed no lower than the lower end of the strake or of the
                     // element. Example: a strake spanning 1.2..3.0 and an element spanning
                     // 0.8..2.0 give Z = 1.2.
@@ -128,8 +117,8 @@ namespace Csrs.DataModelModule
                 }
                 else
                 {
-                    _x1 = Math.Min(strk.StrakStartX, strk.StrakEndX);
-                    _x2 = Math.Min(epp.UnFairedLRPPoints.MaxEndPoint.Z, epp.UnFairedLRPPoints.MinEndPoint.Z);
+                    _x1 = Math.Min(strk.StartZ.Value, strk.EndZ.Value);
+                    _x2 = Math.Min(epp.EndZ.Value, epp.StartZ.Value);
                     _coord[2] = Math.Max(_x1, _x2);
                     // The Y coordinate follows whichever source supplied the chosen Z. For the
                     // strake, the Y is taken at the end whose X equals the minimum. For the
@@ -137,11 +126,11 @@ namespace Csrs.DataModelModule
                     // equals _x2.
                     if (_x1 == _coord[2])
                     {
-                        _coord[1] = strk.StrakStartX == _x1 ? strk.StrakeStartY : strk.StrakeEndY;
+                        _coord[1] = strk.StartZ.Value == _x1 ? strk.StartY.Value : strk.EndY.Value;
                     }
                     else if (_x2 == _coord[2])
                     {
-                        _coord[1] = epp.UnFairedLRPPoints.MaxEndPoint.Z == _x2 ? epp.UnFairedLRPPoints.MinEndPoint.X : epp.UnFairedLRPPoints.MaxEndPoint.X;
+                        _coord[1] = epp.EndZ.Value == _x2 ? epp.StartY.Value : epp.EndY.Value;
                     }
                 }
             }
@@ -154,34 +143,34 @@ namespace Csrs.DataModelModule
         public static void CalculateLCPYAndZCoordinateForLCBEPP(EPPModel epp, SectionModel section, ref double[] coord)
         {
             AttachedStrakeMatcher db = new AttachedStrakeMatcher();
-            db._attachedStrkid = section.GetStrakesId(ModelDiscritizer.LRPObject._bheads, false, epp.Epp_Id, section.Identifier);
+            db._attachedStrkid = GetStrakesId(section.SectionID.Value, epp.EPPId.Value);
             if (db._attachedStrkid.Count > 0)
             {
-                StrakeModel strk = section.Strakes.Where(db.MatchesFirstAttachedStrake).FirstOrDefault();
+                StrakeModel strk = section.StrakeList.Where(db.MatchesFirstAttachedStrake).FirstOrDefault();
                 if (strk != null)
                 {
                     coord[1] = 0;
-                    coord[2] = strk.StrakEndX > strk.StrakStartX ? strk.StrakStartX : strk.StrakEndX;
+                    coord[2] = strk.EndZ.Value > strk.StartZ.Value ? strk.StartZ.Value : strk.EndZ.Value;
                 }
             }
         }
 
         public static void SetEPPTotalSpan(int sectionid, EPPModel epp, List<FrameType> identifiedframes)
         {
-            if (epp.IsNull()) return;
+            if (epp == null) return;
             SectionModel section = ModelManager.GetSection(sectionid);
             FrameType _frametype = FrameType.GenericPlateFramme;
-            List<int> _strkid = ModelManager.GetStrakesId(sectionid, epp.Epp_Id);
+            List<int> _strkid = ModelManager.GetStrakesId(sectionid, epp.EPPId.Value);
             double strakLength = 0;
             // Only longitudinal elements with at least one attached strake get a span and a frame
             // type. Any other element is left untouched.
-            if (_strkid.Count > 0 && epp.EPPCharacteristics == StiffenerPlatingTypes.Longitudinal)
+            if (_strkid.Count > 0 && epp.EPPFrameSystem.Value == StiffenerPlatingTypes.Longitudinal)
             {
                 // With two or more identified frames, only the first two are weighed by the
                 // compartment's priority rule.
                 if (identifiedframes.Count > 1)
                 {
-                    _frametype = ModelHelper.GetPriorityFrameTypeforEpp(section.CompartmentLocation.FirstOrDefault(), identifiedframes[0], identifiedframes[1]);
+                    _frametype = GetNearestFrameType(section.FrameNo.Value, identifiedframes[0], identifiedframes[1]);
                 }
                 else if (identifiedframes.Count == 1)
                 {
@@ -191,28 +180,28 @@ namespace Csrs.DataModelModule
                 // Starboard compartments, and those that contain both port and starboard without
                 // centre, use the starboard strakes. FrameType.None applies only in the
                 // port/centre branch.
-                if ((section.CompartmentLocation.Contains(EnumCompartmentRegion.Port) && !section.CompartmentLocation.Contains(EnumCompartmentRegion.Starboard)) || section.CompartmentLocation.Contains(EnumCompartmentRegion.Centre))
+                if ((section.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Port) && !section.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Starboard)) || section.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Center))
                 {
                     if (identifiedframes.Count == 0)
                     {
                         _frametype = FrameType.None;
                     }
-                    LongitudinalLength(section.GetStrakesId(EnumCompartmentRegion.Port, epp.Epp_Id, section.Identifier), out strakLength, _frametype);
+                    LongitudinalLength(section, out strakLength, _frametype);
                 }
                 else
                 {
-                    LongitudinalLength(section.GetStrakesId(EnumCompartmentRegion.Starboard, epp.Epp_Id, section.Identifier), out strakLength, _frametype);
+                    LongitudinalLength(section, out strakLength, _frametype);
                 }
                 // The first frame type recorded for an element is kept, and later calls do not
                 // overwrite it.
-                if (!section.EPPFrameType.ContainsKey(epp.Epp_Id))
+                if (!section.EPPFrameType.ContainsKey(epp.EPPId.Value))
                 {
-                    section.EPPFrameType.Add(epp.Epp_Id, _frametype);
+                    section.EPPFrameType.Add(epp.EPPId.Value, _frametype);
                 }
-                epp.TotalSpan = strakLength;
+                epp.Lepp.Value = strakLength;
                 // This log line reads AList[0], so it throws if LRStiffenerProperties has no
                 // entries.
-                ApplicationLogger.LogDebug($"Epplength(m):{strakLength},EppBreadth(mm):{epp.LRStiffenerProperties.AList[0].Ts} ");
+                CsrsFrameworkHelper.Log($"Epplength(m):{strakLength},EppBreadth(mm):{epp.EPPBreadth.Value} ", EnumCategory.Debug, EnumPriority.Low);
             }
         }
 
@@ -220,18 +209,18 @@ namespace Csrs.DataModelModule
         {
             double _Miny = 0;
             List<StrakeModel> _strklistNonZero = new List<StrakeModel>();
-            _strklistNonZero = _section.Strakes.FindAll(p => p.StrakeType == StrakeTypes.CenterlineGirder || p.StrakeType == StrakeTypes.CenterlinePlatform);
+            _strklistNonZero = _section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.CenterlineGirder || p.MemberType == StrakeTypes.CenterlinePlatform);
             if (_strklistNonZero.Count > 0)
             {
                 // Strakes whose start and end Y are both 0 are dropped before the minimum is
                 // taken, so that those strakes cannot pin the result to 0.
-                bool _isAllZeroStrk = _strklistNonZero.Any(p => p.StrakeStartY == 0 && p.StrakeEndY == 0);
+                bool _isAllZeroStrk = _strklistNonZero.Any(p => p.StartY.Value == 0 && p.EndY.Value == 0);
                 if (_isAllZeroStrk)
                 {
-                    _strklistNonZero.RemoveAll(p => p.StrakeStartY == 0 && p.StrakeEndY == 0);
+                    _strklistNonZero.RemoveAll(p => p.StartY.Value == 0 && p.EndY.Value == 0);
                 }
-                var _t1 = _strklistNonZero.Select(strkList => strkList.StrakeStartY);
-                var _t2 = _strklistNonZero.Select(strkList => strkList.StrakeEndY);
+                var _t1 = _strklistNonZero.Select(strkList => strkList.StartY.Value);
+                var _t2 = _strklistNonZero.Select(strkList => strkList.EndY.Value);
                 if (_t1 != null && _t2 != null && _t1.Count() > 0 && _t2.Count() > 0)
                     _Miny = _t1.Union(_t2).OrderByDescending(strakYval => strakYval).Where(p => p.ToString() != "0").ToList().Min();
             }
@@ -244,9 +233,9 @@ namespace Csrs.DataModelModule
         {
             // If the section has no strakes, the result is {0, 0}.
             double[] _Rpoint = new double[2];
-            if (_section != null && _section.Strakes != null && _section.Strakes.Count > 0)
+            if (_section != null && _section.StrakeList != null && _section.StrakeList.Count > 0)
             {
-                _Rpoint = StrakeLineSectionPlaneIntersect(_section.Strakes.FindAll(p => p.StrakeType == StrakeTypes.B1), _section.Strakes.FindAll(p => p.StrakeType == StrakeTypes.B2));
+                _Rpoint = GetConnectedCorrd(_section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.B1), _section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.B2));
             }
             return _Rpoint;
         }
@@ -255,10 +244,10 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static bool IsDuctKeel()
         {
-            WebFrameTableModel table = ModelManager.CurrentWebTable();
+            WebFrameTableModel table = GetWebFrameTableModel();
             // A duct keel is reported only when the current web table has a duct keel frame with
             // at least one Y location range.
-            if (table != null && table.GetFrame(FrameType.DuctKeel) != null && table.GetFrame(FrameType.DuctKeel).GetWebFrameLocationYRange(FrameType.DuctKeel).Count > 0)
+            if (table != null && table.WebFLCollection.ContainsKey(FrameType.DuctKeel) && table.WebFLCollection[FrameType.DuctKeel].Count > 0)
             {
                 return true;
             }

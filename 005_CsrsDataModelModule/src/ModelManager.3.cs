@@ -14,11 +14,11 @@ namespace Csrs.DataModelModule
 {
     public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
     {
-        public static Csrs.Common.ApplicationHeaderInformation GetAppHeaderInfo()
+        public static ApplicationHeaderInformation GetAppHeaderInfo()
         {
             // The header is read from the current data root; it may be null for a root that has
             // none, which the next step covers.
-            ApplicationHeaderInformation retVal = CsrsDataCurrentAccesser.AccessDataRoot(ssp.Resolve<Csrs.DataModel.Entities.Root>("Root")).ApplicationInformation;
+            ApplicationHeaderInformation retVal = Container.Resolve<Csrs.DataModel.Entities.Root>("Root").AppHeaderInformation;
             try
             {
                 retVal = retVal ?? new ApplicationHeaderInformation();
@@ -28,26 +28,26 @@ namespace Csrs.DataModelModule
                 string appVersion = string.Format("{0}", FileVersionInfo.GetVersionInfo("TALROBEX.exe").FileVersion);
                 // An existing version is kept only when the ship mode is neither NEW nor REV; in
                 // that case it is filled in only when blank.
-                if (CSRSCommonManager.TypeMgr.GetShipMode() == Csrs.Common.CommonEntities.Enumeration.ShipModeTypes.NEW ||
+                if (Csrs.Common.AppContext.Current.ApplicationMode == Csrs.Common.CommonEntities.Enumeration.ShipModeTypes.NEW ||
                     string.IsNullOrEmpty(retVal.AppVer))
                 {
                     retVal.AppVer = appVersion;
                 }
                 // In REV mode the stored version is always replaced by the running one, even when
                 // a value is already present.
-                if (CSRSCommonManager.TypeMgr.GetShipMode() == Csrs.Common.CommonEntities.Enumeration.ShipModeTypes.REV)
+                if (Csrs.Common.AppContext.Current.ApplicationMode == Csrs.Common.CommonEntities.Enumeration.ShipModeTypes.REV)
                 {
                     retVal.AppVer = appVersion;
                 }
                 // The possibly modified header is written back to the data root, so later calls
                 // see the updated version.
-                CsrsDataCreateManager.ApplicationDataCreation(retVal, CsrsDataCurrentAccesser.AccessDataRoot(ssp.Resolve<Csrs.DataModel.Entities.Root>("Root")));
+                Container.Resolve<Csrs.DataModel.Entities.Root>("Root").AppHeaderInformation = retVal;
             }
             catch (Exception ex)
             {
                 // Failures are logged and swallowed; the caller still receives the header, which
                 // may be partly updated or still null if the data root lookup returned none.
-                CSRSCommonManager.LogManager.LogOut(ex, EnumCategory.SYSTM, EnumPriority.HIGH);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.SYSTM, EnumPriority.HIGH);
             }
             return retVal;
         }
@@ -74,7 +74,7 @@ namespace Csrs.DataModelModule
 				}
 				catch (Exception ex)
 				{
-					CSRSCommonManager.LogManager.LogOut(ex.Message, EnumCategory.SYSTM, EnumPriority.CRITICAL);
+					CsrsFrameworkHelper.Log(ex.Message, EnumCategory.SYSTM, EnumPriority.CRITICAL);
 				}
 			}
         }
@@ -90,36 +90,36 @@ namespace Csrs.DataModelModule
         }
         private static FrameType OnBilge(SectionModel sec, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.SINGLE))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.SINGLE))
             {
                 return FrameType.BOTTOM;
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 
         private static FrameType OnStool(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.SWATH))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.SWATH))
             {
                 return FrameType.STOOL;
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 
         private static FrameType OnDefault(SectionModel secid, EPPModel _epp)
         {
-            return FrameType.OTHER;
+            return FrameType.OTHERS;
         }
 
         private static FrameType OnBottom(SectionModel _section, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.SINGLE))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.SINGLE))
             {
                 // Zone limits: both the inner and outer shell points must lie within a
                 // half-breadth limit, compared on absolute Y so port and starboard match alike.
@@ -127,7 +127,7 @@ namespace Csrs.DataModelModule
                 // through.
                 if (!IsducktKeel)
                 {
-                    if (Math.Abs(_epp.InnerShell.Y) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.OuterShell.Y) <= m_innerbottomAndHopper[0])
+                    if (Math.Abs(_epp.StartY.Value) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.EndY.Value) <= m_innerbottomAndHopper[0])
                     {
                         return FrameType.KEEL;// "KEEL"
                     }
@@ -138,12 +138,12 @@ namespace Csrs.DataModelModule
                     // The duct keel band (m_minY) is tested before the keel band, so a point
                     // inside both is classed DUCT_KEEL; swapping the order would report KEEL
                     // instead.
-                    if (Math.Abs(_epp.InnerShell.Y) <= m_minY && Math.Abs(_epp.OuterShell.Y) <= m_minY)
+                    if (Math.Abs(_epp.StartY.Value) <= m_minY && Math.Abs(_epp.EndY.Value) <= m_minY)
                     {
-                        return FrameType.DUCT_KEEL;// "DUCT_KEEL_SECTION;
+                        return FrameType.DuctKeel;// "DUCT_KEEL_SECTION;
                     }
 
-                    if (Math.Abs(_epp.InnerShell.Y) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.OuterShell.Y) <= m_innerbottomAndHopper[0])
+                    if (Math.Abs(_epp.StartY.Value) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.EndY.Value) <= m_innerbottomAndHopper[0])
                     {
                         return FrameType.KEEL;
                     }
@@ -157,24 +157,24 @@ namespace Csrs.DataModelModule
                 // OTHER rather than BOTTOM.
                 if (!IsducktKeel)
                 {
-                    if (Math.Abs(_epp.InnerShell.Y) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.OuterShell.Y) <= m_innerbottomAndHopper[0])
+                    if (Math.Abs(_epp.StartY.Value) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.EndY.Value) <= m_innerbottomAndHopper[0])
                     {
                         return FrameType.KEEL;// "KEEL"
                     }
-                    return FrameType.OTHER;
+                    return FrameType.OTHERS;
                 }
                 else
                 {
-                    if (Math.Abs(_epp.InnerShell.Y) <= m_minY && Math.Abs(_epp.OuterShell.Y) <= m_minY)
+                    if (Math.Abs(_epp.StartY.Value) <= m_minY && Math.Abs(_epp.EndY.Value) <= m_minY)
                     {
-                        return FrameType.DUCT_KEEL;// "DUCT_KEEL_SECTION;
+                        return FrameType.DuctKeel;// "DUCT_KEEL_SECTION;
                     }
 
-                    if (Math.Abs(_epp.InnerShell.Y) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.OuterShell.Y) <= m_innerbottomAndHopper[0])
+                    if (Math.Abs(_epp.StartY.Value) <= m_innerbottomAndHopper[0] && Math.Abs(_epp.EndY.Value) <= m_innerbottomAndHopper[0])
                     {
                         return FrameType.KEEL;
                     }
-                    return FrameType.OTHER;
+                    return FrameType.OTHERS;
 
                 }
 
@@ -183,80 +183,80 @@ namespace Csrs.DataModelModule
         }
         private static FrameType OnDeck(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType() == ShipType.SINGLE)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.SINGLE)
             {
-               return FrameType.TOP_SIDE;// "DECK_SINGLE";
+               return FrameType.TopSide;// "DECK_SINGLE";
             }
-            else if (CSRSCommonManager.TypeMgr.GetShipType() == ShipType.SWATH)
+            else if (Csrs.Common.AppContext.Current.ShipType == ShipType.SWATH)
             {
                 // A limit of zero counts as unset, so that boundary is skipped; without the check,
                 // every point at Y = 0 would match.
-                if ((m_innerhullAndDeck[0] != 0 && Math.Abs(_epp.InnerShell.Y) <= m_innerhullAndDeck[0] && Math.Abs(_epp.OuterShell.Y) <= m_innerhullAndDeck[0]) ||
-                    (m_topSideAndDeck[0] != 0 && Math.Abs(_epp.InnerShell.Y) <= m_topSideAndDeck[0] && Math.Abs(_epp.OuterShell.Y) <= m_topSideAndDeck[0]))
+                if ((m_innerhullAndDeck[0] != 0 && Math.Abs(_epp.StartY.Value) <= m_innerhullAndDeck[0] && Math.Abs(_epp.EndY.Value) <= m_innerhullAndDeck[0]) ||
+                    (m_topSideAndDeck[0] != 0 && Math.Abs(_epp.StartY.Value) <= m_topSideAndDeck[0] && Math.Abs(_epp.EndY.Value) <= m_topSideAndDeck[0]))
                 {
-                    return FrameType.TOP_SIDE;// "DECK_SWATH_SECTION?;"
+                    return FrameType.TopSide;// "DECK_SWATH_SECTION?;"
                 }
                 else
                 {
-                    return FrameType.OTHER;
+                    return FrameType.OTHERS;
                 }
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 
         private static FrameType OnExposedDeck(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType() == ShipType.CATAMARAN)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.CATAMARAN)
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
             else
             {
-                return FrameType.TOP_SIDE;// "EXPOSEDDECK";
+                return FrameType.TopSide;// "EXPOSEDDECK";
             }
         }
         private static FrameType OnGunwale(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.CATAMARAN))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.CATAMARAN))
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
             else
             {
-                return FrameType.TOP_SIDE;// (CommonConstants.GUNWALE;
+                return FrameType.TopSide;// (CommonConstants.GUNWALE;
             }
         }
 
         private static FrameType OnHatchCoaming(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.CATAMARAN))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.CATAMARAN))
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
             else
             {
-                return FrameType.TOP_SIDE;// CommonConstants.HATCH_COAMING;
+                return FrameType.TopSide;// CommonConstants.HATCH_COAMING;
             }
         }
 
         private static FrameType OnHopper(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.SINGLE))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.SINGLE))
             {
                 return FrameType.BOTTOM;// CommonConstants.HOPPER;
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 
         private static FrameType OnInnerHull(SectionModel secid, EPPModel _epp)
         {
-            return FrameType.OTHER;
+            return FrameType.OTHERS;
         }
 
         private static FrameType OnKeel(SectionModel secid, EPPModel _epp)
@@ -265,9 +265,9 @@ namespace Csrs.DataModelModule
             {
                 // The duct keel test here uses only m_minY; a keel point outside that band stays
                 // KEEL.
-                if ((Math.Abs(_epp.InnerShell.Y) <= m_minY && Math.Abs(_epp.OuterShell.Y) <= m_minY))
+                if ((Math.Abs(_epp.StartY.Value) <= m_minY && Math.Abs(_epp.EndY.Value) <= m_minY))
                 {
-                    return FrameType.DUCT_KEEL;// "DUCT_KEEL";
+                    return FrameType.DuctKeel;// "DUCT_KEEL";
                 }
                 else
                 {
@@ -282,24 +282,24 @@ namespace Csrs.DataModelModule
 
         private static FrameType OnNonExposedDeck(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.CATAMARAN))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.CATAMARAN))
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
             else
             {
-                return FrameType.TOP_SIDE;// CommonConstants.NONEXPOSEDDECK;
+                return FrameType.TopSide;// CommonConstants.NONEXPOSEDDECK;
             }
         }
 
         private static FrameType OnSheerStrake(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType() == ShipType.SINGLE)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.SINGLE)
             {
                 // The hopper bands are checked on absolute Z before the topside bands, so a point
                 // satisfying both is classed BOTTOM.
-                if ((Math.Abs(_epp.InnerShell.Z) <= m_innerhullAndHopper[1] && Math.Abs(_epp.OuterShell.Z) <= m_innerhullAndHopper[1]) ||
-                    (Math.Abs(_epp.InnerShell.Z) <= m_sideshellAndHopper[1] && Math.Abs(_epp.OuterShell.Z) <= m_sideshellAndHopper[1]))
+                if ((Math.Abs(_epp.StartZ.Value) <= m_innerhullAndHopper[1] && Math.Abs(_epp.EndZ.Value) <= m_innerhullAndHopper[1]) ||
+                    (Math.Abs(_epp.StartZ.Value) <= m_sideshellAndHopper[1] && Math.Abs(_epp.EndZ.Value) <= m_sideshellAndHopper[1]))
                 {
                     return FrameType.BOTTOM;// "SHEER_STRAKE";
                 }
@@ -307,62 +307,62 @@ namespace Csrs.DataModelModule
                 // The topside test is the reverse of the hopper test: both points must lie at or
                 // above the limit. A zero limit is skipped, because otherwise every point would
                 // pass. Points between the hopper and topside limits fall to OTHER.
-                if ((m_sideshellAndTopside[1] != 0 && Math.Abs(_epp.InnerShell.Z) >= m_sideshellAndTopside[1] && Math.Abs(_epp.OuterShell.Z) >= m_sideshellAndTopside[1])
-                      || (m_innerhullAndTopSide[1] != 0 && Math.Abs(_epp.InnerShell.Z) >= m_innerhullAndTopSide[1] && Math.Abs(_epp.OuterShell.Z) >= m_innerhullAndTopSide[1]))
+                if ((m_sideshellAndTopside[1] != 0 && Math.Abs(_epp.StartZ.Value) >= m_sideshellAndTopside[1] && Math.Abs(_epp.EndZ.Value) >= m_sideshellAndTopside[1])
+                      || (m_innerhullAndTopSide[1] != 0 && Math.Abs(_epp.StartZ.Value) >= m_innerhullAndTopSide[1] && Math.Abs(_epp.EndZ.Value) >= m_innerhullAndTopSide[1]))
                 {
-                    return FrameType.TOP_SIDE;
+                    return FrameType.TopSide;
                 }
                 else
                 {
-                    return FrameType.OTHER;
+                    return FrameType.OTHERS;
 
                 }
 
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 
         private static FrameType OnSideShell(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType() == ShipType.SINGLE)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.SINGLE)
             {
                 // Uses the same hopper-then-topside order and limits as OnSheerStrake; keep the
                 // two in step if one changes.
-                if ((Math.Abs(_epp.InnerShell.Z) <= m_innerhullAndHopper[1] && Math.Abs(_epp.OuterShell.Z) <= m_innerhullAndHopper[1]) ||
-                    (Math.Abs(_epp.InnerShell.Z) <= m_sideshellAndHopper[1] && Math.Abs(_epp.OuterShell.Z) <= m_sideshellAndHopper[1]))
+                if ((Math.Abs(_epp.StartZ.Value) <= m_innerhullAndHopper[1] && Math.Abs(_epp.EndZ.Value) <= m_innerhullAndHopper[1]) ||
+                    (Math.Abs(_epp.StartZ.Value) <= m_sideshellAndHopper[1] && Math.Abs(_epp.EndZ.Value) <= m_sideshellAndHopper[1]))
                 {
                     return FrameType.BOTTOM;// "SIDE_SHEEL_HOPPER";
                 }
 
-                if ((m_sideshellAndTopside[1] != 0 && Math.Abs(_epp.InnerShell.Z) >= m_sideshellAndTopside[1] && Math.Abs(_epp.OuterShell.Z) >= m_sideshellAndTopside[1])
-                      || (m_innerhullAndTopSide[1] != 0 && Math.Abs(_epp.InnerShell.Z) >= m_innerhullAndTopSide[1] && Math.Abs(_epp.OuterShell.Z) >= m_innerhullAndTopSide[1]))
+                if ((m_sideshellAndTopside[1] != 0 && Math.Abs(_epp.StartZ.Value) >= m_sideshellAndTopside[1] && Math.Abs(_epp.EndZ.Value) >= m_sideshellAndTopside[1])
+                      || (m_innerhullAndTopSide[1] != 0 && Math.Abs(_epp.StartZ.Value) >= m_innerhullAndTopSide[1] && Math.Abs(_epp.EndZ.Value) >= m_innerhullAndTopSide[1]))
                 {
-                    return FrameType.TOP_SIDE;// "SIDE_SHEEL_TOPSIDE";
+                    return FrameType.TopSide;// "SIDE_SHEEL_TOPSIDE";
                 }
                 else
                 {
-                    return FrameType.OTHER;
+                    return FrameType.OTHERS;
 
                 }
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 
         private static FrameType OnTopSide(SectionModel secid, EPPModel _epp)
         {
-            if (CSRSCommonManager.TypeMgr.GetShipType().Equals(ShipType.SINGLE))
+            if (Csrs.Common.AppContext.Current.ShipType.Equals(ShipType.SINGLE))
             {
-                return FrameType.TOP_SIDE;// "TOPSIDE";
+                return FrameType.TopSide;// "TOPSIDE";
             }
             else
             {
-                return FrameType.OTHER;
+                return FrameType.OTHERS;
             }
         }
 

@@ -31,26 +31,26 @@ namespace Csrs.DataModelModule
             int _forPsm = 0, _aftPsm = 0;
 
             double _forPsm_out = 0, l_aftPsm_out = 0;
-            WebFrameTableModel l_sectionWebFrameModel = modelManager.m_SectionModel.WebFrameTable;
+            WebFrameTableModel l_sectionWebFrameModel = GetWebFrameTableModel();
             EnumCompartmentRegion l_frameSpace_Fwd_REgion = EnumCompartmentRegion.REGION_NOT_ASSIGNED;
             EnumCompartmentRegion l_frameSpace_Aft_Region = EnumCompartmentRegion.REGION_NOT_ASSIGNED;
-            if (l_sectionWebFrameModel != null && l_sectionWebFrameModel.SelectedItem != null && l_sectionWebFrameModel.SelectedItem.ContainsKey(ft))
+            if (l_sectionWebFrameModel != null && l_sectionWebFrameModel.WebFLCollection != null && l_sectionWebFrameModel.WebFLCollection.ContainsKey(ft))
             {
-                if(l_sectionWebFrameModel.SelectedItem[ft].Count == 0)
+                if(l_sectionWebFrameModel.WebFLCollection[ft].Count == 0)
                 {
                     return;
                 }
                 // Frames located below p_frameNo give _aftPsm, the largest such frame number.
                 // Frames located above give _forPsm, the smallest such frame number.
-                var l_forPPSMFrameLst = l_sectionWebFrameModel.SelectedItem[ft].Where(frames => frames.FrameLocation < p_frameNo).Select(frames => frames.FrameNumber.Value);
+                var l_forPPSMFrameLst = l_sectionWebFrameModel.WebFLCollection[ft].Where(frames => frames.FrameNumber.Value < p_frameNo).Select(frames => frames.FrameNumber.Value);
                 if (l_forPPSMFrameLst != null && l_forPPSMFrameLst.Count() > 0)
                 {
-                    _aftPsm = l_sectionWebFrameModel.SelectedItem[ft].Where(frames => frames.FrameLocation < p_frameNo).Select(frames => frames.FrameNumber.Value).Max();
+                    _aftPsm = l_sectionWebFrameModel.WebFLCollection[ft].Where(frames => frames.FrameNumber.Value < p_frameNo).Select(frames => frames.FrameNumber.Value).Max();
                 }
-                var l_aftPSMFrameLst = l_sectionWebFrameModel.SelectedItem[ft].Where(frames => frames.FrameLocation > p_frameNo).Select(frames => frames.FrameNumber.Value);
+                var l_aftPSMFrameLst = l_sectionWebFrameModel.WebFLCollection[ft].Where(frames => frames.FrameNumber.Value > p_frameNo).Select(frames => frames.FrameNumber.Value);
                 if (l_aftPSMFrameLst != null && l_aftPSMFrameLst.Count() > 0)
                 {
-                    _forPsm = l_sectionWebFrameModel.SelectedItem[ft].Where(frames => frames.FrameLocation > p_frameNo).Select(frames => frames.FrameNumber.Value).Min();
+                    _forPsm = l_sectionWebFrameModel.WebFLCollection[ft].Where(frames => frames.FrameNumber.Value > p_frameNo).Select(frames => frames.FrameNumber.Value).Min();
                 }
                 // Spacing is only derived when selected web frames lie on both sides of p_frameNo.
                 // Otherwise both ends stay 0 and the result is 0.
@@ -59,19 +59,18 @@ namespace Csrs.DataModelModule
                     // Each neighbouring frame number is mapped to its compartment region. Matching
                     // regions mean both neighbours share one region; differing regions mean the
                     // span crosses a region boundary.
-                    l_frameSpace_Aft_Region = _forPsm.AsCompartmentRegion();
-                    l_frameSpace_Fwd_REgion = _aftPsm.AsCompartmentRegion();
+                    l_frameSpace_Aft_Region = GetCurrentRegionForFrameNo(_forPsm);
+                    l_frameSpace_Fwd_REgion = GetCurrentRegionForFrameNo(_aftPsm);
 
-                    var l_forPSMFrameModel = l_sectionWebFrameModel.SelectedItem[ft].Where(frames => frames.FrameLocation < p_frameNo).ToList();
+                    var l_forPSMFrameModel = l_sectionWebFrameModel.WebFLCollection[ft].Where(frames => frames.FrameNumber.Value > p_frameNo).ToList();
                     if(l_forPSMFrameModel != null && l_forPSMFrameModel.Count() > 0)
                     {
-                        // The forward end comes from the lower-side frame with the smallest
-                        // EndOfBottomTripAreaAft. Its EndOfBottomTripAreaFwd is taken as the
-                        // forward end.
-                        double l_minFwd = l_forPSMFrameModel.Min(p => p.EndOfBottomTripAreaAft.Value);
+                        // The forward end is the nearest web frame above p_frameNo, the one with
+                        // the smallest distance from AE.
+                        double l_minFwd = l_forPSMFrameModel.Min(p => p.XDistanceFromAE.Value);
                         if(l_frameSpace_Fwd_REgion == l_frameSpace_Aft_Region)
                         {
-                            _forPsm_out = l_forPSMFrameModel.FirstOrDefault(p => p.EndOfBottomTripAreaAft.Value == l_minFwd).EndOfBottomTripAreaFwd.Value;
+                            _forPsm_out = l_forPSMFrameModel.FirstOrDefault(p => p.XDistanceFromAE.Value == l_minFwd).XDistanceFromAE.Value;
                         }
                         else
                         {
@@ -80,7 +79,6 @@ namespace Csrs.DataModelModule
                             // the forward lift, FWD the mid rake, AFT the aft lift. Any other
                             // region leaves it at 0.
                             double l_forLift = 0.0, l_midRake = 0.0, l_aftLift = 0.0;
-                            SectQuery.GetPresentBottonUpperChineLoc(out l_forLift, out l_midRake, out l_aftLift);
                             if (l_frameSpace_Fwd_REgion == EnumCompartmentRegion.REGION_MID)
                             {
                                 _forPsm_out = l_forLift;
@@ -96,13 +94,13 @@ namespace Csrs.DataModelModule
                         }
                     }
                     
-                    var l_aftPSMFrameModel = l_sectionWebFrameModel.SelectedItem[ft].Where(frames => frames.FrameLocation > p_frameNo).ToList();
+                    var l_aftPSMFrameModel = l_sectionWebFrameModel.WebFLCollection[ft].Where(frames => frames.FrameNumber.Value < p_frameNo).ToList();
                     if( l_aftPSMFrameModel !=null && l_aftPSMFrameModel.Count() >0)
                     {
-                        // The aft end is the EndOfBottomTripAreaFwd of the upper-side frame with
-                        // the largest EndOfBottomTripAreaAft.
-                        double l_maxAft = l_aftPSMFrameModel.Max(p => p.EndOfBottomTripAreaAft.Value);
-                        l_aftPsm_out = l_aftPSMFrameModel.FirstOrDefault(p => p.EndOfBottomTripAreaAft.Value == l_maxAft).EndOfBottomTripAreaFwd.Value;
+                        // The aft end is the nearest web frame below p_frameNo, the one with the
+                        // largest distance from AE.
+                        double l_maxAft = l_aftPSMFrameModel.Max(p => p.XDistanceFromAE.Value);
+                        l_aftPsm_out = l_aftPSMFrameModel.FirstOrDefault(p => p.XDistanceFromAE.Value == l_maxAft).XDistanceFromAE.Value;
 
                     }
                 }
@@ -125,12 +123,12 @@ namespace Csrs.DataModelModule
             // The spacing stays 0 when the frame table has no entry for p_frameNo.
             p_Spacing = 0;
 
-            FrameTableModel _framModel =  modelManager.m_SectionModel.FrameTable;
+            FrameTableModel _framModel =  GetFrameTableModel();
             // Only the first FrameSpacing entry matching the frame number is used.
-            FrameSpacing _framSpacing = _framModel.FrameSpacings.Where(frames => frames.Frame == p_frameNo).FirstOrDefault();
+            FrameSpacing _framSpacing = _framModel.FSCollection.Where(frames => frames.StartFrame.Value <= p_frameNo && p_frameNo <= frames.EndFrame.Value).FirstOrDefault();
             if(_framSpacing !=null)
             {
-                p_Spacing = _framSpacing.FrameDistance.Value;
+                p_Spacing = _framSpacing.Spacing.Value;
                 p_Spacing = Math.Round(p_Spacing, 3);
             }
             
@@ -138,16 +136,16 @@ namespace Csrs.DataModelModule
 
         public static List<EPPModel> GetEPPList(int secID, int geomID)
         {
-            var sectionModel = modelManager.FindSectionByID(secID);
+            var sectionModel = GetSectionModel(secID);
             // Only panels of the given geometry are returned. FindAll gives a new list, which is
             // empty when no panel matches.
-            return sectionModel.GetEPPList.FindAll(p => p.GeometryID == geomID);
+            return sectionModel.EppList.FindAll(p => p.RefGeomID.Value == geomID);
         }
 
         public static List<EPPModel> GetEPPList(int secID)
         {
-            var sectionModel = modelManager.FindSectionByID(secID);
-            return sectionModel.GetEPPList;
+            var sectionModel = GetSectionModel(secID);
+            return sectionModel.EppList;
         }
 
         /// <summary>
@@ -158,28 +156,25 @@ namespace Csrs.DataModelModule
         /// <returns>IDs of the attached EPPs</returns>
         public static List<int> GetAttachedEPP(int secID, int stiffenerID)
         {
-            var sectionModel = modelManager.FindSectionByID(secID);
-            return sectionModel.AttachedEPPForStiffener[stiffenerID];
+            var sectionModel = GetSectionModel(secID);
+            return sectionModel.EppListForStiffenerID[stiffenerID];
         }
 
         public static void CreateCompartment(int _sectID, List<int> _comID)
         {
-            var sectionModel = modelManager.FindSectionByID(_sectID);
+            var sectionModel = GetSectionModel(_sectID);
             // One compartment is created per frame number in _comID, so an empty list creates
             // nothing.
             foreach (var item in _comID)
             {
                 CompartmentModel cm = new CompartmentModel();
-                cm.SSectionModel = sectionModel;
+                cm.Parent = sectionModel;
                 // Each compartment takes a fresh ID from the manager and the geometry current at
                 // the time of the call.
-                cm.CompID = modelManager.MakeNewCompID();
-                cm.GeometryID.Value = SectQuery.GetCurrentGeometryID();
+                cm.CompartmentId.Value = MakeNewCompID(sectionModel);
+                cm.GeometryID.Value = sectionModel.CurrentGeometryModel?.GeometryID.Value ?? 0;
                 cm.FrameNumbers.Add(item);
-                // The frame number is marked as automatic input, since it comes from this call and
-                // not from the user.
-                cm.FrameNumbers.Inputstate = EnumInputType.INPUT_AUTO;
-                sectionModel.CompartmentModels.AddUniqueItem(cm);
+                sectionModel.CompartmentList.AddUniqueItem(cm);
             }
         }
     }

@@ -26,65 +26,62 @@ namespace Csrs.DataModelModule
             //create new compartment info
             var comArrayCol = ModelManager.GetInstance().GetComponent<CompartmentInformationModel>();
             CompartmentInformation comArray;
-            var isPrismatic = DataManager.Instance.GetCsrsSession().ShipCategory;
+            var isPrismatic = Csrs.Common.AppContext.Current.ShipType;
             #region logic for prismatic
             // Any category other than Non_Prismatic, including unset, takes the prismatic path,
             // which sets frame-location input and returns early. The non-prismatic path sets OBM
             // input and a BW exchange method instead.
             if (isPrismatic != ShipType.Non_Prismatic)
             {
-                if (comArrayCol.Items.Any(p => (!p.Aft.NullableValue.HasValue && !p.Forward.NullableValue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
+                if (comArrayCol.CompInfoColl.Any(p => (!p.StartFrame.Nvalue.HasValue && !p.EndFrame.Nvalue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
                 {
                     // A cargo-fluid record with neither Forward nor Aft set is treated as an
                     // unfilled placeholder and reused, so repeated calls do not pile up empty
                     // records. The last item is taken, which is not necessarily the record matched
                     // by Any.
-                    comArray = comArrayCol.Items[comArrayCol.Items.Count - 1];
+                    comArray = comArrayCol.CompInfoColl[comArrayCol.CompInfoColl.Count - 1];
                 }
                 else
                 {
-                    comArray = new CompartmentInformation(comArrayCol);//boundary condition added
-                    comArrayCol.Items.Add(comArray);
+                    comArray = new CompartmentInformation { Parent = comArrayCol };//boundary condition added
+                    comArrayCol.CompInfoColl.Add(comArray);
                 }
                 // The forward bulkhead space defaults to 20 mm, stored in metres.
-                comArray.FwdBulkheadSpace = DataManager.Instance.MillimetreToMetres(20.0);//defined the default value
+                comArray.FwdBulkheadSpace = 20.0 / 1000;//defined the default value
                 // The new record has already been added, so the count is at least one here and the
                 // ID always comes from Max plus 10. For example, existing IDs 1 and 11 with a new
                 // record at 0 give 21.
-                if (comArrayCol.Items.Count() == 0)
+                if (comArrayCol.CompInfoColl.Count() == 0)
                 {
-                    comArray.ID.Value = 1;
+                    comArray.CompartmentID.Value = 1;
                 }
                 else
                 {
                     // Max runs over the record being filled, so a reused placeholder's own
                     // previous ID counts toward the new value.
-                    comArray.ID.Value = comArrayCol.Items.Max(p => p.ID.Value) + 10;
+                    comArray.CompartmentID.Value = comArrayCol.CompInfoColl.Max(p => p.CompartmentID.Value) + 10;
 
                 }
                 //Set the values
-                comArray.ContentTypeCollections = new ObservableCollection<KeyValuePair<ContentType, string>>();
+                comArray.ContentTypebyComp = new ObservableCollection<KeyValuePair<ContentType, string>>();
                 comArray.CompartmentInputType.Value = EnumInputType.FrameLocation_Type;
-                comArray.FilteredCompartmentTypeCollection.Value = CompartmentType.MainCargoSpaceFOREnd_Type;//By default
+                comArray.CompartmentType.Value = CompartmentType.MainCargoSpaceFOREnd_Type;//By default
                 // When the compartment model carries a division position, its frame bounds and
                 // hopper values are copied. Otherwise the bounds are derived from the section's
                 // previous frame number.
-                if (compModel.DivisionPosition != null)
+                if (compModel.CompartmentInfo != null)
                 {
-                    comArray.Forward.Value = compModel.DivisionPosition.Forward.Value;
-                    comArray.Aft.Value = compModel.DivisionPosition.Aft.Value;
-                    comArray.HopperSpaces.HopperA.Value = compModel.DivisionPosition.HopperSpaces.HopperA.Value;
-                    comArray.HopperSpaces.HopperB.Value = compModel.DivisionPosition.HopperSpaces.HopperB.Value;
-                    comArray.HopperSpaces.HopperC.Value = compModel.DivisionPosition.HopperSpaces.HopperC.Value;
+                    comArray.EndFrame.Value = compModel.CompartmentInfo.EndFrame.Value;
+                    comArray.StartFrame.Value = compModel.CompartmentInfo.StartFrame.Value;
                 }
                 else
                 {
-                    SectionModel sectionmodel = DataManager.Instance.GetSectionModel(_iSecID);
-                    comArray.Forward.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value);
+                    SectionModel sectionmodel = GetSectionModel(_iSecID);
+                    comArray.EndFrame.Value = Convert.ToInt32(sectionmodel.FrameNo.Value);
                     // The default span is ten frames aft of the previous frame number. For
                     // example, previous frame 40 gives Forward 40 and Aft 50. Convert.ToInt32
                     // rounds fractional frame numbers to the nearest even integer.
-                    comArray.Aft.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value) + 10;
+                    comArray.StartFrame.Value = Convert.ToInt32(sectionmodel.FrameNo.Value) + 10;
                 }
                 comArray.ContentType.Value = ContentType.Cargo_Fluid;
                 return;
@@ -94,49 +91,46 @@ namespace Csrs.DataModelModule
             #region logic for nonprismatic
             // This mirrors the prismatic branch: an empty cargo-fluid placeholder is reused,
             // otherwise a new record is appended before its ID is computed.
-            if (comArrayCol.Items.Any(p => (!p.Aft.NullableValue.HasValue && !p.Forward.NullableValue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
+            if (comArrayCol.CompInfoColl.Any(p => (!p.StartFrame.Nvalue.HasValue && !p.EndFrame.Nvalue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
             {
-                comArray = comArrayCol.Items[comArrayCol.Items.Count - 1];
+                comArray = comArrayCol.CompInfoColl[comArrayCol.CompInfoColl.Count - 1];
             }
             else
             {
-                comArray = new CompartmentInformation(comArrayCol);//boundary condition added
-                comArrayCol.Items.Add(comArray);
+                comArray = new CompartmentInformation { Parent = comArrayCol };//boundary condition added
+                comArrayCol.CompInfoColl.Add(comArray);
             }
-            comArray.FwdBulkheadSpace = DataManager.Instance.MillimetreToMetres(20.0);//defined the default value
+            comArray.FwdBulkheadSpace = 20.0 / 1000;//defined the default value
 
             // As above, this count is never zero here because the record was added first.
-            if (comArrayCol.Items.Count() == 0)
+            if (comArrayCol.CompInfoColl.Count() == 0)
             {
-                comArray.ID.Value = 1;
+                comArray.CompartmentID.Value = 1;
             }
             else
             {
-                comArray.ID.Value = comArrayCol.Items.Max(p => p.ID.Value) + 10;
+                comArray.CompartmentID.Value = comArrayCol.CompInfoColl.Max(p => p.CompartmentID.Value) + 10;
 
             }
             //Set the values
-            comArray.ContentTypeCollections = new ObservableCollection<KeyValuePair<ContentType, string>>();
+            comArray.ContentTypebyComp = new ObservableCollection<KeyValuePair<ContentType, string>>();
             comArray.CompartmentInputType.Value = EnumInputType.OBM_Type;
-            comArray.FilteredCompartmentTypeCollection.Value = CompartmentType.MainCargoSpaceFOREnd_Type;//By default
+            comArray.CompartmentType.Value = CompartmentType.MainCargoSpaceFOREnd_Type;//By default
             comArray.ContentType.Value = ContentType.Cargo_Fluid;
-            comArray.BWExchangeMethod.Value = BWEMethodType.Method3_Type;
-            if (compModel.DivisionPosition != null)
+            comArray.BWEMethod.Value = BWEMethodType.Method3_Type;
+            if (compModel.CompartmentInfo != null)
             {
-                comArray.Forward.Value = compModel.DivisionPosition.Forward.Value;
-                comArray.Aft.Value = compModel.DivisionPosition.Aft.Value;
-                comArray.HopperSpaces.HopperA.Value = compModel.DivisionPosition.HopperSpaces.HopperA.Value;
-                comArray.HopperSpaces.HopperB.Value = compModel.DivisionPosition.HopperSpaces.HopperB.Value;
-                comArray.HopperSpaces.HopperC.Value = compModel.DivisionPosition.HopperSpaces.HopperC.Value;
+                comArray.EndFrame.Value = compModel.CompartmentInfo.EndFrame.Value;
+                comArray.StartFrame.Value = compModel.CompartmentInfo.StartFrame.Value;
             }
             else
             {
 
                 // GetSectionModel is used without a null check, so the section ID must resolve
                 // when no division position is given.
-                SectionModel sectionmodel = DataManager.Instance.GetSectionModel(_iSecID);
-                comArray.Forward.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value);
-                comArray.Aft.Value = Convert.ToInt32(sectionmodel.PreviousFrameNumber.Value) + 10;
+                SectionModel sectionmodel = GetSectionModel(_iSecID);
+                comArray.EndFrame.Value = Convert.ToInt32(sectionmodel.FrameNo.Value);
+                comArray.StartFrame.Value = Convert.ToInt32(sectionmodel.FrameNo.Value) + 10;
             }
             #endregion logic for nonprismatic
 
@@ -150,10 +144,10 @@ namespace Csrs.DataModelModule
         public static void UpdateCompartment(int _sectID, int _comID)
         {
 
-            var section = DataManager.Instance.GetSectionModel(_sectID);
+            var section = GetSectionModel(_sectID);
             // The section must exist, or reading Compartments will fail. The looked-up compartment
             // is not used further.
-            var compModel = section.Compartments.FirstOrDefault(p => p.ID == _comID);
+            var compModel = section.CompartmentList.FirstOrDefault(p => p.CompartmentId.Value == _comID);
         }
 
         /// <summary>
@@ -163,10 +157,10 @@ namespace Csrs.DataModelModule
         /// <returns>Returns List<CompartmentModel></returns>
         public static List<CompartmentModel> GetCompartmentList(int _secID)
         {
-            var section = DataManager.Instance.GetSectionModel(_secID);
+            var section = GetSectionModel(_secID);
             // This returns the section's own list rather than a copy, so changes made by callers
             // affect the section.
-            return section.Compartments;
+            return section.CompartmentList;
         }
 
         /// <summary>
@@ -175,8 +169,8 @@ namespace Csrs.DataModelModule
         /// <param name="_root">Root</param>
         private static void PopulateCompartmentBoundaries(Root _root)
         {
-            var locations = _root.FrameLocations.Items;
-            var compInfo = _root.CompartmentInformationCol.Items;
+            var locations = _root.FrameTableModel.FLCollection;
+            var compInfo = _root.CompartmentInformationModel.CompInfoColl;
 
             // Only the compartment list is null-checked. FrameLocations and its items must be
             // present.
@@ -190,12 +184,12 @@ namespace Csrs.DataModelModule
                 var comp = c;
                 // First throws if a referenced frame location ID is missing. Every compartment
                 // must therefore reference existing forward and aft locations.
-                var forwardBoundary = locations.First(p => p.ID == comp.FwdFrameLocationRefID);
-                var aftBoundary = locations.First(p => p.ID == comp.AftFrameLocationRefID);
+                var forwardBoundary = locations.First(p => p.FrameNumber.Value == comp.EndFrame.Value);
+                var aftBoundary = locations.First(p => p.FrameNumber.Value == comp.StartFrame.Value);
                 // Forward and Aft are replaced with the located frame numbers, overwriting any
                 // values already held.
-                comp.Forward = forwardBoundary.FrameNumber;
-                comp.Aft = aftBoundary.FrameNumber;
+                comp.EndFrame.Value = forwardBoundary.FrameNumber.Value;
+                comp.StartFrame.Value = aftBoundary.FrameNumber.Value;
             }
         }
 
@@ -208,7 +202,7 @@ namespace Csrs.DataModelModule
         {
             // SingleOrDefault throws if two sections share the ID and returns null if none do. The
             // root is resolved by the registered name "Root".
-            return Container.Resolve<Root>("Root").Sections.Items.SingleOrDefault(section => section.ID == ID);
+            return Container.Resolve<Root>("Root").LongModelinglModel.SectionList.SingleOrDefault(section => section.SectionID.Value == ID);
         }
         /// <summary>
         /// get the material based on the ID.
@@ -217,11 +211,11 @@ namespace Csrs.DataModelModule
         /// <returns>Returns Material Model.</returns>
         public static MaterialModel GetMaterial(int ID)
         {
-            if (ModelManager.GetInstance().GetRoot().Matls != null)
+            if (ModelManager.GetInstance().GetRoot().ProjectLibrary.MaterialList != null)
             {
                 // SingleOrDefault throws on duplicate material IDs, while the end-connection
                 // lookup below returns the first match.
-                return ModelManager.GetInstance().GetRoot().Matls.SingleOrDefault(material => material.ID == ID);
+                return ModelManager.GetInstance().GetRoot().ProjectLibrary.MaterialList.SingleOrDefault(material => material.MaterialID.Value == ID);
             }
             else
                 return null;
@@ -233,11 +227,11 @@ namespace Csrs.DataModelModule
         /// <returns>Returen End Connection Model Object.</returns>
         public static EndConnectionModel GetEndConnection(int ID)
         {
-            if (ModelManager.GetInstance().GetRoot().EndConns != null)
+            if (ModelManager.GetInstance().GetRoot().ProjectLibrary.ECList != null)
             {
                 // This returns null both when the collection is absent and when no end connection
                 // has the ID.
-                return ModelManager.GetInstance().GetRoot().EndConns.Where(endConnection => endConnection.ID == ID).FirstOrDefault();
+                return ModelManager.GetInstance().GetRoot().ProjectLibrary.ECList.Where(endConnection => endConnection.EndConnectionID.Value == ID).FirstOrDefault();
             }
             else
                 return null;
@@ -253,7 +247,7 @@ namespace Csrs.DataModelModule
             {
                 // The match is on CompartmentRefID, not on ID, and the first match is returned.
                 // The result is null if none matches or the component is absent.
-                compInformationBasciData = ModelManager.GetInstance().GetComponent<CompartmentInformationModel>().Items.Where(compinfo => compinfo.CompartmentRefID == basicdataCompartmentID).FirstOrDefault();
+                compInformationBasciData = ModelManager.GetInstance().GetComponent<CompartmentInformationModel>().CompInfoColl.Where(compinfo => compinfo.CompartmentID.Value == basicdataCompartmentID).FirstOrDefault();
             }
             return compInformationBasciData;
         }

@@ -25,48 +25,48 @@ namespace Csrs.DataModelModule
         {
             double localSecSpace = 0;
             List<int> _attacheEppids = null;
-            if (_section.MapOfattachedEPPsMapped.ContainsKey(_stiffener._SeqId.Value))
+            if (_section.EppListForStiffenerID.ContainsKey(_stiffener.StiffenerID.Value))
             {
-                _attacheEppids = _section.MapOfattachedEPPsMapped[_stiffener._SeqId.Value];
+                _attacheEppids = _section.EppListForStiffenerID[_stiffener.StiffenerID.Value];
             }
             if (_attacheEppids == null)
             {
-                CsrsLogger.Warn(String.Format("Attached EPP List missing for Stiffener Id :{0}", _stiffener._SeqId.Value), EnumCategory.SPACING, EnumPriority.HIGH);
+                CsrsFrameworkHelper.Log(String.Format("Attached EPP List missing for Stiffener Id :{0}", _stiffener.StiffenerID.Value), EnumCategory.SPACING, EnumPriority.HIGH);
                 return;
             }
 
-            var allEppInSection = _section.AllEPPs.Where(_item => _attacheEppids.Contains(_item._SeqId.Value)).ToList();
+            var allEppInSection = _section.EppList.Where(_item => _attacheEppids.Contains(_item.EPPId.Value)).ToList();
             if (_attacheEppids.Count > 1)
             {
-                var ids = allEppInSection.Where(_item => _item._EPPPositionType.Value == StiffenerPlatingTypes.INNERPLATING).Select(_item => _item._SeqId.Value).ToList();
+                var ids = allEppInSection.Where(_item => _item.PlatingType == StiffenerPlatingTypes.INNERPLATING).Select(_item => _item.EPPId.Value).ToList();
                 if (ids.Count > 1 || ids.Count == 0)
                 {
                     // With several attached EPPs and either no inner plating or more than one, the
                     // spacing is the mean of the first two EPPs' primary spacings, and any further
                     // EPPs are ignored. For example, 700 and 800 give 750.
-                    localSecSpace = Convert.ToDouble(allEppInSection[0]._primaryStiffenerSpacing.Value) + Convert.ToDouble(allEppInSection[1]._primaryStiffenerSpacing.Value);
+                    localSecSpace = Convert.ToDouble(allEppInSection[0].EPPBreadth.Value) + Convert.ToDouble(allEppInSection[1].EPPBreadth.Value);
                     localSecSpace = localSecSpace / 2;
                 }
                 else
                 {
                     // With exactly one inner-plating EPP, its primary spacing is used. If it is
                     // not found in AllEPPs, the spacing stays 0.
-                    var plateItem = allEppInSection.FirstOrDefault(_item => _item._SeqId.Value == ids.FirstOrDefault());
+                    var plateItem = allEppInSection.FirstOrDefault(_item => _item.EPPId.Value == ids.FirstOrDefault());
                     if (plateItem != null)
                     {
-                        localSecSpace = (double)plateItem._primaryStiffenerSpacing.Value;
+                        localSecSpace = (double)plateItem.EPPBreadth.Value;
                     }
                 }
             }
             else if (_attacheEppids.Count == 1)
             {
                 //When only one attached EPP then its SecondaryStiffenerSpacing should be same as PrimaryStiffenerSpacing (Defect ID 1763)
-                localSecSpace = Convert.ToDouble(allEppInSection[0]._primaryStiffenerSpacing.Value);
+                localSecSpace = Convert.ToDouble(allEppInSection[0].EPPBreadth.Value);
             }
             // An attached list that is empty leaves localSecSpace at 0, and that 0 is still
             // written here as a calculated value.
-            _stiffener._secondaryStiffenerSpacing.Value = localSecSpace;
-            _stiffener._secondaryStiffenerSpacing.DataSource = EnumInputType.CALCULATED;
+            _stiffener.SecondaryStiffSpacing.Value = localSecSpace;
+            _stiffener.SecondaryStiffSpacing.InputType = EnumInputType.CALCULATED;
         }
 
         /// <summary>
@@ -80,26 +80,26 @@ namespace Csrs.DataModelModule
             StiffenerProperty p_stiffener = stiffener;
             avgCoorosion = 0;
             reh = null;
-            double loctRpl = p_stiffener._secondaryStiffenerSpacing.Value;
+            double loctRpl = p_stiffener.SecondaryStiffSpacing.Value;
             double subBT = 0;
             double totalCorrosion = 0;
             List<int> _attacheEppids = null;
-            SectionModel _section = SectionWorkspaceManager.GetSection(sectionId);
-            var localScantlingList = LocalScantlingResultsModel.GetModel();
-            if (_section.MapOfattachedEPPsMapped.ContainsKey(p_stiffener._SeqId.Value))
+            SectionModel _section = GetSectionModel(sectionId);
+            var localScantlingList = _section.StrakeList;
+            if (_section.EppListForStiffenerID.ContainsKey(p_stiffener.StiffenerID.Value))
             {
-                _attacheEppids = _section.MapOfattachedEPPsMapped[p_stiffener._SeqId.Value];
+                _attacheEppids = _section.EppListForStiffenerID[p_stiffener.StiffenerID.Value];
             }
             if (_attacheEppids == null)
             {
                 return 0;
             }
-            var eppInSection = _section.AllEPPs.Where(_item => _attacheEppids.Contains(_item._SeqId.Value)).ToList();
+            var eppInSection = _section.EppList.Where(_item => _attacheEppids.Contains(_item.EPPId.Value)).ToList();
             // An EPP whose normal position contains '-' belongs to a group of plates that share a
             // label prefix. Its breadth is collected across the group's plates instead of being
             // taken from its own plate alone.
-            var allEPPofType = _section.AllEPPs.FindAll(p => p._NormalPosition.Value.Contains("-"));
-            var eppsFallInSameGroup = eppInSection.FindAll(p => p._NormalPosition.Value.Contains("-"));
+            var allEPPofType = _section.EppList.FindAll(p => p.EPPLabel.Value.Contains("-"));
+            var eppsFallInSameGroup = eppInSection.FindAll(p => p.EPPLabel.Value.Contains("-"));
             List<double> eppBrths = new List<double>();
             if (eppsFallInSameGroup != null && eppsFallInSameGroup.Count > 0)
             {
@@ -111,12 +111,12 @@ namespace Csrs.DataModelModule
                     List<double> eppBrth = new List<double>();
                     double result = 0, resultofcor = 0, resIntotalthick = 0, resIntotalcor = 0;
                     char splitter = '-';
-                    var llabl = item._NormalPosition.Value.Split(splitter);
-                    var plate1 = allEPPofType.FindAll(p => p._NormalPosition.Value.Contains(llabl[0]));
+                    var llabl = item.EPPLabel.Value.Split(splitter);
+                    var plate1 = allEPPofType.FindAll(p => p.EPPLabel.Value.Contains(llabl[0]));
                     // The second OrderBy fully re-sorts the list, so the plates end up ordered by
                     // _Y alone. The left-girth order survives only as the tie-break, because
                     // OrderBy is a stable sort.
-                    plate1 = plate1.OrderBy(p => p._leftGirth).ToList().OrderBy(p => p._Y).ToList();
+                    plate1 = plate1.OrderBy(p => p.StartZ.Value).ToList().OrderBy(p => p.StartY.Value).ToList();
                     result = GetSubBT(_section, localScantlingList, resIntotalthick, plate1, (loctRpl) / 2, plateReh, out eppBrth, out reh, out resIntotalcor);
                     eppBrths.AddRange(eppBrth);
                     // GetSubBT returns averages, so they are multiplied back by the group's
@@ -135,17 +135,17 @@ namespace Csrs.DataModelModule
                 {
                     double depth = (loctRpl) / 2;
                     List<int> _attachedstrkidlist = null;
-                    _attachedstrkidlist = LSStrake.GetLocalScantling(false, item._SeqId.Value, _section._SeqId);
+                    _attachedstrkidlist = GetStrakesId(_section.SectionID.Value, item.EPPId.Value);
                     if (_attachedstrkidlist != null && _attachedstrkidlist.Count > 0)
                     {
-                        var locLs = localScantlingList._Scantlings.FirstOrDefault(_item => _item._SeqId == _attachedstrkidlist[0]);
+                        var locLs = localScantlingList.FirstOrDefault(_item => _item.StrakeID.Value == _attachedstrkidlist[0]);
                         if (locLs != null)
                         {
                             // A non-grouped EPP always counts with a fixed breadth of half the
                             // spacing. An EPP with no local scantling adds nothing, neither to the
                             // sums nor to the breadths.
-                            subBT += depth * locLs._Thickness.Value;
-                            totalCorrosion += depth * locLs._Corrosion.Value;
+                            subBT += depth * (locLs.Thickness.Value ?? 0);
+                            totalCorrosion += depth * locLs.CorrosionAddition.Value;
                             eppBrths.Add(depth);
                         }
                     }
@@ -164,7 +164,7 @@ namespace Csrs.DataModelModule
         /// weighted corrosion through avgCorrosion. reh becomes the lowest yield stress of the
         /// plates that were used, starting from plateReh.
         /// </summary>
-        private static double GetSubBT(SectionModel _section, LocalScantlingResultsModel _ls, double _subBT, List<EPPModel> _eppsFallinSameGrp, double spacing, double plateReh, out List<double> _eppBreadth, out DataAttribute<double> reh, out double avgCorrosion)
+        private static double GetSubBT(SectionModel _section, List<StrakeModel> _ls, double _subBT, List<EPPModel> _eppsFallinSameGrp, double spacing, double plateReh, out List<double> _eppBreadth, out DataAttribute<double> reh, out double avgCorrosion)
         {
             avgCorrosion = 0;
             double rrcorr = 0;
@@ -173,29 +173,29 @@ namespace Csrs.DataModelModule
             _eppBreadth = new List<double>();
             foreach (var item in _eppsFallinSameGrp)
             {
-                var material = MaterialModel.GetModel(item._materialId.Value);
+                var material = GetMaterial(item.MaterialID.Value);
                 List<double> eppBre = new List<double>();
                 // The plate breadth is the length from the bottom-left corner to the top-left
                 // corner, the square root of dx² + dy².
-                eppBre.Add(Math.Pow(item._topLeftXco.Value - item._bottomLeftXco.Value, 2));
-                eppBre.Add(Math.Pow(item._topLeftYco.Value - item._bottomLeftYco.Value, 2));
+                eppBre.Add(Math.Pow(item.EndY.Value - item.StartY.Value, 2));
+                eppBre.Add(Math.Pow(item.EndZ.Value - item.StartZ.Value, 2));
                 double dd = Math.Sqrt(eppBre.Sum());
                 if (breadth + dd > spacing)
                 {
                     dd = spacing - breadth;
                     List<int> _attachedstrkidlist;
-                    _attachedstrkidlist = LSStrake.GetLocalScantling(false, item._SeqId.Value, _section._SeqId);
+                    _attachedstrkidlist = GetStrakesId(_section.SectionID.Value, item.EPPId.Value);
                     if (_attachedstrkidlist != null && _attachedstrkidlist.Count > 0)
                     {
-                        var size3 = _ls._Scantlings.FirstOrDefault(_item => _item._SeqId == _attachedstrkidlist[0]);
+                        var size3 = _ls.FirstOrDefault(_item => _item.StrakeID.Value == _attachedstrkidlist[0]);
                         if (size3 != null)
                         {
-                            rrcorr += dd * size3._Corrosion.Value;
-                            _subBT += dd * size3._Thickness.Value;
+                            rrcorr += dd * size3.CorrosionAddition.Value;
+                            _subBT += dd * (size3.Thickness.Value ?? 0);
                         }
                         // On the clipping plate, reh is lowered only when a local scantling
                         // exists. In the full-plate branch it is lowered regardless.
-                        reh.Value = Math.Min(material._Reh.Value, reh.Value);
+                        reh.Value = Math.Min(material.Reh.Value, reh.Value);
                     }
                     _eppBreadth.Add(dd);
                     break;
@@ -203,16 +203,16 @@ namespace Csrs.DataModelModule
 
                 else
                 {
-                    reh.Value = Math.Min(material._Reh.Value, reh.Value);
+                    reh.Value = Math.Min(material.Reh.Value, reh.Value);
                     List<int> _attachedstrkidlist;
-                    _attachedstrkidlist = LSStrake.GetLocalScantling(false, item._SeqId.Value, _section._SeqId);
+                    _attachedstrkidlist = GetStrakesId(_section.SectionID.Value, item.EPPId.Value);
                     if (_attachedstrkidlist != null && _attachedstrkidlist.Count > 0)
                     {
-                        var size = _ls._Scantlings.FirstOrDefault(_item => _item._SeqId == _attachedstrkidlist[0]);
+                        var size = _ls.FirstOrDefault(_item => _item.StrakeID.Value == _attachedstrkidlist[0]);
                         if (size != null)
                         {
-                            rrcorr += dd * size._Corrosion.Value;
-                            _subBT += dd * size._Thickness.Value;
+                            rrcorr += dd * size.CorrosionAddition.Value;
+                            _subBT += dd * (size.Thickness.Value ?? 0);
                         }
                     }
                     _eppBreadth.Add(dd);
@@ -231,32 +231,31 @@ namespace Csrs.DataModelModule
         {
             StrakeModel splitData = null;
             double locDepth = 0;
-            SectionModel _section = SectionWorkspaceManager.GetSection(sectionId);
-            StrakeModel LBDStrakes = _section.AllStrakes.FirstOrDefault(p => p._strakeStrakeType.Value == StrakeTypes.LBD ||
-            p._strakeStrakeType.Value == StrakeTypes.BH ||
-            p._strakeStrakeType.Value == StrakeTypes.DIAGONAL_ABAFT_LBD);
+            SectionModel _section = GetSectionModel(sectionId);
+            StrakeModel LBDStrakes = _section.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.LBD ||
+            p.MemberType.Value == StrakeTypes.BH ||
+            p.MemberType.Value == StrakeTypes.DIAGONAL_ABAFT_LBD);
             if (LBDStrakes != null)
             {
-                splitData = _section.AllStrakes.FirstOrDefault(p => p._StrakeBottomLeftNodeXco == LBDStrakes._StrakeTopLeftNodeXco);
+                splitData = _section.StrakeList.FirstOrDefault(p => p.StartZ.Value == LBDStrakes.EndZ.Value);
             }
             if (splitData == null)
                 return 0;
             // _offshoreCoords is read as triples, with the second value matched against the
             // strake's bottom X and the third taken as the height.
-            for (int i = 0; i < splitData._offshoreCoords.Value.Count(); i = i + 3)
+            for (int i = 0; i < splitData.StrakePts.Value.Count(); i = i + 3)
             {
-                if (Math.Abs(splitData._offshoreCoords.Value[i + 1] - LBDStrakes._StrakeBottomLeftNodeXco.Value) <= 0.001)
+                if (Math.Abs(splitData.StrakePts.Value[i + 1] - LBDStrakes.StartZ.Value) <= 0.001)
                 {
-                    // The pontoon reference is multiplied by 1000, which puts it in the same unit
-                    // as the coordinates (metres to millimetres).
-                    locDepth = splitData._offshoreCoords.Value[i + 2] - _section._LowestPontoonVerticalReferenceLocation.Value * 1000;
+                    // The height is measured from the baseline of the section.
+                    locDepth = splitData.StrakePts.Value[i + 2];
                     break;
                 }
             }
             return locDepth;
         }
         /// <summary>
-        /// Looks up a frame by section number. x is the frame factor multiplied by the ship length,
+        /// Looks up a frame by section number. x is the frame's distance from AP,
         /// and p_Spacing comes from the linked spacing entry. If the frame or spacing entry is not
         /// found, a null dereference is thrown.
         /// </summary>
@@ -264,12 +263,11 @@ namespace Csrs.DataModelModule
         {
             int p_sectionNumber = p_frameNo;
             p_Spacing = 0;
-            var locFrameLoc = FrameTableModel.GetFrLocatnModel();
-            var prPtcs = PrincipleParticularsModel.GetModel();
-            var item = locFrameLoc._FrameLocations.FirstOrDefault(p => p._sectionNumber == p_sectionNumber);
-            x = item._frameFactor.Value * prPtcs._lengthOfShip.Value;
-            var space = locFrameLoc._FrameSpacings.FirstOrDefault(p => p._SeqId == item._spacingId);
-            p_Spacing = space._spacing.Value;
+            var locFrameLoc = GetFrameTableModel();
+            var item = locFrameLoc.FLCollection.FirstOrDefault(p => p.FrameNumber.Value == p_sectionNumber);
+            x = item.DistanceFromAP.Value;
+            var space = locFrameLoc.FSCollection.FirstOrDefault(p => p.StartFrame.Value <= p_sectionNumber && p_sectionNumber <= p.EndFrame.Value);
+            p_Spacing = space.Spacing.Value;
         }
     }
 

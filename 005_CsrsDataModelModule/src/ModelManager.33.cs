@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HullModel = Csrs.DataModel.Entities.HullModel;
 using curPrincipal = System.Security.Principal.WindowsPrincipal;
 using System.Windows;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -11,7 +10,6 @@ using System.Security.Principal;
 using Csrs.Common.Base;
 using Microsoft.Practices.Prism.Events;
 using Csrs.DataModel.Entities;
-using NPOI.SS.Formula.Functions;
 using Csrs.Stage2.Common;
 using Csrs.StiffenerLibrary;
 using System.Data;
@@ -29,14 +27,13 @@ namespace Csrs.DataModelModule
         {
             double frameLoactionFromAft = 0d;
             SectionModel sectionModel = GetSectionById(sectionId);
-            FrameTableModel frtblList = GetFrameTable();
-            PrincipleParticularsModel princiPal = GetPrinciPalPrameter();
+            FrameTableModel frtblList = GetFrameTableModel();
+            PrincipleParticularsModel princiPal = GetPrincipleParticularsModel();
 
             // This call takes the section type before the lookup; the frame lookup itself does not
             // use it.
-            FrtblOrigDatumNoOptions.SetFrtblOrigDatumNo(sectionModel.SectionType);
 
-            FrameLocation lcptMatch = frtblList.FrameLocations.FirstOrDefault(t => t.FrameNo == sectionModel.FrameNo);
+            FrameLocation lcptMatch = frtblList.FLCollection.FirstOrDefault(t => t.FrameNumber.Value == sectionModel.FrameNo);
 
             // When the section's frame number is not in the frame table, the result stays 0 rather
             // than raising an error.
@@ -45,8 +42,8 @@ namespace Csrs.DataModelModule
                 // The table position is scaled by the principal particulars' scale factor,
                 // multiplied by 1000, and the model end offset is added. With a table value of 10,
                 // a scale factor of 1 and ModelEndLBP 500, the result is 10500.
-                frameLoactionFromAft = Convert.ToDouble(lcptMatch.FrameLocationFromAft) *Convert.ToDouble(princiPal.ScaleFactor);
-                frameLoactionFromAft = (frameLoactionFromAft * 1000) + Convert.ToDouble(sectionModel.ModelEndLBP);
+                frameLoactionFromAft = Convert.ToDouble(lcptMatch.DistanceFromAP.Value);
+                frameLoactionFromAft = (frameLoactionFromAft * 1000) + Convert.ToDouble(sectionModel.Offset.Value ?? 0);
             }
 
             return frameLoactionFromAft;
@@ -64,19 +61,18 @@ namespace Csrs.DataModelModule
             if (sectionModel != null)
             {
 
-                strakeIdList = GetAttachementId(false, stiffenerId, sectionModel.Stiffeners);
+                strakeIdList = GetValue(false, stiffenerId, sectionModel.StiffenerIDListForStrakeID);
             }
-            // When a stiffener attaches to several strakes, the result is the id of a panel on
-            // those strakes that the section's "Id_" indexer resolves. Later matches overwrite
-            // earlier ones, so the last one found wins.
+            // When a stiffener attaches to several strakes, the last of them found in the
+            // section wins.
             if (strakeIdList.Count > 1)
             {
                 foreach (int item in strakeIdList)
                 {
-                    var strk = sectionModel.Strakes.Where(p => p.StrakeId == item).FirstOrDefault();
-                    if (strk != null && strk.Panel != null)
+                    var strk = sectionModel.StrakeList.Where(p => p.StrakeID.Value == item).FirstOrDefault();
+                    if (strk != null)
                     {
-                        strk.Panel.ForEach(p => { if (sectionModel["Id_" + p.Id] != null) result = p.Id; });
+                        result = strk.StrakeID.Value;
                     }
                 }
             }
@@ -96,12 +92,12 @@ namespace Csrs.DataModelModule
             SectionModel sectionModel = GetSectionById(sectionId);
             // When the section or its stiffener properties are missing, a default Point3D is
             // returned rather than null.
-            if (sectionModel != null && sectionModel.StiffenerProperties != null && sectionModel.StiffenerProperties.Count > 0)
+            if (sectionModel != null && sectionModel.StiffenersList != null && sectionModel.StiffenersList.Count > 0)
             {
-                var MatchListLCP = sectionModel.StiffenerProperties.FirstOrDefault(t => t.StiffenerId == stiffenerId);
+                var MatchListLCP = sectionModel.StiffenersList.FirstOrDefault(t => t.StiffenerID.Value == stiffenerId);
                 if (MatchListLCP != null)
                 {
-                    point = MatchListLCP.LcpId;
+                    point = MatchListLCP.Lcp;
                 }
             }
             return point;
@@ -111,12 +107,12 @@ namespace Csrs.DataModelModule
             var point = new Point3D();
 
             SectionModel sectionModel = GetSectionById(sectionId);
-            if (sectionModel != null && sectionModel.StiffenerProperties != null && sectionModel.StiffenerProperties.Count > 0)
+            if (sectionModel != null && sectionModel.StiffenersList != null && sectionModel.StiffenersList.Count > 0)
             {
-                var MatchListLCP = sectionModel.StiffenerProperties.FirstOrDefault(t => t.StiffenerId == stiffenerId);
+                var MatchListLCP = sectionModel.StiffenersList.FirstOrDefault(t => t.StiffenerID.Value == stiffenerId);
                 if (MatchListLCP != null)
                 {
-                    point = MatchListLCP.FcpId;
+                    point = MatchListLCP.HullGirderLcp;
                 }
             }
             return point;
@@ -127,7 +123,7 @@ namespace Csrs.DataModelModule
             List<int> idLst = new List<int>();
             if (sectionModel != null)
             {
-                idLst = GetAttachementId(false, stiffenerId, sectionModel.Panels);
+                idLst = GetValue(false, stiffenerId, sectionModel.StiffenerListForSpaceID);
             }
             // Only the first attached panel is returned, or 0 if there is none.
             return idLst.Count > 0 ? idLst[0] : 0;
@@ -159,7 +155,7 @@ namespace Csrs.DataModelModule
             SectionModel sectionModel = GetSectionById(sectionId);
             if (sectionModel != null)
             {
-                stiffnerIds = GetAttachementId(true, strakeId, sectionModel.Stiffeners);
+                stiffnerIds = GetValue(true, strakeId, sectionModel.StiffenerIDListForStrakeID);
             }
 
             return stiffnerIds;
@@ -172,7 +168,7 @@ namespace Csrs.DataModelModule
             SectionModel sectionModel = GetSectionById(sectionId);
             if (sectionModel != null)
             {
-                eppIds = GetAttachementId(true, strakeId, sectionModel.ElementEdgePoints);
+                eppIds = GetValue(true, strakeId, sectionModel.EppIDlistForStrakeID);
             }
 
             return eppIds;
@@ -181,26 +177,26 @@ namespace Csrs.DataModelModule
         {
             bool result = false;
             SectionModel sectionModel = GetSectionById(sectionId);
-            if (sectionModel != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList.Count > 0)
             {
-                var matchStrk = sectionModel.Strakes.FirstOrDefault(p => p.StrakeId == strakeId);
+                var matchStrk = sectionModel.StrakeList.FirstOrDefault(p => p.StrakeID.Value == strakeId);
                 if (matchStrk != null)
                 {
-                    if (matchStrk.StrakType == StrakeTypes.UpperDeckOrSheerStrake)
+                    if (matchStrk.MemberType.Value == StrakeTypes.UpperDeckOrSheerStrake)
                     {
                         // Both the x-distances and the widths of all upper-deck or sheer strakes
                         // are pooled, and the largest value is treated as the deck reference.
-                        var xMax = sectionModel.Strakes.FindAll(p => p.StrakType == StrakeTypes.UpperDeckOrSheerStrake).Select(strkList => Convert.ToDouble(strkList.XDistanceFromModelOrigin));
-                        var xMin = sectionModel.Strakes.FindAll(p => p.StrakType == StrakeTypes.UpperDeckOrSheerStrake).Select(strkList => Convert.ToDouble(strkList.WidthOfStrake));
+                        var xMax = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.UpperDeckOrSheerStrake).Select(strkList => strkList.EndY.Value);
+                        var xMin = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.UpperDeckOrSheerStrake).Select(strkList => strkList.StartY.Value);
                         if (xMax != null && xMin != null && xMax.Count() > 0 && xMin.Count() > 0)
                         {
-                            if (matchStrk._theEyeshotPolyline != null)
+                            if (matchStrk.StrakePts.Value != null)
                             {
                                 var maxY = xMax.Union(xMin).OrderByDescending(strakYval => strakYval).Max();
                                 // The test compares polyline coordinates for exact equality with
                                 // the maximum, so a coordinate that differs only by rounding does
                                 // not match.
-                                var deckStrkPoints = matchStrk._theEyeshotPolyline.ToList().FindAll(p => p == maxY);
+                                var deckStrkPoints = matchStrk.StrakePts.Value.ToList().FindAll(p => p == maxY);
                                 if (deckStrkPoints.Count() > 0)
                                     result = true;
                             }
@@ -220,21 +216,21 @@ namespace Csrs.DataModelModule
             var deckRefDistance =
               RefCurvaturePoints(sectionId);
 
-            if (sectionModel != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList.Count > 0)
             {
-                var matchStrk = sectionModel.Strakes.FirstOrDefault(p => p.StrakeId == strakeId);
+                var matchStrk = sectionModel.StrakeList.FirstOrDefault(p => p.StrakeID.Value == strakeId);
                 if (matchStrk != null)
                 {
-                    if (matchStrk.StrakType == StrakeTypes.UpperDeckOrSheerStrake)
+                    if (matchStrk.MemberType.Value == StrakeTypes.UpperDeckOrSheerStrake)
                     {
                         //Take the second coordinate of every point triple of the strake
                         List<double> StrakeXValueList = new List<double>();
-                        int counter = matchStrk._theEyeshotPolyline.Count();
+                        int counter = matchStrk.StrakePts.Value.Count();
                         // The polyline is read as flat x,y,z triples. Any trailing values that do
                         // not fill a whole triple are ignored.
                         for (int iCounter = 0; iCounter < counter / 3; iCounter++)
                         {
-                            StrakeXValueList.Add(matchStrk._theEyeshotPolyline[(iCounter * 3) + 1]);
+                            StrakeXValueList.Add(matchStrk.StrakePts.Value[(iCounter * 3) + 1]);
                         }
                         // The match is exact equality with the reference distance, not a
                         // tolerance.
@@ -255,23 +251,23 @@ namespace Csrs.DataModelModule
             if (!m_BreadthAtTlcdraft.ContainsKey(tlc))
             {
                 SectionModel sectionModel = GetSectionById(_secid);
-                if (sectionModel != null && sectionModel.Strakes.Count > 0)
+                if (sectionModel != null && sectionModel.StrakeList.Count > 0)
                 {
                     // If the principal particulars are missing, the stored WLBHmax is returned and
                     // nothing is cached, so the next call for this draft tries again.
                     _bx = Convert.ToDouble(sectionModel.WLBHmax);
                     // The deck, centreline-bulkhead deck and LBD polylines are flattened into one
                     // coordinate array in strake order before being passed to the helper.
-                    var strakeModelList = sectionModel.Strakes.Where(p => p.StrakType == StrakeTypes.Deck || p.StrakType == StrakeTypes.DeckorCLBHDeck || p.StrakType == StrakeTypes.LBD).Select(strkList => strkList._theEyeshotPolyline).SelectMany(p => p).ToArray();
+                    var strakeModelList = sectionModel.StrakeList.Where(p => p.MemberType.Value == StrakeTypes.Deck || p.MemberType.Value == StrakeTypes.DeckorCLBHDeck || p.MemberType.Value == StrakeTypes.LBD).Select(strkList => strkList.StrakePts.Value).SelectMany(p => p).ToArray();
 
-                    PrincipleParticularsModel principlePatameter = GetPrinciPalPrameter();
+                    PrincipleParticularsModel principlePatameter = GetPrincipleParticularsModel();
                     if (principlePatameter != null)
                     {
-                        m_eyeshot.Initialize();
+                        m_eyeshot.ClearKernelInputs();
                         // The helper works in millimetres, so length and draft are multiplied by
                         // 1000 going in and the breadth is divided by 1000 coming out; a 12.5
                         // draft is passed as 12500.
-                        m_eyeshot.GetBreadthOfSectionOutermostCLBHLineIfDeckOnDraftAndWL(strakeModelList, out _bx, Convert.ToDouble(principlePatameter.LbpOrMouldedLength) * 1000, tlc * 1000);
+                        m_eyeshot.GetBreadthAtTlcdraft(strakeModelList, out _bx, principlePatameter.LengthBetweenPerpendiculars.Value * 1000, tlc * 1000);
                         _bx = _bx / 1000;
                         // The computed breadth replaces the section's WLBHmax, so the value read
                         // at the start of a later uncached call is the last computed breadth, not
@@ -294,7 +290,7 @@ namespace Csrs.DataModelModule
             List<int> idLst = new List<int>();
             if (sectionModel != null)
             {
-                idLst = GetAttachementId(false, strakeId, sectionModel.Spaces2D);
+                idLst = GetValue(false, strakeId, sectionModel.StrakeIDListForSpaceID);
             }
             return idLst;
         }
@@ -312,7 +308,7 @@ namespace Csrs.DataModelModule
             {
                 // These are 2D space ids attached to the strake. Each one is looked up in the
                 // compartment map, and duplicate compartments are added only once.
-                attachedStiffenerList = GetAttachementId(false, strakeId, sectionModel.Spaces2D);
+                attachedStiffenerList = GetValue(false, strakeId, sectionModel.StrakeIDListForSpaceID);
                 foreach (int item in attachedStiffenerList)
                 {
                     if (sectionModel.ParentStrakeOfStiffenerToCompartmentMap.ContainsKey(item))

@@ -33,19 +33,19 @@ namespace Csrs.DataModelModule
         {
             List<int> oAttachedStrakeByStrakeID = new List<int>();
             var section = GetSection(sectionID);
-            var oGetAllStrakes = GetAllStrakesForSection(section);
-            var oStrake = oGetAllStrakes.Find(x => x.StrakeId == strakeID);
+            var oGetAllStrakes = GetModelStrake(section);
+            var oStrake = oGetAllStrakes.Find(x => x.StrakeID.Value == strakeID);
             // This second load is iterated in the inner loop, while the first load is used only to
             // find the given strake.
-            var oGetAllStrake = GetAllStrakesForSection(section);
+            var oGetAllStrake = GetModelStrake(section);
             double[] oStrakePts = null;
             if (oStrake != null)
             {
-                oStrakePts = oStrake.Points3D.ToArray<double>();
+                oStrakePts = oStrake.StrakePts.Value.ToArray<double>();
             }
             else
             {
-                DiagnosticUtil.LogRelease("Strake Points not found for Internal strake ID" + strakeID.ToString(),
+                CsrsFrameworkHelper.Log("Strake Points not found for Internal strake ID" + strakeID.ToString(),
                     EnumCategory.Business, EnumPriority.Low);
             }
             if (oStrakePts != null)
@@ -56,33 +56,33 @@ namespace Csrs.DataModelModule
                 for (int i = 0; i < oDblPtsCount; i++)
                 {
                     Point3D pt1 = new Point3D();
-                    pt1.X = oStrakePts[i * 3];
-                    pt1.Y = oStrakePts[i * 3 + 1];
-                    pt1.Z = oStrakePts[i * 3 + 2];
+                    pt1.X.Value = oStrakePts[i * 3];
+                    pt1.Y.Value = oStrakePts[i * 3 + 1];
+                    pt1.Z.Value = oStrakePts[i * 3 + 2];
                     for (int j = 0; j < oGetAllStrake.Count; j++)
                     {
                         Point3D pt2 = new Point3D();
-                        var oGAllStrakePts = oGetAllStrake[j].Points3D.ToArray<double>();
+                        var oGAllStrakePts = oGetAllStrake[j].StrakePts.Value.ToArray<double>();
                         if (oGAllStrakePts == null)
                         {
-                            DiagnosticUtil.LogRelease("Strake Points not Found in Ship Data for strake" + oGetAllStrake[j].StrakeName,
+                            CsrsFrameworkHelper.Log("Strake Points not Found in Ship Data for strake" + oGetAllStrake[j].StrakeName,
                                 EnumCategory.Business, EnumPriority.Low);
                             continue;
                         }
                         for (int k = 0; k < oGAllStrakePts.Count() / 3; k++)
                         {
-                            pt2.X = oGAllStrakePts[k * 3];
-                            pt2.Y = oGAllStrakePts[k * 3 + 1];
-                            pt2.Z = oGAllStrakePts[k * 3 + 2];
+                            pt2.X.Value = oGAllStrakePts[k * 3];
+                            pt2.Y.Value = oGAllStrakePts[k * 3 + 1];
+                            pt2.Z.Value = oGAllStrakePts[k * 3 + 2];
                             // Attachment is decided by exact double equality of a shared point, so
                             // coordinates that differ by rounding are not treated as attached.
-                            if (pt2.X == pt1.X &&
-                                pt2.Y == pt1.Y &&
-                                pt2.Z == pt1.Z &&
-                                !oAttachedStrakeByStrakeID.Contains(oGetAllStrake[j].StrakeId) &&
-                                oGetAllStrake[j].StrakeId != strakeID)
+                            if (pt2.X.Value == pt1.X.Value &&
+                                pt2.Y.Value == pt1.Y.Value &&
+                                pt2.Z.Value == pt1.Z.Value &&
+                                !oAttachedStrakeByStrakeID.Contains(oGetAllStrake[j].StrakeID.Value) &&
+                                oGetAllStrake[j].StrakeID.Value != strakeID)
                             {
-                                oAttachedStrakeByStrakeID.Add(oGetAllStrake[j].StrakeId);
+                                oAttachedStrakeByStrakeID.Add(oGetAllStrake[j].StrakeID.Value);
                             }
                         }
                     }
@@ -93,24 +93,22 @@ namespace Csrs.DataModelModule
         double IDataQueryAPI.GetDepthOfOpeningByGriderStrakeID(int sectionID, int strakeID)
         {
 
-            // Stays 0.0 when the strake is missing or no matching Priority 0 girder exists.
+            // Stays 0.0 when the strake is missing or no overlapping girder exists.
             double dbl = 0.0;
             var section = GetSection(sectionID);
-            var _currentStrake = GetAllStrakesForSection(section).Find(x => x.StrakeId == strakeID);
-            var allStrakes = GetAllStrakesForSection(section).FindAll(x => x.StrakeTypesId == (int)StrakeTypes.GIRDER);
+            var _currentStrake = GetModelStrake(section).Find(x => x.StrakeID.Value == strakeID);
+            var allStrakes = GetModelStrake(section).FindAll(x => (int?)x.MemberType.Value == (int)StrakeTypes.GIRDER);
             if (_currentStrake != null && allStrakes != null)
             {
-                // Keeps girders whose axial range overlaps the current strake's, and only those
-                // with SectionId equal to the GIRDER_SECTIONS value. && binds tighter than ||, so
-                // the last two conditions apply only to the third alternative; the first two
-                // alternatives are kept whatever their SectionId.
-                allStrakes = allStrakes.FindAll(x => (x.EndAxialPosn <= _currentStrake.EndAxialPosn && x.EndAxialPosn >= _currentStrake.StartAxialPosn) || (x.StartAxialPosn <= _currentStrake.StartAxialPosn &&
-                         x.EndAxialPosn >= _currentStrake.EndAxialPosn) || (x.StartAxialPosn >= _currentStrake.StartAxialPosn && x.EndAxialPosn <= _currentStrake.EndAxialPosn) && (x.StartAxialPosn <= _currentStrake.EndAxialPosn) && x.SectionId == (int)TableName.GIRDER_SECTIONS);
+                // Keeps girders whose axial range overlaps the current strake's. && binds tighter
+                // than ||, so the last condition applies only to the third alternative.
+                allStrakes = allStrakes.FindAll(x => (x.EndY.Value <= _currentStrake.EndY.Value && x.EndY.Value >= _currentStrake.StartY.Value) || (x.StartY.Value <= _currentStrake.StartY.Value &&
+                         x.EndY.Value >= _currentStrake.EndY.Value) || (x.StartY.Value >= _currentStrake.StartY.Value && x.EndY.Value <= _currentStrake.EndY.Value) && (x.StartY.Value <= _currentStrake.EndY.Value));
                 if (allStrakes != null)
                 {
-                    // Only a girder with Priority 0 supplies the depth; if none overlaps, the
-                    // method returns 0.0.
-                    var oPriorityCheck = allStrakes.Find(strake => strake.Priority == 0);
+                    // The first overlapping girder supplies the depth; if none overlaps, the method
+                    // returns 0.0.
+                    var oPriorityCheck = allStrakes.FirstOrDefault();
                     if (oPriorityCheck != null)
                     {
                         dbl = oPriorityCheck.DepthOfOpeningsInMillimeters;
@@ -135,7 +133,7 @@ namespace Csrs.DataModelModule
 
             List<int> oAttCompartmentIDs = new List<int>();
             //Get All post boundaries for the given strakeID
-            var oAttachedBoundaryIDs = oModelManager.GetAllPostAttachedStrakeIDsForGivenStrakeID(sectionID, strakeID);
+            var oAttachedBoundaryIDs = oModelManager.GetAttachedStrakeByStrakeID(sectionID, strakeID);
             if (oAttachedBoundaryIDs != null)
             {
                 //Get list of attached compartments for the strake ID
@@ -169,10 +167,10 @@ namespace Csrs.DataModelModule
 
             if (section != null)
             {
-                strakes = GetAllStrakesForSection(section);
+                strakes = GetModelStrake(section);
                 if (strakes.Count > 0)
                 {
-                    _strake = strakes.FirstOrDefault(x => x.StrakeId == strakeId);
+                    _strake = strakes.FirstOrDefault(x => x.StrakeID.Value == strakeId);
                 }
 
                 if (_strake != null)
@@ -181,10 +179,10 @@ namespace Csrs.DataModelModule
                     // strake's end. Both positions are rounded to 2 decimals so small floating
                     // noise still matches, e.g. 12.004 and 11.996 both become 12.00. The first
                     // match wins, and 0 means none was found.
-                    _succeedingStrake = strakes.FirstOrDefault(x => (Math.Round(x.StartAxialPosn, 2) == Math.Round(_strake.EndAxialPosn, 2)));
+                    _succeedingStrake = strakes.FirstOrDefault(x => (Math.Round(x.StartY.Value, 2) == Math.Round(_strake.EndY.Value, 2) && Math.Round(x.StartZ.Value, 2) == Math.Round(_strake.EndZ.Value, 2)));
                 }
             }
-            return _succeedingStrake != null ? _succeedingStrake.StrakeId : 0;
+            return _succeedingStrake != null ? _succeedingStrake.StrakeID.Value : 0;
         }
         int IDataQueryAPI.GetSucceedingStrakeId(int sectionId, int strakeId)
         {
@@ -197,18 +195,18 @@ namespace Csrs.DataModelModule
 
             if (section != null)
             {
-                strakes = GetAllStrakesForSection(section);
-                _strake = strakes.FirstOrDefault(x => x.StrakeId == strakeId);
+                strakes = GetModelStrake(section);
+                _strake = strakes.FirstOrDefault(x => x.StrakeID.Value == strakeId);
 
                 if (_strake != null)
                 {
                     // Mirrors the method above: it looks for the strake whose end meets this
                     // strake's start, with the same 2-decimal rounding, and returns 0 when there
                     // is none.
-                    _preceedingStrake = strakes.FirstOrDefault(x => (Math.Round(x.EndAxialPosn, 2) == Math.Round(_strake.StartAxialPosn, 2)));
+                    _preceedingStrake = strakes.FirstOrDefault(x => (Math.Round(x.EndY.Value, 2) == Math.Round(_strake.StartY.Value, 2) && Math.Round(x.EndZ.Value, 2) == Math.Round(_strake.StartZ.Value, 2)));
                 }
             }
-            return _preceedingStrake != null ? _preceedingStrake.StrakeId : 0;
+            return _preceedingStrake != null ? _preceedingStrake.StrakeID.Value : 0;
         }
         /// <summary>
         /// Walks outward from the given strake through strakes of the requested type, in the order
@@ -231,16 +229,16 @@ namespace Csrs.DataModelModule
             {
                 if (section != null)
                 {
-                    allStrakes = GetAllStrakesForSection(section);
+                    allStrakes = GetModelStrake(section);
                     if (allStrakes != null && allStrakes.Count > 0)
                     {
-                        oCurrentStrake = allStrakes.FirstOrDefault(strake => strake.StrakeId == strakeId);
-                        oStrakesOfAdjacentType = allStrakes.FindAll(strake => strake.StrakeTypesId == (int)adjacentStrakeType);
-                        if (oStrakesOfAdjacentType.Any(strake => strake.StrakeId == strakeId))
+                        oCurrentStrake = allStrakes.FirstOrDefault(strake => strake.StrakeID.Value == strakeId);
+                        oStrakesOfAdjacentType = allStrakes.FindAll(strake => (int?)strake.MemberType.Value == (int)adjacentStrakeType);
+                        if (oStrakesOfAdjacentType.Any(strake => strake.StrakeID.Value == strakeId))
                         {
                             // Removing the given strake stops FindNextStrake from returning the
                             // strake it started from.
-                            oStrakesOfAdjacentType.Remove(oStrakesOfAdjacentType.FirstOrDefault(strake => strake.StrakeId == strakeId));
+                            oStrakesOfAdjacentType.Remove(oStrakesOfAdjacentType.FirstOrDefault(strake => strake.StrakeID.Value == strakeId));
                         }
                     }
                 }
@@ -264,11 +262,11 @@ namespace Csrs.DataModelModule
                 Double oRefAxialposn = 0.0;
                 if (_nextStrake.DepthOfOpeningsInMillimeters >= distance)
                 {
-                    lstAdjacentStrakeIds.Add(_nextStrake.StrakeId);
+                    lstAdjacentStrakeIds.Add(_nextStrake.StrakeID.Value);
                 }
                 else
                 {
-                    lstAdjacentStrakeIds.Add(_nextStrake.StrakeId);
+                    lstAdjacentStrakeIds.Add(_nextStrake.StrakeID.Value);
                     // Each visited strake is removed so the walk cannot revisit it and loop
                     // forever.
                     oStrakesOfAdjacentType.Remove(oStrakesOfAdjacentType.FirstOrDefault(strake => strake == _nextStrake));
@@ -291,7 +289,7 @@ namespace Csrs.DataModelModule
                             break;
                         }
 
-                        lstAdjacentStrakeIds.Add(_nextStrake.StrakeId);
+                        lstAdjacentStrakeIds.Add(_nextStrake.StrakeID.Value);
                         oRefAxialposn = _nextStrake.DepthOfOpeningsInMillimeters;
                         oStrakesOfAdjacentType.Remove(oStrakesOfAdjacentType.FirstOrDefault(strake => strake == _nextStrake));
                         // Running total: with depths 40 and 50 and a distance of 100, the sum
@@ -318,22 +316,22 @@ namespace Csrs.DataModelModule
             var section = GetSection(sectionId);
             if (section != null)
             {
-                oGetAllStrakes = GetAllStrakesForSection(section);
+                oGetAllStrakes = GetModelStrake(section);
                 if (oGetAllStrakes != null && oGetAllStrakes.Count > 0)
                 {
-                    _currentStrake = oGetAllStrakes.FirstOrDefault(x => x.StrakeId == currentStrakeId);
+                    _currentStrake = oGetAllStrakes.FirstOrDefault(x => x.StrakeID.Value == currentStrakeId);
                     if (_currentStrake != null)
                     {
-                        var oAllAdjacentStrakes = oGetAllStrakes.FindAll(x => x.StrakeTypesId == (int)adjacentStrakeType);
-                        if (oAllAdjacentStrakes.Any(x => x.StrakeId == currentStrakeId))
-                            oAllAdjacentStrakes.Remove(oAllAdjacentStrakes.FirstOrDefault(x => x.StrakeId == currentStrakeId));
+                        var oAllAdjacentStrakes = oGetAllStrakes.FindAll(x => (int?)x.MemberType.Value == (int)adjacentStrakeType);
+                        if (oAllAdjacentStrakes.Any(x => x.StrakeID.Value == currentStrakeId))
+                            oAllAdjacentStrakes.Remove(oAllAdjacentStrakes.FirstOrDefault(x => x.StrakeID.Value == currentStrakeId));
                         if (oAllAdjacentStrakes != null && oAllAdjacentStrakes.Count > 0)
                             FindNextStrake(_currentStrake, oAllAdjacentStrakes, out _resultStrake);
                     }
 
                     if (_resultStrake != null)
                     {
-                        adjacentStrakeId = _resultStrake.StrakeId;
+                        adjacentStrakeId = _resultStrake.StrakeID.Value;
                     }
                 }
             }
@@ -353,23 +351,23 @@ namespace Csrs.DataModelModule
             var section = GetSection(sectionId);
             if (section != null)
             {
-                oGetAllStrakes = GetAllStrakesForSection(section);
+                oGetAllStrakes = GetModelStrake(section);
                 if (oGetAllStrakes != null && oGetAllStrakes.Count > 0)
                 {
-                    StrakeModel _strake = oGetAllStrakes.FirstOrDefault(x => x.StrakeId == strakeId);
+                    StrakeModel _strake = oGetAllStrakes.FirstOrDefault(x => x.StrakeID.Value == strakeId);
                     if (_strake != null)
                     {
                         //get all strakes with same id
-                        oStrakesOfSameId = oGetAllStrakes.FindAll(p => p.StrakeId == strakeId);
+                        oStrakesOfSameId = oGetAllStrakes.FindAll(p => p.StrakeID.Value == strakeId);
                         if (oStrakesOfSameId != null && oStrakesOfSameId.Count > 1)
                         {
                             //get maximum thickness among the above strakes
-                            dblMaxThickness = (double)oStrakesOfSameId.Max(p => p.ThicknessInMillimeters).Value;
+                            dblMaxThickness = (double)oStrakesOfSameId.Max(p => p.Thickness.Value).Value;
                         }
                         else if (oStrakesOfSameId != null && oStrakesOfSameId.Count == 1)
                         {
                             // With a single entry, .Value throws if its thickness is null.
-                            dblMaxThickness = (double)oStrakesOfSameId[0].ThicknessInMillimeters.Value;
+                            dblMaxThickness = (double)oStrakesOfSameId[0].Thickness.Value;
                         }
                     }
                 }
@@ -390,21 +388,21 @@ namespace Csrs.DataModelModule
             List<StrakeModel> oAllStrakes = new List<StrakeModel>();
             if (section != null)
             {
-                oAllStrakes = GetAllStrakesForSection(section);
+                oAllStrakes = GetModelStrake(section);
                 if (oAllStrakes != null && oAllStrakes.Count > 0)
                 {
                     try
                     {
-                        oStrakeofgivenId = oAllStrakes.FirstOrDefault(x => x.StrakeId == currentStrakeId);
+                        oStrakeofgivenId = oAllStrakes.FirstOrDefault(x => x.StrakeID.Value == currentStrakeId);
                         if (oStrakeofgivenId != null)
                         {
                             // The filter uses the found strake's own ID, so entries sharing that
                             // ID are grouped together.
-                            oGetAllStrakes = oAllStrakes.FindAll(x => x.StrakeId == oStrakeofgivenId.StrakeId);
+                            oGetAllStrakes = oAllStrakes.FindAll(x => x.StrakeID.Value == oStrakeofgivenId.StrakeID.Value);
                         }
                         if (oGetAllStrakes != null)
                         {
-                            oAdjacentStrikesInDistance = oGetAllStrakes.FindAll(x => x.StrakeTypesId == (int)adjacentStrakeType);
+                            oAdjacentStrikesInDistance = oGetAllStrakes.FindAll(x => (int?)x.MemberType.Value == (int)adjacentStrakeType);
                         }
                     }
                     catch (ArgumentNullException)
@@ -412,11 +410,11 @@ namespace Csrs.DataModelModule
                     }
                     if (oAdjacentStrikesInDistance != null && oAdjacentStrikesInDistance.Count > 1)
                     {
-                        dblMaxThickness = (double)oAdjacentStrikesInDistance.Max(p => p.ThicknessInMillimeters).Value;
+                        dblMaxThickness = (double)oAdjacentStrikesInDistance.Max(p => p.Thickness.Value).Value;
                     }
                     else if (oAdjacentStrikesInDistance != null && oAdjacentStrikesInDistance.Count == 1)
                     {
-                        dblMaxThickness = (double)oAdjacentStrikesInDistance[0].ThicknessInMillimeters.Value;
+                        dblMaxThickness = (double)oAdjacentStrikesInDistance[0].Thickness.Value;
                     }
                 }
 
@@ -429,12 +427,12 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void SaveMaterialsToSqlite(string fileName)
         {
-            var unityContainer = CsrsEnvironmentManager.Instance.UnityContainer;
+            var unityContainer = Container;
             ISqliteDbManager _sqliteDbManager = unityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
             Root model = unityContainer.Resolve<Root>("Root");
-            var mMaterials = model.Ship.Materials;
-            var mModelStiffenerMaterials = model.Ship.StiffenerMaterial;
-            var mModelUpdatedTime = model.ModelUpdatedTime;
+            var mMaterials = model.ProjectLibrary.MaterialList;
+            var mModelStiffenerMaterials = model.ProjectLibrary.StiffenersList;
+            var mModelUpdatedTime = model.LastUpdateTS;
             if (mMaterials != null)
             {
                 _sqliteDbManager.SaveMaterialsOrStiffenerMaterialsToSqlite("MaterialResource", mMaterials, fileName, mModelUpdatedTime);

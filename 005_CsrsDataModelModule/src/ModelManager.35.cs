@@ -23,41 +23,41 @@ namespace Csrs.DataModelModule
         List<ContentType> IDataQueryAPI.GetContentListByStrakeId(int sectionId, StrakeModel strake)
         {
             List<ContentType> ltContents = new List<ContentType>();
-            var section = Instance.GetCrossSectionById(sectionId);
+            var section = GetSectionModel(sectionId);
 
             List<int> strakeIds = new List<int>();
-            double scantlingDraught = Instance.GetPrincipleParticularsDetails().ScantlingDraught.Value;
+            double scantlingDraught = GetPrincipleParticularsModel().ScantlingDraught.Value;
 
             if (section != null && strake != null)
             {
-                var strakeType = strake.StrakeType.Value;
+                var strakeType = strake.MemberType.Value;
 
-                if (strakeType == (StrakeTypes.KEEL)  || strakeType == StrakeTypes.FLAT_BOTTOM || strakeType == (StrakeTypes.BILGE))
+                if (strakeType == (StrakeTypes.Keel)  || strakeType == StrakeTypes.Bottom || strakeType == (StrakeTypes.Bilge))
                 {
                     ltContents.Add(ContentType.Scantlings);
                 }
 
-                if (strakeType == StrakeTypes.INNER_HULL_SHELL || strakeType == StrakeTypes.CROSS_DECK || strakeType == StrakeTypes.COAMING || strakeType == StrakeTypes.INNER_DECK)
+                if (strakeType == StrakeTypes.InnerHull || strakeType == StrakeTypes.CROSS_DECK || strakeType == StrakeTypes.HatchCoaming || strakeType == StrakeTypes.INNER_DECK)
                 {
                     ltContents.Add(ContentType.LoadingLimits);
                 }
 
-                if (strakeType == StrakeTypes.DECK)
+                if (strakeType == StrakeTypes.Deck)
                 {
                     // First() throws when the section has no non-coaming strakes, or when no
                     // strake in it is of DECK type.
-                    var strakesWithoutCoaming = section.StrakeList.Where(p => p.StrakeType != StrakeTypes.COAMING).ToList();
+                    var strakesWithoutCoaming = section.StrakeList.Where(p => p.MemberType != StrakeTypes.HatchCoaming).ToList();
                     // Coaming strakes are left out so a coaming rising above the deck does not
                     // count as the section top; the LoadingLimits screen then applies only to the
                     // strake type that actually forms the top.
-                    double sectionzmax = strakesWithoutCoaming.OrderByDescending(p => p.ZMax.Value).First().ZMax.Value;
+                    double sectionzmax = strakesWithoutCoaming.OrderByDescending(p => p.EndZ.Value).First().EndZ.Value;
                     // Both the top ZMax and the top ZMin are taken because a strake's ZMin can sit
                     // above its ZMax; the larger of the two is the true top.
-                    double sectionzmin = strakesWithoutCoaming.OrderByDescending(p => p.ZMin.Value).First().ZMin.Value;
+                    double sectionzmin = strakesWithoutCoaming.OrderByDescending(p => p.StartZ.Value).First().StartZ.Value;
                     double sectionTop = Math.Max(sectionzmax, sectionzmin);
 
-                    double deckzmax = strakesWithoutCoaming.Where(p => p.StrakeType == StrakeTypes.DECK).OrderByDescending(p => p.ZMax.Value).First().ZMax.Value;
-                    double deckzmin = strakesWithoutCoaming.Where(p => p.StrakeType == StrakeTypes.DECK).OrderByDescending(p => p.ZMin.Value).First().ZMin.Value;
+                    double deckzmax = strakesWithoutCoaming.Where(p => p.MemberType == StrakeTypes.Deck).OrderByDescending(p => p.EndZ.Value).First().EndZ.Value;
+                    double deckzmin = strakesWithoutCoaming.Where(p => p.MemberType == StrakeTypes.Deck).OrderByDescending(p => p.StartZ.Value).First().StartZ.Value;
                     double deckTop = Math.Max(deckzmax, deckzmin);
 
                     // Both tops are rounded to two decimals before the comparison, so a deck at
@@ -69,12 +69,12 @@ namespace Csrs.DataModelModule
                     }
                 }
 
-                if ( strakeType == StrakeTypes.SHELL)
+                if ( strakeType == StrakeTypes.Shell)
                 {
                     // Draughts are stored in metres and strake Z values in millimetres, so a 12.5
                     // m scantling draught becomes 12500. A shell strake with any end below that
                     // level gets Scantlings; one lying wholly above it gets LoadingLimits.
-                    if (strake.ZMin.Value < scantlingDraught * 1000 || strake.ZMax.Value < scantlingDraught * 1000)
+                    if (strake.StartZ.Value < scantlingDraught * 1000 || strake.EndZ.Value < scantlingDraught * 1000)
                     {
                         ltContents.Add(ContentType.Scantlings);
                     }
@@ -88,22 +88,22 @@ namespace Csrs.DataModelModule
 
             // This runs outside the null check above, so a missing section or strake throws here
             // rather than returning the list built so far.
-            strakeIds = GetStrakesBetweenMemberTypes(false, strake.StrakeId.Value, section.StrakeList);
+            strakeIds = GetStrakesBetweenMemberTypes(false, strake.StrakeID.Value, section.StrakeList);
 
             foreach (int id in strakeIds)
             {
               // Only strakes listed in LongMembersAllowed add a content type. The mapped value is
               // passed as the assignment id, and its compartment type decides which content is
               // added, so one strake can yield both a geometric and a compartment-based entry.
-              if (section.LongMembersAllowed.ContainsKey(id))
+              if (section.ParentStrakeOfStiffenerToCompartmentMap.ContainsKey(id))
                 {
-                    int assignmentId = section.LongMembersAllowed[id];
+                    int assignmentId = section.ParentStrakeOfStiffenerToCompartmentMap[id];
                     
 
-                    CompartmentInformation longMember = Instance.GetLongMemberInformation(assignmentId);
+                    CompartmentInformation longMember = GetLongMemberInformation(assignmentId);
                     if (longMember != null)
                     {
-                        ltContents.Add((enContentTypeUtil.Instance.GetBTypeValue(longMember.CompartmentType)));
+                        ltContents.Add((longMember.ContentType.Value));
                     }
                 }
               
@@ -123,12 +123,12 @@ namespace Csrs.DataModelModule
             ZRangeContext m = new ZRangeContext();
             m.strakeId = strakeId;
            
-            SectionModel section = Instance.GetCrossSectionById(sectionId);
+            SectionModel section = GetSectionModel(sectionId);
 
             // This takes the highest ZMax over every strake, coamings included, and the band
             // tested below reaches 3000 mm, that is 3 m, beneath it. For example, a top at 27000
             // gives a lower bound of 24000.
-            m._zMax = section.StrakeList.Select(_strk => _strk.ZMax.Value).Max();                                    
+            m._zMax = section.StrakeList.Select(_strk => _strk.EndZ.Value).Max();                                    
             m._z3Meter = m._zMax - 3000.0;
 
             var SelLt2StrakesBelowTurretDeck = section.StrakeList.Where(m.IsWithinZRange);
@@ -150,7 +150,7 @@ namespace Csrs.DataModelModule
         List<int> IDataQueryAPI.GetStrakesBetweenMemberTypes(int sectionId, StrakeTypes strakeType1, StrakeTypes strakeType2)
         {
             List<int> strakeIds = new List<int>();
-            SectionModel section = Instance.GetCrossSectionById(sectionId);
+            SectionModel section = GetSectionModel(sectionId);
 
             return strakeIds;
         }
@@ -165,8 +165,8 @@ namespace Csrs.DataModelModule
 
             context._scantlingD = 0;
             context._ballastD = 0;
-            SectionModel objCrossSection = Instance.GetCrossSectionById(sectionId);
-            PrincipleParticularsModel deadWeightDetails = Instance.GetPrincipleParticularsDetails();
+            SectionModel objCrossSection = GetSectionModel(sectionId);
+            PrincipleParticularsModel deadWeightDetails = GetPrincipleParticularsModel();
             if (objCrossSection != null && deadWeightDetails != null && objCrossSection.StrakeList != null && objCrossSection.StrakeList.Count > 0)
             {
                 context._scantlingD = deadWeightDetails.ScantlingDraught.Value;
@@ -183,7 +183,7 @@ namespace Csrs.DataModelModule
                     if (context._scantlingD != 0 && context._ballastD != 0 )
                     {
                         intList = objCrossSection.StrakeList.Where(context.IsWithinScantlingBallast)
-                                                            .Select(item => item.StrakeId.Value).ToList();
+                                                            .Select(item => item.StrakeID.Value).ToList();
                     }
                 }
 
@@ -203,12 +203,12 @@ namespace Csrs.DataModelModule
             double retvalue = 0.0;
             List<StrakeModel> coamingStrakeList = new List<StrakeModel>();
             StrakeModel coamingStrake = null;
-            SectionModel objCrossSection = Instance.GetCrossSectionById(sectionId);
+            SectionModel objCrossSection = GetSectionModel(sectionId);
             if (objCrossSection != null && objCrossSection.StrakeList != null && objCrossSection.StrakeList.Count > 0)
             {
                 try
                 {
-                    coamingStrakeList = objCrossSection.StrakeList.FindAll(p => p.StrakeType == StrakeTypes.COAMING);
+                    coamingStrakeList = objCrossSection.StrakeList.FindAll(p => p.MemberType == StrakeTypes.HatchCoaming);
 
                     if (coamingStrakeList != null && coamingStrakeList.Count > 0)
                     {
@@ -222,7 +222,7 @@ namespace Csrs.DataModelModule
                 {
                     // The coaming length is read from the strake's Width. When the coaming is not
                     // found the result is 0.
-                    retvalue = coamingStrake.Width.Value;
+                    retvalue = coamingStrake.StrakeWidth.Value;
                 }
             }
             return retvalue;
@@ -241,16 +241,16 @@ namespace Csrs.DataModelModule
             List<StrakeModel> objInnerBottomStrakelst = new List<StrakeModel>();
             List<StrakeModel> objOuterBottomStrakelst = new List<StrakeModel>();
 
-            SectionModel objCrossSection = Instance.GetCrossSectionById(sectionId);
+            SectionModel objCrossSection = GetSectionModel(sectionId);
             if (objCrossSection != null && objCrossSection.StrakeList != null && objCrossSection.StrakeList.Count > 0)
             {
                 try
                 {
-                    objSideStrakelst = objCrossSection.StrakeList.FindAll(p => p.StrakeType == StrakeTypes.SHELL);
+                    objSideStrakelst = objCrossSection.StrakeList.FindAll(p => p.MemberType == StrakeTypes.Shell);
 
-                    objInnerBottomStrakelst = objCrossSection.StrakeList.FindAll(p => p.StrakeType == StrakeTypes.INNER_BOTTOM);
+                    objInnerBottomStrakelst = objCrossSection.StrakeList.FindAll(p => p.MemberType == StrakeTypes.InnerBottom);
 
-                    objOuterBottomStrakelst = objCrossSection.StrakeList.FindAll(p => p.StrakeType == StrakeTypes.BOTTOM);
+                    objOuterBottomStrakelst = objCrossSection.StrakeList.FindAll(p => p.MemberType == StrakeTypes.Bottom);
 
                 }
                 catch (ArgumentNullException) { }
@@ -258,9 +258,9 @@ namespace Csrs.DataModelModule
                 if (objSideStrakelst != null && objSideStrakelst.Count > 0 && objOuterBottomStrakelst != null && objOuterBottomStrakelst.Count > 0 && objInnerBottomStrakelst != null && objInnerBottomStrakelst.Count > 0)
                 {
 
-                    sideSPoints = GetIntersectingPoints(objSideStrakelst, objInnerBottomStrakelst);
+                    sideSPoints = GetConnectedCorrd(objSideStrakelst, objInnerBottomStrakelst);
 
-                    sideEPoints = GetIntersectingPoints(objSideStrakelst, objOuterBottomStrakelst);
+                    sideEPoints = GetConnectedCorrd(objSideStrakelst, objOuterBottomStrakelst);
 
                     // Index 1 of each point is the vertical coordinate. The side must meet the
                     // inner bottom above the point where it meets the bottom, and a zero vertical
@@ -294,12 +294,12 @@ namespace Csrs.DataModelModule
             m._longitudinalBulkheadstrakelist = new List<StrakeModel>();
             StrakeModel _primaryNode = null;
 
-            SectionModel objCrossSection = Instance.GetCrossSectionById(sectionId);
+            SectionModel objCrossSection = GetSectionModel(sectionId);
             if (objCrossSection != null && objCrossSection.StrakeList != null && objCrossSection.StrakeList.Count > 0)
             {
                 try
                 {
-                    m._longitudinalBulkheadstrakelist = objCrossSection.StrakeList.FindAll(p => p.StrakeType == StrakeTypes.LONGITUNDINAL_BULKHEAD);
+                    m._longitudinalBulkheadstrakelist = objCrossSection.StrakeList.FindAll(p => p.MemberType == StrakeTypes.LongitudinalBulkhead);
                     if (m._longitudinalBulkheadstrakelist != null && m._longitudinalBulkheadstrakelist.Count > 0)
                     {
                         // The bulkhead strakes are first narrowed with IsMaxBulkhead, and the

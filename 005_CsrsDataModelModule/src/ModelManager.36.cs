@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -31,9 +32,9 @@ namespace Csrs.DataModelModule
                     // First pass: wing-tank strakes whose Z is constant while X varies. If the
                     // requested strake is one of them, true is returned at once and the sloped
                     // pass is never reached.
-                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.WingTankOrHolds) &&
-                        (p.PntSet.MaxPhysicalZWorldCoordinate.WorldCoordinate.Z == p.PntSet.MinPhysicalZWorldCoordinate.WorldCoordinate.Z) &&
-                        !(p.PntSet.MaxPhysicalXWorldCoordinate.WorldCoordinate.X == p.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X));
+                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.WingTankOrHolds) &&
+                        (p.EndZ.Value == p.StartZ.Value) &&
+                        !(p.EndY.Value == p.StartY.Value));
 
                     if (strkTypeDList != null && strkTypeDList.Count > 0)
                     {
@@ -46,15 +47,15 @@ namespace Csrs.DataModelModule
 
                     // Second pass: wing-tank strakes where both Z and X vary, i.e. sloped ones.
                     // Only the one with the greatest Min-X counts as uppermost.
-                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.WingTankOrHolds) &&
-                        (p.PntSet.MaxPhysicalZWorldCoordinate.WorldCoordinate.Z != p.PntSet.MinPhysicalZWorldCoordinate.WorldCoordinate.Z) &&
-                        !(p.PntSet.MaxPhysicalXWorldCoordinate.WorldCoordinate.X == p.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X));
+                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.WingTankOrHolds) &&
+                        (p.EndZ.Value != p.StartZ.Value) &&
+                        !(p.EndY.Value == p.StartY.Value));
 
                     if (strkTypeDList != null && strkTypeDList.Count > 0)
                     {
                         // On a tie in Min-X, OrderByDescending is stable, so the strake that comes
                         // first in StrakeList wins.
-                        strakeModel = strkTypeDList.OrderByDescending(x => x.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X).FirstOrDefault();
+                        strakeModel = strkTypeDList.OrderByDescending(x => x.StartY.Value).FirstOrDefault();
                     }
                     // strakeModel starts as an empty StrakeModel rather than null, so when no
                     // sloped strake exists this compares against that default StrakeID.
@@ -67,7 +68,7 @@ namespace Csrs.DataModelModule
                 {
                     // Any failure in either pass, such as a strake with a null PntSet, is logged
                     // and reported as false, not rethrown.
-                    LogManager.Logger.LogException("Exception - IsUppermostSlopedStrakeOfTopWingStrake: ", ex, EnumCategory.Error, EnumPriority.Medium);
+                    CsrsFrameworkHelper.Log("Exception - IsUppermostSlopedStrakeOfTopWingStrake: ", ex, EnumCategory.Error, EnumPriority.Medium);
                     return false;
                 }
             }
@@ -89,9 +90,9 @@ namespace Csrs.DataModelModule
 
                 // Only Bottom and Deck strakes yield YOffSet as the radius. Every other type, an
                 // unknown strake id, or a missing section gives 0.
-                if (strakeModel != null && (strakeModel.StrakeType == StrakeTypes.Bottom || strakeModel.StrakeType == StrakeTypes.Deck))
+                if (strakeModel != null && (strakeModel.MemberType == StrakeTypes.Bottom || strakeModel.MemberType == StrakeTypes.Deck))
                 {
-                    radi = strakeModel.YOffSet;
+                    radi = strakeModel.Radius.Value;
                 }
             }
             return radi;
@@ -112,7 +113,7 @@ namespace Csrs.DataModelModule
 
                 // True only for the OpenDeck type. Deck counts as outer shell in IsOuterShell but
                 // not as exposed deck here.
-                if (strakeModel != null && strakeModel.StrakeType == StrakeTypes.OpenDeck)
+                if (strakeModel != null && strakeModel.MemberType == StrakeTypes.OpenDeck)
                 {
                     retVal = true;
                 }
@@ -136,12 +137,12 @@ namespace Csrs.DataModelModule
                 // The outer-shell set includes Deck but not OpenDeck, so an open deck strake
                 // returns false here.
                 if (strakeModel != null &&
-                    (strakeModel.StrakeType == StrakeTypes.SideShell
-                       || strakeModel.StrakeType == StrakeTypes.Bilge
-                       || strakeModel.StrakeType == StrakeTypes.Deck
-                       || strakeModel.StrakeType == StrakeTypes.Bottom
-                       || strakeModel.StrakeType == StrakeTypes.Tumblehome
-                       || strakeModel.StrakeType == StrakeTypes.OuterBottom))
+                    (strakeModel.MemberType == StrakeTypes.SideShell
+                       || strakeModel.MemberType == StrakeTypes.Bilge
+                       || strakeModel.MemberType == StrakeTypes.Deck
+                       || strakeModel.MemberType == StrakeTypes.Bottom
+                       || strakeModel.MemberType == StrakeTypes.Tumblehome
+                       || strakeModel.MemberType == StrakeTypes.Bottom))
 
                 {
                     retVal = true;
@@ -161,9 +162,9 @@ namespace Csrs.DataModelModule
             {
                 try
                 {
-                    strakeDBList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.DoubleBottom));
+                    strakeDBList = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.DoubleBottom));
 
-                    strakeInnerBottomList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.SideShell));
+                    strakeInnerBottomList = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.SideShell));
 
                 }
                 catch (ArgumentNullException) { }
@@ -173,7 +174,7 @@ namespace Csrs.DataModelModule
                     // avg[1] is the only element checked below. The call runs only when at least
                     // one DoubleBottom and one SideShell strake exist, and despite its name the
                     // second list holds side-shell strakes.
-                    avg = CommonLogic.CalculateRadiusofCurvatureCircle(strakeDBList, strakeInnerBottomList);
+                    avg = GetConnectedCorrd(strakeDBList, strakeInnerBottomList);
                 }
 
                 // avg stays a two-element zero array when the call above is skipped, so the result
@@ -195,7 +196,7 @@ namespace Csrs.DataModelModule
             {
                 try
                 {
-                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.InnerBottom));
+                    strkTypeDList = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.InnerBottom));
                 }
                 catch (ArgumentNullException) { }
 
@@ -219,8 +220,8 @@ namespace Csrs.DataModelModule
             {
                 // Both sequences read X coordinates even though the variable names say Z, so the
                 // height returned is an X value in world coordinates.
-                IEnumerable<double> stZvalCords = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.OpenDeck)).Select(strkList => strkList.PntSet.MaxPhysicalXWorldCoordinate.WorldCoordinate.X);
-                IEnumerable<double> edZvalCords = sectionModel.StrakeList.FindAll(p => (p.StrakeType == StrakeTypes.OpenDeck)).Select(strkList => strkList.PntSet.MinPhysicalXWorldCoordinate.WorldCoordinate.X);
+                IEnumerable<double> stZvalCords = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.OpenDeck)).Select(strkList => strkList.EndY.Value);
+                IEnumerable<double> edZvalCords = sectionModel.StrakeList.FindAll(p => (p.MemberType == StrakeTypes.OpenDeck)).Select(strkList => strkList.StartY.Value);
 
                 if (stZvalCords != null && edZvalCords != null && stZvalCords.Count() > 0 && edZvalCords.Count() > 0)
                 {

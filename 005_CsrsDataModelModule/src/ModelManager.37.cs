@@ -3,6 +3,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.StiffenerLibrary;
 using System;
+using Csrs.Common;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -44,14 +45,14 @@ namespace Csrs.DataModelModule
                 SectionModel sectionModel = GetSectionBySectionId(sectionId);
                 // Strakes typed Continue are left out, but untyped strakes stay in. So a section
                 // with only untyped strakes still takes the non-gunwale path.
-                List<StrakeTypes?> strakeTypesList = sectionModel.StrakeMemberList
-                                                         .Where(x => !x.StrakeProperty.StrakeType.HasValue || x.StrakeProperty.StrakeType != StrakeTypes.Continue)
-                                                         .Select(strakeMemList => strakeMemList.StrakeProperty.StrakeType).ToList();
+                List<StrakeTypes?> strakeTypesList = sectionModel.StrakeList
+                                                         .Where(x => !x.MemberType.Value.HasValue || x.MemberType.Value != StrakeTypes.Continue)
+                                                         .Select(strakeMemList => strakeMemList.MemberType.Value).ToList();
                 int isgunwaleDeck = 0;
 
                 if (strakeTypesList.Count > 0)
                 {
-                    if (!strakeTypesList.Contains(StrakeTypes.Gunnel))
+                    if (!strakeTypesList.Contains(StrakeTypes.Gunwale))
                     {
                         isgunwaleDeck = 0;
                     }
@@ -61,13 +62,13 @@ namespace Csrs.DataModelModule
                     }
 
                     // Only the first gunwale is used for its width, even when several exist.
-                    StrakeModel strakeGuwale = sectionModel.StrakeMemberList.FirstOrDefault(p => p.StrakeProperty.StrakeType == StrakeTypes.Gunnel);
+                    StrakeModel strakeGuwale = sectionModel.StrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.Gunwale);
 
                     if (isgunwaleDeck == 1)
                     {
                         Point3D _gunwldckconnectdcoor = null;
 
-                        List<StrakeModel> listOfGunwales = sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == StrakeTypes.Gunnel);
+                        List<StrakeModel> listOfGunwales = sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Gunwale);
                         StrakeModel deck = null;
 
                         // With exactly one gunwale, the overload that also reports the matched
@@ -76,39 +77,31 @@ namespace Csrs.DataModelModule
                         if (listOfGunwales != null && listOfGunwales.Count == 1)
                         {
                             _gunwldckconnectdcoor =
-                            comMethods.GunwaleAndDeckConnectDcoor(listOfGunwales[0], sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == _deck), out deck);
+                            GunwaleAndDeckConnectDcoor(listOfGunwales[0], sectionModel.StrakeList.FindAll(p => p.MemberType.Value == _deck), out deck);
                         }
                         else if (listOfGunwales != null && listOfGunwales.Count > 1)
                         {
                             _gunwldckconnectdcoor =
-                            comMethods.GunwaleAndDeckConnectDcoor(listOfGunwales, sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == _deck));
+                            GunwaleAndDeckConnectDcoor(listOfGunwales, sectionModel.StrakeList.FindAll(p => p.MemberType.Value == _deck));
                         }
 
                         // This finds the gunwale-to-shell connection, against side shell or sheer
                         // strake, using the same helper that finds the deck connection.
                         Point3D _gunwlsideshlconnectdcoor =
-                         comMethods.GunwaleAndDeckConnectDcoor(sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == StrakeTypes.Gunnel), 
-                         sectionModel.StrakeMemberList.FindAll(p => p.StrakeProperty.StrakeType == StrakeTypes.SideShell || p.StrakeProperty.StrakeType == StrakeTypes.SheerStrake));
+                         GunwaleAndDeckConnectDcoor(sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.Gunwale), 
+                         sectionModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.SideShell || p.MemberType.Value == StrakeTypes.SheerStrake));
                         // These are the strakes lying at each connection point. Both must be
                         // found, or the intersection step is skipped and the bounds stay 0.
-                        StrakeModel gunwaleStrake = sectionModel.StrakeMemberList.Find(p => comMethods.IsStrakeAtConnection(p, _gunwldckconnectdcoor));
-                        StrakeModel shellStrake = sectionModel.StrakeMemberList.Find(p => comMethods.IsStrakeAtConnection(p, _gunwlsideshlconnectdcoor));
+                        StrakeModel gunwaleStrake = sectionModel.StrakeList.Find(p => IsStrakeAtConnection(p, _gunwldckconnectdcoor));
+                        StrakeModel shellStrake = sectionModel.StrakeList.Find(p => IsStrakeAtConnection(p, _gunwlsideshlconnectdcoor));
 
                         if ((strakeGuwale != null) && (gunwaleStrake != null) && (_gunwlsideshlconnectdcoor != null) && (shellStrake != null))
                         {
                             #region Eyeshot Code
-                            // Clears earlier entities so that the intersection only sees the two
-                            // curves below.
-                            m_eyeshot.ClearEntities();
-
-                            // The search extent is twice the gunwale width. For example, a 400 mm
-                            // gunwale gives an 800 mm search. minY and maxY are filled by
-                            // reference from the contour intersection.
-                            m_eyeshot.GetContourIntersectionPoint(gunwaleStrake.StrakeGeometry.Curve,
-                                                                  shellStrake.StrakeGeometry.Curve,
-                                                                  ref minY,
-                                                                  strakeGuwale.Width.Value * 2,
-                                                                  ref maxY);
+                            // The deck at side is where the gunwale meets the shell: minY takes its
+                            // Z and maxY its Y.
+                            minY = _gunwlsideshlconnectdcoor.Z.Value;
+                            maxY = _gunwlsideshlconnectdcoor.Y.Value;
                             #endregion Eyeshot Code
                         }
                     }
@@ -116,8 +109,8 @@ namespace Csrs.DataModelModule
                     {
                         // This path is taken when no Gunnel strake exists. The deck-at-side comes
                         // from the Deck strake with the largest StartY.
-                        List<StrakeModel> StrakeMemberList = sectionModel.StrakeMemberList.FindAll
-                                                             (p => p.StrakeProperty.StrakeType == StrakeTypes.Deck);
+                        List<StrakeModel> StrakeMemberList = sectionModel.StrakeList.FindAll
+                                                             (p => p.MemberType.Value == StrakeTypes.Deck);
 
                         if (StrakeMemberList != null)
                         {
@@ -143,7 +136,7 @@ namespace Csrs.DataModelModule
             }
             catch (Exception ex)
             {
-                ExceptionManager.Manage(ex, EnumCategory.Unhandle, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Unhandle, EnumPriority.High);
                 // On failure a fresh point is returned and the cache is not replaced. Whatever the
                 // cache already holds is still served next time.
                 return new Point3D();
@@ -165,11 +158,11 @@ namespace Csrs.DataModelModule
         {
             List<int> stiffnerAttachedEppList = new List<int>();
             SectionModel section = GetSectionBySectionId(sectionId);
-            if (section != null && section.StiffenerMemberList != null && section.StiffenerMemberList.Count > 0)
+            if (section != null && section.EppListForStiffenerID != null && section.EppListForStiffenerID.Count > 0)
             {
                 // The flag false selects member lookup, for stiffeners and strakes. The space
                 // lookups below pass true with the compartment information list.
-                stiffnerAttachedEppList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, eppId, section.StiffenerMemberList);
+                stiffnerAttachedEppList = GetValue(false, eppId, section.EppListForStiffenerID);
             }
 
             return stiffnerAttachedEppList;
@@ -189,9 +182,9 @@ namespace Csrs.DataModelModule
         {
             List<int> strakeAttachedEppList = new List<int>();
             SectionModel section = GetSectionBySectionId(sectionId);
-            if (section != null && section.StrakeMemberList != null && section.StrakeMemberList.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
-                strakeAttachedEppList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, eppId, section.StrakeMemberList);
+                strakeAttachedEppList = GetValue(false, eppId, section.EppIDlistForStrakeID);
             }
 
             return strakeAttachedEppList;
@@ -203,11 +196,11 @@ namespace Csrs.DataModelModule
 
             SectionModel section = GetSectionBySectionId(sectionId);
             List<int> ctypeList = new List<int>();
-            if (section != null && section.CompartmentInformationList != null && section.CompartmentInformationList.Count > 0)
+            if (section != null && section.CompartmentList != null && section.CompartmentList.Count > 0)
             {
                 // The ids returned are keys of CompartmentInformationIdDictionary. Callers map
                 // them to compartments through that dictionary.
-                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: true, eppId, section.CompartmentInformationList);
+                ctypeList = GetValue(true, eppId, section.SpaceIdListForEppId);
 
                 space2DAttachedEppList = ctypeList;
             }
@@ -228,21 +221,21 @@ namespace Csrs.DataModelModule
             {
                 // The compartment list is not checked for null or empty here, unlike the other
                 // space lookups.
-                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: true, eppId, section.CompartmentInformationList);
+                ctypeList = GetValue(true, eppId, section.SpaceIdListForEppId);
 
                 foreach (int cType in ctypeList)
                 {
                     // Ids with no dictionary entry, or whose compartment cannot be found, are
                     // skipped. The result can therefore be shorter than the attached list. A
                     // content type appears once per attached space, so duplicates are possible.
-                    if (section.CompartmentInformationIdDictionary.ContainsKey(cType))
+                    if (section.CompartmentIDForSpaceID.ContainsKey(cType))
                     {
-                        int compinfoid = section.CompartmentInformationIdDictionary[cType];
-                        CompartmentInformation compInfo = GetCompartmentInformationById(compinfoid);
+                        int compinfoid = section.CompartmentIDForSpaceID[cType];
+                        CompartmentInformation compInfo = GetLongMemberInformation(compinfoid);
 
                         if (compInfo != null)
                         {
-                            contentTypeLst.Add(compInfo.ContentTypeModel.ContentType);
+                            contentTypeLst.Add(compInfo.ContentType.Value);
                         }
                     }
                 }
@@ -256,16 +249,16 @@ namespace Csrs.DataModelModule
             SectionModel section = GetSectionBySectionId(sectionId);
             List<int> ctypeList = new List<int>();
             List<int> compartmentIdList = new List<int>();
-            if (section != null && section.CompartmentInformationList != null && section.CompartmentInformationList.Count > 0)
+            if (section != null && section.CompartmentList != null && section.CompartmentList.Count > 0)
             {
-                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: true, eppId, section.CompartmentInformationList);
+                ctypeList = GetValue(true, eppId, section.SpaceIdListForEppId);
                 foreach (int cType in ctypeList)
                 {
                     // Several spaces can map to the same compartment, so the returned ids may
                     // repeat.
-                    if (section?.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.ContainsKey(cType))
+                    if (section?.CompartmentIDForSpaceID != null && section.CompartmentIDForSpaceID.ContainsKey(cType))
                     {
-                        compartmentIdList.Add(section.CompartmentInformationIdDictionary[cType]);
+                        compartmentIdList.Add(section.CompartmentIDForSpaceID[cType]);
                     }
                 }
             }
@@ -280,9 +273,9 @@ namespace Csrs.DataModelModule
 
             // Only points with a stored last position are filled. Otherwise a default point with
             // no units set is returned.
-            if (section != null && section.EppidLastpositiondDictionary != null && section.EppidLastpositiondDictionary.ContainsKey(Eppid))
+            if (section != null && section.LCPForEPPID != null && section.LCPForEPPID.ContainsKey(Eppid))
             {
-                double[] lstPositionData = section.EppidLastpositiondDictionary[Eppid];
+                double[] lstPositionData = section.LCPForEPPID[Eppid];
                 // Exactly three values are needed, in X, Y, Z order. Any other length leaves the
                 // point at its defaults.
                 if (lstPositionData != null && lstPositionData.Count() == 3)
@@ -304,11 +297,11 @@ namespace Csrs.DataModelModule
         {
             SectionModel section = GetSectionBySectionId(sectionId);
             List<int> space2DAttachedCompartmentList = new List<int>();
-            if (section != null && section.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.Count > 0)
+            if (section != null && section.CompartmentIDForSpaceID != null && section.CompartmentIDForSpaceID.Count > 0)
             {
                 // Here the compartment id is matched against the values of the
                 // space-to-compartment dictionary, giving the space ids that belong to it.
-                space2DAttachedCompartmentList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, CompartmentId, section.CompartmentInformationIdDictionary);
+                space2DAttachedCompartmentList = GetValue(false, CompartmentId, section.CompartmentIDForSpaceID);
             }
 
             return space2DAttachedCompartmentList;
@@ -320,10 +313,10 @@ namespace Csrs.DataModelModule
             // null. sectionId plays no part in the lookup.
             List<Point3D> cogPointLst = new List<Point3D>();
 
-            CompartmentInformation compInfoModel = GetCompartmentInformationById(compartmentId);
+            CompartmentInformation compInfoModel = GetLongMemberInformation(compartmentId);
             if (compInfoModel != null)
             {
-                cogPointLst.Add(compInfoModel.CogCoordinate);
+                cogPointLst.Add(compInfoModel.COG);
             }
 
             return cogPointLst;
@@ -335,11 +328,11 @@ namespace Csrs.DataModelModule
             List<int> stiffEppIdList = new List<int>();
             SectionModel section = GetSectionBySectionId(sectionId);
 
-            if (section != null && section.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.Count > 0)
+            if (section != null && section.CompartmentIDForSpaceID != null && section.CompartmentIDForSpaceID.Count > 0)
             {
                 // This yields space ids. The stiffener ids are gathered per space from
                 // StiffenerEppidDictionary.
-                stiffnerAttachedCompartmentList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, compartmentId, section.CompartmentInformationIdDictionary);
+                stiffnerAttachedCompartmentList = GetValue(false, compartmentId, section.CompartmentIDForSpaceID);
 
                 // Any exception while gathering is swallowed, and the ids collected so far are
                 // returned.
@@ -347,11 +340,11 @@ namespace Csrs.DataModelModule
                 {
                     foreach (int attachedEppidValue in stiffnerAttachedCompartmentList)
                     {
-                        if (section.StiffenerEppidDictionary != null && section.StiffenerEppidDictionary.Count > 0 && section.StiffenerEppidDictionary.ContainsKey(attachedEppidValue))
+                        if (section.StiffenerListForSpaceID != null && section.StiffenerListForSpaceID.Count > 0 && section.StiffenerListForSpaceID.ContainsKey(attachedEppidValue))
                         {
                             // Stiffeners shared by several spaces of the compartment are added
                             // once for each space.
-                            stiffEppIdList.AddRange(section.StiffenerEppidDictionary[attachedEppidValue]);
+                            stiffEppIdList.AddRange(section.StiffenerListForSpaceID[attachedEppidValue]);
                         }
                     }
                 }
@@ -369,19 +362,19 @@ namespace Csrs.DataModelModule
             List<int> ctypeList = new List<int>();
             List<int> strakeCompartmentList = new List<int>();
 
-            if (section != null && section.CompartmentInformationIdDictionary != null && section.CompartmentInformationIdDictionary.Count > 0)
+            if (section != null && section.CompartmentIDForSpaceID != null && section.CompartmentIDForSpaceID.Count > 0)
             {
-                ctypeList = Csrs.Stage2.Common.Utility.Calculator.GetAttachedStiffenerStrakeIdsByEppId(isspacemember: false, compartmentId, section.CompartmentInformationIdDictionary);
+                ctypeList = GetValue(false, compartmentId, section.CompartmentIDForSpaceID);
 
                 if (ctypeList != null && ctypeList.Count > 0)
                 {
                     // Only the first attached space is used for the strake lookup, so strakes of
                     // other spaces in the compartment are not included.
-                    if (section.StrakeEppidDictionary != null && section.StrakeEppidDictionary.Count > 0 && section.StrakeEppidDictionary.ContainsKey(ctypeList[0]))
+                    if (section.StrakeIDListForSpaceID != null && section.StrakeIDListForSpaceID.Count > 0 && section.StrakeIDListForSpaceID.ContainsKey(ctypeList[0]))
                     {
                         // The list stored in the dictionary is returned itself, not a copy.
                         // Changes made by the caller alter the section's data.
-                        strakeCompartmentList = section.StrakeEppidDictionary[ctypeList[0]];
+                        strakeCompartmentList = section.StrakeIDListForSpaceID[ctypeList[0]];
                     }
                 }
             }

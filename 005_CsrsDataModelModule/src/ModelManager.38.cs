@@ -24,13 +24,13 @@ namespace Csrs.DataModelModule
             var bilgeHopperList = new List<StrakeModel>();
             List<StrakeModel> hardCornerList = null;
             var section = GetSectionInfo(sectionId);
-            if (section != null && section.SectionCIJ != null && section.SectionCIJ.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
                 try
                 {
-                    hardCornerList = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.HardCornerForm);
-                    sideShellList = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.SideShell);
-                    bilgeHopperList = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.Bilge);
+                    hardCornerList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.HardCornerForm);
+                    sideShellList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.SideShell);
+                    bilgeHopperList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.Bilge);
                 }
                 catch (ArgumentNullException e)
                 {
@@ -39,14 +39,14 @@ namespace Csrs.DataModelModule
                 // strakes exist; otherwise coord keeps its default of zeros.
                 if (bilgeHopperList != null && bilgeHopperList.Count > 0 && hardCornerList != null && hardCornerList.Count > 0)
                 {
-                    coord = GetIntersectionFrom2DoubleStrakeLists(sideShellList, hardCornerList);
+                    coord = GetConnectedCorrd(sideShellList, hardCornerList);
                 }
                 // A zero z from the first intersection, including the untouched default array,
                 // falls back to the bilge-to-hard-corner intersection, so zero is also what comes
                 // back when neither pair meets.
                 if (coord[1] == 0)
                 {
-                    coord = GetIntersectionFrom2DoubleStrakeLists(bilgeHopperList, hardCornerList);
+                    coord = GetConnectedCorrd(bilgeHopperList, hardCornerList);
                 }
                 // Only the z component of the intersection is returned; 0 means no section, no
                 // strakes or no intersection found.
@@ -69,13 +69,13 @@ namespace Csrs.DataModelModule
             var bilgeHopperList = new List<StrakeModel>();
             var hardCornerList = new List<StrakeModel>();
             var section = GetSectionInfo(sectionId);
-            if (section != null && section.SectionCIJ != null && section.SectionCIJ.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
                 try
                 {
-                    sideShellList = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.SideShell);
-                    bilgeHopperList = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.BilgeHoppers);
-                    hardCornerList = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.HardCornerForm);
+                    sideShellList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.SideShell);
+                    bilgeHopperList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.BilgeHoppers);
+                    hardCornerList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.HardCornerForm);
                 }
                 catch (ArgumentNullException e)
                 {
@@ -83,20 +83,20 @@ namespace Csrs.DataModelModule
                 if (sideShellList != null && sideShellList.Count > 0 && hardCornerList != null && hardCornerList.Count > 0
                     && bilgeHopperList != null && bilgeHopperList.Count > 0)
                 {
-                    entityAEndsection = GetIntersectionFrom2DoubleStrakeLists(sideShellList, bilgeHopperList);
-                    compareAEndsection = GetIntersectionFrom2DoubleStrakeLists(sideShellList, hardCornerList);
+                    entityAEndsection = GetConnectedCorrd(sideShellList, bilgeHopperList);
+                    compareAEndsection = GetConnectedCorrd(sideShellList, hardCornerList);
 
-                    StrakeModel firstSideShell = sideShellList.FirstOrDefault(p => p.ID == strakeId);
+                    StrakeModel firstSideShell = sideShellList.FirstOrDefault(p => p.StrakeID == strakeId);
                     List<double> taForAEnd = new List<double>();
                     if (firstSideShell != null)
                     {
-                        int loopCount = firstSideShell.TransverseApertureList.Count();
+                        int loopCount = firstSideShell.StrakePts.Value.Count();
                         // TransverseApertureList is read in groups of three and only the third
                         // value of each group is kept; any trailing one or two values that do not
                         // fill a group are ignored.
                         for (int i = 0; i < (loopCount / 3); i++)
                         {
-                            taForAEnd.Add(firstSideShell.TransverseApertureList[(i * 3) + 2]);
+                            taForAEnd.Add(firstSideShell.StrakePts.Value[(i * 3) + 2]);
                         }
                         // The strake counts as single-skin when one of its aperture z values
                         // equals a corner intersection z exactly, or when both ends lie at least
@@ -104,8 +104,8 @@ namespace Csrs.DataModelModule
                         // AEndA and AEndB. Example: ends 12.5 and 13.0 against intersections 12.0
                         // and 12.2 gives true.
                         if (taForAEnd.Contains(entityAEndsection[1]) || taForAEnd.Contains(compareAEndsection[1]) ||
-                            ((firstSideShell.AEndA - entityAEndsection[1] >= 0.001 && firstSideShell.AEndB - compareAEndsection[1] >= 0.001)
-                            || (firstSideShell.AEndB - entityAEndsection[1] >= 0.001 && firstSideShell.AEndA - compareAEndsection[1] >= 0.001)))
+                            ((firstSideShell.StartZ.Value - entityAEndsection[1] >= 0.001 && firstSideShell.EndZ.Value - compareAEndsection[1] >= 0.001)
+                            || (firstSideShell.EndZ.Value - entityAEndsection[1] >= 0.001 && firstSideShell.StartZ.Value - compareAEndsection[1] >= 0.001)))
                         {
                             isCornerStrake = true;
                         }
@@ -119,11 +119,11 @@ namespace Csrs.DataModelModule
             double result = 0;
             StrakeModel entity = null;
             var section = GetSectionInfo(sectionId);
-            if (section != null && section.SectionCIJ != null && section.SectionCIJ.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
                 try
                 {
-                    entity = section.SectionCIJ.FirstOrDefault(p => p.ID == strakeId);
+                    entity = section.StrakeList.FirstOrDefault(p => p.StrakeID == strakeId);
                 }
                 catch (ArgumentNullException e)
                 {
@@ -143,15 +143,15 @@ namespace Csrs.DataModelModule
             var hatchCoamings = new List<StrakeModel>();
             var hatchCoamingsZ = new List<StrakeModel>();
             var section = GetSectionInfo(sectionId);
-            if (section != null && section.SectionCIJ != null && section.SectionCIJ.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
                 try
                 {
-                    hatchCoamings = section.SectionCIJ.FindAll(p => p.Type == StrakeTypes.HatchCoaming);
+                    hatchCoamings = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.HatchCoaming);
                     if (hatchCoamings != null && hatchCoamings.Count > 0)
                     {
-                        xofz1 = (double)hatchCoamings.Max(p => p.AEndB);
-                        zofx1 = (double)hatchCoamings.Max(p => p.AEndA);
+                        xofz1 = (double)hatchCoamings.Max(p => p.EndZ.Value);
+                        zofx1 = (double)hatchCoamings.Max(p => p.StartZ.Value);
                         // The greater of the two maxima is taken as the top, because either end of
                         // a coaming strake may be the upper one.
                         if (xofz1 > zofx1)
@@ -165,23 +165,23 @@ namespace Csrs.DataModelModule
                         // Coamings are matched on AEndAZ against the largest end value found, so
                         // the chosen point exists only when some coaming's AEndAZ equals that
                         // value exactly; otherwise pos stays at its default.
-                        hatchCoamingsZ = hatchCoamings.Where(p => p.AEndAZ == result).ToList();
+                        hatchCoamingsZ = hatchCoamings.Where(p => p.StartY.Value == result).ToList();
                         if (hatchCoamingsZ != null && hatchCoamingsZ.Count > 0)
                         {
                             // The x of the returned point comes from the horizontal coordinate
                             // paired with whichever end matched, and y is always 0 since the
                             // section is treated as a 2D cut.
-                            if (hatchCoamingsZ[0].AEndA == result)
+                            if (hatchCoamingsZ[0].StartZ.Value == result)
                             {
-                                pos.y = 0;
-                                pos.x = Convert.ToDouble(hatchCoamingsZ[0].AEndAZ);
-                                pos.z = Convert.ToDouble(hatchCoamingsZ[0].AEndA);
+                                pos.X.Value = 0;
+                                pos.Y.Value = Convert.ToDouble(hatchCoamingsZ[0].StartY.Value);
+                                pos.Z.Value = Convert.ToDouble(hatchCoamingsZ[0].StartZ.Value);
                             }
-                            else if (hatchCoamingsZ[0].AEndB == result)
+                            else if (hatchCoamingsZ[0].EndZ.Value == result)
                             {
-                                pos.y = 0;
-                                pos.x = Convert.ToDouble(hatchCoamingsZ[0].AEndZ);
-                                pos.z = Convert.ToDouble(hatchCoamingsZ[0].AEndB);
+                                pos.X.Value = 0;
+                                pos.Y.Value = Convert.ToDouble(hatchCoamingsZ[0].EndY.Value);
+                                pos.Z.Value = Convert.ToDouble(hatchCoamingsZ[0].EndZ.Value);
                             }
                         }
                     }
@@ -198,17 +198,17 @@ namespace Csrs.DataModelModule
         double IDataQueryAPI.GetCompartmentLengthBasedOnFillingHeight(int sectionId, int compartmentId)
         {
             double result = 0;
-            CompartmentModel compinfo = GetCompartmentInfo(compartmentId);
-            FrameTableModel frameinfo = GetFramesFacesList();
+            CompartmentInformation compinfo = GetLongMemberInformation(compartmentId);
+            FrameTableModel frameinfo = GetFrameTableModel();
             // Frames are looked up by the compartment's start and end stations; if either is
             // missing the length stays 0. Example: start frame at X 10.0 and end frame at X 34.5
             // gives 24.5.
-            FrameLocation beg = frameinfo.FramesList.FirstOrDefault(p => p.FramStaion == compinfo.FStart);
-            FrameLocation end = frameinfo.FramesList.FirstOrDefault(p => p.FramStaion == compinfo.FEnd);
+            FrameLocation beg = frameinfo.FLCollection.FirstOrDefault(p => p.FrameNumber.Value == compinfo.StartFrame.Value);
+            FrameLocation end = frameinfo.FLCollection.FirstOrDefault(p => p.FrameNumber.Value == compinfo.EndFrame.Value);
             // The result is end minus start, so a compartment whose end frame lies aft of its
             // start frame yields a negative length.
             if ((beg != null) && (end != null))
-                result = Convert.ToDouble(end.X) - Convert.ToDouble(beg.X);
+                result = end.DistanceFromAP.Value - beg.DistanceFromAP.Value;
             return result;
         }
         double IDataQueryAPI.GetCompartmentBreadthBasedOnFillingHeight(int sectionId, int compartmentId, double fillinglevel)
@@ -244,33 +244,33 @@ namespace Csrs.DataModelModule
             try
             {
                 var section = GetSectionInfo(sectionId);
-                if (section != null && section.SectionCIJ != null && section.SectionCIJ.Count > 0)
+                if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
                 {
-                    spaceId = GetSpacesSectioninfo(false, compartmentId, section.SectionCIJ);
+                    spaceId = GetValue(false, compartmentId, section.CompartmentIDForSpaceID);
                     // One space gives the height range of that compartment's boundary points; two
                     // spaces pool the points of both so the height spans the combined tank. Any
                     // other count leaves 0.
                     if (spaceId != null && spaceId.Count == 1)
                     {
-                        if (section.CompartmentCIJ != null && section.CompartmentCIJ.Count > 0)
+                        if (section.CompartmentList != null && section.CompartmentList.Count > 0)
                         {
-                            var comp = section.CompartmentCIJ.FirstOrDefault(p => p.ID == spaceId[0]);
+                            var comp = section.CompartmentList.FirstOrDefault(p => p.CompartmentId.Value == spaceId[0]);
                             var sec = comp.BoundedPointList;
-                            var minimumz = sec.Min(p => p.z);
-                            var maximimumz = sec.Max(p => p.z);
+                            var minimumz = sec.Min(p => p.Z.Value);
+                            var maximimumz = sec.Max(p => p.Z.Value);
                             // Example: boundary z values from 1.2 to 14.7 give a height of 13.5.
                             result = (double)(maximimumz - minimumz);
                         }
                     }
                     else if (spaceId != null && spaceId.Count == 2)
                     {
-                        if (section.CompartmentCIJ != null && section.CompartmentCIJ.Count > 0)
+                        if (section.CompartmentList != null && section.CompartmentList.Count > 0)
                         {
-                            var filcomps = section.CompartmentCIJ.FindAll(p => spaceId.Contains(p.ID));
+                            var filcomps = section.CompartmentList.FindAll(p => spaceId.Contains(p.CompartmentId.Value));
                             var pts = new List<Point3D>();
                             filcomps.ForEach(i => pts.AddRange(i.BoundedPointList));
-                            var minz = pts.Min(p => p.z);
-                            var maxz = pts.Max(p => p.z);
+                            var minz = pts.Min(p => p.Z.Value);
+                            var maxz = pts.Max(p => p.Z.Value);
                             result = (double)(maxz - minz);
                         }
                     }
@@ -278,7 +278,7 @@ namespace Csrs.DataModelModule
             }
             catch (Exception e)
             {
-                EventLogger.LogEvent("Exception - GetMaximumTankHeight method: ", e, EnumCategory.DataLayer,
+                CsrsFrameworkHelper.Log("Exception - GetMaximumTankHeight method: ", e, EnumCategory.DataLayer,
     EnumPriority.Normal);
                 return 0;
             }
@@ -292,11 +292,11 @@ namespace Csrs.DataModelModule
             var result = StrakeTypes.Unknown;
             StrakeModel entity = null;
             section = GetSectionInfo(sectionId);
-            if (section != null && section.SectionCIJ != null && section.SectionCIJ.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
                 try
                 {
-                    entity = section.SectionCIJ.FirstOrDefault(p => p.ID == strakeId);
+                    entity = section.StrakeList.FirstOrDefault(p => p.StrakeID == strakeId);
                 }
                 catch (ArgumentNullException e)
                 {
@@ -305,7 +305,7 @@ namespace Csrs.DataModelModule
                 {
                     // Type is nullable; a strake with no type set throws here instead of returning
                     // Unknown.
-                    result = entity.Type.Value;
+                    result = entity.MemberType.Value ?? StrakeTypes.Unknown;
                 }
             }
             return result;

@@ -20,17 +20,17 @@ namespace Csrs.DataModelModule
             double result = 0;
             double lowerpoint = 0;
             double higherpoint = 0;
-            var section = DataModel.GetSection(sectionId);
+            var section = GetSection(sectionId);
             List<StrakeModel> list = new List<StrakeModel>();
-            if (section != null && section.Strakes != null && section.Strakes.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
-                list = section.Strakes.FindAll(p => p.StrakeType.value == StrakeTypes.DBGirder);
+                list = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.DBGirder);
                 if (list != null && list.Count > 0)
                 {
                     // The height is the larger of the highest girder bottom and the highest girder
                     // top. For example, bottoms at 0 and 50 with tops at 1600 and 1650 give 1650.
-                    lowerpoint = list.Max(p => p.BottomY.value);
-                    higherpoint = list.Max(p => p.TopY.value);
+                    lowerpoint = list.Max(p => p.StartZ.Value);
+                    higherpoint = list.Max(p => p.EndZ.Value);
                     if (lowerpoint > higherpoint)
                     {
                         result = lowerpoint;
@@ -49,28 +49,27 @@ namespace Csrs.DataModelModule
         double IDataQueryAPI.GetDoubleBottomLength(int sectionFrameNo)
         {
             double length = 0;
-            List<Bulkhead> bhdList = new List<Bulkhead>();
-            var BHDinformation = DataModel.GetBulkheadInformation();
-            var BhdFrameNos = DataModel.GetBulkHeadFrame();
-            bhdList.AddRange(BhdFrameNos.Bhds.value);
+            List<BulkheadInformation> bhdList = new List<BulkheadInformation>();
+            var BHDinformation = GetBulkheadInformation();
+            bhdList.AddRange(BHDinformation.BHDInfoColl);
             // The section needs at least one bulkhead at or aft of its frame. Otherwise
-            // FirstOrDefault yields null and reading FrameNo throws.
-            var AftBHDFrameNumber = bhdList.OrderByDescending(item => (int)item.FrameNo)
-           .FirstOrDefault(p => p.Frames.Any(q => q.FrameNumber <= sectionFrameNo))
-           .FrameNo;
+            // FirstOrDefault yields null and reading FrameNumber throws.
+            var AftBHDFrameNumber = bhdList.OrderByDescending(item => item.FrameNumber.Value)
+           .FirstOrDefault(p => p.FrameNumber.Value <= sectionFrameNo)
+           .FrameNumber.Value;
 
             // In the same way, a bulkhead at or forward of the section frame is required. A
             // bulkhead on the section frame itself satisfies both searches.
-            var FwdBHDFrameNumber = bhdList.OrderBy(item => (int)item.FrameNo)
-           .FirstOrDefault(p => p.Frames.Any(q => q.FrameNumber >= sectionFrameNo))
-           .FrameNo;
+            var FwdBHDFrameNumber = bhdList.OrderBy(item => item.FrameNumber.Value)
+           .FirstOrDefault(p => p.FrameNumber.Value >= sectionFrameNo)
+           .FrameNumber.Value;
 
             // RORO ships look up the bounding bulkheads in the DHOT table, matched by frame-number
             // key. Other types use the general bulkhead list.
-            if (DataModel.ShipType.value == Common.CommonEntities.Enumeration.ShipType.RORO)
+            if (Csrs.Common.AppContext.Current.ShipType == Common.CommonEntities.Enumeration.ShipType.RORO)
             {
-                var BHDinformationAPT = BHDinformation.BHDInformationDHOTs.FirstOrDefault(p => p.Frames.ContainsKey(AftBHDFrameNumber));
-                var BHDinformationFPT = BHDinformation.BHDInformationDHOTs.FirstOrDefault(p => p.Frames.ContainsKey(FwdBHDFrameNumber));
+                var BHDinformationAPT = BHDinformation.BhdDHOTInfoColl.FirstOrDefault(p => p.FrameNumber.Value == AftBHDFrameNumber);
+                var BHDinformationFPT = BHDinformation.BhdDHOTInfoColl.FirstOrDefault(p => p.FrameNumber.Value == FwdBHDFrameNumber);
 
                 if (BHDinformationAPT != null && BHDinformationFPT != null)
                 {
@@ -79,16 +78,16 @@ namespace Csrs.DataModelModule
             }
             else
             {
-                var BulkheadInformationAPT = BHDinformation.BulkheadInformations.FirstOrDefault(p => p.Frames.Any(q => q.FrameNumber <= AftBHDFrameNumber));
-                var BulkheadInformationFPT = BHDinformation.BulkheadInformations.FirstOrDefault(p => p.Frames.Any(q => q.FrameNumber >= FwdBHDFrameNumber));
+                var BulkheadInformationAPT = BHDinformation.BHDInfoColl.FirstOrDefault(p => p.FrameNumber.Value <= AftBHDFrameNumber);
+                var BulkheadInformationFPT = BHDinformation.BHDInfoColl.FirstOrDefault(p => p.FrameNumber.Value >= FwdBHDFrameNumber);
                 if (BulkheadInformationAPT != null && BulkheadInformationFPT != null)
                 {
                     // If either bounding bulkhead is reversed, the length runs from the aft
                     // entry's first frame to the forward entry's last frame, not between their
                     // nominal frames.
-                    if (BulkheadInformationFPT.Reverse.value || BulkheadInformationAPT.Reverse.value)
+                    if (BulkheadInformationFPT.IsCorrugatedBHD.Value || BulkheadInformationAPT.IsCorrugatedBHD.Value)
                     {
-                        length = Math.Abs(GetSectionFrameNumber(BulkheadInformationAPT.FirstFrameNumber) - GetSectionFrameNumber(BulkheadInformationFPT.LastFrameNumber));
+                        length = Math.Abs(GetSectionFrameNumber(BulkheadInformationAPT.AfterFN.Value) - GetSectionFrameNumber(BulkheadInformationFPT.ForwardFN.Value));
                     }
                     else
                     {
@@ -108,23 +107,23 @@ namespace Csrs.DataModelModule
             double lowerpoint = 0;
             double higherpoint = 0;
             DataAttribute<double> result = null;
-            var section = DataModel.GetSection(sectionId);
+            var section = GetSection(sectionId);
             List<StrakeModel> list = new List<StrakeModel>();
-            if (section != null && section.Strakes != null && section.Strakes.Count > 0)
+            if (section != null && section.StrakeList != null && section.StrakeList.Count > 0)
             {
-                list = section.Strakes.FindAll(p => p.StrakeType.value == StrakeTypes.DBGirder);
+                list = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.DBGirder);
                 if (list != null && list.Count > 0)
                 {
                     // The span runs from the smallest LPY to the largest RPY over all DBGirder
                     // strakes. For example, LPY -2000 and RPY 3000 give 5000.
-                    lowerpoint = list.Min(p => p.LPY.value);
-                    higherpoint = list.Max(p => p.RPY.value);
+                    lowerpoint = list.Min(p => p.StartY.Value);
+                    higherpoint = list.Max(p => p.EndY.Value);
                     value = Math.Abs(higherpoint - lowerpoint);
                 }
             }
             result = new DataAttribute<double>(value * 2);
-            result.SetUnit("mm");
-            result.Convert("m", ref value);
+            result.Unit = "mm";
+            result.TryGetValueAs("m", out value);
             return value;
         }
         /// <summary>
@@ -139,45 +138,45 @@ namespace Csrs.DataModelModule
             double higherX = 0;
             double lowerX = 0;
             double value = 0;
-            var section = DataModel.GetSection(sectionId);
-            if (section != null && section.Strakes.Count > 0)
+            var section = GetSection(sectionId);
+            if (section != null && section.StrakeList.Count > 0)
             {
 
                 // Girders are sorted by LPY, so the FirstOrDefault lookups below take the
                 // lowest-LPY match.
-                List<StrakeModel> lstDBGirder = section.Strakes.FindAll(p => p.StrakeType.value == StrakeTypes.DBCenterGirder || p.StrakeType.value == StrakeTypes.DBSideGirder).
-                    OrderBy(strakelist => strakelist.LPY.value).ToList();
+                List<StrakeModel> lstDBGirder = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.DBCenterGirder || p.MemberType.Value == StrakeTypes.DBSideGirder).
+                    OrderBy(strakelist => strakelist.StartY.Value).ToList();
 
-                PstrakeMeasuredPoint = lstDBGirder.FirstOrDefault(p => p.BottomY.value == griderStartY);
+                PstrakeMeasuredPoint = lstDBGirder.FirstOrDefault(p => p.StartZ.Value == griderStartY);
                 // The measured girder is removed so that it cannot also be picked as the centre or
                 // next girder.
                 lstDBGirder.Remove(PstrakeMeasuredPoint);
 
                 // A girder with BottomX of 0 is taken as the centre reference.
-                CstrakeMeasuredPoint = lstDBGirder.FirstOrDefault(p => p.BottomX.value == 0);
+                CstrakeMeasuredPoint = lstDBGirder.FirstOrDefault(p => p.StartY.Value == 0);
                 if (CstrakeMeasuredPoint == null)
                 {
                     // With no centre girder, the lowest DB inner or outer bottom strake is used
                     // instead, and its half width becomes the spacing.
-                    StrakeModel CstrakeMeasuredPointPositive = section.Strakes.FindAll(p => p.StrakeType.value == StrakeTypes.DBInnerBottom ||
-                    p.StrakeType.value == StrakeTypes.DBOuterBottom
-                    ).OrderBy(strakelist => strakelist.BottomY.value).FirstOrDefault();
+                    StrakeModel CstrakeMeasuredPointPositive = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.DBInnerBottom ||
+                    p.MemberType.Value == StrakeTypes.DBOuterBottom
+                    ).OrderBy(strakelist => strakelist.StartZ.Value).FirstOrDefault();
                     if (CstrakeMeasuredPointPositive == null)
                     {
                         higherX = 0;
                         // Falls back to InnerBottom strakes when neither DB bottom type exists.
                         // higherX stays 0 if there are none.
-                        var CstrakeMeasuredPointInner = section.Strakes.FindAll(p => p.StrakeType.value == StrakeTypes.InnerBottom);
+                        var CstrakeMeasuredPointInner = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.InnerBottom);
 
                         if (CstrakeMeasuredPointInner != null)
                         {
 
-                            var CstrakeMax = CstrakeMeasuredPointInner.OrderByDescending(p => p.LPY.value).FirstOrDefault();
-                            var CstrakeMaxInner = CstrakeMeasuredPointInner.OrderByDescending(p => p.RPY.value).FirstOrDefault();
+                            var CstrakeMax = CstrakeMeasuredPointInner.OrderByDescending(p => p.StartY.Value).FirstOrDefault();
+                            var CstrakeMaxInner = CstrakeMeasuredPointInner.OrderByDescending(p => p.EndY.Value).FirstOrDefault();
 
                             if (CstrakeMax != null && CstrakeMaxInner != null)
                             {
-                                higherX = Math.Max(CstrakeMax.LPY.value, CstrakeMaxInner.TopY.value) / griderStartY / 2;
+                                higherX = Math.Max(CstrakeMax.StartY.Value, CstrakeMaxInner.EndZ.Value) / griderStartY / 2;
                             }
 
                         }
@@ -185,7 +184,7 @@ namespace Csrs.DataModelModule
                     }
                     else
                     {
-                        higherX = Math.Abs(CstrakeMeasuredPointPositive.LPY.value - CstrakeMeasuredPointPositive.RPY.value) / 2;
+                        higherX = Math.Abs(CstrakeMeasuredPointPositive.StartY.Value - CstrakeMeasuredPointPositive.EndY.Value) / 2;
 
                     }
 
@@ -194,11 +193,11 @@ namespace Csrs.DataModelModule
                 {
                     // Takes half the LPY distance to the centre girder. For example, LPY 0 and
                     // 3200 give 1600.
-                    higherX = Math.Abs(CstrakeMeasuredPoint.LPY.value - PstrakeMeasuredPoint.LPY.value) / 2;
+                    higherX = Math.Abs(CstrakeMeasuredPoint.StartY.Value - PstrakeMeasuredPoint.StartY.Value) / 2;
 
                 }
 
-                NstrakeMeasuredPoint = lstDBGirder.FirstOrDefault(p => p.TopY.value == griderStartY);
+                NstrakeMeasuredPoint = lstDBGirder.FirstOrDefault(p => p.EndZ.Value == griderStartY);
                 if (NstrakeMeasuredPoint == null)
                 {
                     // With no girder whose top meets griderStartY, the spacing is taken as
@@ -207,13 +206,13 @@ namespace Csrs.DataModelModule
                 }
                 else
                 {
-                    lowerX = Math.Abs(NstrakeMeasuredPoint.LPY.value - PstrakeMeasuredPoint.LPY.value) / 2;
+                    lowerX = Math.Abs(NstrakeMeasuredPoint.StartY.Value - PstrakeMeasuredPoint.StartY.Value) / 2;
                 }
             }
 
             result = new DataAttribute<double>(higherX + lowerX);
-            result.SetUnit("mm");
-            result.Convert("m", ref value);
+            result.Unit = "mm";
+            result.TryGetValueAs("m", out value);
             return value;
         }
         /// <summary>
@@ -222,36 +221,36 @@ namespace Csrs.DataModelModule
         double IDataQueryAPI.GetNearestWebFrameStructureLocation(int sectionID, FrameType frameType, bool fromaft)
         {
             double result = 0;
-            SectionModel section = DataModel.GetSection(sectionID);
-            WebFrameTableModel webFrameData = DataModel.GetWebFrame();
+            SectionModel section = GetSection(sectionID);
+            WebFrameTableModel webFrameData = GetWebFrameTableModel();
 
             List<WebFrameLocation> webframeLocations = new List<WebFrameLocation>();
-            if (webFrameData.Frames.ContainsKey(frameType))
+            if (webFrameData.WebFLCollection.ContainsKey(frameType))
             {
-                webframeLocations.AddRange(webFrameData.Frames.GetValue(frameType));
+                webframeLocations.AddRange(webFrameData.WebFLCollection[frameType]);
             }
             if (!fromaft)
             {
-                // The candidates are walked in Type order. The first location strictly forward of
+                // The candidates are walked in frame order. The first location strictly forward of
                 // the section is returned.
-                foreach (var currentWebFrameStructure in webframeLocations.OrderBy(item => (int)item.Type))
+                foreach (var currentWebFrameStructure in webframeLocations.OrderBy(item => item.FrameNumber.Value))
                 {
-                    if (currentWebFrameStructure.FactoryValue.value > section.WebFrameLocation.value)
+                    if (currentWebFrameStructure.XDistanceFromAE.Value > section.XL.Value)
                     {
-                        result = currentWebFrameStructure.FactoryValue.value;
+                        result = currentWebFrameStructure.XDistanceFromAE.Value;
                         break;
                     }
                 }
             }
             if (fromaft)
             {
-                foreach (var currentWebFrameStructure in webframeLocations.OrderByDescending(item => (int)item.Type))
+                foreach (var currentWebFrameStructure in webframeLocations.OrderByDescending(item => item.FrameNumber.Value))
                 {
                     // Uses <=, so a web frame exactly at the section counts as aft. The walk goes
-                    // in descending Type order.
-                    if (currentWebFrameStructure.FactoryValue.value <= section.WebFrameLocation.value)
+                    // in descending frame order.
+                    if (currentWebFrameStructure.XDistanceFromAE.Value <= section.XL.Value)
                     {
-                        result = currentWebFrameStructure.FactoryValue.value;
+                        result = currentWebFrameStructure.XDistanceFromAE.Value;
                         break;
                     }
                 }

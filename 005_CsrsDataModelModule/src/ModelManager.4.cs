@@ -17,6 +17,7 @@ using System.Xml.Serialization;
 using System.Security.Cryptography;
 using Csrs.Common.EventAggregator;
 using Csrs.Common;
+using Csrs.Common.Undo;
 using Microsoft.Practices.Prism.Events;
 
 namespace Csrs.DataModelModule
@@ -35,23 +36,23 @@ namespace Csrs.DataModelModule
                 // Inside the duct keel, a plate on its boundary line at m_minY chooses between a
                 // watertight frame and a plain frame by the nearest spacing. A plate wholly below
                 // that line is always a watertight frame.
-                if (_epp.xStart == m_minY && _epp.xEnd == m_minY)
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.FrameWT, Enumeration.FrameType.Frame);
-                if (_epp.xStart < m_minY && _epp.xEnd < m_minY)
+                if (_epp.StartY.Value == m_minY && _epp.EndY.Value == m_minY)
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.FrameWT, Enumeration.FrameType.Frame);
+                if (_epp.StartY.Value < m_minY && _epp.EndY.Value < m_minY)
                     return Enumeration.FrameType.FrameWT;
-                else if (Project.getInstance().shipType == Enumeration.ShipType.TwinSkin && _epp.xStart == m_innerbottomAndHopper[0] && _epp.xEnd == m_innerbottomAndHopper[0])
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.FrameBooster1, Enumeration.FrameType.Frame);
-                else if (_epp.xStart == m_innerbottomAndHopper[0] && _epp.xEnd == m_innerbottomAndHopper[0])
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.StringerWT, Enumeration.FrameType.Frame);
+                else if (Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.TwinSkin && _epp.StartY.Value == m_innerbottomAndHopper[0] && _epp.EndY.Value == m_innerbottomAndHopper[0])
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.FrameBooster1, Enumeration.FrameType.Frame);
+                else if (_epp.StartY.Value == m_innerbottomAndHopper[0] && _epp.EndY.Value == m_innerbottomAndHopper[0])
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.StringerWT, Enumeration.FrameType.Frame);
                 else return Enumeration.FrameType.Frame;
             }
 
             else
             {
-                if (Project.getInstance().shipType == Enumeration.ShipType.TwinSkin && _epp.xStart == m_innerbottomAndHopper[0] && _epp.xEnd == m_innerbottomAndHopper[0])
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.FrameBooster1, Enumeration.FrameType.Frame);
-                else if (_epp.xStart == m_innerbottomAndHopper[0] && _epp.xEnd == m_innerbottomAndHopper[0])
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.StringerWT, Enumeration.FrameType.Frame);
+                if (Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.TwinSkin && _epp.StartY.Value == m_innerbottomAndHopper[0] && _epp.EndY.Value == m_innerbottomAndHopper[0])
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.FrameBooster1, Enumeration.FrameType.Frame);
+                else if (_epp.StartY.Value == m_innerbottomAndHopper[0] && _epp.EndY.Value == m_innerbottomAndHopper[0])
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.StringerWT, Enumeration.FrameType.Frame);
                 else return Enumeration.FrameType.Frame;
             }
         }
@@ -62,8 +63,8 @@ namespace Csrs.DataModelModule
         {
             double pos1;
             double pos2;
-            FrameManager.CalculateVariableSpacing(frameno, out pos1, f1);
-            FrameManager.CalculateVariableSpacing(frameno, out pos2, f2);
+            GetWebFrameSpacing(frameno, out pos1, f1);
+            GetWebFrameSpacing(frameno, out pos2, f2);
 
             if (pos1 < pos2)
                 return f1;
@@ -72,22 +73,22 @@ namespace Csrs.DataModelModule
         }
         private static Enumeration.FrameType OnWatertightStringer(SectionModel secid, EPPModel _epp)
         {
-            if (Project.getInstance().shipType == Enumeration.ShipType.TwinSkin)
+            if (Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.TwinSkin)
             {
                 // For twin skin ships, stringers level with the hopper corners use FrameBooster1,
                 // and those level with the topside corners use FrameBooster4. In both cases the
                 // choice is weighed against StringerWT by the nearest spacing. Every other
                 // stringer is StringerWT.
-                if ((_epp.yStart == m_innerhullAndHopper[1]
-                && _epp.yEnd == m_innerhullAndHopper[1])
-                || (_epp.yStart == m_sideshellAndHopper[1]
-                && _epp.yEnd == m_sideshellAndHopper[1]))
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.FrameBooster1, Enumeration.FrameType.StringerWT);
-                else if ((_epp.yStart == m_sideshellAndTopside[1]
-                && _epp.yEnd == m_sideshellAndTopside[1])
-                    || (_epp.yStart == m_innerhullAndTopSide[1]
-                && _epp.yEnd == m_innerhullAndTopSide[1]))
-                    return ModelManager.GetNearestFrameType(int.Parse(secid.comboxItemID), Enumeration.FrameType.FrameBooster4, Enumeration.FrameType.StringerWT);
+                if ((_epp.StartZ.Value == m_innerhullAndHopper[1]
+                && _epp.EndZ.Value == m_innerhullAndHopper[1])
+                || (_epp.StartZ.Value == m_sideshellAndHopper[1]
+                && _epp.EndZ.Value == m_sideshellAndHopper[1]))
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.FrameBooster1, Enumeration.FrameType.StringerWT);
+                else if ((_epp.StartZ.Value == m_sideshellAndTopside[1]
+                && _epp.EndZ.Value == m_sideshellAndTopside[1])
+                    || (_epp.StartZ.Value == m_innerhullAndTopSide[1]
+                && _epp.EndZ.Value == m_innerhullAndTopSide[1]))
+                    return ModelManager.GetNearestFrameType(secid.FrameNo.Value, Enumeration.FrameType.FrameBooster4, Enumeration.FrameType.StringerWT);
                 else return Enumeration.FrameType.StringerWT;
             }
             else return Enumeration.FrameType.StringerWT;
@@ -107,59 +108,47 @@ namespace Csrs.DataModelModule
                 // the same time.
                 lock (lockObj)
                 {
-                    Project.GroundStructure.ClearData();
-                    Project.TwinSkin.ClearData();
+
 
                     ISqliteDbManager SqliteDBManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
                     IConversionManager iconvObj = CsrsFrameworkHelper.UnityContainer.Resolve<IConversionManager>("ConversionManager");
 
                     // IsLoadRunning stays true for the whole load and is reset on every exit path,
                     // including the missing-file return and the catch block.
-                    ApplicationInfo.IsLoadRunning = true;
+                    UndoManager.setLoading(true);
                     string ext = Path.GetExtension(projectFileName);
                     if (!File.Exists(projectFileName))
                     {
-                        ApplicationInfo.IsLoadRunning = false;
+                        UndoManager.setLoading(false);
                         return null;
                     }
                     // Only the file name without extension is kept here. For a file
                     // "C:\Hull\Ship1.db" this stores "Ship1".
-                    Project.getInstance().filePath = Path.GetFileNameWithoutExtension(projectFileName);
+
                     SqliteDBManager.Load(projectFileName);
-                    Project.getInstance().shipMode = Enumeration.ShipModeTypes.Existing;
+                    Csrs.Common.AppContext.Current.ApplicationMode = Enumeration.ShipModeTypes.Existing;
                     // Registering with a container-controlled lifetime makes every later Resolve
                     // of "Root" return this one instance, so the loaded project replaces the
                     // shared model that other managers read.
                     CsrsFrameworkHelper.UnityContainer.RegisterType<Root>("Root", new ContainerControlledLifetimeManager());
                     root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
-                    root.projectFileName = projectFileName;
+                    FillRoot(root, projectFileName);
                     XMLModelManager.GenerateConversationDetails(iconvObj, XMLModelManager.GetProjectPath(XMLModelManager.GetProjectModel(root)), root);
 
-                    ApplicationInfo.IsLoadRunning = false;
+                    UndoManager.setLoading(false);
                     // Ground structure data is cleared a second time after loading, so anything
                     // filled while the load ran does not carry over.
-                    Project.GroundStructure.ClearData();
+
 
                     ProjectEvent projectEvent = CsrsFrameworkHelper.UnityContainer.Resolve<IEventAggregator>().GetEvent<ProjectEvent>();
                     projectEvent.Publish(Enumeration.ShipModeTypes.Existing);
 
-                    Project.getInstance().IsFreshLoad = true;
 
-                    FEDataModel febehav = Behavior<FEModel>.GetRootBehavior();
-                    if (febehav != null)
-                    {
-                        Project.getInstance().IsFEModelLoad = (bool)Behavior<FEModel>.IsEnableForExisting(febehav);
-                        // When the loaded root model cannot switch and has no surrounding model
-                        // yet, take the nearest ancestor whose own parent is an FEModel. A model
-                        // loaded without a parent keeps its surrounding model unset.
-                        if (!Behavior<FEModel>.IsOkToSwitch(febehav) && febehav.surroundingModel == null && febehav.Parent != null)
-                            febehav.surroundingModel = CheckParent(febehav.Parent as FEDataModel);
-                    }
 
                     string sResultsPath = Path.GetFileNameWithoutExtension(XMLModelManager.GetProjectPath(XMLModelManager.GetProjectModel(root)));
                     // Build the project path of every filtered project model so the results file
                     // can hold an entry for each one.
-                    var strpaths = new List<string>(root.projectCollection.filteredCollection.Select<FEDataModel, string>((FEDataModel p) =>
+                    var strpaths = new List<string>(root.FEModel.FEDataModels.Select<FEDataModel, string>((FEDataModel p) =>
                     {
                         return XMLModelManager.GetProjectPath(p);
                     }));
@@ -171,7 +160,7 @@ namespace Csrs.DataModelModule
 
             catch (Exception ex)
             {
-                ApplicationInfo.IsLoadRunning = false;
+                UndoManager.setLoading(false);
                 XMLModelManager.WriteToLogFile(ex, Enumeration.EnumCategory.UI, Enumeration.EnumPriority.High);
             }
             return root;
@@ -194,18 +183,18 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                ApplicationInfo.IsEnableForCopy = true;
+                JsonHelper.IsSerializingOrDeserializing = true;
                 _root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                 // A JSON round trip gives a deep copy detached from the container instance.
                 // IsEnableForCopy is set only for the length of the copy and is reset on failure.
                 string json = JsonConvert.SerializeObject(_root);
                 _rootCopy = JsonConvert.DeserializeObject<Root>(json);
-                ApplicationInfo.IsEnableForCopy = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
 
             }
             catch (Exception ex)
             {
-                ApplicationInfo.IsEnableForCopy = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
                 XMLModelManager.WriteToLogFile(ex, Enumeration.EnumCategory.UI, Enumeration.EnumPriority.High);
             }
         }
@@ -224,7 +213,7 @@ namespace Csrs.DataModelModule
             {
                 return string.Empty;
             }
-            PathUtil.ValidateFolderExists(resultsFolder);
+            ValidateFolderAvailable(resultsFolder);
             return resultsFolder + "\\" + projectName + ".csrh1r";
         }
 
@@ -240,25 +229,24 @@ namespace Csrs.DataModelModule
 
             try
             {
-                Project.GroundStructure.ClearData();
-                Project.TwinSkin.ClearData();
+
 
                 // The two ground structure clears and resetting create mode come before resolving
                 // a new Root, so no data from the previous project leaks into the new one.
                 m_CreateMode = false;
-                ApplicationInfo.IsLoadRunning = true;
+                UndoManager.setLoading(true);
                 CsrsFrameworkHelper.UnityContainer.RegisterType<Root>("Root", new ContainerControlledLifetimeManager());
                 root = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
                 ProjectEvent projectEvent = CsrsFrameworkHelper.UnityContainer.Resolve<IEventAggregator>().GetEvent<ProjectEvent>();
                 // Listeners get the New mode event before shipMode itself is set, so they should
                 // not read shipMode while handling it.
                 projectEvent.Publish(Enumeration.ShipModeTypes.New);
-                Project.getInstance().shipMode = Enumeration.ShipModeTypes.New;
-                ApplicationInfo.IsLoadRunning = false;
+                Csrs.Common.AppContext.Current.ApplicationMode = Enumeration.ShipModeTypes.New;
+                UndoManager.setLoading(false);
             }
             catch (Exception ex)
             {
-                ApplicationInfo.IsLoadRunning = false;
+                UndoManager.setLoading(false);
                 XMLModelManager.WriteToLogFile(ex, Enumeration.EnumCategory.UI, Enumeration.EnumPriority.High);
             }
             return root;
@@ -290,7 +278,7 @@ namespace Csrs.DataModelModule
 
             // Only properties whose type derives from BaseCollection are taken. A value that does
             // not cast to BaseItem, or is null, is skipped.
-            PropertyInfo[] properties = (root).GetType().GetProperties().Where(P => P.PropertyType.IsSubclassOf(typeof(BaseCollection))).ToArray();
+            PropertyInfo[] properties = (root).GetType().GetProperties().Where(P => P.PropertyType.IsSubclassOf(typeof(BaseItem))).ToArray();
             foreach (PropertyInfo p in properties)
             {
                 BaseItem baseItem = p.GetValue(root, null) as BaseItem;
@@ -315,7 +303,7 @@ namespace Csrs.DataModelModule
             }
             catch (Exception exception)
             {
-                ExceptionManager.Publish(exception.Message, Enumeration.EnumCategory.UI, Enumeration.EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(exception.Message, Enumeration.EnumCategory.UI, Enumeration.EnumPriority.Medium);
             }
             return false;
         }

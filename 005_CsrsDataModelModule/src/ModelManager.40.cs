@@ -24,9 +24,9 @@ namespace Csrs.DataModelModule {
             List<StrakeModel> strakesList = new List<StrakeModel>();
             // A null section or a null Strakes list throws here, because this method has no guard.
             SectionModel sec = GetSectionBySectionID(sectionId);
-            strakesList = sec.Strakes;
+            strakesList = sec.StrakeList;
             foreach (StrakeModel strake in strakesList) {
-                if (strake.StrakeType == StrakeTypes.HopperInnerHull) {
+                if (strake.MemberType == StrakeTypes.HopperInnerHull) {
                     // The maximum starts at 0, so the method returns 0 when there are no
                     // HopperInnerHull strakes or every ZOffset is negative. A missing ZOffset
                     // never wins the comparison.
@@ -44,15 +44,14 @@ namespace Csrs.DataModelModule {
         /// <returns></returns>
         Int32 IDataQueryAPI.GetCargoHoldIdBySectionId(Int32 sectionId) {
             Int32 cHoldId = 0;
-            BulkheadFrameTableModel bhFrameTableModel = GetBhTableData();
-            if ((null != bhFrameTableModel) && (null != bhFrameTableModel.CargoHolds)) {
+            CompartmentInformationModel bhFrameTableModel = GetCompartmentInformationModel();
+            if ((null != bhFrameTableModel) && (null != bhFrameTableModel.CompInfoColl)) {
                 SectionModel section = GetSectionBySectionID(sectionId);
-                foreach (CargoHold cargoHold in bhFrameTableModel.CargoHolds) {
-                    // A section without a CargoHoldID is matched as id 0. Ranges include both
-                    // ends. When ranges overlap, the last matching hold wins. A result of 0 means
-                    // no match.
-                    if (section.CargoHoldID.GetValueOrDefault() >= cargoHold.CargoHoldStartId && section.CargoHoldID.GetValueOrDefault() <= cargoHold.CargoHoldEndId) {
-                        cHoldId = cargoHold.Id.GetValueOrDefault();
+                foreach (CompartmentInformation cargoHold in bhFrameTableModel.CompInfoColl) {
+                    // A section is matched by its frame number. Ranges include both ends. When
+                    // ranges overlap, the last matching hold wins. A result of 0 means no match.
+                    if (section.FrameNo.Value >= cargoHold.StartFrame.Value && section.FrameNo.Value <= cargoHold.EndFrame.Value) {
+                        cHoldId = cargoHold.CompartmentID.Value;
                     }
                 }
             }
@@ -71,11 +70,11 @@ namespace Csrs.DataModelModule {
             try {
                 // Any exception from the angle computation is logged, and 0 is returned, which
                 // cannot be told apart from a real zero angle.
-                m_eyeshot.GetHorizontalAngle(rootPoint, strakeCurvePointsList, out angle);
+                m_eyeshot.GetAttachedStrakeHorizontalAngle(rootPoint, strakeCurvePointsList, out angle);
                 return angle;
             }
             catch (Exception ex) {
-                Logger.Error("Exception - GetAttachedStrakeAngleWithHorizontal: ", ex, EnumCategory.Process, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Exception - GetAttachedStrakeAngleWithHorizontal: ", ex, EnumCategory.Process, EnumPriority.High);
                 return 0;
             }
         }
@@ -100,14 +99,14 @@ namespace Csrs.DataModelModule {
             Double BiggestInnerHopperZOffset = 0;
             Double BiggestHopperZOffset = 0;
 
-            if ((null != section) && (null != section.Strakes) && (section.Strakes.Count > 0)) {
+            if ((null != section) && (null != section.StrakeList) && (section.StrakeList.Count > 0)) {
                 try {
-                    hopperInnerHullStrakes = section.Strakes.FindAll(
-                        p => p.StrakeType == StrakeTypes.SideShell);
-                    hopperOuterHullStrakes = section.Strakes.FindAll(
-                        p => p.StrakeType == StrakeTypes.HopperOuterHull);
-                    deckStrakes = section.Strakes.FindAll(
-                        p => p.StrakeType == StrakeTypes.Deck);
+                    hopperInnerHullStrakes = section.StrakeList.FindAll(
+                        p => p.MemberType == StrakeTypes.SideShell);
+                    hopperOuterHullStrakes = section.StrakeList.FindAll(
+                        p => p.MemberType == StrakeTypes.HopperOuterHull);
+                    deckStrakes = section.StrakeList.FindAll(
+                        p => p.MemberType == StrakeTypes.Deck);
                     if (deckStrakes != null && deckStrakes.Count > 0) {
                         // When no deck strakes exist, BiggestHopperZOffset stays 0. A candidate
                         // strake with an outer or inner offset of 0, or with either offset
@@ -120,7 +119,7 @@ namespace Csrs.DataModelModule {
                         // This sorts by ZOffset descending and takes the first, so the strake with
                         // the highest ZOffset among SideShell strakes is selected.
                         lowestInnerHopperStrake = hopperInnerHullStrakes.OrderByDescending(x => x.ZOffset.GetValueOrDefault()).FirstOrDefault();
-                        if (lowestInnerHopperStrake != null && lowestInnerHopperStrake.Id == strakeId) {
+                        if (lowestInnerHopperStrake != null && lowestInnerHopperStrake.StrakeID.Value == strakeId) {
                             // This uses exact floating point equality, so the offset must equal
                             // the largest deck offset exactly.
                             if (lowestInnerHopperStrake.OuterOffset.GetValueOrDefault() == BiggestHopperZOffset || lowestInnerHopperStrake.InnerOffset.GetValueOrDefault() == BiggestHopperZOffset) {
@@ -132,7 +131,7 @@ namespace Csrs.DataModelModule {
                         // Sorting descending by BottomOffset and taking the last yields the strake
                         // with the smallest BottomOffset.
                         lowestOuterHopperStrake = hopperOuterHullStrakes.OrderByDescending(x => x.BottomOffset.GetValueOrDefault()).LastOrDefault();
-                        if (lowestOuterHopperStrake != null && lowestOuterHopperStrake.Id == strakeId) {
+                        if (lowestOuterHopperStrake != null && lowestOuterHopperStrake.StrakeID.Value == strakeId) {
                             if (lowestOuterHopperStrake.OuterOffset.GetValueOrDefault() == BiggestHopperZOffset || lowestOuterHopperStrake.InnerOffset.GetValueOrDefault() == BiggestHopperZOffset) {
                                 return true;
                             }
@@ -140,7 +139,7 @@ namespace Csrs.DataModelModule {
                     }
                 }
                 catch (Exception ex) {
-                    Logger.Error("Exception - IsShearStrakeAttachedToMdk: ", ex, EnumCategory.Process, EnumPriority.High);
+                    CsrsFrameworkHelper.Log("Exception - IsShearStrakeAttachedToMdk: ", ex, EnumCategory.Process, EnumPriority.High);
                     return false;
                 }
             }
@@ -160,9 +159,9 @@ namespace Csrs.DataModelModule {
             StrakeModel girderMidShipLongBhdStrake2 = null;
             StrakeModel strake = null;
             try {
-                if ((null != section) && (null != section.Strakes) && (section.Strakes.Count > 0)) {
-                    girderMidShipLongBhd = section.Strakes.FindAll(
-                      p => p.StrakeType == StrakeTypes.GirderMidShipLongBhd);
+                if ((null != section) && (null != section.StrakeList) && (section.StrakeList.Count > 0)) {
+                    girderMidShipLongBhd = section.StrakeList.FindAll(
+                      p => p.MemberType == StrakeTypes.GirderMidShipLongBhd);
                 }
                 if (girderMidShipLongBhd != null && girderMidShipLongBhd.Count > 0) {
                     // Two candidates are picked, the strake with the lowest BottomOffset and the
@@ -179,7 +178,7 @@ namespace Csrs.DataModelModule {
                 }
             }
             catch (Exception ex) {
-                Logger.Error("Exception - GetLowerMostStrakeOfLcb: ", ex, EnumCategory.Process, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Exception - GetLowerMostStrakeOfLcb: ", ex, EnumCategory.Process, EnumPriority.High);
             }
 
             return strake;
@@ -196,14 +195,14 @@ namespace Csrs.DataModelModule {
             // Lengths and heights arrive in metres and are converted to millimetres by multiplying
             // by 1000. Example: an LCB length of 2.0 and a stool height of 1.5 give the EPP z plus
             // 1000 plus 1500.
-            double _zOfLcbMid = this.GetZUpValueOfEPP(sectionId) + (lengthofLcb * 1000 / 2) + (heightOfLowerStool * 1000);
+            double _zOfLcbMid = GetZUpValueOfEPP(sectionId) + (lengthofLcb * 1000 / 2) + (heightOfLowerStool * 1000);
             var section = GetSectionBySectionID(sectionId);
             List<StrakeModel> longitudinalBhdAbaft6150Strakes = new List<StrakeModel>();
             StrakeModel StrakeModel = null;
             try {
-                if ((null != section) && (null != section.Strakes) && (section.Strakes.Count > 0)) {
-                    longitudinalBhdAbaft6150Strakes = section.Strakes.FindAll(
-                      p => p.StrakeType == StrakeTypes.GirderMidShipLongBhd);
+                if ((null != section) && (null != section.StrakeList) && (section.StrakeList.Count > 0)) {
+                    longitudinalBhdAbaft6150Strakes = section.StrakeList.FindAll(
+                      p => p.MemberType == StrakeTypes.GirderMidShipLongBhd);
                 }
                 if (longitudinalBhdAbaft6150Strakes != null && longitudinalBhdAbaft6150Strakes.Count > 0) {
                     // The target z must lie above the lower end of the strake and at or below its
@@ -216,7 +215,7 @@ namespace Csrs.DataModelModule {
                 }
             }
             catch (Exception ex) {
-                Logger.Error("Exception - GetMiddleStrakeOfLcb: ", ex, EnumCategory.Process, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Exception - GetMiddleStrakeOfLcb: ", ex, EnumCategory.Process, EnumPriority.High);
             }
 
             return StrakeModel;
@@ -232,28 +231,28 @@ namespace Csrs.DataModelModule {
             EPPModel subEpp;
             StrakeModel strake = new StrakeModel();
             // Only EPPs whose labels contain "-" become sub-EPP candidates.
-            var sectionEpps = section.EPPs.FindAll(p => p.EPPLabel.Contains("-"));
+            var sectionEpps = section.EppList.FindAll(p => p.EPPLabel.Value.Contains("-"));
             string[] lbl = new string[2];
             List<double[]> strakeCurvePts = new List<double[]>();
-            if (epp.EPPLabel.Contains("-")) {
+            if (epp.EPPLabel.Value.Contains("-")) {
                 // A combined label is split on "-", and each part is matched against the full
                 // labels of other hyphenated EPPs.
-                lbl = epp.EPPLabel.Split("-".ToCharArray());
-                var allSubEpps = sectionEpps.FindAll(x => lbl.Contains(x.EPPLabel));
+                lbl = epp.EPPLabel.Value.Split("-".ToCharArray());
+                var allSubEpps = sectionEpps.FindAll(x => lbl.Contains(x.EPPLabel.Value));
                 for (int i = 0; i < allSubEpps.Count; i++) {
                     subEpp = allSubEpps[i];
                     // The sub-EPP branch matches EPPsOnStrake against EPPID, while the single-EPP
                     // branch matches it against EPPLabel.
-                    strake = section.Strakes.FirstOrDefault(p => p.EPPsOnStrake.Contains(subEpp.EPPID));
+                    strake = section.StrakeList.FirstOrDefault(p => p.EppList != null && p.EppList.Any(e => e.EPPId.Value == subEpp.EPPId.Value));
                     // Each strake contributes only the first point of its boundaries. The number
                     // of points follows the number of matched sub-EPPs, in section order, not
                     // label order.
-                    strakeCurvePts.Add(EPPBL.GetBoundaries(strake).FirstOrDefault());
+                    strakeCurvePts.Add(GetStrakeBoundaries(strake).FirstOrDefault());
                 }
             }
             else {
-                strake = section.Strakes.FirstOrDefault(p => p.EPPsOnStrake.Contains(epp.EPPLabel));
-                strakeCurvePts.Add(EPPBL.GetBoundaries(strake).FirstOrDefault());
+                strake = section.StrakeList.FirstOrDefault(p => p.EppList != null && p.EppList.Any(e => e.EPPLabel.Value == epp.EPPLabel.Value));
+                strakeCurvePts.Add(GetStrakeBoundaries(strake).FirstOrDefault());
             }
 
             return strakeCurvePts;
@@ -328,11 +327,11 @@ namespace Csrs.DataModelModule {
         private static void DeletePressureFile() {
             string pressureFilePath = "";
 
-            var feData = CSRSModelData.Instance.FEDataContext;
+            var feData = GetActivatedFEModel();
             if (feData != null) {
-                // The file lives directly in the working directory. Without FE data, the path
+                // The file lives directly in the model folder. Without FE data, the path
                 // stays empty, File.Exists returns false, and nothing is deleted.
-                pressureFilePath = feData.WorkingDirectory + "\\Pressure.h5";
+                pressureFilePath = System.IO.Path.Combine(GetAbsolutePath_ModelFolder(feData), "Pressure.h5");
             }
 
             try {
@@ -340,9 +339,7 @@ namespace Csrs.DataModelModule {
                     System.IO.File.Delete(pressureFilePath);
             }
             catch (Exception) {
-                var CSRSException = CreateCSRSException("GP0001",
-                     "Pressure file could not be deleted");
-                LogCSRSException(CSRSException);
+                CsrsFrameworkHelper.Log("Pressure file could not be deleted", EnumCategory.Error, EnumPriority.High);
             }
         }
         #endregion Privates

@@ -96,10 +96,10 @@ namespace Csrs.DataModelModule
                 foreach (var item in stiffenerPropertyList)
                 {
                     ModelManager.StiffenerStrakeContext stiffenerStrakeContext = new ModelManager.StiffenerStrakeContext();
-                    stiffenerStrakeContext._strakeId = ApplicationSettings.Current.AppDb.GetStrakeIdListByStrakeIds(false, item.GetId(), sectionModel.StrakeModelList);
+                    stiffenerStrakeContext._strakeId = ApplicationSettings.Current.AppDb.GetStrakeIdListByStrakeIds(false, item.GetId(), sectionModel.StrakeList);
                     if (stiffenerStrakeContext._strakeId.Count > 0)
                     {
-                        var strakeModel = sectionModel.StrakeModelList.FirstOrDefault(stiffenerStrakeContext.MatchesStrakeId);
+                        var strakeModel = sectionModel.StrakeList.FirstOrDefault(stiffenerStrakeContext.MatchesStrakeId);
                         if (strakeModel != null)
                         {
                             // Deck longitudinal strakes always get Minimum, whatever compartments

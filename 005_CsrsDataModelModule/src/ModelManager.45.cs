@@ -1,6 +1,7 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
@@ -23,7 +24,7 @@ namespace Csrs.DataModelModule
 
         public static bool ChildModelActiveCheck(FEDataModel modelRename)
         {
-            FEDataModel activemodel = GetActiveFEDataModel();
+            FEDataModel activemodel = GetActivatedFEModel();
             // This compares references, not ModelID. Only direct children are checked, so an
             // active grandchild does not count.
             if ((object)activemodel == (object)modelRename)
@@ -202,7 +203,7 @@ namespace Csrs.DataModelModule
             if (root != null && root.FEModels != null && root.FEModels.FEDataModels != null)
             {
                 //for tuf module while the global model is open and any other models also present the active model should be global model only for mdb status updation
-                if (GetActiveFEDataModel().ModelType == ModelType.TUF)
+                if (GetActivatedFEModel().ModelType == ModelType.TUF)
                     retval = GetAllFEDataModels().FirstOrDefault(x => x.ModelID == iModelID);
                 else
                     retval = root.FEModels.FEDataModels.FirstOrDefault(x => x.ModelID == iModelID);
@@ -229,7 +230,7 @@ namespace Csrs.DataModelModule
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Returns null when the active model has no import entry.
-            FEModel_ImportInfoModel retVal = root.FEModels.ImportFEModelInfo.FirstOrDefault(x => x.ModelID == GetActiveFEDataModel().ModelID);
+            FEModel_ImportInfoModel retVal = root.FEModels.ImportFEModelInfo.FirstOrDefault(x => x.ModelID == GetActivatedFEModel().ModelID);
             return retVal;
         }
 

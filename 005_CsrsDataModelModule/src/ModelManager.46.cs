@@ -9,10 +9,10 @@ using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.DataModel.Entities;
 using System.Data.Entity;
-using static Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Unity;
-using static Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities;
 
 namespace Csrs.DataModelModule
 {

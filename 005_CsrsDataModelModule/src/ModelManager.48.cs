@@ -10,7 +10,6 @@ namespace Csrs.DataModelModule
     using Csrs.DataModel.Entities;
     using Csrs.DataModelEntities;
     using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
-    using Csrs.Modeler.Interfaces;
     using Microsoft.Practices.Prism.Events;
     using Microsoft.Practices.Unity;
     using System;
@@ -246,14 +245,14 @@ namespace Csrs.DataModelModule
             // empty string and silently drops the suffix.
             switch (projectObjModel.ProjectInfo.TargetRuleVersion)
             {
-                case EnumRuleVersions.V2017: targetRuleVersion = "2017"; break;
-                case EnumRuleVersions.V2018: targetRuleVersion = "2018"; break;
-                case EnumRuleVersions.V2019: targetRuleVersion = "2019"; break;
-                case EnumRuleVersions.V2020: targetRuleVersion = "2020"; break;
-                case EnumRuleVersions.V2021: targetRuleVersion = "2021"; break;
-                case EnumRuleVersions.V2022: targetRuleVersion = "2022"; break;
-                case EnumRuleVersions.V2023: targetRuleVersion = "2023"; break;
-                case EnumRuleVersions.V2024: targetRuleVersion = "2024"; break;
+                case EnumRuleVersions.July_2017: targetRuleVersion = "2017"; break;
+                case EnumRuleVersions.July_2018: targetRuleVersion = "2018"; break;
+                case EnumRuleVersions.July_2019: targetRuleVersion = "2019"; break;
+                case EnumRuleVersions.July_2020: targetRuleVersion = "2020"; break;
+                case EnumRuleVersions.July_2021: targetRuleVersion = "2021"; break;
+                case EnumRuleVersions.July_2022: targetRuleVersion = "2022"; break;
+                case EnumRuleVersions.July_2023: targetRuleVersion = "2023"; break;
+                case EnumRuleVersions.July_2024: targetRuleVersion = "2024"; break;
             }
 
             // Without a recognised rule version the folder is the bare VERIFICATON_FOLDER_NAME

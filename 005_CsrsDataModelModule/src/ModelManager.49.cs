@@ -13,7 +13,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Model;
 using System.Text;
-using StructureTypeModel = Csrs.DataModelEntities.Model.Structure;
 using System.Data;
 using System.Linq;
 using Csrs.Stage2.Common.Enumerations;
@@ -331,12 +330,12 @@ namespace Csrs.DataModelModule
             {
                 shipType = PatranShipTypes.ConventionalTanker;
             }
-            else if (pm.ShipType == ShipType.TankerFSPSO && pm.HullType == HullType.Single)
+            else if (pm.ShipType == ShipType.TankerFSPSO && pm.HullType == HullType.SingleSkin)
             {
                 shipType = PatranShipTypes.WetwayOilStorageBarges;
             }
             else if (pm.ShipType == ShipType.OIL_WAYBARGE ||
-               (pm.ShipType == ShipType.TankerFSPSO && pm.HullType != HullType.Single))
+               (pm.ShipType == ShipType.TankerFSPSO && pm.HullType != HullType.SingleSkin))
             {
                 shipType = PatranShipTypes.Dryways;
             }

@@ -170,7 +170,7 @@ namespace Csrs.DataModelModule
             // also have a ProjectDetailModel.
             if ((project != null && System.IO.File.Exists(Path.GetFullPath(project.OutputDirectory) + "\\" + Path.GetFileNameWithoutExtension(project.CsrsFileName) + ".csrh2")))
             {
-                if (project.ShipType == Common.CommonEntities.Enumeration.ShipType.Tanker || project.ShipType == Common.CommonEntities.Enumeration.ShipType.CombinationCarrier
+                if (project.ShipType == Common.CommonEntities.Enumeration.ShipType.DHOT || project.ShipType == Common.CommonEntities.Enumeration.ShipType.CombinationCarrier
                     || (project.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier && project.ProjectDetailModel != null))
                 {
                     canGo = true;
@@ -208,7 +208,7 @@ namespace Csrs.DataModelModule
                         switch (sourceProjectModel.ShipType.Value)
                         {
                             case Common.CommonEntities.Enumeration.ShipType.TankerVersion1:
-                                canGo = targetProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.Tanker;
+                                canGo = targetProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.DHOT;
                                 break;
 
                             case Common.CommonEntities.Enumeration.ShipType.BulkCarrierVersion1:
@@ -256,7 +256,7 @@ namespace Csrs.DataModelModule
             // ProjectDetailModel.HullType, so a bulk carrier must have a ProjectDetailModel, which
             // ValidateProjectSetUp requires before import starts.
             if (ShipModel.Default.ProjectModel.ShipType != Common.CommonEntities.Enumeration.ShipType.BulkCarrier
-                || (ShipModel.Default.ProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier && ShipModel.Default.ProjectModel.ProjectDetailModel.HullType == Common.CommonEntities.Enumeration.HullType.Double))
+                || (ShipModel.Default.ProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier && ShipModel.Default.ProjectModel.ProjectDetailModel.HullType == Common.CommonEntities.Enumeration.HullType.DoubleSkin))
             {
                 ShipModel.Default.SideTankModel.SetSideTanks();
             }

@@ -71,7 +71,7 @@ namespace Csrs.DataModelModule
                         info.DisplacementFrontDeadZone.Value = principleParticularsTmp.DisplacementFrontDeadZone.Value;
                     }
                     // The midship draft applies only to tankers and bulk carriers.
-                    if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.Tanker || DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.BulkCarrier)
+                    if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.DHOT || DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.BulkCarrier)
                     {
                         info.IsDraftMidShipDefined.Value = principleParticularsTmp.IsDraftMidShipDefined.Value;
                         // The flag is copied first and then checked on the shared model. When it
@@ -118,13 +118,13 @@ namespace Csrs.DataModelModule
 
                 // Tank width and height apply to tankers and bulk carriers. Centre tank width
                 // applies to tankers alone.
-                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.Tanker || DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.BulkCarrier)
+                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.DHOT || DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.BulkCarrier)
                 {
                     info.MidshipTankWidth.Value = principleParticularsTmp.MidshipTankWidth.Value;
                     info.MidshipTankHeight.Value = principleParticularsTmp.MidshipTankHeight.Value;
                 }
 
-                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.Tanker)
+                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.DHOT)
                 {
                     info.CentreTankWidth.Value = principleParticularsTmp.CentreTankWidth.Value;
                 }
@@ -159,10 +159,10 @@ namespace Csrs.DataModelModule
                     // the old rows.
                     info.FrameSpacingCol.Clear();
                 }
-                if (frameTableModelTmp.FrameSpacingCol != null)
+                if (frameTableModelTmp.FSCollection != null)
                 {
                     // The stored FrameSpacing objects are added as they are, in stored order.
-                    info.FrameSpacingCol.AddRange(frameTableModelTmp.FrameSpacingCol);
+                    info.FrameSpacingCol.AddRange(frameTableModelTmp.FSCollection);
                 }
 
                 if (info.FrameLocationCol == null)
@@ -176,9 +176,9 @@ namespace Csrs.DataModelModule
                     info.FrameLocationCol.Clear();
                 }
 
-                if (frameTableModelTmp.FrameLocationCol != null)
+                if (frameTableModelTmp.FLCollection != null)
                 {
-                    info.FrameLocationCol.AddRange(frameTableModelTmp.FrameLocationCol);
+                    info.FrameLocationCol.AddRange(frameTableModelTmp.FLCollection);
                 }
             }
         }

@@ -13,7 +13,6 @@ using System.Windows;
 using Csrs.DataModel.Entities;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.Logging;
 
 
 

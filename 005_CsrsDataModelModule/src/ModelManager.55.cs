@@ -25,7 +25,7 @@ namespace Csrs.DataModelModule
         private static void ImportBallastCompartment(
             CompartmentInformationModel comp, CompartmentInformationModel compInfo)
         {
-            var items = compInfo.Items.Where(
+            var items = compInfo.CompInfoColl.Where(
                 p => p.Content.ContentName == ContentType.SOLBallast
                      || p.Content.ContentName == ContentType.DBTBallast
                      || p.Content.ContentName == ContentType.FPBallast
@@ -45,7 +45,7 @@ namespace Csrs.DataModelModule
                 // 10. comp.Items must already hold at least one item, or Max throws on the empty
                 // sequence. Each new item is added at the end of the loop, so the next pass sees
                 // it: a highest number of 30 gives 40, then 50.
-                item.CompartmentNo.Value = comp.Items.Max(p => p.CompartmentNo.Value) + 10;
+                item.CompartmentNo.Value = comp.CompInfoColl.Max(p => p.CompartmentNo.Value) + 10;
                 item.Parent = comp;
                 item.Content.ContentName = ContentType.Other;
                 item.ConditionCheck.CompartmentType = CompartmentType.Other;
@@ -69,7 +69,7 @@ namespace Csrs.DataModelModule
                 // Initialize runs only after every field is set and before the item joins the
                 // list, so it sees the final values.
                 item.Initialize();
-                comp.Items.Add(item);
+                comp.CompInfoColl.Add(item);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Csrs.DataModelModule
         private static void ImportSpaces(
             CompartmentInformationModel comp, CompartmentInformationModel compInfo)
         {
-            var items = compInfo.Items.Where(
+            var items = compInfo.CompInfoColl.Where(
                 p => p.Content.ContentName == ContentType.FSPWT
                      || p.Content.ContentName == ContentType.Void);
             foreach (var c in items)
@@ -137,7 +137,7 @@ namespace Csrs.DataModelModule
                 item.FrameLocation.FrameTable = item.FrameTable;
                 // Numbering follows the same rule as for ballast tanks: the highest existing
                 // number plus 10, which needs a non-empty target list.
-                item.CompartmentNo.Value = comp.Items.Max(p => p.CompartmentNo.Value) + 10;
+                item.CompartmentNo.Value = comp.CompInfoColl.Max(p => p.CompartmentNo.Value) + 10;
                 item.Parent = comp;
                 item.Content.ContentName = ContentType.Other;
                 item.ConditionCheck.CompartmentType = CompartmentType.Other;
@@ -182,7 +182,7 @@ namespace Csrs.DataModelModule
 
                 item.Location.Position = CompartmentPosition.Other;
                 item.Initialize();
-                comp.Items.Add(item);
+                comp.CompInfoColl.Add(item);
             }
         }
 

@@ -142,7 +142,7 @@ namespace Csrs.DataModelModule
             if (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.B_1C
                 || project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.B_1CFDHAC
                     || (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.D_2C
-                        && project.HullType.Value != HullType.DH && project.HullType.Value != HullType.NG))
+                        && project.HullType.Value != HullType.DoubleHull && project.HullType.Value != HullType.NG))
             {
                 foreach (BulkheadInformation bulkHead in StaticAccess
                     .ProjectBulkheadsCollection
@@ -167,14 +167,14 @@ namespace Csrs.DataModelModule
                                 {
                                     if (tankType == CompartmentTankType.Normal)
                                     {
-                                        if (frameLocation.Location.Value == info.StartLocation.Value
-                                            || frameLocation.Location.Value == info.EndLocation.Value)
+                                        if (frameLocation.DistanceFromAP.Value.Value == info.StartLocation.Value
+                                            || frameLocation.DistanceFromAP.Value.Value == info.EndLocation.Value)
                                         {
                                             if (!isFrameAdded)
                                             {
                                                 isFrameAdded = true;
                                                 bulkHeads.Add(bulkHeadFrame);
-                                                inlineBHDAP.Add(frameLocation.Location.Value);
+                                                inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
                                             }
                                         }
                                     }
@@ -187,7 +187,7 @@ namespace Csrs.DataModelModule
                                     {
                                         isFrameAdded = true;
                                         bulkHeads.Add(bulkHeadFrame);
-                                        inlineBHDAP.Add(frameLocation.Location.Value);
+                                        inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
                                     }
 
                                     if (bulkHead.BulkheadType.Value == Common.CommonEntities.Enumeration.BulkHeadType.InlineOptional
@@ -203,7 +203,7 @@ namespace Csrs.DataModelModule
                                         // matches the active model ID.
                                         var boundaryConditions = StaticAccess.BoundaryConditionsModel.BoundaryConditions.First(x => x.ModelId == StaticAccess.Model.ModelID.Value);
                                         bulkHeads.Add(boundaryConditions.Boundary.FrameLocation.Value);
-                                        inlineBHDAP.Add(frameLocation.Location.Value);
+                                        inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
                                     }
                                 }
 
@@ -251,15 +251,15 @@ namespace Csrs.DataModelModule
                                         && tankType == CompartmentTankType.Normal)
                                     {
                                         
-                                        if (frameLocation.Location.Value == info.StartLocation.Value
-                                        || frameLocation.Location.Value == info.EndLocation.Value
+                                        if (frameLocation.DistanceFromAP.Value.Value == info.StartLocation.Value
+                                        || frameLocation.DistanceFromAP.Value.Value == info.EndLocation.Value
                                         )
                                         {
                                             if (!isFrameAdded)
                                             {
                                                 isFrameAdded = true;
                                                 bulkHeads.Add(bulkHeadStartFrame);
-                                                inlineBHDAP.Add(frameLocation.Location.Value);
+                                                inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
                                             }
                                         }
                                     }
@@ -290,7 +290,7 @@ namespace Csrs.DataModelModule
             if (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.B_1C
                 || project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.B_1CFDHAC
                     || (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.D_2C
-                        && project.HullType.Value != HullType.DH))
+                        && project.HullType.Value != HullType.DoubleHull))
             {
                 // The result keeps the order of InlineBulkheadFramesList and includes only frames
                 // that match a project bulkhead; duplicates in that list are kept.

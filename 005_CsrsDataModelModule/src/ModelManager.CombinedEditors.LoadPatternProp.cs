@@ -27,7 +27,7 @@ namespace Csrs.DataModelModule
 
         public static EnforcedBoundaryConditionsDataModel GetEnforcedBoundaryConditionsModelsForActive_FEModel()
         {
-            var model = GetActive_FEModel();
+            var model = GetActivatedFEModel();
             EnforcedBoundaryConditionsDataModel returnObj = null;
             // The lookup only evaluates model.ModelId, so it fails before the null check below
             // when there is no active model.
@@ -63,14 +63,14 @@ namespace Csrs.DataModelModule
 
             // Fine mesh models read the frame properties stored against their parent model, so
             // both share one property set.
-            if (GetActive_FEModel().ModelInfo.ModelType == ModelType.FineMesh)
+            if (GetActivatedFEModel().ModelInfo.ModelType == ModelType.FineMesh)
             {
-                FEDataModel parentModel = GetActive_FEModel().ParentModel as FEDataModel;
+                FEDataModel parentModel = GetActivatedFEModel().ParentModel as FEDataModel;
                 loadID = (int)parentModel.ModelId;
             }
             else
             {
-                loadID = (int)GetActive_FEModel().ModelId;
+                loadID = (int)GetActivatedFEModel().ModelId;
             }
 
             // Sorted by FramePropertyID so callers get a stable order.
@@ -101,10 +101,10 @@ namespace Csrs.DataModelModule
             var frames = new List<int>();
             // The && binds tighter than the ||, so the hull type check applies only to bulkers;
             // tankers and ORE carriers take the first list whatever their hull type.
-            if (project.ShipType == ShipType.Tanker ||
+            if (project.ShipType == ShipType.DHOT ||
                 project.ShipType == ShipType.ORE ||
-                project.ShipType == ShipType.Bulker &&
-                (project.HullType == HullType.SH || project.HullType == HullType.DH))
+                project.ShipType == ShipType.BulkCarrier &&
+                (project.HullType == HullType.SingleSkin || project.HullType == HullType.DoubleHull))
             {
                 frames = bhdInformationModel.BHD_DHOT_df_Info.Select(bhdInfo => (int)bhdInfo.frameNo).ToList();
             }
@@ -136,7 +136,7 @@ namespace Csrs.DataModelModule
             // Returns only the solutions whose parent is the active model; the result is a new
             // list, so adding to it does not change the stored collection.
             return model.SolutionDataModels.
-                                  Where(x => x.ParentModelID == (int)GetActive_FEModel().ModelId).
+                                  Where(x => x.ParentModelID == (int)GetActivatedFEModel().ModelId).
                                   ToList();
         }
 
@@ -154,7 +154,7 @@ namespace Csrs.DataModelModule
 
             // Only double hull bulkers are coded from tank loading; every other ship type is coded
             // from the design condition of each cargo hold.
-            if (ship.ShipType == ShipType.Bulker && ship.HullType == HullType.DH)
+            if (ship.ShipType == ShipType.BulkCarrier && ship.HullType == HullType.DoubleHull)
             {
                 // Double Hull - Bulker
                 foreach (LDCSCargoTanks ct in lp.CargoTanks)

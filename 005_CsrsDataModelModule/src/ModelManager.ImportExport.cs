@@ -187,14 +187,14 @@ namespace Csrs.DataModelModule
 
                 if (webFrameTableModel.WebFrame != null)
                 {
-                    webFrameTableModelTemp.WebFrame.CopyFrom(FrameType.WebFrame, webFrameTableModel.WebFrame.Clone(FrameType.WebFrame));
+                    webFrameTableModelTemp.WebFrame.CopyFrom(FrameType.WEB, webFrameTableModel.WebFrame.Clone(FrameType.WEB));
                 }
 
                 if (webFrameTableModel.WebStiffener != null)
                 {
                     // The stiffener is cloned and copied with FrameType.WebFrame, the same type
                     // that is passed for the web frame itself.
-                    webFrameTableModelTemp.WebStiffener.CopyFrom(FrameType.WebFrame, webFrameTableModel.WebStiffener.Clone(FrameType.WebFrame));
+                    webFrameTableModelTemp.WebStiffener.CopyFrom(FrameType.WEB, webFrameTableModel.WebStiffener.Clone(FrameType.WEB));
                 }
             }
         }

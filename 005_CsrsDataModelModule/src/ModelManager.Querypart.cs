@@ -23,7 +23,7 @@ namespace Csrs.DataModelModule
             {
                 // EPPs without a frame type are skipped, because the X calculation indexes
                 // EPPFrameType by id.
-                if (!section.EPPFrameType.ContainsKey($"{item.Id}"))
+                if (!section.EPPFrameType.ContainsKey(item.EPPId.Value))
                     continue;
                 double[] locationPoint = new double[3];
                 locationPoint[0] = CalculateLCPXForEPP(section, item);
@@ -31,22 +31,22 @@ namespace Csrs.DataModelModule
                 // work from the whole group and the item.
                 if (item.Category == StiffenerPlatingTypes.Bar)
                 {
-                    GetSubEppHorSpacingValues(firsteppofgrp, secondeppofgrp, EnumEppAllignment.Horizontal, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForLongitudinal(firsteppofgrp, secondeppofgrp, EnumEppAllignment.Horizontal, ref locationPoint);
                 }
                 else
                 {
-                    CalculatePlatingBarSubEppLocationPoint(section, eppFallsInSameGrp, item, EnumEppAllignment.Horizontal, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForTranseverse(section, eppFallsInSameGrp, item, EnumEppAllignment.Horizontal, ref locationPoint);
                 }
                 // The first point stored for an id wins. Later duplicates are dropped without a
                 // log entry.
-                if (!section.locationPointDictionary.ContainsKey($"{item.Id}"))
+                if (!section.LCPForEPPID.ContainsKey(item.EPPId.Value))
                 {
                     // A copy is stored, so the dictionary entry does not share the array that was
                     // filled by ref.
                     var addVector = new double[] { locationPoint[0], locationPoint[1], locationPoint[2] };
-                    section.locationPointDictionary.Add($"{item.Id}", addVector);
+                    section.LCPForEPPID.Add(item.EPPId.Value, addVector);
                     // Format index {0} appears twice, so the label is also printed as the id.
-                    m_loggerFacade.Log(string.Format("LCP Created horizontalsubEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.Label, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
+                    m_loggerFacade.Log(string.Format("LCP Created horizontalsubEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.EPPLabel.Value, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
                 }
             }
         }
@@ -62,8 +62,8 @@ namespace Csrs.DataModelModule
             {
                 // The EPPFrameType indexer throws if this EPP's id is missing, so callers must
                 // check ContainsKey first.
-                locationX_ = FrameInformation.GetLCPXForEPP($"{_section.Id}", _section.EPPFrameType[$"{_firsteppofgrp.Id}"]);
-                FrameInformation.GetAdjacentFrameSpacing($"{_section.Id}", out frameSpacing, _section.EPPFrameType[$"{_firsteppofgrp.Id}"]);
+                locationX_ = FrameInformation.GetLCPXForEPP($"{_section.SectionID.Value}", _section.EPPFrameType[_firsteppofgrp.EPPId.Value]);
+                FrameInformation.GetAdjacentFrameSpacing($"{_section.SectionID.Value}", out frameSpacing, _section.EPPFrameType[_firsteppofgrp.EPPId.Value]);
                 adjacentFrameSpacing = frameSpacing / 2;
                 // Table positions are scaled by 1000 and half the adjacent frame spacing is added,
                 // so the point sits midway to the next frame. For example, 12.5 and a spacing of
@@ -71,7 +71,7 @@ namespace Csrs.DataModelModule
                 locationX = locationX_ * 1000 + adjacentFrameSpacing * 1000;
             }
             else
-                locationX = FrameInformation.GetMaxLCPX($"{_section.Id}");
+                locationX = FrameInformation.GetMaxLCPX($"{_section.SectionID.Value}");
             return locationX;
         }
 
@@ -87,40 +87,40 @@ namespace Csrs.DataModelModule
             int aftPsm = 0;
             int _frameno = frameno;
             double _locationFrameNo = 0;
-            WebFrameTableModel _webFrameTable = DataFactory.CreateModelDataQuery().GetWebFrameModel();
+            WebFrameTableModel _webFrameTable = GetWebFrameTableModel();
 
-            bool _hasWebFrames = _webFrameTable != null && _webFrameTable.SectionWebFrameLocationsByFrameType != null;
+            bool _hasWebFrames = _webFrameTable != null && _webFrameTable.WebFLCollection != null;
 
-            if (_hasWebFrames && _webFrameTable.SectionWebFrameLocationsByFrameType.ContainsKey(ft) && _webFrameTable.SectionWebFrameLocationsByFrameType[ft].Count > 0)
+            if (_hasWebFrames && _webFrameTable.WebFLCollection.ContainsKey(ft) && _webFrameTable.WebFLCollection[ft].Count > 0)
             {
-                List<int> _webframeNos = _webFrameTable.SectionWebFrameLocationsByFrameType[ft].Select(item => item.FrameNo).ToList();
+                List<int> _webframeNos = _webFrameTable.WebFLCollection[ft].Select(item => item.FrameNumber.Value).ToList();
                 // Any is always true here because Contains already matched, so the -1 branch is
                 // not reached.
                 if (_webframeNos.Contains(_frameno))
-                    _locationFrameNo = _webFrameTable.SectionWebFrameLocationsByFrameType[ft].Any(q => q.FrameNo == _frameno) ? (_webFrameTable
-                       .SectionWebFrameLocationsByFrameType[ft]
-                       .FirstOrDefault(f => f.FrameNo == _frameno)).WebFrameExactDistance() : -1;
+                    _locationFrameNo = _webFrameTable.WebFLCollection[ft].Any(q => q.FrameNumber.Value == _frameno) ? (_webFrameTable
+                       .WebFLCollection[ft]
+                       .FirstOrDefault(f => f.FrameNumber.Value == _frameno)).XDistanceFromAE.Value : -1;
                 else
                 {
                     IEnumerable<int> tempWebframeNos = _webFrameTable
-                        .SectionWebFrameLocationsByFrameType[ft]
-                        .Where(q => q.FrameNo < _frameno)
-                        .Select(_frames => _frames.FrameNo);
+                        .WebFLCollection[ft]
+                        .Where(q => q.FrameNumber.Value < _frameno)
+                        .Select(_frames => _frames.FrameNumber.Value);
 
                     // Max throws on an empty sequence, so this guard is needed. With no lower web
                     // frame, aftPsm stays 0 and the lookup below gives -1 unless a web frame 0
                     // exists.
                     if (tempWebframeNos != null && tempWebframeNos.Count() > 0)
                         aftPsm = _webFrameTable
-                            .SectionWebFrameLocationsByFrameType[ft]
-                            .Where(q => q.FrameNo < _frameno)
-                            .Select(_frames => _frames.FrameNo)
+                            .WebFLCollection[ft]
+                            .Where(q => q.FrameNumber.Value < _frameno)
+                            .Select(_frames => _frames.FrameNumber.Value)
                             .Max();
 
                     // A frame number absent from the list yields -1 rather than a distance.
-                    _locationFrameNo = _webFrameTable.SectionWebFrameLocationsByFrameType[ft].Any(q => q.FrameNo == aftPsm) ? (_webFrameTable
-                        .SectionWebFrameLocationsByFrameType[ft]
-                        .FirstOrDefault(item => item.FrameNo == aftPsm)).WebFrameExactDistance() : -1;
+                    _locationFrameNo = _webFrameTable.WebFLCollection[ft].Any(q => q.FrameNumber.Value == aftPsm) ? (_webFrameTable
+                        .WebFLCollection[ft]
+                        .FirstOrDefault(item => item.FrameNumber.Value == aftPsm)).XDistanceFromAE.Value : -1;
                 }
             }
             return _locationFrameNo;
@@ -134,13 +134,13 @@ namespace Csrs.DataModelModule
         {
             var _frameno = frameno;
             double locationFrameno = 0;
-            FrameTableModel _FarmeTable = DataFactory.CreateModelDataQuery().GetFrameTable();
+            FrameTableModel _FarmeTable = GetFrameTableModel();
 
-            var _currentframeno = _FarmeTable.FrameLocation.FirstOrDefault(_id => _id.FrameNo == _frameno);
+            var _currentframeno = _FarmeTable.FLCollection.FirstOrDefault(_id => _id.FrameNumber.Value == _frameno);
 
             if (_currentframeno != null)
             {
-                locationFrameno = _currentframeno.Location;
+                locationFrameno = _currentframeno.DistanceFromAP.Value;
             }
             return locationFrameno;
 
@@ -153,7 +153,7 @@ namespace Csrs.DataModelModule
             foreach (var item in _epplist)
             {
                 var eppfallsinsamegrp = new List<EPPModel>();
-                if (!_section.EPPFrameType.ContainsKey($"{item.Id}"))
+                if (!_section.EPPFrameType.ContainsKey(item.EPPId.Value))
                     continue;
 
                 double[] locationPoint = new double[3];
@@ -163,18 +163,18 @@ namespace Csrs.DataModelModule
                 if (item.Category == StiffenerPlatingTypes.Bar)
                 {
                     // The same EPP is passed as both the forward and the aft reference.
-                    GetSubEppHorSpacingValues(item, item, EnumEppAllignment.Vertical, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForLongitudinal(item, item, EnumEppAllignment.Vertical, ref locationPoint);
                 }
                 else
                 {
-                    CalculatePlatingBarSubEppLocationPoint(_section, eppfallsinsamegrp, item, EnumEppAllignment.Vertical, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForTranseverse(_section, eppfallsinsamegrp, item, EnumEppAllignment.Vertical, ref locationPoint);
                 }
-                if (!_section.locationPointDictionary.ContainsKey($"{item.Id}"))
+                if (!_section.LCPForEPPID.ContainsKey(item.EPPId.Value))
                 {
                     // The array is created fresh for each item, so storing it without copying
                     // shares it with nothing else.
-                    _section.locationPointDictionary.Add($"{item.Id}", locationPoint);
-                    m_loggerFacade.Log(string.Format("LCP Created VerticalEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.Label, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
+                    _section.LCPForEPPID.Add(item.EPPId.Value, locationPoint);
+                    m_loggerFacade.Log(string.Format("LCP Created VerticalEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.EPPLabel.Value, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
                 }
             }
         }
@@ -188,24 +188,24 @@ namespace Csrs.DataModelModule
             var secondeppofgrp = _eppFallsInSameGrp.FirstOrDefault(_eppoflist => _eppoflist.IsAFT == true && _eppoflist.Location == StiffenerType.PAS);
             foreach (var item in _eppFallsInSameGrp)
             {
-                if (!_section.EPPFrameType.ContainsKey($"{item.Id}"))
+                if (!_section.EPPFrameType.ContainsKey(item.EPPId.Value))
                     continue;
 
                 double[] locationPoint = new double[3];
                 locationPoint[0] = CalculateLCPXForEPP(_section, item);
                 if (item.Category == StiffenerPlatingTypes.Bar)
                 {
-                    GetSubEppHorSpacingValues(firsteppofgrp, secondeppofgrp, EnumEppAllignment.Vertical, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForLongitudinal(firsteppofgrp, secondeppofgrp, EnumEppAllignment.Vertical, ref locationPoint);
                 }
                 else
                 {
-                    CalculatePlatingBarSubEppLocationPoint(_section, _eppFallsInSameGrp, item, EnumEppAllignment.Vertical, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForTranseverse(_section, _eppFallsInSameGrp, item, EnumEppAllignment.Vertical, ref locationPoint);
                 }
-                if (!_section.locationPointDictionary.ContainsKey($"{item.Id}"))
+                if (!_section.LCPForEPPID.ContainsKey(item.EPPId.Value))
                 {
                     var addVector = new double[] { locationPoint[0], locationPoint[1], locationPoint[2] };
-                    _section.locationPointDictionary.Add($"{item.Id}", addVector);
-                    m_loggerFacade.Log(string.Format("LCP Created VerticalSubEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.Label, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
+                    _section.LCPForEPPID.Add(item.EPPId.Value, addVector);
+                    m_loggerFacade.Log(string.Format("LCP Created VerticalSubEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.EPPLabel.Value, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
                 }
             }
         }
@@ -219,7 +219,7 @@ namespace Csrs.DataModelModule
             foreach (var item in _epplist)
             {
                 var eppfallsinsamegrp = new List<EPPModel>();
-                if (!_section.EPPFrameType.ContainsKey($"{item.Id}"))
+                if (!_section.EPPFrameType.ContainsKey(item.EPPId.Value))
                     continue;
 
                 double[] locationPoint = new double[3];
@@ -227,16 +227,16 @@ namespace Csrs.DataModelModule
                 locationPoint[0] = CalculateLCPXForEPP(_section, item);
                 if (item.Category == StiffenerPlatingTypes.Bar)
                 {
-                    GetSubEppHorSpacingValues(item, item, EnumEppAllignment.InclindUB, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForLongitudinal(item, item, EnumEppAllignment.InclindUB, ref locationPoint);
                 }
                 else
                 {
-                    CalculatePlatingBarSubEppLocationPoint(_section, eppfallsinsamegrp, item, EnumEppAllignment.InclindUB, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForTranseverse(_section, eppfallsinsamegrp, item, EnumEppAllignment.InclindUB, ref locationPoint);
                 }
-                if (!_section.locationPointDictionary.ContainsKey($"{item.Id}"))
+                if (!_section.LCPForEPPID.ContainsKey(item.EPPId.Value))
                 {
-                    _section.locationPointDictionary.Add($"{item.Id}", locationPoint);
-                    m_loggerFacade.Log(string.Format("LCP Created inclindEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.Label, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
+                    _section.LCPForEPPID.Add(item.EPPId.Value, locationPoint);
+                    m_loggerFacade.Log(string.Format("LCP Created inclindEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.EPPLabel.Value, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
                 }
             }
         }
@@ -250,24 +250,24 @@ namespace Csrs.DataModelModule
             var secondeppofgrp = _eppFallsInSameGrp.FirstOrDefault(_eppoflist => _eppoflist.IsAFT == true && _eppoflist.Location == StiffenerType.PAS);
             foreach (var item in _eppFallsInSameGrp)
             {
-                if (!_section.EPPFrameType.ContainsKey($"{item.Id}"))
+                if (!_section.EPPFrameType.ContainsKey(item.EPPId.Value))
                     continue;
 
                 double[] locationPoint = new double[3];
                 locationPoint[0] = CalculateLCPXForEPP(_section, item);
                 if (item.Category == StiffenerPlatingTypes.Bar)
                 {
-                    GetSubEppHorSpacingValues(firsteppofgrp, secondeppofgrp, EnumEppAllignment.InclindUB, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForLongitudinal(firsteppofgrp, secondeppofgrp, EnumEppAllignment.InclindUB, ref locationPoint);
                 }
                 else
                 {
-                    CalculatePlatingBarSubEppLocationPoint(_section, _eppFallsInSameGrp, item, EnumEppAllignment.InclindUB, ref locationPoint);
+                    CalculateLCPYAndZCoordinateForTranseverse(_section, _eppFallsInSameGrp, item, EnumEppAllignment.InclindUB, ref locationPoint);
                 }
-                if (!_section.locationPointDictionary.ContainsKey($"{item.Id}"))
+                if (!_section.LCPForEPPID.ContainsKey(item.EPPId.Value))
                 {
                     var addVector = new double[] { locationPoint[0], locationPoint[1], locationPoint[2] };
-                    _section.locationPointDictionary.Add($"{item.Id}", addVector);
-                    m_loggerFacade.Log(string.Format("LCP Created inclindsubEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.Label, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
+                    _section.LCPForEPPID.Add(item.EPPId.Value, addVector);
+                    m_loggerFacade.Log(string.Format("LCP Created inclindsubEpp {0}:id({0}),X({1}),Y({2}),Z({3})", item.EPPLabel.Value, locationPoint[0], locationPoint[1], locationPoint[2]), Category.Debug, Priority.Low);
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace Csrs.DataModelModule
         public static double[] m_innerhullAndDeck = new double[2];
         public static double[] m_topSideAndDeck = new double[2];
         Dictionary<int, Dictionary<double, double>> m_compartmentFillinghights = new Dictionary<int, Dictionary<double, double>>();
-        static ShipType? m_shiptype = ShipType.Bulk;
+        static ShipType? m_shiptype = ShipType.BulkCarrier;
         static bool IsducktKeel = false;
         static double m_minY = 0.0;
         private static Task _thread;
@@ -50,7 +50,6 @@ namespace Csrs.DataModelModule
         public static IKernel Kernel { get { return m_kernel; } set { m_kernel = value; } }
 
         #region EppDecision Table
-        delegate void EppAction(Strake currentStrake, Strake topAdjacentStrake);
         static Dictionary<StrakeTypes?, EppAction> m_EppDecisionTable = new Dictionary<StrakeTypes?, EppAction>();
         #endregion
         public static object lockObj = new Object();
@@ -109,14 +108,14 @@ namespace Csrs.DataModelModule
             // flange and isolated deck areas.
             if (m_EppDecisionTable.Count == 0)
             {
-                m_EppDecisionTable.Add(StrakeTypes.Sheerstrake, OnExposedDeck);
+                m_EppDecisionTable.Add(StrakeTypes.SheerStrake, OnExposedDeck);
                 m_EppDecisionTable.Add(StrakeTypes.Tankroof, OnHatchCoaming);
-                m_EppDecisionTable.Add(StrakeTypes.Weathdeck, OnExposedDeck);
+                m_EppDecisionTable.Add(StrakeTypes.ExposedDeck, OnExposedDeck);
                 m_EppDecisionTable.Add(StrakeTypes.HatchCoamingTopFlange, OnExposedDeck);
-                m_EppDecisionTable.Add(StrakeTypes.Centrelinekeelandplating, OnDefault);
+                m_EppDecisionTable.Add(StrakeTypes.Keel, OnDefault);
                 m_EppDecisionTable.Add(StrakeTypes.Topplating, OnDefault);
                 m_EppDecisionTable.Add(StrakeTypes.HatchCoamingBottomFlange, OnDefault);
-                m_EppDecisionTable.Add(StrakeTypes.Innerbottom, OnDefault);
+                m_EppDecisionTable.Add(StrakeTypes.InnerBottom, OnDefault);
                 m_EppDecisionTable.Add(StrakeTypes.Stool, OnStool);
                 m_EppDecisionTable.Add(StrakeTypes.IsolatedDeckArea, OnExposedDeck);
             }
@@ -139,7 +138,7 @@ namespace Csrs.DataModelModule
                 // The flag stays set for the entire save. Each exit path, including the catch,
                 // must reset it, or later edits are treated as if serialization were still in
                 // progress.
-                StructuralContext.IsSerializationInProgress = true;
+                JsonHelper.IsSerializingOrDeserializing = true;
                 // Reflection picks every public Root property whose name contains "Model", except
                 // LongModelinglModel and AssessmentModel. A new property named this way is
                 // persisted automatically, so it must expose a DateTime LastUpdateTS property, or
@@ -164,15 +163,15 @@ namespace Csrs.DataModelModule
                 stopWatch.Start();
                 SaveApplicationInformationToSqlite(fileName);
                 stopWatch.Stop();
-                CommonMethods.WriteLog(string.Format("{0} loading time - {1}", "SaveApplicationInformationToSqlite function time", stopWatch.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "SaveApplicationInformationToSqlite function time", stopWatch.Elapsed), EnumCategory.Performance, EnumPriority.High);
 
                 System.Diagnostics.Stopwatch stopWatchResources = new System.Diagnostics.Stopwatch();
                 stopWatchResources.Start();
                 SaveProjectResourcesToSqlite(fileName);
                 stopWatchResources.Stop();
-                CommonMethods.WriteLog(string.Format("{0} loading time - {1}", "SaveProjectResourcesToSqlite function time", stopWatchResources.Elapsed), EnumCategory.Performance, EnumPriority.High);
+                CsrsFrameworkHelper.Log(string.Format("{0} loading time - {1}", "SaveProjectResourcesToSqlite function time", stopWatchResources.Elapsed), EnumCategory.Performance, EnumPriority.High);
 
-                StructuralContext.IsSerializationInProgress = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
                 ISocketServices objISocket = ServiceLocator.Current.GetInstance<ISocketServices>();
                 // The external program is told to save only after the model, application
                 // information and resources have all been written. If any step before this throws,
@@ -182,8 +181,8 @@ namespace Csrs.DataModelModule
             }
             catch (Exception ex)
             {
-                StructuralContext.IsSerializationInProgress = false;
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                JsonHelper.IsSerializingOrDeserializing = false;
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
         }
         /// <summary>
@@ -200,21 +199,21 @@ namespace Csrs.DataModelModule
                 // and stiffeners, are not persisted. Where() never returns null, so the check
                 // below always passes, and an empty sequence is still written under "ErrorInfo".
                 // The query is lazy and is evaluated when the DB manager enumerates it.
-                var errors = GlobalValues.ErrorInformation.Where(p => !string.IsNullOrEmpty(p.ObjectName) && !p.ObjectName.Contains("StrakeIntermediate") && !p.ObjectName.Contains("LSStrake") && !p.ObjectName.Contains("LSStiffener"));
+                var errors = ValidationManager.ErrorList.Where(p => !string.IsNullOrEmpty(p.ClassName) && !p.ClassName.Contains("StrakeIntermediate") && !p.ClassName.Contains("LSStrake") && !p.ClassName.Contains("LSStiffener"));
                    
                 if (errors != null)
                     objDb.AddResourceToSqliteDB("ErrorInfo", errors, fileName);
 
                 // The header row is written only when the regulator returns header information.
                 // Otherwise any existing "HeaderInfo" entry is left as it is.
-                applicationHeaderInfo = Regulator.GetHeaderInformation();
+                applicationHeaderInfo = ServiceLocator.Current.GetInstance<Root>("Root").AppHeaderInformation;
                 if (applicationHeaderInfo != null)
                     objDb.AddResourceToSqliteDB("HeaderInfo",applicationHeaderInfo, fileName);
 
             }
             catch (Exception ex)
             {
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
         }
         /// <summary>
@@ -230,10 +229,10 @@ namespace Csrs.DataModelModule
                 // Each resource is ordered before it is stored, so the saved collection follows
                 // GetOrderedData order rather than insertion order. All four resources share the
                 // root's LastUpdateTS.
-                var projectMaterial = (_root.MaterialModel.GetOrderedData()).ToObservableCollectionExtention();
-                var projectStiffeners = (_root.StiffenersModel.GetOrderedData()).ToObservableCollectionExtention();
-                var projectEndConnection = (_root.EndConnectionModel.GetOrderedData()).ToObservableCollectionExtention();
-                var projectBrackets = (_root.BracketModel.GetOrderedData()).ToObservableCollectionExtention();
+                var projectMaterial = _root.ProjectLibrary.MaterialList;
+                var projectStiffeners = _root.ProjectLibrary.StiffenersList;
+                var projectEndConnection = _root.ProjectLibrary.ECList;
+                var projectBrackets = _root.ProjectLibrary.BracketsList;
                 DateTime lastUpdateTs = _root.LastUpdateTS;
                 
                 if (projectMaterial != null)
@@ -250,7 +249,7 @@ namespace Csrs.DataModelModule
             }
             catch (Exception ex)
             {
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
         }
 
@@ -276,16 +275,16 @@ namespace Csrs.DataModelModule
                 switch (resourceType)
                 {
                     case "MaterialResource":
-                        resourceToSave = (_root.MaterialModel.GetOrderedData()).ToObservableCollectionExtention();
+                        resourceToSave = _root.ProjectLibrary.MaterialList;
                         break;
                     case "StiffenerResource":
-                        resourceToSave = (_root.StiffenersModel.GetOrderedData()).ToObservableCollectionExtention();
+                        resourceToSave = _root.ProjectLibrary.StiffenersList;
                         break;
                     case "ECResource":
-                        resourceToSave = (_root.EndConnectionModel.GetOrderedData()).ToObservableCollectionExtention();
+                        resourceToSave = _root.ProjectLibrary.ECList;
                         break;
                     case "BResource":
-                        resourceToSave = (_root.BracketModel.GetOrderedData()).ToObservableCollectionExtention();
+                        resourceToSave = _root.ProjectLibrary.BracketsList;
                         break;
                 }
 
@@ -294,7 +293,7 @@ namespace Csrs.DataModelModule
             }
             catch (Exception ex)
             {
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
         }
 
@@ -323,16 +322,16 @@ namespace Csrs.DataModelModule
                 {
                     foreach (var error in errors)
                     {
-                        GlobalValues.ErrorInformation.Add(error);
+                        ValidationManager.AddError(error);
                     }
                 }
                 // The cast passes null through, so a file without "HeaderInfo" sets null header
                 // information on the root.
-                _root.SetHeaderInformation((ApplicationHeaderInformation)objDb.ReadResourceFromSqliteDB("HeaderInfo", typeof(ApplicationHeaderInformation)));
+                _root.AppHeaderInformation = (ApplicationHeaderInformation)objDb.ReadResourceFromSqliteDB("HeaderInfo", typeof(ApplicationHeaderInformation));
             }
             catch (Exception ex)
             {
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
         }
         /// <summary>
@@ -351,17 +350,17 @@ namespace Csrs.DataModelModule
                 // the previous file name. A subsequent save must set the file name again.
                 objDb.SetDatabaseFileName(_fileName);
                 // The serialization flag brackets only the read and is reset in the catch as well.
-                StructuralContext.IsSerializationInProgress = true;
+                JsonHelper.IsSerializingOrDeserializing = true;
                 // Whatever the resource type, the result is always read as a stiffener collection,
                 // so _resourceType must name a stored stiffener collection. Any failure is logged,
                 // and the method then returns null, which callers must handle.
                 importedStiffeners = (ObservableCollectionExtention<StiffenersModel>)objDb.ReadResourceFromSqliteDB(_resourceType, typeof(ObservableCollectionExtention<StiffenersModel>));
-                StructuralContext.IsSerializationInProgress = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
             }
             catch (Exception ex)
             {
-                StructuralContext.IsSerializationInProgress = false;
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                JsonHelper.IsSerializingOrDeserializing = false;
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
             return importedStiffeners;
         }
@@ -380,18 +379,18 @@ namespace Csrs.DataModelModule
             {
                 ISqliteDbManager objDb = ServiceLocator.Current.GetInstance<ISqliteDbManager>("SqliteDBManager");
                 objDb.SetDatabaseFileName(_fileName);
-                StructuralContext.IsSerializationInProgress = true;
+                JsonHelper.IsSerializingOrDeserializing = true;
 
                 // The entry named by _resourceType is read as an end connection collection. On any
                 // failure the error is logged and null is returned.
                 importedEndConnection = (ObservableCollectionExtention<EndConnectionModel>)objDb.ReadResourceFromSqliteDB(_resourceType, typeof(ObservableCollectionExtention<EndConnectionModel>));
 
-                StructuralContext.IsSerializationInProgress = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
             }
             catch (Exception ex)
             {
-                StructuralContext.IsSerializationInProgress = false;
-                CommonMethods.WriteLog(ex, EnumCategory.FileError, EnumPriority.High);
+                JsonHelper.IsSerializingOrDeserializing = false;
+                CsrsFrameworkHelper.Log(ex, EnumCategory.FileError, EnumPriority.High);
             }
             return importedEndConnection;
         }

@@ -2,7 +2,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
-using Csrs.Modeler.Geometry;
 using Csrs.StiffenerLibrary;
 using Csrs.Stage2.Common;
 using Csrs.StiffenerLibrary;
@@ -98,7 +97,7 @@ namespace Csrs.DataModelModule
                     }
                     else
                     {
-                        if (ActiveShipInfo.Extent.ShipSide == HullType.Single)
+                        if (ActiveShipInfo.Extent.ShipSide == HullType.SingleSkin)
                         {
                             // Index 2 is read directly, so this needs at least three bulkheads in
                             // the list.

@@ -30,6 +30,12 @@ namespace Csrs.DataModelModule
             return Path.Combine(project.ProjectFolder.Value ?? string.Empty, project.ProjectName.Value + ConfigurationManager.AppSettings["FileExtenstion"]);
         }
 
+        /// <summary>The folder of an FE model, as the results file lists it.</summary>
+        public static string GetProjectPath(FEDataModel model)
+        {
+            return model.ModelFolder.Value;
+        }
+
         public static TankDetectionModel GetTankDetectionData(Root root)
         {
             return root.TankDetectionModel;
@@ -57,9 +63,9 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void GenerateConversationDetails(IConversionManager conversionManager, string projectPath, Root root)
         {
-            if (root.FileVersion < root.RootVersion)
+            if (root.VersionNumber < root.RootVersion)
             {
-                conversionManager.RunConversion(root.FileVersion, root);
+                conversionManager.RunConversion(root.VersionNumber, root);
             }
         }
 

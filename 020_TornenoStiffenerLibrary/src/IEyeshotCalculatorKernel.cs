@@ -9,6 +9,11 @@ namespace Csrs.StiffenerLibrary
         void ClearKernelInputs();
 
         /// <summary>
+        /// Makes the calculator's geometry kernel ready before its first use (ModelManager calls it once).
+        /// </summary>
+        void LoadStiffenerLibraryFile();
+
+        /// <summary>
         /// The out parameters height and bredth are mixed in with the inputs, so keep the argument
         /// order exactly as declared.
         /// </summary>

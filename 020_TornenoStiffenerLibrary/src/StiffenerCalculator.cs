@@ -593,6 +593,11 @@ namespace Csrs.StiffenerLibrary
         {
         }
 
+        void IEyeshotCalculatorKernel.LoadStiffenerLibraryFile()
+        {
+            InitEyeshotKernel();
+        }
+
         /// <summary>
         /// No caller gives a stiffener description, so its format is not known: the lookup by
         /// description is not supported.

@@ -1,5 +1,6 @@
 using System;
 using Csrs.Interfaces;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.Common.Base
 {
@@ -107,6 +108,11 @@ namespace Csrs.Common.Base
         public void SetValue(T value)
         {
             Value = value;
+        }
+
+        public void SetStatusValue(EnumInputType inputType)
+        {
+            InputType = inputType;
         }
 
         /// <summary>

@@ -49,5 +49,7 @@ namespace Csrs.Common.EventAggregator
         public string Name { get; set; }
 
         public int SectionId { get; set; }
+
+        public Csrs.Common.CommonEntities.Enumeration.EnumStructureType StructureType { get; set; }
     }
 }

@@ -26,5 +26,15 @@ namespace Csrs.Common.Services
         /// Null until assigned, like the other delegate fields here.
         /// </summary>
         public static Action<object> DisableInValidModelFolder;
+
+        /// <summary>
+        /// True while a project file is read, so frames may be loaded ahead of their first use.
+        /// </summary>
+        public static bool IsFramePreloadEnabled { get; private set; }
+
+        public static void CanPreloadFrames(bool canPreload)
+        {
+            IsFramePreloadEnabled = canPreload;
+        }
     }
 }

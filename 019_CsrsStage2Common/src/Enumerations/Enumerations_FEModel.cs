@@ -75,7 +75,9 @@ namespace Csrs.Stage2.Common.Enumerations
         /// </summary>
         BulkCarrier = 2,
         OilTankerA = 3,
-        OilTankerB = 4
+        OilTankerB = 4,
+        // Members the ModelManager pieces use.
+        WetwayOilStorageBarges, Dryways, ConventionalTanker
     }
 
     /// <summary>

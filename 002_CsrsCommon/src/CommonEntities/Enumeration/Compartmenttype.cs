@@ -65,6 +65,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VOID_SPACE,
         WATER,
         WFD_EMPTY_TANK,
-        Frame
+        Frame,
+        // Members the ModelManager pieces use.
+        [Localize("None")] WaterBallastTank, [Localize("None")] WaterBalast, [Localize("None")] WBT_Adjacent, [Localize("None")] WATER_TANKS, [Localize("None")] UpperBallastTank, [Localize("None")] Other, [Localize("None")] OTHER, [Localize("None")] LowerBallastTank, [Localize("None")] FuelTank, [Localize("None")] FuelOilTank, [Localize("None")] DryCargoEsp, [Localize("None")] CargoTank, [Localize("None")] CargoHold
     }
 }

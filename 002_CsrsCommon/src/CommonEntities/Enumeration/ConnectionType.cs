@@ -18,6 +18,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Spline,
         // Members the data-model entities use.
         ClockwiseArc,
-        Splined
+        Splined,
+        // Members the ModelManager pieces use.
+        [Localize("None")] CONNECTION_CONTINUOUS, [Localize("None")] CONNECTION_NONE, [Localize("None")] CONNECTION_END, [Localize("None")] Connected, [Localize("None")] CONNECTION_START
     }
 }

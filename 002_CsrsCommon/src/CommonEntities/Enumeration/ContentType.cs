@@ -41,6 +41,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FOAM,
         NULL,
         SBALLEST,
-        WATER
+        WATER,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank
     }
 }

@@ -36,6 +36,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         None,
         // Members the data-model entities use.
-        WATER
+        WATER,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Empty, [Localize("None")] WaterFilled, [Localize("None")] WaterBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] Sea, [Localize("None")] Others, [Localize("None")] FuelBallast, [Localize("None")] Fresh, [Localize("None")] Filled
     }
 }

@@ -14,6 +14,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         AntiClockwise = 1,
         // Members the data-model entities use.
-        ClockWise = Clockwise
+        ClockWise = Clockwise,
+        // Members the ModelManager pieces use.
+        DIR_LongitudinalGird
     }
 }

@@ -9,6 +9,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ThreeMeterBelow,
         OneThird,
         Tsc,
-        Tbal
+        Tbal,
+        // Members the ModelManager pieces use.
+        Undefined, Inner, Outer1st, Outer, Inner1st
     }
 }

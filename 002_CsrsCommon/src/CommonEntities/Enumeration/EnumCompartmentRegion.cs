@@ -20,6 +20,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Center,
         Peak,
         Side,
-        Wing
+        Wing,
+        // Members the ModelManager pieces use.
+        MEM, AF, C, A, Mid, Starboard, REGION_NOT_ASSIGNED, Port, Outside, REGION_MID, REGION_FWD, REGION_AFT
     }
 }

@@ -7,6 +7,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         Horizontal,
         Vertical,
-        Inclined
+        Inclined,
+        // Members the ModelManager pieces use.
+        InclindUB, Outboardinboard, MID, InboardOutBoard
     }
 }

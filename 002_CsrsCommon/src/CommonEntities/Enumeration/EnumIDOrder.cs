@@ -10,6 +10,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Decrease")]
         Decrease = 2,
         // Members the data-model entities use.
-        AftToFore
+        AftToFore,
+        // Members the ModelManager pieces use.
+        [Localize("None")] alphaNumeric, [Localize("None")] Yes
     }
 }

@@ -67,6 +67,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TextBox = textbox,
         Textbox = textbox,
         USERDEFINED,
-        UserDefined = USERDEFINED
+        UserDefined = USERDEFINED,
+        // Members the ModelManager pieces use.
+        Medium, PLC, MinMax, PARENT, Selection, Read, NONE, MakeDynamic, Software, OBM_Type, Import, INPUT_AUTO, FrameLocation_Type, CALCULATED
     }
 }

@@ -12,6 +12,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         EccentricOffset,
         MIDPLATE,
-        RelativeOffset
+        RelativeOffset,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Boundary, [Localize("None")] OffsetMiddle
     }
 }

@@ -9,6 +9,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Horizontal,
         Vertical,
         // Members the data-model entities use.
-        Up
+        Up,
+        // Members the ModelManager pieces use.
+        Reverse, Forward, Backward, Transverse, Symmetric, Longitudinal
     }
 }

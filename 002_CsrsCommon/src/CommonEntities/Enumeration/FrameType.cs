@@ -53,6 +53,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UPPERSTOOL = UpperStool,
         WEB,
         Z0,
-        vpwtbhd
+        vpwtbhd,
+        // Members the ModelManager pieces use.
+        KEEL, BOTTOM, Frame, StringerWT, FrameWT, FrameBooster1, FrameBooster4, STOOL, None, GenericPlateFramme
     }
 }

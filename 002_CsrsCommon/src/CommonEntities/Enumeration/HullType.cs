@@ -24,6 +24,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Mono,
         SellCata,
         SellMono,
-        Trimaran
+        Trimaran,
+        // Members the ModelManager pieces use.
+        [Localize("None")] TANKER, [Localize("None")] NG
     }
 }

@@ -8,6 +8,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CaseA = 1,
         CaseB = 2,
         // Members the data-model entities use.
-        OnPanel
+        OnPanel,
+        // Members the ModelManager pieces use.
+        Longitudinal
     }
 }

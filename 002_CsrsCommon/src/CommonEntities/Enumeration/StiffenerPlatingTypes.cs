@@ -10,6 +10,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("EppTransverse")]
         Transverse,
         [Localize("None")]
-        None
+        None,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] Stiffener, [Localize("None")] INNERPLATING
     }
 }

@@ -13,6 +13,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         ScantlingBallastDraught,
 
-        None
+        None,
+        // Members the ModelManager pieces use.
+        OUTER, INNER_END, OUTER_END, INNER, BOTHRILLS
     }
 }

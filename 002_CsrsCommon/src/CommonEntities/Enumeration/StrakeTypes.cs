@@ -200,6 +200,19 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Side,
         Stealer,
         Stiffener,
-        StructuralMemberRafterShape
+        StructuralMemberRafterShape,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Tankroof, [Localize("None")] HatchCoamingTopFlange, [Localize("None")] HatchCoamingBottomFlange, [Localize("None")] Topplating, [Localize("None")] IsolatedDeckArea,
+        [Localize("None")] BTC, [Localize("None")] OpenDeck, [Localize("None")] AtCenterline, [Localize("None")] WingTankOrHolds, [Localize("None")] VerticalBhd, [Localize("None")] UpperDeckOrSheerStrake, [Localize("None")] Outboard,
+        [Localize("None")] LBD, [Localize("None")] DBC, [Localize("None")] BWTP, [Localize("None")] BWBTM, [Localize("None")] Upper_Deck_Longitudinal, [Localize("None")] Lower_Deck_Longitudinal, [Localize("None")] Unknown, [Localize("None")] Tumblehome,
+        [Localize("None")] TYPF1, [Localize("None")] SingleHoldTank, [Localize("None")] PortTank, [Localize("None")] OuterBottomWithoutLongi, [Localize("None")] OuterBottomWithLower,
+        [Localize("None")] OuterBottomWithLongiWithoutLower, [Localize("None")] OuterBottomSeallates, [Localize("None")] OOBL, [Localize("None")] INNER_DECK, [Localize("None")] HopperInnerHull,
+        [Localize("None")] DoubleBottom, [Localize("None")] DeckorCLBHDeck, [Localize("None")] DIAGONAL_ABAFT_LBD, [Localize("None")] Continue, [Localize("None")] CROSS_DECK, [Localize("None")] BH,
+        [Localize("None")] LCB_Strake_Weld, [Localize("None")] B1, [Localize("None")] B2,
+        [Localize("None")] CenterlineGirder, [Localize("None")] CenterlinePlatform,
+        [Localize("None")] GIRDER,
+        [Localize("None")] HardCornerForm, [Localize("None")] BilgeHoppers,
+        [Localize("None")] DBGirder, [Localize("None")] DBCenterGirder, [Localize("None")] DBSideGirder, [Localize("None")] DBInnerBottom, [Localize("None")] DBOuterBottom,
+        [Localize("None")] HopperOuterHull, [Localize("None")] GirderMidShipLongBhd
     }
 }

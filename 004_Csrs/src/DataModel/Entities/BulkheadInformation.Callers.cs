@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,11 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class BulkheadInformation : BaseItem
     {
+        public DataAttribute<int> FrameNumber { get; set; } = new DataAttribute<int>();
+        public DataAttribute<BulkHeadType> TypeOfBulkHead { get; set; } = new DataAttribute<BulkHeadType>();
+        public DataAttribute<bool> IsLowerStool { get; set; } = new DataAttribute<bool>();
+        public DataAttribute<bool> IsCorrugatedBHD { get; set; } = new DataAttribute<bool>();
+        public NDataAttribute<int> AfterFN { get; set; } = new NDataAttribute<int>();
+        public NDataAttribute<int> ForwardFN { get; set; } = new NDataAttribute<int>();
     }
 }

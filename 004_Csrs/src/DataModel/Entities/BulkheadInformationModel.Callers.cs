@@ -1,5 +1,6 @@
 using System;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 
 namespace Csrs.DataModel.Entities
@@ -11,6 +12,10 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class BulkheadInformationModel : BaseItem
     {
+        public DataAttribute<BHDFrameType> BHDFrameType { get; set; } = new DataAttribute<BHDFrameType>();
+
+        public ObservableCollectionExtention<BulkheadInformation> BHDInfoColl { get; set; } = new ObservableCollectionExtention<BulkheadInformation>();
+
         private ObservableCollectionExtention<BHDInformationDHOT> m_bhdDHOTInfo;
 
         /// <summary>

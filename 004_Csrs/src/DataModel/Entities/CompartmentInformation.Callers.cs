@@ -89,5 +89,18 @@ namespace Csrs.DataModel.Entities
 
             return base.ValidateObject(key, errorInfo);
         }
+
+        // Further members of CompartmentInformation.cs the ModelManager pieces read.
+        public DataAttribute<string> CompartmentName { get; set; } = new DataAttribute<string>();
+        public NDataAttribute<ContentType> ContentType { get; set; } = new NDataAttribute<ContentType>();
+        public System.Collections.ObjectModel.ObservableCollection<System.Collections.Generic.KeyValuePair<ContentType, string>> ContentTypebyComp { get; set; }
+        public NDataAttribute<double> Density { get; set; } = new NDataAttribute<double>();
+        public DataAttribute<BWEMethodType> BWEMethod { get; set; } = new DataAttribute<BWEMethodType>();
+        public NDataAttribute<int> BulkHeadId { get; set; } = new NDataAttribute<int>();
+
+        // How the compartment was entered and the space kept at its forward bulkhead (m).
+        public DataAttribute<EnumInputType> CompartmentInputType { get; set; } = new DataAttribute<EnumInputType>();
+        public double FwdBulkheadSpace { get; set; }
+        public Point3D COG { get; set; } = new Point3D();
     }
 }

@@ -213,5 +213,9 @@ namespace Csrs.DataModel.Entities
             AddGroupOfDependents(new String[] { "RefTank" }); 
         }
         #endregion
+
+        /// <summary>The geometry the compartment was made on, and the frames it spans.</summary>
+        public DataAttribute<int> GeometryID { get; set; } = new DataAttribute<int>();
+        public List<int> FrameNumbers { get; set; } = new List<int>();
     }
 }

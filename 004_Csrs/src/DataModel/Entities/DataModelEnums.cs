@@ -60,7 +60,9 @@ namespace Csrs.DataModel.Entities
         EmptyGroup,
         Normal,
         EvaluationFailed,
-        EvaluationPassed
+        EvaluationPassed,
+        // Members the ModelManager pieces use.
+        None, EXCEED
     }
 
     /// <summary>

@@ -420,5 +420,30 @@ namespace Csrs.DataModel.Entities
         {
             calculator.Visit(this);
         }
+
+        // How ModelManager.CreateEPPs sets up an element: input codes, the parent it was split from
+        // (Dim), whether it applies and its plating type.
+        public EnumInputType TransverseCode { get; set; }
+        public EnumInputType CalcInputCode { get; set; }
+        public string Dim { get; set; }
+        public bool Applicable { get; set; }
+        public StiffenerPlatingTypes PlatingType { get; set; }
+
+        // Where the element lies in its group: aft or forward part, place in the stiffener (PAS), its
+        // category (plating, bar or stiffener), whether it is at the section end, and the section a
+        // split part belongs to.
+        public bool IsAFT { get; set; }
+        public StiffenerType Location { get; set; }
+        public StiffenerPlatingTypes Category { get; set; }
+        public bool IsAtSectionEnd { get; set; }
+        public int? X { get; set; }
+
+        // Dimensions of an LCB flange or web element, set from its strake (ModelManager.SetPropertiesForLCBEPPs).
+        public DataAttribute<double> DimX1 { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DimX2 { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DimY2 { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DimDakL { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DimThetaD { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DimSpan { get; set; } = new DataAttribute<double>();
     }
 }

@@ -61,5 +61,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<int> GeomID { get => m_geomID; set => m_geomID = value; }
 
         #endregion
+
+        /// <summary>The group of the nodes the edge joins.</summary>
+        public DataAttribute<int> GroupID { get; set; } = new DataAttribute<int>();
     }
 }

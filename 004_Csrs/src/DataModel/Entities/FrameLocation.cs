@@ -137,5 +137,8 @@ namespace Csrs.DataModel.Entities
 
         #endregion
 
+
+        /// <summary>The bulkhead at this frame, where a compartment region ends; None for other frames.</summary>
+        public BHDType BhdType { get; set; }
     }
 }

@@ -9,5 +9,24 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FramePropertyDataModel : BaseItem
     {
+        /// <summary>
+        /// The frame's stored results (ModelManager.ResetFramesCalculations clears them).
+        /// </summary>
+        public NDataAttribute<double> F14LF { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LFG { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LD { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LDG { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LE { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LEG { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LS { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14LSG { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> F14Field1 { get; set; } = new NDataAttribute<double>();
+        public bool Is2DDSectionMin { get; set; }
+        public bool Is2DDSectionCalculated { get; set; }
+        public bool Is2DDSectionCalculationsDone { get; set; }
+
+        /// <summary>The frame number and its position along the ship (m).</summary>
+        public int Frame_No { get; set; }
+        public double XRange { get; set; }
     }
 }

@@ -138,5 +138,17 @@ namespace Csrs.DataModel.Entities
             GeometryName,
             GeometryID
         }
+
+        /// <summary>Kind of structure the geometry models (Others are not listed in the navigation tree).</summary>
+        public EnumStructureType StructureType { get; set; }
+
+        /// <summary>The stiffeners on the geometry's nodes, each once.</summary>
+        public List<int> UniqueStiffeners { get; set; } = new List<int>();
+
+        /// <summary>Mesh size of the geometry (taken from its section).</summary>
+        public int MeshSize { get; set; }
+
+        /// <summary>True for a geometry copied from another section.</summary>
+        public bool IsCloned { get; set; }
     }
 }

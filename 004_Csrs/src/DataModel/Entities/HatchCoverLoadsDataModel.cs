@@ -16,5 +16,11 @@ namespace Csrs.DataModel.Entities
         public int LoadCase { get; set; }
 
         public bool IsHCDetected { get; set; }
+
+        /// <summary>The FE model the hatch cover loads belong to.</summary>
+        public int FHCModelID { get; set; }
+
+        /// <summary>The hatch cover loads of each FE model.</summary>
+        public ObservableCollection<HatchCoverLoadsDataModel> HatchCoverLoadsModels { get; set; } = new ObservableCollection<HatchCoverLoadsDataModel>();
     }
 }

@@ -14,5 +14,7 @@ namespace Csrs.DataModel.Entities
     public class LocalLoadsDataModel : BaseItem
     {
 
+        /// <summary>The local loads of each FE model.</summary>
+        public ObservableCollection<LocalLoadsModel> LocalLoads { get; set; } = new ObservableCollection<LocalLoadsModel>();
     }
 }

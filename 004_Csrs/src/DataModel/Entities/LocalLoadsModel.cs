@@ -57,5 +57,8 @@ namespace Csrs.DataModel.Entities
         public bool ShowLegend { get; set; }
 
         public bool ShowDirection { get; set; }
+
+        /// <summary>The FE model the local loads belong to.</summary>
+        public int ModelID { get; set; }
     }
 }

@@ -68,5 +68,8 @@ namespace Csrs.DataModel.Entities
             LastModifiedDate = (SectionList!=null && SectionList.Count>0) ? SectionList.Max((S) => { return S.LastModifiedDate; }) : DateTime.MinValue;
             return base.IsValid();
         }
+
+        /// <summary>The section being edited.</summary>
+        public SectionModel ActiveSectionModel { get; set; }
     }
 }

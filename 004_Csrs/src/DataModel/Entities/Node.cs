@@ -175,5 +175,8 @@ namespace Csrs.DataModel.Entities
             m_z = RegisterNewProperty<double>("Z", ValidateData, "", false);
             m_nodeOrigin = RegisterNewProperty<EnumNodeOrigin>("NodeOrigin", ValidateData, "", false);
         }
+
+        /// <summary>The coordinates as the geometry node shows them, which identify the node.</summary>
+        public string DisplayCoordinate { get; set; }
     }
 }

@@ -57,5 +57,12 @@ namespace Csrs.DataModel.Entities
             return shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithCorr || shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithoutCorr
                 ? Csrs.Common.CommonEntities.Enumeration.ShipType.DHOT : shipType;
         }
+
+        // Further particulars of PrincipleParticularsModel.cs the ModelManager pieces read (m).
+        public DataAttribute<double> ScantlingDraught { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> BallastDraught { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> MouldedDepth { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> DoubleBottomHeight { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> RuleLength { get; set; } = new DataAttribute<double>();
     }
 }

@@ -10,5 +10,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class ProjectLibrary : BaseItem
     {
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> MaterialList { get; set; }
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<BracketModel> BracketsList { get; set; }
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<EndConnectionModel> ECList { get; set; }
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<StiffenersModel> StiffenersList { get; set; }
     }
 }

@@ -44,6 +44,8 @@ namespace Csrs.DataModel.Entities
             set { m_ShipType = value; }
         }
 
+        public DataAttribute<HullType?> HullType { get; set; } = new DataAttribute<HullType?>();
+
         public DataAttribute<DateTime?> ContractDate
         {
             get { return m_ContractDate; }

@@ -122,5 +122,43 @@ namespace Csrs.DataModel.Entities
                 return string.IsNullOrEmpty(result) || result == "N0000" ? ValidationResult.ValidResult : new ValidationResult(false, result);
             }
         }
+
+        /// <summary>True when the section's view holds changes (its navigation node is then enabled).</summary>
+        public bool SectionViewChangesMade { get; set; }
+
+        /// <summary>True for a section defined for a sea state.</summary>
+        public bool IsSeaState { get; set; }
+
+        /// <summary>The node index shown in a new section's name.</summary>
+        public int NodeIndex { get; set; }
+
+        /// <summary>Mesh size the section's geometries start with.</summary>
+        public double MeshSize { get; set; }
+
+        /// <summary>Breadth of the section at its waterline (m), as last computed for a draught.</summary>
+        public decimal WLBHmax { get; set; }
+
+        /// <summary>
+        /// The compartment each strake bounds, from the strakes of each 2-D space and the compartment of
+        /// that space.
+        /// </summary>
+        public Dictionary<int, int> ParentStrakeOfStiffenerToCompartmentMap
+        {
+            get
+            {
+                var map = new Dictionary<int, int>();
+                foreach (var space in StrakeIDListForSpaceID)
+                {
+                    if (CompartmentIDForSpaceID.TryGetValue(space.Key, out int compartmentId))
+                    {
+                        foreach (int strakeId in space.Value)
+                        {
+                            map[strakeId] = compartmentId;
+                        }
+                    }
+                }
+                return map;
+            }
+        }
     }
 }

@@ -576,6 +576,16 @@ namespace Csrs.DataModel.Entities
             return x_result;
         }
         #endregion
+
+        /// <summary>Depth (mm) of the openings in a girder strake.</summary>
+        public double DepthOfOpeningsInMillimeters { get; set; }
+
+        // Heights of the strake's ends as the geometry queries read them (mm): top and bottom, and the
+        // end and start Z.
+        public double? ZOffset => Math.Max(StartZ.Value, EndZ.Value);
+        public double? BottomOffset => Math.Min(StartZ.Value, EndZ.Value);
+        public double? OuterOffset => EndZ.Value;
+        public double? InnerOffset => StartZ.Value;
     }
 
 

@@ -17,5 +17,7 @@ namespace Csrs.DataModel.Entities
         /// The web frame spacing ranges of the table, by web frame type.
         /// </summary>
         public ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>> WebFSCollection { get; set; }
+
+        public ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>> WebFLCollection { get; set; } = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>>();
     }
 }

@@ -186,7 +186,32 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Collision,
         PlaneBHD,
         CorrugatedBHD,
-        UpToBhd2
+        UpToBhd2,
+        // Members the ModelManager pieces use.
+        InlineOptional, TransitionToWing, TransitionToShell, Stern, Normal, Bow
+    }
+
+    /// <summary>
+    /// The bulkhead a frame location stands for, where the compartment regions end (ModelManager.GetCurrentRegionForFrameNo).
+    /// </summary>
+    /// <summary>
+    /// Where an element lies in a built-up stiffener; PAS is the part at the attached plate side.
+    /// </summary>
+    public enum StiffenerType
+    {
+        None,
+        PAS
+    }
+
+    public enum BHDType
+    {
+        None,
+        BHD_Min,
+        BHD_Aft,
+        BHD_MEM,
+        BHD_CargoAftCompartment,
+        BHD_CargoAFTOfMachinary,
+        BHD_CargoFWDOfMachinary
     }
 
     public enum BHDFrameType

@@ -162,5 +162,12 @@ namespace Csrs.DataModelEntities.Model
                 lp.ClearAllBrokenRules();
             }
         }
+
+        // What ModelManager.GetLoadPatternsByAnalysisType copies of a tank.
+        public string TankType { get; set; }
+        public DataAttribute<double> FillPercentage { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> Density { get; set; } = new DataAttribute<double>();
+        public string Color { get; set; }
+        public string TypeOfFlow { get; set; }
     }
 }

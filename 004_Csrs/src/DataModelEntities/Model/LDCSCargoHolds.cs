@@ -134,5 +134,10 @@ namespace Csrs.DataModelEntities.Model
                 lp.ClearAllBrokenRules();
             }
         }
+
+        // What ModelManager.GetLoadPatternsByAnalysisType copies of a hold.
+        public DataAttribute<string> Description { get; set; } = new DataAttribute<string>();
+        public double Density { get; set; }
+        public int FillPercentage { get; set; }
     }
 }

@@ -188,5 +188,12 @@ namespace Csrs.DataModelEntities.Model
                 lp.ClearAllBrokenRules();
             }
         }
+
+        // What ModelManager.GetLoadPatternsByAnalysisType copies of a tank.
+        public DataAttribute<double> FillPercentage { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> Density { get; set; } = new DataAttribute<double>();
+        public string TypeOfFlow { get; set; }
+        public string LoadAssignment { get; set; }
+        public double PermissibleLoad { get; set; }
     }
 }

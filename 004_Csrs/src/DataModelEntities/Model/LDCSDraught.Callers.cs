@@ -10,5 +10,6 @@ namespace Csrs.DataModelEntities.Model
     [Serializable]
     public class LDCSDraught : BaseItem
     {
+        public DataAttribute<float> Default { get; set; } = new DataAttribute<float>();
     }
 }

@@ -10,5 +10,6 @@ namespace Csrs.DataModelEntities.Model
     [Serializable]
     public class LDCSModel : BaseItem
     {
+        public System.Collections.ObjectModel.ObservableCollection<LoadCaseControlModel> LoadCaseControlDataModels { get; set; } = new System.Collections.ObjectModel.ObservableCollection<LoadCaseControlModel>();
     }
 }

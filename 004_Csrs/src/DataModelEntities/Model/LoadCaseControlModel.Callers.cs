@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 
@@ -21,6 +22,14 @@ namespace Csrs.DataModelEntities.Model
         public PatternFilter PFilter = new PatternFilter();
         public Dictionary<string, double> SymbolMap = new Dictionary<string, double>();
         public List<string> LstHidePattern = new List<string>();
+
+        public DataAttribute<int> ModelId { get; set; } = new DataAttribute<int>();
+
+        public DataAttribute<LDCSAnalysisType> AnalysisType { get; set; } = new DataAttribute<LDCSAnalysisType>();
+
+        public ObservableCollectionExtention<TaskItem> LstAnalysisType { get; set; } = new ObservableCollectionExtention<TaskItem>();
+
+        public List<LoadCaseData> LstPressureLoadCase { get; set; } = new List<LoadCaseData>();
 
         public ObservableCollectionExtention<LoadPattern> LoadPatterns { get; set; } = new ObservableCollectionExtention<LoadPattern>();
 

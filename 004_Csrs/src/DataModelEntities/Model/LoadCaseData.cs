@@ -315,5 +315,21 @@ namespace Csrs.DataModelEntities.Model
                 NotifyPropertyChanged("IsHarbour");
             }
         }
+
+        // What ModelManager.GetPressureLoadCasesbyAnalysisType copies of a load case besides the fields above.
+        public string LSType { get; set; }
+        public string CondType { get; set; }
+        public string LCName { get; set; }
+        public string Remark { get; set; }
+        public int AbsCondition { get; set; }
+        public string IGLVariable { get; set; }
+        public double BMDataItem { get; set; }
+        public double LSperC { get; set; }
+        public double ULSperC { get; set; }
+        public double FLSperC { get; set; }
+        public int ActualCondition { get; set; }
+
+        /// <summary>1 for a load case of the regular members, 2 for one of the long-span members.</summary>
+        public int MemberType { get; set; }
     }
 }

@@ -15,5 +15,15 @@ namespace Csrs.DataModelEntities.Model
             get { return m_IsFEM; }
             set { m_IsFEM = value; }
         }
+
+        // The pattern particulars and hydrodynamic loads ModelManager.GetLoadPatternsByAnalysisType copies.
+        public DataAttribute<double> Trim { get; set; } = new DataAttribute<double>();
+        public DataAttribute<string> Set { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> Description { get; set; } = new DataAttribute<string>();
+        public DataAttribute<double> Deadweight { get; set; } = new DataAttribute<double>();
+        public HDBendingMomentData HDBendingMoment { get; set; } = new HDBendingMomentData();
+        public HDShearForceData HDShearForce { get; set; } = new HDShearForceData();
+        public OtherHydrodynamicForcesData OtherHydrodynamicForces { get; set; } = new OtherHydrodynamicForcesData();
+        public System.Collections.Generic.List<string> AssignedShipStateList { get; set; } = new System.Collections.Generic.List<string>();
     }
 }

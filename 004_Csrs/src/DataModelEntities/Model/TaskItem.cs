@@ -78,5 +78,11 @@ namespace Csrs.DataModelEntities.Model
             }
         }
         #endregion
+
+        // What ModelManager copies of a manual loading condition.
+        public string SelectedCondition { get; set; }
+        public string AbrevText { get; set; }
+        public bool IncludeRestoringForce { get; set; }
+        public string ClassNotation { get; set; }
     }
 }

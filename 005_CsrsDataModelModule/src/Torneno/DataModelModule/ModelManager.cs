@@ -30,16 +30,16 @@ namespace Csrs.DataModelModule
 
             if (sectionModel != null)
             {
-                if (sectionModel.Strakes != null && sectionModel.Strakes.Count > 0)
+                if (sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
                 {
                     try
                     {
-                        columnDeckList = sectionModel.Strakes.FindAll(p =>
-                                         p.StrakeType == StrakeTypes.OPEN_DECK);
-                        columnInnerCondList = sectionModel.Strakes.FindAll(p =>
-                                               p.StrakeType == StrakeTypes.INNER_CON_TANK);
-                        columnInnerBhdList = sectionModel.Strakes.FindAll(p =>
-                                              p.StrakeType == StrakeTypes.INNER_BHD);
+                        columnDeckList = sectionModel.StrakeList.FindAll(p =>
+                                         p.MemberType == StrakeTypes.OPEN_DECK);
+                        columnInnerCondList = sectionModel.StrakeList.FindAll(p =>
+                                               p.MemberType == StrakeTypes.INNER_CON_TANK);
+                        columnInnerBhdList = sectionModel.StrakeList.FindAll(p =>
+                                              p.MemberType == StrakeTypes.INNER_BHD);
                     }
                     catch (ArgumentNullException)
                     {
@@ -123,13 +123,13 @@ namespace Csrs.DataModelModule
         {
             List<int> strakeIds = new List<int>();
             SectionModel sectionModel = GetSection(sectionId);
-            if (sectionModel != null && sectionModel.Strakes != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
             {
                 try
                 {
                     // Ids come back in the section's strake order. An empty list is returned for a
                     // missing section or one with no strakes.
-                    strakeIds = sectionModel.Strakes.Select(item => item.StrakeID).ToList();
+                    strakeIds = sectionModel.StrakeList.Select(item => item.StrakeID).ToList();
                 }
                 catch (ArgumentNullException)
                 {
@@ -151,23 +151,23 @@ namespace Csrs.DataModelModule
             double result = 0.0;
             List<StrakeModel> outBdGirdList = new List<StrakeModel>();
             SectionModel sectionModel = GetSection(sectionId);
-            if (sectionModel != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList.Count > 0)
             {
                 // Both ordinary and heavy deck girders are candidates.
-                IEnumerable<StrakeModel> deckGirdersList = sectionModel.Strakes.FindAll
-                    (p => p.StrakeType == StrakeTypes.DECK_GIRDER || p.StrakeType == StrakeTypes.DECK_GIRDER_HEAVY).
+                IEnumerable<StrakeModel> deckGirdersList = sectionModel.StrakeList.FindAll
+                    (p => p.MemberType == StrakeTypes.DECK_GIRDER || p.MemberType == StrakeTypes.DECK_GIRDER_HEAVY).
                     Select(strakelist => strakelist);
 
-                List<StrakeModel> getDeck = sectionModel.Strakes.FindAll(p =>
-                    p.StrakeType.Value == StrakeTypes.OPEN_DECK);
+                List<StrakeModel> getDeck = sectionModel.StrakeList.FindAll(p =>
+                    p.MemberType.Value == StrakeTypes.OPEN_DECK);
                 
                 List<double> points = new List<double>();
                 // Both end points of every open deck strake feed the reference minimum used in the
                 // distance check.
                 foreach (var item in getDeck)
                 {
-                    points.Add(item.Startobject.YCoord);
-                    points.Add(item.Endobject.YCoord);
+                    points.Add(item.StartY.Value);
+                    points.Add(item.EndY.Value);
                 }
 
                 if (deckGirdersList != null && deckGirdersList.Count() > 0)
@@ -179,7 +179,7 @@ namespace Csrs.DataModelModule
                         // so it can be compared with lbhDistance. Example: a girder at 4500 with
                         // the deck minimum at 1000 gives 3.5. That girder passes when lbhDistance
                         // is 3.0 and fails when it is 4.0.
-                        double distance = Math.Abs(strakeModel.Startobject.YCoord - points.Min()) / 1000;
+                        double distance = Math.Abs(strakeModel.StartY.Value - points.Min()) / 1000;
 
                         chkResult = distance >= lbhDistance;
                         return chkResult;
@@ -193,8 +193,8 @@ namespace Csrs.DataModelModule
                     points.Clear();
                     foreach (var item in outBdGirdList)
                     {
-                        points.Add(item.StartPoint.YCoord);
-                        points.Add(item.EndPoint.YCoord);
+                        points.Add(item.StartY.Value);
+                        points.Add(item.EndY.Value);
                     }
                     // The result is the smallest start or end Y among the qualifying girders, left
                     // undivided in coordinate units. It is 0.0 when no girder qualifies.
@@ -215,20 +215,20 @@ namespace Csrs.DataModelModule
             double result = 0.0;
             List<StrakeModel> inWarGirdList = new List<StrakeModel>();
             SectionModel sectionModel = GetSection(sectionId);
-            if (sectionModel != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList.Count > 0)
             {
-                IEnumerable<StrakeModel> deckGirdersList = sectionModel.Strakes.FindAll
-                    (p => p.StrakeType == StrakeTypes.DECK_GIRDER || p.StrakeType == StrakeTypes.DECK_GIRDER_HEAVY).
+                IEnumerable<StrakeModel> deckGirdersList = sectionModel.StrakeList.FindAll
+                    (p => p.MemberType == StrakeTypes.DECK_GIRDER || p.MemberType == StrakeTypes.DECK_GIRDER_HEAVY).
                     Select(strakelist => strakelist);
 
-                List<StrakeModel> getDeck = sectionModel.Strakes.FindAll(p =>
-                    p.StrakeType.Value == StrakeTypes.OPEN_DECK);
+                List<StrakeModel> getDeck = sectionModel.StrakeList.FindAll(p =>
+                    p.MemberType.Value == StrakeTypes.OPEN_DECK);
 
                 List<double> points = new List<double>();
                 foreach (var item in getDeck)
                 {
-                    points.Add(item.Startobject.YCoord);
-                    points.Add(item.Endobject.YCoord);
+                    points.Add(item.StartY.Value);
+                    points.Add(item.EndY.Value);
                 }
 
                 if (deckGirdersList != null && deckGirdersList.Count() > 0)
@@ -238,7 +238,7 @@ namespace Csrs.DataModelModule
                         bool chkResult = false;
                         // This uses the same distance rule as the outboard query: the offset from
                         // the smallest open deck Y, divided by 1000 and compared with lbhDistance.
-                        double distance = Math.Abs(strakeModel.Startobject.YCoord - points.Min()) / 1000;
+                        double distance = Math.Abs(strakeModel.StartY.Value - points.Min()) / 1000;
 
                         chkResult = distance >= lbhDistance;
                         return chkResult;
@@ -250,8 +250,8 @@ namespace Csrs.DataModelModule
                     points.Clear();
                     foreach (var item in inWarGirdList)
                     {
-                        points.Add(item.Startobject.YCoord);
-                        points.Add(item.Endobject.YCoord);
+                        points.Add(item.StartY.Value);
+                        points.Add(item.EndY.Value);
                     }
                     // Unlike the outboard query, this takes the largest start or end Y of the
                     // qualifying girders.
@@ -272,17 +272,17 @@ namespace Csrs.DataModelModule
             double calValue = 0.0;
             SectionModel sectionModel = GetSection(_sectionid);
             List<StrakeModel> columnLongiBhdList = new List<StrakeModel>();
-            if (sectionModel != null && sectionModel.Strakes != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
             {
-                columnLongiBhdList = sectionModel.Strakes.FindAll(p =>
-                                                            p.StrakeType == StrakeTypes.TRANSVERSE_BHD ||
-                                                            p.StrakeType == StrakeTypes.LONGI_BHD);
+                columnLongiBhdList = sectionModel.StrakeList.FindAll(p =>
+                                                            p.MemberType == StrakeTypes.TRANSVERSE_BHD ||
+                                                            p.MemberType == StrakeTypes.LONGI_BHD);
                 if (columnLongiBhdList.Count > 0)
                 {
                     // Start points stand for the top face and end points for the bottom face of
                     // each bulkhead.
-                    IEnumerable<double> tpFaceYvalues = columnLongiBhdList.Select(strkList => strkList.StartPoint.YCoord);
-                    IEnumerable<double> btFaceyValues = columnLongiBhdList.Select(strkList => strkList.EndPoint.YCoord);
+                    IEnumerable<double> tpFaceYvalues = columnLongiBhdList.Select(strkList => strkList.StartY.Value);
+                    IEnumerable<double> btFaceyValues = columnLongiBhdList.Select(strkList => strkList.EndY.Value);
 
                     if (tpFaceYvalues != null && btFaceyValues != null &&
                         tpFaceYvalues.Count() > 0 && btFaceyValues.Count() > 0)
@@ -314,19 +314,19 @@ namespace Csrs.DataModelModule
             List<StrakeModel> stiffGroupList = new List<StrakeModel>();
             List<StrakeModel> stiffenerPanelList = new List<StrakeModel>();
 
-            if (sectionModel != null && sectionModel.Strakes != null && sectionModel.Strakes.Count > 0)
+            if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
             {
-                List<StrakeModel> columnDeckList = sectionModel.Strakes.FindAll(p =>
-                                                                       p.StrakeType == StrakeTypes.OPEN_DECK);
+                List<StrakeModel> columnDeckList = sectionModel.StrakeList.FindAll(p =>
+                                                                       p.MemberType == StrakeTypes.OPEN_DECK);
                 // Longitudinal and transverse bulkheads and horizontal stringers are all
                 // candidates for the nearest position.
-                deckGdrList = sectionModel.Strakes.FindAll(p =>
-                                                     p.StrakeType == StrakeTypes.TRANSVERSE_BHD ||
-                                                     p.StrakeType == StrakeTypes.LONGI_BHD ||
-                                                     p.StrakeType == StrakeTypes.HORIZONTAL_STRINGER);
+                deckGdrList = sectionModel.StrakeList.FindAll(p =>
+                                                     p.MemberType == StrakeTypes.TRANSVERSE_BHD ||
+                                                     p.MemberType == StrakeTypes.LONGI_BHD ||
+                                                     p.MemberType == StrakeTypes.HORIZONTAL_STRINGER);
 
-                stiffenerPanelList = sectionModel.Strakes.FindAll(p =>
-                                     p.StrakeType == StrakeTypes.STIFFENER_PANEL);
+                stiffenerPanelList = sectionModel.StrakeList.FindAll(p =>
+                                     p.MemberType == StrakeTypes.STIFFENER_PANEL);
 
                 if (stiffenerPanelList.Count > 0 && deckGdrList.Count > 0)
                 {
@@ -336,7 +336,7 @@ namespace Csrs.DataModelModule
                     Dictionary<double, List<StrakeModel>> stiffGroups = new Dictionary<double, List<StrakeModel>>();
                     deckGdrList.ForEach(item =>
                     {
-                        double key = item.Startobject.YCoord;
+                        double key = item.StartY.Value;
                         if (!stiffGroups.ContainsKey(key))
                         {
                             stiffGroups.Add(key, new List<StrakeModel>());
@@ -363,8 +363,8 @@ namespace Csrs.DataModelModule
                             // Y is divided by 1000 to match eppY, so the value this method returns
                             // is in the same unit as eppY. The other Y queries here return raw
                             // coordinates.
-                            tpbtPoints.Add(longiBdh.StartPoint.YCoord / 1000);
-                            tpbtPoints.Add(longiBdh.EndPoint.YCoord / 1000);
+                            tpbtPoints.Add(longiBdh.StartY.Value / 1000);
+                            tpbtPoints.Add(longiBdh.EndY.Value / 1000);
                         }
                         // The candidate end point closest to eppY wins. Example: with eppY 5.0 and
                         // candidates 4.2 and 5.6, the distances are 0.8 and 0.6, so 5.6 is

@@ -1,13 +1,15 @@
 namespace Csrs.Common.Base
 {
     /// <summary>
-    /// Empty holder with only a parameterless constructor; it carries no state or behaviour of its
-    /// own.
+    /// Base of the data model managers; Container is the program's container, which they resolve
+    /// the models through.
     /// </summary>
     public class BaseDataModelManager
     {
         public BaseDataModelManager()
         {
         }
+
+        protected static Unity.IUnityContainer Container => CsrsFrameworkHelper.UnityContainer;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.DataModelEntities.Model;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -307,5 +308,15 @@ namespace Csrs.DataModelEntities.Model
         }
 
 
+
+        // What ModelManager.GetLoadCasesbyAnalysisType copies of a load case besides its id and condition.
+        public string name { get; set; }
+        public int ActualCondition { get; set; }
+        public int AbsCondition { get; set; }
+        public int LoadCaseType { get; set; }
+        public string LSType { get; set; }
+        public int condition { get; set; }
+        public Dictionary<string, float> lcfValueMap { get; set; } = new Dictionary<string, float>();
+        public Dictionary<int, LdcsTankData> ldcsTankDataMap { get; set; } = new Dictionary<int, LdcsTankData>();
     }
 }
