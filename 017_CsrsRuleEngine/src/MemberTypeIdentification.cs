@@ -5,10 +5,8 @@ using System.Text;
 using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.ExceptionHelper;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Csrs.DataModelModule.Compartment;
 using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.RuleEngine
@@ -241,7 +239,7 @@ namespace Csrs.RuleEngine
 
         private void SheerStrakeInSideShell()
         {
-            if (!_strakes.Any(p => p.StrakeType.Value == StrakeTypes.side_shell))
+            if (!_strakes.Any(p => p.StrakeType.Value == StrakeTypes.SideShell))
             {
                 if (!(_strakes.Any(p => p.StrakeType.Value == StrakeTypes.ER_Deck)))
                 {
@@ -259,7 +257,7 @@ namespace Csrs.RuleEngine
                         }
                         else
                         {
-                            _resultStrake.StrakeType.Value = StrakeTypes.side_shell;
+                            _resultStrake.StrakeType.Value = StrakeTypes.SideShell;
                         }
 
                         CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);

@@ -5,16 +5,11 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Structural;
 using Csrs.Common.StructuralObjects;
-using Csrs.Rules.RuleBases;
 using Csrs.DataModel.Entities;
 
 using static Csrs.Common.CsrsLogger;
 
-using MaterialsTypes = Csrs.Common.CommonEntities.Enumeration.MaterialsTypes;
-using StructureTypes = Csrs.Common.CommonEntities.Enumeration.StructureTypes;
-using DeckStrakeTypes = Csrs.Common.CommonEntities.Enumeration.DeckStrakeTypes;
 using EnumCategory = Csrs.Common.CommonEntities.Enumeration.EnumCategory;
 using EnumPriority = Csrs.Common.CommonEntities.Enumeration.EnumPriority;
 

@@ -1,6 +1,7 @@
 using System;
 using Csrs.Interfaces;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Services;
 
 namespace Csrs.Common.Base
 {
@@ -62,6 +63,14 @@ namespace Csrs.Common.Base
             Formula.Variables.Add(variable);
         }
 
+        /// <summary>
+        /// AddVariable as the rule formulas call it; their third argument (a note) is always empty.
+        /// </summary>
+        public void AddInput(IDataAttribute variable, string reference, string note)
+        {
+            AddVariable(variable, reference);
+        }
+
         object IDataAttribute.Value
         {
             get { return Value; }
@@ -90,6 +99,22 @@ namespace Csrs.Common.Base
             return _propName;
         }
 
+        /// <summary>
+        /// True while the field is enabled for input (see IsApplicable).
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return IsApplicable; }
+        }
+
+        /// <summary>
+        /// True when the attribute holds a value (see HasValue).
+        /// </summary>
+        public bool IsDefined()
+        {
+            return HasValue;
+        }
+
         public T GetPropertyValue()
         {
             return Value;
@@ -103,6 +128,22 @@ namespace Csrs.Common.Base
         public void Set(T value)
         {
             Value = value;
+        }
+
+        // The names the rule formulas use for Set, Get and AddVariable.
+        public void setVal(T value)
+        {
+            Value = value;
+        }
+
+        public T getVal()
+        {
+            return Value;
+        }
+
+        public void setDependencies(IDataAttribute variable, string reference)
+        {
+            AddVariable(variable, reference);
         }
 
         public void SetValue(T value)
@@ -121,6 +162,23 @@ namespace Csrs.Common.Base
         public void ClearError()
         {
             RemoveError();
+        }
+
+        public void ClearValidationError()
+        {
+            RemoveError();
+        }
+
+        /// <summary>
+        /// Runs the attribute's own rules on its value (as a change of the value does), its error
+        /// shown under displayName.
+        /// </summary>
+        public void DefaultValidate(string displayName)
+        {
+            if (_parent != null && !_parent._onSerializingorDeserializing && _propName != null)
+            {
+                ValidationService.ValidateResults(_parent, _propName, _value, displayName, this);
+            }
         }
 
         public void OnPropertyChanged(string propertyName)
@@ -156,6 +214,15 @@ namespace Csrs.Common.Base
         public new T? GetPropertyValue()
         {
             return Nvalue;
+        }
+
+        /// <summary>
+        /// The value, or null when none is set (same as Nvalue).
+        /// </summary>
+        public T? NullableValue
+        {
+            get { return Nvalue; }
+            set { Nvalue = value; }
         }
 
         public int? IntegerValue

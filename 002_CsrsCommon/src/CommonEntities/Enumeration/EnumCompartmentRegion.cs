@@ -21,6 +21,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Peak,
         Side,
         Wing,
+        // Members the rule formulas use.
+        CARGO,
+        Amidships,
+        FullLength,
+        EndRegion,
+        AmidshipsButnotEmpty,
+        DoubleSide,
+        CSRM,
         // Members the ModelManager pieces use.
         MEM, AF, C, A, Mid, Starboard, REGION_NOT_ASSIGNED, Port, Outside, REGION_MID, REGION_FWD, REGION_AFT
     }

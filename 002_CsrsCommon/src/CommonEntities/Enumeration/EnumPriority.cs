@@ -19,9 +19,28 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Normal,
         Level2,
         Critical,
+        // Member the non-rule calculations use.
+        Default,
         // Other spellings the data-model module uses.
         HIGH = High,
         CRITICAL = Critical,
-        Logcat_Low_Priority = Low
+        Logcat_Low_Priority = Low,
+        // Members the rule engine uses.
+        ErrorRaisedInDevelopment = 8,
+        ErrorRaisedInProduction = 9,
+        Exception = 10,
+        Extreme = 11,
+        FATAL = 12,
+        Failures = 13,
+        Highest = 14,
+        INFORMATION = 15,
+        Info = 16,
+        LOW = Low,
+        Level1 = 17,
+        MEDIUM = Medium,
+        Major = 18,
+        MediumPriority = 19,
+        NORMAL = Normal,
+        VeryHigh = 20
     }
 }

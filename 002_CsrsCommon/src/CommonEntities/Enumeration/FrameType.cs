@@ -54,6 +54,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WEB,
         Z0,
         vpwtbhd,
+        // Members the rule engine uses.
+        Corrugated = 13,
+        FrameTypes_BULKHEADS = 14,
+        HullFrame = 15,
+        Stiffener = 16,
         // Members the ModelManager pieces use.
         KEEL, BOTTOM, Frame, StringerWT, FrameWT, FrameBooster1, FrameBooster4, STOOL, None, GenericPlateFramme
     }

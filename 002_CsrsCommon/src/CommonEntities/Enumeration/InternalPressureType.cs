@@ -27,6 +27,37 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Pfs = 1 << 8,
 
-        Pfd = 1 << 9
+        Pfd = 1 << 9,
+        // Members the rule formulas use.
+        SUM_SLOSH_SELFWEIGHT = 1UL << 32,
+        MAX_STATICSLOSH_INTERNALSELFWEIGHT,
+        SUM_STATIC_DYNAMICSLOSH_SELFWEIGHT,
+        STATIC_FLOODED,
+        NONE,
+        SUM_STATIC_DYNAMIC_INTERNAL,
+        STATIC_INTERNAL,
+        SecondaryStaticAndDynamic,
+        SecondaryStatic,
+        StaticAndDynamic,
+        Static,
+        // Members the rule engine uses.
+        BulkHead = 524,
+        BulkHead_withDynamicPressure = 525,
+        Fe = 526,
+        Fs = 527,
+        Ld = 528,
+        Ls = 529,
+        NULL = 530,
+        NoForce = 531,
+        P16_DryBulkCargoLoad = 532,
+        P1_UniformLoad = 533,
+        P256_SlammingLoad = 534,
+        P2_DynamicPressure = 535,
+        P32_DryBulkDeepTank = 536,
+        P4_TankTestingLoad = 537,
+        P512_DeepTank = 538,
+        P8_10131FwdAft = 539,
+        Sea = 540,
+        St = 541
     }
 }

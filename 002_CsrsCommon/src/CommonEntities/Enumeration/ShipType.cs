@@ -26,7 +26,105 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         [Localize("None")]
         CCarrier,
+        /// <summary>
+        /// Other kinds of ship the data-model entities compare the ship type with; no project of
+        /// this program is one. Not offered in lists.
+        /// </summary>
+        [Localize("None")]
+        SingleSkin,
+        [Localize("None")]
+        DoubleSkinOilTank,
+        [Localize("None")]
+        CARGO_SHIP,
+        [Localize("None")]
+        NonSelfPropelled,
+        [Localize("None")]
+        SelfPropelled,
+        [Localize("None")]
+        BargeCarrier,
+        [Localize("None")]
+        Commercial,
+        [Localize("None")]
+        Naval,
+        [Localize("None")]
+        Standard,
+        [Localize("None")]
+        NULL,
+        // Members the rule formulas use.
+        [Localize("None")]
+        Monohull,
+        [Localize("None")]
+        Bulk_Carrier,
+        [Localize("None")]
+        Oil_Carrier,
+        [Localize("None")]
+        Wooden_Ship,
+        [Localize("None")]
+        OPEN_STEEL_VESSEL,
+        [Localize("None")]
+        SSC,
+        [Localize("None")]
+        BULKCARRIER,
+        [Localize("None")]
+        Bulk__Carrier,
+        [Localize("None")]
+        Container,
+        [Localize("None")]
+        Ro_ro,
+        [Localize("None")]
+        Type0,
+        [Localize("None")]
+        Type1,
+        [Localize("None")]
+        Type2,
+        [Localize("None")]
+        BULK_CARRIER,
+        [Localize("None")]
+        OrePlusOilCarrier,
+        [Localize("None")]
+        BULK,
+        [Localize("None")]
+        Bulk,
+        [Localize("None")]
+        OilTanker,
+        [Localize("None")]
+        OreCarrier,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        BULKCARRIERWITHHOPPERTANK = 32,
+        [Localize("None")]
+        BULKER = 33,
+        [Localize("None")]
+        Bulker = 34,
+        [Localize("None")]
+        CSR_BC = 35,
+        [Localize("None")]
+        CSR_OT = 36,
+        [Localize("None")]
+        Chemical = 37,
+        [Localize("None")]
+        CombinationCarrier = 38,
+        [Localize("None")]
+        Craft = 39,
+        [Localize("None")]
+        Floating_installation = 40,
+        [Localize("None")]
+        GeneralCargo = 41,
+        [Localize("None")]
+        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        [Localize("None")]
+        LiquefiedGasCarrier = 43,
+        [Localize("None")]
+        MPP = 44,
+        [Localize("None")]
+        Mineral = 45,
+        [Localize("None")]
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        [Localize("None")]
+        TANKER = 47,
+        [Localize("None")]
+        Tanker = 48,
         // Members the ModelManager pieces use.
-        [Localize("None")] TwinSkin, [Localize("None")] SINGLE, [Localize("None")] CATAMARAN, [Localize("None")] Default, [Localize("None")] TankerFSPSO, [Localize("None")] SWATH, [Localize("None")] D_2C, [Localize("None")] DOUBLE_SIDE, [Localize("None")] CombinationCarrier, [Localize("None")] B_1CFDHAC, [Localize("None")] B_1C, [Localize("None")] WIG, [Localize("None")] US, [Localize("None")] TankerVersion1, [Localize("None")] TankerINT, [Localize("None")] Surface, [Localize("None")] RORO, [Localize("None")] OTHER, [Localize("None")] ORE, [Localize("None")] OIL_WAYBARGE, [Localize("None")] Non_Prismatic, [Localize("None")] GT, [Localize("None")] CombinationCarrierVersion1, [Localize("None")] CARRIER, [Localize("None")] BulkCarrierVersion1
+        [Localize("None")] TwinSkin, [Localize("None")] SINGLE, [Localize("None")] CATAMARAN, [Localize("None")] Default, [Localize("None")] TankerFSPSO, [Localize("None")] SWATH, [Localize("None")] D_2C, [Localize("None")] DOUBLE_SIDE, [Localize("None")] B_1CFDHAC, [Localize("None")] B_1C, [Localize("None")] WIG, [Localize("None")] US, [Localize("None")] TankerVersion1, [Localize("None")] TankerINT, [Localize("None")] Surface, [Localize("None")] RORO, [Localize("None")] OTHER, [Localize("None")] ORE, [Localize("None")] OIL_WAYBARGE, [Localize("None")] Non_Prismatic, [Localize("None")] GT, [Localize("None")] CombinationCarrierVersion1, [Localize("None")] CARRIER, [Localize("None")] BulkCarrierVersion1
     }
 }

@@ -11,7 +11,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Transverse,
         [Localize("None")]
         None,
+        // Members the rule engine uses; not offered in lists.
+        [Localize("None")]
+        NORMAL = 3,
+        [Localize("None")]
+        ShellPlating = 4,
+        [Localize("None")]
+        Stiffener = 5,
+        [Localize("None")]
+        Symmetrical = 6,
+        [Localize("None")]
+        TransverselyFramed = 7,
         // Members the ModelManager pieces use.
-        [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] Stiffener, [Localize("None")] INNERPLATING
+        [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING
     }
 }

@@ -14,6 +14,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ScantlingBallastDraught,
 
         None,
+        // Members the rule formulas use.
+        WingTank,
+        CenterTank,
+        Ballast,
+        AfterPeak,
+        ForePeak,
         // Members the ModelManager pieces use.
         OUTER, INNER_END, OUTER_END, INNER, BOTHRILLS
     }
