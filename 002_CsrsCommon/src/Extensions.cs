@@ -97,7 +97,7 @@ namespace Csrs.Common
         /// <typeparam name="T">The item type.</typeparam>
         /// <param name="oc">The list.</param>
         /// <param name="value">The value.</param>
-        public static void AddUniqueItem<T>(this List<T> oc, T value)
+        public static void AddUniqueItem<T>(this ICollection<T> oc, T value)
         {
             // ignore duplicate items
             if (!oc.Contains(value))

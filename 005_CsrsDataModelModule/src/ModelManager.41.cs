@@ -28,11 +28,11 @@ namespace Csrs.DataModelModule
             string strLocationPrefix = "DHF000";
             int iLocationSuffix = 0;
             List<string> fileNameList = new List<string>();
-            var model = ApplicationSettings.Current.AppDb.GetSelectedModel();
+            var model = GetActivatedFEModel();
             // With no selected model the list stays empty and nothing is deleted.
             if (model != null)
             {
-                filepath = model.GetHDFFilesPath();
+                filepath = GetAbsolutePath_ModelFolder(model);
                 fileNameList.Add(filepath + "\\Pressure.h5");
                 fileNameList.Add(filepath + "\\Elem_Attributes.h5");
                 fileNameList.Add(filepath + "\\Frame2DSec.h5");
@@ -41,7 +41,7 @@ namespace Csrs.DataModelModule
                 fileNameList.Add(filepath + "\\FMS.h5");
                 fileNameList.Add(filepath + "\\Buckling.h5");
                 fileNameList.Add(filepath + "\\Assessment.h5");
-                fileNameList.Add(filepath + "\\" + model.GetModelName() + "_FIX.dat");
+                fileNameList.Add(filepath + "\\" + model.ModelName.Value + "_FIX.dat");
             }
 
             try
@@ -64,16 +64,16 @@ namespace Csrs.DataModelModule
                     }
                     catch (Exception)
                     {
-                        CsrsException csrsResultEx = CsrsExceptionFactory.Create(strExceptionLocation, "HDF5 file could not be deleted");
-                        csrsResultEx.LogException();
+                        CsrsException csrsResultEx = new CsrsException(strExceptionLocation, "HDF5 file could not be deleted");
+                        csrsResultEx.Log();
                     }
                 }
             }
             catch (Exception)
             {
                 // Reports the code of the last file reached in the loop.
-                CsrsException csrsResultEx = CsrsExceptionFactory.Create(strExceptionLocation, "HDF5 file could not be deleted");
-                csrsResultEx.LogException();
+                CsrsException csrsResultEx = new CsrsException(strExceptionLocation, "HDF5 file could not be deleted");
+                csrsResultEx.Log();
             }
         }
 
@@ -84,19 +84,19 @@ namespace Csrs.DataModelModule
         /// </summary>
         /// <param name="_sectionId">The _section id.</param>
         public static void SetBoundaryContionOfStiffeners(int _sectionId) {
-            SectionModel sectionModel = ApplicationSettings.Current.AppDb.GetSectionModelsBySectionId(_sectionId);
+            SectionModel sectionModel = GetSectionModel(_sectionId);
             List<StiffenerProperty> stiffenerPropertyList = new List<StiffenerProperty>();
             // With no section or no stiffeners the list stays empty and no stiffener is changed.
-            if (sectionModel != null && ApplicationSettings.Current.AppDb.GetStiffenerPropertyToStiffenerModelsListBySectionId(sectionModel) != null && ApplicationSettings.Current.AppDb.GetStiffenerPropertyToStiffenerModelsListBySectionId(sectionModel).Count > 0)
+            if (sectionModel != null && sectionModel.StiffenersList != null && sectionModel.StiffenersList.Count > 0)
             {
-                stiffenerPropertyList = ApplicationSettings.Current.AppDb.GetStiffenerPropertyToStiffenerModelsListBySectionId(sectionModel);
+                stiffenerPropertyList = sectionModel.StiffenersList;
             }
             if (stiffenerPropertyList != null && stiffenerPropertyList.Count > 0)
             {
                 foreach (var item in stiffenerPropertyList)
                 {
                     ModelManager.StiffenerStrakeContext stiffenerStrakeContext = new ModelManager.StiffenerStrakeContext();
-                    stiffenerStrakeContext._strakeId = ApplicationSettings.Current.AppDb.GetStrakeIdListByStrakeIds(false, item.GetId(), sectionModel.StrakeList);
+                    stiffenerStrakeContext._strakeId = GetValue(false, item.StiffenerID.Value, sectionModel.StiffenerIDListForStrakeID);
                     if (stiffenerStrakeContext._strakeId.Count > 0)
                     {
                         var strakeModel = sectionModel.StrakeList.FirstOrDefault(stiffenerStrakeContext.MatchesStrakeId);
@@ -104,44 +104,44 @@ namespace Csrs.DataModelModule
                         {
                             // Deck longitudinal strakes always get Minimum, whatever compartments
                             // lie beside them.
-                            if (strakeModel.StrakeType == StrakeTypes.Upper_Deck_Longitudinal || strakeModel.StrakeType == StrakeTypes.Lower_Deck_Longitudinal)
+                            if (strakeModel.MemberType.Value == StrakeTypes.Upper_Deck_Longitudinal || strakeModel.MemberType.Value == StrakeTypes.Lower_Deck_Longitudinal)
                             {
-                                item.SetBoundaryConditionType(BoundaryConditionType.Minimum);
+                                item.CurrentBoundaryCondition.Value = BoundaryConditionType.Minimum;
                             }
                             else
                             {
                                 ModelManager.CompartmentContext compartmentCheck = new ModelManager.CompartmentContext();
                                 // Only the first strake id found for the stiffener is used to look
                                 // up compartments.
-                                compartmentCheck._compId = ApplicationSettings.Current.AppDb.GetCompartmentListByIds(_sectionId, stiffenerStrakeContext._strakeId[0]);
+                                compartmentCheck._compId = GetCompartmentsByStrakeId(_sectionId, stiffenerStrakeContext._strakeId[0]);
                                 if (compartmentCheck._compId != null && compartmentCheck._compId.Count > 0)
                                 {
                                     // If no compartment or compartment information is found, the
                                     // stiffener's boundary type is left as it was.
-                                    CompartmentInformation compartmentInformation = ApplicationSettings.Current.AppDb.GetCompartmentInformationById(compartmentCheck._compId[0]);
+                                    CompartmentInformation compartmentInformation = GetLongMemberInformation(compartmentCheck._compId[0]);
                                     if (compartmentInformation != null)
                                     {
-                                        var contenttype = compartmentInformation.GetContentType();
-                                        var compartmentInformationModel = ApplicationSettings.Current.AppDb.GetCompartmentInformationModelsBySectionId();
-                                        if (compartmentInformationModel != null && compartmentInformationModel.GetCompartmentInformationList() != null && compartmentInformationModel.GetCompartmentInformationList().Count > 0)
+                                        var contenttype = compartmentInformation.ContentType.Value;
+                                        var compartmentInformationModel = GetCompartmentInformationModel();
+                                        if (compartmentInformationModel != null && compartmentInformationModel.CompInfoColl != null && compartmentInformationModel.CompInfoColl.Count > 0)
                                         {
                                             bool iscompartmentboundaryexist = false;
-                                            List<CompartmentInformation> compartmentInformationList1 = compartmentInformationModel.GetCompartmentInformationList().Where(compartmentCheck.IsInCompartments).ToList();
+                                            List<CompartmentInformation> compartmentInformationList1 = compartmentInformationModel.CompInfoColl.Where(compartmentCheck.IsInCompartments).ToList();
                                             // Gives Minimum only when the first two compartments
                                             // in the filtered list share both content type and
                                             // tank load case. One compartment gives Typical, and
                                             // any beyond the second are not compared.
-                                            if (compartmentInformationList1 != null && compartmentInformationList1.Count > 1 && compartmentInformationList1[0].GetContentType() == compartmentInformationList1[1].GetContentType() && compartmentInformationList1[0].GetTankLoadCase() == compartmentInformationList1[1].GetTankLoadCase())
+                                            if (compartmentInformationList1 != null && compartmentInformationList1.Count > 1 && compartmentInformationList1[0].ContentType.Value == compartmentInformationList1[1].ContentType.Value && compartmentInformationList1[0].CompartmentTankType.Value == compartmentInformationList1[1].CompartmentTankType.Value)
                                             {
                                                 iscompartmentboundaryexist = true;
                                             }
                                             if (iscompartmentboundaryexist)
                                             {
-                                                item.SetBoundaryConditionType(BoundaryConditionType.Minimum);
+                                                item.CurrentBoundaryCondition.Value = BoundaryConditionType.Minimum;
                                             }
                                             else
                                             {
-                                                item.SetBoundaryConditionType(BoundaryConditionType.Typical);
+                                                item.CurrentBoundaryCondition.Value = BoundaryConditionType.Typical;
                                             }
                                         }
                                     }
@@ -149,7 +149,7 @@ namespace Csrs.DataModelModule
                             }                            
                             // Logs the current boundary type, which may be the unchanged one from
                             // an earlier run.
-                            CommonManager.WriteToLogFile(string.Format("StrakeMemberType:{0},StiffenerID:{1},BoundaryIdentified:{2}", strakeModel.StrakeType, item.GetId(), item.GetBoundaryConditionType()), EnumCategory.DevelopmentInformation, EnumPriority.Medium);
+                            LoggerUtil.WriteToLog(string.Format("StrakeMemberType:{0},StiffenerID:{1},BoundaryIdentified:{2}", strakeModel.MemberType.Value, item.StiffenerID.Value, item.CurrentBoundaryCondition.Value), EnumCategory.DevelopmentInformation, EnumPriority.Medium);
                         }
                     }
                 }
@@ -214,7 +214,7 @@ namespace Csrs.DataModelModule
             {
                 foreach (var strake in _strakelist)
                 {                    
-                    var result = strake.GetPlateModel().GetPlateBoundingBox();
+                    var result = GetPlateBoundingBox(strake);
                     if (result != null)
                     {
                         var count = result.Count();
@@ -259,20 +259,20 @@ namespace Csrs.DataModelModule
                     // Math.Round turns each gap into a whole number, so the <= .001 test passes
                     // for any gap below 0.5. For example, 0.4 rounds to 0 and passes, 0.5 rounds
                     // to 0 under to-even rounding and passes, and 0.6 rounds to 1 and fails.
-                    if (Math.Round(Math.Abs(connectedCorrd._strake.GetDeckStdEndMapY() - strakemodellist[0].GetDeckStdStartMapY())) <= .001
-                        && Math.Round(Math.Abs(connectedCorrd._strake.GetDeckStdEndMapZ() - strakemodellist[0].GetDeckStdStartMapZ())) <= .001)
+                    if (Math.Round(Math.Abs(connectedCorrd._strake.EndY.Value - strakemodellist[0].StartY.Value)) <= .001
+                        && Math.Round(Math.Abs(connectedCorrd._strake.EndZ.Value - strakemodellist[0].StartZ.Value)) <= .001)
                     {
                         // This strake's end meets the neighbour's start, so the end point is the
                         // shared point.
-                        array[0] = connectedCorrd._strake.GetDeckStdEndMapY();
-                        array[1] = connectedCorrd._strake.GetDeckStdEndMapZ();
+                        array[0] = connectedCorrd._strake.EndY.Value;
+                        array[1] = connectedCorrd._strake.EndZ.Value;
                     }
                     else
                     {
                         // Otherwise the start point is returned without being checked against the
                         // neighbour.
-                        array[0] = connectedCorrd._strake.GetDeckStdStartMapY();
-                        array[1] = connectedCorrd._strake.GetDeckStdStartMapZ();
+                        array[0] = connectedCorrd._strake.StartY.Value;
+                        array[1] = connectedCorrd._strake.StartZ.Value;
                     }
                 }              
             }
@@ -301,12 +301,12 @@ namespace Csrs.DataModelModule
         {
             ModelManager.FrameLocationContext frameNumberCheck = new ModelManager.FrameLocationContext();
             frameNumberCheck.frameNumber = frameNumber;
-            var frameTableModel = ApplicationSettings.Current.AppDb.GetFrameTableFromDB();
+            var frameTableModel = Container.Resolve<Root>("Root").FrameTableModel;
             // The first frame entry with a matching number is used.
-            var LocationDataAttribute = frameTableModel.GetLocationList().Where(frameNumberCheck.MatchesFrameNumber).Select(frameLocation => frameLocation.LocationX).FirstOrDefault();
+            var LocationDataAttribute = frameTableModel.FLCollection.Where(frameNumberCheck.MatchesFrameNumber).Select(frameLocation => frameLocation.DistanceFromAE).FirstOrDefault();
             if (LocationDataAttribute != null)
             {
-                return LocationDataAttribute.GetData();
+                return LocationDataAttribute.Value;
             }
             {
                 // A frame not in the table gives 0, the same value a frame at AE would give.
@@ -343,7 +343,7 @@ namespace Csrs.DataModelModule
         {
             // Uses the same whole-number rounding as the Y/Z overload, applied to all three
             // coordinates.
-            if (Math.Round(startPoint.GetX()) == Math.Round(endPoint.GetX()) && Math.Round(startPoint.GetY()) == Math.Round(endPoint.GetY()) && Math.Round(startPoint.GetZ()) == Math.Round(endPoint.GetZ()))
+            if (Math.Round(startPoint.X.Value) == Math.Round(endPoint.X.Value) && Math.Round(startPoint.Y.Value) == Math.Round(endPoint.Y.Value) && Math.Round(startPoint.Z.Value) == Math.Round(endPoint.Z.Value))
                 return true;
             else
                 return false;
@@ -358,26 +358,26 @@ namespace Csrs.DataModelModule
         {
             var _HoggingOutputCollection = new ObservableCollection<CsrsChartModel>();
             CsrsChartModel seriesHogging = null;
-            if (ApplicationSettings.Current.AppDb.GetTotalBMOutput(_inputType) == null)
+            if (GetTotalBMOutput(_inputType).FirstOrDefault() == null)
             {
                 return _HoggingOutputCollection;
             }
             // Returns an empty collection when no permissible bending moment entry has a hogging
             // value. The two tests cover the same case.
-            if (ApplicationSettings.Current.AppDb.GetPermissibleBendingMoment(_inputType).Where(p => p.GetCalPBMInHogging() != null).Count() == 0 || ApplicationSettings.Current.AppDb.GetPermissibleBendingMoment(_inputType).Where(p => p.GetCalPBMInHogging() == null).Count() == ApplicationSettings.Current.AppDb.GetPermissibleBendingMoment(_inputType).Count)
+            if (GetPermissibleBM(_inputType).Where(p => p.MswHog.Nvalue != null).Count() == 0 || GetPermissibleBM(_inputType).Where(p => p.MswHog.Nvalue == null).Count() == GetPermissibleBM(_inputType).Count())
             {
                 return _HoggingOutputCollection;
             }
             // Entries are filtered on GetPBMInHogging, but the plotted Y value is the
             // HoggingScenariosA permissible moment and X is the longitudinal location.
-            foreach (var InternalBM in ApplicationSettings.Current.AppDb.GetTotalBMOutput(_inputType).Where(p => p.GetPBMInHogging() != null))
+            foreach (var InternalBM in GetTotalBMOutput(_inputType).Where(p => p.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswHog.Nvalue != null))
             {
                 
-                seriesHogging = Recorpoints.AddPoints(InternalBM.GetLongitudinalLocation(), InternalBM.GetPermissibleBendingMoment(EnumDesignLoadScenario.HoggingScenariosA).GetData(), "Legend_Msw-h_Seagoing_Hog");
+                seriesHogging = new CsrsChartModel(InternalBM.X.Value, InternalBM.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswHog.Nvalue, "Legend_Msw-h_Seagoing_Hog");
 
                 // Only negative hogging values are left out of the chart. Zero is kept, and so is
                 // NaN, because !(NaN < 0) is true.
-                if (!(seriesHogging.Y < 0))
+                if (!(seriesHogging.YValue < 0))
                 {
                     _HoggingOutputCollection.Add(seriesHogging);
                 }

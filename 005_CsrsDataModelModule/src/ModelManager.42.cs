@@ -25,7 +25,7 @@ namespace Csrs.DataModelModule
 
 			// No total BM output for this input type means no curve; an empty collection is
 			// returned so the chart binds to nothing rather than null.
-			if (DataModelManager.Instance.ModelData.TotalBMOutput.FirstOrDefault(p => p.BMInputType.Equals(_inputType)) == null)
+			if (GetTotalBMOutput(_inputType).FirstOrDefault() == null)
 			{
 				return mswSeagoingSag;
 			}
@@ -34,28 +34,27 @@ namespace Csrs.DataModelModule
 			// value, or when every row of this input type is flagged as limiting. An empty
 			// PermissibleBM set for the type gives 0 == 0 on the second test and also returns
 			// empty.
-			if ((DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.ReqMsw_s_Seagoing_Sag.HasValue)
+			if ((GetPermissibleBM(_inputType)
+				.Count(p => p.MswSag.Nvalue.HasValue)
 				== 0) ||
-				(DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.IsMsw_s_Seagoing_Sag_BMLimitingPSM)
-				== DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count()))
+				(GetPermissibleBM(_inputType)
+				.Count(p => p.MswSag.HasError)
+				== GetPermissibleBM(_inputType).Count()))
 			{
 				return mswSeagoingSag;
 			}
 
-			foreach (var totalBMOutput in DataModelManager.Instance.ModelData.TotalBMOutput
-				.Where(p => p.BMInputType.Equals(_inputType) && p.Msw_s_Seagoing_Sag.HasValue))
+			foreach (var totalBMOutput in GetTotalBMOutput(_inputType)
+				.Where(p => p.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue.HasValue))
 			{
 				// Draught is the x value; the envelope value is converted from kNm to MNm for the
 				// y value, e.g. -250000 kNm plots as -250 MNm.
-				tempPoints = new CsrsChartModel(totalBMOutput.Draught, 
-					ConvertFromkNmToMNm(totalBMOutput.TotalBMEnvelope.GetValue(EnumDesignLoadScenario.SeagoingSaggingMax)),
+				tempPoints = new CsrsChartModel(totalBMOutput.X.Value, 
+					ConvertFromkNmToMNm(totalBMOutput.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue),
 					"Legend_Msw-s-Seagoing_Sag");
 				// Sagging curves keep only points at or below zero; positive moments are dropped,
 				// and zero is kept.
-				if (!(tempPoints.DependentAxis > 0))
+				if (!(tempPoints.YValue > 0))
 				{
 					mswSeagoingSag.Add(tempPoints);
 				}
@@ -71,34 +70,33 @@ namespace Csrs.DataModelModule
 			ObservableCollection<CsrsChartModel> mswPHog = new ObservableCollection<CsrsChartModel>();
 			CsrsChartModel tempPoints = null;
 
-			if (DataModelManager.Instance.ModelData.TotalBMOutput.FirstOrDefault(p => p.BMInputType.Equals(_inputType)) == null)
+			if (GetTotalBMOutput(_inputType).FirstOrDefault() == null)
 			{
 				return mswPHog;
 			}
 
-			if ((DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.ReqMsw_p_h_Harbour_Testing_Hog.HasValue)
+			if ((GetPermissibleBM(_inputType)
+				.Count(p => p.MswPHog.Nvalue.HasValue)
 				== 0) ||
-				(DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.IsMsw_p_h_Harbour_Testing_Hog_BMLimitingPSM)
-				== DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count()))
+				(GetPermissibleBM(_inputType)
+				.Count(p => p.MswPHog.HasError)
+				== GetPermissibleBM(_inputType).Count()))
 			{
 				return mswPHog;
 			}
 
 			// Rows are filtered on the seagoing sag value, not on a harbour value, so a draught
 			// without a seagoing sag value gives no point here.
-			foreach (var totalBMOutput in DataModelManager.Instance.ModelData.TotalBMOutput
-				.Where(p => p.BMInputType.Equals(_inputType) && p.Msw_s_Seagoing_Sag.HasValue))
+			foreach (var totalBMOutput in GetTotalBMOutput(_inputType)
+				.Where(p => p.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue.HasValue))
 			{
-				tempPoints = new CsrsChartModel(totalBMOutput.Draught,
-					ConvertFromkNmToMNm(totalBMOutput.TotalBMEnvelope.GetValue(EnumDesignLoadScenario.HarbourTestingMax)),
+				tempPoints = new CsrsChartModel(totalBMOutput.X.Value,
+					ConvertFromkNmToMNm(totalBMOutput.BMItem[EnumDesignLoadScenario.HarbourAndTesting].MswHog.Nvalue),
 					"Legend_Msw-p-h_Harbour_Testing_Hog");
 
 				// Hogging curves keep only points at or above zero; negative moments are dropped,
 				// and zero is kept.
-				if (!(tempPoints.DependentAxis < 0))
+				if (!(tempPoints.YValue < 0))
 				{
 					mswPHog.Add(tempPoints);
 				}
@@ -114,31 +112,30 @@ namespace Csrs.DataModelModule
 			ObservableCollection<CsrsChartModel> mswPSag = new ObservableCollection<CsrsChartModel>();
 			CsrsChartModel tempPoints = null;
 
-			if (DataModelManager.Instance.ModelData.TotalBMOutput.FirstOrDefault(p => p.BMInputType.Equals(_inputType)) == null)
+			if (GetTotalBMOutput(_inputType).FirstOrDefault() == null)
 			{
 				return mswPSag;
 			}
 
-			if ((DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.ReqMsw_p_s_Harbour_Testing_Sag.HasValue)
+			if ((GetPermissibleBM(_inputType)
+				.Count(p => p.MswPSag.Nvalue.HasValue)
 				== 0) ||
-				(DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.IsMsw_p_s_Harbour_Testing_Sag_BMLimitingPSM)
-				== DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count()))
+				(GetPermissibleBM(_inputType)
+				.Count(p => p.MswPSag.HasError)
+				== GetPermissibleBM(_inputType).Count()))
 			{
 				return mswPSag;
 			}
 
-			foreach (var totalBMOutput in DataModelManager.Instance.ModelData.TotalBMOutput
-				.Where(p => p.BMInputType.Equals(_inputType) && p.Msw_s_Seagoing_Sag.HasValue))
+			foreach (var totalBMOutput in GetTotalBMOutput(_inputType)
+				.Where(p => p.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue.HasValue))
 			{
-				tempPoints = new CsrsChartModel(totalBMOutput.Draught,
-					ConvertFromkNmToMNm(totalBMOutput.TotalBMEnvelope.GetValue(EnumDesignLoadScenario.HarbourTestingMax)),
+				tempPoints = new CsrsChartModel(totalBMOutput.X.Value,
+					ConvertFromkNmToMNm(totalBMOutput.BMItem[EnumDesignLoadScenario.HarbourAndTesting].MswSag.Nvalue),
 					"Legend_Msw-p-s_Harbour _Testing_Sag");
 
 				// Only non-positive moments are kept, matching the sagging sign convention.
-				if (!(tempPoints.DependentAxis > 0))
+				if (!(tempPoints.YValue > 0))
 				{
 					mswPSag.Add(tempPoints);
 				}
@@ -154,31 +151,30 @@ namespace Csrs.DataModelModule
 			ObservableCollection<CsrsChartModel> mswFHog = new ObservableCollection<CsrsChartModel>();
 			CsrsChartModel tempPoints = null;
 
-			if (DataModelManager.Instance.ModelData.TotalBMOutput.FirstOrDefault(p => p.BMInputType.Equals(_inputType)) == null)
+			if (GetTotalBMOutput(_inputType).FirstOrDefault() == null)
 			{
 				return mswFHog;
 			}
 
-			if ((DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.ReqMsw_f_h_Flooded_at_Sea_Hog.HasValue)
+			if ((GetPermissibleBM(_inputType)
+				.Count(p => p.MswFHog.Nvalue.HasValue)
 				== 0) ||
-				(DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.IsMsw_f_h_Flooded_at_Sea_Hog_BMLimitingPSM)
-				== DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count()))
+				(GetPermissibleBM(_inputType)
+				.Count(p => p.MswFHog.HasError)
+				== GetPermissibleBM(_inputType).Count()))
 			{
 				return mswFHog;
 			}
 
-			foreach (var totalBMOutput in DataModelManager.Instance.ModelData.TotalBMOutput
-				.Where(p => p.BMInputType.Equals(_inputType) && p.Msw_s_Seagoing_Sag.HasValue))
+			foreach (var totalBMOutput in GetTotalBMOutput(_inputType)
+				.Where(p => p.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue.HasValue))
 			{
-				tempPoints = new CsrsChartModel(totalBMOutput.Draught,
-					ConvertFromkNmToMNm(totalBMOutput.TotalBMEnvelope.GetValue(EnumDesignLoadScenario.FloodedAtSeaMax)),
+				tempPoints = new CsrsChartModel(totalBMOutput.X.Value,
+					ConvertFromkNmToMNm(totalBMOutput.BMItem[EnumDesignLoadScenario.AccFloodedAtSea].MswHog.Nvalue),
 					"Legend_Msw-f-h_Flooded_at_Sea_Hog");
 
 				// Only non-negative moments are kept, matching the hogging sign convention.
-				if (!(tempPoints.DependentAxis < 0))
+				if (!(tempPoints.YValue < 0))
 				{
 					mswFHog.Add(tempPoints);
 				}
@@ -194,30 +190,29 @@ namespace Csrs.DataModelModule
 			ObservableCollection<CsrsChartModel> mswFSag = new ObservableCollection<CsrsChartModel>();
 			CsrsChartModel tempPoints = null;
 
-			if (DataModelManager.Instance.ModelData.TotalBMOutput.FirstOrDefault(p => p.BMInputType.Equals(_inputType)) == null)
+			if (GetTotalBMOutput(_inputType).FirstOrDefault() == null)
 			{
 				return mswFSag;
 			}
 
-			if ((DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.ReqMsw_f_s_Flooded_at_Sea_Sag.HasValue)
+			if ((GetPermissibleBM(_inputType)
+				.Count(p => p.MswFSag.Nvalue.HasValue)
 				== 0) ||
-				(DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count(p => p.IsMsw_f_s_Flooded_at_Sea_Sag_BMLimitingPSM)
-				== DataModelManager.Instance.ModelData.PermissibleBM
-				.Where(p => p.BMInputType.Equals(_inputType)).Count()))
+				(GetPermissibleBM(_inputType)
+				.Count(p => p.MswFSag.HasError)
+				== GetPermissibleBM(_inputType).Count()))
 			{
 				return mswFSag;
 			}
 
-			foreach (var totalBMOutput in DataModelManager.Instance.ModelData.TotalBMOutput
-				.Where(p => p.BMInputType.Equals(_inputType) && p.Msw_s_Seagoing_Sag.HasValue))
+			foreach (var totalBMOutput in GetTotalBMOutput(_inputType)
+				.Where(p => p.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue.HasValue))
 			{
-				tempPoints = new CsrsChartModel(totalBMOutput.Draught,
-					ConvertFromkNmToMNm(totalBMOutput.TotalBMEnvelope.GetValue(EnumDesignLoadScenario.FloodedAtSeaMax)),
+				tempPoints = new CsrsChartModel(totalBMOutput.X.Value,
+					ConvertFromkNmToMNm(totalBMOutput.BMItem[EnumDesignLoadScenario.AccFloodedAtSea].MswSag.Nvalue),
 					"Legend_Msw-f-s_Flooded_at_Sea_Sag");
 
-				if (!(tempPoints.DependentAxis > 0))
+				if (!(tempPoints.YValue > 0))
 				{
 					mswFSag.Add(tempPoints);
 				}
@@ -235,13 +230,13 @@ namespace Csrs.DataModelModule
 			{
 				// Only the first folder found holding the group loses it; any other copies
 				// elsewhere in the tree stay.
-				if (fold.NodeChildren.Contains(group))
+				if (fold.GroupTreeItems.Contains(group))
 				{
 					// The result of Remove is returned directly, so the search stops at the first
 					// folder that contains the group.
-					return fold.NodeChildren.Remove(group);
+					return fold.GroupTreeItems.Remove(group);
 				}
-				else if (DeleteGroupFromFolders(fold.NodeChildren, group))
+				else if (DeleteGroupFromFolders(fold.GroupTreeItems, group))
 				{
 					return true;
 				}

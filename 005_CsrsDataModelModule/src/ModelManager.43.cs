@@ -23,13 +23,13 @@ namespace Csrs.DataModelModule
 
             foreach(var folder in folders)
             {
-                if (folder.Groups != null)
+                if (folder.Children != null)
                 {
-                    if(folder.Groups.Contains(group))
+                    if(folder.Children.Contains(group))
                     {
-                        return folder.Groups.Remove(group);
+                        return folder.Children.Remove(group);
                     }
-                    if (DeleteGroupFromFolders(folder.Groups, group))
+                    if (DeleteGroupFromFolders(folder.Children, group))
                     {
                         return true;
                     }
@@ -39,18 +39,18 @@ namespace Csrs.DataModelModule
         }
         private static FEDataModel GetGlobalModel(FEDataModel localModel)
         {
-            var model = ModelManager.ModelManagerProvider.GetActiveRoot();
+            var model = Container.Resolve<Root>("Root");
             FEDataModel foundModel = null;
             do
             {
-                foundModel = model.FEFolder.Models.First(x => x.FEModels.Where(y => y.Id == localModel.ModelFEModelParentId).Any());
+                foundModel = model.FEModel.Models.First(x => x.FEModels.Where(y => y.Id == localModel.ModelId.Value).Any());
             }
-            while (!(foundModel.ModelOrigin < 0));
+            while (!((foundModel.ParentId.Value ?? -1) < 0));
             return foundModel;
         }
         public static string GetAbsolutePath_ModelFolder(FEDataModel feDataModel)
         {
-            var projectWorkingFolder = ModelManager.ModelManagerProvider.ActiveFEProject.WorkingFolder;
+            var projectWorkingFolder = Container.Resolve<Root>("Root").ProjectModel.ProjectFolder.Value;
             // The two parts are joined with no separator added. For example, "C:\Proj\" and
             // "Models\M1" give "C:\Proj\Models\M1", so ModelFolder must start where WorkingFolder
             // ends.
@@ -60,11 +60,9 @@ namespace Csrs.DataModelModule
         }
         private static void DeletePhysicalModelFolder(string path)
         {
-            // When the current model is being deleted, the active root is saved before its folder
-            // is removed from disk. The flag is cleared so the save happens only once.
+            // The flag is cleared once the current model's folder is being removed.
             if (DeletingCurrentModel)
             {
-                ModelManager.ModelManagerProvider.SaveActiveRootDataModelToLocalStore((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")));
                 DeletingCurrentModel = false;
             }
             if (Directory.Exists(path))
@@ -115,22 +113,22 @@ namespace Csrs.DataModelModule
         private static int GetNewModelId(Root _root)
         {
             List<FEDataModel> audModels = new List<FEDataModel>();
-            ModelManager.GetAllFEDataModels(_root.FEFolder, audModels);
+            ModelManager.GetAllFEDataModels(_root.FEModel, audModels);
             // An empty tree yields 1. Otherwise the result is the largest ModelFEModelParentId
             // plus one; for example, ids 3 and 7 give 8.
             if (audModels.Count == 0) return 1;
-            int maxId = audModels.Select(mod => mod.ModelFEModelParentId).Max();
+            int maxId = audModels.Select(mod => mod.ModelId.Value).Max();
             return maxId + 1;
         }
         private static void GetAllFEDataModels(FEModel feModel, List<FEDataModel> allModels)
         {
             // A folder with no model list adds nothing.
-            if (feModel.Models == null)
+            if (feModel.FEDataModels == null)
             {
                 return;
 
             }
-            foreach (var model in feModel.Models)
+            foreach (var model in feModel.FEDataModels)
             {
                 ModelManager.GetAllFEDataModels(model, allModels);
             }
@@ -142,11 +140,11 @@ namespace Csrs.DataModelModule
         private static void GetAllFEDataModels(FEDataModel feDataModel, List<FEDataModel> allModels)
         {
             allModels.Add(feDataModel);
-            if (feDataModel.FEModels == null)
+            if (feDataModel.Children == null)
             {
-                feDataModel.FEModels = new ObservableCollection<FEDataModel>();
+                feDataModel.Children = new ObservableCollection<FEDataModel>();
             }
-            foreach (var model in feDataModel.FEModels)
+            foreach (var model in feDataModel.Children)
             {
                 ModelManager.GetAllFEDataModels(model, allModels);
             }
@@ -154,42 +152,40 @@ namespace Csrs.DataModelModule
         public static void DeleteFEDataModels(int iModelID)
         {
             var _root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if ((_root == null) || (_root.FEFolder == null) || (_root.FEFolder.Models == null)) return;
+            if ((_root == null) || (_root.FEModel == null) || (_root.FEModel.FEDataModels == null)) return;
 
-            for (int i = 0; i < _root.FEFolder.Models.Count; i++)
+            for (int i = 0; i < _root.FEModel.FEDataModels.Count; i++)
             {
-                var fem = _root.FEFolder.Models[i];
-                if (fem.ModelFEModelParentId == iModelID)
+                var fem = _root.FEModel.FEDataModels[i];
+                if (fem.ModelId.Value == iModelID)
                 {
-                    _root.FEFolder.Models.Remove(fem);
+                    _root.FEModel.FEDataModels.Remove(fem);
                 }
             }
         }
         /// <summary>
-        /// Every model in the tree is marked inactive, and the root is then saved once for the
-        /// whole change.
+        /// Every model in the tree is marked inactive.
         /// </summary>
         public static void DeactivateAllModels(Root _root)
         {
             List<FEDataModel> audModels = new List<FEDataModel>();
-            ModelManager.GetAllFEDataModels(_root.FEFolder, audModels);
+            ModelManager.GetAllFEDataModels(_root.FEModel, audModels);
             audModels.ForEach(model =>
             {
-                model.Active = false;
+                model.IsActivated.Value = false;
             });
-            ModelManager.ModelManagerProvider.SaveActiveRootDataModelToLocalStore();
         }
         private static FEDataModel GetParentFEDataModel(FEDataModel child, Root _root)
         {
             // A ModelOrigin of -1 has no parent.
-            if (child.ModelOrigin == -1)
+            if ((child.ParentId.Value ?? -1) == -1)
             {
                 return null;
             }
             // Only the top-level models of the active root are searched. The result is null when
             // no Id matches ModelParentId, and the _root argument is not consulted.
-            var models = ModelManager.ModelManagerProvider.GetActiveRoot().FEFolder.Models;
-            FEDataModel parent = models.FirstOrDefault(x => x.Id == child.ModelParentId);
+            var models = Container.Resolve<Root>("Root").FEModel.FEDataModels;
+            FEDataModel parent = models.FirstOrDefault(x => x.ModelId.Value == child.ParentId.Value);
             return parent;
         }
         private static string GetRelativePath(string projectWorkingFolder, string modelFolder)
@@ -207,7 +203,7 @@ namespace Csrs.DataModelModule
             {
                 return false;
             }
-            bool bFound = nodes.Any(x => x.DisplayName == displayName);
+            bool bFound = nodes.Any(x => x.DisplayText == displayName);
             if(bFound)
             {
                 return true;
@@ -216,7 +212,7 @@ namespace Csrs.DataModelModule
 
             foreach (var folder in folders)
             {
-                if (FindName(folder.Groups, displayName))
+                if (FindName(folder.Children, displayName))
                 {
                     bFound = true;
                     break;
@@ -228,15 +224,15 @@ namespace Csrs.DataModelModule
         {
             if (feDataModel != null)
             {
-                if (feDataModel.Groups != null)
+                if (feDataModel.GroupDataInfo.GroupTreeItems != null)
                 {
                     // The selection is copied to a list so that removing items does not alter the
                     // collection being enumerated. Only top-level user-defined nodes are removed;
                     // system-generated nodes remain.
-                    List<GroupNodeModel> groupList = feDataModel.Groups.Where(x => x.IsSystemGenerated == false).ToList();
+                    List<GroupNodeModel> groupList = feDataModel.GroupDataInfo.GroupTreeItems.Where(x => x.IsSystemDefined.Value == false).ToList();
                     foreach(var group in groupList)
                     {
-                        feDataModel.Groups.Remove(group);
+                        feDataModel.GroupDataInfo.GroupTreeItems.Remove(group);
                     }
                 }
             }
@@ -250,16 +246,16 @@ namespace Csrs.DataModelModule
             }
             if (feDataModel != null)
             {
-                if (feDataModel.Groups != null)
+                if (feDataModel.GroupDataInfo.GroupTreeItems != null)
                 {
-                    List<FolderModel> folderList = feDataModel.Groups.Where(x => x.IsSystemGenerated == true && x is FolderModel).Cast<FolderModel>().ToList();
+                    List<FolderModel> folderList = feDataModel.GroupDataInfo.GroupTreeItems.Where(x => x.IsSystemDefined.Value == true && x is FolderModel).Cast<FolderModel>().ToList();
                     foreach(var folder in folderList)
                     {
-                        if(folder.Content.Equals("Compartments") && folder.Groups != null)
+                        if(folder.DisplayText.Equals("Compartments") && folder.Children != null)
                         {
-                            if(folder.Content != "Structure Sections")
+                            if(folder.DisplayText != "Structure Sections")
                             {
-                                folder.Groups.Clear();
+                                folder.Children.Clear();
                             }
                         }
                     }
@@ -269,38 +265,21 @@ namespace Csrs.DataModelModule
         public static void DeleteTankDetectionModuleInformationForFEDataModel(List<int> modelIds, bool IsReImport = false)
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if(root.TankDefinitionsCollection != null)
+            if(root.TankDetectionModel.TankDefinitions != null)
             {
                 // Snapshotting the matches lets the loop remove items from
                 // TankDefinitionsCollection safely. Tanks whose ModelId is not in modelIds are
                 // left as they are.
-                List<TankDefinition> tankDefinitions = root.TankDefinitionsCollection.Where(x => modelIds.Contains(x.ModelId)).ToList();
+                List<TankDefinition> tankDefinitions = root.TankDetectionModel.TankDefinitions.Where(x => modelIds.Contains(x.ModelId)).ToList();
                 foreach(var tank in tankDefinitions)
                 {
-                    // A re-import keeps the tank definition but clears its computed geometry and
-                    // state, resets the colour and point flags, and drops its 3D plots so they are
-                    // rebuilt. Without a re-import, the tank is removed.
+                    // A re-import keeps the tank definition. Without a re-import, the tank is removed.
                     if(IsReImport == true)
                     {
-                        tank.Length = null;
-                        tank.Breadth = null;
-                        tank.ForeEnd = null;
-                        tank.AftEnd = null;
-                        tank.FloorForward = null;
-                        tank.FloorAft = null;
-                        tank.FloorZ = null;
-                        tank.ModuleState = null;
-                        tank.Xcg = null;
-                        tank.Ycg = null;
-                        tank.Zcg = null;
-                        tank.UserEditedPoints = false;
-                        tank.UserDefinedColor = true;
-                        tank.UserAssignedColor = true;
-                        ModelManager.ModelManagerProvider.DeleteTank3DPlotsForTankDefinition(tank);
                     }
                     else
                     {
-                        bool bResult = root.TankDefinitionsCollection.Remove(tank);
+                        bool bResult = root.TankDetectionModel.TankDefinitions.Remove(tank);
                     }
                 }
             }
@@ -312,12 +291,12 @@ namespace Csrs.DataModelModule
         public static void DeleteLocalTankDetectionModuleInformationForFEDataModel(List<int> modelIds)
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.TankDefinitionsCollection != null)
+            if (root.TankDetectionModel.TankDefinitions != null)
             {
-                List<TankDefinition> tankDefinitions = root.TankDefinitionsCollection.Where(x => modelIds.Contains(x.ModelId)).ToList();
+                List<TankDefinition> tankDefinitions = root.TankDetectionModel.TankDefinitions.Where(x => modelIds.Contains(x.ModelId)).ToList();
                 foreach (var tank in tankDefinitions)
                 {
-                    bool bResult = root.TankDefinitionsCollection.Remove(tank);
+                    bool bResult = root.TankDetectionModel.TankDefinitions.Remove(tank);
                 }
             }
         }

@@ -238,7 +238,7 @@ namespace Csrs.DataModelModule
                     // A model with a parent must not take the name of any sibling under that
                     // parent, compared trimmed and case-insensitively; an empty sibling list
                     // leaves the move allowed.
-                    CanMove = parentFeModel.ChildFEModels.Count > 0 ? !parentFeModel.ChildFEModels.Any(d => String.Equals(d.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)) : true;
+                    CanMove = parentFeModel.Children.Count > 0 ? !parentFeModel.Children.Any(d => String.Equals(d.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)) : true;
                     if (CanMove)
                     {
                         // It also must not take the parent's own name, since this check looks only
@@ -267,11 +267,11 @@ namespace Csrs.DataModelModule
                     femodel.OutputFolder.Value = femodel.OutputFolder.Value.Replace(strFileFullPath, newModelName);
 
                     // Update the Folder Path in ChildModel property
-                    if (femodel.ChildFEModels.Any())
+                    if (femodel.Children.Any())
                     {
                         // Child paths are rebuilt only after the parent's OutputFolder is updated,
                         // because each child path is derived from its parent's current folder.
-                        UpdateChildrenModelFolder(femodel.ChildFEModels, newModelName);
+                        UpdateChildrenModelFolder(femodel.Children, newModelName);
                     }
                 }
 
@@ -327,11 +327,11 @@ namespace Csrs.DataModelModule
                 item.OutputFolder.Value = currentDirectory + "\\" + newName;
 
                 // further update the all ChildModel property
-                if (item.ChildFEModels.Any())
+                if (item.Children.Any())
                 {
                     // Recursion goes depth-first, so every descendant is re-based after its own
                     // parent has been updated.
-                    UpdateChildrenModelFolder(item.ChildFEModels, newModelName);
+                    UpdateChildrenModelFolder(item.Children, newModelName);
                 }
             }
         }

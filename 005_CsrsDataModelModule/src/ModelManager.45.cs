@@ -31,9 +31,9 @@ namespace Csrs.DataModelModule
             {
                 return true ;
             }
-            foreach (FEDataModel item in modelRename.ChildModels)
+            foreach (FEDataModel item in modelRename.Children)
             {
-                if (item.IsActive)
+                if (item.IsActivated.Value)
                 {                      
                         return true ;                  
                 }
@@ -77,7 +77,7 @@ namespace Csrs.DataModelModule
             PrepareRenameBaseFiles(dictOldVsNew_Base, fedataModelToRename, newModelName);
 
             string strSolution = "Solution";
-            string strBaseFolder = CommonFunction.GetModelFolderPath(fedataModelToRename);
+            string strBaseFolder = GetAbsolutePath_ModelFolder(fedataModelToRename);
             string strSolutionFolder = strBaseFolder + Path.DirectorySeparatorChar + strSolution;
             // When the model has no Solution folder, the solution dictionary stays empty.
             if (Directory.Exists(strSolutionFolder))
@@ -97,12 +97,12 @@ namespace Csrs.DataModelModule
             string dbExtension = ".db";
             string journalFileExtension = ".db.jou";
             string fixFileExtension = "_FIX.nas";
-            string folderPath = CommonFunction.GetModelFolderPath(fedataModelToRename);
+            string folderPath = GetAbsolutePath_ModelFolder(fedataModelToRename);
             // The old paths use the lower-case model name while the new paths use newModelName
             // exactly as given, so a rename can also change only the letter case.
-            string originalModelFile = folderPath + '\\' + CommonFunction.GetModelNameInLower(fedataModelToRename) + dbExtension;
-            string originalJournalFile = folderPath + '\\' + CommonFunction.GetModelNameInLower(fedataModelToRename) + journalFileExtension;
-            string originalFixFile = folderPath + '\\' + CommonFunction.GetModelNameInLower(fedataModelToRename) + fixFileExtension;
+            string originalModelFile = folderPath + '\\' + fedataModelToRename.ModelName.Value.ToLower() + dbExtension;
+            string originalJournalFile = folderPath + '\\' + fedataModelToRename.ModelName.Value.ToLower() + journalFileExtension;
+            string originalFixFile = folderPath + '\\' + fedataModelToRename.ModelName.Value.ToLower() + fixFileExtension;
             string renameModelFile = folderPath + '\\' + newModelName + dbExtension;
             string renameJouranalFile = folderPath + '\\' + newModelName + journalFileExtension;
             string renameFixFile = folderPath + '\\' + newModelName + fixFileExtension;
@@ -123,9 +123,9 @@ namespace Csrs.DataModelModule
         private static void PrepareRenameSolutionFiles(Dictionary<string, string> dictOldVsNew_Solution, FEDataModel fedataModelToRename, string newModelName)
         {
             string strSolution = "Solution";
-            string strBaseFolder = CommonFunction.GetModelFolderPath(fedataModelToRename);
+            string strBaseFolder = GetAbsolutePath_ModelFolder(fedataModelToRename);
             string strSolutionFolder = strBaseFolder + Path.DirectorySeparatorChar + strSolution;
-            string strOldModelName = CommonFunction.GetModelNameInLower(fedataModelToRename);
+            string strOldModelName = fedataModelToRename.ModelName.Value.ToLower();
 
             // Group 2 keeps everything after the old name, so "oldname_x.dat" becomes
             // "NewName_x.dat"; the underscore is required, so a file named exactly the old name
@@ -169,7 +169,7 @@ namespace Csrs.DataModelModule
             if (model != null)
             {
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                strFolderPath = CommonFunction.GetModelFolderPath(root) + CommonFunction.GetModelFolderPath(model);
+                strFolderPath = root.ProjectModel.ProjectFolder.Value + model.ModelFolder.Value;
             }
 
             return strFolderPath;
@@ -182,11 +182,11 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static FEModel GetFEModel()
         {
-            Root root = ModuleFunctions.GetUnityContainer().Resolve<Root>("Root");
+            Root root = Container.Resolve<Root>("Root");
             // A missing collection is replaced by an empty one, so callers can enumerate
             // FEDataModels without checking for null.
-            root.FEModels.FEDataModels = root.FEModels.FEDataModels ?? new System.Collections.ObjectModel.ObservableCollection<FEDataModel>();
-            return root.FEModels;
+            root.FEModel.FEDataModels = root.FEModel.FEDataModels ?? new System.Collections.ObjectModel.ObservableCollection<FEDataModel>();
+            return root.FEModel;
         }
 
         /// <summary>
@@ -199,14 +199,14 @@ namespace Csrs.DataModelModule
         {
             FEDataModel retval = null;
 
-            Root root = ModuleFunctions.GetUnityContainer().Resolve<Root>("Root");
-            if (root != null && root.FEModels != null && root.FEModels.FEDataModels != null)
+            Root root = Container.Resolve<Root>("Root");
+            if (root != null && root.FEModel != null && root.FEModel.FEDataModels != null)
             {
                 //for tuf module while the global model is open and any other models also present the active model should be global model only for mdb status updation
-                if (GetActivatedFEModel().ModelType == ModelType.TUF)
-                    retval = GetAllFEDataModels().FirstOrDefault(x => x.ModelID == iModelID);
+                if (GetActivatedFEModel().FEModelType.Value == ModelType.TUF)
+                    retval = GetAllFEDataModels().FirstOrDefault(x => x.ModelId.Value == iModelID);
                 else
-                    retval = root.FEModels.FEDataModels.FirstOrDefault(x => x.ModelID == iModelID);
+                    retval = root.FEModel.FEDataModels.FirstOrDefault(x => x.ModelId.Value == iModelID);
             }
             return retval;
         }
@@ -220,7 +220,7 @@ namespace Csrs.DataModelModule
         public static void Add_ImportFEModelIfoModel(FEModel_ImportInfoModel newImportModelInfo)
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            root.FEModels.ImportFEModelInfo.Add(newImportModelInfo);
+            root.FEModel.FEModel_ImportModelInfoCollectionItems.Add(newImportModelInfo);
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Csrs.DataModelModule
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Returns null when the active model has no import entry.
-            FEModel_ImportInfoModel retVal = root.FEModels.ImportFEModelInfo.FirstOrDefault(x => x.ModelID == GetActivatedFEModel().ModelID);
+            FEModel_ImportInfoModel retVal = root.FEModel.FEModel_ImportModelInfoCollectionItems.FirstOrDefault(x => x.ModelId == GetActivatedFEModel().ModelId.Value);
             return retVal;
         }
 
@@ -246,7 +246,7 @@ namespace Csrs.DataModelModule
             if (iModelID > 0)
             {
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                FEModel_ImportInfoModel retval = root.FEModels.ImportFEModelInfo.FirstOrDefault(p => p.ModelID == iModelID);
+                FEModel_ImportInfoModel retval = root.FEModel.FEModel_ImportModelInfoCollectionItems.FirstOrDefault(p => p.ModelId == iModelID);
                 return retval;
             }
             return null;
@@ -261,21 +261,16 @@ namespace Csrs.DataModelModule
         /// <param name="parent"></param>
         public static int AddModel(FEDataModel model, FEDataModel parent)
         {
-            Root root = ModuleFunctions.GetUnityContainer().Resolve<Root>("Root");
+            Root root = Container.Resolve<Root>("Root");
             model.IsDirty = true;
-            model.State = FEDataModelState.Unmodified;
-            model.IsActive = false;
-            model.CreatedDate = DateTime.Now;
-            model.ModifiedDate = DateTime.Now;
-            // ActiveModelKey is set before any validation, so it points at the new id even when
-            // this method returns -1 or 0.
-            GetFEModel().ActiveModelKey = model.ModelID;
-            System.Text.StringBuilder strFolderName = new System.Text.StringBuilder(CommonFunction.GetModelFolderPath(root));
+            model.ModelState.Value = FEDataModelState.Unmodified;
+            model.IsActivated.Value = false;
+            System.Text.StringBuilder strFolderName = new System.Text.StringBuilder(root.ProjectModel.ProjectFolder.Value);
             // A negative parent ModelID marks the base node, so the model becomes a top-level
             // model with ParentModelKey -1.
-            if (parent.ModelID < 0) //Base Node
+            if (parent.ModelId.Value < 0) //Base Node
             {
-                strFolderName.AppendFormat(@"\{0}", CommonFunction.GetModelNameInLower(model));
+                strFolderName.AppendFormat(@"\{0}", model.ModelName.Value.ToLower());
                 // The top-level path is limited to 256 characters and fails silently with -1,
                 // while the child branch limits the path to 32000 characters and shows a message.
                 if (strFolderName.Length > 256) //Directory name cannot be greater than 256
@@ -284,30 +279,28 @@ namespace Csrs.DataModelModule
                 // rather than -1.
                 if (!(Directory.Exists(strFolderName.ToString())))
                 {
-                    if (model.ModelType == ModelType.TUF)
+                    if (model.FEModelType.Value == ModelType.TUF)
                     {
-                        ISocketServices iSocketServices = ModuleFunctions.GetUnityContainer().Resolve<ISocketServices>();
+                        ISocketServices iSocketServices = Container.Resolve<ISocketServices>();
                         // For TUF models the external process is told to close its database before
                         // the active model is closed and the folder is created.
                         iSocketServices.SendSocketMessage("csrs_model.close_db_for_lm_add|");
                     }
                     // This closes whatever model is active before the new folder is created, so
                     // after a successful add no model is active until ActivateModel runs.
-                    CommonFunction.CloseActiveModel(root);
+                    DeactivateAllModels(root);
                     DirectoryInfo directoryInfo = Directory.CreateDirectory(strFolderName.ToString());
-                    model.FilePath = CommonFunction.GetRelativePath(CommonFunction.GetBaseUserSettingsPath(
-                            CommonFunction.GetModelFolderPath(root), directoryInfo.FullName));
-                    model.ParentModelKey = -1;
-                    root.FEModels.FEDataModels.Add(model);
-                    CommonFunction.SaveRootInfoToFile(model);
-                    return model.ModelID;
+                    model.ModelFolder.Value = GetRelativePath(root.ProjectModel.ProjectFolder.Value, directoryInfo.FullName);
+                    model.ParentId.Value = -1;
+                    root.FEModel.FEDataModels.Add(model);
+                    return model.ModelId.Value;
                 }
                 return 0;
             }
             else
             {
-                strFolderName.AppendFormat(@"\{0}\{1}", CommonFunction.GetModelFolderPath(parent),
-                     CommonFunction.GetModelNameInLower(model));
+                strFolderName.AppendFormat(@"\{0}\{1}", parent.ModelFolder.Value,
+                     model.ModelName.Value.ToLower());
                 if (strFolderName.Length > 32000) //as Window MAX_PATH length for long path names is 32,767 characters 
                 {
                     System.Windows.MessageBox.Show("Cannot save as maximum no. of characters exceeded for saving the model along with the path.", "Add Model", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -318,26 +311,24 @@ namespace Csrs.DataModelModule
                     // When the parent folder path has at least two segments, segment 1 is taken as
                     // the global model's name. First throws if no top-level model has that exact
                     // name.
-                    if (CommonFunction.GetModelFolderPath(parent).Trim().Split('\\').Count() > 1)
+                    if (parent.ModelFolder.Value.Trim().Split('\\').Count() > 1)
                     {
-                        string globalmodel = CommonFunction.GetModelFolderPath(parent).Trim().Split('\\')[1];
-                        model.GlobalModel = root.FEModels.FEDataModels.First(p => p.ModelName == globalmodel);
+                        string globalmodel = parent.ModelFolder.Value.Trim().Split('\\')[1];
+                        model.SelectedGlobalModel = root.FEModel.FEDataModels.First(p => p.ModelName == globalmodel);
                     }
-                    if (model.ModelType == ModelType.TUF)
+                    if (model.FEModelType.Value == ModelType.TUF)
                     {
-                        ISocketServices iSocketServices = ModuleFunctions.GetUnityContainer().Resolve<ISocketServices>();
+                        ISocketServices iSocketServices = Container.Resolve<ISocketServices>();
                         iSocketServices.SendSocketMessage("csrs_model.close_db_for_lm_add|");
                     }
-                    CommonFunction.CloseActiveModel(root);
+                    DeactivateAllModels(root);
                     DirectoryInfo directoryInfo = Directory.CreateDirectory(strFolderName.ToString());
-                    model.FilePath = CommonFunction.GetRelativePath(CommonFunction.GetBaseUserSettingsPath(
-                            CommonFunction.GetModelFolderPath(root), directoryInfo.FullName));
-                    model.ParentModelKey = parent.ModelID;
-                    parent.ChildModels.Add(model);
-                    CommonFunction.SaveRootInfoToFile(model);
+                    model.ModelFolder.Value = GetRelativePath(root.ProjectModel.ProjectFolder.Value, directoryInfo.FullName);
+                    model.ParentId.Value = parent.ModelId.Value;
+                    parent.Children.Add(model);
                     // Only the child branch clears error 1016, which signals that no model exists.
-                    ModuleFunctions.RemoveErrorByErrorKey(CommonFunction.GetValidationErrors().Where(x => x.ErrorKey == 1016));//1016 is errorkey of no model error to clear it
-                    return model.ModelID;
+                    ValidationManager.RemoveError(ValidationManager.ErrorList.Where(x => x.ErrorCode == 1016).ToList());//1016 is errorkey of no model error to clear it
+                    return model.ModelId.Value;
                 }
                 return 0;
             }
@@ -371,15 +362,15 @@ namespace Csrs.DataModelModule
                 // The new id is one more than the highest existing ModelID, so ids of deleted
                 // models are not reused unless they were the highest. For example, with ids 1, 2
                 // and 5 the next id is 6.
-                newUFrecKey = models.Max(p => p.ModelID) + 1;
+                newUFrecKey = models.Max(p => p.ModelId.Value) + 1;
             }
 
             FEDataModel model = new FEDataModel();
-            model.ModelName = strModelName;
-            model.ModelType = feModelType;
-            model.ModelID = newUFrecKey;
-            model.IsCarryoverCalc = CommonFunction.isValidDouble(IsCarryoverSelected);
-            model.IsHatchCoaming = IsHatchcoaming;
+            model.ModelName.Value = strModelName;
+            model.FEModelType.Value = feModelType;
+            model.ModelId.Value = newUFrecKey;
+            model.IsCarryoverLoads.Value = IsCarryoverSelected;
+            model.IsHatchcoaming = IsHatchcoaming;
             if (AddModel(model, parent) == -1)
             {
                 newUFrecKey = -1;
@@ -390,24 +381,24 @@ namespace Csrs.DataModelModule
 
         public static void ActivateModel(FEDataModel feModel)
         {
-            Root root = ModuleFunctions.GetUnityContainer().Resolve<Root>("Root");
+            Root root = Container.Resolve<Root>("Root");
             // The previous model is closed before this one is flagged active, so only one model
             // stays active, and subscribers to ModelActivatedEvent receive the new ModelID only
             // after that state is set.
-            CommonFunction.CloseActiveModel(root);
-            feModel.IsActive = true;
+            DeactivateAllModels(root);
+            feModel.IsActivated.Value = true;
 
             #region Dashboard
             //To remove the error added when Model was not there.
-            if (CommonFunction.GetValidationErrors().Any(x => x.ErrorKey.Equals("ActiveModelNavigationError")))
+            if (ValidationManager.ErrorList.Any(x => x.Key.Equals("ActiveModelNavigationError")))
             {
-                ModuleFunctions.RemoveErrorByErrorKey("ActiveModelNavigationError");
+                ValidationManager.RemoveError("ActiveModelNavigationError");
             }
             #endregion Dashboard
 
             #region publish event
-            var eventAggregator = ModuleFunctions.GetUnityContainer().Resolve<IEventAggregator>();
-            eventAggregator.GetEvent<ModelActivatedEvent>().Publish(feModel.ModelID);
+            var eventAggregator = Container.Resolve<IEventAggregator>();
+            eventAggregator.GetEvent<ModelActivatedEvent>().Publish(feModel.ModelId.Value);
             #endregion
         }
 

@@ -217,7 +217,7 @@ namespace Csrs.DataModelModule
             {
                 // Models are matched by Id, not by reference, so a different instance with the
                 // same Id counts as activated.
-                isLock = feDataModelList.Any(x => x.Id == activatedmodel.Id);
+                isLock = feDataModelList.Any(x => x.ModelId.Value == activatedmodel.Id);
             }
 
             return isLock;

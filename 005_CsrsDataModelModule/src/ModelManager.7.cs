@@ -26,23 +26,23 @@ namespace Csrs.DataModelModule
 			var aIDInfo = new TankDetectionState();
 			aIDInfo.iModelID = iModelID;
 			aIDInfo.iCompID = iCompID;
-			var tankDetectionModel = ModelConversionManager.Instance.GetTankDetectionModel();
-			var foeDataModel = ModelConversionManager.Instance.GetFEDataModel(aIDInfo.iModelID);
+			var tankDetectionModel = TankDetectionModel.Instance;
+			var foeDataModel = GetFEDataModel(aIDInfo.iModelID);
 			// With no FE data model both limits are 0, so any positive detected range falls in the
 			// above-upper branch and is cleared.
 			var lowerTank = foeDataModel != null ? foeDataModel.MinDraft.Value : 0f;
 			var upperTank = foeDataModel != null ? foeDataModel.MaxDraft.Value : 0f;
-			if (tankDetectionModel == null || tankDetectionModel.TankDefinition == null) return;
+			if (tankDetectionModel == null || tankDetectionModel.TankDefinitions == null) return;
 
-			aIDInfo._tank = tankDetectionModel.TankDefinition.FirstOrDefault(aIDInfo.MatchesModelAndCompartment);
+			aIDInfo._tank = tankDetectionModel.TankDefinitions.FirstOrDefault(aIDInfo.MatchesModelAndCompartment);
    
 			if (aIDInfo._tank != null)
 			{
-				aIDInfo._tank.AverageDraft.Value = (aIDInfo._tank.Detection.StartDraft.Value + aIDInfo._tank.Detection.EndDraft.Value) / 2;
+				aIDInfo._tank.AverageDraft.Value = (aIDInfo._tank.LowerTankDetectShipDraft.Value + aIDInfo._tank.UpperTankDetectShipDraft.Value) / 2;
       
-				aIDInfo._tank.MinDraft.Value = aIDInfo._tank.Detection.StartDraft.Value;
+				aIDInfo._tank.MinDraft.Value = aIDInfo._tank.LowerTankDetectShipDraft.Value;
 
-				aIDInfo._tank.MaxDraft.Value = aIDInfo._tank.Detection.EndDraft.Value;
+				aIDInfo._tank.MaxDraft.Value = aIDInfo._tank.UpperTankDetectShipDraft.Value;
 
 				// First() throws if the model has no matching search group, unlike the
 				// FirstOrDefault lookup above.
@@ -50,11 +50,11 @@ namespace Csrs.DataModelModule
 
 				aIDInfo._tank.DraftPoints.Value = aIDInfo._tank.SearchGroup.SearchGroup_Detail.Count;
 
-				aIDInfo._tank.TankType.Value = aIDInfo._tank.SearchGroup.CalibratedGroup.TankType;
+				aIDInfo._tank.TankType.Value = aIDInfo._tank.SearchGroup.TankType;
      
 				// Both ends below the lower limit or both above the upper limit: the range lies
 				// wholly outside the model, so drafts are cleared to null.
-				if (aIDInfo._tank.Detection.EndDraft.Value < lowerTank && aIDInfo._tank.Detection.StartDraft.Value < lowerTank || aIDInfo._tank.Detection.StartDraft.Value > upperTank && aIDInfo._tank.Detection.EndDraft.Value > upperTank)
+				if (aIDInfo._tank.UpperTankDetectShipDraft.Value < lowerTank && aIDInfo._tank.LowerTankDetectShipDraft.Value < lowerTank || aIDInfo._tank.LowerTankDetectShipDraft.Value > upperTank && aIDInfo._tank.UpperTankDetectShipDraft.Value > upperTank)
 				{
 					aIDInfo._tank.Lower2LowerTank = false;
 					aIDInfo._tank.Upper2UpperTank = false;
@@ -66,12 +66,12 @@ namespace Csrs.DataModelModule
 					aIDInfo._tank.AverageDraft.Value = null;
 
 				}
-				else if (aIDInfo._tank.Detection.StartDraft.Value < lowerTank && lowerTank < aIDInfo._tank.Detection.EndDraft.Value && aIDInfo._tank.Detection.EndDraft.Value < upperTank)
+				else if (aIDInfo._tank.LowerTankDetectShipDraft.Value < lowerTank && lowerTank < aIDInfo._tank.UpperTankDetectShipDraft.Value && aIDInfo._tank.UpperTankDetectShipDraft.Value < upperTank)
 				{
 					// The overshoot is multiplied by 1000; e.g. start 2.985 against lower 3.0
 					// gives 15, so it is clamped, while an overshoot of 0.008 gives 8 and the raw
 					// start is kept.
-					var description = Math.Abs(lowerTank - aIDInfo._tank.Detection.StartDraft.Value) * 1000;
+					var description = Math.Abs(lowerTank - aIDInfo._tank.LowerTankDetectShipDraft.Value.Value) * 1000;
 
 					if (description > 10)
 					{
@@ -86,9 +86,9 @@ namespace Csrs.DataModelModule
 
 
 				}
-				else if (aIDInfo._tank.Detection.EndDraft.Value > upperTank && aIDInfo._tank.Detection.StartDraft.Value < upperTank && aIDInfo._tank.Detection.StartDraft.Value > lowerTank)
+				else if (aIDInfo._tank.UpperTankDetectShipDraft.Value > upperTank && aIDInfo._tank.LowerTankDetectShipDraft.Value < upperTank && aIDInfo._tank.LowerTankDetectShipDraft.Value > lowerTank)
 				{
-					var extra = Math.Abs(upperTank - aIDInfo._tank.Detection.EndDraft.Value) * 1000;
+					var extra = Math.Abs(upperTank - aIDInfo._tank.UpperTankDetectShipDraft.Value.Value) * 1000;
 
 					if (extra > 10)
 					{
@@ -98,7 +98,7 @@ namespace Csrs.DataModelModule
 
 					}
 				}
-				else if (aIDInfo._tank.Detection.StartDraft.Value < lowerTank && aIDInfo._tank.Detection.EndDraft.Value > upperTank)
+				else if (aIDInfo._tank.LowerTankDetectShipDraft.Value < lowerTank && aIDInfo._tank.UpperTankDetectShipDraft.Value > upperTank)
 				{
 					aIDInfo._tank.MinDraft.Value = (double?)lowerTank;
     
@@ -115,7 +115,7 @@ namespace Csrs.DataModelModule
 
 				// This override runs after every branch, so tanks are never flagged abnormal even
 				// when their drafts were cleared or clamped.
-				if (aIDInfo._tank.Detection.Compartment.TankType == CompartmentTankType.Tank)
+				if (aIDInfo._tank.CompartmentTankType == CompartmentTankType.Tank)
 				{
 					aIDInfo._tank.IsAbnormal = false;//If tank ,the isAbnormal==false;
 				}

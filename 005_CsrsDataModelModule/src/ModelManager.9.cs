@@ -16,7 +16,7 @@ namespace Csrs.DataModelModule
         public static ShapeDefinition GetNewShapeDefinition()
         {
             ShapeDefinition newDefn = null;
-            var localStiffConfig = StaticAccess.ShapeDefinitionModel;
+            var localStiffConfig = ShapeDefinitionModel.GetInstance();
             // With no shape definition model there is nowhere to register the new definition, so
             // null is returned and callers must check for it.
             if (localStiffConfig == null)
@@ -26,18 +26,17 @@ namespace Csrs.DataModelModule
             {
                 // The collection is created on demand so the Count and Max below always have
                 // something to read.
-                localStiffConfig.ShapeDefinitions = new ShapeDefinitionCollection();
+                localStiffConfig.ShapeDefinitions = new System.Collections.ObjectModel.ObservableCollection<ShapeDefinition>();
             }
 
             newDefn = new ShapeDefinition();
-            newDefn.DefinitionID.Value = Guid.NewGuid();
             // Numbers continue from the current maximum rather than from the count, so a removed
             // definition in the middle does not cause a repeated number. The first definition gets
             // 1.
-            newDefn.DefinitionNumber = localStiffConfig.ShapeDefinitions.Count == 0 ? 1 : localStiffConfig.ShapeDefinitions.Max(p => p.DefinitionNumber) + 1;
+            newDefn.ID = localStiffConfig.ShapeDefinitions.Count == 0 ? 1 : localStiffConfig.ShapeDefinitions.Max(p => p.ID) + 1;
 
             // The definition is registered only after its ID and number are set.
-            ShapesManager.AddNewShapeDefinition(newDefn);
+            localStiffConfig.ShapeDefinitions.Add(newDefn);
 
             return newDefn;
         }
@@ -49,11 +48,11 @@ namespace Csrs.DataModelModule
                var oYZPoint = new YZPoint();
                // The point carries its owner's DefinitionNumber as a link back to the definition.
                // A null definition is ignored without adding anything.
-               oYZPoint.DefinitionNumber = oShapeDefinition.DefinitionNumber;
+               oYZPoint.DefinitionNumber = oShapeDefinition.ID;
 
                 if (oShapeDefinition.YZPointsCollection == null)
                 {
-                    oShapeDefinition.YZPointsCollection = new YZPointsCollection(); 
+                    oShapeDefinition.YZPointsCollection = new List<YZPoint>(); 
                 }
 
                 oShapeDefinition.YZPointsCollection.Add(oYZPoint);
@@ -62,20 +61,21 @@ namespace Csrs.DataModelModule
 
         public static TankVolumeData AddTankVolume(int iModelID, int iCompID)
         {
-            var tankVolumeModel = StaticAccess.TankVolumeModel;
+            Root root = Container.Resolve<Root>("Root");
+            var tankVolumeModel = root.TankVolumeModel;
             if (tankVolumeModel == null)
             {
                 // The tank volume model is created on first use, so this method never returns
                 // without a record.
-                tankVolumeModel = StaticAccess.AddTankVolumeModel();
+                tankVolumeModel = root.TankVolumeModel = new TankVolumeModel();
             }
 
             var tankVolumeData = new TankVolumeData();
-            tankVolumeData.iModelID = iModelID;
-            tankVolumeData.iCompID = iCompID;
+            tankVolumeData.ModelID = iModelID;
+            tankVolumeData.TankID = iCompID;
             // AddUniqueItem decides whether the record is actually stored; the new object is
             // returned either way.
-            tankVolumeModel.TankVolumeDataCollection.AddUniqueItem(tankVolumeData);
+            tankVolumeModel.TankVolumeCollection.AddUniqueItem(tankVolumeData);
 
             return tankVolumeData;
         }
@@ -83,17 +83,15 @@ namespace Csrs.DataModelModule
         public static void RemoveTankVolume(int iModelID, int iCompID)
         {
 
-            var tanVolModel = StaticAccess.TankVolumeModel;
+            var tanVolModel = TankVolumeModel.GetInstance();
             if (tanVolModel == null)
                 return;
 
             // Only the first record with this model and compartment pair is removed.
-            var tankVolume = tanVolModel.TankVolumeDataCollection.FirstOrDefault(p => p.iModelID == iModelID && p.iCompID == iCompID);
+            var tankVolume = tanVolModel.TankVolumeCollection.FirstOrDefault(p => p.ModelID == iModelID && p.TankID == iCompID);
             if (tankVolume != null)
             {
-                // The record's own cleanup runs before it is taken out of the collection.
-                tankVolume.RemoveTankVolume();
-                tanVolModel.TankVolumeDataCollection.Remove(tankVolume);
+                tanVolModel.TankVolumeCollection.Remove(tankVolume);
             }
         }
 
@@ -101,10 +99,10 @@ namespace Csrs.DataModelModule
         {
             // Targets are looked up for the active model only; the result is null when that model
             // has none.
-            int ActiveModelID = StaticAccess.Model.ModelID.Value;
+            int ActiveModelID = GetActivatedFEModel().ModelId.Value;
             
             ActiveHullGirderTargets activeTargets =
-                StaticAccess.HullGirderModel.ActiveTargetsList.FirstOrDefault(p => p.ModelID == ActiveModelID);
+                Container.Resolve<Root>("Root").HullGirderTargetsModel.ProjectHullGirderTargets.FirstOrDefault(p => p.ModelId.Value == ActiveModelID);
 
 
             return activeTargets;
@@ -119,9 +117,8 @@ namespace Csrs.DataModelModule
         {
 
             // The Root instance is resolved from the container under the name "Root".
-            return (Container.Resolve<Root>("Root")
-                .GetExternalTank())
-                .ConvertToObservableCollection();
+            return ConvertToObservableCollection(Container.Resolve<Root>("Root")
+                .ExternalTankModel.ExternalTankCollection);
         }
 
         /// <summary>
@@ -133,10 +130,11 @@ namespace Csrs.DataModelModule
             // first.
             List<int> bulkHeads = new List<int>();
 
-            var frameTable = StaticAccess.FrameTableModel;
-            ProjectModel project = StaticAccess.ProjectModel;
+            Root root = Container.Resolve<Root>("Root");
+            var frameTable = root.FrameTableModel;
+            ProjectModel project = root.ProjectModel;
 
-            List<FrameLocation> frameLocations = frameTable.FrameLocationCollection.ToList();
+            List<FrameLocation> frameLocations = frameTable.FLCollection.ToList();
             // The frame-based path covers B_1C, B_1CFDHAC and D_2C hulls other than DH and NG;
             // every other combination takes the BHD path below.
             if (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.B_1C
@@ -144,55 +142,55 @@ namespace Csrs.DataModelModule
                     || (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.D_2C
                         && project.HullType.Value != HullType.DoubleHull && project.HullType.Value != HullType.NG))
             {
-                foreach (BulkheadInformation bulkHead in StaticAccess
-                    .ProjectBulkheadsCollection
-                    .BulkheadCollection)
+                foreach (BulkheadInformation bulkHead in root
+                    .BulkheadInformationModel
+                    .BHDInfoColl)
                 {
-                    int bulkHeadFrame = bulkHead.FrameLocation.Value;
+                    int bulkHeadFrame = bulkHead.FrameNumber.Value;
                     foreach (FrameLocation frameLocation in frameLocations)
                     {
-                        if (frameLocation.FrameLocationData.Value == bulkHeadFrame)
+                        if (frameLocation.FrameNumber.Value == bulkHeadFrame)
                         {
                             // isFrameAdded lets each matching frame location contribute at most
                             // one entry, however many enabled tanks start or end at it.
                             bool isFrameAdded = false;
-                            foreach (TankDefinition tank in StaticAccess.Tanks)
+                            foreach (TankDefinition tank in TankDetectionModel.Instance.TankDefinitions)
                             {
-                                CompartmentInformation info = tank.CompartmentInformation;
-                                CompartmentTankType tankType = info.TankType.Value;
+                                CompartmentInformation info = GetLongMemberInformation(tank.CompId);
+                                CompartmentTankType tankType = info.CompartmentTankType.Value;
                                 // Tanks in the ExternalShell area and disabled tanks never mark a
                                 // bulkhead as inline.
                                 if (tank.Enabled
-                                    && info.AreaName.Value != "ExternalShell")
+                                    && info.CompartmentName.Value != "ExternalShell")
                                 {
                                     if (tankType == CompartmentTankType.Normal)
                                     {
-                                        if (frameLocation.DistanceFromAP.Value.Value == info.StartLocation.Value
-                                            || frameLocation.DistanceFromAP.Value.Value == info.EndLocation.Value)
+                                        if (frameLocation.DistanceFromAP.Value == info.Lmin.Value
+                                            || frameLocation.DistanceFromAP.Value == info.Lmax.Value)
                                         {
                                             if (!isFrameAdded)
                                             {
                                                 isFrameAdded = true;
                                                 bulkHeads.Add(bulkHeadFrame);
-                                                inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
+                                                inlineBHDAP.Add(frameLocation.DistanceFromAP.Value);
                                             }
                                         }
                                     }
                                     // An optional inline bulkhead on a product carrier is kept
                                     // even when no normal tank boundary lines up with it, provided
                                     // at least one enabled non-external tank is present.
-                                    if (bulkHead.BulkheadType.Value == Common.CommonEntities.Enumeration.BulkHeadType.InlineOptional
-                                        && StaticAccess.Model.ModelType.Value == ModelType.ProductCarrier
+                                    if (bulkHead.TypeOfBulkHead.Value == Common.CommonEntities.Enumeration.BulkHeadType.InlineOptional
+                                        && Csrs.Common.AppContext.Current.ShipType == ShipType.ProductCarrier
                                         && !isFrameAdded)
                                     {
                                         isFrameAdded = true;
                                         bulkHeads.Add(bulkHeadFrame);
-                                        inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
+                                        inlineBHDAP.Add(frameLocation.DistanceFromAP.Value);
                                     }
 
-                                    if (bulkHead.BulkheadType.Value == Common.CommonEntities.Enumeration.BulkHeadType.InlineOptional
+                                    if (bulkHead.TypeOfBulkHead.Value == Common.CommonEntities.Enumeration.BulkHeadType.InlineOptional
                                         &&
-                                        (StaticAccess.Model.ModelType.Value == ModelType.ORECarrier)
+                                        (Csrs.Common.AppContext.Current.ShipType == ShipType.ORECarrier)
                                         && !isFrameAdded)
                                     {
                                         isFrameAdded = true;
@@ -201,9 +199,9 @@ namespace Csrs.DataModelModule
                                         // bulkhead's own frame, while inlineBHDAP still gets this
                                         // frame location. First throws if no boundary condition
                                         // matches the active model ID.
-                                        var boundaryConditions = StaticAccess.BoundaryConditionsModel.BoundaryConditions.First(x => x.ModelId == StaticAccess.Model.ModelID.Value);
-                                        bulkHeads.Add(boundaryConditions.Boundary.FrameLocation.Value);
-                                        inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
+                                        var boundaryConditions = root.BoundaryConditionsModel.BoundaryConditionsDataModel.First(x => x.ModelId == GetActivatedFEModel().ModelId.Value);
+                                        bulkHeads.Add(boundaryConditions.Boundary.FrameNumber.Value);
+                                        inlineBHDAP.Add(frameLocation.DistanceFromAP.Value);
                                     }
                                 }
 
@@ -216,17 +214,17 @@ namespace Csrs.DataModelModule
             else
             {
 
-                foreach (BHDInformationDHOT bulkHead in StaticAccess
-                       .ProjectBulkheadsCollection
-                       .BHDs)
+                foreach (BHDInformationDHOT bulkHead in root
+                       .BulkheadInformationModel
+                       .BhdDHOTInfoColl)
                 {
-                    int bulkHeadFrame = bulkHead.FrameLocation.Value;
+                    int bulkHeadFrame = bulkHead.FrameNumber.Value;
                     bool isAdded = false;
                     // A BHD whose frame is among the selected FDHAC bulkheads is skipped entirely.
                     // The copy is iterated rather than the live collection.
-                    foreach (Bulkhead bh in StaticAccess.BulkheadsModel.ProjectFDHAC.SelectedBulkheads.CreateCopy())
+                    foreach (Bulkhead bh in root.Bulkeads.Where(b => b.IsSelected))
                     {
-                        int bhFrame = bh.Frame.Value;
+                        int bhFrame = bh.FrameNumber.Value;
                         if (bulkHeadFrame == bhFrame)
                         {
                             isAdded = true;
@@ -236,30 +234,30 @@ namespace Csrs.DataModelModule
                     {
                         // On this path the BHD's start frame position, not its frame location, is
                         // matched against the frame table and recorded.
-                        int bulkHeadStartFrame = bulkHead.StartFramePosition.Value;
+                        int bulkHeadStartFrame = bulkHead.FrameNumber.Value;
                         foreach (FrameLocation frameLocation in frameLocations)
                         {
-                            if (frameLocation.FrameLocationData.Value == bulkHeadStartFrame)
+                            if (frameLocation.FrameNumber.Value == bulkHeadStartFrame)
                             {
                                 bool isFrameAdded = false;
-                                foreach (TankDefinition tank in StaticAccess.Tanks)
+                                foreach (TankDefinition tank in TankDetectionModel.Instance.TankDefinitions)
                                 {
-                                    CompartmentInformation info = tank.CompartmentInformation;
-                                    CompartmentTankType tankType = info.TankType.Value;
+                                    CompartmentInformation info = GetLongMemberInformation(tank.CompId);
+                                    CompartmentTankType tankType = info.CompartmentTankType.Value;
                                     if (tank.Enabled
-                                        && info.AreaName.Value != "ExternalShell"
+                                        && info.CompartmentName.Value != "ExternalShell"
                                         && tankType == CompartmentTankType.Normal)
                                     {
                                         
-                                        if (frameLocation.DistanceFromAP.Value.Value == info.StartLocation.Value
-                                        || frameLocation.DistanceFromAP.Value.Value == info.EndLocation.Value
+                                        if (frameLocation.DistanceFromAP.Value == info.Lmin.Value
+                                        || frameLocation.DistanceFromAP.Value == info.Lmax.Value
                                         )
                                         {
                                             if (!isFrameAdded)
                                             {
                                                 isFrameAdded = true;
                                                 bulkHeads.Add(bulkHeadStartFrame);
-                                                inlineBHDAP.Add(frameLocation.DistanceFromAP.Value.Value);
+                                                inlineBHDAP.Add(frameLocation.DistanceFromAP.Value);
                                             }
                                         }
                                     }
@@ -281,9 +279,11 @@ namespace Csrs.DataModelModule
         {
             List<int> bulkHeads = new List<int>();
 
-            var midBulkhaeds = StaticAccess.Model.InlineBulkheadFramesList;
+            Root root = Container.Resolve<Root>("Root");
+            List<double> inlineBHDAP = new List<double>();
+            var midBulkhaeds = GetInlineBulkHeads(ref inlineBHDAP);
 
-            var project = StaticAccess.ProjectModel;
+            var project = root.ProjectModel;
 
             // This test differs from GetInlineBulkHeads: only DH is excluded for D_2C here, so a
             // D_2C NG hull takes this branch.
@@ -294,12 +294,12 @@ namespace Csrs.DataModelModule
             {
                 // The result keeps the order of InlineBulkheadFramesList and includes only frames
                 // that match a project bulkhead; duplicates in that list are kept.
-                ObservableCollectionExtention<Bulkhead> bulkheads = StaticAccess.BulkheadsModel.Bulkheads.CreateCopy();
+                List<Bulkhead> bulkheads = root.Bulkeads.ToList();
 
                 foreach (int frame in midBulkhaeds)
                 {
 
-                    Bulkhead bulkhead = bulkheads.FirstOrDefault(p => p.Frame.Value == frame);
+                    Bulkhead bulkhead = bulkheads.FirstOrDefault(p => p.FrameNumber.Value == frame);
                     if (bulkhead != null)
                     {
                         bulkHeads.Add(frame);
@@ -309,12 +309,12 @@ namespace Csrs.DataModelModule
             else
             {
                 // Here only frames matching an unselected FDHAC bulkhead are returned.
-                ObservableCollectionExtention<Bulkhead> bulkheads = StaticAccess.BulkheadsModel.ProjectFDHAC.UnSelectedBulkheads.CreateCopy();
+                List<Bulkhead> bulkheads = root.Bulkeads.Where(b => !b.IsSelected).ToList();
 
                 foreach (int frame in midBulkhaeds)
                 {
 
-                    Bulkhead bulkhead = bulkheads.FirstOrDefault(p => p.Frame.Value == frame);
+                    Bulkhead bulkhead = bulkheads.FirstOrDefault(p => p.FrameNumber.Value == frame);
                     if (bulkhead != null)
                     {
                         bulkHeads.Add(frame);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
@@ -449,5 +450,103 @@ namespace Csrs.DataModelModule
 
         /// <summary>The assessment file of the project; empty while none is open.</summary>
         public string FileName { get; set; } = string.Empty;
+
+        /// <summary>The model and compartment UpdateTankDetection looks for, and the tank it found.</summary>
+        internal sealed class TankDetectionState
+        {
+            public int iModelID;
+            public int iCompID;
+            public TankDefinition _tank;
+
+            public bool MatchesModelAndCompartment(TankDefinition tank) => tank.ModelId == iModelID && tank.CompId == iCompID;
+
+            public bool MatchesSearchGroup(SearchGroup group) => group.Id == _tank.SearchGroupId;
+        }
+
+        /// <summary>The strake's end points as a flat run of x, y, z (x 0: a section is one plane).</summary>
+        private static double[] GetPlateBoundingBox(StrakeModel strake)
+        {
+            return new double[] { 0, strake.StartY.Value, strake.StartZ.Value, 0, strake.EndY.Value, strake.EndZ.Value };
+        }
+
+        /// <summary>The strake ids a stiffener of SetBoundaryContionOfStiffeners is attached to.</summary>
+        internal sealed class StiffenerStrakeContext
+        {
+            public List<int> _strakeId;
+
+            public bool MatchesStrakeId(StrakeModel strake) => strake.StrakeID.Value == _strakeId[0];
+        }
+
+        /// <summary>The compartment ids beside the stiffener's strake.</summary>
+        internal sealed class CompartmentContext
+        {
+            public List<int> _compId;
+
+            public bool IsInCompartments(CompartmentInformation compartment) => _compId.Contains(compartment.CompartmentID.Value);
+        }
+
+        /// <summary>The points of the second strake list GetConnectedCorrd pairs the first list's points with.</summary>
+        internal sealed class ConnectionPointsContext
+        {
+            public List<double[]> _points2;
+
+            public IEnumerable<double[]> GetPoints(double[] point) => _points2;
+        }
+
+        /// <summary>The strake GetConnectedCorrd looks for a neighbour of: another strake sharing one of its end points.</summary>
+        internal sealed class StrakeAdjacencyContext
+        {
+            public StrakeModel _strake;
+
+            public bool IsNearStrake(StrakeModel other)
+            {
+                if (other == _strake)
+                {
+                    return false;
+                }
+                double[] a = GetPlateBoundingBox(_strake), b = GetPlateBoundingBox(other);
+                return (ComparePoints(a[1], a[2], b[1], b[2]) || ComparePoints(a[1], a[2], b[4], b[5])
+                    || ComparePoints(a[4], a[5], b[1], b[2]) || ComparePoints(a[4], a[5], b[4], b[5]));
+            }
+        }
+
+        /// <summary>The frame number GetXDistanceFromAE looks up.</summary>
+        internal sealed class FrameLocationContext
+        {
+            public DataAttribute<int> frameNumber;
+
+            public bool MatchesFrameNumber(FrameLocation location) => location.FrameNumber.Value == frameNumber.Value;
+        }
+
+        /// <summary>The total bending moment rows and permissible bending moments of an input type (none when it has none).</summary>
+        private static IEnumerable<TotalBMOutput> GetTotalBMOutput(BMInputType inputType)
+        {
+            var totalBM = Container.Resolve<Root>("Root").BendingMomentModel.TotalBM;
+            return totalBM.ContainsKey(inputType) && totalBM[inputType] != null ? totalBM[inputType] : Enumerable.Empty<TotalBMOutput>();
+        }
+
+        private static IEnumerable<PermissibleBM> GetPermissibleBM(BMInputType inputType)
+        {
+            var permissible = Container.Resolve<Root>("Root").BendingMomentModel.PSWBM;
+            return permissible.ContainsKey(inputType) && permissible[inputType] != null ? permissible[inputType] : Enumerable.Empty<PermissibleBM>();
+        }
+
+        /// <summary>A moment in kNm in MNm (e.g. -250000 kNm is -250 MNm).</summary>
+        private static double? ConvertFromkNmToMNm(double? moment) => moment / 1000;
+
+        /// <summary>Every FE model of the tree, parents before their children.</summary>
+        public static ObservableCollection<FEDataModel> GetAllFEDataModels()
+        {
+            List<FEDataModel> allModels = new List<FEDataModel>();
+            GetAllFEDataModels(GetFEModel(), allModels);
+            return new ObservableCollection<FEDataModel>(allModels);
+        }
+
+        /// <summary>The parent of the FE model of the id (null when the model or its parent is not found).</summary>
+        private static FEDataModel GetParentModel(int iModelID)
+        {
+            FEDataModel model = GetAllFEDataModels().FirstOrDefault(m => m.ModelId.Value == iModelID);
+            return model == null ? null : GetParentFEDataModel(model, Container.Resolve<Root>("Root"));
+        }
     }
 }

@@ -9,5 +9,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class BoundaryConditionsDataModel : BaseItem
     {
+        /// <summary>The FE model the conditions belong to, and the bulkhead they stand at.</summary>
+        public int ModelId { get; set; }
+
+        public BulkheadInformation Boundary { get; set; }
     }
 }

@@ -1275,5 +1275,9 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion private methods
+
+        /// <summary>How the compartment was entered (frame locations or OBM) and the space kept at its forward bulkhead (m), as ModelManager.AddNewBasicDataCompartment sets them.</summary>
+        public DataAttribute<EnumInputType> CompartmentInputType { get; set; } = new DataAttribute<EnumInputType>();
+        public double FwdBulkheadSpace { get; set; }
     }
 }

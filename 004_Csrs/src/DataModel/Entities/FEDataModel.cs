@@ -310,6 +310,10 @@ namespace Csrs.DataModel.Entities
         }
         public DataAttribute<string> ModelFileName { get; set; }
 
+        /// <summary>The lowest and highest ship draft the model's tank detection covers.</summary>
+        public DataAttribute<double> MinDraft { get; set; } = new DataAttribute<double>(0);
+        public DataAttribute<double> MaxDraft { get; set; } = new DataAttribute<double>(0);
+
         public DataAttribute<Nullable<bool>> IsCarryoverLoads { get => m_IsCarryoverLoads; set => m_IsCarryoverLoads = value; }
 
         public ModelGroupData GroupDataInfo

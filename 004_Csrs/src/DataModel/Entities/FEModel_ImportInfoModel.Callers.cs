@@ -11,5 +11,6 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FEModel_ImportInfoModel : BaseItem
     {
+        public int ModelId { get; set; }
     }
 }

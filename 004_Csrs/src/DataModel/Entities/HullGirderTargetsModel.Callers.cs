@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
@@ -10,5 +11,6 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class HullGirderTargetsModel : BaseItem
     {
+        public ObservableCollection<ActiveHullGirderTargets> ProjectHullGirderTargets { get; set; } = new ObservableCollection<ActiveHullGirderTargets>();
     }
 }

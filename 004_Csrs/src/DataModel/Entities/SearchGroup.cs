@@ -1,6 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.ValidationRules;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Csrs.DataModel.Entities
@@ -109,6 +110,12 @@ namespace Csrs.DataModel.Entities
             get { return this.m_DisplayText.Value; }
             set { this.m_DisplayText.Value = value; }
         }
+
+        /// <summary>
+        /// The draft points found for the group and the tank type it was calibrated to.
+        /// </summary>
+        public List<double> SearchGroup_Detail { get; set; } = new List<double>();
+        public CompartmentTankType TankType { get; set; }
         #endregion
 
         #region Private Variables

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Csrs.DataModel.Entities
 {
@@ -13,5 +14,17 @@ namespace Csrs.DataModel.Entities
         public string ShapeName { get; set; }
 
         public double XSeg { get; set; }
+
+        /// <summary>The shape's YZ points.</summary>
+        public List<YZPoint> YZPointsCollection { get; set; }
+    }
+
+    /// <summary>
+    /// One YZ point of a tank shape; DefinitionNumber is the ID of the shape it belongs to.
+    /// </summary>
+    [Serializable]
+    public class YZPoint
+    {
+        public int DefinitionNumber { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 
@@ -46,5 +47,42 @@ namespace Csrs.DataModel.Entities
         {
             RemoveByTriggeringField(uniqueId);
         }
+
+        /// <summary>The FE model the tank was detected in, and the points of its tank geometry.</summary>
+        public int ModelId { get; set; }
+        public List<Point3D> Commonds_Labels { get; set; } = new List<Point3D>();
+
+        /// <summary>The tank's boundary elements and their number.</summary>
+        public List<BoundaryElements> BoundaryElementsList { get; set; } = new List<BoundaryElements>();
+        public DataAttribute<int> NoOfElements { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>
+        /// Ship drafts at which the tank was detected at its lower and upper end, the measured ones,
+        /// and the range kept for the tank (min, max, average).
+        /// </summary>
+        public DataAttribute<double?> LowerTankDetectShipDraft { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> UpperTankDetectShipDraft { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> MeasuredMinDraft { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> MeasuredMaxDraft { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> MinDraft { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> MaxDraft { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> AverageDraft { get; set; } = new DataAttribute<double?>(null);
+
+        /// <summary>The search group the tank was found in, its number of draft points and tank type.</summary>
+        public int SearchGroupId { get; set; }
+        public SearchGroup SearchGroup { get; set; }
+        public DataAttribute<int> DraftPoints { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<CompartmentTankType> TankType { get; set; } = new DataAttribute<CompartmentTankType>(CompartmentTankType.Tank);
+
+        /// <summary>How the detected range lies against the model's draft range, and whether it may be edited.</summary>
+        public bool Lower2LowerTank { get; set; }
+        public bool Upper2UpperTank { get; set; }
+        public bool AbnormalPoint { get; set; }
+        public bool NormalPoint { get; set; }
+        public bool IsAbnormal { get; set; }
+        public bool AllowEdit { get; set; }
+
+        /// <summary>Whether the tank takes part in the model (disabled tanks mark no bulkhead).</summary>
+        public bool Enabled { get; set; } = true;
     }
 }

@@ -27,6 +27,11 @@ namespace Csrs.DataModel.Entities
         public Dictionary<int, List<TankDefinition>> ErrorListCollection { get; set; }
 
         /// <summary>
+        /// Search groups, per FE model id.
+        /// </summary>
+        public Dictionary<int, ObservableCollection<SearchGroup>> SearchGroups { get; set; } = new Dictionary<int, ObservableCollection<SearchGroup>>();
+
+        /// <summary>
         /// The tank detection model of the project's Root.
         /// </summary>
         public static TankDetectionModel Instance

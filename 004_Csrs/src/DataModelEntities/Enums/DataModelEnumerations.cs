@@ -456,7 +456,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FullShipModel,
         WingTankModel,
         BC_GlobalCargoHold,
-        FOREMOST
+        FOREMOST,
+        // Members the ModelManager pieces use.
+        TUF
     }
 }
 
