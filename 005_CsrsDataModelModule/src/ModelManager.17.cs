@@ -111,7 +111,7 @@ namespace Csrs.DataModelModule
             List<FramePropertyDataModel> framList = GetFramePropertiesDataModelsForActive_FEModel();
             // Only frames strictly between the model's xmin and xmax count. A frame lying exactly
             // on either end is not treated as inside.
-            isFramePresent = framList.Any(p => Math.Round(p.XRange, 2) > xMxRange && Math.Round(p.XRange, 2) < xMnRange);
+            isFramePresent = framList.Any(p => Math.Round(p.FrameDistance, 2) > xMxRange && Math.Round(p.FrameDistance, 2) < xMnRange);
             return isFramePresent;
         }
 
@@ -128,10 +128,10 @@ namespace Csrs.DataModelModule
             {
                 if (frm != null)
                 {
-                    double XRange = Math.Round(frm.XRange, 2);
+                    double XRange = Math.Round(frm.FrameDistance, 2);
                     // The bounds are exclusive, and null frames are skipped.
                     if (XRange > xMxRange && XRange < xMnRange)
-                    { LocalFrameNo.Add(frm.Frame_No); }
+                    { LocalFrameNo.Add(frm.FrameNumber); }
                 }
             }
             return LocalFrameNo;

@@ -156,6 +156,10 @@ namespace Csrs.Common.Base
             InputType = inputType;
         }
 
+        public void AssignValue(T value) => Value = value;
+
+        public void AssignValue(EnumInputType inputType) => InputType = inputType;
+
         /// <summary>
         /// Removes the attribute's error.
         /// </summary>
@@ -184,6 +188,22 @@ namespace Csrs.Common.Base
         public void OnPropertyChanged(string propertyName)
         {
             NotifyPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Tells the views that the value changed, so that they read and check it again.
+        /// </summary>
+        public void OnPropertyChanged()
+        {
+            NotifyPropertyChanged("Value");
+        }
+
+        /// <summary>
+        /// The value before the last change (PrevValue).
+        /// </summary>
+        public T OldValue
+        {
+            get { return PrevValue; }
         }
 
         /// <summary>

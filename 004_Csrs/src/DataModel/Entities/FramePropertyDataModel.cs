@@ -25,8 +25,20 @@ namespace Csrs.DataModel.Entities
         public bool Is2DDSectionCalculated { get; set; }
         public bool Is2DDSectionCalculationsDone { get; set; }
 
-        /// <summary>The frame number and its position along the ship (m).</summary>
-        public int Frame_No { get; set; }
-        public double XRange { get; set; }
+        /// <summary>
+        /// The FE model the frame property belongs to.
+        /// </summary>
+        public int ProjectID { get; set; }
+
+        /// <summary>
+        /// The frame the properties are for, its distance from AP (m), and whether the FE model
+        /// has the frame.
+        /// </summary>
+        public int FrameNumber { get; set; }
+
+        public double FrameDistance { get; set; }
+
+        public bool IsFrameOnFEModel { get; set; }
+
     }
 }
