@@ -43,7 +43,7 @@ namespace Csrs.DataModelModule
             FEDataModel foundModel = null;
             do
             {
-                foundModel = model.FEModel.Models.First(x => x.FEModels.Where(y => y.Id == localModel.ModelId.Value).Any());
+                foundModel = model.FEModel.FEDataModels.First(x => x.Children.Where(y => y.ModelId.Value == localModel.ModelId.Value).Any());
             }
             while (!((foundModel.ParentId.Value ?? -1) < 0));
             return foundModel;

@@ -35,14 +35,14 @@ namespace Csrs.DataModelModule
             var idsToDelete = modelIds;
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
-            if (root?.TankModel?.TankVolumes == null)
+            if (root?.TankVolumeModel?.TankVolumeCollection == null)
             {
                 return;
             }
 
             // ToList takes a snapshot so that items can be removed from TankVolumes inside the
             // loop without invalidating the enumeration; the null check below can never be true.
-            var tankVolumeModelsToDelete = root.TankModel.TankVolumes.Where(tv => idsToDelete.Contains(tv.ParentTankVolumeModelID)).ToList();
+            var tankVolumeModelsToDelete = root.TankVolumeModel.TankVolumeCollection.Where(tv => idsToDelete.Contains(tv.ModelID)).ToList();
 
             if (tankVolumeModelsToDelete == null)
             {
@@ -51,29 +51,10 @@ namespace Csrs.DataModelModule
 
             foreach (var tankVolumeModel in tankVolumeModelsToDelete)
             {
-                // On reimport, the entry is kept but its computed heights are cleared and its
-                // database rows removed, so the same object can be refilled.
+                // On reimport, the entry is kept so the same object can be refilled.
                 if (!IsReImport)
                 {
-                    root.TankModel.TankVolumes.Remove(tankVolumeModel);
-                }
-                else
-                {
-                    // The busy flag is raised around the resets and dropped before the database
-                    // delete, so the delete runs with the flag cleared.
-                    tankVolumeModel.IsInsertOrUpdateBusy = true;
-                    tankVolumeModel.FwdMinFreeboardHeight.Value = null;
-                    tankVolumeModel.FwdWtEquilibriumPlaneZCoordinate.Value = null;
-                    tankVolumeModel.MidshipMinFreeboardHeight.Value = null;
-                    tankVolumeModel.MidshipWtEquilibriumPlaneZCoordinate.Value = null;
-                    tankVolumeModel.WingTankAftHalfCenterlineMinFreeboardHeight.Value = null;
-                    tankVolumeModel.WingTankAftHalfCenterlineWtEquilibriumPlaneZCoordinate.Value = null;
-                    tankVolumeModel.WingTankAftLongBhdZCoordinate.Value = null;
-                    tankVolumeModel.WingTankForwardHalfCenterlineMinFreeboardHeight.Value = null;
-                    tankVolumeModel.WingTankForwardHalfCenterlineWtEquilibriumPlaneZCoordinate.Value = null;
-                    tankVolumeModel.WingTankFwdLongBhdZCoordinate.Value = null;
-                    tankVolumeModel.IsInsertOrUpdateBusy = false;
-                    tankVolumeModel.DeleteFEATankVolumeDataFromDatabase();
+                    root.TankVolumeModel.TankVolumeCollection.Remove(tankVolumeModel);
                 }
             }
         }
@@ -86,56 +67,51 @@ namespace Csrs.DataModelModule
         {
             var idsToDelete = modelIds;
 
-            var localLoadCaseControlModel = Root.LoadCaseControlModel;
-
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+            var localLoadCaseControlModel = root.LDCSModel.LoadCaseControlDataModels;
 
             if (localLoadCaseControlModel != null)
             {
                 // A snapshot is taken before removal, since removing while enumerating the same
                 // collection would throw.
-                var loadCaseControlModelEntitiesToDelete = localLoadCaseControlModel.Where(lcm => idsToDelete.Contains(lcm.ParentLoadCaseControlModelID)).ToList();
+                var loadCaseControlModelEntitiesToDelete = localLoadCaseControlModel.Where(lcm => idsToDelete.Contains(lcm.ModelId.Value)).ToList();
 
                 foreach (var loadCaseControlModelEntity in loadCaseControlModelEntitiesToDelete)
                 {
                     var currentCond = localLoadCaseControlModel.Remove(loadCaseControlModelEntity);
                 }
 
-                // Local loads are removed only when the load case control model is not null, and
-                // they are read from the resolved root, not from the static Root.
-                var localLoadModelEntitiesToDelete = root.LoadsModel.LocalLoads.Where(llm => idsToDelete.Contains(llm.ParentLocalLoadsModelID)).ToList();
+                // Local loads are removed only when the load case control model is not null.
+                var localLoadModelEntitiesToDelete = root.LocalLoadsModel.LocalLoads.Where(llm => idsToDelete.Contains(llm.ModelId)).ToList();
 
                 foreach (var localLoadModelEntity in localLoadModelEntitiesToDelete)
                 {
-                    var currentCond = root.LoadsModel.LocalLoads.Remove(localLoadModelEntity);
+                    var currentCond = root.LocalLoadsModel.LocalLoads.Remove(localLoadModelEntity);
                 }
             }
         }
 
         private static void DeleteEnforcedBoundaryConditions(List<int> listOfModelIdsToDelete)
         {
-            var enforcedBoundaryConditions = Root.EnforcedBoundaryConditionsDataModel;
-            // Automatic database updates are turned off before the collection is cleared, so the
-            // removals here change only the in-memory collection.
-            enforcedBoundaryConditions.IsAutomaticUpdatesOfDatabasesEnabled = false;
+            var enforcedBoundaryConditions = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").EnforcedBoundaryConditionsModel;
             // The whole collection is cleared first, so the per-id removals below find nothing
             // left to remove.
-            enforcedBoundaryConditions.EnforcedBoundaryConditionCollection.Clear();
+            enforcedBoundaryConditions.EBCDataModels.Clear();
             foreach (var modelId in listOfModelIdsToDelete)
             {
-                (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root") as Root).EnforcedBoundaryConditionsDataModel.EnforcedBoundaryConditionCollection.Remove(d => d.ModelID == modelId);
+                (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root") as Root).EnforcedBoundaryConditionsModel.EBCDataModels.Remove(d => d.ModelId == modelId);
             }
         }
 
         private static void DeleteHatchCoverLoads(List<int> listOfModelIdsToDelete)
         {
-            var enforcedBoundaryConditions = Root.HatchCoverLoadsDataModel;
-            // Updates are switched off as above; only entries whose ModelID is in the list are
-            // removed, and an empty list removes nothing.
-            enforcedBoundaryConditions.IsAutomaticUpdatesOfDatabasesEnabled = false;
+            var enforcedBoundaryConditions = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HatchCoverLoadsModel;
+            // Only entries whose model id is in the list are removed, and an empty list removes
+            // nothing.
             foreach (var modelId in listOfModelIdsToDelete)
             {
-                Root.HatchCoverLoadsDataModel.HatchCoverLoadsCollection.Remove(d => d.ModelID == modelId);
+                enforcedBoundaryConditions.HatchCoverLoadsModels.Remove(d => d.FHCModelID == modelId);
             }
         }
 
@@ -150,17 +126,17 @@ namespace Csrs.DataModelModule
             var directories = groupTreeNodes.Where(x => x is FolderModel).Cast<FolderModel>();
             foreach (var directory in directories)
             {
-                if (directory.Folders != null)
+                if (directory.Children != null)
                 {
                     // Reference equality is used; the first folder found holding it is removed
                     // from, and the result of Remove is returned.
-                    if (directory.Folders.Any(x => x == folder))
+                    if (directory.Children.Any(x => x == folder))
                     {
-                        return directory.Folders.Remove(folder);
+                        return directory.Children.Remove(folder);
                     }
                     // The search goes depth-first through the nested folders and stops at the
                     // first successful removal.
-                    if (DeleteFolderFromFolders(directory.Folders, folder))
+                    if (DeleteFolderFromFolders(directory.Children, folder))
                     {
                         return true;
                     }
@@ -177,45 +153,15 @@ namespace Csrs.DataModelModule
         {
             if (feDataModeToClean != null)
             {
-                feDataModeToClean.SetRootModel(Root);
-
-                feDataModeToClean.CleanUpFeDataModelForAllTankMembers(Root);
-
-                // The stiffener, plate and tank volume cleanups run only for wing tank models; all
-                // other model types get only the all-members cleanup.
-                if (feDataModeToClean.FEModelType.Value == ModelType.WingTankModel)
+                // The tank volume cleanup runs only for wing tank models.
+                if (feDataModeToClean.FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.WingTankModel)
                 {
-                    feDataModeToClean.CleanUpFeDataModelForLongStiffTankMembers(Root);
-                    feDataModeToClean.CleanUpFeDataModelForLongBhdStiffTankMembers(Root);
-                    feDataModeToClean.CleanUpFeDataModelForTransStiffTankMembers(Root);
-                    feDataModeToClean.CleanUpFeDataModelForTransBhdStiffTankMembers(Root);
-                    feDataModeToClean.CleanUpFeDataModelForTransWebStiffTankMembers(Root);
-                    feDataModeToClean.CleanUpFeDataModelForPlateTankMembers(Root);
-
                     var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                     if (root.TankVolumeModel != null)
                     {
-                        feDataModeToClean.CleanUpTankVolumeData(Root);
+                        DeleteTankVolumeModel(new List<int> { feDataModeToClean.ModelId.Value });
                     }
-
-                    // Clearing this flag marks the tank members as needing an update again after
-                    // cleanup.
-                    feDataModeToClean.IsTankMembersUpdated = false;
                 }
-
-                if (feDataModeToClean.FeTankModelLogicalStructures != null)
-                {
-                    feDataModeToClean.FeTankModelLogicalStructures.Clear();
-                }
-
-                if (feDataModeToClean.TempLogicalStructures != null)
-                {
-                    feDataModeToClean.TempLogicalStructures.Clear();
-                }
-
-                // Updates are disabled last, after the cleanup calls have run, so those calls run
-                // with the previous setting.
-                feDataModeToClean.IsAutomaticUpdatesOfDatabasesEnabled = false;
             }
         }
 
@@ -226,31 +172,31 @@ namespace Csrs.DataModelModule
         /// <param name="newModelName">The new model name.</param>
         private static void RenameDirectory(FEDataModel femodel, string newModelName)
         {
-            var currentDirectory = FEModelFolderHelpers.GetFeModelFolder(femodel);
-            var parentFeModel = femodel.ParentFeModel as FEDataModel;
-            var newDirectory = Directory.GetParent(currentDirectory).FullName + Path.DirectorySeparatorChar + newModelName;
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var currentDirectory = GetAbsolutePath_ModelFolder(femodel);
+            var parentFeModel = GetParentFEDataModel(femodel, root);
+            var newDirectory = Directory.GetParent(currentDirectory).FullName + Path.DirectorySeparatorChar + newModelName;
             try
             {
                 var CanMove = false;
-                if (parentFeModel != null && root.FeModel.DataModelCollection.Any(x => x.ChildFEModels.Count > 0))
+                if (parentFeModel != null && root.FEModel.FEDataModels.Any(x => x.Children.Count > 0))
                 {
                     // A model with a parent must not take the name of any sibling under that
                     // parent, compared trimmed and case-insensitively; an empty sibling list
                     // leaves the move allowed.
-                    CanMove = parentFeModel.Children.Count > 0 ? !parentFeModel.Children.Any(d => String.Equals(d.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)) : true;
+                    CanMove = parentFeModel.Children.Count > 0 ? !parentFeModel.Children.Any(d => String.Equals(d.ModelName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)) : true;
                     if (CanMove)
                     {
                         // It also must not take the parent's own name, since this check looks only
                         // at siblings and the parent.
-                        CanMove = !String.Equals(parentFeModel.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase);
+                        CanMove = !String.Equals(parentFeModel.ModelName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase);
                     }
                 }
                 else
                 {
                     // Without a parent, or when no model in the collection has children, the new
                     // name is compared against every model in the collection instead.
-                    CanMove = !root.FeModel.DataModelCollection.Any(d => String.Equals(d.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase));
+                    CanMove = !root.FEModel.FEDataModels.Any(d => String.Equals(d.ModelName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase));
                 }
                 // When the target path equals the current path ignoring case, nothing is moved, so
                 // a rename that only changes letter case keeps the old folder and leaves
@@ -260,11 +206,11 @@ namespace Csrs.DataModelModule
                     // The folder is moved before OutputFolder is changed, so if the move throws,
                     // the stored path still points at the folder that exists.
                     Directory.Move(currentDirectory, newDirectory);
-                    string strFileFullPath = FolderPath(femodel.OutputFolder.Value);
+                    string strFileFullPath = FolderPath(femodel.ModelFolder.Value);
 
                     // Every occurrence of the last path segment is replaced, not just the end. For
                     // example, "C:\Jobs\A\A" with the new name "B" becomes "C:\Jobs\B\B".
-                    femodel.OutputFolder.Value = femodel.OutputFolder.Value.Replace(strFileFullPath, newModelName);
+                    femodel.ModelFolder.Value = femodel.ModelFolder.Value.Replace(strFileFullPath, newModelName);
 
                     // Update the Folder Path in ChildModel property
                     if (femodel.Children.Any())
@@ -286,7 +232,7 @@ namespace Csrs.DataModelModule
             catch (Exception ex)
             {
                 CsrsException csrsException = new CsrsException(ex);
-                csrsException.WriteExceptionToLogFile();
+                csrsException.Log();
                 StringBuilder strMessage = new StringBuilder();
                 // The message is matched on English text, so a localized "access denied" message
                 // falls through to showing the raw exception text.
@@ -304,7 +250,7 @@ namespace Csrs.DataModelModule
                 _dialogService.ShowMessageBox("CSR FEA", strMessage.ToString(), MessageBoxButton.OK, MessageBoxImage.Error);
                 // On any failure the job name goes back to its previous value, keeping the name
                 // consistent with the folder, which was not moved.
-                femodel.JobName.Value = femodel.JobName.OldValue;
+                femodel.ModelName.Value = (string)femodel.ModelName.GetOldValue;
             }
         }
         /// <summary>
@@ -314,17 +260,17 @@ namespace Csrs.DataModelModule
         /// <param name="newModelName"></param>
         private static void UpdateChildrenModelFolder(ObservableCollection<FEDataModel> femodeldata, string newModelName)
         {
-            var root = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<Csrs.DataModel.Entities.Root>(CsrsFrameworkHelper.GetProductContainer(), CsrsConstants.ROOT_CONTAINER_KEY);
+            var root = Container.Resolve<Root>("Root");
             foreach (var item in femodeldata)
             {
-                var currentModel = FEModelFolderHelpers.GetCachedFeModelFolder(item, root);
-                string currentDirectory = currentModel.OutputFolder.Value;
+                var currentModel = GetParentFEDataModel(item, root);
+                string currentDirectory = currentModel.ModelFolder.Value;
                 // This keeps the child's own last folder segment; newModelName is not used to
                 // build the path here and is only passed on in the recursion.
-                string newName = item.OutputFolder.Value.Substring(item.OutputFolder.Value.LastIndexOf('\\') + 1);
+                string newName = item.ModelFolder.Value.Substring(item.ModelFolder.Value.LastIndexOf('\\') + 1);
                 // The child's folder becomes its parent's folder plus the child's segment. For
                 // example, parent "C:\Jobs\B" and child "...\A\C1" give "C:\Jobs\B\C1".
-                item.OutputFolder.Value = currentDirectory + "\\" + newName;
+                item.ModelFolder.Value = currentDirectory + "\\" + newName;
 
                 // further update the all ChildModel property
                 if (item.Children.Any())
@@ -344,24 +290,24 @@ namespace Csrs.DataModelModule
         /// <returns>true if already exist.</returns>
         public static bool CheckModelNameAlreadyExists(string newModelName, FEDataModel feDataModelToRename)
         {
-            var root = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<Csrs.DataModel.Entities.Root>(CsrsFrameworkHelper.GetProductContainer(), CsrsConstants.ROOT_CONTAINER_KEY);
-            var femodel = root.FeModel;
+            var root = Container.Resolve<Root>("Root");
+            var femodel = root.FEModel;
 
-            if (feDataModelToRename.FEModelType.Value != ModelType.WingTankModel)
+            if (feDataModelToRename.FEModelType.Value != Csrs.Common.CommonEntities.Enumeration.ModelType.WingTankModel)
             {
                 // For non-wing-tank models, only top-level models are compared, and null entries
                 // are skipped; children may repeat a top-level name.
-                var matchingFEModels = femodel.DataModelCollection.Where(x => x != null && !(x.IsChildFeModel) && string.Equals(x.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+                var matchingFEModels = femodel.FEDataModels.Where(x => x != null && !(x.ParentId.Value > 0) && string.Equals(x.ModelName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
                 return matchingFEModels.Count > 0;
             }
             else
             {
                 // For wing tank models, the check is scoped to the tree under the root parent, so
                 // the same name can exist in another tree.
-                var allFeCont = feDataModelToRename.GetRootParentFeModelWithChild();
+                var allFeCont = GetGlobalModel(feDataModelToRename);
                 List<FEDataModel> lstChildModels = new List<FEDataModel>();
-                allFeCont.CollectChildModels(lstChildModels);
-                var matchingFEModels = lstChildModels.Where(x => string.Equals(x.JobName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+                GetAllFEDataModels(allFeCont, lstChildModels);
+                var matchingFEModels = lstChildModels.Where(x => string.Equals(x.ModelName.Value, newModelName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
                 return matchingFEModels.Count > 0;
             }
         }
@@ -376,7 +322,7 @@ namespace Csrs.DataModelModule
         {
             // If the parent is blocked, the method still returns true after the message, so
             // callers cannot tell from the return value that nothing was renamed.
-            if (CheckParentModelIsActive(feModelToRename))
+            if (ChildModelActiveCheck(feModelToRename))
             {
                 // Parent model rename is blocked while any child model is active.
                 IDialogService _dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
@@ -384,14 +330,14 @@ namespace Csrs.DataModelModule
                 return true;
             }
 
-            // First update the data model item (e.g. FE Model).
-            feModelToRename.UpdateDataModelItemAfterModelRename(newModelName);
+            // First rename the model's files.
+            RenameModelName(feModelToRename, newModelName);
 
             // Second rename folders and directories.
-            feModelToRename.RenameSaveFolderAndSubFolders(newModelName);
+            RenameDirectory(feModelToRename, newModelName);
 
             // Lastly update the model name.
-            feModelToRename.JobName.Value = newModelName;
+            feModelToRename.ModelName.Value = newModelName;
 
             return true;
         }

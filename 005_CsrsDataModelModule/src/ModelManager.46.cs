@@ -29,12 +29,11 @@ namespace Csrs.DataModelModule
         {
             // Resolves the container instance registered under the name "Root"; this has no
             // fallback, so a missing registration throws.
-            var root = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<Csrs.DataModel.Entities.Root>(CsrsContainer.Container, "Root", new ResolverOverride[0]);
+            var root = Container.Resolve<Csrs.DataModel.Entities.Root>("Root");
             var feModels = new List<Csrs.DataModel.Entities.FEDataModel>();
-            Csrs.DataModel.Entities.Model.Instance.AddEntityModelToList(root.FEModel, feModels);
-            // Returns the first model whose FEModel is present and not deactivated, or null when
-            // there is none.
-            return feModels.FirstOrDefault(fe => fe.FEModel != null && !fe.FEModel.Deactivated);
+            GetAllFEDataModels(root.FEModel, feModels);
+            // Returns the first activated model, or null when there is none.
+            return feModels.FirstOrDefault(fe => fe.IsActivated.Value);
         }
 
         /// <summary>
@@ -45,7 +44,7 @@ namespace Csrs.DataModelModule
         {
             var root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root");
             var feModels = new List<Csrs.DataModel.Entities.FEDataModel>();
-            Csrs.DataModel.Entities.Model.Instance.AddEntityModelToList(root.FEModel, feModels);
+            GetAllFEDataModels(root.FEModel, feModels);
             return new ObservableCollection<Csrs.DataModel.Entities.FEDataModel>(feModels);
         }
 
@@ -54,30 +53,30 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void PutInActiveDataInTree()
         {
-            var stage2Service = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ISocketServices>(CsrsContainer.Container, new ResolverOverride[0]);
-            Csrs.DataModel.Entities.FEDataModel feModel = DataModel.Entities.Model.Instance.GetActivatedFEModel();
-            ObservableCollection<GroupNodeModel> groupTreeData = feModel.FEModel.GetGroupNodeModel();
+            var stage2Service = Container.Resolve<ISocketServices>();
+            Csrs.DataModel.Entities.FEDataModel feModel = GetActivatedFEModel();
+            ObservableCollection<GroupNodeModel> groupTreeData = feModel.GroupDataInfo.GroupTreeItems;
             // The folder named "Compartments" must exist and be a FolderModel; otherwise
             // folderModel is null and the next line throws.
-            GroupNodeModel compFolder = groupTreeData.Where(item => item.Name == "Compartments").FirstOrDefault();
+            GroupNodeModel compFolder = groupTreeData.Where(item => item.DisplayText == "Compartments").FirstOrDefault();
             FolderModel folderModel = compFolder as FolderModel;
-            folderModel.Folders = folderModel.Folders ?? new ObservableCollection<GroupNodeModel>();
+            folderModel.Children = folderModel.Children ?? new ObservableCollection<GroupNodeModel>();
             List<CompartmentInformation> finalGridData = new List<CompartmentInformation>();
             // Non-Fine models take compartments whose ids appear in tankMethods; Fine models take
             // tanks whose TankType equals the model's compType, each cast to
             // CompartmentInformation.
-            if (DataModel.Entities.Model.Instance.GetFEModelType() != ModelType.Fine)
+            if (GetActivatedFEModel().FEModelType.Value != Csrs.Common.CommonEntities.Enumeration.ModelType.Fine)
             {
-                finalGridData = DataModel.Entities.Model.Instance.GetActivatedFEModel().FEModel.Compartments.Where(comp =>
-                  DataModel.Entities.Model.Instance.GetActivatedFEModel().tankMethods.Contains(Convert.ToInt32(comp.CompartmentId))).ToList();
+                finalGridData = GetCompartmentInformationModel().CompInfoColl.Where(comp =>
+                  GetActivatedFEModel().CompartmentIds.Contains(comp.CompartmentID.Value)).ToList();
             }
             else
             {
-                var groupTanks = from tank in DataModel.Entities.Model.Instance.GetActivatedFEModel().FEModel.Tanks where Convert.ToInt32(tank.TankType) == Convert.ToInt32(DataModel.Entities.Model.Instance.GetActivatedFEModel().compType)
+                var groupTanks = from tank in TankDetectionModel.Instance.TankDefinitions where tank.ModelId == GetActivatedFEModel().ModelId.Value
                                  select tank;
                 foreach (TankDefinition grTank in groupTanks)
                 {
-                    finalGridData.Add((CompartmentInformation)grTank);
+                    finalGridData.Add(GetLongMemberInformation(grTank.CompId));
                 }
             }
 
@@ -85,82 +84,77 @@ namespace Csrs.DataModelModule
 
             // The ExternalShell group with Id 1 is only created when the folder is empty and the
             // model is not Fine; for a Fine model no ExternalShell group is added at all.
-            if (folderModel.Folders.Count == 0 && DataModel.Entities.Model.Instance.GetFEModelType() != ModelType.Fine)
+            if (folderModel.Children.Count == 0 && GetActivatedFEModel().FEModelType.Value != Csrs.Common.CommonEntities.Enumeration.ModelType.Fine)
             {
 
                 GroupModel externalShellGroup = new GroupModel();
-                externalShellGroup.Name = "ExternalShell";
-                externalShellGroup.Id = 1;
-                externalShellGroup.IsCondition = true;
-                externalShellGroup.IsStaticGroup = false;
+                externalShellGroup.DisplayText = "ExternalShell";
+                externalShellGroup.ID = 1;
 
                 finalGroupNodes.Add(externalShellGroup);
             }
             else
             {
-                if (DataModel.Entities.Model.Instance.GetFEModelType() != ModelType.Fine)
+                if (GetActivatedFEModel().FEModelType.Value != Csrs.Common.CommonEntities.Enumeration.ModelType.Fine)
                 {
                     // First throws if no child has Id 1, so a non-Fine model with a non-empty
                     // folder must already hold that group; a non-GroupModel child with Id 1 is
                     // added as null.
-                    finalGroupNodes.Add(folderModel.Folders.First(c => c.Id.Equals(1)) as GroupModel);
+                    finalGroupNodes.Add(folderModel.Children.First(c => c.ID.Equals(1)) as GroupModel);
                 }
 
                 // Ids strictly between 1000 and 10000, and non-folder ids above 80000, are always
                 // taken out here and the viewer gets a delete message for each; entries that fit
                 // neither range stay in place for the name lookup below.
-                var removableFolders = folderModel.Folders.Where(groups => (groups.Id > 1000 && groups.Id < 10000) || (!(groups is FolderModel) && groups.Id > 80000)).ToList();
+                var removableFolders = folderModel.Children.Where(groups => (groups.ID > 1000 && groups.ID < 10000) || (!(groups is FolderModel) && groups.ID > 80000)).ToList();
                 foreach (var rf in removableFolders)
                 {
-                    folderModel.Folders.Remove(rf);
+                    folderModel.Children.Remove(rf);
                     var messege = new StringBuilder("csrs_group.delete");
-                    messege.AppendFormat("|{0}|", rf.Name);
-                    stage2Service.SendMessage(messege.ToString());
+                    messege.AppendFormat("|{0}|", rf.DisplayText);
+                    stage2Service.SendCommand(messege.ToString());
                 }
             }
             // Compartments are placed first, then tanks, then cross-trees, and this order fixes
             // the order of the rebuilt folder.
-            finalGridData.Where(a => a.CompartmentTankType == CommonEntities.Enumeration.CompartmentTankType.Compartment).ToList().ForEach(comp => CreateUpdateCompGroupNode(folderModel, comp, finalGroupNodes));
-            finalGridData.Where(a => a.CompartmentTankType == CommonEntities.Enumeration.CompartmentTankType.Tank).ToList().ForEach(comp => CreateUpdateTanksOrTreeNodes(folderModel, comp, finalGroupNodes));
-            finalGridData.Where(a => a.CompartmentTankType == CommonEntities.Enumeration.CompartmentTankType.CrossTrees).ToList().ForEach(comp => CreateUpdateTanksOrTreeNodes(folderModel, comp, finalGroupNodes));
+            finalGridData.Where(a => a.CompartmentTankType.Value == Csrs.Common.CommonEntities.Enumeration.CompartmentTankType.Compartment).ToList().ForEach(comp => CreateUpdateCompGroupNode(folderModel, comp, finalGroupNodes));
+            finalGridData.Where(a => a.CompartmentTankType.Value == Csrs.Common.CommonEntities.Enumeration.CompartmentTankType.Tank).ToList().ForEach(comp => CreateUpdateCompGroupNode(folderModel, comp, finalGroupNodes));
+            finalGridData.Where(a => a.CompartmentTankType.Value == Csrs.Common.CommonEntities.Enumeration.CompartmentTankType.CrossTrees).ToList().ForEach(comp => CreateUpdateCompGroupNode(folderModel, comp, finalGroupNodes));
             // Every surviving or new node has already been copied into finalGroupNodes, so
             // clearing and refilling drops any group that matched no compartment, tank or
             // cross-tree in this pass.
-            folderModel.Folders.Clear();
-            folderModel.Folders.AddRange(finalGroupNodes);
+            folderModel.Children.Clear();
+            folderModel.Children.AddRange(finalGroupNodes);
         }
 
         private static void CreateUpdateCompGroupNode(FolderModel compFolder, Csrs.DataModel.Entities.CompartmentInformation comp, List<GroupModel> finalGroupNodes)
         {
-            var stage2Service = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ISocketServices>(CsrsContainer.Container, new ResolverOverride[0]);
+            var stage2Service = Container.Resolve<ISocketServices>();
             // The lookup matches on name, so the rename branch below can only run when Equals is
             // not symmetric for these values; with plain strings a found node always keeps its
             // name.
-            var node = compFolder.Folders.FirstOrDefault(c => c.Name.Equals(comp.CompartmentName)) as GroupModel;
+            var node = compFolder.Children.FirstOrDefault(c => c.DisplayText.Equals(comp.CompartmentName.Value)) as GroupModel;
             if (node != null)
             {
                 // A matched node keeps its Id and flags; only its evaluation status is reset to
                 // None.
-                node.EvaluationStatus = GroupTreeNodeStatus.None;
-                if (!(comp.CompartmentName.Equals(node.Name)))
+                node.NodeStatus = GroupTreeNodeStatus.None;
+                if (!(comp.CompartmentName.Value.Equals(node.DisplayText)))
                 {
-                    var oldName = node.Name;
-                    node.Name = comp.CompartmentName;
-                    var newName = node.Name;
+                    var oldName = node.DisplayText;
+                    node.DisplayText = comp.CompartmentName.Value;
+                    var newName = node.DisplayText;
                     var messege = new StringBuilder("csrs_group.rename");
                     messege.AppendFormat("|{0}|{1}", oldName, newName);
-                    stage2Service.SendMessage(messege.ToString());
+                    stage2Service.SendCommand(messege.ToString());
                 }
             }
             else
             {
                 node = new GroupModel();
-                node.Name = comp.CompartmentName;
-                // The compartment id becomes the group id, so it must convert to an Int32; a
-                // non-numeric id throws a FormatException.
-                node.Id = Convert.ToInt32(comp.CompartmentId);
-                node.IsCondition = true;
-                node.IsStaticGroup = false;
+                node.DisplayText = comp.CompartmentName.Value;
+                // The compartment id becomes the group id.
+                node.ID = comp.CompartmentID.Value;
             }
             finalGroupNodes.Add(node);
         }
@@ -190,7 +184,7 @@ namespace Csrs.DataModelModule
         public static string GetNewFolderName()
         {
             // This needs an active model; when none exists, activeFEM is null and the loop throws.
-            var activeFEM = Csrs.DataModel.Entities.Model.Instance.GetActivatedFEModel();
+            var activeFEM = GetActivatedFEModel();
             var sequence = 0;
             string checkName;
             while (true)
@@ -201,7 +195,7 @@ namespace Csrs.DataModelModule
                 // The check runs against every top-level node of the active model's tree, so the
                 // name must be unused anywhere in that tree. For example, if "NewFolder" and
                 // "NewFolder1" exist, this returns "NewFolder2".
-                if (!activeFEM.FEModel.GetGroupNodeModel().Any(node => node.CheckNameExistsInTreeNode(checkName)))
+                if (!activeFEM.GroupDataInfo.GroupTreeItems.Any(node => node.CheckNameExistsInTreeNode(checkName)))
                     break;
                 sequence++;
             }
@@ -258,16 +252,16 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static bool DeleteFolder(FolderModel folder)
         {
-            var fEDataModel = Csrs.DataModel.Entities.Model.Instance.GetActivatedFEModel();
+            var fEDataModel = GetActivatedFEModel();
             if (fEDataModel == null)
                 return false;
             // A top-level folder is removed from the root collection directly; a nested one is
             // removed through RemoveTreeNode.
-            if (fEDataModel.FEModel.GetGroupNodeModel().Any(item => item == folder))
-                return fEDataModel.FEModel.GetGroupNodeModel().Remove(folder);
+            if (fEDataModel.GroupDataInfo.GroupTreeItems.Any(item => item == folder))
+                return fEDataModel.GroupDataInfo.GroupTreeItems.Remove(folder);
             else
 #pragma warning disable CS0618 // Type or member is obsolete
-                return fEDataModel.FEModel.GetGroupNodeModel().RemoveTreeNode(folder);
+                return DeleteFolderFromFolders(fEDataModel.GroupDataInfo.GroupTreeItems, folder);
 #pragma warning restore CS0618 // Type or member is obsolete
         }
 
@@ -278,18 +272,18 @@ namespace Csrs.DataModelModule
         /// <returns>status as a boolean</returns>
         public static bool DeleteGroup(GroupModel group)
         {
-            var fEDataModel = Csrs.DataModel.Entities.Model.Instance.GetActivatedFEModel();
+            var fEDataModel = GetActivatedFEModel();
             if (fEDataModel == null)
                 return false;
             // This follows the same split as DeleteFolder: top-level groups are removed directly
             // and nested ones by searching the tree. It returns false when no model is active.
             if (fEDataModel
-                .FEModel.GetGroupNodeModel().Contains(group))
+                .GroupDataInfo.GroupTreeItems.Contains(group))
                 return fEDataModel
-                  .FEModel.GetGroupNodeModel().Remove(group);
+                  .GroupDataInfo.GroupTreeItems.Remove(group);
             else
 #pragma warning disable CS0618 // Type or member is obsolete
-                return fEDataModel.FEModel.GetGroupNodeModel().RemoveTreeNode(group);
+                return DeleteGroupFromFolders(fEDataModel.GroupDataInfo.GroupTreeItems, group);
 #pragma warning restore CS0618 // Type or member is obsolete
         }
 
@@ -321,7 +315,7 @@ namespace Csrs.DataModelModule
 
             bool MatchesFolderName(GroupNodeModel x)
             {
-                return x.Name.Equals(folderName);
+                return x.DisplayText.Equals(folderName);
             }
 
             #endregion
@@ -337,13 +331,13 @@ namespace Csrs.DataModelModule
         {
             // Only direct children of the folder are checked, ignoring case, so "Group1" matches
             // "GROUP1" but a group in a subfolder does not.
-            return folder.Folders.Any(MatchesGroupNameIgnoreCase);
+            return folder.Children.Any(MatchesGroupNameIgnoreCase);
 
             #region Local Methods 
 
             bool MatchesGroupNameIgnoreCase(GroupNodeModel x)
             {
-                return x.Name.Equals(groupName, StringComparison.OrdinalIgnoreCase);
+                return x.DisplayText.Equals(groupName, StringComparison.OrdinalIgnoreCase);
             }
 
             #endregion

@@ -25,41 +25,30 @@ namespace Csrs.DataModelModule
         {
             System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() =>
             {
-                FEDataModel fEDataModel = GetSelectedModel();
+                FEDataModel fEDataModel = GetActivatedFEModel();
 
                 // The selected model row itself is kept. Only data keyed to its id is cleared, and
                 // the same id list is then handed to ImportModelData so the fresh import attaches
                 // to it.
-                List<int> modelIdsTodelete = new List<int>() { fEDataModel.FEDataModelRowId };
+                List<int> modelIdsTodelete = new List<int>() { fEDataModel.ModelId.Value };
 
                 ClearModelErrors(modelIdsTodelete);
-                DeleteElementAttributes(modelIdsTodelete);
-                DeletePanelBuckling(modelIdsTodelete);
+                DeleteElementAttributesModel(modelIdsTodelete);
+                DeletePanelsBuckling(modelIdsTodelete);
                 DeleteYielding(modelIdsTodelete);
-                DeleteOpeningDefinitions(modelIdsTodelete);
+                DeletePanelsOpenings(modelIdsTodelete);
                 DeleteBoundaryConditions(modelIdsTodelete);
                 DeleteHullgirderTargets(modelIdsTodelete);
                 DeleteHullgirdeLoads(modelIdsTodelete);
                 DeleteSolution(modelIdsTodelete);
                 DeletePanels(modelIdsTodelete);
-                DeleteNeutralFaxisDefinition(modelIdsTodelete);
-                // Runs between the hull girder deletions above and the frame property deletion
-                // below. Moving it changes which state the later steps see.
-                SkipHullGirderTargetDependency();
-                // Passing true sends frame properties through DeleteHullsuperstructureFp rather
-                // than removing them directly from FramesCollection.
+                // Passing true keeps the frame properties for the re-import.
                 DeleteFrameproperties(modelIdsTodelete, true);
-                DeleteDensityDefinition(modelIdsTodelete);
-                DeleteLoadCaseDefinition(modelIdsTodelete, true);
-                DeleteDisplacementDefinition(modelIdsTodelete);
-                DeleteQuestionareDefinition(modelIdsTodelete, true);
-                DeleteGridItems(modelIdsTodelete, true);
-                DeleteObjectsCreatedByUser();
-                // The global re-import passes true here, while the local re-import and DeleteModel
-                // pass false.
-                ClearColumnBuckling(fEDataModel, true);
-                ClearFineMesh(fEDataModel);
-                ImportModelData(modelIdsTodelete);
+                DeleteLoadCaseEntitiesForFEDataModel(modelIdsTodelete, true);
+                // The global re-import only clears the column buckling results, while the local
+                // re-import and DeleteModel delete the column buckling data.
+                ClearColumnBucklingResults(modelIdsTodelete);
+                ClearFineMeshScreeningResults(modelIdsTodelete);
             }));
             return true;
         }
@@ -75,23 +64,17 @@ namespace Csrs.DataModelModule
             // value is always true.
             System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() =>
             {
-                FEDataModel fEDataModel = GetSelectedModel();
+                FEDataModel fEDataModel = GetActivatedFEModel();
 
-                List<int> modelIdsTodelete = new List<int>() { fEDataModel.FEDataModelRowId };
+                List<int> modelIdsTodelete = new List<int>() { fEDataModel.ModelId.Value };
 
                 ClearModelErrors(modelIdsTodelete);
                 DeleteHullgirdeLoads(modelIdsTodelete);
                 DeleteSolution(modelIdsTodelete);
                 DeletePanels(modelIdsTodelete);
-                DeleteHullsuperstructureFdAtMainMast(modelIdsTodelete);
-                SkipHullGirderTargetDependency();
                 DeleteFrameproperties(modelIdsTodelete, true);
-                DeleteHullsuperstructureFdAtSampleMast(modelIdsTodelete);
-                DeleteLocalAxesDefinition(modelIdsTodelete);
-                DeleteObjectsCreatedByUser();
-                ClearColumnBuckling(fEDataModel, false);
-                ClearFineMesh(fEDataModel);
-                ImportModelData(modelIdsTodelete);
+                DeleteColumnBucklingModel(modelIdsTodelete);
+                ClearFineMeshScreeningResults(modelIdsTodelete);
             }));
             return true;
         }
@@ -104,12 +87,12 @@ namespace Csrs.DataModelModule
             }
             // Matching errors are copied into a new collection first, so removing them does not
             // change the sequence being enumerated.
-            System.Collections.ObjectModel.ObservableCollection<CsrsValidationError> list = new System.Collections.ObjectModel.ObservableCollection<CsrsValidationError>(CsrsValidationManager.GetAllValidationErrors().Where(x => listOfModelIdsToDelete.Contains(x.ModelId)));
+            System.Collections.ObjectModel.ObservableCollection<CsrsValidationError> list = new System.Collections.ObjectModel.ObservableCollection<CsrsValidationError>(ValidationManager.ErrorList.Where(x => listOfModelIdsToDelete.Contains(x.ModelId)));
             if (list != null)
             {
                 foreach (CsrsValidationError err in list)
                 {
-                    ValidationErrorManager.RemoveErrors(err.Id);
+                    ValidationManager.RemoveError(err);
                 }
             }
         }
@@ -120,7 +103,7 @@ namespace Csrs.DataModelModule
         /// </summary>
         private static void DeleteSolutionFolder()
         {
-            var solution_folder_path = string.Format(@"{0}\Solution", CsrsDirectoryManager.GetCsrsLibraryFileDirectory(GetSelectedModel()));
+            var solution_folder_path = string.Format(@"{0}\Solution", GetAbsolutePath_ModelFolder(GetActivatedFEModel()));
 
             try
             {
@@ -132,8 +115,8 @@ namespace Csrs.DataModelModule
             }
             catch (Exception)
             {
-                CsrsException csrsException = CsrsExceptionHelper.GetCsrsExceptionWithMessageCode("GP0002", "Solution folder Could not be deleted.");
-                CsrsExceptionHandler.LocalExceptionHandle(csrsException);
+                CsrsException csrsException = new CsrsException("GP0002", "Solution folder Could not be deleted.");
+                csrsException.Log();
             }
         }
         /// <summary>
@@ -143,91 +126,62 @@ namespace Csrs.DataModelModule
         {
             var deleteModel1 = deleteModel;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            // A null result is treated as a top-level model held in root.FEDataModelCollection.
-            // Otherwise the result is the owner whose ChildFEDataModelCollection holds the model
-            // (see the removal below).
-            FEDataModel fEDataModel = GetFEDataModel(deleteModel1, root);
+            // A null result is treated as a top-level model held in root.FEModel.FEDataModels.
+            // Otherwise the result is the owner whose Children hold the model (see the removal
+            // below).
+            FEDataModel fEDataModel = GetParentFEDataModel(deleteModel1, root);
 
             bool deleteStatus = false;
             var deleteChildModels = new List<FEDataModel>();
             GetAllChildModels(deleteModel1, deleteChildModels);
-            var listOfModelIdsToDelete = deleteChildModels.Select(x => x.FEDataModelRowId).ToList();
-            // This list starts with the model being deleted. Only child models with IsSpecialModel
-            // == false are added to it, so data of special child models is left in place.
-            var listOfModelIdsToDelete1 = new List<int>() { deleteModel1.FEDataModelRowId };
+            var listOfModelIdsToDelete = deleteChildModels.Select(x => x.ModelId.Value).ToList();
+            // This list starts with the model being deleted, followed by its child models.
+            var listOfModelIdsToDelete1 = new List<int>() { deleteModel1.ModelId.Value };
             if (deleteChildModels.Count > 0)
             {
-                var deleteEditModels = deleteChildModels.Where(x => x.IsSpecialModel == false);
+                var deleteEditModels = deleteChildModels;
                 if (deleteEditModels != null && deleteEditModels.Count() > 0)
                 {
                     foreach (var item in deleteEditModels)
                     {
-                        listOfModelIdsToDelete1.Add(item.FEDataModelRowId);
+                        listOfModelIdsToDelete1.Add(item.ModelId.Value);
                     }
                 }
             }
-            // The joint-set mapping and validation errors are cleared before the entity
-            // collections, while the model ids still resolve.
-            DeleteJointSetMappingForSelectedModel(listOfModelIdsToDelete1);
+            // The validation errors are cleared before the entity collections, while the model ids
+            // still resolve.
             ClearModelErrors(listOfModelIdsToDelete1);
-            DeleteOpeningDefinitions(listOfModelIdsToDelete1);
+            DeletePanelsOpenings(listOfModelIdsToDelete1);
             DeleteBoundaryConditions(listOfModelIdsToDelete1);
             DeleteHullgirderTargets(listOfModelIdsToDelete1);
             DeleteHullgirdeLoads(listOfModelIdsToDelete1);
             DeleteSolution(listOfModelIdsToDelete1);
             DeletePanels(listOfModelIdsToDelete1);
-            DeleteNeutralFaxisDefinition(listOfModelIdsToDelete1);
-            // Main-mast and sample-mast data exist only for mast models. They are removed before
-            // and after the frame properties respectively, matching the order used by the local
-            // re-import.
-            if (deleteModel1.AdvanceInfo.ModelType == ModelType.MastModel)
-            {
-                DeleteHullsuperstructureFdAtMainMast(listOfModelIdsToDelete1);
-            }
             DeleteFrameproperties(listOfModelIdsToDelete1);
-            if (deleteModel1.AdvanceInfo.ModelType == ModelType.MastModel)
-            {
-                DeleteHullsuperstructureFdAtSampleMast(listOfModelIdsToDelete1);
-            }
-            DeleteDensityDefinition(listOfModelIdsToDelete1);
-            DeleteLoadCaseDefinition(listOfModelIdsToDelete1, false);
-            DeleteDisplacementDefinition(listOfModelIdsToDelete1);
-            DeleteQuestionareDefinition(listOfModelIdsToDelete1, false);
-
-            // Mast models own local axes definitions, and other models own grid items. Only one of
-            // the two is cleared.
-            if (deleteModel1.AdvanceInfo.ModelType == ModelType.MastModel)
-            {
-                DeleteLocalAxesDefinition(listOfModelIdsToDelete1);
-            }
-            else
-            {
-                DeleteGridItems(listOfModelIdsToDelete1, false);
-            }
-            DeleteFineMesh(deleteModel1);
-            ClearColumnBuckling(deleteModel1, false);
-            ClearFineMesh(deleteModel1);
-            // The folder name is built from the project name followed by the model name, both
-            // passed through GetFolderName.
-            DeleteModelFolder(GetFolderName(root.ProjectInfo.ProjectName) + GetFolderName(deleteModel1.ModelName));
+            DeleteLoadCaseEntitiesForFEDataModel(listOfModelIdsToDelete1, false);
+            DeleteFineMeshScreeningModel(listOfModelIdsToDelete1);
+            DeleteColumnBucklingModel(listOfModelIdsToDelete1);
+            ClearFineMeshScreeningResults(listOfModelIdsToDelete1);
+            // The model's folder (the project folder followed by the model's own folder).
+            DeletePhysicalModelFolder(GetAbsolutePath_ModelFolder(deleteModel1));
             // Only the deleted model is detached here. Its non-special children go with it as part
             // of its child collection, and their attached data was already removed through the id
             // list.
             if (fEDataModel == null)
             {
-                deleteStatus = root.FEDataModelCollection.Remove(deleteModel1);
+                deleteStatus = root.FEModel.FEDataModels.Remove(deleteModel1);
             }
             else
             {
-                deleteStatus = fEDataModel.ChildFEDataModelCollection.Remove(deleteModel1);
+                deleteStatus = fEDataModel.Children.Remove(deleteModel1);
             }
 
             // General import info is removed last, for every id in the list, including the edit
             // child models.
-            var deleteImportInfo = root.GeneralModelInfoCollection.Where(x => listOfModelIdsToDelete1.Contains(x.FEDataModelRowId)).ToList();
+            var deleteImportInfo = root.FEModel.FEModel_ImportModelInfoCollectionItems.Where(x => listOfModelIdsToDelete1.Contains(x.ModelId)).ToList();
             foreach (var item in deleteImportInfo)
             {
-                var status = root.GeneralModelInfoCollection.Remove(item);
+                var status = root.FEModel.FEModel_ImportModelInfoCollectionItems.Remove(item);
             }
         }
 
@@ -240,14 +194,14 @@ namespace Csrs.DataModelModule
             var deleteModelIds = modelIds;
 
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.BoundaryConditionsCollection != null)
+            if (root.BoundaryConditionsModel.BoundaryConditionsDataModel != null)
             {
                 // Each item must have a non-null FEDataModel, or this filter throws. The ToList
                 // snapshot lets the loop below remove items from the source collection.
-                List<BoundaryConditionsDataModel> deleteBoundaryConditions = root.BoundaryConditionsCollection.Where(x => deleteModelIds.Contains(x.FEDataModel.FEDataModelRowId)).ToList();
+                List<BoundaryConditionsDataModel> deleteBoundaryConditions = root.BoundaryConditionsModel.BoundaryConditionsDataModel.Where(x => deleteModelIds.Contains(x.ModelId)).ToList();
                 foreach (var item in deleteBoundaryConditions)
                 {
-                    var deleteStatus = root.BoundaryConditionsCollection.Remove(item);
+                    var deleteStatus = root.BoundaryConditionsModel.BoundaryConditionsDataModel.Remove(item);
                 }
             }
         }
@@ -257,20 +211,15 @@ namespace Csrs.DataModelModule
             List<int> deleteModelIds = modelIds;
 
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.FramesCollection != null)
+            if (root.FramePropertyModel.FramePropertyDataModels != null)
             {
-                // Same precondition: every frame needs a non-null FEDataModel. The matches are
-                // materialised before any removal.
-                List<FramePropertyDataModel> deleteframePropertyDataModels = root.FramesCollection.Where(x => deleteModelIds.Contains(x.FEDataModel.FEDataModelRowId)).ToList();
-                if (isRemport)
-                {
-                    DeleteHullsuperstructureFp(deleteframePropertyDataModels, true, true);
-                }
-                else
+                // The matches are materialised before any removal; a re-import keeps them.
+                List<FramePropertyDataModel> deleteframePropertyDataModels = root.FramePropertyModel.FramePropertyDataModels.Where(x => deleteModelIds.Contains(x.ProjectID)).ToList();
+                if (!isRemport)
                 {
                     foreach (var item in deleteframePropertyDataModels)
                     {
-                        root.FramesCollection.Remove(item);
+                        root.FramePropertyModel.FramePropertyDataModels.Remove(item);
                     }
                 }
             }
@@ -284,14 +233,14 @@ namespace Csrs.DataModelModule
             var deleteModelIds = modelIds;
 
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.HullGirderTargetCollection != null)
+            if (root.HullGirderTargetsModel.ProjectHullGirderTargets != null)
             {
                 // Targets are snapshotted with ToList so that removing them does not break
                 // enumeration.
-                List<ActiveHullGirderTargets> deleteHullgirderTargets = root.HullGirderTargetCollection.Where(x => deleteModelIds.Contains(x.FEDataModel.FEDataModelRowId)).ToList();
+                List<ActiveHullGirderTargets> deleteHullgirderTargets = root.HullGirderTargetsModel.ProjectHullGirderTargets.Where(x => deleteModelIds.Contains(x.ModelId.Value)).ToList();
                 foreach (var item in deleteHullgirderTargets)
                 {
-                    var deleteStatus = root.HullGirderTargetCollection.Remove(item);
+                    var deleteStatus = root.HullGirderTargetsModel.ProjectHullGirderTargets.Remove(item);
                 }
             }
         }
@@ -304,14 +253,14 @@ namespace Csrs.DataModelModule
             var deleteModelIds = modelIds;
 
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.HullGirderLoading != null)
+            if (root.HullGirderLoadsModel.HullGirderLoads != null)
             {
                 // HullGirderLoading items are filtered by the owning model's row id and copied out
                 // before removal.
-                List<HullGirderLoadItem> deleteHullgirderLoads = root.HullGirderLoading.Where(x => deleteModelIds.Contains(x.FEDataModel.FEDataModelRowId)).ToList();
+                List<HullGirderLoadItem> deleteHullgirderLoads = root.HullGirderLoadsModel.HullGirderLoads.Where(x => deleteModelIds.Contains(x.ModelId.Value)).ToList();
                 foreach (var item in deleteHullgirderLoads)
                 {
-                    var deleteStatus = root.HullGirderLoading.Remove(item);
+                    var deleteStatus = root.HullGirderLoadsModel.HullGirderLoads.Remove(item);
                 }
             }
         }
@@ -323,15 +272,15 @@ namespace Csrs.DataModelModule
         {
             var deleteModelIds = modelIds;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.SolutionCollection != null)
+            if (root.SolutionModel.SolutionDataModels != null)
             {
                 // Solutions are copied out before removal. This clears only the in-memory
                 // collection, not the Solution folder on disk.
-                List<SolutionDataModel> deleteSolution = root.SolutionCollection.Where(x => deleteModelIds.Contains(x.FEDataModel.FEDataModelRowId)).ToList();
+                List<SolutionDataModel> deleteSolution = root.SolutionModel.SolutionDataModels.Where(x => deleteModelIds.Contains(x.ModelID)).ToList();
 
                 foreach (var item in deleteSolution)
                 {
-                    var deleteStatus = root.SolutionCollection.Remove(item);
+                    var deleteStatus = root.SolutionModel.SolutionDataModels.Remove(item);
                 }
             }
         }
@@ -344,15 +293,15 @@ namespace Csrs.DataModelModule
             var deleteModelIds = modelIds;
 
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.PanelDefinitionCollection != null)
+            if (root.PanelOpeningModel.PanelDefinitionItems != null)
             {
                 // Panel definitions are snapshotted so that removal does not invalidate the
                 // enumeration. Each one needs a non-null FEDataModel.
-                List<PanelDefinitionItem> deletePanel = root.PanelDefinitionCollection.Where(x => deleteModelIds.Contains(x.FEDataModel.FEDataModelRowId)).ToList();
+                List<PanelDefinitionItem> deletePanel = root.PanelOpeningModel.PanelDefinitionItems.Where(x => deleteModelIds.Contains(x.ModelId.Value)).ToList();
 
                 foreach (var item in deletePanel)
                 {
-                    var deleteStatus = root.PanelDefinitionCollection.Remove(item);
+                    var deleteStatus = root.PanelOpeningModel.PanelDefinitionItems.Remove(item);
                 }
             }
         }

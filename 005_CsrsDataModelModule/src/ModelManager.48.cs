@@ -35,38 +35,38 @@ namespace Csrs.DataModelModule
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // A null collection means nothing was ever stored, so the method does nothing. An
             // empty modelIds also matches nothing.
-            if (root.dataModelManager.ColumnBucklingData != null)
+            if (root.ColumnBucklingModel.ColumnBucklingData != null)
             {
                 // The matches are copied with ToList, so the source collection may change while
                 // they are processed.
-                List<ColumnBucklingData> colBkLst = root.dataModelManager.ColumnBucklingData.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<ColumnBucklingData> colBkLst = root.ColumnBucklingModel.ColumnBucklingData.Where(x => modelIds.Contains(x.ModelID)).ToList();
 
                 // The folder is looked up by its display text in the activated model, not in the
                 // models being cleared. It may be null if absent.
-                GroupNodeModel colBkFolder = DataModelUtils.GetActivatedModelfe().ProjectModel.DesignChecksModel.FirstOrDefault((p) =>
-                           p.Text.Equals("Beam Column Group"));
+                GroupNodeModel colBkFolder = GetActivatedFEModel().GroupDataInfo.GroupTreeItems.FirstOrDefault((p) =>
+                           p.DisplayText.Equals("Beam Column Group"));
 
                 foreach (ColumnBucklingData temp in colBkLst)
                 {
                     // Each column definition is copied before iteration so that
                     // RemoveColumnBucklingCalcData can alter the definitions without breaking the
                     // loop.
-                    temp.ColumnDefinition.ToList().ForEach(x => RemoveColumnBucklingCalcData(colBkFolder, x));
+                    temp.Columns.ToList().ForEach(x => RemoveColumnBucklingCalcData(colBkFolder, x));
                 }
             }
         }
         private static void DeleteColumnBucklingModel(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.ColumnBucklingData != null)
+            if (root.ColumnBucklingModel.ColumnBucklingData != null)
             {
                 // The matches are materialised first, because removing from ColumnBucklingData
                 // while enumerating the Where query would invalidate the enumerator. The delete
                 // methods below follow the same pattern.
-                var lstColBuckwithModelid = root.dataModelManager.ColumnBucklingData.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                var lstColBuckwithModelid = root.ColumnBucklingModel.ColumnBucklingData.Where(x => modelIds.Contains(x.ModelID)).ToList();
                 foreach (ColumnBucklingData temp in lstColBuckwithModelid)
                 {
-                    root.dataModelManager.ColumnBucklingData.Remove(temp);
+                    root.ColumnBucklingModel.ColumnBucklingData.Remove(temp);
                 }
             }
         }
@@ -79,33 +79,25 @@ namespace Csrs.DataModelModule
         {
             // Throws if no model is activated. A missing folder is tolerated and makes this a
             // no-op.
-            GroupNodeModel fatigueScreeningFolder = DataModelUtils.GetActivatedModelfe().ProjectModel.DesignChecksModel.FirstOrDefault((p) => p.Text.Equals("Fatigue Screening"));
+            GroupNodeModel fatigueScreeningFolder = GetActivatedFEModel().GroupDataInfo.GroupTreeItems.FirstOrDefault((p) => p.DisplayText.Equals("Fatigue Screening"));
            
             if (fatigueScreeningFolder != null)
             {
-                if (fatigueScreeningFolder.Children != null)
+                if (fatigueScreeningFolder.GroupTreeItems != null)
                 {
                     List<FatigueFMSubStructure> fatigueSubStructures = new List<FatigueFMSubStructure>();
                     // This flattens grandchildren only: the folder's children are groups, and
                     // their children may be FatigueFMSubStructure. Deeper nodes are not reached. A
                     // null Children on any group would throw here.
-                    fatigueSubStructures = fatigueScreeningFolder.Children.SelectMany(tmpParentItem => tmpParentItem.Children, (tmpParentItem, tmpItem) => new { tmpParentItem, tmpItem })
+                    fatigueSubStructures = fatigueScreeningFolder.GroupTreeItems.SelectMany(tmpParentItem => tmpParentItem.GroupTreeItems, (tmpParentItem, tmpItem) => new { tmpParentItem, tmpItem })
                     .Where(a => a.tmpItem is FatigueFMSubStructure).Select(a => a.tmpItem as FatigueFMSubStructure).ToList();
                     foreach (FatigueFMSubStructure fatigueSubStructure in fatigueSubStructures)
                     {
                         if (fatigueSubStructure != null)
                         {
-                            fatigueSubStructure.ScreeningLSF.Value = null;
-                            fatigueSubStructure.ScreeningPI.Value = null;
-                            fatigueSubStructure.ScreeningLightStress.Value = null;
-                            fatigueSubStructure.ScreeningReferenceStress.Value = null;
-                            fatigueSubStructure.ScreeningMaximumStress.Value = null;
-                            fatigueSubStructure.ScreeningMinimumStress.Value = null;
-                            fatigueSubStructure.ScreeningS_dynamic.Value = null;
-                           
                             // Cleared screening is marked EXCEED rather than a neutral state, so
                             // every sub-structure shows as failing until it is rescreened.
-                            fatigueSubStructure.ScreeningNodeStatus = GroupTreeNodeStatus.EXCEED;
+                            fatigueSubStructure.NodeStatus = GroupTreeNodeStatus.EXCEED;
                         }
                     }
                 }
@@ -116,19 +108,19 @@ namespace Csrs.DataModelModule
         private static void ClearFineMeshScreeningResults(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.StrengthFineMeshScreening != null)
+            if (root.FineMeshScreeningModel.StrFMScreening != null)
             {
-                List<StrengthFineMeshScreening> lstFineStrickMeshScreening = root.dataModelManager.StrengthFineMeshScreening.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<StrengthFineMeshScreening> lstFineStrickMeshScreening = root.FineMeshScreeningModel.StrFMScreening.Where(x => modelIds.Contains(x.ModelId)).ToList();
 
                 // First throws when the "Fine Mesh Screening" folder is absent. The FirstOrDefault
                 // used for the beam-column folder would instead pass null to
                 // RemoveFineMeshScreeningCalcData.
                 GroupNodeModel lstFineMeshFolder =
-                    DataModelUtils.GetActivatedModelfe().ProjectModel.DesignChecksModel.First((node) => node.Text == "Fine Mesh Screening");
+                    GetActivatedFEModel().GroupDataInfo.GroupTreeItems.First((node) => node.DisplayText == "Fine Mesh Screening");
 
                 foreach (StrengthFineMeshScreening temp in lstFineStrickMeshScreening)
                 {
-                    temp.FMSubstructures.ToList().ForEach(x => RemoveFineMeshScreeningCalcData(lstFineMeshFolder, x));
+                    temp.StrengthFMStructures.ToList().ForEach(x => RemoveFineMeshScreeningCalcData(lstFineMeshFolder, x));
                 }
             }
         }
@@ -136,13 +128,13 @@ namespace Csrs.DataModelModule
         private static void DeleteFineMeshScreeningModel(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.StrengthFineMeshScreening != null)
+            if (root.FineMeshScreeningModel.StrFMScreening != null)
             {
-                List<StrengthFineMeshScreening> lstFineStrickMeshScreening = root.dataModelManager.StrengthFineMeshScreening.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<StrengthFineMeshScreening> lstFineStrickMeshScreening = root.FineMeshScreeningModel.StrFMScreening.Where(x => modelIds.Contains(x.ModelId)).ToList();
 
                 foreach (StrengthFineMeshScreening temp in lstFineStrickMeshScreening)
                 {
-                    root.dataModelManager.StrengthFineMeshScreening.Remove(temp);
+                    root.FineMeshScreeningModel.StrFMScreening.Remove(temp);
                 }
             }
         }
@@ -150,13 +142,13 @@ namespace Csrs.DataModelModule
         private static void DeleteElementAttributesModel(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.ElementAttributes != null)
+            if (root.ElementAttributesModel.ElemAttrDataModels != null)
             {
-                List<ElementAttributesDataModel> lstelementattributes = root.dataModelManager.ElementAttributes.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<ElementAttributesDataModel> lstelementattributes = root.ElementAttributesModel.ElemAttrDataModels.Where(x => modelIds.Contains(x.ModelId)).ToList();
 
                 foreach (ElementAttributesDataModel temp in lstelementattributes)
                 {
-                    root.dataModelManager.ElementAttributes.Remove(temp);
+                    root.ElementAttributesModel.ElemAttrDataModels.Remove(temp);
                 }
             }
         }
@@ -164,13 +156,13 @@ namespace Csrs.DataModelModule
         private static void DeletePanelsBuckling(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.PanelBucklingData != null)
+            if (root.PanelBucklingModel.PanelBucklingDataRepo != null)
             {
-                List<PanelBucklingDataItem> lstPanelBucklingdata = root.dataModelManager.PanelBucklingData.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<PanelBucklingDataItem> lstPanelBucklingdata = root.PanelBucklingModel.PanelBucklingDataRepo.Where(x => modelIds.Contains(x.ModelId)).ToList();
 
                 foreach (PanelBucklingDataItem temp in lstPanelBucklingdata)
                 {
-                    root.dataModelManager.PanelBucklingData.Remove(temp);
+                    root.PanelBucklingModel.PanelBucklingDataRepo.Remove(temp);
                 }
             }
         }
@@ -178,26 +170,26 @@ namespace Csrs.DataModelModule
         private static void DeletePanelsOpenings(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.OpeningDefinitionData != null)
+            if (root.OpeningDefinitionModel.OpeningDefinitionDataRepo != null)
             {
-                List<OpeningDefinitionDataItem> lstPanelBucklingdata = root.dataModelManager.OpeningDefinitionData.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<OpeningDefinitionDataItem> lstPanelBucklingdata = root.OpeningDefinitionModel.OpeningDefinitionDataRepo.Where(x => modelIds.Contains(x.ModelId.Value)).ToList();
 
                 foreach (OpeningDefinitionDataItem temp in lstPanelBucklingdata)
                 {
-                    root.dataModelManager.OpeningDefinitionData.Remove(temp);
+                    root.OpeningDefinitionModel.OpeningDefinitionDataRepo.Remove(temp);
                 }
             }
         }
         private static void DeleteYielding(List<int> modelIds)
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            if (root.dataModelManager.YieldingResults != null)
+            if (root.YieldingEvaluationModel.YieldingInputs != null)
             {
-                List<YieldingEvaluation> lstYieldingResults = root.dataModelManager.YieldingResults.Where(x => modelIds.Contains(x.FeModelID)).ToList();
+                List<YieldingEvaluation> lstYieldingResults = root.YieldingEvaluationModel.YieldingInputs.Where(x => modelIds.Contains(x.ModelId.Value)).ToList();
 
                 foreach (YieldingEvaluation temp in lstYieldingResults)
                 {
-                    root.dataModelManager.YieldingResults.Remove(temp);
+                    root.YieldingEvaluationModel.YieldingInputs.Remove(temp);
                 }
             }
         }
@@ -210,14 +202,14 @@ namespace Csrs.DataModelModule
         {
 
             List<FEDataModel> feDataModelList = new List<FEDataModel>();
-            FlattenFeDataModel(feDataModel, feDataModelList);
+            GetAllFEDataModels(feDataModel, feDataModelList);
             bool isLock = false;
-            var activatedmodel = DataModelUtils.GetActivatedModelfe();
+            var activatedmodel = GetActivatedFEModel();
             if (activatedmodel != null)
             {
                 // Models are matched by Id, not by reference, so a different instance with the
                 // same Id counts as activated.
-                isLock = feDataModelList.Any(x => x.ModelId.Value == activatedmodel.Id);
+                isLock = feDataModelList.Any(x => x.ModelId.Value == activatedmodel.ModelId.Value);
             }
 
             return isLock;
@@ -228,7 +220,7 @@ namespace Csrs.DataModelModule
         #region  Public Functions        
         public static string GetAbsolutePathFor_ModelFolder(FEDataModel feDataModel)
         {
-            return DataModelUtils.GetAbsolutePathFor_ModelFolder(feDataModel);
+            return GetAbsolutePath_ModelFolder(feDataModel);
         }
         /// <summary>
         /// Builds the verification folder path under the activated model's folder, suffixed with
@@ -236,14 +228,14 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static string GetVerificationFolderPath()
         {
-            string projectPath = ModelManager.GetAbsolutePathFor_ModelFolder(DataModelUtils.GetActivatedModelfe());
-            ProjectModel projectObjModel = DataModelUtils.loadprojectInfo();
+            string projectPath = ModelManager.GetAbsolutePathFor_ModelFolder(GetActivatedFEModel());
+            ProjectModel projectObjModel = Container.Resolve<Root>("Root").ProjectModel;
             string result = string.Empty;
 
             string targetRuleVersion = "";
             // Only V2017 to V2024 map to a year string. A new enum member falls through with an
             // empty string and silently drops the suffix.
-            switch (projectObjModel.ProjectInfo.TargetRuleVersion)
+            switch (projectObjModel.RuleVersionApplied.Value)
             {
                 case EnumRuleVersions.July_2017: targetRuleVersion = "2017"; break;
                 case EnumRuleVersions.July_2018: targetRuleVersion = "2018"; break;
@@ -266,17 +258,17 @@ namespace Csrs.DataModelModule
         }
         public static ObservableCollection<StiffenersModel> GetProjectStiffeners()
         {
-            var root = EntityContainer.Instance.Resolve<Root>("Root");
-            return root.StiffenersDefCollec.ToStiffenerModelsObservableCollection();
+            var root = Container.Resolve<Root>("Root");
+            return new ObservableCollection<StiffenersModel>(ProjectStiffeners);
         }
 
         public static void SetProjectStiffeners(ObservableCollection<StiffenersModel> StiffList)
         {
-            var root = EntityContainer.Instance.Resolve<Root>("Root");
+            var root = Container.Resolve<Root>("Root");
             // This cast succeeds only if the caller passes an ObservableCollectionExtention
             // instance. A plain ObservableCollection throws InvalidCastException. The items are
             // appended, not substituted, so existing stiffeners stay.
-            root.StiffenersDefCollec.AddRange((ObservableCollectionExtention<StiffenersModel>)(object)StiffList);
+            ProjectStiffeners.AddRange((ObservableCollectionExtention<StiffenersModel>)(object)StiffList);
         }
 
         public static FramePropertyModel GetFramePropertiesModel()
@@ -284,8 +276,8 @@ namespace Csrs.DataModelModule
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // FrameProperties is created lazily so that callers can always add to it without a
             // null check.
-            if (root.FramePropertyModel.FrameProperties == null)
-                root.FramePropertyModel.FrameProperties = new ObservableCollection<FramePropertyDataModel>();
+            if (root.FramePropertyModel.FramePropertyDataModels == null)
+                root.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>();
 
             return root.FramePropertyModel;
         }

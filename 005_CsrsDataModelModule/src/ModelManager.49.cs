@@ -31,14 +31,14 @@ namespace Csrs.DataModelModule
             var argCreatePatranCallForLoadPatternByLoadCaseId = new LoadCasePatternFilter(); argCreatePatranCallForLoadPatternByLoadCaseId.LoadCaseId = LoadCaseId;
            LoadCase strengthLoadcase = null;
             LoadCase fatigueLoadcase = null;
-            if (_DataModel.LoadCaseStrengthModel.LoadCases != null)
+            if (GetLDCSModel(GetActivatedFEModel()).LoadCases != null)
             {
-                strengthLoadcase = _DataModel.LoadCaseStrengthModel.LoadCases.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsCaseIdMatch).FirstOrDefault();
+                strengthLoadcase = GetLDCSModel(GetActivatedFEModel()).LoadCases.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsCaseIdMatch).FirstOrDefault();
             }
 
-            if (_DataModel.LoadCaseFatigueModel.LoadCases != null)
+            if (GetLDCSModel(GetActivatedFEModel()).FatigueLoadCases != null)
             {
-                fatigueLoadcase = _DataModel.LoadCaseFatigueModel.LoadCases.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsCaseIdMatchAlt).FirstOrDefault();
+                fatigueLoadcase = GetLDCSModel(GetActivatedFEModel()).FatigueLoadCases.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsCaseIdMatchAlt).FirstOrDefault();
             }
             // Strength cases take precedence; the fatigue model is only used when no strength case
             // matches the id.
@@ -53,13 +53,13 @@ namespace Csrs.DataModelModule
                LoadPattern s_Loadpatten = null;
                 LoadPattern f_Loadpatten = null;
 
-                if (_DataModel.LoadPatternStrengthModel.LoadPatterns != null ) 
+                if (GetLDCSModel(GetActivatedFEModel()).LoadPatterns != null ) 
                 {
-                    s_Loadpatten = _DataModel.LoadPatternStrengthModel.LoadPatterns.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsPatternOfCase).FirstOrDefault();
+                    s_Loadpatten = GetLDCSModel(GetActivatedFEModel()).LoadPatterns.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsPatternOfCase).FirstOrDefault();
                 }
-                if ( _DataModel.LoadPatternFatigueModel.LoadPatterns != null )
+                if ( GetLDCSModel(GetActivatedFEModel()).FatigueLoadPatterns != null )
                 {
-                    f_Loadpatten = _DataModel.LoadPatternFatigueModel.LoadPatterns.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsPatternOfCaseAlt).FirstOrDefault();
+                    f_Loadpatten = GetLDCSModel(GetActivatedFEModel()).FatigueLoadPatterns.Where(argCreatePatranCallForLoadPatternByLoadCaseId.IsPatternOfCaseAlt).FirstOrDefault();
                 }
                // As with the load case, a strength pattern wins over a fatigue pattern for the
                // same case.
@@ -71,10 +71,10 @@ namespace Csrs.DataModelModule
                     sbReturnCommand.Append("csrs_hull_girder.show_pattern|");
                     // Fields are separated by '|', so a description containing '|' would shift
                     // every following field.
-                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCaseNo.ToString() + "|"); //'Load case id
-                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.Description + "|"); //Load case description
-                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.Condition.ToString() + "|"); //Load case condition
-                    sbReturnCommand.Append(lp.Description + "|"); //'Loadpattern description
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCaseID.Value.ToString() + "|"); //'Load case id
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCaseName.Value + "|"); //Load case description
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCondition.Value + "|"); //Load case condition
+                    sbReturnCommand.Append(lp.Description.Value + "|"); //'Loadpattern description
 
                     // DetermineShipTypeForPatran is called up to twice here; each call resolves
                     // the project model again, so both comparisons read the same configuration
@@ -89,11 +89,11 @@ namespace Csrs.DataModelModule
                         // The tank section starts with "1|" and the zero count only when at least
                         // one cargo tank has a Z coordinate; otherwise an empty field and the zero
                         // count keep the field positions stable for the reader of the command.
-                        if (lp.LDCSCargoTankses.Any(x => x.IsZCoordinateNotNull == true))
+                        if (lp.LstCargoTanks.Any(x => x.IsFilled.Value == true))
                         {
-                            foreach (var tank in lp.LDCSCargoTankses)
+                            foreach (var tank in lp.LstCargoTanks)
                             {
-                                if (tank.IsZCoordinateNotNull == true)
+                                if (tank.IsFilled.Value == true)
                                 {
                                     // The header pair is written once, before the first qualifying
                                     // tank, so several tanks share one "1|0|" prefix followed by
@@ -104,7 +104,7 @@ namespace Csrs.DataModelModule
                                         sbReturnCommand.Append(_intZero.ToString() + "|");
                                         hasCargoTank = true;
                                     }
-                                    sbReturnCommand.Append(tank.Name + ",1|");
+                                    sbReturnCommand.Append(tank.TankName.Value + ",1|");
                                 }
                             }
                         }
@@ -116,17 +116,17 @@ namespace Csrs.DataModelModule
 
                         // Ballast tanks are tagged ",2" and cargo tanks ",1", so a pattern with
                         // tanks A and B (cargo) and C (ballast) yields "1|0|A,1|B,1|1|C,2|".
-                        if (lp.LDCSBallastTankses.Any(x => x.IsZCoordinateNotNull == true))
+                        if (lp.LstBallastTanks.Any(x => x.IsFilled.Value == true))
                         {
-                            foreach (var bt in lp.LDCSBallastTankses)
+                            foreach (var bt in lp.LstBallastTanks)
                             {
                                 // intLengthRowId is never incremented in this loop, so the limit
                                 // against noOfCargoHolds is always met and every ballast tank with
                                 // a Z coordinate is emitted, each with its own "1|" prefix.
-                                if (intLengthRowId <= noOfCargoHolds && bt.IsZCoordinateNotNull == true)
+                                if (intLengthRowId <= noOfCargoHolds && bt.IsFilled.Value == true)
                                 {
                                     sbReturnCommand.Append("1|");
-                                    sbReturnCommand.Append(bt.Name + ",2|");
+                                    sbReturnCommand.Append(bt.TankName.Value + ",2|");
                                 }
                             }
                         }
@@ -142,25 +142,25 @@ namespace Csrs.DataModelModule
                         // cargoCnt counts every hold in the pattern, including holds with a zero
                         // cargo mass code, and is what follows the first heavy, full or ballast
                         // flag.
-                        int cargoCnt = lp.LDCSCargoHoldses.Count(); //count of cargoholds scalar
+                        int cargoCnt = lp.LstCargoHolds.Count(); //count of cargoholds scalar
 
                         // Holds whose CargoMassHoldDD renders as "0" carry no load and are
                         // skipped; if all holds are "0" only an empty flag and the hold count are
                         // written.
-                        if (lp.LDCSCargoHoldses.Any(x => x.CargoMassHoldDD.ToString() != "0"))
+                        if (lp.LstCargoHolds.Any(x => x.MassContent.Value != "0"))
                         {
-                            foreach (var c in lp.LDCSCargoHoldses)
+                            foreach (var c in lp.LstCargoHolds)
                             {
-                                if (c.CargoMassHoldDD.ToString() != "0")
+                                if (c.MassContent.Value != "0")
                                 {
                                     // The first loaded hold decides the row flag: 1 for heavy
                                     // codes, 2 for full codes, 3 for ballast. BC_FORMULA2p counts
                                     // as heavy and BC_FORMULA2f as full only under the matching
                                     // ALTLoad loading code. Later holds never change the flag
                                     // because hasHRow stays set.
-                                    if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.MH
-                                        || (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2p && lp.LoadingCondCode == "ALTLoad Partial")
-                                        || (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA1 || c.CargoMassHoldDD.ToString() == CargoMassHoldDD.MHD))
+                                    if (c.MassContent.Value == CargoMassHoldDD.MH
+                                        || (c.MassContent.Value == CargoMassHoldDD.BC_FORMULA2p && lp.SelLoadCondition.Value == "ALTLoad Partial")
+                                        || (c.MassContent.Value == CargoMassHoldDD.BC_FORMULA1 || c.MassContent.Value == CargoMassHoldDD.MHD))
                                     {
                                         if (hasHRow != true)// if not has h row, first use 1(heavy)
                                         {
@@ -169,9 +169,9 @@ namespace Csrs.DataModelModule
                                             hasHRow = true;
                                         }
                                     }
-                                    else if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.MFULL //if it is full condition
-                                                             || (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2f && lp.LoadingCondCode == "ALTLoad Full")
-                                                             || c.CargoMassHoldDD.ToString() == CargoMassHoldDD.HALF_MH)
+                                    else if (c.MassContent.Value == CargoMassHoldDD.MFULL //if it is full condition
+                                                             || (c.MassContent.Value == CargoMassHoldDD.BC_FORMULA2f && lp.SelLoadCondition.Value == "ALTLoad Full")
+                                                             || c.MassContent.Value == CargoMassHoldDD.HALF_MH)
                                     {
                                         if (hasHRow != true)// if not has h row, first use 2(full)
                                         {
@@ -180,7 +180,7 @@ namespace Csrs.DataModelModule
                                             hasHRow = true;
                                         }
                                     }
-                                    else if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BALLAST) //for the ballast condition, first use 3(ballast)
+                                    else if (c.MassContent.Value == CargoMassHoldDD.BALLAST) //for the ballast condition, first use 3(ballast)
                                     {
                                         if (hasHRow != true)
                                         {
@@ -193,30 +193,30 @@ namespace Csrs.DataModelModule
                                     // BC_FORMULA2, so the command does not distinguish them; the
                                     // distinction survives only in the row flag chosen above.
                                     string cmb = "";
-                                    if (c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2f || c.CargoMassHoldDD.ToString() == CargoMassHoldDD.BC_FORMULA2p)
+                                    if (c.MassContent.Value == CargoMassHoldDD.BC_FORMULA2f || c.MassContent.Value == CargoMassHoldDD.BC_FORMULA2p)
                                     {
                                         cmb = CargoMassHoldDD.BC_FORMULA2;
                                     }
                                     else
                                     {
-                                        cmb = c.CargoMassHoldDD.ToString();
+                                        cmb = c.MassContent.Value;
                                     }
 
                                     // Hold entries are written only for patterns with exactly two
                                     // or three holds; any other count emits the flag and count but
                                     // no hold names. With three holds a HALF_MH hold is tagged 3
                                     // and the others 2.
-                                    if (lp.LDCSCargoHoldses.Count() == 2)
+                                    if (lp.LstCargoHolds.Count() == 2)
                                     {
-                                        sbReturnCommand.Append(c.Name + ",1," + cmb + "|");
+                                        sbReturnCommand.Append(c.HoldName.Value + ",1," + cmb + "|");
                                     }
-                                    else if (lp.LDCSCargoHoldses.Count() == 3 && cmb == CargoMassHoldDD.HALF_MH)
+                                    else if (lp.LstCargoHolds.Count() == 3 && cmb == CargoMassHoldDD.HALF_MH)
                                     {
-                                        sbReturnCommand.Append(c.Name + ",3," + cmb + "|");
+                                        sbReturnCommand.Append(c.HoldName.Value + ",3," + cmb + "|");
                                     }
-                                    else if (lp.LDCSCargoHoldses.Count() == 3)
+                                    else if (lp.LstCargoHolds.Count() == 3)
                                     {
-                                        sbReturnCommand.Append(c.Name + ",2," + cmb + "|");
+                                        sbReturnCommand.Append(c.HoldName.Value + ",2," + cmb + "|");
                                     }
                                 }
                             }
@@ -244,7 +244,7 @@ namespace Csrs.DataModelModule
 
             // The flag depends on both the ballast kind of the loading code and the active model
             // type; no ballast always gives 0 regardless of model.
-            ModelType modelType = (ModelType)(_DataModel.PatranAnalysisModel.ModelType);
+            ModelType modelType = GetActivatedFEModel().FEModelType.Value;
             List<string> bcStrings = new List<string> { "BCA15", "BCB11" };
             switch (DetermineBallastLoadingCondition(lp))
             {
@@ -270,7 +270,7 @@ namespace Csrs.DataModelModule
                 case BallastLoadingCondition.NotDpBallast:
                     // The BCA15 and BCB11 codes take flag 3 before the model type is considered,
                     // so they never produce 6 or 7.
-                    if (bcStrings.Contains(lp.LoadingCondCode.ToString()))
+                    if (bcStrings.Contains(lp.SelLoadCondition.Value.ToString()))
                     {
                         _iBFlag = 3;
                     }
@@ -303,12 +303,12 @@ namespace Csrs.DataModelModule
             // The match is case-insensitive and by substring, so any code containing "ballast"
             // counts; "dpballast" is checked second because it also contains "ballast". A null
             // LoadingCondCode throws here.
-            if (!lp.LoadingCondCode.ToLower().Contains("ballast"))
+            if (!lp.SelLoadCondition.Value.ToLower().Contains("ballast"))
             {
                 return BallastLoadingCondition.NoBallast;
             }
 
-            if (lp.LoadingCondCode.ToLower().Contains("dpballast"))
+            if (lp.SelLoadCondition.Value.ToLower().Contains("dpballast"))
             {
                 return BallastLoadingCondition.DpBallast;
             }
@@ -325,17 +325,17 @@ namespace Csrs.DataModelModule
             // Ship types not listed below fall back to the enum default.
             PatranShipTypes shipType = default(PatranShipTypes);
 
-            var pm = ProjectModelContainer.ResolveProjectModelObject().PrjConfigDataModel;
-            if (pm.ShipType == ShipType.TankerINT)
+            var pm = Container.Resolve<Root>("Root").ProjectModel;
+            if (pm.ShipType.Value == ShipType.TankerINT)
             {
                 shipType = PatranShipTypes.ConventionalTanker;
             }
-            else if (pm.ShipType == ShipType.TankerFSPSO && pm.HullType == HullType.SingleSkin)
+            else if (pm.ShipType.Value == ShipType.TankerFSPSO && pm.HullType.Value == HullType.SingleSkin)
             {
                 shipType = PatranShipTypes.WetwayOilStorageBarges;
             }
-            else if (pm.ShipType == ShipType.OIL_WAYBARGE ||
-               (pm.ShipType == ShipType.TankerFSPSO && pm.HullType != HullType.SingleSkin))
+            else if (pm.ShipType.Value == ShipType.OIL_WAYBARGE ||
+               (pm.ShipType.Value == ShipType.TankerFSPSO && pm.HullType.Value != HullType.SingleSkin))
             {
                 shipType = PatranShipTypes.Dryways;
             }
@@ -352,8 +352,8 @@ namespace Csrs.DataModelModule
                 var allLoadCases = new List<LoadCase>();
                 // These reads have no null check, unlike the other methods, so a null LoadCases
                 // collection throws here.
-                allLoadCases.AddRange(_DataModel.LoadCaseStrengthModel.LoadCases.ToList());
-                allLoadCases.AddRange(_DataModel.LoadCaseFatigueModel.LoadCases.ToList());
+                allLoadCases.AddRange(GetLDCSModel(GetActivatedFEModel()).LoadCases.ToList());
+                allLoadCases.AddRange(GetLDCSModel(GetActivatedFEModel()).FatigueLoadCases.ToList());
 
                 LoadCase lc = null;
                 // Duplicate ids are collapsed, and ids with no matching case are dropped silently,
@@ -376,8 +376,8 @@ namespace Csrs.DataModelModule
         {
             var ret = new List<LoadCase>();
 
-            var slcs = _DataModel.LoadCaseStrengthModel.LoadCases;
-            var flcs = _DataModel.LoadCaseFatigueModel.LoadCases;
+            var slcs = GetLDCSModel(GetActivatedFEModel()).LoadCases;
+            var flcs = GetLDCSModel(GetActivatedFEModel()).FatigueLoadCases;
 
             // Strength cases come before fatigue cases in the result; passing both flags false
             // returns an empty list.
@@ -412,9 +412,8 @@ namespace Csrs.DataModelModule
         public static List<ElementAttributesDataModel> GetElemAttrDataModelsForActive_FEModel()
         {
             var elemAttrModel = GetElemAttrModel();
-            // The active FE model id is read from the final project configuration, not the working
-            // one, and is re-resolved for every element checked.
-            return elemAttrModel.ElementAttributesDataModels.Where(x => x.FEModelId == ((int)ProjectModelContainer.ResolveProjectModelObject().FinalPrjConfigDataModel.ActiveFEModelId)).ToList();
+            // The active FE model id is re-resolved for every element checked.
+            return elemAttrModel.ElemAttrDataModels.Where(x => x.ModelId == GetActivatedFEModel().ModelId.Value).ToList();
         }
 
         #endregion

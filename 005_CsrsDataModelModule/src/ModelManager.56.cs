@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
@@ -41,57 +42,58 @@ namespace Csrs.DataModelModule
             {
                 // Results are copied into the shared singleton instead of replacing it, so holders
                 // of the singleton see the loaded values.
-                ShearForceModel shearForceModel = ShearForceModel.GetSingletonInstance();
+                ShearForceModel shearForceModel = Container.Resolve<Root>("Root").ShearForceModel;
 
                 // A list that already exists is cleared rather than replaced, so anything bound to
                 // that collection instance stays attached and is not left with stale rows.
-                if (shearForceModel.PermissibleSFList == null)
+                if (shearForceModel.PSWSF == null)
                 {
-                    shearForceModel.PermissibleSFList = new ObservableCollectionExtention<PermissibleSF>();
+                    shearForceModel.PSWSF = new ObservableCollectionExtention<PermissibleSF>();
                 }
                 else
                 {
-                    shearForceModel.PermissibleSFList.Clear();
+                    shearForceModel.PSWSF.Clear();
                 }
 
                 // A stored model with no permissible list leaves the singleton list empty but
                 // non-null.
-                if (sfModel.PermissibleSFList != null)
+                if (sfModel.PSWSF != null)
                 {
-                    foreach (PermissibleSF item in sfModel.PermissibleSFList)
+                    foreach (PermissibleSF item in sfModel.PSWSF)
                     {
-                        permissibleSF = PermissibleSF.GetSingletonInstance();
+                        permissibleSF = new PermissibleSF();
 
-                        // Only these six values are copied from each stored row; other members
-                        // keep whatever value the instance from GetSingletonInstance already
-                        // holds.
-                        permissibleSF.MinimumDangerLimit = item.MinimumDangerLimit;
-                        permissibleSF.MaximumDangerLimit = item.MaximumDangerLimit;
+                        // The frame position and the seagoing, harbour and flooded limits are
+                        // copied from each stored row.
+                        permissibleSF.FrameNo = item.FrameNo;
+                        permissibleSF.Offset = item.Offset;
 
-                        permissibleSF.PermissibleSWSF = item.PermissibleSWSF;
-                        permissibleSF.PermissibleFrameSpacing = item.PermissibleFrameSpacing;
+                        permissibleSF.QswPos = item.QswPos;
+                        permissibleSF.QswNeg = item.QswNeg;
 
-                        permissibleSF.PermissibleHarbourSWSF = item.PermissibleHarbourSWSF;
-                        permissibleSF.PermissibleHarbourFrameSpacing = item.PermissibleHarbourFrameSpacing;
+                        permissibleSF.QswPPos = item.QswPPos;
+                        permissibleSF.QswPNeg = item.QswPNeg;
+                        permissibleSF.QswFPos = item.QswFPos;
+                        permissibleSF.QswFNeg = item.QswFNeg;
 
-                        shearForceModel.PermissibleSFList.Add(permissibleSF);
+                        shearForceModel.PSWSF.Add(permissibleSF);
                     }
                 }
 
                 // Same rule as for the permissible list: keep the collection instance, drop old
                 // rows, then append the stored outputs in their stored order.
-                if (shearForceModel.ListTotalSFOutput == null)
+                if (shearForceModel.TotalSF == null)
                 {
-                    shearForceModel.ListTotalSFOutput = new ObservableCollectionExtention<TotalSFOutput>();
+                    shearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>();
                 }
                 else
                 {
-                    shearForceModel.ListTotalSFOutput.Clear();
+                    shearForceModel.TotalSF.Clear();
                 }
 
-                if (sfModel.ListTotalSFOutput != null)
+                if (sfModel.TotalSF != null)
                 {
-                    shearForceModel.ListTotalSFOutput.AddRange(sfModel.ListTotalSFOutput);
+                    shearForceModel.TotalSF.AddRange(sfModel.TotalSF);
                 }
             }
         }
@@ -148,12 +150,12 @@ namespace Csrs.DataModelModule
             {
                 // The flag is set for the whole load and reset on both the success and failure
                 // paths, so it never stays true after this method returns.
-                m_isSerializingInProcess = true;
+                JsonHelper.IsSerializingOrDeserializing = true;
                 m_objDb.DBContext.Configuration.ProxyCreationEnabled = true;
                 // The rules library is expected beside the executing assembly, not in the working
                 // directory.
                 string fileName = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "HCSR_Master_Resources.lib");
-                ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+                ISqliteDbResourceManager resourceManager = Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
                 // The connection must be open before the imports below, because each one resolves
                 // the same named resource manager and reads through it.
                 resourceManager.InitializeResourceDatabase(fileName);
@@ -167,21 +169,21 @@ namespace Csrs.DataModelModule
                 // The proxy setting and the flag are restored in both branches, since the DB
                 // context is shared by every other load.
                 m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
-                m_isSerializingInProcess = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
             }
             catch (Exception ex)
             {
                 m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
-                m_isSerializingInProcess = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
                 // Failures are only logged; callers get no exception, and a list whose import
                 // failed may be empty or partly filled.
-                ExceptionLogger.CreateLogEntryForExceptions(ex, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Error, EnumPriority.High);
             }
         }
 
         private static void InitMaterialModelData()
         {
-            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             // A new list is assigned before importing, so earlier references to ProjectMaterial
             // keep the old contents.
             ModelManager.ProjectMaterial = new List<MaterialModel>();
@@ -191,7 +193,7 @@ namespace Csrs.DataModelModule
         private static void InitStiffenerModelData()
         {
             //Stiffeners
-            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             // A new collection is assigned, so bindings to the previous ProjectStiffeners instance
             // do not see the imported stiffeners.
             ModelManager.ProjectStiffeners = new ObservableCollectionExtention<StiffenersModel>();
@@ -200,14 +202,14 @@ namespace Csrs.DataModelModule
 
         private static void InitCutOutModelData()
         {
-            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             ModelManager.CutOutStub = new ObservableCollectionExtention<CutoutModel>();
             resourceManager.GetCutOutStub(ModelManager.CutOutStub);
         }
 
         private static void InitBrackets()
         {
-            ISqliteDbResourceManager resourceManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
+            ISqliteDbResourceManager resourceManager = Container.Resolve<ISqliteDbResourceManager>("SqliteDBResourceManager");
             ModelManager.BracketStub = new ObservableCollectionExtention<BracketModel>();
             resourceManager.GetBrackets(ModelManager.BracketStub);
         }

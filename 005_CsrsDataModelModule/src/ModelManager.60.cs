@@ -23,12 +23,12 @@ namespace Csrs.DataModelModule
             /// </summary>
             internal bool IsBulkheadInCompartment(BulkheadInformation x)
             {
-                return x.Model.ID == comp.Model.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
 
             internal bool IsBulkheadInSameCompartment(BulkheadInformation x)
             {
-                return x.Model.ID == comp.Model.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
 
             /// <summary>
@@ -37,12 +37,12 @@ namespace Csrs.DataModelModule
             /// </summary>
             internal bool IsBulkheadInCompartmentKind(BulkheadInformation x)
             {
-                return x.Model.ID == comp.GlobalModel.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
 
             internal bool IsBulkheadInSameCompartmentKind(BulkheadInformation x)
             {
-                return x.Model.ID == comp.GlobalModel.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
         }
 
@@ -56,12 +56,12 @@ namespace Csrs.DataModelModule
 
             internal bool IsFrameInCompartment(FrameLocation x)
             {
-                return x.Model.ID == comp.Model.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
 
             internal bool IsFrameInSameCompartment(FrameLocation x)
             {
-                return x.Model.ID == comp.Model.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
 
             /// <summary>
@@ -70,12 +70,12 @@ namespace Csrs.DataModelModule
             /// </summary>
             internal bool IsFrameInCompartmentKind(FrameLocation x)
             {
-                return x.Model.ID == comp.GlobalModel.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
 
             internal bool IsFrameInSameCompartmentKind(FrameLocation x)
             {
-                return x.Model.ID == comp.GlobalModel.ID;
+                return x.Parent?.Parent == comp.Parent?.Parent;
             }
         }
 
@@ -104,7 +104,7 @@ namespace Csrs.DataModelModule
 
             internal bool IsActiveModelTank(TankDefinition item)
             {
-                return item.Model.ID == ActiveModelID && item.IsActive;
+                return item.ModelId == ActiveModelID && item.Enabled;
             }
         }
 
@@ -114,7 +114,7 @@ namespace Csrs.DataModelModule
 
             internal bool IsActiveModelTankChecked(TankDefinition item)
             {
-                return item.Model.ID == ActiveModelID && item.IsActive;
+                return item.ModelId == ActiveModelID && item.Enabled;
             }
         }
 
@@ -124,7 +124,7 @@ namespace Csrs.DataModelModule
 
             internal bool IsActiveModelTankSelected(TankDefinition item)
             {
-                return item.Model.ID == ActiveModelID && item.IsActive;
+                return item.ModelId == ActiveModelID && item.Enabled;
             }
         }
 

@@ -31,20 +31,20 @@ namespace Csrs.DataModelModule
             EnforcedBoundaryConditionsDataModel returnObj = null;
             // The lookup only evaluates model.ModelId, so it fails before the null check below
             // when there is no active model.
-            if (GetEnforcedBoundaryConditionsModel().EBC.Count > 0 && GetEnforcedBoundaryConditionsModel().EBC.Any(x => x.ActiveModelId == (int)model.ModelId))
+            if (GetEnforcedBoundaryConditionsModel().EBCDataModels.Count > 0 && GetEnforcedBoundaryConditionsModel().EBCDataModels.Any(x => x.ModelId == model.ModelId.Value))
             {
                 // Only the first record is used if several share the same model id.
-                returnObj = GetEnforcedBoundaryConditionsModel().EBC.Where(x => x.ActiveModelId == (int)model.ModelId).First();
+                returnObj = GetEnforcedBoundaryConditionsModel().EBCDataModels.Where(x => x.ModelId == model.ModelId.Value).First();
             }
             // When no record exists for the active model, an empty one is created and added to the
             // shared root, so later calls return that same instance.
-            if (GetEnforcedBoundaryConditionsModel().EBC.Count <= 0 || returnObj == null)
+            if (GetEnforcedBoundaryConditionsModel().EBCDataModels.Count <= 0 || returnObj == null)
             {
                 if (model != null)
                 {
                     returnObj = new EnforcedBoundaryConditionsDataModel();
-                    returnObj.ActiveModelId = (int)model.ModelId;
-                    CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").EnforcedBoundaryConditionsModel.EBC.Add(returnObj);
+                    returnObj.ModelId = model.ModelId.Value;
+                    CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").EnforcedBoundaryConditionsModel.EBCDataModels.Add(returnObj);
                 }
             }
             return returnObj;
@@ -63,9 +63,9 @@ namespace Csrs.DataModelModule
 
             // Fine mesh models read the frame properties stored against their parent model, so
             // both share one property set.
-            if (GetActivatedFEModel().ModelInfo.ModelType == ModelType.FineMesh)
+            if (GetActivatedFEModel().FEModelType.Value == ModelType.Fine)
             {
-                FEDataModel parentModel = GetActivatedFEModel().ParentModel as FEDataModel;
+                FEDataModel parentModel = GetParentFEDataModel(GetActivatedFEModel(), CsrsFrameworkHelper.ResolveContainerObject<Root>("Root"));
                 loadID = (int)parentModel.ModelId;
             }
             else
@@ -73,8 +73,8 @@ namespace Csrs.DataModelModule
                 loadID = (int)GetActivatedFEModel().ModelId;
             }
 
-            // Sorted by FramePropertyID so callers get a stable order.
-            return vc.FrameProperties.Where(x => x.ActiveModelId == loadID).OrderBy(frm => frm.FramePropertyID).ToList();
+            // Sorted by frame number so callers get a stable order.
+            return vc.FramePropertyDataModels.Where(x => x.ProjectID == loadID).OrderBy(frm => frm.FrameNumber).ToList();
 
         }
 
@@ -95,29 +95,29 @@ namespace Csrs.DataModelModule
         public static IEnumerable<int> DetermineBHDFrames()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            var project = ModelManager.GetProjectModel(root);
-            var bhdInformationModel = ModelManager.GetBhdInformationsModel(root);
+            var project = root.ProjectModel;
+            var bhdInformationModel = root.BulkheadInformationModel;
 
             var frames = new List<int>();
             // The && binds tighter than the ||, so the hull type check applies only to bulkers;
             // tankers and ORE carriers take the first list whatever their hull type.
-            if (project.ShipType == ShipType.DHOT ||
-                project.ShipType == ShipType.ORE ||
-                project.ShipType == ShipType.BulkCarrier &&
-                (project.HullType == HullType.SingleSkin || project.HullType == HullType.DoubleHull))
+            if (project.ShipType.Value == ShipType.DHOT ||
+                project.ShipType.Value == ShipType.ORE ||
+                project.ShipType.Value == ShipType.BulkCarrier &&
+                (project.HullType.Value == HullType.SingleSkin || project.HullType.Value == HullType.DoubleHull))
             {
-                frames = bhdInformationModel.BHD_DHOT_df_Info.Select(bhdInfo => (int)bhdInfo.frameNo).ToList();
+                frames = bhdInformationModel.BhdDHOTInfoColl.Select(bhdInfo => bhdInfo.FrameNumber.Value).ToList();
             }
             else
             {
-                frames = bhdInformationModel.BH_df_Info.Select(bhdInfo => (int)bhdInfo.frameNo).ToList();
+                frames = bhdInformationModel.BHDInfoColl.Select(bhdInfo => bhdInfo.FrameNumber.Value).ToList();
             }
 
-            // Assumes FrameNumbers is non-empty and ordered ascending, with the first entry the
-            // lowest frame and the last the highest; an empty list throws here. For example,
-            // frames 20 to 80 keep a bulkhead at 50 and drop one at 90.
-            int minFrameNumber = ModelManager.GetLoadDataExchangeViewModel().FrameNumbers.First();
-            int maxFrameNumber = ModelManager.GetLoadDataExchangeViewModel().FrameNumbers.Last();
+            // The frames of the active model, ordered ascending: the first entry is the lowest
+            // frame and the last the highest; an empty list throws here. For example, frames 20
+            // to 80 keep a bulkhead at 50 and drop one at 90.
+            int minFrameNumber = GetLocalModelFrames().First();
+            int maxFrameNumber = GetLocalModelFrames().Last();
 
             return frames.Where(frames1 => frames1 >= minFrameNumber && frames1 <= maxFrameNumber).ToList();
         }
@@ -136,7 +136,7 @@ namespace Csrs.DataModelModule
             // Returns only the solutions whose parent is the active model; the result is a new
             // list, so adding to it does not change the stored collection.
             return model.SolutionDataModels.
-                                  Where(x => x.ParentModelID == (int)GetActivatedFEModel().ModelId).
+                                  Where(x => x.ModelID == (int)GetActivatedFEModel().ModelId).
                                   ToList();
         }
 
@@ -154,20 +154,20 @@ namespace Csrs.DataModelModule
 
             // Only double hull bulkers are coded from tank loading; every other ship type is coded
             // from the design condition of each cargo hold.
-            if (ship.ShipType == ShipType.BulkCarrier && ship.HullType == HullType.DoubleHull)
+            if (ship.ShipType.Value == ShipType.BulkCarrier && ship.HullType.Value == HullType.DoubleHull)
             {
                 // Double Hull - Bulker
-                foreach (LDCSCargoTanks ct in lp.CargoTanks)
+                foreach (LDCSCargoTanks ct in lp.LstCargoTanks)
                 {
                     // Any loaded cargo or ballast tank gives code 1; with no loaded tank the code
                     // stays 0. No other code is produced on this path.
-                    if (ct.Status.IsLoaded)
+                    if (ct.IsFilled.Value)
                         dmxvm = 1;
                 }
 
-                foreach (LDCSBallastTanks bt in lp.BallastTanks)
+                foreach (LDCSBallastTanks bt in lp.LstBallastTanks)
                 {
-                    if (bt.Status.IsLoaded)
+                    if (bt.IsFilled.Value)
                         dmxvm = 1;
                 }
             }
@@ -177,19 +177,19 @@ namespace Csrs.DataModelModule
                 bool first = false;
                 // Holds with an unrecognised condition leave the code at 0 and do not set the
                 // first-match flag, so a later hold can still decide it.
-                foreach (LDCSCargoHolds ch in lp.CargoHolds)
+                foreach (LDCSCargoHolds ch in lp.LstCargoHolds)
                 {
                     // Holds whose design condition name is "0" are skipped and never set the code.
-                    if (ch.DesignCondition.Name.ToString() != "0")
+                    if (ch.MassContent.Value != "0")
                     {
                         // Only the first hold with a recognised design condition sets the code: 1
                         // for these partial or alternate partial conditions, 2 for full, 3 for
                         // ballast. Later holds are ignored once one has matched.
-                        if (ch.DesignCondition.Name.ToString() == CargoMassHoldDD.MH ||
-                            (ch.DesignCondition.Name.ToString() == CargoMassHoldDD.BC_FORMULA2p &&
-                            lp.MSC.Name == "ALTLoad Partial") ||
-                            ch.DesignCondition.Name.ToString() == CargoMassHoldDD.BC_FORMULA1 ||
-                            ch.DesignCondition.Name.ToString() == CargoMassHoldDD.MHD)
+                        if (ch.MassContent.Value == CargoMassHoldDD.MH ||
+                            (ch.MassContent.Value == CargoMassHoldDD.BC_FORMULA2p &&
+                            lp.SelLoadCondition.Value == "ALTLoad Partial") ||
+                            ch.MassContent.Value == CargoMassHoldDD.BC_FORMULA1 ||
+                            ch.MassContent.Value == CargoMassHoldDD.MHD)
                         {
                             //mh and altload partial
                             if (!first)
@@ -198,9 +198,9 @@ namespace Csrs.DataModelModule
                                 first = true;
                             }
                         }
-                        else if (ch.DesignCondition.Name.ToString() == CargoMassHoldDD.MFULL ||
-                            (ch.DesignCondition.Name.ToString() == CargoMassHoldDD.BC_FORMULA2f &&
-                            lp.MSC.Name == "ALTLoad Full") || ch.DesignCondition.Name.ToString() == CargoMassHoldDD.HALF_MH)
+                        else if (ch.MassContent.Value == CargoMassHoldDD.MFULL ||
+                            (ch.MassContent.Value == CargoMassHoldDD.BC_FORMULA2f &&
+                            lp.SelLoadCondition.Value == "ALTLoad Full") || ch.MassContent.Value == CargoMassHoldDD.HALF_MH)
                         {
                             if (!first)
                             {
@@ -208,7 +208,7 @@ namespace Csrs.DataModelModule
                                 first = true;
                             }
                         }
-                        else if (ch.DesignCondition.Name.ToString() == CargoMassHoldDD.BALLAST)
+                        else if (ch.MassContent.Value == CargoMassHoldDD.BALLAST)
                         {
                             if (!first)
                             {
@@ -229,23 +229,23 @@ namespace Csrs.DataModelModule
 
             int color = 0;
 
-            var lc = GetActiveLoading().LoadCases.Where(x => x.LoadCaseID == LoadCaseId).FirstOrDefault();
+            var lc = GetLDCSModel(GetActivatedFEModel()).LoadCases.Where(x => x.LoadCaseID.Value == LoadCaseId).FirstOrDefault();
 
             LoadPattern selectedLoadPattern = null;
             LoadPattern selectedLoadPattern1 = null;
 
             if (lc != null)
             {
-                if (GetActiveLoading().LoadPatterns != null)
+                if (GetLDCSModel(GetActivatedFEModel()).LoadPatterns != null)
                 {
-                    // Pattern1 is looked up in LoadPatterns and Pattern2 in LoadPatterns2; the two
-                    // lists are searched separately.
-                    selectedLoadPattern = GetActiveLoading().LoadPatterns.Where(x => x.LoadPatternId == lc.Pattern1).FirstOrDefault();
+                    // The case's pattern is looked up in the strength patterns and in the fatigue
+                    // patterns; the two lists are searched separately.
+                    selectedLoadPattern = GetLDCSModel(GetActivatedFEModel()).LoadPatterns.Where(x => x.LoadPatternID.Value == lc.LoadPatternID.Value).FirstOrDefault();
                 }
 
-                if (GetActiveLoading().LoadPatterns2 != null)
+                if (GetLDCSModel(GetActivatedFEModel()).FatigueLoadPatterns != null)
                 {
-                    selectedLoadPattern1 = GetActiveLoading().LoadPatterns2.Where(x => x.LoadPatternId == lc.Pattern2).FirstOrDefault();
+                    selectedLoadPattern1 = GetLDCSModel(GetActivatedFEModel()).FatigueLoadPatterns.Where(x => x.LoadPatternID.Value == lc.LoadPatternID.Value).FirstOrDefault();
                 }
 
                 // The first pattern takes precedence; the second is used only when the first is

@@ -7,6 +7,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
 namespace Csrs.DataModelModule
 {
@@ -547,6 +548,124 @@ namespace Csrs.DataModelModule
         {
             FEDataModel model = GetAllFEDataModels().FirstOrDefault(m => m.ModelId.Value == iModelID);
             return model == null ? null : GetParentFEDataModel(model, Container.Resolve<Root>("Root"));
+        }
+
+        /// <summary>Every model below the FE model (its children and theirs), parents first.</summary>
+        private static void GetAllChildModels(FEDataModel model, List<FEDataModel> childModels)
+        {
+            foreach (FEDataModel child in model.Children)
+            {
+                GetAllFEDataModels(child, childModels);
+            }
+        }
+
+        /// <summary>Clears a column's buckling evaluation results (its node in the folder stays).</summary>
+        private static void RemoveColumnBucklingCalcData(GroupNodeModel columnFolder, ColumnDefinition column)
+        {
+            column.ClearEvalResults();
+        }
+
+        /// <summary>Marks a fine-mesh screening sub-structure as not yet screened.</summary>
+        private static void RemoveFineMeshScreeningCalcData(GroupNodeModel fineMeshFolder, StrengthFMSubStructure subStructure)
+        {
+            subStructure.NodeStatus = GroupTreeNodeStatus.Normal;
+        }
+
+        /// <summary>The load case of an id and its pattern (patterns are tied to cases by LoadPatternID).</summary>
+        internal sealed class LoadCasePatternFilter
+        {
+            public int LoadCaseId;
+            public LoadCase CurrentLoadCase;
+
+            internal bool IsCaseIdMatch(LoadCase x) => x.LoadCaseID.Value == LoadCaseId;
+
+            internal bool IsCaseIdMatchAlt(LoadCase x) => x.LoadCaseID.Value == LoadCaseId;
+
+            internal bool IsPatternOfCase(LoadPattern x) => x.LoadPatternID.Value == CurrentLoadCase.LoadPatternID.Value;
+
+            internal bool IsPatternOfCaseAlt(LoadPattern x) => x.LoadPatternID.Value == CurrentLoadCase.LoadPatternID.Value;
+        }
+
+        /// <summary>The load case id GetLoadCases looks for.</summary>
+        internal sealed class LoadCaseFilter3
+        {
+            public int loadCaseID;
+
+            internal bool IsLoadCaseIdMatchAlt(LoadCase p) => p.LoadCaseID.Value == loadCaseID;
+        }
+
+        /// <summary>
+        /// Length of the compartment between its start and end frames (m), the same length
+        /// GetCompartmentLengthBasedOnFillingHeight gives.
+        /// </summary>
+        double IDataQueryAPI.GetCompartmentLength(int sectionId, int compartmentId)
+        {
+            return ((IDataQueryAPI)this).GetCompartmentLengthBasedOnFillingHeight(sectionId, compartmentId);
+        }
+
+        /// <summary>The compartment's length for each filling height (one entry per height).</summary>
+        List<double> IDataQueryAPI.GetCompartmentLengthListBasedOnFillingHeight(int sectionId, int compartmentId, List<double> fillingHeightList)
+        {
+            double length = ((IDataQueryAPI)this).GetCompartmentLengthBasedOnFillingHeight(sectionId, compartmentId);
+            return fillingHeightList.Select(height => length).ToList();
+        }
+
+        /// <summary>
+        /// Area of the compartment's 2-D spaces in the section, from the Y/Z outline of each space
+        /// (in the section's units, mm2); 0 when the section has none.
+        /// </summary>
+        double IDataQueryAPI.GetCompartment2DSpaceArea(int sectionId, int compartmentId)
+        {
+            SectionModel section = GetSectionInfo(sectionId);
+            if (section == null || section.CompartmentList == null)
+            {
+                return 0;
+            }
+            List<int> spaceIds = GetValue(false, compartmentId, section.CompartmentIDForSpaceID);
+            double area = 0;
+            foreach (CompartmentModel space in section.CompartmentList.Where(c => spaceIds.Contains(c.CompartmentId.Value) && c.BoundedPointList != null))
+            {
+                List<Point3D> points = space.BoundedPointList;
+                double twiceArea = 0;
+                for (int i = 0; i < points.Count; i++)
+                {
+                    Point3D a = points[i], b = points[(i + 1) % points.Count];
+                    twiceArea += a.Y.Value * b.Z.Value - b.Y.Value * a.Z.Value;
+                }
+                area += Math.Abs(twiceArea) / 2;
+            }
+            return area;
+        }
+
+        /// <summary>Volume of the compartment (m3): its section area (mm2 to m2) times its length (m).</summary>
+        double IDataQueryAPI.GetCompartmentVolume(int sectionId, int compartmentId)
+        {
+            IDataQueryAPI query = this;
+            return query.GetCompartment2DSpaceArea(sectionId, compartmentId) / 1e6 * query.GetCompartmentLength(sectionId, compartmentId);
+        }
+
+        /// <summary>The other compartments that share a bounding strake with the compartment.</summary>
+        List<int> IDataQueryAPI.GetConnectedCompartmentIdsByCompartmentId(int sectionId, int compartmentId)
+        {
+            List<int> strakeIds = ((IDataQueryAPI)this).GetAttachedStrakeIdsByCompartmentId(sectionId, compartmentId) ?? new List<int>();
+            return strakeIds.SelectMany(strakeId => GetCompartmentsByStrakeId(sectionId, strakeId) ?? new List<int>())
+                .Where(id => id != compartmentId).Distinct().ToList();
+        }
+
+        /// <summary>The compartment whose bulkheads and frames are looked for.</summary>
+        internal sealed partial class BulkheadCompartmentFilter
+        {
+            public CompartmentInformation comp;
+        }
+
+        /// <summary>
+        /// For each 2-D space of the section, the compartment it belongs to when that compartment
+        /// lies on the stiffener side (IsStiffenerSide); an empty list otherwise.
+        /// </summary>
+        private static Dictionary<int, List<int>> StiffenerSideTanks(SectionModel section)
+        {
+            return section.CompartmentIDForSpaceID.ToDictionary(space => space.Key,
+                space => new List<int> { space.Value }.Where(id => GetLongMemberInformation(id)?.IsStiffenerSide.Value == true).ToList());
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common.StructuralObjects;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
@@ -10,5 +11,6 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class ElementAttributesModel : BaseItem
     {
+        public ObservableCollectionExtention<ElementAttributesDataModel> ElemAttrDataModels { get; set; } = new ObservableCollectionExtention<ElementAttributesDataModel>();
     }
 }

@@ -177,7 +177,7 @@ namespace Csrs.DataModel.Entities
                 m_LastUpdateTS = value;
                 // An unmodified model with a past timestamp is restamped with the current time; a
                 // modified one keeps the value assigned.
-                if (System.DateTime.Compare(m_LastUpdateTS, System.DateTime.Now) < 0 && !this.IsModified())
+                if (System.DateTime.Compare(m_LastUpdateTS, System.DateTime.Now) < 0 && !this.IsDirty)
                 {
                     m_LastUpdateTS = System.DateTime.Now;
                 }
@@ -192,7 +192,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             Root TRoot = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return TRoot.EnforcedBoundaryConditions;
+            return TRoot.EnforcedBoundaryConditionsModel;
         }
         /// <summary>
         /// This function checks if the Enforced Boundary Conditions model is Modified and free of validation errors
@@ -201,10 +201,10 @@ namespace Csrs.DataModel.Entities
         {
             // An unmodified section is never valid, even with no errors; a modified one is valid
             // only when it has no validation errors.
-            if (this.IsModified())
+            if (this.IsDirty)
             {
                 // The name is inverted: true here means there are no errors.
-                bool hasError = !this.HasValidationErrors();
+                bool hasError = !this.GetValidationErrors().Any();
                 return hasError;
             }
             return false;
@@ -218,14 +218,11 @@ namespace Csrs.DataModel.Entities
         /// False - otherwise</returns>
         public override bool HasModelError()
         {
-            // Reports a model error only when the section is modified, is the active section in
-            // the UI root, and the error manager holds a ValidationFailed entry from this type for
-            // the enforced boundary conditions section; errors on an inactive section are not
-            // reported.
-            if (this.IsModified() && (Object.ReferenceEquals(this, CsrsFrameworkHelper.ResolveContainerObject<UIRoot>().ActiveSection)) &&
-                ErrorManager.items.Any(S => S.SourceModel == (this.GetType()).Name &&
-                                                  S.ErrorCategory == EnumErrorCategory.ValidationFailed &&
-                                                  S.SectionName == CsrsSections.EnforcedBoundaryConditions.GetStringValue()))
+            // Reports a model error only when the model is modified and the project's error list
+            // holds a ValidationFailed entry from this type.
+            if (this.IsDirty &&
+                ValidationManager.ErrorList.Any(S => S.Model == (this.GetType()).Name &&
+                                                  S.ErrorCategory == EnumErrorCategory.ValidationFailed))
             {
                 return true;
             }
@@ -278,7 +275,7 @@ namespace Csrs.DataModel.Entities
             /// </summary>
             private void AddValidationRules()
             {
-                AddValidationRules(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
+                AddMandatoryCheckRules(new string[] { m_OrigModelNodeID.GetPropertyName(), m_LocalModelNodeID.GetPropertyName() });
             }
 
 
@@ -296,13 +293,12 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// This function reads the section index and the numeric value of the given property
+        /// This function reads the numeric value of the given property
         /// </summary>
         private void ValidateProperty(ref String key, Interfaces.IDataAttribute prop, ref CsrsValidationError ErrorInfo)
         {
-            int SecIndex = CsrsFrameworkHelper.STAAValidator("FatigueAssessmentView").Value;
             int ModelValue;
-            int.TryParse(prop.GetPropertyValue().ToString(), out ModelValue);
+            int.TryParse(Convert.ToString(prop.Value), out ModelValue);
         }
     }
 

@@ -60,5 +60,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The FE model the local loads belong to.</summary>
         public int ModelID { get; set; }
+
+                /// <summary>The FE model the local loads belong to.</summary>
+                public int ModelId { get; set; }
     }
 }

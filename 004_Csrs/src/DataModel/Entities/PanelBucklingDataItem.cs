@@ -9,5 +9,8 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PanelBucklingDataItem : BaseItem
     {
+
+                /// <summary>The FE model the panel buckling data belongs to.</summary>
+                public int ModelId { get; set; }
     }
 }

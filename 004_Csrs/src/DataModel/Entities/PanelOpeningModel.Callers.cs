@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common.StructuralObjects;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
@@ -10,5 +11,16 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PanelOpeningModel : BaseItem
     {
+        public ObservableCollectionExtention<PanelDefinitionItem> PanelDefinitionItems { get; set; } = new ObservableCollectionExtention<PanelDefinitionItem>();
+    }
+
+    /// <summary>
+    /// PanelDefinitionItem as ModelManager uses it (the panel definition of one FE model; the class
+    /// stands in PanelOpeningModel.cs, which rests on obfuscated holders).
+    /// </summary>
+    [Serializable]
+    public class PanelDefinitionItem : BaseItem
+    {
+        public DataAttribute<int> ModelId { get; set; } = new DataAttribute<int>(0);
     }
 }

@@ -97,5 +97,15 @@ namespace Csrs.DataModel.Entities
         {
             get { return BulkheadFrameTableModel?.BHDDHOTInfo?.CentreTank?.BHCollection; }
         }
+
+                /// <summary>
+                /// The models of the root that are not stored with the others (the section and assessment
+                /// models, which SaveRootToSqlite leaves out).
+                /// </summary>
+                [JsonIgnore]
+                public List<string> IgnoreProperties
+                {
+                    get { return new List<string> { "LongModelinglModel", "AssessmentModel" }; }
+                }
     }
 }

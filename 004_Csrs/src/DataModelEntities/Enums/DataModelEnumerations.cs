@@ -371,7 +371,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Cabin,
         Village,
         Frame,
-        Tanks
+        Tanks,
+        // Members the ModelManager pieces use.
+        CrossTrees
     }
 
     public enum CompartmentPosition
@@ -458,7 +460,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BC_GlobalCargoHold,
         FOREMOST,
         // Members the ModelManager pieces use.
-        TUF
+        TUF,
+        Fine,
+        SubPanel_dpModel, BlockModel_dpModel
     }
 }
 

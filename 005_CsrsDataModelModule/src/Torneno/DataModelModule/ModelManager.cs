@@ -52,7 +52,7 @@ namespace Csrs.DataModelModule
                        columnInnerCondList.Count > 0 && columnDeckList != null &&
                        columnDeckList.Count > 0)
                     {
-                        y_coords = GetMinDeckAndInnerHoriLongiBhdMaxYPoints(
+                        y_coords = GetConnectedCorrd(
                                     columnInnerCondList, columnDeckList);
                         if (y_coords != null && y_coords.Count() > 0)
                         {
@@ -63,7 +63,7 @@ namespace Csrs.DataModelModule
                     else if (columnInnerCondList != null && columnInnerCondList.Count > 0 &&
                         columnInnerBhdList != null && columnInnerBhdList.Count > 0)
                     {
-                        y_coords = GetMinDeckAndInnerHoriLongiBhdMaxYPoints(columnInnerCondList
+                        y_coords = GetConnectedCorrd(columnInnerCondList
                             , columnInnerBhdList);
                         if (y_coords != null && y_coords.Count() > 0)
                         {
@@ -92,19 +92,19 @@ namespace Csrs.DataModelModule
             // Every check must pass before the lookup below. A space with no stiffener-side tank
             // entries is treated as the non-stiffener side.
             if (sectionModel != null &&
-                sectionModel.TankSymmetryAgainstStiffenerSide != null &&
-                sectionModel.TankSymmetryAgainstStiffenerSide.Keys.Count() > 0 &&
-                sectionModel.TankSymmetryAgainstStiffenerSide.ContainsKey(spaceID) &&
-                sectionModel.TankSymmetryAgainstStiffenerSide[spaceID].Count() > 0)
+                StiffenerSideTanks(sectionModel) != null &&
+                StiffenerSideTanks(sectionModel).Keys.Count() > 0 &&
+                StiffenerSideTanks(sectionModel).ContainsKey(spaceID) &&
+                StiffenerSideTanks(sectionModel)[spaceID].Count() > 0)
             {
                 // strakeId is expected to be a key of StrakeTanks whenever the space has
                 // stiffener-side entries.
-                List<int> getTanksofStrakes = sectionModel.StrakeTanks[strakeId];
+                List<int> getTanksofStrakes = GetCompartmentsByStrakeId(sectionId, strakeId);
                 foreach (int item in getTanksofStrakes)
                 {
                     // One shared tank between the strake and the space's stiffener-side set is
                     // enough to count as the stiffener side.
-                    if (sectionModel.TankSymmetryAgainstStiffenerSide[spaceID].Contains(item))
+                    if (StiffenerSideTanks(sectionModel)[spaceID].Contains(item))
                     {
                         isStiffenerSide = true;
                         break;
@@ -129,7 +129,7 @@ namespace Csrs.DataModelModule
                 {
                     // Ids come back in the section's strake order. An empty list is returned for a
                     // missing section or one with no strakes.
-                    strakeIds = sectionModel.StrakeList.Select(item => item.StrakeID).ToList();
+                    strakeIds = sectionModel.StrakeList.Select(item => item.StrakeID.Value).ToList();
                 }
                 catch (ArgumentNullException)
                 {

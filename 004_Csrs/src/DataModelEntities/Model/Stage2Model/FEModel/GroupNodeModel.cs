@@ -284,5 +284,17 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             return string.Format("{0}- {1} ", this.FrameNumber, this.GetType().Name);
         }
         #endregion
+
+                /// <summary>
+                /// Whether this node or any node below it (its tree items and, for a folder, its
+                /// children) is named <paramref name="name"/>.
+                /// </summary>
+                public bool CheckNameExistsInTreeNode(string name)
+                {
+                    var folder = this as FolderModel;
+                    return DisplayText == name
+                        || (GroupTreeItems != null && GroupTreeItems.Any(node => node.CheckNameExistsInTreeNode(name)))
+                        || (folder?.Children != null && folder.Children.Any(node => node.CheckNameExistsInTreeNode(name)));
+                }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common.StructuralObjects;
 using Csrs.Common.Base;
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
@@ -10,5 +11,6 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
     [Serializable]
     public class SolutionModel : BaseItem
     {
+        public ObservableCollectionExtention<SolutionDataModel> SolutionDataModels { get; set; } = new ObservableCollectionExtention<SolutionDataModel>();
     }
 }
