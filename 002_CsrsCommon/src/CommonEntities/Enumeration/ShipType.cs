@@ -93,41 +93,46 @@ namespace Csrs.Common.CommonEntities.Enumeration
         OreCarrier,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
-        BULKCARRIERWITHHOPPERTANK = 32,
+        BULKCARRIERWITHHOPPERTANK,
         [Localize("None")]
-        BULKER = 33,
+        BULKER,
         [Localize("None")]
-        Bulker = 34,
+        Bulker,
         [Localize("None")]
-        CSR_BC = 35,
+        CSR_BC,
         [Localize("None")]
-        CSR_OT = 36,
+        CSR_OT,
         [Localize("None")]
-        Chemical = 37,
+        Chemical,
         [Localize("None")]
-        CombinationCarrier = 38,
+        CombinationCarrier,
         [Localize("None")]
-        Craft = 39,
+        Craft,
         [Localize("None")]
-        Floating_installation = 40,
+        Floating_installation,
         [Localize("None")]
-        GeneralCargo = 41,
+        GeneralCargo,
         [Localize("None")]
-        IACS_Common_Structural_Rules_for_Oil_Tankers = 42,
+        IACS_Common_Structural_Rules_for_Oil_Tankers,
         [Localize("None")]
-        LiquefiedGasCarrier = 43,
+        LiquefiedGasCarrier,
         [Localize("None")]
-        MPP = 44,
+        MPP,
         [Localize("None")]
-        Mineral = 45,
+        Mineral,
         [Localize("None")]
-        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers = 46,
+        Proposed_IACS_Common_Structural_Rules_for_Bulk_Carriers,
         [Localize("None")]
-        TANKER = 47,
+        TANKER,
         [Localize("None")]
-        Tanker = 48,
+        Tanker,
+        [Localize("None")]
+        SingleCargo,
         // Members the ModelManager pieces use.
         [Localize("None")] TwinSkin, [Localize("None")] SINGLE, [Localize("None")] CATAMARAN, [Localize("None")] Default, [Localize("None")] TankerFSPSO, [Localize("None")] SWATH, [Localize("None")] D_2C, [Localize("None")] DOUBLE_SIDE, [Localize("None")] B_1CFDHAC, [Localize("None")] B_1C, [Localize("None")] WIG, [Localize("None")] US, [Localize("None")] TankerVersion1, [Localize("None")] TankerINT, [Localize("None")] Surface, [Localize("None")] RORO, [Localize("None")] OTHER, [Localize("None")] ORE, [Localize("None")] OIL_WAYBARGE, [Localize("None")] Non_Prismatic, [Localize("None")] GT, [Localize("None")] CombinationCarrierVersion1, [Localize("None")] CARRIER, [Localize("None")] BulkCarrierVersion1,
-        [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier
+        [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier,
+        // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
+        [Localize("None")]
+        DoubleHullOilTanker = DHOT
     }
 }
