@@ -107,7 +107,7 @@ namespace Csrs.DataModelModule
                     string newFilePath = root.ProjectModel.ProjectFolder.Value;
                     // The module names are captured before writing so the recent-projects entry
                     // lists the modules present at save time.
-                    List<string> completedModules = new List<string>(root.FEModel.FEDataModels.Select(p => p.ModelName.Value));
+                    List<string> completedModules = new List<string>(GetFEModel().FEDataModels.Select(p => p.ModelName.Value));
 
                     if (string.IsNullOrEmpty(newFilePath) || string.IsNullOrEmpty(newFileName))
                     {
@@ -199,7 +199,7 @@ namespace Csrs.DataModelModule
                 var lastModifiedDate = root.LastModifiedDate;
                 string newFileName = root.ProjectModel.ProjectName.Value;
                 string newFilePath = root.ProjectModel.ProjectFolder.Value;
-                List<string> completedModules = new List<string>(root.FEModel.FEDataModels.Select(p => p.ModelName.Value));
+                List<string> completedModules = new List<string>(GetFEModel().FEDataModels.Select(p => p.ModelName.Value));
 
                 if (string.IsNullOrEmpty(newFilePath) || string.IsNullOrEmpty(newFileName))
                 {

@@ -148,7 +148,7 @@ namespace Csrs.DataModelModule
                     string sResultsPath = Path.GetFileNameWithoutExtension(XMLModelManager.GetProjectPath(XMLModelManager.GetProjectModel(root)));
                     // Build the project path of every filtered project model so the results file
                     // can hold an entry for each one.
-                    var strpaths = new List<string>(root.FEModel.FEDataModels.Select<FEDataModel, string>((FEDataModel p) =>
+                    var strpaths = new List<string>(GetFEModel().FEDataModels.Select<FEDataModel, string>((FEDataModel p) =>
                     {
                         return XMLModelManager.GetProjectPath(p);
                     }));

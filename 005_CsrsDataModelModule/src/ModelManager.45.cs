@@ -203,7 +203,7 @@ namespace Csrs.DataModelModule
             if (root != null && root.FEModel != null && root.FEModel.FEDataModels != null)
             {
                 //for tuf module while the global model is open and any other models also present the active model should be global model only for mdb status updation
-                if (GetActivatedFEModel().FEModelType.Value == ModelType.TUF)
+                if (GetActivatedFEModel()?.FEModelType.Value == ModelType.TUF)
                     retval = GetAllFEDataModels().FirstOrDefault(x => x.ModelId.Value == iModelID);
                 else
                     retval = root.FEModel.FEDataModels.FirstOrDefault(x => x.ModelId.Value == iModelID);

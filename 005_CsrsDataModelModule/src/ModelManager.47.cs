@@ -161,7 +161,6 @@ namespace Csrs.DataModelModule
             DeleteLoadCaseEntitiesForFEDataModel(listOfModelIdsToDelete1, false);
             DeleteFineMeshScreeningModel(listOfModelIdsToDelete1);
             DeleteColumnBucklingModel(listOfModelIdsToDelete1);
-            ClearFineMeshScreeningResults(listOfModelIdsToDelete1);
             // The model's folder (the project folder followed by the model's own folder).
             DeletePhysicalModelFolder(GetAbsolutePath_ModelFolder(deleteModel1));
             // Only the deleted model is detached here. Its non-special children go with it as part

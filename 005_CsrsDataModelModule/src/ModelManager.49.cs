@@ -72,8 +72,8 @@ namespace Csrs.DataModelModule
                     // Fields are separated by '|', so a description containing '|' would shift
                     // every following field.
                     sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCaseID.Value.ToString() + "|"); //'Load case id
-                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCaseName.Value + "|"); //Load case description
-                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.LoadCondition.Value + "|"); //Load case condition
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.name + "|"); //Load case description
+                    sbReturnCommand.Append(argCreatePatranCallForLoadPatternByLoadCaseId.CurrentLoadCase.condition.ToString() + "|"); //Load case condition
                     sbReturnCommand.Append(lp.Description.Value + "|"); //'Loadpattern description
 
                     // DetermineShipTypeForPatran is called up to twice here; each call resolves

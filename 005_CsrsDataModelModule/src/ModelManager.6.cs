@@ -24,7 +24,7 @@ namespace Csrs.DataModelModule
             , int iIndex = -1)
         {
             var tdm = TankDetectionModel.Instance;
-            var td = new TankDefinition();
+            var td = TankDefinition.Instance();
             td.ModelId = iModelID;
             td.CompId = iCompID;
             // Of the parent's settings the definition takes its compartment type, tank type and

@@ -523,13 +523,13 @@ namespace Csrs.DataModelModule
         private static IEnumerable<TotalBMOutput> GetTotalBMOutput(BMInputType inputType)
         {
             var totalBM = Container.Resolve<Root>("Root").BendingMomentModel.TotalBM;
-            return totalBM.ContainsKey(inputType) && totalBM[inputType] != null ? totalBM[inputType] : Enumerable.Empty<TotalBMOutput>();
+            return totalBM != null && totalBM.ContainsKey(inputType) && totalBM[inputType] != null ? totalBM[inputType] : Enumerable.Empty<TotalBMOutput>();
         }
 
         private static IEnumerable<PermissibleBM> GetPermissibleBM(BMInputType inputType)
         {
             var permissible = Container.Resolve<Root>("Root").BendingMomentModel.PSWBM;
-            return permissible.ContainsKey(inputType) && permissible[inputType] != null ? permissible[inputType] : Enumerable.Empty<PermissibleBM>();
+            return permissible != null && permissible.ContainsKey(inputType) && permissible[inputType] != null ? permissible[inputType] : Enumerable.Empty<PermissibleBM>();
         }
 
         /// <summary>A moment in kNm in MNm (e.g. -250000 kNm is -250 MNm).</summary>

@@ -229,3 +229,217 @@ namespace Csrs.Tests
         }
     }
 }
+
+namespace Csrs.Tests
+{
+    using Csrs.Common;
+    using Csrs.Common.Container;
+    using Csrs.DataModelEntities.Model;
+    using Microsoft.Practices.Unity;
+    using Csrs.StiffenerLibrary;
+
+    /// <summary>
+    /// ModelManager as the shell reaches it: the data model module registered, a project created,
+    /// saved into a temporary folder and opened again; the FE model tree, tank records, load-case
+    /// selection, chart series and section queries on that project.
+    /// </summary>
+    public class ModelManagerTests : IDisposable
+    {
+        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "mm-" + Guid.NewGuid().ToString("N"));
+
+        public ModelManagerTests()
+        {
+            Directory.CreateDirectory(m_folder);
+            IUnityContainer container = Csrs.Tests.Common.CommonSetup.Container();
+            if (!container.IsRegistered<IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                container.RegisterType<IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            }
+            // What the bootstrapper registers before it initialises the modules.
+            if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())
+            {
+                container.RegisterType<Microsoft.Practices.Prism.Regions.IRegionManager, Microsoft.Practices.Prism.Regions.RegionManager>(new ContainerControlledLifetimeManager());
+                container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
+            }
+            new DataModelModule.DataModelModule().Initialize();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_folder, true);
+        }
+
+        /// <summary>A new project named Ship in the temporary folder.</summary>
+        private Root NewProject()
+        {
+            Root root = ModelManager.CreateProject();
+            root.ProjectModel.ProjectFolder.Value = m_folder;
+            root.ProjectModel.ProjectName.Value = "Ship";
+            return root;
+        }
+
+        private string ProjectFile => Path.Combine(m_folder, "Ship.csrh2");
+
+        [Fact]
+        public void CreateProject_RegistersAnEmptyRootForTheApplication()
+        {
+            Root root = ModelManager.CreateProject();
+            Assert.Same(root, CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root"));
+            Assert.Equal(ShipModeTypes.New, Csrs.Common.AppContext.Current.ApplicationMode);
+            Assert.Empty(ModelManager.GetFEModel().FEDataModels);
+        }
+
+        [Fact]
+        public void SaveProjectThenOpen_KeepsTheModels()
+        {
+            Root root = NewProject();
+            root.PrincipleParticularsModel.RuleLength.Value = 245.5;
+            Assert.True(ModelManager.SaveProject());
+            Assert.True(File.Exists(ProjectFile));
+
+            ModelManager.CreateProject();
+            Root opened = ModelManager.LoadExistingProject(ProjectFile);
+            Assert.Equal(245.5, opened.PrincipleParticularsModel.RuleLength.Value);
+            Assert.Equal("Ship", opened.ProjectModel.ProjectName.Value);
+            Assert.Equal(ShipModeTypes.Existing, Csrs.Common.AppContext.Current.ApplicationMode);
+        }
+
+        [Fact]
+        public void HasChanges_FalseAfterTheSaveTrueAfterAnEdit()
+        {
+            Root root = NewProject();
+            Assert.True(ModelManager.SaveProject());
+            Assert.False(ModelManager.HasChanges());
+
+            root.PrincipleParticularsModel.LastUpdateTS = DateTime.Now.AddMinutes(1);
+            Assert.True(ModelManager.HasChanges());
+        }
+
+        [Fact]
+        public void SaveTempProject_WritesTheRecoveryCopyBesideTheProject()
+        {
+            NewProject();
+            Assert.True(ModelManager.SaveTempProject());
+            Assert.True(File.Exists(Path.Combine(m_folder, "~Ship.csrh2")));
+        }
+
+        [Fact]
+        public void LoadExistingProject_FileOfTheWrongKindOpensNothing()
+        {
+            string text = Path.Combine(m_folder, "notes.csrh2");
+            File.WriteAllText(text, "not a project");
+            Assert.Null(ModelManager.LoadExistingProject(text));
+            Assert.Null(ModelManager.LoadExistingProject(Path.Combine(m_folder, "missing.csrh2")));
+        }
+
+        /// <summary>The base node of the FE model tree, which new top-level models are added under.</summary>
+        private static FEDataModel BaseNode()
+        {
+            var baseNode = new FEDataModel();
+            baseNode.ModelId.Value = -1;
+            return baseNode;
+        }
+
+        [Fact]
+        public void FEModelTree_AddActivateRenameDelete()
+        {
+            NewProject();
+            int globalId = ModelManager.AddFEDataModel("Hull", ModelType.FullShipModel, BaseNode());
+            FEDataModel global = ModelManager.GetFEDataModel(globalId);
+            int localId = ModelManager.AddFEDataModel("Hold", ModelType.LOCAL_MODEL, global);
+            FEDataModel local = global.Children.Single();
+            Assert.Equal(new[] { 1, 2 }, new[] { globalId, localId });
+            Assert.Equal(globalId, local.ParentId.Value);
+            Assert.True(Directory.Exists(ModelManager.GetAbsolutePath_ModelFolder(local)));
+
+            ModelManager.ActivateModel(global);
+            Assert.Same(global, ModelManager.GetActivatedFEModel());
+
+            Assert.True(ModelManager.RenameFeModel(local, "Aft"));
+            Assert.Equal("Aft", local.ModelName.Value);
+            Assert.True(Directory.Exists(Path.Combine(m_folder, "hull", "Aft")));
+
+            ModelManager.DeleteModel(local);
+            Assert.Empty(global.Children);
+        }
+
+        [Fact]
+        public void TankRecords_AddedWithTheirIdsOrderedAndRemoved()
+        {
+            NewProject();
+            var parent = new TankDefinition { CompartmentTankType = CompartmentTankType.ONEROW };
+            ModelManager.AddLocalTankDetection(3, 11, parent, null);
+            ModelManager.AddLocalTankDetection(3, 12, parent, null);
+            List<TankDefinition> tanks = TankDetectionModel.Instance.TankDefinitions.ToList();
+            Assert.Equal(new[] { 1, 2 }, tanks.Select(t => t.TankID));
+
+            ModelManager.UpdateLocalTankDetection(3, 11, tanks[0], new Dictionary<int, int> { { 3, 1 }, { 5, 2 } });
+            Assert.Equal(2, tanks[0].NoOfElements.Value);
+            Assert.Equal(5, tanks[0].BoundaryElementsList[1].IntactExtent.Value);
+
+            ModelManager.RemoveTank(3, 2);
+            Assert.Equal(new[] { 11 }, TankDetectionModel.Instance.TankDefinitions.Select(t => t.CompId));
+        }
+
+        [Fact]
+        public void LoadCaseSelection_PatternsAndCasesOfTheGlobalModelAndItsPatranCall()
+        {
+            Root root = NewProject();
+            int globalId = ModelManager.AddFEDataModel("Hull", ModelType.FullShipModel, BaseNode());
+            ModelManager.ActivateModel(ModelManager.GetFEDataModel(globalId));
+            var ldcs = new LoadCaseControlModel();
+            ldcs.ModelId.Value = globalId;
+            var pattern = new LoadPattern();
+            pattern.LoadPatternID.Value = "P1";
+            pattern.Description.Value = "Full load";
+            var hold = new LDCSCargoHolds();
+            hold.MassContent.Value = CargoMassHoldDD.MH;
+            pattern.LstCargoHolds = new ObservableCollectionExtention<LDCSCargoHolds> { hold };
+            var loadCase = new LoadCase();
+            loadCase.LoadCaseID.Value = 4;
+            loadCase.LoadPatternID.Value = "P1";
+            loadCase.name = "LC4";
+            loadCase.condition = 2;
+            ldcs.LoadPatterns.Add(pattern);
+            ldcs.LoadCases.Add(loadCase);
+            root.LDCSModel.LoadCaseControlDataModels.Add(ldcs);
+
+            var strength = ModelManager.GetLoadCaseModelByAnalysisType("Strength").Single();
+            Assert.Same(pattern, strength.Key.Single());
+            Assert.Same(loadCase, strength.Value.Single());
+            Assert.Empty(ModelManager.GetLoadCaseModelByAnalysisType("Fatigue").Single().Key);
+
+            // A heavy hold gives row flag 1 and the hold count.
+            Assert.Equal("csrs_hull_girder.show_pattern|4|LC4|2|Full load|1|1|", ModelManager.CreatePatranCallForLoadPatternByLoadCaseId(4));
+            Assert.Equal(string.Empty, ModelManager.CreatePatranCallForLoadPatternByLoadCaseId(9));
+        }
+
+        [Fact]
+        public void ChartSeries_SeagoingSaggingPointsFromTheTotalBendingMoments()
+        {
+            Root root = NewProject();
+            var bendingMoment = root.BendingMomentModel;
+            var permissible = new PermissibleBM();
+            permissible.MswSag.Nvalue = -250000;
+            bendingMoment.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>
+            {
+                { BMInputType.FnS, new ObservableCollectionExtention<PermissibleBM> { permissible } }
+            };
+            var rows = new ObservableCollectionExtention<TotalBMOutput>();
+            foreach (var (x, sag) in new[] { (10.0, -250000.0), (20.0, 1000.0) })
+            {
+                var row = new TotalBMOutput();
+                row.X.Nvalue = x;
+                row.BMItem = new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem> { { EnumDesignLoadScenario.ExtremeSeaLoad, new TotalBMItem() } };
+                row.BMItem[EnumDesignLoadScenario.ExtremeSeaLoad].MswSag.Nvalue = sag;
+                rows.Add(row);
+            }
+            bendingMoment.TotalBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<TotalBMOutput>> { { BMInputType.FnS, rows } };
+
+            var points = ModelManager.MswSeagoingSagPoints(BMInputType.FnS);
+            // Sagging keeps only the points at or below zero, in MNm.
+            Assert.Equal(new[] { (10.0, (double?)-250.0) }, points.Select(p => (p.XValue, p.YValue)));
+            Assert.Empty(ModelManager.MswSeagoingSagPoints(BMInputType.Excel));
+        }
+    }
+}

@@ -49,6 +49,9 @@ namespace Csrs.DataModelModule
         public void Load(string fileName)
         {
             InitializeSqliteDatabase(fileName);
+            // Reading the project's tables once makes a file that is no project database fail
+            // here, before any model is filled from it.
+            GetTableLastUpdateTime();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 
@@ -46,6 +47,15 @@ namespace Csrs.DataModel.Entities
         public Compartmenttype CompartmentType { get; set; }
 
         public CompartmentTankType CompartmentTankType { get; set; }
+
+        /// <summary>
+        /// A new tank definition with the next free tank id of the project's tank detection model.
+        /// </summary>
+        public static TankDefinition Instance()
+        {
+            var definitions = TankDetectionModel.Instance.TankDefinitions;
+            return new TankDefinition { TankID = definitions.Count == 0 ? 1 : definitions.Max(t => t.TankID) + 1 };
+        }
 
         /// <summary>
         /// Clears the errors raised under the given key.
