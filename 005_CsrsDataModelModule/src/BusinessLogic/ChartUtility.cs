@@ -18,26 +18,25 @@ namespace Csrs.DataModelModule.BusinessLogic
             var chartData = new List<CsrsChartModel>();
             CsrsChartModel item = null;
 
-            // The limit state is E33 for load case E1 and ULS for every other case. A null Totals
-            // skips this check, but a missing entry for that limit state means there are no
-            // results.
-            if (bendingMoment.Totals != null && bendingMoment.Totals[loadCase == EnumDesignLoadScenario.E1 ? OutputLimitState.E33 : OutputLimitState.ULS] == null)
+            // The rows are those of the model's current input type. A null TotalBM skips this
+            // check, but a missing entry for that input type means there are no results.
+            if (bendingMoment.TotalBM != null && (!bendingMoment.TotalBM.ContainsKey(bendingMoment.InputType) || bendingMoment.TotalBM[bendingMoment.InputType] == null))
             {
                 return chartData;
             }
             // A null Permissibles collection skips this check. Otherwise the series stays empty
             // when no allowable limit has a value, or when every limit is blank; both tests are
             // needed, since a limit can lack a value without being blank.
-            if (bendingMoment.Permissibles != null && (bendingMoment.Permissibles[loadCase == EnumDesignLoadScenario.E1 ? OutputLimitState.E33 : OutputLimitState.ULS].Count(p => permissibleFilter(p).Value.HasValue) == 0 || bendingMoment.Permissibles[loadCase == EnumDesignLoadScenario.E1 ? OutputLimitState.E33 : OutputLimitState.ULS].Count(p => permissibleFilter(p).IsNull()) == bendingMoment.Permissibles[loadCase == EnumDesignLoadScenario.E1 ? OutputLimitState.E33 : OutputLimitState.ULS].Count))
+            if (bendingMoment.PSWBM != null && bendingMoment.PSWBM.ContainsKey(bendingMoment.InputType) && (bendingMoment.PSWBM[bendingMoment.InputType].Count(p => permissibleFilter(p).Nvalue.HasValue) == 0 || bendingMoment.PSWBM[bendingMoment.InputType].Count(p => !permissibleFilter(p).Nvalue.HasValue) == bendingMoment.PSWBM[bendingMoment.InputType].Count))
                 return chartData;
 
-            if (bendingMoment.Totals != null)
+            if (bendingMoment.TotalBM != null)
             {
-                // Items whose total has no value are skipped, yet the plotted value comes from the
-                // caller's filter on the segment for this load case, not from the total.
-                foreach (var totalBM in bendingMoment.Totals[loadCase == EnumDesignLoadScenario.E1 ? OutputLimitState.E33 : OutputLimitState.ULS].Where(p => p.Total.Value.HasValue))
+                // Rows without a position are skipped; the plotted value comes from the caller's
+                // filter on the row's item for this load case.
+                foreach (var totalBM in bendingMoment.TotalBM[bendingMoment.InputType].Where(p => p.X.Nvalue.HasValue))
                 {
-                    item = new CsrsChartModel(totalBM.GetLatDist(), totalBMFiler(totalBM.GetSegment(loadCase)).Value, legendString);
+                    item = new CsrsChartModel(totalBM.X.Value, totalBMFiler(totalBM.BMItem[loadCase]).Nvalue, legendString);
 
                     // The caller's condition can still drop a point after it is built.
                     if (!ignoreCondition(item))
@@ -55,19 +54,19 @@ namespace Csrs.DataModelModule.BusinessLogic
             var chartData = new List<CsrsChartModel>();
             CsrsChartModel item = null;
 
-            // Unlike the bending moment version, a null Totals returns at once, and Permissibles
-            // is read without a null check.
-            if (shearForceModel.Totals == null)
+            // Unlike the bending moment version, a null TotalSF returns at once, and PSWSF is read
+            // without a null check.
+            if (shearForceModel.TotalSF == null)
             {
                 return chartData;
             }
-            if (shearForceModel.Permissibles.Count(p => permissibleFilter(p).Value.HasValue) == 0 || shearForceModel.Permissibles.Count(p => permissibleFilter(p).IsNull()) == shearForceModel.Permissibles.Count)
+            if (shearForceModel.PSWSF.Count(p => permissibleFilter(p).Nvalue.HasValue) == 0 || shearForceModel.PSWSF.Count(p => !permissibleFilter(p).Nvalue.HasValue) == shearForceModel.PSWSF.Count)
                 return chartData;
 
-            foreach (var totalSF in shearForceModel.Totals.Where(p => p.Total.Value.HasValue))
+            foreach (var totalSF in shearForceModel.TotalSF.Where(p => p.X.Nvalue.HasValue))
             {
-                // The x value is the item's top, where bending moments use the lateral distance.
-                item = new CsrsChartModel(totalSF.GetTop(), totalSFFilter(totalSF.GetSegment(loadCase)).Value, legendString);
+                // The x value is the row's position along the ship.
+                item = new CsrsChartModel(totalSF.X.Value, totalSFFilter(totalSF.SFItem[loadCase]).Nvalue, legendString);
 
                 if (!ignoreCondition(item))
                 {
