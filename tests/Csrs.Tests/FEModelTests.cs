@@ -39,12 +39,166 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentTypesShowInSingular()
+        {
+            var converter = new PluralToSingularConverter();
+            Assert.Equal("Double Bottom Tank", converter.Convert(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DoubleBottomTanks, typeof(string), null, null));
+            Assert.Equal("Fore and Aft Peak Tank", converter.Convert("ForeAftPeakTank", typeof(string), null, null));
+            Assert.Equal("None", converter.Convert(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.None, typeof(string), null, null));
+        }
+
+        [Fact]
         public void GroupTreeShowsNameBeforeFirstUnderscore()
         {
             var converter = new GroupNameConverter();
             Assert.Equal("Beam", converter.Convert("Beam_01_A", typeof(string), null, null));
             Assert.Equal("_abc", converter.Convert("_abc", typeof(string), null, null));
             Assert.Equal("Deck", converter.Convert("Deck", typeof(string), null, null));
+        }
+    }
+}
+
+namespace Csrs.Tests
+{
+    using System;
+    using System.Collections.ObjectModel;
+    using System.IO;
+    using System.Linq;
+    using Csrs.Common.EventAggregator;
+    using Csrs.Common.Interfaces;
+    using Csrs.DataModel.Entities;
+    using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+    using Csrs.FEModelModule.ViewModel;
+    using Csrs.Tests.Common;
+    using Microsoft.Practices.Prism.Regions;
+
+    /// <summary>
+    /// 008 FE model screens through their view models' commands (registered as the module
+    /// registers them) over the Patran stand-in.
+    /// </summary>
+    [Collection("Common")]
+    public class FEModelScreenTests
+    {
+        /// <summary>An activated FE model under a fresh Root.</summary>
+        internal static FEDataModel ActivatedModel(IUnityContainer container, string name)
+        {
+            var root = new Root();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = name;
+            model.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            container.RegisterInstance(typeof(Root), "Root", root);
+            return model;
+        }
+
+        [Fact]
+        public void ElementMapping_SendsFindParentsWithTheElementLengthAndMarksTheModelMapped()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            var container = CommonSetup.Container();
+            FEDataModel model = ActivatedModel(container, "Hatch");
+            model.MinimumMeshSize.Value = 10f;
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, ElementsMappingViewModel>("ElementsMappingViewModel");
+                var vm = (ElementsMappingViewModel)container.Resolve<IViewModel>("ElementsMappingViewModel");
+                // The element length starts at 80 % of the mesh size.
+                Assert.Equal("8", vm.MinMeshsize);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("ElementsMappingView", UriKind.Relative)));
+                vm.MinMeshsize = "6.5";
+                vm.MapElementsCommand.Execute(null);
+
+                Assert.True(model.IsElementMappingDone);
+                Assert.True(vm.IsMappingDone);
+                Assert.Equal("Elements mapped successfully!", dialogs.LastMessage);
+                Assert.Equal(new[] { "csrs_fm_map.construct|10|", "csrs_FM_map.find_parents|6.5|15|130|" },
+                    FEScreens.PatranReceived("csrs_fm_map.construct|10|", 2));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
+        public void ImportGroups_SendsTheGroupFilesThenCreatesAndReplacesTheChosenGroupsUnderTheProject()
+        {
+            var container = CommonSetup.Container();
+            string file = Path.Combine(Path.GetTempPath(), "groups-" + Guid.NewGuid().ToString("N") + ".ses");
+            File.WriteAllText(file, "");
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, ImportGroupsViewModel>("ImportGroupsViewModel");
+                var vm = (ImportGroupsViewModel)container.Resolve<IViewModel>("ImportGroupsViewModel");
+                var project = new Csrs.FEModelModule.ViewModel.ProjectModel();
+                var deck = new GroupModel { DisplayText = "Deck" };
+                project.ChildNodes = new ObservableCollection<GroupNodeModel> { deck };
+                vm.Context = ImportContext.ImportGroups;
+                vm.CurrentGroup = project;
+                GroupsImportedEventArgs imported = null;
+                vm.EventAggregator.GetEvent<GroupsImportedEvent>().Subscribe(a => imported = a);
+
+                vm.FilePaths.Add(file);
+                vm.OkCommand.Execute(null);
+                // The user keeps a new group and replaces the existing one (the rows of Patran's
+                // summary).
+                vm.ImportGroupOptions.Add(new ImportGroupOption { GroupName = "Hull", UniqueGroup = true });
+                vm.ImportGroupOptions.Add(new ImportGroupOption { GroupName = "Deck", UniqueGroup = true, Replace = true, ExistingGroup = deck });
+                vm.ApplyCommand.Execute();
+
+                GroupNodeModel hull = project.ChildNodes.Single(g => g.DisplayText == "Hull");
+                Assert.Same(project, imported.ContainerGroup);
+                Assert.Equal(new object[] { hull, deck }, imported.ImportedGroups);
+                Assert.True(vm.MyDialogResult);
+                Assert.Equal(new[] { "csrs_file.import_patran|" + file, "csrs_file.import_process|False|Hull,CREATE," + hull.ID + "|Deck,REPLACE," + deck.ID },
+                    FEScreens.PatranReceived("csrs_file.import_patran|" + file, 2));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void LocalFEModel_LocksTheOriginalModelOfAnImportedModelAndDrivesPatran()
+        {
+            var container = CommonSetup.Container();
+            FEDataModel model = ActivatedModel(container, "Hatch");
+            var original = new GroupModel { DisplayText = "Original Model" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { original } };
+            model.ModelState.Value = Csrs.Common.CommonEntities.Enumeration.FEDataModelState.Imported;
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, FineMeshFEModelViewModel>("FineMeshFEModelViewModel");
+                var vm = (FineMeshFEModelViewModel)container.Resolve<IViewModel>("FineMeshFEModelViewModel");
+
+                Assert.True(vm.IsModelImported);
+                Assert.True(original.IsSelected);
+                Assert.Equal(GroupTreeNodeStatus.Lock, original.NodeStatus);
+                Assert.Equal(Csrs.Common.CommonEntities.Enumeration.EnumInputType.ExperimentallyMeasured, model.XFExt.Type);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("FineMeshFEModelView", UriKind.Relative)));
+                vm.ShowMarkCuttingEdge.Execute(true);
+                vm.OnNavigatedFrom(null);
+                Assert.Equal(new[] { "torneno_lm.construct|", "torneno_lm.CuttingEdgeOn|True|", "torneno_lm.destruct|" },
+                    FEScreens.PatranReceived("torneno_lm.construct|", 3));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
-// FrameworkElement, IValueConverter, Window, MessageBox) that the tested classes derive from or name; loaded under
-// Mono in place of PresentationFramework.
+// FrameworkElement, Window, IValueConverter, IMultiValueConverter, Binding.DoNothing, MessageBox)
+// that the tested classes derive from or name; loaded under Mono in place of PresentationFramework.
 using System.Globalization;
 
 namespace System.Windows.Controls
@@ -36,8 +36,8 @@ namespace System.Windows
     {
     }
 
-    /// <summary>Named as the owner parameter of IDialogService.ShowMessageBox; no window exists in the tests.</summary>
-    public class Window : FrameworkElement
+    /// <summary>Named by the view models' dialog helpers; no window exists in the tests.</summary>
+    public class Window
     {
     }
 
@@ -49,12 +49,6 @@ namespace System.Windows
             throw new NotSupportedException("No message box in the tests: " + messageBoxText);
         }
     }
-
-    public enum MessageBoxButton { OK = 0, OKCancel = 1, YesNoCancel = 3, YesNo = 4 }
-
-    public enum MessageBoxImage { None = 0, Error = 16, Question = 32, Warning = 48, Information = 64, Asterisk = 64 }
-
-    public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
 }
 
 namespace System.Windows.Data
@@ -64,5 +58,18 @@ namespace System.Windows.Data
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);
 
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
+    }
+
+    public interface IMultiValueConverter
+    {
+        object Convert(object[] values, Type targetType, object parameter, CultureInfo culture);
+
+        object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture);
+    }
+
+    public class Binding
+    {
+        /// <summary>The converters' "leave the target as it is" answer.</summary>
+        public static readonly object DoNothing = new object();
     }
 }

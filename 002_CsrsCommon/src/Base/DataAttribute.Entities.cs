@@ -82,6 +82,25 @@ namespace Csrs.Common.Base
         public bool IsValid { get; set; } = true;
 
         /// <summary>
+        /// Gives the attribute the value it starts with: set as loaded data (no old value kept,
+        /// no notification or validation), as RegisterNewProperty does with a default value.
+        /// </summary>
+        public void InitializeDefaultValue(T value)
+        {
+            _old = value;
+            _value = value;
+        }
+
+        /// <summary>
+        /// Marks the value invalid (IsValid false). The message is the one the entity's error
+        /// for the field carries, so the field itself keeps only the state.
+        /// </summary>
+        public void SetInvalid(string message)
+        {
+            IsValid = false;
+        }
+
+        /// <summary>
         /// The validation key of the property ("Type-Property"), which errors on it are kept under.
         /// </summary>
         public string ItemName()
@@ -97,6 +116,22 @@ namespace Csrs.Common.Base
         public string DataAttributeName()
         {
             return _propName;
+        }
+
+        /// <summary>
+        /// True for a field that only shows its value.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get { return InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.ReadOnly; }
+        }
+
+        /// <summary>
+        /// Sets the value back to its type's default.
+        /// </summary>
+        public void Clear()
+        {
+            Value = default(T);
         }
 
         /// <summary>
@@ -253,6 +288,14 @@ namespace Csrs.Common.Base
         public double? DoubleValue
         {
             get { return Nvalue.HasValue ? Convert.ToDouble(Nvalue.Value) : (double?)null; }
+        }
+
+        /// <summary>
+        /// Sets the value back to none.
+        /// </summary>
+        public new void Clear()
+        {
+            Nvalue = null;
         }
 
         /// <summary>

@@ -208,6 +208,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WetCoating = 122,
         lngNoSloshingMidTankPresent = 123,
         lpg = 124,
+        // Member the 022 converter shows as empty.
+        [Localize("None")]
+        NotApplicable = 125,
         // Members the ModelManager pieces use.
         [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank
     }

@@ -79,6 +79,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BulkCarrierESP,
         [Localize("None")]
-        BulkCarrierESPlusGrabLoad
+        BulkCarrierESPlusGrabLoad,
+        // Members the 022 converters map.
+        [Localize("None")]
+        B,
+        [Localize("None")]
+        BP,
+        [Localize("None")]
+        BT
     }
 }

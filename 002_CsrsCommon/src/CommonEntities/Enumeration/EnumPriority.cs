@@ -42,6 +42,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Major = 19,
         MediumPriority = 20,
         NORMAL = Normal,
-        VeryHigh = 21
+        VeryHigh = 21,
+        ErrorOccured = 22
     }
 }

@@ -9,6 +9,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CaseB = 2,
         // Members the data-model entities use.
         OnPanel,
+        // Members the section modulus calculation uses.
+        Portside,
+        Down,
         // Members the ModelManager pieces use.
         Longitudinal
     }

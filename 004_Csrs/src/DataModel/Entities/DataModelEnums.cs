@@ -61,6 +61,12 @@ namespace Csrs.DataModel.Entities
         Normal,
         EvaluationFailed,
         EvaluationPassed,
+        // A group no longer attached to the model's elements (shown gray).
+        Detached,
+        // A group whose import has been processed.
+        Processed,
+        // A node the user may not change (the original model of a local FE model).
+        Lock,
         // Members the ModelManager pieces use.
         None, EXCEED
     }
