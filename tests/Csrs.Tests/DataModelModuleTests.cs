@@ -441,5 +441,73 @@ namespace Csrs.Tests
             Assert.Equal(new[] { (10.0, (double?)-250.0) }, points.Select(p => (p.XValue, p.YValue)));
             Assert.Empty(ModelManager.MswSeagoingSagPoints(BMInputType.Excel));
         }
+
+        private static StrakeModel Strake(int id, StrakeTypes type, double y1, double z1, double y2, double z2)
+        {
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = id;
+            strake.MemberType.Value = type;
+            strake.StartY.Value = y1;
+            strake.StartZ.Value = z1;
+            strake.EndY.Value = y2;
+            strake.EndZ.Value = z2;
+            return strake;
+        }
+
+        [Fact]
+        public void SectionQueries_StrakesSpacesAndTheirMeetingPointAsTheRulesReadThem()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            // An inner tank top meeting the open deck at Y 8000, Z 20000.
+            section.StrakeList.Add(Strake(1, StrakeTypes.INNER_CON_TANK, 2000, 20000, 8000, 20000));
+            section.StrakeList.Add(Strake(2, StrakeTypes.OPEN_DECK, 8000, 20000, 16000, 20000));
+            var space = new CompartmentModel();
+            space.CompartmentId.Value = 5;
+            space.BoundedPointList = new List<Point3D> { Point(0, 0), Point(4000, 0), Point(4000, 3000), Point(0, 3000) };
+            section.CompartmentList.Add(space);
+            section.CompartmentIDForSpaceID[5] = 9;
+
+            IDataQueryAPI query = new ModelManager();
+            Assert.Equal(new[] { 1, 2 }, query.GetStrakeIdBySectionId(sectionId));
+            Assert.Equal(8000, query.GetExtremePositiveYCoordinateBySectionId(sectionId));
+            Assert.Equal(12e6, query.GetCompartment2DSpaceArea(sectionId, 9));
+            Assert.Equal(0, query.GetCompartment2DSpaceArea(sectionId, 8));
+        }
+
+        private static Point3D Point(double y, double z)
+        {
+            var point = new Point3D();
+            point.Y.Nvalue = y;
+            point.Z.Nvalue = z;
+            return point;
+        }
+
+        [Fact]
+        public void LoadCalculationPoints_PlacedOnTheirPanel()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            var epp = new EPPModel();
+            epp.EPPId.Value = 1;
+            epp.EPPLabel.Value = "1";
+            epp.StartY.Value = 0;
+            epp.EndY.Value = 2000;
+            epp.StartZ.Value = 20000;
+            epp.EndZ.Value = 20000;
+            section.EppList.Add(epp);
+            section.EPPFrameType[1] = FrameType.StringerWT;
+            // The panel lies on deck strake 3.
+            section.StrakeList.Add(Strake(3, StrakeTypes.Deck, 0, 20000, 8000, 20000));
+            section.EppIDlistForStrakeID[3] = new List<int> { 1 };
+
+            ModelManager.CreateLCPForEPP(sectionId);
+
+            double[] lcp = section.LCPForEPPID[1];
+            Assert.Equal(20000, lcp[2]);
+            Assert.InRange(lcp[1], 0, 2000);
+        }
     }
 }
