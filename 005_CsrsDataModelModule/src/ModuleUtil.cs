@@ -38,7 +38,7 @@ namespace Csrs.DataModelModule
         /// </summary>
         private static void LoadAppliedStatus(IList<RuleInfo> ruleInfoCollection)
         { 
-            ProjectModel projectModel = ModelManager.Instance().GetProjectModel();
+            ProjectModel projectModel = ModelManager.GetProjectModel();
 
             for (int i = 0; i < ruleInfoCollection.Count; i++)
             {
@@ -64,9 +64,9 @@ namespace Csrs.DataModelModule
 
         public static IList<RuleInfo> GetRuleList()
         {
-            // Marks the assessment manager's collection as applied, but returns the cached list
-            // from the file. That list is empty until GetRuleListFromFile has run.
-            LoadAppliedStatus(AssessmentManager.Instance().RuleInfoCollection);
+            // Marks the rule list as applied and returns it. That list is empty until
+            // GetRuleListFromFile has run.
+            LoadAppliedStatus(m_lstRule);
             return m_lstRule;
         }
 
@@ -74,7 +74,7 @@ namespace Csrs.DataModelModule
         {
             // Each Rule element must contain the child elements that EnumRuleApply names. A
             // missing child throws NullReferenceException, and a bad date throws FormatException.
-            var xdoc = XDocument.Parse(Resources.RuleInfo);
+            var xdoc = XDocument.Parse(Properties.Resources.RuleInfo);
             var query = xdoc.Descendants("Rule");
 
             // The shared static list is cleared and refilled in place, so anyone holding a

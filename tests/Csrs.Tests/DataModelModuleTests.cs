@@ -509,5 +509,14 @@ namespace Csrs.Tests
             Assert.Equal(20000, lcp[2]);
             Assert.InRange(lcp[1], 0, 2000);
         }
+
+        [Fact]
+        public void RuleList_ReadFromTheModuleAndMarkedApplied()
+        {
+            IList<Csrs.DataLayer.Model.RuleInfo> rules = ModuleUtil.GetRuleListFromFile();
+            Assert.Equal("July_2012", rules.First().RuleID);
+            Assert.Equal(new DateTime(2024, 7, 1), rules.Last().SubmitDt);
+            Assert.All(ModuleUtil.GetRuleList(), rule => Assert.Equal("Yes", rule.Applied));
+        }
     }
 }

@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         EffectiveDate,
 
-        Implemented
+        Implemented,
+        // Members the ModelManager pieces use.
+        ruleID, SubmitDt, Category
     }
 }
