@@ -17,6 +17,8 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
 using System.Text.RegularExpressions;
 
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
+
 namespace Csrs.DataModelModule
 {
     public partial class ModelManager : BaseDataModelManager, IDataQueryAPI
@@ -343,7 +345,7 @@ namespace Csrs.DataModelModule
         /// <param name="feModelType"></param>
         /// <param name="parent"></param>
         /// <param name="IsCarryoverSelected"></param>
-        public static int AddFEDataModel(string strModelName, ModelType feModelType, FEDataModel parent, bool? IsCarryoverSelected = null, bool? IsHatchcoaming = null)
+        public static int AddFEDataModel(string strModelName, Csrs.Common.CommonEntities.Enumeration.ModelType feModelType, FEDataModel parent, bool? IsCarryoverSelected = null, bool? IsHatchcoaming = null)
         {
             // Returns 0 when there is no parent, -1 when AddModel fails, and otherwise the new id.
             // A 0 from AddModel because the folder already exists still returns the new id.

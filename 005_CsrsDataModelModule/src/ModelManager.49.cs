@@ -17,6 +17,8 @@ using System.Data;
 using System.Linq;
 using Csrs.Stage2.Common.Enumerations;
 
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
+
 namespace Csrs.DataModelModule
 {
     public partial class ModelManager : BaseDataModelManager, IDataQueryAPI

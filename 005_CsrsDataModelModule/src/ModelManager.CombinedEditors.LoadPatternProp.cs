@@ -16,6 +16,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
+
 namespace Csrs.DataModelModule
 {
     public partial class ModelManager

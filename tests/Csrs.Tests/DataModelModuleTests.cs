@@ -259,6 +259,9 @@ namespace Csrs.Tests
             if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())
             {
                 container.RegisterType<Microsoft.Practices.Prism.Regions.IRegionManager, Microsoft.Practices.Prism.Regions.RegionManager>(new ContainerControlledLifetimeManager());
+            }
+            if (!container.IsRegistered<Microsoft.Practices.Prism.Modularity.IModuleManager>())
+            {
                 container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
             }
             new DataModelModule.DataModelModule().Initialize();

@@ -12,6 +12,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         FOUR_WEIGHTS,
         HOMOGENEOUS,
+        // Members the modeler reads.
+        DeckLine = 100,
         // Members the rule engine uses; not offered in lists.
         [Localize("None")]
         Content = 4,

@@ -21,6 +21,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Peak,
         Side,
         Wing,
+        Undefined,
         // Members the rule formulas use.
         CARGO,
         Amidships,
@@ -29,6 +30,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         AmidshipsButnotEmpty,
         DoubleSide,
         CSRM,
+        // Members the modeler reads.
+        AimCompartment = 18,
+        BHD = 19,
+        EmrCompartment = 20,
+        EtrCompartment = 21,
+        MHParallel = 22,
+        PD = 23,
+        SD = 24,
         // Members the ModelManager pieces use.
         MEM, AF, C, A, Mid, Starboard, REGION_NOT_ASSIGNED, Port, Outside, REGION_MID, REGION_FWD, REGION_AFT
     }

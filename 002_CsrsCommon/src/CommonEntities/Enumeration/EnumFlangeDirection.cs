@@ -10,6 +10,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         Side,
         // Members the section modulus calculation uses.
-        FORWARD
+        FORWARD,
+        // Members the modeler reads.
+        Port = 5,
+        Starboard = 6
     }
 }

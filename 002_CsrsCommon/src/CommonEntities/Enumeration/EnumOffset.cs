@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EccentricOffset,
         MIDPLATE,
         RelativeOffset,
+        // Members the modeler reads.
+        [Localize("None")]
+        BEFORE = 6,
         // Members the ModelManager pieces use.
         [Localize("None")] Boundary, [Localize("None")] OffsetMiddle
     }

@@ -10,6 +10,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Vertical,
         // Members the data-model entities use.
         Up,
+        // Members the modeler reads.
+        Down,
         // Members the ModelManager pieces use.
         Reverse, Forward, Backward, Transverse, Symmetric, Longitudinal
     }

@@ -12,6 +12,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the section modulus calculation uses.
         Portside,
         Down,
+        // Members the modeler reads.
+        Forward = 6,
+        Reverse = 7,
         // Members the ModelManager pieces use.
         Longitudinal
     }

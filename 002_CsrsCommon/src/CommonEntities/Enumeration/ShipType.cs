@@ -136,6 +136,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
-        DoubleHullOilTanker = DHOT
+        DoubleHullOilTanker = DHOT,
+        // Members the modeler reads.
+        [Localize("None")]
+        General = 55
     }
 }

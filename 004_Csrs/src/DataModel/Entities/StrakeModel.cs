@@ -586,6 +586,9 @@ namespace Csrs.DataModel.Entities
         public double? BottomOffset => Math.Min(StartZ.Value, EndZ.Value);
         public double? OuterOffset => EndZ.Value;
         public double? InnerOffset => StartZ.Value;
+        // Members the modeler reads.
+        public List<StrakeModel> StartStrakeConnectionID { get; } = new List<StrakeModel>();
+        public List<int> EndStrakeConnectionID { get; } = new List<int>();
     }
 
 
