@@ -131,14 +131,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the 022 converters map.
         [Localize("None")]
         LPGCarrier,
+        // Members the modeler reads.
+        [Localize("None")]
+        General,
         // Members the ModelManager pieces use.
         [Localize("None")] TwinSkin, [Localize("None")] SINGLE, [Localize("None")] CATAMARAN, [Localize("None")] Default, [Localize("None")] TankerFSPSO, [Localize("None")] SWATH, [Localize("None")] D_2C, [Localize("None")] DOUBLE_SIDE, [Localize("None")] B_1CFDHAC, [Localize("None")] B_1C, [Localize("None")] WIG, [Localize("None")] US, [Localize("None")] TankerVersion1, [Localize("None")] TankerINT, [Localize("None")] Surface, [Localize("None")] RORO, [Localize("None")] OTHER, [Localize("None")] ORE, [Localize("None")] OIL_WAYBARGE, [Localize("None")] Non_Prismatic, [Localize("None")] GT, [Localize("None")] CombinationCarrierVersion1, [Localize("None")] CARRIER, [Localize("None")] BulkCarrierVersion1,
         [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
-        DoubleHullOilTanker = DHOT,
-        // Members the modeler reads.
-        [Localize("None")]
-        General = 55
+        DoubleHullOilTanker = DHOT
     }
 }
