@@ -186,6 +186,11 @@ namespace Csrs.Common.Base
             Value = value;
         }
 
+        public void SetStatusValue(EnumInputType inputType)
+        {
+            InputType = inputType;
+        }
+
         public void AssignValue(T value) => Value = value;
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;

@@ -75,6 +75,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CustomConstraints,
         // Members the modeler reads.
         Plate,
+        // Members the ModelManager pieces use.
+        Medium, PLC, MinMax, PARENT, Selection, Read, NONE, MakeDynamic, Software, OBM_Type, Import, INPUT_AUTO, FrameLocation_Type, CALCULATED,
         // Other spellings of the members above (last, so that they number nothing).
         Alphanumeric = ALPHANUMERIC,
         Double = DOUBLE,

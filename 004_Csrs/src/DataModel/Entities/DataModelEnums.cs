@@ -66,7 +66,9 @@ namespace Csrs.DataModel.Entities
         // A group whose import has been processed.
         Processed,
         // A node the user may not change (the original model of a local FE model).
-        Lock
+        Lock,
+        // Members the ModelManager pieces use.
+        None, EXCEED
     }
 
     /// <summary>

@@ -105,6 +105,10 @@ namespace Csrs.DataModel.Entities
             m_ModelId = RegisterNewProperty<int>("ModelId", ValidateData, AppStrings.PropertyKeyValueAttributes.ModleIdTitle);
             m_ModelName = RegisterNewProperty<string>("ModelName", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelNameTitle);
             m_FEModelType = RegisterNewProperty<ModelType>("FEModelType", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelTypeTitle);
+            // The model's folder (relative to the project folder) and its carry-over choice, which
+            // adding a model sets.
+            ModelFolder = RegisterNewProperty<string>("ModelFolder", ValidateData, "Model folder");
+            m_IsCarryoverLoads = RegisterNewProperty<Nullable<bool>>("IsCarryoverLoads", ValidateData, "Carryover loads");
 
             FrameIds = new List<int>();
             CompartmentIds = new List<int>();
@@ -351,6 +355,10 @@ namespace Csrs.DataModel.Entities
             }
         }
         public DataAttribute<string> ModelFileName { get; set; }
+
+        /// <summary>The lowest and highest ship draft the model's tank detection covers.</summary>
+        public DataAttribute<double> MinDraft { get; set; } = new DataAttribute<double>(0);
+        public DataAttribute<double> MaxDraft { get; set; } = new DataAttribute<double>(0);
 
         public DataAttribute<Nullable<bool>> IsCarryoverLoads { get => m_IsCarryoverLoads; set => m_IsCarryoverLoads = value; }
 
