@@ -210,6 +210,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         lpg = 124,
         // Member the 022 converter shows as empty.
         [Localize("None")]
-        NotApplicable = 125
+        NotApplicable = 125,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank
     }
 }

@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         Up,
         // Members the modeler reads.
-        Down
+        Down,
+        // Members the ModelManager pieces use.
+        Reverse, Forward, Backward, Transverse, Symmetric, Longitudinal
     }
 }

@@ -62,6 +62,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         STOOL,
         TOPTRANSVERSTOOL,
         WeatherDeck,
+        // Members the ModelManager pieces use.
+        KEEL, BOTTOM, Frame, StringerWT, FrameWT, FrameBooster1, FrameBooster4, GenericPlateFramme,
         AFTFOREDECK = AftForeDeck,
         AFTFORESIDE = AftForeSide,
         DUCTKEEL = DuctKeel,

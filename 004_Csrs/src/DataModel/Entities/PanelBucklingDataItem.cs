@@ -9,6 +9,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PanelBucklingDataItem : BaseItem
     {
+
+                /// <summary>The FE model the panel buckling data belongs to.</summary>
+                public int ModelId { get; set; }
         /// <summary>First frame of the evaluation range; null until set.</summary>
         public int? StartFrame { get; set; }
 
