@@ -344,7 +344,7 @@ namespace Csrs.Tests
         {
             var dialogs = new RecordingDialogs();
             var container = Common.CommonSetup.Container();
-            var appDialogs = container.Resolve<Csrs.Common.IDialogService>();
+            var appDialogs = container.IsRegistered<Csrs.Common.IDialogService>() ? container.Resolve<Csrs.Common.IDialogService>() : null;
             container.RegisterInstance(typeof(Csrs.Common.IDialogService), dialogs);
             try
             {
@@ -352,7 +352,11 @@ namespace Csrs.Tests
             }
             finally
             {
-                container.RegisterInstance(typeof(Csrs.Common.IDialogService), appDialogs);
+                // The application's dialog service comes back, as the start registers it where none was.
+                if (appDialogs != null)
+                    container.RegisterInstance(typeof(Csrs.Common.IDialogService), appDialogs);
+                else
+                    container.RegisterType(typeof(Csrs.Common.IDialogService), System.Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new Unity.Lifetime.ContainerControlledLifetimeManager());
             }
         }
 
