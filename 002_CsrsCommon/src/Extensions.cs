@@ -81,6 +81,14 @@ namespace Csrs.Common
 
         #endregion
 
+        /// <summary>
+        /// The items as an observable collection (the data models hold their lists in this form).
+        /// </summary>
+        public static Csrs.Common.StructuralObjects.ObservableCollectionExtention<T> ToObservableCollectionExtn<T>(this IEnumerable<T> items) where T : class, System.ComponentModel.INotifyPropertyChanged
+        {
+            return new Csrs.Common.StructuralObjects.ObservableCollectionExtention<T>(items);
+        }
+
         #region AddUniqueItem
 
         /// <summary>
@@ -89,7 +97,7 @@ namespace Csrs.Common
         /// <typeparam name="T">The item type.</typeparam>
         /// <param name="oc">The list.</param>
         /// <param name="value">The value.</param>
-        public static void AddUniqueItem<T>(this List<T> oc, T value)
+        public static void AddUniqueItem<T>(this ICollection<T> oc, T value)
         {
             // ignore duplicate items
             if (!oc.Contains(value))

@@ -174,5 +174,216 @@ namespace Csrs.Tests
             Assert.Null(ValidationManager.GetError(tabKey));
             Assert.True(settings.IsMinXChecked && settings.IsMaxZChecked && !settings.IsNodalDisplacementsMapped);
         }
+
+        [Fact]
+        public void FEImportInfo_FramesWithinTheFrameTable_AndAxesInAValidConvention()
+        {
+            var root = RegisterRoot();
+            root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            foreach (int frame in new[] { 10, 100, 200 })
+            {
+                var location = new FrameLocation();
+                location.FrameNumber.Value = frame;
+                root.FrameTableModel.FLCollection.Add(location);
+            }
+            var import = new FEModel_ImportInfoModel();
+
+            import.StartFrame.Value = 5;
+            import.EndFrame.Value = 150;
+            Assert.False(import.ValidateData("StartFrame", null));
+            Assert.Equal("GIM0006", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            // The start frame's error is kept under the start frame until its check passes.
+            import.StartFrame.Value = 160;
+            Assert.False(import.ValidateData("StartFrame", null));
+            Assert.Equal("GIM0008", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            import.StartFrame.Value = 20;
+            Assert.True(import.ValidateData("StartFrame", null));
+            Assert.Empty(import.GetValidationErrors());
+
+            // X, Y and Z all along X is no orientation; the CSR convention needs no check.
+            import.IsCSRConvention.Value = false;
+            import.XAxis.Value = AxisOrientation.X;
+            import.YAxis.Value = AxisOrientation.X;
+            import.ZAxis.Value = AxisOrientation.X;
+            Assert.False(import.ValidateData("YAxis", null));
+            Assert.Equal("GIM0009", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            import.YAxis.Value = AxisOrientation.Y;
+            import.ZAxis.Value = AxisOrientation.Z;
+            Assert.True(import.ValidateData("ZAxis", null));
+            Assert.Empty(import.GetValidationErrors());
+
+            import.FilePath.Value = "";
+            Assert.False(import.ValidateData("FilePath", null));
+            Assert.Equal("Please select a Model file", Assert.Single(import.GetValidationErrors()).ErrorMessage);
+            Assert.False(import.FilePath.IsValid);
+        }
+
+        [Fact]
+        public void ElementAttributes_AskForUndetectedTanksThenForTheCorrosion()
+        {
+            var root = RegisterRoot();
+            ValidationManager.ClearError();
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.ModelId.Value = 7;
+            feModel.ModelName.Value = "Hold";
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            var tank = new TankDefinition { ProjectID = 7, IsTankActive = true, TankName = "WBT1", CompartmentTankType = CompartmentTankType.Ballast };
+            root.TankDetectionModel.TankDefinitions = new ObservableCollection<TankDefinition> { tank };
+            root.FEModel.FEModel_ImportModelInfoCollectionItems.Add(new FEModel_ImportInfoModel { ModelId = 7 });
+            var model = root.ElementAttributesModel;
+            var attributes = new ElementAttributesDataModel { ModelId = 7 };
+            model.ElemAttrDataModels = new ObservableCollectionExtention<ElementAttributesDataModel> { attributes };
+
+            Assert.False(model.IsValid());   // nothing changed yet
+            model.IsDirty = true;
+            Assert.False(model.IsValid());
+            Assert.Equal("Please detect WBT1, tanks before performing Frame Properties", ValidationManager.GetError("ElementAttributesModel7Hold").ErrorMessage);
+
+            tank.IsDetected = true;
+            Assert.False(model.IsValid());
+            Assert.Equal("Corrosion should be calculated before moving to the next task.", ValidationManager.GetError("7ElementAttributesModelCorrCalc").ErrorMessage);
+
+            attributes.IsCorrosionCalc = true;
+            Assert.True(model.IsValid());
+            Assert.Null(ValidationManager.GetError("7ElementAttributesModelCorrCalc"));
+            Assert.Null(ValidationManager.GetError("ElementAttributesModel7Hold"));
+        }
+
+        [Fact]
+        public void Solution_IsValidOnceTheActiveModelsAssessmentResultsAreOnDisk()
+        {
+            var root = RegisterRoot();
+            ValidationManager.ClearError();
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "w004-solution-" + System.Guid.NewGuid().ToString("N"));
+            root.ProjectModel.ProjectFolder.Value = folder;
+            var feModel = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            feModel.IsActivated.Value = true;
+            feModel.ModelId.Value = 3;
+            feModel.ModelName.Value = "Hold";
+            feModel.FEModelType.Value = ModelType.BC_GlobalCargoHold;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { feModel };
+            var solution = root.SolutionModel;
+
+            Assert.False(solution.IsValid());
+            Assert.Equal("Please run the Solution to proceed further.", ValidationManager.GetError("SolutionModel3Hold").ErrorMessage);
+            solution.SolutionDataModels.Add(new Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel { ModelID = 3 });
+            Assert.False(solution.IsValid());
+
+            // Results written: the solution is valid (it was reported invalid exactly then).
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "3-Assessment"));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "3-Assessment", "Assessment.h5"), "");
+            try
+            {
+                Assert.True(solution.IsValid());
+                Assert.Null(ValidationManager.GetError("SolutionModel3Hold"));
+                Assert.Same(root.FEModel, solution.GetDependentModel());
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TransverseSectionAndAssessment_KeepTheirValuesAndDependOnTheTransverseModeling()
+        {
+            var root = RegisterRoot();
+            var section = new TxSectionModel();
+            section.TxSectionID.Nvalue = 12;
+            Assert.Equal("12", section.UniqueID);
+            var named = new TxSectionModel();
+            named.TxSectionName.Value = "Frame 120";
+            var name = section.TxSectionName;
+            section.TxSectionName = named.TxSectionName;
+            Assert.Same(name, section.TxSectionName);   // the registered attribute is kept
+            Assert.Equal("Frame 120", section.TxSectionName.Value);
+            Assert.True(section.ValidateData());        // no field validator: nothing to report
+
+            var point = new TxAssEppModel();
+            Assert.Equal(EnumLoadingCondition.Homogeneous, point.LoadCondition.Value);
+            Assert.True(point.IsAssessmentFailed.Nvalue);
+            Assert.Empty(point.CompartmentList);
+            Assert.Null(point.DesignLoadSet);
+
+            Assert.Same(root.TxModelingModel, new TxAssessmentModel().GetDependentModel());
+        }
+
+        [Fact]
+        public void QuickBucklingPanel_HoldsItsInputsAndBelongsToThePanelBuckling()
+        {
+            var root = RegisterRoot();
+            var panel = new QuickBucklingModel();
+            panel.Length.Value = 3200;
+            panel.Length_Default.Value = 3000;
+            panel.ModelId.Value = 4;
+            Assert.Equal(3200, panel.Length.Value);
+            Assert.Equal(3000, panel.Length_Default.Value);
+            Assert.True(panel.ValidateData());
+            Assert.Empty(panel.GetValidationErrors());
+            Assert.True(panel.IsValid());
+            Assert.Same(root.PanelBucklingModel, panel.GetDependentModel());
+        }
+
+        private sealed class RecordingDialogs : Csrs.Common.IDialogService
+        {
+            public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+            public System.Windows.MessageBoxResult ShowMessageBox(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon, System.Windows.Window owner = null)
+            {
+                Messages.Add(message);
+                return System.Windows.MessageBoxResult.OK;
+            }
+            public System.Windows.MessageBoxResult ShowMessage(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public System.Windows.MessageBoxResult Show(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public System.Windows.MessageBoxResult ShowDialog(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public bool? IsConfirmed(string caption, string message, System.Windows.MessageBoxButton msgButton = System.Windows.MessageBoxButton.YesNo) { return true; }
+        }
+
+        [Fact]
+        public void TankSection_StartAndEndXMustLieInOneValidRange()
+        {
+            var dialogs = new RecordingDialogs();
+            var container = Common.CommonSetup.Container();
+            var appDialogs = container.IsRegistered<Csrs.Common.IDialogService>() ? container.Resolve<Csrs.Common.IDialogService>() : null;
+            container.RegisterInstance(typeof(Csrs.Common.IDialogService), dialogs);
+            try
+            {
+                TankSectionRanges(dialogs);
+            }
+            finally
+            {
+                // The application's dialog service comes back, as the start registers it where none was.
+                if (appDialogs != null)
+                    container.RegisterInstance(typeof(Csrs.Common.IDialogService), appDialogs);
+                else
+                    container.RegisterType(typeof(Csrs.Common.IDialogService), System.Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new Unity.Lifetime.ContainerControlledLifetimeManager());
+            }
+        }
+
+        private static void TankSectionRanges(RecordingDialogs dialogs)
+        {
+            var section = new DTSTankData();   // threw before: its rules named properties not registered yet
+            section.RangeList = new System.Collections.Generic.List<RangeTuple>
+            {
+                new RangeTuple { StartX = 0, EndX = 10 },
+                new RangeTuple { StartX = 20, EndX = 30 },
+            };
+
+            section.ValidateData("XS", null);
+            Assert.False(section.LastCheckPassed);
+            Assert.Equal("G0006", section.XS[null]);
+
+            section.XE.Value = 5;
+            section.XS.Value = 25;
+            section.ValidateData("XS", null);
+            Assert.False(section.LastCheckPassed);
+            Assert.Equal("The Value of X-End and X-Start must lie in the Same Range.", section.XS[null]);
+            Assert.Equal("The Value of End-X coord (m) and Start-X coord (m) coord must lie in the Same Range.", dialogs.Messages.Last());
+
+            section.XS.Value = 2;
+            section.ValidateData("XS", null);
+            Assert.True(section.LastCheckPassed);
+            Assert.Null(section.XS[null]);
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Test-only stand-in for the few non-visual WPF types (ValidationRule, ValidationResult,
 // FrameworkElement, Window, IValueConverter, IMultiValueConverter, Binding.DoNothing, the message
-// box enums) that the tested classes derive from or name; loaded under Mono in place of
+// box enums, MessageBox) that the tested classes derive from or name; loaded under Mono in place of
 // PresentationFramework.
 using System.Globalization;
 
@@ -47,6 +47,15 @@ namespace System.Windows
     public enum MessageBoxImage { None = 0, Hand = 16, Error = 16, Stop = 16, Question = 32, Exclamation = 48, Warning = 48, Asterisk = 64, Information = 64 }
 
     public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
+
+    /// <summary>Named by ModelManager.AddModel for a model path that is too long; no dialog is shown in the tests.</summary>
+    public static class MessageBox
+    {
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
+        {
+            throw new NotSupportedException("No message box in the tests: " + messageBoxText);
+        }
+    }
 }
 
 namespace System.Windows.Data

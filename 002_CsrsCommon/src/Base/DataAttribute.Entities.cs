@@ -85,6 +85,25 @@ namespace Csrs.Common.Base
         public bool IsValid { get; set; } = true;
 
         /// <summary>
+        /// Gives the attribute the value it starts with: set as loaded data (no old value kept,
+        /// no notification or validation), as RegisterNewProperty does with a default value.
+        /// </summary>
+        public void InitializeDefaultValue(T value)
+        {
+            _old = value;
+            _value = value;
+        }
+
+        /// <summary>
+        /// Marks the value invalid (IsValid false). The message is the one the entity's error
+        /// for the field carries, so the field itself keeps only the state.
+        /// </summary>
+        public void SetInvalid(string message)
+        {
+            IsValid = false;
+        }
+
+        /// <summary>
         /// The validation key of the property ("Type-Property"), which errors on it are kept under.
         /// </summary>
         public string ItemName()
@@ -168,6 +187,11 @@ namespace Csrs.Common.Base
         public void SetValue(T value)
         {
             Value = value;
+        }
+
+        public void SetStatusValue(EnumInputType inputType)
+        {
+            InputType = inputType;
         }
 
         public void AssignValue(T value) => Value = value;

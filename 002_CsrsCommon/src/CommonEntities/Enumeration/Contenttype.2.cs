@@ -38,6 +38,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         WATER,
         // Member the 022 converter shows as empty.
-        NotApplicable
+        NotApplicable,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Empty, [Localize("None")] WaterFilled, [Localize("None")] WaterBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] Sea, [Localize("None")] Others, [Localize("None")] FuelBallast, [Localize("None")] Fresh, [Localize("None")] Filled
     }
 }

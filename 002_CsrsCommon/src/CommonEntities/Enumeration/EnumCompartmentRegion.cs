@@ -37,6 +37,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EtrCompartment = 21,
         MHParallel = 22,
         PD = 23,
-        SD = 24
+        SD = 24,
+        // Members the ModelManager pieces use.
+        MEM, AF, C, A, Mid, Starboard, REGION_NOT_ASSIGNED, Port, Outside, REGION_MID, REGION_FWD, REGION_AFT
     }
 }

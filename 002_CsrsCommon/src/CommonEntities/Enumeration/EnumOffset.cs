@@ -15,6 +15,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         RelativeOffset,
         // Members the modeler reads.
         [Localize("None")]
-        BEFORE = 6
+        BEFORE = 6,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Boundary, [Localize("None")] OffsetMiddle
     }
 }

@@ -9,6 +9,10 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class BoundaryConditionsDataModel : BaseItem
     {
+        /// <summary>The FE model the conditions belong to, and the bulkhead they stand at.</summary>
+        public int ModelId { get; set; }
+
+        public BulkheadInformation Boundary { get; set; }
         private BoundaryConstraints m_AftConstraints;
         private BoundaryConstraints m_ForeConstraints;
 

@@ -317,6 +317,14 @@ namespace Csrs.DataModel.Entities
         {
             AddDependentValidation("Y", "Z", "Radius");
         }
+
+                // What the ModelManager pieces read of a node: its group, its geometry, its arc direction, the
+                // stiffener on it.
+                public DataAttribute<int> GroupID { get; set; } = new DataAttribute<int>(0);
+                public DataAttribute<int> ParentID { get; set; } = new DataAttribute<int>(0);
+                public DataAttribute<DirectionType?> Direction { get; set; } = new DataAttribute<DirectionType?>(null);
+                public bool IsClockwise { get; set; }
+                public int StiffenerNo { get; set; }
         // Members the modeler reads.
         [Newtonsoft.Json.JsonIgnore] public bool IsInitializing { get; set; }
         public DataAttribute<string> Label { get; set; } = new DataAttribute<string>();
