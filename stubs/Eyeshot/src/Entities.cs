@@ -412,6 +412,10 @@ namespace devDept.Eyeshot.Entities
         public Line(double x1, double y1, double z1, double x2, double y2, double z2)
             : this(new Point3D(x1, y1, z1), new Point3D(x2, y2, z2)) { }
 
+        /// <summary>A line in the XY plane.</summary>
+        public Line(double x1, double y1, double x2, double y2)
+            : this(new Point3D(x1, y1, 0), new Point3D(x2, y2, 0)) { }
+
         /// <summary>A line between two points given in the plane's own coordinates.</summary>
         public Line(Plane plane, Point2D start, Point2D end)
             : this(plane.PointAt(start.X, start.Y), plane.PointAt(end.X, end.Y)) { }

@@ -10,6 +10,7 @@ using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using Csrs.DataModel;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -16,6 +16,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Controls;
 using Colors = System.Windows.Media.Colors;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -15,8 +15,8 @@ using Csrs.Common.CommonEntities;
 using Csrs.DataModel;
 using Microsoft.Practices.Prism;
 using Csrs.Common.StructuralObjects;
-using DataModelConvertor = Csrs.Common.DataConverter.DataModelConverter;
 using ShipType = Csrs.Common.CommonEntities.Enumeration.ShipType;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
@@ -57,14 +57,14 @@ namespace Csrs.Modeler.Sketcher
                 _selectedRuler1.Selected = true;
             }
 
-            if (DataModelConvertor.GetShipType(GlobalContextInfo.GetSelectedProject()) == ShipType.AST || DataModelConvertor.GetShipType(GlobalContextInfo.GetSelectedProject()) == ShipType.ASTBulk)
+            if (CurrentShipType() == ShipType.AST || CurrentShipType() == ShipType.ASTBulk)
             {
                 // Profile lines are keyed by bulkhead index + 1. A null index converts to 0, which
                 // looks up key 1.
                 if (_dictBHlinesProfile.ContainsKey(Convert.ToInt16(_bhdIndex) + 1))
                     _dictBHlinesProfile[Convert.ToInt16(_bhdIndex) + 1].Selected = true;
             }
-            else if (DataModelConvertor.GetShipType(GlobalContextInfo.GetSelectedProject()) == ShipType.DHOT)
+            else if (CurrentShipType() == ShipType.DHOT)
             {
                 // Rounded to 2 decimals because the DHOT dictionaries are looked up by exact X
                 // equality. An unrounded coordinate such as 12.3456 would not match the key 12.35.
@@ -122,17 +122,17 @@ namespace Csrs.Modeler.Sketcher
         {
             // AST and ASTBulk only clear profile highlights. DHOT also clears DHOT and plane
             // entities. Any other ship type clears nothing here.
-            if (DataModelConvertor.GetShipType(GlobalContextInfo.GetSelectedProject()) == ShipType.AST)
+            if (CurrentShipType() == ShipType.AST)
             {
                 DeselectProfileEntities();
             }
-            else if (DataModelConvertor.GetShipType(GlobalContextInfo.GetSelectedProject()) == ShipType.DHOT)
+            else if (CurrentShipType() == ShipType.DHOT)
             {
                 DeselectDHOTEntities();
                 DeselectPlaneEntities();
                 DeselectProfileEntities();
             }
-            else if (DataModelConvertor.GetShipType(GlobalContextInfo.GetSelectedProject()) == ShipType.ASTBulk)
+            else if (CurrentShipType() == ShipType.ASTBulk)
             {
                 DeselectProfileEntities();
             }

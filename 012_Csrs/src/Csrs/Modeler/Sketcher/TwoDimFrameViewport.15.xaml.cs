@@ -21,6 +21,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Line = devDept.Eyeshot.Entities.Line;
 
 
 

@@ -18,9 +18,6 @@ using System.Windows.Input;
 using Point = System.Windows.Point;
 using ss = Csrs.Common.StructuralObjects;
 using Colors = System.Windows.Media.Colors;
-using DA = Csrs.DataModel.Abstract;
-using Object = Csrs.DataModel.Object;
-using DIEnums = Csrs.DataModel.Enumeration;
 using Line = devDept.Eyeshot.Entities.Line;
 using Csrs.DataModel.Entities;
 using Csrs.Common.StructuralObjects;
@@ -28,7 +25,6 @@ using Csrs.Modeler;
 using MessageBox = System.Windows.MessageBox;
 using System.Reflection;
 
-using ErrorMessages = Csrs.Common.ErrorMessages;
 using Csrs.Modeler.Sketcher;
 
 namespace Csrs.Modeler.Sketcher

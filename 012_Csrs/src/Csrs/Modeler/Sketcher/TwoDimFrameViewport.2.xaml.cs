@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Xml.XPath;
-using Material = Csrs.Common.CommonEntities.Material;
 
 namespace Csrs.Modeler.Sketcher
 {

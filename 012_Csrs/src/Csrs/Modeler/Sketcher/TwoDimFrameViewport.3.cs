@@ -11,6 +11,8 @@ using Entity = devDept.Eyeshot.Entities.Entity;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 #endregion
 

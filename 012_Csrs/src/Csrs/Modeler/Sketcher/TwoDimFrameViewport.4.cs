@@ -12,6 +12,7 @@ using System.Windows.Forms.Integration;
 using System.Windows.Controls;
 using devDept.Serialization;
 using Csrs.DataModel;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -391,7 +391,7 @@ namespace Csrs.Modeler.Sketcher
         /// Adds the entity to the layer's index and disables selection afterwards, so sketch
         /// geometry cannot be picked and trigger view rework.
         /// </summary>
-        private void AddEntity(Entities.Entity entity, Layer layer)
+        private void AddEntity(devDept.Eyeshot.Entities.Entity entity, Layer layer)
         {
             m_frame2dView.Entities.Add(entity, m_frame2dView.Layers.IndexOf(layer));
             entity.Selectable = false;

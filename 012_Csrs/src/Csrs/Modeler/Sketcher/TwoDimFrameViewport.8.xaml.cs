@@ -3,7 +3,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using devDept.Geometry;
-using RegionCSRS = Csrs.Common.CommonEntities.Region;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,22 +12,17 @@ using DataModelEntities = Csrs.DataModel.Entities;
 using Line = devDept.Eyeshot.Entities.Line;
 using System.Windows.Media;
 using System.Windows.Threading;
-using TransverseWeightItem = Csrs.Common.CommonEntities.TransverseStructure.TransverseWeightItem;
 using Colour = System.Drawing.Color;
 using RectangleF = System.Drawing.RectangleF;
-using Rectangle = Csrs.Common.CommonEntities.LongitudinalStructure.Rectangle;
 using System.Windows.Controls.Primitives;
 using devDept.Eyeshot.Entities;
 using Newtonsoft.Json;
-using LocalLineWeightType = Csrs.Common.CommonEntities.Drawing_Entities.LineweightType;
-using LineStyleDefinition = Csrs.Common.CommonEntities.Drawing_Entities.LineStyleDefinition;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Drawing;
-using LineWeightType = devDept.Eyeshot.Entities.LineWeightType;
-using DxfColourMap = devDept.Eyeshot.Translators.DxfColorMap;
 using Pen = System.Drawing.Pen;
 using devDept.Eyeshot.Labels;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler.Sketcher
 {

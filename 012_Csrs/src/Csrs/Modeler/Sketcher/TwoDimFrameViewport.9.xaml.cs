@@ -19,6 +19,8 @@ namespace Csrs.Modeler.Sketcher
     using Microsoft.Practices.Prism.Events;
 
     using DrawingColor = System.Drawing.Color;
+    using Point3D = devDept.Geometry.Point3D;
+    using Line = devDept.Eyeshot.Entities.Line;
 
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml

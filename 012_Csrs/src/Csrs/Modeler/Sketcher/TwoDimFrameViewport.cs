@@ -12,6 +12,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Csrs.Common;
 using System.Collections.ObjectModel;
+using Point3D = devDept.Geometry.Point3D;
+using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {

@@ -154,25 +154,6 @@ namespace Csrs.Modeler.Sketcher
 		internal WindowsFormsHost winFormHostcheckbox;
 		internal System.Windows.Forms.CheckBox _showAllCheckbox;
 
-		/// <summary>
-		/// Builds the hosted viewport and the show-all check box.
-		/// </summary>
-		private void InitializeComponent()
-		{
-			System.Windows.Controls.Grid layoutRoot = new System.Windows.Controls.Grid();
-
-			longFrame2DView = new LongFrame2DView();
-			winFormHost = new WindowsFormsHost();
-			winFormHost.Child = longFrame2DView;
-			layoutRoot.Children.Add(winFormHost);
-
-			_showAllCheckbox = new System.Windows.Forms.CheckBox();
-			winFormHostcheckbox = new WindowsFormsHost();
-			winFormHostcheckbox.Child = _showAllCheckbox;
-			layoutRoot.Children.Add(winFormHostcheckbox);
-
-			this.Content = layoutRoot;
-		}
         #endregion
 
         #region "Declaration"
