@@ -247,7 +247,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The native command a wrapper holds (a private pointer field), as the engine sees it.</summary>
-        private static unsafe T Native<T>(object cmd, string field) where T : unmanaged
+        private static unsafe T* Native<T>(object cmd, string field) where T : unmanaged
         {
             FieldInfo f = cmd.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
             var read = new DynamicMethod("read", typeof(IntPtr), new[] { typeof(object) }, f.DeclaringType.Module, true);
@@ -257,23 +257,23 @@ namespace Csrs.Tests
             il.Emit(OpCodes.Ldfld, f);
             il.Emit(OpCodes.Conv_I);
             il.Emit(OpCodes.Ret);
-            return *(T*)(IntPtr)read.Invoke(null, new[] { cmd });
+            return (T*)(IntPtr)read.Invoke(null, new[] { cmd });
         }
 
         [Fact]
-        public void YieldEvaluationSetsTheModelRangeOnTheEngineCommand()
+        public unsafe void YieldEvaluationSetsTheModelRangeOnTheEngineCommand()
         {
             using (var cmd = new ManagedYieldEval())
             {
                 cmd.setModelXMinXMax(-12.5f, 180f);
-                YieldEvalCommand native = Native<YieldEvalCommand>(cmd, "YieldEvalCmd");
+                YieldEvalCommand native = *Native<YieldEvalCommand>(cmd, "YieldEvalCmd");
                 Assert.Equal(-12.5f, native.modelXMin);
                 Assert.Equal(180f, native.modelXMax);
             }
         }
 
         [Fact]
-        public void TankVolumeHandsTheCompartmentsToTheEngine()
+        public unsafe void TankVolumeHandsTheCompartmentsToTheEngine()
         {
             var tanks = new ObservableCollectionExtention<TankDefinition> { new TankDefinition { TankID = 1 }, new TankDefinition { TankID = 2 } };
             using (var cmd = new ManagedVolCmd())
@@ -281,7 +281,7 @@ namespace Csrs.Tests
                 cmd.setCompartments(tanks, ShipType.DHOT);
                 cmd.runMode(2);
                 Assert.Equal(0, cmd.Execute());
-                TankVolObj native = Native<TankVolObj>(cmd, "pObj_");
+                TankVolObj native = *Native<TankVolObj>(cmd, "pObj_");
                 Assert.Equal(2, native.compartments);
                 Assert.Equal(0, native.isBc);
                 Assert.Equal(2, native.runMode);
@@ -305,6 +305,42 @@ namespace Csrs.Tests
                 Assert.Equal(101, sheet.Cell(2, 1).GetDouble());
                 Assert.Equal("0.000", sheet.Cell(2, 2).Style.NumberFormat.Format);
                 Assert.Equal(1, sheet.SheetView.SplitRow);
+            }
+        }
+
+        [Fact]
+        public unsafe void PanelAutomationHandsTheModelTypeAndToleranceToTheEngine()
+        {
+            Unity.IUnityContainer container = Common.CommonSetup.Container();
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
+            var root = new Csrs.DataModel.Entities.Root();
+            container.RegisterInstance(typeof(Csrs.DataModel.Entities.Root), "Root", root);
+            var model = new FEDataModel();
+            model.ModelId.Value = 7;
+            model.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new System.Collections.ObjectModel.ObservableCollection<FEDataModel> { model };
+            var import = new FEModel_ImportInfoModel { ModelId = 7 };
+            import.IsGrossModel.Value = true;
+            root.FEModel.FEModel_ImportModelInfoCollectionItems.Add(import);
+
+            using (var cmd = new ManagedPanelAutomation())
+            {
+                Assert.Equal(0, cmd.GeneratePanels(0.25));
+                PanelAutomationCommand native = *Native<PanelAutomationCommand>(cmd, "PnlAutoCmd");
+                Assert.Equal(1, native.modelType);
+                Assert.Equal(0.25, native.tolerance);
+            }
+        }
+
+        [Fact]
+        public unsafe void ShearFlowClosesTheEngines2DFrames()
+        {
+            using (var cmd = new ManagedShearFlow())
+            {
+                Native<ShearFlowCommand>(cmd, "m_ShearFlowCmd")->framesOpen = 2;
+                Assert.Equal(0, cmd.Close2DFrames());
+                Assert.Equal(0, Native<ShearFlowCommand>(cmd, "m_ShearFlowCmd")->framesOpen);
             }
         }
     }

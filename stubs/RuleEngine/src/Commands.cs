@@ -16,6 +16,7 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
         public void setbLocalModel(bool b) { localModel = (byte)(b ? 1 : 0); }
     }
 
+    /// <summary>Shear flow command; the 2D frame views it opens are counted, and closed together.</summary>
     public struct ShearFlowCommand
     {
         public int framesOpen;
@@ -25,12 +26,17 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
     public struct PanelAutomationCommand
     {
         public int modelType;
+        public double tolerance;
         public void setModelType(int type) { modelType = type; }
+        public void setTolerance(double t) { tolerance = t; }
     }
 
+    /// <summary>Panel buckling command: the model type and the ship data, frames and tanks it is given.</summary>
     public struct BucklingCommand
     {
         public byte grossModel, exportIntermediate;
+        public float ruleLength, breadth, depth, draught;
+        public int frameCount, tankCount;
     }
 
     public struct PressureCommand

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
 using TORNENO.RuleEngine.RuleEngineCommand;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
@@ -213,6 +214,90 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             pObj_->runMode = runMode_;
             GC.KeepAlive(this);
             return errCode_;
+        }
+    }
+
+    public partial class ManagedPanelAutomation
+    {
+        public ManagedPanelAutomation()
+        {
+            strPrefix = "RPA";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { PnlAutoCmd = (PanelAutomationCommand*)Module1.@new((ulong)sizeof(PanelAutomationCommand)); }
+        }
+
+        /// <summary>Generates the panels of the active FE model: the engine's command takes the model type and the tolerance.</summary>
+        public unsafe int GeneratePanels(double tolerance)
+        {
+            errCode = 0;
+            SetAppSetttings();
+            SetModelType();
+            PnlAutoCmd->setTolerance(tolerance);
+            GC.KeepAlive(this);
+            return errCode;
+        }
+    }
+
+    public partial class ManagedPanelBuckling
+    {
+        public ManagedPanelBuckling()
+        {
+            strPrefix = "RPB";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { BuckCmd = (BucklingCommand*)Module1.@new((ulong)sizeof(BucklingCommand)); }
+        }
+
+        /// <summary>Hands the engine's buckling command the data it needs (tanks, ship, frames, model type).</summary>
+        public override int Execute()
+        {
+            errCode = setData();
+            return errCode;
+        }
+
+        private unsafe void DestroyBucklingCommand()
+        {
+            Module1.delete(BuckCmd, (ulong)sizeof(BucklingCommand));
+            BuckCmd = null;
+        }
+
+        /// <summary>The tanks the tank detection found.</summary>
+        private unsafe void GetTankBoundary()
+        {
+            BuckCmd->tankCount = ModelManager.GetTankDetectionModel()?.TankDefinitions?.Count ?? 0;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>The ship's principal particulars: rule length, moulded breadth and depth, scantling draught.</summary>
+        private unsafe void setShipData()
+        {
+            PrincipleParticularsModel pp = ModelManager.GetPrincipleParticularsModel();
+            BuckCmd->ruleLength = (float)pp.RuleLength.Value;
+            BuckCmd->breadth = (float)pp.MouldedBreadth.Value;
+            BuckCmd->depth = (float)pp.MouldedDepth.Value;
+            BuckCmd->draught = (float)pp.ScantlingDraught.Value;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>The frame locations of the frame table.</summary>
+        private unsafe void setFrames()
+        {
+            BuckCmd->frameCount = ModelManager.GetFrameTableModel().FrameLocation.Count;
+            GC.KeepAlive(this);
+        }
+    }
+
+    public partial class ManagedShearFlow
+    {
+        public ManagedShearFlow()
+        {
+            strPrefix = "RSF";
+            unsafe { m_ShearFlowCmd = (ShearFlowCommand*)Module1.@new((ulong)sizeof(ShearFlowCommand)); }
+        }
+
+        private unsafe void destroyNative()
+        {
+            Module1.delete(m_ShearFlowCmd, (ulong)sizeof(ShearFlowCommand));
+            m_ShearFlowCmd = null;
         }
     }
 }

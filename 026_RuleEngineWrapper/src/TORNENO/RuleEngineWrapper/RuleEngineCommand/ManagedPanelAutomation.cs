@@ -2,19 +2,11 @@ using System;
 using TORNENO.RuleEngine.RuleEngineCommand;
 using Csrs.DataModel.Entities;
 using TORNENO.RuleEngineWrapper.Exception;
-using TORNENO.RuleEngineWrapper.DataModel;
-using TORNENO.RuleEngine.PanelAutomation;
-using TORNENO.RuleEngine.Stage1.WebUI.Geometry;
-using TORNENO.RuleEngine.Stage2.DataModel;
-using TORNENO.RuleEngine.Stage2.Analysis.Buckling;
-using TORNENO.RuleEngine.Stage2.Checking;
 using Csrs.DataModelModule;
-using TORNENO.RuleEngine.DataModel;
-using Csrs.DataModelModule.EntityManagers;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
 {
-    public class ManagedPanelAutomation : ManagedRuleCommand
+    public partial class ManagedPanelAutomation : ManagedRuleCommand
     {
         int errCode;
         string strPrefix;

@@ -2,12 +2,10 @@ using System;
 using System.Windows;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using CSRS.Common.Logger;
 using TORNENO.RuleEngine.RuleEngineCommand;
 using TORNENO.RuleEngineWrapper.Exception;
 using Csrs.DataModelEntities;
 using Csrs.DataModelModule;
-using Csrs.RuleEngineStage2Module;
 using TORNENO.RuleEngine.Buckling;
 
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand

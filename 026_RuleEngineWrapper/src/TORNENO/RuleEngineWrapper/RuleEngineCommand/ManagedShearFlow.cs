@@ -3,7 +3,6 @@ using TORNENO.RuleEngineWrapper.Exception;
 using System;
 using System.Collections.Generic;
 using Csrs.DataModelModule;
-using TORNENO.RuleEngineWrapper.Extensions;
 using Csrs.Common;
 using Csrs.RuleEngine.ShearFlow;
 
