@@ -96,6 +96,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Debugger = Debug,
         Operational = 64,
         SectModWrite = 65,
-        Timestamp = 66
+        Timestamp = 66,
+        // Members the modeler reads.
+        ErrorMessage = 67,
+        Trace = 68,
+        Admin = 69,
+        Modeling = 70,
+        Strake = 71
     }
 }

@@ -73,6 +73,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NC,
         IE,
         LM,
-        IS
+        IS,
+        // Members the modeler reads.
+        Plate = 40
     }
 }

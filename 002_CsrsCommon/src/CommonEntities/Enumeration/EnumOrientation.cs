@@ -9,6 +9,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Up,
         // Members the section modulus calculation uses.
         Portside,
-        Starboardside
+        Starboardside,
+        // Members the modeler reads.
+        Parallel = 4
     }
 }

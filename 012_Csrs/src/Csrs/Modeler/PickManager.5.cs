@@ -6,6 +6,8 @@ using Csrs.Modeler.Enum;
 using Csrs.Modeler.Geometry;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
+using Arc = devDept.Eyeshot.Entities.Arc;
+using Point3D = devDept.Geometry.Point3D;
 
 namespace Csrs.Modeler
 {
