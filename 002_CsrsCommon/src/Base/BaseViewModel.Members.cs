@@ -101,5 +101,15 @@ namespace Csrs.Common.Base
         {
             RaisePropertyChanged(propertyName);
         }
+
+        public void OnPropertyChange(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        public void RaisepropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
     }
 }

@@ -186,6 +186,15 @@ namespace Csrs.Common.Base
             Value = value;
         }
 
+        /// <summary>
+        /// The value before the last change (PrevValue), to which an edit that is not kept goes
+        /// back.
+        /// </summary>
+        public T OriginalValue
+        {
+            get { return PrevValue; }
+        }
+
         public void AssignValue(T value) => Value = value;
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;

@@ -93,6 +93,14 @@ namespace Csrs.Common.Base
         /// <summary>
         /// Default contructor
         /// </summary>
+        /// <summary>
+        /// Sets the value, null included (SetValue(T) of the base takes no null).
+        /// </summary>
+        public void SetValue(Nullable<T> value)
+        {
+            Nvalue = value;
+        }
+
         public NDataAttribute()
         {
             _nvalue = null;

@@ -11,7 +11,10 @@ namespace Csrs.Common
 		/// </summary>
 		CancelAndContinue = 1,
 		Abort = 2,
-		Stop = 3
+		Stop = 3,
+		// Members the fatigue assessment uses.
+		IgnoreValue,
+		Valid
 	}
 
 

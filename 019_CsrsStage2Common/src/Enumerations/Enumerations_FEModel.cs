@@ -75,7 +75,12 @@ namespace Csrs.Stage2.Common.Enumerations
         /// </summary>
         BulkCarrier = 2,
         OilTankerA = 3,
-        OilTankerB = 4
+        OilTankerB = 4,
+        // Members the fatigue assessment uses.
+        CONTAINER,
+        ORDW,
+        Ship,
+        USV
     }
 
     /// <summary>

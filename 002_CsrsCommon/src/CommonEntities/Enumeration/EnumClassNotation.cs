@@ -86,6 +86,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BP,
         [Localize("None")]
-        BT
+        BT,
+        // Members the fatigue assessment uses.
+        [Localize("None")]
+        A
     }
 }

@@ -50,6 +50,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ModelGenerator = 21,
         Standard = 22,
         // A step the user has not completed yet (the enforced boundary conditions model).
-        NotValidated
+        NotValidated,
+        // Members the fatigue assessment uses.
+        IMPORTANT,
+        Local
     }
 }

@@ -46,6 +46,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         D = 16,
         TypeA = 17,
         // A step the user has not completed yet (the enforced boundary conditions model).
-        NotValidated
+        NotValidated,
+        // Members the fatigue assessment uses.
+        BOTH
     }
 }

@@ -75,6 +75,23 @@ namespace Csrs.Common.CommonEntities.Enumeration
         LM,
         IS,
         // Members the modeler reads.
-        Plate = 40
+        Plate = 40,
+        // Members the fatigue assessment uses.
+        As_Welded,
+        AssessedValue,
+        Cal_LAB,
+        CalculatedOrDefaultValue,
+        Certificated,
+        FromDB,
+        FromSystem,
+        Generic,
+        LowSensitive,
+        ModifiedValue,
+        Post_Weld,
+        SHMImport,
+        USERCONFIRMED,
+        UserModifiedValue,
+        Warning,
+        MANUAL = Manual
     }
 }

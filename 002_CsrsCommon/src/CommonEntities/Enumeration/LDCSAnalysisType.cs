@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Both,
         // Members the data-model entities use.
-        Pressure
+        Pressure,
+        // Members the fatigue assessment uses.
+        LD2D,
+        Redistribution
     }
 }

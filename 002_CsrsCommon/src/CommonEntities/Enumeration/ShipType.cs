@@ -136,6 +136,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DoubleHullOilTanker = DHOT,
         // Members the modeler reads.
         [Localize("None")]
-        General = 55
+        General = 55,
+        // Members the fatigue assessment uses.
+        [Localize("None")]
+        BCA = 56,
+        [Localize("None")]
+        Forward,
+        [Localize("None")]
+        ShuttleTankerSingle
     }
 }

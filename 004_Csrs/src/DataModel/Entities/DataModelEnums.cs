@@ -46,7 +46,10 @@ namespace Csrs.DataModel.Entities
         AddToExistingGroup,
         ReplaceExistingGroup,
         RemoveFromExistingGroup,
-        RunEvaluation
+        RunEvaluation,
+        // Members the fatigue assessment uses.
+        Calculate,
+        ModelDeleted
     }
 
     /// <summary>
@@ -60,7 +63,17 @@ namespace Csrs.DataModel.Entities
         EmptyGroup,
         Normal,
         EvaluationFailed,
-        EvaluationPassed
+        EvaluationPassed,
+        // Members the fatigue assessment uses.
+        Calculation,
+        Complete,
+        GroupFailed,
+        GroupSuccess,
+        InProgress,
+        Incomplete,
+        Intialization,
+        New,
+        Resume
     }
 
     /// <summary>

@@ -76,6 +76,57 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The element ID under the names the fatigue assessment screen reads it by.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> ElementId
+        {
+            get { return m_elementID; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ElementNumber Element
+        {
+            get { return new ElementNumber(m_elementID); }
+        }
+
+        /// <summary>The element's ID as the first and last element the paste check compares with.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int _sElementIdF
+        {
+            get { return m_elementID.Value; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int _sElementIdL
+        {
+            get { return m_StressReadElementValue.Value; }
+        }
+
+        /// <summary>An element's number as a plain value.</summary>
+        public class ElementNumber
+        {
+            private readonly NDataAttribute<int> m_id;
+
+            public ElementNumber(NDataAttribute<int> id)
+            {
+                m_id = id;
+            }
+
+            public int ElementId
+            {
+                get { return m_id.Value; }
+                set { m_id.Value = value; }
+            }
+
+            public int ID
+            {
+                get { return m_id.Value; }
+                set { m_id.Value = value; }
+            }
+        }
+
+        /// <summary>
         /// Validate the Object
         /// </summary>
         /// <summary>

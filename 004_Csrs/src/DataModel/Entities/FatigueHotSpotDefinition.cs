@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using Newtonsoft.Json;
 
 
 namespace Csrs.DataModel.Entities
@@ -63,6 +64,12 @@ namespace Csrs.DataModel.Entities
             SRPInvalidTolerance,        /*     3                  */
             NoElemCenterPolygon,        /*     4                   */
             SRPOutofPolygon,            /*    5                 */
+            // The same states under the names the fatigue assessment screen checks.
+            NoMatchLess4 = InvalidElemCount,
+            NoMatchValidElem = InvalidElement,
+            NoMatch4EleCPoly = SRPInvalidTolerance,
+            ElemLie4SameLine = NoElemCenterPolygon,
+            No4EleCPoly = SRPOutofPolygon,
 
         }
 
@@ -2121,6 +2128,447 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
+        #region Members the fatigue assessment screen reads
+        // The hot spot under the names and shapes the fatigue assessment screen's pieces read it
+        // by. Where a piece names an attribute this hot spot already holds, the member hands on
+        // that attribute; the rest are the piece's own state, written from its callers.
+
+        /// <summary>The hot spot's name in the tree.</summary>
+        [JsonIgnore]
+        public string HotSpotName
+        {
+            get { return DisplayText; }
+            set { DisplayText = value; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<PostWeldTreated> PostWeldTreated
+        {
+            get { return FatiguePostWeldTreated; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<WeldJointCategory> WeldJointCategoryLeg1
+        {
+            get { return WeldJointCategory; }
+        }
+
+        /// <summary>The structural detail chosen for the hot spot.</summary>
+        public FatigueStructureDetails GetStructureDetail()
+        {
+            return StructureDetail.Value;
+        }
+
+        /// <summary>The tree status of the hot spot (its NodeStatus).</summary>
+        [JsonIgnore]
+        public GroupTreeNodeStatus Status
+        {
+            get { return NodeStatus; }
+            set { NodeStatus = value; }
+        }
+
+        [JsonIgnore]
+        public GroupTreeNodeStatus StatusNode
+        {
+            get { return NodeStatus; }
+            set { NodeStatus = value; }
+        }
+
+        /// <summary>The type of the hot spot's detail ("TypeA", "TypeB", "CruciformFlange" ...).</summary>
+        [JsonIgnore]
+        public string SpotLocation
+        {
+            get { return HotType.Value; }
+        }
+
+        [JsonIgnore]
+        public DataAttribute<string> TypeOfStructure
+        {
+            get { return HotType; }
+        }
+
+        /// <summary>The toe distance, null while none is entered.</summary>
+        [JsonIgnore]
+        public double? DistanceOfToe
+        {
+            get { return ToeDistance.Nvalue; }
+        }
+
+        /// <summary>The input values of the hot spot as nullable values.</summary>
+        [JsonIgnore]
+        public HotSpotInputValues HotSpotInput
+        {
+            get { return new HotSpotInputValues(StructureDetail, HotSpotLocation, Surface, FatiguePostWeldTreated, BurrGrindingProp, WeldJointCategory, HotType); }
+        }
+
+        [JsonIgnore]
+        public HotSpotInputValues SecondaryHotSpotInput
+        {
+            get { return new HotSpotInputValues(StructureDetail, HotSpotLocation, Surface, FatiguePostWeldTreated, BurrGrindingProp, WeldJointCategoryLeg2, HotType); }
+        }
+
+        [JsonIgnore]
+        public HotSpotInputValues TertiaryHotSpotInput
+        {
+            get { return new HotSpotInputValues(StructureDetail, HotSpotLocation, Surface, FatiguePostWeldTreated, BurrGrindingProp, WeldJointCategoryBKTToe, HotType); }
+        }
+
+        [JsonIgnore]
+        public EnvironmentInputValue EnvironmentInput
+        {
+            get { return new EnvironmentInputValue(Environment); }
+        }
+
+        // The parts of the hot spot whose changes the screen follows: the hot spot itself.
+        [JsonIgnore]
+        public FatigueHotSpotDefinition FatigueHotSpotInput { get { return this; } }
+        [JsonIgnore]
+        public FatigueHotSpotDefinition Material { get { return this; } }
+        [JsonIgnore]
+        public FatigueHotSpotDefinition MaterialProperties { get { return this; } }
+        [JsonIgnore]
+        public FatigueHotSpotDefinition Reinforcement { get { return this; } }
+        [JsonIgnore]
+        public FatigueHotSpotDefinition TypeBBeamProperties { get { return this; } }
+        [JsonIgnore]
+        public FatigueHotSpotDefinition WeldDetail { get { return this; } }
+        [JsonIgnore]
+        public FatigueHotSpotDefinition PlateDetail { get { return this; } }
+
+        /// <summary>The stress read-out point (X, Y, Z); zero until the rule engine has read it out.</summary>
+        [JsonIgnore]
+        public double Length
+        {
+            get { return StressReadoutPointX.Value; }
+        }
+
+        [JsonIgnore]
+        public double Width
+        {
+            get { return StressReadoutPointY.Value; }
+        }
+
+        [JsonIgnore]
+        public double Height
+        {
+            get { return StressReadoutPointZ.Value; }
+        }
+
+        /// <summary>The elements of the hot spot.</summary>
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> HotSpotList
+        {
+            get { return ElementList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> FatigueElements
+        {
+            get { return ElementList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> SelectedFatigueAnalysisData
+        {
+            get { return ElementList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> FilteredFatigueAnalysisData
+        {
+            get { return TempElementList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> FlangeFatigueElements
+        {
+            get { return ElementList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> SelectedSRPCoordinates
+        {
+            get { return ElementList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> D1IElements
+        {
+            get { return ElementList; }
+            set { ElementList = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<MeshSize> FlangeMeshSize
+        {
+            get { return MeshSizeList; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<MeshSize> B1IElements
+        {
+            get { return MeshSizeList; }
+        }
+
+        // Lists the pieces fill while picking, before the picked elements become the hot spot's.
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> FlangeElements { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> FlangeElementDetails { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> BTIelements { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> B2IElements { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> SelectedSRPCoordinates0 { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> lstElementAndNodesInELG1AndELG2 { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> lstSelectedElementsForIGU { get; } = new ObservableCollection<FatigueElement>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> lstSelectedRSEM { get; } = new ObservableCollection<FatigueElement>();
+
+        /// <summary>Makes the given elements the hot spot's elements.</summary>
+        public void UpdateModelData(ObservableCollection<FatigueElement> elements)
+        {
+            if (!ReferenceEquals(elements, ElementList))
+            {
+                ElementList = new ObservableCollection<FatigueElement>(elements);
+            }
+        }
+
+        /// <summary>Number of elements of the hot spot.</summary>
+        [JsonIgnore]
+        public int ElementCount
+        {
+            get { return ElementList.Count; }
+        }
+
+        [JsonIgnore]
+        public int NoOfElements
+        {
+            get { return ElementList.Count; }
+        }
+
+        /// <summary>The SRP check result of the selected elements (an SRPStatus value).</summary>
+        [JsonIgnore]
+        public int IsProceedGreen
+        {
+            get { return SRPValidationStatus; }
+        }
+
+        // Node and element picks under the screen's names.
+        [JsonIgnore]
+        public NDataAttribute<int> NodeId
+        {
+            get { return HotSpotNodeID; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<int> XNodeId
+        {
+            get { return XAxisNodeID; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<int> YNodeId
+        {
+            get { return YAxisNodeID; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<int> BeamId
+        {
+            get { return BeamID; }
+        }
+
+        [JsonIgnore]
+        public List<string> BeamIds
+        {
+            get { return BeamIDList; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<int> PlateId
+        {
+            get { return PlateID; }
+        }
+
+        // Plate thickness of the detail's plate (the hot spot's first thickness).
+        [JsonIgnore]
+        public PlateThicknessValue TypeAGirderPanel { get { return new PlateThicknessValue(Thickness1); } }
+        [JsonIgnore]
+        public PlateThicknessValue CruciformWebGirderWeb { get { return new PlateThicknessValue(Thickness1); } }
+        [JsonIgnore]
+        public PlateThicknessValue CruciformFlangePlateGirderFlange { get { return new PlateThicknessValue(PltThcknessOnCrack); } }
+
+        /// <summary>The results per loading condition and surface.</summary>
+        [JsonIgnore]
+        public ObservableCollection<FatigueHotSpotDefinition> Components
+        {
+            get { return Results; }
+        }
+
+        [JsonIgnore]
+        public FatigueHotSpotDefinition Component { get { return this; } }
+
+        [JsonIgnore]
+        public NDataAttribute<FatigueJointType> Joint
+        {
+            get { return JointType; }
+        }
+
+        [JsonIgnore]
+        public NDataAttribute<LoadingCondition> Condition
+        {
+            get { return LoadingCondition; }
+        }
+
+        [JsonIgnore]
+        public SurfaceType Location
+        {
+            get { return Surface.Value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<FatigueResultSummary> FatigueResultSummaryList
+        {
+            get { return ResultsSummary; }
+        }
+
+        // Result values of the last calculation.
+        [JsonIgnore]
+        public NDataAttribute<double> RemainingLife { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<double> InspectedFatigueLife { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<double> InspectedFatigueLifeUnSelected { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<int> EBPFlag { get; } = new NDataAttribute<int>();
+
+        /// <summary>Messages and rows of the last analysis, cleared with the results.</summary>
+        [JsonIgnore]
+        public ObservableCollection<FatigueHotSpotDefinition> AnalysisResults
+        {
+            get { return Results; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<string> AnalysisResultMessages { get; } = new ObservableCollection<string>();
+
+        /// <summary>The end nodes of the hot spot's X and Y axes.</summary>
+        [JsonIgnore]
+        public int AxisEndNodeId
+        {
+            get { return XAxisNodeID.Value; }
+        }
+
+        [JsonIgnore]
+        public int RollingNodeId
+        {
+            get { return YAxisNodeID.Value; }
+        }
+
+        /// <summary>The text of the hot spot location chosen for the detail.</summary>
+        [JsonIgnore]
+        public string NodeNo { get; set; }
+
+        /// <summary>The detail type the element picking works for ("FreeEdge" picks stiffeners).</summary>
+        [JsonIgnore]
+        public string PickColor
+        {
+            get { return HotType.Value; }
+        }
+
+        /// <summary>
+        /// The element group names of the hot spot in Patran: one per element, the hot spot's group
+        /// name followed by the element; null when it has no elements.
+        /// </summary>
+        public string[] GetAllUnderlyingElementGroupsNames(bool includeSelf)
+        {
+            if (ElementList.Count == 0)
+            {
+                return includeSelf ? new[] { DisplayText } : null;
+            }
+            var names = ElementList.Select(e => DisplayText + "_" + e.ElementID.Value);
+            return (includeSelf ? new[] { DisplayText }.Concat(names) : names).ToArray();
+        }
+
+        /// <summary>The input values of a hot spot as the screen reads them: nullable values of its attributes.</summary>
+        public class HotSpotInputValues
+        {
+            private readonly NDataAttribute<FatigueStructureDetails> m_detail;
+            private readonly NDataAttribute<FatigueHotSpotLocation> m_location;
+            private readonly NDataAttribute<SurfaceType> m_surface;
+            private readonly NDataAttribute<PostWeldTreated> m_postWeld;
+            private readonly NDataAttribute<BurrGrinding> m_burr;
+            private readonly NDataAttribute<WeldJointCategory> m_category;
+            private readonly DataAttribute<string> m_type;
+
+            public HotSpotInputValues(NDataAttribute<FatigueStructureDetails> detail, NDataAttribute<FatigueHotSpotLocation> location, NDataAttribute<SurfaceType> surface,
+                NDataAttribute<PostWeldTreated> postWeld, NDataAttribute<BurrGrinding> burr, NDataAttribute<WeldJointCategory> category, DataAttribute<string> type)
+            {
+                m_detail = detail;
+                m_location = location;
+                m_surface = surface;
+                m_postWeld = postWeld;
+                m_burr = burr;
+                m_category = category;
+                m_type = type;
+            }
+
+            public FatigueStructureDetails? StructureDetails { get { return m_detail.Nvalue; } }
+            public FatigueHotSpotLocation? HSSectionLocation { get { return m_location.Nvalue; } }
+            public SurfaceType? SurfaceType { get { return m_surface.Nvalue; } }
+            public PostWeldTreated? IsWeldTreated { get { return m_postWeld.Nvalue; } }
+            public BurrGrinding? BurrGrinding { get { return m_burr.Nvalue; } }
+
+            public WeldJointCategory? WeldJointCategory
+            {
+                get { return m_category.Nvalue; }
+                set { m_category.Nvalue = value; }
+            }
+
+            /// <summary>The weld joint categories given for the hot spot (its chosen one).</summary>
+            public List<WeldJointCategory> WeldJointCat
+            {
+                get { return m_category.Nvalue.HasValue ? new List<WeldJointCategory> { m_category.Nvalue.Value } : new List<WeldJointCategory>(); }
+            }
+
+            public string StructDetailType { get { return m_type.Value; } }
+        }
+
+        /// <summary>The environment of a hot spot as a nullable value.</summary>
+        public class EnvironmentInputValue
+        {
+            private readonly NDataAttribute<FatigueEnvironment> m_environment;
+
+            public EnvironmentInputValue(NDataAttribute<FatigueEnvironment> environment)
+            {
+                m_environment = environment;
+            }
+
+            public FatigueEnvironment? Environment { get { return m_environment.Nvalue; } }
+        }
+
+        /// <summary>A plate thickness of the hot spot as a nullable value.</summary>
+        public class PlateThicknessValue
+        {
+            private readonly NDataAttribute<double> m_thickness;
+
+            public PlateThicknessValue(NDataAttribute<double> thickness)
+            {
+                m_thickness = thickness;
+            }
+
+            public double? PlateThickness
+            {
+                get { return m_thickness.Nvalue; }
+                set { m_thickness.Nvalue = value; }
+            }
+        }
+        #endregion
+
         /// <summary>
         /// One mesh size entry, a pair of X and Y values held in MeshSizeList.
         /// </summary>

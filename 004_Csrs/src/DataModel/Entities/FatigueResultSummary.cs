@@ -236,6 +236,36 @@ namespace Csrs.DataModel.Entities {
         }
 
         /// <summary>
+        /// The design life under the name the fatigue assessment screen reads it by.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.Base.NDataAttribute<double> RequiredLife {
+            get {
+                return m_DesignFatigueLife;
+            }
+        }
+
+        /// <summary>
+        /// The surface the result is for.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.DataModel.Entities.Enums.SurfaceType SurfaceLocationDesignation {
+            get {
+                return m_surface.Value;
+            }
+        }
+
+        // Further results of one check, as the rule engine hands them back.
+        public double RemainingLife { get; set; }
+        public double InspectedFatigueLife { get; set; }
+        public double InspectedFatigueLifeUnSelected { get; set; }
+        public int EBPFlag { get; set; }
+        public double InservicePenaltyFactor { get; set; }
+        public double InservicePenaltyFactorUnSelected { get; set; }
+        public double AdjustedDifferentialDisp { get; set; }
+        public double NominalStress { get; set; }
+
+        /// <summary>
         /// Each RegisterNewNullProperty call supplies a key string, the shared ValidateData
         /// callback and a display label. The field keeps the attribute that comes back.
         /// </summary>

@@ -43,6 +43,12 @@ namespace Csrs.DataModel.Entities.Enums
         /// Values start at 1, so default(DefineAxisType) is neither ByNode nor ByVector.
         /// </summary>
         ByNode = 1,
-        ByVector = 2
+        ByVector = 2,
+        // Members the fatigue assessment uses.
+        ByElement,
+        Decals,
+        Global,
+        Normal,
+        ThreeNodes
     }
 }

@@ -12,7 +12,10 @@ namespace Csrs.DataModel.Entities.Enums
         /// Numbering starts at 1, so default(BurrGrinding) is zero and matches no named member.
         /// </summary>
         Yes = 1,
-        No = 2
+        No = 2,
+        // Members the fatigue assessment view model uses.
+        As_Welded,
+        NonApplicable
     }
     /// <summary>
     /// Enum for CuttingProcess.
@@ -24,7 +27,9 @@ namespace Csrs.DataModel.Entities.Enums
         /// </summary>
         ManuallyThermalCut = 1,
         MachineCutting = 2,
-        NA = 3
+        NA = 3,
+        // Members the fatigue assessment view model uses.
+        Mechanized
     }
     /// <summary>
     /// Enum for EdgeTreatment.
@@ -32,7 +37,9 @@ namespace Csrs.DataModel.Entities.Enums
     public enum EdgeTreatment
     {
         SmoothEdge = 1,
-        RoundedBrokenEdge = 2
+        RoundedBrokenEdge = 2,
+        // Members the fatigue assessment view model uses.
+        PAndNL
     }
 
     /// <summary>
@@ -49,6 +56,20 @@ namespace Csrs.DataModel.Entities.Enums
         BulkCargoHoldWaterBallastHoldExceptLowerPart = 3,
         OilCargoTank = 4,
         VoidSpacesOtherAreas = 5,
+        // Members the fatigue assessment view model uses.
+        BallastTank,
+        Bulk,
+        CargoTank,
+        InAir,
+        InnerBottomOrBhd,
+        InnerHull,
+        Ncn,
+        Tankers,
+        Water_Ballast_Tank = WaterBallastTank,
+        Void_Spaces = VoidSpacesOtherAreas,
+        BulkCargo_and_Water_Ballast = BulkCargoHoldWaterBallastHoldExceptLowerPart,
+        Lower_part_of_Cargo_and_Water_Ballast = LowerPartOfBulkCargoHoldWaterBallastTank,
+        CargoTorry_Tank = OilCargoTank
     }
     /// <summary>
     /// Enum for hotspot location.
@@ -69,8 +90,54 @@ namespace Csrs.DataModel.Entities.Enums
         HotSpot9 = 9,
         HotSpot10 = 10,
         HotSpot11 = 11,
-        HotSpot12 = 12
-
+        HotSpot12 = 12,
+        // Members the fatigue assessment view model uses.
+        AbovePSWeldTop = 13,
+        AreaAwayFromLiner,
+        AtIntersection1,
+        AtIntersection2,
+        Back,
+        Bolthole,
+        BracketToe,
+        Bulkheadside,
+        EdgePlateLongitudinalGirder,
+        EdgePlateTransverseBulkhead,
+        FilletWeldAtEnd,
+        FilletWeldAtToe,
+        FlangePlateToflangePlateWeldsFlangeFlange,
+        FlangePlateToflangePlateWeldsWebFlange,
+        FlangePlatetoFlangeFilletFlange,
+        FlangePlatetoFlangeFilletWeb,
+        FreeEdge,
+        HardSpot,
+        LinerAdjacent,
+        LongitudinalButtWeld,
+        LongitudinalButtWeldLinerAdjacent,
+        MaterialTransitionArea,
+        NearAreaLocalStiffness,
+        Point1,
+        Point2,
+        Point3,
+        Point4,
+        Point6,
+        Point8,
+        StiffenerHeel,
+        StiffenerToWebWeld,
+        TransverseButtWeld,
+        TransverseButtWeldLinerAdjacent,
+        WebToFlangeFilletWeld,
+        Hotspot1 = HotSpot1,
+        Hotspot2 = HotSpot2,
+        Hotspot3 = HotSpot3,
+        Hotspot4 = HotSpot4,
+        Hotspot5 = HotSpot5,
+        Hotspot6 = HotSpot6,
+        Hotspot7 = HotSpot7,
+        Hotspot8 = HotSpot8,
+        Hotspot9 = HotSpot9,
+        Hotspot10 = HotSpot10,
+        Hotspot11 = HotSpot11,
+        Hotspot12 = HotSpot12
     }
     /// <summary>
     /// Enum for  Joint type.
@@ -84,7 +151,16 @@ namespace Csrs.DataModel.Entities.Enums
         Default = 0,
         Welded = 1,
         Bent = 3,
-        NonWelded = 2
+        NonWelded = 2,
+        // Members the fatigue assessment view model uses.
+        Both_Subdiv_Stringer = 4,
+        Butt = 5,
+        Flange = 6,
+        Free = 7,
+        Longitudinal = 8,
+        TankBent = 9,
+        Transverse = 10,
+        Type1 = 11
     }
 
     /// <summary>
@@ -113,7 +189,64 @@ namespace Csrs.DataModel.Entities.Enums
         BracketToeOfTransverseWebFrame = 16,
         ToeOfHorizontalStringer = 17,
         HeelOfHorizontalStringerWithoutBackingBracket = 18,
-        HeelOfHorizontalStringerWithBackingBracket = 19
+        HeelOfHorizontalStringerWithBackingBracket = 19,
+        // Members the fatigue assessment view model uses.
+        AttachmentWeldSwingsWithTubesEndOfButtWeldOrFilletWelds,
+        Bent,
+        BilgeRadius,
+        BottomLongitudinal,
+        COT_Longitudinal,
+        CenterGirder,
+        Connection3D,
+        CrossTieToLongBkhdConnection,
+        CruciformStandardDetail,
+        CruciformWeb,
+        CurvedWebFrameLTFWebDeckPlateJunction,
+        CurvedWebFrameToCrossTieTransition,
+        CurvedWebFrameWebBracketToBhd,
+        CurvedWebFrameWebBracketToBkt,
+        Flange,
+        HopperKnuckle,
+        HopperKnuckleWelded,
+        HopperKnuckleWithBrackets,
+        Item1,
+        Item2,
+        Item3,
+        Item4,
+        Item5,
+        Item6,
+        Item7,
+        Item8,
+        Item9,
+        Item10,
+        Item11,
+        Item12,
+        Item13,
+        Item14,
+        Item15,
+        Item16,
+        Item17,
+        Item18,
+        Item19,
+        ManufacturedRadius,
+        NonLoadCarryingFilletWeldedIndividually,
+        NonLoadCarryingFilletWeldedWithPlateAngle,
+        REC,
+        Reinforcement,
+        SideLongitudinal,
+        Straight,
+        StraightWebDeepTankWebToBhd,
+        StraightWebToBhd,
+        StraightWebToBkt,
+        StraightWebToDeck,
+        Structual2DBuckling,
+        Through,
+        TransitionCurvedWebFrameLTFToStraightWebNotOmittedIn200mTank,
+        TransitionCurvedWebFrameToStraightWebOmittedIn200mTank,
+        TypeB,
+        TypeL,
+        WaterWayBkt,
+        Welded
     }
     /// <summary>
     /// Enum for Loading conditions.
@@ -127,7 +260,15 @@ namespace Csrs.DataModel.Entities.Enums
         Alternate = 2,
         NormalBallast = 3,
         HeavyBallast = 4,
-        FullLoad = 5
+        FullLoad = 5,
+        // Members the fatigue assessment view model uses.
+        AllPossibleFatigueStressBlocks,
+        HoggingStaticBending,
+        HoggingStaticBendingSeaPressure,
+        ImposedAtPoint,
+        PeakStress,
+        SaggingStaticBending,
+        ShipSag
     }
 
     /// <summary>
@@ -136,7 +277,9 @@ namespace Csrs.DataModel.Entities.Enums
     public enum PostWeldTreated
     {
         Yes = 1,
-        No = 2
+        No = 2,
+        // Members the fatigue assessment view model uses.
+        NonApplicable
     }
 
     /// <summary>
@@ -148,7 +291,11 @@ namespace Csrs.DataModel.Entities.Enums
         /// Zero is not a member, so a result kind must be set explicitly.
         /// </summary>
         DamageRatio = 1,
-        FatigueLife = 2
+        FatigueLife = 2,
+        // Members the fatigue assessment view model uses.
+        Both,
+        Calculated,
+        LRFD
     }
     /// <summary>
     /// Enum for Stress location.
@@ -157,7 +304,11 @@ namespace Csrs.DataModel.Entities.Enums
     {
         EndA = 1,
         Mid = 2,
-        EndB = 3
+        EndB = 3,
+        // Members the fatigue assessment view model uses.
+        END_A = EndA,
+        MID = Mid,
+        END_B = EndB
     }
     /// <summary>
     /// Enum for Surface Type.
@@ -174,7 +325,14 @@ namespace Csrs.DataModel.Entities.Enums
         /// MaximumDamage follows the surface positions and selects a result rather than naming a
         /// surface.
         /// </summary>
-        MaximumDamage = 7
+        MaximumDamage = 7,
+        // Members the fatigue assessment view model uses.
+        Compression,
+        Ground,
+        ReadoutAtHotSpot,
+        Select,
+        Tension,
+        UNKNOWN
     }
     /// <summary>
     /// Enum for Weld Joint category.
@@ -192,7 +350,43 @@ namespace Csrs.DataModel.Entities.Enums
         LogitudinalWelds = 5,
         LogitudinalAttachmentsOnFlatBarOrBulbProfile = 6,
         LogitudinalAttachmentsAndDoublingPlates = 7,
-        LogitudinalAttachmentsAndDoublingPlatesSupportedLongitudinally = 8
+        LogitudinalAttachmentsAndDoublingPlatesSupportedLongitudinally = 8,
+        // Members the fatigue assessment view model uses.
+        Attachment = 9,
+        BTWelds,
+        Butt,
+        Connection,
+        DoubleSidedSingle,
+        FabricatedBket,
+        FabricatedBut,
+        FilletWeldToeNotTreated,
+        FilletWeldToeTreated,
+        HotSpotMediumFatigue,
+        LongAttachments,
+        LongAttachmentsBulb,
+        LongAttachmentsSupport,
+        LongWelds,
+        MaterialMedium,
+        MediumFatigue,
+        SingleSidedSupported,
+        TransverseAttachment,
+        TransverseButtWelds,
+        TubeGusset,
+        TubeWeldedIndividualPlate,
+        Tjoint = TJoint,
+        TransAttachments = TransAttachment,
+        LongitudinalWelds = LogitudinalWelds,
+        LongitudinalAttachmentsBulb = LogitudinalAttachmentsOnFlatBarOrBulbProfile,
+        LongitudinalAttachmentsDoubling = LogitudinalAttachmentsAndDoublingPlates,
+        LongitudinalAttachmentsDoublingSupported = LogitudinalAttachmentsAndDoublingPlatesSupportedLongitudinally
+    }
+    /// <summary>
+    /// How a fatigue screening axis is given: by a node or by a vector.
+    /// </summary>
+    public enum AxisDefinition
+    {
+        Node,
+        Vector
     }
     #endregion
 }

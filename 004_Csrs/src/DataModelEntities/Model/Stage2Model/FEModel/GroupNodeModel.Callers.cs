@@ -29,6 +29,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public string GroupName
         {
             get { return this.DisplayText; }
+            set { this.DisplayText = value; }
         }
 
         [JsonIgnore]
@@ -131,6 +132,47 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         {
             get { return this.GroupTreeItems; }
             set { this.GroupTreeItems = value; }
+        }
+
+        /// <summary>
+        /// The node's children (its GroupTreeItems) under the names the fatigue assessment screen
+        /// reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> Children
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> ChildrenCollection
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> ChildNodesList
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> GroupNode
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        /// <summary>
+        /// The node's group name in Patran (its text).
+        /// </summary>
+        [JsonIgnore]
+        public string EdiTreeId
+        {
+            get { return this.DisplayText; }
         }
 
         private bool m_IsSelected;
