@@ -308,5 +308,82 @@ namespace Csrs.Tests
 
             Assert.Same(root.TxModelingModel, new TxAssessmentModel().GetDependentModel());
         }
+
+        [Fact]
+        public void QuickBucklingPanel_HoldsItsInputsAndBelongsToThePanelBuckling()
+        {
+            var root = RegisterRoot();
+            var panel = new QuickBucklingModel();
+            panel.Length.Value = 3200;
+            panel.Length_Default.Value = 3000;
+            panel.ModelId.Value = 4;
+            Assert.Equal(3200, panel.Length.Value);
+            Assert.Equal(3000, panel.Length_Default.Value);
+            Assert.True(panel.ValidateData());
+            Assert.Empty(panel.GetValidationErrors());
+            Assert.True(panel.IsValid());
+            Assert.Same(root.PanelBucklingModel, panel.GetDependentModel());
+        }
+
+        private sealed class RecordingDialogs : Csrs.Common.IDialogService
+        {
+            public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+            public System.Windows.MessageBoxResult ShowMessageBox(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon, System.Windows.Window owner = null)
+            {
+                Messages.Add(message);
+                return System.Windows.MessageBoxResult.OK;
+            }
+            public System.Windows.MessageBoxResult ShowMessage(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public System.Windows.MessageBoxResult Show(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public System.Windows.MessageBoxResult ShowDialog(string caption, string message, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgIcon = System.Windows.MessageBoxImage.None, System.Windows.Window owner = null) { return ShowMessageBox(caption, message, msgButton, msgIcon); }
+            public bool? IsConfirmed(string caption, string message, System.Windows.MessageBoxButton msgButton = System.Windows.MessageBoxButton.YesNo) { return true; }
+        }
+
+        [Fact]
+        public void TankSection_StartAndEndXMustLieInOneValidRange()
+        {
+            var dialogs = new RecordingDialogs();
+            var container = Common.CommonSetup.Container();
+            var appDialogs = container.IsRegistered<Csrs.Common.IDialogService>() ? container.Resolve<Csrs.Common.IDialogService>() : null;
+            container.RegisterInstance(typeof(Csrs.Common.IDialogService), dialogs);
+            try
+            {
+                TankSectionRanges(dialogs);
+            }
+            finally
+            {
+                // The application's dialog service comes back, as the start registers it where none was.
+                if (appDialogs != null)
+                    container.RegisterInstance(typeof(Csrs.Common.IDialogService), appDialogs);
+                else
+                    container.RegisterType(typeof(Csrs.Common.IDialogService), System.Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new Unity.Lifetime.ContainerControlledLifetimeManager());
+            }
+        }
+
+        private static void TankSectionRanges(RecordingDialogs dialogs)
+        {
+            var section = new DTSTankData();   // threw before: its rules named properties not registered yet
+            section.RangeList = new System.Collections.Generic.List<RangeTuple>
+            {
+                new RangeTuple { StartX = 0, EndX = 10 },
+                new RangeTuple { StartX = 20, EndX = 30 },
+            };
+
+            section.ValidateData("XS", null);
+            Assert.False(section.LastCheckPassed);
+            Assert.Equal("G0006", section.XS[null]);
+
+            section.XE.Value = 5;
+            section.XS.Value = 25;
+            section.ValidateData("XS", null);
+            Assert.False(section.LastCheckPassed);
+            Assert.Equal("The Value of X-End and X-Start must lie in the Same Range.", section.XS[null]);
+            Assert.Equal("The Value of End-X coord (m) and Start-X coord (m) coord must lie in the Same Range.", dialogs.Messages.Last());
+
+            section.XS.Value = 2;
+            section.ValidateData("XS", null);
+            Assert.True(section.LastCheckPassed);
+            Assert.Null(section.XS[null]);
+        }
     }
 }

@@ -195,6 +195,11 @@ namespace Csrs.Common.Base
             get { return PrevValue; }
         }
 
+        public void SetStatusValue(EnumInputType inputType)
+        {
+            InputType = inputType;
+        }
+
         public void AssignValue(T value) => Value = value;
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;

@@ -76,6 +76,8 @@ namespace Csrs.Stage2.Common.Enumerations
         BulkCarrier = 2,
         OilTankerA = 3,
         OilTankerB = 4,
+        // Members the ModelManager pieces use.
+        WetwayOilStorageBarges, Dryways, ConventionalTanker,
         // Members the fatigue assessment uses.
         CONTAINER,
         ORDW,

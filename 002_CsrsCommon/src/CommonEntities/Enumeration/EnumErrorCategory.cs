@@ -22,13 +22,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DataError,
         DataValidation,
         DependentElementAttribut,
-        ERROR = Error,
         ErrorCategory1,
         Frame,
-        General = GENERAL,
         INPUT,
         INPUT_VALIDATION,
-        Input = INPUT,
         InputContent,
         InvalidValue,
         Loading,
@@ -43,16 +40,19 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Unknown,
         VALIDATION,
         ValidationFailed,
-        WARNING = Warning,
         // Members the rule engine uses.
-        BU = 19,
-        ErrorInCalculation = 20,
-        ModelGenerator = 21,
-        Standard = 22,
+        BU,
+        ErrorInCalculation,
+        ModelGenerator,
+        Standard,
         // A step the user has not completed yet (the enforced boundary conditions model).
         NotValidated,
         // Members the fatigue assessment uses.
         IMPORTANT,
-        Local
+        Local,
+        ERROR = Error,
+        General = GENERAL,
+        Input = INPUT,
+        WARNING = Warning
     }
 }

@@ -14,8 +14,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Both,
         // Members the data-model entities use.
         Pressure,
-        // Members the fatigue assessment uses.
-        LD2D,
-        Redistribution
+        // Case types the enforced boundary conditions set their analyses from.
+        CSRS,
+        WARPSFracture,
+        WARPSLeak,
+        // The analysis types with fatigue load cases under the names the fatigue assessment uses.
+        Redistribution = Fatigue,
+        LD2D = Both
     }
 }

@@ -14,6 +14,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Down,
         // Members the modeler reads.
         Forward = 6,
-        Reverse = 7
+        Reverse = 7,
+        // Members the ModelManager pieces use.
+        Longitudinal
     }
 }

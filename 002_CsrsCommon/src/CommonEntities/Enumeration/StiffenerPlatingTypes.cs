@@ -26,6 +26,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Symmetrical = 6,
         [Localize("None")]
-        TransverselyFramed = 7
+        TransverselyFramed = 7,
+        // Members the ModelManager pieces use.
+        [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING
     }
 }

@@ -41,6 +41,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Upper = 26,
         Within1_3DepthRegion = 27,
         Within3MRegion = 28,
-        Within3pt5MRegion = 29
+        Within3pt5MRegion = 29,
+        // Members the ModelManager pieces use.
+        OUTER, INNER_END, OUTER_END, INNER, BOTHRILLS
     }
 }

@@ -42,6 +42,21 @@ namespace Csrs.DataModel.Entities
             m_IsNodalDisplacementsMapped = false;
         }
         #region"------------------------------Public Propertys-------------------------------"
+        // The names the enforced boundary conditions view model gives these members: the node
+        // pairs, the FE model, whether the mapping was applied, and the six cutting-plane bounds.
+        public ObservableCollection<BoundaryConditions> ObservableBoundaryConditions { get { return NodeIDList; } }
+        public int FEDataModelID { get { return ModelId; } set { ModelId = value; } }
+        public bool IsEBCAppliedSuccessfully { get { return IsNodalDisplacementsMapped; } set { IsNodalDisplacementsMapped = value; } }
+        public bool CheckForMinusRow { get { return IsMinXChecked; } set { IsMinXChecked = value; } }
+        public bool CheckForPlusRow { get { return IsMaxXChecked; } set { IsMaxXChecked = value; } }
+        public bool CheckForRightRow { get { return IsMinYChecked; } set { IsMinYChecked = value; } }
+        public bool CheckForLeftRow { get { return IsMaxYChecked; } set { IsMaxYChecked = value; } }
+        public bool CheckForBottomRow { get { return IsMinZChecked; } set { IsMinZChecked = value; } }
+        public bool CheckForTopRow { get { return IsMaxZChecked; } set { IsMaxZChecked = value; } }
+
+        /// <summary>The analysis the nodes are mapped for (Full or Structure).</summary>
+        public PressureAnalysisType AnalysisType { get; set; }
+
         /// <summary>
         /// Sets the Model ID
         /// </summary>
@@ -277,6 +292,12 @@ namespace Csrs.DataModel.Entities
             /// <summary>
             /// Gets or Sets the Local Model Node ID
             /// </summary>
+            /// <summary>The view model's name for OrigModelNodeID.</summary>
+            public NDataAttribute<int> OriginalModelNodeID
+            {
+                get { return m_OrigModelNodeID; }
+            }
+
             public NDataAttribute<int> LocalModelNodeID
             {
                 get { return m_LocalModelNodeID; }

@@ -3,6 +3,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.HelperUtil;
 using Csrs.Common.CommonEntities.Enumeration;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
@@ -104,6 +105,10 @@ namespace Csrs.DataModel.Entities
             m_ModelId = RegisterNewProperty<int>("ModelId", ValidateData, AppStrings.PropertyKeyValueAttributes.ModleIdTitle);
             m_ModelName = RegisterNewProperty<string>("ModelName", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelNameTitle);
             m_FEModelType = RegisterNewProperty<ModelType>("FEModelType", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelTypeTitle);
+            // The model's folder (relative to the project folder) and its carry-over choice, which
+            // adding a model sets.
+            ModelFolder = RegisterNewProperty<string>("ModelFolder", ValidateData, "Model folder");
+            m_IsCarryoverLoads = RegisterNewProperty<Nullable<bool>>("IsCarryoverLoads", ValidateData, "Carryover loads");
 
             FrameIds = new List<int>();
             CompartmentIds = new List<int>();
@@ -218,6 +223,28 @@ namespace Csrs.DataModel.Entities
 
         public DataAttribute<string> ModelName { get => m_ModelName; set => m_ModelName = value; }
 
+        // The names the FE screens give the model's id, name and parent model.
+        public DataAttribute<int> DataModelID { get => m_ModelId; }
+        public DataAttribute<string> DataModelName { get => m_ModelName; }
+        public BaseItem ParentModel { get => Parent; }
+
+        /// <summary>Whether the tree shows the model's type after its name.</summary>
+        public bool ShowModelType { get; set; }
+
+        /// <summary>Whether loads are applied to the model, and whether it has its transverse
+        /// dimensions (null until known); the FE model can be imported again only without loads.</summary>
+        public bool? HasLoad { get; set; }
+        public bool? HasTransDim { get; set; }
+
+        /// <summary>
+        /// The model's folder: ModelFolder under the open project's folder.
+        /// </summary>
+        public string GetDataModelFolder()
+        {
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return System.IO.Path.Combine(root.ProjectModel.ProjectFolder.Value ?? string.Empty, ModelFolder?.Value ?? string.Empty);
+        }
+
         public DataAttribute<ModelType> FEModelType { get => m_FEModelType; set => m_FEModelType = value; }
 
         public DataAttribute<bool> IsActivated { get => m_IsActivated; set => m_IsActivated = value; }
@@ -328,6 +355,10 @@ namespace Csrs.DataModel.Entities
             }
         }
         public DataAttribute<string> ModelFileName { get; set; }
+
+        /// <summary>The lowest and highest ship draft the model's tank detection covers.</summary>
+        public DataAttribute<double> MinDraft { get; set; } = new DataAttribute<double>(0);
+        public DataAttribute<double> MaxDraft { get; set; } = new DataAttribute<double>(0);
 
         public DataAttribute<Nullable<bool>> IsCarryoverLoads { get => m_IsCarryoverLoads; set => m_IsCarryoverLoads = value; }
 
@@ -452,6 +483,24 @@ namespace Csrs.DataModel.Entities
         }
 
         public bool IsElementMappingDone { get; set; }
+
+        // The names the element mapping screen gives the meshing values: the local model's mesh
+        // size, the user's element length (80 % of it by default), the longest element the
+        // mapping takes, and whether the mapping is done.
+        public DataAttribute<float> LocalModelLength { get => m_MinimumMeshSize; }
+        public DataAttribute<float> EditElementLength { get => m_MinimumMeshSize_UD; }
+        public float MaximumElementLength { get => m_MinimumMeshSize.Value; }
+        public bool IsEditElementSelected { get => IsElementMappingDone; }
+        public bool LocalmodelMapping { get => IsElementMappingDone; set => IsElementMappingDone = value; }
+
+        // The force (F) and moment (M) extents of a local model along X, Y and Z, as the local
+        // FE model screen sets them: each a minimum and how it was entered.
+        public FEExtent XFExt { get; } = new FEExtent();
+        public FEExtent YFExt { get; } = new FEExtent();
+        public FEExtent ZFExt { get; } = new FEExtent();
+        public FEExtent XMExt { get; } = new FEExtent();
+        public FEExtent YMExt { get; } = new FEExtent();
+        public FEExtent ZMExt { get; } = new FEExtent();
 
         #endregion
 
@@ -591,5 +640,16 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// One extent of a local FE model: its minimum and how it was entered.
+    /// </summary>
+    [Serializable]
+    public class FEExtent
+    {
+        public float Min { get; set; }
+
+        public EnumInputType Type { get; set; }
     }
 }

@@ -317,5 +317,13 @@ namespace Csrs.DataModel.Entities
         {
             AddDependentValidation("Y", "Z", "Radius");
         }
+
+                // What the ModelManager pieces read of a node: its group, its geometry, its arc direction, the
+                // stiffener on it.
+                public DataAttribute<int> GroupID { get; set; } = new DataAttribute<int>(0);
+                public DataAttribute<int> ParentID { get; set; } = new DataAttribute<int>(0);
+                public DataAttribute<DirectionType?> Direction { get; set; } = new DataAttribute<DirectionType?>(null);
+                public bool IsClockwise { get; set; }
+                public int StiffenerNo { get; set; }
     }
 }
