@@ -47,6 +47,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Standard,
         // A step the user has not completed yet (the enforced boundary conditions model).
         NotValidated,
+        // Members the fatigue assessment uses.
+        IMPORTANT,
+        Local,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,
