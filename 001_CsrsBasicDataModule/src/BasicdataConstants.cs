@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows;
 using Csrs.Common;
 using Csrs.Common.Interfaces;
@@ -190,13 +190,9 @@ namespace Csrs.BasicDataModule
             // been registered.
             if (_iViewmodel == null)
             {
-                // Looks up the container stored in the application resources under
-                // CsrsProperties.UnityContainerKey; if that entry is missing or is not an
-                // IUnityContainer, the null-conditional call gives null instead of throwing.
-                _iViewmodel = (Application.Current.Resources[CsrsProperties.UnityContainerKey] as IUnityContainer)
-                  
-
-                    ?.Resolve<IViewModel>(typeof(GraphicsRegionViewModel).Name) as GraphicsRegionViewModel;
+                // Resolved from the application's container; with no container the null-conditional
+                // call gives null instead of throwing.
+                _iViewmodel = CsrsFrameworkHelper.UnityContainer?.Resolve<IViewModel>(typeof(GraphicsRegionViewModel).Name) as GraphicsRegionViewModel;
             }
             // Can be null when no container is registered or the name resolves to a different
             // IViewModel type.

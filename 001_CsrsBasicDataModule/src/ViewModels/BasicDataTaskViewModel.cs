@@ -1,4 +1,4 @@
-using Csrs.Common;
+﻿using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.EventAggregator;
@@ -52,7 +52,6 @@ namespace Csrs.BasicDataModule.ViewModels
         public BasicDataTaskViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
             : base(regionManager, eventAggregator)
         {
-            CsrsFrameworkHelper.RegisterMainOrSubView(this);
             m_eventAggregator = eventAggregator;
 
             // ThreadOption.PublisherThread runs ProjectEvent on the thread that publishes the
@@ -62,7 +61,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // it directly.
             InitializeViewNavigationTable();
 
-            SessionManager.RegisterDependency(null, NotifyDependency, "BasicDataModule");
+            CsrsManageDependency.SubscribeView(null, NotifyDependency, "BasicDataModule");
             // The resource file set here is where GetLocalizeDescription looks up its keys,
             // including the bulkhead frame table message.
             SetLocalizeResource("Csrs.Resources.BulkHeadFrameTable");
@@ -77,7 +76,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // With no resource provider this returns an empty string instead of a translated text.
             if (m_ResourceProvider != null)
-                return m_ResourceProvider.GetStringResource(_Key).ToString();
+                return m_ResourceProvider.GetString(_Key).ToString();
             else
                 return string.Empty;
         }
@@ -91,7 +90,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Resolved from the container each time this is called, so the provider used is
             // whatever the container hands out at that moment.
             m_ResourceProvider = Container.Resolve<IResourceProvider>();
-            m_ResourceProvider.SetLocalResource(_EnumFile);
+            m_ResourceProvider.Initialize(_EnumFile);
         }
         #endregion "Constructor"
 
@@ -228,6 +227,12 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>
+        /// Type name of the ribbon menu the task shows; the navigation view clears it when the
+        /// module is selected.
+        /// </summary>
+        public string RibbonMenuTypeName { get; set; }
+
+        /// <summary>
         /// Get the previous selected task.
         /// </summary>
         public string PrevSelectedTask
@@ -270,7 +275,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 if (m_setTaskPane == null)
                 {
                     m_setTaskPane = value;
-                    m_model = GetModel(value);
+                    m_model = CsrsManageDependency.GetModelNameByView(value);
                     // Throws KeyNotFoundException if the id is not a key of the navigation table,
                     // so callers must pass table keys only.
                     Navigate(m_ViewNavTable[m_setTaskPane]);
@@ -285,8 +290,8 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 // The outgoing task is marked and its model committed before the new task is
                 // validated, so the data being left is stored even when the switch is refused.
-                SetDirty(m_setTaskPane);
-                CommitModel(GetModelData(m_model));
+                SetDirty();
+                CsrsManageDependency.GetModel(m_model)?.SaveIntermediateData();
                 // The result is kept in isValid, which CanNavigateToView and INavigation.Navigate
                 // read after this setter returns.
                 isValid = IsValid(value);
@@ -294,7 +299,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     m_setTaskPane = value;
                     Navigate(m_ViewNavTable[m_setTaskPane]);
-                    m_model = GetModel(value);
+                    m_model = CsrsManageDependency.GetModelNameByView(value);
                 }
                 else
                     m_setTaskPane = PrevSelectedTask;
@@ -317,8 +322,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("ProjectView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 // The tag picks the branch in the switch of OnNavigateToView.
                 args.Tag = "PS"; // Ribbon Tab Header button tag to navigate to view.
                 return args;
@@ -330,8 +335,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("PrincipleParticularsView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "PP"; // Ribbon Tab Header button tag to navigate to view.
                 return args;
             }
@@ -357,11 +362,11 @@ namespace Csrs.BasicDataModule.ViewModels
         public override void OnNavigateToView(CommandArguments arg)
         {
             // Only the ship type value is used below. It is compared as text with "BulkCarrier".
-            string _LoadCondition = WeightandBuoyancy.LoadCase.ToString();
-            _LoadCondition = SessionManager.ResLoadCondition.CurrentShip.ShipType.ToString();
+            string _LoadCondition = Csrs.Common.AppContext.Current.ShipType.ToString();
+            _LoadCondition = Csrs.Common.AppContext.Current.ShipType.ToString();
             if ((arg != null) && (arg.Tag != null))
             {
-                _view = CsrsFrameworkHelper.GetViewObject("MainContentRegion");
+                _view = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion");
 
                 // When the main region holds some other view, the regions are filled again in this
                 // order: empty grid, FEM view, Patran host, then the basic data graphics view on
@@ -373,7 +378,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     RequestNavigate("MainContentRegion", new Uri("FEMView", UriKind.Relative));
                     RequestNavigate("ModelPatranRegion", new Uri("PatranHost", UriKind.Relative));
                     RequestNavigate("MainContentRegion", new Uri("BasicDataGraphicsView", UriKind.Relative));
-                    _view = CsrsFrameworkHelper.GetViewObject("MainContentRegion");
+                    _view = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion");
                 }
                 switch (arg.Tag.ToString())
                 {
@@ -390,12 +395,12 @@ namespace Csrs.BasicDataModule.ViewModels
                         // parameters are refreshed before navigating.
                         if (String.CompareOrdinal(_LoadCondition, "BulkCarrier") == 0)
                         {
-                            arg.View = new Uri("PrincipleParticularsView", UriKind.Relative);
+                            arg.ViewUri = new Uri("PrincipleParticularsView", UriKind.Relative);
                             Container.Resolve<PrincipleParticularsViewModel>("PrincipleParticularsViewModel").RefreshParameters();
                         }
                         else
                         {
-                            arg.View = new Uri("PrincipleParticularsDHOTBHDView", UriKind.Relative);
+                            arg.ViewUri = new Uri("PrincipleParticularsDHOTBHDView", UriKind.Relative);
                             Container.Resolve<PrincipleParticularsViewModel>("PrincipleParticularsViewModel").RefreshParameters();
                         }
                         Navigate(arg);
@@ -403,67 +408,62 @@ namespace Csrs.BasicDataModule.ViewModels
                         SetRibbonMenuVisibility(true);
                         break;
                     case "FT":
-                        Initialize("FrameTableView");
-                        // The view is loaded only once. The weight and buoyancy check runs on
-                        // every visit.
-                        if (!Container.Resolve<FrameTableViewModel>("FrameTableViewModel").ViewLoaded)
+                        Navigate("FrameTableView");
+                        // The view is loaded only once.
+                        if (!Container.Resolve<FrameTableViewModel>("FrameTableViewModel").IsLoaded)
                             Container.Resolve<FrameTableViewModel>("FrameTableViewModel").LoadView();
 
-                        Container.Resolve<FrameTableViewModel>("FrameTableViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         break;
                     case "BHFT":
-                        Initialize("BulkHeadFrameTableView");
-                        if (!Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").ViewLoaded)
+                        Navigate("BulkHeadFrameTableView");
+                        if (!Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").IsLoaded)
                             Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").LoadView();
 
-                        Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         // The bulk head frame table opens first. The information message follows
                         // only when the database reports changed data.
-                        if (DatamanagerDB.HasDataChanged())
+                        if (Csrs.DataModelModule.ModelManager.HasChanges())
                         {
                             IDialogService dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
                             MessageBoxResult resultMessageBoxResult = dialogService.ShowMessageBox(@"Bulk Head Frame Table Info", GetLocalizeDescription("BHDLocChangeMsg"), MessageBoxButton.OK, MessageBoxImage.Information);
                         }
                         break;
                     case "WFT":
-                        Initialize("WebFrameTableView");
+                        Navigate("WebFrameTableView");
                         // The cached web frame table view is refreshed only when it reports that
                         // it needs it.
                         if (Container.Resolve<WebFrameTableView>("WebFrameTableView").IsRefreshRequired)
                             Container.Resolve<WebFrameTableView>("WebFrameTableView").Refresh();
 
-                        if (!Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").ViewLoaded)
+                        if (!Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").IsLoaded)
                             Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").LoadView();
-                        Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         break;
                     case "BHI":
-                        Initialize("BulkheadInformation");
-                        if (!Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").ViewLoaded)
+                        Navigate("BulkheadInformation");
+                        if (!Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").IsLoaded)
                             Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").LoadView();
-                        Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         break;
                     case "CI":
                         // Compartments are shown in the FEM view. If the main region holds another
                         // view, the FEM view is requested and read back before its mode is set.
-                        _view = CsrsFrameworkHelper.GetViewObject("MainContentRegion");
+                        _view = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion");
                         if (!(_view is IFEMView))
                         {
                             RequestNavigate("MainContentRegion", new Uri("FEMView", UriKind.Relative));
-                            _view = CsrsFrameworkHelper.GetViewObject("MainContentRegion");
+                            _view = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion");
                         }
 
                         IFEMView femView = _view as IFEMView;
                         // The mode is set before the compartments grid is loaded into the grid
                         // region.
-                        femView.SetMode(EnumFEMViewMode.CompartmentSpaces);
+                        femView.SetFEMViewMode(EnumFEMViewMode.CompartmentSpaces);
                         RequestNavigate("ModelGridRegion", new Uri("CompartmentsView", UriKind.Relative));
                         SetImportVisibility(false);
                         SetRibbonMenuVisibility(false);
@@ -474,7 +474,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         // its data. One that has not yet loaded only runs the weight and buoyancy
                         // check, with true.
                         Navigate(arg);
-                        if (Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").ViewLoaded)
+                        if (Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").IsLoaded)
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").RefreshData();
                         else
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").CheckIfWeightBuoyancySaveIsRequired(true);
@@ -483,7 +483,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     case "SF":
                         SetImportVisibility(false);
                         Navigate(arg);
-                        if (Container.Resolve<ShearForceViewModel>("ShearForceViewModel").ViewLoaded)
+                        if (Container.Resolve<ShearForceViewModel>("ShearForceViewModel").IsLoaded)
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").RefreshData();
                         else
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").CheckIfWeightBuoyancySaveIsRequired(true);
@@ -578,13 +578,13 @@ namespace Csrs.BasicDataModule.ViewModels
             // Moving back to an earlier task, or staying on the same one, is always allowed. With
             // prev index 4 and target 2 this returns true at once. If either index is null, every
             // comparison is false and the tree rules below decide.
-            int? index = GetTaskIndex(viewName);
-            int? prevIndex = GetTaskIndex(PrevSelectedTask);
+            int? index = CsrsManageDependency.GetWorkflowByView(viewName);
+            int? prevIndex = CsrsManageDependency.GetWorkflowByView(PrevSelectedTask);
             if ((index < prevIndex || index == prevIndex) && index.HasValue && prevIndex.HasValue)
                 return true;
 
-            BaseItem item = GetTaskItem(viewName);
-            BaseItem prevItem = GetTaskItem(PrevSelectedTask);
+            BaseItem item = CsrsManageDependency.GetModelByView(viewName);
+            BaseItem prevItem = CsrsManageDependency.GetModelByView(PrevSelectedTask);
             // A child item with no children of its own is allowed only while ErrorCount is zero. A
             // top-level item is allowed when the previous item is valid. An id that has no task
             // item is always allowed.
@@ -594,10 +594,10 @@ namespace Csrs.BasicDataModule.ViewModels
                 if (parent != null)
                 {
                     BaseItem[] children = item.Children;
-                    if (children.Length == 0 && ErrorCount == 0)
+                    if (children.Length == 0 && UIValidationErrorCount == 0)
                         return true;
                 }
-                else if (prevItem.IsValid)
+                else if (prevItem.IsValid())
                 {
                     return true;
                 }
@@ -637,7 +637,7 @@ namespace Csrs.BasicDataModule.ViewModels
         private void SetDirty()
         {
             // Get a list of all the views that depend on current view.
-            IEnumerable<string> dependencies = SessionManager.GetDependencies("BasicDataModule");
+            IEnumerable<string> dependencies = CsrsManageDependency.GetDirtyViews("BasicDataModule");
             // A null dependency list is treated as "nothing to mark".
             if (dependencies != null)
             {
@@ -655,7 +655,7 @@ namespace Csrs.BasicDataModule.ViewModels
         protected override void UnSubscribeEvents()
         {
             m_eventAggregator.GetEvent<ProjectEvent>().Unsubscribe(ProjectEvent);
-            SessionManager.UnRegisterDependency(null, NotifyDependency, "BasicDataModule");
+            CsrsManageDependency.UnsubscribeView(null, NotifyDependency, "BasicDataModule");
         }
 
         private void ProjectEvent(Csrs.Common.CommonEntities.Enumeration.ShipModeTypes arg)
@@ -674,7 +674,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Only a weight and buoyancy change rebuilds the navigation table.
             if (arg == ShipModeTypes.WBChanged)
                 InitializeViewNavigationTable();
-            SessionManager.Mark(arg);//mark session
+            CsrsManageDependency.Reset(arg);//mark session
             // Cleared so the next selection takes the first-selection path in TaskID.
             m_setTaskPane = null;
             RefreshApp();
@@ -684,112 +684,112 @@ namespace Csrs.BasicDataModule.ViewModels
             // Each lifetime manager is created only when it is null. Registering again with the
             // same manager keeps the existing single instance, so cached views and view models
             // survive repeated project events.
-            if (WeightandBuoyancy.WebFrameTableViewLifetime == null)
-                WeightandBuoyancy.WebFrameTableViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView == null)
+                Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.WebFrameTableViewModelLifetime == null)
-                WeightandBuoyancy.WebFrameTableViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeWebFrameTableVM == null)
+                Csrs.Common.AppContext.Current._lifeTimeWebFrameTableVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.CompartmentInformationViewLifetime == null)
-                WeightandBuoyancy.CompartmentInformationViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeCIView == null)
+                Csrs.Common.AppContext.Current._lifeCIView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.CompartmentInformationViewModelLifetime == null)
-                WeightandBuoyancy.CompartmentInformationViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeCIVM == null)
+                Csrs.Common.AppContext.Current._lifeCIVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BulkheadInformationLifetime == null)
-                WeightandBuoyancy.BulkheadInformationLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeBHDIView == null)
+                Csrs.Common.AppContext.Current._lifeBHDIView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BulkheadInformationViewModelLifetime == null)
-                WeightandBuoyancy.BulkheadInformationViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeBHDIVM == null)
+                Csrs.Common.AppContext.Current._lifeBHDIVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BasicDataGraphicsViewLifetime == null)
-                WeightandBuoyancy.BasicDataGraphicsViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeGraphicsView == null)
+                Csrs.Common.AppContext.Current._lifeGraphicsView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.GraphicsRegionViewLifetime == null)
-                WeightandBuoyancy.GraphicsRegionViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeGraphicsRegionView == null)
+                Csrs.Common.AppContext.Current._lifeGraphicsRegionView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.GraphicsRegionViewModelLifetime == null)
-                WeightandBuoyancy.GraphicsRegionViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeGraphicsRegionVM == null)
+                Csrs.Common.AppContext.Current._lifeGraphicsRegionVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BulkHeadFrameTableViewModelLifetime == null)
-                WeightandBuoyancy.BulkHeadFrameTableViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeBHDFrameTableVM == null)
+                Csrs.Common.AppContext.Current._lifeBHDFrameTableVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BulkHeadFrameTableViewLifetime == null)
-                WeightandBuoyancy.BulkHeadFrameTableViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeBHDFrameTableView == null)
+                Csrs.Common.AppContext.Current._lifeBHDFrameTableView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.FrameTableViewLifetime == null)
-                WeightandBuoyancy.FrameTableViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeFrameTableView == null)
+                Csrs.Common.AppContext.Current._lifeFrameTableView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.FrameTableViewModelLifetime == null)
-                WeightandBuoyancy.FrameTableViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeFrameTableVM == null)
+                Csrs.Common.AppContext.Current._lifeFrameTableVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.PrincipleParticularsViewLifetime == null)
-                WeightandBuoyancy.PrincipleParticularsViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifePrincipleParticularsView == null)
+                Csrs.Common.AppContext.Current._lifePrincipleParticularsView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.PrincipleParticularsViewModelLifetime == null)
-                WeightandBuoyancy.PrincipleParticularsViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifePrincipleParticularsVM == null)
+                Csrs.Common.AppContext.Current._lifePrincipleParticularsVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.PrincipleParticularsDHOTBHDViewLifetime == null)
-                WeightandBuoyancy.PrincipleParticularsDHOTBHDViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDView == null)
+                Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.PrincipleParticularsDHOTBHDViewModelLifetime == null)
-                WeightandBuoyancy.PrincipleParticularsDHOTBHDViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDVM == null)
+                Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BendingMomentViewLifetime == null)
-                WeightandBuoyancy.BendingMomentViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeBendingMomentView == null)
+                Csrs.Common.AppContext.Current._lifeTimeBendingMomentView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BendingMomentViewModelLifetime == null)
-                WeightandBuoyancy.BendingMomentViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM == null)
+                Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.BendingMomentViewModelLifetime == null)
-                WeightandBuoyancy.BendingMomentViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM == null)
+                Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.ShearForceViewLifetime == null)
-                WeightandBuoyancy.ShearForceViewLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeShearForceView == null)
+                Csrs.Common.AppContext.Current._lifeTimeShearForceView = new ContainerControlledLifetimeManager();
 
-            if (WeightandBuoyancy.ShearForceViewModelLifetime == null)
-                WeightandBuoyancy.ShearForceViewModelLifetime = new ContainerControlledLifetimeManager();
+            if (Csrs.Common.AppContext.Current._lifeTimeShearForceVM == null)
+                Csrs.Common.AppContext.Current._lifeTimeShearForceVM = new ContainerControlledLifetimeManager();
 
             // Views are registered as object and view models as IViewModel under their own names.
             // The string names must match the ones used with Container.Resolve and the region
             // URIs.
-            Container.RegisterType<object, WebFrameTableView>("WebFrameTableView", WeightandBuoyancy.WebFrameTableViewLifetime);
-            Container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", WeightandBuoyancy.WebFrameTableViewModelLifetime);
+            Container.RegisterType<object, WebFrameTableView>("WebFrameTableView", Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView);
+            Container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", Csrs.Common.AppContext.Current._lifeTimeWebFrameTableVM);
 
-            Container.RegisterType<object, CompartmentInformationView>("CompartmentInformationView", WeightandBuoyancy.CompartmentInformationViewLifetime);
-            Container.RegisterType<IViewModel, CompartmentInformationViewModel>("CompartmentInformationViewModel", WeightandBuoyancy.CompartmentInformationViewModelLifetime);
+            Container.RegisterType<object, CompartmentInformationView>("CompartmentInformationView", Csrs.Common.AppContext.Current._lifeCIView);
+            Container.RegisterType<IViewModel, CompartmentInformationViewModel>("CompartmentInformationViewModel", Csrs.Common.AppContext.Current._lifeCIVM);
 
-            Container.RegisterType<object, BulkheadInformation>("BulkheadInformation", WeightandBuoyancy.BulkheadInformationLifetime);
-            Container.RegisterType<IViewModel, BulkheadInformationViewModel>("BulkheadInformationViewModel", WeightandBuoyancy.BulkheadInformationViewModelLifetime);
+            Container.RegisterType<object, BulkheadInformation>("BulkheadInformation", Csrs.Common.AppContext.Current._lifeBHDIView);
+            Container.RegisterType<IViewModel, BulkheadInformationViewModel>("BulkheadInformationViewModel", Csrs.Common.AppContext.Current._lifeBHDIVM);
 
             // Create and cache BulkHeadFrameTableView
-            Container.RegisterType<object, BulkHeadFrameTableView>("BulkHeadFrameTableView", WeightandBuoyancy.BulkHeadFrameTableViewLifetime);
-            Container.RegisterType<IViewModel, BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel", WeightandBuoyancy.BulkHeadFrameTableViewModelLifetime);
+            Container.RegisterType<object, BulkHeadFrameTableView>("BulkHeadFrameTableView", Csrs.Common.AppContext.Current._lifeBHDFrameTableView);
+            Container.RegisterType<IViewModel, BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel", Csrs.Common.AppContext.Current._lifeBHDFrameTableVM);
 
             // Create and cache FrameTableView
-            Container.RegisterType<object, FrameTableView>("FrameTableView", WeightandBuoyancy.FrameTableViewLifetime);
-            Container.RegisterType<IViewModel, FrameTableViewModel>("FrameTableViewModel", WeightandBuoyancy.FrameTableViewModelLifetime);
+            Container.RegisterType<object, FrameTableView>("FrameTableView", Csrs.Common.AppContext.Current._lifeFrameTableView);
+            Container.RegisterType<IViewModel, FrameTableViewModel>("FrameTableViewModel", Csrs.Common.AppContext.Current._lifeFrameTableVM);
 
             // Create and cache BasicDataGraphicsView
-            Container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", WeightandBuoyancy.BasicDataGraphicsViewLifetime);
+            Container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", Csrs.Common.AppContext.Current._lifeGraphicsView);
 
             // Create and cache GraphicsRegionView
-            Container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", WeightandBuoyancy.GraphicsRegionViewLifetime);
-            Container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", WeightandBuoyancy.GraphicsRegionViewModelLifetime);
+            Container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", Csrs.Common.AppContext.Current._lifeGraphicsRegionView);
+            Container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", Csrs.Common.AppContext.Current._lifeGraphicsRegionVM);
 
             // Create and cache principle parameter view
-            Container.RegisterType<object, PrincipleParticularsView>("PrincipleParticularsView", WeightandBuoyancy.PrincipleParticularsViewLifetime);
-            Container.RegisterType<IViewModel, PrincipleParticularsViewModel>("PrincipleParticularsViewModel", WeightandBuoyancy.PrincipleParticularsViewModelLifetime);
+            Container.RegisterType<object, PrincipleParticularsView>("PrincipleParticularsView", Csrs.Common.AppContext.Current._lifePrincipleParticularsView);
+            Container.RegisterType<IViewModel, PrincipleParticularsViewModel>("PrincipleParticularsViewModel", Csrs.Common.AppContext.Current._lifePrincipleParticularsVM);
             // Create and cache principle parameter view
-            Container.RegisterType<object, PrincipleParticularsDHOTBHDView>("PrincipleParticularsDHOTBHDView", WeightandBuoyancy.PrincipleParticularsDHOTBHDViewLifetime);
-            Container.RegisterType<IViewModel, PrincipleParticularsViewModel>("PrincipleParticularsViewModel", WeightandBuoyancy.PrincipleParticularsDHOTBHDViewModelLifetime);
+            Container.RegisterType<object, PrincipleParticularsDHOTBHDView>("PrincipleParticularsDHOTBHDView", Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDView);
+            Container.RegisterType<IViewModel, PrincipleParticularsViewModel>("PrincipleParticularsViewModel", Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDVM);
             // Create and cache BendingMoment view
-            Container.RegisterType<object, BendingMomentView>("BendingMomentView", WeightandBuoyancy.BendingMomentViewLifetime);
-            Container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", WeightandBuoyancy.BendingMomentViewModelLifetime);
+            Container.RegisterType<object, BendingMomentView>("BendingMomentView", Csrs.Common.AppContext.Current._lifeTimeBendingMomentView);
+            Container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM);
 
             // Create and cache ShearForce view
-            Container.RegisterType<object, ShearForceView>("ShearForceView", WeightandBuoyancy.ShearForceViewLifetime);
-            Container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", WeightandBuoyancy.ShearForceViewModelLifetime);
+            Container.RegisterType<object, ShearForceView>("ShearForceView", Csrs.Common.AppContext.Current._lifeTimeShearForceView);
+            Container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", Csrs.Common.AppContext.Current._lifeTimeShearForceVM);
         }
 
         private void NotifyDependency(string viewName, bool isDirty)
@@ -847,7 +847,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 enablePrint = false;
             PrintOptionsEnableEvent printOptionsEvent = m_eventAggregator.GetEvent<PrintOptionsEnableEvent>();
             PrintEventArgs eventArgs = new PrintEventArgs();
-            eventArgs.SetVisibility(enablePrint);
+            eventArgs.IsPrintVisible = enablePrint;
             eventArgs.CurrentTab = true;
             printOptionsEvent.Publish(eventArgs);
         }
@@ -861,7 +861,7 @@ namespace Csrs.BasicDataModule.ViewModels
             RibbonMenuEventArgs args = new RibbonMenuEventArgs();
             // True shows the basic data view tab. Output selection is always reported as false
             // from here.
-            args.IsBasicDataSelected = canDispalyViewTab;
+            args.IsViewTabVisible = canDispalyViewTab;
             args.IsOutputSelected = false;
             raEvent.Publish(args);
         }
@@ -873,7 +873,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             ImportEnableEvent importEnable = m_eventAggregator.GetEvent<ImportEnableEvent>();
             ImportEventArgs eventArgs = new ImportEventArgs();
-            eventArgs.Visibility = canDispaly;
+            eventArgs.IsImportVisible = canDispaly;
             importEnable.Publish(eventArgs);
         }
         /// <summary>
@@ -905,6 +905,14 @@ namespace Csrs.BasicDataModule.ViewModels
             }
         }
         /// <summary>
+        /// Navigates to the view of a task's command arguments.
+        /// </summary>
+        private void Navigate(CommandArguments arg)
+        {
+            Navigate(arg.ViewUri.OriginalString);
+        }
+
+        /// <summary>
         /// Sets the _view Visibility
         /// </summary>
         /// <param name="value">Value</param>
@@ -912,8 +920,8 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // Reads whichever view was last stored in _view by OnNavigateToView.
             IBasicDataView basicDataView = _view as IBasicDataView;
-            basicDataView.BasicDataVisibility = value;
-            basicDataView.IsBasicDataSelected = value;
+            basicDataView.GraphicsRegionVisibility(value);
+            basicDataView.SplitterVisibility(value);
         }
         /// <summary>
         /// Deactivate unused views
@@ -943,8 +951,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("BulkHeadFrameTableView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "BHFT";
                 return args;
             }
@@ -955,8 +963,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("FrameTableView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "FT";
                 return args;
             }
@@ -967,8 +975,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("WebFrameTableView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "WFT";
                 return args;
             }
@@ -980,8 +988,8 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 Uri uri = new Uri("BulkheadInformation", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "BHI";
                 return args;
             }
@@ -995,8 +1003,8 @@ namespace Csrs.BasicDataModule.ViewModels
                 CommandArguments args = new CommandArguments();
                 // Unlike the other tasks, compartments target the basic data region rather than
                 // the main content region.
-                args.Region = "BasicDataViewRegion";
-                args.View = uri;
+                args.RegionName = "BasicDataViewRegion";
+                args.ViewUri = uri;
                 args.Tag = "CI";
                 return args;
             }
@@ -1007,8 +1015,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("BendingMomentView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "BM";
                 return args;
             }
@@ -1019,8 +1027,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 Uri uri = new Uri("ShearForceView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "SF";
                 return args;
             }
@@ -1033,8 +1041,8 @@ namespace Csrs.BasicDataModule.ViewModels
                 Uri uri = new Uri("StiffenersView", UriKind.Relative);
                 CommandArguments args = new CommandArguments();
 
-                args.Region = "MainContentRegion";
-                args.View = uri;
+                args.RegionName = "MainContentRegion";
+                args.ViewUri = uri;
                 args.Tag = "ST";
                 return args;
             }

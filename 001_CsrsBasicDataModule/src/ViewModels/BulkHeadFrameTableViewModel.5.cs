@@ -6,7 +6,6 @@ using Csrs.Resources;
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Interface;
 using System.Windows;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Constants;

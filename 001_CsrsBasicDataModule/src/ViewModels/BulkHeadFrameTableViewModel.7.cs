@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Csrs.Common.Base;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Commands;
-using Csrs.DataModel.ViewModel;
 using Csrs.Common;
 using Csrs.BasicDataModule.Views;
 using Csrs.Common.StructuralObjects;

@@ -9,7 +9,6 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using Csrs.DataModelModule;
 using Csrs.Interfaces;
-using Csrs.Modeler.Helpers;
 using Csrs.NonRuleCalculationsModule;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;

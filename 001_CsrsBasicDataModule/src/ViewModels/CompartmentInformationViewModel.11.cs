@@ -9,7 +9,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using static Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

@@ -9,12 +9,10 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.RuleEngine;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
 using System.Windows.Controls;
-using RuleEngineHelper = RuleEngineWrapper.RuleEngineHelper;
 namespace Csrs.BasicDataModule.ViewModels
 {
     /// <summary>

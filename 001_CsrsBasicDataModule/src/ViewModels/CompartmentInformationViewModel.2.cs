@@ -4,7 +4,6 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common;
 using Microsoft.Practices.Prism.Commands;
-using RuleEngine;
 using System;
 using System.ComponentModel;
 using System.Linq;

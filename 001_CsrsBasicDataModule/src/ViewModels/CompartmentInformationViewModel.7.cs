@@ -7,8 +7,6 @@ using System.Linq;
 using Csrs.Common;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using System.ServiceModel;
-using System.ServiceModel.Channels;
 using Csrs.Common.StructuralObjects;
 
 namespace Csrs.BasicDataModule.ViewModels

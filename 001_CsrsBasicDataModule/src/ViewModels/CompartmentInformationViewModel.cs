@@ -7,7 +7,6 @@ using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
-using Csrs.NonRuleCalculationsModule.Interfaces;
 using Csrs.RuleEngine;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;

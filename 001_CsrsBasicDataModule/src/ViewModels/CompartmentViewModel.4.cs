@@ -11,7 +11,6 @@ namespace Csrs.BasicDataModule.ViewModels
 
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.Interface;
     using Csrs.DataModel.Entities;
     using Csrs.Common;
     using Csrs.Common.StructuralObjects;

@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.StructuralObjects;
-using Csrs.Common.Utility;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;

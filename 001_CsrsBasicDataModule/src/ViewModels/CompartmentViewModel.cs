@@ -4,7 +4,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Command;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;

@@ -1,4 +1,4 @@
-#region Using Directives
+﻿#region Using Directives
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -13,7 +13,6 @@ using Microsoft.Practices.Prism.Events;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
-using Csrs.Common.Events;
 using Csrs.Common.Interfaces;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -22,9 +21,7 @@ using Csrs.Common.StructuralObjects;
 
 using Csrs.Interfaces;
 
-using Csrs.DataModel.Repository;
 using Csrs.DataModel.Entities;
-using Csrs.NonRuleCalculationsModule.Services;
 using Csrs.Stage2.Common;
 
 using Csrs.Modeler;
@@ -298,20 +295,17 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void Initialize()
         {
-            PrincipalParticularsModel = PrincipalParticulars.GetInstance();
-            // If the PrincipalParticulars singleton returns null, the model is taken from the
-            // principal particulars view model instead.
-            PrincipalParticularsModel = PrincipalParticularsModel ?? PrincipleParticularsViewModel.GetInstance();
-            m_frametablemodel = FrameTable.GetInstance();
-            FrameSpacingCollection = m_frametablemodel.FrameSpacingCollection;
-            FrameLocationCollection = m_frametablemodel.FrameLocationCollection;
-            m_webframetablemodel = WebFrameTable.GetInstance();
+            PrincipalParticularsModel = PrincipleParticularsModel.Instance;
+            m_frametablemodel = FrameTableModel.Instance;
+            FrameSpacingCollection = m_frametablemodel.FSCollection;
+            FrameLocationCollection = m_frametablemodel.FLCollection;
+            m_webframetablemodel = WebFrameTableModel.Instance;
             // The values are captured once here. Later edits to the moulded depth or breadth are
-            // not seen through these fields; the draw methods read them again from
-            // PrincipalParticulars.
-            m_mouldedDepth = Convert.ToDouble(PrincipalParticularsModel.MouldedDepth);
-            m_mouldedBreadth = Convert.ToDouble(PrincipalParticularsModel.MouldedBreadth);
-            m_bhdframetablemodel = BulkheadFrameTable.GetInstance();
+            // not seen through these fields; the draw methods read them again from the
+            // principal particulars.
+            m_mouldedDepth = PrincipalParticularsModel.MouldedDepth.Value;
+            m_mouldedBreadth = PrincipalParticularsModel.MouldedBreadth.Value;
+            m_bhdframetablemodel = BulkheadFrameTableModel.Instance;
         }
 
         /// <summary>
@@ -329,24 +323,20 @@ namespace Csrs.BasicDataModule.ViewModels
                 // The plan view is drawn for oil tankers and ore carriers on the bulkhead frame
                 // table, and for ore carriers on the bulkhead information screen. Every other
                 // combination of ship type and screen falls through to the profile view.
-                if (((PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Oil_Tanker || PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Ore_Carrier) && screenSelected == "BulkHeadFrameTableView")
-                || (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Ore_Carrier && screenSelected == "BulkheadInformation"))
+                if (((Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.ORECarrier) && screenSelected == "BulkHeadFrameTableView")
+                || (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.ORECarrier && screenSelected == "BulkheadInformation"))
                 {
                     // Only the ore carrier bulkhead information screen reaches this branch. It
                     // uses the plan view overload that takes no hopper sloping plate height.
                     if (screenSelected != "BulkHeadFrameTableView")
                     {
-                        FrameSketcher.SketchPlaneView(Convert.ToDouble(PrincipalParticulars.GetInstance().TransverseExtentOfSideTank), Convert.ToDouble(PrincipalParticulars.GetInstance().DepthInnerSideShellOrLowerStoolBhd),
-                                                Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth), Convert.ToDouble(PrincipalParticulars.GetInstance().HeightIntersectionCenterlineKeelAndTransverseBhd),
-                                                Convert.ToDouble(PrincipalParticulars.GetInstance().BottomDoubleBottomHeightAmidships), PrincipleParticularsViewModel._isPrincipleParticularsPlaneViewDirty, Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth));
+                        FrameSketcher.DrawPlaneView(PrincipleParticularsModel.Instance.LengthBetweenPerpendiculars.Value, PrincipleParticularsModel.Instance.DllFreeboardLength.Value, PrincipleParticularsModel.Instance.MouldedBreadth.Value, PrincipleParticularsModel.Instance.RuleLength.Value, PrincipleParticularsModel.Instance.AEToAPDist.Value, PrincipleParticularsViewModel._isPrincipleParticularsPlaneViewDirty, PrincipleParticularsModel.Instance.MouldedDepth.Value);
                     }
                     // The bulkhead frame table screen also passes the hopper tank sloping plate
                     // height amidships, so it uses the longer overload.
                     if (screenSelected == "BulkHeadFrameTableView")
                     {
-                        FrameSketcher.SketchPlaneView(Convert.ToDouble(PrincipalParticulars.GetInstance().TransverseExtentOfSideTank), Convert.ToDouble(PrincipalParticulars.GetInstance().DepthInnerSideShellOrLowerStoolBhd),
-                               Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth), Convert.ToDouble(PrincipalParticulars.GetInstance().HeightIntersectionCenterlineKeelAndTransverseBhd),
-                               Convert.ToDouble(PrincipalParticulars.GetInstance().BottomDoubleBottomHeightAmidships), Convert.ToDouble(PrincipalParticulars.GetInstance().HopperTankSlopingPlateHeightAmidships), PrincipleParticularsViewModel._isPrincipleParticularsPlaneViewDirty, Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth));
+                        FrameSketcher.DrawBhdPlaneView(PrincipleParticularsModel.Instance.LengthBetweenPerpendiculars.Value, PrincipleParticularsModel.Instance.DllFreeboardLength.Value, PrincipleParticularsModel.Instance.MouldedBreadth.Value, PrincipleParticularsModel.Instance.RuleLength.Value, PrincipleParticularsModel.Instance.AEToAPDist.Value, PrincipleParticularsModel.Instance.FPToFEDist.Value, PrincipleParticularsViewModel._isPrincipleParticularsPlaneViewDirty, PrincipleParticularsModel.Instance.MouldedDepth.Value);
                     }
 
                     // This runs after sketching, so an empty bulkhead table can clear the plan
@@ -362,13 +352,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 }
                 else
                 {
-                    FrameSketcher.SketchProfileView(Convert.ToDouble(PrincipalParticulars.GetInstance().TransverseExtentOfSideTank), Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth),
-                    Convert.ToDouble(PrincipalParticulars.GetInstance().DepthInnerSideShellOrLowerStoolBhd),
-                     Convert.ToDouble(PrincipalParticulars.GetInstance().HeightIntersectionCenterlineKeelAndTransverseBhd),
-                    Convert.ToDouble(PrincipalParticulars.GetInstance().BottomDoubleBottomHeightAmidships),
-                    Convert.ToDouble(PrincipalParticulars.GetInstance().HopperTankSlopingPlateHeightAmidships),
-                    PrincipleParticularsViewModel._isPrincipleParticularsProfileViewDirty,
-                    Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth));
+                    FrameSketcher.DrawProfileView(PrincipleParticularsModel.Instance.LengthBetweenPerpendiculars.Value, PrincipleParticularsModel.Instance.MouldedDepth.Value, PrincipleParticularsModel.Instance.DllFreeboardLength.Value, PrincipleParticularsModel.Instance.RuleLength.Value, PrincipleParticularsModel.Instance.AEToAPDist.Value, PrincipleParticularsModel.Instance.FPToFEDist.Value, PrincipleParticularsViewModel._isPrincipleParticularsProfileViewDirty, PrincipleParticularsModel.Instance.MouldedBreadth.Value);
 
                     // This is the same rule for the profile view: the sketcher reads the flag
                     // first, then it is reset so the next call does not redraw again.
@@ -390,35 +374,35 @@ namespace Csrs.BasicDataModule.ViewModels
             // plan view is left as drawn.
             if (screenSelected == "BulkHeadFrameTableView")
             {
-                BulkheadFrameTableModel bulkheadFrameTable = BulkheadFrameTable.GetInstance();
+                BulkheadFrameTableModel bulkheadFrameTable = BulkheadFrameTableModel.Instance;
 
                 // With neither a transverse nor a longitudinal frame loaded, there is nothing to
                 // show, so the view is cleared.
-                if (bulkheadFrameTable.TransverseBulkheadFrame == null && bulkheadFrameTable.LongitudinalBulkheadFrame == null)
+                if (bulkheadFrameTable.BHDInfo == null && bulkheadFrameTable.BHDDHOTInfo == null)
                 {
-                    FrameSketcher.ResetPlaneView();
+                    FrameSketcher.RefreshBHDPlane();
                     return;
                 }
 
                 // For centre tank and wing tank frame types, only the transverse frame's bulkhead
                 // list decides whether the view is cleared.
-                if (bulkheadFrameTable.SelectedFrameType.FRAME_TYPE_ROW_ID == BHDFrameType.CentreTank || bulkheadFrameTable.SelectedFrameType.FRAME_TYPE_ROW_ID == BHDFrameType.WingTank)
+                if (bulkheadFrameTable.BHDFrameType.Value == BHDFrameType.CentreTank || bulkheadFrameTable.BHDFrameType.Value == BHDFrameType.WingTank)
                 {
-                    if (bulkheadFrameTable.TransverseBulkheadFrame != null && bulkheadFrameTable.TransverseBulkheadFrame.BulkheadCollection.Count == 0)
+                    if (bulkheadFrameTable.BHDInfo != null && bulkheadFrameTable.BHDInfo.BHCollection.Count == 0)
                     {
-                        FrameSketcher.ResetPlaneView();
+                        FrameSketcher.RefreshBHDPlane();
                         return;
                     }
                 }
                 // For every other frame type, the view is cleared only when both the centre tank
                 // and side tank bulkhead lists are empty. If either has rows, the drawing is kept.
-                if (bulkheadFrameTable.SelectedFrameType.FRAME_TYPE_ROW_ID != BHDFrameType.CentreTank && bulkheadFrameTable.SelectedFrameType.FRAME_TYPE_ROW_ID != BHDFrameType.WingTank)
+                if (bulkheadFrameTable.BHDFrameType.Value != BHDFrameType.CentreTank && bulkheadFrameTable.BHDFrameType.Value != BHDFrameType.WingTank)
                 {
-                    if (bulkheadFrameTable.LongitudinalBulkheadFrame != null)
+                    if (bulkheadFrameTable.BHDDHOTInfo != null)
                     {
-                        if (bulkheadFrameTable.LongitudinalBulkheadFrame.CentreTank.BulkheadCollection.Count == 0 && bulkheadFrameTable.LongitudinalBulkheadFrame.SideTank.BulkheadCollection.Count == 0)
+                        if (bulkheadFrameTable.BHDDHOTInfo.CentreTank.BHCollection.Count == 0 && bulkheadFrameTable.BHDDHOTInfo.SideTank.BHCollection.Count == 0)
                         {
-                            FrameSketcher.ResetPlaneView();
+                            FrameSketcher.RefreshBHDPlane();
                         }
                     }
                 }
@@ -430,12 +414,12 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public static void UpdateInstance()
         {
-            BulkHeadCollectionCL = BulkheadFrameTable.GetInstance().TransverseBulkheadFrame.BulkheadCollection;
-            CargoHoldCollectionCL = BulkheadFrameTable.GetInstance().TransverseBulkheadFrame.CargoHoldCollection;
-            BulkHeadCollectionCT = BulkheadFrameTable.GetInstance().LongitudinalBulkheadFrame.CentreTank.BulkheadCollection;
-            CargoHoldCollectionCT = BulkheadFrameTable.GetInstance().LongitudinalBulkheadFrame.CentreTank.CargoHoldCollection;
-            BulkHeadCollectionST = BulkheadFrameTable.GetInstance().LongitudinalBulkheadFrame.SideTank.BulkheadCollection;
-            CargoHoldCollectionST = BulkheadFrameTable.GetInstance().LongitudinalBulkheadFrame.SideTank.CargoHoldCollection;
+            BulkHeadCollectionCL = BulkheadFrameTableModel.Instance.BHDInfo.BHCollection;
+            CargoHoldCollectionCL = BulkheadFrameTableModel.Instance.BHDInfo.CHCollection;
+            BulkHeadCollectionCT = BulkheadFrameTableModel.Instance.BHDDHOTInfo.CentreTank.BHCollection;
+            CargoHoldCollectionCT = BulkheadFrameTableModel.Instance.BHDDHOTInfo.CentreTank.CHCollection;
+            BulkHeadCollectionST = BulkheadFrameTableModel.Instance.BHDDHOTInfo.SideTank.BHCollection;
+            CargoHoldCollectionST = BulkheadFrameTableModel.Instance.BHDDHOTInfo.SideTank.CHCollection;
 
             // Each handler is removed before it is added, so repeated calls leave exactly one
             // subscription per collection. Removing a handler that is not attached does nothing.
@@ -456,7 +440,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // Changes raised while the bulkhead table is loading are ignored, which avoids a
             // redraw for every row as it is filled.
-            if (!BulkheadFrameTable.GetInstance().IsLoading)
+            if (!Csrs.Common.Undo.UndoManager.isLoading())
             { 
                 // Drawing needs both side tank and centre tank rows, because DrawBulkHead takes
                 // both sets of collections.
@@ -466,23 +450,22 @@ namespace Csrs.BasicDataModule.ViewModels
                     // they do not trigger a redraw.
                     if (e.PropertyName != "IsSelected" && e.PropertyName != "BulkheadID" && e.PropertyName != "RowID")
                     {
-                        // A redraw only happens when the row's FrameDetails BulkheadID differs
-                        // from its ID. e.ItemIndex is used directly as an index, so it must lie
-                        // within the collection.
-                        if (bulkHeadCollectionST[e.ItemIndex].FrameDetails.BulkheadID != bulkHeadCollectionST[e.ItemIndex].FrameDetails.ID)
+                        // A redraw only happens once the row has a frame number. e.Index is used
+                        // directly as an index, so it must lie within the collection.
+                        if (bulkHeadCollectionST[e.Index].FrameNumber.Nvalue != null)
                         {
-                            ShipType shipType = ShipType.Container_Ship;
+                            ShipType shipType = ShipType.None;
 
                             // Only ore carriers draw from this handler. Every other ship type
                             // stays at Container_Ship, which suppresses drawing.
-                            if (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Ore_Carrier)
+                            if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.ORECarrier)
                             {
-                                shipType = ShipType.Ore_Carrier;
+                                shipType = ShipType.ORECarrier;
                             }
 
-                            if (shipType != ShipType.Container_Ship)
+                            if (shipType != ShipType.None)
                             {
-                                FrameSketcher.DrawBulkHead(BulkHeadCollectionCT, CargoHoldCollectionCT, BulkHeadCollectionST, CargoHoldCollectionST, Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth), Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth), shipType, "SideTank", e.ItemIndex, "Highlight");
+                                FrameSketcher.DrawBulkHeadCT(BulkHeadCollectionCT, CargoHoldCollectionCT, BulkHeadCollectionST, CargoHoldCollectionST, PrincipleParticularsModel.Instance.MouldedDepth.Value, PrincipleParticularsModel.Instance.MouldedBreadth.Value, shipType, "SideTank", e.Index, "Highlight");
                             }
                         }
                     }
@@ -496,7 +479,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private static void BulkHeadCollectionCT_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
-                if (BulkheadFrameTable.GetInstance().IsLoading)
+                if (Csrs.Common.Undo.UndoManager.isLoading())
                 {
                     return;
                 }
@@ -505,17 +488,17 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (e.PropertyName != "IsSelected" && e.PropertyName != "BulkheadID" && e.PropertyName != "RowID")
                 {
-                    if (bulkHeadCollectionCT[e.ItemIndex].FrameDetails.BulkheadID != bulkHeadCollectionCT[e.ItemIndex].FrameDetails.ID)
+                    if (bulkHeadCollectionCT[e.Index].FrameNumber.Nvalue != null)
                     {
-                        ShipType shipType = ShipType.Container_Ship;
-                        if (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Ore_Carrier)
+                        ShipType shipType = ShipType.None;
+                        if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.ORECarrier)
                         {
-                            shipType = ShipType.Ore_Carrier;
+                            shipType = ShipType.ORECarrier;
                         }
 
-                        if (shipType != ShipType.Container_Ship)
+                        if (shipType != ShipType.None)
                         {
-                            FrameSketcher.DrawBulkHead(BulkHeadCollectionCT, CargoHoldCollectionCT, BulkHeadCollectionST, CargoHoldCollectionST, Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth), Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth), shipType, "CenterTank", e.ItemIndex, "Highlight");
+                            FrameSketcher.DrawBulkHeadCT(BulkHeadCollectionCT, CargoHoldCollectionCT, BulkHeadCollectionST, CargoHoldCollectionST, PrincipleParticularsModel.Instance.MouldedDepth.Value, PrincipleParticularsModel.Instance.MouldedBreadth.Value, shipType, "CenterTank", e.Index, "Highlight");
                         }
                     }
                 }
@@ -527,7 +510,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private static void BulkHeadCollectionCL_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
-            if (BulkheadFrameTable.GetInstance().IsLoading)
+            if (Csrs.Common.Undo.UndoManager.isLoading())
             {
                 return;
             }
@@ -536,40 +519,40 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (e.PropertyName != "IsSelected" && e.PropertyName != "BulkheadID" && e.PropertyName != "RowID")
                 {
-                    if (bulkHeadCollectionCL[e.ItemIndex].FrameDetails.BulkheadID != bulkHeadCollectionCL[e.ItemIndex].FrameDetails.ID)
+                    if (bulkHeadCollectionCL[e.Index].FrameNumber.Nvalue != null)
                     {
-                        ShipType shipType = ShipType.Container_Ship;
+                        ShipType shipType = ShipType.None;
 
                         // The ship type picks the drawing routine. Ship types other than the three
                         // listed stay at Container_Ship, and nothing is drawn for them.
-                        if (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Bulk_Carrier)
+                        if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.BulkCarrier)
                         {
-                            shipType = ShipType.Bulk_Carrier;
+                            shipType = ShipType.BulkCarrier;
                         }
 
-                        else if (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Oil_Tanker)
+                        else if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                         {
-                            shipType = ShipType.Oil_Tanker;
+                            shipType = ShipType.DHOT;
                         }
 
-                        else if (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Ore_Carrier)
+                        else if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.ORECarrier)
                         {
-                            shipType = ShipType.Ore_Carrier;
+                            shipType = ShipType.ORECarrier;
                         }
 
                         // Bulk carriers use DrawBulkHead and return straight away, so the
                         // transverse routine below is never also called for them.
-                        if (shipType == ShipType.Bulk_Carrier)
+                        if (shipType == ShipType.BulkCarrier)
                         {
-                            FrameSketcher.DrawBulkHead(BulkHeadCollectionCL, CargoHoldCollectionCL, Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth), Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth), shipType, e.ItemIndex, "Highlight");
+                            FrameSketcher.DrawBulkHeadBCProfileView(BulkHeadCollectionCL, CargoHoldCollectionCL, PrincipleParticularsModel.Instance.MouldedDepth.Value, PrincipleParticularsModel.Instance.MouldedBreadth.Value, shipType, e.Index, "Highlight");
                             return;
                         }
 
                         // Oil tankers and ore carriers draw with the transverse bulkhead routine
                         // instead.
-                        if (shipType == ShipType.Oil_Tanker || shipType == ShipType.Ore_Carrier)
+                        if (shipType == ShipType.DHOT || shipType == ShipType.ORECarrier)
                         {
-                            FrameSketcher.DrawTransverseBulkHead(BulkHeadCollectionCL, CargoHoldCollectionCL, Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedDepth), Convert.ToDouble(PrincipalParticulars.GetInstance().MouldedBreadth), shipType, e.ItemIndex, "Highlight");
+                            FrameSketcher.DrawBulkHeadBCPlaneView(BulkHeadCollectionCL, CargoHoldCollectionCL, PrincipleParticularsModel.Instance.MouldedDepth.Value, PrincipleParticularsModel.Instance.MouldedBreadth.Value, shipType, e.Index, "Highlight");
                         }
                     }
                 }
@@ -647,40 +630,40 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameFloorSpacingCollection, FrameType.Floor);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameFloorSpacingCollection, FrameType.Floor);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameHopperSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameHopperSpacingCollection, FrameType.Hopper);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameHopperSpacingCollection, FrameType.Hopper);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameSideShellSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameSideShellSpacingCollection, FrameType.Side);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameSideShellSpacingCollection, FrameType.SideShell);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameTopSideSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameTopSideSpacingCollection, FrameType.Deck_Topside);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameTopSideSpacingCollection, FrameType.TopSide);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameDuctKeelSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameDuctKeelSpacingCollection, FrameType.Duct_Keel);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameDuctKeelSpacingCollection, FrameType.DuctKeel);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         /// <summary>
@@ -691,32 +674,32 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected"  && !WebFrameTableViewModel.isLoading)
             {
-                FrameSketcher.DrawWebFrame(FrameAftForeDeckSpacingCollection, FrameType.Aft_Deck);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameAftForeDeckSpacingCollection, FrameType.AftForeDeck);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameAftForeSideSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected"  && !WebFrameTableViewModel.isLoading)
             {
-                FrameSketcher.DrawWebFrame(FrameAftForeSideSpacingCollection, FrameType.Aft_Side);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameAftForeSideSpacingCollection, FrameType.AftForeSide);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameLowerStoolSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameLowerStoolSpacingCollection, FrameType.Lower_Stool);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameLowerStoolSpacingCollection, FrameType.LowerStool);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         private void FrameUpperStoolSpacingCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             if (e.PropertyName != "RowID" && e.PropertyName != "IsSelected")
             {
-                FrameSketcher.DrawWebFrame(FrameUpperStoolSpacingCollection, FrameType.Upper_Stool);
-                FrameSketcher.ResetPlaneView();
+                FrameSketcher.DrawWebFrames(FrameUpperStoolSpacingCollection, FrameType.UpperStool);
+                FrameSketcher.RefreshBHDPlane();
             }
         }
         #endregion
@@ -731,61 +714,61 @@ namespace Csrs.BasicDataModule.ViewModels
             switch (webFrameTab.Trim())
             {
                 case "Floor":
-                    if (m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Floor) != null)
+                    if (m_webframetablemodel.WebFSCollection[FrameType.Floor] != null)
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Floor), FrameType.Floor);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.Floor], FrameType.Floor);
                         }
                     break;
 
                 case "Hopper":
                     // Hopper web frames are drawn only for bulk carriers.
-                    if (m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Hopper) != null && PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Bulk_Carrier)
+                    if (m_webframetablemodel.WebFSCollection[FrameType.Hopper] != null && Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.BulkCarrier)
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Hopper), FrameType.Hopper);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.Hopper], FrameType.Hopper);
                         }
                     break;
 
                 case "Side":
-                    if (m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Side) != null)
+                    if (m_webframetablemodel.WebFSCollection[FrameType.SideShell] != null)
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Side), FrameType.Side);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.SideShell], FrameType.SideShell);
                         }
                     break;
 
                 case "Deck/Topside":
                     // Deck and topside web frames are drawn only for bulk carriers and oil
                     // tankers.
-                    if (m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Deck_Topside) != null && (PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Bulk_Carrier || PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Oil_Tanker))
+                    if (m_webframetablemodel.WebFSCollection[FrameType.TopSide] != null && (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Deck_Topside), FrameType.Deck_Topside);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.TopSide], FrameType.TopSide);
                         }
                     break;
 
                 case "Upper/Lower Stool":
                     // For oil tankers the stool case runs when either stool collection exists, and
                     // then both the lower and upper collections are passed to the sketcher.
-                    if ((m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Lower_Stool) != null || m_WebFrameTablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Upper_Stool) != null) && PrincipleParticularsViewModel.PrincipalParticularsModel.ShipType == ShipType.Oil_Tanker)
+                    if ((m_webframetablemodel.WebFSCollection[FrameType.LowerStool] != null || m_webframetablemodel.WebFSCollection[FrameType.UpperStool] != null) && Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                         
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Lower_Stool), FrameType.Lower_Stool);
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Upper_Stool), FrameType.Upper_Stool);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.LowerStool], FrameType.LowerStool);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.UpperStool], FrameType.UpperStool);
                         }
                     break;
 
                 case "Duct Keel":
-                    if (m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Duct_Keel) != null)
+                    if (m_webframetablemodel.WebFSCollection[FrameType.DuctKeel] != null)
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Duct_Keel), FrameType.Duct_Keel);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.DuctKeel], FrameType.DuctKeel);
                         }
                     break;
 
                 case "Aft/Fore Part":
                     // When either the aft deck or the aft side collection exists, both are passed
                     // to the sketcher.
-                    if (m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Aft_Deck) != null || m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Aft_Side) != null)
+                    if (m_webframetablemodel.WebFSCollection[FrameType.AftForeDeck] != null || m_webframetablemodel.WebFSCollection[FrameType.AftForeSide] != null)
                         {
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Aft_Deck), FrameType.Aft_Deck);
-                            FrameSketcher.DrawWebFrame(m_webframetablemodel.WebFrameSpacingTable.GetSpacingCollection(FrameType.Aft_Side), FrameType.Aft_Side);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.AftForeDeck], FrameType.AftForeDeck);
+                            FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.AftForeSide], FrameType.AftForeSide);
                         }
                     break;
             }

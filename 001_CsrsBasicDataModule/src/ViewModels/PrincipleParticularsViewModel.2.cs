@@ -1,7 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
-using Csrs.Common.Prism;
 using Csrs.RuleEngine;
 using Microsoft.Practices.Unity;
 using System;

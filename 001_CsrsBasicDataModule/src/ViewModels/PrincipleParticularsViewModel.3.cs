@@ -12,7 +12,6 @@ namespace Csrs.BasicDataModule.ViewModels
     using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.RuleEngine;
     using Csrs.Common.Validation;
-    using Csrs.NonRuleCalculations;
 
     #endregion
 

@@ -1,9 +1,5 @@
-using Csrs.Common.Queries;
-using Csrs.Common.Events;
-using Csrs.Common.Extensions;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel;
-using Csrs.DataModel.Models;
 using Csrs.Common.Base;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Unity;
@@ -11,7 +7,6 @@ using System;
 using Microsoft.Practices.Prism.Events;
 using System.ComponentModel;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.DataModelEntities.Models;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

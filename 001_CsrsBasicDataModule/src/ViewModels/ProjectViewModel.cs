@@ -27,7 +27,6 @@ using System.Linq;
 using System.Windows;
 using System.Diagnostics;
 using System.Configuration;
-using Csrs.Interfaces.Services;
 using Csrs.Interfaces;
 using System.Windows.Forms;
 

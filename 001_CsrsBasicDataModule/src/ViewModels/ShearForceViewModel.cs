@@ -2,7 +2,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Command;
-using Csrs.Common.Extensions;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;

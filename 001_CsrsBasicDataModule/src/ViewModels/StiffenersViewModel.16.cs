@@ -7,7 +7,6 @@ using Csrs.DataModel.Entities;
 using Csrs.Common.Base;
 using System.ComponentModel;
 using System.Windows.Controls;
-using Csrs.Common.Converters;
 using Csrs.Common;
 using Csrs.BasicDataModule.Views;
 using Csrs.DataModelModule;

@@ -6,7 +6,6 @@ namespace Csrs.BasicDataModule.ViewModels
     using System.Linq;
     using Csrs.Common.Base;
     using Csrs.Common.CommonEntities.Enumeration;
-    using Csrs.Common.Events;
     using Csrs.DataModel.Entities;
     using Csrs.DataModelModule;
     using Csrs.Modeler.Sketcher;

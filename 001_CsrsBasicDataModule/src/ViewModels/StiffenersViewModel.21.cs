@@ -1,12 +1,10 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Events;
 using Csrs.Common.Helpers;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Resources;
-using Csrs.DataModelModule.Repositories;
 using Csrs.Interfaces;
 using Csrs.Modeler.Sketcher;
 using Csrs.BasicDataModule.Views;

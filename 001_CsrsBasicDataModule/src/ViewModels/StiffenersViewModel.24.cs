@@ -15,7 +15,6 @@ using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.BasicDataModule.Views;
-using DC = Csrs.DataModule.DataCommonMethods;
 
 #endregion
 

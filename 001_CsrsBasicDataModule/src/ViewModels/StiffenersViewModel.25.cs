@@ -1,5 +1,6 @@
 namespace Csrs.BasicDataModule.ViewModels
 {
+    using Csrs.Common.Base;
     using System;
     using System.ComponentModel;
     using System.Linq;

@@ -1,6 +1,8 @@
 namespace Csrs.BasicDataModule.ViewModels
 {
     #region Namespaces
+    using Csrs.Common.StructuralObjects;
+    using Csrs.Common.Base;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

@@ -11,7 +11,6 @@ using Csrs.DataModelEntities.Model.Resources;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
-using StiffenerConstants = Csrs.BasicDataModule.Parameters.StiffenerConstants;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

@@ -13,7 +13,6 @@ using Csrs.StiffenerLibrary;
 using Infragistics.Windows.DataPresenter;
 using Csrs.Common.StructuralObjects;
 using System.Windows;
-using Csrs.Common.Events;
 using Csrs.Common.Base;
 using Csrs.Common;
 using Common = Csrs.Common;

@@ -11,12 +11,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using Microsoft.Practices.Unity;
-using Csrs.RuleEngineModule;
 using Csrs.Common;
 using Csrs.DataModelModule;
 using Csrs.Common.CommonEntities;
 using Infragistics.Windows.Editors;
-using Csrs.Modeler.ViewModels;
 
 namespace Csrs.BasicDataModule.ViewModels
 {

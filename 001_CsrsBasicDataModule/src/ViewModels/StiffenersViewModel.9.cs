@@ -20,10 +20,9 @@ using Csrs.Modeler.Views;
 using System.Windows.Media.Media3D;
 using Infragistics.Windows.Editors;
 using Csrs.DataModel.Entities;
-using Csrs.Interfaces.Services;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Prism.Modularity;
-using static Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 
 namespace Csrs.BasicDataModule.ViewModels

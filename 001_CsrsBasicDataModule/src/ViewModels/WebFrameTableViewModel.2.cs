@@ -7,7 +7,6 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
-using Csrs.RuleEngineModule;
 using System.ComponentModel;
 using Microsoft.Win32;
 using Microsoft.Practices.Unity;

@@ -17,7 +17,7 @@ namespace Csrs.BasicDataModule.ViewModels
     /// <summary>
     /// Define the view model of Web Frame Table.
     /// </summary>
-    public partial class WebFrameTableViewModel : Common.BaseViewModel, INotifyPropertyChanged
+    public partial class WebFrameTableViewModel : Common.Base.BaseViewModel, INotifyPropertyChanged
     {
         private void ProcessMenuClick(object p_objParameter)
         {

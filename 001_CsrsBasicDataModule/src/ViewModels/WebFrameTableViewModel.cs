@@ -17,12 +17,9 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Unity;
-using Csrs.DataModel.ViewModel;
 using Csrs.Common;
-using Constants1 = Csrs.BasicDataModule.Constants;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.DataModel;
-using Csrs.Common.Extensions;
 using System.Windows.Controls;
 
 namespace Csrs.BasicDataModule.ViewModels

@@ -1,4 +1,4 @@
-using Csrs.Common;
+﻿using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
@@ -53,18 +53,18 @@ namespace Csrs.BasicDataModule.Views
             if (BDGR.Visibility == Visibility.Collapsed && canShow)
             {
                 BaseView _baseView = CsrsFrameworkHelper.GetContainerView(
-                                                         ScreenRegionNames.MainContentRegion) as BaseView;
+                                                         Csrs.Common.Constants.RegionName.MainContentRegion) as BaseView;
 
                 // Row limits are fractions of the main content region's height, not of this view,
                 // so the split follows the whole content area.
                 this.GraphicsRow.MaxHeight = _baseView.ActualHeight *
-                                         GraphicsRegionVisibilityPercentage.GraphicsRegion;
+                                         DefaultGraphicsHeightPercent;
 
                 this.GraphicsRow.MinHeight = _baseView.ActualHeight *
-                                          GraphicsRegionVisibilityPercentage.GridRegion;
+                                          DefaultGridHeightPercent;
 
                 this.GridRow.MinHeight = _baseView.ActualHeight *
-                                          GraphicsRegionVisibilityPercentage.GridRegion;
+                                          DefaultGridHeightPercent;
 
 
                 BDGR.Visibility = Visibility.Visible;
@@ -98,11 +98,11 @@ namespace Csrs.BasicDataModule.Views
                 BDGR.Content = null;
 
                 BaseView _baseView = CsrsFrameworkHelper.GetContainerView(
-                                                      ScreenRegionNames.MainContentRegion) as BaseView;
+                                                      Csrs.Common.Constants.RegionName.MainContentRegion) as BaseView;
 
                 //ActualHeight property
                 this.GridRow.MaxHeight = _baseView.ActualHeight *
-                                            GraphicsRegionVisibilityPercentage.GraphicsRegion;
+                                            DefaultGraphicsHeightPercent;
 
                 this.UpdateLayout();
             }
@@ -122,16 +122,16 @@ namespace Csrs.BasicDataModule.Views
             if (m_canShow == true)
             {
                 BaseView _baseView = CsrsFrameworkHelper.GetContainerView(
-                                                        ScreenRegionNames.MainContentRegion) as BaseView;
+                                                        Csrs.Common.Constants.RegionName.MainContentRegion) as BaseView;
 
                 this.GraphicsRow.MaxHeight = _baseView.ActualHeight *
-                                        GraphicsRegionVisibilityPercentage.GraphicsRegion;
+                                        DefaultGraphicsHeightPercent;
 
                 this.GraphicsRow.MinHeight = _baseView.ActualHeight *
-                                         GraphicsRegionVisibilityPercentage.GridRegion;
+                                         DefaultGridHeightPercent;
 
                 this.GridRow.MinHeight = _baseView.ActualHeight *
-                                         GraphicsRegionVisibilityPercentage.GridRegion;
+                                         DefaultGridHeightPercent;
 
 
                 BDGR.Visibility = Visibility.Visible;
@@ -155,11 +155,11 @@ namespace Csrs.BasicDataModule.Views
                 BDGR.Content = null;
 
                 BaseView _baseView = CsrsFrameworkHelper.GetContainerView(
-                                                      ScreenRegionNames.MainContentRegion) as BaseView;
+                                                      Csrs.Common.Constants.RegionName.MainContentRegion) as BaseView;
 
                 //ActualHeight property
                 this.GridRow.MaxHeight = _baseView.ActualHeight *
-                                            GraphicsRegionVisibilityPercentage.GraphicsRegion;
+                                            DefaultGraphicsHeightPercent;
 
 
                 this.UpdateLayout();

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -99,13 +99,13 @@ namespace Csrs.BasicDataModule.Views
 
             // Assumes the DataContext is a BaseViewModel; any other type makes this line throw.
             var _ribbonTabics = (this.DataContext as BaseViewModel).Regions[
-                                                ScreenRegionNames.RibbonTabRegion].ActiveViews;
+                                                Csrs.Common.Constants.RegionName.RibbonTabRegion].ActiveViews;
 
             // Every active ribbon tab is deactivated before the ribbon menu event is published, so
             // no tab from another module stays shown.
             foreach (RibbonTab _view in _ribbonTabics)
             {
-                (this.DataContext as BaseViewModel).Regions[ScreenRegionNames.RibbonTabRegion].
+                (this.DataContext as BaseViewModel).Regions[Csrs.Common.Constants.RegionName.RibbonTabRegion].
                                                                     Deactivate(_view);
             }
 
@@ -113,11 +113,11 @@ namespace Csrs.BasicDataModule.Views
 
             // With no project, or a project with an empty name, the project view is opened first
             // so a project is set up before other basic data is entered.
-            if (m_navMediator.CurrentProject == null ||
-                (!(m_navMediator.CurrentProject == null) &&
-                String.IsNullOrEmpty(m_navMediator.CurrentProject.Name)))
+            if (Csrs.Common.AppContext.Current == null ||
+                (!(Csrs.Common.AppContext.Current == null) &&
+                String.IsNullOrEmpty(Csrs.Common.AppContext.Current.ProjectName)))
             {
-                m_navMediator.OnMessage("BasicDataModule", "ProjectView", null);
+                m_navMediator.Navigate("BasicDataModule", "ProjectView", null);
             }
 
             // --publish ribbon menu
@@ -145,8 +145,8 @@ namespace Csrs.BasicDataModule.Views
             // The elapsed time covers only this selection handling and is logged at low priority
             // as a timing sample.
             _sample.Stop();
-            LogHelper.Instance.Info(string.Format("{0} Task Navigation time - {1}", "Basic Data", _sample.Elapsed),
-                                    EnumCategory.TimeSample, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("{0} Task Navigation time - {1}", "Basic Data", _sample.Elapsed),
+                                    EnumCategory.Performance, EnumPriority.Low);
         }
         /// <summary>
         /// Marking the event handled stops the context menu from opening on this item.

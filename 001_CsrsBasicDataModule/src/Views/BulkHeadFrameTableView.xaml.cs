@@ -1,6 +1,5 @@
 using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
-using Csrs.Common.CommonUtilities;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
@@ -22,7 +21,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using static Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.BasicDataModule.Views
 {

@@ -2,7 +2,6 @@ using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
-using Csrs.Common.Framework;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;

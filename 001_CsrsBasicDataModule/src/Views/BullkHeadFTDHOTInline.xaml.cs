@@ -1,5 +1,6 @@
 #region
 
+using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
 using System.Reflection;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;

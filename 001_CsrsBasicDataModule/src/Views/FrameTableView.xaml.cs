@@ -1,3 +1,4 @@
+﻿using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
 using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common;
 using Csrs.Common.Base;
@@ -7,7 +8,6 @@ using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;
 using Csrs.Modeler;
-using Csrs.RuleEngineModule;
 using Infragistics.Windows.Controls.Events;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
@@ -26,7 +26,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using CheckBox = System.Windows.Controls.CheckBox;
-using Utility = Csrs.DataModelEntities.Enum.Utility;
 
 namespace Csrs.BasicDataModule.Views
 {
@@ -82,7 +81,6 @@ namespace Csrs.BasicDataModule.Views
                         "FrameTableViewModel", this.DataContext);
                 }
 
-                this.BindingManager.Bind(this);
                 // Registered with handledEventsToo set to false, so only clicks the tables leave
                 // unhandled reach it. That means clicks on empty space in the output area.
                 this._grdOp.AddHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(MainGrd_MouseDown), false);
@@ -103,9 +101,6 @@ namespace Csrs.BasicDataModule.Views
             
             basicDataFrameTableGraphicsLoadingTimer.Start();
 
-            PrintPreview.AttachPanel(ViewFactory.OutPutView, "Frame Table");
-            AbsractModelerFactory _modelCommonManager = ModelerFactory.GetModeler();
-            
                 _gridPartTab.SelectedIndex = 0;
             
                 _fspacing.ScrollToTop();
@@ -113,15 +108,12 @@ namespace Csrs.BasicDataModule.Views
             
             // Focusing the input tab is wrapped in the undo-progress flag, which is set before and
             // cleared after the focus change.
-            GlobalEventManager.IsUndoProgress = true;
+            Csrs.Common.AppContext.Current.IsUndoProgress = true;
             TabItemFrameSpacing.Focus();
-            GlobalEventManager.IsUndoProgress = false;
+            Csrs.Common.AppContext.Current.IsUndoProgress = false;
 
-            GraphicsRegionViewModel viewModel = new GraphicsRegionViewModel();
-            StatusManager.UpdateModuleAndDataOnFocus(viewModel, "FrameTableView");
-            UIBlockingService.GetInstance().Unblock();
-            UIBlockingBGWorker.DoWork(viewModel);
-            UIBlockingService.GetInstance().Unblock();
+            GraphicsRegionViewModel viewModel = BasicdataConstants.GetGraphicsRegionViewModel();
+            viewModel.DrawShip();
 
             m_isGraphicsCleared = m_eventAggregator.GetEvent<BasicDataFrameTableGUIEvents>();
             // Unsubscribing before subscribing keeps the handler from being registered twice when
@@ -131,7 +123,7 @@ namespace Csrs.BasicDataModule.Views
 
             basicDataFrameTableGraphicsLoadingTimer.Stop();
 
-            Logger.Log(string.Format("{0} time - {1}",
+            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}",
                 "Basic Data Frame Table Graphics Loading" ,
                 basicDataFrameTableGraphicsLoadingTimer.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
@@ -217,7 +209,7 @@ namespace Csrs.BasicDataModule.Views
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, EnumCategory.Business, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex.Message, EnumCategory.Business, EnumPriority.High);
             }
         }
 
@@ -538,9 +530,9 @@ namespace Csrs.BasicDataModule.Views
 
             // The shared view model can be absent, so the status bar is updated only when it
             // exists.
-            if (GlobalEventManager.ShowFrameTableViewModel != null)
+            if ((DataContext as FrameTableViewModel) != null)
             {
-                GlobalEventManager.ShowFrameTableViewModel.UpdateStatusBarForSelectedTab(tabitem.Header.ToString());
+                (DataContext as FrameTableViewModel).UpdateStatusBarForSelectedTab(tabitem.Header.ToString());
             }
         }
 
@@ -552,7 +544,7 @@ namespace Csrs.BasicDataModule.Views
         private void ClearSelectionFrameSpacing()
         {       
             ClearSelection(_dGFrameSpacing);
-            (GlobalEventManager.ShowFrameTableViewModel as FrameTableViewModel).IsFrameSpacingRowEmpty();
+            (DataContext as FrameTableViewModel).IsFrameSpacingRowEmpty();
         }
         
         /// <summary>
@@ -584,7 +576,7 @@ namespace Csrs.BasicDataModule.Views
             ClearSelection(_flGrid1);
             ClearSelection(_flGrid2);
             ClearSelection(_flGrid3);
-            (GlobalEventManager.ShowFrameTableViewModel as FrameTableViewModel).IsFrameSpacingRowEmpty();
+            (DataContext as FrameTableViewModel).IsFrameSpacingRowEmpty();
         }
 
         /// <summary>
@@ -611,7 +603,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void _dGFrameSpacing_Insert(object sender, CsrsRowInsertingEventArgs e)
         {
-            rowinsertindex = e.RowIndex;
+            rowinsertindex = e.Index;
         }
 
         private void _flGrid1_ExecutingCommand(object sender, ExecutingCommandEventArgs e)

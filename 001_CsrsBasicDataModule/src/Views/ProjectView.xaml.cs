@@ -13,7 +13,6 @@ using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Events;
 
 using Csrs.Common.Interfaces;
 using Csrs.CustomControls;

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -281,6 +281,19 @@ namespace Csrs.Common.Base
         public void SetParent<T>(IEnumerable<T> children)
         {
             SetParent((object)children);
+        }
+
+        /// <summary>
+        /// The items held in this item's own properties whose parent it is.
+        /// </summary>
+        [JsonIgnore]
+        public BaseItem[] Children
+        {
+            get
+            {
+                return GetType().GetProperties().Where(p => typeof(BaseItem).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0)
+                    .Select(p => p.GetValue(this, null) as BaseItem).Where(child => child != null && child.Parent == this).ToArray();
+            }
         }
 
         /// <summary>

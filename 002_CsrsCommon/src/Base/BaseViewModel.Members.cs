@@ -65,6 +65,15 @@ namespace Csrs.Common.Base
         private System.Windows.Input.ICommand m_loadCommand;
 
         /// <summary>
+        /// Loads the view's data on its first visit; the base marks the view model loaded, as
+        /// LoadCommand does.
+        /// </summary>
+        public virtual void LoadView()
+        {
+            IsLoaded = true;
+        }
+
+        /// <summary>
         /// The base only ends editing, as Update does.
         /// </summary>
         public virtual void Add(object arg)

@@ -511,6 +511,7 @@ namespace Csrs.Common.EventAggregator
         public bool ShowRebaseline { get; set; }
         public bool Export { get; set; }
         public bool EnablePrint { get; set; }
+        public bool IsOutputSelected { get; set; }
     }
 
     public class RibbonMenuHideEventArgs
@@ -542,6 +543,9 @@ namespace Csrs.Common.EventAggregator
         /// <summary>Other names the navigation views use for IsPrintOptionsEnabled.</summary>
         public bool Enable { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
         public bool EnablePrintOptions { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
+
+        /// <summary>True when the print options are for the current tab.</summary>
+        public bool CurrentTab { get; set; }
     }
 
     public class ImportEventArgs

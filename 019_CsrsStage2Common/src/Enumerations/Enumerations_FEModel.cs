@@ -39,7 +39,11 @@ namespace Csrs.Stage2.Common.Enumerations
         /// <summary>
         /// Displays both graphics and grid
         /// </summary>
-        BothGridAndGraphics
+        BothGridAndGraphics,
+        /// <summary>
+        /// The compartment spaces of the basic data (the compartments grid with the graphics)
+        /// </summary>
+        CompartmentSpaces
     }
     /// <summary>
     /// It has to display the patran status in FEM and also in status bar.

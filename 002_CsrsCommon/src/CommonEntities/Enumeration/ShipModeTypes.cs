@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         REV,
         TEMPLATE_SHIP,
 
+        // The weight and buoyancy data changed (the basic data navigation is rebuilt).
+        WBChanged,
+
         // Other names the data-model module uses for the two modes.
         Create = New,
         NEW = New,

@@ -1,3 +1,4 @@
+using Csrs.Common.Base;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;

@@ -1,3 +1,5 @@
+using Csrs.CustomControls;
+using Csrs.Common.Base;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,3 +1,4 @@
+using Csrs.Common.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;
