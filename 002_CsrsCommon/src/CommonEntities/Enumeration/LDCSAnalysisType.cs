@@ -17,6 +17,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Case types the enforced boundary conditions set their analyses from.
         CSRS,
         WARPSFracture,
-        WARPSLeak
+        WARPSLeak,
+        // The analysis types with fatigue load cases under the names the fatigue assessment uses.
+        Redistribution = Fatigue,
+        LD2D = Both
     }
 }
