@@ -232,6 +232,43 @@ namespace Csrs.Tests.Modeler
             Assert.DoesNotContain(strake, sketch.m_viewPort.Entities);
         }
 
+        [Fact]
+        public void CorrosionSplit_CutsTheStrakesAtTheDraughtsAndTheThirdOfTheDepth()
+        {
+            PlaceCursors();
+            // The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
+            // longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.
+            var section = TwoCells();
+            section.StrakeList[0].MemberType.Value = StrakeTypes.BottomShellStrake;
+            section.StrakeList[1].MemberType.Value = StrakeTypes.BottomShellStrake;
+            section.StrakeList[2].MemberType.Value = StrakeTypes.SideShell;
+            section.StrakeList[3].MemberType.Value = StrakeTypes.Deck;
+            section.StrakeList[4].MemberType.Value = StrakeTypes.Deck;
+            section.StrakeList[6].MemberType.Value = StrakeTypes.LongitudinalBulkhead;
+            var particulars = CommonSetup.Container().Resolve<Root>("Root").PrincipleParticularsModel;
+            particulars.ScantlingDraught.Value = 3;
+            particulars.BallastDraught.Value = 1.5;
+            particulars.MouldedDepth.Value = 4;
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+
+            SectionGeometry.CurrentLayout.SplitStrakesIntoSubStrakeForCorrosion();
+
+            // The bulkhead is cut at both draughts and at a third of the depth down from the
+            // deck (4000 - 4000 / 3); the side shell at that third only; the bottom stays whole,
+            // within 3 m of the bottom.
+            Func<int, double[]> cuts = id => section.StrakeList[id - 1].SubStrake
+                .SelectMany(p => new[] { p.StartZ.Value, p.EndZ.Value }).Select(z => Math.Round(z, 1)).Distinct().OrderBy(z => z).ToArray();
+            Assert.Equal(new[] { 0, 1500, 2666.7, 3000, 4000 }, cuts(7));
+            Assert.Equal(new[] { 0, 2666.7, 4000 }, cuts(3));
+            Assert.Empty(section.StrakeList[0].SubStrake);
+            Assert.Equal(StrakeRegions.Within3MRegion, section.StrakeList[0].StrakeRegion.Value);
+            // Each piece has an id of its own, after those of the strakes.
+            var ids = section.StrakeList.SelectMany(p => p.SubStrake).Select(p => p.StrakeID.Value).ToList();
+            Assert.Equal(ids.Count, ids.Distinct().Count());
+            Assert.True(ids.Min() > 7);
+        }
+
         private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)
         {
             var stiffener = new StiffenerProperty();

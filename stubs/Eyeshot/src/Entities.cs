@@ -87,6 +87,7 @@ namespace devDept.Eyeshot.Entities
         public void Scale(Point3D center, double factor) => TransformBy(new Scaling(center, factor));
 
         public void Translate(double dx, double dy, double dz) => TransformBy(new Translation(dx, dy, dz));
+        public void Translate(Vector3D delta) => Translate(delta.X, delta.Y, delta.Z);
 
         public abstract object Clone();
 

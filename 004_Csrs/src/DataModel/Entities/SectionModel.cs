@@ -7,6 +7,7 @@ using Csrs.Common.ValidationRules;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace Csrs.DataModel.Entities
 {
@@ -488,6 +489,16 @@ namespace Csrs.DataModel.Entities
         /// <value>
         /// The strake list.
         /// </value>
+        // Members the modeler's corrosion split reads: the sub-strakes the section's strakes are
+        // split into, the ids of each split strake's sub-strakes (by the strake's id), and the
+        // outer bulkhead point of the section's profile (none unless a profile gives one).
+        [JsonIgnore]
+        public List<StrakeModel> SubStrakeList { get; } = new List<StrakeModel>();
+        [JsonIgnore]
+        public Dictionary<int, List<int>> ChildListUnderStrake { get; } = new Dictionary<int, List<int>>();
+        [JsonIgnore]
+        public SectionProfileDims ProfileDims { get; set; }
+
         public List<StrakeModel> StrakeList
         {
             get
@@ -1425,5 +1436,16 @@ namespace Csrs.DataModel.Entities
         public void IsSectionHull(bool isHull) => m_isSectionHull = isHull;
         public bool HasSpaces => CompartmentList != null && CompartmentList.Count > 0;
         public List<int> StrakeIntersections { get; } = new List<int>();
+    }
+
+    /// <summary>
+    /// Dimensions of a section's profile the modeler reads: the outer longitudinal bulkhead's
+    /// port point, as text (mm).
+    /// </summary>
+    public class SectionProfileDims
+    {
+        public string nOuterBhdPortX { get; set; }
+        public string nOuterBhdPortY { get; set; }
+        public string nOuterBhdPortZ { get; set; }
     }
 }

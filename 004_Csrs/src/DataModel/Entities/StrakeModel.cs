@@ -375,6 +375,9 @@ namespace Csrs.DataModel.Entities
             m_radius = RegisterNewProperty<double>("Radius", ValidateData);
             m_strakeRegion = RegisterNewProperty<StrakeRegions>("StrakeRegion", ValidateData, "");
             m_CanExpand = RegisterNewProperty<bool>("CanExpand", ValidateData, "");
+            m_frameNumber = RegisterNewProperty<int>("FrameNumber", ValidateData, "");
+            m_side = RegisterNewProperty<string>("Side", ValidateData, "");
+            m_topBottom = RegisterNewProperty<string>("TopBottom", ValidateData, "");
 
 
             //Additional Data
@@ -591,6 +594,24 @@ namespace Csrs.DataModel.Entities
         public List<int> EndStrakeConnectionID { get; } = new List<int>();
         public bool Inline { get; private set; }
         public void IsInline(bool inline) => Inline = inline;
+
+        // Members the modeler's corrosion split reads: the section a sub-strake belongs to, the
+        // frame, side and top/bottom a sub-strake takes from its parent strake, and the box
+        // around the strake (mm; the section lies in the plane X = 0).
+        private DataAttribute<int> m_frameNumber;
+        private DataAttribute<string> m_side;
+        private DataAttribute<string> m_topBottom;
+        [JsonIgnore]
+        public SectionModel Section { get; set; }
+        public DataAttribute<int> FrameNumber => m_frameNumber;
+        public DataAttribute<string> Side => m_side;
+        public DataAttribute<string> TopBottom => m_topBottom;
+        public double MinX => 0;
+        public double MaxX => 0;
+        public double MinY => Math.Min(StartY.Value, EndY.Value);
+        public double MaxY => Math.Max(StartY.Value, EndY.Value);
+        public double MinZ => Math.Min(StartZ.Value, EndZ.Value);
+        public double MaxZ => Math.Max(StartZ.Value, EndZ.Value);
     }
 
 

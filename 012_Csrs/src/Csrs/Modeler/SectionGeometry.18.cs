@@ -40,7 +40,7 @@ namespace Csrs.Modeler
       try
       {
         _section.SubStrakeList.Clear();
-        List<LongStrake> list = ((IEnumerable<KeyValuePair<int, List<LongStrake>>>) this.SubStrakeCurveCollectionLater).SelectMany<KeyValuePair<int, List<LongStrake>>, LongStrake>((Func<KeyValuePair<int, List<LongStrake>>, IEnumerable<LongStrake>>) (x => x.Value)).ToList<LongStrake>();
+        List<LongStrake> list = ((IEnumerable<KeyValuePair<int, List<LongStrake>>>) this.LongStrakeList).SelectMany<KeyValuePair<int, List<LongStrake>>, LongStrake>((Func<KeyValuePair<int, List<LongStrake>>, IEnumerable<LongStrake>>) (x => x.Value)).ToList<LongStrake>();
         if (list == null)
         {
           Logger.Instance.LogEntry("SetStrakeListToSplit - Strake List empty", EnumCategory.Error, EnumPriority.Critical);
@@ -74,7 +74,7 @@ namespace Csrs.Modeler
             double num5 = (_maxZDK - _hightofinnerbtm) / 3.0;
             num3 = num4 - num5;
           }
-          double num6 = this.GetMaxZAft(_section);
+          double num6 = this.GetYForMaxZofDeck(_section);
           Line eyeshotDeckLine1 = new Line(new devDept.Geometry.Point3D(0.0, maxY, _minZDk - 3000.0), new devDept.Geometry.Point3D(0.0, num6, _maxZDK - 3000.0));
           Line eyeshotDeckLine2 = new Line(new devDept.Geometry.Point3D(0.0, maxY, num3), new devDept.Geometry.Point3D(0.0, 0.0, num3));
           
@@ -112,25 +112,25 @@ namespace Csrs.Modeler
           // A strake with more than two start points is shared by compartments. It is cut into one
           // piece per consecutive pair of points, so n points give n - 1 pieces, and it replaces
           // the self-only sub-strake list.
-          List<LongStrake> deckSharedStrakes = list.Where<LongStrake>((Func<LongStrake, bool>) (p => p.StartPointX.Count > 2)).ToList<LongStrake>();
+          List<LongStrake> deckSharedStrakes = list.Where<LongStrake>((Func<LongStrake, bool>) (p => p.CombinedCompartments.Count > 2)).ToList<LongStrake>();
           foreach (LongStrake longStrake1 in deckSharedStrakes)
           {
             try
             {
               longStrake1.SubStrakes.Clear();
-              for (int index = 0; index < longStrake1.StartPointX.Count - 1; ++index)
+              for (int index = 0; index < longStrake1.CombinedCompartments.Count - 1; ++index)
               {
                 ICurve crvX;
-                longStrake1.SubCurve((devDept.Geometry.Point3D) longStrake1.StartPointX[index], 
-                  (devDept.Geometry.Point3D) longStrake1.StartPointX[index + 1], out crvX);
+                longStrake1.SubCurve((devDept.Geometry.Point3D) longStrake1.CombinedCompartments[index], 
+                  (devDept.Geometry.Point3D) longStrake1.CombinedCompartments[index + 1], out crvX);
                 // SubCurve yields null when the two points are given in the opposite direction to
                 // the curve, so it is retried with the points swapped.
                 if (crvX == null)
-                  longStrake1.SubCurve((devDept.Geometry.Point3D) longStrake1.StartPointX[index + 1],
-                    (devDept.Geometry.Point3D) longStrake1.StartPointX[index], out crvX);
-                LongStrake longStrake3 = CreateStrakeEntity(longStrake1.Location,
-                  longStrake1.StrakeId, longStrake1.StrakeName, new StrakeTypes?(StrakeTypes.CORROSION_VALUATION_SUBSTRAKE));
-                this.SetSideInformationForStrakes(longStrake3, crvX);
+                  longStrake1.SubCurve((devDept.Geometry.Point3D) longStrake1.CombinedCompartments[index + 1],
+                    (devDept.Geometry.Point3D) longStrake1.CombinedCompartments[index], out crvX);
+                LongStrake longStrake3 = GetCorrosionSubStrake(longStrake1.CompartmentID,
+                  longStrake1.StrakeId, longStrake1.CombinedCompartmentsIDs, StrakeTypes.CORROSION_VALUATION_SUBSTRAKE);
+                this.AddSubStrakeWithCurve(longStrake3, crvX);
                 longStrake1.SubStrakes.Add(longStrake3);
               }
             }
@@ -148,7 +148,7 @@ namespace Csrs.Modeler
           // This loop first sets all visible entities to not selected and then
 	// sets longstrakes to selectable
 	
-          foreach (Entity eyeshotEntity in (EyeshotCollection<Entity>) this.m_viewPort.Entities)
+          foreach (Entity eyeshotEntity in this.m_viewPort.Entities)
             eyeshotEntity.Selectable = false;
           
           int layerId = this.m_viewPort.Layers.IndexOf("Strake");
@@ -170,7 +170,7 @@ namespace Csrs.Modeler
             // Each region is projected to a screen rectangle through Get3DModelSize. Any failure
             // here returns before regions are assigned, which leaves the sub-strake lists in their
             // self-only state.
-            this.Get3DModelSize(line1.StartPoint, line2.EndPoint,out screenStartPos, out itemCount1, out itemCount2);
+            this.Get2DSize(line1.StartPoint, line2.EndPoint,out screenStartPos, out itemCount1, out itemCount2);
             // Return 3D models crossing the region
             source3 = this.m_viewPort.GetAllCrossingEntities(new Rectangle(screenStartPos.X, screenStartPos.Y, itemCount2, itemCount1));
             // Return 3D models enclosed by the region
@@ -187,7 +187,7 @@ namespace Csrs.Modeler
           int[] _allLowerCrossingsEntityIds;
           try
           {
-            Get3DModelSize(line1.StartPoint, line3.EndPoint,
+            Get2DSize(line1.StartPoint, line3.EndPoint,
               out screenStartPos, out itemCount1, out itemCount2);
             // The rectangle is 10 pixels taller so that strakes lying on the inner-bottom line are
             // still counted as enclosed.
@@ -204,7 +204,7 @@ namespace Csrs.Modeler
 
           try
           {
-            Get3DModelSize(line4.StartPoint, line5.EndPoint, out screenStartPos, out itemCount1, out itemCount2);
+            Get2DSize(line4.StartPoint, line5.EndPoint, out screenStartPos, out itemCount1, out itemCount2);
 
             numArray1 = this.m_viewPort.GetAllCrossingEntities(
 	         new Rectangle(screenStartPos.X, screenStartPos.Y, itemCount2, itemCount1));
@@ -231,20 +231,20 @@ namespace Csrs.Modeler
           {
             StrakeRegions _addRegions2 = StrakeRegions.Middle;
             _ids = allEnclosedEntityIds;
-            this.AddSubStrakeRegions(_addRegions2, _ids);
+            this.AssignCorrosionRegion(_addRegions2, _ids);
             _ids = ((IEnumerable<int>) _allLowerCrossingsEntityIds).Except<int>((IEnumerable<int>) allEnclosedEntityIds).ToArray<int>();
             StrakeRegions _addRegions3 = StrakeRegions.Lower;
-            this.AddSubStrakeRegions(_addRegions3, _ids);
+            this.AssignCorrosionRegion(_addRegions3, _ids);
           }
           else
           {
             StrakeRegions _addRegions4 = StrakeRegions.Middle;
             _ids = _allLowerCrossingsEntityIds;
-            this.AddSubStrakeRegions(_addRegions4, _ids);
+            this.AssignCorrosionRegion(_addRegions4, _ids);
             _ids = ((IEnumerable<int>) allEnclosedEntityIds).Except<int>((IEnumerable<int>) 
               _allLowerCrossingsEntityIds).ToArray<int>();
             StrakeRegions _addRegions5 = StrakeRegions.Upper;
-            this.AddSubStrakeRegions(_addRegions5, _ids);
+            this.AssignCorrosionRegion(_addRegions5, _ids);
           }
           List<StrakeModel> childStrakes = this.GetChildStrakes(_section);
           foreach (int entityId in numArray2)
@@ -264,9 +264,9 @@ namespace Csrs.Modeler
               return;
             }
           }
-          this.GetChildStrakeLines(childStrakes, line4, line5, list);
-          this.SplitCrossingStrakesByDeckLine(source3, eyeshotDeckLine1, list.Count, num2, num3);
-          this.SplitUpperStrakesByInnerBottomLine(_allUpperCrossingsEntityIds, eyeshotDeckLine2, list.Count, num2, num3);
+          this.AssignCorrosionRegionForTscTBalSplit(childStrakes, line4, line5, list);
+          this.AssignCorrosionRegionFor3MSplit(source3, eyeshotDeckLine1, list.Count, num2, num3);
+          this.AssignCorrosionRegionFor1_3Split(_allUpperCrossingsEntityIds, eyeshotDeckLine2, list.Count, num2, num3);
           Logger.Instance.LogEntry("Corrosion Sub strake Started ", EnumCategory.Trace);
           LongStrake eyeshotStrk = null;
           foreach (Entity eyeshotItem in list3)
@@ -319,7 +319,7 @@ namespace Csrs.Modeler
                       // type, frame, side and top/bottom values, while its own geometry and region
                       // come from the piece.
                       strakeModel1.StrakeID.Value = this.GetNextStrakeId(this.m_sectionDataModel);
-                      strakeModel1.MemberType.Value.Value = strakeModel.MemberType.Value.Value;
+                      strakeModel1.MemberType.Value = strakeModel.MemberType.Value;
                       strakeModel1.FrameNumber.Value = strakeModel.FrameNumber.Value;
                       strakeModel1.Side.Value = strakeModel.Side.Value;
                       strakeModel1.TopBottom.Value = strakeModel.TopBottom.Value;

@@ -84,21 +84,21 @@ namespace Csrs.Modeler
                         // the strake by cutting it at the split point.
                         if ((splitter.Domain.High == 0 && splitter.Domain.Low == 0) || (beforeSpliter.Domain.High == 0 && beforeSpliter.Domain.Low == 0))
                         {
-                            if (pStrake.SubCurve(pStrake.StartPoint, splitHelper._splitPt[0], ref splitter))
-                                pStrake.SubCurve(splitHelper._splitPt[0], pStrake.EndPoint, ref beforeSpliter);
+                            if (pStrake.SubCurve(pStrake.StartPoint, splitHelper._splitPt[0], out splitter))
+                                pStrake.SubCurve(splitHelper._splitPt[0], pStrake.EndPoint, out beforeSpliter);
                             else
                             {
                                 // If cutting from the start point fails, the strake direction is
                                 // flipped and the cut is made again. This leaves the strake itself
                                 // reversed.
                                 pStrake.Reverse();
-                                pStrake.SubCurve(pStrake.StartPoint, splitHelper._splitPt[0], ref splitter);
-                                pStrake.SubCurve(splitHelper._splitPt[0], pStrake.EndPoint, ref beforeSpliter);
+                                pStrake.SubCurve(pStrake.StartPoint, splitHelper._splitPt[0], out splitter);
+                                pStrake.SubCurve(splitHelper._splitPt[0], pStrake.EndPoint, out beforeSpliter);
 
                             }
                         }
-                        AssignStrakeRegion(pStrakeAbove3M, splitter);
-                        AssignStrakeRegion(pStrakeBelow3M, beforeSpliter);
+                        AddSubStrakeWithCurve(pStrakeAbove3M, splitter);
+                        AddSubStrakeWithCurve(pStrakeBelow3M, beforeSpliter);
                         pStrakeAbove3M.Regen(0.1);
                         pStrakeBelow3M.Regen(0.1);
                         #region Corrosion region setting
@@ -175,7 +175,7 @@ namespace Csrs.Modeler
             {
                 // Same flow as the one-third split. Here, though, a strake with exactly one
                 // earlier piece is split as a whole, and its list is not cleared.
-                SplitZRangeFilter splitHelper = new SplitZRangeFilter();
+                SplitInfo splitHelper = new SplitInfo();
                 x++;
                 LongStrake rStrake = null;
                 LongStrake pStrake = m_viewPort.Entities[t] as LongStrake;
@@ -201,8 +201,8 @@ namespace Csrs.Modeler
                     {
                         LongStrake pStrakeAbove3M = CreateLongStrake(rStrake, _cnt + x, pStrake, StrakeTypes.Parent);
                         LongStrake pStrakeBelow3M = CreateLongStrake(rStrake, _cnt + x, pStrake, StrakeTypes.Parent);
-                        AssignStrakeRegion(pStrakeAbove3M, splitter);
-                        AssignStrakeRegion(pStrakeBelow3M, beforeSpliter);
+                        AddSubStrakeWithCurve(pStrakeAbove3M, splitter);
+                        AddSubStrakeWithCurve(pStrakeBelow3M, beforeSpliter);
                         pStrakeAbove3M.Regen(0.1);
                         pStrakeBelow3M.Regen(0.1);
                         #region Corrosion region setting

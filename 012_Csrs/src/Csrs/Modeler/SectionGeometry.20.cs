@@ -40,13 +40,13 @@ namespace Csrs.Modeler
                     // This counts every outer-shell strake, including ones skipped or failed, so
                     // generated ids are never reused within one call.
                     splitCount++;
-                    LongStrake strakeToBeSplitted = _strakeList.Where(x => x.Model == _strkModel).FirstOrDefault();
+                    LongStrake strakeToBeSplitted = _strakeList.Where(x => x.StrakeId == _strkModel.StrakeID.Value).FirstOrDefault();
 
                     // A model without a matching LongStrake is logged and skipped. The remaining
                     // strakes are still processed.
                     if (strakeToBeSplitted is null)
                     {
-                        Log($"CorrosionRegionForTscTBalSplit Strake to be splitted is null for strake {_strkModel.StrakeID.ToString()}", EnumCategory.Info, EnumPriority.Critical);
+                        CsrsFrameworkHelper.Log($"CorrosionRegionForTscTBalSplit Strake to be splitted is null for strake {_strkModel.StrakeID.ToString()}", EnumCategory.Info, EnumPriority.Critical);
                         continue;
                     }
 
@@ -105,11 +105,11 @@ namespace Csrs.Modeler
                             // Both halves get the same id, _strakeList.Count + splitCount, so the
                             // id depends on the parent's position in _outershell, not on the
                             // piece.
-                            LongStrake strake1 = new LongStrake(strakeToBeSplitted.Model, _strakeList.Count + splitCount, strakeToBeSplitted.EntityData, StrakeTypes.CorrosionSubStrake);
-                            LongStrake strake2 = new LongStrake(strakeToBeSplitted.Model, _strakeList.Count + splitCount, strakeToBeSplitted.EntityData, StrakeTypes.CorrosionSubStrake);
+                            LongStrake strake1 = new LongStrake(strakeToBeSplitted.GeometryId, _strakeList.Count + splitCount, strakeToBeSplitted.InputMethod, StrakeTypes.CorrosionSubStrake);
+                            LongStrake strake2 = new LongStrake(strakeToBeSplitted.GeometryId, _strakeList.Count + splitCount, strakeToBeSplitted.InputMethod, StrakeTypes.CorrosionSubStrake);
 
-                            Add(strake1, iCurve1);
-                            Add(strake2, iCurve2);
+                            AddSubStrakeWithCurve(strake1, iCurve1);
+                            AddSubStrakeWithCurve(strake2, iCurve2);
 
                             strake1.Regen(0.1);
                             strake2.Regen(0.1);
@@ -161,11 +161,11 @@ namespace Csrs.Modeler
 
                         if (oLongStrakeToBeSplitted != null && oLongStrakeToBeSplitted.SplitBy(splitPoint[0], out iCurve1, out iCurve2))
                         {
-                            LongStrake strake1 = new LongStrake(strakeToBeSplitted.Model, _strakeList.Count + splitCount, strakeToBeSplitted.EntityData, StrakeTypes.CorrosionSubStrake);
-                            LongStrake strake2 = new LongStrake(strakeToBeSplitted.Model, _strakeList.Count + splitCount, strakeToBeSplitted.EntityData, StrakeTypes.CorrosionSubStrake);
+                            LongStrake strake1 = new LongStrake(strakeToBeSplitted.GeometryId, _strakeList.Count + splitCount, strakeToBeSplitted.InputMethod, StrakeTypes.CorrosionSubStrake);
+                            LongStrake strake2 = new LongStrake(strakeToBeSplitted.GeometryId, _strakeList.Count + splitCount, strakeToBeSplitted.InputMethod, StrakeTypes.CorrosionSubStrake);
 
-                            Add(strake1, iCurve1);
-                            Add(strake2, iCurve2);
+                            AddSubStrakeWithCurve(strake1, iCurve1);
+                            AddSubStrakeWithCurve(strake2, iCurve2);
 
                             strake1.Regen(0.1);
                             strake2.Regen(0.1);
@@ -194,7 +194,7 @@ namespace Csrs.Modeler
                 }
                 catch (Exception e)
                 {
-                    Log($"Corrosion Substrake split failed for strake model in outershell strakes in AssignCorrosionRegionForTscTBalSplit", e, EnumCategory.Info, EnumPriority.Medium);
+                    CsrsFrameworkHelper.Log($"Corrosion Substrake split failed for strake model in outershell strakes in AssignCorrosionRegionForTscTBalSplit", e, EnumCategory.Info, EnumPriority.Medium);
                 }
             }
         }
@@ -208,8 +208,8 @@ namespace Csrs.Modeler
         {
             CompositeCurve result = new CompositeCurve();
             clonedCurve = new CompositeCurve();
-            List<StrakeModel> _EIStrakes = section.StrakeList.Where(a => a.GetStrakeGridType() == StrakeTypes.Bottom3MetreEI).ToList();
-            List<StrakeModel> _3mTypeStrakes = section.StrakeList.Where(a => a.GetStrakeGridType() == StrakeTypes.Bottom3MetreTypeStrake).ToList();
+            List<StrakeModel> _EIStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Bottom3MetreEI).ToList();
+            List<StrakeModel> _3mTypeStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Bottom3MetreTypeStrake).ToList();
             StrakeTypes _tempStrakeType = StrakeTypes.CorrosionSubStrake;
             // When no 3 m EI strakes exist, the bottom shell strakes form the polygon edge
             // instead.
@@ -221,14 +221,14 @@ namespace Csrs.Modeler
             {
                 _tempStrakeType = StrakeTypes.BottomShellStrake;
             }
-            result = ProcessStrakesForPolygonFormation(section, _tempStrakeType, result, false);
+            result = CreateCompositeCurve(section, _tempStrakeType, result, false);
 
             if (result.CurveList.Count > 0)
             {           
                 // CSRS ver 1.2.1 - Sections with no longitudinal bulkheads such as J3, "bottomshell" strakes should be taken instead of "keelplate" strakes   
                 if (result.StartPoint.Y != 0 || result.EndPoint.Y != 0)
                 {
-                    result = ProcessStrakesForPolygonFormation(section, StrakeTypes.KeelPlateStrake, result, true);
+                    result = CreateCompositeCurve(section, StrakeTypes.KeelPlateStrake, result, true);
                 }
 
                 if (_3mTypeStrakes != null && _3mTypeStrakes.Count > 0)
@@ -293,7 +293,7 @@ namespace Csrs.Modeler
             }
             else
             {
-                if (IsPointInPolygon(strake.StartPoint, polgyon.CurveList) || IsPointInPolygon(strake.EndPoint, polgyon.CurveList))
+                if (HelperMethods.IsPointInsidePolygon(strake.StartPoint, polgyon.CurveList, EPlaneType.YZ) || HelperMethods.IsPointInsidePolygon(strake.EndPoint, polgyon.CurveList, EPlaneType.YZ))
                 {
                     return strake.StrakeId;
                 }
@@ -313,8 +313,8 @@ namespace Csrs.Modeler
         {
             // Both ends must be inside in the YZ plane. A strake leaving and re-entering a concave
             // outline would still count as enclosed.
-            bool p1 = IsPointInPolygon(strake.StartPoint, polgyon.CurveList, EPlaneType.YZ);
-            bool p2 = IsPointInPolygon(strake.EndPoint, polgyon.CurveList, EPlaneType.YZ);
+            bool p1 = HelperMethods.IsPointInsidePolygon(strake.StartPoint, polgyon.CurveList, EPlaneType.YZ);
+            bool p2 = HelperMethods.IsPointInsidePolygon(strake.EndPoint, polgyon.CurveList, EPlaneType.YZ);
             if (p1 && p2)
             {
                 return strake.StrakeId;

@@ -25,7 +25,7 @@ namespace Csrs.Modeler
         /// <param name="strakeIdsEnc3m">strake ids which are within 3m region</param>
         private void AssignCorrosionRegionFor1_3Split(IEnumerable<int> tobesplited_1_3, Line oneThird, int _cnt,IEnumerable<int> strakeIdsEnc3m)
         {
-            var items = (from x in Strakes
+            var items = (from x in LongStrakeList
                          from y in x.Value
                          select y).ToList();
 
@@ -36,7 +36,7 @@ namespace Csrs.Modeler
             {
                 // FirstOrDefault returns null for an id that is not in Strakes, and the calls
                 // below would then throw, so every id passed in must exist.
-                var tobesplit1_3 = (from x in items where x._id == strakeId2 select x).FirstOrDefault();
+                var tobesplit1_3 = (from x in items where x.StrakeId == strakeId2 select x).FirstOrDefault();
                 tobesplit1_3.GetStrakeRegion();
                 Point3D[] _splitPt;
                 i++;
@@ -103,7 +103,7 @@ namespace Csrs.Modeler
         /// <param name="strakeIdsEnc1_3">strake ids within 1/3 region</param>
         private void AssignCorrosionRegionFor3MSplit(IEnumerable<int> toBeSplited_3m, CompositeCurve _3Mcurve, int _cnt,  IEnumerable<int> strakeIdsEnc1_3)
         {
-            var items = (from x in Strakes
+            var items = (from x in LongStrakeList
                          from y in x.Value
                          select y).ToList();
 
@@ -111,7 +111,7 @@ namespace Csrs.Modeler
             LongStrake subStrakeToBeSplit = null;
             foreach (var strakeId2 in toBeSplited_3m)
             {
-                var tobesplit3m = items.FirstOrDefault(x => x._id == strakeId2);
+                var tobesplit3m = items.FirstOrDefault(x => x.StrakeId == strakeId2);
                 Point3D[] _splitPt;
                 i++;
                 _splitPt = Curve.Intersection(tobesplit3m, _3Mcurve, 0.1);
@@ -186,15 +186,9 @@ namespace Csrs.Modeler
                 
                 // Both halves get the parent's nodes and the same id, _cnt + cnt, so within one
                 // call the two halves share an id.
-                subStr1 = new LongStrake(
-                   strkToBeSplitted.GetNode1(),
-                   _cnt + cnt,
-                   strkToBeSplitted.GetNode2(),
+                subStr1 = new LongStrake(strkToBeSplitted.GeometryId, _cnt + cnt, strkToBeSplitted.InputMethod,
                    StrakeTypes.SubStrake);
-                subStr2 = new LongStrake(
-                        strkToBeSplitted.GetNode1(),
-                        _cnt + cnt,
-                        strkToBeSplitted.GetNode2(),
+                subStr2 = new LongStrake(strkToBeSplitted.GeometryId, _cnt + cnt, strkToBeSplitted.InputMethod,
                         StrakeTypes.SubStrake);
                 AddSubStrakeWithCurve(subStr1, r1);
                 AddSubStrakeWithCurve(subStr2, r2);
@@ -236,23 +230,17 @@ namespace Csrs.Modeler
             {
                 LongStrake subStr1 = null;
                 LongStrake subStr2 = null;
-                subStr1 = new LongStrake(
-                   strkToBeSplitted.GetNode1(),
-                   _cnt + cnt,
-                   strkToBeSplitted.GetNode2(),
+                subStr1 = new LongStrake(strkToBeSplitted.GeometryId, _cnt + cnt, strkToBeSplitted.InputMethod,
                    StrakeTypes.SubStrake);
-                subStr2 = new LongStrake(
-                        strkToBeSplitted.GetNode1(),
-                        _cnt + cnt,
-                        strkToBeSplitted.GetNode2(),
+                subStr2 = new LongStrake(strkToBeSplitted.GeometryId, _cnt + cnt, strkToBeSplitted.InputMethod,
                         StrakeTypes.SubStrake);
                 // A zero-length domain on either half means SplitBy gave a degenerate piece; the
                 // halves are then cut from the parent curve between its ends and the split point.
                 if ((r1.Domain.High == 0.0D && r1.Domain.Low == 0.0D) || (r2.Domain.High == 0.0D && r2.Domain.Low == 0.0D))
                 {
-                    if (strkToBeSplitted.SubCurve(strkToBeSplitted.StartPoint, splitPt[0], ref r1))
+                    if (strkToBeSplitted.SubCurve(strkToBeSplitted.StartPoint, splitPt[0], out r1))
                     {
-                        strkToBeSplitted.SubCurve(splitPt[0], strkToBeSplitted.EndPoint, ref r2);
+                        strkToBeSplitted.SubCurve(splitPt[0], strkToBeSplitted.EndPoint, out r2);
                     }
                     else
                     {
@@ -260,8 +248,8 @@ namespace Csrs.Modeler
                         // reversed in place and cut again, so the parent strake's direction is
                         // changed.
                         strkToBeSplitted.Reverse();
-                        strkToBeSplitted.SubCurve(strkToBeSplitted.StartPoint, splitPt[0], ref r1);
-                        strkToBeSplitted.SubCurve(splitPt[0], strkToBeSplitted.EndPoint, ref r2);
+                        strkToBeSplitted.SubCurve(strkToBeSplitted.StartPoint, splitPt[0], out r1);
+                        strkToBeSplitted.SubCurve(splitPt[0], strkToBeSplitted.EndPoint, out r2);
                     }
                 }
                 AddSubStrakeWithCurve(subStr1, r1);
@@ -341,7 +329,7 @@ namespace Csrs.Modeler
             }
             // Checked last so that a strake whose first node id is in the given set is always
             // marked as lying in both zones, overriding the marks set above.
-            if (strakeIdsEnc != null && strakeIdsEnc.Count() > 0 && strakeIdsEnc.Contains(strake.GetNode1NodeId()))
+            if (strakeIdsEnc != null && strakeIdsEnc.Count() > 0 && strakeIdsEnc.Contains(strake.StrakeId))
             {
                 strake.SetStrakeRegion(StrakeRegions.Within3pt5MRegion);
             }
@@ -408,13 +396,13 @@ namespace Csrs.Modeler
         /// <param name="strakesWithinRegion">ids of the strakes which lie in the region</param>
         private void AssignRegionForCorrosion(StrakeRegions strakeRegion, int[] strakesWithinRegion)
         {
-            var items = (from x in Strakes
+            var items = (from x in LongStrakeList
                          from y in x.Value
                          select y).ToList();
             // Ids not found among the strakes are skipped without error.
             for (int i = 0; i < strakesWithinRegion.Length; i++)
             {
-                var item = (from x in items where x._id == strakesWithinRegion[i] select x).FirstOrDefault();
+                var item = (from x in items where x.StrakeId == strakesWithinRegion[i] select x).FirstOrDefault();
                 if (item is object)
                 {
                     item.SetStrakeRegion(strakeRegion);
@@ -433,10 +421,10 @@ namespace Csrs.Modeler
 
             // Beam length times 1000, for example 250 becomes 250000, a unit conversion that
             // AddSplittedStrakesToSection uses.
-            var testUnit = m_ppModel.GetMainParticulars().GetBeamLength() * 1000;
+            var testUnit = m_ppModel.MouldedBreadth.Value * 1000;
             // Only strakes that map to more than one strake, that is, were split, are added to the
             // section and given metal loss data.
-            var splittedStrk = _section.GetStrakeList().FindAll(p => p.GetStrakeById() is object && p.GetStrakeById().Count > 1);
+            var splittedStrk = _section.StrakeList.FindAll(p => p.SubStrake is object && p.SubStrake.Count > 1);
             AddSplittedStrakesToSection(splittedStrk, _section, testUnit);
 
             AssignMetalLossCrossToSection(splittedStrk, _section);

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Csrs.Common.CommonEntities.Enumeration;
+using devDept.Geometry;
 
 namespace Csrs.Modeler
 {
@@ -45,5 +47,42 @@ namespace Csrs.Modeler
 
         /// <summary>The strake ends where its geometry ends (the strakes cover the whole geometry).</summary>
         internal bool IsValid { get; set; }
+
+        /// <summary>The corrosion split's forms of StrakeRegion (read, set, and a region given to a piece).</summary>
+        internal StrakeRegions GetStrakeRegion() => StrakeRegion;
+        internal void SetStrakeRegion(StrakeRegions region) => StrakeRegion = region;
+        internal void AddSubStrakeRegion(StrakeRegions region) => StrakeRegion = region;
+        internal StrakeRegions xStrakeRegion => StrakeRegion;
+
+        /// <summary>The corrosion split's forms of SubStrakes (the pieces the strake is split into).</summary>
+        internal List<LongStrake> GetPreviouseStrakes() => SubStrakes;
+        internal List<LongStrake> GetSubStrakes() => SubStrakes;
+
+        /// <summary>
+        /// The points along the strake where the compartments it bounds meet, in order; a strake
+        /// with more than two is shared by compartments and split into one piece per pair.
+        /// </summary>
+        internal List<Point3D> CombinedCompartments { get; } = new List<Point3D>();
+
+        /// <summary>The ids of the compartments the strake bounds.</summary>
+        internal List<int> CombinedCompartmentsIDs { get; } = new List<int>();
+
+        /// <summary>The compartment the strake belongs to.</summary>
+        internal int CompartmentID { get; set; }
+
+        /// <summary>The corners of the box around the strake (regenerated first when it has none).</summary>
+        internal double MinX => Box(true).X;
+        internal double MinY => Box(true).Y;
+        internal double MinZ => Box(true).Z;
+        internal double MaxX => Box(false).X;
+        internal double MaxY => Box(false).Y;
+        internal double MaxZ => Box(false).Z;
+
+        private Point3D Box(bool min)
+        {
+            if (BoxMin == null)
+                Regen(0.01);
+            return (min ? BoxMin : BoxMax) ?? StartPoint;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
@@ -31,7 +32,7 @@ namespace Csrs.Modeler
             {
                 // Cleared first so that sub-strakes from an earlier run do not stay in the
                 // dictionary beside the new ones.
-                section.CorrosionSubstrakeDictionary.Clear();
+                section.SubStrakeList.Clear();
 
                 // Flattens every strake group into one list; later steps match entries in it by
                 // StrakeID.
@@ -54,7 +55,7 @@ namespace Csrs.Modeler
                 List<StrakeModel> doubleBottomBhdStrakes = null;
 
                 doubleBottomBhdStrakes = section.StrakeList
-.Where(p => p.StrakeInfo.StrakeType == Common.CommonEntities.Enumeration.StrakeTypes.BottomHorizontalBHD)
+.Where(p => p.MemberType.Value == Common.CommonEntities.Enumeration.StrakeTypes.BottomHorizontalBHD)
 .ToList();
 
                 // The lower limit is the lowest vertex Z of the bottom horizontal bulkhead strakes
@@ -65,7 +66,7 @@ namespace Csrs.Modeler
                 if (doubleBottomBhdStrakes != null && doubleBottomBhdStrakes.Count() > 0)
                 {
                     bottomLimitZ = allStrakesListInCurrentSection
-                        .Join(doubleBottomBhdStrakes, a => a.StrakeId, b => b.StrakeTableInfo.StrakeId, (a, b) => a)
+                        .Join(doubleBottomBhdStrakes, a => a.StrakeId, b => b.StrakeID.Value, (a, b) => a)
                         .ToList()
                         .SelectMany(p => p.Vertices)
                         .Select(a => a.Z)
@@ -97,23 +98,23 @@ namespace Csrs.Modeler
                         // A strake keeps old sub-strakes only when there are more than one. They
                         // are marked deleted and their IDs are taken out of every corrosion
                         // calculation list before the list is cleared, so no stale IDs remain.
-                        if (pt.CorrosionSubstrakes != null && pt.CorrosionSubstrakes.Count > 1)
+                        if (pt.SubStrake != null && pt.SubStrake.Count > 1)
                         {
-                            pt.CorrosionSubstrakes.ForEach(a => a.Deleted = true);
-                            foreach (var id in section.StrakeDictionaryForCorrosionCalculation.Keys)
+                            pt.SubStrake.ForEach(a => a.IsActive = false);
+                            foreach (var id in section.ChildListUnderStrake.Keys)
                             {
-                                foreach (var itemp in pt.CorrosionSubstrakes)
+                                foreach (var itemp in pt.SubStrake)
                                 {
-                                    if (section.StrakeDictionaryForCorrosionCalculation[id].Contains(itemp.StrakeTableInfo.StrakeId))
+                                    if (section.ChildListUnderStrake[id].Contains(itemp.StrakeID.Value))
                                     {
-                                        section.StrakeDictionaryForCorrosionCalculation[id].Remove(itemp.StrakeTableInfo.StrakeId);
+                                        section.ChildListUnderStrake[id].Remove(itemp.StrakeID.Value);
                                     }
                                 }
                             }
-                            pt.CorrosionSubstrakes.Clear();
+                            pt.SubStrake.Clear();
                         }
 
-                        var item = (allStrakesListInCurrentSection.Where(p => p.StrakeId == pt.StrakeTableInfo.StrakeId)?.FirstOrDefault());
+                        var item = (allStrakesListInCurrentSection.Where(p => p.StrakeId == pt.StrakeID.Value)?.FirstOrDefault());
 
 
                     }
@@ -131,7 +132,7 @@ namespace Csrs.Modeler
                 {
                     try
                     {
-                        sharedStrake.Children.Clear();
+                        sharedStrake.SubStrakes.Clear();
                         for (int i = 0; i < sharedStrake.CombinedCompartments.Count - 1; i++)
                         {
                             substrakeId++;
@@ -144,9 +145,9 @@ namespace Csrs.Modeler
                                 sharedStrake.SubCurve(sharedStrake.CombinedCompartments[i + 1], sharedStrake.CombinedCompartments[i], out SubCrv);
                             }
 
-                            LongStrake SubStrake = GetCorrosionSubStrake(sharedStrake.CompartmentID, sharedStrake.StrakeID, sharedStrake.CombinedCompartmentsIDs, StrakeTypes.SharedLongStrake);
-                            UpdateLongStrakeCoordinates(SubStrake, SubCrv);
-                            sharedStrake.Children.Add(SubStrake);
+                            LongStrake SubStrake = GetCorrosionSubStrake(sharedStrake.CompartmentID, sharedStrake.StrakeId, sharedStrake.CombinedCompartmentsIDs, StrakeTypes.SharedLongStrake);
+                            AddSubStrakeWithCurve(SubStrake, SubCrv);
+                            sharedStrake.SubStrakes.Add(SubStrake);
 
                         }
                     }
@@ -194,27 +195,27 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
 
                 CompositeCurve selectionTopCurveTemp = new CompositeCurve(new ICurve[] { });
 
-                UpdateTopOrBottomSelectedCurve(section, out selectionTopCurveTemp);
+                PolygonFor3Metre(section, out selectionTopCurveTemp);
 
                 //Region selection
-                SelectPolygonRegion(topZDk, btmZDK);
+                PolygonFor1_3(topZDk, btmZDK);
                 // The two polygon tests put each strake into "crossing" or "contained" lists. A
                 // strake is only tested for containment when it does not intersect.
                 foreach (LongStrake item in allStrakesListInCurrentSection)
                 {
-                    if (GetIntersectionDetails(item, this.m_3mPolgon) >= 0)
+                    if (CrossedEntities(item, this.m_3mPolgon) >= 0)
                     {
                         lstCompStrake.Add(item.StrakeId);
                     }
-                    else if (GetContainmentDetails(item, this.m_3mPolgon) >= 0)
+                    else if (EnclosedEntities(item, this.m_3mPolgon) >= 0)
                     {
                         lstCompStrakeWitholdThk.Add(item.StrakeId);
                     }
-                    if (GetIntersectionDetails(item, this.m_1_3Polgon) >= 0)
+                    if (CrossedEntities(item, this.m_1_3Polgon) >= 0)
                     {
                         compStrkCountOnTop.Add(item.StrakeId);
                     }
-                    else if (GetContainmentDetails(item, this.m_1_3Polgon) >= 0)
+                    else if (EnclosedEntities(item, this.m_1_3Polgon) >= 0)
                     {
                         compStrkCountOnTopwithOutThk.Add(item.StrakeId);
                     }
@@ -229,7 +230,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                     // The screen rectangle runs between the Tsc and Tbal lines. The log text below
                     // links a failure here to Tsc and Tbal being equal, and that failure ends the
                     // whole split.
-                    GetPointOfSelectionArea(middleZTSc.StartPoint, middleZTbal.EndPoint, out tempPoint, out tempHeigt, out tempWidth);
+                    Get2DSize(middleZTSc.StartPoint, middleZTbal.EndPoint, out tempPoint, out tempHeigt, out tempWidth);
                     var sec2DArea = new System.Drawing.Rectangle(tempPoint.X, tempPoint.Y, tempWidth, tempHeigt);
                     allCrossingEnt = m_viewPort.GetAllCrossingEntities(sec2DArea);
                     allEnclosed = m_viewPort.GetAllEnclosedEntities(sec2DArea);
@@ -252,12 +253,12 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                 {
                     bottomSelection = compStrkCountOnTopwithOutThk.Intersect(lstCompStrakeWitholdThk).ToList();
                 }
-                SetStrakeCoordinatesByRegion(StrakeRegions.CorrosionRegion, bottomSelection.ToArray());
+                AssignRegionForCorrosion(StrakeRegions.CorrosionRegion, bottomSelection.ToArray());
                 var topSelection = lstCompStrakeWitholdThk.Except(bottomSelection);
-                SetStrakeCoordinatesByRegion(StrakeRegions.AboveVoid, topSelection.ToArray());
+                AssignRegionForCorrosion(StrakeRegions.AboveVoid, topSelection.ToArray());
                 var boottomSelection = compStrkCountOnTopwithOutThk.Except(bottomSelection);
 
-                SetStrakeCoordinatesByRegion(StrakeRegions.BelowVoid, boottomSelection.ToArray());
+                AssignRegionForCorrosion(StrakeRegions.BelowVoid, boottomSelection.ToArray());
 
 
 
@@ -270,7 +271,7 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                     try
                     {
                         var strake = m_viewPort.Entities[id] as LongStrake;
-                        var longSubstake = allLongitudinalBhd.Where(a => a.StrakeTableInfo.StrakeId == strake.StrakeId);
+                        var longSubstake = allLongitudinalBhd.Where(a => a.StrakeID.Value == strake.StrakeId);
                         if (longSubstake.Count() > 0)
                         {
                             strake.StrakeRegion = StrakeRegions.LongitudinalBhd;
@@ -285,9 +286,9 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
 
                 // These run after the regions are assigned, since their split pieces rely on the
                 // parent region.
-                SplitStrakesBetweenTscAndTbal(allLongitudinalBhd, middleZTSc, middleZTbal, allStrakesListInCurrentSection);
-                SetLongitudinalSubstrakeinformation(lstCompStrake, selectionTopCurveTemp, allStrakesListInCurrentSection.Count, compStrkCountOnTopwithOutThk);
-                SetTopSubstrakeinformation(compStrkCountOnTop, canvasYSS, allStrakesListInCurrentSection.Count,
+                AssignCorrosionRegionForTscTBalSplit(allLongitudinalBhd, middleZTSc, middleZTbal, allStrakesListInCurrentSection);
+                AssignCorrosionRegionFor3MSplit(lstCompStrake, selectionTopCurveTemp, allStrakesListInCurrentSection.Count, compStrkCountOnTopwithOutThk);
+                AssignCorrosionRegionFor1_3Split(compStrkCountOnTop, canvasYSS, allStrakesListInCurrentSection.Count,
                     lstCompStrakeWitholdThk);
 
                 Logger.Instance.LogInfo("Corrosion Sub strake Started ", EnumCategory.Model, EnumPriority.Medium);
@@ -297,20 +298,20 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                     eyeshotStrk = (item as LongStrake);
                     // FirstOrDefault can return null when no model matches. The access that
                     // follows would then throw, and the outer handler would end the run.
-                    var strakemodel = m_sectionDataModel.StrakeList.Where(p => p.StrakeTableInfo.StrakeId == eyeshotStrk.StrakeId)
+                    var strakemodel = m_sectionDataModel.StrakeList.Where(p => p.StrakeID.Value == eyeshotStrk.StrakeId)
                              .FirstOrDefault();
-                    if (strakemodel.CorrosionSubstrakes == null)
+                    if (strakemodel.SubStrake == null)
                     {
-                        strakemodel.CorrosionSubstrakes = new List<StrakeModel>();
+                        strakemodel.SubStrake = new List<StrakeModel>();
                     }
                     // A strake that was not split keeps its own region on its model. A split
                     // strake has itself removed from its children so that only the pieces become
                     // sub-strakes.
                     if (eyeshotStrk.SubStrakes.Count < 2)
                     {
-                        strakemodel.SubstrakeInfo.Region = eyeshotStrk.StrakeRegion;
+                        strakemodel.StrakeRegion.Value = eyeshotStrk.StrakeRegion;
                         Logger.Instance.LogInfo(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t strake Region = {2}\n",
-                            strakemodel.StrakeTableInfo.StrakeId, strakemodel.StrakeDisplayInfo.StrakeName, strakemodel.SubstrakeInfo.Region), EnumCategory.Model, Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                            strakemodel.StrakeID.Value, strakemodel.StrakeName.Value, strakemodel.StrakeRegion.Value), EnumCategory.Model, Common.CommonEntities.Enumeration.EnumPriority.Medium);
                     }
                     else
                     {
@@ -328,12 +329,12 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                                 if (longStk != null && longStk.Length() > 0.0)
                                 {
                                     StrakeModel substrakeEnti = new StrakeModel();
-                                    substrakeEnti.ParentSection = section;
-                                    substrakeEnti.StrakeTableInfo.StrakeId = GetUniqueStrakeID(m_sectionDataModel);
-                                    substrakeEnti.StrakeInfo.StrakeType = strakemodel.StrakeInfo.StrakeType;
-                                    substrakeEnti.StrakeThicknessInfo.StrakeId = strakemodel.StrakeThicknessInfo.StrakeId;
-                                    substrakeEnti.StrakeMaterialInfo.StrakeId = strakemodel.StrakeMaterialInfo.StrakeId;
-                                    substrakeEnti.StrakeCorrosionInfo.StrakeId = strakemodel.StrakeCorrosionInfo.StrakeId;
+                                    substrakeEnti.Section = section;
+                                    substrakeEnti.StrakeID.Value = GetNextStrakeId(m_sectionDataModel);
+                                    substrakeEnti.MemberType.Value = strakemodel.MemberType.Value;
+                                    substrakeEnti.Thickness.Value = strakemodel.Thickness.Value;
+                                    substrakeEnti.Material.Value = strakemodel.Material.Value;
+                                    substrakeEnti.CorrosionAddition.Value = strakemodel.CorrosionAddition.Value;
                                     // Regenerated before its end points are read, so the start and
                                     // end coordinates come from current geometry.
                                     longStk.Regen(0.1);
@@ -347,16 +348,16 @@ m_viewPort.Entities.Where(entity => entity is LongStrake)
                                     {
                                         longStk.StrakeRegion = eyeshotStrk.StrakeRegion; // if strake has longitudinal BHD means it will always be in region 3
                                     }
-                                    substrakeEnti.SubstrakeInfo.Region = longStk.StrakeRegion;
+                                    substrakeEnti.StrakeRegion.Value = longStk.StrakeRegion;
 
-                                    if (!strakemodel.CorrosionSubstrakes.Contains(substrakeEnti))
+                                    if (!strakemodel.SubStrake.Contains(substrakeEnti))
                                     {
-                                        strakemodel.CorrosionSubstrakes.Add(substrakeEnti);
+                                        strakemodel.SubStrake.Add(substrakeEnti);
                                     }
 
 
                                     Logger.Instance.LogInfo(string.Format("Parent strakeID = {0} \t parent strake name = {1} \t Substrake ID = {2}\t, substrake Region = {3}\n",
-                                       new object[] { strakemodel.StrakeTableInfo.StrakeId, strakemodel.StrakeDisplayInfo.StrakeName, substrakeEnti.StrakeTableInfo.StrakeId, substrakeEnti.SubstrakeInfo.Region }), EnumCategory.Model, Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                                       new object[] { strakemodel.StrakeID.Value, strakemodel.StrakeName.Value, substrakeEnti.StrakeID.Value, substrakeEnti.StrakeRegion.Value }), EnumCategory.Model, Common.CommonEntities.Enumeration.EnumPriority.Medium);
                                 }
                             }
                             catch (Exception ex)
