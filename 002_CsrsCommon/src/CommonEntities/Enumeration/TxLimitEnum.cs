@@ -13,6 +13,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WRE = 4,
         TSTF = 5,
         TBK = 6,
-        NONE = 7
+        NONE = 7,
+        // Members the modeler reads.
+        Vertical = 8,
+        Frame = 9,
+        Deck = 10,
+        BottomShell = 11,
+        XBulkHead = 12,
+        TrippingBracket = 13
     }
 }

@@ -151,11 +151,11 @@ namespace Csrs.Modeler.Event.Operations
             }
 
             // The snap applies only while Ctrl is held and the first point is set without the
-            // second. SnapPerpendicular then aligns the cursor perpendicular to the first point.
+            // second. GetArthoPoint then aligns the cursor perpendicular to the first point.
             if (isCrossvisible && m_firstPoint != null && m_secondPoint == null)
             {
                 m_viewPort.ScreenToWorld(e.Location, Plane.YZ, out m_currentPoint);
-                m_currentPoint = sketcher.SnapPerpendicular(m_firstPoint, m_currentPoint);
+                m_currentPoint = sketcher.GetArthoPoint(m_firstPoint, m_currentPoint);
             }
 
         }
@@ -192,8 +192,8 @@ namespace Csrs.Modeler.Event.Operations
                         {
                             // Longitudinal stiffeners are anchored at their StartPoint, not at the
                             // click location, and then projected onto their own curve.
-                            m_firstPoint = new Point3D(longEntity.StartPoint.X, longEntity.StartPoint.Y, longEntity.StartPoint.Z);
-                            m_startSegmentId = longEntity.Id;
+                            m_firstPoint = new Point3D(longEntity.StartPt.X, longEntity.StartPt.Y, longEntity.StartPt.Z);
+                            m_startSegmentId = longEntity.StiffenerID;
                             m_startType = EReferenceLocation.Vertical;
                             m_startEntity = longEntity;
                             var curve = entity as ICurve;
@@ -207,9 +207,9 @@ namespace Csrs.Modeler.Event.Operations
                         }
                         else if (m_secondPoint == null)
                         {
-                            m_endSegmentid = longEntity.Id;
+                            m_endSegmentid = longEntity.StiffenerID;
                             m_endType = EReferenceLocation.Vertical;
-                            m_secondPoint = new Point3D(longEntity.StartPoint.X, longEntity.StartPoint.Y, longEntity.StartPoint.Z);
+                            m_secondPoint = new Point3D(longEntity.StartPt.X, longEntity.StartPt.Y, longEntity.StartPt.Z);
                             m_endEntity = longEntity;
                             var curve = entity as ICurve;
                             if (curve != null)
@@ -222,7 +222,7 @@ namespace Csrs.Modeler.Event.Operations
                             CompleteOperation(true);
                         }
                     }
-                    else if (entity is TxStiffener)
+                    else if (entity is ITxStiffenerProperty)
                     {
                         var stiffener = m_viewPort.Entities[entitityId] as ITxStiffenerProperty;
                         if (m_firstPoint == null && m_secondPoint == null)

@@ -27,7 +27,7 @@ namespace Csrs.Modeler.Event.Operations
         {
             // The property argument is null because creation targets the whole bracket, not a
             // single property.
-            return new TBUpdateOperationEventArgs(OperationValueConstants.CreateTB, ManualIDGenerator.GetID(m_stiffener), null); 
+            return new TBUpdateOperationEventArgs(TxCommands.TrippingBracketCommand, ManualIDGenerator.GetID(m_stiffener), null); 
         }
 
         protected override CancelEventArgs GetCancelledEventArgs()

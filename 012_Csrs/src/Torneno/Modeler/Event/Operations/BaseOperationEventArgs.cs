@@ -14,6 +14,9 @@ namespace Csrs.Modeler.Event.Operations
         }
 
         public string EventID { get; set; }
+
+        /// <summary>An operation completes with its event data (what the operations return from GetCompletedEventArgs).</summary>
+        public static implicit operator CompletedEventArgs(BaseOperationEventArgs args) => args == null ? null : new CompletedEventArgs(args);
     }
 
     /// <summary>

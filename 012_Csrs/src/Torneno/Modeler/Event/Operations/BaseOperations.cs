@@ -98,6 +98,15 @@ namespace Csrs.Modeler.Event.Operations
             m_operationCancelled = false;
         }
 
+        /// <summary>The operations' short forms: ends the operation (raising OperationCompleted), and clears
+        /// the completed and cancelled flags (not virtual: the operations' ResetOperation calls it).</summary>
+        protected void CompleteOperation(bool completed) => IsOperationCompleted = completed;
+        protected void ClearOperation()
+        {
+            m_operationCompleted = false;
+            m_operationCancelled = false;
+        }
+
         /// <summary>
         /// Falls back to the YZ plane when no viewport was given.
         /// </summary>
