@@ -63,5 +63,23 @@ namespace Csrs.Common
             string displayName = GetDisplayName(propertyName);
             return string.IsNullOrEmpty(displayName) ? propertyName : displayName;
         }
+
+        /// <summary>Runs the work with the progress bar shown, then continueWith.</summary>
+        public static void ExecuteAsync(Interfaces.IProgressbar progressbar, Action work, Action continueWith)
+        {
+            progressbar.SetIndeterminateProgress(work, null, continueWith);
+        }
+
+        /// <summary>The application's resource of the key, or null.</summary>
+        public static object FindResource(string key)
+        {
+            return System.Windows.Application.Current?.TryFindResource(key);
+        }
+
+        /// <summary>Drops the application's resource of the key, so that it is made again.</summary>
+        public static void RefreshElementStatus(string key)
+        {
+            System.Windows.Application.Current?.Resources.Remove(key);
+        }
     }
 }

@@ -174,6 +174,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The messages of the item's validation errors, one per line; empty when it has none.
+        /// </summary>
+        public string GetErrorDescription()
+        {
+            return string.Join(System.Environment.NewLine, GetValidationErrors().Select(e => e.ErrorMessage));
+        }
+
+        /// <summary>
         /// The item's current validation errors.
         /// </summary>
         public List<CsrsValidationError> GetValidationErrors()

@@ -204,6 +204,11 @@ namespace Csrs.Common.Base
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
 
+        public void SetInputType(EnumInputType inputType) => InputType = inputType;
+
+        /// <summary>Tells the value's listeners that it changed.</summary>
+        public void NotifyPropertyChanged() => NotifyPropertyChanged("Value");
+
         /// <summary>
         /// Removes the attribute's error.
         /// </summary>

@@ -101,6 +101,12 @@ namespace Csrs.Common.Base
             Nvalue = value;
         }
 
+        /// <summary>SetValue(T?) as the multi-beam picking calls it.</summary>
+        public void AddOrUpdateExValue(Nullable<T> value)
+        {
+            Nvalue = value;
+        }
+
         public NDataAttribute()
         {
             _nvalue = null;

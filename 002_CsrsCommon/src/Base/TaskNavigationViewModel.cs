@@ -1,3 +1,5 @@
+using System;
+using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
@@ -8,11 +10,13 @@ namespace Csrs.Common.Base
     /// <summary>
     /// View model of a module's task list: it keeps the task the navigation selected, and its
     /// buttons' ViewCommand takes "module,view" and selects that task through the navigation
-    /// mediator.
+    /// mediator. Made with its module's name, selecting a task also shows the task's screen (the
+    /// dependency table's view of the task) in the main content region.
     /// </summary>
     public class TaskNavigationViewModel : BaseViewModel, INavigation
     {
         private readonly INavigationMediator m_mediator;
+        private readonly string m_module;
         private string m_taskID;
 
         public TaskNavigationViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, INavigationMediator mediator)
@@ -20,6 +24,12 @@ namespace Csrs.Common.Base
         {
             m_mediator = mediator;
             ViewCommand = new DelegateCommand<string>(OnViewCommand);
+        }
+
+        protected TaskNavigationViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, INavigationMediator mediator, string module)
+            : this(regionManager, eventAggregator, mediator)
+        {
+            m_module = module;
         }
 
         public DelegateCommand<string> ViewCommand { get; private set; }
@@ -37,6 +47,15 @@ namespace Csrs.Common.Base
 
         bool INavigation.Navigate(string ID)
         {
+            string view = m_module == null ? null : CsrsManageDependency.GetViewByTask(m_module, ID);
+            if (m_module != null && view == null)
+            {
+                return false;
+            }
+            if (view != null)
+            {
+                RequestNavigate(RegionName.MainContentRegion, new Uri(view, UriKind.Relative));
+            }
             m_taskID = ID;
             RaisePropertyChanged("TaskID");
             return true;

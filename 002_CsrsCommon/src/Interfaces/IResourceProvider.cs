@@ -46,4 +46,14 @@ namespace Csrs.Common.Interfaces
         /// </summary>
         string GetString(string key);
     }
+
+    /// <summary>
+    /// The names under which the screens load an enumeration resource set and read its texts.
+    /// </summary>
+    public static class ResourceProviderForms
+    {
+        public static void LoadEnumerationsResources(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
+
+        public static object GetEnumerationResources(this IResourceProvider provider, string key) => provider.Resolve(key);
+    }
 }

@@ -55,5 +55,29 @@ namespace Csrs.Common.Validation
         /// Code of the entity the error belongs to (0 for any).
         /// </summary>
         public int ErrorCode { get; set; }
+
+        /// <summary>
+        /// Shows the error in the error list, or takes it out again.
+        /// </summary>
+        /// <summary>The view (model) and workflow of the error under the names the fatigue screen reads.</summary>
+        public string ViewName
+        {
+            get { return Model; }
+        }
+
+        public int WorkflowID
+        {
+            get { return WorkFlowID; }
+        }
+
+        public void Setvisibility()
+        {
+            ValidationManager.AddError(this);
+        }
+
+        public void Hidevisibility()
+        {
+            ValidationManager.RemoveError(this);
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 	/// Navigation entry for fatigue assessment. It refuses selection unless a case exists and the
 	/// analysis type is Redistribution or LD2D.
 	/// </summary>
-	public class FatigueAssessmentNavigationViewModel : BaseViewModel, INavigation
+	public partial class FatigueAssessmentNavigationViewModel : BaseViewModel, INavigation
     {
         private bool m_isSelected;
 
@@ -34,7 +34,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             BaseItem baseItem = mediator.GetEditedItemCollection().GetItem("YieldingEvaluationView");
             if (baseItem != null)
             {
-                string strMessage = (baseItem as BaseViewModel).GetErrorDescription();
+                string strMessage = baseItem.GetErrorDescription();
                 return strMessage.Length == 0;
             }
             return true;
@@ -43,7 +43,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         #region "Private Functions"
         private void SetLocalizeResource(string _EnumFile)
         {
-            m_ResourceProvider = ContainerLocator.CurrentContainer.Resolve<IResourceProvider>();
+            m_ResourceProvider = Csrs.Common.CsrsFrameworkHelper.UnityContainer.Resolve<IResourceProvider>();
             m_ResourceProvider.LoadEnumerationsResources(_EnumFile);
         }
         /// <summary>
@@ -83,7 +83,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     string navigationTitle = GetLocalizeDescription("FatigueAssessNav");
 
-                    Model.CloseEditedItem(GetType().Name + caseName, null, navigationTitle, "FatigueAssessmentModel", "Fatigue Assessment", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Local, null, "Fatigue Assessment", null, mediator.GetCurrentModel().LoadCase, 0);
+                    Csrs.Common.Validation.ValidationManager.AddError(Csrs.Common.Validation.CsrsValidationError.CreateValidationError(GetType().Name + caseName, null, navigationTitle, "FatigueAssessmentModel", "Fatigue Assessment", false, Common.CommonEntities.Enumeration.EnumErrorType.Error, Common.CommonEntities.Enumeration.EnumErrorCategory.Local, null, "Fatigue Assessment", null, mediator.GetCurrentModel().LoadCase, 0));
                     return;
                 }
 

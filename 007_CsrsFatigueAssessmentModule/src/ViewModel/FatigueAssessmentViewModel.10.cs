@@ -58,8 +58,8 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                         // iTempCount indexes all three lists in step, which holds only because all
                         // of them were cleared above and grow by one entry per accepted element.
-                        this.ManagedFTGSRP.SelectedSRPCoordinates0[iTempCount].ElementID = Convert.ToInt32(splititem[0]);
-                        this.ManagedFTGSRP.lstSelectedElementsForIGU[iTempCount].ElementID = Convert.ToInt32(splititem[0]);
+                        this.ManagedFTGSRP.SelectedSRPCoordinates0[iTempCount].ElementID.Value = Convert.ToInt32(splititem[0]);
+                        this.ManagedFTGSRP.lstSelectedElementsForIGU[iTempCount].ElementID.Value = Convert.ToInt32(splititem[0]);
 
                         iTempCount++;
                     }

@@ -187,7 +187,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     }
                     // This runs after the branches above, so it overrides their choice for bent
                     // details.
-                    if ((int)CurrentProject.Settings.FWBracketToesOffset >= 11 && Model.StructureDefinition.StructureDetails == FatigueStructureDetails.Bent && Model.HotSpot.Location == FatigueHotSpotLocation.Back)
+                    if ((int)CurrentProject().RuleVersionApplied.Value >= 11 && Model.StructureDefinition.StructureDetails == FatigueStructureDetails.Bent && Model.HotSpot.Location == FatigueHotSpotLocation.Back)
                     {
                         FlangeImageStr = "/Csrs.FatigueAssessmentModule;component/Images/KnuckleF.png";
                     }

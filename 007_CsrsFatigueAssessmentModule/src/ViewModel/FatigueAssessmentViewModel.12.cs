@@ -9,13 +9,10 @@ using Csrs.Common.Base;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.DataModel.Entities;
 
-using WindsorStructures = Csrs.Common.Structures.WindsorStructures;
-using FatigueStructures = TORNENO.RuleEngineWrapper.Fatigue.PublicStructures;
 
 using TORNENO.RuleEngineWrapper.DAC;
 using Infragistics.Documents.Excel;
 using Csrs.Stage2.Common;
-using ExcelOutput = CSRS.ExcelPlugin.OutputStructures;
 using System.Xaml;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel

@@ -191,7 +191,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // Bulk carriers get four environments, split into the general hold and its lower part.
             // Every other ship type gets three, including the oil cargo tank. The list order is
             // the display order.
-            if (this.m_ProjectDataEntities.ShipParticular.ShipType == ShipType.BulkCarrier)
+            if (CurrentProject().GetShipType() == ShipType.BulkCarrier)
             {
                 this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.BulkCargo_and_Water_Ballast, "Bulk Cargo Hold and Water Ballast hold except lower part"));
                 this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.Lower_part_of_Cargo_and_Water_Ballast, "Lower part of bulk cargo hold and water ballast hold"));

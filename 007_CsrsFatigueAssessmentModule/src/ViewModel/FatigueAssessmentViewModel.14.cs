@@ -25,13 +25,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private void PrepareJointType()
         {
 
-            var shiptype = ContextManager.Instance().GetCurrentShipType();
+            var shiptype = m_socketService.IsPatranShipType();
 
-            var shipmodel = ContextManager.Instance().GetCurrentShip();
+            var shipmodel = CurrentProject();
 
             // Below 11 only Welded and Non Welded are offered. From 11 up, Bent replaces Non
             // Welded except for ORDW and USV ships whose default slicing direction is not forward.
-            if (Convert.ToInt32(shipmodel.ClassLineConversation) < 11)
+            if (Convert.ToInt32(shipmodel.RuleVersionApplied.Value) < 11)
             {
                 IsEnableNonWeldedFatigueDetailTypeList = false;
                 FatigueDetailTypeList = new List<KeyValuePair<FatigueJointType, string>>();
@@ -43,13 +43,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 WeldTypeList.Add(new KeyValuePair<FatigueJointType, string>(FatigueJointType.NonWelded, "Non Welded"));
             }
 
-            if (Convert.ToInt32(shipmodel.ClassLineConversation) >= 11)
+            if (Convert.ToInt32(shipmodel.RuleVersionApplied.Value) >= 11)
             {
                 // Only ORDW and USV ships look at the default slicing direction. Every other ship
                 // type at 11 or above goes straight to the Bent lists.
                 if (shiptype == Csrs.Stage2.Common.Enumerations.PatranShipTypes.ORDW || shiptype == Csrs.Stage2.Common.Enumerations.PatranShipTypes.USV)
                 {
-                    var isForward = ShipHelper.GetDefaultDirectionForSlicingOptions(shipmodel.StructuralSystemId);
+                    var isForward = ShipHelper.GetDefaultDirectionForSlicingOptions(shipmodel);
                     if (isForward == Csrs.Common.CommonEntities.Enumeration.ShipType.Forward)
                     {
                         // In the Bent branches only the bent flag is cleared, and in the Non

@@ -39,7 +39,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
             // Any ShipType value other than BulkCarrier takes the else branch. Every non-bulk type
             // therefore shares one detail set, with no further split by type.
-            if (currentProject.ShipType () == ShipType.BulkCarrier)
+            if (currentProject.GetShipType () == ShipType.BulkCarrier)
             {
                 // Each pair carries the hot-spot identifier as Key and the display text as Value.
                 // Code acting on a selection should read the Key, because the identifier does not
@@ -155,7 +155,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // five-entry list, and 11 or 12 gives the six-entry list ending with the side
                 // stringer to transverse web. Changing what ShipAge() returns changes which list
                 // the user sees, even though the ship type stays the same.
-                if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() >= 11 )
+                if ( (int) currentProject.RuleVersionApplied.Value >= 11 )
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
@@ -173,7 +173,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                     this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
                 }
-                else if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() < 11 )
+                else if ( (int) currentProject.RuleVersionApplied.Value < 11 )
                 {
                     // This else-if tests the exact opposite of the condition above, so Item7 is
                     // added once. ShipAge() is called again here, so both calls must return the
@@ -229,7 +229,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // exactly one list is added. A value that differed between the two calls could add
                 // Item11 twice, which throws on the second Add, or not at all. Keep both
                 // conditions exact opposites when changing the threshold.
-                if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() < 11 )
+                if ( (int) currentProject.RuleVersionApplied.Value < 11 )
                 {
                     // The under-11 and 11-and-above Item11 lists differ only in the Hotspot7 text.
                     // The other ten entries match, so an edit to any of them must be repeated in
@@ -266,7 +266,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // This condition must stay the exact opposite of the one above. If both held, the
                 // second Add for Item11 would throw. If neither held, Item11 would be missing for
                 // this ship.
-                if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() >= 11 )
+                if ( (int) currentProject.RuleVersionApplied.Value >= 11 )
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
@@ -432,7 +432,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // CsrInfo.BulkCarrierAddInfo. That object must therefore be filled for every ship
                 // type, not only bulk carriers. The same 11 threshold applies here as in the bulk
                 // carrier branch.
-                if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() >= 11 )
+                if ( (int) currentProject.RuleVersionApplied.Value >= 11 )
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
@@ -452,7 +452,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                     this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
                 }
-                else if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() < 11 )
+                else if ( (int) currentProject.RuleVersionApplied.Value < 11 )
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
@@ -559,7 +559,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // The same two-if pattern for Item11 as in the bulk carrier branch. The two
                 // conditions must stay exact opposites on the same ShipAge() value, or Item11 is
                 // added twice, which throws, or is left out.
-                if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() < 11 )
+                if ( (int) currentProject.RuleVersionApplied.Value < 11 )
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
@@ -592,7 +592,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 // Opposite of the under-11 test above. Item11 here carries "Shedder plate" as
                 // Hotspot7, the one entry that differs from the younger list.
-                if ( (int) currentProject.CsrInfo.BulkCarrierAddInfo.ShipAge() >= 11 )
+                if ( (int) currentProject.RuleVersionApplied.Value >= 11 )
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {

@@ -26,7 +26,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             _jointTypesAndEnvironment = new Dictionary<Tuple<FatigueStructureDetails, FatigueHotSpotLocation>, Tuple<FatigueJointType, FatigueEnvironment, string>>();
             // The ship type is read once here, while the rule version is read again at each
             // version check below.
-            ShipType? shipType = Csrs.Common.ProfileManager.Instance.HullValue.ShipType;
+            ShipType? shipType = Csrs.Common.AppContext.Current.ShipType;
 
             // Comparing a nullable ShipType with a constant is false when the value is null. A
             // hull with no ship type set therefore gets the else-branch table, like every ship
@@ -79,7 +79,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // gap. Both blocks add the same keys, and Dictionary.Add throws ArgumentException
                 // on a duplicate key. If the ranges overlapped, the build would fail. If they left
                 // a gap, this detail would have no entries at all.
-                if ((int)Csrs.Common.ProfileManager.Instance.CurrentProfile.RuleVersion < 11)
+                if ((int)Csrs.Common.AppContext.Current.RuleVersion < 11)
                 {
                     // Below version 11 this detail has five hot spots, and HotSpot3 is
                     // "CruciformWeb". For example, RuleVersion 10 yields HotSpot1 to HotSpot5
@@ -92,7 +92,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 }
                 // The cast compares the enum's underlying number. Rule versions must therefore
                 // keep ascending numeric values for this threshold to mean "11 and later".
-                if ((int)Csrs.Common.ProfileManager.Instance.CurrentProfile.RuleVersion >= 11)
+                if ((int)Csrs.Common.AppContext.Current.RuleVersion >= 11)
                 {
                     // From version 11 the same detail gets six hot spots, and HotSpot3 becomes
                     // "CruciformFlange". For example, RuleVersion 11 yields HotSpot1 to HotSpot6.
@@ -175,7 +175,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // Same version split as in the shuttle tanker branch, with identical entries. A
                 // change to either block here has to be repeated in the matching block of the
                 // other branch.
-                if ((int)Csrs.Common.ProfileManager.Instance.CurrentProfile.RuleVersion < 11)
+                if ((int)Csrs.Common.AppContext.Current.RuleVersion < 11)
                 {
                     _jointTypesAndEnvironment.Add(Tuple.Create(FatigueStructureDetails.CurvedWebFrameLTFWebDeckPlateJunction, FatigueHotSpotLocation.HotSpot1), Tuple.Create(FatigueJointType.Flange, FatigueEnvironment.InnerHull, "CruciformFlange"));
                     _jointTypesAndEnvironment.Add(Tuple.Create(FatigueStructureDetails.CurvedWebFrameLTFWebDeckPlateJunction, FatigueHotSpotLocation.HotSpot2), Tuple.Create(FatigueJointType.Flange, FatigueEnvironment.InnerHull, "CruciformFlange"));
@@ -185,7 +185,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 }
                 // Must stay the exact complement of the check at 122, because both blocks add the
                 // same keys.
-                if ((int)Csrs.Common.ProfileManager.Instance.CurrentProfile.RuleVersion >= 11)
+                if ((int)Csrs.Common.AppContext.Current.RuleVersion >= 11)
                 {
                     _jointTypesAndEnvironment.Add(Tuple.Create(FatigueStructureDetails.CurvedWebFrameLTFWebDeckPlateJunction, FatigueHotSpotLocation.HotSpot1), Tuple.Create(FatigueJointType.Flange, FatigueEnvironment.InnerHull, "CruciformFlange"));
                     _jointTypesAndEnvironment.Add(Tuple.Create(FatigueStructureDetails.CurvedWebFrameLTFWebDeckPlateJunction, FatigueHotSpotLocation.HotSpot2), Tuple.Create(FatigueJointType.Flange, FatigueEnvironment.InnerHull, "CruciformFlange"));

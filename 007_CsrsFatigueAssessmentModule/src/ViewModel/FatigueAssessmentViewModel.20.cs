@@ -194,7 +194,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory = weldjointSelected;
             // Unlike Type A, Type B also pushes the restored category into
             // SelectedWeldJointCategory.
-            SelectedWeldJointCategory = CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory;
+            CurrentWeldJointCategory = CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory;
 
             if (CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory != null)
                 CurrentFatigueAssessment.CurrentFatigueAssessmentSelectedIndex =

@@ -2,13 +2,13 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Helpers;
 using Csrs.Common.Validation;
+using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using System;
 using System.Linq;
 using System.Text;
 using System.Windows;
 using Unity = Microsoft.Practices.Unity;
-using InteractionItem = Csrs.Stage2.Common.NavigationPane.NavBlock.DataHolder.InteractionItem;
 using System.Runtime.CompilerServices;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Windows.DataPresenter;
@@ -28,7 +28,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private void IntiCommands()
         {
 
-            OkFolderCommand = new DelegateCommand<object>(OnCaluculateFatigue, CanCaluculateFatigue);
+            CalculateFatigueCommand = new DelegateCommand<object>(OnCaluculateFatigue, CanCaluculateFatigue);
             FolderChangedCommand = new DelegateCommand<object>(OnFolderChanged);
             DetailChangedCommand = new DelegateCommand<object>(OnDetailChanged);
             LocationChangedCommand = new DelegateCommand<object>(OnLocationChanged);

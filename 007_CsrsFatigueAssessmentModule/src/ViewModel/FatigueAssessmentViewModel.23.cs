@@ -212,21 +212,21 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // again.
             if (this.Model.TypeOfBeam.Value == "FreeEdge" && m_elemSource == "0")
             {
-                if (this.Model.StringElementList[0].ElementID.PreviousValue != this.Model.StringElementList[0].ElementID.Value)
+                if (this.Model.ElementList[0].ElementID.PrevValue != this.Model.ElementList[0].ElementID.Value)
                 {
                     // The error is built before validation so the same error can be either added
                     // or cleared.
-                    var moduleID = EnumConverter.GetEnumValue<EnumModules>("FatigueAssessmentView").Value;
-                    var error = BaseModel.GetValidationError("Element ID" + this.Model.ElementID.ToString() + "FatigueAssessmentModel", string.Empty,
+                    var moduleID = Csrs.Common.CsrsManageDependency.GetWorkflowByView("FatigueAssessmentView") ?? 0;
+                    var error = CsrsValidationError.CreateValidationError("Element ID" + this.Model.ElementID.ToString() + "FatigueAssessmentModel", string.Empty,
                                                                          "Please enter a valid Element ID for " + this.Model.ModuleName + " .",
                                                                          "FatigueAssessmentModel", "Fatigue Assessment", true,
                                                                          EnumErrorType.BOTH, EnumErrorCategory.IMPORTANT, string.Empty, "Fatigue Assessment",
-                                                                         string.Empty, Convert.ToString((Enum.GetValues(typeof(EnumFatigueAssessment)).GetValue(0))), moduleID);
+                                                                         string.Empty, Common.AppContext.Current.ModelID, moduleID);
                     var feValidator = container.Resolve<IFEValidator>("FEValidator");
-                        if (!feValidator.IsElementValidate(this.Model.StringElementList[0].ElementID.Value.Value))
+                        if (!feValidator.IsValidElement(this.Model.ElementList[0].ElementID.Value))
                         {
                             this.IsValidationSuccess = false;
-                            BaseModel.AddValidationError(error);
+                            ValidationManager.AddError(error);
                             // The two handlers are detached while both values are cleared and
                             // notified, so the clearing does not run BeamDepth_PropertyChanged or
                             // ReH_PropertyChanged. They are attached again before the return, so
@@ -246,7 +246,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     else
                     {
                         this.IsValidationSuccess = true;
-                        BaseModel.ClearValidationError(error);
+                        ValidationManager.RemoveError(error);
                         ClearBeamDepthValidationError();
                         ClearReHValidationError();
                         // A value whose text differs from the default is marked LowSensitive, and

@@ -43,7 +43,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             string endIds = string.Join(",", new string[] { FEMObject.FEModel.ASMElementList.Last().Value.ID.ToString() });
             nodeBuilder.Append(endIds + "|");
             m_socketService.sendString(nodeBuilder.ToString());
-            ((Csrs.CustomControls.CustDataGrid)ElementsList).EndEdit(Csrs.FatigueAssessmentModule.ViewModel.FatigueAssessmentViewModel.ElementDataGridSource);
+            ((Csrs.CustomControls.CsrsXamDataGrid)ElementsList).ExecuteCommand(DataPresenterCommands.EndEditModeAndAcceptChanges);
             // Sent last, after the range message and after the grid edit has ended.
             m_socketService.sendString("csrs_select.picking|TRUE|FEM|");
         }
@@ -100,8 +100,8 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             EditModeStartingEventArgs e = obj as EditModeStartingEventArgs;
             // The row index is stored both as text in m_elemSource and as a number in
             // SelectedElementSource. Both must refer to the same row.
-            m_elemSource = ((Record)(((EditModeEventArgs)(e)).Cell.Record)).Index.ToString();
-            FatigueModel.SelectedElementSource = ((Record)(((EditModeEventArgs)(e)).Cell.Record)).Index;
+            m_elemSource = ((Record)(e.Cell.Record)).Index.ToString();
+            FatigueModel.SelectedElementSource = ((Record)(e.Cell.Record)).Index;
             // Builds "csrs_select.picking|true|PLATE|", which switches the graphics program to
             // plate picking.
             StringBuilder startPickingText = new StringBuilder("csrs_select.picking");
@@ -120,8 +120,8 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             m_isElemPick = true;
             EditModeStartingEventArgs e = obj as EditModeStartingEventArgs;
             // Identical to OnPlateEditStart, so web plate rows also start picking in PLATE mode.
-            m_elemSource = ((Record)(((EditModeEventArgs)(e)).Cell.Record)).Index.ToString();
-            FatigueModel.SelectedElementSource = ((Record)(((EditModeEventArgs)(e)).Cell.Record)).Index;
+            m_elemSource = ((Record)(e.Cell.Record)).Index.ToString();
+            FatigueModel.SelectedElementSource = ((Record)(e.Cell.Record)).Index;
             StringBuilder startPickingText = new StringBuilder("csrs_select.picking");
             startPickingText.AppendFormat("|{0}", "true");
             startPickingText.AppendFormat("|{0}|", "PLATE");

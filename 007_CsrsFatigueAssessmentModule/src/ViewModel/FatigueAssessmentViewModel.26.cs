@@ -28,7 +28,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         /// </summary>
         private void UpdateJointTypeControl()
         {
-            PatranShipTypes selectedDZShip = ShipTypeManager.getCurrentShipType();
+            PatranShipTypes selectedDZShip = m_socketService.IsPatranShipType();
             // Only ship types whose converted value is 11 or more get joint type handling. Lower
             // types only switch the control flags in the else branch below.
             if (Convert.ToInt32(selectedDZShip.ToString()) >= 11)

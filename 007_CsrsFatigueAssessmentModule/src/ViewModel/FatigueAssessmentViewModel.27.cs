@@ -142,7 +142,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     {
                         if (FatigueAssessment.BeamID.HasValue)
                         {
-                            if (Container.Resolve<IFEValidator>("FEValidator").ValidateBeamId(FatigueAssessment.BeamID.Value))
+                            if (Container.Resolve<IFEValidator>("FEValidator").IsValidStiffener(FatigueAssessment.BeamID.Value))
                             {
                                 IsValidBeam = true;
                                 // A valid but unchanged beam ID returns without verifying again,
@@ -209,11 +209,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     // Only values above 135 are flagged, so 135 itself passes.
                     if (this.FatigueAssessment.PlateAngle > 135)
                     {
-                        ErrorPlateAngle.AddValidationError();
+                        ErrorPlateAngle.Setvisibility();
                     }
                     else
                     {
-                        ErrorPlateAngle.RemoveValidationError();
+                        ErrorPlateAngle.Hidevisibility();
                     }
                 }
             }

@@ -26,7 +26,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             if (p_objParam is CsrsCellValuePastingArgs l_objCellPasting)
             {
-                if (l_objCellPasting.Column.Key.Equals("ElementID"))
+                if (l_objCellPasting.PropertyName.Equals("ElementID"))
                 {
                     if (l_objCellPasting.NewValue != null)
                     {
@@ -36,10 +36,10 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         // written to the grid.
                         if (!SelectedSSR.FatigueElements.Any(e => e._sElementIdF == l_elementId))
                         {
-                            l_objCellPasting.IsValid = SelectedSSR.FatigueElements.Any(e => e._sElementIdL == l_elementId) ? CellValuePastingEnum.Valid : CellValuePastingEnum.IgnoreValue;
+                            l_objCellPasting.PastingAction = SelectedSSR.FatigueElements.Any(e => e._sElementIdL == l_elementId) ? CellValuePastingEnum.Valid : CellValuePastingEnum.IgnoreValue;
                         }
                         else
-                            l_objCellPasting.IsValid = CellValuePastingEnum.IgnoreValue;
+                            l_objCellPasting.PastingAction = CellValuePastingEnum.IgnoreValue;
                     }
                 }
             }
@@ -52,10 +52,10 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             if (SelectedSSR != null)
             {
                 List<KeyValuePair<FatigueHotSpotLocation,string>> hotspotLoc;
-                if (SelectedSSR.DefineAxisType.HasValue)
+                if (SelectedSSR.XAxisType.HasValue)
                 {
                     // LocationData takes the location list stored for the chosen axis type.
-                    Dictionary.TryGetValue(SelectedSSR.DefineAxisType.Value, out hotspotLoc);
+                    Dictionary.TryGetValue(SelectedSSR.XAxisType.Value, out hotspotLoc);
 
                     LocationData = hotspotLoc;
                     // For a new hot spot, the first location is selected by default and copied
@@ -63,7 +63,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     if (!m_isExisting)
                     {
                         DataGridSelectedIndex = 0;
-                        SelectedSSR.NodeId= LocationData[0].Key;
+                        SelectedSSR.HotSpotLocation.Value = LocationData[0].Key;
                         SelectedSSR.NodeNo= LocationData[0].Value;
                     }
                     nodeToolTip = null;
@@ -152,7 +152,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
         private void OnDeleteHotSpot(object param)
         {
-            MessageBoxResult result = m_dialogService.ShowMessage("Fatigue Assessment", MessageUtility.GetMessage("GFS0002"), MessageBoxButton.YesNo, MessageBoxImage.Question);
+            MessageBoxResult result = m_dialogService.ShowMessage("Fatigue Assessment", CsrsFrameworkHelper.GetErrorMessage("GFS0002"), MessageBoxButton.YesNo, MessageBoxImage.Question);
             if (result == MessageBoxResult.Yes)
             {
                 string[] elements = SelectedSSR.GetAllUnderlyingElementGroupsNames(false);
@@ -269,11 +269,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             StringBuilder command = new StringBuilder("csrs_fatscreen.plot_csys|");
             command.AppendFormat("{0}|", ((FatigueHotSpotDefinition)SelectedSSR).NodeId.ToString());
 
-            if (((FatigueHotSpotDefinition)SelectedSSR).DefineAxisType == DefineAxisType.ThreeNodes)
+            if (((FatigueHotSpotDefinition)SelectedSSR).XAxisType.Value == DefineAxisType.ThreeNodes)
             {
                 command.AppendFormat("{0}|", ((FatigueHotSpotDefinition)SelectedSSR).AxisEndNodeId.ToString());
             }
-            if (((FatigueHotSpotDefinition)SelectedSSR).RollingDirectionType == DefineAxisType.ThreeNodes)
+            if (((FatigueHotSpotDefinition)SelectedSSR).YAxisType.Value == DefineAxisType.ThreeNodes)
             {
                 command.AppendFormat("{0}|", ((FatigueHotSpotDefinition)SelectedSSR).RollingNodeId.ToString());
             }

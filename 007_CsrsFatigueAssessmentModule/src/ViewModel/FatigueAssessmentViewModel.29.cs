@@ -33,7 +33,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // FreeEdge branch.
             DataAccess wrapperObj = new DataAccess();
 
-            if (this.SelectedMap.FatigueDetail.Value == "FreeEdge")
+            if (this.SelectedMap.HotType.Value == "FreeEdge")
             {
                 List<int> elems = new List<int>();
 
@@ -85,7 +85,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // method stops before the graphics model is told about the picks.
                 if (!wrapperObj.WriteElist("19", elems))
                 {
-                    m_dialogService.ShowMessage("Fatigue Assessment", Language.Literal("GFS0005"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    m_dialogService.ShowMessage("Fatigue Assessment", CsrsFrameworkHelper.GetErrorMessage("GFS0005"), MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
                 else
@@ -99,8 +99,8 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     m_socketService.MessageSend(nodeStr.ToString());
                 }
             }
-            else if (this.SelectedMap.FatigueStructureDetails.Value == FatigueStructureDetails.TypeB &&
-                     this.SelectedMap.FatigueHotSpotLocation.Value == FatigueHotSpotLocation.AbovePSWeldTop)
+            else if (this.SelectedMap.StructureDetail.Value == FatigueStructureDetails.TypeB &&
+                     this.SelectedMap.HotSpotLocation.Value == FatigueHotSpotLocation.AbovePSWeldTop)
             {
                 // The previous selection is cleared even when the checks below reject the picks.
                 this.m_socketService.MessageSend("csrs_fatassess.clear_all_prev_sel|");

@@ -10,10 +10,6 @@ using Infragistics.Windows.Editors;
 using System;
 using System.Linq;
 using System.Runtime;
-using static Csrs.Stage2.Common.Events.FatigueAssessmentEvent;
-using static Csrs.Stage2.Common.Events.MaterialSelectionEvent;
-using static Csrs.Stage2.Common.Events.StressRangeEvent;
-using static Csrs.Stage2.Common.Events.ArchiveModelEvent;
 
 
 namespace Csrs.FatigueAssessmentModule.ViewModel

@@ -12,7 +12,6 @@ using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Command;
 using Csrs.Common.Validation;
-using RFutil = Csrs.DataModel.RFData.Model.Util;
 using Csrs.DataModel.Entities;
 using TORNENO.RuleEngineWrapper.DAC;
 using Enumerations = Csrs.Common.CommonEntities.Enumeration;
@@ -63,7 +62,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     // 1600 IDs with only 1400 distinct values are still rejected, with 1600 and
                     // 1500 shown in the message. The element list has already been cleared at this
                     // point.
-                    m_dialogService.MessageAlertBox("Fatigue Screening", string.Format(CsrUtility.GetLocalizedString("GFS0006"), pEIDValue.First().Count, 1500), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    m_dialogService.MessageAlertBox("Fatigue Screening", string.Format(CsrsFrameworkHelper.GetErrorMessage("GFS0006"), pEIDValue.First().Count, 1500), MessageBoxButton.OK, MessageBoxImage.Exclamation);
 
                     return;
                 }
@@ -194,18 +193,18 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 return;
             }
 
-            var fatigueHotSpotService = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IGTFatigueAssessmentServices>(CSRSContainer.GetContainer(), "GroupTreeFtAssessmentservices");
+            var fatigueHotSpotService = CsrsFrameworkHelper.ResolveContainerObject<IGTFatigueAssessmentServices>("GroupTreeFtAssessmentservices");
             // A hot spot goes under the selected folder unless there is no selection or the root
             // "Fatigue Assessment" is selected. In those cases it goes under the top-level node
             // with that text. If no such node exists, or it is not a FolderModel, null is passed.
             if (this.selectedFolder != null && !this.selectedFolder.Text.Equals("Fatigue Assessment"))
             {
-                fatigueHotSpotService.CreateHotSpot(this.selectedFolder, hotspotNameText);
+                fatigueHotSpotService.CreateFatigueHotSpot(this.selectedFolder, hotspotNameText);
             }
             else
             {
                 var foldernode = FEModel.FEModelRepository.Instance.GroupTree.Nodes.FirstOrDefault(p => p.Text.Equals("Fatigue Assessment"));
-                fatigueHotSpotService.CreateHotSpot(foldernode as FEModel.FolderModel, hotspotNameText);
+                fatigueHotSpotService.CreateFatigueHotSpot(foldernode as FEModel.FolderModel, hotspotNameText);
             }
             this.IsHotSpotPopupOpen = false;
             hotspotNameText = string.Empty;
@@ -252,9 +251,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         {
                             // hotSpotChanged is set only when both the structure detail and the
                             // location already have IDs.
-                            if (this.selectedHotSpot.StructureData.StructureDetailsId.HasValue)
+                            if (this.selectedHotSpot.StructureDetail.Nvalue.HasValue)
                             {
-                                if (this.selectedHotSpot.HotSpotLocation.LocationId.HasValue)
+                                if (this.selectedHotSpot.HotSpotLocation.Nvalue.HasValue)
                                 {
                                     hotSpotChanged = true;
                                 }
@@ -266,13 +265,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         LoadHotSpotDetails();
                     }
 
-                    int iWorkFlow = WorkFlowHelper.GetWorkFlowIndex("FatigueAssessmentView").Value;
+                    int iWorkFlow = (CsrsManageDependency.GetWorkflowByView("FatigueAssessmentView") ?? 0);
                     // Every hot spot change, including choosing "Add New", removes all validation
                     // errors belonging to this view's workflow.
-                    IEnumerable<CsrsValidationError> errors = CsrsValidationHelper.GetValidationErrors().Where(p => p.WorkFlow == iWorkFlow);
+                    IEnumerable<CsrsValidationError> errors = ValidationManager.ErrorList.Where(p => p.WorkFlowID == iWorkFlow).ToList();
                     if (errors != null)
                     {
-                        CsrsValidationHelper.RemoveValidationErrors(errors);
+                        ValidationManager.RemoveError(errors);
                     }
                 }
                 // Element and result selection are reset even when the selected hot spot has empty
@@ -375,12 +374,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 return;
             }
 
-            var folderService = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IGTFatigueAssessmentServices>(CSRSContainer.GetContainer(), "GroupTreeFtAssessmentservices");
+            var folderService = CsrsFrameworkHelper.ResolveContainerObject<IGTFatigueAssessmentServices>("GroupTreeFtAssessmentservices");
             // New folders are always created under the top-level "Fatigue Assessment" node,
             // whatever folder is selected. If that node is missing or not a FolderModel, null is
             // passed.
             var foldernode = FEModel.FEModelRepository.Instance.GroupTree.Nodes.FirstOrDefault(p => p.Text.Equals("Fatigue Assessment"));
-            folderService.CreateNewFolder(foldernode as FEModel.FolderModel, foldernameText);
+            folderService.CreateFatigueAssessmentGroup(foldernode as FEModel.FolderModel, foldernameText);
 
             this.IsPopupOpen = false;
             this.foldernameText = string.Empty;

@@ -19,7 +19,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {           
             // Rebuilt from scratch, so repeated calls do not duplicate entries.
             m_FolderCollection.Clear();
-            FEDataModel m_FEDataModel = Services.FatigueAssessmentDataModel.Instance.FEDataModel;
+            FEDataModel m_FEDataModel = FEDataModel.Instance;
            
 
             // A node with this name that is a FatigueAssessmentFolderDefinition is removed, so the
@@ -37,7 +37,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 FatigueAssessmentRootFolderDefinition fatigueAssessment = new FatigueAssessmentRootFolderDefinition();
                 fatigueAssessment.GroupName = "Fatigue Assessment";
                 fatigueAssessment.FaReady = true;
-                fatigueAssessment.TreeExpanded = false;
+                fatigueAssessment.IsExpanded = false;
                 fatigueAssessment.ChildNodesList = new ObservableCollection<GroupNodeModel>();
                 m_FEDataModel.EntityTree.Add(fatigueAssessment);
             }
@@ -70,12 +70,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             
             // Homogeneous ships default to "Homogeneous" loading, and only then is the scantling
             // option tied to the ESP notation; all other ship types default to "Full Load".
-            IsHomoGeneousLoadingEnabled = m_FEDataModel.ShipType == Enumeration.ShipType.HOMOGENEOUS;
+            IsHomoGeneousLoadingEnabled = m_FEDataModel.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.HOMOGENEOUS;
 
             if (IsHomoGeneousLoadingEnabled)
             {
                 SelectedLoadingMethod = "Homogeneous";
-                IsScantlingVisible = FatigueAssessmentDataModel.Instance.FEDataModel.ClassNotation == Enumeration.EnumClassNotation.ESP;
+                IsScantlingVisible = FEDataModel.Instance.ClassNotation == Csrs.Common.CommonEntities.Enumeration.EnumClassNotation.ESP;
             }
             else
             {
@@ -133,11 +133,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             FatigueHotSpots.Clear();
 
             var defaultHotSpot = new FatigueHotSpotDefinition();
-            defaultHotSpot.GroupName = "Add New";
+            defaultHotSpot.Name = "Add New";
             FatigueHotSpots.Add(defaultHotSpot);
 
             // First throws if no node named "Fatigue Assessment" exists; InitModel adds one.
-            foreach (var item in (Services.FatigueAssessmentDataModel.Instance.FEDataModel.EntityTree.First(x => x.GroupName.Equals("Fatigue Assessment")) as FatigueAssessmentRootFolderDefinition).ChildNodesList)
+            foreach (var item in (FEDataModel.Instance.EntityTree.First(x => x.GroupName.Equals("Fatigue Assessment")) as FatigueAssessmentRootFolderDefinition).ChildNodesList)
             {
                 if (item is FatigueHotSpotDefinition)
                 {

@@ -14,6 +14,8 @@ using Microsoft.Practices.ServiceLocation;
 using System.IO;
 using Infragistics.Documents.Excel;
 using Csrs.DataModel.Entities.Enums;
+using LogCategory = Csrs.Common.CommonEntities.Enumeration.EnumCategory;
+
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {
     public partial class FatigueAssessmentViewModel : BaseViewModel, IFatigueAsmentGTinteractions
@@ -288,9 +290,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private string RuleVersionString()
         {
             EnumRuleVersions en = EnumRuleVersions.July_2015;
-            ProjectModel prjInfo = ProjectService.Instance.getDataModel();
+            ProjectModel prjInfo = CurrentProject();
             if (prjInfo != null)
-                en = prjInfo.EnumRuleVersion;
+                en = prjInfo.RuleVersionApplied.Value;
 
             switch (en)
             {

@@ -28,7 +28,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // condition, with no top or bottom trimming.
             if (FASelectedResultType == ResultType.Both)
             {
-                if (FASelectedFolder != null && SelectedHotSpotName != null && SelectedJointType != null && SelectedLoadingCondition != null)
+                if (FASelectedFolder != null && SelectedHotSpotName != null && SelectedJointType.Value != null && SelectedLoadingCondition != null)
                 {
                     // The root is looked up by its display name. FASelectedFolder is compared with
                     // the same string below to mean that the root itself is selected, so the two
@@ -61,7 +61,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                         // Only the first component's joint type is checked, and
                                         // the whole hot spot is taken or skipped on that one
                                         // value.
-                                        if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                        if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                         {
                                             FatigueHotSpots.AddRange(spot.Components.Where(
                                                                     x => x.Component.Condition.Value == condition));
@@ -75,7 +75,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                         spot = child as FatigueHotSpotDefinition;
                                         if (spot is not null && spot.Components?.Count > 0)
                                         {
-                                            if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                            if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                             {
                                                 FatigueHotSpots.AddRange(spot.Components.Where(
                                                                     x => x.Component.Condition.Value == condition));
@@ -98,7 +98,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     spot = item as FatigueHotSpotDefinition;
                                     if (spot is not null && spot.Components?.Count > 0)
                                     {
-                                        if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                        if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                         {
                                             FatigueHotSpots.AddRange(spot.Components.Where(
                                                                     x => x.Component.Condition.Value == condition));
@@ -120,7 +120,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                 spot = model as FatigueHotSpotDefinition;
                                 if (spot is not null && spot.Components?.Count > 0)
                                 {
-                                    if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                    if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                     {
                                         FatigueHotSpots.AddRange(spot.Components.Where(
                                                                     x => x.Component.Condition.Value == condition));
@@ -148,7 +148,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                             spot = model as FatigueHotSpotDefinition;
                             if (spot is not null && spot.Components?.Count > 0)
                             {
-                                if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                 {
                                     FatigueHotSpots.AddRange(spot.Components.Where(
                                                                     x => x.Component.Condition.Value == condition));
@@ -172,7 +172,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             {
                 // Calculated mode does not filter by loading condition. It needs only three
                 // selections and keeps top and bottom entries of any condition.
-                if (FASelectedFolder != null && SelectedHotSpotName != null && SelectedJointType != null)
+                if (FASelectedFolder != null && SelectedHotSpotName != null && SelectedJointType.Value != null)
                 {
                     ObservableCollection<FatigueHotSpotDefinition> list = null;
 
@@ -195,7 +195,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     spot = item as FatigueHotSpotDefinition;
                                     if (spot is not null && spot.Components?.Count > 0)
                                     {
-                                        if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                        if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                         {
                                             // Location is matched by its ToString text, so only
                                             // values that print exactly as "Top" are kept. The
@@ -221,7 +221,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                             list = [];
                                             if (spot.Components is not null && spot.Components.Count > 0)
                                             {
-                                                if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                                if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                                 {
                                                     list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Bottom").Distinct());
                                                 }
@@ -254,7 +254,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                         spot = child as FatigueHotSpotDefinition;
                                         if (spot is not null && spot.Components?.Count > 0)
                                         {
-                                            if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                            if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                             {
                                                 list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Top").Distinct());
 
@@ -271,7 +271,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                                 list = [];
                                                 if (spot.Components is not null && spot.Components.Count > 0)
                                                 {
-                                                    if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                                    if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                                     {
                                                         list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Bottom").Distinct());
                                                     }
@@ -304,7 +304,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     spot = item as FatigueHotSpotDefinition;
                                     if (spot is not null && spot.Components?.Count > 0)
                                     {
-                                        if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                        if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                         {
                                             list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Top").Distinct());
 
@@ -321,7 +321,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                             list = [];
                                             if (spot.Components is not null && spot.Components.Count > 0)
                                             {
-                                                if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                                if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                                 {
                                                     list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Bottom").Distinct());
                                                 }
@@ -353,7 +353,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                 spot = model as FatigueHotSpotDefinition;
                                 if (spot is not null && spot.Components?.Count > 0)
                                 {
-                                    if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                    if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                     {
                                         list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Top").Distinct());
 
@@ -370,7 +370,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                         list = [];
                                         if (spot.Components is not null && spot.Components.Count > 0)
                                         {
-                                            if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                            if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                             {
                                                 list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Bottom").Distinct());
                                             }
@@ -402,7 +402,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     spot = model as FatigueHotSpotDefinition;
                                     if (spot is not null && spot.Components?.Count > 0)
                                     {
-                                        if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                        if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                         {
                                             list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Top").Distinct());
 
@@ -419,7 +419,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                             list = [];
                                             if (spot.Components is not null && spot.Components.Count > 0)
                                             {
-                                                if (spot.Components.First().Component.Joint.Value == (FatigueJointType)SelectedJointType)
+                                                if (spot.Components.First().Component.Joint.Value == SelectedJointType.Key)
                                                 {
                                                     list.AddRange(spot.Components.Where(p => p.Component.Location.ToString() == "Bottom").Distinct());
                                                 }

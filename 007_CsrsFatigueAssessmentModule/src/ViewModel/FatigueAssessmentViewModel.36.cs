@@ -65,7 +65,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 HotSpotNames.Clear();
                 HotSpotNames.Add("All");
             }
-            FatigueAssessmentRootFolderDefinition fatigueAssessmentRootFolder = (FatigueAssessmentRootFolderDefinition)DataModelService.Instance.Stage2Model.FEFolders.FirstOrDefault(x => x.Name.Equals("Fatigue Assessment"));
+            FatigueAssessmentRootFolderDefinition fatigueAssessmentRootFolder = (FatigueAssessmentRootFolderDefinition)FatigueAssessmentsDefinitionP.FirstOrDefault(x => x.Name.Equals("Fatigue Assessment"));
             // Without an assessment type nothing beyond the reset above happens, so the list may
             // hold only "All".
             if (AssessmentType == null)

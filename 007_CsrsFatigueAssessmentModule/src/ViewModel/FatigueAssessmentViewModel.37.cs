@@ -123,9 +123,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             var datagrid = (obj as RoutedEventArgs).Source as CsrsXamDataGrid;
             // The stress readout grid always gets the elements menu, even when the beam is valid.
             if (IsFatigueBeamValid && datagrid.Name != "ElemStressReadOut")
-                base.DisplayGridContextMenu(datagrid, GridContextMenu.FTGHotspotsTree);
+                datagrid.DisplayGridContextMenu(GridContextMenu.FTGHotspotsTree);
             else
-                base.DisplayGridContextMenu(datagrid, GridContextMenu.ElementsTree);
+                datagrid.DisplayGridContextMenu(GridContextMenu.ElementsTree);
         }
 
         /// <summary>
@@ -137,9 +137,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             var datagrid = (obj as RoutedEventArgs).Source as CsrsXamDataGrid;
             if (IsFatigueBeamValid)
-                base.DisplayGridContextMenu(datagrid, GridContextMenu.EditSFMember);
+                datagrid.DisplayGridContextMenu(GridContextMenu.EditSFMember);
             else
-                base.DisplayGridContextMenu(datagrid, GridContextMenu.ElementsTree);
+                datagrid.DisplayGridContextMenu(GridContextMenu.ElementsTree);
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // Names are checked against the "Fatigue Assessment" group of the filter tree. If no
             // group has that name, null is passed.
             ValidationRule validgroupnames = GetGroupNameValidationRule(
-                    RuleEngineCommand.FilterTreeData().FilterTree.Groups
+                    FatigueAssessmentsDefinitionP
                         .FirstOrDefault(p => p.Name.Equals("Fatigue Assessment")));
 
             IAddGroupView groupView = CsrsFrameworkHelper.ResolveContainerObject<IAddGroupView>

@@ -1,7 +1,6 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Logging;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using Csrs.DataModel.Entities.Enums;

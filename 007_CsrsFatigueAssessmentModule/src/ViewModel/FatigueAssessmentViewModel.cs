@@ -15,7 +15,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.Validation;
-using Csrs.Common.Logging;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
@@ -28,23 +27,12 @@ using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Documents.Excel;
 using Excel = Infragistics.Documents.Excel;
 using Infragistics.Windows.Controls.Events;
-using DecimalPlacesOnType = Csrs.Common.CommonEntities.DecimalPlacesOnType;
-using SocketType = Csrs.Common.CommonEntities.SocketType;
 
 #endregion
 
 
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {
-    #region Type Alias
-
-    /// <summary>
-    /// Alias type to replace ModelEntities.
-    /// </summary>
-    using ModelEntities = Csrs.DataModel.Entities.DataModel.ModelEntities;
-
-    #endregion
-
     /// <summary>
     /// ViewModel for Fatigue Assessment View.
     /// </summary>
@@ -638,7 +626,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                             }
                             // Only bulk carrier ships force burr grinding to index 1 here. Other
                             // ship types keep their current burr-grinding choice.
-                            if (ModelEntities.Instance.ShipDetails.ShipType == ShipType.Bulkcarrier)
+                            if (Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                             {
                                 BurrGrind = 1;
                             }
@@ -736,13 +724,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                         // A hot spot with no stored burr-grinding value clears the burr-grinding
                         // selection to -1.
-                        if (SelectedHotSpot.BurrGrinding.Value.HasValue)
+                        if (SelectedHotSpot.BurrGrindingProp.Nvalue.HasValue)
                         {
                             // This repeats the rule in EnvDisp: on a bulk carrier ship in a Bulk
                             // or Tankers environment, burr grinding is pinned to index 1 whatever
                             // the hot spot stored. That keeps both setters in agreement whichever
                             // one the screen sets last. The return skips mapping the stored value.
-                            if (ModelEntities.Instance.ShipDetails.ShipType == ShipType.Bulkcarrier && (SelectedHotSpot.Environment.Value == FatigueEnvironment.Bulk || SelectedHotSpot.Environment.Value == FatigueEnvironment.Tankers))
+                            if (Common.AppContext.Current.ShipType == ShipType.BulkCarrier && (SelectedHotSpot.Environment.Value == FatigueEnvironment.Bulk || SelectedHotSpot.Environment.Value == FatigueEnvironment.Tankers))
                             {
                                 BurrGrind = 1;
 
@@ -751,7 +739,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                             // Maps the stored burr-grinding value back to its position in
                             // m_lstBurrGrind, so the selection shows what the hot spot holds.
-                            BurrGrind = m_lstBurrGrind.IndexOf(m_lstBurrGrind.FirstOrDefault(p => p.Key == SelectedHotSpot.BurrGrinding.Value.Value));
+                            BurrGrind = m_lstBurrGrind.IndexOf(m_lstBurrGrind.FirstOrDefault(p => p.Key == SelectedHotSpot.BurrGrindingProp.Value));
                         }
                         else
                         {

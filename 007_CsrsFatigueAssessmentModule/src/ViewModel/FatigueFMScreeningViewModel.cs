@@ -3,6 +3,7 @@ using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.CommonEntities.Enumeration.ColumnBuckling;
+using MaterialType = Csrs.Common.CommonEntities.Enumeration.MaterialType;
 using Csrs.Common.StructuralObjects;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
@@ -34,7 +35,7 @@ using System.Windows.Threading;
 
 namespace Csrs.FatigueAssessmentModule.ViewModel
 {
-    public class FatigueFMScreeningViewModel : BaseViewModel, IFatigueScrnGTInteractions
+    public partial class FatigueFMScreeningViewModel : BaseViewModel, IFatigueScrnGTInteractions
     {
         #region Data Members
 
@@ -209,7 +210,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         IsWeldJointCatVisible = Visibility.Visible;
                     }
 
-                    if (SubStructure.PlateThcknessOnCrack.Value.HasValue)
+                    if (SubStructure.PlateThcknessOnCrack.Nvalue.HasValue)
                     {
                         CalcPalteThickOnCrack = SubStructure.PlateThcknessOnCrack.Value;
                     }
@@ -441,15 +442,15 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 if(defAxisx.Count() == 3)
                 {
-                    SubStructure.XAxisDef.I.Value = double.Parse(defAxisx[0]);
-                    SubStructure.XAxisDef.J.Value = double.Parse(defAxisx[1]);
-                    SubStructure.XAxisDef.K.Value = double.Parse(defAxisx[2]);
+                    SubStructure.XAxisVector.X.Value = double.Parse(defAxisx[0]);
+                    SubStructure.XAxisVector.Y.Value = double.Parse(defAxisx[1]);
+                    SubStructure.XAxisVector.Z.Value = double.Parse(defAxisx[2]);
                    
                     OnPropertyChanged("XAxisDefinition");
                 }
                 else
                 {
-                    m_dialogService.DisplayMessage("Fatigue Screening", MessageHelper.GetMessageString("GFS0001"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    m_dialogService.DisplayMessage("Fatigue Screening", CsrsFrameworkHelper.GetErrorMessage("GFS0001"), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }
@@ -469,15 +470,15 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 if(defAxisy.Count() == 3)
                 {
-                    SubStructure.YAxisDef.I.Value = double.Parse(defAxisy[0]);
-                    SubStructure.YAxisDef.J.Value = double.Parse(defAxisy[1]);
-                    SubStructure.YAxisDef.K.Value = double.Parse(defAxisy[2]);
+                    SubStructure.YAxisVector.X.Value = double.Parse(defAxisy[0]);
+                    SubStructure.YAxisVector.Y.Value = double.Parse(defAxisy[1]);
+                    SubStructure.YAxisVector.Z.Value = double.Parse(defAxisy[2]);
                     
                     OnPropertyChanged("YAxisDefinition");
                 }
                 else
                 {
-                    m_dialogService.DisplayMessage("Fatigue Screening", MessageHelper.GetMessageString("GFS0001"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    m_dialogService.DisplayMessage("Fatigue Screening", CsrsFrameworkHelper.GetErrorMessage("GFS0001"), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }
@@ -720,7 +721,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             }
 
             IsCrucOrTJoint = false;
-            SubStructure.ToeDistance.Value = null;
+            SubStructure.ToeDistance.Nvalue = null;
         }
 
         /// <summary>
@@ -1039,7 +1040,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             }
             catch (Exception)
             {
-                Logger.GetInstance(string.Empty, null).Log();
+                Logger.Error("Fatigue screening could not be evaluated.");
             }
         }
 
@@ -1106,7 +1107,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 string folderName = null;
                 m_strDetailTypes.TryGetValue(m_strDetailType, out folderName);
                 ScreeningFolderModel screenNode = (ScreeningFolderModel)m_fatscrnModel.Children.First(x => x.Name.Equals(folderName));
-                fatService.GroupNodeRename(screenNode, StructureName);
+                fatService.CreateFatigueScrnStructure(screenNode, StructureName);
                 
                 IsSelected = true;
                 SelectedXAxisOption = AxisDefinition.Node;
@@ -1147,7 +1148,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         /// </summary>
         private void OnDelete(object args)
         {
-            if (SubStructure != null &&  m_dialogService.DisplayMessage("Fatigue Screening", MessageHelper.GetMessageString("GFS0002"), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            if (SubStructure != null &&  m_dialogService.DisplayMessage("Fatigue Screening", CsrsFrameworkHelper.GetErrorMessage("GFS0002"), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 SubStructure.GroupTree.ExecuteCommand(GroupTreeCommand.ModelDeleted);
 
@@ -1236,7 +1237,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // below. If the write fails, nothing is sent to the modeller.
             if (!m_dacWrite.WriteElist(17.ToString(), entities))
             {
-                m_dialogService.DisplayMessage("Fatigue Screening", MessageHelper.GetMessageString("GFS0005"), MessageBoxButton.OK, MessageBoxImage.Error);
+                m_dialogService.DisplayMessage("Fatigue Screening", CsrsFrameworkHelper.GetErrorMessage("GFS0005"), MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -1368,7 +1369,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             {
                 if (LstEntityIDs.First().Count > 1500)
                 {
-                    m_dialogService.DisplayMessage("Fatigue Screening", string.Format(MessageHelper.GetMessageString("GFS0006"), LstEntityIDs.First().Count, 1500), MessageBoxButton.OK, MessageBoxImage.Warning);
+                    m_dialogService.DisplayMessage("Fatigue Screening", string.Format(CsrsFrameworkHelper.GetErrorMessage("GFS0006"), LstEntityIDs.First().Count, 1500), MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }
 
@@ -1583,7 +1584,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     }
                     else
                     {
-                        SubStructure.ToeDistance.Value = null;
+                        SubStructure.ToeDistance.Nvalue = null;
                     }
                     break;
                 case "PltThcknessOnCrack":
@@ -1607,11 +1608,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             string folderName;
             m_strDetailTypes.TryGetValue(m_strDetailType, out folderName);
             ScreeningFolderModel screenNode = (ScreeningFolderModel)m_fatscrnModel.Children.First(x => x.Name.Equals(folderName));
-            ValidationRule vr = CreateValidationRules.CreateUniqueGroupNodeNameValidationRule(screenNode);
+            ValidationRule vr = new FatigueGroupNameValidator(screenNode);
             var window = CsrsFrameworkHelper.ResolveContainerObject<IAddGroupView>("AddGroupTreeNodeView");
             string modelName = IsRename ? SubStructure.Name : string.Empty;
             window.Show(modelName, popUpTitle, tipTitle, allowedCharRegex, vr);
-            StructureName = window.NewName;
+            StructureName = window.AddNewName;
             bool addNew = (!string.IsNullOrEmpty(StructureName) && !IsRename);
             bool rename = IsRename && !(SubStructure.Name.ToLower() == StructureName.ToLower());
             if (addNew || rename)
@@ -1633,7 +1634,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         /// </summary>
         private void PltThcknessOnCrack_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if(!SubStructure.PlateThcknessOnCrack.Value.HasValue || !CalcPalteThickOnCrack.HasValue)
+            if(!SubStructure.PlateThcknessOnCrack.Nvalue.HasValue || !CalcPalteThickOnCrack.HasValue)
             {
                 PopulateDefaultThickness();
             }

@@ -20,7 +20,7 @@ namespace Csrs.FatigueAssessmentModule.Views
         /// </summary>
         private void FatigueAssessmentTaskView_Loaded(object sender, RoutedEventArgs e)
         {
-            if (CsrsGlobals.GetSreeningModel(Common.Globals.CurrentModellingApplication.dContractingTool) == Common.CommonEntities.ModelType.ScreeningOnly)
+            if (CsrsManageDependency.GetWorkflowByView("FatigueFMScreeningView") == null)
             {
                 rdoFatigueFMScreening.Visibility = Visibility.Collapsed;
             }

@@ -44,5 +44,13 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         /// Patran counts as running while its socket link is up.
         /// </summary>
         public static bool IsPatranRunning(this ISocketServices socket) => socket.IsPatranConnected;
+
+        /// <summary>
+        /// The ship type Patran's model is set up for: that of the open project (a bulk carrier,
+        /// or an oil tanker).
+        /// </summary>
+        public static Enumerations.PatranShipTypes IsPatranShipType(this ISocketServices socket) =>
+            Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier
+                ? Enumerations.PatranShipTypes.BulkCarrier : Enumerations.PatranShipTypes.OilTankerA;
     }
 }

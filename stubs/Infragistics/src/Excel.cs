@@ -97,10 +97,19 @@ namespace Infragistics.Documents.Excel
         public WorksheetCellCollection Cells { get; } = new WorksheetCellCollection();
     }
 
-    public class WorksheetRowCollection : WorksheetItemCollection<WorksheetRow>
+    public class WorksheetRowCollection : WorksheetItemCollection<WorksheetRow>, IEnumerable<WorksheetRow>
     {
         /// <summary>One past the last row used.</summary>
         public int Count => Items.Count == 0 ? 0 : Items.Keys.Max() + 1;
+
+        /// <summary>The rows from the first to the last used one.</summary>
+        public IEnumerator<WorksheetRow> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++)
+                yield return this[i];
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class FrozenPaneSettings
@@ -159,6 +168,38 @@ namespace Infragistics.Documents.Excel
 
         public WorksheetCollection Worksheets { get; } = new WorksheetCollection();
 
+        /// <summary>Reads an .xlsx file: its sheets with the values of their cells.</summary>
+        public static Workbook Load(string fileName)
+        {
+            return Load(fileName, new WorkbookLoadOptions());
+        }
+
+        public static Workbook Load(string fileName, WorkbookLoadOptions options)
+        {
+            var workbook = new Workbook();
+            using (var book = new XLWorkbook(fileName))
+            {
+                foreach (IXLWorksheet source in book.Worksheets)
+                {
+                    Worksheet sheet = workbook.Worksheets.Add(source.Name);
+                    foreach (IXLCell cell in source.CellsUsed())
+                        sheet.Rows[cell.Address.RowNumber - 1].Cells[cell.Address.ColumnNumber - 1].Value = Read(cell);
+                }
+            }
+            return workbook;
+        }
+
+        private static object Read(IXLCell cell)
+        {
+            switch (cell.DataType)
+            {
+                case XLDataType.Number: return cell.GetDouble();
+                case XLDataType.Boolean: return cell.GetBoolean();
+                case XLDataType.DateTime: return cell.GetDateTime();
+                default: return cell.GetString();
+            }
+        }
+
         public void Save(string fileName)
         {
             using (FileStream stream = File.Create(fileName))
@@ -209,5 +250,10 @@ namespace Infragistics.Documents.Excel
             if (f.LeftBorderColorInfo?.Color != null) style.Border.LeftBorderColor = XLColor.FromColor(f.LeftBorderColorInfo.Color.Value);
             if (f.RightBorderColorInfo?.Color != null) style.Border.RightBorderColor = XLColor.FromColor(f.RightBorderColorInfo.Color.Value);
         }
+    }
+
+    /// <summary>How a workbook is read (the defaults are used).</summary>
+    public class WorkbookLoadOptions
+    {
     }
 }

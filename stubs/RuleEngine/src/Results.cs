@@ -92,6 +92,26 @@ namespace CSRS.DAC
     }
 
     /// <summary>
+    /// The engine's fatigue store: the hot spots the last fatigue command got, the fatigue life
+    /// results it holds per hot spot (by name), and the stress read-out points and SRP check
+    /// states of the hot spots.
+    /// </summary>
+    public static class FatigueDb
+    {
+        public static readonly List<string> Assessed = new List<string>();
+        public static readonly Dictionary<string, List<FatigueLifeResult>> Lives = new Dictionary<string, List<FatigueLifeResult>>();
+        public static readonly Dictionary<string, double[]> ReadOutPoints = new Dictionary<string, double[]>();
+        public static readonly Dictionary<string, int> SrpStatus = new Dictionary<string, int>();
+    }
+
+    /// <summary>One fatigue life result of a hot spot: its loading condition and surface (enum values) and lives.</summary>
+    public class FatigueLifeResult
+    {
+        public int LoadingCondition, Surface;
+        public double FatigueLife, DamageRatio, TotalDamage, DesignLife, RemainingLife;
+    }
+
+    /// <summary>
     /// The result databases of the model: the pressure databases named, the databases open
     /// ("bal", "ltg", "tgt"), the series of each by load case and name (e.g. "VBM" per station),
     /// the yield utilisation factors by element and the average sets.

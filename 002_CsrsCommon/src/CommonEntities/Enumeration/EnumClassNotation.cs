@@ -89,6 +89,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BT,
         // Members the fatigue assessment uses.
         [Localize("None")]
-        A
+        A,
+        // Member the fatigue assessment reads.
+        [Localize("None")]
+        ESP
     }
 }

@@ -144,6 +144,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Forward,
         [Localize("None")]
         ShuttleTankerSingle,
+        [Localize("None")]
+        HOMOGENEOUS,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT

@@ -97,6 +97,22 @@ namespace Csrs.CustomControls
             return true;
         }
 
+        /// <summary>Gives the grid a context menu with the given entries.</summary>
+        public void EnableGridContextMenu(GridContextMenu menu)
+        {
+            this.ShowContextMenu = menu;
+        }
+
+        /// <summary>Opens the grid's context menu with the given entries.</summary>
+        public void DisplayGridContextMenu(GridContextMenu menu)
+        {
+            this.ShowContextMenu = menu;
+            if (this.ContextMenu != null)
+            {
+                this.ContextMenu.IsOpen = true;
+            }
+        }
+
         /// <summary>The context menu for the given entries, or none when no entry is asked for.</summary>
         private static CsrsXamDataGridContextMenu CreateContextMenu(GridContextMenu showContextMenu, CsrsXamDataGrid grid)
         {

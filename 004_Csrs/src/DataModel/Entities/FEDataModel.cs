@@ -164,6 +164,34 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The model's group tree (its GroupDataInfo's items) under the name the fatigue screen
+        /// reads it by.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> EntityTree
+        {
+            get { return GroupDataInfo.Nodes; }
+        }
+
+        /// <summary>The ship type of the open project.</summary>
+        [JsonIgnore]
+        public ShipType ShipType
+        {
+            get { return Csrs.Common.AppContext.Current.ShipType; }
+        }
+
+        /// <summary>The model's ID, under which its load cases are kept.</summary>
+        [JsonIgnore]
+        public int LoadCase
+        {
+            get { return ModelId.Value; }
+        }
+
+        /// <summary>The class notation the model is assessed for.</summary>
+        [JsonIgnore]
+        public EnumClassNotation ClassNotation { get; set; }
+
+        /// <summary>
         /// This is shared by all instances and can be set only from inside this class.
         /// </summary>
         public static int NewModelId

@@ -37,5 +37,9 @@ namespace Csrs.DataModel.Entities
             // The setter raises a change notification so bound views update.
             set { isAddNewOpen = value; OnPropertyChanged(this, "IsAddNewOpen"); }
         }
+
+        /// <summary>Whether the fatigue assessment tree is set up.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool FaReady { get; set; }
     }
 }

@@ -103,6 +103,69 @@ namespace Csrs.DataModel.Entities
             get { return m_StressReadElementValue.Value; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
+        public ElementDetails Details
+        {
+            get { return new ElementDetails(this); }
+        }
+
+        /// <summary>The element's position in its hot spot's list (its ElementIndex).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Id
+        {
+            get { return m_ElementIndex; }
+            set { m_ElementIndex = value; }
+        }
+
+        /// <summary>The element's welding property: the stress ratio read for it and its number.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public FatigueElement WeldingProperty
+        {
+            get { return this; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int? StressRatio
+        {
+            get { return m_StressReadElementValue.Nvalue; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int StressRatioDiscretizationFactor
+        {
+            get { return m_elementID.Value; }
+        }
+
+        /// <summary>The weld joint category chosen for the element, if any.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int?> WeldJointCategoryID { get; } = new DataAttribute<int?>(null);
+
+        /// <summary>The hot spot the element belongs to.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public FatigueHotSpotDefinition Map { get; set; }
+
+        /// <summary>An element as a nullable number with the key its Patran group is known by.</summary>
+        public class ElementDetails
+        {
+            private readonly FatigueElement m_element;
+
+            public ElementDetails(FatigueElement element)
+            {
+                m_element = element;
+            }
+
+            public int? ElementId
+            {
+                get { return m_element.ElementID.Nvalue; }
+                set { m_element.ElementID.Nvalue = value; }
+            }
+
+            public string UniqueId
+            {
+                get { return m_element.ElementID.Nvalue.ToString(); }
+            }
+        }
+
         /// <summary>An element's number as a plain value.</summary>
         public class ElementNumber
         {
@@ -123,6 +186,17 @@ namespace Csrs.DataModel.Entities
             {
                 get { return m_id.Value; }
                 set { m_id.Value = value; }
+            }
+
+            public int Value
+            {
+                get { return m_id.Value; }
+            }
+
+            /// <summary>The number as entered; null while none is.</summary>
+            public int? InputValue
+            {
+                get { return m_id.Nvalue; }
             }
         }
 

@@ -368,7 +368,95 @@ namespace Csrs.DataModel.Entities
         public string Name
         {
             get { return DisplayText; }
+            set { DisplayText = value; }
         }
+
+        #region Members the fatigue screening screen reads
+
+        /// <summary>The name the hot spot had before it was renamed.</summary>
+        [JsonIgnore]
+        public string OldName { get { return PrevDisplayText; } }
+
+        /// <summary>The prefix of the hot spot's group name in Patran (its folder's).</summary>
+        [JsonIgnore]
+        public string ParentName { get; set; } = string.Empty;
+
+        // Inputs under the names the screening screen reads them by.
+        [JsonIgnore]
+        public DataAttribute<StructureDetailType> Type { get { return StrDetailType; } }
+        [JsonIgnore]
+        public NDataAttribute<int> HotSpodeNodeID { get { return HotSpotNodeID; } }
+        [JsonIgnore]
+        public NDataAttribute<int> XAxisID { get { return XAxisNode; } }
+        [JsonIgnore]
+        public NDataAttribute<int> YAxisID { get { return YAxisNode; } }
+        [JsonIgnore]
+        public NDataAttribute<double> t1n50 { get { return T1n50; } }
+        [JsonIgnore]
+        public NDataAttribute<double> t2n50 { get { return T2n50; } }
+        [JsonIgnore]
+        public NDataAttribute<double> PlateThcknessOnCrack { get { return PltThcknessOnCrack; } }
+
+        /// <summary>The weld joint category of the hot spot as one value.</summary>
+        [JsonIgnore]
+        public WeldJointValue WeldJoint { get { return new WeldJointValue(WeldJointCategory); } }
+
+        // Results of the screening the calculation clears.
+        [JsonIgnore]
+        public DataAttribute<double?> MisAlignment { get; } = new DataAttribute<double?>(null);
+        [JsonIgnore]
+        public DataAttribute<double?> PlhsFac { get; } = new DataAttribute<double?>(null);
+        [JsonIgnore]
+        public DataAttribute<double?> PlssFac { get; } = new DataAttribute<double?>(null);
+        [JsonIgnore]
+        public DataAttribute<double?> STFac { get; } = new DataAttribute<double?>(null);
+        [JsonIgnore]
+        public DataAttribute<double?> SigmaL { get; } = new DataAttribute<double?>(null);
+        [JsonIgnore]
+        public DataAttribute<double?> SigmaNCal { get; } = new DataAttribute<double?>(null);
+        [JsonIgnore]
+        public DataAttribute<double?> SigmaT { get; } = new DataAttribute<double?>(null);
+
+        /// <summary>The group tree operations of the hot spot (its business object mediator).</summary>
+        [JsonIgnore]
+        public GroupTreeCommands GroupTree { get { return new GroupTreeCommands(BusinessObjectMediator); } }
+
+        /// <summary>A weld joint category attribute as a plain value, with its previous value.</summary>
+        public class WeldJointValue
+        {
+            private readonly NDataAttribute<WeldJointCategory> m_category;
+
+            public WeldJointValue(NDataAttribute<WeldJointCategory> category)
+            {
+                m_category = category;
+            }
+
+            public WeldJointCategory WeldJoint
+            {
+                get { return m_category.Value; }
+                set { m_category.Value = value; }
+            }
+
+            public WeldJointCategory OldValue { get { return m_category.PrevValue; } }
+        }
+
+        /// <summary>Runs group tree commands on a node through its mediator.</summary>
+        public class GroupTreeCommands
+        {
+            private readonly IGroupTreeOperationsMediator m_mediator;
+
+            public GroupTreeCommands(IGroupTreeOperationsMediator mediator)
+            {
+                m_mediator = mediator;
+            }
+
+            public void ExecuteCommand(GroupTreeCommand command)
+            {
+                m_mediator.ExecuteOperation(command);
+            }
+        }
+
+        #endregion
 
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {

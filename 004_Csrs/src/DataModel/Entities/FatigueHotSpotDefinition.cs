@@ -2450,7 +2450,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollection<FatigueHotSpotDefinition> AnalysisResults
         {
-            get { return Results; }
+            get { return Results ?? (Results = new ObservableCollection<FatigueHotSpotDefinition>()); }
         }
 
         [JsonIgnore]
@@ -2492,6 +2492,176 @@ namespace Csrs.DataModel.Entities
             }
             var names = ElementList.Select(e => DisplayText + "_" + e.ElementID.Value);
             return (includeSelf ? new[] { DisplayText }.Concat(names) : names).ToArray();
+        }
+
+        private DetailParts m_detailParts;
+
+        /// <summary>The parts of the hot spot's detail (flange, bend, hot spot position ...).</summary>
+        [JsonIgnore]
+        public DetailParts FlangeDataModelEntity { get { return m_detailParts ?? (m_detailParts = new DetailParts(this)); } }
+        [JsonIgnore]
+        public DetailParts HotSpotDefinition { get { return FlangeDataModelEntity; } }
+        [JsonIgnore]
+        public DetailParts StructureDefinition { get { return FlangeDataModelEntity; } }
+        [JsonIgnore]
+        public DetailParts HotSpot { get { return FlangeDataModelEntity; } }
+        [JsonIgnore]
+        public DetailParts BendDefinition { get { return FlangeDataModelEntity; } }
+        [JsonIgnore]
+        public DetailParts FlangeDefinition { get { return FlangeDataModelEntity; } }
+        [JsonIgnore]
+        public DetailParts ManagedELG1KC { get { return FlangeDataModelEntity; } }
+
+        // Positions of the elements around the stress read-out point (SRP), from the last read-out.
+        [JsonIgnore]
+        public double CNDElementCenterXCoordinate { get; set; }
+        [JsonIgnore]
+        public double CNDElementCenterYCoordinate { get; set; }
+        [JsonIgnore]
+        public double RSEMRingEleCenterXCoordinate { get; set; }
+        [JsonIgnore]
+        public double RSEMRingEleCenterYCoordinate { get; set; }
+        [JsonIgnore]
+        public double RepairOffSet { get; set; }
+        [JsonIgnore]
+        public double RepairDepth { get; set; }
+        [JsonIgnore]
+        public double HorizationalOffSet { get; set; }
+
+        // The reference nodes of the stress read-out under the names the screen reads them by.
+        [JsonIgnore]
+        public NDataAttribute<int> NhsNode { get { return HotSpotNodeID; } }
+        [JsonIgnore]
+        public NDataAttribute<int> NxNode { get { return XAxisNodeID; } }
+
+        /// <summary>The hot spot's tree status under the name the element copy sets it by.</summary>
+        [JsonIgnore]
+        public GroupTreeNodeStatus GroupStatus
+        {
+            get { return NodeStatus; }
+            set { NodeStatus = value; }
+        }
+
+        /// <summary>The elements whose stresses give the read-out (the hot spot's elements).</summary>
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> FatigueValueResults { get { return ElementList; } }
+
+        // Inputs of the stress read-out of a cruciform web and of free edges.
+        [JsonIgnore]
+        public NDataAttribute<int> WebElement { get; } = new NDataAttribute<int>();
+        [JsonIgnore]
+        public NDataAttribute<double> StressZoneX1 { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<double> StressZoneX2 { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<double> StressZoneY { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<double> BrittleCrackSizeAssessment { get; } = new NDataAttribute<double>();
+        [JsonIgnore]
+        public NDataAttribute<double> KmNotchedBar { get; } = new NDataAttribute<double>();
+
+        /// <summary>The angles of the element groups read in from Patran and how they came about.</summary>
+        [JsonIgnore]
+        public AngleInput InputGroup { get; } = new AngleInput();
+        [JsonIgnore]
+        public AngleInput SeeqFEGroup { get; } = new AngleInput();
+
+        /// <summary>The damage of the hot spot, marked while it is being calculated.</summary>
+        [JsonIgnore]
+        public DamageItem FatigueDamageItem { get; } = new DamageItem();
+
+        /// <summary>
+        /// Checks that the hot spot can be calculated: it needs its elements and its hot spot node.
+        /// Returns null when it can, else what is missing.
+        /// </summary>
+        public string FatigueCalculateTypeCA(bool showMessage)
+        {
+            if (ElementList.Count == 0)
+            {
+                return "Elements";
+            }
+            return HotSpotNodeID.Nvalue.HasValue ? null : "HotSpotNodeID";
+        }
+
+        /// <summary>An angle read in from Patran and how it came about.</summary>
+        public class AngleInput
+        {
+            public double? Angle { get; set; }
+            public EnumInputType InputType { get; set; }
+        }
+
+        public class DamageItem
+        {
+            public bool IsItemCalculated { get; set; }
+        }
+
+        // The detail's values under the names the multi-beam picking reads them by.
+        [JsonIgnore]
+        public FatigueStructureDetails StructureType { get { return StructureDetail.Value; } }
+        [JsonIgnore]
+        public FatigueJointType TypeofWeld { get { return JointType.Value; } }
+        [JsonIgnore]
+        public DataAttribute<string> TypeOfBeam { get { return HotType; } }
+        [JsonIgnore]
+        public NDataAttribute<int> ElementID { get { return BeamID; } }
+        [JsonIgnore]
+        public NDataAttribute<double> HotSpotX { get { return StressReadoutPointX; } }
+        [JsonIgnore]
+        public NDataAttribute<double> HotSpotY { get { return StressReadoutPointY; } }
+        [JsonIgnore]
+        public NDataAttribute<double> HotSpotZ { get { return StressReadoutPointZ; } }
+        [JsonIgnore]
+        public ObservableCollection<FatigueElement> ListWeldingProperties { get { return ElementList; } }
+
+        /// <summary>The module the hot spot is assessed in, as its messages name it.</summary>
+        [JsonIgnore]
+        public string ModuleName { get { return "Fatigue Assessment"; } }
+
+        // Further inputs of the automatic element picking.
+        [JsonIgnore]
+        public double HoleDrumTemperature { get; set; }
+        [JsonIgnore]
+        public int HotSpotType { get; set; }
+        [JsonIgnore]
+        public double TubeOD { get; set; }
+        [JsonIgnore]
+        public NDataAttribute<int> EdgeCutMaterialCategory { get; } = new NDataAttribute<int>();
+        [JsonIgnore]
+        public NDataAttribute<double> HotspotStressRangeCoefficient { get; } = new NDataAttribute<double>();
+
+        // The hot spot under the names the cross-check compares its rows with.
+        [JsonIgnore]
+        public string strFatigueHotSpot { get { return DisplayText; } }
+        [JsonIgnore]
+        public FatigueStructureDetails eStructureType { get { return StructureDetail.Value; } }
+        [JsonIgnore]
+        public FatigueJointType jointclassType { get { return JointType.Value; } }
+        [JsonIgnore]
+        public WeldJointCategory EnumWeldClass { get { return WeldJointCategory.Value; } }
+
+        /// <summary>The parts of a hot spot's detail, over the hot spot's attributes.</summary>
+        public class DetailParts
+        {
+            private readonly FatigueHotSpotDefinition m_owner;
+
+            public DetailParts(FatigueHotSpotDefinition owner)
+            {
+                m_owner = owner;
+            }
+
+            public FatigueStructureDetails Structuredetails { get { return m_owner.StructureDetail.Value; } }
+            public FatigueStructureDetails StructureDetails { get { return m_owner.StructureDetail.Value; } }
+            public FatigueHotSpotLocation hotspotLoc { get { return m_owner.HotSpotLocation.Value; } }
+            public FatigueHotSpotLocation Location { get { return m_owner.HotSpotLocation.Value; } }
+            public FatigueJointType BentOrStraight { get { return m_owner.JointType.Value; } }
+            public string FlangeType { get { return m_owner.HotType.Value; } }
+
+            /// <summary>The mesh origin and the largest mesh height the mesh-size check compares with.</summary>
+            public double? OriginXCoordinate { get; set; }
+            public double? MaxHeight { get; set; }
+
+            /// <summary>The stress concentration factor at the first element group.</summary>
+            public double? FTGELG1KC { get; set; }
         }
 
         /// <summary>The input values of a hot spot as the screen reads them: nullable values of its attributes.</summary>

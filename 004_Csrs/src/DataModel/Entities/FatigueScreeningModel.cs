@@ -117,6 +117,13 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int> ComponentType { get; set; } = new DataAttribute<int>(0);
 
+        /// <summary>The kind of component (ComponentType) under the name the screening screen reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ElementType
+        {
+            get { return ComponentType.Value; }
+        }
+
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             // The element check runs even without a FatigueFMSubStructure parent; in that case its

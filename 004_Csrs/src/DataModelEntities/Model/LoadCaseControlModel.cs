@@ -127,6 +127,20 @@ namespace Csrs.DataModelEntities.Model
                 NotifyPropertyChanged("ModelId");
             }
         }
+        /// <summary>
+        /// The load case control of the activated model (the one the screens work on), or null.
+        /// </summary>
+        public static LoadCaseControlModel GetLDCSUIModel()
+        {
+            Root root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            return root?.LDCSModel.LoadCaseControlDataModels?.FirstOrDefault(m => m.ModelId.Value == Csrs.Common.AppContext.Current.ModelID);
+        }
+
+        public LDCSAnalysisType GetAnalysisType()
+        {
+            return AnalysisType.Value;
+        }
+
         public DataAttribute<LDCSAnalysisType> AnalysisType
         {
             get

@@ -3,7 +3,6 @@ using Csrs.Common.Base;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
 using System.Windows;
-using TrafficTypeEnum = Torneno.Interfaces.Trip.Enum.TrafficType;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using DataPresenter = Infragistics.Windows.DataPresenter;

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 
-using Torneno.DataModelModule;
-using Torneno.DataModelEntities.DataModel;
-using Torneno.DataModelEntities.DataModel.ModelObjects;
 using System.Windows;
 
 using TORNENO.RuleEngineWrapper.Exception;
@@ -43,7 +40,16 @@ namespace TORNENO.RuleEngineWrapper.Utils
         /// </summary>
         public static void WriteLog(string message, int logtype, int priority)
         {
-            ModelManager.WriteRuleLog(message, logtype, priority);
+            Csrs.Common.CsrsFrameworkHelper.Log(message, (Csrs.Common.CommonEntities.Enumeration.EnumCategory)logtype, (Csrs.Common.CommonEntities.Enumeration.EnumPriority)priority);
+        }
+
+        /// <summary>
+        /// Adds the thickness the FE data holds for each given stiffener property (the model is
+        /// the one the FE data is of).
+        /// </summary>
+        public static void GetStiffenerThickness(System.Collections.Generic.List<int> propertyIds, int modelId, System.Collections.Generic.List<float> thickness)
+        {
+            new DAC.DataAccess().GetPlateThickness(propertyIds, thickness);
         }
 
         protected override int getErrCode()

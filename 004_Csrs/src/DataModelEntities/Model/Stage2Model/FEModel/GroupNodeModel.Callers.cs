@@ -173,12 +173,42 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         }
 
         /// <summary>
+        /// The node's text and ID under the names the fatigue assessment screen reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public string Text
+        {
+            get { return this.DisplayText; }
+            set { this.DisplayText = value; }
+        }
+
+        [JsonIgnore]
+        public int Uid
+        {
+            get { return this.ID; }
+        }
+
+        /// <summary>
         /// The node's group name in Patran (its text).
         /// </summary>
         [JsonIgnore]
         public string EdiTreeId
         {
             get { return this.DisplayText; }
+        }
+
+        private bool m_IsVisible = true;
+
+        /// <summary>Whether the node is shown in the screen's tree.</summary>
+        [JsonIgnore]
+        public bool IsVisible
+        {
+            get { return m_IsVisible; }
+            set
+            {
+                m_IsVisible = value;
+                this.NotifyPropertyChange("IsVisible");
+            }
         }
 
         private bool m_IsSelected;

@@ -77,5 +77,34 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             }
         }
         #endregion
+
+        /// <summary>
+        /// The top-level nodes of the tree (its GroupTreeItems), as the fatigue assessment screen
+        /// reads them; an empty tree starts with an empty list.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> Nodes
+        {
+            get { return GroupTreeItems ?? (GroupTreeItems = new ObservableCollection<GroupNodeModel>()); }
+        }
+
+        private GroupNodeModel m_rootNode;
+
+        /// <summary>
+        /// A node above the top-level nodes, whose children they are.
+        /// </summary>
+        [JsonIgnore]
+        public GroupNodeModel RootNode
+        {
+            get
+            {
+                if (m_rootNode == null)
+                {
+                    m_rootNode = new GroupNodeModel();
+                }
+                m_rootNode.GroupTreeItems = Nodes;
+                return m_rootNode;
+            }
+        }
     }
 }

@@ -33,6 +33,12 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
             }
         }
 
+        /// <summary>The folder of the solution's results (NastranSolutionFolderPath).</summary>
+        public string FilePath
+        {
+            get { return NastranSolutionFolderPath; }
+        }
+
         public int ModelID { get; set; }
 
         /// <summary>

@@ -1,0 +1,16 @@
+using System.Windows;
+
+namespace Csrs.Common
+{
+    /// <summary>
+    /// Further names under which the screens show a message box: each is ShowMessageBox.
+    /// </summary>
+    public static class DialogServiceForms
+    {
+        public static MessageBoxResult MessageAlertBox(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon)
+            => dialogService.ShowMessageBox(caption, message, msgButton, msgIcon);
+
+        public static MessageBoxResult DisplayMessage(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon)
+            => dialogService.ShowMessageBox(caption, message, msgButton, msgIcon);
+    }
+}
