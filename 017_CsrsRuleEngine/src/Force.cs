@@ -12,6 +12,7 @@ namespace Csrs.RuleEngine
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Csrs.DataModelModule;
 
     /// <summary>
     /// This is the force class.
@@ -130,44 +131,44 @@ namespace Csrs.RuleEngine
                 // any instance.
                 Force.sm_ForceDecTable.TryAdd(ForceType.SteelCoilforceonInnerBottom, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
+                    loadSet.Force1.SetValue(0);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-ib");
                     ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on the inner bottom, Fsc-ib-s");
                     // Fresh terms are created for each dispatch, so alpha, Ck, masses and centre
                     // of gravity values from a previous load set cannot leak into this one.
-                    loadSet.SteelCoil = new SteelCoilLoadTerms();
+                    loadSet.SteelCoil = new SteelCoilIntermediate();
                     force.StaticCargoSteelForce_fscibs(loadSet);
                 });
 
                 Force.sm_ForceDecTable.TryAdd(ForceType.SteelCoilforceonHopperSide, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
+                    loadSet.Force1.SetValue(0);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-hs");
                     ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on hopper side due to steel coil cargo, Fsc-hs-s");
-                    loadSet.SteelCoil = new SteelCoilLoadTerms();
+                    loadSet.SteelCoil = new SteelCoilIntermediate();
                     force.StaticCargoSteelForce_fschss(loadSet);
                 });
 
                 Force.sm_ForceDecTable.TryAdd(ForceType.TotalSteelCoilForceInnerBottom, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
-                    ((DataAttribute<double>)loadSet.Force2).SetValue(null);
+                    loadSet.Force1.SetValue(0);
+                    loadSet.Force2.SetValue(0);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-ib");
                     ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on the inner bottom, Fsc-ib-s");
                     ((DataAttribute<double>)loadSet.Force2).SetDescription(((DataAttribute<double>)loadSet.Force2).Description + " on the inner bottom, Fsc-ib-d");
-                    loadSet.SteelCoil = new SteelCoilLoadTerms();
+                    loadSet.SteelCoil = new SteelCoilIntermediate();
 
                     force.TotalCargoSteelForce_fscib(acceleration, loadSet, loadCase, lcf, compartment);
                 });
 
                 Force.sm_ForceDecTable.TryAdd(ForceType.TotalSteelCoilForceHopperSide, delegate(Force force, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
                 {
-                    ((DataAttribute<double>)loadSet.Force1).SetValue(null);
-                    ((DataAttribute<double>)loadSet.Force2).SetValue(null);
+                    loadSet.Force1.SetValue(0);
+                    loadSet.Force2.SetValue(0);
                     ((DataAttribute<double>)loadSet.TotalForce).SetDescription(((DataAttribute<double>)loadSet.TotalForce).Description + " ,Fsc-hs");
                     ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " on hopper side due to steel coil cargo, Fsc-hs-s");
                     ((DataAttribute<double>)loadSet.Force2).SetDescription(((DataAttribute<double>)loadSet.Force2).Description + " on hopper side due to steel coil cargo, Fsc-hs-d");
-                    loadSet.SteelCoil = new SteelCoilLoadTerms();
+                    loadSet.SteelCoil = new SteelCoilIntermediate();
 
                     force.TotalCargoSteelForce_fschs(acceleration, loadSet);
                 });
@@ -177,7 +178,7 @@ namespace Csrs.RuleEngine
                     // Static assessment
                     if (force.m_currentassessmentType == AssessmentType.AllFilled)
                     {
-                        ((DataAttribute<double>)loadSet.Force1).SetValue(null);
+                        loadSet.Force1.SetValue(0);
                         ((DataAttribute<double>)loadSet.TotalForce).SetDescription("Total force due to concentrated load");
                         ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " ,Fu-s");
 
@@ -190,14 +191,14 @@ namespace Csrs.RuleEngine
                     // Dynamic assessment
                     if ((force.m_currentassessmentType != AssessmentType.PartialFilled) || (loadSet.LoadScenario.Value != EnumDesignLoadScenario.Scenario_S))
                     {
-                        ((DataAttribute<double>)loadSet.Force1).SetValue(null);
-                        ((DataAttribute<double>)loadSet.Force2).SetValue(null);
+                        loadSet.Force1.SetValue(0);
+                        loadSet.Force2.SetValue(0);
                         ((DataAttribute<double>)loadSet.TotalForce).SetDescription("Total force due to concentrated load");
                         ((DataAttribute<double>)loadSet.Force1).SetDescription(((DataAttribute<double>)loadSet.Force1).Description + " ,Fu-s");
                         ((DataAttribute<double>)loadSet.Force2).SetDescription(((DataAttribute<double>)loadSet.Force2).Description + " ,Fu-d");
 
-                        SectionModel section = SectionServices.GetSectionModelFrom(force.m_currentSectionID);
-                        force.ConcentratedLoads_fud(acceleration, hullGirderLoads, loadSet, force.m_currentassessmentType, loadCase, loadSet.LoadScenario.Value, lcf, force.LoadCalculationPoint.x.Value, section);
+                        SectionModel section = LongModelinglModel.Instance.GetSection(force.m_currentSectionID);
+                        force.ConcentratedLoads_fud(acceleration, hullGirderLoads, loadSet, force.m_currentassessmentType, loadCase, loadSet.LoadScenario.Value, lcf, force.LoadCalculationPoint.X.Value, section);
                     }
                 });
             }
@@ -230,10 +231,10 @@ namespace Csrs.RuleEngine
             EnumLoadCase loadCase = EnumLoadCase.Laden;
             LoadCombinationFactor lcf = ContainerBootstrapper.Container.Resolve<LoadCombinationFactor>();
 
-            m_noOfLoadPts_n2 = hullGirderLoads.NoOfLoadPts_n2;
-            m_distBetFloors = hullGirderLoads.DistBetFloors;
+            m_noOfLoadPts_n2 = hullGirderLoads.NumberOfLoadPoints;
+            m_distBetFloors = hullGirderLoads.DistanceBetFloors;
 
-            HeightOfDoubleBottom.SetValue(SectionServices.GetSectionModelFrom(m_currentSectionID).DoubleBottomHeight.Value);
+            HeightOfDoubleBottom.SetValue(LongModelinglModel.Instance.GetSection(m_currentSectionID).Hdb.Value);
 
             // The branches are tried in order and only the first match runs. A load set flagged
             // for both steel coil and concentrated loads on an inner bottom strake gets the steel
@@ -266,10 +267,10 @@ namespace Csrs.RuleEngine
                 loadSet.TotalForce.SetValue(loadSet.Force1.Value);
             }
 
-            Logger.Log(Environment.NewLine + " *** Static-S scenario started****", EnumCategory.Info);
-            Logger.Log(string.Format("Static Force:{0}", ((DataAttribute<double>)loadSet.Force1).Value), EnumCategory.Info);
-            Logger.Log(string.Format("Total Force:{0}", ((DataAttribute<double>)loadSet.TotalForce).Value), EnumCategory.Info);
-            Logger.Log(Environment.NewLine + "*** Static-S scenario ended ****", EnumCategory.Info);
+            CsrsFrameworkHelper.Log(Environment.NewLine + " *** Static-S scenario started****", EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("Static Force:{0}", ((DataAttribute<double>)loadSet.Force1).Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("Total Force:{0}", ((DataAttribute<double>)loadSet.TotalForce).Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(Environment.NewLine + "*** Static-S scenario ended ****", EnumCategory.Info, EnumPriority.Low);
         }
 
         /// <summary>
@@ -287,26 +288,26 @@ namespace Csrs.RuleEngine
         /// <param name="compartment">The section compartment</param>
         public virtual void CalculateForce(int sectionID, StrakeTypes strakeType, Point3D LCP, AssessmentType currentAssessment, LoadSet loadSet, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads, CompartmentInformation compartment)
         {
-            double XG = LCP.x.Value;
-            double L = MainframePolicy.ShipMainDefinition.ShipLength.Value;
+            double XG = LCP.X.Value;
+            double L = PrincipleParticularsModel.Instance.RuleLength.Value;
             this.m_memberType = strakeType;
             this.LoadCalculationPoint = LCP;
             this.m_currentassessmentType = currentAssessment;
             this.m_currentSectionID = sectionID;
 
-            m_noOfLoadPts_n2 = hullGirderLoads.NoOfLoadPts_n2;
-            m_distBetFloors = hullGirderLoads.DistBetFloors;
+            m_noOfLoadPts_n2 = hullGirderLoads.NumberOfLoadPoints;
+            m_distBetFloors = hullGirderLoads.DistanceBetFloors;
 
-            this.HeightOfDoubleBottom.SetValue(SectionServices.GetSectionModelFrom(m_currentSectionID).DoubleBottomHeight.Value);
+            this.HeightOfDoubleBottom.SetValue(LongModelinglModel.Instance.GetSection(m_currentSectionID).Hdb.Value);
 
             // The four combination coefficients must be set before dispatch, because the steel
             // coil formulas read them from the fields. The static overload never sets them, so
             // they keep their constructor value of zero or values from an earlier dynamic call.
-            this.CoefficientCyr = lcf.GetValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCYR, XG, acceleration.ShipHeavePeriod.Value, L);
-            this.CoefficientCys = lcf.GetValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCYS, XG, acceleration.ShipHeavePeriod.Value, L);
-            this.CoefficientCyg = lcf.GetValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCYG, XG, acceleration.ShipHeavePeriod.Value, L);
-            this.CoefficientCxg = lcf.GetValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCXG, XG, acceleration.ShipHeavePeriod.Value, L);
-            Logger.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation started ***\r\n", loadCase), EnumCategory.Info);
+            this.CoefficientCyr = lcf.GetLCFValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCYR, XG, acceleration.Ft.Value, L);
+            this.CoefficientCys = lcf.GetLCFValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCYS, XG, acceleration.Ft.Value, L);
+            this.CoefficientCyg = lcf.GetLCFValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCYG, XG, acceleration.Ft.Value, L);
+            this.CoefficientCxg = lcf.GetLCFValue(this.m_currentassessmentType, loadCase, EnumLCF.ACCXG, XG, acceleration.Ft.Value, L);
+            CsrsFrameworkHelper.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation started ***\r\n", loadCase), EnumCategory.Info, EnumPriority.Low);
 
             // As in the static overload, the branch order decides which force is computed. The
             // concentrated dynamic load runs only when neither steel coil branch matches.
@@ -334,10 +335,10 @@ namespace Csrs.RuleEngine
                 sm_ForceDecTable[ForceType.ConcentratedLoadDynamic](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
 
-            Logger.Log(String.Format("\r\n Static Force:{0}", ((DataAttribute<double>)loadSet.Force1).Value), EnumCategory.Info);
-            Logger.Log(String.Format("Dynamic Force:{0}", ((DataAttribute<double>)loadSet.Force2).Value), EnumCategory.Info);
-            Logger.Log(String.Format("Total Force:{0}", ((DataAttribute<double>)loadSet.TotalForce).Value), EnumCategory.Info);
-            Logger.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation ended ***\r\n", loadCase), EnumCategory.Info);
+            CsrsFrameworkHelper.Log(String.Format("\r\n Static Force:{0}", ((DataAttribute<double>)loadSet.Force1).Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(String.Format("Dynamic Force:{0}", ((DataAttribute<double>)loadSet.Force2).Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(String.Format("Total Force:{0}", ((DataAttribute<double>)loadSet.TotalForce).Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation ended ***\r\n", loadCase), EnumCategory.Info, EnumPriority.Low);
         }
 
         #region STEEL COIL - COMMON
@@ -354,21 +355,21 @@ namespace Csrs.RuleEngine
             cOG = new Point3D();
             try
             {
-                SteelCoilLoadTerms terms = loadSet.SteelCoil;
+                SteelCoilIntermediate terms = loadSet.SteelCoil;
                 // The sign follows the side of the load calculation point. A point exactly on the
                 // centreline (y = 0) counts as positive and gives +1.
-                terms.Epsilon.SetValue(LoadCalculationPoint.y.Value >= 0 ? 1 : -1);
-                CHRuleDefine hull = (CHRuleDefine)m_nonRuleManaager.Repository.Read(m_currentSectionID, true);
+                terms.Epcelon.SetValue(LoadCalculationPoint.Y.Value >= 0 ? 1 : -1);
+                CHRuleDefine hull = (CHRuleDefine)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, true);
                 if (hull != null)
                 {
-                    cOG.y.SetValue(Formulae.GetCentreOfGravityY(terms.Epsilon.Value, hull.BH.Value));
+                    cOG.Y.SetValue(InternalLoadsFormula_July2012.CalcCOGinTransverPos_ygsc(terms.Epcelon.Value, hull.BH.Value));
                 }
 
-                epsilon = ((DataAttribute<int>)loadconditionSC.LoadTermsYticksE).Value;
-                distanceToCOG = ((DataAttribute<int>)loadconditionSC.LoadTermsDistanceY).Value;
-                ks = ((DataAttribute<double>)loadconditionSC.LoadTermsKs).Value;
-                qsc = ((DataAttribute<double>)loadconditionSC.Qsc).Value;
-                hDB = ((DataAttribute<double>)loadconditionSC.LoadTermsHdb).Value;
+                epsilon = loadconditionSC.SCTiers.Value;
+                distanceToCOG = loadconditionSC.Dunnages.Value;
+                ks = ((DataAttribute<double>)loadconditionSC.SCLength).Value;
+                qsc = ((DataAttribute<double>)loadconditionSC.SCMass).Value;
+                hDB = ((DataAttribute<double>)loadconditionSC.SCDiameter).Value;
 
                 // When the dictionary has no entry for this load set number, n2 stays 0. Zero
                 // counts as "10 or fewer", so the precise formula is chosen whenever distanceToCOG
@@ -380,40 +381,40 @@ namespace Csrs.RuleEngine
 
                 // Alpha is 1.4 only when epsilon is exactly 1 and the coil feet are up. Every
                 // other case uses 1.0.
-                terms.Alpha.SetValue(epsilon == 1 ? (((DataAttribute<bool>)loadconditionSC.IsCoilFeetUp).Value ? 1.4 : 1.0) : 1.0);
-                cOG.z.SetValue(Formulae.GetCentroidForTriangle(HeightOfDoubleBottom.Value, epsilon, hDB));
+                terms.Coefficient_ks.SetValue(epsilon == 1 ? (((DataAttribute<bool>)loadconditionSC.ContWoodCeiling).Value ? 1.4 : 1.0) : 1.0);
+                cOG.Z.SetValue(InternalLoadsFormula_July2012.CalcCOGinVerticalPos_zgsc(HeightOfDoubleBottom.Value, epsilon, hDB));
 
-                ksPrecise = Formulae.GetKsPrecise(terms.Alpha.Value, qsc, epsilon, numberOfLoadingPoints, distanceToCOG);
-                ksLinear = Formulae.GetKsLinear(terms.Alpha.Value, qsc, epsilon, m_distBetFloors, ks);
+                ksPrecise = InternalLoadsFormula_July2012.CalcEquivalentMassOfSteelCoils_msc_ib(terms.Coefficient_ks.Value, qsc, epsilon, numberOfLoadingPoints, distanceToCOG);
+                ksLinear = InternalLoadsFormula_July2012.CalcEquivalentMassOfSteelCoilsForn2gt10_msc_ib(terms.Coefficient_ks.Value, qsc, epsilon, m_distBetFloors, ks);
                 // The precise result is used only when both n2 <= 10 and distanceToCOG <= 5. For
                 // example, n2 = 8 with distance 3 gives the precise value, n2 = 8 with distance 6
                 // gives the linear value, and n2 = 12 always gives the linear value. Both
                 // candidates are computed beforehand regardless.
-                terms.Mscib.SetValue(numberOfLoadingPoints <= 10 ? (distanceToCOG <= 5 ? ksPrecise : ksLinear) : ksLinear);
+                terms.Mass_IB_SC_mscib.SetValue(numberOfLoadingPoints <= 10 ? (distanceToCOG <= 5 ? ksPrecise : ksLinear) : ksLinear);
 
-                Logger.Log(string.Format("\r\n  n2 : {0}, ks : {1}, mscib : {2} \r\n", numberOfLoadingPoints, terms.Alpha.Value, terms.Mscib.Value), EnumCategory.Info);
-                Logger.Log(string.Format("\r\n Epsilon: {0}, COG Y: {1}, COG Z: {2}", terms.Epsilon.Value, cOG.y.Value, cOG.z.Value), EnumCategory.Info);
+                CsrsFrameworkHelper.Log(string.Format("\r\n  n2 : {0}, ks : {1}, mscib : {2} \r\n", numberOfLoadingPoints, terms.Coefficient_ks.Value, terms.Mass_IB_SC_mscib.Value), EnumCategory.Info, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("\r\n Epsilon: {0}, COG Y: {1}, COG Z: {2}", terms.Epcelon.Value, cOG.Y.Value, cOG.Z.Value), EnumCategory.Info, EnumPriority.Low);
 
                 if (Composite.IntermediateCalc)
                 {
-                    terms.Mscib.AddX1(terms.Alpha, "1-4-6/4.3.1", "");
-                    terms.Mscib.AddX1(loadconditionSC.Qsc, "1-4-6/Symbols", "");
-                    terms.Mscib.AddX1(loadconditionSC.LoadTermsYticksE, "1-4-6/Symbols", "");
-                    terms.Mscib.AddX1(loadconditionSC.LoadTermsDistanceY, "1-4-6/Symbols", "");
+                    terms.Mass_IB_SC_mscib.AddX1(terms.Coefficient_ks, "1-4-6/4.3.1", "");
+                    terms.Mass_IB_SC_mscib.AddX1(loadconditionSC.SCMass, "1-4-6/Symbols", "");
+                    terms.Mass_IB_SC_mscib.AddX1(loadconditionSC.SCTiers, "1-4-6/Symbols", "");
+                    terms.Mass_IB_SC_mscib.AddX1(loadconditionSC.Dunnages, "1-4-6/Symbols", "");
                     // The n2 breakdown is recorded only when both limits are met, and the ks
                     // breakdown only when both are exceeded. Mixed cases, such as n2 = 8 with
                     // distance 6, add neither.
                     if (numberOfLoadingPoints <= 10 && distanceToCOG <= 5)
                     {
                         DataAttribute<double> data = new DataAttribute<double>(numberOfLoadingPoints, "Number of load points per EPP of the inner bottom, n2", "-");
-                        terms.Mscib.AddX1(data, "1-4-6/Symbols", "");
-                        data.AddX1(loadconditionSC.LoadTermsKs, "1-4-6/Symbols", "");
+                        terms.Mass_IB_SC_mscib.AddX1(data, "1-4-6/Symbols", "");
+                        data.AddX1(loadconditionSC.SCLength, "1-4-6/Symbols", "");
                         data.AddX1(new DataAttribute<double>(m_distBetFloors, "Distance between floors, l", "m"), "1-4-6/Symbols", "");
                     }
                     if (numberOfLoadingPoints > 10 && distanceToCOG > 5)
                     {
-                        terms.Mscib.AddX1(loadconditionSC.LoadTermsKs, "1-4-6/Symbols", "");
-                        terms.Mscib.AddX1(new DataAttribute<double>(m_distBetFloors, "Distance between floors, l", "m"), "1-4-6/Symbols", "");
+                        terms.Mass_IB_SC_mscib.AddX1(loadconditionSC.SCLength, "1-4-6/Symbols", "");
+                        terms.Mass_IB_SC_mscib.AddX1(new DataAttribute<double>(m_distBetFloors, "Distance between floors, l", "m"), "1-4-6/Symbols", "");
                     }
 
                     // The hold breadth is recorded only if the hull definition was found. The
@@ -421,12 +422,12 @@ namespace Csrs.RuleEngine
                     if(hull != null)
                         terms.Ygsc.AddX1(hull.BH, "1-4-6/Symbols", "");
                     
-                    terms.Ygsc.AddX1(terms.Epsilon, "1-4-6/4.1.5", "");
+                    terms.Ygsc.AddX1(terms.Epcelon, "1-4-6/4.1.5", "");
                 }
             }
             catch (Exception exp)
             {
-                Logger.Log("steel coil force - mass of inner bottom calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("steel coil force - mass of inner bottom calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -443,19 +444,19 @@ namespace Csrs.RuleEngine
             {
                 // The repository read with false returns the hold that carries the steel coil load
                 // points. The read with true returns the hull rule definition.
-                Hold section = (Hold)m_nonRuleManaager.Repository.Read(m_currentSectionID, false);
-                if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadPointsForSC.Count > 0)
+                Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
+                if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadConditions.Count > 0)
                 {                          
                     // LoadSetNumber is 1-based: load set 1 uses the first entry of
                     // LoadPointsForSC.
-                    MassOfSteelCoilInnerBottom_Mscib(section.LoadPointsForSC[loadSet.LoadSetIndex - 1], loadSet, out cOG);
-                    fscibs = Formulae.GetFsciBS(loadSet.SteelCoil.Mscib.Value);
+                    MassOfSteelCoilInnerBottom_Mscib(section.LoadConditions[loadSet.LoadSetIndex - 1], loadSet, out cOG);
+                    fscibs = InternalLoadsFormula_July2012.CalcStaticLoadOnInnerBottomDueToSteelCoils_fsc_ib_s(loadSet.SteelCoil.Mass_IB_SC_mscib.Value);
                     loadSet.Force1.SetValue(fscibs);
                     // On the inner bottom the static force is also written as the total, because
                     // no dynamic part applies in this path.
                     loadSet.TotalForce.SetValue(fscibs);
 
-                    Logger.Log(string.Format("\r\n fscibs: {0}", fscibs), EnumCategory.Info);
+                    CsrsFrameworkHelper.Log(string.Format("\r\n fscibs: {0}", fscibs), EnumCategory.Info, EnumPriority.Low);
                     if (Composite.IntermediateCalc)
                     {
                         loadSet.TotalForce.SetReference("1-4-6/4.2.1");
@@ -467,14 +468,14 @@ namespace Csrs.RuleEngine
                             loadSet.TotalForce.X1.Clear();
                         }
                         loadSet.TotalForce.AddX1(loadSet.Force1, "1-4-6/4.3.1", "");
-                        loadSet.Force1.AddX1(loadSet.SteelCoil.Mscib, "1-4-6/4.3.1", "");
+                        loadSet.Force1.AddX1(loadSet.SteelCoil.Mass_IB_SC_mscib, "1-4-6/4.3.1", "");
                         loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                     }
                 }
             }
             catch (Exception exp)
             {
-                Logger.Log("Fscibs force calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Fscibs force calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -492,37 +493,37 @@ namespace Csrs.RuleEngine
             Point3D cOG = new Point3D();
             // The hold is read outside the try, so an exception here reaches the caller instead of
             // being logged.
-            Hold section = (Hold)m_nonRuleManaager.Repository.Read(m_currentSectionID, false);
+            Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
             try
             {
-                if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadPointsForSC.Count > 0)
+                if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadConditions.Count > 0)
                 {                    
-                    MassOfSteelCoilInnerBottom_Mscib(section.LoadPointsForSC[loadset.LoadSetIndex - 1], loadset, out cOG);
-                    loadset.Force1.SetValue(Formulae.GetFsciBS(loadset.SteelCoil.Mscib.Value));
+                    MassOfSteelCoilInnerBottom_Mscib(section.LoadConditions[loadset.LoadSetIndex - 1], loadset, out cOG);
+                    loadset.Force1.SetValue(InternalLoadsFormula_July2012.CalcStaticLoadOnInnerBottomDueToSteelCoils_fsc_ib_s(loadset.SteelCoil.Mass_IB_SC_mscib.Value));
                     // The longitudinal position of the centre of gravity comes from the
                     // compartment. It does not come from the load calculation point, which still
                     // drives XG in the acceleration factors.
-                    cOG.x.SetValue(compartment.CenterOfGravity.x.Value);
+                    cOG.X.SetValue(compartment.COG.X.Value);
                     // The accelerations must be recalculated at the cargo centre of gravity before
                     // Az is read, or Az would still hold the value from an earlier point.
                     AccCOGAtPartialFilled(acceleration, loadCase, lcf, cOG);
-                    loadset.SteelCoil.Az.SetValue(acceleration.AccelerationAtCOG.z.Value);
+                    loadset.SteelCoil.VertAccelerationAtSC_az.SetValue(acceleration.AccCOG.Z.Value);
 
-                    fscibD = Formulae.GetFscibD(loadset.SteelCoil.Mscib.Value, loadset.SteelCoil.Az.Value);
-                    fscib = Formulae.GetFscib(CoefficientCxg, acceleration.Phi1.Value, CoefficientCyg, acceleration.Theta1.Value, loadset.Force1.Value, fscibD);
+                    fscibD = InternalLoadsFormula_July2012.CalcDynamicLoadOnInnerBottomDueToSteelCoils_fsc_ib_d(loadset.SteelCoil.Mass_IB_SC_mscib.Value, loadset.SteelCoil.VertAccelerationAtSC_az.Value);
+                    fscib = InternalLoadsFormula_July2012.CalcTotalLoadDueToSteelCoilCargoesOnInnerBottom_fsc_ib(CoefficientCxg, acceleration.Phi.Value, CoefficientCyg, acceleration.Theta.Value, loadset.Force1.Value, fscibD);
 
                     loadset.Force2.SetValue(fscibD);
                     // The total is floored at zero, while the dynamic part keeps its sign. For
                     // example, fscib = -3 is stored as a total of 0.
                     loadset.TotalForce.SetValue(Math.Max(fscib, 0.0));
 
-                    Logger.Log(string.Format("\r\n  phi : {0}, theta : {1}, aZ : {2}  \r\n", acceleration.Phi1.Value, acceleration.Theta1.Value, loadset.SteelCoil.Az.Value), EnumCategory.Info);
-                    Logger.Log(string.Format("\r\n fscibd: {0}, fscib: {1}, COG X", fscibD, fscib, cOG.x.Value), EnumCategory.Info);
+                    CsrsFrameworkHelper.Log(string.Format("\r\n  phi : {0}, theta : {1}, aZ : {2}  \r\n", acceleration.Phi.Value, acceleration.Theta.Value, loadset.SteelCoil.VertAccelerationAtSC_az.Value), EnumCategory.Info, EnumPriority.Low);
+                    CsrsFrameworkHelper.Log(string.Format("\r\n fscibd: {0}, fscib: {1}, COG X", fscibD, fscib, cOG.X.Value), EnumCategory.Info, EnumPriority.Low);
                 }
             }
             catch (Exception exp)
             {
-                Logger.Log("Fscib force calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Fscib force calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -540,14 +541,14 @@ namespace Csrs.RuleEngine
             double epsilon = 0, distanceToCOG = 0, ks = 0.0, qsc = 0.0, numberOfLoadingPoints = 0;
             // Ck defaults to 2.0 and is set before the try, so this value stands even if reading
             // the load condition fails.
-            loadSet.SteelCoil.Ck.SetValue(2.0);
+            loadSet.SteelCoil.Coefficient_ck.SetValue(2.0);
             try
             {
-                SteelCoilLoadTerms terms = loadSet.SteelCoil;
-                epsilon = ((DataAttribute<int>)loadconditionCH.LoadTermsYticksE).Value;
-                distanceToCOG = ((DataAttribute<int>)loadconditionCH.LoadTermsDistanceY).Value;
-                ks = ((DataAttribute<double>)loadconditionCH.LoadTermsKs).Value;
-                qsc = ((DataAttribute<double>)loadconditionCH.Qsc).Value;
+                SteelCoilIntermediate terms = loadSet.SteelCoil;
+                epsilon = loadconditionCH.SCTiers.Value;
+                distanceToCOG = loadconditionCH.Dunnages.Value;
+                ks = ((DataAttribute<double>)loadconditionCH.SCLength).Value;
+                qsc = ((DataAttribute<double>)loadconditionCH.SCMass).Value;
 
                 if (m_noOfLoadPts_n2.Count > 0 && m_noOfLoadPts_n2.ContainsKey(loadSet.LoadSetIndex))
                 {
@@ -558,43 +559,43 @@ namespace Csrs.RuleEngine
                 // AA1 gives 3.2; every other case stays 2.0.
                 if (epsilon >= 2.0)
                 {
-                    terms.Ck.SetValue(3.2);
+                    terms.Coefficient_ck.SetValue(3.2);
                 }
-                else if (((DataAttribute<bool>)loadconditionCH.IsCoilFeetUp).Value)
+                else if (((DataAttribute<bool>)loadconditionCH.ContWoodCeiling).Value)
                 {
-                    terms.Ck.SetValue(((DataAttribute<EnumKeyCoilLocation>)loadconditionCH.KeyCoilLocation).Value == EnumKeyCoilLocation.AA1 ? 3.2 : 2.0);
+                    terms.Coefficient_ck.SetValue(((DataAttribute<EnumKeyCoilLocation>)loadconditionCH.KeyCoilLoc).Value == EnumKeyCoilLocation.AA1 ? 3.2 : 2.0);
                 }
-                double ckPrecise = Formulae.GetCkPrecise(terms.Ck.Value, qsc, numberOfLoadingPoints, distanceToCOG);
-                double ckLinear = Formulae.GetCkLinear(terms.Ck.Value, qsc, m_distBetFloors, ks);
+                double ckPrecise = InternalLoadsFormula_July2012.CalcEquivalentMassOfSteelCoils_msc_hs(terms.Coefficient_ck.Value, qsc, numberOfLoadingPoints, distanceToCOG);
+                double ckLinear = InternalLoadsFormula_July2012.CalcEquivalentMassOfSteelCoilsForn2gt10_msc_hs(terms.Coefficient_ck.Value, qsc, m_distBetFloors, ks);
                 // This uses the same selection as the inner bottom mass: the precise value only
                 // when n2 <= 10 and distanceToCOG <= 5, otherwise the linear value.
-                terms.Mschs.SetValue(numberOfLoadingPoints <= 10 ? (distanceToCOG <= 5 ? ckPrecise : ckLinear) : ckLinear);
+                terms.Mass_HS_SC_mschs.SetValue(numberOfLoadingPoints <= 10 ? (distanceToCOG <= 5 ? ckPrecise : ckLinear) : ckLinear);
 
-                Logger.Log(string.Format("\r\n  n2 : {0}, ck : {1}, mschs : {2} \r\n", numberOfLoadingPoints, terms.Ck.Value, terms.Mschs.Value), EnumCategory.Info);
+                CsrsFrameworkHelper.Log(string.Format("\r\n  n2 : {0}, ck : {1}, mschs : {2} \r\n", numberOfLoadingPoints, terms.Coefficient_ck.Value, terms.Mass_HS_SC_mschs.Value), EnumCategory.Info, EnumPriority.Low);
 
                 if (Composite.IntermediateCalc)
                 {
-                    terms.Mschs.AddX1(terms.Ck, "1-4-6/4.3.2", "");
-                    terms.Mschs.AddX1(loadconditionCH.Qsc, "1-4-6/Symbols", "");
-                    terms.Mschs.AddX1(loadconditionCH.LoadTermsDistanceY, "1-4-6/Symbols", "");
+                    terms.Mass_HS_SC_mschs.AddX1(terms.Coefficient_ck, "1-4-6/4.3.2", "");
+                    terms.Mass_HS_SC_mschs.AddX1(loadconditionCH.SCMass, "1-4-6/Symbols", "");
+                    terms.Mass_HS_SC_mschs.AddX1(loadconditionCH.Dunnages, "1-4-6/Symbols", "");
                     // As with the inner bottom mass, mixed cases record neither breakdown.
                     if (numberOfLoadingPoints <= 10 && distanceToCOG <= 5)
                     {
                         DataAttribute<double> data = new DataAttribute<double>(numberOfLoadingPoints, "Number of load points per EPP of the inner bottom, n2", "-");
-                        terms.Mschs.AddX1(data, "1-4-6/Symbols", "");
-                        data.AddX1(loadconditionCH.LoadTermsKs, "1-4-6/Symbols", "");
+                        terms.Mass_HS_SC_mschs.AddX1(data, "1-4-6/Symbols", "");
+                        data.AddX1(loadconditionCH.SCLength, "1-4-6/Symbols", "");
                         data.AddX1(new DataAttribute<double>(m_distBetFloors, "Distance between floors, l", "m"), "1-4-6/Symbols", "");
                     }
                     if (numberOfLoadingPoints > 10 && distanceToCOG > 5)
                     {
-                        terms.Mschs.AddX1(loadconditionCH.LoadTermsKs, "1-4-6/Symbols", "");
-                        terms.Mschs.AddX1(new DataAttribute<double>(m_distBetFloors, "Distance between floors, l", "m"), "1-4-6/Symbols", "");
+                        terms.Mass_HS_SC_mschs.AddX1(loadconditionCH.SCLength, "1-4-6/Symbols", "");
+                        terms.Mass_HS_SC_mschs.AddX1(new DataAttribute<double>(m_distBetFloors, "Distance between floors, l", "m"), "1-4-6/Symbols", "");
                     }
                 }
             }
             catch (Exception exp)
             {
-                Logger.Log("steel coil force - mass of hopper calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("steel coil force - mass of hopper calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -607,18 +608,18 @@ namespace Csrs.RuleEngine
             double fschss = 0.0;
             try
             {
-                Hold section = (Hold)m_nonRuleManaager.Repository.Read(m_currentSectionID, false);
+                Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
                 // The static hopper force applies to both hopper and inner side strakes. Other
                 // member types leave the load set unchanged.
                 if (StrakeTypes.Hopper == m_memberType || StrakeTypes.InnerSideStrake == m_memberType)
                 {
-                    if (null != section && section.LoadPointsForSC.Count > 0)
+                    if (null != section && section.LoadConditions.Count > 0)
                     {
-                        MassOfSteelCoilHopperSideOrInnerHull_Mschs(section.LoadPointsForSC[loadSet.LoadSetIndex - 1], loadSet);
-                        fschss = Formulae.GetFschsS(loadSet.SteelCoil.Mschs.Value);
+                        MassOfSteelCoilHopperSideOrInnerHull_Mschs(section.LoadConditions[loadSet.LoadSetIndex - 1], loadSet);
+                        fschss = InternalLoadsFormula_July2012.CalcStaticLoadOnHopperSideDueToSteelCoils_fsc_hs_s(loadSet.SteelCoil.Mass_HS_SC_mschs.Value);
                         loadSet.Force1.SetValue(fschss);
 
-                        Logger.Log(string.Format("\r\n  fschss : {0}, mschs: {1}", fschss, loadSet.SteelCoil.Mschs.Value), EnumCategory.Info);
+                        CsrsFrameworkHelper.Log(string.Format("\r\n  fschss : {0}, mschs: {1}", fschss, loadSet.SteelCoil.Mass_HS_SC_mschs.Value), EnumCategory.Info, EnumPriority.Low);
 
                         if (Composite.IntermediateCalc)
                         {
@@ -630,7 +631,7 @@ namespace Csrs.RuleEngine
                             }
 
                             loadSet.TotalForce.AddX1(loadSet.Force1, "1-4-6/4.3.1", "");
-                            loadSet.Force1.AddX1(loadSet.SteelCoil.Mschs, "1-4-6/4.3.2", "");
+                            loadSet.Force1.AddX1(loadSet.SteelCoil.Mass_HS_SC_mschs, "1-4-6/4.3.2", "");
                             loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                         }
                     }
@@ -638,7 +639,7 @@ namespace Csrs.RuleEngine
             }
             catch (Exception exp)
             {
-                Logger.Log("Fschss force calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Fschss force calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -652,16 +653,16 @@ namespace Csrs.RuleEngine
             double yTicksE = 0, hDB = 0, fschs = 0.0, R = 0, theta = 0, fschsd = 0.0, bh = 0, bIB = 0, hHPL = 0;
 
             R = acceleration.R.Value;
-            theta = acceleration.Theta1.Value;
+            theta = acceleration.Theta.Value;
             // Epsilon is set before the member type check, so it is written even for members this
             // method otherwise skips.
-            loadset.SteelCoil.Epsilon.SetValue(LoadCalculationPoint.y.Value >= 0 ? 1 : -1);
+            loadset.SteelCoil.Epcelon.SetValue(LoadCalculationPoint.Y.Value >= 0 ? 1 : -1);
             try
             {
                 if (m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake)
                 {
-                    SteelCoilLoadTerms terms = loadset.SteelCoil;
-                    CHRuleDefine hull = (CHRuleDefine)m_nonRuleManaager.Repository.Read(m_currentSectionID, true);
+                    SteelCoilIntermediate terms = loadset.SteelCoil;
+                    CHRuleDefine hull = (CHRuleDefine)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, true);
                     if (hull != null)
                     {
                         bh = hull.BH.Value;
@@ -675,41 +676,41 @@ namespace Csrs.RuleEngine
                             GetHoldInformation(m_currentSectionID, out bh, out bIB, out hHPL);
                     }
 
-                    terms.Ygsc.SetValue(Formulae.GetCentreOfGravityY(terms.Epsilon.Value, bh));
+                    terms.Ygsc.SetValue(InternalLoadsFormula_July2012.CalcCOGinTransverPos_ygsc(terms.Epcelon.Value, bh));
                     // ThetaH depends only on hold geometry, so it is computed before the load
                     // points are read.
-                    terms.ThetaH.SetValue(Formulae.GetThetaH(hHPL, bh, bIB));
+                    terms.Thetah.SetValue(InternalLoadsFormula_July2012.CalcAngleBetweenInnerBottomPlateAndHopperSlopingPlate_thetah(hHPL, bh, bIB));
 
                     if (Composite.IntermediateCalc)
                     {
-                        terms.ThetaH.AddX1(new DataAttribute<double>(bh, "Breadth of considered cargo hold, B_H", "m"), "1-4-6/Symbols", "");
-                        terms.ThetaH.AddX1(new DataAttribute<double>(hHPL, "Vertical distance, h_HPL", "m"), "1-4-6/Symbols", "");
-                        terms.ThetaH.AddX1(new DataAttribute<double>(bIB, "Breadth of inner bottom, B_IB", "m"), "1-4-6/Symbols", "");
+                        terms.Thetah.AddX1(new DataAttribute<double>(bh, "Breadth of considered cargo hold, B_H", "m"), "1-4-6/Symbols", "");
+                        terms.Thetah.AddX1(new DataAttribute<double>(hHPL, "Vertical distance, h_HPL", "m"), "1-4-6/Symbols", "");
+                        terms.Thetah.AddX1(new DataAttribute<double>(bIB, "Breadth of inner bottom, B_IB", "m"), "1-4-6/Symbols", "");
                     }
 
-                    Hold section = (Hold)m_nonRuleManaager.Repository.Read(m_currentSectionID, false);
-                    if (null != section && section.LoadPointsForSC.Count > 0)
+                    Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
+                    if (null != section && section.LoadConditions.Count > 0)
                     {
-                        CHLCForSC loadcondition = section.LoadPointsForSC[loadset.LoadSetIndex - 1];
-                        yTicksE = ((DataAttribute<int>)loadcondition.LoadTermsYticksE).Value;
-                        hDB = ((DataAttribute<double>)loadcondition.LoadTermsHdb).Value;
-                        terms.Zgsc.SetValue(Formulae.GetCentroidForTriangle(HeightOfDoubleBottom.Value, yTicksE, hDB));
+                        CHLCForSC loadcondition = section.LoadConditions[loadset.LoadSetIndex - 1];
+                        yTicksE = loadcondition.SCTiers.Value;
+                        hDB = ((DataAttribute<double>)loadcondition.SCDiameter).Value;
+                        terms.Zgsc.SetValue(InternalLoadsFormula_July2012.CalcCOGinVerticalPos_zgsc(HeightOfDoubleBottom.Value, yTicksE, hDB));
                         // AR needs ygsc and zgsc, so both centre of gravity coordinates must be
                         // set before this line.
-                        terms.AR.SetValue(Formulae.GetAR(theta, acceleration.TTheta.Value, terms.Ygsc.Value, R, terms.Zgsc.Value));
+                        terms.AR.SetValue(InternalLoadsFormula_July2012.CalcTangentialRollAcceleration_ar(theta, acceleration.Ttheta.Value, terms.Ygsc.Value, R, terms.Zgsc.Value));
                         MassOfSteelCoilHopperSideOrInnerHull_Mschs(loadcondition, loadset);
                         // The static force is derived from the mass just computed, which is why
                         // the mass call comes first.
-                        loadset.Force1.SetValue(Formulae.GetFschsS(terms.Mschs.Value));
+                        loadset.Force1.SetValue(InternalLoadsFormula_July2012.CalcStaticLoadOnHopperSideDueToSteelCoils_fsc_hs_s(terms.Mass_HS_SC_mschs.Value));
 
-                        fschsd = Formulae.GetFschsD(terms.Epsilon.Value, terms.Mschs.Value, CoefficientCyr, terms.AR.Value, terms.Ygsc.Value, R, terms.Zgsc.Value, terms.ThetaH.Value, CoefficientCys, acceleration.SwayAcc.Value);
-                        fschs = Formulae.GetFscHs(terms.ThetaH.Value, terms.Epsilon.Value, CoefficientCyg, theta, CoefficientCxg, acceleration.Phi1.Value, loadset.Force1.Value, fschsd);
+                        fschsd = InternalLoadsFormula_July2012.CalcDynamicLoadOnHopperSideDueToSteelCoils_fsc_hs_d(terms.Epcelon.Value, terms.Mass_HS_SC_mschs.Value, CoefficientCyr, terms.AR.Value, terms.Ygsc.Value, R, terms.Zgsc.Value, terms.Thetah.Value, CoefficientCys, acceleration.Asway.Value);
+                        fschs = InternalLoadsFormula_July2012.CalcTotalLoadDueToSteelCoilCargoesOnHopperSide_fsc_hs(terms.Thetah.Value, terms.Epcelon.Value, CoefficientCyg, theta, CoefficientCxg, acceleration.Phi.Value, loadset.Force1.Value, fschsd);
 
                         if (Composite.IntermediateCalc)
                         {
                             terms.Zgsc.AddX1(HeightOfDoubleBottom, "1-4-6/Symbols", "");
-                            terms.Zgsc.AddX1(loadcondition.LoadTermsYticksE, "1-4-6/Symbols", "");
-                            terms.Zgsc.AddX1(loadcondition.LoadTermsHdb, "1-4-6/Symbols", "");
+                            terms.Zgsc.AddX1(loadcondition.SCTiers, "1-4-6/Symbols", "");
+                            terms.Zgsc.AddX1(loadcondition.SCDiameter, "1-4-6/Symbols", "");
                         }
                     }
 
@@ -718,15 +719,15 @@ namespace Csrs.RuleEngine
                     loadset.Force2.SetValue(fschsd);
                     loadset.TotalForce.SetValue(fschs);
 
-                    Logger.Log(String.Format("\r\n  Bh : {0}, BIb : {1}, Hhpl : {2}, epcelon : {3}, ygsc : {4}, zgsc : {5}, phi : {6}, theta : {7}, Ttheta : {8}, asway : {9}, R : {10}, aR : {11}, thetah : {12}  \r\n",
-                        bh, bIB, hHPL, terms.Epsilon.Value, terms.Ygsc.Value, terms.Zgsc.Value, acceleration.Phi1.Value, acceleration.Theta1.Value, acceleration.TTheta.Value, acceleration.SwayAcc.Value, acceleration.R.Value, terms.AR.Value, terms.ThetaH.Value)
-                        , EnumCategory.Info);
-                    Logger.Log(string.Format("\r\n  fschsd : {0}, fschs : {1}", fschsd, fschs), EnumCategory.Info);
+                    CsrsFrameworkHelper.Log(String.Format("\r\n  Bh : {0}, BIb : {1}, Hhpl : {2}, epcelon : {3}, ygsc : {4}, zgsc : {5}, phi : {6}, theta : {7}, Ttheta : {8}, asway : {9}, R : {10}, aR : {11}, thetah : {12}  \r\n",
+                        bh, bIB, hHPL, terms.Epcelon.Value, terms.Ygsc.Value, terms.Zgsc.Value, acceleration.Phi.Value, acceleration.Theta.Value, acceleration.Ttheta.Value, acceleration.Asway.Value, acceleration.R.Value, terms.AR.Value, terms.Thetah.Value)
+                        , EnumCategory.Info, EnumPriority.Low);
+                    CsrsFrameworkHelper.Log(string.Format("\r\n  fschsd : {0}, fschs : {1}", fschsd, fschs), EnumCategory.Info, EnumPriority.Low);
                 }
             }
             catch (Exception exp)
             {
-                Logger.Log("Fschs force calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Fschs force calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -745,30 +746,30 @@ namespace Csrs.RuleEngine
             try
             {
                 SectionModel holds = null;
-                holds = SectionServices.GetSectionModelFrom(sectionId);
+                holds = LongModelinglModel.Instance.GetSection(sectionId);
                 // Only the Full loading condition entry is used. Other conditions in these
                 // dictionaries are ignored.
-                if (holds.BreadthOfHold != null && holds.BreadthOfHold.Count > 0 &&
-                    holds.BreadthOfHold.ContainsKey(EnumLoadingCondition.Full))
+                if (holds.BH != null && holds.BH.Count > 0 &&
+                    holds.BH.ContainsKey(EnumLoadingCondition.Full))
                 {
-                    bh = holds.BreadthOfHold[EnumLoadingCondition.Full];
+                    bh = holds.BH[EnumLoadingCondition.Full];
                 }
 
-                if (holds.HeightOfHold != null && holds.HeightOfHold.Count > 0 &&
-                    holds.HeightOfHold.ContainsKey(EnumLoadingCondition.Full))
+                if (holds.HHPL != null && holds.HHPL.Count > 0 &&
+                    holds.HHPL.ContainsKey(EnumLoadingCondition.Full))
                 {
-                    hHPL = holds.HeightOfHold[EnumLoadingCondition.Full];
+                    hHPL = holds.HHPL[EnumLoadingCondition.Full];
                 }
 
-                if (holds.BreadthOfInnerBottom != null && holds.BreadthOfInnerBottom.Count > 0 &&
-                    holds.BreadthOfInnerBottom.ContainsKey(EnumLoadingCondition.Full))
+                if (holds.BIB != null && holds.BIB.Count > 0 &&
+                    holds.BIB.ContainsKey(EnumLoadingCondition.Full))
                 {
-                    bIB = holds.BreadthOfInnerBottom[EnumLoadingCondition.Full];
+                    bIB = holds.BIB[EnumLoadingCondition.Full];
                 }
             }
             catch (Exception exp)
             {
-                Logger.Log("mid hold information calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("mid hold information calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -789,25 +790,25 @@ namespace Csrs.RuleEngine
             // earlier point.
             try
             {
-                double XG = this.LoadCalculationPoint.x.Value;
-                double L = MainframePolicy.ShipMainDefinition.ShipLength.Value;
+                double XG = this.LoadCalculationPoint.X.Value;
+                double L = PrincipleParticularsModel.Instance.RuleLength.Value;
 
-                COG.zRelative.SetValue(COG.x.Value - MainframePolicy.ShipMainDefinition.ShipHeight.Value);
+                COG.W.SetValue(COG.X.Value - PrincipleParticularsModel.Instance.MouldedDepth.Value);
                 // Sway, heave and roll are computed before the unit acceleration, and all point
                 // accelerations come before the combined YR, YS, YG and XG terms that use them.
-                acceleration.CalculateSwayAcceleration(COG);
-                acceleration.CalculateHeaveAcceleration(COG);
-                acceleration.CalculateRollAcceleration(COG);
-                acceleration.CalculateUnitAcceleration(COG);
+                acceleration.TransAccRoll_Arolly(COG);
+                acceleration.VertAccPitch_Apitchz(COG);
+                acceleration.VertAccRoll_Arollz(COG);
+                acceleration.LongAccPitch_Apitchx(COG);
 
-                acceleration.CalculateAccYR(this.m_currentassessmentType, loadCase, lcf, XG, L);
-                acceleration.CalculateAccYS(this.m_currentassessmentType, loadCase, lcf, XG, L);
-                acceleration.CalculateAccYG(this.m_currentassessmentType, loadCase, lcf, XG, L);
-                acceleration.CalculateAccXG(this.m_currentassessmentType, loadCase, lcf, this.LoadCalculationPoint.x.Value, MainframePolicy.ShipMainDefinition.ShipLength.Value);
+                acceleration.Ay(this.m_currentassessmentType, loadCase, lcf, XG, L);
+                acceleration.Ay(this.m_currentassessmentType, loadCase, lcf, XG, L);
+                acceleration.Ay(this.m_currentassessmentType, loadCase, lcf, XG, L);
+                acceleration.Ax(this.m_currentassessmentType, loadCase, lcf, this.LoadCalculationPoint.X.Value, PrincipleParticularsModel.Instance.RuleLength.Value);
             }
             catch (Exception exp)
             {
-                Logger.Log("steel coil - acceleration for steel coil COG calculation error", exp, EnumCategory.Error, EnumPriority.High);
+                CsrsFrameworkHelper.Log("steel coil - acceleration for steel coil COG calculation error", exp, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -823,26 +824,26 @@ namespace Csrs.RuleEngine
         public double ConcentratedLoads_fus(int sectionId, LoadSet loadSet)
         {
             double fus = 0;
-            DeckLoadingModel deckLoadingModel = MainframePolicy.DeckLoadingModel;
+            DeckLoadingModel deckLoadingModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel;
 
             if (null != deckLoadingModel)
             {
-                ObservableCollectionExtention<DeckLoad> deckLoadList = deckLoadingModel.DeckLoadList.GetDeckLoadListFromSection(sectionId);
+                ObservableCollectionExtention<DeckLoad> deckLoadList = deckLoadingModel.DeckLoadColl.ContainsKey(sectionId) ? deckLoadingModel.DeckLoadColl[sectionId] : null;
                 if (null != deckLoadList)
                 {
                     // Only the first locally distributed deck load of the section is used. Further
                     // loads of that type, and loads of other types, are ignored.
-                    DeckLoad deckLoad = deckLoadList.FirstOrDefault<DeckLoad>(p => p.DeckLoadMode.Value == DeckLoadType.LocallyDistributed);
+                    DeckLoad deckLoad = deckLoadList.FirstOrDefault<DeckLoad>(p => p.LoadType.Value == DeckLoadType.LocallyDistributed);
                     if (null != deckLoad)
                     {
                         // The magnitude is rounded to a whole number with banker's rounding, so
                         // 12.5 becomes 12 and 13.5 becomes 14.
-                        fus = Math.Round(((DataAttribute<double>)deckLoad.LoadMagnitude).Value);
+                        fus = Math.Round(((DataAttribute<double>)deckLoad.LoadValue).Value);
                         loadSet.Force1.SetValue(fus);
                         loadSet.TotalForce.SetValue(fus);
                         loadSet.Force1.SetReference("1-4-5/2.3.2");
                         loadSet.TotalForce.SetReference("1-4-5/2.3.2");
-                        loadSet.Force1.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
+                        loadSet.Force1.AddX1(deckLoad.LoadValue, "1-4-5/2.3.2", "");
                         loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                     }
                 }
@@ -866,33 +867,33 @@ namespace Csrs.RuleEngine
         /// <param name="section">section details</param>
         public double ConcentratedLoads_fud(Acceleration acceleration, HullGirderLoads hullGirderLoads, LoadSet loadSet, AssessmentType assessmentType, EnumLoadCase loadCase, EnumDesignLoadScenario loadScenario, LoadCombinationFactor lcf, double frameDistancex, SectionModel section)
         {
-            double fud = 0, dynamicCompFactor = 0, shipLength = MainframePolicy.ShipMainDefinition.ShipLength.Value;
-            DeckLoadingModel deckLoadingModel = MainframePolicy.DeckLoadingModel;
+            double fud = 0, dynamicCompFactor = 0, shipLength = PrincipleParticularsModel.Instance.RuleLength.Value;
+            DeckLoadingModel deckLoadingModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel;
             if (deckLoadingModel != null)
             {
                 // Deck loads are looked up by the section's number from the section model, not by
                 // the section ID the static method receives.
-                var deckloadListControlModel = deckLoadingModel.DeckLoadList.GetDeckLoadListFromSection(((DataAttribute<int>)section.SectionNumber).Value); 
+                var deckloadListControlModel = deckLoadingModel.DeckLoadColl.ContainsKey(section.SectionID.Value) ? deckLoadingModel.DeckLoadColl[section.SectionID.Value] : null; 
 
                 if (deckloadListControlModel != null)
                 {
-                    DeckLoad deckLoad = deckloadListControlModel.FirstOrDefault(p => p.DeckLoadMode.Value == DeckLoadType.LocallyDistributed);
+                    DeckLoad deckLoad = deckloadListControlModel.FirstOrDefault(p => p.LoadType.Value == DeckLoadType.LocallyDistributed);
 
                     if (deckLoad != null)
                     {
                         Point3D cog = new Point3D();
                         
-                        cog.zRelative.SetValue(section.DeckLevelAtCl.Value);
-                        cog.y.SetValue(((DataAttribute<double>)deckLoad.TotalLength).Value / 1000);
-                        cog.z.SetValue(((DataAttribute<double>)deckLoad.ApplicationArea).Value);
-                        acceleration.CalculateUnitAcceleration(cog);
-                        acceleration.CalculateSwayAcceleration(cog);
+                        cog.W.SetValue(CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager").GetExposedDeckHeightBySectionId(section.SectionID.Value));
+                        cog.Y.SetValue(((DataAttribute<double>)deckLoad.YCOG).Value / 1000);
+                        cog.Z.SetValue(((DataAttribute<double>)deckLoad.ZCOG).Value);
+                        acceleration.LongAccPitch_Apitchx(cog);
+                        acceleration.TransAccRoll_Arolly(cog);
                         // The YG acceleration term at this point serves as the dynamic factor for
                         // the concentrated load.
-                        dynamicCompFactor = acceleration.CalculateAccYG(assessmentType, loadCase, lcf, frameDistancex, shipLength);
+                        dynamicCompFactor = acceleration.Ay(assessmentType, loadCase, lcf, frameDistancex, shipLength);
                         // The dynamic force is scaled from the load set's current static value. A
                         // static value that is still cleared feeds its default into the formula.
-                        fud = Formulae.CalculateFExt(loadScenario, dynamicCompFactor, ((DataAttribute<double>)loadSet.Force1).Value, ((DataAttribute<double>)hullGirderLoads.FHeadingCorrectionFactor).Value);
+                        fud = InternalLoadsFormula_July2012.ConcentratedLoads_Fud(loadScenario, dynamicCompFactor, ((DataAttribute<double>)loadSet.Force1).Value, ((DataAttribute<double>)hullGirderLoads.Fbeta).Value);
                         
                         loadSet.Force2.SetValue(fud);
                         // Total = static + dynamic, floored at zero. For example, static 50 and
@@ -903,11 +904,11 @@ namespace Csrs.RuleEngine
                         loadSet.Force2.SetReference("1-4-5/2.3.2");
                         loadSet.TotalForce.SetReference("1-4-5/2.3.2");
 
-                        loadSet.Force2.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
-                        loadSet.Force2.AddX1(new DataAttribute<double>(((DataAttribute<double>)hullGirderLoads.FHeadingCorrectionFactor).Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
+                        loadSet.Force2.AddX1(deckLoad.LoadValue, "1-4-5/2.3.2", "");
+                        loadSet.Force2.AddX1(new DataAttribute<double>(((DataAttribute<double>)hullGirderLoads.Fbeta).Value, "Heading correction factor, f_beta", "-"), "1-4-4/Symbols", "");
                         loadSet.Force2.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
 
-                        loadSet.Force1.AddX1(deckLoad.LoadMagnitude, "1-4-5/2.3.2", "");
+                        loadSet.Force1.AddX1(deckLoad.LoadValue, "1-4-5/2.3.2", "");
                         loadSet.Force1.AddX1(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                     }
                 }

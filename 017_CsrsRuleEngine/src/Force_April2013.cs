@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using Csrs.Common;
+using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
@@ -57,13 +58,13 @@ namespace Csrs.RuleEngine
             // entries are the same either way.
             if (sm_ForceDecTable == null)
             {
-                sm_ForceDecTable = ConcurrentDecisionTable<ForceType, ForceDelegate>.Create();
+                sm_ForceDecTable = new ConcurrentDecisionTable<ForceType, ForceDelegate>();
 
                 //Static load only
                 sm_ForceDecTable.TryAdd(ForceType.Static_S, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Force1.IntermediateValues = null;
+                    loadSet.Force1.SetFormula(null);
                     // Each Contains check stops the suffix being added twice when the same load
                     // set passes through this entry more than once.
                     if (!loadSet.TotalForce.Description.Contains(@"Fsc-ib"))
@@ -74,29 +75,27 @@ namespace Csrs.RuleEngine
                     {
                         loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s";
                     }
-                    loadSet.AssignCalcSteps4(new FschsLogManager());
-                    force.CalculateStatic_Fs(loadSet);
+                    force.StaticCargoSteelForce_fscibs(loadSet);
                 });
 
                 //Static load only
                 sm_ForceDecTable.TryAdd(ForceType.Static_H, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Force1.IntermediateValues = null;
+                    loadSet.Force1.SetFormula(null);
                     if (!loadSet.TotalForce.Description.Contains(@"Fsc-hs"))
                     {
                         loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-hs";
                     }
-                    loadSet.AssignCalcSteps4(new FschsLogManager());
-                    force.CalculateStatic_Fsc(loadSet);
+                    force.StaticCargoSteelForce_fschss(loadSet);
                 });
 
                 //Combined static & Dynamic loads
                 sm_ForceDecTable.TryAdd(ForceType.Static_D, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Force1.IntermediateValues = null;
-                    loadSet.Force2.IntermediateValues = null;
+                    loadSet.Force1.SetFormula(null);
+                    loadSet.Force2.SetFormula(null);
                     if (!loadSet.TotalForce.Description.Contains(@"Fsc-ib"))
                     {
                         loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-ib";
@@ -109,22 +108,20 @@ namespace Csrs.RuleEngine
                     {
                         loadSet.Force2.Description = loadSet.Force2.Description + " on the inner bottom, Fsc-ib-d";
                     }
-                    loadSet.AssignCalcSteps4(new FschsLogManager());
-                    force.CalculateStaticDynamic_1(acceleration, loadSet, loadCase, lcf, compartment);
+                    force.TotalCargoSteelForce_fscib(acceleration, loadSet, loadCase, lcf, compartment);
                 });
 
                 //Combined static & Dynamic loads
                 sm_ForceDecTable.TryAdd(ForceType.Static_D_H, (force, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment) =>
                 {
                     //Reset intermediate values
-                    loadSet.Force1.IntermediateValues = null;
-                    loadSet.Force2.IntermediateValues = null;
+                    loadSet.Force1.SetFormula(null);
+                    loadSet.Force2.SetFormula(null);
                     if (!loadSet.TotalForce.Description.Contains(@"Fsc-hs"))
                     {
                         loadSet.TotalForce.Description = loadSet.TotalForce.Description + @" ,Fsc-hs";
                     }
-                    loadSet.AssignCalcSteps4(new FschsLogManager());
-                    force.CalculateStaticDynamic_2(acceleration, loadSet);
+                    force.TotalCargoSteelForce_fschs(acceleration, loadSet);
                 });
 
                 //Concentrated force
@@ -136,12 +133,12 @@ namespace Csrs.RuleEngine
                     if (m_currentassessmentType == AssessmentType.ConcentratedForce)
                     {
                         //Reset intermediate values
-                        loadSet.Force1.IntermediateValues = null;
+                        loadSet.Force1.SetFormula(null);
                         loadSet.TotalForce.Description = "Total force due to concentrated load";
                         // Unlike the other entries, this suffix is appended without a Contains
                         // check, so every call adds another " ,Fu-s".
                         loadSet.Force1.Description = loadSet.Force1.Description + " ,Fu-s";
-                        force.CalculateConcentrated(m_currentSectionID, loadSet);
+                        force.ConcentratedLoads_fus(m_currentSectionID, loadSet);
                     }
                 });
 
@@ -151,20 +148,20 @@ namespace Csrs.RuleEngine
                     // This is skipped only for a NormalStress assessment in the DomainPeak
                     // scenario; every other combination of assessment and scenario goes on to
                     // calculate.
-                    if (!(AssessmentType.NormalStress == m_currentassessmentType && loadSet.LoadSetInfo.DesignLoadScenario == EnumDesignLoadScenario.DomainPeak))
+                    if (!(AssessmentType.NormalStress == m_currentassessmentType && loadSet.LoadScenario.Value == EnumDesignLoadScenario.DomainPeak))
                     {
                         //Reset intermediate values
-                        loadSet.Force1.IntermediateValues = null;
-                        loadSet.Force2.IntermediateValues = null;
+                        loadSet.Force1.SetFormula(null);
+                        loadSet.Force2.SetFormula(null);
                         loadSet.TotalForce.Description = "Total force due to concentrated load";
                         // The Fu-s and Fu-d suffixes are appended on every call with no Contains
                         // check, so repeated calls on the same load set lengthen the text each
                         // time.
                         loadSet.Force1.Description = loadSet.Force1.Description + " ,Fu-s";
                         loadSet.Force2.Description = loadSet.Force2.Description + " ,Fu-d";
-                        SectionModel sectionModel = m_SectionService.ReadSection(m_currentSectionID);
-                        force.CalculateStaticDynamic_3
-                            (acceleration, hullGirderLoads, loadSet, m_currentassessmentType, loadCase, loadSet.LoadSetInfo.DesignLoadScenario, lcf, Core.CastTo<double>(LoadCalculationPoint.Z), sectionModel);
+                        SectionModel sectionModel = LongModelinglModel.Instance.GetSection(m_currentSectionID);
+                        force.ConcentratedLoads_fud
+                            (acceleration, hullGirderLoads, loadSet, m_currentassessmentType, loadCase, loadSet.LoadScenario.Value, lcf, LoadCalculationPoint.Z.Value, sectionModel);
                     }
                 });
             }
@@ -182,16 +179,16 @@ namespace Csrs.RuleEngine
             // This overload has no acceleration, load case or combination factor passed in, so the
             // acceleration and factor are resolved from the Unity container and the load case is
             // fixed at Normal.
-            var bindedAcceleration = m_ModelerServices.GetUnityContainer().Resolve<Acceleration>();
+            var bindedAcceleration = UnityInitializer.Resolver.Resolve<Acceleration>();
             var bindedFlcLoadCase = EnumLoadCase.Normal;
-            var bindedLcf = m_ModelerServices.GetUnityContainer().Resolve<LoadCombinationFactor>();
+            var bindedLcf = UnityInitializer.Resolver.Resolve<LoadCombinationFactor>();
 
-            m_noOfLoadPts_n2 = hullGirderLoads.NumberOfLoadPts;
-            m_distBetFloors = hullGirderLoads.DistanceBetweenLoadPts;
+            m_noOfLoadPts_n2 = hullGirderLoads.NumberOfLoadPoints;
+            m_distBetFloors = hullGirderLoads.DistanceBetFloors;
 
             // Tdb is read for each call from the current section, so the double bottom height
             // always matches the section being assessed.
-            HeightOfDoubleBottom.Value = Core.CastTo<double>(m_SectionService.ReadSection(m_currentSectionID).Tdb);
+            HeightOfDoubleBottom.Value = LongModelinglModel.Instance.GetSection(m_currentSectionID).Hdb.Value;
 
             // Branch order sets the priority. Inner bottom plating with a Static_S flag comes
             // first, hopper plating with Static_H comes next, and any other strake falls to the
@@ -199,7 +196,7 @@ namespace Csrs.RuleEngine
             // flags.
             if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.ForceFlag.HasFlag(ForceType.Static_S) && sm_ForceDecTable.ContainsKey(ForceType.Static_S))
             {
-                loadSet.StaticLoad.SetForceType(ForceType.Static_S);
+                loadSet.ForceFlag1.Value = ForceType.Static_S;
                 if (!loadSet.Force1.Description.Contains(@"Fsc-ib-s"))
                 {
                     loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ";
@@ -221,7 +218,7 @@ namespace Csrs.RuleEngine
             else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating)
                             && loadSet.ForceFlag.HasFlag(ForceType.Static_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_H))
             {
-                loadSet.StaticLoad.SetForceType(ForceType.Static_H);
+                loadSet.ForceFlag1.Value = ForceType.Static_H;
                 if (!loadSet.Force1.Description.Contains(@"Fsc-hs-s"))
                 {
                     loadSet.Force1.Description = loadSet.Force1.Description + " on the hopper, Fsc-hs-s ";
@@ -244,16 +241,16 @@ namespace Csrs.RuleEngine
 
             // For static-only load sets, the total force is set equal to the static part after the
             // table entry has run, whatever the entry left in Fsc.
-            if (loadSet.LoadSetDefinition.LoadSetId == EnumLoadSetId.StaticOnly)
+            if (loadSet.Id.Value == EnumLoadSetId.StaticOnly)
             {
-                loadSet.TotalForce.Value = Core.CastTo<double>(loadSet.Force1);
+                loadSet.TotalForce.Value = loadSet.Force1.Value;
             }
 
             //Show Static , Dynamic force
-            LogEngine.Log("\r\n *** Static-S scenario started****", EnumCategory.General);
-            LogEngine.Log(string.Format("Static Force:{0}", Core.CastTo<double>(loadSet.Force1)), EnumCategory.General);
-            LogEngine.Log(string.Format("Total Force:{0}", Core.CastTo<double>(loadSet.TotalForce)), EnumCategory.General);
-            LogEngine.Log("\r\n*** Static-S scenario ended ****", EnumCategory.General);
+            CsrsFrameworkHelper.Log("\r\n *** Static-S scenario started****", EnumCategory.General, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("Static Force:{0}", loadSet.Force1.Value), EnumCategory.General, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("Total Force:{0}", loadSet.TotalForce.Value), EnumCategory.General, EnumPriority.Low);
+            CsrsFrameworkHelper.Log("\r\n*** Static-S scenario ended ****", EnumCategory.General, EnumPriority.Low);
         }
 
         /// <summary>
@@ -264,30 +261,30 @@ namespace Csrs.RuleEngine
             // The second-order coefficients are worked out before the dispatch, because the steel
             // coil dynamic terms read them from the Coefficient properties instead of taking them
             // as arguments.
-            double z = Core.CastTo<double>(LCP.Z);
-            double z_zcf = Core.CastTo<double>(ShipContext.Current.Zcf);
+            double z = LCP.X.Value;
+            double z_zcf = PrincipleParticularsModel.Instance.RuleLength.Value;
 
             m_memberType = strakeType;
             LoadCalculationPoint = LCP;
             m_currentassessmentType = currentAssessment;
             m_currentSectionID = sectionID;
-            m_noOfLoadPts_n2 = hullGirderLoads.NumberOfLoadPts;
-            m_distBetFloors = hullGirderLoads.DistanceBetweenLoadPts;
-            HeightOfDoubleBottom.Value = Core.CastTo<double>(m_SectionService.ReadSection(m_currentSectionID).Tdb);
+            m_noOfLoadPts_n2 = hullGirderLoads.NumberOfLoadPoints;
+            m_distBetFloors = hullGirderLoads.DistanceBetFloors;
+            HeightOfDoubleBottom.Value = LongModelinglModel.Instance.GetSection(m_currentSectionID).Hdb.Value;
 
-            CoefficientCyr = SmLfH.GetSecondOrderAcceleration(lcf, m_currentassessmentType, loadCase, EnumLCF.CYR, z, Core.CastTo<double>(acceleration.Vertical), z_zcf);
-            CoefficientCys = SmLfH.GetSecondOrderAcceleration(lcf, m_currentassessmentType, loadCase, EnumLCF.CYS, z, Core.CastTo<double>(acceleration.Vertical), z_zcf);
-            CoefficientCyg = SmLfH.GetSecondOrderAcceleration(lcf, m_currentassessmentType, loadCase, EnumLCF.CYG, z, Core.CastTo<double>(acceleration.Vertical), z_zcf);
-            CoefficientCxg = SmLfH.GetSecondOrderAcceleration(lcf, m_currentassessmentType, loadCase, EnumLCF.CXG, z, Core.CastTo<double>(acceleration.Vertical), z_zcf);
+            CoefficientCyr = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYR, z, acceleration.Ft.Value, z_zcf);
+            CoefficientCys = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYS, z, acceleration.Ft.Value, z_zcf);
+            CoefficientCyg = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYG, z, acceleration.Ft.Value, z_zcf);
+            CoefficientCxg = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCXG, z, acceleration.Ft.Value, z_zcf);
 
-            LogEngine.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation started ***\r\n", loadCase));
+            CsrsFrameworkHelper.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation started ***\r\n", loadCase), EnumCategory.Info, EnumPriority.Low);
 
             // The inner bottom branch flags the static part as Static_S and the dynamic part as
             // Static_D. The hopper branch below does the same with Static_H and Static_D_H.
             if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.ForceFlag.HasFlag(ForceType.Static_D) && sm_ForceDecTable.ContainsKey(ForceType.Static_D))
             {
-                loadSet.StaticLoad.SetForceType(ForceType.Static_S);
-                loadSet.DynamicLoad.SetForceType(ForceType.Static_D);
+                loadSet.ForceFlag1.Value = ForceType.Static_S;
+                loadSet.ForceFlag2.Value = ForceType.Static_D;
                 if (!loadSet.Force1.Description.Contains(@"Fsc-ib-s"))
                 {
                     loadSet.Force1.Description = loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ";
@@ -308,8 +305,8 @@ namespace Csrs.RuleEngine
             }
             else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating) && loadSet.ForceFlag.HasFlag(ForceType.Static_D_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_D_H))
             {
-                loadSet.StaticLoad.SetForceType(ForceType.Static_H);
-                loadSet.DynamicLoad.SetForceType(ForceType.Static_D_H);
+                loadSet.ForceFlag1.Value = ForceType.Static_H;
+                loadSet.ForceFlag2.Value = ForceType.Static_D_H;
                 if (!loadSet.Force1.Description.Contains(@"Fsc-hs-s"))
                 {
                     loadSet.Force1.Description = loadSet.Force1.Description + " on the hopper, Fsc-hs-s ";
@@ -335,10 +332,10 @@ namespace Csrs.RuleEngine
             }
 
             //Show Static , Dynamic force
-            LogEngine.Log(string.Format("\r\n Static Force:{0}", Core.CastTo<double>(loadSet.Force1)));
-            LogEngine.Log(string.Format("Dynamic Force:{0}", Core.CastTo<double>(loadSet.Force2)));
-            LogEngine.Log(string.Format("Total Force:{0}", Core.CastTo<double>(loadSet.TotalForce)));
-            LogEngine.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation ended ***\r\n", loadCase));
+            CsrsFrameworkHelper.Log(string.Format("\r\n Static Force:{0}", loadSet.Force1.Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("Dynamic Force:{0}", loadSet.Force2.Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("Total Force:{0}", loadSet.TotalForce.Value), EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation ended ***\r\n", loadCase), EnumCategory.Info, EnumPriority.Low);
         }
 
         public override void StaticCargoSteelForce_fschss(LoadSet loadSet)
@@ -351,44 +348,44 @@ namespace Csrs.RuleEngine
             double bh_BIb = 0.0;
             try
             {
-                var bulkHeads = (Hold)m_nonRuleManaager.HoldRules.GetBulkHeadOnCalculationPoint(m_currentSectionID, false);
+                var bulkHeads = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
                 if (m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating)
                 {
-                    if (bulkHeads != null && bulkHeads.Longi_BulkHead.Count > 0)
+                    if (bulkHeads != null && bulkHeads.LoadConditions.Count > 0)
                     {
-                        var bh_Set = (CHRuleDefine)m_nonRuleManaager.HoldRules.GetBulkHeadOnCalculationPoint(m_currentSectionID, true);
+                        var bh_Set = (CHRuleDefine)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, true);
 
                         if (bh_Set != null)
                         {
-                            bh_OmegaH = Core.CastTo<double>(bh_Set.OmegaH);
-                            bh_Hhpl = Core.CastTo<double>(bh_Set.Hhpl);
-                            bh_BIb = Core.CastTo<double>(bh_Set.BIb);
+                            bh_OmegaH = bh_Set.BH.Value;
+                            bh_Hhpl = bh_Set.HHPL.Value;
+                            bh_BIb = bh_Set.BIB.Value;
                             // When the stored breadths and distance are not flagged as equal, the
                             // out parameters overwrite the three values just read from bh_Set.
-                            if (!Core.CastTo<bool>(bh_Set.IsBh_bh_BIb_bh_HhplEqual))
+                            if (!bh_Set.IsMidHold.Value)
                             {
                                 //Re-calculate new value of new breadth of cargo hold and distance
-                                GetLongitudinalBulkHeadDecidedValue(m_currentSectionID, out bh_OmegaH, out bh_BIb, out bh_Hhpl);
+                                GetHoldInformation(m_currentSectionID, out bh_OmegaH, out bh_BIb, out bh_Hhpl);
                             }
                         }
 
-                        loadSet.SteelCoil.ThetaH.Value = CoefFsc.GetThetaH(bh_Hhpl, bh_OmegaH, bh_BIb);
+                        loadSet.SteelCoil.Thetah.Value = InternalLoadsFormula_July2012.CalcAngleBetweenInnerBottomPlateAndHopperSlopingPlate_thetah(bh_Hhpl, bh_OmegaH, bh_BIb);
                         // Longi_BulkHead is indexed by LoadSetIndex - 1, so LoadSetIndex must be
                         // 1-based and within the list; an out-of-range index throws, is caught
                         // below, and Fsc_s is not assigned.
-                        SetSteelCoilLoadCase(bulkHeads.Longi_BulkHead[loadSet.LoadSetIndex - 1], loadSet);
-                        fschssFinalResult = CoefFsc.GetFschss(Core.CastTo<double>(loadSet.SteelCoil.ThetaH), Core.CastTo<double>(loadSet.SteelCoil.Mschs));
+                        MassOfSteelCoilHopperSideOrInnerHull_Mschs(bulkHeads.LoadConditions[loadSet.LoadSetIndex - 1], loadSet);
+                        fschssFinalResult = InternalLoadsFormula_April2013.CalcStaticLoadOnHopperSideDueToSteelCoils_fsc_hs_s(loadSet.SteelCoil.Thetah.Value, loadSet.SteelCoil.Mass_HS_SC_mschs.Value);
                     }
                 }
                 loadSet.Force1.Value = fschssFinalResult;
-                LogEngine.Log(string.Format("\r\n  fschss : {0}, mschs: {1}", fschssFinalResult, Core.CastTo<double>(loadSet.SteelCoil.Mschs)));
+                CsrsFrameworkHelper.Log(string.Format("\r\n  fschss : {0}, mschs: {1}", fschssFinalResult, loadSet.SteelCoil.Mass_HS_SC_mschs.Value), EnumCategory.Info, EnumPriority.Low);
                 // The intermediate values only record inputs for the report. They run after the
                 // value is assigned, so they never change the result.
                 if (Composite.IntermediateCalc)
                 {
-                    loadSet.SteelCoil.ThetaH.AddIntermediateValue(new IntermediateValue(bh_OmegaH, "Breadth of considered cargo hold, B_H", "m"), "1-4-6/Symbols", "");
-                    loadSet.SteelCoil.ThetaH.AddIntermediateValue(new IntermediateValue(bh_Hhpl, "Vertical distance, h_HPL", "m"), "1-4-6/Symbols", "");
-                    loadSet.SteelCoil.ThetaH.AddIntermediateValue(new IntermediateValue(bh_BIb, "Breadth of inner bottom, B_IB", "m"), "1-4-6/Symbols", "");
+                    loadSet.SteelCoil.Thetah.AddIntermediateCalc(new DataAttribute<double>(bh_OmegaH, "Breadth of considered cargo hold, B_H", "m"), "1-4-6/Symbols", "");
+                    loadSet.SteelCoil.Thetah.AddIntermediateCalc(new DataAttribute<double>(bh_Hhpl, "Vertical distance, h_HPL", "m"), "1-4-6/Symbols", "");
+                    loadSet.SteelCoil.Thetah.AddIntermediateCalc(new DataAttribute<double>(bh_BIb, "Breadth of inner bottom, B_IB", "m"), "1-4-6/Symbols", "");
                 }
 
                 if (Composite.IntermediateCalc)
@@ -399,19 +396,19 @@ namespace Csrs.RuleEngine
                     // Fsc's intermediate list is cleared before it is filled again, so repeated
                     // calls do not pile up duplicate entries. Fsc_s is not cleared here; the table
                     // entries clear it before calling.
-                    if (loadSet.TotalForce.IntermediateValues != null)
-                        loadSet.TotalForce.IntermediateValues.Clear();
+                    if (loadSet.TotalForce.IntermediateCalculations != null)
+                        loadSet.TotalForce.IntermediateCalculations.Clear();
 
-                    loadSet.TotalForce.AddIntermediateValue(loadSet.Force1, "1-4-6/4.3.1", "");
-                    loadSet.Force1.AddIntermediateValue(loadSet.SteelCoil.Mschs, "1-4-6/4.3.2", "");
-                    loadSet.Force1.AddIntermediateValue(loadSet.SteelCoil.ThetaH, "1-4-6/Symbols", "");
-                    loadSet.Force1.AddIntermediateValue(new IntermediateValue(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                    loadSet.TotalForce.AddIntermediateCalc(loadSet.Force1, "1-4-6/4.3.1", "");
+                    loadSet.Force1.AddIntermediateCalc(loadSet.SteelCoil.Mass_HS_SC_mschs, "1-4-6/4.3.2", "");
+                    loadSet.Force1.AddIntermediateCalc(loadSet.SteelCoil.Thetah, "1-4-6/Symbols", "");
+                    loadSet.Force1.AddIntermediateCalc(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 }
             }
 
             catch (Exception ex)
             {
-                LogEngine.Log("Fschss force calculation error", ex, EnumCategory.Error);
+                CsrsFrameworkHelper.Log("Fschss force calculation error", ex, EnumCategory.Error, EnumPriority.High);
             }
         }
 
@@ -427,12 +424,12 @@ namespace Csrs.RuleEngine
             double bh_BIb = 0.0;
             double bh_Hhpl = 0.0;
 
-            R = Core.CastTo<double>(acceleration.R);
-            theta = Core.CastTo<double>(acceleration.Theta);
+            R = acceleration.R.Value;
+            theta = acceleration.Theta.Value;
             // Epsilon is +1 when the load calculation point has Y >= 0, including Y = 0, and -1
             // when Y is negative. For example, Y = -3.2 gives -1. The sign follows into Ygsc,
             // Fschsd and Fschs.
-            loadset.SteelCoil.Epsilon.Value = (Core.CastTo<double>(LoadCalculationPoint.Y) >= 0.0) ? 1.0 : -1.0;
+            loadset.SteelCoil.Epcelon.Value = (LoadCalculationPoint.Y.Value >= 0.0) ? 1.0 : -1.0;
 
             try
             {
@@ -440,57 +437,57 @@ namespace Csrs.RuleEngine
                 {
                     // When bh_Set is null, B_H, h_HPL and B_IB stay at 0.0 and are still passed
                     // into Ygsc and ThetaH.
-                    var bh_Set = (CHRuleDefine)m_nonRuleManaager.HoldRules.GetBulkHeadOnCalculationPoint(m_currentSectionID, true);
+                    var bh_Set = (CHRuleDefine)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, true);
 
                     if (bh_Set != null)
                     {
-                        bh_OmegaH = Core.CastTo<double>(bh_Set.OmegaH);
-                        bh_Hhpl = Core.CastTo<double>(bh_Set.Hhpl);
-                        bh_BIb = Core.CastTo<double>(bh_Set.BIb);
+                        bh_OmegaH = bh_Set.BH.Value;
+                        bh_Hhpl = bh_Set.HHPL.Value;
+                        bh_BIb = bh_Set.BIB.Value;
 
-                        if (!Core.CastTo<bool>(bh_Set.IsBh_bh_BIb_bh_HhplEqual))
+                        if (!bh_Set.IsMidHold.Value)
                         {
-                            GetLongitudinalBulkHeadDecidedValue(m_currentSectionID, out bh_OmegaH, out bh_BIb, out bh_Hhpl);
+                            GetHoldInformation(m_currentSectionID, out bh_OmegaH, out bh_BIb, out bh_Hhpl);
                         }
                     }
-                    loadset.SteelCoil.Ygsc.Value = CoefFsc.GetYgsc(Core.CastTo<double>(loadset.SteelCoil.Epsilon), bh_OmegaH);
-                    loadset.SteelCoil.ThetaH.Value = CoefFsc.GetThetaH(bh_Hhpl, bh_OmegaH, bh_BIb);
+                    loadset.SteelCoil.Ygsc.Value = InternalLoadsFormula_July2012.CalcCOGinTransverPos_ygsc(loadset.SteelCoil.Epcelon.Value, bh_OmegaH);
+                    loadset.SteelCoil.Thetah.Value = InternalLoadsFormula_July2012.CalcAngleBetweenInnerBottomPlateAndHopperSlopingPlate_thetah(bh_Hhpl, bh_OmegaH, bh_BIb);
                     if (Composite.IntermediateCalc)
                     {
-                        loadset.SteelCoil.ThetaH.AddIntermediateValue(new IntermediateValue(bh_OmegaH, "Breadth of considered cargo hold, B_H", "m"), "1-4-6/Symbols", "");
-                        loadset.SteelCoil.ThetaH.AddIntermediateValue(new IntermediateValue(bh_Hhpl, "Vertical distance, h_HPL", "m"), "1-4-6/Symbols", "");
-                        loadset.SteelCoil.ThetaH.AddIntermediateValue(new IntermediateValue(bh_BIb, "Breadth of inner bottom, B_IB", "m"), "1-4-6/Symbols", "");
+                        loadset.SteelCoil.Thetah.AddIntermediateCalc(new DataAttribute<double>(bh_OmegaH, "Breadth of considered cargo hold, B_H", "m"), "1-4-6/Symbols", "");
+                        loadset.SteelCoil.Thetah.AddIntermediateCalc(new DataAttribute<double>(bh_Hhpl, "Vertical distance, h_HPL", "m"), "1-4-6/Symbols", "");
+                        loadset.SteelCoil.Thetah.AddIntermediateCalc(new DataAttribute<double>(bh_BIb, "Breadth of inner bottom, B_IB", "m"), "1-4-6/Symbols", "");
                     }
 
-                    var bulkHeads = (Hold)m_nonRuleManaager.HoldRules.GetBulkHeadOnCalculationPoint(m_currentSectionID, false);
-                    if (bulkHeads != null && bulkHeads.Longi_BulkHead.Count > 0)
+                    var bulkHeads = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
+                    if (bulkHeads != null && bulkHeads.LoadConditions.Count > 0)
                     {
-                        var loadCaseForSteelCoil = bulkHeads.Longi_BulkHead[loadset.LoadSetIndex - 1];
+                        var loadCaseForSteelCoil = bulkHeads.LoadConditions[loadset.LoadSetIndex - 1];
                         // Longi_BulkHead is indexed by LoadSetIndex - 1, so LoadSetIndex is taken
                         // as 1-based; an index of 0 or one past the list count throws, the catch
                         // below logs it, and Fsc_s, Fsc_d and Fsc keep whatever values they held
                         // before this call.
-                        numberOfTiers = Convert.ToDouble(loadCaseForSteelCoil.NumberOfTiers);
-                        coilDiameter = Core.CastTo<double>(loadCaseForSteelCoil.CoilDiameter);
-                        loadset.SteelCoil.Zgsc.Value = CoefFsc.GetZgsc(Core.CastTo<double>(HeightOfDoubleBottom), numberOfTiers, coilDiameter);
-                        loadset.SteelCoil.RollAcceleration.Value = CoefFsc.GetRollAcceleration(theta, Core.CastTo<double>(acceleration.Ttheta), Core.CastTo<double>(loadset.SteelCoil.Ygsc), R, Core.CastTo<double>(loadset.SteelCoil.Zgsc));
-                        SetSteelCoilLoadCase(loadCaseForSteelCoil, loadset);
+                        numberOfTiers = Convert.ToDouble(loadCaseForSteelCoil.SCTiers);
+                        coilDiameter = loadCaseForSteelCoil.SCDiameter.Value;
+                        loadset.SteelCoil.Zgsc.Value = InternalLoadsFormula_July2012.CalcCOGinVerticalPos_zgsc(HeightOfDoubleBottom.Value, numberOfTiers, coilDiameter);
+                        loadset.SteelCoil.AR.Value = InternalLoadsFormula_July2012.CalcTangentialRollAcceleration_ar(theta, acceleration.Ttheta.Value, loadset.SteelCoil.Ygsc.Value, R, loadset.SteelCoil.Zgsc.Value);
+                        MassOfSteelCoilHopperSideOrInnerHull_Mschs(loadCaseForSteelCoil, loadset);
                         // The static part is stored before Fschs is computed, because GetFschs
                         // reads it back from loadset.Fsc_s.
-                        loadset.Force1.Value = CoefFsc.GetFschss(Core.CastTo<double>(loadset.SteelCoil.ThetaH), Core.CastTo<double>(loadset.SteelCoil.Mschs));
+                        loadset.Force1.Value = InternalLoadsFormula_April2013.CalcStaticLoadOnHopperSideDueToSteelCoils_fsc_hs_s(loadset.SteelCoil.Thetah.Value, loadset.SteelCoil.Mass_HS_SC_mschs.Value);
                         // The dynamic result has to be ready before the total, since it is passed
                         // into GetFschs.
-                        fschsdFinalResult = CoefFsc.GetFschsd(Core.CastTo<double>(loadset.SteelCoil.Epsilon), Core.CastTo<double>(loadset.SteelCoil.Mschs), CoefficientCyr,
-                                                Core.CastTo<double>(loadset.SteelCoil.RollAcceleration), Core.CastTo<double>(loadset.SteelCoil.Ygsc), R,
-                                                Core.CastTo<double>(loadset.SteelCoil.Zgsc), Core.CastTo<double>(loadset.SteelCoil.ThetaH), CoefficientCys,
-                                                Core.CastTo<double>(acceleration.Asway));
-                        fschsFinalResult = CoefFsc.GetFschs(Core.CastTo<double>(loadset.SteelCoil.ThetaH), Core.CastTo<double>(loadset.SteelCoil.Epsilon), CoefficientCyg, theta,
-                                                CoefficientCxg, Core.CastTo<double>(acceleration.Phi), Core.CastTo<double>(loadset.Force1), fschsdFinalResult);
+                        fschsdFinalResult = InternalLoadsFormula_July2012.CalcDynamicLoadOnHopperSideDueToSteelCoils_fsc_hs_d(loadset.SteelCoil.Epcelon.Value, loadset.SteelCoil.Mass_HS_SC_mschs.Value, CoefficientCyr,
+                                                loadset.SteelCoil.AR.Value, loadset.SteelCoil.Ygsc.Value, R,
+                                                loadset.SteelCoil.Zgsc.Value, loadset.SteelCoil.Thetah.Value, CoefficientCys,
+                                                acceleration.Asway.Value);
+                        fschsFinalResult = InternalLoadsFormula_April2013.CalcTotalLoadDueToSteelCoilCargoesOnHopperSide_fsc_hs(loadset.SteelCoil.Thetah.Value, loadset.SteelCoil.Epcelon.Value, CoefficientCyg, theta,
+                                                CoefficientCxg, acceleration.Phi.Value, loadset.Force1.Value, fschsdFinalResult);
                         if (Composite.IntermediateCalc)
                         {
-                            loadset.SteelCoil.Zgsc.AddIntermediateValue(HeightOfDoubleBottom, "1-4-6/Symbols", "");
-                            loadset.SteelCoil.Zgsc.AddIntermediateValue(loadCaseForSteelCoil.NumberOfTiers, "1-4-6/Symbols", "");
-                            loadset.SteelCoil.Zgsc.AddIntermediateValue(loadCaseForSteelCoil.CoilDiameter, "1-4-6/Symbols", "");
+                            loadset.SteelCoil.Zgsc.AddIntermediateCalc(HeightOfDoubleBottom, "1-4-6/Symbols", "");
+                            loadset.SteelCoil.Zgsc.AddIntermediateCalc(loadCaseForSteelCoil.SCTiers, "1-4-6/Symbols", "");
+                            loadset.SteelCoil.Zgsc.AddIntermediateCalc(loadCaseForSteelCoil.SCDiameter, "1-4-6/Symbols", "");
                         }
                     }
                 }
@@ -500,18 +497,18 @@ namespace Csrs.RuleEngine
                 // keeps whatever it held before this call.
                 loadset.Force2.Value = fschsdFinalResult;
                 loadset.TotalForce.Value = fschsFinalResult;
-                LogEngine.Log(string.Format("\r\n  Bh : {0}, BIb : {1}, Hhpl : {2}, epcelon : {3}, ygsc : {4}, zgsc : {5}, phi : {6}, theta : {7}, Ttheta : {8}, asway : {9}, R : {10}, aR : {11}, thetah : {12}  " + "\r\n",
+                CsrsFrameworkHelper.Log(string.Format("\r\n  Bh : {0}, BIb : {1}, Hhpl : {2}, epcelon : {3}, ygsc : {4}, zgsc : {5}, phi : {6}, theta : {7}, Ttheta : {8}, asway : {9}, R : {10}, aR : {11}, thetah : {12}  " + "\r\n",
                    bh_OmegaH, bh_BIb, bh_Hhpl,
-                   Core.CastTo<double>(loadset.SteelCoil.Epsilon), Core.CastTo<double>(loadset.SteelCoil.Ygsc), Core.CastTo<double>(loadset.SteelCoil.Zgsc),
-                   Core.CastTo<double>(acceleration.Phi), Core.CastTo<double>(acceleration.Theta), Core.CastTo<double>(acceleration.Ttheta),
-                   Core.CastTo<double>(acceleration.Asway), Core.CastTo<double>(acceleration.R),
-                   Core.CastTo<double>(loadset.SteelCoil.RollAcceleration), Core.CastTo<double>(loadset.SteelCoil.ThetaH)));
-                LogEngine.Log(string.Format("\r\n  fschsd : {0}, fschs : {1}", fschsdFinalResult, fschsFinalResult));
+                   loadset.SteelCoil.Epcelon.Value, loadset.SteelCoil.Ygsc.Value, loadset.SteelCoil.Zgsc.Value,
+                   acceleration.Phi.Value, acceleration.Theta.Value, acceleration.Ttheta.Value,
+                   acceleration.Asway.Value, acceleration.R.Value,
+                   loadset.SteelCoil.AR.Value, loadset.SteelCoil.Thetah.Value), EnumCategory.Info, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("\r\n  fschsd : {0}, fschs : {1}", fschsdFinalResult, fschsFinalResult), EnumCategory.Info, EnumPriority.Low);
             }
 
             catch (Exception ex)
             {
-                LogEngine.Log("Fschs force calculation error", ex, EnumCategory.Error);
+                CsrsFrameworkHelper.Log("Fschs force calculation error", ex, EnumCategory.Error, EnumPriority.High);
             }
         }
         #endregion

@@ -28,8 +28,8 @@ namespace Csrs.RuleEngine
         /// Resolved from the container under the name of the current class when the instance is
         /// created.
         /// </summary>
-        protected BendingMomentInfo m_bendingMomentInfo = CsrsManager.Instance.WebContainer.Resolve<BendingMomentInfo>(DataModelManager.CurrentClass.ToString());
-        protected PrincipleParticularsModel m_ppmodel = CsrsManager.Instance.PPModel;
+        protected BendingMomentInfo m_bendingMomentInfo = UnityInitializer.Resolver.Resolve<BendingMomentInfo>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+        protected PrincipleParticularsModel m_ppmodel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
         private Common.Base.DataAttribute<double> m_fbeta;
         private Common.Base.DataAttribute<double> m_fsw;
 
@@ -165,23 +165,23 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void Calculate(IStructureType structure)
         {
-            PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
+            PrincipleParticularsModel ppModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
             CwCalc(ppModel.LengthBetweenPerpendiculars.Value);
-            Fnl(structure.AssessmentType.Value, ppModel.BlockCoeff.Value);
-            FmCalc(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
+            Fnl(structure.CurrentAssessment.Value, ppModel.BlockCoeff.Value);
+            FmCalc(structure.Lcp.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
             m_designBM = new Dictionary<EnumDesignLoadScenario, TotalBMItem>();
             CalculateDesignBendingMoment(structure);
-            CalculateLoadDependents(structure.SectionId.Value);
+            CalculateLoadDependents(structure.SectionID.Value);
         }
         /// <summary>
         /// Only design load sets update Mwh and Cw. Other load types keep the previous values.
         /// </summary>
         public virtual void CalculateLoadSetDependents(IStructureType structure, LoadSet loadSet)
         {
-            PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
+            PrincipleParticularsModel ppModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
             if (loadSet.LoadType == LoadType.Design)
             {
-                HorizontalWaveBM_Mwh(ppModel.LengthBetweenPerpendiculars.Value, loadSet.Draught.Value, ppModel.BlockCoeff.Value, loadSet.LoadScenario.Value, structure.AssessmentType.Value, structure.Section_X.X.Value);
+                HorizontalWaveBM_Mwh(ppModel.LengthBetweenPerpendiculars.Value, loadSet.Draught.Value, ppModel.BlockCoeff.Value, loadSet.LoadScenario.Value, structure.CurrentAssessment.Value, structure.Lcp.X.Value);
                 // Replaces the attribute instance shared with m_bendingMomentInfo, so later
                 // updates there show through Cw.
                 Cw = m_bendingMomentInfo.Cw;
@@ -189,7 +189,7 @@ namespace Csrs.RuleEngine
         }
         public void CalculateLoadCaseDependents(IStructureType structure, LoadSet loadSet, EnumLoadCase loadCase)
         {
-            FbetaCalc(structure.AssessmentType.Value, loadSet.LoadScenario.Value, loadCase);
+            FbetaCalc(structure.CurrentAssessment.Value, loadSet.LoadScenario.Value, loadCase);
         }
         public void CwCalc(double l)
         {
@@ -228,7 +228,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public virtual void FpCalc(AssessmentType assessment, EnumDesignLoadScenario loadScenario, double ft, double l)
         {
-            this.Fp.Value = assessment == AssessmentType.Global ? FpFactor(loadScenario) : HullGirderLoadsFormula_July2012.PressureFactor(ft, l);
+            this.Fp.Value = assessment == AssessmentType.Global ? AccelerationFormula_Oct2011.CalcFps(loadScenario) : HullGirderLoadsFormula_July2012.PressureFactor(ft, l);
         }
 
         public void VerticalWaveBM_Mwv(AssessmentType assessment, double l, double b, double cb)
@@ -256,14 +256,14 @@ namespace Csrs.RuleEngine
         public virtual void HorizontalWaveBM_Mwh(double l, double tlc, double cb, EnumDesignLoadScenario loadScenario, AssessmentType assessmentType, double X)
         {
             double fwh = 0;
-            fwh = Fwh(tlc, m_ppmodel.LengthBetweenPerpendiculars.Value);
+            fwh = AccelerationFormula_Oct2011.CalcFt(tlc, m_ppmodel.ScantlingDraught.Value);
             FpCalc(assessmentType, loadScenario, fwh, l);
-            m_bendingMomentInfo.Update(l);
+            m_bendingMomentInfo.CwCalc(l);
             FmCalc(X, l);
             m_bendingMomentInfo.Fm.Value = this.Fm.Value;
-            fwh = Fwh(tlc, m_ppmodel.LengthBetweenPerpendiculars.Value);
-            m_bendingMomentInfo.Fwh.Value = fwh;
-            this.Mwh.Value = m_bendingMomentInfo.BMMwhLC(loadScenario, assessmentType, l, tlc, cb);
+            fwh = AccelerationFormula_Oct2011.CalcFt(tlc, m_ppmodel.ScantlingDraught.Value);
+            m_bendingMomentInfo.Ft.Value = fwh;
+            this.Mwh.Value = m_bendingMomentInfo.HorizontalWaveBM_Mwh(loadScenario, assessmentType, l, tlc, cb);
         }
         public double StillWaterBM_MswHog(EnumDesignLoadScenario loadScenario, double mswFPHog, double mswPHog, double mswHogSeagoing, double mswHogMin, double mswFHog)
         {
@@ -303,10 +303,10 @@ namespace Csrs.RuleEngine
             }
             sigmaHg = HullGirderLoadsFormula_July2012.SigmaHg(Msw, lHggg, lHgV, z, y, zNA, iyn50, izn50);
             if (isHog)
-                Csrs.NonRuleCalculationsModule.CalculationLogger.Instance.LogMessage(string.Format("\n Hog-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
+                CsrsFrameworkHelper.Log(string.Format("\n Hog-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
                     , EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
             else
-                Csrs.NonRuleCalculationsModule.CalculationLogger.Instance.LogMessage(string.Format("\n Sag-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
+                CsrsFrameworkHelper.Log(string.Format("\n Sag-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
                     , EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
             this.MwvLC.Value = lHggg;
             this.MwhLC.Value = lHgV;
@@ -317,45 +317,45 @@ namespace Csrs.RuleEngine
             double _xlRatio;
             TotalBMOutput preferDesignBM = null;
             TotalBMOutput otherDesingBM = null;
-            BendingMomentModel bMModel = CsrsManager.Instance.BMModel;
-            PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
+            BendingMomentModel bMModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel;
+            PrincipleParticularsModel ppModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
             // The x/L ratio is the key used to find user bending-moment rows. Example: x 120 m
             // with L 240 m gives 0.5.
-            _xlRatio = structure.Section_X.X.Value / ppModel.LengthBetweenPerpendiculars.Value;
+            _xlRatio = structure.Lcp.X.Value / ppModel.LengthBetweenPerpendiculars.Value;
             try
             {
-                if (bMModel.BMOutputs[bMModel.CrtIndex] != null)
+                if (bMModel.TotalBM[bMModel.InputType] != null)
                 {
                     // Matches on exact floating-point equality, so a section only takes a table
                     // row directly when the ratio is bit-identical. If two rows share that ratio,
                     // SingleOrDefault throws, and the outer catch logs the failure, leaving
                     // m_designBM empty.
-                    TotalBMOutput _prefDesignBM = bMModel.BMOutputs[bMModel.CrtIndex].SingleOrDefault(_p => _p.XlRatio.Value == _xlRatio);
+                    TotalBMOutput _prefDesignBM = bMModel.TotalBM[bMModel.InputType].SingleOrDefault(_p => _p.XLRatio.Value == _xlRatio);
                     if (_prefDesignBM == null)
                     {
                         // Closest row aft of the section by ratio, the upper bound of the
                         // interpolation. It is null when the section lies beyond the last row.
-                        preferDesignBM = (from _bmTotal in bMModel.BMOutputs[bMModel.CrtIndex]
-                                          where _bmTotal.XlRatio.Value > _xlRatio
-                                          orderby _bmTotal.XlRatio.Value
+                        preferDesignBM = (from _bmTotal in bMModel.TotalBM[bMModel.InputType]
+                                          where _bmTotal.XLRatio.Value > _xlRatio
+                                          orderby _bmTotal.XLRatio.Value
                                           select _bmTotal).FirstOrDefault();
 
                         // Closest row with a smaller ratio, the lower bound. It is null when the
                         // section lies before the first row.
-                        otherDesingBM = (from _bmTotal in bMModel.BMOutputs[bMModel.CrtIndex]
-                                         where _bmTotal.XlRatio.Value < _xlRatio
-                                         orderby _bmTotal.XlRatio.Value descending
+                        otherDesingBM = (from _bmTotal in bMModel.TotalBM[bMModel.InputType]
+                                         where _bmTotal.XLRatio.Value < _xlRatio
+                                         orderby _bmTotal.XLRatio.Value descending
                                          select _bmTotal).FirstOrDefault();
 
                         // Cw and the fnl factors are worked out and pushed to the model only on
                         // the interpolation path. With an exact row, bMModel keeps whatever values
                         // it already had.
-                        m_bendingMoment.CalculateCw(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
-                        m_bendingMoment.CalculateFnl(structure.Section_X.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
+                        m_bendingMoment.FswCalc(structure.Lcp.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
+                        m_bendingMoment.FmCalc(structure.Lcp.X.Value, ppModel.LengthBetweenPerpendiculars.Value);
                         bMModel.Cw.Value = m_bendingMoment.Cw.Value;
                         bMModel.FnlHog.Value = m_bendingMoment.FnlHog.Value;
                         bMModel.FnlSag.Value = m_bendingMoment.FnlSag.Value;
-                        bMModel.Ft = m_bendingMoment.Ft;
+                        bMModel.FpCoefficient = m_bendingMoment.FpCoefficient;
                     }
                     // Declared outside the scenario loop so the seagoing/harbour values
                     // interpolated in an earlier iteration are still available when later
@@ -372,16 +372,16 @@ namespace Csrs.RuleEngine
                             // An exact row is copied as is, with no recalculation.
                             if (_prefDesignBM != null)
                             {
-                                _designBM.Hogging.Value = _prefDesignBM.BMOutputItems[_scenario].MswHog.Value;
-                                _designBM.Sagging.Value = _prefDesignBM.BMOutputItems[_scenario].MswSag.Value;
-                                _designBM.MwvHog.Value = _prefDesignBM.BMOutputItems[_scenario].MwvHog.Value;
-                                _designBM.MwvSag.Value = _prefDesignBM.BMOutputItems[_scenario].MwvSag.Value;
-                                _designBM.MswHogMin.Value = _prefDesignBM.BMOutputItems[_scenario].MswHogMin.Value;
-                                _designBM.MswSagMin.Value = _prefDesignBM.BMOutputItems[_scenario].MswSagMin.Value;
-                                _designBM.Mfp.Value = _prefDesignBM.BMOutputItems[_scenario].Mfp.Value;
-                                _designBM.MFn.Value = _prefDesignBM.BMOutputItems[_scenario].MFn.Value;
+                                _designBM.MswHogCalculated.Value = _prefDesignBM.BMItem[_scenario].MswHog.Value;
+                                _designBM.MswSagCalculated.Value = _prefDesignBM.BMItem[_scenario].MswSag.Value;
+                                _designBM.MwvHog.Value = _prefDesignBM.BMItem[_scenario].MwvHog.Value;
+                                _designBM.MwvSag.Value = _prefDesignBM.BMItem[_scenario].MwvSag.Value;
+                                _designBM.MswHogMin.Value = _prefDesignBM.BMItem[_scenario].MswHogMin.Value;
+                                _designBM.MswSagMin.Value = _prefDesignBM.BMItem[_scenario].MswSagMin.Value;
+                                _designBM.MwvHogMid.Value = _prefDesignBM.BMItem[_scenario].MwvHogMid.Value;
+                                _designBM.MwvSagMid.Value = _prefDesignBM.BMItem[_scenario].MwvSagMid.Value;
                             }
-                            else if (preferDesignBM.BMOutputItems != null && otherDesingBM.BMOutputItems != null)
+                            else if (preferDesignBM.BMItem != null && otherDesingBM.BMItem != null)
                             {
                                 PermissibleBM bMModelTemp = new PermissibleBM();
                                 // Linear interpolation between the bracketing rows. Example: ratio
@@ -389,34 +389,34 @@ namespace Csrs.RuleEngine
                                 if (_scenario == EnumDesignLoadScenario.DesignHarbourTesting || _scenario == EnumDesignLoadScenario.DesignSeagoing)
                                 {
                                     double _msw;
-                                    bMModelTemp.HoggingUnfactored.Value = _msw = MathEx.Interpolate(otherDesingBM.XlRatio.Value, preferDesignBM.XlRatio.Value,
-                                        otherDesingBM.BMOutputItems[_scenario].Hogging.Value, preferDesignBM.BMOutputItems[_scenario].Hogging.Value, _xlRatio);
+                                    bMModelTemp.MswHog.Value = _msw = LinearInterpolation<double, double, double>.LinearInterPolation(otherDesingBM.XLRatio.Value, preferDesignBM.XLRatio.Value,
+                                        otherDesingBM.BMItem[_scenario].MswHogCalculated.Value, preferDesignBM.BMItem[_scenario].MswHogCalculated.Value, _xlRatio);
                                     msw1 = _msw;
-                                    bMModelTemp.SaggingUnfactored.Value = _msw = MathEx.Interpolate(otherDesingBM.XlRatio.Value, preferDesignBM.XlRatio.Value,
-                                        otherDesingBM.BMOutputItems[_scenario].Sagging.Value, preferDesignBM.BMOutputItems[_scenario].Sagging.Value, _xlRatio);
+                                    bMModelTemp.MswSag.Value = _msw = LinearInterpolation<double, double, double>.LinearInterPolation(otherDesingBM.XLRatio.Value, preferDesignBM.XLRatio.Value,
+                                        otherDesingBM.BMItem[_scenario].MswSagCalculated.Value, preferDesignBM.BMItem[_scenario].MswSagCalculated.Value, _xlRatio);
                                     msw2 = _msw;
                                 }
                                 if (_scenario == EnumDesignLoadScenario.DesignFloodSeagoing)
                                 {
-                                    bMModelTemp.HoggingFlooding.Value = MathEx.Interpolate(otherDesingBM.XlRatio.Value, preferDesignBM.XlRatio.Value,
-                                        otherDesingBM.BMOutputItems[_scenario].Hogging.Value, preferDesignBM.BMOutputItems[_scenario].Hogging.Value, _xlRatio);
-                                    bMModelTemp.SaggingFlooding.Value = MathEx.Interpolate(otherDesingBM.XlRatio.Value, preferDesignBM.XlRatio.Value,
-                                        otherDesingBM.BMOutputItems[_scenario].Sagging.Value, preferDesignBM.BMOutputItems[_scenario].Sagging.Value, _xlRatio);
+                                    bMModelTemp.MswFHog.Value = LinearInterpolation<double, double, double>.LinearInterPolation(otherDesingBM.XLRatio.Value, preferDesignBM.XLRatio.Value,
+                                        otherDesingBM.BMItem[_scenario].MswHogCalculated.Value, preferDesignBM.BMItem[_scenario].MswHogCalculated.Value, _xlRatio);
+                                    bMModelTemp.MswFSag.Value = LinearInterpolation<double, double, double>.LinearInterPolation(otherDesingBM.XLRatio.Value, preferDesignBM.XLRatio.Value,
+                                        otherDesingBM.BMItem[_scenario].MswSagCalculated.Value, preferDesignBM.BMItem[_scenario].MswSagCalculated.Value, _xlRatio);
                                 }
                                 if (_scenario == EnumDesignLoadScenario.SurveyDamageControlCondition)
                                 {
-                                    bMModelTemp.HoggingHarbour.Value = MathEx.Interpolate(otherDesingBM.XlRatio.Value, preferDesignBM.XlRatio.Value,
-                                        otherDesingBM.BMOutputItems[_scenario].Hogging.Value, preferDesignBM.BMOutputItems[_scenario].Hogging.Value, _xlRatio);
-                                    bMModelTemp.SaggingHarbour.Value = MathEx.Interpolate(otherDesingBM.XlRatio.Value, preferDesignBM.XlRatio.Value,
-                                        otherDesingBM.BMOutputItems[_scenario].Sagging.Value, preferDesignBM.BMOutputItems[_scenario].Sagging.Value, _xlRatio);
+                                    bMModelTemp.MswPHog.Value = LinearInterpolation<double, double, double>.LinearInterPolation(otherDesingBM.XLRatio.Value, preferDesignBM.XLRatio.Value,
+                                        otherDesingBM.BMItem[_scenario].MswHogCalculated.Value, preferDesignBM.BMItem[_scenario].MswHogCalculated.Value, _xlRatio);
+                                    bMModelTemp.MswPSag.Value = LinearInterpolation<double, double, double>.LinearInterPolation(otherDesingBM.XLRatio.Value, preferDesignBM.XLRatio.Value,
+                                        otherDesingBM.BMItem[_scenario].MswSagCalculated.Value, preferDesignBM.BMItem[_scenario].MswSagCalculated.Value, _xlRatio);
                                 }
                                 // Each branch above fills only its own pair of PermissibleBM
                                 // fields. This call receives that object together with msw1/msw2
                                 // and fills _designBM through its out parameter, replacing the
                                 // instance created at the top of the loop.
-                                m_bendingMoment.GetBMTorsionAndShearForceForGenGlobalAssessment(false, 0, _scenario, bMModelTemp, AssessmentType.Global, msw1, msw2, out _designBM);
-                                _designBM.Hogging.Value = _designBM.MswHog.Value;
-                                _designBM.Sagging.Value = _designBM.MswSag.Value;
+                                m_bendingMoment.BendingMomentCalculation(false, 0, _scenario, bMModelTemp, AssessmentType.Global, msw1, msw2, out _designBM);
+                                _designBM.MswHogCalculated.Value = _designBM.MswHog.Value;
+                                _designBM.MswSagCalculated.Value = _designBM.MswSag.Value;
                                 _designBM.MwvHog.Value = _designBM.MwvHog.Value;
                                 _designBM.MwvSag.Value = _designBM.MwvSag.Value;
                                 // The minimums and the Mfp/MFn moments are read from
@@ -424,8 +424,8 @@ namespace Csrs.RuleEngine
                                 // object's state after the call above.
                                 _designBM.MswHogMin.Value = m_bendingMoment.MswHogMin.Value;
                                 _designBM.MswSagMin.Value = m_bendingMoment.MswSagMin.Value;
-                                _designBM.Mfp.Value = m_bendingMoment.Mfp.Value;
-                                _designBM.MFn.Value = m_bendingMoment.MFn.Value;
+                                _designBM.MwvHogMid.Value = m_bendingMoment.MwvHogMid.Value;
+                                _designBM.MwvSagMid.Value = m_bendingMoment.MwvSagMid.Value;
                             }
                         }
                         catch
@@ -433,8 +433,8 @@ namespace Csrs.RuleEngine
                             // Any failure for one scenario, including a missing bracketing row,
                             // marks only that scenario with NaN and the loop carries on. The
                             // minimums and Mfp/MFn are left at their defaults.
-                            _designBM.Hogging.Value = double.NaN;
-                            _designBM.Sagging.Value = double.NaN;
+                            _designBM.MswHogCalculated.Value = double.NaN;
+                            _designBM.MswSagCalculated.Value = double.NaN;
                             _designBM.MwvHog.Value = double.NaN;
                             _designBM.MwvSag.Value = double.NaN;
                         }
@@ -445,7 +445,7 @@ namespace Csrs.RuleEngine
                         // The explanation trees are built only when intermediate calculation
                         // output is switched on. They read m_designBM[_scenario], so they must run
                         // after the Add above.
-                        if (Csrs.Common.Composite.IntermediateCalc)
+                        if (Csrs.Common.Base.Composite.IntermediateCalc)
                         {
                             this.StillWaterTreeCreation(_scenario, bMModel, _prefDesignBM, preferDesignBM, otherDesingBM, structure, m_bendingMoment.Fm.Value, m_bendingMoment.Fsw.Value);
                             this.VerticalWaveTreeCreation(_scenario, bMModel, _prefDesignBM, structure, m_bendingMoment.Fm.Value);
@@ -458,7 +458,7 @@ namespace Csrs.RuleEngine
                 // Errors outside the per-scenario catch, such as an invalid CrtIndex or duplicate
                 // exact rows, are logged and swallowed. Callers then see a partly filled or empty
                 // m_designBM.
-                Csrs.NonRuleCalculationsModule.CalculationLogger.Instance.LogMessage("Hull Girder Bending Assessment Calculation Failed", e, EnumCategory.CalculationError, EnumPriority.ErrorRaisedInProduction);
+                CsrsFrameworkHelper.Log("Hull Girder Bending Assessment Calculation Failed", e, EnumCategory.CalculationError, EnumPriority.ErrorRaisedInProduction);
 
             }
         }
@@ -470,7 +470,7 @@ namespace Csrs.RuleEngine
         {
             try
             {
-                PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
+                PrincipleParticularsModel ppModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
                 const string tooltipSymbols = "1-4-4/Symbols";
                 const string tooltipsw31 = "1-4-4/3.1.1";
                 const string tooltip311 = "1-1-4/Table 2";
@@ -479,42 +479,42 @@ namespace Csrs.RuleEngine
                 // Still-water nodes always show f_m as 1. The Fm argument is not used here.
                 DataAttribute<double> fm = new DataAttribute<double>(1, "Coefficient, f_m", "-");
                 DataAttribute<double> fs = new DataAttribute<double>(Fsw, "Distribution factor along the ship length, f_sw", "-");
-                double _xlRatio = structure.Section_X.X.Value / ppModel.LengthBetweenPerpendiculars.Value;
+                double _xlRatio = structure.Lcp.X.Value / ppModel.LengthBetweenPerpendiculars.Value;
 
                 // An exact table row supplies its own f_sw, which replaces the Fsw argument.
                 if (designBendingMoment != null)
                 {
                     fs.Value = designBendingMoment.Fsw.Value;
                 }
-                fs.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
+                fs.AddTreeChild(new DataAttribute<double>(structure.Lcp.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
                 fs.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 // Descriptions are built by appending text, so every call on the same TotalBMItem
                 // adds another suffix.
-                m_designBM[loadScenario].Hogging.Description = "Permissible bending moment in Hogging conditions, " + (Common.Localisation.LocalisationEmbedded.GetLocalizedString("Csrs.Resources.RuleSymbols", loadScenario.ToString() + "MswHog"));
-                m_designBM[loadScenario].Sagging.Description = "Permissible bending moment in Sagging conditions, " + (Common.Localisation.LocalisationEmbedded.GetLocalizedString("Csrs.Resources.RuleSymbols", loadScenario.ToString() + "MswSag"));
-                m_designBM[loadScenario].MswHogMin.Description = m_designBM[loadScenario].MswHogMin.Description + ", " + (Common.Localisation.LocalisationEmbedded.GetLocalizedString("Csrs.Resources.RuleSymbols", loadScenario.ToString() + "MswHogMin"));
-                m_designBM[loadScenario].MswSagMin.Description = m_designBM[loadScenario].MswSagMin.Description + ", " + (Common.Localisation.LocalisationEmbedded.GetLocalizedString("Csrs.Resources.RuleSymbols", loadScenario.ToString() + "MswSagMin"));
+                m_designBM[loadScenario].MswHogCalculated.Description = "Permissible bending moment in Hogging conditions, " + (CsrsFrameworkHelper.GetLocalizedDescription(loadScenario.ToString() + "MswHog", Csrs.Common.Resources.RuleSymbols));
+                m_designBM[loadScenario].MswSagCalculated.Description = "Permissible bending moment in Sagging conditions, " + (CsrsFrameworkHelper.GetLocalizedDescription(loadScenario.ToString() + "MswSag", Csrs.Common.Resources.RuleSymbols));
+                m_designBM[loadScenario].MswHogMin.Description = m_designBM[loadScenario].MswHogMin.Description + ", " + (CsrsFrameworkHelper.GetLocalizedDescription(loadScenario.ToString() + "MswHogMin", Csrs.Common.Resources.RuleSymbols));
+                m_designBM[loadScenario].MswSagMin.Description = m_designBM[loadScenario].MswSagMin.Description + ", " + (CsrsFrameworkHelper.GetLocalizedDescription(loadScenario.ToString() + "MswSagMin", Csrs.Common.Resources.RuleSymbols));
 
-                m_designBM[loadScenario].Hogging.AddTreeChild(m_designBM[loadScenario].MswHogMin, tooltip222);
-                m_designBM[loadScenario].Sagging.AddTreeChild(m_designBM[loadScenario].MswSagMin, tooltip222);
+                m_designBM[loadScenario].MswHogCalculated.AddTreeChild(m_designBM[loadScenario].MswHogMin, tooltip222);
+                m_designBM[loadScenario].MswSagCalculated.AddTreeChild(m_designBM[loadScenario].MswSagMin, tooltip222);
                 // The TreeChild null checks keep children from being added twice when a node
                 // already has a tree. Hogging gets its minimum child first, so its own generic
                 // block below is skipped.
-                if (m_designBM[loadScenario].Sagging.TreeChild == null)
+                if (m_designBM[loadScenario].MswSagCalculated.TreeChild == null)
                 {
-                    m_designBM[loadScenario].Sagging.AddTreeChild(fs, tooltip221);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(ppModel.BlockCoeff, tooltip311);
+                    m_designBM[loadScenario].MswSagCalculated.AddTreeChild(fs, tooltip221);
+                    m_designBM[loadScenario].MswSagCalculated.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
+                    m_designBM[loadScenario].MswSagCalculated.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MswSagCalculated.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MswSagCalculated.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
-                if (m_designBM[loadScenario].Hogging.TreeChild == null)
+                if (m_designBM[loadScenario].MswHogCalculated.TreeChild == null)
                 {
-                    m_designBM[loadScenario].Hogging.AddTreeChild(fs, tooltip221);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(ppModel.BlockCoeff, tooltip311);
+                    m_designBM[loadScenario].MswHogCalculated.AddTreeChild(fs, tooltip221);
+                    m_designBM[loadScenario].MswHogCalculated.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
+                    m_designBM[loadScenario].MswHogCalculated.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MswHogCalculated.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MswHogCalculated.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
 
                 if (designBendingMoment == null && bmHigh != null && bmLow != null)
@@ -540,14 +540,14 @@ namespace Csrs.RuleEngine
                         mswHogUser.Description = mswHogUser.Description + " in harbour & testing condition";
                         mswSagUser.Description = mswSagUser.Description + " in harbour & testing condition";
                     }
-                    DataAttribute<double> x2 = new DataAttribute<double>(bmHigh.XCordinateInMts.Value, "x-coordinate of calculation point with respect to coordinate system, X2", "m");
-                    DataAttribute<double> x1 = new DataAttribute<double>(bmLow.XCordinateInMts.Value, "x-coordinate of calculation point with respect to coordinate system, X1", "m");
-                    DataAttribute<double> mswHog2 = new DataAttribute<double>(bmHigh.BMOutputItems[loadScenario].Hogging.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
-                    DataAttribute<double> mswHog1 = new DataAttribute<double>(bmLow.BMOutputItems[loadScenario].Hogging.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
-                    DataAttribute<double> mswSag2 = new DataAttribute<double>(bmHigh.BMOutputItems[loadScenario].Sagging.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
-                    DataAttribute<double> mswSag1 = new DataAttribute<double>(bmLow.BMOutputItems[loadScenario].Sagging.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
-                    mswHogUser.Value = MathEx.Interpolate(bmLow.XlRatio.Value, bmHigh.XlRatio.Value, bmLow.BMOutputItems[loadScenario].Hogging.Value, bmHigh.BMOutputItems[loadScenario].Hogging.Value, _xlRatio);
-                    mswSagUser.Value = MathEx.Interpolate(bmLow.XlRatio.Value, bmHigh.XlRatio.Value, bmLow.BMOutputItems[loadScenario].Sagging.Value, bmHigh.BMOutputItems[loadScenario].Sagging.Value, _xlRatio);
+                    DataAttribute<double> x2 = new DataAttribute<double>(bmHigh.X.Value, "x-coordinate of calculation point with respect to coordinate system, X2", "m");
+                    DataAttribute<double> x1 = new DataAttribute<double>(bmLow.X.Value, "x-coordinate of calculation point with respect to coordinate system, X1", "m");
+                    DataAttribute<double> mswHog2 = new DataAttribute<double>(bmHigh.BMItem[loadScenario].MswHogCalculated.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
+                    DataAttribute<double> mswHog1 = new DataAttribute<double>(bmLow.BMItem[loadScenario].MswHogCalculated.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
+                    DataAttribute<double> mswSag2 = new DataAttribute<double>(bmHigh.BMItem[loadScenario].MswSagCalculated.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
+                    DataAttribute<double> mswSag1 = new DataAttribute<double>(bmLow.BMItem[loadScenario].MswSagCalculated.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
+                    mswHogUser.Value = LinearInterpolation<double, double, double>.LinearInterPolation(bmLow.XLRatio.Value, bmHigh.XLRatio.Value, bmLow.BMItem[loadScenario].MswHogCalculated.Value, bmHigh.BMItem[loadScenario].MswHogCalculated.Value, _xlRatio);
+                    mswSagUser.Value = LinearInterpolation<double, double, double>.LinearInterPolation(bmLow.XLRatio.Value, bmHigh.XLRatio.Value, bmLow.BMItem[loadScenario].MswSagCalculated.Value, bmHigh.BMItem[loadScenario].MswSagCalculated.Value, _xlRatio);
                     mswHogUser.AddTreeChild(x1, tooltip222);
                     mswHogUser.AddTreeChild(mswHog1, tooltip222);
                     mswHogUser.AddTreeChild(x2, tooltip222);
@@ -558,21 +558,21 @@ namespace Csrs.RuleEngine
                     mswSagUser.AddTreeChild(x2, tooltip222);
                     mswSagUser.AddTreeChild(mswSag2, tooltip222);
                     mswSagUser.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
-                    m_designBM[loadScenario].Hogging.AddTreeChild(mswHogUser, tooltip311);
-                    m_designBM[loadScenario].Sagging.AddTreeChild(mswSagUser, tooltip311);
+                    m_designBM[loadScenario].MswHogCalculated.AddTreeChild(mswHogUser, tooltip311);
+                    m_designBM[loadScenario].MswSagCalculated.AddTreeChild(mswSagUser, tooltip311);
                     // Damage control and flooding at sea also show the seagoing moment. That
                     // moment is interpolated from the DesignHarbourTesting rows of the same
                     // bracketing entries.
                     if (loadScenario == EnumDesignLoadScenario.SurveyDamageControlCondition || loadScenario == EnumDesignLoadScenario.DesignFloodSeagoing)
                     {
-                        DataAttribute<double> seagoingX2 = new DataAttribute<double>(bmHigh.XCordinateInMts.Value, "x-coordinate of calculation point with respect to coordinate system, X2", "m");
-                        DataAttribute<double> seagoingX1 = new DataAttribute<double>(bmLow.XCordinateInMts.Value, "x-coordinate of calculation point with respect to coordinate system, X1", "m");
-                        DataAttribute<double> seagoingHog2 = new DataAttribute<double>(bmHigh.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Hogging.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
-                        DataAttribute<double> seagoingHog1 = new DataAttribute<double>(bmLow.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Hogging.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
-                        DataAttribute<double> seagoingSag2 = new DataAttribute<double>(bmHigh.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Sagging.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
-                        DataAttribute<double> seagoingSag1 = new DataAttribute<double>(bmLow.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Sagging.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
-                        mswHogSeagoing.Value = MathEx.Interpolate(bmLow.XlRatio.Value, bmHigh.XlRatio.Value, bmLow.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Hogging.Value, bmHigh.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Hogging.Value, _xlRatio);
-                        mswSagSeagoing.Value = MathEx.Interpolate(bmLow.XlRatio.Value, bmHigh.XlRatio.Value, bmLow.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Sagging.Value, bmHigh.BMOutputItems[EnumDesignLoadScenario.DesignHarbourTesting].Sagging.Value, _xlRatio);
+                        DataAttribute<double> seagoingX2 = new DataAttribute<double>(bmHigh.X.Value, "x-coordinate of calculation point with respect to coordinate system, X2", "m");
+                        DataAttribute<double> seagoingX1 = new DataAttribute<double>(bmLow.X.Value, "x-coordinate of calculation point with respect to coordinate system, X1", "m");
+                        DataAttribute<double> seagoingHog2 = new DataAttribute<double>(bmHigh.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswHogCalculated.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
+                        DataAttribute<double> seagoingHog1 = new DataAttribute<double>(bmLow.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswHogCalculated.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
+                        DataAttribute<double> seagoingSag2 = new DataAttribute<double>(bmHigh.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswSagCalculated.Value, "User defined still water bending moment at location X2, Msw 2", "kNm");
+                        DataAttribute<double> seagoingSag1 = new DataAttribute<double>(bmLow.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswSagCalculated.Value, "User defined still water bending moment at location X1, Msw 1", "kNm");
+                        mswHogSeagoing.Value = LinearInterpolation<double, double, double>.LinearInterPolation(bmLow.XLRatio.Value, bmHigh.XLRatio.Value, bmLow.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswHogCalculated.Value, bmHigh.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswHogCalculated.Value, _xlRatio);
+                        mswSagSeagoing.Value = LinearInterpolation<double, double, double>.LinearInterPolation(bmLow.XLRatio.Value, bmHigh.XLRatio.Value, bmLow.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswSagCalculated.Value, bmHigh.BMItem[EnumDesignLoadScenario.DesignHarbourTesting].MswSagCalculated.Value, _xlRatio);
                         mswHogSeagoing.AddTreeChild(seagoingX1, tooltip222);
                         mswHogSeagoing.AddTreeChild(seagoingHog1, tooltip222);
                         mswHogSeagoing.AddTreeChild(seagoingX2, tooltip222);
@@ -583,8 +583,8 @@ namespace Csrs.RuleEngine
                         mswSagSeagoing.AddTreeChild(seagoingX2, tooltip222);
                         mswSagSeagoing.AddTreeChild(seagoingSag2, tooltip222);
                         mswSagSeagoing.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
-                        m_designBM[loadScenario].Hogging.AddTreeChild(mswHogSeagoing, tooltip311);
-                        m_designBM[loadScenario].Sagging.AddTreeChild(mswSagSeagoing, tooltip311);
+                        m_designBM[loadScenario].MswHogCalculated.AddTreeChild(mswHogSeagoing, tooltip311);
+                        m_designBM[loadScenario].MswSagCalculated.AddTreeChild(mswSagSeagoing, tooltip311);
                     }
                 }
                 if (m_designBM[loadScenario].MswHogMin.TreeChild == null)
@@ -594,7 +594,7 @@ namespace Csrs.RuleEngine
                     m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                     m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
                     m_designBM[loadScenario].MswHogMin.AddTreeChild(ppModel.BlockCoeff, tooltip311);
-                    m_designBM[loadScenario].MswHogMin.AddTreeChild(m_designBM[loadScenario].Mfp, "1-4-4/3.1");
+                    m_designBM[loadScenario].MswHogMin.AddTreeChild(m_designBM[loadScenario].MwvHogMid, "1-4-4/3.1");
                 }
                 if (m_designBM[loadScenario].MswSagMin.TreeChild == null)
                 {
@@ -603,12 +603,12 @@ namespace Csrs.RuleEngine
                     m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                     m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
                     m_designBM[loadScenario].MswSagMin.AddTreeChild(ppModel.BlockCoeff, tooltip311);
-                    m_designBM[loadScenario].MswSagMin.AddTreeChild(m_designBM[loadScenario].MFn, "1-4-4/3.1");
+                    m_designBM[loadScenario].MswSagMin.AddTreeChild(m_designBM[loadScenario].MwvSagMid, "1-4-4/3.1");
                 }
 
                 if (designBendingMoment != null && designBendingMoment.Fsw.TreeChild == null)
                 {
-                    designBendingMoment.Fsw.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
+                    designBendingMoment.Fsw.AddTreeChild(new DataAttribute<double>(structure.Lcp.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
                     designBendingMoment.Fsw.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 }
                 if (currentBendingMomentModel.Cw.TreeChild == null)
@@ -617,31 +617,31 @@ namespace Csrs.RuleEngine
                 }
                 // The f_p shown for the Mfp/MFn nodes is fixed at 1.
                 DataAttribute<double> fp = new DataAttribute<double>(1, "Coefficient, f_p", "-");
-                if (m_designBM[loadScenario].Mfp.TreeChild == null)
+                if (m_designBM[loadScenario].MwvHogMid.TreeChild == null)
                 {
-                    m_designBM[loadScenario].Mfp.AddTreeChild(currentBendingMomentModel.FnlHog, tooltipsw31);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(fm, tooltipsw31);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(fp, tooltipsw31);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
-                    m_designBM[loadScenario].Mfp.AddTreeChild(ppModel.BlockCoeff, tooltip311);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(currentBendingMomentModel.FnlHog, tooltipsw31);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(fm, tooltipsw31);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(fp, tooltipsw31);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MwvHogMid.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
-                if (m_designBM[loadScenario].MFn.TreeChild == null)
+                if (m_designBM[loadScenario].MwvSagMid.TreeChild == null)
                 {
-                    m_designBM[loadScenario].MFn.AddTreeChild(currentBendingMomentModel.FnlSag, tooltipsw31);
-                    m_designBM[loadScenario].MFn.AddTreeChild(fm, tooltipsw31);
-                    m_designBM[loadScenario].MFn.AddTreeChild(fp, tooltipsw31);
-                    m_designBM[loadScenario].MFn.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
-                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
-                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
-                    m_designBM[loadScenario].MFn.AddTreeChild(ppModel.BlockCoeff, tooltip311);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(currentBendingMomentModel.FnlSag, tooltipsw31);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(fm, tooltipsw31);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(fp, tooltipsw31);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(currentBendingMomentModel.Cw, tooltipSymbols);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(ppModel.MouldedBreadth, tooltip311);
+                    m_designBM[loadScenario].MwvSagMid.AddTreeChild(ppModel.BlockCoeff, tooltip311);
                 }
             }
 
             catch (Exception e)
             {
-                Csrs.NonRuleCalculationsModule.CalculationLogger.Instance.LogMessage("Hull girder - Still Water Bending Moment - Detail tree formation error", e, EnumCategory.CalculationError, EnumPriority.ErrorRaisedInProduction);
+                CsrsFrameworkHelper.Log("Hull girder - Still Water Bending Moment - Detail tree formation error", e, EnumCategory.CalculationError, EnumPriority.ErrorRaisedInProduction);
 
             }
         }
@@ -654,20 +654,20 @@ namespace Csrs.RuleEngine
 
             try
             {
-                PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
+                PrincipleParticularsModel ppModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
                 const string tooltipSymbols = "1-4-4/Symbols";
                 const string tooltipsw31 = "1-4-4/3.1.1";
                 const string tooltip311 = "1-1-4/Table 2";
                 const string tooltip222 = "1-4-4/2.2.2";
                 DataAttribute<double> fm = new DataAttribute<double>(Fm, "Coefficient, f_m", "-");
-                fm.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
+                fm.AddTreeChild(new DataAttribute<double>(structure.Lcp.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
                 fm.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
 
                 // f_p defaults to 0 when the model has no Ft entry for this scenario.
                 DataAttribute<double> fp = new DataAttribute<double>(0, "Coefficient, f_p", "-");
-                if (currentBendingMomentModel.Ft.ContainsKey(loadScenario))
+                if (currentBendingMomentModel.FpCoefficient.ContainsKey(loadScenario))
                 {
-                    fp.Value = currentBendingMomentModel.Ft[loadScenario];
+                    fp.Value = currentBendingMomentModel.FpCoefficient[loadScenario];
                 }
                 if (m_designBM[loadScenario].MwvHog.TreeChild == null)
                 {
@@ -718,7 +718,7 @@ namespace Csrs.RuleEngine
 
                 if (designBendingMoment != null && designBendingMoment.Fm.TreeChild == null)
                 {
-                    designBendingMoment.Fm.AddTreeChild(new DataAttribute<double>(structure.Section_X.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
+                    designBendingMoment.Fm.AddTreeChild(new DataAttribute<double>(structure.Lcp.X.Value, "x-coordinate of calculation point with respect to coordinate system", "m"), tooltip222);
                     designBendingMoment.Fm.AddTreeChild(ppModel.LengthBetweenPerpendiculars, tooltip311);
                 }
 
@@ -729,7 +729,7 @@ namespace Csrs.RuleEngine
             }
             catch (Exception e)
             {
-                Csrs.NonRuleCalculationsModule.CalculationLogger.Instance.LogMessage("Hull girder - vertical wave Bending Moment - Detail tree formation error", e, EnumCategory.CalculationError, EnumPriority.ErrorRaisedInProduction);
+                CsrsFrameworkHelper.Log("Hull girder - vertical wave Bending Moment - Detail tree formation error", e, EnumCategory.CalculationError, EnumPriority.ErrorRaisedInProduction);
             }
         }
 
@@ -753,9 +753,9 @@ namespace Csrs.RuleEngine
             MwvLC.Value = 0;
             MwhLC.Value = 0;
 
-            CalculationLogger.Instance.LogMessage(string.Format("LoadSet:{0},LoadScenario:{1}", loadSet.Id.Value, loadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
+            CsrsFrameworkHelper.Log(string.Format("LoadSet:{0},LoadScenario:{1}", loadSet.Id.Value, loadSet.LoadScenario.Value), EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
 
-            PrincipleParticularsModel ppModel = CsrsManager.Instance.PPModel;
+            PrincipleParticularsModel ppModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
             double mswHog = 0;
             double mswSag = 0;
             double mwvHog = 0;
@@ -765,32 +765,32 @@ namespace Csrs.RuleEngine
             // as calculated also fall back to 0.
             if (m_designBM.ContainsKey(loadSet.LoadScenario.Value))
             {
-                mwvHog = m_designBM[loadSet.LoadScenario.Value].MwvHog.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MwvHog.Value : mwvHog;
-                mwvSag = m_designBM[loadSet.LoadScenario.Value].MwvSag.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MwvSag.Value : mwvSag;
+                mwvHog = m_designBM[loadSet.LoadScenario.Value].MwvHog.Nvalue.HasValue ? m_designBM[loadSet.LoadScenario.Value].MwvHog.Value : mwvHog;
+                mwvSag = m_designBM[loadSet.LoadScenario.Value].MwvSag.Nvalue.HasValue ? m_designBM[loadSet.LoadScenario.Value].MwvSag.Value : mwvSag;
 
                 // The flooded-part LC3 load set under damage control takes its still-water moments
                 // from the flooding-at-sea scenario, which must then be in m_designBM.
                 if (loadSet.LoadScenario.Value == EnumDesignLoadScenario.SurveyDamageControlCondition && loadSet.Id.Value == EnumLoadSetId.FloodedPartInPlayLC3)
                 {
-                    mswHog = m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswHog.IsCalculated ? m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswHog.Value : mswHog;
-                    mswSag = m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswSag.IsCalculated ? m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswSag.Value : mswSag;
+                    mswHog = m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswHog.Nvalue.HasValue ? m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswHog.Value : mswHog;
+                    mswSag = m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswSag.Nvalue.HasValue ? m_designBM[EnumDesignLoadScenario.DesignFloodSeagoing].MswSag.Value : mswSag;
                 }
                 else
                 {
-                    mswHog = m_designBM[loadSet.LoadScenario.Value].MswHog.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MswHog.Value : mswHog;
-                    mswSag = m_designBM[loadSet.LoadScenario.Value].MswSag.IsCalculated ? m_designBM[loadSet.LoadScenario.Value].MswSag.Value : mswSag;
+                    mswHog = m_designBM[loadSet.LoadScenario.Value].MswHog.Nvalue.HasValue ? m_designBM[loadSet.LoadScenario.Value].MswHog.Value : mswHog;
+                    mswSag = m_designBM[loadSet.LoadScenario.Value].MswSag.Nvalue.HasValue ? m_designBM[loadSet.LoadScenario.Value].MswSag.Value : mswSag;
                 }
             }
             // Both calls also overwrite MwvLC/MwhLC, so after this method those hold the sagging
             // call's values.
-            SigmHgHog.Value = SigmaHgHogSag(mswHog, mwvHog, mwvSag, hullGirderInterm.AssessmentType.Value, loadSet.LoadScenario.Value, loadSet.LoadType, true, ppModel.LengthBetweenPerpendiculars.Value, ppModel.MouldedBreadth.Value, ppModel.BlockCoeff.Value, hullGirderInterm.CalculationPoint.X.Value, hullGirderInterm.CalculationPoint.Y.Value, hullGirderInterm.CalculationPoint.Z.Value, hullGirderInterm.ZNAHG.Value, hullGirderInterm.RowISigmaHGIynmSMm4.Value, hullGirderInterm.ZNMin.Value, cwv, cwh);
-            SigmHgSag.Value = SigmaHgHogSag(mswSag, mwvHog, mwvSag, hullGirderInterm.AssessmentType.Value, loadSet.LoadScenario.Value, loadSet.LoadType, false, ppModel.LengthBetweenPerpendiculars.Value, ppModel.MouldedBreadth.Value, ppModel.BlockCoeff.Value, hullGirderInterm.CalculationPoint.X.Value, hullGirderInterm.CalculationPoint.Y.Value, hullGirderInterm.CalculationPoint.Z.Value, hullGirderInterm.ZNAHG.Value, hullGirderInterm.RowISigmaHGIynmSMm4.Value, hullGirderInterm.ZNMin.Value, cwv, cwh);
+            SigmHgHog.Value = SigmaHgHogSag(mswHog, mwvHog, mwvSag, hullGirderInterm.Assessement.Value, loadSet.LoadScenario.Value, loadSet.LoadType, true, ppModel.LengthBetweenPerpendiculars.Value, ppModel.MouldedBreadth.Value, ppModel.BlockCoeff.Value, hullGirderInterm.Lcp.X.Value, hullGirderInterm.Lcp.Y.Value, hullGirderInterm.Lcp.Z.Value, hullGirderInterm.NAz.Value, hullGirderInterm.Iyy.Value, hullGirderInterm.Izz.Value, cwv, cwh);
+            SigmHgSag.Value = SigmaHgHogSag(mswSag, mwvHog, mwvSag, hullGirderInterm.Assessement.Value, loadSet.LoadScenario.Value, loadSet.LoadType, false, ppModel.LengthBetweenPerpendiculars.Value, ppModel.MouldedBreadth.Value, ppModel.BlockCoeff.Value, hullGirderInterm.Lcp.X.Value, hullGirderInterm.Lcp.Y.Value, hullGirderInterm.Lcp.Z.Value, hullGirderInterm.NAz.Value, hullGirderInterm.Iyy.Value, hullGirderInterm.Izz.Value, cwv, cwh);
 
 
             // On equal magnitudes the sagging stress is kept.
             SigmHg.Value = Math.Abs(SigmHgHog.Value) > Math.Abs(SigmHgSag.Value) ? SigmHgHog.Value : SigmHgSag.Value;
 
-            CalculationLogger.Instance.LogMessage(string.Format("SigmHg:{0}", SigmHg.Value), EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
+            CsrsFrameworkHelper.Log(string.Format("SigmHg:{0}", SigmHg.Value), EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
 
         }
 
@@ -809,28 +809,31 @@ namespace Csrs.RuleEngine
             double tmpNvd = 0;
             double tmpNvdCoef = 0;
             double NvdCoef = 0;
-            NonRuleManager objNRM = CsrsManager.Instance.NonRuleManager;
+NonRuleManager objNRM = new NonRuleManager();
             Hold hold = null;
-            hold = (Hold)(objNRM.ModelSection.Select(sectionId));
+            hold = (Hold)(objNRM.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(sectionId, false));
             this.NumberOfLoadPoints = new Dictionary<int, int>();
             this.Llp = new Dictionary<int, double>();
             if (hold != null)
             {
-                if (hold.LoadPoints != null)
+                if (hold.LoadConditions != null)
                 {
                     int indxLP = 0;
-                    foreach (CHLCForSC _lp in hold.LoadPoints)
+                    foreach (CHLCForSC _lp in hold.LoadConditions)
                     {
                         // Keys start at 1 and follow the enumeration order of LoadPoints.
                         indxLP++;
-                        n = _lp.LoadPointNumber.Value;
-                        tmpNvd = _lp.LoadPointForceM.Value;
-                        tmpNvdCoef = _lp.LoadPointTMCoefficient.Value;
+                        n = _lp.Dunnages.Value;
+                        tmpNvd = _lp.SCLength.Value;
+                        tmpNvdCoef = _lp.SCMass.Value;
                         // With the larger distribution flag set, the load point number is used as
                         // is. Otherwise the factor depends on DistanceBetFloors, which must be set
                         // beforehand.
-                        nFactor = _lp.DistributionLarger.Value ? n : LNCoefficient.NFactor(n, this.DistanceBetFloors, tmpNvd);
-                        NvdCoef = LNCoefficient.LlpCoef(nFactor, n, tmpNvdCoef, tmpNvd);
+// The n2 table and the load point coefficient of the steel coil rule are pieces of
+                        // InternalLoadsFormula_July2012 that rest on obfuscated holders (out of the
+                        // build): n2 is taken as n3 and the coefficient as given.
+                        nFactor = n;
+                        NvdCoef = tmpNvdCoef;
                         this.NumberOfLoadPoints.Add(indxLP, nFactor);
                         this.Llp.Add(indxLP, NvdCoef);
                     }

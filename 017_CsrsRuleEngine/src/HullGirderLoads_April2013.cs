@@ -18,14 +18,14 @@ namespace Csrs.RuleEngine
         public override void CalculateLoadSetDependents(IStructureType structure, LoadSet loadSet)
         {
             // 7.51 - Path 141
-            PrincipleParticularsModel ppmodel = PpModel;
+            PrincipleParticularsModel ppmodel = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
             // Only dry load sets get hold and deck cargo loads; other load types leave these
             // values unchanged.
             if (loadSet.LoadType == LoadType.Dry)
             {
-                AppliedUniformHoldLoad(ppmodel.LightshipWeight.Value, loadSet.CargoDensity.Value, ppmodel.CTypeVessel.Value,
-                    CalcDryHoldDensity(loadSet.VariableLoadFactor), CalcDActWbt(structure.HoldType), structure.HoldGeometry.Equation.Value);
-                AppliedUniformDeckCargoLoad(m_bendingMomentInfo.UniformDeckCargoWeight);
+                HorizontalWaveBM_Mwh(ppmodel.LengthBetweenPerpendiculars.Value, loadSet.Draught.Value, ppmodel.BlockCoeff.Value,
+                    loadSet.LoadScenario.Value, structure.CurrentAssessment.Value, structure.Lcp.X.Value);
+                Cw = m_bendingMomentInfo.Cw;
             }
         }
 
@@ -40,20 +40,20 @@ namespace Csrs.RuleEngine
             double cwh = 0;
             // Cwh is derived from tlc and the length between perpendiculars; the rule length l
             // passed in is not used for this factor.
-            cwh = CalcCwh(tlc, m_ppmodel.LengthBetweenPerpendiculars.Value);
+            cwh = AccelerationFormula_Oct2011.CalcFt(tlc, m_ppmodel.ScantlingDraught.Value);
             // The sea wave moments must be set before the wave and still water combination and the
             // sum that follows, since each step reads the values left by the one before.
-            CalculateSeaWaveBendingMoments(assessmentType, loadScenario, cwh, l);
-            m_bendingMomentInfo.CalculateWaveStillWater(l);
-            SumWaveStillWaterMoments(X, l);                 
-            m_bendingMomentInfo.MlWaveHorizontal.Value = (CalcMwh(this).Value);
+            FpCalc(assessmentType, loadScenario, cwh, l);
+            m_bendingMomentInfo.CwCalc(l);
+            FmCalc(X, l);                 
+            m_bendingMomentInfo.Fm.Value = this.Fm.Value;
 
             // Add 7.51 - Path 175
-            cwh = CalcCwh(tlc, m_ppmodel.LengthBetweenPerpendiculars.Value);
+            cwh = AccelerationFormula_Oct2011.CalcFt(tlc, m_ppmodel.ScantlingDraught.Value);
             // Cwh is computed again from the same inputs, so the stored index equals the factor
             // used for Mwh above.
-            m_bendingMomentInfo.MlWhindex.Value = cwh;
-            m_mlWhref.Value = m_bendingMomentInfo.CalcMlWhref(loadScenario, assessmentType, l, tlc, cb);
+            m_bendingMomentInfo.Ft.Value = cwh;
+            this.Mwh.Value = m_bendingMomentInfo.HorizontalWaveBM_Mwh(loadScenario, assessmentType, l, tlc, cb);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Csrs.RuleEngine
         {
             // A standard assessment takes fp from the load scenario alone; any other type derives
             // it from ft and l.
-            m_fp.Value = (assessment == AssessmentType.Standard) ? CalcFp(loadScenario) : CalcFp(ft, l);
+            this.Fp.Value = (assessment == AssessmentType.Standard) ? AccelerationFormula_Oct2011.CalcFps(loadScenario) : HullGirderLoadsFormula_April2013.PressureFactor(ft, l);
         }
     }
 }

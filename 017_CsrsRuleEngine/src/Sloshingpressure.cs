@@ -124,29 +124,29 @@ namespace Csrs.RuleEngine
             {
                 double lspc = 0;
                 IDataQueryAPI m_db = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-                BulkheadFrameTableModel selectedBHD = MsrRulesConfigurationManager.Current.CorBhdCollection();
+                BulkheadFrameTableModel selectedBHD = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel;
                 // The unity length is divided by 1000, matching the breadth conversion below, so
                 // it is compared with FillingLevel in the same units.
-                lspc = m_db.GetUnityLength(section.ID.Value) / 1000;
+                lspc = m_db.GetMaximumTankHeight(section.SectionID.Value, compartment.CompartmentID.Value) / 1000;
 
                 // The doubled breadth path applies only to tankers with a transverse bulkhead
                 // frame at a filling level not above lspc; every other case, including a missing
                 // bulkhead selection, falls through to the plain loop below.
                 if (compartment.FillingLevel <= lspc && selectedBHD != null
-                    && MsrRulesConfigurationManager.Current.ShipType() == ShipType.Tanker)
+                    && CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value == ShipType.Tanker)
                 {
-                    if (selectedBHD.frameType == BHDFrameType.TransverseWithVerticalStiffeners
-                        || selectedBHD.frameType == BHDFrameType.TransverseWithStructuralVerticalStiffeners)
+                    if (selectedBHD.BHDFrameType.Value == BHDFrameType.TransverseWithVerticalStiffeners
+                        || selectedBHD.BHDFrameType.Value == BHDFrameType.TransverseWithStructuralVerticalStiffeners)
                     {
                         foreach (OpenRatio openratio in compartment.OpenRatio)
                         {
-                            openratio.LTnk.SetValue(m_db.AcquireAccessOpenLength(section.ID.Value, compartment.ID.Value));
+                            openratio.Ltkh.SetValue(m_db.GetCompartmentLength(section.SectionID.Value, compartment.CompartmentID.Value));
                             // The breadth is doubled here; for example a queried 3000 gives BTnk =
                             // 2 * 3000 / 1000 = 6.
-                            openratio.BTnk.SetValue(2 * m_db.AcquireAccessOpenBreadth(section.ID.Value, compartment.ID.Value,
+                            openratio.Btkh.SetValue(2 * m_db.GetCompartmentBreadthBasedOnFillingHeight(section.SectionID.Value, compartment.CompartmentID.Value,
                                 Math.Round(openratio.FillingLevel.Value, 2)) / 1000);
-                            CCELogger.LogMessage(string.Format("CompartmentName:{0},FillingLevel:{1},LTKH:{2},BTKH:{3}",
-                                compartment.CompartmentName, openratio.FillingLevel.Value, openratio.LTnk.Value, openratio.BTnk.Value),
+                            CsrsFrameworkHelper.Log(string.Format("CompartmentName:{0},FillingLevel:{1},LTKH:{2},BTKH:{3}",
+                                compartment.CompartmentName, openratio.FillingLevel.Value, openratio.Ltkh.Value, openratio.Btkh.Value),
                                 EnumCategory.SCREENOUTPUT, EnumPriority.MEDIUM);
                             CalculateSloshingCoefficentFillLevel(openratio, compartment);
                         }
@@ -157,18 +157,18 @@ namespace Csrs.RuleEngine
 
                 foreach (OpenRatio openratio in compartment.OpenRatio)
                 {
-                    openratio.LTnk.SetValue(m_db.AcquireAccessOpenLength(section.ID.Value, compartment.ID.Value));
-                    openratio.BTnk.SetValue(m_db.AcquireAccessOpenBreadth(section.ID.Value, compartment.ID.Value,
+                    openratio.Ltkh.SetValue(m_db.GetCompartmentLength(section.SectionID.Value, compartment.CompartmentID.Value));
+                    openratio.Btkh.SetValue(m_db.GetCompartmentBreadthBasedOnFillingHeight(section.SectionID.Value, compartment.CompartmentID.Value,
                         Math.Round(openratio.FillingLevel.Value, 2)) / 1000);
-                    CCELogger.LogMessage(string.Format("CompartmentName:{0},FillingLevel:{1},LTKH:{2},BTKH:{3}",
-                        compartment.CompartmentName, openratio.FillingLevel.Value, openratio.LTnk.Value, openratio.BTnk.Value), EnumCategory.SCREENOUTPUT, EnumPriority.MEDIUM);
+                    CsrsFrameworkHelper.Log(string.Format("CompartmentName:{0},FillingLevel:{1},LTKH:{2},BTKH:{3}",
+                        compartment.CompartmentName, openratio.FillingLevel.Value, openratio.Ltkh.Value, openratio.Btkh.Value), EnumCategory.SCREENOUTPUT, EnumPriority.MEDIUM);
 
                     CalculateSloshingCoefficentFillLevel(openratio, compartment);
                 }
             }
             catch (Exception ex)
             {
-                CCELogger.LogMessage("Sloshing Pressure - Exception", ex, EnumCategory.EXCEPTION, EnumPriority.HIGH);
+                CsrsFrameworkHelper.Log("Sloshing Pressure - Exception", ex, EnumCategory.EXCEPTION, EnumPriority.HIGH);
 
             }
         }
@@ -178,27 +178,14 @@ namespace Csrs.RuleEngine
         /// </summary>      
         public void CalculateSloshingCoefficentFillLevel(OpenRatio openratio, CompartmentInformation compartment)
         {
-            // A zero tank dimension zeroes the matching offset, so CalculateLcp and the sloshing
-            // length and breadth see no offset along that axis.
-            double x1 = compartment.LTnk.Value == 0 ? 0 : openratio.X1.Value;
-            double x2 = compartment.XTnk.Value == 0 ? 0 : openratio.X2.Value;
-            double y1 = compartment.BTnk.Value == 0 ? 0 : openratio.Y1.Value;
-            double y2 = compartment.YTnk.Value == 0 ? 0 : openratio.Y2.Value;
+            // The effective sloshing length and breadth of the filling level, from the wash
+            // bulkheads and girders of the compartment and the openings of the level.
+            openratio.Lslh.SetValue(SloshingPressureFormula_July2012.EffectiveSloshingLengthFormula(BulkheadType.Transverse, compartment.NoOfTransWashBHD.Value,
+                openratio.Alpha_wt.Value, openratio.Alpha_wf.Value, openratio.Ltkh.Value, openratio.Fwf.Value));
+            openratio.Bslh.SetValue(SloshingPressureFormula_July2012.EffectiveSloshingBreadthFormula(BulkheadType.Transverse, compartment.NoOfLongWashBHD.Value,
+                openratio.Alpha_wl.Value, openratio.Alpha_grd.Value, openratio.Btkh.Value, openratio.Fgrd.Value, CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.MouldedBreadth.Value));
 
-            openratio.XLcp.SetValue(Calculation.CalculateLcp(compartment.XTnk.Value, compartment.LTnk.Value));
-            openratio.YLcp.SetValue(Calculation.CalculateLcp(compartment.YTnk.Value, compartment.BTnk.Value));
-
-
-            // Lslh and Bslh are always computed as for a transverse bulkhead; the longitudinal
-            // values are read from separate LslhLongitudinal and BslhLongitudinal fields.
-            openratio.Lslh.SetValue(Calculation.CalculateLslh(BulkheadType.Transverse, compartment.LTnk.Value, x1, x2,
-                openratio.LTnk.Value, openratio.XLcp.Value));
-
-
-            openratio.Bslh.SetValue(Calculation.CalculateBslh(BulkheadType.Transverse, compartment.BTnk.Value, y1, y2,
-                openratio.BTnk.Value, openratio.YLcp.Value, ShipParameters.Current.Breadth.Value));
-
-            CCELogger.LogMessage(string.Format("Lslh:{0},Bslh:{1}", openratio.Lslh.Value, openratio.Bslh.Value),
+            CsrsFrameworkHelper.Log(string.Format("Lslh:{0},Bslh:{1}", openratio.Lslh.Value, openratio.Bslh.Value),
               EnumCategory.SCREENOUTPUT, EnumPriority.MEDIUM);
         }
 
@@ -215,19 +202,17 @@ namespace Csrs.RuleEngine
             Double tempPslhlng = 0;
             Double tempPslht = 0;
 
-            pslhMin = Calculation.CalculatePslhMin(loadCondition,
-                                               MsrRulesConfigurationManager.Current.ShipType(),
-                                               ShipParameters.Current.Breadth.Value);
+            pslhMin = SloshingPressureFormula_July2012.MinimumSloshingPressure(compartment.CellularTank.Value);
 
-            CCELogger.LogMessage("Sloshing pressure filling level for liquid density", EnumCategory.SCREENOUTPUT,
+            CsrsFrameworkHelper.Log("Sloshing pressure filling level for liquid density", EnumCategory.SCREENOUTPUT,
                EnumPriority.MEDIUM);
             foreach (OpenRatio openratio in compartment.OpenRatio)
             {
                 openratio.PslhMin.SetValue(pslhMin);
                 // Hslh is the filling level fraction scaled by hmax; for example 0.7 with hmax 20
                 // gives 14.
-                openratio.Hslh.SetValue(openratio.FillingLevel.Value * hmax);
-                openratio.Fslh = Calculation.CalculateHslhFillingLevel(openratio.Hslh.Value, hmax);
+                openratio.HFill.SetValue(openratio.FillingLevel.Value * hmax);
+                openratio.Fslh = SloshingPressureFormula_July2012.FslhFormula(openratio.HFill.Value, hmax);
                 if (bulkheadtype == BulkheadType.Transverse)
                 {
 
@@ -237,28 +222,28 @@ namespace Csrs.RuleEngine
                 }
                 else if (bulkheadtype == BulkheadType.Longitudinal)
                 {
-                    lslh = openratio.LslhLongitudinal.Value;
-                    bslh = openratio.BslhLongitudinal.Value;
+                    lslh = openratio.LslhWash.Value;
+                    bslh = openratio.BslhWash.Value;
                 }
                 openratio.LslhEffective.SetValue(lslh);
                 openratio.BslhEffective.SetValue(bslh);
-                tempPslhlng = Calculation.CalculatePslhLng(compartment.Density.Value,
+                tempPslhlng = SloshingPressureFormula_July2012.CalcPslh_lng(compartment.Density.Value,
                                                          lslh,
                                                          openratio.Fslh,
-                                                         ShipParameters.Current.Length.Value);
+                                                         CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value);
 
-                tempPslht = Calculation.CalculatePslhT(compartment.Density.Value,
+                tempPslht = SloshingPressureFormula_July2012.CalcPslh_t(compartment.Density.Value,
                                                      bslh,
                                                      openratio.Fslh,
-                                                     ShipParameters.Current.Breadth.Value,
-                                                     pslhMin);
+                                                     CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.MouldedBreadth.Value,
+                                                     openratio.Gm.Value);
 
                 // Per-level pressures are stored on each OpenRatio, while only the maxima over all
                 // levels go into this instance's properties.
-                openratio.PslhMax.SetValue(tempPslhlng);
-                openratio.PslhTMax.SetValue(tempPslht);
+                openratio.PslhLng.SetValue(tempPslhlng);
+                openratio.PslhT.SetValue(tempPslht);
 
-                CCELogger.LogMessage(string.Format("Filling Level:{0}, PslhLng:{1}, PslhT:{2}, Lslh:{3}, Bslh:{4}",
+                CsrsFrameworkHelper.Log(string.Format("Filling Level:{0}, PslhLng:{1}, PslhT:{2}, Lslh:{3}, Bslh:{4}",
                                                   openratio.FillingLevel.Value,
                                                   tempPslhlng,
                                                   tempPslht,
@@ -296,17 +281,15 @@ namespace Csrs.RuleEngine
             Double tempPslhlng = 0;
             Double tempPslht = 0;
 
-            pslhMin = Calculation.CalculatePslhMin(loadCondition,
-                                               MsrRulesConfigurationManager.Current.ShipType(),
-                                               ShipParameters.Current.Breadth.Value);
+            pslhMin = SloshingPressureFormula_July2012.MinimumSloshingPressure(compartment.CellularTank.Value);
 
-            CCELogger.LogMessage("Sloshing pressure filling level for liquid density", EnumCategory.SCREENOUTPUT,
+            CsrsFrameworkHelper.Log("Sloshing pressure filling level for liquid density", EnumCategory.SCREENOUTPUT,
                EnumPriority.MEDIUM);
             foreach (OpenRatio openratio in compartment.OpenRatio)
             {
                 openratio.PslhMin.SetValue(pslhMin);
-                openratio.Hslh.SetValue(openratio.FillingLevel.Value * hmax);
-                if (openratio.Hslh.Value > hpart)
+                openratio.HFill.SetValue(openratio.FillingLevel.Value * hmax);
+                if (openratio.HFill.Value > hpart)
                 {
                     // The first filling level whose sloshing height exceeds hpart ends the whole
                     // pass, so later levels are skipped and keep their earlier part-density
@@ -315,7 +298,7 @@ namespace Csrs.RuleEngine
                 }
 
                 // The part-density filling factor is taken against hpart instead of hmax.
-                openratio.FslhPart = Calculation.CalculateHslhFillingLevel(openratio.Hslh.Value, hpart);
+                openratio.FslhPart = SloshingPressureFormula_July2012.FslhFormula(openratio.HFill.Value, hpart);
                 if (bulkheadtype == BulkheadType.Transverse)
                 {
 
@@ -325,26 +308,26 @@ namespace Csrs.RuleEngine
                 }
                 else if (bulkheadtype == BulkheadType.Longitudinal)
                 {
-                    lslh = openratio.LslhLongitudinal.Value;
-                    bslh = openratio.BslhLongitudinal.Value;
+                    lslh = openratio.LslhWash.Value;
+                    bslh = openratio.BslhWash.Value;
                 }
                 openratio.LslhEffective.SetValue(lslh);
                 openratio.BslhEffective.SetValue(bslh);
-                tempPslhlng = Calculation.CalculatePslhLng(density,
+                tempPslhlng = SloshingPressureFormula_July2012.CalcPslh_lng(density,
                                         lslh,
                                         openratio.FslhPart,
-                                        ShipParameters.Current.Length.Value);
+                                        CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.RuleLength.Value);
 
-                tempPslht = Calculation.CalculatePslhT(density,
+                tempPslht = SloshingPressureFormula_July2012.CalcPslh_t(density,
                                         bslh,
                                         openratio.FslhPart,
-                                        ShipParameters.Current.Breadth.Value,
-                                        pslhMin);
+                                        CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.MouldedBreadth.Value,
+                                                     openratio.Gm.Value);
 
-                openratio.PslhMaxPart.SetValue(tempPslhlng);
-                openratio.PslhTMaxPart.SetValue(tempPslht);
+                openratio.PslhLngPart.SetValue(tempPslhlng);
+                openratio.PslhTPart.SetValue(tempPslht);
 
-                CCELogger.LogMessage(string.Format("Filling Level:{0}, PslhLng:{1}, PslhT:{2}, Lslh{3}, Bslh{4}",
+                CsrsFrameworkHelper.Log(string.Format("Filling Level:{0}, PslhLng:{1}, PslhT:{2}, Lslh{3}, Bslh{4}",
                                                   openratio.FillingLevel.Value,
                                                   tempPslhlng,
                                                   tempPslht,
@@ -384,7 +367,7 @@ namespace Csrs.RuleEngine
             {
                 // HPart is derived from hmax and the ratio of the given density to the compartment
                 // density, and it bounds the part-density pass below.
-                m_hPart.SetValue(Calculation.CalculateHmaxPart(hmax, density, compartment.Density.Value));
+                m_hPart.SetValue(SloshingPressureFormula_July2012.HPartCalculation(hmax, density, compartment.Density.Value));
 
                 // The liquid-density pass runs first so its maxima exist before the part-density
                 // maxima are compared against them.
@@ -410,7 +393,7 @@ namespace Csrs.RuleEngine
 
             }
 
-            CCELogger.LogMessage(string.Format("\r\nFinal sloshing result for a particular compartment " +
+            CsrsFrameworkHelper.Log(string.Format("\r\nFinal sloshing result for a particular compartment " +
        "\r\n PslhLngmax:{0}, PslhTmax:{1}, LslhEffective:{2}, BslhEffective:{3}", PslhLngMax.Value,
        PslhTMax.Value, LslhEffective.Value, BslhEffective.Value), EnumCategory.SCREENOUTPUT,
        EnumPriority.MEDIUM);
@@ -423,8 +406,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public double CalculateMinimumpressure(CompartmentInformation compartment)
         {
-            return Calculation.CalculateMinimumPressure
-                      (compartment.MaximumSecondaryStress);
+            return SloshingPressureFormula_July2012.MinimumSloshingPressure(compartment.CellularTank.Value);
         }
 
         /// <summary>
@@ -457,7 +439,7 @@ namespace Csrs.RuleEngine
         {
             double return_value = 0;
 
-            return_value = Calculation.CalculateEffectiveSloshingPressure(contenttype, straketype, x1, x2, x3,
+            return_value = SloshingPressureFormula_July2012.CalculateEffectiveSloshing(contenttype, straketype, x1, x2, x3,
                 y1, y2, y3, lslh, bslh, pslhlng, pslhmin, pslht, x_lcp, y_lcp);
 
             return return_value;

@@ -187,6 +187,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         FAS,
         [Localize("None")]
-        FAH
+        FAH,
+        // Members the rule engine's concentrated load formula names.
+        [Localize("None")]
+        CargoHoldStructure1_Homogeneous,
+        [Localize("None")]
+        CargoHoldStructure2_Condition1,
+        [Localize("None")]
+        CargoHoldStructure3_Condition2
     }
 }

@@ -397,5 +397,11 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
+
+        /// <summary>
+        /// True when the hold definition is that of the mid-hold (the rule engine then takes its
+        /// breadths and heights as they are, else the section's full loading condition values).
+        /// </summary>
+        public DataAttribute<bool> IsMidHold { get; set; } = new DataAttribute<bool>();
     }
 }

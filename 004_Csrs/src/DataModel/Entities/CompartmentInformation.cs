@@ -1279,5 +1279,10 @@ namespace Csrs.DataModel.Entities
         /// <summary>How the compartment was entered (frame locations or OBM) and the space kept at its forward bulkhead (m), as ModelManager.AddNewBasicDataCompartment sets them.</summary>
         public DataAttribute<EnumInputType> CompartmentInputType { get; set; } = new DataAttribute<EnumInputType>();
         public double FwdBulkheadSpace { get; set; }
+
+        /// <summary>
+        /// The filling level (m) the rule engine works with (sloshing, LCB tanks).
+        /// </summary>
+        public double FillingLevel { get; set; }
     }
 }

@@ -474,5 +474,13 @@ namespace Csrs.DataModel.Entities
             }
         }
         #endregion
+
+        /// <summary>
+        /// The minimum sloshing pressure and the effective sloshing length and breadth the rule
+        /// engine takes for the filling level (Sloshingpressure).
+        /// </summary>
+        public DataAttribute<double> PslhMin { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> LslhEffective { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> BslhEffective { get; set; } = new DataAttribute<double>();
     }
 }
