@@ -842,8 +842,10 @@ namespace Csrs.RuleEngine
         private IEnumerable GetApplicableDesignLoadScenarios()
         {
             // UlsOperating and Accidental are left out because neither the fp table nor the
-            // still-water decision table has entries for them.
-            return Enum.GetValues(typeof(EnumDesignLoadScenario)).Cast<EnumDesignLoadScenario>().Except(new EnumDesignLoadScenario[] { EnumDesignLoadScenario.UlsOperating, EnumDesignLoadScenario.Accidental });
+            // still-water decision table has entries for them; so are the scenarios of the other
+            // assessments the enumeration also holds, which the table does not know either.
+            return Enum.GetValues(typeof(EnumDesignLoadScenario)).Cast<EnumDesignLoadScenario>().Except(new EnumDesignLoadScenario[] { EnumDesignLoadScenario.UlsOperating, EnumDesignLoadScenario.Accidental })
+                .Where(scenario => sm_stillWaterBMDecTable.ContainsKey(Tuple.Create(scenario, true)));
         }
 
         public void CalculateXLRatioForMaxStillWaterBendingMoment()

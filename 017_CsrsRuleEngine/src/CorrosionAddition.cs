@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
@@ -42,19 +43,19 @@ namespace Csrs.RuleEngine
                 m_stiffProperty = new StiffenerProperty();
                 m_strakeOutput = new LSStrake();
                 m_continousWoodenceiling = false;
-                m_apiManager = ContainerProvider.Container.Resolve<ModelManager>();
-                m_ppModel = ModelManager.GetMetaDataModel();
+                m_apiManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+                m_ppModel = PrincipleParticularsModel.Instance;
                 m_ruleLength = m_ppModel.RuleLength.Value;
                 m_classType = m_ppModel.BCNotation.Value;
-                m_shipType = ModelManager.GetShipTypeProperty().Value;
-                m_sectionId = section.Id.Value;
-                m_inputStrakeList = section.Strakes;
-                m_lsOutputModel = ModelManager.GetLocalScantlingResultsModel();
+                m_shipType = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault();
+                m_sectionId = section.SectionID.Value;
+                m_inputStrakeList = section.StrakeList;
+                m_lsOutputModel = LocalScantlingResultsModel.Instance;
                 m_sectionModel = section;
                 // Results are rebuilt from scratch for each section, so outputs from an earlier
                 // run are dropped first.
-                m_lsOutputModel.Strakes.Clear();
-                m_lsOutputModel.Stiffeners.Clear();
+                m_lsOutputModel.LSStrakes.Clear();
+                m_lsOutputModel.LSStiffeners.Clear();
 
                 // Calculating corrosion for each strake
                 foreach (StrakeModel _inputStrakeModel in m_inputStrakeList)
@@ -68,8 +69,8 @@ namespace Csrs.RuleEngine
                         double TC = 0;
                         m_finalContentList = new List<ContentType>();
                         m_subStrakeCorrosion.Clear();
-                        m_structMember = _inputStrakeModel.StrakeType.Value.Value;
-                        currentStrake = _inputStrakeModel.UserStrakeName.Value + "\t" + _inputStrakeModel.Id.Value.ToString();
+                        m_structMember = _inputStrakeModel.MemberType.Value.Value;
+                        currentStrake = _inputStrakeModel.StrakeName.Value + "\t" + _inputStrakeModel.StrakeID.Value.ToString();
                         // Kitty corner strakes, and the main deck of tankers and bulk carriers
                         // with hopper tanks, get zero corrosion.
                         if (m_structMember != StrakeTypes.INTERMEDIATE_TANK_KITTY_CORNER && !(m_structMember == StrakeTypes.MAIN_DECK && (m_shipType == ShipType.TANKER || m_shipType == ShipType.BULKCARRIERWITHHOPPERTANK)))
@@ -80,16 +81,16 @@ namespace Csrs.RuleEngine
                             {
                                 m_subStrakeCorrosion.Add(0.5);
                             }
-                            else if (_inputStrakeModel.SubStrakesList != null)
+                            else if (_inputStrakeModel.SubStrake != null)
                             {
                                 double tc1 = 0;
                                 double tc2 = 0;
                                 double tc_ = 0;
                                 // With several sub-strakes, the one with the largest total wins.
                                 // Its one-sided values and contents are kept for the whole strake.
-                                if (_inputStrakeModel.SubStrakesList.Count() > 1)
+                                if (_inputStrakeModel.SubStrake.Count() > 1)
                                 {
-                                    foreach (StrakeModel _subStrake in _inputStrakeModel.SubStrakesList)
+                                    foreach (StrakeModel _subStrake in _inputStrakeModel.SubStrake)
                                     {
                                         DeductCorrosionForStrakesAndStiffeners(_subStrake, currentStrake,section,out tc1,out tc2,out tc_);
                                         // Strict comparison: on equal totals the earlier
@@ -126,13 +127,13 @@ namespace Csrs.RuleEngine
                         {
                             m_subStrakeCorrosion.Add(0);
                         }
-                        m_strakeOutput = m_lsOutputModel.Strakes.SingleOrDefault(_strake => _strake.Id.Value == _inputStrakeModel.Id.Value);
+                        m_strakeOutput = m_lsOutputModel.LSStrakes.SingleOrDefault(_strake => _strake.StrakeID.Value == _inputStrakeModel.StrakeID.Value);
                         if (m_strakeOutput == null)
                         {
                             m_strakeOutput = new LSStrake();
-                            m_strakeOutput.Id.SetValue(_inputStrakeModel.Id.Value);
-                            m_strakeOutput.Thickness.SetValue(_inputStrakeModel.Thickness.Value ?? double.NaN);
-                            m_lsOutputModel.Strakes.Add(m_strakeOutput);
+                            m_strakeOutput.StrakeID.SetValue(_inputStrakeModel.StrakeID.Value);
+                            m_strakeOutput.TgrsOff.SetValue(_inputStrakeModel.Thickness.Value ?? double.NaN);
+                            m_lsOutputModel.LSStrakes.Add(m_strakeOutput);
                         }
 
                         // The strake's total is the largest sub-strake value; for example
@@ -141,13 +142,13 @@ namespace Csrs.RuleEngine
                         // no AA/SS name, the strake keeps its thickness with no corrosion set.
                         if (m_subStrakeCorrosion.Count()>0)
                         {
-                            m_strakeOutput.MinimumThickness.SetValue((double)(m_strakeOutput.Thickness.Value - m_subStrakeCorrosion.Max()));
-                            m_strakeOutput.TotalCorrosion.SetValue(m_subStrakeCorrosion.Max());
-                            m_strakeOutput.CATotal.SetValue(CAThickess);
-                            m_strakeOutput.TotalTC.SetValue(TC);
-                            _inputStrakeModel.TotalCorrosion.SetValue(m_strakeOutput.TotalCorrosion.Value);
-                            _inputStrakeModel.CATotal.SetValue(CAThickess);
-                            _inputStrakeModel.TC.SetValue(TC);
+                            m_strakeOutput.TnetOff.SetValue((double)(m_strakeOutput.TgrsOff.Value - m_subStrakeCorrosion.Max()));
+                            m_strakeOutput.CorrosionAddition.SetValue(m_subStrakeCorrosion.Max());
+                            m_strakeOutput.Tc1.SetValue(CAThickess);
+                            m_strakeOutput.Tc2.SetValue(TC);
+                            _inputStrakeModel.CorrosionAddition.SetValue(m_strakeOutput.CorrosionAddition.Value);
+                            _inputStrakeModel.Tc1.SetValue(CAThickess);
+                            _inputStrakeModel.Tc2.SetValue(TC);
                             // This checks m_contentList, which holds the last sub-strake's
                             // contents, while the values are read from the chosen sub-strake's
                             // copy.
@@ -158,33 +159,33 @@ namespace Csrs.RuleEngine
                                 // NetThicknessContent.
                                 if (m_contentList.Count == 1)
                                 {
-                                    _inputStrakeModel.Content.SetValue(m_finalContentList[0]);
-                                    _inputStrakeModel.NetThicknessContent.SetValue(m_finalContentList[0]);
-                                    m_strakeOutput.Content.SetValue(m_finalContentList[0]);
-                                    m_strakeOutput.NetThicknessContent.SetValue(m_finalContentList[0]);
+                                    _inputStrakeModel.Tc1ContentType.SetValue(m_finalContentList[0]);
+                                    _inputStrakeModel.TC2ContentType.SetValue(m_finalContentList[0]);
+                                    m_strakeOutput.Tc1ContentType.SetValue(m_finalContentList[0]);
+                                    m_strakeOutput.TC2ContentType.SetValue(m_finalContentList[0]);
                                 }
                                 else if (m_contentList.Count() == 2)
                                 {
-                                    _inputStrakeModel.Content.SetValue(m_finalContentList[0]);
-                                    _inputStrakeModel.NetThicknessContent.SetValue(m_finalContentList[1]);
-                                    m_strakeOutput.Content.SetValue(m_finalContentList[0]);
-                                    m_strakeOutput.NetThicknessContent.SetValue(m_finalContentList[1]);
+                                    _inputStrakeModel.Tc1ContentType.SetValue(m_finalContentList[0]);
+                                    _inputStrakeModel.TC2ContentType.SetValue(m_finalContentList[1]);
+                                    m_strakeOutput.Tc1ContentType.SetValue(m_finalContentList[0]);
+                                    m_strakeOutput.TC2ContentType.SetValue(m_finalContentList[1]);
                                 }
                             }
-                            CommonLogger.LogInformation($"Strake {currentStrake} \t Corrosion ={m_strakeOutput.TotalCorrosion.Value}\n \t\t TC1 : {m_strakeOutput.CATotal.Value} \t\t TC2 : {m_strakeOutput.TotalTC.Value}", EnumCategory.CSRS, EnumPriority.Low);
+                            CsrsFrameworkHelper.Log($"Strake {currentStrake} \t Corrosion ={m_strakeOutput.CorrosionAddition.Value}\n \t\t TC1 : {m_strakeOutput.Tc1.Value} \t\t TC2 : {m_strakeOutput.Tc2.Value}", EnumCategory.CSRS, EnumPriority.Low);
                         }
                     }
                     catch (Exception ex)
                     {
-                        CommonLogger.LogException("Corrosion Error", ex, EnumCategory.Development, EnumPriority.Medium);
+                        CsrsFrameworkHelper.Log("Corrosion Error", ex, EnumCategory.Development, EnumPriority.Medium);
                     }
                 }
             }
             catch (Exception ex)
             {
-                string strErrorMsg = "Corrosion deduction " + section.Name.Value;
+                string strErrorMsg = "Corrosion deduction " + section.SectionName.Value;
                 string strAddInfo = string.Format("Strake Name: {0}", currentStrake);
-                CommonLogger.LogException(strErrorMsg + strAddInfo, ex, EnumCategory.Development, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log(strErrorMsg + strAddInfo, ex, EnumCategory.Development, EnumPriority.Medium);
             }
             finally
             {
@@ -224,19 +225,19 @@ namespace Csrs.RuleEngine
 
             // Transverse bulkheads also count the cofferdam or dry space at the kitty corner as
             // one of their contents.
-            if (_subStrake.StrakeType.Value == StrakeTypes.TransverseBulkhead)
+            if (_subStrake.MemberType.Value == StrakeTypes.TransverseBulkhead)
             {
                 StrakeModel strake = null;
                 List<ContentType> listKittyContent = null;
                 ContentType contentType = ContentType.VOID_SPACE;
                 // The kitty corner content comes from the main deck, or from the first
                 // longitudinal bulkhead when there is no main deck strake.
-                strake = m_inputStrakeList.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.MAIN_DECK);
+                strake = m_inputStrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.MAIN_DECK);
                 if (strake == null)
                 {
-                    strake = m_inputStrakeList.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.LongitudinalBulkhead);
+                    strake = m_inputStrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.LongitudinalBulkhead);
                 }
-                listKittyContent = CommonUtilities.GetContainers(m_apiManager, m_sectionId, strake);
+                listKittyContent = m_apiManager.GetContentListByStrakeId(m_sectionId, strake);
                 // Cofferdam wins over dry space; if the kitty strake shows neither, void space is
                 // used.
                 if (listKittyContent.Contains(ContentType.COFFERDAM))
@@ -251,19 +252,19 @@ namespace Csrs.RuleEngine
                 // The kitty corner content is added to the bulkhead's own contents, then
                 // duplicates are removed. That way a cofferdam or dry space already present is not
                 // counted twice.
-                m_contentList = CommonUtilities.GetContainers(m_apiManager, m_sectionId, _subStrake);
+                m_contentList = m_apiManager.GetContentListByStrakeId(m_sectionId, _subStrake);
                 m_contentList.Add(contentType);
                 m_contentList = m_contentList.Distinct().ToList();
             }
             else
             {
-                m_contentList = CommonUtilities.GetContainers(m_apiManager, m_sectionId, _subStrake);
+                m_contentList = m_apiManager.GetContentListByStrakeId(m_sectionId, _subStrake);
             }
-            compList = CommonUtilities.GetCompartmentIDs(m_apiManager, section.Id.Value, _subStrake.Id.Value);
+            compList = m_apiManager.GetAttached3DCompartmentIdStarkeId(section.SectionID.Value, _subStrake.StrakeID.Value);
             ProjectionList = new List<CompartmentInformation>();
             foreach (int compId in compList)
             {
-                ProjectionList.Add(ModelManager.GetCompartmentInformation(compId));
+                ProjectionList.Add(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl.FirstOrDefault(c => c.CompartmentID.Value == compId));
             }
             if (m_contentList != null && m_contentList.Count() >= 1)
             {
@@ -278,7 +279,7 @@ namespace Csrs.RuleEngine
                     // With two compartments, the one whose content matches the first listed
                     // content supplies its type; otherwise the second is used. Sea water or no
                     // content on that face gives CompartmentType.NONE.
-                    compType = ProjectionList.Count > 1 ? (ProjectionList[0].Content.Value == m_contentList[0] ? ProjectionList[0].CompartmentType.Value : ProjectionList[1].CompartmentType.Value) : ProjectionList[0].CompartmentType.Value;
+                    compType = ProjectionList.Count > 1 ? (ProjectionList[0].ContentType.Value == m_contentList[0] ? ProjectionList[0].CompartmentType.Value : ProjectionList[1].CompartmentType.Value) : ProjectionList[0].CompartmentType.Value;
                 }
                 else
                 {
@@ -288,19 +289,19 @@ namespace Csrs.RuleEngine
                 {
                     // Same matching as above for the last listed content, checking the second
                     // compartment first.
-                    compType1 = ProjectionList.Count > 1 ? (ProjectionList[1].Content.Value == m_contentList[count] ? ProjectionList[1].CompartmentType.Value : ProjectionList[0].CompartmentType.Value) : ProjectionList[0].CompartmentType.Value;
+                    compType1 = ProjectionList.Count > 1 ? (ProjectionList[1].ContentType.Value == m_contentList[count] ? ProjectionList[1].CompartmentType.Value : ProjectionList[0].CompartmentType.Value) : ProjectionList[0].CompartmentType.Value;
                 }
                 else
                 {
                     compType1 = CompartmentType.NONE;
                 }
-                tc1 = CorrosionRuleCalculationsService.GetTC(m_shipType, m_contentList[0], m_structMember, _subStrake.AssignedStrakeName.Value, m_classType, m_ruleLength, m_continousWoodenceiling, compType);
-                tc2 = CorrosionRuleCalculationsService.GetTC(m_shipType, m_contentList[count], m_structMember, _subStrake.AssignedStrakeName.Value, m_classType, m_ruleLength, m_continousWoodenceiling, compType1);
+                tc1 = CorrosionAdditionFormula.CorrosionAdditionCalculation(m_shipType, m_contentList[0], m_structMember, _subStrake.StrakeRegion.Value, m_classType, m_ruleLength, m_continousWoodenceiling, compType);
+                tc2 = CorrosionAdditionFormula.CorrosionAdditionCalculation(m_shipType, m_contentList[count], m_structMember, _subStrake.StrakeRegion.Value, m_classType, m_ruleLength, m_continousWoodenceiling, compType1);
             }
             else
             {
                 tc1 = tc2 = 0;
-                CommonLogger.LogInformation("Strake Not assigned with content " + _currentStrake, EnumCategory.Development, EnumPriority.Medium);
+                CsrsFrameworkHelper.Log("Strake Not assigned with content " + _currentStrake, EnumCategory.Development, EnumPriority.Medium);
             }
             // The tank pairing extras apply only when this list holds both contents, whichever
             // face each is on.
@@ -332,24 +333,24 @@ namespace Csrs.RuleEngine
                 m_subStrakeCorrosion.Add(tc = Math.Max((double)(tc1 + tc2 + Content1Factor) + 0.5, 2));
             }
 
-            m_inputStiffenerList = section.Stiffeners;
-            m_currentStiffenerIdList = CommonUtilities.GetStiffenersIdCollection(m_apiManager, m_sectionId, _subStrake.Id.Value);
+            m_inputStiffenerList = section.StiffenersList;
+            m_currentStiffenerIdList = m_apiManager.GetAttachedStiffnerIdsByStrakeId(m_sectionId, _subStrake.StrakeID.Value);
             foreach (int _currentStiffenerID in m_currentStiffenerIdList)
             {
                 try
                 {
-                    m_stiffProperty = m_inputStiffenerList.Find(p => p.StiffenerId.Value == _currentStiffenerID);
+                    m_stiffProperty = m_inputStiffenerList.Find(p => p.StiffenerID.Value == _currentStiffenerID);
                     if (m_stiffProperty != null)
                     {
-                        m_stiffProperty.StiffenerTypes.SetValue(_subStrake.StrakeType.Value.Value);//Strake type is assigned to Stiffener Type
-                        m_currentStiffOutputModel = m_lsOutputModel.Stiffeners.SingleOrDefault(p => p.Id.Value == _currentStiffenerID);
+                        m_stiffProperty.MemberType.SetValue(_subStrake.MemberType.Value.Value);//Strake type is assigned to Stiffener Type
+                        m_currentStiffOutputModel = m_lsOutputModel.LSStiffeners.SingleOrDefault(p => p.StiffenerID.Value == _currentStiffenerID);
                         // A stiffener can be shared by more than one sub-strake, but only the
                         // first visit records it. Later sub-strakes leave its recorded corrosion
                         // unchanged, even if their contents differ.
                         if (m_currentStiffOutputModel == null)
                         {
                             net_thickness_Contribution = 0;
-                            currentCompartmentID = CommonUtilities.GetCompartmentID(m_apiManager, m_sectionId, _currentStiffenerID);
+                            currentCompartmentID = m_apiManager.GetAttached3DCompartmentIdByStiffenerId(m_sectionId, _currentStiffenerID);
                             Projection Projection = null;
                             // When the stiffener has no compartment of its own, it uses the first
                             // compartment found for the plate. compList and ProjectionList hold
@@ -361,16 +362,16 @@ namespace Csrs.RuleEngine
                             }
                             else
                             {
-                                Projection = ModelManager.GetCompartmentInformation(currentCompartmentID);
+                                Projection = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl.FirstOrDefault(c => c.CompartmentID.Value == currentCompartmentID);
                             }
-                            m_currentStiffContent = (Projection != null) ? Projection.Content.Value : ContentType.None;
+                            m_currentStiffContent = (Projection != null) ? Projection.ContentType.Value : ContentType.None;
                             m_compType = (Projection != null) ? Projection.CompartmentType.Value : CompartmentType.NONE;
                             // Fresh water tanks take a fixed 0.7 here instead of the rule service
                             // value.
                             if (m_currentStiffContent == ContentType.FRESH_WATER_TANK)
                                 stiff_contribution = 0.7;
                             else
-                                stiff_contribution = CorrosionRuleCalculationsService.GetTC(m_shipType, m_currentStiffContent, m_structMember, _subStrake.AssignedStrakeName.Value, m_classType, m_ruleLength, m_continousWoodenceiling, m_compType);
+                                stiff_contribution = CorrosionAdditionFormula.CorrosionAdditionCalculation(m_shipType, m_currentStiffContent, m_structMember, _subStrake.StrakeRegion.Value, m_classType, m_ruleLength, m_continousWoodenceiling, m_compType);
 
                             if (m_currentStiffContent == ContentType.TANK && (m_contentList.Contains(ContentType.MACHINERY_SPACES) || m_contentList.Contains(ContentType.TIGHT_TOW_COMPARTMENT)))
                             {
@@ -388,23 +389,23 @@ namespace Csrs.RuleEngine
                                 net_thickness_Contribution = (double)(2 * stiff_contribution) + 0.5;
                             }
                             m_currentStiffOutputModel = new LSStiffener();
-                            m_currentStiffOutputModel.Id.SetValue(_currentStiffenerID);
-                            m_currentStiffOutputModel.TotalCorrosion.SetValue(net_thickness_Contribution);
-                            m_currentStiffOutputModel.StiffenerTypes.SetValue(m_stiffProperty.StiffenerTypes.Value);
-                            m_lsOutputModel.Stiffeners.Add(m_currentStiffOutputModel);
+                            m_currentStiffOutputModel.StiffenerID.SetValue(_currentStiffenerID);
+                            m_currentStiffOutputModel.CorrosionAddition.SetValue(net_thickness_Contribution);
+                            m_currentStiffOutputModel.MemberType.SetValue(m_stiffProperty.MemberType.Value);
+                            m_lsOutputModel.LSStiffeners.Add(m_currentStiffOutputModel);
                             m_stiffProperty.CorrosionAddition.SetValue(net_thickness_Contribution);
-                            m_stiffProperty.TC.SetValue(stiff_contribution);
-                            CommonLogger.LogInformation(string.Format("Siffener ID: {0} ( Attached strake {1}) {2}\n", m_currentStiffOutputModel.Id.Value, _currentStrake, m_currentStiffOutputModel.TotalCorrosion.Value), EnumCategory.CSRS, EnumPriority.Low);
+                            m_stiffProperty.TC1.SetValue(stiff_contribution);
+                            CsrsFrameworkHelper.Log(string.Format("Siffener ID: {0} ( Attached strake {1}) {2}\n", m_currentStiffOutputModel.StiffenerID.Value, _currentStrake, m_currentStiffOutputModel.CorrosionAddition.Value), EnumCategory.CSRS, EnumPriority.Low);
                         }
                     }
                     else
                     {
-                        CommonLogger.LogInformation(string.Format("Corrosion - Stiffener Property is null for Stiffnere ID: {0} \n Strake: {1} \n ", _currentStiffenerID, _currentStrake), EnumCategory.Development, EnumPriority.Medium);
+                        CsrsFrameworkHelper.Log(string.Format("Corrosion - Stiffener Property is null for Stiffnere ID: {0} \n Strake: {1} \n ", _currentStiffenerID, _currentStrake), EnumCategory.Development, EnumPriority.Medium);
                     }
                 }
                 catch (Exception ex)
                 {
-                    CommonLogger.LogException("Corrosion calculation error", ex, EnumCategory.Development, EnumPriority.Medium);
+                    CsrsFrameworkHelper.Log("Corrosion calculation error", ex, EnumCategory.Development, EnumPriority.Medium);
                 }
             }
 

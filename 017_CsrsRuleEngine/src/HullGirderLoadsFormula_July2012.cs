@@ -8,6 +8,21 @@ namespace Csrs.RuleEngine
     public partial class HullGirderLoadsFormula_July2012
     {
         /// <summary>
+        /// Builds the tables before any static member is used, as the other formula classes do.
+        /// </summary>
+        static HullGirderLoadsFormula_July2012()
+        {
+            InitMTotalDecTable();
+            InitQTotalDecTable();
+            InitQswPerDecTable();
+            InitQswMinDecTable();
+            InitFqRangeExpTable();
+            initCwExpTable();
+            initFswInterpolationTable();
+            initFmInterpolationTable();
+        }
+
+        /// <summary>
         /// Fills the shared lookup once per process, keyed by design load scenario and load case.
         /// Each entry maps the still-water hogging moment, the still-water sagging moment and the
         /// wave moment for that load case to a single total bending moment. Callers look up a pair,

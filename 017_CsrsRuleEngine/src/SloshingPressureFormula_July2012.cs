@@ -11,6 +11,14 @@ namespace Csrs.RuleEngine
     /// </summary>
     public class SloshingPressureFormula_July2012
     {
+        /// <summary>
+        /// Builds the effective sloshing table before any static member is used.
+        /// </summary>
+        static SloshingPressureFormula_July2012()
+        {
+            InitSloshingDecTable();
+        }
+
         #region fields
 
         /// <summary>

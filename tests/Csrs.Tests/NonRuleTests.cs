@@ -190,7 +190,7 @@ namespace Csrs.Tests
         /// <summary>
         /// The section queries of IDataQueryAPI answered from a table (other queries give their default).
         /// </summary>
-        private class Queries : RealProxy
+        internal class Queries : RealProxy
         {
             private readonly Dictionary<string, object> m_answers;
 

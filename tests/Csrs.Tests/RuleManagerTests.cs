@@ -1,5 +1,8 @@
 using Csrs.Common.CommonEntities.Enumeration;
+using System;
+using System.Linq;
 using Csrs.RuleEngine;
+using Unity;
 using Xunit;
 
 namespace Csrs.Tests
@@ -7,6 +10,7 @@ namespace Csrs.Tests
     /// <summary>
     /// 017 rule engine, the facades the rule manager hands out (IRuleManager.BasicDataInfo ...).
     /// </summary>
+    [Collection("Common")]
     public class RuleManagerTests
     {
         private static BasicData NewBasicData()
@@ -37,6 +41,60 @@ namespace Csrs.Tests
             // Mineral carriers accept rule lengths up to 400 m.
             Assert.Equal(string.Empty, basicData.RuleLength_LCheck(300, ShipType.Mineral));
             Assert.Equal("Cb is: 0.9 outside the rule requirements (0.65 to 0.87).", basicData.BlockCoefficient_CbCheck(0.9));
+        }
+
+        private static Csrs.DataModel.Entities.Root NewProject()
+        {
+            var root = new Csrs.DataModel.Entities.Root();
+            var container = Csrs.Tests.Common.CommonSetup.Container();
+            container.RegisterInstance(typeof(Csrs.DataModel.Entities.Root), "Root", root);
+            // The stiffener calculator the program's shell registers for the non-rule manager.
+            container.RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new Unity.Lifetime.ContainerControlledLifetimeManager());
+            NonRuleTests.Queries.Register(new System.Collections.Generic.Dictionary<string, object>());
+            var ship = root.PrincipleParticularsModel;
+            ship.RuleLength.Value = 200;
+            ship.LengthBetweenPerpendiculars.Value = 200;
+            ship.MouldedBreadth.Value = 32;
+            ship.MouldedDepth.Value = 18;
+            ship.BlockCoeff.Value = 0.8;
+            ship.ScantlingDraught.Value = 12;
+            // A frame every metre from the aft end.
+            root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.FrameLocation>();
+            for (int frame = 0; frame <= 220; frame++)
+            {
+                var location = new Csrs.DataModel.Entities.FrameLocation();
+                location.FrameNumber.Value = frame;
+                location.DistanceFromAE.Value = frame;
+                root.FrameTableModel.FLCollection.Add(location);
+            }
+            return root;
+        }
+
+        [Fact]
+        public void BendingMomentAtMidShipScalesThePermissibleMomentAlongTheShip()
+        {
+            var root = NewProject();
+            var permissible = new Csrs.DataModel.Entities.PermissibleBM();
+            permissible.MswHog.Value = 1000000;
+            permissible.MswSag.Value = -900000;
+            var pswbm = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.PermissibleBM>();
+            pswbm.Add(permissible);
+            root.BendingMomentModel.PSWBM = new Csrs.Common.StructuralObjects.ObservableDictionary<BMInputType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.PermissibleBM>>();
+            root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP] = pswbm;
+
+            new Loads().CalculateBendingMomentAtMidShip();
+
+            var stations = root.BendingMomentModel.TotalBM[BMInputType.MIDSHIP];
+            Assert.Equal(8, stations.Count);
+            // At 0.4 L the user's moment counts in full, at 0.1 L with 15 %; the seagoing moment is
+            // the larger of it and the rule minimum, and the total adds the wave moment.
+            var midship = stations.Single(s => s.XLRatio.Value == 0.4).BMItem[EnumDesignLoadScenario.LpsLoaded];
+            Assert.Equal(1000000, midship.MswHogCalculated.Value);
+            Assert.Equal(Math.Max(1000000, midship.MswHogMin.Value), midship.MswHog.Value);
+            Assert.Equal((int)(1000000 + midship.MwvHog.Value), midship.MTotalHog.Value);
+            Assert.Equal(150000, stations.Single(s => s.XLRatio.Value == 0.1).BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated.Value, 6);
+            // Only the scenarios the still-water table knows get a row.
+            Assert.False(stations[0].BMItem.ContainsKey(EnumDesignLoadScenario.HarborCondition));
         }
     }
 }
