@@ -96,5 +96,29 @@ namespace Csrs.Tests
             // Only the scenarios the still-water table knows get a row.
             Assert.False(stations[0].BMItem.ContainsKey(EnumDesignLoadScenario.HarborCondition));
         }
+
+        [Fact]
+        public void ShearForceAddsTheWaveShearToThePermissibleOne()
+        {
+            var root = NewProject();
+            var permissible = new Csrs.DataModel.Entities.PermissibleSF();
+            permissible.FrameNo.Value = 100;
+            permissible.Offset.Value = 0;
+            permissible.QswPos.Value = 20000;
+            permissible.QswNeg.Value = -18000;
+            permissible.QswPPos.Value = 25000;
+            root.ShearForceModel.PSWSF = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.PermissibleSF> { permissible };
+
+            new Loads().CalculateShearForce();
+
+            var station = root.ShearForceModel.TotalSF.Single();
+            // Frame 100 stands 100 m from the aft end: half the ship's length.
+            Assert.Equal(0.5, station.XLRatio.Value, 9);
+            var seagoing = station.SFItem[EnumDesignLoadScenario.HogCdm];
+            Assert.Equal(20000, seagoing.QswFPos.Value);
+            Assert.Equal((int)(20000 + seagoing.QwvFPos.Value), seagoing.QTotalPos.Value);
+            Assert.True(seagoing.QwvFPos.Value > 0);
+            Assert.Equal(25000, station.SFItem[EnumDesignLoadScenario.HarbourCdm].QswFPos.Value);
+        }
     }
 }
