@@ -77,6 +77,22 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Plate,
         // Members the ModelManager pieces use.
         Medium, PLC, MinMax, PARENT, Selection, Read, NONE, MakeDynamic, Software, OBM_Type, Import, INPUT_AUTO, FrameLocation_Type, CALCULATED,
+        // Members the fatigue assessment uses.
+        As_Welded,
+        AssessedValue,
+        Cal_LAB,
+        CalculatedOrDefaultValue,
+        Certificated,
+        FromDB,
+        FromSystem,
+        Generic,
+        LowSensitive,
+        ModifiedValue,
+        Post_Weld,
+        SHMImport,
+        USERCONFIRMED,
+        UserModifiedValue,
+        Warning,
         // Other spellings of the members above (last, so that they number nothing).
         Alphanumeric = ALPHANUMERIC,
         Double = DOUBLE,
@@ -85,6 +101,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Text = TEXT,
         TextBox = textbox,
         Textbox = textbox,
-        UserDefined = USERDEFINED
+        UserDefined = USERDEFINED,
+        MANUAL = Manual
     }
 }

@@ -46,7 +46,10 @@ namespace Csrs.DataModel.Entities
         AddToExistingGroup,
         ReplaceExistingGroup,
         RemoveFromExistingGroup,
-        RunEvaluation
+        RunEvaluation,
+        // Members the fatigue assessment uses.
+        Calculate,
+        ModelDeleted
     }
 
     /// <summary>
@@ -68,7 +71,17 @@ namespace Csrs.DataModel.Entities
         // A node the user may not change (the original model of a local FE model).
         Lock,
         // Members the ModelManager pieces use.
-        None, EXCEED
+        None, EXCEED,
+        // Members the fatigue assessment uses.
+        Calculation,
+        Complete,
+        GroupFailed,
+        GroupSuccess,
+        InProgress,
+        Incomplete,
+        Intialization,
+        New,
+        Resume
     }
 
     /// <summary>
