@@ -883,7 +883,7 @@ namespace Csrs.RuleEngine
                     {
                         Point3D cog = new Point3D();
                         
-                        cog.W.SetValue(CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager").GetExposedDeckHeightBySectionId(section.SectionID.Value));
+                        cog.W.SetValue(((IDataQueryAPI)CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager")).GetExposedDeckHeightBySectionId(section.SectionID.Value));
                         cog.Y.SetValue(((DataAttribute<double>)deckLoad.YCOG).Value / 1000);
                         cog.Z.SetValue(((DataAttribute<double>)deckLoad.ZCOG).Value);
                         acceleration.LongAccPitch_Apitchx(cog);
