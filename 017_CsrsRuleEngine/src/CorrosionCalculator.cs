@@ -1,4 +1,5 @@
 using Csrs.DataModel.Entities;
+using Csrs.Common;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
@@ -18,7 +19,7 @@ namespace Csrs.RuleEngine
             // The calculation object comes from the shared Unity container rather than being built
             // here, so it is whatever the container maps CorrosionAddition to, resolved once per
             // calculator.
-            m_corrosionAddition = UnityClass.Container.Resolve<CorrosionAddition>(UnityClass.Container.IsRegistered<CorrosionAddition>());
+            m_corrosionAddition = UnityInitializer.Resolver.Resolve<CorrosionAddition>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
         }
 
         /// <summary>
@@ -29,7 +30,7 @@ namespace Csrs.RuleEngine
         {
             // Results are written onto the section by the shared object, so calling this twice on
             // one section repeats the work on the same model.
-            m_corrosionAddition.CalculateCorrosionAddition(section);
+            m_corrosionAddition.CalulateCorrosionAddition(section);
         }
     }
 }

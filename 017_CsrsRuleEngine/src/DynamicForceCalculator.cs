@@ -1,6 +1,7 @@
 using System;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
@@ -48,9 +49,9 @@ namespace Csrs.RuleEngine
         {
             // Force is resolved from the shared Unity container, so whatever state it holds is
             // cleared at once before this calculator uses it.
-            m_currentForce = UnityClass.Container.Resolve<Force>(UnityClass.Container.IsRegistered<Force>());
+            m_currentForce = UnityInitializer.Resolver.Resolve<Force>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             // Clearing here keeps values left from an earlier calculation out of this one.
-            m_currentForce.Clear();
+            m_currentForce.InitDecTable();
 
             m_currentMemberType = strakeType;
             m_currentLCP = EPPlcp;
@@ -74,7 +75,7 @@ namespace Csrs.RuleEngine
         {
             // Only the load set varies per call; everything else comes from the fields set in the
             // constructor, and the result is stored by the Force object itself.
-            m_currentForce.DynamicForceCalculation(m_currentSectionId, m_currentMemberType, m_currentLCP,
+            m_currentForce.CalculateForce(m_currentSectionId, m_currentMemberType, m_currentLCP,
                 m_currentassessmentType, loadset, m_currentAcceleration,m_currentLoadCase, m_lcf, m_hGLoads,
                 m_currentCompartment);
         }

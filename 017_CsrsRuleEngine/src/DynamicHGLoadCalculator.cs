@@ -46,37 +46,37 @@ namespace Csrs.RuleEngine
             // Particulars are read from the shared data model each call, so they must be loaded
             // before any hull girder calculation runs.
             PrincipleParticularsModel principleParticularsModel =
-                DataModelController.PrincipleParticulars;
+                PrincipleParticularsModel.Instance;
 
             // The same lookup is used twice with only the factor kind changed: the first gives the
             // VBM combination factor, the second its alpha factor.
-            double cChoice = CorissAndDynamicLoadCalculator.GetCChoice(m_lcf,
-                intermediateHGLoad.LoadDescription.Description,
+            double cChoice = m_lcf.GetLCFValue(
+                intermediateHGLoad.Assessement.Value,
                 m_currentLoadCase,
-                EnumLCF.HullGirder_VBM_CombinedVBMDynamicLCFNotRelevant,
-                intermediateHGLoad.Location.X.Value,
-                m_currentAcceleration.Pitch.Value,
-                principleParticularsModel.HorizontalDistanceFromLWLToDeckAtSideAmidships.Value);
+                EnumLCF.Vw,
+                intermediateHGLoad.Lcp.X.Value,
+                m_currentAcceleration.Ft.Value,
+                principleParticularsModel.RuleLength.Value);
 
             // Same inputs as the call above, including location X and pitch acceleration, so both
             // values belong to the same point and load case.
-            double alphaChoice = CorissAndDynamicLoadCalculator.GetCChoice(m_lcf,
-                intermediateHGLoad.LoadDescription.Description,
+            double alphaChoice = m_lcf.GetLCFValue(
+                intermediateHGLoad.Assessement.Value,
                 m_currentLoadCase,
-                EnumLCF.HullGirder_ALPHA_VBMDynamicLCFNotRelevant,
-                intermediateHGLoad.Location.X.Value,
-                m_currentAcceleration.Pitch.Value,
-                principleParticularsModel.HorizontalDistanceFromLWLToDeckAtSideAmidships.Value);
+                EnumLCF.Hw,
+                intermediateHGLoad.Lcp.X.Value,
+                m_currentAcceleration.Ft.Value,
+                principleParticularsModel.RuleLength.Value);
 
             // The hull girder loads are computed before the factors are recorded, using the values
             // just found.
-            m_hGLoads.GetHullGirderLoadCalculation(intermediateHGLoad, this.m_currentLoadSet,
+            m_hGLoads.SigmaHg(intermediateHGLoad, this.m_currentLoadSet,
                                                             cChoice, alphaChoice);
 
             // One CChoice and one AlphaChoice are appended per call, so the two lists stay the
             // same length and match by position as long as nothing else adds to them.
-            m_hGLoads.LoadSetResultsInFint.CChoice.Add(cChoice);
-            m_hGLoads.LoadSetResultsInFint.AlphaChoice.Add(alphaChoice);
+            m_hGLoads.Cwv.Value = cChoice;
+            m_hGLoads.Cwh.Value = alphaChoice;
         }
     }
 }

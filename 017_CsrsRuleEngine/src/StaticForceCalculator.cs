@@ -1,5 +1,6 @@
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Csrs.Common;
 using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
@@ -21,8 +22,8 @@ namespace Csrs.RuleEngine
         {
             // The Force entity is resolved once per calculator, so every load set given to this
             // instance works on the same object.
-            m_currentForce = DIContainer.Instance.ContainerForDatamodule.Resolve<Force>(LocalScantlingResults.AdjectiveName);
-            m_currentForce.UnTaggedAttributeBenefit();
+            m_currentForce = UnityInitializer.Resolver.Resolve<Force>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            m_currentForce.InitDecTable();
             m_currentMemberType = memberType;
             m_currentLCP = lcp;
             m_currentassessmentType = assessmentType;
@@ -36,7 +37,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public override void Calculate(LoadSet loadset)
         {
-            m_currentForce.CalculateStaticForce(m_currentSectionId, m_currentMemberType, m_currentLCP, m_currentassessmentType, loadset, m_currentCompartment, m_hGLoads);
+            m_currentForce.CalculateForce(m_currentSectionId, m_currentMemberType, m_currentLCP, m_currentassessmentType, loadset, m_currentCompartment, m_hGLoads);
         }
     }
 }

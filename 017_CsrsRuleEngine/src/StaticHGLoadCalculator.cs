@@ -21,7 +21,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public override void Calculate(IntermediateHullGirder intermediateHGLoad)
         {
-            m_hGLoads.CalculateIntermediateHGLoads(intermediateHGLoad, m_currentLoadSet);
+            m_hGLoads.SigmaHg(intermediateHGLoad, m_currentLoadSet);
         }
     }
 }
