@@ -200,5 +200,75 @@ namespace Csrs.Tests
                 patran.WaitForExit(15000);
             }
         }
+    
+        /// <summary>
+        /// An activated model "Hold" in a fresh project folder over frames 10-40, whose first and last
+        /// whole web frames (10, 40) lie at the ends of the model.
+        /// </summary>
+        private static FEDataModel HoldWithFrames(IUnityContainer container, string folder)
+        {
+            FEDataModel model = ActivatedModel(container, "Hold");
+            Root root = container.Resolve<Root>("Root");
+            root.ProjectModel.ProjectFolder.Value = folder;
+            model.ModelId.Value = 1;
+            model.ModelFolder = new Csrs.Common.Base.DataAttribute<string>("hold");
+            Directory.CreateDirectory(Path.Combine(folder, "hold"));
+            model.FrameIds.AddRange(new[] { 10, 20, 30, 40 });
+            model.MaxNodeId = 500;
+            root.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>();
+            foreach (int frame in model.FrameIds)
+                root.FramePropertyModel.FramePropertyDataModels.Add(new FramePropertyDataModel
+                { FrameNumber = frame, FrameDistance = frame * 0.8, IsWebFrame = true, FWEBTHICK = 2.5, FWEBHT = 50, FFLANGEWIDTH = 80 });
+            return model;
+        }
+
+        [Fact]
+        public void GlobalBoundaryConditions_ApplyWritesTheFixFileTheTaskCheckAccepts()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "bc-" + Guid.NewGuid().ToString("N"));
+            var container = CommonSetup.Container();
+            FEDataModel model = HoldWithFrames(container, folder);
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, BoundaryConditionsViewModel>("BoundaryConditionsViewModel");
+                var vm = (BoundaryConditionsViewModel)container.Resolve<IViewModel>("BoundaryConditionsViewModel");
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("BoundaryConditionsView", UriKind.Relative)));
+
+                // The ends start at the model's first and last web frames, with their sections.
+                BoundaryConstraints aft = vm.BoundaryConditionsDataModel.AftConstraints;
+                BoundaryConstraints fore = vm.BoundaryConditionsDataModel.ForeConstraints;
+                Assert.Equal(10, aft.FrameNumber.Value);
+                Assert.Equal(40, fore.FrameNumber.Value);
+                Assert.Equal(2.0, aft.ShearArea.Value, 6);
+                Assert.Equal(1.0, aft.MomentOfInertia.Value, 6);
+                Assert.False(vm.ApplyConstraintsCommand.CanExecute(null));
+
+                // Patran's pick gives the fore end its node.
+                fore.NodeId.Value = 101;
+                aft.NodeId.Value = 33;
+                Assert.True(vm.ApplyConstraintsCommand.CanExecute(null));
+                vm.ApplyConstraintsCommand.Execute(null);
+
+                string fixFile = Path.Combine(folder, "hold", "Hold_FIX.nas");
+                Assert.Contains("SPC1    1       234     101     ", File.ReadAllLines(fixFile));
+                Assert.Equal(Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GBC0007"), dialogs.LastMessage);
+                Assert.True(new Csrs.FEModelModule.BoundaryConditionsTaskValidator(null, null, null, null).IsValid());
+                // A file that matches the ends is not reported invalid (the check read 0, the
+                // success code, as a failure).
+                vm.RefreshFixFile();
+                Assert.DoesNotContain(Csrs.Common.Validation.ValidationManager.ErrorList, e => e.Key == "BoundaryConditionsModel_InvalidFixFile");
+                Assert.Equal(new[] { "csrs_global_constraints.write_section|10|40|" },
+                    FEScreens.PatranReceived("csrs_global_constraints.write_section|10|40|", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -296,3 +296,35 @@ namespace Infragistics.Controls.Menus
         }
     }
 }
+
+namespace Infragistics
+{
+    /// <summary>Event arguments whose handler may cancel the action.</summary>
+    public class CancellableEventArgs : EventArgs
+    {
+        public bool Cancel { get; set; }
+    }
+}
+
+namespace Infragistics.Controls.Menus
+{
+    public class CancellableNodeEventArgs : Infragistics.CancellableEventArgs
+    {
+        public XamDataTreeNode Node { get; set; }
+    }
+
+    /// <summary>A node's editing starts.</summary>
+    public class BeginEditingNodeEventArgs : CancellableNodeEventArgs
+    {
+    }
+
+    /// <summary>A node's editing ends: the edited value, whether the user cancelled, and the editor.</summary>
+    public class TreeExitEditingEventArgs : CancellableNodeEventArgs
+    {
+        public object NewValue { get; set; }
+
+        public bool EditingCanceled { get; set; }
+
+        public FrameworkElement Editor { get; set; }
+    }
+}

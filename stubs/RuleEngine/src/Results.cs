@@ -38,6 +38,9 @@ namespace CSRS.DAC
         public static bool Opened;
         public static readonly List<HDF.NetAttr> NetAttrs = new List<HDF.NetAttr>();
         public static readonly List<HDF.NetAttr> MappedNetAttrs = new List<HDF.NetAttr>();
+
+        /// <summary>The opening definitions of the model's fine mesh (name and fine mesh file of each).</summary>
+        public static readonly List<KeyValuePair<string, string>> OpeningDefs = new List<KeyValuePair<string, string>>();
     }
 
     /// <summary>

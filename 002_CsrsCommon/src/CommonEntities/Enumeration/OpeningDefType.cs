@@ -13,6 +13,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// Opening definition type by panel grouping
         /// </summary>
-        ByPanelGroup
+        ByPanelGroup,
+
+        /// <summary>
+        /// Opening definition of a fine mesh screening folder
+        /// </summary>
+        OpenDefScreeningFolder
     }
 }

@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         REV,
         TEMPLATE_SHIP,
 
+        // No project (the open project was closed).
+        None,
+
         // Other names the data-model module uses for the two modes.
         Create = New,
         NEW = New,

@@ -194,6 +194,13 @@ namespace Csrs.DataModel.Entities
 
         public BoundaryConditionsState CalculatedState { set; get; }
 
+        /// <summary>The frame of the model's other end, and whether the end was edited on the screen.</summary>
+        [JsonIgnore]
+        public NDataAttribute<Int32> PairedFrameNumber { get; } = new NDataAttribute<Int32>();
+
+        [JsonIgnore]
+        public bool IsBCTabModified { get; set; }
+
         [JsonIgnore]
         public BoundaryConditionsState CurrentState
         {

@@ -493,6 +493,9 @@ namespace Csrs.DataModel.Entities
         public bool IsEditElementSelected { get => IsElementMappingDone; }
         public bool LocalmodelMapping { get => IsElementMappingDone; set => IsElementMappingDone = value; }
 
+        /// <summary>The cone angle of a model cut by a cone (zero for a model cut by planes, whose bounds Patran gives).</summary>
+        public double ConeAngle { get; set; }
+
         // The force (F) and moment (M) extents of a local model along X, Y and Z, as the local
         // FE model screen sets them: each a minimum and how it was entered.
         public FEExtent XFExt { get; } = new FEExtent();

@@ -137,6 +137,18 @@ namespace Csrs.DataModel.Entities
         #region Public methods
 
         /// <summary>
+        /// The shared-memory files of the sub-structure's screening (named after it; none before it
+        /// was screened); deleteFile also marks it unscreened.
+        /// </summary>
+        public string[] GetFiles(bool deleteFile = true)
+        {
+            string[] files = IsScreeningExecuted.Value ? new[] { SubStrName.Value } : null;
+            if (deleteFile)
+                IsScreeningExecuted.Value = false;
+            return files;
+        }
+
+        /// <summary>
         /// Sub Structure Id
         /// </summary>
         public DataAttribute<int> SubStrID

@@ -48,5 +48,15 @@ namespace Csrs.DataModel.Entities
 
         public bool IsFractional { get; set; }
 
+        /// <summary>
+        /// The frame's web thickness (its section's neutral axis height as the boundary constraints
+        /// read it), web height and flange width.
+        /// </summary>
+        public double FWEBTHICK { get; set; }
+
+        public double FWEBHT { get; set; }
+
+        public double FFLANGEWIDTH { get; set; }
+
     }
 }

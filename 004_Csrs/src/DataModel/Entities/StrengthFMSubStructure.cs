@@ -16,6 +16,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public DataAttribute<string> FEMFileName { get; set; } = new DataAttribute<string>(string.Empty);
 
+        /// <summary>How the sub-structure's opening definition was made (a screening folder's own).</summary>
+        public Csrs.Common.CommonEntities.Enumeration.OpeningDefType OpenDefScreeningType { get; set; }
+
         public StrengthFMSubStructure()
         {
         }

@@ -482,7 +482,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         TUF,
         Fine,
-        SubPanel_dpModel, BlockModel_dpModel
+        SubPanel_dpModel, BlockModel_dpModel,
+        // A tank fatigue model (its group tree holds the fatigue folders only).
+        TankFatigue
     }
 }
 

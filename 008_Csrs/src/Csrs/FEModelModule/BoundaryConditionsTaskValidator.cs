@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Csrs.Common.Interfaces;
 using Csrs.Common;
+using Csrs.Common.Validation;
 using Microsoft.Practices.Prism.Events;
 using Csrs.DataModel;
 using Microsoft.Practices.ServiceLocation;
@@ -52,17 +53,17 @@ namespace Csrs.FEModelModule
         {
             // Matched on the active task's GUID. If several entries share it, the first one is
             // used.
-            BoundaryConditionsDataModel boundaryConditionsModel = DataModelHelper.Instance.GetDataModelObject()
-                .BoundaryConditionsDataModels.FirstOrDefault(x => x.CoSAWDataModelGUID == TaskController.Instance.GetActiveTaskModel().CoSAWDataModelGUID);
+            BoundaryConditionsDataModel boundaryConditionsModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BoundaryConditionsModel
+                .BoundaryConditionsDataModel.FirstOrDefault(x => x.ModelId == CaseData.GetCaseData.FEDataModel.ModelId.Value);
             // Without an entry no constraints were ever applied, so it fails here without looking
             // for the file.
             if (boundaryConditionsModel == null)
             {
                 string strLogMessage = "Model Constraints are not generated. Please apply constraints.";
-                MessageHandlingService.Instance.AddFillDataModelMessages(MessageManager.GetMessageObject("BoundaryConditionsModel_InvalidFixFile", string.Empty,
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError("BoundaryConditionsModel_InvalidFixFile", string.Empty,
                     string.Format(strLogMessage), "BoundaryConditionsModel", true,
                     default(Csrs.Common.CommonEntities.Enumeration.EnumErrorType), default(Csrs.Common.CommonEntities.Enumeration.EnumErrorCategory),
-                    string.Empty, string.Empty, TaskController.Instance.GetActiveTaskModel().CoSAWDataModelGUID, 0));
+                    string.Empty, string.Empty, CaseData.GetCaseData.FEDataModel.ModelId.Value));
                 return false;
             }
             return ValidateFixFile(boundaryConditionsModel);
@@ -73,10 +74,10 @@ namespace Csrs.FEModelModule
             // Fore comes first, then aft. This is the order in which the list reaches
             // IsConstraintsFileValid.
             ObservableCollection<BoundaryConstraints> checkList = new ObservableCollection<BoundaryConstraints>();
-            checkList.Add(bcModel.ForeBoundaryConstraint);
-            checkList.Add(bcModel.AftBoundaryConstraint);
-            string aftFixFilePath = TaskController.Instance.GetFileLocation();
-            string fixFileFullPath = aftFixFilePath + System.IO.Path.DirectorySeparatorChar + TaskController.Instance.StatusService.GetFixFileName() + NastranFileExtension;
+            checkList.Add(bcModel.ForeConstraints);
+            checkList.Add(bcModel.AftConstraints);
+            string aftFixFilePath = CaseData.GetCaseData.FEDataModel.GetDataModelFolder();
+            string fixFileFullPath = aftFixFilePath + System.IO.Path.DirectorySeparatorChar + CaseData.GetCaseData.FEDataModel.ModelName.Value + NastranFileExtension;
 
             int res = new TORNENO.RuleEngineWrapper.RuleEngineCommand.ManagedGlobalConstrain().IsConstraintsFileValid(checkList, fixFileFullPath);
             if (res != ConstraintFileSuccess)
@@ -88,16 +89,16 @@ namespace Csrs.FEModelModule
                 {
                     strLogMessage = "Model Constraints are not generated. Please apply constraints.";
                 }
-                MessageHandlingService.Instance.AddFillDataModelMessages(MessageManager.GetMessageObject("BoundaryConditionsModel_InvalidFixFile", string.Empty,
+                CsrsFrameworkHelper.AddValidationError(new CsrsValidationError("BoundaryConditionsModel_InvalidFixFile", string.Empty,
                     string.Format(strLogMessage), "BoundaryConditionsModel", true,
                     default(Csrs.Common.CommonEntities.Enumeration.EnumErrorType), default(Csrs.Common.CommonEntities.Enumeration.EnumErrorCategory),
-                    string.Empty, string.Empty, TaskController.Instance.GetActiveTaskModel().CoSAWDataModelGUID, 0));
+                    string.Empty, string.Empty, CaseData.GetCaseData.FEDataModel.ModelId.Value));
             }
             else
             {
                 // On success the message under the same key is cleared, so an earlier failure does
                 // not stay listed.
-                MessageHandlingService.Instance.ClearMessages("BoundaryConditionsModel_InvalidFixFile");
+                ValidationManager.RemoveError("BoundaryConditionsModel_InvalidFixFile");
             }
             return (res.Equals(ConstraintFileSuccess));
         }

@@ -23,54 +23,54 @@ namespace Csrs.FEModelModule.ViewModel
             double cttt = 0;
             double ett = 0;
             double gtt = 0;
-            if (StageOneGlobals.FEModel.FrameNumbers.Any())
+            if (ModelFrameNumbers.Any())
             {
-                IEnumerable<int> newWebFrames = StageOneGlobals.ShipModel.GetWebFrames(FrameType.BulkHeads).Locations.Select(f => Convert.ToInt32(f.FrNo));
+                IEnumerable<int> newWebFrames = BulkheadWebFrames;
                 // First and Last throw InvalidOperationException if no model frame is a bulkhead
                 // web frame, even when frame numbers exist.
-                frmNo = StageOneGlobals.FEModel.FrameNumbers.First(i => newWebFrames.Contains(i));
+                frmNo = ModelFrameNumbers.First(i => newWebFrames.Contains(i));
                 // Forward properties come from FEFramePropertyDataModels while the aft lookup
                 // below uses Current.FramePropertyDataModels; a missing record leaves the
                 // stiffener count and thickness at zero.
-                FramePropertyDataModel framePropertyDataModel = StageOneGlobals.FEFramePropertyDataModels.Where(s => s.FRLOCATION == frmNo).FirstOrDefault();
+                FramePropertyDataModel framePropertyDataModel = FrameProperties.Where(s => s.FrameNumber == frmNo).FirstOrDefault();
                 if (framePropertyDataModel != null)
                 {
-                    if (IsForwardSide)
-                        att = ForwardStiffenerCount.HasValue ? ForwardStiffenerCount.Value : 0;
+                    if (IsForeMost)
+                        att = DefaultFwdNodeId.HasValue ? DefaultFwdNodeId.Value : 0;
                     cttt = Convert.ToDouble(framePropertyDataModel.FWEBTHICK);
                     // Derived values, e.g. web height 500 gives 20 and flange width 200 gives 2.5;
                     // on the forward side they are not passed on.
                     ett = Convert.ToDouble(framePropertyDataModel.FWEBHT) * 0.04;
                     gtt = Convert.ToDouble(framePropertyDataModel.FFLANGEWIDTH) * 0.0125;
-                    ResetConditions.ForwardBulkHead.PlateThickness.Update(cttt);
+                    ResetConditions.ForwardBulkHead.PlateThickness = cttt;
                     ApplyForwardReset(ResetConditions.ForwardBulkHead);
                 }
                 // Reset thickness and overlap are read after ApplyForwardReset, so they reflect
                 // the reset even when no frame record was found.
-                ForwardBoundaryCondition = CreateBoundaryCondition(frmNo, att, cttt, Convert.ToDouble(ResetConditions.ForwardBulkHead.PlateThicknessForReset), Convert.ToDouble(ResetConditions.ForwardBulkHead.StiffenerOverlapForReset));
+                BoundaryConditionsDataModel.ForeConstraints = CreateBoundaryCondition(frmNo, att, cttt, Convert.ToDouble(ResetConditions.ForwardBulkHead.PlateThicknessForReset), Convert.ToDouble(ResetConditions.ForwardBulkHead.StiffenerOverlapForReset));
                 // Clears the forward values so an aft frame with no record does not inherit them.
                 frmNo = 0;
                 att = 0;
                 cttt = 0;
                 ett = 0;
                 gtt = 0;
-                frmNo = StageOneGlobals.FEModel.FrameNumbers.Last(i => newWebFrames.Contains(i));
-                FramePropertyDataModel framePropertyDataModel1 = StageOneGlobals.Current.FramePropertyDataModels.Where(s => s.FRLOCATION == frmNo).FirstOrDefault();
+                frmNo = ModelFrameNumbers.Last(i => newWebFrames.Contains(i));
+                FramePropertyDataModel framePropertyDataModel1 = FrameProperties.Where(s => s.FrameNumber == frmNo).FirstOrDefault();
                 if (framePropertyDataModel1 != null)
                 {
-                    if (!IsForwardSide)
-                        att = AftStiffenerCount.HasValue ? AftStiffenerCount.Value : 0;
+                    if (!IsForeMost)
+                        att = DefaultAftNodeId.HasValue ? DefaultAftNodeId.Value : 0;
                     cttt = Convert.ToDouble(framePropertyDataModel1.FWEBTHICK);
                     ett = Convert.ToDouble(framePropertyDataModel1.FWEBHT) * 0.04;
                     gtt = Convert.ToDouble(framePropertyDataModel1.FFLANGEWIDTH) * 0.0125;
-                    ResetConditions.AftBulkHead.PlateThickness.Update(cttt);
+                    ResetConditions.AftBulkHead.PlateThickness = cttt;
                     ApplyAftReset(ResetConditions.AftBulkHead);
                     // On the aft side the derived values are replaced by the reset thickness and
                     // overlap before use.
                     ett = Convert.ToDouble(ResetConditions.AftBulkHead.PlateThicknessForReset);
                     gtt = Convert.ToDouble(ResetConditions.AftBulkHead.StiffenerOverlapForReset);
                 }
-                AftBoundaryCondition = CreateBoundaryCondition(frmNo, att, cttt, ett, gtt);
+                BoundaryConditionsDataModel.AftConstraints = CreateBoundaryCondition(frmNo, att, cttt, ett, gtt);
             }
         }
 

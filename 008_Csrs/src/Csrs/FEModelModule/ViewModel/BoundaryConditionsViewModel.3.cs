@@ -24,14 +24,13 @@ namespace Csrs.FEModelModule.ViewModel
             this.BoundaryConditionsDataModel = boundaryConditionsDataModel;
 
             //Get new web frames.
-            IEnumerable<int> newWebFrames = WebFrameService.GetFrameData(FrameType.ShearWeb).WebFrameLocations
-               .Select(f => f.Frame.Value);
+            IEnumerable<int> newWebFrames = ModelWebFrames;
 
             //these are the minimum and maximum web frames in the model.
             IEnumerable<int> allWebFrames = AllWebFrames;
 
             //First frame of the active model that is a web frame.
-            int aftCsrWebFrame = ActiveVersionService.ModelFrames.First(x => newWebFrames.Contains(x));
+            int aftCsrWebFrame = ModelFrameNumbers.First(x => newWebFrames.Contains(x));
             FramePropertyDataModel aftWeb = null;
             bool isAftWebFound = false;
             // The aft web frame counts as found only if it lies at or aft of the smallest value in
@@ -40,40 +39,40 @@ namespace Csrs.FEModelModule.ViewModel
             if (aftCsrWebFrame <= allWebFrames.Min())
             {
                 isAftWebFound = true;
-                BoundaryConditionsDataModel.AftboundaryConditions.Frame.Value = aftCsrWebFrame;
-                // The aft properties come from FramePropertyList, while the forward ones come from
-                // SharedVersionService.FrameProperties.
-                aftWeb = FramePropertyList.Where(x => x.FrameId == BoundaryConditionsDataModel.AftboundaryConditions.Frame.Value)?.FirstOrDefault();
+                BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value = aftCsrWebFrame;
+                // The aft properties come from FrameProperties, while the forward ones come from
+                // FrameProperties.
+                aftWeb = FrameProperties.Where(x => x.FrameNumber == BoundaryConditionsDataModel.AftConstraints.FrameNumber)?.FirstOrDefault();
             }
 
             if (aftWeb != null)
             {
-                BoundaryConditionsDataModel.AftboundaryConditions.Transverse.Value = AftTransverseValue;
+                BoundaryConditionsDataModel.AftConstraints.NodeId.Value = DefaultAftNodeId;
                 // Aft uses a single vertical constraint and forward uses multiple; only one end is
-                // rotation-fixed, and which end depends on IsSlopedSideTransomStern.
-                BoundaryConditionsDataModel.AftboundaryConditions.AZorVertical = ConstraintType.SingleConstraint;
+                // rotation-fixed, and which end depends on IsForeMost.
+                BoundaryConditionsDataModel.AftConstraints.IsEnd.Value = true;
                 // FrameLocation keys frames by string, so the int frame is compared through
                 // ToString; if no row matches, FirstOrDefault returns null and reading Position
                 // throws.
-                BoundaryConditionsDataModel.AftboundaryConditions.Position.Value = ActiveVersion.FrameLocation.ToList().Where(x => x.Frame == BoundaryConditionsDataModel.AftboundaryConditions.Frame.Value.ToString()).FirstOrDefault().Position.Value;
-                BoundaryConditionsDataModel.AftboundaryConditions.IsRotationFixed.Value = IsSlopedSideTransomStern;
-                BoundaryConditionsDataModel.AftboundaryConditions.AZor.RecommendedValue = aftWeb.WebPostToCLHeight_ft.Value;
+                BoundaryConditionsDataModel.AftConstraints.DistanceFromAP.Value = FrameProperties.First(x => x.FrameNumber == BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value).FrameDistance;
+                BoundaryConditionsDataModel.AftConstraints.IsLongitudinalConstraint.Value = IsForeMost;
+                BoundaryConditionsDataModel.AftConstraints.NeutralAxisHeight.Value = aftWeb.FWEBTHICK;
                 // Toleration is 4% of the deck width, e.g. a 50 ft deck width gives 2.0.
-                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZor.Value = aftWeb.DeckWidth_ft.Value * 0.04;
+                BoundaryConditionsDataModel.AftConstraints.ShearArea.Value = aftWeb.FWEBHT * 0.04;
                 // Toleration in inches is 1.25% of the frame depth, e.g. a 4 ft frame depth gives
                 // 0.05.
-                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZorInInches.Value = aftWeb.FrameDepth_ft.Value * 0.0125;
+                BoundaryConditionsDataModel.AftConstraints.MomentOfInertia.Value = aftWeb.FFLANGEWIDTH * 0.0125;
             }
             else
             {
-                BoundaryConditionsDataModel.AftboundaryConditions.Position.Value = 0;
-                BoundaryConditionsDataModel.AftboundaryConditions.AZor.RecommendedValue = null;
-                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZor.Value = 0;
-                BoundaryConditionsDataModel.AftboundaryConditions.TolerationAZorInInches.Value = 0;
+                BoundaryConditionsDataModel.AftConstraints.DistanceFromAP.Value = 0;
+                BoundaryConditionsDataModel.AftConstraints.NeutralAxisHeight.Nvalue = null;
+                BoundaryConditionsDataModel.AftConstraints.ShearArea.Value = 0;
+                BoundaryConditionsDataModel.AftConstraints.MomentOfInertia.Value = 0;
             }
 
             //Last frame of the active model that is a web frame.
-            int forwardCSRWebFrames = ActiveVersionService.ModelFrames.Last(x => newWebFrames.Contains(x));
+            int forwardCSRWebFrames = ModelFrameNumbers.Last(x => newWebFrames.Contains(x));
             FramePropertyDataModel forwardWeb = null;
             bool isfwdWebFound = false;
             // The forward web frame counts as found only if it lies at or forward of the largest
@@ -82,26 +81,26 @@ namespace Csrs.FEModelModule.ViewModel
             if (forwardCSRWebFrames >= allWebFrames.Max())
             {
                 isfwdWebFound = true;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.Frame.Value = forwardCSRWebFrames;
-                forwardWeb = SharedVersionService.FrameProperties.Where(x => x.FrameId == BoundaryConditionsDataModel.ForwardboundaryConditions.Frame.Value)?.FirstOrDefault();
+                BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value = forwardCSRWebFrames;
+                forwardWeb = FrameProperties.Where(x => x.FrameNumber == BoundaryConditionsDataModel.ForeConstraints.FrameNumber)?.FirstOrDefault();
             }
 
             if (forwardWeb != null)
             {
-                BoundaryConditionsDataModel.ForwardboundaryConditions.Transverse.Value = ForwardTransverseValue;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.AZorVertical = ConstraintType.MultipleConstraint;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.Position.Value = ActiveVersion.FrameLocation.ToList().Where(x => x.Frame == BoundaryConditionsDataModel.ForwardboundaryConditions.Frame.Value.ToString()).FirstOrDefault().Position.Value;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.IsRotationFixed.Value = !IsSlopedSideTransomStern;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.AZor.RecommendedValue = forwardWeb.WebPostToCLHeight_ft.Value;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZor.Value = forwardWeb.DeckWidth_ft.Value * 0.04;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZorInInches.Value = forwardWeb.FrameDepth_ft.Value * 0.0125;
+                BoundaryConditionsDataModel.ForeConstraints.NodeId.Value = DefaultFwdNodeId;
+                BoundaryConditionsDataModel.ForeConstraints.IsEnd.Value = true;
+                BoundaryConditionsDataModel.ForeConstraints.DistanceFromAP.Value = FrameProperties.First(x => x.FrameNumber == BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value).FrameDistance;
+                BoundaryConditionsDataModel.ForeConstraints.IsLongitudinalConstraint.Value = !IsForeMost;
+                BoundaryConditionsDataModel.ForeConstraints.NeutralAxisHeight.Value = forwardWeb.FWEBTHICK;
+                BoundaryConditionsDataModel.ForeConstraints.ShearArea.Value = forwardWeb.FWEBHT * 0.04;
+                BoundaryConditionsDataModel.ForeConstraints.MomentOfInertia.Value = forwardWeb.FFLANGEWIDTH * 0.0125;
             }
             else
             {
-                BoundaryConditionsDataModel.ForwardboundaryConditions.Position.Value = 0;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.AZor.RecommendedValue = null;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZor.Value = 0;
-                BoundaryConditionsDataModel.ForwardboundaryConditions.TolerationAZorInInches.Value = 0;
+                BoundaryConditionsDataModel.ForeConstraints.DistanceFromAP.Value = 0;
+                BoundaryConditionsDataModel.ForeConstraints.NeutralAxisHeight.Nvalue = null;
+                BoundaryConditionsDataModel.ForeConstraints.ShearArea.Value = 0;
+                BoundaryConditionsDataModel.ForeConstraints.MomentOfInertia.Value = 0;
             }
 
             string dispMessage = string.Empty;
@@ -127,8 +126,8 @@ namespace Csrs.FEModelModule.ViewModel
                 // Reached only when both ends were found. A chosen frame strictly inside the
                 // model's first or last frame means the model end itself is not a web frame, so
                 // the next web or bulkhead frame is used.
-                bool isAftCsrWebFrameFoundInModel = aftCsrWebFrame > ActiveVersionService.ModelFrames.First();
-                bool isForwardCSRWebFrameFoundInModel = forwardCSRWebFrames < ActiveVersionService.ModelFrames.Last();
+                bool isAftCsrWebFrameFoundInModel = aftCsrWebFrame > ModelFrameNumbers.First();
+                bool isForwardCSRWebFrameFoundInModel = forwardCSRWebFrames < ModelFrameNumbers.Last();
                 if ((isAftCsrWebFrameFoundInModel) && (isForwardCSRWebFrameFoundInModel))
                 {
                     dispMessage = "No web frames found at active model ends. Next immediate web/bulkhead frames are choosen as constraints.";
@@ -152,15 +151,15 @@ namespace Csrs.FEModelModule.ViewModel
             // Each list has six entries, one per degree of freedom; the extra 1 at index 3 moves
             // to the aft end for a sloped-side transom stern and to the forward end otherwise,
             // matching the rotation-fixed end.
-            if (IsSlopedSideTransomStern)
+            if (IsForeMost)
             {
-                BoundaryConditionsDataModel.AftboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 1, 0, 0 };
-                BoundaryConditionsDataModel.ForwardboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 0, 0, 0 };
+                BoundaryConditionsDataModel.AftConstraints.LstDOF = new List<int> { 0, 1, 1, 1, 0, 0 };
+                BoundaryConditionsDataModel.ForeConstraints.LstDOF = new List<int> { 0, 1, 1, 0, 0, 0 };
             }
             else
             {
-                BoundaryConditionsDataModel.AftboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 0, 0, 0 };
-                BoundaryConditionsDataModel.ForwardboundaryConditions.DegreesOfFreedom = new List<int> { 0, 1, 1, 1, 0, 0 };
+                BoundaryConditionsDataModel.AftConstraints.LstDOF = new List<int> { 0, 1, 1, 0, 0, 0 };
+                BoundaryConditionsDataModel.ForeConstraints.LstDOF = new List<int> { 0, 1, 1, 1, 0, 0 };
             }
         }
 
@@ -169,8 +168,8 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         public void RefreshInputType()
         {
-            SetInputType(BoundaryConditionsDataModel.AftboundaryConditions, AftResetState);
-            SetInputType(BoundaryConditionsDataModel.ForwardboundaryConditions, ForwardResetState);
+            SetInputType(BoundaryConditionsDataModel.AftConstraints, AftResetState);
+            SetInputType(BoundaryConditionsDataModel.ForeConstraints, FwdResetState);
         }
 
         /// <summary>
@@ -186,11 +185,11 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // Frame and Transverse are compared exactly, while the floating-point values are
                 // rounded to six decimals so tiny differences still count as recommended.
-                bc.Frame.InputType = bc.Frame.Value.Equals(resetState.FrameValue) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
-                bc.Transverse.InputType = bc.Transverse.Value.Equals(resetState.TransverseValue) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
-                bc.AZor.InputType = Math.Round(bc.AZor.Value, 6).Equals(Math.Round(resetState.AZorValue, 6)) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
-                bc.TolerationAZor.InputType = Math.Round(bc.TolerationAZor.Value, 6).Equals(Math.Round(resetState.TolerationAZorValue, 6)) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
-                bc.TolerationAZorInInches.InputType = Math.Round(bc.TolerationAZorInInches.Value, 6).Equals(Math.Round(resetState.TolerationAZorValueInInches, 6)) ? EnumInputType.RecommendedValue : EnumInputType.NonRecommended;
+                bc.FrameNumber.InputType = bc.FrameNumber.Value.Equals(resetState.FrameNumber) ? EnumInputType.Default : EnumInputType.Overriden;
+                bc.NodeId.InputType = bc.NodeId.Value.Equals(resetState.NodeId) ? EnumInputType.Default : EnumInputType.Overriden;
+                bc.NeutralAxisHeight.InputType = Math.Round(bc.NeutralAxisHeight.Value, 6).Equals(Math.Round(resetState.NeutralAxisHeight, 6)) ? EnumInputType.Default : EnumInputType.Overriden;
+                bc.ShearArea.InputType = Math.Round(bc.ShearArea.Value, 6).Equals(Math.Round(resetState.ShearArea, 6)) ? EnumInputType.Default : EnumInputType.Overriden;
+                bc.MomentOfInertia.InputType = Math.Round(bc.MomentOfInertia.Value, 6).Equals(Math.Round(resetState.MomentOfInertia, 6)) ? EnumInputType.Default : EnumInputType.Overriden;
             }
         }
 
@@ -209,7 +208,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <returns></returns>
         private string GetNastranFilePath()
         {
-            return ActiveVersionService.GetModelFolder();
+            return ModelFolderPath;
         }
 
         /// <summary>
@@ -218,7 +217,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <returns></returns>
         private string GetNastranFileNameWithPath()
         {
-            return this.ModelFolderPath + "\\" + ActiveVersionService.Profile.ShortName + NastranFileExtension;
+            return this.ModelFolderPath + "\\" + CaseData.GetCaseData.FEDataModel.ModelName.Value + NastranFileExtension;
         }
 
         /// <summary>
@@ -227,7 +226,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <returns></returns>
         private string GetNastranFileName()
         {
-            return ActiveVersionService.Profile.ShortName + NastranFileExtension;
+            return CaseData.GetCaseData.FEDataModel.ModelName.Value + NastranFileExtension;
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using Csrs.Common.Base;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Common;
+using Csrs.Common.Validation;
 using Infragistics.Controls.Grids;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Input;
@@ -33,7 +34,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // The pre-processor is told to tear down its constraint session before the handlers
             // are removed, so no late reply lands on this view model.
-            m_socketService?.SendMessage("csrs_global_constraints.destruct|");
+            m_socketService?.SendCommand("csrs_global_constraints.destruct|");
             base.OnNavigatedFrom(navigationContext);
             UnblockUserActionOnNavigation();
             m_socketService.MessageReceived -= m_socketService_MessageReceived;
@@ -52,7 +53,7 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // Socket events come in on a background thread, and bound properties must be set
                 // on the UI thread; with no application running the message is dropped.
-                Application.Current.Dispatcher.Invoke(new Action<string>(HandleMessageFromPatron), e.MessageReceived.ToString());
+                Application.Current.Dispatcher.Invoke(new Action<string>(HandleMessageFromPatron), e.Message);
             }
         }
 
@@ -62,10 +63,10 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="message"></param>
         private void HandleMessageFromPatron(string message)
         {
-            int? lcsValue = BoundaryConditionsDataModel.LCS.FENode.InputAttributeData;
+            int? lcsValue = BoundaryConditionsDataModel.ForeConstraints.NodeId.Value;
             // With no node and a zero LCS origin there is nothing to check, so the task status is
             // reset and the message is dropped before it is parsed.
-            if (lcsValue == 0 && BoundaryConditionsDataModel.LCS.X.InputAttributeData == 0.0 && BoundaryConditionsDataModel.LCS.Y.InputAttributeData == 0.0)
+            if (lcsValue == 0 && BoundaryConditionsDataModel.ForeConstraints.DistanceFromAP.Value == 0.0 && BoundaryConditionsDataModel.ForeConstraints.NeutralAxisHeight.Value == 0.0)
             {
                 ResetFETaskStatus();
                 return;
@@ -89,7 +90,7 @@ namespace Csrs.FEModelModule.ViewModel
                     // IsPaused is set while the list is swapped, so the grid's handlers can skip
                     // the change; it is cleared right after.
                     IsPaused = true;
-                    ObservableCollection<BoundaryConstraints> lstConstraints = new ObservableCollection<BoundaryConstraints> { BoundaryConditionsDataModel.BoundaryConstraints, BoundaryConditionsDataModel.LCS };
+                    ObservableCollection<BoundaryConstraints> lstConstraints = new ObservableCollection<BoundaryConstraints> { BoundaryConditionsDataModel.AftConstraints, BoundaryConditionsDataModel.ForeConstraints };
                     LstConstraints = lstConstraints;
                     IsPaused = false;
                 }
@@ -98,9 +99,9 @@ namespace Csrs.FEModelModule.ViewModel
             }
             // Any reply can change what the commands allow, so their state is always refreshed,
             // even when no branch above matched.
-            this.ApplyCommand.RaiseCanExecuteChanged();
-            this.SkewCommand.RaiseCanExecuteChanged();
-            this.GCSCommand.RaiseCanExecuteChanged();
+            this.ApplyConstraintsCommand.RaiseCanExecuteChanged();
+            this.ResetCommand.RaiseCanExecuteChanged();
+            this.ShowConstraintsCommand.RaiseCanExecuteChanged();
         }
 
         /// <summary>
@@ -113,7 +114,7 @@ namespace Csrs.FEModelModule.ViewModel
             // holds its value, while indexes 3 and 4 carry a second name and value, such as
             // "MaxIds" or "FENodeCoords".
             string[] messages = message.Split('|');
-            BoundaryConstraints constraint = IsBoundaryConditions ? BoundaryConditionsDataModel.BoundaryConstraints : BoundaryConditionsDataModel.LCS;
+            BoundaryConstraints constraint = IsBoundaryConditions ? BoundaryConditionsDataModel.AftConstraints : BoundaryConditionsDataModel.ForeConstraints;
             // The Length check admits three-part replies, yet index 3 is read, so a reply here
             // needs at least four parts; index 4 is read further down when this flag is set.
             bool isMaxIDsResponse = messages.Length > 2 && messages[3] == "MaxIds";
@@ -131,7 +132,7 @@ namespace Csrs.FEModelModule.ViewModel
                 // LCS with load combination, full acceleration or result load combinations.
                 if(isLocDisableCheck)
                 {
-                    constraint.FENode.Lock();
+                    CsrsFrameworkHelper.LockedAttributes.Add(constraint.NodeId);
 
                     feNodeAttributeData = Convert.ToInt32(messages[2]);
                     if (isMaxIDsResponse)
@@ -145,7 +146,7 @@ namespace Csrs.FEModelModule.ViewModel
                             LCSMaxFeNodeCount = Convert.ToInt32(messages[2]);
                         }
 
-                        BoundaryConditionsDataModel resultModel = DataModelFactory<BoundaryConditionsDataModel>.CreateAndInitDataModel();
+                        BoundaryConditionsDataModel resultModel = NewBoundaryCondition();
                         BoundaryConditionsResultModel = resultModel;
 
                         if (IsResultNodes(resultModel))
@@ -164,7 +165,7 @@ namespace Csrs.FEModelModule.ViewModel
                                 idValue = MaxFeNodeCount ?? 0;
                             }
 
-                            LstBoundaryConditionResults = BoundaryConditionsModel.ToList(resultModel.BoundaryConstraints.CoordinateSystem.InputAttributeData, idValue, resultModel.BoundaryConstraints.Angle.InputAttributeData, resultModel.BoundaryConstraints.X.InputAttributeData, resultModel.BoundaryConstraints.Y.InputAttributeData);
+                            LstBoundaryConditionResults = new ObservableCollection<BoundaryConstraints> { resultModel.AftConstraints };
 
                             idValue = 0;
 
@@ -173,7 +174,7 @@ namespace Csrs.FEModelModule.ViewModel
                                 idValue = LCSMaxFeNodeCount ?? 0;
                             }
 
-                            LstResultLoadsAndRestraints = BoundaryConditionsModel.ToList(resultModel.LCS.CoordinateSystem.InputAttributeData, idValue, resultModel.LCS.Angle.InputAttributeData, resultModel.LCS.X.InputAttributeData, resultModel.LCS.Y.InputAttributeData);
+                            LstResultLoadsAndRestraints = new ObservableCollection<BoundaryConstraints> { resultModel.ForeConstraints };
                         }
                     }
 
@@ -182,16 +183,16 @@ namespace Csrs.FEModelModule.ViewModel
                         // A max-IDs reply only sets the node when the node is not locked, so a
                         // node already locked by the user or an earlier check keeps its value; the
                         // Lock call above therefore decides this branch.
-                        if (!isMaxIDsResponse || !constraint.FENode.IsLocked)
+                        if (!isMaxIDsResponse || !CsrsFrameworkHelper.LockedAttributes.Contains(constraint.NodeId))
                         {
-                            constraint.FENode.InputAttributeData = feNodeAttributeData;
+                            constraint.NodeId.Value = feNodeAttributeData;
                         }
                     }
                     else if (feNodeAttributeData == -1)
                     {
                         if (!isMaxIDsResponse)
                         {
-                            constraint.FENode.InputAttributeData = (int?)null;
+                            constraint.NodeId.Value = (int?)null;
                         }
                         ResetFETaskStatus();
                     }
@@ -209,65 +210,62 @@ namespace Csrs.FEModelModule.ViewModel
                 MaximumLoadSetCount = Convert.ToInt32(arrMaxIds[1]);
                 MaximumNodesCount = Convert.ToInt32(arrMaxIds[2]);        
                 // The counts are copied into the session so other screens can see the same maxima.
-                CsrsSession.Current.NodeCount = MaximumNodesCount;
-                CsrsSession.Current.CsysCount = MaximumCsysCount;
+                MaxNodeId = MaximumNodesCount;
+                MaxPropertyId = MaximumCsysCount;
             }
 
             if (messages[1] == "IsNodeExist" && !string.IsNullOrEmpty(messages[2]))
             {
                 if (messages[2].ToUpper() == "FALSE")
                 {
-                    string s1 = TextFormatter.GetText("GBC0003");
-                    RuleErrorModel model = RuleErrorModelFactory.CreateErrorModel(constraint.FENode.ID, constraint.FENode.ObjectID, string.Format(s1), true, ProjectManager.Instance.ActiveFrame.InputAttributeData, 0);
-                    ErrorManager.ReportSystemError(model);
+                    string s1 = CsrsFrameworkHelper.GetErrorMessage("GBC0003");
+                    CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(constraint.NodeId.Name, "Node Id", string.Format(s1), "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, "", "", ActiveModelId));
                 }
                 else if (messages[2].ToUpper() == "TRUE")
                 {
                     IsNodeExist = true;
                     InvokeOnApplyPatran = false;
-                    constraint.FENode.Lock();
+                    CsrsFrameworkHelper.LockedAttributes.Add(constraint.NodeId);
                 }
             }
 
             if (messages[3] == "FENodeCoords" && IsLCS && !string.IsNullOrEmpty(messages[4]))
             {
                 string[] arrNodeCoords = messages[4].Split(',');
-                BoundaryConditionsModel = DataModelFactory<BoundaryConditionsModel>.CreateAndInitDataModel();
-                BoundaryConditionsModel.X.InputAttributeData = Convert.ToDouble(arrNodeCoords[0]);
-                BoundaryConditionsModel.Y.InputAttributeData = Convert.ToDouble(arrNodeCoords[1]);
-                BoundaryConditionsModel.Z.InputAttributeData = Convert.ToDouble(arrNodeCoords[2]);
+                NodeCoOrds = new Point3D();
+                NodeCoOrds.X.Value = Convert.ToDouble(arrNodeCoords[0]);
+                NodeCoOrds.Y.Value = Convert.ToDouble(arrNodeCoords[1]);
+                NodeCoOrds.Z.Value = Convert.ToDouble(arrNodeCoords[2]);
 
-                if (BoundaryConditionsModel != null)
+                if (NodeCoOrds != null)
                 {
-                    double originX = IsBoundaryConditions ? BoundaryConditionsDataModel.BoundaryConstraints.OriginX.InputAttributeData : BoundaryConditionsDataModel.LCS.OriginX.InputAttributeData;
+                    double originX = IsBoundaryConditions ? BoundaryConditionsDataModel.AftConstraints.DistanceFromAP.Value : BoundaryConditionsDataModel.ForeConstraints.DistanceFromAP.Value;
                     // A node lies on the centreline when |Y| < 0.01; for example Y = 0.005 passes
                     // and Y = 0.02 fails and unlocks the node for reselection.
-                    if (Math.Abs(BoundaryConditionsModel.Y.InputAttributeData) >= 0.01) //if the y coordinates of node doesnt lie on Centreline
+                    if (Math.Abs(NodeCoOrds.Y.Value) >= 0.01) //if the y coordinates of node doesnt lie on Centreline
                     {
                         string strErrorText = "The node selected for longitudinal constraint is not along the centreline. Please select the node on the centerline.";
-                        RuleErrorModel model = RuleErrorModelFactory.CreateErrorModel(constraint.FENode.ID, "Node Co-Ordinates", string.Format(strErrorText), "BoundaryConditionsModel", true, EnumErrorType.DESIGN, EnumErrorCategory.Rule_Specific, string.Empty, string.Empty, ProjectManager.Instance.ActiveFrame.InputAttributeData, 0);
-                        ErrorManager.ReportSystemError(model);
-                        constraint.FENode.Unlock();
+                        CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(constraint.NodeId.Name, "Node Co-Ordinates", string.Format(strErrorText), "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, string.Empty, string.Empty, ActiveModelId));
+                        CsrsFrameworkHelper.LockedAttributes.Remove(constraint.NodeId);
                     }
-                    else if (Math.Abs(BoundaryConditionsModel.X.InputAttributeData - originX) > 0.01)//if the x coordinate of node is not near to skew point
+                    else if (Math.Abs(NodeCoOrds.X.Value - originX) > 0.01)//if the x coordinate of node is not near to skew point
                     {
                         string strErrorText = "The node selected for longitudinal constraint should lie on the frame chosen for boundary constraints.";
-                        RuleErrorModel model = RuleErrorModelFactory.CreateErrorModel(constraint.FENode.ID, "Node Co-Ordinates", string.Format(strErrorText), "BoundaryConditionsModel", true, EnumErrorType.DESIGN, EnumErrorCategory.Rule_Specific, string.Empty, string.Empty, ProjectManager.Instance.ActiveFrame.InputAttributeData, 0);
-                        ErrorManager.ReportSystemError(model);
-                        constraint.FENode.Unlock();
+                        CsrsFrameworkHelper.AddValidationError(new CsrsValidationError(constraint.NodeId.Name, "Node Co-Ordinates", string.Format(strErrorText), "BoundaryConditionsModel", true, EnumErrorType.Error, EnumErrorCategory.BHDerrors, string.Empty, string.Empty, ActiveModelId));
+                        CsrsFrameworkHelper.LockedAttributes.Remove(constraint.NodeId);
                     }
                     else
                     {
-                        constraint.FENode.Lock();
+                        CsrsFrameworkHelper.LockedAttributes.Add(constraint.NodeId);
                     }
 
                     // The height check only warns and does not unlock the node, because a raised
                     // inner bottom can legitimately put the node off the double-bottom height.
-                    if (Math.Abs(BoundaryConditionsModel.Z.InputAttributeData - DdbhOfAptManhole) > 0.01)
+                    if (Math.Abs(NodeCoOrds.Z.Value - DoubleBottomHeight) > 0.01)
                     {
                         string strErrorText = "The node selected for longitudinal constraint is not at the double bottom height. Please select the node at double bottom height.";
                         strErrorText += System.Environment.NewLine + "In case of raised inner bottom, please ignore this message.";
-                        m_dialogService.DisplayMessageBox("Sample CSR FEA", strErrorText, MessageBoxButton.OK, MessageBoxImage.Warning, null);
+                        m_dialogService.ShowMessageBox("Sample CSR FEA", strErrorText, MessageBoxButton.OK, MessageBoxImage.Warning, null);
                     }
                 }
             }
@@ -299,16 +297,16 @@ namespace Csrs.FEModelModule.ViewModel
                         FrameID = Convert.ToInt32(messages[argumentValue]);
                         // For load cases, the coordinate system takes ValueAttribute rather than
                         // the frame ID just parsed.
-                        BoundaryConditionsDataModel.BoundaryConstraints.CoordinateSystem.InputAttributeData = ValueAttribute;
-                        UpdateSkew(BoundaryConditionsDataModel.BoundaryConstraints, false);
+                        BoundaryConditionsDataModel.AftConstraints.FrameNumber.Nvalue = ValueAttribute;
+                        UpdateSkew(BoundaryConditionsDataModel.AftConstraints, false);
                         SetUserDefInputEntry();
                     }
                     else if (IsLoadCombination)
                     {
                         CoordSysIdFrameId = Convert.ToInt32(messages[argumentValue]);
-                        BoundaryConditionsDataModel.LCS.CoordinateSystem.InputAttributeData = CoordSysIdFrameId;
-                        BoundaryConditionsDataModel.LCS.CoordinateSystem.InputType = EnumInputType.QUERY_PATRAN;
-                        UpdateSkew(BoundaryConditionsDataModel.LCS, true);
+                        BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value = CoordSysIdFrameId;
+                        BoundaryConditionsDataModel.ForeConstraints.FrameNumber.InputType = EnumInputType.Interactive;
+                        UpdateSkew(BoundaryConditionsDataModel.ForeConstraints, true);
                         SetUserDefInputEntry();
                     }
 
@@ -335,7 +333,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="args"></param>
         private void HandleErrorFromPatron(MessageEventArgs args)
         {
-            ErrorManager.GetCommonErrorValue(args.MessageReceived.ToString().Trim(), null).Display();
+            m_dialogService.ShowMessageBox("Boundary Conditions", args.Message.Trim(), MessageBoxButton.OK, MessageBoxImage.Error);
         }
         #endregion Private Members   
     }

@@ -1,6 +1,7 @@
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common;
 using Csrs.Common.Base;
+using Csrs.Common.Command;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Windows.Editors;
@@ -24,28 +25,28 @@ namespace Csrs.FEModelModule.ViewModel
             StringBuilder csrsGlobalConstraintsConstruct = new StringBuilder();
             csrsGlobalConstraintsConstruct.Append("csrs_global_constraints.construct|");
             csrsGlobalConstraintsConstruct.Append(5.ToString() + "|");
-            csrsGlobalConstraintsConstruct.Append(BoundaryConditionsModelInstance.FwdConstraints.FrameNumber.Value.ToString() + "|");
-            csrsGlobalConstraintsConstruct.Append(BoundaryConditionsModelInstance.AftConstraints.FrameNumber.Value.ToString() + "|");
+            csrsGlobalConstraintsConstruct.Append(BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value.ToString() + "|");
+            csrsGlobalConstraintsConstruct.Append(BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value.ToString() + "|");
 
-            if (IsForwardFrameNumber)
+            if (IsForeMost)
             {
-                csrsGlobalConstraintsConstruct.Append(FrameIdList.First().ToString() + "|");
+                csrsGlobalConstraintsConstruct.Append(ModelFrameNumbers.First().ToString() + "|");
             }
             else
             {
-                csrsGlobalConstraintsConstruct.Append(FrameIdList.Last().ToString() + "|");
+                csrsGlobalConstraintsConstruct.Append(ModelFrameNumbers.Last().ToString() + "|");
             }
             csrsGlobalConstraintsConstruct.Append(ConstructOption.ToString() + "|");
-            csrsGlobalConstraintsConstruct.Append(FrameIdList.Count.ToString() + "|" + NodeID);
+            csrsGlobalConstraintsConstruct.Append(ModelFrameNumbers.Count.ToString() + "|" + NodeID);
 
-            m_socketService.SendMessage(csrsGlobalConstraintsConstruct.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsConstruct.ToString());
         }
 
         private void CallPatranForFrameId()
         {
             StringBuilder csrsGlobalConstraintsFrameIdList = new StringBuilder();
             csrsGlobalConstraintsFrameIdList.Append("csrs_global_constraints.get_FrameID|");
-            m_socketService.SendMessage(csrsGlobalConstraintsFrameIdList.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsFrameIdList.ToString());
         }
 
         private void CallPatranForNodeIdByFrameNumber()
@@ -53,15 +54,15 @@ namespace Csrs.FEModelModule.ViewModel
             IsPatranResponseAwaited = true;
             StringBuilder csrsGlobalConstraintsFrameIdList = new StringBuilder();
             csrsGlobalConstraintsFrameIdList.Append("csrs_global_constraints.get_NodeID_for_Frame|");
-            if(IsForwardFrameNumber)
+            if(IsForeMost)
             {
-                csrsGlobalConstraintsFrameIdList.Append(BoundaryConditionsModelInstance.AftConstraints.FrameNumber.DisplayValue.ToString() + "|");
+                csrsGlobalConstraintsFrameIdList.Append(BoundaryConditionsDataModel.AftConstraints.FrameNumber.DisplayValue.ToString() + "|");
             }
             else
             {
-                csrsGlobalConstraintsFrameIdList.Append(BoundaryConditionsModelInstance.FwdConstraints.FrameNumber.DisplayValue.ToString() + "|");
+                csrsGlobalConstraintsFrameIdList.Append(BoundaryConditionsDataModel.ForeConstraints.FrameNumber.DisplayValue.ToString() + "|");
             }
-            m_socketService.SendMessage(csrsGlobalConstraintsFrameIdList.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsFrameIdList.ToString());
         }
 
         private void CallPatranForNodeId()
@@ -69,7 +70,7 @@ namespace Csrs.FEModelModule.ViewModel
             IsPatranResponseAwaited = true;
             StringBuilder csrsGlobalConstraintsNodeIdList = new StringBuilder();
             csrsGlobalConstraintsNodeIdList.Append("csrs_global_constraints.get_NodeID|");
-            m_socketService.SendMessage(csrsGlobalConstraintsNodeIdList.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsNodeIdList.ToString());
         }
 
         private void CallPatranForFrameIdAndNodeId()
@@ -77,7 +78,7 @@ namespace Csrs.FEModelModule.ViewModel
             IsPatranResponseAwaited = true;
             StringBuilder csrsGlobalConstraintsFrameIdAndNodeIdList = new StringBuilder();
             csrsGlobalConstraintsFrameIdAndNodeIdList.Append("csrs_global_constraints.get_FrameID_and_NodeID|");
-            m_socketService.SendMessage(csrsGlobalConstraintsFrameIdAndNodeIdList.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsFrameIdAndNodeIdList.ToString());
         }
 
         private void CallPatranForNodeCoOrds()
@@ -85,27 +86,27 @@ namespace Csrs.FEModelModule.ViewModel
             IsPatranResponseAwaited = false;
             StringBuilder csrsGlobalConstraintsNodeCoOrds = new StringBuilder();
             csrsGlobalConstraintsNodeCoOrds.Append("csrs_global_constraints.get_node_coords|");
-            if (IsForwardFrameNumber)
+            if (IsForeMost)
             {
-                csrsGlobalConstraintsNodeCoOrds.Append(BoundaryConditionsModelInstance.AftConstraints.NodeId.Value.ToString() + "|");
+                csrsGlobalConstraintsNodeCoOrds.Append(BoundaryConditionsDataModel.AftConstraints.NodeId.Value.ToString() + "|");
             }
             else
             {
-                csrsGlobalConstraintsNodeCoOrds.Append(BoundaryConditionsModelInstance.FwdConstraints.NodeId.Value.ToString() + "|");
+                csrsGlobalConstraintsNodeCoOrds.Append(BoundaryConditionsDataModel.ForeConstraints.NodeId.Value.ToString() + "|");
             }
-            m_socketService.SendMessage(csrsGlobalConstraintsNodeCoOrds.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsNodeCoOrds.ToString());
             IsNodeCoOrdsRequested = true;
         }
 
         private String GetActiveFrameDataForPatran()
         {
-            List<int> tempLists = FrameIdList;
+            List<int> tempLists = ModelFrameNumbers;
             StringBuilder sb = new StringBuilder();
-            foreach (var item in FrameLocationList.ToList())
+            foreach (var item in FrameProperties.ToList())
             {
-                if (tempLists.Contains(item.StructFrameNumber.Value))
+                if (tempLists.Contains(item.FrameNumber))
                 {
-                    sb.AppendFormat("{0} ,{1}", item.StructFrameNumber.Value, (Math.Round(item.XCoordinate.Value, 3) + "|"));
+                    sb.AppendFormat("{0} ,{1}", item.FrameNumber, (Math.Round(item.FrameDistance, 3) + "|"));
                 }
             }
             return sb.ToString();
@@ -117,8 +118,8 @@ namespace Csrs.FEModelModule.ViewModel
         private void ShowPopupAndErrorForNodeId()
         {
             string frameName = string.Empty;
-            frameName = IsForwardFrameNumber ? "AFT " : "FWD ";
-            string errorMsg = RetrieveByCode("GBC0004");
+            frameName = IsForeMost ? "AFT " : "FWD ";
+            string errorMsg = CsrsFrameworkHelper.GetErrorMessage("GBC0004");
             m_dialogService.Show("Boundary Conditions", frameName + errorMsg, MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
         }
 
@@ -126,7 +127,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             StringBuilder csrsGlobalConstraintsReset = new StringBuilder();
             csrsGlobalConstraintsReset.Append("csrs_global_constraints.reset|");
-            m_socketService.SendMessage(csrsGlobalConstraintsReset.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsReset.ToString());
         }
 
         private void ShowPatranGraphics()
@@ -135,16 +136,16 @@ namespace Csrs.FEModelModule.ViewModel
             csrsGlobalConstraintsShow.Append("csrs_global_constraints.show|");
             csrsGlobalConstraintsShow.Append(IsShowConstraintsSelected + "|");
             csrsGlobalConstraintsShow.Append(IsPatranConstraintVisible + "|");
-            m_socketService.SendMessage(csrsGlobalConstraintsShow.ToString());
+            m_socketService.SendCommand(csrsGlobalConstraintsShow.ToString());
         }
 
         private void CallPatranOnApplyConstraints()
         {
             StringBuilder csrsGlobalConstraintsWriteSection = new StringBuilder();
             csrsGlobalConstraintsWriteSection.Append("csrs_global_constraints.write_section|");
-            csrsGlobalConstraintsWriteSection.Append(BoundaryConditionsModelInstance.AftConstraints.FrameNumber.Value.ToString() + "|");
-            csrsGlobalConstraintsWriteSection.Append(BoundaryConditionsModelInstance.FwdConstraints.FrameNumber.Value.ToString() + "|");
-            m_socketService.SendMessage(csrsGlobalConstraintsWriteSection.ToString());
+            csrsGlobalConstraintsWriteSection.Append(BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value.ToString() + "|");
+            csrsGlobalConstraintsWriteSection.Append(BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value.ToString() + "|");
+            m_socketService.SendCommand(csrsGlobalConstraintsWriteSection.ToString());
         }
 
         /// <summary>
@@ -152,18 +153,18 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         private void InitializeCommands()
         {
-            AftFrameNumberGotFocusCommand = new DelegateCommand<object>(AftFrameNumberGotFocusCommand_Execute, AftFrameNumberGotFocusCommand_CanExecute);
-            FwdFrameNumberGotFocusCommand = new DelegateCommand<object>(FwdFrameNumberGotFocusCommand_Execute, FwdFrameNumberGotFocusCommand_CanExecute);
-            FwdNodeIdGotFocusCommand = new DelegateCommand<object>(FwdNodeIdGotFocusCommand_Execute, FwdNodeIdGotFocusCommand_CanExecute);
-            AftNodeIdGotFocusCommand = new DelegateCommand<object>(AftNodeIdGotFocusCommand_Execute, AftNodeIdGotFocusCommand_CanExecute);
+            AftFrameNumberGotFocusCommand = new CSRSDelegateCommand(AftFrameNumberGotFocusCommand_Execute, AftFrameNumberGotFocusCommand_CanExecute);
+            FwdFrameNumberGotFocusCommand = new CSRSDelegateCommand(FwdFrameNumberGotFocusCommand_Execute, FwdFrameNumberGotFocusCommand_CanExecute);
+            FwdNodeIdGotFocusCommand = new CSRSDelegateCommand(FwdNodeIdGotFocusCommand_Execute, FwdNodeIdGotFocusCommand_CanExecute);
+            AftNodeIdGotFocusCommand = new CSRSDelegateCommand(AftNodeIdGotFocusCommand_Execute, AftNodeIdGotFocusCommand_CanExecute);
             ResetCommand = new DelegateCommand<object>(ResetCommand_Execute, ResetCommand_CanExecute);
             ApplyConstraintsCommand = new DelegateCommand<object>(ApplyConstraintsCommand_Execute, ApplyConstraintsCommand_CanExecute);
             ShowConstraintsCommand = new DelegateCommand<object>(ShowConstraintsCommand_Execute, ShowConstraints_CanExecute);
 
-            AftMomentOfinersiaGotFocusCommand = new DelegateCommand<object>(AftMomentOfinersiaGotFocusCommand_Execute, AftMomentOfinersiaGotFocusCommand_CanExecute);
-            FwdMomentOfinersiaGotFocusCommand = new DelegateCommand<object>(FwdMomentOfinersiaGotFocusCommand_Execute, FwdMomentOfinersiaGotFocusCommand_CanExecute);
-            AftShearAreaGotFocusCommand = new DelegateCommand<object>(AftShearAreaGotFocusCommand_Execute, AftShearAreaGotFocusCommand_CanExecute);
-            FwdShearAreaGotFocusCommand = new DelegateCommand<object>(FwdShearAreaGotFocusCommand_Execute, FwdShearAreaGotFocusCommand_CanExecute);
+            AftMomentOfinersiaGotFocusCommand = new CSRSDelegateCommand(AftMomentOfinersiaGotFocusCommand_Execute, AftMomentOfinersiaGotFocusCommand_CanExecute);
+            FwdMomentOfinersiaGotFocusCommand = new CSRSDelegateCommand(FwdMomentOfinersiaGotFocusCommand_Execute, FwdMomentOfinersiaGotFocusCommand_CanExecute);
+            AftShearAreaGotFocusCommand = new CSRSDelegateCommand(AftShearAreaGotFocusCommand_Execute, AftShearAreaGotFocusCommand_CanExecute);
+            FwdShearAreaGotFocusCommand = new CSRSDelegateCommand(FwdShearAreaGotFocusCommand_Execute, FwdShearAreaGotFocusCommand_CanExecute);
         }
 
         /// <summary>
@@ -222,9 +223,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void AftShearAreaGotFocusCommand_Execute(object obj)
         {
-            IsAftShearareagotFocus = true;
-            IsSheararea = false;
-            if (IsForwardFrameNumber)
+            IsAftShearAreaFocused = true;
+            IsFWDShearAreaFocused = false;
+            if (IsForeMost)
             {
                 IsFrameNumber = false;
                 IsNodeID = true;
@@ -242,9 +243,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void AftFrameNumberGotFocusCommand_Execute(object obj)
         {
-            IsAftFrameNumber = true;
-            IsFwdFrameNumber = false;
-            if (IsForwardFrameNumber)
+            IsAftFrameNumberFocused = true;
+            IsFwdFrameNumberFocused = false;
+            if (IsForeMost)
             {
                 IsFrameNumber = false;
                 IsNodeID = true;
@@ -262,9 +263,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void AftMomentOfinersiaGotFocusCommand_Execute(object obj)
         {
-            IsAftMomentOfinersaiAreagotFocus = true;
-            IsFwdMomentOfinersaiAreagotFocus = false;
-            if (IsForwardFrameNumber)
+            IsAftMomentOfinersiaFocused = true;
+            IsFWDMomentOfinersiaFocused = false;
+            if (IsForeMost)
             {
                 IsFrameNumber = false;
                 IsNodeID = true;
@@ -282,9 +283,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void FwdMomentOfinersiaGotFocusCommand_Execute(object obj)
         {
-            IsFwdMomentOfinersaiAreagotFocus = true;
-            IsAftMomentOfinersaiAreagotFocus = false;
-            if (IsForwardFrameNumber)
+            IsFWDMomentOfinersiaFocused = true;
+            IsAftMomentOfinersiaFocused = false;
+            if (IsForeMost)
             {
                 IsFrameNumber = false;
                 IsNodeID = false;
@@ -302,9 +303,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void FwdShearAreaGotFocusCommand_Execute(object obj)
         {
-            IsSheararea = true;
-            IsAftShearareagotFocus = false;
-            if (IsForwardFrameNumber)
+            IsFWDShearAreaFocused = true;
+            IsAftShearAreaFocused = false;
+            if (IsForeMost)
             {
                 IsFrameNumber = false;
                 IsNodeID = false;
@@ -332,9 +333,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void FwdFrameNumberGotFocusCommand_Execute(object obj)
         {
-            IsFwdFrameNumber = true;
-            IsAftFrameNumber = false;
-            if (IsForwardFrameNumber)
+            IsFwdFrameNumberFocused = true;
+            IsAftFrameNumberFocused = false;
+            if (IsForeMost)
             {
                 IsFrameNumber = false;
                 IsNodeID = false;
@@ -363,10 +364,10 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void AftNodeIdGotFocusCommand_Execute(object obj)
         {
-            if (IsForwardFrameNumber)
+            if (IsForeMost)
             {
-                IsAftFrameNumber = false;
-                IsFwdFrameNumber = false;
+                IsAftFrameNumberFocused = false;
+                IsFwdFrameNumberFocused = false;
                 IsNodeID = true;
                 IsFrameNumber = false;
                 CallPatranForFrameIdAndNodeId();
@@ -389,10 +390,10 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="obj"></param>
         private void FwdNodeIdGotFocusCommand_Execute(object obj)
         {
-            if (!IsForwardFrameNumber)
+            if (!IsForeMost)
             {
-                IsAftFrameNumber = false;
-                IsFwdFrameNumber = false;
+                IsAftFrameNumberFocused = false;
+                IsFwdFrameNumberFocused = false;
                 IsFrameNumber = true;
                 IsNodeID = false;
                 CallPatranForFrameIdAndNodeId();
@@ -405,12 +406,12 @@ namespace Csrs.FEModelModule.ViewModel
         private void ValidateFixFile()
         {
             ObservableCollection<BoundaryConstraints> constraintsToValidate = new ObservableCollection<BoundaryConstraints>();
-            constraintsToValidate.Add(BoundaryConditionsModelInstance.AftConstraints);
-            constraintsToValidate.Add(BoundaryConditionsModelInstance.FwdConstraints);
+            constraintsToValidate.Add(BoundaryConditionsDataModel.AftConstraints);
+            constraintsToValidate.Add(BoundaryConditionsDataModel.ForeConstraints);
             ManagedGlobalConstrain managedGlobalConstrain = new ManagedGlobalConstrain();
             int returnValue = managedGlobalConstrain.IsConstraintsFileValid(constraintsToValidate, FileName);
 
-            if (returnValue == 0)
+            if (returnValue != 0)
             {
                 NotificationException("BoundaryConditionsModel_InvalidFixFile");
             }
@@ -421,9 +422,9 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         public void NodeIdUpdated()
         {
-            IsAftFrameNumber = false;
-            IsFwdFrameNumber = false;
-            if (IsForwardFrameNumber)
+            IsAftFrameNumberFocused = false;
+            IsFwdFrameNumberFocused = false;
+            if (IsForeMost)
             {
                 IsNodeID = true;
                 IsFrameNumber = false;
@@ -445,11 +446,11 @@ namespace Csrs.FEModelModule.ViewModel
         {
             if (isFwdFrame)
             {
-                (BoundaryConditionsModelInstance.FwdConstraints.FrameNumber as INotifyPropertyChanged).PropertyChanged += FrameNumber_PropertyChanged;
+                (BoundaryConditionsDataModel.ForeConstraints.FrameNumber as INotifyPropertyChanged).PropertyChanged += FrameNumber_PropertyChanged;
             }
             else
             {
-                (BoundaryConditionsModelInstance.AftConstraints.FrameNumber as INotifyPropertyChanged).PropertyChanged += FrameNumber_PropertyChanged;
+                (BoundaryConditionsDataModel.AftConstraints.FrameNumber as INotifyPropertyChanged).PropertyChanged += FrameNumber_PropertyChanged;
             }
         }
 
@@ -458,8 +459,8 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         public void UnSubscribeFrameChange()
         {
-            ((INotifyPropertyChanged)BoundaryConditionsModelInstance.FwdConstraints.FrameNumber).PropertyChanged -= FrameNumber_PropertyChanged;
-            ((INotifyPropertyChanged)BoundaryConditionsModelInstance.AftConstraints.FrameNumber).PropertyChanged -= FrameNumber_PropertyChanged;
+            ((INotifyPropertyChanged)BoundaryConditionsDataModel.ForeConstraints.FrameNumber).PropertyChanged -= FrameNumber_PropertyChanged;
+            ((INotifyPropertyChanged)BoundaryConditionsDataModel.AftConstraints.FrameNumber).PropertyChanged -= FrameNumber_PropertyChanged;
         }
 
         /// <summary>
@@ -474,7 +475,7 @@ namespace Csrs.FEModelModule.ViewModel
                 return;
             }
 
-            if (sender == BoundaryConditionsModelInstance.FwdConstraints.FrameNumber)
+            if (sender == BoundaryConditionsDataModel.ForeConstraints.FrameNumber)
             {
                 FwdFrameChanged();
             }

@@ -12,9 +12,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using static Csrs.Common.Constants.ErrorMessages;
 using static Csrs.Common.Constants.CommonConstants;
 using System.Collections.ObjectModel;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.BasicDataModule;
 
 namespace Csrs.FEModelModule.ViewModel
@@ -27,13 +27,13 @@ namespace Csrs.FEModelModule.ViewModel
             // need only the aft web ones. A node id of null or zero, or a frame number of zero or
             // less, keeps the command disabled.
             return (CheckIsNonTankerNonBarge()
-                    && BoundaryConditionsModel.FrontWebInputModel.LookupNodeId.NodeId != null
-                    && BoundaryConditionsModel.FrontWebInputModel.LookupNodeId.NodeId > 0
-                    && BoundaryConditionsModel.FrontWebInputModel.LookupWebId.FrameNumber > 0)
+                    && BoundaryConditionsDataModel.ForeConstraints.NodeId.Value != null
+                    && BoundaryConditionsDataModel.ForeConstraints.NodeId.Value > 0
+                    && BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value > 0)
                 || (!CheckIsNonTankerNonBarge()
-                    && BoundaryConditionsModel.AFTWebInputModel.LookupNodeId.NodeId != null
-                    && BoundaryConditionsModel.AFTWebInputModel.LookupNodeId.NodeId > 0
-                    && BoundaryConditionsModel.AFTWebInputModel.LookupWebId.FrameNumber > 0);
+                    && BoundaryConditionsDataModel.AftConstraints.NodeId.Value != null
+                    && BoundaryConditionsDataModel.AftConstraints.NodeId.Value > 0
+                    && BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value > 0);
         }
 
         private void ApplyConstraintsCommand_Execute(object obj)
@@ -41,21 +41,21 @@ namespace Csrs.FEModelModule.ViewModel
             // The aft constraint is checked before the front one; the first one with a matching
             // validation error decides the outcome.
             List<BoundaryConstraints> objConstraints = new List<BoundaryConstraints>();
-            objConstraints.Add(BoundaryConditionsModel.AFTWebInputModel);
-            objConstraints.Add(BoundaryConditionsModel.FrontWebInputModel);
+            objConstraints.Add(BoundaryConditionsDataModel.AftConstraints);
+            objConstraints.Add(BoundaryConditionsDataModel.ForeConstraints);
 
             var hasErrors = false;
 
             foreach (var boundaryConstraint in objConstraints)
             {
-                var frmNumber = boundaryConstraint.LookupWebId.ToString();
-                var nodeId = boundaryConstraint.LookupNodeId.ToString();
-                var neutralAxis = boundaryConstraint.LookupNeutralAxis.ToString();
+                var frmNumber = boundaryConstraint.FrameNumber.ToString();
+                var nodeId = boundaryConstraint.NodeId.ToString();
+                var neutralAxis = boundaryConstraint.NeutralAxisHeight.ToString();
                 // Each step overwrites hasErrors, so the loop must stop at the first match;
                 // otherwise a later clean constraint would clear an earlier error. Matching uses
                 // substring Contains on the warning text, so any warning whose message contains
                 // the frame, node or neutral-axis text blocks applying.
-                hasErrors = CsrsFrameworkHelper.Instance.ValidationError.Any(x => x.WarningMessage.Contains(frmNumber) || x.WarningMessage.Contains(nodeId) || x.WarningMessage.Contains(neutralAxis));
+                hasErrors = ValidationManager.ErrorList.Any(x => x.ErrorMessage.Contains(frmNumber) || x.ErrorMessage.Contains(nodeId) || x.ErrorMessage.Contains(neutralAxis));
 
                 if (hasErrors)
                 {
@@ -82,8 +82,8 @@ namespace Csrs.FEModelModule.ViewModel
 
         private bool ShowConstraints_CanExecute(object arg)
         {
-            bool vwnHasDefaultID = CheckDefaultValueForWeb(BoundaryConditionsModel.FrontWebInputModel);
-            bool afhHasDefaultID = CheckDefaultValueForWeb(BoundaryConditionsModel.AFTWebInputModel);
+            bool vwnHasDefaultID = CheckDefaultValueForWeb(BoundaryConditionsDataModel.ForeConstraints);
+            bool afhHasDefaultID = CheckDefaultValueForWeb(BoundaryConditionsDataModel.AftConstraints);
 
             // Showing is allowed only when neither the front nor the aft web still holds its
             // default value.
@@ -94,7 +94,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // A missing current constraint set counts as dirty, the same as one that differs from
             // the proxy after trimming.
-            return constraints.CurrentConstraints == null || !constraints.CurrentConstraints.TrimmedEquals(constraints.ProxyBoundaryConstraints);
+            return constraints.CalculatedState == null || !constraints.CalculatedState.Same(constraints.CurrentState);
         }
 
         private void ShowConstraintsCommand_Execute(object obj)
@@ -115,13 +115,13 @@ namespace Csrs.FEModelModule.ViewModel
                 // WebFrameChange runs once after the web ids are reset and again after the columns
                 // are re-evaluated, so both steps see refreshed frame data.
                 WebFrameChange();
-                BoundaryConditionsModel.FrontWebInputModel.IsBCTabModified = false;
-                BoundaryConditionsModel.AFTWebInputModel.IsBCTabModified = false;
+                BoundaryConditionsDataModel.ForeConstraints.IsBCTabModified = false;
+                BoundaryConditionsDataModel.AftConstraints.IsBCTabModified = false;
                 // The previously generated fix file is reset here, in line with the warning shown
                 // to the user.
                 ResetBoundaryConstrainstsModelFixFile();
-                ReEvaluateVWNColumnContent(BoundaryConditionsModel.FrontWebInputModel);
-                ReEvaluateAFHColumnContent(BoundaryConditionsModel.AFTWebInputModel);
+                ReEvaluateVWNColumnContent(BoundaryConditionsDataModel.ForeConstraints);
+                ReEvaluateAFHColumnContent(BoundaryConditionsDataModel.AftConstraints);
                 WebFrameChange();
             }
         }
@@ -134,8 +134,8 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 return false;
             }
-            var vwnResetStatus = BoundaryConditionsModel.FrontWebInputModel.ProxyBoundaryConstraints.TrimmedEquals(DefaultFrontWebConstraints);
-            var afhResetStatus = BoundaryConditionsModel.AFTWebInputModel.ProxyBoundaryConstraints.TrimmedEquals(DefaultAftWebConstraints);
+            var vwnResetStatus = BoundaryConditionsDataModel.ForeConstraints.CurrentState.Same(DefaultFrontWebConstraints);
+            var afhResetStatus = BoundaryConditionsDataModel.AftConstraints.CurrentState.Same(DefaultAftWebConstraints);
 
             // Reset is enabled while either web differs from its default; it is disabled only when
             // both already match.
@@ -157,9 +157,9 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // Only a forebody model sets the forward-most flag; other model types leave it as it
             // was.
-            var model = Csrs.DataModelModule.ApplicationDataModelHelper.GetCurrentShipModelEntity().Model;
+            var model = CaseData.GetCaseData.FEDataModel;
 
-            if (model.ModelType == ModelType.FOREBODY)
+            if (model.FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.FOREMOST)
             {
                 SetIsFwdmost(true);
             }
@@ -170,7 +170,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         private void GetDoubleBottomHeight()
         {
-            SetDoubleBottomHeightInUI(ShipModelHelper.GetApplicationCalculations().DBHeight.Value);
+            SetDoubleBottomHeightInUI(Root.PrincipleParticularsModel.DoubleBottomHeight);
         }
 
         private void SetProgress(string progressMessage)
@@ -179,13 +179,13 @@ namespace Csrs.FEModelModule.ViewModel
             // The progress bar is resolved from the container by name each time, so show and hide
             // both act on the object registered under that name.
             IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbar.Show(progressMessage);
+            progressbar.SetProgressForPatran(progressMessage);
         }
 
         private void StopProgress()
         {
             IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbar.Hide();
+            progressbar.CloseProgressForPatran();
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace Csrs.FEModelModule.ViewModel
                 // message is shown instead.
                 if (DeckItemList == 0)
                 {
-                    var messageToDisplay = StringResourceHelper.ResolveStringFromID("GCL2315");
+                    var messageToDisplay = CsrsFrameworkHelper.GetErrorMessage("GCL2315");
                     m_dialogService.ShowMessage("Boundary Conditions", messageToDisplay, MessageBoxButton.OK, MessageBoxImage.Information);
 
                     return;
@@ -213,7 +213,7 @@ namespace Csrs.FEModelModule.ViewModel
 
                 // The front frame is passed before the aft frame, but the neutral axes go aft
                 // first, then front.
-                globalConstrainCommand.FrameNumbers(BoundaryConditionsModel.FrontWebInputModel.LookupWebId.FrameNumber, BoundaryConditionsModel.AFTWebInputModel.LookupWebId.FrameNumber, BoundaryConditionsModel.AFTWebInputModel.NeutralAxis.Value, BoundaryConditionsModel.FrontWebInputModel.NeutralAxis.Value);
+                globalConstrainCommand.FrameNumbers(BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value, BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value, BoundaryConditionsDataModel.AftConstraints.NeutralAxisHeight.Value, BoundaryConditionsDataModel.ForeConstraints.NeutralAxisHeight.Value);
 
                 // A non-zero return from MaxIDs or GlobalConstrainData aborts the apply after the
                 // engine's own message is shown; the proxy constraints and the invalid-fix-file
@@ -240,8 +240,8 @@ namespace Csrs.FEModelModule.ViewModel
                     {
                         UpdateProxyBoundaryConstraints();
 
-                        ErrorInformation.RemoveFlag("BoundaryConditionsModel_InvalidFixFile");
-                        string mesageToDisplay = StringResourceHelper.ResolveStringFromID("GBC0007");
+                        ValidationManager.RemoveError("BoundaryConditionsModel_InvalidFixFile");
+                        string mesageToDisplay = CsrsFrameworkHelper.GetErrorMessage("GBC0007");
 
 
                         m_dialogService.ShowMessage("Boundary Conditions", mesageToDisplay, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -256,7 +256,7 @@ namespace Csrs.FEModelModule.ViewModel
             }
             catch (Exception)
             {
-                LoggerModel.Error(StringResourceHelper.ResolveStringFromID("GBC0100"));
+                CsrsFrameworkHelper.Log(CsrsFrameworkHelper.GetErrorMessage("GBC0100"), EnumCategory.Error, EnumPriority.High);
             }
         }
     }

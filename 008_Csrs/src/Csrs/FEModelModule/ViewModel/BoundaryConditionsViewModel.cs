@@ -92,7 +92,7 @@ namespace Csrs.FEModelModule.ViewModel
             // and Disposables expect the command properties to be non-null once construction
             // finishes.
             InitializeCommands();
-            RegionNames.SetNavigationRegionTitle(this, "Boundary Conditions");
+            Header = "Boundary Conditions";
         }
         #endregion Constructor
 
@@ -645,63 +645,63 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         private void PopulateGUI()
         {
-            BoundaryConditionsModel = DataModelRepository.BoundaryConditionsModel;
+            BoundaryConditionsModel = Root.BoundaryConditionsModel;
 
             // The record for the current section is keyed by the aft end sectional view's engine
             // clearance, so each clearance value gets at most one record added here. A new one is
             // created, stamped with that clearance, given defaults and added to the shared
             // repository model. An existing one is reused as loaded and pushed to the GUI instead.
-            if (BoundaryConditionsModel.BoundaryConditions
-                .Where(x=>x.EngineClearance == InternalSpatialProcessing.SectionalView.AftEndSectionalView.DBEngineClearance).FirstOrDefault()== null)
+            if (BoundaryConditionsModel.BoundaryConditionsDataModel
+                .Where(x => x.ModelId == ActiveModelId).FirstOrDefault()== null)
             {
                 BoundaryConditionsDataModel = NewBoundaryCondition();
                 // The clearance must be set before the record is added to the collection.
                 // Otherwise the lookup above would not find it on the next call and a second
                 // record would be created for the same clearance.
-                BoundaryConditionsDataModel.EngineClearance = InternalSpatialProcessing.SectionalView.AftEndSectionalView.DBEngineClearance;
+                BoundaryConditionsDataModel.ModelId = ActiveModelId;
                 // Defaults are applied before the record joins the shared collection, so other
                 // readers of the repository never see it half initialised.
                 SetDefaultValues(BoundaryConditionsDataModel);
-                BoundaryConditionsModel.BoundaryConditions.Add(BoundaryConditionsDataModel);
+                BoundaryConditionsModel.BoundaryConditionsDataModel.Add(BoundaryConditionsDataModel);
             }
             else
             {
                 // This is the same predicate as the check above, so it returns the record that
                 // check found. If the predicate changes, both places must change together or this
                 // can return null.
-                BoundaryConditionsDataModel = DataModelRepository.BoundaryConditionsModel.BoundaryConditions.Where(x=>x.EngineClearance == InternalSpatialProcessing.SectionalView.AftEndSectionalView.DBEngineClearance).FirstOrDefault();
+                BoundaryConditionsDataModel = Root.BoundaryConditionsModel.BoundaryConditionsDataModel.Where(x => x.ModelId == ActiveModelId).FirstOrDefault();
                 UpdateGUI();
             }
             // The clearance unit is reapplied to both ends on every call, for new and existing
             // records alike. The unit therefore always follows the current sectional view, even
             // for records loaded earlier.
-            BoundaryConditionsDataModel.AftBoundaryCondition.EngineClearanceUnit = InternalSpatialProcessing.SectionalView.DBEngineClearanceUnit;
-            BoundaryConditionsDataModel.FwdBoundaryCondition.EngineClearanceUnit = InternalSpatialProcessing.SectionalView.DBEngineClearanceUnit;
+            BoundaryConditionsDataModel.AftConstraints.ModelTypeEnum = new DataAttribute<Csrs.Common.CommonEntities.Enumeration.ModelType>(ActiveModelType);
+            BoundaryConditionsDataModel.ForeConstraints.ModelTypeEnum = new DataAttribute<Csrs.Common.CommonEntities.Enumeration.ModelType>(ActiveModelType);
         }
 
         private void ValidateProperty()
         {
             // This is skipped entirely when the section has no frame numbers, so no frame property
             // is refreshed in that case.
-            if (InternalSpatialProcessing.SectionalView.FrameNumbers.Any())
+            if (ModelFrameNumbers.Any())
             {
                 // Only frames of bulkhead type are considered. The query is deferred, so the web
                 // frame repository is enumerated again for each Contains test below.
-                var newWebFrames = WebFrameRepository.GetInstance().WebFrames.GetFramesOfType(FrameType.Bulkhead).Select(f => f.Frame.LocationFrameNumber);
+                var newWebFrames = BulkheadWebFrames;
                 // First throws InvalidOperationException when none of the section's frame numbers
                 // is a bulkhead web frame. Callers therefore need at least one section frame that
                 // lies on a bulkhead. The first match in section order is taken. For example,
                 // sections 10, 12, 14 with bulkheads at 12 and 14 give frmNo 12.
-                var frmNo = InternalSpatialProcessing.SectionalView.FrameNumbers.First(n => newWebFrames.Contains(n));
+                var frmNo = ModelFrameNumbers.First(n => newWebFrames.Contains(n));
                 // The aft and forward frame properties are checked on their own. Either end, both
                 // or neither may be refreshed for the chosen frame number.
-                if (FramePropertyRepository.AftFrameProperties.Where(p => p.FrameNumber == frmNo).FirstOrDefault() != null)
+                if (FrameProperties.Where(p => p.FrameNumber == frmNo).FirstOrDefault() != null)
                 {
-                    BoundaryConditionsDataModel.AftBoundaryCondition.FrameProperty.Refresh();
+                    BoundaryConditionsDataModel.AftConstraints.ValidateData();
                 }
-                if (FramePropertyRepository.GetInstance().FwdFrameProperties.Where(p => p.FrameNumber == frmNo).FirstOrDefault() != null)
+                if (FrameProperties.Where(p => p.FrameNumber == frmNo).FirstOrDefault() != null)
                 {
-                    BoundaryConditionsDataModel.FwdBoundaryCondition.FrameProperty.Refresh();
+                    BoundaryConditionsDataModel.ForeConstraints.ValidateData();
                 }
             }
         }

@@ -34,6 +34,8 @@ using System.Xml.Serialization;
 using Csrs.Interfaces;
 using System.Resources;
 using Csrs.Common.Constants;
+using Csrs.Common.CommonEntities.Enumeration;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 namespace Csrs.FEModelModule.ViewModel
 {
     public partial class ModelTreeViewModel : BaseViewModel, IGroupTreeService, IGroupTreeSync
@@ -42,14 +44,14 @@ namespace Csrs.FEModelModule.ViewModel
         void EvaluateScreeningCriteria()
         {
             ManagedFatigueScreen mngdFScrn = new ManagedFatigueScreen();
-            mngdFScrn.FatigueScreenData(m_Structures, (Models.GetCompartmentCollectionForFatigueScreening()).ToList(), Models.CurrentModel.TankDefinition.Where(x => x.IsDefault.Equals(true)).ToList());
+            mngdFScrn.FatigueScreenData(m_Structures, Root.ProjectPrimaryKey.CompartmentInformations.ToList(), TankDetectionModel.GetTankDefinitions().Where(x => x.IsDetected.Equals(true)).ToList());
             // A zero result from Execute means the screening updated, and the dialog is marshalled
             // to the UI thread.
             if (mngdFScrn.Execute() == 0)
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    m_dialogService.ShowDialog(StringTable.CSRSFEA, DialogMessages.FatigueScreenUpdated, buttons: MessageBoxButton.OK);
+                    m_dialogService.ShowDialog(StringTable.CSRSFEA, DialogMessages.FatigueScreenUpdated, msgButton: MessageBoxButton.OK);
                 }));
             }
             // Dispose is not reached if FatigueScreenData or Execute throws.
@@ -76,14 +78,14 @@ namespace Csrs.FEModelModule.ViewModel
             }
             else
             {
-                TreeModelDataSync.PerformTreeviewSync(str as FatigueFMSubStructure, GroupTreeCommand.TreeModel_FatigueScreening);
+                (str as FatigueFMSubStructure).BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.RunEvaluation);
             }
         }
         bool IsXDBFileExist(SolutionDataModel solutionModel)
         {
             // Checks for Assessment.h5 inside the folder named by the IDZ file name under the
             // solution data path.
-            return System.IO.File.Exists(ModelOperationHelper.GetHDFDataPath(Models.CurrentModel.Name, Models.CurrentModel.FE_Model.SolutionName) + @"\" + ModelOperationHelper.GetIdzFilename(Models.CurrentModel.FE_Model.Name) + @"\Assessment.h5");
+            return System.IO.File.Exists(CurrentModel.GetDataModelFolder() + @"\Assessment.h5");
         }
         void HandleErrorMessageFromPatron(string message)
         {
@@ -104,13 +106,13 @@ namespace Csrs.FEModelModule.ViewModel
                 groupname = str[1];
             if (!string.IsNullOrEmpty(groupname))
                 return;
-            ObservableCollection<GroupNodeModel> mGrps = Models.CurrentModel.FE_Model.ModelGroupData.GroupNodes;
+            ObservableCollection<GroupNodeModel> mGrps = CurrentModel.GroupDataInfo.GroupTreeItems;
             // Nested groups are flattened and the top-level nodes appended, so every GroupModel at
             // any depth gets a rename command carrying its count label.
-            foreach (GroupModel model in mGrps.SelectMany(n => UpdateGroups(n)).Concat(mGrps).OfType<GroupModel>().ToList())
+            foreach (GroupModel model in mGrps.SelectMany(n => n.RecurseCollection()).Concat(mGrps).OfType<GroupModel>().ToList())
             {
                 StringBuilder command = new StringBuilder("csrs_group.rename");
-                command.AppendFormat("|{0}|{1}", model.Name, model.GroupCountLabel);
+                command.AppendFormat("|{0}|{1}", model.Name, model.ItemIDName);
                 m_SocketComm.SendData(command.ToString());
             }
         }
@@ -119,67 +121,67 @@ namespace Csrs.FEModelModule.ViewModel
             //Open FE model file from command
             if (message.Contains("FEModel_Activated"))
             {
-                FEDataModel model = Models.CurrentModel;
+                FEDataModel model = CurrentModel;
                 if (model == null)
                     return;
                 // A tree is built only for a model that is not yet open and has no group nodes, so
                 // reactivating an open model keeps its existing tree.
-                if (model.FE_Model.ModelState == FEDataModelState.NotOpen && model.FE_Model.ModelGroupData.GroupNodes == null)
+                if (model.ModelState.Value == FEDataModelState.NotOpen && model.GroupDataInfo.GroupTreeItems == null)
                 {
                     // The name counter is reset before building so new group names start from
                     // zero.
-                    Model.ModelGroupNameCount = 0;
-                    if (model.ModelType == ModelType.TankFatigue)
-                        TreeModelDirector.CreatePrimaryFatigueStructure(this, model);
+                    GroupNodeModel.MaxId = 0;
+                    if (model.FEModelType.Value == ModelType.TankFatigue)
+                        CreatePrimaryFatigueStructure(model);
                     else
-                        TreeModelDirector.CreateStructureTree(this, model);
+                        PopulateDefaultModelInformation(model);
                 }
                 HandleModelFormPatron(message);
-                ObservableCollection<GroupNodeModel> mGrps = Models.CurrentModel.FE_Model.ModelGroupData.GroupNodes;
-                List<GroupNodeModel> grps = mGrps.SelectMany(n => UpdateGroups(n)).Concat(mGrps).ToList();
+                ObservableCollection<GroupNodeModel> mGrps = CurrentModel.GroupDataInfo.GroupTreeItems;
+                List<GroupNodeModel> grps = mGrps.SelectMany(n => n.RecurseCollection()).Concat(mGrps).ToList();
                 UpdateMeshingAndPerformDirection(grps.OfType<GroupModel>());
-                m_itemsFEGroup.Clear();
+                GroupTreeNode.Clear();
 
-                ModelGroupData mChildNodes = Models.CurrentModel.FE_Model.ModelGroupData;                
+                ModelGroupData mChildNodes = CurrentModel.GroupDataInfo;                
                 // Guarantees a non-null collection before the syncs below iterate it.
-                mChildNodes.GroupNodes = mChildNodes.GroupNodes ?? new ObservableCollection<GroupNodeModel>();
+                mChildNodes.GroupTreeItems = mChildNodes.GroupTreeItems ?? new ObservableCollection<GroupNodeModel>();
                 StringBuilder sb = new StringBuilder();
-                mChildNodes.FilePath = sb.AppendFormat("{0}",ModelService.GetFEModelFilePath(model)).ToString();
-                m_itemsFEGroup.Add(mChildNodes);
+                mChildNodes.ModelName = sb.AppendFormat("{0}", model.ModelName.Value).ToString();
+                GroupTreeNode.Add(mChildNodes);
                 // The next group index is one past the highest in use; Max throws if the flattened
                 // list is empty.
-                Model.ModelGroupNameCount = grps.Max(grp => grp.GroupCountIndex) + 1;
+                GroupNodeModel.MaxId = grps.Max(grp => grp.ID) + 1;
                 // Tank fatigue models only refresh group states; other models also sync metadata,
                 // materials, properties, loads and tooltips.
-                if (model.ModelType != ModelType.TankFatigue)
+                if (model.FEModelType.Value != ModelType.TankFatigue)
                 {
-                    ModelDataSync.PerformMetaDataSync(this, mChildNodes.GroupNodes);
-                    UpdateGroupMaterials(mChildNodes.GroupNodes);
-                    UpdateGroupProperties(mChildNodes.GroupNodes);
-                    UpdateGroupStates(mChildNodes.GroupNodes);
-                    UpdateGroupLoads(mChildNodes.GroupNodes);
-                    UpdateGroupToolTips(mChildNodes.GroupNodes);
+                    PerformModelSync(this, mChildNodes.GroupTreeItems);
+                    UpdateGroupMaterials(mChildNodes.GroupTreeItems);
+                    UpdateGroupProperties(mChildNodes.GroupTreeItems);
+                    UpdateGroupStates(mChildNodes.GroupTreeItems);
+                    UpdateGroupLoads(mChildNodes.GroupTreeItems);
+                    UpdateGroupToolTips(mChildNodes.GroupTreeItems);
                 }
                 else
                 {
-                    UpdateGroupStates(mChildNodes.GroupNodes);
+                    UpdateGroupStates(mChildNodes.GroupTreeItems);
                 }
                 RefreshCrossSectionViewCommand();
 
-                foreach (GroupNodeModel node in mChildNodes.GroupNodes)
+                foreach (GroupNodeModel node in mChildNodes.GroupTreeItems)
                 {
                     if (node.Name.Contains("Fine Mesh Screening") || node.Name.Contains("Fatigue Screening"))
                         node.IsExpanded = false;
                 }
-                bool isModelLoaded = model.FE_Model != null && model.FE_Model.ModelState == FEDataModelState.Loaded;
+                bool isModelLoaded = model.ModelState.Value == FEDataModelState.Loaded;
                 DataAccess relDispNode = new DataAccess();
-                relDispNode.SetPressureDbFilename(ModelOperationHelper.GetHDFDataPath(Models.CurrentModel.Name, model.FE_Model.SolutionName) + ModelOperationHelper.GetIdzFilename(model.FE_Model.Name));
+                relDispNode.SetPressureDbFilename(model.GetDataModelFolder());
                 // FE data is read only when the data-written marker arrives and the model is fully
                 // loaded; tank fatigue clears old data first and reads the fatigue solution
                 // object.
                 if (message.Contains("FEModel_DataWritten") && isModelLoaded)
                 {
-                    if (Models.CurrentModel.ModelType == ModelType.TankFatigue)
+                    if (CurrentModel.FEModelType.Value == ModelType.TankFatigue)
                     {
                         relDispNode.DeleteFeData();
                         if (!relDispNode.ReadFeData(((int)SolutionObject.FMSelectedFatigue).ToString()))
@@ -199,8 +201,8 @@ namespace Csrs.FEModelModule.ViewModel
             }
             if(message.Contains("csrs_group_elem_counts"))
             {
-                FEDataModel model = Models.CurrentModel;
-                if (model != null && model.ModelType != ModelType.TankFatigue)
+                FEDataModel model = CurrentModel;
+                if (model != null && model.FEModelType.Value != ModelType.TankFatigue)
                     HandleGroupModelCount(message);
             }
             if (message.Contains("Group|Modified|"))
@@ -211,15 +213,15 @@ namespace Csrs.FEModelModule.ViewModel
             // arrived.
             if (message.Contains("csrs_model|closed|") && ModelToBeDeleted != null)
             {
-                m_navMediator.Notify("FEModelModule", "FEMView", null);
+                m_navMediator.Navigate("FEModelModule", "FEMView", null);
                 Csrs.DataModelModule.ModelManager.DeletingCurrentModel = true;
                 DeleteFEModel(this, ModelToBeDeleted);
             }
             if (message.Contains("csrs_tankloads|done_upading_inb_hpr_slnt_lsp_elems|"))
             {
-                ModelGroupData ChildNodes = Models.CurrentModel.FE_Model.ModelGroupData;                
-                ChildNodes.GroupNodes = ChildNodes.GroupNodes ?? new ObservableCollection<GroupNodeModel>();
-                PerformModelSync(this, (ChildNodes.GroupNodes));
+                ModelGroupData ChildNodes = CurrentModel.GroupDataInfo;                
+                ChildNodes.GroupTreeItems = ChildNodes.GroupTreeItems ?? new ObservableCollection<GroupNodeModel>();
+                PerformModelSync(this, (ChildNodes.GroupTreeItems));
             }
             // Import completion messages are handled only while a requested import is no longer
             // marked as importing; in that case the panel-creation message is not checked.
@@ -236,7 +238,7 @@ namespace Csrs.FEModelModule.ViewModel
             }
             else if(message.ToString().Contains("csrs_panels|done_creating_panels|"))
             {
-                CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>(@"Progressbar").CreateIndeterminateProgressBar();
+                CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>(@"Progressbar").CloseProgressForPatran();
                 RefreshTreeModel();
             }
             if (message.Contains("csrs_rel_disp|Calculate|"))
@@ -252,8 +254,8 @@ namespace Csrs.FEModelModule.ViewModel
             else if (message.Contains("csrs_rel_disp|CalcDataReady|"))
             {
                 IProgressbar loader = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>(@"Progressbar");
-                loader.SetupProgressbar("Calculating Relative displacement ....");
-                loader.CreateDeterminateProgressBar(CalculateRelativeDisplacement, null, null, "");
+                loader.SetProgressMessage("Calculating Relative displacement ....");
+                loader.SetProgress(CalculateRelativeDisplacement, null, null);
                 // The completion notice goes out right after the progress bar is set up, not after
                 // CalculateRelativeDisplacement finishes.
                 m_SocketComm.SendData(@"csrs_rel_disp.calculate_complete" + "|" + (int)(CalculationObject.ReldisplCalc) + "|");
@@ -274,28 +276,28 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // Bounds are stored only when ConeAngle is exactly zero; otherwise the message is
                 // ignored.
-                if (Models.CurrentModel != null && Models.CurrentModel.FE_Model.ConeAngle == 0.0)
+                if (CurrentModel != null && CurrentModel.ConeAngle == 0.0)
                 {
                     // Fields 1 to 6 are min X, max X, min Y, max Y, min Z, max Z; fewer fields
                     // throw IndexOutOfRangeException, and the values are parsed as float first, so
                     // they carry float precision.
                     string[] temp = message.Split('|');
-                    Models.CurrentModel.FirstCArea_Model_Min_X = Convert.ToDouble(float.Parse(temp[1]));
-                    Models.CurrentModel.FirstCArea_Model_Max_X = Convert.ToDouble(float.Parse(temp[2]));
-                    Models.CurrentModel.FirstCArea_Model_Min_Y = Convert.ToDouble(float.Parse(temp[3]));
-                    Models.CurrentModel.FirstCArea_Model_Max_Y = Convert.ToDouble(float.Parse(temp[4]));
-                    Models.CurrentModel.FirstCArea_Model_Min_Z = Convert.ToDouble(float.Parse(temp[5]));
-                    Models.CurrentModel.FirstCArea_Model_Max_Z = Convert.ToDouble(float.Parse(temp[6]));
+                    CurrentModel.XMinBound.Value = float.Parse(temp[1]);
+                    CurrentModel.XMaxBound.Value = float.Parse(temp[2]);
+                    CurrentModel.YMinBound.Value = float.Parse(temp[3]);
+                    CurrentModel.YMaxBound.Value = float.Parse(temp[4]);
+                    CurrentModel.ZMinBound.Value = float.Parse(temp[5]);
+                    CurrentModel.ZMaxBound.Value = float.Parse(temp[6]);
                     RefreshTreeModel();
                 }
             }
         }
         void OnRelDispCalc(string value)
         {
-            string management_filePath = ManagedModel.GetManagementFolderPath(Models.CurrentModel);
+            string management_filePath = CurrentModel.GetDataModelFolder();
             // For example, a model named Hull with value 3 suggests "Hull_RelDisp_BH 3.csv", with
             // a space before the value.
-            m_filename = Models.CurrentModel.Name +"_RelDisp_BH " + value + ".csv";
+            m_filename = CurrentModel.ModelName.Value +"_RelDisp_BH " + value + ".csv";
             Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
             saveFileDialog1.Filter = "CSV File (*.csv)|*.csv";
             saveFileDialog1.Title = "Relative Displacement - Export Results";
@@ -324,7 +326,7 @@ namespace Csrs.FEModelModule.ViewModel
                 if (m_filename.Contains("\\"))
                     calcRelDispValue.SetOutputFilename(m_filename);
                 else
-                    calcRelDispValue.SetOutputFilename(ManagedModel.GetManagementFolderPath(Models.CurrentModel) + "\\" + m_filename);
+                    calcRelDispValue.SetOutputFilename(CurrentModel.GetDataModelFolder() + "\\" + m_filename);
                 if (calcRelDispValue.Execute() != 0)
                 {
                     calcRelDispValue.DisplayMessage();
@@ -335,7 +337,7 @@ namespace Csrs.FEModelModule.ViewModel
             }
             catch(Exception ex)
             {
-                Csrs.DataModelModule.ModelLogger.WriteException(this, ex);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Exception, EnumPriority.High);
             } 
         }
         #endregion

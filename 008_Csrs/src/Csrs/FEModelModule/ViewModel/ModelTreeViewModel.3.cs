@@ -36,11 +36,11 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // Rebuilds the root list from scratch, so any groups already in the model are dropped
             // before the defaults are added.
-            Model.GroupTree.GroupNodes = new ObservableCollection<GroupNodeModel>();
+            Model.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel>();
 
             // Keeps existing sub groups of the first substructure group and only falls back to the
             // new root list when they are null; throws if LstSubStructureGroups is empty.
-            LstSubStructureGroups.First().SubGroups = LstSubStructureGroups.First().SubGroups ?? Model.GroupTree.GroupNodes;
+            LstSubStructureGroups.First().SubGroups = LstSubStructureGroups.First().SubGroups ?? Model.GroupDataInfo.GroupTreeItems;
 
             // The socket message is the command name followed by one "|"-separated entry per
             // group, e.g. "csrs_group.creategroups|<shell>|<water tight>|<longitudinals>".
@@ -50,47 +50,47 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 Name = "External Shell",
                 Permissions = new NodePermissions(true),
-                Status = GroupTreeNodeStatus.Active
+                NodeStatus = GroupTreeNodeStatus.Normal
             };
-            targetString.AppendFormat(@"|{0}", GroupModelHelpers.GetGroupModelInformationForSocketComm(defExternalShellGroup));
-            Model.GroupTree.GroupNodes.Add(defExternalShellGroup);
+            targetString.AppendFormat(@"|{0}", defExternalShellGroup.ItemIDName);
+            Model.GroupDataInfo.GroupTreeItems.Add(defExternalShellGroup);
 
             GroupModel waterTightGroup = new GroupModel
             {
                 Name = "Water Tight Elements",
                 Permissions = new NodePermissions(true),
-                Status = GroupTreeNodeStatus.Active
+                NodeStatus = GroupTreeNodeStatus.Normal
             };
-            targetString.AppendFormat(@"|{0}", GroupModelHelpers.GetGroupModelInformationForSocketComm(waterTightGroup));
-            Model.GroupTree.GroupNodes.Add(waterTightGroup);
+            targetString.AppendFormat(@"|{0}", waterTightGroup.ItemIDName);
+            Model.GroupDataInfo.GroupTreeItems.Add(waterTightGroup);
 
             #region Open Def Group Screening
 
             // Screening search groups are recorded once per scenario id; the dictionary Add below
             // would throw on a duplicate key, which this check prevents.
-            if (OpenDefScreeningInfo.Ins.FilteredOpenDefGroupModelInfo.All(a => a.Key != ComparisonScenarioModel.Ins.ActiveScenario.Id)) // Do not create the groups again for the current scenario
+            if (OpenDefScreeningInfo.Ins.FilteredOpenDefGroupModelInfo.All(a => a.Key != Model.ModelId.Value)) // Do not create the groups again for the current scenario
             {
                 var allGroupsToCreate = new ObservableCollection<SearchGroup>();
                 // The first entry is a placeholder with id -1 and a whitespace name, ahead of the
                 // real groups.
                 var blankGroup = new SearchGroup();
-                blankGroup.Identity.Id = -1;
-                blankGroup.Entity.Name = "        ";
+                blankGroup.Id = -1;
+                blankGroup.Name = "        ";
                 allGroupsToCreate.Add(blankGroup);
 
                 var externalShellSearchGroup = new SearchGroup();
                 // Takes the Id from the group created above, so the search group and the tree
                 // group share one identity.
-                externalShellSearchGroup.Identity.Id = defExternalShellGroup.Id;
-                externalShellSearchGroup.Entity.Name = defExternalShellGroup.Name;
+                externalShellSearchGroup.Id = defExternalShellGroup.Id;
+                externalShellSearchGroup.Name = defExternalShellGroup.Name;
                 allGroupsToCreate.Add(externalShellSearchGroup);
 
                 var waterTightSearchGroup = new SearchGroup();
-                waterTightSearchGroup.Identity.Id = waterTightGroup.Id;
-                waterTightSearchGroup.Entity.Name = waterTightGroup.Name;
+                waterTightSearchGroup.Id = waterTightGroup.Id;
+                waterTightSearchGroup.Name = waterTightGroup.Name;
                 allGroupsToCreate.Add(waterTightSearchGroup);
 
-                OpenDefScreeningInfo.Ins.FilteredOpenDefGroupModelInfo.Add(ComparisonScenarioModel.Ins.ActiveScenario.Id, allGroupsToCreate);
+                OpenDefScreeningInfo.Ins.FilteredOpenDefGroupModelInfo.Add(Model.ModelId.Value, allGroupsToCreate);
             }
             #endregion Open Def Group Screening
 
@@ -100,29 +100,29 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 Name = "Longitudinals",
                 Permissions = new NodePermissions(true),
-                Status = GroupTreeNodeStatus.Active
+                NodeStatus = GroupTreeNodeStatus.Normal
             };
-            targetString.AppendFormat(@"|{0}", GroupModelHelpers.GetGroupModelInformationForSocketComm(longitudinalGroup));
-            Model.GroupTree.GroupNodes.Add(longitudinalGroup);
+            targetString.AppendFormat(@"|{0}", longitudinalGroup.ItemIDName);
+            Model.GroupDataInfo.GroupTreeItems.Add(longitudinalGroup);
             #endregion
 
             #region INB & HSP / STP 
 
             // The INB & HSP/Lower STP group exists only for bulk carriers and is also sent to the
             // socket only in that case.
-            if (PostloadsModel.Ins.ShipData.ShipType == ShipType.Bulk_Carrier)
+            if (ProjectShipType == ShipType.BulkCarrier)
             {
                 GroupModel inbGroup = new GroupModel
                 {
                     Name = "INB & HSP/Lower STP",
                     Permissions = new NodePermissions(true),
-                    Status = GroupTreeNodeStatus.Active
+                    NodeStatus = GroupTreeNodeStatus.Normal
                 };
                 // Set after the initializer so it overrides the permissions given by the
                 // NodePermissions constructor.
                 inbGroup.Permissions.CanRename = false;
-                targetString.AppendFormat(@"|{0}", GroupModelHelpers.GetGroupModelInformationForSocketComm(inbGroup));
-                Model.GroupTree.GroupNodes.Add(inbGroup);
+                targetString.AppendFormat(@"|{0}", inbGroup.ItemIDName);
+                Model.GroupDataInfo.GroupTreeItems.Add(inbGroup);
             }
 
             #endregion
@@ -136,7 +136,7 @@ namespace Csrs.FEModelModule.ViewModel
                 Permissions = new NodePermissions(true)
             };
             folderModel.Permissions.CanRename = false;
-            Model.GroupTree.GroupNodes.Add(folderModel);
+            Model.GroupDataInfo.GroupTreeItems.Add(folderModel);
 
             #endregion Compartments
 
@@ -148,7 +148,7 @@ namespace Csrs.FEModelModule.ViewModel
                 Name = "Structure Sections",
                 Permissions = new NodePermissions(true)
             };
-            Model.GroupTree.GroupNodes.Add(folderModel);
+            Model.GroupDataInfo.GroupTreeItems.Add(folderModel);
 
             #endregion Structure Sections
 
@@ -156,16 +156,17 @@ namespace Csrs.FEModelModule.ViewModel
             GroupModel defaultGroup = new GroupModel
             {
                 Name = "Default",
-                Permissions = new NodePermissions(true)
+                Permissions = new NodePermissions(true),
+                DefaultActiveGroup = true
             };
 
             // The Default group lives inside Structure Sections, so folderModel must still refer
             // to that folder here, before it is reassigned below.
-            folderModel.SubGroups = folderModel.SubGroups ?? new ObservableCollection<GroupNodeModel>();
-            folderModel.SubGroups.Add(defaultGroup);
+            folderModel.Children = folderModel.Children ?? new ObservableCollection<GroupNodeModel>();
+            folderModel.Children.Add(defaultGroup);
 
             // The Default group is sent to the socket even though it is not a root node.
-            targetString.AppendFormat(@"|{0}", GroupModelHelpers.GetGroupModelInformationForSocketComm(defaultGroup));
+            targetString.AppendFormat(@"|{0}", defaultGroup.ItemIDName);
 
             #endregion Default Group
 
@@ -177,21 +178,21 @@ namespace Csrs.FEModelModule.ViewModel
                 Permissions = new NodePermissions(true)
             };
             folderModel.Permissions.CanRename = false;
-            Model.GroupTree.GroupNodes.Add(folderModel);
+            Model.GroupDataInfo.GroupTreeItems.Add(folderModel);
 
             #endregion 2D Frame Sections
 
             // Both fields must point at the new root list before the update and send calls, which
             // work on the same collection.
-            m_GroupSubstructures = Model.GroupTree.GroupNodes;
+            LstSubStructureGroups = Model.GroupDataInfo.GroupTreeItems;
 
-            LstSubStructureGroups = Model.GroupTree.GroupNodes;
+            LstSubStructureGroups = Model.GroupDataInfo.GroupTreeItems;
 
-            UpdateCoatedTankGroup(Model.GroupTree.GroupNodes);
+            UpdateCoatedTankGroup(Model.GroupDataInfo.GroupTreeItems);
 
-            UpdateLongFrameGroup(Model.GroupTree.GroupNodes);
+            UpdateLongFrameGroup(Model.GroupDataInfo.GroupTreeItems);
 
-            SendAllGroupsToPostLoads(Model.GroupTree.GroupNodes);
+            SendAllGroupsToPostLoads(Model.GroupDataInfo.GroupTreeItems);
 
             // Sent last, so the connected tool only receives the groups after the tree is fully
             // built and updated.
@@ -247,15 +248,15 @@ namespace Csrs.FEModelModule.ViewModel
             // Obj is cast with "as"; a parameter that is not a ScreeningFolderModel gives null and
             // fails on the NewFolderCreated assignment below.
             ScreeningFolderModel screnningModel = Obj as ScreeningFolderModel;
-            SelectedScreeningType.Underlying_Entity.Name = FolderName;
-            SelectedScreeningType.Underlying_Screening_Entity.OpenDefScreeningType = OpeningDefType.OpenDefScreeningFolder;
+            SelectedScreeningType.Name = FolderName;
+            SelectedScreeningType.OpenDefScreeningType = OpeningDefType.OpenDefScreeningFolder;
             // The fine mesh services are resolved by the registered name "GroupTreeFMServices"
             // each time the button is pressed.
-            var grpServices = ObjFrmwrkSrvcIns.Container.Resolve<IGTFineMeshServices>("GroupTreeFMServices");
-            grpServices.AddScreeningFolderToModelTree(screnningModel, SelectedScreeningType);
-            screnningModel.NewFolderCreated = false;
+            var grpServices = m_UnityContainer.Resolve<IGTFineMeshServices>("GroupTreeFMServices");
+            grpServices.CreateFMStructure(screnningModel, SelectedScreeningType);
+            screnningModel.AddOpenDefs = false;
             EditingName = string.Empty;
-            screnningModel.DisplayTextBox = false;
+            screnningModel.IsAddNewOpen = false;
             // Clearing the selection disables the OK command until a screening type is chosen
             // again.
             SelectedScreeningType = null;
@@ -267,7 +268,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="Obj"></param>
         private void OnCancelOpenDef(ScreeningFolderModel Obj)
         {
-            Obj.DisplayTextBox = false;
+            Obj.IsAddNewOpen = false;
             // The folder name is left as typed; only the text box and selection are reset.
             SelectedScreeningType = null;
         }
@@ -282,9 +283,9 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // The parent folder name picks the path: folders under "Fine Mesh Screening" are
                 // handed to the notifier, others are evaluated in bulk here.
-                if (((ScreeningFolderModel)Obj.ParentFolder).Name.Contains("Fine Mesh Screening"))
+                if (((ScreeningFolderModel)Obj.Parent).Name.Contains("Fine Mesh Screening"))
                 {
-                    Obj.GroupTreeNotifier.NotifyFMScreeningCmd(GroupTreeCommand.FMEvaluateScreening);
+                    Obj.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.RunEvaluation);
                 }
                 else
                 {
@@ -295,7 +296,7 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // Any exception during evaluation is reported as a not-enough-memory message,
                 // whatever its real cause.
-                CustomMessageBoxService.ShowInfo(Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory);
+                m_dialogService.ShowMessage("CSR FEA", Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory, MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
 
@@ -308,7 +309,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // A null SubGroups list gives false, so the command stays disabled for a folder
             // without children.
-            return fineMeshObj.SubGroups?.Any(n => n.LoadComparison != LoadStates.ToBeEvaluated) ?? false;
+            return fineMeshObj.SubGroups?.Any(n => n.BusinessObjectMediator.CanExecuteOperation(GroupTreeCommand.RunEvaluation)) ?? false;
         }
 
         /// <summary>
@@ -321,9 +322,9 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // The screening folder is two levels up from the sub structure; a missing parent
                 // throws and ends in the memory message below.
-                if (((ScreeningFolderModel)SubStructure.ParentFolder.ParentFolder).Name.Contains("Fine Mesh Screening"))
+                if (((ScreeningFolderModel)SubStructure.Parent.Parent).Name.Contains("Fine Mesh Screening"))
                 {
-                    SubStructure.GroupTreeNotifier.NotifyFMScreeningCmd(GroupTreeCommand.FMEvaluateScreening);
+                    SubStructure.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.RunEvaluation);
                 }
                 else
                 {
@@ -332,7 +333,7 @@ namespace Csrs.FEModelModule.ViewModel
             }
             catch (Exception)
             {
-                CustomMessageBoxService.ShowInfo(Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory);
+                m_dialogService.ShowMessage("CSR FEA", Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory, MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
 
@@ -344,7 +345,7 @@ namespace Csrs.FEModelModule.ViewModel
         private bool CanEvaluateScreening(GroupNodeModel Obj)
         {
             // Evaluation is allowed in every load state except ToBeEvaluated.
-            return Obj.LoadComparison != LoadStates.ToBeEvaluated;
+            return Obj.BusinessObjectMediator.CanExecuteOperation(GroupTreeCommand.RunEvaluation);
         }
 
         /// <summary>

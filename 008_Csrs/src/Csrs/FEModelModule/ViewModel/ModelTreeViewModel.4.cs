@@ -30,9 +30,9 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 //Outer node for "Fatigue Assessment" folder
                 var fatigueAssessmentRootFolder = new FatigueAssessmentRootFolderDefinition();
-                fatigueAssessmentRootFolder.GroupName = "Fatigue Assessment";
-                fatigueAssessmentRootFolder.GroupStatus = SelectionStatus.False.ObjectString();
-                fatigueAssessmentRootFolder.HasViewData = false;
+                fatigueAssessmentRootFolder.DisplayText = "Fatigue Assessment";
+                fatigueAssessmentRootFolder.IsSelected = false;
+                fatigueAssessmentRootFolder.IsEdit = false;
                 fatigueAssessmentRootFolder.ChildNodes = new ObservableCollection<GroupNodeModel>();
                 grpTree.Add(fatigueAssessmentRootFolder);
             }
@@ -48,8 +48,8 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 //Outer node for "Relative Displacement" folder type[Relative Displacement]
                 var relDispRootFolder = new RelDispRootFolderDefinition();
-                relDispRootFolder.GroupName = "Relative Displacement";
-                relDispRootFolder.GroupStatus = SelectionStatus.False.ObjectString();
+                relDispRootFolder.DisplayText = "Relative Displacement";
+                relDispRootFolder.IsSelected = false;
                 relDispRootFolder.ChildNodes = new ObservableCollection<GroupNodeModel>();
                 grpTree.Add(relDispRootFolder);
             }
@@ -65,47 +65,47 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 //Outer node for "Fine Mesh Screening" folder
                 ScreeningFolderModel ftgOuterFolder1 = new ScreeningFolderModel();
-                ftgOuterFolder1.GroupName = "Fine Mesh Screening";
-                ftgOuterFolder1.GroupStatus = SelectionStatus.False.ObjectString();
+                ftgOuterFolder1.DisplayText = "Fine Mesh Screening";
+                ftgOuterFolder1.IsSelected = false;
                 // The root screening folder is not a structured folder itself; only its children
                 // hold screening entries.
-                ftgOuterFolder1.ScreeningFolderGroupControl.EnableFolderStructure(false);
-                ftgOuterFolder1.ChildNodes = new ObservableCollection<GroupNodeModel>();
+                ftgOuterFolder1.IsDraggable = false;
+                ftgOuterFolder1.GroupTreeItems = new ObservableCollection<GroupNodeModel>();
 
                 //Create Child node[Small Opening]
                 var ftgFolder1 = new ScreeningFolderModel();
-                ftgFolder1.GroupName = "Small Opening";
-                ftgFolder1.GroupStatus = SelectionStatus.False.ObjectString();
-                ftgOuterFolder1.ChildNodes.Add(ftgFolder1);
+                ftgFolder1.DisplayText = "Small Opening";
+                ftgFolder1.IsSelected = false;
+                ftgOuterFolder1.GroupTreeItems.Add(ftgFolder1);
 
                 //Create Child node[Bracket Toe]
                 var ftgFolder2 = new ScreeningFolderModel();
-                ftgFolder2.GroupName = "Bracket Toe";
-                ftgFolder2.GroupStatus = SelectionStatus.False.ObjectString();
-                ftgOuterFolder1.ChildNodes.Add(ftgFolder2);
+                ftgFolder2.DisplayText = "Bracket Toe";
+                ftgFolder2.IsSelected = false;
+                ftgOuterFolder1.GroupTreeItems.Add(ftgFolder2);
 
                 //Create Child node[Hatch Corner]
-                if (FECollectionProvider.Instance.GetShipType() != ShipType.Tanker)
+                if (ProjectShipType != ShipType.DHOT)
                 {
                     var ftgFolder3 = new ScreeningFolderModel();
-                    ftgFolder3.GroupName = "Hatch Corner";
-                    ftgFolder3.GroupStatus = SelectionStatus.False.ObjectString();
+                    ftgFolder3.DisplayText = "Hatch Corner";
+                    ftgFolder3.IsSelected = false;
 
-                    ftgOuterFolder1.ChildNodes.Add(ftgFolder3);
+                    ftgOuterFolder1.GroupTreeItems.Add(ftgFolder3);
                 }
                 else
                 {
                     var ftgFolder3 = new ScreeningFolderModel();
-                    ftgFolder3.GroupName = "H. Stringer Heel";
-                    ftgFolder3.GroupStatus = SelectionStatus.False.ObjectString();
+                    ftgFolder3.DisplayText = "H. Stringer Heel";
+                    ftgFolder3.IsSelected = false;
 
-                    ftgOuterFolder1.ChildNodes.Add(ftgFolder3);
+                    ftgOuterFolder1.GroupTreeItems.Add(ftgFolder3);
                 }
 
                 var ftgFolder4 = new ScreeningFolderModel();
-                ftgFolder4.GroupName = "Other Details";
-                ftgFolder4.GroupStatus = SelectionStatus.False.ObjectString();
-                ftgOuterFolder1.ChildNodes.Add(ftgFolder4);
+                ftgFolder4.DisplayText = "Other Details";
+                ftgFolder4.IsSelected = false;
+                ftgOuterFolder1.GroupTreeItems.Add(ftgFolder4);
 
                 grpTree.Add(ftgOuterFolder1);
             }
@@ -114,22 +114,22 @@ namespace Csrs.FEModelModule.ViewModel
             // project is corrected to the current ship type below. First throws if the folder is
             // absent, but the block above guarantees it.
             var fineMeshScreeningFolder = grpTree.First(grp => grp.GroupName.Equals("Fine Mesh Screening"));
-            var hatchCorner = fineMeshScreeningFolder.ChildNodes.FirstOrDefault(grp => grp.GroupName.Equals("Hatch Corner"));
-            var heleLeer = fineMeshScreeningFolder.ChildNodes.FirstOrDefault(grp => grp.GroupName.Equals("H. Stringer Heel"));
+            var hatchCorner = fineMeshScreeningFolder.GroupTreeItems.FirstOrDefault(grp => grp.GroupName.Equals("Hatch Corner"));
+            var heleLeer = fineMeshScreeningFolder.GroupTreeItems.FirstOrDefault(grp => grp.GroupName.Equals("H. Stringer Heel"));
 
             // A tree built or saved as a non-tanker carries "Hatch Corner"; a tanker must not show
             // it, so it is dropped here. Removing, not recreating, keeps the other screening
             // children and their state.
-            if (hatchCorner != null && FECollectionProvider.Instance.GetShipType() == ShipType.Tanker)
+            if (hatchCorner != null && ProjectShipType == ShipType.DHOT)
             {
-                fineMeshScreeningFolder.ChildNodes.Remove(hatchCorner);
+                fineMeshScreeningFolder.GroupTreeItems.Remove(hatchCorner);
             }
 
             // The mirror case: "H. Stringer Heel" exists only for tankers, so any other ship type
             // loses it. Exactly one of the two nodes survives for a given ship type.
-            if (heleLeer != null && FECollectionProvider.Instance.GetShipType() != ShipType.Tanker)
+            if (heleLeer != null && ProjectShipType != ShipType.DHOT)
             {
-                fineMeshScreeningFolder.ChildNodes.Remove(heleLeer);
+                fineMeshScreeningFolder.GroupTreeItems.Remove(heleLeer);
             }
         }
 
@@ -143,25 +143,25 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 //Outer node for "Fatigue Screening" folder
                 var ftgOuterFolder = new ScreeningFolderModel();
-                ftgOuterFolder.GroupName = "Fatigue Screening";
-                ftgOuterFolder.GroupStatus = SelectionStatus.False.ObjectString();
-                ftgOuterFolder.ScreeningFolderGroupControl.EnableFolderStructure(false);
-                ftgOuterFolder.ChildNodes = new ObservableCollection<GroupNodeModel>();
+                ftgOuterFolder.DisplayText = "Fatigue Screening";
+                ftgOuterFolder.IsSelected = false;
+                ftgOuterFolder.IsDraggable = false;
+                ftgOuterFolder.GroupTreeItems = new ObservableCollection<GroupNodeModel>();
 
                 //Create Child node[Toe of Stringer]
                 var ftgFolderOne1 = new ScreeningFolderModel();
                 // The two child names depend on ship type only when the folder is first created.
                 // Unlike the fine mesh folder, an existing folder is never renamed if the ship
                 // type later differs.
-                ftgFolderOne1.GroupName = (FECollectionProvider.Instance.GetShipType() != ShipType.Tanker) ? "Lower Hopper Welded Knuckle" : "Toe of Stringer";
-                ftgFolderOne1.GroupStatus = SelectionStatus.False.ObjectString();
-                ftgOuterFolder.ChildNodes.Add(ftgFolderOne1);
+                ftgFolderOne1.DisplayText = (ProjectShipType != ShipType.DHOT) ? "Lower Hopper Welded Knuckle" : "Toe of Stringer";
+                ftgFolderOne1.IsSelected = false;
+                ftgOuterFolder.GroupTreeItems.Add(ftgFolderOne1);
 
                 //Create Child node[Bracket Toe of Trans. Web Frame]
                 var ftgFolderOne2 = new ScreeningFolderModel();
-                ftgFolderOne2.GroupName =  (FECollectionProvider.Instance.GetShipType() != ShipType.Tanker)  ? "Lower Stool-Inner Bottom" : "Bracket Toe of Trans. Web Frame";
-                ftgFolderOne2.GroupStatus = SelectionStatus.False.ObjectString();
-                ftgOuterFolder.ChildNodes.Add(ftgFolderOne2);
+                ftgFolderOne2.DisplayText =  (ProjectShipType != ShipType.DHOT)  ? "Lower Stool-Inner Bottom" : "Bracket Toe of Trans. Web Frame";
+                ftgFolderOne2.IsSelected = false;
+                ftgOuterFolder.GroupTreeItems.Add(ftgFolderOne2);
 
                 grpTree.Add(ftgOuterFolder);
             }
@@ -186,9 +186,9 @@ namespace Csrs.FEModelModule.ViewModel
 
                 // Marks the combined inner bottom/hopper slant/lower stool plate group as usable
                 // and already inputted regardless of any stored input state.
-                inb_C001_CD_Group.HasViewData = true;
-                inb_C001_CD_Group.IsNodeEnable = true;
-                inb_C001_CD_Group.GroupInputStatus = GroupTreeNodeStatus.Inputed;
+                inb_C001_CD_Group.IsEdit = true;
+                inb_C001_CD_Group.IsNodeEnabled.Value = true;
+                inb_C001_CD_Group.NodeStatus = GroupTreeNodeStatus.Normal;
             }
         }
 
@@ -202,21 +202,21 @@ namespace Csrs.FEModelModule.ViewModel
             // that node is not a FolderModel, so callers must create the folder before syncing.
             var folder = grpTree.First(node => node.GroupName == "2D Frame Sections") as FolderModel;
 
-            if(folder.ChildNodes == null)
+            if(folder.Children == null)
             {
                 return;
             }
 
             // With no frame library entries the nodes keep whatever status they already had;
             // nothing is reset to NotInputed.
-            var FrameLibraryData = FECollectionProvider.Instance.Get2DFramePropertiesList();
+            var FrameLibraryData = Root.FramePropertyModel.FramePropertyDataModels;
 
             if (FrameLibraryData.Any() == false)
             {
                 return;
             }
 
-            foreach (var child in folder.ChildNodes)
+            foreach (var child in folder.Children)
             {
                 var frmNode = child as FrameGroupNodeModel;
 
@@ -225,14 +225,14 @@ namespace Csrs.FEModelModule.ViewModel
                     // Frame nodes are matched to library entries by GroupName equal to
                     // FrameNumber; a node with no matching entry is left unchanged, and only the
                     // first match counts when numbers repeat.
-                    var frameProperties = FrameLibraryData.FirstOrDefault(x => x.FrameNumber == frmNode.GroupName);
+                    var frameProperties = FrameLibraryData.FirstOrDefault(x => x.FrameNumber.ToString() == frmNode.GroupName);
 
                     if (frameProperties != null)
                     {
-                        frmNode.HasViewData = true;
+                        frmNode.IsEdit = true;
                         // Any matched frame becomes viewable; its input status mirrors the library
                         // entry's ViewInputStatus flag.
-                        frmNode.GroupInputStatus = frameProperties.ViewInputStatus ? GroupTreeNodeStatus.Inputed : GroupTreeNodeStatus.NotInputed;
+                        frmNode.NodeStatus = frameProperties.Is2DDSectionCalculationsDone ? GroupTreeNodeStatus.Normal : GroupTreeNodeStatus.EmptyGroup;
                     }
                 }
             }
@@ -246,15 +246,15 @@ namespace Csrs.FEModelModule.ViewModel
         private void ClearGroupTreeSelection(int activeGroup)
         {
             //Clear College Tree 
-            SelectedItemCollection = null;
+            SelectedItems = null;
             // The selection is cleared first so the reassignment below is seen as a change. First
             // throws if no group is flagged DefaultActiveGroup; the activeGroup argument is not
             // used.
-            var grpModel = GroupTreeItemCollection.First(x => x.DefaultActiveGroup);
+            var grpModel = GroupTreeData.First(x => x.DefaultActiveGroup);
 
             var selectedItems = new ObservableCollection<object>();
             selectedItems.Add(grpModel);
-            SelectedItemCollection = selectedItems;
+            SelectedItems = selectedItems;
         }
 
         /// <summary>
@@ -265,10 +265,10 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // A snapshot list is taken so raising the event cannot disturb enumeration of the live
             // collection.
-            var rootNode = (GroupTreeItemCollection.ToList());
+            var rootNode = (GroupTreeData.ToList());
             // Collects every descendant returned by GetGroupChildNodesByCriteria plus the root
             // nodes themselves, so top-level groups are re-raised too.
-            var inputDataList = rootNode.SelectMany(n => n.GetGroupChildNodesByCriteria()).Concat(rootNode).ToList();
+            var inputDataList = rootNode.SelectMany(n => n.RecurseCollection()).Concat(rootNode).ToList();
 
             // Do not remove this code : Used to reset existing group on new FWT import
             RaiseAddGroupEvent(inputDataList.OfType<GroupModel>());
@@ -281,7 +281,7 @@ namespace Csrs.FEModelModule.ViewModel
         private void GroupsImported(GroupsImportedEventArgs importedGroups)
         {
             // Cast throws if any added group is not a GroupNodeModel.
-            RaiseAddGroupEvent(importedGroups.AddedGroups.Cast<GroupNodeModel>());
+            RaiseAddGroupEvent(importedGroups.ImportedGroups.Cast<GroupNodeModel>());
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace Csrs.FEModelModule.ViewModel
         private void OnProjectSaved(int param)
         {
             // Saving can change stored group data, so the tree is rebuilt to reflect it.
-            RefreshGroupTree();
+            RefreshTreeModel();
         }
     }
 }

@@ -42,25 +42,25 @@ namespace Csrs.FEModelModule.ViewModel
                 return;
             }
 
-            var folders = this.SelectedNodes.OfType<FolderModel>().ToList();
-            var groups = this.SelectedNodes.OfType<GroupModel>().ToList();
+            var folders = this.SelectedItems.OfType<FolderModel>().ToList();
+            var groups = this.SelectedItems.OfType<GroupModel>().ToList();
             // Groups whose parent folder is also selected are dropped here, so they go with the
             // folder and are not deleted a second time. Only children of non-LR folders count, so
             // a group under a selected LR folder is still judged on its own.
-            var allChidlren = folders.Where(f => !f.Owner.IsLR()).SelectMany(fold => fold.Children);
+            var allChidlren = folders.Where(f => !f.IsSystemDefined.Value).SelectMany(fold => fold.Children);
             groups.RemoveAll(g => allChidlren.Contains(g));
 
             List<GroupNodeModel> deleteItems = new List<GroupNodeModel>();
-            deleteItems.AddRange(from g in folders where !g.Owner.IsLR() select g);
-            deleteItems.AddRange(from g in groups where !g.Owner.IsLR() select g);
+            deleteItems.AddRange(from g in folders where !g.IsSystemDefined.Value select g);
+            deleteItems.AddRange(from g in groups where !g.IsSystemDefined.Value select g);
 
             List<GroupNodeModel> notDelteableGroups = new List<GroupNodeModel>();
             // Only groups are reported as protected. An LR-owned folder lands in neither list and
             // is dropped without a message.
-            notDelteableGroups.AddRange(from g in groups where g.Owner.IsLR() select g);
+            notDelteableGroups.AddRange(from g in groups where g.IsSystemDefined.Value select g);
 
-            string CSR_HEADER = Message.GetReadMessage("GMT0010");
-            string LR_HEADER = Message.GetReadMessage("GMT0011");
+            string CSR_HEADER = CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0010");
+            string LR_HEADER = CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0011");
 
             // The message is the header, then one indented line of comma-joined names, then a
             // blank line, e.g. "header / - A,B".
@@ -87,7 +87,7 @@ namespace Csrs.FEModelModule.ViewModel
                 var csrMessage = GetMessage(deleteItems, CSR_HEADER);
                 var comMessage = GetMessage(notDelteableGroups, LR_HEADER) + Environment.NewLine + "Do you want to continue?";
 
-                if (!m_dialogService.Show("LR CSR FEA", csrMessage + comMessage, MessageBoxButton.YesNo).Value)
+                if (m_dialogService.Show("LR CSR FEA", csrMessage + comMessage, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
                 {
                     return;
                 }
@@ -95,7 +95,7 @@ namespace Csrs.FEModelModule.ViewModel
             else if (deleteItems.Any() && !notDelteableGroups.Any())
             {
                 var csrMessage = GetMessage(deleteItems, CSR_HEADER) + Environment.NewLine + "Do you want to continue?";
-                if (!m_dialogService.Show("LR CSR FEA", csrMessage, MessageBoxButton.YesNo).Value)
+                if (m_dialogService.Show("LR CSR FEA", csrMessage, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
                 {
                     return;
                 }
@@ -120,21 +120,21 @@ namespace Csrs.FEModelModule.ViewModel
             }
             if (deleteItems.OfType<ScreeningNodeModel>().Any())
             {
-                this.AddNotExistTypesToSearchGroup(deleteItems.OfType<ScreeningNodeModel>());
+                this.DeleteFineMeshStructure(deleteItems.OfType<ScreeningNodeModel>());
             }
             if (deleteItems.OfType<FrameGroupNodeModel>().Any())
             {
                 deleteItems.OfType<FrameGroupNodeModel>().ToList()
-                    .ForEach(g => ResultFacade.DeleteResults(g.Key, GroupTreeCommand.DeleteAll));
+                    .ForEach(g => g.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.DeleteNode));
             }
             if (deleteItems.OfType<ColumnBucklingNodeModel>().Any())
             {
                 deleteItems.OfType<ColumnBucklingNodeModel>().ToList()
-                    .ForEach(g => ResultFacade.DeleteResults(g.Key, GroupTreeCommand.DeleteAll));
+                    .ForEach(g => g.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.DeleteNode));
             }
             if (deleteItems.OfType<FatigueFMSubStructure>().Any())
             {
-                this.DeleteTankFatigue(deleteItems.OfType<FatigueFMSubStructure>());
+                this.DeleteFatigueScrnStructure(deleteItems.OfType<FatigueFMSubStructure>());
             }
             if (deleteItems.OfType<RelDispGroup>().Any())
             {
@@ -159,10 +159,10 @@ namespace Csrs.FEModelModule.ViewModel
             foreach (var item in deleteItems.Where(i => !types.Any(t => t.IsInstanceOfType(i))).ToList())
             {
                 var group = item as GroupModel;
-                if (group.CSR_Group())
+                if (!group.IsSystemDefined.Value)
                 {
-                    var searchGroups = TankExts.Instance.GeneralGroups
-                                            .Where(a => a.Key == (int)TankExts.CurrentVessel.CSRVesselType).First().Value;
+                    var searchGroups = TankDetectionModel.Instance.SearchGroups
+                                            .Where(a => a.Key == CurrentModel.ModelId.Value).First().Value;
 
                     // The search group is taken out of the vessel-type list and out of the general
                     // groups of every tank with the same vessel type, so no tank keeps a reference
@@ -171,8 +171,8 @@ namespace Csrs.FEModelModule.ViewModel
                     {
                         SearchGroup cg = searchGroups.Single(a => a.Name == group.Name);
                         searchGroups.Remove(cg);
-                        TankExts.Instance.Tanks.Where(a => a.CSRVesselType == TankExts.CurrentVessel.CSRVesselType).ToList()
-                            .ForEach(a => a.GeneralGroup.Remove(cg));
+                        TankDetectionModel.Instance.TankDefinitions.Where(a => a.ModelId == CurrentModel.ModelId.Value && a.SearchGroup == cg).ToList()
+                            .ForEach(a => a.SearchGroup = null);
                     }
                     // Published once for each CSR group deleted, whether or not a search group was
                     // found.
@@ -181,22 +181,22 @@ namespace Csrs.FEModelModule.ViewModel
                     // A group delete is sent as "csrs_group.delete|key|", with a trailing pipe.
                     // The folder form in DeleteFolders has none.
                     StringBuilder sb = new StringBuilder("csrs_group.delete");
-                    sb.AppendFormat("|{0}|", group.Key);
+                    sb.AppendFormat("|{0}|", group.ItemIDName);
                     m_SocketComm.Send(sb.ToString());
                 }
                 else
                 {
                     // A non-CSR group is reported rather than sent, and the loop carries on with
                     // the other items.
-                    ExceptionHandler.Show(new SLException("Unable to process Delete Group " + item.Name));
+                    ExceptionHandler.ProcessExceptions(new CsrsException(string.Empty, "Unable to process Delete Group " + item.Name));
                 }
             }
 
             //Clear Treeview SelectedItems
-            this.SelectedNodes.Clear();
+            this.SelectedItems.Clear();
 
             //Reset SelectedNode to null
-            this.SelectedNode = null;
+            this.SelectedItem = null;
         }
 
         private void DeleteFolders(IEnumerable<FolderModel> folders)
@@ -209,11 +209,11 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     // A folder is sent to the engine only if it is a CSR folder that holds at
                     // least one GroupModel. Any other folder falls through to the error below.
-                    if (folder.CSR_Folder() && folder.Children != null)
+                    if (!folder.IsSystemDefined.Value && folder.Children != null)
                     {
                         if (folder.Children.Any(x => x is GroupModel))
                         {
-                            var id = this.ById(folder);
+                            var id = folder.ItemIDName;
 
                             var sb = new StringBuilder("csrs_group.delete");
                             sb.AppendFormat("|{0}", id);
@@ -225,11 +225,11 @@ namespace Csrs.FEModelModule.ViewModel
                         }
                     }
 
-                    ExceptionHandler.Show(new SLException("Unable to process delete Folder " + folder.Name));
+                    ExceptionHandler.ProcessExceptions(new CsrsException(string.Empty, "Unable to process delete Folder " + folder.Name));
                 }
                 catch (Exception ex)
                 {
-                    ExceptionHandler.Show(new SLException(ex, "Unable to process delete Folder " + folder.Name, "GGT0001"));
+                    ExceptionHandler.ProcessExceptions(new CsrsException(ex, "Unable to process delete Folder " + folder.Name, "GGT0001"));
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // Blocks the command when the clicked node itself is LR-owned. Mixed selections are
             // sorted out in the execute method.
-            return !param.Owner.IsLR();
+            return !param.IsSystemDefined.Value;
         }
 
         #endregion

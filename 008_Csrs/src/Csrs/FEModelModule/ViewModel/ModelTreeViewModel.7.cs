@@ -16,6 +16,8 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModelModule;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +29,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using static Csrs.DataModelEntities.Model.Stage2Model.FEModel.SolutionModel;
+using static Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionModel;
 
 namespace Csrs.FEModelModule.ViewModel
 {
@@ -58,9 +60,9 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 ((Infragistics.CancellableEventArgs)args).Cancel = true;
                 args.Editor.Focus();
-                MessageBox.Show(Csrs.Resource.LanguageResource.GetString("GMT0012"));
+                MessageBox.Show(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0012"));
                 this.SetTreeNodeText(this.nameBeforeEdit);
-                Group.SetGroupName(this.nameBeforeEdit);
+                Group.DisplayText = (this.nameBeforeEdit);
                 if (args.Editor is TextBoxBase)
                 {
                     ((TextBoxBase)args.Editor).SelectAll();
@@ -81,8 +83,8 @@ namespace Csrs.FEModelModule.ViewModel
                 Func<GroupNodeModel, bool> hasNewName = node => node != group && node.GroupName == args.NewValue.ToString();
                 // A group at the root level is checked only against its root siblings; the group
                 // itself is excluded so re-committing its own name does not count as a duplicate.
-                bool existsAtRoot = this.ItemsSource.First().Children.Contains(group)
-                    && this.ItemsSource.First().Children.Any(hasNewName);
+                bool existsAtRoot = this.RawDataList.First().Children.Contains(group)
+                    && this.RawDataList.First().Children.Any(hasNewName);
 
                 Func<GroupNodeModel, IEnumerable<GroupNodeModel>> getChildNodes = node =>
                 {
@@ -91,21 +93,21 @@ namespace Csrs.FEModelModule.ViewModel
                     {
                         return Enumerable.Empty<GroupNodeModel>();
                     }
-                    IEnumerable<GroupNodeModel> childNodes = childFolder.Nodes;
+                    IEnumerable<GroupNodeModel> childNodes = childFolder.Children;
                     return childNodes ?? Enumerable.Empty<GroupNodeModel>();
                 };
                 // A group sitting directly under a folder is checked only against that folder's
                 // immediate nodes, so the same name may exist in other folders; a null parent
                 // means the group is not inside any folder.
-                FolderModel parfolder = LinqExtensions.FindImmediateParent<GroupNodeModel>(this.ItemsSource.FirstOrDefault().Children, group, getChildNodes) as FolderModel;
-                Func<bool> existsInParentFolder = () => parfolder != null && parfolder.Nodes != null && parfolder.Nodes.Any(hasNewName);
+                FolderModel parfolder = FindImmediateParent(this.RawDataList.FirstOrDefault().Children, group, getChildNodes) as FolderModel;
+                Func<bool> existsInParentFolder = () => parfolder != null && parfolder.Children != null && parfolder.Children.Any(hasNewName);
 
                 if (existsAtRoot || existsInParentFolder())
                 {
-                    MessageBox.Show(string.Format(LanguageResource.GetString("GMT0013"), args.NewValue.ToString()));
+                    MessageBox.Show(string.Format(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0013"), args.NewValue.ToString()));
                     GroupModel group1 = Group;
                     this.SetTreeNodeText(nameBeforeEdit);
-                    group1.SetGroupName(this.nameBeforeEdit);
+                    group1.DisplayText = (this.nameBeforeEdit);
                     ((Infragistics.CancellableEventArgs)args).Cancel = true;
                     args.Editor.Focus();
                     if (args.Editor is TextBoxBase)
@@ -120,30 +122,30 @@ namespace Csrs.FEModelModule.ViewModel
                     // The group name is changed before the search groups are looked up, which
                     // still works because the lookup matches on nameBeforeEdit rather than on the
                     // group.
-                    group.SetGroupName(args.NewValue.ToString());
-                    ObservableCollection<SearchGroup> groups = GetModel().SearchGroups[AppModel.Instance.SelectedModel.ModelIndex];
+                    group.DisplayText = (args.NewValue.ToString());
+                    ObservableCollection<SearchGroup> groups = TankDetectionModel.Instance.SearchGroups[CurrentModel.ModelId.Value];
                     // Search groups and tanks are matched on the old name and the group id
                     // together, so a different group that shares the old name is left alone.
                     // Single throws if two search groups match both.
-                    if(groups.Any(x => x.GroupName.Equals(this.nameBeforeEdit) && x.GroupId.Equals(group.Id)))
+                    if(groups.Any(x => x.Name.Equals(this.nameBeforeEdit) && x.Id.Equals(group.Id)))
                     {
-                        groups.Single(x => x.GroupName.Equals(this.nameBeforeEdit) && x.GroupId.Equals(group.Id)).UpdateSGAssociations(group);
+                        groups.Single(x => x.Name.Equals(this.nameBeforeEdit) && x.Id.Equals(group.Id)).Name = group.Name;
                         // Tanks are only renamed when a matching search group was found, and only
                         // those belonging to the selected model.
-                        GetModel().TankDefinitions.Where(x => x.FEModel.ModelIndex == AppModel.Instance.SelectedModel.ModelIndex)
-                            .ToList().Where(x => x.GroupName.Equals(this.nameBeforeEdit) && x.GroupId.Equals(group.Id)).ToList().ForEach(a => { a.SetGroupName(args.NewValue.ToString()); });
+                        TankDetectionModel.Instance.TankDefinitions.Where(x => x.ModelId == CurrentModel.ModelId.Value)
+                            .ToList().Where(x => x.SearchGroupId.Equals(group.Id)).ToList().ForEach(a => { a.SearchGroup.Name = (args.NewValue.ToString()); });
                     }    
                     
                     // When the group has an FE data model, the rename is signalled through its
                     // TreeCommand and the solver command below is not sent.
-                    if (group.FeDataModel != null)
+                    if (group.BusinessObjectMediator != null)
                     {
-                        group.FeDataModel.TreeCommand = GroupTreeCommand.RenameGroup;
+                        group.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.RenameNode);
                         return;
                     }
 
                     //Send command
-                    s4SARGs.AppendFormat("|{0}|{1}", GroupNameFormatter.GetFormattedGroupName(group.GroupType, nameBeforeEdit), GroupNameFormatter.GetFormattedGroupName(group.GroupType, args.NewValue.ToString()));
+                    s4SARGs.AppendFormat("|{0}|{1}", group.ID.ToString("0000") + "-" + nameBeforeEdit, group.ItemIDName);
                     m_SocketComm.SendCommand(s4SARGs.ToString());
                 }
 
@@ -156,12 +158,12 @@ namespace Csrs.FEModelModule.ViewModel
                 if (folder != null)
                 {
                     //if folder name already exists
-                    if (ObjectNameHelper.FolderNameExists(args.NewValue.ToString(), this.ItemsSource.First().Children))
+                    if (this.RawDataList.First().Children.OfType<FolderModel>().Any(f => f.DisplayText == args.NewValue.ToString()))
                     {
-                        MessageBox.Show(string.Format(LanguageResource.GetString("GMT0014"), args.NewValue.ToString()));
+                        MessageBox.Show(string.Format(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0014"), args.NewValue.ToString()));
                         FolderModel folder1 = folder;
                         this.SetTreeNodeText(nameBeforeEdit);
-                        folder1.SetGroupName(this.nameBeforeEdit);
+                        folder1.DisplayText = (this.nameBeforeEdit);
                         ((Infragistics.CancellableEventArgs)args).Cancel = true;
                         args.Editor.Focus();
                         if (args.Editor is TextBoxBase)
@@ -172,7 +174,7 @@ namespace Csrs.FEModelModule.ViewModel
                     }
                     else //rename 
                     {
-                        folder.SetGroupName(args.NewValue.ToString());
+                        folder.DisplayText = (args.NewValue.ToString());
                     }
                 }
             }
@@ -217,7 +219,7 @@ namespace Csrs.FEModelModule.ViewModel
             bool result = IsFEModelNameExists(args.NewValue.ToString(), feModelToRename);
             if (result)
             {
-                MessageBox.Show(LanguageResource.GetString("GMT0015"), "Cannot process Rename model", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0015"), "Cannot process Rename model", MessageBoxButton.OK, MessageBoxImage.Hand);
                 args.Cancel = true;
                 this.SetTreeNodeText(nameBeforeEdit);
                 if (args.Editor is TextBoxBase)
@@ -227,9 +229,9 @@ namespace Csrs.FEModelModule.ViewModel
                 args.Editor.Focus();
                 return;
             }
-            feModelToRename.SetModelName(args.NewValue.ToString());
+            ModelManager.RenameFeModel(feModelToRename, args.NewValue.ToString());
             // Search groups are refreshed after the model name changes.
-            AppModel.Instance.RefreshSearchGroups();
+            RefreshTreeModel();
         }
 
         /// <summary>
@@ -242,9 +244,9 @@ namespace Csrs.FEModelModule.ViewModel
             Dictionary<string, string> mappingFiles = new Dictionary<string, string>();
             Dictionary<string, string> importHistoryMappingFiles = new Dictionary<string, string>();
 
-            femodel.LoadIPAFileMappingHistory(string.Empty, mappingFiles, importHistoryMappingFiles);
+            ModelManager.PrepareRenameModel(femodel, femodel.ModelName.Value, mappingFiles, importHistoryMappingFiles);
 
-            var dataFolder = femodel.GetDataFilesPath();
+            var dataFolder = femodel.GetDataModelFolder();
 
             StringBuilder renameAction = new StringBuilder();
             renameAction.AppendLine("Renaming a model would result in renaming following folders and files -");
@@ -281,7 +283,7 @@ namespace Csrs.FEModelModule.ViewModel
             renameAction.Append("Do you wish you continue?");
 
             return CsrsFrameworkHelper.ResolveContainerObject<IDialogService>()
-                .Show("Fabrikam CSR FEA", renameAction.ToString(), MessageBoxButton.YesNo).Value;
+                .Show("CSR FEA", renameAction.ToString(), MessageBoxButton.YesNo) == MessageBoxResult.Yes;
 
         }
 
@@ -325,13 +327,13 @@ namespace Csrs.FEModelModule.ViewModel
         {
             var importGroupsView = m_UnityContainer.Resolve<ImportGroupsView>("ImportGroupsView");
             var vm = importGroupsView.DataContext as ImportGroupsViewModel;
-            vm.SelectedMarkedSectionNode = group;
-            vm.ImportContext = ImportContext.ImportGroups;
+            vm.CurrentGroup = group;
+            vm.Context = ImportContext.ImportGroups;
             vm.Header = "Import Groups";
 
             this.SetSelectedNode(group);
             // The root node imports as a root group; any other node imports as a general group.
-            if (group.IsRoot())
+            if (group.IsRootNode)
                 vm.GroupType = GroupType.Root;
             else
                 vm.GroupType = GroupType.General;
@@ -343,25 +345,25 @@ namespace Csrs.FEModelModule.ViewModel
 
         private bool ImportGroupsCommand_CanExecute(GroupNodeModel group)
         {
-            return AppModel.Instance != null && AppModel.Instance.CurrentModel.ModelState == FEDataModelState.Open;
+            return CurrentModel != null && CurrentModel.ModelState.Value == FEDataModelState.Open;
         }
 
         private bool RenameCommand_CanExecute(GroupNodeModel node)
         {
             // The root node cannot be renamed.
-            return !node.IsRoot();
+            return !node.IsRootNode;
         }
 
         private void RenameCommand_Execute(GroupNodeModel node)
         {
-            this.TriggerGroupRename(node, null);
+            this.TriggerGroupRename?.Invoke(node, EventArgs.Empty);
         }
 
         private void RenameModelCommand_Execute(FEDataModel femodelToRename)
         {
             if (IsFEModelNameExists(femodelToRename))
             {
-                MessageBox.Show(LanguageResource.GetString("GMT0016"), "Cannot process Rename model", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0016"), "Cannot process Rename model", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
         }
@@ -374,7 +376,7 @@ namespace Csrs.FEModelModule.ViewModel
 
         private bool CreateSectionCommand_CanExecute(FolderModel folder)
         {
-            return AppModel.Instance != null && AppModel.Instance.CurrentModel.ModelState == FEDataModelState.Open;
+            return CurrentModel != null && CurrentModel.ModelState.Value == FEDataModelState.Open;
         }
 
         private void CreateSectionCommand_Execute(FolderModel folder)
@@ -383,16 +385,16 @@ namespace Csrs.FEModelModule.ViewModel
             // ends up with a name based on "Section" that FindCompatibleName chose against the
             // tree.
             var section = CreateGroup();
-            section.SetGroupName(GetGroupName(false));
-            section.SetGroupName(FindCompatibleName(ItemsSource.First(), "Section"));
+            section.DisplayText = ("Section");
+            section.DisplayText = (FindCompatibleName(RawDataList.First(), "Section"));
             // A folder without a node collection gets one before the section is added.
-            folder.Nodes = folder.Nodes ?? new ObservableCollection<GroupNodeModel>();
+            folder.Children = folder.Children ?? new ObservableCollection<GroupNodeModel>();
             StringBuilder s4SARGs = new StringBuilder("csrs_group.creategroups_sections");
-            s4SARGs.AppendFormat("|{0}|", GroupNameFormatter.GetFormattedGroupName(section));
+            s4SARGs.AppendFormat("|{0}|", section.ItemIDName);
             // The solver is told about the section before it is added to the folder and before
             // CreateSectionEvent is published.
             m_SocketComm.SendCommand(s4SARGs.ToString());
-            folder.Nodes.Add(section);
+            folder.Children.Add(section);
             ((CompositePresentationEvent<int>)m_eventAggregator.GetEvent<CreateSectionEvent>()).Publish(1);
         }
 
@@ -400,8 +402,8 @@ namespace Csrs.FEModelModule.ViewModel
         {
 
             ImportGroupsView obgImportview = m_UnityContainer.Resolve<ImportGroupsView>("ImportGroupsView");
-            (obgImportview.DataContext as ImportGroupsViewModel).SelectedMarkedSectionNode = obj;
-            (obgImportview.DataContext as ImportGroupsViewModel).ImportContext = ImportContext.ImportElements;
+            (obgImportview.DataContext as ImportGroupsViewModel).CurrentGroup = obj;
+            (obgImportview.DataContext as ImportGroupsViewModel).Context = ImportContext.ImportElements;
             (obgImportview.DataContext as ImportGroupsViewModel).Header = "Import Group";
             this.SetSelectedNode(obj);
 
@@ -410,15 +412,15 @@ namespace Csrs.FEModelModule.ViewModel
 
         private bool ImportElementsCommand_CanExecute(GroupModel arg)
         {
-            return AppModel.Instance != null && AppModel.Instance.CurrentModel.ModelState == FEDataModelState.Open;
+            return CurrentModel != null && CurrentModel.ModelState.Value == FEDataModelState.Open;
         }
 
         private void ImportSectionsCommand_Execute(FolderModel group)
         {
 
             ImportGroupsView obgImportview = m_UnityContainer.Resolve<ImportGroupsView>("ImportGroupsView");
-            (obgImportview.DataContext as ImportGroupsViewModel).SelectedMarkedSectionNode = group;
-            (obgImportview.DataContext as ImportGroupsViewModel).ImportContext = ImportContext.ImportSections;
+            (obgImportview.DataContext as ImportGroupsViewModel).CurrentGroup = group;
+            (obgImportview.DataContext as ImportGroupsViewModel).Context = ImportContext.ImportSections;
             (obgImportview.DataContext as ImportGroupsViewModel).Header = "Import Sections";
             this.SetSelectedNode(group);
             (obgImportview.DataContext as ImportGroupsViewModel).GroupType = GroupType.StructureSection;
@@ -427,12 +429,12 @@ namespace Csrs.FEModelModule.ViewModel
 
         private bool ImportSectionsCommand_CanExecute(FolderModel arg)
         {
-            return AppModel.Instance != null && AppModel.Instance.CurrentModel.ModelState == FEDataModelState.Open;
+            return CurrentModel != null && CurrentModel.ModelState.Value == FEDataModelState.Open;
         }
 
         private bool CreateDefaultSectionsCommand_CanExecute(FolderModel arg)
         {
-            return AppModel.Instance != null && AppModel.Instance.CurrentModel.ModelState == FEDataModelState.Open;
+            return CurrentModel != null && CurrentModel.ModelState.Value == FEDataModelState.Open;
         }
     }
 }

@@ -19,6 +19,7 @@ using System.IO.MemoryMappedFiles;
 using System.Linq;
 using System.Text;
 using System.Windows;
+using Unity.Resolution;
 
 namespace Csrs.FEModelModule.ViewModel
 {
@@ -38,13 +39,13 @@ namespace Csrs.FEModelModule.ViewModel
 				flag = true;
 				// The child collection is created on first use, so existing children are kept and
 				// new sections are appended after them.
-				obj.Group = ((obj.Group == null) ? new ObservableCollection<GroupNodeModel>() : obj.Group);
+				obj.Children = ((obj.Children == null) ? new ObservableCollection<GroupNodeModel>() : obj.Children);
 				GroupModel groupModel = new GroupModel();
-				groupModel.SetSelectedCount(0);
-				groupModel.SetGroupName(item);
+				groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
+				groupModel.DisplayText = item;
 				GroupModel groupModel2 = groupModel;
-				obj.Group.Add(groupModel2);
-				commandStr.AppendFormat("{0}|", groupModel2.GetExportString());
+				obj.Children.Add(groupModel2);
+				commandStr.AppendFormat("{0}|", groupModel2.ItemIDName);
 			}
 			// The command and CreateSectionEvent are sent only when at least one section was
 			// added. An empty section list sends nothing and publishes nothing.
@@ -57,7 +58,7 @@ namespace Csrs.FEModelModule.ViewModel
 
 		private bool CreateCommand_CanExecute(ScreeningFolderModel folder)
 		{
-			if (CSRSFrameworkContext.Instance.CurrentProject == null || CSRSFrameworkContext.Instance.CurrentProject.ModelState != FEDataModelState.Loaded)
+			if (CurrentModel == null || CurrentModel.ModelState.Value != FEDataModelState.Loaded)
 			{
 				return false;
 			}
@@ -68,16 +69,16 @@ namespace Csrs.FEModelModule.ViewModel
 		{
 			// Dispatch matches the exact caption text, so a folder with any other caption does
 			// nothing.
-			if (folder.Caption == "Fine Mesh Screening")
+			if (folder.DisplayText == "Fine Mesh Screening")
 			{
-				folder.PerformCommand(GroupTreeCommand.Create);
+				folder.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.CreateNode);
 			}
-			else if (folder.Caption == "Fatigue Screening")
+			else if (folder.DisplayText == "Fatigue Screening")
 			{
-				Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IGTFatigueScrnServices>(CSRSFrameworkContext.Instance.Container, "GroupTreeFatigueScrnServices", new Microsoft.Practices.Unity.ResolverOverride[1]
+				m_UnityContainer.Resolve<IGTFatigueScrnServices>("GroupTreeFatigueScrnServices", new ResolverOverride[1]
 				{
-					new Microsoft.Practices.Unity.ParameterOverride("groupNode", folder)
-				}).OnCommand(folder);
+					new ParameterOverride("groupNode", folder)
+				}).TriggerAddNew();
 			}
 		}
 
@@ -87,13 +88,13 @@ namespace Csrs.FEModelModule.ViewModel
 			{
 				try
 				{
-					item.PerformCommand(GroupTreeCommand.Delete);
+					item.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.DeleteNode);
 				}
 				catch (Exception err)
 				{
 					// Each group is deleted on its own, so one failure is logged and the loop
 					// continues with the rest.
-					Tracer.FatalError(ExceptionHandling.EM.CreateExceptionDataFromException(err, "Unable to process Delete Group " + item.Caption, "GGT0002"));
+					ExceptionHandler.ProcessExceptions(new CsrsException(err, "Unable to process Delete Group " + item.DisplayText, "GGT0002"));
 				}
 			}
 		}
@@ -106,7 +107,7 @@ namespace Csrs.FEModelModule.ViewModel
 				{
 					FatigueFMSubStructure item = group;
 					ScreeningFolderModel screeningFolderModel = item.Parent as ScreeningFolderModel;
-					string[] files = item.GetFiles(deleteFile: false);
+					string[] files = item.GetFiles();
 					if (files != null)
 					{
 						foreach (string item2 in files)
@@ -114,37 +115,37 @@ namespace Csrs.FEModelModule.ViewModel
 							// The mapping key joins the file name, the project PID and a fixed
 							// suffix. The mapping must be closed before the group is removed from
 							// the tree.
-							string key = item2 + CSRSFrameworkContext.Instance.CurrentProject.PID.ToString() + "FatigueScreeningModel";
+							string key = item2 + CurrentModel.ModelId.Value.ToString() + "FatigueScreeningModel";
 							if (MemoryMappedFile.OpenExisting(key) != null)
 							{
-								FileManager.CloseMMFileMember(key);
+								MemoryMappedFile.OpenExisting(key).Dispose();
 							}
 						}
 					}
 					// The delete command goes to the engine only when the group was actually
 					// removed from its parent. A failed removal is logged and nothing is sent.
-					if (screeningFolderModel.Group.Remove(item))
+					if (screeningFolderModel.GroupTreeItems.Remove(item))
 					{
 						StringBuilder stringBuilder = new StringBuilder("csrs_group.delete");
-						stringBuilder.AppendFormat("|{0}|", group.GetExportString());
+						stringBuilder.AppendFormat("|{0}|", group.ItemIDName);
 						m_SocketComm.SendCommand(stringBuilder.ToString());
 						continue;
 					}
-					Tracer.FatalError(ExceptionHandling.EM.CreateExceptionData("Unable to process Delete Group " + group.Caption, null));
+					ExceptionHandler.ProcessExceptions(new CsrsException(string.Empty, "Unable to process Delete Group " + group.DisplayText));
 				}
 				catch (Exception err)
 				{
-					Tracer.FatalError(ExceptionHandling.EM.CreateExceptionDataFromException(err, "Unable to process Delete Group " + group.Caption, "GGT0002"));
+					ExceptionHandler.ProcessExceptions(new CsrsException(err, "Unable to process Delete Group " + group.DisplayText, "GGT0002"));
 				}
 			}
 			// The screening view refreshes once, after every group has been tried, including when
 			// some deletions failed.
-			Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IFatigueScrnGTInteractions>(CSRSFrameworkContext.Instance.Container, "FatigueFMScreeningViewModel", new Microsoft.Practices.Unity.ResolverOverride[0]).Refresh();
+			m_UnityContainer.Resolve<IFatigueScrnGTInteractions>("FatigueFMScreeningViewModel", new ResolverOverride[0]).RefreshAfterDelete();
 		}
 
 		private bool CreateColumnCommand_CanExecute(ColumnBucklingFolderModel folder)
 		{
-			if (CSRSFrameworkContext.Instance.CurrentProject == null || CSRSFrameworkContext.Instance.CurrentProject.ModelState != FEDataModelState.Loaded)
+			if (CurrentModel == null || CurrentModel.ModelState.Value != FEDataModelState.Loaded)
 			{
 				return false;
 			}
@@ -153,39 +154,39 @@ namespace Csrs.FEModelModule.ViewModel
 
 		private void CreateColumnCommand_Execute(ColumnBucklingFolderModel folder)
 		{
-			folder.PerformCommand(GroupTreeCommand.Create);
+			folder.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.CreateNode);
 		}
 
 		private bool EvaluateColumnCommand_CanExecute(ColumnBucklingNodeModel node)
 		{
 			// A node still in the default state cannot be evaluated.
-			return node.State != default(ColumnBucklingModelState);
+			return node.BusinessObjectMediator.CanExecuteOperation(GroupTreeCommand.RunEvaluation);
 		}
 
 		private void EvaluateColumnCommand_Execute(ColumnBucklingNodeModel node)
 		{
-			node.PerformCommand(GroupTreeCommand.Evaluate);
+			node.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.RunEvaluation);
 		}
 
 		private bool EvaluateAllColumnsCommand_CanExecute(ColumnBucklingFolderModel folder)
 		{
-			if (folder.Group != null)
+			if (folder.GroupTreeItems != null)
 			{
 				// Every child is cast to ColumnBucklingNodeModel, so a child of another type
 				// throws. A null child list disables the command.
-				return folder.Group.Any((GroupNodeModel n) => ((ColumnBucklingNodeModel)n).State != default(ColumnBucklingModelState));
+				return folder.GroupTreeItems.Any((GroupNodeModel n) => ((ColumnBucklingNodeModel)n).BusinessObjectMediator.CanExecuteOperation(GroupTreeCommand.RunEvaluation));
 			}
 			return false;
 		}
 
 		private void EvaluateAllColumnsCommand_Execute(ColumnBucklingFolderModel folder)
 		{
-			folder.PerformCommand(GroupTreeCommand.Evaluate);
+			folder.BusinessObjectMediator.ExecuteOperation(GroupTreeCommand.RunEvaluation);
 		}
 
 		private bool ImportOpeningCommand_CanExecute(ScreeningFolderModel folder)
 		{
-			if (CSRSFrameworkContext.Instance.CurrentProject == null || CSRSFrameworkContext.Instance.CurrentProject.ModelState != FEDataModelState.Loaded)
+			if (CurrentModel == null || CurrentModel.ModelState.Value != FEDataModelState.Loaded)
 			{
 				return false;
 			}
@@ -201,34 +202,34 @@ namespace Csrs.FEModelModule.ViewModel
 			// found, the existing list stays and a message is shown.
 			if (openingDefs.Count > 0)
 			{
-				StrengthSubStructures.Clear();
-				Extensions.AddRange<StrengthFMSubStructure>(StrengthSubStructures, openingDefs);
+				m_OpeningDefs.Clear();
+				Extensions.AddRange<StrengthFMSubStructure>(m_OpeningDefs, openingDefs);
 				folder.IsExpanded = true;
 				return;
 			}
-			MessageBox.Show(StartUpManager.GetResourceManager().GetString("GMT0017"), "Opening Definition not found", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+			MessageBox.Show(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0017"), "Opening Definition not found", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 		}
 
 		private List<string> GetStructuresectionsForProject()
 		{
-			ProjectModel currentProject = CSRSFrameworkContext.Instance.CurrentProject;
+			Csrs.DataModel.Entities.ProjectModel currentProject = Root.ProjectModel;
 			// Ship type is checked before hull type. High speed craft pick Item2 for aluminium
 			// hulls and Item3 for any other hull. Small passenger vessels pick Item4 whatever the
 			// hull. Every other ship picks Item5 for steel and Item6 for any other hull. Section
 			// order follows allSectionsTuples.
-			if (currentProject.Ship.GetShipType.Value == ShipType.HighSpeedCraft)
+			if (ProjectShipType == ShipType.DHOT)
 			{
-				if (currentProject.Hull.GetHullType.Value == HullType.Aluminum)
+				if (currentProject.GetHullType() == HullType.WithTwoLongBHDs)
 				{
 					return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item2).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
 				}
 				return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item3).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
 			}
-			if (currentProject.Ship.GetShipType.Value == ShipType.SmallPassengerVessel)
+			if (currentProject.GetShipType() == ShipType.OreCarrier)
 			{
 				return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item4).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
 			}
-			if (currentProject.Hull.GetHullType.Value == HullType.Steel)
+			if (currentProject.GetHullType() == HullType.SingleSkin)
 			{
 				return allSectionsTuples.Where((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item5).Select((Tuple<string, bool, bool, bool, bool, bool> x) => x.Item1).ToList();
 			}
@@ -238,19 +239,19 @@ namespace Csrs.FEModelModule.ViewModel
 		public bool CreateNewSection(string sectionName)
 		{
 			GroupModel groupModel = new GroupModel();
-			groupModel.SetSelectedCount(0);
-			groupModel.SetGroupName(sectionName);
+			groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
+			groupModel.DisplayText = sectionName;
 			GroupModel groupModel2 = groupModel;
 			// The first root node must be a FolderModel with a child captioned "Structure
 			// Sections". First throws when that child is missing.
-			FolderModel folderModel = ((FolderModel)Nodes.First()).Group.First((GroupNodeModel x) => x.Caption == "Structure Sections") as FolderModel;
-			folderModel.Group = folderModel.Group ?? new ObservableCollection<GroupNodeModel>();
+			FolderModel folderModel = ((FolderModel)RawDataList.First()).Children.First((GroupNodeModel x) => x.DisplayText == "Structure Sections") as FolderModel;
+			folderModel.Children = folderModel.Children ?? new ObservableCollection<GroupNodeModel>();
 			StringBuilder stringBuilder = new StringBuilder("csrs_group.creategroups_sections");
-			stringBuilder.AppendFormat("|{0}|", groupModel2.GetExportString());
+			stringBuilder.AppendFormat("|{0}|", groupModel2.ItemIDName);
 			// The engine is told before the tree changes. The method returns true in every case
 			// where it does not throw.
 			m_SocketComm.SendCommand(stringBuilder.ToString());
-			folderModel.Group.Add(groupModel2);
+			folderModel.Children.Add(groupModel2);
 			m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
 			return true;
 		}
@@ -263,12 +264,12 @@ namespace Csrs.FEModelModule.ViewModel
 		public ObservableCollection<GroupNodeModel> GetSelectedCompartments()
 		{
 			ObservableCollection<GroupNodeModel> observableCollection = new ObservableCollection<GroupNodeModel>();
-			FolderModel folderModel = ((FolderModel)Nodes.First()).Group.First((GroupNodeModel x) => x.Caption == "Compartments") as FolderModel;
+			FolderModel folderModel = ((FolderModel)RawDataList.First()).Children.First((GroupNodeModel x) => x.DisplayText == "Compartments") as FolderModel;
 			// When the Compartments folder itself is selected, all of its children count as
 			// selected, whatever else is chosen.
-			if (IsCompartmentOrGoldSelected.Any((GroupNodeModel x) => x.Caption == "Compartments"))
+			if (IsCompartmentOrGoldSelected.Any((GroupNodeModel x) => x.DisplayText == "Compartments"))
 			{
-				foreach (GroupNodeModel item in folderModel.Group)
+				foreach (GroupNodeModel item in folderModel.Children)
 				{
 					observableCollection.Add(item);
 				}
@@ -277,7 +278,7 @@ namespace Csrs.FEModelModule.ViewModel
 			{
 				// Otherwise only the children that the matcher finds in the selection are
 				// returned, in folder order.
-				foreach (GroupNodeModel item2 in folderModel.Group)
+				foreach (GroupNodeModel item2 in folderModel.Children)
 				{
 					GroupNodeMatcher matcher = new GroupNodeMatcher();
 					matcher.item = item2;
@@ -304,8 +305,8 @@ namespace Csrs.FEModelModule.ViewModel
 			StringBuilder stringBuilder = new StringBuilder("csrs_group.post|");
 			foreach (GroupNodeModel item in list2)
 			{
-				stringBuilder.AppendFormat("{0}|", item.GetExportString());
-				list.Add(item.PSID);
+				stringBuilder.AppendFormat("{0}|", item.ItemIDName);
+				list.Add(item.BusinessObjectID);
 			}
 			// An empty selection still sends the command with one empty field,
 			// "csrs_group.post||", so the engine receives an explicit empty post.
@@ -316,12 +317,12 @@ namespace Csrs.FEModelModule.ViewModel
 			m_SocketComm.SendCommand(stringBuilder.ToString());
 			// The view switches to FEMView when the main region is not an FEM view or when the
 			// grid region shows a compartment view.
-			if (!(ContainerBase.Container.Resolve<object>("MainContentRegion") is IFEMView) || ContainerBase.Container.Resolve<object>("ModelGridRegion").GetType().ToString().Contains("CompartmentView"))
+			if (!(m_UnityContainer.Resolve<object>("MainContentRegion") is IFEMView) || m_UnityContainer.Resolve<object>("ModelGridRegion").GetType().ToString().Contains("CompartmentView"))
 			{
-				m_navMediator.ChangeTabContext("FEModelModule", "FEMView", null);
+				m_navMediator.Navigate("FEModelModule", "FEMView", null);
 			}
 			// The PSIDs are passed in selection order so the tanks tree matches what was posted.
-			CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync").SyncFromCompartments(list);
+			CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync").SelectTanks(list);
 		}
 	}
 }

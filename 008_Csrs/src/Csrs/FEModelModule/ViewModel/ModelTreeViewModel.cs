@@ -198,7 +198,7 @@ namespace Csrs.FEModelModule.ViewModel
             InitializeRegions();
             // Fills the ship type and hull type to default section names lookup used when default
             // sections are created for a folder.
-            LoadGroupTreeDefaultSectionsMap();                                    //Loads Group-Section Default Configuration
+            PopulateGroupTreeDefaultSectionsMap();                                    //Loads Group-Section Default Configuration
             GroupTreeNode = new ObservableCollection<ModelGroupData>();
 
             #region Register Socket Communication
@@ -219,7 +219,7 @@ namespace Csrs.FEModelModule.ViewModel
             InitializeSelection();
 
             #endregion
-            (CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync")).RegisterGroupsSync(this);      //Registers Current object to ensure Group Tree Class contains and refer to this class object
+            (CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync")).InitializeGroupTree(this);      //Registers Current object to ensure Group Tree Class contains and refer to this class object
 
             // Registers the rule engine's logging callback as part of constructing this view
             // model.

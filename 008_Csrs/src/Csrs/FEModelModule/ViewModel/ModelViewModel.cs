@@ -75,4 +75,34 @@ StiffenerProfile = 8,
         Horizontal = 1,
         Vertical = 2
     }
+
+    /// <summary>
+    /// The shared memory objects the group tree's Patran exchanges name by number: the solution
+    /// data and the relative displacement calculation.
+    /// </summary>
+    public enum CalculationObject
+    {
+        SolutionObject,
+        ReldisplCalc
+    }
+
+    /// <summary>
+    /// The solution objects of a tank fatigue model (the selected fatigue case).
+    /// </summary>
+    public enum SolutionObject
+    {
+        FMSelectedFatigue
+    }
+
+    /// <summary>The captions of the group tree's dialogs.</summary>
+    internal static class StringTable
+    {
+        public const string CSRSFEA = "CSR FEA";
+    }
+
+    /// <summary>The group tree's messages.</summary>
+    internal static class DialogMessages
+    {
+        public const string FatigueScreenUpdated = "Fatigue screening updated.";
+    }
 }

@@ -7,8 +7,6 @@ namespace Csrs.FEModelModule.ViewModel
 {
     public partial class BoundaryConditionsViewModel:BaseViewModel
     {
-        
-        public BoundaryConditionsDataModel BoundaryConditionsDataModel { get; set; }
         /// <summary>
         /// Sets the intercostal frame numbers on the given defaults model and assigns its aft and
         /// forward constraints to the screen; when FrameNumbers is empty, nothing is changed.
@@ -16,27 +14,27 @@ namespace Csrs.FEModelModule.ViewModel
         private void BCDefaultValues(BoundaryConditionsDataModel GetBCdefaultValues)
         {
             int frmNo = 0;
-            if (FEModelDataManager.Instance.FrameNumbers.Any())
+            if (ModelFrameNumbers.Any())
             {
-                var newWebFrames = WebFrameDataManager.Instance.WebFrameLocations.GetWebFrame(FrameType.Web).Select(f => f.FrameID.Value);
+                var newWebFrames = ModelWebFrames;
                 // First throws when no frame number is a web frame; the Any check above only
                 // covers an empty FrameNumbers list, not one without web frames.
-                frmNo = FEModelDataManager.Instance.FrameNumbers.First(x => newWebFrames.Contains(x));
-                if (AllFrames.FirstOrDefault(m => m.frmNo == frmNo) != null)
+                frmNo = ModelFrameNumbers.First(x => newWebFrames.Contains(x));
+                if (FrameProperties.FirstOrDefault(m => m.FrameNumber == frmNo) != null)
                 {
-                    GetBCdefaultValues.AFTConstraints.IntercostalFrameNo.Value = frmNo;
-                    AFTBoundaryConstraints = GetBCdefaultValues.AFTConstraints;
+                    GetBCdefaultValues.AftConstraints.FrameNumber.Value = frmNo;
+                    BoundaryConditionsDataModel.AftConstraints = GetBCdefaultValues.AftConstraints;
                 }
                 frmNo = 0;
                 // Forward takes the last frame number that is a web frame and aft takes the first,
                 // so with a single matching web frame both sides use the same frame.
-                frmNo = FEModelDataManager.Instance.FrameNumbers.Last(x => newWebFrames.Contains(x));
+                frmNo = ModelFrameNumbers.Last(x => newWebFrames.Contains(x));
                 // The forward side looks the frame up in FrameProperties, while the aft side uses
-                // AllFrames, so each side can be skipped on its own when its frame is not found.
-                if (FramePropertyDataManager.Instance.FrameProperties.FirstOrDefault(m => m.frmNo == frmNo)!=null)
+                // FrameProperties, so each side can be skipped on its own when its frame is not found.
+                if (FrameProperties.FirstOrDefault(m => m.FrameNumber == frmNo)!=null)
                 {
-                    GetBCdefaultValues.AFWDConstraints.IntercostalFrameNo.Value = frmNo;
-                    AFWDBoundaryConstraints = GetBCdefaultValues.AFWDConstraints;
+                    GetBCdefaultValues.ForeConstraints.FrameNumber.Value = frmNo;
+                    BoundaryConditionsDataModel.ForeConstraints = GetBCdefaultValues.ForeConstraints;
                 }
             }
         }
@@ -45,53 +43,53 @@ namespace Csrs.FEModelModule.ViewModel
 
         private void InitialValuesOfBcAFTValue(BoundaryConstraints bcInitialAFDValues)
         {
-            var newWebFrames = WebFrameDataManager.Instance.WebFrameLocations.GetWebFrame(FrameType.Web).Select(f => f.FrameID.Value);
-            int aftFrmNo = FEModelDataManager.Instance.FrameNumbers.First(x => newWebFrames.Contains(x));
-            var frameProperty = AllFrames.Where(m => m.frmNo == aftFrmNo).FirstOrDefault();
+            var newWebFrames = ModelWebFrames;
+            int aftFrmNo = ModelFrameNumbers.First(x => newWebFrames.Contains(x));
+            var frameProperty = FrameProperties.Where(m => m.FrameNumber == aftFrmNo).FirstOrDefault();
             if(frameProperty!=null)
             {
-                bcInitialAFDValues.Theta_AxialPosition.Value = frameProperty.Location.Value;
-                bcInitialAFDValues.V_ShearDisplacement.NullableValue = frameProperty.V_ShearDisplacement.Value;
+                bcInitialAFDValues.DistanceFromAP.Value = frameProperty.FrameDistance;
+                bcInitialAFDValues.NeutralAxisHeight.Nvalue = frameProperty.FWEBTHICK;
                 // Frame values are scaled when copied, for example a fixed angle of 25 becomes 1.0
                 // and a dummy value of 80 becomes 1.0.
-                bcInitialAFDValues.Gamma_FixedAngle.Value = frameProperty.Gamma_FixedAngle.Value * 0.04;
-                bcInitialAFDValues.Phi_Dummy.Value = frameProperty.Phi_Dummy.Value * 0.0125;
+                bcInitialAFDValues.ShearArea.Value = frameProperty.FWEBHT * 0.04;
+                bcInitialAFDValues.MomentOfInertia.Value = frameProperty.FFLANGEWIDTH * 0.0125;
             }
             else
             {
-                bcInitialAFDValues.Theta_AxialPosition.Value = 0;
-                bcInitialAFDValues.V_ShearDisplacement.NullableValue = null;
-                bcInitialAFDValues.Gamma_FixedAngle.Value = 0;
-                bcInitialAFDValues.Phi_Dummy.Value = 0;
+                bcInitialAFDValues.DistanceFromAP.Value = 0;
+                bcInitialAFDValues.NeutralAxisHeight.Nvalue = null;
+                bcInitialAFDValues.ShearArea.Value = 0;
+                bcInitialAFDValues.MomentOfInertia.Value = 0;
             }
         }
 
         private void InitialValuesOfBcFWDValue(BoundaryConstraints bcInitialFWDValues)
         {
-            var newWebFrames = WebFrameDataManager.Instance.WebFrameLocations.GetWebFrame(FrameType.Web).Select(f => f.FrameID.Value);
-            int AFWDFrmNo = FEModelDataManager.Instance.FrameNumbers.Last(x => newWebFrames.Contains(x));
-            var frameProperty = AllFrames.Where(m => m.frmNo == AFWDFrmNo).FirstOrDefault();
+            var newWebFrames = ModelWebFrames;
+            int AFWDFrmNo = ModelFrameNumbers.Last(x => newWebFrames.Contains(x));
+            var frameProperty = FrameProperties.Where(m => m.FrameNumber == AFWDFrmNo).FirstOrDefault();
             if (frameProperty != null)
             {
-                bcInitialFWDValues.Theta_AxialPosition.Value = frameProperty.Location.Value;
-                bcInitialFWDValues.V_ShearDisplacement.NullableValue = frameProperty.V_ShearDisplacement.Value;
+                bcInitialFWDValues.DistanceFromAP.Value = frameProperty.FrameDistance;
+                bcInitialFWDValues.NeutralAxisHeight.Nvalue = frameProperty.FWEBTHICK;
                 // In view-only mode the forward angle and dummy values are left as they are; only
                 // location and shear displacement are refreshed.
                 if (!isViewOnly)
                 {
-                    bcInitialFWDValues.Gamma_FixedAngle.Value = frameProperty.Gamma_FixedAngle.Value * 0.04;
-                    bcInitialFWDValues.Phi_Dummy.Value = frameProperty.Phi_Dummy.Value * 0.0125;
+                    bcInitialFWDValues.ShearArea.Value = frameProperty.FWEBHT * 0.04;
+                    bcInitialFWDValues.MomentOfInertia.Value = frameProperty.FFLANGEWIDTH * 0.0125;
                 }
             }
             else
             {
-                bcInitialFWDValues.Theta_AxialPosition.Value = 0;
+                bcInitialFWDValues.DistanceFromAP.Value = 0;
                 // With no matching frame, the forward web frame is written to the screen's own
                 // model from BcAFD, or 0, rather than to the object passed in.
-                BoundaryConditionsDataModel.AFWDConstraints.WebFrame.FrameNo = ((BcAFD.HasValue) ? BcAFD.Value : 0);
-                bcInitialFWDValues.V_ShearDisplacement.NullableValue = null;
-                bcInitialFWDValues.Gamma_FixedAngle.Value = 0;
-                bcInitialFWDValues.Phi_Dummy.Value = 0;
+                BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value = ((BcAFD.HasValue) ? BcAFD.Value : 0);
+                bcInitialFWDValues.NeutralAxisHeight.Nvalue = null;
+                bcInitialFWDValues.ShearArea.Value = 0;
+                bcInitialFWDValues.MomentOfInertia.Value = 0;
             }
         }
 
@@ -106,12 +104,12 @@ namespace Csrs.FEModelModule.ViewModel
             // counts as a change.
             if (isViewOnly)
                 webFrameNo = (BcAFT.HasValue) ? BcAFT.Value : 0;
-            if (DefaultBC.AFTConstraints.IntercostalFrameNo.Value == BoundaryConditionsDataModel.AFTConstraints.IntercostalFrameNo.Value && webFrameNo == BoundaryConditionsDataModel.AFTConstraints.WebFrame.FrameNo && DefaultBC.AFTConstraints.V_ShearDisplacement.Value == BoundaryConditionsDataModel.AFTConstraints.V_ShearDisplacement.Value && DefaultBC.AFTConstraints.Gamma_FixedAngle.Value == BoundaryConditionsDataModel.AFTConstraints.Gamma_FixedAngle.Value && DefaultBC.AFTConstraints.Phi_Dummy.Value == BoundaryConditionsDataModel.AFTConstraints.Phi_Dummy.Value)
+            if (DefaultBC.AftConstraints.FrameNumber.Value == BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value && webFrameNo == BoundaryConditionsDataModel.AftConstraints.FrameNumber.Value && DefaultBC.AftConstraints.NeutralAxisHeight.Value == BoundaryConditionsDataModel.AftConstraints.NeutralAxisHeight.Value && DefaultBC.AftConstraints.ShearArea.Value == BoundaryConditionsDataModel.AftConstraints.ShearArea.Value && DefaultBC.AftConstraints.MomentOfInertia.Value == BoundaryConditionsDataModel.AftConstraints.MomentOfInertia.Value)
             {
                 webFrameNo = 0;
                 if (isViewOnly)
                     webFrameNo = (BcAFT.HasValue) ? BcAFT.Value : 0;
-                if (DefaultBC.AFWDConstraints.IntercostalFrameNo.Value == BoundaryConditionsDataModel.AFWDConstraints.IntercostalFrameNo.Value && webFrameNo == BoundaryConditionsDataModel.AFWDConstraints.WebFrame.FrameNo && DefaultBC.AFWDConstraints.V_ShearDisplacement.Value == BoundaryConditionsDataModel.AFWDConstraints.V_ShearDisplacement.Value && DefaultBC.AFWDConstraints.Gamma_FixedAngle.Value == BoundaryConditionsDataModel.AFWDConstraints.Gamma_FixedAngle.Value && DefaultBC.AFWDConstraints.Phi_Dummy.Value == BoundaryConditionsDataModel.AFWDConstraints.Phi_Dummy.Value)
+                if (DefaultBC.ForeConstraints.FrameNumber.Value == BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value && webFrameNo == BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value && DefaultBC.ForeConstraints.NeutralAxisHeight.Value == BoundaryConditionsDataModel.ForeConstraints.NeutralAxisHeight.Value && DefaultBC.ForeConstraints.ShearArea.Value == BoundaryConditionsDataModel.ForeConstraints.ShearArea.Value && DefaultBC.ForeConstraints.MomentOfInertia.Value == BoundaryConditionsDataModel.ForeConstraints.MomentOfInertia.Value)
                 {
                     return true;
                 }

@@ -68,6 +68,19 @@ namespace TORNENO.RuleEngineWrapper.DAC
             return true;
         }
 
+        /// <summary>Adds the opening definitions of the FE model database, each as a fine mesh sub-structure.</summary>
+        public bool GetOpeningDefsForFM(List<StrengthFMSubStructure> openingDefs)
+        {
+            fillErrMsg(0);
+            foreach (KeyValuePair<string, string> def in FemDb.OpeningDefs)
+            {
+                var opening = new StrengthFMSubStructure { DisplayText = def.Key };
+                opening.FEMFileName.Value = def.Value;
+                openingDefs.Add(opening);
+            }
+            return true;
+        }
+
         public void SetPressureDbFilename(string fileName)
         {
             ResultDb.PressureDb = fileName;

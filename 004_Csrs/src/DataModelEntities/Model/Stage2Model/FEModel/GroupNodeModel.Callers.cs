@@ -156,6 +156,17 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         }
 
         /// <summary>
+        /// What the user may do with the node (rename ...).
+        /// </summary>
+        [JsonIgnore]
+        public NodePermissions Permissions { get; set; } = new NodePermissions(true);
+
+        /// <summary>
+        /// The group selected when the tree's selection is cleared (the Default structure section).
+        /// </summary>
+        public bool DefaultActiveGroup { get; set; }
+
+        /// <summary>
         /// Every node below this one, depth first.
         /// </summary>
         public IEnumerable<GroupNodeModel> RecurseCollection()
@@ -179,5 +190,18 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         {
             return this.DisplayText;
         }
+    }
+
+    /// <summary>
+    /// What the user may do with a group tree node.
+    /// </summary>
+    public class NodePermissions
+    {
+        public NodePermissions(bool allowed)
+        {
+            CanRename = allowed;
+        }
+
+        public bool CanRename { get; set; }
     }
 }
