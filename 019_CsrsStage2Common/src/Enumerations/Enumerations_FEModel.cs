@@ -39,7 +39,11 @@ namespace Csrs.Stage2.Common.Enumerations
         /// <summary>
         /// Displays both graphics and grid
         /// </summary>
-        BothGridAndGraphics
+        BothGridAndGraphics,
+        /// <summary>
+        /// The compartment spaces of the basic data (the compartments grid with the graphics)
+        /// </summary>
+        CompartmentSpaces
     }
     /// <summary>
     /// It has to display the patran status in FEM and also in status bar.
@@ -77,7 +81,12 @@ namespace Csrs.Stage2.Common.Enumerations
         OilTankerA = 3,
         OilTankerB = 4,
         // Members the ModelManager pieces use.
-        WetwayOilStorageBarges, Dryways, ConventionalTanker
+        WetwayOilStorageBarges, Dryways, ConventionalTanker,
+        // Members the fatigue assessment uses.
+        CONTAINER,
+        ORDW,
+        Ship,
+        USV
     }
 
     /// <summary>

@@ -16,6 +16,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // No project (the open project was closed).
         None,
 
+        // The weight and buoyancy data changed (the basic data navigation is rebuilt).
+        WBChanged,
+
         // Other names the data-model module uses for the two modes.
         Create = New,
         NEW = New,

@@ -173,5 +173,7 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>True for a geometry copied from another section.</summary>
         public bool IsCloned { get; set; }
+        // Members the modeler reads.
+        public bool IsTransverseBhdFlag { get; set; }
     }
 }

@@ -4,6 +4,9 @@ using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using devDept.Geometry;
 
+// The tests drive the section geometry (the sketcher's core, which runs without WPF) directly.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Csrs.Tests")]
+
 namespace Csrs.Modeler
 {
     /// <summary>Members of the section its pieces and entities use that no piece holds (written from those callers).</summary>
@@ -50,6 +53,9 @@ namespace Csrs.Modeler
             if (m_positionList.ContainsKey(pathId))
                 attachedCount += m_positionList[pathId].Count;
         }
+
+        /// <summary>The data model of the loaded section.</summary>
+        internal Csrs.DataModel.Entities.SectionModel SectionDataModel => m_sectionDataModel;
 
         private DesignContext m_designContext;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 
-using Torneno.DataModelModule;
-using Torneno.DataModelEntities.DataModel;
-using Torneno.DataModelEntities.DataModel.ModelObjects;
 using System.Windows;
 
 using TORNENO.RuleEngineWrapper.Exception;
@@ -38,12 +35,23 @@ namespace TORNENO.RuleEngineWrapper.Utils
         }
 
         /// <summary>
-        /// Passes rule log messages unchanged to the data-model layer. It is static, so no
-        /// Utilities instance is needed.
+        /// Passes rule log messages unchanged to the log. It is static, so no Utilities instance
+        /// is needed. (The first commit passed them to 005 ModelManager.WriteRuleLog, whose piece
+        /// ModelManager.50.cs 005 does not build yet; that one also maps out-of-range values to
+        /// Errors/Low.)
         /// </summary>
         public static void WriteLog(string message, int logtype, int priority)
         {
-            ModelManager.WriteRuleLog(message, logtype, priority);
+            Csrs.Common.CsrsFrameworkHelper.Log(message, (Csrs.Common.CommonEntities.Enumeration.EnumCategory)logtype, (Csrs.Common.CommonEntities.Enumeration.EnumPriority)priority);
+        }
+
+        /// <summary>
+        /// Adds the thickness the FE data holds for each given stiffener property (the model is
+        /// the one the FE data is of).
+        /// </summary>
+        public static void GetStiffenerThickness(System.Collections.Generic.List<int> propertyIds, int modelId, System.Collections.Generic.List<float> thickness)
+        {
+            new DAC.DataAccess().GetPlateThickness(propertyIds, thickness);
         }
 
         protected override int getErrCode()
