@@ -512,6 +512,8 @@ namespace Csrs.Common.EventAggregator
         public bool Export { get; set; }
         public bool EnablePrint { get; set; }
         public bool IsOutputSelected { get; set; }
+        /// <summary>Modeller entries shown in the ribbon menu.</summary>
+        public bool IsModellerVisible { get; set; }
     }
 
     public class RibbonMenuHideEventArgs
@@ -546,6 +548,9 @@ namespace Csrs.Common.EventAggregator
 
         /// <summary>True when the print options are for the current tab.</summary>
         public bool CurrentTab { get; set; }
+
+        /// <summary>Export shown with the print options.</summary>
+        public bool IsExportVisible { get; set; }
     }
 
     public class ImportEventArgs

@@ -60,7 +60,7 @@ namespace Csrs.LoadsModule.Views
 
         private bool DialogBox()
         {
-            var dialogResult = m_dialogService.ShowMessage(m_warning, "Do you want to save the changes to Load Case Module?", System.Windows.MessageBoxButton.YesNo);
+            var dialogResult = m_dialogService.IsConfirmed(m_warning, "Do you want to save the changes to Load Case Module?", System.Windows.MessageBoxButton.YesNo);
 
             if (dialogResult == true)
             {
@@ -127,11 +127,11 @@ namespace Csrs.LoadsModule.Views
 
             // Only a null or empty key is replaced with LoadsModule/FEMView; an existing key is
             // kept.
-            if (null == this.m_navMediator.CurrentModuleNvKey ||
-                (null != this.m_navMediator.CurrentModuleNvKey &&
-              string.IsNullOrEmpty(this.m_navMediator.CurrentModuleNvKey)))
+            if (null == this.m_navMediator.PreviousModuleName ||
+                (null != this.m_navMediator.PreviousModuleName &&
+              string.IsNullOrEmpty(this.m_navMediator.PreviousModuleName)))
             {
-                m_navMediator.SetModuleNavKey("LoadsModule",
+                m_navMediator.Navigate("LoadsModule",
                         "FEMView"
                          , null);
             }
@@ -141,7 +141,7 @@ namespace Csrs.LoadsModule.Views
             ImportEnableEvent importEvent = m_eventAggregator.GetEvent<ImportEnableEvent>();
             ImportEventArgs importEventArgs = new ImportEventArgs
             {
-                IsEnable = false
+                IsEnabled = false
             };
             importEvent.Publish(importEventArgs);
 
@@ -149,7 +149,7 @@ namespace Csrs.LoadsModule.Views
             RibbonMenuEvent ribboneEvent = m_eventAggregator.GetEvent<RibbonMenuEvent>();
             RibbonMenuEventArgs ribboneArgs = new RibbonMenuEventArgs
             {
-                IsExportVisible = false,
+                Export = false,
                 IsModellerVisible = false
             };
             ribboneEvent.Publish(ribboneArgs);
@@ -160,14 +160,14 @@ namespace Csrs.LoadsModule.Views
             printEvent.Publish(new
                  PrintEventArgs
             {
-                IsPrintEnable = true,
+                Enable = true,
                 IsExportVisible = true
             });
             
             // The navigation time is published as a functional message with high priority.
             stopWatch.Stop();
-            GlobalConstants.TimeDisplay.Publish(string.Format("{0} Task Navigation time - {1}"
-                            , "Loads", stopWatch.Elapsed), EnumCategory.FUNCTIONAL, EnumPriority.HIGH);
+            CommonMethods.ActivityLog(string.Format("{0} Task Navigation time - {1}"
+                            , "Loads", stopWatch.Elapsed), EnumCategory.Performance, EnumPriority.High);
 
         }
 

@@ -33,7 +33,7 @@ namespace Csrs.LoadsModule.Views
         {
             // Exactly one of the two LDCS buttons is visible, chosen by whether the ship is a bulk
             // carrier.
-            if (UserInfoHelper.CurrentShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
+            if (Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
             {
                 RdoBCLDCS.Visibility = Visibility.Visible;
                 RdoOTLDCS.Visibility = Visibility.Collapsed;
@@ -46,11 +46,11 @@ namespace Csrs.LoadsModule.Views
 
             // Tank and hold models reuse the local loads button as "Tank Loads" and hide hull
             // girder targets. Hatch cover loads appear only for bulk carriers.
-            if (LoadModelUIHelper.CurrentLoadModelType == ModelType.TanksAndHoldsLoadModel)
+            if (Csrs.DataModel.Entities.FEDataModel.Instance?.FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.LOAD_MODEL)
             {
                 loadstxt.Text = "Tank Loads";
                 HullGirderTargets.Visibility = Visibility.Collapsed;
-                if (UserInfoHelper.CurrentShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
+                if (Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
                 {
                     HatchCoverLoads.Visibility = Visibility.Visible;
                 }
@@ -75,7 +75,7 @@ namespace Csrs.LoadsModule.Views
         /// <summary>
         /// ViewModel associated with LoadsTaskView.
         /// </summary>
-        [Dependency(ModuleConstant.LoadsModuleTaskNavigation)]
+        [Dependency(Csrs.Common.Constants.Navigation.LoadsTaskNavigation)]
         public override IViewModel ViewModel
         {
             get
