@@ -4142,5 +4142,17 @@ namespace Csrs.Resources {
                 return ResourceManager.GetString("W0005", resourceCulture);
             }
         }
+            
+        public static string LC_D_ER_01 {
+            get {
+                return ResourceManager.GetString("LC_D_ER_01", resourceCulture);
+            }
+        }
+        
+        public static string LC_D_ER_02 {
+            get {
+                return ResourceManager.GetString("LC_D_ER_02", resourceCulture);
+            }
+        }
     }
 }

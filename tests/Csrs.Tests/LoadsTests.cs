@@ -1,8 +1,17 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.Converters;
 using Csrs.LoadsModule.ViewModels;
+using Csrs.Stage2.Common.Enumerations;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.Tests.Common;
 using Xunit;
 
 namespace Csrs.Tests
@@ -10,8 +19,71 @@ namespace Csrs.Tests
     /// <summary>
     /// 010 loads module pieces that run without WPF.
     /// </summary>
+    [Collection("Common")]
     public class LoadsTests
     {
+        /// <summary>
+        /// A project whose activated FE model (id 1) has the given strength and fatigue load cases.
+        /// </summary>
+        internal static Root ProjectWithLoadCases(int[] strength, int[] fatigue)
+        {
+            IUnityContainer container = CommonSetup.Container();
+            var root = new Root();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelId.Value = 1;
+            model.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            var cases = new LoadCaseControlModel();
+            cases.ModelId.Value = 1;
+            foreach (int id in strength)
+                cases.LoadCases.Add(new LoadCase { LoadCaseID = { Value = id } });
+            foreach (int id in fatigue)
+                cases.FatigueLoadCases.Add(new LoadCase { LoadCaseID = { Value = id } });
+            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+            container.RegisterInstance(typeof(Root), "Root", root);
+            return root;
+        }
+
+        [Fact]
+        public void LoadCasePicker_ListsTheModelsCasesTogglesRowsAndHandsTheTickedIdsBackOnClose()
+        {
+            ProjectWithLoadCases(new[] { 7, 8 }, new[] { 9 });
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            container.RegisterInstance<IUnityContainer>(container);
+            container.RegisterType<IViewModel, LoadCaseDetailsViewModel>("LoadCaseDetailsViewModel");
+            var vm = (LoadCaseDetailsViewModel)container.Resolve<IViewModel>("LoadCaseDetailsViewModel");
+            List<int> picked = null;
+            vm.ShowLoadCaseDetails(new LoadCaseDetailsViewSettings
+            {
+                SelectedLoadCaseIds = new List<int> { 8 },
+                ShowFatigueLC = true,
+                CallBack = ids => picked = (List<int>)ids,
+                IsLDCSelectionValidationReqd = true
+            });
+
+            // Strength cases first, then fatigue; only the given id is ticked.
+            Assert.Equal(new[] { 7, 8, 9 }, vm.LoadCaseList.Select(c => c.LoadCaseID.Value));
+            Assert.Equal(new[] { false, true, false }, vm.LoadCaseList.Select(c => c.IsSelected));
+            Assert.False(vm.AllMembersAreChecked);
+            // Choosing a row toggles its tick.
+            vm.SelectedIndex = 0;
+            var close = new CancelEventArgs();
+            vm.ClosingCommand.Execute(close);
+            Assert.Equal(new List<int> { 7, 8 }, picked);
+            Assert.False(close.Cancel);
+
+            // Closing with nothing ticked, where a tick is required, is refused with its message.
+            vm.ShowLoadCaseDetails(new LoadCaseDetailsViewSettings { SelectOptions = LCDSelection.SelectAll, CallBack = ids => picked = (List<int>)ids, IsLDCSelectionValidationReqd = true });
+            Assert.True(vm.AllMembersAreChecked);
+            vm.AllMembersAreChecked = false;
+            close = new CancelEventArgs();
+            vm.ClosingCommand.Execute(close);
+            Assert.Empty(picked);
+            Assert.True(close.Cancel);
+            Assert.Equal("LC_D_ER_01", dialogs.LastMessage);
+        }
+
         [Fact]
         public void UnsetLoadCaseCellShowsBlankAndWritesBackMinusOne()
         {

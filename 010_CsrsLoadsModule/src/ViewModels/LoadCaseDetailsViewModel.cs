@@ -239,7 +239,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             if (LoadCaseList != null && LoadCaseList.Count> 0)
             {
-                LoadCase selectedRecord = LoadCaseList.FirstOrDefault(p => p.LoadCase.LoadCaseID == iLoadCaseID);
+                LoadCase selectedRecord = LoadCaseList.FirstOrDefault(p => p.LoadCaseID.Value == iLoadCaseID);
                 if (selectedRecord != null)
                 {
                     // Clearing first makes the binding see two separate changes, so the grid
@@ -248,6 +248,60 @@ namespace Csrs.LoadsModule.ViewModels
                     // The list holds the row index, not the LoadCase object.
                     this.SelectedItemsList = new List<object> { LoadCaseList.IndexOf(selectedRecord) };
                 }
+            }
+        }
+        /// <summary>
+        /// Shows the load cases the settings ask for, ticked as they say, and keeps the settings'
+        /// callback for the close.
+        /// </summary>
+        public void ShowLoadCaseDetails(LoadCaseDetailsViewSettings args)
+        {
+            this.LoadCaseSettings = args;
+            this.IsReadOnlyGrid = !args.IsSelectionEnabled;
+            this.RefreshLoadCaseCollection(args.SelectedLoadCaseIds, args.ShowStrengthLC, args.ShowFatigueLC);
+            this.SetCallBackEvent(args.CallBack, args.NotifyScreenEvents);
+        }
+
+        /// <summary>
+        /// The application the window is shown for.
+        /// </summary>
+        public CurrentApplication Application { get; set; }
+
+        /// <summary>
+        /// Set when the window is opened with load cases to preselect.
+        /// </summary>
+        public bool IsAllNotZero { get; private set; }
+
+        public void InitIsAllNotZero(bool isAllNotZero)
+        {
+            this.IsAllNotZero = isAllNotZero;
+            RaisePropertyChanged("IsAllNotZero");
+        }
+
+        /// <summary>
+        /// Stops (or allows again) edits of the load case grid.
+        /// </summary>
+        public static void FreezeWindow(UIElement grid, bool freeze)
+        {
+            grid.IsEnabled = !freeze;
+        }
+
+        private void SetWindowDimensions(double height, double width, bool onTop)
+        {
+            if (this.CurrentWindow != null)
+            {
+                if (!double.IsNaN(height)) this.CurrentWindow.Height = height;
+                if (!double.IsNaN(width)) this.CurrentWindow.Width = width;
+                this.CurrentWindow.Topmost = onTop;
+            }
+        }
+
+        private void SetWindowLocation(double left, double top)
+        {
+            if (this.CurrentWindow != null)
+            {
+                if (!double.IsNaN(left)) this.CurrentWindow.Left = left;
+                if (!double.IsNaN(top)) this.CurrentWindow.Top = top;
             }
         }
         #endregion
@@ -291,7 +345,7 @@ namespace Csrs.LoadsModule.ViewModels
                 // In SelectFirst mode only the first item is ticked. The flag then stays true, so
                 // every later item keeps its current IsSelected value, and the ID list and
                 // SelectAll are ignored.
-                if (LoadCaseSettings != null && LoadCaseSettings.LCDSectionMode == LCDSelection.SelectFirst && iIndex == 0)
+                if (LoadCaseSettings != null && LoadCaseSettings.SelectOptions == LCDSelection.SelectFirstRow && iIndex == 0)
                 {
                     //Select the first loadCase.
                     item.IsSelected = true;
@@ -301,12 +355,12 @@ namespace Csrs.LoadsModule.ViewModels
                 if (!distUnblancedGbxSelected)
                 {
                     // SelectAll takes precedence over the ID list.
-                    if (LoadCaseSettings != null && LoadCaseSettings.LCDSectionMode == LCDSelection.SelectAll)
+                    if (LoadCaseSettings != null && LoadCaseSettings.SelectOptions == LCDSelection.SelectAll)
                     {
                         //Select All the loadCase's
                         item.IsSelected = true;
                     }
-                    else if (selectedLoadCaseIds.Contains(item.LoadCase.LoadCaseID))
+                    else if (selectedLoadCaseIds.Contains(item.LoadCaseID.Value))
                     {
                         //Select the loadCase's based on the LoadCaseIDList
                         item.IsSelected = true;
@@ -338,7 +392,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     if (item.IsSelected)
                     {
-                        loadCaseIDList.Add(item.LoadCase.LoadCaseID);
+                        loadCaseIDList.Add(item.LoadCaseID.Value);
                     }
                 }
             }
@@ -360,7 +414,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     argsCancelData.Cancel = true;
                 }
-                DefaultErrorLogger.LogErrorMessageWithResourceKeys(this, this.m_dialogService, ErrorResource.LC_D_ER_02, ErrorResource.LC_D_ER_01, Csrs.Common.Enumerations.ExceptionSeverity.Information);
+                this.m_dialogService.ShowMessageBox(Csrs.Resources.Errors.LC_D_ER_02, Csrs.Resources.Errors.LC_D_ER_01, MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else
             {
@@ -377,7 +431,7 @@ namespace Csrs.LoadsModule.ViewModels
         private void ExecuteDoubleClickRow()
         {
             if (m_callBack != null && m_bScreenInteractionNotify && m_prevGridRowSelectedIndex != m_gridRowSelectedIndex &&
-                !this.IsScreenInteractionDataChanged())
+                !this.IsDirty)
             {
                 // The same callback gets an int row index here but a List<int> of IDs on close, so
                 // it has to check the payload type.

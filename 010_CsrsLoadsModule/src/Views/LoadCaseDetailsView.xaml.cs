@@ -79,6 +79,12 @@ namespace Csrs.LoadsModule.Views
         }
 
 
+        // The report windows' flags (ILoadCaseView): what the window is opened for.
+        public bool IsOpenedForLoadCaseCombinations { get; set; }
+        public bool IsOpenedFromFatigueAssessmentReportWindow { get; set; }
+        public object ViewOpenedFor { get; set; }
+        public bool refreshFatigueAssessmentGroupList { get; set; }
+
         #region Event Handlers
         /// <summary>
         /// The view model receives this window only once it has loaded, and only when the
@@ -88,7 +94,7 @@ namespace Csrs.LoadsModule.Views
         {
             if (null != m_loadCaseVM)
             {
-                m_loadCaseVM.DialogWindow = this;
+                m_loadCaseVM.CurrentWindow = this;
             }            
         }
         #endregion
@@ -104,8 +110,8 @@ namespace Csrs.LoadsModule.Views
             // An empty id list means no load case is preselected, so the selection column is
             // collapsed below. InitIsAllNotZero gets false here and true when ids are passed.
             m_isModuleDialog = isModuleDialog;
-            m_loadCaseVM.ShowLoadCaseDetails(new List<int>(), showStrengthLC, showFatigueLC);
-            m_loadCaseVM.SetCallBack(callBack, bNotifyScreenEvents);
+            m_loadCaseVM.RefreshLoadCaseCollection(new List<int>(), showStrengthLC, showFatigueLC);
+            m_loadCaseVM.SetCallBackEvent(callBack, bNotifyScreenEvents);
             m_loadCaseVM.Application = CurrentApplication.HULLSCANTLING;
             m_loadCaseVM.InitIsAllNotZero(false);
             fldLCSelection.Visibility = System.Windows.Visibility.Collapsed;
@@ -116,8 +122,8 @@ namespace Csrs.LoadsModule.Views
                                         bool bNotifyScreenEvents = false, bool isModuleDialog = true)
         {
             m_isModuleDialog = isModuleDialog;
-            m_loadCaseVM.ShowLoadCaseDetails(selectedLoadCaseIds, showStrengthLC, showFatigueLC);
-            m_loadCaseVM.SetCallBack(callBack, bNotifyScreenEvents);
+            m_loadCaseVM.RefreshLoadCaseCollection(selectedLoadCaseIds, showStrengthLC, showFatigueLC);
+            m_loadCaseVM.SetCallBackEvent(callBack, bNotifyScreenEvents);
             m_loadCaseVM.Application = CurrentApplication.HULLSCANTLING;
             m_loadCaseVM.InitIsAllNotZero(true);
             this.ShowWindowDialog();
@@ -131,7 +137,7 @@ namespace Csrs.LoadsModule.Views
             {
                 m_isModuleDialog = args.IsModuleDialog;
                 m_loadCaseVM.ShowLoadCaseDetails( args );
-                m_loadCaseVM.RefreshScreen();
+                m_loadCaseVM.SetLoadCaseDetailSettings();
             }
             this.ShowWindowDialog();
         }

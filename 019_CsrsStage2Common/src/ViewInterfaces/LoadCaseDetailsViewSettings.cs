@@ -72,5 +72,39 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         /// Defaults to Enumerations.LCDSelection.None
         /// </summary>
         public Enumerations.LCDSelection SelectOptions { get; set; }
+
+        /// <summary>
+        /// Closing with no load case ticked is refused (with a message) when set.
+        /// </summary>
+        public bool IsLDCSelectionValidationReqd { get; set; }
+
+        /// <summary>
+        /// Size and place of the window; NaN keeps the window's own.
+        /// </summary>
+        public double WindowHeight { get; set; } = double.NaN;
+        public double WindowWidth { get; set; } = double.NaN;
+        public double WindowLeft { get; set; } = double.NaN;
+        public double WindowTop { get; set; } = double.NaN;
+        public bool WindowPositionOnTop { get; set; }
+    }
+
+    /// <summary>
+    /// The application a load case details window is shown for.
+    /// </summary>
+    public enum CurrentApplication
+    {
+        HULLSCANTLING
+    }
+
+    /// <summary>
+    /// Reads the window placement of the load case details settings.
+    /// </summary>
+    public static class WindowSetting
+    {
+        public static double GetWindowHeightProperty(LoadCaseDetailsViewSettings settings) { return settings.WindowHeight; }
+        public static double GetWindowWidthProperty(LoadCaseDetailsViewSettings settings) { return settings.WindowWidth; }
+        public static bool GetWindowPositionOnTopProperty(LoadCaseDetailsViewSettings settings) { return settings.WindowPositionOnTop; }
+        public static double GetWindowLeftProperty(LoadCaseDetailsViewSettings settings) { return settings.WindowLeft; }
+        public static double GetWindowTopProperty(LoadCaseDetailsViewSettings settings) { return settings.WindowTop; }
     }
 }
