@@ -367,6 +367,13 @@ namespace Csrs.Common.EventAggregator
         private System.Collections.Generic.Dictionary<string, object> m_cadEventMessage;
         public System.Collections.Generic.Dictionary<string, object> CADEventMessage => m_cadEventMessage;        
 
+        // The message under the names the modeler's selection manager uses: Add, Properties,
+        // Arguments and the indexer all reach the one dictionary.
+        public void Add(string key, object value) => m_cadEventMessage.Add(key, value);
+        public System.Collections.Generic.Dictionary<string, object> Properties => m_cadEventMessage;
+        public System.Collections.Generic.Dictionary<string, object> Arguments => m_cadEventMessage;
+        public object this[string key] { get => m_cadEventMessage.TryGetValue(key, out var v) ? v : null; set => m_cadEventMessage[key] = value; }
+
         #endregion
     }
 

@@ -107,15 +107,15 @@ namespace Csrs.Modeler
 
             // The geometry must exist and own a strake entry. Otherwise the layers are left
             // untouched.
-            if (m_section == null || m_section.GetModelGeometry(geomID) == null)
+            if (m_section == null || m_section.GetGeometry(geomID) == null)
             {
                 return;
             }
-            if (!m_section.GetGeomStrakes().ContainsKey(geomID))
+            if (!m_section.LongStrakeList.ContainsKey(geomID))
             {
                 return;
             }
-            _geomStrakes = m_section.GetGeomStrakes()[geomID].ToList();
+            _geomStrakes = m_section.LongStrakeList[geomID].ToList();
             var geomEntities = m_viewport.Entities.Where(ent => ent is LongStrake).ToList();
 
             var _strakeLayer = m_viewport.Layers.IndexOf("Strake");
@@ -367,22 +367,22 @@ namespace Csrs.Modeler
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.GeometryMode, SelectionModeType.Node), (entityForHighlight) =>
             {
-                ProcessNodeSelection(entityForHighlight);
+                SelectNode(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.GeometryMode, SelectionModeType.EdgeMode), (entityForHighlight) =>
             {
-                ProcessEdgeSelection(entityForHighlight);
+                SelectEdge(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.StrakeMode, SelectionModeType.GeometryMode), (entityForHighlight) =>
             {
-                ProcessGeometryUnderStrakeMode(entityForHighlight);
+                SelectGeomtry(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.StiffenerMode, SelectionModeType.Node), (entityForHighlight) =>
             {
-                ProcessNodeSelection(entityForHighlight);
+                SelectNode(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.StiffenerMode, SelectionModeType.GeometryMode), (entityForHighlight) =>
@@ -392,17 +392,17 @@ namespace Csrs.Modeler
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.EppMode, SelectionModeType.GeometryMode), (entityForHighlight) =>
             {
-                ProcessGeometryUnderEPPMode(entityForHighlight);
+                SelectGeomtry(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.EppMode, SelectionModeType.EppMode), (entityForHighlight) =>
             {
-                ProcessEPPSelection(entityForHighlight);
+                SelectEPP(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.SpaceMode, SelectionModeType.SpaceMode), (entityForHighlight) =>
             {
-                ProcessSpaceSelection(entityForHighlight);
+                SelectSpace(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.StrakeMode, SelectionModeType.StrakeMode), (entityForHighlight) =>
@@ -411,11 +411,11 @@ namespace Csrs.Modeler
                 // from the one used by the other modules.
                 if (m_selectedModule == EnumModules.LongitudinalAssessment)
                 {
-                    ProcessStrakeSelectionForLA(entityForHighlight);
+                    SelectStrakeForAssessment(entityForHighlight);
                 }
                 else
                 {
-                    ProcessStrakeSelection(entityForHighlight);
+                    SelectStrake(entityForHighlight);
                 }
             });
 
@@ -423,11 +423,11 @@ namespace Csrs.Modeler
             {
                 if (m_selectedModule == EnumModules.LongitudinalAssessment)
                 {
-                    ProcessStiffenerSelectionForLA(entityForHighlight);
+                    SelectStiffenerForAssessment(entityForHighlight);
                 }
                 else
                 {
-                    ProcessStiffenerSelectionForLM(entityForHighlight);
+                    SelectStiffener(entityForHighlight);
                 }
             });
 
@@ -440,7 +440,7 @@ namespace Csrs.Modeler
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.StiffenerSpanMode, SelectionModeType.StiffenerMode), (entityForHighlight) =>
             {
-                ProcessStiffenerSelectionForLM(entityForHighlight);
+                SelectStiffener(entityForHighlight);
             });
 
             m_highlightDecTable.Add(Tuple.Create(DisplayModeType.StiffenerSpanMode, SelectionModeType.GeometryMode), (entityForHighlight) =>
@@ -505,7 +505,7 @@ namespace Csrs.Modeler
                 m_section.GetModelGeometryList();
                 try
                 {
-                    ModelGeometry geom = m_section.GetModelGeometry(SelectedGeometry);
+                    ModelGeometry geom = m_section.GetGeometry(SelectedGeometry);
                     if (geom != null && geom.CurveList.Count > 0)
                     {
                         int lineID = (int)(geom.CurveList[0] as Entity).EntityData;

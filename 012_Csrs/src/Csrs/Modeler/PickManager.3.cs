@@ -67,7 +67,7 @@ namespace Csrs.Modeler
         private void ProcessGeometrySelection(List<Entity> selGeometryList)
         {
             if (selGeometryList == null || selGeometryList.Count <= 0) { return; }
-            ClearAllSelection();
+            ClearSelection();
             // Only a single ModelGeometry pick publishes a "Select" event; multiple picks just
             // update the pick list and highlighting.
             if (selGeometryList.Count < 2 && selGeometryList[0] is ModelGeometry)
@@ -93,7 +93,7 @@ namespace Csrs.Modeler
                 {
                     m_pickList.Clear();
                     m_pickList.AddRange(selGeometryList);
-                    SetSelection(selGeometryList, true);
+                    SetSelectEntities(selGeometryList, true);
                 }
             }
 
@@ -119,7 +119,7 @@ namespace Csrs.Modeler
             if ((m_selGeometry = selGeometry as ModelGeometry) == null) { return; }
             // The previous geometry is deselected and its colour reset before the new model index
             // and section are highlighted.
-            SetSelection(new List<Entity>() { oldGeometry }, false);
+            SetSelectEntities(new List<Entity>() { oldGeometry }, false);
             SetSelectedColor(m_selectedGeometry, false);
 
             SetSelectedColor(m_selectedGeometry = m_selGeometry.ModelIndex);
@@ -186,7 +186,7 @@ namespace Csrs.Modeler
                           select m_viewport.Entities[l]).ToList();
                 ll.ForEach(e => { e.Selected = true; });
                 UpdatePickList(ll);
-                SetSelection(ll, true);
+                SetSelectEntities(ll, true);
                 m_pickList.Clear();
                 if (ll.Count > 0)
                 {
@@ -231,7 +231,7 @@ namespace Csrs.Modeler
                 entity.Selectable = true;
                 m_edgeList.Add(entity);
             }
-            SetSelection(m_edgeList, false);
+            SetSelectEntities(m_edgeList, false);
             m_viewport.Update();
             // The pick list is emptied because its entries may refer to the now hidden geometry
             // rather than the new edges.
@@ -254,11 +254,11 @@ namespace Csrs.Modeler
                     // Once an existing node is accepted, the view returns to geometry mode with
                     // only the current geometry selected, and the viewport is regenerated to show
                     // the change.
-                    if (ProcessNodeSelection(entityForHighlight[0]))
+                    if (SelectNode(entityForHighlight[0]))
                     {
                         SetDisplayMode(DisplayModeType.GeometryMode);
                         UnSelectAllEntity();
-                        ClearAllSelection();
+                        ClearSelection();
 
                         m_pickList.Clear();
                         m_pickList.Add(m_selGeometry);

@@ -94,8 +94,8 @@ namespace Csrs.Modeler
                 //if the picked geometry is not the selected one, then highlight the picked one
                 if (geomIdx != m_selectedGeometry)
                 {
-                    ModelGeometry newGeometry = m_section.GetModelGeometry(geomIdx);
-                    HighlightEntities(new List<Entity>() {newGeometry});
+                    ModelGeometry newGeometry = m_section.GetGeometry(geomIdx);
+                    UpdateLayers(new List<Entity>() {newGeometry});
                 }
                 
                 //else highlight changes on the inactive/active state
@@ -110,7 +110,7 @@ namespace Csrs.Modeler
             }
             else if (entityForHighlight.All(p => p is ModelGeometry))
             {
-                HighlightEntities(entityForHighlight);
+                UpdateLayers(entityForHighlight);
             }
         }
 
@@ -131,7 +131,7 @@ namespace Csrs.Modeler
                 Entity entityVal = entity;
                 if (entityVal is ModelGeometry)
                 {
-                    HighlightEntities(new List<Entity>
+                    UpdateLayers(new List<Entity>
                     {
                         entityVal
                     });
@@ -174,10 +174,10 @@ namespace Csrs.Modeler
                         else if (entityVal is EndPointPosition)
                         {
                             int id = CurveProvider.GetEPPID(entityVal as EndPointPosition);
-                            var geometry = m_section.GetModelGeometry(id);
+                            var geometry = m_section.GetGeometry(id);
                             if (geometry != null)
                             {
-                                HighlightEntities(new List<Entity>
+                                UpdateLayers(new List<Entity>
                                 {
                                     geometry
                                 });
@@ -239,7 +239,7 @@ namespace Csrs.Modeler
                 }
                 m_pickList.Clear();
                 var activeEntity = this.m_viewport.Entities.Where(entity => entity is ICurve && entity.Selected).ToList();
-                SelectEdgeEntities(activeEntity, true);
+                SetSelectEntities(activeEntity, true);
                 // Fewer than two curves means the fillet cannot run yet, so the mode stays on
                 // fillet for the next pick.
                 if (activeEntity.Count() < 2) //if fillet selection fails
@@ -293,7 +293,7 @@ namespace Csrs.Modeler
             }
 
             entitites.ForEach(entity => entity.Selected = bSelect);
-            HighlightEntities(entitites, bSelect);
+            UpdateLayers(entitites, bSelect);
 
             if (bSelect)
             {

@@ -101,7 +101,7 @@ namespace Csrs.Modeler
             foreach (Entity entity in entityForHighlight)
             {
                 if (entity != null)
-                    SelectLayer(bSelect, entity);
+                    UpdateEntityLayer(bSelect, entity);
             }
         }
         #endregion
@@ -111,7 +111,7 @@ namespace Csrs.Modeler
  
         internal void ExecuteDeleteFrmTaskPane(int GeomID)
         {
-            ModelGeometry geom = m_section.ModelGeometry(GeomID);
+            ModelGeometry geom = m_section.GetGeometry(GeomID);
             if (geom == null)
                 return;
 
@@ -128,7 +128,7 @@ namespace Csrs.Modeler
             if (m_section == null) 
                 return true;
 
-            ModelGeometry geom = m_section.ModelGeometry(geomID);
+            ModelGeometry geom = m_section.GetGeometry(geomID);
             if (null == geom) 
                 return true;
 
@@ -155,7 +155,7 @@ namespace Csrs.Modeler
             if (m_section == null) 
                 return;
 
-            ModelGeometry geom = m_section.ModelGeometry(geomID);
+            ModelGeometry geom = m_section.GetGeometry(geomID);
             if (null == geom) return;
 
             bool definition = geom.Definition;
@@ -176,16 +176,16 @@ namespace Csrs.Modeler
             if (m_section == null) 
                 return;
 
-            ModelGeometry geom = m_section.ModelGeometry(geomID);
+            ModelGeometry geom = m_section.GetGeometry(geomID);
             if (null == geom) 
                 return;
 
-            m_section.SetSectionModification(SectionModification.DefinedGeometryModified);
+            m_section.SetSectionModified(SectionModification.GeomModified);
              
             if (bDeleteDependencies)
             {
                 // A geometry with no strakes gets an empty list, so the removal below is harmless.
-                List<LongStrake> strakes = m_section.GeomStrakeDictionary.ContainsKey(geomID) ? m_section.GeomStrakeDictionary[geomID] : new List<LongStrake>(0);
+                List<LongStrake> strakes = m_section.LongStrakeList.ContainsKey(geomID) ? m_section.LongStrakeList[geomID] : new List<LongStrake>(0);
                 if (strakes.Count > 0)
                 {
                     foreach (LongStrake strake in strakes)
@@ -194,7 +194,7 @@ namespace Csrs.Modeler
                         m_viewport.Entities.Remove(strake);
                     }
                 }
-                m_section.GeomStrakeDictionary.Remove(geomID);
+                m_section.LongStrakeList.Remove(geomID);
 
                 // The stiffeners are copied into a list before removal so that clearing the
                 // dictionary afterwards does not change the collection being walked.
@@ -208,7 +208,7 @@ namespace Csrs.Modeler
                     }
                 }
                 geom.StiffenerDictionary.Clear();
-                m_section.GeomStiffenerDictionary.Remove(geomID);
+                m_section.LongStiffList.Remove(geomID);
 
                 List<EndPointPosition> epps = geom.EppDictionary.Values.SelectMany(x => x).ToList();
                 if (epps.Count > 0)
@@ -218,7 +218,7 @@ namespace Csrs.Modeler
                         m_viewport.Entities.Remove(p);
                         // An end point with no entity data falls back to key 0.
                         int key = (int)(p.EntityData ?? 0);
-                        m_section.EppDictionary.Remove(key);
+                        m_section.EPPList.Remove(key);
                     });
                 }
                 geom.EppDictionary.Clear();
@@ -241,7 +241,7 @@ namespace Csrs.Modeler
             if (selGeometryList.Count == 1 && selGeometryList[0] is ModelGeometry)
             {
                 m_selGeometry = (ModelGeometry)selGeometryList[0];
-                m_section.ModelGeometry((int)m_selGeometry.EntityData);
+                m_section.GetGeometry((int)m_selGeometry.EntityData);
                 SelecteDesignLayer(m_selGeometry); 
 
                 m_eventArgs = new CADEventArgs();
@@ -302,11 +302,11 @@ namespace Csrs.Modeler
 
                     // The old highlight is removed before the handler runs and applied again
                     // afterwards, so entities dropped from the pick list do not stay highlighted.
-                    HighlightSelectedEntities(m_pickList, false);
+                    UpdateLayers(m_pickList, false);
 
                     m_highlightDecTable[key](entityLst);
 
-                    HighlightSelectedEntities(m_pickList, true);
+                    UpdateLayers(m_pickList, true);
                 }
             }
         }
@@ -324,7 +324,7 @@ namespace Csrs.Modeler
 
             List<Entity> entityLst = m_pickList.ToList();
 
-            HighlightSelectedEntities(entityLst, false);
+            UpdateLayers(entityLst, false);
             entityLst.RemoveAll(p => p is ModelGeometry);
 
             entityLst.RemoveAll(strake => strake is LongStrake
@@ -336,7 +336,7 @@ namespace Csrs.Modeler
             entityLst.RemoveAll(epp => epp is EndPointPosition
             && !(((EndPointPosition)epp).ParentGeomID == m_selectedGeometry));
 
-            HighlightSelectedEntities(entityLst, true);
+            UpdateLayers(entityLst, true);
             SelectionModeType currSelectionMode = GetSelectionMode(entityLst);
             Tuple<DisplayModeType, SelectionModeType> key = Tuple.Create<DisplayModeType, SelectionModeType>(m_viewport.GetDisplayMode(), currSelectionMode);
 
@@ -345,7 +345,7 @@ namespace Csrs.Modeler
                 m_highlightDecTable[key](entityLst);
             }
 
-            SelectLayer(true, m_selGeometry);
+            UpdateEntityLayer(true, m_selGeometry);
         }
 
         internal void ProcessPickEvent()
@@ -360,7 +360,7 @@ namespace Csrs.Modeler
 
                 if (m_selGeometry != null)
                 {
-                    HighlightSelectedEntities(new List<Entity>() { m_selGeometry }, true);
+                    UpdateLayers(new List<Entity>() { m_selGeometry }, true);
                 }
                 ClearSelectedLabel(string.Empty);
             }
@@ -401,7 +401,7 @@ namespace Csrs.Modeler
         /// </summary>
         private void ClearPreviousStrakeSelection()
         {
-            List<LongStrake> strakeLst = m_section.GeomStrakeDictionary.Values.SelectMany(p => p).ToList();
+            List<LongStrake> strakeLst = m_section.LongStrakeList.Values.SelectMany(p => p).ToList();
 
             if (m_selGeometry == null)
                 return;
@@ -449,7 +449,7 @@ namespace Csrs.Modeler
 
         internal void ClearPickList()
         {
-            HighlightSelectedEntities(m_pickList, false);
+            UpdateLayers(m_pickList, false);
             m_pickList.Clear();
         }
 
@@ -470,14 +470,14 @@ namespace Csrs.Modeler
                 m_edgeList.Clear();
                 m_selGeometry.Visible = true;
 
-                HighlightSelectedEntities(m_pickList, false);
+                UpdateLayers(m_pickList, false);
                 m_pickList.Clear();
                 if (displayMode == DisplayModeType.GeometryMode)
                 {
                     m_viewport.SetSelectionMode(SelectionModeType.GeometryMode);
                     ShowEPPForGeometry();
                 }
-                HighlightSelectedEntities(new List<Entity>() { m_selGeometry }, true);
+                UpdateLayers(new List<Entity>() { m_selGeometry }, true);
             }
             else
             {

@@ -167,7 +167,7 @@ namespace Csrs.Modeler
                                 // Edges are matched by the edge ID of each row against the keys of
                                 // the section's selected-entity map, so a row whose ID has no key
                                 // adds nothing.
-                                entities.AddRange((m_section.SelectedEntities).Where(seg => edgeIDs.Contains(seg.Key)).Select(seg => seg.Value).ToList());
+                                entities.AddRange((m_section.SegmentsList).Where(seg => edgeIDs.Contains(seg.Key)).Select(seg => seg.Value).ToList());
                             }
                         }
                         break;
@@ -243,7 +243,7 @@ namespace Csrs.Modeler
                     case DisplayModeType.SpaceMode:
                         if (SelectedSegments.All(p => p is CS))
                         {
-                            List<LongSpace> _allSections = m_section.SpaceList;
+                            List<LongSpace> _allSections = m_section.SpaceLst;
                             List<object> _selSections = SelectedSegments ?? new List<object>();
                             // Compartments are selected through their Selected flag rather than
                             // through entities. Every flag is reset first, so only the listed

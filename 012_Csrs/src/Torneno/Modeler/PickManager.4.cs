@@ -133,7 +133,7 @@ namespace Csrs.Modeler
                 m_eventArgs.Add("GeometryMode", segments.Count == m_selGeometry.CurveList.Count);
 
                 var obj = this as object;
-                ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj)._eventAggregator.GetEvent<CADEvents>()).Publish(m_eventArgs);
+                ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
 
                 ExecuteTranslateProperty(m_selGeometry, true);
             }
@@ -247,7 +247,7 @@ namespace Csrs.Modeler
             }
 
             var obj = this as object;
-            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj)._eventAggregator.GetEvent<CADEvents>()).Publish(m_eventArgs);
+            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
         }
 
         void ExecuteSplineSplitOperation(CsrsPoint pt)
@@ -287,7 +287,7 @@ namespace Csrs.Modeler
                     m_eventArgs.Add("GeometryMode", GetCurrentOperationMode(m_viewport) == SelectionModeType.GeometryMode);
 
                     var obj = this as object;
-                    ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj)._eventAggregator.GetEvent<CADEvents>()).Publish(m_eventArgs);
+                    ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
                 }
             }
             catch (Exception ex)
@@ -372,7 +372,7 @@ namespace Csrs.Modeler
             m_eventArgs.Add("Geometries", geometries);
 
             var obj = this as object;
-            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj)._eventAggregator.GetEvent<CADEvents>()).Publish(m_eventArgs);
+            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
 
             //set over existing selected geometry
             ExecuteSetCurrentSelectedMemberOperation(this, "None");

@@ -101,7 +101,7 @@ namespace Csrs.Modeler
                         m_eventArgs.Add("ReverseGeometries", reverseGeometries);
                         m_eventArgs.Add("SelectedGeometry", selGeom);
                         m_eventArgs.Add("ConnectionOrder", orders);
-                        this.GetEventAggregator().GetEvent<CADEvents>().Publish(m_eventArgs);
+                        this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
 
                         // The merged result is left selected for the next operation.
                         connectedGeometry.Selected = true;
@@ -452,7 +452,7 @@ namespace Csrs.Modeler
             m_eventArgs.Add("Strakes", strakeIds);
             m_eventArgs.Add("Stiffeners", stiffenerIds);
             m_eventArgs.Add("Nodes", _nodeIds);
-            this.GetEventAggregator().GetEvent<CADEvents>().Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
             Section.UpdateSectionModifications(m_section, modification);
         }
 
@@ -469,7 +469,7 @@ namespace Csrs.Modeler
                 m_eventArgs.Add("Id" + ctr, Section.GetStrakeIndex((LongStrake)pickList.ElementAt(ctr)));
                 m_eventArgs.Add("GID" + ctr, Section.GetStrakeGeometryId((LongStrake)pickList.ElementAt(ctr)));
             }
-            this.GetEventAggregator().GetEvent<CADEvents>().Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
         }
         #endregion
     }

@@ -76,10 +76,10 @@ namespace Csrs.Modeler
             // are made selectable again.
             SetNoneSelectable();
             PickEventArgs = new PickEventArgs();
-            SetupHandlers();
+            AddContextMenuItem();
             m_contextMenuDelegate = new Dictionary<SelectionModeType, ContextMenuDelegate>();
-            SetupContextMenuDelegates();
-            SetupHighlightDelegates();
+            SetContextMenuDecision();
+            AddHighLightDecision();
             // The module defaults to longitudinal modeling until SetSelectedModule changes it.
             m_selectedModule = EnumModules.LongitudinalModeling;
         }
@@ -177,12 +177,12 @@ namespace Csrs.Modeler
 
                         // When segmentIds is null or empty the result is null, and later null
                         // checks then leave nothing selected.
-                        strakes = segmentIds != null && segmentIds.Count > 0 ? m_section.Strakes.Values.SelectMany(x => x).ToList().FindAll(k => segmentIds.Contains(k.Id)).ToList() : null;
+                        strakes = segmentIds != null && segmentIds.Count > 0 ? m_section.LongStrakeList.Values.SelectMany(x => x).ToList().FindAll(k => segmentIds.Contains(k.Id)).ToList() : null;
 
 
                         if (defSegmentIds != null && defSegmentIds.Count > 0)
                         {
-                            strakesDef = defSegmentIds != null && defSegmentIds.Count > 0 ? m_section.Strakes.Values.SelectMany(x => x).ToList().FindAll(k => defSegmentIds.Contains(k.Id)).ToList() : null;
+                            strakesDef = defSegmentIds != null && defSegmentIds.Count > 0 ? m_section.LongStrakeList.Values.SelectMany(x => x).ToList().FindAll(k => defSegmentIds.Contains(k.Id)).ToList() : null;
                         }
                         if (strakes != null && strakes.Count > 0)
                         {
@@ -302,7 +302,7 @@ namespace Csrs.Modeler
             // selected.
             eventArgs.SelectedItemIndex = -1;
             eventArgs.SelectedItemTable = eventTable;
-            this.EventAggregator.GetEvent<TornenoUltiGraptoGridSelectEvent>().Publish(eventArgs);
+            this.EventManager.GetEvent<TornenoUltiGraptoGridSelectEvent>().Publish(eventArgs);
 
         }
 
@@ -346,7 +346,7 @@ namespace Csrs.Modeler
                 m_localScantlingEventArgs.IsSelectedFromCAD = true;
             }
             // The event is published on every call, including when nothing was picked.
-            this.EventAggregator.GetEvent<LocalScantligCADEvents>().Publish(m_localScantlingEventArgs);
+            this.EventManager.GetEvent<LocalScantligCADEvents>().Publish(m_localScantlingEventArgs);
         }
 
         private void SelectStiffenerForAssessment(List<Entity> entityForHighlight)
@@ -381,7 +381,7 @@ namespace Csrs.Modeler
                 m_localScantlingEventArgs.Add<List<int>>("Stiffener", _stiffenerIdList);
                 m_localScantlingEventArgs.IsSelectedFromCAD = true;
             }
-            this.EventAggregator.GetEvent<LocalScantligCADEvents>().Publish(m_localScantlingEventArgs);
+            this.EventManager.GetEvent<LocalScantligCADEvents>().Publish(m_localScantlingEventArgs);
         }
 
         /// <summary>
@@ -542,7 +542,7 @@ namespace Csrs.Modeler
             m_TornenoHullGirdercadEventArgs.IsNotSelected = _IsNotSelected;
             m_TornenoHullGirdercadEventArgs.EntTag = _ent_index;
             m_TornenoHullGirdercadEventArgs.Isctrlplusclick = _ctrlplusclick;
-            this.EventAggregator.GetEvent<CsrsHullGirderCadEvents>().Publish(m_TornenoHullGirdercadEventArgs);
+            this.EventManager.GetEvent<CsrsHullGirderCadEvents>().Publish(m_TornenoHullGirdercadEventArgs);
 
         }
         

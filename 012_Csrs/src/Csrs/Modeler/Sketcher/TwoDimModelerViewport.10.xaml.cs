@@ -222,7 +222,7 @@ namespace Csrs.Modeler.Sketcher
             }                
             catch(Exception ex)
             {
-               AppLogger.LogMessage(ex.Message, EnumCategory.Error, EnumPriority.High);
+               Logger.LogMessage(ex.Message, EnumCategory.Error, EnumPriority.High);
             }
         }        
 

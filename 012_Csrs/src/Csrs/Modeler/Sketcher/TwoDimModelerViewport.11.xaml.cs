@@ -30,7 +30,7 @@ namespace Csrs.Modeler.Sketcher
             m_modeler2dView.DisplayMessage(new Bitmap(150, 300));
             List<ICurve> sectionICurver = new List<ICurve>();
             foreach (KeyValuePair<int, ModelGeometry> geom in m_section.m_geomList) sectionICurver.Add(geom.Value);
-            List<LongStrake> strakes = m_section.m_StrakeDictionary.Values.SelectMany(p => p).ToList();
+            List<LongStrake> strakes = m_section.LongStrakeList.Values.SelectMany(p => p).ToList();
             // Text and dimension height follow the view's display scale. A factor of 1000 gives 16
             // drawing units.
             double scale = m_modeler2dView.DisplayScaleFactor() / 1000 * 16;

@@ -34,12 +34,12 @@ namespace Csrs.Modeler.Sketcher
             root.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition { Width = GridLength.Auto });
             root.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            hruler = new CsrsRuler();
+            hruler = new TornenoRuler();
             System.Windows.Controls.Grid.SetRow(hruler, 0);
             System.Windows.Controls.Grid.SetColumn(hruler, 1);
             root.Children.Add(hruler);
 
-            vruler = new CsrsRuler();
+            vruler = new TornenoRuler();
             System.Windows.Controls.Grid.SetRow(vruler, 1);
             System.Windows.Controls.Grid.SetColumn(vruler, 0);
             root.Children.Add(vruler);
@@ -297,7 +297,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // Clears the current section entirely and drops the given id from the section list,
             // even if that id is not the current one.
-            m_section.Clear();
+            m_section.ClearSectionData();
             m_sectionList.Remove(SectionId);
         }
         void ISketcher.ResetForUndoRedo(string sIntersectionCmdArg)

@@ -197,7 +197,7 @@ namespace Csrs.Modeler.Sketcher
         }
         double[] ISketcher.GetStrakeRenderPoints(int strakeId, int geomId)
         {
-            Point3D[] renderPoints = m_section.GetRenderPoints(geomId, strakeId);
+            Point3D[] renderPoints = m_section.GetStrakeRenderPoints(geomId, strakeId);
             if (renderPoints != null)
             {
                 // The points are flattened as X, Y, Z triples, so two render points produce an
@@ -223,10 +223,10 @@ namespace Csrs.Modeler.Sketcher
             bool bNodeInGeom = false;
             // Both the geometry and the node must exist. Otherwise the result is false instead of
             // a lookup failure.
-            if (m_section.m_geomList.ContainsKey(geomId) && m_section.GetNodes().ContainsKey(nodeId))
+            if (m_section.m_geomList.ContainsKey(geomId) && m_section.NodeList.ContainsKey(nodeId))
             {
-                ModelGeometry modelGeometry = m_section.GetModelGeometry(geomId);
-                Point3D nodePt = m_section.GetNodes()[nodeId].GetGlobalPoint3D();
+                ModelGeometry modelGeometry = m_section.GetGeometry(geomId);
+                Point3D nodePt = m_section.NodeList[nodeId].GetGlobalPoint3D();
                 bNodeInGeom =  modelGeometry.IsNodeInGeometry(nodePt,bIncludeEnd, false);
             }
             return bNodeInGeom;
@@ -238,7 +238,7 @@ namespace Csrs.Modeler.Sketcher
             // priority.
             var sw = new Stopwatch();
             sw.Start();
-            m_pickAnalyser.SelectSegment(SelectedSegments); // passing selects segments
+            m_pickAnalyser.SelectSegments(SelectedSegments); // passing selects segments
             this.UpdateSelectionColours();
             ((ISketcher)this).UpdateSketcher(false);
             sw.Stop();
@@ -247,7 +247,7 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.ExecuteGeometryDelete(int _GeomID)
         {
-            m_pickAnalyser.DeleteGeometrybyId(_GeomID);
+            m_pickAnalyser.ExecuteDeleteFrmTaskPane(_GeomID);
         }
 
         void ISketcher.ExecuteDeleteFromGrid(List<int> EdgeLst,string strMode,List<object> SplineSegment)
@@ -262,7 +262,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Edge ids are resolved to their drawn entities through EdgeLookupMap. Ids that
                 // are not found are silently skipped.
-                List<Entity> linesToDelete = m_section.EdgeLookupMap.Where(item => modifiedEdges.Contains(item.Key)).Select(item => item.Value).ToList();
+                List<Entity> linesToDelete = m_section.SegmentsList.Where(item => modifiedEdges.Contains(item.Key)).Select(item => item.Value).ToList();
                 m_pickAnalyser.DeleteGeomSegment(null, linesToDelete,null,null, SplineSegment);
             }
             else if (strMode == "Stiffener")

@@ -134,7 +134,7 @@ namespace Csrs.Modeler.Sketcher
             m_modeler2dView.HostForm = this;
             if (type == EViews.AssessmentModelerView)
             {
-                this.ViewModeMode = "Select";
+                SetMode("Select");
                 this.IsSelectModeEnabled = true;
 
             }
@@ -191,12 +191,12 @@ namespace Csrs.Modeler.Sketcher
 
         void MouseActionEventHandler(string args)
         {
-            this.ViewModeMode = args;
+            SetMode(args);
         }
 
         void viewPortActionEventHandler(ViewportActionEventArgs args)
         {
-            this.ViewOptionsMode = args;
+            SetViewportParameters(args);
         }
 
         private void DimensionActionEventHandler(DimensionActionEventArgs args)
@@ -262,31 +262,31 @@ namespace Csrs.Modeler.Sketcher
             IntializeDimensions();
             if (m_RView == null)
                 m_RView = ModelerFactory.GetReportView(m_modeler2dView);
-            m_pickAnalyser.Node = this.Node;
-            m_pickAnalyser.Strake = this.Strake;
-            m_pickAnalyser.Stiffener = this.Stiffener;
-            m_pickAnalyser.StiffenerProp = this.StiffenerProperty;
-            m_pickAnalyser.EPP = this.EPP;
-            m_pickAnalyser.Compartment = this.Compartment;
+            m_pickAnalyser.NodeDisplayCollection = this.Node;
+            m_pickAnalyser.StrakeDisplayCollection = this.Strake;
+            m_pickAnalyser.StiffenerDisplayCollection = this.Stiffener;
+            m_pickAnalyser.StiffenerPropertyDisplayCollection = this.StiffenerProperty;
+            m_pickAnalyser.EPPDisplayCollection = this.EPP;
+            m_pickAnalyser.CompartmentModelDisplayCollection = this.Compartment;
             m_pickAnalyser.Project = this.Project;
             m_pickAnalyser.SectionView = this.CompartmentView;
-            m_pickAnalyser.EventAggregator = eventAggregator;
-            m_pickAnalyser.SectionGeometry = m_section;
+            m_pickAnalyser.EventManager = eventAggregator;
+            m_pickAnalyser.Section = m_section;
             if (this.SelectedSection != null)
             {
                 m_pickAnalyser.m_selectedSection = this.SelectedSection;
                 m_pickAnalyser.SectionView = this.CompartmentView;
-                m_pickAnalyser.SelectedGeomID = m_selectedGeomID;
+                m_pickAnalyser.SelectedGeometry = m_selectedGeomID;
             }
             // Nodes are laid out per layer only while the view still has a single layer, which
             // happens on the first load.
             if (m_modeler2dView.Layers.Count == 1)
             {
-                this.IntializeNodesPerLayer();
+                this.InitLayers();
             }
-            m_modeler2dView.ContextMenuStrip = m_pickAnalyser.AssignContextMenu();
-            this.OnProjectChanged();
-            m_pickAnalyser.RadiusPopup = m_popup;
+            m_modeler2dView.ContextMenuStrip = m_pickAnalyser.ModelerContextMenu;
+            this.LoadDefaultConfig();
+            m_pickAnalyser.fillet = m_popup;
             // The default coordinate icon is swapped for the CsrsCoordinate icon once. Later loads
             // leave it unchanged because the type check then fails.
             if (m_modeler2dView.CoordinateSystemIcon != null && m_modeler2dView.CoordinateSystemIcon.GetType() != typeof(CsrsCoordinate))
@@ -320,7 +320,7 @@ namespace Csrs.Modeler.Sketcher
                 {
                     m_selectionModeType = SelectionModeType.Node;
                     this.SetViewMode(EMode.Select);
-                    this.SelectionConstraint = m_selectionModeType;
+                    this.m_modeler2dView.SelectionMode = m_selectionModeType;
                     m_pickAnalyser.SelectionType = "OffsetFrom";
                     m_pickAnalyser.OffsetPointPickMode();
                     // Generated stiffeners are not redrawn here while the offset point is still

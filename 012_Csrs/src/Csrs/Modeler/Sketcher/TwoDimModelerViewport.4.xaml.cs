@@ -113,7 +113,7 @@ namespace Csrs.Modeler.Sketcher
                     lstrakesdic[lstrakeid] = lstrakesList;
                 }
 
-                m_section.LStrakeDictionary = lstrakesdic;
+                m_section.LongStrakeList = lstrakesdic;
             }
 
             m_modeler2dView.Refresh();
@@ -194,7 +194,7 @@ namespace Csrs.Modeler.Sketcher
 
             bool? isSemiCircleArc = null;
 
-            if (m_section.EntityList.TryGetValue(edgeID, out existingEntity))
+            if (m_section.SegmentsList.TryGetValue(edgeID, out existingEntity))
             {
                 // check if it is a semi circle so that we can preserve it for the case of a fillet edit
                 if (connectionType == ConnectionType.Fillet && radius != null)
@@ -223,11 +223,11 @@ namespace Csrs.Modeler.Sketcher
                     break;
 
                 case ConnectionType.Line:
-                    entity = m_section.AddLine(start, end);
+                    entity = m_section.CreateLine(start, end);
                     break;
 
                 case ConnectionType.Polyline:
-                    entity = m_section.AddPolyline(idList);
+                    entity = m_section.CreateSpline(idList);
                     break;
 
                 default:
@@ -241,11 +241,11 @@ namespace Csrs.Modeler.Sketcher
                 entity.EntityData = edgeID;
                 if (existingEntity != null)
                 {
-                    m_section.EntityList[edgeID] = entity;
+                    m_section.SegmentsList[edgeID] = entity;
                 }
                 else
                 {
-                    m_section.EntityList.Add(edgeID, entity);
+                    m_section.SegmentsList.Add(edgeID, entity);
                 }
             }
 
@@ -276,8 +276,8 @@ namespace Csrs.Modeler.Sketcher
 
             // get all the edges
             var curveList = geomEdges
-                .Where(edgeId => m_section.EntityList.ContainsKey(edgeId))
-                .Select(edgeId => m_section.EntityList[edgeId]).Cast<ICurve>().ToList();
+                .Where(edgeId => m_section.SegmentsList.ContainsKey(edgeId))
+                .Select(edgeId => m_section.SegmentsList[edgeId]).Cast<ICurve>().ToList();
 
             // Get the current unit system mode and set it to metric mode before proceeding with the update action
             bool isMetric = (bool)geom.IsMetric;
@@ -310,7 +310,7 @@ namespace Csrs.Modeler.Sketcher
             }
 
             // dictionary is null
-            if (m_section.EntityList == null)
+            if (m_section.SegmentsList == null)
             {
                 return false;
             }
@@ -319,7 +319,7 @@ namespace Csrs.Modeler.Sketcher
             this.RaisePanelStiffenerArrowPointsRemoveEvent(edgeID, geomID != null ? (int)geomID : 0);
 
             // go ahead and delete it
-            bool retVal = m_section.EntityList.Remove(edgeID);
+            bool retVal = m_section.SegmentsList.Remove(edgeID);
 
             return retVal;
         }
@@ -479,38 +479,38 @@ namespace Csrs.Modeler.Sketcher
             // need to set this explicitly
             m_modeler2dView.SetSelectionMode(selectionModeType);
             RaiseSelectionModeChangeEvent(selectionModeType);
-            m_pickAnalyser.ClearPickedEntities();
+            m_pickAnalyser.ClearPickList();
 
             switch (selectionModeType)
             {
                 case SelectionModeType.Node:
-                    m_pickAnalyser.SetPickNode();
+                    m_pickAnalyser.SetNodeSelectionMode();
                     break;
 
                 case SelectionModeType.GeometryMode:
-                    m_pickAnalyser.SetPickGeometry();
+                    m_pickAnalyser.SetGeometrySelectionMode();
                     break;
 
                 case SelectionModeType.StrakeMode:
-                    m_pickAnalyser.SetPickStrake();
+                    m_pickAnalyser.SetStrakeSelectionMode();
                     break;
 
                 case SelectionModeType.StiffenerMode:
-                    m_pickAnalyser.SetPickStiffener();
+                    m_pickAnalyser.SetStiffenerSelectionMode();
                     break;
 
                 case SelectionModeType.EppMode:
-                    m_pickAnalyser.SetPickEpp();
+                    m_pickAnalyser.SetEPPSelectionMode();
                     break;
 
                 case SelectionModeType.SpaceMode:
-                    m_pickAnalyser.SetPickSpace();
+                    m_pickAnalyser.SetSpaceSelectionMode();
                     break;
 
                 case SelectionModeType.None:
                     m_modeler2dView.SetSelectionMode(SelectionModeType.None);
-                    m_pickAnalyser.EraseCurrentSelection();
-                    m_pickAnalyser.ClearPickedEntities();
+                    m_pickAnalyser.ClearSelection();
+                    m_pickAnalyser.ClearPickList();
                     RaiseSelectedGeometryChangeEvent(0);
                     (this).HideDockPanels(true, false, false, false, false, false, false);
 
@@ -550,7 +550,7 @@ namespace Csrs.Modeler.Sketcher
 
             section.RefreshSpaceBoundaryLeaderNodes();
             m_selectedGeometry.LayerIndex = m_modeler2dView.Layers.IndexOf(m_geometryLayer);
-            section.AddGeometry(m_selectedGeometry);
+            section.CreateGeometry(m_selectedGeometry);
 
             // attach the entity methods to the delegates in the event data: to update the vertical arrows for panel/stiffener
             m_selectedGeometry.GeometryModifying += new ModelGeometry.ModifyingDelegate(this.SelectedGeometry_RaiseGeometryModifyingEvent);
@@ -559,8 +559,8 @@ namespace Csrs.Modeler.Sketcher
             // force the new geometry to be picked
             if (!isspaceboundary)
             {
-                m_pickAnalyser.PickedGeometryID = 0;
-                m_pickAnalyser.PickedGeometryID = geomId;
+                m_pickAnalyser.SelectedGeometry = 0;
+                m_pickAnalyser.SelectedGeometry = geomId;
             }
         }
 

@@ -96,7 +96,7 @@ namespace Csrs.Modeler.Sketcher
                 if (m_selectedGeometry != null)
                     m_selectedGeometry.SelectedGeometry(false);
 
-                m_selectedGeometry = m_section.SelectGeometry(value);
+                m_selectedGeometry = m_section.GetGeometry(value);
 
                 m_pickAnalyser.SelectGeometry(value);
                 SetZoomToFit();
@@ -108,7 +108,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // The index is kept in EntityData so the point can be traced back to its node id.
             CsrsPoint nodePoint = new CsrsPoint(devDept.Geometry.Utility.DoublesToPointArray3D(coordinates)[0], 5) { EntityData = index };
-            m_section.AddNode(index, nodePoint, true);
+            m_section.CreatNode(index, nodePoint, true);
             // The layer is set after AddNode, so it must not depend on anything AddNode does with
             // the point.
             nodePoint.LayerIndex = m_modeler2dView.Layers.IndexOf(m_geomNodeLayer);
@@ -121,15 +121,15 @@ namespace Csrs.Modeler.Sketcher
             bool bAreaProp = false;
             // The update is skipped, returning false and leaving the array untouched, when no
             // point could be read, there is no section, or the node id is unknown.
-            if (_Points != null && _Points.Count() > 0 && m_section != null && m_section.NodeDictionary.ContainsKey(nodeIndex))
+            if (_Points != null && _Points.Count() > 0 && m_section != null && m_section.NodeList.ContainsKey(nodeIndex))
             {
-                bAreaProp = m_section.TryUpdateNode(_Points[0], nodeIndex);
+                bAreaProp = m_section.UpdateNode(_Points[0], nodeIndex);
 
                 // When the section rejects the move, the node's current position is written back
                 // into the caller's array, so the caller sees where the node actually stayed.
                 if (!bAreaProp)
                 {
-                    double[] pos = m_section.NodeDictionary[nodeIndex].Position.ToArray();
+                    double[] pos = m_section.NodeList[nodeIndex].Position.ToArray();
 
                     coordinates[0] = pos[0];
                     coordinates[1] = pos[1];
@@ -149,10 +149,10 @@ namespace Csrs.Modeler.Sketcher
             // still refreshed.
             if (segmentId > 0 && geometryID > 0)
             {
-                ModelGeometry geometry = m_section.SelectGeometry(geometryID);
+                ModelGeometry geometry = m_section.GetGeometry(geometryID);
 
                 if (geometry != null)
-                    geometry.UpdateLine(segmentId, m_section.NodeDictionary, m_section.SegmentDictionary);
+                    geometry.UpdateLine(segmentId, m_section.NodeList, m_section.SegmentsList);
             }
 
             ShowHidePlate();
@@ -166,7 +166,7 @@ namespace Csrs.Modeler.Sketcher
             if (radius > 0.0 && segmentId > 0)
             {
                 bool bResult = false;
-                m_selectedGeometry.UpdateArcRadius(segmentId, radius, m_section.NodeDictionary, m_section.SegmentDictionary, ref bResult);
+                m_selectedGeometry.UpdateArcRadius(segmentId, radius, m_section.NodeList, m_section.SegmentsList, ref bResult);
                 // The geometry is marked for compile-only regeneration before the redraw.
                 m_selectedGeometry.RegenMode = regenType.CompileOnly;
                 ShowHidePlate();
@@ -180,29 +180,29 @@ namespace Csrs.Modeler.Sketcher
             if (m_section == null)
                 return;
 
-            ModelGeometry geometry = m_section.SelectGeometry(geometryID);
+            ModelGeometry geometry = m_section.GetGeometry(geometryID);
 
             if (geometry == null)
                 return;
 
-            geometry.UpdateSpline(segmentID, m_section.NodeDictionary, m_section.SegmentDictionary);
+            geometry.UpdateSpline(segmentID, m_section.NodeList, m_section.SegmentsList);
 
         }
 
         void ISketcher.CreateLineByNode(int startNodeId, int endNodeId, int segmentId)
         {
             // The returned line is used without a null check, unlike the arc and spline paths.
-            Line line = m_section.TryCreateLine(startNodeId, endNodeId);
+            Line line = m_section.CreateLine(startNodeId, endNodeId);
             // The segment id is stored on the entity so that UpdateSegmentData can later find it
             // by EntityData.
             line.EntityData = segmentId;
 
             // Replace the existing entry when the id is reused, so one segment id never maps to
             // two entities.
-            if (!m_section.SegmentDictionary.ContainsKey(segmentId))
-                m_section.SegmentDictionary.Add(segmentId, line);
+            if (!m_section.SegmentsList.ContainsKey(segmentId))
+                m_section.SegmentsList.Add(segmentId, line);
             else
-                m_section.SegmentDictionary[segmentId] = line;
+                m_section.SegmentsList[segmentId] = line;
 
             m_selectedEdge = line;
 
@@ -216,7 +216,7 @@ namespace Csrs.Modeler.Sketcher
         void ISketcher.CreateArcByNode(int startNodeId, int endNodeId, double radius, int segmentId)
         {
 
-            Arc arc = m_section.TryCreateArc(startNodeId, endNodeId, radius);
+            Arc arc = m_section.CreateArc(startNodeId, endNodeId, radius);
             // A null arc, for example from an impossible radius between the two nodes, leaves the
             // dictionary and selection unchanged.
             if (arc != null)
@@ -225,10 +225,10 @@ namespace Csrs.Modeler.Sketcher
 
                 m_selectedEdge = arc;
 
-                if (!m_section.SegmentDictionary.ContainsKey(segmentId))
-                    m_section.SegmentDictionary.Add(segmentId, arc);
+                if (!m_section.SegmentsList.ContainsKey(segmentId))
+                    m_section.SegmentsList.Add(segmentId, arc);
                 else
-                    m_section.SegmentDictionary[segmentId] = arc;
+                    m_section.SegmentsList[segmentId] = arc;
 
 
                 m_selectedGeometry.AddSegment(arc, startNodeId, endNodeId);
@@ -240,17 +240,17 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.CreatSplineByNodes(List<int> nodeIdList, int segmentId)
         {
-            Curve curve = m_section.TryCreateSpline(nodeIdList);
+            Curve curve = m_section.CreateSpline(nodeIdList);
             if (curve != null)
             {
                 curve.EntityData = segmentId;
 
                 m_selectedEdge = curve;
 
-                if (!m_section.SegmentDictionary.ContainsKey(segmentId))
-                    m_section.SegmentDictionary.Add(segmentId, curve);
+                if (!m_section.SegmentsList.ContainsKey(segmentId))
+                    m_section.SegmentsList.Add(segmentId, curve);
                 else
-                    m_section.SegmentDictionary[segmentId] = curve;
+                    m_section.SegmentsList[segmentId] = curve;
 
 
                 m_selectedGeometry.AddSegment(curve, nodeIdList);
@@ -261,7 +261,7 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.CreateFilletByNode(int startNodeId, int endNodeId, double radius, int segmentId,int previousNodeId)
         {
-            Arc arc = m_section.TryCreateArc(startNodeId, endNodeId, radius);
+            Arc arc = m_section.CreateArc(startNodeId, endNodeId, radius);
             if (arc != null)
             {
                 arc.EntityData = segmentId;
@@ -270,7 +270,7 @@ namespace Csrs.Modeler.Sketcher
 
                // Unlike the other create methods this uses Add directly, so a segment id that is
                // already present throws instead of replacing the entry.
-               m_section.SegmentDictionary.Add(segmentId, arc);
+               m_section.SegmentsList.Add(segmentId, arc);
 
                 m_selectedGeometry.AddFilletSegment(arc, startNodeId, endNodeId, previousNodeId);
                 ShowHidePlate();
@@ -284,10 +284,10 @@ namespace Csrs.Modeler.Sketcher
             lowerNodes = upperNodes = null;
             try
             {
-                var geometry = m_section.SelectGeometry(geometryID);
+                var geometry = m_section.GetGeometry(geometryID);
                 CsrsPoint oSplitNode;
-                m_section.NodeDictionary.TryGetValue(splitNodeID, out oSplitNode);
-                m_section.SplitGeometryBySplitNodeExtrapolate(geometry, oSplitNode.Position, out lowerNodes, out upperNodes);
+                m_section.NodeList.TryGetValue(splitNodeID, out oSplitNode);
+                m_section.GetSplitNodes(geometry, oSplitNode.Position, out lowerNodes, out upperNodes);
                 // Success means the split produced both a lower and an upper node list.
                 return lowerNodes != null && upperNodes != null;
             }
@@ -307,7 +307,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
             // The lookup goes by the id stored on the entity, not by the dictionary key, so a
             // segment whose key and EntityData have drifted apart can still be found.
-            var lineEntity = m_section.SegmentDictionary.Where(p => p.Value.EntityData.Equals(id)).FirstOrDefault();
+            var lineEntity = m_section.SegmentsList.Where(p => p.Value.EntityData.Equals(id)).FirstOrDefault();
             if (lineEntity.Value == null)
                 return;
 
@@ -321,8 +321,8 @@ namespace Csrs.Modeler.Sketcher
             // present.
             if (lineEntity.Key != segmentId)
             {
-                m_section.SegmentDictionary.Remove(lineEntity.Key);
-                m_section.SegmentDictionary.Add(segmentId, _entEntity);
+                m_section.SegmentsList.Remove(lineEntity.Key);
+                m_section.SegmentsList.Add(segmentId, _entEntity);
             }
             #endregion
 
@@ -334,7 +334,7 @@ namespace Csrs.Modeler.Sketcher
             if (m_section == null)
                 return;
 
-            m_section.UpdateSegmentNodes(geomID, segmentId, nodeIdList);
+            m_section.UpdateSegment(geomID, segmentId, nodeIdList);
         }
 
         void ISketcher.UpdateSegment(int geometryID, int segmentID)
@@ -405,14 +405,14 @@ namespace Csrs.Modeler.Sketcher
             m_pickAnalyser.ClearColor();
             // In edge selection mode the analyser is switched to geometry display before the view
             // model is rebuilt.
-            if (SelectionMode == SelectionModeType.EdgeMode)
+            if (m_modeler2dView.SelectionMode == SelectionModeType.EdgeMode)
             {
                 m_pickAnalyser.DisplayModeType = DisplayModeType.GeometryMode;
             }
             m_pickAnalyser.Create2DViewModel();
             m_pickAnalyser.ApplyColor(new List<Entity>() { m_selectedGeometry }, true);
             m_section.ApplyColor();
-            if (SelectionMode == SelectionModeType.GeometryMode)
+            if (m_modeler2dView.SelectionMode == SelectionModeType.GeometryMode)
                 m_pickAnalyser.ShowOrHideGeometry(new List<Entity>() { m_selectedGeometry });
             // Redraw only when the viewport itself is in geometry mode.
             if (m_modeler2dView.DisplayModeType == DisplayModeType.GeometryMode)
@@ -427,10 +427,10 @@ namespace Csrs.Modeler.Sketcher
             {
                 Point3D Sp = devDept.Geometry.Utility.DoublesToPointArray3D(startPoint)[0];
                 devDept.Eyeshot.Entities.ICurve curve;
-                m_section.SelectGeometry(geomId).TryCreateCurveWidth(Sp, width, out curve);
+                m_section.GetGeometry(geomId).TryCreateCurveWidth(Sp, width, out curve);
                 // The strake item is created even when no curve could be built; in that case curve
                 // is passed as null.
-                m_section.CreateStrakeItem(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
+                m_section.AddLongStrake(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
                 //If swap is done we need to show the updated start and end of width values
                 if (curve != null)
                 {
@@ -486,20 +486,20 @@ namespace Csrs.Modeler.Sketcher
                 devDept.Eyeshot.Entities.ICurve curve;
                 // A strake is created only if a curve could be fitted between the two points;
                 // otherwise only the drawing is regenerated.
-                m_section.SelectGeometry(geomId).TryCreateCurveWidth(Pp, Qp, out curve);
+                m_section.GetGeometry(geomId).TryCreateCurveWidth(Pp, Qp, out curve);
                 if (curve != null && m_pickAnalyser != null)
                 {
-                    m_section.CreateStrakeItem(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
+                    m_section.AddLongStrake(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
 
-                    LongStrake updadedData = m_section.m_StrakeList[geomId].FirstOrDefault(p => p.StrakeItemId.Equals(strakeId));
+                    LongStrake updadedData = m_section.LongStrakeList[geomId].FirstOrDefault(p => p.StrakeItemId.Equals(strakeId));
                     // Colour is applied only in strake mode; in other views it would override the
                     // active display colours.
                     if (m_modeler2dView.DisplayModeType == DisplayModeType.StrakeMode)
                         m_pickAnalyser.ApplyColor(new List<Entity>() {updadedData }, false); //Checking for previous state(PRIMARY) is difficult for these cases
 
-                    if (m_section.m_StrakeLabelManager != null && m_section.m_StrakeList.ContainsKey(geomId))
+                    if (m_section.m_StrakeLabelManager != null && m_section.LongStrakeList.ContainsKey(geomId))
                     {
-                        var strakes = m_section.m_StrakeList[geomId];
+                        var strakes = m_section.LongStrakeList[geomId];
                         // Labels are rebuilt only while some strake in this geometry has no member
                         // type; removing the label before adding it avoids a duplicate.
                         if (strakes.Any(p => p.StrakeMemberType == null))

@@ -49,7 +49,7 @@ namespace Csrs.Modeler.Sketcher
             // they are cleared by hand when leaving EPP display with EPP selection active.
             if (m_modeler2dView.DisplayMode == DisplayModeType.EppMode && m_modeler2dView.SelectionMode == SelectionModeType.EppMode)
             {
-                m_section.EppGenerator.Where(p => p.Value.Selected == true).ToList().ForEach(p => p.Value.Selected = false);
+                m_section.EPPList.Where(p => p.Value.Selected == true).ToList().ForEach(p => p.Value.Selected = false);
             }
 
             // A display type with no registered delegate leaves the display unchanged, but the
@@ -59,7 +59,7 @@ namespace Csrs.Modeler.Sketcher
                 // Selections are cleared only on a real mode change; re-applying the current mode
                 // keeps what the user has picked.
                 if (m_modeler2dView.DisplayMode != displayType)
-                    m_pickAnalyser.CleanSelections();
+                    m_pickAnalyser.ClearSelection();
                 
                 // The delegate is called with the value set at the top of this method, which is
                 // always true.
@@ -123,7 +123,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // The pick is cleared and selection is forced to strake mode before the strake goes,
             // so no pick can still point at the removed strake.
-            m_pickAnalyser.ClearPick();
+            m_pickAnalyser.ClearPickList();
             m_selectionModeType = SelectionModeType.StrakeMode;
             m_pickAnalyser.SelectionModeType();
 
@@ -139,7 +139,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Without regeneration only the strake data is removed; the pick list and strake
                 // line are left as they are.
-                m_section.RemoveStrake(geomId, strakeId);
+                m_section.RemoveStrakeByStrakeId(geomId, strakeId);
             }
             // Intersections are recalculated in both branches before the redraw, so the display
             // never uses intersections of the removed strake.
@@ -152,12 +152,12 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         void ISketcher.RemoveStrakes(int geomId)
         {
-            m_pickAnalyser.ClearPick();
+            m_pickAnalyser.ClearPickList();
             m_selectionModeType = SelectionModeType.StrakeMode;
             m_pickAnalyser.SelectionModeType();
             // Clears every strake of the geometry after resetting the pick, for the same reason as
             // removing a single strake.
-            m_section.ClearStrake(geomId);
+            m_section.RemoveStrakes(geomId);
             ((ISketcher)this).RegenerateModel(true);
         }
 
@@ -187,7 +187,7 @@ namespace Csrs.Modeler.Sketcher
             // by the section.
             bool stiffIntersection = false;
             count = 0;
-            m_section.isIntersectionGeometry(prestiffid, currentstiffid, out count);
+            m_section.GetIntersectionGeometry(prestiffid, currentstiffid, out count);
             if (count > 0)
                 stiffIntersection = true;
 
@@ -353,7 +353,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // The section fills all three angles as out values; the model is regenerated
             // afterwards so the display shows them.
-            m_section.UpdateStiffenerDisplayAngle(geomId, stiffenerGrpId, stiffID, out angle, out attachedPlateAngle, out displayAngle);
+            m_section.RcalculateStiffenerDisplayAngle(geomId, stiffenerGrpId, stiffID, out angle, out attachedPlateAngle, out displayAngle);
             ((ISketcher)this).RegenerateModel(true);
         }
 
@@ -378,7 +378,7 @@ namespace Csrs.Modeler.Sketcher
             if (m_section == null)
                 return;
 
-            m_section.UpdateStiffenerDisplayAngle(geomID, stiffGroupID, attachedPlateAngle, stiffId);
+            m_section.RcalculateStiffenerDisplayAngle(geomID, stiffGroupID, attachedPlateAngle, stiffId);
             ((ISketcher)this).RegenerateModel(true);
         }
 

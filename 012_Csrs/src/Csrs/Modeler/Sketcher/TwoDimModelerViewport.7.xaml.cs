@@ -176,9 +176,9 @@ namespace Csrs.Modeler.Sketcher
 
             // Copy the following dictionaries for performance,
             // as  m_section.<XXX> is an expensive operation, compared to using a local copy
-            var __csrsPoints = m_section.CsrsPointDictionary;
-            var __entities = m_section.EntitiesDictionary;
-            var __longitudinalStrakes = m_section.LongitudinalStrakeDictionary;
+            var __csrsPoints = m_section.NodeList;
+            var __entities = m_section.SegmentsList;
+            var __longitudinalStrakes = m_section.LongStrakeList;
 
             try
             {

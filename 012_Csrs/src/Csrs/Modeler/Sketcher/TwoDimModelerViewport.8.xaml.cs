@@ -361,7 +361,7 @@ namespace Csrs.Modeler.Sketcher
         double? IKernel.GetYInterSectionCoord(int geomId, double yCoord)
         {
             // This delegates to the section's Z-for-given-Y query with the same arguments.
-            return m_section.GetZCoordForGivenY(geomId, yCoord);
+            return m_section.YIntersection(geomId, yCoord);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Csrs.Modeler.Sketcher
         double? IKernel.GetZInterSectionCoord(int geomId, double zCoord)
         {
             // This delegates to the section's Y-for-given-Z query with the same arguments.
-            return m_section.GetYCoordForGivenZ(geomId, zCoord);
+            return m_section.ZIntersection(geomId, zCoord);
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace Csrs.Modeler.Sketcher
         /// <returns></returns>
         double? IKernel.GetYCoordForGivenZ(int geomId, double zCoord, bool bMaxValue)
         {
-            return m_section.GetYCoordForGivenZ(geomId, zCoord, bMaxValue);
+            return m_section.ZIntersection(geomId, zCoord, bMaxValue);
         }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace Csrs.Modeler.Sketcher
         /// <returns>Z coordiante</returns>
         double? IKernel.GetZCoordForGivenY(int geomId, double yoord, bool bMaxValue)
         {
-            return m_section.GetZCoordForGivenY(geomId, yoord, bMaxValue);
+            return m_section.YIntersection(geomId, yoord, bMaxValue);
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace Csrs.Modeler.Sketcher
         /// <returns>Z coordiante</returns>
         double? IKernel.GetZCoordForGivenYForLoads(int geomId, double yoord, bool bMaxValue)
         {
-            return m_section.GetZCoordForGivenYForLoads(geomId, yoord, bMaxValue);
+            return m_section.YIntersectionForLoads(geomId, yoord, bMaxValue);
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 geomPnt = new Point3D(prevCoord);
             }
-            return m_section.GetYCoordForGivenZ(geomId, zCoord, false, geomPnt);
+            return m_section.ZIntersection(geomId, zCoord, false, geomPnt);
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 geomPnt = new Point3D(prevCoord);
             }
-            return m_section.GetZCoordForGivenY(geomId, yoord, false, geomPnt);
+            return m_section.YIntersection(geomId, yoord, false, geomPnt);
         }
 
         /// <summary>
@@ -485,7 +485,7 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         double? IKernel.GetYCoordForGivenZ(int geomId, double zCoord, double? prevLength)
         {
-            return m_section.GetYCoordForGivenZ(geomId, zCoord, false, null, prevLength);
+            return m_section.ZIntersection(geomId, zCoord, false, null, prevLength);
         }
 
         /// <summary>
@@ -493,7 +493,7 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         double? IKernel.GetZCoordForGivenY(int geomId, double yoord, double? prevLength)
         {
-            return m_section.GetZCoordForGivenY(geomId, yoord, false, null, prevLength);
+            return m_section.YIntersection(geomId, yoord, false, null, prevLength);
         }
 
         /// <summary>

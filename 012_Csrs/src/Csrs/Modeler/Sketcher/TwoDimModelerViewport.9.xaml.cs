@@ -92,7 +92,7 @@ namespace Csrs.Modeler.Sketcher
 
             // The indexer reads the strake list for this geometry before the ContainsKey check
             // below.
-            var sumOfLengthOfAllStreaks = (m_section.GetLongStrakelist()[localGeomId]).Sum(p => p.Length());
+            var sumOfLengthOfAllStreaks = (m_section.LongStrakeList[localGeomId]).Sum(p => p.Length());
 
             if (m_section.m_geomList.ContainsKey(localGeomId) && selectedEntity != null)
             {
@@ -109,7 +109,7 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.HighlightScantlingStiffeners(StiffenerProperty stiffenerProperty, bool _isScantling)
         {
-            m_pickAnalyser.HighlightScantlingStiffeners(stiffenerProperty, _isScantling);
+            m_pickAnalyser.UpdateScantlingStiffenerLayer(stiffenerProperty, _isScantling);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.HighlightSegments(List<int> segmentIds, DisplayModeType displayModeType, List<int> defSegmentIds)
         {
-            m_pickAnalyser.HighlightSelectedLongSegments(segmentIds, displayModeType, defSegmentIds);
+            m_pickAnalyser.HighlightSegments(segmentIds, displayModeType, defSegmentIds);
             ResetSelection(false);
         }
         void ISketcher.SetSelectedModule(EnumModules selectedModule)

@@ -25,7 +25,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // The changed node is stored and passed to the pick analyser before the mode is
             // chosen, so the analyser works with this node.
-            m_node = NodeDisplayCollection[e.CollectionIndex];
+            m_node = Node[e.Index];
 
             m_pickAnalyser?.SetNodeDisplay(m_node);
 
@@ -97,11 +97,11 @@ namespace Csrs.Modeler.Sketcher
             StrakeModel _strakeModel = null;
             // Events whose index is past the end of the collection are ignored entirely, including
             // the regeneration below.
-            if (StrakeDisplayCollection.Count() > e.CollectionIndex)
+            if (Strake.Count() > e.Index)
             {
-                _strakeModel = StrakeDisplayCollection[e.CollectionIndex];
+                _strakeModel = Strake[e.Index];
 
-                if (e.CollectionIndex <= StrakeDisplayCollection.Count() - 1)
+                if (e.Index <= Strake.Count() - 1)
                 {
                     if (e.PropertyName == nameof(StrakeModel.InputMethod))
                     {
@@ -110,7 +110,7 @@ namespace Csrs.Modeler.Sketcher
 
                         if (_strakeModel?.StrokeName != "")
                         {
-                            if (e.CollectionIndex == 0)
+                            if (e.Index == 0)
                             {
                                 // Only the first strake has no predecessor, so its start and end
                                 // come from its geometry and length.
@@ -122,11 +122,11 @@ namespace Csrs.Modeler.Sketcher
                             {
                                 // A strake after the first starts where the previous strake ends.
                                 // X is fixed at 0 because the section is drawn in the Y-Z plane.
-                                nminus1[1] = (double)(StrakeDisplayCollection[e.CollectionIndex - 1].EndY);
-                                nminus1[2] = (double)(StrakeDisplayCollection[e.CollectionIndex - 1].EndZ);
+                                nminus1[1] = (double)(Strake[e.Index - 1].EndY);
+                                nminus1[2] = (double)(Strake[e.Index - 1].EndZ);
                                 nminus1[0] = 0;
-                                nplus1[1] = (double)StrakeDisplayCollection[e.CollectionIndex].EndY;
-                                nplus1[2] = (double)StrakeDisplayCollection[e.CollectionIndex].EndZ;
+                                nplus1[1] = (double)Strake[e.Index].EndY;
+                                nplus1[2] = (double)Strake[e.Index].EndZ;
                                 nplus1[0] = 0;
                             }
 
@@ -176,12 +176,12 @@ namespace Csrs.Modeler.Sketcher
 
                     // Without an arc in the geometry or a long strake for this ID there is no
                     // radius to take, so the value is left as it is.
-                    if (arc == null || arc.Count <= 0 || !m_section.longStrakes.ContainsKey(_strakeModel.GeometryID))
+                    if (arc == null || arc.Count <= 0 || !m_section.LongStrakeList.ContainsKey(_strakeModel.GeometryID))
                     {
                         return;
                     }
 
-                    var longstrake = m_section.longStrakes[_strakeModel.GeometryID].FirstOrDefault(p => p.GeometryType == StrakeTypes.CStiffC || p.GeometryType == StrakeTypes.CStiffG);
+                    var longstrake = m_section.LongStrakeList[_strakeModel.GeometryID].FirstOrDefault(p => p.GeometryType == StrakeTypes.CStiffC || p.GeometryType == StrakeTypes.CStiffG);
 
                     var distance = new Dictionary<ICurve, double>();
 
@@ -228,7 +228,7 @@ namespace Csrs.Modeler.Sketcher
         {
             StrakeModel _strakeModel = null;
 
-            _strakeModel = StrakeDisplayCollection[iIndex];
+            _strakeModel = Strake[iIndex];
             // The graphics entity is found by the member's geometry ID. If no entity matches, no
             // highlighting is done.
             Entity selectedEntity = m_modeler2dView.Entities.FirstOrDefault(p => p.ID == _strakeModel.GeometryID);

@@ -191,7 +191,7 @@ namespace Csrs.Modeler.Sketcher
 
             // Only entities whose exact type is Arc are compared; subclasses of Arc are skipped
             // because of the exact type test.
-            foreach (Arc arc in m_section.Entities.Values.Where(seg => seg.GetType() == typeof(Arc)).ToList())
+            foreach (Arc arc in m_section.SegmentsList.Values.Where(seg => seg.GetType() == typeof(Arc)).ToList())
             {
                 Point3D arcCenter = Utility.GeometricOperations.CalculateArcCenter((arc as Arc).StartPoint, (arc as Arc).EndPoint, (arc as Arc).Radius, false);
                 if (GeometricOperations.IsArcsOverlapping(arc1, arcCenterPoi, arc as Arc, arcCenter))

@@ -276,7 +276,7 @@ namespace Csrs.Modeler.Sketcher
 			{
 				ClearDimension();
 				m_modeler2dView.Mode = EMode.Select;
-				m_pickAnalyser.ClearAllSelection();
+				m_pickAnalyser.ClearSelection();
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 				if (m_section != null)
 				{
@@ -312,7 +312,7 @@ namespace Csrs.Modeler.Sketcher
 				{
 					undoCloneOperation.CreateClone();
 				}
-				m_pickAnalyser.ClearAllSelection();
+				m_pickAnalyser.ClearSelection();
 				e.Handled = true;
 				m_modeler2dView.Invalidate(true);
 			}
@@ -427,12 +427,12 @@ namespace Csrs.Modeler.Sketcher
 
 			if (selectedEntity.Count() > 0)
 			{
-				m_pickAnalyser.SetSelectedElement(selectedEntity.ToList(), ref m_section);
+				m_pickAnalyser.ProcessSelectEvent(selectedEntity.ToList(), ref m_section);
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 			}
 			else if (m_pickAnalyser.m_selectedModule == EnumModules.LongitudinalAssessment && m_modeler2dView.GetSelectionMode() != SelectionModeType.PointMode)
 			{
-				m_pickAnalyser.SetSelectedElement(selectedEntity.ToList(), ref m_section);
+				m_pickAnalyser.ProcessSelectEvent(selectedEntity.ToList(), ref m_section);
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 			}
 			else if (m_pickAnalyser.m_selectedModule == EnumModules.LongitudinalAssessment && m_modeler2dView.GetSelectionMode() == SelectionModeType.PointMode)
@@ -446,7 +446,7 @@ namespace Csrs.Modeler.Sketcher
 				{
 					List<Entity> sections = selectedEntity.ToList();
 					sections.Add(m_modeler2dView.Entities[getEntityId]);
-					m_pickAnalyser.SetSelectedElement(sections, ref m_section);
+					m_pickAnalyser.ProcessSelectEvent(sections, ref m_section);
 					RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 				}
 			}
@@ -472,7 +472,7 @@ namespace Csrs.Modeler.Sketcher
 				// Shear state is reset only when nothing is selected, so an existing selection is
 				// kept during the intersection calculation.
 				if (selectedEntity.Count() == 0)//should not clear selection on intersection calculation
-					m_pickAnalyser.ModifyShearbyIntersection(false,-1,false);
+					m_pickAnalyser.ShearSelection(false,-1,false);
 			}
 
 			m_modeler2dView.Invalidate(false);
