@@ -44,6 +44,8 @@ namespace devDept.Eyeshot.Entities
         /// <summary>Points of a polyline entity, or the tessellation made by Regen.</summary>
         public List<Point3D> Vertices { get; set; }
         public Point3D BoxMin { get; set; }
+        /// <summary>The distance within which a point counts as lying on the entity.</summary>
+        public double Precision { get; set; } = 1e-3;
         public Point3D BoxMax { get; set; }
 
         /// <summary>Rebuilds the vertices from the geometry and updates the bounding box.</summary>
@@ -841,6 +843,9 @@ namespace devDept.Eyeshot.Entities
     /// <summary>Curves joined end to end.</summary>
     public partial class CompositeCurve : Curve
     {
+        /// <summary>The segments as entities of their own.</summary>
+        public Entity[] Explode() => CurveList.OfType<Entity>().ToArray();
+
         public CompositeCurve()
         {
             CurveList = new List<ICurve>();
@@ -1182,4 +1187,20 @@ namespace devDept.Graphics
 {
     // Rendering namespace: imported by the callers, no type of it is used.
     internal static class NamespaceMarker { }
+}
+
+namespace devDept.Eyeshot.Entities
+{
+    /// <summary>Tests on curves that the program calls as curve members.</summary>
+    public static class CurvePointExtensions
+    {
+        /// <summary>The point lies within the tolerance of the curve.</summary>
+        public static bool PointOnCurve(this devDept.Geometry.ICurve curve, devDept.Geometry.Point3D point, double tolerance)
+        {
+            if (curve == null || point == null || !curve.ClosestPointTo(point, out double t))
+                return false;
+            var onCurve = curve.PointAt(t);
+            return onCurve != null && onCurve.DistanceTo(point) <= tolerance;
+        }
+    }
 }

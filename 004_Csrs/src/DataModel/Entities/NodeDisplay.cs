@@ -333,5 +333,10 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<string> Material { get; set; } = new DataAttribute<string>();
         public DataAttribute<string> Remark { get; set; } = new DataAttribute<string>();
         [Newtonsoft.Json.JsonIgnore] public object Entity { get; set; }
+        // How the node's id and its Y and Z were given (typed in or picked), as the modeler's
+        // selection manager records them while it completes a node.
+        [Newtonsoft.Json.JsonIgnore] public EnumInputType NodeIDInputType { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public EnumInputType YInputType { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public EnumInputType ZInputType { get; set; }
     }
 }

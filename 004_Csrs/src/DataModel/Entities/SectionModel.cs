@@ -498,6 +498,10 @@ namespace Csrs.DataModel.Entities
         public Dictionary<int, List<int>> ChildListUnderStrake { get; } = new Dictionary<int, List<int>>();
         [JsonIgnore]
         public SectionProfileDims ProfileDims { get; set; }
+        // The end-point positions braced together, by brace id (picking one selects the group),
+        // as the modeler's selection manager reads them.
+        [JsonIgnore]
+        public Dictionary<int, List<int>> EPPBraceMapper { get; } = new Dictionary<int, List<int>>();
 
         public List<StrakeModel> StrakeList
         {

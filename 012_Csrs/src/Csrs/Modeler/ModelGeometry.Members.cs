@@ -171,5 +171,26 @@ namespace Csrs.Modeler
             center = At(bisectingAngle, toCenter);
         }
         #endregion
+
+        /// <summary>
+        /// The ids of the other geometries that meet this one at one of its nodes (the selection
+        /// manager asks before it connects or deletes attached geometries).
+        /// </summary>
+        internal List<int> AttachedGeom =>
+            ParentSection == null ? new List<int>() :
+            NodeList.Values.SelectMany(p => p).Distinct()
+                .SelectMany(node => ParentSection.GetGeometryIdsOfNode(node))
+                .Where(id => id != GeometryID).Distinct().ToList();
+
+        /// <summary>Another geometry meets this one at one of its nodes.</summary>
+        internal bool GetAttachedGeometries() => AttachedGeom.Count > 0;
+
+        /// <summary>The geometry runs through more than one segment (a segment of it can be deleted on its own).</summary>
+        internal bool CheckIfPolyline() => CurveList.Count > 1;
+
+        /// <summary>A geometry is a composite of its segments already, so a single line needs no conversion before it is connected.</summary>
+        internal void ConvertFromLineToPolyline()
+        {
+        }
     }
 }

@@ -42,6 +42,9 @@ namespace Csrs.Modeler
         internal DisplayModeType CurrentDisplayMode { get => DisplayModeType; set => DisplayModeType = value; }
         internal DisplayModeType GetDisplayMode() => DisplayModeType;
 
+        /// <summary>Puts the mouse into the given mode (the selection manager's form of SetMode).</summary>
+        internal void SetViewMode(EMode mode) => SetMode(mode);
+
         /// <summary>The points of the rubber band drawn while a dimension is being placed.</summary>
         internal List<Point3D> RubberBandPoints { get; set; }
         /// <summary>Whether the point being picked is a segment's middle (actualMidPt).</summary>

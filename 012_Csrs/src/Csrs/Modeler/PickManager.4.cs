@@ -1,4 +1,5 @@
 using System;
+using devDept.Geometry;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
@@ -40,7 +41,7 @@ namespace Csrs.Modeler
                 // Builds a map from geometry key to its stiffener list, keeping only lists that
                 // share at least one stiffener with the picked ones.
                 var stiffGrps = (from _geom in m_section.m_geomList.Values
-                    from _stiffList in _geom.GetLongitudinalStiffenerList
+                    from _stiffList in _geom.LongStiffList
                     select new {_geom, _stiffList})
                     .Where(_stiffGrp => _stiffGrp._stiffList.Value.Intersect(stiffeners).LongCount() > 0)
                     .Select(_stiffGrp => _stiffGrp._stiffList).Distinct().ToDictionary(p => p.Key, o => o.Value);
@@ -49,31 +50,31 @@ namespace Csrs.Modeler
                 // In Stiffener mode every list-bound stiffener's row is cleared, then every
                 // stiffener of the owning geometry is marked selected and the whole group replaces
                 // the picked set.
-                if (StiffenerSelectionMode == StiffenerSelection.Stiffener && (SelectedStiffeners != null) && SelectedStiffeners.Count > 0)
+                if (StiffenerSelectionType == StiffenerSelection.GroupSelection && (StiffenerDisplayCollection != null) && StiffenerDisplayCollection.Count > 0)
                 {
-                    SelectedStiffeners.Where(p => p.Selection.IsSelected).ToList().ForEach(p =>
+                    StiffenerDisplayCollection.Where(p => p.IsSelected.Value).ToList().ForEach(p =>
                     {
-                        p.Selection.IsSelected = false;
+                        p.IsSelected.Value = false;
                     });
-                    SelectedStiffeners.ToList().ForEach(p =>
+                    StiffenerDisplayCollection.ToList().ForEach(p =>
                     {
                         // Indexing stiffGrps by _geomID throws KeyNotFoundException when that
                         // geometry owns none of the picked stiffeners, since the map holds only
                         // matching groups.
-                        stiffGrps[p._geomID].ForEach(q => q.Selected = true);
+                        stiffGrps[p.StiffenerGroupID.Value].ForEach(q => q.Selected = true);
                     });
                     stiffeners = stiffGrps.Values.SelectMany(x => x).ToList();
                     IsStifflBeamSelected = true;
                 }
-                else if(StiffenerSelectionMode == StiffenerSelection.Property && (SelectedStiffenerList != null) && SelectedStiffenerList.Count > 0)
+                else if(StiffenerSelectionType == StiffenerSelection.SingleSelection && (StiffenerPropertyDisplayCollection != null) && StiffenerPropertyDisplayCollection.Count > 0)
                 {
-                    foreach (var property in SelectedStiffenerList.Where(p => p.Selection.IsSelected))
+                    foreach (var property in StiffenerPropertyDisplayCollection.Where(p => p.IsSelected.Value))
                     {
-                        property.Selection.IsSelected = false;
+                        property.IsSelected.Value = false;
                     }
-                    SelectedStiffenerList.ToList().ForEach(p =>
+                    StiffenerPropertyDisplayCollection.ToList().ForEach(p =>
                     {
-                        stiffGrps[p._geomID].ForEach(q => q.Selected = true);
+                        stiffGrps[p.StiffGroupID.Value].ForEach(q => q.Selected = true);
                     });
                     IsStifflBeamSelected = true;
                 }
@@ -81,7 +82,7 @@ namespace Csrs.Modeler
                 // The first stiffener whose geometry differs from the current one decides which
                 // geometry gets highlighted; if all belong to the current geometry, the current
                 // one stays.
-                var geomIDs = stiffeners.Where(stiff => stiff.GetStiffGeomID != m_selectedGeometry).Select(stiff => stiff.GetStiffGeomID).ToList();
+                var geomIDs = stiffeners.Where(stiff => stiff.SelectedGeometry != m_selectedGeometry).Select(stiff => stiff.SelectedGeometry).ToList();
                 if (geomIDs.Count > 0)
                 {
                     geomIdx = geomIDs.FirstOrDefault();
@@ -101,7 +102,7 @@ namespace Csrs.Modeler
                 //else highlight changes on the inactive/active state
                 else
                 {
-                    HighlightActiveState(true, m_selGeometry);
+                    UpdateLayers(new List<Entity>() { m_selGeometry }, true);
                 }
 
                 // Cleared again because the highlight calls above may have filled the pick list.
@@ -121,9 +122,9 @@ namespace Csrs.Modeler
         private void SelectEPP(List<Entity> entityForHighlight)
         {
             m_pickList.Clear();
-            foreach (var epp in SelectedEPPs.Where(p => p.Selection.IsSelected))
+            foreach (var epp in EPPDisplayCollection.Where(p => p.IsSelected.Value))
             {
-                epp.Selection.IsSelected = false;
+                epp.IsSelected.Value = false;
             }
 
             foreach (var entity in entityForHighlight)
@@ -145,15 +146,15 @@ namespace Csrs.Modeler
 
                     if (m_selectedSection != null)
                     {
-                        var selectedEPP = m_selectedSection.EPPCollection.FirstOrDefault(
-                            p => p.LongEPPCode == entityVal.Code);
+                        var selectedEPP = m_selectedSection.EppList.FirstOrDefault(
+                            p => entityVal is EndPointPosition position && p.EPPId.Value == position.EppID);
 
                         if (selectedEPP != null)
                         {
-                            if (ValidationHelper.ShouldExceptTransformer(selectedEPP))
+                            if (m_selectedSection.EPPBraceMapper.Values.Any(brace => brace.Contains(selectedEPP.EPPId.Value)))
                             {
                                 // Locating the brace if any maps to the selected epp
-                                int braceIDOfSelEPP = m_selectedSection.EPPBraceMapper.Where(item => item.Value.Contains(selectedEPP.EPPCode)).Select(item => item.Key).FirstOrDefault();
+                                int braceIDOfSelEPP = m_selectedSection.EPPBraceMapper.Where(item => item.Value.Contains(selectedEPP.EPPId.Value)).Select(item => item.Key).FirstOrDefault();
 
                                 // If identified a brace ID matching to selected epp, then set the selection
                                 if (m_selectedSection.EPPBraceMapper.ContainsKey(braceIDOfSelEPP))
@@ -163,17 +164,17 @@ namespace Csrs.Modeler
                                     // NullReferenceException if a mapped code is absent from
                                     // EPPCollection.
                                     m_selectedSection.EPPBraceMapper[braceIDOfSelEPP].ForEach(
-                                        eppid => m_selectedSection.EPPCollection.FirstOrDefault(p => p.EPPCode == eppid).Selection.IsSelected = true);
+                                        eppid => m_selectedSection.EppList.FirstOrDefault(p => p.EPPId.Value == eppid).IsSelected.Value = true);
                                 }
                             }
                             else
                             {
-                                selectedEPP.Selection.IsSelected = true;
+                                selectedEPP.IsSelected.Value = true;
                             }
                         }
                         else if (entityVal is EndPointPosition)
                         {
-                            int id = CurveProvider.GetEPPID(entityVal as EndPointPosition);
+                            int id = (entityVal as EndPointPosition).GeomID;
                             var geometry = m_section.GetGeometry(id);
                             if (geometry != null)
                             {
@@ -193,31 +194,31 @@ namespace Csrs.Modeler
             }
 
             // Refresh redraws the viewport so the selection changes made above appear.
-            m_section.Refresh();
+            m_viewport.Invalidate();
             IsStifflBeamSelected = true;
         }
 
         /// <summary>
-        /// Compartments are matched to picked entities by Code; SingleOrDefault throws if two
+        /// CompartmentModelDisplayCollection are matched to picked entities by Code; SingleOrDefault throws if two
         /// compartments share a code.
         /// </summary>
         private void SelectSpace(List<Entity> entityForHighlight)
         {
             m_pickList.Clear();
 
-            foreach (var compa in Compartments.Where(p => p.Selection.IsSelected)) // reset
+            foreach (var compa in CompartmentModelDisplayCollection.Where(p => p.IsSelected.Value)) // reset
             {
-                compa.Selection.IsSelected = false;
+                compa.IsSelected.Value = false;
             }
 
             foreach (var space in entityForHighlight)
             {
                 space.Selected = true;
 
-                var foundSpace = Compartments.SingleOrDefault(p => p.m_CompEntity.Code == space.Code);
+                var foundSpace = CompartmentModelDisplayCollection.SingleOrDefault(p => space is LongSpace longSpace && p.CompartmentId.Value == longSpace.SpaceID);
                 if (foundSpace != null)
                 {
-                    foundSpace.Selection.IsSelected = true;
+                    foundSpace.IsSelected.Value = true;
                 }
             }
         }
@@ -231,7 +232,7 @@ namespace Csrs.Modeler
 
             // In fillet mode the previous pick is reselected so the viewport holds both curves,
             // and every selected curve is then handed to the fillet edge selection.
-            if (this.InteractionMode == "FilletCommand")
+            if (this.CommandArgs == "FilletCommand")
             {
                 foreach (var entity in m_pickList)  //highlight the picked entities again.
                 {
@@ -245,15 +246,15 @@ namespace Csrs.Modeler
                 if (activeEntity.Count() < 2) //if fillet selection fails
                     return;
 
-                SwitchToTransform();
+                ExecuteFilletCommand();
                 m_pickList.Clear();  // clear pickList - which is used to result the fillet operation, not needed anymore.
                 return;
             }
             // Edges cannot be picked during an intersection command, so an error is shown and the
             // selection is left unchanged.
-            if (this.InteractionMode == "IntersectionCommand")
+            if (this.CommandArgs == "IntersectionCommand")
             {
-                var message = LocalizationProvider.GetText("M0023");
+                var message = CsrsFrameworkHelper.GetErrorMessage("M0023");
                 this.m_dialogService.ShowMessage("Error", message, MessageBoxButton.OK, MessageBoxImage.Hand, null);
 
                 return;
@@ -261,18 +262,18 @@ namespace Csrs.Modeler
             m_pickList.Clear();
             // All node rows are cleared first so only nodes whose Code matches a picked edge end
             // up selected.
-            NodeDisplays.ToList().ForEach(p => p.Selection.IsSelected = false);
+            NodeDisplayCollection.ToList().ForEach(p => p.IsSelected.Value = false);
 
             foreach (var entity in entityForHighlight)
             {
-                List<NodeDisplay> nodes = NodeDisplays.Where(p => p.Code == entity.Code).ToList();
+                List<NodeDisplay> nodes = NodeDisplayCollection.Where(p => p.EdgeId.Value == (int)(entity.EntityData ?? -1)).ToList();
                 if (nodes != null)
                 {
                     foreach (var node in nodes)
                     {
-                        if (!node.Selection.IsSelected)
+                        if (!node.IsSelected.Value)
                         {
-                            node.Selection.IsSelected = true;
+                            node.IsSelected.Value = true;
                         }
                     }
                 }
@@ -337,26 +338,26 @@ namespace Csrs.Modeler
             {
                 modelOp.CreateClone();
             }
-            ClearSelectionSettingVisualizer(false, false);
+            ExecuteRemoveAllSplitMemberOperation(false, false);
             // A single picked geometry is reselected as a geometry so the fillet acts only on its
             // lines.
-            if (m_pickList.Count == 1 && this.DetermineEntityMode(m_pickList) == SelectionModeType.GeometryMode)
+            if (m_pickList.Count == 1 && this.GetSelectionMode(m_pickList) == SelectionModeType.GeometryMode)
             {
-                SetGeometrySelection(m_selGeometry, true);
+                UpdateLayers(new List<Entity>() { m_selGeometry }, true);
                 //did this to make work on the selected line only
-                this.InteractionMode = "FilletCommand";
+                this.CommandArgs = "FilletCommand";
             }
             else if (m_pickList.Count < 2)
             {
-                this.InteractionMode = "FilletCommand";
+                this.CommandArgs = "FilletCommand";
             }
             else if (m_pickList.Count > 2)
             {
-                this.InteractionMode = "None";
+                this.CommandArgs = "None";
             }
             else
             {
-                SwitchToTransform();
+                ExecuteFilletCommand();
             }
         }
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Enum;
@@ -30,21 +31,21 @@ namespace Csrs.Modeler
 
             // The edit works on a copy of the current operation. The original is restored at the
             // end, so the viewport's operation is unchanged whatever the outcome.
-            var initNodeData = new NodeDisplay(m_viewport.CurrentOperation, NodeChangeOperationType.Selection);
-            var args = new NodeOperationEventArgs(false);
+            var initNodeData = NodeChangeOperation.GetOldNode(SelectedNodeDisplay, NodeChangeOperationType.Selection);
+            var args = NodeChangeOperation.GetEventArgs(false);
             // The args carry both the previous state and the new one, so listeners completing the
             // operation can compare them or cancel.
-            args.AddprevOperation(m_viewport.CurrentOperation);
-            args.AddCurrentOperation(initNodeData);
+            args.OldData = SelectedNodeDisplay;
+            args.Data = initNodeData;
 
-            NodeDisplay endNodeData = m_viewport.CurrentOperation;
-            m_viewport.CurrentOperation = initNodeData;
+            NodeDisplay endNodeData = SelectedNodeDisplay;
+            SelectedNodeDisplay = initNodeData;
 
             // For a waterline node the user fixes Z, and the section curve is intersected at that
             // Z to find Y.
-            if (m_viewport.CurrentOperation.NodeType == NodeType.FuselageWL)
+            if (SelectedNodeDisplay.NodeType == NodeType.ZIntersection)
             {
-                double? u = m_viewport.CurrentOperation.Z;
+                double? u = SelectedNodeDisplay.Z.Value;
 
                 // Without a typed Z there is nothing to intersect against, so the pick is rejected
                 // and the entity deselected.
@@ -52,30 +53,30 @@ namespace Csrs.Modeler
                 {
                     z = (double)u;
 
-                    var nodePos = m_section.GetNodePosOnSectionGeometry((int)entity.EntityData, z, false, intPt, null);
+                    var nodePos = m_section.ZIntersection((int)entity.EntityData, z, false, intPt, null);
 
                     if (nodePos != null)
                     {
                         // IsInitialized is held true while the fields are filled and reset before
                         // completion. The set must stay bracketed this way.
-                        m_viewport.CurrentOperation.IsInitialized = true;
-                        m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
-                        m_viewport.CurrentOperation.GeometryId = (int)entity.EntityData;
-                        m_viewport.CurrentOperation.Y = nodePos;
-                        m_viewport.CurrentOperation.YInputType = EnumInputType.Input;
+                        SelectedNodeDisplay.IsInitializing = true;
+                        SelectedNodeDisplay.NodeIDInputType = EnumInputType.Input;
+                        SelectedNodeDisplay.IntersectionGeometry.Value = (int)entity.EntityData;
+                        SelectedNodeDisplay.Y.Value = nodePos;
+                        SelectedNodeDisplay.YInputType = EnumInputType.Input;
                         // Z is read again after the fields are set. It is only filled from the
                         // pick if it has become empty, and it is then marked as coming from
                         // selection.
-                        u = m_viewport.CurrentOperation.Z;
+                        u = SelectedNodeDisplay.Z.Value;
 
                         if (!u.HasValue)
                         {
-                            m_viewport.CurrentOperation.Z = z;
-                            m_viewport.CurrentOperation.ZInputType = EnumInputType.Selection;
+                            SelectedNodeDisplay.Z.Value = z;
+                            SelectedNodeDisplay.ZInputType = EnumInputType.Selection;
                         }
 
-                        m_viewport.CurrentOperation.IsInitialized = false;
-                        args.AddCurrentOperation(m_viewport.CurrentOperation);
+                        SelectedNodeDisplay.IsInitializing = false;
+                        args.Data = SelectedNodeDisplay;
                         SetOperationCompleted(args);
 
                         // A listener may cancel completion. If it does, the command stays active
@@ -83,7 +84,7 @@ namespace Csrs.Modeler
                         if (!args.Cancel)
                         {
                             SetCommandArgs("None");
-                            m_viewport.DisplayMode = DisplayModeType.GeometryMode;
+                            m_viewport.DisplayModeType = DisplayModeType.GeometryMode;
                         }
                         else
                         {
@@ -92,15 +93,15 @@ namespace Csrs.Modeler
                     }
                     else
                     {
-                        DisplayErrorToast(
+                        OnRaiseNotification(
                             "Intersection Failed",
-                            MessageCollection.Instance.GetMessage("M0004"));
+                            CsrsFrameworkHelper.GetErrorMessage("M0004"));
                         entity.Selected = false;
                     }
                 }
                 else
                 {
-                    DisplayErrorToast(
+                    OnRaiseNotification(
                         "Invalid input",
                         "Please enter Z value to find Intersection.");
                     entity.Selected = false;
@@ -109,39 +110,39 @@ namespace Csrs.Modeler
 
             // For a station node the user fixes Y, and the curve is intersected at that Y to find
             // Z; this mirrors the waterline branch with the axes swapped.
-            if (m_viewport.CurrentOperation.NodeType == NodeType.FuselageStation)
+            if (SelectedNodeDisplay.NodeType == NodeType.YIntersection)
             {
-                double? w = m_viewport.CurrentOperation.Y;
+                double? w = SelectedNodeDisplay.Y.Value;
 
                 if (w != null)
                 {
                     y = (double)w;
 
-                    var nodePos = m_section.GetNodeZPosOnSectionGeometry((int)entity.EntityData, y, false, intPt, null);
+                    var nodePos = m_section.YIntersection((int)entity.EntityData, y, false, intPt, null);
 
                     if (nodePos != null)
                     {
-                        m_viewport.CurrentOperation.IsInitialized = true;
-                        m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
-                        m_viewport.CurrentOperation.GeometryId = (int)entity.EntityData;
-                        m_viewport.CurrentOperation.Z = nodePos;
-                        m_viewport.CurrentOperation.ZInputType = EnumInputType.Input;
-                        w = m_viewport.CurrentOperation.Y;
+                        SelectedNodeDisplay.IsInitializing = true;
+                        SelectedNodeDisplay.NodeIDInputType = EnumInputType.Input;
+                        SelectedNodeDisplay.IntersectionGeometry.Value = (int)entity.EntityData;
+                        SelectedNodeDisplay.Z.Value = nodePos;
+                        SelectedNodeDisplay.ZInputType = EnumInputType.Input;
+                        w = SelectedNodeDisplay.Y.Value;
 
                         if (!w.HasValue)
                         {
-                            m_viewport.CurrentOperation.Y = y;
-                            m_viewport.CurrentOperation.YInputType = EnumInputType.Selection;
+                            SelectedNodeDisplay.Y.Value = y;
+                            SelectedNodeDisplay.YInputType = EnumInputType.Selection;
                         }
 
-                        m_viewport.CurrentOperation.IsInitialized = false;
-                        args.AddCurrentOperation(m_viewport.CurrentOperation);
+                        SelectedNodeDisplay.IsInitializing = false;
+                        args.Data = SelectedNodeDisplay;
                         SetOperationCompleted(args);
 
                         if (!args.Cancel)
                         {
                             SetCommandArgs("None");
-                            m_viewport.DisplayMode = DisplayModeType.GeometryMode;
+                            m_viewport.DisplayModeType = DisplayModeType.GeometryMode;
                         }
                         else
                         {
@@ -150,15 +151,15 @@ namespace Csrs.Modeler
                     }
                     else
                     {
-                        DisplayErrorToast(
+                        OnRaiseNotification(
                             "Intersection Failed",
-                            MessageCollection.Instance.GetMessage("M0004"));
+                            CsrsFrameworkHelper.GetErrorMessage("M0004"));
                         entity.Selected = false;
                     }
                 }
                 else
                 {
-                    DisplayErrorToast(
+                    OnRaiseNotification(
                         "Invalid input",
                         "Please enter Y value to find Intersection.");
                     entity.Selected = false;
@@ -166,7 +167,7 @@ namespace Csrs.Modeler
             }
 
             // Restores the operation saved at entry, even after success, failure or cancel.
-            m_viewport.CurrentOperation = endNodeData;
+            SelectedNodeDisplay = endNodeData;
         }
 
         #endregion
@@ -186,28 +187,28 @@ namespace Csrs.Modeler
 
             // Works like the intersection path: fill a selection-typed copy, complete it, then
             // restore the previous operation.
-            var initNodeData = new NodeDisplay(m_viewport.CurrentOperation, NodeChangeOperationType.Selection);
-            var args = new NodeOperationEventArgs(false);
-            args.AddprevOperation(m_viewport.CurrentOperation);
-            args.AddCurrentOperation(initNodeData);
+            var initNodeData = NodeChangeOperation.GetOldNode(SelectedNodeDisplay, NodeChangeOperationType.Selection);
+            var args = NodeChangeOperation.GetEventArgs(false);
+            args.OldData = SelectedNodeDisplay;
+            args.Data = initNodeData;
 
-            var prevNodeData = m_viewport.CurrentOperation;
-            m_viewport.CurrentOperation = initNodeData;
-            m_viewport.CurrentOperation.IsInitialized = true;
+            var prevNodeData = SelectedNodeDisplay;
+            SelectedNodeDisplay = initNodeData;
+            SelectedNodeDisplay.IsInitializing = true;
             // The picked point's EntityData is used as both the existing node reference and the
             // node ID, so the node is reused rather than a new one created.
-            m_viewport.CurrentOperation.ExistingNodeId = (int)selNode.EntityData;
-            m_viewport.CurrentOperation.NodeID = (int)selNode.EntityData;
-            m_viewport.CurrentOperation.NodeIDInputType = EnumInputType.Input;
-            m_viewport.CurrentOperation.X = selNode.Position.X;
-            m_viewport.CurrentOperation.Y = selNode.Position.Y;
-            m_viewport.CurrentOperation.YInputType = EnumInputType.Input;
-            m_viewport.CurrentOperation.Z = selNode.Position.Z;
-            m_viewport.CurrentOperation.ZInputType = EnumInputType.Input;
-            m_viewport.CurrentOperation.IsInitialized = false;
+            SelectedNodeDisplay.RefNodeID.Value = (int)selNode.EntityData;
+            SelectedNodeDisplay.NodeID.Value = (int)selNode.EntityData;
+            SelectedNodeDisplay.NodeIDInputType = EnumInputType.Input;
+            SelectedNodeDisplay.X.Value = selNode.Position.X;
+            SelectedNodeDisplay.Y.Value = selNode.Position.Y;
+            SelectedNodeDisplay.YInputType = EnumInputType.Input;
+            SelectedNodeDisplay.Z.Value = selNode.Position.Z;
+            SelectedNodeDisplay.ZInputType = EnumInputType.Input;
+            SelectedNodeDisplay.IsInitializing = false;
 
             SetOperationCompleted(args);
-            m_viewport.CurrentOperation = prevNodeData;
+            SelectedNodeDisplay = prevNodeData;
             // True only when no listener cancelled the completion.
             return !args.Cancel;
         }
@@ -223,7 +224,8 @@ namespace Csrs.Modeler
             var mainNode = (CsrsPoint)entity;
 
             // The node ID is sent to whichever command is currently active in the interface.
-            CommandInputManager.Instance.Commands[AppModelerService.Instance.Data.iFacePort.CurrentCommandId].SetValue((int)mainNode.EntityData);
+            if (SelectedNodeDisplay != null)
+                SelectedNodeDisplay.NodeID.Value = (int)mainNode.EntityData;
         }
 
         /// <summary>
@@ -238,7 +240,7 @@ namespace Csrs.Modeler
                 return;
             }
 
-            PanelCreationHandler.Instance.CreateStrake(selGeometryList);
+            ExecuteStrakeOperation(selGeometryList);
         }
 
         /// <summary>
@@ -271,11 +273,11 @@ namespace Csrs.Modeler
         /// </summary>
         private void SubscribeNodeEvents()
         {
-            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.Initialized += NodeChangeOperation_Initialized;
-            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.CancelledEvent += NodeChangeOperation_CancelledEvent;
-            LoggingService.Log(
+            NodeChangeOperation.Initialized += NodeChangeOperation_Initialized;
+            NodeChangeOperation.CancelledEvent += NodeChangeOperation_CancelledEvent;
+            CsrsFrameworkHelper.Log(
                 "Subscribed NodeChange events",
-                Common.CommonEntities.Enumeration.EnumCategory.Modeler,
+                Common.CommonEntities.Enumeration.EnumCategory.Model,
                 Common.CommonEntities.Enumeration.EnumPriority.Low);
         }
 
@@ -284,11 +286,11 @@ namespace Csrs.Modeler
         /// </summary>
         private void UnSubscribeNodeEvents()
         {
-            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.Initialized -= NodeChangeOperation_Initialized;
-            AppModelerService.Instance.Data.iFacePort.NavigationService.ViewModel.CancelledEvent -= NodeChangeOperation_CancelledEvent;
-            LoggingService.Log(
+            NodeChangeOperation.Initialized -= NodeChangeOperation_Initialized;
+            NodeChangeOperation.CancelledEvent -= NodeChangeOperation_CancelledEvent;
+            CsrsFrameworkHelper.Log(
                 "Unsubscribed NodeChange events",
-                Common.CommonEntities.Enumeration.EnumCategory.Modeler,
+                Common.CommonEntities.Enumeration.EnumCategory.Model,
                 Common.CommonEntities.Enumeration.EnumPriority.Low);
         }
 
@@ -303,27 +305,27 @@ namespace Csrs.Modeler
             // ignored.
             if (e.CurrentState == NodeChangeOperationState.Initialized)
             {
-                m_viewport.SetMode(EMode.Select);
+                m_viewport.SetViewMode(EMode.Select);
 
                 // Based on operation selection and mode, we will differentiate the condtionality.
-                switch (e.NavigationNodeData.NodeType)
+                switch (e.Data.NodeType.Value)
                 {
                     // A station node is taken from existing nodes, so only nodes are made
                     // selectable.
-                    case NodeType.Station:
+                    case NodeType.ExistingNode:
                         // In this case, here to highlights all the selectable nodes.
-                        m_viewport.SetProperties(SelectionModeType.Node);
-                        m_viewport.ModelGeometry.CommandString = "ExistingNodeCommand";
+                        m_viewport.SetSelectionMode(SelectionModeType.Node);
+                        CommandArgs = "ExistingNodeCommand";
                         break;
-                    case NodeType.Point:
-                        m_viewport.SetProperties(SelectionModeType.GeometryMode);
-                        m_viewport.ModelGeometry.CommandString = string.Empty;
+                    case NodeType.Freeform:
+                        m_viewport.SetSelectionMode(SelectionModeType.GeometryMode);
+                        CommandArgs = string.Empty;
                         break;
-                    case NodeType.FuselageStation:
-                    case NodeType.FuselageWL:
+                    case NodeType.YIntersection:
+                    case NodeType.ZIntersection:
                         // In this case, performing explicitly for the section geometries intersection.
-                        m_viewport.SetProperties(SelectionModeType.GeometryMode);
-                        m_viewport.ModelGeometry.CommandString = "IntersectionCommand";
+                        m_viewport.SetSelectionMode(SelectionModeType.GeometryMode);
+                        CommandArgs = "IntersectionCommand";
                         // The geometry already selected is made unpickable, so the intersection
                         // pick must land on a different curve.
                         if (m_selGeometry != null)
@@ -334,7 +336,7 @@ namespace Csrs.Modeler
                         break;
                 }
 
-                m_viewport.UpdateMessageStatusToggleStateChanged();
+                m_viewport.Invalidate();
             }
         }
 
@@ -347,9 +349,9 @@ namespace Csrs.Modeler
         {
             // The command string is cleared only in geometry mode; in other display modes it is
             // left as it is.
-            if (m_viewport.DisplayMode == DisplayModeType.GeometryMode)
+            if (m_viewport.DisplayModeType == DisplayModeType.GeometryMode)
             {
-                m_viewport.ModelGeometry.CommandString = string.Empty;
+                CommandArgs = string.Empty;
             }
         }
 
@@ -360,7 +362,7 @@ namespace Csrs.Modeler
         /// <param name="bNavigationRequest">Moving by tabs or Arrow key</param>
         private static bool SetOperationState(bool bComplete = false, bool bNavigationRequest = false)
         {
-            return AppModelerService.Instance.Data.iFacePort.NavigationService.SetCurrentOperation(bComplete, bNavigationRequest);
+            return NodeChangeOperation.SetOperationState(bComplete, bNavigationRequest);
         }
 
         /// <summary>
@@ -369,7 +371,7 @@ namespace Csrs.Modeler
         /// <param name="e"></param>
         private static void SetOperationCompleted(NodeOperationEventArgs e)
         {
-            AppModelerService.Instance.Data.iFacePort.NavigationService.SetOperationState(NodeChangeOperationState.Completed, e);
+            NodeChangeOperation.SetOperationState(NodeChangeOperationState.Completed, e);
         }
 
         /// <summary>
@@ -385,32 +387,32 @@ namespace Csrs.Modeler
             var newNodeData = new NodeDisplay();
             // Fetched before the Count check, so a nodeId at or past the end of StrokeFilletPoints
             // throws here rather than being skipped.
-            var prevNodeData = m_viewport.GeometryDefinition.StrokeFilletPoints[nodeId];
+            var prevNodeData = NodeDisplayCollection[nodeId];
 
-            if (m_viewport.GeometryDefinition.StrokeFilletPoints.Count > 0)
+            if (NodeDisplayCollection.Count > 0)
             {
                 // The new node starts as a copy of the first fillet point, so it inherits that
                 // point's other settings; only the fields set below differ.
-                newNodeData.DeepCopy(m_viewport.GeometryDefinition.StrokeFilletPoints[0]);
+                newNodeData = NodeChangeOperation.GetOldNode(NodeDisplayCollection[0]);
             }
 
-            newNodeData.Y = arc.EndPoint.Y;
-            newNodeData.Z = arc.EndPoint.Z;
+            newNodeData.Y.Value = arc.EndPoint.Y;
+            newNodeData.Z.Value = arc.EndPoint.Z;
             // The new NodeID is one above the largest in the list, e.g. IDs 3, 7 and 5 give 8, so
             // it never repeats an existing ID.
-            newNodeData.NodeID = m_viewport.GeometryDefinition.StrokeFilletPoints.Max(p => p.NodeID) + 1;
-            newNodeData.NodeType = NodeType.Point;
+            newNodeData.NodeID.Value = NodeDisplayCollection.Max(p => p.NodeID.Value) + 1;
+            newNodeData.NodeType.Value = NodeType.Freeform;
             // The arc index is the current edge count, i.e. the position the arc takes if it is
             // appended to m_edgeList next.
-            newNodeData.ArcGeometryId = m_edgeList.Count;
-            newNodeData.ArcType = Csrs.Common.CommonEntities.Enumeration.ConnectionType.ConnectingArc;
+            newNodeData.EdgeId.Value = m_edgeList.Count;
+            newNodeData.ConnectionType.Value = Csrs.Common.CommonEntities.Enumeration.ConnectionType.Arc;
             // Inserting right after nodeId puts the arc end node directly behind the node it
             // rounds. The node at nodeId is then moved to the arc start, so the corner becomes
             // start, arc, end.
-            m_viewport.GeometryDefinition.StrokeFilletPoints.Insert(nodeId + 1, newNodeData);
+            NodeDisplayCollection.Insert(nodeId + 1, newNodeData);
 
-            prevNodeData.Y = arc.StartPoint.Y;
-            prevNodeData.Z = arc.StartPoint.Z;
+            prevNodeData.Y.Value = arc.StartPoint.Y;
+            prevNodeData.Z.Value = arc.StartPoint.Z;
         }
     }
 }

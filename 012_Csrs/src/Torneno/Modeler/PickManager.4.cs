@@ -29,7 +29,7 @@ namespace Csrs.Modeler
         {
             // The undo clone is taken before any state changes so the command can be reverted in
             // one step.
-            var undo = UndoCloneOperation.GetUndoCloneOperation();
+            var undo = UndoCloneOperation.GetInstance();
             if (undo.CreateClone != null)
                 undo.CreateClone();
 
@@ -39,7 +39,7 @@ namespace Csrs.Modeler
 
             try
             {
-                if (m_pickList.Count >= 2 && GetCurrentOperationMode(m_viewport) == SelectionModeType.EdgeMode)
+                if (m_pickList.Count >= 2 && m_viewport.SelectionMode == SelectionModeType.EdgeMode)
                 {
                     modelGeometryList = m_viewport.Entities.Where(item => item.Selected).ToList();
 
@@ -74,11 +74,11 @@ namespace Csrs.Modeler
 
                     if (!b)
                     {
-                        ExecuteShowMessage(this, "", LocalizedResources.Instance.GetString("M0001"));
+                        ExecuteShowMessage(this, "", CsrsFrameworkHelper.GetErrorMessage("M0001"));
                         return;
                     }
                 }
-                else if (GetCurrentOperationMode(m_viewport) == SelectionModeType.GeometryMode)
+                else if (m_viewport.SelectionMode == SelectionModeType.GeometryMode)
                 {
                     //modelGeometryList isn't typeof(ModelGeometry) anymore. It is now a subCurve of it
                     if (m_selGeometry != null)
@@ -87,7 +87,7 @@ namespace Csrs.Modeler
             }
             catch (Exception ex)
             {
-                ExecuteLogMessage(EventLogger.GetMessage(LocalizedResources.Instance.GetString("M0024"), ex.Message));
+                ExecuteLogMessage(string.Concat(CsrsFrameworkHelper.GetErrorMessage("M0024"), ex.Message));
                 modelGeometryList = null;
             }
 
@@ -105,7 +105,7 @@ namespace Csrs.Modeler
                 // that holds a single curve.
                 if (_subCurveIDs.Count < 2)
                 {
-                    ExecuteShowMessage(this, "", LocalizedResources.Instance.GetString("M0002"));
+                    ExecuteShowMessage(this, "", CsrsFrameworkHelper.GetErrorMessage("M0002"));
                     return;
                 }
                 ExecuteSplineOperation(_subCurveIDs);
@@ -146,22 +146,22 @@ namespace Csrs.Modeler
         /// <param name="e"></param>
         void SplitMenu_Click(object sender, EventArgs e)
         {
-            var undo = UndoCloneOperation.GetUndoCloneOperation();
+            var undo = UndoCloneOperation.GetInstance();
             if (undo.CreateClone != null)
                 undo.CreateClone();
 
             // Splitting is offered only from geometry or edge mode; other modes leave the clone
             // taken above but change nothing else.
-            if (GetCurrentOperationMode(m_viewport) != SelectionModeType.GeometryMode && GetCurrentOperationMode(m_viewport) != SelectionModeType.EdgeMode)
+            if (m_viewport.SelectionMode != SelectionModeType.GeometryMode && m_viewport.SelectionMode != SelectionModeType.EdgeMode)
                 return;
 
             ExecuteRemoveAllSplitMemberOperation(false, false);
 
             ExecuteResetViewportVisibilityOperation(this);
-            ExecuteShowMessage(this, GetCurrentOperationMode(m_viewport) == SelectionModeType.EdgeMode ? "SplitSpline" : "SplitCommand");
+            ExecuteShowMessage(this, m_viewport.SelectionMode == SelectionModeType.EdgeMode ? "SplitSpline" : "SplitCommand");
 
             // Switching to node mode makes the next pick a node, which then drives the split.
-            SetCurrentOperationMode(m_viewport, SelectionModeType.Node);
+            m_viewport.SelectionMode = SelectionModeType.Node;
             ExecuteClearSelGeometYellowColorOperation(this);
             ExecuteHighlightNodesOperation(this);
             ExecuteShowSectionOperation(this);
@@ -169,7 +169,7 @@ namespace Csrs.Modeler
             {
                 // The geometry's own end nodes cannot be picked as split points, since splitting
                 // there would leave an empty part.
-                foreach (var node in m_section.Value.Where(p => p.Value.StartPoint.Equals(m_selGeometry.StartPoint) || p.Value.StartPoint.Equals(m_selGeometry.EndPoint)))
+                foreach (var node in m_section.NodeList.Where(p => p.Value.StartPoint.Equals(m_selGeometry.StartPoint) || p.Value.StartPoint.Equals(m_selGeometry.EndPoint)))
                 {
                     node.Value.Selectable = false;
                 }
@@ -186,26 +186,26 @@ namespace Csrs.Modeler
                 // The first node of the first curve and the last node of the last curve are the
                 // geometry ends, so they stay unhighlighted and only interior nodes are offered
                 // for splitting.
-                var j = m_selGeometry.NodeIdList.First().Key;
-                var k = m_selGeometry.NodeIdList.Last().Key;
+                var j = m_selGeometry.NodeList.First().Key;
+                var k = m_selGeometry.NodeList.Last().Key;
 
-                var iStart = m_selGeometry.NodeIdList[j][0];
-                var iEnd = m_selGeometry.NodeIdList[k][m_selGeometry.NodeIdList[k].Count() - 1];
+                var iStart = m_selGeometry.NodeList[j][0];
+                var iEnd = m_selGeometry.NodeList[k][m_selGeometry.NodeList[k].Count() - 1];
 
-                var i = m_selGeometry.NodeIdList.Values.SelectMany(p => p).ToList();
+                var i = m_selGeometry.NodeList.Values.SelectMany(p => p).ToList();
 
                 for (int n = 0; n < i.Count; n++)
                 {
-                    if (m_section.Value.ContainsKey(i[n]) && i[n] != iStart && i[n] != iEnd)
+                    if (m_section.NodeList.ContainsKey(i[n]) && i[n] != iStart && i[n] != iEnd)
                     {
-                        m_section.Value[i[n]].Color = Color.Yellow;
-                        m_section.Value[i[n]].Selected = true;
+                        m_section.NodeList[i[n]].Color = Color.Yellow;
+                        m_section.NodeList[i[n]].Selected = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-                ExecuteLogMessage(EventLogger.GetMessage(LocalizedResources.Instance.GetString("M0035"), ex.Message));
+                ExecuteLogMessage(string.Concat(CsrsFrameworkHelper.GetErrorMessage("M0035"), ex.Message));
                 return;
             }
         }
@@ -218,7 +218,7 @@ namespace Csrs.Modeler
             m_eventArgs = new CADEventArgs();
             m_eventArgs.Add("Operation", "Split");
             m_eventArgs.Add("Id", (int)m_selGeometry.EntityData);
-            m_eventArgs.Add("GeometryMode", GetCurrentOperationMode(m_viewport) == SelectionModeType.GeometryMode);
+            m_eventArgs.Add("GeometryMode", m_viewport.SelectionMode == SelectionModeType.GeometryMode);
             m_eventArgs.Add("SplitNode", pt.EntityData ?? -1);
 
             List<int> lowerNodes = new List<int>();
@@ -235,7 +235,7 @@ namespace Csrs.Modeler
                         return result.PointOnCurve(point, ((Entity)result).Precision);
                     });
 
-                    lowerNodes = m_section.Value.Where(p => _pointOnCurve(p.Value.StartPoint)).Select(p => p.Key).ToList();
+                    lowerNodes = m_section.NodeList.Where(p => _pointOnCurve(p.Value.StartPoint)).Select(p => p.Key).ToList();
                     m_eventArgs.Add("LowerNodes", lowerNodes);
                 }
             }
@@ -243,7 +243,7 @@ namespace Csrs.Modeler
             {
                 // A failure here only drops "LowerNodes"; the split event is still published
                 // without it.
-                EventLogger.LogMessage("Split nodes identification failed.", ex, EnumCategory.Information, EnumPriority.Relaxed);
+                CsrsFrameworkHelper.Log("Split nodes identification failed.", ex, EnumCategory.Information, EnumPriority.Low);
             }
 
             var obj = this as object;
@@ -259,12 +259,12 @@ namespace Csrs.Modeler
                 {
                     List<int> _nodeList;
                     int _curveId = (int)(((Curve)m_pickList[0]).EntityData ?? 0);
-                    m_selGeometry.NodeIdList.TryGetValue(_curveId, out _nodeList);
+                    m_selGeometry.NodeList.TryGetValue(_curveId, out _nodeList);
 
-                    var tempList = m_section.Value.Where(item => _nodeList.Contains(item.Key)).ToDictionary(item => item.Key, j => j.Value);
+                    var tempList = m_section.NodeList.Where(item => _nodeList.Contains(item.Key)).ToDictionary(item => item.Key, j => j.Value);
 
                     // The pick is located by its position among section nodes that belong to this
-                    // curve, so the order of m_section.Value is taken to match the order of
+                    // curve, so the order of m_section.NodeList is taken to match the order of
                     // _nodeList.
                     int nIdx = tempList.Values.ToList().IndexOf(pt);
 
@@ -284,7 +284,7 @@ namespace Csrs.Modeler
                     m_eventArgs.Add("SplineID", _curveId);
                     m_eventArgs.Add("LowerNodes", lowerNodes);
                     m_eventArgs.Add("UpperNodes", upperNodes);
-                    m_eventArgs.Add("GeometryMode", GetCurrentOperationMode(m_viewport) == SelectionModeType.GeometryMode);
+                    m_eventArgs.Add("GeometryMode", m_viewport.SelectionMode == SelectionModeType.GeometryMode);
 
                     var obj = this as object;
                     ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
@@ -292,14 +292,14 @@ namespace Csrs.Modeler
             }
             catch (Exception ex)
             {
-                ExecuteLogMessage(EventLogger.GetMessage(ex.Message, null));
+                ExecuteLogMessage(string.Concat(ex.Message, null));
             }
             finally
             {
                 ExecuteShowMessage(this, "");
                 ExecuteResetDisplayModeOperation(this, DisplayModeType.GeometryMode);
                 ExecuteDenyEditOfSelGeometYellowColorOperation(this);
-                SetCurrentOperationMode(m_viewport, SelectionModeType.GeometryMode);
+                m_viewport.SelectionMode = SelectionModeType.GeometryMode;
                 ExecuteHighlightNodesOperation(this);
                 m_pickList.Clear();
             }
@@ -309,7 +309,7 @@ namespace Csrs.Modeler
         #region Direction
         void DirectionMenu_Click(object sender, EventArgs e)
         {
-            var undo = UndoCloneOperation.GetUndoCloneOperation();
+            var undo = UndoCloneOperation.GetInstance();
             if (undo.CreateClone != null)
                 undo.CreateClone();
 
@@ -388,7 +388,7 @@ namespace Csrs.Modeler
         /// <param name="e"></param>
         void ConnectMenu_Click(object sender, EventArgs e)
         {
-            var undo = UndoCloneOperation.GetUndoCloneOperation();
+            var undo = UndoCloneOperation.GetInstance();
             if (undo.CreateClone != null)
                 undo.CreateClone();
 
@@ -419,7 +419,7 @@ namespace Csrs.Modeler
                 }
                 // Only ModelGeometry picks are passed on, so this list may hold fewer than two
                 // items even when two or more were picked.
-                ExecuteConnectOperation(this, list);
+                ExecuteConnectOperation(list);
             }
             ExecuteShowMessage(this, "None");
             // The pick list is cleared after each connect attempt, so the next command starts from

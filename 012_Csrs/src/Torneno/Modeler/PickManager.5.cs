@@ -1,4 +1,5 @@
 using System;
+using devDept.Geometry;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using System.Collections.Generic;
@@ -39,7 +40,9 @@ namespace Csrs.Modeler
 
                 // Only picks that form one continuous chain are connected. The call returns them
                 // in chain order and says whether the chain direction had to be reversed.
-                if (Geometry.Geometry.CheckIfSequentialGeometries(m_section, geometries, out sortedGeomtries, out reverseGeometries, m_selGeometry))
+                bool sequential = m_section.GetConnectedGeometries(geometries, out sortedGeomtries, out List<int> reversedIds, m_selGeometry);
+                reverseGeometries = reversedIds != null && reversedIds.Count > 0;
+                if (sequential)
                 {
                     // Confirmation is asked only when some picked geometry carries attachments.
                     // Cancelling clears both the selection and the pick list, so nothing stays
@@ -48,7 +51,7 @@ namespace Csrs.Modeler
                     {
                         if (!this.DeletionShowDialog("G00092", "GeometryModification"))
                         {
-                            this.SelectGeometry("None");
+                            this.SelectGeometry(0);
                             this.m_pickList.Clear();
                             return;
                         }
@@ -56,11 +59,11 @@ namespace Csrs.Modeler
 
                     //After checking sequencing of geometries for attachment, Recreate all geometries as polyline
 
-                    sortedGeomtries.Where(x => x is LineGeometry).ToList().ForEach(p => { p.ConvertFromLineToPolyline(); });
+                    sortedGeomtries.Where(x => x.CurveList.Count == 1 && x.CurveList[0] is Line).ToList().ForEach(p => { p.ConvertFromLineToPolyline(); });
 
                     // connectedGeometry starts as m_selGeometry and is passed by ref. The call may
                     // replace it or return null, and on null no event is published.
-                    Connect.ExecuteConnectOperation(m_section, sortedGeomtries, m_selectedGeometry, ref connectedGeometry);
+                    m_section.GetConnectedGeometry(sortedGeomtries, m_selectedGeometry, ref connectedGeometry);
 
                     if (connectedGeometry != null)
                     {
@@ -111,7 +114,7 @@ namespace Csrs.Modeler
                 {
                     // Picks that do not chain get a message and are deselected. No geometry is
                     // changed.
-                    this.ShowDialog("", CommonUtils.GetResourceString("M0003"));
+                    this.OnRaiseConfirmation("", CsrsFrameworkHelper.GetErrorMessage("M0003"));
                     geometries.ForEach(p => p.Selected = false);
                 }
             }
@@ -127,7 +130,7 @@ namespace Csrs.Modeler
         {
             // The clone is taken before deselecting and deleting, so undo restores the state as it
             // was before the deletion. CreateClone may be unset, and then no undo point is stored.
-            var undo = UndoCloneOperation.Instance;
+            var undo = UndoCloneOperation.GetInstance();
 
             if (undo.CreateClone != null)
             {
@@ -135,7 +138,7 @@ namespace Csrs.Modeler
             }
 
             // Selection is cleared before the delete command reads the pick list.
-            PickUtilities.DeselectGeometry(false, false);
+            ClearGeometrySelection();
 
             this.ExecuteDeleteCommand();
         }
@@ -157,25 +160,25 @@ namespace Csrs.Modeler
                 // G00111 replaces errCode.
                 if (!m_pickList.Any(p => p is LongStrake) && m_pickList.Where(p => p is ModelGeometry).Count() > 0 && m_selectedSection != null)
                 {
-                    var geometry = m_selectedSection.GeometryModels.SingleOrDefault(p => GeometryModelContext.GetId(p.ObserverGeometry) == Convert.ToUInt32(this.m_pickList[0].EntityData)) as GeometryModel;
-                    message = CommonUtils.GetResourceString("G00111");
+                    var geometry = m_selectedSection.GeometryList.SingleOrDefault(p => p.GeometryID.Value == Convert.ToInt32(this.m_pickList[0].EntityData));
+                    message = CsrsFrameworkHelper.GetErrorMessage("G00111");
                 }
                 else if (!m_pickList.Any(p => p is LongStrake) && m_pickList.Where(p => p is Line || p is Arc || p is CompositeCurve).Count() > 0)
                 {
-                    message = CommonUtils.GetResourceString("G00111");
+                    message = CsrsFrameworkHelper.GetErrorMessage("G00111");
                 }
                 else
                 {
-                    message = CommonUtils.GetResourceString(errCode);
+                    message = CsrsFrameworkHelper.GetErrorMessage(errCode);
                 }
             }
             else
             {
-                message = CommonUtils.GetResourceString(errCode);
+                message = CsrsFrameworkHelper.GetErrorMessage(errCode);
             }
 
             // A true result means the user confirmed, and the caller goes ahead.
-            return this.ShowDialog("Delete", message);
+            return this.OnRaiseConfirmation("Delete", message);
 
         }
 
@@ -199,7 +202,7 @@ namespace Csrs.Modeler
             }
             if (flag)
             {
-                strConfirmMessage = Environment.NewLine + CommonUtils.GetResourceString("G00067");
+                strConfirmMessage = Environment.NewLine + CsrsFrameworkHelper.GetErrorMessage("G00067");
             }
 
             return strConfirmMessage;
@@ -214,7 +217,7 @@ namespace Csrs.Modeler
 
             // The selection mode decides which single list is filled. The other lists reach
             // ExecuteDeleteOperation empty. An unrecognized mode returns without deleting.
-            SelectionModeType mode = this.CheckSelectionMode(m_pickList);
+            SelectionModeType mode = this.GetSelectionMode(m_pickList);
             if (mode == SelectionModeType.GeometryMode)
             {
                 // In geometry mode, the user confirms before the picks are gathered. Cancelling
@@ -308,7 +311,7 @@ namespace Csrs.Modeler
 
                     stiffeners.ForEach(stiff =>
                     {
-                        var joints = m_selectedSection.LSProfileCoordEntitiesSets.Where(p => p.Value.Contains((int)stiff.EntityData)).Select(_item => _item.Key).ToList();
+                        var joints = m_selectedSection.StiffenerIDListForStrakeID.Where(p => p.Value.Contains((int)stiff.EntityData)).Select(_item => _item.Key).ToList();
                         if (joints.Count > 0)
                         {
                             joints.ForEach(id =>
@@ -359,7 +362,7 @@ namespace Csrs.Modeler
                     geometryIds.Add(Id);
                 }
                 // The flags are OR-ed, so a mixed delete reports every kind of change.
-                modification |= SectionModification.GeometryRemoved | SectionModification.CollectionSetChanged | SectionModification.EdgeCorrected | SectionModification.GeometrySetChanged;
+                modification |= SectionModification.GeomModified | SectionModification.General | SectionModification.EdgeModified | SectionModification.GeomModified;
 
             }
 
@@ -377,7 +380,7 @@ namespace Csrs.Modeler
                 // Nodes list. Joined models are then left in place.
                 if (SplineSegment != null && SplineSegment.Count > 0)
                 {
-                    var curveidsFromSplineSegments = SplineSegment.Where(segment => segment is NodeDisplay).Select(segment => GeometryModelContext.GetId((segment as NodeDisplay).Node_Id)).ToList();
+                    var curveidsFromSplineSegments = SplineSegment.Where(segment => segment is NodeDisplay).Select(segment => (segment as NodeDisplay).NodeID.Value).ToList();
 
                     _nodeIds.AddRange(curveidsFromSplineSegments);
                 }
@@ -387,19 +390,19 @@ namespace Csrs.Modeler
                     {
                         // Without spline segments, the models joined at each deleted edge node are
                         // removed from the section's geometry models.
-                        var joints = this.m_selectedSection.JoinModels
-                       .Where(geom => geom.JoinType == JoinType.Joined)
-                       .Where(_join => _join.NodeModel.Node_Id == p).ToList();
+                        var joints = this.m_selectedSection.GeometryList
+                       .Where(geom => geom.EdgeList != null && geom.EdgeList.Count == 1)
+                       .Where(_join => _join.EdgeList[0] == p).ToList();
 
                         joints.ForEach(x =>
                         {
-                            this.m_selectedSection.GeometryModels.Remove(x as GeometryModel);
+                            this.m_selectedSection.GeometryList.Remove(x);
                         });
                     });
 
                 }
 
-                modification |= SectionModification.EdgeRemoved | SectionModification.NodeChanged | SectionModification.CurvesChanged | SectionModification.GeometrySetChanged;
+                modification |= SectionModification.EdgeModified | SectionModification.NodeModified | SectionModification.EdgeModified | SectionModification.GeomModified;
 
             }
 
@@ -417,7 +420,7 @@ namespace Csrs.Modeler
                     }
 
                 }
-                modification |= SectionModification.LongitudinalStrakeChanged | SectionModification.CreateJSONFilePathChanged;
+                modification |= SectionModification.StrakeModified | SectionModification.General;
             }
 
             if (stiffeners != null && stiffeners.Count > 0)
@@ -427,7 +430,7 @@ namespace Csrs.Modeler
                     int id = (int)stiff.EntityData;
                     // Stiffener ids are reported as they are. The lookup of profile coordinate
                     // sets has no effect on the event.
-                    var joints = m_selectedSection.LSProfileCoordEntitiesSets.Where(p => p.Value.Contains(id)).Select(_item => _item.Key).ToList();
+                    var joints = m_selectedSection.StiffenerIDListForStrakeID.Where(p => p.Value.Contains(id)).Select(_item => _item.Key).ToList();
                     if (joints.Count > 0)
                     {
                         joints.ForEach(_nodeId =>
@@ -437,7 +440,7 @@ namespace Csrs.Modeler
 
                     stiffenerIds.Add(id);
                 }
-                modification |= SectionModification.NodeChanged | SectionModification.CurvesChanged | SectionModification.GeometrySetChanged;
+                modification |= SectionModification.NodeModified | SectionModification.EdgeModified | SectionModification.GeomModified;
             }
 
 
@@ -453,7 +456,7 @@ namespace Csrs.Modeler
             m_eventArgs.Add("Stiffeners", stiffenerIds);
             m_eventArgs.Add("Nodes", _nodeIds);
             this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
-            Section.UpdateSectionModifications(m_section, modification);
+            m_section.SetSectionModified(modification);
         }
 
         private void ExecuteStrakeOperation(List<Entity> pickList)
@@ -466,8 +469,8 @@ namespace Csrs.Modeler
             // entry must be a LongStrake for the casts to succeed.
             for (int ctr = 0; ctr < pickList.Count; ctr++)
             {
-                m_eventArgs.Add("Id" + ctr, Section.GetStrakeIndex((LongStrake)pickList.ElementAt(ctr)));
-                m_eventArgs.Add("GID" + ctr, Section.GetStrakeGeometryId((LongStrake)pickList.ElementAt(ctr)));
+                m_eventArgs.Add("Id" + ctr, ((LongStrake)pickList.ElementAt(ctr)).StrakeId);
+                m_eventArgs.Add("GID" + ctr, ((LongStrake)pickList.ElementAt(ctr)).GeometryId);
             }
             this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
         }

@@ -62,6 +62,9 @@ namespace Csrs.Modeler.Geometry
 
         // Initialize count
         public int InitCount { get; protected set; }
+
+        /// <summary>The state the edit is in when the event is raised (set by SetOperationState).</summary>
+        public NodeChangeOperationState CurrentState { get; internal set; }
     }
 
     #endregion NodeOperationEventArgs
@@ -190,6 +193,7 @@ namespace Csrs.Modeler.Geometry
             if (m_instance.m_data == null) return true;
             // Without args there is nothing to raise, so this counts as a veto.
             if (e == null) return false;
+            e.CurrentState = opState;
 
             switch (opState)
             {
