@@ -298,6 +298,12 @@ namespace Csrs.Common.EventAggregator
         private List<int> m_selectedSegmentList;
         public List<string> SelectedItems
         { get; set; }
+        // The selection under the names the modeler's selection manager uses: the picked
+        // stiffeners' ids, their grid rows (SelectedItems) and the row picked.
+        public List<int> StiffenerSelCollection => m_selectedSegmentList;
+        public List<string> StiffenerGridSelCollection { get => SelectedItems; set => SelectedItems = value; }
+        public List<string> SelectedItemTable { get => SelectedItems; set => SelectedItems = value; }
+        public int SelectedItemIndex { get; set; }
         #endregion
     }
 

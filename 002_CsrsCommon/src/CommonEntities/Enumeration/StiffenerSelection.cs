@@ -7,6 +7,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         GroupSelection,
 
-        SingleSelection
+        SingleSelection,
+        // Members the modeler reads.
+        SelectEnd,
+        SelectSpan
     }
 }

@@ -63,6 +63,10 @@ namespace Csrs.Modeler
             plateAngle = AttachedPlateAngle;
             displayAngle = SignedAttachedPlateAngle;
         }
+
+        /// <summary>The stiffener is the one drawn for the stiffener property.</summary>
+        internal bool IsDefinedBy(Csrs.DataModel.Entities.StiffenerProperty property) =>
+            property != null && property.StiffenerID.Value == StiffenerId;
     }
 
     /// <summary>Plane-geometry helpers of the stiffener drawing (written from their callers).</summary>
@@ -70,5 +74,6 @@ namespace Csrs.Modeler
     {
         /// <summary>Direction from (y0, z0) to (y1, z1) in the section plane, in radians.</summary>
         internal static double GetAngle(double y0, double z0, double y1, double z1) => Math.Atan2(z1 - z0, y1 - y0);
+
     }
 }

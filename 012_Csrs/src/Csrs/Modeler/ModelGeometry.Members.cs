@@ -192,5 +192,34 @@ namespace Csrs.Modeler
         internal void ConvertFromLineToPolyline()
         {
         }
+
+        /// <summary>For each segment, the segments of the geometry it shares a node with (a fillet joins two of these).</summary>
+        internal Dictionary<int, List<int>> m_connectionList =>
+            NodeList.ToDictionary(p => p.Key,
+                p => NodeList.Where(q => q.Key != p.Key && q.Value.Intersect(p.Value).Any()).Select(q => q.Key).ToList());
+
+        /// <summary>Shows or hides the geometry's nodes in their layer colour.</summary>
+        internal void ShowPoint(bool show)
+        {
+            foreach (var node in OwnNodes())
+            {
+                node.Visible = show;
+                node.ColorMethod = colorMethodType.byLayer;
+            }
+        }
+
+        /// <summary>Shows the geometry's nodes in red (the operation on them failed) or back in their layer colour.</summary>
+        internal void ShowPointInRed(bool red)
+        {
+            foreach (var node in OwnNodes())
+            {
+                node.Color = System.Drawing.Color.Red;
+                node.ColorMethod = red ? colorMethodType.byEntity : colorMethodType.byLayer;
+            }
+        }
+
+        private IEnumerable<CsrsPoint> OwnNodes() =>
+            ParentSection == null ? Enumerable.Empty<CsrsPoint>() :
+            NodeList.Values.SelectMany(p => p).Distinct().Where(id => ParentSection.NodeList.ContainsKey(id)).Select(id => ParentSection.NodeList[id]);
     }
 }

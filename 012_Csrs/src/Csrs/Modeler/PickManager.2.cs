@@ -1,8 +1,13 @@
+using System;
+using Csrs.Common;
+using devDept.Geometry;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Geometry;
 using devDept.Eyeshot.Entities;
 using System;
+using devDept.Geometry;
+using Csrs.Common;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -79,7 +84,7 @@ namespace Csrs.Modeler
                 // Edge colour follows the currently selected geometry, not the edge itself. The
                 // same edge is drawn as "DefinedEdge" or "Edge" depending on which geometry is
                 // selected.
-                if (m_selGeometry != null && m_selGeometry.IsDefinedModelGeometry())
+                if (m_selGeometry != null && m_selGeometry.StrakeDefined)
                 {
                     layerChangeIndex = m_viewport.Layers.IndexOf(bSelect ? "SelectedDefinedEdge" : "DefinedEdge");
                 }
@@ -143,7 +148,7 @@ namespace Csrs.Modeler
 
             if (item is ModelGeometry)
             {
-                if ((item as ModelGeometry).IsDefinedModelGeometry())
+                if ((item as ModelGeometry).StrakeDefined)
                 {
                     layerChangeIndex = m_viewport.Layers.IndexOf(bSelect ? "SelectedDefinedGeometry" : "DefinedGeometry");
                 }
@@ -151,7 +156,7 @@ namespace Csrs.Modeler
                 {
                     layerChangeIndex = m_viewport.Layers.IndexOf(bSelect ? "SelectedGeometry" : "Geometry");
                 }
-                (item as ModelGeometry).SetSelectedFlag(bSelect);
+                (item as ModelGeometry).SetSelected(bSelect);
             }
             return layerChangeIndex;
         }
@@ -187,7 +192,7 @@ namespace Csrs.Modeler
             }
             else if (item is LongStrake)
             {
-                newGeomID = (item as LongStrake).GetParentID();
+                newGeomID = (item as LongStrake).GeometryId;
             }
             else
             {
@@ -246,7 +251,7 @@ namespace Csrs.Modeler
                 {
                     // A stiffener whose bottom or top thickness id is 0 is shown on the scantling
                     // layer when unpicked. Otherwise it uses the normal stiffener layer.
-                    if (stiffenerProperty.BottomThkType.GetIdPhysicalProp() == 0 || stiffenerProperty.TopThkType.GetIdPhysicalProp() == 0)
+                    if (stiffenerProperty.StiffProfile.Value == 0)
                     {
                         layerChangeIndex = bSelect ? highlightStiffenerLayer : scLayer;
                     }
@@ -277,9 +282,9 @@ namespace Csrs.Modeler
 
             #endregion
 
-            if (m_section != null && m_section.m_geomList != null && m_section.m_geomList.Count > 0 && m_section.m_geomList.ContainsKey(stiffenerProperty.GeomID.GetIdPhysicalProp()) && m_section.m_geomList[stiffenerProperty.GeomID.GetIdPhysicalProp()].Stiffeners != null && m_section.m_geomList[stiffenerProperty.GeomID.GetIdPhysicalProp()].Stiffeners.Count > 0 && m_section.m_geomList[stiffenerProperty.GeomID.GetIdPhysicalProp()].Stiffeners.ContainsKey(stiffenerProperty.ID.GetIdPhysicalProp()))
+            if (m_section != null && m_section.m_geomList != null && m_section.m_geomList.Count > 0 && m_section.m_geomList.ContainsKey(stiffenerProperty.GeometryID.GetIdPhysicalProp()) && m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners != null && m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners.Count > 0 && m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners.ContainsKey(stiffenerProperty.ID.Value))
             {
-                List<LongStiffener> lstStiffener = m_section.m_geomList[stiffenerProperty.GeomID.GetIdPhysicalProp()].Stiffeners[stiffenerProperty.ID.GetIdPhysicalProp()].ToList();
+                List<LongStiffener> lstStiffener = m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners[stiffenerProperty.ID.Value].ToList();
                 if (lstStiffener != null && lstStiffener.Count > 0)
                 {
                     selectedStiffener = lstStiffener.Where(ls => ls.IsDefinedBy(stiffenerProperty)).FirstOrDefault();
@@ -461,14 +466,14 @@ namespace Csrs.Modeler
             {
                 // A missing colon leaves Uid[1] out of range, and a non-numeric first part makes
                 // Convert.ToInt32 throw. Either way nothing is published for the whole pick.
-                string[] Uid = (ent as HybridCompositeCurve).UID.ToString().Split(':');
+                string[] Uid = (ent as HybridCompositeCurve).Id.ToString().Split(':');
                 ids.Add(Uid[1]);
                 args.StiffenerSelCollection.Add(Convert.ToInt32(Uid[0]));
             }
             args.StiffenerGridSelCollection = ids;
             // The stiffener ids and the grid ids are published together in one event, so their
             // order matches one-to-one.
-            EventsAggregator.Instance(this).GetEvent<CsrsUltiGraptoGridSelectEvent>().Publish(args);
+            this.EventManager.GetEvent<CsrsUltiGraptoGridSelectEvent>().Publish(args);
 
         }       
 
@@ -498,7 +503,7 @@ namespace Csrs.Modeler
                 node.Selectable = true;
             }
 
-            if (Command.Instance(this) == "ExistingNodeCommand")
+            if (this.CommandArgs == "ExistingNodeCommand")
             {
                 // Errors while reading the selected geometry's first curve point are only logged.
                 // The node selection set up above stays in place.
@@ -509,23 +514,23 @@ namespace Csrs.Modeler
                     if (geom != null && geom.CurveList.Count > 0)
                     {
                         int lineID = (int)(geom.CurveList[0] as Entity).EntityData;
-                        _ = geom.GetGeomCurvePoints()[lineID][0];
+                        _ = geom.NodeList[lineID][0];
                     }
                 }
                 catch(Exception ex)
                 {
-                    Log.Instance.Trace(ResourceManagers.Instance("M0022") + ex.Message);
+                    Logger.LogMessage(CsrsFrameworkHelper.GetErrorMessage("M0022") + ex.Message);
                 }
 
             }
-            else if (Command.Instance(this) == "SplitCommand")
+            else if (this.CommandArgs == "SplitCommand")
             {
                 if (m_selGeometry != null)
                 {
                     // For a split, only nodes lying on the selected geometry remain selectable.
                     nodeList.ForEach(delegate (CsrsPoint p)
                     {
-                        p.Selectable = m_selGeometry.Contains(p.LocationPoint, false, true);
+                        p.Selectable = m_selGeometry.Contains(p.Position, false, true);
                     });
                 }
             }

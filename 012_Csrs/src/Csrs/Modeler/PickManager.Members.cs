@@ -128,5 +128,131 @@ namespace Csrs.Modeler
 
         /// <summary>The command the selection manager carries on with ("None" ends it).</summary>
         private static void ExecuteSetCurrentSelectedMemberOperation(PickManager manager, string command) => manager.CommandArgs = command;
+
+        // Steps of the fillet and context-menu commands (PickManager.3), written from their names
+        // and callers.
+
+        /// <summary>The viewport shows the given display mode.</summary>
+        private void SetDisplayMode(DisplayModeType mode) => DisplayModeType = mode;
+
+        /// <summary>The viewport picks the named kind of entity ("None" for nothing).</summary>
+        private void SetSelectionMode(string mode) =>
+            m_viewport.SelectionMode = System.Enum.TryParse(mode, out SelectionModeType parsed) ? parsed : SelectionModeType.None;
+
+        /// <summary>Turns the radius box's input check on or off (off before the box closes).</summary>
+        private static void SetPopupValidation(RadiusPopup popup, bool validate)
+        {
+            if (popup != null)
+                popup.ValidateInput = validate;
+        }
+
+        /// <summary>The blank 16-pixel icon of the context-menu items (the program's image list is not part of it).</summary>
+        private static readonly System.Drawing.Image BlankImage = new System.Drawing.Bitmap(16, 16);
+
+        /// <summary>The cut-plane tools follow the context menu (on while it is shown in geometry mode).</summary>
+        private bool m_cutPlaneToolsEnabled;
+        private void UpdateCutPlaneToolBar(bool enable) => m_cutPlaneToolsEnabled = enable;
+
+        // Steps of the selection reset (PickManager.cs), written from their names and callers.
+
+        /// <summary>The last key pressed in the viewport (Escape ends the current pick).</summary>
+        internal System.Windows.Forms.KeyEventArgs KeyArgs { get; set; }
+
+        /// <summary>The entity picked last (none after Escape).</summary>
+        internal Entity SelectedEntity { get; set; }
+
+        /// <summary>Keeps the key the viewport passes on (the selection manager reacts to Escape).</summary>
+        internal static void KeyBoardEvent(PickManager manager, System.Windows.Forms.KeyEventArgs e)
+        {
+            if (manager == null)
+                return;
+            manager.KeyArgs = e;
+            manager.ProcessPickEvent();
+        }
+
+        /// <summary>Whether undo and redo are offered for the current pick.</summary>
+        internal bool CanUndo { get; private set; }
+        internal bool CanRedo { get; private set; }
+        private void UpdateUndoRedoFlag(bool canUndo, bool canRedo)
+        {
+            CanUndo = canUndo;
+            CanRedo = canRedo;
+        }
+
+        /// <summary>Resets the selection and shows the given display mode.</summary>
+        internal void SwitchSelection(DisplayModeType displayMode)
+        {
+            DisplayModeType = displayMode;
+            SwitchSelection();
+        }
+
+        /// <summary>Clears the highlighting of every entity of the named layer (the one-layer form).</summary>
+        private void ClearSelection(string selectedLayerName)
+        {
+            if (string.IsNullOrEmpty(selectedLayerName))
+            {
+                ClearPickList();
+                return;
+            }
+            int layer = m_viewport.Layers.IndexOf(selectedLayerName);
+            foreach (var entity in m_viewport.Entities.Where(p => p.LayerIndex == layer))
+                entity.Selected = false;
+        }
+
+        /// <summary>The picked stiffeners go back to the stiffener layer.</summary>
+        private void ClearStiffenerSelection() => ClearSelection("SelectedStiffener", "Stiffener");
+
+        /// <summary>The highlighted strakes go back to the strake layer.</summary>
+        private void ClearStrakeSelection() => ClearSelection("HighlightedStrake", "Strake");
+
+        /// <summary>Leaves picking of the kind: its entities go back to their layer and can no longer be picked.</summary>
+        private void ClearMode<T>(string selectedLayerName, string layerName) where T : Entity
+        {
+            ClearSelection(selectedLayerName, layerName);
+            foreach (var entity in m_viewport.Entities.OfType<T>())
+                entity.Selectable = false;
+        }
+
+        private void ClearStrakeMode() => ClearMode<LongStrake>("HighlightedStrake", "Strake");
+        private void ClearStiffenerMode() => ClearMode<LongStiffener>("SelectedStiffener", "Stiffener");
+        private void ClearEPPMode() => ClearMode<EndPointPosition>("SelectedEpp", "Epp");
+
+        /// <summary>Leaves end-point picking when the spaces are picked (the space mode shows no end points).</summary>
+        private void ClearEppModeForExcitation()
+        {
+            ClearEPPMode();
+            foreach (var space in m_viewport.Entities.OfType<LongSpace>())
+                space.Selectable = true;
+        }
+
+        /// <summary>Drops a pick of several entities (only one mode's entities stay picked).</summary>
+        private void ClearMultipleMode()
+        {
+            if (m_pickList.Count > 1)
+                ClearPickList();
+        }
+
+        /// <summary>No geometry is picked: the geometries become pickable.</summary>
+        private void NeedtoSelectGeometry() => SetGeometrySelection();
+
+        /// <summary>The last node a stiffener offset was picked from is given up (the named pick starts again).</summary>
+        private void DeleteLastStiffenerNode(string pick)
+        {
+            if (SelectionType == pick)
+                SelectionType = string.Empty;
+        }
+
+        /// <summary>What the next pick gives ("OffsetFrom": the node a stiffener is offset from).</summary>
+        internal string SelectionType { get; set; } = string.Empty;
+
+        /// <summary>The nodes of the selected geometry can be picked.</summary>
+        private void AddGeometryNodeSelection()
+        {
+            if (m_selGeometry == null || m_section?.NodeList == null)
+                return;
+            foreach (int id in m_selGeometry.NodeList.Values.SelectMany(p => p).Distinct())
+                if (m_section.NodeList.TryGetValue(id, out var node))
+                    node.Selectable = true;
+        }
     }
 }

@@ -115,7 +115,7 @@ namespace Csrs.Modeler
             if (geom == null)
                 return;
 
-            DeleteGeometry(new List<ModelGeometry>() { geom }, null, null, null, null);
+            ExecuteDeleteOperation(new List<ModelGeometry>() { geom }, null, null, null, null);
         }
 
         /// <summary>
@@ -132,11 +132,11 @@ namespace Csrs.Modeler
             if (null == geom) 
                 return true;
 
-            if (geom.Definition)
+            if (geom.StrakeDefined)
             {
-                if (geom.IsStrakesGenerated || geom.StiffenerDictionary.Count > 0)
+                if (geom.StrakeDefined || geom.LongStiffList.Count > 0)
                 {
-                    if (YesNoBox("G00092", "GeometryModification"))
+                    if (DeletionShowDialog("G00092", "GeometryModification"))
                         return true;
                     else
                         return false;
@@ -158,9 +158,9 @@ namespace Csrs.Modeler
             ModelGeometry geom = m_section.GetGeometry(geomID);
             if (null == geom) return;
 
-            bool definition = geom.Definition;
-            geom.Definition = false;
-            RegenerateDefinedGeometry(geomID, definition);
+            bool definition = geom.StrakeDefined;
+            geom.StrakeDefined = false;
+            DeleteDependencies(geomID, definition);
             // Geometry labels are rebuilt after regeneration so they match the new shape.
             m_section.RegenerateAndCreateLabelManager("GeometryLabels");
         }
@@ -198,7 +198,7 @@ namespace Csrs.Modeler
 
                 // The stiffeners are copied into a list before removal so that clearing the
                 // dictionary afterwards does not change the collection being walked.
-                List<LongStiffener> stiffeners = geom.StiffenerDictionary.Values.SelectMany(x => x).ToList();
+                List<LongStiffener> stiffeners = geom.LongStiffList.Values.SelectMany(x => x).ToList();
                 if (stiffeners.Count > 0)
                 {
                     foreach (LongStiffener stiffener in stiffeners)
@@ -207,10 +207,10 @@ namespace Csrs.Modeler
                         m_viewport.Entities.Remove(stiffener);
                     }
                 }
-                geom.StiffenerDictionary.Clear();
+                geom.LongStiffList.Clear();
                 m_section.LongStiffList.Remove(geomID);
 
-                List<EndPointPosition> epps = geom.EppDictionary.Values.SelectMany(x => x).ToList();
+                List<EndPointPosition> epps = geom.EPPListOfGeometry.Values.SelectMany(x => x).ToList();
                 if (epps.Count > 0)
                 {
                     epps.ForEach(p =>
@@ -221,9 +221,9 @@ namespace Csrs.Modeler
                         m_section.EPPList.Remove(key);
                     });
                 }
-                geom.EppDictionary.Clear();
+                geom.EPPListOfGeometry.Clear();
 
-                geom.IsStrakesGenerated = false;
+                geom.StrakeDefined = false;
                 // Once its dependencies are gone the geometry goes back to a plain layer, the
                 // selected one only when it is the currently selected geometry.
                 geom.LayerIndex = m_viewport.Layers.IndexOf((geomID == m_selectedGeometry) ? "SelectedGeometry" : "Geometry");
@@ -242,7 +242,7 @@ namespace Csrs.Modeler
             {
                 m_selGeometry = (ModelGeometry)selGeometryList[0];
                 m_section.GetGeometry((int)m_selGeometry.EntityData);
-                SelecteDesignLayer(m_selGeometry); 
+                UpdateGeometryLayer(true, m_selGeometry); 
 
                 m_eventArgs = new CADEventArgs();
                 m_eventArgs.Arguments.Add("Operation", "Select");
@@ -260,7 +260,7 @@ namespace Csrs.Modeler
         /// </summary>
         internal void ProcessSelectEvent(List<Entity> entityLst, ref SectionGeometry sectionGeom)
         {
-            if (((Csrs.Modeler.Modeler2DView)m_viewport).CurrentMode() == EMode.Select)
+            if (((Csrs.Modeler.Modeler2DView)m_viewport).InteractionMode == EMode.Select)
             {
                 m_section = sectionGeom;
                 m_viewport.ContextMenuStrip = null;
@@ -328,13 +328,13 @@ namespace Csrs.Modeler
             entityLst.RemoveAll(p => p is ModelGeometry);
 
             entityLst.RemoveAll(strake => strake is LongStrake
-             && !(((LongStrake)strake).ParentGeomID == m_selectedGeometry));
+             && !(((LongStrake)strake).GeometryId == m_selectedGeometry));
 
             entityLst.RemoveAll(stiff => stiff is LongStiffener
-            && !(((LongStiffener)stiff).ParentGeomID == m_selectedGeometry));
+            && !(((LongStiffener)stiff).SelectedGeometry == m_selectedGeometry));
 
             entityLst.RemoveAll(epp => epp is EndPointPosition
-            && !(((EndPointPosition)epp).ParentGeomID == m_selectedGeometry));
+            && !(((EndPointPosition)epp).GeomID == m_selectedGeometry));
 
             UpdateLayers(entityLst, true);
             SelectionModeType currSelectionMode = GetSelectionMode(entityLst);
@@ -352,17 +352,17 @@ namespace Csrs.Modeler
         {
             // Escape undoes the current pick: undo and redo are disabled, geometry mode returns,
             // and the selected geometry, if any, keeps its highlight.
-            if (GetPickingManager().KeyArgs != null && GetPickingManager().KeyArgs.KeyCode == System.Windows.Forms.Keys.Escape)
+            if (this.KeyArgs != null && this.KeyArgs.KeyCode == System.Windows.Forms.Keys.Escape)
             {
                 UpdateUndoRedoFlag(false, false);
                 SwitchSelection(DisplayModeType.GeometryMode);
-                GetPickingManager().SelectedEntity = null;
+                this.SelectedEntity = null;
 
                 if (m_selGeometry != null)
                 {
                     UpdateLayers(new List<Entity>() { m_selGeometry }, true);
                 }
-                ClearSelectedLabel(string.Empty);
+                ClearSelection(string.Empty);
             }
         }
 
@@ -384,13 +384,13 @@ namespace Csrs.Modeler
             if (m_viewport.GetDisplayMode() == DisplayModeType.StrakeMode)
                 ClearStrakeSelection();
 
-            ClearSelectedLabel("SelectedStiffener", "Stiffener");
-            ClearSelectedLabel("SelectedEpp", "Epp");
+            ClearSelection("SelectedStiffener", "Stiffener");
+            ClearSelection("SelectedEpp", "Epp");
 
             if (m_viewport.GetSelectionMode() == SelectionModeType.GeometryMode)
             {
-                ClearSelectedLabel("SelectedDefinedGeometry", "DefinedGeometry");
-                ClearSelectedLabel("SelectedGeometry", "Geometry");
+                ClearSelection("SelectedDefinedGeometry", "DefinedGeometry");
+                ClearSelection("SelectedGeometry", "Geometry");
             } 
            
         }
@@ -408,7 +408,7 @@ namespace Csrs.Modeler
 
             foreach (LongStrake longStrake in strakeLst)
             {
-                if (longStrake.ParentGeomID != m_selGeometry.GeomId
+                if (longStrake.GeometryId != m_selGeometry.GeometryID
                         && longStrake.LayerIndex == m_viewport.Layers.IndexOf("HighlightedStrake"))
                 {
                     longStrake.LayerIndex = m_viewport.Layers.IndexOf("Strake");
@@ -435,11 +435,11 @@ namespace Csrs.Modeler
                 {
                     modelgeom.LayerIndex = layers.IndexOf("DefinedGeometry");
                 }
-                if (modelgeom == m_selGeometry && modelgeom.LayerIndex == layers.IndexOf("Geometry") && !modelgeom.IsStrakesGenerated)
+                if (modelgeom == m_selGeometry && modelgeom.LayerIndex == layers.IndexOf("Geometry") && !modelgeom.StrakeDefined)
                 {
                     modelgeom.LayerIndex = layers.IndexOf("SelectedGeometry");
                 }
-                if (modelgeom == m_selGeometry && modelgeom.LayerIndex == layers.IndexOf("DefinedGeometry") && modelgeom.IsStrakesGenerated)
+                if (modelgeom == m_selGeometry && modelgeom.LayerIndex == layers.IndexOf("DefinedGeometry") && modelgeom.StrakeDefined)
                 {
                     modelgeom.LayerIndex = layers.IndexOf("SelectedDefinedGeometry");
                 }
@@ -501,7 +501,7 @@ namespace Csrs.Modeler
         internal void SwitchSelection()
         {
             ClearSelection();
-            m_viewport.DisplayMode = displayType.Shaded;
+            m_viewport.DisplayMode = devDept.Eyeshot.displayType.Shaded;
 
             switch (m_viewport.GetSelectionMode())
             {
@@ -575,7 +575,7 @@ namespace Csrs.Modeler
                 #region Excitation
                 case SelectionModeType.SpaceMode:
                     {
-                        m_viewport.DisplayMode = displayType.HiddenLines;
+                        m_viewport.DisplayMode = devDept.Eyeshot.displayType.HiddenLines;
                         m_viewport.HiddenLines.ColorMethod = hiddenLinesColorMethodType.SingleColor;
                         m_viewport.HiddenLines.EdgeColorMethod = edgeColorMethodType.EntityColor;
                         m_viewport.HiddenLines.SilhouettesDrawingMode = silhouettesDrawingType.LastFrame;

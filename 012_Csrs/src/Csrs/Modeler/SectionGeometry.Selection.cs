@@ -27,5 +27,8 @@ namespace Csrs.Modeler
         internal bool IsNodeVisited(int geomId) =>
             m_geomList.TryGetValue(geomId, out var geometry) &&
             geometry.NodeList.Values.SelectMany(p => p).Any(id => m_nodeList.TryGetValue(id, out var node) && node.Selected);
+
+        /// <summary>The section's geometries.</summary>
+        internal List<ModelGeometry> GetModelGeometryList() => m_geomList.Values.ToList();
     }
 }

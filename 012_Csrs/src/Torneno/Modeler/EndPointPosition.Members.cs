@@ -11,5 +11,8 @@ namespace Csrs.Modeler
         internal List<int> LineColors { get; } = new List<int>();
         /// <summary>Number of seams on the position (the seam marks are Seam's, which is not built, so none are counted).</summary>
         internal int NoofSeam { get; set; }
+
+        /// <summary>The position was deleted (it stays drawn until the section is redrawn).</summary>
+        internal bool IsDeleted { get; set; }
     }
 }

@@ -49,24 +49,24 @@ namespace Csrs.Modeler
                     bool isContains = m_selGeometry.m_connectionList[firstSegID].Any(x => x == secondSegId);
                     if (isContains && m_pickList.All(p => typeof(Arc) != p.GetType()))
                     {
-                        InitializeRadiusPopup();
+                        PopupRadius();
                         m_radiusPopup.ShowDialog();
                     }
                     else
                     {
-                        OpenMessageBox("", Csrs.Resources.Errors.ResourceManager.GetString("G00068"));
+                        OnRaiseNotification("", Csrs.Resources.Errors.ResourceManager.GetString("G00068"));
                         SetDisplayMode(DisplayModeType.GeometryMode);
                     }
                 }
                 else
                 {
-                    OpenMessageBox("", Csrs.Resources.Errors.ResourceManager.GetString("G00285"));
+                    OnRaiseNotification("", Csrs.Resources.Errors.ResourceManager.GetString("G00285"));
                     SetDisplayMode(DisplayModeType.GeometryMode);
                 }
             }
             catch (Exception ex)
             {
-                log.Error(new LogEntry(Csrs.Resources.Errors.ResourceManager.GetString("M0029"), ex.Message));
+                Logger.LogMessage(Csrs.Resources.Errors.ResourceManager.GetString("M0029") + " " + ex.Message, EnumCategory.Error);
             }
             // Selection mode is reset after both success and failure, including after the radius
             // dialog closes.
@@ -88,7 +88,7 @@ namespace Csrs.Modeler
             m_eventArgs.Properties.Add("PreviousNodeId", previousNodeID);
             m_eventArgs.Properties.Add("Radius", radius);
             m_eventArgs.Properties.Add("OldSegmentID", (int)((Entity)arc).EntityData);
-            this.Application.EventAggregator.GetEvent<CADEvents>().Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
         }
 
         void fillet_FlipClick(object sender,
@@ -105,7 +105,7 @@ namespace Csrs.Modeler
             // so the next fillet starts with a new selection.
             SetPopupValidation(m_radiusPopup, false);
             m_radiusPopup.Close();
-            ReColorPickedEntity(m_pickList, false);
+            UpdateLayers(m_pickList, false);
             m_pickList.Clear();
         }
         void fillet_AcceptClick(object sender,
@@ -122,8 +122,8 @@ namespace Csrs.Modeler
             ICurve output = null;
             ICurve secondOutput = null;
             int secondSegmentID = (int)(m_pickList[1].EntityData ?? 0);
-            int firstSegIndex = m_selGeometry.CurveList.IndexOf(startSegmentID);
-            int secondSegIndex = m_selGeometry.CurveList.IndexOf(secondSegmentID);
+            int firstSegIndex = m_selGeometry.GetSegmentIndex(startSegmentID);
+            int secondSegIndex = m_selGeometry.GetSegmentIndex(secondSegmentID);
             // Both picks resolving to the same CurveList index (including both being absent,
             // giving -1) means there is no corner to round, so nothing happens.
             if (firstSegIndex == secondSegIndex)
@@ -142,7 +142,7 @@ namespace Csrs.Modeler
             // Return code 1 exits silently, 0 with an arc is success, 4 selects a specific error
             // message, and any other code or a null arc shows the generic invalid-operation
             // message.
-            int isOperate = m_selGeometry.CreateArcFillet(m_radius, (int)m_pickList[0].EntityData, (int)m_pickList[1].EntityData, out intersectingArc, out intersectionPoint, out output, out secondOutput);
+            int isOperate = m_selGeometry.FilletWith(m_radius, (int)m_pickList[0].EntityData, (int)m_pickList[1].EntityData, out intersectingArc, out intersectionPoint, out output, out secondOutput);
             if (isOperate == 1)
             {
                 return;
@@ -151,8 +151,8 @@ namespace Csrs.Modeler
             {
                 // The index of the last corner node is taken before the edge and geometry lists
                 // change and is sent as PreviousNodeId with the fillet event.
-                NodeDisplay node = Nodes.LastOrDefault(a => a.IsCornerNode == true);
-                var previousIndex = Nodes.IndexOf(node);
+                NodeDisplay node = NodeDisplayCollection.LastOrDefault(a => a.ConnectionType.Value == Csrs.Common.CommonEntities.Enumeration.ConnectionType.Line);
+                var previousIndex = NodeDisplayCollection.IndexOf(node);
 
                 // The two picked edges are replaced by the trimmed first segment, the new arc and
                 // the trimmed second segment, in that order.
@@ -169,9 +169,9 @@ namespace Csrs.Modeler
 
                 // The trimmed segments keep their existing ids and overwrite their entries; the
                 // arc id is new, and Add throws if that id already exists in m_geomList.
-                m_section.m_geomList[firstSegID] = output as Entity;
-                m_section.m_geomList[secondSegID] = secondOutput as Entity;
-                m_section.m_geomList.Add(arcSegId, intersectingArc);
+                m_section.SegmentsList[firstSegID] = output as Entity;
+                m_section.SegmentsList[secondSegID] = secondOutput as Entity;
+                m_section.SegmentsList.Add(arcSegId, intersectingArc);
 
                 ExecuteFilletOperation(intersectingArc, previousIndex, m_radius);
 
@@ -189,8 +189,8 @@ namespace Csrs.Modeler
                     messageID = "GE00226";
                 }
 
-                OpenMessageBox(heading, Csrs.Resources.Errors.ResourceManager.GetString(messageID));
-                ReColorPickedEntity(m_pickList, false);
+                OnRaiseNotification(heading, Csrs.Resources.Errors.ResourceManager.GetString(messageID));
+                UpdateLayers(m_pickList, false);
                 m_pickList.Clear();
                 m_selGeometry.ShowPointInRed(false);
             }
@@ -229,7 +229,7 @@ namespace Csrs.Modeler
 
         private void EnableStiffenerAction()
         {
-            if (Application.RibbonObject.StiffenerSelection == Common.CommonEntities.Enumeration.StiffenerSelection.SelectEnd)
+            if (StiffenerSelectionType == Common.CommonEntities.Enumeration.StiffenerSelection.SelectEnd)
             {
                 EnableDeleteMenu();
             }
@@ -239,16 +239,16 @@ namespace Csrs.Modeler
         {
             if (m_pickList.Count > 0)
             {
-                SelectionModeType selectionMode = GetEntitySelectionMode(m_pickList);
+                SelectionModeType selectionMode = GetSelectionMode(m_pickList);
                 bool bDisableAction = false;
                 if (selectionMode == SelectionModeType.StrakeMode)
                 {
                     // A single location frame strake cannot be deleted; once other strakes are
                     // picked with it, Delete is enabled again.
-                    bDisableAction = ((m_pickList.Count == 1) && (m_pickList.Where(p => (p as LongStrake).IsLocationFrameStrake).Count() == 1)) ? true : false;
+                    bDisableAction = ((m_pickList.Count == 1) && (m_pickList.Where(p => (p as LongStrake).Frame).Count() == 1)) ? true : false;
                     m_modelerContextMenu.Items["Delete"].Enabled = !bDisableAction;
                 }
-                else if (selectionMode == SelectionModeType.StiffenerMode || (m_viewport.DisplayMode == DisplayModeType.StiffenerMode))
+                else if (selectionMode == SelectionModeType.StiffenerMode || (m_viewport.DisplayModeType == DisplayModeType.StiffenerMode))
                 {
                     List<LongStiffener> pickedStiffenerList = m_pickList.Where(item => item is LongStiffener).Select(item => item as LongStiffener).ToList();
                     // In stiffener mode Delete is enabled only when every pick is a LongStiffener.
@@ -353,14 +353,14 @@ namespace Csrs.Modeler
 
         private void AddContextMenuItem()
         {
-            AddContextMenuItem("Connect", 'e', new EventHandler(this.ConnectMenu_Click), this.m_application.Images[(int)Image16Type.Connect], Keys.None, null);
-            AddContextMenuItem("Split", 'l', new EventHandler(this.SplitMenu_Click), this.m_application.Images[(int)Image16Type.Split], Keys.None, null);
+            AddContextMenuItem("Connect", 'e', new EventHandler(this.ConnectMenu_Click), BlankImage, Keys.None, null);
+            AddContextMenuItem("Split", 'l', new EventHandler(this.SplitMenu_Click), BlankImage, Keys.None, null);
             // A separator sits between the connect/split items and the editing items.
             m_modelerContextMenu.Items.Add("-");
-            AddContextMenuItem("Fillet", 'i', new EventHandler(FilletMenu_Click), this.m_application.Images[(int)Image16Type.Filet], Keys.None, null);
-            AddContextMenuItem("Direction", 'D', new EventHandler(DirectionMenu_Click), this.m_application.Images[(int)Image16Type.Direction], Keys.None, null);
-            AddContextMenuItem("Delete", '\0', new EventHandler(this.DeleteMenu_Click), this.m_application.Images[(int)Image16Type.Delete], Keys.Delete, null);
-            AddContextMenuItem("Spline", 'S', new EventHandler(this.SplineMenu_Click), this.m_application.Images[(int)Image16Type.Spline], Keys.None, null);
+            AddContextMenuItem("Fillet", 'i', new EventHandler(FilletMenu_Click), BlankImage, Keys.None, null);
+            AddContextMenuItem("Direction", 'D', new EventHandler(DirectionMenu_Click), BlankImage, Keys.None, null);
+            AddContextMenuItem("Delete", '\0', new EventHandler(this.DeleteMenu_Click), BlankImage, Keys.Delete, null);
+            AddContextMenuItem("Spline", 'S', new EventHandler(this.SplineMenu_Click), BlankImage, Keys.None, null);
             AddContextMenuItem("Longitudinal", 'L', this.EppLongFrameSystemClicked);
             AddContextMenuItem("Transverse", 'T', this.EppTransFrameSystemClicked);
         }
@@ -408,14 +408,14 @@ namespace Csrs.Modeler
             m_modelerContextMenu.Tag = new System.Drawing.Point(m_modelerContextMenu.Left, m_modelerContextMenu.Top);
 
             HideContextMenuItems();
-            if (this.m_viewport.DisplayMode != DisplayModeType.GeometryMode)
+            if (this.m_viewport.DisplayModeType != DisplayModeType.GeometryMode)
             {
                 UpdateCutPlaneToolBar(false);
             }
 
             // No context menu appears while spans are being picked, in span mode or stiffener mode
             // with span selection.
-            if ((this.m_viewport.DisplayMode == DisplayModeType.StiffenerSpanMode) || ((this.m_viewport.DisplayMode == DisplayModeType.StiffenerMode) && (this.m_application.RibbonObject.StiffenerSelection == Common.CommonEntities.Enumeration.StiffenerSelection.SelectSpan)))
+            if ((this.m_viewport.DisplayModeType == DisplayModeType.StiffenerSpanMode) || ((this.m_viewport.DisplayModeType == DisplayModeType.StiffenerMode) && (this.StiffenerSelectionType == Common.CommonEntities.Enumeration.StiffenerSelection.SelectSpan)))
             {
                 e.Cancel = true;
                 return;
@@ -435,12 +435,12 @@ namespace Csrs.Modeler
         }
         private void EppLongFrameSystemClicked(object sender, EventArgs e)
         {
-            ExecuteEppFrameSystemChangeOperation(StiffenerPlatingTypes.Lmpf);
+            ExecuteEppFrameSystemChangeOperation(StiffenerPlatingTypes.Longitudinal);
         }
 
         private void EppTransFrameSystemClicked(object sender, EventArgs e)
         {
-            ExecuteEppFrameSystemChangeOperation(StiffenerPlatingTypes.Wmpf);
+            ExecuteEppFrameSystemChangeOperation(StiffenerPlatingTypes.Transverse);
         }
 
         private void ExecuteEppFrameSystemChangeOperation(StiffenerPlatingTypes frameType = StiffenerPlatingTypes.Unknown)
@@ -458,7 +458,7 @@ namespace Csrs.Modeler
 
             // The undo snapshot is taken before the event is published, so the clone holds the
             // state before the frame type change.
-            UndoCloneOperation objUndoClone = new UndoCloneOperation();
+            UndoCloneOperation objUndoClone = UndoCloneOperation.GetInstance();
             if (objUndoClone.CreateClone != null)
             {
                 objUndoClone.CreateClone();
@@ -473,7 +473,7 @@ namespace Csrs.Modeler
             m_eventArgs.Properties.Add("Id", mid);
             m_eventArgs.Properties.Add("EPP", eppList);
             m_eventArgs.Properties.Add("FrameType", frameType);
-            this.Application.EventAggregator.GetEvent<CADEvents>().Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
         }
     }
 }

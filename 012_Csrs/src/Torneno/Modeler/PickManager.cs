@@ -71,7 +71,7 @@ namespace Csrs.Modeler
             m_edgeList = new List<Entity>();
             // The dialog service is resolved from the shared Unity container, so it must be
             // registered before a PickManager is built.
-            m_dialogService = Csrs.Common.Helpers.UnityHelper.GetContainer.Resolve<IDialogService>();
+            m_dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
             // Entities already in the view start out unselectable. Later only highlighted members
             // are made selectable again.
             SetNoneSelectable();
@@ -113,7 +113,7 @@ namespace Csrs.Modeler
                 {
                     // The section indexer is used with the new value before m_selectedGeometry is
                     // updated. When no section is set, only the number is stored.
-                    ModelGeometry geometry = m_section[value];
+                    ModelGeometry geometry = m_section.GetGeometry(value);
                     UpdateSelectedGeometry(geometry);
                     SetSelectEntities(new List<Entity>() { geometry }, true);
                 }
@@ -177,12 +177,12 @@ namespace Csrs.Modeler
 
                         // When segmentIds is null or empty the result is null, and later null
                         // checks then leave nothing selected.
-                        strakes = segmentIds != null && segmentIds.Count > 0 ? m_section.LongStrakeList.Values.SelectMany(x => x).ToList().FindAll(k => segmentIds.Contains(k.Id)).ToList() : null;
+                        strakes = segmentIds != null && segmentIds.Count > 0 ? m_section.LongStrakeList.Values.SelectMany(x => x).ToList().FindAll(k => segmentIds.Contains(k.StrakeId)).ToList() : null;
 
 
                         if (defSegmentIds != null && defSegmentIds.Count > 0)
                         {
-                            strakesDef = defSegmentIds != null && defSegmentIds.Count > 0 ? m_section.LongStrakeList.Values.SelectMany(x => x).ToList().FindAll(k => defSegmentIds.Contains(k.Id)).ToList() : null;
+                            strakesDef = defSegmentIds != null && defSegmentIds.Count > 0 ? m_section.LongStrakeList.Values.SelectMany(x => x).ToList().FindAll(k => defSegmentIds.Contains(k.StrakeId)).ToList() : null;
                         }
                         if (strakes != null && strakes.Count > 0)
                         {
@@ -209,18 +209,18 @@ namespace Csrs.Modeler
                         // Stiffener ids are looked up in the selected section's properties, then
                         // matched to view entities by Id. Each id can yield several LongStiffener
                         // entities.
-                        stiffeners = segmentIds != null && segmentIds.Count > 0 ? m_selectedSection.StiffenersList.Where(k => segmentIds.Contains(k.Id)).ToList() : null;
+                        stiffeners = segmentIds != null && segmentIds.Count > 0 ? m_selectedSection.StiffenersList.Where(k => segmentIds.Contains(k.StiffenerID.Value)).ToList() : null;
                         if (stiffeners != null && stiffeners.Count > 0)
                         {
-                            stiffeners.ForEach(p => longStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.Id == p.Id)));
+                            stiffeners.ForEach(p => longStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.StiffenerId == p.StiffenerID.Value)));
                         }
 
                         if (defSegmentIds != null && defSegmentIds.Count > 0)
                         {
-                            var stiffenerProp = m_selectedSection.StiffenersList.Where(k => defSegmentIds.Contains(k.Id)).ToList();
+                            var stiffenerProp = m_selectedSection.StiffenersList.Where(k => defSegmentIds.Contains(k.StiffenerID.Value)).ToList();
                             if (stiffenerProp != null && stiffenerProp.Count > 0)
                             {
-                                stiffenerProp.ForEach(p => defStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.Id == p.Id)));
+                                stiffenerProp.ForEach(p => defStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.StiffenerStiffenerID.Value == p.StiffenerID.Value)));
                             }
                         }
                         if (longStiffenerList != null && longStiffenerList.Count > 0)
@@ -296,13 +296,13 @@ namespace Csrs.Modeler
                     entity.Selected = false;
                 });
             }
-            TornenoUltiGraptoGridSelectEventArgs eventArgs = new TornenoUltiGraptoGridSelectEventArgs();
+            CsrsUltiGraptoGridSelectEventArgs eventArgs = new CsrsUltiGraptoGridSelectEventArgs();
             List<string> eventTable = new List<string>();
             // An index of -1 with an empty table tells the assessment grids that nothing is
             // selected.
             eventArgs.SelectedItemIndex = -1;
             eventArgs.SelectedItemTable = eventTable;
-            this.EventManager.GetEvent<TornenoUltiGraptoGridSelectEvent>().Publish(eventArgs);
+            this.EventManager.GetEvent<CsrsUltiGraptoGridSelectEvent>().Publish(eventArgs);
 
         }
 
@@ -331,7 +331,7 @@ namespace Csrs.Modeler
                 // The numeric id is read from the block name after leading 'S'/'s' characters are
                 // stripped, e.g. "S12" gives 12. If the rest does not parse, TryParse leaves the
                 // id at 0 and 0 is still added to the list.
-                string entId = ((LongStrake)en).BlockName.TrimStart(trimchars);
+                string entId = ((LongStrake)en).Name.TrimStart(trimchars);
                 Int32.TryParse(entId, out strakeId);
                 en.Selected = true;
                 _strakeIdList.Add(strakeId);
@@ -342,8 +342,8 @@ namespace Csrs.Modeler
             // key even when the list is empty.
             if (_strakeIdList != null && _strakeIdList.Count >= 0)
             {
-                m_localScantlingEventArgs.Add<List<int>>("Strake", _strakeIdList);
-                m_localScantlingEventArgs.IsSelectedFromCAD = true;
+                m_localScantlingEventArgs.SelectedSegmentList.Add("Strake", _strakeIdList);
+                m_localScantlingEventArgs.IsGraphicsSelectionCompleted = true;
             }
             // The event is published on every call, including when nothing was picked.
             this.EventManager.GetEvent<LocalScantligCADEvents>().Publish(m_localScantlingEventArgs);
@@ -368,7 +368,7 @@ namespace Csrs.Modeler
             {
                 en.LayerIndex = selStiffenerIndex;
                 int stiffenerId = 0;
-                string entId = ((LongStiffener)en).BlockName.TrimStart(trimchars);
+                string entId = ((LongStiffener)en).StiffenerId.ToString().TrimStart(trimchars);
                 Int32.TryParse(entId, out stiffenerId);
                 en.Selected = true;
                 _stiffenerIdList.Add(stiffenerId);
@@ -378,8 +378,8 @@ namespace Csrs.Modeler
             // empty pick.
             if (_stiffenerIdList != null && _stiffenerIdList.Count >= 0)
             {
-                m_localScantlingEventArgs.Add<List<int>>("Stiffener", _stiffenerIdList);
-                m_localScantlingEventArgs.IsSelectedFromCAD = true;
+                m_localScantlingEventArgs.SelectedSegmentList.Add("Stiffener", _stiffenerIdList);
+                m_localScantlingEventArgs.IsGraphicsSelectionCompleted = true;
             }
             this.EventManager.GetEvent<LocalScantligCADEvents>().Publish(m_localScantlingEventArgs);
         }
@@ -415,7 +415,7 @@ namespace Csrs.Modeler
                     if (entity is LongStrake)
                         idList.Add(((LongStrake)entity).StrakeId);
                     else if (entity is LongStiffener)
-                        idList.Add(((LongStiffener)entity).Id);
+                        idList.Add(((LongStiffener)entity).StiffenerId);
                 });
             }
             // A member whose id is also in the definition list goes to the definition layer and
@@ -439,7 +439,7 @@ namespace Csrs.Modeler
                 }
                 else if (item is LongStiffener)
                 {
-                    int id = ((LongStiffener)item).Id;
+                    int id = ((LongStiffener)item).StiffenerId;
                     if (idList.Contains(id))
                     {
                         UpdateEntityLayerForAssessment(bSelect, item, true);
@@ -539,9 +539,9 @@ namespace Csrs.Modeler
             // A new args object is made for each publish, so subscribers never see it change after
             // it is sent.
             m_TornenoHullGirdercadEventArgs = new CsrsHullGirderCadEventsArgs();
-            m_TornenoHullGirdercadEventArgs.IsNotSelected = _IsNotSelected;
-            m_TornenoHullGirdercadEventArgs.EntTag = _ent_index;
-            m_TornenoHullGirdercadEventArgs.Isctrlplusclick = _ctrlplusclick;
+            m_TornenoHullGirdercadEventArgs._IsNotSelected = _IsNotSelected;
+            m_TornenoHullGirdercadEventArgs.EppId_index = _ent_index;
+            m_TornenoHullGirdercadEventArgs.Ctrlplusclick = _ctrlplusclick;
             this.EventManager.GetEvent<CsrsHullGirderCadEvents>().Publish(m_TornenoHullGirdercadEventArgs);
 
         }

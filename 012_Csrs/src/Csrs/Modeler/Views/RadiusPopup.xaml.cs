@@ -26,6 +26,9 @@ namespace Csrs.Modeler
             set { FilletMenu.IsOpen = value; }
         }
 
+        /// <summary>The radius typed in is checked (the selection manager turns this off before the box closes).</summary>
+        public bool ValidateInput { get; set; } = true;
+
         /// <summary>The fillet operation's name for <see cref="IsFilletMenuOpen"/>.</summary>
         public bool IsOpen
         {
