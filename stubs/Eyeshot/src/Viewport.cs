@@ -15,7 +15,7 @@ using Point = System.Drawing.Point;
 
 namespace devDept.Eyeshot
 {
-    public enum actionType { None, SelectByPick, SelectVisibleByPick, SelectByBox, Zoom, ZoomWindow, Pan, Rotate }
+    public enum actionType { None, SelectByPick, SelectVisibleByPick, SelectByBox, Zoom, ZoomWindow, Pan, Rotate, SelectVisibleByPickDynamic }
     public enum toolBarPositionType { Top, Bottom, HorizontalTopCenter, VerticalMiddleRight }
     public enum backgroundStyleType { Solid, LinearGradient, CubicGradient }
     public enum projectionType { Perspective, Orthographic }

@@ -221,5 +221,9 @@ namespace Csrs.Modeler
         private IEnumerable<CsrsPoint> OwnNodes() =>
             ParentSection == null ? Enumerable.Empty<CsrsPoint>() :
             NodeList.Values.SelectMany(p => p).Distinct().Where(id => ParentSection.NodeList.ContainsKey(id)).Select(id => ParentSection.NodeList[id]);
+
+        /// <summary>The node ids of each segment, in the order of the segments.</summary>
+        internal List<List<int>> SegmentArrayDimensionPointMap =>
+            CurveList.Select(c => NodeList.TryGetValue((int)(((Entity)c).EntityData ?? -1), out var nodes) ? nodes : new List<int>()).ToList();
     }
 }

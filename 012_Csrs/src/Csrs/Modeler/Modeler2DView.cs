@@ -45,6 +45,15 @@ namespace Csrs.Modeler
         /// <summary>Puts the mouse into the given mode (the selection manager's form of SetMode).</summary>
         internal void SetViewMode(EMode mode) => SetMode(mode);
 
+        /// <summary>Where the mouse was last over the viewport (pixels, Y from the top).</summary>
+        internal System.Drawing.Point MousePosition { get; private set; }
+
+        protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
+        {
+            MousePosition = e.Location;
+            base.OnMouseMove(e);
+        }
+
         /// <summary>The points of the rubber band drawn while a dimension is being placed.</summary>
         internal List<Point3D> RubberBandPoints { get; set; }
         /// <summary>Whether the point being picked is a segment's middle (actualMidPt).</summary>

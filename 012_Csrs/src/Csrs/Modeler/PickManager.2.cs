@@ -282,9 +282,9 @@ namespace Csrs.Modeler
 
             #endregion
 
-            if (m_section != null && m_section.m_geomList != null && m_section.m_geomList.Count > 0 && m_section.m_geomList.ContainsKey(stiffenerProperty.GeometryID.GetIdPhysicalProp()) && m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners != null && m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners.Count > 0 && m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners.ContainsKey(stiffenerProperty.ID.Value))
+            if (m_section != null && m_section.m_geomList != null && m_section.m_geomList.Count > 0 && m_section.m_geomList.ContainsKey(stiffenerProperty.GeometryID.Value) && m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners != null && m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners.Count > 0 && m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners.ContainsKey(stiffenerProperty.ID.Value))
             {
-                List<LongStiffener> lstStiffener = m_section.m_geomList[stiffenerProperty.GeometryID.GetIdPhysicalProp()].Stiffeners[stiffenerProperty.ID.Value].ToList();
+                List<LongStiffener> lstStiffener = m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners[stiffenerProperty.ID.Value].ToList();
                 if (lstStiffener != null && lstStiffener.Count > 0)
                 {
                     selectedStiffener = lstStiffener.Where(ls => ls.IsDefinedBy(stiffenerProperty)).FirstOrDefault();

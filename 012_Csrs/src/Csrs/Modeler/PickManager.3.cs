@@ -74,7 +74,7 @@ namespace Csrs.Modeler
             {
                 UpdateSelectedGeometry(selGeometryList[0]);
                 ResetSectionDisplayParam(m_selGeometry);
-                m_eventArgs = GetCadEventArgs();
+                m_eventArgs = new CADEventArgs();
                 m_eventArgs["Operation"] = "Select";
                 m_eventArgs["Type"] = "Geometry";
                 m_eventArgs["Id"] = (int)m_selGeometry.EntityData;
@@ -82,10 +82,10 @@ namespace Csrs.Modeler
                 // back once it has handled the selection.
                 Action a = new Action(ProcessSelectionCompleted);
                 m_eventArgs["SelectionCompleted"] = a;
-                Container().GetEvent<CADEvents>().Publish(m_eventArgs);
+                EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
             }
-            if (m_viewport.DisplayMode == DisplayModeType.GeometryMode
-                || m_viewport.DisplayMode == DisplayModeType.StiffenerMode)
+            if (m_viewport.DisplayModeType == DisplayModeType.GeometryMode
+                || m_viewport.DisplayModeType == DisplayModeType.StiffenerMode)
             {
                 // In edge mode the pick list holds edges, so it is not replaced by the picked
                 // geometries.
@@ -122,11 +122,11 @@ namespace Csrs.Modeler
             SetSelectEntities(new List<Entity>() { oldGeometry }, false);
             SetSelectedColor(m_selectedGeometry, false);
 
-            SetSelectedColor(m_selectedGeometry = m_selGeometry.ModelIndex);
+            SetSelectedColor(m_selectedGeometry = m_selGeometry.GeometryID);
             // The section list is rebuilt for the new geometry's section before that section is
             // coloured as selected.
-            m_section.ResetSectionList(FindSectionIndex());
-            SetSelectedColor(FindSectionIndex(), true);
+            m_section.ResetSectionList(m_selectedGeometry);
+            SetSelectedColor(m_selectedGeometry, true);
 
         }
 
@@ -136,7 +136,7 @@ namespace Csrs.Modeler
         /// <param name="selGeometry">Selected geometry</param>
         private void AddGeometryIntoEdgeSelectionProcessList(ModelGeometry selGeometry)
         {
-            if (m_viewport.DisplayMode != DisplayModeType.GeometryMode) return;
+            if (m_viewport.DisplayModeType != DisplayModeType.GeometryMode) return;
             // A geometry not picked yet replaces the pick list; picking it again only refreshes
             // its highlight.
             if (!m_pickList.Contains(selGeometry))
@@ -156,7 +156,7 @@ namespace Csrs.Modeler
         /// <param name="selGeometry">Selected Geometry</param>
         private void EnableEdgeEditMode(ModelGeometry selGeometry, bool bHighlightMouseEntities = true)
         {
-            if (m_viewport.DisplayMode != DisplayModeType.GeometryMode) return;
+            if (m_viewport.DisplayModeType != DisplayModeType.GeometryMode) return;
             if (selGeometry == null || selGeometry.CurveList.Count <= 0) return;
             ConvertToEdgeMode(selGeometry);
             // With several geometries picked, all are unmarked and only the one being edited stays
@@ -168,7 +168,7 @@ namespace Csrs.Modeler
             }
 
             m_viewport.SelectionMode = SelectionModeType.EdgeMode;
-            m_viewport.DisplayMode = DisplayModeType.GeometryMode;
+            m_viewport.DisplayModeType = DisplayModeType.GeometryMode;
             if (bHighlightMouseEntities)
             {
                 // A 4 by 4 pixel box centred on the cursor: a mouse at (100, 50) gives a rectangle
@@ -206,8 +206,8 @@ namespace Csrs.Modeler
             Entity[] selentities = selGeometry.Explode();
             selGeometry.Visible = false;
             Layer edge = m_viewport.Layers[m_viewport.Layers.IndexOf("Edge")];
-            EnableSelectFaceLabel();
-            EnableSelectAxisLabel();
+            m_section.ShowNodeIdForSelectedGeometry(m_selectedGeometry);
+            m_section.HighlightNodeIDsForGeometry(m_selectedGeometry);
             // Edges left from a previous edge-mode conversion are removed first, so only the
             // current geometry's edges stay in the viewport and in m_edgeList.
             m_edgeList.ForEach(p =>
@@ -249,37 +249,37 @@ namespace Csrs.Modeler
             // through to geometry handling only if all are ModelGeometry.
             if (entityForHighlight.Count < 2 && entityForHighlight[0].GetType() == typeof(CsrsPoint))
             {
-                if (m_mouseOnCommand == "ExistingNodeCommand")
+                if (CommandArgs == "ExistingNodeCommand")
                 {
                     // Once an existing node is accepted, the view returns to geometry mode with
                     // only the current geometry selected, and the viewport is regenerated to show
                     // the change.
-                    if (SelectNode(entityForHighlight[0]))
+                    if (UpdateNodeObjectUsingExistingNode(entityForHighlight[0]))
                     {
                         SetDisplayMode(DisplayModeType.GeometryMode);
-                        UnSelectAllEntity();
+                        ClearPickList();
                         ClearSelection();
 
                         m_pickList.Clear();
                         m_pickList.Add(m_selGeometry);
                         UpdateSelectItemList(m_pickList, true);
-                        UpdateComponentList("");
+                        SetCommandArgs("");
                         m_viewport.Entities.Regen();
                         m_viewport.Refresh();
                     }
                 }
-                else if (m_mouseOnCommand == "OffsetFrom")
+                else if (CommandArgs == "OffsetFrom")
                 {
                     Set123AxisStatus(entityForHighlight[0]);
                     ResetOffsetSelectAxisLabel();
                 }
-                else if (m_mouseOnCommand == "SplitCommand")
+                else if (CommandArgs == "SplitCommand")
                 {
-                    SplitCurveWithPoint((CsrsPoint)entityForHighlight[0]);
+                    ExecuteSplitOperation((CsrsPoint)entityForHighlight[0]);
                 }
-                else if (m_mouseOnCommand == "SplitSpline")
+                else if (CommandArgs == "SplitSpline")
                 {
-                    SplitSplineWithPoint((CsrsPoint)entityForHighlight[0]);
+                    ExecuteSplineSplitOperation((CsrsPoint)entityForHighlight[0]);
                 }
             }
             else if (entityForHighlight.All(p => p is ModelGeometry))
@@ -294,26 +294,26 @@ namespace Csrs.Modeler
         /// <param name="entityForHighlight">Selected entities list</param>
         private void SelectGeomtry(List<Entity> entityForHighlight)
         {
-            if (m_mouseOnCommand == "IntersectionCommand")
+            if (CommandArgs == "IntersectionCommand")
             {
                 // Intersection takes exactly one ModelGeometry per pick; other picks are ignored
                 // while that command is active.
                 if (entityForHighlight.Count < 2 && entityForHighlight[0].GetType() == typeof(ModelGeometry))
                 {
-                    ProcessIntersectionGeometry(entityForHighlight[0]);
+                    IntersectionOfGeonetry(entityForHighlight[0]);
                 }
             }
-            else if (m_mouseOnCommand == "ConnectCommand")
+            else if (CommandArgs == "ConnectCommand")
             {
                 // Connect collects unique picks over several clicks; the preview is drawn only
                 // once two or more entities are held.
                 foreach (var ent in entityForHighlight)
                 {
-                    m_pickList.AddUniqueItem(ent);
+                    if (!m_pickList.Contains(ent)) m_pickList.Add(ent);
                 }
                 if (m_pickList.Count >= 2)
                 {
-                    DrawConnectTransformationPreview();
+                    ExecuteConnectCommand();
                 }
 
             }
@@ -328,9 +328,9 @@ namespace Csrs.Modeler
             m_pickList.AddRange(entityForHighlight);
             // Every strake outline is cleared first so only the strakes matched by this pick stay
             // highlighted.
-            foreach (StrakeModel strake in GeometryList)
+            foreach (StrakeModel strake in StrakeDisplayCollection)
             {
-                strake.Geometry.Selected = false;
+                strake.IsSelected.Value = false;
             }
 
 
@@ -345,10 +345,10 @@ namespace Csrs.Modeler
                     longStiffener.Selected = true;
                     // A stiffener's EntityData holds the model index of its strake;
                     // SingleOrDefault throws if two strakes share that index.
-                    var strake = GeometryList.SingleOrDefault(p => (int)p.ModelIndex == (int)longStiffener.EntityData);
+                    var strake = StrakeDisplayCollection.SingleOrDefault(p => p.StrakeID.Value == (int)longStiffener.EntityData);
                     if (strake != null)
                     {
-                        strake.Geometry.Selected = true;
+                        strake.IsSelected.Value = true;
                     }
                     else
                     {
@@ -357,7 +357,7 @@ namespace Csrs.Modeler
                         LongStrake longstrake = longStiffener as LongStrake;
                         if (longstrake != null)
                         {
-                            int lastSelectedId = (int)longstrake.m_longEntityId;
+                            int lastSelectedId = (int)longstrake.StrakeId;
                             List<Entity> ents = new List<Entity>();
                             ents.Add(m_section.m_geomList[lastSelectedId]);
                             ProcessGeometrySelection(ents);

@@ -22,7 +22,7 @@ namespace Csrs.Modeler
         private int UpdatePreceedingEdgeNode(Point3D pt, Arc arc, int edgeId1, int edgeId2)
         {
             List<int> preeceedingSegPts;
-            int segIndex = m_selGeometry.SegmentArrayDefinitionMap[edgeId1];
+            int segIndex = m_selGeometry.GetSegmentIndex(edgeId1);
             // updating preeceeding node from first
             if (pt.Equals(m_selGeometry.CurveList[segIndex].EndPoint))
             {
@@ -30,7 +30,7 @@ namespace Csrs.Modeler
             }
             else //if second
             {
-                segIndex = m_selGeometry.SegmentArrayDefinitionMap[edgeId2];
+                segIndex = m_selGeometry.GetSegmentIndex(edgeId2);
                 preeceedingSegPts = m_selGeometry.SegmentArrayDimensionPointMap[segIndex + 1];
             }
             // The last point in the list is taken, so an empty list would throw here.
@@ -40,8 +40,8 @@ namespace Csrs.Modeler
             // If no node has this ID, the index ends at NodeList.Count - 1 and a new detached
             // NodeDisplay is edited, so the list stays unchanged.
             GetNodeDisplayIndex(ptId, out pNode, out index);
-            pNode.FrameSpacingDisplay =  Math.Round(((Point2D)arc.StartPoint).Y, 2);
-            pNode.WebHeightDisplay = Math.Round(arc.StartPoint.Z, 2);
+            pNode.Y.Value =  Math.Round(((Point2D)arc.StartPoint).Y, 2);
+            pNode.Z.Value = Math.Round(arc.StartPoint.Z, 2);
             // Pre-increment gives the caller the slot right after the node, e.g. found at 3,
             // returns 4.
             return ++index;
@@ -50,30 +50,30 @@ namespace Csrs.Modeler
         private void UpdateNodeAsArc(int nodeId, Arc arc)
         {
             // nodeId is used as a list position here, not matched against NodeDisplay.ID.
-            NodeDisplay node = this.NodeList[nodeId];
-            node.FrameSpacingDisplay = Math.Round(((Point2D)arc.EndPoint).Y, 2);
-            node.WebHeightDisplay = Math.Round(arc.EndPoint.Z, 2);
-            node.ConnectionType = ConnectionType.RADIAL;
-            node.BulkheadRadiusDisplay = Math.Round(((Circle)arc).Radius, 2);
+            NodeDisplay node = this.NodeDisplayCollection[nodeId];
+            node.Y.Value = Math.Round(((Point2D)arc.EndPoint).Y, 2);
+            node.Z.Value = Math.Round(arc.EndPoint.Z, 2);
+            node.ConnectionType.Value = ConnectionType.Arc;
+            node.Radius.Value = Math.Round(((Circle)arc).Radius, 2);
         }
 
         private void CreateSucceedingLine(double y, double z)
         {
             // Relies on the new node already being appended to NodeList; an empty list would
             // throw.
-            NodeDisplay node = NodeList[NodeList.Count - 1]; //last point is the new point
-            node.FrameSpacingDisplay = y;
-            node.WebHeightDisplay = z;
+            NodeDisplay node = NodeDisplayCollection[NodeDisplayCollection.Count - 1]; //last point is the new point
+            node.Y.Value = y;
+            node.Z.Value = z;
         }
 
         private void GetNodeDisplayIndex(int nodeId, out NodeDisplay _nodeDisplay, out int _index)
         {
             _index = -1;
             _nodeDisplay = new NodeDisplay();
-            foreach (NodeDisplay tmp in NodeList)
+            foreach (NodeDisplay tmp in NodeDisplayCollection)
             {
                 _index++;
-                if (tmp.ID == nodeId)
+                if (tmp.NodeID.Value == nodeId)
                 {
                     _nodeDisplay = tmp;
                     break;
@@ -91,7 +91,7 @@ namespace Csrs.Modeler
         {
             bool bResult = false;
             // Only an explicit true counts as yes; false or null both return false.
-            if (m_dialogService.YesNo(_sTitle, _sContent, MessageBoxButton.YesNo) == true)
+            if (m_dialogService.IsConfirmed(_sTitle, _sContent, MessageBoxButton.YesNo) == true)
             {
                 return !bResult;
             }
@@ -108,7 +108,7 @@ namespace Csrs.Modeler
         internal bool OnRaiseNotification(string _sTitle, string _sContent)
         {
             bool bResult = false;
-            m_dialogService.Display(_sTitle, _sContent, MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
+            m_dialogService.ShowMessage(_sTitle, _sContent, MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
 
             // Always returns false, whatever the user does with the message.
             return bResult;

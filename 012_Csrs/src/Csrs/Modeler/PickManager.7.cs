@@ -119,7 +119,7 @@ namespace Csrs.Modeler
 
             internal bool MatchesNode(NodeDisplay p)
             {
-                return Convert.ToInt32(p.ID) == Convert.ToInt32(_longNode.EntityData);
+                return Convert.ToInt32(p.NodeID.Value) == Convert.ToInt32(_longNode.EntityData);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Csrs.Modeler
 
             internal bool MatchesStartSegment(NodeDisplay p)
             {
-                return Convert.ToInt32(p.ID) == _startSegmentID;
+                return Convert.ToInt32(p.NodeID.Value) == _startSegmentID;
             }
         }
 

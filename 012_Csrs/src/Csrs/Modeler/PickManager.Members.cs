@@ -254,5 +254,74 @@ namespace Csrs.Modeler
                 if (m_section.NodeList.TryGetValue(id, out var node))
                     node.Selectable = true;
         }
+
+        // Steps of the geometry, node and strake picks (PickManager.3), written from their names
+        // and callers.
+
+        /// <summary>Selects or clears the entity (one-entity form of SetSelectEntities).</summary>
+        private void UpdateSelectItemList(Entity entity, bool select) => SetSelectEntities(new List<Entity>() { entity }, select);
+        private void UpdateSelectItemList(List<Entity> entities, bool select) => SetSelectEntities(entities, select);
+
+        /// <summary>The entities under the mouse are highlighted as the new pick.</summary>
+        private void UpdatePickList(List<Entity> entities) => UpdateLayers(entities, true);
+
+        /// <summary>The geometry with the id is put on its selected (or plain) layer.</summary>
+        private void SetSelectedColor(int geomId, bool selected = true)
+        {
+            var geometry = m_section?.GetGeometry(geomId);
+            if (geometry != null)
+                UpdateGeometryLayer(selected, geometry);
+        }
+
+        /// <summary>The selected geometry is shown on its selected layer (the section's display follows it).</summary>
+        private void ResetSectionDisplayParam(ModelGeometry geometry)
+        {
+            if (geometry != null)
+                UpdateGeometryLayer(true, geometry);
+        }
+
+        /// <summary>The node a stiffener is offset from (picked while SelectionType is "OffsetFrom").</summary>
+        internal CsrsPoint OffsetNode { get; private set; }
+        private void Set123AxisStatus(Entity node) => OffsetNode = node as CsrsPoint;
+
+        /// <summary>The offset pick is over.</summary>
+        private void ResetOffsetSelectAxisLabel() => SelectionType = string.Empty;
+
+        /// <summary>Zooms to show the whole section.</summary>
+        private void ZoomOnEntities(bool refresh)
+        {
+            m_viewport.ZoomFit();
+            if (refresh)
+                m_viewport.Invalidate();
+        }
+
+        // Steps of the pick modes (Torneno PickManager.2), written from their names and callers.
+
+        /// <summary>The stiffeners of the geometry are picked (or let go) together.</summary>
+        private void SelectStiffenerGroup(bool select, ModelGeometry geometry)
+        {
+            if (geometry?.LongStiffList != null)
+                SetSelectEntities(geometry.LongStiffList.Values.SelectMany(p => p).Cast<Entity>().ToList(), select);
+        }
+
+        /// <summary>The geometry's nodes can be picked (or no longer).</summary>
+        private void DefineSelectedNode(ModelGeometry geometry, bool select)
+        {
+            if (geometry == null || m_section?.NodeList == null)
+                return;
+            foreach (int id in geometry.NodeList.Values.SelectMany(p => p).Distinct())
+                if (m_section.NodeList.TryGetValue(id, out var node))
+                    node.Selectable = select;
+        }
+
+        /// <summary>The end-point position with the id is no longer picked.</summary>
+        private void UnDefineEpp(int eppId)
+        {
+            if (m_section?.EPPList != null && m_section.EPPList.TryGetValue(eppId, out var position))
+                position.Selected = false;
+        }
+
+        /// <summary>The section keeps no 2D coordinate text, so the coordinates are always set anew.</summary>
+        private string Get2dData() => string.Empty;
     }
 }

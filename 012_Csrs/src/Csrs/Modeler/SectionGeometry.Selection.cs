@@ -30,5 +30,11 @@ namespace Csrs.Modeler
 
         /// <summary>The section's geometries.</summary>
         internal List<ModelGeometry> GetModelGeometryList() => m_geomList.Values.ToList();
+
+        /// <summary>The geometry with the id becomes the section's selected geometry.</summary>
+        internal void ResetSectionList(int geomId) => SelectedGeometryID = geomId;
+
+        /// <summary>The section is drawn again with the picked entities' coordinates.</summary>
+        internal void Set2DCoordinates() => m_viewPort?.Invalidate();
     }
 }

@@ -16,7 +16,7 @@ using ContextMenu = System.Windows.Controls.ContextMenu;
 using System.Collections.Generic;
 using CS = Csrs.DataModel.Entities.CompartmentModel;
 using FS = Csrs.DataModel.Entities.NodeDisplay;
-using MS = Csrs.DataModel.Entities.StrakeModel;
+using SMS = Csrs.DataModel.Entities.StrakeModel;
 using TS = Csrs.DataModel.Entities.StiffenerModel;
 using US = Csrs.DataModel.Entities.EPPModel;
 using VS = Csrs.DataModel.Entities.StiffenerProperty;
@@ -30,43 +30,43 @@ namespace Csrs.Modeler
         internal void SetNodeSelectionMode()
         {
             m_viewport.SetSelectionMode(SelectionModeType.Node);
-            UpdateOnSelection();
+            SwitchSelection();
         }
 
         internal void SetGeometrySelectionMode()
         {
             m_viewport.SetSelectionMode(SelectionModeType.GeometryMode);
-            UpdateOnSelection();
+            SwitchSelection();
             // The geometry selection mode has just been set, so the stiffener refresh runs only if
             // the viewport reports a different mode after UpdateOnSelection.
             if(m_viewport.GetDisplayMode() == DisplayModeType.StiffenerMode && m_viewport.GetSelectionMode() == SelectionModeType.StiffenerMode)
             {
-                UpdateStiffenerMode();
+                SetStiffenerSelection();
             }
         }
 
         internal void SetStrakeSelectionMode()
         {
             m_viewport.SetSelectionMode(SelectionModeType.StrakeMode);
-            UpdateOnSelection();
+            SwitchSelection();
         }
 
         internal void SetStiffenerSelectionMode()
         {
             m_viewport.SetSelectionMode(SelectionModeType.StiffenerMode);
-            UpdateOnSelection();
+            SwitchSelection();
         }
 
         internal void SetEPPSelectionMode()
         {
             m_viewport.SetSelectionMode(SelectionModeType.EppMode);
-            UpdateOnSelection();
+            SwitchSelection();
         }
 
         internal void SetSpaceSelectionMode()
         {
             m_viewport.SetSelectionMode(SelectionModeType.SpaceMode);
-            UpdateOnSelection();
+            SwitchSelection();
         }
 
         /// <summary>
@@ -78,28 +78,28 @@ namespace Csrs.Modeler
         {
             if (m_selectedModule == EnumModules.LongitudinalAssessment)
             {
-                UpdateAssessmentOnSelection();
+                ProcessExistingSelectionForAssessment();
             }
             else if (m_viewport.GetSelectionMode() == SelectionModeType.GeometryMode)
             {
-                UpdateGeometryModeSelection();
-                SelectEntities(m_pickList.ToList(), true);
+                SetGeometrySelection();
+                SetSelectEntities(m_pickList.ToList(), true);
             }
             else if (m_viewport.GetSelectionMode() == SelectionModeType.EdgeMode)
             {
                 // Edge selection works on the geometry display, so that display is restored before
                 // the selected geometry is re-selected.
                 SetDisplayMode(DisplayModeType.GeometryMode);
-                SelectEntities(new List<Entity> { m_selGeometry }, true);
+                SetSelectEntities(new List<Entity> { m_selGeometry }, true);
             }
             else if (m_viewport.GetDisplayMode() == DisplayModeType.StiffenerMode || m_viewport.GetDisplayMode() == DisplayModeType.StiffenerSpanMode)
             {
-                UpdateStiffenerSelection();
+                SetStiffenerSelection();
                 SelectStiffenerGroup(true, m_selGeometry);
             }
-            else if (m_viewport.GetSelectionMode() != SelectionModeType.NoSelection)
+            else if (m_viewport.GetSelectionMode() != SelectionModeType.None)
             {
-                UpdateStiffenerSelection();
+                SetStiffenerSelection();
             }
 
             // The 2D coordinates are rebuilt only when a section exists and no 2D data has been
@@ -161,8 +161,8 @@ namespace Csrs.Modeler
                             if (SelectedSegments.All(p => p is FS))
                             {
                                 List<int> edgeIDs = SelectedSegments.Select(
-                                    segments => Convert.ToInt32((segments as FS).EdgeID)).ToList();
-                                SelectEntities(entities, false);
+                                    segments => Convert.ToInt32((segments as FS).EdgeId.Value)).ToList();
+                                SetSelectEntities(entities, false);
                                 entities.Clear();
                                 // Edges are matched by the edge ID of each row against the keys of
                                 // the section's selected-entity map, so a row whose ID has no key
@@ -175,15 +175,15 @@ namespace Csrs.Modeler
                         {
                             _selIndex = m_viewport.Layers.IndexOf("SelectedStrake");
                             entities.AddRange(m_viewport.Entities.Where(a => a.LayerName == m_viewport.Layers[_selIndex].Name).ToList());
-                            if (SelectedSegments.All(p => p is MS))
+                            if (SelectedSegments.All(p => p is SMS))
                             {
                                 List<int> _selStrakeIDs = SelectedSegments.Where(strakeModel =>
-                                              strakeModel is MS).Select(strakeModel => Convert.ToInt32((strakeModel as MS).StrakeID)).ToList();
-                                SelectEntities(entities, false);
+                                              strakeModel is SMS).Select(strakeModel => Convert.ToInt32((strakeModel as SMS).StrakeID.Value)).ToList();
+                                SetSelectEntities(entities, false);
                                 entities.Clear();
                                 // Strakes are matched through their Together value within the
                                 // strake list of the selected geometry.
-                                entities.AddRange(m_section.StrakeList[GetSelectedGeometryId()].Where(p => _selStrakeIDs.Contains(p.Together)).ToList());
+                                entities.AddRange(m_section.LongStrakeList[m_selectedGeometry].Where(p => _selStrakeIDs.Contains(p.StrakeId)).ToList());
                             }
                         }
                         break;
@@ -196,11 +196,11 @@ namespace Csrs.Modeler
                             // Group rows replace the selection when no stiffener groups exist or
                             // group selection is active. The break skips the single-selection test
                             // below.
-                            if (GetStiffenerGroupCount() == 0 || GetStiffenerSelection() == Enumeration.StiffenerSelection.Group)
+                            if ((m_selGeometry?.LongStiffList.Count ?? 0) == 0 || StiffenerSelectionType == Csrs.Common.CommonEntities.Enumeration.StiffenerSelection.GroupSelection)
                             {
-                                SelectEntities(entities, false);
+                                SetSelectEntities(entities, false);
                                 entities.Clear();
-                                List<int> _selStiffGroup = SelectedSegments.Select(stiffGrp => Convert.ToInt32((stiffGrp as TS).StiffGroupID)).ToList();
+                                List<int> _selStiffGroup = SelectedSegments.Select(stiffGrp => Convert.ToInt32((stiffGrp as TS).StiffenerGroupID.Value)).ToList();
                                 entities = m_selGeometry.LongStiffList.Where(tmp => _selStiffGroup.Contains(tmp.Key)).Select(tmp => tmp.Value)
                                     .SelectMany(tmp => tmp, (tmp, tmp1) => tmp1).ToList<Entity>();
                                 break;
@@ -208,7 +208,7 @@ namespace Csrs.Modeler
                         }
                         // Any other list content in stiffener mode clears the collected entities,
                         // so the final SelectEntities call selects nothing.
-                        if (SelectedSegments.All(p => p is VS) && GetStiffenerSelection() == Enumeration.StiffenerSelection.Single)
+                        if (SelectedSegments.All(p => p is VS) && StiffenerSelectionType == Csrs.Common.CommonEntities.Enumeration.StiffenerSelection.SingleSelection)
                         {
                             SingleStiffenerSelection(SelectedSegments, ref entities);
                         }
@@ -223,13 +223,13 @@ namespace Csrs.Modeler
                         {
                             // End points from every geometry are flattened into one list, so
                             // selection state is read across the whole section.
-                            var eppGroups = m_section.m_geomList.Values.Select(tmp => tmp).SelectMany(tmpGeom => tmpGeom.EPPList, (tmpGeom, tmp1) => tmp1);
+                            var eppGroups = m_section.m_geomList.Values.Select(tmp => tmp).SelectMany(tmpGeom => tmpGeom.EPPListOfGeometry, (tmpGeom, tmp1) => tmp1);
                             List<EndPointPosition> _allEpp = eppGroups.SelectMany(tmpGeom => tmpGeom.Value, (tmpGeom, tmp1) => tmp1).ToList();
                             entities.AddRange(_allEpp.Where(epp => epp.Selected));
-                            SelectEntities(entities, false);
+                            SetSelectEntities(entities, false);
                             // A null list is replaced by a list holding one null, which the type
                             // filter then drops, giving an empty ID list.
-                            List<int> strakeIDs = (SelectedSegments ?? new List<object> { null }).Where(epp => epp is US && epp != null).Select(epp => Convert.ToInt32((epp as US).EppId)).ToList();
+                            List<int> strakeIDs = (SelectedSegments ?? new List<object> { null }).Where(epp => epp is US && epp != null).Select(epp => Convert.ToInt32((epp as US).EPPId.Value)).ToList();
                             // Each listed ID is passed to UnDefineEpp, then the 2D coordinates are
                             // rebuilt before the remaining selected end points are collected
                             // again.
@@ -255,7 +255,7 @@ namespace Csrs.Modeler
                                 // SingleOrDefault throws if two compartments share the same
                                 // together value. An ID with no match is skipped.
                                 if (_allSections.Count != 0 && _specItem != null &&
-                                    _allSections.SingleOrDefault(p => p.together == _specItem.CompModID) is LongSpace compModel)
+                                    _allSections.SingleOrDefault(p => p.SpaceID == _specItem.CompartmentId.Value) is LongSpace compModel)
                                     compModel.Selected = true;
                             }
                         }
@@ -266,7 +266,7 @@ namespace Csrs.Modeler
                         entities = ((ViewportLayout)m_viewport).Entities.Where(a => a.LayerName == ((ViewportLayout)m_viewport).Layers[_selStiffenerLayer].Name).ToList();
                         // Outside single selection, the entities on the selection layer are left
                         // as they are and are re-selected unchanged.
-                        if (SelectedSegments.All(p => p is VS) && GetStiffenerSelection() == Enumeration.StiffenerSelection.Single)
+                        if (SelectedSegments.All(p => p is VS) && StiffenerSelectionType == Csrs.Common.CommonEntities.Enumeration.StiffenerSelection.SingleSelection)
                         {
                             SingleStiffenerSelection(SelectedSegments, ref entities);
                         }
@@ -283,7 +283,7 @@ namespace Csrs.Modeler
 
                 // Every case that reaches this point ends by selecting the collected list, which
                 // may be empty.
-                SelectEntities(entities, true);
+                SetSelectEntities(entities, true);
                 return;
             }
         }
@@ -296,12 +296,12 @@ namespace Csrs.Modeler
         private void SingleStiffenerSelection(List<object> SelectedSegments, ref List<Entity> entities)
         {
             List<int> _selStiffGroup;
-            SelectEntities(entities, false);
+            SetSelectEntities(entities, false);
             entities.Clear();
-            _selStiffGroup = SelectedSegments.Select(stiffGrp => Convert.ToInt32((stiffGrp as VS).PropertyDefID)).ToList();
+            _selStiffGroup = SelectedSegments.Select(stiffGrp => Convert.ToInt32((stiffGrp as VS).StiffenerID.Value)).ToList();
             entities = m_selGeometry.LongStiffList.Values
                 .SelectMany(stiff => stiff, (stiff, stiffeners) => new { stiff, stiffeners })
-                .Where(a => _selStiffGroup.Contains(a.stiffeners.PropertyID)).Select(a => a.stiffeners).ToList<Entity>();
+                .Where(a => _selStiffGroup.Contains(a.stiffeners.StiffenerId)).Select(a => a.stiffeners).ToList<Entity>();
         }
 
         public void SetCursor()
@@ -313,7 +313,7 @@ namespace Csrs.Modeler
         }
         public void ShearSelection(bool _IsSelected, int _ent_index, bool _ctrlplusclick)
         {
-            ShearSelectionV2(_IsSelected, _ent_index, _ctrlplusclick);
+            SelectShearFlowForAssessment(_IsSelected, _ent_index, _ctrlplusclick);
         }
     }
 }
