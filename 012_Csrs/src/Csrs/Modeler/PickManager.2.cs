@@ -282,9 +282,9 @@ namespace Csrs.Modeler
 
             #endregion
 
-            if (m_section != null && m_section.m_geomList != null && m_section.m_geomList.Count > 0 && m_section.m_geomList.ContainsKey(stiffenerProperty.GeometryID.Value) && m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners != null && m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners.Count > 0 && m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners.ContainsKey(stiffenerProperty.ID.Value))
+            if (m_section != null && m_section.m_geomList != null && m_section.m_geomList.Count > 0 && m_section.m_geomList.ContainsKey(stiffenerProperty.GeometryID.Value) && m_section.m_geomList[stiffenerProperty.GeometryID.Value].LongStiffList != null && m_section.m_geomList[stiffenerProperty.GeometryID.Value].LongStiffList.Count > 0 && m_section.m_geomList[stiffenerProperty.GeometryID.Value].LongStiffList.ContainsKey(stiffenerProperty.ID.Value))
             {
-                List<LongStiffener> lstStiffener = m_section.m_geomList[stiffenerProperty.GeometryID.Value].Stiffeners[stiffenerProperty.ID.Value].ToList();
+                List<LongStiffener> lstStiffener = m_section.m_geomList[stiffenerProperty.GeometryID.Value].LongStiffList[stiffenerProperty.ID.Value].ToList();
                 if (lstStiffener != null && lstStiffener.Count > 0)
                 {
                     selectedStiffener = lstStiffener.Where(ls => ls.IsDefinedBy(stiffenerProperty)).FirstOrDefault();
@@ -530,7 +530,7 @@ namespace Csrs.Modeler
                     // For a split, only nodes lying on the selected geometry remain selectable.
                     nodeList.ForEach(delegate (CsrsPoint p)
                     {
-                        p.Selectable = m_selGeometry.Contains(p.Position, false, true);
+                        p.Selectable = m_selGeometry.ContainsPoint(p.Position, false, true);
                     });
                 }
             }

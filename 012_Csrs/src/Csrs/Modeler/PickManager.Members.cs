@@ -323,5 +323,87 @@ namespace Csrs.Modeler
 
         /// <summary>The section keeps no 2D coordinate text, so the coordinates are always set anew.</summary>
         private string Get2dData() => string.Empty;
+
+        // What the viewport asks of the selection manager under names of its own.
+
+        /// <summary>The open project and the compartment view the viewport hands on.</summary>
+        internal Csrs.DataModel.Entities.ProjectModel Project { get; set; }
+        internal object SectionView { get; set; }
+
+        /// <summary>The end-point positions of the picked geometry are shown.</summary>
+        internal void ShowEPPForGeometry() => ShowEPPForGeometry(new List<Entity>() { m_selGeometry });
+
+        internal void ZoomFit() => ZoomOnEntities(true);
+
+        /// <summary>The shear-flow pick of the assessment: the element with the index is picked (or let go).</summary>
+        internal void ResetSelectedIndex(bool notSelected, int index) => ShearSelection(notSelected, index, false);
+
+        /// <summary>The command the picks serve ("None" for plain selection).</summary>
+        internal void SetActivePickLogic(string command) => CommandArgs = command;
+
+        /// <summary>Deletes the geometry, asking first when told to.</summary>
+        internal void DeleteEntityWithMessageBox(int geomId, bool ask)
+        {
+            if (!ask || DeletionShowDialog())
+                ExecuteDeleteFrmTaskPane(geomId);
+        }
+
+        /// <summary>The geometries in the list are shown.</summary>
+        internal void ShowOrHideGeometry(List<Entity> entities)
+        {
+            foreach (var geometry in entities.OfType<ModelGeometry>())
+                geometry.Visible = true;
+        }
+
+        /// <summary>The edge pick ends (mouse up) and the viewport goes to the given display mode.</summary>
+        internal void GeometryMouseUp(DisplayModeType displayMode)
+        {
+            ProcessSelectionCompleted();
+            DisplayModeType = displayMode;
+        }
+
+        /// <summary>The node the viewport edits.</summary>
+        internal void SetNodeDisplay(Csrs.DataModel.Entities.NodeDisplay node) => SelectedNodeDisplay = node;
+
+        /// <summary>Nothing is left picked; the message says why.</summary>
+        internal void RemoveSelection(string title, string message)
+        {
+            ClearPickList();
+            ClearSelection();
+            if (!string.IsNullOrEmpty(message))
+                OnRaiseNotification(title, message);
+        }
+
+        /// <summary>The measuring (dimension) command ends.</summary>
+        internal void CloseDimPanel()
+        {
+            if (CommandArgs == "Dimension")
+                CommandArgs = "None";
+        }
+
+        /// <summary>The entity picked last by a measurement is let go.</summary>
+        internal static void ClearLastSelectedMeasureObject(PickManager manager, Modeler2DView view)
+        {
+            if (manager?.SelectedEntity != null && manager.CommandArgs == "Dimension")
+            {
+                manager.SelectedEntity.Selected = false;
+                manager.SelectedEntity = null;
+            }
+        }
+
+        /// <summary>Picked entities that cannot be picked in the current mode are let go.</summary>
+        internal static void ReClassifySelectdEntities(PickManager manager, Modeler2DView view)
+        {
+            foreach (var entity in view.Entities.Where(p => p.Selected && !p.Selectable))
+                entity.Selected = false;
+        }
+
+        /// <summary>The entity picked last is let go.</summary>
+        internal void ClearLastSelectedObject()
+        {
+            if (SelectedEntity != null)
+                SelectedEntity.Selected = false;
+            SelectedEntity = null;
+        }
     }
 }

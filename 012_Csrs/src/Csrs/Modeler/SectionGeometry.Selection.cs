@@ -36,5 +36,12 @@ namespace Csrs.Modeler
 
         /// <summary>The section is drawn again with the picked entities' coordinates.</summary>
         internal void Set2DCoordinates() => m_viewPort?.Invalidate();
+
+        /// <summary>The entities are regenerated and the named labels (the geometry's node labels) made anew.</summary>
+        internal void RegenerateAndCreateLabelManager(string labels)
+        {
+            m_viewPort?.Entities.Regen();
+            ShowLabelsAllNodes();
+        }
     }
 }

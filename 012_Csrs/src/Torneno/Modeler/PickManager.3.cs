@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common;
 using System.Collections.Generic;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;

@@ -263,7 +263,7 @@ namespace Csrs.Modeler.Sketcher
                 // Edge ids are resolved to their drawn entities through EdgeLookupMap. Ids that
                 // are not found are silently skipped.
                 List<Entity> linesToDelete = m_section.SegmentsList.Where(item => modifiedEdges.Contains(item.Key)).Select(item => item.Value).ToList();
-                m_pickAnalyser.DeleteGeomSegment(null, linesToDelete,null,null, SplineSegment);
+                m_pickAnalyser.ExecuteDeleteOperation(null, linesToDelete,null,null, SplineSegment);
             }
             else if (strMode == "Stiffener")
             {                
@@ -274,7 +274,7 @@ namespace Csrs.Modeler.Sketcher
                     // Each matching key can hold several stiffeners, and all of them are flattened
                     // into one list for deletion.
                     List<LongStiffener> deletestiffs = m_section.m_geomList[m_selectedGeomID].LongStiffList.Where(item => modifiedEdges.Contains(item.Key)).SelectMany(item => item.Value, (pair, p) => p).ToList();
-                    m_pickAnalyser.DeleteGeomSegment(null, null,null, deletestiffs, null);
+                    m_pickAnalyser.ExecuteDeleteOperation(null, null,null, deletestiffs, null);
                 }
             }
         }

@@ -308,7 +308,7 @@ namespace Csrs.Modeler.Sketcher
         private void StiffenerCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
             m_stiffenerNode = this.Stiffener[e.Index];
-            m_pickAnalyser.StiffenerModel = m_stiffenerNode;
+            m_pickAnalyser.SelectedNodeDisplayStiffener = m_stiffenerNode;
            
             // Only offset and input-method edits change how the stiffener is placed, so only they
             // switch picking modes. Every other property change falls through to a plain redraw.
@@ -322,7 +322,7 @@ namespace Csrs.Modeler.Sketcher
                     this.SetViewMode(EMode.Select);
                     this.m_modeler2dView.SelectionMode = m_selectionModeType;
                     m_pickAnalyser.SelectionType = "OffsetFrom";
-                    m_pickAnalyser.OffsetPointPickMode();
+                    m_pickAnalyser.SetNodeSelectionMode();
                     // Generated stiffeners are not redrawn here while the offset point is still
                     // being picked.
                     if (m_stiffenerNode.InputMethod != EnumInputMethod.Generate)

@@ -368,15 +368,15 @@ namespace Csrs.Modeler.Sketcher
         }
         void ISketcher.HideGeometryIfStrakeDefined()
         {
-            m_pickAnalyser.ClearColor();
-            m_pickAnalyser.StrakeModeAnalysis();
+            m_pickAnalyser.ClearSelection();
+            m_pickAnalyser.SetStrakeSelectionMode();
             DrawingRegen(false);
         }
 
         void ISketcher.HideGeometryIfEPPDefined()
         {
-            m_pickAnalyser.ClearColor();
-            m_pickAnalyser.EPPModeAnalysis();
+            m_pickAnalyser.ClearSelection();
+            m_pickAnalyser.SetEPPSelectionMode();
             // Compartments are refreshed after the EPP analysis so that they reflect its result.
             if(m_section!=null)
                 m_section.RefreshCompartment();
@@ -385,7 +385,7 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.DisplaySettingsForCompartment()
         {
-            m_pickAnalyser.ClearColor();
+            m_pickAnalyser.ClearSelection();
 
             var _layerIndex = m_modeler2dView.Layers.IndexOf(m_spaceLayer);
             // Entities on the space layer are made selectable so that compartments can be picked.
@@ -395,22 +395,22 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.HideGeometryIfStiffenerDefined()
         {
-            m_pickAnalyser.ClearColor();
-            m_pickAnalyser.StiffenerModeAnalysis();
+            m_pickAnalyser.ClearSelection();
+            m_pickAnalyser.SetStiffenerSelectionMode();
             DrawingRegen(false);
         }
 
         void ISketcher.DisplayGeometryInGeometryMode()
         {
-            m_pickAnalyser.ClearColor();
+            m_pickAnalyser.ClearSelection();
             // In edge selection mode the analyser is switched to geometry display before the view
             // model is rebuilt.
             if (m_modeler2dView.SelectionMode == SelectionModeType.EdgeMode)
             {
                 m_pickAnalyser.DisplayModeType = DisplayModeType.GeometryMode;
             }
-            m_pickAnalyser.Create2DViewModel();
-            m_pickAnalyser.ApplyColor(new List<Entity>() { m_selectedGeometry }, true);
+            m_pickAnalyser.SwitchSelection();
+            m_pickAnalyser.UpdateLayers(new List<Entity>() { m_selectedGeometry }, true);
             m_section.ApplyColor();
             if (m_modeler2dView.SelectionMode == SelectionModeType.GeometryMode)
                 m_pickAnalyser.ShowOrHideGeometry(new List<Entity>() { m_selectedGeometry });
@@ -495,7 +495,7 @@ namespace Csrs.Modeler.Sketcher
                     // Colour is applied only in strake mode; in other views it would override the
                     // active display colours.
                     if (m_modeler2dView.DisplayModeType == DisplayModeType.StrakeMode)
-                        m_pickAnalyser.ApplyColor(new List<Entity>() {updadedData }, false); //Checking for previous state(PRIMARY) is difficult for these cases
+                        m_pickAnalyser.UpdateLayers(new List<Entity>() {updadedData }, false); //Checking for previous state(PRIMARY) is difficult for these cases
 
                     if (m_section.m_StrakeLabelManager != null && m_section.LongStrakeList.ContainsKey(geomId))
                     {

@@ -125,7 +125,7 @@ namespace Csrs.Modeler.Sketcher
             // so no pick can still point at the removed strake.
             m_pickAnalyser.ClearPickList();
             m_selectionModeType = SelectionModeType.StrakeMode;
-            m_pickAnalyser.SelectionModeType();
+            m_pickAnalyser.SwitchSelection();
 
             if (bRegen)
             {
@@ -154,7 +154,7 @@ namespace Csrs.Modeler.Sketcher
         {
             m_pickAnalyser.ClearPickList();
             m_selectionModeType = SelectionModeType.StrakeMode;
-            m_pickAnalyser.SelectionModeType();
+            m_pickAnalyser.SwitchSelection();
             // Clears every strake of the geometry after resetting the pick, for the same reason as
             // removing a single strake.
             m_section.RemoveStrakes(geomId);

@@ -46,9 +46,9 @@ namespace Csrs.Modeler.Sketcher
 
                     // An intersection node still missing a coordinate is completed by picking
                     // existing nodes.
-                    m_pickAnalyser.NodeSelectionCommand = "ExistingNodeCommand";
+                    m_pickAnalyser.CommandArgs = "ExistingNodeCommand";
 
-                    m_pickAnalyser?.Update();
+                    m_pickAnalyser?.ProcessExistingSelection();
                 }
                 //if selected node is a start or end node
                 else if (m_node?.NodeType == NodeType.Start || m_node?.NodeType == NodeType.End)
@@ -59,15 +59,15 @@ namespace Csrs.Modeler.Sketcher
                     SelectionModeType = m_selectionModeType;
 
                     // Start and end nodes are placed by picking intersections on geometry.
-                    m_pickAnalyser.NodeSelectionCommand = "IntersectionCommand";
+                    m_pickAnalyser.CommandArgs = "IntersectionCommand";
 
-                    m_pickAnalyser?.Update();
+                    m_pickAnalyser?.ProcessExistingSelection();
 
                     ((Entity)m_selectedGeometry).Selectable = false;
                 }
                 else
                 {
-                    string currentNodeCommand = m_pickAnalyser?.NodeSelectionCommand;
+                    string currentNodeCommand = m_pickAnalyser?.CommandArgs;
 
                     // Only the two commands set by the intersection and start/end branches are
                     // cleared. Any other command stays active after the node type changes.
@@ -76,12 +76,12 @@ namespace Csrs.Modeler.Sketcher
                         currentNodeCommand = "";
                     }
 
-                    m_pickAnalyser.NodeSelectionCommand = currentNodeCommand;
+                    m_pickAnalyser.CommandArgs = currentNodeCommand;
                     m_selectionModeType = SelectionModeType.GeometryMode;
                     Mode = EMode.Select;
                     SelectionModeType = m_selectionModeType;
 
-                    m_pickAnalyser?.Update();
+                    m_pickAnalyser?.ProcessExistingSelection();
                 }
             }
         }

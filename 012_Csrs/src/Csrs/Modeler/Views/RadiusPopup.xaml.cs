@@ -29,6 +29,9 @@ namespace Csrs.Modeler
         /// <summary>The radius typed in is checked (the selection manager turns this off before the box closes).</summary>
         public bool ValidateInput { get; set; } = true;
 
+        /// <summary>The radius box takes the keyboard focus when the popup opens.</summary>
+        public bool FocusOnRad { get; set; }
+
         /// <summary>The fillet operation's name for <see cref="IsFilletMenuOpen"/>.</summary>
         public bool IsOpen
         {
