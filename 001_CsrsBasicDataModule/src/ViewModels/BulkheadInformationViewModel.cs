@@ -1,4 +1,4 @@
-using Csrs.Common;
+﻿using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -21,6 +21,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -62,6 +63,12 @@ namespace Csrs.BasicDataModule.ViewModels
         /// the changed collection.
         /// </summary>
         public delegate void SelectionChanged(int index);
+        /// <summary>
+        /// Rows selected last in each grid, and the last DHOT row changed.
+        /// </summary>
+        private List<object> m_m_BHDInformation_PreviousSelectedItems;
+        private List<object> m_m_BHDInformationDHOT_PreviousSelectedItems;
+        private int m_IsDhotLowerStool;
         public List<Object> SelectedBHD { get; set; }
         public List<Object> SelectedBHDDHOT { get; set; }
         ObservableCollection<BulkheadInformation> oColBHD;
@@ -121,7 +128,7 @@ namespace Csrs.BasicDataModule.ViewModels
             Initialize();
             CellValueBHDCommand = new BaseCommand(OnCellValueBHD);
             AutoGen = true;
-            ProjectModel = ShipModelHandler.Instance.SelectedProject;
+            ProjectModel = ModelManager.GetProjectModel();
         }
         #endregion
 
@@ -210,7 +217,7 @@ namespace Csrs.BasicDataModule.ViewModels
             get
             {
                 List<KeyValuePair<BulkHeadType, string>> BulkHeadTypes = new List<KeyValuePair<BulkHeadType, string>>();
-                if (ShipModelHandler.Instance.ShipConfiguration == ShipType.BulkCarrier)
+                if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                 {
                     BulkHeadTypes.Add(new KeyValuePair<BulkHeadType, string>(BulkHeadType.Cargo_Tank, "Cargo"));
                     BulkHeadTypes.Add(new KeyValuePair<BulkHeadType, string>(BulkHeadType.EngineRoom, "Engine Room Fwd"));
@@ -300,9 +307,9 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (ProjectModel != null)
                 {
-                    return ProjectModel.ActiveRule.RuleVersion;
+                    return ProjectModel.RuleVersionApplied.Value;
                 }
-                return EnumRuleVersions.None;
+                return EnumRuleVersions.NONE;
             }
         }
         public ObservableCollectionExtention<Bulkhead> m_bulkhead;
@@ -311,9 +318,9 @@ namespace Csrs.BasicDataModule.ViewModels
         #region Initialization & Load
         public void Initialize()
         {
-            BulkheadinformationModel = ShipModelHandler.Instance.SelectedProject.BulkheadInformationModel;
-            m_bulkheadFrametable = ShipModelHandler.Instance.SelectedProject.BulkheadFrameTable;
-            m_frameTable = ShipModelHandler.Instance.SelectedProject.FrameTable;
+            BulkheadinformationModel = BulkheadInformationModel.Instance;
+            m_bulkheadFrametable = BulkheadFrameTableModel.Instance;
+            m_frameTable = FrameTableModel.Instance;
             m_autoGen = false;
             _previousValue = -1;
             m_pageLoadFlag = false;
@@ -323,30 +330,19 @@ namespace Csrs.BasicDataModule.ViewModels
             // Until the provider is set, GetLocalizeAttributeDescriptionStringer returns an empty
             // string.
             SetLocalizeAttributeResourceStringer("Csrs.Resources.BulkheadInformation");
-            BHDColumns.Instance.SetCategory(GetLocalizeAttributeDescriptionStringer("BHDInfo"));
             // Every nested collection is created if it is missing, so later code can count and
             // index them without null checks. Existing instances are kept.
-            BulkheadinformationModel = BulkheadinformationModel ?? new BulkheadInformationModel();
-            BulkheadinformationModel.BulkheadInformations = BulkheadinformationModel.BulkheadInformations ?? new ObservableCollectionExtention<BulkheadInformation>();
-            BulkheadinformationModel.BHDInformationDHOTs = BulkheadinformationModel.BHDInformationDHOTs ?? new ObservableCollectionExtention<BHDInformationDHOT>();
-
-            m_bulkheadFrametable = m_bulkheadFrametable ?? new BulkheadFrameTableModel();
-            m_bulkheadFrametable.CentreLineBulkheads = m_bulkheadFrametable.CentreLineBulkheads ?? new CentreLineBulkheadModel();
-            m_bulkheadFrametable.MainBulkheads = m_bulkheadFrametable.MainBulkheads ?? new BulkheadGroupModel();
-            m_bulkheadFrametable.MainBulkheads.Bulkheads = m_bulkheadFrametable.MainBulkheads.Bulkheads ?? new ObservableCollectionExtention<Bulkhead>();
-            m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads = m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads ?? new BulkheadGroupModel();
-            m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads = m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads ?? new BulkheadGroupModel();
-            m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads.Bulkheads = m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads.Bulkheads ?? new ObservableCollectionExtention<Bulkhead>();
-            m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads.Bulkheads = m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads.Bulkheads ?? new ObservableCollectionExtention<Bulkhead>();
+            BulkheadinformationModel.BHDInfoColl = BulkheadinformationModel.BHDInfoColl ?? new ObservableCollectionExtention<BulkheadInformation>();
+            BulkheadinformationModel.BhdDHOTInfoColl = BulkheadinformationModel.BhdDHOTInfoColl ?? new ObservableCollectionExtention<BHDInformationDHOT>();
 
             m_SelectionChangedBHDInfo = new BaseCommand(TrigerSelectionChangedBHDInfo);
             m_SelectionChangedBHDDHOTInfo = new BaseCommand(TrigerSelectionChangedBHDDHOTInfo);
             // Removing the handlers before adding them keeps a single subscription per collection
             // if Initialize runs again on the same model collections.
-            BulkheadinformationModel.BulkheadInformations.ItemChanged -= BHDInfoColl_ItemChanged;
-            BulkheadinformationModel.BHDInformationDHOTs.ItemChanged -= BhdDHOTInfoColl_ItemChanged;
-            BulkheadinformationModel.BulkheadInformations.ItemChanged += BHDInfoColl_ItemChanged;
-            BulkheadinformationModel.BHDInformationDHOTs.ItemChanged += BhdDHOTInfoColl_ItemChanged;
+            BulkheadinformationModel.BHDInfoColl.ItemChanged -= BHDInfoColl_ItemChanged;
+            BulkheadinformationModel.BhdDHOTInfoColl.ItemChanged -= BhdDHOTInfoColl_ItemChanged;
+            BulkheadinformationModel.BHDInfoColl.ItemChanged += BHDInfoColl_ItemChanged;
+            BulkheadinformationModel.BhdDHOTInfoColl.ItemChanged += BhdDHOTInfoColl_ItemChanged;
             m_DHOTDirectionType = new ObservableCollection<KeyValuePair<CorrDirectionTypes, string>>();
             PrepareDirectionListDHOT();
 
@@ -361,24 +357,22 @@ namespace Csrs.BasicDataModule.ViewModels
             m_m_BHDInformation_PreviousSelectedItems = new List<object>();
             SelectedBHDDHOT = new List<object>();
             m_m_BHDInformationDHOT_PreviousSelectedItems = new List<object>();
-
-            AddActiveTab("BulkheadInformation");
             // The width is set and the corrugation columns are opened when there are no main
             // bulkheads. The check at the end of this method recalculates both.
-            if (m_bulkheadFrametable.MainBulkheads.Bulkheads.Count == 0)
+            if (m_bulkheadFrametable.BHDInfo.BHCollection.Count == 0)
             {
                 DGWidth = 170;
                 EnableCorrBHColumns = true;
             }
-            if (ShipModelHandler.Instance.ShipConfiguration == ShipType.BulkCarrier)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
             {
                 EnableGrid = false;
                 EnableBCGridVisiblity = false;
                 EnableStiffnerVisiblity = true;
             }
-            else if(ShipModelHandler.Instance.ShipConfiguration == ShipType.Bulk_Carrier_Tanker)
+            else if(Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
-                    if (m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.DesignFrame || m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.Frames)
+                    if (m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.DesignFrame || m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.Frames)
                     {
                         this.EnableGridVisiblity = true;
                         this.EnableBCGridVisiblity = true;
@@ -391,7 +385,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         this.EnableStiffnerVisiblity = false;
                     }
             }
-            else if(ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker)
+            else if(Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker)
             {
                     EnableStiffnerVisiblity = true;
                     EnableGrid = true;
@@ -400,17 +394,17 @@ namespace Csrs.BasicDataModule.ViewModels
             // Bulk_Carrier_Tanker build main rows for Stiffener, DesignFrame or Frames.
             // Bulk_Carrier_Tanker builds DHOT rows from the main bulkheads for DesignFrame or
             // Frames, and from the centre-line bulkheads otherwise.
-            if (ShipModelHandler.Instance.ShipConfiguration != ShipType.Bulk_Carrier_Tanker)
+            if (Csrs.Common.AppContext.Current.RuleEngineShipType != ShipType.DHOT)
             {
-                if (m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.Stiffener
-                    || m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.DesignFrame
-                    || m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.Frames)
+                if (m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.Stiffener
+                    || m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.DesignFrame
+                    || m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.Frames)
                 {
                     GenerateBulkHeadInfos();
                 }
             }
-            else if (m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.DesignFrame
-                  || m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.Frames)
+            else if (m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.DesignFrame
+                  || m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.Frames)
             {
                 GenerateDHOTBulkHeadInfos();
             }
@@ -421,7 +415,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Column state here follows rows whose type is Corrugated. A width of 98 hides the
             // corrugation and stool columns, and 171.5 shows corrugation only. A width already set
             // while the stool columns are open is kept.
-            if (BulkheadinformationModel.BulkheadInformations.FirstOrDefault(p => p.TypeOfBulkHead.Value == BulkHeadType.Corrugated) != null)
+            if (BulkheadinformationModel.BHDInfoColl.FirstOrDefault(p => p.TypeOfBulkHead.Value == BulkHeadType.Corrugated) != null)
             {
                 EnableCorrBHColumns = true;
                 if (!EnableLTColumns)
@@ -456,28 +450,28 @@ namespace Csrs.BasicDataModule.ViewModels
             if (selectedBHDsCollection != null && selectedBHDsCollection.Count != 0)
             {
                 BulkheadInformation MenuItem = selectedBHDsCollection[0] as BulkheadInformation;
-                m_framenoBHD = MenuItem.XC.IntValue;
+                m_framenoBHD = MenuItem.FrameNumber.Value;
                 // Rows without an XC value are ignored, and only the three listed ship types drive
                 // the graphics.
-                if (m_framenoBHD != null && (ShipModelHandler.Instance.ShipConfiguration == ShipType.BulkCarrier || ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker || ShipModelHandler.Instance.ShipConfiguration == ShipType.Bulk_Carrier_Tanker))
+                if (m_framenoBHD != null && (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
                 {
-                    if (( (selectedBHDsCollection.Count == 1 && MenuItem.FrameNo.Value != _previousValue)  || selectedBHDsCollection.Count > 1))
+                    if (( (selectedBHDsCollection.Count == 1 && MenuItem.FrameNumber.Value != _previousValue)  || selectedBHDsCollection.Count > 1))
                     {
-                        m_previousState.SelectionChanged(selectedBHDsCollection, null);
+                        GraphicsRegionViewModel.FrameSketcher?.BHDHighlighting(selectedBHDsCollection, null);
                     }
 
                         // The frame is stored even when no refresh happened, so the next single
                         // click on the same frame is skipped too.
-                        _previousValue = MenuItem.FrameNo.Value;
+                        _previousValue = MenuItem.FrameNumber.Value;
                 }
 
             }
             else
             {
-                m_previousState.UpdateDGWidth();
+                GraphicsRegionViewModel.FrameSketcher?.ClearBhdHighlition();
             }
             stopwatch0.Stop();
-            CommonUtility.WriteLog(string.Format("{0} time - {1}", "Basic Data BHD Information Grid to Graphics Loading", stopwatch0.Elapsed), EnumCategory.Performance, EnumPriority.LogAlways);
+            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHD Information Grid to Graphics Loading", stopwatch0.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
         #endregion
 
@@ -495,21 +489,21 @@ namespace Csrs.BasicDataModule.ViewModels
             if (selectedBHDsDHOTCollection!=null && selectedBHDsDHOTCollection.Count != 0)
             {
                 BHDInformationDHOT MenuItem = selectedBHDsDHOTCollection[0] as BHDInformationDHOT;
-                int? DHOTbhdframNo = MenuItem.XC.IntValue;
+                int? DHOTbhdframNo = MenuItem.FrameNumber.Value;
               
-                if (DHOTbhdframNo!=null && ShipModelHandler.Instance.ShipConfiguration == ShipType.Bulk_Carrier_Tanker)
+                if (DHOTbhdframNo!=null && Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                 {
 
-                    if (((selectedBHDsDHOTCollection.Count == 1 && MenuItem.FrameNo.Value != _previousValue) || selectedBHDsDHOTCollection.Count > 1))
+                    if (((selectedBHDsDHOTCollection.Count == 1 && MenuItem.FrameNumber.Value != _previousValue) || selectedBHDsDHOTCollection.Count > 1))
                     {
-                        m_previousState.SelectionChanged(null, selectedBHDsDHOTCollection);
+                        GraphicsRegionViewModel.FrameSketcher?.BHDHighlighting(null, selectedBHDsDHOTCollection);
                     }
-                    _previousValue = MenuItem.FrameNo.Value;                   
+                    _previousValue = MenuItem.FrameNumber.Value;                   
                 }
             }
 
             stopwatch0.Stop();
-            CommonUtility.WriteLog(string.Format("{0} time - {1}", "Basic Data BHDInfo  Grid to Graphics Loading", stopwatch0.Elapsed), EnumCategory.Performance, EnumPriority.LogAlways);
+            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHDInfo  Grid to Graphics Loading", stopwatch0.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
         #endregion
 
@@ -523,23 +517,23 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void GenerateBulkHeadInfos()
         {
-            if(m_bulkheadFrametable.MainBulkheads.Bulkheads.Count != 0)
+            if(m_bulkheadFrametable.BHDInfo.BHCollection.Count != 0)
             {
-                if (BulkheadinformationModel.BulkheadInformations.Count == 0)
+                if (BulkheadinformationModel.BHDInfoColl.Count == 0)
                 {
                     GenerateBHD();
                     return;
                 }
                 else
                 {
-                    if (m_bulkheadFrametable.MainBulkheads.Bulkheads.Count == BulkheadinformationModel.BulkheadInformations.Count)
+                    if (m_bulkheadFrametable.BHDInfo.BHCollection.Count == BulkheadinformationModel.BHDInfoColl.Count)
                     {
                         UpdateBHFramesBC();
                         return;
                     }
                     else
                     {
-                        BulkheadinformationModel.BulkheadInformations.Clear();                        
+                        BulkheadinformationModel.BHDInfoColl.Clear();                        
                         GenerateBHD();
                         return;
                     }
@@ -547,9 +541,9 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else
             {
-                BulkheadinformationModel.BulkheadInformations.Clear();              
+                BulkheadinformationModel.BHDInfoColl.Clear();              
                 m_autoGen = true;
-                BulkheadinformationModel.BulkheadInformations = new ObservableCollectionExtention<BulkheadInformation>();
+                BulkheadinformationModel.BHDInfoColl = new ObservableCollectionExtention<BulkheadInformation>();
                 return;                
             }            
            
@@ -561,34 +555,33 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void UpdateBHFramesBC()
         {
-            for (int bulkhdIndx = 0; bulkhdIndx <= m_bulkheadFrametable.MainBulkheads.Bulkheads.Count()- 1; bulkhdIndx++)
+            for (int bulkhdIndx = 0; bulkhdIndx <= m_bulkheadFrametable.BHDInfo.BHCollection.Count()- 1; bulkhdIndx++)
             {
-                BulkheadinformationModel.BulkheadInformations[bulkhdIndx].DisplayName.Value = m_bulkheadFrametable.MainBulkheads.Bulkheads[bulkhdIndx].DisplayName.Value;
-                BulkheadinformationModel.BulkheadInformations[bulkhdIndx].XC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[bulkhdIndx].XCoord.IntValue);
-                BulkheadinformationModel.BulkheadInformations[bulkhdIndx].YC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[bulkhdIndx].YCoord.IntValue);
-                BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsCorrugatedBHD.InputType = EnumInputType.Default;
+                BulkheadinformationModel.BHDInfoColl[bulkhdIndx].BulkHeadInfo.Value = m_bulkheadFrametable.BHDInfo.BHCollection[bulkhdIndx].BulkheadName.Value;
+                BulkheadinformationModel.BHDInfoColl[bulkhdIndx].FrameNumber.Value = Convert.ToInt32(m_bulkheadFrametable.BHDInfo.BHCollection[bulkhdIndx].FrameNumber.Nvalue);
+                BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsCorrugatedBHD.InputType = EnumInputType.Default;
 
                 // After Peak and Collision rows are made design frames again on every refresh,
                 // whatever the user set.
-                if (BulkheadinformationModel.BulkheadInformations[bulkhdIndx].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank)
+                if (BulkheadinformationModel.BHDInfoColl[bulkhdIndx].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank)
                 {
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsStiffener = false;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsDesignFrame = true;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsStiffener = false;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsDesignFrame = true;
                 }
-                if (BulkheadinformationModel.BulkheadInformations[bulkhdIndx].TypeOfBulkHead.Value == BulkHeadType.Collision)
+                if (BulkheadinformationModel.BHDInfoColl[bulkhdIndx].TypeOfBulkHead.Value == BulkHeadType.Collision)
                 {
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsDesignFrame = true;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsDesignFrame = true;
                 }
                 // On tankers a zero spacing is replaced by the configured default, scaled by 1000
                 // as in GenerateBHD.
-                if (BulkheadinformationModel.BulkheadInformations[bulkhdIndx].Spacing.DoubleValue == 0 && ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker)
+                if (BulkheadinformationModel.BHDInfoColl[bulkhdIndx].Spacing.DoubleValue == 0 && Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker)
                 {
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].Spacing.DoubleValue = SystemConfigurationHelper.Instance.GetInputSpacing().DoubleValue * 1000;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].Spacing.Nvalue = Convert.ToDouble(System.Configuration.ConfigurationManager.AppSettings["Spacing"]) * 1000;
                 }
 
                 // XC is marked Calculated because it comes from the frame table and is not typed
                 // in.
-                BulkheadinformationModel.BulkheadInformations[bulkhdIndx].XC.InputType = EnumInputType.Calculated;
+                BulkheadinformationModel.BHDInfoColl[bulkhdIndx].FrameNumber.InputType = EnumInputType.Calculated;
                 if (m_pageLoadFlag == false)
                 {
                     // When the page has not loaded yet, each stool and corrugation flag is set to
@@ -596,15 +589,15 @@ namespace Csrs.BasicDataModule.ViewModels
                     // changes twice, so the item-change handlers run again for it and rebuild
                     // column visibility and grid width from the loaded data. A flag that was false
                     // ends where it began.
-                    bool isBhdCorrMarkedOn = BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsCorrugatedBHD.Value;
-                    bool isBhdLowerStoolMarkedOn = BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsLowerStool.Value;
-                    bool isBhdUpperStoolMarkedOn = BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsUpperStool.Value;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsCorrugatedBHD.Value = false;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsLowerStool.Value = false;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsUpperStool.Value = false;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsCorrugatedBHD.Value = isBhdCorrMarkedOn;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsLowerStool.Value = isBhdLowerStoolMarkedOn;
-                    BulkheadinformationModel.BulkheadInformations[bulkhdIndx].IsUpperStool.Value = isBhdUpperStoolMarkedOn;
+                    bool isBhdCorrMarkedOn = BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsCorrugatedBHD.Value;
+                    bool isBhdLowerStoolMarkedOn = BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsLowerStool.Value;
+                    bool isBhdUpperStoolMarkedOn = BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsUpperStool.Value;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsCorrugatedBHD.Value = false;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsLowerStool.Value = false;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsUpperStool.Value = false;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsCorrugatedBHD.Value = isBhdCorrMarkedOn;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsLowerStool.Value = isBhdLowerStoolMarkedOn;
+                    BulkheadinformationModel.BHDInfoColl[bulkhdIndx].IsUpperStool.Value = isBhdUpperStoolMarkedOn;
                 }
 
             }
@@ -612,13 +605,12 @@ namespace Csrs.BasicDataModule.ViewModels
         private void GenerateBHD()
         {
             BulkheadInformation bhdInfo;
-            int allBulkheadsCount = m_bulkheadFrametable.MainBulkheads.Bulkheads.Count();
-            for (int i = 0; i <= m_bulkheadFrametable.MainBulkheads.Bulkheads.Count() - 1; i++)
+            int allBulkheadsCount = m_bulkheadFrametable.BHDInfo.BHCollection.Count();
+            for (int i = 0; i <= m_bulkheadFrametable.BHDInfo.BHCollection.Count() - 1; i++)
             {
                 bhdInfo = new BulkheadInformation();
-                bhdInfo.DisplayName.Value = m_bulkheadFrametable.MainBulkheads.Bulkheads[i].DisplayName.Value;
-                bhdInfo.XC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[i].XCoord.IntValue);
-                bhdInfo.YC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[i].YCoord.IntValue);
+                bhdInfo.BulkHeadInfo.Value = m_bulkheadFrametable.BHDInfo.BHCollection[i].BulkheadName.Value;
+                bhdInfo.FrameNumber.Value = Convert.ToInt32(m_bulkheadFrametable.BHDInfo.BHCollection[i].FrameNumber.Nvalue);
 
                 // Defaults come from position in the frame table. The first row is After Peak and
                 // the last is Collision. The second is Engine Room, and the third is Slop Tank on
@@ -642,7 +634,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     bhdInfo.TypeOfBulkHead.Value = BulkHeadType.EngineRoom;
                 }
 
-                else if (i == 2 && ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker)
+                else if (i == 2 && Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker)
                 {
                     bhdInfo.TypeOfBulkHead.Value = BulkHeadType.SlopTank;
                 }
@@ -650,17 +642,17 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     bhdInfo.TypeOfBulkHead.Value = BulkHeadType.Cargo_Tank;
                     bhdInfo.IsCorrugatedBHD.Value = true;
-                    if (ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker)
+                    if (Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker)
                     {
                         // The configured input spacing is multiplied by 1000 here, so a setting of
                         // 0.8 is stored as 800.
-                        bhdInfo.Spacing.DoubleValue = SystemConfigurationHelper.Instance.GetInputSpacing().DoubleValue * 1000;
+                        bhdInfo.Spacing.Nvalue = Convert.ToDouble(System.Configuration.ConfigurationManager.AppSettings["Spacing"]) * 1000;
                     }
                 }
                 
-                bhdInfo.XC.InputType = EnumInputType.Calculated;
+                bhdInfo.FrameNumber.InputType = EnumInputType.Calculated;
                 bhdInfo.IsCorrugatedBHD.InputType = EnumInputType.Default;
-            BulkheadinformationModel.BulkheadInformations.Add(bhdInfo);
+            BulkheadinformationModel.BHDInfoColl.Add(bhdInfo);
             }
         }
            
@@ -672,29 +664,29 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void GenerateDHOTBulkHeadInfos()
         {
-            if (ShipModelHandler.Instance.ShipConfiguration == ShipType.Bulk_Carrier_Tanker)
+            if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
-                if (m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.DesignFrame ||
-                m_bulkheadFrametable.FrameReferenceType.Value == BHDFrameType.Frames)
+                if (m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.DesignFrame ||
+                m_bulkheadFrametable.BHDFrameType.Value == BHDFrameType.Frames)
                 {
 
-                    if (m_bulkheadFrametable.MainBulkheads.Bulkheads.Count != 0)
+                    if (m_bulkheadFrametable.BHDInfo.BHCollection.Count != 0)
                     {
-                        if (BulkheadinformationModel.BHDInformationDHOTs.Count == 0)
+                        if (BulkheadinformationModel.BhdDHOTInfoColl.Count == 0)
                         {
                             GenerateBHDDHOT();
                             return;
                         }
                         else
                         {
-                            if (m_bulkheadFrametable.MainBulkheads.Bulkheads.Count == BulkheadinformationModel.BHDInformationDHOTs.Count)
+                            if (m_bulkheadFrametable.BHDInfo.BHCollection.Count == BulkheadinformationModel.BhdDHOTInfoColl.Count)
                             {
                                 UpdateBHFrameCLBHD();
                                 return;
                             }
                             else
                             {
-                                BulkheadinformationModel.BHDInformationDHOTs.Clear();                                
+                                BulkheadinformationModel.BhdDHOTInfoColl.Clear();                                
                                 GenerateBHDDHOT();
                                 return;
                             }
@@ -712,14 +704,13 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             BHDInformationDHOT DHOTbhdInfo;
             
-            int allBulkheadsCount = m_bulkheadFrametable.MainBulkheads.Bulkheads.Count();
-            for (int i = 0; i <= m_bulkheadFrametable.MainBulkheads.Bulkheads.Count() - 1; i++)
+            int allBulkheadsCount = m_bulkheadFrametable.BHDInfo.BHCollection.Count();
+            for (int i = 0; i <= m_bulkheadFrametable.BHDInfo.BHCollection.Count() - 1; i++)
             {
                 DHOTbhdInfo = new BHDInformationDHOT();
-                DHOTbhdInfo.Stringers = new ObservableCollectionExtention<Stringer>();
-                DHOTbhdInfo.DisplayName.Value = m_bulkheadFrametable.MainBulkheads.Bulkheads[i].DisplayName.Value;
-                DHOTbhdInfo.XC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[i].XCoord.IntValue);
-                DHOTbhdInfo.YC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[i].YCoord.IntValue);
+                DHOTbhdInfo.Stringer = new ObservableCollectionExtention<Stringer>();
+                DHOTbhdInfo.BulkHeadName.Value = m_bulkheadFrametable.BHDInfo.BHCollection[i].BulkheadName.Value;
+                DHOTbhdInfo.FrameNumber.Value = Convert.ToInt32(m_bulkheadFrametable.BHDInfo.BHCollection[i].FrameNumber.Nvalue);
                 if (i == 0)
                 {
                     DHOTbhdInfo.TypeOfBulkHead.Value = BulkHeadType.AfterPeak_Tank;
@@ -743,9 +734,9 @@ namespace Csrs.BasicDataModule.ViewModels
                     DHOTbhdInfo.TypeOfBulkHead.Value = BulkHeadType.Cargo_Tank;
                 }                
                 
-                DHOTbhdInfo.XC.InputType = EnumInputType.Calculated;
+                DHOTbhdInfo.FrameNumber.InputType = EnumInputType.Calculated;
 
-                BulkheadinformationModel.BHDInformationDHOTs.Add(DHOTbhdInfo);
+                BulkheadinformationModel.BhdDHOTInfoColl.Add(DHOTbhdInfo);
                 
             }
         }
@@ -755,15 +746,15 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void UpdateBHFrameCLBHD()
         {
-            for (int indx = 0; indx <= m_bulkheadFrametable.MainBulkheads.Bulkheads.Count() - 1; indx++)
+            for (int indx = 0; indx <= m_bulkheadFrametable.BHDInfo.BHCollection.Count() - 1; indx++)
             {
-                if (BulkheadinformationModel.BHDInformationDHOTs[indx].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank || BulkheadinformationModel.BHDInformationDHOTs[indx].TypeOfBulkHead.Value == BulkHeadType.Collision)
+                if (BulkheadinformationModel.BhdDHOTInfoColl[indx].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank || BulkheadinformationModel.BhdDHOTInfoColl[indx].TypeOfBulkHead.Value == BulkHeadType.Collision)
                 {
-                    BulkheadinformationModel.BHDInformationDHOTs[indx].IsDesignFrame = true;
+                    BulkheadinformationModel.BhdDHOTInfoColl[indx].IsDesignFrame = true;
                 }
-                BulkheadinformationModel.BHDInformationDHOTs[indx].DisplayName.Value = m_bulkheadFrametable.MainBulkheads.Bulkheads[indx].DisplayName.Value;
-                BulkheadinformationModel.BHDInformationDHOTs[indx].XC.IntValue = Convert.ToInt32(m_bulkheadFrametable.MainBulkheads.Bulkheads[indx].XCoord.IntValue);
-                BulkheadinformationModel.BHDInformationDHOTs[indx].XC.InputType = EnumInputType.Calculated;
+                BulkheadinformationModel.BhdDHOTInfoColl[indx].BulkHeadName.Value = m_bulkheadFrametable.BHDInfo.BHCollection[indx].BulkheadName.Value;
+                BulkheadinformationModel.BhdDHOTInfoColl[indx].FrameNumber.Value = Convert.ToInt32(m_bulkheadFrametable.BHDInfo.BHCollection[indx].FrameNumber.Nvalue);
+                BulkheadinformationModel.BhdDHOTInfoColl[indx].FrameNumber.InputType = EnumInputType.Calculated;
 
             }
         }
@@ -774,23 +765,23 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void GenerateDHOTWitLongBulkHeadInfos()
         {
-            if (m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads.Bulkheads.Count != 0 || m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads.Bulkheads.Count != 0)
+            if (m_bulkheadFrametable.BHDDHOTInfo.SideTank.BHCollection.Count != 0 || m_bulkheadFrametable.BHDDHOTInfo.CentreTank.BHCollection.Count != 0)
             {
-                if (BulkheadinformationModel.BHDInformationDHOTs.Count == 0)
+                if (BulkheadinformationModel.BhdDHOTInfoColl.Count == 0)
                 {
                     GenerateBHDTNI();
                     return;
                 }
                 else
                 {
-                    if (m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads.Bulkheads.Count + m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads.Bulkheads.Count == BulkheadinformationModel.BHDInformationDHOTs.Count)
+                    if (m_bulkheadFrametable.BHDDHOTInfo.SideTank.BHCollection.Count + m_bulkheadFrametable.BHDDHOTInfo.CentreTank.BHCollection.Count == BulkheadinformationModel.BhdDHOTInfoColl.Count)
                     {
                         UpdateBHFrameTNI();
                         return;
                     }
                     else
                     {
-                        BulkheadinformationModel.BHDInformationDHOTs.Clear();                        
+                        BulkheadinformationModel.BhdDHOTInfoColl.Clear();                        
                         GenerateBHDTNI();
                         return;
                     }
@@ -804,23 +795,22 @@ namespace Csrs.BasicDataModule.ViewModels
             List<Bulkhead> lstLong = new List<Bulkhead>();
             List<Bulkhead> lstTransverse = new List<Bulkhead>();
             List<Bulkhead> lstTNI = new List<Bulkhead>();
-            lstLong.AddRange(m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads.Bulkheads);
-            lstTransverse.AddRange(m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads.Bulkheads);
+            lstLong.AddRange(m_bulkheadFrametable.BHDDHOTInfo.SideTank.BHCollection);
+            lstTransverse.AddRange(m_bulkheadFrametable.BHDDHOTInfo.CentreTank.BHCollection);
             lstTNI.AddRange(lstLong);
             lstTNI.AddRange(lstTransverse);
             // Bulkheads without an X coordinate are dropped and the rest are sorted by X
             // ascending. Row position, and so the default type, therefore follows X order rather
             // than the list a bulkhead came from.
-            lstTNI= lstTNI.Where(p => p.XCoord.Value.HasValue).OrderBy(p => p.XCoord.Value).ToList();
+            lstTNI= lstTNI.Where(p => p.FrameNumber.Nvalue.HasValue).OrderBy(p => p.FrameNumber.Nvalue).ToList();
 
             int allBulkheadsCount = lstTNI.Count();
             for (int i = 0; i <= lstTNI.Count() - 1; i++)
             {
                 DHOTbhdInfo = new BHDInformationDHOT();
-                DHOTbhdInfo.Stringers = new ObservableCollectionExtention<Stringer>();
-                DHOTbhdInfo.DisplayName.Value = lstTNI[i].DisplayName.Value;
-                DHOTbhdInfo.XC.IntValue = lstTNI[i].XCoord.IntValue;
-                DHOTbhdInfo.YC.IntValue = lstTNI[i].YCoord.IntValue;
+                DHOTbhdInfo.Stringer = new ObservableCollectionExtention<Stringer>();
+                DHOTbhdInfo.BulkHeadName.Value = lstTNI[i].BulkheadName.Value;
+                DHOTbhdInfo.FrameNumber.Value = lstTNI[i].FrameNumber.Value;
 
                 if (i == 0)
                 {
@@ -844,23 +834,23 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     DHOTbhdInfo.TypeOfBulkHead.Value = BulkHeadType.Cargo_Tank;
                 }                
-                DHOTbhdInfo.XC.InputType = EnumInputType.Calculated;
+                DHOTbhdInfo.FrameNumber.InputType = EnumInputType.Calculated;
 
-                if(BulkheadinformationModel.BHDInformationDHOTs.Count > i)
+                if(BulkheadinformationModel.BhdDHOTInfoColl.Count > i)
                 {
-                    if (BulkheadinformationModel.BHDInformationDHOTs[i].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank || 
-                         BulkheadinformationModel.BHDInformationDHOTs[i].TypeOfBulkHead.Value == BulkHeadType.Collision)
+                    if (BulkheadinformationModel.BhdDHOTInfoColl[i].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank || 
+                         BulkheadinformationModel.BhdDHOTInfoColl[i].TypeOfBulkHead.Value == BulkHeadType.Collision)
                     {
-                        BulkheadinformationModel.BHDInformationDHOTs[i].StringerCount.Value = null;
-                        BulkheadinformationModel.BHDInformationDHOTs[i].Direction.Value = null;
+                        BulkheadinformationModel.BhdDHOTInfoColl[i].StringerCount.Value = null;
+                        BulkheadinformationModel.BhdDHOTInfoColl[i].Direction.Value = null;
                     }
 
-                    if (Convert.ToInt32(DHOTbhdInfo.StringerCount.Value) == 0 || BulkheadinformationModel.BHDInformationDHOTs[i].StringerCount.Value == null)
+                    if (Convert.ToInt32(DHOTbhdInfo.StringerCount.Value) == 0 || BulkheadinformationModel.BhdDHOTInfoColl[i].StringerCount.Value == null)
                     {
                         DHOTbhdInfo.Direction.Value = null;
                     }
                 }
-                BulkheadinformationModel.BHDInformationDHOTs.Add(DHOTbhdInfo);
+                BulkheadinformationModel.BhdDHOTInfoColl.Add(DHOTbhdInfo);
             }
         }
         /// <summary>
@@ -872,48 +862,47 @@ namespace Csrs.BasicDataModule.ViewModels
             List<Bulkhead> lstLong = new List<Bulkhead>();
             List<Bulkhead> lstTransverse = new List<Bulkhead>();
             List<Bulkhead> lstTNI = new List<Bulkhead>();
-            lstLong.AddRange(m_bulkheadFrametable.CentreLineBulkheads.LongitudinalBulkheads.Bulkheads);
-            lstTransverse.AddRange(m_bulkheadFrametable.CentreLineBulkheads.TransverseBulkheads.Bulkheads);
+            lstLong.AddRange(m_bulkheadFrametable.BHDDHOTInfo.SideTank.BHCollection);
+            lstTransverse.AddRange(m_bulkheadFrametable.BHDDHOTInfo.CentreTank.BHCollection);
             lstTNI.AddRange(lstLong);
             lstTNI.AddRange(lstTransverse);
-            lstTNI = lstTNI.Where(p => p.XCoord.Value.HasValue).OrderBy(p => p.XCoord.Value).ToList();
+            lstTNI = lstTNI.Where(p => p.FrameNumber.Nvalue.HasValue).OrderBy(p => p.FrameNumber.Nvalue).ToList();
 
             for (int indx = 0; indx <= lstTNI.Count() - 1; indx++)
             {
-                if (BulkheadinformationModel.BHDInformationDHOTs[indx].Stringers != null && BulkheadinformationModel.BHDInformationDHOTs[indx].Stringers.Count > 0)
+                if (BulkheadinformationModel.BhdDHOTInfoColl[indx].Stringer != null && BulkheadinformationModel.BhdDHOTInfoColl[indx].Stringer.Count > 0)
                 {
-                    BulkheadinformationModel.BHDInformationDHOTs[indx].Stringers.ToList().ForEach(p => { p.Visible = "Visible"; });
+                    BulkheadinformationModel.BhdDHOTInfoColl[indx].Stringer.ToList().ForEach(p => { p.IsStringerVisible = "Visible"; });
                 }
-                    BulkheadinformationModel.BHDInformationDHOTs[indx].DisplayName.Value = lstTNI[indx].DisplayName.Value;
-                BulkheadinformationModel.BHDInformationDHOTs[indx].XC.IntValue = lstTNI[indx].XCoord.IntValue;
-                BulkheadinformationModel.BHDInformationDHOTs[indx].YC.IntValue = lstTNI[indx].YCoord.IntValue;
-                BulkheadinformationModel.BHDInformationDHOTs[indx].XC.InputType = EnumInputType.Calculated;
+                    BulkheadinformationModel.BhdDHOTInfoColl[indx].BulkHeadName.Value = lstTNI[indx].BulkheadName.Value;
+                BulkheadinformationModel.BhdDHOTInfoColl[indx].FrameNumber.Value = lstTNI[indx].FrameNumber.Value;
+                BulkheadinformationModel.BhdDHOTInfoColl[indx].FrameNumber.InputType = EnumInputType.Calculated;
 
                 // After Peak and Collision rows never carry stringers, so their count and
                 // direction are cleared.
-                if (BulkheadinformationModel.BHDInformationDHOTs[indx].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank ||
-                         BulkheadinformationModel.BHDInformationDHOTs[indx].TypeOfBulkHead.Value == BulkHeadType.Collision)
+                if (BulkheadinformationModel.BhdDHOTInfoColl[indx].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank ||
+                         BulkheadinformationModel.BhdDHOTInfoColl[indx].TypeOfBulkHead.Value == BulkHeadType.Collision)
                 {
-                    BulkheadinformationModel.BHDInformationDHOTs[indx].IsDesignFrame = true;
-                    BulkheadinformationModel.BHDInformationDHOTs[indx].StringerCount.Value = null;
-                    BulkheadinformationModel.BHDInformationDHOTs[indx].Direction.Value = null;
+                    BulkheadinformationModel.BhdDHOTInfoColl[indx].IsDesignFrame = true;
+                    BulkheadinformationModel.BhdDHOTInfoColl[indx].StringerCount.Value = null;
+                    BulkheadinformationModel.BhdDHOTInfoColl[indx].Direction.Value = null;
                 }
 
                 // A direction is kept only when the stringer count is non-zero. Convert.ToInt32
                 // turns a null count into 0, and the null check keeps that case out as well. Every
                 // other row has its direction cleared.
-                if (Convert.ToInt32(BulkheadinformationModel.BHDInformationDHOTs[indx].StringerCount.Value) != 0)
+                if (Convert.ToInt32(BulkheadinformationModel.BhdDHOTInfoColl[indx].StringerCount.Value) != 0)
                 {
-                    if (BulkheadinformationModel.BHDInformationDHOTs[indx].StringerCount.Value != null)
+                    if (BulkheadinformationModel.BhdDHOTInfoColl[indx].StringerCount.Value != null)
                     { continue; }
                 }
-                BulkheadinformationModel.BHDInformationDHOTs[indx].Direction.Value = null;
+                BulkheadinformationModel.BhdDHOTInfoColl[indx].Direction.Value = null;
             }
         }
         private void SetLocalizeAttributeResourceStringer(string enumFile)
         {
-            m_BHDResourceProvider = ServiceLocator.Container.Resolve<IResourceProvider>();
-            m_BHDResourceProvider.InitializeCultureInfo(enumFile);
+            m_BHDResourceProvider = Container.Resolve<IResourceProvider>();
+            m_BHDResourceProvider.Initialize(enumFile);
         }
         /// <summary>
         /// Filled once during Initialize. OnCellValueBHD checks pasted Direction values against
@@ -937,20 +926,20 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void AftFrameValidation(string displayname, int index)
         {
-            string attributeName = BulkheadinformationModel.BulkheadInformations[index].AfterFN.Name;
-            string message = displayname + BulkheadinformationModel.BulkheadInformations[index].AfterFN.DisplayValue;
+            string attributeName = BulkheadinformationModel.BHDInfoColl[index].AfterFN.Name;
+            string message = displayname + BulkheadinformationModel.BHDInfoColl[index].AfterFN.DisplayValue;
             string sourceFeature = "BulkheadInformationModel";
-            if (m_frameTable.Frames.SingleOrDefault(p => p.AftFrameNumber.IntValue == BulkheadinformationModel.BulkheadInformations[index].AfterFN.IntValue) == null)
+            if (m_frameTable.FLCollection.SingleOrDefault(p => p.FrameNumber.Value == BulkheadinformationModel.BHDInfoColl[index].AfterFN.Nvalue) == null)
             {
-                CommonUtility.PopupMessage(MessageCollectionMatrix.GenericValidationMessage(attributeName, message, MessageCollectionMatrix.GetMessageId("G00018"), sourceFeature, false, EnumErrorType.Error, EnumErrorCategory.Regular, null, null, 0, 0));
+                Container.Resolve<IDialogService>().ShowMessage(sourceFeature, message + " " + CsrsFrameworkHelper.GetErrorMessage("G00018"), MessageBoxButton.OK, MessageBoxImage.Error);
                 oColBHD[index].AfterFN.Clear();
                 // Returns early so the range check does not run on the value just cleared.
                 return;
             }
 
-            else if (oColBHD[index].AfterFN.Value > oColBHD[index].XC.IntValue)
+            else if (oColBHD[index].AfterFN.Value > oColBHD[index].FrameNumber.Value)
             {
-                CommonUtility.PopupMessage(MessageCollectionMatrix.GenericValidationMessage(attributeName, message, MessageCollectionMatrix.GetMessageId("G0023") + oColBHD[index].XC.IntValue, sourceFeature, false, EnumErrorType.Error, EnumErrorCategory.Regular, null, null, 0, 0));
+                Container.Resolve<IDialogService>().ShowMessage(sourceFeature, message + " " + CsrsFrameworkHelper.GetErrorMessage("G0023") + oColBHD[index].FrameNumber.Value, MessageBoxButton.OK, MessageBoxImage.Error);
                 oColBHD[index].AfterFN.Clear();
             }
             return;
@@ -961,19 +950,19 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void FwdFrameValidation(string displayname, int index)
         {
-            string attributeName = BulkheadinformationModel.BulkheadInformations[index].ForwardFN.Name;
-            string message = displayname + BulkheadinformationModel.BulkheadInformations[index].ForwardFN.DisplayValue;
+            string attributeName = BulkheadinformationModel.BHDInfoColl[index].ForwardFN.Name;
+            string message = displayname + BulkheadinformationModel.BHDInfoColl[index].ForwardFN.DisplayValue;
             string sourceFeature = "BulkheadInformationModel";
-            if (m_frameTable.Frames.SingleOrDefault(p => p.AftFrameNumber.IntValue == BulkheadinformationModel.BulkheadInformations[index].ForwardFN.IntValue) == null)
+            if (m_frameTable.FLCollection.SingleOrDefault(p => p.FrameNumber.Value == BulkheadinformationModel.BHDInfoColl[index].ForwardFN.Nvalue) == null)
             {
-                CommonUtility.PopupMessage(MessageCollectionMatrix.GenericValidationMessage(attributeName, message, MessageCollectionMatrix.GetMessageId("G00018"), sourceFeature, false, EnumErrorType.Error, EnumErrorCategory.Regular, null, null, 0, 0));
+                Container.Resolve<IDialogService>().ShowMessage(sourceFeature, message + " " + CsrsFrameworkHelper.GetErrorMessage("G00018"), MessageBoxButton.OK, MessageBoxImage.Error);
                 oColBHD[index].ForwardFN.Clear();
                 return;
             }
             
-            else if (oColBHD[index].ForwardFN.Value < oColBHD[index].XC.IntValue)
+            else if (oColBHD[index].ForwardFN.Value < oColBHD[index].FrameNumber.Value)
             {
-                CommonUtility.PopupMessage(MessageCollectionMatrix.GenericValidationMessage(attributeName, message, MessageCollectionMatrix.GetMessageId("G0024") + oColBHD[index].XC.IntValue, sourceFeature, false, EnumErrorType.Error, EnumErrorCategory.Regular, null, null, 0, 0));
+                Container.Resolve<IDialogService>().ShowMessage(sourceFeature, message + " " + CsrsFrameworkHelper.GetErrorMessage("G0024") + oColBHD[index].FrameNumber.Value, MessageBoxButton.OK, MessageBoxImage.Error);
                 oColBHD[index].ForwardFN.Clear();
             }
             return;
@@ -987,15 +976,15 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void BhdDHOTInfoColl_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
-            m_IsDhotLowerStool = e.CollectionIndex;
+            m_IsDhotLowerStool = e.Index;
 
-            if (e.PropertyName == "IsSelected" && BulkheadinformationModel.BHDInformationDHOTs[e.CollectionIndex].IsSelected)
+            if (e.PropertyName == "IsSelected" && BulkheadinformationModel.BhdDHOTInfoColl[e.Index].IsSelected)
             {
                 SelectedBHDDHOT.Clear();
-                if (!SelectedBHDDHOT.Contains(e.CollectionIndex))
+                if (!SelectedBHDDHOT.Contains(e.Index))
                 {
 
-                    SelectedBHDDHOT.Add(e.CollectionIndex);
+                    SelectedBHDDHOT.Add(e.Index);
                     m_m_BHDInformationDHOT_PreviousSelectedItems = null;
                     m_m_BHDInformationDHOT_PreviousSelectedItems = SelectedBHDDHOT;
 
@@ -1004,15 +993,15 @@ namespace Csrs.BasicDataModule.ViewModels
             if (e.PropertyName.Equals("TypeOfBulkHead"))
             {
                 oColBHD = sender as ObservableCollection<BulkheadInformation>;
-                if (oColBHD != null && oColBHD[e.CollectionIndex] != null)
+                if (oColBHD != null && oColBHD[e.Index] != null)
                 {
-                    if (oColBHD[e.CollectionIndex].TypeOfBulkHead.Value == BulkHeadType.Corrugated)
+                    if (oColBHD[e.Index].TypeOfBulkHead.Value == BulkHeadType.Corrugated)
                     {
-                        oColBHD[e.CollectionIndex].IsCorrugatedBHD.Value = true;
+                        oColBHD[e.Index].IsCorrugatedBHD.Value = true;
                     }
                     else
                     {
-                        oColBHD[e.CollectionIndex].IsCorrugatedBHD.Value = false;
+                        oColBHD[e.Index].IsCorrugatedBHD.Value = false;
                     }
                 }
             }
@@ -1021,22 +1010,22 @@ namespace Csrs.BasicDataModule.ViewModels
                 oColBHDDHOT = sender as ObservableCollection<BHDInformationDHOT>;
                 // After Peak and Collision bulkheads carry no stringers, so their count and
                 // direction are cleared.
-                if (oColBHDDHOT[e.CollectionIndex].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank || oColBHDDHOT[e.CollectionIndex].TypeOfBulkHead.Value == BulkHeadType.Collision)
+                if (oColBHDDHOT[e.Index].TypeOfBulkHead.Value == BulkHeadType.AfterPeak_Tank || oColBHDDHOT[e.Index].TypeOfBulkHead.Value == BulkHeadType.Collision)
                 {
-                    oColBHDDHOT[e.CollectionIndex].StringerCount.Value = null;
-                    oColBHDDHOT[e.CollectionIndex].Direction.Value = null;
+                    oColBHDDHOT[e.Index].StringerCount.Value = null;
+                    oColBHDDHOT[e.Index].Direction.Value = null;
                 }
             }
             if (e.PropertyName.Equals("StringerCount"))
             {
                 oColBHDDHOT = sender as ObservableCollection<BHDInformationDHOT>;
-                if (oColBHDDHOT != null && oColBHDDHOT[e.CollectionIndex] != null)
+                if (oColBHDDHOT != null && oColBHDDHOT[e.Index] != null)
                 {
                     // A zero or null stringer count clears the direction, because Convert.ToInt32
                     // treats null as 0.
-                    if (Convert.ToInt32(oColBHDDHOT[e.CollectionIndex].StringerCount.Value) == 0)
+                    if (Convert.ToInt32(oColBHDDHOT[e.Index].StringerCount.Value) == 0)
                     {
-                        oColBHDDHOT[e.CollectionIndex].Direction.Value = null;
+                        oColBHDDHOT[e.Index].Direction.Value = null;
                     }
                 }
             }
@@ -1056,34 +1045,34 @@ namespace Csrs.BasicDataModule.ViewModels
                 // oColBHD is assigned before the handler runs because CorrugatedBulkhead,
                 // EnableLowerStool and the frame validations read rows from it.
                 oColBHD = sender as ObservableCollection<BulkheadInformation>;
-                m_DecisionTable[e.PropertyName](e.CollectionIndex);
+                m_DecisionTable[e.PropertyName](e.Index);
             }
 
             if (e.PropertyName.Equals("TypeOfBulkHead"))
             {
                 oColBHD = sender as ObservableCollection<BulkheadInformation>;
-                if (oColBHD != null && oColBHD[e.CollectionIndex] != null)
+                if (oColBHD != null && oColBHD[e.Index] != null)
                 {
                     // Choosing Cargo_Tank turns corrugation on and, on tankers, fills a zero
                     // spacing with the default. Any other type turns corrugation off.
-                    if (oColBHD[e.CollectionIndex].TypeOfBulkHead.Value == BulkHeadType.Cargo_Tank)
+                    if (oColBHD[e.Index].TypeOfBulkHead.Value == BulkHeadType.Cargo_Tank)
                     {
-                        oColBHD[e.CollectionIndex].IsCorrugatedBHD.Value = true;
-                        if (ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker &&  oColBHD[e.CollectionIndex].Spacing.DoubleValue == 0)
+                        oColBHD[e.Index].IsCorrugatedBHD.Value = true;
+                        if (Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker &&  oColBHD[e.Index].Spacing.DoubleValue == 0)
                         {
-                            oColBHD[e.CollectionIndex].Spacing.DoubleValue = SystemConfigurationHelper.Instance.GetInputSpacing().DoubleValue * 1000;
+                            oColBHD[e.Index].Spacing.Nvalue = Convert.ToDouble(System.Configuration.ConfigurationManager.AppSettings["Spacing"]) * 1000;
                         }
                     }
                     else
                     {
-                        oColBHD[e.CollectionIndex].IsCorrugatedBHD.Value = false;
+                        oColBHD[e.Index].IsCorrugatedBHD.Value = false;
                     }
                 }
             }
 
             if (e.PropertyName != "IsSelected")
             {
-                if (ShipModelHandler.Instance.ShipConfiguration == ShipType.BulkCarrier || ShipModelHandler.Instance.ShipConfiguration == ShipType.Tanker)
+                if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.ShipType == ShipType.Tanker)
                 {
                     // The recalculation runs only after the page has loaded, and only for bulk
                     // carriers and tankers.
@@ -1101,15 +1090,15 @@ namespace Csrs.BasicDataModule.ViewModels
                         // direction-dependent values are recomputed only when one of the listed
                         // inputs changed. With incomplete data, the after-frame-dependent values
                         // are recomputed on every change that is not a selection.
-                        if (BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].Spacing.Value.HasValue && BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].IsCorrugatedBHD.Value && BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].IsLowerStool.Value)
+                        if (BulkheadinformationModel.BHDInfoColl[e.Index].Spacing.Nvalue.HasValue && BulkheadinformationModel.BHDInfoColl[e.Index].IsCorrugatedBHD.Value && BulkheadinformationModel.BHDInfoColl[e.Index].IsLowerStool.Value)
                         {
-                            if(BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].AfterFN.Value.HasValue)
+                            if(BulkheadinformationModel.BHDInfoColl[e.Index].AfterFN.Nvalue.HasValue)
                             {
-                                if(BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].ForwardFN.Value.HasValue)
+                                if(BulkheadinformationModel.BHDInfoColl[e.Index].ForwardFN.Nvalue.HasValue)
                                 {
-                                    if(BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].AftH.Value.HasValue)
+                                    if(BulkheadinformationModel.BHDInfoColl[e.Index].AfterHeight.Nvalue.HasValue)
                                     {
-                                        if(BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].FwdH.Value.HasValue)
+                                        if(BulkheadinformationModel.BHDInfoColl[e.Index].ForwardHeight.Nvalue.HasValue)
                                         {
                                             isCorrBHD = true;
                                         }
@@ -1120,25 +1109,25 @@ namespace Csrs.BasicDataModule.ViewModels
 
                         if (isCorrBHD && isrecalDirection)
                         {
-                            m_previousState.CorrDependentProperties(e.CollectionIndex, m_strCorrDirection);
-                            m_previousState.ResetBulkHeadGridItemsFromDataModel();
+                            GraphicsRegionViewModel.FrameSketcher?.DrawStool(e.Index, m_strCorrDirection);
+                            GraphicsRegionViewModel.FrameSketcher?.RefreshBHDProfile();
                         }
                         else if (!isCorrBHD)
                         {
-                            m_previousState.CorrDependentProperties(e.CollectionIndex, m_strAfterFN);
-                            m_previousState.ResetBulkHeadGridItemsFromDataModel();
+                            GraphicsRegionViewModel.FrameSketcher?.DrawStool(e.Index, m_strAfterFN);
+                            GraphicsRegionViewModel.FrameSketcher?.RefreshBHDProfile();
                         }
                     }
                 }              
             }
             // The selection list holds one row index, replaced on each new selection. The
             // previous-selection field points at the same list object, not a copy.
-            if (e.PropertyName == "IsSelected" && BulkheadinformationModel.BulkheadInformations[e.CollectionIndex].IsSelected)
+            if (e.PropertyName == "IsSelected" && BulkheadinformationModel.BHDInfoColl[e.Index].IsSelected)
             {
                 SelectedBHD.Clear();
-                if (!SelectedBHD.Contains(e.CollectionIndex))
+                if (!SelectedBHD.Contains(e.Index))
                 {
-                    SelectedBHD.Add(e.CollectionIndex);
+                    SelectedBHD.Add(e.Index);
                     m_m_BHDInformation_PreviousSelectedItems = null;
                     m_m_BHDInformation_PreviousSelectedItems = SelectedBHD;
                 }
@@ -1206,7 +1195,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (oColBHD[index].ForwardFN.HasValue || oColBHD[index].AfterFN.HasValue)
                 {
-                    string message = "Bulkhead Information :" + BulkheadinformationModel.BulkheadInformations[index].DisplayName.Value + "-";
+                    string message = "Bulkhead Information :" + BulkheadinformationModel.BHDInfoColl[index].BulkHeadInfo.Value + "-";
                     this.AftFrameValidation(message, index);
                     this.FwdFrameValidation(message, index);
                 }
@@ -1223,13 +1212,13 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             var _canValuePasteBHD = param as CsrsCellValuePastingArgs;
 
-            if (_canValuePasteBHD.CellName == "Direction" && DHOTDirectionType != null && DHOTDirectionType.Where(p => p.Value == _canValuePasteBHD.CellValue.ToString()).Count() == 0)
+            if (_canValuePasteBHD.PropertyName == "Direction" && DHOTDirectionType != null && DHOTDirectionType.Where(p => p.Value == _canValuePasteBHD.NewValue.ToString()).Count() == 0)
             {
-                _canValuePasteBHD.CanPaste = CellValuePastingEnum.Cancel;
+                _canValuePasteBHD.PastingAction = CellValuePastingEnum.CancelAndContinue;
             }
-            if (_canValuePasteBHD.CellName == m_strCorrDirection && DirectionTypeList != null && DirectionTypeList.Where(p => p.Value == _canValuePasteBHD.CellValue.ToString()).Count() == 0)
+            if (_canValuePasteBHD.PropertyName == m_strCorrDirection && DirectionTypeList != null && DirectionTypeList.Where(p => p.Value == _canValuePasteBHD.NewValue.ToString()).Count() == 0)
             {
-                _canValuePasteBHD.CanPaste = CellValuePastingEnum.Cancel;
+                _canValuePasteBHD.PastingAction = CellValuePastingEnum.CancelAndContinue;
             }
         }
         #endregion
@@ -1242,7 +1231,7 @@ namespace Csrs.BasicDataModule.ViewModels
         #region Overrides to save and restore changes for FIO/NFIO Ability
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            BulkheadinformationModel.convertAllBulkIndexToInt();
+            base.OnNavigatedTo(navigationContext);
         }
 
         public override void OnNavigatedFrom(NavigationContext navigationContext)
@@ -1257,21 +1246,17 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public override void ConfirmNavigationRequest(NavigationContext navigationContext, Action<bool> continuationCallback)
         {
-            foreach (var item in this.BulkheadinformationModel.BulkheadInformations)
-            {
-                item.IsSourceTab = false;
-            }
-            int? index = UndoRedoHelper.FindTabIndexBasedOnUrl(navigationContext.Uri.OriginalString);
-            int? currentIndex = UndoRedoHelper.FindTabIndexBasedOnModelName(this.BulkheadinformationModel.GetType().Name);
+            int? index = CsrsManageDependency.GetWorkflowByView(navigationContext.Uri.OriginalString);
+            int? currentIndex = CsrsManageDependency.GetWorkflowByModel(this.BulkheadinformationModel.GetType().Name);
             if (!index.HasValue || index < currentIndex)
             {
                 continuationCallback(true);
                 return;
             }
-            NavigateSelectedItemsDataModel(navigationContext, continuationCallback);
-            if (ChangeCount == 0)
+            base.ConfirmNavigationRequest(navigationContext, continuationCallback);
+            if (!IsDirty)
             {
-                CommonUtility.EndEdit("BulkheadInformation", null);
+                CsrsManageDependency.RemoveDirty("BulkheadInformation");
         }
         }
         #endregion
@@ -1284,7 +1269,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (m_BHDResourceProvider != null)
             {
-                return m_BHDResourceProvider.GetResourceValue(key).ToString();
+                return m_BHDResourceProvider.Get(key).ToString();
             }
             return string.Empty;
         }

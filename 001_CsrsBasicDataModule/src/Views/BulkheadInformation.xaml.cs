@@ -1,4 +1,4 @@
-using Csrs.BasicDataModule.ViewModels;
+﻿using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
@@ -88,7 +88,6 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         public BulkheadInformation()
         {
-            FunctionalLog.RecordMessage(FunctionalTags.Start(TraceUtility.Current.GetCurrentScreenId()), TraceEventType.Information, "Bulkhead Information");
 
             // Both casts run before any data context is assigned, so both fields start null;
             // Initialize sets the bulkhead view model again.
@@ -190,7 +189,7 @@ namespace Csrs.BasicDataModule.Views
             setStringerStyle.AllowResize = false;
             setStringerStyle.AllowGroupBy = false;
             setStringerStyle.LabelClickAction = LabelClickAction.Nothing;
-            heightAboveBase.Label = this.bulkheadVM.GetHeading("Height");
+            heightAboveBase.Label = this.bulkheadVM.GetLocalizeAttributeDescriptionStringer("Height");
 
             // Binds to the stringer at this index; for index 2 the path is
             // "Stringer[2].HeightAboveBase.Nvalue".
@@ -268,69 +267,25 @@ namespace Csrs.BasicDataModule.Views
             basicDataWatch.Start();
             this._BCScroll.ScrollToTop();
             this._DhotScroll.ScrollToTop();
-            AbsractModelerFactory modelerFactory = ModelerFactory.Instance;
-            GraphicsRegionViewModel graphicsRegionViewModel = GraphicsRegionViewModel.Instance;
-            graphicsRegionViewModel.LastView = "BulkheadInformation";
-            graphicsRegionViewModel.ClearGraphicsRegionEvent();
-            // Read before any branch below sets the shared draw state to "none", so the deck
-            // drawing receives the value from before this call.
-            string Synch = BulkHeadFrameTableView._drawBHDs;
+            GraphicsRegionViewModel graphicsRegionViewModel = BasicdataConstants.GetGraphicsRegionViewModel();
+            graphicsRegionViewModel.ScreenSelected = "BulkheadInformation";
 
-            if (DrawBHD.Instance != null)
+            // The sketcher draws the bulkheads of the rows: the bulk carrier rows, or the
+            // tanker rows with their stringers.
+            if (GraphicsRegionViewModel.FrameSketcher != null)
             {
-                // Centreline bulkheads are drawn only when the collection holds at least one item;
-                // frame-length and non-self-propelled ships draw differently from tankers.
-                if (BHDInformationGraph.Instance.CLBHD.Bulkheads != null && BHDInformationGraph.Instance.CLBHD.Bulkheads.Count != 0)
+                GraphicsRegionViewModel.FrameSketcher.ReSet();
+                if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                 {
-                    if (DBManager.Instance.ShipType == ShipType.FrameLength ||
-                           DBManager.Instance.ShipType == ShipType.NonSelfPropelled)
-                    {
-                        // The position and breadth text boxes are shown while the graphics are
-                        // drawn and written, then hidden again before the refresh.
-                        DrawBHD.Instance.ShowPosBreadthTB(true);
-
-                        DrawBHD.Instance.DrawCLBHD(BHDInformationGraph.Instance.CLBHD.Bulkheads, BHDInformationGraph.Instance.CLBHD.Annotations,
-                            ZoomSettings.Instance.ZoomX.Value, ZoomSettings.Instance.ZoomY.Value, DBManager.Instance.ShipType, -1, "Highlight");
-
-                        DrawBHD.Instance.WriteTextBoxes(BulkheadData.Instance.BasicDataCLBHD);
-
-                        DrawBHD.Instance.ShowPosBreadthTB(false);
-                        DrawBHD.Instance.RefreshGraphics();
-                        BulkHeadFrameTableView._drawBHDs = "none";
-                    }
-                    else if (DBManager.Instance.ShipType == ShipType.Tanker)
-                    {
-                        DrawBHD.Instance.DrawTankerCLBHD(BHDInformationGraph.Instance.CLBHD.Bulkheads, BHDInformationGraph.Instance.CLBHD.Annotations,
-                            ZoomSettings.Instance.ZoomX.Value, ZoomSettings.Instance.ZoomY.Value, DBManager.Instance.ShipType, -1, "Highlight");
-
-                        DrawBHD.Instance.WriteDHOTTextBoxes(BulkheadData.Instance.BasicDataDHOT);
-                        BulkHeadFrameTableView._drawBHDs = "none";
-                    }
+                    GraphicsRegionViewModel.FrameSketcher.GetBulkHeadDHOTInfo(BulkheadInformationModel.Instance.BhdDHOTInfoColl);
                 }
-
-                // Deck bulkheads are drawn only for tankers whose inner deck bulkheads hold at
-                // least one item; the outer bulkheads are passed without a null check of their
-                // own.
-                if (BHDInformationGraph.Instance.DeckBHD != null && BHDInformationGraph.Instance.DeckBHD.InnerBHD != null
-                    && BHDInformationGraph.Instance.DeckBHD.InnerBHD.Bulkheads != null
-                    && BHDInformationGraph.Instance.DeckBHD.InnerBHD.Bulkheads.Count != 0 && DBManager.Instance.ShipType == ShipType.Tanker)
+                else
                 {
-                    DrawBHD.Instance.DrawDeckBHD(BHDInformationGraph.Instance.DeckBHD.InnerBHD.Bulkheads, BHDInformationGraph.Instance.DeckBHD.InnerBHD.Annotations,
-                        BHDInformationGraph.Instance.DeckBHD.OuterBHD.Bulkheads, BHDInformationGraph.Instance.DeckBHD.OuterBHD.Annotations,
-                        ZoomSettings.Instance.ZoomX.Value, ZoomSettings.Instance.ZoomY.Value, DBManager.Instance.ShipType, Synch, -1, "Highlight");
-
-                    BulkHeadFrameTableView._drawBHDs = "none";
-                    // The tanker text boxes are written again here only for the two-longitudinal
-                    // frame type.
-                    if (BHDInformationGraph.Instance.SelectedBHD.FrameType == BHDFrameType.TwoLongitIcon)
-                    {
-                        DrawBHD.Instance.WriteDHOTTextBoxes(BulkheadData.Instance.BasicDataDHOT);
-                    }
-                    
+                    GraphicsRegionViewModel.FrameSketcher.GetBulkHeadInfo(BulkheadInformationModel.Instance.BHDInfoColl);
                 }
+                GraphicsRegionViewModel.FrameSketcher.RefreshBHDProfile();
+                BulkHeadFrameTableView._drawBHDs = "none";
             }
-            // Set before StringerGeneration and the subscription, so drop-down handlers opened
-            // from this point on act on the graphics.
             BulkheadInformationViewModel.m_pageLoadFlag = true;
             this.bulkheadVM = (BulkheadInformationViewModel)this.DataContext;
             this.StringerGeneration();
@@ -343,7 +298,7 @@ namespace Csrs.BasicDataModule.Views
             // Example log line: "Basic Data BHD Information Graphics Loading time -
             // 00:00:00.4210000".
             string stopWatch = string.Format("{0} time - {1}", "Basic Data BHD Information Graphics Loading", basicDataWatch.Elapsed);
-            Logger.Record(stopWatch, EnumCategory.Interface, EnumPriority.Low);
+            Csrs.Common.CsrsFrameworkHelper.Log(stopWatch, EnumCategory.Performance, EnumPriority.Low);
 
         }
 
@@ -357,14 +312,14 @@ namespace Csrs.BasicDataModule.Views
             // matches the ship type.
             if (isGraphicsCleared)
             {
-                if (DBManager.Instance.ShipType == ShipType.FrameLength ||
-                DBManager.Instance.ShipType == ShipType.NonSelfPropelled)
+                if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier ||
+                Csrs.Common.AppContext.Current.ShipType == ShipType.NonSelfPropelled)
                 {
-                    this.DeleteAllTextBoxes(this.DGBulkInformation);
+                    GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
                 }
                 else
                 {
-                    this.DeleteAllTextBoxes(this.DGBulkInfoDHOT);
+                    GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
                 }
             }
         }
@@ -379,8 +334,8 @@ namespace Csrs.BasicDataModule.Views
             // Removing the shared key lets the next instance of this view register its own view
             // model.
             Application.Current.Resources.Remove("BulkheadViewModel");
-            this.DeleteAllTextBoxes(this.DGBulkInformation);
-            this.DeleteAllTextBoxes(this.DGBulkInfoDHOT);
+            GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
+            GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
 
         }
 
@@ -407,7 +362,7 @@ namespace Csrs.BasicDataModule.Views
             set.LabelPresenterStyle = this.Grid1.Resources["LabelPresenterBHRow"] as Style;
             set.EditorStyle = this.Grid1.Resources["DirectionComboEditor"] as Style;
             set.CellValuePresenterStyle = this.Grid1.Resources["CellValueStyleDirecNStringer"] as Style;
-            dir.Label = this.bulkheadVM.GetHeading(m_direction);
+            dir.Label = this.bulkheadVM.GetLocalizeAttributeDescriptionStringer(m_direction);
             dir.Width = new FieldLength(115);
             dir.Height = new FieldLength(20);
             Binding binding = new Binding("Direction.Value");
@@ -465,13 +420,13 @@ namespace Csrs.BasicDataModule.Views
                 // in this method.
                 int count = this.DGBulkInfoDHOT.FieldLayouts[0].Fields.Count() - 2;
 
-                if ((this.DataContext as BulkheadInformationViewModel).BulkheadData.BasicDataDHOT.Count > 0)
+                if ((this.DataContext as BulkheadInformationViewModel).BulkheadinformationModel.BhdDHOTInfoColl.Count > 0)
                 {
                     // Max over a nullable value would skip nulls, but the Any check keeps the
                     // .Value call from running when every count is null.
-                    if ((this.DataContext as BulkheadInformationViewModel).BulkheadData.BasicDataDHOT.Any(p => p.StringersCount.Value != null))
+                    if ((this.DataContext as BulkheadInformationViewModel).BulkheadinformationModel.BhdDHOTInfoColl.Any(p => p.StringerCount.Value != null))
                     {
-                        maxValueStringers = (this.DataContext as BulkheadInformationViewModel).BulkheadData.BasicDataDHOT.Max(p => p.StringersCount.Value).Value;
+                        maxValueStringers = (this.DataContext as BulkheadInformationViewModel).BulkheadinformationModel.BhdDHOTInfoColl.Max(p => p.StringerCount.Value).Value;
                     }
 
                     // The stringer enum is turned into a number; stringerIndex stays 0 when the
@@ -515,8 +470,7 @@ namespace Csrs.BasicDataModule.Views
             }
 
             p_ActiveGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-            DrawBHD.Instance.ClearHighlight();
-            DrawBHD.Instance.ClearGraphics();
+            GraphicsRegionViewModel.FrameSketcher?.ClearBhdHighlition();
             // -1 marks that no earlier value is held after the graphics are reset.
             BulkheadInformationViewModel._previousValue = -1;
         }
@@ -531,7 +485,7 @@ namespace Csrs.BasicDataModule.Views
             Image imageControl = new Image();
             // Only longitudinally framed and two-longitudinal bulkheads get an image tooltip;
             // other frame types leave the tooltip unchanged.
-            if (BHDInformationGraph.Instance.SelectedBHD.FrameType == BHDFrameType.LongitudinallyFramed)
+            if (BulkheadInformationModel.Instance.BHDFrameType.Value == BHDFrameType.LongitudinallyFramed)
             {
                 uri = new Uri("pack://application:,,,/Csrs.BasicDataModule;component/Csrs.Images/CSRS_Tooltip_BasicData_BulkheadInfo_CLBHDBreadth.png", UriKind.RelativeOrAbsolute);
                 imageControl.Width = 320;
@@ -540,7 +494,7 @@ namespace Csrs.BasicDataModule.Views
 
                 breadth.ToolTip = imageControl;
             }
-            else if (BHDInformationGraph.Instance.SelectedBHD.FrameType == BHDFrameType.TwoLongitIcon)
+            else if (BulkheadInformationModel.Instance.BHDFrameType.Value == BHDFrameType.TwoLongitIcon)
             {
                 uri = new Uri("pack://application:,,,/Csrs.BasicDataModule;component/Csrs.Images/CSRS_Tooltip_BasicData_BulkheadInfo_TwoLongBHDBreadth.png", UriKind.RelativeOrAbsolute);
                 imageControl.Width = 320;
@@ -572,8 +526,8 @@ namespace Csrs.BasicDataModule.Views
             }
             else
             {
-                (this.DataContext as BulkheadInformationViewModel).BulkheadData.BasicDataDHOT[this.DGBulkInfoDHOT.ActiveRecordIndex].StringersCount.Value =
-                    (this.DataContext as BulkheadInformationViewModel).BulkheadData.BasicDataDHOT[this.DGBulkInfoDHOT.ActiveRecordIndex].StringersCount.PreviousValue;
+                (this.DataContext as BulkheadInformationViewModel).BulkheadinformationModel.BhdDHOTInfoColl[this.DGBulkInfoDHOT.ActiveRecordIndex].StringerCount.Value =
+                    (this.DataContext as BulkheadInformationViewModel).BulkheadinformationModel.BhdDHOTInfoColl[this.DGBulkInfoDHOT.ActiveRecordIndex].StringerCount.OldValue;
             }
         }
 
@@ -590,17 +544,17 @@ namespace Csrs.BasicDataModule.Views
                 // Uses the data item index, not the visible row position, so sorting the grid does
                 // not change which bulkhead is picked.
                 int index = this.DGBulkInformation.ActiveCell.Record.DataItemIndex;
-                Csrs.DataModel.Entities.BulkheadInformation value = BulkheadData.Instance.BasicDataCLBHD[index];
+                Csrs.DataModel.Entities.BulkheadInformation value = BulkheadInformationModel.Instance.BHDInfoColl[index];
                 ObservableCollection<object> listOfRecordsToTurnActive = new ObservableCollection<object>();
                 listOfRecordsToTurnActive.Add(value);
 
-                if ((DBManager.Instance.ShipType == ShipType.FrameLength) ||
-                    (DBManager.Instance.ShipType == ShipType.NonSelfPropelled) ||
-                    (DBManager.Instance.ShipType == ShipType.Tanker))
+                if ((Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier) ||
+                    (Csrs.Common.AppContext.Current.ShipType == ShipType.NonSelfPropelled) ||
+                    (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
                 {
                     // Centreline records are passed as the first argument and null for the tanker
                     // list; the second drop-down handler does the reverse.
-                    DrawBHD.Instance.ActivateCLBHDRecordInGraphic(listOfRecordsToTurnActive, null);
+                    GraphicsRegionViewModel.FrameSketcher?.BHDHighlighting(listOfRecordsToTurnActive);
                 }
             }
         }
@@ -616,12 +570,12 @@ namespace Csrs.BasicDataModule.Views
             if (BulkheadInformationViewModel.m_pageLoadFlag == true)
             {
                 int index = this.DGBulkInfoDHOT.ActiveCell.Record.DataItemIndex;
-                BHDInformationDHOT value = BulkheadData.Instance.BasicDataDHOT[index];
+                BHDInformationDHOT value = BulkheadInformationModel.Instance.BhdDHOTInfoColl[index];
                 ObservableCollection<object> listOfRecordsToTurnActive = new ObservableCollection<object>();
                 listOfRecordsToTurnActive.Add(value);
-                if (DBManager.Instance.ShipType == ShipType.Tanker)
+                if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                 {
-                    DrawBHD.Instance.ActivateCLBHDRecordInGraphic(null, listOfRecordsToTurnActive);
+                    GraphicsRegionViewModel.FrameSketcher?.BHDHighlighting(null, listOfRecordsToTurnActive);
                 }
             }
         }
@@ -634,7 +588,7 @@ namespace Csrs.BasicDataModule.Views
         /// <param name="e">Rounted Event Arguments.</param>
         private void _BCScroll_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            this.DeleteAllTextBoxes(this.DGBulkInformation);
+            GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
         }
 
         /// <summary>
@@ -645,7 +599,7 @@ namespace Csrs.BasicDataModule.Views
         /// <param name="e">Rounted Event Arguments.</param>
         private void _DHOTScroll_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            this.DeleteAllTextBoxes(this.DGBulkInfoDHOT);
+            GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
         }
 
         private void HandleValueChangedRollback(object sender, RoutedEventArgs e)
@@ -671,7 +625,7 @@ namespace Csrs.BasicDataModule.Views
                 {
                     // Every rule version except Version990 shows the subscripted form of the
                     // corrugation depth label.
-                    if (this.bulkheadVM.SelectedResultVersion !=
+                    if (this.bulkheadVM.SelectedRuleVersion !=
                         EnumRuleVersions.Version990)
                     {
                         lab.Content = "<S>Depth of Corrugation, d</S><U " + "FontSize=8>cg</U><S> (mm)</S>";
@@ -695,7 +649,7 @@ namespace Csrs.BasicDataModule.Views
 
             // Tagged text such as "<S>…</S><U FontSize=8>cg</U>" is replaced by the formatted
             // object the parser returns.
-            if (TagsPare.ParseTag(conValue, ref fmtObj))
+            if (Csrs.Common.CsrsFrameworkHelper.TryParseScript(conValue, out fmtObj))
             {
                 lab.Content = fmtObj;
             }

@@ -755,6 +755,16 @@ namespace Infragistics.Windows.DataPresenter
 
         public object Tag { get; set; }
 
+        public FieldLength? Width { get; set; }
+
+        public FieldLength? Height { get; set; }
+
+        public object ToolTip { get; set; }
+
+        public string Format { get; set; }
+
+        public Type DataType { get; set; }
+
         public int Row { get; set; }
 
         public int Column { get; set; }
@@ -902,6 +912,23 @@ public AllowFieldFixing AllowFixing { get; set; }
         public LabelClickAction LabelClickAction { get; set; }
 
         public bool? AllowLocking { get; set; }
+
+        public Style LabelPresenterStyle { get; set; }
+
+        public bool? AllowResize { get; set; }
+
+        public bool? AllowGroupBy { get; set; }
+
+        public double CellMinHeight { get; set; }
+
+        public Type EditAsType { get; set; }
+    }
+
+    /// <summary>Width or height of a field: a fixed size in device independent units.</summary>
+    public struct FieldLength
+    {
+        public FieldLength(double value) { Value = value; }
+        public double Value { get; private set; }
     }
 
     public class FieldLayoutSettings : DependencyObject

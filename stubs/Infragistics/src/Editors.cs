@@ -279,6 +279,12 @@ namespace Infragistics.Windows.Editors
     /// <summary>Drop-down editor: Value is the ValuePath of the SelectedItem among ItemsSource.</summary>
     public class XamComboEditor : TextEditorBase
     {
+        /// <summary>The text shown for the selected item.</summary>
+        public object DisplayValue
+        {
+            get { return SelectedItem == null ? Text : SelectedItem.ToString(); }
+        }
+
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(XamComboEditor));
 

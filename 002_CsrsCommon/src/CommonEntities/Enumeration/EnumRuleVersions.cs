@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 
 namespace Csrs.Common.CommonEntities.Enumeration
 {
@@ -75,6 +75,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the rule engine uses.
         BV_2016 = 13,
         BV_2017_01 = 14,
-        BV_Common = 15
+        BV_Common = 15,
+        // The version the bulkhead information screen shows its corrugation depth plainly for.
+        Version990
     }
 }

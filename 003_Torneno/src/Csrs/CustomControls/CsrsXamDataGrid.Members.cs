@@ -1,4 +1,4 @@
-using Csrs.Common;
+﻿using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Infragistics.Windows.DataPresenter;
 using System;
@@ -83,6 +83,12 @@ namespace Csrs.CustomControls
 
         /// <summary>The row operation (Insert, Paste) the grid is running.</summary>
         public string ActiveOperation { get; set; }
+
+        /// <summary>Index of the active record, or -1 when no record is active.</summary>
+        public int ActiveRecordIndex
+        {
+            get { return ActiveRecord == null ? -1 : ActiveRecord.Index; }
+        }
 
         #endregion
 

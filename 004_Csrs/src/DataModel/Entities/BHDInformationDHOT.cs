@@ -26,6 +26,12 @@ namespace Csrs.DataModel.Entities
         private string m_stringerVisibilty;
         private string m_IsEnableStringer;
         private bool m_isSelected;
+
+        /// <summary>
+        /// Set when the rows are generated from the bulkhead frame table: the aft peak and
+        /// collision bulkheads stand on design frames.
+        /// </summary>
+        public bool IsDesignFrame { get; set; }
         private DataAttribute<BulkHeadType> m_bulkHeadType;
         private bool m_isTypeReadOnly;
         #endregion

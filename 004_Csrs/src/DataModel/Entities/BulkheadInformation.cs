@@ -266,6 +266,18 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> DistAftToSteelFwd { get => m_distAftToSteelFwd; set => m_distAftToSteelFwd = value; }
         public NDataAttribute<double> WidthLowerStrakeDetailAft { get => m_widthLowerStrakeDetailAft; set => m_widthLowerStrakeDetailAft = value; }
 
+        /// <summary>
+        /// Set when the rows are generated from the bulkhead frame table: the aft peak and
+        /// collision bulkheads stand on design frames, and the aft peak bulkhead is not stiffened.
+        /// </summary>
+        public bool IsDesignFrame { get; set; }
+        public bool IsStiffener { get; set; } = true;
+
+        /// <summary>
+        /// Stiffener spacing of the bulkhead (mm).
+        /// </summary>
+        public NDataAttribute<double> Spacing { get; } = new NDataAttribute<double>();
+
         public NDataAttribute<int> BHDIntersecOffSet
         {
             get
