@@ -900,7 +900,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 if (Container.Resolve<GraphicsRegionView>("GraphicsRegionView").IsRefreshRequired)
                 {
                     Container.Resolve<GraphicsRegionView>("GraphicsRegionView").Refresh();
-                    Container.Resolve<GraphicsRegionViewModel>("GraphicsRegionViewModel").Refresh();
+                    Container.Resolve<GraphicsRegionViewModel>("GraphicsRegionViewModel").Initialize();
                 }
             }
         }

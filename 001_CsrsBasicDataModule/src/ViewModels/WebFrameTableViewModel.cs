@@ -1,4 +1,4 @@
-using Infragistics.Windows.DataPresenter.Events;
+﻿using Infragistics.Windows.DataPresenter.Events;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
@@ -149,22 +149,22 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // Start frame of the edited row; null means the user cleared it or has not entered
                 // one yet.
-                int? FrameStart = FrameSpacingCollection[e.Index].StartFrame;
+                int? FrameStart = FrameSpacingCollection[e.Index].StartFrame.Nvalue;
                 // The first row has no predecessor, so every branch below requires a non-zero
                 // index; a start frame that differs from the previous row's end frame is only
                 // validated, not corrected.
-                if (e.Index != 0 && FrameStart != null && FrameStart != FrameSpacingCollection[e.Index - 1].EndFrame)
+                if (e.Index != 0 && FrameStart != null && FrameStart != FrameSpacingCollection[e.Index - 1].EndFrame.Nvalue)
                 {
-                    FrameSpacingCollection[e.Index].Validation(EnumInputType.Event);
+                    FrameSpacingCollection[e.Index].ValidateData();
                 }
-                else if (e.Index != 0 && FrameStart == null && FrameSpacingCollection[e.Index - 1].EndFrame != null)
+                else if (e.Index != 0 && FrameStart == null && FrameSpacingCollection[e.Index - 1].EndFrame.Nvalue != null)
                 {
-                    FrameSpacingCollection[e.Index].StartFrame = FrameSpacingCollection[e.Index - 1].EndFrame;
-                    FrameSpacingCollection[e.Index].Validation(EnumInputType.Event);
+                    FrameSpacingCollection[e.Index].StartFrame.Nvalue = FrameSpacingCollection[e.Index - 1].EndFrame.Nvalue;
+                    FrameSpacingCollection[e.Index].ValidateData();
                 }
                 else if (e.Index != 0)
                 {
-                    FrameSpacingCollection[e.Index].Validation(EnumInputType.Event);
+                    FrameSpacingCollection[e.Index].ValidateData();
                 }
             }
             #region Validation
@@ -191,17 +191,17 @@ namespace Csrs.BasicDataModule.ViewModels
                 // A new blank row is appended only when the edited row is the last one, has start,
                 // end and a non-zero spacing, the change is not part of a paste, and no row of
                 // this frame type is currently invalid.
-                if (FrameSpacingCollection[e.Index].EndFrame != null && FrameSpacingCollection[e.Index].StartFrame != null && FrameSpacingCollection[e.Index].SpacingValue != null && FrameSpacingCollection[e.Index].SpacingValue != 0 && m_executeCommName != "Paste" && FrameSpacingCollection.Count == e.Index + 1 && !m_webFrameTableModel.WebFrameSpacing.Where(p => p.FrameType == FrameType).Any(WS => WS.Valid == false))
+                if (FrameSpacingCollection[e.Index].EndFrame.Nvalue != null && FrameSpacingCollection[e.Index].StartFrame.Nvalue != null && FrameSpacingCollection[e.Index].NoOfFSBtwnWF.Nvalue != null && FrameSpacingCollection[e.Index].NoOfFSBtwnWF.Nvalue != 0 && m_executeCommName != "Paste" && FrameSpacingCollection.Count == e.Index + 1 && !FrameSpacingCollection.Any(WS => !WS.IsValid()))
                 {
                     // The new row shares the table model; its frames are left empty for the user
                     // to fill.
-                    WebFrameSpacing myNewWFS = new WebFrameSpacing(m_webFrameTableModel);
+                    WebFrameSpacing myNewWFS = new WebFrameSpacing();
 
 
                     FrameSpacingCollection.Add(myNewWFS);
                     // Called with the row before the new one and the highest FrameNo after the
                     // addition.
-                    OnColumnDataerrorDialog(FrameType.FrameStart, previousModel, FrameSpacingCollection.Max(p => p.FrameNo), myNewWFS);
+                    OnColumnDataerrorDialog(previousModel, myNewWFS);
                 }
                 // Rechecks superset/subset relations for the whole collection even when no row was
                 // added.
@@ -234,11 +234,11 @@ namespace Csrs.BasicDataModule.ViewModels
                     WebFrameSpacing previousModel = FrameSpacingCollection.ElementAt(e.Index);
                     // Same append rule as on end-frame change: last row complete with non-zero
                     // spacing, not pasting, and no invalid row of this frame type.
-                    if (FrameSpacingCollection[e.Index].EndFrame != null && FrameSpacingCollection[e.Index].StartFrame != null && FrameSpacingCollection[e.Index].SpacingValue != null && FrameSpacingCollection[e.Index].SpacingValue != 0 && m_executeCommName != "Paste" && FrameSpacingCollection.Count == e.Index + 1 && !m_webFrameTableModel.WebFrameSpacing.Where(p => p.FrameType == FrameType).Any(WS => WS.Valid == false))
+                    if (FrameSpacingCollection[e.Index].EndFrame.Nvalue != null && FrameSpacingCollection[e.Index].StartFrame.Nvalue != null && FrameSpacingCollection[e.Index].NoOfFSBtwnWF.Nvalue != null && FrameSpacingCollection[e.Index].NoOfFSBtwnWF.Nvalue != 0 && m_executeCommName != "Paste" && FrameSpacingCollection.Count == e.Index + 1 && !FrameSpacingCollection.Any(WS => !WS.IsValid()))
                     {
-                        WebFrameSpacing myNewWFS = new WebFrameSpacing(m_webFrameTableModel);
+                        WebFrameSpacing myNewWFS = new WebFrameSpacing();
                         FrameSpacingCollection.Add(myNewWFS);
-                        OnColumnDataerrorDialog(FrameType.FrameStart, previousModel, FrameSpacingCollection.Max(p => p.FrameNo), myNewWFS);
+                        OnColumnDataerrorDialog(previousModel, myNewWFS);
                     }
                     OnChangedSuperSetSubsetRelationFrameSpacing(FrameSpacingCollection);
                 }

@@ -1,4 +1,4 @@
-using Csrs.BasicDataModule.ViewModels;
+﻿using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -60,16 +60,14 @@ namespace Csrs.BasicDataModule.Views
 
         public void Initialize()
         {
-            TabNavigationManager.AddTabToNavigator(TabIndexManager.GetTabNameForTabIndex(CommonUtility.TabControlName), "Web Frame Table");
-            TabNavigationManager.RegisterView(this, TabIndexManager.GetTabName(CommonUtility.TabControlName));
-            m_eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Microsoft.Practices.Prism.Events.IEventAggregator>();
+            m_eventAggregator = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Microsoft.Practices.Prism.Events.IEventAggregator>();
             // Floor is the tab shown first, so the first tab change validates and prunes the Floor
             // table.
             m_PrevousSelTab = m_strFloor;
             m_DicFrames = new Dictionary<string, FrameType>();
             // Keys are tab headers or sub-grid names and must match them exactly, including the
             // trailing space in "Side ".
-            m_DicFrames.Add(m_strFloor, FrameType.SF_HPF);
+            m_DicFrames.Add(m_strFloor, FrameType.Floor);
             // InitializeDictionary uses Add, which throws on a duplicate key, so it only runs
             // while the Hopper key is absent. Load and the tab handler use the same guard.
             if (!m_DicFrames.ContainsKey(m_strHopper))
@@ -143,45 +141,11 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void InitializeGraphics()
         {
-            var _GraphicsRegionViewModel = GraphicsRegionViewModel.CreateGraphicsRegionInstance();
-            _GraphicsRegionViewModel.InitializeGraphicsElementCollected("WebFrameTableView");
-            _GraphicsRegionViewModel.ClearRegionCollectedInstance();
-
-            var _strSketch = "none";
-
-            if (StaticInfo.m_vlstShipDimEntityModel.m_hullOutlineModel != null &&
-                StaticInfo.m_vlstShipDimEntityModel.m_hullOutlineModel.m_bulkheads != null &&
-                StaticInfo.m_vlstShipDimEntityModel.m_hullOutlineModel.m_bulkheads.Count > 0)
-            {
-                StaticInfo.m_Win.Create();
-
-                StaticInfo.m_Win.InitializeViewPort();
-
-                // Both rule spacing frames are read through .Value, so they must be set whenever
-                // bulkheads exist.
-                StaticInfo.m_Win.DrawLeftHandRuleDatumLine(StaticInfo.m_vlstShipDimEntityModel.m_hullOutlineModel.m_bulkheads,
-                                    StaticInfo.m_vlstShipDimEntityModel.m_hullOutlineModel.m_frameTable,
-                                    StaticInfo.m_vlstWebFrameTableModel.m_sideShellRuleSpacingFrame.Value,
-                                    StaticInfo.m_vlstWebFrameTableModel.m_floorRuleSpacingFrame.Value,
-                                    StaticInfo.Instance.ShipStructureMode,
-                                    -1, _strSketch);
-            }
-            else if (StaticInfo.m_vlstShipDimEntityModel.m_cargoHoldModel != null &&
-                    StaticInfo.m_vlstShipDimEntityModel.m_cargoHoldModel.m_hullOutlineModel != null &&
-                    StaticInfo.m_vlstShipDimEntityModel.m_cargoHoldModel.m_hullOutlineModel.m_bulkheads != null &&
-                    StaticInfo.m_vlstShipDimEntityModel.m_cargoHoldModel.m_hullOutlineModel.m_bulkheads.Count > 0)
-            {
-                StaticInfo.m_Win.Create(StaticInfo.CurrentSketch.ViewType);
-
-                StaticInfo.m_Win.ResetViewPort();
-
-                StaticInfo.m_Win.DrawLeftHandRuleDatumLine(StaticInfo.m_vlstShipDimEntityModel.m_cargoHoldModel.m_hullOutlineModel.m_bulkheads,
-                                    StaticInfo.m_vlstShipDimEntityModel.m_cargoHoldModel.m_hullOutlineModel.m_frameTable,
-                                    StaticInfo.m_vlstWebFrameTableModel.m_sideShellRuleSpacingFrame.Value,
-                                    StaticInfo.m_vlstWebFrameTableModel.m_floorRuleSpacingFrame.Value,
-                                    StaticInfo.Instance.ShipStructureMode,
-                                    -1, _strSketch);
-            }
+            // The ship outline with its frames and bulkheads is drawn first; the web frames of the
+            // tabs go on it.
+            var _GraphicsRegionViewModel = BasicdataConstants.GetGraphicsRegionViewModel();
+            _GraphicsRegionViewModel.ScreenSelected = "WebFrameTableView";
+            _GraphicsRegionViewModel.DrawShip();
         }
 
         /// <summary>
@@ -192,13 +156,13 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void InitializeDictionary()
         {
-            m_DicFrames.Add(m_strHopper, FrameType.HF);
-            m_DicFrames.Add(m_strSide, FrameType.SideFrame);
-            m_DicFrames.Add(m_strDeckTopSide, FrameType.DeckFrame);
-            m_DicFrames.Add(m_strDeck, FrameType.DeckFrame);
-            m_DicFrames.Add("Upper", FrameType.UpperStoolFrame);
-            m_DicFrames.Add("Lower", FrameType.LowerStoolFrame);
-            m_DicFrames.Add(m_strDuctKeel, FrameType.DuctKeelFrame);
+            m_DicFrames.Add(m_strHopper, FrameType.Hopper);
+            m_DicFrames.Add(m_strSide, FrameType.SideShell);
+            m_DicFrames.Add(m_strDeckTopSide, FrameType.TopSide);
+            m_DicFrames.Add(m_strDeck, FrameType.TopSide);
+            m_DicFrames.Add("Upper", FrameType.UpperStool);
+            m_DicFrames.Add("Lower", FrameType.LowerStool);
+            m_DicFrames.Add(m_strDuctKeel, FrameType.DuctKeel);
             m_DicFrames.Add("AftDeck", FrameType.AftForeDeck);
             m_DicFrames.Add("AftSide", FrameType.AftForeSide);
         }
@@ -210,9 +174,21 @@ namespace Csrs.BasicDataModule.Views
         /// <param name="e">The <see cref="RoutedEventArgs" /> instance containing the event data.</param>
         private void BaseView_Loaded(object sender, RoutedEventArgs e)
         {
-            TabNavigationManager.HighlightTab(this);
             _floorTabItem.Focus();
             WebFrameTableViewModel.isLoading = false;
+        }
+
+        /// <summary>
+        /// True until the view's first full load, which Refresh runs.
+        /// </summary>
+        public bool IsRefreshRequired
+        {
+            get { return !m_pageLoadFlag; }
+        }
+
+        public void Refresh()
+        {
+            Load();
         }
 
         public void Load()
@@ -242,10 +218,7 @@ namespace Csrs.BasicDataModule.Views
             ValidateAllWebFT(m_strDuctKeel);
             ValidateAllWebFT(m_strAftFore);
 
-            StaticInfo.m_Win.ClearRegionCollectedInstance();
-            AbsractModelerFactory modeler = ModelFactory.CreateInstance();
-            ComputeHullSection();
-            SetDatagridCount();
+            GraphicsRegionViewModel.FrameSketcher?.ReFresh();
 
             // Set after the first full load. From then on, tab changes in any instance skip the
             // initialisation branch.
@@ -258,7 +231,7 @@ namespace Csrs.BasicDataModule.Views
             m_isGraphicsCleared.Subscribe(BasicDataWebFrameTableGUIEventHanlder);
 
             stopwatch.Stop();
-            CAISAUtility.SignOff(String.Format("{0} time - {1}", "Web Frame Table Graphics Loading", stopwatch.Elapsed), EnumCategory.Debug, EnumPriority.Logical);
+            Csrs.Common.CsrsFrameworkHelper.Log(String.Format("{0} time - {1}", "Web Frame Table Graphics Loading", stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
 
         private void UnloadWFT()
@@ -586,33 +559,28 @@ namespace Csrs.BasicDataModule.Views
             // Must be updated after the previous tab's tables are validated and pruned above,
             // because both steps read the old value.
             m_PrevousSelTab = _tabItem.Header.ToString();
-            if (StaticInfo.m_Win != null)
-            {
-                StaticInfo.m_Win.UpdatedLineNo();
-            }
             WebFrameTableViewModel viem = DataContext as WebFrameTableViewModel;
             viem.m_strCurrntTab = _tabItem.Header.ToString();
 
             // Graphics are redrawn only for projects that are not being loaded from the persistent
             // layer. Line numbers are still updated in both cases.
-            CommonCached.GetCommonCached().StoreWebFrame(_tabItem.Header.ToString());
-            if (!StaticInfo.Instance.LoadProjectFromPersistentLayerFlag)
+            if (!Csrs.Common.Undo.UndoManager.isLoading())
             {
                 PopulateWebFrameGraphics(_tabItem.Header.ToString());
-                StaticInfo.m_Win.RefreshCurrentViewPort();
+                GraphicsRegionViewModel.FrameSketcher?.ReFresh();
             }
 
-            if (StaticInfo.m_Win != null)
+            if (GraphicsRegionViewModel.FrameSketcher != null)
             {
                 // The Deck header has its lines numbered under the Deck/Topside name, matching the
                 // shared DeckFrame table.
                 if (_tabItem.Header.ToString() == m_strDeck)
                 {
-                    StaticInfo.m_Win.UpdatedLineNo(m_strDeckTopSide);
+                    GraphicsRegionViewModel.FrameSketcher.UpdateWebFrametabSelected(m_strDeckTopSide);
                 }
                 else
                 {
-                    StaticInfo.m_Win.UpdatedLineNo(_tabItem.Header.ToString());
+                    GraphicsRegionViewModel.FrameSketcher.UpdateWebFrametabSelected(_tabItem.Header.ToString());
                 }
             }
         }
@@ -627,23 +595,23 @@ namespace Csrs.BasicDataModule.Views
             if (_currentTab == m_strAftFore)
             {
                 var strType = "AftDeck";
-                _ViewModel.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[strType]].ToList().ForEach(p => { p.IsValid(false); });
+                _ViewModel.m_webFrameTableModel.WebFSCollection[m_DicFrames[strType]].ToList().ForEach(p => { p.ValidateData(); });
 
                 var strType2 = "AftSide";
-                _ViewModel.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[strType2]].ToList().ForEach(p => { p.IsValid(false); });
+                _ViewModel.m_webFrameTableModel.WebFSCollection[m_DicFrames[strType2]].ToList().ForEach(p => { p.ValidateData(); });
             }
             else
             if (_currentTab == m_strUpperLower)
             {
                 var strType = "Upper";
-                _ViewModel.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[strType]].ToList().ForEach(p => { p.IsValid(false); });
+                _ViewModel.m_webFrameTableModel.WebFSCollection[m_DicFrames[strType]].ToList().ForEach(p => { p.ValidateData(); });
 
                 var strType2 = "Lower";
-                _ViewModel.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[strType2]].ToList().ForEach(p => { p.IsValid(false); });
+                _ViewModel.m_webFrameTableModel.WebFSCollection[m_DicFrames[strType2]].ToList().ForEach(p => { p.ValidateData(); });
             }
             else
             {
-                _ViewModel.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[_currentTab]].ToList().ForEach(p => { p.IsValid(false); });
+                _ViewModel.m_webFrameTableModel.WebFSCollection[m_DicFrames[_currentTab]].ToList().ForEach(p => { p.ValidateData(); });
             }
         }
 
@@ -680,49 +648,49 @@ namespace Csrs.BasicDataModule.Views
 
             // A row with Start 10, End empty and spacing 3 is not picked here, because Start is
             // set. It is picked by the End frame check below.
-            List<WebFrameSpacing> _lstStartframe = _WebFrameTablesModel_dc.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[m_PrevousSelTab]].Where(p => !p.StartFrameNo.Value.HasValue && (p.EndFrameNo.Value.HasValue || p.FrameSpacingNo.Value.HasValue)).ToList();
+            List<WebFrameSpacing> _lstStartframe = _WebFrameTablesModel_dc.m_webFrameTableModel.WebFSCollection[m_DicFrames[m_PrevousSelTab]].Where(p => !p.StartFrame.Nvalue.HasValue && (p.EndFrame.Nvalue.HasValue || p.NoOfFSBtwnWF.Nvalue.HasValue)).ToList();
             foreach (var item in _lstStartframe)
             {
-                ModelUtil.AddToOutput(XMLHandling.GetMessageText(item.StartFrameNo.DisplayValue, stEntity + ": Start frame", ErrorMessageConstants.GetErrorMessage("G0006"), "WebFrameTableModel", false, EnumErrorType.PositionalValidation, EnumErrorCategory.Critical, null, null, 0, 0));
-                item.StartFrameNo.SetInvalid();
+                Csrs.Common.CsrsFrameworkHelper.AddValidationError(Csrs.Common.CsrsFrameworkHelper.CreateValidationError(item.StartFrame.PropertyName, stEntity + ": Start frame", Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G0006"), "WebFrameTableModel", false, EnumErrorType.Error, EnumErrorCategory.Critical, null, null, 0, 0));
+                item.StartFrame.SetInvalid(Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G0006"));
             }
 
-            List<WebFrameSpacing> _lstStartVrtframe = _WebFrameTablesModel_dc.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[m_PrevousSelTab]].Where(p => !p.EndFrameNo.Value.HasValue && (p.StartFrameNo.Value.HasValue || p.FrameSpacingNo.Value.HasValue)).ToList();
+            List<WebFrameSpacing> _lstStartVrtframe = _WebFrameTablesModel_dc.m_webFrameTableModel.WebFSCollection[m_DicFrames[m_PrevousSelTab]].Where(p => !p.EndFrame.Nvalue.HasValue && (p.StartFrame.Nvalue.HasValue || p.NoOfFSBtwnWF.Nvalue.HasValue)).ToList();
             foreach (var item in _lstStartVrtframe)
             {
-                ModelUtil.AddToOutput(XMLHandling.GetMessageText(item.EndFrameNo.DisplayValue, stEntity + ": End frame", ErrorMessageConstants.GetErrorMessage("G0006"), "WebFrameTableModel", false, EnumErrorType.PositionalValidation, EnumErrorCategory.Critical, null, null, 0, 0));
-                item.EndFrameNo.SetInvalid();
+                Csrs.Common.CsrsFrameworkHelper.AddValidationError(Csrs.Common.CsrsFrameworkHelper.CreateValidationError(item.EndFrame.PropertyName, stEntity + ": End frame", Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G0006"), "WebFrameTableModel", false, EnumErrorType.Error, EnumErrorCategory.Critical, null, null, 0, 0));
+                item.EndFrame.SetInvalid(Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G0006"));
             }
 
-            List<WebFrameSpacing> _lstEndframe = _WebFrameTablesModel_dc.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[m_PrevousSelTab]].Where(p => !p.FrameSpacingNo.Value.HasValue && (p.StartFrameNo.Value.HasValue || p.EndFrameNo.Value.HasValue)).ToList();
+            List<WebFrameSpacing> _lstEndframe = _WebFrameTablesModel_dc.m_webFrameTableModel.WebFSCollection[m_DicFrames[m_PrevousSelTab]].Where(p => !p.NoOfFSBtwnWF.Nvalue.HasValue && (p.StartFrame.Nvalue.HasValue || p.EndFrame.Nvalue.HasValue)).ToList();
             foreach (var item in _lstEndframe)
             {
-                ModelUtil.AddToOutput(XMLHandling.GetMessageText(item.FrameSpacingNo.DisplayValue, stEntity + ": Number of framespacings between webframes", ErrorMessageConstants.GetErrorMessage("G0006"), "WebFrameTableModel", false, EnumErrorType.PositionalValidation, EnumErrorCategory.Critical, null, null, 0, 0));
-                item.FrameSpacingNo.SetInvalid();
+                Csrs.Common.CsrsFrameworkHelper.AddValidationError(Csrs.Common.CsrsFrameworkHelper.CreateValidationError(item.NoOfFSBtwnWF.PropertyName, stEntity + ": Number of framespacings between webframes", Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G0006"), "WebFrameTableModel", false, EnumErrorType.Error, EnumErrorCategory.Critical, null, null, 0, 0));
+                item.NoOfFSBtwnWF.SetInvalid(Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("G0006"));
             }
         }
 
         /// <summary>
         /// Picks rows with no End frame and no spacing count, whatever Start holds. Of those, only
-        /// rows whose Duplicate value is non-zero are cleared and removed; rows with Duplicate 0
-        /// stay in the table.
+        /// rows other than the first are cleared and removed; a lone first row stays in the
+        /// table.
         /// </summary>
         private void DeleteRows(string m_PrevousSelTab)
         {
             WebFrameTableViewModel _WebFrameTablesModel_dc = DataContext as WebFrameTableViewModel;
             // The ToList snapshot lets items be removed from the underlying collection inside the
             // loop without invalidating the enumeration.
-            List<WebFrameSpacing> _lstW = _WebFrameTablesModel_dc.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[m_PrevousSelTab]].Where(p => !p.EndFrameNo.Value.HasValue && !p.FrameSpacingNo.Value.HasValue).ToList();
+            List<WebFrameSpacing> _lstW = _WebFrameTablesModel_dc.m_webFrameTableModel.WebFSCollection[m_DicFrames[m_PrevousSelTab]].Where(p => !p.EndFrame.Nvalue.HasValue && !p.NoOfFSBtwnWF.Nvalue.HasValue).ToList();
             foreach (var item in _lstW)
             {
-                if (item.Duplicate.Value != 0)
+                if (item.RowID.Value != 1)
                 {
                     // The cells are cleared before the row is removed from the model collection.
-                    item.StartFrameNo.Clear();
-                    item.EndFrameNo.Clear();
-                    item.FrameSpacingNo.Clear();
+                    item.StartFrame.Clear();
+                    item.EndFrame.Clear();
+                    item.NoOfFSBtwnWF.Clear();
 
-                    _WebFrameTablesModel_dc.m_webFrameTableModel.m_webFrameSpacingModel[m_DicFrames[m_PrevousSelTab]].Remove(item);
+                    _WebFrameTablesModel_dc.m_webFrameTableModel.WebFSCollection[m_DicFrames[m_PrevousSelTab]].Remove(item);
                 }
             }
         }
@@ -735,33 +703,33 @@ namespace Csrs.BasicDataModule.Views
         {
             // The resolved graphics region view model is not used in this method; drawing goes
             // through StaticInfo.m_Win.
-            GraphicsRegionViewModel _GraphicsRegionViewModel = Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IViewModel>(App.Container, "GraphicsRegionViewModel", new ResolverOverride[0]) as GraphicsRegionViewModel;
+            GraphicsRegionViewModel _GraphicsRegionViewModel = BasicdataConstants.GetGraphicsRegionViewModel();
             // Each case clears the grid selection before drawing the table's spacing lines. A
             // table that is null or filtered out by ship mode is not drawn.
             switch (webFrameTab)
             {
                 case "Floor":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SF_HPF] != null)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.Floor] != null)
                     {
                         _dgFloor.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SF_HPF], FrameType.SF_HPF);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.Floor], FrameType.Floor);
                     }
                     break;
 
                 // Hopper lines are drawn only in EXPRESS mode.
                 case "Hopper":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.HF] != null && StaticInfo.Instance.ShipStructureMode == ShipType.EXPRESS)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.Hopper] != null && Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                     {
                         _dgHopper.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.HF], FrameType.HF);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.Hopper], FrameType.Hopper);
                     }
                     break;
 
                 case "Side ":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SideFrame] != null)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.SideShell] != null)
                     {
                         _dgSideShell.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SideFrame], FrameType.SideFrame);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.SideShell], FrameType.SideShell);
                     }
                     break;
 
@@ -769,43 +737,43 @@ namespace Csrs.BasicDataModule.Views
                 // "Deck" and "Deck/Topside" both draw DeckFrame from the Deck/Topside grid, in
                 // EXPRESS or PSM mode only.
                 case "Deck/Topside":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DeckFrame] != null
-                        && (StaticInfo.Instance.ShipStructureMode == ShipType.EXPRESS || StaticInfo.Instance.ShipStructureMode == ShipType.PSM))
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.TopSide] != null
+                        && (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
                     {
                         _dgTopSide.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DeckFrame], FrameType.DeckFrame);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.TopSide], FrameType.TopSide);
                     }
                     break;
 
                 // Stool lines are drawn only in PSM mode. Lower is drawn before Upper once either
                 // table is non-null.
                 case "Upper/Lower Stool":
-                    if ((m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.LowerStoolFrame] != null || m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.UpperStoolFrame] != null)
-                        && StaticInfo.Instance.ShipStructureMode == ShipType.PSM)
+                    if ((m_WebFrameTablemodel.WebFSCollection[FrameType.LowerStool] != null || m_WebFrameTablemodel.WebFSCollection[FrameType.UpperStool] != null)
+                        && Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                     {
                         _dgUpper.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
                         _dgLower.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.LowerStoolFrame], FrameType.LowerStoolFrame);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.UpperStoolFrame], FrameType.UpperStoolFrame);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.LowerStool], FrameType.LowerStool);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.UpperStool], FrameType.UpperStool);
                     }
                     break;
 
                 case "Duct Keel":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DuctKeelFrame] != null)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.DuctKeel] != null)
                     {
                         _dgDuctKeel.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DuctKeelFrame], FrameType.DuctKeelFrame);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.DuctKeel], FrameType.DuctKeel);
                     }
                     break;
 
                 case "Aft/Fore Part":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeDeck] != null
-                        || m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeSide] != null)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeDeck] != null
+                        || m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeSide] != null)
                     {
                         _dgAFDeck.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
                         _dgAFSide.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeDeck], FrameType.AftForeDeck);
-                        StaticInfo.m_Win.DrawWebFrameSpacingLines(m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeSide], FrameType.AftForeSide);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeDeck], FrameType.AftForeDeck);
+                        GraphicsRegionViewModel.FrameSketcher?.DrawWebFrames(m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeSide], FrameType.AftForeSide);
                     }
                     break;
             }
@@ -821,79 +789,79 @@ namespace Csrs.BasicDataModule.Views
             switch (webFrameTab)
             {
                 case "Floor":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SF_HPF] != null
-                        && m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SF_HPF].Count > 0)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.Floor] != null
+                        && m_WebFrameTablemodel.WebFSCollection[FrameType.Floor].Count > 0)
                     {
-                        _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SF_HPF], FrameType.SF_HPF);
+                        _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.Floor], FrameType.Floor);
                     }
                     break;
 
                 case "Hopper":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.HF] != null
-                        && m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.HF].Count > 0
-                        && StaticInfo.Instance.ShipStructureMode == ShipType.EXPRESS)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.Hopper] != null
+                        && m_WebFrameTablemodel.WebFSCollection[FrameType.Hopper].Count > 0
+                        && Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                     {
-                        _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.HF], FrameType.HF);
+                        _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.Hopper], FrameType.Hopper);
                     }
                     break;
 
                 case "Side ":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SideFrame] != null
-                        && m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SideFrame].Count > 0)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.SideShell] != null
+                        && m_WebFrameTablemodel.WebFSCollection[FrameType.SideShell].Count > 0)
                     {
-                        _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.SideFrame], FrameType.SideFrame);
+                        _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.SideShell], FrameType.SideShell);
                     }
                     break;
 
                 case "Deck":
                 case "Deck/Topside":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DeckFrame] != null
-                        && m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DeckFrame].Count > 0
-                        && (StaticInfo.Instance.ShipStructureMode == ShipType.EXPRESS || StaticInfo.Instance.ShipStructureMode == ShipType.PSM))
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.TopSide] != null
+                        && m_WebFrameTablemodel.WebFSCollection[FrameType.TopSide].Count > 0
+                        && (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
                     {
-                        _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DeckFrame], FrameType.DeckFrame);
+                        _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.TopSide], FrameType.TopSide);
                     }
                     break;
 
                 case "Upper/Lower Stool":
-                    if ((m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.LowerStoolFrame] != null
-                        || m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.UpperStoolFrame] != null)
-                        && StaticInfo.Instance.ShipStructureMode == ShipType.PSM)
+                    if ((m_WebFrameTablemodel.WebFSCollection[FrameType.LowerStool] != null
+                        || m_WebFrameTablemodel.WebFSCollection[FrameType.UpperStool] != null)
+                        && Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                     {
                         // Only one of the two stool tables is required to be non-null by the outer
                         // check, yet Count is read on both here.
-                        if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.LowerStoolFrame].Count > 0)
+                        if (m_WebFrameTablemodel.WebFSCollection[FrameType.LowerStool].Count > 0)
                         {
-                            _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.LowerStoolFrame], FrameType.LowerStoolFrame);
+                            _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.LowerStool], FrameType.LowerStool);
                         }
-                        if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.UpperStoolFrame].Count > 0)
+                        if (m_WebFrameTablemodel.WebFSCollection[FrameType.UpperStool].Count > 0)
                         {
-                            _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.UpperStoolFrame], FrameType.UpperStoolFrame);
+                            _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.UpperStool], FrameType.UpperStool);
                         }
                     }
                     break;
 
                 case "Duct Keel":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DuctKeelFrame] != null
-                        && m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DuctKeelFrame].Count > 0)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.DuctKeel] != null
+                        && m_WebFrameTablemodel.WebFSCollection[FrameType.DuctKeel].Count > 0)
                     {
-                        _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.DuctKeelFrame], FrameType.DuctKeelFrame);
+                        _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.DuctKeel], FrameType.DuctKeel);
                     }
                     break;
 
                 case "Aft/Fore Part":
-                    if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeDeck] != null
-                         || m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeSide] != null)
+                    if (m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeDeck] != null
+                         || m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeSide] != null)
                     {
                         // As with the stools, the outer check requires only one of the two
                         // aft/fore tables to be non-null before Count is read on each.
-                        if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeDeck].Count > 0)
+                        if (m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeDeck].Count > 0)
                         {
-                            _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeDeck], FrameType.AftForeDeck);
+                            _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeDeck], FrameType.AftForeDeck);
                         }
-                        if (m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeSide].Count > 0)
+                        if (m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeSide].Count > 0)
                         {
-                            _ViewModel.populateCalulateWebFrameGraphics(0, m_WebFrameTablemodel.m_webFrameSpacingModel[FrameType.AftForeSide], FrameType.AftForeSide);
+                            _ViewModel.OnSpacingChange(0, m_WebFrameTablemodel.WebFSCollection[FrameType.AftForeSide], FrameType.AftForeSide);
                         }
                     }
                     break;
@@ -948,14 +916,14 @@ namespace Csrs.BasicDataModule.Views
         {
             // GetWebFrameTableEntity is used as a record index. A negative value means there is
             // nothing to act on.
-            if (_dgClicked.GetWebFrameTableEntity() >= 0)
+            if (_dgClicked.ActiveRecordIndex >= 0)
             {
-                if (_dgClicked.Records[_dgClicked.GetWebFrameTableEntity()].IsSelected)
+                if (_dgClicked.Records[_dgClicked.ActiveRecordIndex].IsSelected)
                 {
-                    if (_dgCleared.GetWebFrameTableEntity() > 0)
+                    if (_dgCleared.ActiveRecordIndex > 0)
                     {
-                        _dgCleared.Records[_dgCleared.GetWebFrameTableEntity()].IsActive = false;
-                        _dgCleared.Records[_dgCleared.GetWebFrameTableEntity()].IsSelected = false;
+                        _dgCleared.Records[_dgCleared.ActiveRecordIndex].IsActive = false;
+                        _dgCleared.Records[_dgCleared.ActiveRecordIndex].IsSelected = false;
                     }
                     _dgCleared.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
                 }
@@ -981,7 +949,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void ClearSelection(CsrsXamDataGrid dataGrid)
         {
-            if (dataGrid.GetWebFrameTableEntity() >= 0 && dataGrid.Records.Count > 0)
+            if (dataGrid.ActiveRecordIndex >= 0 && dataGrid.Records.Count > 0)
             {
                 var selectedcells = dataGrid.SelectedItems.Cells;
                 foreach (var cell in selectedcells)
@@ -990,12 +958,12 @@ namespace Csrs.BasicDataModule.Views
                     cell.IsSelected = false;
                 }
 
-                if (dataGrid.Records.Count > dataGrid.GetWebFrameTableEntity())
+                if (dataGrid.Records.Count > dataGrid.ActiveRecordIndex)
                 {
-                    if(dataGrid.Records[dataGrid.GetWebFrameTableEntity()] != null)
+                    if(dataGrid.Records[dataGrid.ActiveRecordIndex] != null)
                     {
-                        dataGrid.Records[dataGrid.GetWebFrameTableEntity()].IsActive = false;
-                        dataGrid.Records[dataGrid.GetWebFrameTableEntity()].IsSelected = false;
+                        dataGrid.Records[dataGrid.ActiveRecordIndex].IsActive = false;
+                        dataGrid.Records[dataGrid.ActiveRecordIndex].IsSelected = false;
                     }
                 }
             }
@@ -1009,10 +977,8 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void ClearWebFrameSelection(CsrsXamDataGrid dataGrid)
         {
-            UpdateRange(dataGrid);
-            StaticInfo.m_Win.StartTransaction();
-            StaticInfo.m_Win.EndTransaction();
-            StaticInfo.m_Win.RefreshCurrentViewPort();
+            GraphicsRegionViewModel.FrameSketcher?.ResetWebFrameSelection();
+            GraphicsRegionViewModel.FrameSketcher?.ReFresh();
         }
 
         /// <summary>
@@ -1078,7 +1044,7 @@ namespace Csrs.BasicDataModule.Views
             }
 
             // Refreshes the viewport so that cleared selections are reflected in the graphics.
-            StaticInfo.m_Win.RefreshCurrentViewPort();
+            GraphicsRegionViewModel.FrameSketcher?.ReFresh();
         }
 
         #endregion Private Methods
