@@ -1,4 +1,4 @@
-using System.ComponentModel;
+﻿using System.ComponentModel;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -14,62 +14,58 @@ namespace Csrs.BasicDataModule.ViewModels
     public void LoadBulkHeadDHOTCTCollection()
     {
       // Above 15 holds nothing changes: the existing bulkheads are kept as they are.
-      if (Model.CurrentProject.Vessel.CargoCollection.Count > 0 && Model.CurrentProject.Vessel.CargoCollection.Count <= 15)
+      if (CargoHoldCount > 0 && CargoHoldCount <= 15)
       {
         // An empty bulkhead list is built fresh; a non-empty one is rebuilt only when the hold
         // count differs from PreviousCount, so an unchanged count keeps the existing bulkheads.
-        if (Model.CurrentProject.Vessel.OutBulkHeads.Count == 0)
+        if (BulkheadCollection.Count == 0)
         {
           Bulkhead aftPeakBulkhead = new Bulkhead();
-          aftPeakBulkhead.ParentVessel = Model.CurrentProject.Vessel;
-          aftPeakBulkhead.Info.Name = GetLocalizedText("AftPeakBHD").ToString();
-          Model.CurrentProject.Vessel.OutBulkHeads.Add(aftPeakBulkhead);
+          aftPeakBulkhead.BulkheadName.Value = GetLocalizedText("AftPeakBHD").ToString();
+          BulkheadCollection.Add(aftPeakBulkhead);
           // Adds Count + 1 bulkheads, numbered downward, so the list after the aft peak runs from
           // the highest number to BHD1. Example: 3 holds give AftPeakBHD, BHD4, BHD3, BHD2, BHD1.
-          for (int index = Model.CurrentProject.Vessel.CargoCollection.Count + 1; index > 0; index--)
+          for (int index = CargoHoldCount + 1; index > 0; index--)
           {
             Bulkhead bulkhead = new Bulkhead();
-            bulkhead.ParentVessel = Model.CurrentProject.Vessel;
-            bulkhead.Info.Name = GetLocalizedText("BHD") + index.ToString();
-            Model.CurrentProject.Vessel.OutBulkHeads.Add(bulkhead);
+            bulkhead.BulkheadName.Value = GetLocalizedText("BHD") + index.ToString();
+            BulkheadCollection.Add(bulkhead);
           }
         }
-        else if (Model.CurrentProject.Vessel.CargoCollection.PreviousCount > Model.CurrentProject.Vessel.CargoCollection.Count || Model.CurrentProject.Vessel.CargoCollection.PreviousCount < Model.CurrentProject.Vessel.CargoCollection.Count)
+        else if (m_previousCargoHoldCount > CargoHoldCount || m_previousCargoHoldCount < CargoHoldCount)
         {
           // Clears before rebuilding so that old bulkheads from the previous count do not remain
           // beside the new ones.
-          Model.CurrentProject.Vessel.OutBulkHeads.Clear();
+          BulkheadCollection.Clear();
           Bulkhead aftPeakBulkhead = new Bulkhead();
-          aftPeakBulkhead.ParentVessel = Model.CurrentProject.Vessel;
-          aftPeakBulkhead.Info.Name = GetLocalizedText("AftPeakBHD").ToString();
-          Model.CurrentProject.Vessel.OutBulkHeads.Add(aftPeakBulkhead);
-          for (int index = Model.CurrentProject.Vessel.CargoCollection.Count + 1; index > 0; index--)
+          aftPeakBulkhead.BulkheadName.Value = GetLocalizedText("AftPeakBHD").ToString();
+          BulkheadCollection.Add(aftPeakBulkhead);
+          for (int index = CargoHoldCount + 1; index > 0; index--)
           {
             Bulkhead bulkhead = new Bulkhead();
-            bulkhead.ParentVessel = Model.CurrentProject.Vessel;
-            bulkhead.Info.Name = GetLocalizedText("BHD") + index.ToString();
-            Model.CurrentProject.Vessel.OutBulkHeads.Add(bulkhead);
+            bulkhead.BulkheadName.Value = GetLocalizedText("BHD") + index.ToString();
+            BulkheadCollection.Add(bulkhead);
           }
         }
       }
-      else if (Model.CurrentProject.Vessel.CargoCollection.Count <= 0)
+      else if (CargoHoldCount <= 0)
       {
-        Model.CurrentProject.Vessel.OutBulkHeads.Clear();
+        BulkheadCollection.Clear();
       }
     }
 
     public void LoadCargoCollShiptypes()
     {
       // Each ship type has its own hold limit: 11 for tankers, 15 for ore and bulk carriers.
-      if (AppModel.Instance.CurrentShipType == ShipType.Tanker)
+      if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
       {
-        if (Model.CurrentVessel.CargoCollection.Count > 0 && Model.CurrentVessel.CargoCollection.Count <= 11)
+        if (CargoHoldCount > 0 && CargoHoldCount <= 11)
         {
           FillCargoHolds();
         }
-        else if (Model.CurrentVessel.CargoCollection.Count <= 0)
+        else if (CargoHoldCount <= 0)
         {
-          Model.CurrentVessel.CargoHolds.Clear();
+          CargoHoldCollection.Clear();
         }
         else
         {
@@ -78,26 +74,26 @@ namespace Csrs.BasicDataModule.ViewModels
           ReloadCargoHolds();
         }
       }
-      if (AppModel.Instance.CurrentShipType == ShipType.OreCarrier)
+      if (Csrs.Common.AppContext.Current.ShipType == ShipType.OreCarrier)
       {
-        if (Model.CurrentVessel.CargoCollection.Count > 0 && Model.CurrentVessel.CargoCollection.Count <= 15)
+        if (CargoHoldCount > 0 && CargoHoldCount <= 15)
         {
           FillCargoHolds();
         }
-        else if (Model.CurrentVessel.CargoCollection.Count <= 0)
+        else if (CargoHoldCount <= 0)
         {
-          Model.CurrentVessel.CargoHolds.Clear();
+          CargoHoldCollection.Clear();
         }
       }
-      if (AppModel.Instance.CurrentShipType == ShipType.BulkCarrier)
+      if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
       {
-        if (Model.CurrentVessel.CargoCollection.Count > 0 && Model.CurrentVessel.CargoCollection.Count <= 15)
+        if (CargoHoldCount > 0 && CargoHoldCount <= 15)
         {
           FillCargoHolds();
         }
-        else if (Model.CurrentVessel.CargoCollection.Count <= 0)
+        else if (CargoHoldCount <= 0)
         {
-          Model.CurrentVessel.CargoHolds.Clear();
+          CargoHoldCollection.Clear();
         }
       }
     }

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -26,28 +26,28 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             try
             {
-                NotifyPropertyChanged();
+                NotifyPropertyChanged("BulkheadCollection");
                 List<Bulkhead> bulkheads = new List<Bulkhead>();
                 // Add All Bulkheads to list, remove Entry condition as we need cargo frame numbers of everyhting
-                bulkheads.AddRange(CargoHolds.Bulkhead.ToList());
+                bulkheads.AddRange(BulkheadCollection.ToList());
                 // DHOT specific bulkhead frame validation removal
                 if (bulkheads.Count > 0)
                 {
-                    // The first entry of CargoHolds.Bulkhead is dropped before merging, so it
+                    // The first entry of BulkheadCollection is dropped before merging, so it
                     // never becomes a hold's start frame in this DHOT load.
                     bulkheads.RemoveAt(0);
                 }
 
                 // Add Entry & CargoHolds Start & Exit Bulkheads from Bulkhead List
-                bulkheads.AddRange(CargoHold.Bulkhead);
+                bulkheads.AddRange(CentreTankBulkheadCollection);
                 // Filter null frames
 
-                bulkheads = bulkheads.Where(p => p.CastFrameNo2T1.HasValue).OrderBy(p => p.CastFrameNo2T1.Value).ToList();
+                bulkheads = bulkheads.Where(p => p.FrameNumber.Nvalue.HasValue).OrderBy(p => p.FrameNumber.Nvalue.Value).ToList();
 
                 // The last framed bulkhead of CargoHold marks where hold assignment stops; if none
-                // has a frame, range stays at CargoHolds.Bulkhead.Count - 1.
-                var lastBulkHead = CargoHold.Bulkhead.Where(p => p.CastFrameNo2T1.HasValue).LastOrDefault();
-                int range = CargoHolds.Bulkhead.Count - 1;
+                // has a frame, range stays at BulkheadCollection.Count - 1.
+                var lastBulkHead = CentreTankBulkheadCollection.Where(p => p.FrameNumber.Nvalue.HasValue).LastOrDefault();
+                int range = BulkheadCollection.Count - 1;
                 if (lastBulkHead != null)
                 {
                     // IndexOf returns -1 when that bulkhead was filtered out of the merged list,
@@ -58,26 +58,26 @@ namespace Csrs.BasicDataModule.ViewModels
                 // framed one; otherwise every gap between consecutive sorted frames fills a hold.
                 // Example: sorted frames 10, 40, 70 give lastFrame 2, so hold 0 spans 10-40 and
                 // hold 1 spans 40-70.
-                int lastFrame = CargoHold.Bulkhead.Any(p => p.CastFrameNo2T1.HasValue == false)?range:bulkheads.Count-1; // For other fields
+                int lastFrame = CentreTankBulkheadCollection.Any(p => p.FrameNumber.Nvalue.HasValue == false)?range:bulkheads.Count-1; // For other fields
 
                 // Over write cargo hold frames
-                if (CargoHold.CargoHold.Count > 0 && bulkheads !=null && bulkheads.Count > 0)
+                if (CentreTankCargoHoldCollection.Count > 0 && bulkheads !=null && bulkheads.Count > 0)
                 {
-                    // The loop assumes CargoHold.CargoHold has at least lastFrame entries; fewer
+                    // The loop assumes CentreTankCargoHoldCollection has at least lastFrame entries; fewer
                     // throws inside ElementAt and the empty catch ends the update part way.
                     for (int i = 0; i < lastFrame; i++)
                     {
-                        CargoHold.CargoHold.ElementAt(i).FrameNoFromText = bulkheads[i].CastFrameNo2T1.ToString();
+                        CentreTankCargoHoldCollection.ElementAt(i).StartFrame.Value = bulkheads[i].FrameNumber.Nvalue;
                         // The guard leaves the last hold's end frame unchanged when no following
                         // bulkhead exists.
                         if (i + 1 < bulkheads.Count)
                         {
-                            CargoHold.CargoHold.ElementAt(i).FrameNoToText = bulkheads[i + 1].CastFrameNo2T1.ToString();
+                            CentreTankCargoHoldCollection.ElementAt(i).EndFrame.Value = bulkheads[i + 1].FrameNumber.Nvalue;
                         }
                         // Both frame inputs are switched to numeric entry on every hold that gets
                         // frames.
-                        CargoHold.CargoHold.ElementAt(i).IpZone_FrameNoFromText.InputType = EnumInputType.NUMBER;
-                        CargoHold.CargoHold.ElementAt(i).IpZone_FrameNoToText.InputType = EnumInputType.NUMBER;
+                        CentreTankCargoHoldCollection.ElementAt(i).StartFrame.InputType = EnumInputType.Numeric;
+                        CentreTankCargoHoldCollection.ElementAt(i).EndFrame.InputType = EnumInputType.Numeric;
                     }
                 }
             }
@@ -93,23 +93,23 @@ namespace Csrs.BasicDataModule.ViewModels
         public void LoadCargoFrameNumbersDHOTCT()
         {
      
-            NotifyPropertyChanged();
+            NotifyPropertyChanged("BulkheadCollection");
                 // Frames are copied only when there is exactly one more bulkhead than holds, so
                 // each hold sits between bulkhead i and i + 1.
-                if (CargoHolds.Bulkhead.Count == CargoHolds.CargoHold.Count+1)
+                if (BulkheadCollection.Count == CargoHoldCollection.Count+1)
                 {
-                   Bulkhead firstbulkHead = CargoHolds.Bulkhead.LastOrDefault(x => x.CastFrameNo2T1.HasValue);
+                   Bulkhead firstbulkHead = BulkheadCollection.LastOrDefault(x => x.FrameNumber.Nvalue.HasValue);
                     // Nothing is copied unless at least one bulkhead has a frame; bulkheads
                     // without a frame still give their empty text to a hold.
                     if(firstbulkHead !=null)
-                    for (int i = 0; i <= CargoHolds.Bulkhead.Count - 2; i++)
+                    for (int i = 0; i <= BulkheadCollection.Count - 2; i++)
                     {
-                        var x=CargoHolds.Bulkhead[i];
-                        var last= CargoHolds.Bulkhead[i+1];
-                        CargoHolds.CargoHold.ElementAt(i).FrameNoFromText = x.CastFrameNo2T1.ToString();
-                        CargoHolds.CargoHold.ElementAt(i).FrameNoToText = last.CastFrameNo2T1.ToString();
-                        CargoHolds.CargoHold.ElementAt(i).IpZone_FrameNoFromText.InputType = EnumInputType.NUMBER;
-                        CargoHolds.CargoHold.ElementAt(i).IpZone_FrameNoToText.InputType = EnumInputType.NUMBER;
+                        var x=BulkheadCollection[i];
+                        var last= BulkheadCollection[i+1];
+                        CargoHoldCollection.ElementAt(i).StartFrame.Value = x.FrameNumber.Nvalue;
+                        CargoHoldCollection.ElementAt(i).EndFrame.Value = last.FrameNumber.Nvalue;
+                        CargoHoldCollection.ElementAt(i).StartFrame.InputType = EnumInputType.Numeric;
+                        CargoHoldCollection.ElementAt(i).EndFrame.InputType = EnumInputType.Numeric;
                         }
                 }
             }
@@ -120,46 +120,46 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void LoadBulkHeadShipTypes()
         {
-            if (ShipType == ShipType.DHOT)
+            if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
                 // Defaults load whenever the count is at or below the type's limit, 11 for DHOT
                 // and 15 for the other two types, even when bulkheads already exist.
-                if (CargoHolds.Bulkhead.Count <= 11)
+                if (BulkheadCollection.Count <= 11)
                 {
-                    LoadHandyMax();
+                    LoadBulkHeadDHOTCTCollection();
                 }
 
-                if (CargoHolds.Bulkhead.Count <= 0)
+                if (BulkheadCollection.Count <= 0)
                 {
-                    CargoHolds.Bulkhead.Clear();
-                }
-            }
-
-            if (ShipType == ShipType.DHOTCT)
-            {
-                if (CargoHolds.Bulkhead.Count <= 15)
-                {
-                    LoadHandyMax();
-                }
-
-                if (CargoHolds.Bulkhead.Count <= 0)
-                {
-                    CargoHolds.Bulkhead.Clear();
+                    BulkheadCollection.Clear();
                 }
             }
 
-            if (ShipType == ShipType.SbCapesizeBc)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.DHOTWithCorr)
             {
-                if (CargoHolds.Bulkhead.Count <= 15)
+                if (BulkheadCollection.Count <= 15)
                 {
-                    // Capesize loads the start set before the shared set.
-                    LoadHandyMaxStart();
-                    LoadHandyMax();
+                    LoadBulkHeadDHOTCTCollection();
                 }
 
-                if (CargoHolds.Bulkhead.Count <= 0)
+                if (BulkheadCollection.Count <= 0)
                 {
-                    CargoHolds.Bulkhead.Clear();
+                    BulkheadCollection.Clear();
+                }
+            }
+
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
+            {
+                if (BulkheadCollection.Count <= 15)
+                {
+                    // Bulk carriers load their hold rows before the bulkheads.
+                    LoadCargoCollShiptypes();
+                    LoadBulkHeadDHOTCTCollection();
+                }
+
+                if (BulkheadCollection.Count <= 0)
+                {
+                    BulkheadCollection.Clear();
                 }
             }
         }
@@ -171,8 +171,8 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // Both the recorded actions and the last transaction are cleared, so nothing can be
             // undone afterward.
-            UndoStackFactory.UndoFACTORYCollection.Clear();
-            UndoStackFactory.UndoLastTransaction.Clear();
+            Csrs.Common.Undo.UndoManager.ClearUndoList();
+            Csrs.Common.Undo.UndoManager.ClearRedoList();
         }
 
         #endregion

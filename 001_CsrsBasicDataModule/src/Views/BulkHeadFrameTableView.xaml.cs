@@ -1,4 +1,4 @@
-using Csrs.BasicDataModule.ViewModels;
+﻿using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
@@ -101,7 +101,6 @@ namespace Csrs.BasicDataModule.Views
                 {
                     Application.Current.Resources.Add("BulkheadFTViewModel", DataContext);
                 }
-                this.SubscribeViewModelEvents();             
             }
         }       
         
@@ -125,17 +124,15 @@ namespace Csrs.BasicDataModule.Views
         {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
-            AbsractModelerFactory.GetModeler().SetActiveView("Bulkhead Frame Table");
-            this.UpdateViewModel();
             _bcScollViewer.ScrollToTop();
             _DHOTScroll.ScrollToTop();
             string strShipType = string.Empty;
-            strShipType = ViewModelLocator.ShipModel.ShipType.ToString();
+            strShipType = Csrs.Common.AppContext.Current.ShipType.ToString();
 
-            GraphicsRegionViewModel graphicsViewModel = ViewModelLocator.GraphicsRegionVM;
+            GraphicsRegionViewModel graphicsViewModel = BasicdataConstants.GetGraphicsRegionViewModel();
 
-            graphicsViewModel.GetBHDForCurrentFramTableView("BulkHeadFrameTableView");
-            graphicsViewModel.DrawFrameTable();
+            graphicsViewModel.ScreenSelected = "BulkHeadFrameTableView";
+            graphicsViewModel.DrawShip();
 
             // Compares against the enum name, so the label reads "CargoHold" only for BulkCarrier
             // and "CargoTank" for every other ship type, including the jumboized bulk carrier.
@@ -149,40 +146,25 @@ namespace Csrs.BasicDataModule.Views
             }
 
             //Set Default Highlight
-            if (ViewModelLocator.BasicDataBHDFTModel != null)
+            BulkheadFrameTableModel bulkheadFrameTable = BulkheadFrameTableModel.Instance;
+            if (GraphicsRegionViewModel.FrameSketcher != null && bulkheadFrameTable.BHDInfo != null && bulkheadFrameTable.BHDInfo.BHCollection != null && bulkheadFrameTable.BHDInfo.BHCollection.Count != 0)
             {
-                if (ViewModelLocator.BasicDataModel.CurrentShip.Bulkheads != null && ViewModelLocator.BasicDataModel.CurrentShip.Bulkheads.Count != 0)
+                double mouldedDepth = PrincipleParticularsModel.Instance.MouldedDepth.Value;
+                double mouldedBreadth = PrincipleParticularsModel.Instance.MouldedBreadth.Value;
+                if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT && bulkheadFrameTable.BHDDHOTInfo != null)
                 {
-                    if (ViewModelLocator.ShipModel.ShipType == ShipType.OilTanker)
-                    {
-                        ViewModelLocator.BasicDataBHDFTModel.DrawBHDFrameTable(ViewModelLocator.BasicDataModel.CurrentShip.Bulkheads, ViewModelLocator.BasicDataModel.CurrentShip.GetNumberOfBulkHeads(), ViewModelLocator.FrameTableModel.CargoTanks.GetNumberOfTanks(), ViewModelLocator.FrameTableModel.SlopTanks.GetNumberOfTanks(), ViewModelLocator.ShipModel.ShipType, -1, _drawBHDs);
-                        // Reset after drawing so that a value placed in _drawBHDs by other code
-                        // affects only the next draw; every drawing branch below does the same.
-                        _drawBHDs = "none";
-                    }
-                    else if (ViewModelLocator.ShipModel.ShipType == ShipType.BulkCarrierJumboized)
-                    {
-                        ViewModelLocator.BasicDataBHDFTModel.DrawBCBHDFrameTable(ViewModelLocator.BasicDataModel.CurrentShip.Bulkheads, ViewModelLocator.BasicDataModel.CurrentShip.GetNumberOfBulkHeads(), ViewModelLocator.FrameTableModel.CargoTanks.GetNumberOfTanks(), ViewModelLocator.FrameTableModel.SlopTanks.GetNumberOfTanks(), ViewModelLocator.ShipModel.ShipType, -1, _drawBHDs);
-                        _drawBHDs = "none";
-                    }
-                    else if (ViewModelLocator.ShipModel.ShipType == ShipType.BulkCarrier)
-                    {
-                        ViewModelLocator.BasicDataBHDFTModel.DrawBCBHDFrameTable(ViewModelLocator.BasicDataModel.CurrentShip.Bulkheads, ViewModelLocator.BasicDataModel.CurrentShip.GetNumberOfBulkHeads(), ViewModelLocator.FrameTableModel.CargoTanks.GetNumberOfTanks(), ViewModelLocator.FrameTableModel.SlopTanks.GetNumberOfTanks(), ViewModelLocator.ShipModel.ShipType, -1, _drawBHDs);
-                        _drawBHDs = "none";
-                    }
+                    GraphicsRegionViewModel.FrameSketcher.DrawBulkHeadCT(bulkheadFrameTable.BHDDHOTInfo.CentreTank.BHCollection, bulkheadFrameTable.BHDDHOTInfo.CentreTank.CHCollection,
+                        bulkheadFrameTable.BHDDHOTInfo.SideTank.BHCollection, bulkheadFrameTable.BHDDHOTInfo.SideTank.CHCollection, mouldedDepth, mouldedBreadth,
+                        Csrs.Common.AppContext.Current.ShipType, "CenterTank", -1, _drawBHDs);
                 }
-
-                // Draw default highlight for Double HOT frame table
-                if (ViewModelLocator.BasicDataModel.BHDFTdoubleHOT != null)
+                else
                 {
-                    var bhds = ViewModelLocator.BasicDataModel.BHDFTdoubleHOT;
-
-                    if (bhds != null && bhds.Inline != null && bhds.Inline.Bulkheads != null && bhds.Inline.Bulkheads.Count > 0 && ViewModelLocator.ShipModel.ShipType == ShipType.BulkCarrier)
-                    {
-                        ViewModelLocator.BasicDataBHDFTModel.DrawDoubleHOTFrameTable(bhds.Inline.Bulkheads, bhds.Inline.GetNumberOfBulkHeads(), bhds.NonInline.Bulkheads, bhds.NonInline.GetNumberOfBulkHeads(), ViewModelLocator.FrameTableModel.CargoTanks.GetNumberOfTanks(), ViewModelLocator.FrameTableModel.SlopTanks.GetNumberOfTanks(), ViewModelLocator.ShipModel.ShipType, _drawBHDs, -1, "Highlight");
-                        _drawBHDs = "none";
-                    }
+                    GraphicsRegionViewModel.FrameSketcher.DrawBulkHeadBCProfileView(bulkheadFrameTable.BHDInfo.BHCollection, bulkheadFrameTable.BHDInfo.CHCollection,
+                        mouldedDepth, mouldedBreadth, Csrs.Common.AppContext.Current.ShipType, -1, _drawBHDs);
                 }
+                // Reset after drawing so that a value placed in _drawBHDs by other code affects
+                // only the next draw.
+                _drawBHDs = "none";
             }
 
             // Both boxes receive focus in turn, so keyboard focus ends on txtCount1.
@@ -194,7 +176,7 @@ namespace Csrs.BasicDataModule.Views
             m_isGraphicsCleared.Unsubscribe(this.BasicDataGUIEventEventHanlder);
             m_isGraphicsCleared.Subscribe(this.BasicDataGUIEventEventHanlder);
             stopwatch.Stop();
-            ErrorLogger.Log(string.Format("{0} time - {1}", "Basic Data BHD Frame Table Graphics Loading", stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            Csrs.Common.CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHD Frame Table Graphics Loading", stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
 
         /// <summary>This method is responsible for handling the checkbox events in the DHot</summary>
@@ -202,9 +184,9 @@ namespace Csrs.BasicDataModule.Views
         {
             // Only bulk carriers use the double-HOT frame types; for other ship types none of the
             // radio buttons is changed.
-            if (ViewModelLocator.ShipModel.ShipType == ShipType.BulkCarrier)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
             {
-                BHDFrameType frameType = ViewModelLocator.BasicDataModel.BulkheadFrameTable.TableType;
+                BHDFrameType frameType = BulkheadFrameTableModel.Instance.BHDFrameType.Value;
                 if (frameType == BHDFrameType.DoubleHOTTopWise)
                 {
                     this.DHOTwithCl.IsChecked = true;
@@ -243,8 +225,8 @@ namespace Csrs.BasicDataModule.Views
         /// <param name="_EnumFile"></param>
         private void SetLocalizeResource(string _EnumFile)
         {
-            m_ResourceProvider = UnityContainerHolder.Container.Resolve<IResourceProvider>();
-            m_ResourceProvider.Create(_EnumFile);
+            m_ResourceProvider = Csrs.Common.CsrsFrameworkHelper.UnityContainer.Resolve<IResourceProvider>();
+            m_ResourceProvider.Initialize(_EnumFile);
         }
         /// <summary>
         /// Retrieve localizable description from the resource file
@@ -257,7 +239,7 @@ namespace Csrs.BasicDataModule.Views
             // throw.
             if (m_ResourceProvider != null)
             {
-                return m_ResourceProvider.GetDescription(_Key).ToString();
+                return m_ResourceProvider.GetString(_Key).ToString();
             }
             return string.Empty;
         }
@@ -278,8 +260,8 @@ namespace Csrs.BasicDataModule.Views
                 // so the next assignment can register its own instance.
                 Application.Current.Resources.Remove("BulkheadFTViewModel");
             }
-            GraphicsRegionViewModel graphicsViewModel = ViewModelLocator.GraphicsRegionVM;
-            graphicsViewModel.ClearGraphicsRegionCollection();
+            GraphicsRegionViewModel graphicsViewModel = BasicdataConstants.GetGraphicsRegionViewModel();
+            GraphicsRegionViewModel.FrameSketcher?.ReSet();
             this.ClearSelection(this.DGBulkHead, "BulkHead");
             this.ClearSelection(this.DGCargoHold, "CargoHold");
         }
@@ -375,7 +357,7 @@ namespace Csrs.BasicDataModule.Views
         {
             // CurrentGridTag is used as a record index; a negative value means there is no current
             // record, and then only the grid-wide clear below runs.
-            if (dataGrid.CurrentGridTag() >= 0 && dataGrid.Records.Count > 0)
+            if (dataGrid.ActiveRecordIndex >= 0 && dataGrid.Records.Count > 0)
             {
                 SelectedCellCollection SC = dataGrid.SelectedItems.Cells as SelectedCellCollection;
                 foreach (Cell c in SC)
@@ -385,10 +367,10 @@ namespace Csrs.BasicDataModule.Views
                 }
                 // Guard against a tag beyond the record count, which can happen after records are
                 // removed.
-                if (dataGrid.Records.Count > dataGrid.CurrentGridTag() && dataGrid.Records[dataGrid.CurrentGridTag()] != null)
+                if (dataGrid.Records.Count > dataGrid.ActiveRecordIndex && dataGrid.Records[dataGrid.ActiveRecordIndex] != null)
                 {
-                    dataGrid.Records[dataGrid.CurrentGridTag()].IsActive = false;
-                    dataGrid.Records[dataGrid.CurrentGridTag()].IsSelected = false;
+                    dataGrid.Records[dataGrid.ActiveRecordIndex].IsActive = false;
+                    dataGrid.Records[dataGrid.ActiveRecordIndex].IsSelected = false;
                 }
             }
             // Always runs, even for an empty grid, so any selection left in the grid is cleared.
@@ -398,10 +380,10 @@ namespace Csrs.BasicDataModule.Views
             // highlights as well.
             if (type != "Grid")
             {
-                ViewModelLocator.BasicDataBHDFTModel.ClearBHDsHightLight();
+                GraphicsRegionViewModel.FrameSketcher?.ClearBhdHighlition();
                 if (type == "CargoHold")
                 {
-                    ViewModelLocator.BasicDataBHDFTModel.ClearCargoToolHighlights();
+                    GraphicsRegionViewModel.FrameSketcher?.ClearCargoSpaceHighlition();
                 }
             }
         }
@@ -419,11 +401,11 @@ namespace Csrs.BasicDataModule.Views
             // A click clears the selection only when DHOTwithCl is checked or the ship is an oil
             // tanker or a jumboized bulk carrier; for other bulk carrier layouts the highlights
             // are kept.
-            if (this.DHOTwithCl.IsChecked == true || ViewModelLocator.ShipModel.ShipType == ShipType.OilTanker || ViewModelLocator.ShipModel.ShipType == ShipType.BulkCarrierJumboized)
+            if (this.DHOTwithCl.IsChecked == true || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT || Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrierJumboized)
             {
                 this.ClearSelection(this.DGBulkHead, "BulkHead");
                 this.ClearSelection(this.DGCargoHold, "CargoHold");
-                ViewModelLocator.BasicDataBHDFTModel.RemoveGraphicsSelection();
+                GraphicsRegionViewModel.FrameSketcher?.ClearBHDSelection();
             }
         }
 
@@ -438,7 +420,7 @@ namespace Csrs.BasicDataModule.Views
             {
                 // Tab moves into the bulkhead grid only when there are cargo holds; with zero the
                 // normal Tab order is used.
-                int cargoHoldCount = ViewModelLocator.BasicDataModel.CurrentShip.CargoHolds.GetNumberOfcargoTanks();
+                int cargoHoldCount = BulkheadFrameTableModel.Instance.BHDInfo.CargoHoldCount.Value;
                 if (cargoHoldCount != 0)
                 {
                     this.ClearSelection(this.DGCargoHold, "CargoHold");
@@ -458,7 +440,7 @@ namespace Csrs.BasicDataModule.Views
             {
                 // Only Tab from the last record, when the current tag equals Count - 1, jumps to
                 // the cargo grid; earlier records let the grid handle Tab itself.
-                if ((sender as CsrsXamDataGrid).CurrentGridTag() == (sender as CsrsXamDataGrid).Records.Count - 1)
+                if ((sender as CsrsXamDataGrid).ActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
                 {
                     this.ClearSelection(this.DGBulkHead, "BulkHead");
                     // Starts the cargo grid at cell index 2, which skips the first two fields;
@@ -477,13 +459,13 @@ namespace Csrs.BasicDataModule.Views
         {
             if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null)
             {
-                if ((sender as CsrsXamDataGrid).CurrentGridTag() == (sender as CsrsXamDataGrid).Records.Count - 1)
+                if ((sender as CsrsXamDataGrid).ActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
                 {
                     this.ClearSelection(this.DGCargoHold, "CargoHold");
                     this.ClearSelection(this.DGBulkHead, "BulkHead");
                     // Wraps back to the count box for the ship type: txtCount for oil tankers and
                     // txtCount1 for every other ship type.
-                    if (ViewModelLocator.ShipModel.ShipType == ShipType.OilTanker)
+                    if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                     {
                         this.txtCount.Focus();
                     }
@@ -569,7 +551,7 @@ namespace Csrs.BasicDataModule.Views
         {
             if (e.Key == Key.Tab)
             {
-                int cargoHoldCount = ViewModelLocator.BasicDataModel.CurrentShip.CargoHolds.GetNumberOfcargoTanks();
+                int cargoHoldCount = BulkheadFrameTableModel.Instance.BHDInfo.CargoHoldCount.Value;
                 if (cargoHoldCount != 0)
                 {
                     this.ClearSelection(this.DGCargoHold, "CargoHold");

@@ -1,4 +1,4 @@
-#region
+﻿#region
 
 using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
 using System.Reflection;
@@ -40,7 +40,7 @@ namespace Csrs.BasicDataModule.Views
             // already handled.
             CenterTankGrid.AddHandler(MouseLeftButtonDownEvent, new MouseButtonEventHandler(MainGrd_MouseDown), false);
             SideTankGrid.AddHandler(MouseLeftButtonDownEvent, new MouseButtonEventHandler(MainGrd_MouseDown), false);
-            m_eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            m_eventAggregator = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<IEventAggregator>();
         }
 
         private void MainGrd_MouseDown(object sender, MouseButtonEventArgs e)
@@ -176,14 +176,11 @@ namespace Csrs.BasicDataModule.Views
 
 
         /// <summary>
-        /// Clears cell and record selection in one grid. With type "Grid" only the selection is
-        /// cleared. Any other type sets the active tank to BulkHead_Bulkhead, and "CargoHold" then
-        /// overrides it with Longitudinal_Bulkhead, so the last call in a sequence decides the
-        /// active tank.
+        /// Clears cell and record selection in one grid.
         /// </summary>
         private void ClearSelection(CsrsXamDataGrid dataGrid, string type="BulkHead")
         {
-            if (dataGrid.iShareActiveRecordIndex >= 0 && dataGrid.Records.Count > 0)
+            if (dataGrid.ActiveRecordIndex >= 0 && dataGrid.Records.Count > 0)
             {
                 SelectedCellCollection sc = dataGrid.SelectedItems.Cells;
                 foreach (var record in sc)
@@ -194,21 +191,13 @@ namespace Csrs.BasicDataModule.Views
 
                 // The stored index can outlive the records, so it is range-checked before
                 // indexing.
-                if (dataGrid.Records.Count > dataGrid.iShareActiveRecordIndex && dataGrid.Records[dataGrid.iShareActiveRecordIndex] != null)
+                if (dataGrid.Records.Count > dataGrid.ActiveRecordIndex && dataGrid.Records[dataGrid.ActiveRecordIndex] != null)
                 {
-                    dataGrid.Records[dataGrid.iShareActiveRecordIndex].IsActive = false;
-                    dataGrid.Records[dataGrid.iShareActiveRecordIndex].IsSelected = false;
+                    dataGrid.Records[dataGrid.ActiveRecordIndex].IsActive = false;
+                    dataGrid.Records[dataGrid.ActiveRecordIndex].IsSelected = false;
                 }
             }
             dataGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-            if (type != "Grid")
-            {
-                BasicDataBulkHeadsViewModel.ActiveTank((int)BasicDataBulkHeadsViewModel.ActiveTanks.BulkHead_Bulkhead);
-                if (type == "CargoHold")
-                {
-                    BasicDataBulkHeadsViewModel.ActiveTank((int)BasicDataBulkHeadsViewModel.ActiveTanks.Longitudinal_Bulkhead);
-                }
-            }
         }
 
         private void DGBulkHead_ExecutedCommand(object sender, ExecutedCommandEventArgs e)
@@ -264,7 +253,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void _noofCentreCargo_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && _noofCentreCargo.Value.CompareTo(decimal.Zero) != 0)
+            if (e.Key == Key.Tab && Convert.ToDecimal(_noofCentreCargo.Value).CompareTo(decimal.Zero) != 0)
             {
                 ClearSelection(this.DGBulkHeadCT, "BulkHead");
                 ClearSelection(this.CenterTankGrid, "CargoHold");
@@ -280,7 +269,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void DGBulkHead_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).iShareActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
+            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).ActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
             {
                 ClearSelection(this.DGBulkHead, "BulkHead");
                 ClearSelection(this.CenterTankGrid, "CargoHold");
@@ -297,7 +286,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void _noOfAddnlBH_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && _noOfAddnlBH.Value.CompareTo(decimal.Zero) != 0)
+            if (e.Key == Key.Tab && Convert.ToDecimal(_noOfAddnlBH.Value).CompareTo(decimal.Zero) != 0)
             {
                 ClearSelection(this.DGBulkHead, "BulkHead");
                 ClearSelection(this.CenterTankGrid, "CargoHold");
@@ -308,7 +297,7 @@ namespace Csrs.BasicDataModule.Views
 
         private void DGBulkHeadCT_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).iShareActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
+            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).ActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
             {
                 ClearSelection(this.DGBulkHead, "BulkHead");
                 ClearSelection(this.DGBulkHeadCT, "BulkHead");
@@ -321,7 +310,7 @@ namespace Csrs.BasicDataModule.Views
 
         private void CenterTankGrid_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).iShareActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
+            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).ActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
             {
                 ClearSelection(this.DGBulkHead, "BulkHead");
                 ClearSelection(this.DGBulkHeadCT, "BulkHead");
@@ -333,7 +322,7 @@ namespace Csrs.BasicDataModule.Views
 
         private void SideTankGrid_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).iShareActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
+            if (e.Key == Key.Tab && (sender as CsrsXamDataGrid).ActiveCell != null && (sender as CsrsXamDataGrid).ActiveRecordIndex == (sender as CsrsXamDataGrid).Records.Count - 1)
             {
                 ClearSelection(this.SideTankGrid, "CargoHold");
                 ClearSelection(this.DGBulkHeadCT,"BulkHead");
@@ -397,8 +386,7 @@ namespace Csrs.BasicDataModule.Views
         }
 
         /// <summary>
-        /// A click on the background drops every grid selection and sets the save and delete state
-        /// for Cargo_Hold.
+        /// A click on the background drops every grid selection.
         /// </summary>
         private void Grid_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
@@ -406,7 +394,6 @@ namespace Csrs.BasicDataModule.Views
             ClearSelection(this.DGBulkHeadCT, "BulkHead");
             ClearSelection(this.CenterTankGrid, "CargoHold");
             ClearSelection(this.SideTankGrid, "CargoHold");
-            BasicDataBulkHeadsViewModel.SaveOrDeleteEnableDisable((int)BasicDataBulkHeadsViewModel.ActiveTanks.Cargo_Hold);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace Csrs.Common.CommonEntities.Enumeration
+﻿namespace Csrs.Common.CommonEntities.Enumeration
 {
     public enum ShipType
     {
@@ -137,6 +137,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         [Localize("None")] TwinSkin, [Localize("None")] SINGLE, [Localize("None")] CATAMARAN, [Localize("None")] Default, [Localize("None")] TankerFSPSO, [Localize("None")] SWATH, [Localize("None")] D_2C, [Localize("None")] DOUBLE_SIDE, [Localize("None")] B_1CFDHAC, [Localize("None")] B_1C, [Localize("None")] WIG, [Localize("None")] US, [Localize("None")] TankerVersion1, [Localize("None")] TankerINT, [Localize("None")] Surface, [Localize("None")] RORO, [Localize("None")] OTHER, [Localize("None")] ORE, [Localize("None")] OIL_WAYBARGE, [Localize("None")] Non_Prismatic, [Localize("None")] GT, [Localize("None")] CombinationCarrierVersion1, [Localize("None")] CARRIER, [Localize("None")] BulkCarrierVersion1,
         [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier,
+        // Members the bulkhead frame table view compares with.
+        [Localize("None")] BulkCarrierJumboized,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT
