@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Globalization;
 using System.Windows.Data;
 
@@ -30,22 +30,22 @@ namespace Csrs.BasicDataModule.Converters
                 // enum itself.
                 switch ((Csrs.Common.CommonEntities.Enumeration.BulkHeadType)value)
                 {
-                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.AFT_PEAK:
+                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.AfterPeak_Tank:
                         ret = "Aft Peak";
                         break;
-                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENGINE_ROOM_AFT:
+                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.EngineRoom:
                         ret = "Engine Room Fwd";
                         break;
-                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.SLOP_TANK_AFT:
+                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.SlopTank:
                         ret = "Slop Tank Fwd";
                         break;
-                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.PUMP_ROOM_AFT:
+                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.PumpRoom:
                         ret = "Pump Room Fwd";
                         break;
-                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.CARGO_HOLD:
+                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.Cargo_Tank:
                         ret = "Cargo";
                         break;
-                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.COLLISION_BULKHEAD:
+                    case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.Collision:
                         ret = "Collision";
                         break;
                 }

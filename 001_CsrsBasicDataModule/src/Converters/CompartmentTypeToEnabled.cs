@@ -1,8 +1,9 @@
-using System;
+﻿using System;
 using System.Globalization;
 using System.Windows.Data;
 using Csrs.Common.CommonEntities;
 using Csrs.Common;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.BasicDataModule.Converters
 {
@@ -19,10 +20,10 @@ namespace Csrs.BasicDataModule.Converters
                 // enabled for all other ship types. The ship type is read again on every
                 // conversion, so a later ship type change applies the next time the binding
                 // updates.
-                if ((App.Instance.ProjectInfo.Config.GetShipType().GetShipType() == Enumeration.ShipType.ChemicalTanker)
+                if ((Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.ChemicalTanker)
                     && (_val == Enumeration.Compartmenttype.POO || _val == Enumeration.Compartmenttype.PLBT))
                     return true;
-                if (App.Instance.ProjectInfo.Config.GetShipType().GetShipType() != Enumeration.ShipType.ChemicalTanker)
+                if (Csrs.Common.AppContext.Current.ShipType != Enumeration.ShipType.ChemicalTanker)
                     return true;
                 return false;
             }

@@ -1,4 +1,4 @@
-using Csrs.DataModel.Entities;
+﻿using Csrs.DataModel.Entities;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -17,9 +17,9 @@ namespace Csrs.BasicDataModule.Converters
                 // When parsing fails, frno stays 0, so non-numeric text looks up frame 0.
                 int.TryParse(value.ToString(), out frno);
                 // If frame numbers repeat, the first matching location wins.
-                FrameLocation frameLocation = DataProvider.FrameLocations_.FirstOrDefault(p => p.fr_no == frno);
+                FrameLocation frameLocation = FrameTableModel.Instance.FLCollection.FirstOrDefault(p => p.FrameNumber.Value == frno);
                 if (frameLocation != null)
-                    return ("X = " + frameLocation.x.ToString("F3"));
+                    return ("X = " + frameLocation.DistanceFromAE.Value.ToString("F3"));
             }
             // With no matching frame, the original value is shown unchanged.
             return value;

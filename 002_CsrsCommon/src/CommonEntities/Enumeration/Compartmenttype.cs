@@ -1,4 +1,4 @@
-namespace Csrs.Common.CommonEntities.Enumeration
+﻿namespace Csrs.Common.CommonEntities.Enumeration
 {
     /// <summary>
     /// Ordinals follow declaration order from Light = 0 to None = 21. Inserting a member shifts
@@ -69,6 +69,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Member the 022 converter shows as empty.
         Undefined,
         // Members the ModelManager pieces use.
-        [Localize("None")] WaterBallastTank, [Localize("None")] WaterBalast, [Localize("None")] WBT_Adjacent, [Localize("None")] WATER_TANKS, [Localize("None")] UpperBallastTank, [Localize("None")] Other, [Localize("None")] OTHER, [Localize("None")] LowerBallastTank, [Localize("None")] FuelTank, [Localize("None")] FuelOilTank, [Localize("None")] DryCargoEsp, [Localize("None")] CargoTank, [Localize("None")] CargoHold
+        [Localize("None")] WaterBallastTank, [Localize("None")] WaterBalast, [Localize("None")] WBT_Adjacent, [Localize("None")] WATER_TANKS, [Localize("None")] UpperBallastTank, [Localize("None")] Other, [Localize("None")] OTHER, [Localize("None")] LowerBallastTank, [Localize("None")] FuelTank, [Localize("None")] FuelOilTank, [Localize("None")] DryCargoEsp, [Localize("None")] CargoTank, [Localize("None")] CargoHold,
+        // Members the compartment type converter compares with.
+        [Localize("None")] POO, [Localize("None")] PLBT
     }
 }

@@ -139,6 +139,8 @@
         [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier,
         // Members the bulkhead frame table view compares with.
         [Localize("None")] BulkCarrierJumboized,
+        // Member the compartment type converter compares with.
+        [Localize("None")] ChemicalTanker,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT
