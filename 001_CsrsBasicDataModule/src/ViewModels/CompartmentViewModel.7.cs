@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Data;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -12,6 +12,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Events;
@@ -26,15 +27,15 @@ namespace Csrs.BasicDataModule.ViewModels
             // Only rows already marked as cargo compartments or ballast tanks are reclassified.
             // Tanks of any other type keep their type, even when a bulkhead stands at their aft
             // end.
-            var objects = m_compartmentInformationModel.CompartmentData.Where(p => (p.TypeOfTank.Value == CompartmentTankType.Compartment) || (p.TypeOfTank.Value == CompartmentTankType.BallastTank)).ToList();
+            var objects = m_compartmentInformationModel.CompInfoColl.Where(p => (p.CompartmentTankType.Value == CompartmentTankType.Cargo) || (p.CompartmentTankType.Value == CompartmentTankType.Ballast)).ToList();
 
             // The tanker and bulk branches differ only in the bulkhead list they search. Tankers
             // use BhdsDHOT, whose type field is BHDType, while bulk carriers use Bhds, whose type
             // field is BulkHeadType.
-            if ((ShipInformation.Current.ShipType) == ShipType.Tanker)
+            if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
                 int previd;
-                ObservableCollectionExtention<BHDInformationDHOT> bulkHeads = BulkheadModel.Fixed.BhdsDHOT;
+                ObservableCollectionExtention<BHDInformationDHOT> bulkHeads = BulkheadInformationModel.Instance.BhdDHOTInfoColl;
                 BHDInformationDHOT currentBulkHead = null;
                 previd = 0;
                 foreach (CompartmentInformation comp in objects)
@@ -43,15 +44,15 @@ namespace Csrs.BasicDataModule.ViewModels
                     // A bulkhead is matched by exact equality of its position with the
                     // compartment's aft end. If none matches, the compartment's type and Pid are
                     // left as they are.
-                    currentBulkHead = bulkHeads.FirstOrDefault(p => p.RelativeLongPostion == comp.AftEnd);
+                    currentBulkHead = bulkHeads.FirstOrDefault(p => p.FrameNumber.Value == comp.StartFrame.Nvalue);
                     if (currentBulkHead != null)
                     {
                         // Any bulkhead type other than plane or corrugated makes the compartment a
                         // ballast tank.
-                        if (currentBulkHead.BHDType.Value != BulkHeadType.PlaneBHD && currentBulkHead.BHDType.Value != BulkHeadType.CorrugatedBHD)
+                        if (currentBulkHead.TypeOfBulkHead.Value != BulkHeadType.PlaneBHD && currentBulkHead.TypeOfBulkHead.Value != BulkHeadType.CorrugatedBHD)
                         {
-                            comp.TypeOfTank.Value = CompartmentTankType.BallastTank;
-                            if (string.IsNullOrEmpty(comp.Pid.Value))
+                            comp.CompartmentTankType.Value = CompartmentTankType.Ballast;
+                            if (string.IsNullOrEmpty(comp.CompartmentName.Value))
                             {
                                 // This takes the first cargo whose Id differs from the one used
                                 // last. With cargos 1, 2 and 3 it alternates 1, 2, 1, 2 and never
@@ -62,40 +63,40 @@ namespace Csrs.BasicDataModule.ViewModels
 
                                 // The Pid is filled only when it is empty, so a value already set
                                 // by the user is kept.
-                                comp.Pid.Value = previousCargo.PatranID;
+                                comp.CompartmentName.Value = previousCargo.PatranID;
                             }
                         }
                         else
                         {
-                            comp.TypeOfTank.Value = CompartmentTankType.Compartment;
+                            comp.CompartmentTankType.Value = CompartmentTankType.Cargo;
                         }
                     }
                 }
             }
-            if (ShipInformation.Current.ShipType == ShipType.Bulk)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
             {
                 int previd;
-                ObservableCollectionExtention<BulkheadInformation> bulkHeads = BulkheadModel.Fixed.Bhds;
+                ObservableCollectionExtention<BulkheadInformation> bulkHeads = BulkheadInformationModel.Instance.BHDInfoColl;
                 BulkheadInformation currentBulkHead = null;
                 previd = 0;
                 foreach (CompartmentInformation comp in objects)
                 {
-                    currentBulkHead = bulkHeads.FirstOrDefault(p => p.RelativeLongPostion == comp.AftEnd);
+                    currentBulkHead = bulkHeads.FirstOrDefault(p => p.FrameNumber.Value == comp.StartFrame.Nvalue);
                     if (currentBulkHead != null)
                     {
-                        if (currentBulkHead.BulkHeadType.Value != BulkHeadType.PlaneBHD && currentBulkHead.BulkHeadType.Value != BulkHeadType.CorrugatedBHD)
+                        if (currentBulkHead.TypeOfBulkHead.Value != BulkHeadType.PlaneBHD && currentBulkHead.TypeOfBulkHead.Value != BulkHeadType.CorrugatedBHD)
                         {
-                            comp.TypeOfTank.Value = CompartmentTankType.BallastTank;
-                            if (string.IsNullOrEmpty(comp.Pid.Value))
+                            comp.CompartmentTankType.Value = CompartmentTankType.Ballast;
+                            if (string.IsNullOrEmpty(comp.CompartmentName.Value))
                             {
                                 Cargos previousCargo = Cargos.FirstOrDefault(p => p.Id != previd);
                                 previd = previousCargo.Id;
-                                comp.Pid.Value = previousCargo.PatranID;
+                                comp.CompartmentName.Value = previousCargo.PatranID;
                             }
                         }
                         else
                         {
-                            comp.TypeOfTank.Value = CompartmentTankType.Compartment;
+                            comp.CompartmentTankType.Value = CompartmentTankType.Cargo;
                         }
                     }
                 }
@@ -137,18 +138,18 @@ namespace Csrs.BasicDataModule.ViewModels
                 Double.TryParse(tempMessage[1], out result);
                 // Positions are compared after rounding to 3 decimals. PlotFrames sends locations
                 // rounded the same way, so echoed values match.
-                FrameLocation frame = FrameModel.Fixed.FrameLocations.FirstOrDefault(p => Math.Round(p.Location.Value, 3) == Math.Round(result, 3));
+                FrameLocation frame = FrameTableModel.Instance.FLCollection.FirstOrDefault(p => Math.Round(p.DistanceFromAE.Value, 3) == Math.Round(result, 3));
                 if (frame != null && m_SelectedComp != null){
                     // The start and end flags are checked independently. When both are set, the
                     // same frame is written to both ends.
                     if (m_bStartFrame)
                     {
-                        m_SelectedComp.StartFrame.Value = frame.Name.Value;
+                        m_SelectedComp.StartFrame.Value = frame.FrameNumber.Value;
                         
                     }
                     if (m_bEndFrame)
                     {
-                        m_SelectedComp.EndFrame.Value = frame.Name.Value;
+                        m_SelectedComp.EndFrame.Value = frame.FrameNumber.Value;
                         
                     }
                 }
@@ -170,12 +171,12 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 // A non-numeric Id makes Convert.ToInt32 throw. Duplicate Ids in Compartments make
                 // SingleOrDefault throw.
-                var comp = Compartments.SingleOrDefault(item => item.Id == Convert.ToInt32(commands[i]));
+                var comp = CompartmentCollection.SingleOrDefault(item => item.CompartmentID.Value == Convert.ToInt32(commands[i]));
                 if (comp != null)
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    comp.ToSelect = true;
+                                    comp.IsSelected = true;
                                 }));
 
                 }
@@ -188,99 +189,52 @@ namespace Csrs.BasicDataModule.ViewModels
             // "|".
             var sb = new StringBuilder("csrs_comp_utils.construct|");
             sb.Append(GetShipTypeForPatran() + "|");
-            sb.Append(root.DesignParameters.FitDepth.Value + "|");
-            sb.Append(root.DesignParameters.DryDockDraft.Value + "|");
-            sb.Append(root.DesignParameters.FxDesign.Value + "|");
-            m_socketServices.SendData(sb.ToString());
+            sb.Append(root.PrincipleParticularsModel.MouldedDepth.Value + "|");
+            sb.Append(root.PrincipleParticularsModel.ScantlingDraught.Value + "|");
+            sb.Append(root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value + "|");
+            m_socketServices.SendCommand(sb.ToString());
         }
         private string GetShipTypeForPatran()
         {
-            // Combinations not listed here send an empty ship type field.
-            string shipType = string.Empty;
-            if (root.GeneralParticulars.ShipType.Value == ShipType.DryCargo && root.GeneralParticulars.HullType.Value == HullType.Double)
-            {
-                shipType = "1";
-            }
-            else if (root.GeneralParticulars.ShipType.Value == ShipType.DryCargo && root.GeneralParticulars.HullType.Value == HullType.Mixed)
-            {
-                shipType = "2";
-            }
-            else if (root.GeneralParticulars.ShipType.Value == ShipType.Tanker && root.GeneralParticulars.HullType.Value == HullType.Single)
-            {
-                shipType = "3";
-            }
-            else if (root.GeneralParticulars.ShipType.Value == ShipType.Tanker && root.GeneralParticulars.HullType.Value == HullType.DoubleBottomTransverse)
-            {
-                shipType = "4";
-            }
-            else if (root.GeneralParticulars.ShipType.Value == ShipType.Bulk)
-            {
-                shipType = "5";
-            }
-            return shipType;
+            // The program's ship type for Patran, sent as its number.
+            return ((int)ModelManager.DetermineShipTypeForPatran()).ToString();
 
         }
         private void PlotFrames()
         {
             var sb = new StringBuilder("csrs_comp_utils.load_frames|");
-            foreach (var frame in root.FrameModel.FrameLocations)
+            foreach (var frame in root.FrameTableModel.FLCollection)
             {
-                sb.AppendFormat("{0}|", Convert.ToString(frame.Name.Value) + "," + Math.Round(frame.Location.Value, 3));
+                sb.AppendFormat("{0}|", Convert.ToString(frame.FrameNumber.Value) + "," + Math.Round(frame.DistanceFromAE.Value, 3));
             }
-            m_socketServices.SendData(sb.ToString());
+            m_socketServices.SendCommand(sb.ToString());
         }
         private void PlotBulkheads()
         {
             var sb = new StringBuilder("csrs_comp_utils.load_bulkheads|");
-            if (ShipInformation.Current.ShipType == ShipType.Tanker)
+            if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
-                // The Value.Value access means HullType is nullable. A null value throws at this
-                // point.
-                if (root.GeneralParticulars.HullType.Value.Value != HullType.Single)
+                foreach (var bulkheads in root.BulkheadInformationModel.BhdDHOTInfoColl)
                 {
-                    foreach (var bulkheads in root.BulkheadModel.BhdsDHOT)
-                    {
-                        sb.AppendFormat("{0}|", Convert.ToString(bulkheads.RelativeLongPostion.Value) + ",0,0");
-                    }
-                }
-                else
-                {
-                    // On single-hull tankers, cargo transverse bulkheads are flagged with a
-                    // trailing 2 instead of 0. Other bulkheads get "pos,0,0".
-                    var cargoBHD = root.CargoTankRegion.CargoTransvBhd.Fixed.Bulkheads;
-                    foreach (var bulkheads in root.BulkheadModel.BhdsDHOT)
-                    {
-                        if (cargoBHD.Any(p => p.RelativeLongPostion == bulkheads.RelativeLongPostion))
-                        {
-                            sb.AppendFormat("{0}|", Convert.ToString(bulkheads.RelativeLongPostion.Value) + ",0,2");
-                        }
-                        else
-                        {
-                            sb.AppendFormat("{0}|", Convert.ToString(bulkheads.RelativeLongPostion.Value) + ",0,0");
-                        }
-                    }
+                    sb.AppendFormat("{0}|", Convert.ToString(FramePosition(bulkheads.FrameNumber.Value)) + ",0,0");
                 }
             }
             else
             {
-                foreach (var bulkheads in root.BulkheadModel.Bhds)
+                foreach (var bulkheads in root.BulkheadInformationModel.BHDInfoColl)
                 {
-                    sb.AppendFormat("{0}|", Convert.ToString(bulkheads.RelativeLongPostion.Value) + ",0,0");
+                    sb.AppendFormat("{0}|", Convert.ToString(FramePosition(bulkheads.FrameNumber.Value)) + ",0,0");
                 }
             }
-            m_socketServices.SendData(sb.ToString());
+            m_socketServices.SendCommand(sb.ToString());
         }
         private void PlotComparments()
         {
-            switch (GetShipType())
+            switch (Csrs.Common.AppContext.Current.ShipType)
             {
-                case ShipType.Tanker:
-                    PlotTankerCompartment();
-                    break;
-                case ShipType.Bulk:
-                    PlotBulkCompartment();
-                    break;
-                case ShipType.DryCargo:
+                case ShipType.DHOTWithCorr:
+                case ShipType.DHOTWithoutCorr:
+                case ShipType.BulkCarrier:
                     PlotCargoCompartment();
                     break;
                 default:
@@ -293,31 +247,27 @@ namespace Csrs.BasicDataModule.ViewModels
         private void ResizePatran()
         {
             var sb = new StringBuilder("csrs_graphics_utils.tile|");
-            m_socketServices.SendData(sb.ToString());
+            m_socketServices.SendCommand(sb.ToString());
         }
         private void PlotCargoCompartment()
         {
             var isValidCompartment = false;
             var sb = new StringBuilder("csrs_comp_cargo.construct|");
-            foreach (var comp in m_compartmentInformationModel.CompartmentData)
+            foreach (var comp in m_compartmentInformationModel.CompInfoColl)
             {
-                if (IsValid(comp) && comp.TypeOfTank.Value == CompartmentTankType.Compartment)
+                if (comp.IsValid() && comp.CompartmentTankType.Value == CompartmentTankType.Cargo)
                 {
                     isValidCompartment = true;
-                    sb.AppendFormat("{0},{1},{2},", comp.Pid.Value, comp.AftEnd.Value.ToString(), comp.ForeEnd.Value.ToString());
-                    // Dry cargo ships always send cargo id 1. Other ship types look up the id from
-                    // the cargo name.
-                    if (ShipInformation.Current.ShipType == ShipType.DryCargo)
-                        sb.Append("1" + "|");
-                    else
-                        sb.Append(GetCargoId(comp.CargoName.Value) + "|");
+                    sb.AppendFormat("{0},{1},{2},", comp.CompartmentName.Value, FramePosition(comp.StartFrame.Value).ToString(), FramePosition(comp.EndFrame.Value).ToString());
+                    // The cargo id is looked up from the compartment's hold.
+                    sb.Append(GetCargoId(comp.CompartmentName.Value) + "|");
                 }
             }
             // When no compartment qualifies, a lone "|" is appended so the command still carries
             // an empty field.
             if (!isValidCompartment)
                 sb.Append("|");
-            m_socketServices.SendData(sb.ToString());
+            m_socketServices.SendCommand(sb.ToString());
         }
 
         #endregion Private Methods

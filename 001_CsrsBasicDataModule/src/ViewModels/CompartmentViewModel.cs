@@ -1,4 +1,4 @@
-#region Namespace Declarations
+﻿#region Namespace Declarations
 
 using Csrs.Common;
 using Csrs.Common.Base;
@@ -292,15 +292,12 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary> 
         private void Initialize()
         {            
-            CellValueChanged();
+            LoadCompartments();
             ButtonCommandInProperty();
-            CommandInitialize();
-            EventCommandSetup();
-            // The order is needed: the calls above must leave CompartmentCollection and its
-            // Collection set, or the subscription below throws. The cast also requires Collection
-            // to be an ObservableCollection, else it throws InvalidCastException.
+            // The order is needed: the calls above must leave CompartmentCollection set, or the
+            // subscription below throws.
             m_strHeaderName = "Compartment Information";
-            ((ObservableCollection<CompartmentInformation>)CompartmentCollection.Collection).CollectionChanged += new NotifyCollectionChangedEventHandler(CompInfoColl_CollectionChanged);
+            CompartmentCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(CompInfoColl_CollectionChanged);
         }        
         #endregion
     }

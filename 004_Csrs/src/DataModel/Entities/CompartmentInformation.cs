@@ -1,4 +1,4 @@
-namespace Csrs.DataModel.Entities
+﻿namespace Csrs.DataModel.Entities
 {
     using System;
     using System.Collections.Generic;
@@ -1138,6 +1138,22 @@ namespace Csrs.DataModel.Entities
                 }
             }
         }
+
+        /// <summary>
+        /// Selection of the compartment's row (Patran reports the compartments picked there).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsSelected
+        {
+            get { return m_isSelected; }
+            set
+            {
+                m_isSelected = value;
+                RaisePropertyChanged("IsSelected");
+            }
+        }
+
+        private bool m_isSelected;
 
         /// <summary>
         /// The identity of the compartment in the FE group tree; its tank definition carries the same.
