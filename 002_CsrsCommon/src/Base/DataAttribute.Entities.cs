@@ -10,6 +10,9 @@ namespace Csrs.Common.Base
     /// </summary>
     public partial class DataAttribute<T>
     {
+        /// <summary>The value (the type's default when none was set).</summary>
+        public T GetValueOrDefault() => Value;
+
         /// <summary>
         /// Name of the property the attribute holds in its item.
         /// </summary>
@@ -186,6 +189,15 @@ namespace Csrs.Common.Base
             Value = value;
         }
 
+        /// <summary>
+        /// The value before the last change (PrevValue), to which an edit that is not kept goes
+        /// back.
+        /// </summary>
+        public T OriginalValue
+        {
+            get { return PrevValue; }
+        }
+
         public void SetStatusValue(EnumInputType inputType)
         {
             InputType = inputType;
@@ -194,6 +206,11 @@ namespace Csrs.Common.Base
         public void AssignValue(T value) => Value = value;
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
+
+        public void SetInputType(EnumInputType inputType) => InputType = inputType;
+
+        /// <summary>Tells the value's listeners that it changed.</summary>
+        public void NotifyPropertyChanged() => NotifyPropertyChanged("Value");
 
         /// <summary>
         /// Removes the attribute's error.

@@ -81,7 +81,12 @@ namespace Csrs.Stage2.Common.Enumerations
         OilTankerA = 3,
         OilTankerB = 4,
         // Members the ModelManager pieces use.
-        WetwayOilStorageBarges, Dryways, ConventionalTanker
+        WetwayOilStorageBarges, Dryways, ConventionalTanker,
+        // Members the fatigue assessment uses.
+        CONTAINER,
+        ORDW,
+        Ship,
+        USV
     }
 
     /// <summary>

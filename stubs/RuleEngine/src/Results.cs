@@ -38,6 +38,9 @@ namespace CSRS.DAC
         public static bool Opened;
         public static readonly List<HDF.NetAttr> NetAttrs = new List<HDF.NetAttr>();
         public static readonly List<HDF.NetAttr> MappedNetAttrs = new List<HDF.NetAttr>();
+
+        /// <summary>The opening definitions of the model's fine mesh (name and fine mesh file of each).</summary>
+        public static readonly List<KeyValuePair<string, string>> OpeningDefs = new List<KeyValuePair<string, string>>();
     }
 
     /// <summary>
@@ -89,6 +92,26 @@ namespace CSRS.DAC
         public static readonly Dictionary<string, List<GroupData>> Groups = new Dictionary<string, List<GroupData>>();
         public static readonly Dictionary<string, List<int>> ElementLists = new Dictionary<string, List<int>>();
         public static string OpenGroups, OpenElementList, OpenDisplacements;
+    }
+
+    /// <summary>
+    /// The engine's fatigue store: the hot spots the last fatigue command got, the fatigue life
+    /// results it holds per hot spot (by name), and the stress read-out points and SRP check
+    /// states of the hot spots.
+    /// </summary>
+    public static class FatigueDb
+    {
+        public static readonly List<string> Assessed = new List<string>();
+        public static readonly Dictionary<string, List<FatigueLifeResult>> Lives = new Dictionary<string, List<FatigueLifeResult>>();
+        public static readonly Dictionary<string, double[]> ReadOutPoints = new Dictionary<string, double[]>();
+        public static readonly Dictionary<string, int> SrpStatus = new Dictionary<string, int>();
+    }
+
+    /// <summary>One fatigue life result of a hot spot: its loading condition and surface (enum values) and lives.</summary>
+    public class FatigueLifeResult
+    {
+        public int LoadingCondition, Surface;
+        public double FatigueLife, DamageRatio, TotalDamage, DesignLife, RemainingLife;
     }
 
     /// <summary>

@@ -45,6 +45,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TypeA,
         // A step the user has not completed yet (the enforced boundary conditions model).
         NotValidated,
+        // Members the fatigue assessment uses.
+        BOTH,
         ERROR = Error,
         None = NONE
     }

@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         REV,
         TEMPLATE_SHIP,
 
+        // No project (the open project was closed).
+        None,
+
         // The weight and buoyancy data changed (the basic data navigation is rebuilt).
         WBChanged,
 

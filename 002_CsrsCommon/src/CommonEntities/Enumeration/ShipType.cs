@@ -141,6 +141,15 @@
         [Localize("None")] BulkCarrierJumboized,
         // Member the compartment type converter compares with.
         [Localize("None")] ChemicalTanker,
+        // Members the fatigue assessment uses.
+        [Localize("None")]
+        BCA,
+        [Localize("None")]
+        Forward,
+        [Localize("None")]
+        ShuttleTankerSingle,
+        [Localize("None")]
+        HOMOGENEOUS,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT

@@ -445,5 +445,7 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> DimDakL { get; set; } = new DataAttribute<double>();
         public DataAttribute<double> DimThetaD { get; set; } = new DataAttribute<double>();
         public DataAttribute<double> DimSpan { get; set; } = new DataAttribute<double>();
+        // Members the modeler reads.
+        public List<int> StrakeIdList { get; } = new List<int>();
     }
 }
