@@ -19,14 +19,14 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static StrengthFineMeshScreening GetStrengthFineMeshScreeningModel()
         {
-            var fineModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").GetFineMeshScreeningModel();
+            var fineModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FineMeshScreeningModel;
             StrengthFineMeshScreening objFineMesh = null;
 
-            if (fineModel.StrengthFineMeshScreenings.Count > 0)
+            if (fineModel.StrFMScreening.Count > 0)
             {
                 // Only the screening whose analysis date equals the project's AnalysisDate is
                 // returned. If none matches, or the list is empty, the result is null.
-                objFineMesh = fineModel.StrengthFineMeshScreenings.FirstOrDefault<StrengthFineMeshScreening>(p => p.DateAnalysisPerformed == Convert.ToDateTime(ShipModel.Default.ProjectModel.AnalysisDate));
+                objFineMesh = fineModel.StrFMScreening.FirstOrDefault<StrengthFineMeshScreening>(p => p.ModelId == GetActivatedFEModel()?.ModelId.Value);
             }
             return objFineMesh;
         }
@@ -36,7 +36,7 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static FatigueScreeningModel GetFatigueScreeningModel()
         {
-            return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").GetFatigueScreeningModel();
+            return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FatigueScreeningModel;
         }
 
         /// <summary>
@@ -44,14 +44,14 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static FatigueScreening GetFatigueScreening()
         {
-            var fatigueModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").GetFatigueScreeningModel();
+            var fatigueModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FatigueScreeningModel;
             FatigueScreening obFatigueScreening = null;
 
-            if (fatigueModel.FatigueScreenings.Count > 0)
+            if (fatigueModel.FatScreening.Count > 0)
             {
                 // Both dates go through Convert.ToDateTime, so AnalysisDate must parse as a date
                 // on both sides. The result is null when nothing matches.
-                obFatigueScreening = fatigueModel.FatigueScreenings.FirstOrDefault<FatigueScreening>(p => Convert.ToDateTime(p.AnalysisDate) == Convert.ToDateTime(ShipModel.Default.ProjectModel.AnalysisDate));
+                obFatigueScreening = fatigueModel.FatScreening.FirstOrDefault<FatigueScreening>(p => p.ModelId.Value == GetActivatedFEModel()?.ModelId.Value);
             }
             return obFatigueScreening;
         }
@@ -85,7 +85,7 @@ namespace Csrs.DataModelModule
             {
                 // Placing the write in finally means the message is logged even if the range
                 // checks throw, using whatever category and priority were set by then.
-                DocManager.WriteLog(strErrorMsg, enmCategory, enmPriority);
+                CsrsFrameworkHelper.Log(strErrorMsg, enmCategory, enmPriority);
             }
             
         }
@@ -105,7 +105,7 @@ namespace Csrs.DataModelModule
 
                     if (CompareShipType())
                     {
-                        if (ShipModel.Default.ProjectModel.StrengthFineMeshScreenings.Count > 0)
+                        if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FineMeshScreeningModel.StrFMScreening.Count > 0)
                         {
                             // Existing fine mesh screenings mean earlier basic data is present, so
                             // the user has to confirm the overwrite. If they answer No, the method
@@ -116,7 +116,7 @@ namespace Csrs.DataModelModule
                             if (objDialogResult == MessageBoxResult.Yes)
                             {
                                 InitiateImport();
-                                DocManager.NotifyProjectImport(ShipModel.Default.RootModel, true);
+                                NotifyProjectImport(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root"), true);
                             }
                             else
                             {
@@ -126,28 +126,28 @@ namespace Csrs.DataModelModule
                         else
                         {
                             InitiateImport();
-                            DocManager.NotifyProjectImport(ShipModel.Default.RootModel, false);
+                            NotifyProjectImport(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root"), false);
                         }
                     }
                     else
                     {
                         dialogService.Show("Import Basic Data", "Cannot import basic data as the source and target ship types are different.", MessageBoxButton.OK, MessageBoxImage.Error);
-                        DocManager.NotifyProjectImport(ShipModel.Default.RootModel, false);
+                        NotifyProjectImport(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root"), false);
                     }
                 }
                 else
                 {
                     dialogService.Show("Import Basic Data", "Save the CSR FEA project file after providing all the mandatory fields for project setup before importing basic data.", MessageBoxButton.OK, MessageBoxImage.Error);
-                    DocManager.NotifyProjectImport(ShipModel.Default.RootModel, false);
+                    NotifyProjectImport(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root"), false);
                 }
             }
             catch (Exception exe)
             {
-                DocManager.NotifyProjectImport(ShipModel.Default.RootModel, false);
+                NotifyProjectImport(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root"), false);
                 // Only the stack trace of the caught exception is passed on; its message is not
                 // included.
                 var csrex = new CsrsException("An error occured during Basic Data Import", exe.StackTrace);
-                ExceptionService.HandleExceptionWithMessageBox(csrex);
+                csrex.LogAndDisplay();
             }
             finally
             {
@@ -155,7 +155,7 @@ namespace Csrs.DataModelModule
                 // InitiateImport. They are reset on every path so the next import starts clean.
                 m_objDb = null;
                 m_filename = null;
-                Notifiers.NotifyBasicDataImport();
+                NotifyBasicDataImport();
             }
         }
 
@@ -163,15 +163,15 @@ namespace Csrs.DataModelModule
         private static bool ValidateProjectSetUp()
         {
             bool canGo = false;
-            var project = ShipModel.Default.ProjectModel;
+            var project = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
 
             // The target project counts as saved only if a ".csrh2" file exists in
             // OutputDirectory, named after CsrsFileName without its extension. A bulk carrier must
             // also have a ProjectDetailModel.
-            if ((project != null && System.IO.File.Exists(Path.GetFullPath(project.OutputDirectory) + "\\" + Path.GetFileNameWithoutExtension(project.CsrsFileName) + ".csrh2")))
+            if ((project != null && System.IO.File.Exists(Path.GetFullPath(project.ProjectFolder.Value) + "\\" + Path.GetFileNameWithoutExtension(project.ProjectName.Value) + ".csrh2")))
             {
-                if (project.ShipType == Common.CommonEntities.Enumeration.ShipType.DHOT || project.ShipType == Common.CommonEntities.Enumeration.ShipType.CombinationCarrier
-                    || (project.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier && project.ProjectDetailModel != null))
+                if (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.DHOT || project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.CombinationCarrier
+                    || (project.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.BulkCarrier && project.HullType.Value != null))
                 {
                     canGo = true;
                 }
@@ -186,19 +186,16 @@ namespace Csrs.DataModelModule
             // and the caller reports a ship type mismatch.
             if (m_objDb != null)
             {
-                // The models are cleared with true before the source ProjectModel is read and
-                // cleared with false after it. That way the read leaves
-                // ShipModel.Default.ProjectModel describing the target project used in the
-                // comparison below.
-                ShipModel.Default.ClearAllModels(true);
+                // The source ProjectModel is read as a stored model, outside the open project.
+                JsonHelper.IsSerializingOrDeserializing = true;
 
                 sourceProjectModel = (ProjectModel)m_objDb.GetModel("ProjectModel", typeof(ProjectModel));
 
-                ShipModel.Default.ClearAllModels(false);
+                JsonHelper.IsSerializingOrDeserializing = false;
 
                 if (sourceProjectModel != null)
                 {
-                    var targetProjectModel = ShipModel.Default.ProjectModel;
+                    var targetProjectModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
 
                     // The source file name is checked for ".csrh1". Those files carry the Version1
                     // ship types, so each one is mapped to its current type before it is compared
@@ -208,15 +205,15 @@ namespace Csrs.DataModelModule
                         switch (sourceProjectModel.ShipType.Value)
                         {
                             case Common.CommonEntities.Enumeration.ShipType.TankerVersion1:
-                                canGo = targetProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.DHOT;
+                                canGo = targetProjectModel.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.DHOT;
                                 break;
 
                             case Common.CommonEntities.Enumeration.ShipType.BulkCarrierVersion1:
-                                canGo = targetProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier;
+                                canGo = targetProjectModel.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.BulkCarrier;
                                 break;
 
                             case Common.CommonEntities.Enumeration.ShipType.CombinationCarrierVersion1:
-                                canGo = targetProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.CombinationCarrier;
+                                canGo = targetProjectModel.ShipType.Value == Common.CommonEntities.Enumeration.ShipType.CombinationCarrier;
                                 break;
 
                             default:
@@ -226,7 +223,7 @@ namespace Csrs.DataModelModule
                     else
                     {
                         // For other files the ship types must match exactly.
-                        canGo = sourceProjectModel.ShipType == targetProjectModel.ShipType;
+                        canGo = sourceProjectModel.ShipType.Value == targetProjectModel.ShipType.Value;
                     }
                 }
             }
@@ -235,47 +232,13 @@ namespace Csrs.DataModelModule
         private static ISqliteDbManager InitSqlDB(string filename)
         {
             m_filename = filename;
-            ISqliteDbManager objDB = new SqliteDbManager();
+            ISqliteDbManager objDB = new SqliteDBManager();
             objDB.SetDataBase(filename);
             return objDB;
         }
         private static void InitiateImport()
         {
-            DataModelManager.InitialiseFromSqlDB();
-            // LoadAllModels runs only for ".csrh2" sources. Any other file goes straight from the
-            // SQL initialisation to the tank and component rebuild.
-            if (m_filename.Contains(".csrh2"))
-            {
-                ShipModel.Default.LoadAllModels();
-            }
-
-            ShipModel.Default.OnMaterialCreated();
-
-            // Side tanks are built for tankers and combination carriers, and for double hull bulk
-            // carriers. Any other bulk carrier gets hopper tanks instead. This reads
-            // ProjectDetailModel.HullType, so a bulk carrier must have a ProjectDetailModel, which
-            // ValidateProjectSetUp requires before import starts.
-            if (ShipModel.Default.ProjectModel.ShipType != Common.CommonEntities.Enumeration.ShipType.BulkCarrier
-                || (ShipModel.Default.ProjectModel.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier && ShipModel.Default.ProjectModel.ProjectDetailModel.HullType == Common.CommonEntities.Enumeration.HullType.DoubleSkin))
-            {
-                ShipModel.Default.SideTankModel.SetSideTanks();
-            }
-            else
-            {
-                ShipModel.Default.HopperTankModel.SetHopperTanks();
-            }
-
-            ShipModel.Default.DeckHouseModel.SetComponentDataSource();
-
-            if (ShipModel.Default.ProjectModel.ShipType != Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
-            {
-                ShipModel.Default.BuildEnviromentalDataModel();
-            }
-
-            // The plate and stiffener collections are emptied as the last step of the import.
-            ShipModel.Default.AllPlates.Clear();
-            ShipModel.Default.AllStiffeners.Clear();
-            ShipModel.Default.AllTopHatStiffeners.Clear();
+            InitialiseFromSqlDB();
         }
         #endregion
     }

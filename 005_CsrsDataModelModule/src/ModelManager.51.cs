@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 
 namespace Csrs.DataModelModule
@@ -27,24 +28,24 @@ namespace Csrs.DataModelModule
             PrincipleParticularsModel principleParticularsTmp = null;
             // The read is wrapped in BeginTransaction(true)/BeginTransaction(false), and the fetch
             // must stay between them. An exception from ExecuteSqlString skips the closing call.
-            SQLiteTransactionManager.BeginTransaction(true);
+            JsonHelper.IsSerializingOrDeserializing = true;
             principleParticularsTmp = (PrincipleParticularsModel)m_objDb.ExecuteSqlString("PrincipleParticularsModel", typeof(PrincipleParticularsModel));
-            SQLiteTransactionManager.BeginTransaction(false);
+            JsonHelper.IsSerializingOrDeserializing = false;
             if (principleParticularsTmp != null)
             {
-                var info = DataModelCreator.GetPrincipleParticularsInfo();
+                var info = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
                 info.LengthBetweenPerpendiculars.Value = principleParticularsTmp.LengthBetweenPerpendiculars.Value;
                 info.LengthOnDesignWaterline.Value = principleParticularsTmp.LengthOnDesignWaterline.Value;
                 info.LengthOnWaterlineAtFullLoad.Value = principleParticularsTmp.LengthOnWaterlineAtFullLoad.Value;
                 info.LengthOverall.Value = principleParticularsTmp.LengthOverall.Value;
-                info.Breadth.Value = principleParticularsTmp.Breadth.Value;
+                info.MouldedBreadth.Value = principleParticularsTmp.MouldedBreadth.Value;
                 info.BreadthOverall.Value = principleParticularsTmp.BreadthOverall.Value;
                 info.MouldedDepth.Value = principleParticularsTmp.MouldedDepth.Value;
                 info.WeatherDeckAbreastAMS.Value = principleParticularsTmp.WeatherDeckAbreastAMS.Value;
                 info.DesignDraught.Value = principleParticularsTmp.DesignDraught.Value;
-                info.DesignDisplacement.Value = principleParticularsTmp.DesignDisplacement.Value;
+                info.MouldedDisp.Value = principleParticularsTmp.MouldedDisp.Value;
                 info.CargoDisplacement.Value = principleParticularsTmp.CargoDisplacement.Value;
-                info.CargoDeadweight.Value = principleParticularsTmp.CargoDeadweight.Value;
+                info.DeadWeight.Value = principleParticularsTmp.DeadWeight.Value;
                 info.FreeboardOnDesignDraughtPort.Value = principleParticularsTmp.FreeboardOnDesignDraughtPort.Value;
                 info.FreeboardOnDesignDraughtStb.Value = principleParticularsTmp.FreeboardOnDesignDraughtStb.Value;
                 info.FreeboardOnDesignDraughtAvg.Value = principleParticularsTmp.FreeboardOnDesignDraughtAvg.Value;
@@ -52,9 +53,9 @@ namespace Csrs.DataModelModule
                 info.FreeboardOnCargoDraughtStb.Value = principleParticularsTmp.FreeboardOnCargoDraughtStb.Value;
                 // DoubleBottomTopHeight is taken only for the Default vessel type, in every file
                 // format. For other types the shared value is left as it was.
-                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.Default)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.Default)
                 {
-                    info.DoubleBottomTopHeight.Value = principleParticularsTmp.DoubleBottomTopHeight.Value;
+                    info.DoubleBottomHeight.Value = principleParticularsTmp.DoubleBottomHeight.Value;
                 }
                 // Description and the displacement distribution exist only in ".csrh2" projects.
                 // The test is a substring match on the whole file name, so any path containing
@@ -62,7 +63,7 @@ namespace Csrs.DataModelModule
                 if (m_filename.Contains(".csrh2"))
                 {
                     info.Description.Value = principleParticularsTmp.Description.Value;
-                    if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.Default)
+                    if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.Default)
                     {
                         info.DisplacementAfterSystem.Value = principleParticularsTmp.DisplacementAfterSystem.Value;
                         info.DisplacementMidShip.Value = principleParticularsTmp.DisplacementMidShip.Value;
@@ -71,7 +72,7 @@ namespace Csrs.DataModelModule
                         info.DisplacementFrontDeadZone.Value = principleParticularsTmp.DisplacementFrontDeadZone.Value;
                     }
                     // The midship draft applies only to tankers and bulk carriers.
-                    if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.DHOT || DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.BulkCarrier)
+                    if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.DHOT || CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.BulkCarrier)
                     {
                         info.IsDraftMidShipDefined.Value = principleParticularsTmp.IsDraftMidShipDefined.Value;
                         // The flag is copied first and then checked on the shared model. When it
@@ -94,12 +95,12 @@ namespace Csrs.DataModelModule
         private static void ImportMidShipGeometry()
         {
             PrincipleParticularsModel principleParticularsTmp = null;
-            SQLiteTransactionManager.BeginTransaction(true);
+            JsonHelper.IsSerializingOrDeserializing = true;
             principleParticularsTmp = (PrincipleParticularsModel)m_objDb.ExecuteSqlString("PrincipleParticularsModel", typeof(PrincipleParticularsModel));
-            SQLiteTransactionManager.BeginTransaction(false);
+            JsonHelper.IsSerializingOrDeserializing = false;
             if (principleParticularsTmp != null)
             {
-                var info = DataModelCreator.GetPrincipleParticularsInfo();
+                var info = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
                 info.MinDwf.Value = principleParticularsTmp.MinDwf.Value;
                 info.MidshipSectionModulus.Value = principleParticularsTmp.MidshipSectionModulus.Value;
                 info.FatigueNeutralAxis.Value = principleParticularsTmp.FatigueNeutralAxis.Value;
@@ -107,7 +108,7 @@ namespace Csrs.DataModelModule
                 info.MidshipLCG.Value = principleParticularsTmp.MidshipLCG.Value;
                 info.MidshipHalfBreadthLine.Value = principleParticularsTmp.MidshipHalfBreadthLine.Value;
                 // The hull form coefficients are copied only for the Default vessel type.
-                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.Default)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.Default)
                 {
                     info.WaterPlaneAreaCoefficient.Value = principleParticularsTmp.WaterPlaneAreaCoefficient.Value;
                     info.PrismaticCoefficient.Value = principleParticularsTmp.PrismaticCoefficient.Value;
@@ -118,13 +119,13 @@ namespace Csrs.DataModelModule
 
                 // Tank width and height apply to tankers and bulk carriers. Centre tank width
                 // applies to tankers alone.
-                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.DHOT || DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.BulkCarrier)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.DHOT || CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.BulkCarrier)
                 {
                     info.MidshipTankWidth.Value = principleParticularsTmp.MidshipTankWidth.Value;
                     info.MidshipTankHeight.Value = principleParticularsTmp.MidshipTankHeight.Value;
                 }
 
-                if (DataModelCreator.GetInstance().GetShipType() == Enumeration.ShipType.DHOT)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == Enumeration.ShipType.DHOT)
                 {
                     info.CentreTankWidth.Value = principleParticularsTmp.CentreTankWidth.Value;
                 }
@@ -133,52 +134,52 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Replaces the shared frame table with the stored one. The shared collection instances are
-        /// reused when they already exist, so bindings on FrameSpacingCol and FrameLocationCol stay
+        /// reused when they already exist, so bindings on FSCollection and FLCollection stay
         /// attached. Nothing changes when no row is read.
         /// </summary>
         private static void ImportFrameTable()
         {
             FrameTableModel frameTableModelTmp = null;
-            SQLiteTransactionManager.BeginTransaction(true);
+            JsonHelper.IsSerializingOrDeserializing = true;
             frameTableModelTmp = (FrameTableModel)m_objDb.ExecuteSqlString("FrameTableModel", typeof(FrameTableModel));
-            SQLiteTransactionManager.BeginTransaction(false);
+            JsonHelper.IsSerializingOrDeserializing = false;
             if (frameTableModelTmp != null)
             {
-                var info = DataModelCreator.GetFrameTableInfo();
+                var info = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel;
                 // FrameSpacingNumber is copied as stored and is not checked against the number of
                 // spacing rows.
                 info.FrameSpacingNumber.Value = frameTableModelTmp.FrameSpacingNumber.Value;
-                if (info.FrameSpacingCol == null)
+                if (info.FSCollection == null)
                 {
-                    info.FrameSpacingCol = new ObservableCollection<FrameSpacing>();
+                    info.FSCollection = new ObservableCollectionExtention<FrameSpacing>();
                 }
                 else
                 {
                     // The collection is cleared before adding so repeated imports don't append
                     // duplicates. A null source list leaves the target empty rather than keeping
                     // the old rows.
-                    info.FrameSpacingCol.Clear();
+                    info.FSCollection.Clear();
                 }
                 if (frameTableModelTmp.FSCollection != null)
                 {
                     // The stored FrameSpacing objects are added as they are, in stored order.
-                    info.FrameSpacingCol.AddRange(frameTableModelTmp.FSCollection);
+                    info.FSCollection.AddRange(frameTableModelTmp.FSCollection);
                 }
 
-                if (info.FrameLocationCol == null)
+                if (info.FLCollection == null)
                 {
-                    info.FrameLocationCol = new ObservableCollection<FrameLocation>();
+                    info.FLCollection = new ObservableCollectionExtention<FrameLocation>();
                 }
                 else
                 {
                     // Frame locations are reset independently of the spacings, with the same
                     // clear-then-add rule.
-                    info.FrameLocationCol.Clear();
+                    info.FLCollection.Clear();
                 }
 
                 if (frameTableModelTmp.FLCollection != null)
                 {
-                    info.FrameLocationCol.AddRange(frameTableModelTmp.FLCollection);
+                    info.FLCollection.AddRange(frameTableModelTmp.FLCollection);
                 }
             }
         }

@@ -1,4 +1,5 @@
 using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
@@ -26,27 +27,27 @@ namespace Csrs.DataModelModule
         {
             CompartmentInformationModel compInfoHdr = null;
             // The child-initialization flag is true only while the header entity is being read.
-            m_initializeChildStatus = true;
+            JsonHelper.IsSerializingOrDeserializing = true;
             {
                 compInfoHdr = m_objDb.ReadEntity<CompartmentInformationModel>(
                 nameof(CompartmentInformationModel), typeof(CompartmentInformationModel));
 
-                m_initializeChildStatus = false;
+                JsonHelper.IsSerializingOrDeserializing = false;
             }
 
             if (compInfoHdr != null)
             {
-                CompartmentInformationModel compartmentInformation = ModelManagerMaster.ModelMgrStatic.FrameDefinitionInfo.CompartmentInformation;
+                CompartmentInformationModel compartmentInformation = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel;
 
-                if (compartmentInformation.CompartmentInfo == null)
+                if (compartmentInformation.CompInfoColl == null)
                 {
-                    compartmentInformation.CompartmentInfo = new ObservableCollection<CompartmentInformation>();
+                    compartmentInformation.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation>();
                 }
                 else
                 {
                     // Clearing keeps the same collection instance, so anything already holding it
                     // sees the reset instead of a stale list.
-                    compartmentInformation.CompartmentInfo.Clear();
+                    compartmentInformation.CompInfoColl.Clear();
                 }
 
                 // This is a substring test on the whole file name, so ".csrh2" anywhere in the
@@ -54,22 +55,22 @@ namespace Csrs.DataModelModule
                 if (m_filename.Contains(".csrh2"))
                 {
                     // A stored header with no list leaves the target list empty.
-                    if (compInfoHdr.CompartmentInfo != null)
-                        compartmentInformation.CompartmentInfo.AddRange(compInfoHdr.CompartmentInfo);
+                    if (compInfoHdr.CompInfoColl != null)
+                        compartmentInformation.CompInfoColl.AddRange(compInfoHdr.CompInfoColl);
                 }
                 else
                 {
                     // Older files are rebuilt in this order: core, then topside, then cargo
                     // compartments.
-                    ImportCoreComponents(compartmentInformation, compInfoHdr);
-                    ImportTopsideComponent(compartmentInformation, compInfoHdr);
-                    ImportCargoComponent(compartmentInformation, compInfoHdr);
+                    ImportSpaces(compartmentInformation, compInfoHdr);
+                    ImportBallastCompartment(compartmentInformation, compInfoHdr);
+                    ImportCargoCompartment(compartmentInformation, compInfoHdr);
                 }
             }
         }
 
         /// <summary>
-        /// Builds cargo hold compartments from the bulkhead frame table, ordered by CalculateRefZ
+        /// Builds cargo hold compartments from the bulkhead frame table, ordered by start frame
         /// and numbered with consecutive page indices. Holds named exactly "Machinery Space"
         /// (case-sensitive) are skipped, except in the mid frame of the K3 layout.
         /// </summary>
@@ -82,24 +83,24 @@ namespace Csrs.DataModelModule
             // Each kept hold gets two compartments (i = 0 and 1) on consecutive pages. For
             // example, two holds take pages 3, 4, 5 and 6.
             var pageViewindex = 3;
-            if (ModelManagerMaster.GetShipType() != Enumeration.ShipType.Surface)
+            if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() != Enumeration.ShipType.Surface)
             {
-                if (bhd.GetFrameType() != Enumeration.BHDFrameType.K3BHDFrames)
+                if (bhd.BHDFrameType.Value != Csrs.Common.CommonEntities.Enumeration.BHDFrameType.K3BHDFrames)
                 {
-                    if (bhd != null && bhd.CargoCompartment != null 
-                        && bhd.CargoCompartment.Count != 0)
+                    if (bhd != null && bhd.BHDInfo.CHCollection != null 
+                        && bhd.BHDInfo.CHCollection.Count != 0)
                     {
-                        // ToList takes a sorted snapshot, so page order follows ascending
-                        // reference Z, not storage order.
+                        // ToList takes a sorted snapshot, so page order follows ascending start
+                        // frame, not storage order.
                         foreach (CargoHold compartmentFrame in 
-                            bhd.CargoCompartment
-                            .OrderBy(p => p.CalculateRefZ()).ToList())
+                            bhd.BHDInfo.CHCollection
+                            .OrderBy(p => p.StartFrame.Value).ToList())
                         {
-                            if (!compartmentFrame.Name.Equals("Machinery Space"))
+                            if (!compartmentFrame.CargoName.Value.Equals("Machinery Space"))
                             {
                                 for (int i = 0; i < 2; i++)
                                 {
-                                    CreateCargoHoldCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, i);
+                                    AddNewDHOTCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, i);
                                     pageViewindex++;
                                 }
                             }
@@ -113,32 +114,32 @@ namespace Csrs.DataModelModule
                     // hold give 2, then 3 and 4.
                     pageViewindex = 2;
 
-                    if (bhd != null && bhd.AftBhdFrame != null && bhd.AftBhdFrame.CargoCompartment != null 
-                        && bhd.AftBhdFrame.CargoCompartment.Count != 0)
+                    if (bhd != null && bhd.BHDDHOTInfo.SideTank != null && bhd.BHDDHOTInfo.SideTank.CHCollection != null 
+                        && bhd.BHDDHOTInfo.SideTank.CHCollection.Count != 0)
                     {
                         foreach (CargoHold compartmentFrame in
-                            bhd.AftBhdFrame.CargoCompartment.OrderBy(p => p.CalculateRefZ()).ToList())
+                            bhd.BHDDHOTInfo.SideTank.CHCollection.OrderBy(p => p.StartFrame.Value).ToList())
                         {
-                            if (!compartmentFrame.Name.Equals("Machinery Space"))
+                            if (!compartmentFrame.CargoName.Value.Equals("Machinery Space"))
                             {
-                                CreateCargoHoldCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, -1);
+                                AddNewDHOTCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, -1);
                                 pageViewindex++;
                             }
                         }
                     }
 
 
-                    if (bhd != null && bhd.MidBhdFrame != null && bhd.MidBhdFrame.CargoCompartment != null
-                        && bhd.MidBhdFrame.CargoCompartment.Count != 0)
+                    if (bhd != null && bhd.BHDDHOTInfo.CentreTank != null && bhd.BHDDHOTInfo.CentreTank.CHCollection != null
+                        && bhd.BHDDHOTInfo.CentreTank.CHCollection.Count != 0)
                     {
                         // Mid-frame holds are not filtered by name, so every one of them gets two
                         // pages.
                         foreach (CargoHold compartmentFrame in
-                                           bhd.MidBhdFrame.CargoCompartment.OrderBy(p => p.CalculateRefZ()).ToList())
+                                           bhd.BHDDHOTInfo.CentreTank.CHCollection.OrderBy(p => p.StartFrame.Value).ToList())
                         {
                             for (int i = 0; i < 2; i++)
                             {
-                                CreateCargoHoldCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, i);
+                                AddNewDHOTCompartment(comp, compartmentFrame, compInfo, bhdinformation, pageViewindex, i);
                                 pageViewindex++;
                             }
                         }
@@ -148,15 +149,15 @@ namespace Csrs.DataModelModule
             else
             {
                 // Surface ships use no page index, and an empty list simply adds nothing.
-                if (bhd != null && bhd.CargoCompartment != null)
+                if (bhd != null && bhd.BHDInfo.CHCollection != null)
                 {
                     foreach (CargoHold compartmentFrame in 
-                        bhd.CargoCompartment
-                        .OrderBy(p => p.CalculateRefZ()).ToList())
+                        bhd.BHDInfo.CHCollection
+                        .OrderBy(p => p.StartFrame.Value).ToList())
                     {
-                        if (!compartmentFrame.Name.Equals("Machinery Space"))
+                        if (!compartmentFrame.CargoName.Value.Equals("Machinery Space"))
                         {
-                            CreateSurfaceCargoHoldCompartment(comp, compartmentFrame, compInfo);
+                            AddNewCompartment(comp, compartmentFrame, compInfo);
                         }
                     }
                 }

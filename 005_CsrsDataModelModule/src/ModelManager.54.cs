@@ -24,97 +24,84 @@ namespace Csrs.DataModelModule
         private static void AddNewCompartment(CompartmentInformationModel comp, CargoHold bulkhead, CompartmentInformationModel compInfo)
         {
             var compinfo = new CompartmentInformation(comp);
-            compinfo.Summary = new CompartmentSummary();
-            compinfo.Summary.Compartment = compinfo;
-            if ((comp.CompartmentInformation).Count() == 0)
+            if (comp.CompInfoColl.Count() == 0)
             {
                 // An empty collection starts at position 2, so the first compartment is 2, the
                 // next 12, and so on.
-                compinfo.Position.Value = 2;
+                compinfo.CompartmentID.Value = 2;
             }
             else
             {
                 // Positions advance in steps of 10 from the current maximum, so with positions 2
                 // and 12 the new compartment gets 22. The gaps leave room for later insertions.
-                compinfo.Position.Value = comp.CompartmentInformation.Max(p => p.Position.Value) + 10;
+                compinfo.CompartmentID.Value = comp.CompInfoColl.Max(p => p.CompartmentID.Value) + 10;
             }
-            compinfo.Contents = new ObservableCollection<KeyValuePair<ContentType, string>>();
-            compinfo.Detection.InputType = EnumInputType.Software;
-            compinfo.Structure.StructualAssemblyType = CompartmentType.BALLAST_WATER_TANK;
-            compinfo.Content.ContentsSelectedItem = ContentType.NOT_DEFINED;
-            compinfo.BallastExchange.BWEItem = BWEMethodType.WATER_BALLAST;
-            compinfo.Tank.FramesInputMode = EnumInputType.Manual;
-            compinfo.Classification.CompartmentTankType = CompartmentTankType.WATER_TANK_SIDE_8C;
-            compinfo.Tank.CompartmentType = Compartmenttype.OTHER;
-            compinfo.Cargo.ContentType = Contenttype.WATER_BALLAST;
+            compinfo.ContentTypebyComp = new ObservableCollection<KeyValuePair<ContentType, string>>();
+            compinfo.CompartmentInputType.Value = EnumInputType.Software;
+            compinfo.CompartmentType.Value = CompartmentType.BALLAST_WATER_TANK;
+            compinfo.ContentType.Value = ContentType.NOT_DEFINED;
+            compinfo.BWEMethod.Value = BWEMethodType.WATER_BALLAST;
+            compinfo.StartFrame.InputType = EnumInputType.Manual;
+            compinfo.CompartmentTankType.Value = CompartmentTankType.WATER_TANK_SIDE_8C;
+            compinfo.Compartmenttype.Value = Compartmenttype.OTHER;
+            compinfo.Contenttype.Value = Contenttype.WATER_BALLAST;
             // A zero frame count means the hold gives no frame data, so the aft frame stays
             // manual.
-            if (bulkhead.Frames.Value != 0)
+            if (bulkhead.StartFrame.Value != 0)
             {
-                compinfo.AftFrame.Value = bulkhead.Frames.Value;
-                compinfo.AftFrame.InputType = EnumInputType.Automatic;
-                compinfo.Mode = bulkhead.FrameModes.Aft;
+                compinfo.StartFrame.Value = bulkhead.StartFrame.Value ?? 0;
+                compinfo.StartFrame.InputType = EnumInputType.Automatic;
             }
-            compinfo.UpdateAssignedToCompCollection();
-            comp.CompartmentInformation.Add(compinfo);
-            // Frame locations are added only after the compartment is in the collection and only
-            // when the hold has a non-zero frame, matching the aft-frame check above.
-            if (bulkhead.Frames.Value != 0)
-            {
-                compinfo.AddToFrameLocations(bulkhead);
-            }
+            comp.CompInfoColl.Add(compinfo);
             // The preceding compartment is found by the 10-step spacing: a new compartment at
             // position 42 pairs with the one at 32. The lookup runs on compInfo, not on comp, so
             // it only finds a neighbour when both hold the same entries.
-            CompartmentInformation prec = compInfo.CompartmentInformation.FirstOrDefault(p => p.Position.Value == compinfo.Position.Value - 10);
+            CompartmentInformation prec = compInfo.CompInfoColl.FirstOrDefault(p => p.CompartmentID.Value == compinfo.CompartmentID.Value - 10);
             if (prec != null)
             {
-                compinfo.Bulkheads.Fwd = prec.Bulkheads.Aft;
+                compinfo.EndBulkHead = prec.StartBulkHead;
                 // The ballast defaults set above are overwritten only when the preceding
                 // compartment holds water ballast; otherwise the new one keeps OTHER, the default
                 // BWE item and unset gravities.
-                if (prec.Content.ContentsSelectedItem == ContentType.WATER_BALLAST)
+                if (prec.ContentType.Value == ContentType.WATER_BALLAST)
                 {
-                    compinfo.Tank.CompartmentType = Compartmenttype.WATER_TANKS;
-                    compinfo.TankIntLiquidSG.Value = prec.TankIntLiquidSG.Value;
-                    compinfo.TankIntLiquidSGMaximum.Value = prec.TankIntLiquidSGMaximum.Value;
-                    compinfo.BallastExchange.BWEItem = prec.BallastExchange.BWEItem;
+                    compinfo.Compartmenttype.Value = Compartmenttype.WATER_TANKS;
+                    compinfo.Density.Value = prec.Density.Value;
+                    compinfo.MPHCDensity.Value = prec.MPHCDensity.Value;
+                    compinfo.BWEMethod.Value = prec.BWEMethod.Value;
                 }
             }
-            // Copied last so the summary reflects any ballast settings taken from the preceding
-            // tank.
-            compinfo.Summary.BallastTotal = compinfo.BallastTotal;
         }
 
         private static void ProcessFrames(CompartmentInformation comp, CargoHold hold)
         {
-            comp.AftBulkhead.Frame = hold.AftBulkhead.Frame.Value;
-            comp.AftBulkhead.InputType = EnumInputType.Automatic;
-            comp.FwdBulkhead.Frame = hold.FwdBulkhead.Frame.Value;
-            comp.FwdBulkhead.InputType = EnumInputType.Automatic;
+            comp.StartFrame.Value = hold.StartFrame.Value ?? 0;
+            comp.StartFrame.InputType = EnumInputType.Automatic;
+            comp.EndFrame.Value = hold.EndFrame.Value ?? 0;
+            comp.EndFrame.InputType = EnumInputType.Automatic;
             // Deck and base frames are set only when a matching fingerprint exists; otherwise the
             // current values stay as they are.
-            if ((FramesViewModel.Instance.FramesCollection.Any(p => p.FingerPrint == FingerPrintPosition.DECK)))
+            if ((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.Any(p => p.FingerPrint == FingerPrintPosition.DECK)))
             {
-                var deck = FramesViewModel.Instance.FramesCollection.First(p => p.FingerPrint == FingerPrintPosition.DECK);
-                comp.DeckFrame.Value = deck.Frame.Value;
+                var deck = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.First(p => p.FingerPrint == FingerPrintPosition.DECK);
+                comp.DeckFrame.Value = deck.FrameNumber.Value;
             }
-            if ((FramesViewModel.Instance.FramesCollection.Any(p => p.FingerPrint == FingerPrintPosition.BASE)))
+            if ((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.Any(p => p.FingerPrint == FingerPrintPosition.BASE)))
             {
-                var bottom = FramesViewModel.Instance.FramesCollection.First(p => p.FingerPrint == FingerPrintPosition.BASE);
-                comp.BaseFrame.Value = bottom.Frame.Value;
+                var bottom = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.First(p => p.FingerPrint == FingerPrintPosition.BASE);
+                comp.BaseFrame.Value = bottom.FrameNumber.Value;
             }
             // Bulkhead records are linked only for US ships; for other countries they stay
             // unchanged.
-            if (ShipViewModel.Instance.Country == ShipType.US)
+            if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == ShipType.US)
             {
-                if ((BulkheadsViewModel.Instance.BulkheadsCollection.Any(p => p.FingerPrint == FingerPrintPosition.BHD_AFT)))
+                if ((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BHDInfoColl.Any(p => p.TypeOfBulkHead.Value == BulkHeadType.Stern)))
                 {
-                    comp.AftBulkheadInformation = BulkheadsViewModel.Instance.BulkheadsCollection.First(p => p.FingerPrint == FingerPrintPosition.BHD_AFT);
+                    comp.StartBulkHead = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BHDInfoColl.First(p => p.TypeOfBulkHead.Value == BulkHeadType.Stern);
                 }
-                if ((BulkheadsViewModel.Instance.BulkheadsCollection.Any(p => p.FingerPrint == FingerPrintPosition.BHD_FWD)))
+                if ((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BHDInfoColl.Any(p => p.TypeOfBulkHead.Value == BulkHeadType.Bow)))
                 {
-                    comp.FwdBulkheadInformation = BulkheadsViewModel.Instance.BulkheadsCollection.First(p => p.FingerPrint == FingerPrintPosition.BHD_FWD);
+                    comp.EndBulkHead = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BHDInfoColl.First(p => p.TypeOfBulkHead.Value == BulkHeadType.Bow);
                 }
             }
         }
@@ -124,37 +111,37 @@ namespace Csrs.DataModelModule
         /// </summary>
         private static void ProcessFramesForBallastAndSpaces(CompartmentInformation comp)
         {
-            if ((FramesViewModel.Instance.FramesCollection.Any(p => p.FingerPrint == FingerPrintPosition.DECK)))
+            if ((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.Any(p => p.FingerPrint == FingerPrintPosition.DECK)))
             {
-                var deck = FramesViewModel.Instance.FramesCollection.First(p => p.FingerPrint == FingerPrintPosition.DECK);
-                comp.DeckFrame.Value = deck.Frame.Value;
+                var deck = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.First(p => p.FingerPrint == FingerPrintPosition.DECK);
+                comp.DeckFrame.Value = deck.FrameNumber.Value;
             }
-            if ((FramesViewModel.Instance.FramesCollection.Any(p => p.FingerPrint == FingerPrintPosition.BASE)))
+            if ((CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.Any(p => p.FingerPrint == FingerPrintPosition.BASE)))
             {
-                var bottom = FramesViewModel.Instance.FramesCollection.First(p => p.FingerPrint == FingerPrintPosition.BASE);
-                comp.BaseFrame.Value = bottom.Frame.Value;
+                var bottom = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection.First(p => p.FingerPrint == FingerPrintPosition.BASE);
+                comp.BaseFrame.Value = bottom.FrameNumber.Value;
             }
         }
 
         private static void AssignTankPostion(CompartmentInformation compInfo)
         {
-            string Tank_Name = compInfo.TankName.ToString();
+            string Tank_Name = compInfo.CompartmentName.ToString();
             // Markers are checked in order port, starboard, centre, so a name holding several
             // takes the first match. A name with none keeps its old position, yet is still marked
             // Automatic below.
             if (Tank_Name.Contains("(P)"))
             {
-                compInfo.Boundary.Position = CompartmentPosition.PORT;
+                compInfo.CompartmentPosition.Value = CompartmentPosition.PORT;
             }
             else if (Tank_Name.Contains("(S)"))
             {
-                compInfo.Boundary.Position = CompartmentPosition.STARBOARD;
+                compInfo.CompartmentPosition.Value = CompartmentPosition.STARBOARD;
             }
             else if (Tank_Name.Contains("(C)"))
             {
-                compInfo.Boundary.Position = CompartmentPosition.CENTRE;
+                compInfo.CompartmentPosition.Value = CompartmentPosition.CENTRE;
             }
-            compInfo.Boundary.BoundryInputType = EnumInputType.Automatic;
+            compInfo.CompartmentPosition.InputType = EnumInputType.Automatic;
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Linq;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Csrs.Common;
 using Csrs.Common.Base;
 
 #endregion
@@ -26,49 +27,39 @@ namespace Csrs.DataModelModule
             CompartmentInformationModel comp, CompartmentInformationModel compInfo)
         {
             var items = compInfo.CompInfoColl.Where(
-                p => p.Content.ContentName == ContentType.SOLBallast
-                     || p.Content.ContentName == ContentType.DBTBallast
-                     || p.Content.ContentName == ContentType.FPBallast
-                     || p.Content.ContentName == ContentType.APBallast);
+                p => p.ContentType.Value == ContentType.SOLBallast
+                     || p.ContentType.Value == ContentType.DBTBallast
+                     || p.ContentType.Value == ContentType.FPBallast
+                     || p.ContentType.Value == ContentType.APBallast);
 
             // The filter is lazy and re-reads compInfo.Items on every pass, so compInfo must not
             // be the same list that receives the new items.
             foreach (var c in items)
             {
-                var item = comp.NewCompartmentInformation();
-                // The new frame location points back to its owner and shares the item's frame
-                // table, so frame positions resolve against the same table.
-                item.FrameLocation = new FrameLocation();
-                item.FrameLocation.Parent = item;
-                item.FrameLocation.FrameTable = item.FrameTable;
+                var item = new CompartmentInformation(comp);
                 // Compartment numbers continue from the current highest in the target list plus
-                // 10. comp.Items must already hold at least one item, or Max throws on the empty
-                // sequence. Each new item is added at the end of the loop, so the next pass sees
-                // it: a highest number of 30 gives 40, then 50.
-                item.CompartmentNo.Value = comp.CompInfoColl.Max(p => p.CompartmentNo.Value) + 10;
+                // 10, from 2 in an empty list. Each new item is added at the end of the loop, so
+                // the next pass sees it: a highest number of 30 gives 40, then 50.
+                item.CompartmentID.Value = comp.CompInfoColl.Count() == 0 ? 2 : comp.CompInfoColl.Max(p => p.CompartmentID.Value) + 10;
                 item.Parent = comp;
-                item.Content.ContentName = ContentType.Other;
-                item.ConditionCheck.CompartmentType = CompartmentType.Other;
-                item.BallastExchange.Method = c.BallastExchange.Method;
-                item.Pressure.Value = c.Pressure.Value;
+                item.ContentType.Value = ContentType.Other;
+                item.CompartmentType.Value = CompartmentType.Other;
+                item.BWEMethod.Value = c.BWEMethod.Value;
+                item.Pdrop.Value = c.Pdrop.Value;
                 // Only the valve setting and filling ratio are fixed defaults. Pressure, density
                 // and air pipe height come from the source tank.
-                item.PressureValveSetting.Value = 25.0;
-                item.Material.MaterialName = c.Material.MaterialName;
+                item.Ppv.Value = 25.0;
                 item.Density.Value = c.Density.Value;
                 item.BottomLongzLocation.Value = c.BottomLongzLocation.Value;
-                item.TopLongzLocation.Value = c.TopLongzLocation.Value;
+                item.ZTop.Value = c.ZTop.Value;
                 item.FillingRatio.Value = 0.9;
-                item.AirPipeHeight.Value = c.AirPipeHeight.Value;
-                item.Tank.TankType = CompartmentTankType.Ballast;
+                item.ZtopOfAirPipe.Value = c.ZtopOfAirPipe.Value;
+                item.CompartmentTankType.Value = CompartmentTankType.Ballast;
                 // The source's condition-check type and content name are carried over only in
                 // converted form. The item's own type and content are set to Other.
-                item.SemiCompartment.PanelBoundary = ModelManager.GetCompartmenttype(c.ConditionCheck.CompartmentType);
-                item.SemiContent.CommonType = ModelManager.GetContenttype(c.Content.ContentName);
-                item.Location.Position = CompartmentPosition.Other;
-                // Initialize runs only after every field is set and before the item joins the
-                // list, so it sees the final values.
-                item.Initialize();
+                item.Compartmenttype.Value = ModelManager.GetCompartmenttype(c.CompartmentType.Value);
+                item.Contenttype.Value = ModelManager.GetContenttype(c.ContentType.Value);
+                item.CompartmentPosition.Value = CompartmentPosition.Other;
                 comp.CompInfoColl.Add(item);
             }
         }
@@ -120,68 +111,63 @@ namespace Csrs.DataModelModule
         }
 
         /// <summary>
-        /// Copies fresh-water and void spaces. Position and material come from the source, and the
+        /// Copies fresh-water and void spaces. Heights come from the source, and the
         /// rest uses fixed defaults.
         /// </summary>
         private static void ImportSpaces(
             CompartmentInformationModel comp, CompartmentInformationModel compInfo)
         {
             var items = compInfo.CompInfoColl.Where(
-                p => p.Content.ContentName == ContentType.FSPWT
-                     || p.Content.ContentName == ContentType.Void);
+                p => p.ContentType.Value == ContentType.FSPWT
+                     || p.ContentType.Value == ContentType.Void);
             foreach (var c in items)
             {
-                var item = comp.NewCompartmentInformation();
-                item.FrameLocation = new FrameLocation();
-                item.FrameLocation.Parent = item;
-                item.FrameLocation.FrameTable = item.FrameTable;
+                var item = new CompartmentInformation(comp);
                 // Numbering follows the same rule as for ballast tanks: the highest existing
-                // number plus 10, which needs a non-empty target list.
-                item.CompartmentNo.Value = comp.CompInfoColl.Max(p => p.CompartmentNo.Value) + 10;
+                // number plus 10, or 2 in an empty target list.
+                item.CompartmentID.Value = comp.CompInfoColl.Count() == 0 ? 2 : comp.CompInfoColl.Max(p => p.CompartmentID.Value) + 10;
                 item.Parent = comp;
-                item.Content.ContentName = ContentType.Other;
-                item.ConditionCheck.CompartmentType = CompartmentType.Other;
+                item.ContentType.Value = ContentType.Other;
+                item.CompartmentType.Value = CompartmentType.Other;
                 // These spaces take no ballast exchange, no air pipe height and a fixed density
                 // and pressure instead of the source values.
-                item.BallastExchange.Method = BWEMethodType.None;
-                item.Pressure.Value = 25.0;
-                item.PressureValveSetting.Value = 25.0;
-                item.Material.MaterialName = c.Material.MaterialName;
+                item.BWEMethod.Value = BWEMethodType.None;
+                item.Pdrop.Value = 25.0;
+                item.Ppv.Value = 25.0;
                 item.Density.Value = 1.025;
                 item.BottomLongzLocation.Value = c.BottomLongzLocation.Value;
-                item.TopLongzLocation.Value = c.TopLongzLocation.Value;
+                item.ZTop.Value = c.ZTop.Value;
                 item.FillingRatio.Value = 0.9;
-                item.AirPipeHeight.Value = 0.0;
-                item.Tank.TankType = CompartmentTankType.Other;
+                item.ZtopOfAirPipe.Value = 0.0;
+                item.CompartmentTankType.Value = CompartmentTankType.Other;
 
                 // Only lower and upper cargo holds get a specific panel boundary. Every other
                 // source type falls back to Others.
-                if (c.ConditionCheck.CompartmentType == CompartmentType.LowerCargoHold)
+                if (c.CompartmentType.Value == CompartmentType.LowerCargoHold)
                 {
-                    item.SemiCompartment.PanelBoundary = Common.CommonEntities.Enumeration.Compartmenttype.FuelTank;
+                    item.Compartmenttype.Value = Common.CommonEntities.Enumeration.Compartmenttype.FuelTank;
                 }
-                else if (c.ConditionCheck.CompartmentType == CompartmentType.UpperCargoHold)
+                else if (c.CompartmentType.Value == CompartmentType.UpperCargoHold)
                 {
-                    item.SemiCompartment.PanelBoundary = Common.CommonEntities.Enumeration.Compartmenttype.WBT_Adjacent;
+                    item.Compartmenttype.Value = Common.CommonEntities.Enumeration.Compartmenttype.WBT_Adjacent;
                 }
                 else
                 {
-                    item.SemiCompartment.PanelBoundary = Common.CommonEntities.Enumeration.Compartmenttype.Others;
+                    item.Compartmenttype.Value = Common.CommonEntities.Enumeration.Compartmenttype.Others;
                 }
 
                 // Because the filter admits only FSPWT and Void, the else branch covers Void
                 // spaces, which are treated as empty.
-                if (c.Content.ContentName == ContentType.FSPWT)
+                if (c.ContentType.Value == ContentType.FSPWT)
                 {
-                    item.SemiContent.CommonType = Common.CommonEntities.Enumeration.Contenttype.WaterFilled;
+                    item.Contenttype.Value = Common.CommonEntities.Enumeration.Contenttype.WaterFilled;
                 }
                 else
                 {
-                    item.SemiContent.CommonType = Common.CommonEntities.Enumeration.Contenttype.Empty;
+                    item.Contenttype.Value = Common.CommonEntities.Enumeration.Contenttype.Empty;
                 }
 
-                item.Location.Position = CompartmentPosition.Other;
-                item.Initialize();
+                item.CompartmentPosition.Value = CompartmentPosition.Other;
                 comp.CompInfoColl.Add(item);
             }
         }
@@ -194,55 +180,53 @@ namespace Csrs.DataModelModule
             BendingMomentModel oldObj = null;
             // Import mode is switched on only for the duration of the stored-record read and is
             // switched off again directly after it.
-            SetImportMode(true);
+            JsonHelper.IsSerializingOrDeserializing = true;
             oldObj =
                 (BendingMomentModel)
                 (m_objDb.Read("BendingMomentModel", typeof(BendingMomentModel)));
-            SetImportMode(false);
+            JsonHelper.IsSerializingOrDeserializing = false;
             // When no stored record exists, nothing is rebuilt.
             if (oldObj != null)
             {
                 var newObj = new BendingMomentModel();
-                // The rebuilt record keeps the stored GUID, so it stands for the same record
-                // identity.
-                newObj.GUID = oldObj.GUID;
                 // Whether a fresh model already carries a calculation depends on its constructor.
                 // Both cases end with an empty calculation.
-                if (newObj.PermissibleBMCalculation == null)
+                if (newObj.PSWBM == null)
                 {
-                    newObj.PermissibleBMCalculation = new PermissibleBMModel();
+                    newObj.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>();
                 }
                 else
                 {
-                    newObj.PermissibleBMCalculation.Clear();
+                    newObj.PSWBM.Clear();
                 }
 
                 // Only rows in calculated mode are copied. Rows under any other input type are not
                 // carried into the new record.
-                if (oldObj.PermissibleBMCalculation != null &&
-                    oldObj.PermissibleBMCalculation.HasItems(BMInputType.CalculatedMode))
+                if (oldObj.PSWBM != null &&
+                    oldObj.PSWBM.ContainsKey(BMInputType.CalculatedMode))
                 {
                     var items = new ObservableCollectionExtention<PermissibleBM>();
 
-                    foreach (var item in oldObj.PermissibleBMCalculation.GetItems(BMInputType.CalculatedMode))
+                    foreach (var item in oldObj.PSWBM[BMInputType.CalculatedMode])
                     {
                         // Each row is copied field by field into a new PermissibleBM, so the new
                         // record holds no row objects from the stored one.
                         var pbm = new PermissibleBM();
-                        pbm.BMUnit = item.BMUnit;
-                        pbm.BMFactor = item.BMFactor;
-                        pbm.ServiceFactor = item.ServiceFactor;
-                        pbm.BMKNm = item.BMKNm;
-                        pbm.WaveBMFactor = item.WaveBMFactor;
-                        pbm.WaveBMKNm = item.WaveBMKNm;
+                        pbm.FrameNo.Nvalue = item.FrameNo.Nvalue;
+                        pbm.Offset.Nvalue = item.Offset.Nvalue;
+                        pbm.MswHog.Nvalue = item.MswHog.Nvalue;
+                        pbm.MswSag.Nvalue = item.MswSag.Nvalue;
+                        pbm.MswPHog.Nvalue = item.MswPHog.Nvalue;
+                        pbm.MswPSag.Nvalue = item.MswPSag.Nvalue;
+                        pbm.MswFHog.Nvalue = item.MswFHog.Nvalue;
+                        pbm.MswFSag.Nvalue = item.MswFSag.Nvalue;
 
                         items.Add(pbm);
                     }
 
-                    newObj.PermissibleBMCalculation.Initialize(
-                        BMInputType.CalculatedMode,
-                        items);
+                    newObj.PSWBM[BMInputType.CalculatedMode] = items;
                 }
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel = newObj;
             }
         }
     }

@@ -5,6 +5,9 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Microsoft.Practices.Prism.Events;
+using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
@@ -666,6 +669,83 @@ namespace Csrs.DataModelModule
         {
             return section.CompartmentIDForSpaceID.ToDictionary(space => space.Key,
                 space => new List<int> { space.Value }.Where(id => GetLongMemberInformation(id)?.IsStiffenerSide.Value == true).ToList());
+        }
+            /// <summary>
+        /// Fills the open project's basic data from the source project file opened in m_objDb
+        /// (ImportBasicData): principal particulars, midship geometry, frame table, bulkhead frame
+        /// table, bulkhead information, web frame table, compartments and permissible bending moments.
+        /// </summary>
+        private static void InitialiseFromSqlDB()
+        {
+            ImportPrincipleParticulars();
+            ImportMidShipGeometry();
+            ImportFrameTable();
+            if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == ShipType.DHOT)
+                ImportBulkheadFrameTableDHOT();
+            else
+                ImportBulkheadFrameTable();
+            ImportBulkheadInformation();
+            ImportWebframeTable();
+            ImportCompartmentInformation();
+            ImportPermissibleSWBM();
+        }
+
+        /// <summary>The compartment of the source project that the new compartment pairs with: the one of its name.</summary>
+        private static bool IsSameCompartmentPair(CompartmentInformation candidate, CompartmentInformation compartment)
+        {
+            return HasSameCompartmentName(candidate, compartment);
+        }
+
+        /// <summary>Whether the two compartments carry the same name (an empty name matches none).</summary>
+        private static bool HasSameCompartmentName(CompartmentInformation candidate, CompartmentInformation compartment)
+        {
+            return !string.IsNullOrEmpty(candidate.CompartmentName.Value) && candidate.CompartmentName.Value == compartment.CompartmentName.Value;
+        }
+
+        /// <summary>
+        /// Gives the compartment the frames of its cargo hold and the bulkheads at those frames
+        /// (the project's bulkhead information), where the project has them.
+        /// </summary>
+        private static void AssignBulkhead(CompartmentInformation compartment, CargoHold hold)
+        {
+            var bulkheads = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BHDInfoColl;
+            compartment.StartFrame.Value = hold.StartFrame.Value ?? 0;
+            compartment.EndFrame.Value = hold.EndFrame.Value ?? 0;
+            compartment.StartBulkHead = bulkheads.FirstOrDefault(b => b.FrameNumber.Value == compartment.StartFrame.Value) ?? compartment.StartBulkHead;
+            compartment.EndBulkHead = bulkheads.FirstOrDefault(b => b.FrameNumber.Value == compartment.EndFrame.Value) ?? compartment.EndBulkHead;
+        }
+
+        /// <summary>Logs the end of a basic-data import into the project, and whether it overrode existing data.</summary>
+        private static void NotifyProjectImport(Root root, bool overridden)
+        {
+            CsrsFrameworkHelper.Log(string.Format("Basic data import into {0} ended; existing data overridden: {1}",
+                root.ProjectModel.ProjectName.Value, overridden), EnumCategory.Info, EnumPriority.Low);
+        }
+
+        /// <summary>Tells the modules that the project's basic data was imported: they reload it as after an open.</summary>
+        private static void NotifyBasicDataImport()
+        {
+            CsrsFrameworkHelper.ResolveContainerObject<IEventAggregator>().GetEvent<ProjectEvent>().Publish(ShipModeTypes.Existing);
+        }
+    }
+}
+
+namespace Csrs.DataModelModule
+{
+    /// <summary>Copies of one entry of a frame-type table (the web frame table import).</summary>
+    internal static class FrameTypeTableExtensions
+    {
+        /// <summary>A new list holding the entry's items, or null when the table has no entry for the key.</summary>
+        public static ObservableCollectionExtention<T> Clone<T>(this ObservableDictionary<FrameType, ObservableCollectionExtention<T>> table, FrameType key) where T : class, System.ComponentModel.INotifyPropertyChanged
+        {
+            return table.ContainsKey(key) && table[key] != null ? new ObservableCollectionExtention<T>(table[key]) : null;
+        }
+
+        /// <summary>Sets the entry of the key to the list (a null list sets nothing).</summary>
+        public static void CopyFrom<T>(this ObservableDictionary<FrameType, ObservableCollectionExtention<T>> table, FrameType key, ObservableCollectionExtention<T> items) where T : class, System.ComponentModel.INotifyPropertyChanged
+        {
+            if (items != null)
+                table[key] = items;
         }
     }
 }

@@ -1,4 +1,5 @@
 using Csrs.Common;
+using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using System.Collections.Generic;
@@ -27,51 +28,50 @@ namespace Csrs.DataModelModule
 
             BHDFrameTable bhdFrameTable = null;
 
-            // IsReadOnly is set only around the Select call and reset straight after it, so an
+            // The flag is set only around the Select call and reset straight after it, so an
             // exception from Select leaves it true.
-            IsReadOnly = true;
+            JsonHelper.IsSerializingOrDeserializing = true;
             bhdFrameTableModel = (BulkheadFrameTableModel)ModelManager.m_objDb.Select("BulkheadFrameTableModel", typeof(BulkheadFrameTableModel));
-            IsReadOnly = false;
+            JsonHelper.IsSerializingOrDeserializing = false;
 
             if (bhdFrameTableModel != null)
             {
                 BulkheadFrameTableModel bhdFrameTableModelTemp = new BulkheadFrameTableModel();
-                // The copy is built in a local that nothing outside this method keeps, so it is
-                // gone when the method returns.
-                bhdFrameTableModelTemp.Info.Name = bhdFrameTableModel.Info.Name;
+                bhdFrameTableModelTemp.BHDFrameType.Value = bhdFrameTableModel.BHDFrameType.Value;
                 bhdFrameTable = new BHDFrameTable();
-                bhdFrameTableModelTemp.BHDFrameTable = bhdFrameTable;
+                bhdFrameTableModelTemp.BHDInfo = bhdFrameTable;
 
                 // Fix for null data in version 1.0.0.0
-                if (bhdFrameTable.Bulkheads == null)
+                if (bhdFrameTable.BHCollection == null)
                 {
                     // A new BHDFrameTable may come with null lists, and AddRange below needs a
                     // collection to add to.
-                    bhdFrameTable.Bulkheads = new ObservableCollection<Bulkhead>();
+                    bhdFrameTable.BHCollection = new ObservableCollectionExtention<Bulkhead>();
                 }
-                if (bhdFrameTable.CargoHolds == null)
+                if (bhdFrameTable.CHCollection == null)
                 {
-                    bhdFrameTable.CargoHolds = new ObservableCollection<CargoHold>();
+                    bhdFrameTable.CHCollection = new ObservableCollectionExtention<CargoHold>();
                 }
                 // Fix for null data in version 1.0.0.0 - End
 
-                bhdFrameTable.Info.Title = bhdFrameTableModel.BHDFrameTable.Info.Title;
+                bhdFrameTable.CargoHoldCount.Value = bhdFrameTableModel.BHDInfo.CargoHoldCount.Value;
 
-                // This check comes after BHDFrameTable.Info.Title has already been read above, so
+                // This check comes after BHDFrameTable.CargoHoldCount.Value has already been read above, so
                 // a null stored BHDFrameTable fails there before reaching it.
-                if (bhdFrameTableModel.BHDFrameTable != null)
+                if (bhdFrameTableModel.BHDInfo != null)
                 {
-                    if (bhdFrameTableModel.BHDFrameTable.Bulkheads != null)
+                    if (bhdFrameTableModel.BHDInfo.BHCollection != null)
                     {
                         // Items are added by reference, so the copy and the stored table share the
                         // same Bulkhead and CargoHold objects.
-                        bhdFrameTable.Bulkheads.AddRange(bhdFrameTableModel.BHDFrameTable.Bulkheads);
+                        bhdFrameTable.BHCollection.AddRange(bhdFrameTableModel.BHDInfo.BHCollection);
                     }
-                    if (bhdFrameTableModel.BHDFrameTable.CargoHolds != null)
+                    if (bhdFrameTableModel.BHDInfo.CHCollection != null)
                     {
-                        bhdFrameTable.CargoHolds.AddRange(bhdFrameTableModel.BHDFrameTable.CargoHolds);
+                        bhdFrameTable.CHCollection.AddRange(bhdFrameTableModel.BHDInfo.CHCollection);
                     }
                 }
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel = bhdFrameTableModelTemp;
             }
         }
 
@@ -89,57 +89,58 @@ namespace Csrs.DataModelModule
 
             BHDFrameTable customBHDFrameTable = null;
 
-            IsReadOnly = true;
+            JsonHelper.IsSerializingOrDeserializing = true;
             bhdFrameTableModel = (BulkheadFrameTableModel)ModelManager.m_objDb.Select("BulkheadFrameTableModel", typeof(BulkheadFrameTableModel));
-            IsReadOnly = false;
+            JsonHelper.IsSerializingOrDeserializing = false;
 
             if (bhdFrameTableModel != null)
             {
                 BulkheadFrameTableModel bhdFrameTableModelTemp = new BulkheadFrameTableModel();
-                bhdFrameTableModelTemp.Info.Name = bhdFrameTableModel.Info.Name;
+                bhdFrameTableModelTemp.BHDFrameType.Value = bhdFrameTableModel.BHDFrameType.Value;
                 bhdFrameTableDHOT = new BHDFrameTableDHOT();
-                bhdFrameTableModelTemp.BHDFrameTableDHOT = bhdFrameTableDHOT;
+                bhdFrameTableModelTemp.BHDDHOTInfo = bhdFrameTableDHOT;
 
                 defaultBHDFrameTable = new BHDFrameTable();
                 customBHDFrameTable = new BHDFrameTable();
 
-                bhdFrameTableDHOT.Default = defaultBHDFrameTable;
-                bhdFrameTableDHOT.Custom = customBHDFrameTable;
+                bhdFrameTableDHOT.SideTank = defaultBHDFrameTable;
+                bhdFrameTableDHOT.CentreTank = customBHDFrameTable;
 
                 // Unlike the single-table import, BHDFrameTableDHOT, Default, Custom and their
                 // lists are read with no null checks, so a table stored without any of them fails
                 // here or at AddRange.
-                defaultBHDFrameTable.Info.Title = bhdFrameTableModel.BHDFrameTableDHOT.Default.Info.Title;
+                defaultBHDFrameTable.CargoHoldCount.Value = bhdFrameTableModel.BHDDHOTInfo.SideTank.CargoHoldCount.Value;
 
                 // Fix for null data in version 1.0.0.0
-                if (defaultBHDFrameTable.Bulkheads == null)
+                if (defaultBHDFrameTable.BHCollection == null)
                 {
-                    defaultBHDFrameTable.Bulkheads = new ObservableCollection<Bulkhead>();
+                    defaultBHDFrameTable.BHCollection = new ObservableCollectionExtention<Bulkhead>();
                 }
-                if (defaultBHDFrameTable.CargoHolds == null)
+                if (defaultBHDFrameTable.CHCollection == null)
                 {
-                    defaultBHDFrameTable.CargoHolds = new ObservableCollection<CargoHold>();
+                    defaultBHDFrameTable.CHCollection = new ObservableCollectionExtention<CargoHold>();
                 }
                 // Fix for null data in version 1.0.0.0 - End
 
-                defaultBHDFrameTable.Bulkheads.AddRange(bhdFrameTableModel.BHDFrameTableDHOT.Default.Bulkheads);
-                defaultBHDFrameTable.CargoHolds.AddRange(bhdFrameTableModel.BHDFrameTableDHOT.Default.CargoHolds);
+                defaultBHDFrameTable.BHCollection.AddRange(bhdFrameTableModel.BHDDHOTInfo.SideTank.BHCollection);
+                defaultBHDFrameTable.CHCollection.AddRange(bhdFrameTableModel.BHDDHOTInfo.SideTank.CHCollection);
 
-                customBHDFrameTable.Info.Title = bhdFrameTableModel.BHDFrameTableDHOT.Custom.Info.Title;
+                customBHDFrameTable.CargoHoldCount.Value = bhdFrameTableModel.BHDDHOTInfo.CentreTank.CargoHoldCount.Value;
 
                 // Fix for null data in version 1.0.0.0
-                if (customBHDFrameTable.Bulkheads == null)
+                if (customBHDFrameTable.BHCollection == null)
                 {
-                    customBHDFrameTable.Bulkheads = new ObservableCollection<Bulkhead>();
+                    customBHDFrameTable.BHCollection = new ObservableCollectionExtention<Bulkhead>();
                 }
-                if (customBHDFrameTable.CargoHolds == null)
+                if (customBHDFrameTable.CHCollection == null)
                 {
-                    customBHDFrameTable.CargoHolds = new ObservableCollection<CargoHold>();
+                    customBHDFrameTable.CHCollection = new ObservableCollectionExtention<CargoHold>();
                 }
                 // Fix for null data in version 1.0.0.0 - End
 
-                customBHDFrameTable.Bulkheads.AddRange(bhdFrameTableModel.BHDFrameTableDHOT.Custom.Bulkheads);
-                customBHDFrameTable.CargoHolds.AddRange(bhdFrameTableModel.BHDFrameTableDHOT.Custom.CargoHolds);
+                customBHDFrameTable.BHCollection.AddRange(bhdFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection);
+                customBHDFrameTable.CHCollection.AddRange(bhdFrameTableModel.BHDDHOTInfo.CentreTank.CHCollection);
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel = bhdFrameTableModelTemp;
             }
         }
 
@@ -148,16 +149,16 @@ namespace Csrs.DataModelModule
         #region ImportWebframeTable
 
         /// <summary>
-        /// Copies the web frame and web stiffener data into a new WebFrameTableModel, and skips
+        /// Copies the web frame spacings and locations into a new WebFrameTableModel, and skips
         /// each part that is null in the stored model.
         /// </summary>
         private static void ImportWebframeTable()
         {
             WebFrameTableModel webFrameTableModel = null;
 
-            IsReadOnly = true;
+            JsonHelper.IsSerializingOrDeserializing = true;
             webFrameTableModel = (WebFrameTableModel)ModelManager.m_objDb.Select("WebFrameTableModel", typeof(WebFrameTableModel));
-            IsReadOnly = false;
+            JsonHelper.IsSerializingOrDeserializing = false;
 
             if (webFrameTableModel != null)
             {
@@ -167,35 +168,36 @@ namespace Csrs.DataModelModule
 
                 // A new model may or may not already hold these parts, so each one is either
                 // created or cleared, and CopyFrom always starts from an empty object.
-                if (webFrameTableModelTemp.WebFrame == null)
+                if (webFrameTableModelTemp.WebFSCollection == null)
                 {
-                    webFrameTableModelTemp.WebFrame = new WebFrame();
+                    webFrameTableModelTemp.WebFSCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>>();
                 }
                 else
                 {
-                    webFrameTableModelTemp.WebFrame.Clear();
+                    webFrameTableModelTemp.WebFSCollection.Clear();
                 }
 
-                if (webFrameTableModelTemp.WebStiffener == null)
+                if (webFrameTableModelTemp.WebFLCollection == null)
                 {
-                    webFrameTableModelTemp.WebStiffener = new WebStiffener();
+                    webFrameTableModelTemp.WebFLCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>>();
                 }
                 else
                 {
-                    webFrameTableModelTemp.WebStiffener.Clear();
+                    webFrameTableModelTemp.WebFLCollection.Clear();
                 }
 
-                if (webFrameTableModel.WebFrame != null)
+                if (webFrameTableModel.WebFSCollection != null)
                 {
-                    webFrameTableModelTemp.WebFrame.CopyFrom(FrameType.WEB, webFrameTableModel.WebFrame.Clone(FrameType.WEB));
+                    webFrameTableModelTemp.WebFSCollection.CopyFrom(FrameType.WEB, webFrameTableModel.WebFSCollection.Clone(FrameType.WEB));
                 }
 
-                if (webFrameTableModel.WebStiffener != null)
+                if (webFrameTableModel.WebFLCollection != null)
                 {
-                    // The stiffener is cloned and copied with FrameType.WebFrame, the same type
-                    // that is passed for the web frame itself.
-                    webFrameTableModelTemp.WebStiffener.CopyFrom(FrameType.WEB, webFrameTableModel.WebStiffener.Clone(FrameType.WEB));
+                    // The locations are cloned and copied with FrameType.WEB, the same type that is
+                    // passed for the spacings.
+                    webFrameTableModelTemp.WebFLCollection.CopyFrom(FrameType.WEB, webFrameTableModel.WebFLCollection.Clone(FrameType.WEB));
                 }
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").WebFrameTableModel = webFrameTableModelTemp;
             }
         }
 

@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -29,67 +30,65 @@ namespace Csrs.DataModelModule
             CompartmentInformation OtherCompartment;
             var newComp = new CompartmentInformation(comp);
 
-            newComp.Guid = Guid.NewGuid();
-            newComp.ProxyX.Compartment = newComp;
             // The first compartment gets id 2. After that the id steps 10 past the current
             // highest, so existing ids 2 and 12 give 22. Gaps in the numbering are never reused.
-            newComp.Compartmentid.Value = comp.CompartmentInformation.Count() == 0 ? 2 : comp.CompartmentInformation.Max(p => p.Compartmentid.Value) + 10;
-            newComp.SelectedContentTypes = new ObservableCollection<KeyValuePair<ContentType, string>>();
-            newComp.Boundaries.SelectedInputMethod = EnumInputType.Numeric;
+            newComp.CompartmentID.Value = comp.CompInfoColl.Count() == 0 ? 2 : comp.CompInfoColl.Max(p => p.CompartmentID.Value) + 10;
+            newComp.ContentTypebyComp = new ObservableCollection<KeyValuePair<ContentType, string>>();
+            newComp.CompartmentInputType.Value = EnumInputType.Numeric;
             newComp.CompartmentType.Value = CompartmentType.Tank;
             newComp.ContentType.Value = ContentType.LRTank;
-            newComp.BWEMethodType.Value = BWEMethodType.F;
+            newComp.BWEMethod.Value = BWEMethodType.F;
             newComp.Gap.Value = 25.0;
-            newComp.AreaMidship.SelectedInputMethod = EnumInputType.Calculated;
-            newComp.Content.SelectedInputMethod = EnumInputType.Numeric;
+            newComp.AreaMidship.InputType = EnumInputType.Calculated;
+            newComp.Contenttype.InputType = EnumInputType.Numeric;
             newComp.AreaMidship.Value = 25.0;
             newComp.Density.Value = 1.025;
-            newComp.HeightOfCargoTankTop.Value = 0.9;
+            newComp.ZTop.Value = 0.9;
 
             bool isFore_Aft = false;
             newComp.FilledHeight.Value = 0.0;
-            newComp.TankType.Value = CompartmentTankType.P;
-            newComp.CargoType.Value = Compartmenttype.DryCargoEsp;
+            newComp.CompartmentTankType.Value = CompartmentTankType.P;
+            newComp.Compartmenttype.Value = Compartmenttype.DryCargoEsp;
             if (bulkhead.BulkheadConfiguration.Value != 0)
             {
                 newComp.BulkheadConfigurationId.Value = cargoid;
-                newComp.BulkheadConfigurationId.SelectedInputMethod = EnumInputType.Selection;
+                newComp.BulkheadConfigurationId.InputType = EnumInputType.Selection;
                 if (i != -1)
                 {
                     // A "(P&S)" name is split by side. With i 0, "X (P&S)" becomes "X (P)". With i
                     // 1 it becomes "X (S)". Any other name, or any other i, keeps the full
                     // bulkhead name.
-                    newComp.Name = (bulkhead.BulkheadName.Value.Contains("(P&S)") && i == 0) ? bulkhead.BulkheadName.Value.Replace("&S", string.Empty) : (bulkhead.BulkheadName.Value.Contains("(P&S)") && i == 1) ? bulkhead.BulkheadName.Value.Replace("P&", string.Empty) : bulkhead.BulkheadName.Value;
+                    newComp.CompartmentName.Value = (bulkhead.CargoName.Value.Contains("(P&S)") && i == 0) ? bulkhead.CargoName.Value.Replace("&S", string.Empty) : (bulkhead.CargoName.Value.Contains("(P&S)") && i == 1) ? bulkhead.CargoName.Value.Replace("P&", string.Empty) : bulkhead.CargoName.Value;
                 }
                 else
                 {
-                    newComp.Name = bulkhead.BulkheadName.Value;
+                    newComp.CompartmentName.Value = bulkhead.CargoName.Value;
                 }
-                if (CurrentActiveExtent.ShipType == ShipType.GT)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == ShipType.GT)
                 {
                     // On GT ships, the compartment counts as forward only when this bulkhead
                     // matches the first entry in BulkheadInformation typed fore.
-                    var data = bhdInfo.BulkheadInformation.FirstOrDefault(p => p.Bhdinformation.BulkHeadType == BulkHeadType.fore);
+                    var data = bhdInfo.BHDInfoColl.FirstOrDefault(p => p.TypeOfBulkHead.Value == BulkHeadType.fore);
                     if (data != null)
                     {
-                        if (bulkhead.BulkheadId.Value.Value == data.Bhd.Value)
+                        if (bulkhead.CargoID.Value == data.BulkHeadID.Value)
                         {
                             isFore_Aft = true;
                         }
                     }
                 }
 
-                if (CurrentActiveExtent.ShipType == ShipType.DHOT)
+                if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() == ShipType.DHOT)
                 {
                     // DHOT ships use the DHOT bulkhead list when there is one. Otherwise they use
                     // index 2 of the hull's own cargo-hold bulkheads, and which hull is used
                     // depends on ShipSide.
-                    if (bhdInfo.BHDInformationDHOT != null)
+                    if (bhdInfo.BhdDHOTInfoColl != null)
                     {
-                        var data = bhdInfo.BHDInformationDHOT.FirstOrDefault(p => p.BhdInformation.BulkHeadType == BulkHeadType.fore);
+                        var data = bhdInfo.BhdDHOTInfoColl.FirstOrDefault(p => bhdInfo.BHDInfoColl.Any(b => b.BulkHeadID.Value == p.BulkHeadID.Value && b.TypeOfBulkHead.Value == BulkHeadType.fore));
                         if (data != null)
                         {
-                            if (bulkhead.BulkheadId.Value.Value == data.BhdId.Value)
+                            if (bulkhead.CargoID.Value == data.BulkHeadID.Value)
                             {
                                 isFore_Aft = true;
                             }
@@ -97,14 +96,14 @@ namespace Csrs.DataModelModule
                     }
                     else
                     {
-                        if (ActiveShipInfo.Extent.ShipSide == HullType.SingleSkin)
+                        if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetHullType() == HullType.SingleSkin)
                         {
                             // Index 2 is read directly, so this needs at least three bulkheads in
                             // the list.
-                            var data = ActiveModelData.SingleHullCargoHold.Bulkheads[2];
+                            var data = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel.BHDInfo.BHCollection[2];
                             if (data != null)
                             {
-                                if (bulkhead.BulkheadId.Value.Value == data.BulkheadId.Value)
+                                if (bulkhead.CargoID.Value == data.BulkheadID.Value)
                                 {
                                     isFore_Aft = true;
                                 }
@@ -112,10 +111,10 @@ namespace Csrs.DataModelModule
                         }
                         else
                         {
-                            var data = ActiveModelData.DoubleHull.CargoHold.Bulkheads[2];
+                            var data = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel.BHDDHOTInfo.CentreTank.BHCollection[2];
                             if (data != null)
                             {
-                                if (bulkhead.BulkheadId.Value.Value == data.BulkheadId.Value)
+                                if (bulkhead.CargoID.Value == data.BulkheadID.Value)
                                 {
                                     isFore_Aft = true;
                                 }
@@ -128,43 +127,39 @@ namespace Csrs.DataModelModule
                 // cargo.
                 if (isFore_Aft == true)
                 {
-                    newComp.CargoType.Value = Compartmenttype.WaterBalast;
+                    newComp.Compartmenttype.Value = Compartmenttype.WaterBalast;
                 }
             }
 
-            // Defaults are applied after the name and cargo type are set. AssignBulkhead runs only
-            // after the defaults, so its values are not overwritten by them.
-            UpdateCompartmentDefaults(newComp);
+            // AssignBulkhead runs only after the name and cargo type are set.
             if (bulkhead.BulkheadConfiguration.Value != 0)
             {
                 AssignBulkhead(newComp, bulkhead);
             }
 
             // The paired compartment comes from compInfo and not from comp.
-            OtherCompartment = compInfo.CompartmentInformation.FirstOrDefault(p => IsSameCompartmentPair(p, newComp));
+            OtherCompartment = compInfo.CompInfoColl.FirstOrDefault(p => IsSameCompartmentPair(p, newComp));
             if (OtherCompartment != null)
             {
                 // Content name, density and area are copied only when comp has no compartment with
                 // the pair's name yet. The Content flag is set whenever a pair exists.
-                if (!comp.CompartmentInformation.Any(p => HasSameCompartmentName(p, OtherCompartment)))
+                if (!comp.CompInfoColl.Any(p => HasSameCompartmentName(p, OtherCompartment)))
                 {
-                    newComp.ContentName.Value = OtherCompartment.ContentName.Value;
+                    newComp.ContentType.Value = OtherCompartment.ContentType.Value;
                     newComp.Density.Value = OtherCompartment.Density.Value;
                     newComp.AreaMidship.Value = OtherCompartment.AreaMidship.Value;
                 }
                 if (OtherCompartment.ContentType.Value == ContentType.None)
                 {
-                    newComp.Content.Value = Contenttype.Empty;
+                    newComp.Contenttype.Value = Contenttype.Empty;
                 }
                 else
                 {
-                    newComp.Content.Value = Contenttype.Filled;
+                    newComp.Contenttype.Value = Contenttype.Filled;
                 }
             }
-            ((Collection<CompartmentInformation>)comp.CompartmentInformation).Add(newComp);
-            // The proxy location is set only after newComp has been added to comp.
-            newComp.ProxyX.Location = newComp.XLocation;
-            newComp.CargoType.SelectedInputMethod = EnumInputType.Selection;
+            ((Collection<CompartmentInformation>)comp.CompInfoColl).Add(newComp);
+            newComp.Compartmenttype.InputType = EnumInputType.Selection;
         }
     }
 }

@@ -264,6 +264,10 @@ namespace Csrs.Tests
             {
                 container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
             }
+            if (!container.IsRegistered<Csrs.Common.IDialogService>())
+            {
+                container.RegisterType(typeof(Csrs.Common.IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
+            }
             new DataModelModule.DataModelModule().Initialize();
         }
 
@@ -511,6 +515,43 @@ namespace Csrs.Tests
             double[] lcp = section.LCPForEPPID[1];
             Assert.Equal(20000, lcp[2]);
             Assert.InRange(lcp[1], 0, 2000);
+        }
+
+        [Fact]
+        public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
+        {
+            Root donor = NewProject();
+            donor.ProjectModel.ProjectName.Value = "Donor";
+            donor.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            donor.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 250;
+            donor.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { BHCollection = new ObservableCollectionExtention<Bulkhead>() };
+            foreach (int frame in new[] { 10, 40, 70 })
+            {
+                var bulkhead = new Bulkhead();
+                bulkhead.FrameNumber.Value = frame;
+                donor.BulkheadFrameTableModel.BHDInfo.BHCollection.Add(bulkhead);
+            }
+            var permissible = new PermissibleBM();
+            permissible.MswHog.Nvalue = 1200;
+            donor.BendingMomentModel.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>
+            {
+                { BMInputType.CalculatedMode, new ObservableCollectionExtention<PermissibleBM> { permissible } }
+            };
+            Assert.True(ModelManager.SaveProject());
+
+            // The saved bulk carrier project that takes the import.
+            Root target = NewProject();
+            target.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            target.ProjectModel.HullType.Value = HullType.SingleSkin;
+            Assert.True(ModelManager.SaveProject());
+
+            ModelManager.ImportBasicData(Path.Combine(m_folder, "Donor.csrh2"));
+
+            Assert.Equal(250, target.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value);
+            Assert.Equal(new[] { 10, 40, 70 }, target.BulkheadFrameTableModel.BHDInfo.BHCollection.Select(b => b.FrameNumber.Value));
+            // The bulkhead information is rebuilt from the imported frame table: bow first, stern last.
+            Assert.Equal("Bow TransitionToShell Stern", string.Join(" ", target.BulkheadInformationModel.BHDInfoColl.Select(b => b.TypeOfBulkHead.Value)));
+            Assert.Equal(1200, target.BendingMomentModel.PSWBM[BMInputType.CalculatedMode].Single().MswHog.Nvalue);
         }
 
         [Fact]

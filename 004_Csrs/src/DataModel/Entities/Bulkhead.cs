@@ -203,6 +203,10 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
+
+        /// <summary>The bulkhead's longitudinal position and the next bulkhead's (basic-data import).</summary>
+        public DataAttribute<double> Location { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> NextLocation { get; set; } = new DataAttribute<double>(0.0);
     }
 
 }

@@ -508,5 +508,24 @@ namespace Csrs.DataModel.Entities
                 ErrorInfo = CsrsValidationError.CreateErrorInfo(key, uniqueItemNames, strErrorCode, this.GetType().Name);
             }
         }
+
+        /// <summary>
+        /// The bulkhead's frame position and the next bulkhead's, and its section values (length, areas,
+        /// section moduli, end slopes) as the basic-data import takes them from another project
+        /// (ModelManager.ImportBulkheadInformation); whether it is shown on the second sheet and printed.
+        /// </summary>
+        public DataAttribute<int> StationNoLoc { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<int> NextStationNoLoc { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<double> Length { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> Area { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CADD_Area { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SMDArea { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SMDWByTable { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SMDWByFormula { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CaddA2 { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SlopeAtStart { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SlopeAtEnd { get; set; } = new DataAttribute<double>(0.0);
+        public bool DisplayOnSheet2 { get; set; } = true;
+        public bool Printable { get; set; }
     }
 }

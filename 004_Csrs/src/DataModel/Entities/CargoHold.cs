@@ -86,5 +86,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<Nullable<int>> StartFrameNumber { get { return m_startFrameNumber; } set { m_startFrameNumber = value; } }
 
         public DataAttribute<Nullable<int>> EndFrameNumber { get { return m_endFrameNumber; } set { m_endFrameNumber = value; } }
+
+        /// <summary>The bulkhead configuration of the hold; 0 when the hold has none (ModelManager.AddNewDHOTCompartment).</summary>
+        public DataAttribute<int> BulkheadConfiguration { get; set; } = new DataAttribute<int>(0);
     }
 }

@@ -1279,5 +1279,22 @@ namespace Csrs.DataModel.Entities
         /// <summary>How the compartment was entered (frame locations or OBM) and the space kept at its forward bulkhead (m), as ModelManager.AddNewBasicDataCompartment sets them.</summary>
         public DataAttribute<EnumInputType> CompartmentInputType { get; set; } = new DataAttribute<EnumInputType>();
         public double FwdBulkheadSpace { get; set; }
+
+        /// <summary>The frames marked as the deck and base frames, which the compartment takes (ModelManager.ProcessFrames).</summary>
+        public DataAttribute<int> DeckFrame { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<int> BaseFrame { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>The compartment's bottom height and its filling ratio (ModelManager.ImportBallastCompartment / ImportSpaces).</summary>
+        public DataAttribute<double> BottomLongzLocation { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FillingRatio { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
+        /// The compartment's gap, midship area, filled height and the bulkhead configuration (cargo hold)
+        /// it was made for (ModelManager.AddNewDHOTCompartment).
+        /// </summary>
+        public DataAttribute<double> Gap { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> AreaMidship { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FilledHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<int> BulkheadConfigurationId { get; set; } = new DataAttribute<int>(0);
     }
 }

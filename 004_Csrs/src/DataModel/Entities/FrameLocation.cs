@@ -162,5 +162,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The bulkhead at this frame, where a compartment region ends; None for other frames.</summary>
         public BHDType BhdType { get; set; }
+
+        /// <summary>The role the frame is marked with (deck or base frame of the compartments).</summary>
+        public FingerPrintPosition FingerPrint { get; set; }
     }
 }

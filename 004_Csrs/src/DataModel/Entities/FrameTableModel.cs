@@ -62,6 +62,9 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The number of frame spacing rows, as the basic-data import copies it.</summary>
+        public DataAttribute<int> FrameSpacingNumber { get; set; } = new DataAttribute<int>(0);
+
         /// <summary>
         /// Gets or sets m_spacingCollection
         /// </summary>

@@ -869,6 +869,49 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        ///     Main dimensions, freeboards and the displacement distribution that the basic-data import
+        ///     copies from another project (ModelManager.ImportPrincipleParticulars).
+        /// </summary>
+        public DataAttribute<string> Description { get; set; } = new DataAttribute<string>(string.Empty);
+        public DataAttribute<bool> IsDraftMidShipDefined { get; set; } = new DataAttribute<bool>(false);
+        public DataAttribute<double> LengthOnDesignWaterline { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> LengthOnWaterlineAtFullLoad { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> LengthOverall { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> BreadthOverall { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> WeatherDeckAbreastAMS { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DesignDraught { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CargoDisplacement { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnDesignDraughtPort { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnDesignDraughtStb { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnDesignDraughtAvg { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnCargoDraughtPort { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnCargoDraughtStb { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementAfterSystem { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementMidShip { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementFrontSystem { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementAfterDeadZone { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementFrontDeadZone { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DraftMidShip { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
+        ///     Midship section values and hull form coefficients (ModelManager.ImportMidShipGeometry).
+        /// </summary>
+        public DataAttribute<double> MinDwf { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipSectionModulus { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FatigueNeutralAxis { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DeckHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipLCG { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipHalfBreadthLine { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> WaterPlaneAreaCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> PrismaticCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipWaterPlaneAreaCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipPrismaticCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipTankWidth { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipTankHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CentreTankWidth { get; set; } = new DataAttribute<double>(0.0);
+
         private void AddValidationRules()
         {
             // LPP and the maximum ahead service speed must both be greater than zero.

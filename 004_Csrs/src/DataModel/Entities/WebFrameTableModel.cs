@@ -323,5 +323,8 @@ namespace Csrs.DataModel.Entities
 
             return true;
         }
+
+        /// <summary>The table's description, as the basic-data import copies it.</summary>
+        public string Description { get; set; }
     }
 }

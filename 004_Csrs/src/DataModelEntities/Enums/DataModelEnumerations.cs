@@ -299,7 +299,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the 022 converter maps.
         CL = 68,
         Inline = 69,
-        NotInline = 70
+        NotInline = 70,
+        // Members the ModelManager pieces use.
+        K3BHDFrames
     }
 
     public enum ConstraintType
@@ -383,6 +385,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Tanks,
         // Members the ModelManager pieces use.
         CrossTrees
+    }
+
+    /// <summary>The role a frame is marked with: the deck and base frames of the compartments.</summary>
+    public enum FingerPrintPosition
+    {
+        None,
+        DECK,
+        BASE
     }
 
     public enum CompartmentPosition
