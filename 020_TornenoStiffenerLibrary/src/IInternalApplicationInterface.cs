@@ -35,5 +35,13 @@ namespace Csrs.StiffenerLibrary
         void CalcNetSectionalProperties(object eyeshotObject, out double[] properties, double[] vertices, double[] curveVertices);
 
         double[] GetwebFlangeArea(double netThickness = 0.0);
+
+        // The forms the net property calculation (005 StiffenerNetPropertyCalculator) calls.
+        void SetStiffenerProfileData(StiffenerProfileType type, double webThickness, double webDepth, double flangeBreadth, double flangeThickness, double flangeOverhangFilletRadius, double webFlangeIntersectFilletRadius, double webTopCornerFilletRadius, double angle, double flangeBreadthRight, double flangeAngle);
+        void SetCorrosion(double webCorrosion, double flangeCorrosion, double plateCorrosion);
+        void SetLinerReduction(double[] reductions);
+        void SetBeff(double plateWidth, double plateThickness);
+        void Calculate();
+        void GetStiffenerResults(ref double[] results, System.Collections.Generic.List<double> LPE_SE);
     }
 }

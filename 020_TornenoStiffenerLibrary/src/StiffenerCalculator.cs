@@ -2440,5 +2440,67 @@ namespace Csrs.StiffenerLibrary
             }
             return bf;       
         }
+
+        #region The forms the net property calculation calls
+
+        /// <summary>
+        /// The profile input under the name the net property calculation uses: a new profile, so the
+        /// inputs of an earlier calculation (plate, corrosion, root point) are cleared first.
+        /// </summary>
+        public void SetStiffenerProfileData(StiffenerProfileType type, double webThickness, double webDepth, double flangeBreadth, double flangeThickness,
+            double flangeOverhangFilletRadius, double webFlangeIntersectFilletRadius, double webTopCornerFilletRadius, double angle, double flangeBreadthRight, double flangeAngle)
+        {
+            ((IExternalApplicationInterface)this).ClearInputs();
+            ((IExternalApplicationInterface)this).SetProfileInput(type, webThickness, webDepth, flangeBreadth, flangeThickness, flangeOverhangFilletRadius,
+                webFlangeIntersectFilletRadius, webTopCornerFilletRadius, angle, flangeBreadthRight, flangeAngle);
+        }
+
+        public void SetCorrosion(double webCorrosion, double flangeCorrosion, double plateCorrosion)
+        {
+            ((IExternalApplicationInterface)this).SetCorrosionValues(webCorrosion, flangeCorrosion, plateCorrosion);
+        }
+
+        /// <summary>Thickness reductions of the web, the flange and the plate (a liner), taken off as corrosion is.</summary>
+        public void SetLinerReduction(double[] reductions)
+        {
+            m_webCorrosion += reductions[0];
+            m_flangeCorrosion += reductions[1];
+            m_plateCorrosion += reductions[2];
+        }
+
+        /// <summary>The attached plate: its effective breadth and thickness.</summary>
+        public void SetBeff(double plateWidth, double plateThickness)
+        {
+            ((IExternalApplicationInterface)this).SetPlateInput(plateWidth, plateThickness);
+        }
+
+        public void Calculate()
+        {
+            ((IExternalApplicationInterface)this).CalculateStiffenerProperties();
+        }
+
+        /// <summary>
+        /// The calculated properties in the order the net property calculation reads them: 1 web height,
+        /// 3 area, 4 Iy, 6 Iz, 7 and 8 the section moduli at the top (deck side) and the bottom (shell
+        /// side), 9 and 10 the neutral axis distances from the plate side and the flange side, 11 SMzz,
+        /// 12 the polar moment Iy + Iz. The calculator gives no warping constant (13) and nothing for 5.
+        /// </summary>
+        public void GetStiffenerResults(ref double[] results, List<double> LPE_SE)
+        {
+            double[] properties;
+            ((IExternalApplicationInterface)this).GetStiffenerProperties(out properties, LPE_SE);
+            results[1] = properties[12];
+            results[3] = properties[0];
+            results[4] = properties[6];
+            results[6] = properties[7];
+            results[7] = properties[9];
+            results[8] = properties[10];
+            results[9] = properties[4];
+            results[10] = properties[2] - properties[4];
+            results[11] = properties[11];
+            results[12] = properties[6] + properties[7];
+        }
+
+        #endregion
     }
 }

@@ -555,6 +555,40 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void StiffenerNetProperties_OfALibraryProfileByTheStiffenerCalculator()
+        {
+            Root root = NewProject();
+            var flat = new StiffenersModel();
+            flat.Description.Value = "FB 200x10";
+            flat.ProfileType.Value = StiffenerProfileType.FLAT;
+            flat.TW.Value = 10;
+            flat.DW.Value = 200;
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel> { flat };
+            var container = CsrsFrameworkHelper.UnityContainer;
+            if (!container.IsRegistered<IInternalApplicationInterface>("StiffenerCalculatorAPI"))
+            {
+                container.RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+            }
+
+            var net = new StiffenerNetProperties { ProfileName = "FB 200x10" };
+            Assert.True(StiffenerNetPropertyCalculator.GetStiffenerNetProperties(net));
+            // 200 x 10 mm flat bar: 20 cm2, Iy 10 * 200^3 / 12 mm4, moduli 10 * 200^2 / 6 mm3.
+            Assert.Equal(20, net.Area, 6);
+            Assert.Equal(666.6667, net.I1, 3);
+            Assert.Equal(66.6667, net.ZTop, 3);
+            Assert.Equal(666.6667 + 1.6667, net.Ipn, 3);
+            Assert.Equal((int)StiffenerProfileType.FLAT, net.Stiffener_prop_type);
+            Assert.False(StiffenerNetPropertyCalculator.GetStiffenerNetProperties(new StiffenerNetProperties { ProfileName = "HP 180x8" }));
+
+            // With 500 mm of 12 mm plate for buckling, and then without: the shared calculator
+            // keeps no plate of the earlier call.
+            Assert.Equal(80, StiffenerNetPropertyCalculator.GetStiffenerNetPropertiesForBuckling(200, 10, 0, 0, 10, 0, 500, 12, 0, "FB 200x10").Area, 6);
+            net = new StiffenerNetProperties { ProfileName = "FB 200x10" };
+            StiffenerNetPropertyCalculator.GetStiffenerNetProperties(net);
+            Assert.Equal(20, net.Area, 6);
+        }
+
+        [Fact]
         public void RuleList_ReadFromTheModuleAndMarkedApplied()
         {
             IList<Csrs.DataLayer.Model.RuleInfo> rules = ModuleUtil.GetRuleListFromFile();

@@ -118,5 +118,18 @@ namespace Csrs.DataModel.Entities
             set { m_Stiffener_prop_type = value; }
         }
         #endregion Properties
+
+        /// <summary>
+        /// The polar moment, warping constant, the section modulus about z, the neutral axis distances
+        /// from the attached plate and from the flange, the reduced web height and Powers, as the net
+        /// property calculation (005 StiffenerNetPropertyCalculator) fills them.
+        /// </summary>
+        public double Ipn { get; set; }
+        public double Iwn { get; set; }
+        public double SMzz { get; set; }
+        public double ZLna { get; set; }
+        public double ZLnf { get; set; }
+        public double HW_red { get; set; }
+        public double Powers { get; set; }
     }
 }
