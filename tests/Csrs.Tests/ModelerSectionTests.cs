@@ -168,5 +168,86 @@ namespace Csrs.Tests.Modeler
             Assert.Contains(spaces, s => s.AssocaiatedStrakeList.OrderBy(i => i).SequenceEqual(new[] { 2, 3, 4, 7 }));
             Assert.All(spaces.Where(s => !s.AssocaiatedStrakeList.Contains(7)), s => Assert.Equal(6, s.AssocaiatedStrakeList.Count));
         }
+
+        [Fact]
+        public void SpaceCreation_PlacesEachStiffenerInTheCompartmentItsWebRunsInto()
+        {
+            PlaceCursors();
+            var section = TwoCells();
+            // On the middle wall (strake 7, drawn upwards) the web points to starboard, into the
+            // right cell; on the bottom of the left cell (strake 1) it points down, out of the box.
+            section.StiffenersList = new List<StiffenerProperty> { Stiffener(13, 7, 5000, 2000), Stiffener(11, 1, 2500, 0) };
+            section.StiffenerIDListForStrakeID = new Dictionary<int, List<int>> { { 7, new List<int> { 13 } }, { 1, new List<int> { 11 } } };
+            section.CompartmentList = new List<CompartmentModel> { Compartment(2), Compartment(3) };
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+            var geometry = SectionGeometry.CurrentLayout;
+            geometry.AllocateSectionTopologyLayers(section);
+
+            Assert.True(geometry.CreateSpace(out List<int> spaces, section));
+
+            // Spaces 2 and 3 are the left and right cells (1 is the outline round both).
+            Assert.Equal(new[] { 1, 2, 3 }, spaces);
+            Assert.Contains(13, section.StiffenerListForSpaceID[3]);
+            Assert.DoesNotContain(13, section.StiffenerListForSpaceID[2]);
+            Assert.DoesNotContain(section.StiffenerListForSpaceID.Values, list => list.Contains(11));
+        }
+
+        [Fact]
+        public void CrossSectionSketcher_AddsMovesAndDeletesAStiffenerAndAStrake()
+        {
+            PlaceCursors();
+            var section = LSection();
+            var engine = new RuleEngineEyeshot(section);
+            ((IRuleEngineSketcher)engine).LoadSection();
+            var sketch = SectionGeometry.CurrentLayout;
+            var plate = sketch.m_geomList[1];
+
+            // A stiffener of a new group on the bottom, then the same stiffener moved along it.
+            sketch.AddStiffeners(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 2000.0, 0 } }, new List<int> { 21 }, section);
+            LongStiffener added = Assert.Single(plate.LongStiffList[5]);
+            Assert.Equal(2000, added.RootPoint.Y, 6);
+            Assert.Contains(added, sketch.m_viewPort.Entities);
+            sketch.AddStiffeners(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 3000.0, 0 } }, new List<int> { 21 }, section);
+            Assert.Same(added, Assert.Single(plate.LongStiffList[5]));
+            Assert.Equal(3000, added.RootPoint.Y, 6);
+            sketch.RemoveStiffenerGroup(1, 5);
+            Assert.False(plate.LongStiffList.ContainsKey(5));
+            Assert.DoesNotContain(added, sketch.m_viewPort.Entities);
+
+            // A strake over part of the bottom, redrawn over another part, then taken off.
+            plate.GetStrakePortion(new devDept.Geometry.Point3D(0, 0, 0), new devDept.Geometry.Point3D(0, 2000, 0), out devDept.Geometry.ICurve first);
+            sketch.AddLongStrake(1, 9, first, EnumInputMethod.Girth, StrakeTypes.Bottom);
+            LongStrake strake = Assert.Single(sketch.LongStrakeList[1], p => p.StrakeId == 9);
+            Assert.Equal(2000, strake.EndPoint.Y, 6);
+            plate.GetStrakePortion(new devDept.Geometry.Point3D(0, 1000, 0), new devDept.Geometry.Point3D(0, 4000, 0), out devDept.Geometry.ICurve second);
+            sketch.AddLongStrake(1, 9, second, EnumInputMethod.Girth, StrakeTypes.Bottom);
+            strake = Assert.Single(sketch.LongStrakeList[1], p => p.StrakeId == 9);
+            Assert.Equal(1000, strake.StartPoint.Y, 6);
+            Assert.Equal(4000, strake.EndPoint.Y, 6);
+            sketch.RemoveExistingStrakeByStrakeId(1, 9);
+            Assert.DoesNotContain(sketch.LongStrakeList[1], p => p.StrakeId == 9);
+            Assert.DoesNotContain(strake, sketch.m_viewPort.Entities);
+        }
+
+        private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)
+        {
+            var stiffener = new StiffenerProperty();
+            stiffener.ID = new Csrs.Common.Base.DataAttribute<int>(id);
+            stiffener.StiffenerID.Value = id;
+            stiffener.GeometryID.Value = geometry;
+            stiffener.StiffGroupID.Value = 1;
+            stiffener.StiffenerY.Value = y; stiffener.StiffenerZ.Value = z;
+            return stiffener;
+        }
+
+        private static CompartmentModel Compartment(int id)
+        {
+            var compartment = new CompartmentModel();
+            compartment.CompartmentId.Value = id;
+            return compartment;
+        }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -174,6 +174,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The messages of the item's validation errors, one per line; empty when it has none.
+        /// </summary>
+        public string GetErrorDescription()
+        {
+            return string.Join(System.Environment.NewLine, GetValidationErrors().Select(e => e.ErrorMessage));
+        }
+
+        /// <summary>
         /// The item's current validation errors.
         /// </summary>
         public List<CsrsValidationError> GetValidationErrors()
@@ -281,6 +289,19 @@ namespace Csrs.Common.Base
         public void SetParent<T>(IEnumerable<T> children)
         {
             SetParent((object)children);
+        }
+
+        /// <summary>
+        /// The items held in this item's own properties whose parent it is.
+        /// </summary>
+        [JsonIgnore]
+        public BaseItem[] Children
+        {
+            get
+            {
+                return GetType().GetProperties().Where(p => typeof(BaseItem).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0)
+                    .Select(p => p.GetValue(this, null) as BaseItem).Where(child => child != null && child.Parent == this).ToArray();
+            }
         }
 
         /// <summary>

@@ -93,6 +93,20 @@ namespace Csrs.Common.Base
         /// <summary>
         /// Default contructor
         /// </summary>
+        /// <summary>
+        /// Sets the value, null included (SetValue(T) of the base takes no null).
+        /// </summary>
+        public void SetValue(Nullable<T> value)
+        {
+            Nvalue = value;
+        }
+
+        /// <summary>SetValue(T?) as the multi-beam picking calls it.</summary>
+        public void AddOrUpdateExValue(Nullable<T> value)
+        {
+            Nvalue = value;
+        }
+
         public NDataAttribute()
         {
             _nvalue = null;

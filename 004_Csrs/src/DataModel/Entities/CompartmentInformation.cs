@@ -1296,5 +1296,10 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> AreaMidship { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<double> FilledHeight { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<int> BulkheadConfigurationId { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>
+        /// The filling level (m) the rule engine works with (sloshing, LCB tanks).
+        /// </summary>
+        public double FillingLevel { get; set; }
     }
 }

@@ -76,6 +76,131 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The element ID under the names the fatigue assessment screen reads it by.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> ElementId
+        {
+            get { return m_elementID; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ElementNumber Element
+        {
+            get { return new ElementNumber(m_elementID); }
+        }
+
+        /// <summary>The element's ID as the first and last element the paste check compares with.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int _sElementIdF
+        {
+            get { return m_elementID.Value; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int _sElementIdL
+        {
+            get { return m_StressReadElementValue.Value; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ElementDetails Details
+        {
+            get { return new ElementDetails(this); }
+        }
+
+        /// <summary>The element's position in its hot spot's list (its ElementIndex).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Id
+        {
+            get { return m_ElementIndex; }
+            set { m_ElementIndex = value; }
+        }
+
+        /// <summary>The element's welding property: the stress ratio read for it and its number.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public FatigueElement WeldingProperty
+        {
+            get { return this; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int? StressRatio
+        {
+            get { return m_StressReadElementValue.Nvalue; }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int StressRatioDiscretizationFactor
+        {
+            get { return m_elementID.Value; }
+        }
+
+        /// <summary>The weld joint category chosen for the element, if any.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int?> WeldJointCategoryID { get; } = new DataAttribute<int?>(null);
+
+        /// <summary>The hot spot the element belongs to.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public FatigueHotSpotDefinition Map { get; set; }
+
+        /// <summary>An element as a nullable number with the key its Patran group is known by.</summary>
+        public class ElementDetails
+        {
+            private readonly FatigueElement m_element;
+
+            public ElementDetails(FatigueElement element)
+            {
+                m_element = element;
+            }
+
+            public int? ElementId
+            {
+                get { return m_element.ElementID.Nvalue; }
+                set { m_element.ElementID.Nvalue = value; }
+            }
+
+            public string UniqueId
+            {
+                get { return m_element.ElementID.Nvalue.ToString(); }
+            }
+        }
+
+        /// <summary>An element's number as a plain value.</summary>
+        public class ElementNumber
+        {
+            private readonly NDataAttribute<int> m_id;
+
+            public ElementNumber(NDataAttribute<int> id)
+            {
+                m_id = id;
+            }
+
+            public int ElementId
+            {
+                get { return m_id.Value; }
+                set { m_id.Value = value; }
+            }
+
+            public int ID
+            {
+                get { return m_id.Value; }
+                set { m_id.Value = value; }
+            }
+
+            public int Value
+            {
+                get { return m_id.Value; }
+            }
+
+            /// <summary>The number as entered; null while none is.</summary>
+            public int? InputValue
+            {
+                get { return m_id.Nvalue; }
+            }
+        }
+
+        /// <summary>
         /// Validate the Object
         /// </summary>
         /// <summary>

@@ -29,6 +29,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public string GroupName
         {
             get { return this.DisplayText; }
+            set { this.DisplayText = value; }
         }
 
         [JsonIgnore]
@@ -139,6 +140,77 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             set { this.GroupTreeItems = value; }
         }
 
+        /// <summary>
+        /// The node's children (its GroupTreeItems) under the names the fatigue assessment screen
+        /// reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> Children
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> ChildrenCollection
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> ChildNodesList
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> GroupNode
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        /// <summary>
+        /// The node's text and ID under the names the fatigue assessment screen reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public string Text
+        {
+            get { return this.DisplayText; }
+            set { this.DisplayText = value; }
+        }
+
+        [JsonIgnore]
+        public int Uid
+        {
+            get { return this.ID; }
+        }
+
+        /// <summary>
+        /// The node's group name in Patran (its text).
+        /// </summary>
+        [JsonIgnore]
+        public string EdiTreeId
+        {
+            get { return this.DisplayText; }
+        }
+
+        private bool m_IsVisible = true;
+
+        /// <summary>Whether the node is shown in the screen's tree.</summary>
+        [JsonIgnore]
+        public bool IsVisible
+        {
+            get { return m_IsVisible; }
+            set
+            {
+                m_IsVisible = value;
+                this.NotifyPropertyChange("IsVisible");
+            }
+        }
+
         private bool m_IsSelected;
 
         /// <summary>
@@ -154,6 +226,17 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
                 this.NotifyPropertyChange("IsSelected");
             }
         }
+
+        /// <summary>
+        /// What the user may do with the node (rename ...).
+        /// </summary>
+        [JsonIgnore]
+        public NodePermissions Permissions { get; set; } = new NodePermissions(true);
+
+        /// <summary>
+        /// The group selected when the tree's selection is cleared (the Default structure section).
+        /// </summary>
+        public bool DefaultActiveGroup { get; set; }
 
         /// <summary>
         /// Every node below this one, depth first.
@@ -179,5 +262,18 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         {
             return this.DisplayText;
         }
+    }
+
+    /// <summary>
+    /// What the user may do with a group tree node.
+    /// </summary>
+    public class NodePermissions
+    {
+        public NodePermissions(bool allowed)
+        {
+            CanRename = allowed;
+        }
+
+        public bool CanRename { get; set; }
     }
 }
