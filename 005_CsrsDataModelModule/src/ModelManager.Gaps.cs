@@ -125,7 +125,10 @@ namespace Csrs.DataModelModule
             }
         }
 
-        /// <summary>Picks the stiffeners of one group on one geometry (GetStiffenerStartPoint).</summary>
+        /// <summary>
+        /// Picks the stiffeners of one group on one geometry (GetStiffenerStartPoint).
+        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class StiffenerPropertyGroupGeometryFilter
         {
             public int geomId;
@@ -147,7 +150,10 @@ namespace Csrs.DataModelModule
             }
         }
 
-        /// <summary>Picks a stiffener group and its stiffeners (DeleteStiffenerGroup).</summary>
+        /// <summary>
+        /// Picks a stiffener group and its stiffeners (DeleteStiffenerGroup).
+        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class StiffenerGroupDeleteContext
         {
             public int stiffGroupID;
@@ -242,7 +248,10 @@ namespace Csrs.DataModelModule
             GetWebFrameSpacing(section.FrameNo.Value, out length, frameType);
         }
 
-        /// <summary>Tells whether an element of the section lies on a bilge strake (CalculateLCPYAndZCoordinateForTranseverse).</summary>
+        /// <summary>
+        /// Tells whether an element of the section lies on a bilge strake (CalculateLCPYAndZCoordinateForTranseverse).
+        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class BilgeDetector
         {
             public int _strkid;
@@ -266,6 +275,9 @@ namespace Csrs.DataModelModule
             }
         }
 
+        /// <summary>
+        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class AttachedStrakeMatcher
         {
             public List<int> _attachedStrkid;
@@ -337,7 +349,10 @@ namespace Csrs.DataModelModule
             return strakes.Where(s => s != strake && touches(s)).Select(s => s.StrakeID.Value).ToList();
         }
 
-        /// <summary>Strakes within 3 m below the top of the section (GetStrakes3MeterBelowTankTopByStrakeId).</summary>
+        /// <summary>
+        /// Strakes within 3 m below the top of the section (GetStrakes3MeterBelowTankTopByStrakeId).
+        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class ZRangeContext
         {
             public int strakeId;
@@ -350,7 +365,10 @@ namespace Csrs.DataModelModule
             }
         }
 
-        /// <summary>Strakes between the ballast and the scantling draught (mm).</summary>
+        /// <summary>
+        /// Strakes between the ballast and the scantling draught (mm).
+        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class ScantlingBallastContext
         {
             public double _scantlingD;
@@ -364,6 +382,9 @@ namespace Csrs.DataModelModule
             }
         }
 
+        /// <summary>
+        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class CoamingContext
         {
             public int strakeId;
@@ -374,7 +395,10 @@ namespace Csrs.DataModelModule
             }
         }
 
-        /// <summary>The uppermost strakes of the longitudinal bulkheads (IsUppermostStrakeOfLongBLHD).</summary>
+        /// <summary>
+        /// The uppermost strakes of the longitudinal bulkheads (IsUppermostStrakeOfLongBLHD).
+        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class LongBulkheadContext
         {
             public int strakeId;
@@ -574,7 +598,10 @@ namespace Csrs.DataModelModule
             subStructure.NodeStatus = GroupTreeNodeStatus.Normal;
         }
 
-        /// <summary>The load case of an id and its pattern (patterns are tied to cases by LoadPatternID).</summary>
+        /// <summary>
+        /// The load case of an id and its pattern (patterns are tied to cases by LoadPatternID).
+        /// (ModelManager.59.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class LoadCasePatternFilter
         {
             public int LoadCaseId;
@@ -589,7 +616,10 @@ namespace Csrs.DataModelModule
             internal bool IsPatternOfCaseAlt(LoadPattern x) => x.LoadPatternID.Value == CurrentLoadCase.LoadPatternID.Value;
         }
 
-        /// <summary>The load case id GetLoadCases looks for.</summary>
+        /// <summary>
+        /// The load case id GetLoadCases looks for.
+        /// (ModelManager.59.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// </summary>
         internal sealed class LoadCaseFilter3
         {
             public int loadCaseID;
