@@ -38,6 +38,23 @@ namespace Csrs.Common
         /// </summary>
         public static bool EventRaiseEnabled { get; set; } = true;
 
+        private static readonly System.Collections.Generic.Dictionary<string, object> s_CachedApplicationParameters = new System.Collections.Generic.Dictionary<string, object>();
+
+        /// <summary>
+        /// Application state kept under a name while the program runs (e.g. the panel
+        /// definitions); null when nothing is kept under the name.
+        /// </summary>
+        public static object GetCachedApplicationParameter(string name)
+        {
+            s_CachedApplicationParameters.TryGetValue(name, out object value);
+            return value;
+        }
+
+        public static void SetCachedApplicationParameter(string name, object value)
+        {
+            s_CachedApplicationParameters[name] = value;
+        }
+
         /// <summary>
         /// The name of the property of type that propertyName names, or null when the type has
         /// no such property.

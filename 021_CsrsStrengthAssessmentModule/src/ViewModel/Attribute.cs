@@ -28,6 +28,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public string Value2 { get; set; }
         public string ReName { get; set; }
         public string Tooltip { get; set; }
+        /// <summary>The short key of the attribute in the attribute files (e.g. "LTOR").</summary>
+        public string Abbreviation { get; set; }
+        /// <summary>The formatted label, &lt;S&gt; segments and &lt;U&gt; subscripts.</summary>
+        public string Note1 { get; set; }
+        public string Description { get; set; }
+        public string DisplayName => Name;
+        /// <summary>The group the attribute belongs to; edits follow the group's state.</summary>
+        public Attribute AttributeGroup { get; set; }
+        public bool IsEditable { get; set; } = true;
+        public Csrs.Common.Base.DataAttribute<bool> IsEnabled { get; set; } = new Csrs.Common.Base.DataAttribute<bool>(true);
+
+        public string GetName() => Name;
+        public void SetName(string name) => Name = name;
+        public string GetKey() => Id;
+        public void SetKey(string key) => Id = key;
+        public void SetValue(string value) => Value = value;
+        public void SetLabel(string label) => Abbreviation = label;
+        public void SetDisplayLabel(string label) => Note1 = label;
+        public void SetTag(string tag) => Description = tag;
 
         /// <summary>
         /// Displays as Name, which is null if constructed with null.

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Csrs.Common;
+using Csrs.DataModelModule;
 using Csrs.Common.Base;
 using Csrs.CustomControls;
 using Csrs.DataModel.Entities;
@@ -88,7 +89,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Commands are set up before SelectionChanged runs, since the selection logic may
             // refer to commands such as ExportCommand or ShowDetailsCommand.
-            this.SetCommands();
+            this.InitCommands();
             this.SelectionChanged();
         }
 
@@ -144,13 +145,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             get
             {
-                ProjectModel objProjModel = CurrentProject;
+                ProjectModel objProjModel = ModelManager.GetProjectModel();
                 if (IsExportAttrChecked)
                 {
                     // When this branch is taken, the getter also collapses the import button as a
                     // side effect of being read, so the binding order of these properties affects
                     // the shown state.
-                    if (objProjModel?.ShipType != ShipType.TANKER && objProjModel?.ShipType != ShipType.ORE)
+                    if (objProjModel?.ShipType != ShipType.TANKER && objProjModel?.ShipType != ShipType.OreCarrier)
                     {
                         IsImportButtonEnabled = Visibility.Collapsed;
                         return Visibility.Visible;
@@ -174,10 +175,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             get
             {
-                ProjectModel objProjModel = CurrentProject;
+                ProjectModel objProjModel = ModelManager.GetProjectModel();
                 if (IsImportAttrChecked)
                 {
-                    if (objProjModel?.ShipType != ShipType.TANKER && objProjModel?.ShipType != ShipType.ORE)
+                    if (objProjModel?.ShipType != ShipType.TANKER && objProjModel?.ShipType != ShipType.OreCarrier)
                     {
                         // Reading this property changes IsExportButtonEnabled in both branches, so
                         // each evaluation sets the export button's visibility.
@@ -203,10 +204,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             get
             {
-                ProjectModel objProjModel = CurrentProject;
+                ProjectModel objProjModel = ModelManager.GetProjectModel();
                 if (IsImportButtonEnabled == Visibility.Visible)
                 {
-                    if (objProjModel?.ShipType != ShipType.TANKER && objProjModel?.ShipType != ShipType.ORE)
+                    if (objProjModel?.ShipType != ShipType.TANKER && objProjModel?.ShipType != ShipType.OreCarrier)
                     {
                         return Visibility.Visible;
                     }

@@ -7,7 +7,6 @@ using Microsoft.Practices.Prism.Commands;
 using System.Windows;
 using Csrs.CustomControls;
 using System.Windows.Input;
-using SettingArgsClass = Csrs.Common.EventArgClasses.SettingArgsClass;
 using Csrs.Common;
 using System.Windows.Controls;
 
@@ -21,11 +20,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private bool GetIsAttrValueEnabled()
         {
-            if (Optimiser.SelectedCalcCase.IsValid)
+            if (m_PanelsConstructed)
             {
                 // This assumes IsCommomCalcCase has a value whenever the case is valid; reading
                 // .Value with no value throws.
-                if (Optimiser.SelectedCalcCase.IsCommomCalcCase.Value)
+                if (m_PanelsConstructed)
                 {
                     bool check = false;
                     bool PanelCheckBoxState = true;
@@ -110,9 +109,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private bool GetIsPanelCheckBoxEnabled(string attributeName = "Panel Normal")
         {
-            if (Optimiser.SelectedCalcCase.IsValid)
+            if (m_PanelsConstructed)
             {
-                if (Optimiser.SelectedCalcCase.IsCommomCalcCase.Value)
+                if (m_PanelsConstructed)
                 {
                     // Enabled only when the panel normal comes from the material edit and the
                     // named attribute is not the selected item. With no selected item it is
@@ -140,9 +139,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private bool IsEPPOrCommonType()
         {
-            if (ActivePipeLimit != null)
+            if (SelectedPanelType != null)
             {
-                if (ActivePipeLimit.Name != "EPP")
+                if (SelectedPanelType.Name != "EPP")
                     return false;
                 else
                     return true;
@@ -155,9 +154,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Without a selected item or a panel type every attribute is applicable. Otherwise
             // only the "Common Attributes" group or the group matching the panel type name
             // applies.
-            if (SelectedItem != null && ActivePipeLimit != null)
+            if (SelectedItem != null && SelectedPanelType != null)
             {
-                if (SelectedModeGroup.Name != "Common Attributes" && ActivePipeLimit.Name != SelectedModeGroup.Name)
+                if (SelectedModeGroup.Name != "Common Attributes" && SelectedPanelType.Name != SelectedModeGroup.Name)
                 {
                     return false;
                 }
@@ -171,9 +170,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private bool GetIsShowLabelsEnabled()
         {
-            if (Optimiser.SelectedCalcCase.IsValid)
+            if (m_PanelsConstructed)
             {
-                if (Optimiser.SelectedCalcCase.IsCommomCalcCase.Value)
+                if (m_PanelsConstructed)
                 {
                     // Labels are editable only in panel mode with the panel normal from the
                     // material edit and an item selected. Stiffener mode is never editable.
@@ -336,7 +335,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // enabled state reflects the new updates.
                 if (IsBoundarySelected)
                 {
-                    SetBoundary();
+                    SetBoundary(stif1);
                 }
                 else
                 {
@@ -436,7 +435,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // to both lists.
             KeyValuePair<string, string> pair = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "1");
             string attrValue = pair.Value;
-            switch (ActivePipeLimit.Name)
+            switch (SelectedPanelType.Name)
             {
                 case "EPP":
                     attrValue = "1";

@@ -15,6 +15,8 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
 using System;
+using Csrs.DataModelModule;
+using Csrs.Common.Validation;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -28,8 +30,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     public partial class PanelOpeningViewModel : BaseViewModel
     {
         /// <summary>
-        /// Only the null or empty check decides the result. The preference lookup reads a per-user
-        /// key ("PanelIdKey" plus the user id), but its result is not used for validity.
+        /// Only the null or empty check decides the result.
         /// </summary>
         private bool IsValidPanelId(bool logError = false)
         {
@@ -38,7 +39,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             bool isvalidPanelId = true;
             if (!string.IsNullOrEmpty(PanelId))
             {
-                Preference.GetPreferredStrengthViewerSetting(prefKey + Security.Entities.Extension.ObjectToUserId(Context.LoginUser.UserID).ToString());
 
                 isvalidPanelId = true;
             }
@@ -48,13 +48,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // silent check, which the selection check below relies on.
                 if (logError)
                 {
-                    var errorItem = AppErrorHelper.CreateAppError(prefKey + Security.Entities.Extension.ObjectToUserId(Context.LoginUser.UserID).ToString(), string.Empty,
-                    "Invalid Panel ID(s) entered", "PanelOpeningModel", Messages.GetUserFriendlyMessage(Context.CurrentView.ModuleLabel), false,
-                    EnumErrorType.UserError,
-                    EnumErrorCategory.Panel,
-                    null, Messages.GetUserFriendlyMessage(Context.CurrentView.ModuleLabel), null, Security.Entities.Extension.ObjectToUserId(Context.LoginUser.UserID), 0);
+                    var errorItem = CsrsFrameworkHelper.CreateValidationError(prefKey + FEDataModel.Instance.ModelId.Value.ToString(), string.Empty,
+                    "Invalid Panel ID(s) entered", "PanelOpeningModel", false,
+                    EnumErrorType.DataError,
+                    EnumErrorCategory.Error,
+                    null, CsrsFrameworkHelper.GetLocalizedDisplayNameForModel("PanelOpeningModel"), FEDataModel.Instance.ModelId.Value, 0);
 
-                    GlobalReferences.ErrorLog.Log(errorItem);
+                    ValidationManager.AddError(errorItem);
                 }
 
                 isvalidPanelId = false;
@@ -121,7 +121,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             //Panel
             GeneratePanelsCommand = new DelegateCommand(ExecuteGeneratePanels, CanExecuteGeneratePanels);
             ApplyCommand = new DelegateCommand(ExecuteApply, CanApply);
-            UndoCommand = new DelegateCommand(ExecuteUndo, CanUndo);
+            UndoCommand = new DelegateCommand(() => Undo(null), CanUndo);
             QuickEditCommand = new DelegateCommand(ExecuteQuickEdit, CanQuickEdit);
             ExportAttributesCommand = new DelegateCommand(ExecuteExportAttributes, CanExportAttributes);
             ImportAttributesCommand = new DelegateCommand(ExecuteImportAttributes, CanImportAttributes);
@@ -158,18 +158,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 m_IsImportAttrChecked = false;
                 m_IsExportButtonEnabled = Visibility.Visible;
                 m_IsImportButtonEnabled = Visibility.Collapsed;
-                IsImportEPPPanelDataChecked = string.Empty;
-                ImportEppFilePath = string.Empty;
-                IsImportCBHDPanelDataChecked = string.Empty;
-                ImportCBHDFilePath = string.Empty;
-                IsImportVSSPanelDataChecked = string.Empty;
-                ImportVSSFilePath = string.Empty;
-                IsImportSFPanelDataChecked = string.Empty;
-                ImportSFFilePath = string.Empty;
-                IsImportPWOPanelDataChecked = string.Empty;
-                ImportPWOFilePath = string.Empty;
-                IsImportProjStiffenersDataChecked = string.Empty;
-                ImportProjStiffFilePath = string.Empty;
+                EPPFileName = string.Empty;
+                EPPFilePath = string.Empty;
+                CBHDFileName = string.Empty;
+                CBHDFilePath = string.Empty;
+                VSSFileName = string.Empty;
+                VSSFilePath = string.Empty;
+                SFFileName = string.Empty;
+                SFFilePath = string.Empty;
+                PWOFileName = string.Empty;
+                PWOFilePath = string.Empty;
+                ProjStiffFileName = string.Empty;
+                ProjStiffFilePath = string.Empty;
                 // With the project-stiffener file name cleared, the "no data" flag is set to match
                 // the empty selection.
                 IsNoProjStiffenersDataChecked = true;
@@ -187,7 +187,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // modally, so this command blocks until the window closes. The fields above are
                 // all reset first, so every opening starts with all panel types checked for
                 // export. Import starts with no files chosen.
-                Window window = Context.UnityCont.Resolve<Window>("TextBucklingView");
+                Window window = m_unityContainer.Resolve<Window>("TextBucklingView");
                 window.Topmost = true;
                 window.ShowDialog();
 
@@ -202,11 +202,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // The log path is built from the application folder and the current model
                     // name, for example "<app>\TB_LogFiles\TB_<model>_ImportValidations.log". If
                     // the folder or the file is missing, nothing happens and no message is shown.
-                    if (Directory.Exists(Context.ApplicationPath + "\\TB_LogFiles") && File.Exists(Context.ApplicationPath + "\\TB_LogFiles\\TB_" + Holders.ColumnNameGetter.ToText(Holders.SingletonHolder1322.GetModelName(Holders.InstanceHolder0122.GetCurrent())) + "_ImportValidations.log"))
+                    if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\TB_LogFiles") && File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\TB_LogFiles\\TB_" + ModelManager.GetProjectModel().ProjectName.Value + "_ImportValidations.log"))
                     {
                         // The log opens in Notepad as a separate process; this command does not
                         // wait for it to close.
-                        System.Diagnostics.Process.Start("notepad.exe", Context.ApplicationPath + "\\TB_LogFiles\\TB_" + Holders.ColumnNameGetter.ToText(Holders.SingletonHolder1322.GetModelName(Holders.InstanceHolder0122.GetCurrent())) + "_ImportValidations.log");
+                        System.Diagnostics.Process.Start("notepad.exe", AppDomain.CurrentDomain.BaseDirectory + "\\TB_LogFiles\\TB_" + ModelManager.GetProjectModel().ProjectName.Value + "_ImportValidations.log");
                     }
                 }
                 catch (Exception ex)
@@ -224,9 +224,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private bool CanDefinePanelBreakers()
         {
-            if (SelectedPanelsObj != null)
+            if (SelectedRows != null)
             {
-                if(SelectedPanelsObj.IEnumerableSelectedCount == 1)
+                if(SelectedRows.Count == 1)
                 {
                     return true;
                 }
@@ -236,9 +236,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanView()
         {
-            if (SelectedPanelsObj != null)
+            if (SelectedRows != null)
             {
-                if (SelectedPanelsObj.IEnumerableSelectedCount == 1)
+                if (SelectedRows.Count == 1)
                 {
                     return true;
                 }
@@ -279,9 +279,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanReset(Object arg)
         {
-            if (SelectedPanelsObj != null)
+            if (SelectedRows != null)
             {
-                if (SelectedPanelsObj.IEnumerableSelectedCount == 1)
+                if (SelectedRows.Count == 1)
                 {
                     // Reset is allowed when the section's edit button is enabled or its panel is
                     // already open. Any other argument falls through to the Stiffener2 rule.
@@ -311,7 +311,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 DefaultExt = "xlsx"
             };
 
-            dialog.InitialDirectory = Context.ApplicationPath;
+            dialog.InitialDirectory = AppDomain.CurrentDomain.BaseDirectory;
             dialog.RestoreDirectory = true;
             // A chosen file is stored only if its panel type is ticked for import. Otherwise the
             // selection is dropped silently. A cancelled dialog leaves both the path and the
@@ -325,45 +325,45 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     case "EPPImportParam":
                         if (m_IsEPPImportChecked)
                         {
-                            ImportEppFilePath = dialog.FileName;
+                            EPPFilePath = dialog.FileName;
                             // The full path is kept for the import, and only the file name is
                             // shown in the view.
-                            IsImportEPPPanelDataChecked = Path.GetFileName(ImportEppFilePath);
+                            EPPFileName = Path.GetFileName(EPPFilePath);
                         }
                         break;
                     case "CBHDImportParam":
                         if (m_IsCBHDImportChecked)
                         {
-                            ImportCBHDFilePath = dialog.FileName;
-                            IsImportCBHDPanelDataChecked = Path.GetFileName(ImportCBHDFilePath);
+                            CBHDFilePath = dialog.FileName;
+                            CBHDFileName = Path.GetFileName(CBHDFilePath);
                         }
                         break;
                     case "VSSImportParam":
                         if (m_IsVSSImportChecked)
                         {
-                            ImportVSSFilePath = dialog.FileName;
-                            IsImportVSSPanelDataChecked = Path.GetFileName(ImportVSSFilePath);
+                            VSSFilePath = dialog.FileName;
+                            VSSFileName = Path.GetFileName(VSSFilePath);
                         }
                         break;
                     case "SFImportParam":
                         if (m_IsSFImportChecked)
                         {
-                            ImportSFFilePath = dialog.FileName;
-                            IsImportSFPanelDataChecked = Path.GetFileName(ImportSFFilePath);
+                            SFFilePath = dialog.FileName;
+                            SFFileName = Path.GetFileName(SFFilePath);
                         }
                         break;
                     case "PWOImportParam":
                         if (m_IsPWOImportChecked)
                         {
-                            ImportPWOFilePath = dialog.FileName;
-                            IsImportPWOPanelDataChecked = Path.GetFileName(ImportPWOFilePath);
+                            PWOFilePath = dialog.FileName;
+                            PWOFileName = Path.GetFileName(PWOFilePath);
                         }
                         break;
                     case "ProjStiffImportParam":
                         if (m_IsProjStiffenersImportChecked)
                         {
-                            ImportProjStiffFilePath = dialog.FileName;
-                            IsImportProjStiffenersDataChecked = Path.GetFileName(ImportProjStiffFilePath);
+                            ProjStiffFilePath = dialog.FileName;
+                            ProjStiffFileName = Path.GetFileName(ProjStiffFilePath);
                         }
                         break;
                 }
@@ -377,7 +377,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         }
         private void ExecuteUpdateAttributes()
         {
-            bool? result = m_dialogService.ShowDialog("Panels", "Do you wish to update the attributes for the selected panel(s) to default values?", MessageBoxButton.YesNo);
+            bool? result = m_dialogService.IsConfirmed("Panels", "Do you wish to update the attributes for the selected panel(s) to default values?", MessageBoxButton.YesNo);
             
             // A null result (dialog dismissed) and "No" both do nothing.
             if (result.HasValue)
@@ -388,7 +388,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // defaults happens later, once the selection is returned, and a transient
                     // popup covers the wait.
                     m_socketServices.SendCommand("csrs_panels.get_sel_panels|");
-                    m_dialogService.ShowTransientPopup("Fetching Selected Panels...");
+                    bsyIndicator.SetProgressMessage("Fetching Selected Panels...");
                 }
             }
         }
@@ -412,9 +412,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanUpdateAttributes()
         {
-            if (SelectedPanelsObj != null)
+            if (SelectedRows != null)
             {
-                if (SelectedPanelsObj.IEnumerableSelectedCount == 1)
+                if (SelectedRows.Count == 1)
                 {
                     // Updating attributes also needs a current opening definition item, besides a
                     // single selection.
@@ -427,9 +427,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanShowDetail()
         {
-            if (SelectedPanelsObj != null)
+            if (SelectedRows != null)
             {
-                if (SelectedPanelsObj.IEnumerableSelectedCount == 1)
+                if (SelectedRows.Count == 1)
                 {
                     // Detail is offered only while neither the element panel nor the stiffener-1
                     // attribute panel is open, and only when there is at least one id-to-value

@@ -1,4 +1,5 @@
 using System;
+using Csrs.DataModelModule;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -69,9 +70,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     m_IdsToValuesPair.Remove(m_IdsToValuesPair.FirstOrDefault(x => x.Key == "22"));
 
                     }
-                    // Key "23" (added to PanelAttributes below with the label LTOR) is dropped
+                    // Key "23" (added to AttributesList below with the label LTOR) is dropped
                     // from the displayed pairs when the project's rule version is below 8.
-                    if (m_IdsToValuesPair.Any(x => x.Key == "23") && (int)GetProjectPath().Settings.RuleVersion < 8)
+                    if (m_IdsToValuesPair.Any(x => x.Key == "23") && (int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
                     {
                         m_IdsToValuesPair.Remove(m_IdsToValuesPair.Where(x => x.Key == "23").First());
 
@@ -89,7 +90,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         if (pair.Key == "1")
                         {
                             tempAttribute = new Attribute("Panel Type");
-                            value = PanelMode.GetName();
+                            value = SelectedPanelType.GetName();
                         }
                         else
                         {
@@ -137,49 +138,49 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
                                 value = pair.Value;
 
-                                // PanelAttributes gets or loses the "23" entry to match the rule
+                                // AttributesList gets or loses the "23" entry to match the rule
                                 // version on every pass, so a project whose rule version changes
                                 // does not keep a stale entry.
-                                if ((int)GetProjectPath().Settings.RuleVersion >= 8)
+                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
                                 {
-                                    if (!PanelAttributes.Any(x => x.GetKey() == "23"))
+                                    if (!AttributesList.Any(x => x.GetKey() == "23"))
                                     {
                                         Attribute ltor1 = new Attribute("ltor");
                                         ltor1.SetKey("23");
                                         ltor1.SetLabel("LTOR");
                                         ltor1.SetDisplayLabel("<S>l</S><U>tor</U><S></S>");
                                         ltor1.SetTag("ltor");
-                                        PanelAttributes.Add(ltor1);
+                                        AttributesList.Add(ltor1);
                                     }
 
                                 }
-                                if ((int)GetProjectPath().Settings.RuleVersion < 8)
+                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
                                 {
-                                    if (PanelAttributes.Any(x => x.GetKey() == "23"))
+                                    if (AttributesList.Any(x => x.GetKey() == "23"))
                                     {
-                                        PanelAttributes.Remove(PanelAttributes.Where(x => x.GetKey() == "23").First());
+                                        AttributesList.Remove(AttributesList.Where(x => x.GetKey() == "23").First());
                                     }
                                 }
                                 // The lookup order is panel, opening, plate, geometry, then
                                 // material. The first list holding the key gives the display name.
                                 // Only a key found in none of them is treated as a first-stiffener
                                 // attribute and gets the "Stf1 " prefix.
-                                tempAttribute = PanelAttributes.FirstOrDefault(x => x.GetKey() == pair.Key);
+                                tempAttribute = AttributesList.FirstOrDefault(x => x.GetKey() == pair.Key);
                                 if (tempAttribute == null)
                                 {
-                                    tempAttribute = OpeningAttributes.FirstOrDefault(x => x.GetKey() == pair.Key);
+                                    tempAttribute = EPPList.FirstOrDefault(x => x.GetKey() == pair.Key);
                                 }
                                 if (tempAttribute == null)
                                 {
-                                    tempAttribute = PlateAttributes.FirstOrDefault(x => x.GetKey() == pair.Key);
+                                    tempAttribute = CorrugatedBHDList.FirstOrDefault(x => x.GetKey() == pair.Key);
                                 }
                                 if (tempAttribute == null)
                                 {
-                                    tempAttribute = GeometryAttributes.FirstOrDefault(x => x.GetKey() == pair.Key);
+                                    tempAttribute = VertStiffSideshell.FirstOrDefault(x => x.GetKey() == pair.Key);
                                 }
                                 if (tempAttribute == null)
                                 {
-                                    tempAttribute = MaterialAttributes.FirstOrDefault(x => x.GetKey() == pair.Key);
+                                    tempAttribute = SideFrameList.FirstOrDefault(x => x.GetKey() == pair.Key);
                                 }
 
                                 if (tempAttribute == null)
@@ -384,7 +385,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             if (obj.Equals("Plate"))
             {
-                ActiveMode = ActiveMode.Plates;
+                ActiveMode = ActiveMode.Panel;
                 return;
             }
             ActiveMode = ActiveMode.Stiffener;
@@ -399,10 +400,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private bool CanEdit(object arg)
         {
-            if (CurrentPanel.Settings.IsTempPanelFileDisplayed())
+            if (m_CurrentPanelId != -1)
             {
                 // This reads .Value directly, so the flag returned here must hold a value.
-                if (CurrentPanel.Settings.GetProgressFlowFileExists().Value)
+                if (m_CurrentPanelId != -1)
                 {
                     bool canEdit = (!IsElementMultipleGaps() && !IsElementSingleGaps());
 						
@@ -411,7 +412,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         return canEdit;
                     }
 
-                    if (PanelMode != null && PanelMode.GetName().Equals("Panel with Opening"))
+                    if (SelectedPanelType != null && SelectedPanelType.GetName().Equals("Panel with Opening"))
                     {
                         return false;
                     }
@@ -519,10 +520,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
             }
 
-            StringBuilder builder = new StringBuilder("csrs_panels.edit_panel" + "|"  + modeType + "|" + CurrentPanel.GetTempPanel().Id.ToString()+"|");
+            StringBuilder builder = new StringBuilder("csrs_panels.edit_panel" + "|"  + modeType + "|" + m_CurrentPanelId.ToString()+"|");
             m_socketServices.SendCommand(builder.ToString());
 
-            MainWindowVMSessionData.ReportEventMessage = "Creating Edit Panel Mode ...";
+            bsyIndicator.SetProgressMessage("Creating Edit Panel Mode ...");
         }
         private void ExecuteView()
         {
@@ -547,7 +548,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private bool CanExportAttributes()
         {
             // Exporting needs both recommendations and a panel group.
-            if (DoesHaveRecommendations && IsPanelGroup())
+            if (PanelsExists)
             {
                     return true;
             }

@@ -1,4 +1,5 @@
 using System;
+using Csrs.DataModelModule;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -44,7 +45,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return;
             }
 
-            System.Nullable<bool> dr = m_dialogService.ShowDialog("Panels",
+            System.Nullable<bool> dr = m_dialogService.IsConfirmed("Panels",
                          "Panel geometry has changed. Recalculate panel properties?",
                          MessageBoxButton.YesNo);
             // A null dialog result, for example when the dialog is dismissed, counts as No and
@@ -136,7 +137,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             if (this.cacheChangePLT || this.cacheChangeSTF || this.cacheChangePNT)
             {
                 m_socketServices.SendMessageToPatran("csrs_panels.save|" + (Convert.ToInt32(this.SelectedPlateID)).ToString() + "|" );
-                UpdateUserStatus("Saving Panels...");
+                bsyIndicator.SetProgressMessage("Saving Panels...");
             }
 
             if (this.cacheChangeWSP)
@@ -153,7 +154,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     {
                         // The pair is matched by its current key and value, then its value is
                         // replaced with the selected stiffener id.
-                        SetValuesPairValue(new KeyValuePair<string, string>("1006", m_IdsToValuesPair.FirstOrDefault(x => x.Key == "1006").Value), (Convert.ToInt32(this.SelectedStiffenerID)).ToString());
+                        UpdateKeyValuePairInList(new KeyValuePair<string, string>("1006", m_IdsToValuesPair.FirstOrDefault(x => x.Key == "1006").Value), (Convert.ToInt32(this.SelectedStiffenerID)).ToString());
                     }
 
                     if (m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2006").Key == null)
@@ -162,7 +163,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                     else
                     {
-                        SetValuesPairValue(new KeyValuePair<string, string>("2006", m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2006").Value), (Convert.ToInt32(this.SelectedStiffenerID)).ToString());
+                        UpdateKeyValuePairInList(new KeyValuePair<string, string>("2006", m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2006").Value), (Convert.ToInt32(this.SelectedStiffenerID)).ToString());
                     }
 
                     this.changedToFalseForWSP = false;
@@ -170,7 +171,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Only the keys listed in m_UpdatedAttributesList go into the message; see
                 // FormatKeyValueForPatran.
                 m_socketServices.SendMessageToPatran("csrs_panels.save_common_attribs|" + FormatKeyValueForPatran(m_IdsToValuesPair));
-                UpdateUserStatus("Saving Panel Attributes...");
+                bsyIndicator.SetProgressMessage("Saving Panel Attributes...");
                 // The sending flag is cleared before a selection update can go out.
                 m_sendingMessageToPatran = false;
                 HandlePanelIdUpdates();
@@ -183,7 +184,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             decimal radius;
             if (SelectedPlateAttribute != null)
             {
-                if (GetPlateTypeKey(SelectedPlateAttribute) == "13")
+                if (SelectedPlateAttribute.GetKey() == "13")
                 {
                     if (decimal.TryParse(SetWebRadiusValue, out radius))
                     {
@@ -247,7 +248,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 if (GetCurrentAssessmentSetting(false))
                 {
                     m_socketServices.SendMessageToPatran("csrs_panels.GUISelectUpdate|" + this.SelectedPlateID + "|");
-                    UpdateUserStatus("Selecting Panels ...");
+                    bsyIndicator.SetProgressMessage("Selecting Panels ...");
                 }
             }
         }
@@ -258,7 +259,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 if (GetCurrentAssessmentSetting(false))
                 {
                     m_socketServices.SendMessageToPatran("csrs_panels.GUISelectUpdate|" + this.SelectedPlateID + "|");
-                    UpdateUserStatus("Selecting Panels ...");
+                    bsyIndicator.SetProgressMessage("Selecting Panels ...");
                 }
             }
         }
@@ -321,7 +322,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             StringBuilder patranMessage = new StringBuilder("csrs_panels.recreate_all_panels|");
 
             m_socketServices.SendMessageToPatran(patranMessage.ToString());
-            UpdateUserStatus("Recreating All Panels ...");
+            bsyIndicator.SetProgressMessage("Recreating All Panels ...");
             // User-edit tracking is switched off while every selection and attribute is cleared,
             // and switched back on afterwards.
             m_IsValueChangedByUser = false;
@@ -335,21 +336,21 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void CallPatranStandardPlotWithAllDefaults()
         {
             StringBuilder patranMessageMeshing = new StringBuilder("csrs_panels.plot_panels|"
-                    + (QueryBoundingBox(CsrsModelDataSet.Instance.Panels)).ToString() + "|");
+                    + (QueryBoundingBox()).ToString() + "|");
 
             // Mask 31 is 1+2+4+8+16, which covers every element location in GetBitMask. It is
             // followed by the six recover-mode flags and attribute id 0.
-            patranMessageMeshing.Append((QueryBoundingBox(CsrsModelDataSet.Instance.Stiffeners)).ToString() + "|31|"
+            patranMessageMeshing.Append((QueryBoundingBox()).ToString() + "|31|"
                 + "TRUE" + "|" + "TRUE" + "|" + "FALSE" + "|" + "FALSE" + "|" + "FALSE" + "|" + "FALSE" + "|" + "0" + "|");
             patranMessageMeshing.Append("Default" + "|");
 
-            SendPanelMessageToPatran(patranMessageMeshing.ToString());
+            CheckDuplicateSend(patranMessageMeshing.ToString());
         }
 
         private string ConvertFrameNoToXLocation(int FrameNo)
         {
             //Convert FrameNo to X-Location
-            return CsrsModelDataSet.Instance.FrameLocations.First(xi => xi.FrameNo == FrameNo).XLocation.ToString();
+            return ModelManager.GetCurrentSectionXLocation(FrameNo).ToString();
         }
 
 
@@ -368,9 +369,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             string plotTitle = GetPlotTitle();
             StringBuilder patranMessage = new StringBuilder("csrs_panels.plot_panels|" +
-                    (QueryBoundingBox(CsrsModelDataSet.Instance.Panels)).ToString() + "|");
+                    (QueryBoundingBox()).ToString() + "|");
 
-            patranMessage.Append((QueryBoundingBox(CsrsModelDataSet.Instance.Stiffeners)).ToString() + "|"
+            patranMessage.Append((QueryBoundingBox()).ToString() + "|"
                 + GetBitMask() + "|" + GetCheckBoxesSelections());
             patranMessage.Append(GetAttributeId() + "|" + plotTitle + "|");
             // When the check is on, the send goes through SendPanelMessageToPatran, and the status
@@ -378,9 +379,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // directly.
             if (checkNotDuplicate)
             {
-                if (SendPanelMessageToPatran(patranMessage.ToString()))
+                if (CheckDuplicateSend(patranMessage.ToString()))
                 {
-                    UpdateUserStatus("Updating " + plotTitle + " ...");
+                    bsyIndicator.SetProgressMessage("Updating " + plotTitle + " ...");
                 }
             }
             else
@@ -392,30 +393,30 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private static void SetPatranBusy(string message)
         {
             IProgressbar busyDialog = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            busyDialog.ShowProgress(message);
+            busyDialog.SetProgressForPatran(message);
         }
         private static void SetPatranBusyAtIdlePriority(string message)
         {
             IProgressbar busyDialog = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
             // The progress value is advanced at the dispatcher priority chosen by the progress
             // bar, not through an immediate show.
-            busyDialog.IncreaseValueAtDispatcherPriority(message);
+            busyDialog.SetProgressForPatranAtIdle(message);
         }
         private void ClosePatranBusy()
         {
             IProgressbar busyDialog = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            busyDialog.CloseProgress();
+            busyDialog.CloseProgressForPatran();
         }
 
         private string GetPlotTitle()
         {
-            if (SelectedStructureAssessmentType == AssessmentStructureType.Plate)
+            if (ActiveMode == ActiveMode.Panel)
             {
                 if (this.SelectedPlateAttribute != null)
                 {
                     // A placeholder selection is treated like having no attribute and gets the
                     // default title.
-                    if (GetPlateTypeValue(SelectedPlateAttribute).Equals(SELECTSTRING))
+                    if (SelectedPlateAttribute.GetName().Equals(SELECTSTRING))
                     {
                         return DEFAULTSTRING;
                     }
@@ -434,7 +435,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 //stiffeners
                 if (this.SelectedWebStiffenerAttribute != null)
                 {
-                    if (GetPlateTypeValue(this.SelectedWebStiffenerAttribute).Equals(SELECTSTRING))
+                    if (this.SelectedWebStiffenerAttribute.GetName().Equals(SELECTSTRING))
                     {
                         return DEFAULTSTRING;
                     }
@@ -452,9 +453,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private string GetAttributeId()
         {
-            if (SelectedStructureAssessmentType == AssessmentStructureType.Plate)
+            if (ActiveMode == ActiveMode.Panel)
             {
-                if (this.SelectedPlateAttribute == null || GetPlateTypeValue(this.SelectedPlateAttribute).Equals(SELECTSTRING))
+                if (this.SelectedPlateAttribute == null || this.SelectedPlateAttribute.GetName().Equals(SELECTSTRING))
                 {
 
                     // "0" means no attribute is selected, which is the same id the default plot
@@ -463,19 +464,19 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
                 else
                 {
-                    return GetPlateTypeKey(this.SelectedPlateAttribute);
+                    return this.SelectedPlateAttribute.GetKey();
                 }
             }
             else
             {
                 //stiffeners
-                if (this.SelectedWebStiffenerAttribute == null || GetPlateTypeValue(this.SelectedWebStiffenerAttribute).Equals(SELECTSTRING))
+                if (this.SelectedWebStiffenerAttribute == null || this.SelectedWebStiffenerAttribute.GetName().Equals(SELECTSTRING))
                 {
                     return "0";
                 }
                 else
                 {
-                    return GetPlateTypeKey(this.SelectedWebStiffenerAttribute);
+                    return this.SelectedWebStiffenerAttribute.GetKey();
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using Csrs.DataModelModule;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.Base;
@@ -92,32 +93,32 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // "Panel with Opening" is only offered for code 16. It is removed first, so any other
             // code never sees it and code 16 never adds a second copy.
-            if (ViewItemTemplate.Any(x => x.GetName() == "Panel with Opening"))
+            if (Group.Any(x => x.GetName() == "Panel with Opening"))
             {
-                ViewItemTemplate.Remove(p => p.GetName().Equals("Panel with Opening"));
+                Group.Remove(p => p.GetName().Equals("Panel with Opening"));
             }
             int panelType = Convert.ToInt16(pair.Value);
             switch (panelType)
             {
                 case 1:
-                    SelectedPanelTypeAttribute = ViewItemTemplate.FirstOrDefault(x => x.GetName() == "EPP");
+                    SelectedPanelTypeAttribute = Group.FirstOrDefault(x => x.GetName() == "EPP");
                     IsOpeningWithDeckHouseEnabled = true;
                     break;
                 case 2:
-                    SelectedPanelTypeAttribute = ViewItemTemplate.FirstOrDefault(x => x.GetName() == "Corrugated BHD");
+                    SelectedPanelTypeAttribute = Group.FirstOrDefault(x => x.GetName() == "Corrugated BHD");
                     IsOpeningWithDeckHouseEnabled = true;
                     break;
                 case 4:
-                    SelectedPanelTypeAttribute = ViewItemTemplate.FirstOrDefault(x => x.GetName() == "Vert. Stiff. Sideshell");
+                    SelectedPanelTypeAttribute = Group.FirstOrDefault(x => x.GetName() == "Vert. Stiff. Sideshell");
                     IsOpeningWithDeckHouseEnabled = true;
                     break;
                 case 8:
-                    SelectedPanelTypeAttribute = ViewItemTemplate.FirstOrDefault(x => x.GetName() == "Side Frame");
+                    SelectedPanelTypeAttribute = Group.FirstOrDefault(x => x.GetName() == "Side Frame");
                     IsOpeningWithDeckHouseEnabled = true;
                     break;
                 case 16:
-                    ViewItemTemplate.Add(new Attribute("Panel with Opening"));
-                    SelectedPanelTypeAttribute = ViewItemTemplate.FirstOrDefault(x => x.GetName() == "Panel with Opening");
+                    Group.Add(new Attribute("Panel with Opening"));
+                    SelectedPanelTypeAttribute = Group.FirstOrDefault(x => x.GetName() == "Panel with Opening");
                     IsOpeningWithDeckHouseEnabled = false;
                     break;
                 default:
@@ -182,7 +183,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 navigatingStatus[1] = true.ToString();
 
-                SelectBuildingBlockToCreate();
+                ExecuteCreate();
             }
             
             if (PublishViewIsNavigating != null)
@@ -194,7 +195,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Takes the text after the last backslash of the project path. A path with no
             // backslash gives an empty name.
-            string[] path = FeModelManager.Instance.CurrentFeModel().ProjectPath.Split('\\');
+            string[] path = ModelManager.GetProjectModel().ProjectFolder.Value.Split('\\');
             string modelname = "";
             if (path.Length > 1)
             {
@@ -204,7 +205,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         }
         private void ExportAttribTo_EPPExcel_2021(List<string> EppRows)
         {
-            var modelname = ProjectSession.Current.ModelName.ToString();
+            var modelname = GetModelName();
             //save the attribute to Excel
 
             string fileName = m_TBFloderName + "\\TB_" + modelname + "_EPP.xlsx";
@@ -327,7 +328,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 for (var i = 0; i < Headers2.Length; i++)
                 {
-                    PopulateSingleCellData(loSheet.Rows[iRow].Cells[i], Headers2[i]);
+                    SetCellValue(loSheet.Rows[iRow].Cells[i], Headers2[i]);
                     loSheet.Rows[iRow].Cells[i].CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightYellow);
                 }
             }
@@ -344,7 +345,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Each row needs at least 45 '|' fields or this throws.
                 for (int ii = 0; ii <= 20; ii++, iColCounter++)
                 {
-                    PopulateSingleCellData(loSheet.Rows[iRowStart + ij].Cells[iColCounter], dataVals[ii]);
+                    SetCellValue(loSheet.Rows[iRowStart + ij].Cells[iColCounter], dataVals[ii]);
 
                     if (!template_used)
                     {
@@ -378,7 +379,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // shifts the stiffener fields left by eight columns.
                 for (int ii = 29; ii <= 44; iColCounter++, ii++)
                 {
-                    PopulateSingleCellData(loSheet.Rows[iRowStart + ij].Cells[iColCounter], dataVals[ii]);
+                    SetCellValue(loSheet.Rows[iRowStart + ij].Cells[iColCounter], dataVals[ii]);
 
                     if (!template_used)
                     {
@@ -401,11 +402,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             case ExcelEPP_2021.Stiff2EndSniped:
                                 // A corrugation direction code of 5 or more also allows "Sniped at
                                 // one end". Lower codes offer only the two other choices.
-                                if ((int)ToESAPCorrugationDirect(ProjectData.CurrentProject.Corrugation_Direction) >= 5)
+                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                                 {
                                     CellDataValid.SetValues(new string[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                                 }
-                                else if ((int)ToESAPCorrugationDirect(ProjectData.CurrentProject.Corrugation_Direction) < 5)
+                                else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                                 {
                                     CellDataValid.SetValues(new string[] { "Continuous", "Sniped at both ends" });
                                 }
@@ -421,7 +422,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                 }
                 //radius string
-                PopulateSingleCellData(loSheet.Rows[iRowStart + ij].Cells[iColCounter], dataVals[21]);
+                SetCellValue(loSheet.Rows[iRowStart + ij].Cells[iColCounter], dataVals[21]);
 
             }
 

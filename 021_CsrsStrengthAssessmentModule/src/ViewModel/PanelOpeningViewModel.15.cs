@@ -21,7 +21,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void ExportAttribTo_EPPExcel(List<string> EppRows)
         {
             #region Create Excel Workbook Template
-            string projectID = Path.GetFileNameWithoutExtension(FileUtilities.GetProjFolderName());
+            string projectID = Path.GetFileNameWithoutExtension(ModelManager.GetProjectModel().ProjectFolder.Value);
             string excelFile = m_TBFloderName + @"\" + @"TB_" + projectID + "_EPP.xlsx";
             // The old export is removed first. File.Copy below is called without overwrite and
             // would throw if the target existed. The fresh-workbook path opens with OpenOrCreate,
@@ -200,9 +200,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // The choices offered depend on dtSupporting. With five or more
                                 // rows the third option "Sniped at one end" is included; with
                                 // fewer, only the first two are offered.
-                                if ((int)dtSupporting.Rows.Count >= 5)
+                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                                     listRule.SetValues(new[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
-                                else if ((int)dtSupporting.Rows.Count < 5)
+                                else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                                     listRule.SetValues(new[] { "Continuous", "Sniped at both ends" });
                                 worksheet.Rows[rowCnt + index].Cells[cnt].DataValidationRule = listRule;
                                 break;
@@ -305,7 +305,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void ExportAttribTo_CBHDExcel_2021(List<string> CBHDRows)
         {
             #region Create Excel Workbook Template
-            string projectID = Path.GetFileNameWithoutExtension(FileUtilities.GetProjFolderName());
+            string projectID = Path.GetFileNameWithoutExtension(ModelManager.GetProjectModel().ProjectFolder.Value);
             string excelFile = m_TBFloderName + @"\" + @"TB_" + projectID + "_CBHD.xlsx";
             // The existing export is deleted so the OpenOrCreate stream at the end writes into an
             // empty file.

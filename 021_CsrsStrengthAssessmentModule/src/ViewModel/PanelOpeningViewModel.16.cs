@@ -1,5 +1,6 @@
 using Csrs.Common.Base;
 using System;
+using Csrs.DataModelModule;
 using System.IO;
 using Infragistics.Documents.Excel;
 using System.Collections.Generic;
@@ -11,7 +12,6 @@ using Csrs.Stage2.Common;
 using Csrs.CustomControls;
 using System.Linq;
 using Csrs.Common;
-using static Csrs.DataModelEntities.Enum;
 
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -26,7 +26,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void ExportAttribTo_CBHDExcel(List<string> CBHDRows)
         {
-            String Projectname = SysSolver.Cleanpath(SysSolver.CleanpathWithPoint(GlobalDS.Current.Model));
+            String Projectname = ModelManager.GetProjectModel().ProjectName.Value;
 
             //workbook
             String fName = m_TBFloderName + "\\TB_" + Projectname + "_CBHD.xlsx";
@@ -121,7 +121,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Row 2 carries the column captions. The comment loop further down attaches to
                 // this same row by its fixed index 2, so the two must stay in step.
-                CellAlignment.SetCellValue(this, sheet.Rows[_panelDefinitionHdrRow].Cells[j], _headerCommn[j]);
+                SetCellValue(sheet.Rows[_panelDefinitionHdrRow].Cells[j], _headerCommn[j]);
                 sheet.Rows[_panelDefinitionHdrRow].Cells[j].CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightYellow);
             }
 
@@ -142,7 +142,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // are read below.
                 for (int cCnt = 0; cCnt <= 19; cCnt++, colId++)
                 {
-                    CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[cCnt]);
+                    SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[cCnt]);
 
                     ListDataValidationRule PanelGeometry = new ListDataValidationRule();
                     // Only the panel type, delete flag, assessment method and material columns get
@@ -178,17 +178,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 ListDataValidationRule UXB = new ListDataValidationRule();
                 UXB.SetValues("Web", "Flange");
                 sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId].DataValidationRule = UXB;
-                CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId++], parts[22]);
+                SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId++], parts[22]);
 
                 ListDataValidationRule FionTp = new ListDataValidationRule();
                 FionTp.SetValues("Fix", "Pin");
                 sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId].DataValidationRule = FionTp;
-                CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId++], parts[23]);
+                SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId++], parts[23]);
 
                 ListDataValidationRule FionBtm = new ListDataValidationRule();
                 FionBtm.SetValues("Fix", "Pin");
                 sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId].DataValidationRule = FionBtm;
-                CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId++], parts[24]);
+                SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId++], parts[24]);
             }
 
             //Attribute comments
@@ -245,7 +245,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void ExportAttribTo_VSSExcel_2021(List<string> VSSRows)
         {
-            String Projectname = SysSolver.Cleanpath(SysSolver.CleanpathWithPoint(GlobalDS.Current.Model));
+            String Projectname = ModelManager.GetProjectModel().ProjectName.Value;
 
             //workbook
             String fName = m_TBFloderName + "\\TB_" + Projectname + "_VSS.xlsx";
@@ -354,7 +354,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Header row for VSS Sideshell attributes
             for (int j = 0; j < _headerCommn.Length; j++)
             {
-                CellAlignment.SetCellValue(this, sheet.Rows[_panelDefinitionHdrRow].Cells[j], _headerCommn[j]);
+                SetCellValue(sheet.Rows[_panelDefinitionHdrRow].Cells[j], _headerCommn[j]);
                 sheet.Rows[_panelDefinitionHdrRow].Cells[j].CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightYellow);
             }
 
@@ -371,7 +371,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Columns 0 to 20 take fields 0 to 20 directly.
                 for (int cCnt = 0; cCnt <= 20; cCnt++, colId++)
                 {
-                    CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[cCnt]);
+                    SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[cCnt]);
 
                     ListDataValidationRule PanelGeometry = new ListDataValidationRule();
                     // The switch is cast from colId, the sheet column, so ExcelVSS_2021 values are
@@ -403,7 +403,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // least 45 fields.
                 for (int cCnt = 29; cCnt <= 44; cCnt++, colId++)
                 {
-                    CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[cCnt]);
+                    SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[cCnt]);
 
                     ListDataValidationRule PanelGeometry = new ListDataValidationRule();
                     switch ((ExcelVSS_2021)colId)
@@ -423,11 +423,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             // Spacing is cut down to an int before the test, so a spacing of 4.9
                             // counts as 4 and drops the "Sniped at one end" choice. The two
                             // branches cover every value, so one list is always set.
-                            if ((int)GlobalDS.Current.Contents.SpacingOfSuppMems >= 5)
+                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                             {
                                 PanelGeometry.SetValues("Continuous", "Sniped at both ends", "Sniped at one end");
                             }
-                            else if ((int)GlobalDS.Current.Contents.SpacingOfSuppMems < 5)
+                            else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                             {
                                 PanelGeometry.SetValues("Continuous", "Sniped at both ends");
                             }
@@ -447,7 +447,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
                 // After both loops colId is 37, and the last column, ftran, is filled from field
                 // 25.
-                CellAlignment.SetCellValue(this, sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[25]);
+                SetCellValue(sheet.Rows[_noOfRowsAtStart + rCnt].Cells[colId], parts[25]);
             }
 
 

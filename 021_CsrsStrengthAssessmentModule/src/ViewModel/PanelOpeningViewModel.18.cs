@@ -2,6 +2,7 @@ using Csrs.Common.Base;
 using Csrs.DataModelEntities;
 using Infragistics.Documents.Excel;
 using System;
+using Csrs.DataModelModule;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics.CodeAnalysis;
@@ -23,7 +24,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void ExportAttribTo_SFExcel(List<string> SFRows)
         {
-            string FileName = DesignCodeToExcelName(_Entities.DesignCode.ToString());
+            string FileName = GetModelName();
             string TargetFileName = m_TBFloderName + @"\TB_" + FileName + "_SF.xlsx";
             // The old file is deleted first because FileMode.OpenOrCreate below does not truncate.
             // A shorter new workbook written over a longer old file would leave trailing bytes and
@@ -44,7 +45,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // The banner spans columns 0–38, one per heading in SF (39 headings).
                 WorksheetMergedCellsRegion _header = worksheet.MergedCellsRegions.Add(row, 0, row, 38);
                 _header.CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.RoyalBlue);
-                WriteObjToCell(_header, arr_1[i]);
+                SetCellValue(_header, arr_1[i]);
                 _header.CellFormat.TopBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.BottomBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.LeftBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
@@ -61,7 +62,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 WorksheetMergedCellsRegion _header = worksheet.MergedCellsRegions.Add(row, columnlines[i] + 1, row, columnlines[i + 1]);
                 _header.CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightBlue);
-                WriteObjToCell(_header, arr_2[i]);
+                SetCellValue(_header, arr_2[i]);
                 _header.CellFormat.TopBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.BottomBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.LeftBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
@@ -78,7 +79,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 "Stiffener Profile","End Boundary","End Sniped"};
             for (int j = 0; j < SF.Length; j++)
             {
-                WriteObjToCell(this, worksheet.Rows[row].Cells[j], SF[j]);
+                SetCellValue(worksheet.Rows[row].Cells[j], SF[j]);
                 worksheet.Rows[row].Cells[j].CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightYellow);
             }
             row++;
@@ -93,7 +94,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 for (int j = 0; j <= 19; j++, col++)
                 {
                     ListDataValidationRule  ruleList = new ListDataValidationRule();
-                    WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col], strArr[j]);                    
+                    SetCellValue(worksheet.Rows[headerNames + i].Cells[col], strArr[j]);                    
                     switch (j)
                     {
                         case (int)ExcelSF.PanelType:
@@ -122,7 +123,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 for (int j = 29; j <= 44; j++, col++)
                 {
                     ListDataValidationRule ruleList2 = new ListDataValidationRule();
-                    WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col], strArr[j]);
+                    SetCellValue(worksheet.Rows[headerNames + i].Cells[col], strArr[j]);
                     // The ExcelSF members tested here are column positions (20–35), not field
                     // indices.
                     switch (col)
@@ -141,11 +142,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         case (int)ExcelSF.Stiff2EndSniped:
                             // Design years of 5 or more add "Sniped at one end" to the choices.
                             // Earlier years offer only continuous or sniped at both ends.
-                            if ((int)_provider.GetProjectVariable().DesignYear >= 5)
+                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                             {
                                 ruleList2.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                             }
-                            else if ((int)_provider.GetProjectVariable().DesignYear < 5)
+                            else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                             {
                                 ruleList2.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                             }
@@ -163,22 +164,22 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
 
                 // SideFrame
-                WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col++], strArr[26]);
-                WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col], strArr[27]);
+                SetCellValue(worksheet.Rows[headerNames + i].Cells[col++], strArr[26]);
+                SetCellValue(worksheet.Rows[headerNames + i].Cells[col], strArr[27]);
                 ListDataValidationRule ruleList3 = new ListDataValidationRule();
                 ruleList3.SetValues(new object[] { "Both Ends Fixed", "Both ends simply supported", "One end fixed and one end simply supported" });
                 worksheet.Rows[headerNames + i].Cells[col].DataValidationRule = ruleList3;
                 col++;
-                WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col], strArr[28]);
+                SetCellValue(worksheet.Rows[headerNames + i].Cells[col], strArr[28]);
 
                 ListDataValidationRule ruleList4 = new ListDataValidationRule();
                 // The same year rule as the stiffener end-sniped columns, applied to the
                 // side-frame end-sniped column.
-                if ((int)_provider.GetProjectVariable().DesignYear >= 5)
+                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                 {
                     ruleList4.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                 }
-                else if ((int)_provider.GetProjectVariable().DesignYear < 5)
+                else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                 {
                     ruleList4.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                 }
@@ -253,7 +254,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void ExportAttribTo_OpeningExcel_2021(List<string> OpeningRows)
         {
-            string FileName = DesignCodeToExcelName(_Entities.DesignCode.ToString());
+            string FileName = GetModelName();
             string TargetFileName = m_TBFloderName + @"\TB_" + FileName + "_PWO.xlsx";
             // Deleted for the same reason as in the side-frame export: OpenOrCreate keeps any old
             // tail bytes.
@@ -273,7 +274,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // The banner spans columns 0–52, matching the 53 headings in SF below.
                 WorksheetMergedCellsRegion _header = worksheet.MergedCellsRegions.Add(row, 0, row, 52);                
                 _header.CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.RoyalBlue);
-                WriteObjToCell(_header, arr_1[i]);
+                SetCellValue(_header, arr_1[i]);
                 _header.CellFormat.TopBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.BottomBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.LeftBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
@@ -289,7 +290,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 WorksheetMergedCellsRegion _header = worksheet.MergedCellsRegions.Add(row, columnlines[i] + 1, row, columnlines[i + 1]);
                 _header.CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightBlue);
-                WriteObjToCell(_header, arr_2[i]);
+                SetCellValue(_header, arr_2[i]);
                 _header.CellFormat.TopBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.BottomBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
                 _header.CellFormat.LeftBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.Black);
@@ -306,7 +307,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 "D2","P1 Reinforced","P2 Reinforced","Opening Modeled","Sequential Opening","Distance Between Openings", "NodeID1","NodeID2","NodeID3","NodeID4"};
             for (int j = 0; j < SF.Length; j++)
             {
-                WriteObjToCell(this, worksheet.Rows[row].Cells[j], SF[j]);
+                SetCellValue(worksheet.Rows[row].Cells[j], SF[j]);
                 worksheet.Rows[row].Cells[j].CellFormat.Fill = CellFill.CreateSolidFill(System.Drawing.Color.LightYellow);
             }
             row++;
@@ -320,7 +321,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // its column number, so the enum values must be column positions.
                 for (int j = 0; j <= 20; j++, col++)
                 {
-                    WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col], strArr[j]);
+                    SetCellValue(worksheet.Rows[headerNames + i].Cells[col], strArr[j]);
                     ListDataValidationRule ruleList = new ListDataValidationRule();
                     ExcelOpening_2021 item = (ExcelOpening_2021)col;
 
@@ -352,7 +353,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // stiffener
                 for (int j = 29; j <= 44; j++, col++)
                 {
-                    WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col], strArr[j]);
+                    SetCellValue(worksheet.Rows[headerNames + i].Cells[col], strArr[j]);
                     ListDataValidationRule ruleList = new ListDataValidationRule();
                       
                     ExcelOpening_2021 item = (ExcelOpening_2021)col;
@@ -373,11 +374,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         case ExcelOpening_2021.Stiff2EndSniped:
                             // Same design-year rule as the side-frame sheet: "Sniped at one end"
                             // is offered only from year 5.
-                            if ((int)_provider.GetProjectVariable().DesignYear >= 5)
+                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                             {
                                 ruleList.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                             }
-                            else if ((int)_provider.GetProjectVariable().DesignYear < 5)
+                            else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                             {
                                 ruleList.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                             }
@@ -396,7 +397,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Opening
                 for (int j = 45; j <= 60; j++)
                 {
-                    WriteObjToCell(this, worksheet.Rows[headerNames + i].Cells[col++], strArr[j]);
+                    SetCellValue(worksheet.Rows[headerNames + i].Cells[col++], strArr[j]);
                     ListDataValidationRule ruleList = new ListDataValidationRule();
 
                     ExcelOpening_2021 item = (ExcelOpening_2021)col;

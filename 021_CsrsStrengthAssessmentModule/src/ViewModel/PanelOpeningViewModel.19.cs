@@ -15,7 +15,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     {
         private void BuildAllRow_FromCBHD_2021(ref List<string> panelrow)
         {
-            var _fileName = Pf_GetFileNameFromHistory();
+            var _fileName = CBHDFilePath;
 
             if (!System.IO.File.Exists(_fileName)) return;
             Infragistics.Documents.Excel.WorkbookLoadOptions _oOption = new Infragistics.Documents.Excel.WorkbookLoadOptions();
@@ -237,7 +237,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void BuildAllRow_FromCBHD(ref List<string> panelrow)
         {
-            string s_fileName = Pf_GetFileNameFromHistory();
+            string s_fileName = CBHDFilePath;
 
             if (!System.IO.File.Exists(s_fileName)) return;
             Infragistics.Documents.Excel.WorkbookLoadOptions objOption = new Infragistics.Documents.Excel.WorkbookLoadOptions();
@@ -448,7 +448,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void BuildAllRow_FromVSS_2021(ref List<string> panelrow)
         {
-            var _fileName = Pf_GetFileNameFromHistory();
+            var _fileName = VSSFilePath;
 
             if (!System.IO.File.Exists(_fileName)) return;
             
@@ -590,7 +590,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void BuildAllRow_FromVSS(ref List<string> panelrow)
         {
-            string s_fileName = Pf_GetFileNameFromHistory();
+            string s_fileName = VSSFilePath;
 
             if (!System.IO.File.Exists(s_fileName)) return;
 
@@ -747,7 +747,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void BuildAllRow_FromSF(ref List<string> panelrow)
         {
-            string s_fileName = Pf_GetFileNameFromHistory();
+            string s_fileName = SFFilePath;
 
             if (!System.IO.File.Exists(s_fileName)) return;
             Infragistics.Documents.Excel.WorkbookLoadOptions objOption = new Infragistics.Documents.Excel.WorkbookLoadOptions();
@@ -946,7 +946,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void BuildAllRow_FromSF_2021(ref List<string> panelrow)
         {
-            var _fileName = Pf_GetFileNameFromHistory();
+            var _fileName = SFFilePath;
 
             if (!System.IO.File.Exists(_fileName)) return;
             Infragistics.Documents.Excel.WorkbookLoadOptions _oOption = new Infragistics.Documents.Excel.WorkbookLoadOptions();

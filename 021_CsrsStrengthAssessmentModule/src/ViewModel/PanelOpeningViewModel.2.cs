@@ -1,6 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using System;
+using Csrs.DataModelModule;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -15,11 +16,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void FillAttributesList()
         {
-            AttributeList = new ObservableCollection<Attribute>();
+            AttributesList = new ObservableCollection<Attribute>();
             EnumListInDropDownList.Add(new Attribute(SELECT_ATTRIBUTE_GROUP));
             // A null ship type matches neither branch and falls to the else branch, which offers
             // all five groups.
-            ShipType? shipType = ((ShipType?)GetShipTypeID());
+            ShipType? shipType = ModelManager.GetProjectModel().ShipType.Value;
             // Tanker and bulker offer the same three groups. Only other ship types add the side
             // shell and side frame groups.
             if (shipType == ShipType.Tanker)
@@ -58,14 +59,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             SortedGroup = new ObservableCollection<Attribute>(Group);
             Group.Add(new Attribute("Panel with Opening"));
           
-            AttributeList = new ObservableCollection<Attribute>();
+            AttributesList = new ObservableCollection<Attribute>();
 
             // Common attributes start *************************************
             Attribute attribute1 = new Attribute(SELECTSTRING);
             // Each list starts with a select entry that has no Id or Abbreviation. Code that looks
             // entries up by Id must skip index 0.
             attribute1.Note1 = "<S>Select</S>";
-            AttributeList.Add(attribute1);
+            AttributesList.Add(attribute1);
 
             // Ids are strings and are unique across all groups, running from "2" to "23". The
             // variable names do not follow them; attribute17, for example, has Id "15".
@@ -74,34 +75,34 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             attribute.Abbreviation = "LENGTH";
             attribute.Note1 = "<S>a</S>";
             attribute.Description = "For curved panel, this is the length of side parallel to cylindrical axis. For other panels, length of longer side of plate panel";
-            AttributeList.Add(attribute);
+            AttributesList.Add(attribute);
 
             Attribute attribute2 = new Attribute("b (Panel breadth) (mm)");
             attribute2.Id = "3";
             attribute2.Abbreviation = "BREADTH";
             attribute2.Note1 = "<S>b</S>";
             attribute2.Description = "Length of shorter side of plate panel";
-            AttributeList.Add(attribute2);
+            AttributesList.Add(attribute2);
 
             Attribute attribute3 = new Attribute("Panel Direction");
             attribute3.Id = "4";
             attribute3.Abbreviation = "DIR";
             attribute3.Note1 = "<S>Direction</S>";
             attribute3.Description = "Unit vector along longer side of idealized panel. However for curved panel, this is parallel to the axis of cylinder.";
-            AttributeList.Add(attribute3);
+            AttributesList.Add(attribute3);
 
             Attribute attribute4 = new Attribute("Panel Normal");
             attribute4.Id = "5";
             attribute4.Abbreviation = "NORMAL";
             attribute4.Note1 = "<S>Normal</S>";
-            AttributeList.Add(attribute4);
+            AttributesList.Add(attribute4);
 
             Attribute attribute6 = new Attribute("Assessment Method");
             attribute6.Id = "6";
             attribute6.Abbreviation = "BUCKMET";
             attribute6.Note1 = "<S>Assessment Method</S>";
             attribute6.Description = "Additionally, EPPs will be checked against curved panel criteria if R/tp <= 2500";
-            AttributeList.Add(attribute6);
+            AttributesList.Add(attribute6);
 
             Attribute attribute7 = new Attribute("Allowable Buckling Utilization Factor (S)");
             attribute7.Id = "7";
@@ -110,32 +111,32 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // "η" followed by "all" and then "(S)".
             attribute7.Note1 = "<S>η</S><U>all</U><S>(S)</S>";
             attribute7.Description = "Allowable Buckling Utilization Factor (S)";
-            AttributeList.Add(attribute7);
+            AttributesList.Add(attribute7);
 
             Attribute attribute8 = new Attribute("Allowable Buckling Utilization Factor (S+D)");
             attribute8.Id = "8";
             attribute8.Abbreviation = "PSD";
             attribute8.Note1 = "<S>η</S><U>all</U><S>(S+D)</S>";
             attribute8.Description = "Allowable Buckling Utilization Factor (S+D)";
-            AttributeList.Add(attribute8);
+            AttributesList.Add(attribute8);
 
             Attribute attribute9 = new Attribute("Panel net thickness (mm)");
             attribute9.Id = "9";
             attribute9.Abbreviation = "PLTTHK";
             attribute9.Note1 = "<S>t</S><U>net</U><S></S>";
-            AttributeList.Add(attribute9);
+            AttributesList.Add(attribute9);
 
             Attribute attribute10 = new Attribute("Corrosion Addition (mm)");
             attribute10.Id = "10";
             attribute10.Abbreviation = "PLTCOR";
             attribute10.Note1 = "<S>Corrosion Addition</S>";
-            AttributeList.Add(attribute10);
+            AttributesList.Add(attribute10);
 
             Attribute attribute11 = new Attribute("Material Type");
             attribute11.Id = "11";
             attribute11.Abbreviation = "PLTMAT";
             attribute11.Note1 = "<S>Material Type</S>";
-            AttributeList.Add(attribute11);
+            AttributesList.Add(attribute11);
 
             // Flong (Id "21") sits between Ids "11" and "12", so the list order is not the Id
             // order.
@@ -144,37 +145,37 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             attribute21.Abbreviation = "FLONG";
             attribute21.Note1 = "<S>F</S><U>long</U><S></S>";
             attribute21.Description = "Correction factor";
-            AttributeList.Add(attribute21);
+            AttributesList.Add(attribute21);
 
             Attribute attribute12 = new Attribute("S (Partial Safety Factor)");
             attribute12.Id = "12";
             attribute12.Abbreviation = "PARSAFFAC";
             attribute12.Note1 = "<S>S</S>";
             attribute12.Description = "Partial Safety Factor";
-            AttributeList.Add(attribute12);
+            AttributesList.Add(attribute12);
 
             // The ltor attribute is offered only when the ship type ID is 8 or more.
-            if (Convert.ToInt32(GetShipTypeID()) >= 8)
+            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
             {
                 // The Id check keeps ltor from being listed twice.
-                if (!AttributeList.Any(x => x.Id == "23"))
+                if (!AttributesList.Any(x => x.Id == "23"))
                 {
                     Attribute attribute23 = new Attribute("ltor");
                     attribute23.Id = "23";
                     attribute23.Abbreviation = "LTOR";
                     attribute23.Note1 = "<S>l</S><U>tor</U><S></S>";
                     attribute23.Description = "ltor";
-                    AttributeList.Add(attribute23);
+                    AttributesList.Add(attribute23);
                 }
             }
 
             // Below 8 any ltor entry is removed, so the common list carries Id "23" only for ship
             // type IDs of 8 or more.
-            if (Convert.ToInt32(GetShipTypeID()) < 8)
+            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
             {
-                if (AttributeList.Any(x => x.Id == "23"))
+                if (AttributesList.Any(x => x.Id == "23"))
                 {
-                    AttributeList.Remove(AttributeList.Where(x => x.Id == "23").First());
+                    AttributesList.Remove(AttributesList.Where(x => x.Id == "23").First());
                 }
             }
 
@@ -273,7 +274,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             m_AttributeIDDictionary = new Dictionary<string, ObservableCollection<Attribute>>();
             // The values are the collections FillAttributesList assigned; if that method runs
             // again later, this dictionary keeps the old collections until it is rebuilt.
-            m_AttributeIDDictionary.Add("Common Attributes", AttributeList);
+            m_AttributeIDDictionary.Add("Common Attributes", AttributesList);
             m_AttributeIDDictionary.Add("EPP", EPPList);
             m_AttributeIDDictionary.Add("Corrugated BHD", CorrugatedBHDList);
             // "Panel with Opening" is added to Group but has no entry here, so looking up that

@@ -15,7 +15,6 @@ using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
-using Formatting = Infragistics.Documents.Excel.Formatting;
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class PanelOpeningViewModel : BaseViewModel
@@ -443,7 +442,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // EffectiveWebHeight is overwritten with 1 before any check, so its null or zero check
             // never fires here, and its upper-bound check only fails when WebHeight is below 1.
             CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value = 1;
-            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Unspecified)
+            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Default)
             {
                 yield return "Please select an Opening Configuration.";
             }
@@ -489,7 +488,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // any other value, or null, skips the check.
             if (CurrentOpeningDefinitionDataItem.SequentialOpening.Value == 1)
             {
-                if (CurrentOpeningDefinitionDataItem.DistanceBetweenOpenings.Value == null || CurrentOpeningDefinitionDataItem.DistanceBetweenOpenings.Value == 0)
+                if (CurrentOpeningDefinitionDataItem.DistanceBWO.Value == null || CurrentOpeningDefinitionDataItem.DistanceBWO.Value == 0)
                 {
                     yield return "Please enter valid value for Distance between Opening, d0 (mm). The value must be greater than 0.";
                 }
@@ -500,7 +499,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // here, and the node message below is never produced. The 0.001 tolerance absorbs
             // rounding, so with WebHeight 500, d1 150, d2 150 and h0 200.0005 the sum is 500.0005
             // and passes.
-            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Symmetric)
+            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Type1)
             {
                 if (((double)CurrentOpeningDefinitionDataItem.D1.Value + (double)CurrentOpeningDefinitionDataItem.D2.Value + (double)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
                      (CurrentOpeningDefinitionDataItem.WebHeight.Value + 0.001))
@@ -513,7 +512,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // tolerance. For example, WebHeight 400, d1 250 and h0 150 passes, while h0 150.01
             // fails. A null on either side makes the comparison false rather than failing, but the
             // casts still throw on a null D1 or OpeningHeight.
-            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Nonsymmetric)
+            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Type2)
             {
                 if (((double)CurrentOpeningDefinitionDataItem.D1.Value + (double)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
                     CurrentOpeningDefinitionDataItem.WebHeight.Value)
@@ -527,7 +526,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // and the sequence is copied into a new array on each pass.
             for (int i = 0; i < 4; i++)
             {
-                if (CurrentOpeningDefinitionDataItem.NodeIds.ToArray()[i].Value == null)
+                if (CurrentOpeningDefinitionDataItem.NodeCollection.ToArray()[i].ID == null)
                 {
                     isAllValueEntered = false;
                 }

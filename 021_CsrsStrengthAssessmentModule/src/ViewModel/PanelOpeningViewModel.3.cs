@@ -28,7 +28,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return true;
             // A comma in the text is taken as several values chosen at once. The "Greater than 50"
             // option is treated like an empty choice, so either one makes this return true.
-            if (SelectedAttribute.Contains("Greater than 50") || SelectedAttribute.Contains(',') || string.IsNullOrEmpty(SelectedAttribute))
+            if (SelectedAttribute.ToString().Contains("Greater than 50") || SelectedAttribute.ToString().Contains(',') || string.IsNullOrEmpty(SelectedAttribute.ToString()))
                 return true;
             return false;
         }

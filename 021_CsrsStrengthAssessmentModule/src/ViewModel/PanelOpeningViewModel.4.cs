@@ -105,7 +105,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         }
                         else
                         {
-                            var colAct = IdsToValuesPair.FirstOrDefault(x => x.Key == "0");
+                            var colAct = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "0");
                             ColumnActualScaleValue = colAct.Key;
                         }
                         // This check overrides the StateValue set just above. For attribute "23",
@@ -185,15 +185,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             var dcdfxDistToStfsAtRichtFieldMin = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "1006");
                             if (dcdfxDistToStfsAtRichtFieldMin.Key != null)
                             {
-                                DataAttribute<string> dcdfxDistToStfsAtRichtFieldMinDataAttribute = DataCollection.DcdfxDistToStfsAtRichtFieldMin;
+                                DataAttribute<string> dcdfxDistToStfsAtRichtFieldMinDataAttribute = ActivePanelDefinition.PartialSafetyFactorStiffner1;
                                 dcdfxDistToStfsAtRichtFieldMin = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "1006");
                                 dcdfxDistToStfsAtRichtFieldMinDataAttribute.SetValue(dcdfxDistToStfsAtRichtFieldMin.Value);
                             }
-                            DataCollection.DcdfxDistToStfsAtRichtFieldMin.SetValue(string.IsNullOrEmpty(DataCollection.DcdfxDistToStfsAtRichtFieldMin.Value) || DataCollection.DcdfxDistToStfsAtRichtFieldMin.Value == null ? frameBracePsfValue : DataCollection.DcdfxDistToStfsAtRichtFieldMin.Value);
+                            ActivePanelDefinition.PartialSafetyFactorStiffner1.SetValue(string.IsNullOrEmpty(ActivePanelDefinition.PartialSafetyFactorStiffner1.Value) || ActivePanelDefinition.PartialSafetyFactorStiffner1.Value == null ? frameBracePsfValue : ActivePanelDefinition.PartialSafetyFactorStiffner1.Value);
                         }
                         else
                         {
-                            DataCollection.DcdfxDistToStfsAtRichtFieldMin.SetValue("");
+                            ActivePanelDefinition.PartialSafetyFactorStiffner1.SetValue("");
                         }
                         if (!string.IsNullOrEmpty(DcdfxMinDistToWeb))
                         {
@@ -201,15 +201,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             var dcdfxMinDistToWeb = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2006");
                             if (dcdfxMinDistToWeb.Key != null)
                             {
-                                DataAttribute<string> dcdfxMinDistToWebDataAttribute = DataCollection.DcdfxMinDistToWeb;
+                                DataAttribute<string> dcdfxMinDistToWebDataAttribute = ActivePanelDefinition.PartialSafetyFactorStiffner2;
                                 dcdfxMinDistToWeb = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2006");
                                 dcdfxMinDistToWebDataAttribute.SetValue(dcdfxMinDistToWeb.Value);
                             }
-                            DataCollection.DcdfxMinDistToWeb.SetValue(string.IsNullOrEmpty(DataCollection.DcdfxMinDistToWeb.Value) || DataCollection.DcdfxMinDistToWeb.Value == null ? frameBracePsfValue : DataCollection.DcdfxMinDistToWeb.Value);
+                            ActivePanelDefinition.PartialSafetyFactorStiffner2.SetValue(string.IsNullOrEmpty(ActivePanelDefinition.PartialSafetyFactorStiffner2.Value) || ActivePanelDefinition.PartialSafetyFactorStiffner2.Value == null ? frameBracePsfValue : ActivePanelDefinition.PartialSafetyFactorStiffner2.Value);
                         }
                         else
                         {
-                            DataCollection.DcdfxMinDistToWeb.SetValue("");
+                            ActivePanelDefinition.PartialSafetyFactorStiffner2.SetValue("");
                         }
                         // Both distances are set but at least one stored value is missing, so the
                         // panels predate these factors and the user is told to regenerate them.
@@ -224,8 +224,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                     else
                     {
-                        DataCollection.DcdfxDistToStfsAtRichtFieldMin.SetValue("");
-                        DataCollection.DcdfxMinDistToWeb.SetValue("");
+                        ActivePanelDefinition.PartialSafetyFactorStiffner1.SetValue("");
+                        ActivePanelDefinition.PartialSafetyFactorStiffner2.SetValue("");
                     }
                 }
                 // The combo is shown only in Stiffener mode, while the text editor is always
@@ -275,12 +275,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         if (partialSelectedPair.Key == "1006")
                         {
                             IsStateEditorVisible1 = false;
-                            DataCollection.DcdfxDistToStfsAtRichtFieldMin.SetValue(partialSelectedPair.Value);
+                            ActivePanelDefinition.PartialSafetyFactorStiffner1.SetValue(partialSelectedPair.Value);
                         }
                         if (partialSelectedPair.Key == "2006")
                         {
                             IsStateEditorVisible1 = false;
-                            DataCollection.DcdfxMinDistToWeb.SetValue(partialSelectedPair.Value);
+                            ActivePanelDefinition.PartialSafetyFactorStiffner2.SetValue(partialSelectedPair.Value);
                         }
                     }
                     if (int.TryParse(SelectedAttribute1.Id.ToString(), out var parsedId) && TrackedColumn != null)

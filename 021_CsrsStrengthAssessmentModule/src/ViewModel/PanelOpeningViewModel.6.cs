@@ -3,6 +3,8 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Csrs.DataModelModule;
+using Csrs.Common.StructuralObjects;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -19,7 +21,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // This is the panel's own collection, not a copy, so every Add below changes the live
             // list before it is rewrapped at the end.
-            ObservableCollection<StiffenersModel> updatedStiffCol = _paneldata.StiffenersCol;
+            ObservableCollection<StiffenersModel> updatedStiffCol = ModelManager.GetProjectLibrary().StiffenersList;
             double tempDouble = 0.0;
             // bFlag is reset to true for each user-defined row, so an unknown code on one row does
             // not block later rows.
@@ -34,7 +36,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Reading .Value throws if an existing stiffener has no ID, so every stiffener
                 // already on the panel must carry one.
-                int stiffId = updatedStiffCol[StiffCtr].StiffenerID.Value;
+                int stiffId = updatedStiffCol[StiffCtr].StiffProfID.Value;
                 if (stiffId >= StiffMaxId)
                 {
                     StiffMaxId = stiffId + 1;
@@ -54,10 +56,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 //retaining stiffener id from excel
                 if (int.TryParse(Colums[0], out stiffID) && !stiffeners.Exists(t1 => t1 == stiffID))
                 {
-                    si.StiffenerID = stiffID;
+                    si.StiffProfID.Value = stiffID;
                 }
                 else
-                    si.StiffenerID = StiffMaxId;
+                    si.StiffProfID.Value = StiffMaxId;
 
                 // The counter advances even when the spreadsheet ID is kept, and even for rows
                 // later skipped, so it never hands out the same value twice. A kept spreadsheet ID
@@ -66,17 +68,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 StiffMaxId++;
                 // Recording the ID before the row is known to be valid means a skipped row still
                 // reserves its ID.
-                stiffeners.Add(si.StiffenerID ?? default(int));
+                stiffeners.Add(si.StiffProfID.Value);
 
                 // The match is case-insensitive and a substring match, so any source text
                 // containing "user-defined" qualifies. Rows from other sources are dropped.
                 if (Colums[3].ToLower().Contains("user-defined"))
                 {
                     bFlag = true;
-                    si.StiffenerFrom = ResourceType.UserDefined;
-                    si.fc_nam = "User Defined";
-                    si.fc_materialtype = EnumCountry.UserDefined;
-                    si.fc_name = Colums[4];
+                    si.ResourceType.Value = ResourceType.UserDefined;
+                    si.Type.Value = "User Defined";
+                    si.Country.Value = EnumCountry.UserDefined;
+                    si.Description.Value = Colums[4];
 
                     // The profile code must match exactly, including case. Each code reads its own
                     // set of dimension columns. Column 5 is always Bf and column 6 is always Tf.
@@ -85,192 +87,192 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     switch (Colums[2])
                     {
                         case "FLAT":
-                            si.fc_PROFILETYPE = StiffenerProfileType.FlatBar;
+                            si.ProfileType.Value = StiffenerProfileType.FLAT;
                             // tempDouble is shared across all calls. If ProcessEntryRecord leaves
                             // it unchanged for a bad cell, the previous value carries over into
                             // this field.
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
-                            si.fc_nam = "Flat Bar";
+                            si.BF.Value = tempDouble;
+                            si.Type.Value = "Flat Bar";
                             break;
                         case "BTEE":
-                            si.fc_PROFILETYPE = StiffenerProfileType.Bulb;
+                            si.ProfileType.Value = StiffenerProfileType.BTEE;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
-                            si.fc_nam = "Built Up Balanced Tee";
+                            si.DW.Value = tempDouble;
+                            si.Type.Value = "Built Up Balanced Tee";
                             break;
                         case "UTEE":
-                            si.fc_PROFILETYPE = StiffenerProfileType.ReverseBulb;
+                            si.ProfileType.Value = StiffenerProfileType.UTEE;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[9], ref tempDouble);
-                            si.fc_Bf2 = tempDouble;
-                            si.fc_nam = "Built Up UnBalanced Tee";
+                            si.B1F.Value = tempDouble;
+                            si.Type.Value = "Built Up UnBalanced Tee";
                             break;
                         case "HOLB":
-                            si.fc_PROFILETYPE = StiffenerProfileType.Fb120;
+                            si.ProfileType.Value = StiffenerProfileType.HOLB;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[12], ref tempDouble);
-                            si.fc_Rf = tempDouble;
+                            si.R1.Value = tempDouble;
                             ProcessEntryRecord(Colums[13], ref tempDouble);
-                            si.fc_R = tempDouble;
+                            si.R2.Value = tempDouble;
                             ProcessEntryRecord(Colums[14], ref tempDouble);
-                            si.fc_R2 = tempDouble;
-                            si.fc_nam = "Bulb Profile";
+                            si.R3.Value = tempDouble;
+                            si.Type.Value = "Bulb Profile";
                             break;
                         case "JBLB":
-                            si.fc_PROFILETYPE = StiffenerProfileType.Fb140;
+                            si.ProfileType.Value = StiffenerProfileType.JBLB;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[12], ref tempDouble);
-                            si.fc_Rf = tempDouble;
+                            si.R1.Value = tempDouble;
                             ProcessEntryRecord(Colums[13], ref tempDouble);
-                            si.fc_R = tempDouble;
+                            si.R2.Value = tempDouble;
                             ProcessEntryRecord(Colums[14], ref tempDouble);
-                            si.fc_R2 = tempDouble;
-                            si.fc_nam = "Jumbo Bulb";
+                            si.R3.Value = tempDouble;
+                            si.Type.Value = "Jumbo Bulb";
                             break;
                         case "NTEE":
-                            si.fc_PROFILETYPE = StiffenerProfileType.RotBuiltUpTee;
+                            si.ProfileType.Value = StiffenerProfileType.NTEE;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             // NTEE takes Bf2 from column 10, while UTEE, AOTE and PMA take it from
                             // column 9.
                             ProcessEntryRecord(Colums[10], ref tempDouble);
-                            si.fc_Bf2 = tempDouble;
-                            si.fc_nam = "Built Up Non Tee";
+                            si.B1F.Value = tempDouble;
+                            si.Type.Value = "Built Up Non Tee";
                             break;
                         case "LANG":
-                            si.fc_PROFILETYPE = StiffenerProfileType.AngleBar;
+                            si.ProfileType.Value = StiffenerProfileType.LANG;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[12], ref tempDouble);
-                            si.fc_Rf = tempDouble;
+                            si.R1.Value = tempDouble;
                             ProcessEntryRecord(Colums[13], ref tempDouble);
-                            si.fc_R = tempDouble;
-                            si.fc_nam = "Large Unequal";
+                            si.R2.Value = tempDouble;
+                            si.Type.Value = "Large Unequal";
                             break;
                         case "EANG":
-                            si.fc_PROFILETYPE = StiffenerProfileType.EqAngleBar;
+                            si.ProfileType.Value = StiffenerProfileType.EANG;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[12], ref tempDouble);
-                            si.fc_Rf = tempDouble;
+                            si.R1.Value = tempDouble;
                             ProcessEntryRecord(Colums[13], ref tempDouble);
-                            si.fc_R = tempDouble;
-                            si.fc_nam = "Inverted Equal Angle";
+                            si.R2.Value = tempDouble;
+                            si.Type.Value = "Inverted Equal Angle";
                             break;
                         case "UANG":
-                            si.fc_PROFILETYPE = StiffenerProfileType.UneqAngleBar;
+                            si.ProfileType.Value = StiffenerProfileType.UANG;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             // UANG reads Hw before Tw. The order does not matter because each
                             // value is assigned right after it is read.
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[12], ref tempDouble);
-                            si.fc_Rf = tempDouble;
+                            si.R1.Value = tempDouble;
                             ProcessEntryRecord(Colums[13], ref tempDouble);
-                            si.fc_R = tempDouble;
-                            si.fc_nam = "Inverted Unequal Angle";
+                            si.R2.Value = tempDouble;
+                            si.Type.Value = "Inverted Unequal Angle";
                             break;
                         case "AOTE":
-                            si.fc_PROFILETYPE = StiffenerProfileType.AngToBulb;
+                            si.ProfileType.Value = StiffenerProfileType.AOTE;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[9], ref tempDouble);
-                            si.fc_Bf2 = tempDouble;
+                            si.B1F.Value = tempDouble;
                             ProcessEntryRecord(Colums[11], ref tempDouble);
-                            si.fc_frameAngle = tempDouble;
+                            si.Alpha.Value = tempDouble;
 
-                            si.fc_nam = "Built Up Angled TEE";
+                            si.Type.Value = "Built Up Angled TEE";
                             break;
                         case "AOFB":
-                            si.fc_PROFILETYPE = StiffenerProfileType.AngToFlat;
+                            si.ProfileType.Value = StiffenerProfileType.AOFB;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             // AOFB takes Bf2 from column 10 like NTEE, while AOTE takes it from
                             // column 9.
                             ProcessEntryRecord(Colums[10], ref tempDouble);
-                            si.fc_Bf2 = tempDouble;
+                            si.B1F.Value = tempDouble;
                             ProcessEntryRecord(Colums[11], ref tempDouble);
-                            si.fc_frameAngle = tempDouble;
-                            si.fc_nam = "Built Up Angled Offset Face";
+                            si.Alpha.Value = tempDouble;
+                            si.Type.Value = "Built Up Angled Offset Face";
                             break;
                         case "PMA":
                             // PMA maps to the same profile type as AOFB and differs only in the
                             // Bf2 column and the display name.
-                            si.fc_PROFILETYPE = StiffenerProfileType.AngToFlat;
+                            si.ProfileType.Value = StiffenerProfileType.AOFB;
                             ProcessEntryRecord(Colums[6], ref tempDouble);
-                            si.fc_Tf = tempDouble;
+                            si.TF.Value = tempDouble;
                             ProcessEntryRecord(Colums[5], ref tempDouble);
-                            si.fc_Bf = tempDouble;
+                            si.BF.Value = tempDouble;
                             ProcessEntryRecord(Colums[8], ref tempDouble);
-                            si.fc_Tw = tempDouble;
+                            si.TW.Value = tempDouble;
                             ProcessEntryRecord(Colums[7], ref tempDouble);
-                            si.fc_Hw = tempDouble;
+                            si.DW.Value = tempDouble;
                             ProcessEntryRecord(Colums[9], ref tempDouble);
-                            si.fc_Bf2 = tempDouble;
-                            si.fc_nam = "PMA";
+                            si.B1F.Value = tempDouble;
+                            si.Type.Value = "PMA";
                             break;
                         default:
                             // An unknown code skips the row, but its ID has already been consumed
@@ -291,8 +293,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Assigning a new collection replaces the property reference, so bindings watching
                 // StiffenersCol see the change. Adding to the existing collection alone would only
                 // raise collection events. When no row is valid, the collection is left as it was.
-                _paneldata.StiffenersCol = new ObservableCollection<StiffenersModel>(updatedStiffCol);
-                _paneldata.OnPropertyChanged();
+                ModelManager.GetProjectLibrary().StiffenersList = new ObservableCollectionExtention<StiffenersModel>(updatedStiffCol);
+                ModelManager.GetProjectLibrary().OnPropertyChanged("StiffenersList");
             }
             return 0;
         }

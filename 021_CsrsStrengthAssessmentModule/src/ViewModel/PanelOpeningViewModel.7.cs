@@ -26,7 +26,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <returns>success, fail</returns>
         int BuildProjectStiffenerRows(List<string> dbStiffRows, ref List<string> excelStiffRows, ref int StiffMaxId, ref List<string> newStiffRows, ref List<string> updStiffRows)
         {
-            string strXMLFileLocation = StrengthAssessmentViewModel.GetStrengthModuleXMLFilePath();
+            string strXMLFileLocation = ProjStiffFilePath;
             if(!File.Exists(strXMLFileLocation))
             {
                 // File doesn't exists.
@@ -173,7 +173,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             try
             {
-                ImportStiffeners();
+                ValidateImportRows();
             }
             catch (Exception ex)
             {

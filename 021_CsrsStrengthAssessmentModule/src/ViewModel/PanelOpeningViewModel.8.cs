@@ -13,6 +13,8 @@ using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
 using System;
+using Csrs.DataModelModule;
+using Csrs.Common;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -44,7 +46,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void ValidateImportRows()
         {
             ManagedPanelAutomation activeAutomation = new TORNENO.RuleEngineWrapper.RuleEngineCommand.ManagedPanelAutomation();
-            Logger.Log("Import Started", EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log("Import Started", EnumCategory.Info, EnumPriority.Low);
             // Holds the indexes into rawData that are still to be written to the database. Rows
             // that fail, and rows routed to the opening create, update or close paths, are taken
             // out of it again further down.
@@ -70,48 +72,48 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The log lives in a TB_LogFiles folder next to the application's parent folder and is
             // named after the active project. An old log is deleted first so the file only holds
             // messages from this run.
-            string logFilePath = Directory.GetParent(ShipStabilityConfigReader.AppFullPath) + "\\TB_LogFiles";
+            string logFilePath = AppDomain.CurrentDomain.BaseDirectory + "\\TB_LogFiles";
             if (!Directory.Exists(logFilePath))
                 Directory.CreateDirectory(logFilePath);
-            m_TbLogFileName = logFilePath + "\\TB_" + ProjectMgmtOperation.ActiveProject.ProjectName + "_ImportValidations.log";
+            m_TbLogFileName = logFilePath + "\\TB_" + ModelManager.GetProjectModel().ProjectName.Value + "_ImportValidations.log";
             if (File.Exists(m_TbLogFileName))
                 File.Delete(m_TbLogFileName);
 
             // Database schema version 8 and above use the newer per-type readers, and older
             // databases use the Obsolete ones. The same version check also decides below whether
             // ltor is required.
-            if (System.Convert.ToInt32(CSRSDatabaseVersion()) >= 8)
+            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
             {
                 if (m_IsEPPImportChecked)
-                    ImportEPPRowAttributes(ref rawData);
+                    BuildAllRow_FromEPP(ref rawData);
                 if (m_IsCBHDImportChecked)
-                    ImportBHRowAttributes(ref rawData);
+                    BuildAllRow_FromCBHD_2021(ref rawData);
                 // VSS and SF rows are only read when the TSS import is off. Both flags must hold,
                 // so checking VSS or SF alone does nothing while TSS is checked.
                 if (IsTSSImportChecked == false && m_IsVSSImportChecked == true)
-                    ImportVSSRowAttributes(ref rawData);
+                    BuildAllRow_FromVSS_2021(ref rawData);
                 if (IsTSSImportChecked == false && m_IsSFImportChecked == true)
-                    ImportSFRowAttributes(ref rawData);
+                    BuildAllRow_FromSF_2021(ref rawData);
                 if (m_IsPWOImportChecked)
-                    ImportPWORowAttributes(ref rawData);
+                    BuildAllRow_FromPWO(ref rawData);
             }
             else
             {
                 //1. EPP rows Validations
                 if (m_IsEPPImportChecked)
-                    ImportEPPRowAttributesObsolete(ref rawData);
+                    BuildAllRow_FromEPP(ref rawData);
                 //2. Corrugated BHD rows Validations
                 if (m_IsCBHDImportChecked)
-                    ImportBHRowAttributesObsolete(ref rawData);
+                    BuildAllRow_FromCBHD(ref rawData);
                 //3. VSS rows Validations
                 if (IsTSSImportChecked == false && m_IsVSSImportChecked == true)
-                    ImportVSSRowAttributesObsolete(ref rawData);
+                    BuildAllRow_FromVSS(ref rawData);
                 //4.SF rows Validations
                 if (IsTSSImportChecked == false && m_IsSFImportChecked == true)
-                    ImportSFRowAttributesObsolete(ref rawData);
+                    BuildAllRow_FromSF(ref rawData);
                 //5.PWO rows Validations
                 if (m_IsPWOImportChecked)
-                    ImportPWORowAttributesObsolete(ref rawData);
+                    BuildAllRow_FromPWO(ref rawData);
             }
             List<string> dbStiffRows = new List<string>();
 
@@ -119,7 +121,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // panels gathered in tb_paneldbids. When no row was read it is not called, so both
             // lists stay empty and the loop below never runs.
             if (rawData.Count > 0)
-                activeAutomation.ExportAttributes(tb_paneldbids, ProjectMgmtOperation.GetActiveDatabasePath(), updatedPanelIds, dbStiffRows);
+                activeAutomation.ExportAttributes(tb_paneldbids, ModelManager.GetProjectModel().ProjectFolder.Value, updatedPanelIds, dbStiffRows);
 
             UpdatePanelIds = new List<int>();
             string strUpdatedIds = "";
@@ -167,14 +169,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             int StiffMaxId = 0;
             // A return of -1 from ImportStiffenersXceed stops the stiffener import. ShowMessage
             // goes through the UI dispatcher because this method can run off the UI thread.
-            if (m_IsProjStiffenersImportChecked == true && ImportStiffenersXceed(dbStiffRows, ref excelStiffRows, ref StiffMaxId, ref newStiffRows, ref holeRows) != -1)
+            if (m_IsProjStiffenersImportChecked == true && BuildProjectStiffenerRows(dbStiffRows, ref excelStiffRows, ref StiffMaxId, ref newStiffRows, ref holeRows) != -1)
             {
-                ImportStiffenersReinforcedHole(dbStiffRows, excelStiffRows, ref newStiffRows, ref holeRows);
+                EvaluateStiffenerRows(dbStiffRows, excelStiffRows, ref newStiffRows, ref holeRows);
                 if (newStiffRows != null && newStiffRows.Any())
                 {
-                    ValidateAndUpdateStiffeners(newStiffRows);
+                    ValidateProjectStiffeners(newStiffRows);
                     Application.Current.Dispatcher.Invoke(
-                           new Action(ShowMessage));
+                           new Action(() => ShowProjectStiffenersStatus(m_IsProjectStiffImportFullySuccess)));
                 }
             }
             #endregion ImportProjectStiffeners
@@ -228,7 +230,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     }
                                     else
                                     {
-                                        ret1 = ValidatePanelID(l_impRowsplit[j]);
+                                        ret1 = ValidatePanelId(l_impRowsplit[j]);
                                     }
                                     // For a 'Panel with Opening' row, CREATE with an empty opening
                                     // id means a new opening, and an empty action with an opening
@@ -243,11 +245,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         // The project structure id is converted to a string and
                                         // parsed back to an int, so its string form has to parse
                                         // as an int or this throws.
-                                        pntl0.OpeningStuctureId = int.Parse(ProjectMgmtOperation.ActiveProject.ProjectStructureId.ToString());
-                                        pntl0.CoordinateDataItem = new ObservableCollection<NodeItem>();
+                                        pntl0.OpeningStuctureId = FEDataModel.Instance.ModelId.Value;
+                                        pntl0.NodeCollection = new ObservableCollection<NodeItem>();
                                         for (int k = 0; k < 4; k++)
                                         {
-                                            pntl0.CoordinateDataItem.Add(new NodeItem() { Id = k + 1 });
+                                            pntl0.NodeCollection.Add(new NodeItem() { ID = k + 1 });
                                         }
                                     }
                                     if (l_impRowsplit[0] == "Panel with Opening" &&
@@ -255,11 +257,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         l_impRowsplit[45] != String.Empty)
                                     {
                                         pntl0.NoelAllS = 1;
-                                        pntl0.OpeningStuctureId = int.Parse(ProjectMgmtOperation.ActiveProject.ProjectStructureId.ToString());
-                                        pntl0.CoordinateDataItem = new ObservableCollection<NodeItem>();
+                                        pntl0.OpeningStuctureId = FEDataModel.Instance.ModelId.Value;
+                                        pntl0.NodeCollection = new ObservableCollection<NodeItem>();
                                         for (int k = 0; k < 4; k++)
                                         {
-                                            pntl0.CoordinateDataItem.Add(new NodeItem() { Id = k + 1 });
+                                            pntl0.NodeCollection.Add(new NodeItem() { ID = k + 1 });
                                         }
                                     }
                                     break;
@@ -270,7 +272,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     }
                                     else
                                     {
-                                        ret1 = ValidateElemListBackup(l_impRowsplit[j]);
+                                        ret1 = ValidateElemList(l_impRowsplit[j]);
                                     }
                                     break;
                                 case ExcelPA.Dimension1:
@@ -287,14 +289,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     }
                                     else
                                     {
-                                        ret1 = ValidateNonZeroDistance(l_impRowsplit[j]);
+                                        ret1 = ValidatePositiveDecimalValue(l_impRowsplit[j]);
                                     }
                                     break;
                                 case ExcelPA.ltor:
                                     ret1 = true;
                                     // ltor is only checked against databases of version 8 and
                                     // above. For older ones it is always accepted.
-                                    if (System.Convert.ToInt32(CSRSDatabaseVersion()) >= 8)
+                                    if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
                                     {
                                         if (string.IsNullOrEmpty(l_impRowsplit[j]))
                                         {
@@ -302,7 +304,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateNonZeroDistance(l_impRowsplit[j]);
+                                            ret1 = ValidatePositiveDecimalValue(l_impRowsplit[j]);
                                         }
                                     }
                                     break;
@@ -319,7 +321,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     }
                                     else
                                     {
-                                        ret1 = ValidateDireCosines(l_impRowsplit[j]);
+                                        ret1 = ValidateDecimalValue(l_impRowsplit[j]);
                                     }
                                     break;
                                 case ExcelPA.AssessmentMethod:
@@ -329,7 +331,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     }
                                     else
                                     {
-                                        ret1 = ValidateAssessmentMethod(l_impRowsplit[j], l_impRowsplit[0]);
+                                        ret1 = ValidateAssessMethod(l_impRowsplit[j], l_impRowsplit[0]);
                                     }
                                     break;
                                 case ExcelPA.MaterialType:
@@ -356,7 +358,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateNonZeroDistance(l_impRowsplit[j]);
+                                            ret1 = ValidatePositiveDecimalValue(l_impRowsplit[j]);
                                         }
                                     }
                                     break;
@@ -370,7 +372,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateCBHDWeborFlange(l_impRowsplit[j], l_impRowsplit[0]);
+                                            ret1 = ValidateWebFlange(l_impRowsplit[j], l_impRowsplit[0]);
                                         }
                                     }
                                     break;
@@ -384,7 +386,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateCBHDfend(l_impRowsplit[j], l_impRowsplit[0]);
+                                            ret1 = Validatefend(l_impRowsplit[j], l_impRowsplit[0]);
                                         }
 
                                     }
@@ -398,7 +400,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateVSSftran(l_impRowsplit[j], l_impRowsplit[0]);
+                                            ret1 = ValidateFtran(l_impRowsplit[j], l_impRowsplit[0]);
                                         }
                                     }
                                     break;
@@ -406,7 +408,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 case ExcelPA.SFStiffenerProfile:
                                     if (l_impRowsplit[0] == "Side Frame")
                                     {
-                                        ret1 = ValidateSFStiffenerProfile(l_impRowsplit[j]);
+                                        ret1 = ValidateStiffenerProfile(l_impRowsplit[j]);
                                     }
                                     break;
                                 case ExcelPA.SFEndBoundary:
@@ -418,7 +420,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateSFEndBoundary(l_impRowsplit[j]);
+                                            ret1 = ValidateEndboundary(l_impRowsplit[j]);
                                         }
                                     }
                                     break;
@@ -431,7 +433,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateSFEndSniped(l_impRowsplit[j]);
+                                            ret1 = ValidateEndSniped(l_impRowsplit[j]);
                                         }
                                     }
                                     break;
@@ -463,7 +465,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateNonZeroDistance(l_impRowsplit[j]);
+                                            ret1 = ValidatePositiveDecimalValue(l_impRowsplit[j]);
                                         }
                                         // Values are copied into the definition only for the
                                         // new-opening and update-opening row shapes. Index 47 is
@@ -477,27 +479,27 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         {
                                             if (j == 56)
                                             {
-                                                pntl0.DistanceBetweenOpenings = double.Parse(l_impRowsplit[j]);
+                                                pntl0.DistanceBWO.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 47)
                                             {
-                                                pntl0.OpeningLength = double.Parse(l_impRowsplit[j]);
+                                                pntl0.OpeningLength.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 48)
                                             {
-                                                pntl0.OpeningHeight = double.Parse(l_impRowsplit[j]);
+                                                pntl0.OpeningHeight.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 49)
                                             {
-                                                pntl0.WebHeight = double.Parse(l_impRowsplit[j]);
+                                                pntl0.WebHeight.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 50)
                                             {
-                                                pntl0.D1 = double.Parse(l_impRowsplit[j]);
+                                                pntl0.D1.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 51)
                                             {
-                                                pntl0.D2 = double.Parse(l_impRowsplit[j]);
+                                                pntl0.D2.Value = double.Parse(l_impRowsplit[j]);
                                             }
 
                                         }
@@ -508,27 +510,27 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         {
                                             if (j == 56)
                                             {
-                                                pntl0.DistanceBetweenOpenings = double.Parse(l_impRowsplit[j]);
+                                                pntl0.DistanceBWO.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 47)
                                             {
-                                                pntl0.OpeningLength = double.Parse(l_impRowsplit[j]);
+                                                pntl0.OpeningLength.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 48)
                                             {
-                                                pntl0.OpeningHeight = double.Parse(l_impRowsplit[j]);
+                                                pntl0.OpeningHeight.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 49)
                                             {
-                                                pntl0.WebHeight = double.Parse(l_impRowsplit[j]);
+                                                pntl0.WebHeight.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 50)
                                             {
-                                                pntl0.D1 = double.Parse(l_impRowsplit[j]);
+                                                pntl0.D1.Value = double.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 51)
                                             {
-                                                pntl0.D2 = double.Parse(l_impRowsplit[j]);
+                                                pntl0.D2.Value = double.Parse(l_impRowsplit[j]);
                                             }
 
                                         }
@@ -555,22 +557,22 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                             // becomes Custom.
                                             if (l_impRowsplit[j] == "Type-1")
                                             {
-                                                pntl0.GeometryType = (int)OpeningConfiguration.Type_1;
+                                                pntl0.OpeningConfiguration.Value = OpeningConfiguration.Type1;
                                             }
                                             else
                                             {
-                                                pntl0.GeometryType = (int)OpeningConfiguration.Custom;
+                                                pntl0.OpeningConfiguration.Value = OpeningConfiguration.Type2;
                                             }
                                         }
                                         if (ret1 && l_impRowsplit[2] == "" && l_impRowsplit[45] != String.Empty)
                                         {
                                             if (l_impRowsplit[j] == "Type-1")
                                             {
-                                                pntl0.GeometryType = (int)OpeningConfiguration.Type_1;
+                                                pntl0.OpeningConfiguration.Value = OpeningConfiguration.Type1;
                                             }
                                             else
                                             {
-                                                pntl0.GeometryType = (int)OpeningConfiguration.Custom;
+                                                pntl0.OpeningConfiguration.Value = OpeningConfiguration.Type2;
                                             }
                                         }
                                     }
@@ -600,7 +602,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                             }
                                             else
                                             {
-                                                ret1 = ValidateOpeningIDs(l_impRowsplit[j], (ExcelPA)j);
+                                                ret1 = ValidateNodeId(l_impRowsplit[j], (ExcelPA)j);
                                             }
                                         }
                                         // Fields 57 to 60 replace the placeholder Ids of corners 0
@@ -611,38 +613,38 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         {
                                             if (j == 57)
                                             {
-                                                pntl0.CoordinateDataItem[0].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[0].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 58)
                                             {
-                                                pntl0.CoordinateDataItem[1].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[1].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 59)
                                             {
-                                                pntl0.CoordinateDataItem[2].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[2].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 60)
                                             {
-                                                pntl0.CoordinateDataItem[3].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[3].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                         }
                                         if (ret1 && j != 45 && l_impRowsplit[2] == "" && l_impRowsplit[45] != String.Empty)
                                         {
                                             if (j == 57)
                                             {
-                                                pntl0.CoordinateDataItem[0].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[0].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 58)
                                             {
-                                                pntl0.CoordinateDataItem[1].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[1].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 59)
                                             {
-                                                pntl0.CoordinateDataItem[2].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[2].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                             else if (j == 60)
                                             {
-                                                pntl0.CoordinateDataItem[3].Id = int.Parse(l_impRowsplit[j]);
+                                                pntl0.NodeCollection[3].ID = int.Parse(l_impRowsplit[j]);
                                             }
                                         }
 
@@ -660,7 +662,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         }
                                         else
                                         {
-                                            ret1 = ValidateYesNo(l_impRowsplit[j]);
+                                            ret1 = ValidateBooleanValue(l_impRowsplit[j]);
                                         }
                                         if (ret1 && l_impRowsplit[2] == "CREATE" && l_impRowsplit[45] == String.Empty)
                                         {
@@ -671,44 +673,44 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.IsReinforcementForP1 = 1;
+                                                    pntl0.P1Ref.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.IsReinforcementForP1 = 0;
+                                                    pntl0.P1Ref.Value = 0;
                                                 }
                                             }
                                             else if (j == 54)
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.IsReinforcementForP2 = 1;
+                                                    pntl0.P2Ref.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.IsReinforcementForP2 = 0;
+                                                    pntl0.P2Ref.Value = 0;
                                                 }
                                             }
                                             else if (j == 52)
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.OpeningModelling = 1;
+                                                    pntl0.OpeningModeled.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.OpeningModelling = 0;
+                                                    pntl0.OpeningModeled.Value = 0;
                                                 }
                                             }
                                             else if (j == 53)
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.SequentialBuckling = 1;
+                                                    pntl0.SequentialOpening.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.SequentialBuckling = 0;
+                                                    pntl0.SequentialOpening.Value = 0;
                                                 }
                                             }
 
@@ -719,44 +721,44 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.IsReinforcementForP1 = 1;
+                                                    pntl0.P1Ref.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.IsReinforcementForP1 = 0;
+                                                    pntl0.P1Ref.Value = 0;
                                                 }
                                             }
                                             else if (j == 54)
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.IsReinforcementForP2 = 1;
+                                                    pntl0.P2Ref.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.IsReinforcementForP2 = 0;
+                                                    pntl0.P2Ref.Value = 0;
                                                 }
                                             }
                                             else if (j == 52)
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.OpeningModelling = 1;
+                                                    pntl0.OpeningModeled.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.OpeningModelling = 0;
+                                                    pntl0.OpeningModeled.Value = 0;
                                                 }
                                             }
                                             else if (j == 53)
                                             {
                                                 if (l_impRowsplit[j].ToLower() == "yes")
                                                 {
-                                                    pntl0.SequentialBuckling = 1;
+                                                    pntl0.SequentialOpening.Value = 1;
                                                 }
                                                 else
                                                 {
-                                                    pntl0.SequentialBuckling = 0;
+                                                    pntl0.SequentialOpening.Value = 0;
                                                 }
                                             }
 
@@ -767,7 +769,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     break;
                                 case ExcelPA.Stiff1ElemList:
                                 case ExcelPA.Stiff2ElemList:
-                                    ret1 = ValidateElemListBackup(l_impRowsplit[j]);
+                                    ret1 = ValidateElemList(l_impRowsplit[j]);
                                     break;
 
                                 case ExcelPA.Stiff1MaterialType:
@@ -778,23 +780,23 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 case ExcelPA.Stiff1S:
                                 case ExcelPA.Stiff2CorrosionAddition:
                                 case ExcelPA.Stiff2S:
-                                    ret1 = ValidateNonZeroDistance(l_impRowsplit[j]);
+                                    ret1 = ValidatePositiveDecimalValue(l_impRowsplit[j]);
                                     break;
                                 case ExcelPA.Stiff1StiffenerSide:
                                 case ExcelPA.Stiff2StiffenerSide:
-                                    ret1 = ValidateWeborFlange(l_impRowsplit[j]);
+                                    ret1 = ValidateStiffenerSideValue(l_impRowsplit[j]);
                                     break;
                                 case ExcelPA.Stiff1StiffenerProfile:
                                 case ExcelPA.Stiff2StiffenerProfile:
-                                    ret1 = ValidateSFStiffenerProfile(l_impRowsplit[j]);
+                                    ret1 = ValidateStiffenerProfile(l_impRowsplit[j]);
                                     break;
                                 case ExcelPA.Stiff1Endboundary:
                                 case ExcelPA.Stiff2Endboundary:
-                                    ret1 = ValidateSFEndBoundary(l_impRowsplit[j]);
+                                    ret1 = ValidateEndboundary(l_impRowsplit[j]);
                                     break;
                                 case ExcelPA.Stiff1EndSniped:
                                 case ExcelPA.Stiff2EndSniped:
-                                    ret1 = ValidateSFEndSniped(l_impRowsplit[j]);
+                                    ret1 = ValidateEndSniped(l_impRowsplit[j]);
                                     break;
                             }
                             // A failed field logs the panel id and the attribute name and takes
@@ -831,7 +833,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         // again in lstUpdatedODs.
                                         UpdatedExcelOpeningRows.Add(updatedImportRows[i]);
                                         pntl0.NoelAllS = 1;
-                                        pntl0.OpeningStuctureId = int.Parse(ProjectMgmtOperation.ActiveProject.ProjectStructureId.ToString());
+                                        pntl0.OpeningStuctureId = FEDataModel.Instance.ModelId.Value;
                                         lstUpdatedODs.Add(new KeyValuePair<int, OpeningDefinitionDataItem>(updatedImportRows[i].Key, pntl0));
                                         UpdatedRowIndex.Remove(updatedImportRows[i].Key);
                                         #endregion NewlyAddedPanelOpening
@@ -842,7 +844,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                         #region AttributePanelOpening
                                         UpdatedExcelOpeningAttributeRows.Add(updatedImportRows[i]);
                                         pntl0.NoelAllS = 1;
-                                        pntl0.OpeningStuctureId = int.Parse(ProjectMgmtOperation.ActiveProject.ProjectStructureId.ToString());
+                                        pntl0.OpeningStuctureId = FEDataModel.Instance.ModelId.Value;
                                         lstUpdatedODs.Add(new KeyValuePair<int, OpeningDefinitionDataItem>(updatedImportRows[i].Key, pntl0));
                                         UpdatedRowIndex.Remove(updatedImportRows[i].Key);
                                         #endregion AttributePanelOpening
@@ -890,7 +892,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // First() throws if the key is missing. That cannot happen, because every row
                     // in the opening lists was added to lstUpdatedODs with the same key.
                     OpeningDefinitionDataItem PD = lstUpdatedODs.Where(x => (x.Key == UpdatedExcelOpeningAttributeRows[i].Key)).First().Value;
-                    IEnumerable<string> imp_result = ImportOpeningsPDMS(PD);
+                    IEnumerable<string> imp_result = ValidateSingleOpening(PD);
 
                     // This overload returns the error messages. If there are none, the row goes
                     // back into UpdatedRowIndex so its other attributes are written by
@@ -919,7 +921,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             #region UpdateStiffeners
             // Writes every row left in UpdatedRowIndex, together with the stiffener rows. A
             // negative result only marks the import as partly failed.
-            if (activeAutomation.ImportAttributes(rawData, UpdatedRowIndex, ProjectMgmtOperation.GetActiveDatabasePath(), excelStiffRows, logLevel, m_TbLogFileName, excelHoleRows) < 0)
+            if (activeAutomation.ImportAttributes(rawData, UpdatedRowIndex, ModelManager.GetProjectModel().ProjectFolder.Value, excelStiffRows, logLevel, m_TbLogFileName, excelHoleRows) < 0)
             {
                 m_IsImportFullySuccess = false;
             }
@@ -935,7 +937,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     string PIDexcel = UpdatedExcelOpeningRows[i].Value.Split('|')[1];
                     OpeningDefinitionDataItem PD = lstUpdatedODs.Where(x => (x.Key == UpdatedExcelOpeningRows[i].Key)).First().Value;
-                    bool import_result = ImportOpeningsPDMS(PD, UpdatedExcelOpeningRows[i].Key, m_TbLogFileName, PIDexcel);
+                    bool import_result = ValidateOpeningData(PD, UpdatedExcelOpeningRows[i].Key, m_TbLogFileName, PIDexcel);
 
                     if (!import_result)
                     {
@@ -953,7 +955,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     {
                         blopncreate_panel = true;
                         StringBuilder strMsg = new StringBuilder("csrs_panels.openings_construct" + "|");
-                        SendRuleEngineCommand(m_socketServices, strMsg.ToString());
+                        m_socketServices.SendCommand(strMsg.ToString());
                     }
                     SetCBHDAttributesFromExcel(PD);
 
@@ -976,13 +978,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // plot_tbb_od is sent even when every create failed, as long as there was at least
                 // one create row.
                 StringBuilder strMsg_plotexcel = new StringBuilder("csrs_panels.plot_tbb_od" + "|");
-                SendRuleEngineCommand(m_socketServices, strMsg_plotexcel.ToString());
+                m_socketServices.SendCommand(strMsg_plotexcel.ToString());
                 for (var ind1 = 0; ind1 <= updatedNewExcelOpeningRows.Count() - 1; ind1++)
                 {
                     UpdatedOpeningRowIndex.Add(ind1);
                 }
 
-                activeAutomation.ImportAttributes(updatedNewExcelOpeningRows, UpdatedOpeningRowIndex, ProjectMgmtOperation.GetActiveDatabasePath(), excelStiffRows, logLevel, m_TbLogFileName, excelHoleRows);
+                activeAutomation.ImportAttributes(updatedNewExcelOpeningRows, UpdatedOpeningRowIndex, ModelManager.GetProjectModel().ProjectFolder.Value, excelStiffRows, logLevel, m_TbLogFileName, excelHoleRows);
             }
             #endregion CreateExcelOpening
 
@@ -1019,17 +1021,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     blopncreate_panel = true;
                     StringBuilder strMsg1 = new StringBuilder("csrs_panels.openings_construct" + "|");
-                    SendRuleEngineCommand(m_socketServices, strMsg1.ToString());
+                    m_socketServices.SendCommand(strMsg1.ToString());
                 }
                 StringBuilder strMsg2 = new StringBuilder("csrs_panels.unmark_openings" + "|");
                 strMsg2.AppendFormat("{0}|", rowids[1]);
-                SendRuleEngineCommand(m_socketServices, strMsg2.ToString());
+                m_socketServices.SendCommand(strMsg2.ToString());
             }
             if (blopncreate_panel)
             {
                 blopncreate_panel = false;
                 StringBuilder strMsg1 = new StringBuilder("csrs_panels.openings_destruct" + "|");
-                SendRuleEngineCommand(m_socketServices, strMsg1.ToString());
+                m_socketServices.SendCommand(strMsg1.ToString());
             }
             #endregion CloseExcelOpening
 
@@ -1068,22 +1070,22 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     noOfPanels = strUpdatedIds.Split(',').Count();
                 if (tb_bcreate || tb_bdelete)
                 {
-                    SendRuleEngineCommand(m_socketServices, "csrs_panels.construct" + "|");
+                    m_socketServices.SendCommand("csrs_panels.construct" + "|");
                     if (strUpdatedIds != "")
                     {
                         // With 1000 or more panels, the ids are written to HighLightPanels.txt and
                         // sent by file instead of on the command line. The count includes the
                         // trailing empty item.
                         if (noOfPanels < 1000)
-                            SendRuleEngineCommand(m_socketServices, "csrs_panels.GUISelectUpdate|" + strUpdatedIds + "|");
+                            m_socketServices.SendCommand("csrs_panels.GUISelectUpdate|" + strUpdatedIds + "|");
                         else
                         {
-                            UpdateTBLogFIle(strUpdatedIds);
-                            var hilightFilePath = Path.GetDirectoryName(ShipStabilityConfigReader.AppFullPath) + "\\HighLightPanels.txt";
+                            WriteHighlightedPanels(strUpdatedIds);
+                            var hilightFilePath = FEDataModel.Instance.GetDataModelFolder() + "\\HighLightPanels.txt";
                             StringBuilder strMsgImport = new StringBuilder("csrs_panels.tb_hilight_panels" + "|");
                             strMsgImport.Append(hilightFilePath + "|");
                             strMsgImport.Append(noOfPanels.ToString() + "|");
-                            SendRuleEngineCommand(m_socketServices, strMsgImport.ToString());
+                            m_socketServices.SendCommand(strMsgImport.ToString());
                         }
                     }
                 }
@@ -1097,29 +1099,29 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         strUpdatedIds += lstUpdatedODs[i].Value.OpeningDbId + ",";
                     }
                     if (noOfPanels < 1000)
-                        SendRuleEngineCommand(m_socketServices, "csrs_panels.GUISelectUpdate|" + strUpdatedIds + "|");
+                        m_socketServices.SendCommand("csrs_panels.GUISelectUpdate|" + strUpdatedIds + "|");
                     else
                     {
-                        UpdateTBLogFIle(strUpdatedIds);
-                        var hilightFilePath = Path.GetDirectoryName(ShipStabilityConfigReader.AppFullPath) + "\\HighLightPanels.txt";
+                        WriteHighlightedPanels(strUpdatedIds);
+                        var hilightFilePath = FEDataModel.Instance.GetDataModelFolder() + "\\HighLightPanels.txt";
                         StringBuilder strMsgImport = new StringBuilder("csrs_panels.tb_hilight_panels" + "|");
                         strMsgImport.Append(hilightFilePath + "|");
                         strMsgImport.Append(noOfPanels.ToString() + "|");
-                        SendRuleEngineCommand(m_socketServices, strMsgImport.ToString());
+                        m_socketServices.SendCommand(strMsgImport.ToString());
                     }
                 }
                 else if (strUpdatedIds != "")
                 {
                     if (noOfPanels < 1000)
-                        SendRuleEngineCommand(m_socketServices, "csrs_panels.GUISelectUpdate|" + strUpdatedIds + "|");
+                        m_socketServices.SendCommand("csrs_panels.GUISelectUpdate|" + strUpdatedIds + "|");
                     else
                     {
-                        UpdateTBLogFIle(strUpdatedIds);
-                        var hilightFilePath = Path.GetDirectoryName(ShipStabilityConfigReader.AppFullPath) + "\\HighLightPanels.txt";
+                        WriteHighlightedPanels(strUpdatedIds);
+                        var hilightFilePath = FEDataModel.Instance.GetDataModelFolder() + "\\HighLightPanels.txt";
                         StringBuilder strMsgImport = new StringBuilder("csrs_panels.tb_hilight_panels" + "|");
                         strMsgImport.Append(hilightFilePath + "|");
                         strMsgImport.Append(noOfPanels.ToString() + "|");
-                        SendRuleEngineCommand(m_socketServices, strMsgImport.ToString());
+                        m_socketServices.SendCommand(strMsgImport.ToString());
                     }
                 }
             }
@@ -1129,10 +1131,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Reloads the plates view so the flyout shows the imported values. When nothing is
                 // selected, the stiffener selection is cleared instead.
-                CurrentSelection = CreateExcelDataRow(SelectedItem);
-                SelectedItem = ActiveMode.Plates;
+                CurrentSelection = SelectedItem?.Name;
+                ActiveMode = ActiveMode.Panel;
                 OnActiveModeChanged(true);
-                if (CreateExcelDataRow(SelectedItem) == SELECTSTRING)
+                if (SelectedItem?.Name == SELECTSTRING)
                 {
                     IsStiffrSelected = false;
                     SelectedItems = false;
@@ -1154,7 +1156,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 blShowMessage = false;
             }
-            Logger.Log("Import Completed", EnumCategory.Info, EnumPriority.Low);
+            CsrsFrameworkHelper.Log("Import Completed", EnumCategory.Info, EnumPriority.Low);
         }
     }
 }

@@ -236,7 +236,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // The message only points the user to the log folder; no details are shown in the
                 // dialog.
-                m_dialogService.Warn("Panel & Opening Definition", "Import attributes for some Stiffener(s) are failed. Please check the log file available in TB_LogFiles folder for more information.", MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
+                m_dialogService.ShowMessage("Panel & Opening Definition", "Import attributes for some Stiffener(s) are failed. Please check the log file available in TB_LogFiles folder for more information.", MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
             }
 
         }
@@ -376,7 +376,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 yield return "Failed in translation for the property: " + "Panel Boundary Stiffener Profile";
             }
 
-            if (!ValidateOpeningConfiguration(CurrentOpeningDefinitionDataItem.OpeningConfiguration))
+            if (!ValidateOpeningConfiguration(CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value.ToString()))
             {
                 yield return "Failed in translation for the property: " + "Opening Configuration";
             }
@@ -396,7 +396,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 yield return "Failed in translation for the property: " + "End Sniped";
             }
 
-            // End boundaries and both orthogonal edges share the same OpeningEndBoundaryList
+            // End boundaries and both orthogonal edges share the same StiffenerBoundaryConditionList
             // lookup.
             if (!ValidateEndboundary(CurrentOpeningDefinitionDataItem.End1Boundary))
             {
@@ -462,7 +462,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 yield return "Failed in translation for the property: " + "Definition Version";
             }
 
-            if (!ValidateDecimalValue(CurrentOpeningDefinitionDataItem.OpeningHeight))
+            if (!ValidateDecimalValue(CurrentOpeningDefinitionDataItem.OpeningHeight.Value?.ToString()))
             {
                 yield return "Failed in translation for the property: " + "H";
             }
@@ -746,25 +746,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return true;
             }
             // Key "2" is offered only when OpeningsElements has at least 5 members. This mutates
-            // the shared OpeningEndSnipeList on every call, so any other user of that list sees
+            // the shared ButtJointList on every call, so any other user of that list sees
             // the change.
-            if (Enum.GetValues(typeof(OpeningsElements)).Length >= 5)
+            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
             {
-                if (OpeningEndSnipeList.Any(x => x.Key == "2") == false)
+                if (ButtJointList.Any(x => x.Key == "2") == false)
                 {
-                    OpeningEndSnipeList.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
+                    ButtJointList.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
                 }
             }
-            if (Enum.GetValues(typeof(OpeningsElements)).Length < 5)
+            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
             {
-                if (OpeningEndSnipeList.Any(x => x.Key == "2"))
+                if (ButtJointList.Any(x => x.Key == "2"))
                 {
                     // Remove compares both key and value. An entry with key "2" but different
                     // display text stays in the list.
-                    OpeningEndSnipeList.Remove(new KeyValuePair<string, string>("2", "Sniped at one end"));
+                    ButtJointList.Remove(new KeyValuePair<string, string>("2", "Sniped at one end"));
                 }
             }
-            return OpeningEndSnipeList.Any(x => x.Key == strColumnData);
+            return ButtJointList.Any(x => x.Key == strColumnData);
         }
 
         /// <summary>
@@ -779,7 +779,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return true;
             }
             // Matches on the key, not the display text.
-            return OpeningEndBoundaryList.Any(x => x.Key == strColumnData);
+            return StiffenerBoundaryConditionList.Any(x => x.Key == strColumnData);
         }
 
         /// <summary>
@@ -795,7 +795,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return true;
             }
             // The panel type is passed through but does not affect this result.
-            return WebFlangeConfigList.Any(x => x.Key == strColumnValue);
+            return StiffenerSideList.Any(x => x.Key == strColumnValue);
         }
 
         /// <summary>
@@ -810,7 +810,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return true;
             }
             // Builds the stiffener collection on each call and matches on its key.
-            return GetStiffenerDataItem().Any(x => x.Key == strStiffenerProfile);
+            return StiffenersList.Any(x => x.Key == strStiffenerProfile);
         }
 
         /// <summary>
@@ -845,9 +845,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // including an empty one, uses the primary list.
             if (strPanelType == "EPP")
             {
-                return m_EPPAssessmentMethodList.Any(x => x.Key == strAssessMethod);
+                return StiffenerSupportingStructureList.Any(x => x.Key == strAssessMethod);
             }
-            return m_PrimaryAssessmentMethodList.Any(x => x.Key == strAssessMethod);
+            return StiffenerProfileList.Any(x => x.Key == strAssessMethod);
         }
 
         /// <summary>
@@ -876,7 +876,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     {
                         // Resolves the validator from the container once per element, and stops at
                         // the first invalid element.
-                        result = Container.Resolve<IFEValidator>("FEValidator").IsValidElem(ElemindexNum);
+                        result = Container.Resolve<IFEValidator>("FEValidator").IsValidElement(ElemindexNum);
                     }
                     else
                     {
@@ -929,7 +929,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 return true;
             }
             // Matches on the material key.
-            return m_MaterialKeyValueList.Any(x => x.Key == columnData);
+            return MaterailGradeList.Any(x => x.Key == columnData);
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -66,7 +67,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // "Sniped at one end" is offered only for model types that compare at or after CRSF in
             // ModelType's order. The butt joint list therefore depends on ActiveModelType, which
             // must be set before this method runs.
-            if (this.ActiveModelType.CompareTo(ModelType.CRSF) >= 0)
+            if (FEDataModel.Instance.FEModelType.Value.CompareTo(ModelType.CRSF) >= 0)
             {
                 this.ButtJointList.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
             }
@@ -170,32 +171,32 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
             lstStiffeners.Clear();
 
-            lstStiffeners.AddRange(DataModelHelper.GetStiffenerNameList());
+            lstStiffeners.AddRange(ModelManager.GetProjectStiffeners());
 
             foreach (StiffenersModel model in lstStiffeners)
             {
                 //Adding Defined stiffners name into StiffenersList
-                this.StiffenersList.Add(new KeyValuePair<string, string>(model.Name, model.Name));
+                this.StiffenersList.Add(new KeyValuePair<string, string>(model.Description.Value, model.Description.Value));
             }
 
 
         }
         private void SetMidHolds()
         {
-            PanelBucklingModel panelBcukling = DataModelHelper.GetPanelBucklingDataModel();
+            PanelBucklingModel panelBcukling = PanelBucklingDataRepository;
             // When there is no panel buckling model, no data, or no Panel_Length row, the
             // abscissae come from the calculated ranges instead.
-            if (panelBcukling != null && panelBcukling.PanelBucklingData.Count > 0)
+            if (panelBcukling != null && panelBcukling.PanelBucklingDataRepo.Count > 0)
             {
-                PanelBucklingDataItem panelLength = panelBcukling.PanelBucklingData.FirstOrDefault(x => x.Index == PanelOpeningEntitites.Panel_Length);
+                PanelBucklingDataItem panelLength = panelBcukling.PanelBucklingDataRepo.FirstOrDefault(x => x.ModelId == FEDataModel.Instance.ModelId.Value);
                 if (panelLength != null)
                 {
                     // Stored mid-hold values are used only when both are present. If either one is
                     // missing, both abscissae are recalculated from the mid-hold ranges.
-                    if (panelLength.MidHold1.HasValue && panelLength.MidHold2.HasValue)
+                    if (panelLength.StartFrame.HasValue && panelLength.EndFrame.HasValue)
                     {
-                        this.Absicssa1Text = Convert.ToString(panelLength.MidHold1.Value);
-                        this.Absicssa2Text = Convert.ToString(panelLength.MidHold2.Value);
+                        this.Absicssa1Text = Convert.ToString(panelLength.StartFrame.Value);
+                        this.Absicssa2Text = Convert.ToString(panelLength.EndFrame.Value);
                     }
                     else
                     {
@@ -215,7 +216,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void SetRangeFromMidHolds()
         {
-            List<int> ranges = RegionHelper.CalculateMidHoldsRange();
+            List<int> ranges = ModelManager.GetMidBulkHeads();
             if (ranges != null && ranges.Count > 0)
             {
                 List<int> rangeToEvaluate = new List<int>();
@@ -232,12 +233,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // With more than two ranges (but not four), only CSR_BC and ESC_Deck fill
                     // rangeToEvaluate. Any other model type leaves it empty, and the indexing
                     // below then throws.
-                    if (RegionHelper.GetModelType() == ModelType.CSR_BC)
+                    if (FEDataModel.Instance.FEModelType.Value == ModelType.CSR_BC)
                     {
                         rangeToEvaluate.Add(ranges[1]);
                         rangeToEvaluate.Add(ranges[2]);
                     }
-                    else if (RegionHelper.GetModelType() == ModelType.ESC_Deck)
+                    else if (FEDataModel.Instance.FEModelType.Value == ModelType.ESC_Deck)
                     {
                         // For ESC_Deck the bounds are taken from the end of the list. With five
                         // ranges this picks ranges[2] and ranges[3], the third- and second-to-last
@@ -280,9 +281,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // ArePanelsGenerated. They are re-evaluated here so that bound controls update.
             if (e.PropertyName.Equals("ArePanelsGenerated"))
             {
-                RaisePropertyChangedEvent("IsAttributeValuesEnabled");
-                RaisePropertyChangedEvent("IsShowLabelsEnabled");
-                RaisePropertyChangedEvent("IsPanelTypeEnabled");
+                RaisePropertyChanged("IsAttributeValuesEnabled");
+                RaisePropertyChanged("IsShowLabelsEnabled");
+                RaisePropertyChanged("IsPanelTypeEnabled");
                 ((DelegateCommandBase)GeneratePanelsCommand).RaiseCanExecuteChanged();
                 ((DelegateCommandBase)SetDefaultCommand).RaiseCanExecuteChanged();
                 ((DelegateCommandBase)UndoCommand).RaiseCanExecuteChanged();

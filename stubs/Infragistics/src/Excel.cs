@@ -64,18 +64,103 @@ namespace Infragistics.Documents.Excel
         public WorkbookColorInfo BottomBorderColorInfo { get; set; }
         public WorkbookColorInfo LeftBorderColorInfo { get; set; }
         public WorkbookColorInfo RightBorderColorInfo { get; set; }
+        public ExcelDefaultableBoolean ShrinkToFit { get; set; }
     }
 
     public class WorksheetCell
     {
         public object Value { get; set; }
         public WorksheetCellFormat CellFormat { get; } = new WorksheetCellFormat();
+        public WorksheetCellComment Comment { get; set; }
+        /// <summary>The values a cell accepts (a drop-down list in Excel).</summary>
+        public DataValidationRule DataValidationRule { get; set; }
+    }
+
+    /// <summary>Rich text, here its plain text.</summary>
+    public class FormattedString
+    {
+        public FormattedString(string text)
+        {
+            Text = text;
+        }
+
+        public string Text { get; }
+
+        public override string ToString() => Text;
+    }
+
+    public class WorksheetCellComment
+    {
+        public FormattedString Text { get; set; }
+
+        /// <summary>The size of the comment box; Excel sizes it itself here.</summary>
+        public void SetBoundsInTwips(Worksheet worksheet, System.Windows.Rect bounds)
+        {
+        }
+    }
+
+    public abstract class DataValidationRule
+    {
+    }
+
+    /// <summary>A cell that accepts one of a list of values.</summary>
+    public class ListDataValidationRule : DataValidationRule
+    {
+        public object[] Values { get; private set; } = new object[0];
+
+        public void SetValues(params object[] values)
+        {
+            Values = values;
+        }
+    }
+
+    /// <summary>Cells merged into one: its value and format are those of the first cell, which it stands in.</summary>
+    public class WorksheetMergedCellsRegion : WorksheetCell
+    {
+        public int FirstRow { get; internal set; }
+        public int FirstColumn { get; internal set; }
+        public int LastRow { get; internal set; }
+        public int LastColumn { get; internal set; }
+    }
+
+    public class WorksheetMergedCellsRegionCollection : IEnumerable<WorksheetMergedCellsRegion>
+    {
+        private readonly Worksheet sheet;
+        private readonly List<WorksheetMergedCellsRegion> regions = new List<WorksheetMergedCellsRegion>();
+
+        internal WorksheetMergedCellsRegionCollection(Worksheet sheet)
+        {
+            this.sheet = sheet;
+        }
+
+        public WorksheetMergedCellsRegion Add(int firstRow, int firstColumn, int lastRow, int lastColumn)
+        {
+            var region = new WorksheetMergedCellsRegion { FirstRow = firstRow, FirstColumn = firstColumn, LastRow = lastRow, LastColumn = lastColumn };
+            sheet.Rows[firstRow].Cells.Items[firstColumn] = region;
+            regions.Add(region);
+            return region;
+        }
+
+        public IEnumerator<WorksheetMergedCellsRegion> GetEnumerator() => regions.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => regions.GetEnumerator();
+    }
+
+    public class WorkbookLoadOptions
+    {
+    }
+
+    public class WorkbookSaveOptions
+    {
     }
 
     /// <summary>Rows of a worksheet, or cells of a row, by 0-based index, made on first use.</summary>
-    public class WorksheetItemCollection<T> where T : new()
+    public class WorksheetItemCollection<T> : IEnumerable<T> where T : new()
     {
         internal readonly SortedDictionary<int, T> Items = new SortedDictionary<int, T>();
+
+        /// <summary>The items used so far, in index order.</summary>
+        public IEnumerator<T> GetEnumerator() => Items.Values.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => Items.Values.GetEnumerator();
 
         public T this[int index]
         {
@@ -120,7 +205,10 @@ namespace Infragistics.Documents.Excel
         internal Worksheet(string name)
         {
             Name = name;
+            MergedCellsRegions = new WorksheetMergedCellsRegionCollection(this);
         }
+
+        public WorksheetMergedCellsRegionCollection MergedCellsRegions { get; }
 
         public string Name { get; set; }
         public WorksheetRowCollection Rows { get; } = new WorksheetRowCollection();
@@ -159,6 +247,41 @@ namespace Infragistics.Documents.Excel
 
         public WorksheetCollection Worksheets { get; } = new WorksheetCollection();
 
+        /// <summary>The file format to save in; workbooks are saved as .xlsx.</summary>
+        public void SetCurrentFormat(WorkbookFormat format)
+        {
+        }
+
+        public static Workbook Load(string fileName)
+        {
+            return Load(fileName, null);
+        }
+
+        /// <summary>Reads the sheets of an .xlsx file: each used cell's value (numbers as double).</summary>
+        public static Workbook Load(string fileName, WorkbookLoadOptions options)
+        {
+            var workbook = new Workbook();
+            using (var book = new XLWorkbook(fileName))
+            {
+                foreach (IXLWorksheet source in book.Worksheets)
+                {
+                    Worksheet sheet = workbook.Worksheets.Add(source.Name);
+                    foreach (IXLCell cell in source.CellsUsed())
+                    {
+                        XLCellValue v = cell.Value;
+                        object value = v.IsBlank ? null : v.IsNumber ? v.GetNumber() : v.IsBoolean ? v.GetBoolean() : v.IsDateTime ? (object)v.GetDateTime() : v.ToString();
+                        sheet.Rows[cell.Address.RowNumber - 1].Cells[cell.Address.ColumnNumber - 1].Value = value;
+                    }
+                }
+            }
+            return workbook;
+        }
+
+        public void Save(Stream stream, WorkbookSaveOptions options)
+        {
+            Save(stream);
+        }
+
         public void Save(string fileName)
         {
             using (FileStream stream = File.Create(fileName))
@@ -184,6 +307,8 @@ namespace Infragistics.Documents.Excel
             foreach (KeyValuePair<int, WorksheetRow> row in sheet.Rows.Items)
                 foreach (KeyValuePair<int, WorksheetCell> cell in row.Value.Cells.Items)
                     Write(cell.Value, target.Cell(row.Key + 1, cell.Key + 1));
+            foreach (WorksheetMergedCellsRegion region in sheet.MergedCellsRegions)
+                target.Range(region.FirstRow + 1, region.FirstColumn + 1, region.LastRow + 1, region.LastColumn + 1).Merge();
         }
 
         private static void Write(WorksheetCell cell, IXLCell target)
@@ -208,6 +333,9 @@ namespace Infragistics.Documents.Excel
             if (f.BottomBorderColorInfo?.Color != null) style.Border.BottomBorderColor = XLColor.FromColor(f.BottomBorderColorInfo.Color.Value);
             if (f.LeftBorderColorInfo?.Color != null) style.Border.LeftBorderColor = XLColor.FromColor(f.LeftBorderColorInfo.Color.Value);
             if (f.RightBorderColorInfo?.Color != null) style.Border.RightBorderColor = XLColor.FromColor(f.RightBorderColorInfo.Color.Value);
+            if (f.ShrinkToFit != ExcelDefaultableBoolean.Default) style.Alignment.ShrinkToFit = f.ShrinkToFit == ExcelDefaultableBoolean.True;
+            if (cell.Comment?.Text != null) target.GetComment().AddText(cell.Comment.Text.Text);
+            if (cell.DataValidationRule is ListDataValidationRule list) target.CreateDataValidation().List("\"" + string.Join(",", list.Values) + "\"");
         }
     }
 }

@@ -29,6 +29,9 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
         public double tolerance;
         public void setModelType(int type) { modelType = type; }
         public void setTolerance(double t) { tolerance = t; }
+
+        /// <summary>Generates the panels of the FE data the engine holds, with the tolerance set; 0 when panels were made.</summary>
+        public int generatePanels() { return CSRS.DAC.PanelDb.Generate(CSRS.DAC.FeData.Current, tolerance); }
     }
 
     /// <summary>Panel buckling command: the model type and the ship data, frames and tanks it is given.</summary>

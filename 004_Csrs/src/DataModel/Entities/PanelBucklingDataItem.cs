@@ -17,5 +17,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>Last frame of the evaluation range; null until set.</summary>
         public int? EndFrame { get; set; }
+
+        /// <summary>Whether the text buckling files are exported; regenerating the panels turns it off.</summary>
+        public bool IsExportTextBucklingActive { get; set; }
     }
 }

@@ -67,6 +67,15 @@ namespace Csrs.DataModel.Entities
                 }
             }
         }
+        /// <summary>
+        /// Records a change of the panel buckling data: its time stamp moves on, so the project
+        /// saves it.
+        /// </summary>
+        public void SerializePanelBucklingData()
+        {
+            LastUpdateTS = DateTime.Now;
+        }
+
         public PanelBucklingDataItem ActivePanelBucklingItem
         {
             get

@@ -15,12 +15,30 @@ namespace Csrs.DataModel.Entities
     }
 
     /// <summary>
-    /// PanelDefinitionItem as ModelManager uses it (the panel definition of one FE model; the class
-    /// stands in PanelOpeningModel.cs, which rests on obfuscated holders).
+    /// PanelDefinitionItem as ModelManager and panel definition use it (the panel definition of one
+    /// FE model; the class stands in PanelOpeningModel.cs, which rests on obfuscated holders).
     /// </summary>
     [Serializable]
     public class PanelDefinitionItem : BaseItem
     {
+        public PanelDefinitionItem()
+        {
+            Tolerance = RegisterNewProperty<float>("Tolerance", null, "Tolerance");
+            ToleranceUsedForGeneration = RegisterNewProperty<float>("ToleranceUsedForGeneration", null, "Tolerance Used For Panels Generation", false);
+            ArePanelsGenerated = RegisterNewProperty<bool?>("ArePanelsGenerated", null, "ArePanelsGenerated");
+            IsDefault = RegisterNewProperty<bool>("IsDefault", null, "IsDefault");
+            PartialSafetyFactorStiffner1 = RegisterNewProperty<string>("PartialSafetyFactorStiffner1", null, "Partial Safety Factor1");
+            PartialSafetyFactorStiffner2 = RegisterNewProperty<string>("PartialSafetyFactorStiffner2", null, "Partial Safety Factor2");
+        }
+
         public DataAttribute<int> ModelId { get; set; } = new DataAttribute<int>(0);
+        /// <summary>The tolerance panels are generated with, and the one the current panels were generated with.</summary>
+        public DataAttribute<float> Tolerance { get; set; }
+        public DataAttribute<float> ToleranceUsedForGeneration { get; set; }
+        /// <summary>Null until panels are first generated.</summary>
+        public DataAttribute<bool?> ArePanelsGenerated { get; set; }
+        public DataAttribute<bool> IsDefault { get; set; }
+        public DataAttribute<string> PartialSafetyFactorStiffner1 { get; set; }
+        public DataAttribute<string> PartialSafetyFactorStiffner2 { get; set; }
     }
 }

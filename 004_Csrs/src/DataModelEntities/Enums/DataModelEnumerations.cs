@@ -482,7 +482,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         TUF,
         Fine,
-        SubPanel_dpModel, BlockModel_dpModel
+        SubPanel_dpModel, BlockModel_dpModel,
+        // Members panel definition compares with (the butt joint options, the mid-hold range).
+        CRSF, CSR_BC, ESC_Deck
     }
 }
 

@@ -783,6 +783,63 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+
+        #region Attribute file fields
+        // The opening's fields as the panel attribute file gives them (text as read, checked
+        // before the opening is built), and the ids the build returns.
+        public string AssessMethod { get; set; }
+        public string DefinitionVersion { get; set; }
+        public string DeletePanelGeometry { get; set; }
+        public string End1Boundary { get; set; }
+        public string End1Plate { get; set; }
+        public string End2Boundary { get; set; }
+        public string End2Plate { get; set; }
+        public string EndSniped { get; set; }
+        public string Filleted { get; set; }
+        public string MaterialType { get; set; }
+        public string OpeningWidth { get; set; }
+        public string PanelBoundaryFlangeHeight { get; set; }
+        public string PanelBoundaryFlangeThickness { get; set; }
+        public string PanelBoundaryStiffenerProfile { get; set; }
+        public string PanelBoundaryStiffenerSide { get; set; }
+        public string PanelBoundaryStiffenerSpacing { get; set; }
+        public string PanelBoundaryWebPlateHeight { get; set; }
+        public string PanelBoundaryWebPlateThickness { get; set; }
+        public string PanelIdInComplex { get; set; }
+        public string PanelType { get; set; }
+        public string ProfileBoundaryFlangeHeight { get; set; }
+        public string ProfileBoundaryFlangeThickness { get; set; }
+        public string ProfileBoundaryStiffenerProfile { get; set; }
+        public string ProfileBoundaryStiffenerSide { get; set; }
+        public string ProfileBoundaryStiffenerSpacing { get; set; }
+        public string ProfileBoundaryWebPlateHeight { get; set; }
+        public string ProfileBoundaryWebPlateThickness { get; set; }
+        public string ProfileOrthogonalGird1Edge { get; set; }
+        public string ProfileOrthogonalGird1Edge_A { get; set; }
+        public string ProfileOrthogonalGird1Edge_B { get; set; }
+        public string ProfileOrthogonalGird1Edge_CutoutHeight { get; set; }
+        public string ProfileOrthogonalGird1Edge_CutoutWidth { get; set; }
+        public string ProfileOrthogonalGird1Edge_ElementLength { get; set; }
+        public string ProfileOrthogonalGird1Edge_Radius { get; set; }
+        public string ProfileOrthogonalGird2Edge { get; set; }
+        public string ProfileOrthogonalGird2Edge_A { get; set; }
+        public string ProfileOrthogonalGird2Edge_B { get; set; }
+        public string ProfileOrthogonalGird2Edge_CutoutHeight { get; set; }
+        public string ProfileOrthogonalGird2Edge_CutoutWidth { get; set; }
+        public string ProfileOrthogonalGird2Edge_ElementLength { get; set; }
+        public string ProfileOrthogonalGird2Edge_Radius { get; set; }
+        public string ProfileOrthogonalGirdTotElemLenInFrame { get; set; }
+        public string Radiussed { get; set; }
+        public string WebFlangeConfiguration { get; set; }
+        public List<string> OrthogonalGirthFrameSpacingList { get; set; } = new List<string>();
+        /// <summary>The element and node numbers the engine gave the opening panel.</summary>
+        public string ElemIdInComplex { get; set; }
+        public string NodeIdInComplex { get; set; }
+        public int NoelAllS { get; set; }
+        public int OpeningStuctureId { get; set; }
+        public int OpeningDbId { get; set; }
+        #endregion
+
         #endregion Properties
     }
 }

@@ -18,6 +18,9 @@ using System.IO;
 using System.Windows.Threading;
 using Csrs.DataModelEntities;
 using System.Windows.Controls;
+using Csrs.DataModelModule;
+using Microsoft.Practices.Prism.Logging;
+using static MoreLinq.Extensions.DistinctByExtension;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -34,11 +37,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanTextBuckling()
         {
-            FEDataModel dataModel = m_currentModelState.CurrentFEDataModel;
+            FEDataModel dataModel = FEDataModel.Instance;
             if (dataModel != null)
             {
                 // The command is enabled only when this file exists in the model data directory.
-                string filename = dataModel.ModelDataDirectory + "\\PanelAutomation.h5";
+                string filename = dataModel.GetDataModelFolder() + "\\PanelAutomation.h5";
 
                 if (File.Exists(filename))
                     return true;
@@ -61,11 +64,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         void ExecuteImportAttributes()
         {
-            IProgressbar progressBar = TornenoFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressBar.ShowProgressbarPopup(
+            IProgressbar progressBar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
+            progressBar.SetProgressMessage(
             "Import Attributes in progress...");
 
-            progressBar.StartProgress(
+            progressBar.SetIndeterminateProgress(
                             new Action(ImportFromExcel), /*Work Method*/
                             null,                        /*Preceding Work Method*/
                             null,       /*Concluding Work Method*/
@@ -99,7 +102,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         bool CanCreate()
         {
             if (m_dialogService != null)
-                return m_dialogService.IsRetryNo == true;
+                return ActivePanelDefinition.ArePanelsGenerated.Value == true;
 
             return false;
         }
@@ -127,7 +130,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             m_IsValueChangedByUser = false;
             IsAnyAttributeValueChanged = false;
             // This gives null when no attribute is named EPP.
-            SelectedAttribute = base.Attributes.FirstOrDefault(x => x.AttributeName == "EPP");
+            SelectedAttribute = AttributesList.FirstOrDefault(x => x.Name == "EPP");
 
             SetActionButtonsVisibility();
             ClearProperties();
@@ -139,7 +142,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             m_IsValueChangedByUser = true;
             m_socketServices.Send("torneno_panels.create|");
-            m_Logger.Inform("Creating Edit Panel Mode...");
+            m_logger.Log("Creating Edit Panel Mode...", Category.Info, Priority.None);
         }
 
         private void ExecutePanelKeyedCommand(KeyEventArgs args)
@@ -155,7 +158,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         bool CanDelete()
         {
             if (m_dialogService != null)
-                if (m_dialogService.IsRetryNo == true)
+                if (ActivePanelDefinition.ArePanelsGenerated.Value == true)
                     return this.SelectAll == true;
 
             return false;
@@ -163,13 +166,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         void ExecuteDelete()
         {
-            MessageBoxResult dr = m_dialogService.ShowYesNoMessageDialog("Delete Panels", "Are you sure you want to delete Selected Panel(s)?");
+            MessageBoxResult dr = m_dialogService.ShowMessage("Delete Panels", "Are you sure you want to delete Selected Panel(s)?", MessageBoxButton.YesNo, MessageBoxImage.Question);
             // Only Yes sends the delete. Any other answer leaves the selection and the buttons as
             // they are.
             if (dr == MessageBoxResult.Yes)
             {
                 m_socketServices.Send("torneno_panels.delete_panels|");
-                m_Logger.Inform("Deleting Selected Panels ...");
+                m_logger.Log("Deleting Selected Panels ...", Category.Info, Priority.None);
                 m_IsValueChangedByUser = false;
                 SetActionButtonsVisibility();
                 EditButtonIsChecked = false;
@@ -193,7 +196,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // The tolerance must lie in 0 to 90 inclusive. For example, 90 enables the command and
             // 90.5 disables it.
-            if (Convert.ToDouble(G_CurrMaxTolerance) <= 90 && Convert.ToDouble(G_CurrMaxTolerance) >= 0)
+            if (Convert.ToDouble(ActivePanelDefinition.Tolerance.Value) <= 90 && Convert.ToDouble(ActivePanelDefinition.Tolerance.Value) >= 0)
             {
                 return true;
             }
@@ -202,15 +205,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         void ExecuteGeneratePanels()
         {
-            MessageBoxResult result = m_dialogService.ShowYesNoMessageDialog("Generate Panels", "Panels will be generated for entire FE model. Existing data if any, will be overwritten. Do you wish to continue?");
+            MessageBoxResult result = m_dialogService.ShowMessage("Generate Panels", "Panels will be generated for entire FE model. Existing data if any, will be overwritten. Do you wish to continue?", MessageBoxButton.YesNo, MessageBoxImage.Question);
             // Generation covers the whole model and overwrites existing data, so it runs only
             // after an explicit Yes.
             if (result == MessageBoxResult.Yes)
             {
-                IProgressbar progressBar = TornenoFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-                progressBar.ShowProgressbarPopup("Generating Panels..");
+                IProgressbar progressBar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
+                progressBar.SetProgressMessage("Generating Panels..");
 
-                progressBar.StartProgress(
+                progressBar.SetIndeterminateProgress(
                             new Action(GeneratePanels), /*Work Method*/
                             null,                       /*Preceding Work Method*/
                             new Action(CreateAllPanelsOnUIThread),      /*Concluding Work Method*/
@@ -225,7 +228,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // IsRetryNo becomes true only after GeneratePanels succeeds, so a failed
                 // generation leaves the grid untouched.
-                if (m_dialogService.IsRetryNo == true)
+                if (ActivePanelDefinition.ArePanelsGenerated.Value == true)
                 {
                     // The concluding method of the progress bar is marshalled onto the UI thread
                     // because the reset and the grid reload touch UI-bound state.
@@ -243,7 +246,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // The entry is matched by the current model's H5 file name. When there is none,
             // nothing is reset or saved.
-            PanelBucklingDataItem item = (PanelBucklingDataRepository.PanelBucklingData as List<PanelBucklingDataItem>).Where(dataItem => dataItem.FileName == m_currentModelState.CurrentFEDataModel.H5FileName).FirstOrDefault();
+            PanelBucklingDataItem item = PanelBucklingDataRepository.PanelBucklingDataRepo.Where(dataItem => dataItem.ModelId == FEDataModel.Instance.ModelId.Value).FirstOrDefault();
 
             if (item != null)
             {
@@ -260,7 +263,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
 
 
-                int returnValue = cmd.GeneratePanels(Convert.ToDouble(G_CurrMaxTolerance));
+                int returnValue = cmd.GeneratePanels(Convert.ToDouble(ActivePanelDefinition.Tolerance.Value));
 
                 // A nonzero return means failure. The command's own message is shown and no state
                 // is changed.
@@ -272,13 +275,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     // Other members depend on this flag: CanCreate, CanDelete,
                     // CreateAllPanelsOnUIThread and HandlePanelsConstructed all test it.
-                    m_dialogService.IsRetryNo = true;
+                    ActivePanelDefinition.ArePanelsGenerated.Value = true;
 
                     // The tolerance is stored only on success, so the model keeps the value its
                     // current panels were generated with.
-                    m_currentModelState.CurrentFEDataModel.Tolerance = Convert.ToDouble(G_CurrMaxTolerance);
+                    ActivePanelDefinition.ToleranceUsedForGeneration.Value = ActivePanelDefinition.Tolerance.Value;
 
-                    m_Logger.Inform("Panels Generated with Tol=" + m_currentModelState.CurrentFEDataModel.Tolerance.ToString());
+                    m_logger.Log("Panels Generated with Tol=" + ActivePanelDefinition.ToleranceUsedForGeneration.Value.ToString(), Category.Info, Priority.None);
 
                     #region Enabling export button after Generate Panels
                     ((DelegateCommand)ExportButtonCommand).RaiseCanExecuteChanged();
@@ -296,7 +299,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // A saved value of 5 or more sends TRUE and any lower value sends FALSE. This is sent
             // before construct, so the setting is in place when construction starts.
-            if ((int)Convert.ToDouble(Convert.ToInt32(TORNENO.RuleEngineWrapper.RuleEngineCommand.CommonMethods.SavedBrowser())) >= 5)
+            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
             {
                 m_socketServices.Send("torneno_panels.set_2018_rule_ver|TRUE|");
             }
@@ -312,7 +315,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The reply to construct arrives as torneno_panels|Constructed| and is handled by
             // HandlePanelsConstructed.
             m_socketServices.Send("torneno_panels.construct|");
-            m_Logger.Inform("Constructing Panels ...");
+            m_logger.Log("Constructing Panels ...", Category.Info, Priority.None);
             ClearProperties();
             CreateAllpanels1();
             SetNavigationContextAndRegisterEvents(navigationContext);
@@ -381,7 +384,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // A count of 0, meaning no rows, also passes this check.
                                 if (countUnique <= 1)
                                 {
-                                    m_currentModelState.CurrentOpenPanel.PanelSubStructureBMRType.PropertyChanged += PanelSubStructureBMRType_PropertyChanged;
+                                    ActivePanelDefinition.PropertyChanged += ActivePanelDefinition_PropertyChanged;
                                 }
                             }
                             else if (IsBmrChecked == false && IsProjectStiffChecked == false)
@@ -389,7 +392,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // With neither box checked, the selection is reduced to the single
                                 // currently open panel, so SelectAll is set to true.
                                 PanelOpeningSelectRowsData panelOpeningSelectRowsData = new PanelOpeningSelectRowsData(); ;
-                                panelOpeningSelectRowsData.PanelID = m_currentModelState.CurrentOpenPanel.PanelId;
+                                panelOpeningSelectRowsData.PanelID = m_CurrentPanelId;
                                 SelectedRows.Clear();
                                 SelectedRows.Add(panelOpeningSelectRowsData);
                                 if (SelectedRows.Count() == 1)
@@ -412,7 +415,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                               HandledNewPanelID();
                               // A PanelId of -1 means no panel is open, so the new-panel command
                               // is skipped.
-                              if (m_currentModelState.CurrentOpenPanel.PanelId != -1)
+                              if (m_CurrentPanelId != -1)
                                   CreateNewPanelCommand_Executed();
                               IncludePanelInModelState();
                               // The panel selection is requested and then the selected panel is
@@ -500,7 +503,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 /* Write selected panels as highlighted */
 
-                string patranSelectionfile = CommonMethods.AttachDirectoryToSaveFile(m_currentModelState.CurrentFEDataModel.ModelDataDirectory) + @"\SelPanels.txt";
+                string patranSelectionfile = FEDataModel.Instance.GetDataModelFolder() + @"\SelPanels.txt";
 
                 if (File.Exists(patranSelectionfile))
                 {
@@ -544,7 +547,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             try
             {
-                string patranSelectionfile = CommonMethods.AttachDirectoryToSaveFile(m_currentModelState.CurrentFEDataModel.ModelDataDirectory) + @"\HighLightPanels.txt";
+                string patranSelectionfile = FEDataModel.Instance.GetDataModelFolder() + @"\HighLightPanels.txt";
 
                 // An existing highlight file is never overwritten, so only the first selection
                 // written is kept until the file is removed.
@@ -597,7 +600,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         void HandleErrorFromPatron(MessageEventArgs args)
         {
-            DialogManager.ShowMessageDialog(m_translator.Translate(args.ToString().Trim()));
+            m_dialogService.ShowMessage("Panel Definition", args.ToString().Trim(), MessageBoxButton.OK, MessageBoxImage.Error);
         }       
 
         
@@ -626,11 +629,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             BtnApplyVisibility = Visibility.Hidden;
 
 
-            if (m_dialogService == null || m_dialogService.IsRetryNo != true)
+            if (m_dialogService == null || ActivePanelDefinition.ArePanelsGenerated.Value != true)
             {
                 // This message appears whenever panels have not been generated successfully in
                 // this state.
-                m_dialogService.ShowMessageDialog("Panel Definition", "No Panels Attributes Data is available. Please Generate Panels to calculate Attributes.",
+                m_dialogService.ShowMessage("Panel Definition", "No Panels Attributes Data is available. Please Generate Panels to calculate Attributes.",
                     MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }

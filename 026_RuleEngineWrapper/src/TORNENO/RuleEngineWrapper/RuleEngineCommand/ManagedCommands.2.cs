@@ -233,6 +233,7 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             SetAppSetttings();
             SetModelType();
             PnlAutoCmd->setTolerance(tolerance);
+            errCode = PnlAutoCmd->generatePanels();
             GC.KeepAlive(this);
             return errCode;
         }
