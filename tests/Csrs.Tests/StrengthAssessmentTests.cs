@@ -1,12 +1,17 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using CSRS.DAC;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.StrengthAssessmentModule.ViewModel;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Xunit;
@@ -17,9 +22,88 @@ namespace Csrs.Tests
     /// 021 strength assessment: each job through its view model's commands, over the rule engine
     /// and Patran stand-ins.
     /// </summary>
+    /// <summary>
+    /// The progress bar as a test drives it: the work runs at once; the step that follows it on
+    /// the UI thread does not (no application, so no UI thread, runs under the tests).
+    /// </summary>
+    internal class WorkOnlyProgress : IProgressbar
+    {
+        public void SetIndeterminateProgress(Action doWork, Action doCancel = null, Action continueWith = null, string progressMsg = "") { doWork(); }
+        public TResult SetIndeterminateProgress<TResult>(Func<TResult> doWork, Action doCancel = null, Action continueWith = null) { return doWork(); }
+        public void SetProgress(Action doWork, Action doCancel = null, Action continueWith = null) { doWork(); }
+        public void SetProgressPercentage(double progressValue) { }
+        public void SetProgressMessage(string message) { }
+        public void SetMaxLoop(int loop) { }
+        public void SetProgressForPatran(string message) { }
+        public void SetProgressForPatran_Batchrerun(string message) { }
+        public void SetProgressForPatranAtIdle(string message) { }
+        public void CloseProgressForPatran() { }
+        public void SetProgressForPatran(string message, bool NoProgress) { }
+    }
+
     [Collection("Common")]
     public class StrengthAssessmentTests
     {
+        /// <summary>
+        /// A bulk carrier project under the July 2021 rules with an activated net FE model (id 1)
+        /// and the frames 10 to 14; the FE data the rule engine (stand-in) holds: the shell
+        /// elements (plates of the strakes) and beam elements (stiffeners) given.
+        /// </summary>
+        private static Root RegisterModel(IEnumerable<int> plates, IEnumerable<int> stiffeners)
+        {
+            IUnityContainer container = CommonSetup.Container();
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
+            Root root = RegisterRoot(10, 11, 12, 13, 14);
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            root.ProjectModel.RuleVersionApplied.Value = EnumRuleVersions.July_2021;
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
+            Csrs.DataModelModule.ModelManager.ProjectStiffeners = root.ProjectLibrary.StiffenersList;
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelId.Value = 1;
+            model.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            root.FEModel.FEModel_ImportModelInfoCollectionItems.Add(new FEModel_ImportInfoModel { ModelId = 1 });
+            var fe = new FeData();
+            foreach (int plate in plates)
+                fe.ElementTypes.Add(plate, 2);
+            foreach (int stiffener in stiffeners)
+                fe.ElementTypes.Add(stiffener, 1);
+            SharedMemory.FeBlocks["strength-fe"] = fe;
+            Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("strength-fe"));
+            return root;
+        }
+
+        private static PanelOpeningViewModel PanelDefinition(AnsweringDialogs dialogs)
+        {
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterInstance<IProgressbar>("Progressbar", new WorkOnlyProgress());
+            return new PanelOpeningViewModel(new RegionManager(), new EventAggregator(), container, container.Resolve<ILoggerFacade>(), dialogs, null);
+        }
+
+        /// <summary>
+        /// Generate Panels makes a panel of each plate of the model (the engine's panels), marks
+        /// the model's panel definition generated with the tolerance used; a tolerance outside 0
+        /// to 90 degrees is refused.
+        /// </summary>
+        [Fact]
+        public void PanelDefinition_GeneratesAPanelOfEachPlateWithinTheTolerance()
+        {
+            RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            PanelOpeningViewModel vm = PanelDefinition(new AnsweringDialogs());
+
+            vm.ActivePanelDefinition.Tolerance.Value = 95;
+            Assert.False(vm.GeneratePanelsCommand.CanExecute());
+            vm.ActivePanelDefinition.Tolerance.Value = 10;
+            vm.GeneratePanelsCommand.Execute();
+
+            Assert.True(vm.ActivePanelDefinition.ArePanelsGenerated.Value);
+            Assert.Equal(10f, vm.ActivePanelDefinition.ToleranceUsedForGeneration.Value);
+            Assert.Equal(new[] { 201, 202 }, PanelDb.Panels.Keys);
+            Assert.Single(PanelDb.Stiffeners);
+            Assert.True(vm.ImportAttributesCommand.CanExecute());
+        }
+
         private static Root RegisterRoot(params int[] frames)
         {
             var root = new Root();

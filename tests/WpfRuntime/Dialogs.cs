@@ -11,3 +11,21 @@ namespace System.Windows
         }
     }
 }
+
+namespace Microsoft.Win32
+{
+    /// <summary>The open-file dialog a view model holds; no dialog shows in the tests (ShowDialog gives false).</summary>
+    public class OpenFileDialog
+    {
+        public string Filter { get; set; }
+        public string DefaultExt { get; set; }
+        public string InitialDirectory { get; set; }
+        public bool RestoreDirectory { get; set; }
+        public string FileName { get; set; }
+
+        public bool? ShowDialog()
+        {
+            return false;
+        }
+    }
+}

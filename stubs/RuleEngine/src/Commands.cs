@@ -30,7 +30,7 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
         public void setModelType(int type) { modelType = type; }
         public void setTolerance(double t) { tolerance = t; }
 
-        /// <summary>Generates the panels of the FE data the engine holds, with the tolerance set; 0 when panels were made.</summary>
+        /// <summary>Generates the panels of the FE data the engine holds, with the tolerance set; 0 when done.</summary>
         public int generatePanels() { return CSRS.DAC.PanelDb.Generate(CSRS.DAC.FeData.Current, tolerance); }
     }
 

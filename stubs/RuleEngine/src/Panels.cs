@@ -20,7 +20,7 @@ namespace CSRS.DAC
         /// <summary>The tolerance the panels were generated with.</summary>
         public static double Tolerance;
 
-        /// <summary>Makes the panels of the FE data: an EPP panel of each shell element (with its thickness), a stiffener of each beam.</summary>
+        /// <summary>Makes the panels of the FE data: an EPP panel of each shell element (with its thickness), a stiffener of each beam; 0 (done).</summary>
         public static int Generate(FeData data, double tolerance)
         {
             Panels.Clear();
@@ -34,7 +34,7 @@ namespace CSRS.DAC
                 else if (element.Value > 1)
                     Panels[element.Key] = "EPP|" + element.Key + "||" + element.Key + "|" + (data.Thickness.TryGetValue(element.Key, out float t) ? t.ToString(System.Globalization.CultureInfo.InvariantCulture) : "");
             }
-            return Panels.Count > 0 ? 0 : 1;
+            return 0;
         }
     }
 }

@@ -9,3 +9,11 @@ namespace System.Windows
         Collapsed
     }
 }
+
+namespace System.Windows.Input
+{
+    /// <summary>The key event a view model's command takes; no keys are pressed in the tests.</summary>
+    public class KeyEventArgs : EventArgs
+    {
+    }
+}
