@@ -145,10 +145,6 @@ namespace Infragistics.Documents.Excel
         IEnumerator IEnumerable.GetEnumerator() => regions.GetEnumerator();
     }
 
-    public class WorkbookLoadOptions
-    {
-    }
-
     public class WorkbookSaveOptions
     {
     }
@@ -182,10 +178,19 @@ namespace Infragistics.Documents.Excel
         public WorksheetCellCollection Cells { get; } = new WorksheetCellCollection();
     }
 
-    public class WorksheetRowCollection : WorksheetItemCollection<WorksheetRow>
+    public class WorksheetRowCollection : WorksheetItemCollection<WorksheetRow>, IEnumerable<WorksheetRow>
     {
         /// <summary>One past the last row used.</summary>
         public int Count => Items.Count == 0 ? 0 : Items.Keys.Max() + 1;
+
+        /// <summary>The rows from the first to the last used one.</summary>
+        public IEnumerator<WorksheetRow> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++)
+                yield return this[i];
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class FrozenPaneSettings
@@ -252,12 +257,12 @@ namespace Infragistics.Documents.Excel
         {
         }
 
+        /// <summary>Reads an .xlsx file: its sheets with the values of their cells.</summary>
         public static Workbook Load(string fileName)
         {
-            return Load(fileName, null);
+            return Load(fileName, new WorkbookLoadOptions());
         }
 
-        /// <summary>Reads the sheets of an .xlsx file: each used cell's value (numbers as double).</summary>
         public static Workbook Load(string fileName, WorkbookLoadOptions options)
         {
             var workbook = new Workbook();
@@ -267,14 +272,21 @@ namespace Infragistics.Documents.Excel
                 {
                     Worksheet sheet = workbook.Worksheets.Add(source.Name);
                     foreach (IXLCell cell in source.CellsUsed())
-                    {
-                        XLCellValue v = cell.Value;
-                        object value = v.IsBlank ? null : v.IsNumber ? v.GetNumber() : v.IsBoolean ? v.GetBoolean() : v.IsDateTime ? (object)v.GetDateTime() : v.ToString();
-                        sheet.Rows[cell.Address.RowNumber - 1].Cells[cell.Address.ColumnNumber - 1].Value = value;
-                    }
+                        sheet.Rows[cell.Address.RowNumber - 1].Cells[cell.Address.ColumnNumber - 1].Value = Read(cell);
                 }
             }
             return workbook;
+        }
+
+        private static object Read(IXLCell cell)
+        {
+            switch (cell.DataType)
+            {
+                case XLDataType.Number: return cell.GetDouble();
+                case XLDataType.Boolean: return cell.GetBoolean();
+                case XLDataType.DateTime: return cell.GetDateTime();
+                default: return cell.GetString();
+            }
         }
 
         public void Save(Stream stream, WorkbookSaveOptions options)
@@ -337,5 +349,10 @@ namespace Infragistics.Documents.Excel
             if (cell.Comment?.Text != null) target.GetComment().AddText(cell.Comment.Text.Text);
             if (cell.DataValidationRule is ListDataValidationRule list) target.CreateDataValidation().List("\"" + string.Join(",", list.Values) + "\"");
         }
+    }
+
+    /// <summary>How a workbook is read (the defaults are used).</summary>
+    public class WorkbookLoadOptions
+    {
     }
 }

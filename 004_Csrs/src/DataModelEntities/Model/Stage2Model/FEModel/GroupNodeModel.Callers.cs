@@ -29,6 +29,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public string GroupName
         {
             get { return this.DisplayText; }
+            set { this.DisplayText = value; }
         }
 
         [JsonIgnore]
@@ -137,6 +138,77 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         {
             get { return this.GroupTreeItems; }
             set { this.GroupTreeItems = value; }
+        }
+
+        /// <summary>
+        /// The node's children (its GroupTreeItems) under the names the fatigue assessment screen
+        /// reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> Children
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> ChildrenCollection
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> ChildNodesList
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> GroupNode
+        {
+            get { return this.GroupTreeItems; }
+            set { this.GroupTreeItems = value; }
+        }
+
+        /// <summary>
+        /// The node's text and ID under the names the fatigue assessment screen reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public string Text
+        {
+            get { return this.DisplayText; }
+            set { this.DisplayText = value; }
+        }
+
+        [JsonIgnore]
+        public int Uid
+        {
+            get { return this.ID; }
+        }
+
+        /// <summary>
+        /// The node's group name in Patran (its text).
+        /// </summary>
+        [JsonIgnore]
+        public string EdiTreeId
+        {
+            get { return this.DisplayText; }
+        }
+
+        private bool m_IsVisible = true;
+
+        /// <summary>Whether the node is shown in the screen's tree.</summary>
+        [JsonIgnore]
+        public bool IsVisible
+        {
+            get { return m_IsVisible; }
+            set
+            {
+                m_IsVisible = value;
+                this.NotifyPropertyChange("IsVisible");
+            }
         }
 
         private bool m_IsSelected;
