@@ -178,5 +178,35 @@ namespace Csrs.Tests
             rows.RemoveAt(2);
             Assert.Equal(string.Empty, rows[0]["ElementId"]);
         }
+
+        /// <summary>
+        /// The FE validator answers from the FE data the rule engine (stand-in) read: nodes and
+        /// elements it holds, plates (shells) apart from stiffeners (beams), and whether three
+        /// nodes lie on a straight line.
+        /// </summary>
+        [Fact]
+        public void FEValidator_ChecksNodesAndElementsOfTheModel()
+        {
+            var fe = new FeData();
+            fe.ElementTypes.Add(201, 2);
+            fe.ElementTypes.Add(101, 1);
+            fe.Nodes.UnionWith(new[] { 1, 2, 3, 4 });
+            fe.NodeCoordinates.Add(1, new[] { 0.0, 0, 0 });
+            fe.NodeCoordinates.Add(2, new[] { 1.0, 2, 3 });
+            fe.NodeCoordinates.Add(3, new[] { 3.0, 6, 9 });
+            fe.NodeCoordinates.Add(4, new[] { 3.0, 6, 8 });
+            SharedMemory.FeBlocks["validator-fe"] = fe;
+            Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("validator-fe"));
+            IFEValidator validator = new Csrs.StrengthAssessmentModule.Utilities.FEValidator();
+
+            Assert.True(validator.IsValidNode(4));
+            Assert.False(validator.IsValidNode(5));
+            Assert.True(validator.IsValidElement(101));
+            Assert.False(validator.IsValidElement(999));
+            Assert.True(validator.IsValidPlate(201) && !validator.IsValidPlate(101));
+            Assert.True(validator.IsValidStiffener(101) && !validator.IsValidStiffener(201));
+            Assert.True(validator.AreNodesInStLine(1, 2, 3));
+            Assert.False(validator.AreNodesInStLine(1, 2, 4));
+        }
     }
 }

@@ -52,11 +52,14 @@ namespace CSRS.DAC
         public readonly HashSet<int> Nodes = new HashSet<int>();
         public readonly Dictionary<int, float> Thickness = new Dictionary<int, float>();
         public readonly Dictionary<int, float> YieldStress = new Dictionary<int, float>();
+        /// <summary>The x, y, z of the nodes that have them.</summary>
+        public readonly Dictionary<int, double[]> NodeCoordinates = new Dictionary<int, double[]>();
 
         public void Clear()
         {
             ElementTypes.Clear();
             Nodes.Clear();
+            NodeCoordinates.Clear();
             Thickness.Clear();
             YieldStress.Clear();
         }
@@ -67,6 +70,7 @@ namespace CSRS.DAC
             Clear();
             foreach (KeyValuePair<int, int> e in other.ElementTypes) ElementTypes.Add(e.Key, e.Value);
             Nodes.UnionWith(other.Nodes);
+            foreach (KeyValuePair<int, double[]> e in other.NodeCoordinates) NodeCoordinates.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.Thickness) Thickness.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.YieldStress) YieldStress.Add(e.Key, e.Value);
         }

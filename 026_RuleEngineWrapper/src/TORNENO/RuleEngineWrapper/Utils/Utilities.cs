@@ -54,6 +54,22 @@ namespace TORNENO.RuleEngineWrapper.Utils
             new DAC.DataAccess().GetPlateThickness(propertyIds, thickness);
         }
 
+        /// <summary>
+        /// Whether the three nodes of the FE data lie on one straight line (the angle at the first
+        /// between the other two is 0 or 180 degrees); false when a node has no coordinates.
+        /// </summary>
+        public bool IsStraightLine(int hsnode, int xnode, int ynode)
+        {
+            var nodes = c2cs.bzwv().NodeCoordinates;
+            if (!nodes.TryGetValue(hsnode, out double[] a) || !nodes.TryGetValue(xnode, out double[] b) || !nodes.TryGetValue(ynode, out double[] c))
+                return false;
+            double[] u = { b[0] - a[0], b[1] - a[1], b[2] - a[2] };
+            double[] v = { c[0] - a[0], c[1] - a[1], c[2] - a[2] };
+            double cx = u[1] * v[2] - u[2] * v[1], cy = u[2] * v[0] - u[0] * v[2], cz = u[0] * v[1] - u[1] * v[0];
+            double scale = Math.Sqrt(u[0] * u[0] + u[1] * u[1] + u[2] * u[2]) * Math.Sqrt(v[0] * v[0] + v[1] * v[1] + v[2] * v[2]);
+            return Math.Sqrt(cx * cx + cy * cy + cz * cz) <= 1e-6 * scale;
+        }
+
         protected override int getErrCode()
         {
             return errCode_;
