@@ -69,6 +69,13 @@ namespace Csrs.Tests
                 fe.ElementTypes.Add(plate, 2);
             foreach (int stiffener in stiffeners)
                 fe.ElementTypes.Add(stiffener, 1);
+            int node = 1;
+            foreach (int plate in plates)
+            {
+                fe.ElementNodes.Add(plate, new[] { node, node + 1, node + 2, node + 3 });
+                for (int corner = 0; corner < 4; corner++, node++)
+                    fe.NodeCoordinates.Add(node, new[] { 1000.0 * plate, corner % 2 * 1000.0, corner / 2 * 800.0 });
+            }
             SharedMemory.FeBlocks["strength-fe"] = fe;
             Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("strength-fe"));
             return root;
@@ -207,6 +214,61 @@ namespace Csrs.Tests
             Assert.True(validator.IsValidStiffener(101) && !validator.IsValidStiffener(201));
             Assert.True(validator.AreNodesInStLine(1, 2, 3));
             Assert.False(validator.AreNodesInStLine(1, 2, 4));
+        }
+
+        /// <summary>
+        /// An opening defined on a panel through Define and Apply is built by the engine; an
+        /// opening height of 0 is refused with its message first. Its copy to a node of another
+        /// panel (copy dialog, Apply) makes the next opening there.
+        /// </summary>
+        [Fact]
+        public void OpeningDefinition_DefinesAnOpeningAndCopiesItToAnotherPanel()
+        {
+            RegisterModel(new[] { 201, 202 }, new int[0]);
+            var (socket, patran) = SocketTests.StartPatran();
+            var dialogs = new AnsweringDialogs();
+            try
+            {
+                PanelOpeningViewModel panels = PanelDefinition(dialogs);
+                panels.ActivePanelDefinition.Tolerance.Value = 10;
+                panels.GeneratePanelsCommand.Execute();
+                IUnityContainer container = CommonSetup.Container();
+                container.RegisterInstance("PanelOpeningViewModel", panels);
+                var vm = new OpeningDefinitionViewModel(new RegionManager(), new EventAggregator(), socket, container, dialogs);
+
+                vm.ExecuteDefineCommand();
+                OpeningDefinitionDataItem opening = vm.CurrentOpeningDefinitionDataItem;
+                opening.OpeningIdString.Value = "5";
+                opening.PanelIdString.Value = "201";
+                for (int corner = 0; corner < 4; corner++)
+                    opening.NodeCollection[corner].ID = corner + 1;
+                opening.OpeningConfiguration.Value = OpeningConfiguration.Type1;
+                opening.WebHeight.Value = 800;
+                opening.OpeningLength.Value = 600;
+                opening.D1.Value = opening.D2.Value = 250;
+                opening.SequentialOpening.Value = 1;
+                opening.DistanceBWO.Value = 900;
+                opening.OpeningHeight.Value = 0;
+                vm.ApplyCommand.Execute(null);
+                Assert.Contains("must be greater than 0", dialogs.LastMessage);
+                Assert.False(PanelDb.Openings.ContainsKey(5));
+
+                opening.OpeningHeight.Value = 300;
+                vm.ApplyCommand.Execute(null);
+                Assert.Equal(new[] { 201 }, PanelDb.Openings[5]);
+
+                var copy = new CopyDefinitionDialogViewModel(new RegionManager(), new EventAggregator(), socket, container);
+                copy.CurrentOpeningDefinitionDataItem.NextId.Value = 7;
+                copy.CurrentOpeningDefinitionDataItem.CopyCollection.Add(new CopyItem { NodeId = 6 });
+                copy.ApplyCopyCommand.Execute();
+                Assert.Equal(new[] { 202 }, PanelDb.Openings[7]);
+                Assert.Empty(copy.CurrentOpeningDefinitionDataItem.CopyCollection);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
         }
     }
 }

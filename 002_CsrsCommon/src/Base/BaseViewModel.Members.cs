@@ -111,6 +111,21 @@ namespace Csrs.Common.Base
             RaisePropertyChanged(propertyName);
         }
 
+        /// <summary>
+        /// The messages of the view model's values that are wrong each on its own (none here); a
+        /// view model with entries overrides it.
+        /// </summary>
+        protected virtual System.Collections.Generic.IEnumerable<string> PropertyValidationErrors()
+        {
+            yield break;
+        }
+
+        /// <summary>The messages of values wrong together (none here); overridden like PropertyValidationErrors.</summary>
+        protected virtual System.Collections.Generic.IEnumerable<string> ObjectValidationErrors()
+        {
+            yield break;
+        }
+
         public void NotifyPropertyChanged(string propertyName)
         {
             RaisePropertyChanged(propertyName);

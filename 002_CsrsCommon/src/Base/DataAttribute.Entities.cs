@@ -205,6 +205,10 @@ namespace Csrs.Common.Base
 
         public void AssignValue(T value) => Value = value;
 
+        /// <summary>Other names of Value and of InputType (whether the value was typed or calculated).</summary>
+        public T DataValue { get => Value; set => Value = value; }
+        public EnumInputType IsCalculated { get => InputType; set => InputType = value; }
+
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
 
         public void SetInputType(EnumInputType inputType) => InputType = inputType;

@@ -8,4 +8,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         Panel,
         Stiffener
     }
+
+    /// <summary>
+    /// What a pick in Patran selects while an opening is defined: its nodes, its panels, or an
+    /// opening to edit.
+    /// </summary>
+    public enum OpeningSelectionModes
+    {
+        NodeMode,
+        PanelMode,
+        EditMode
+    }
 }

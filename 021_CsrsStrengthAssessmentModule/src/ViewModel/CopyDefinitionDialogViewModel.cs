@@ -16,6 +16,7 @@ using Csrs.Common.Interfaces;
 using Infragistics.Windows;
 using System.Collections.ObjectModel;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel;
 using Csrs.Common;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -108,7 +109,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <param name="message"></param>
         private static void SetPatranBusy(string message)
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetIndeterminateProgress(message);
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetProgressForPatran(message);
         }
 
         /// <summary>
@@ -116,16 +117,16 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void SetPatranFree()
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetProgressMessage();
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
         }
 
         private void CallPatranCopyDefUpdate()
         {
             var tmpBuilder = new StringBuilder("csrs_panels.get_XYZ_for_NodeID|");
-            foreach (var nodeItem in CurrentOpeningDefinitionDataItem.CopyItems)
+            foreach (var nodeItem in CurrentOpeningDefinitionDataItem.CopyCollection)
             {
                 // Assumes every copy item has an id; Value throws on a null id.
-                tmpBuilder.AppendFormat("{0}|", nodeItem.Id.Value);
+                tmpBuilder.AppendFormat("{0}|", nodeItem.NodeId.Value);
             }
             m_SocketService.SendMessage(tmpBuilder.ToString());
         }
@@ -149,7 +150,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Ids are sent as consecutive values starting at the active copy item's id, one
                 // per successful copy, e.g. id 100 and count 3 send 100|101|102|.
-                tmpBuilder.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.ActiveCopyItem.Id + i);
+                tmpBuilder.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.NextId.Value + i);
             }
             m_SocketService.SendMessage(tmpBuilder.ToString());
         }
@@ -158,17 +159,16 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Throws below if no list matches the selected name, because FirstOrDefault then
             // yields null.
-            CurrentOpeningDefinitionDataItem = CurrentOpeningData.OpeningDataLists.Where(a => a.OpeningDefinitionDataListName
-            == CurrentOpeningData.SelectListName).FirstOrDefault();
+            CurrentOpeningDefinitionDataItem = StrengthAssessmentModel.Instance.OpeningDefinition.Where(a => a.ModelId.Value == FEDataModel.Instance.ModelId.Value).FirstOrDefault();
 
-            if (CurrentOpeningDefinitionDataItem.CopyItems == null)
+            if (CurrentOpeningDefinitionDataItem.CopyCollection == null)
             {
-                CurrentOpeningDefinitionDataItem.CopyItems = new ObservableCollection<CopyItem>();
+                CurrentOpeningDefinitionDataItem.CopyCollection = new ObservableCollection<CopyItem>();
             }
             // The pick request is sent before the list is cleared; the reply arrives later through
             // the message handler, which clears and refills the list itself.
             CallPatranPickNodesAndXYZ();
-            CurrentOpeningDefinitionDataItem.CopyItems.Clear();
+            CurrentOpeningDefinitionDataItem.CopyCollection.Clear();
             GetPickText();
         }
 
@@ -190,7 +190,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Failure marks are reset before the coordinates are re-requested, so only the reply
             // can mark nodes failed again.
-            CurrentOpeningDefinitionDataItem.CopyItems.ToList().ForEach(a => a.IsFailed = false);
+            CurrentOpeningDefinitionDataItem.CopyCollection.ToList().ForEach(a => a.IsFailed = false);
             CallPatranCopyDefUpdate();
         }
 
@@ -200,7 +200,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             try
             {
                 var controller = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-                controller.SetIndeterminateProgress("Saving changes to Opening Definition.");
+                controller.SetProgressMessage("Saving changes to Opening Definition.");
                 // The copy runs through the progress bar controller so the dialog shows progress
                 // while it works; its return value is the copy status, 0 meaning success.
                 intSuccess = controller.SetIndeterminateProgress<int>(ApplyFunctionLogic, null, null);
@@ -219,10 +219,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Only rows not marked as edited are counted and later removed, so edited rows stay in
             // the grid after the copy.
-            var tmpList = CurrentOpeningDefinitionDataItem.CopyItems.ToList().Where(a => !a.IsEdited).ToList();
+            var tmpList = CurrentOpeningDefinitionDataItem.CopyCollection.ToList().Where(a => !a.IsEdited).ToList();
             CallPatranSaveOpenings(tmpList.Count);
 
-            CurrentOpeningDefinitionDataItem.CopyItems.Where(a => !a.IsEdited).ToList().ForEach(a => CurrentOpeningDefinitionDataItem.CopyItems.Remove(a));
+            CurrentOpeningDefinitionDataItem.CopyCollection.Where(a => !a.IsEdited).ToList().ForEach(a => CurrentOpeningDefinitionDataItem.CopyCollection.Remove(a));
 
             // The busy state is cleared in ProcessCopyDone when the CopyDone message arrives.
             SetPatranBusy("Processing Copied Openings in Patran");
@@ -265,24 +265,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Each branch is checked independently, so the prefixes must stay distinct for one
             // message to reach one handler.
-            if (args.MessageReceived.StartsWith("csrs_panels|NodeID_XYZ|"))
+            if (args.Message.StartsWith("csrs_panels|NodeID_XYZ|"))
             {
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessNodeSelection), args);
             }
 
-            if (args.MessageReceived.StartsWith("csrs_panels|CopyOpening|"))
+            if (args.Message.StartsWith("csrs_panels|CopyOpening|"))
             {
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessNextIdForCopy), args);
             }
-            if (args.MessageReceived.StartsWith("csrs_panels|CopyDone|"))
+            if (args.Message.StartsWith("csrs_panels|CopyDone|"))
             {
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessCopyDone), args);
             }
-            if (args.MessageReceived.StartsWith("csrs_panels|copydef|Nodes_Written|"))
+            if (args.Message.StartsWith("csrs_panels|copydef|Nodes_Written|"))
             {
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(GetAllEditedorPickedNodes), args);
             }
-            if (args.MessageReceived.StartsWith("csrs_panels|copydef|Nodes_Read|"))
+            if (args.Message.StartsWith("csrs_panels|copydef|Nodes_Read|"))
             {
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(CloseSharedMemory), args);
             }
@@ -297,17 +297,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void ProcessNextIdForCopy(MessageEventArgs obj)
         {
-            var tmpArray = obj.MessageReceived.Split('|');
+            var tmpArray = obj.Message.Split('|');
             // The third field carries the id to use as the start of the next copy.
-            CurrentOpeningDefinitionDataItem.ActiveCopyItem.Id = int.Parse(tmpArray[2]);
+            CurrentOpeningDefinitionDataItem.NextId.Value = int.Parse(tmpArray[2]);
         }
 
         private void ProcessNodeSelection(MessageEventArgs obj)
         {
-            var tmpArray = obj.MessageReceived.Split('|');
+            var tmpArray = obj.Message.Split('|');
             var NumberOfCopyItems = int.Parse(tmpArray[2]);
 
-            CurrentOpeningDefinitionDataItem.CopyItems.Clear();
+            CurrentOpeningDefinitionDataItem.CopyCollection.Clear();
             for (int i = 1; i <= NumberOfCopyItems; i++)
             {
                 List<double?> coords = new List<double?>();
@@ -315,19 +315,19 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Each entry after the count is an id/coordinate pair, so for count n the id sits
                 // at index 2*i+1 and its coordinates at 2*i+2; a message
                 // "csrs_panels|NodeID_XYZ|2|7|x,y,z,f|9|x,y,z,f|" gives ids at 3 and 5.
-                copyItem.Id = int.Parse(tmpArray[2 * i + 1]);
+                copyItem.NodeId = int.Parse(tmpArray[2 * i + 1]);
                 // A coordinate that does not parse becomes null rather than aborting, so the list
                 // keeps its positions and index 3 still lines up with the fourth field.
                 tmpArray[2 * i + 2].Split(',').ToList().ForEach(a => { double b; if (double.TryParse(a, out b)) { coords.Add(b); } else { coords.Add(null); } });
 
-                copyItem.XCoordinate = coords.ToArray()[0];
-                copyItem.YCoordinate = coords.ToArray()[1];
-                copyItem.ZCoordinate = coords.ToArray()[2];
+                copyItem.X = coords.ToArray()[0];
+                copyItem.Y = coords.ToArray()[1];
+                copyItem.Z = coords.ToArray()[2];
                 // The fourth field is the failure flag; only an exact 0.0 counts as not failed, so
                 // null or any other value marks the node failed.
                 copyItem.IsFailed = CalculateIsFailed(coords.ToArray()[3]);
 
-                CurrentOpeningDefinitionDataItem.CopyItems.Add(copyItem);
+                CurrentOpeningDefinitionDataItem.CopyCollection.Add(copyItem);
             }
         }
 
@@ -343,7 +343,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         }
         private void OnPickElements()
         {
-            var lstPickNodes = CurrentOpeningDefinitionDataItem.CopyItems.Where(tmpNodeItem => tmpNodeItem.Id != null).Select(tmpNodeItem => tmpNodeItem.Id != null ? tmpNodeItem.Id.Value : 0).ToList();
+            var lstPickNodes = CurrentOpeningDefinitionDataItem.CopyCollection.Where(tmpNodeItem => tmpNodeItem.NodeId != null).Select(tmpNodeItem => tmpNodeItem.NodeId != null ? tmpNodeItem.NodeId.Value : 0).ToList();
             // The current ids are written to shared memory before either command is sent, because
             // the receiving side reads them from that segment; rows with no id are left out.
             m_dacCopyDefinition.WriteNodesForCopyDef(CopyDefWriteShm.ToString(), lstPickNodes);
@@ -360,9 +360,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         void GetPickText()
         {
             if (IsPickElements)
-                PickText = CsrsFrameworkHelper.CsrsResourceString.GetValue("CopyAcceptNodes", null);
+                PickText = CsrsFrameworkHelper.GetDisplayName("CopyAcceptNodes");
             else
-                PickText = CsrsFrameworkHelper.CsrsResourceString.GetValue("CopyEditNodes", null);
+                PickText = CsrsFrameworkHelper.GetDisplayName("CopyEditNodes");
         }
 
         /// <summary>
@@ -378,24 +378,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // them.
             if (tmpNodeItemList != null && tmpNodeItemList.Count > 0)
             {
-                CurrentOpeningDefinitionDataItem.CopyItems.Clear();
+                CurrentOpeningDefinitionDataItem.CopyCollection.Clear();
                 CopyItem item = null;
                 for (int i = 0; i < tmpNodeItemList.Count; i++)
                 {
                     item = tmpNodeItemList[i];
                     // Ids of zero or below come back for nodes that failed; negating restores the
                     // positive id, e.g. -42 becomes 42, and 0 stays 0.
-                    if (item.Id != null && item.Id <= 0)
+                    if (item.NodeId != null && item.NodeId <= 0)
                     {
-                        item.Id = item.Id * -1;
-                        item.XCoordinate = null;
-                        item.YCoordinate = null;
-                        item.ZCoordinate = null;
+                        item.NodeId = item.NodeId * -1;
+                        item.X = null;
+                        item.Y = null;
+                        item.Z = null;
                         item.IsFailed = true;
                     }
 
                 }
-                CurrentOpeningDefinitionDataItem.CopyItems.AddRange(tmpNodeItemList);
+                CurrentOpeningDefinitionDataItem.CopyCollection.AddRange(tmpNodeItemList);
             }
 
             // The read segment is released on the other side only after its nodes have been copied

@@ -17,25 +17,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Each request is the command name followed by "|"-terminated argument fields.
             StringBuilder argument = new StringBuilder(@"csrs_panels.openings_destruct|");
-            this.ExecutePatranRequest(argument.ToString());
+            this.SendPatranCommand(argument.ToString());
         }
 
         private void CallPatranGetOpeningByIds()
         {
-            if (this.DataModel.ViewModelData.PatranIdList.Count == 0)
+            if (CurrentOpeningDefinitionDataItem.OpeningIds.Count == 0)
             {
-                this.DataModel.ViewModelProperty.OpeningBasicPreviewImage = null;
+                CurrentOpeningDefinitionDataItem.ImageName = null;
                 // With no ids selected, the preview image is cleared and the request goes out with
                 // an empty id field: "csrs_panels.get_opening_by_id||".
                 StringBuilder args = new StringBuilder(@"csrs_panels.get_opening_by_id|");
                 args.Append("|");
-                this.ExecutePatranRequest(args.ToString());
+                this.SendPatranCommand(args.ToString());
             }
             else
             {
-                this.DataModel.ViewModelProperty.IsModelDirty = EnumInputType.NONE;
+                this.IsModelDirty = EnumInputType.NONE;
                 StringBuilder argument = new StringBuilder(@"csrs_panels.get_opening_by_id|");
-                foreach (int itemList in this.DataModel.ViewModelData.PatranIdList)
+                foreach (int itemList in CurrentOpeningDefinitionDataItem.OpeningIds)
                 {
                     argument.AppendFormat("{0},", itemList.ToString());
                 }
@@ -44,7 +44,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // character is always there to remove.
                 argument.Remove(argument.ToString().Count() - 1, 1);
                 argument.Append("|");
-                this.ExecutePatranRequest(argument.ToString());
+                this.SendPatranCommand(argument.ToString());
                
             }
 
@@ -53,7 +53,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void CallPatranClearPreview()
         {
             StringBuilder argument = new StringBuilder(@"csrs_panels.clear_preview|");
-            this.ExecutePatranRequest(argument.ToString());
+            this.SendPatranCommand(argument.ToString());
         }
 
         #endregion Methods 

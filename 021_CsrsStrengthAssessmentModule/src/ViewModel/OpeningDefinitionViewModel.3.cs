@@ -29,9 +29,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             List<int> lsNodes = new List<int>();
             // Node ids are collected only if at least one node has an id, and then every node's
             // Id.Value is read, so a node with a null id beside one with an id throws.
-            if (CurrentOpeningDefinitionDataItem.SelectedNodes.Any(p => p.Id != null))
+            if (CurrentOpeningDefinitionDataItem.NodeCollection.Any(p => p.ID != null))
             {
-                lsNodes = CurrentOpeningDefinitionDataItem.SelectedNodes.Select(p => p.Id.Value).ToList<int>();
+                lsNodes = CurrentOpeningDefinitionDataItem.NodeCollection.Select(p => p.ID.Value).ToList<int>();
             }
             List<Double> lsD = new List<Double>();
             Double WebHeightValue = 0;
@@ -62,23 +62,23 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             if (state == 0)
             {
                 CurrentOpeningDefinitionDataItem.D1.DataValue = lsD.First();
-                CurrentOpeningDefinitionDataItem.D1.IsCalculated = EnumInputType.Calculate;
+                CurrentOpeningDefinitionDataItem.D1.IsCalculated = EnumInputType.Calculated;
                 CurrentOpeningDefinitionDataItem.D2.DataValue = lsD.Last();
-                CurrentOpeningDefinitionDataItem.D2.IsCalculated = EnumInputType.Calculate;
+                CurrentOpeningDefinitionDataItem.D2.IsCalculated = EnumInputType.Calculated;
             }
             else
             {
                 // On failure only values this method calculated are cleared; a D1 or D2 the user
                 // typed is kept.
-                if (CurrentOpeningDefinitionDataItem.D1.IsCalculated == EnumInputType.Calculate)
+                if (CurrentOpeningDefinitionDataItem.D1.IsCalculated == EnumInputType.Calculated)
                 {
                     CurrentOpeningDefinitionDataItem.D1.DataValue = null;
-                    CurrentOpeningDefinitionDataItem.D1.IsCalculated = EnumInputType.Null;
+                    CurrentOpeningDefinitionDataItem.D1.IsCalculated = EnumInputType.None;
                 }
-                if (CurrentOpeningDefinitionDataItem.D2.IsCalculated == EnumInputType.Calculate)
+                if (CurrentOpeningDefinitionDataItem.D2.IsCalculated == EnumInputType.Calculated)
                 {
                     CurrentOpeningDefinitionDataItem.D2.DataValue = null;
-                    CurrentOpeningDefinitionDataItem.D2.IsCalculated = EnumInputType.Null;
+                    CurrentOpeningDefinitionDataItem.D2.IsCalculated = EnumInputType.None;
                 }
             }
 
@@ -92,7 +92,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Unlike UpdateD1andD2, every selected node is assumed to have an id; a null id throws
             // here.
-            lsNodes = CurrentOpeningDefinitionDataItem.SelectedNodes.Select(p => p.Id.Value).ToList<int>();
+            lsNodes = CurrentOpeningDefinitionDataItem.NodeCollection.Select(p => p.ID.Value).ToList<int>();
 
             List<Double> lsD = new List<Double>();
 
@@ -102,17 +102,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // A calculated web height is only written when the field is empty or was itself
                 // calculated, so a typed value survives a change of nodes. With an empty result
                 // list, FirstOrDefault gives 0.
-                if (CurrentOpeningDefinitionDataItem.WebHeight.DataValue == null || CurrentOpeningDefinitionDataItem.WebHeight.IsCalculated == EnumInputType.Calculate)
+                if (CurrentOpeningDefinitionDataItem.WebHeight.DataValue == null || CurrentOpeningDefinitionDataItem.WebHeight.IsCalculated == EnumInputType.Calculated)
                 {
                     CurrentOpeningDefinitionDataItem.WebHeight.DataValue = lsD.FirstOrDefault();
-                    CurrentOpeningDefinitionDataItem.WebHeight.IsCalculated = EnumInputType.Calculate;
+                    CurrentOpeningDefinitionDataItem.WebHeight.IsCalculated = EnumInputType.Calculated;
                 }
             }
             else
             {
                 // On failure only a calculated web height is cleared, and its input type is left
                 // as Calculate.
-                if (CurrentOpeningDefinitionDataItem.WebHeight.IsCalculated == EnumInputType.Calculate)
+                if (CurrentOpeningDefinitionDataItem.WebHeight.IsCalculated == EnumInputType.Calculated)
                 {
                     CurrentOpeningDefinitionDataItem.WebHeight.DataValue = null;
                 }
@@ -172,12 +172,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // A calculated name switches the input type to NoInput, but if the name still equals
             // the backup copy the type is set to Calculate instead.
-            if (CurrentOpeningDefinitionDataItem.OpeningName.IsCalculated == EnumInputType.Calculate)
-                OpeningNameInputType = EnumInputType.NoInput;
+            if (CurrentOpeningDefinitionDataItem.OpeningIdString.IsCalculated == EnumInputType.Calculated)
+                OpeningNameInputType = EnumInputType.NotAnInput;
 
-            if (CurrentOpeningDefinitionDataItem.OpeningName.DataValue == BackUpDataItem.OpeningName.DataValue)
+            if (CurrentOpeningDefinitionDataItem.OpeningIdString.DataValue == BackUpDataItem.OpeningIdString.DataValue)
             {
-                OpeningNameInputType = EnumInputType.Calculate;
+                OpeningNameInputType = EnumInputType.Calculated;
             }
 
             // Web height is only recalculated when no button action is under way, so define, edit
@@ -203,21 +203,21 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             if (m_currentView == null)
             {
-                m_currentView = GetRegionView("ModelGridRegion");
+                m_currentView = GetCurrentViewInMainRegion("ModelGridRegion");
             }
         }
 
         private void CallViewFunction(object args)
         {
             CreateViewInstance();
-            m_currentView.InvokeAction(args);
+            m_currentView.CalledFromViewModel(args);
         }
 
         private bool CanExecuteEditCommand()
         {
             // Edit needs a marked model and no definition in progress, shown by the Define button
             // still reading Define.
-            if (CurrentOpeningDefinitionDataItem.ExistMarkedModel().Count > 0)
+            if (CurrentOpeningDefinitionDataItem.OpeningIds.Count > 0)
             {
                 if (DefineButtonContent == DefineButtonContentEnum.Define.ToString())
                 {
@@ -229,7 +229,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanExecuteUnmark()
         {
-            if (CurrentOpeningDefinitionDataItem.ExistMarkedModel().Count > 0)
+            if (CurrentOpeningDefinitionDataItem.OpeningIds.Count > 0)
             {
                 // Unmark is also blocked while an edit is open, shown by the Edit button reading
                 // Cancel.
@@ -265,18 +265,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 IsGridReadOnly = true;
                 StringBuilder builder = new StringBuilder("csrs_panels.done_picking_nodes|");
-                PublishBrower(builder.ToString());
+                SendPatranCommand(builder.ToString());
             });
 
         }
 
         private bool CanExecuteCopyCommand()
         {
-            if (DefineButtonContent == DefineButtonContentEnum.Define.ToString() && CurrentOpeningDefinitionDataItem.OpeningName.DataValue != null)
+            if (DefineButtonContent == DefineButtonContentEnum.Define.ToString() && CurrentOpeningDefinitionDataItem.OpeningIdString.DataValue != null)
             {
                 // Copy needs exactly one marked model, a named opening, and neither define nor
                 // edit in progress.
-                if (EditButtonContent == EditButtonContentEnum.Edit.ToString() && CurrentOpeningDefinitionDataItem.ExistMarkedModel().Count == 1)
+                if (EditButtonContent == EditButtonContentEnum.Edit.ToString() && CurrentOpeningDefinitionDataItem.OpeningIds.Count == 1)
                 {
                     return true;
                 }
@@ -296,17 +296,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     ButtonTrigger = EditButtonContentEnum.Edit.ToString();
                     EditButtonContent = EditButtonContentEnum.Cancel.ToString();
-                    InitiateViewInEditMode();
+                    EditFunctionality();
                 }
                 else
                 {
                     ButtonTrigger = EditButtonContentEnum.Cancel.ToString();
-                    // PreviousRecord is raised only while EditCurrentPanel(false) runs on cancel
+                    // PreviousRecord is raised only while CancelEditFunctionality(false) runs on cancel
                     // and is lowered on every path, including the catch.
                     PreviousRecord = true;
                     // If restoring fails the button keeps Cancel and the trigger is put back to
                     // Edit, so the edit stays open.
-                    if (EditCurrentPanel(false))
+                    if (CancelEditFunctionality(false))
                         EditButtonContent = EditButtonContentEnum.Edit.ToString();
                     else
                         ButtonTrigger = EditButtonContentEnum.Edit.ToString();
@@ -326,13 +326,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // The panel is removed from the tree before the toolbar and 3D model are republished,
             // so both show the state after unmarking.
-            RemovePanelFromModelTree();
-            PublishDefineModeToolbar();
-            PublishApply3DModel();
+            CallPatranUnmarkOpening();
+            RefreshAllCommands();
+            CallPatranClearPreview();
             IsCancel = false;
             IsExistMarkedModel = false;
             EditCommand.RaiseCanExecuteChanged();
-            CopyCommand.RaiseCanExecuteChanged();
+            CopyDefinitionCommand.RaiseCanExecuteChanged();
             UnmarkCommand.RaiseCanExecuteChanged();
         }
 
@@ -341,7 +341,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // A preview is only published for a marked model that has changed since it was last
             // saved.
             if (IsPanelChanged && IsExistMarkedModel)
-                PublishPreviewFEViewer3DModel();
+                CallPatranPreviewOpening();
         }
 
         public void ExecuteDefineCommand()
@@ -354,7 +354,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 if (SelectionMode == OpeningSelectionModes.EditMode || SelectionMode == OpeningSelectionModes.NodeMode)
                 {
                     ButtonTrigger = EditButtonContentEnum.Cancel.ToString();
-                    if (!EditCurrentPanel(false))
+                    if (!CancelEditFunctionality(false))
                     {
                         ButtonTrigger = EditButtonContentEnum.Edit.ToString();
                         return;
@@ -369,13 +369,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
                     DefineButtonContent = DefineButtonContentEnum.Cancel.ToString();
 
-                    SaveCurrentPanel();
+                    CallPatranSaveOpening();
                     IsPanelChanged = false;
                     // The browser message is sent only after the command states are refreshed, and
                     // only on the Define path.
                     bEvent = true;
 
-                    InitiateCreatePanelBrowserMessage();
+                    CallPatranDefine();
                 }
                 else
                 {
@@ -386,18 +386,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
                     IsDefinitionInProgress = false;
 
-                    OpeningNameInputType = EnumInputType.Null;
+                    OpeningNameInputType = EnumInputType.None;
 
                     IsPanelChanged = true;
 
                 }
                 EditCommand.RaiseCanExecuteChanged();
                 UnmarkCommand.RaiseCanExecuteChanged();
-                CopyCommand.RaiseCanExecuteChanged();
+                CopyDefinitionCommand.RaiseCanExecuteChanged();
 
                 if (bEvent)
                 {
-                    PublishBrower("Initiate Panel Definition");
+                    SendPatranCommand("Initiate Panel Definition");
                 }
             }
             catch (Exception )

@@ -38,8 +38,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // runs on every path.
             try
             {
-                this.RaisePropertyEvent("DisableButton");
-                progressbarObject.LoadProgressBar("Saving changes to Opening Definition.");
+                this.NotifyPropChanged("DisableButton");
+                progressbarObject.SetProgressMessage("Saving changes to Opening Definition.");
                 // A null argument counts as a real Apply; any other value is converted to bool and
                 // inverted, so passing true marks the call as not coming from Apply and skips the
                 // cancel step after a successful save.
@@ -55,11 +55,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     var errorMessages = ValidateData().ToList();
                     string strError = new StringBuilder(string.Format("Please fulfill the following {0} validations to Apply Changes:", errorMessages.Count)).ToString();
                     errorMessages.ForEach(s => strError += string.Format("\n{0}", s));
-                    m_dialogService.ShowOpeningDefinitionMessageBox("Opening Definition", strError, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    m_dialogService.ShowMessageBox("Opening Definition", strError, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
-            catch { progressbarObject.UnLoadProgressBar(); }
-            finally { this.RaisePropertyEvent("EnableButton"); }
+            catch { progressbarObject.CloseProgressForPatran(); }
+            finally { this.NotifyPropChanged("EnableButton"); }
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 string strError = new StringBuilder(string.Format("Please fulfill the following {0} validations to Apply Changes:", errorMessages.Count)).ToString();
                 errorMessages.ForEach(s => strError += string.Format("\n{0}", s));
-                m_dialogService.ShowOpeningDefinitionMessageBox("Opening Definition", strError, MessageBoxButton.OK, MessageBoxImage.Hand);
+                m_dialogService.ShowMessageBox("Opening Definition", strError, MessageBoxButton.OK, MessageBoxImage.Hand);
                 bNoErrors = false;
             }
 
@@ -97,14 +97,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // While the Edit button shows Cancel, an existing opening is being edited, so it is
             // modified rather than created.
-            if (this.EditOpeningState == EditButtonContentEnum.Cancel.ToString())
+            if (this.EditButtonContent == EditButtonContentEnum.Cancel.ToString())
             {
-                OpeningPnlCmdObj.SetOpnData(NodeData);
+                OpeningPnlCmdObj.SetOpnData(CurrentOpeningDefinitionDataItem);
                 iOpngRetVal = OpeningPnlCmdObj.ModifyOpngs();
             }
             else
             {
-                OpeningPnlCmdObj.SetOpnData(NodeData);
+                OpeningPnlCmdObj.SetOpnData(CurrentOpeningDefinitionDataItem);
                 // The true argument is passed only on this validation path; Apply passes false. A
                 // result of -9 is treated as an opening that already exists, so it falls back to
                 // modifying it.
@@ -126,7 +126,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             List<int> webNos = new List<int>();
             // Every node must have a non-null EW here, otherwise reading Value throws.
-            webNos = NodeData.Nodes.Select(p => p.EW.Value).ToList();
+            webNos = CurrentOpeningDefinitionDataItem.NodeCollection.Select(p => p.ID.Value).ToList();
 
             List<double> listOpeningHeight = new List<double>();
             iOpngRetVal = OpeningPnlCmdObj.GetWebHeight(webNos, listOpeningHeight);
@@ -134,15 +134,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             if (iOpngRetVal == 0)
             {
                 // Only the first returned height is used; an empty list leaves a value of 0.
-                NodeData.WebHeight.Value = listOpeningHeight.FirstOrDefault();
+                CurrentOpeningDefinitionDataItem.WebHeight.Value = listOpeningHeight.FirstOrDefault();
             }
 
             List<double> Ps = new List<double>();
             // These casts throw if the height, depth, length or panel type are null.
-            double dWebHeight = (double)NodeData.WebHeight.Value;
-            double dOpeningHeight = (double)NodeData.OpeningDepth.Value;
-            double dOpeningLength = (double)NodeData.OpeningLength.Value;
-            int iOpeningModeled = (int)NodeData.SpecialWebPanelType.Value;
+            double dWebHeight = (double)CurrentOpeningDefinitionDataItem.WebHeight.Value;
+            double dOpeningHeight = (double)CurrentOpeningDefinitionDataItem.OpeningHeight.Value;
+            double dOpeningLength = (double)CurrentOpeningDefinitionDataItem.OpeningLength.Value;
+            int iOpeningModeled = (int)CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value;
 
             // The result and the Ps list from this call are not used afterwards, and bNoErrors
             // depends only on the create or modify result above.
@@ -162,19 +162,19 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // This message is built but not shown or logged here.
             StringBuilder message = new StringBuilder("The Entered Values are:");
 
-            message.AppendFormat("\nOpeningConfiguration: {0}", NodeData.SpecialWebPanelType.Value);
-            message.AppendFormat("\nOpeningId: {0}", NodeData.ST.ToString());
-            message.AppendFormat("\nWebHeight: {0}", NodeData.WebHeight.Value);
-            message.AppendFormat("\nEffectiveWebHeight: {0}", NodeData.EHW.Value);
-            message.AppendFormat("\nOpeningHeight: {0}", NodeData.OpeningDepth.Value);
-            message.AppendFormat("\nOpeningLength: {0}", NodeData.OpeningLength.Value);
-            message.AppendFormat("\nD1: {0}", NodeData.Opening_D1.Value);
-            message.AppendFormat("\nD2: {0}", NodeData.Opening_D2.Value);
-            message.AppendFormat("\nP1: {0}", NodeData.Opening_P1.Value);
-            message.AppendFormat("\nP2: {0}", NodeData.Opening_P2.Value);
-            message.AppendFormat("\nOpeningModeled: {0}", NodeData.OpeningLocation.Value);
-            message.AppendFormat("\nSequentialOpening: {0}", NodeData.OpeningNumber.Value);
-            message.AppendFormat("\nDistanceBWO: {0}", NodeData.OpeningSpacing.Value);
+            message.AppendFormat("\nOpeningConfiguration: {0}", CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value);
+            message.AppendFormat("\nOpeningId: {0}", CurrentOpeningDefinitionDataItem.OpeningIdString.ToString());
+            message.AppendFormat("\nWebHeight: {0}", CurrentOpeningDefinitionDataItem.WebHeight.Value);
+            message.AppendFormat("\nEffectiveWebHeight: {0}", CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value);
+            message.AppendFormat("\nOpeningHeight: {0}", CurrentOpeningDefinitionDataItem.OpeningHeight.Value);
+            message.AppendFormat("\nOpeningLength: {0}", CurrentOpeningDefinitionDataItem.OpeningLength.Value);
+            message.AppendFormat("\nD1: {0}", CurrentOpeningDefinitionDataItem.D1.Value);
+            message.AppendFormat("\nD2: {0}", CurrentOpeningDefinitionDataItem.D2.Value);
+            message.AppendFormat("\nP1: {0}", CurrentOpeningDefinitionDataItem.P1Ref.Value);
+            message.AppendFormat("\nP2: {0}", CurrentOpeningDefinitionDataItem.P2Ref.Value);
+            message.AppendFormat("\nOpeningModeled: {0}", CurrentOpeningDefinitionDataItem.OpeningModeled.Value);
+            message.AppendFormat("\nSequentialOpening: {0}", CurrentOpeningDefinitionDataItem.SequentialOpening.Value);
+            message.AppendFormat("\nDistanceBWO: {0}", CurrentOpeningDefinitionDataItem.DistanceBWO.Value);
 
             // Validation runs before any engine call so nothing is written for invalid data; -1 is
             // the only value the caller reads as a validation failure.
@@ -186,14 +186,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             int iOpngRetVal = -1;
             ManagedPanelAutomation OpeningPnlCmdObj = new ManagedPanelAutomation();
 
-            if (this.EditOpeningState == EditButtonContentEnum.Cancel.ToString())
+            if (this.EditButtonContent == EditButtonContentEnum.Cancel.ToString())
             {
-                OpeningPnlCmdObj.SetOpnData(NodeData);
+                OpeningPnlCmdObj.SetOpnData(CurrentOpeningDefinitionDataItem);
                 iOpngRetVal = OpeningPnlCmdObj.ModifyOpngs();
             }
             else
             {
-                OpeningPnlCmdObj.SetOpnData(NodeData);
+                OpeningPnlCmdObj.SetOpnData(CurrentOpeningDefinitionDataItem);
                 iOpngRetVal = OpeningPnlCmdObj.CreateOpnPnl(false);
 
                 if (iOpngRetVal < 0)
@@ -219,27 +219,27 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 IsEditOpeningButtonPopupOpen = false;
 
                 //Set The Define Cell Button to Define , if the button are in Cancel , when Apply button has been clicked
-                if (DefineCellState == DefineButtonContentEnum.Cancel.ToString())
+                if (DefineButtonContent == DefineButtonContentEnum.Cancel.ToString())
                 {
-                    DefineCellState = DefineButtonContentEnum.Define.ToString();
+                    DefineButtonContent = DefineButtonContentEnum.Define.ToString();
                 }
 
                 //Set the Edit Opening Button and Control to Enabled , if the button are in Cancel , when Apply button has been clicked
-                if (this.EditOpeningState == EditButtonContentEnum.Cancel.ToString())
+                if (this.EditButtonContent == EditButtonContentEnum.Cancel.ToString())
                 {
                     IsEditOpeningDataInEditMode = true;
-                    this.EditOpeningState = EditButtonContentEnum.Edit.ToString();
+                    this.EditButtonContent = EditButtonContentEnum.Edit.ToString();
                 }
 
                 // To update the Clear Button to Enabled
-                if (NodeData.Openings.Count == 1)
+                if (CurrentOpeningDefinitionDataItem.OpeningIds.Count == 1)
                 {
                     (this.OpeningClearCommand as DelegateCommandBase).RaiseCanExecuteChanged();
                 }
 
                 // Must follow the state changes above so the edit and cancel keys are disabled
                 // after a successful save.
-                this.EditCancelKeyPressed = EnumInputType.IsDisable;
+                this.EditCancelKeyPressed = EnumInputType.ReadOnly;
 
                 // ButtonTrigger is set to Apply only for the duration of the cancel call so that
                 // handler can tell it was invoked after a save, then cleared.
@@ -278,9 +278,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // InitializeControls is called both before and after clearing so the controls are
             // reset around the cleared data.
             InitializeControls();
-            ClearFunctionality();
+            RefreshCurrentOpeningDefDataItem();
             InitializeControls();
-            this.RaisePropertyEvent("DefineCell");
+            this.NotifyPropChanged("DefineCell");
         }
 
         /// <summary>
@@ -288,27 +288,27 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void EditFunctionality()
         {
-            ClearFunctionality();
+            RefreshCurrentOpeningDefDataItem();
             
             // The current data is copied into the backup before editing so CancelEditFunctionality
             // can restore it.
-            CopyToBackUpDataItem(BackUpDataItem, NodeData);
+            CopyDataItem(BackUpDataItem, CurrentOpeningDefinitionDataItem);
 
             this.IsEditOpeningButtonPopupOpen = true;
             this.IsDefineCellButtonPopupOpen = true;
 
             // A comma in ST is taken as several openings being selected, which enables the full
             // lookups.
-            FullLookupsModelEnabled = NodeData.ST.ToString().Contains(',');
+            FullLookupsModelEnabled = CurrentOpeningDefinitionDataItem.OpeningIdString.ToString().Contains(',');
 
             SelectionMode = OpeningSelectionModes.EditMode;
 
-            EditCancelKeyPressed = EnumInputType.IsEnable;
+            EditCancelKeyPressed = EnumInputType.Editable;
 
             this.IsEditOpeningDataInEditMode = false;
 
             // With more than one opening the edit popup is closed again after being opened above.
-            if (NodeData.Openings.Count > 1)
+            if (CurrentOpeningDefinitionDataItem.OpeningIds.Count > 1)
             {
                 this.IsEditOpeningButtonPopupOpen = false;
             }
@@ -350,7 +350,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             //Navigate the User to Main View
             this.NavigateToMainView();
 
-            this.EditCancelKeyPressed = EnumInputType.IsEnable;
+            this.EditCancelKeyPressed = EnumInputType.Editable;
 
             //To Set the Flag for Old Mechanism
             this.ButtonTrigger = string.Empty;
@@ -373,7 +373,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
 
             //Edit Cancel
-            this.CopyToBackUpDataItem(NodeData, BackUpDataItem);
+            this.CopyDataItem(CurrentOpeningDefinitionDataItem, BackUpDataItem);
             this.IsEditOpeningDataInEditMode = true;
             return true;
         }
@@ -388,10 +388,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // unconditionally.
             this.IsDefineCellButtonPopupOpen = false;
             this.IsEditOpeningButtonPopupOpen = false;
-            this.EditCancelKeyPressed = EnumInputType.IsEnable;
+            this.EditCancelKeyPressed = EnumInputType.Editable;
             this.IsEditOpeningDataInEditMode = true;
             this.InitializeControls();
-            this.ClearFunctionality();
+            this.RefreshCurrentOpeningDefDataItem();
             this.CancelFunctionalityCommand();
             this.NavigateToMainView();
             (this.OpeningVBACommand as DelegateCommandBase).RaiseCanExecuteChanged();
@@ -411,7 +411,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Exactly one opening uses the single opening checks; zero or several use the multiple
             // opening checks.
-            if (NodeData.Openings.Count == 1)
+            if (CurrentOpeningDefinitionDataItem.OpeningIds.Count == 1)
             {
 
                 return ValidateSingleOpening();
@@ -426,7 +426,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Only nodes with a positive EW are checked; when none remain an invalid id message is
             // yielded but checking continues.
-            var opn = NodeData.Nodes.Where(p => p.EW != null && p.EW > 0).ToList();
+            var opn = CurrentOpeningDefinitionDataItem.NodeCollection.Where(p => p.ID != null && p.ID > 0).ToList();
 
             if (!opn.Any())
             {
@@ -447,18 +447,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             ObservableCollection<KeyValuePair<int, string>> errors = new ObservableCollection<KeyValuePair<int, string>>();
             int iRetVal = -1;
-            List<int> Opngs = (from p in opn select (int)p.EW.Value).ToList();
+            List<int> Opngs = (from p in opn select (int)p.ID.Value).ToList();
             // These reads throw if the depth, length or spacing has no value.
-            double dOpeningHeight = NodeData.OpeningDepth.Value.Value;
-            double dOpeningLength = NodeData.OpeningLength.Value.Value;
-            double dOpeningSpace = NodeData.OpeningSpacing.Value.Value;
-            int iOpeningModeled = (int)NodeData.OpeningLocation.Value;
+            double dOpeningHeight = CurrentOpeningDefinitionDataItem.OpeningHeight.Value.Value;
+            double dOpeningLength = CurrentOpeningDefinitionDataItem.OpeningLength.Value.Value;
+            double dOpeningSpace = CurrentOpeningDefinitionDataItem.DistanceBWO.Value.Value;
+            int iOpeningModeled = (int)CurrentOpeningDefinitionDataItem.OpeningModeled.Value;
 
             iRetVal = OpeningDefinitionsDataContext.ValidateOpeningID(Opngs, iOpeningModeled, dOpeningHeight, dOpeningSpace, dOpeningLength);
 
             // Any node whose location differs from OpeningModeled produces this message, and it
             // can be repeated by result -36 below.
-            if ((NodeData.Nodes.Where(p => p.OpeningLocation.Value != OpeningModeled.Value)).Count() > 0)
+            if ((CurrentOpeningDefinitionDataItem.NodeCollection.Where(p => p.OpeningLocation.Value != CurrentOpeningDefinitionDataItem.OpeningModeled.Value)).Count() > 0)
             {
                 yield return
                     "The Opening Model Type is inconsistent. Please correct the Opening Data.";
@@ -481,20 +481,20 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 case 16:
                     // For results 1 and 16 each dimension above 10 gives a message; for example, a
                     // length of 12 and a depth of 8 give one message, for the length only.
-                    if ((OpeningLength.Value) > 10)
+                    if ((CurrentOpeningDefinitionDataItem.OpeningLength.Value) > 10)
                     {
-                        errors.Add(new KeyValuePair<int, string>((int)OpeningLength.Value, @"Opening Length"));
+                        errors.Add(new KeyValuePair<int, string>((int)CurrentOpeningDefinitionDataItem.OpeningLength.Value, @"Opening Length"));
                     }
-                    if ((OpeningHeight.Value) > 10)
+                    if ((CurrentOpeningDefinitionDataItem.OpeningHeight.Value) > 10)
                     {
-                        errors.Add(new KeyValuePair<int, string>((int)OpeningHeight.Value, @"Opening Depth"));
+                        errors.Add(new KeyValuePair<int, string>((int)CurrentOpeningDefinitionDataItem.OpeningHeight.Value, @"Opening Depth"));
                     }
 
                     if (errors.Count > 0)
                     {
                         foreach (var error in errors)
                         {
-                            yield return string.Concat("The value of", " ", error.Value.GetDescription(),
+                            yield return string.Concat("The value of", " ", CsrsFrameworkHelper.GetDisplayName(error.Value),
                                 " should not be greater than 10");
                         }
                     }
@@ -517,37 +517,37 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             var errors = new string[2] { string.Empty, string.Empty };
             var dicResult = new Dictionary<int, string>();
 
-            if (EditOpeningState == EditButtonContentEnum.Cancel.ToString())
+            if (EditButtonContent == EditButtonContentEnum.Cancel.ToString())
             {
                 // While editing, the values come from the screen properties rather than from
-                // NodeData.
-                errors = OpeningDefinitionsDataContext.ValidateOpeningID(NodeData.ST, NodeData.Nodes.FirstOrDefault().EW.Value, (int)OpeningModeled.Value, OpeningHeight.Value.Value, DistanceBwOpening.Value.Value,
-OpeningLength.Value.Value, out dicResult);
+                // CurrentOpeningDefinitionDataItem.
+                errors = OpeningDefinitionsDataContext.ValidateOpeningID(CurrentOpeningDefinitionDataItem.OpeningIdString, CurrentOpeningDefinitionDataItem.NodeCollection.FirstOrDefault().ID.Value, (int)CurrentOpeningDefinitionDataItem.OpeningModeled.Value, CurrentOpeningDefinitionDataItem.OpeningHeight.Value.Value, CurrentOpeningDefinitionDataItem.DistanceBWO.Value.Value,
+CurrentOpeningDefinitionDataItem.OpeningLength.Value.Value, out dicResult);
             }
             else
             {
                 errors = OpeningDefinitionsDataContext.ValidateOpeningID(
-NodeData.ST, NodeData.Nodes.FirstOrDefault().EW.Value, (int)NodeData.OpeningLocation.Value,
-NodeData.OpeningDepth.Value.Value, NodeData.OpeningSpacing.Value.Value,
-NodeData.OpeningLength.Value.Value, out dicResult);
+CurrentOpeningDefinitionDataItem.OpeningIdString, CurrentOpeningDefinitionDataItem.NodeCollection.FirstOrDefault().ID.Value, (int)CurrentOpeningDefinitionDataItem.OpeningModeled.Value,
+CurrentOpeningDefinitionDataItem.OpeningHeight.Value.Value, CurrentOpeningDefinitionDataItem.DistanceBWO.Value.Value,
+CurrentOpeningDefinitionDataItem.OpeningLength.Value.Value, out dicResult);
 
-                if (dicResult.ContainsValue(Constants.STR_MessageBox_DelClr))
+                if (dicResult.ContainsValue(OpeningDefinitionsDataContext.STR_MessageBox_DelClr))
                 {
                     // When the result needs a delete or clear and Define triggered the call,
                     // validation runs again with the input type set to disabled; the result for
-                    // key 15 in Optime must match as well.
-                    if (m_buttonTrigger == DefineButtonContentEnum.Define.ToString() && Optime.FirstOrDefault(x => x.Key == 15).Value == Constants.STR_MessageBox_DelClr)
+                    // key 15 in dicResult must match as well.
+                    if (m_buttonTrigger == DefineButtonContentEnum.Define.ToString() && dicResult.FirstOrDefault(x => x.Key == 15).Value == OpeningDefinitionsDataContext.STR_MessageBox_DelClr)
                     {
-                        errors = OpeningDefinitionsDataContext.ValidateOpeningID(NodeData.ST, NodeData.Nodes.FirstOrDefault().EW.Value, (int)NodeData.OpeningLocation.Value,
-                            NodeData.OpeningDepth.Value.Value, NodeData.OpeningSpacing.Value.Value,
-                            NodeData.OpeningLength.Value.Value, out dicResult, EnumInputType.IsDisable);
+                        errors = OpeningDefinitionsDataContext.ValidateOpeningID(CurrentOpeningDefinitionDataItem.OpeningIdString, CurrentOpeningDefinitionDataItem.NodeCollection.FirstOrDefault().ID.Value, (int)CurrentOpeningDefinitionDataItem.OpeningModeled.Value,
+                            CurrentOpeningDefinitionDataItem.OpeningHeight.Value.Value, CurrentOpeningDefinitionDataItem.DistanceBWO.Value.Value,
+                            CurrentOpeningDefinitionDataItem.OpeningLength.Value.Value, out dicResult, EnumInputType.ReadOnly);
                     }
                 }
             }
 
-            // A first entry of -4 gives an extra invalid id message only when Optime has entries;
+            // A first entry of -4 gives an extra invalid id message only when dicResult has entries;
             // the -4 text itself is also returned by the loop below.
-            if ((string.Compare(errors[0], "-4", StringComparison.Ordinal) == 0) && (Optime.Count > 0))
+            if ((string.Compare(errors[0], "-4", StringComparison.Ordinal) == 0) && (dicResult.Count > 0))
             {
                 yield return "The selected opening panel id is invalid.";
             }

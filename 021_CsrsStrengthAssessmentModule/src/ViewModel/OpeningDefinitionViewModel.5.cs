@@ -36,18 +36,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The container is asked for the "Progressbar" registration on every call; no instance
             // is kept.
             IProgressbar progressbarObject = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbarObject.StartProgressbar(message);
+            progressbarObject.SetProgressForPatran(message);
         }
 
         private void SetPatranFree()
         {
             IProgressbar progressbarObject = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbarObject.StopProgressbar();
+            progressbarObject.CloseProgressForPatran();
         }
 
         private void SendPatranCommand(string strCommand)
         {
-            m_SocketService.SendCommands(strCommand);
+            m_SocketService.SendCommand(strCommand);
         }
         #endregion
         #region Socket Callbacks
@@ -81,16 +81,16 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Each prefix is tested on its own, so one message runs every handler whose prefix
             // matches. Panel selections are ignored while m_buttonTrigger holds the Define text.
-            if (args.GetMessages().StartsWith("csrs_panels|OpeningData|") && m_buttonTrigger != DefineButtonContentEnum.Define.ToString())
+            if (args.Message.StartsWith("csrs_panels|OpeningData|") && m_buttonTrigger != DefineButtonContentEnum.Define.ToString())
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessPanelSelection), args);
-            if (args.GetMessages().StartsWith("csrs_panels|NewOpening|"))
+            if (args.Message.StartsWith("csrs_panels|NewOpening|"))
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessPanelCreation), args);
             // This prefix has no trailing pipe, so any message that begins with it matches,
             // whatever follows.
-            if (args.GetMessages().StartsWith("csrs_panels|NewIDTyped"))
+            if (args.Message.StartsWith("csrs_panels|NewIDTyped"))
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessNewIdTyped), args);
 
-            if (args.GetMessages().StartsWith("csrs_panels|NodeID|"))
+            if (args.Message.StartsWith("csrs_panels|NodeID|"))
                 Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(ProcessGetNodeId), args);
 
         }
@@ -103,24 +103,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
 
             int tempId;
-            var messageString = args.GetMessages().Split('|');
+            var messageString = args.Message.Split('|');
             if (Int32.TryParse(messageString[2], out tempId))
             {
                 // IsKeyProcessing is held true only while the SetRowIndex notification is raised.
                 IsKeyProcessing = true;
                 NotifyPropChanged("SetRowIndex");
                 IsKeyProcessing = false;
-                that.CurrentOpeningNodes[FViewIndex].NId = tempId;
+                CurrentOpeningDefinitionDataItem.NodeCollection[NodeSelectedIndex].ID = tempId;
 
                 //Logic to Select Row Only When
                 //All Nodes Mapped
-                if (that != null && that.CurrentOpeningNodes != null)
+                if (CurrentOpeningDefinitionDataItem != null && CurrentOpeningDefinitionDataItem.NodeCollection != null)
                 {
                     // Opening data for the new id is fetched only once every node has an id, so a
                     // partial pick keeps waiting.
-                    if (that.CurrentOpeningNodes.All(p => p.NId != null))
+                    if (CurrentOpeningDefinitionDataItem.NodeCollection.All(p => p.ID != null))
                     {
-                        GetNewIdOpeningData();
+                        CallPatranGetOpeningByIds();
                     }
                 }
 
@@ -148,16 +148,16 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             try
             {
-                var messageString = args.GetMessages().Split('|');
+                var messageString = args.Message.Split('|');
 
                 IsKeyProcessing = true;
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.CL].Id = messageString[3];
-                EdgeDistanceTypeMode = EnumInputType.Undefined;
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].Id = messageString[2];
+                CurrentOpeningDefinitionDataItem.PanelIdString.Value = messageString[3];
+                EdgeDistanceTypeMode = EnumInputType.None;
+                CurrentOpeningDefinitionDataItem.OpeningIdString.Value = messageString[2];
                 IsKeyProcessing = false;
 
-                BackUpDataItem.OpeningIdCL = messageString[3];
-                BackUpDataItem.OpeningIdFL = messageString[2];
+                BackUpDataItem.PanelIdString.Value = messageString[3];
+                BackUpDataItem.OpeningIdString.Value = messageString[2];
 
                 RefreshOpeningData();
 
@@ -182,14 +182,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // m_restrictCalls stays set for the whole update and is cleared in finally, even
                 // on early return or a parse failure.
                 m_restrictCalls = true;
-                var messageString = args.GetMessages().Split('|').ToArray();
+                var messageString = args.Message.Split('|').ToArray();
                 // An empty FL id means nothing is selected. The form is cleared only while
-                // BUsyButton holds the Define text.
+                // DefineButtonContent holds the Define text.
                 if (messageString[2] == string.Empty)
                 {
-                    if (BUsyButton == DefineButtonContentEnum.Define.ToString())
+                    if (DefineButtonContent == DefineButtonContentEnum.Define.ToString())
                     {
-                        ClearForm();
+                        RefreshCurrentOpeningDefDataItem();
                     }
 
                     return;
@@ -198,7 +198,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // A pending define or edit, shown by a Cancel caption, must be confirmed as
                 // discarded before the selection overwrites it. If the user declines, the
                 // selection is ignored.
-                if (BUsyButton == DefineButtonContentEnum.Cancel.ToString())
+                if (DefineButtonContent == DefineButtonContentEnum.Cancel.ToString())
                 {
                     if (!ConfirmCancel())
                     {
@@ -206,10 +206,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                     else
                     {
-                        BUsyButton = DefineButtonContentEnum.Define.ToString();
+                        DefineButtonContent = DefineButtonContentEnum.Define.ToString();
                     }
                 }
-                if (BusyEditButton == EditButtonContentEnum.Cancel.ToString())
+                if (EditButtonContent == EditButtonContentEnum.Cancel.ToString())
                 {
                     if (!ConfirmCancel())
                     {
@@ -217,24 +217,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                     else
                     {
-                        BusyEditButton = EditButtonContentEnum.Edit.ToString();
+                        EditButtonContent = EditButtonContentEnum.Edit.ToString();
                     }
                 }
 
                 ChangeButtonVisbility = true;
 
                 IsKeyProcessing = true;
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].Id = messageString[2];
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.CL].Id = messageString[3];
+                CurrentOpeningDefinitionDataItem.OpeningIdString.Value = messageString[2];
+                CurrentOpeningDefinitionDataItem.PanelIdString.Value = messageString[3];
 
                 // A comma in the CL id marks the opening as relocated.
-                IsShowInRelocatedState = that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.CL].Id.Contains(',');
+                IsShowInRelocatedState = CurrentOpeningDefinitionDataItem.PanelIdString.Value.Contains(',');
 
                 IsKeyProcessing = false;
                 EdgeDistanceTypeMode = EnumInputType.Default;
 
                 List<int> pid = new List<int>();
-                if (that.CurrentOpeningNodes.Count == 1)
+                if (CurrentOpeningDefinitionDataItem.NodeCollection.Count == 1)
                 {
                     for (int i = 4; i <= 7; i++)
                     {
@@ -243,48 +243,48 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
                 else
                 {
-                    that.CurrentOpeningNodes.ToList().ForEach(a => a.NId = null);
+                    CurrentOpeningDefinitionDataItem.NodeCollection.ToList().ForEach(a => a.ID = null);
                 }
                 for (Int32 i = 0; i < pid.ToArray().Length; i++)
                 {
-                    that.CurrentOpeningNodes.ToArray()[i].NId = pid.ToArray()[i];
+                    CurrentOpeningDefinitionDataItem.NodeCollection.ToArray()[i].ID = pid.ToArray()[i];
                 }
 
                 // Flag 0 means the load acts inside the plate, 1 outside with no overlap, and -1
                 // outside with a ring plate. Any other value leaves the configuration as it was.
                 if (messageString[8] == 0.ToString())
-                    that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].OpeningConfigType = OpeningConfiguration.c_LoadActsInsidePlate;
+                    CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value = OpeningConfiguration.Type1;
                 else if (messageString[8] == 1.ToString())
-                    that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].OpeningConfigType = OpeningConfiguration.c_LoadActsOutside_NoOverlap;
+                    CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value = OpeningConfiguration.Type2;
                 else if (int.Parse(messageString[8]) == -1)
-                    that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].OpeningConfigType = OpeningConfiguration.c_LoadActsOutside_HasRingPlate;
+                    CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value = OpeningConfiguration.None;
 
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].DEVertex = double.Parse(messageString[9]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].DSide = double.Parse(messageString[10]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].DTop = double.Parse(messageString[11]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].DBottom = double.Parse(messageString[12]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].T1st = double.Parse(messageString[13]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].T2nd = double.Parse(messageString[14]);
+                CurrentOpeningDefinitionDataItem.WebHeight.Value = double.Parse(messageString[9]);
+                CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value = double.Parse(messageString[10]);
+                CurrentOpeningDefinitionDataItem.OpeningHeight.Value = double.Parse(messageString[11]);
+                CurrentOpeningDefinitionDataItem.OpeningLength.Value = double.Parse(messageString[12]);
+                CurrentOpeningDefinitionDataItem.D1.Value = double.Parse(messageString[13]);
+                CurrentOpeningDefinitionDataItem.D2.Value = double.Parse(messageString[14]);
 
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].XCoordinate = int.Parse(messageString[15]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].YCoordinate = int.Parse(messageString[16]);
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].ZCoordinate = int.Parse(messageString[17]);
+                CurrentOpeningDefinitionDataItem.P1Ref.Value = int.Parse(messageString[15]);
+                CurrentOpeningDefinitionDataItem.P2Ref.Value = int.Parse(messageString[16]);
+                CurrentOpeningDefinitionDataItem.OpeningModeled.Value = int.Parse(messageString[17]);
 
-                that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].NumberOfPanels = int.Parse(messageString[18]);
+                CurrentOpeningDefinitionDataItem.SequentialOpening.Value = int.Parse(messageString[18]);
                 // The third thickness is read only when the panel count is 1, and is cleared
                 // otherwise.
-                if (that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].NumberOfPanels == 1)
+                if (CurrentOpeningDefinitionDataItem.SequentialOpening.Value == 1)
                 {
-                    that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].T3rd = double.Parse(messageString[19]);
+                    CurrentOpeningDefinitionDataItem.DistanceBWO.Value = double.Parse(messageString[19]);
                 }
                 else
                 {
-                    that.CurrentDisplayOpeningDefintion[(int)EnumClevisType.FL].T3rd = null;
+                    CurrentOpeningDefinitionDataItem.DistanceBWO.Value = null;
                 }
 
                 // The command states depend on the fields just filled, so they are re-queried
                 // here.
-                DefineEditCommand.RaiseCanExecuteChanged();
+                EditCommand.RaiseCanExecuteChanged();
                 DefineCommand.RaiseCanExecuteChanged();
                 CancelCommand.RaiseCanExecuteChanged();
             }
@@ -313,18 +313,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Leaving the view during a pending define cancels it with m_buttonTrigger set to
             // Cancel. The trigger is cleared again further down.
-            if (BUsyButton == DefineButtonContentEnum.Cancel.ToString())
+            if (DefineButtonContent == DefineButtonContentEnum.Cancel.ToString())
             {
                 m_buttonTrigger = DefineButtonContentEnum.Cancel.ToString();
                 ConfirmCancel(true);
-                BUsyButton = DefineButtonContentEnum.Define.ToString();
+                DefineButtonContent = DefineButtonContentEnum.Define.ToString();
             }
             // A pending edit is dropped without a confirmation call, unlike a pending define.
-            if (BusyEditButton == EditButtonContentEnum.Cancel.ToString())
+            if (EditButtonContent == EditButtonContentEnum.Cancel.ToString())
             {
                 m_buttonTrigger = DefineButtonContentEnum.Cancel.ToString();
                 BusyEdit = true;
-                BusyEditButton = EditButtonContentEnum.Edit.ToString();
+                EditButtonContent = EditButtonContentEnum.Edit.ToString();
             }
             
             
@@ -332,7 +332,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             QueryXamlRefresh();
             NotifyPropChanged("AssignedFillColor");
             NotifyPropChanged("CanExecuteDefinition");
-            DefineEditCommand.RaiseCanExecuteChanged();
+            EditCommand.RaiseCanExecuteChanged();
             DefineCommand.RaiseCanExecuteChanged();
             CancelCommand.RaiseCanExecuteChanged();
 
@@ -355,7 +355,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             if (value)
             {
-                SetPatranBusy(LanguageDictionary.MessageObject["WaitingForPatran"]);
+                SetPatranBusy(CsrsFrameworkHelper.GetDisplayName("WaitingForPatran"));
                 SendPatranCommand(GetPanelProtectObjectsCommand(1));
             }
 

@@ -20,53 +20,53 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         protected override IEnumerable<string> PropertyValidationErrors()
         {
             // Only null and empty are rejected. An Id of only spaces passes.
-            if (Opening.OpeningId == string.Empty || Opening.OpeningId == null)
+            if (CurrentOpeningDefinitionDataItem.OpeningIdString.Value == string.Empty || CurrentOpeningDefinitionDataItem.OpeningIdString.Value == null)
             {
                 yield return "Please enter valid value for Opening Id.";
             }
             
-            if (!Opening.WebHeight.HasValue)
+            if (!CurrentOpeningDefinitionDataItem.WebHeight.Value.HasValue)
             {
                 // -1 marks an empty entry. It is neither null nor 0, so the null/zero checks in
                 // ObjectValidationErrors do not report it.
-                Opening.WebHeight = -1;
+                CurrentOpeningDefinitionDataItem.WebHeight.Value = -1;
             }
-            if (!Opening.EffectiveWebHeight.HasValue)
+            if (!CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value.HasValue)
             {
-                Opening.EffectiveWebHeight = -1;
+                CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value = -1;
             }
             else
             {
                 // Lifted comparison: if WebHeight is null this is false and no message is
                 // produced.
-                if (Opening.EffectiveWebHeight > Opening.WebHeight)
+                if (CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value > CurrentOpeningDefinitionDataItem.WebHeight.Value)
                 {
                     yield return "The value of EffectiveWebHeight should be less than or equal to Web Height (mm).";
                 }
             }
-            if (!Opening.OpeningHeight.HasValue)
+            if (!CurrentOpeningDefinitionDataItem.OpeningHeight.Value.HasValue)
             {
-                Opening.OpeningHeight = -1;
+                CurrentOpeningDefinitionDataItem.OpeningHeight.Value = -1;
             }
-            if (!Opening.OpeningLength.HasValue)
+            if (!CurrentOpeningDefinitionDataItem.OpeningLength.Value.HasValue)
             {
-                Opening.OpeningLength = -1;
+                CurrentOpeningDefinitionDataItem.OpeningLength.Value = -1;
             }
-            if (!Opening.d1.HasValue)
+            if (!CurrentOpeningDefinitionDataItem.D1.Value.HasValue)
             {
-                Opening.d1 = -1;
+                CurrentOpeningDefinitionDataItem.D1.Value = -1;
             }
-            if (!Opening.d2.HasValue)
+            if (!CurrentOpeningDefinitionDataItem.D2.Value.HasValue)
             {
-                Opening.d2 = -1;
+                CurrentOpeningDefinitionDataItem.D2.Value = -1;
             }
 
             // d0 is given a marker only for a double opening. Otherwise it stays null.
-            if (Opening.OpeningConfiguration == OpeningConfiguration.DoubleOpening)
+            if (CurrentOpeningDefinitionDataItem.SequentialOpening.Value == 1)
             {
-                if (!Opening.d0.HasValue)
+                if (!CurrentOpeningDefinitionDataItem.DistanceBWO.Value.HasValue)
                 {
-                    Opening.d0 = -1;
+                    CurrentOpeningDefinitionDataItem.DistanceBWO.Value = -1;
                 }
             }
         }
@@ -76,48 +76,48 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Set before any check, so the null/zero test on EffectiveWebHeight below is never
             // met. Only the comparison with WebHeight can report, for example when WebHeight holds
             // the -1 marker.
-            Opening.EffectiveWebHeight = 1;
+            CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value = 1;
 
-            if (Opening.OpeningConfiguration == OpeningConfiguration.NotSelected)
+            if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Default)
             {
                 yield return "Please select an Opening Configuration.";
             }
             
-            if (Opening.OpeningId == string.Empty || Opening.OpeningId == null)
+            if (CurrentOpeningDefinitionDataItem.OpeningIdString.Value == string.Empty || CurrentOpeningDefinitionDataItem.OpeningIdString.Value == null)
             {
                 yield return "Please enter valid value for Opening Id.";
             }
-            if (Opening.WebHeight == null || Opening.WebHeight == 0.0)
+            if (CurrentOpeningDefinitionDataItem.WebHeight.Value == null || CurrentOpeningDefinitionDataItem.WebHeight.Value == 0.0)
             {
                 yield return "Please enter valid value for Web Height, h (mm). The value must be greater than 0.";
             }
-            if (Opening.EffectiveWebHeight == null || Opening.EffectiveWebHeight == 0.0)
+            if (CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value == null || CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value == 0.0)
             {
                 yield return "Please enter valid value for EffectiveWebHeight. The value must be greater than 0.";
             }
-            else if (Opening.EffectiveWebHeight > Opening.WebHeight)
+            else if (CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value > CurrentOpeningDefinitionDataItem.WebHeight.Value)
             {
                 yield return "The value of EffectiveWebHeight should be less than or equal to Web Height, h (mm)";
             }
-            if (Opening.OpeningHeight == null || Opening.OpeningHeight == 0.0)
+            if (CurrentOpeningDefinitionDataItem.OpeningHeight.Value == null || CurrentOpeningDefinitionDataItem.OpeningHeight.Value == 0.0)
             {
                 yield return "Please enter valid value for Opening Height, h0 (mm). The value must be greater than 0.";
             }
-            if (Opening.OpeningLength == null || Opening.OpeningLength == 0.0)
+            if (CurrentOpeningDefinitionDataItem.OpeningLength.Value == null || CurrentOpeningDefinitionDataItem.OpeningLength.Value == 0.0)
             {
                 yield return "Please enter valid value for Opening Length, l0 (mm). The value must be greater than 0.";
             }
-            if (Opening.d1 == null || Opening.d1 == 0.0)
+            if (CurrentOpeningDefinitionDataItem.D1.Value == null || CurrentOpeningDefinitionDataItem.D1.Value == 0.0)
             {
                 yield return "Please enter valid value for d1 (mm). The value must be greater than 0.";
             }
-            if (Opening.d2 == null || Opening.d2 == 0.0)
+            if (CurrentOpeningDefinitionDataItem.D2.Value == null || CurrentOpeningDefinitionDataItem.D2.Value == 0.0)
             {
                 yield return "Please enter valid value for d2 (mm). The value must be greater than 0.";
             }
-            if (Opening.OpeningConfiguration == OpeningConfiguration.DoubleOpening)
+            if (CurrentOpeningDefinitionDataItem.SequentialOpening.Value == 1)
             {
-                if (Opening.d0 == null || Opening.d0 == 0.0)
+                if (CurrentOpeningDefinitionDataItem.DistanceBWO.Value == null || CurrentOpeningDefinitionDataItem.DistanceBWO.Value == 0.0)
                 {
                     yield return "Please enter valid value for Distance between Opening, d0 (mm). The value must be greater than 0.";
                 }
@@ -130,7 +130,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // checked. ToArray rebuilds the array on every pass.
             for (var i = 0; i < 4; i++)
             {
-                if (!Opening.NodeItems.ToArray()[i].NodeId.HasValue)
+                if (!CurrentOpeningDefinitionDataItem.NodeCollection.ToArray()[i].ID.HasValue)
                 {
                     isValid = false;
                 }

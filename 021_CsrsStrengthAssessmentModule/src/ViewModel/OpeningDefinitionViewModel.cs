@@ -1,4 +1,5 @@
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel;
 using Csrs.CustomControls;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.StrengthAssessmentModule.Views;
@@ -121,10 +122,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             : base(regionManager, eventAggregator)
         {
             m_dialogService = dialogService;
+            this.m_SocketService = socketServices;
             //// subscribe to the Stage2Host_PropertyChanged event, which is published upon a completion of a patran command.
             this.StopListeningToStage2HostPropertyChanged();
             this.ListenToStage2HostPropertyChanged();
-            this.m_SocketService = socketServices;
             this.m_EventAggregator = eventAggregator;
             this.m_panelOpnViewMdl = container.Resolve<PanelOpeningViewModel>("PanelOpeningViewModel");
             // The unsubscribe-then-subscribe pair keeps exactly one CopyApplyHappend subscription
@@ -135,11 +136,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
             m_EventAggregator.GetEvent<CopyOpeningEvent>().Subscribe(CopyApplyHappend);
             InitializeAllCommands();
+            // The opening definition of the activated model is found or made before its
+            // effective web height is set.
+            this.ActiveModelId = FEDataModel.Instance.ModelId.Value;
+            Initialize();
             RefreshAllCommands();
-            // This runs before Initialize, so CurrentOpeningDefinitionDataItem must already be set
-            // by the time the constructor reaches here, or this line throws a
-            // NullReferenceException.
-            this.CurrentOpeningDefinitionDataItem.Height = 1;
+            this.CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value = 1;
             this.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.OpeningDefinitionViewModel_PropertyChanged);
             // This handler is attached to the item present at construction only; Initialize
             // attaches it again for any item it creates, and items found in the model by
@@ -390,25 +392,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void Initialize()
         {
-            if (CurrentStrengthAssessmentModel.OpeningDefinition == null)
+            if (StrengthAssessmentModel.Instance.OpeningDefinition == null)
             {
-                CurrentStrengthAssessmentModel.OpeningDefinition = new ObservableCollection<OpeningDefinitionDataItem>();
+                StrengthAssessmentModel.Instance.OpeningDefinition = new ObservableCollection<OpeningDefinitionDataItem>();
             }
             // Only the first opening whose ModelId matches ActiveModelId is used, so ActiveModelId
             // must be set before Initialize runs. Later openings with the same id are ignored.
-            CurrentOpeningDefinitionDataItem = CurrentStrengthAssessmentModel.OpeningDefinition.Where(a => a.ModelId == this.ActiveModelId).FirstOrDefault();
+            CurrentOpeningDefinitionDataItem = StrengthAssessmentModel.Instance.OpeningDefinition.Where(a => a.ModelId == this.ActiveModelId).FirstOrDefault();
             if (CurrentOpeningDefinitionDataItem == null)
             {
                 OpeningDefinitionDataItem newOpening = new OpeningDefinitionDataItem();
-                newOpening.ModelId = this.ActiveModelId;
-                newOpening.NodesCollection = new ObservableCollection<NodeItem>();
+                newOpening.ModelId.Value = this.ActiveModelId;
+                newOpening.NodeCollection = new ObservableCollection<NodeItem>();
                 // A new opening starts as Config3 with four empty nodes numbered 1 to 4, which is
                 // the corner count the preview and node-pick messages iterate over.
-                newOpening.OpeningConfig = OpeningConfiguration.Config3;
-                (CurrentStrengthAssessmentModel.OpeningDefinition as Collection<OpeningDefinitionDataItem>).Add(newOpening);
+                newOpening.OpeningConfiguration.Value = OpeningConfiguration.Default;
+                (StrengthAssessmentModel.Instance.OpeningDefinition as Collection<OpeningDefinitionDataItem>).Add(newOpening);
                 // The item is read back from the collection instead of using newOpening directly,
                 // so a failed add shows up as null here and raises the exception below.
-                CurrentOpeningDefinitionDataItem = CurrentStrengthAssessmentModel.OpeningDefinition.Where(a => a.ModelId == this.ActiveModelId).FirstOrDefault();
+                CurrentOpeningDefinitionDataItem = StrengthAssessmentModel.Instance.OpeningDefinition.Where(a => a.ModelId == this.ActiveModelId).FirstOrDefault();
                 if (CurrentOpeningDefinitionDataItem == null)
                 {
                     throw new Exception("Failed to create New Data Item");
@@ -417,8 +419,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 for (int i = 0; i < 4; i++)
                 {
                     var node = new NodeItem();
-                    node.NodeId = i + 1;
-                    CurrentOpeningDefinitionDataItem.NodesCollection.Add(node);
+                    node.ID = i + 1;
+                    CurrentOpeningDefinitionDataItem.NodeCollection.Add(node);
                 }
 
                 CurrentOpeningDefinitionDataItem.PropertyChanged += new PropertyChangedEventHandler(CurrentOpeningDefinitionDataItem_PropertyChanged);
@@ -437,7 +439,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Each call to Initialize adds CallFromPanelOpening to OnNCoord again and never
                 // removes it, so calling Initialize more than once makes the handler run several
                 // times per event.
-                m_panelOpnViewMdl.OnNCoord += CallFromPanelOpening;
+                m_panelOpnViewMdl.PublishViewIsNavigating += CallFromPanelOpening;
             }
 
         }
@@ -445,7 +447,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void InitializeAllCommands()
         {
             ApplyCommand = new DelegateCommand<object>(ExecuteApplyCommand);
-            GloriousCommand = new DelegateCommand(() => { DisposePatranView(); });
+            GloriousCommand = new DelegateCommand(() => { CallPatranDestruct(); });
             PreviewCommand = new DelegateCommand(ExecutePreviewCommand);
             UnmarkCommand = new DelegateCommand(ExecuteUnmarkCommand, CanExecuteUnmark);
             EditCommand = new DelegateCommand(ExecuteEditCommand, CanExecuteEditCommand);
@@ -477,17 +479,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // "csrs_panels.preview_opening|11|12|13|14|2|1|50|300|200|".
             StringBuilder strIni = new StringBuilder("csrs_panels.preview_opening|");
 
-            foreach (NodeItem item in CurrentOpeningDefinitionDataItem.NodesCollection)
+            foreach (NodeItem item in CurrentOpeningDefinitionDataItem.NodeCollection)
             {
                 // A corner with no node gives an empty field ("||"), so the field positions stay
                 // the same whether or not every corner is set.
-                strIni.AppendFormat("{0}|", item.Current);
+                strIni.AppendFormat("{0}|", item.ID);
             }
-            strIni.AppendFormat("{0}|", (int)(CurrentOpeningDefinitionDataItem.OpeningConfig));
-            strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.Height);
+            strIni.AppendFormat("{0}|", (int)(CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value));
+            strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.OpeningHeight.Value);
             strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.CornerRadius);
-            strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.D1);
-            strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.D2);
+            strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.D1.Value);
+            strIni.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.D2.Value);
             PokeString = strIni.ToString();
         }
 
@@ -498,14 +500,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Nothing is sent when the user answers No; the result is cast straight to bool, so
             // ShowDialog must return a non-null bool.
-            if ((bool)this.m_dialogService.ShowDialog("Unmark Openings", "Are you sure you want to unmark the selected openings?",
-                MessageBoxButton.YesNo))
+            if (this.m_dialogService.IsConfirmed("Unmark Openings", "Are you sure you want to unmark the selected openings?", MessageBoxButton.YesNo) == true)
             {
                 StringBuilder strIni = new StringBuilder("csrs_panels.unmark_openings|");
 
                 // Every selected id goes into the same message, each followed by '|'. An empty
                 // selection sends only the function name.
-                this.CurrentOpeningDefinitionDataItem.SelectedItemCollection.ForEach(nodeid =>
+                this.CurrentOpeningDefinitionDataItem.OpeningIds.ForEach(nodeid =>
                 {
                     strIni.AppendFormat("{0}|", nodeid);
                 });
@@ -519,7 +520,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             StringBuilder strIni = new StringBuilder("csrs_panels.save_opening|");
 
-            this.CurrentOpeningDefinitionDataItem.SelectedItemCollection.ForEach(nodeid =>
+            this.CurrentOpeningDefinitionDataItem.OpeningIds.ForEach(nodeid =>
             {
                 strIni.AppendFormat("{0}|", nodeid);
             });
@@ -539,11 +540,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     return;
                 }
                 StringBuilder strIni = new StringBuilder("csrs_panels.get_nodeID|");
-                foreach (NodeItem item in CurrentOpeningDefinitionDataItem.NodesCollection)
+                foreach (NodeItem item in CurrentOpeningDefinitionDataItem.NodeCollection)
                 {
-                    if (item.Current != null)
+                    if (item.ID != null)
                     {
-                        strIni.AppendFormat("{0}|", item.Current.Value);
+                        strIni.AppendFormat("{0}|", item.ID.Value);
                     }
                     else
                     {
@@ -615,11 +616,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 if (CurrentOpeningDefinitionDataItem != null)
                 {
-                    if (CurrentOpeningDefinitionDataItem.Height.HasValue)
+                    if (CurrentOpeningDefinitionDataItem.WebHeight.Value.HasValue)
                     {
                         // A missing item or a null Height both read as an empty string, so the
                         // field shows blank rather than 0.
-                        return CurrentOpeningDefinitionDataItem.Height.Value.ToString();
+                        return CurrentOpeningDefinitionDataItem.WebHeight.Value.ToString();
                     }
                 }
                 return string.Empty;
@@ -640,7 +641,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 if (CurrentOpeningDefinitionDataItem != null)
                 {
-                    if (CurrentOpeningDefinitionDataItem.D1.HasValue)
+                    if (CurrentOpeningDefinitionDataItem.D1.Value.HasValue)
                     {
                         return CurrentOpeningDefinitionDataItem.D1.Value.ToString();
                     }
@@ -663,7 +664,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 if (CurrentOpeningDefinitionDataItem != null)
                 {
-                    if (CurrentOpeningDefinitionDataItem.D2.HasValue)
+                    if (CurrentOpeningDefinitionDataItem.D2.Value.HasValue)
                     {
                         return CurrentOpeningDefinitionDataItem.D2.Value.ToString();
                     }

@@ -54,12 +54,15 @@ namespace CSRS.DAC
         public readonly Dictionary<int, float> YieldStress = new Dictionary<int, float>();
         /// <summary>The x, y, z of the nodes that have them.</summary>
         public readonly Dictionary<int, double[]> NodeCoordinates = new Dictionary<int, double[]>();
+        /// <summary>The nodes of each element that has them.</summary>
+        public readonly Dictionary<int, int[]> ElementNodes = new Dictionary<int, int[]>();
 
         public void Clear()
         {
             ElementTypes.Clear();
             Nodes.Clear();
             NodeCoordinates.Clear();
+            ElementNodes.Clear();
             Thickness.Clear();
             YieldStress.Clear();
         }
@@ -71,6 +74,7 @@ namespace CSRS.DAC
             foreach (KeyValuePair<int, int> e in other.ElementTypes) ElementTypes.Add(e.Key, e.Value);
             Nodes.UnionWith(other.Nodes);
             foreach (KeyValuePair<int, double[]> e in other.NodeCoordinates) NodeCoordinates.Add(e.Key, e.Value);
+            foreach (KeyValuePair<int, int[]> e in other.ElementNodes) ElementNodes.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.Thickness) Thickness.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.YieldStress) YieldStress.Add(e.Key, e.Value);
         }

@@ -135,6 +135,9 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>A row the user edited: it stays in the copy list after the copies are applied.</summary>
+        public bool IsEdited { get; set; }
+
         #endregion Properties
     }
 }

@@ -72,6 +72,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The sequential number and the modelled location of the opening the node belongs to.</summary>
+        public int? OpeningNumber { get; set; }
+        public DataAttribute<int> OpeningLocation { get; set; } = new DataAttribute<int>(0);
+
         #endregion Properties
     }
 }

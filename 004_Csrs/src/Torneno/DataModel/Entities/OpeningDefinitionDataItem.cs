@@ -840,6 +840,16 @@ namespace Csrs.DataModel.Entities
         public int OpeningDbId { get; set; }
         #endregion
 
+        #region Opening definition screen
+        /// <summary>Whether the opening passed the checks when it was last applied.</summary>
+        public DataAttribute<bool> IsValidationSuccessful { get; set; } = new DataAttribute<bool>(false);
+        /// <summary>The web thickness and the model's direction the engine works D1 and D2 out with.</summary>
+        public DataAttribute<double?> WebThickness { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<int?> ModelDirection { get; set; } = new DataAttribute<int?>(0);
+        /// <summary>The corner radius of the opening the preview draws; none when not given.</summary>
+        public double? CornerRadius { get; set; }
+        #endregion
+
         #endregion Properties
     }
 }

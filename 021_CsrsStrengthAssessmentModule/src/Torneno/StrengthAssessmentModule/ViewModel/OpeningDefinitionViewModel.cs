@@ -26,20 +26,20 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Any single field that differs from the baseline counts as a change.
             // IsValidationSuccessful is not part of the comparison.
-            if (BackUpDataItem.OpeningConfiguration.Value != OpeningDefinitionDataItem.OpeningConfiguration.Value
-                             || BackUpDataItem.ClosedUpperChord.Value != OpeningDefinitionDataItem.ClosedUpperChord.Value
-                             || BackUpDataItem.ClosedLowerChord.Value != OpeningDefinitionDataItem.ClosedLowerChord.Value
-                             || BackUpDataItem.PanelPointsPanel.Value != OpeningDefinitionDataItem.PanelPointsPanel.Value
-                             || BackUpDataItem.Height.Value != OpeningDefinitionDataItem.Height.Value
-                             || BackUpDataItem.Width.Value != OpeningDefinitionDataItem.Width.Value
-                             || BackUpDataItem.OffsetFromLeft.Value != OpeningDefinitionDataItem.OffsetFromLeft.Value
-                             || BackUpDataItem.NumberOfWebMembers.Value != OpeningDefinitionDataItem.NumberOfWebMembers.Value
-                             || BackUpDataItem.BearingWidth.Value != OpeningDefinitionDataItem.BearingWidth.Value
-                             || BackUpDataItem.BearingHeight.Value != OpeningDefinitionDataItem.BearingHeight.Value
-                             || BackUpDataItem.AdditionalBearingLoadNear.Value != OpeningDefinitionDataItem.AdditionalBearingLoadNear.Value
-                             || BackUpDataItem.AdditionalBearingLoadFar.Value != OpeningDefinitionDataItem.AdditionalBearingLoadFar.Value
-                             || BackUpDataItem.ExtraSupportMemberOffset.Value != OpeningDefinitionDataItem.ExtraSupportMemberOffset.Value
-                             || BackUpDataItem.VerticalLoadOnPartialSubpanelWidth.Value != OpeningDefinitionDataItem.VerticalLoadOnPartialSubpanelWidth.Value
+            if (BackUpDataItem.OpeningConfiguration.Value != CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value
+                             || BackUpDataItem.OpeningIdString.Value != CurrentOpeningDefinitionDataItem.OpeningIdString.Value
+                             || BackUpDataItem.PanelIdString.Value != CurrentOpeningDefinitionDataItem.PanelIdString.Value
+                             || BackUpDataItem.WebHeight.Value != CurrentOpeningDefinitionDataItem.WebHeight.Value
+                             || BackUpDataItem.EffectiveWebHeight.Value != CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value
+                             || BackUpDataItem.OpeningHeight.Value != CurrentOpeningDefinitionDataItem.OpeningHeight.Value
+                             || BackUpDataItem.OpeningLength.Value != CurrentOpeningDefinitionDataItem.OpeningLength.Value
+                             || BackUpDataItem.D1.Value != CurrentOpeningDefinitionDataItem.D1.Value
+                             || BackUpDataItem.D2.Value != CurrentOpeningDefinitionDataItem.D2.Value
+                             || BackUpDataItem.P1Ref.Value != CurrentOpeningDefinitionDataItem.P1Ref.Value
+                             || BackUpDataItem.P2Ref.Value != CurrentOpeningDefinitionDataItem.P2Ref.Value
+                             || BackUpDataItem.OpeningModeled.Value != CurrentOpeningDefinitionDataItem.OpeningModeled.Value
+                             || BackUpDataItem.SequentialOpening.Value != CurrentOpeningDefinitionDataItem.SequentialOpening.Value
+                             || BackUpDataItem.DistanceBWO.Value != CurrentOpeningDefinitionDataItem.DistanceBWO.Value
                              )
             {
                 return true;
@@ -50,7 +50,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // items in either list throws, and ToArray builds a new array on every pass.
                 for (int i = 0; i < 4; i++)
                 {
-                    if (OpeningDefinitionDataItem.ListOfNodeItems.ToArray()[i].NodeNumber != BackUpDataItem.ListOfNodeItems.ToArray()[i].NodeNumber)
+                    if (CurrentOpeningDefinitionDataItem.NodeCollection.ToArray()[i].ID != BackUpDataItem.NodeCollection.ToArray()[i].ID)
                     {
                         return true;
                     }
@@ -76,14 +76,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             if (eDialogResult == MessageBoxResult.Yes)
             {
-                SaveButonCommand(true);    // Save command with parameter true
+                ExecuteApplyCommand(true);    // Save command with parameter true
             }
             else if (eDialogResult == MessageBoxResult.Cancel)
             {
                 // On Cancel the baseline is left as it is, so AreAnyChangesMade still compares
                 // against the state from before the prompt.
-                CancelCommand(true);    //  Cancel command with parameter true
-                RestoreCommand(true);   //  Restore command with parameter true
+                CancelFunctionality(true);    //  Cancel command with parameter true
+                CopyDataItem(CurrentOpeningDefinitionDataItem, BackUpDataItem);   //  Restore command with parameter true
                 return false;
             }
             // Both Yes, after saving, and No reach this point. After No the unsaved edits remain
@@ -100,25 +100,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             OpeningDefinitionDataItem defaultItem = new OpeningDefinitionDataItem();
             // This is set to None directly rather than taken from defaultItem, so it matches the
             // None stored in the baseline.
-            OpeningDefinitionDataItem.OpeningConfiguration.Value = OpeningConfiguration.None;
-            OpeningDefinitionDataItem.ClosedUpperChord.Value = defaultItem.ClosedUpperChord.Value;
-            OpeningDefinitionDataItem.ClosedLowerChord.Value = defaultItem.ClosedLowerChord.Value;
-            OpeningDefinitionDataItem.PanelPointsPanel.Value = defaultItem.PanelPointsPanel.Value;
-            OpeningDefinitionDataItem.Height.Value = defaultItem.Height.Value;
-            OpeningDefinitionDataItem.Width.Value = defaultItem.Width.Value;
-            OpeningDefinitionDataItem.OffsetFromLeft.Value = defaultItem.OffsetFromLeft.Value;
-            OpeningDefinitionDataItem.NumberOfWebMembers.Value = defaultItem.NumberOfWebMembers.Value;
-            OpeningDefinitionDataItem.BearingWidth.Value = defaultItem.BearingWidth.Value;
-            OpeningDefinitionDataItem.BearingHeight.Value = defaultItem.BearingHeight.Value;
-            OpeningDefinitionDataItem.AdditionalBearingLoadNear.Value = defaultItem.AdditionalBearingLoadNear.Value;
-            OpeningDefinitionDataItem.AdditionalBearingLoadFar.Value = defaultItem.AdditionalBearingLoadFar.Value;
-            OpeningDefinitionDataItem.ExtraSupportMemberOffset.Value = defaultItem.ExtraSupportMemberOffset.Value;
-            OpeningDefinitionDataItem.VerticalLoadOnPartialSubpanelWidth.Value = defaultItem.VerticalLoadOnPartialSubpanelWidth.Value;
+            CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value = OpeningConfiguration.None;
+            CurrentOpeningDefinitionDataItem.OpeningIdString.Value = defaultItem.OpeningIdString.Value;
+            CurrentOpeningDefinitionDataItem.PanelIdString.Value = defaultItem.PanelIdString.Value;
+            CurrentOpeningDefinitionDataItem.WebHeight.Value = defaultItem.WebHeight.Value;
+            CurrentOpeningDefinitionDataItem.EffectiveWebHeight.Value = defaultItem.EffectiveWebHeight.Value;
+            CurrentOpeningDefinitionDataItem.OpeningHeight.Value = defaultItem.OpeningHeight.Value;
+            CurrentOpeningDefinitionDataItem.OpeningLength.Value = defaultItem.OpeningLength.Value;
+            CurrentOpeningDefinitionDataItem.D1.Value = defaultItem.D1.Value;
+            CurrentOpeningDefinitionDataItem.D2.Value = defaultItem.D2.Value;
+            CurrentOpeningDefinitionDataItem.P1Ref.Value = defaultItem.P1Ref.Value;
+            CurrentOpeningDefinitionDataItem.P2Ref.Value = defaultItem.P2Ref.Value;
+            CurrentOpeningDefinitionDataItem.OpeningModeled.Value = defaultItem.OpeningModeled.Value;
+            CurrentOpeningDefinitionDataItem.SequentialOpening.Value = defaultItem.SequentialOpening.Value;
+            CurrentOpeningDefinitionDataItem.DistanceBWO.Value = defaultItem.DistanceBWO.Value;
             // This assumes at least four node items. The numbers are cleared, but the items stay
             // in the list.
             for (int i = 0; i < 4; i++)
             {
-                OpeningDefinitionDataItem.ListOfNodeItems.ToArray()[i].NodeNumber = null;
+                CurrentOpeningDefinitionDataItem.NodeCollection.ToArray()[i].ID = null;
             }
             try
             {
@@ -147,7 +147,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // to the same defaults.
             BackUpDataItem = new OpeningDefinitionDataItem();
             BackUpDataItem.IsValidationSuccessful.Value = IsValidationSuccessful;
-            BackUpDataItem.ListOfNodeItems = new ObservableCollection<NodeItem>();
+            BackUpDataItem.NodeCollection = new ObservableCollection<NodeItem>();
             // This sets None explicitly, the same value RefreshCurrentOpeningDefDataItem writes to
             // the screen, so a reset screen compares as unchanged.
             BackUpDataItem.OpeningConfiguration.Value = OpeningConfiguration.None;
@@ -155,9 +155,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // CopyDataItem index items 0 to 3 without checking the count.
             for (int i = 0; i < 4; i++)
             {
-                ObservableCollection<NodeItem> nodeItems = BackUpDataItem.ListOfNodeItems;
+                ObservableCollection<NodeItem> nodeItems = BackUpDataItem.NodeCollection;
                 NodeItem nodeItem = new NodeItem();
-                nodeItem.NodeIndex = i + 1;
+                nodeItem.Node = i + 1;
                 nodeItems.Add(nodeItem);
             }
         }
@@ -172,25 +172,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Values flow from the second argument into the first, so the item passed as dest is
             // the one read.
             source.OpeningConfiguration.Value = dest.OpeningConfiguration.Value;
-            source.ClosedUpperChord.Value = dest.ClosedUpperChord.Value;
-            source.ClosedLowerChord.Value = dest.ClosedLowerChord.Value;
-            source.PanelPointsPanel.Value = dest.PanelPointsPanel.Value;
-            source.Height.Value = dest.Height.Value;
-            source.Width.Value = dest.Width.Value;
-            source.OffsetFromLeft.Value = dest.OffsetFromLeft.Value;
-            source.NumberOfWebMembers.Value = dest.NumberOfWebMembers.Value;
-            source.BearingWidth.Value = dest.BearingWidth.Value;
-            source.BearingHeight.Value = dest.BearingHeight.Value;
-            source.AdditionalBearingLoadNear.Value = dest.AdditionalBearingLoadNear.Value;
-            source.AdditionalBearingLoadFar.Value = dest.AdditionalBearingLoadFar.Value;
-            source.ExtraSupportMemberOffset.Value = dest.ExtraSupportMemberOffset.Value;
-            source.VerticalLoadOnPartialSubpanelWidth.Value = dest.VerticalLoadOnPartialSubpanelWidth.Value;
+            source.OpeningIdString.Value = dest.OpeningIdString.Value;
+            source.PanelIdString.Value = dest.PanelIdString.Value;
+            source.WebHeight.Value = dest.WebHeight.Value;
+            source.EffectiveWebHeight.Value = dest.EffectiveWebHeight.Value;
+            source.OpeningHeight.Value = dest.OpeningHeight.Value;
+            source.OpeningLength.Value = dest.OpeningLength.Value;
+            source.D1.Value = dest.D1.Value;
+            source.D2.Value = dest.D2.Value;
+            source.P1Ref.Value = dest.P1Ref.Value;
+            source.P2Ref.Value = dest.P2Ref.Value;
+            source.OpeningModeled.Value = dest.OpeningModeled.Value;
+            source.SequentialOpening.Value = dest.SequentialOpening.Value;
+            source.DistanceBWO.Value = dest.DistanceBWO.Value;
             source.IsValidationSuccessful.Value = dest.IsValidationSuccessful.Value;
             // Both lists must hold at least four node items, or the indexing throws. Only
             // NodeNumber is copied and the NodeItem objects themselves are kept.
             for (int i = 0; i < 4; i++)
             {
-                source.ListOfNodeItems.ToArray()[i].NodeNumber = dest.ListOfNodeItems.ToArray()[i].NodeNumber;
+                source.NodeCollection.ToArray()[i].ID = dest.NodeCollection.ToArray()[i].ID;
             }
         }
         #endregion methods

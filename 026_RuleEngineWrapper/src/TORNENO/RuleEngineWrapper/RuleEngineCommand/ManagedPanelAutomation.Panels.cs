@@ -111,5 +111,81 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             errCode = 0;
             return errCode;
         }
+
+        /// <summary>
+        /// Builds the opening set by SetOpnData (under its first opening id) on its panels; -9
+        /// when an opening of that id exists (it is then modified instead), 1 when it lies on no
+        /// stored panel.
+        /// </summary>
+        public int CreateOpnPnl(bool preview)
+        {
+            int openingId = m_OpeningData?.OpeningIds.FirstOrDefault() ?? 0;
+            if (PanelDb.Openings.ContainsKey(openingId))
+                return errCode = -9;
+            int elemNum = 0, nodeNum = 0;
+            if (TextBuckling_CreateOpnPnl(true, ref elemNum, ref nodeNum) != 0)
+                return errCode;
+            if (!preview)
+                PanelDb.Openings[openingId] = m_OpeningData.PanelIds.Where(PanelDb.Panels.ContainsKey).ToList();
+            return errCode = 0;
+        }
+
+        /// <summary>Moves the openings set by SetOpnData to its panels; 1 when one of them was never built.</summary>
+        public int ModifyOpngs()
+        {
+            List<int> openings = m_OpeningData?.OpeningIds ?? new List<int>();
+            if (openings.Count == 0 || openings.Any(id => !PanelDb.Openings.ContainsKey(id)))
+                return errCode = 1;
+            foreach (int id in openings)
+                PanelDb.Openings[id] = m_OpeningData.PanelIds.Where(PanelDb.Panels.ContainsKey).ToList();
+            return errCode = 0;
+        }
+
+        /// <summary>
+        /// Copies the opening of the item to each node of its copy list that is neither failed
+        /// nor edited: a new opening (ids from NextId on) on the panels whose elements hold the
+        /// node. A node on no panel fails its row; 1 when no copy was made.
+        /// </summary>
+        public int CopyDefinition(OpeningDefinitionDataItem item)
+        {
+            int nextId = item.NextId.Value ?? (PanelDb.Openings.Count == 0 ? 1 : PanelDb.Openings.Keys.Max() + 1);
+            int copies = 0;
+            foreach (CopyItem copy in item.CopyCollection ?? new System.Collections.ObjectModel.ObservableCollection<CopyItem>())
+            {
+                if (copy.IsFailed || copy.IsEdited)
+                    continue;
+                List<int> panels = c2cs.bzwv().ElementNodes.Where(e => PanelDb.Panels.ContainsKey(e.Key) && e.Value.Contains(copy.NodeId ?? 0)).Select(e => e.Key).ToList();
+                if (panels.Count == 0)
+                {
+                    copy.IsFailed = true;
+                    continue;
+                }
+                PanelDb.Openings[nextId + copies++] = panels;
+            }
+            return errCode = copies > 0 ? 0 : 1;
+        }
+
+        /// <summary>
+        /// The distances of the opening from the web's edges, the opening centred on the web:
+        /// (web height - opening height) / 2 each; error 1 when the opening is not lower than the web.
+        /// </summary>
+        public int GetD1AndD2(List<int> nodes, int modelDirection, double webHeight, double openingHeight, double thickness, List<double> distances)
+        {
+            if (openingHeight >= webHeight)
+                return errCode = 1;
+            distances.Add((webHeight - openingHeight) / 2);
+            distances.Add((webHeight - openingHeight) / 2);
+            return errCode = 0;
+        }
+
+        /// <summary>The height of the web the nodes span (their vertical extent); error 1 when a node has no coordinates.</summary>
+        public int GetWebHeight(List<int> nodes, List<double> heights)
+        {
+            var coordinates = c2cs.bzwv().NodeCoordinates;
+            if (nodes.Count == 0 || nodes.Any(n => !coordinates.ContainsKey(n)))
+                return errCode = 1;
+            heights.Add(nodes.Max(n => coordinates[n][2]) - nodes.Min(n => coordinates[n][2]));
+            return errCode = 0;
+        }
     }
 }

@@ -38,6 +38,9 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel
         /// </summary>
         public List<int> FramesDataCollection => FrameTableModel.Instance.FLCollection.Select(f => f.FrameNumber.Value).ToList();
 
+        /// <summary>The opening definitions, one per FE model (by ModelId); made by the opening definition screen.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<OpeningDefinitionDataItem> OpeningDefinition { get; set; }
+
 
 
     }
