@@ -484,7 +484,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Fine,
         SubPanel_dpModel, BlockModel_dpModel,
         // Members panel definition compares with (the butt joint options, the mid-hold range).
-        CRSF, CSR_BC, ESC_Deck
+        CRSF, CSR_BC, ESC_Deck,
+        // A tank fatigue model (its group tree holds the fatigue folders only).
+        TankFatigue
     }
 }
 
