@@ -10,6 +10,9 @@ namespace Csrs.Common.Base
     /// </summary>
     public partial class DataAttribute<T>
     {
+        /// <summary>The value (the type's default when none was set).</summary>
+        public T GetValueOrDefault() => Value;
+
         /// <summary>
         /// Name of the property the attribute holds in its item.
         /// </summary>
@@ -203,6 +206,11 @@ namespace Csrs.Common.Base
         public void AssignValue(T value) => Value = value;
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
+
+        public void SetInputType(EnumInputType inputType) => InputType = inputType;
+
+        /// <summary>Tells the value's listeners that it changed.</summary>
+        public void NotifyPropertyChanged() => NotifyPropertyChanged("Value");
 
         /// <summary>
         /// Removes the attribute's error.
