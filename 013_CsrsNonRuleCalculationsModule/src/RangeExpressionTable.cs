@@ -136,6 +136,11 @@ namespace Csrs.NonRuleCalculationsModule
             m_formulaList.Add(minmax);
         }
 
+        public void AddExpression(MinimumFormula min, MaximumFormula max, Texpression1 formula)
+        {
+            SetRange(min, max, formula);
+        }
+
         public Texpression1 LookUp(double fxl, double c1, double c2)
         {
             double upper;

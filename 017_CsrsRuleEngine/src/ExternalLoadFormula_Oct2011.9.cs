@@ -676,23 +676,7 @@ namespace Csrs.RuleEngine
         }
         #endregion
 
-        #region Breadth ratios
-        /// <summary>
-        /// fyb: |2y| / bx, at most 1 (ExternalLoadFormula_Oct2011.8.cs writes the same).
-        /// </summary>
-        public static double CappedBreadthRatio(double y, double bx)
-        {
-            return Math.Min(Math.Abs(2 * y) / bx, 1.0);
-        }
-
-        /// <summary>
-        /// fybl: |2y| / b, at most 1 (ExternalLoadFormula_Oct2011.8.cs writes the same).
-        /// </summary>
-        public static double Fybl(double y, double b)
-        {
-            return Math.Min(Math.Abs(2 * y) / b, 1.0);
-        }
-
+        #region Reported pressures
         /// <summary>
         /// The pressure reported under its name ("Pw", "Pd"). No limit for either stands in the
         /// program, so the value is kept as it is.

@@ -101,6 +101,14 @@ namespace Csrs.RuleEngine
       InitLamdaDecTable();
       InitKpDecTable();
       InitPwDecTable();
+      // The pressure tables of .Pressures.cs, which the deck, slamming and bow impact formulas read.
+      InitDeckPressureCoefficientDecTable();
+      InitPdminCoefficientDecTable();
+      InitFpDecTable();
+      InitFfbExpTable();
+      InitFslExpTable();
+      InitCslDecTable();
+      InitPslDecTable();
     }
 
     /// <summary>

@@ -5,6 +5,7 @@ using Csrs.NonRuleCalculationsModule;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
+using Csrs.DataModel.Entities;
 
 namespace Csrs.RuleEngine
 {
@@ -25,6 +26,12 @@ namespace Csrs.RuleEngine
         /// instance.
         /// </summary>
         private static ConcurrentDecisionTable<Tuple<EnumFillingLevel, EnumFillingLevel>, EnumLoadingCondition> sm_loadingConditionDecTable;
+        // The forms of the decision tables' entries: a pressure rule, the bulkhead position shifted
+        // by its corrugation, and the cargo type a hold's rule definition gives.
+        public delegate double IntPressureDelegate(InternalPressure intPressure, IntermediatePressure intermediatePressure, LoadSet loadSet, CompartmentInformation compartment, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads);
+        public delegate double xDistanceBHD(double xBHD, double depthOfCorr);
+        public delegate CargoType cargoTypedelegate(CHRuleDefine chRuleDefine);
+
         #region Attribute
 
         public InternalPressure()

@@ -212,6 +212,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         NotApplicable = 125,
         // Members the ModelManager pieces use.
-        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank
+        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank,
+        // Members the rule engine's pressure formulas use.
+        [Localize("None")] LiquidLngMembrane
     }
 }

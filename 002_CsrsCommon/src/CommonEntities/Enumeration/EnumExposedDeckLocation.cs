@@ -64,6 +64,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         A70S,
         A30P,
         F70S,
-        A70P
+        A70P,
+        // Members the rule engine's pressure formulas use.
+        Superdeck_0_To_5,
+        Superdeck_10_To_15,
+        Superdeck_15_To_20,
+        Superdeck_20_To_25,
+        Superdeck_25_To_30,
+        Superdeck_30_To_35,
+        Superdeck_35_Or_Greater,
+        Superdeck_5_To_10,
+        Superdeck_Less_Than_0
     }
 }

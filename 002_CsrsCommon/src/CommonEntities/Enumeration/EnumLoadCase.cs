@@ -446,7 +446,23 @@ namespace Csrs.Common.CommonEntities.Enumeration
         LSEXBA,
         LSEXBB,
         LSEXBC,
-        LSEXBD
+        LSEXBD,
+        // Members the rule engine's pressure formulas use.
+        Construction_External_ALCondition,
+        Construction_External_BWLCondition,
+        Construction_External_ExternalPlatingWLConditionSlammingLoadA,
+        Construction_External_ExternalPlatingWLConditionSlammingLoadB,
+        Construction_External_ExternalPlatingWLConditionSlammingLoadC,
+        Construction_External_ExternalPlatingWLConditionSlammingLoadD,
+        Construction_External_GeneralFraming,
+        Construction_External_SIERASLongitudinalStiffeners,
+        Construction_Internal_GeneralFraming,
+        Construction_Internal_SIERASLongitudinalStiffeners,
+        Construction_Internal_TankALCondition,
+        Construction_Internal_TankBWLCondition,
+        Construction_Internal_TransverseBulkheadLowerSpaceLevel1,
+        Construction_Internal_TransverseBulkheadLowerSpaceLevel2,
+        Construction_Internal_TransverseBulkheadWLCondition
     }
 
     /// <summary>

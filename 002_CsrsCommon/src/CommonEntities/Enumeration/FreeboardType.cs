@@ -40,6 +40,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         SDCML,
         [Localize("None")]
-        SDCsR
+        SDCsR,
+        // Members the rule engine's pressure formulas use; not offered in lists.
+        [Localize("None")]
+        Deep,
+        [Localize("None")]
+        Intermediate,
+        [Localize("None")]
+        Shelter,
+        [Localize("None")]
+        Tropical
     }
 }
