@@ -67,6 +67,8 @@ namespace Csrs.NonRuleCalculationsModule
         public Texpression this[Tkey value] => LookUp(value);
         public Texpression GetValueForKey(Tkey value) => LookUp(value);
         public Texpression retreive(Tkey value) => LookUp(value);
+        // The values the selector picks with the table's lookup (the n2 table reads one).
+        public System.Collections.Generic.IEnumerable<Texpression> GetValuesByIndex(Func<Func<Tkey, Texpression>, Texpression> selector) { yield return selector(LookUp); }
     }
 
 

@@ -829,10 +829,9 @@ NonRuleManager objNRM = new NonRuleManager();
                         // With the larger distribution flag set, the load point number is used as
                         // is. Otherwise the factor depends on DistanceBetFloors, which must be set
                         // beforehand.
-// The n2 table and the load point coefficient of the steel coil rule are pieces of
-                        // InternalLoadsFormula_July2012 that rest on obfuscated holders (out of the
-                        // build): n2 is taken as n3 and the coefficient as given.
-                        nFactor = n;
+                        // The load point coefficient of the steel coil rule is defined nowhere:
+                        // it is taken as given.
+                        nFactor = _lp.N2EqualsN3.Value ? n : InternalLoadsFormula_July2012.CalcNoOfLoadpts_n2(n, this.DistanceBetFloors, tmpNvd);
                         NvdCoef = tmpNvdCoef;
                         this.NumberOfLoadPoints.Add(indxLP, nFactor);
                         this.Llp.Add(indxLP, NvdCoef);

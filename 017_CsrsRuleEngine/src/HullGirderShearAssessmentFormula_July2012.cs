@@ -1,3 +1,5 @@
+using Csrs.NonRuleCalculationsModule;
+
 namespace Csrs.RuleEngine
 {
     using Common.CommonEntities.Enumeration;

@@ -42,11 +42,20 @@ namespace Csrs.RuleEngine
         static RangeExpressionTable<double, int> sm_lbylstAtn3is5RangeExpTable;
 
         /// <summary>
-        /// The static constructor does nothing. Each table is built by its own Init method, so a
-        /// lookup made before that method runs finds the field still null.
+        /// The static constructor builds every table through its own Init method; the n2 table
+        /// stores the l/lst band tables, so those are built first.
         /// </summary>
         static InternalLoadsFormula_July2012()
         {
+            InitPlsDecTable();
+            InitZstDecTable();
+            InitRhoCDecTable();
+            InitMDecTable();
+            InitlbylstAtn3is2ExpTable();
+            InitlbylstAtn3is3ExpTable();
+            InitlbylstAtn3is4ExpTable();
+            InitlbylstAtn3is5ExpTable();
+            InitN2DecTable();
         }
 
         private static void InitPlsDecTable()

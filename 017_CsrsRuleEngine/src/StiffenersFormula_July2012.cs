@@ -1,3 +1,4 @@
+using Csrs.NonRuleCalculationsModule;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,9 @@
 using System;
 
-namespace Csrs.RuleEngine
+namespace Csrs.NonRuleCalculationsModule
 {
     /// <summary>
-    /// Constants and angle helpers the rule formulas share (the values of GeometryMath in 013).
+    /// Constants and angle helpers the rule formulas share (the values of GeometryMath).
     /// </summary>
     public static class CGD
     {
