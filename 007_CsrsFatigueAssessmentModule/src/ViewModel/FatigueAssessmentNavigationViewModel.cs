@@ -71,7 +71,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             set
             {
                 LoadCaseControlModel LCmodel = LoadCaseControlModel.GetLDCSUIModel();
-                bool isValidAnalysisType = LCmodel != null && (LCmodel.GetAnalysisType() == Common.CommonEntities.Enumeration.LDCSAnalysisType.Redistribution || LCmodel.GetAnalysisType() == Common.CommonEntities.Enumeration.LDCSAnalysisType.LD2D);
+                bool isValidAnalysisType = LCmodel != null && (LCmodel.GetAnalysisType() == Common.CommonEntities.Enumeration.LDCSAnalysisType.Fatigue || LCmodel.GetAnalysisType() == Common.CommonEntities.Enumeration.LDCSAnalysisType.Both);
 
                 // Key suffix shared by the error entry and UnRegisterControl below. Both must
                 // build it the same way so they address the same entry.

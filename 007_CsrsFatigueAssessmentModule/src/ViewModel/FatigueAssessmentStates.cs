@@ -1029,12 +1029,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     {
         public static ShipType Type
         {
-            // The screening names the bulk carrier BCA.
-            get
-            {
-                ShipType shipType = Csrs.Common.AppContext.Current.ShipType;
-                return shipType == ShipType.BulkCarrier ? ShipType.BCA : shipType;
-            }
+            get { return Csrs.Common.AppContext.Current.ShipType; }
         }
     }
 

@@ -212,27 +212,27 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private bool SRPGUIErrorMessages()
         {
             //CSRSPLATINUM-863
-            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.NoMatchLess4))
+            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.InvalidElemCount))
             {
                 m_dialogService.Show("Fatigue Assessment", "Please select valid no. of elements from Stress Interpolation grid !",
                                 MessageBoxButton.OK, MessageBoxImage.Error, null);
 
                 return false;
             }
-            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.NoMatchValidElem))
+            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.InvalidElement))
             {
                 m_dialogService.Show("Fatigue Assessment", "Please select valid elements from Stress Interpolation grid !",
                                MessageBoxButton.OK, MessageBoxImage.Error, null);
 
                 return false;
             }
-            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.ElemLie4SameLine))
+            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.NoElemCenterPolygon))
             {
                 m_dialogService.Show("Fatigue Assessment", "Please select valid elements from Stress Interpolation grid as Element centers are on Same Line. No Element Center Polygon formed !",
                                MessageBoxButton.OK, MessageBoxImage.Error, null);
                 return false;
             }
-            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.NoMatch4EleCPoly))
+            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.SRPInvalidTolerance))
             {
                 m_dialogService.Show("Fatigue Assessment", "Please select valid elements from Stress Interpolation grid as SRP does not lie in the Element Center Polygon with tolerance 0.3 !",
                                MessageBoxButton.OK, MessageBoxImage.Error, null);
@@ -240,7 +240,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 return false;
             }
             //CSRSPLATINUM-893
-            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.No4EleCPoly))
+            if (this.ManagedFTGSRP.IsProceedGreen == Convert.ToInt32(FatigueHotSpotDefinition.SRPStatus.SRPOutofPolygon))
             {
                 m_dialogService.Show("Fatigue Assessment", "Please select valid elements from Stress Interpolation grid as SRP falls out of 4 Element Center Polygon !",
                                MessageBoxButton.OK, MessageBoxImage.Error, null);

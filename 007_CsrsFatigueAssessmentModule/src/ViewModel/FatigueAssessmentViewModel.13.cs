@@ -193,16 +193,16 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // the display order.
             if (CurrentProject().GetShipType() == ShipType.BulkCarrier)
             {
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.BulkCargo_and_Water_Ballast, "Bulk Cargo Hold and Water Ballast hold except lower part"));
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.Lower_part_of_Cargo_and_Water_Ballast, "Lower part of bulk cargo hold and water ballast hold"));
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.Water_Ballast_Tank, "Water Ballast Tank"));
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.Void_Spaces, "Void Spaces / Other areas"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.BulkCargoHoldWaterBallastHoldExceptLowerPart, "Bulk Cargo Hold and Water Ballast hold except lower part"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.LowerPartOfBulkCargoHoldWaterBallastTank, "Lower part of bulk cargo hold and water ballast hold"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.WaterBallastTank, "Water Ballast Tank"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.VoidSpacesOtherAreas, "Void Spaces / Other areas"));
             }
             else
             {
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.Water_Ballast_Tank, "Water Ballast Tank"));
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.Void_Spaces, "Void Spaces / Other areas"));
-                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.CargoTorry_Tank, "Oil Cargo tank"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.WaterBallastTank, "Water Ballast Tank"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.VoidSpacesOtherAreas, "Void Spaces / Other areas"));
+                this.EnvironmentList.Add(new KeyValuePair<FatigueEnvironment, string>(FatigueEnvironment.OilCargoTank, "Oil Cargo tank"));
             }
 
         }

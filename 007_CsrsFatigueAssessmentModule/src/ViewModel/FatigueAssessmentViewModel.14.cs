@@ -137,10 +137,10 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TJoint, "T-Joint"));
             WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TransverseAttachment, "Trans.Attachment"));
             WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TransverseButtWelds, "Transverse Butt welds"));
-            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LongitudinalWelds, "Longitudinal welds or attachments to plate edges"));
-            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LongitudinalAttachmentsBulb, "Longitudinal attachments on the flat bar or bulb profile"));
-            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LongitudinalAttachmentsDoubling, "Longitudinal attachments and doubling plates"));
-            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LongitudinalAttachmentsDoublingSupported, "Longitudinal attachments and doubling plates supported longitudinally"));
+            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LogitudinalWelds, "Longitudinal welds or attachments to plate edges"));
+            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LogitudinalAttachmentsOnFlatBarOrBulbProfile, "Longitudinal attachments on the flat bar or bulb profile"));
+            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LogitudinalAttachmentsAndDoublingPlates, "Longitudinal attachments and doubling plates"));
+            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LogitudinalAttachmentsAndDoublingPlatesSupportedLongitudinally, "Longitudinal attachments and doubling plates supported longitudinally"));
         }
     }
 }

@@ -48,16 +48,16 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // detail on its own.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1 , "Hot Spot 1: Inner bottom plate, " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1 , "Hot Spot 1: Inner bottom plate, " +
                                        "on cargo tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2 , "Hot Spot 2: Hopper sloping plate, " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2 , "Hot Spot 2: Hopper sloping plate, " +
                                        "on cargo tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3 , "Hot Spot 3: Hopper web, outboard of " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3 , "Hot Spot 3: Hopper web, outboard of " +
                                        "side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4 , "Hot Spot 4: Double bottom floor, " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4 , "Hot Spot 4: Double bottom floor, " +
                                          "inboard the side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5  , "Hot Spot 5: Side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6 , "Hot Spot 6: Scarfing bracket to the " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5  , "Hot Spot 5: Side girder") ,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6 , "Hot Spot 6: Scarfing bracket to the " +
 
                                                                                                              "inner bottom plate")
                  } ;
@@ -70,20 +70,20 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                                       "Hot Spot 1: Inner bottom plate on ballast tank side, inboard of " +
                                        "the side girder")  ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2, "Hot Spot 2: " +
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2, "Hot Spot 2: " +
                                       "Radiused hopper sloping plate on ballast tank side") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                                       "Hot Spot 3: Radiused hopper sloping plate on ballast tank side," +
                                       " outboard of " +
                                        "the side girder, towards transverse web") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                                       "Hot Spot 4: Hopper web, outboard of side girder") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                                       "Hot Spot 5: Double bottom floor, inboard of the side girder" ) ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6,
                                       "Hot Spot 6: Side girder")
                  } ;
 
@@ -91,15 +91,15 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                                       "Hot Spot 1: Side stringer on ballast tank side") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                                       "Hot Spot 2: Hopper sloping plate, on ballast tank side") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                                       "Hot Spot 3: Transverse web, below stringer") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                                       "Hot Spot 4: Transverse side web, above stringer") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                                 "Hot Spot 5: Inner hull longitudinal bulkhead on ballast tank side")
                  } ;
 
@@ -107,15 +107,15 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                                   "Hot Spot 1: Inner bottom plate, on cargo hold side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                                       "Hot Spot 2: Stool sloping plate, on cargo hold side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                                       "Hot Spot 3: Longitudinal girder, under hold, to supporting floor in line with stool plate") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                                       "Hot Spot 4: Longitudinal girder, under stool space to supporting floor in line with stool plate"),
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                                   "Hot Spot 5: Double bottom supporting floor in line with stool plate")
                       } ;
 
@@ -125,9 +125,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // first entry's text differs between them.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                                       "Hot Spot 1: Topside sloping plate in way of hold frame toe") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                                   "Hot Spot 2: Hold frame toe in way of face plate termination")
                  } ;
 
@@ -137,13 +137,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // from this method.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                                       "Hot Spot 1: Hatch corner radiused edge") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                                      "Hot Spot 2: Deck plating in way of hatch coaming bracket toe") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                                      "Hot Spot 3: Radius of hatch coaming bracket toe") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                                       "Hot Spot 4: Where a face plate is fitted to the bracket, the weld " +
                                     "connection of face plate to bracket in way of the face plate termination")
                  } ;
@@ -159,15 +159,15 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1, "Hot Spot 1: Inner longitudinal bulkhead plate on" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1, "Hot Spot 1: Inner longitudinal bulkhead plate on" +
                                        " ballast tank side, above side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2, "Hot Spot 2: Radiused hopper sloping plate on" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2, "Hot Spot 2: Radiused hopper sloping plate on" +
                                     " ballast tank side, below side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,"Hot Spot 3: Radiused hopper sloping plate on" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,"Hot Spot 3: Radiused hopper sloping plate on" +
                                       " ballast tank side, below side stringer, towards hopper web") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,"Hot Spot 4: Hopper web, below side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,"Hot Spot 5: Transverse web, above side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6 , "Hot Spot 6: Side stringer, " +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,"Hot Spot 4: Hopper web, below side stringer") ,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,"Hot Spot 5: Transverse web, above side stringer") ,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6 , "Hot Spot 6: Side stringer, " +
                                     "to transverse web")
                      } ;
 
@@ -180,13 +180,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     // same value, or neither list is added and Item7 goes missing for this ship.
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,"Hot Spot 1: Side stringer on ballast tank" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,"Hot Spot 1: Side stringer on ballast tank" +
                                       " side"),
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2, "Hot Spot 2: Radiused hopper sloping plate" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2, "Hot Spot 2: Radiused hopper sloping plate" +
                                       " on ballast tank side"),
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,"Hot Spot 3: Transverse web, below stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4, "Hot Spot 4: Transverse side web, above stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,"Hot Spot 5:Inner hull longitudinal bulkhead " + "on ballast tank side")
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,"Hot Spot 3: Transverse web, below stringer") ,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4, "Hot Spot 4: Transverse side web, above stringer") ,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,"Hot Spot 5:Inner hull longitudinal bulkhead " + "on ballast tank side")
                      } ;
 
                     this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
@@ -194,9 +194,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                    "Hot Spot 1: Hopper sloping plate in way of hold frame toe") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                    "Hot Spot 2: Hold frame toe in way of face plate termination")
                  } ;
 
@@ -204,11 +204,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Corners of the cut-out edge") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Connection of transverse web/lug-plate to longitudinal stiffener web") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                        "Hot Spot 3: Overlapping connection between transverse web and lug plate")
                  } ;
 
@@ -216,9 +216,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Butt weld in longitudinal stiffener web in way of scallop") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Deck plate in way of scallop")
                  } ;
 
@@ -236,27 +236,27 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     // both lists and in both branches, four places in all.
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                         "Hot Spot 1: Corrugation web above shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Corrugation web below shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                         "Hot Spot 3: Corrugation web above shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                        "Hot Spot 4: Corrugation web below shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                        "Hot Spot 5: Corrugation flange") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6,
                        "Hot Spot 6: Gusset plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot7,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot7,
                        "Hot Spot 7: Corrugation flange") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot8,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot8,
                        "Hot Spot 8: Corrugation flange") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot9,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot9,
                        "Hot Spot 9: Lower stool plate to stool top plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot10,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot10,
                        "Hot Spot 10: Corrugation corner to stool top plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot11,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot11,
                        "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
@@ -270,27 +270,27 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                          "Hot Spot 1: Corrugation web above shedder plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                          "Hot Spot 2: Corrugation web below shedder plate") ,
-                             new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                             new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                          "Hot Spot 3: Corrugation web above shedder plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                         "Hot Spot 4: Corrugation web below shedder plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                         "Hot Spot 5: Corrugation flange") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6,
                         "Hot Spot 6: Gusset plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot7,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot7,
                         "Hot Spot 7: Shedder plate") ,
-                       new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot8,
+                       new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot8,
                         "Hot Spot 8: Corrugation flange") ,
-                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot9,
+                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot9,
                          "Hot Spot 9: Lower stool plate to stool top plate") ,
-                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot10,
+                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot10,
                          "Hot Spot 10: Corrugation corner to stool top plate") ,
-                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot11,
+                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot11,
                          "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
@@ -301,7 +301,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // eleven Item11 hot spots rather than starting again at 1.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot12,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot12,
                        "Hot Spot 12: Intersection of shedder plates")
                  } ;
 
@@ -309,12 +309,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Corner of corrugation flange in way of " +
                       "inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                        "Hot Spot 3: Corner of corrugation web in way of inner bottom/lower stool top")
                  } ;
 
@@ -324,7 +324,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // Item15.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                        "Hot Spot 4: Inner bottom/lower stool top in way of brackets supporting " +
                       "corrugation web")
                  } ;
@@ -336,17 +336,17 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // change in step across all three lists.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Corner of corrugation flange in way of " +
                       "inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                        "Hot Spot 3: Corner of corrugation web in way of inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                        "Hot Spot 4: Inner bottom/lower stool top in way of brackets supporting" +
                       " corrugation web") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                        "Hot Spot 5: Edge of supporting brackets")
                  } ;
 
@@ -359,16 +359,16 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // be guarded.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1 , "Hot Spot 1: Inner bottom plate, " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1 , "Hot Spot 1: Inner bottom plate, " +
                                        "on cargo tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2 , "Hot Spot 2: Hopper sloping plate, " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2 , "Hot Spot 2: Hopper sloping plate, " +
                                        "on cargo tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3 , "Hot Spot 3: Hopper web, outboard of " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3 , "Hot Spot 3: Hopper web, outboard of " +
                                        "side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4 , "Hot Spot 4: Double bottom floor, " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4 , "Hot Spot 4: Double bottom floor, " +
                                          "inboard the side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5  , "Hot Spot 5: Side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6 , "Hot Spot 6: Scarfing bracket to the " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5  , "Hot Spot 5: Side girder") ,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6 , "Hot Spot 6: Scarfing bracket to the " +
 
                                                                                                              "inner bottom plate")
                  } ;
@@ -377,36 +377,36 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                               "Hot Spot 1: Inner bottom plate on ballast tank side, inboard of " +
                                "the side girder")  ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2, "Hot Spot 2: " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2, "Hot Spot 2: " +
                               "Radiused hopper sloping plate on ballast tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                               "Hot Spot 3: Radiused hopper sloping plate on ballast tank side," +
                               " outboard of " +
                                "the side girder, towards transverse web") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                               "Hot Spot 4: Hopper web, outboard of side girder") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5, "Hot Spot 5: Double bottom floor, inboard of " +
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5, "Hot Spot 5: Double bottom floor, inboard of " +
 
                                                                                                           "the side girder" ) ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6 , "Hot Spot 6: Side girder")
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6 , "Hot Spot 6: Side girder")
                  } ;
 
                 this.HotSpotCombo.Add ( FatigueStructureDetails.Item2 , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                               "Hot Spot 1: Side stringer on ballast tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                               "Hot Spot 2: Hopper sloping plate, on ballast tank side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                               "Hot Spot 3: Transverse web, below stringer") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                               "Hot Spot 4: Transverse side web, above stringer") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                               "Hot Spot 5: Inner hull longitudinal bulkhead " + "on ballast tank side")
                  } ;
 
@@ -414,15 +414,15 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                                         "Hot Spot 1: Inner bottom plate, on cargo hold side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                                         "Hot Spot 2: Stool sloping plate, on cargo hold side") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                                         "Hot Spot 3: Longitudinal girder, under hold, to supporting floor in line with stool plate") ,
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                                         "Hot Spot 4: Longitudinal girder, under stool space to supporting floor in line with stool plate"),
-                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                                         "Hot Spot 5: Double bottom supporting floor in line with stool plate")
                  } ;
 
@@ -436,17 +436,17 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1, "Hot Spot 1: Inner longitudinal bulkhead plate on" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1, "Hot Spot 1: Inner longitudinal bulkhead plate on" +
                                        " ballast tank side, above side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2, "Hot Spot 2: Radiused hopper sloping plate on" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2, "Hot Spot 2: Radiused hopper sloping plate on" +
                                     " ballast tank side, below side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,"Hot Spot 3: Radiused hopper sloping plate on" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,"Hot Spot 3: Radiused hopper sloping plate on" +
                                       " ballast tank side, below side stringer, towards hopper web") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                                           "Hot Spot 4: Hopper web, below side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                                           "Hot Spot 5: Transverse web, above side stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6 , "Hot Spot 6: Side stringer, " +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6 , "Hot Spot 6: Side stringer, " +
                                     "to transverse web")
                      } ;
 
@@ -456,13 +456,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,"Hot Spot 1: Side stringer on ballast tank" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,"Hot Spot 1: Side stringer on ballast tank" +
                                       " side"),
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2, "Hot Spot 2: Radiused hopper sloping plate" +
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2, "Hot Spot 2: Radiused hopper sloping plate" +
                                       " on ballast tank side"),
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,"Hot Spot 3: Transverse web, below stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4, "Hot Spot 4: Transverse side web, above stringer") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,"Hot Spot 5: Inner hull longitudinal bulkhead " + "on ballast tank side")
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,"Hot Spot 3: Transverse web, below stringer") ,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4, "Hot Spot 4: Transverse side web, above stringer") ,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,"Hot Spot 5: Inner hull longitudinal bulkhead " + "on ballast tank side")
                      } ;
 
                     this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
@@ -473,18 +473,18 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // ships that are not bulk carriers.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                 {
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                         "Hot Spot 1: Plate in way of bracket toe") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Bracket toe in way of face plate termination")
                 } ;
                 this.HotSpotCombo.Add ( FatigueStructureDetails.Item16 , hotSpotCombo ) ;
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                 {
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                         "Hot Spot 1: Plate in way of bracket toe") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Bracket toe in way of face plate termination")
                 } ;
                 this.HotSpotCombo.Add ( FatigueStructureDetails.Item17 , hotSpotCombo ) ;
@@ -493,18 +493,18 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // Hotspot1 to Hotspot5 in order.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                 {
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                         "Hot Spot 1: Inner hull longitudinal bulkhead plate on cargo " +
                         "tank side connection to plane side of transverse bulkhead (i.e. opposite side to stiffening) " +
                         "at heel of transverse bulkhead horizontal stringer") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Transverse bulkhead plate on plane side (i.e. opposite stiffening) at heel of " +
                         "transverse bulkhead horizontal stringer") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                         "Hot Spot 3: Heel of transverse bulkhead horizontal stringer") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                         "Hot Spot 4: Side stringer in double side diagonally opposite horizontal stringer") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                         "Hot Spot 5: Side stringer in double side in line with horizontal stringer")
                 } ;
                 this.HotSpotCombo.Add ( FatigueStructureDetails.Item18 , hotSpotCombo ) ;
@@ -513,20 +513,20 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // are not bulk carriers.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                 {
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                         "Hot Spot 1: Bracket edge where a face plate is not fitted to the bracket") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Inner longitudinal bulkhead at bracket toe") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                         "Hot Spot 3: Transverse bulkhead at bracket toe") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                         "Hot Spot 4: Radius of bracket toe") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                         "Hot Spot 5: Where a face plate is fitted to the bracket, the weld connection of face plate to " +
                         "bracket in way of the face plate termination") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6,
                         "Hot Spot 6: Side stringer, in way of bracket toe") ,
-                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot7,
+                    new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot7,
                         "Hot Spot 7: Horizontal stringer in way of bracket toe")
                 } ;
                 this.HotSpotCombo.Add ( FatigueStructureDetails.Item19 , hotSpotCombo ) ;
@@ -536,11 +536,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
 
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Corners of the cut-out edge") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Connection of transverse web/lug-plate to longitudinal stiffener web") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                        "Hot Spot 3: Overlapping connection between transverse web and lug plate")
                  } ;
 
@@ -548,9 +548,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Butt weld in longitudinal stiffener web in way of scallop") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Deck plate in way of scallop")
                  } ;
 
@@ -563,27 +563,27 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                         "Hot Spot 1: Corrugation web above shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Corrugation web below shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                         "Hot Spot 3: Corrugation web above shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                        "Hot Spot 4: Corrugation web below shedder plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                        "Hot Spot 5: Corrugation flange") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6,
                        "Hot Spot 6: Gusset plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot7,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot7,
                        "Hot Spot 7: Corrugation flange") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot8,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot8,
                        "Hot Spot 8: Corrugation flange") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot9,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot9,
                        "Hot Spot 9: Lower stool plate to stool top plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot10,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot10,
                        "Hot Spot 10: Corrugation corner to stool top plate") ,
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot11,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot11,
                        "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
@@ -596,27 +596,27 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                      {
-                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                          new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                          "Hot Spot 1: Corrugation web above shedder plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                          "Hot Spot 2: Corrugation web below shedder plate") ,
-                             new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                             new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                          "Hot Spot 3: Corrugation web above shedder plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                         "Hot Spot 4: Corrugation web below shedder plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                         "Hot Spot 5: Corrugation flange") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot6,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6,
                         "Hot Spot 6: Gusset plate") ,
-                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot7,
+                        new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot7,
                         "Hot Spot 7: Shedder plate") ,
-                       new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot8,
+                       new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot8,
                         "Hot Spot 8: Corrugation flange") ,
-                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot9,
+                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot9,
                          "Hot Spot 9: Lower stool plate to stool top plate") ,
-                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot10,
+                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot10,
                          "Hot Spot 10: Corrugation corner to stool top plate") ,
-                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot11,
+                         new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot11,
                          "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
@@ -626,7 +626,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // again does not match its list position.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot12,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot12,
                        "Hot Spot 12: Intersection of shedder plates")
                  } ;
 
@@ -634,12 +634,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Corner of corrugation flange in way of " +
                       "inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                        "Hot Spot 3: Corner of corrugation web in way of inner bottom/lower stool top")
                  } ;
 
@@ -647,7 +647,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                        "Hot Spot 4: Inner bottom/lower stool top in way of brackets supporting " +
                       "corrugation web")
                  } ;
@@ -658,17 +658,17 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // entries repeat Item13 and Item14 and should stay in step with them.
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot1,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot1,
                        "Hot Spot 1: Inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot2,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                        "Hot Spot 2: Corner of corrugation flange in way of " +
                       "inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot3,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot3,
                        "Hot Spot 3: Corner of corrugation web in way of inner bottom/lower stool top") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot4,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot4,
                        "Hot Spot 4: Inner bottom/lower stool top in way of brackets supporting" +
                       " corrugation web") ,
-                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.Hotspot5,
+                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                        "Hot Spot 5: Edge of supporting brackets")
                  } ;
 

@@ -158,7 +158,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     break;
                 default:
                     dwWeldJCat.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TJoint, "T-Joint"));
-                    dwWeldJCat.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TransAttachments, "Trans.Attachment"));
+                    dwWeldJCat.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TransAttachment, "Trans.Attachment"));
                     dwWeldJCat.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.BTWelds, "Transverse Butt welds"));
                     dwWeldJCat.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LongWelds, "Longitudinal welds or attachments to plate edges"));
                     dwWeldJCat.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.LongAttachmentsBulb, "Longitudinal attachments on the flat bar or bulb profile"));

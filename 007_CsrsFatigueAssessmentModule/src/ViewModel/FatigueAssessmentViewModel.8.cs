@@ -187,9 +187,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private void PopulateBeamLocation()
         {
             BeamLocations = new List<KeyValuePair<StressLocation, string>>();
-            BeamLocations.Add(new KeyValuePair<StressLocation, string>(StressLocation.END_A, "End A"));
-            BeamLocations.Add(new KeyValuePair<StressLocation, string>(StressLocation.MID, "Mid"));
-            BeamLocations.Add(new KeyValuePair<StressLocation, string>(StressLocation.END_B, "End B"));
+            BeamLocations.Add(new KeyValuePair<StressLocation, string>(StressLocation.EndA, "End A"));
+            BeamLocations.Add(new KeyValuePair<StressLocation, string>(StressLocation.Mid, "Mid"));
+            BeamLocations.Add(new KeyValuePair<StressLocation, string>(StressLocation.EndB, "End B"));
         }
 
         void PrepareSurfaceType()

@@ -188,7 +188,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                     IsScreeningExecuted = SubStructure.IsScreeningExecuted.Value;
 
-                    if(SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Tjoint || SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Cruciform)
+                    if(SubStructure.WeldJoint.WeldJoint == WeldJointCategory.TJoint || SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Cruciform)
                     {
                         IsCrucOrTJoint = true;
                     }
@@ -674,7 +674,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             IsRename = false;
             SelectedXAxisOption = AxisDefinition.Node;
             SelectedYAxisOption = AxisDefinition.Node;
-            IsBulkCarrier = ShipTypeGeometry.Type == ShipType.BCA;
+            IsBulkCarrier = ShipTypeGeometry.Type == ShipType.BulkCarrier;
             if (IsBulkCarrier)
             {
                 // IsBCA is true only when the class notation is A.
@@ -714,7 +714,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 return;
             }
 
-            if (SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Tjoint || SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Cruciform)
+            if (SubStructure.WeldJoint.WeldJoint == WeldJointCategory.TJoint || SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Cruciform)
             {
                 IsCrucOrTJoint = true;
                 return;
@@ -753,7 +753,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             WeldJointCategoryList = new List<KeyValuePair<WeldJointCategory, string>>();
             WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.Cruciform, "Cruciform"));
-            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.Tjoint, "T-Joint"));
+            WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.TJoint, "T-Joint"));
             WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.Attachment, "Longitudinal attachments and doubling plates"));
             WeldJointCategoryList.Add(new KeyValuePair<WeldJointCategory, string>(WeldJointCategory.Connection, "Longitudinal attachments and doubling plates supported longitudinally"));
         }
@@ -886,18 +886,18 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             StrDetailTypes = new Dictionary<StructureDetailType, string>();
 
-            if (ShipTypeGeometry.Type != ShipType.BCA)
+            if (ShipTypeGeometry.Type != ShipType.BulkCarrier)
             {
-                StrDetailTypes.Add(StructureDetailType.StringerToe, "Toe of Stringer");
-                StrDetailTypes.Add(StructureDetailType.BracketToeOfTransWebFrame, "Bracket Toe of Trans. Web Frame");
+                StrDetailTypes.Add(StructureDetailType.ToeOfStringer, "Toe of Stringer");
+                StrDetailTypes.Add(StructureDetailType.BracketToeOfTransverseWebFrame, "Bracket Toe of Trans. Web Frame");
 
-                StrDetailType = StructureDetailType.StringerToe;
+                StrDetailType = StructureDetailType.ToeOfStringer;
             }
             else
             {
-                StrDetailTypes.Add(StructureDetailType.LowerHopperKnuckle, "Lower Hopper Welded Knuckle");
-                StrDetailTypes.Add(StructureDetailType.LowerStoolInner, "Lower Stool-Inner Bottom");
-                StrDetailType = StructureDetailType.LowerHopperKnuckle;
+                StrDetailTypes.Add(StructureDetailType.LowerHopperWeldedKnuckle, "Lower Hopper Welded Knuckle");
+                StrDetailTypes.Add(StructureDetailType.LowerStoolInnerBottom, "Lower Stool-Inner Bottom");
+                StrDetailType = StructureDetailType.LowerHopperWeldedKnuckle;
             }
 
             PstWelds = new Dictionary<bool, string>();
@@ -980,7 +980,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     StrIndex = 1;
                     IsSelected = true;
-                    if(ShipTypeGeometry.Type != ShipType.BCA)
+                    if(ShipTypeGeometry.Type != ShipType.BulkCarrier)
                     {
                         IsInputEnabled = true;
                     }
@@ -1001,12 +1001,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             switch (type)
             {
-                case StructureDetailType.StringerToe:
-                case StructureDetailType.BracketToeOfTransWebFrame:
+                case StructureDetailType.ToeOfStringer:
+                case StructureDetailType.BracketToeOfTransverseWebFrame:
                     ImageSource = "/Csrs.FatigueAssessmentModule;component/Images/Toe.png";
                     break;
-                case StructureDetailType.LowerHopperKnuckle:
-                case StructureDetailType.LowerStoolInner:
+                case StructureDetailType.LowerHopperWeldedKnuckle:
+                case StructureDetailType.LowerStoolInnerBottom:
                     ImageSource = "/Csrs.FatigueAssessmentModule;component/Images/Knuckle.png";
                     break;
             }
@@ -1406,13 +1406,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             switch (type)
             {
-                case StructureDetailType.StringerToe:
+                case StructureDetailType.ToeOfStringer:
                     return "Toe of Stringer";
-                case StructureDetailType.BracketToeOfTransWebFrame:
+                case StructureDetailType.BracketToeOfTransverseWebFrame:
                     return "Bracket Toe of Trans. Web Frame";
-                case StructureDetailType.LowerHopperKnuckle:
+                case StructureDetailType.LowerHopperWeldedKnuckle:
                     return "Lower Hopper Welded Knuckle";
-                case StructureDetailType.LowerStoolInner:
+                case StructureDetailType.LowerStoolInnerBottom:
                     return "Lower Stool-Inner Bottom";
                 default:
                     return string.Empty;
@@ -1578,7 +1578,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     SubStructure.WeldJoint.WeldJoint = SubStructure.WeldJoint.OldValue;
                     break;
                 case "ToeDistance":
-                    if (SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Tjoint || SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Cruciform)
+                    if (SubStructure.WeldJoint.WeldJoint == WeldJointCategory.TJoint || SubStructure.WeldJoint.WeldJoint == WeldJointCategory.Cruciform)
                     {
                         SubStructure.ToeDistance.Value = SubStructure.ToeDistance.OldValue;
                     }
@@ -1734,7 +1734,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 SubStructure = structure;
             }
 
-            if (ShipTypeGeometry.Type != ShipType.BCA)
+            if (ShipTypeGeometry.Type != ShipType.BulkCarrier)
             {
                 IsInputEnabled = true;
             }

@@ -17,9 +17,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Case types the enforced boundary conditions set their analyses from.
         CSRS,
         WARPSFracture,
-        WARPSLeak,
-        // The analysis types with fatigue load cases under the names the fatigue assessment uses.
-        Redistribution = Fatigue,
-        LD2D = Both
+        WARPSLeak
     }
 }

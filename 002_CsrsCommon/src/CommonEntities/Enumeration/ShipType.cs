@@ -139,8 +139,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] ProductCarrier, [Localize("None")] ORECarrier,
         // Members the fatigue assessment uses.
         [Localize("None")]
-        BCA,
-        [Localize("None")]
         Forward,
         [Localize("None")]
         ShuttleTankerSingle,

@@ -11,11 +11,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ToeOfStringer = 1,
         BracketToeOfTransverseWebFrame = 2,
         LowerHopperWeldedKnuckle = 3,
-        LowerStoolInnerBottom = 4,
-        // Members the fatigue assessment uses.
-        StringerToe = ToeOfStringer,
-        BracketToeOfTransWebFrame = BracketToeOfTransverseWebFrame,
-        LowerHopperKnuckle = LowerHopperWeldedKnuckle,
-        LowerStoolInner = LowerStoolInnerBottom
+        LowerStoolInnerBottom = 4
     }
 }

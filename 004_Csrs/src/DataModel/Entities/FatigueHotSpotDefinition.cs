@@ -64,12 +64,6 @@ namespace Csrs.DataModel.Entities
             SRPInvalidTolerance,        /*     3                  */
             NoElemCenterPolygon,        /*     4                   */
             SRPOutofPolygon,            /*    5                 */
-            // The same states under the names the fatigue assessment screen checks.
-            NoMatchLess4 = InvalidElemCount,
-            NoMatchValidElem = InvalidElement,
-            NoMatch4EleCPoly = SRPInvalidTolerance,
-            ElemLie4SameLine = NoElemCenterPolygon,
-            No4EleCPoly = SRPOutofPolygon,
 
         }
 

@@ -64,12 +64,7 @@ namespace Csrs.DataModel.Entities.Enums
         InnerBottomOrBhd,
         InnerHull,
         Ncn,
-        Tankers,
-        Water_Ballast_Tank = WaterBallastTank,
-        Void_Spaces = VoidSpacesOtherAreas,
-        BulkCargo_and_Water_Ballast = BulkCargoHoldWaterBallastHoldExceptLowerPart,
-        Lower_part_of_Cargo_and_Water_Ballast = LowerPartOfBulkCargoHoldWaterBallastTank,
-        CargoTorry_Tank = OilCargoTank
+        Tankers
     }
     /// <summary>
     /// Enum for hotspot location.
@@ -125,19 +120,7 @@ namespace Csrs.DataModel.Entities.Enums
         StiffenerToWebWeld,
         TransverseButtWeld,
         TransverseButtWeldLinerAdjacent,
-        WebToFlangeFilletWeld,
-        Hotspot1 = HotSpot1,
-        Hotspot2 = HotSpot2,
-        Hotspot3 = HotSpot3,
-        Hotspot4 = HotSpot4,
-        Hotspot5 = HotSpot5,
-        Hotspot6 = HotSpot6,
-        Hotspot7 = HotSpot7,
-        Hotspot8 = HotSpot8,
-        Hotspot9 = HotSpot9,
-        Hotspot10 = HotSpot10,
-        Hotspot11 = HotSpot11,
-        Hotspot12 = HotSpot12
+        WebToFlangeFilletWeld
     }
     /// <summary>
     /// Enum for  Joint type.
@@ -304,11 +287,7 @@ namespace Csrs.DataModel.Entities.Enums
     {
         EndA = 1,
         Mid = 2,
-        EndB = 3,
-        // Members the fatigue assessment view model uses.
-        END_A = EndA,
-        MID = Mid,
-        END_B = EndB
+        EndB = 3
     }
     /// <summary>
     /// Enum for Surface Type.
@@ -372,13 +351,7 @@ namespace Csrs.DataModel.Entities.Enums
         TransverseAttachment,
         TransverseButtWelds,
         TubeGusset,
-        TubeWeldedIndividualPlate,
-        Tjoint = TJoint,
-        TransAttachments = TransAttachment,
-        LongitudinalWelds = LogitudinalWelds,
-        LongitudinalAttachmentsBulb = LogitudinalAttachmentsOnFlatBarOrBulbProfile,
-        LongitudinalAttachmentsDoubling = LogitudinalAttachmentsAndDoublingPlates,
-        LongitudinalAttachmentsDoublingSupported = LogitudinalAttachmentsAndDoublingPlatesSupportedLongitudinally
+        TubeWeldedIndividualPlate
     }
     /// <summary>
     /// How a fatigue screening axis is given: by a node or by a vector.
