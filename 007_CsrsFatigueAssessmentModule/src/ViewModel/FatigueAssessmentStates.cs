@@ -1096,7 +1096,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             GroupNodeModel group = GetGroup(name);
             foreach (GroupNodeModel node in FEModelRepository.Instance.GroupTree.Nodes.SelectMany(n => new[] { n }.Concat(n.RecurseCollection())).ToList())
             {
-                node.GroupTreeItems?.Remove(group);
+                node.Children?.Remove(group);
             }
             FEModelRepository.Instance.GroupTree.Nodes.Remove(group);
         }

@@ -193,7 +193,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             m_isPopupOpen = true;
             // Deferred to ContextIdle so the dialog opens only after pending input and layout
             // work. m_isPopupOpen is already true while the call waits and is cleared only after
-            // the dialog result is handled.
+            // the dialog result is handled. Without an application there is nothing to wait for.
+            if (System.Windows.Application.Current == null)
+            {
+                AddNew();
+                return;
+            }
             System.Windows.Application.Current.Dispatcher.BeginInvoke(
         System.Windows.Threading.DispatcherPriority.ContextIdle,
         new Action(AddNew));

@@ -1097,18 +1097,10 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             return m_IsHotSpotRenaming || m_IsFolderRenaming || CheckUniqueName(name);
         }
 
-        /// <summary>Opens the popup that takes a new name.</summary>
+        /// <summary>Opens the dialog that takes a new name (of a hot spot or a folder, as m_isAddGroup says).</summary>
         private void PopupOpenTemplate()
         {
-            m_isPopupOpen = true;
-            if (m_isAddGroup)
-            {
-                IsAddNewHotSpotOpen = true;
-            }
-            else
-            {
-                IsAddNewOpen = true;
-            }
+            TriggerAddNew();
         }
 
         private void OpenAddFolderPopup()

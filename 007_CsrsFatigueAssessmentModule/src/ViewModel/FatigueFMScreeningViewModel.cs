@@ -1751,6 +1751,12 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             // rename does not queue a second dialog. ContextIdle lets the current selection and
             // binding updates finish first.
             m_isPopupOpen = true;
+            // Without an application there is no pending work to wait for.
+            if (Application.Current == null)
+            {
+                AddNew();
+                return;
+            }
             Application.Current.Dispatcher.BeginInvoke(new Action(AddNew), DispatcherPriority.ContextIdle, new object[] { });
         }
         

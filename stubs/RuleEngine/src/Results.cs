@@ -102,6 +102,12 @@ namespace CSRS.DAC
         public static readonly Dictionary<string, List<FatigueLifeResult>> Lives = new Dictionary<string, List<FatigueLifeResult>>();
         public static readonly Dictionary<string, double[]> ReadOutPoints = new Dictionary<string, double[]>();
         public static readonly Dictionary<string, int> SrpStatus = new Dictionary<string, int>();
+        /// <summary>
+        /// The screening results per screened structure (by name): the combined fatigue damage of
+        /// load combinations 1 to 4, the total fatigue damage, the fatigue life and the design life.
+        /// </summary>
+        public static readonly Dictionary<string, double[]> Screening = new Dictionary<string, double[]>();
+        public static readonly List<string> Screened = new List<string>();
     }
 
     /// <summary>One fatigue life result of a hot spot: its loading condition and surface (enum values) and lives.</summary>

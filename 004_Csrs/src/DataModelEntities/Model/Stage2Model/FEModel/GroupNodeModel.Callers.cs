@@ -141,35 +141,53 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         }
 
         /// <summary>
-        /// The node's children (its GroupTreeItems) under the names the fatigue assessment screen
-        /// reads them by.
+        /// The node's children under the names the fatigue assessment screen reads them by: a
+        /// folder's own Children (FolderModel keeps them apart from GroupTreeItems), else its
+        /// GroupTreeItems.
         /// </summary>
         [JsonIgnore]
         public ObservableCollection<GroupNodeModel> Children
         {
-            get { return this.GroupTreeItems; }
-            set { this.GroupTreeItems = value; }
+            get { return NodeChildren; }
+            set { NodeChildren = value; }
         }
 
         [JsonIgnore]
         public ObservableCollection<GroupNodeModel> ChildrenCollection
         {
-            get { return this.GroupTreeItems; }
-            set { this.GroupTreeItems = value; }
+            get { return NodeChildren; }
+            set { NodeChildren = value; }
         }
 
         [JsonIgnore]
         public ObservableCollection<GroupNodeModel> ChildNodesList
         {
-            get { return this.GroupTreeItems; }
-            set { this.GroupTreeItems = value; }
+            get { return NodeChildren; }
+            set { NodeChildren = value; }
         }
 
         [JsonIgnore]
         public ObservableCollection<GroupNodeModel> GroupNode
         {
-            get { return this.GroupTreeItems; }
-            set { this.GroupTreeItems = value; }
+            get { return NodeChildren; }
+            set { NodeChildren = value; }
+        }
+
+        private ObservableCollection<GroupNodeModel> NodeChildren
+        {
+            get
+            {
+                FolderModel folder = this as FolderModel;
+                return folder != null ? folder.Children : this.GroupTreeItems;
+            }
+            set
+            {
+                FolderModel folder = this as FolderModel;
+                if (folder != null)
+                    folder.Children = value;
+                else
+                    this.GroupTreeItems = value;
+            }
         }
 
         /// <summary>
@@ -228,11 +246,11 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         }
 
         /// <summary>
-        /// Every node below this one, depth first.
+        /// Every node below this one, depth first (a folder's nodes are its Children).
         /// </summary>
         public IEnumerable<GroupNodeModel> RecurseCollection()
         {
-            return (this.GroupTreeItems ?? Enumerable.Empty<GroupNodeModel>()).Flatten(n => n.GroupTreeItems);
+            return (this.NodeChildren ?? Enumerable.Empty<GroupNodeModel>()).Flatten(n => n.NodeChildren);
         }
 
         /// <summary>
