@@ -5,12 +5,15 @@ using System.Globalization;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
+using CSRS.DAC;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
+using Csrs.DataModel.Entities.Enums;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.FEModelModule.SharedServices;
@@ -157,6 +160,167 @@ namespace Csrs.Tests
                 Assert.Equal("HS-1", hotSpot.Text);
                 Assert.Same(hotSpot, vm.SelectedHotSpot);
                 Assert.Equal(new[] { "Add New Folder", "Add New Folder", "Add New Hot Spot" }, names.Headers);
+            });
+        }
+
+        /// <summary>A folder and a hot spot in it, made through the screen as a user makes them; the hot spot selected.</summary>
+        internal static FatigueHotSpotDefinition AddHotSpot(FatigueAssessmentViewModel vm, string folder, string hotSpot)
+        {
+            CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new TypingAddGroupView(folder, hotSpot));
+            vm.SelectedFolder = vm.FolderCollection.First(f => f.GroupName == "Add New");
+            vm.FolderChangedCommand.Execute(null);
+            vm.FolderChangedCommand.Execute(null);
+            vm.SelectedHotSpot = vm.HotSpotCollection.First(h => h.Text == "Add New");
+            vm.SelectedHotSpotLocationCommand.Execute(null);
+            return vm.SelectedHotSpot;
+        }
+
+        private static string PatranLog
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log"); }
+        }
+
+        /// <summary>The number of commands Patran has logged so far (the log is kept across runs).</summary>
+        internal static int PatranLogLength()
+        {
+            return File.Exists(PatranLog) ? File.ReadAllLines(PatranLog).Length : 0;
+        }
+
+        /// <summary>
+        /// The first count commands Patran logs after the first mark ones, other than the
+        /// fatigue screen's own construct/clear calls, once they have arrived (Patran logs them
+        /// as they come).
+        /// </summary>
+        internal static string[] PatranReceivedSince(int mark, int count)
+        {
+            string[] received = new string[0];
+            for (int i = 0; i < 300 && received.Length < count; i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                received = File.ReadAllLines(PatranLog).Skip(mark).Where(c => !c.StartsWith("csrs_fatassess")).ToArray();
+            }
+            return received.Take(count).ToArray();
+        }
+
+        /// <summary>
+        /// What Patran sends when the user picks in its window. Patran's messages reach the view
+        /// model on the socket's thread and go on through WPF's dispatcher, which the tests do
+        /// not have: the test hands the message to the screen's message handler as the
+        /// dispatcher does.
+        /// </summary>
+        internal static void PatranSends(object vm, string message)
+        {
+            vm.GetType().GetMethod("ProcessMessageFromPatran", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, new object[] { message });
+        }
+
+        /// <summary>
+        /// The hot spot's detail and location (as the two lists set them) give its joint type,
+        /// environment and detail type from the rule table; picking its node, plate and
+        /// stiffener asks Patran for each pick and takes the IDs Patran sends back, each pick
+        /// closing Patran's shared memory.
+        /// </summary>
+        [Fact]
+        public void HotSpotInput_TakesTheTablesValuesAndThePickedNodeAndElements()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                Root root;
+                FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
+                FatigueHotSpotDefinition hotSpot = AddHotSpot(vm, "Deck", "HS-1");
+
+                hotSpot.StructureDetail.Nvalue = FatigueStructureDetails.WeldedLowerHopperKnuckle;
+                vm.DetailChangedCommand.Execute(null);
+
+                Assert.Equal(Enumerable.Range(1, 6).Select(i => (FatigueHotSpotLocation)i), vm.HotSpotComboListList.Select(l => l.Key));
+                Assert.Equal(FatigueHotSpotLocation.HotSpot1, hotSpot.HotSpotLocation.Nvalue);
+                hotSpot.HotSpotLocation.Nvalue = FatigueHotSpotLocation.HotSpot2;
+                vm.LocationChangedCommand.Execute(null);
+                Assert.Equal(FatigueHotSpotLocation.HotSpot2, hotSpot.HotSpotLocation.Nvalue);
+
+                int mark = PatranLogLength();
+                vm.NodeEditStartCommand.Execute("Node");
+                PatranSends(vm, "FatAssess|Selected_NodeID|42|");
+                vm.FltDtlElemPickEditStartCommand.Execute("Plate");
+                PatranSends(vm, "FatAssess|Selected_PlateID|101|");
+                vm.FltDtlElemPickEditStartCommand.Execute("Beam");
+                PatranSends(vm, "FatAssess|Selected_StiffID|7|");
+
+                Assert.Equal(42, hotSpot.NodeId.Nvalue);
+                Assert.Equal(101, hotSpot.PlateId.Nvalue);
+                Assert.Equal(new[] { "7" }, hotSpot.BeamIds);
+                Assert.Equal(new[] { "csrs_select.picking|true|NODE|", "csrs_group.close_shm|20", "csrs_select.picking|true|PLATE|", "csrs_group.close_shm|20",
+                    "csrs_select.picking|true|STIFF|", "csrs_group.close_shm|20" }, PatranReceivedSince(mark, 6));
+            });
+        }
+
+        /// <summary>
+        /// The element rows of the hot spot's grid, each filled by picking its plate in Patran
+        /// (the view's grid hook, which the tests do not have, does nothing).
+        /// </summary>
+        internal static void PickElementRows(FatigueAssessmentViewModel vm, FatigueHotSpotDefinition hotSpot, params int[] plates)
+        {
+            vm.ViewCall = row => { };
+            for (int i = 0; i < plates.Length; i++)
+            {
+                hotSpot.ElementList.Add(new FatigueElement());
+                vm.FltDtlElemPickEditStartCommand.Execute(i.ToString());
+                PatranSends(vm, "FatAssess|Selected_PlateID|" + plates[i] + "|");
+            }
+        }
+
+        private static FatigueLifeResult Life(LoadingCondition condition, SurfaceType surface, double life, double damage)
+        {
+            return new FatigueLifeResult { LoadingCondition = (int)condition, Surface = (int)surface, FatigueLife = life, DamageRatio = damage, DesignLife = 25, RemainingLife = life - 5 };
+        }
+
+        /// <summary>
+        /// Calculate refuses a hot spot without its elements (with its message); with them the
+        /// engine (stand-in) gets the hot spot and gives back its lives: the lowest life per
+        /// surface is the hot spot's summary and is shown; browsing the results by folder, hot
+        /// spot, joint type and loading condition lists the rows of that condition.
+        /// </summary>
+        [Fact]
+        public void FatigueLife_IsCalculatedByTheEngineAndBrowsedByLoadingCondition()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                Root root;
+                FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
+                FatigueHotSpotDefinition hotSpot = AddHotSpot(vm, "Deck", "HS-7");
+                hotSpot.StructureDetail.Nvalue = FatigueStructureDetails.WeldedLowerHopperKnuckle;
+                vm.DetailChangedCommand.Execute(null);
+                hotSpot.JointType.Nvalue = FatigueJointType.Flange;
+                FatigueDb.Lives["HS-7"] = new List<FatigueLifeResult>
+                {
+                    Life(LoadingCondition.FullLoad, SurfaceType.Top, 31.5, 0.79),
+                    Life(LoadingCondition.NormalBallast, SurfaceType.Top, 28.0, 0.89),
+                    Life(LoadingCondition.FullLoad, SurfaceType.Bottom, 40.0, 0.62),
+                };
+
+                vm.CalculateFatigueCommand.Execute(null);
+                Assert.Equal("Elements cannot be blank and all the elements should be distinct.", dialogs.LastMessage);
+                Assert.Empty(hotSpot.ResultsSummary ?? new ObservableCollection<FatigueResultSummary>());
+
+                vm.SelectedSurfaceType = SurfaceType.Top;
+                PickElementRows(vm, hotSpot, 101, 102);
+                Assert.Equal(new[] { 101, 102 }, hotSpot.ElementList.Select(e => e.ElementID.Value));
+                vm.CalculateFatigueCommand.Execute(null);
+
+                Assert.Equal(new[] { "HS-7" }, FatigueDb.Assessed);
+                Assert.Equal(new[] { 28.0, 40.0 }, hotSpot.ResultsSummary.Select(r => r.FatigueLife.Value));
+                Assert.Equal(3, hotSpot.Results.Count);
+                Assert.Equal(28.0, vm.FatigueLife);
+                Assert.Equal(23.0, hotSpot.RemainingLife.Value);
+
+                vm.SelectedResType = ResultType.Both;
+                vm.SelectedResFolder = "Deck";
+                vm.SelectedResGroup = "HS-7";
+                vm.SelectedJointType = new KeyValuePair<FatigueJointType, string>(FatigueJointType.Flange, "Flange");
+                vm.LoadingCndtn = LoadingCondition.FullLoad;
+                vm.GetFatigueHotspotRuleCommand.Execute(null);
+
+                Assert.Equal(new[] { 31.5, 40.0 }, vm.FatigueHotSpots.Select(r => r.FatigueLife.Value));
+                Assert.All(vm.FatigueHotSpots, r => Assert.Equal(LoadingCondition.FullLoad, r.LoadingCondition.Value));
             });
         }
     }

@@ -532,6 +532,29 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     using System.Windows.Controls;
     using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
+    /// <summary>
+    /// The hot spot locations of a hot spot, looked up by its axis type as the detail handler does:
+    /// the locations of its structural detail (none while it has no detail).
+    /// </summary>
+    public class FatigueLocationLists
+    {
+        private readonly Dictionary<FatigueStructureDetails, List<KeyValuePair<FatigueHotSpotLocation, string>>> m_locations;
+        private readonly Csrs.DataModel.Entities.FatigueHotSpotDefinition m_hotSpot;
+
+        public FatigueLocationLists(Dictionary<FatigueStructureDetails, List<KeyValuePair<FatigueHotSpotLocation, string>>> locations, Csrs.DataModel.Entities.FatigueHotSpotDefinition hotSpot)
+        {
+            m_locations = locations;
+            m_hotSpot = hotSpot;
+        }
+
+        public bool TryGetValue(DefineAxisType axisType, out List<KeyValuePair<FatigueHotSpotLocation, string>> locations)
+        {
+            locations = null;
+            FatigueStructureDetails? detail = m_hotSpot?.StructureDetail.Nvalue;
+            return detail.HasValue && m_locations != null && m_locations.TryGetValue(detail.Value, out locations);
+        }
+    }
+
     /// <summary>Rejects a name that a node of the group already has.</summary>
     public class FatigueGroupNameValidator : ValidationRule
     {

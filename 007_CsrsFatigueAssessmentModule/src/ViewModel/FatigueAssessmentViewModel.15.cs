@@ -14,6 +14,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     {
         /// <summary>
         /// Builds the lookup from each structural detail to the hot spots a user can pick for it.
+        /// (ItemN below is the detail of value N, e.g. Item1 WeldedLowerHopperKnuckle.)
         /// Which details get an entry depends on the ship type. Bulk carriers get Item1 to Item15.
         /// Every other ship type gets Item1 to Item4, Item7 and Item9 to Item19, and never Item5,
         /// Item6 or Item8. A detail outside the set for the current branch has no key, so reading
@@ -66,7 +67,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // same identifiers and wording as the matching lists in the else branch. A wording
                 // change has to be made in both branches to keep the choices the same across ship
                 // types.
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item1 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.WeldedLowerHopperKnuckle , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -87,7 +88,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                       "Hot Spot 6: Side girder")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item2 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.RadiusedLowerHopperKnuckle , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -103,7 +104,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                 "Hot Spot 5: Inner hull longitudinal bulkhead on ballast tank side")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item3 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.WeldedUpperKnuckleConnection , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -119,7 +120,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                   "Hot Spot 5: Double bottom supporting floor in line with stool plate")
                       } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item4 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.TransBHDLowerStoolsToInnerBottom , hotSpotCombo );
 
                 // Item5 and Item8 exist only for bulk carriers. Each has two entries, and only the
                 // first entry's text differs between them.
@@ -131,7 +132,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                   "Hot Spot 2: Hold frame toe in way of face plate termination")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item5 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.UpperSideFRameBrackerToeCaseFlatBottomTopWingTank , hotSpotCombo );
 
                 // Item6 exists only for bulk carriers. Other ship types get no hatch corner detail
                 // from this method.
@@ -148,7 +149,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     "connection of face plate to bracket in way of the face plate termination")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item6 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.DeckPlatingLogitudinalHatchCoamingEndBracketToe , hotSpotCombo );
 
                 // The age split uses the integer value of ShipAge() against 11, and 11 itself
                 // falls on the "11 and above" side. For example, a value of 10 gives Item7 the
@@ -171,7 +172,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     "to transverse web")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.RadiusedUpperHopperKnuckle , hotSpotCombo ) ;
                 }
                 else if ( (int) currentProject.RuleVersionApplied.Value < 11 )
                 {
@@ -189,7 +190,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                           new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,"Hot Spot 5:Inner hull longitudinal bulkhead " + "on ballast tank side")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.RadiusedUpperHopperKnuckle , hotSpotCombo ) ;
                 }
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
@@ -200,7 +201,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                    "Hot Spot 2: Hold frame toe in way of face plate termination")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item8 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.LowerSdeFrameBracketToe , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -212,7 +213,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 3: Overlapping connection between transverse web and lug plate")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item9 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CutOutLongitudinalStiffenersWebFrame , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -222,7 +223,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 2: Deck plate in way of scallop")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item10 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.ScallopsIWOBlockJointsStrengthDeck , hotSpotCombo );
 
                 // Item11 is guarded by two separate ifs, not an if/else. They are complementary
                 // only while ShipAge() returns the same value on both calls. With the same value,
@@ -260,7 +261,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item11 , hotSpotCombo );
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStool , hotSpotCombo );
                 }
 
                 // This condition must stay the exact opposite of the one above. If both held, the
@@ -294,7 +295,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                          "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item11 , hotSpotCombo );
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStool , hotSpotCombo );
                 }
 
                 // Item12 holds a single entry keyed Hotspot12, continuing the numbering after the
@@ -305,7 +306,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 12: Intersection of shedder plates")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item12 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolIntersectingShedderPlates , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -318,7 +319,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 3: Corner of corrugation web in way of inner bottom/lower stool top")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item13 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolSingleShedderPlateWithoutBrackets , hotSpotCombo );
 
                 // Item14 holds only Hotspot4, whose identifier and text equal the fourth entry of
                 // Item15.
@@ -329,7 +330,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                       "corrugation web")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item14 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolSingleShedderPlateWithBrackets , hotSpotCombo );
 
                 // Item15 is Item13's three entries plus Item14's single entry, followed by a fifth
                 // for the supporting bracket edge. Wording shared with Item13 and Item14 should
@@ -350,7 +351,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 5: Edge of supporting brackets")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item15 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolOrInnerBottom , hotSpotCombo );
             }
             else
             {
@@ -373,7 +374,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                                                                                              "inner bottom plate")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item1 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.WeldedLowerHopperKnuckle , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -394,7 +395,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                      new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot6 , "Hot Spot 6: Side girder")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item2 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.RadiusedLowerHopperKnuckle , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -410,7 +411,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                               "Hot Spot 5: Inner hull longitudinal bulkhead " + "on ballast tank side")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item3 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.WeldedUpperKnuckleConnection , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -426,7 +427,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                         "Hot Spot 5: Double bottom supporting floor in line with stool plate")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item4 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.TransBHDLowerStoolsToInnerBottom , hotSpotCombo );
 
                 // Ships that are not bulk carriers still take their age from
                 // CsrInfo.BulkCarrierAddInfo. That object must therefore be filled for every ship
@@ -450,7 +451,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                     "to transverse web")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.RadiusedUpperHopperKnuckle , hotSpotCombo ) ;
                 }
                 else if ( (int) currentProject.RuleVersionApplied.Value < 11 )
                 {
@@ -465,7 +466,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                           new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,"Hot Spot 5: Inner hull longitudinal bulkhead " + "on ballast tank side")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item7 , hotSpotCombo ) ;
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.RadiusedUpperHopperKnuckle , hotSpotCombo ) ;
                 }
 
                 // Item16 and Item17 hold identical content but are separate list instances.
@@ -478,7 +479,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Bracket toe in way of face plate termination")
                 } ;
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item16 , hotSpotCombo ) ;
+                this.HotSpotCombo.Add ( FatigueStructureDetails.BracketToeOfTransverseWebFrame , hotSpotCombo ) ;
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                 {
@@ -487,7 +488,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot2,
                         "Hot Spot 2: Bracket toe in way of face plate termination")
                 } ;
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item17 , hotSpotCombo ) ;
+                this.HotSpotCombo.Add ( FatigueStructureDetails.ToeOfHorizontalStringer , hotSpotCombo ) ;
 
                 // Item18 is added only for ships that are not bulk carriers. Its five entries run
                 // Hotspot1 to Hotspot5 in order.
@@ -507,7 +508,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot5,
                         "Hot Spot 5: Side stringer in double side in line with horizontal stringer")
                 } ;
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item18 , hotSpotCombo ) ;
+                this.HotSpotCombo.Add ( FatigueStructureDetails.HeelOfHorizontalStringerWithoutBackingBracket , hotSpotCombo ) ;
 
                 // Item19 has seven entries, Hotspot1 to Hotspot7, and is added only for ships that
                 // are not bulk carriers.
@@ -529,7 +530,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     new KeyValuePair<FatigueHotSpotLocation , string> ( FatigueHotSpotLocation.HotSpot7,
                         "Hot Spot 7: Horizontal stringer in way of bracket toe")
                 } ;
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item19 , hotSpotCombo ) ;
+                this.HotSpotCombo.Add ( FatigueStructureDetails.HeelOfHorizontalStringerWithBackingBracket , hotSpotCombo ) ;
                 // In this branch Item9 and Item10 are added after Item19, while the bulk carrier
                 // branch adds them after Item8. Dictionary does not document an enumeration order,
                 // so code that walks HotSpotCombo should not rely on the order of insertion.
@@ -544,7 +545,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 3: Overlapping connection between transverse web and lug plate")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item9 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CutOutLongitudinalStiffenersWebFrame , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -554,7 +555,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 2: Deck plate in way of scallop")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item10 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.ScallopsIWOBlockJointsStrengthDeck , hotSpotCombo );
 
                 // The same two-if pattern for Item11 as in the bulk carrier branch. The two
                 // conditions must stay exact opposites on the same ShipAge() value, or Item11 is
@@ -587,7 +588,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item11 , hotSpotCombo );
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStool , hotSpotCombo );
                 }
 
                 // Opposite of the under-11 test above. Item11 here carries "Shedder plate" as
@@ -620,7 +621,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                          "Hot Spot 11: Gusset plate in way of corrugation corner")
                      } ;
 
-                    this.HotSpotCombo.Add ( FatigueStructureDetails.Item11 , hotSpotCombo );
+                    this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStool , hotSpotCombo );
                 }
                 // Same single Hotspot12 entry as in the bulk carrier branch, so the identifier
                 // again does not match its list position.
@@ -630,7 +631,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 12: Intersection of shedder plates")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item12 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolIntersectingShedderPlates , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -643,7 +644,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 3: Corner of corrugation web in way of inner bottom/lower stool top")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item13 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolSingleShedderPlateWithoutBrackets , hotSpotCombo );
 
                 hotSpotCombo = new List<KeyValuePair<FatigueHotSpotLocation , string>>
                  {
@@ -652,7 +653,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                       "corrugation web")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item14 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolSingleShedderPlateWithBrackets , hotSpotCombo );
 
                 // Same five-entry Item15 list as in the bulk carrier branch. Its first four
                 // entries repeat Item13 and Item14 and should stay in step with them.
@@ -672,7 +673,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                        "Hot Spot 5: Edge of supporting brackets")
                  } ;
 
-                this.HotSpotCombo.Add ( FatigueStructureDetails.Item15 , hotSpotCombo );
+                this.HotSpotCombo.Add ( FatigueStructureDetails.CorrugatedTransverseBHDToLowerStoolOrInnerBottom , hotSpotCombo );
             }
         }
     }

@@ -57,13 +57,23 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 }
                 // This runs on the UI thread and blocks until it finishes, because
                 // FillResultSummary sets bound properties. The caller may therefore run this
-                // method off the UI thread.
-                System.Windows.Application.Current.Dispatcher.Invoke(
-                    (Action)(() =>
-                    {
-                        FillResultSummary();
-                    }));
+                // method off the UI thread. Without an application there is no UI thread.
+                if (System.Windows.Application.Current == null)
+                {
+                    FillResultSummary();
+                    return;
+                }
+                FillResultSummaryOnUIThread();
             }
+        }
+
+        private void FillResultSummaryOnUIThread()
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(
+                (Action)(() =>
+                {
+                    FillResultSummary();
+                }));
         }
 
         /// <summary>

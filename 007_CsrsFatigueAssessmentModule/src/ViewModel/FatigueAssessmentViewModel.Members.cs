@@ -1234,8 +1234,14 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private List<KeyValuePair<FatigueEnvironment, string>> m_dctHotSpotCurEnv { get { return EnvironmentList; } }
         private Dictionary<Tuple<FatigueStructureDetails, FatigueHotSpotLocation>, Tuple<FatigueJointType, FatigueEnvironment, string>> m_dctCurrentLocationCombos { get { return JointAndEnvDetails; } }
 
-        /// <summary>The locations of the hot spots per axis definition type.</summary>
-        private Dictionary<DefineAxisType, List<KeyValuePair<FatigueHotSpotLocation, string>>> Dictionary { get; } = new Dictionary<DefineAxisType, List<KeyValuePair<FatigueHotSpotLocation, string>>>();
+        /// <summary>
+        /// The hot spot locations the detail handler lists for the selected hot spot (its axis
+        /// type as the key): those of the hot spot's structural detail.
+        /// </summary>
+        private FatigueLocationLists Dictionary
+        {
+            get { return new FatigueLocationLists(HotSpotDetails, SelectedHotSpot); }
+        }
 
         private List<KeyValuePair<FatigueHotSpotLocation, string>> LocationData
         {

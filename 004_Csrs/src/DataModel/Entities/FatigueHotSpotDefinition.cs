@@ -2168,11 +2168,11 @@ namespace Csrs.DataModel.Entities
             set { NodeStatus = value; }
         }
 
-        /// <summary>The type of the hot spot's detail ("TypeA", "TypeB", "CruciformFlange" ...).</summary>
+        /// <summary>The type of the hot spot's detail ("TypeA", "TypeB", "CruciformFlange" ...; empty while none).</summary>
         [JsonIgnore]
         public string SpotLocation
         {
-            get { return HotType.Value; }
+            get { return HotType.Value ?? string.Empty; }
         }
 
         [JsonIgnore]
