@@ -33,15 +33,27 @@ namespace Csrs.Tests
     public class FatigueTests
     {
         /// <summary>
-        /// A bulk carrier project with an activated FE model (id 4) in a folder of its own; the
-        /// group tree services as the FE module registers them; the assessment screen resolved as
-        /// the fatigue module registers it and opened.
+        /// The project (OpenProject); the assessment screen resolved as the fatigue module
+        /// registers it and opened.
         /// </summary>
         internal static FatigueAssessmentViewModel OpenAssessment(IUnityContainer screens, out Root root)
         {
+            root = OpenProject();
+            var vm = screens.Resolve<FatigueAssessmentViewModel>();
+            CommonSetup.Container().RegisterInstance<IFatigueAsmentGTinteractions>("FatigueAssessmentViewModel", vm);
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("FatigueAssessmentView", UriKind.Relative)));
+            return vm;
+        }
+
+        /// <summary>
+        /// A bulk carrier project in a folder of its own, with an activated FE model (id 4), and
+        /// the group tree services as the FE module registers them.
+        /// </summary>
+        internal static Root OpenProject()
+        {
             string folder = Path.Combine(Path.GetTempPath(), "fatigue-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            root = new Root();
+            var root = new Root();
             root.ProjectModel.ProjectFolder.Value = folder;
             var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
             model.ModelName.Value = "Hold";
@@ -55,11 +67,7 @@ namespace Csrs.Tests
             app.RegisterType<IGroupTreeOperationsMediator, GroupTreeFtAssessmentservices>("FatigueAssessmentGTOperations");
             app.RegisterType<IGTFatigueScrnServices, GroupTreeFatigueScrnServices>("GroupTreeFatigueScrnServices");
             app.RegisterType<IGroupTreeOperationsMediator, GroupTreeFatigueScrnServices>("FatigueScrnGTOperations");
-
-            var vm = screens.Resolve<FatigueAssessmentViewModel>();
-            app.RegisterInstance<IFatigueAsmentGTinteractions>("FatigueAssessmentViewModel", vm);
-            vm.OnNavigatedTo(new NavigationContext(null, new Uri("FatigueAssessmentView", UriKind.Relative)));
-            return vm;
+            return root;
         }
 
         /// <summary>
@@ -321,6 +329,83 @@ namespace Csrs.Tests
 
                 Assert.Equal(new[] { 31.5, 40.0 }, vm.FatigueHotSpots.Select(r => r.FatigueLife.Value));
                 Assert.All(vm.FatigueHotSpots, r => Assert.Equal(LoadingCondition.FullLoad, r.LoadingCondition.Value));
+            });
+        }
+
+        /// <summary>
+        /// The mediator the screening folders take (they resolve the fine mesh screening's, which
+        /// the fatigue screening never calls).
+        /// </summary>
+        private sealed class FolderOperations : IGroupTreeOperationsMediator
+        {
+            public FolderOperations(GroupNodeModel groupNode)
+            {
+                GroupNode = groupNode;
+            }
+
+            public GroupNodeModel GroupNode { get; private set; }
+            public void ExecuteOperation(GroupTreeCommand command) { }
+            public bool CanExecuteOperation(GroupTreeCommand command) { return false; }
+            public string GetEvalResultDescription() { return string.Empty; }
+        }
+
+        /// <summary>
+        /// The screening folders of the group tree as the FE model tree makes them for a bulk
+        /// carrier; the screening screen resolved as the fatigue module registers it and opened.
+        /// </summary>
+        private static FatigueFMScreeningViewModel OpenScreening(IUnityContainer screens)
+        {
+            OpenProject();
+            CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, FolderOperations>("FineMeshGTOperations");
+            var screening = new ScreeningFolderModel { GroupName = "Fatigue Screening" };
+            screening.Children.Add(new ScreeningFolderModel { GroupName = "Lower Hopper Welded Knuckle" });
+            screening.Children.Add(new ScreeningFolderModel { GroupName = "Lower Stool-Inner Bottom" });
+            FEModelRepository.Instance.GroupTree.Nodes.Add(screening);
+            var vm = screens.Resolve<FatigueFMScreeningViewModel>();
+            CommonSetup.Container().RegisterInstance<IFatigueScrnGTInteractions>("FatigueFMScreeningViewModel", vm);
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("FatigueFMScreeningView", UriKind.Relative)));
+            return vm;
+        }
+
+        /// <summary>
+        /// Picking "Add New" takes the structure's name in the dialog and the tree gets the
+        /// structure under the detail's folder; its hot spot node is picked in Patran.
+        /// Calculate screens it through the engine (stand-in): while the engine has no result
+        /// for it the node fails and nothing is screened; with one, its damages and lives are
+        /// the engine's and it is screened.
+        /// </summary>
+        [Fact]
+        public void Screening_AddsAStructureAndScreensItThroughTheEngine()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                FatigueFMScreeningViewModel vm = OpenScreening(screens);
+                CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new TypingAddGroupView("K-1"));
+
+                vm.SubStructure = vm.FatScreeningStructures.First(s => s.Name == "Add New");
+
+                FatigueFMSubStructure structure = vm.SubStructure;
+                Assert.Equal("K-1", structure.Name);
+                GroupNodeModel knuckle = FEModelRepository.Instance.GroupTree.Nodes.Single(n => n.GroupName == "Fatigue Screening").Children[0];
+                Assert.Same(structure, knuckle.Children.Single());
+                Assert.Equal(StructureDetailType.LowerHopperWeldedKnuckle, structure.StrDetailType.Value);
+
+                vm.NodeEditStartingCommand.Execute("Node");
+                PatranSends(vm, "FatScreen|Selected_NodeID|3301|");
+                Assert.Equal(3301, structure.HotSpotNodeID.Value);
+
+                FatigueDb.Screening.Remove("K-1");
+                vm.CalculateCommand.Execute(null);
+                Assert.Equal(GroupTreeNodeStatus.GroupFailed, structure.NodeStatus);
+                Assert.False(vm.IsScreeningExecuted);
+
+                FatigueDb.Screening["K-1"] = new[] { 0.11, 0.22, 0.13, 0.04, 0.5, 50.0, 25.0 };
+                vm.CalculateCommand.Execute(null);
+                Assert.True(vm.IsScreeningExecuted);
+                Assert.Equal(GroupTreeNodeStatus.Complete, structure.NodeStatus);
+                Assert.Equal(new double?[] { 0.11, 0.22, 0.13, 0.04, 0.5, 50.0, 25.0 },
+                    new[] { structure.CFDLC1.Nvalue, structure.CFDLC2.Nvalue, structure.CFDLC3.Nvalue, structure.CFDLC4.Nvalue, structure.TFD.Nvalue, structure.TF.Nvalue, structure.DTF.Nvalue });
+                Assert.Equal(new[] { "K-1" }, FatigueDb.Screened);
             });
         }
     }

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -171,10 +170,10 @@ namespace Csrs.FEModelModule.SharedServices
         /// </summary>
         private void Screen(FatigueFMSubStructure structure)
         {
-            var structures = new List<FatigueFMSubStructure> { structure };
+            var structures = new ObservableCollection<FatigueFMSubStructure> { structure };
             using (var screen = new ManagedFatigueScreen())
             {
-                screen.FatigueScreenData(structures, new ArrayList(), new ArrayList());
+                screen.FatigueScreenData(structures, new List<CompartmentInformation>(), TankDetectionModel.GetTankDefinitions().ToList());
                 int errCode = screen.Execute();
                 if (errCode == 0)
                 {
@@ -185,7 +184,7 @@ namespace Csrs.FEModelModule.SharedServices
                 else
                 {
                     structure.NodeStatus = GroupTreeNodeStatus.GroupFailed;
-                    m_evalResult = "Fatigue screening of " + structure.Name + " failed (FTG" + errCode.ToString("D4") + ").";
+                    m_evalResult = "Fatigue screening of " + structure.Name + " failed (RFS" + errCode.ToString("D4") + ").";
                     CsrsFrameworkHelper.Log(m_evalResult, EnumCategory.Error, EnumPriority.High);
                 }
             }

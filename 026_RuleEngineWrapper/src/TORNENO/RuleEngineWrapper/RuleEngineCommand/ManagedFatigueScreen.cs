@@ -1,5 +1,5 @@
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.DataModel.Entities;
 using CSRS.DAC;
@@ -19,7 +19,7 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
         private int errCode_;
         private string addErrMsg_;
 
-        public void FatigueScreenData(IEnumerable<FatigueFMSubStructure> structures, IList compartments, IList tanks)
+        public void FatigueScreenData(ObservableCollection<FatigueFMSubStructure> structures, List<CompartmentInformation> compartments, List<TankDefinition> tanks)
         {
             structures_ = structures == null ? null : structures.ToList();
         }
@@ -73,7 +73,7 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
 
         protected override string getErrPrefix()
         {
-            return "FTG";
+            return "RFS";
         }
     }
 }
