@@ -10,6 +10,9 @@ namespace Csrs.Common.Base
     /// </summary>
     public partial class DataAttribute<T>
     {
+        /// <summary>The value (the type's default when none was set).</summary>
+        public T GetValueOrDefault() => Value;
+
         /// <summary>
         /// Name of the property the attribute holds in its item.
         /// </summary>
@@ -201,6 +204,10 @@ namespace Csrs.Common.Base
         }
 
         public void AssignValue(T value) => Value = value;
+
+        /// <summary>Other names of Value and of InputType (whether the value was typed or calculated).</summary>
+        public T DataValue { get => Value; set => Value = value; }
+        public EnumInputType IsCalculated { get => InputType; set => InputType = value; }
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
 

@@ -177,7 +177,6 @@ namespace Csrs.FEModelModule.SharedServices
                 int errCode = screen.Execute();
                 if (errCode == 0)
                 {
-                    screen.GetResults(structures);
                     structure.NodeStatus = GroupTreeNodeStatus.Complete;
                     m_evalResult = string.Empty;
                 }

@@ -7,34 +7,47 @@ using CSRS.DAC;
 namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
 {
     /// <summary>
-    /// The fatigue screening command, written from its callers (the group tree's screening
-    /// evaluation and the batch re-run): FatigueScreenData hands the screened structures, the
-    /// compartments and the default tanks to the engine, Execute screens them and GetResults takes
-    /// the engine's damages and lives into the structures. Error 1: no structure; error 2: the
-    /// engine has no result for a structure (the message names it).
+    /// The fatigue screening command (its callers: the group tree's screening evaluation and the
+    /// batch re-run): the sub-structures to screen with the compartments and tanks around them;
+    /// Execute screens them and GetResults takes the engine's damages and lives into the
+    /// structures. Error 1: no sub-structure given; error 2: the engine has no result for a
+    /// sub-structure (the message names it). Errors are reported under the RFS prefix.
     /// </summary>
     public class ManagedFatigueScreen : ManagedRuleCommand
     {
-        private List<FatigueFMSubStructure> structures_;
+        private List<FatigueFMSubStructure> structures_ = new List<FatigueFMSubStructure>();
+        private List<CompartmentInformation> compartments_ = new List<CompartmentInformation>();
+        private List<TankDefinition> tanks_ = new List<TankDefinition>();
         private int errCode_;
         private string addErrMsg_;
 
         public void FatigueScreenData(ObservableCollection<FatigueFMSubStructure> structures, List<CompartmentInformation> compartments, List<TankDefinition> tanks)
         {
-            structures_ = structures == null ? null : structures.ToList();
+            structures_ = new List<FatigueFMSubStructure>(structures ?? new ObservableCollection<FatigueFMSubStructure>());
+            compartments_ = compartments ?? new List<CompartmentInformation>();
+            tanks_ = tanks ?? new List<TankDefinition>();
         }
 
+        /// <summary>
+        /// Screens the sub-structures; 0 on success, when they hold the engine's results (the
+        /// group tree's evaluation reads them from there; the batch re-run asks GetResults).
+        /// </summary>
         public override int Execute()
         {
             addErrMsg_ = null;
-            if (structures_ == null || structures_.Count == 0)
+            if (structures_.Count == 0)
             {
                 return errCode_ = 1;
             }
             FatigueDb.Screened.Clear();
             FatigueDb.Screened.AddRange(structures_.Select(s => s.Name));
             addErrMsg_ = structures_.Select(s => s.Name).FirstOrDefault(n => !FatigueDb.Screening.ContainsKey(n));
-            return errCode_ = addErrMsg_ == null ? 0 : 2;
+            if (addErrMsg_ != null)
+            {
+                return errCode_ = 2;
+            }
+            GetResults(structures_);
+            return errCode_ = 0;
         }
 
         /// <summary>
