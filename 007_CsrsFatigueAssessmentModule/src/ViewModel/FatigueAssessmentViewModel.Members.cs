@@ -1097,18 +1097,10 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             return m_IsHotSpotRenaming || m_IsFolderRenaming || CheckUniqueName(name);
         }
 
-        /// <summary>Opens the popup that takes a new name.</summary>
+        /// <summary>Opens the dialog that takes a new name (of a hot spot or a folder, as m_isAddGroup says).</summary>
         private void PopupOpenTemplate()
         {
-            m_isPopupOpen = true;
-            if (m_isAddGroup)
-            {
-                IsAddNewHotSpotOpen = true;
-            }
-            else
-            {
-                IsAddNewOpen = true;
-            }
+            TriggerAddNew();
         }
 
         private void OpenAddFolderPopup()
@@ -1242,8 +1234,14 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private List<KeyValuePair<FatigueEnvironment, string>> m_dctHotSpotCurEnv { get { return EnvironmentList; } }
         private Dictionary<Tuple<FatigueStructureDetails, FatigueHotSpotLocation>, Tuple<FatigueJointType, FatigueEnvironment, string>> m_dctCurrentLocationCombos { get { return JointAndEnvDetails; } }
 
-        /// <summary>The locations of the hot spots per axis definition type.</summary>
-        private Dictionary<DefineAxisType, List<KeyValuePair<FatigueHotSpotLocation, string>>> Dictionary { get; } = new Dictionary<DefineAxisType, List<KeyValuePair<FatigueHotSpotLocation, string>>>();
+        /// <summary>
+        /// The hot spot locations the detail handler lists for the selected hot spot (its axis
+        /// type as the key): those of the hot spot's structural detail.
+        /// </summary>
+        private FatigueLocationLists Dictionary
+        {
+            get { return new FatigueLocationLists(HotSpotDetails, SelectedHotSpot); }
+        }
 
         private List<KeyValuePair<FatigueHotSpotLocation, string>> LocationData
         {

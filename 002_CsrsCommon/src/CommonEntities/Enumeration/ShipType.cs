@@ -143,8 +143,6 @@
         [Localize("None")] ChemicalTanker,
         // Members the fatigue assessment uses.
         [Localize("None")]
-        BCA,
-        [Localize("None")]
         Forward,
         [Localize("None")]
         ShuttleTankerSingle,

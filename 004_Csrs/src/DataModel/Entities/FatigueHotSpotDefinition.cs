@@ -64,12 +64,6 @@ namespace Csrs.DataModel.Entities
             SRPInvalidTolerance,        /*     3                  */
             NoElemCenterPolygon,        /*     4                   */
             SRPOutofPolygon,            /*    5                 */
-            // The same states under the names the fatigue assessment screen checks.
-            NoMatchLess4 = InvalidElemCount,
-            NoMatchValidElem = InvalidElement,
-            NoMatch4EleCPoly = SRPInvalidTolerance,
-            ElemLie4SameLine = NoElemCenterPolygon,
-            No4EleCPoly = SRPOutofPolygon,
 
         }
 
@@ -2174,11 +2168,11 @@ namespace Csrs.DataModel.Entities
             set { NodeStatus = value; }
         }
 
-        /// <summary>The type of the hot spot's detail ("TypeA", "TypeB", "CruciformFlange" ...).</summary>
+        /// <summary>The type of the hot spot's detail ("TypeA", "TypeB", "CruciformFlange" ...; empty while none).</summary>
         [JsonIgnore]
         public string SpotLocation
         {
-            get { return HotType.Value; }
+            get { return HotType.Value ?? string.Empty; }
         }
 
         [JsonIgnore]
