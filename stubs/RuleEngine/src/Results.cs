@@ -55,11 +55,17 @@ namespace CSRS.DAC
         public readonly HashSet<int> Nodes = new HashSet<int>();
         public readonly Dictionary<int, float> Thickness = new Dictionary<int, float>();
         public readonly Dictionary<int, float> YieldStress = new Dictionary<int, float>();
+        /// <summary>The x, y, z of the nodes that have them.</summary>
+        public readonly Dictionary<int, double[]> NodeCoordinates = new Dictionary<int, double[]>();
+        /// <summary>The nodes of each element that has them.</summary>
+        public readonly Dictionary<int, int[]> ElementNodes = new Dictionary<int, int[]>();
 
         public void Clear()
         {
             ElementTypes.Clear();
             Nodes.Clear();
+            NodeCoordinates.Clear();
+            ElementNodes.Clear();
             Thickness.Clear();
             YieldStress.Clear();
         }
@@ -70,6 +76,8 @@ namespace CSRS.DAC
             Clear();
             foreach (KeyValuePair<int, int> e in other.ElementTypes) ElementTypes.Add(e.Key, e.Value);
             Nodes.UnionWith(other.Nodes);
+            foreach (KeyValuePair<int, double[]> e in other.NodeCoordinates) NodeCoordinates.Add(e.Key, e.Value);
+            foreach (KeyValuePair<int, int[]> e in other.ElementNodes) ElementNodes.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.Thickness) Thickness.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.YieldStress) YieldStress.Add(e.Key, e.Value);
         }
@@ -105,6 +113,12 @@ namespace CSRS.DAC
         public static readonly Dictionary<string, List<FatigueLifeResult>> Lives = new Dictionary<string, List<FatigueLifeResult>>();
         public static readonly Dictionary<string, double[]> ReadOutPoints = new Dictionary<string, double[]>();
         public static readonly Dictionary<string, int> SrpStatus = new Dictionary<string, int>();
+        /// <summary>
+        /// The screening results per screened structure (by name): the combined fatigue damage of
+        /// load combinations 1 to 4, the total fatigue damage, the fatigue life and the design life.
+        /// </summary>
+        public static readonly Dictionary<string, double[]> Screening = new Dictionary<string, double[]>();
+        public static readonly List<string> Screened = new List<string>();
     }
 
     /// <summary>One fatigue life result of a hot spot: its loading condition and surface (enum values) and lives.</summary>
