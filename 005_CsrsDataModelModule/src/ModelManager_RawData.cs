@@ -85,7 +85,7 @@ namespace Csrs.DataModelModule
                     // depends on ShipSide.
                     if (bhdInfo.BhdDHOTInfoColl != null)
                     {
-                        var data = bhdInfo.BhdDHOTInfoColl.FirstOrDefault(p => bhdInfo.BHDInfoColl.Any(b => b.BulkHeadID.Value == p.BulkHeadID.Value && b.TypeOfBulkHead.Value == BulkHeadType.fore));
+                        var data = bhdInfo.BhdDHOTInfoColl.FirstOrDefault(p => p.TypeOfBulkHead.Value == BulkHeadType.fore);
                         if (data != null)
                         {
                             if (bulkhead.CargoID.Value == data.BulkHeadID.Value)

@@ -172,13 +172,13 @@ namespace Csrs.LDCSDataAccessWrapper
             SymbolInfoMap = ldcsDataIntegration.LDCSshipProject.SymbolMap;
             LdcsInput.MBLKMap = ldcsDataIntegration.LDCSshipProject.mblkMap;
 
-            if (PFilter.rFilter.shipType == ShipType.BULK)
+            if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
             {
-                LdcsInput.loadingManual.bcLoadingManual = PFilter.oFilter.bcOptionalRuleFilter.loadingManual;
+                LdcsInput.LoadingManual.bcLoadingManual = PFilter.oFilter.bcOptionalRuleFilter.loadingManual;
             }
-            else if (PFilter.rFilter.shipType == ShipType.TANKER)
+            else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
             {
-                LdcsInput.loadingManual.otLoadingManual = PFilter.oFilter.otOptionalRuleFilter.loadingManual;
+                LdcsInput.LoadingManual.otLoadingManual = PFilter.oFilter.otOptionalRuleFilter.loadingManual;
             }
 
             PFilter.ruleVersionStr = ruleVersionStr;
@@ -238,7 +238,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     reqFilterComparison = false;
                 }
 
-                if (pFilter1.rFilter.shipType == ShipType.BULK)
+                if (pFilter1.rFilter.shipType == ModelEnum.ShipType.BC)
                 {
                     if (pFilter1.rFilter.midHoldStatus == pFilter2.rFilter.midHoldStatus &&
                         pFilter1.oFilter.bcOptionalRuleFilter.bHoldLocation == pFilter2.oFilter.bcOptionalRuleFilter.bHoldLocation &&
@@ -294,7 +294,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     reqFilterComparison = false;
                 }
 
-                if (PFilter.rFilter.shipType == ShipType.BULK)
+                if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
                 {
                     if (PFilter.rFilter.midHoldStatus == PreviousFilter.rFilter.midHoldStatus &&
                         PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation == PreviousFilter.oFilter.bcOptionalRuleFilter.bHoldLocation &&
@@ -309,7 +309,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     }
                     totalcomparison = reqFilterComparison && mhsFlag;
                 }
-                else if (PFilter.rFilter.shipType == ShipType.TANKER)
+                else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
                 {
                     if (PFilter.oFilter.otOptionalRuleFilter.crosstie == PreviousFilter.oFilter.otOptionalRuleFilter.crosstie)
                     {
@@ -402,14 +402,14 @@ namespace Csrs.LDCSDataAccessWrapper
             bool bulkMblkComparison = true;
             bool tankerComparison = false;
 
-            LoadingManual curLdcsInputManual = curLdcsInput.loadingManual;
-            Dictionary<BcLoadingManual, List<float>> curLdcsInputMBKMap
+            LoadingManual curLdcsInputManual = curLdcsInput.LoadingManual;
+            Dictionary<ModelEnum.BcLoadingManual, List<float>> curLdcsInputMBKMap
                 = curLdcsInput.MBLKMap;
-            OtCrosstie curOtCrosstie = curLdcsInput.otCrosstie;
+            ModelEnum.OtCrosstie curOtCrosstie = curLdcsInput.OtCrosstie;
 
-            if (PFilter.rFilter.shipType == ShipType.BULK)
+            if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
             {
-                if (curLdcsInputManual.bcLoadingManual == prevLdcsInput.loadingManual.bcLoadingManual)
+                if (curLdcsInputManual.bcLoadingManual == prevLdcsInput.LoadingManual.bcLoadingManual)
                 {
                     bulkComparison = true;
                 }
@@ -423,27 +423,27 @@ namespace Csrs.LDCSDataAccessWrapper
                 List<float> cMaxBelow = new List<float>();
                 List<float> pMaxBelow = new List<float>();
 
-                foreach (KeyValuePair<BcLoadingManual, List<float>> bc_mblk in curLdcsInputMBKMap)
+                foreach (KeyValuePair<ModelEnum.BcLoadingManual, List<float>> bc_mblk in curLdcsInputMBKMap)
                 {
-                    BcLoadingManual key = bc_mblk.Key;
-                    if (key == BcLoadingManual.LM_ABOVE)
+                    ModelEnum.BcLoadingManual key = bc_mblk.Key;
+                    if (key == ModelEnum.BcLoadingManual.BLA)
                     {
                         cMaxAbove = bc_mblk.Value;
                     }
-                    else if (key == BcLoadingManual.LM_BELOW)
+                    else if (key == ModelEnum.BcLoadingManual.BLF)
                     {
                         cMaxBelow = bc_mblk.Value;
                     }
                 }
 
-                foreach (KeyValuePair<BcLoadingManual, List<float>> bc_mblk in prevLdcsInput.MBLKMap)
+                foreach (KeyValuePair<ModelEnum.BcLoadingManual, List<float>> bc_mblk in prevLdcsInput.MBLKMap)
                 {
-                    BcLoadingManual key = bc_mblk.Key;
-                    if (key == BcLoadingManual.LM_ABOVE)
+                    ModelEnum.BcLoadingManual key = bc_mblk.Key;
+                    if (key == ModelEnum.BcLoadingManual.BLA)
                     {
                         pMaxAbove = bc_mblk.Value;
                     }
-                    else if (key == BcLoadingManual.LM_BELOW)
+                    else if (key == ModelEnum.BcLoadingManual.BLF)
                     {
                         pMaxBelow = bc_mblk.Value;
                     }
@@ -475,9 +475,9 @@ namespace Csrs.LDCSDataAccessWrapper
 
                 totalComparison = bulkComparison && bulkMblkComparison;
             }
-            else if (PFilter.rFilter.shipType == ShipType.TANKER)
+            else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
             {
-                if (curOtCrosstie == prevLdcsInput.otCrosstie)
+                if (curOtCrosstie == prevLdcsInput.OtCrosstie)
                 {
                     tankerComparison = true;
                 }
@@ -486,7 +486,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     tankerComparison = false;
                 }
 
-                if (curLdcsInputManual.otLoadingManual == prevLdcsInput.loadingManual.otLoadingManual)
+                if (curLdcsInputManual.otLoadingManual == prevLdcsInput.LoadingManual.otLoadingManual)
                 {
                     bulkComparison = true;
                 }
@@ -507,13 +507,13 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         private void copyLdcsInput(LoadingCaseInput curLdcsInput, ref LoadingCaseInput prevLdcsInput)
         {
-            prevLdcsInput.loadingManual.bcLoadingManual = curLdcsInput.loadingManual.bcLoadingManual;
-            prevLdcsInput.loadingManual.otLoadingManual = curLdcsInput.loadingManual.otLoadingManual;
-            prevLdcsInput.otCrosstie = curLdcsInput.otCrosstie;
+            prevLdcsInput.LoadingManual.bcLoadingManual = curLdcsInput.LoadingManual.bcLoadingManual;
+            prevLdcsInput.LoadingManual.otLoadingManual = curLdcsInput.LoadingManual.otLoadingManual;
+            prevLdcsInput.OtCrosstie = curLdcsInput.OtCrosstie;
 
             prevLdcsInput.MBLKMap.Clear();
 
-            foreach (KeyValuePair<BcLoadingManual, List<float>> item in curLdcsInput.MBLKMap)
+            foreach (KeyValuePair<ModelEnum.BcLoadingManual, List<float>> item in curLdcsInput.MBLKMap)
             {
                 List<float> tempList = new List<float>();
 
@@ -552,22 +552,22 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public bool CallRuleEngine(ModelEnum.AnalysisType aType, LoadCaseControlModel ldcsControlModel)
         {
-            if (aType != ModelEnum.AnalysisType.STR)
+            if (aType != ModelEnum.AnalysisType.STRENGTH)
             {
-                resetFatRuleData();
+                ClearFatRuleData();
             }
 
             ldcsDataIntegration.GetLoadingCaseInputProps(ldcsControlModel);
-            GetLoadCaseFinalInputs(aType, ref ldcsDataIntegration.LdcsInput);
+            CallRuleEngineLoadPattern(aType, ref ldcsDataIntegration.LdcsInput);
 
             LDCSHelper modelLdcsHelper = ldcsControlModel.LdcsHelper;
 
-            List<LoadCaseData> pressureResults = ldcsControlModel.PressureResults;
+            List<LoadCaseData> pressureResults = ldcsControlModel.LstPressureLoadCase;
 
-            dacLoadCasePatternFromRule(ref modelLdcsHelper, ref pressureResults);
+            SaveLDCS(ref modelLdcsHelper, ref pressureResults);
 
             ldcsControlModel.LdcsHelper = modelLdcsHelper;
-            ldcsControlModel.PressureResults = pressureResults;
+            ldcsControlModel.LstPressureLoadCase = pressureResults;
 
             return true;
         }
@@ -575,12 +575,12 @@ namespace Csrs.LDCSDataAccessWrapper
         public bool CallRuleEngine(ModelEnum.AnalysisType aType,
             LoadingCaseInput curLdcsInput, ref LoadingCaseInput prevLdcsInput)
         {
-            if (aType != ModelEnum.AnalysisType.STR)
+            if (aType != ModelEnum.AnalysisType.STRENGTH)
             {
-                resetFatRuleData();
+                ClearFatRuleData();
             }
 
-            GetLoadCaseFinalInputs(aType, ref curLdcsInput);
+            CallRuleEngineLoadPattern(aType, ref curLdcsInput);
 
             return true;
         }
@@ -590,12 +590,12 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             // Resets where ids start for the analysis being loaded: FAT starts at 1 and STR at
             // 501, so the two analyses use separate id ranges.
-            if (aType == ModelEnum.AnalysisType.FAT)
+            if (aType == ModelEnum.AnalysisType.FATIGUE)
             {
                 MaxLid = 1;
                 SMaxLid = 1;
             }
-            else if (aType == ModelEnum.AnalysisType.STR)
+            else if (aType == ModelEnum.AnalysisType.STRENGTH)
             {
                 MaxLid = 501;
                 FMaxLid = 501;
@@ -605,57 +605,57 @@ namespace Csrs.LDCSDataAccessWrapper
             DACDataInput dacData = new DACDataInput();
             PFilter.rFilter.analysisType = aType;
 
-            if (PFilter.rFilter.shipType == ShipType.BULK)
+            if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
             {
-                PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ldcsInput.loadingManual.bcLoadingManual;
+                PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ldcsInput.LoadingManual.bcLoadingManual;
             }
-            else if (PFilter.rFilter.shipType == ShipType.TANKER)
+            else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
             {
-                PFilter.oFilter.otOptionalRuleFilter.loadingManual = ldcsInput.loadingManual.otLoadingManual;
-                PFilter.oFilter.otOptionalRuleFilter.crosstie = ldcsInput.otCrosstie;
+                PFilter.oFilter.otOptionalRuleFilter.loadingManual = ldcsInput.LoadingManual.otLoadingManual;
+                PFilter.oFilter.otOptionalRuleFilter.crosstie = ldcsInput.OtCrosstie;
             }
 
             GetFilteredPatterns(ref PFilter, ref dacData.masterFilteredPatternTable);
             GetMasterLCF(ref PFilter, ref dacData.masterLCFMap);
 
             #region ComputeFrameNumber
-            CompartmentInformationModel compartmentInformationModel = ldcsDataIntegration.CompartmentInformationModel;
+            CompartmentInformationModel compartmentInformationModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel;
 
             double StartFrameNumber = 0;
             double EndFrameNumber = 0;
 
             if ((null != compartmentInformationModel)
-                 && (null != compartmentInformationModel.CompartmentInformationData))
+                 && (null != compartmentInformationModel.CompInfoColl))
             {
-                var cargoCompartInfoData = compartmentInformationModel.CompartmentInformationData
-                                               .Where(x => x.CompartmentTankType == CompartmentTankType.CargoTank);
+                var cargoCompartInfoData = compartmentInformationModel.CompInfoColl
+                                               .Where(x => x.CompartmentTankType.Value == CompartmentTankType.CargoTank);
 
                 // Cargo tanks are assumed to be listed from forward to aft, so the last one gives
                 // the start frame and the first one gives the end frame.
                 int? m_startFrameNumber =
                     Convert.ToInt32(cargoCompartInfoData.Last().
-                                    ActualFrameLocationStart.FrameLocation);
+                                    StartFrame.Value);
                 int? m_endFrameNumber =
                     Convert.ToInt32(cargoCompartInfoData.First().
-                                    ActualFrameLocationEnd.FrameLocation);
+                                    EndFrame.Value);
 
                 // A frame that is not found in FrameLocations leaves its station at 0, and that 0
                 // is still sent to the engine.
-                if (m_startFrameNumber.HasValue && ldcsDataIntegration.FrameLocationModel.FrameLocations
-                    .Any(x => Convert.ToInt32(x.FrameLocation) == m_startFrameNumber.Value))
+                if (m_startFrameNumber.HasValue && ldcsDataIntegration.frameLocations
+                    .Any(x => x.FrameNumber.Value == m_startFrameNumber.Value))
                 {
                     // Rounding through decimal gives an exact 3-place value, for example 12.34567
                     // becomes 12.346.
                     StartFrameNumber = Convert.ToDouble(Math.Round(
-                        Convert.ToDecimal(ldcsDataIntegration.FrameLocationModel.FrameLocations.First(
-                                        x => Convert.ToInt32(x.FrameLocation) == m_startFrameNumber.Value).FrameStation), 3));
+                        Convert.ToDecimal(ldcsDataIntegration.frameLocations.First(
+                                        x => x.FrameNumber.Value == m_startFrameNumber.Value).DistanceFromAP.Value), 3));
                 }
-                if (m_endFrameNumber.HasValue && ldcsDataIntegration.FrameLocationModel.FrameLocations
-                    .Any(x => Convert.ToInt32(x.FrameLocation) == m_endFrameNumber.Value))
+                if (m_endFrameNumber.HasValue && ldcsDataIntegration.frameLocations
+                    .Any(x => x.FrameNumber.Value == m_endFrameNumber.Value))
                 {
                     EndFrameNumber = Convert.ToDouble(Math.Round(
-                        Convert.ToDecimal(ldcsDataIntegration.FrameLocationModel.FrameLocations.First(
-                                        x => Convert.ToInt32(x.FrameLocation) == m_endFrameNumber.Value).FrameStation), 3));
+                        Convert.ToDecimal(ldcsDataIntegration.frameLocations.First(
+                                        x => x.FrameNumber.Value == m_endFrameNumber.Value).DistanceFromAP.Value), 3));
                 }
             }
             #endregion
@@ -682,14 +682,14 @@ namespace Csrs.LDCSDataAccessWrapper
             ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.bcOptionalRuleFilter = new BCOptionalFilterM();
             ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.otOptionalRuleFilter = new OTOptionalFilterM();
 
-            if (PFilter.rFilter.shipType == ShipType.BULK)
+            if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
             {
                 ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.bcOptionalRuleFilter.Mp = (int)PFilter.oFilter.bcOptionalRuleFilter.Mp;
                 ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.bcOptionalRuleFilter.loadingManual = (int)PFilter.oFilter.bcOptionalRuleFilter.loadingManual;
 
                 ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation = (int)PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation;
             }
-            else if (PFilter.rFilter.shipType == ShipType.TANKER)
+            else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
             {
                 ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.otOptionalRuleFilter.crosstie = (int)PFilter.oFilter.otOptionalRuleFilter.crosstie;
                 ldcsCommand.m_ldcsShipProjectM.PFilter.oFilter.otOptionalRuleFilter.loadingManual = (int)PFilter.oFilter.otOptionalRuleFilter.loadingManual;
@@ -719,7 +719,7 @@ namespace Csrs.LDCSDataAccessWrapper
 
             ldcsCommand.m_ldcsShipProjectM.MblkMap = new Dictionary<int, List<float>>();
 
-            foreach (KeyValuePair<BcLoadingManual, List<float>> mblk in ldcsInput.MBLKMap)
+            foreach (KeyValuePair<ModelEnum.BcLoadingManual, List<float>> mblk in ldcsInput.MBLKMap)
             {
                 ldcsCommand.m_ldcsShipProjectM.MblkMap.Add((int)mblk.Key, mblk.Value);
             }
@@ -731,15 +731,15 @@ namespace Csrs.LDCSDataAccessWrapper
                 ldcsCommand.m_ldcsShipProjectM.SymbolMap.Add(item.Key, item.Value);
             }
 
-            dacData.maxLid = MaxLid;
-            dacData.maxPid = MaxPid;
-            dacData.userMaxLid = UserMaxLid;
-            dacData.userMaxPid = UserMaxPid;
+            dacData.MaxLid = MaxLid;
+            dacData.MaxPid = MaxPid;
+            dacData.UserMaxLid = UserMaxLid;
+            dacData.UserMaxPid = UserMaxPid;
 
-            ldcsCommand.m_DacInputM.maxLid = dacData.maxLid;
-            ldcsCommand.m_DacInputM.maxPid = dacData.maxPid;
-            ldcsCommand.m_DacInputM.userMaxLid = dacData.userMaxLid;
-            ldcsCommand.m_DacInputM.userMaxPid = dacData.userMaxPid;
+            ldcsCommand.m_DacInputM.maxLid = dacData.MaxLid;
+            ldcsCommand.m_DacInputM.maxPid = dacData.MaxPid;
+            ldcsCommand.m_DacInputM.userMaxLid = dacData.UserMaxLid;
+            ldcsCommand.m_DacInputM.userMaxPid = dacData.UserMaxPid;
 
             ldcsCommand.m_DacInputM.masterFilteredPatternTableM = new List<MasterFilteredPatternM>();
             for (int i = 0; i < dacData.masterFilteredPatternTable.Count(); i++)
@@ -790,11 +790,11 @@ namespace Csrs.LDCSDataAccessWrapper
             MaxPid = ldcsCommand.m_maxPid;
             // The returned maximum id is saved per analysis so the next load of that type
             // continues from it.
-            if (aType == ModelEnum.AnalysisType.FAT)
+            if (aType == ModelEnum.AnalysisType.FATIGUE)
             {
                 SMaxLid = MaxLid;
             }
-            else if (aType == ModelEnum.AnalysisType.STR)
+            else if (aType == ModelEnum.AnalysisType.STRENGTH)
             {
                 FMaxLid = MaxLid;
             }
@@ -805,10 +805,6 @@ namespace Csrs.LDCSDataAccessWrapper
             List<LoadCaseData> pressureResults = new List<LoadCaseData>();
             foreach (LoadCaseDataM ldcsCase in ldcsCommand.m_ldcsListM)
             {
-                // LDCSMethod.ReportErrorPropertysLength is called once for each converted load
-                // case.
-                LDCSMethod.ReportErrorPropertysLength();
-
                 LoadCaseDataM m_ldcsCase = ldcsCase;
                 m_ldcsCase.ConvertToDataModel();
                 pressureResults.Add(m_ldcsCase.GetDataModel());
@@ -869,8 +865,8 @@ namespace Csrs.LDCSDataAccessWrapper
             {
                 // Each tank id in the pattern must exist in TankDefMap, or the indexer throws
                 // KeyNotFoundException.
-                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.AFT]
-                    || TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.AFT_PEAK])
+                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.AFT]
+                    || TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.AFT_PEAK])
                 {
                     gp.lstTankInfo.Add(item.Value);
                 }
@@ -881,8 +877,8 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             foreach (KeyValuePair<int, TankInfo> item in gp.tankInfoMap)
             {
-                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.MIDSHIP]
-                    || TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.MIDSHIP_PEAK])
+                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.MID]
+                    || TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.MIDSHIP_PEAK])
                 {
                     gp.lstTankInfo.Add(item.Value);
                 }
@@ -892,8 +888,8 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             foreach (KeyValuePair<int, TankInfo> item in gp.tankInfoMap)
             {
-                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.FWD]
-                        || TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.FWD_PEAK])
+                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.FWD]
+                        || TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.FWD_PEAK])
                 {
                     gp.lstTankInfo.Add(item.Value);
                 }
@@ -904,7 +900,7 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             foreach (KeyValuePair<int, TankInfo> item in gp.tankInfoMap)
             {
-                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.FP])
+                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.FOREPEAK])
                 {
                     gp.lstTankInfo.Add(item.Value);
                 }
@@ -914,7 +910,7 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             foreach (KeyValuePair<int, TankInfo> item in gp.tankInfoMap)
             {
-                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.SLOP])
+                if (TankDefMap[item.Key].tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.SLOP])
                 {
                     gp.lstTankInfo.Add(item.Value);
                 }
@@ -1246,22 +1242,22 @@ namespace Csrs.LDCSDataAccessWrapper
 
             // Names and contents are upper-cased so they match the upper-case names returned by
             // the rule engine.
-            gui.patternName = tobeAddedLoadPattern.LP1_LoadingPatternName.ToUpper();
-            gui.condition = tobeAddedLoadPattern.LP3_Condition.ToUpper();
+            gui.patternName = tobeAddedLoadPattern.LoadPatternID.Value.ToUpper();
+            gui.condition = tobeAddedLoadPattern.SelLoadCondition.Value.ToUpper();
 
-            gui.draughtActual = (float)Convert.ToDouble(tobeAddedLoadPattern.LP6_Draught.LC13_Actual);
-            gui.draughtDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.LP6_Draught.LC14_Default);
-            gui.draughtLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.LP6_Draught.LC16_LDMax);
+            gui.draughtActual = (float)Convert.ToDouble(tobeAddedLoadPattern.Draught.FEM.Value);
+            gui.draughtDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.Draught.Default.Value);
+            gui.draughtLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.Draught.LM.Value);
             gui.draughtFormula = "";
 
-            gui.krActual = (float)Convert.ToDouble(tobeAddedLoadPattern.LP7_Gm2.LC13_Actual);
-            gui.krDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.LP7_Gm2.LC14_Default);
-            gui.krLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.LP7_Gm2.LC16_LDMax);
+            gui.krActual = (float)Convert.ToDouble(tobeAddedLoadPattern.Kr.FEM.Value);
+            gui.krDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.Kr.Default.Value);
+            gui.krLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.Kr.LM.Value);
             gui.krFormula = "";
 
-            gui.gmActual = (float)Convert.ToDouble(tobeAddedLoadPattern.LP8_Gm1.LC13_Actual);
-            gui.gmDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.LP8_Gm1.LC14_Default);
-            gui.gmLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.LP8_Gm1.LC16_LDMax);
+            gui.gmActual = (float)Convert.ToDouble(tobeAddedLoadPattern.GM.FEM.Value);
+            gui.gmDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.GM.Default.Value);
+            gui.gmLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.GM.LM.Value);
             gui.gmFormula = "";
 
             gui.isLMP = 1;
@@ -1270,30 +1266,30 @@ namespace Csrs.LDCSDataAccessWrapper
 
             gui.tankInfoMap = new Dictionary<int, TankInfoM>();
 
-            if (tobeAddedLoadPattern.LP10_CargoHolds != null)
+            if (tobeAddedLoadPattern.LstCargoHolds != null)
             {
-                foreach (LDCSCargoHolds cHold in tobeAddedLoadPattern.LP10_CargoHolds)
+                foreach (LDCSCargoHolds cHold in tobeAddedLoadPattern.LstCargoHolds)
                 {
                     TankInfoM tankInfoM = new TankInfoM();
 
-                    tankInfoM.tankId = cHold.LC1_TankID;
-                    tankInfoM.tankName = cHold.LC2_TankName.ToUpper();
+                    tankInfoM.tankId = cHold.TankId;
+                    tankInfoM.tankName = cHold.HoldName.Value.ToUpper();
 
                     // Two GUI modes map to the same content, "MHD+0.1*MH", and differ only in load
                     // status: P means part loaded and F means full.
-                    if (cHold.LD2_Mode.ToUpper() == "(MHD+0.1*MH)P")
+                    if (cHold.MassContent.Value.ToUpper() == "(MHD+0.1*MH)P")
                     {
                         tankInfoM.tankContent = "MHD+0.1*MH";
-                        tankInfoM.loadStatus = (int)LoadStatus.PART_LOADED;
+                        tankInfoM.loadStatus = (int)ModelEnum.LOADSTATUS.CARGOPARTIAL;
                     }
-                    else if (cHold.LD2_Mode.ToUpper() == "(MHD+0.1*MH)F")
+                    else if (cHold.MassContent.Value.ToUpper() == "(MHD+0.1*MH)F")
                     {
                         tankInfoM.tankContent = "MHD+0.1*MH";
-                        tankInfoM.loadStatus = (int)LoadStatus.FULL_LOADED;
+                        tankInfoM.loadStatus = (int)ModelEnum.LOADSTATUS.CARGOFULL;
                     }
                     else
                     {
-                        tankInfoM.tankContent = cHold.LD2_Mode.ToUpper();
+                        tankInfoM.tankContent = cHold.MassContent.Value.ToUpper();
                     }
 
                     tankInfoM.tankDesign = "Cargo";
@@ -1304,17 +1300,17 @@ namespace Csrs.LDCSDataAccessWrapper
                 }
             }
 
-            if (tobeAddedLoadPattern.LP11_BallastTanks != null)
+            if (tobeAddedLoadPattern.LstBallastTanks != null)
             {
-                foreach (LDCSBallastTanks bTank in tobeAddedLoadPattern.LP11_BallastTanks)
+                foreach (LDCSBallastTanks bTank in tobeAddedLoadPattern.LstBallastTanks)
                 {
                     TankInfoM tankInfoM = new TankInfoM();
 
-                    tankInfoM.tankId = bTank.LC1_TankID;
-                    tankInfoM.tankName = bTank.LC2_TankName.ToUpper();
+                    tankInfoM.tankId = bTank.TankId;
+                    tankInfoM.tankName = bTank.TankName.Value.ToUpper();
 
                     // Ballast and cargo tanks carry a fill flag, sent as the string "1" or "0".
-                    tankInfoM.tankContent = (bTank.LD1_Filled == true) ? "1" : "0";
+                    tankInfoM.tankContent = (bTank.IsFilled.Value == true) ? "1" : "0";
 
                     tankInfoM.tankDesign = "Ballast";
 
@@ -1322,16 +1318,16 @@ namespace Csrs.LDCSDataAccessWrapper
                 }
             }
 
-            if (tobeAddedLoadPattern.LP12_CargoTanks != null)
+            if (tobeAddedLoadPattern.LstCargoTanks != null)
             {
-                foreach (LDCSCargoTanks cTank in tobeAddedLoadPattern.LP12_CargoTanks)
+                foreach (LDCSCargoTanks cTank in tobeAddedLoadPattern.LstCargoTanks)
                 {
                     TankInfoM tankInfoM = new TankInfoM();
 
-                    tankInfoM.tankId = cTank.LC1_TankID;
-                    tankInfoM.tankName = cTank.LC2_TankName.ToUpper();
+                    tankInfoM.tankId = cTank.TankId;
+                    tankInfoM.tankName = cTank.TankName.Value.ToUpper();
 
-                    tankInfoM.tankContent = (cTank.LD1_Filled == true) ? "1" : "0";
+                    tankInfoM.tankContent = (cTank.IsFilled.Value == true) ? "1" : "0";
 
                     tankInfoM.tankDesign = "Cargo";
 
@@ -1362,36 +1358,36 @@ namespace Csrs.LDCSDataAccessWrapper
             ConvertLPandLDCS(ref ldcsCommand);
 
             //add tank information to output;
-            if (tobeAddedLoadPattern.LP10_CargoHolds != null)
+            if (tobeAddedLoadPattern.LstCargoHolds != null)
             {
                 for (int i = 0; i < LstGuiLoadPatterns.Count; i++)
                 {
                     // After the engine call, the load status it decided is copied back into the
                     // caller's pattern; the tank ids must exist in the returned pattern, or the
                     // lookup throws.
-                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LP1_LoadingPatternName.ToUpper())
+                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LoadPatternID.Value.ToUpper())
                     {
-                        for (int j = 0; j < tobeAddedLoadPattern.LP10_CargoHolds.Count; j++)
+                        for (int j = 0; j < tobeAddedLoadPattern.LstCargoHolds.Count; j++)
                         {
-                            int tId = tobeAddedLoadPattern.LP10_CargoHolds[j].LC1_TankID;
-                            tobeAddedLoadPattern.LP10_CargoHolds[j].LC5_LoadStatus =
+                            int tId = tobeAddedLoadPattern.LstCargoHolds[j].TankId;
+                            tobeAddedLoadPattern.LstCargoHolds[j].FilledStatus =
                             Convert.ToInt32(LstGuiLoadPatterns[i].tankInfoMap[tId].loadStatus);
                         }
                     }
                 }
             }
 
-            if (tobeAddedLoadPattern.LP12_CargoTanks != null)
+            if (tobeAddedLoadPattern.LstCargoTanks != null)
             {
                 for (int i = 0; i < LstGuiLoadPatterns.Count; i++)
                 {
-                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LP1_LoadingPatternName.ToUpper())
+                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LoadPatternID.Value.ToUpper())
                     {
 
-                        for (int j = 0; j < tobeAddedLoadPattern.LP12_CargoTanks.Count; j++)
+                        for (int j = 0; j < tobeAddedLoadPattern.LstCargoTanks.Count; j++)
                         {
-                            int tId = tobeAddedLoadPattern.LP12_CargoTanks[j].LC1_TankID;
-                            tobeAddedLoadPattern.LP12_CargoTanks[j].LC5_LoadStatus =
+                            int tId = tobeAddedLoadPattern.LstCargoTanks[j].TankId;
+                            tobeAddedLoadPattern.LstCargoTanks[j].FilledStatus =
                             Convert.ToInt32(LstGuiLoadPatterns[i].tankInfoMap[tId].loadStatus);
                         }
                     }
@@ -1408,22 +1404,22 @@ namespace Csrs.LDCSDataAccessWrapper
 
             GUILoadPatternM gui = new GUILoadPatternM();
 
-            gui.patternName = tobeAddedLoadPattern.LP1_LoadingPatternName.ToUpper();
-            gui.condition = tobeAddedLoadPattern.LP3_Condition.ToUpper();
+            gui.patternName = tobeAddedLoadPattern.LoadPatternID.Value.ToUpper();
+            gui.condition = tobeAddedLoadPattern.SelLoadCondition.Value.ToUpper();
 
-            gui.draughtActual = (float)Convert.ToDouble(tobeAddedLoadPattern.LP6_Draught.LC13_Actual);
-            gui.draughtDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.LP6_Draught.LC14_Default);
-            gui.draughtLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.LP6_Draught.LC16_LDMax);
+            gui.draughtActual = (float)Convert.ToDouble(tobeAddedLoadPattern.Draught.FEM.Value);
+            gui.draughtDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.Draught.Default.Value);
+            gui.draughtLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.Draught.LM.Value);
             gui.draughtFormula = "";
 
-            gui.krActual = (float)Convert.ToDouble(tobeAddedLoadPattern.LP7_Gm2.LC13_Actual);
-            gui.krDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.LP7_Gm2.LC14_Default);
-            gui.krLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.LP7_Gm2.LC16_LDMax);
+            gui.krActual = (float)Convert.ToDouble(tobeAddedLoadPattern.Kr.FEM.Value);
+            gui.krDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.Kr.Default.Value);
+            gui.krLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.Kr.LM.Value);
             gui.krFormula = "";
 
-            gui.gmActual = (float)Convert.ToDouble(tobeAddedLoadPattern.LP8_Gm1.LC13_Actual);
-            gui.gmDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.LP8_Gm1.LC14_Default);
-            gui.gmLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.LP8_Gm1.LC16_LDMax);
+            gui.gmActual = (float)Convert.ToDouble(tobeAddedLoadPattern.GM.FEM.Value);
+            gui.gmDefault = (float)Convert.ToDouble(tobeAddedLoadPattern.GM.Default.Value);
+            gui.gmLMD = (float)Convert.ToDouble(tobeAddedLoadPattern.GM.LM.Value);
             gui.gmFormula = "";
 
             gui.isLMP = 1;
@@ -1432,16 +1428,16 @@ namespace Csrs.LDCSDataAccessWrapper
 
             gui.tankInfoMap = new Dictionary<int, TankInfoM>();
 
-            if (tobeAddedLoadPattern.LP10_CargoHolds != null)
+            if (tobeAddedLoadPattern.LstCargoHolds != null)
             {
-                foreach (LDCSCargoHolds cHold in tobeAddedLoadPattern.LP10_CargoHolds)
+                foreach (LDCSCargoHolds cHold in tobeAddedLoadPattern.LstCargoHolds)
                 {
                     TankInfoM tankInfoM = new TankInfoM();
 
-                    tankInfoM.tankId = cHold.LC1_TankID;
-                    tankInfoM.tankName = cHold.LC2_TankName.ToUpper();
+                    tankInfoM.tankId = cHold.TankId;
+                    tankInfoM.tankName = cHold.HoldName.Value.ToUpper();
 
-                    tankInfoM.tankContent = cHold.LD2_Mode.ToUpper();
+                    tankInfoM.tankContent = cHold.MassContent.Value.ToUpper();
 
                     tankInfoM.tankDesign = "Cargo";
 
@@ -1449,29 +1445,29 @@ namespace Csrs.LDCSDataAccessWrapper
                     // map because TankInfoM is held by reference.
                     gui.tankInfoMap.Add(tankInfoM.tankId, tankInfoM);
 
-                    if (cHold.LD2_Mode.ToUpper() == "(MHD+0.1*MH)P")
+                    if (cHold.MassContent.Value.ToUpper() == "(MHD+0.1*MH)P")
                     {
                         tankInfoM.tankContent = "MHD+0.1*MH";
-                        tankInfoM.loadStatus = (int)LoadStatus.PART_LOADED;
+                        tankInfoM.loadStatus = (int)ModelEnum.LOADSTATUS.CARGOPARTIAL;
                     }
-                    else if (cHold.LD2_Mode.ToUpper() == "(MHD+0.1*MH)F")
+                    else if (cHold.MassContent.Value.ToUpper() == "(MHD+0.1*MH)F")
                     {
                         tankInfoM.tankContent = "MHD+0.1*MH";
-                        tankInfoM.loadStatus = (int)LoadStatus.FULL_LOADED;
+                        tankInfoM.loadStatus = (int)ModelEnum.LOADSTATUS.CARGOFULL;
                     }
                 }
             }
 
-            if (tobeAddedLoadPattern.LP11_BallastTanks != null)
+            if (tobeAddedLoadPattern.LstBallastTanks != null)
             {
-                foreach (LDCSBallastTanks bTank in tobeAddedLoadPattern.LP11_BallastTanks)
+                foreach (LDCSBallastTanks bTank in tobeAddedLoadPattern.LstBallastTanks)
                 {
                     TankInfoM tankInfoM = new TankInfoM();
 
-                    tankInfoM.tankId = bTank.LC1_TankID;
-                    tankInfoM.tankName = bTank.LC2_TankName.ToUpper();
+                    tankInfoM.tankId = bTank.TankId;
+                    tankInfoM.tankName = bTank.TankName.Value.ToUpper();
 
-                    tankInfoM.tankContent = (bTank.LD1_Filled == true) ? "1" : "0";
+                    tankInfoM.tankContent = (bTank.IsFilled.Value == true) ? "1" : "0";
 
                     tankInfoM.tankDesign = "Ballast";
 
@@ -1479,16 +1475,16 @@ namespace Csrs.LDCSDataAccessWrapper
                 }
             }
 
-            if (tobeAddedLoadPattern.LP12_CargoTanks != null)
+            if (tobeAddedLoadPattern.LstCargoTanks != null)
             {
-                foreach (LDCSCargoTanks cTank in tobeAddedLoadPattern.LP12_CargoTanks)
+                foreach (LDCSCargoTanks cTank in tobeAddedLoadPattern.LstCargoTanks)
                 {
                     TankInfoM tankInfoM = new TankInfoM();
 
-                    tankInfoM.tankId = cTank.LC1_TankID;
-                    tankInfoM.tankName = cTank.LC2_TankName.ToUpper();
+                    tankInfoM.tankId = cTank.TankId;
+                    tankInfoM.tankName = cTank.TankName.Value.ToUpper();
 
-                    tankInfoM.tankContent = (cTank.LD1_Filled == true) ? "1" : "0";
+                    tankInfoM.tankContent = (cTank.IsFilled.Value == true) ? "1" : "0";
 
                     tankInfoM.tankDesign = "Cargo";
 
@@ -1519,32 +1515,32 @@ namespace Csrs.LDCSDataAccessWrapper
             ConvertLPandLDCS(ref ldcsCommand);
 
             //add tank information to output;
-            if (tobeAddedLoadPattern.LP10_CargoHolds != null)
+            if (tobeAddedLoadPattern.LstCargoHolds != null)
             {
                 for (int i = 0; i < LstGuiLoadPatterns.Count; i++)
                 {
-                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LP1_LoadingPatternName.ToUpper())
+                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LoadPatternID.Value.ToUpper())
                     {
-                        for (int j = 0; j < tobeAddedLoadPattern.LP10_CargoHolds.Count; j++)
+                        for (int j = 0; j < tobeAddedLoadPattern.LstCargoHolds.Count; j++)
                         {
-                            int tId = tobeAddedLoadPattern.LP10_CargoHolds[j].LC1_TankID;
-                            tobeAddedLoadPattern.LP10_CargoHolds[j].LC5_LoadStatus =
+                            int tId = tobeAddedLoadPattern.LstCargoHolds[j].TankId;
+                            tobeAddedLoadPattern.LstCargoHolds[j].FilledStatus =
                             Convert.ToInt32(LstGuiLoadPatterns[i].tankInfoMap[tId].loadStatus);
                         }
                     }
                 }
             }
 
-            if (tobeAddedLoadPattern.LP12_CargoTanks != null)
+            if (tobeAddedLoadPattern.LstCargoTanks != null)
             {
                 for (int i = 0; i < LstGuiLoadPatterns.Count; i++)
                 {
-                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LP1_LoadingPatternName.ToUpper())
+                    if (LstGuiLoadPatterns[i].patternName == tobeAddedLoadPattern.LoadPatternID.Value.ToUpper())
                     {
-                        for (int j = 0; j < tobeAddedLoadPattern.LP12_CargoTanks.Count; j++)
+                        for (int j = 0; j < tobeAddedLoadPattern.LstCargoTanks.Count; j++)
                         {
-                            int tId = tobeAddedLoadPattern.LP12_CargoTanks[j].LC1_TankID;
-                            tobeAddedLoadPattern.LP12_CargoTanks[j].LC5_LoadStatus =
+                            int tId = tobeAddedLoadPattern.LstCargoTanks[j].TankId;
+                            tobeAddedLoadPattern.LstCargoTanks[j].FilledStatus =
                             Convert.ToInt32(LstGuiLoadPatterns[i].tankInfoMap[tId].loadStatus);
                         }
                     }
@@ -1585,7 +1581,7 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             // UserMaxLid is set from the case id before the command runs, and it stays set even if
             // Execute fails.
-            UserMaxLid = Convert.ToInt32(tobeAddedLoadCase.ID);
+            UserMaxLid = Convert.ToInt32(tobeAddedLoadCase.LoadCaseID.Value);
 
             var ldcsCommand = new LDCSCommandM();
             ldcsCommand.ruleYear = (int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear();
@@ -1593,34 +1589,34 @@ namespace Csrs.LDCSDataAccessWrapper
             List<GUILoadCaseM> lstUserGuiLcM = new List<GUILoadCaseM>();
             GUILoadCaseM gui = new GUILoadCaseM();
 
-            gui.gm = Convert.ToDouble(tobeAddedLoadCase.GM2);
-            gui.kr = Convert.ToDouble(tobeAddedLoadCase.KR4);
-            gui.draught = Convert.ToDouble(tobeAddedLoadCase.DR3);
-            gui.load_case_id = Convert.ToInt32(tobeAddedLoadCase.ID);
-            gui.pattern_id = Convert.ToInt32(tobeAddedLoadCase.LP2_LoadingPatternNumber);
-            gui.pattern_name = tobeAddedLoadCase.LP1_LoadingPatternName.ToUpper();
-            gui.edw_name = tobeAddedLoadCase.EDW1_FullLCNumber.ToUpper();
-            gui.condition = tobeAddedLoadCase.CC3_LongitudinalBendingMomentSwCondition.ToUpper();
+            gui.gm = Convert.ToDouble(tobeAddedLoadCase.GM.Value);
+            gui.kr = Convert.ToDouble(tobeAddedLoadCase.KR.Value);
+            gui.draught = Convert.ToDouble(tobeAddedLoadCase.Draught.Value);
+            gui.load_case_id = Convert.ToInt32(tobeAddedLoadCase.LoadCaseID.Value);
+            gui.pattern_id = Convert.ToInt32(tobeAddedLoadCase.LPID.Value);
+            gui.pattern_name = tobeAddedLoadCase.LoadPatternID.Value.ToUpper();
+            gui.edw_name = tobeAddedLoadCase.EDW.Value.ToUpper();
+            gui.condition = tobeAddedLoadCase.LoadCondition.Value.ToUpper();
 
             // The load case name is the pattern name followed by the EDW name, for example "P1"
             // and "HSM-1" give "P1HSM-1".
             gui.loadcase_name = gui.pattern_name + gui.edw_name;
             // A value of -1 means unset and is sent as 0; any other value is a percentage turned
             // into a fraction, so 80 is sent as 0.8.
-            gui.swbm_cbmlc = (Convert.ToDouble(tobeAddedLoadCase.CC6_StillWaterBendingMomentPercentageOfAlongShipCargoBendingMomentLcf).Equals(-1)) ? (float)0 :
-                             (float)(Convert.ToDouble(tobeAddedLoadCase.CC6_StillWaterBendingMomentPercentageOfAlongShipCargoBendingMomentLcf) / 100);
-            gui.swbm_adj = tobeAddedLoadCase.CC10_StillWaterBendingMomentBmAdjust.ToUpper();
+            gui.swbm_cbmlc = (Convert.ToDouble(tobeAddedLoadCase.SWBM.Calculated.Value).Equals(-1)) ? (float)0 :
+                             (float)(Convert.ToDouble(tobeAddedLoadCase.SWBM.Calculated.Value) / 100);
+            gui.swbm_adj = tobeAddedLoadCase.SWBM.ADJ.Value.ToUpper();
             gui.swbm_editable = (int)EditableValue.YES; // yes
 
-            gui.max_cflc = tobeAddedLoadCase.CC2_MaximumShipCargoBendingMomentLcf.ToUpper();
-            gui.swbm_sign = tobeAddedLoadCase.CC1_LongitudinalBendingMomentSwSign.ToUpper();
+            gui.max_cflc = tobeAddedLoadCase.SWSF.MaxSFLC.Value.ToUpper();
+            gui.swbm_sign = tobeAddedLoadCase.SWBM.Sign.Value.ToUpper();
 
-            gui.swsf_csflc = (Convert.ToDouble(tobeAddedLoadCase.SF7_ShipSideShipShearingForceLcf).Equals(-1)) ? 0 :
-                              (float)(Convert.ToDouble(tobeAddedLoadCase.SF7_ShipSideShipShearingForceLcf) / 100);
-            gui.swsf_adj = tobeAddedLoadCase.CC10_StillWaterBendingMomentBmAdjust.ToUpper(); // N/A
-            gui.swsf_option = ModelEnum.SWOptionStrings[(int)SWOption.SFS_ON_PER_OF_SWBM]; // N/A
+            gui.swsf_csflc = (Convert.ToDouble(tobeAddedLoadCase.SWSF.Calculated.Value).Equals(-1)) ? 0 :
+                              (float)(Convert.ToDouble(tobeAddedLoadCase.SWSF.Calculated.Value) / 100);
+            gui.swsf_adj = tobeAddedLoadCase.SWBM.ADJ.Value.ToUpper(); // N/A
+            gui.swsf_option = ModelEnum.SWOptionStrings[(int)ModelEnum.SWOption.NULLOPTION]; // N/A
 
-            gui.swsf_location = tobeAddedLoadCase.SF3_ShipSideShearingForceLocation.ToUpper();
+            gui.swsf_location = tobeAddedLoadCase.SWSF.TargetLoaction.Value.ToUpper();
             gui.is_user_defined = (int)UserDefinedValue.YES; // yes
             lstUserGuiLcM.Add(gui);
 
@@ -1653,30 +1649,30 @@ namespace Csrs.LDCSDataAccessWrapper
 
             GUILoadCaseM gui = new GUILoadCaseM();
 
-            gui.gm = Convert.ToDouble(tobeAddedLoadCase.GM2);
-            gui.kr = Convert.ToDouble(tobeAddedLoadCase.KR4);
-            gui.draught = Convert.ToDouble(tobeAddedLoadCase.DR3);
-            gui.load_case_id = Convert.ToInt32(tobeAddedLoadCase.ID);
-            gui.pattern_id = Convert.ToInt32(tobeAddedLoadCase.LP2_LoadingPatternNumber);
-            gui.pattern_name = tobeAddedLoadCase.LP1_LoadingPatternName.ToUpper();
-            gui.edw_name = tobeAddedLoadCase.EDW1_FullLCNumber.ToUpper();
-            gui.condition = tobeAddedLoadCase.CC3_LongitudinalBendingMomentSwCondition.ToUpper();
+            gui.gm = Convert.ToDouble(tobeAddedLoadCase.GM.Value);
+            gui.kr = Convert.ToDouble(tobeAddedLoadCase.KR.Value);
+            gui.draught = Convert.ToDouble(tobeAddedLoadCase.Draught.Value);
+            gui.load_case_id = Convert.ToInt32(tobeAddedLoadCase.LoadCaseID.Value);
+            gui.pattern_id = Convert.ToInt32(tobeAddedLoadCase.LPID.Value);
+            gui.pattern_name = tobeAddedLoadCase.LoadPatternID.Value.ToUpper();
+            gui.edw_name = tobeAddedLoadCase.EDW.Value.ToUpper();
+            gui.condition = tobeAddedLoadCase.LoadCondition.Value.ToUpper();
 
             gui.loadcase_name = gui.pattern_name + gui.edw_name;
-            gui.swbm_cbmlc = (Convert.ToDouble(tobeAddedLoadCase.CC6_StillWaterBendingMomentPercentageOfAlongShipCargoBendingMomentLcf).Equals(-1)) ? (float)0 :
-                             (float)(Convert.ToDouble(tobeAddedLoadCase.CC6_StillWaterBendingMomentPercentageOfAlongShipCargoBendingMomentLcf) / 100);
-            gui.swbm_adj = tobeAddedLoadCase.CC10_StillWaterBendingMomentBmAdjust.ToUpper();
+            gui.swbm_cbmlc = (Convert.ToDouble(tobeAddedLoadCase.SWBM.Calculated.Value).Equals(-1)) ? (float)0 :
+                             (float)(Convert.ToDouble(tobeAddedLoadCase.SWBM.Calculated.Value) / 100);
+            gui.swbm_adj = tobeAddedLoadCase.SWBM.ADJ.Value.ToUpper();
             gui.swbm_editable = (int)EditableValue.YES; // yes
 
-            gui.max_cflc = tobeAddedLoadCase.CC2_MaximumShipCargoBendingMomentLcf.ToUpper();
-            gui.swbm_sign = tobeAddedLoadCase.CC1_LongitudinalBendingMomentSwSign.ToUpper();
+            gui.max_cflc = tobeAddedLoadCase.SWSF.MaxSFLC.Value.ToUpper();
+            gui.swbm_sign = tobeAddedLoadCase.SWBM.Sign.Value.ToUpper();
 
-            gui.swsf_csflc = (Convert.ToDouble(tobeAddedLoadCase.SF7_ShipSideShipShearingForceLcf).Equals(-1)) ? 0 :
-                              (float)(Convert.ToDouble(tobeAddedLoadCase.SF7_ShipSideShipShearingForceLcf) / 100);
-            gui.swsf_adj = tobeAddedLoadCase.CC10_StillWaterBendingMomentBmAdjust.ToUpper(); // N/A
-            gui.swsf_option = ModelEnum.SWOptionStrings[(int)SWOption.SFS_ON_PER_OF_SWBM]; // N/A
+            gui.swsf_csflc = (Convert.ToDouble(tobeAddedLoadCase.SWSF.Calculated.Value).Equals(-1)) ? 0 :
+                              (float)(Convert.ToDouble(tobeAddedLoadCase.SWSF.Calculated.Value) / 100);
+            gui.swsf_adj = tobeAddedLoadCase.SWBM.ADJ.Value.ToUpper(); // N/A
+            gui.swsf_option = ModelEnum.SWOptionStrings[(int)ModelEnum.SWOption.NULLOPTION]; // N/A
 
-            gui.swsf_location = tobeAddedLoadCase.SF3_ShipSideShearingForceLocation.ToUpper();
+            gui.swsf_location = tobeAddedLoadCase.SWSF.TargetLoaction.Value.ToUpper();
             gui.is_user_defined = (int)UserDefinedValue.YES; // yes
 
             ldcsCommand.m_userLoadCaseM = gui;
@@ -1808,11 +1804,11 @@ namespace Csrs.LDCSDataAccessWrapper
 
                 // Tankers keep every case. Bulk carriers keep every case unless the loading manual
                 // is N/A, and in that case patterns in LstHidePattern are dropped.
-                if (PFilter.rFilter.shipType == ShipType.TANKER ||
-                      (PFilter.rFilter.shipType == ShipType.BULK &&
-                        (PFilter.oFilter.bcOptionalRuleFilter.loadingManual == BcLoadingManual.LM_NA
-                            && !LstHidePattern.Contains(m_ldcsCase.patternName)  //When LM is N/A, need to filter out lightship pattern
-                            || PFilter.oFilter.bcOptionalRuleFilter.loadingManual != BcLoadingManual.LM_NA)))
+                if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT ||
+                      (PFilter.rFilter.shipType == ModelEnum.ShipType.BC &&
+                        (PFilter.oFilter.bcOptionalRuleFilter.loadingManual == ModelEnum.BcLoadingManual.NOTALLOW
+                            && !LstHidePattern.Contains(m_ldcsCase.PatternName)  //When LM is N/A, need to filter out lightship pattern
+                            || PFilter.oFilter.bcOptionalRuleFilter.loadingManual != ModelEnum.BcLoadingManual.NOTALLOW)))
                 {
                     // Tanks are sorted by id so the CSV rows come out in a fixed order.
                     m_ldcsCase.ldcsTankDataMap = m_ldcsCase.ldcsTankDataMap
@@ -1841,54 +1837,54 @@ namespace Csrs.LDCSDataAccessWrapper
             {
                 // User-defined STR cases (id 1000 or more) are left out of both CSV files; FAT
                 // cases are always written.
-                if (pressureResults[i].analysis_type != (int)ModelEnum.AnalysisType.STR ||
-                    pressureResults[i].ldcs_id < 1000)
+                if (pressureResults[i].AnalysisType != (int)ModelEnum.AnalysisType.STRENGTH ||
+                    pressureResults[i].LoadCaseID < 1000)
                 {
                     string colValues = "";
                     // "Harbour" is blanked in the data itself, so the change lasts after the CSV
                     // is written.
-                    if (pressureResults[i].is_harbour == "Harbour")
+                    if (pressureResults[i].EDW == "Harbour")
                     {
-                        pressureResults[i].is_harbour = "";
+                        pressureResults[i].EDW = "";
                     }
 
-                    if (PFilter.rFilter.shipType == ShipType.BULK)
+                    if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
                     {
-                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].analysis_type] + ","
-                                + pressureResults[i].ldcs_id.ToString() + ","
-                                + pressureResults[i].patternName + ","
-                                + pressureResults[i].is_harbour + ","
-                                + Csrs.DataModelEntities.Model.ModelEnum.LoadingConditionStr[pressureResults[i].loadingCondition] + ",";
+                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].AnalysisType] + ","
+                                + pressureResults[i].LoadCaseID.ToString() + ","
+                                + pressureResults[i].PatternName + ","
+                                + pressureResults[i].EDW + ","
+                                + Csrs.DataModelEntities.Model.ModelEnum.LoadingConditionStr[pressureResults[i].LoadCondition] + ",";
                     }
-                    else if (PFilter.rFilter.shipType == ShipType.TANKER)
+                    else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
                     {
-                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].analysis_type] + ","
-                                     + pressureResults[i].ldcs_id.ToString() + ","
-                                     + pressureResults[i].patternName + ","
-                                     + pressureResults[i].is_harbour + ","
-                                     + Csrs.DataModelEntities.Model.ModelEnum.OTLoadingConditionStr[pressureResults[i].loadingConditionOt] + ",";
+                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].AnalysisType] + ","
+                                     + pressureResults[i].LoadCaseID.ToString() + ","
+                                     + pressureResults[i].PatternName + ","
+                                     + pressureResults[i].EDW + ","
+                                     + Csrs.DataModelEntities.Model.ModelEnum.OTLoadingConditionStr[pressureResults[i].OTLoadCondition] + ",";
                     }
 
-                    string clc_swbm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].swbm, 5)) + ",";
-                    string clc_swbmAdj = pressureResults[i].bmAdjust + ",";
-                    string clc_swbmType = pressureResults[i].swbmType + ",";
-                    string clc_swsf = String.Format("{0:0.00000}", Math.Round(pressureResults[i].swsf, 5)) + ",";
-                    string clc_swsfAdj = pressureResults[i].swsfAdjust + ",";
-                    string clc_swsfTargetLoc = pressureResults[i].swsfTargetLoc + ",";
+                    string clc_swbm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].SWBM, 5)) + ",";
+                    string clc_swbmAdj = pressureResults[i].SwbmAdj + ",";
+                    string clc_swbmType = pressureResults[i].SwbmType + ",";
+                    string clc_swsf = String.Format("{0:0.00000}", Math.Round(pressureResults[i].SWSF, 5)) + ",";
+                    string clc_swsfAdj = pressureResults[i].SwsfAdj + ",";
+                    string clc_swsfTargetLoc = pressureResults[i].SwsfTargetLoc + ",";
 
-                    string clc_draught = String.Format("{0:0.00000}", Math.Round(pressureResults[i].draught, 5)) + ",";
-                    string clc_gm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].gm, 5)) + ",";
-                    string clc_kr = String.Format("{0:0.00000}", Math.Round(pressureResults[i].kr, 5)) + ",";
-                    string clc_fps = String.Format("{0:0.00000}", Math.Round(pressureResults[i].fps, 5)) + ",";
+                    string clc_draught = String.Format("{0:0.00000}", Math.Round(pressureResults[i].Draught, 5)) + ",";
+                    string clc_gm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].GM, 5)) + ",";
+                    string clc_kr = String.Format("{0:0.00000}", Math.Round(pressureResults[i].KR, 5)) + ",";
+                    string clc_fps = String.Format("{0:0.00000}", Math.Round(pressureResults[i].Fps, 5)) + ",";
 
                     colValues = colValues + clc_swbm + clc_swbmAdj + clc_swbmType + clc_swsf + clc_swsfAdj + clc_swsfTargetLoc
                                   + clc_draught + clc_gm + clc_kr + clc_fps;
 
-                    if (pressureResults[i].isHarbour)
+                    if (pressureResults[i].IsHarbour)
                     {
                         colValues = colValues + "true,";
                     }
-                    else if (!pressureResults[i].isHarbour)
+                    else if (!pressureResults[i].IsHarbour)
                     {
                         colValues = colValues + "false,";
                     }
@@ -1911,7 +1907,7 @@ namespace Csrs.LDCSDataAccessWrapper
                 }
             }
 
-            string filePath = CommonMethod.GetWorkingDirectory() + "//LoadCaseControl//";
+            string filePath = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ProjectFolder.Value + "//LoadCaseControl//";
             Directory.CreateDirectory(filePath);
 
             string FileName = filePath + "//LdcsResultsNoTanks.csv";
@@ -1950,52 +1946,52 @@ namespace Csrs.LDCSDataAccessWrapper
 
             for (int i = 0; i < pressureResults.Count; i++)
             {
-                if (pressureResults[i].analysis_type != (int)ModelEnum.AnalysisType.STR ||
-                    pressureResults[i].ldcs_id < 1000)
+                if (pressureResults[i].AnalysisType != (int)ModelEnum.AnalysisType.STRENGTH ||
+                    pressureResults[i].LoadCaseID < 1000)
                 {
                     string colValues = "";
-                    if (pressureResults[i].is_harbour == "Harbour")
+                    if (pressureResults[i].EDW == "Harbour")
                     {
-                        pressureResults[i].is_harbour = "";
+                        pressureResults[i].EDW = "";
                     }
 
-                    if (PFilter.rFilter.shipType == ShipType.BULK)
+                    if (PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
                     {
-                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].analysis_type] + ","
-                                + pressureResults[i].ldcs_id.ToString() + ","
-                                + pressureResults[i].patternName + ","
-                                + pressureResults[i].is_harbour + ","
-                                + Csrs.DataModelEntities.Model.ModelEnum.LoadingConditionStr[pressureResults[i].loadingCondition] + ",";
+                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].AnalysisType] + ","
+                                + pressureResults[i].LoadCaseID.ToString() + ","
+                                + pressureResults[i].PatternName + ","
+                                + pressureResults[i].EDW + ","
+                                + Csrs.DataModelEntities.Model.ModelEnum.LoadingConditionStr[pressureResults[i].LoadCondition] + ",";
                     }
-                    else if (PFilter.rFilter.shipType == ShipType.TANKER)
+                    else if (PFilter.rFilter.shipType == ModelEnum.ShipType.OT)
                     {
-                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].analysis_type] + ","
-                                     + pressureResults[i].ldcs_id.ToString() + ","
-                                     + pressureResults[i].patternName + ","
-                                     + pressureResults[i].is_harbour + ","
-                                     + Csrs.DataModelEntities.Model.ModelEnum.OTLoadingConditionStr[pressureResults[i].loadingConditionOt] + ",";
+                        colValues = Csrs.DataModelEntities.Model.ModelEnum.analysisTypeStrings[pressureResults[i].AnalysisType] + ","
+                                     + pressureResults[i].LoadCaseID.ToString() + ","
+                                     + pressureResults[i].PatternName + ","
+                                     + pressureResults[i].EDW + ","
+                                     + Csrs.DataModelEntities.Model.ModelEnum.OTLoadingConditionStr[pressureResults[i].OTLoadCondition] + ",";
                     }
 
-                    string clc_swbm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].swbm, 5)) + ",";
-                    string clc_swbmAdj = pressureResults[i].bmAdjust + ",";
-                    string clc_swbmType = pressureResults[i].swbmType + ",";
-                    string clc_swsf = String.Format("{0:0.00000}", Math.Round(pressureResults[i].swsf, 5)) + ",";
-                    string clc_swsfAdj = pressureResults[i].swsfAdjust + ",";
-                    string clc_swsfTargetLoc = pressureResults[i].swsfTargetLoc + ",";
+                    string clc_swbm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].SWBM, 5)) + ",";
+                    string clc_swbmAdj = pressureResults[i].SwbmAdj + ",";
+                    string clc_swbmType = pressureResults[i].SwbmType + ",";
+                    string clc_swsf = String.Format("{0:0.00000}", Math.Round(pressureResults[i].SWSF, 5)) + ",";
+                    string clc_swsfAdj = pressureResults[i].SwsfAdj + ",";
+                    string clc_swsfTargetLoc = pressureResults[i].SwsfTargetLoc + ",";
 
-                    string clc_draught = String.Format("{0:0.00000}", Math.Round(pressureResults[i].draught, 5)) + ",";
-                    string clc_gm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].gm, 5)) + ",";
-                    string clc_kr = String.Format("{0:0.00000}", Math.Round(pressureResults[i].kr, 5)) + ",";
-                    string clc_fps = String.Format("{0:0.00000}", Math.Round(pressureResults[i].fps, 5)) + ",";
+                    string clc_draught = String.Format("{0:0.00000}", Math.Round(pressureResults[i].Draught, 5)) + ",";
+                    string clc_gm = String.Format("{0:0.00000}", Math.Round(pressureResults[i].GM, 5)) + ",";
+                    string clc_kr = String.Format("{0:0.00000}", Math.Round(pressureResults[i].KR, 5)) + ",";
+                    string clc_fps = String.Format("{0:0.00000}", Math.Round(pressureResults[i].Fps, 5)) + ",";
 
                     colValues = colValues + clc_swbm + clc_swbmAdj + clc_swbmType + clc_swsf + clc_swsfAdj + clc_swsfTargetLoc
                                   + clc_draught + clc_gm + clc_kr + clc_fps;
 
-                    if (pressureResults[i].isHarbour)
+                    if (pressureResults[i].IsHarbour)
                     {
                         colValues = colValues + "true,";
                     }
-                    else if (!pressureResults[i].isHarbour)
+                    else if (!pressureResults[i].IsHarbour)
                     {
                         colValues = colValues + "false,";
                     }
@@ -2008,46 +2004,46 @@ namespace Csrs.LDCSDataAccessWrapper
                         string col12_tId = ld.Key + ",";
                         tankValues = col12_tId + TankDefMap[ld.Key].tankLocation + ","
                             + TankDefMap[ld.Key].tankPosition + ","
-                            + Csrs.DataModelEntities.Model.ModelEnum.ldstatusStrings[(int)ld.Value.loadStatus] + ",";
+                            + Csrs.DataModelEntities.Model.ModelEnum.ldstatusStrings[(int)ld.Value.CargoLoadStatus] + ",";
 
-                        if (ld.Value.isCargo)
+                        if (ld.Value.IsCargo)
                         {
                             tankValues += "Cargo,";
                         }
-                        else if (!ld.Value.isCargo)
+                        else if (!ld.Value.IsCargo)
                         {
                             tankValues += "Ballast,";
                         }
 
-                        if (ld.Value.isCargoAndBallast)
+                        if (ld.Value.IsCargoBallast)
                         {
                             tankValues += "CargoBallast,";
                         }
-                        else if (!ld.Value.isCargoAndBallast)
+                        else if (!ld.Value.IsCargoBallast)
                         {
                             tankValues += "---,";
                         }
 
-                        string col2_2_csvCargoMass = String.Format("{0:0.00000}", Math.Round(ld.Value.cargoMass, 5)) + ",";
-                        string col2_3_csvCargoDensity = String.Format("{0:0.00000}", Math.Round(ld.Value.cargoDensity, 5)) + ",";
+                        string col2_2_csvCargoMass = String.Format("{0:0.00000}", Math.Round(ld.Value.CargoMass, 5)) + ",";
+                        string col2_3_csvCargoDensity = String.Format("{0:0.00000}", Math.Round(ld.Value.CargoDensity, 5)) + ",";
                         tankValues = tankValues + col2_2_csvCargoMass + col2_3_csvCargoDensity;
 
-                        if (ld.Value.isBallast)
+                        if (ld.Value.IsBallast)
                         {
                             tankValues += "Ballast,";
                         }
-                        else if (!ld.Value.isBallast)
+                        else if (!ld.Value.IsBallast)
                         {
                             tankValues += "----,";
                         }
 
-                        if (ld.Value.isBallast)
+                        if (ld.Value.IsBallast)
                         {
-                            if (ld.Value.isBallastEmpty)
+                            if (ld.Value.IsBallastEmpty)
                             {
                                 tankValues += "BallastEmpty,";
                             }
-                            else if (!ld.Value.isBallastEmpty)
+                            else if (!ld.Value.IsBallastEmpty)
                             {
                                 tankValues += "BallastFull,";
                             }
@@ -2057,20 +2053,20 @@ namespace Csrs.LDCSDataAccessWrapper
                             tankValues += "----,";
                         }
 
-                        if (ld.Value.isSlop)
+                        if (ld.Value.IsSlop)
                         {
                             tankValues += "Slop,";
                         }
-                        else if (!ld.Value.isSlop)
+                        else if (!ld.Value.IsSlop)
                         {
                             tankValues += "----,";
                         }
 
-                        if (ld.Value.isFpTank)
+                        if (ld.Value.IsForePeak)
                         {
                             tankValues += "ForPeak,";
                         }
-                        else if (!ld.Value.isFpTank)
+                        else if (!ld.Value.IsForePeak)
                         {
                             tankValues += "----,";
                         }
@@ -2097,7 +2093,7 @@ namespace Csrs.LDCSDataAccessWrapper
                 }
             }
 
-            string filePath = CommonMethod.GetWorkingDirectory() + "//LoadCaseControl//";
+            string filePath = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ProjectFolder.Value + "//LoadCaseControl//";
             Directory.CreateDirectory(filePath);
 
             string FileName = filePath + "//LdcsResults.txt";
@@ -2147,7 +2143,7 @@ namespace Csrs.LDCSDataAccessWrapper
             var ldcsCommand = new LDCSCommandM();
             ldcsCommand.resetLDCS();
 
-            GetLoadCaseFinalInputs(aType, ref ldcsInput);
+            CallRuleEngineLoadPattern(aType, ref ldcsInput);
         }
 
         public void DeleteAnalysisTypePatterns(ModelEnum.AnalysisType aType,
@@ -2172,11 +2168,11 @@ namespace Csrs.LDCSDataAccessWrapper
 
             // Id ranges for the deleted analysis go back to their defaults: FAT to 1 and STR to
             // 501.
-            if (aType == ModelEnum.AnalysisType.FAT)
+            if (aType == ModelEnum.AnalysisType.FATIGUE)
             {
                 SMaxLid = 1;
             }
-            else if (aType == ModelEnum.AnalysisType.STR)
+            else if (aType == ModelEnum.AnalysisType.STRENGTH)
             {
                 FMaxLid = 501;
             }
@@ -2185,12 +2181,12 @@ namespace Csrs.LDCSDataAccessWrapper
             {
                 LDCSHelper modelLdcsHelper = ldcsControlModel.LdcsHelper;
 
-                List<LoadCaseData> pressureResults = ldcsControlModel.PressureResults;
+                List<LoadCaseData> pressureResults = ldcsControlModel.LstPressureLoadCase;
 
-                dacLoadCasePatternFromRule(ref modelLdcsHelper, ref pressureResults);
+                SaveLDCS(ref modelLdcsHelper, ref pressureResults);
 
                 ldcsControlModel.LdcsHelper = modelLdcsHelper;
-                ldcsControlModel.PressureResults = pressureResults;
+                ldcsControlModel.LstPressureLoadCase = pressureResults;
             }
         }
 
@@ -2198,13 +2194,13 @@ namespace Csrs.LDCSDataAccessWrapper
             LoadingCaseInput cLdcsInput, ref LoadingCaseInput pLdcsInput)
         {
             // The previous analysis type is saved before reinitialisation and restored afterwards.
-            ModelEnum.AnalysisType curAnalysisType = pLdcsInput.analysisType;
+            ModelEnum.AnalysisType curAnalysisType = pLdcsInput.Analysistype;
             var ldcsCommand = new LDCSCommandM();
             ldcsCommand.clearUpdates();
 
             dacInitilaize(aType, null);
 
-            pLdcsInput.analysisType = curAnalysisType;
+            pLdcsInput.Analysistype = curAnalysisType;
 
             return CallRuleEngine(aType, cLdcsInput, ref pLdcsInput);
         }
@@ -2226,7 +2222,7 @@ namespace Csrs.LDCSDataAccessWrapper
             UserMaxLid = modelLdcsHelper.UserMaxLoadCaseId;
             UserMaxPid = modelLdcsHelper.UserMaxPatternId;
 
-            CopyPatternFilter(modelLdcsHelper.PFilter, ref PFilter);
+            copyFilter(modelLdcsHelper.PFilter, ref PFilter);
 
             // With dirtyflag set, the symbols edited in the GUI are kept instead of being reloaded
             // from the saved helper.
@@ -2244,7 +2240,7 @@ namespace Csrs.LDCSDataAccessWrapper
             // receives the above and below limits.
             if (modelLdcsHelper.MblkMap.Count == 0)
             {
-                foreach (KeyValuePair<BcLoadingManual, List<float>> mblk in LdcsInput.MBLKMap)
+                foreach (KeyValuePair<ModelEnum.BcLoadingManual, List<float>> mblk in LdcsInput.MBLKMap)
                 {
                     modelLdcsHelper.MblkMap.Add((int)mblk.Key, mblk.Value);
                 }
@@ -2325,10 +2321,10 @@ namespace Csrs.LDCSDataAccessWrapper
                 aString = "STR' or analysis_type='FAT";
             }
 
-            if (reqFilter.shipType == ShipType.BULK)
+            if (reqFilter.shipType == ModelEnum.ShipType.BC)
             {
                 string mhsString = ModelEnum.mhsStrings[(int)reqFilter.midHoldStatus];
-                bool notationAFlag = (reqFilter.notation == Notation.A && reqFilter.shipType == ShipType.BULK);
+                bool notationAFlag = (reqFilter.notation == ModelEnum.Notation.A && reqFilter.shipType == ModelEnum.ShipType.BC);
                 string mpStr = ModelEnum.MPstrings[(int)optFilter.bcOptionalRuleFilter.Mp];
                 string bhl = ModelEnum.bhlStrings[(int)optFilter.bcOptionalRuleFilter.bHoldLocation];
                 bool bhlFlag = bhl != "NULL";
@@ -2362,7 +2358,7 @@ namespace Csrs.LDCSDataAccessWrapper
 
                 GetFilterData(ref gui_flag, ref  filter_data);
             }
-            else if (reqFilter.shipType == ShipType.TANKER)
+            else if (reqFilter.shipType == ModelEnum.ShipType.OT)
             {
                 // For tankers, bit 1 of crosstie and bits 1 and 2 of loadingManual switch on the
                 // matching conditional-pattern terms.
@@ -2654,7 +2650,7 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             emBallastChanged = false;
             PatternFilter NavigatedToPFilter = ldcsControlModel.PFilter;
-            GetAllPatternSymbols();
+            GetALLInputs();
             LstHidePattern = new List<string>(ldcsControlModel.LstHidePattern);
 
             ldcsDataIntegration.GetLoadingCaseInputProps(ldcsControlModel);
@@ -2668,9 +2664,9 @@ namespace Csrs.LDCSDataAccessWrapper
                 ldcsControlModel.LstHidePattern = new List<string>();
 
                 SetFilter(ref ldcsControlModel.PFilter);
-                if (ldcsControlModel.PFilter.rFilter.shipType == ShipType.BULK)
+                if (ldcsControlModel.PFilter.rFilter.shipType == ModelEnum.ShipType.BC)
                 {
-                    ldcsDataIntegration.SetBulkMaxAboveBelow(ldcsControlModel);
+                    ldcsDataIntegration.DetermineLoadingCaseInput(ldcsControlModel);
                 }
 
                 ldcsControlModel.LdcsHelper = new LDCSHelper();
@@ -2694,13 +2690,13 @@ namespace Csrs.LDCSDataAccessWrapper
                 IsSymbolDirty = true;
 
                 if (ldcsControlModel.LdcsHelper != null && // non-empty model.
-                    ldcsControlModel.PressureResults != null && ldcsControlModel.PressureResults.Count > 0)
+                    ldcsControlModel.LstPressureLoadCase != null && ldcsControlModel.LstPressureLoadCase.Count > 0)
                 {
-                    if (ldcsControlModel.LdcsHelper.LastAnalysisType != ModelEnum.AnalysisType.None)
+                    if (ldcsControlModel.LdcsHelper.LastAnalysisType != ModelEnum.AnalysisType.ANULL)
                     {
                         // Symbol changes reset the rule engine only when results already exist and
                         // an analysis has been run.
-                        ResetLdcsRuleEngine(ref ldcsControlModel.LdcsHelper, true);
+                        DACInitialize(ref ldcsControlModel.LdcsHelper, true);
                     }
 
                 }
@@ -2709,9 +2705,9 @@ namespace Csrs.LDCSDataAccessWrapper
                     ldcsControlModel.LdcsHelper = new LDCSHelper();
                 }
 
-                if (null != ldcsControlModel.PressureResults)
+                if (null != ldcsControlModel.LstPressureLoadCase)
                 {
-                    ldcsControlModel.PressureResults.Clear();
+                    ldcsControlModel.LstPressureLoadCase.Clear();
                 }
 
                 ret = true;
@@ -2719,10 +2715,10 @@ namespace Csrs.LDCSDataAccessWrapper
 
             else if (ldcsControlModel.LdcsHelper != null)
             {
-                if (ldcsControlModel.LdcsHelper.LastAnalysisType != ModelEnum.AnalysisType.None &&
-                    null != ldcsControlModel.PressureResults && ldcsControlModel.PressureResults.Count > 0)
+                if (ldcsControlModel.LdcsHelper.LastAnalysisType != ModelEnum.AnalysisType.ANULL &&
+                    null != ldcsControlModel.LstPressureLoadCase && ldcsControlModel.LstPressureLoadCase.Count > 0)
                 {
-                    ResetLdcsRuleEngine(ref ldcsControlModel.LdcsHelper, false);
+                    DACInitialize(ref ldcsControlModel.LdcsHelper, false);
                 }
             }
 
@@ -2734,7 +2730,6 @@ namespace Csrs.LDCSDataAccessWrapper
             // Inputs are read again after the branches above, because they may have replaced the
             // model's filter or helper.
             ldcsDataIntegration.GetLoadingCaseInputProps(ldcsControlModel);
-            GetNullRuleSymbols();
 
             return ret;
         }
@@ -2766,11 +2761,11 @@ namespace Csrs.LDCSDataAccessWrapper
             MaxLid = ldcsCommand.m_maxLid;
             MaxPid = ldcsCommand.m_maxPid;
 
-            if (aType == ModelEnum.AnalysisType.FAT)
+            if (aType == ModelEnum.AnalysisType.FATIGUE)
             {
                 SMaxLid = MaxLid;
             }
-            else if (aType == ModelEnum.AnalysisType.STR)
+            else if (aType == ModelEnum.AnalysisType.STRENGTH)
             {
                 FMaxLid = MaxLid;
             }
@@ -2781,19 +2776,17 @@ namespace Csrs.LDCSDataAccessWrapper
             List<LoadCaseData> pressureResults = new List<LoadCaseData>();
             foreach (LoadCaseDataM ldcsCase in ldcsCommand.m_ldcsListM)
             {
-                LDCSMethod.ReportErrorPropertysLength();
-
                 LoadCaseDataM m_ldcsCase = ldcsCase;
                 m_ldcsCase.ConvertToDataModel();
                 pressureResults.Add(m_ldcsCase.GetDataModel());
             }
 
             LDCSHelper modelLdcsHelper = ldcsControlModel.LdcsHelper;
-            List<LoadCaseData> modelPressureResults = ldcsControlModel.PressureResults;
+            List<LoadCaseData> modelPressureResults = ldcsControlModel.LstPressureLoadCase;
 
-            dacLoadCasePatternFromRule(ref modelLdcsHelper, ref modelPressureResults);
+            SaveLDCS(ref modelLdcsHelper, ref modelPressureResults);
             ldcsControlModel.LdcsHelper = modelLdcsHelper;
-            ldcsControlModel.PressureResults = modelPressureResults;
+            ldcsControlModel.LstPressureLoadCase = modelPressureResults;
         }
         #endregion
     }

@@ -68,19 +68,19 @@ namespace Csrs.LDCSDataAccessWrapper
 
         public void init()
         {
-            project = CSRSProject.Instance.project;
-            model = CSRSProject.Instance.model.principleParticulars;
-            compartmentModel = CSRSProject.Instance.model.compartmentInformation;
-            bulkHeadInfoModel = CSRSProject.Instance.model.bulkheadInformation;
-            frameTableModel = CSRSProject.Instance.model.frameTable;
-            frameLocations = frameTableModel.FrameLocationModels.ToList();
-            bulkHeadFrameTableModel = CSRSProject.Instance.model.bulkheadFrameTable;
-            feDataModel = CSRSProject.Instance.model.feData;
-            tankDectionModel = CSRSProject.Instance.model.tankDetection;
+            project = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
+            model = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+            compartmentModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel;
+            bulkHeadInfoModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel;
+            frameTableModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel;
+            frameLocations = frameTableModel.FLCollection.ToList();
+            bulkHeadFrameTableModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel;
+            feDataModel = Csrs.DataModelModule.ModelManager.GetActivatedFEModel();
+            tankDectionModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel;
             CompartmentIds = DataConvert.GetFeCompartmentIds(feDataModel);
             // The FE model path is the working directory joined to the FE model file name with a
             // backslash.
-            FEModelDir = CSRSProject.Instance.project.workingDirectory.Value + "\\" + CSRSProject.Instance.model.feData.feModelFilename.Value;
+            FEModelDir = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ProjectFolder.Value + "\\" + Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelFileName.Value;
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Csrs.LDCSDataAccessWrapper
             switch (cType)
             {
 
-                case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.CARGO:
+                case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.CargoTank:
                     hType = ModelEnum.HoldType.MONO;
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.SLOP_CARGO:
@@ -105,10 +105,10 @@ namespace Csrs.LDCSDataAccessWrapper
                     hType = ModelEnum.HoldType.CENTER_TANK;
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DHOC:
-                    hType = ModelEnum.HoldType.NONE;
+                    hType = ModelEnum.HoldType.HNULL;
                     break;
                 default:
-                    hType = ModelEnum.HoldType.NONE;
+                    hType = ModelEnum.HoldType.HNULL;
                     break;
 
             }
@@ -123,23 +123,23 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             switch (cType)
             {
-                case Csrs.Common.CommonEntities.Enumeration.Contenttype.BALLAST_WATER:
-                    bType = ModelEnum.BallastContentType.BALLAST_WATER;
+                case Csrs.Common.CommonEntities.Enumeration.Contenttype.Ballast:
+                    bType = ModelEnum.BallastContentType.BALLAST;
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.Contenttype.HVY_FUEL_OIL:
-                    bType = ModelEnum.BallastContentType.FUEL;
+                case Csrs.Common.CommonEntities.Enumeration.Contenttype.HeatedFuelOil:
+                    bType = ModelEnum.BallastContentType.FUELOIL;
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.Contenttype.DIESEL_OIL:
                     bType = ModelEnum.BallastContentType.DIESEL;
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.Contenttype.FRESH_WATER:
+                case Csrs.Common.CommonEntities.Enumeration.Contenttype.FreshWater:
                 case Csrs.Common.CommonEntities.Enumeration.Contenttype.FRESH_WATER_FULL:
-                    bType = ModelEnum.BallastContentType.FRESH_WATER;
+                    bType = ModelEnum.BallastContentType.FRESHWATER;
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.Contenttype.SEWAGE_WATER:
                     bType = ModelEnum.BallastContentType.SEWAGE_WATER;
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.Contenttype.NONE:
+                case Csrs.Common.CommonEntities.Enumeration.Contenttype.None:
 
                     bType = ModelEnum.BallastContentType.EMPTY;
                     break;
@@ -173,8 +173,8 @@ namespace Csrs.LDCSDataAccessWrapper
                 case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.HOPPER_TANK_PORT:
                     bLoc = ModelEnum.BCLocation.HT_PORT;
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DOUBLE_BOTTOM:
-                    bLoc = ModelEnum.BCLocation.DB;
+                case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DoubleBottomTanks:
+                    bLoc = ModelEnum.BCLocation.DBT;
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DHOC:
                     bLoc = ModelEnum.BCLocation.CTR;
@@ -186,7 +186,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     bLoc = ModelEnum.BCLocation.DH_STBD;
                     break;
                 default:
-                    bLoc = ModelEnum.BCLocation.NOT_SET;
+                    bLoc = ModelEnum.BCLocation.NULLBCLOCATION;
                     break;
 
             }
@@ -229,7 +229,7 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineShipType()
         {
-            var shipType = DataConvert.ToShipType(project.shipType.Value);
+            var shipType = DataConvert.ToShipType(project.ShipType.Value);
             switch (shipType)
             {
                 case Csrs.Common.CommonEntities.Enumeration.ShipType.LNG:
@@ -239,11 +239,11 @@ namespace Csrs.LDCSDataAccessWrapper
                     PFilter.rFilter.shipType = ModelEnum.ShipType.PRESSURISED;
                     PFilter.rFilter.notation = ModelEnum.Notation.SEMI_REFRIGERATED;
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.ShipType.OIL_TANKER:
+                case Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker:
                     PFilter.rFilter.shipType = ModelEnum.ShipType.PRESSURISED;
                     // Single-hull oil tankers use the CHEMICAL notation, and every other hull type
                     // uses SEMI_REFRIGERATED.
-                    if (DataConvert.ToHullType(CSRSProject.Instance.project.hullType.Value) == Csrs.Common.CommonEntities.Enumeration.HullType.SingleHull)
+                    if (DataConvert.ToHullType(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.HullType.Value) == Csrs.Common.CommonEntities.Enumeration.HullType.SingleSkin)
                     {
                         PFilter.rFilter.notation = ModelEnum.Notation.CHEMICAL;
                     }
@@ -254,7 +254,7 @@ namespace Csrs.LDCSDataAccessWrapper
 
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.ShipType.CPP:
-                    PFilter.rFilter.shipType = ModelEnum.ShipType.NONE;
+                    PFilter.rFilter.shipType = ModelEnum.ShipType.ST_NA;
                     break;
             }
         }
@@ -267,7 +267,7 @@ namespace Csrs.LDCSDataAccessWrapper
         {
             if (PFilter.rFilter.shipType == ModelEnum.ShipType.LNG)
             {
-                EnumClassNotation value = DataConvert.ToClassNotation(model.ClassificationNotation.Value);
+                EnumClassNotation value = DataConvert.ToClassNotation(model.BCNotation.Value);
                 switch (value)
                 {
                     case EnumClassNotation.SEMIPRESSURIZED:
@@ -333,7 +333,7 @@ namespace Csrs.LDCSDataAccessWrapper
                         PFilter.rFilter.modelType = ModelEnum.ModelType.FULL;
                         break;
                     default:
-                        PFilter.rFilter.modelType = ModelEnum.ModelType.NONE;
+                        PFilter.rFilter.modelType = ModelEnum.ModelType.MNULL;
                         break;
                 }
             }
@@ -351,18 +351,18 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineAPFromEngineRoom()
         {
-            if (PFilter.rFilter.shipType == ModelEnum.ShipType.PRESSURISED && DataConvert.ToShipType(CSRSProject.Instance.project.shipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.OIL_TANKER)
+            if (PFilter.rFilter.shipType == ModelEnum.ShipType.PRESSURISED && DataConvert.ToShipType(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker)
             {
-                foreach (var bulkWithDHOT in bulkHeadInfoModel.BHD_Information_DHOT)
+                foreach (var bulkWithDHOT in bulkHeadInfoModel.BhdDHOTInfoColl)
                 {
-                    if (DataConvert.ToBulkHeadType(bulkWithDHOT.OSN.Value) == Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENG_AFT_PEAK)
+                    if (DataConvert.ToBulkHeadType(bulkWithDHOT.TypeOfBulkHead.Value) == Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENG_AFT_PEAK)
                     {
                         int bulkFrameNo = DataConvert.ToFrameNumber(bulkWithDHOT.FrameNumber.Value);
                         foreach (var fLoc in frameLocations)
                         {
-                            if (DataConvert.ToFrameNumber(fLoc.Number) == bulkFrameNo)
+                            if (DataConvert.ToFrameNumber(fLoc.FrameNumber) == bulkFrameNo)
                             {
-                                APFromEngineRoom = (float)DataConvert.ToFrameLocationDouble(fLoc.Location);
+                                APFromEngineRoom = (float)DataConvert.ToFrameLocationDouble(fLoc.DistanceFromAP);
                             }
                         }
 
@@ -373,16 +373,16 @@ namespace Csrs.LDCSDataAccessWrapper
             }
             else if (PFilter.rFilter.shipType == ModelEnum.ShipType.PRESSURISED)
             {
-                foreach (var bulkinfo in bulkHeadInfoModel.BulkheadInformationList)
+                foreach (var bulkinfo in bulkHeadInfoModel.BHDInfoColl)
                 {
-                    if (DataConvert.ToBulkHeadType(bulkinfo.OSN.Value) == Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENG_AFT_PEAK)
+                    if (DataConvert.ToBulkHeadType(bulkinfo.TypeOfBulkHead.Value) == Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENG_AFT_PEAK)
                     {
                         int bulkFrameNo = DataConvert.ToFrameNumber(bulkinfo.FrameNumber.Value);
                         foreach (var fLoc in frameLocations)
                         {
-                            if (DataConvert.ToFrameNumber(fLoc.Number) == bulkFrameNo)
+                            if (DataConvert.ToFrameNumber(fLoc.FrameNumber) == bulkFrameNo)
                             {
-                                APFromEngineRoom = (float)DataConvert.ToFrameLocationDouble(fLoc.Location);
+                                APFromEngineRoom = (float)DataConvert.ToFrameLocationDouble(fLoc.DistanceFromAP);
                             }
                         }
                     }
@@ -396,13 +396,13 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineMultiport()
         {
-            if (DataConvert.ToBoolean(model.MultiplePortLng.Value))
+            if (DataConvert.ToBoolean(model.IsMultiport.Value))
             {
-                PFilter.oFilter.bcOptionalRuleFilter.Mp = ModelEnum.MPFLAG.TRUE;
+                PFilter.oFilter.bcOptionalRuleFilter.Mp = ModelEnum.MPFLAG.MP;
             }
             else
             {
-                PFilter.oFilter.bcOptionalRuleFilter.Mp = ModelEnum.MPFLAG.FALSE;
+                PFilter.oFilter.bcOptionalRuleFilter.Mp = ModelEnum.MPFLAG.NOMP;
             }
         }
 
@@ -413,14 +413,14 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineMidHoldStatus()
         {
-            PFilter.rFilter.midHoldStatus = ModelEnum.MidHoldStatus.NONE;
-            var type = DataConvert.ToShipType(project.shipType.Value);
+            PFilter.rFilter.midHoldStatus = ModelEnum.MidHoldStatus.NAMHS;
+            var type = DataConvert.ToShipType(project.ShipType.Value);
             switch (type)
             {
                 case Csrs.Common.CommonEntities.Enumeration.ShipType.LNG:
                     foreach (var tank in TankDefMap.Values)
                     {
-                        if (tank.tankDesignType == LDCSConstants.CARGO_STR && tank.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.CTR] && PFilter.rFilter.notation == ModelEnum.Notation.CHEMICAL)
+                        if (tank.tankDesignType == LDCSConstants.CARGO_STR && tank.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.MID] && PFilter.rFilter.notation == ModelEnum.Notation.CHEMICAL)
                         {
                             if (tank.tankContentType == ModelEnum.HoldTypeStrings[(int)ModelEnum.HoldType.SLOP] || tank.tankContentType == ModelEnum.HoldTypeStrings[(int)ModelEnum.HoldType.CENTER_TANK])
                             {
@@ -442,22 +442,22 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineBHoldLocation()
         {
-            PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation = ModelEnum.BholdLocation.NONE;
+            PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation = ModelEnum.BholdLocation.NOTSPECIFY;
             foreach (var tank in TankDefMap)
             {
                 if (tank.Value.tankDesignType == LDCSConstants.CARGO_STR)
                 {
                     if (tank.Value.tankContentType == ModelEnum.HoldTypeStrings[(int)ModelEnum.HoldType.CENTER_TANK] || tank.Value.tankContentType == ModelEnum.HoldTypeStrings[(int)ModelEnum.HoldType.KTANK])
                     {
-                        if (tank.Value.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.CTR])
+                        if (tank.Value.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.MID])
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation = ModelEnum.BholdLocation.UNDERDECK_4;
                         }
-                        else if (tank.Value.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.AFT])
+                        else if (tank.Value.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.AFT])
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation = ModelEnum.BholdLocation.UNDERDECK_2;
                         }
-                        else if (tank.Value.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.FWD])
+                        else if (tank.Value.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.FWD])
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation = ModelEnum.BholdLocation.UNDERDECK_3;
                         }
@@ -474,14 +474,14 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineSWOption()
         {
-            double TSC = model.LocationOfFpFpMeter.Value / 2.0;
-            PFilter.rFilter.option = ModelEnum.SWOption.NONE;
+            double TSC = model.LengthBetweenPerpendiculars.Value / 2.0;
+            PFilter.rFilter.option = ModelEnum.SWOption.NULLOPTION;
             if (PFilter.rFilter.modelType == ModelEnum.ModelType.FULL)
             {
                 PFilter.rFilter.option = ModelEnum.SWOption.FULL_REGULAR;
                 foreach (var tank in TankDefMap.Values)
                 {
-                    if (tank.tankDesignType == LDCSConstants.CARGO_STR && tank.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.CTR] && tank.lmin <= TSC && TSC <= tank.lmax)
+                    if (tank.tankDesignType == LDCSConstants.CARGO_STR && tank.tankPosition == ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.MID] && tank.lmin <= TSC && TSC <= tank.lmax)
                     {
                         PFilter.rFilter.option = ModelEnum.SWOption.HALF;
 
@@ -548,7 +548,7 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineGUIMidHoldStatus(LoadCaseControlModel ldcsModel)
         {
-            ldcsModel.tankLoadingCondition.MidHoldList.Clear();
+            ldcsModel.LstMidTanks.Clear();
             foreach (var keyValue in TankDefMap)
             {
                 int tankId = keyValue.Key;
@@ -558,10 +558,10 @@ namespace Csrs.LDCSDataAccessWrapper
                 {
                     if (tank.tankPosition == "MID")
                     {
-                        ldcsModel.tankLoadingCondition.MidHoldName.Value = tank.bulkHeadName;
-                        ldcsModel.tankLoadingCondition.MidHoldNo.Value = tank.tankID;
-                        ldcsModel.tankLoadingCondition.MidHoldLoadingType.Value = tank.tankContentType;
-                        ldcsModel.tankLoadingCondition.MidHoldList.Add(tank.tankID);
+                        ldcsModel.MidCargoHoldIDStr.Value = tank.bulkHeadName;
+                        ldcsModel.MidCargoHoldID.Value = tank.tankID;
+                        ldcsModel.MidCargoHoldType.Value = tank.tankContentType;
+                        ldcsModel.LstMidTanks.Add(tank.tankID);
                     }
                 }
             }
@@ -577,23 +577,23 @@ namespace Csrs.LDCSDataAccessWrapper
             List<int> cargoList = new List<int>();
             // Multi-model projects take the cargo frames from the partial model, and all other
             // projects take them from the main FE data.
-            if (DataConvert.ToModelTypeFromString(CSRSProject.Instance.model.feData.FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
+            if (DataConvert.ToModelTypeFromString(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
             {
-                cargoList = DataConvert.GetCargoFrameList(CSRSProject.Instance.model.feData.feData_PartialModel);
+                cargoList = DataConvert.GetCargoFrameList(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel);
             }
             else
             {
-                cargoList = DataConvert.GetCargoFrameList(CSRSProject.Instance.model.feData);
+                cargoList = DataConvert.GetCargoFrameList(Csrs.DataModelModule.ModelManager.GetActivatedFEModel());
             }
             List<Csrs.Common.CommonEntities.Enumeration.BulkHeadType> lstBulkHeadTypes = new List<Csrs.Common.CommonEntities.Enumeration.BulkHeadType>();
-            foreach (var bulkDHOTinfo in bulkHeadInfoModel.BHD_Information_DHOT)
+            foreach (var bulkDHOTinfo in bulkHeadInfoModel.BhdDHOTInfoColl)
             {
-                int bulkframeNo = DataConvert.ToFrameNumber(bulkDHOTinfo.DhotFrameNumber.Value);
+                int bulkframeNo = DataConvert.ToFrameNumber(bulkDHOTinfo.FrameNumber.Value);
                 bool skip = false;
-                var bHdinModelTable = CSRSProject.Instance.model.bulkheadFrameTable.BulkheadFrameTableList.ToList();
+                var bHdinModelTable = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadFrameTableModel.BHDInfo.BHCollection.ToList();
                 foreach (var bHdfram in bHdinModelTable)
                 {
-                    int bulkFrameN = DataConvert.ToFrameNumber(bHdfram.Number.Value);
+                    int bulkFrameN = DataConvert.ToFrameNumber(bHdfram.FrameNumber.Value);
                     if (bulkframeNo == bulkFrameN)
                     {
                         skip = true;
@@ -602,7 +602,7 @@ namespace Csrs.LDCSDataAccessWrapper
                 if (!skip)
                 {
                     int index = DataConvert.ToFrameNumber(bulkDHOTinfo.FrameNumber.Value);
-                    Csrs.Common.CommonEntities.Enumeration.BulkHeadType blkType = DataConvert.ToBulkHeadType(bulkDHOTinfo.OSN.Value);
+                    Csrs.Common.CommonEntities.Enumeration.BulkHeadType blkType = DataConvert.ToBulkHeadType(bulkDHOTinfo.TypeOfBulkHead.Value);
                     switch (blkType)
                     {
                         case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENG_AFT_PEAK:
@@ -616,9 +616,9 @@ namespace Csrs.LDCSDataAccessWrapper
                             {
                                 if (fNo == index)
                                 {
-                                    FrameLocation found = frameLocations.FirstOrDefault(f => DataConvert.ToFrameNumber(f.Number) == fNo);
+                                    FrameLocation found = frameLocations.FirstOrDefault(f => DataConvert.ToFrameNumber(f.FrameNumber) == fNo);
                                     lstBulkHeadTypes.Add(blkType);
-                                    bhdInline.Add((float)DataConvert.ToFrameLocationDouble(found.Location));
+                                    bhdInline.Add((float)DataConvert.ToFrameLocationDouble(found.DistanceFromAP));
                                 }
                             }
                             break;
@@ -634,31 +634,31 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineInlineBHD()
         {
-            var project = CSRSProject.Instance.project;
+            var project = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
             List<int> cargoList = new List<int>();
-            if (DataConvert.ToModelTypeFromString(CSRSProject.Instance.model.feData.FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
+            if (DataConvert.ToModelTypeFromString(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
             {
-                cargoList = DataConvert.GetCargoFrameList(CSRSProject.Instance.model.feData.feData_PartialModel);
+                cargoList = DataConvert.GetCargoFrameList(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel);
             }
             else
             {
-                cargoList = DataConvert.GetCargoFrameList(CSRSProject.Instance.model.feData);
+                cargoList = DataConvert.GetCargoFrameList(Csrs.DataModelModule.ModelManager.GetActivatedFEModel());
             }
 
             List<Csrs.Common.CommonEntities.Enumeration.BulkHeadType> lstBulkHeadTypes = new List<Csrs.Common.CommonEntities.Enumeration.BulkHeadType>();
 
             bhdInline.Clear();
-            if (DataConvert.ToShipType(project.shipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.LNG ||
-               DataConvert.ToShipType(project.shipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.LPG ||
-               (DataConvert.ToShipType(project.shipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.OIL_TANKER &&
-                DataConvert.ToHullType(project.hullType.Value) != Csrs.Common.CommonEntities.Enumeration.HullType.SingleHull &&
-                DataConvert.ToHullType(project.hullType.Value) != Csrs.Common.CommonEntities.Enumeration.HullType.TripleHull))
+            if (DataConvert.ToShipType(project.ShipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.LNG ||
+               DataConvert.ToShipType(project.ShipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.LPG ||
+               (DataConvert.ToShipType(project.ShipType.Value) == Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker &&
+                DataConvert.ToHullType(project.HullType.Value) != Csrs.Common.CommonEntities.Enumeration.HullType.SingleSkin &&
+                DataConvert.ToHullType(project.HullType.Value) != Csrs.Common.CommonEntities.Enumeration.HullType.TripleHull))
             {
                 //inline bulkheads
-                foreach (var bulkinfo in bulkHeadInfoModel.BulkheadInformationList)
+                foreach (var bulkinfo in bulkHeadInfoModel.BHDInfoColl)
                 {
                     int index = DataConvert.ToFrameNumber(bulkinfo.FrameNumber.Value);
-                    Csrs.Common.CommonEntities.Enumeration.BulkHeadType blkType = DataConvert.ToBulkHeadType(bulkinfo.OSN.Value);
+                    Csrs.Common.CommonEntities.Enumeration.BulkHeadType blkType = DataConvert.ToBulkHeadType(bulkinfo.TypeOfBulkHead.Value);
                     switch (blkType)
                     {
                         case Csrs.Common.CommonEntities.Enumeration.BulkHeadType.ENG_AFT_PEAK:
@@ -671,9 +671,9 @@ namespace Csrs.LDCSDataAccessWrapper
                             {
                                 if (fNo == index)
                                 {
-                                    FrameLocation found = frameLocations.FirstOrDefault(f => DataConvert.ToFrameNumber(f.Number) == fNo);
+                                    FrameLocation found = frameLocations.FirstOrDefault(f => DataConvert.ToFrameNumber(f.FrameNumber) == fNo);
                                     lstBulkHeadTypes.Add(blkType);
-                                    bhdInline.Add((float)DataConvert.ToFrameLocationDouble(found.Location));
+                                    bhdInline.Add((float)DataConvert.ToFrameLocationDouble(found.DistanceFromAP));
                                 }
                             }
                             break;
@@ -793,31 +793,31 @@ namespace Csrs.LDCSDataAccessWrapper
                     float lmid = (Tank.lmin + Tank.lmax) / 2f;
                     if (Tank.lmax <= x2 && Tank.lmax >= x1)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.AFT];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.AFT];
                     }
                     else if (lmid >= x2 && lmid <= x3)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.CTR];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.MID];
                     }
                     else if (Tank.lmin >= x3)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.FWD];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.FWD];
                     }
                     else if (Tank.lmin < x2 && Tank.lmax <= x3 && Tank.lmax > x2)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.INLINE_FWD];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.INLINE_FWD];
                     }
                     else if (Tank.lmin >= x2 && Tank.lmin < x3 && Tank.lmax > x3)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.INLINE_AFT];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.INLINE_AFT];
                     }
                     else if (Tank.lmin < x2 && Tank.lmax > x3)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.INLINE_FWD_AFT];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.INLINE_FWD_AFT];
                     }
                     else if (Tank.lmax <= x1)
                     {
-                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.PositionType.INLINE_FWD];
+                        Tank.tankPosition = ModelEnum.PositionTypeStrings[(int)ModelEnum.Position.INLINE_FWD];
                     }
 
                 }
@@ -839,7 +839,7 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         void TVDataOutput(List<string> LstTVData)
         {
-            var dir = CSRSProject.Instance.project.workingDirectory.Value + "//LoadCaseControl//";
+            var dir = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ProjectFolder.Value + "//LoadCaseControl//";
             Directory.CreateDirectory(dir);
             string LdcsTVOPName = dir + @"//LdcsTV.csv";
             string TVFileHeader = "Tank ID   ,    Tank Name          ,VFULL      ,VH         ,H     ,MH            ,MHD           ,MULL       ,";
@@ -863,14 +863,14 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineOTCargoBallastTank()
         {
-            var tdefs = CSRSProject.Instance.model.tankDefinitionModelCollection;
-            if (DataConvert.ToModelTypeFromString(CSRSProject.Instance.model.feData.FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
+            var tdefs = new System.Collections.ObjectModel.ObservableCollection<TankDefinition>();
+            if (DataConvert.ToModelTypeFromString(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CSRSProject.Instance.model.tankDefinition_PartialModel);
+                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel.ModelId.Value));
             }
             else
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CSRSProject.Instance.model.tankDefinition);
+                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelId.Value));
             }
             foreach (var tdef in tdefs)
             {
@@ -880,12 +880,12 @@ namespace Csrs.LDCSDataAccessWrapper
                 {
                     LDCSTankDef ltd = new LDCSTankDef();
                     CompartmentInformation cInfo = tdef.CompartmentInformation;
-                    CompartmentTankType ctType = cInfo.CompartmentTypeCode.Value;
-                    string bhdName = cInfo.FwdBhdName.Value;
-                    ltd.tankID = (int)cInfo.CompartmentId.Value;
+                    CompartmentTankType ctType = cInfo.CompartmentTankType.Value;
+                    string bhdName = cInfo.BulkHeadName;
+                    ltd.tankID = (int)cInfo.CompartmentID.Value;
                     ltd.tankName = cInfo.CompartmentName.Value;
-                    ltd.lmin = (float)cInfo.AfterFrameXLoc.Value;
-                    ltd.lmax = (float)cInfo.ForeFrameXLoc.Value;
+                    ltd.lmin = (float)cInfo.Lmin.Value;
+                    ltd.lmax = (float)cInfo.Lmax.Value;
                     ltd.otFrameXlocEngRm = APFromEngineRoom;
                     ltd.bulkHeadName = bhdName;
                     ltd.isConnected = false;
@@ -901,13 +901,13 @@ namespace Csrs.LDCSDataAccessWrapper
                         // Slop tanks are also kept in SlopTanks so the pattern lists can pick them
                         // out by id. Only HALF models mark the map entry itself as SLOP. In other
                         // models the slop tank is still positioned from the bulkheads.
-                        if (cInfo.CompartmentType.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.SLOP_TANK) // SLOP Tank
+                        if (cInfo.Compartmenttype.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.Slop) // SLOP Tank
                         {
                             LDCSTankDef sloptank = new LDCSTankDef();
-                            sloptank.tankID = (int)cInfo.CompartmentId.Value;
+                            sloptank.tankID = (int)cInfo.CompartmentID.Value;
                             sloptank.tankName = cInfo.CompartmentName.Value;
-                            sloptank.lmin = (float)cInfo.AfterFrameXLoc.Value;
-                            sloptank.lmax = (float)cInfo.ForeFrameXLoc.Value;
+                            sloptank.lmin = (float)cInfo.Lmin.Value;
+                            sloptank.lmax = (float)cInfo.Lmax.Value;
                             sloptank.otFrameXlocEngRm = APFromEngineRoom;
                             sloptank.bulkHeadName = bhdName;
                             sloptank.isConnected = false;
@@ -922,21 +922,21 @@ namespace Csrs.LDCSDataAccessWrapper
                     }
                     else if (ctType == CompartmentTankType.BALLAST_CARGO)
                     {
-                        ltd.isConnected = DataConvert.ToBoolean(cInfo.Connected.Value);
+                        ltd.isConnected = DataConvert.ToBoolean(cInfo.IsConnected.Value);
                         if (ltd.isConnected)
                         {
                             // The connected compartment is read only when the tank is flagged as
                             // connected. Otherwise connectedTankId stays -1.
-                            ltd.connectedTankId = (int)(cInfo.ConnectedCompartment.CompartmentId.Value);
+                            ltd.connectedTankId = (int)(cInfo.ConnectedCompartment.CompartmentID.Value);
                         }
                         ltd.tankDesignType = LDCSConstants.BALLAST_STR;
                         ModelEnum.BallastContentType ballastCType = ModelEnum.BallastContentType.EMPTY;
-                        Csrs.Common.CommonEntities.Enumeration.Contenttype reqCType = cInfo.ContentType.Value;
+                        Csrs.Common.CommonEntities.Enumeration.Contenttype reqCType = cInfo.Contenttype.Value;
                         ConvertBallastContentType(reqCType, ref ballastCType);
                         ltd.tankContentType = ModelEnum.BallastContentTypeStrings[(int)ballastCType];
                         // Dirty ballast tanks are fixed to FP on the PS side, and the switch below
                         // does not overwrite their location.
-                        if (cInfo.CompartmentType.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DIRTY_BALLAST) // DIRTY_BALLAST Tank
+                        if (cInfo.Compartmenttype.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DIRTY_BALLAST) // DIRTY_BALLAST Tank
                         {
                             ltd.tankPosition = "FP";
                             ltd.tankLocation = "PS";
@@ -949,9 +949,9 @@ namespace Csrs.LDCSDataAccessWrapper
 
                         if (ltd.tankPosition != "FP")
                         {
-                            switch (DataConvert.ToCompartmentPosition(cInfo.CompartmentPositionCode.Value))
+                            switch (DataConvert.ToCompartmentPosition(cInfo.CompartmentPosition.Value))
                             {
-                                case Csrs.Common.CommonEntities.Enumeration.CompartmentPosition.CENTER:
+                                case Csrs.Common.CommonEntities.Enumeration.CompartmentPosition.CENTRE:
                                     ltd.tankLocation = "CTR";
                                     break;
                                 case Csrs.Common.CommonEntities.Enumeration.CompartmentPosition.PORT:
@@ -987,17 +987,17 @@ namespace Csrs.LDCSDataAccessWrapper
             List<string> LstTVData = new List<string>();
             string strTVData = "";
 
-            var tdefs = CSRSProject.Instance.model.tankDefinitionModelCollection;
-            if (DataConvert.ToModelTypeFromString(CSRSProject.Instance.model.feData.FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
+            var tdefs = new System.Collections.ObjectModel.ObservableCollection<TankDefinition>();
+            if (DataConvert.ToModelTypeFromString(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CSRSProject.Instance.model.tankDefinition_PartialModel);
+                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel.ModelId.Value));
             }
             else
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CSRSProject.Instance.model.tankDefinition);
+                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelId.Value));
             }
 
-            var compartmentList = CSRSProject.Instance.model.compartmentInformation.CompartmentInformationList;
+            var compartmentList = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl;
 
             List<string> lstBHDName = new List<string>();
             foreach (var tdef in tdefs)
@@ -1006,7 +1006,7 @@ namespace Csrs.LDCSDataAccessWrapper
                 {
                     // First() throws InvalidOperationException when a tank definition has no
                     // matching compartment id in the compartment list.
-                    string bhdName = compartmentList.Where(x => x.CompartmentId.Value == tdef.CompartmentInformation.CompartmentId.Value).First().FwdBhdName.Value;
+                    string bhdName = compartmentList.Where(x => x.CompartmentID.Value == tdef.CompartmentInformation.CompartmentID.Value).First().BulkHeadName;
                     if (!string.IsNullOrEmpty(bhdName))
                     {
                         lstBHDName.Add(bhdName);
@@ -1016,14 +1016,14 @@ namespace Csrs.LDCSDataAccessWrapper
 
             foreach (var tdef in tdefs)
             {
-                if (tdef.CompartmentInformation != null && tdef.CompartmentInformation.CompartmentName.Value != "ExternalShell" && tdef.CompartmentInformation.CompartmentTypeCode.Value == CompartmentTankType.CARGO)
+                if (tdef.CompartmentInformation != null && tdef.CompartmentInformation.CompartmentName.Value != "ExternalShell" && tdef.CompartmentInformation.CompartmentTankType.Value == CompartmentTankType.CARGO)
                 {
-                    CompartmentInformation comp_temp = compartmentList.Where(x => x.CompartmentId.Value == tdef.CompartmentInformation.CompartmentId.Value).First();
-                    if (comp_temp.CompartmentType.Value.Equals(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.CENTER_TANK))
+                    CompartmentInformation comp_temp = compartmentList.Where(x => x.CompartmentID.Value == tdef.CompartmentInformation.CompartmentID.Value).First();
+                    if (comp_temp.Compartmenttype.Value.Equals(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.CENTER_TANK))
                     {
                         break;
                     }
-                    if (comp_temp.CompartmentType.Value.Equals(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.K_TANK_CARGO))
+                    if (comp_temp.Compartmenttype.Value.Equals(Csrs.Common.CommonEntities.Enumeration.Compartmenttype.K_TANK_CARGO))
                     {
                         break;
                     }
@@ -1035,17 +1035,17 @@ namespace Csrs.LDCSDataAccessWrapper
                 if (tdef.CompartmentInformation != null && tdef.CompartmentInformation.CompartmentName.Value != "ExternalShell")
                 {
                     LDCSTankDef ltd = new LDCSTankDef();
-                    CompartmentInformation cInfo = compartmentList.First(p => p.CompartmentId.Value == tdef.CompartmentInformation.CompartmentId.Value);
-                    CompartmentTankType ctType = cInfo.CompartmentTypeCode.Value;
+                    CompartmentInformation cInfo = compartmentList.First(p => p.CompartmentID.Value == tdef.CompartmentInformation.CompartmentID.Value);
+                    CompartmentTankType ctType = cInfo.CompartmentTankType.Value;
 
-                    Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.Compartmenttype> cType = cInfo.CompartmentType;
-                    Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.Contenttype> csType = cInfo.ContentType;
-                    string bhdName = cInfo.FwdBhdName.Value;
+                    Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.Compartmenttype> cType = cInfo.Compartmenttype;
+                    Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.Contenttype> csType = cInfo.Contenttype;
+                    string bhdName = cInfo.BulkHeadName;
 
-                    ltd.tankID = (int)cInfo.CompartmentId.Value;
+                    ltd.tankID = (int)cInfo.CompartmentID.Value;
                     ltd.tankName = cInfo.CompartmentName.Value;
-                    ltd.lmin = (float)cInfo.AfterFrameXLoc.Value;
-                    ltd.lmax = (float)cInfo.ForeFrameXLoc.Value;
+                    ltd.lmin = (float)cInfo.Lmin.Value;
+                    ltd.lmax = (float)cInfo.Lmax.Value;
                     ltd.bulkHeadName = bhdName;
                     ltd.isConnected = false;
                     ltd.connectedTankId = -1;
@@ -1053,7 +1053,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     if (ctType == CompartmentTankType.CARGO)
                     {
                         ltd.tankDesignType = LDCSConstants.CARGO_STR;
-                        ModelEnum.HoldType cargoType = ModelEnum.HoldType.NONE;
+                        ModelEnum.HoldType cargoType = ModelEnum.HoldType.HNULL;
                         Csrs.Common.CommonEntities.Enumeration.Compartmenttype reqCType = cType.Value;
                         ConvertCargoHoldContentType(reqCType, ref cargoType);
                         ltd.tankContentType = ModelEnum.HoldTypeStrings[(int)cargoType];
@@ -1065,8 +1065,8 @@ namespace Csrs.LDCSDataAccessWrapper
                         if (tdef.FullCapacity.Value.HasValue) { ltd.vFull = (float)tdef.FullCapacity.Value.Value; }
                         if (tdef.VH.Value.HasValue) { ltd.VH = (float)tdef.VH.Value.Value; }
                         if (tdef.H.Value.HasValue) { ltd.H = (float)tdef.H.Value.Value; }
-                        ltd.MH = (float)cInfo.BulkAirPipeMaximumHeadHeight.Value;
-                        ltd.MHD = (float)cInfo.BulkMaximumDischargeHeight.Value;
+                        ltd.MH = (float)cInfo.Mh.Value;
+                        ltd.MHD = (float)cInfo.Mhd.Value;
                         if (!TankDefMap.Keys.Contains(ltd.tankID)) { TankDefMap.Add(ltd.tankID, ltd); }
                         // One CSV line per cargo tank, with three decimals and the last column
                         // equal to max(vFull, MH). For example, id 12, vFull 1500 and MH 1600.5
@@ -1084,16 +1084,16 @@ namespace Csrs.LDCSDataAccessWrapper
                     }
                     else if (ctType == CompartmentTankType.BALLAST_CARGO)
                     {
-                        ltd.isConnected = DataConvert.ToBoolean(cInfo.Connected.Value);
+                        ltd.isConnected = DataConvert.ToBoolean(cInfo.IsConnected.Value);
                         if (ltd.isConnected)
                         {
-                            ltd.connectedTankId = (int)(cInfo.ConnectedCompartment.CompartmentId.Value);
+                            ltd.connectedTankId = (int)(cInfo.ConnectedCompartment.CompartmentID.Value);
                         }
                         ltd.tankDesignType = LDCSConstants.BALLAST_STR;
                         ModelEnum.BallastContentType ballastCType =
                         ModelEnum.BallastContentType.EMPTY;
-                        ModelEnum.BCLocation ballastLocation = ModelEnum.BCLocation.NOT_SET;
-                        Csrs.Common.CommonEntities.Enumeration.Compartmenttype reqCType = cInfo.CompartmentType.Value;
+                        ModelEnum.BCLocation ballastLocation = ModelEnum.BCLocation.NULLBCLOCATION;
+                        Csrs.Common.CommonEntities.Enumeration.Compartmenttype reqCType = cInfo.Compartmenttype.Value;
                         Csrs.Common.CommonEntities.Enumeration.Contenttype reqType = csType.Value;
                         ConvertBallastLocation(reqCType, ref ballastLocation);
                         ltd.tankLocation = ModelEnum.BCLocationStrings[(int)ballastLocation];
@@ -1101,7 +1101,7 @@ namespace Csrs.LDCSDataAccessWrapper
                         ltd.tankContentType = ModelEnum.BallastContentTypeStrings[(int)ballastCType];
                         // Dirty ballast tanks get the FP position and a hopper-side location,
                         // which replace the location mapped above.
-                        if (cInfo.CompartmentType.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DIRTY_BALLAST) // DIRTY_BALLAST Tank
+                        if (cInfo.Compartmenttype.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.DIRTY_BALLAST) // DIRTY_BALLAST Tank
                         {
                             ltd.tankPosition = "FP";
                             ltd.tankLocation = "HopperSide";
@@ -1356,16 +1356,16 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineSymbolMap()
         {
-            SymbolInputs.Set_B((float)model.BreadthAtSummerLoadDWLMeter.Value);
-            SymbolInputs.Set_L((float)model.LengthDesignMeter.Value);
-            SymbolInputs.Set_AP((float)model.LocationOfApFpMeter.Value);
-            SymbolInputs.Set_FP((float)model.LocationOfFpFpMeter.Value);
+            SymbolInputs.Set_B((float)model.MouldedBreadth.Value);
+            SymbolInputs.Set_L((float)model.RuleLength.Value);
+            SymbolInputs.Set_AP((float)model.AEToAPDist.Value);
+            SymbolInputs.Set_FP((float)model.LengthBetweenPerpendiculars.Value);
             if (PFilter.rFilter.shipType == ModelEnum.ShipType.LNG)
             {
                 SymbolInputs.Set_Tscarr((float)model.BulkCargoInterTankDensity.Value.Value);
                 // The flag is inverted: no multiport gives MPFLAG 1, and it is stored under
                 // NOMP_SYM below.
-                if (PFilter.oFilter.bcOptionalRuleFilter.Mp == ModelEnum.MPFLAG.FALSE)
+                if (PFilter.oFilter.bcOptionalRuleFilter.Mp == ModelEnum.MPFLAG.NOMP)
                 {
                     SymbolInputs.Set_MPFLAG(1);
                 }
@@ -1383,9 +1383,9 @@ namespace Csrs.LDCSDataAccessWrapper
             }
 
 
-            SymbolInputs.Set_Tsc((float)model.loa2.Value);
+            SymbolInputs.Set_Tsc((float)model.ScantlingDraught.Value);
             SymbolInputs.Set_Tc((float)model.lcap.Value);
-            SymbolInputs.Set_MCD((float)model.mcd.Value);
+            SymbolInputs.Set_MCD((float)model.MaxDensity.Value);
             SymbolMap.Clear();
             SymbolMap.Add(LDCSConstants.BREADTH_SYM, SymbolInputs.Get_B());
             SymbolMap.Add(LDCSConstants.LENGTH_SYM, SymbolInputs.Get_L());
@@ -1429,14 +1429,14 @@ namespace Csrs.LDCSDataAccessWrapper
             bool retVal = true;
             List<Common.Base.NDataAttribute<double>> lstShipMod12 = new List<Common.Base.NDataAttribute<double>>
             {
-            loadCaseModel.tankLoadingCondition.stbdBallastWaterMBLK,
-            loadCaseModel.tankLoadingCondition.stbdFuelWaterMBLK,
+            loadCaseModel.MblkA_AFT,
+            loadCaseModel.MblkA_MID,
             };
 
             List<Common.Base.NDataAttribute<double>> lstShipMod3 = new List<Common.Base.NDataAttribute<double>>
             {
-            loadCaseModel.tankLoadingCondition.stbdFreshWaterMBLK,
-            loadCaseModel.tankLoadingCondition.stbdSewageWaterMBLK,
+            loadCaseModel.MblkF_FWD,
+            loadCaseModel.MblkF_MID,
             };
             List<Common.Base.NDataAttribute<double>> lstShipMod4 = new List<Common.Base.NDataAttribute<double>>(lstShipMod12.Union(lstShipMod3).ToList());
             Dictionary<Csrs.DataModelEntities.Model.ModelEnum.ModelType, List<Common.Base.NDataAttribute<double>>> dctData = new Dictionary<ModelEnum.ModelType, List<Common.Base.NDataAttribute<double>>>
@@ -1461,45 +1461,45 @@ namespace Csrs.LDCSDataAccessWrapper
         /// </summary>
         public void DetermineLoadingCaseInput(LoadCaseControlModel loadCaseModel)
         {
-            if (loadCaseModel.analysisType.anlsType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.Hull)
+            if (loadCaseModel.AnalysisType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.Hull)
             {
-                LdcsInput.SetKey3_17(ModelEnum.AnalysisType.EXTERNLSHELL);
+                LdcsInput.Analysistype = ModelEnum.AnalysisType.EXTERNLSHELL;
             }
-            else if (loadCaseModel.analysisType.anlsType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.EngineRoom)
+            else if (loadCaseModel.AnalysisType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.EngineRoom)
             {
-                LdcsInput.SetKey3_17(ModelEnum.AnalysisType.ENGINEROOM);
+                LdcsInput.Analysistype = ModelEnum.AnalysisType.ENGINEROOM;
             }
-            else if (loadCaseModel.analysisType.anlsType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.BothHullAndEngineRoom)
+            else if (loadCaseModel.AnalysisType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.BothHullAndEngineRoom)
             {
-                LdcsInput.SetKey3_17(ModelEnum.AnalysisType.NOT_SET);
+                LdcsInput.Analysistype = ModelEnum.AnalysisType.NOT_SET;
             }
-            else if (loadCaseModel.analysisType.anlsType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.Ignore)
+            else if (loadCaseModel.AnalysisType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.Ignore)
             {
-                LdcsInput.SetKey3_17(ModelEnum.AnalysisType.NONE);
+                LdcsInput.Analysistype = ModelEnum.AnalysisType.ANULL;
             }
             if (PFilter.rFilter.shipType == ModelEnum.ShipType.LNG)
             {
                 float BHoldFWChoosen = 0;
-                if (loadCaseModel.tankLoadingCondition.stbdFreshWaterMBLK != null && loadCaseModel.tankLoadingCondition.stbdFreshWaterMBLK.Value != -1)
+                if (loadCaseModel.MblkF_FWD != null && loadCaseModel.MblkF_FWD.Value != -1)
                 {
-                    BHoldFWChoosen = (float)loadCaseModel.tankLoadingCondition.stbdFreshWaterMBLK.Value;
+                    BHoldFWChoosen = (float)loadCaseModel.MblkF_FWD.Value;
                 }
                 float BHoldSWChoosen = 0;
-                if (loadCaseModel.tankLoadingCondition.stbdSewageWaterMBLK != null && loadCaseModel.tankLoadingCondition.stbdSewageWaterMBLK.Value != -1)
+                if (loadCaseModel.MblkF_MID != null && loadCaseModel.MblkF_MID.Value != -1)
                 {
-                    BHoldSWChoosen = (float)loadCaseModel.tankLoadingCondition.stbdSewageWaterMBLK.Value;
+                    BHoldSWChoosen = (float)loadCaseModel.MblkF_MID.Value;
                 }
                 float BHoldEmpty3_12 = 0;
                 float BHoldEmpty4 = 0;
                 float BHoldTSChoosen = 0;
-                if (loadCaseModel.tankLoadingCondition.stbdBallastWaterMBLK != null && loadCaseModel.tankLoadingCondition.stbdBallastWaterMBLK.Value != -1)
+                if (loadCaseModel.MblkA_AFT != null && loadCaseModel.MblkA_AFT.Value != -1)
                 {
-                    BHoldTSChoosen = (float)loadCaseModel.tankLoadingCondition.stbdBallastWaterMBLK.Value;
+                    BHoldTSChoosen = (float)loadCaseModel.MblkA_AFT.Value;
                 }
                 float BHoldFSChoosen = 0;
-                if (loadCaseModel.tankLoadingCondition.stbdFuelWaterMBLK != null && loadCaseModel.tankLoadingCondition.stbdFuelWaterMBLK.Value != -1)
+                if (loadCaseModel.MblkA_MID != null && loadCaseModel.MblkA_MID.Value != -1)
                 {
-                    BHoldFSChoosen = (float)loadCaseModel.tankLoadingCondition.stbdFuelWaterMBLK.Value;
+                    BHoldFSChoosen = (float)loadCaseModel.MblkA_MID.Value;
                 }
 
 
@@ -1513,139 +1513,139 @@ namespace Csrs.LDCSDataAccessWrapper
                 ListMbl4.Add(BHoldFSChoosen);
                 // The map is cleared before adding because Add throws on keys that already exist.
                 LdcsInput.MBLKMap.Clear();
-                LdcsInput.MBLKMap.Add(ModelEnum.BcLoadingManual.BC_1_2_SHIPMOD, ListMbl3_12);
-                LdcsInput.MBLKMap.Add(ModelEnum.BcLoadingManual.BC_4_SHIPMOD, ListMbl4);
+                LdcsInput.MBLKMap.Add(ModelEnum.BcLoadingManual.BLF, ListMbl3_12);
+                LdcsInput.MBLKMap.Add(ModelEnum.BcLoadingManual.BLA, ListMbl4);
 
-                switch (loadCaseModel.bulkCarrierLoadingManual.bcldManual.Value)
+                switch (loadCaseModel.BCManualLoading.Value)
                 {
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.Mod1:
                         {
-                            PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.BC_1_2_SHIPMOD;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.BC_1_2_SHIPMOD;
+                            PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.BLF;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.BLF;
 
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.BW_FS_WF_SW_TanSW_IBA:
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.BW_FS_WF_SW_TanSW_IBA;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.BW_FS_WF_SW_TanSW_IBA;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.BW_FS_WF_SW_TanSW_IBA;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.BW_FS_IBA:
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.BW_FS_IBA;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.BW_FS_IBA;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.BW_FS_IBA;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.DOUBLE_BOTTOM:
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.DOUBLE_BOTTOM;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.DOUBLE_BOTTOM;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.DOUBLE_BOTTOM;
                             break;
                         }
                     // USER_SELECT is mapped to the BC_4_SHIPMOD manual.
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.USER_SELECT:
                         {
-                            PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.BC_4_SHIPMOD;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.BC_4_SHIPMOD;
+                            PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.BLA;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.BLA;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.NO_BASIC_WTS_FS_WF_SW_TanSW_IBA:
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.NO_BASIC_WTS_FS_WF_SW_TanSW_IBA;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.NO_BASIC_WTS_FS_WF_SW_TanSW_IBA;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.NO_BASIC_WTS_FS_WF_SW_TanSW_IBA;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.I_SERIES:
                         {
                             PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.I_SERIES;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.I_SERIES;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.I_SERIES;
                             break;
                         }
-                    case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.NONE:
+                    case Csrs.Common.CommonEntities.Enumeration.BCLoadingManual.None:
                         {
-                            PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.NONE;
-                            LdcsInput.key3.bcLoadingManual = ModelEnum.BcLoadingManual.NONE;
+                            PFilter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.BcLoadingManual.NOTALLOW;
+                            LdcsInput.LoadingManual.bcLoadingManual = ModelEnum.BcLoadingManual.NOTALLOW;
                             break;
                         }
                 }
             }
             else if (PFilter.rFilter.shipType == ModelEnum.ShipType.PRESSURISED)
             {
-                switch (loadCaseModel.otCarrierLoadingManual.OTLoadingManual.Value)
+                switch (loadCaseModel.OTManualLoading.Value)
                 {
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.CARGO_INERTER:
                         {
                             PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.CARGO_INERTED;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTED;
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.NONE);
-                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NONE;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTED;
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.NAOTCROSS;
+                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NAOTCROSS;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.BALLAST:
                         {
                             PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.BALLAST;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.BALLAST;
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.NONE);
-                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NONE;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.BALLAST;
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.NAOTCROSS;
+                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NAOTCROSS;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.CARGO_INERTER_BALLAST:
                         {
                             PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.CARGO_INERTER_BALLAST;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTER_BALLAST;
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.NONE);
-                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NONE;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTER_BALLAST;
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.NAOTCROSS;
+                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NAOTCROSS;
                             break;
                         }
-                    case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.NONE:
+                    case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.NAOTLMD:
                         {
-                            PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.NONE;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.NONE;
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.NONE);
-                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NONE;
+                            PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.NAOTLMD;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.NAOTLMD;
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.NAOTCROSS;
+                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NAOTCROSS;
                             break;
                         }
                     // All the RULE and NO_RULE variants set the crosstie to BALLAST. They differ
                     // only in the loading manual passed on.
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.CARGO_INERTER_BALLAST_NO_RULE:
                         {
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.BALLAST);
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.BALLAST;
-                            PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.NONE;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.NONE;
+                            PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.NAOTLMD;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.NAOTLMD;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.CARGO_INERTER_BALLAST_RULE2:
                         {
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.BALLAST);
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.BALLAST;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.BALLAST;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.BALLAST;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.CARGO_INERTER_BALLAST_RULE3:
                         {
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.BALLAST);
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.CARGO_INERTER_BALLAST;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTER_BALLAST;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTER_BALLAST;
                             break;
                         }
                     case Csrs.Common.CommonEntities.Enumeration.OTLoadingManual.CARGO_INERTER_BALLAST_RULE1:
                         {
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.BALLAST);
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.BALLAST;
                             PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.CARGO_INERTED;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTED;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.CARGO_INERTED;
                             break;
                         }
                     default:
                         {
-                            PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.NONE;
-                            LdcsInput.key3.otLoadingManual = ModelEnum.OtLoadingManual.NONE;
-                            LdcsInput.SetKey3_14(ModelEnum.OtCrosstie.NONE);
-                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NONE;
+                            PFilter.oFilter.otOptionalRuleFilter.loadingManual = ModelEnum.OtLoadingManual.NAOTLMD;
+                            LdcsInput.LoadingManual.otLoadingManual = ModelEnum.OtLoadingManual.NAOTLMD;
+                            LdcsInput.OtCrosstie = ModelEnum.OtCrosstie.NAOTCROSS;
+                            PFilter.oFilter.otOptionalRuleFilter.crosstie = ModelEnum.OtCrosstie.NAOTCROSS;
                             break;
                         }
                 }
@@ -1653,6 +1653,24 @@ namespace Csrs.LDCSDataAccessWrapper
 
 
         }
+        /// <summary>The ship project's inputs from the open project: the derived filter, tanks and symbols, set up in LDCSshipProject.</summary>
+        public void GetShipProjectInputProps()
+        {
+            PrepareLDCSInputs();
+            SetupLDCSShipProject();
+        }
+
+        /// <summary>The loading case input of the load case control of the activated model (DetermineLoadingCaseInput).</summary>
+        public void GetLoadingCaseInputProps()
+        {
+            GetLoadingCaseInputProps(LoadCaseControlModel.GetLDCSUIModel());
+        }
+
+        public void GetLoadingCaseInputProps(LoadCaseControlModel loadCaseModel)
+        {
+            DetermineLoadingCaseInput(loadCaseModel);
+        }
+
         /// <summary>
         /// TankDefMap and SymbolMap are assigned by reference, so later changes made through this
         /// class show up in the ship project. The MBLK map is attached only for LNG.

@@ -7,7 +7,9 @@ namespace Csrs.Common.CommonEntities
     public enum ModelType
     {
         FE,
-        DK
+        DK,
+        // Members the LDCS input derivation (009) uses.
+        OneFourth, Half, ThreeFourth, Half_Symmetry, MultiModel, Full
     }
 
     /// <summary>

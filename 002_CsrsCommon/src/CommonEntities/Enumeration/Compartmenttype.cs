@@ -69,6 +69,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Member the 022 converter shows as empty.
         Undefined,
         // Members the ModelManager pieces use.
-        [Localize("None")] WaterBallastTank, [Localize("None")] WaterBalast, [Localize("None")] WBT_Adjacent, [Localize("None")] WATER_TANKS, [Localize("None")] UpperBallastTank, [Localize("None")] Other, [Localize("None")] OTHER, [Localize("None")] LowerBallastTank, [Localize("None")] FuelTank, [Localize("None")] FuelOilTank, [Localize("None")] DryCargoEsp, [Localize("None")] CargoTank, [Localize("None")] CargoHold
+        [Localize("None")] WaterBallastTank, [Localize("None")] WaterBalast, [Localize("None")] WBT_Adjacent, [Localize("None")] WATER_TANKS, [Localize("None")] UpperBallastTank, [Localize("None")] Other, [Localize("None")] OTHER, [Localize("None")] LowerBallastTank, [Localize("None")] FuelTank, [Localize("None")] FuelOilTank, [Localize("None")] DryCargoEsp, [Localize("None")] CargoTank, [Localize("None")] CargoHold,
+        // Members the LDCS input derivation (009) uses.
+        [Localize("None")] SLOP_CARGO, [Localize("None")] K_TANK_CARGO, [Localize("None")] CENTER_TANK, [Localize("None")] DHOC, [Localize("None")] DOUBLE_BOTOM_PORT, [Localize("None")] DHOC_PORT, [Localize("None")] SIDE_TANK_PORT, [Localize("None")] WING_TANK_PORT, [Localize("None")] HOPPER_TANK_PORT, [Localize("None")] DOUBLE_BOTOM_STBD, [Localize("None")] DHOC_STBD, [Localize("None")] DIRTY_BALLAST
     }
 }

@@ -92,6 +92,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         A,
         // Member the fatigue assessment reads.
         [Localize("None")]
-        ESP
+        ESP,
+        // Members the LDCS input derivation (009) uses.
+        [Localize("None")] SEMIPRESSURIZED, [Localize("None")] SEMIREFRIGERATED, [Localize("None")] FULLREFRIGERATED
     }
 }

@@ -26,6 +26,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SellMono,
         Trimaran,
         // Members the ModelManager pieces use.
-        [Localize("None")] TANKER, [Localize("None")] NG
+        [Localize("None")] TANKER, [Localize("None")] NG,
+        // Members the LDCS input derivation (009) uses.
+        [Localize("None")] TripleHull
     }
 }

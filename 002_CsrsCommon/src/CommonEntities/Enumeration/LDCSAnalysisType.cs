@@ -18,6 +18,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CSRS,
         WARPSFracture,
         WARPSLeak,
+        // Members the LDCS input derivation (009) uses.
+        Hull, EngineRoom, BothHullAndEngineRoom, Ignore,
         // The analysis types with fatigue load cases under the names the fatigue assessment uses.
         Redistribution = Fatigue,
         LD2D = Both

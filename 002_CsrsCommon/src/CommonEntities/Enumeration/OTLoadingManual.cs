@@ -20,6 +20,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ACOTLMD = 7,
         AEOTLMD = 6,
         ECOTLMD = 8,
-        AECOTLMD = 9
+        AECOTLMD = 9,
+        // Members the LDCS input derivation (009) uses.
+        [Localize("None")] CARGO_INERTER, [Localize("None")] BALLAST, [Localize("None")] CARGO_INERTER_BALLAST, [Localize("None")] CARGO_INERTER_BALLAST_NO_RULE, [Localize("None")] CARGO_INERTER_BALLAST_RULE1, [Localize("None")] CARGO_INERTER_BALLAST_RULE2, [Localize("None")] CARGO_INERTER_BALLAST_RULE3
     }
 }

@@ -146,6 +146,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ShuttleTankerSingle,
         [Localize("None")]
         HOMOGENEOUS,
+        // Members the LDCS input derivation (009) uses.
+        [Localize("None")] LNG, [Localize("None")] LPG, [Localize("None")] CPP,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT

@@ -671,6 +671,14 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
+
+        /// <summary>
+        /// The model's extent as the load case control reads it (Full, Half, Half_Symmetry, OneFourth,
+        /// ThreeFourth, MultiModel), and for a multi-model its partial model: the first sub-model.
+        /// </summary>
+        public DataAttribute<string> FEMTypes { get; set; } = new DataAttribute<string>(string.Empty);
+        [Newtonsoft.Json.JsonIgnore]
+        public FEDataModel feData_PartialModel => Children.FirstOrDefault();
     }
 
     /// <summary>

@@ -1821,6 +1821,10 @@ namespace Csrs.DataModel.Entities
                 GetConfigurationValue("depthOfCorrugationLabel", m_sCollectionname), true,
                 null, EnumInputType.RuleInput);
         }
+
+        /// <summary>The cargo tanks' scantling draught and the draught Tc the load case control takes as symbols.</summary>
+        public DataAttribute<double?> BulkCargoInterTankDensity { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double> lcap { get; set; } = new DataAttribute<double>(0.0);
     }
 
     /// <summary>

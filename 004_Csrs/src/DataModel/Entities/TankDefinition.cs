@@ -109,5 +109,15 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>Whether the tank takes part in the model (disabled tanks mark no bulkhead).</summary>
         public bool Enabled { get; set; } = true;
+
+        /// <summary>The tank's full capacity, its volume VH and height H (load case control, LdcsTV.csv).</summary>
+        public DataAttribute<double?> FullCapacity { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> VH { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double?> H { get; set; } = new DataAttribute<double?>(null);
+
+        /// <summary>The project's compartment of the tank (CompId); null when the project has none of that id.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public CompartmentInformation CompartmentInformation =>
+            Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl?.FirstOrDefault(c => c.CompartmentID.Value == CompId);
     }
 }

@@ -198,7 +198,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CorrugatedBHD,
         UpToBhd2,
         // Members the ModelManager pieces use.
-        InlineOptional, TransitionToWing, TransitionToShell, Stern, Normal, Bow
+        InlineOptional, TransitionToWing, TransitionToShell, Stern, Normal, Bow,
+        // Members the LDCS input derivation (009) uses.
+        ENG_AFT_PEAK, PS_FWD, PS_AFT, PS_INLINE
     }
 
     /// <summary>
@@ -455,7 +457,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The BC loading-manual codes (as ModelEnum.BcLoadingManual) the loads screens compare with.
         BLA,
         BLF,
-        BLAF
+        BLAF,
+        // Members the LDCS input derivation (009) uses.
+        Mod1, BW_FS_WF_SW_TanSW_IBA, BW_FS_IBA, DOUBLE_BOTTOM, USER_SELECT, NO_BASIC_WTS_FS_WF_SW_TanSW_IBA, I_SERIES
     }
 
     public enum BCLoadingCondtn

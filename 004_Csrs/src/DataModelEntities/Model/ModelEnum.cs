@@ -9,12 +9,12 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class ModelEnum
     {
-        public enum ModelType {MNULL =0, OUTSIDEAFT=1, AFTMOST=2, OUTSIDEFWD=3, FOREMOST=4, TYPE5=5, MIDSHIP=6};
+        public enum ModelType {MNULL =0, OUTSIDEAFT=1, AFTMOST=2, OUTSIDEFWD=3, FOREMOST=4, TYPE5=5, MIDSHIP=6, FULL = 7, HALF = 8, HALF_SYMMETRY = 9, ONE_FOURTH = 10, THREE_FOURTH = 11 };
         /// <summary>
         /// Labels are indexed by enum value, so array order must follow the numbering. For example,
         /// modelTypeStrings[(int)ModelType.MIDSHIP] is "Midship".
         /// </summary>
-        public static string[] modelTypeStrings = { "NULL", "Outside-Aft", "Aftmost", "Outside-Fwd", "Foremost", "Type5", "Midship" };
+        public static string[] modelTypeStrings = { "NULL", "Outside-Aft", "Aftmost", "Outside-Fwd", "Foremost", "Type5", "Midship", "Full", "Half", "Half-Symmetry", "One-Fourth", "Three-Fourth" };
         /// <summary>
         /// Lookups use the default case-sensitive comparer, so "midship" does not match. The
         /// indexer throws KeyNotFoundException for an unknown label. A duplicate key throws while
@@ -28,14 +28,19 @@ namespace Csrs.DataModelEntities.Model
             {"Outside-Fwd", ModelType.OUTSIDEFWD},
             {"Foremost",  ModelType.FOREMOST},
             {"Type5", ModelType.TYPE5},
-            {"Midship", ModelType.MIDSHIP}
+            {"Midship", ModelType.MIDSHIP},
+            {"Full", ModelType.FULL},
+            {"Half", ModelType.HALF},
+            {"Half-Symmetry", ModelType.HALF_SYMMETRY},
+            {"One-Fourth", ModelType.ONE_FOURTH},
+            {"Three-Fourth", ModelType.THREE_FOURTH},
         };
 
-        public enum Position { PNULL = 0, AFT = 1, MID = 2, FWD = 3, SLOP = 4, FOREPEAK =5, AFTMID =6, MIDFWD=7, AMF=8};
+        public enum Position { PNULL = 0, AFT = 1, MID = 2, FWD = 3, SLOP = 4, FOREPEAK =5, AFTMID =6, MIDFWD=7, AMF=8, INLINE_FWD = 9, INLINE_AFT = 10, INLINE_FWD_AFT = 11, AFT_PEAK = 12, MIDSHIP_PEAK = 13, FWD_PEAK = 14 };
         /// <summary>
         /// FOREPEAK is labelled "FP", not "FOREPEAK". The map below must use the same short text.
         /// </summary>
-        public static string[] PositionTypeStrings = { "NULL", "AFT", "MID", "FWD", "SLOP", "FP", "AFTMID", "MIDFWD", "AMF" };
+        public static string[] PositionTypeStrings = { "NULL", "AFT", "MID", "FWD", "SLOP", "FP", "AFTMID", "MIDFWD", "AMF", "INLINE_FWD", "INLINE_AFT", "INLINE_FWD_AFT", "AFT_PEAK", "MIDSHIP_PEAK", "FWD_PEAK" };
         public static Dictionary<string, Position> PositionTypeMap = new Dictionary<string, Position>
         {
             {"NULL",    Position.PNULL},
@@ -46,17 +51,26 @@ namespace Csrs.DataModelEntities.Model
             {"FP", Position.FOREPEAK },
             {"AFTMID", Position.AFTMID },
             {"MIDFWD", Position.MIDFWD },
-            {"AMF", Position.AMF }
+            {"AMF", Position.AMF },
+            {"INLINE_FWD", Position.INLINE_FWD},
+            {"INLINE_AFT", Position.INLINE_AFT},
+            {"INLINE_FWD_AFT", Position.INLINE_FWD_AFT},
+            {"AFT_PEAK", Position.AFT_PEAK},
+            {"MIDSHIP_PEAK", Position.MIDSHIP_PEAK},
+            {"FWD_PEAK", Position.FWD_PEAK},
         };
 
-        public enum AnalysisType { ANULL = 0, FATIGUE = 1, STRENGTH = 2, BOTH = 3 };
-        public static string[] analysisTypeStrings = { "NULL", "FAT", "STR", "BOTH" };
+        public enum AnalysisType { ANULL = 0, FATIGUE = 1, STRENGTH = 2, BOTH = 3, EXTERNLSHELL = 4, ENGINEROOM = 5, NOT_SET = 6 };
+        public static string[] analysisTypeStrings = { "NULL", "FAT", "STR", "BOTH", "EXTSHELL", "ENGROOM", "NOTSET" };
         public static Dictionary<string, AnalysisType> analysisTypeMap = new Dictionary<string, AnalysisType>
         {
             {"NULL",    AnalysisType.ANULL},
             {"FAT",       AnalysisType.FATIGUE},
             {"STR",     AnalysisType.STRENGTH},
-            {"BOTH",  AnalysisType.BOTH}
+            {"BOTH",  AnalysisType.BOTH},
+            {"EXTSHELL", AnalysisType.EXTERNLSHELL},
+            {"ENGROOM", AnalysisType.ENGINEROOM},
+            {"NOTSET", AnalysisType.NOT_SET},
         };
 
         /// <summary>
@@ -74,11 +88,11 @@ namespace Csrs.DataModelEntities.Model
             {"Conditional", Applicability.AOPTIONAL}
         };
 
-        public enum BcLoadingManual { NOTALLOW = 0, BLA = 1, BLF = 2, BLAF = 3, BTE = 4, BTEA = 5, BTEF = 6, BTEFA = 7 };
+        public enum BcLoadingManual { NOTALLOW = 0, BLA = 1, BLF = 2, BLAF = 3, BTE = 4, BTEA = 5, BTEF = 6, BTEFA = 7, BW_FS_WF_SW_TanSW_IBA = 8, BW_FS_IBA = 9, DOUBLE_BOTTOM = 10, NO_BASIC_WTS_FS_WF_SW_TanSW_IBA = 11, I_SERIES = 12 };
         /// <summary>
         /// Index 0 is labelled "NULL" although the member is NOTALLOW.
         /// </summary>
-        public static string[] bcLMDStrings = { "NULL", "BLA", "BLF", "BLAF", "BTE", "BTEA", "BTEF", "BTEFA" };
+        public static string[] bcLMDStrings = { "NULL", "BLA", "BLF", "BLAF", "BTE", "BTEA", "BTEF", "BTEFA", "BW_FS_WF_SW_TanSW_IBA", "BW_FS_IBA", "DOUBLE_BOTTOM", "NO_BASIC_WTS_FS_WF_SW_TanSW_IBA", "I_SERIES" };
         public static Dictionary<string, BcLoadingManual> bcLMDMap = new Dictionary<string, BcLoadingManual>
         {
             {"NULL",    BcLoadingManual.NOTALLOW},
@@ -88,29 +102,37 @@ namespace Csrs.DataModelEntities.Model
             {"BTE", BcLoadingManual.BTE},
             {"BTEA", BcLoadingManual.BTEA},
             {"BTEF", BcLoadingManual.BTEF},
-            {"BTEFA", BcLoadingManual.BTEFA}
+            {"BTEFA", BcLoadingManual.BTEFA},
+            {"BW_FS_WF_SW_TanSW_IBA", BcLoadingManual.BW_FS_WF_SW_TanSW_IBA},
+            {"BW_FS_IBA", BcLoadingManual.BW_FS_IBA},
+            {"DOUBLE_BOTTOM", BcLoadingManual.DOUBLE_BOTTOM},
+            {"NO_BASIC_WTS_FS_WF_SW_TanSW_IBA", BcLoadingManual.NO_BASIC_WTS_FS_WF_SW_TanSW_IBA},
+            {"I_SERIES", BcLoadingManual.I_SERIES},
         };
 
-        public enum BholdLocation { NOTSPECIFY = 0, BHLAFT = 1, BHLMID = 2, BHLFWD = 3, NOBALLAST = 4 };
+        public enum BholdLocation { NOTSPECIFY = 0, BHLAFT = 1, BHLMID = 2, BHLFWD = 3, NOBALLAST = 4, UNDERDECK_2 = 5, UNDERDECK_3 = 6, UNDERDECK_4 = 7 };
         /// <summary>
         /// Map entry order does not matter, but this array must stay in enum order: A, M, F, N.
         /// </summary>
-        public static string[] bhlStrings = { "NULL", "A", "M", "F", "N" };
+        public static string[] bhlStrings = { "NULL", "A", "M", "F", "N", "U2", "U3", "U4" };
         public static Dictionary<string, BholdLocation> bhlMap = new Dictionary<string, BholdLocation>
         {
             {"NULL",    BholdLocation.NOTSPECIFY},
             {"A", BholdLocation.BHLAFT},
             {"F", BholdLocation.BHLFWD},
             {"M", BholdLocation.BHLMID},
-            {"N", BholdLocation.NOBALLAST}
+            {"N", BholdLocation.NOBALLAST},
+            {"U2", BholdLocation.UNDERDECK_2},
+            {"U3", BholdLocation.UNDERDECK_3},
+            {"U4", BholdLocation.UNDERDECK_4},
         };
 
-        public enum BCLocation { NULLBCLOCATION = 0, TopSide = 1, HopperSide = 2, DBT = 3, JShaped = 4, IndependentTanks = 5, Others = 6, DoubleSide = 7, DuctKeel = 8, ConnectedTanks = 9}
+        public enum BCLocation { NULLBCLOCATION = 0, TopSide = 1, HopperSide = 2, DBT = 3, JShaped = 4, IndependentTanks = 5, Others = 6, DoubleSide = 7, DuctKeel = 8, ConnectedTanks = 9, DB_PORT = 10, DB_STBD = 11, DH_PORT = 12, DH_STBD = 13, SB_PORT = 14, WT_PORT = 15, HT_PORT = 16, CTR = 17 }
         /// <summary>
         /// DBT is labelled "DoubleBottom" and JShaped is labelled "J-Shaped". Use the label text,
         /// not the member name, when looking up.
         /// </summary>
-        public static string[] BCLocationStrings = { "NULL", "TopSide", "HopperSide", "DoubleBottom", "J-Shaped", "IndependentTanks", "Others", "DoubleSide", "DuctKeel", "ConnectedTanks" };
+        public static string[] BCLocationStrings = { "NULL", "TopSide", "HopperSide", "DoubleBottom", "J-Shaped", "IndependentTanks", "Others", "DoubleSide", "DuctKeel", "ConnectedTanks", "DB_PORT", "DB_STBD", "DH_PORT", "DH_STBD", "SB_PORT", "WT_PORT", "HT_PORT", "CTR" };
         public static Dictionary<string, BCLocation> BCLocationMap = new Dictionary<string, BCLocation>
         {
             {"NULL",    BCLocation.NULLBCLOCATION},
@@ -122,15 +144,23 @@ namespace Csrs.DataModelEntities.Model
             {"Others", BCLocation.Others },
             {"DoubleSide", BCLocation.DoubleSide },
             {"DuctKeel", BCLocation.DuctKeel },
-            {"ConnectedTanks", BCLocation.ConnectedTanks }
+            {"ConnectedTanks", BCLocation.ConnectedTanks },
+            {"DB_PORT", BCLocation.DB_PORT},
+            {"DB_STBD", BCLocation.DB_STBD},
+            {"DH_PORT", BCLocation.DH_PORT},
+            {"DH_STBD", BCLocation.DH_STBD},
+            {"SB_PORT", BCLocation.SB_PORT},
+            {"WT_PORT", BCLocation.WT_PORT},
+            {"HT_PORT", BCLocation.HT_PORT},
+            {"CTR", BCLocation.CTR},
         };
         /// <summary>
         /// HoldType and BallastContentType are declared together. Their label arrays and maps
         /// follow below.
         /// </summary>
-        public enum HoldType { HNULL = 0, LIGHTCARGO = 1, LIGHTBALLAST = 2, HEAVYCARGO =3, HEAVYBALLAST = 4 }
-        public enum BallastContentType { BNULL = 0, BALLAST = 1, FRESHWATER = 2, FUELOIL = 3, HEATEDFUEL = 4, LUBEOIL = 5 }
-        public static string[] HoldTypeStrings = { "NULL", "LightCargo", "LightBallast", "HeavyCargo", "HeavyBallast" };
+        public enum HoldType { HNULL = 0, LIGHTCARGO = 1, LIGHTBALLAST = 2, HEAVYCARGO =3, HEAVYBALLAST = 4, MONO = 5, SLOP = 6, KTANK = 7, CENTER_TANK = 8 }
+        public enum BallastContentType { BNULL = 0, BALLAST = 1, FRESHWATER = 2, FUELOIL = 3, HEATEDFUEL = 4, LUBEOIL = 5, DIESEL = 6, SEWAGE_WATER = 7, EMPTY = 8 }
+        public static string[] HoldTypeStrings = { "NULL", "LightCargo", "LightBallast", "HeavyCargo", "HeavyBallast", "Mono", "Slop", "KTank", "CenterTank" };
         public static Dictionary<string, HoldType> HoldTypeMap = new Dictionary<string, HoldType>
         {
             {"NULL",    HoldType.HNULL},
@@ -138,8 +168,12 @@ namespace Csrs.DataModelEntities.Model
             {"LightBallast", HoldType.LIGHTBALLAST},
             {"HeavyCargo", HoldType.HEAVYCARGO},
             {"HeavyBallast", HoldType.HEAVYBALLAST},
+            {"Mono", HoldType.MONO},
+            {"Slop", HoldType.SLOP},
+            {"KTank", HoldType.KTANK},
+            {"CenterTank", HoldType.CENTER_TANK},
         };
-        public static string[] BallastContentTypeStrings = { "NULL", "Ballast", "FreshWater", "FuelOil", "HeatedFuel", "LubeOil" };
+        public static string[] BallastContentTypeStrings = { "NULL", "Ballast", "FreshWater", "FuelOil", "HeatedFuel", "LubeOil", "Diesel", "SewageWater", "Empty" };
         public static Dictionary<string, BallastContentType> BallastContentTypeMap = new Dictionary<string, BallastContentType>
         {
             {"NULL",    BallastContentType.BNULL},
@@ -147,20 +181,25 @@ namespace Csrs.DataModelEntities.Model
             {"FreshWater", BallastContentType.FRESHWATER},
             {"FuelOil", BallastContentType.FUELOIL},
             {"HeatedFuel", BallastContentType.HEATEDFUEL},
-            {"LubeOil", BallastContentType.LUBEOIL}
+            {"LubeOil", BallastContentType.LUBEOIL},
+            {"Diesel", BallastContentType.DIESEL},
+            {"SewageWater", BallastContentType.SEWAGE_WATER},
+            {"Empty", BallastContentType.EMPTY},
         };
 
 
-        public enum MidHoldStatus { NAMHS = 0, EMPTY = 1, FULL = 2 };
+        public enum MidHoldStatus { NAMHS = 0, EMPTY = 1, FULL = 2, KB = 3, KC = 4 };
         /// <summary>
         /// FULL is labelled "Loaded", not "Full".
         /// </summary>
-        public static string[] mhsStrings = { "NULL", "Empty", "Loaded" };
+        public static string[] mhsStrings = { "NULL", "Empty", "Loaded", "KB", "KC" };
         public static Dictionary<string, MidHoldStatus> mhsMap = new Dictionary<string, MidHoldStatus>
         {
             {"NULL",    MidHoldStatus.NAMHS},
             {"Empty", MidHoldStatus.EMPTY},
-            {"Loaded", MidHoldStatus.FULL}
+            {"Loaded", MidHoldStatus.FULL},
+            {"KB", MidHoldStatus.KB},
+            {"KC", MidHoldStatus.KC},
         };
 
         public enum MPFLAG { NULLMP = 0, MP = 1, NOMP = 2 };
@@ -172,32 +211,39 @@ namespace Csrs.DataModelEntities.Model
             {"No-MP", MPFLAG.NOMP}
         };
 
-        public enum Notation { NNULL = 0, A = 1, B = 2, C = 3 };
-        public static string[] notationStrings = { "NULL", "A", "B", "C" };
+        public enum Notation { NNULL = 0, A = 1, B = 2, C = 3, CHEMICAL = 4, SEMI_REFRIGERATED = 5, FULLY_REFRIGERATED = 6 };
+        public static string[] notationStrings = { "NULL", "A", "B", "C", "Chemical", "SemiRefrigerated", "FullyRefrigerated" };
         public static Dictionary<string, Notation> notationMap = new Dictionary<string, Notation>
         {
             {"NULL",    Notation.NNULL},
             {"A", Notation.A},
             {"B", Notation.B},
-            {"C", Notation.C}
+            {"C", Notation.C},
+            {"Chemical", Notation.CHEMICAL},
+            {"SemiRefrigerated", Notation.SEMI_REFRIGERATED},
+            {"FullyRefrigerated", Notation.FULLY_REFRIGERATED},
         };
 
-        public enum OtLoadingManual { NAOTLMD = 0, AOTLMD = 1, EOTLMD = 2, AEOTLMD = 3 };
-        public static string[] otLMDStrings = { "NULL", "A", "E", "AE" };
+        public enum OtLoadingManual { NAOTLMD = 0, AOTLMD = 1, EOTLMD = 2, AEOTLMD = 3, BALLAST = 4, CARGO_INERTED = 5, CARGO_INERTER_BALLAST = 6 };
+        public static string[] otLMDStrings = { "NULL", "A", "E", "AE", "B", "CI", "CIB" };
         public static Dictionary<string, OtLoadingManual> otLMDMap = new Dictionary<string, OtLoadingManual>
         {
             {"NULL", OtLoadingManual.NAOTLMD},
             {"A", OtLoadingManual.AOTLMD},
             {"E", OtLoadingManual.EOTLMD},
-            {"AE", OtLoadingManual.AEOTLMD}
+            {"AE", OtLoadingManual.AEOTLMD},
+            {"B", OtLoadingManual.BALLAST},
+            {"CI", OtLoadingManual.CARGO_INERTED},
+            {"CIB", OtLoadingManual.CARGO_INERTER_BALLAST},
         };
 
-        public enum OtCrosstie { NAOTCROSS = 0, AOTCROSS=1 };
-        public static string[] otCrossStrings = { "NULL", "A" };
+        public enum OtCrosstie { NAOTCROSS = 0, AOTCROSS=1, BALLAST = 2 };
+        public static string[] otCrossStrings = { "NULL", "A", "B" };
         public static Dictionary<string, OtCrosstie> otCrossMap = new Dictionary<string, OtCrosstie>
         {
             {"NULL", OtCrosstie.NAOTCROSS},
-            {"A", OtCrosstie.AOTCROSS}
+            {"A", OtCrosstie.AOTCROSS},
+            {"B", OtCrosstie.BALLAST},
         };
 
         public enum OTLocation { NULLOTLOCATION = 0, PS = 1, CTR = 2, SB  = 3 }
@@ -209,23 +255,27 @@ namespace Csrs.DataModelEntities.Model
             {"CTR", OTLocation.CTR},
             {"SB", OTLocation.SB}
         };
-        public enum ShipType { ST_NA = 0, BC = 1, OT = 2, Barge = 3 }
-        public static string[] shipTypeStrings = { "NULL", "BC", "OT", "BARGE" };
+        public enum ShipType { ST_NA = 0, BC = 1, OT = 2, Barge = 3, LNG = 4, PRESSURISED = 5 }
+        public static string[] shipTypeStrings = { "NULL", "BC", "OT", "BARGE", "LNG", "PRESSURISED" };
         public static Dictionary<string, ShipType> shipTypeMap = new Dictionary<string, ShipType>
         {
             {"NULL",    ShipType.ST_NA},
             {"BC", ShipType.BC},
             {"OT", ShipType.OT},
-            {"BARGE", ShipType.Barge}
+            {"BARGE", ShipType.Barge},
+            {"LNG", ShipType.LNG},
+            {"PRESSURISED", ShipType.PRESSURISED},
         };
 
-        public enum SWOption {NULLOPTION = 0, MOPTION = 1, AFOPTION = 2} 
-        public static string[] SWOptionStrings = { "NULL", "M", "AF" };
+        public enum SWOption {NULLOPTION = 0, MOPTION = 1, AFOPTION = 2, HALF = 3, FULL_REGULAR = 4 } 
+        public static string[] SWOptionStrings = { "NULL", "M", "AF", "H", "FR" };
         public static Dictionary<string, SWOption> SWOptionMap = new Dictionary<string, SWOption>
         {
             {"NULL", SWOption.NULLOPTION},
             {"M", SWOption.MOPTION},
-            {"AF", SWOption.AFOPTION}
+            {"AF", SWOption.AFOPTION},
+            {"H", SWOption.HALF},
+            {"FR", SWOption.FULL_REGULAR},
         };
 
 
@@ -335,7 +385,6 @@ namespace Csrs.DataModelEntities.Model
                 "if(LMD>= 0.9TSC, 0.35B)"},
             {  "if (TLC<= 0.6*TSC) then return 0.24*B else return 0.12*B end" ,
                 "if(LMD>= 0.9TSC, 0.12B)"},
-
         };
     }
 }

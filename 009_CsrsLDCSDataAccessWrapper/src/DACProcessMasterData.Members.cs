@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using Csrs.DataModelEntities.Model;
+
+namespace Csrs.LDCSDataAccessWrapper
+{
+    /// <summary>
+    /// Members DACProcessMasterData.cs calls and no first-commit file holds, written from their
+    /// calls: the initialisation before a reset, the master patterns of the current filter, the
+    /// flags and the pattern order of the rule engine's lists.
+    /// </summary>
+    public partial class DACProcessMasterData
+    {
+        /// <summary>
+        /// Starts the analysis type's rule data again: the filter takes the type, and with a load
+        /// case control model the engine takes its saved helper (DACInitialize).
+        /// </summary>
+        private void dacInitilaize(ModelEnum.AnalysisType aType, LoadCaseControlModel ldcsControlModel)
+        {
+            PFilter.rFilter.analysisType = aType;
+            if (ldcsControlModel != null)
+            {
+                DACInitialize(ref ldcsControlModel.LdcsHelper);
+            }
+        }
+
+        /// <summary>The master patterns of the current filter, read from LdcsInit.db into MasterFilteredPatterns.</summary>
+        private void DACProcessMasterDataFromLDCS()
+        {
+            MasterFilteredPatterns.Clear();
+            GetFilteredPatterns(ref PFilter, ref MasterFilteredPatterns);
+        }
+    }
+
+    /// <summary>The flag values of the rule engine's pattern and load case rows (1 is yes).</summary>
+    public enum EditableValue { NO, YES }
+
+    public enum UserDefinedValue { NO, YES }
+
+    /// <summary>
+    /// Orders pattern names as a reader does: runs of digits by their number, so P2 comes before
+    /// P10; the rest by ordinal text.
+    /// </summary>
+    public class NaturalOrderComparer : IComparer<string>
+    {
+        public int Compare(string x, string y)
+        {
+            if (x == null || y == null)
+                return string.CompareOrdinal(x, y);
+            int i = 0, j = 0;
+            while (i < x.Length && j < y.Length)
+            {
+                if (char.IsDigit(x[i]) && char.IsDigit(y[j]))
+                {
+                    int si = i, sj = j;
+                    while (i < x.Length && char.IsDigit(x[i])) i++;
+                    while (j < y.Length && char.IsDigit(y[j])) j++;
+                    string a = x.Substring(si, i - si).TrimStart('0'), b = y.Substring(sj, j - sj).TrimStart('0');
+                    int c = a.Length != b.Length ? a.Length.CompareTo(b.Length) : string.CompareOrdinal(a, b);
+                    if (c != 0)
+                        return c;
+                }
+                else
+                {
+                    if (x[i] != y[j])
+                        return x[i].CompareTo(y[j]);
+                    i++;
+                    j++;
+                }
+            }
+            return (x.Length - i).CompareTo(y.Length - j);
+        }
+    }
+}
