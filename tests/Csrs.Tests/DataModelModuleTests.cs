@@ -250,6 +250,12 @@ namespace Csrs.Tests
         public ModelManagerTests()
         {
             Directory.CreateDirectory(m_folder);
+            StartDataModelModule();
+        }
+
+        /// <summary>The data model module started in the test container, after what the start registers before it.</summary>
+        internal static void StartDataModelModule()
+        {
             IUnityContainer container = Csrs.Tests.Common.CommonSetup.Container();
             if (!container.IsRegistered<IEyeshotCalculatorKernel>("StiffenerCalculator"))
             {
@@ -277,11 +283,13 @@ namespace Csrs.Tests
         }
 
         /// <summary>A new project named Ship in the temporary folder.</summary>
-        private Root NewProject()
+        private Root NewProject() => NewProject(m_folder, "Ship");
+
+        internal static Root NewProject(string folder, string name)
         {
             Root root = ModelManager.CreateProject();
-            root.ProjectModel.ProjectFolder.Value = m_folder;
-            root.ProjectModel.ProjectName.Value = "Ship";
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.ProjectModel.ProjectName.Value = name;
             return root;
         }
 

@@ -105,9 +105,10 @@ namespace Csrs.DataModel.Entities
             m_ModelId = RegisterNewProperty<int>("ModelId", ValidateData, AppStrings.PropertyKeyValueAttributes.ModleIdTitle);
             m_ModelName = RegisterNewProperty<string>("ModelName", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelNameTitle);
             m_FEModelType = RegisterNewProperty<ModelType>("FEModelType", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelTypeTitle);
-            // The model's folder (relative to the project folder) and its carry-over choice, which
-            // adding a model sets.
+            // The model's folder (relative to the project folder), its file name and its carry-over
+            // choice, which adding a model sets.
             ModelFolder = RegisterNewProperty<string>("ModelFolder", ValidateData, "Model folder");
+            ModelFileName = RegisterNewProperty<string>("ModelFileName", ValidateData, "Model file name");
             m_IsCarryoverLoads = RegisterNewProperty<Nullable<bool>>("IsCarryoverLoads", ValidateData, "Carryover loads");
 
             FrameIds = new List<int>();
