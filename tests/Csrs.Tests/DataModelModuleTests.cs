@@ -563,6 +563,28 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ImportBasicData_FromAnOlderFile_NumbersTheImportedSpacesFromTwo()
+        {
+            Root older = NewProject(m_folder, "Old");
+            older.ProjectModel.ShipType.Value = ShipType.BulkCarrierVersion1;
+            older.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            var space = new CompartmentInformation();
+            space.ContentType.Value = ContentType.Void;
+            older.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { space };
+            Assert.True(ModelManager.SaveProject());
+            File.Move(Path.Combine(m_folder, "Old.csrh2"), Path.Combine(m_folder, "Old.csrh1"));
+            Root target = NewProject();
+            target.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            target.ProjectModel.HullType.Value = HullType.SingleSkin;
+            Assert.True(ModelManager.SaveProject());
+
+            // An older file's compartments are rebuilt into the emptied list, numbered from 2.
+            ModelManager.ImportBasicData(Path.Combine(m_folder, "Old.csrh1"));
+
+            Assert.Equal(2, target.CompartmentInformationModel.CompInfoColl.Single().CompartmentID.Value);
+        }
+
+        [Fact]
         public void StiffenerNetProperties_OfALibraryProfileByTheStiffenerCalculator()
         {
             Root root = NewProject();
