@@ -1,12 +1,17 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using CSRS.DAC;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.StrengthAssessmentModule.ViewModel;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Xunit;
@@ -17,9 +22,95 @@ namespace Csrs.Tests
     /// 021 strength assessment: each job through its view model's commands, over the rule engine
     /// and Patran stand-ins.
     /// </summary>
+    /// <summary>
+    /// The progress bar as a test drives it: the work runs at once; the step that follows it on
+    /// the UI thread does not (no application, so no UI thread, runs under the tests).
+    /// </summary>
+    internal class WorkOnlyProgress : IProgressbar
+    {
+        public void SetIndeterminateProgress(Action doWork, Action doCancel = null, Action continueWith = null, string progressMsg = "") { doWork(); }
+        public TResult SetIndeterminateProgress<TResult>(Func<TResult> doWork, Action doCancel = null, Action continueWith = null) { return doWork(); }
+        public void SetProgress(Action doWork, Action doCancel = null, Action continueWith = null) { doWork(); }
+        public void SetProgressPercentage(double progressValue) { }
+        public void SetProgressMessage(string message) { }
+        public void SetMaxLoop(int loop) { }
+        public void SetProgressForPatran(string message) { }
+        public void SetProgressForPatran_Batchrerun(string message) { }
+        public void SetProgressForPatranAtIdle(string message) { }
+        public void CloseProgressForPatran() { }
+        public void SetProgressForPatran(string message, bool NoProgress) { }
+    }
+
     [Collection("Common")]
     public class StrengthAssessmentTests
     {
+        /// <summary>
+        /// A bulk carrier project under the July 2021 rules with an activated net FE model (id 1)
+        /// and the frames 10 to 14; the FE data the rule engine (stand-in) holds: the shell
+        /// elements (plates of the strakes) and beam elements (stiffeners) given.
+        /// </summary>
+        private static Root RegisterModel(IEnumerable<int> plates, IEnumerable<int> stiffeners)
+        {
+            IUnityContainer container = CommonSetup.Container();
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
+            Root root = RegisterRoot(10, 11, 12, 13, 14);
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            root.ProjectModel.RuleVersionApplied.Value = EnumRuleVersions.July_2021;
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
+            Csrs.DataModelModule.ModelManager.ProjectStiffeners = root.ProjectLibrary.StiffenersList;
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelId.Value = 1;
+            model.IsActivated.Value = true;
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            root.FEModel.FEModel_ImportModelInfoCollectionItems.Add(new FEModel_ImportInfoModel { ModelId = 1 });
+            var fe = new FeData();
+            foreach (int plate in plates)
+                fe.ElementTypes.Add(plate, 2);
+            foreach (int stiffener in stiffeners)
+                fe.ElementTypes.Add(stiffener, 1);
+            int node = 1;
+            foreach (int plate in plates)
+            {
+                fe.ElementNodes.Add(plate, new[] { node, node + 1, node + 2, node + 3 });
+                for (int corner = 0; corner < 4; corner++, node++)
+                    fe.NodeCoordinates.Add(node, new[] { 1000.0 * plate, corner % 2 * 1000.0, corner / 2 * 800.0 });
+            }
+            SharedMemory.FeBlocks["strength-fe"] = fe;
+            Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("strength-fe"));
+            return root;
+        }
+
+        private static PanelOpeningViewModel PanelDefinition(AnsweringDialogs dialogs)
+        {
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterInstance<IProgressbar>("Progressbar", new WorkOnlyProgress());
+            return new PanelOpeningViewModel(new RegionManager(), new EventAggregator(), container, container.Resolve<ILoggerFacade>(), dialogs, null);
+        }
+
+        /// <summary>
+        /// Generate Panels makes a panel of each plate of the model (the engine's panels), marks
+        /// the model's panel definition generated with the tolerance used; a tolerance outside 0
+        /// to 90 degrees is refused.
+        /// </summary>
+        [Fact]
+        public void PanelDefinition_GeneratesAPanelOfEachPlateWithinTheTolerance()
+        {
+            RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            PanelOpeningViewModel vm = PanelDefinition(new AnsweringDialogs());
+
+            vm.ActivePanelDefinition.Tolerance.Value = 95;
+            Assert.False(vm.GeneratePanelsCommand.CanExecute());
+            vm.ActivePanelDefinition.Tolerance.Value = 10;
+            vm.GeneratePanelsCommand.Execute();
+
+            Assert.True(vm.ActivePanelDefinition.ArePanelsGenerated.Value);
+            Assert.Equal(10f, vm.ActivePanelDefinition.ToleranceUsedForGeneration.Value);
+            Assert.Equal(new[] { 201, 202 }, PanelDb.Panels.Keys);
+            Assert.Single(PanelDb.Stiffeners);
+            Assert.True(vm.ImportAttributesCommand.CanExecute());
+        }
+
         private static Root RegisterRoot(params int[] frames)
         {
             var root = new Root();
@@ -93,6 +184,91 @@ namespace Csrs.Tests
             Assert.Equal("Element Id does not exist", rows[3]["ElementId"]);
             rows.RemoveAt(2);
             Assert.Equal(string.Empty, rows[0]["ElementId"]);
+        }
+
+        /// <summary>
+        /// The FE validator answers from the FE data the rule engine (stand-in) read: nodes and
+        /// elements it holds, plates (shells) apart from stiffeners (beams), and whether three
+        /// nodes lie on a straight line.
+        /// </summary>
+        [Fact]
+        public void FEValidator_ChecksNodesAndElementsOfTheModel()
+        {
+            var fe = new FeData();
+            fe.ElementTypes.Add(201, 2);
+            fe.ElementTypes.Add(101, 1);
+            fe.Nodes.UnionWith(new[] { 1, 2, 3, 4 });
+            fe.NodeCoordinates.Add(1, new[] { 0.0, 0, 0 });
+            fe.NodeCoordinates.Add(2, new[] { 1.0, 2, 3 });
+            fe.NodeCoordinates.Add(3, new[] { 3.0, 6, 9 });
+            fe.NodeCoordinates.Add(4, new[] { 3.0, 6, 8 });
+            SharedMemory.FeBlocks["validator-fe"] = fe;
+            Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("validator-fe"));
+            IFEValidator validator = new Csrs.StrengthAssessmentModule.Utilities.FEValidator();
+
+            Assert.True(validator.IsValidNode(4));
+            Assert.False(validator.IsValidNode(5));
+            Assert.True(validator.IsValidElement(101));
+            Assert.False(validator.IsValidElement(999));
+            Assert.True(validator.IsValidPlate(201) && !validator.IsValidPlate(101));
+            Assert.True(validator.IsValidStiffener(101) && !validator.IsValidStiffener(201));
+            Assert.True(validator.AreNodesInStLine(1, 2, 3));
+            Assert.False(validator.AreNodesInStLine(1, 2, 4));
+        }
+
+        /// <summary>
+        /// An opening defined on a panel through Define and Apply is built by the engine; an
+        /// opening height of 0 is refused with its message first. Its copy to a node of another
+        /// panel (copy dialog, Apply) makes the next opening there.
+        /// </summary>
+        [Fact]
+        public void OpeningDefinition_DefinesAnOpeningAndCopiesItToAnotherPanel()
+        {
+            RegisterModel(new[] { 201, 202 }, new int[0]);
+            var (socket, patran) = SocketTests.StartPatran();
+            var dialogs = new AnsweringDialogs();
+            try
+            {
+                PanelOpeningViewModel panels = PanelDefinition(dialogs);
+                panels.ActivePanelDefinition.Tolerance.Value = 10;
+                panels.GeneratePanelsCommand.Execute();
+                IUnityContainer container = CommonSetup.Container();
+                container.RegisterInstance("PanelOpeningViewModel", panels);
+                var vm = new OpeningDefinitionViewModel(new RegionManager(), new EventAggregator(), socket, container, dialogs);
+
+                vm.ExecuteDefineCommand();
+                OpeningDefinitionDataItem opening = vm.CurrentOpeningDefinitionDataItem;
+                opening.OpeningIdString.Value = "5";
+                opening.PanelIdString.Value = "201";
+                for (int corner = 0; corner < 4; corner++)
+                    opening.NodeCollection[corner].ID = corner + 1;
+                opening.OpeningConfiguration.Value = OpeningConfiguration.Type1;
+                opening.WebHeight.Value = 800;
+                opening.OpeningLength.Value = 600;
+                opening.D1.Value = opening.D2.Value = 250;
+                opening.SequentialOpening.Value = 1;
+                opening.DistanceBWO.Value = 900;
+                opening.OpeningHeight.Value = 0;
+                vm.ApplyCommand.Execute(null);
+                Assert.Contains("must be greater than 0", dialogs.LastMessage);
+                Assert.False(PanelDb.Openings.ContainsKey(5));
+
+                opening.OpeningHeight.Value = 300;
+                vm.ApplyCommand.Execute(null);
+                Assert.Equal(new[] { 201 }, PanelDb.Openings[5]);
+
+                var copy = new CopyDefinitionDialogViewModel(new RegionManager(), new EventAggregator(), socket, container);
+                copy.CurrentOpeningDefinitionDataItem.NextId.Value = 7;
+                copy.CurrentOpeningDefinitionDataItem.CopyCollection.Add(new CopyItem { NodeId = 6 });
+                copy.ApplyCopyCommand.Execute();
+                Assert.Equal(new[] { 202 }, PanelDb.Openings[7]);
+                Assert.Empty(copy.CurrentOpeningDefinitionDataItem.CopyCollection);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
         }
     }
 }

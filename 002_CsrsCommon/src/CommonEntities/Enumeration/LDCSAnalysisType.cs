@@ -19,9 +19,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WARPSFracture,
         WARPSLeak,
         // Members the LDCS input derivation (009) uses.
-        Hull, EngineRoom, BothHullAndEngineRoom, Ignore,
-        // The analysis types with fatigue load cases under the names the fatigue assessment uses.
-        Redistribution = Fatigue,
-        LD2D = Both
+        Hull, EngineRoom, BothHullAndEngineRoom, Ignore
     }
 }

@@ -497,6 +497,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TUF,
         Fine,
         SubPanel_dpModel, BlockModel_dpModel,
+        // Members panel definition compares with (the butt joint options, the mid-hold range).
+        CRSF, CSR_BC, ESC_Deck,
         // A tank fatigue model (its group tree holds the fatigue folders only).
         TankFatigue
     }
