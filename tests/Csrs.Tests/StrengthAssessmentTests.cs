@@ -8,6 +8,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
 using Csrs.StrengthAssessmentModule.ViewModel;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
@@ -268,6 +269,154 @@ namespace Csrs.Tests
             {
                 socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                 patran.WaitForExit(15000);
+            }
+        }
+
+        /// <summary>
+        /// Two panels' buckling results for the load cases 3 and 4 as the rule engine (stand-in)
+        /// holds them: panel 201 governed by load case 4, panel 202 by load case 3.
+        /// </summary>
+        private static unsafe void HoldBucklingResults()
+        {
+            BucklingDb.Clear();
+            foreach (int loadCase in new[] { 3, 4 })
+            {
+                var rows = new List<CSRS.HDF.PnlBuckResult>();
+                foreach (int panel in new[] { 201, 202 })
+                {
+                    var r = new CSRS.HDF.PnlBuckResult { PanelId = panel, OverallEff = 0.5f };
+                    r.PanelEff = panel == 201 ? (loadCase == 4 ? 0.9f : 0.6f) : (loadCase == 3 ? 0.8f : 0.7f);
+                    r.SigmaX[0] = 100f * loadCase + panel;
+                    r.PiEff[0] = 0.4f;
+                    rows.Add(r);
+                }
+                BucklingDb.Results[loadCase] = rows;
+            }
+        }
+
+        /// <summary>
+        /// The model of RegisterModel in a project folder, with the strength load cases 3 and 4,
+        /// an evaluation range over frames 10 to 14, and the panels Patran writes for the panel
+        /// buckling (block 16, a group of each panel).
+        /// </summary>
+        private static PanelBucklingViewModel PanelBuckling(Root root, string folder, Csrs.Stage2.Common.ViewInterfaces.ISocketServices socket, AnsweringDialogs dialogs, PanelBucklingDataItem item = null)
+        {
+            root.ProjectModel.ProjectFolder.Value = folder + System.IO.Path.DirectorySeparatorChar;
+            root.FEModel.FEDataModels[0].ModelFolder = new Csrs.Common.Base.DataAttribute<string>("M1");
+            var cases = new LoadCaseControlModel();
+            cases.ModelId.Value = 1;
+            foreach (int id in new[] { 3, 4 })
+            {
+                var loadCase = new Csrs.DataModelEntities.Model.LoadCase();
+                loadCase.LoadCaseID.Value = id;
+                cases.LoadCases.Add(loadCase);
+            }
+            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+            root.StrengthAssessmentModel.PanelBucklingItem = item ?? new PanelBucklingDataItem { StartFrame = 10, EndFrame = 14 };
+            SharedMemory.Groups["16"] = new List<GroupData>
+            {
+                new GroupData { Name = "P201", Ids = { 201 }, Types = { 101 } },
+                new GroupData { Name = "P202", Ids = { 202 }, Types = { 101 } }
+            };
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var vm = new PanelBucklingViewModel(new RegionManager(), new EventAggregator(), socket, container, dialogs);
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("PanelBucklingView", UriKind.Relative)));
+            return vm;
+        }
+
+        /// <summary>
+        /// The evaluation hands the engine the panels Patran wrote and the model's load cases,
+        /// reads their rows back into the grid and plots them (the worst load case shown: all load
+        /// cases) over the evaluation range. The
+        /// commands exist once the screen is made (its constructor made none before).
+        /// </summary>
+        [Fact]
+        public void PanelBuckling_EvaluatesThePanelsPatranWroteAndReadsTheirRowsBack()
+        {
+            Root root = RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            HoldBucklingResults();
+            // Relative: the verification folder's path is built with the project folder's separators trimmed.
+            string folder = "w021-buckling-" + Guid.NewGuid().ToString("N");
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                PanelBucklingViewModel vm = PanelBuckling(root, folder, socket, new AnsweringDialogs());
+                Assert.NotNull(vm.ExcelExportCommand);
+                Assert.False(vm.ExcelExportCommand.CanExecute());
+                Assert.Equal(new[] { 3, 4 }, vm.TotalLoadCases);
+
+                vm.SelectedLoadCaseId = vm.LoadCaseIds.Last();
+                int logged = PatranLogLength();
+                vm.BucklingEvaluationCommand.Execute();
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => vm.PrimeDataItem.DataGridResults?.Count > 0, 15000), "no results read back");
+                Assert.Equal(new[] { 201, 202 }, BucklingDb.Panels);
+                Assert.Equal(new[] { 3, 4 }, BucklingDb.LoadCases);
+                Assert.Equal(new[] { "3:201", "3:202", "4:201", "4:202" }, vm.PrimeDataItem.DataGridResults.Select(r => r.LCID + ":" + r.PanelID));
+                Assert.Equal(601.0, vm.PrimeDataItem.DataGridResults[2].SigmaX);
+                Assert.Equal(new[] { 201, 202 }, vm.PrimeDataItem.EvaluatedPanels);
+                Assert.Equal("ALL", vm.PrimeDataItem.ComputedLoadCases);
+                Assert.True(PatranReceived("csrs_pbuck.plot|0|0|2|3|4|2|10|14|14|", logged), "no plot of the results");
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                if (System.IO.Directory.Exists(folder))
+                    System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        private static readonly string PatranLog = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+
+        private static int PatranLogLength()
+        {
+            return System.IO.File.Exists(PatranLog) ? System.IO.File.ReadAllLines(PatranLog).Length : 0;
+        }
+
+        /// <summary>Whether the Patran stand-in logged the command after the first lines of its log.</summary>
+        private static bool PatranReceived(string command, int after)
+        {
+            return System.Threading.SpinWait.SpinUntil(() => System.IO.File.Exists(PatranLog) && System.IO.File.ReadAllLines(PatranLog).Skip(after).Contains(command), 15000);
+        }
+
+        /// <summary>
+        /// Panels evaluated before: the screen reads their rows back from the engine; the export
+        /// with the worst load case shown writes a row of each panel, that of its governing load
+        /// case, to a workbook in the verification folder.
+        /// </summary>
+        [Fact]
+        public void PanelBuckling_ExportsTheRowsOfTheWorstLoadCaseToAWorkbook()
+        {
+            Root root = RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            HoldBucklingResults();
+            // Relative: the verification folder's path is built with the project folder's separators trimmed.
+            string folder = "w021-buckling-" + Guid.NewGuid().ToString("N");
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var evaluated = new PanelBucklingDataItem { StartFrame = 10, EndFrame = 14, HasResults = true, EvaluatedPanels = { 201, 202 }, ComputedLoadCases = "3, 4, " };
+                PanelBucklingViewModel vm = PanelBuckling(root, folder, socket, new AnsweringDialogs(), evaluated);
+                Assert.Equal(4, vm.PrimeDataItem.DataGridResults.Count);
+
+                vm.SelectedLoadCaseId = vm.LoadCaseIds.Last();
+                Assert.True(vm.ExcelExportCommand.CanExecute());
+                string book = System.IO.Path.Combine(Csrs.DataModelModule.ModelManager.GetVerificationFolderPath(), "PanelBuckling.xlsm");
+                int logged = PatranLogLength();
+                vm.ExcelExportCommand.Execute();
+                // Patran shows the panels again once the workbook is written.
+                Assert.True(PatranReceived("csrs_panels.plot_panels|103.1|132|31|True|True|False|False|False|False|0|Default|", logged), "no export");
+                Infragistics.Documents.Excel.Worksheet sheet = Infragistics.Documents.Excel.Workbook.Load(book).Worksheets["Panel Buckling"];
+                Assert.Equal("Panel ID", sheet.Rows[0].Cells[0].Value?.ToString());
+                Assert.Equal(3, sheet.Rows.Count);
+                Assert.Equal(new[] { "201:4", "202:3" }, new[] { 1, 2 }.Select(i => sheet.Rows[i].Cells[0].Value + ":" + sheet.Rows[i].Cells[1].Value));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                if (System.IO.Directory.Exists(folder))
+                    System.IO.Directory.Delete(folder, true);
             }
         }
     }

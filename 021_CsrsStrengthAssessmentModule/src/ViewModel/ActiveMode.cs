@@ -19,4 +19,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         PanelMode,
         EditMode
     }
+
+    /// <summary>Why panel buckling reads the panels from Patran: to evaluate them, or to export the results.</summary>
+    public enum BucklingReadPanelMode
+    {
+        None,
+        EvaluationMode,
+        ExcelExportMode
+    }
 }

@@ -39,6 +39,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public bool IsEditable { get; set; } = true;
         public Csrs.Common.Base.DataAttribute<bool> IsEnabled { get; set; } = new Csrs.Common.Base.DataAttribute<bool>(true);
 
+        // The forms the panel buckling screen uses: the id (repository entity name, property id),
+        // the short key in the attribute files (attribute path), the formatted label (BOF format name).
+        public string PropertyID { get => Id; set => Id = value; }
+        public void SetRepositoryEntityName(string id) => Id = id;
+        public string GetRepositoryEntityName() => Id;
+        public void SetAttributePath(string path) => Abbreviation = path;
+        public void SetBOFFormatName(string label) => Note1 = label;
+        public void SetDescription(string description) => Description = description;
+
         public string GetName() => Name;
         public void SetName(string name) => Name = name;
         public string GetKey() => Id;

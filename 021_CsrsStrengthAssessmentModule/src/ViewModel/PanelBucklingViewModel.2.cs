@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
+using static Csrs.Stage2.Common.CsrsReport;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -25,26 +26,20 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void Initialize()
         {
-            // Looks up the stored result for the selected panel. If none exists, a default item is
-            // added and looked up again, and if it is still missing an exception is thrown.
-            PanelBucklingResult = PanelBucklingModelCollection.Where(item => item.PanelID == AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY].ToString()).FirstOrDefault();
-            if (PanelBucklingResult == null)
+            // The panel buckling item of the strength assessment (the one the evaluation range
+            // dialog edits) belongs to the activated model; it is kept in the project's panel
+            // buckling data, added there the first time.
+            PrimeDataItem = Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel.StrengthAssessmentModel.Instance.PanelBucklingItem;
+            if (!Root.PanelBucklingModel.PanelBucklingDataRepo.Contains(PrimeDataItem))
             {
-                // The default item is tagged with the current panel id before it is added, so the
-                // lookup below can find it.
-                PanelBucklingDataItem newItem = PatranConstants.PanelBucklingDefaultDataItem;
-                newItem.PanelID = AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY].ToString();
-                PanelBucklingModelCollection.Add(newItem);
-                PanelBucklingResult = PanelBucklingModelCollection.Where(item => item.PanelID == AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY].ToString()).FirstOrDefault();
-                if (PanelBucklingResult == null)
-                {
-                    throw new Exception("Failed to create new item.");
-                }
+                PrimeDataItem.ModelId = FEDataModel.Instance.ModelId;
+                Root.PanelBucklingModel.PanelBucklingDataRepo.Add(PrimeDataItem);
             }
+            Root.PanelBucklingModel.ActivePanelBucklingItem = PrimeDataItem;
             // A blank ComputedLoadCases means every load case is used.
-            if (PanelBucklingResult != null && string.IsNullOrEmpty(PanelBucklingResult.ComputedLoadCases))
+            if (PrimeDataItem != null && string.IsNullOrEmpty(PrimeDataItem.ComputedLoadCases))
             {
-                PanelBucklingResult.ComputedLoadCases = "ALL";
+                PrimeDataItem.ComputedLoadCases = "ALL";
             }
 
             //If Results list is empty add item for particular panel.
@@ -63,22 +58,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 );
 
 
-            UDM.LoadCases.ToList().ForEach(a =>
+            ModelLoadCases.ToList().ForEach(a =>
             {
-                LoadCaseList.Add(new LoadCaseItem
+                LoadCaseIds.Add(new LoadCaseItem
                 {
-                    Id = a.LocalId,
-                    Name = a.LocalId.ToString()
+                    LoadCaseId = a.LoadCaseID.Value,
+                    LoadCaseIdString = a.LoadCaseID.Value.ToString()
                 });
             });
             // Id -100 is a marker entry for the worst load case. It sits after the real LocalIds.
-            LoadCaseList.Add(new LoadCaseItem
+            LoadCaseIds.Add(new LoadCaseItem
             {
-                Id = -100,
-                Name = m_strWorstLC
+                LoadCaseId = -100,
+                LoadCaseIdString = m_strWorstLC
             });
 
             m_viewArgs = new LoadCaseDetailsViewSettings();
+
+            FillAttributeLists();
         }
 
         /// <summary>
@@ -90,7 +87,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // The panel id is embedded between '|' separators, so the selection update goes
                 // out only for a non-empty id.
-                m_SocketService.SendCommandToSocketServer("csrs_panels.GUISelectUpdate|" + AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY] + "|");
+                m_SocketService.SendCommandToSocketServer("csrs_panels.GUISelectUpdate|" + PanelIds + "|");
             }
         }
 
@@ -109,10 +106,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Only emptiness is checked here. Whether the id refers to an existing panel is not
             // checked.
-            if (!string.IsNullOrEmpty(AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY]))
+            if (!string.IsNullOrEmpty(PanelIds))
             {
                 // A non-empty panel id clears any earlier validation message for this key.
-                ValidationResults[key + AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY].ToString()] = MessageConstants.VALIDATION_EMPTY_MSG_KEY;
+                this[key + PanelIds] = string.Empty;
                 valid = true;
             }
             else
@@ -120,7 +117,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 #region Report Error
                 if (logError)
                 {
-                    Logger.Error(key + AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY].ToString(), string.Empty, "Invalid Panel ID(s) entered", "PanelOpeningModel", WpfObjectFinder.GetActiveMaindowContainingElement(((IPatranPanelBucklingView)CurrentView).FindName(ConstantKeys.PANEL_BUCKLING_INSTANCE)), false, EnumErrorType.Error, EnumErrorCategory.Warning, null, WpfObjectFinder.GetActiveMaindowContainingElement(((IPatranPanelBucklingView)CurrentView).FindName(ConstantKeys.PANEL_BUCKLING_INSTANCE)), null, key + AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY].ToString());
+                    Logger.Error("Invalid Panel ID(s) entered");
                 }
                 #endregion
 
@@ -133,28 +130,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             foreach (ComponentItem item in args)
             {
-                ComponentToComboDictionary.Add(item);
+                ComponentSource.Add(item);
             }
         }
 
         private void PersistOldValues()
         {
             // Ends a pending edit so the current values are kept as the new baseline.
-            if (PanelBucklingResult.IsInEditMode)
-            {
-                (PanelBucklingResult as IEditableObject).EndEdit();
-            }
+            Root.PanelBucklingModel.SerializePanelBucklingData();
         }
 
         private void InitializeAllCommands()
         {
-            RangeHandlingCommand = new DelegateCommand(ExecuteEvaluationRange);
-            ProceedToProcessingCommand = new DelegateCommand(ExecuteBucklingEvaluation, CanExecuteEvaluation);
-            LoadCaseCommand = new DelegateCommand(ExecuteLoadCaseDetails);
+            EvaluationRangeCommand = new DelegateCommand(ExecuteEvaluationRange);
+            BucklingEvaluationCommand = new DelegateCommand(ExecuteBucklingEvaluation, CanExecuteEvaluation);
+            LoadCaseDetailsCommand = new DelegateCommand(ExecuteLoadCaseDetails);
             ViewCommand = new DelegateCommand(ExecuteViewCommand, CanExecuteViewCommand);
             ExcelExportCommand = new DelegateCommand(ExecuteExcelExport, CanExecuteEECommand);
             PanelKeyedCommand = new DelegateCommand<KeyEventArgs>(ExecutePanelKeyedCommand);
-            OnPanelIdChangeCommand = new DelegateCommand(HandlePanelIdUpdates);
+            UpdatePanelSelectionsCommand = new DelegateCommand(HandlePanelIdUpdates);
             QuickBucklingCommand = new DelegateCommand(ExecuteQuickBuckling, CanExecuteQuickBucklingCommand);
             m_loadCaseDetailsCallBack = new Action<object>(GetSelectedLoadCaseIDs);
         }
@@ -168,7 +162,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanExecuteQuickBucklingCommand()
         {
-            if (string.IsNullOrEmpty(AppInsatnce[ConstantKeys.SELECTED_PANEL_ID_KEY]))
+            if (string.IsNullOrEmpty(PanelIds))
             {
                 return false;
             }
@@ -185,7 +179,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanExecuteEvaluation()
         {
-            if (LoadCaseList.Count < 1)
+            if (LoadCaseIds.Count < 1)
             {
                 return false;
             }
@@ -196,7 +190,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Export and view require a computed panel area, which means the panel has been read
             // at least once.
-            if (PanelBucklingResult == null || !PanelBucklingResult.PanelArea.HasValue)
+            if (PrimeDataItem == null || !PrimeDataItem.HasResults)
             {
                 return false;
             }
@@ -205,7 +199,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private bool CanExecuteViewCommand()
         {
-            if (SelectedComponent == null || PanelBucklingResult == null || !PanelBucklingResult.PanelArea.HasValue)
+            if (SelectedComponent == null || PrimeDataItem == null || !PrimeDataItem.HasResults)
             {
                 return false;
             }
@@ -214,7 +208,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void ExecuteViewCommand()
         {
-            ((IView)CurrentView).DisplayView();
+            UpdateBucklingDataGrid();
         }
 
         private void ExecuteLoadCaseDetails()
@@ -223,25 +217,23 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Selected ids are brought up to date before the dialog reads them. The callback set
             // below writes the user's choice back.
             SetLoadCaseIDs(m_viewArgs);
-            m_viewArgs.LoadCaseNumbers = this.TotalLoadCases;
-            m_viewArgs.EnableApply = true;
-            m_viewArgs.IsReadOnly = false;
-            m_viewArgs.ApplyAction = m_loadCaseDetailsCallBack;
-            lcView.LoadData(m_viewArgs);
-            ((IView)CurrentView).DisplayDialog();
+            m_viewArgs.SelectedLoadCaseIds = this.TotalLoadCases;
+            m_viewArgs.IsSelectionEnabled = true;
+            m_viewArgs.CallBack = m_loadCaseDetailsCallBack;
+            lcView.ShowLoadCaseDetails(m_viewArgs);
         }
 
         private void SetLoadCaseIDs(LoadCaseDetailsViewSettings args = null)
         {
             // On first use, all load case ids from the model are copied in once. The Contains
             // check keeps each LocalId from being listed twice.
-            if (TotalLoadCases.Count == 0 && UDM.LoadCases.Count > 0)
+            if (TotalLoadCases.Count == 0 && ModelLoadCases.Count > 0)
             {
-                foreach (var lc in UDM.LoadCases)
+                foreach (var lc in ModelLoadCases)
                 {
-                    if (lc != null && !TotalLoadCases.Contains(lc.LocalId))
+                    if (lc != null && !TotalLoadCases.Contains(lc.LoadCaseID.Value))
                     {
-                        TotalLoadCases.Add(lc.LocalId);
+                        TotalLoadCases.Add(lc.LoadCaseID.Value);
                     }
                 }
             }
@@ -251,10 +243,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // empty and the model has no load cases. The text holds either "ALL" or
                 // comma-separated integer ids, for example "3, 7, " gives 3 and 7, and the blank
                 // piece after the trailing comma is skipped.
-                if (TotalLoadCases.Count == 0 && !string.IsNullOrEmpty(PanelBucklingResult.ComputedLoadCases))
+                if (TotalLoadCases.Count == 0 && !string.IsNullOrEmpty(PrimeDataItem.ComputedLoadCases))
                 {
                     //Parse the computed load cases.
-                    string[] lcs = PanelBucklingResult.ComputedLoadCases.Split(',');
+                    string[] lcs = PrimeDataItem.ComputedLoadCases.Split(',');
                     int eppCaseId = 0;
                     foreach (string s in lcs)
                     {
@@ -269,7 +261,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             // no settings the loop keeps reading the remaining pieces.
                             if (args != null)
                             {
-                                args.LCDSelection = LCDSelection.ALL;
+                                args.SelectOptions = LCDSelection.SelectAll;
                                 break;
                             }
                         }
@@ -289,9 +281,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 else if (TotalLoadCases.Count > 0)
                 {
                     // When ids are already selected, the model's load case collection is emptied.
-                    // After that, UDM.LoadCases.Count is zero in ProcessLoadsInGUI, so its "ALL"
+                    // After that, ModelLoadCases.Count is zero in ProcessLoadsInGUI, so its "ALL"
                     // test compares against zero.
-                    UDM.LoadCases.Clear();
+                    ModelLoadCases.Clear();
                 }
             }
         }
@@ -305,7 +297,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 TotalLoadCases = param as List<int>;
                 // An explicit pick in the dialog replaces the ALL selection, so the next opening
                 // shows the chosen ids.
-                m_viewArgs.LCDSelection = LCDSelection.None;
+                m_viewArgs.SelectOptions = LCDSelection.None;
             }
         }
 
@@ -313,9 +305,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Equal counts are treated as every case being selected and are stored as "ALL". Only
             // the counts are compared, not the ids themselves.
-            if (TotalLoadCases.Count == UDM.LoadCases.Count)
+            if (TotalLoadCases.Count == ModelLoadCases.Count)
             {
-                PanelBucklingResult.ComputedLoadCases = "ALL";
+                PrimeDataItem.ComputedLoadCases = "ALL";
             }
             else
             {
@@ -328,9 +320,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
                 // The text is assigned only when it differs, so an unchanged selection does not
                 // raise a change on the result item.
-                if (strBld.ToString() != PanelBucklingResult.ComputedLoadCases)
+                if (strBld.ToString() != PrimeDataItem.ComputedLoadCases)
                 {
-                    PanelBucklingResult.ComputedLoadCases = strBld.ToString();
+                    PrimeDataItem.ComputedLoadCases = strBld.ToString();
                 }
             }
         }
@@ -339,17 +331,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // A panel id that is present but fails validation stops the evaluation without sending
             // anything.
-            if (PanelId != null && !PanelId.CheckForValidPanelID())
+            if (!string.IsNullOrEmpty(PanelIds) && !IsValidPanelId())
             {
                 return;
             }
             // An empty selection stops the evaluation before the confirmation is asked.
             if (TotalLoadCases.Count < 1)
             {
-                MessageBox.Show("Please select load cases for buckling evaluation.", "Panel Buckling- No Load Cases Selected", MessageBoxButton.OK, MessageBoxImage.Hand);
+                m_dialogService.ShowMessageBox("Panel Buckling- No Load Cases Selected", "Please select load cases for buckling evaluation.", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
-            if (MessageBox.Show("Are you sure you want to execute evaluation procedure?", "Panel Buckling", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            if (m_dialogService.ShowMessageBox("Panel Buckling", "Are you sure you want to execute evaluation procedure?", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 m_ReadMode = BucklingReadPanelMode.EvaluationMode;
                 CallPatranGetPlotPanels();

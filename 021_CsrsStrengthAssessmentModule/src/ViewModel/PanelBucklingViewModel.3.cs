@@ -7,6 +7,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using Csrs.DataModelEntities.Model;
 using System.Collections.Generic;
+using Csrs.DataModelModule;
 using Csrs.Common.CommonEntities.Enumeration;
 using Infragistics.Documents.Excel;
 
@@ -14,21 +15,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class PanelBucklingViewModel : BaseViewModel
     {
+        /// <summary>
+        /// Keeps the panels just evaluated (the first id of each panel group Patran wrote) and
+        /// the load cases evaluated on the activated model's panel buckling item: its results
+        /// can be read back from the rule engine.
+        /// </summary>
         private void StoreEvaluationRange()
         {
-            // The backup is taken both before and after the selection is replaced with every panel
-            // and stiffener key.
-            ProjectModelHelper.BackupSelectedPanelsEvaluated(ProjectModelCollection.ProjectModel, true);
-            var projectModelPanels = ProjectModelCollection.ProjectModel.Panels;    
-            var panelKeys = projectModelPanels.Keys;
-            ProjectModelCollection.ProjectModel.SelectedPanelsEvaluated = panelKeys;
-
-            var projectModelStiffeners = ProjectModelCollection.ProjectModel.Stiffeners;
-            var stiffenerKeys = projectModelStiffeners.Keys;
-            ProjectModelCollection.ProjectModel.SelectedStiffenersEvaluated = stiffenerKeys;
-
-
-            ProjectModelHelper.BackupSelectedPanelsEvaluated(ProjectModelCollection.ProjectModel, true);
+            PrimeDataItem.EvaluatedPanels = m_Panels.Where(list => list.Count > 0).Select(list => list[0]).Distinct().ToList();
+            ProcessLoadsInGUI();
+            PrimeDataItem.HasResults = true;
+            Root.PanelBucklingModel.SerializePanelBucklingData();
         }
 
         private int BucklingEvaluationRuleEngineInvocation()
@@ -53,10 +50,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // The stiffener list handed to the engine is the one for the project's current load
             // condition.
-            multiPanelRuleCmd.setProjStiffeners(PanelBucklingModel.Stiffenerlists[ProjectModelHelper.GetLoadCondition(ProjectModelCollection.ProjectModel)]);
+            multiPanelRuleCmd.setProjStiffeners(ModelManager.GetProjectStiffeners());
 
             ObservableCollection<LoadCase> loadCases = new ObservableCollection<LoadCase>();
-            loadCases.AddRange(DBWrapperCollection.DBWrapperInterface.GetLCIDList(ProjectModelCollection.ProjectModel.Panels.Keys));
+            loadCases.AddRange(ModelManager.GetLoadCases(TotalLoadCases));
 
             //CC Inputs
             int CrossCheck = 0;
@@ -84,39 +81,39 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // Only IDs that are not keys of the project panels are requested here, so the
                     // IDs already fetched for all panels are not fetched again. A load case may
                     // still be added twice if it appears in more than one of the four lists.
-                    if (!ProjectModelCollection.ProjectModel.Panels.Keys.Contains(m_LCIDs[i]))
+                    if (!TotalLoadCases.Contains(m_LCIDs[i]))
                     {
                         loadcaseList.Add(m_LCIDs[i]);
                     }
                 }
-                loadCases.AddRange(DBWrapperCollection.DBWrapperInterface.GetLCIDList(loadcaseList));
+                loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
                 loadcaseList.Clear();
                 for (int i = 0; i < m_SLCIDs.Count; ++i)
                 {
-                    if (!ProjectModelCollection.ProjectModel.Panels.Keys.Contains(m_SLCIDs[i]))
+                    if (!TotalLoadCases.Contains(m_SLCIDs[i]))
                     {
                         loadcaseList.Add(m_SLCIDs[i]);
                     }
                 }
-                loadCases.AddRange(DBWrapperCollection.DBWrapperInterface.GetLCIDList(loadcaseList));
+                loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
                 loadcaseList.Clear();
                 for (int i = 0; i < m_CBHDLCIDs.Count; ++i)
                 {
-                    if (!ProjectModelCollection.ProjectModel.Panels.Keys.Contains(m_CBHDLCIDs[i]))
+                    if (!TotalLoadCases.Contains(m_CBHDLCIDs[i]))
                     {
                         loadcaseList.Add(m_CBHDLCIDs[i]);
                     }
                 }
-                loadCases.AddRange(DBWrapperCollection.DBWrapperInterface.GetLCIDList(loadcaseList));
+                loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
                 loadcaseList.Clear();
                 for (int i = 0; i < m_VSSLCIDs.Count; ++i)
                 {
-                    if (!ProjectModelCollection.ProjectModel.Panels.Keys.Contains(m_VSSLCIDs[i]))
+                    if (!TotalLoadCases.Contains(m_VSSLCIDs[i]))
                     {
                         loadcaseList.Add(m_VSSLCIDs[i]);
                     }
                 }
-                loadCases.AddRange(DBWrapperCollection.DBWrapperInterface.GetLCIDList(loadcaseList));
+                loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
 
                 multiPanelRuleCmd.SetCCInputs(m_LCIDs, m_PanelIDs, m_SLCIDs, m_SPanelIDs, m_CBHDLCIDs, m_CBHDPanelIDs, m_VSSLCIDs, m_VSSPanelIDs);
             }
@@ -132,10 +129,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
             else 
             {
-                ProjectModelHelper.StoreEvaluationRange(ProjectModelCollection.ProjectModel, ProjectModelCollection.ProjectModel.Panels.Keys);
+                StoreEvaluationRange();
             }
             // The colour grid is reinitialised whether or not the run succeeded.
-            InitializeColorGridResult();            
+            UpdateBucklingDataGrid();            
 
             //CC Outputs
             if (CrossCheck > 0)
@@ -145,7 +142,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 List<string> ccrows = new List<string>();
                 List<string> ccsbrows = new List<string>();
                 multiPanelRuleCmd.GetCCRows(ccrows, ccsbrows);
-                CrossCheckOutputs(ccrows, ccsbrows);
+                ProcessCrossCheckResults(ccrows, ccsbrows);
             }
             //CC Outputs
 
@@ -166,8 +163,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             ref List<int> VSSLCIDs, ref List<int> VSSPanelIDs)
         {  
             // The log path is set here, so WriteCCLog depends on this method having run first.
-            m_CCLogFileName = ProjectModelHelper.GetFilePath(ProjectModelCollection.ProjectModel.CurrentProjectFileName) + "\\CC\\CC.log";
-            string excelFileName = ProjectModelHelper.GetFilePath(ProjectModelCollection.ProjectModel.CurrentProjectFileName) + "\\CC\\CCInput.xlsx";
+            m_CCLogFileName = getWorkingDirectory() + "\\CC\\CC.log";
+            string excelFileName = getWorkingDirectory() + "\\CC\\CCInput.xlsx";
             if (!System.IO.File.Exists(excelFileName))
             {
                 DisplayMessage("CCInput.xlsx file is missing");
@@ -197,7 +194,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         string text = wscc.Rows[j].Cells[1].Value.ToString();
                         // A row whose referenced file is missing in the CC folder contributes
                         // nothing.
-                        if (!System.IO.File.Exists(ProjectModelHelper.GetFilePath(ProjectModelCollection.ProjectModel.CurrentProjectFileName) + "\\CC\\" + text))
+                        if (!System.IO.File.Exists(getWorkingDirectory() + "\\CC\\" + text))
                         {
                             continue;
                         }
@@ -423,11 +420,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private string RuleVersionString()
         {
-            ProjectModel pm = ProjectModelCollection.ProjectModel;
+            ProjectModel pm = ModelManager.GetProjectModel();
             EnumRuleVersions rulever = EnumRuleVersions.July_2015;
             if (pm != null)
             {
-                rulever = pm.RuleVersion();
+                rulever = pm.RuleVersionApplied.Value;
             } 
 
             switch (rulever)

@@ -5,7 +5,6 @@ using Csrs.CustomControls;
 using Csrs.StrengthAssessmentModule.Views;
 using System;
 using System.Collections.Generic;
-using System.Deployment.Application;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Packaging;
@@ -17,7 +16,6 @@ using Infragistics.Documents.Excel;
 using System.Configuration;
 using Csrs.Stage2.Common.ViewInterfaces;
 using System.Reflection;
-using System.Windows.Xps.Packaging;
 using System.Windows.Controls;
 using Microsoft.Practices.Unity;
 using Csrs.Stage2.Common;
@@ -179,13 +177,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 cc_ws.Rows[writerow1 - addrow].Cells[writecol1 + 3].Value = "CSR FEA v" + version;
 
                             if (cc_ws.Rows[writerow1 - 3].Cells[writecol1 + 3] != null)
-                                cc_ws.Rows[writerow1 - 3].Cells[writecol1 + 3].Value = "Rule Version: " + getRuleVersion() + "                       Date:" + exportdate;
+                                cc_ws.Rows[writerow1 - 3].Cells[writecol1 + 3].Value = "Rule Version: " + RuleVersionString() + "                       Date:" + exportdate;
                             break;
 
                         case "Stiffener":
                             cc_ws.Rows[writerow1 - 2].Cells[writecol1].Value = "CSR FEA v" + version; // note different row to CBHD and Plate
                             cc_ws.Rows[writerow1 - 1].Cells[writecol1 + 1].Value = exportdate;
-                            cc_ws.Rows[writerow1].Cells[writecol1 + 1].Value = getRuleVersion();
+                            cc_ws.Rows[writerow1].Cells[writecol1 + 1].Value = RuleVersionString();
                             break;
                         
                         default:
@@ -243,7 +241,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void ExecuteEvaluationRange()
         {
-            CsrsFrameworkHelper.LogUsageTime(CSRSConstants.EVALUATION_RANGE, ModuleName);
+            Logger.LogMessage("Panel Buckling: evaluation range");
             m_rangeDialog = CsrsContainer.Resolve<EvaluationRangeDialog>("EvaluationRangeDialog");
             m_rangeDialog.ShowInTaskbar = false;
             m_rangeDialog.Topmost = true;
@@ -262,25 +260,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         void m_SocketService_ErrorDetected(object sender, MessageEventArgs e)
         {
-            if (System.Windows.Application.Current != null)
-            {
-                // Socket events arrive off the UI thread, so the handling is marshalled onto the
-                // dispatcher; if the application is already shut down the message is dropped.
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(HandleErrorFromPatron),
-                                                  e);
-            }
+            // Socket events arrive off the UI thread, so the handling is marshalled onto the
+            // dispatcher (run at once where no application runs).
+            OnUiThread(() => HandleErrorFromPatron(e));
         }
         private void HandleErrorFromPatron(MessageEventArgs args)
         {
-            ErrorMessage(args.Message.Trim());
+            m_dialogService.ShowMessage("Panel Buckling", args.Message.Trim(), MessageBoxButton.OK, MessageBoxImage.Error);
         }
         void socketServices_MessageReceived(object sender, MessageEventArgs e)
         {
-            if (System.Windows.Application.Current != null)
-            {
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(HandleMessageFromPatron),
-                                                  e);
-            }
+            OnUiThread(() => HandleMessageFromPatron(e));
         }
 
 
@@ -290,15 +280,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Invoke is used here while Constructed also blocks, but PanelsSelected uses
                 // BeginInvoke, so the selection update runs after this handler returns.
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action<MessageEventArgs>(processPanelsWritten), args);
+                OnUiThread(() => processPanelsWritten(args));
             }
             if (args.Message.StartsWith("csrs_panels|Constructed|"))
             {
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action(SetPatranFree));
+                OnUiThread(SetPatranFree);
             }
             if (args.Message.StartsWith("csrs_panels|PanelsSelected|"))
             {
-                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => UpdatePatranSelections(args.Message)));
+                OnUiThread(() => UpdatePatranSelections(args.Message), true);
             }
             // The QbPanelIDs_Filtered suffix is stored as the text "0", "1" or "2";
             // UpdatePatranSelections reads it to decide whether quick buckling can proceed.
@@ -319,12 +309,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void HandlePanelsConstructed()
         {
             UpdatePatranView();
-            UpdatePointerStatus(false);
+            SetPatranFree();
         }
 
         private void UpdatePatranView(bool checkNotDuplicate = true)
         {
-            m_SocketService.Send("csrs_panels.plot_panels|103.1|132|31|True|True|False|False|False|False|0|Default|");
+            m_SocketService.SendCommand("csrs_panels.plot_panels|103.1|132|31|True|True|False|False|False|False|0|Default|");
         }
 
         private void UpdatePatranSelections(string message)
@@ -366,21 +356,21 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     {
                         if (PanelsSelected == "1")
                         {
-                            if (System.Windows.MessageBox.Show("Quick Buckling is not available for Panel types other than EPP type. Press Ok to proceed or Cancel to select Panels. ", "DALDELIO CSR FEA - Quick Buckling", System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Asterisk) == System.Windows.MessageBoxResult.Cancel)
+                            if (m_dialogService.ShowMessageBox("DALDELIO CSR FEA - Quick Buckling", "Quick Buckling is not available for Panel types other than EPP type. Press Ok to proceed or Cancel to select Panels. ", System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Asterisk) == System.Windows.MessageBoxResult.Cancel)
                             {
                                 // Cancel returns before UpdatePatranView, so the model display is
                                 // left as it is while the user reselects.
                                 return;
                             }
-                            new QuickBucklingEvaluationView(this, m_SocketService, m_EventAggregator, m_dialogService).ShowDialog();
+                            ShowQuickBuckling();
                         }
                         else if (PanelsSelected == "0" && !string.IsNullOrEmpty(GetCustomType()))
                         {
-                            new QuickBucklingEvaluationView(this, m_SocketService, m_EventAggregator, m_dialogService).ShowDialog();
+                            ShowQuickBuckling();
                         }
                         else
                         {
-                            System.Windows.MessageBox.Show("Quick Buckling is not available for Panel types other than EPP type. Press Ok to select Panels. ", "DALDELIO CSR FEA - Quick Buckling", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+                            m_dialogService.ShowMessageBox("DALDELIO CSR FEA - Quick Buckling", "Quick Buckling is not available for Panel types other than EPP type. Press Ok to select Panels. ", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
                         }
                     }
                 }
@@ -399,14 +389,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                     else if (PanelsSelected == "1")
                     {
-                        if (System.Windows.MessageBox.Show("Quick Buckling evaluation is not available for panel types other than EPP type. Press OK to proceed or CANCEL to select EPP panels only", "Panel Buckling", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
+                        if (m_dialogService.ShowMessageBox("Panel Buckling", "Quick Buckling evaluation is not available for panel types other than EPP type. Press OK to proceed or CANCEL to select EPP panels only", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
                         {
                             EvaluateQuickBuckling();
                         }
                     }
                     else if (PanelsSelected == "2")
                     {
-                        System.Windows.MessageBox.Show("Quick Buckling evaluation is not available for panel types other than EPP type. Select EPP panels only", "Panel Buckling- No EPP panels Selected", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                        m_dialogService.ShowMessageBox("Panel Buckling- No EPP panels Selected", "Quick Buckling evaluation is not available for panel types other than EPP type. Select EPP panels only", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
                     }
                 }
                 blIsQuickBuckling = false;
@@ -416,10 +406,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void CallSinglePanelBuckling()
         {
-            new SinglePanelBucklingEvaluationView(this, m_SocketService, m_EventAggregator, m_dialogService, CsrsContainer).ShowDialog();
+            ShowQuickBuckling();
         }
         private void processPanelsWritten(MessageEventArgs obj)
         {
+            // Patran wrote the panels asked for (the selected ones, each a group of the block 16):
+            // both follow-ups work on them.
+            ReadPanels();
             // The read mode set before the panel IDs were requested decides the follow-up, and it
             // is always reset to None afterwards so that a later unrelated PanelIDs_written
             // message triggers nothing.
@@ -432,9 +425,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 
                 var progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
                 
-                //Add message
-                progressbar.AddMessage("Exporting to Excel...");
-                progressbar.Start(new Action(this.ExcelExportPostPatran), null, null, "");                
+                progressbar.SetIndeterminateProgress(new Action(this.ExcelExportPostPatran), null, null, "Exporting to Excel...");
             }
             else
             {

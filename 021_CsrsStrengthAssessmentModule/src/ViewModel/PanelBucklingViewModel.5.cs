@@ -16,6 +16,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -36,12 +38,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 Attribute attr = new Attribute(string.Empty);
                 ObservableCollection<Attribute> attrs = DetailViewData;
                 Attribute panelId = new Attribute("Panel ID");
-                panelId.ValueString = SelectedPanelId;
+                panelId.Value =  PanelIds;
                 attrs.Add(panelId);
 
                 ObservableCollection<Attribute> attrs2 = DetailViewData;
                 Attribute elements = new Attribute("Elements List");
-                elements.ValueString = SelectedPanelElements;
+                elements.Value =  ElementIds;
                 attrs2.Add(elements);
 
                 // Key "22" is taken out before the loop so it gets no row of its own, and it is
@@ -54,7 +56,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
                 // Key "23" holds ltor, which is shown only from stage 8 upward. Below stage 8 it
                 // is removed for good and is not restored.
-                if (m_IdsToValuesPair.Any(x => x.Key == "23") && (int)StageMode.Instance.SelectedStage < 8)
+                if (m_IdsToValuesPair.Any(x => x.Key == "23") && (int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
                 {
                     m_IdsToValuesPair.Remove(m_IdsToValuesPair.Where(x => x.Key == "23").First());
                 }
@@ -110,7 +112,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             strValue = pair.Value;
 
                             //adds the ltor attribute
-                            if ((int)StageMode.Instance.SelectedStage >= 8)
+                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
                             {
 
                                 if (!SelectedPanelProperties.Any(x => x.PropertyID == "23"))
@@ -118,16 +120,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     SelectedPanelProperties.Add(new Attribute("ltor")
                                     {
                                         PropertyID = "23",
-                                        ShortName = "LTOR",
-                                        DisplayName = "<S>l</S><U>tor</U><S></S>",
-                                        UniqueName = "ltor"
+                                        Abbreviation = "LTOR",
+                                        Note1 = "<S>l</S><U>tor</U><S></S>"
                                     }
                                     );
                                 }
                             }
 
                             //removes the ltor attribute
-                            if ((int)StageMode.Instance.SelectedStage < 8)
+                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
                             {
                                 if (SelectedPanelProperties.Any(x => x.PropertyID == "23"))
                                 {
@@ -201,7 +202,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         }
                         ObservableCollection<Attribute> detailData = DetailViewData;
                         Attribute attribute = new Attribute(attr.Name);
-                        attribute.ValueString = strValue;
+                        attribute.Value =  strValue;
                         detailData.Add(attribute);
                     }
 
@@ -212,21 +213,21 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     m_IdsToValuesPair.Add(new KeyValuePair<string, string>(remove_22_and_23_later.Key, remove_22_and_23_later.Value));
                 }
-                if (!string.IsNullOrEmpty(StfIMaterialDetailProps))
+                if (!string.IsNullOrEmpty(Stf1List))
                 {
                     ObservableCollection<Attribute> addStfDetailProp = DetailViewData;
                     Attribute stfMaterialDetailProp = new Attribute("Stf 1 Elements");
-                    stfMaterialDetailProp.ValueString = StfIMaterialDetailProps;
+                    stfMaterialDetailProp.Value =  Stf1List;
                     addStfDetailProp.Add(stfMaterialDetailProp);
 
 
                 }
 
-                if (!string.IsNullOrEmpty(StfIIMaterialDetailProps))
+                if (!string.IsNullOrEmpty(Stf2List))
                 {
                     ObservableCollection<Attribute> addStfDetailProp = DetailViewData;
                     Attribute stfMaterialDetailProp = new Attribute("Stf 2 Elements");
-                    stfMaterialDetailProp.ValueString = StfIIMaterialDetailProps;
+                    stfMaterialDetailProp.Value =  Stf2List;
                     addStfDetailProp.Add(stfMaterialDetailProp);
                 }
 
@@ -239,7 +240,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 DetailViewData = new ObservableCollection<Attribute>();
                 ObservableCollection<Attribute> attrs = DetailViewData;
                 Attribute panelId = new Attribute("Panel ID");
-                panelId.ValueString = SelectedPanelId;
+                panelId.Value =  PanelIds;
                 attrs.Add(panelId);
 
             }
@@ -336,22 +337,22 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
 
             //if worst case has been shown when the user presses the excel button we want to use the worst case results date
-            if (SelectedLoadCase.ValueString == m_strWorstLC)
+            if (SelectedLoadCaseId.LoadCaseIdString == m_strWorstLC)
             {
                 // all load cases except the last one
-                for (int i = 0; i < LoadCaseCollection.Count - 1; i++)
+                for (int i = 0; i < LoadCaseIds.Count - 1; i++)
                 {
                     bSkiponce = true;
-                    enumerationList.Add((LoadCaseCollection.ToArray()[i]).LoadCaseNumber);
+                    enumerationList.Add((LoadCaseIds.ToArray()[i]).LoadCaseId);
                 }
             }
             else
             {
-                enumerationList.Add(SelectedLoadCase.LoadCaseNumber);
+                enumerationList.Add(SelectedLoadCaseId.LoadCaseId);
             }
 
-            CSRSExcelExport csrsExcelExport = new CSRSExcelExport(WorkbookFormat.Excel2007MacroEnabled, SelectedStageID.Value, bSkiponce, enumerationList, anyelementarg);
-            OpenPatranToolBarPanel();
+            CSRSExcelExport csrsExcelExport = new CSRSExcelExport(WorkbookFormat.Excel2007MacroEnabled, FEDataModel.Instance.ModelId, bSkiponce, enumerationList, anyelementarg);
+            UpdatePatranView();
         }
 
         /// <summary>
@@ -363,31 +364,29 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             ExecuteShowDetail();//just to ensure that the LtOr details are loaded
 
             IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbar.StatusIndicatorText = "Evaluating Panels...";
+            progressbar.SetProgressMessage("Evaluating Panels...");
             // Runs the rule engine behind an indeterminate progress bar. Patran is started only
             // when the return code is 0, but the comparison table is exported whatever the result.
             int rc = progressbar.SetIndeterminateProgress<int>(BucklingEvaluationRuleEngineInvocation, null, null);
 
             CartesianComparisonTableExport();
-            CsrsExecuter csrsExecuter = new CsrsExecuter();
 
-            if (rc == 0) PatranExcelIntegration.StartPatran(this);
+            if (rc == 0) CallPatranPlotOnRange();
         }
 
         private void InitializeViewPane()
         {
-            TracingBar = 0;
-            if (PanelViewData != null && PanelViewData.LoadCaseIds.Count > 0)
+            if (PrimeDataItem != null && PrimeDataItem.LatestResults != null && PrimeDataItem.LatestResults.Count > 0)
             {
-                // Selects the load case that matches the first ID in PanelViewData.LoadCaseIds.
+                // Selects the load case of the first result row.
                 // SingleOrDefault throws if more than one load case has that number.
-                SelectedLoadCase = LoadCaseCollection.SingleOrDefault(a => PanelViewData.LoadCaseIds.FirstOrDefault() == a.LoadCaseNumber);
+                SelectedLoadCaseId = LoadCaseIds.SingleOrDefault(a => PrimeDataItem.LatestResults.First().LCID == a.LoadCaseId);
 
 
             }
 
             // Throws when ComponentCollection is empty.
-            SelectedComponent = ComponentCollection.First();
+            SelectedComponent = ComponentSource.First();
         }
 
         /// <summary>
@@ -395,10 +394,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void UnInitializeViewPane()
         {
-            TracingBar = null;
-            CurrentPanel = -1;
-            PanelNavigationEnabled = -1;
-            PanelViewData.PanelInfo.SLp = string.Empty;
+            SelectedLoadCaseId = null;
+            SelectedComponent = null;
         }
         /// <summary>
         /// When a UI commad button is pressed, sets the patran progress bar
@@ -409,7 +406,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private static void SetPatranBusy(string message)
         {
             IProgressbar patranStatusIndicator = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            patranStatusIndicator.SetProgressbarBusyThreadSafe(message);
+            patranStatusIndicator.SetProgressForPatran(message);
         }
         /// <summary>
         /// When a primary patran window has been closed, sets the 
@@ -419,7 +416,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void SetPatranFree()
         {
             IProgressbar patranStatusIndicator = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            patranStatusIndicator.SetProgressbarFreeThreadSafe();
+            patranStatusIndicator.CloseProgressForPatran();
         }
         /// <summary>
         /// Reads the panel group with its panels and stiffeners.

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Constants;
 using Csrs.Common.Services;
@@ -23,20 +24,20 @@ public partial class PanelBucklingViewModel : BaseViewModel
         StringBuilder stringBuilder = new StringBuilder("csrs_pbuck.plot|");
         stringBuilder.AppendFormat("{0}|", GetXLocForFrameNumber((int)CaricatureSettings.CaricatureStart.Value));
         stringBuilder.AppendFormat("{0}|", GetXLocForFrameNumber((int)CaricatureSettings.CaricatureStop.Value));
-        // For the worst load case, every entry except the last in FrameListCollection is sent and
+        // For the worst load case, every entry except the last in LoadCaseIds is sent and
         // the count is Count - 1. With 5 entries, "4|" goes out followed by four ids.
-        if (CriticalLoadCase().LoadCaseName == m_strWorstLC)
+        if (SelectedLoadCaseId.LoadCaseIdString == m_strWorstLC)
         {
-            stringBuilder.AppendFormat("{0}|", FrameListCollection.Count - 1);
-            for (int i = 0; i < FrameListCollection.Count - 1; i++)
+            stringBuilder.AppendFormat("{0}|", LoadCaseIds.Count - 1);
+            for (int i = 0; i < LoadCaseIds.Count - 1; i++)
             {
-                stringBuilder.AppendFormat("{0}|", FrameListCollection.ToArray()[i].LoadCaseId);
+                stringBuilder.AppendFormat("{0}|", LoadCaseIds.ToArray()[i].LoadCaseId);
             }
         }
         else
         {
             stringBuilder.AppendFormat("{0}|", 1);
-            stringBuilder.AppendFormat("{0}|", CriticalLoadCase().LoadCaseId.ToString());
+            stringBuilder.AppendFormat("{0}|", SelectedLoadCaseId.LoadCaseId.ToString());
         }
         // The value sent is the integer part plus one, so an amplification of 2.7 is sent as 3.
         stringBuilder.AppendFormat("{0}|", (int)AmplificationFactor.Value + 1);
@@ -65,24 +66,24 @@ public partial class PanelBucklingViewModel : BaseViewModel
         StringBuilder stringBuilder = new StringBuilder("csrs_pbuck.plot|");
         stringBuilder.AppendFormat("{0}|", GetXLocForFrameNumber((int)CaricatureSettings.CaricatureStart.Value));
         stringBuilder.AppendFormat("{0}|", GetXLocForFrameNumber((int)CaricatureSettings.CaricatureStop.Value));
-        if (CriticalLoadCase() == null)
+        if (SelectedLoadCaseId == null)
         {
             // With no critical load case this writes a count of 0 and then an empty id field, so
             // the field count stays the same.
             stringBuilder.AppendFormat("0||");
         }
-        else if (CriticalLoadCase().LoadCaseName == m_strWorstLC)
+        else if (SelectedLoadCaseId.LoadCaseIdString == m_strWorstLC)
         {
-            stringBuilder.AppendFormat("{0}|", FrameListCollection.Count - 1);
-            for (int i = 0; i < FrameListCollection.Count - 1; i++)
+            stringBuilder.AppendFormat("{0}|", LoadCaseIds.Count - 1);
+            for (int i = 0; i < LoadCaseIds.Count - 1; i++)
             {
-                stringBuilder.AppendFormat("{0}|", FrameListCollection.ToArray()[i].LoadCaseId);
+                stringBuilder.AppendFormat("{0}|", LoadCaseIds.ToArray()[i].LoadCaseId);
             }
         }
         else
         {
             stringBuilder.AppendFormat("{0}|", 1);
-            stringBuilder.AppendFormat("{0}|", CriticalLoadCase().LoadCaseId.ToString());
+            stringBuilder.AppendFormat("{0}|", SelectedLoadCaseId.LoadCaseId.ToString());
         }
         if (AmplificationFactor == null)
         {
@@ -133,11 +134,12 @@ public partial class PanelBucklingViewModel : BaseViewModel
         {
             double arg;
             double arg2;
-            PanelDefinitionItem panelDefinitionItem = CsrsNorbelixContext.Instance.PanelDefinitionCollection.FirstOrDefault((PanelDefinitionItem a) => a.PanelId.ToInt() == SelectedPanelId.PanelId.ToInt());
-            if (panelDefinitionItem != null)
+            // The evaluation range of the activated model's panel buckling item.
+            PanelBucklingDataItem panelDefinitionItem = PrimeDataItem;
+            if (panelDefinitionItem != null && panelDefinitionItem.StartFrame.HasValue && panelDefinitionItem.EndFrame.HasValue)
             {
-                arg = GetXLocForFrameNumber(panelDefinitionItem.StartFrame.ToInt());
-                arg2 = GetXLocForFrameNumber(panelDefinitionItem.EndFrame.ToInt());
+                arg = GetXLocForFrameNumber(panelDefinitionItem.StartFrame.Value);
+                arg2 = GetXLocForFrameNumber(panelDefinitionItem.EndFrame.Value);
             }
             else
             {
@@ -147,12 +149,12 @@ public partial class PanelBucklingViewModel : BaseViewModel
             stringBuilder.AppendFormat("{0}|", arg);
             stringBuilder.AppendFormat("{0}|", arg2);
             m_SocketService.SendCommand(stringBuilder.ToString());
-            CaricatureSettings.CaricatureStart.Value = panelDefinitionItem.StartFrame.ToInt();
-            CaricatureSettings.CaricatureStop.Value = panelDefinitionItem.EndFrame.ToInt();
-            CaricatureSettings.SingleFrame.Value = panelDefinitionItem.StartFrame.ToInt();
+            CaricatureSettings.CaricatureStart.Value = panelDefinitionItem.StartFrame.Value;
+            CaricatureSettings.CaricatureStop.Value = panelDefinitionItem.EndFrame.Value;
+            CaricatureSettings.SingleFrame.Value = panelDefinitionItem.StartFrame.Value;
             // The step-frame control is given the panel's end frame, not a step size.
-            CaricatureSettings.CaricatureStepFrame.Value = panelDefinitionItem.EndFrame.ToInt();
-            MainLogger.Log("Initiating Patran");
+            CaricatureSettings.CaricatureStepFrame.Value = panelDefinitionItem.EndFrame.Value;
+            Logger.LogMessage("Initiating Patran");
         }
         catch (Exception)
         {
@@ -166,7 +168,7 @@ public partial class PanelBucklingViewModel : BaseViewModel
     /// </summary>
     private double GetXLocForFrameNumber(int frameNumber)
     {
-        return Csrs.Stage2.Common.CsrsNorbelixContext.Instance.FrameLocationCollection.Where((Csrs.DataModel.Entities.FrameLocation fl) => fl.FrameNumber == frameNumber).First().XLocation.ToDouble();
+        return Csrs.DataModelModule.ModelManager.GetFrameTableModel().FLCollection.Where((Csrs.DataModel.Entities.FrameLocation fl) => fl.FrameNumber.Value == frameNumber).First().DistanceFromAP.Value;
     }
 
     /// <summary>
@@ -176,7 +178,7 @@ public partial class PanelBucklingViewModel : BaseViewModel
     public override void OnNavigatedFrom(NavigationContext navigationContext)
     {
         CallPatranDestruct();
-        SaveLoadCaseOptions();
+        ProcessLoadsInGUI();
         m_SocketService.MessageReceived -= socketServices_MessageReceived;
         m_SocketService.ErrorDetected -= m_SocketService_ErrorDetected;
     }

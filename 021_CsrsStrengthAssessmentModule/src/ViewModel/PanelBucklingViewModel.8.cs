@@ -35,31 +35,31 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Each case picks an existing set by its exact name. FirstOrDefault yields null
                 // when no set carries that name, so renaming a set clears the selection.
-                case (int)PanelType.EPP:
+                case (int)PanelOpeningViewModel.PanelType.GENERAL:
                     PropertiesForPanel = PropertiesForPanels.FirstOrDefault(x => x.Name == "EPP");
                     break;
-                case (int)PanelType.CorrugatedBHD:
+                case (int)PanelOpeningViewModel.PanelType.CORRUGATED:
                     PropertiesForPanel = PropertiesForPanels.FirstOrDefault(x => x.Name == "Corrugated BHD");
                     break;
-                case (int)PanelType.VS:
+                case (int)PanelOpeningViewModel.PanelType.VSS:
                     PropertiesForPanel = PropertiesForPanels.FirstOrDefault(x => x.Name == "Vert. Stiff. Sideshell");
                     break;
-                case (int)PanelType.Frame:
+                case (int)PanelOpeningViewModel.PanelType.SIDEFRAMES:
                     PropertiesForPanel = PropertiesForPanels.FirstOrDefault(x => x.Name == "Side Frame");
                     break;
                 // This is the only panel type whose property set is created on demand instead of
                 // being looked up among the existing ones.
-                case (int)PanelType.Panel_Opening:
+                case (int)PanelOpeningViewModel.PanelType.OPENING:
                     // A new set is built on every selection of this type. This relies on the
                     // removal above to avoid duplicates.
-                    PropertiesForPanels.Add(AttributeManager.CreateNamedProperty("Panel with Opening"));
+                    PropertiesForPanels.Add(new Attribute("Panel with Opening"));
                     PropertiesForPanel = PropertiesForPanels.FirstOrDefault(x => x.Name == "Panel with Opening");
                     break;
 
                 // Any value without a matching case, above or below the opening type, leaves no
                 // property set shown.
                 default:
-                    if (panel > (int)PanelType.Panel_Opening)
+                    if (panel > (int)PanelOpeningViewModel.PanelType.OPENING)
                     {
                         PropertiesForPanel = null;
                     }

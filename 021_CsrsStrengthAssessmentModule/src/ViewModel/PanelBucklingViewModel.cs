@@ -148,9 +148,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The collection sits on the shared model manager and other screens may see it. It is
             // only created when missing, so data already held there is kept when this screen is
             // opened again.
-            if (MessageConstant.ModelManager.PanelBucklingDataCollection == null)
+            if (Root.PanelBucklingModel.PanelBucklingDataRepo == null)
             {
-                MessageConstant.ModelManager.PanelBucklingDataCollection = new ObservableCollectionExtention<PanelBucklingDataItem>();
+                Root.PanelBucklingModel.PanelBucklingDataRepo = new ObservableCollectionExtention<PanelBucklingDataItem>();
             }
 
             m_SocketService = socketServices;
@@ -158,9 +158,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             m_dialogService = dialogService;
             CsrsContainer = container;
 
-            UpdateExecutionCalculationFlag();
-
-            LoadHyperTextAnchors();
+            // The commands and the screen's data (the activated model's panel buckling item, the
+            // load cases, the result components) are made before anything below reads them.
+            InitializeAllCommands();
+            Initialize();
 
 
             // Event Aggregator - Calc Order
@@ -185,8 +186,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The log file name starts out empty each time the screen is built. It is never
             // carried over from a previous instance.
             m_CCLogFileName = "";
-
-            CheckDefaultSectionDefined();
         }
 
         #endregion
@@ -282,12 +281,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // The worst load case option is enabled only when a load case is selected and its
                 // description exactly matches m_strWorstLC. The match is case-sensitive, and a
                 // null selection turns the option off.
-                EnableShowWCLID = m_SelectedLoadCaseId != null && m_SelectedLoadCaseId.Description.Equals(m_strWorstLC);
+                EnableShowWCLID = m_SelectedLoadCaseId != null && m_strWorstLC.Equals(m_SelectedLoadCaseId.LoadCaseIdString);
                 // The result view is not refreshed while the screen is still initializing. This
                 // avoids a refresh before the data it shows has been loaded.
-                if (!IsInitializing && PrimeDataItem != null)
+                if (PrimeDataItem != null && PrimeDataItem.DataGridResults != null)
                 {
-                    PrimeDataItem.ResultView.Refresh(IsInitializing);
+                    RefreshResultView();
                 }
             }
         }

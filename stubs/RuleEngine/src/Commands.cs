@@ -81,6 +81,22 @@ namespace TORNENO.RuleEngine.RuleEngineCommand.impl
     {
         public static void DSetModelType(byte gross, RuleEngineCommand.BucklingCommand* cmd) { cmd->grossModel = gross; }
         public static void DSetExportIntermediatePanelBucklingVerificationfiles(RuleEngineCommand.BucklingCommand* cmd, bool write) { cmd->exportIntermediate = (byte)(write ? 1 : 0); }
+        public static void DSetPanelList(RuleEngineCommand.BucklingCommand* cmd, int[] panels) { CSRS.DAC.BucklingDb.Panels = panels; }
+        public static void DSetStiffenerList(RuleEngineCommand.BucklingCommand* cmd, int[] stiffeners) { CSRS.DAC.BucklingDb.Stiffeners = stiffeners; }
+        public static void DSetProjectStiffeners(RuleEngineCommand.BucklingCommand* cmd, string[] profiles) { CSRS.DAC.BucklingDb.ProjectStiffeners = profiles; }
+        public static void DSetLoadCases(RuleEngineCommand.BucklingCommand* cmd, int[] loadCases) { CSRS.DAC.BucklingDb.LoadCases = loadCases; }
+        /// <summary>The cross-check inputs: load cases and panels of the plate, stiffener, CBHD and VSS checks, in that order.</summary>
+        public static void DSetCrossCheckInputs(RuleEngineCommand.BucklingCommand* cmd, int[][] lists)
+        {
+            CSRS.DAC.BucklingDb.CrossCheckInputs.Clear();
+            CSRS.DAC.BucklingDb.CrossCheckInputs.AddRange(lists);
+        }
+        /// <summary>The cross-check result rows ("lcid|panel|type|..."), plate checks and stiffener checks.</summary>
+        public static void DGetCrossCheckRows(RuleEngineCommand.BucklingCommand* cmd, System.Collections.Generic.List<string> rows, System.Collections.Generic.List<string> stiffenerRows)
+        {
+            rows.AddRange(CSRS.DAC.BucklingDb.CrossCheckRows);
+            stiffenerRows.AddRange(CSRS.DAC.BucklingDb.CrossCheckStiffenerRows);
+        }
     }
 
     public static unsafe class PressureCommand

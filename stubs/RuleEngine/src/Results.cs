@@ -135,6 +135,30 @@ namespace CSRS.DAC
         public static readonly Dictionary<int, float> YieldFF = new Dictionary<int, float>();
         public static readonly HashSet<int> AvgSets = new HashSet<int>();
     }
+
+    /// <summary>
+    /// The engine's panel buckling store: what the last buckling command was given (panels,
+    /// stiffeners, project stiffener profiles, load cases, the cross-check inputs) and the results
+    /// it holds by load case, with the cross-check rows (plate and stiffener).
+    /// </summary>
+    public static class BucklingDb
+    {
+        public static int[] Panels = new int[0], Stiffeners = new int[0], LoadCases = new int[0];
+        public static string[] ProjectStiffeners = new string[0];
+        public static readonly List<int[]> CrossCheckInputs = new List<int[]>();
+        public static readonly Dictionary<int, List<HDF.PnlBuckResult>> Results = new Dictionary<int, List<HDF.PnlBuckResult>>();
+        public static readonly List<string> CrossCheckRows = new List<string>(), CrossCheckStiffenerRows = new List<string>();
+
+        public static void Clear()
+        {
+            Panels = Stiffeners = LoadCases = new int[0];
+            ProjectStiffeners = new string[0];
+            CrossCheckInputs.Clear();
+            Results.Clear();
+            CrossCheckRows.Clear();
+            CrossCheckStiffenerRows.Clear();
+        }
+    }
 }
 
 /// <summary>The engine's accessors of its result layouts and stores.</summary>
@@ -161,6 +185,12 @@ public static unsafe class c2cs
     public static float cabb(CSRS.HDF.PnlBuckResult* r, int i) => r->SiEff[i];
     public static float cabc(CSRS.HDF.PnlBuckResult* r) => r->OverallEff;
     public static float cabd(CSRS.HDF.PnlBuckResult* r) => r->PanelEff;
+
+    /// <summary>The number of panel buckling results the engine holds for the load case.</summary>
+    public static int PanelBucklingResultCount(int lcid) => CSRS.DAC.BucklingDb.Results.TryGetValue(lcid, out var rows) ? rows.Count : 0;
+
+    /// <summary>Copies the i-th panel buckling result of the load case into the caller's layout.</summary>
+    public static void GetPanelBucklingResult(int lcid, int i, CSRS.HDF.PnlBuckResult* into) => *into = CSRS.DAC.BucklingDb.Results[lcid][i];
 
     /// <summary>The FE data the engine holds.</summary>
     public static CSRS.DAC.FeData bzwv() => CSRS.DAC.FeData.Current;
