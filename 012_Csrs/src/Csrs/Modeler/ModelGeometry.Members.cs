@@ -225,5 +225,11 @@ namespace Csrs.Modeler
         /// <summary>The node ids of each segment, in the order of the segments.</summary>
         internal List<List<int>> SegmentArrayDimensionPointMap =>
             CurveList.Select(c => NodeList.TryGetValue((int)(((Entity)c).EntityData ?? -1), out var nodes) ? nodes : new List<int>()).ToList();
+
+        /// <summary>The node ids of each segment (the selection manager's name for NodeList).</summary>
+        internal Dictionary<int, List<int>> EdgeList => NodeList;
+
+        /// <summary>The long stiffeners on the geometry, by stiffener id (the selection manager's name for LongStiffList).</summary>
+        internal Dictionary<int, List<LongStiffener>> LongitudinalStiffeners => LongStiffList;
     }
 }

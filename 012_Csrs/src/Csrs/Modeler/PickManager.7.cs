@@ -27,13 +27,13 @@ namespace Csrs.Modeler
                 ResetHighlightLongStiffeners(p, true);
                 // StiffenerNumber is converted to int because the group keys are ints; a value
                 // that does not parse throws here.
-                if (_stiffGrps.Keys.Contains(Convert.ToInt32(p.StiffenerNumber)))
+                if (_stiffGrps.Keys.Contains(Convert.ToInt32(p.StiffenerGroupID.Value)))
                 {
-                    p.EntityData.IsHighlited = true;
+                    p.IsSelected.Value = true;
                 }
                 else
                 {
-                    p.EntityData.IsHighlited = false;
+                    p.IsSelected.Value = false;
                 }
                 ResetHighlightLongStiffeners(p, false);
             }
@@ -49,11 +49,11 @@ namespace Csrs.Modeler
                 ResetHighlightLongStiffeners(matcher.Property, true);
                 if (_stiffeners.Any(matcher.MatchesStiffener))
                 {
-                    matcher.Property.EntityData.IsHighlited = true;
+                    matcher.Property.IsSelected.Value = true;
                 }
                 else
                 {
-                    matcher.Property.EntityData.IsHighlited = false;
+                    matcher.Property.IsSelected.Value = false;
                 }
                 ResetHighlightLongStiffeners(matcher.Property, false);
             }
@@ -109,7 +109,7 @@ namespace Csrs.Modeler
 
             internal bool MatchesCompartment(CompartmentModel p)
             {
-                return Convert.ToInt32(p.ID) == Convert.ToInt32(_space.EntityData);
+                return Convert.ToInt32(p.CompartmentId.Value) == Convert.ToInt32(_space.EntityData);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Csrs.Modeler
             {
                 // Removes the stiffener id from one strake's list; strk must be a key of
                 // StrakeDetails.
-                Manager.m_selectedSection.StrakeDetails[strk].Remove((int)stiff.EntityData);
+                Manager.m_selectedSection.StiffenerIDListForStrakeID[strk].Remove((int)stiff.EntityData);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Csrs.Modeler
             {
                 // _strakeid must be a key of StrakeDetails; removing an id that is not listed does
                 // nothing.
-                Parent.Manager.m_selectedSection.StrakeDetails[_strakeid].Remove(Id);
+                Parent.Manager.m_selectedSection.StiffenerIDListForStrakeID[_strakeid].Remove(Id);
             }
         }
 
@@ -337,12 +337,12 @@ namespace Csrs.Modeler
                 matcher.Property = p;
                 // Indexing m_geomList throws when SegmentNumber is out of range or not a key; a
                 // null entry is skipped.
-                ModelGeometry geometry = Owner.Manager.m_section.m_geomList[Convert.ToInt32(matcher.Property.SegmentNumber)];
+                ModelGeometry geometry = Owner.Manager.m_section.m_geomList[Convert.ToInt32(matcher.Property.GeometryID.Value)];
                 if (geometry != null)
                 {
                     // Unlike CollectDefStiffener there is no ContainsKey check, so a missing
                     // stiffener number throws.
-                    List<LongStiffener> stiffeners = geometry.LongitudinalStiffeners[Convert.ToInt32(matcher.Property.StiffenerNumber)];
+                    List<LongStiffener> stiffeners = geometry.LongitudinalStiffeners[Convert.ToInt32(matcher.Property.StiffenerID.Value)];
                     if (stiffeners != null)
                     {
                         // FirstOrDefault adds null when no stiffener has the property ID, so
@@ -356,10 +356,10 @@ namespace Csrs.Modeler
             {
                 StiffenerDefMatcher matcher = new StiffenerDefMatcher();
                 matcher.Property = p;
-                ModelGeometry geometry = Owner.Manager.m_section.m_geomList[Convert.ToInt32(matcher.Property.SegmentNumber)];
-                if (geometry != null && geometry.LongitudinalStiffeners.ContainsKey(Convert.ToInt32(matcher.Property.StiffenerNumber)))
+                ModelGeometry geometry = Owner.Manager.m_section.m_geomList[Convert.ToInt32(matcher.Property.GeometryID.Value)];
+                if (geometry != null && geometry.LongitudinalStiffeners.ContainsKey(Convert.ToInt32(matcher.Property.StiffenerID.Value)))
                 {
-                    List<LongStiffener> stiffeners = geometry.LongitudinalStiffeners[Convert.ToInt32(matcher.Property.StiffenerNumber)];
+                    List<LongStiffener> stiffeners = geometry.LongitudinalStiffeners[Convert.ToInt32(matcher.Property.StiffenerID.Value)];
                     if (stiffeners != null)
                     {
                         // May add null when no stiffener matches, as in CollectLongStiffener.
@@ -375,7 +375,7 @@ namespace Csrs.Modeler
 
             internal bool MatchesPropertyId(LongStiffener x)
             {
-                return x.Id == Convert.ToInt32(Property.ID);
+                return x.ID == Convert.ToInt32(Property.ID);
             }
         }
 
@@ -385,7 +385,7 @@ namespace Csrs.Modeler
 
             internal bool MatchesDefProperty(LongStiffener x)
             {
-                return x.Id == Convert.ToInt32(Property.ID);
+                return x.ID == Convert.ToInt32(Property.ID);
             }
         }
 

@@ -405,5 +405,31 @@ namespace Csrs.Modeler
                 SelectedEntity.Selected = false;
             SelectedEntity = null;
         }
+
+        /// <summary>Reverses the direction of a geometry joined to the selected one (the selected geometry itself is passed with true).</summary>
+        internal void ReverseGeometry(bool isSelectedGeometry, ModelGeometry geometry) => geometry.ReverseDirection();
+
+        internal sealed partial class StiffenerGroupCounter
+        {
+            /// <summary>The long stiffeners of each stiffener group picked, by group id.</summary>
+            public Dictionary<int, List<LongStiffener>> _stiffGrps = new Dictionary<int, List<LongStiffener>>();
+
+            /// <summary>The long stiffeners picked.</summary>
+            public List<LongStiffener> _stiffeners = new List<LongStiffener>();
+
+            /// <summary>Clears the highlight of the group's long stiffeners, or shows it again as the group's selection flag says.</summary>
+            private void ResetHighlightLongStiffeners(Csrs.DataModel.Entities.StiffenerModel group, bool clear)
+            {
+                foreach (LongStiffener stiffener in _stiffeners.Where(s => s.SelectedStiffenerGroupId == group.StiffenerGroupID.Value))
+                    stiffener.Selected = !clear && group.IsSelected.Value;
+            }
+
+            /// <summary>Clears the highlight of the stiffener's long stiffeners, or shows it again as its selection flag says.</summary>
+            private void ResetHighlightLongStiffeners(Csrs.DataModel.Entities.StiffenerProperty property, bool clear)
+            {
+                foreach (LongStiffener stiffener in _stiffeners.Where(s => s.IsDefinedBy(property)))
+                    stiffener.Selected = !clear && property.IsSelected.Value;
+            }
+        }
     }
 }

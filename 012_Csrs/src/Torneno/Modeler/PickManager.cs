@@ -220,7 +220,7 @@ namespace Csrs.Modeler
                             var stiffenerProp = m_selectedSection.StiffenersList.Where(k => defSegmentIds.Contains(k.StiffenerID.Value)).ToList();
                             if (stiffenerProp != null && stiffenerProp.Count > 0)
                             {
-                                stiffenerProp.ForEach(p => defStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.StiffenerId.Value == p.StiffenerID.Value)));
+                                stiffenerProp.ForEach(p => defStiffenerList.AddRange(m_viewport.Entities.OfType<LongStiffener>().Where(s => s.StiffenerId == p.StiffenerID.Value)));
                             }
                         }
                         if (longStiffenerList != null && longStiffenerList.Count > 0)
