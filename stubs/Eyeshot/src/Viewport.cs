@@ -125,6 +125,8 @@ namespace devDept.Eyeshot
         public void BeginInit() { }
         public void EndInit() { }
         public void Invalidate() { }
+        public void Invalidate(bool invalidateChildren) { }
+        public bool ShowVertices { get; set; }
         public void Refresh() { }
         public void Update() { }
         public bool Focus() => true;

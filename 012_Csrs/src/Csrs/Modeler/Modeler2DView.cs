@@ -42,6 +42,11 @@ namespace Csrs.Modeler
         internal DisplayModeType CurrentDisplayMode { get => DisplayModeType; set => DisplayModeType = value; }
         internal DisplayModeType GetDisplayMode() => DisplayModeType;
 
+        /// <summary>What the mouse draws (geometry, strake, stiffener ...) while the view is in draw mode.</summary>
+        internal EDrawMode DrawMode { get; set; }
+        internal void SetDrawMode(EDrawMode mode) => DrawMode = mode;
+        internal EDrawMode GetDrawMode() => DrawMode;
+
         /// <summary>Puts the mouse into the given mode (the selection manager's form of SetMode).</summary>
         internal void SetViewMode(EMode mode) => SetMode(mode);
 

@@ -180,11 +180,11 @@ namespace Csrs.Modeler.Sketcher
                             m_modeler2dView.Entities.Add(panel1, "Bending");
                             // Picks the stiffeners whose reference span straddles the zone's upper
                             // bound, with End.Z at or below it and Start.Z at or above it.
-                            var selectedStiffenerGroup = _modellingSectionMode.m_StiffenerProperties.FindAll(p =>
+                            var selectedStiffenerGroup = _modellingSectionMode.StiffenersList.FindAll(p =>
                                 (p.ReferenceValues.End.Z * 1000 <= fromValue * 1000 && p.ReferenceValues.Start.Z * 1000 >= fromValue * 1000)
                             );
                             var lstStiffeners = m_section.m_geomList.Values
-                                .SelectMany(p => p.m_stfDictionary)
+                                .SelectMany(p => p.LongStiffList)
                                 .SelectMany(p => p.Value)
                                 .ToList();
                             if (selectedStiffenerGroup.Count() > 0)
@@ -332,10 +332,10 @@ namespace Csrs.Modeler.Sketcher
             EPPModel eppRow = null;
             // Each label uses row i-1, so the rows from 0 to Count-2 are labelled. With fewer than
             // two rows, nothing is labelled.
-            for (int i = 1; i < _modellingSectionMode.m_EPPList.Count; i++)
+            for (int i = 1; i < _modellingSectionMode.EppList.Count; i++)
             {
 
-                eppRow = _modellingSectionMode.m_EPPList[i - 1];
+                eppRow = _modellingSectionMode.EppList[i - 1];
 
 
                 // Positions are rounded to whole millimetres before the label anchor is built.

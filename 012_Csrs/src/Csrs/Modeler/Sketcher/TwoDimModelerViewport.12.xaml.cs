@@ -365,7 +365,7 @@ namespace Csrs.Modeler.Sketcher
         }
         void ISketcher.ClearViewPort()
         {
-            m_modeler2dView.Clear();
+            m_modeler2dView.InitSketcher();
         }
         void ISketcher.DispalyReportLabel(SectionModel _modellingSectionModel, DisplayModeType displayMode,List<int> defStrakes,List<int> ErrorStrakes)
         {

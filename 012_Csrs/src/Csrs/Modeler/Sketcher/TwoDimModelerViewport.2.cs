@@ -50,7 +50,7 @@ namespace Csrs.Modeler.Sketcher
 
             foreach (var _compartment in this.m_section.CompartmentListAftermovepol)
             {
-                var space = m_section.m_spaceLst.Find(p => p.SpaceId == _compartment.ObjectId);
+                var space = m_section.m_spaceLst.Find(p => p.SpaceID == _compartment.ObjectId);
                 // Compartments with no matching space keep whatever frame, height and point values
                 // they already had.
                 if (space != null)
@@ -102,7 +102,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // spaceobj is only read in the single-space branch and in the interpolation call,
                 // so a space id that is missing from m_spaceLst fails there.
-                var spaceobj = m_section.m_spaceLst.FirstOrDefault(_spaceobj => (_spaceobj.SpaceId == spaceid));
+                var spaceobj = m_section.m_spaceLst.FirstOrDefault(_spaceobj => (_spaceobj.SpaceID == spaceid));
                 int spaceid2 = _section.SpaceCompartmentMap[spaceid];
                 Dictionary<double, double> _fillingbredthforfillinglevels = null;
                 double totalheight = 0.0, maxZ = 0.0, minZ = 0.0;
@@ -112,7 +112,7 @@ namespace Csrs.Modeler.Sketcher
                 var spaceids = _section.SpaceCompartmentMap.Where(item => item.Value == spaceid2).Select(item => item.Key).ToList();
                 if (spaceids.Count > 1)
                 {
-                    var spacels = m_section.m_spaceLst.FindAll(p => spaceids.Contains(p.SpaceId));
+                    var spacels = m_section.m_spaceLst.FindAll(p => spaceids.Contains(p.SpaceID));
                     maxZ = spacels.Max(p => p.BoxMax.Z);
                     minZ = spacels.Min(p => p.BoxMin.Z);
                     totalheight = maxZ - minZ;

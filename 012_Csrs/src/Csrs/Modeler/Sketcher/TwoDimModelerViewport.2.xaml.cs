@@ -40,7 +40,7 @@ namespace Csrs.Modeler.Sketcher
                 .SelectMany(p => p.CurveList)
                 .Where(q => q.GetType() == typeof(Line)).ToList();
 
-            var currentStiff = m_section.m_geomList.Values.SelectMany(geom => geom.m_stiffenerList.Values.SelectMany(p => p)).Where(a => a.StiffenerId == stiffid).FirstOrDefault() as LongStiffener;
+            var currentStiff = m_section.m_geomList.Values.SelectMany(geom => geom.LongStiffList.Values.SelectMany(p => p)).Where(a => a.StiffenerId == stiffid).FirstOrDefault() as LongStiffener;
             if (currentStiff != null)
             {
                 // The stiffener is regenerated before its first curve is read, so the end points
@@ -143,10 +143,10 @@ namespace Csrs.Modeler.Sketcher
         {
             var stiffid = stiffenerId;
             bool IsCollinear = false;
-            var currentStiff = m_section.m_geomList.Values.SelectMany(geom => geom.m_stiffenerList.Values.SelectMany(p => p)).Where(a => a.StiffenerId == stiffenerId).FirstOrDefault() as LongStiffener;
+            var currentStiff = m_section.m_geomList.Values.SelectMany(geom => geom.LongStiffList.Values.SelectMany(p => p)).Where(a => a.StiffenerId == stiffenerId).FirstOrDefault() as LongStiffener;
             if (currentStiff != null)
             {
-                var otherLine = m_section.m_geomList.Values.SelectMany(geom => geom.m_stiffenerList.Values.SelectMany(p => p)).Where(a => a.StiffenerId != stiffid && dependantStiffeners.Contains(a.StiffenerId)).ToList() as List<LongStiffener>;
+                var otherLine = m_section.m_geomList.Values.SelectMany(geom => geom.LongStiffList.Values.SelectMany(p => p)).Where(a => a.StiffenerId != stiffid && dependantStiffeners.Contains(a.StiffenerId)).ToList() as List<LongStiffener>;
                 var _lineList = new List<ICurve>();
                 // Any dependent stiffener made of more than one curve makes the result true
                 // straight away, without testing alignment.

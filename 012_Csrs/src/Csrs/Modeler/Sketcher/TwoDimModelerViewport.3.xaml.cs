@@ -45,7 +45,7 @@ namespace Csrs.Modeler.Sketcher
                 // or handlers. Other view types skip this and keep what the factory returned.
                 if (m_instance && type == EViews.TwoDModelerView)
                 {
-                    m_modeler2dView.Clear();
+                    m_modeler2dView.InitSketcher();
                     m_modeler2dView.Dispose();
                     m_instance = false;
                     m_modeler2dView = null;

@@ -85,12 +85,12 @@ namespace Csrs.Modeler.Sketcher
                     // add the geometry into a dictionary so that we can get added later once we get the id
                     if (entity is LongStrake lstrake)
                     {
-                        if (!lstrakesdic.ContainsKey(lstrake.LStrakeID))
+                        if (!lstrakesdic.ContainsKey(lstrake.StrakeId))
                         {
-                            lstrakesdic.Add(lstrake.LStrakeID, new List<LongStrake>());
+                            lstrakesdic.Add(lstrake.StrakeId, new List<LongStrake>());
                         }
 
-                        if (lstrakeid != lstrake.LStrakeID)
+                        if (lstrakeid != lstrake.StrakeId)
                         {
                             if (lstrakeid != 0)
                             {
@@ -98,7 +98,7 @@ namespace Csrs.Modeler.Sketcher
                             }
 
                             lstrakesList = new List<LongStrake>();
-                            lstrakeid = lstrake.LStrakeID;
+                            lstrakeid = lstrake.StrakeId;
                         }
 
                         if (lstrake != null)
@@ -455,13 +455,13 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.SetMode(EMode eMode)
         {
-            m_modeler2dView.SetMode(eMode);
+            m_modeler2dView.InteractionMode = eMode;
             this.RaiseIsZoomingInEvent(false);
         }
 
         EMode ISketcher.GetMode()
         {
-            return m_modeler2dView.GetMode();
+            return m_modeler2dView.InteractionMode;
         }
 
         void ISketcher.SetDrawMode(EDrawMode eDrawMode)

@@ -112,7 +112,7 @@ namespace Csrs.Modeler.Sketcher
             // The layer is set after AddNode, so it must not depend on anything AddNode does with
             // the point.
             nodePoint.LayerIndex = m_modeler2dView.Layers.IndexOf(m_geomNodeLayer);
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         bool ISketcher.UpdateNode(double[] coordinates, int nodeIndex)
@@ -156,7 +156,7 @@ namespace Csrs.Modeler.Sketcher
             }
 
             ShowHidePlate();
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         void ISketcher.UpdateArcRadius(double radius, int segmentId)
@@ -170,7 +170,7 @@ namespace Csrs.Modeler.Sketcher
                 // The geometry is marked for compile-only regeneration before the redraw.
                 m_selectedGeometry.RegenMode = regenType.CompileOnly;
                 ShowHidePlate();
-                DrawingRegen(false);
+                ((ISketcher)this).UpdateSketcher(false);
             }
 
         }
@@ -352,7 +352,7 @@ namespace Csrs.Modeler.Sketcher
         void ISketcher.RemoveEdge(int geomId, int edgeId,bool bDeleteNode)
         {
             m_section.RemoveEdge(geomId, edgeId, bDeleteNode);
-            DrawingRegen(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         void ISketcher.RemoveGeometry(int geomId)
@@ -370,7 +370,7 @@ namespace Csrs.Modeler.Sketcher
         {
             m_pickAnalyser.ClearSelection();
             m_pickAnalyser.SetStrakeSelectionMode();
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         void ISketcher.HideGeometryIfEPPDefined()
@@ -380,7 +380,7 @@ namespace Csrs.Modeler.Sketcher
             // Compartments are refreshed after the EPP analysis so that they reflect its result.
             if(m_section!=null)
                 m_section.RefreshCompartment();
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         void ISketcher.DisplaySettingsForCompartment()
@@ -390,14 +390,14 @@ namespace Csrs.Modeler.Sketcher
             var _layerIndex = m_modeler2dView.Layers.IndexOf(m_spaceLayer);
             // Entities on the space layer are made selectable so that compartments can be picked.
             m_modeler2dView.Entities.Where(p => p.LayerIndex.Equals(_layerIndex)).ToList().ForEach(p => p.Selectable = true);
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         void ISketcher.HideGeometryIfStiffenerDefined()
         {
             m_pickAnalyser.ClearSelection();
             m_pickAnalyser.SetStiffenerSelectionMode();
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         void ISketcher.DisplayGeometryInGeometryMode()
@@ -417,7 +417,7 @@ namespace Csrs.Modeler.Sketcher
             // Redraw only when the viewport itself is in geometry mode.
             if (m_modeler2dView.DisplayModeType == DisplayModeType.GeometryMode)
             {
-                DrawingRegen(false);
+                ((ISketcher)this).UpdateSketcher(false);
             }
         }
         void ISketcher.CreateStrakeWidth(int geomId, int strakeId, double[] startPoint, double width, EnumInputMethod InputType)
@@ -438,7 +438,7 @@ namespace Csrs.Modeler.Sketcher
                     startPoint[2] = curve.EndPoint.Z;
                 }
             }
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
 
@@ -491,7 +491,7 @@ namespace Csrs.Modeler.Sketcher
                 {
                     m_section.AddLongStrake(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
 
-                    LongStrake updadedData = m_section.LongStrakeList[geomId].FirstOrDefault(p => p.StrakeItemId.Equals(strakeId));
+                    LongStrake updadedData = m_section.LongStrakeList[geomId].FirstOrDefault(p => p.StrakeId.Equals(strakeId));
                     // Colour is applied only in strake mode; in other views it would override the
                     // active display colours.
                     if (m_modeler2dView.DisplayModeType == DisplayModeType.StrakeMode)
@@ -504,7 +504,7 @@ namespace Csrs.Modeler.Sketcher
                         // type; removing the label before adding it avoids a duplicate.
                         if (strakes.Any(p => p.StrakeMemberType == null))
                         {
-                            var objStrake = strakes.FirstOrDefault(p => p.StrakeItemId.Equals(strakeId));
+                            var objStrake = strakes.FirstOrDefault(p => p.StrakeId.Equals(strakeId));
                             if (objStrake != null)
                             {
                                 m_section.m_StrakeLabelManager.RemoveStrakeLabel(objStrake);
@@ -516,7 +516,7 @@ namespace Csrs.Modeler.Sketcher
                 }
 
             }
-            DrawingRegen(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         /// <summary>
@@ -527,7 +527,7 @@ namespace Csrs.Modeler.Sketcher
             // Defaults to General when the strake is not in the selected section or has no member,
             // so the result is never null.
             StrakeTypes? memberType = StrakeTypes.General;
-            var strakeItem = m_selectedSection.StrakeList.FirstOrDefault(p => p.StrakeItemId.Equals(strakeId));
+            var strakeItem = m_selectedSection.StrakeList.FirstOrDefault(p => p.StrakeID.Value.Equals(strakeId));
             if (strakeItem != null && strakeItem.StrakeMember != null)
                 memberType = strakeItem.StrakeMember.MemberType;
             return memberType;

@@ -93,7 +93,7 @@ namespace Csrs.Modeler.Sketcher
             foreach (StiffenerProperty stiffProp in _stiffenerPropList)
                 m_section.m_StiffenerLabelManager.AddStiffenerLabel(stiffProp);
 
-            ((ISketcher)this).RegenerateModel(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace Csrs.Modeler.Sketcher
             foreach (StiffenerProperty stiffenerProperty in _stiffPropList)
                 m_section.m_StiffenerLabelManager.RemoveStiffenerLabel(stiffenerProperty);
 
-            ((ISketcher)this).RegenerateModel(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
 
@@ -144,7 +144,7 @@ namespace Csrs.Modeler.Sketcher
             // Intersections are recalculated in both branches before the redraw, so the display
             // never uses intersections of the removed strake.
             m_section.curveIntersections(SectionModification.StrakeModification);
-            ((ISketcher)this).RegenerateModel(bRegen);
+            ((ISketcher)this).UpdateSketcher(bRegen);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace Csrs.Modeler.Sketcher
             // Clears every strake of the geometry after resetting the pick, for the same reason as
             // removing a single strake.
             m_section.RemoveStrakes(geomId);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace Csrs.Modeler.Sketcher
             m_section.AddStiffeners(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
                 webOrientation, stiffenerPosition, stiffIDList, pSectionModel);
 
-            ((ISketcher)this).RegenerateModel(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
 
@@ -204,10 +204,10 @@ namespace Csrs.Modeler.Sketcher
             bool geomNodeInterSection = false;
             if (m_section.m_geomList.ContainsKey(geomid))
             {
-                CsrsPoint pnode = m_section.m_nodeList != null && m_section.m_nodeList.ContainsKey(nodeid) ?
-                    m_section.m_nodeList[nodeid] : null;
+                CsrsPoint pnode = m_section.NodeList != null && m_section.NodeList.ContainsKey(nodeid) ?
+                    m_section.NodeList[nodeid] : null;
 
-                if (pnode != null && m_section.m_nodeList != null && m_section.m_nodeList.Count > 0)
+                if (pnode != null && m_section.NodeList != null && m_section.NodeList.Count > 0)
                 {
                     Point3D pcenter = pnode.Position;
                     // Checks whether the node point lies on the geometry; the two flags are passed
@@ -229,7 +229,7 @@ namespace Csrs.Modeler.Sketcher
             m_section.DisplayCompleteRegions();
 
             foreach (var geomId in m_section.m_geomList.Keys)
-                foreach (var strakeId in m_section.m_geomList[geomId].ModelStiffener.Keys)
+                foreach (var strakeId in m_section.m_geomList[geomId].LongStiffList.Keys)
                     m_section.DisplayMemberMap(geomId, strakeId);
         }
 
@@ -255,7 +255,7 @@ namespace Csrs.Modeler.Sketcher
             // The member map of the moved group is redrawn before the full regeneration.
             m_section.DisplayMemberMap(geomId, stiffGrpId);
 
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace Csrs.Modeler.Sketcher
             Point3D pStiffPoint = m_section.m_geomList[_geomid].UpdateStiffenerProfile(_grpid, stiffId, _profModel);
             // Takes the first stiffener property with this id; if there is none the coordinates
             // are not updated, but the model is still regenerated.
-            StiffenerProperty pStiffProp = SelectedSection.StiffenerProperties.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
+            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
 
             if (pStiffProp != null)
             {
@@ -288,7 +288,7 @@ namespace Csrs.Modeler.Sketcher
                 pStiffProp.StiffenerCoordinatesModel.DistanceFromPlating = pStiffPoint.Y;
                 pStiffProp.StiffenerCoordinatesModel.DistanceFromFrames = pStiffPoint.Z;
             }
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ namespace Csrs.Modeler.Sketcher
             // and does not regenerate the model.
             int stiffId = _stiffid;
             Point3D pStiffPoint = m_section.m_geomList[_geomid].UpdateStiffenerProfile(_grpid, stiffId, _profModel);
-            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
+            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerID.Value == stiffId).FirstOrDefault();
 
             if (pStiffProp != null)
             {
@@ -322,7 +322,7 @@ namespace Csrs.Modeler.Sketcher
         void ISketcher.UpdateStiffenerFlangeOrientation(int geomId, int strakeGrpId, EnumFlangeDirection flangeOrientation)
         {
             m_section.UpdateStiffenerFlangeOrientation(geomId, strakeGrpId, flangeOrientation);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace Csrs.Modeler.Sketcher
         void ISketcher.UpdateStiffenerOrientation(int geomId, int stiffenerGrpId, OrientationType stiffenerOrientation)
         {
             m_section.UpdateStiffenerOrientation(geomId, stiffenerGrpId, stiffenerOrientation);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
             // Unlike the other update methods, this one redraws the member map after the
             // regeneration.
             m_section.DisplayMemberMap(geomId, stiffenerGrpId);
@@ -343,7 +343,7 @@ namespace Csrs.Modeler.Sketcher
         void ISketcher.UpdateStiffenerWebOrientation(int geomId, int stiffenerGrpId, EnumWebDirection webOrientation)
         {
             m_section.UpdateStiffenerWebOrientation(geomId, stiffenerGrpId, webOrientation);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Csrs.Modeler.Sketcher
             // The section fills all three angles as out values; the model is regenerated
             // afterwards so the display shows them.
             m_section.RcalculateStiffenerDisplayAngle(geomId, stiffenerGrpId, stiffID, out angle, out attachedPlateAngle, out displayAngle);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
 
@@ -367,7 +367,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
 
             m_section.RemoveStiffenerGroup(geomID, stiffGroupID);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
         /// <summary>
@@ -379,7 +379,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
 
             m_section.RcalculateStiffenerDisplayAngle(geomID, stiffGroupID, attachedPlateAngle, stiffId);
-            ((ISketcher)this).RegenerateModel(true);
+            ((ISketcher)this).UpdateSketcher(true);
         }
 
 
@@ -396,7 +396,7 @@ namespace Csrs.Modeler.Sketcher
             SelectedSection.StrakeStiffenerMap.Clear();
             foreach (int geomId in m_section.m_geomList.Keys)
             {
-                List<LongStiffener> stiffenerList = m_section.m_geomList[geomId].ModelStiffener.Values.SelectMany(p => p).ToList();
+                List<LongStiffener> stiffenerList = m_section.m_geomList[geomId].LongStiffList.Values.SelectMany(p => p).ToList();
                 if (stiffenerList.Count > 0)
                     stiffenerList.ForEach(p =>
                         SelectedSection.AddStrakeStiffener(geomId, p.StrakeGrPId, p.InitialAttachedPlate.GetAttachedPlateInfoList.ToList(),
@@ -411,10 +411,10 @@ namespace Csrs.Modeler.Sketcher
         {
             // Throws if the geometry id is unknown; an unknown group id leaves the selection
             // unchanged.
-            if (m_section.m_geomList[geomId].ModelStiffener.Count == 0 || !m_section.m_geomList[geomId].ModelStiffener.ContainsKey(stiffenerGroupId))
+            if (m_section.m_geomList[geomId].LongStiffList.Count == 0 || !m_section.m_geomList[geomId].LongStiffList.ContainsKey(stiffenerGroupId))
                 return;
 
-            foreach (var item in m_section.m_geomList[geomId].ModelStiffener)
+            foreach (var item in m_section.m_geomList[geomId].LongStiffList)
             {
                 // Only the matching group is selected; every other group of the geometry is
                 // deselected.
@@ -423,7 +423,7 @@ namespace Csrs.Modeler.Sketcher
                 else
                     SetStiffenerSelection(item.Value, false);
             }
-            ((ISketcher)this).RegenerateModel(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         private void SetStiffenerSelection(List<LongStiffener> _stiffener, bool bSelected = true)
@@ -436,7 +436,7 @@ namespace Csrs.Modeler.Sketcher
                 SelectionMode = m_selectionModeType;
                 stiffenerInfo.Selected = bSelected;
             }
-            ((ISketcher)this).RegenerateModel(false);
+            ((ISketcher)this).UpdateSketcher(false);
         }
 
         /// <summary>

@@ -35,17 +35,17 @@ namespace Csrs.Modeler.Sketcher
             bool ep = UserService.UserService.SetEPPProperties(m_section);
             // Without a ship section model there is nothing to copy onto, so false is returned
             // even when the service call succeeded.
-            if (((ISketcher)this).ShipSectionModel == null)
+            if (((ISketcher)this).SelectedSection == null)
             {
                 return false;
             }
             const EnumInputType _inputType = EnumInputType.Variable;
-            foreach (int _eppid in m_section.m_eppNodeList.Keys)
+            foreach (int _eppid in m_section.EPPList.Keys)
             {
                 EPPModel _epp = null;
-                _epp = ((ISketcher)this).ShipSectionModel.EPPList.FirstOrDefault(e => e.EPPTypeID == _eppid);
+                _epp = ((ISketcher)this).SelectedSection.EPPList.FirstOrDefault(e => e.EPPTypeID == _eppid);
 
-                EndPointPosition _e = m_section.m_eppNodeList[_eppid];
+                EndPointPosition _e = m_section.EPPList[_eppid];
 
                 // For a fixed frame every position, the strake index and the frame name are copied
                 // from the drawn node; the pillar position is replaced only when the node has one,
@@ -56,14 +56,14 @@ namespace Csrs.Modeler.Sketcher
                     {
                         _epp.StrakeIndex.Value = _e.strakeIndex;
                         _epp.StrakeIndex.InputType = _inputType;
-                        _epp.YPos.Value = _e.pos.Y;
-                        _epp.YPos.InputType = _inputType;
-                        _epp.ZPos.Value = _e.pos.Z;
-                        _epp.ZPos.InputType = _inputType;
-                        _epp.FYPos.Value = _e.Fpos.Y;
-                        _epp.FYPos.InputType = _inputType;
-                        _epp.FZPos.Value = _e.Fpos.Z;
-                        _epp.FZPos.InputType = _inputType;
+                        _epp.StartY.Value = _e.StartLocation.Y;
+                        _epp.StartY.InputType = _inputType;
+                        _epp.StartZ.Value = _e.StartLocation.Z;
+                        _epp.StartZ.InputType = _inputType;
+                        _epp.EndY.Value = _e.EndLocation.Y;
+                        _epp.EndY.InputType = _inputType;
+                        _epp.EndZ.Value = _e.EndLocation.Z;
+                        _epp.EndZ.InputType = _inputType;
                         // This is the only copied value whose input type is left as it was.
                         _epp.BdryPolyU.Value = _e.boundaryPathIndexStart;
                         _epp.FrameRefName.Value = _e.FrameRefName;
@@ -103,7 +103,7 @@ namespace Csrs.Modeler.Sketcher
 
                     // Exactly two other entries with the same EPPTypeID are expected; with fewer,
                     // indexing _epps throws, and any beyond the second are left unchanged.
-                    List<EPPModel> _epps = ((ISketcher)this).ShipSectionModel.EPPList.Where(e => e.EPPTypeID == _epp.EPPTypeID && e != _epp).ToList();
+                    List<EPPModel> _epps = ((ISketcher)this).SelectedSection.EPPList.Where(e => e.EPPTypeID == _epp.EPPTypeID && e != _epp).ToList();
                     for (int i = 1; i < 3; i++)
                     {
                         _epps[i - 1].FrameRefName.Value = FN + FramingNumber[i];
@@ -122,22 +122,22 @@ namespace Csrs.Modeler.Sketcher
             List<FrameType> _allFrameCompartments = new List<FrameType>();
             EndPointPosition _epp = null;
             // With an unknown end point or no stiffener span regions the result is an empty list.
-            if (m_section.m_eppNodeList.ContainsKey(eppId) && m_section.m_stiffenerSpanRegion != null)
+            if (m_section.EPPList.ContainsKey(eppId) && m_section.m_stiffenerSpanRegion != null)
             {
-                _epp = m_section.m_eppNodeList[eppId];
+                _epp = m_section.EPPList[eppId];
                 // Every framing type with a span region except None is returned, and NB is
                 // appended below.
                 _allFrameCompartments = m_section.m_stiffenerSpanRegion.Keys.Where(n => n != FrameType.None).ToList();
 
-                if (UserService.UserService.HasFailureModeParameters(m_section,eppId) && ((ISketcher)this).ShipSectionModel != null && UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).ShipSectionModel) != null)
+                if (UserService.UserService.HasFailureModeParameters(m_section,eppId) && ((ISketcher)this).SelectedSection != null && UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection) != null)
                 {
 
                     // NB is added only when the section is in no midship region and either is not
                     // forward or is aft.
-                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).ShipSectionModel).Contains(EnumCompartmentRegion.Forward)
-                                    || UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).ShipSectionModel).Contains(EnumCompartmentRegion.Aft))
+                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Forward)
+                                    || UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Aft))
                     {
-                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).ShipSectionModel).Contains(EnumCompartmentRegion.Midship))
+                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Midship))
                         {
                             _allFrameCompartments.Add(FrameType.NB);
                         }

@@ -341,7 +341,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // Stiffeners are selected by id from the selected section. Their graphics entities are
             // then looked up by each stiffener's Guid.
-            List<StiffenerProperty> lstStiffeners = m_selectedSection.StiffenersList.Where(p => _stiffIDs.Contains(p.StiffenerId)).ToList();
+            List<StiffenerProperty> lstStiffeners = m_selectedSection.StiffenersList.Where(p => _stiffIDs.Contains(p.StiffenerID.Value)).ToList();
             if (lstStiffeners != null && lstStiffeners.Count > 0)
             {
                 lstStiffeners.ForEach(stiff => m_modeler2dView.Entities.Remove(m_modeler2dView.Entities[stiff.Guid]));

@@ -54,5 +54,12 @@ namespace Csrs.Modeler.Sketcher
 
         /// <summary>Redraws the viewport with the colours of the new selection.</summary>
         private void UpdateSelectionColours() => m_modeler2dView.Invalidate();
+
+        /// <summary>The pick mode (node, geometry, strake ...): setting it goes through the sketcher's SetSelectionMode.</summary>
+        private SelectionModeType SelectionModeType
+        {
+            get => m_modeler2dView.GetSelectionMode();
+            set => ((ISketcher)this).SetSelectionMode(value);
+        }
     }
 }

@@ -39,7 +39,7 @@ namespace Csrs.Modeler.Sketcher
                     m_selectionModeType = SelectionModeType.Node;
 
                     // select
-                    Mode = EMode.Select;
+                    m_modeler2dView.InteractionMode = EMode.Select;
                     // The field is set first and then copied through the property, so the property
                     // sees the new mode type.
                     SelectionModeType = m_selectionModeType;
@@ -53,7 +53,7 @@ namespace Csrs.Modeler.Sketcher
                 //if selected node is a start or end node
                 else if (m_node?.NodeType == NodeType.Start || m_node?.NodeType == NodeType.End)
                 {
-                    Mode = EMode.Select;
+                    m_modeler2dView.InteractionMode = EMode.Select;
 
                     m_selectionModeType = SelectionModeType.GeometryMode;
                     SelectionModeType = m_selectionModeType;
@@ -78,7 +78,7 @@ namespace Csrs.Modeler.Sketcher
 
                     m_pickAnalyser.CommandArgs = currentNodeCommand;
                     m_selectionModeType = SelectionModeType.GeometryMode;
-                    Mode = EMode.Select;
+                    m_modeler2dView.InteractionMode = EMode.Select;
                     SelectionModeType = m_selectionModeType;
 
                     m_pickAnalyser?.ProcessExistingSelection();
@@ -108,7 +108,7 @@ namespace Csrs.Modeler.Sketcher
                         double[] nplus1 = new double[3];
                         double[] nminus1 = new double[3];
 
-                        if (_strakeModel?.StrokeName != "")
+                        if (_strakeModel?.StrakeName.Value != "")
                         {
                             if (e.Index == 0)
                             {
@@ -163,7 +163,7 @@ namespace Csrs.Modeler.Sketcher
         private void SetStrakeRadius(StrakeModel _strakeModel)
         {
             // A strake with an empty name keeps its current radius. No geometry lookup is done.
-            if (_strakeModel?.StrokeName == "")
+            if (_strakeModel?.StrakeName.Value == "")
             {
                 return;
             }

@@ -230,7 +230,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Gathers every stiffener of every geometry so that the sketched edge is also
                 // checked against stiffener curves, not only geometry edges.
-                longlStiffenerList.AddRange(model.m_stiffenerList.SelectMany(p => p.Value));
+                longlStiffenerList.AddRange(model.LongStiffList.SelectMany(p => p.Value));
             }
 
             List<ICurve> _lstStifffenerCurve = new List<ICurve>();
