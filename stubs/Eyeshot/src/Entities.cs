@@ -514,6 +514,12 @@ namespace devDept.Eyeshot.Entities
             if (flip && m_a1 >= m_a0) m_a1 -= 2 * Math.PI;
         }
 
+        /// <summary>A copy of the arc.</summary>
+        public Arc(Arc another)
+        {
+            m_center = (Point3D)another.m_center.Clone(); m_ex = another.m_ex; m_ey = another.m_ey; Radius = another.Radius; m_a0 = another.m_a0; m_a1 = another.m_a1;
+        }
+
         /// <summary>The shorter arc about the center from the start point to the end point.</summary>
         public Arc(Point3D center, Point3D start, Point3D end)
         {
@@ -541,7 +547,7 @@ namespace devDept.Eyeshot.Entities
         }
 
         public Point3D Center => m_center;
-        public double Radius { get; private set; }
+        public double Radius { get; set; }
         public double StartAngle => m_a0;
         public double EndAngle => m_a1;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Modeler.Interfaces.Transverse;
+using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using OpenGL;
@@ -433,7 +434,7 @@ namespace Csrs.Modeler.Transverse
     /// <summary>
     /// Class holds the basic transverse wire functionality.
     /// </summary>
-    class TxWire : CompositeCurve, ITxWire
+    partial class TxWire : CompositeCurve, ITxWire
     {
         /// <summary>
         /// The wire Id
