@@ -250,6 +250,9 @@ namespace devDept.Eyeshot.Entities
 
         public ICurve Offset(double amount) => OffsetAlong(amount, SectionNormal(GetPointsByLengthTolerance(0.01)));
 
+        /// <summary>The curve the amount to the side in the plane of the given normal (the tolerance and corner style are not used).</summary>
+        public ICurve Offset(double amount, Vector3D planeNormal, double tolerance, bool sharp) => OffsetAlong(amount, planeNormal);
+
         /// <summary>
         /// Normal of the plane the curve lies in: the X axis for curves in a YZ section plane,
         /// else the plane through its points, else Z.

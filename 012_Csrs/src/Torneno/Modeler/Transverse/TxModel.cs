@@ -45,6 +45,8 @@ namespace Csrs.Modeler.Transverse
     {
         public TxLine(Point3D start, Point3D end) : base(start, end)
         {
+            StartPt = start.GetInstance<TxNode>();
+            EndPt = end.GetInstance<TxNode>();
         }
 
         public int ID { get; set; }
@@ -52,9 +54,17 @@ namespace Csrs.Modeler.Transverse
         public int SegmentID { get; set; }
         public string SegmentName { get; set; }
         public int RefSegmentID { get; set; }
-        public ITxNode StartPt => StartPoint.GetInstance<TxNode>();
-        public ITxNode EndPt => EndPoint.GetInstance<TxNode>();
+        /// <summary>The segment's end nodes, kept in step with its end points on each regen.</summary>
+        public ITxNode StartPt { get; private set; }
+        public ITxNode EndPt { get; private set; }
         public List<ITxNode> RenderPoints => new List<ITxNode> { StartPt, EndPt };
+
+        public override void Regen(double chordalError)
+        {
+            base.Regen(chordalError);
+            StartPt.UpdateNode(StartPoint.X, StartPoint.Y, StartPoint.Z);
+            EndPt.UpdateNode(EndPoint.X, EndPoint.Y, EndPoint.Z);
+        }
         public ITxNode GetPointAt(double dist) => this.PointAtLength(dist);
         public bool GetClosestPointTo(ITxNode point, out double t) => ClosestPointTo(new Point3D(point.X, point.Y, point.Z), out t);
 
@@ -71,6 +81,8 @@ namespace Csrs.Modeler.Transverse
     {
         public TxArc(Arc arc) : base(arc)
         {
+            StartPt = StartPoint.GetInstance<TxNode>();
+            EndPt = EndPoint.GetInstance<TxNode>();
         }
 
         public int ID { get; set; }
@@ -79,8 +91,17 @@ namespace Csrs.Modeler.Transverse
         public string SegmentName { get; set; }
         public int RefSegmentID { get; set; }
         public ITxNode CentrePt => Center.GetInstance<TxNode>();
-        public ITxNode StartPt => StartPoint.GetInstance<TxNode>();
-        public ITxNode EndPt => EndPoint.GetInstance<TxNode>();
+
+        /// <summary>The segment's end nodes, kept in step with its end points on each regen.</summary>
+        public ITxNode StartPt { get; private set; }
+        public ITxNode EndPt { get; private set; }
+
+        public override void Regen(double chordalError)
+        {
+            base.Regen(chordalError);
+            StartPt.UpdateNode(StartPoint.X, StartPoint.Y, StartPoint.Z);
+            EndPt.UpdateNode(EndPoint.X, EndPoint.Y, EndPoint.Z);
+        }
         public List<ITxNode> RenderPoints => Vertices?.Select(p => (ITxNode)p.GetInstance<TxNode>()).ToList() ?? new List<ITxNode>();
         public ITxNode GetPointAt(double dist) => this.PointAtLength(dist);
         public bool GetClosestPointTo(ITxNode point, out double t) => ClosestPointTo(new Point3D(point.X, point.Y, point.Z), out t);
@@ -99,6 +120,112 @@ namespace Csrs.Modeler.Transverse
     {
         public int StructureID => ParentStructure?.StructureID ?? 0;
         public ITxStructure ParentStructure { get; set; }
+    }
+
+    /// <summary>A stiffener of the transverse model: a straight segment between two boundary segments.</summary>
+    class TxStiffener : TxLine, ITxStiffenerProperty
+    {
+        public TxStiffener(Point3D start, Point3D end) : base(start, end)
+        {
+        }
+
+        public int StructureID { get; set; }
+        public int StiffenerID { get; set; }
+        public int StiffenerGroupID { get; set; }
+        public string StiffenerName { get; set; }
+        public double Angle { get; set; }
+        public int StartSegmentID { get; set; }
+        public int EndSegmentID { get; set; }
+        public IEntity StartSegment { get; set; }
+        public IEntity EndSegment { get; set; }
+    }
+
+    /// <summary>A seam line of the transverse model: a straight cut between two boundary segments.</summary>
+    class TxSeamLine : TxLine, ITxSeamLine
+    {
+        public TxSeamLine(Point3D start, Point3D end) : base(start, end)
+        {
+        }
+
+        public int StartSegmentID { get; set; }
+        public int EndSegmentID { get; set; }
+        public double Angle { get; set; }
+        Csrs.Common.CommonEntities.Enumeration.OffsetMethodsEnum ITxSeamLine.Offset { get; set; }
+        public IEntity StartSegment { get; set; }
+        public IEntity EndSegment { get; set; }
+    }
+
+    /// <summary>A free-form segment of the transverse model, through its spline points.</summary>
+    class TxSpline : CompositeCurve, ISpline
+    {
+        public TxSpline(Curve curve) : base(curve)
+        {
+            SplinePoints = (curve.Vertices ?? new List<Point3D> { curve.StartPoint, curve.EndPoint }).Select(p => (ITxNode)p.GetInstance<TxNode>()).ToList();
+        }
+
+        public int ID { get; set; }
+        public string Name { get; set; }
+        public int SegmentID { get; set; }
+        public string SegmentName { get; set; }
+        public int RefSegmentID { get; set; }
+        public List<ITxNode> SplinePoints { get; set; }
+        public ITxNode StartPt => SplinePoints.FirstOrDefault();
+        public ITxNode EndPt => SplinePoints.LastOrDefault();
+        public List<ITxNode> RenderPoints => SplinePoints;
+        public ITxNode GetPointAt(double dist) => this.PointAtLength(dist);
+        public bool GetClosestPointTo(ITxNode point, out double t) => ClosestPointTo(new Point3D(point.X, point.Y, point.Z), out t);
+        public ITxSegment GetOffset(double amount, double xDir, double yDir, double zDir) =>
+            new TxSpline((Curve)Offset(amount, new Vector3D(xDir, yDir, zDir), 1e-3, true)) { SegmentName = SegmentName, RefSegmentID = SegmentID };
+    }
+
+    /// <summary>The face plate along a transverse web's free edge.</summary>
+    class TxFacePlate : TxWire, ITxFacePlate
+    {
+        public TxFacePlate(CompositeCurve other) : base(other) { }
+
+        public double Thickness { get; set; }
+        public string Material { get; set; }
+    }
+
+    /// <summary>A bracket of the transverse model (tripping brackets at a stiffener).</summary>
+    class TxBracket : TxWire, ITxTrippingBracket
+    {
+        public TxBracket(CompositeCurve other) : base(other) { }
+
+        public int AttachedStiffenerID { get; set; }
+    }
+
+    /// <summary>The longitudinal section's outline as seen in the transverse view.</summary>
+    class LongGeometry : TxWire
+    {
+        public LongGeometry(CompositeCurve other) : base(other) { }
+    }
+
+    /// <summary>The longitudinal strakes as seen in the transverse view.</summary>
+    class LongStrakes : TxWire
+    {
+        public LongStrakes(CompositeCurve other) : base(other) { }
+    }
+
+    /// <summary>The level of a transverse modeler message.</summary>
+    enum LogLevel
+    {
+        Info
+    }
+
+    /// <summary>A message of the transverse modeler.</summary>
+    class TxMessage
+    {
+        internal string Text { get; private set; }
+
+        internal static TxMessage Create(string text) => new TxMessage { Text = text };
+    }
+
+    /// <summary>Writes the transverse modeler's messages to the program's log.</summary>
+    static class TxMessageManager
+    {
+        internal static void Log(LogLevel level, TxMessage message) =>
+            Csrs.Common.CsrsFrameworkHelper.Log(message.Text, Csrs.Common.CommonEntities.Enumeration.EnumCategory.Info, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Low);
     }
 
     partial class TxWire
@@ -121,6 +248,13 @@ namespace Csrs.Modeler.Transverse
         /// <summary>The arc as a transverse arc segment (TxArc).</summary>
         internal static T GetInstance<T>(this Arc arc) where T : Arc, ITxArc =>
             (T)Activator.CreateInstance(typeof(T), arc);
+
+        /// <summary>The segment's start node (the one its start point moves with).</summary>
+        internal static ITxNode GetStartPt(this ITxSegment segment) => segment.StartPt;
+
+        internal static ITxNode GetEndPt(this ITxSegment segment) => segment.EndPt;
+
+        internal static bool UpdateCoordinates(this ITxNode node, double x, double y, double z) => node.UpdateNode(x, y, z);
 
         /// <summary>The node the given length along the curve from its start.</summary>
         internal static ITxNode PointAtLength(this ICurve curve, double length) =>
