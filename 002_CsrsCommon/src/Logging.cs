@@ -149,6 +149,10 @@ namespace Csrs.Common
 
     public static class LoggerUtil
     {
+        /// <summary>Logs through a Prism logger under the program's category and priority.</summary>
+        public static void Log(this ILoggerFacade logger, string message, EnumCategory category, EnumPriority priority) =>
+            logger.Log(message, CsrsLogger.ToCategory(category), (Priority)priority);
+
         public static void WriteToLog(string message, EnumCategory category, EnumPriority priority)
         {
             CsrsFrameworkHelper.Log(message, category, priority);

@@ -43,6 +43,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MediumPriority = 20,
         NORMAL = Normal,
         VeryHigh = 21,
-        ErrorOccured = 22
+        ErrorOccured = 22,
+        // Member the transverse operations use.
+        Error
     }
 }

@@ -107,6 +107,23 @@ namespace Csrs.Modeler.Event.Operations
             m_operationCancelled = false;
         }
 
+        /// <summary>The operation ended (true) or one of its picks is done (false): OperationCompleted is raised either way.</summary>
+        protected void OnCompleted(BaseOperations operation, bool end = false) => operation.CompleteOperation(end);
+
+        /// <summary>The operation is given up (true), or a pick of it (false): OperationCancelled is raised either way.</summary>
+        protected void OnCancelled(BaseOperations operation, bool end = false) => operation.IsOperationCancelled = end;
+
+        protected void CancelEnd(bool end) => OnCancelled(this, end);
+
+        protected static bool IsCancelled(BaseOperations operation) => operation.IsOperationCancelled;
+
+        /// <summary>Lets go of every entity selected in the view.</summary>
+        protected static void DeSelectEntities(BaseOperations operation)
+        {
+            foreach (var entity in operation.m_viewPort.Entities)
+                entity.Selected = false;
+        }
+
         /// <summary>
         /// Falls back to the YZ plane when no viewport was given.
         /// </summary>

@@ -11,7 +11,7 @@ namespace Csrs.Modeler.Event.Operations
     /// Picks a first and second line by clicking, and CompeltedEvent packs them with the radius
     /// under fixed result keys.
     /// </summary>
-    internal class FilleteOperation : BaseOperations
+    internal partial class FilleteOperation : BaseOperations
     {
         CompletedEventArgs m_completedEvent;
         private Line m_firstLine;
@@ -36,10 +36,10 @@ namespace Csrs.Modeler.Event.Operations
         private void CompeltedEvent()
         {
             m_completedEvent = new CompletedEventArgs("");
-            m_completedEvent.Result.Add("FirstLine", m_firstLine);
+            m_completedEvent.EventData.Add("FirstLine", m_firstLine);
             // Key is spelled "SecondtLine"; readers of Result must use this exact string.
-            m_completedEvent.Result.Add("SecondtLine", m_secondLine);
-            m_completedEvent.Result.Add("Radius", m_radius);
+            m_completedEvent.EventData.Add("SecondtLine", m_secondLine);
+            m_completedEvent.EventData.Add("Radius", m_radius);
         }
 
         private void PopupRadius()

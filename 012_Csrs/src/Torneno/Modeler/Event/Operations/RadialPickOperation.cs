@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Input;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
 
 namespace Csrs.Modeler.Event.Operations
 {
@@ -279,7 +280,7 @@ namespace Csrs.Modeler.Event.Operations
         /// <param name="e"></param>
         private void CreateBoundaryMenuItem_Click(object sender, EventArgs e)
         {
-            CompleteEnd(true);
+            CompleteOperation(true);
             ResetOperation();
             m_viewPort.ContextMenuStrip = null;
         }
@@ -303,7 +304,7 @@ namespace Csrs.Modeler.Event.Operations
                     var selectedSegments = m_selectedSegments.SelectMany(x => x).ToList();
                     if (!m_sketcher.GetSegment(clickNode, selectedSegments))
                     {
-                        CompleteEnd(false);
+                        CompleteOperation(false);
                     }
                     else
                     {
@@ -362,12 +363,12 @@ namespace Csrs.Modeler.Event.Operations
                     }
                     else
                     {
-                        CompleteEnd(false);
+                        CompleteOperation(false);
                     }
                 }
                 else
                 {
-                    CompleteEnd(false);
+                    CompleteOperation(false);
                 }
                 // Regen is needed for the changed Selected flags to show in the viewport.
                 m_viewPort.Entities.Regen();
@@ -386,7 +387,7 @@ namespace Csrs.Modeler.Event.Operations
         {
             //Clear selection when complete of win the process
             ClearSelection();
-            CompleteEnd(false);
+            CompleteOperation(false);
         }
     }
 }
