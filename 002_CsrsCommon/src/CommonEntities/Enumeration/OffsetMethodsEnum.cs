@@ -8,6 +8,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("BaseLine")]
         BaseLine,
         [Localize("CenterLine")]
-        CenterLine
+        CenterLine,
+        // Members the modeler reads.
+        [Localize("None")]
+        Left = 2,
+        [Localize("None")]
+        HLD = 3,
+        [Localize("None")]
+        RubberBand = 4
     }
 }

@@ -22,6 +22,11 @@ namespace Csrs.Modeler.Transverse
         {
         }
 
+        /// <summary>The node at the coordinates (x, y and, when given, z).</summary>
+        public TxNode(double[] coord) : base(coord[0], coord[1], coord.Length > 2 ? coord[2] : 0)
+        {
+        }
+
         public int ID { get; set; }
 
         /// <summary>Moves the node; false when it is already there.</summary>
@@ -255,6 +260,9 @@ namespace Csrs.Modeler.Transverse
         internal static ITxNode GetEndPt(this ITxSegment segment) => segment.EndPt;
 
         internal static bool UpdateCoordinates(this ITxNode node, double x, double y, double z) => node.UpdateNode(x, y, z);
+
+        /// <summary>The id an entity is selected under.</summary>
+        internal static double GetRootId(this IEntity entity) => entity.ID;
 
         /// <summary>The node the given length along the curve from its start.</summary>
         internal static ITxNode PointAtLength(this ICurve curve, double length) =>

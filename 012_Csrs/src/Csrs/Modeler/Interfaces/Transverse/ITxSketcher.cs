@@ -1004,5 +1004,8 @@ namespace Csrs.Modeler.Interfaces.Transverse
 
         /// <summary>Selects (or lets go of) the entities in the sketch.</summary>
         void SelectEntities(bool select, params IEntity[] entities);
+
+        /// <summary>The second point moved onto the horizontal or vertical through the first (ortho drawing).</summary>
+        Point3D OrthoDirectionStream(Point3D firstPoint, Point3D secondPoint);
     }
 }

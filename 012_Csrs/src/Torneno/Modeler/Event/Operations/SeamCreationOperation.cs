@@ -249,7 +249,7 @@ namespace Csrs.Modeler.Event.Operations
                         // exactly on a boundary or seam line.
                         m_firstPoint = curve1.PointAt(t12);
 
-                        if (act.PointinsidePolygon(act.ListObjectToEdgeList(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }), tobj, EPlaneType.YZ) == true)
+                        if (act.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, tobj, EPlaneType.YZ) == true)
                         {
                             // ITxSeamLine is checked after ITxSegment. If a curve is both, its
                             // seam name and ID are the ones kept.
@@ -284,7 +284,7 @@ namespace Csrs.Modeler.Event.Operations
 
                     else if (m_firstPoint != null && m_secondPoint == null)
                     {
-                        if (act.PointinsidePolygon(act.ListObjectToEdgeList(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }), tobj, EPlaneType.YZ) == true)
+                        if (act.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, tobj, EPlaneType.YZ) == true)
                         {
 
                             ICurve curve2 = m_viewPort.Entities[num] as ICurve;
@@ -386,7 +386,7 @@ namespace Csrs.Modeler.Event.Operations
                             #endregion
 
                             //secondPt
-                            if (act.PointinsidePolygon(act.ListObjectToEdgeList(new double[3] { ((Point2D)m_secondPoint).X, ((Point2D)m_secondPoint).Y, m_secondPoint.Z }), tobj, EPlaneType.YZ) == true)
+                            if (act.IsPointInPolygon(new double[3] { ((Point2D)m_secondPoint).X, ((Point2D)m_secondPoint).Y, m_secondPoint.Z }, tobj, EPlaneType.YZ) == true)
                             {
                                 if (curve2 != null)
                                 {
@@ -409,7 +409,7 @@ namespace Csrs.Modeler.Event.Operations
                                 }
                                 // Only the two points are passed to GetAngles, so the angle
                                 // reflects the final, possibly straightened, line.
-                                m_Angle = act.GetAngles(((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z, ((Point2D)m_secondPoint).X, ((Point2D)m_secondPoint).Y, m_secondPoint.Z);
+                                m_Angle = act.GetAngle(new TxNode(m_firstPoint.ToArray()), new TxNode(m_secondPoint.ToArray()));
                                 var complimentaryAngle = Math.Round(m_Angle, 3);
                                 // The comparison is exact and uses the unrounded angle. Only a
                                 // value of exactly 90 or 270 selects Left; any other value selects
