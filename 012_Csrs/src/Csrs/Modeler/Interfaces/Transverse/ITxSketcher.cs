@@ -993,18 +993,6 @@ namespace Csrs.Modeler.Interfaces.Transverse
         /// <summary>The segments picked for a boundary, less the outlines already selected (the manual pick's result).</summary>
         List<ITxSegment> RemoveSelectedOutlines(List<ITxSegment> segments);
 
-        /// <summary>The sketch's node at the coordinate.</summary>
-        ITxNode GetNode(double[] coord);
-
-        /// <summary>Whether the node lies on one of the segments.</summary>
-        bool GetSegment(ITxNode node, List<ITxSegment> segments);
-
-        /// <summary>The whole closed boundary the segments hit by the radial pick belong to.</summary>
-        List<ITxSegment> GetOtherBoundarySegments(List<ITxSegment> segments);
-
-        /// <summary>Selects (or lets go of) the entities in the sketch.</summary>
-        void SelectEntities(bool select, params IEntity[] entities);
-
         /// <summary>The second point moved onto the horizontal or vertical through the first (ortho drawing).</summary>
         Point3D OrthoDirectionStream(Point3D firstPoint, Point3D secondPoint);
     }

@@ -70,7 +70,7 @@ namespace Csrs.Modeler.Event.Operations
             {
                 var GetSelectedSegmentsList = m_selectedSegments.SelectMany(x => x).ToList();
                 //reset sketcher
-                m_sketcher.SelectEntities(false, GetSelectedSegmentsList.ToArray());
+                m_sketcher.SetSelected(false, GetSelectedSegmentsList.ToArray());
             }
             m_selectedSegments.Clear();
             m_selectedCurves.Clear();
@@ -300,9 +300,9 @@ namespace Csrs.Modeler.Event.Operations
                 if (m_selectedSegments.Count > 0 && Keyboard.Modifiers != ModifierKeys.Control)
                 {
                     //check if clicked site is found in selected segments
-                    ITxNode clickNode = m_sketcher.GetNode(m_clickedPoint.ToArray());
+                    ITxNode clickNode = m_sketcher.CreateNode(m_clickedPoint.ToArray());
                     var selectedSegments = m_selectedSegments.SelectMany(x => x).ToList();
-                    if (!m_sketcher.GetSegment(clickNode, selectedSegments))
+                    if (!m_sketcher.IsPointInPolygon(clickNode, selectedSegments))
                     {
                         CompleteOperation(false);
                     }
@@ -317,7 +317,7 @@ namespace Csrs.Modeler.Event.Operations
                     closedSegments = GetClosedBoundary();
                     // The sketcher expands the ray hits into the full boundary. An empty or null
                     // result ends the operation.
-                    var segments = m_sketcher.GetOtherBoundarySegments(closedSegments);
+                    var segments = m_sketcher.GetBoundedSegments(closedSegments);
                     if (segments != null && segments.Count > 0)
                     {
                         var _lstSeg = segments.Where(curve => curve != null).Select(curve => curve).ToList();
@@ -348,7 +348,7 @@ namespace Csrs.Modeler.Event.Operations
                             {
                                 (curve as Entity).Selected = false;
                                 IEntity txSegment = curve as Entity as IEntity;
-                                m_sketcher.SelectEntities(false, txSegment);
+                                m_sketcher.SetSelected(false, txSegment);
                                 m_selectedCurves.Remove(curve);
                             }
                             else
@@ -356,7 +356,7 @@ namespace Csrs.Modeler.Event.Operations
                                 Entity entity = curve as Entity;
                                 entity.Selected = true;
                                 IEntity txSegment = entity as IEntity;
-                                m_sketcher.SelectEntities(true, txSegment);
+                                m_sketcher.SetSelected(true, txSegment);
                                 m_selectedCurves.Add(entity as ICurve);
                             }
                         }
