@@ -152,6 +152,8 @@ namespace devDept.Eyeshot
         public Point3D WorldToScreen(Point3D p) =>
             new Point3D((p.Y - Camera.Target.Y) * Camera.ZoomFactor + Width / 2.0, (p.Z - Camera.Target.Z) * Camera.ZoomFactor + Height / 2.0, 0);
 
+        public Point3D WorldToScreen(double x, double y, double z) => WorldToScreen(new Point3D(x, y, z));
+
         /// <summary>Section-plane point under a screen point (pixels, Y from the top).</summary>
         public Point3D ScreenToWorld(Point p) =>
             new Point3D(0, (p.X - Width / 2.0) / Camera.ZoomFactor + Camera.Target.Y, (Height - p.Y - Height / 2.0) / Camera.ZoomFactor + Camera.Target.Z);

@@ -77,6 +77,18 @@ namespace Csrs.Modeler.Event.Operations
         {
         }
 
+        /// <summary>The strake (a seam moved by rubber banding) by the coordinates of its two ends.</summary>
+        public StrakeUpdateOperationEventArgs(string commandName, double[] coordinates, string property) : base(commandName, 0, property)
+        {
+            Coordinates = coordinates;
+        }
+
+        /// <summary>Start then end point, x, y and z of each.</summary>
+        public double[] Coordinates { get; private set; }
+
+        /// <summary>The update is also sent to the views beside the one it was made in.</summary>
+        public bool IsPublishToSibling { get; set; }
+
         /// <summary>
         /// Carries both end references together with their names and entities, so that a listener
         /// can rebuild the strake between them.

@@ -995,5 +995,14 @@ namespace Csrs.Modeler.Interfaces.Transverse
 
         /// <summary>The second point moved onto the horizontal or vertical through the first (ortho drawing).</summary>
         Point3D OrthoDirectionStream(Point3D firstPoint, Point3D secondPoint);
+
+        /// <summary>The seam line through the coordinate.</summary>
+        ITxSeamLine GetSeamFromCoordinate(double[] coord);
+
+        /// <summary>Whether the seam line, moved, still lies within the boundary nodes, in the given plane.</summary>
+        bool CheckMoveSeamLine(ITxSeamLine seamLine, List<ITxNode> boundary, EPlaneType plane);
+
+        /// <summary>Whether the first seam line ends on the second (it depends on it).</summary>
+        bool CheckSeamLine1InSeamLine2(ITxSeamLine seamLine1, ITxSeamLine seamLine2);
     }
 }

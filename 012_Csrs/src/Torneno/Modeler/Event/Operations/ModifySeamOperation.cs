@@ -99,12 +99,12 @@ namespace Csrs.Modeler.Event.Operations
             StrakeUpdateOperationEventArgs args = new StrakeUpdateOperationEventArgs("UpdateStrakeCommand",
                  Common.StrakeHelper.GetCoordinateInformation(m_seamLine), "RubberBanding");
             args.IsPublishToSibling = true;
-            args.RotationAngle = m_angle;
-            args.StartSegmentLineId = m_startSegmentId;
-            args.EndSegmentLineId = m_endSegmentId;
-            args.StartSegmentLineName = m_startSegmentName;
-            args.EndSegmentLineName = m_endSegmentName;
-            args.OffsetMethod = m_offsetFrom;
+            args.Angle = m_angle;
+            args.StartSegmentId = m_startSegmentId;
+            args.EndSegmentId = m_endSegmentId;
+            args.StartSegmentName = m_startSegmentName;
+            args.EndSegmentName = m_endSegmentName;
+            args.Offset = m_offsetFrom;
             return args;
         }
 
@@ -121,7 +121,7 @@ namespace Csrs.Modeler.Event.Operations
             {
                 m_viewPort.Entities.Remove(m_startPt);
                 m_viewPort.Entities.Remove(m_endPt);
-                RaiseCompletedEvent(true);
+                CompleteOperation(true);
                 return;
             }
             var entity = m_viewPort.Entities[layerIndex];
@@ -157,7 +157,7 @@ namespace Csrs.Modeler.Event.Operations
             {
                 m_viewPort.Entities.Remove(m_startPt);
                 m_viewPort.Entities.Remove(m_endPt);
-                RaiseCompletedEvent(true);
+                CompleteOperation(true);
                 m_seamLine.Selected = false;
             }
         }
@@ -258,7 +258,7 @@ namespace Csrs.Modeler.Event.Operations
                     {
                         // The completed event fires before the seam is restored, so listeners see
                         // it in its moved state at that moment.
-                        RaiseCompletedEvent(true);
+                        CompleteOperation(true);
                         m_seamLine.StartPoint = m_oldSeamStartPoint;
                         m_seamLine.EndPoint = m_oldSeamEndPoint;
                         m_seamLine.Regen(0.01);
@@ -375,8 +375,8 @@ namespace Csrs.Modeler.Event.Operations
                                     var seamLineModel = seamPanelLineEnt as ITxSeamLine;
                                     if (seamLineModel != null)
                                     {
-                                        m_startSegmentName = seamLineModel.LineName;
-                                        m_startSegmentId = seamLineModel.StrakeId;
+                                        m_startSegmentName = seamLineModel.Name;
+                                        m_startSegmentId = seamLineModel.ID;
                                     }
                                 }
                             }
@@ -410,15 +410,15 @@ namespace Csrs.Modeler.Event.Operations
                                     var seamLineModel = prevNextSeamPanelLineEnt as ITxSeamLine;
                                     if (seamLineModel != null)
                                     {
-                                        m_endSegmentName = seamLineModel.LineName;
-                                        m_endSegmentId = seamLineModel.StrakeId;
+                                        m_endSegmentName = seamLineModel.Name;
+                                        m_endSegmentId = seamLineModel.ID;
                                     }
                                 }
                             }
                         }
                         #endregion
 
-                        RaiseCompletedEvent(true);
+                        CompleteOperation(true);
                         m_viewPort.Refresh();
                     }
                 }
@@ -426,19 +426,19 @@ namespace Csrs.Modeler.Event.Operations
                 {
                     // The move was rejected by CheckMoveSeamLine, so the seam is restored to its
                     // original ends.
-                    RaiseCompletedEvent(true);
+                    CompleteOperation(true);
                     m_seamLine.StartPoint = m_oldSeamStartPoint;
                     m_seamLine.EndPoint = m_oldSeamEndPoint;
                     m_seamLine.Regen(0.01);
                     m_viewPort.Refresh();
-                    RaiseMessage("Information", "SE0012", Common.CommonEntities.Enumeration.EnumMessageBoxButton.OK, Common.CommonEntities.Enumeration.EnumMessageBoxImage.Information);
+                    RaiseMessage("Information", "SE0012", CsrsFrameworkHelper.ResolveContainerObject<IDialogService>(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 }
             }
         }
 
         private void RaiseMessage(string msgTitle, string msgID,IDialogService dialogService, System.Windows.MessageBoxButton msgButton, System.Windows.MessageBoxImage msgImage)
         {
-            string resourceValue = StrakeModelerMessageHelper.GetResourceValue(msgID);
+            string resourceValue = CsrsFrameworkHelper.GetErrorMessage(msgID);
             dialogService.ShowMessageBox(msgTitle, resourceValue, msgButton, msgImage);
         }
 
