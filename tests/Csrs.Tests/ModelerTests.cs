@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.StiffenerLibrary;
 using Csrs.Modeler.ResourcesModule;
+using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Transverse;
+using Csrs.Modeler.TxExtensions;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Xunit;
@@ -94,6 +97,28 @@ namespace Csrs.Tests.Modeler
             drawing.SetDimension(dimensions, canvas, 0, Point3D.Origin, 90);
             Assert.Equal(2, canvas.Entities.Count);
             Assert.All(canvas.Entities, e => Assert.Equal(1, e.LayerIndex));
+        }
+
+        [Fact]
+        public void TransverseSegment_PortionKeepsTheSeamTypeAndAMovedStartCarriesItsNode()
+        {
+            var seam = new TxSeamLine(new Point3D(0, 0, 0), new Point3D(0, 1000, 0));
+
+            // A portion by lengths along the seam is a seam line again, between those lengths.
+            Assert.True(seam.GetSegmentPortion(200, 700, out ITxSegment portion));
+            var part = Assert.IsType<TxSeamLine>(portion);
+            Assert.Equal(200, part.StartPoint.Y, 6);
+            Assert.Equal(700, part.EndPoint.Y, 6);
+            Assert.False(seam.GetSegmentPortion(700, 200, out portion));
+            Assert.Null(portion);
+
+            // Moving the start moves the curve and the node the segment keeps for it.
+            Assert.True(seam.UpdateStartPoint(new double[] { 0, 100, 50 }));
+            Assert.Equal(100, seam.StartPoint.Y, 6);
+            Assert.Equal(50, seam.StartPoint.Z, 6);
+            Assert.Equal(100, seam.StartPt.Y, 6);
+            Assert.Equal(50, seam.StartPt.Z, 6);
+            Assert.Equal(1000, seam.EndPoint.Y, 6);
         }
     }
 }
