@@ -20,6 +20,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ClockwiseArc,
         Splined,
         // Members the ModelManager pieces use.
-        [Localize("None")] CONNECTION_CONTINUOUS, [Localize("None")] CONNECTION_NONE, [Localize("None")] CONNECTION_END, [Localize("None")] Connected, [Localize("None")] CONNECTION_START
+        [Localize("None")] CONNECTION_CONTINUOUS, [Localize("None")] CONNECTION_NONE, [Localize("None")] CONNECTION_END, [Localize("None")] Connected, [Localize("None")] CONNECTION_START,
+        // Members the modeler reads.
+        [Localize("None")]
+        Fillet = 11,
+        [Localize("None")]
+        Polyline = 12
     }
 }

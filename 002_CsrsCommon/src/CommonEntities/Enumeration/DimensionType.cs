@@ -14,6 +14,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Anguler = 3,
 
-        None = 4
+        None = 4,
+        // Members the modeler reads.
+        InsertRectDataTable = 5
     }
 }

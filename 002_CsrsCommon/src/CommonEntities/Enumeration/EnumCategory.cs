@@ -102,6 +102,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Trace = 68,
         Admin = 69,
         Modeling = 70,
-        Strake = 71
+        Strake = 71,
+        CustomControlError = 72,
+        Systems = 73,
+        Technical = 74
     }
 }

@@ -18,6 +18,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the modeler reads.
         XYZ,
         HEIGHT,
-        WIDTH
+        WIDTH,
+        [Localize("None")]
+        Generate = 8
     }
 }

@@ -102,6 +102,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TextBox = textbox,
         Textbox = textbox,
         UserDefined = USERDEFINED,
-        MANUAL = Manual
+        MANUAL = Manual,
+        Centre = 93,
+        PhysicalMeasured = 94,
+        Variable = 95
     }
 }

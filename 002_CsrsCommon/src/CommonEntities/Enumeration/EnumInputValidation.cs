@@ -31,7 +31,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Constants = 21,
         ValueRange = 22,
         Threshold = 23,
-        ExactValue = 24
+        ExactValue = 24,
+        EPL_Angel = 25,
+        EPL_Thickness = 26,
+        EPL_Thickness_OP = 27,
+        EPL_o = 28,
+        HCS_Ix = 29,
+        HCS_Ix_Thickness = 30,
+        HCS_Thickness = 31,
+        ILFNonPont = 32,
+        ILF_o_715mm = 33,
+        S235E608_E534 = 34,
+        ULSENonPont = 35,
+        ULSE_o_715mm = 36,
+        ULSE_plt_t = 37
     }
 
     /// <summary>

@@ -17,6 +17,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BEFORE = 6,
         // Members the ModelManager pieces use.
-        [Localize("None")] Boundary, [Localize("None")] OffsetMiddle
+        [Localize("None")] Boundary, [Localize("None")] OffsetMiddle,
+        [Localize("None")]
+        panel = 9,
+        [Localize("None")]
+        stiffener = 10
     }
 }

@@ -72,6 +72,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         LOWERSTOOL = LowerStool,
         SIDESHELL = SideShell,
         TOPSIDE = TopSide,
-        UPPERSTOOL = UpperStool
+        UPPERSTOOL = UpperStool,
+        NB = 50
     }
 }

@@ -29,6 +29,17 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         YLcgNode,
         [Localize("None")]
-        ZLcbNode
+        ZLcbNode,
+        // Members the modeler reads.
+        [Localize("None")]
+        Intersection = 9,
+        [Localize("None")]
+        End = 10,
+        [Localize("None")]
+        Inline = 11,
+        [Localize("None")]
+        CSCrossFrame = 12,
+        [Localize("None")]
+        CSLongFrameNode = 13
     }
 }

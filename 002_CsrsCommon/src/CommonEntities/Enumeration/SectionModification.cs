@@ -29,6 +29,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the modeler reads.
         General = 128,
         Grid = 256,
-        StrakePositionUpdated = 512
+        StrakePositionUpdated = 512,
+        RegenerateAny = NodeModified | General | Grid | StrakePositionUpdated
     }
 }

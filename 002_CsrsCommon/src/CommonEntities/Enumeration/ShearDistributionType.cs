@@ -12,6 +12,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DIST_WITHOUT_OPENING = 2,
         EPPContinuity = 3,
         Golden = 4,
-        Maximum = 5
+        Maximum = 5,
+        // Members the modeler reads.
+        PositiveShear = 6
     }
 }

@@ -684,6 +684,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         ShellCLGirder = 404,
         [Localize("None")]
-        LCBOutput = 405
+        LCBOutput = 405,
+        [Localize("None")]
+        CStiffC = 406,
+        [Localize("None")]
+        CStiffG = 407,
+        [Localize("None")]
+        General = 408,
+        [Localize("None")]
+        InputValidationLCBLine = 409
     }
 }

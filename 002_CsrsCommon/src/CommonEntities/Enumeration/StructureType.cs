@@ -15,6 +15,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BottomLongitudinal,
         // Members the rule engine uses.
         UC1 = 4,
-        UC2 = 5
+        UC2 = 5,
+        // Members the modeler reads.
+        DeckFlat = 6
     }
 }

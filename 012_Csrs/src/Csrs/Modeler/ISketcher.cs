@@ -335,6 +335,8 @@ namespace Csrs.Modeler
         StiffenerMode,
         EppMode,
         SpaceMode,
-        InputValidationMode
+        InputValidationMode,
+        // Members the modeler reads.
+        PointMode = 9
     }
 }

@@ -43,7 +43,7 @@ namespace Csrs.Modeler.Sketcher
                 // A previous two-dimensional modeler view may still exist from an earlier call. It
                 // is cleared, disposed and replaced, so the new view does not share its entities
                 // or handlers. Other view types skip this and keep what the factory returned.
-                if (m_instance && type == EViews.TwoDModelerView)
+                if (m_instance && type == EViews.TwoDimensionalModelerView)
                 {
                     m_modeler2dView.InitSketcher();
                     m_modeler2dView.Dispose();
@@ -51,7 +51,7 @@ namespace Csrs.Modeler.Sketcher
                     m_modeler2dView = null;
                     m_modeler2dView = (Modeler2DView)factory.GetInterface(type);
                 }
-                if (type == EViews.TwoDModelerView)
+                if (type == EViews.TwoDimensionalModelerView)
                 {
                     m_instance = true;
                 }
@@ -94,7 +94,7 @@ namespace Csrs.Modeler.Sketcher
                 eventAggregator.GetEvent<ViewPortActionEvent>().Subscribe(viewPortActionEventHandler, ThreadOption.UIThread);
                 eventAggregator.GetEvent<DimensionActionEvent>().Subscribe(DimensionActionEventHandler, ThreadOption.UIThread);
 
-                if (type == EViews.TwoDModelerView)
+                if (type == EViews.TwoDimensionalModelerView)
                 {
                     // Collection notifications and item-change handlers exist only for the modeler
                     // view. The assessment view gets none of them.
@@ -208,7 +208,7 @@ namespace Csrs.Modeler.Sketcher
                 m_CurrentDimOperation.Deactivate();
                 m_CurrentDimOperation.ResetSelectedPoints();
             }
-            if (args.DimensionType != DimensionType.NONE)
+            if (args.DimensionType != DimensionType.None)
             {
                 // This lookup throws if the type has not been registered yet. The dictionary is
                 // filled by IntializeDimensions on load.
@@ -229,17 +229,17 @@ namespace Csrs.Modeler.Sketcher
         {
             // Each tool is added only if it is missing, so this method can run on every load and
             // every dimension command.
-            if (!m_Dimesion.ContainsKey(DimensionType.VERTICAL))
+            if (!m_Dimesion.ContainsKey(DimensionType.Verical))
             {
-                m_Dimesion.Add(DimensionType.VERTICAL, new VerticalDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Verical, new VerticalDimension(m_modeler2dView));
             }
-            if (!m_Dimesion.ContainsKey(DimensionType.HORIZONTAL))
+            if (!m_Dimesion.ContainsKey(DimensionType.Horizontal))
             {
-                m_Dimesion.Add(DimensionType.HORIZONTAL, new HorizontalDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Horizontal, new HorizontalDimension(m_modeler2dView));
             }
-            if (!m_Dimesion.ContainsKey(DimensionType.ALIGNED))
+            if (!m_Dimesion.ContainsKey(DimensionType.Aligned))
             {
-                m_Dimesion.Add(DimensionType.ALIGNED, new AlignedDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Aligned, new AlignedDimension(m_modeler2dView));
             }
 
 

@@ -143,7 +143,7 @@ namespace Csrs.Modeler.Sketcher
             }
             // Intersections are recalculated in both branches before the redraw, so the display
             // never uses intersections of the removed strake.
-            m_section.curveIntersections(SectionModification.StrakeModification);
+            m_section.curveIntersections(SectionModification.StrakeModified);
             ((ISketcher)this).UpdateSketcher(bRegen);
         }
 

@@ -134,10 +134,10 @@ namespace Csrs.Modeler.Sketcher
 
                     // NB is added only when the section is in no midship region and either is not
                     // forward or is aft.
-                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Forward)
+                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Fore)
                                     || UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Aft))
                     {
-                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Midship))
+                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Amidships))
                         {
                             _allFrameCompartments.Add(FrameType.NB);
                         }

@@ -51,7 +51,7 @@ namespace Csrs.Modeler.Sketcher
                     m_pickAnalyser?.ProcessExistingSelection();
                 }
                 //if selected node is a start or end node
-                else if (m_node?.NodeType == NodeType.Start || m_node?.NodeType == NodeType.End)
+                else if (m_node?.NodeType == NodeType.StartNode || m_node?.NodeType == NodeType.End)
                 {
                     m_modeler2dView.InteractionMode = EMode.Select;
 
