@@ -222,7 +222,7 @@ namespace Csrs.Modeler.Sketcher
             }                
             catch(Exception ex)
             {
-               Logger.LogMessage(ex.Message, EnumCategory.Error, EnumPriority.High);
+               Csrs.Common.Logger.LogMessage(ex.Message, EnumCategory.Error, EnumPriority.High);
             }
         }        
 

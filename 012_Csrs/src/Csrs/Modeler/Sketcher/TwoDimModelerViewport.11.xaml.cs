@@ -144,7 +144,7 @@ namespace Csrs.Modeler.Sketcher
                             }
                             catch (Exception ex)
                             {
-                                ExceptionHandling.LogExceptionDetails(ex, EnumCategory.Systems, EnumPriority.High);
+                                Csrs.Common.CsrsFrameworkHelper.Log(ex, EnumCategory.Systems, EnumPriority.High);
                             }
 
                             var crvs = new CompositeCurve(conPoint);

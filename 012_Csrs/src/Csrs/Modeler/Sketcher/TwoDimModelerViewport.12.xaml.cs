@@ -283,7 +283,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Failures are logged rather than rethrown, so a caller gets no sign that the file
                 // was not written.
-                Log4NetHelper.LogError(String.Format(filePath + "Exception has occured in WriteToFileRaster issue: {0}, due to {1}", ex.Message, ex.Source));
+                Csrs.Common.Logger.Error(String.Format(filePath + "Exception has occured in WriteToFileRaster issue: {0}, due to {1}", ex.Message, ex.Source));
             }
         }
         #endregion
@@ -350,7 +350,7 @@ namespace Csrs.Modeler.Sketcher
             }
             catch (Exception ex)
             {
-                Log4NetHelper.LogError(String.Format("_SetZoomLavelForReport issue: {0}, due to {1}", ex.Message, ex.Source));
+                Csrs.Common.Logger.Error(String.Format("_SetZoomLavelForReport issue: {0}, due to {1}", ex.Message, ex.Source));
             }
         }
 

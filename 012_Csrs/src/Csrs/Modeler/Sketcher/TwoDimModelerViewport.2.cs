@@ -242,7 +242,7 @@ namespace Csrs.Modeler.Sketcher
             this.UpdateSelectionColours();
             ((ISketcher)this).UpdateSketcher(false);
             sw.Stop();
-            logger.LogEvent($"{"Grid Row Selected"} time - {sw.Elapsed}", EnumCategory.Technical, EnumPriority.Low);
+            Csrs.Common.CsrsFrameworkHelper.Log($"{"Grid Row Selected"} time - {sw.Elapsed}", EnumCategory.Technical, EnumPriority.Low);
         }
 
         void ISketcher.ExecuteGeometryDelete(int _GeomID)
@@ -292,7 +292,7 @@ namespace Csrs.Modeler.Sketcher
             }
             catch (Exception ex)
             {
-                logger.LogError(ex, EnumCategory.Business, EnumPriority.High);            
+                Csrs.Common.CsrsFrameworkHelper.Log(ex, EnumCategory.Business, EnumPriority.High);            
             }
             return false;
         }

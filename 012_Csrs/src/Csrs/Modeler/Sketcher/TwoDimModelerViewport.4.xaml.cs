@@ -553,8 +553,8 @@ namespace Csrs.Modeler.Sketcher
             section.CreateGeometry(m_selectedGeometry);
 
             // attach the entity methods to the delegates in the event data: to update the vertical arrows for panel/stiffener
-            m_selectedGeometry.GeometryModifying += new ModelGeometry.ModifyingDelegate(this.SelectedGeometry_RaiseGeometryModifyingEvent);
-            m_selectedGeometry.GeometryModified += new ModelGeometry.ModifiedDelegate(this.SelectedGeometry_RaiseGeometryModifiedEvent);
+            m_selectedGeometry.RaiseGeometryModifyingEvent += new ModelGeometry.ModifyingDelegate(this.SelectedGeometry_RaiseGeometryModifyingEvent);
+            m_selectedGeometry.RaiseGeometryModifiedEvent += new ModelGeometry.ModifiedDelegate(this.SelectedGeometry_RaiseGeometryModifiedEvent);
 
             // force the new geometry to be picked
             if (!isspaceboundary)

@@ -166,7 +166,7 @@ namespace Csrs.Modeler.Sketcher
             if (radius > 0.0 && segmentId > 0)
             {
                 bool bResult = false;
-                m_selectedGeometry.UpdateArcRadius(segmentId, radius, m_section.NodeList, m_section.SegmentsList, ref bResult);
+                m_selectedGeometry.UpdateArc(segmentId, radius, m_section.NodeList, m_section.SegmentsList, ref bResult);
                 // The geometry is marked for compile-only regeneration before the redraw.
                 m_selectedGeometry.RegenMode = regenType.CompileOnly;
                 ShowHidePlate();
@@ -293,7 +293,7 @@ namespace Csrs.Modeler.Sketcher
             }
             catch (Exception exe)
             {
-                GlobalUtility.WriteExceptionLog(exe, EnumCategory.CustomControlError);
+                Csrs.Common.CsrsFrameworkHelper.Log(exe, EnumCategory.CustomControlError, EnumPriority.High);
             }
             return false;
         }
@@ -456,7 +456,7 @@ namespace Csrs.Modeler.Sketcher
             // Stops at the first geometry with EPP defined. An empty geometry list gives false.
             foreach (var geometryModelObject in m_section.m_geomList.Values)
             {
-                hasProperty = geometryModelObject.IsEPPDefined();
+                hasProperty = geometryModelObject.EppDefined;
                 if (hasProperty)
                     break;
             }

@@ -256,7 +256,7 @@ namespace Csrs.Modeler.Sketcher
                 {
                     roundoffVal = 0.0d;
                     TempList.Add(roundoffVal);
-                    CsrsException.SetException(c.Message, EnumCategory.Application, EnumPriority.High);
+                    Csrs.Common.CsrsFrameworkHelper.Log(c.Message, EnumCategory.Application, EnumPriority.High);
                 }
             }
             return TempList;

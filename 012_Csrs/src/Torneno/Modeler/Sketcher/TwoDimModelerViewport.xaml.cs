@@ -397,7 +397,7 @@ namespace Csrs.Modeler.Sketcher
 		{
 			// The world point is stored on every move so other handlers can use the latest cursor
 			// position.
-			Point3D pt = m_modeler2dView.PointToWorld(e.Location);
+			Point3D pt = m_modeler2dView.ScreenToWorld(e.Location);
 			m_modeler2dView.m_currentPoint = pt;
 
 			if (m_CurrentDimOperation != null)
