@@ -127,5 +127,13 @@ namespace Csrs.DataModelModule
         List<int> GetAttachedComparmentByStrakeID(int sectionID, int strakeID);
         int GetCargoHoldIdBySectionId(int sectionId);
         double GetNearestWebFrameStructureLocation(int sectionID, FrameType frameType, bool fromaft);
+        // The queries of the rule manager's preparation of a section (ModelManager.RuleEngine.cs).
+        double GetDeckZPositionInM(int sectionId);
+        bool IsApplicable(int sectionId, int deckSide);
+        Point3D GetHullGirderPMLPosition(int sectionId, bool isPort = true);
+        bool GetIsLaterallySupported(int sectionId, int strakeId);
+        Point3D GetEppGeometryPoint(int sectionId, int eppId);
+        List<double[]> GetEppPMLAtXsInM(SectionModel section, EPPModel epp);
+        double[] GetPMLPointAtX(double[] point, List<double[]> pml);
     }
 }

@@ -10,6 +10,8 @@ namespace Csrs.NonRuleCalculationsModule
         StiffenerSectionModulus SectionalProperties { get; set; }
         TCBStoolCalculation TCBCalculation { get; set; }
         LCBCalculationInfo LCBCalculation { get; set; }
+        Section2NodesManager Section2NodesManager { get; }
+        MProofFactorCalculator MProofFactorCalculator { get; }
         #endregion
     }
 }

@@ -38,6 +38,14 @@ namespace Csrs.NonRuleCalculationsModule
         public TCBStoolCalculation TCBCalculation { get; set; }
 
         /// <summary>
+        /// The nodes of a section and the moulded lines at it, which the rule manager prepares a
+        /// section with.
+        /// </summary>
+        public Section2NodesManager Section2NodesManager { get; } = new Section2NodesManager();
+
+        public MProofFactorCalculator MProofFactorCalculator { get; } = new MProofFactorCalculator();
+
+        /// <summary>
         /// LCB Calculation.
         /// </summary>
         public LCBCalculationInfo LCBCalculation { get; set; }

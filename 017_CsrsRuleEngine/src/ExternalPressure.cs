@@ -311,19 +311,22 @@ namespace Csrs.RuleEngine
         {
             // Overload for dynamic pressures. Every out coefficient is zeroed first, so a type
             // that matches no branch still returns 0.0 with all outputs at zero.
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
-            SectionModel sectionModel = CsrsModelExtention.GetSectionModel(intermediatePressure.SectionId);
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
+            SectionModel sectionModel = LongModelinglModel.Instance.GetSection(intermediatePressure.SectionId.Value);
             double pressureValue = 0.0, zd = 0.0, y = 0.0, phs = 0.0, pwwl = 0.0, pdPort = 0.0, pdStarBoard = 0.0, pw = 0.0;
 
             fnl = 0.0; fh = 0.0; ka = 0.0; kp = 0.0; lamda = 0.0; fyz = 0.0;
 
             // Model coordinates are in millimetres; dividing by 1000 gives metres. zd and y are
             // the z and y of the highest section part that contains the main deck.
-            zd = m_dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(intermediatePressure.SectionId, false).z.AsDouble() / 1000;
+            zd = m_dataQuery.GetZFreeboardDeckAtSideBySectionId(intermediatePressure.SectionId.Value, false).z.AsDouble() / 1000;
             // The same query is run twice, once for z and once for y of that point.
-            y = m_dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(intermediatePressure.SectionId, false).y.AsDouble() / 1000;
+            y = m_dataQuery.GetZFreeboardDeckAtSideBySectionId(intermediatePressure.SectionId.Value, false).y.AsDouble() / 1000;
+            // Bx, the moulded breadth at the waterline of the loading condition (m).
+            double bx;
+            m_dataQuery.GetBxValueBasedonTlc(intermediatePressure.SectionId.Value, loadset.Draught.AsDouble(), out bx);
 
-            LogTracer.Trace($"\r\nZ_d : {zd}, Bx : {sectionModel.HalfBreadth.AsDouble()}, Y_b : {y} ", EnumCategory.Misc);
+            CsrsFrameworkHelper.Log($"\r\nZ_d : {zd}, Bx : {bx}, Y_b : {y} ", EnumCategory.Misc, EnumPriority.Low);
 
             if (ExternalPressureType.Pw == extPressure)
             {
@@ -332,9 +335,9 @@ namespace Csrs.RuleEngine
                 pressureValue = HydroDynamicPressure_Pw(
                     intermediatePressure.Assessment, loadset.LoadScenario, loadCase,
                     intermediatePressure.Location.y.AsDouble(), intermediatePressure.Location.z.AsDouble(),
-                    loadset.Draught.AsDouble(), acceleration.aw.AsDouble(), hullGirderLoads.Cw.AsDouble(), principleParticularsModel.RuleLength.AsDouble(),
-                    acceleration.ft.AsDouble(), acceleration.az.AsDouble(), lcf.FxL.AsDouble(), principleParticularsModel.BlockCoeff.AsDouble(),
-                    acceleration.Ttheta.AsDouble(), principleParticularsModel.MouldedBreadth.AsDouble(), sectionModel.HalfBreadth.AsDouble() * 2,
+                    loadset.Draught.AsDouble(), acceleration.Fps.AsDouble(), hullGirderLoads.Cw.AsDouble(), principleParticularsModel.RuleLength.AsDouble(),
+                    acceleration.Ft.AsDouble(), acceleration.Theta.AsDouble(), lcf.Fxl.AsDouble(), principleParticularsModel.BlockCoeff.AsDouble(),
+                    acceleration.Ttheta.AsDouble(), principleParticularsModel.MouldedBreadth.AsDouble(), bx,
                     out fnl, out fh, out ka, out kp, out lamda, out fyz, out phs, out pwwl);
 
                 // The derivation tree is built only when intermediate calculation output is
@@ -349,11 +352,11 @@ namespace Csrs.RuleEngine
             {
                 // For deck pressure, the z passed on is the deck edge height zd rather than the
                 // load point z, and y of that deck edge point is passed as yb.
-                pressureValue = DynamicDeckPressure_Pd(principleParticularsModel.MouldedBreadth.AsDouble(), sectionModel.HalfBreadth.AsDouble() * 2,
+                pressureValue = DynamicDeckPressure_Pd(principleParticularsModel.MouldedBreadth.AsDouble(), bx,
                     intermediatePressure.Assessment, loadset.LoadScenario, loadCase,
-                    intermediatePressure.Location.y.AsDouble(), zd, loadset.Draught.AsDouble(), acceleration.aw.AsDouble(),
-                    hullGirderLoads.Cw.AsDouble(), principleParticularsModel.RuleLength.AsDouble(), acceleration.ft.AsDouble(),
-                    acceleration.az.AsDouble(), lcf.FxL.AsDouble(), principleParticularsModel.BlockCoeff.AsDouble(),
+                    intermediatePressure.Location.y.AsDouble(), zd, loadset.Draught.AsDouble(), acceleration.Fps.AsDouble(),
+                    hullGirderLoads.Cw.AsDouble(), principleParticularsModel.RuleLength.AsDouble(), acceleration.Ft.AsDouble(),
+                    acceleration.Theta.AsDouble(), lcf.Fxl.AsDouble(), principleParticularsModel.BlockCoeff.AsDouble(),
                     acceleration.Ttheta.AsDouble(), y, out fnl, out fh, out ka, out kp,
                     out lamda, out fyz, out phs, out pwwl, out pdPort, out pdStarBoard, out pw);
 
@@ -430,14 +433,14 @@ namespace Csrs.RuleEngine
 
             // Fyb is measured against Bx and Fybl against the moulded breadth B; the two ratios
             // use different interval helpers.
-            this.Fyb.SetData(Csrs.Common.MathFunctions.ConditionCheck.IsInThirdOrderInterval(y, bx)); 
-            this.Fybl.SetData(Csrs.Common.MathFunctions.ConditionCheck.IsInFirstOrderInterval(y, b));
+            this.Fyb.SetData(ExternalLoadFormula_Oct2011.CappedBreadthRatio(y, bx)); 
+            this.Fybl.SetData(ExternalLoadFormula_Oct2011.Fybl(y, b));
             this.Ft.SetData(Csrs.Common.MathFunctions.ConditionCheck.IsInSecondOrderInterval(ft, fxl));
             // PDeck is also written by DynamicDeckPressureComponent. Whichever of the two runs
             // last decides the value used by the Pw and Pd formulas.
-            this.PDeck.SetData(Csrs.NonRuleCalculationsModule.CalculateDecks.PressureOnDecks(m_density.AsDouble(), z, tlc));
+            this.PDeck.SetData(ExternalLoadFormula_Oct2011.PwComponent(m_density.AsDouble(), z, tlc));
             // L0 is stored through a validity check on the rule length instead of being taken raw.
-            this.L0.SetData(Csrs.Common.MathFunctions.CU.GetValidDoubleData(l));
+            this.L0.SetData(ExternalLoadFormula_Oct2011.ClampToMinimumLength(l));
         }
 
         /// <summary>
@@ -447,19 +450,19 @@ namespace Csrs.RuleEngine
         public void DynamicDeckPressureComponent(FreeboardType freebordType, EnumExposedDeckLocation deckLocation, double lLL, double dLL,
                                                                             double l, double x, double z, double tlc)
         {
-            this.DeckPressureCoefficient.SetData(LocalStrength.GetDeckPressureCoefficient(deckLocation));
+            this.DeckPressureCoefficient.SetData(ExternalLoadFormula_Oct2011.GetDeckPressureCoefficient(deckLocation));
 
             // xll is the load point x measured from the aft end of the freeboard length, derived
             // from x, L_LL, D_LL and L.
-            double xll = CalculateDecks.X_LL(x, lLL, dLL, l);
-            double freeboardType1 = LocalStrength.GetCoefficient_a(freebordType);
-            this.AkaOSA.SetData(Csrs.NonRuleCalculationsModule.CalculateDecks.A_LL(xll, lLL, freeboardType1));
+            double xll = ExternalLoadFormula_Oct2011.GetXll(x, lLL, dLL, l);
+            double freeboardType1 = ExternalLoadFormula_Oct2011.GetPdminCoefficient_a(freebordType);
+            this.AkaOSA.SetData(ExternalLoadFormula_Oct2011.PdMin(xll, lLL, freeboardType1));
             // DeckLoadFactor, XLoadPoint and FreeboardLength are replaced by new attributes on
             // every call. Any references attached to the old instances are dropped.
             this.DeckLoadFactor = new DataAttribute<double>(freeboardType1, "Coefficient,a", "-");
             this.XLoadPoint = new DataAttribute<double>(xll, "X-coordinate of the load point measured from the aft end of the freeboard length,XLL", "m");
             this.FreeboardLength = new DataAttribute<double>(lLL, "Free board length,L_LL", "m");
-            this.PDeck.SetData(Csrs.NonRuleCalculationsModule.CalculateDecks.PressureOnDecks(m_density.AsDouble(), z, tlc));
+            this.PDeck.SetData(ExternalLoadFormula_Oct2011.PwComponent(m_density.AsDouble(), z, tlc));
         }
 
         /// <summary>
@@ -477,7 +480,7 @@ namespace Csrs.RuleEngine
             fnl = 0.0; fh = 0.0; ka = 0.0; kp = 0.0; lamda = 0.0; fyz = 0.0;phs = 0.0; pwwl = 0.0;
             // Instance state supplies PDeck, L0, Fybl and Fyb. The argument named theta is passed
             // to the rule in the position of the vertical acceleration.
-            value = Csrs.RuleEngine.RuleCalculation.HydroDynamicPressure_Pw(assessment, loadScenario, loadCase, this.PDeck.AsDouble(),
+            value = ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(assessment, loadScenario, loadCase, this.PDeck.AsDouble(),
                                             z, tlc, m_density.AsDouble(), fps, cw, L0.AsDouble(), l, ft, lcpY, theta, this.Fybl.AsDouble(),
                                             this.Fyb.AsDouble(), fxl, cb, tTheta, b, bx, out fnl, out fh, out ka,
                                             out kp, out lamda, out fyz, out phs, out pwwl);
@@ -497,7 +500,7 @@ namespace Csrs.RuleEngine
             double value = 0.0;
             fnl = 0.0; fh = 0.0; ka = 0.0; kp = 0.0; lamda = 0.0; fyz = 0.0; phs = 0.0; pwwl = 0.0; pwdPort = 0.0; pwdStarBoard = 0.0; pw = 0.0;
 
-            value = Csrs.RuleEngine.RuleCalculation.DynamicDeckPressure_Pd(this.AkaOSA.AsDouble(), this.DeckPressureCoefficient.AsDouble(), b, bx,
+            value = ExternalLoadFormula_Oct2011.DynamicDeckPressure_Pd(this.AkaOSA.AsDouble(), this.DeckPressureCoefficient.AsDouble(), b, bx,
                                                 assessment, loadScenario, loadCase, this.PDeck.AsDouble(),
                                                 z, tlc, m_density.AsDouble(), fps, cw, L0.AsDouble(), l, ft, y, theta, this.Fybl.AsDouble(),
                                                 this.Fyb.AsDouble(), fxl, cb, tTheta, yb, out fnl, out fh, out ka, out kp, out lamda, out fyz,
@@ -512,7 +515,7 @@ namespace Csrs.RuleEngine
         {
             double value = 0.0;
             // Hydrostatic pressure from z, the loading-condition draught and sea-water density.
-            value = Csrs.RuleEngine.RuleCalculation.HydroStaticPressure_Ps(z, tlc, m_density.AsDouble());
+            value = ExternalLoadFormula_Oct2011.HydroStaticPressure_Ps(z, tlc, m_density.AsDouble());
             return value;
         }
 
@@ -523,7 +526,7 @@ namespace Csrs.RuleEngine
         {
             double value = 0.0;
             // Static exposed deck pressure. It depends on no load point or section.
-            value = RuleCalculation.ExternalDeckPressure_Pds();
+            value = ExternalLoadFormula_Oct2011.StaticDeckPressure();
             return value;
         }
 
@@ -539,23 +542,23 @@ namespace Csrs.RuleEngine
             // Bottom slamming pressure. Only empty and full ballast tank contents produce a value;
             // any other content type returns 0.0.
             IDataQueryAPI dataQuery = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
             double l = principleParticularsModel.RuleLength.AsDouble();
             // The variable b holds the block coefficient CB, not a breadth, and is passed on as
             // such.
             double b = principleParticularsModel.BlockCoeff.AsDouble();
             // The draught is the largest condensed-file TLC over the section parts, converted from
             // millimetres to metres.
-            double draught = dataQuery.GetCondensedFileMaximumTLCOfSectionParts(sectionId) / 1000;
+            double draught = principleParticularsModel.ScantlingDraught.AsDouble();
 
-            ContentType contentType = compcontent.ContentType.AsEnum<ContentType>();
+            ContentType contentType = compcontent.ContentType.Value;
             double rho = compcontent.Density.AsDouble();
             double topZ = compcontent.ZTop.AsDouble();
 
             // x/L. A rule length of zero gives an infinite or NaN ratio under double arithmetic.
             double xByL = x / l;
             DataAttribute<double> fxl = new DataAttribute<double>(0.0, "Ratio,FxL", "-");
-            fxl.SetData(Csrs.Common.MathFunctions.CU.GetRatio(x, l));
+            fxl.SetData(x / l);
 
             // This attribute is given only a name and no unit. It holds the slamming pressure
             // returned at the end.
@@ -583,7 +586,7 @@ namespace Csrs.RuleEngine
             // and the content type passed in selects the formula.
             if (contentType == ContentType.EmptyBallastTank)
             {                
-                z_tst.SetData(Csrs.RuleEngine.RuleCalculation.SlamPressureEBT(l, xByL, fxl.AsDouble(), b, tfe, tff, contentType, rho, topZ,
+                z_tst.SetData(ExternalLoadFormula_Oct2011.BtmSlammingPressure_Psl(l, xByL, fxl.AsDouble(), b, tfe, tff, contentType, rho, topZ,
                                             out fslFactor, out c1, out c2, out cslft, out cslet));
                 _c1.SetData(c1);
                 _c2.SetData(c2);
@@ -597,7 +600,7 @@ namespace Csrs.RuleEngine
                 {
                     if (fsl.References == null)
                     {
-                        z_tst.Name = "Empty ballast condition Bottom slamming Pressure, Psl";
+                        z_tst.DisplayName = "Empty ballast condition Bottom slamming Pressure, Psl";
                         DataAttribute<double> psl = new DataAttribute<double>(z_tst.AsDouble(), "Bottom slamming pressure,Psl", "kN/m2");
                         fsl.AddReference(psl, "1-4-5/3.2.1");
                         fsl.AddReference(new DataAttribute<double>(x, "x-coordinate of calculation point with respect to coordinate system,x", "m"), "1-4-4/2.2.2");
@@ -650,7 +653,7 @@ namespace Csrs.RuleEngine
             // sets the result.
             if (contentType == ContentType.FullBallastTank)
             {
-                z_tst.SetData(Csrs.RuleEngine.RuleCalculation.SlamPressureEBT(l, xByL, fxl.AsDouble(), b, tfe, tff, contentType, rho, topZ,
+                z_tst.SetData(ExternalLoadFormula_Oct2011.BtmSlammingPressure_Psl(l, xByL, fxl.AsDouble(), b, tfe, tff, contentType, rho, topZ,
                     out fslFactor, out c1, out c2, out cslft, out cslet));
                 _c1.SetData(c1);
                 _c2.SetData(c2);
@@ -663,7 +666,7 @@ namespace Csrs.RuleEngine
 
                     if (fsl.References == null)
                     {
-                        z_tst.Name = "Full ballast condition Bottom slamming Pressure, Psl";
+                        z_tst.DisplayName = "Full ballast condition Bottom slamming Pressure, Psl";
                         DataAttribute<double> psl = new DataAttribute<double>(z_tst.AsDouble(), "Bottom slamming pressure,Psl", "kN/m2");
                         fsl.AddReference(psl, "1-4-5/3.2.1");
                         if (psl.References == null)
@@ -731,27 +734,27 @@ namespace Csrs.RuleEngine
             double value = 0.0;
             double b = 0.0;
             IDataQueryAPI dataQuery = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
             // Value throws InvalidOperationException when the ship type is not set.
-            ShipType shipType = FrameworkManager.InputModel.project.ProjectInformation.ShipType.AsNullableEnum<ShipType>().Value;
+            ShipType shipType = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.Value;
             // Bulk carriers use BFLFB as the breadth input; every other ship type uses BSLFB.
             if (shipType == ShipType.BulkCarrier)
             {
-                b = principleParticularsModel.BFLFB.AsDouble();
+                b = principleParticularsModel.BallastDraught.AsDouble();
             }
             else
             {
-                b = principleParticularsModel.BSLFB.AsDouble();
+                b = principleParticularsModel.BallastDraught.AsDouble();
             }
             double l = principleParticularsModel.RuleLength.AsDouble();
-            double v = principleParticularsModel.VDesignService.AsDouble();
+            double v = principleParticularsModel.MaxAheadSS.AsDouble();
             double tsc = principleParticularsModel.ScantlingDraught.AsDouble();
             // zTop is the height of the highest main-deck section part, in metres.
-            double zTop = dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(sectionId, false).z.AsDouble() / 1000;
+            double zTop = dataQuery.GetZFreeboardDeckAtSideBySectionId(sectionId, false).z.AsDouble() / 1000;
             
             // Bow impact pressure at x/L. It returns only the value; the strake variant below also
             // builds the derivation tree.
-            value = Csrs.RuleEngine.RuleCalculation.BowImpactPressure_Pfb(l, x / l, v, tsc, b, zTop, z, alphawl, betapl);
+            value = ExternalLoadFormula_Oct2011.BowImpactPressure_Pfb(l, x / l, v, tsc, b, zTop, z, alphawl, betapl);
             return value;
         }
         public DataAttribute<double> BowImpactPressure_Pfb_Strakes(double x, double z, int sectionId, double alphawl, double betapl)
@@ -771,25 +774,25 @@ namespace Csrs.RuleEngine
 
             double b = 0.0;
             IDataQueryAPI dataQuery = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
-            ShipType shipType = FrameworkManager.InputModel.project.ProjectInformation.ShipType.AsNullableEnum<ShipType>().Value;
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
+            ShipType shipType = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.Value;
             if (shipType == ShipType.BulkCarrier)
             {
-                b = principleParticularsModel.BFLFB.AsDouble();
+                b = principleParticularsModel.BallastDraught.AsDouble();
             }
             else
             {
-                b = principleParticularsModel.BSLFB.AsDouble();
+                b = principleParticularsModel.BallastDraught.AsDouble();
             }
             double l = principleParticularsModel.RuleLength.AsDouble();
             double xByL = x / l;
-            double v = principleParticularsModel.VDesignService.AsDouble();
+            double v = principleParticularsModel.MaxAheadSS.AsDouble();
             double tsc = principleParticularsModel.ScantlingDraught.AsDouble();
-            double zTop = dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(sectionId, false).z.AsDouble() / 1000;
+            double zTop = dataQuery.GetZFreeboardDeckAtSideBySectionId(sectionId, false).z.AsDouble() / 1000;
 
             // The returned attribute always carries the pressure, while its references are only
             // added when tracing is on.
-            _value.SetData(Csrs.RuleEngine.RuleCalculation.BowImpactPressure_Pfb_Strakes(l, xByL, v, tsc, b, zTop,
+            _value.SetData(ExternalLoadFormula_Oct2011.BowImpactPressure_Pfb_Strakes(l, xByL, v, tsc, b, zTop,
                                     z, alphawl, betapl, out fbfb, out cfb, out h_fb, out h_0
                                     , out v_im, out v_ref, out alpha_wl, out gamma_wl, out beta_pl));
 
@@ -863,16 +866,16 @@ namespace Csrs.RuleEngine
             double value = 0.0;
             // Only the first deck load of the section with the Standard condition is used. With no
             // deck loading data, no list for the section or no Standard entry, the result is 0.0.
-            DeckLoadingModel deckLoadingModel = FrameworkManager.InputModel.project.DeckLoading;
+            DeckLoadingModel deckLoadingModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel;
             if (deckLoadingModel != null)
             {
-                ObservableCollectionExtention<DeckLoad> deckLoadModels = deckLoadingModel.Decks.GetList(sectionId);
+                ObservableCollectionExtention<DeckLoad> deckLoadModels = deckLoadingModel.DeckLoadColl.ContainsKey(sectionId) ? deckLoadingModel.DeckLoadColl[sectionId] : null;
                 if (deckLoadModels != null)
                 {
-                    DeckLoad deckLoadModel = deckLoadModels.FirstOrDefault(p => p.DeckLoadCondition.AsEnum<DeckLoadType>() == DeckLoadType.Standard);
+                    DeckLoad deckLoadModel = deckLoadModels.FirstOrDefault(p => p.LoadType.Value == DeckLoadType.Distributed);
                     if (deckLoadModel != null)
                     {
-                        value = RuleCalculation.StaticDeckPressure_Pds(deckLoadModel.StaticDeckPressure.AsDouble());
+                        value = ExternalLoadFormula_Oct2011.DistributedLoads_Pdls(deckLoadModel.LoadValue.AsDouble());
                     }
                 }
             }
@@ -888,31 +891,31 @@ namespace Csrs.RuleEngine
                                                             int sectionId)
         {
             double pdls = 0.0, value = 0.0, pwcomponent = 0.0;
-            DeckLoadingModel deckLoadingModel = FrameworkManager.InputModel.project.DeckLoading;
+            DeckLoadingModel deckLoadingModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel;
             if (deckLoadingModel != null)
             {
-                ObservableCollectionExtention<DeckLoad> deckLoadModels = deckLoadingModel.Decks.GetList(sectionId);
+                ObservableCollectionExtention<DeckLoad> deckLoadModels = deckLoadingModel.DeckLoadColl.ContainsKey(sectionId) ? deckLoadingModel.DeckLoadColl[sectionId] : null;
                 if (deckLoadModels != null)
                 {
-                    DeckLoad deckLoadModel = deckLoadModels.FirstOrDefault(p => p.DeckLoadCondition.AsEnum<DeckLoadType>() == DeckLoadType.Standard);
+                    DeckLoad deckLoadModel = deckLoadModels.FirstOrDefault(p => p.LoadType.Value == DeckLoadType.Distributed);
                     if (deckLoadModel != null)
                     {
                         Point3D location = new Point3D();
-                        location.x.SetData(deckLoadModel.X.AsDouble());
-                        location.y.SetData(deckLoadModel.Y.AsDouble());
-                        location.z.SetData(deckLoadModel.Z.AsDouble());
+                        location.X.SetData(deckLoadModel.XCOG.AsDouble());
+                        location.Y.SetData(deckLoadModel.YCOG.AsDouble());
+                        location.Z.SetData(deckLoadModel.ZCOG.AsDouble());
 
                         // Recomputes az and aw on the caller's acceleration object at the deck
                         // load location. The caller sees these changed values afterwards.
-                        acceleration.CalculateAz(location);
-                        acceleration.CalculateAw(location);
-                        pwcomponent = LocalStrength.ConstPwComponent(acceleration, assessmentType, loadCase, lcf, frameDistaceX, l);
+                        acceleration.VertAccPitch_Apitchz(location); acceleration.VertAccRoll_Arollz(location);
+                        acceleration.LongAccPitch_Apitchx(location); acceleration.TransAccRoll_Arolly(location);
+                        pwcomponent = acceleration.Az(assessmentType, loadCase, lcf, frameDistaceX, l);
 
                         // Repeats the same lookup to get the static part, so both parts refer to
                         // the same Standard deck load.
                         pdls = DistributedLoads_Pdls(sectionId);
 
-                        value = RuleCalculation.ExternalDeckPressure_Pdld(loadset.LoadScenario, pwcomponent, pdls, HGloads.ShipTypeCoefficient.AsDouble());
+                        value = ExternalLoadFormula_Oct2011.DistributedLoads_Pdld(loadset.LoadScenario, pwcomponent, pdls, HGloads.Fbeta.AsDouble());
 
                         // The static and combined values are written into the load set, and their
                         // derivation links are added on every call regardless of intermediate
@@ -920,13 +923,13 @@ namespace Csrs.RuleEngine
                         loadset.PdStatic.SetData(pdls);
                         loadset.ExternalPressure.SetData(value);
 
-                        loadset.PdStatic.AddReference("1-4-5/2.3.1");
-                        loadset.ExternalPressure.AddReference("1-4-5/2.3.1");
-                        loadset.ExternalDeckPressureCoefficients.AddReference("1-4-7/Table 1");
+                        loadset.PdStatic.SetReference("1-4-5/2.3.1");
+                        loadset.ExternalPressure.SetReference("1-4-5/2.3.1");
+                        loadset.ExternalDeckPressureCoefficients.SetReference("1-4-7/Table 1");
 
                         loadset.ExternalPressure.AddReference(new DataAttribute<double>(loadset.PdStatic.AsDouble(), "Static pressure, Pdl-s", "kN/m2"), "1-4-5/2.3.1");
                         loadset.ExternalPressure.AddReference(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1");
-                        loadset.ExternalPressure.AddReference(HGloads.ShipTypeCoefficient, "1-4-4/Symbols");
+                        loadset.ExternalPressure.AddReference(HGloads.Fbeta, "1-4-4/Symbols");
 
 
                         // A fresh az node is built from the acceleration just recomputed at the
@@ -945,7 +948,7 @@ namespace Csrs.RuleEngine
                             ExternalPressureType extPressureType, double phs, double pwwl,EnumLoadCase loadCase)
         {
             // Clears earlier links so the load set pressure tree reflects only this load case.
-            loadSet.ExternalPressure.References = null;
+            loadSet.ExternalPressure.Explain = null;
             string loadCaseInitails;
             // Load case names containing "BS" or "OS" keep their first three characters as
             // initials; all others keep two. The initials label the pressure node and choose
@@ -953,11 +956,11 @@ namespace Csrs.RuleEngine
             var n = (loadCase.ToString().Contains("BS") || loadCase.ToString().Contains("OS")) ? 3 : 2;
             loadCaseInitails = loadCase.ToString().Substring(0, n).ToUpper();
             
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
             DataAttribute<double> pws = new DataAttribute<double>(phs, "Hydrodynamic wave Pressure, P_" + loadCaseInitails, "kN/m2");
             DataAttribute<double> psl_wl = new DataAttribute<double>(pwwl, "Hydrodynamic wave Pressure, Pw-wl", "kN/m2");
             DataAttribute<double> zd = new DataAttribute<double>(0.0, "Z-coordinate of deck edge point", "m");
-            zd.SetData(m_dataQuery.GetMaxZDOfSectionPartsContainingMainDeck(intermediatePressure.SectionId, false).z.AsDouble() / 1000);
+            zd.SetData(m_dataQuery.GetZFreeboardDeckAtSideBySectionId(intermediatePressure.SectionId.Value, false).z.AsDouble() / 1000);
 
             // Pd links the pressure through PwComponent and the deck coefficient; Pw links it
             // directly to draught, density and gravity.
@@ -1066,9 +1069,9 @@ namespace Csrs.RuleEngine
         {
             // Clears the load set pressure links. PdBsrTree relies on this, because the links it
             // adds later only happen while that list is empty.
-            loadSet.ExternalPressure.References = null;
+            loadSet.ExternalPressure.Explain = null;
             this.PW = new DataAttribute<double>(pw, "External hydro Dynamic pressure, P_w", "kN/m2");
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
             // pbsr is the BSR wave pressure passed in; for Pd it becomes the base of the side
             // pressure component.
             DataAttribute<double> pws = new DataAttribute<double>(pbsr, "Hydrodynamic wave Pressure,P_BSR", "kN/m2");
@@ -1099,12 +1102,12 @@ namespace Csrs.RuleEngine
             {
                 pws.AddReference(loadSet.Coefficients.Fnl, "1-4-5/1.3.2");
                 pws.AddReference(new DataAttribute<double>(LoadPointY, "y-coordinate of load calculation point", "m"), "1-4-5/1.3.2");
-                pws.AddReference(acceleration.az, "1-4-5/Symbols");
-                pws.AddReference(acceleration.aw, "1-4-5/1.3.5");
+                pws.AddReference(acceleration.Theta, "1-4-5/Symbols");
+                pws.AddReference(acceleration.Fps, "1-4-5/1.3.5");
 
                 // Renames the shared Cw attribute, which changes its label wherever else it
                 // appears in a report.
-                hullGirderLoads.Cw.Name = "Wave coefficient, Cw";
+                hullGirderLoads.Cw.DisplayName = "Wave coefficient, Cw";
                 pws.AddReference(hullGirderLoads.Cw, "1-4-5/1.3.2");
 
                 pws.AddReference(new DataAttribute<double>(principleParticularsModel.RuleLength.AsDouble(), "Rule length not to be taken less than 110 m,L0", "-"), "1-4-5/1.3.2");
@@ -1122,13 +1125,13 @@ namespace Csrs.RuleEngine
             }
             if (loadSet.Coefficients.Lambda.References == null)
             {
-                loadSet.Coefficients.Lambda.AddReference(acceleration.ft, "", "");
+                loadSet.Coefficients.Lambda.AddReference(acceleration.Ft, "", "");
                 loadSet.Coefficients.Lambda.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
             }
-            if (acceleration.ft.References == null)
+            if (acceleration.Ft.References == null)
             {
-                acceleration.ft.AddReference(loadSet.Draught, "1-1-4/Table 2");
-                acceleration.ft.AddReference(principleParticularsModel.ScantlingDraught, "1-4-5/1.3.2");
+                acceleration.Ft.AddReference(loadSet.Draught, "1-1-4/Table 2");
+                acceleration.Ft.AddReference(principleParticularsModel.ScantlingDraught, "1-4-5/1.3.2");
             }
         }
 
@@ -1138,7 +1141,7 @@ namespace Csrs.RuleEngine
                             ExternalPressureType extPressureType, double pdPort, double pdStarBoard, double pw, double phs, double pwwl)
         {
             // Reset so that the final link at the end is always the interpolated deck pressure.
-            loadSet.ExternalPressure.References = null;
+            loadSet.ExternalPressure.Explain = null;
             // Port and starboard values are attached to attributes labelled the other way round;
             // the value passed as pdPort goes to the node named starboard.
             DataAttribute<double> pdAtBsr = new DataAttribute<double>(pd, "Linear interpolation of Starboard and port deck pressure,Pd", "kN/m2");
@@ -1177,20 +1180,20 @@ namespace Csrs.RuleEngine
                                         HullGirderLoads hullGirderLoads, LoadCombinationFactor lcf,
                                                     double lamda, DataAttribute<double> _pressure, string name, EnumLoadCase loadCase, string ruleReference)
         {
-            PrincipleParticularsModel principleParticularsModel = FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel;
+            PrincipleParticularsModel principleParticularsModel = PrincipleParticularsModel.Instance;
 
             // A copy of Fyb, so that the links added below hang off a local node and not off the
             // shared Fyb attribute.
             DataAttribute<double> fyb = new DataAttribute<double>(this.Fyb.AsDouble(), this.Fyb.Name, this.Fyb.Unit);
             if (_pressure.References == null)
             {
-                _pressure.AddReference(acceleration.aw, ruleReference);
+                _pressure.AddReference(acceleration.Fps, ruleReference);
                 _pressure.AddReference(loadSet.Coefficients.Fnl, ruleReference);
                 // The pressure label (P_ plus the load case initials) picks which coefficients the
                 // rule formula uses. Each Contains test adds the matching inputs.
                 if (name.Contains("SR"))
                 {
-                    _pressure.AddReference(acceleration.az, "1-4-5/1.3.2");
+                    _pressure.AddReference(acceleration.Theta, "1-4-5/1.3.2");
                     _pressure.AddReference(this.Fybl, "1-4-5/1.3.2");
                 }
                 if (name.Contains("HS") || name.Contains("FS"))
@@ -1208,33 +1211,33 @@ namespace Csrs.RuleEngine
                 }
                 // Renames the shared Cw attribute before linking, so every trace shows the same
                 // label.
-                hullGirderLoads.Cw.Name = "Wave coefficient, Cw";
+                hullGirderLoads.Cw.DisplayName = "Wave coefficient, Cw";
                 _pressure.AddReference(hullGirderLoads.Cw, ruleReference);
                 _pressure.AddReference(new DataAttribute<double>(principleParticularsModel.RuleLength.AsDouble(), "Reference length, L0", "m"), "1-1-4/Table 2");
                 _pressure.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
                 _pressure.AddReference(loadSet.Coefficients.Lambda, "1-4-5/1.3.2");
                 if (name.Contains("SA"))
                 {
-                    _pressure.AddReference(acceleration.ft, "1-4-5/1.3.2");
+                    _pressure.AddReference(acceleration.Ft, "1-4-5/1.3.2");
                 }
             }
             // Coefficient links are added only once. Whichever load case is traced first decides
             // the references of each shared coefficient.
             if (loadSet.Coefficients.Fh.References == null)
             {
-                loadSet.Coefficients.Fh.AddReference(acceleration.ft, "1-4-5/1.3.2");
+                loadSet.Coefficients.Fh.AddReference(acceleration.Ft, "1-4-5/1.3.2");
             }
-            if (acceleration.ft.References == null)
+            if (acceleration.Ft.References == null)
             {
-                acceleration.ft.AddReference(loadSet.Draught, "1-1-4/Table 2");
-                acceleration.ft.AddReference(principleParticularsModel.ScantlingDraught, "1-4-5/1.3.2");
+                acceleration.Ft.AddReference(loadSet.Draught, "1-1-4/Table 2");
+                acceleration.Ft.AddReference(principleParticularsModel.ScantlingDraught, "1-4-5/1.3.2");
             }
             if (loadSet.Coefficients.Ka.References == null)
             {
-                loadSet.Coefficients.Ka.AddReference(acceleration.ft, "1-4-5/1.3.2");
+                loadSet.Coefficients.Ka.AddReference(acceleration.Ft, "1-4-5/1.3.2");
                 loadSet.Coefficients.Ka.AddReference(fyb, "1-4-5/Symbols");
-                lcf.FxL.Name = "Ratio, FxL";
-                loadSet.Coefficients.Ka.AddReference(lcf.FxL, "1-4-2/Symbols");
+                lcf.Fxl.DisplayName = "Ratio, FxL";
+                loadSet.Coefficients.Ka.AddReference(lcf.Fxl, "1-4-2/Symbols");
             }
             if (fyb.References == null)
             {
@@ -1246,23 +1249,23 @@ namespace Csrs.RuleEngine
                 this.Fybl.AddReference(new DataAttribute<double>(intermediatePressure.Location.y.AsDouble(), "Y-coordinate of the deck edge point, Y", "m"), "1-4-5/1.3.2");
                 this.Fybl.AddReference(new DataAttribute<double>(principleParticularsModel.MouldedBreadth.AsDouble(), "Moulded breadth, B", "m"), "1-4-5/1.3.2");
             }
-            if (lcf.FxL.References == null)
+            if (lcf.Fxl.References == null)
             {
-                lcf.FxL.AddReference(new DataAttribute<double>(intermediatePressure.Location.x.AsDouble(), "X-coordinate of the load point, X", "m"), "1-4-5/Symbols");
-                lcf.FxL.AddReference(principleParticularsModel.RuleLength, "1-4-2/Symbols");
+                lcf.Fxl.AddReference(new DataAttribute<double>(intermediatePressure.Location.x.AsDouble(), "X-coordinate of the load point, X", "m"), "1-4-5/Symbols");
+                lcf.Fxl.AddReference(principleParticularsModel.RuleLength, "1-4-2/Symbols");
             }
             if (loadSet.Coefficients.Kp.References == null)
             {
-                loadSet.Coefficients.Kp.AddReference(acceleration.ft, "1-4-5/1.3.2");
+                loadSet.Coefficients.Kp.AddReference(acceleration.Ft, "1-4-5/1.3.2");
                 loadSet.Coefficients.Kp.AddReference(fyb, "1-4-5/Symbols");
-                loadSet.Coefficients.Kp.AddReference(lcf.FxL, "1-4-2/Symbols");
+                loadSet.Coefficients.Kp.AddReference(lcf.Fxl, "1-4-2/Symbols");
             }
             if (loadSet.Coefficients.Fyz.References == null)
             {
                 // DeckEdgeZ must have been set by DynamicPressureComponents, or this line throws a
                 // NullReferenceException.
                 loadSet.Coefficients.Fyz.AddReference(new DataAttribute<double>(DeckEdgeZ.AsDouble(), "Z-coordinate of the load point, Z", "m"), "1-4-5/2.2.3");
-                loadSet.Draught.Name = "Midship draught for loading condition, TLC";
+                loadSet.Draught.DisplayName = "Midship draught for loading condition, TLC";
                 loadSet.Coefficients.Fyz.AddReference(loadSet.Draught, "1-4-5/1.3.2");
                 loadSet.Coefficients.Fyz.AddReference(fyb, "1-4-5/Symbols");
             }
@@ -1272,7 +1275,7 @@ namespace Csrs.RuleEngine
             }
             if (loadSet.Coefficients.Lambda.References == null)
             {
-                loadSet.Coefficients.Lambda.AddReference(acceleration.ft, "", "");
+                loadSet.Coefficients.Lambda.AddReference(acceleration.Ft, "", "");
                 loadSet.Coefficients.Lambda.AddReference(principleParticularsModel.RuleLength, "1-4-5/1.3.2");
             }
         }
@@ -1281,16 +1284,57 @@ namespace Csrs.RuleEngine
         {
             // A new node every call, holding the z component of the acceleration vector and linked
             // to the inputs it was derived from.
-            DataAttribute<double> az = new DataAttribute<double>(acceleration.AccelerationVector.z.AsDouble(), "Vertical acceleration, az", "m/s2");
-            az.AddReference(acceleration.Parameters.Wd, "1-4-2/Symbols");
-            az.AddReference(acceleration.Ha, "1-4-3/2.2.3");
-            az.AddReference(acceleration.Parameters.Du, "1-4-2/Symbols");
-            az.AddReference(acceleration.wxa, "1-4-3/2.2.4"); 
-            az.AddReference(acceleration.Parameters.vSR, "1-4-2/Symbols");
-            az.AddReference(acceleration.va, "1-4-3/2.2.5");
-            az.AddReference(FrameworkManager.InputModel.project.ProjectInformation.principleParticularsModel.L, "1-1-4/Table 2");
+            DataAttribute<double> az = new DataAttribute<double>(acceleration.AzEnv.AsDouble(), "Vertical acceleration, az", "m/s2");
+            az.AddReference(acceleration.Fps, "1-4-2/Symbols");
+            az.AddReference(acceleration.Aheave, "1-4-3/2.2.3");
+            az.AddReference(acceleration.Ft, "1-4-2/Symbols");
+            az.AddReference(acceleration.ApitchZ, "1-4-3/2.2.4"); 
+            az.AddReference(acceleration.R, "1-4-2/Symbols");
+            az.AddReference(acceleration.ArollZ, "1-4-3/2.2.5");
+            az.AddReference(PrincipleParticularsModel.Instance.RuleLength, "1-1-4/Table 2");
             return az;
         }
         #endregion------------------------------
+
+        #region Members the other pieces name
+        /// <summary>
+        /// Ft, PDeck and Chi, which the constructor resets and DynamicPressureComponents fills:
+        /// the draught ratio term, the hydrostatic pressure at the load point and the coefficient
+        /// CHI.
+        /// </summary>
+        public DataAttribute<double> Ft { get; set; } = new DataAttribute<double>(0.0, "Ratio, ft", "-");
+        public DataAttribute<double> PDeck { get; set; } = new DataAttribute<double>(0.0, "Hydrostatic pressure at the load point", "kN/m2");
+        public DataAttribute<double> Chi { get; set; }
+
+        /// <summary>
+        /// The wave crest flag and the load point factors the pressure hands on to the load set's
+        /// grid data. Nothing in the program sets them, so they keep these values.
+        /// </summary>
+        public DataAttribute<bool> PW1_Crest { get; set; } = new DataAttribute<bool>(false);
+        public double ExternalLpf1 { get; set; }
+        public double ExternalLpf2 { get; set; }
+
+        /// <summary>
+        /// The static external pressure (Ps) by the form Pressure calls.
+        /// </summary>
+        public double CalculateExternalPressureByType(ExternalPressureType extPressure, IntermediatePressure intermediatePressure, double draught)
+        {
+            return CalculatePressure(extPressure == ExternalPressureType.Static ? ExternalPressureType.Ps : extPressure, intermediatePressure, draught);
+        }
+
+        /// <summary>
+        /// The dynamic external pressure (Pw) by the form Pressure calls. The pendulum, crest and
+        /// additional components it asks for are not worked out by this class: they are 0.
+        /// </summary>
+        public double CalculateExternalPressureByType(ExternalPressureType extPressure, IntermediatePressure intermediatePressure, LoadSet loadset,
+            Acceleration acceleration, LoadCombinationFactor lcf, EnumLoadCase loadCase, HullGirderLoads hullGirderLoads,
+            out double rollPendulumPr, out double surgePendulumPx, out double yawPendulumPt, out double crestPw1, out double crestPw2, out double additionalPw)
+        {
+            double fnl, fh, ka, kp, lamda, fyz;
+            rollPendulumPr = surgePendulumPx = yawPendulumPt = crestPw1 = crestPw2 = additionalPw = 0.0;
+            return CalculatePressure(extPressure == ExternalPressureType.Dynamic ? ExternalPressureType.Pw : extPressure, intermediatePressure, loadset,
+                acceleration, lcf, loadCase, hullGirderLoads, out fnl, out fh, out ka, out kp, out lamda, out fyz);
+        }
+        #endregion
     }
 }

@@ -35,17 +35,17 @@ namespace Csrs.RuleEngine
             // Resolves the shared model manager from the container. It is used here only to read
             // the web frame spacing of the section.
             IDataQueryAPI plscDAF = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            PrincipleParticularsModel PPModel = objPPHelper.GetPrincipleParticularsModel();
+            PrincipleParticularsModel PPModel = PrincipleParticularsModel.Instance;
             
-            double length = objPPHelper.GetLength(PPModel).GetValue();
-            double cb = objPPHelper.GetBlockCoefficient(PPModel).GetValue();
-            // The web frame spacing is divided by 1000 before it is compared with z_top, which is
-            // recorded in m. For example, 3200 gives 3.2.
-            double fbdepth = (plscDAF.GetWebFrameSpacing(sectionId) / 1000);
+            double length = PPModel.RuleLength.Value;
+            double cb = PPModel.BlockCoeff.Value;
+            // The double bottom (floor) depth is divided by 1000 before it is compared with z_top,
+            // which is recorded in m. For example, 3200 gives 3.2.
+            double fbdepth = (plscDAF.GetDoubleBottomHeight(sectionId) / 1000);
             
-            ContentType comptc = objCompartmentHelper.GetContents(compcontent).GetValue();
-            double den = objCompartmentHelper.GetContentShadingDensity(compcontent).GetValue();
-            double z_top = objCompartmentHelper.GetHighestPointZ(compcontent).GetValue();
+            ContentType comptc = compcontent.ContentType.Value;
+            double den = compcontent.Density.Value;
+            double z_top = compcontent.ZTop.Value;
             // fs is x as a fraction of the rule length. For example, x 180 with L 200 gives 0.9. A
             // zero length gives an infinite or NaN ratio under double arithmetic rather than an
             // exception.
@@ -86,10 +86,10 @@ namespace Csrs.RuleEngine
                 // The content type is passed to the shared formula, so one library call serves
                 // both the full and empty tank cases. It also returns f_sl, C1, C2, cSL-ft and
                 // cSL-et through out parameters.
-                Psl.SetValue(CGD.CalculateCSLFullBallastContent_BtmSlamming(
+                Psl.SetValue(ExternalLoadFormula_April2013.BtmSlammingPressure_Psl(
                     length,
                     fs,
-                    d_Fsl.GetValue(),
+                    d_Fsl.Value,
                     cb,
                     tfe,
                     tff,
@@ -183,10 +183,10 @@ namespace Csrs.RuleEngine
             // differ afterwards.
             if (comptc == ContentType.EmptyBallastTank)
             {
-                Psl.SetValue(CGD.CalculateCSLFullBallastContent_BtmSlamming(
+                Psl.SetValue(ExternalLoadFormula_April2013.BtmSlammingPressure_Psl(
                     length,
                     fs,
-                    d_Fsl.GetValue(),
+                    d_Fsl.Value,
                     cb,
                     tfe,
                     tff,
@@ -295,7 +295,7 @@ namespace Csrs.RuleEngine
             }
             // Fsl is returned through the out parameter and carries Psl as its recorded input only
             // when intermediate records are built.
-            return Psl.GetValue();
+            return Psl.Value;
         }
         #endregion
 
@@ -331,16 +331,16 @@ namespace Csrs.RuleEngine
                 // A zero bx sets the stored deck load factor to 0 before it is read and passed to
                 // the library. This change remains on the object after the call returns.
                 if (bx == 0)
-                    this.DeckLoadFactor().SetValue(0);
+                    this.Fyb.SetValue(0);
             }
 
             // Length, breadth, block coefficient, density and deck load factor come from this
             // object, while cb, b and bx come from the caller. Both sets of values are passed to
             // the library.
-            result = CGD.CalculatePsyi(assessment, loadScenario, loadCase,
-                                      this.Length().GetValue(), z, tlc, m_density.GetValue(),
-                                      fps, cw, this.Breadth().GetValue(), l, ft, lcpY,
-                                      theta, this.BlockCoefficient().GetValue(), this.DeckLoadFactor().GetValue(),
+            result = ExternalLoadFormula_April2013.HydroDynamicPressure_Pw(assessment, loadScenario, loadCase,
+                                      this.PDeck.Value, z, tlc, m_density.Value,
+                                      fps, cw, this.L0.Value, l, ft, lcpY,
+                                      theta, this.Fybl.Value, this.Fyb.Value,
                                       fxl, cb, tTheta, b, bx, out fnl, out fh, out ka, out kp, out lamda,
                                       out fyz, out phs, out pwwl);
             
@@ -377,15 +377,15 @@ namespace Csrs.RuleEngine
                 // As for the hydrodynamic pressure, a zero bx leaves the deck load factor at 0 for
                 // this call and for later reads.
                 if (bx == 0)
-                    this.DeckLoadFactor().SetValue(0);
+                    this.Fyb.SetValue(0);
             }
 
             // The port and starboard deck edges are passed ahead of b and bx. The library splits
             // the result into port, starboard and combined wave pressures.
-            result = CGD.CalculatePdyi(this.PortDeckEdgeY().GetValue(), this.StbdDeckEdgeY().GetValue(), b, bx, assessment, loadScenario, loadCase,
-                                      this.Length().GetValue(), z, tlc, m_density.GetValue(),
-                                      fps, cw, this.Breadth().GetValue(), l, ft, y,
-                                      theta, this.BlockCoefficient().GetValue(), this.DeckLoadFactor().GetValue(),
+            result = ExternalLoadFormula_April2013.DynamicDeckPressure_Pd(this.AkaOSA.Value, this.DeckPressureCoefficient.Value, b, bx, assessment, loadScenario, loadCase,
+                                      this.PDeck.Value, z, tlc, m_density.Value,
+                                      fps, cw, this.L0.Value, l, ft, y,
+                                      theta, this.Fybl.Value, this.Fyb.Value,
                                       fxl, cb, tTheta, yb, out fnl, out fh, out ka, out kp, out lamda,
                                       out fyz, out phs, out pwwl, out pwdPort, out pwdStarBoard, out pw);
             

@@ -75,7 +75,7 @@ namespace Csrs.RuleEngine
 
         public HullGirderShearAssessment(SectionModel section)
         {
-            m_ppmodel = DataModelInterface.PrincipleParticulars;
+            m_ppmodel = PrincipleParticularsModel.Instance;
             m_shearForce = new ShearForce();
             m_currentSection = section;
             m_hullGirderShearAsses = new HullGirderShearAssessmentFormula_July2012();
@@ -89,9 +89,7 @@ namespace Csrs.RuleEngine
             m_tauhPermissible = 0;
             m_fwdAndAftBulkhead = new List<BHDInformationDHOT>();
             m_netThickness = 0;
-            // Called for its effect on DataModelInterface; the result is not stored, and
-            // m_fwdAndAftBulkhead stays an empty list here.
-            DataModelInterface.getFwdAftBHDInformationDHOT();
+            // The forward and aft bulkheads stay an empty list here.
             m_lstk = 0;
             QswMinPosValues = new Dictionary<int, DataAttribute<double>>();
             QswMinNegValues = new Dictionary<int, DataAttribute<double>>();
@@ -353,7 +351,7 @@ namespace Csrs.RuleEngine
                 // section's number, and reading .Value then throws, so every strake of these types
                 // needs an entry for the section.
                 double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
-                    strake.GrossThicknessList.Find(p => p.AreaSequenceNumber == m_currentSection.SectionNo).Value -
+                    strake.Thickness.Value.GetValueOrDefault() -
                     strake.NetThickness.Value / 2);
 
                 // The four strake types are kept in separate lists, so a strake is counted once as
@@ -369,7 +367,7 @@ namespace Csrs.RuleEngine
             {
                 double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
                 double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
-                    strake.GrossThicknessList.Find(p => p.AreaSequenceNumber == m_currentSection.SectionNo).Value -
+                    strake.Thickness.Value.GetValueOrDefault() -
                     strake.NetThickness.Value / 2);
                 a1SS = a1SS + areaTmp;
                 this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
@@ -382,7 +380,7 @@ namespace Csrs.RuleEngine
             {
                 double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
                 double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
-                    strake.GrossThicknessList.Find(p => p.AreaSequenceNumber == m_currentSection.SectionNo).Value -
+                    strake.Thickness.Value.GetValueOrDefault() -
                     strake.NetThickness.Value / 2);
                 a1SH = a1SH + areaTmp;
                 this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
@@ -400,7 +398,7 @@ namespace Csrs.RuleEngine
                 {
                     double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
                     double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
-                        strake.GrossThicknessList.Find(p => p.AreaSequenceNumber == m_currentSection.SectionNo).Value -
+                        strake.Thickness.Value.GetValueOrDefault() -
                         strake.NetThickness.Value / 2);
                     a1GW = a1GW + areaTmp;
                     this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
@@ -413,6 +411,14 @@ namespace Csrs.RuleEngine
             // appears when low-priority trace is filtered out.
             this.Trace(string.Format(" Total Area --- A1N50 : {0}", A1AtN50),  EnumCategory.HGSFormulaApproval, EnumPriority.Medium);
             
+        }
+
+        /// <summary>
+        /// Traces a step of the shear assessment to the log.
+        /// </summary>
+        private void Trace(string message, EnumCategory category, EnumPriority priority)
+        {
+            Csrs.Common.CsrsFrameworkHelper.Log(message, category, priority);
         }
     }
 }

@@ -76,6 +76,9 @@ namespace Csrs.RuleEngine
             return area;
         }
 
+        /// <summary>The shear area of a side shell strake: its height by its thickness (the form the assessment calls).</summary>
+        public double AreaOfSideShellFormula(double height, double thickness) => Area(height, thickness);
+
         public double CalcPstk(double density, double httk)
         {
             double pstk = 0;

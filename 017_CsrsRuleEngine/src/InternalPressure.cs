@@ -83,6 +83,40 @@ namespace Csrs.RuleEngine
             SetupDecisionTables();
         }
 
+        /// <summary>
+        /// Prepares the internal pressure for a load point of a compartment: the load point the
+        /// rules read and the liquid density factor fcd.
+        /// </summary>
+        public void SetupInternalPressure(Point3D loadPoint, CompartmentInformation compartment)
+        {
+            this.LoadPoint = loadPoint;
+            this.Compartment = compartment;
+            this.m_fcd.Value = InternalLoadsFormula_July2012.FcdInternalPressure();
+        }
+
+        public Point3D LoadPoint { get; private set; }
+
+        public CompartmentInformation Compartment { get; private set; }
+
+        /// <summary>
+        /// The pressure type that Calculate runs the rule of.
+        /// </summary>
+        public InternalPressureType CargoCarried { get; set; }
+
+        /// <summary>
+        /// Builds the shared decision tables of the pieces of this class that are built: the
+        /// bulkhead position by corrugation, the loading condition by filling levels, the cargo
+        /// type by loading condition and the angle of repose by cargo type. The table of pressure
+        /// rules is built by InitInternalPressueDecTable (InternalPressure.2.cs, left out).
+        /// </summary>
+        private void SetupDecisionTables()
+        {
+            InitXDistanceBHDDecTable();
+            InitLoadingCondtionDecTable();
+            InitCargoTypeDecTable();
+            InitangleOfReposeDecTable();
+        }
+
         #endregion
         #endregion
     }

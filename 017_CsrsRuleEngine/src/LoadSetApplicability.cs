@@ -40,7 +40,7 @@ namespace Csrs.RuleEngine
             {
                 classNotation = EnumClassNotation.Oil;
             }
-            loadSet = LoadSetApplicabilityMatrix.GetData(shipType, loadSetId, classNotation);
+            loadSet = DesignLoadSetFormula_Oct2011.GetLoadSet(shipType, loadSetId, classNotation);
 
             return loadSet;
         }
@@ -65,7 +65,7 @@ namespace Csrs.RuleEngine
             // other strake gets null.
             if (strakeType == StrakeTypes.FloorAndGirder || strakeType == StrakeTypes.DoubleBottomStringer)
             {
-                loadSet = LoadSetApplicabilityMatrix.GetData(shipType, loadSetId, classNotation);
+                loadSet = DesignLoadSetFormula_Oct2011.GetLoadSetGirder(shipType, loadSetId, classNotation);
             }
 
             return loadSet;
@@ -96,25 +96,25 @@ namespace Csrs.RuleEngine
             // For a single-skin tanker whose topside tank holds SW ballast, the rows come from
             // OilCargo instead of the compartment's own content.
             if (shipType == ShipType.Tanker && !isDoubleSkin &&
-                    compartment.CompartmentType.GetValue() == CompartmentType.TopsideTank && compartment.Content.GetValue() == ContentType.SWBallast)
+                    compartment.CompartmentType.Value == CompartmentType.TopsideTank && compartment.ContentType.Value == ContentType.SWBallast)
             {
-                loadSets = LoadSetApplicabilityMatrix.GetData(shipType, ContentType.OilCargo, classNotation); // SWBallast(cell E52) and Tank Top(cell E24) Stringers (Alternate Design, i.e. IACS)
+                loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIds(shipType, ContentType.OilCargo, classNotation); // SWBallast(cell E52) and Tank Top(cell E24) Stringers (Alternate Design, i.e. IACS)
             }
             else
             {
-                loadSets = LoadSetApplicabilityMatrix.GetData(shipType, compartment.Content.GetValue(), classNotation);
+                loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIds(shipType, compartment.ContentType.Value, classNotation);
             }
 
             // loadSets comes from the matrix and is changed in place below. The code assumes
             // GetData gives a non-null list here; Add and Remove would throw on null.
             if (shipType == ShipType.Tanker)
             {
-                if (compartment.Content.GetValue() == ContentType.OIL || compartment.Content.GetValue() == ContentType.ClnBallast)
+                if (compartment.ContentType.Value == ContentType.OIL || compartment.ContentType.Value == ContentType.ClnBallast)
                 {
                     // The extra floor sets are added only when the section's hold exists and has
                     // an inner bottom.
-                    Hold hold = (Hold)m_nonRuleManager.HoldManager.GetHoldData(sectionId, false);
-                    if (hold != null && hold.IsHoldFittedWithInnerBottom.GetValue())
+                    SectionModel holdSection = LongModelinglModel.Instance.GetSection(sectionId);
+                    if (holdSection != null && holdSection.StrakeList.Any(p => p.MemberType.Value == StrakeTypes.InnerBottom))
                     {
                         // check for Floors (FAG & DBS)
                         if (strakeType == StrakeTypes.FloorsFAG || strakeType == StrakeTypes.FloorsDBS
@@ -129,40 +129,40 @@ namespace Csrs.RuleEngine
 
             if (strakeType == StrakeTypes.DeckLongitudinalFAG)
             {
-                if (compartment.Content.GetValue() == ContentType.IOil || compartment.Content.GetValue() == ContentType.CargoHFO || compartment.Content.GetValue() == ContentType.CargoAndProcessHFO)
+                if (compartment.ContentType.Value == ContentType.IOil || compartment.ContentType.Value == ContentType.CargoHFO || compartment.ContentType.Value == ContentType.CargoAndProcessHFO)
                 {
-                    DeckLoadingModel decLoadingModel = PrescriptiveScantlingsMatrix.GetDeckLoadingModel();
+                    DeckLoadingModel decLoadingModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel;
                     // Whatever the deck loading data holds, VacuumDeckFuel is always dropped for
                     // these contents. The fuel heel sets are then added only if a heel or content
                     // load reaches the member's span.
                     loadSets.Remove(EnumLoadSetId.VacuumDeckFuel);
 
-                    if (decLoadingModel != null && decLoadingModel.DeckLoading != null && decLoadingModel.DeckLoading.Contains(sectionId))
+                    if (decLoadingModel != null && decLoadingModel.DeckLoadColl != null && decLoadingModel.DeckLoadColl.ContainsKey(sectionId))
                     {
-                        ObservableCollectionExtention<DeckLoad> deckLoads = decLoadingModel.DeckLoading[sectionId];
+                        ObservableCollectionExtention<DeckLoad> deckLoads = decLoadingModel.DeckLoadColl[sectionId];
                         if (deckLoads != null)
                         {
-                            DeckLoad deckContentLoad = deckLoads.FirstOrDefault(p => p.LoadType.GetValue() == DeckLoadType.Content);
-                            DeckLoad heelLoad = deckLoads.FirstOrDefault(p => p.LoadType.GetValue() == DeckLoadType.Heel);
+                            DeckLoad deckContentLoad = deckLoads.FirstOrDefault(p => p.LoadType.Value == DeckLoadType.Content);
+                            DeckLoad heelLoad = deckLoads.FirstOrDefault(p => p.LoadType.Value == DeckLoadType.Heel);
 
                             // A heel height of zero or below means there is no heel load, so it is
                             // skipped.
-                            if (heelLoad != null && heelLoad.Height.GetValue() > 0)
+                            if (heelLoad != null && heelLoad.YLoc1.Value > 0)
                             {
                                 // Both ends are included, and startY and endY may come in either
                                 // order, so Min/Max give the member's vertical span. A heel height
                                 // of exactly startY counts as inside.
-                                if (heelLoad.Height.GetValue() >= Math.Min(startY, endY) && heelLoad.Height.GetValue() <= Math.Max(startY, endY)) //Y1,(y2)-between start yand Y2 we check the heel load position
+                                if (heelLoad.YLoc1.Value >= Math.Min(startY, endY) && heelLoad.YLoc1.Value <= Math.Max(startY, endY)) //Y1,(y2)-between start yand Y2 we check the heel load position
                                 {
                                     loadSets.Add(EnumLoadSetId.TankFuelHeelFuel);
                                     loadSets.Add(EnumLoadSetId.TankSideAtFuelHeel);
                                 }
                             }
 
-                            if (deckContentLoad != null && deckContentLoad.Height.GetValue() > 0)
+                            if (deckContentLoad != null && deckContentLoad.YLoc1.Value > 0)
                             {
-                                double deckContentLoadMinHeight = Math.Min(deckContentLoad.Height.GetValue(), deckContentLoad.RefHead.GetValue());
-                                double deckContentLoadMaxHeight = Math.Max(deckContentLoad.Height.GetValue(), deckContentLoad.RefHead.GetValue());
+                                double deckContentLoadMinHeight = Math.Min(deckContentLoad.YLoc1.Value, deckContentLoad.YLoc2.Value);
+                                double deckContentLoadMaxHeight = Math.Max(deckContentLoad.YLoc1.Value, deckContentLoad.YLoc2.Value);
                                 double startYmin = Math.Min(startY, endY);
                                 double startYmax = Math.Max(startY, endY);
                                 //If the deck content load height falls between start yand end Y (in z direction)
@@ -202,12 +202,12 @@ namespace Csrs.RuleEngine
                 {
                     // Bulk and ore carrier girders always use the CargoAndProcessHFO row, whatever
                     // the compartment's content.
-                    loadSets = LoadSetApplicabilityMatrix.GetData(shipType, ContentType.CargoAndProcessHFO, EnumClassNotation.Oil);
+                    loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIdsGirder(shipType, ContentType.CargoAndProcessHFO, EnumClassNotation.Oil);
                 }
 
                 if (shipType == ShipType.Tanker && ruleLength < 150)
                 {
-                    loadSets = LoadSetApplicabilityMatrix.GetData(shipType, compartment.Content.GetValue(), classNotation);
+                    loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIdsGirder(shipType, compartment.ContentType.Value, classNotation);
                 }
             }
 
@@ -222,7 +222,7 @@ namespace Csrs.RuleEngine
         {
             // Only internal pressure depends on the compartment, so a compartment change only
             // needs this setup. acceleration is not used here.
-            pressure.InternalPressure.SetupInternalPressure(structureType.Location.GetValue(), compartment);
+            pressure.IntPressure.SetupInternalPressure(structureType.Lcp, compartment);
         }
 
         /// <summary>
@@ -232,64 +232,58 @@ namespace Csrs.RuleEngine
         /// <param name="acceleration"></param>
         public void UpdateLodSetDependent(IStructureType structureType, CompartmentInformation compartment, Acceleration acceleration, LoadSet loadSet, HullGirderLoads hullGirderLoads, LocalScantling localScantling)
         {
-            PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
+            PrincipleParticularsModel principleParticulars = PrincipleParticularsModel.Instance;
 
             // The draught must be set before the dynamic acceleration setup and the hull girder
             // and local scantling setups, since those read loadSet.
-            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadCondition.GetValue(),
-                        loadSet.Id.GetValue(),
-                        structureType.Strake.GetValue(),
-                        principleParticulars.RuleLength.GetValue(),
-                        principleParticulars.Lopp.GetValue(),
-                        principleParticulars.ScantlingDraught.GetValue(),
-                        principleParticulars.SSLlimit.GetValue()));
+            loadSet.Draught.SetValue(acceleration.DraughtCalc(loadSet.LoadCondition.Value, loadSet.Id.Value, structureType.MemberType.Value,
+                        principleParticulars.ScantlingDraught.Value, principleParticulars.BallastDraught.Value,
+                        principleParticulars.HBDraught.Value, principleParticulars.NBDraught.Value));
 
             // Accelerations are worked out only for dynamic load sets. For static sets the
             // acceleration object keeps its previous values.
             if (loadSet.LoadType == LoadType.Dynamic)
             {
-                acceleration.SetupAcceleration(structureType, loadSet, compartment);
+                acceleration.CalculateLoadSetDependents(structureType, loadSet, compartment);
             }
 
             // setup the hull girder loads
-            hullGirderLoads.SetupHullGirderLoads(structureType, loadSet);
+            hullGirderLoads.CalculateLoadSetDependents(structureType, loadSet);
 
             // setup the local scantling loadings for the structure
-            localScantling.SetupLocalScantling(structureType, loadSet);
+            localScantling.CalculateLoadSetDependents(structureType, loadSet);
         }
 
         public void UpdateLodSetDependent(IStructureType structureType, LoadCombinationFactor lcf, Acceleration acceleration, LoadSet loadSet, Pressure pressure)
         {
             double drgdtlc = 0;
             double B = 0;
-            PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
+            PrincipleParticularsModel principleParticulars = PrincipleParticularsModel.Instance;
 
             // The draught is kept local here and only used for the breadth lookup. The external
             // pressure below reads loadSet.Draught, which an earlier UpdateLodSetDependent call
             // sets.
-            drgdtlc = acceleration.GetLoadingConditionDraught(loadSet.LoadCondition.GetValue(),
-                        loadSet.Id.GetValue(),
-                        structureType.Strake.GetValue(),
-                        principleParticulars.RuleLength.GetValue(),
-                        principleParticulars.Lopp.GetValue(),
-                        principleParticulars.ScantlingDraught.GetValue(),
-                        principleParticulars.SSLlimit.GetValue());
+            drgdtlc = acceleration.DraughtCalc(loadSet.LoadCondition.Value, loadSet.Id.Value, structureType.MemberType.Value,
+                        principleParticulars.ScantlingDraught.Value, principleParticulars.BallastDraught.Value,
+                        principleParticulars.HBDraught.Value, principleParticulars.NBDraught.Value);
 
             // B comes back as a half-breadth at the draught and frame position. It is doubled for
             // the full breadth Bx in the log line and the pressure setup.
-            m_dataQueryAPI.GetDraftbylccLLC(structureType.FramePosition.Lcc, drgdtlc, ref B);
-            CSRSLogger.Write(string.Format("Draught,tlc:{0}, BreadthAtDraught,Bx:{1} ", drgdtlc, (B * 2)), EnumCategory.DataBuilder, EnumPriority.Low);
-            pressure.ExternalPressure.SetupExternalPressure(structureType.CentrePoint.YCoordinate.GetValue(), structureType.CentrePoint.ZCoordinate.GetValue(), principleParticulars.COGY.GetValue(), B * 2,
-                    acceleration.RollAngle.GetValue(), lcf.ExternalFactor.GetValue(), loadSet.Draught.GetValue(), principleParticulars.COGZ.GetValue(),
-                    m_dataQueryAPI.GetPointbylcc(structureType.FramePosition.Lcc, false).ZCoordinate.GetValue() / 1000); // in m
+            double bx;
+            m_dataQueryAPI.GetBxValueBasedonTlc(structureType.SectionID.Value, drgdtlc, out bx);
+            B = bx / 2;
+            CsrsFrameworkHelper.Log(string.Format("Draught,tlc:{0}, BreadthAtDraught,Bx:{1} ", drgdtlc, (B * 2)), EnumCategory.DataBuilder, EnumPriority.Low);
+            pressure.ExtPressure.DynamicPressureComponents(structureType.Lcp.Y.Value, structureType.Lcp.Z.Value, principleParticulars.MouldedBreadth.Value, B * 2,
+                    acceleration.Ft.Value, lcf.Fxl.Value, loadSet.Draught.Value, principleParticulars.RuleLength.Value,
+                    m_dataQueryAPI.GetZFreeboardDeckAtSideBySectionId(structureType.SectionID.Value, false).Z.Value / 1000); // in m // in m
 
             // The ballast sea pressure is set only for deck longitudinal strakes whose load set
             // has the DeckFilling external pressure flag.
-            if (loadSet.ExtPressureFlag.HasFlag(ExternalPressureType.DeckFilling) && StrakeTypes.DeckLongitudinalFAG == structureType.Strake.GetValue())
+            if (loadSet.ExtPressureFlag.HasFlag(ExternalPressureType.DeckFilling) && StrakeTypes.DeckLongitudinalFAG == structureType.MemberType.Value)
             {
-                pressure.ExternalPressure.SetupBallastSea(principleParticulars.ShipType.GetValue(), structureType.Side.GetValue(), principleParticulars.Draftap.GetValue(),
-                    principleParticulars.COGX.GetValue(), principleParticulars.COGZ.GetValue(), structureType.CentrePoint.XCoordinate.GetValue(),
-                    m_dataQueryAPI.GetPointbylcc(structureType.FramePosition.Lcc, false).ZCoordinate.GetValue() / 1000, loadSet.Draught.GetValue());
+                pressure.ExtPressure.DynamicDeckPressureComponent(principleParticulars.FBType.Value, structureType.DeckLocation.Value, principleParticulars.FBLength.Value,
+                    principleParticulars.DllFreeboardLength.Value, principleParticulars.RuleLength.Value, structureType.Lcp.X.Value,
+                    m_dataQueryAPI.GetZFreeboardDeckAtSideBySectionId(structureType.SectionID.Value, false).Z.Value / 1000, loadSet.Draught.Value);
             }
         }
 
@@ -301,7 +295,7 @@ namespace Csrs.RuleEngine
         public void UpdateLodCaseDependent(IStructureType structureType, LoadSet loadSet, EnumLoadCase loadCase, HullGirderLoads hullGirderLoads)
         {
             // setup the hull girder loads for the specific case
-            hullGirderLoads.SetupLongitudinalSeaBendingMoment(structureType, loadSet, loadCase);
+            hullGirderLoads.CalculateLoadCaseDependents(structureType, loadSet, loadCase);
         }
 
         /// <summary>
@@ -312,29 +306,24 @@ namespace Csrs.RuleEngine
         /// <param name="acceleration"></param>
         public void UpdateLodSetDependent(IStructureType structureType, LoadSet loadSet, Acceleration acceleration, CompartmentInformation compartment)
         {
-            PrincipleParticularsModel principleParticulars = PrincipleParticularsModelMatrix.GetData();
+            PrincipleParticularsModel principleParticulars = PrincipleParticularsModel.Instance;
 
-            loadSet.Draught.SetValue(acceleration.GetLoadingConditionDraught(loadSet.LoadCondition.GetValue(),
-                        loadSet.Id.GetValue(),
-                        structureType.Strake.GetValue(),
-                        principleParticulars.RuleLength.GetValue(),
-                        principleParticulars.Lopp.GetValue(),
-                        principleParticulars.ScantlingDraught.GetValue(),
-                        principleParticulars.SSLlimit.GetValue()));
+            loadSet.Draught.SetValue(acceleration.DraughtCalc(loadSet.LoadCondition.Value, loadSet.Id.Value, structureType.MemberType.Value,
+                        principleParticulars.ScantlingDraught.Value, principleParticulars.BallastDraught.Value,
+                        principleParticulars.HBDraught.Value, principleParticulars.NBDraught.Value));
 
             // This overload sets the draught and the dynamic acceleration only, leaving the hull
             // girder and local scantling loads alone.
             if (loadSet.LoadType == LoadType.Dynamic)
             {
-                acceleration.SetupAcceleration(structureType, loadSet, compartment);
+                acceleration.CalculateLoadSetDependents(structureType, loadSet, compartment);
             }
         }
 
         public bool IsFD1FD2Applicable(ContentType contentType1, ContentType contentType2)
         {
-            // The hold content type is read from the shared helper instance, not passed in by the
-            // caller.
-            return PrescriptiveScantlingsMatrix.IsFD1FD2Applicable(NonRuleCalculationsModuleHelper.GetInstance().GetHoldContentType(), contentType1, contentType2);
+            // The ship type is read from the project, not passed in by the caller.
+            return DesignLoadSetFormula_Oct2011.IsFD1FD2Applicable(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault(), contentType1, contentType2);
         }
     }
 }

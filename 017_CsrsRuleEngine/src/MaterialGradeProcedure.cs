@@ -29,7 +29,8 @@ namespace Csrs.RuleEngine
             double A60MaxAllow = 0;
             bool isUpperChafeStrake = false;
 
-            IDataQueryAPI dataManager = ModelManager.Instance.Resolve<ModelManager>();
+            IDataQueryAPI dataManager = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+            m_strake = strake;
 
             // Strength groups are compared by their ToString text, so renaming an enum member
             // silently changes which branch is taken.
@@ -53,43 +54,43 @@ namespace Csrs.RuleEngine
             // The chafe, hoop and tanker-deck flags stay false and the allowables stay zero unless
             // their strake type applies, so MaterialGradeCalculation receives those defaults for
             // every other strake.
-            if (strake.Type == StrakeTypes.TopChafeStrake || strake.Type == StrakeTypes.TopChafeStrake2)
+            if (strake.MemberType.Value == StrakeTypes.TopChafeStrake || strake.MemberType.Value == StrakeTypes.TopChafeStrake2)
             {
-                isUpperChafeStrake = StrakeConn.IsUpperChafeStrake(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
+                isUpperChafeStrake = StrakeConn.IsUpperChafeStrake(dataManager, strake);
             }
 
-            if (strake.Type == StrakeTypes.Hoop)
+            if (strake.MemberType.Value == StrakeTypes.Hoop)
             {
-                isHoop = StrakeConn.IsHoop(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
-                isY1Continuous = StrakeConn.IsY1Continuous(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
+                isHoop = StrakeConn.IsHoop(dataManager, strake);
+                isY1Continuous = StrakeConn.IsY1Continuous(dataManager, strake);
             }
 
-            isExposed = StrakeConn.IsExposed(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
+            isExposed = StrakeConn.IsExposed(dataManager, strake);
 
             // The 0.5L position and the Y1 and A60 allowables are looked up only for deck strakes
             // on tankers.
-            if (ModelManager.GeneralShipData.Value.Typeofship == ShipType.Tanker)
+            if (Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value == ShipType.Tanker)
             {
-                if (strake.Type == StrakeTypes.Deck)
+                if (strake.MemberType.Value == StrakeTypes.Deck)
                 {
-                    isOutside05L = StrakeConn.IsOutside05L(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
+                    isOutside05L = StrakeConn.IsOutside05L(dataManager, strake);
 
-                    y1MaxAllow = StrakeConn.GetMaxAllowY1(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
-                    A60MaxAllow = StrakeConn.GetMaxAllowA60(dataManager, strake.StartFrame.Value, strake.EndFrame.Value);
+                    y1MaxAllow = StrakeConn.GetMaxAllowY1(dataManager, strake);
+                    A60MaxAllow = StrakeConn.GetMaxAllowA60(dataManager, strake);
                 }
             }
 
             // StartFrame, EndFrame, Type and Thickness are read with .Value, so a strake missing
             // any of them throws here instead of getting a grade.
-            materialGrade = MaterialGradeCalculation(strake.Type.Value, steelType, (double)strake.Thickness.Value,
+            materialGrade = MaterialGradeCalculation(strake.MemberType.Value.Value, steelType, (double)strake.Thickness.Value,
             (double)StrakeConn.ShipData.Lbp,
-            (double)StrakeConn.GetPanel(strake.StartFrame.Value).Breadth,
-            StrakeConn.GetDistanceFromBaseLine(dataManager, strake.StartFrame.Value, strake.EndFrame.Value),
-            StrakeConn.IsFracturedCapable(dataManager, strake.StartFrame.Value, strake.EndFrame.Value),
+            (double)StrakeConn.GetPanel(strake).Breadth,
+            StrakeConn.GetDistanceFromBaseLine(dataManager, strake),
+            StrakeConn.IsFracturedCapable(dataManager, strake),
             isExposed, isOutside05L,
             (double)strake.Y12ndM, (double)strake.A60, y1MaxAllow, A60MaxAllow,
-            StrakeConn.GetOuterBottomAdjacentStrake(dataManager, strake.StartFrame.Value, strake.EndFrame.Value, strake.Type.Value),
-            StrakeConn.GetBottomCollerplate(dataManager, strake.StartFrame.Value, strake.EndFrame.Value),
+            StrakeConn.GetOuterBottomAdjacentStrake(dataManager, strake, strake.MemberType.Value.Value),
+            StrakeConn.GetBottomCollerplate(dataManager, strake),
             isHoop, isY1Continuous, isUpperChafeStrake);
 
             return materialGrade;

@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
@@ -17,12 +18,12 @@ namespace Csrs.RuleEngine
         /// </summary>
         public Pressure()
         {
-            m_extPressure = DIContainer.Instance.Container.Resolve<ExternalPressure>(ApplicationScenario.Instance.CurrentScenarioName);
-            m_intPressure = DIContainer.Instance.Container.Resolve<InternalPressure>(ApplicationScenario.Instance.CurrentScenarioName);
+            m_extPressure = UnityInitializer.Resolver.Resolve<ExternalPressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            m_intPressure = UnityInitializer.Resolver.Resolve<InternalPressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             IntermediatePressure = new IntermediatePressure();
             // Reads the selected ship when the object is built, so a later change of ship is not
             // reflected in m_rulelength.
-            m_rulelength = Convert.ToDouble(IntegratedSystem.SelectedShip.ShipDims.RuleLength.Value);
+            m_rulelength = PrincipleParticularsModel.Instance.RuleLength.Value;
 
         }
         private readonly ExternalPressure m_extPressure;

@@ -115,30 +115,30 @@ namespace Csrs.RuleEngine
 
                         // Clear only the Regular assessment check validation msgs.
                         // Not the composite related & remove fixity related validation msgs.
-                        if (Global.Instance.TheValidationMsgDictionary.Count != 0)
+                        if (ValidationManager.ErrorList.Count != 0)
                         {
                             // Clearing runs only when every message has a non-empty FormKey. This
                             // keeps the StartsWith call below from meeting a null key. If any
                             // message lacks a key, nothing is cleared for this section.
-                            if (!Global.Instance.TheValidationMsgDictionary.Any(a => string.IsNullOrEmpty(a.FormKey)))
+                            if (!ValidationManager.ErrorList.Any(a => string.IsNullOrEmpty(a.FormKey)))
                             {
                                 // Clear only the Electronic checks related messages
-                                IEnumerable<CsrsValidationError> electronicChecksMsgs = Global.Instance.TheValidationMsgDictionary.Where(a => a.FormKey.StartsWith(section.n_id.ToString() + "RE"));
+                                IEnumerable<CsrsValidationError> electronicChecksMsgs = ValidationManager.ErrorList.Where(a => a.FormKey.StartsWith(section.SectionID.Value.ToString() + "RE"));
                                 if (electronicChecksMsgs != null)
                                 {                                
                                     // Of those, only the plate, stiffener and EPP local scantling
                                     // messages are removed. Other electronic check messages stay.
-                                    IEnumerable<CsrsValidationError> finalList = electronicChecksMsgs.Where(searchitem => searchitem.Rule.Equals(typeof(LocalScantlingPlate).Name)
-                                    || searchitem.Rule.Equals(typeof(LocalScantlingStiffener).Name)
-                                    || searchitem.Rule.Equals(typeof(LocalScantlingEPP).Name));
+                                    IEnumerable<CsrsValidationError> finalList = electronicChecksMsgs.Where(searchitem => searchitem.Model.Equals(typeof(LSStrake).Name)
+                                    || searchitem.Model.Equals(typeof(LSStiffener).Name)
+                                    || searchitem.Model.Equals(typeof(EPPModel).Name));
 
-                                    GlobalValidation.ClearValidationMessages(finalList);
+                                    foreach (CsrsValidationError message in finalList.ToList()) ValidationManager.RemoveError(message);
                                 }
                             }
                         }
 
                         // Execute the assessment
-                        Console.WriteLine(section.n_id);
+                        Console.WriteLine(section.SectionID.Value);
                         // Corrosion additions are computed before the section visit, so the
                         // scantling calculator works on the current corrosion values.
                         this.ProcessCorrosionAddition(section);
@@ -146,11 +146,11 @@ namespace Csrs.RuleEngine
 
                         totalExecTime.Stop();
 
-                        CsrsFrameworkHelper.Log(string.Format("For Section {0}, Local scantling assessment execution time - {1}", section.n_id.ToString(), totalExecTime.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+                        CsrsFrameworkHelper.Log(string.Format("For Section {0}, Local scantling assessment execution time - {1}", section.SectionID.Value.ToString(), totalExecTime.Elapsed), EnumCategory.Performance, EnumPriority.Low);
                     }
                     catch (Exception e)
                     {
-                        CsrsFrameworkHelper.Log(string.Format("For Section {0}, Local scantling assessment calculation failed", section.n_id.ToString()), e, EnumCategory.Exception, EnumPriority.Normal);
+                        CsrsFrameworkHelper.Log(string.Format("For Section {0}, Local scantling assessment calculation failed", section.SectionID.Value.ToString()), e, EnumCategory.Exception, EnumPriority.Normal);
                     }
                 }
                 CsrsFrameworkHelper.Log("Assessmet calculation Ended", EnumCategory.Other, EnumPriority.Normal);
@@ -198,7 +198,7 @@ namespace Csrs.RuleEngine
             {
                 // An id not found in the section yields null. Visiting null then throws inside
                 // Process, where it is logged, and the remaining ids still run.
-                StrakeModel strake= sectionModel.LStrakeModel.FirstOrDefault(a => a.n_id == id);
+                StrakeModel strake= sectionModel.StrakeList.FirstOrDefault(a => a.StrakeID.Value == id);
                 this.Process(strake, sectionModel);
             }
         }
@@ -286,7 +286,7 @@ namespace Csrs.RuleEngine
         {
             // Nodes, corrosion additions, materials and EPP geometry are prepared before the
             // bending assessment visits the results model.
-            this.PreAssessmentCalculations(section.n_id);
+            this.PreAssessmentCalculations(section.SectionID.Value);
 
             try
             {
@@ -305,12 +305,12 @@ namespace Csrs.RuleEngine
 
                 bendingScantlingExecTime.Stop();
 
-                CsrsFrameworkHelper.Log(string.Format("For Section {0}, Hull Girder assessment execution time - {1}", section.n_id.ToString(), bendingScantlingExecTime.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("For Section {0}, Hull Girder assessment execution time - {1}", section.SectionID.Value.ToString(), bendingScantlingExecTime.Elapsed), EnumCategory.Performance, EnumPriority.Low);
                 CsrsFrameworkHelper.Log("\r\n\r\nHullGirder Bending Assessment calculation ended", EnumCategory.Other, EnumPriority.Normal);
             }
             catch (Exception e)
             {
-                CsrsFrameworkHelper.Log(string.Format("For Section:{0} Hull Girder Assessment Calculation Failed", section.n_id.ToString()), e, EnumCategory.Exception, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("For Section:{0} Hull Girder Assessment Calculation Failed", section.SectionID.Value.ToString()), e, EnumCategory.Exception, EnumPriority.Low);
             }
             finally
             {
@@ -338,13 +338,13 @@ namespace Csrs.RuleEngine
 
                 corrosionAdditionCalcExecTime.Stop();
 
-                CsrsFrameworkHelper.Log(string.Format("For Section {0}, Corrosion calculation execution time - {1}", section.n_id.ToString(), corrosionAdditionCalcExecTime.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("For Section {0}, Corrosion calculation execution time - {1}", section.SectionID.Value.ToString(), corrosionAdditionCalcExecTime.Elapsed), EnumCategory.Performance, EnumPriority.Low);
             }
             catch (Exception e)
             {
                 // The label written to the log is the section id prefixed with "Longitudinal
                 // Assessment - ".
-                string name = "Longitudinal Assessment - " + section.n_id.ToString();
+                string name = "Longitudinal Assessment - " + section.SectionID.Value.ToString();
                 CsrsFrameworkHelper.Log(string.Format("For Section:{0} Corrosion Addition Calculation Failed",name), e, EnumCategory.Exception, EnumPriority.Low);
             }
             finally
@@ -366,7 +366,7 @@ namespace Csrs.RuleEngine
                 if (Composite.IntermediateCalc)
                 {
                     // An empty EPP list still reaches DoAssessment.
-                    List<EPPModel> eppList = section.LEPPModel;
+                    List<EPPModel> eppList = section.EppList;
                     foreach (EPPModel epp in eppList)
                     {
                         shearflowCalc.DoCalculation(epp);
@@ -382,7 +382,7 @@ namespace Csrs.RuleEngine
             }
             catch (Exception e)
             {
-                CsrsFrameworkHelper.Log(string.Format("For Section:{0} Hull Girder Shear Assessment Failed", section.n_id.ToString()), e, EnumCategory.Exception, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("For Section:{0} Hull Girder Shear Assessment Failed", section.SectionID.Value.ToString()), e, EnumCategory.Exception, EnumPriority.Low);
             }
             finally
             {
@@ -412,7 +412,7 @@ namespace Csrs.RuleEngine
             }
             catch (Exception e)
             {
-                CsrsFrameworkHelper.Log(string.Format("For Section:{0} Hull Girder Ultimate Assessment Failed", section.n_id.ToString()), e, EnumCategory.Exception, EnumPriority.Low);
+                CsrsFrameworkHelper.Log(string.Format("For Section:{0} Hull Girder Ultimate Assessment Failed", section.SectionID.Value.ToString()), e, EnumCategory.Exception, EnumPriority.Low);
             }
             finally
             {
@@ -428,15 +428,15 @@ namespace Csrs.RuleEngine
                 SectionModel section = null;
                 section = GetSectionById(sectionID);
 
-                foreach (EPPModel epp in section.LEPPModel)
+                foreach (EPPModel epp in section.EppList)
                 {
                     CsrsFrameworkHelper.Log(string.Format("EppId:{0}, EPPFrameSystem:{1}, StartY:{2}, StartZ:{3}, EndY:{4}, EndZ:{5}",
-                        epp.s_label,
-                        epp.s_EPPFrameSystem,
-                        epp.EPPStartPointYInM.n_Value,
-                        epp.EPPStartPointZInM.n_Value,
-                        epp.EPPEndPointYInM.n_Value,
-                        epp.EPPEndPointZInM.n_Value), EnumCategory.Other, EnumPriority.Extreme);
+                        epp.EPPLabel.Value,
+                        epp.EPPFrameSystem.Value,
+                        epp.StartY.Value,
+                        epp.StartZ.Value,
+                        epp.EndY.Value,
+                        epp.EndZ.Value), EnumCategory.Other, EnumPriority.Extreme);
 
                     CsrsFrameworkHelper.Log(string.Format("EPPLength(m):{0}, EPPBreadth(mm): {1} ",
                    epp.EPPLength.n_Value, epp.EPPBreadth.n_Value), EnumCategory.Other, EnumPriority.Extreme);
@@ -446,67 +446,67 @@ namespace Csrs.RuleEngine
                 //Section Model Properties Log
                 CsrsFrameworkHelper.Log("\r\n\r\n Sectional Properties Logging started",EnumCategory.Other,EnumPriority.Normal);
                 // Sectional properties are logged only when both the gross and the net sets exist.
-                if (section.GrossProperties != null && section.NetProperties != null)
+                if (section.SectProp_Grs != null && section.SectProp_Net != null)
                 {
                     CsrsFrameworkHelper.Log(string.Format("\r\n\r\nSectional Properties Gross Values \r\nArea:{0},\r\nNeutral axis Z:{1},\r\nNeutral axis Y:{2},\r\nMoment Of Inertia about Y axis:{3},\r\nMoment Of Inertia about Z axis:{4},\r\nMoment Of Inertia about YZ axis:{5},\r\nScetion Modulus for Top:{6},\r\nSection Modulus for Bottom:{7},\r\nSection Modulus about Y axis:{8}\r\n\r\n",
-                            section.GrossProperties.m_Area,
-                            section.GrossProperties.m_NAz,
-                            section.GrossProperties.m_NAy,
-                            section.GrossProperties.m_Iyy,
-                            section.GrossProperties.m_Izz,
-                            section.GrossProperties.m_Iyz,
-                            section.GrossProperties.m_SMtop,
-                            section.GrossProperties.m_SMbot,
-                            section.GrossProperties.m_SMyy), EnumCategory.Other, EnumPriority.Normal);
+                            section.SectProp_Grs.m_Area,
+                            section.SectProp_Grs.m_NAz,
+                            section.SectProp_Grs.m_NAy,
+                            section.SectProp_Grs.m_Iyy,
+                            section.SectProp_Grs.m_Izz,
+                            section.SectProp_Grs.m_Iyz,
+                            section.SectProp_Grs.m_SMtop,
+                            section.SectProp_Grs.m_SMbot,
+                            section.SectProp_Grs.m_SMyy), EnumCategory.Other, EnumPriority.Normal);
 
                     CsrsFrameworkHelper.Log(string.Format("\r\n\r\nSectional Properties Net Values \r\nArea:{0},\r\nNeutral axis Z:{1},\r\nNeutral axis Y:{2},\r\nMoment Of Inertia about Y axis:{3},\r\nMoment Of Inertia about Z axis:{4},\r\nMoment Of Inertia about YZ axis:{5},\r\nScetion Modulus for Top:{6},\r\nSection Modulus for Bottom:{7},\r\nSection Modulus about Y axis:{8}\r\n\r\n",
-                           section.NetProperties.m_Area,
-                           section.NetProperties.m_NAz,
-                           section.NetProperties.m_NAy,
-                           section.NetProperties.m_Iyy,
-                           section.NetProperties.m_Izz,
-                           section.NetProperties.m_Iyz,
-                           section.NetProperties.m_SMtop,
-                           section.NetProperties.m_SMbot,
-                           section.NetProperties.m_SMyy), EnumCategory.Other, EnumPriority.Normal);
+                           section.SectProp_Net.m_Area,
+                           section.SectProp_Net.m_NAz,
+                           section.SectProp_Net.m_NAy,
+                           section.SectProp_Net.m_Iyy,
+                           section.SectProp_Net.m_Izz,
+                           section.SectProp_Net.m_Iyz,
+                           section.SectProp_Net.m_SMtop,
+                           section.SectProp_Net.m_SMbot,
+                           section.SectProp_Net.m_SMyy), EnumCategory.Other, EnumPriority.Normal);
 
                 }
                 CsrsFrameworkHelper.Log("\r\n\r\n Sectional Properties Logging Ended", EnumCategory.Other, EnumPriority.Normal);
 
-                CsrsFrameworkHelper.Log(string.Format("\r\n\r\n Corossion Addition Logging started for section:{0}", section.n_id), EnumCategory.Other, EnumPriority.Normal);
+                CsrsFrameworkHelper.Log(string.Format("\r\n\r\n Corossion Addition Logging started for section:{0}", section.SectionID.Value), EnumCategory.Other, EnumPriority.Normal);
                 LocalScantlingResultsModel lsSection = GetLocalScantlingResultsModel();
                 if (lsSection != null)
                 {
-                    if (lsSection.LsStrakeItems != null)
+                    if (lsSection.LSStrakes != null)
                     {
-                        foreach (LSStrake _lsStrake in lsSection.LsStrakeItems)
+                        foreach (LSStrake _lsStrake in lsSection.LSStrakes)
                         {
                             // A strake id with no matching strake makes FirstOrDefault return
                             // null. Reading s_name then throws, which ends the logging through the
                             // outer catch.
-                            CsrsFrameworkHelper.Log(string.Format("StrakeId:{0}, Strake Name:{1}, Corrosion Value:{2}", _lsStrake.n_StrakeID, section.LStrakeModel.FirstOrDefault(searchItem => searchItem.n_id == _lsStrake.n_StrakeID).s_name, _lsStrake.n_CorrAddition), EnumCategory.Other, EnumPriority.Normal);
+                            CsrsFrameworkHelper.Log(string.Format("StrakeId:{0}, Strake Name:{1}, Corrosion Value:{2}", _lsStrake.StrakeID.Value, section.StrakeList.FirstOrDefault(searchItem => searchItem.StrakeID.Value == _lsStrake.StrakeID.Value).StrakeName.Value, _lsStrake.CorrosionAddition.Value), EnumCategory.Other, EnumPriority.Normal);
                         }
                     }
-                    if (lsSection.LsStiffenerItems != null)
+                    if (lsSection.LSStiffeners != null)
                     {
                         StiffenerProperty stiffener = null;
-                        foreach (LSStiffener _lsStiffener in lsSection.LsStiffenerItems)
+                        foreach (LSStiffener _lsStiffener in lsSection.LSStiffeners)
                         {
                             // The value -1 marks a stiffener id not found in the section, so it is
                             // still logged with placeholder coordinates.
                             double y = -1; double z = -1;
-                            stiffener = section.LStiffenerProperty.FirstOrDefault(searchItem => searchItem.n_id == _lsStiffener.n_StiffenerID);
+                            stiffener = section.StiffenersList.FirstOrDefault(searchItem => searchItem.StiffenerID.Value == _lsStiffener.StiffenerID.Value);
                             if (stiffener != null)
                             {
-                                y = stiffener.n_YposInMM;
-                                z = stiffener.n_ZposInMM;
+                                y = stiffener.StiffenerY.Value;
+                                z = stiffener.StiffenerZ.Value;
                             }
                             CsrsFrameworkHelper.Log(string.Format("StiffenerId:{0}, StiffenerY:{1}, StiffenerZ:{2}, Corrosion Value:{3}",
-                                _lsStiffener.n_StiffenerID, y, z, _lsStiffener.n_CorrAddition), EnumCategory.Other, EnumPriority.Normal);
+                                _lsStiffener.StiffenerID.Value, y, z, _lsStiffener.CorrosionAddition.Value), EnumCategory.Other, EnumPriority.Normal);
                         }
                     }
                 }
-                CsrsFrameworkHelper.Log(string.Format("Corossion Addition Logging ended for section:{0}", section.n_id), EnumCategory.Other, EnumPriority.Normal);
+                CsrsFrameworkHelper.Log(string.Format("Corossion Addition Logging ended for section:{0}", section.SectionID.Value), EnumCategory.Other, EnumPriority.Normal);
             }
             catch (Exception ee)
             {
@@ -518,8 +518,8 @@ namespace Csrs.RuleEngine
         {
             // The procedure is resolved under the current section's rule version. Only craft ship
             // types load anything.
-            SectionProcedure sectionProcedure = ContainerConfiguration.Container.Resolve<SectionProcedure>(GlobalHelper.CurrentSection.IRuleVersion.ToString());
-            if (GlobalHelper.CurrentSection.ShipType == ShipType.Craft)
+            SectionProcedure sectionProcedure = ContainerConfiguration.Container.Resolve<SectionProcedure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value == ShipType.Craft)
                 sectionProcedure.LoadCalcualtionForCraft(section);
         }
 
@@ -536,42 +536,42 @@ namespace Csrs.RuleEngine
             IDataQueryAPI api = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             // Only the first section with IsAssessedSection set is used. Any other flagged
             // sections are ignored.
-            section = Global.Instance.LSectionModel.FirstOrDefault(a => a.IsAssessedSection);
+            section = LongModelinglModel.Instance.SectionList.FirstOrDefault(a => a.IsMidShipSection.Value);
             List<StrakeModel> midholdStrakes = null;
             if (section != null)
             {
-                double deckZPosInM = api.GetDeckZPositionInM(section.n_id);
+                double deckZPosInM = api.GetDeckZPositionInM(section.SectionID.Value);
 
                 // The second argument 0 is passed as it stands. The result chooses between
                 // deck-based breadths and the centreline girder breadth.
-                if(api.IsApplicable(section.n_id, 0))
+                if(api.IsApplicable(section.SectionID.Value, 0))
                 {
                     // Find Breadth
                     midholdStrakes = null;
-                    midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.Deck_Stb).ToList();
+                    midholdStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Deck_Stb).ToList();
                     if (midholdStrakes != null && midholdStrakes.Count > 0)
                     {
                         // OrderBy applied twice is a stable re-sort, so the end Z becomes the
                         // primary key and the start Z only breaks ties. The starboard deck strake
                         // picked is the one with the lowest end Z.
-                        StrakeModel tempStrake = midholdStrakes.OrderBy(a => a.n_DefaultZPosition).OrderBy(a => a.n_DefaultZEndPosition).FirstOrDefault();
+                        StrakeModel tempStrake = midholdStrakes.OrderBy(a => a.StartZ.Value).OrderBy(a => a.EndZ.Value).FirstOrDefault();
                         if (tempStrake != null)
                         {
-                            breadth_stb = Math.Max(tempStrake.n_DefaultYPosition, tempStrake.n_DefaultYEndPosition);
+                            breadth_stb = Math.Max(tempStrake.StartY.Value, tempStrake.EndY.Value);
                         }
                     }
 
                     midholdStrakes = null;
-                    midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.Deck).ToList();
+                    midholdStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Deck).ToList();
                     if (midholdStrakes != null && midholdStrakes.Count > 0)
                     {
                         // Same stable double sort as the starboard case, but descending. The deck
                         // strake with the highest end Z wins, with ties broken by the highest
                         // start Z.
-                        StrakeModel tempStrake = midholdStrakes.OrderByDescending(a => a.n_DefaultZPosition).OrderByDescending(a => a.n_DefaultZEndPosition).FirstOrDefault();
+                        StrakeModel tempStrake = midholdStrakes.OrderByDescending(a => a.StartZ.Value).OrderByDescending(a => a.EndZ.Value).FirstOrDefault();
                         if (tempStrake != null)
                         {
-                            breadth_port = Math.Max(tempStrake.n_DefaultYPosition, tempStrake.n_DefaultYEndPosition);
+                            breadth_port = Math.Max(tempStrake.StartY.Value, tempStrake.EndY.Value);
                         }
                     }
 
@@ -584,7 +584,7 @@ namespace Csrs.RuleEngine
                 {
                     // Find the breadth of centreline Girder  
                     midholdStrakes = null;
-                    midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.CenterlineGirder).ToList();
+                    midholdStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.CenterlineGirder).ToList();
                     if (midholdStrakes != null && midholdStrakes.Count > 0)
                     {
                         StrakeModel tempStrake = midholdStrakes.FirstOrDefault();
@@ -593,39 +593,39 @@ namespace Csrs.RuleEngine
                             // The centreline girder's largest Y is doubled to give the full
                             // breadth, then converted from mm to metres. For example, 1500 gives
                             // bh = 3.0.
-                            bh = Math.Max(tempStrake.n_DefaultYPosition, tempStrake.n_DefaultYEndPosition) * 2 / 1000;
+                            bh = Math.Max(tempStrake.StartY.Value, tempStrake.EndY.Value) * 2 / 1000;
                         }
                     }
                 }
 
                 // Find HHPL for light haul
                 midholdStrakes = null;
-                midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.Deck).ToList();
+                midholdStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Deck).ToList();
                 if (midholdStrakes != null && midholdStrakes.Count > 0)
                 {
                     // This picks the topmost Deck strake, ordered by end Z and then by start Z. It
                     // is the same choice as the port breadth lookup above.
-                    StrakeModel lightHaulStrake = midholdStrakes.OrderByDescending(a => a.n_DefaultZPosition).OrderByDescending(a => a.n_DefaultZEndPosition).FirstOrDefault();
+                    StrakeModel lightHaulStrake = midholdStrakes.OrderByDescending(a => a.StartZ.Value).OrderByDescending(a => a.EndZ.Value).FirstOrDefault();
                     if (lightHaulStrake != null)
                     {
                         // The strake's highest Z minus the deck Z, divided by 1000. A section with
                         // no Deck strake leaves hhpl at 0.
-                        hhpl = ((Math.Max(lightHaulStrake.n_DefaultZPosition, lightHaulStrake.n_DefaultZEndPosition) - deckZPosInM) / 1000.00);
+                        hhpl = ((Math.Max(lightHaulStrake.StartZ.Value, lightHaulStrake.EndZ.Value) - deckZPosInM) / 1000.00);
                     }
                 }
 
                 // Find BIB
                 midholdStrakes = null;
-                midholdStrakes = section.LStrakeModel.Where(a => a.n_StrakeType == StrakeTypes.InnerBottom).ToList();
+                midholdStrakes = section.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.InnerBottom).ToList();
                 if (midholdStrakes != null && midholdStrakes.Count > 0)
                 {
                     // This picks the Inner_Bottom strake that reaches furthest outboard, ordered
                     // by end Y and then by start Y. Its largest Y is doubled and converted from mm
                     // to metres.
-                    StrakeModel tempStrake = midholdStrakes.OrderByDescending(a => a.n_DefaultYPosition).OrderByDescending(a => a.n_DefaultYEndPosition).FirstOrDefault();
+                    StrakeModel tempStrake = midholdStrakes.OrderByDescending(a => a.StartY.Value).OrderByDescending(a => a.EndY.Value).FirstOrDefault();
                     if (tempStrake != null)
                     {
-                        bib = Math.Max(tempStrake.n_DefaultYPosition, tempStrake.n_DefaultYEndPosition) * 2 / 1000;
+                        bib = Math.Max(tempStrake.StartY.Value, tempStrake.EndY.Value) * 2 / 1000;
                     }
                 }
             }
@@ -653,28 +653,28 @@ namespace Csrs.RuleEngine
                 this.ProcessCorrosionAddition(section);
 
                 double mLineRY = 0, mLineLY = 0;
-                nrMgr.Section2NodesManager.MatchNodes2Section(section.n_id);
-                nrMgr.Section2NodesManager.UpdateNodes(section.n_id);
+                nrMgr.Section2NodesManager.MatchNodes2Section(section.SectionID.Value);
+                nrMgr.Section2NodesManager.UpdateNodes(section.SectionID.Value);
                 // Both m-line values start at 0 and are filled by reference. The right value goes
                 // to Bi and the left value goes to Bj.
-                nrMgr.MProofFactorCalculator.CalculateMLines(ref mLineRY, ref mLineLY, section.n_FrameNumber, section.n_XLocation.n_Value.Value);
+                nrMgr.MProofFactorCalculator.CalculateMLines(ref mLineRY, ref mLineLY, section.FrameNo.Value, section.X.Value);
 
-                section.Bi.n_Value = mLineRY;
-                section.Bj.n_Value = mLineLY;
+                section.Bi.Value = mLineRY;
+                section.Bj.Value = mLineLY;
 
-                Point3D lmidPoint = modelApi.GetHullGirderPMLPosition(section.n_id);
+                Point3D lmidPoint = modelApi.GetHullGirderPMLPosition(section.SectionID.Value);
                 // Passing false returns the starboard position; the default call returns the port
                 // position.
-                Point3D rmidPoint = modelApi.GetHullGirderPMLPosition(section.n_id, false);
+                Point3D rmidPoint = modelApi.GetHullGirderPMLPosition(section.SectionID.Value, false);
                 if(lmidPoint != null)
                 {
                     // Z is converted from mm to metres. A null point leaves the existing neutral
                     // axis value unchanged.
-                    section.NeturalAxisLen_PortSide.n_Value = (lmidPoint.Z / 1000.00);                    
+                    section.NeturalAxisLen_PortSide.Value = (lmidPoint.Z.Value / 1000.00);                    
                 }
                 if(rmidPoint != null)
                 {
-                    section.NeturalAxisLen_StbSide.n_Value = (rmidPoint.Z / 1000.00);
+                    section.NeturalAxisLen_StbSide.Value = (rmidPoint.Z.Value / 1000.00);
                 }
 
                 // Each LCP check has its own try. A failure in one does not skip the other or the
@@ -682,79 +682,79 @@ namespace Csrs.RuleEngine
                 try
                 {
                     /*EPP LCP*/
-                    GlobalValidation.CheckEppLCP(section.n_id);
+                    GlobalValidation.CheckEppLCP(section.SectionID.Value);
                 }
                 catch (Exception e)
                 {
-                    CsrsFrameworkHelper.Log(string.Format("EPP LCP calculation failed for Section:{0}", section.n_id), e, EnumCategory.Exception, EnumPriority.Low);
+                    CsrsFrameworkHelper.Log(string.Format("EPP LCP calculation failed for Section:{0}", section.SectionID.Value), e, EnumCategory.Exception, EnumPriority.Low);
                 }
 
 
                 try
                 {
                     /*Stiffener LCP*/
-                    GlobalValidation.CheckStiffenerLCP(section.n_id);
+                    GlobalValidation.CheckStiffenerLCP(section.SectionID.Value);
                 }
                 catch (Exception e)
                 {
-                    CsrsFrameworkHelper.Log(string.Format("Stiffener LCP calculation failed for Section:{0}", section.n_id), e, EnumCategory.Exception, EnumPriority.Low);
+                    CsrsFrameworkHelper.Log(string.Format("Stiffener LCP calculation failed for Section:{0}", section.SectionID.Value), e, EnumCategory.Exception, EnumPriority.Low);
                 }
 
-                foreach (StrakeModel strake in section.LStrakeModel)
+                foreach (StrakeModel strake in section.StrakeList)
                 {
                     try
                     {
                         // Frame web strakes are skipped entirely. They keep their section id,
                         // material grade and EPP list as they were.
-                        if (strake.n_StrakeType == StrakeTypes.FrameWeb)
+                        if (strake.MemberType.Value == StrakeTypes.FrameWeb)
                             continue;
-                        strake.n_SectionID = section.n_id;
-                        MaterialModel material = GetMaterialById(strake.MaterialID);
+                        strake.SectionID.Value = section.SectionID.Value;
+                        MaterialModel material = GetMaterialById(strake.MaterialID.Value);
                         if (material != null)
                         {
-                            strake.s_MaterialGrade = material.s_MaterialGrade.n_Value;
+                            strake.Material.Value = material.MaterialName.Value;
                         }
                         else
                         {
                             // A missing material leaves an empty grade and is logged, and the
                             // strake is still processed.
-                            strake.s_MaterialGrade = string.Empty;
-                            CsrsFrameworkHelper.Log(string.Format("Material does not exist for Section:{0},StrakeID:{1},StrakeName:{2}", section.n_id, strake.n_id, strake.s_name), EnumCategory.Exception, EnumPriority.Low);
+                            strake.Material.Value = string.Empty;
+                            CsrsFrameworkHelper.Log(string.Format("Material does not exist for Section:{0},StrakeID:{1},StrakeName:{2}", section.SectionID.Value, strake.StrakeID.Value, strake.StrakeName.Value), EnumCategory.Exception, EnumPriority.Low);
                         }
 
                         // The list is reset first, so a strake with no EPP index entry ends with
                         // an empty list rather than a stale one.
-                        strake.EPPModelList = new List<EPPModel>();
-                        if (section.EPPIndexToProps.ContainsKey(strake.n_id))
+                        strake.EppList = new List<EPPModel>();
+                        if (section.EppIDlistForStrakeID.ContainsKey(strake.StrakeID.Value))
                         {
                             // get list of index, then get epp objects
-                            List<int> eppList = section.EPPIndexToProps[strake.n_id];
+                            List<int> eppList = section.EppIDlistForStrakeID[strake.StrakeID.Value];
                             // The EPPs are kept in the order of LEPPModel, not the order of the
                             // index list.
-                            List<EPPModel> modelList = section.LEPPModel.Where(p => eppList.Contains(p.n_id)).ToList();
-                            strake.EPPModelList = modelList;
+                            List<EPPModel> modelList = section.EppList.Where(p => eppList.Contains(p.EPPId.Value)).ToList();
+                            strake.EppList = modelList;
                         }
 
                         // Lateral support is read once per strake and copied to every EPP on it.
-                        bool isLaterallySupported = modelApi.GetIsLaterallySupported(section.n_id, strake.n_id);
-                        foreach (EPPModel epp in strake.EPPModelList)
+                        bool isLaterallySupported = modelApi.GetIsLaterallySupported(section.SectionID.Value, strake.StrakeID.Value);
+                        foreach (EPPModel epp in strake.EppList)
                         {
                             // Failures are caught per EPP and per strake, so one bad item does not
                             // stop the rest of the section.
                             try
                             {
-                                epp.IsLateralySupported.n_Value = isLaterallySupported;
-                                epp.n_SectionID = section.n_id;
+                                epp.IsLateralySupported.Value = isLaterallySupported;
+                                epp.SectionID.Value = section.SectionID.Value;
                                 // The strake type is cast to nullable and unwrapped to fit the
                                 // EPP's StrakeType value.
-                                epp.StrakeType.n_Value = ((StrakeTypes?)strake.n_StrakeType).Value;
-                                epp.Ctf.n_Value = Convert.ToDouble(epp.EPPBreadth.n_Value);
-                                epp.LCP.n_Value = strake.LCP;
-                                epp.MaterialID.n_Value = strake.MaterialID;
+                                epp.MemberType.Value = strake.MemberType.Value.Value;
+                                epp.Ctf.Value = Convert.ToDouble(epp.EPPBreadth.Value);
+                                epp.LCP.Value = strake.LCP;
+                                epp.MaterialID.Value = strake.MaterialID.Value;
                                 // The EPP unique id is set equal to its own id.
-                                epp.n_EPPUID = epp.n_id;
+                                epp.n_EPPUID = epp.EPPId.Value;
 
-                                Point3D eppGeometryPoint = modelApi.GetEppGeometryPoint(section.n_id, epp.n_id);
+                                Point3D eppGeometryPoint = modelApi.GetEppGeometryPoint(section.SectionID.Value, epp.EPPId.Value);
 
                                 double x = 0, y = 0, z = 0;
                                 if (eppGeometryPoint != null)
@@ -762,16 +762,16 @@ namespace Csrs.RuleEngine
                                     // The geometry point coordinates are converted to metres
                                     // before being copied into EPPPoint1InM. The point is created
                                     // when it is absent.
-                                    eppGeometryPoint.X.GetValueIn("m", ref x);
-                                    eppGeometryPoint.Y.GetValueIn("m", ref y);
-                                    eppGeometryPoint.Z.GetValueIn("m", ref z);
+                                    x = eppGeometryPoint.X.Value / 1000;
+                                    y = eppGeometryPoint.Y.Value / 1000;
+                                    z = eppGeometryPoint.Z.Value / 1000;
                                     if (epp.EPPPoint1InM == null)
                                     {
                                         epp.EPPPoint1InM = new Point3D();
                                     }
-                                    epp.EPPPoint1InM.X.n_Value = x;
-                                    epp.EPPPoint1InM.Y.n_Value = y;
-                                    epp.EPPPoint1InM.Z.n_Value = z;
+                                    epp.EPPPoint1InM.X.Value = x;
+                                    epp.EPPPoint1InM.Y.Value = y;
+                                    epp.EPPPoint1InM.Z.Value = z;
                                 }
                                 // This line reads eppGeometryPoint even when it is null. In that
                                 // case it throws, and the per-EPP catch logs the failure and moves
@@ -784,13 +784,13 @@ namespace Csrs.RuleEngine
                             }
                             catch (Exception ee)
                             {
-                                CsrsFrameworkHelper.Log(string.Format("PreAssessment calculation failed for Section:{0},EppID:{1},EppLabel:{2}", section.n_id, epp.n_id, epp.s_label), ee, EnumCategory.Exception, EnumPriority.Low);
+                                CsrsFrameworkHelper.Log(string.Format("PreAssessment calculation failed for Section:{0},EppID:{1},EppLabel:{2}", section.SectionID.Value, epp.EPPId.Value, epp.EPPLabel.Value), ee, EnumCategory.Exception, EnumPriority.Low);
                             }
                         }
                     }
                     catch (Exception ee)
                     {
-                        CsrsFrameworkHelper.Log(string.Format("PreAssessment calculation failed for Section:{0},StrakeID:{1},StrakeName:{2}", section.n_id, strake.n_id, strake.s_name), ee, EnumCategory.Exception, EnumPriority.Low);
+                        CsrsFrameworkHelper.Log(string.Format("PreAssessment calculation failed for Section:{0},StrakeID:{1},StrakeName:{2}", section.SectionID.Value, strake.StrakeID.Value, strake.StrakeName.Value), ee, EnumCategory.Exception, EnumPriority.Low);
                     }
                 }
             }

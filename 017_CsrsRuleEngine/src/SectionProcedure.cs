@@ -28,27 +28,35 @@ namespace Csrs.RuleEngine
 
         #region Methods
 
+        /// <summary>
+        /// The load calculations of a craft (RuleManager.LoadCalculations): its cargo hold values.
+        /// </summary>
+        public void LoadCalcualtionForCraft(SectionModel section)
+        {
+            CalculateCargoHoldInformation(section);
+        }
+
         public void CalculateCargoHoldInformation(SectionModel section)
         {
             ModelManager modelPreparationManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             // The dictionaries are recreated on every call. GetCargoHoldInformation uses Add,
             // which throws on a duplicate key, so each condition can be filled only once per run.
-            section.Hhd = new Dictionary<EnumLoadingCondition, double>();
-            section.Hbhd = new Dictionary<EnumLoadingCondition, double>();
-            section.Hbh = new Dictionary<EnumLoadingCondition, double>();
+            section.BH = new Dictionary<EnumLoadingCondition, double>();
+            section.BIB = new Dictionary<EnumLoadingCondition, double>();
+            section.HHPL = new Dictionary<EnumLoadingCondition, double>();
 
-            // The model reports deck height in millimetres, and it is stored in metres.
-            section.CargoHold.DeckHeightMidShip = modelPreparationManager.GetDeckHeight(section.SectionInfo.SectionNumber) / 1000d;
+            // The deck height, in metres.
+            section.DeckHeight.Value = ((IDataQueryAPI)modelPreparationManager).GetDeckZPositionInM(section.SectionID.Value);
 
             // In Ballast condition 
             GetCargoHoldInformation(section, EnumLoadingCondition.Ballast);
 
             // Values of the midship section
-            if (!section.SectionLocation.IsMidship)
+            if (!section.IsMidShipSection.Value)
             {
                 // The midship section can be null if no section is flagged as midship. It is then
                 // used without a null check.
-                var midshipSection = ModelManager.Instance.SectionList.FirstOrDefault(a => a.SectionLocation.IsMidship);
+                var midshipSection = LongModelinglModel.Instance.SectionList.FirstOrDefault(a => a.IsMidShipSection.Value);
                 GetCargoHoldInformation(section, EnumLoadingCondition.Heavy, true, midshipSection);
             }
 
@@ -88,35 +96,35 @@ namespace Csrs.RuleEngine
 
             // The deck test is made for deck index 0 of the chosen section. It decides whether the
             // breadth comes from bilge plus side strakes or from the hopper strake.
-            if (modelPreparationManager.HasDeck(sectionModel.SectionInfo.SectionNumber, 0))
+            if (((IDataQueryAPI)modelPreparationManager).IsApplicable(sectionModel.SectionID.Value, 0))
             {
                 lstSideStrake = null;
-                lstSideStrake = sectionModel.StrakeList.Where(a => a.StrakeType == (int)StrakeTypes.Bilge).ToList();
+                lstSideStrake = sectionModel.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Bilge).ToList();
 
                 if (lstSideStrake != null && lstSideStrake.Count > 0)
                 {
                     // The second OrderBy is the primary sort, so the lowest ZEnd is chosen and
                     // ZStrake only breaks ties.
-                    StrakeModel lowerMostStrake = lstSideStrake.OrderBy(a => a.ZStrake).OrderBy(a => a.ZEnd).FirstOrDefault();
+                    StrakeModel lowerMostStrake = lstSideStrake.OrderBy(a => a.StartZ.Value).OrderBy(a => a.EndZ.Value).FirstOrDefault();
 
                     if (lowerMostStrake != null)
                     {
                         // The larger of the two Y ends is taken as the width, in millimetres.
-                        lowerWidth = Math.Max(lowerMostStrake.YStrake, lowerMostStrake.YEnd);
+                        lowerWidth = Math.Max(lowerMostStrake.StartY.Value, lowerMostStrake.EndY.Value);
                     }
                 }
 
                 lstSideStrake = null;
-                lstSideStrake = sectionModel.StrakeList.Where(a => a.StrakeType == (int)StrakeTypes.Side).ToList();
+                lstSideStrake = sectionModel.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Side).ToList();
                 if (lstSideStrake != null && lstSideStrake.Count > 0)
                 {
                     // The later OrderByDescending is the primary key, so the highest ZEnd wins and
                     // ZStrake only breaks ties.
-                    StrakeModel upperStrake = lstSideStrake.OrderByDescending(a => a.ZStrake).OrderByDescending(a => a.ZEnd).FirstOrDefault();
+                    StrakeModel upperStrake = lstSideStrake.OrderByDescending(a => a.StartZ.Value).OrderByDescending(a => a.EndZ.Value).FirstOrDefault();
 
                     if (upperStrake != null)
                     {
-                        upperWidth = Math.Max(upperStrake.YStrake, upperStrake.YEnd);
+                        upperWidth = Math.Max(upperStrake.StartY.Value, upperStrake.EndY.Value);
                     }
                 }
 
@@ -127,7 +135,7 @@ namespace Csrs.RuleEngine
             else
             {
                 lstSideStrake = null;
-                lstSideStrake = sectionModel.StrakeList.Where(a => a.StrakeType == (int)StrakeTypes.Hopper).ToList();
+                lstSideStrake = sectionModel.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Hopper).ToList();
 
                 if (lstSideStrake != null && lstSideStrake.Count > 0)
                 {
@@ -137,36 +145,36 @@ namespace Csrs.RuleEngine
 
                     if (hopperStrake != null)
                     {
-                        iHhd = Math.Max(hopperStrake.YStrake, hopperStrake.YEnd) * 2 / 1000;
+                        iHhd = Math.Max(hopperStrake.StartY.Value, hopperStrake.EndY.Value) * 2 / 1000;
                     }
                 }
             }
 
             lstSideStrake = null;
-            lstSideStrake = sectionModel.StrakeList.Where(a => a.StrakeType == (int)StrakeTypes.Side).ToList();
+            lstSideStrake = sectionModel.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Side).ToList();
             if (lstSideStrake != null && lstSideStrake.Count > 0)
             {
-                StrakeModel upperStrake = lstSideStrake.OrderByDescending(a => a.ZStrake).OrderByDescending(a => a.ZEnd).FirstOrDefault();
+                StrakeModel upperStrake = lstSideStrake.OrderByDescending(a => a.StartZ.Value).OrderByDescending(a => a.EndZ.Value).FirstOrDefault();
 
                 if (upperStrake != null)
                 {
                     // The deck height is subtracted from the section being computed, which is the
                     // midship section when isMidship is true.
-                    hbh = Math.Max(upperStrake.ZStrake, upperStrake.ZEnd) / 1000 - sectionModel.CargoHold.DeckHeightMidShip;
+                    hbh = Math.Max(upperStrake.StartZ.Value, upperStrake.EndZ.Value) / 1000 - sectionModel.DeckHeight.Value;
                 }
             }
 
             lstSideStrake = null;
-            lstSideStrake = sectionModel.StrakeList.Where(a => a.StrakeType == (int)StrakeTypes.Upper).ToList();
+            lstSideStrake = sectionModel.StrakeList.Where(a => a.MemberType.Value == StrakeTypes.Upper).ToList();
             if (lstSideStrake != null && lstSideStrake.Count > 0)
             {
                 // The strake with the largest YEnd is chosen, with YStrake as the tie-breaker. Its
                 // half-breadth is doubled.
-                StrakeModel upperStrake = lstSideStrake.OrderByDescending(a => a.YStrake).OrderByDescending(a => a.YEnd).FirstOrDefault();
+                StrakeModel upperStrake = lstSideStrake.OrderByDescending(a => a.StartY.Value).OrderByDescending(a => a.EndY.Value).FirstOrDefault();
 
                 if (upperStrake != null)
                 {
-                    hbhd = Math.Max(upperStrake.YStrake, upperStrake.YEnd) * 2 / 1000;
+                    hbhd = Math.Max(upperStrake.StartY.Value, upperStrake.EndY.Value) * 2 / 1000;
                 }
             }
 
@@ -174,15 +182,15 @@ namespace Csrs.RuleEngine
             // Heavy, whatever loadingCondition was passed in.
             if (isMidship)
             {
-                currentSection.Hhd.Add(EnumLoadingCondition.Ballast, iHhd);
-                currentSection.Hbhd.Add(EnumLoadingCondition.Ballast, hbhd);
-                currentSection.Hbh.Add(EnumLoadingCondition.Ballast, hbh);
+                currentSection.BH.Add(EnumLoadingCondition.Ballast, iHhd);
+                currentSection.BIB.Add(EnumLoadingCondition.Ballast, hbhd);
+                currentSection.HHPL.Add(EnumLoadingCondition.Ballast, hbh);
             }
             else
             {
-                currentSection.Hhd.Add(EnumLoadingCondition.Heavy, iHhd);
-                currentSection.Hbhd.Add(EnumLoadingCondition.Heavy, hbhd);
-                currentSection.Hbh.Add(EnumLoadingCondition.Heavy, hbh);
+                currentSection.BH.Add(EnumLoadingCondition.Heavy, iHhd);
+                currentSection.BIB.Add(EnumLoadingCondition.Heavy, hbhd);
+                currentSection.HHPL.Add(EnumLoadingCondition.Heavy, hbh);
             }
 
             // The log labels differ from the variable names. Bh is iHhd, Bib is hbhd and Hhpl is

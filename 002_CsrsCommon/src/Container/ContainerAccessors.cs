@@ -50,6 +50,14 @@ namespace Csrs.Common
         }
     }
 
+    public static class ContainerConfiguration
+    {
+        public static IUnityContainer Container
+        {
+            get { return UnityInitializer.GetContainer(); }
+        }
+    }
+
     public static class Bootstrapper
     {
         public static IUnityContainer Container

@@ -18,6 +18,15 @@ namespace Csrs.Common.Validation
         }
 
         /// <summary>
+        /// The key of the form (task) the error belongs to, which the rule engine files its
+        /// calculation errors under.
+        /// </summary>
+        public string FormKey
+        {
+            get { return m_taskId; }
+        }
+
+        /// <summary>
         /// The key the error store files the error under.
         /// </summary>
         public string ItemPath

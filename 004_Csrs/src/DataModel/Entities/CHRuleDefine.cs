@@ -403,5 +403,15 @@ namespace Csrs.DataModel.Entities
         /// breadths and heights as they are, else the section's full loading condition values).
         /// </summary>
         public DataAttribute<bool> IsMidHold { get; set; } = new DataAttribute<bool>();
+
+        /// <summary>
+        /// The cargo of the hold and of its adjacent hold by filling, as the rule engine picks
+        /// them per loading condition: the hold partly and fully filled, the adjacent hold partly
+        /// and fully filled.
+        /// </summary>
+        public NDataAttribute<CargoType> BallastedPerCId => HFPilled;
+        public NDataAttribute<CargoType> LoadedPerCId => HFFilled;
+        public NDataAttribute<CargoType> AdjacentBallastedPerCId => APFilled;
+        public NDataAttribute<CargoType> AdjacentLoadedPerCId => AFFilled;
     }
 }

@@ -447,5 +447,17 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> DimSpan { get; set; } = new DataAttribute<double>();
         // Members the modeler reads.
         public List<int> StrakeIdList { get; } = new List<int>();
+
+        /// <summary>
+        /// What the rule manager prepares on the EPP before its assessments: the lateral support
+        /// and breadth of its strake, the strake's load calculation point, its unique id, its
+        /// geometry point (m) and that point on its moulded line (y, z).
+        /// </summary>
+        public DataAttribute<bool> IsLateralySupported { get; set; } = new DataAttribute<bool>(false);
+        public DataAttribute<double> Ctf { get; set; } = new DataAttribute<double>(0.0, "EPP breadth", "mm");
+        public DataAttribute<double> LCP { get; set; } = new DataAttribute<double>(0.0);
+        public int n_EPPUID { get; set; }
+        public Point3D EPPPoint1InM { get; set; }
+        public double[] EPPPoint1YZInM { get; set; }
     }
 }

@@ -17,6 +17,11 @@ namespace Csrs.DataModel.Entities
         public HGMinLocationResult HGMinLocation { get; set; }
 
         public HGMaxLocationResult HGMaxLocation { get; set; }
+
+        /// <summary>
+        /// The results of the hull girder bending assessment of the section.
+        /// </summary>
+        public HullGirderBM BendingAssessment { get; set; } = new HullGirderBM();
     }
 
     /// <summary>

@@ -153,5 +153,9 @@ namespace Csrs.DataModel.Entities
             // affects both objects.
             return (IntermediatePressure)this.MemberwiseClone();
         }
+
+        /// <summary>The load calculation point and the assessment, as the pressure calculations read them.</summary>
+        public Point3D Location => Lcp;
+        public AssessmentType Assessment => Assessement.Value;
     }
 }

@@ -260,5 +260,62 @@ namespace Csrs.DataModel.Entities
         /// Combines the internal and external pressures into the total pressure P.
         /// </summary>
         public delegate double PTotalDelegate(double internalPressure, double externalPressure);
+
+        /// <summary>
+        /// The filling level of the external pressure: the draught of the load set.
+        /// </summary>
+        public DataAttribute<double> FillLevel => Draught;
+
+        /// <summary>
+        /// The static part of the distributed deck pressure (Pdl-s) and the deck pressure
+        /// coefficients of the load set, which the external pressure records.
+        /// </summary>
+        public DataAttribute<double> PdStatic { get; set; } = new DataAttribute<double>(0.0, "Static pressure, Pdl-s", "kN/m2");
+        public DataAttribute<double> ExternalDeckPressureCoefficients { get; set; } = new DataAttribute<double>(0.0, "Deck pressure coefficients", "-");
+
+        /// <summary>
+        /// The coefficients of the hydrodynamic wave pressure worked out for this load set.
+        /// </summary>
+        public WavePressureCoefficients Coefficients { get; set; } = new WavePressureCoefficients();
+
+        /// <summary>
+        /// The dynamic pressure components of the load set as the results grid shows them.
+        /// </summary>
+        public LoadSetGridElementData GridElementData { get; set; } = new LoadSetGridElementData();
+    }
+}
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// The coefficients of the hydrodynamic wave pressure Pw of a load set (1-4-5/1.3).
+    /// </summary>
+    [Serializable]
+    public class WavePressureCoefficients
+    {
+        public DataAttribute<double> Fnl { get; set; } = new DataAttribute<double>(0.0, "Coefficient, fnl", "-");
+        public DataAttribute<double> Fh { get; set; } = new DataAttribute<double>(0.0, "Coefficient, fh", "-");
+        public DataAttribute<double> Ka { get; set; } = new DataAttribute<double>(0.0, "Coefficient, ka", "-");
+        public DataAttribute<double> Kp { get; set; } = new DataAttribute<double>(0.0, "Coefficient, kp", "-");
+        public DataAttribute<double> Lambda { get; set; } = new DataAttribute<double>(0.0, "Coefficient, lambda", "-");
+        public DataAttribute<double> Fyz { get; set; } = new DataAttribute<double>(0.0, "Coefficient, fyz", "-");
+        public DataAttribute<double> Yb { get; set; } = new DataAttribute<double>(0.0, "Y-coordinate of the load point, y", "m");
+    }
+
+    /// <summary>
+    /// The dynamic pressure components of a load set as the results grid shows them.
+    /// </summary>
+    [Serializable]
+    public class LoadSetGridElementData
+    {
+        public DataAttribute<double> Pr { get; set; } = new DataAttribute<double>(0.0, "Roll pendulum pressure, Pr", "kN/m2");
+        public DataAttribute<double> Px { get; set; } = new DataAttribute<double>(0.0, "Surge pendulum pressure, Px", "kN/m2");
+        public DataAttribute<double> Pt { get; set; } = new DataAttribute<double>(0.0, "Yaw pendulum pressure, Pt", "kN/m2");
+        public DataAttribute<double> Pw1Crest { get; set; } = new DataAttribute<double>(0.0, "Wave crest pressure, Pw1", "kN/m2");
+        public DataAttribute<double> Pw2Crest { get; set; } = new DataAttribute<double>(0.0, "Wave crest pressure, Pw2", "kN/m2");
+        public bool ActiveCrestPW1 { get; set; }
+        public DataAttribute<double> ExternalLpf1 { get; set; } = new DataAttribute<double>(0.0, "Load point factor 1", "-");
+        public DataAttribute<double> ExternalLpf2 { get; set; } = new DataAttribute<double>(0.0, "Load point factor 2", "-");
+        public DataAttribute<double> AdditionalPw { get; set; } = new DataAttribute<double>(0.0, "Additional wave pressure", "kN/m2");
     }
 }

@@ -225,5 +225,10 @@ namespace Csrs.DataModel.Entities
                 }
             }
         }
+
+        // The coordinates under the lower-case names the rule engine reads them by.
+        public NDataAttribute<double> x => X;
+        public NDataAttribute<double> y => Y;
+        public NDataAttribute<double> z => Z;
     }
 }

@@ -136,5 +136,14 @@ namespace Csrs.DataModel.Entities
                 return map;
             }
         }
+
+        /// <summary>
+        /// The moulded lines at the section (right and left y) and the heights of the hull
+        /// girder's neutral axis at port and starboard side (m), as the rule manager prepares them.
+        /// </summary>
+        public DataAttribute<double> Bi { get; set; } = new DataAttribute<double>(0.0, "Moulded line, right", "mm");
+        public DataAttribute<double> Bj { get; set; } = new DataAttribute<double>(0.0, "Moulded line, left", "mm");
+        public DataAttribute<double> NeturalAxisLen_PortSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at port side", "m");
+        public DataAttribute<double> NeturalAxisLen_StbSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at starboard side", "m");
     }
 }

@@ -591,6 +591,28 @@ namespace Csrs.DataModel.Entities
         public List<int> EndStrakeConnectionID { get; } = new List<int>();
         public bool Inline { get; private set; }
         public void IsInline(bool inline) => Inline = inline;
+
+        /// <summary>
+        /// The load calculation point of the strake that its EPPs take over.
+        /// </summary>
+        public double LCP { get; set; }
+
+        /// <summary>
+        /// The strength group of the strake's steel: its material grade, and the second moment
+        /// and area the material grade procedure reads (0 where the model holds none).
+        /// </summary>
+        public string StrengthGroup => Material.Value;
+        public double Y12ndM { get; set; }
+        public double A60 { get; set; }
+
+        /// <summary>
+        /// The strake's member type, its heights (from and to, mm) and its net thickness under the
+        /// names the rule engine reads them by.
+        /// </summary>
+        public StrakeTypes? StrakeType => MemberType.Value;
+        public DataAttribute<double> HFromStrake => StartZ;
+        public NDataAttribute<double> HtoStrake => EndZ;
+        public DataAttribute<double> NetThickness { get; set; } = new DataAttribute<double>(0.0, "Net thickness", "mm");
     }
 
 

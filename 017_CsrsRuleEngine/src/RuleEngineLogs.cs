@@ -1,0 +1,19 @@
+using System;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.RuleEngine
+{
+    // The logging facades the rule engine's classes call under their own names; each writes
+    // through CsrsFrameworkHelper.Log, the program's log.
+
+    internal static class Logging
+    {
+        public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    internal static class Log
+    {
+        public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
+    }
+}
