@@ -9,22 +9,31 @@ namespace Csrs.RuleEngine
     /// </summary>
     public partial class RuleManager
     {
-        /// <summary>The local scantling of whole sections: their strakes and stiffeners.</summary>
+        /// <summary>
+        /// The local scantling of whole sections: their strakes and stiffeners (SectionCalculator).
+        /// SectionCalculator hands on to the strake and stiffener calculators, which are not built.
+        /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator()
         {
-            return new SectionCalculator();
+            throw new NotSupportedException("The section local scantling calculator (SectionCalculator) is not built.");
         }
 
-        /// <summary>The local scantling of the strakes (plates) of a section.</summary>
+        /// <summary>
+        /// The local scantling of the strakes (plates) of a section (StrakeCalculator). It works
+        /// through PlateLocalScantling, whose steps are defined nowhere; it is not built.
+        /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {
-            return new StrakeCalculator(section);
+            throw new NotSupportedException("The plate local scantling calculator (StrakeCalculator) is not built.");
         }
 
-        /// <summary>The local scantling of the stiffeners of a section.</summary>
+        /// <summary>
+        /// The local scantling of the stiffeners of a section (StiffenerCalculator). It works
+        /// through StiffenerLocalScantling, whose steps are defined nowhere; it is not built.
+        /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
-            return new StiffenerCalculator(section);
+            throw new NotSupportedException("The stiffener local scantling calculator (StiffenerCalculator) is not built.");
         }
 
         /// <summary>
@@ -48,14 +57,20 @@ namespace Csrs.RuleEngine
             return new CorrosionCalculator();
         }
 
+#if SHEAR_FLOW_CALCULATOR
         private ShearFlowCalculator GetShearFlowCalculatorTemp(SectionModel section)
         {
             return new ShearFlowCalculator(section);
         }
+#endif
 
+        /// <summary>
+        /// The ultimate strength assessment (HullGirderUltimateCalculator). Its hogging and
+        /// sagging steps are defined nowhere; it is not built.
+        /// </summary>
         private ADataModelRuleCalculator GetHullGirderUltimateCalculator()
         {
-            return new HullGirderUltimateCalculator();
+            throw new NotSupportedException("The hull girder ultimate strength calculator (HullGirderUltimateCalculator) is not built.");
         }
 
         private static SectionModel GetSectionById(int sectionID)

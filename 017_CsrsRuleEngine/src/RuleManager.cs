@@ -25,6 +25,9 @@ namespace Csrs.RuleEngine
         /// </summary>
         public RuleManager()
         {
+            // The rule classes are registered under their rule version names before the facades
+            // below resolve them by version; nothing else runs the registration.
+            this.RegisterRuleVersion();
             // These three are created up front so the properties are never null, even before any
             // rule set is loaded.
             this.BasicDataInfo = new BasicData(); // make sure that these classes are initialized in any case
@@ -46,8 +49,8 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<CorrosionAddition>(EnumRuleVersions.BV_Common.ToString());
 
             ContainerConfiguration.Container.RegisterType<Acceleration>(EnumRuleVersions.BV_Common.ToString());
-            ContainerConfiguration.Container.RegisterType<PlateLocalScantling>(EnumRuleVersions.BV_Common.ToString());
-            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            // PlateLocalScantling is not built: its pieces hand on to steps defined nowhere that nothing explains (README).
+            // StiffenerLocalScantling is not built: its steps (LScantlingInputs and the *Calculation classes) are defined nowhere (README).
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<ShearForce>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<Sloshingpressure>(EnumRuleVersions.BV_Common.ToString());
@@ -67,20 +70,20 @@ namespace Csrs.RuleEngine
             // These two types are registered only under their own version names. Resolving them
             // under BV_Common finds no named mapping.
             ContainerConfiguration.Container.RegisterType<TrippingBracketProcedure>(EnumRuleVersions.BV_2016.ToString());
-            ContainerConfiguration.Container.RegisterType<HullGirderUltimateStrength>(EnumRuleVersions.BV_2017_01.ToString());
+            // HullGirderUltimateStrength is not built: its capacity steps are defined nowhere and two pieces rest on obfuscated holders (README).
 
             ContainerConfiguration.Container.RegisterType<PrincipalParticular>(EnumRuleVersions.BV_Common.ToString());
 
             // Under BV_2017_01 the base types map to their April2013 subclasses. Resolving a base
             // type with that version name returns the subclass.
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo, BendingMomentInfo_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling, StiffenerLocalScantling_April2013>(EnumRuleVersions.BV_2017_01.ToString());
+            // StiffenerLocalScantling_April2013 is not built: it derives from StiffenerLocalScantling (README).
             ContainerConfiguration.Container.RegisterType<HullGirderLoads, HullGirderLoads_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            ContainerConfiguration.Container.RegisterType<InternalPressure, InternalPressure_April2013>(EnumRuleVersions.BV_2017_01.ToString());
+            // InternalPressure_April2013 is not built: its pressure rules hand on to steps defined nowhere (README).
             ContainerConfiguration.Container.RegisterType<Force, Force_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<Acceleration, Acceleration_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<ExternalPressure, ExternalPressure_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            ContainerConfiguration.Container.RegisterType<InternalPressure, InternalPressure_April2013>(EnumRuleVersions.BV_2017_01.ToString());
+            // InternalPressure_April2013 is not built: its pressure rules hand on to steps defined nowhere (README).
 
             ContainerConfiguration.Container.RegisterType<PrincipalParticular, PrincipalParticular_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             #endregion
@@ -360,6 +363,7 @@ namespace Csrs.RuleEngine
             {
                 CsrsFrameworkHelper.IsReadOnly = true;
                 CsrsFrameworkHelper.EventRaiseEnabled = true;
+#if SHEAR_FLOW_CALCULATOR
                 ShearFlowCalculator shearflowCalc = GetShearFlowCalculatorTemp(section);
                 // With intermediate calculation on, each EPP is calculated one by one before a
                 // single assessment. Otherwise the section is visited as a whole.
@@ -379,6 +383,11 @@ namespace Csrs.RuleEngine
                     section.Accept(shearflowCalc);
                     CsrsFrameworkHelper.Log("\r\n\r\n HullGirder Shear Assessment ended", EnumCategory.Other, EnumPriority.Normal);
                 }
+#else
+                // ShearFlowCalculator is not built: the shear flow procedure it runs calls steps defined
+                // nowhere (README), so the assessment is refused and logged as failed.
+                throw new NotSupportedException("The hull girder shear flow calculator is not built.");
+#endif
             }
             catch (Exception e)
             {
