@@ -1,10 +1,11 @@
-using Csrs.Common;
+﻿using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.RuleEngine;
 using Microsoft.Practices.Unity;
 using System;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -15,14 +16,14 @@ namespace Csrs.BasicDataModule.ViewModels
             OnPropertyChanged("ScantlingDraught");
             // && binds tighter than ||, so this runs when the block coefficient is an invalid user
             // input, or whenever it is calculated.
-            if (!Data.BlockCoefficient.IsValid && Data.BlockCoefficient.InputType == EnumInputType.Input
-                || Data.BlockCoefficient.InputType == EnumInputType.Calculated)
+            if (!PrincipleParticularModel.BlockCoeff.IsValid && PrincipleParticularModel.BlockCoeff.InputType == EnumInputType.Input
+                || PrincipleParticularModel.BlockCoeff.InputType == EnumInputType.Calculated)
             {
                BlockCoefficientCalculation();
             }
             // The same rule as above, applied to the moulded displacement.
-            if (!Data.MouldedDisplacement.IsValid && Data.MouldedDisplacement.InputType == EnumInputType.Input
-                || Data.MouldedDisplacement.InputType == EnumInputType.Calculated)
+            if (!PrincipleParticularModel.MouldedDisp.IsValid && PrincipleParticularModel.MouldedDisp.InputType == EnumInputType.Input
+                || PrincipleParticularModel.MouldedDisp.InputType == EnumInputType.Calculated)
             {
                MouldedDisplacementCalculation();
             }
@@ -30,11 +31,11 @@ namespace Csrs.BasicDataModule.ViewModels
         public void OnMouldedDisplacementChanged()
         {
             OnPropertyChanged("MouldedDisp");
-            if (!Data.BlockCoefficient.IsValid || !Data.DesignWaterLength.IsValid || !Data.BreadthExtremeMAX.IsValid || !Data.Draft.IsValid)
+            if (!PrincipleParticularModel.BlockCoeff.IsValid || !PrincipleParticularModel.RuleLength.IsValid || !PrincipleParticularModel.MouldedBreadth.IsValid || !PrincipleParticularModel.ScantlingDraught.IsValid)
             {
                // If any input to the block coefficient calculation is invalid, the displacement is
                // treated as a user input rather than a derived value.
-               Data.MouldedDisplacement.InputType = EnumInputType.Input;
+               PrincipleParticularModel.MouldedDisp.InputType = EnumInputType.Input;
             }
             // The flag is set only while a calculation writes a value, so a change raised by that
             // write returns here and does not start another calculation.
@@ -47,9 +48,9 @@ namespace Csrs.BasicDataModule.ViewModels
                BlockCoefficientCalculation();
             }
             // A displacement the user has edited directly is no longer a calculated value.
-            if (Data.MouldedDisplacement.InputType == EnumInputType.Calculated)
+            if (PrincipleParticularModel.MouldedDisp.InputType == EnumInputType.Calculated)
             {
-                Data.MouldedDisplacement.InputType = EnumInputType.Input;
+                PrincipleParticularModel.MouldedDisp.InputType = EnumInputType.Input;
             }
         }
         /// <summary>
@@ -59,7 +60,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void BlockCoefficientCalculation()
         {
-            string _shipType = VesselProperties.Instance.ShipType.ToString();
+            string _shipType = Csrs.Common.AppContext.Current.ShipType.ToString();
             // With no ship type there is nothing to parse against, so nothing is checked or
             // calculated.
             if (string.IsNullOrEmpty(_shipType))
@@ -70,47 +71,46 @@ namespace Csrs.BasicDataModule.ViewModels
             string _ruleStatus = string.Empty;
             ShipType _shipTypeVal = (ShipType)Enum.Parse(typeof(ShipType), _shipType);
             IRuleManager _ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            // If this check is skipped, the status stays empty, which does not match "N0000", so
-            // the else branch below runs.
-            if ((int)AppSettings.Instance.HostInfo.AppHostID < 10)
+            // The rule length is checked for the program's ship types (numbered below 10).
+            if ((int)Csrs.Common.AppContext.Current.ShipType < 10)
             {
-                _ruleStatus = _ruleManager.RuleCalculator.CalculateRuleLength(Data.DesignWaterLength.Value, _shipTypeVal);
+                _ruleStatus = _ruleManager.BasicDataInfo.RuleLength_LCheck(PrincipleParticularModel.RuleLength.Value, _shipTypeVal);
             }
-            // Only the status "N0000" lets the calculation go on. Any other code is turned into a
-            // message through ErrorMessages.
-            if (string.Compare(_ruleStatus, "N0000") == 0)
+            // Only an empty status (the check passed) lets the calculation go on. Any other status
+            // is the rule's message, reported for the field.
+            if (string.IsNullOrEmpty(_ruleStatus))
             {
-                string _blockCoefficient = _ruleManager.RuleCalculator.CalculateLengthMouldedBreadthRatio(Data.DesignWaterLength.Value, Data.BreadthExtremeMAX.Value);
-                if (string.Compare(_blockCoefficient, "N0000") == 0)
+                string _blockCoefficient = _ruleManager.BasicDataInfo.RuleLengthMouldedBreadth_Check(PrincipleParticularModel.RuleLength.Value, PrincipleParticularModel.MouldedBreadth.Value);
+                if (string.IsNullOrEmpty(_blockCoefficient))
                 {
                     m_IsRuleLengthMouldedBreadthRatio = true;
-                    if (Data.DesignWaterLength.IsValid && Data.BreadthExtremeMAX.IsValid && Data.Draft.IsValid && Data.MouldedDisplacement.IsValid && AppMode)
+                    if (PrincipleParticularModel.RuleLength.IsValid && PrincipleParticularModel.MouldedBreadth.IsValid && PrincipleParticularModel.ScantlingDraught.IsValid && PrincipleParticularModel.MouldedDisp.IsValid && !Csrs.Common.Undo.UndoManager.isLoading())
                     {
                         // Set before the value is written so that change handlers reached through
                         // the write know the value came from a calculation. It is cleared again
                         // below.
                         m_IsBcorMDCalculated = true;
-                        Data.BlockCoefficient.InputType = EnumInputType.Calculated;
+                        PrincipleParticularModel.BlockCoeff.InputType = EnumInputType.Calculated;
                         if (_ruleManager != null)
                         {
-                            Data.BlockCoefficient.Value = _ruleManager.RuleCalculator.ExecuteCalculationOfBlockCoefficient(Data.DesignWaterLength.Value, Data.BreadthExtremeMAX.Value, Data.Draft.Value, Data.MouldedDisplacement.Value);
-                            string result = _ruleManager.RuleCalculator.ValidateBlockCoefficient(Data.BlockCoefficient.Value);
-                            NotifyBlockCoefficientChanged();
+                            PrincipleParticularModel.BlockCoeff.Value = _ruleManager.BasicDataInfo.BlockCoefficient_Cb(PrincipleParticularModel.RuleLength.Value, PrincipleParticularModel.MouldedBreadth.Value, PrincipleParticularModel.ScantlingDraught.Value, PrincipleParticularModel.MouldedDisp.Value);
+                            string result = _ruleManager.BasicDataInfo.BlockCoefficient_CbCheck(PrincipleParticularModel.BlockCoeff.Value);
+                            RaisePropertyChanged("BlockCoeff");
                         }
                         m_IsBcorMDCalculated = false;
                     }
                 }
                 else
                 {
-                    ErrorLogger.LogError(new ServiceError(Data.BreadthExtremeMAX.Name, string.Empty, ErrorMessages.GetMessage(_blockCoefficient), "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Info, null, null, 0, 0));
-                    Data.BreadthExtremeMAX.HandleErrorScenarioForWidgetValidation();
+                    ValidationManager.AddError(new CsrsValidationError(PrincipleParticularModel.MouldedBreadth.Name, string.Empty, _blockCoefficient, "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Warning, null, null, 0, 0));
+                    PrincipleParticularModel.MouldedBreadth.SetError(_blockCoefficient);
                     m_IsRuleLengthMouldedBreadthRatio = false;
                 }
             }
-            else if (!Data.DesignWaterLength.HasError)
+            else if (!PrincipleParticularModel.RuleLength.HasError)
             {
-                ErrorLogger.LogError(new ServiceError(Data.DesignWaterLength.Name, string.Empty, ErrorMessages.GetMessage(_ruleStatus), "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Info, null, null, 0, 0));
-                Data.DesignWaterLength.HandleErrorScenarioForWidgetValidation();
+                ValidationManager.AddError(new CsrsValidationError(PrincipleParticularModel.RuleLength.Name, string.Empty, _ruleStatus, "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Warning, null, null, 0, 0));
+                PrincipleParticularModel.RuleLength.SetError(_ruleStatus);
             }
         }
         /// <summary>
@@ -120,9 +120,9 @@ namespace Csrs.BasicDataModule.ViewModels
         {
 
             IRuleManager _ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            if (Data.DesignWaterLength.IsValid && Data.BreadthExtremeMAX.IsValid && Data.Draft.IsValid && Data.MouldedDisplacement.IsValid)
+            if (PrincipleParticularModel.RuleLength.IsValid && PrincipleParticularModel.MouldedBreadth.IsValid && PrincipleParticularModel.ScantlingDraught.IsValid && PrincipleParticularModel.MouldedDisp.IsValid)
             {
-                RunRuleTBForBlockCoefficient();
+                BlockCoefficientCalculation();
             }
         }
         /// <summary>
@@ -131,7 +131,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void MouldedDisplacementCalculation()
         {
-            string _shipType = VesselProperties.Instance.ShipType.ToString();
+            string _shipType = Csrs.Common.AppContext.Current.ShipType.ToString();
             string _calculateMouldedDisplacement = string.Empty;
             if (string.IsNullOrEmpty(_shipType))
             {
@@ -139,41 +139,41 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             ShipType _shipTypeVal = (ShipType)Enum.Parse(typeof(ShipType), _shipType);
             IRuleManager _ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            if ((int)AppSettings.Instance.HostInfo.AppHostID < 10)
+            if ((int)Csrs.Common.AppContext.Current.ShipType < 10)
             {
-                _calculateMouldedDisplacement = _ruleManager.RuleCalculator.CalculateRuleLength(Data.DesignWaterLength.Value, _shipTypeVal);
+                _calculateMouldedDisplacement = _ruleManager.BasicDataInfo.RuleLength_LCheck(PrincipleParticularModel.RuleLength.Value, _shipTypeVal);
             }
-            if (string.Compare(_calculateMouldedDisplacement, "N0000") == 0)
+            if (string.IsNullOrEmpty(_calculateMouldedDisplacement))
             {
-                if (AppMode || Data.MouldedDisplacement.InputType == EnumInputType.Calculated)
+                if (!Csrs.Common.Undo.UndoManager.isLoading() || PrincipleParticularModel.MouldedDisp.InputType == EnumInputType.Calculated)
                 {
                     string _calculateBlockCoefficient = string.Empty;
                     // A zero block coefficient is not validated or used, so the displacement keeps
                     // its current value.
-                    if (Data.BlockCoefficient.Value != 0)
+                    if (PrincipleParticularModel.BlockCoeff.Value != 0)
                     {
-                        _calculateBlockCoefficient = _ruleManager.RuleCalculator.ValidateBlockCoefficient(Data.BlockCoefficient.Value);
-                        if (string.Compare(_calculateBlockCoefficient, "N0000") == 0)
+                        _calculateBlockCoefficient = _ruleManager.BasicDataInfo.BlockCoefficient_CbCheck(PrincipleParticularModel.BlockCoeff.Value);
+                        if (string.IsNullOrEmpty(_calculateBlockCoefficient))
                         {
                             // Guards the value write below in the same way as in the block
                             // coefficient calculation.
                             m_IsBcorMDCalculated = true;
-                            Data.MouldedDisplacement.InputType = EnumInputType.Calculated;
-                            Data.MouldedDisplacement.Value = _ruleManager.RuleCalculator.ExecuteCalculationOfMouldedDisplacement(Data.DesignWaterLength.Value, Data.BreadthExtremeMAX.Value, Data.Draft.Value, Data.BlockCoefficient.Value);
+                            PrincipleParticularModel.MouldedDisp.InputType = EnumInputType.Calculated;
+                            PrincipleParticularModel.MouldedDisp.Value = _ruleManager.BasicDataInfo.MouldedDisplacement_Delta(PrincipleParticularModel.RuleLength.Value, PrincipleParticularModel.MouldedBreadth.Value, PrincipleParticularModel.ScantlingDraught.Value, PrincipleParticularModel.BlockCoeff.Value);
                             m_IsBcorMDCalculated = false;
                         }
                         else
                         {
-                            ErrorLogger.LogError(new ServiceError(Data.BlockCoefficient.Name, string.Empty, ErrorMessages.GetMessage(_calculateBlockCoefficient), "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Info, null, null, 0, 0));
+                            ValidationManager.AddError(new CsrsValidationError(PrincipleParticularModel.BlockCoeff.Name, string.Empty, _calculateBlockCoefficient, "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Warning, null, null, 0, 0));
                         }
                     }
                     m_IsBcorMDCalculated = false;
                 }
                 
             }
-            else if (!string.IsNullOrEmpty(_calculateMouldedDisplacement) && !Data.DesignWaterLength.HasError)
+            else if (!string.IsNullOrEmpty(_calculateMouldedDisplacement) && !PrincipleParticularModel.RuleLength.HasError)
             {
-                ErrorLogger.LogError(new ServiceError(Data.DesignWaterLength.Name, string.Empty, ErrorMessages.GetMessage(_calculateMouldedDisplacement), "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Info, null, null, 0, 0));
+                ValidationManager.AddError(new CsrsValidationError(PrincipleParticularModel.RuleLength.Name, string.Empty, _calculateMouldedDisplacement, "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.Warning, null, null, 0, 0));
             }
         }
         /// <summary>
@@ -182,9 +182,9 @@ namespace Csrs.BasicDataModule.ViewModels
         public void MouldedDisplacementInputtypechanged()
         {
             IRuleManager _ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            if (Data.DesignWaterLength.IsValid && Data.BreadthExtremeMAX.IsValid && Data.Draft.IsValid && Data.BlockCoefficient.IsValid)
+            if (PrincipleParticularModel.RuleLength.IsValid && PrincipleParticularModel.MouldedBreadth.IsValid && PrincipleParticularModel.ScantlingDraught.IsValid && PrincipleParticularModel.BlockCoeff.IsValid)
             {               
-                        RunRuleTBForMouldedDisplacement();
+                        MouldedDisplacementCalculation();
             }
         }
     }    

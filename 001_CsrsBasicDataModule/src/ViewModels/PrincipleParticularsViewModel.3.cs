@@ -1,4 +1,4 @@
-namespace Csrs.BasicDataModule.ViewModels
+﻿namespace Csrs.BasicDataModule.ViewModels
 {
     #region namespace
 
@@ -32,21 +32,21 @@ namespace Csrs.BasicDataModule.ViewModels
             string strReturnRuleid = string.Empty;
             // Zero is treated as "not entered". It returns false without asking the rule engine or
             // adding an error.
-            if (ModelPage1.BlockCoeff.Value != 0)
+            if (PrincipleParticularModel.BlockCoeff.Value != 0)
             {
-                strReturnRuleid = ruleManager.Rules.ValidateBlockCoefficient(ModelPage1.BlockCoeff.Value);
-                // The code "N0000" means the rule check passed. Any other id is formatted into the
-                // error message shown for the field.
-                if (string.Compare(strReturnRuleid, "N0000") == 0)
+                strReturnRuleid = ruleManager.BasicDataInfo.BlockCoefficient_CbCheck(PrincipleParticularModel.BlockCoeff.Value);
+                // An empty result means the rule check passed. Any other result is the rule's
+                // message, shown for the field.
+                if (string.IsNullOrEmpty(strReturnRuleid))
                 {
                     m_blockCoefficientValue = true;
-                    ModelPage1.BlockCoeff.RemoveCSRSError();
+                    PrincipleParticularModel.BlockCoeff.RemoveError();
                 }
                 else
                 {
-                    CsrsValidationError error = CsrsMessageHelper.CreateMessageItem(ModelPage1.BlockCoeff.Key, string.Empty, CsrsFormatter.Format(strReturnRuleid), "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.InputError);
-                    CsrsMessageHelper.AddMessageItem(error);
-                    ModelPage1.BlockCoeff.UpdateCSRSError();
+                    CsrsValidationError error = new CsrsValidationError(PrincipleParticularModel.BlockCoeff.Name, string.Empty, strReturnRuleid, "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.INPUT, null, null, 0, 0);
+                    ValidationManager.AddError(error);
+                    PrincipleParticularModel.BlockCoeff.SetError(error.ErrorMessage);
                     m_blockCoefficientValue = false;
                 }
             }
@@ -63,7 +63,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void OnBlockCoefficientChanged()
         {
-            FirePropertyChange(nameof(BlockCoeff)); 
+            FirePropertyChanged("BlockCoeff"); 
             // While block coefficient or moulded displacement is being recalculated, this change
             // comes from code, not the user. Stopping here avoids re-entering the density and
             // input-type logic in a loop.
@@ -71,23 +71,23 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 return;
             }
-            if (ModelPage1.BlockCoeff.InputType == EnumInputType.Calculated)
+            if (PrincipleParticularModel.BlockCoeff.InputType == EnumInputType.Calculated)
             {
-                ModelPage1.BlockCoeff.InputType = EnumInputType.Input;
+                PrincipleParticularModel.BlockCoeff.InputType = EnumInputType.Input;
             }
 
             // Without all four values the coefficient cannot be derived, so it must count as user
             // input whatever its previous type was.
-            if (!ModelPage1.RuleLength.HasValue || !ModelPage1.Breadth.HasValue || !ModelPage1.ScantlingDraught.HasValue || !ModelPage1.MouldedDisplacement.HasValue)
+            if (!PrincipleParticularModel.RuleLength.HasValue || !PrincipleParticularModel.MouldedBreadth.HasValue || !PrincipleParticularModel.ScantlingDraught.HasValue || !PrincipleParticularModel.MouldedDisp.HasValue)
             {
-                ModelPage1.BlockCoeff.InputType = EnumInputType.Input;
+                PrincipleParticularModel.BlockCoeff.InputType = EnumInputType.Input;
             }
 
             // Density is recomputed when the user supplied the coefficient, or when displacement
             // is the derived value and so must follow the new coefficient.
-            if (ModelPage1.BlockCoeff.InputType == EnumInputType.Input || ModelPage1.MouldedDisplacement.InputType == EnumInputType.Calculated)
+            if (PrincipleParticularModel.BlockCoeff.InputType == EnumInputType.Input || PrincipleParticularModel.MouldedDisp.InputType == EnumInputType.Calculated)
             {
-                CalculateDenisty();
+                MouldedDisplacementCalculation();
             }
             CalculateBorMDInputType();            
         }
@@ -97,27 +97,27 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void RuleLengthCalculation()
         {
-            if (ModelPage1.LengthBP.HasValue && ModelPage1.WaterlineLength.HasValue && ModelPage1.HasRudderStock.HasValue)
+            if (PrincipleParticularModel.LengthBetweenPerpendiculars.HasValue && PrincipleParticularModel.ExtremeLWL.HasValue && PrincipleParticularModel.RudderStock.HasValue)
             {  
                 IRuleManager ruleManager = m_unityContainer.Resolve<IRuleManager>();
                 if (ruleManager != null)
                 {
-                    ModelPage1.RuleLength.Value = ruleManager.Rules.CalculateRuleLength(ModelPage1.WaterlineLength.Value, ModelPage1.LengthBP.Value, ModelPage1.HasRudderStock.Value, ModelPage1.AftEndPosition.Value);
+                    PrincipleParticularModel.RuleLength.Value = ruleManager.BasicDataInfo.RuleLength_L(PrincipleParticularModel.ExtremeLWL.Value, PrincipleParticularModel.LengthBetweenPerpendiculars.Value, PrincipleParticularModel.RudderStock.Value, PrincipleParticularModel.FPToFEDist.Value);
                     // When the rudder stock flag has no default value, the calculated rule length
                     // is discarded and 0.0 is kept, even though the rule engine returned a value.
-                    if (!ModelPage1.HasRudderStock.DefaultValue.HasValue)
+                    if (!PrincipleParticularModel.RudderStock.Nvalue.HasValue)
                     {
-                        ModelPage1.RuleLength.Value = 0.0;
+                        PrincipleParticularModel.RuleLength.Value = 0.0;
                     }
                     // The numeric cast is a cutoff on the ship-type enum: only types below 10 get
                     // the forward-length rule check.
-                    if ((int)CsrsPowerUser.Instance.ShipInfo.ShipType < 10)
+                    if ((int)Csrs.Common.AppContext.Current.ShipType < 10)
                     {
                         ValidateFBLength();
                     }
-                    ModelPage1.RuleLength.InputType = EnumInputType.Calculated;
-                    // Adding below line to update Main screen shadow properties.
-                    UpdateShadowProperties();
+                    PrincipleParticularModel.RuleLength.InputType = EnumInputType.Calculated;
+                    // The drawings and bindings that show the rule length are refreshed.
+                    NotifyProfileMethodProcess("RuleLength");
                 }
             }
         }
@@ -127,30 +127,30 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void ValidateFBLength()
         {
-            string shipTypeString = ProjectData.Current.ShipType.ToString();
+            string shipTypeString = Csrs.Common.AppContext.Current.ShipType.ToString();
             if (!string.IsNullOrEmpty(shipTypeString))
             {
                 ShipType shipType = (ShipType)Enum.Parse(typeof(ShipType), shipTypeString);
 
                 IRuleManager ruleManager = m_unityContainer.Resolve<IRuleManager>();
-                string returnRule = ruleManager.Rules.CheckFBLength(ModelPage1.FBLength.Value, shipType);
-                if (string.Compare(returnRule, "N0000") == 0)
+                string returnRule = ruleManager.BasicDataInfo.FBLength_LCheck(PrincipleParticularModel.FBLength.Value, shipType);
+                if (string.IsNullOrEmpty(returnRule))
                 {
-                    CsrsValidationError getErrorItem = CsrsMessageHelper.GetMessageItems(ModelPage1.FBLength.Key);
+                    CsrsValidationError getErrorItem = ValidationManager.GetError(PrincipleParticularModel.FBLength.Name);
                     // A rule pass clears the forward-length error only when no calculation error
                     // is stored for that key. A calculation error raised elsewhere stays visible
                     // even when the input itself passes.
-                    if (getErrorItem == null || getErrorItem.Category != EnumErrorCategory.CalculationError)
+                    if (getErrorItem == null || getErrorItem.ErrorCategory != EnumErrorCategory.Calculation)
                     {
-                        ModelPage1.FBLength.RemoveCSRSError();
+                        PrincipleParticularModel.FBLength.RemoveError();
                         return;
                     }
                 }
-                else if (!ModelPage1.FBLength.IsRuleIdPresent)
+                else if (!PrincipleParticularModel.FBLength.HasError)
                 {
-                    CsrsValidationError error = CsrsMessageHelper.CreateMessageItem(ModelPage1.FBLength.Key, string.Empty, CsrsFormatter.Format(returnRule), "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.InputError);
-                    CsrsMessageHelper.AddMessageItem(error);
-                    ModelPage1.FBLength.UpdateCSRSError();
+                    CsrsValidationError error = new CsrsValidationError(PrincipleParticularModel.FBLength.Name, string.Empty, returnRule, "PrincipleParticularsModel", false, EnumErrorType.Error, EnumErrorCategory.INPUT, null, null, 0, 0);
+                    ValidationManager.AddError(error);
+                    PrincipleParticularModel.FBLength.SetError(error.ErrorMessage);
                 }
             }
         }
@@ -162,11 +162,11 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // A distance the user entered or modified is kept. Only calculated or default values
             // are rebuilt from the input model.
-            if (ModelPage1.DistAPtoAE.InputType == EnumInputType.Modified || ModelPage1.DistAPtoAE.InputType == EnumInputType.Input)
+            if (PrincipleParticularModel.AEToAPDist.InputType == EnumInputType.Overriden || PrincipleParticularModel.AEToAPDist.InputType == EnumInputType.Input)
             {
                 return;
             }
-            CreateRespectiveInputModel();  
+            DistanceFromAEtoAPCalculation();  
         }
      
         /// <summary>
@@ -176,7 +176,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // The input model is refreshed first so that the dependent recalculation reads the new
             // rule-length input type.
-            RefreshRuleLengthInputModel();
+            RuleLengthCalculation();
             RecalculateDependentValues();
         }
 
@@ -185,7 +185,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void OnRLengthAEtoAPDistChange()
         {
-            RecalculateAEtoAPDistance();
+            DistanceFromAEtoAPCalculation();
         }
         /// <summary>
         /// Function to calculate distance from AE to AP
@@ -193,12 +193,12 @@ namespace Csrs.BasicDataModule.ViewModels
         public void DistanceFromAEtoAPCalculation()
         {
             IRuleManager ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            if (ruleManager != null && ModelPage1.LengthBP.HasValue && ModelPage1.RuleLength.HasValue)
+            if (ruleManager != null && PrincipleParticularModel.LengthBetweenPerpendiculars.HasValue && PrincipleParticularModel.RuleLength.HasValue)
             {
-                ModelPage1.DistAPtoAE.Value = ruleManager.Rules.CalculateDistAPtoAE(ModelPage1.RuleLength.Value, ModelPage1.LengthBP.Value, ModelPage1.AftEndPosition.Value);             
+                PrincipleParticularModel.AEToAPDist.Value = ruleManager.BasicDataInfo.DistanceBetweenAEAP(PrincipleParticularModel.RuleLength.Value, PrincipleParticularModel.LengthBetweenPerpendiculars.Value, PrincipleParticularModel.FPToFEDist.Value);             
                 // A computed distance is marked Default, so a later input-type change may
                 // overwrite it again.
-                ModelPage1.DistAPtoAE.InputType = EnumInputType.Default;
+                PrincipleParticularModel.AEToAPDist.InputType = EnumInputType.Default;
             }
         }
 
@@ -207,13 +207,13 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void OnAEtoAPChange()
         {
-            FirePropertyChange(nameof(ModelPage1.DistAPtoAE));
+            FirePropertyChanged("AEToAPDist");
             // Any edit marks the distance as Modified from its computed value. Without both
             // lengths there is nothing to compute it from, so it counts as plain Input.
-            ModelPage1.DistAPtoAE.InputType = EnumInputType.Modified;
-            if (!ModelPage1.LengthBP.HasValue || !ModelPage1.RuleLength.HasValue)
+            PrincipleParticularModel.AEToAPDist.InputType = EnumInputType.Overriden;
+            if (!PrincipleParticularModel.LengthBetweenPerpendiculars.HasValue || !PrincipleParticularModel.RuleLength.HasValue)
             {
-                ModelPage1.DistAPtoAE.InputType = EnumInputType.Input;
+                PrincipleParticularModel.AEToAPDist.InputType = EnumInputType.Input;
             }
         }
 
@@ -222,24 +222,24 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void OnAdditionalClassNotationChanged()
         {
-            if (ModelPage1.IsAdditionalClassNotation.Value)
+            if (PrincipleParticularModel.AdditionalCN.Value)
             {
                 AdditionalClassNotationVisibilityChange(true);
                 IRuleManager ruleManager = m_unityContainer.Resolve<IRuleManager>();
                 // The grab weight is derived from rule length and grab notation each time the
                 // notation is switched on.
-                ModelPage1.GrabWeight.Value = ruleManager.Rules.CalculateGrabWeight(ModelPage1.RuleLength.Value,
-                                                                                   ModelPage1.GrabNotation.Value);
+                PrincipleParticularModel.GrabWeight.Value = ruleManager.BasicDataInfo.UnladenGrabMass(PrincipleParticularModel.RuleLength.Value,
+                                                                                   PrincipleParticularModel.BCNotation.Value);
             }
             else
             {
                 AdditionalClassNotationVisibilityChange(false);
                 // Switching the notation off zeroes the weight and clears its error, so no stale
                 // message stays after the field is hidden.
-                ModelPage1.GrabWeight.Value = 0.0;
-                ModelPage1.GrabWeight.RemoveCSRSError();
+                PrincipleParticularModel.GrabWeight.Value = 0.0;
+                PrincipleParticularModel.GrabWeight.RemoveError();
             }
-            ModelPage1.GrabWeight.InputType = EnumInputType.Input;
+            PrincipleParticularModel.GrabWeight.InputType = EnumInputType.Input;
         }
 
         /// <summary>
@@ -248,19 +248,19 @@ namespace Csrs.BasicDataModule.ViewModels
         public void UnladenGrabWeightValue()
         {
             IRuleManager ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            ModelPage1.GrabWeight.Value = ruleManager.Rules.CalculateGrabWeight(ModelPage1.RuleLength.Value, 
-                                                                               ModelPage1.GrabNotation.Value);
+            PrincipleParticularModel.GrabWeight.Value = ruleManager.BasicDataInfo.UnladenGrabMass(PrincipleParticularModel.RuleLength.Value, 
+                                                                               PrincipleParticularModel.BCNotation.Value);
             // The notation flag follows the computed weight: a zero weight turns it off, any other
             // value turns it on.
-            if (ModelPage1.GrabWeight.Value == 0)
+            if (PrincipleParticularModel.GrabWeight.Value == 0)
             {
-                ModelPage1.IsAdditionalClassNotation.Value = false;
+                PrincipleParticularModel.AdditionalCN.Value = false;
             }
             else
             {
-                ModelPage1.IsAdditionalClassNotation.Value = true;
+                PrincipleParticularModel.AdditionalCN.Value = true;
             }
-            ModelPage1.GrabWeight.InputType = EnumInputType.Input;
+            PrincipleParticularModel.GrabWeight.InputType = EnumInputType.Input;
         }
         #endregion
     }

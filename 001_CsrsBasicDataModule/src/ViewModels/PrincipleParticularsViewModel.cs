@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
@@ -67,22 +67,22 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 
 	public void Initialize()
 	{
-		PrincipleParticularModel = ModelManager.GetPrincipleParticularsInstance();
+		PrincipleParticularModel = ModelManager.GetPrincipleParticularsModel();
 		if (PrincipleParticularModel == null)
 		{
 			PrincipleParticularModel = new PrincipleParticularsModel();
 		}
-		if (LPP == "0")
+		if (PrincipleParticularModel.LengthBetweenPerpendiculars.Value == 0)
 		{
-			PrincipleParticularModel.LPP.InputType = EnumInputType.Required;
+			PrincipleParticularModel.LengthBetweenPerpendiculars.InputType = EnumInputType.Input;
 		}
-		if (ScantlingDraught == "0")
+		if (PrincipleParticularModel.ScantlingDraught.Value == 0)
 		{
-			PrincipleParticularModel.ScantlingDraught.InputType = EnumInputType.Required;
+			PrincipleParticularModel.ScantlingDraught.InputType = EnumInputType.Input;
 		}
-		if (MaxAheadSS == "0")
+		if (PrincipleParticularModel.MaxAheadSS.Value == 0)
 		{
-			PrincipleParticularModel.MaxAheadSS.InputType = EnumInputType.Required;
+			PrincipleParticularModel.MaxAheadSS.InputType = EnumInputType.Input;
 		}
 		SetPrincipleParticularResource("Csrs.Resources.PrincipleParticulars");
 		Application.Current.Resources.MergedDictionaries.Add(GetPrincipleParticularResource("Princ_Particulars"));
@@ -98,53 +98,53 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 		m_DecisionTable = new Dictionary<string, Action>();
 		m_DecisionTable.Add("MouldedDisp", delegate
 		{
-			loadDisplacementParameters();
+			OnMouldedDisplacementChanged();
 		});
 		m_DecisionTable.Add("ScantlingDraught", delegate
 		{
-			LoadWaterLinesParameters();
+			OnScantlingDraughtChange();
 		});
 		m_DecisionTable.Add("BlockCoeff", delegate
 		{
-			BlockCoefficientParameters();
+			OnBlockCoefficientChanged();
 		});
 		m_DecisionTable.Add("MouldedBreadth", delegate
 		{
-			RaiseBeamParameter();
+			BlockCoefficientCalculation();
 		});
 		m_DecisionTable.Add("MouldedDepth", delegate
 		{
-			RaiseBeamParameter();
+			BlockCoefficientCalculation();
 		});
 		// An LPP change refreshes the profile drawing before the bow and stern dimensions are
 		// reloaded.
 		m_DecisionTable.Add("LPP", delegate
 		{
 			NotifyProfileMethodProcess("LPP");
-			LoadBowAndSternDimensionParameters();
+			RuleLengthCalculation();
 		});
 		m_DecisionTable.Add("ExtremeLWL", delegate
 		{
 			NotifyProfileMethodProcess("LWL");
-			LoadBowAndSternDimensionParameters();
+			RuleLengthCalculation();
 		});
 		m_DecisionTable.Add("RudderStock", delegate
 		{
-			LoadBowAndSternDimensionParameters();
+			RuleLengthCalculation();
 		});
 		m_DecisionTable.Add("FPToFEDist", delegate
 		{
 			NotifyProfileMethodProcess("FPToFEDist");
-			LoadBowAndSternDimensionParameters();
+			RuleLengthCalculation();
 		});
 		m_DecisionTable.Add("RuleLength", delegate
 		{
-			RuleLengthParameters();
+			RuleLengthInputTypeChange();
 		});
 		m_DecisionTable.Add("AEToAPDist", delegate
 		{
 			NotifyProfileMethodProcess("DLL");
-			LoadEngineRoomParameters();
+			OnAEtoAPChange();
 		});
 		m_DecisionTable.Add("FBLength", delegate
 		{
@@ -160,15 +160,15 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 		});
 		m_DecisionTable.Add("GrabWeight", delegate
 		{
-			LoadDisplacementParameter();
+			OnUnladenGrabWeightChanged();
 		});
 		m_DecisionTable.Add("AdditionalCN", delegate
 		{
-			SetClassNotationList();
+			OnAdditionalClassNotationChanged();
 		});
 		m_DecisionTable.Add("BCNotation", delegate
 		{
-			ChangeClassNotation();
+			OnBCNotationChanged();
 		});
 		m_DecisionTable.Add("Camber", delegate
 		{
@@ -226,38 +226,24 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 		{
 			NotifyProfileMethodProcess("CorrugationDepth");
 		});
-		_bCNTypeList = ExtensionMethods.GetValuesForComboBoxBasedonCondition<EnumClassNotation>(m_BCNType, ModelManager.CurrentShip.ShipType);
+		_bCNTypeList = ExtensionMethods.GetValuesForComboBoxBasedonCondition<EnumClassNotation>(m_BCNType, Csrs.Common.AppContext.Current.ShipType);
 		// Defaults set while this flag is true are written during initialization. The flag is
 		// cleared right after, so later edits are treated as normal changes.
-		ModelManager.IsInitializeMethodInProcess = true;
-		if (!PrincipleParticularModel.AdditionalClassNotation.IsInitialized)
+		Csrs.Common.Undo.UndoManager.setLoading(true);
+		if (!PrincipleParticularModel.GrabWeight.IsDefined())
 		{
-			PrincipleParticularModel.AdditionalClassNotation.Value = 0.0;
+			PrincipleParticularModel.GrabWeight.Value = 0.0;
 		}
-		if (!PrincipleParticularModel.LPPCalculationMethod.IsInitialized)
-		{
-			// Only fills in the default offset of 30 when the calculation method was never
-			// initialized, so a saved value is kept.
-			PrincipleParticularModel.LPPCalculationMethod.OffsetValue = 30;
-		}
-		ModelManager.IsInitializeMethodInProcess = false;
+		Csrs.Common.Undo.UndoManager.setLoading(false);
 		// Bulk carriers keep the class notation and take a density default. Every other ship type
 		// has its notation reset to Empty.
-		if (ModelManager.CurrentShip.ShipType == ShipType.Bulk)
+		if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
 		{
-			if (PrincipleParticularModel.CheckType.Value)
-			{
-				IsMandatoryConditionSet = true;
-			}
-			else
-			{
-				IsMandatoryConditionSet = false;
-			}
-			// The default density is only set when none was initialized: 1.0 for the Ice notation,
+			// The default density is only set when none was initialized: 1.0 for the BC-C notation,
 			// otherwise 3.0.
-			if (!PrincipleParticularModel.MaxDensity.IsInitialized)
+			if (!PrincipleParticularModel.MaxDensity.IsDefined())
 			{
-				if (PrincipleParticularModel.BCNClass.Value == EnumClassNotation.Ice)
+				if (PrincipleParticularModel.BCNotation.Value == EnumClassNotation.BC_C)
 				{
 					PrincipleParticularModel.MaxDensity.Value = 1.0;
 				}
@@ -269,27 +255,24 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 		}
 		else
 		{
-			PrincipleParticularModel.BCNClass.Value = EnumClassNotation.Empty;
-			// A positive BCorMD ratio on a non-bulk ship turns on emergency ballast loading so
-			// that the two stay consistent.
-			if (PrincipleParticularModel.BCorMD_Ratio.Value > 0.0)
+			PrincipleParticularModel.BCNotation.Value = EnumClassNotation.None;
+			// A positive emergency ballast draught on a non-bulk ship turns on emergency ballast
+			// loading so that the two stay consistent.
+			if (PrincipleParticularModel.EmergencyBalDraught.Value > 0.0)
 			{
 				PrincipleParticularModel.EmBalLoading.Value = true;
 			}
 		}
-		// Falls back to HullType.Empty when the stage II hull type converts to an empty string.
-		HullType value = HullType.Empty;
-		if (!string.IsNullOrEmpty(ModelManager.Current.StageIIHull.HullType.ToString()))
+		// Falls back to HullType.None when the project has no hull type.
+		HullType value = HullType.None;
+		if (ModelManager.GetProjectModel() != null && ModelManager.GetProjectModel().HullType.Value.HasValue)
 		{
-			value = ModelManager.Current.StageIIHull.HullType.Value;
+			value = ModelManager.GetProjectModel().HullType.Value.Value;
 		}
-		SetGrabWeight(ModelManager.CurrentShip.ShipType, value);
-		// These handlers are attached before Load, so values loaded from the ship also update
-		// MaxDensity's input type and the BCorMD ratio. They are attached on every Initialize call
-		// and are never removed.
+		SetGrabWeight(Csrs.Common.AppContext.Current.ShipType, value);
+		// These handlers are attached on every Initialize call and are never removed.
 		PrincipleParticularModel.EmBalLoading.PropertyChanged += EmBalLoading_PropertyChanged;
 		PrincipleParticularModel.MaxDensity.PropertyChanged += MaxDensity_PropertyChanged;
-		PrincipleParticularModel.Load(ModelManager.Current.ship.PrincipleParticulars);
 	}
 
 	/// <summary>
@@ -309,19 +292,19 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 		}
 		else
 		{
-			PrincipleParticularModel.MaxDensity.InputType = EnumInputType.System;
+			PrincipleParticularModel.MaxDensity.InputType = EnumInputType.Default;
 		}
 	}
 
 	/// <summary>
-	/// Turning off emergency ballast loading clears the BCorMD ratio to 0.0, and turning it on
-	/// leaves the ratio unchanged.
+	/// Turning off emergency ballast loading clears the emergency ballast draught to 0.0, and
+	/// turning it on leaves the draught unchanged.
 	/// </summary>
 	private void EmBalLoading_PropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
 		if (!PrincipleParticularModel.EmBalLoading.Value)
 		{
-			PrincipleParticularModel.BCorMD_Ratio.Value = 0.0;
+			PrincipleParticularModel.EmergencyBalDraught.Value = 0.0;
 		}
 	}
 

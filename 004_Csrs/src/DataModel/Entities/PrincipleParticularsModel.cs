@@ -22,6 +22,18 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public static PrincipleParticularsModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
 
+        /// <summary>
+        /// Raised with the property name whenever an error of a principal particular is shown
+        /// again (RaiseError).
+        /// </summary>
+        public event System.Action<string> OnRaiseError;
+
+        public override void RaiseError(string propertyname)
+        {
+            base.RaiseError(propertyname);
+            OnRaiseError?.Invoke(propertyname);
+        }
+
         private DataAttribute<double> m_lpp;
         private DataAttribute<double> m_extremeLWL;
         private NDataAttribute<bool> m_rudderStock;
