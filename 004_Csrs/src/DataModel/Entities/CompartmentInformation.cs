@@ -1296,6 +1296,23 @@
         public DataAttribute<EnumInputType> CompartmentInputType { get; set; } = new DataAttribute<EnumInputType>();
         public double FwdBulkheadSpace { get; set; }
 
+        /// <summary>The frames marked as the deck and base frames, which the compartment takes (ModelManager.ProcessFrames).</summary>
+        public DataAttribute<int> DeckFrame { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<int> BaseFrame { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>The compartment's bottom height and its filling ratio (ModelManager.ImportBallastCompartment / ImportSpaces).</summary>
+        public DataAttribute<double> BottomLongzLocation { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FillingRatio { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
+        /// The compartment's gap, midship area, filled height and the bulkhead configuration (cargo hold)
+        /// it was made for (ModelManager.AddNewDHOTCompartment).
+        /// </summary>
+        public DataAttribute<double> Gap { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> AreaMidship { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FilledHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<int> BulkheadConfigurationId { get; set; } = new DataAttribute<int>(0);
+
         /// <summary>
         /// The filling level (m) the rule engine works with (sloshing, LCB tanks).
         /// </summary>
