@@ -1,0 +1,138 @@
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// Members of the bulkhead frame table view model that its pieces, its views and the task view
+    /// model call and no piece declares: the construction, the project's bulkhead frame table
+    /// (004's BulkheadFrameTableModel: the holds and the bulkheads bounding them, and the centre
+    /// tank table of a double hull oil tanker), the hold count that generates the rows, the hold
+    /// rows filled to that count, and the hold frames taken from the bulkhead frames entered.
+    /// </summary>
+    public partial class BulkHeadFrameTableViewModel
+    {
+        /// <summary>
+        /// The hold count before the last change; the bulkheads are generated again when it
+        /// differs.
+        /// </summary>
+        private int m_previousCargoHoldCount;
+
+        public BulkHeadFrameTableViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer container)
+            : base(regionManager, eventAggregator, container)
+        {
+        }
+
+        private static BulkheadFrameTableModel FrameTable
+        {
+            get { return BulkheadFrameTableModel.Instance; }
+        }
+
+        /// <summary>
+        /// Number of cargo holds (tanks). Changing it generates the hold rows and the bulkheads
+        /// bounding them for the ship type.
+        /// </summary>
+        public int CargoHoldCount
+        {
+            get { return FrameTable.BHDInfo.CargoHoldCount.Value; }
+            set
+            {
+                m_previousCargoHoldCount = CargoHoldCount;
+                FrameTable.BHDInfo.CargoHoldCount.Value = value;
+                LoadBulkHeadShipTypes();
+                RaisePropertyChanged("CargoHoldCount");
+            }
+        }
+
+        public ObservableCollectionExtention<Bulkhead> BulkheadCollection
+        {
+            get { return FrameTable.BHDInfo.BHCollection; }
+        }
+
+        public ObservableCollectionExtention<CargoHold> CargoHoldCollection
+        {
+            get { return FrameTable.BHDInfo.CHCollection; }
+        }
+
+        public ObservableCollectionExtention<Bulkhead> CentreTankBulkheadCollection
+        {
+            get { return FrameTable.BHDDHOTInfo.CentreTank.BHCollection; }
+        }
+
+        public ObservableCollectionExtention<CargoHold> CentreTankCargoHoldCollection
+        {
+            get { return FrameTable.BHDDHOTInfo.CentreTank.CHCollection; }
+        }
+
+        /// <summary>
+        /// Gives the project's bulkhead frame table its tables, and copies the bulkhead frames to
+        /// the holds they bound whenever a bulkhead frame is entered.
+        /// </summary>
+        public override void LoadView()
+        {
+            BulkheadFrameTableModel table = FrameTable;
+            table.BHDInfo = table.BHDInfo ?? new BHDFrameTable();
+            table.BHDDHOTInfo = table.BHDDHOTInfo ?? new BHDFrameTableDHOT();
+            table.BHDDHOTInfo.CentreTank = table.BHDDHOTInfo.CentreTank ?? new BHDFrameTable();
+            table.BHDDHOTInfo.SideTank = table.BHDDHOTInfo.SideTank ?? new BHDFrameTable();
+            foreach (BHDFrameTable holds in new[] { table.BHDInfo, table.BHDDHOTInfo.CentreTank, table.BHDDHOTInfo.SideTank })
+            {
+                holds.CHCollection = holds.CHCollection ?? new ObservableCollectionExtention<CargoHold>();
+                holds.BHCollection = holds.BHCollection ?? new ObservableCollectionExtention<Bulkhead>();
+            }
+            m_previousCargoHoldCount = CargoHoldCount;
+            BulkheadCollection.ItemChanged += (sender, e) =>
+            {
+                if (e.PropertyName != "FrameNumber")
+                {
+                    return;
+                }
+                if (AppContext.Current.RuleEngineShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOT)
+                {
+                    LoadCargoFrameNumbersDHOT();
+                }
+                else
+                {
+                    LoadCargoFrameNumbersDHOTCT();
+                }
+            };
+            base.LoadView();
+        }
+
+        private string GetLocalizedText(string key)
+        {
+            return CsrsFrameworkHelper.GetLocalizedDescription(key, "Csrs.Resources.BulkHeadFrameTable");
+        }
+
+        /// <summary>
+        /// Gives the ship one hold row for each hold of the count, numbered from 1.
+        /// </summary>
+        private void FillCargoHolds()
+        {
+            while (CargoHoldCollection.Count > CargoHoldCount)
+            {
+                CargoHoldCollection.RemoveAt(CargoHoldCollection.Count - 1);
+            }
+            while (CargoHoldCollection.Count < CargoHoldCount)
+            {
+                var hold = new CargoHold();
+                hold.HoldId.Value = (CargoHoldCollection.Count + 1).ToString();
+                CargoHoldCollection.Add(hold);
+            }
+        }
+
+        /// <summary>
+        /// Builds the hold rows afresh.
+        /// </summary>
+        private void ReloadCargoHolds()
+        {
+            CargoHoldCollection.Clear();
+            FillCargoHolds();
+        }
+    }
+}

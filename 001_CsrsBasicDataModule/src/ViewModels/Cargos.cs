@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// A hold (cargo tank) as the compartment screens list it (the ID list of their grids): its
+    /// number, its Patran group ID and its name.
+    /// </summary>
+    public class Cargos : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public int Id { get; set; }
+
+        public string PatranID { get; set; }
+
+        public string CargoTank { get; set; }
+    }
+}

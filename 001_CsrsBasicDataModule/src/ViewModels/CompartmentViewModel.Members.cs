@@ -1,0 +1,145 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.Command;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Microsoft.Practices.Prism.Regions;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// Members of the compartment view model that its pieces call and none declares: the project's
+    /// compartments, the holds they are listed against (the ID list), the rows added from the
+    /// tabs' insert buttons, the frame positions sent to Patran, and the Patran view of the
+    /// compartments shown when the screen is opened.
+    /// </summary>
+    public partial class CompartmentViewModel
+    {
+        private string m_strHeaderName;
+
+        /// <summary>
+        /// Compartment types of the tab shown, for the type column.
+        /// </summary>
+        public ObservableCollection<KeyValuePair<Compartmenttype, string>> BallastTypeList { get; } = new ObservableCollection<KeyValuePair<Compartmenttype, string>>();
+
+        /// <summary>
+        /// False once Patran reports a selection of compartments (the grid shows the selection).
+        /// </summary>
+        public bool IsDefinedCompartment { get; set; } = true;
+
+        /// <summary>
+        /// The holds the compartments are listed against (the ID list).
+        /// </summary>
+        public ObservableCollectionExtention<Cargos> Cargos
+        {
+            get { return iDList; }
+        }
+
+        /// <summary>
+        /// Takes the project's compartments, principal particulars and bulkhead frame table, and
+        /// lists its holds as the ID list, numbered from 1.
+        /// </summary>
+        private void LoadCompartments()
+        {
+            m_compartmentInformationModel = root.CompartmentInformationModel;
+            if (m_compartmentInformationModel.CompInfoColl == null)
+            {
+                m_compartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation>();
+            }
+            CompartmentCollection = m_compartmentInformationModel.CompInfoColl;
+            m_PrincipleParticularsModel = root.PrincipleParticularsModel;
+            m_bulkheadFrameTableModel = root.BulkheadFrameTableModel;
+            iDList = new ObservableCollectionExtention<Cargos>();
+            if (m_bulkheadFrameTableModel.BHDInfo != null && m_bulkheadFrameTableModel.BHDInfo.CHCollection != null)
+            {
+                foreach (CargoHold hold in m_bulkheadFrameTableModel.BHDInfo.CHCollection)
+                {
+                    iDList.Add(new Cargos { Id = iDList.Count + 1, PatranID = hold.HoldId.Value, CargoTank = hold.CargoName.Value });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The insert buttons of the cargo, ballast and spaces tabs add a compartment of their kind.
+        /// </summary>
+        private void ButtonCommandInProperty()
+        {
+            m_InsertingCargo = new BaseCommand(arg => AddCompartment(CompartmentTankType.Cargo));
+            m_InsertingBallast = new BaseCommand(arg => AddCompartment(CompartmentTankType.Ballast));
+            m_InsertingSpaces = new BaseCommand(arg => AddCompartment(CompartmentTankType.Other));
+        }
+
+        private void AddCompartment(CompartmentTankType tankType)
+        {
+            var compartment = new CompartmentInformation();
+            compartment.CompartmentID.Value = CompartmentCollection.Count == 0 ? 1 : CompartmentCollection.Max(c => c.CompartmentID.Value) + 1;
+            compartment.CompartmentTankType.Value = tankType;
+            CompartmentCollection.Add(compartment);
+        }
+
+        /// <summary>
+        /// Patran shows the compartments again whenever one is added or removed.
+        /// </summary>
+        private void CompInfoColl_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            PlotComparments();
+        }
+
+        /// <summary>
+        /// The compartment types listed for the tab shown: cargo, ballast or spaces.
+        /// </summary>
+        private void BallastTypes()
+        {
+            foreach (KeyValuePair<Compartmenttype, string> type in Compartmenttype.None.GetValuesForComboBox<Compartmenttype>())
+            {
+                BallastTypeList.Add(type);
+            }
+        }
+
+        /// <summary>
+        /// A selected compartment whose type the tab does not list takes the tab's first type.
+        /// </summary>
+        private void SetBallastType()
+        {
+            if (m_SelectedComp != null && BallastTypeList.Count > 0 && BallastTypeList.All(t => t.Key != m_SelectedComp.Compartmenttype.Value))
+            {
+                m_SelectedComp.Compartmenttype.Value = BallastTypeList[0].Key;
+            }
+        }
+
+        /// <summary>
+        /// Distance from the aft end of a frame (m), from the frame table; 0 for a frame it lacks.
+        /// </summary>
+        private static double FramePosition(int frameNumber)
+        {
+            FrameLocation frame = FrameTableModel.Instance.FLCollection == null ? null : FrameTableModel.Instance.FLCollection.FirstOrDefault(f => f.FrameNumber.Value == frameNumber);
+            return frame == null ? 0 : frame.DistanceFromAE.Value;
+        }
+
+        /// <summary>
+        /// The number of the hold a compartment is listed against, 1 when it is none of them.
+        /// </summary>
+        private int GetCargoId(string compartmentName)
+        {
+            Cargos cargo = iDList.FirstOrDefault(c => c.CargoTank == compartmentName || c.PatranID == compartmentName);
+            return cargo == null ? 1 : cargo.Id;
+        }
+
+        /// <summary>
+        /// Opening the screen listens to Patran's compartment selections and shows the ship, its
+        /// frames, bulkheads and compartments there.
+        /// </summary>
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            m_socketServices.MessageReceived -= m_socketServices_MessageReceived;
+            m_socketServices.MessageReceived += m_socketServices_MessageReceived;
+            IntializePatranCompartmentView();
+            PlotFrames();
+            PlotBulkheads();
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.NonRuleCalculationsModule;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// Members of the web frame table view model that its pieces call and none declares: the web
+    /// frame spacing rows of each zone (the project's WebFrameTableModel), the handlers their
+    /// edits go to, and the web frame locations worked out (FrameSpaceCalculationInfo) once a
+    /// zone's rows are complete.
+    /// </summary>
+    public partial class WebFrameTableViewModel
+    {
+        /// <summary>
+        /// Header of the tab the view shows.
+        /// </summary>
+        public string m_strCurrntTab;
+
+        /// <summary>
+        /// The zones of the web frame table, one tab and one spacing table each.
+        /// </summary>
+        private static readonly FrameType[] Zones =
+        {
+            FrameType.Floor, FrameType.Hopper, FrameType.SideShell, FrameType.TopSide, FrameType.SideTransverse,
+            FrameType.DeckTransverse, FrameType.DuctKeel, FrameType.LowerStool, FrameType.UpperStool,
+            FrameType.AftForeDeck, FrameType.AftForeSide
+        };
+
+        /// <summary>
+        /// Start frame, end frame and spacing edits of a row go to their handlers.
+        /// </summary>
+        private void ApplyPropertyChnaged()
+        {
+            m_startFrameChngDelegate = OnStartFrameChanged;
+            m_endFrameChngDelegate = OnEndFrameChanged;
+            m_NoOfspacingChngDelegate = OnSpacingChanged;
+            m_PropertyChangedDecisions["StartFrame"] = m_startFrameChngDelegate;
+            m_PropertyChangedDecisions["EndFrame"] = m_endFrameChngDelegate;
+            m_PropertyChangedDecisions["NoOfFSBtwnWF"] = m_NoOfspacingChngDelegate;
+        }
+
+        /// <summary>
+        /// Takes the web frame, frame and bulkhead frame tables of the project, gives each zone its
+        /// spacing rows and, with subscribe, sends the edits of the rows to their handlers.
+        /// </summary>
+        private void InitializeWebFrameTable(bool subscribe)
+        {
+            m_webFrameTableModel = WebFrameTableModel.Instance;
+            m_FrameTableModel = FrameTableModel.Instance;
+            m_bulkHeadTableModel = BulkheadFrameTableModel.Instance;
+            if (m_webFrameTableModel.WebFSCollection == null)
+            {
+                m_webFrameTableModel.WebFSCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>>();
+            }
+            foreach (FrameType zone in Zones)
+            {
+                if (!m_webFrameTableModel.WebFSCollection.ContainsKey(zone))
+                {
+                    m_webFrameTableModel.WebFSCollection.Add(zone, new ObservableCollectionExtention<WebFrameSpacing>());
+                }
+                if (subscribe)
+                {
+                    ObservableCollectionExtention<WebFrameSpacing> rows = m_webFrameTableModel.WebFSCollection[zone];
+                    FrameType type = zone;
+                    rows.ItemChanged += (sender, e) =>
+                    {
+                        PropChngDelagte handler;
+                        if (!isLoading && m_PropertyChangedDecisions.TryGetValue(e.PropertyName, out handler))
+                        {
+                            handler(rows, type, e);
+                        }
+                    };
+                }
+            }
+        }
+
+        /// <summary>
+        /// Floor and hopper rows are checked one by one.
+        /// </summary>
+        private void CommonOperation(int index, ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection)
+        {
+            FrameSpacingCollection[index].ValidateData();
+        }
+
+        /// <summary>
+        /// Once every row of the zone is complete and valid, its web frame locations are worked out
+        /// again and the zone is drawn.
+        /// </summary>
+        public void OnSpacingChange(int index, ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection, FrameType frameType)
+        {
+            bool complete = FrameSpacingCollection.All(row => row.StartFrame.Nvalue != null && row.EndFrame.Nvalue != null && row.NoOfFSBtwnWF.Nvalue != null);
+            if (!complete || FrameSpacingCollection.Any(row => !row.IsValid()))
+            {
+                return;
+            }
+            new FrameSpaceCalculationInfo().CalculateWebFrameLocations(frameType);
+            if (GraphicsRegionViewModel.FrameSketcher != null)
+            {
+                GraphicsRegionViewModel.FrameSketcher.DrawWebFrames(FrameSpacingCollection, frameType);
+            }
+        }
+
+        /// <summary>
+        /// A row appended after the edited last row starts at the frame where that row ends.
+        /// </summary>
+        private void OnColumnDataerrorDialog(WebFrameSpacing previousRow, WebFrameSpacing newRow)
+        {
+            newRow.StartFrame.Nvalue = previousRow.EndFrame.Nvalue;
+        }
+
+        /// <summary>
+        /// The rows of a zone are checked again against each other (a row inside or around another).
+        /// </summary>
+        private void OnChangedSuperSetSubsetRelationFrameSpacing(ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection)
+        {
+            foreach (WebFrameSpacing row in FrameSpacingCollection)
+            {
+                row.ValidateData();
+            }
+        }
+
+        /// <summary>
+        /// Numbers the rows of a zone 1, 2, ... in their order.
+        /// </summary>
+        private void ReArrangeRowIndex(ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection)
+        {
+            for (int i = 0; i < FrameSpacingCollection.Count; i++)
+            {
+                FrameSpacingCollection[i].RowID.Value = i + 1;
+            }
+        }
+    }
+}
