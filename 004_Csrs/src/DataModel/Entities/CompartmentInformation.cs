@@ -1,4 +1,4 @@
-namespace Csrs.DataModel.Entities
+﻿namespace Csrs.DataModel.Entities
 {
     using System;
     using System.Collections.Generic;
@@ -1140,6 +1140,22 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// Selection of the compartment's row (Patran reports the compartments picked there).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsSelected
+        {
+            get { return m_isSelected; }
+            set
+            {
+                m_isSelected = value;
+                RaisePropertyChanged("IsSelected");
+            }
+        }
+
+        private bool m_isSelected;
+
+        /// <summary>
         /// The identity of the compartment in the FE group tree; its tank definition carries the same.
         /// </summary>
         public int BusinessObjectID { get; set; }
@@ -1279,6 +1295,23 @@ namespace Csrs.DataModel.Entities
         /// <summary>How the compartment was entered (frame locations or OBM) and the space kept at its forward bulkhead (m), as ModelManager.AddNewBasicDataCompartment sets them.</summary>
         public DataAttribute<EnumInputType> CompartmentInputType { get; set; } = new DataAttribute<EnumInputType>();
         public double FwdBulkheadSpace { get; set; }
+
+        /// <summary>The frames marked as the deck and base frames, which the compartment takes (ModelManager.ProcessFrames).</summary>
+        public DataAttribute<int> DeckFrame { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<int> BaseFrame { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>The compartment's bottom height and its filling ratio (ModelManager.ImportBallastCompartment / ImportSpaces).</summary>
+        public DataAttribute<double> BottomLongzLocation { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FillingRatio { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
+        /// The compartment's gap, midship area, filled height and the bulkhead configuration (cargo hold)
+        /// it was made for (ModelManager.AddNewDHOTCompartment).
+        /// </summary>
+        public DataAttribute<double> Gap { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> AreaMidship { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FilledHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<int> BulkheadConfigurationId { get; set; } = new DataAttribute<int>(0);
 
         /// <summary>
         /// The filling level (m) the rule engine works with (sloshing, LCB tanks).

@@ -198,7 +198,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CorrugatedBHD,
         UpToBhd2,
         // Members the ModelManager pieces use.
-        InlineOptional, TransitionToWing, TransitionToShell, Stern, Normal, Bow
+        InlineOptional, TransitionToWing, TransitionToShell, Stern, Normal, Bow,
+        // Members the LDCS input derivation (009) uses.
+        ENG_AFT_PEAK, PS_FWD, PS_AFT, PS_INLINE
     }
 
     /// <summary>
@@ -299,7 +301,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the 022 converter maps.
         CL = 68,
         Inline = 69,
-        NotInline = 70
+        NotInline = 70,
+        // Members the ModelManager pieces use.
+        K3BHDFrames
     }
 
     public enum ConstraintType
@@ -385,6 +389,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CrossTrees
     }
 
+    /// <summary>The role a frame is marked with: the deck and base frames of the compartments.</summary>
+    public enum FingerPrintPosition
+    {
+        None,
+        DECK,
+        BASE
+    }
+
     public enum CompartmentPosition
     {
         Other,
@@ -445,7 +457,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The BC loading-manual codes (as ModelEnum.BcLoadingManual) the loads screens compare with.
         BLA,
         BLF,
-        BLAF
+        BLAF,
+        // Members the LDCS input derivation (009) uses.
+        Mod1, BW_FS_WF_SW_TanSW_IBA, BW_FS_IBA, DOUBLE_BOTTOM, USER_SELECT, NO_BASIC_WTS_FS_WF_SW_TanSW_IBA, I_SERIES
     }
 
     public enum BCLoadingCondtn
@@ -483,6 +497,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TUF,
         Fine,
         SubPanel_dpModel, BlockModel_dpModel,
+        // Members panel definition compares with (the butt joint options, the mid-hold range).
+        CRSF, CSR_BC, ESC_Deck,
         // A tank fatigue model (its group tree holds the fatigue folders only).
         TankFatigue
     }
