@@ -70,6 +70,22 @@ namespace Csrs.Tests
             return root;
         }
 
+        /// <summary>The rule manager as the modules resolve it, once the rule engine module is initialised.</summary>
+        private static IRuleManager RuleManagerOfTheModule()
+        {
+            var container = Csrs.Tests.Common.CommonSetup.Container();
+            if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())
+            {
+                container.RegisterType<Microsoft.Practices.Prism.Regions.IRegionManager, Microsoft.Practices.Prism.Regions.RegionManager>(new Unity.Lifetime.ContainerControlledLifetimeManager());
+            }
+            if (!container.IsRegistered<Microsoft.Practices.Prism.Modularity.IModuleManager>())
+            {
+                container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
+            }
+            new Csrs.RuleEngine.RuleEngine().Initialize();
+            return container.Resolve<IRuleManager>();
+        }
+
         [Fact]
         public void BendingMomentAtMidShipScalesThePermissibleMomentAlongTheShip()
         {
@@ -109,7 +125,9 @@ namespace Csrs.Tests
             permissible.QswPPos.Value = 25000;
             root.ShearForceModel.PSWSF = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.PermissibleSF> { permissible };
 
-            new Loads().CalculateShearForce();
+            // The loads module reaches the rule manager that the rule engine module registers.
+            IRuleManager ruleManager = RuleManagerOfTheModule();
+            ruleManager.LoadsInfo.CalculateShearForce();
 
             var station = root.ShearForceModel.TotalSF.Single();
             // Frame 100 stands 100 m from the aft end: half the ship's length.
