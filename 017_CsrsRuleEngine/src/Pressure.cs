@@ -138,6 +138,39 @@ namespace Csrs.RuleEngine
             Logging.Log(string.Format("\r\n*** For LoadCase:{0} pressure calculation ended ***\r\n", loadCase), EnumCategory.General, EnumPriority.Normal);
         }
 
+        /// <summary>
+        /// The static step of a load set (StaticPressureCalculator): the internal static pressure
+        /// of the load set's static type, combined into P_in, then the static external pressure,
+        /// which recomputes Pex and the total pressure.
+        /// </summary>
+        public void CalculateIntermediateStaticPressure(LoadSet loadSet, CompartmentInformation compartment, IntermediatePressure intermediatePressure)
+        {
+            double internalStatic = 0;
+            if (loadSet.IntPressureFlag1.Value != InternalStaticPressureType.None)
+            {
+                internalStatic = m_intPressure.CalculatePressure((InternalPressureType)loadSet.IntPressureFlag1.Value, intermediatePressure, loadSet, compartment);
+            }
+            loadSet.IntPressure1.Value = internalStatic;
+            loadSet.InternalPressure.Value = loadSet.m_internalPressureDelegate(loadSet.IntPressure1.Value, loadSet.IntPressure2.Value, m_d0);
+            CalculateStaticPressureExternal(loadSet, compartment, intermediatePressure);
+        }
+
+        /// <summary>
+        /// The dynamic step of a load set for one load case (DynamicPressureCalculator): the
+        /// internal dynamic pressure of the load set's dynamic type, combined into P_in, then the
+        /// dynamic external pressure, which recomputes Pex and the total pressure.
+        /// </summary>
+        public void GetPressureCalculation(HullGirderLoads hullGirderLoads, CompartmentInformation compartment, LoadCombinationFactor lcf, IntermediatePressure intermediatePressure, Acceleration acceleration, LoadSet loadSet, EnumLoadCase loadCase)
+        {
+            double internalDynamic = 0;
+            if (loadSet.IntPressureFlag2.Value != InternalDynamicPressureType.None)
+            {
+                internalDynamic = m_intPressure.CalculatePressure((InternalPressureType)loadSet.IntPressureFlag2.Value, intermediatePressure, loadSet, compartment, acceleration, loadCase, lcf, hullGirderLoads);
+            }
+            loadSet.IntPressure2.Value = internalDynamic;
+            loadSet.InternalPressure.Value = loadSet.m_internalPressureDelegate(loadSet.IntPressure1.Value, loadSet.IntPressure2.Value, m_d0);
+            CalculateDynamicPressureExternal(loadSet, compartment, intermediatePressure, acceleration, hullGirderLoads, lcf, loadCase);
+        }
 
 
     }
