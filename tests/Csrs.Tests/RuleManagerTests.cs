@@ -50,6 +50,10 @@ namespace Csrs.Tests
             container.RegisterInstance(typeof(Csrs.DataModel.Entities.Root), "Root", root);
             // The stiffener calculator the program's shell registers for the non-rule manager.
             container.RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new Unity.Lifetime.ContainerControlledLifetimeManager());
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new Unity.Lifetime.ContainerControlledLifetimeManager());
+            }
             NonRuleTests.Queries.Register(new System.Collections.Generic.Dictionary<string, object>());
             var ship = root.PrincipleParticularsModel;
             ship.RuleLength.Value = 200;
@@ -137,6 +141,31 @@ namespace Csrs.Tests
             Assert.Equal((int)(20000 + seagoing.QwvFPos.Value), seagoing.QTotalPos.Value);
             Assert.True(seagoing.QwvFPos.Value > 0);
             Assert.Equal(25000, station.SFItem[EnumDesignLoadScenario.HarbourCdm].QswFPos.Value);
+        }
+
+        [Fact]
+        public void LoadSetApplicabilityAddsTheFilledTankSetsToTankerFloorsUnderAnInnerBottom()
+        {
+            var root = NewProject();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 3;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel>();
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            var tank = new Csrs.DataModel.Entities.CompartmentInformation();
+            tank.ContentType.Value = ContentType.OIL;
+            var applicability = new LoadSetApplicability();
+
+            // Without an inner bottom in the section the floors get no extra set.
+            Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 3));
+            var innerBottom = new Csrs.DataModel.Entities.StrakeModel();
+            innerBottom.MemberType.Value = StrakeTypes.InnerBottom;
+            section.StrakeList.Add(innerBottom);
+            var floors = applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 3);
+            Assert.Contains(EnumLoadSetId.TankFloorPlatingFilled, floors);
+            Assert.Contains(EnumLoadSetId.TankSideAtFloorPlatingFilled, floors);
+            // Other members of the same tank, and the floors of another section, do not.
+            Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.InnerBottom, 0, 0, 3));
+            Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 4));
         }
     }
 }
