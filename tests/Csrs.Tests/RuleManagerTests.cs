@@ -77,6 +77,11 @@ namespace Csrs.Tests
         /// <summary>The rule manager as the modules resolve it, once the rule engine module is initialised.</summary>
         private static IRuleManager RuleManagerOfTheModule()
         {
+            return (IRuleManager)RuleManagerOfTheModule(typeof(IRuleManager));
+        }
+
+        private static object RuleManagerOfTheModule(Type service)
+        {
             var container = Csrs.Tests.Common.CommonSetup.Container();
             if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())
             {
@@ -86,8 +91,9 @@ namespace Csrs.Tests
             {
                 container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
             }
+            new Csrs.DataModelModule.DataModelModule().Initialize();
             new Csrs.RuleEngine.RuleEngine().Initialize();
-            return container.Resolve<IRuleManager>();
+            return container.Resolve(service);
         }
 
         [Fact]
@@ -166,6 +172,50 @@ namespace Csrs.Tests
             // Other members of the same tank, and the floors of another section, do not.
             Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.InnerBottom, 0, 0, 3));
             Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 4));
+        }
+
+        private static Csrs.DataModel.Entities.StrakeModel Strake(StrakeTypes type, double y1, double y2, double z1, double z2)
+        {
+            var strake = new Csrs.DataModel.Entities.StrakeModel();
+            strake.MemberType.Value = type;
+            strake.StartY.Value = y1;
+            strake.EndY.Value = y2;
+            strake.StartZ.Value = z1;
+            strake.EndZ.Value = z2;
+            return strake;
+        }
+
+        [Fact]
+        public void MidHoldBreadthsOfTheMidshipSection()
+        {
+            var root = NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
+            var other = new Csrs.DataModel.Entities.SectionModel();
+            other.SectionID.Value = 1;
+            other.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { Strake(StrakeTypes.InnerBottom, 0, 9000, 1500, 1500) };
+            var midship = new Csrs.DataModel.Entities.SectionModel();
+            midship.SectionID.Value = 2;
+            midship.IsMidShipSection.Value = true;
+            midship.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel>
+            {
+                Strake(StrakeTypes.CenterlineGirder, 0, 1500, 0, 1500),
+                Strake(StrakeTypes.InnerBottom, 0, 14000, 1500, 1500),
+                Strake(StrakeTypes.Deck, 0, 12000, 18000, 18000),
+            };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { other, midship };
+
+            // Without starboard deck strakes the hold breadth is twice the centreline girder's
+            // outboard y (mm to m); the inner bottom breadth is twice the outermost inner bottom y.
+            double bh, bib, hhpl;
+            manager.ProcessMidHoldInformation(out bh, out bib, out hhpl);
+            Assert.Equal(3.0, bh, 9);
+            Assert.Equal(28.0, bib, 9);
+
+            // With them it is the port deck's and the lowest starboard deck's breadths added.
+            midship.StrakeList.Add(Strake(StrakeTypes.Deck_Stb, 11500, 10000, 16000, 16000));
+            midship.StrakeList.Add(Strake(StrakeTypes.Deck_Stb, 11000, 9000, 17000, 17000));
+            manager.ProcessMidHoldInformation(out bh, out bib, out hhpl);
+            Assert.Equal(23.5, bh, 9);
         }
     }
 }
