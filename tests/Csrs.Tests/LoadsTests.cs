@@ -12,6 +12,7 @@ using Csrs.LoadsModule.ViewModels;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Tests.Common;
+using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Xunit;
 
 namespace Csrs.Tests
@@ -28,6 +29,10 @@ namespace Csrs.Tests
         internal static Root ProjectWithLoadCases(int[] strength, int[] fatigue)
         {
             IUnityContainer container = CommonSetup.Container();
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            }
             var root = new Root();
             var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
             model.ModelId.Value = 1;
@@ -42,6 +47,73 @@ namespace Csrs.Tests
             root.LDCSModel.LoadCaseControlDataModels.Add(cases);
             container.RegisterInstance(typeof(Root), "Root", root);
             return root;
+        }
+
+        /// <summary>
+        /// The screen resolved as the module registers it, over the test's dialogs and an
+        /// unattached Patran link.
+        /// </summary>
+        private static T Resolve<T>(string name, out AnsweringDialogs dialogs) where T : class
+        {
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            container.RegisterInstance<IUnityContainer>(container);
+            container.RegisterType(typeof(IViewModel), typeof(T), name);
+            return (T)container.Resolve<IViewModel>(name);
+        }
+
+        /// <summary>The FE model tree as the plots read it: the groups the user selected.</summary>
+        private class SelectedGroups : IGroupTreeService
+        {
+            public List<string> Groups = new List<string>();
+            public bool CreateNewSection(string sectionName) { return false; }
+            public List<string> GetSelectedGroups() { return Groups; }
+            public void PostSelectedGroups() { }
+            public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> GetSelectedCompartments() { return null; }
+            public bool ResolveFramesandCompartments(double xMin, double xMax, int iModelID, bool isCalledForDirty = false) { return false; }
+        }
+
+        [Fact]
+        public void TankPressures_ListedByAnalysisAndPlottedInPatranOnceCalculated()
+        {
+            ProjectWithLoadCases(new[] { 31, 32 }, new[] { 41 });
+            Csrs.Common.AppContext.Current.ShipType = ShipType.DHOTWithCorr;
+            var tree = new SelectedGroups();
+            CommonSetup.Container().RegisterInstance<IGroupTreeService>("ModelTreeViewModel", tree);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterInstance<IUnityContainer>(container);
+                container.RegisterType<IViewModel, LocalLoadsViewModel>("LocalLoadsViewModel");
+                var vm = (LocalLoadsViewModel)container.Resolve<IViewModel>("LocalLoadsViewModel");
+                Assert.Equal(new[] { 31, 32 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+                vm.AnalysisType = PressureAnalysisType.Fatigue;
+                Assert.Equal(new[] { 41 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+                vm.AnalysisType = PressureAnalysisType.Strength;
+                vm.SelectedLoadCase = 32;
+
+                // Nothing is plotted for a load case without pressures.
+                vm.ViewPressure.Execute();
+                Assert.Equal("The presussue for the selected load case doesn't exist!", dialogs.LastMessage);
+
+                // The calculation (the engine's pressure command over the model's load cases)
+                // runs behind WPF's dispatcher, out of Mono's reach: its command is driven here.
+                using (var pressure = new ManagedPressure())
+                {
+                    pressure.setloadcase(1, 200f, -5f, vm.LoadCaseControlModel.LoadCases);
+                    Assert.Equal(0, pressure.Execute());
+                }
+                tree.Groups.Add("Deck");
+                vm.LocalLoadsModel.SelectedComponent = (int)PressureComponent.Total;
+                vm.ViewPressure.Execute();
+                Assert.Equal(new[] { "csrs_tankloads.plot|3|32|2|3|1|FALSE|FALSE|FALSE" }, FEScreens.PatranReceived("csrs_tankloads.plot|3|32|2|3|1|FALSE|FALSE|FALSE", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
         }
 
         [Fact]

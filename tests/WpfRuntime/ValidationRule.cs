@@ -80,3 +80,19 @@ namespace System.Windows.Data
         public static readonly object DoNothing = new object();
     }
 }
+
+namespace System.Windows.Controls
+{
+    /// <summary>Base types of the views a view model keeps a reference to; no view is made in the tests.</summary>
+    public class Control : FrameworkElement
+    {
+    }
+
+    public class ContentControl : Control
+    {
+    }
+
+    public class UserControl : ContentControl
+    {
+    }
+}

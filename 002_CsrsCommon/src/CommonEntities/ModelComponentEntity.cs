@@ -7,7 +7,13 @@ namespace Csrs.Common.CommonEntities
     public enum ModelType
     {
         FE,
-        DK
+        DK,
+        // The tank loads (longitudinal block) models the loads screens tell apart: the whole
+        // block, and its mid-forward, aft-mid and both-ends variants.
+        LCF,
+        LCFMF,
+        LCFAM,
+        LCFMFAM
     }
 
     /// <summary>

@@ -16,7 +16,6 @@ using Microsoft.Practices.Prism.Commands;
 using Infragistics.Windows.DataPresenter.Events;
 using Csrs.Modeler;
 using Infragistics.Windows.Editors;
-using static Csrs.Modeler.PreferenceSettingReader;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Regions;
 using Infragistics.Calculations;
@@ -27,8 +26,6 @@ using System.Linq.Expressions;
 using Csrs.CustomControls;
 using System.Windows.Media.Effects;
 using Csrs.LDCSDataAccessWrapper;
-using GridColumn = Infragistics.Windows.DataPresenter.GridColumn;
-using System.ServiceModel;
 
 namespace Csrs.LoadsModule.ViewModels
 {

@@ -16,9 +16,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Interfaces;
 using Csrs.Common.Base;
 using Csrs.UserinterfaceUtil;
-using static Csrs.CustomControls.Csrs2DChart;
 using Csrs.DataModel.Entities;
-using static Csrs.LoadsModule.UserControls.HullGirderLoadsModelView;
 using Csrs.Common;
 using DataAccess = TORNENO.RuleEngineWrapper.DAC.DataAccess;
 

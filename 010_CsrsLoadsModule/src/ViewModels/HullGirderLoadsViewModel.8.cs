@@ -141,7 +141,7 @@ namespace Csrs.LoadsModule.ViewModels
         public IEnumerable<BalancingDTO> BalancingDTOsBeforeAdj { get { return m_BlancingDTOs.AsEnumerable<BalancingDTO>(); } }
         public IEnumerable<BalancingDTO> BalancingDTOsAfterAdj { get { return m_BalancingDTOsAdj.AsEnumerable<BalancingDTO>(); } }
 
-        public Microsoft.Practices.Unity.IUnityContainer Container
+        public IUnityContainer Container
         {
             get
             {

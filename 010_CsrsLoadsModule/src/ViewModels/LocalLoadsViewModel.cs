@@ -14,6 +14,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
+using Csrs.DataModelModule;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
@@ -88,11 +89,11 @@ namespace Csrs.LoadsModule.ViewModels
             _appService = applicationService;
             // Only bulk carriers (1) and oil tankers or combination carriers (3) get a notation.
             // Any other ship type keeps the default 0, and that 0 goes into every plot command.
-            if (Globals.GetParameterFile().ShipDetails.ShipType == ShipType.BulkCarrier)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
             {
                 ShipNotation = 1;
             }
-            else if (Globals.GetParameterFile().ShipDetails.ShipType == ShipType.OilTanker || Globals.GetParameterFile().ShipDetails.ShipType == ShipType.CombinationCarrier)
+            else if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
                 ShipNotation = 3;
             }
@@ -107,8 +108,7 @@ namespace Csrs.LoadsModule.ViewModels
                 // Keeps the details window in step with the case about to be plotted.
                 if (loadCaseDetailsWindow != null)
                 {
-                    loadCaseDetailsWindow.SetSelectedLoadCase(LocalLoadsModel.SelectedLoadCaseID);
-                    loadCaseDetailsWindow.Refresh();
+                    loadCaseDetailsWindow.SelectRow(LocalLoadsModel.SelectedLoadCaseID);
                 }
 
                 IGroupTreeService groupTreeService = CsrsFrameworkHelper.ResolveContainerObject<IGroupTreeService>("ModelTreeViewModel");
@@ -120,7 +120,7 @@ namespace Csrs.LoadsModule.ViewModels
                     m_dialogService.ShowDialog(DialogTitle, message, MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
                     if (loadCaseDetailsWindow != null)
                     {
-                        loadCaseDetailsWindow.Close();
+                        loadCaseDetailsWindow.CloseLoadCaseDetails();
                     }
 
                     return;
@@ -128,13 +128,13 @@ namespace Csrs.LoadsModule.ViewModels
 
                 // The plot needs at least one group selected in the model tree. Otherwise the
                 // GLL0001 message is shown.
-                if (groupTreeService.SelectedGroups.Count > 0)
+                if (groupTreeService.GetSelectedGroups().Count > 0)
                 {
                     var messageBuilder = new StringBuilder("csrs_tankloads.plot|");
                     int pressureType = 0;
                     // Maps the pressure type text to the code the processor expects: Static 1,
                     // Dynamic 2, Total 3. Any other text leaves 0 in the command.
-                    switch (LocalLoadsModel.PressureType)
+                    switch (((PressureComponent)LocalLoadsModel.SelectedComponent).ToString())
                     {
                         case "Total":
                             pressureType = 3;
@@ -164,17 +164,17 @@ namespace Csrs.LoadsModule.ViewModels
                         LocalLoadsModel.ShowLegend.ToString().ToUpper());
                     m_SocketService.SendData(messageBuilder.ToString());
                     // Hands focus back to the group tree after plotting.
-                    Globals.Container.Resolve<IEventAggregator>().GetEvent<GroupTreeFocusEvent>().Publish(1);
+                    EventAggregator.GetEvent<GroupTreeFocusEvent>().Publish(1);
                 }
                 else
                 {
-                    string message = Properties.Resources.ResourceManager.GetString("GLL0001");
+                    string message = CsrsFrameworkHelper.GetExceptionErrorMessage("GLL0001");
                     m_dialogService.ShowDialog(DialogTitle, message, MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
                 }
 
                 if (loadCaseDetailsWindow != null)
                 {
-                    loadCaseDetailsWindow.Close();
+                    loadCaseDetailsWindow.CloseLoadCaseDetails();
                 }
             });
 
@@ -182,8 +182,8 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // The calculation runs through the progress bar. The success dialog depends on
                 // IsPressureResultAvailable and appears only for LCF models.
-                bsyIndicator.ShowProgressbar(new Action(SetDataForPressureCalculation), null, null);
-                if (LocalLoadsModel.IsPressureResultAvailable && Globals.ActiveFEModel.ModelType == ModelType.LCF)
+                bsyIndicator.SetIndeterminateProgress(new Action(SetDataForPressureCalculation), null, null);
+                if (LocalLoadsModel.IsPressureResultAvailable && Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
                 {
                     m_dialogService.ShowDialog("Tank Loads", "Tank loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
                 }
@@ -194,20 +194,20 @@ namespace Csrs.LoadsModule.ViewModels
             // For non-LCF bulk carrier models the group is created once. The creategroups command
             // is sent, then the group is added locally, so later constructions find it by name and
             // skip this step.
-            if (Globals.GetParameterFile().ShipDetails.ShipType == ShipType.BulkCarrier && Globals.ActiveFEModel.ModelType != ModelType.LCF)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier && !(Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF))
             {
-                FEDataModel activeFEModel = Globals.ActiveFEModel;
+                FEDataModel activeFEModel = ModelManager.GetActivatedFEModel();
                 var messageBuilder = new StringBuilder("csrs_group.creategroups");
-                if (!activeFEModel.GroupTreeModel.Groups.Any(checkLong => checkLong.Name == "INB & HSP/Lower STP"))
+                if (!activeFEModel.GroupDataInfo.GroupTreeItems.Any(checkLong => checkLong.Name == "INB & HSP/Lower STP"))
                 {
                     GroupModel group = new GroupModel();
                     group.Name = "INB & HSP/Lower STP";
-                    group.IsVisible = new DataAttribute<bool>(true);
-                    group.Status = GroupTreeNodeStatus.None;
-                    group.IsSelected.Value = false;
+                    group.IsVisible = true;
+                    group.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
+                    group.IsSelected = false;
                     messageBuilder.AppendFormat("|{0}", group.GroupName);
                     m_SocketService.SendData(messageBuilder.ToString());
-                    activeFEModel.GroupTreeModel.Groups.Add(group);
+                    activeFEModel.GroupDataInfo.GroupTreeItems.Add(group);
                 }
             }
         }
@@ -416,24 +416,24 @@ namespace Csrs.LoadsModule.ViewModels
             // The same collection instance is cleared and refilled rather than replaced, so
             // bindings to LstLoadCases see the change without a property notification.
             m_LstLoadCases.Clear();
-            if (LoadCaseControlModel.LoadCasesList.Count > 0)
+            if (LoadCaseControlModel.LoadCases.Count > 0 || LoadCaseControlModel.FatigueLoadCases.Count > 0)
             {
                 // Strength and Fatigue take the general load case list. Equilibrium takes only the
                 // pressure load case list, and that branch is skipped when the list is null.
                 if (LocalLoadsModel.CurrentPressureAnalysisType == PressureAnalysisType.Strength || LocalLoadsModel.CurrentPressureAnalysisType == PressureAnalysisType.Fatigue)
                 {
-                    foreach (LoadCase item in LoadCaseControlModel.LoadCasesList)
+                    foreach (LoadCase item in LocalLoadsModel.CurrentPressureAnalysisType == PressureAnalysisType.Fatigue ? LoadCaseControlModel.FatigueLoadCases : LoadCaseControlModel.LoadCases)
                     {
-                        m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, (item.Number)));
+                        m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, (item.Number.Value)));
                     }
                 }
             }
 
-            if (LoadCaseControlModel.PressureLoadCasesList != null && LocalLoadsModel.CurrentPressureAnalysisType == PressureAnalysisType.Equilibrium)
+            if (LoadCaseControlModel.LoadCases != null && LocalLoadsModel.CurrentPressureAnalysisType == PressureAnalysisType.Hydrostatic)
             {
-                foreach (LoadCase item in LoadCaseControlModel.PressureLoadCasesList)
+                foreach (LoadCase item in LoadCaseControlModel.LoadCases.Where(l => l.AnalysisType.Value == LDCSAnalysisType.Pressure))
                 {
-                    m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, (item.Number)));
+                    m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, (item.Number.Value)));
                 }
             }
 
@@ -467,7 +467,7 @@ namespace Csrs.LoadsModule.ViewModels
                 LocalizeAttribute[] attributes = (LocalizeAttribute[])item.GetType().GetField(item.ToString()).GetCustomAttributes(typeof(LocalizeAttribute), false);
                 if (attributes != null && attributes.Length > 0)
                 {
-                    name = attributes.FirstOrDefault().Text;
+                    name = attributes.FirstOrDefault().Description;
                 }
 
                 KeyValuePair<PressureComponent, string> temp = new KeyValuePair<PressureComponent, string>(item, name);
@@ -560,7 +560,7 @@ namespace Csrs.LoadsModule.ViewModels
                 // AppVersion is converted to an integer on every read. From version 8 on, shear
                 // load stays enabled for bulk carriers even with fatigue checked; before that,
                 // fatigue disables it.
-                if (Convert.ToInt32(Globals.GetParameterFile().AppVersion) >= 8)
+                if (Convert.ToInt32(ModelManager.GetAppHeaderInfo().AppVer) >= 8)
                 {
                     return m_IsBulkCarrier;
                 }
@@ -703,36 +703,36 @@ namespace Csrs.LoadsModule.ViewModels
         /// <returns>Returns the Active FeModel path and name</returns>
         private string GetActiveFEModelNameWithPath()
         {
-            return Globals.ActiveFEModel.FilePath;
+            return ModelManager.GetAbsolutePathFor_ModelFolder(ModelManager.GetActivatedFEModel());
         }
 
         private void SetDataForPressureCalculation()
         {
           
             ManagedPressure cmd = new TORNENO.RuleEngineWrapper.RuleEngineCommand.ManagedPressure();
-            ProjectModel projModel = Globals.GetParameterFile();
-            LoadCaseControlModel loadCaseControlModel = Globals.ActiveFEModel.LoadCaseControlModel;
-            PrincipleParticularsModel loadedPP = Globals.ActiveLoadedPP;
+            ProjectModel projModel = ModelManager.GetProjectModel();
+            LoadCaseControlModel loadCaseControlModel = ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel());
+            PrincipleParticularsModel loadedPP = ModelManager.GetPrincipleParticularsModel();
 
             cmd.setShipData(loadedPP, projModel);
-            FEDataModel activeFEModel = Globals.ActiveFEModel;
+            FEDataModel activeFEModel = ModelManager.GetActivatedFEModel();
             // For LCF models, tanks come from the active model and must have CompartmentType equal
             // to the model ID. Other models take the external tanks of the loaded principal
             // particulars.
-            if (activeFEModel.ModelType == ModelType.LCF)
+            if (Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
             {
-                cmd.setCompartment(Convert.ToInt32(projModel.ShipDetails.ShipType), Globals.ActiveFEModel.TankDefinations.Where(item => item.CompartmentType == activeFEModel.ID && item.IsExternal == true).ToList());
+                cmd.setCompartment(Convert.ToInt32(projModel.GetShipType()), ModelManager.PopulateOrderedTanks(activeFEModel.ModelId.Value).ToList());
 
             }
             else
             {
-                cmd.setCompartment(Convert.ToInt32(projModel.ShipDetails.ShipType), Globals.ActiveLoadedPP.TankDefinations.Where(x => x.IsExternal == true).ToList());
+                cmd.setCompartment(Convert.ToInt32(projModel.GetShipType()), ModelManager.PopulateOrderedTanks(activeFEModel.ModelId.Value).ToList());
 
             }
 
-            if (loadCaseControlModel.LoadCasesList.Count > 0)
+            if (loadCaseControlModel.LoadCases.Count > 0)
             {
-                cmd.setloadcase(Convert.ToInt32(projModel.ShipDetails.ShipType), (float)loadedPP.AbsFwdExtr, (float)loadedPP.AbsAftExtr, loadCaseControlModel.LoadCasesList);
+                cmd.setloadcase(Convert.ToInt32(projModel.GetShipType()), (float)(loadedPP.LengthBetweenPerpendiculars.Value + loadedPP.FPToFEDist.Value), (float)-loadedPP.AEToAPDist.Value, loadCaseControlModel.LoadCases);
             }
             else
             {
@@ -741,36 +741,36 @@ namespace Csrs.LoadsModule.ViewModels
                 // continues without setloadcase.
                 Application.Current.Dispatcher.Invoke((System.Action)(() =>
                {
-                   m_dialogService.ShowDialog(DialogTitle, Properties.Resources.ResourceManager.GetString("GLL0001"), MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
+                   m_dialogService.ShowDialog(DialogTitle, CsrsFrameworkHelper.GetExceptionErrorMessage("GLL0001"), MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
                }));
             }
 
             // LCF models use the longitudinal extent of their parent model, and other models use
             // their own.
-            if (activeFEModel.ModelType != ModelType.LCF)
+            if (!(Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF))
             {
-                cmd.setModelXMinXMax(Convert.ToDouble(Globals.ActiveFEModel.XMin), Convert.ToDouble(Globals.ActiveFEModel.XMax));
+                cmd.setModelXMinXMax(activeFEModel.XMin.Value, activeFEModel.XMax.Value);
 
             }
             else
             {
-                cmd.setModelXMinXMax(Convert.ToDouble(Globals.ActiveFEModel.ParentXMin), Convert.ToDouble(Globals.ActiveFEModel.ParentXMax));
+                cmd.setModelXMinXMax(((FEDataModel)activeFEModel.ParentModel).XMin.Value, ((FEDataModel)activeFEModel.ParentModel).XMax.Value);
             }
 
-            cmd.setFrames(Globals.ActiveFEModel.Frames);
+            cmd.setFrames(activeFEModel.FrameIds);
 
             cmd.SetModelPath(GetActiveFEModelNameWithPath());
 
             int result = -1;
-            if (activeFEModel.ModelType == ModelType.LCF)
+            if (Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
             {
-                FEDataModel pModel = Globals.ActiveFEModel.ParentModel as FEDataModel;
+                FEDataModel pModel = activeFEModel.ParentModel as FEDataModel;
 
                 DataAccess dac = new DataAccess();
                 // The parent pressure database path is the project directory with the parent's
                 // Comments appended directly, with no separator. The directory value must
                 // therefore already end with one.
-                dac.SetParentPressureDbFilename(Convert.ToString(Globals.GetParameterFile().ProjectDirectory) + Convert.ToString(pModel.Comments));
+                dac.SetParentPressureDbFilename(ModelManager.GetAbsolutePathFor_ModelFolder(pModel));
                
                 result = cmd.CalLocalPressure();
             }
@@ -789,14 +789,12 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 LocalLoadsModel.IsPressureResultAvailable = true;
             }
-
-            LocalLoadsModel.IsPressureResultAvailable = true;
             cmd.Dispose();
             cmd.Dispose();
             ShowShipInPatran();
 
             // The bulk carrier tank load settings are sent only after the ship is shown.
-            if (Globals.GetParameterFile().ShipDetails.ShipType == ShipType.BulkCarrier)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
             {
                 // this requires to set the nesessary settings in tank loads 
                 m_SocketService.SendData("csrs_tankloads.create_inb_hpr_slnt_lsp|");
@@ -822,7 +820,7 @@ namespace Csrs.LoadsModule.ViewModels
                 isallcasesshow = true;
             }
 
-            loadCaseDetailsWindow.ShowAsDialog(isallcasesshow, !isallcasesshow, m_loadCaseDetailsCallBack, true, false);
+            loadCaseDetailsWindow.ShowLoadCaseDetailsWithoutSelection(isallcasesshow, !isallcasesshow, m_loadCaseDetailsCallBack, true, false);
         }
 
         /// <summary>
@@ -849,14 +847,14 @@ namespace Csrs.LoadsModule.ViewModels
                         }
                         catch (Exception)
                         {
-                            loadCaseDetailsWindow.Close();
+                            loadCaseDetailsWindow.CloseLoadCaseDetails();
                         }
                        
                     }
                 }
                 // The load case selector is re-enabled only once the details window reports it is
                 // closed.
-                IsLoadCaseEnabled = loadCaseDetailsWindow.IsClosed;
+                IsLoadCaseEnabled = loadCaseDetailsWindow.IsWindowClosing;
             }
         }
 
@@ -918,15 +916,15 @@ namespace Csrs.LoadsModule.ViewModels
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             // LCF models show the screen as Tank Loads, and other models as Local Loads.
-            if (Globals.ActiveFEModel.ModelType == ModelType.LCF)
+            if (Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
             {
-                this.Title = "Tank Loads";
-                this.LoadTitle = "Tank Loads";
+                this.Header = "Tank Loads";
+                this.DialogTitle = "Tank Loads";
             }
             else
             {
-                this.Title = "Local Loads";
-                this.LoadTitle = "Local Loads";
+                this.Header = "Local Loads";
+                this.DialogTitle = "Local Loads";
             }
             CsrsFrameworkHelper.ResolveContainerObject<IGroupTreeService>("ModelTreeViewModel");
             var messageBuilder = new StringBuilder("csrs_tankloads.construct|");
@@ -936,7 +934,7 @@ namespace Csrs.LoadsModule.ViewModels
             m_SocketService.ErrorDetected += m_SocketService_ErrorDetected;
             this.LocalLoadsModel.PropertyChanged += LocalLoadsModel_PropertyChanged;
             // The processor gets the bulk carrier flag on every arrival, after construct.
-            if (Globals.GetParameterFile().ShipDetails.ShipType == ShipType.BulkCarrier)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
             {
                 m_SocketService.SendData("csrs_tankloads.set_bc_flag|TRUE|");
             }
@@ -962,8 +960,8 @@ namespace Csrs.LoadsModule.ViewModels
         {
             InitializeData();
 
-            m_LocalLoadsView = Globals.Container.Resolve<LocalLoadsView>("LocalLoadsView");
-            Globals.SetCurrentView(m_LocalLoadsView);
+            m_LocalLoadsView = Container.Resolve<LocalLoadsView>("LocalLoadsView");
+            GlobalParameters.Instance.CurrentView = m_LocalLoadsView.GetType().Name;
 
         }
 
@@ -975,7 +973,7 @@ namespace Csrs.LoadsModule.ViewModels
         private void socketServices_MessageReceived(object sender, MessageEventArgs e)
         {
             // Any incoming message closes the progress bar, whatever its content.
-            bsyIndicator.CloseProgressbar();
+            bsyIndicator.CloseProgressForPatran();
             // Handling is marshalled to the UI thread and skipped when no application object
             // exists.
             if (Application.Current != null)

@@ -46,7 +46,7 @@ namespace Csrs.LoadsModule.Views
 
             // Tank and hold models reuse the local loads button as "Tank Loads" and hide hull
             // girder targets. Hatch cover loads appear only for bulk carriers.
-            if (Csrs.DataModel.Entities.FEDataModel.Instance?.FEModelType.Value == Csrs.Common.CommonEntities.Enumeration.ModelType.LOAD_MODEL)
+            if (ModelComponentEntity.GetInstance().SelectedModel.ModelType == ModelType.LCF)
             {
                 loadstxt.Text = "Tank Loads";
                 HullGirderTargets.Visibility = Visibility.Collapsed;

@@ -19,7 +19,6 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
-using modeler = Csrs.Modeler.Services;
 
 namespace Csrs.LoadsModule.Views
 {
@@ -76,18 +75,18 @@ namespace Csrs.LoadsModule.Views
         {
             // PSG models use tank wording in the title; the message body comes from m_Msg, which
             // must be set before calling.
-            return m_dialogService.Show(LDCSModel.ModelType == ModelType.PSG ? "Tank Loads" : "Local Loads", m_Msg, MessageBoxButton.YesNo) == true;
+            return m_dialogService.IsConfirmed(Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF ? "Tank Loads" : "Local Loads", m_Msg, MessageBoxButton.YesNo) == true;
         }
         private void WarningDialog()
         {
-            m_dialogService.Show(LDCSModel.ModelType == ModelType.PSG ? "Tank Loads Warning" : "Local Loads Warning",
+            m_dialogService.Show(Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF ? "Tank Loads Warning" : "Local Loads Warning",
                 m_Msg, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
         private void LocalLoadsView_Loaded(Object sender, RoutedEventArgs e)
         {
             // PSG models hide the hatch-cover option. Hidden keeps its layout space, so the other
             // radio buttons do not shift.
-            if (LDCSModel.ModelType == ModelType.PSG)
+            if (Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
             {
                 rdHatchCover.Visibility = Visibility.Hidden;
                 return;
@@ -103,7 +102,7 @@ namespace Csrs.LoadsModule.Views
             // indeterminate state.
             if (strRdChecked.Value)
             {
-                context.PressureLoadVectorType = PressureLoadVector.Normal;
+                context.PressureLoadVectorType = PressureLoadVector.Pressure;
                 // Pressure is the only load choice that turns the RMS button on; shear and hatch
                 // cover both turn it off.
                 context.IsLocalOverride = false;
@@ -112,7 +111,7 @@ namespace Csrs.LoadsModule.Views
 
                 // Only the item source is swapped here, not the selection. A previously selected
                 // item from the other lookup may then no longer match the list.
-                Cmbx_ComponentType.ItemsSource = context.LocalPressurePanelComponentLookup;
+                Cmbx_ComponentType.ItemsSource = context.LstComponents;
             }
         }
         private void rdShearLoad_Click(object sender, RoutedEventArgs e)
@@ -121,10 +120,10 @@ namespace Csrs.LoadsModule.Views
             bool? strRdChecked = (sender as CsrsRadioButton).IsChecked;
             if (strRdChecked.Value)
             {
-                context.PressureLoadVectorType = PressureLoadVector.Shear;
+                context.PressureLoadVectorType = PressureLoadVector.ShearLoad;
                 context.IsRmsButtonOn = false;
                 context.ShowDirDropDown = false;
-                Cmbx_ComponentType.ItemsSource = context.LocalPressurePanelComponentLookup;
+                Cmbx_ComponentType.ItemsSource = context.LstComponents;
             }
         }
         private void LocalLoadsMainGrid_Loaded(Object sender, RoutedEventArgs e)
@@ -143,11 +142,11 @@ namespace Csrs.LoadsModule.Views
             dg_LocalLoads.DataContext = context;
             // The item source follows IsRmsButtonOn, but the selection below always searches the
             // local lookup. When RMS is on, the selected item may not be in the shown list.
-            Cmbx_ComponentType.ItemsSource = context.IsRmsButtonOn ? context.NonLocalPressurePanelComponentLookup : context.LocalPressurePanelComponentLookup;
+            Cmbx_ComponentType.ItemsSource = context.IsRmsButtonOn ? context.LstHatchComponents : context.LstComponents;
             // An empty RmsCategory picks the first entry. A category with no match yields null,
             // which leaves nothing selected.
             Cmbx_ComponentType.SelectedItem = string.IsNullOrEmpty(context.RmsCategory) ?
-                context.LocalPressurePanelComponentLookup.FirstOrDefault() : context.LocalPressurePanelComponentLookup.Where(x => x.Value == context.RmsCategory).FirstOrDefault();
+                context.LstComponents.FirstOrDefault() : context.LstComponents.Where(x => x.Value == context.RmsCategory).FirstOrDefault();
         }
         private void rdHatchCover_Click(object sender, RoutedEventArgs e)
         {
@@ -156,13 +155,13 @@ namespace Csrs.LoadsModule.Views
             {
                 // Hatch cover uses the direct load vector and the direction drop-down, and draws
                 // components from the non-local lookup.
-                context.PressureLoadVectorType = PressureLoadVector.Direct;
+                context.PressureLoadVectorType = PressureLoadVector.HatchCover;
                 context.ShowDirDropDown = true;
                 context.IsRmsButtonOn = false;
                 context.IsLocalOverride = false;
-                Cmbx_ComponentType.ItemsSource = context.NonLocalPressurePanelComponentLookup;
+                Cmbx_ComponentType.ItemsSource = context.LstHatchComponents;
                 Cmbx_ComponentType.SelectedItem = string.IsNullOrEmpty(context.RmsCategory) ?
-                   context.NonLocalPressurePanelComponentLookup.FirstOrDefault() : context.NonLocalPressurePanelComponentLookup.Where(x => x.Value == context.RmsCategory).FirstOrDefault(); ;
+                   context.LstHatchComponents.FirstOrDefault() : context.LstHatchComponents.Where(x => x.Value == context.RmsCategory).FirstOrDefault(); ;
             }
         }
 
@@ -175,27 +174,25 @@ namespace Csrs.LoadsModule.Views
                 context.AnalysisType = PressureAnalysisType.Fatigue;
                 // Switching analysis type clears the model scores and resets LoadCaseID to Title,
                 // so results from the other analysis type are not kept.
-                context.ModelScores.Clear();
-                context.LoadCaseID = context.Title;
 
                 // The load vector follows the view model flags, with normal checked before shear
                 // and direct as the fallback. It is not taken from which load radio button is
                 // checked.
-                if (context.UsesNormalLoadVector)
+                if (context.PressureSelected)
                 {
-                    context.PressureLoadVectorType = PressureLoadVector.Normal;
+                    context.PressureLoadVectorType = PressureLoadVector.Pressure;
                 }
-                else if (context.UsesShearLoadVector)
+                else if (context.ShearSelected)
                 {
-                    context.PressureLoadVectorType = PressureLoadVector.Shear;
+                    context.PressureLoadVectorType = PressureLoadVector.ShearLoad;
                 }
                 else
                 {
-                    context.PressureLoadVectorType = PressureLoadVector.Direct;
+                    context.PressureLoadVectorType = PressureLoadVector.HatchCover;
                 }
                 // Only the fatigue handler resets the component list. Switching to strength keeps
                 // whichever list was shown last.
-                Cmbx_ComponentType.ItemsSource = context.LocalPressurePanelComponentLookup;
+                Cmbx_ComponentType.ItemsSource = context.LstComponents;
             }
         }
 
@@ -207,19 +204,17 @@ namespace Csrs.LoadsModule.Views
             {
 
                 context.AnalysisType = PressureAnalysisType.Strength;
-                context.ModelScores.Clear();
-                context.LoadCaseID = context.Title;
-                if (context.UsesNormalLoadVector)
+                if (context.PressureSelected)
                 {
-                    context.PressureLoadVectorType = PressureLoadVector.Normal;
+                    context.PressureLoadVectorType = PressureLoadVector.Pressure;
                 }
-                else if (context.UsesShearLoadVector)
+                else if (context.ShearSelected)
                 {
-                    context.PressureLoadVectorType = PressureLoadVector.Shear;
+                    context.PressureLoadVectorType = PressureLoadVector.ShearLoad;
                 }
                 else
                 {
-                    context.PressureLoadVectorType = PressureLoadVector.Direct;
+                    context.PressureLoadVectorType = PressureLoadVector.HatchCover;
                 }
             }
         }

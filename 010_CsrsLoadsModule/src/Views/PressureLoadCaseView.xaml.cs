@@ -34,7 +34,7 @@ namespace Csrs.LoadsModule.Views
 
             // Rows whose pressureLoadCaseYN reads "NULL" in any letter case are shown as "NA"; a
             // null value throws here.
-            foreach (LoadCase c in _localLoadVM.AllLoadCases.Select(x => x.Key).ToList())
+            foreach (LoadCase c in _localLoadVM.LstLoadCases.Select(x => x.Key).ToList())
             {
                 if (c.pressureLoadCaseYN.ToUpper() == "NULL")
                 {
@@ -44,7 +44,7 @@ namespace Csrs.LoadsModule.Views
 
             // The grid gets a snapshot list, so load cases added to AllLoadCases later are not
             // shown.
-            xdg_OTFatigueLoadCases.DataSource = _localLoadVM.AllLoadCases.Select(x => x.Key).ToList();
+            xdg_OTFatigueLoadCases.DataSource = _localLoadVM.LstLoadCases.Select(x => x.Key).ToList();
 
             this.Subscribe();
             this.Closing += new CancelEventHandler(PressureLoadCaseView_Closing);
@@ -75,7 +75,7 @@ namespace Csrs.LoadsModule.Views
                 // Raised while the grid is changed from code so _tsGrid_SelectedItemsChanged
                 // ignores these changes instead of writing them back to the view model.
                 m_IsSyncInProgress = true;
-                xdg_OTFatigueLoadCases.SelectedItems.Clear();
+                xdg_OTFatigueLoadCases.SelectedItems.Records.Clear();
                 if (xdg_OTFatigueLoadCases.Records != null)
                 {
                     foreach (DataRecord datarecord in xdg_OTFatigueLoadCases.Records)
@@ -101,7 +101,7 @@ namespace Csrs.LoadsModule.Views
                 return;
             }
 
-			ObservableCollection<object> oSelItems = ((Csrs.CustomControls.CsrsXamDataGrid)sender).SelectedItems;
+			ObservableCollection<object> oSelItems = new ObservableCollection<object>(((Csrs.CustomControls.CsrsXamDataGrid)sender).SelectedItems.Records.Select(r => r.DataItem));
 
 			if (oSelItems != null && oSelItems.Count > 0 && _localLoadVM != null)
 			{
@@ -111,7 +111,7 @@ namespace Csrs.LoadsModule.Views
                 // Unsubscribing around the assignment stops the view model's SelectedLoadCase
                 // notification from coming back and reselecting the grid row the user just picked.
                 this.Unsubscribe();
-				_localLoadVM.SelectedLoadCase = lc.LoadCaseNumber;
+				_localLoadVM.SelectedLoadCase = lc.Number.Value;
                 this.Subscribe();
             }
         }

@@ -72,6 +72,11 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         bool? ShowDialog();
 
         /// <summary>
+        /// Hides the window without closing it.
+        /// </summary>
+        void Hide();
+
+        /// <summary>
         /// Opened to combine load cases.
         /// </summary>
         bool IsOpenedForLoadCaseCombinations { get; set; }

@@ -9,6 +9,11 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Charts")]
 [assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Menus")]
 
+namespace Infragistics.Controls
+{
+    public delegate void RefreshCompletedEventHandler(object sender, EventArgs e);
+}
+
 namespace Infragistics.Controls.Charts
 {
     /// <summary>The chart: its Axes and Series.</summary>
@@ -23,6 +28,10 @@ namespace Infragistics.Controls.Charts
         public ObservableCollection<Axis> Axes { get; set; }
 
         public ObservableCollection<Series> Series { get; set; }
+
+        public event EventHandler<ChartMouseEventArgs> SeriesMouseEnter;
+        public event EventHandler<ChartMouseEventArgs> SeriesMouseLeave;
+        public event Infragistics.Controls.RefreshCompletedEventHandler RefreshCompleted;
     }
 
     public abstract class Axis : Control
@@ -130,6 +139,9 @@ namespace Infragistics.Controls.Charts
         public Series Series { get; private set; }
         public object Item { get; private set; }
     }
+
+    /// <summary>Where an axis draws its labels.</summary>
+    public enum AxisLabelsLocation { OutsideTop, OutsideBottom, OutsideLeft, OutsideRight, InsideTop, InsideBottom, InsideLeft, InsideRight }
 
     public class Legend : ContentControl
     {

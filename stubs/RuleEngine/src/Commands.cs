@@ -39,9 +39,12 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
         public int frameCount, tankCount;
     }
 
+    /// <summary>Pressure command: the model range and the ship, tanks, frames and load cases it is given.</summary>
     public struct PressureCommand
     {
         public float modelXMin, modelXMax;
+        public float ruleLength, breadth, depth, draught, fwdExtreme, aftExtreme;
+        public int shipType, tankCount, frameCount, loadCaseCount;
     }
 
     public struct ElemAttrCommand
@@ -84,6 +87,23 @@ namespace TORNENO.RuleEngine.RuleEngineCommand.impl
     {
         public static void DsetModelXMin(RuleEngineCommand.PressureCommand* cmd, float x) { cmd->modelXMin = x; }
         public static void DsetModelXMax(RuleEngineCommand.PressureCommand* cmd, float x) { cmd->modelXMax = x; }
+
+        /// <summary>
+        /// Runs the tank pressure calculation of the given load cases (of a local model: from its
+        /// parent's pressures) and keeps an entry for each in the "pressure" results; it computes
+        /// no values. 2: a local model without its parent's pressures.
+        /// </summary>
+        public static int Run(RuleEngineCommand.PressureCommand* cmd, System.Collections.Generic.IEnumerable<int> loadCaseIds, bool local)
+        {
+            if (local && string.IsNullOrEmpty(CSRS.DAC.ResultDb.ParentPressureDb))
+                return 2;
+            System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<double>>> results;
+            if (!CSRS.DAC.ResultDb.Series.TryGetValue("pressure", out results))
+                CSRS.DAC.ResultDb.Series["pressure"] = results = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<double>>>();
+            foreach (int id in loadCaseIds)
+                results[id] = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<double>>();
+            return 0;
+        }
     }
 }
 

@@ -9,3 +9,13 @@ namespace System.Windows
         Collapsed
     }
 }
+
+namespace System.Windows
+{
+    /// <summary>Named by the fields of the views' base class; no event is raised in the tests.</summary>
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+}

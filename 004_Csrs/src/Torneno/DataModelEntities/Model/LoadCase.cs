@@ -380,6 +380,8 @@ namespace Csrs.DataModelEntities.Model
 
         // What ModelManager.GetLoadCasesbyAnalysisType copies of a load case besides its id and condition.
         public string name { get; set; }
+        /// <summary>Whether pressures are calculated for the case ("Y", "N"; "NA" when unknown).</summary>
+        public string pressureLoadCaseYN { get; set; }
         public int ActualCondition { get; set; }
         public int AbsCondition { get; set; }
         public int LoadCaseType { get; set; }

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// The hull girder target record of one load case as the rule engine and its target database
+    /// exchange it. Written from its callers (the hull girder target and load screens, DataAccess).
+    /// </summary>
+    public class RuleEngineHGT
+    {
+        public RuleEngineHGT()
+        {
+        }
+
+        /// <summary>The record of a target as the user keeps it.</summary>
+        public RuleEngineHGT(HullGirderTarget target)
+        {
+            id = LC_ID = target.ID;
+            LC_Desc = target.LoadingCase;
+            IsMidshipModel = target.IsMidshipModel;
+            targetVBMDefault = target.ActualMBMidVBM;
+            targetHBMDefault = target.ActualMBMidHBM;
+            VBMAft = target.BMs_V_Aft?.Select(b => new KeyValuePair<int, double>(b.FrameNumber, b.Value)).ToList();
+            VBMFwd = target.BMs_V_Fwd?.Select(b => new KeyValuePair<int, double>(b.FrameNumber, b.Value)).ToList();
+            bmAdjustmentCondition = target.AdjustmentVBM;
+            hBMAdjustmentCondition = target.AdjustmentHBM;
+            vsfTargetAft = target.VSFTargetAft;
+            vsfTargetFwd = target.VSFTargetFwd;
+            tmTarget = target.TMTarget;
+            tlTarget = target.TL;
+            vsfAdjustment = target.VSFAdjustment;
+            vsfAdjustMethod = target.VSFAdjustMethod;
+            vsfAdjustmentPosition = target.VSFAdjustmentPosition;
+            tmAdjust = target.TMAdjust;
+        }
+
+        /// <summary>The load case (its LS id) and the target's id.</summary>
+        public int LC_ID { get; set; }
+        public int id { get; set; }
+        public string LC_Desc { get; set; }
+        public bool IsMidshipModel { get; set; }
+
+        /// <summary>Midship vertical and horizontal target moments.</summary>
+        public double targetVBMDefault { get; set; }
+        public double targetHBMDefault { get; set; }
+
+        /// <summary>Frame-wise vertical target moments (frame, value) aft and forward of the mid hold.</summary>
+        public List<KeyValuePair<int, double>> VBMAft { get; set; }
+        public List<KeyValuePair<int, double>> VBMFwd { get; set; }
+
+        public string bmAdjustmentCondition { get; set; }
+        public string hBMAdjustmentCondition { get; set; }
+        public double vsfTargetAft { get; set; }
+        public double vsfTargetFwd { get; set; }
+        public double tmTarget { get; set; }
+        public double tlTarget { get; set; }
+        public string vsfAdjustment { get; set; }
+        public string vsfAdjustMethod { get; set; }
+        public string vsfAdjustmentPosition { get; set; }
+        public string tmAdjust { get; set; }
+    }
+}
