@@ -65,11 +65,23 @@ namespace Csrs.Tests
         private class SelectedGroups : IGroupTreeService
         {
             public List<string> Groups = new List<string>();
+            public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> Compartments = new ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel>();
             public bool CreateNewSection(string sectionName) { return false; }
             public List<string> GetSelectedGroups() { return Groups; }
             public void PostSelectedGroups() { }
-            public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> GetSelectedCompartments() { return null; }
+            public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> GetSelectedCompartments() { return Compartments; }
             public bool ResolveFramesandCompartments(double xMin, double xMax, int iModelID, bool isCalledForDirty = false) { return false; }
+        }
+
+        /// <summary>The group tree's selection sync as the hatch cover screen drives it: the groups it highlights.</summary>
+        private class HighlightedGroups : Csrs.Stage2.Common.SelectionInterfaces.IGroupsTreeSync
+        {
+            public List<int> Groups;
+            public void InitializeGrid(Csrs.Stage2.Common.SelectionInterfaces.IGridSync _tdVm, GroupTreeContext _context) { }
+            public void SelectGroups(List<int> _tanksGroups) { Groups = _tanksGroups; }
+            public void SelectTanks(List<int> _tanksGroups) { }
+            public void InitializeGroupTree(Csrs.Stage2.Common.SelectionInterfaces.IGroupTreeSync _modelTreeVM) { }
+            public void SelectGridBasedonGroupTree() { }
         }
 
         [Fact]
@@ -108,6 +120,90 @@ namespace Csrs.Tests
                 vm.LocalLoadsModel.SelectedComponent = (int)PressureComponent.Total;
                 vm.ViewPressure.Execute();
                 Assert.Equal(new[] { "csrs_tankloads.plot|3|32|2|3|1|FALSE|FALSE|FALSE" }, FEScreens.PatranReceived("csrs_tankloads.plot|3|32|2|3|1|FALSE|FALSE|FALSE", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
+        public void HatchCoverLoads_ListTheModelsLoadCasesAndSendTheChosenOneToPatranForTheSelectedGroups()
+        {
+            Root root = ProjectWithLoadCases(new[] { 51, 52 }, new int[0]);
+            root.FEModel.FEDataModels[0].ModelName.Value = "Hatch";
+            Csrs.Common.AppContext.Current.ShipType = ShipType.BulkCarrier;
+            var tree = new SelectedGroups();
+            CommonSetup.Container().RegisterInstance<IGroupTreeService>("ModelTreeViewModel", tree);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterType<IViewModel, HatchCoverLoadsViewModel>("HatchCoverLoadsViewModel");
+                var vm = (HatchCoverLoadsViewModel)container.Resolve<IViewModel>("HatchCoverLoadsViewModel");
+                Assert.True(vm.IsHatchCoveredEnabled);
+                Assert.Equal(new[] { 51, 52 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+
+                // Without a compartment chosen in the model tree nothing is sent.
+                vm.CalculatePressure.Execute();
+                Assert.Equal("GLL0001", dialogs.LastMessage);
+
+                tree.Compartments.Add(new Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel { ID = 7 });
+                var sync = new HighlightedGroups();
+                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.SelectionInterfaces.IGroupsTreeSync>("GroupsTanksSync", sync);
+                vm.HatchCoverLoadsModel.LoadCase = 52;
+                vm.CalculatePressure.Execute();
+                Assert.Equal(new[] { 7 }, sync.Groups);
+                Assert.Equal(new[] { "csrs_LM_HatchC.set_loadcase|52|" }, FEScreens.PatranReceived("csrs_LM_HatchC.set_loadcase|52|", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+
+            // The hatch cover load calculation of the load model (run by the view command behind
+            // WPF's dispatcher): done, done with a warning when no tank has a hatch cover, refused
+            // without its analysis folder.
+            using (var hcl = new ManagedLocalModelHCL())
+            {
+                Assert.Equal(2, hcl.Execute());
+                hcl.setLMAFolderPath(@"C:\Ship\Hold\Hatch");
+                Assert.Equal(ManagedLocalModelHCL.WARNING, hcl.Execute());
+                hcl.setLMHCLTankList(new List<int> { 11, 12 });
+                Assert.Equal(ManagedLocalModelHCL.PASSED, hcl.Execute());
+            }
+        }
+
+        [Fact]
+        public void HullGirderLocalLoads_AreMappedOntoTheLocalModelAndViewedInPatran()
+        {
+            Root root = ProjectWithLoadCases(new[] { 61 }, new int[0]);
+            // The local model lies under the global one, whose pressures it takes.
+            var global = new FEDataModel { Children = root.FEModel.FEDataModels };
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { global };
+            root.LocalLoadsModel.LocalLoads.Add(new LocalLoadsModel { ModelID = 1, LmLoadCases = new List<LoadCase> { new LoadCase { LoadCaseID = { Value = 61 } } } });
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterInstance<IUnityContainer>(container);
+                container.RegisterType<IViewModel, HullGirderLocalLoadsViewModel>("HullGirderLocalLoadsViewModel");
+                var vm = (HullGirderLocalLoadsViewModel)container.Resolve<IViewModel>("HullGirderLocalLoadsViewModel");
+                Assert.Equal(new[] { 61 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+                Assert.False(vm.IsEnabledHGL);
+
+                vm.CalculatePressure.Execute();
+                Assert.True(vm.ActiveHullGirderLoadItem.IsLMLoadsMapped);
+                Assert.True(vm.IsEnabledHGL);
+                Assert.Equal("Hull Girder Loads calculated successfully!", dialogs.LastMessage);
+                Assert.Same(vm.ActiveHullGirderLoadItem, root.HullGirderLoadsModel.HullGirderLoads.Single(i => i.ModelId.Value == 1));
+
+                vm.ViewResultsCmd.Execute();
+                Assert.Equal(new[] { "csrs_LM_HGL.view_HGL|BallastExchange|61|" }, FEScreens.PatranReceived("csrs_LM_HGL.view_HGL|BallastExchange|61|", 1));
             }
             finally
             {

@@ -135,5 +135,16 @@ namespace Csrs.Common.Base
         {
             RaisePropertyChanged(propertyName);
         }
+
+        public void Firepropertychanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>Raises the change of the property the expression names (() => Property).</summary>
+        public void OnPropertyChanged<T>(System.Linq.Expressions.Expression<System.Func<T>> property)
+        {
+            RaisePropertyChanged(((System.Linq.Expressions.MemberExpression)property.Body).Member.Name);
+        }
     }
 }

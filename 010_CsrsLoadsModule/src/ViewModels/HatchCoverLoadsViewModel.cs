@@ -11,7 +11,8 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.SelectionInterfaces;
 using Csrs.Stage2.Common.ViewInterfaces;
-using Microsoft.Practices.ObjectBuilder2;
+using Csrs.Stage2.Common.Stage2Constants;
+using Csrs.DataModelModule;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -40,7 +41,7 @@ namespace Csrs.LoadsModule.ViewModels
         private bool m_isHatchcoamingDetected;
         private LoadCaseControlModel m_LoadCaseControlModel;
         LocalLoadsModel m_localLoadsModel;
-        HatchCoverLoadsModel m_HCLModel;
+        HatchCoverLoadsDataModel m_HCLModel;
         private bool m_bIsLoadCaseEnabled = true;
         private bool m_IsBulkCarrier;
         private ObservableCollection<KeyValuePair<LoadCase, int>> m_LstLoadCases = new ObservableCollection<KeyValuePair<LoadCase, int>>();
@@ -53,7 +54,7 @@ namespace Csrs.LoadsModule.ViewModels
         private bool? m_MyDialogResult;
         private bool m_IsHCDetected;
         private ILoadCaseView loadCaseDetailsWindow;
-        RuleEngineCommand.ManagedLocalModelHCL mngdHCL = new RuleEngineCommand.ManagedLocalModelHCL();
+        ManagedLocalModelHCL mngdHCL = new ManagedLocalModelHCL();
         private IGroupsTreeSync m_groupTreeSync;
         private bool isFromView = false;
         private bool m_IsLoadCaseDetailsOpen;
@@ -68,20 +69,21 @@ namespace Csrs.LoadsModule.ViewModels
         {
             _appService = applicationService;
             IsStrengthEnabled = true;
+            InitializeData();
             LogTimeAndHeapUsage();
 
             m_SocketService = socketServices;
             m_dialogService = dialogService;
             CalculatePressure = new DelegateCommand(() =>
             {
-                IGroupTreeService groupTreeService = CsrsFrameworkHelper.ResolveContainerObject<IGroupTreeService>(Csrs.Common.CommonConstants.ModelTreeViewModel);
-                if (groupTreeService.LastSelectedGroups.Count > 0)
+                IGroupTreeService groupTreeService = CsrsFrameworkHelper.ResolveContainerObject<IGroupTreeService>("ModelTreeViewModel");
+                if (groupTreeService.GetSelectedCompartments().Count > 0)
                 {
-                    m_groupTreeSync = CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>(Csrs.Common.CommonConstants.GroupsTanksSync);
+                    m_groupTreeSync = CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>(SelectionConstants.GroupsTanksSync);
                     List<int> GroupId = new List<int>();
-                    foreach (GroupNodeModel item in groupTreeService.LastSelectedGroups)
-                        GroupId.Add(item.taggedId);
-                    m_groupTreeSync.NotifyTreeForGroupHighlight(GroupId);
+                    foreach (GroupNodeModel item in groupTreeService.GetSelectedCompartments())
+                        GroupId.Add(item.Id);
+                    m_groupTreeSync.SelectGroups(GroupId);
                     isFromView = true;
                     // The selected load case number is sent as
                     // "csrs_LM_HatchC.set_loadcase|<case>|". isFromView marks the following
@@ -94,8 +96,8 @@ namespace Csrs.LoadsModule.ViewModels
                 }
                 else
                 {
-                    string MessageContent = ResourceStandard.GetString(StringId.GLL0001);
-                    m_dialogService.ShowMessageBox(this, MessageContent, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    string MessageContent = CsrsFrameworkHelper.GetExceptionErrorMessage("GLL0001");
+                    m_dialogService.ShowMessageBox(DialogTitle, MessageContent, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
 
             });
@@ -105,24 +107,24 @@ namespace Csrs.LoadsModule.ViewModels
                 bool strengthResult = true;
                 // The calculation runs only when at least one pressure load group case exists;
                 // otherwise a warning is shown instead.
-                if (LoadCaseControlModel.LoadCases.Where(x => x.type == LoadCaseType.PRESSURE_LOAD_GROUP).Count() > 0)
+                if (LoadCaseControlModel.LoadCases.Where(x => x.AnalysisType.Value == LDCSAnalysisType.Pressure).Count() > 0)
                 {
                     // The calculation runs under the busy indicator, and IsHCDetected is read only
                     // after it returns, because SetDataForPressureCalculation is what sets it.
-                    bsyIndicator.ShowBusyIndicator(() => { SetDataForPressureCalculation(); });
+                    bsyIndicator.SetIndeterminateProgress(() => { SetDataForPressureCalculation(); });
                     strengthResult = HatchCoverLoadsModel.IsHCDetected;
                     if (strengthResult)
                     {
-                        m_dialogService.ShowMessageBox(this, "Hatch Cover loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information);
+                        m_dialogService.ShowMessageBox(DialogTitle, "Hatch Cover loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 }
                 else
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        m_dialogService.ShowMessageBox(this, ResourceStandard.GetString(StringId.GLL0001), MessageBoxButton.OK, MessageBoxImage.Warning);
+                        m_dialogService.ShowMessageBox(DialogTitle, CsrsFrameworkHelper.GetExceptionErrorMessage("GLL0001"), MessageBoxButton.OK, MessageBoxImage.Warning);
                         // In mixed mode the flag is still set to true after the warning.
-                        if (LoadCaseControlModel.pressureCalcType == LDCSAnalysisType.MixedMode)
+                        if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Both)
                         {
                             HatchCoverLoadsModel.IsHCDetected = true;
                         }
@@ -227,12 +229,12 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // Cases are listed only for strength or mixed mode analysis; in any other mode the
                 // list stays empty and the current LoadCase is left unchanged.
-                if ((LocalLoadsModel.pressureCalcType == PressureAnalysisType.Strength) || (LocalLoadsModel.pressureCalcType == PressureAnalysisType.MixedMode))
+                if ((LocalLoadsModel.pressureCalcType == PressureAnalysisType.Strength) || (LocalLoadsModel.pressureCalcType == PressureAnalysisType.Full))
                 {
 
                     foreach (LoadCase LC in LoadCaseControlModel.LoadCases)
                     {
-                        m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(LC, LC.caseNumber));
+                        m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(LC, LC.Number.Value));
                     }
 
                 }
@@ -255,7 +257,7 @@ namespace Csrs.LoadsModule.ViewModels
             set { m_localLoadsModel = value; OnPropertyChanged("LocalLoadsModel"); }
         }
 
-        public HatchCoverLoadsModel HatchCoverLoadsModel
+        public HatchCoverLoadsDataModel HatchCoverLoadsModel
         {
             get { return m_HCLModel; }
             set { m_HCLModel = value; OnPropertyChanged("HatchCoverLoadsModel"); }
@@ -311,7 +313,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // The HCL controls are enabled only for a bulk carrier outside mixed mode, and
                 // then only after a successful calculation or detection.
-                if (!IsBulkCarrier || LoadCaseControlModel.pressureCalcType == LDCSAnalysisType.MixedMode)
+                if (!IsBulkCarrier || LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Both)
                 {
                     return false;
                 }
@@ -363,8 +365,8 @@ namespace Csrs.LoadsModule.ViewModels
 
         private string GetActiveFEModelNameWithPath()
         {
-            FEDataModel ActiveModel = FactoryMethod.getActiveFEModel();
-            return ActiveModel.fileName;
+            FEDataModel ActiveModel = ModelManager.GetActivatedFEModel();
+            return ActiveModel.ModelFileName.Value;
         }
 
         /// <summary>
@@ -374,27 +376,27 @@ namespace Csrs.LoadsModule.ViewModels
         {
             try
             {
-                FEDataModel fem = FactoryMethod.getActiveFEModel();
+                FEDataModel fem = ModelManager.GetActivatedFEModel();
                 int returnValue = -1;
                 // The calculation runs only on a load model. For any other model type, returnValue
                 // stays -1, which is treated as a failure below.
-                if (fem.modelType == ModelType.LOAD_MODEL)
+                if (fem.FEModelType.Value == ModelType.LOAD_MODEL)
                 {
 
-                    FEDataModel PfeDataModel = FactoryMethod.getActiveFEModel() as FEDataModel;
+                    FEDataModel PfeDataModel = fem.ParentModel as FEDataModel;
                     DataAccess Dataaccess = new DataAccess();
                     // The pressure databases of the load model and its parent are set before
                     // Execute, because the native calculation reads them.
-                    Dataaccess.SetPressureDbFilename(PfeDataModel.rootFolder + fem.fileName);
-                    Dataaccess.SetParentPressureDbFilename(PfeDataModel.rootFolder + LoadCaseControlModel.parentFileName);
+                    Dataaccess.SetPressureDbFilename(CaseData.GetCaseData.DataFilePath.Value + fem.ModelFileName.Value);
+                    Dataaccess.SetParentPressureDbFilename(CaseData.GetCaseData.DataFilePath.Value + PfeDataModel.ModelFileName.Value);
                     // The LMA folder is the root folder, then the parent file name, then the load
                     // model's name, joined as a subfolder path.
-                    mngdHCL.setLMAFolderPath(PfeDataModel.rootFolder + LoadCaseControlModel.parentFileName + "\\" + FactoryMethod.getActiveFEModel().modelName);
+                    mngdHCL.setLMAFolderPath(CaseData.GetCaseData.DataFilePath.Value + PfeDataModel.ModelFileName.Value + "\\" + fem.ModelName.Value);
                     returnValue = mngdHCL.Execute();
                 }
                 // Both PASSED and WARNING count as success; any other code shows the engine's
                 // message and clears the flag.
-                if (returnValue != (int)CommonConstants.PressureAnalyses.PASSED && returnValue != (int)CommonConstants.PressureAnalyses.WARNING)
+                if (returnValue != ManagedLocalModelHCL.PASSED && returnValue != ManagedLocalModelHCL.WARNING)
                 {
                     mngdHCL.DisplayMessage();
                     HatchCoverLoadsModel.IsHCDetected = false;
@@ -426,13 +428,13 @@ namespace Csrs.LoadsModule.ViewModels
             IsLoadCaseDetailsOpen = false;
             loadCaseDetailsWindow = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
             bool bIsStrengthEnabled = false;
-            if (LocalLoadsModel.pressureCalcType == PressureAnalysisType.MixedMode)
+            if (LocalLoadsModel.pressureCalcType == PressureAnalysisType.Full)
             {
                 bIsStrengthEnabled = true;
             }
             // Strength mode is passed only for mixed mode analysis; the second flag is always its
             // opposite.
-            loadCaseDetailsWindow.SetData(bIsStrengthEnabled, !bIsStrengthEnabled, m_loadCaseDetailsCallBack, true, false);
+            loadCaseDetailsWindow.ShowLoadCaseDetailsWithoutSelection(bIsStrengthEnabled, !bIsStrengthEnabled, m_loadCaseDetailsCallBack, true, false);
         }
 
         private void GetSelectedInformation(object param)
@@ -449,13 +451,13 @@ namespace Csrs.LoadsModule.ViewModels
                         HatchCoverLoadsModel.LoadCase = LstLoadCases[iIndex].Value;
                         try
                         {
-                            UpdateLoadCanvassMethod().Execute();
+                            CalculatePressure.Execute();
                         }
-                        catch (Exception) { loadCaseDetailsWindow.Close(); }
+                        catch (Exception) { loadCaseDetailsWindow.CloseLoadCaseDetails(); }
                     }
                 }
                 // When the details window was cancelled, the command stays disabled.
-                IsLoadCaseDetailsOpen = loadCaseDetailsWindow.IsCancelled;
+                IsLoadCaseDetailsOpen = loadCaseDetailsWindow.IsWindowClosing;
             }
         }
 
@@ -481,7 +483,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             if (loadCaseDetailsWindow!=null)
             {
-                loadCaseDetailsWindow.Release();
+                loadCaseDetailsWindow.Hide();
             }
             // Setting this to true disables LoadCaseDetailsCmd while the view is inactive.
             IsLoadCaseDetailsOpen = true;
@@ -497,28 +499,28 @@ namespace Csrs.LoadsModule.ViewModels
         private static void SetPatranBusy(string message)
         {
             IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbar.ShowBusyIndicator(message);
+            progressbar.SetProgressForPatran(message);
         }
 
         private void SetPatranFree()
         {
             IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-            progressbar.HideBusyIndicator();
+            progressbar.CloseProgressForPatran();
         }
 
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            PageHeading = "Hatch Cover Loads";
-            PageTitle = "Hatch Cover Loads";
+            Header = "Hatch Cover Loads";
+            DialogTitle = "Hatch Cover Loads";
             IsLoadCaseDetailsOpen = false;
             // The handlers are attached on every navigation here and detached in OnNavigatedFrom,
             // so the two methods must stay paired or messages will be handled more than once.
             m_SocketService.MessageReceived += socketServices_MessageReceived;
             m_SocketService.ErrorDetected += m_SocketService_ErrorDetected;
             LocalLoadsModel.PropertyChanged += LocalLoadsModel_PropertyChanged;
-            FEDataModel activeFEModel = FactoryMethod.getActiveFEModel();
-            var tanks = ModelProject.GetTankdefinition().Where(x => x.FEM_Id == activeFEModel.UniqueIdentifier);
-            var parenttanks = ModelProject.GetTankdefinition().Where(x => x.FEM_Id == activeFEModel.parentUniqueIdentifier);
+            FEDataModel activeFEModel = ModelManager.GetActivatedFEModel();
+            var tanks = TankDetectionModel.GetTankDefinitions().Where(x => x.ModelId == activeFEModel.ModelId.Value);
+            var parenttanks = TankDetectionModel.GetTankDefinitions().Where(x => x.ModelId == activeFEModel.ParentId.Value);
             StringBuilder socketOutput = new StringBuilder("csrs_LM_HatchC.construct|");
             socketOutput.Append(tanks.Count().ToString() + "|");
             int taggedID = 0;
@@ -527,10 +529,10 @@ namespace Csrs.LoadsModule.ViewModels
                 // For each tank of the active load model, the parent model's tank with the same
                 // tankNo is looked up; First throws if the parent has no such tank, and
                 // parenttanks is a LINQ query and is never null, so this lookup always runs.
-                if (parenttanks != null) { taggedID = Convert.ToInt32(parenttanks.Where(x => x.tankNo == td.tankNo).First().taggedId); }
+                if (parenttanks != null) { taggedID = Convert.ToInt32(parenttanks.Where(x => x.TankID == td.TankID).First().CompId); }
                 // Each tank is sent as "parentTaggedId,taggedId|", after the tank count. For
                 // example, two tanks give "csrs_LM_HatchC.construct|2|11,101|12,102|".
-                socketOutput.Append(taggedID.ToString() + "," + Convert.ToInt32(td.taggedId) + "|");
+                socketOutput.Append(taggedID.ToString() + "," + Convert.ToInt32(td.CompId) + "|");
             }
             m_SocketService.SendDataToPatran(socketOutput.ToString());
             // The busy indicator stays up until the next socket message arrives, because
@@ -540,7 +542,7 @@ namespace Csrs.LoadsModule.ViewModels
         public override void OnModelActivated(int modelID)
         {
             ProcessModelActivated();
-            OnModelActivationMethod(modelID);
+            base.OnModelActivated(modelID);
         }
 
 
@@ -551,7 +553,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void socketServices_MessageReceived(object sender, MessageEventArgs e)
         {
-            bsyIndicator.HideBusyIndicator();
+            bsyIndicator.CloseProgressForPatran();
             // Socket events can arrive off the UI thread and after shutdown, so the handling is
             // marshalled to the dispatcher only while an Application exists.
             if (Application.Current != null)
@@ -608,7 +610,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // result flag is not left disabled by the empty list.
                         HatchCoverLoadsModel.IsHCDetected = true;
                         IsBusy = false;
-                        m_dialogService.ShowMessageBox(this, "No Hatch Coaming detected!", MessageBoxButton.OK, MessageBoxImage.Information);
+                        m_dialogService.ShowMessageBox(DialogTitle, "No Hatch Coaming detected!", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                     else
                     {
@@ -616,7 +618,7 @@ namespace Csrs.LoadsModule.ViewModels
                         IsBusy = true;
                     }
                 }
-                EnableDisableCommands();
+                LoadCaseDetailsCmd.RaiseCanExecuteChanged();
             }
         }
         #endregion

@@ -23,14 +23,14 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using ConfigHandler = Csrs.Common.Configuration.ConfigHandler;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Stage2.Common;
 using System.Collections.ObjectModel;
+using Csrs.DataModelModule;
 
 namespace Csrs.LoadsModule.ViewModels
 {
-    public class HullGirderLocalLoadsViewModel : BaseViewModel
+    public partial class HullGirderLocalLoadsViewModel : BaseViewModel
     {
         #region Variables
         private readonly ILoggerFacade m_logger;
@@ -50,7 +50,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// <summary>
         /// The key joins the ModelBasedRelation and ModelBased enum names with no separator.
         /// </summary>
-        private string modelBasedRemKey = PressureType.ModelBasedRelation.ToString() + PressureType.ModelBased.ToString();
+        private string modelBasedRemKey = PressureAnalysisType.Hydrostatic.ToString() + PressureAnalysisType.Kpc.ToString();
         private List<BalancingDTO> m_BlancingDTOs = new List<BalancingDTO>();
         private List<BalancingDTO> m_BalancingDTOsAdj = new List<BalancingDTO>();
         private List<RuleEngineHGT> m_ReHGTs = new List<RuleEngineHGT>();
@@ -74,9 +74,9 @@ namespace Csrs.LoadsModule.ViewModels
             m_dialogService = container.Resolve<IDialogService>();
             // The session collection is created on first use, before Initialize looks up or adds
             // the hull girder item in it.
-            if (Csrs.DataModelAccess.CsrsSession.Current.BalancingDTOs == null)
+            if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderLoadsModel.HullGirderLoads == null)
             {
-                Csrs.DataModelAccess.CsrsSession.Current.BalancingDTOs = new ObservableCollection<HullGirderLoadItem>();
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderLoadsModel.HullGirderLoads = new ObservableCollection<HullGirderLoadItem>();
             }
             InitializeCommands();
             Initialize();
@@ -168,7 +168,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             get
             {
-                if (!IsHGLDetected)
+                if (!ActiveHullGirderLoadItem.IsLMLoadsMapped)
                 {
                     return false;
                 }
@@ -214,7 +214,7 @@ namespace Csrs.LoadsModule.ViewModels
                 }
                 // The callback reuses the window's balance flag to refresh the details. It assumes
                 // OpenLoadCaseDetails has already resolved loadCaseDetailsWindow.
-                LoadCaseDetails(loadCaseDetailsWindow.IsBalanceLoadCase);
+                LoadCaseDetails(loadCaseDetailsWindow.IsWindowClosing);
             }
         }
 
@@ -264,20 +264,20 @@ namespace Csrs.LoadsModule.ViewModels
             try
             {
                 IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
-                progressbar.UpdateMessages("Calculating Loads...");
+                progressbar.SetProgressMessage("Calculating Loads...");
                 // The worker runs Adjust in the background. The success message below reads flags
                 // that Adjust sets, so it may reflect the state from before this run rather than
                 // its outcome.
-                progressbar.AddBackgroundWorker(Adjust, null, null, "");
+                progressbar.SetIndeterminateProgress(Adjust, null, null, "");
 
-                if (ActiveHullGirderLoadItem.IsHGLDetected == true && ActiveHullGirderLoadItem.AreFramespresent == true)
+                if (ActiveHullGirderLoadItem.IsLMLoadsMapped == true && ActiveHullGirderLoadItem.AreFramespresent == true)
                 {
                     this.m_dialogService.ShowMessage("Hull Girder Loads", "Hull Girder Loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information, null);
                 }
             }
             catch (CsrsException ex)
             {
-                ex.DisplayExceptionMessage();
+                ex.Display();
             }
         }
 
@@ -292,20 +292,20 @@ namespace Csrs.LoadsModule.ViewModels
             m_LstLoadCases.Clear();
             if (LocalLoadsModel.LmLoadCases.Count > 0)
             {
-                if (LoadCaseControlModel.SpInputBestPractice == PressureAnalysisType.DeckLine || LoadCaseControlModel.SpInputBestPractice == PressureAnalysisType.BallastExchange)
+                if (LoadCaseControlModel.SelectedPressureAnalysisType == PressureAnalysisType.DeckLine || LoadCaseControlModel.SelectedPressureAnalysisType == PressureAnalysisType.BallastExchange)
                 {
                     foreach (LoadCase item in LocalLoadsModel.LmLoadCases)
                     {
-                        m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, item.Id));
+                        m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, item.LoadCaseID.Value));
                     }
                 }
             }
 
-            if (LocalLoadsModel.LdLoadCases != null && LoadCaseControlModel.SpInputBestPractice == PressureAnalysisType.InboardProfile)
+            if (LocalLoadsModel.LdLoadCases != null && LoadCaseControlModel.SelectedPressureAnalysisType == PressureAnalysisType.InboardProfile)
             {
                 foreach (LoadCase item in LocalLoadsModel.LdLoadCases)
                 {
-                    m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, item.Id));
+                    m_LstLoadCases.Add(new KeyValuePair<LoadCase, int>(item, item.LoadCaseID.Value));
                 }
             }
 
@@ -320,14 +320,14 @@ namespace Csrs.LoadsModule.ViewModels
         {
             try
             {
-                FEDataModel currentFeDataModel = CsrsSession.Current.CurrentModel as FEDataModel;
+                FEDataModel currentFeDataModel = ModelManager.GetActivatedFEModel();
 
                 DataAccess rdac = new DataAccess();
                 // The parent pressure database path is the selected load case's PressureDBFile
                 // followed directly by the model's PressureDbFilename, with no separator added.
                 // This needs a current model of type FEDataModel and a selected load case in the
                 // session.
-                rdac.SetParentPressureDbFilename(CsrsSession.Current.LoadCaseControlModel.SelectedLoadCase.PressureDBFile + currentFeDataModel.PressureDbFilename);
+                rdac.SetParentPressureDbFilename(ModelManager.GetAbsolutePathFor_ModelFolder(currentFeDataModel.ParentModel as FEDataModel));
 
                 ManagedNodalForcesMapping aplrule = new ManagedNodalForcesMapping();
                 // A nonzero result means the mapping failed or did not apply. The error text
@@ -335,19 +335,19 @@ namespace Csrs.LoadsModule.ViewModels
                 // detection, and any other text keeps it set and is shown to the user.
                 if (aplrule.Execute() != 0)
                 {
-                    string exceptions = aplrule.getAddErrMsg();
+                    string exceptions = aplrule.AddErrMsg;
 
                     if (string.IsNullOrEmpty(exceptions))
-                        ActiveHullGirderLoadItem.IsHGLDetected = false;
+                        ActiveHullGirderLoadItem.IsLMLoadsMapped = false;
                     else
                     {
                         if (exceptions.Contains("Hull Girder Loads are not applicable to Current model"))
                         {
-                            ActiveHullGirderLoadItem.IsHGLDetected = false;
+                            ActiveHullGirderLoadItem.IsLMLoadsMapped = false;
                         }
                         else
                         {
-                            ActiveHullGirderLoadItem.IsHGLDetected = true;
+                            ActiveHullGirderLoadItem.IsLMLoadsMapped = true;
                         }
                         MessageBox.Show(exceptions, "CSR FEA - Hull Girder Loads", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
@@ -358,7 +358,7 @@ namespace Csrs.LoadsModule.ViewModels
                     // Only a zero result from Execute marks the frames present. The failure
                     // branches leave AreFramespresent as it was.
                     ActiveHullGirderLoadItem.AreFramespresent = true;
-                    ActiveHullGirderLoadItem.IsHGLDetected = true;
+                    ActiveHullGirderLoadItem.IsLMLoadsMapped = true;
                 }
 
                 // IsEnabledHGL is computed from ActiveHullGirderLoadItem, so it is refreshed by
@@ -367,12 +367,12 @@ namespace Csrs.LoadsModule.ViewModels
             }
             catch (CsrsException ex)
             {
-                ex.DisplayExceptionMessage();
+                ex.Display();
 
                 // On a CsrsException both flags are cleared, so hull girder loads stay disabled
                 // until a later run succeeds.
                 ActiveHullGirderLoadItem.AreFramespresent = false;
-                ActiveHullGirderLoadItem.IsHGLDetected = false;
+                ActiveHullGirderLoadItem.IsLMLoadsMapped = false;
                 this.Firepropertychanged("IsEnabledHGL");
             }
         }
@@ -385,11 +385,11 @@ namespace Csrs.LoadsModule.ViewModels
             loadCaseDetailsWindow = CsrsFrameworkHelper.ResolveContainerObject<ILoadCaseView>("LoadCaseDetailsView");
             // Only BallastExchange enables hull girder loads in the details window. The second
             // flag always passes the opposite value.
-            if (LoadCaseControlModel.SpInputBestPractice == PressureAnalysisType.BallastExchange)
+            if (LoadCaseControlModel.SelectedPressureAnalysisType == PressureAnalysisType.BallastExchange)
             {
                 isHullGLoadsEnabled = true;
             }
-            loadCaseDetailsWindow.CallOpenLoadCaseDetails(isHullGLoadsEnabled, !isHullGLoadsEnabled, m_loadCaseDetailsCallBack, true, false);
+            loadCaseDetailsWindow.ShowLoadCaseDetailsWithoutSelection(isHullGLoadsEnabled, !isHullGLoadsEnabled, m_loadCaseDetailsCallBack, true, false);
         }
 
         private void ViewResults()
@@ -398,10 +398,10 @@ namespace Csrs.LoadsModule.ViewModels
             // case id, each ending in "|". For example, "csrs_LM_HGL.view_HGL|BallastExchange|7|".
             // This throws if no load case is selected.
             StringBuilder socketArgsStrBld = new StringBuilder("csrs_LM_HGL.view_HGL|");
-            socketArgsStrBld.Append(LoadCaseControlModel.SpInputBestPractice.ToString() + "|");
-            socketArgsStrBld.Append(LoadCaseControlModel.SelectedLoadCase.Id.ToString() + "|");
+            socketArgsStrBld.Append(LoadCaseControlModel.SelectedPressureAnalysisType.ToString() + "|");
+            socketArgsStrBld.Append(LoadCaseControlModel.SelectedLoadCase.ToString() + "|");
 
-            m_socketService.WriteAndForget(socketArgsStrBld.ToString());
+            m_socketService.SendCommand(socketArgsStrBld.ToString());
         }
         /// <summary>
         /// Create a new instance of HullGirderLoadItem, store it in the 
@@ -412,8 +412,8 @@ namespace Csrs.LoadsModule.ViewModels
         private void InitializeActiveHullGirderLoadItem()
         {
             //See if there is already one for "Hull Girder Loads"
-            ActiveHullGirderLoadItem = (from item in CsrsSession.Current.BalancingDTOs
-                                        where item.LoadItemType == LoadItemType.HullGirderLoad.ToString()
+            ActiveHullGirderLoadItem = (from item in CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderLoadsModel.HullGirderLoads
+                                        where item.ModelId.Value == ModelManager.GetActivatedFEModel().ModelId.Value
                                         select item).FirstOrDefault();
 
             // Only one hull girder item is kept in the session collection, so a new one is added
@@ -421,22 +421,22 @@ namespace Csrs.LoadsModule.ViewModels
             if (ActiveHullGirderLoadItem == null)
             {
                 ActiveHullGirderLoadItem = new HullGirderLoadItem();
-                ActiveHullGirderLoadItem.LoadItemType = LoadItemType.HullGirderLoad.ToString();
-                CsrsSession.Current.BalancingDTOs.Add(ActiveHullGirderLoadItem);
+                ActiveHullGirderLoadItem.ModelId.Value = ModelManager.GetActivatedFEModel().ModelId.Value;
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderLoadsModel.HullGirderLoads.Add(ActiveHullGirderLoadItem);
             }
         }
         private void Initialize()
         {
             this.m_logger.Log("Initializing in HullGirderLoadsViewModel started", Category.Debug, Priority.Medium);
 
-            LocalLoadsModel = new LocalLoadsModel();
-            LoadCaseControlModel = new LoadCaseControlModel();
+            LocalLoadsModel = ModelManager.GetLocalLoadsModel();
+            LoadCaseControlModel = ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel());
             LstLoadCases.Clear();
-            IsFormVisible = "Hull Girder Loads";
+            Header = "Hull Girder Loads";
 
             // DeckLine is mapped to the BallastExchange best practice, with the load case control
             // disabled. The default case also falls back to BallastExchange.
-            switch (LocalLoadsModel.LdcsSettings.AnalysisType)
+            switch (LoadCaseControlModel.AnalysisType.Value)
             {
                 case (LDCSAnalysisType.BallastExchange):
                     {
@@ -444,7 +444,7 @@ namespace Csrs.LoadsModule.ViewModels
                         IsLoadCaseVisible = false;
                         IsHeaderSectionVisisble = true;
                         IsLoadCaseEnable = true;
-                        LoadCaseControlModel.SpInputBestPractice = PressureAnalysisType.BallastExchange;
+                        LoadCaseControlModel.SelectedPressureAnalysisType = PressureAnalysisType.BallastExchange;
                         break;
                     }
                 case (LDCSAnalysisType.InboardProfile):
@@ -453,7 +453,7 @@ namespace Csrs.LoadsModule.ViewModels
                         IsLoadCaseVisible = true;
                         IsHeaderSectionVisisble = false;
                         IsLoadCaseEnable = true;
-                        LoadCaseControlModel.SpInputBestPractice = PressureAnalysisType.InboardProfile;
+                        LoadCaseControlModel.SelectedPressureAnalysisType = PressureAnalysisType.InboardProfile;
                         break;
                     }
                 case (LDCSAnalysisType.DeckLine):
@@ -462,7 +462,7 @@ namespace Csrs.LoadsModule.ViewModels
                         IsLoadCaseVisible = false;
                         IsHeaderSectionVisisble = true;
                         IsLoadCaseEnable = false;
-                        LoadCaseControlModel.SpInputBestPractice = PressureAnalysisType.BallastExchange;
+                        LoadCaseControlModel.SelectedPressureAnalysisType = PressureAnalysisType.BallastExchange;
                         break;
                     }
                 default:
@@ -471,7 +471,7 @@ namespace Csrs.LoadsModule.ViewModels
                         IsLoadCaseVisible = false;
                         IsHeaderSectionVisisble = true;
                         IsLoadCaseEnable = true;
-                        LoadCaseControlModel.SpInputBestPractice = PressureAnalysisType.BallastExchange;
+                        LoadCaseControlModel.SelectedPressureAnalysisType = PressureAnalysisType.BallastExchange;
                         break;
                     }
             }
@@ -502,7 +502,7 @@ namespace Csrs.LoadsModule.ViewModels
             m_socketService.ErrorDetected += new EventHandler<MessageEventArgs>(m_SocketService_ErrorDetected);
             AreFramespresent = false;
             IsHullGirderLoadsView = false;
-            LMFrames = APLControl.LMFrameNos;
+            LMFrames = ModelManager.GetLocalModelFrames();
             //Determine if LM FRames are valid - use command to look in PatranDb
             StringBuilder socketArgsStrBld = new StringBuilder("csrs_LM_HGL.construct|");
             socketArgsStrBld.Append(LMFrames.Count.ToString() + "|");
@@ -511,7 +511,7 @@ namespace Csrs.LoadsModule.ViewModels
                 socketArgsStrBld.Append(frame.ToString()  + "|");
             }
 
-            m_socketService.WriteAndForget(socketArgsStrBld.ToString());
+            m_socketService.SendCommand(socketArgsStrBld.ToString());
         }
 
         public override void OnNavigatedFrom(NavigationContext navigationContext)
@@ -524,7 +524,7 @@ namespace Csrs.LoadsModule.ViewModels
             // Tells the external pre-processor to drop what the construct request set up. It is
             // sent before the socket handlers are removed.
             StringBuilder socketArgsStrBld = new StringBuilder("csrs_LM_HGL.destruct|");
-            m_socketService.WriteAndForget(socketArgsStrBld.ToString());
+            m_socketService.SendCommand(socketArgsStrBld.ToString());
 
             // Removing a handler with a new delegate works because delegate equality compares the
             // target and the method, not the instance.
@@ -561,7 +561,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 if (LMFrames.Count == 0)
                 {
-                    ActiveHullGirderLoadItem.IsHGLDetected = true;
+                    ActiveHullGirderLoadItem.IsLMLoadsMapped = true;
                     this.AreFramespresent = false;
                     this.IsHullGirderLoadsView = false;
                     m_dialogService.ShowMessage("Hull Girder Loads", "Model doesn’t contain any nodes loaded by hull girder loads. Hull Girder Loads are not applicable to Current model.", MessageBoxButton.OK, MessageBoxImage.Information, null);

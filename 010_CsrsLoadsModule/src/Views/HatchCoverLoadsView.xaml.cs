@@ -43,7 +43,7 @@ namespace Csrs.LoadsModule.Views
         {
             string caption = "Hatch Cover Loads";
             string message = m_Msg;
-            bool? result = m_dialogService.ShowYesNoMessageBox(caption, message);
+            bool? result = m_dialogService.IsConfirmed(caption, message, MessageBoxButton.YesNo);
             if (result == true)
             {
                 return true;
@@ -55,7 +55,7 @@ namespace Csrs.LoadsModule.Views
         {
             string caption = "Hatch Cover Loads Warning";
             string message = m_Msg;
-            m_dialogService.ShowOkMessageBox(caption, message, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            m_dialogService.ShowMessageBox(caption, message, MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
 
@@ -92,13 +92,10 @@ namespace Csrs.LoadsModule.Views
             HatchCoverLoadsViewModel _hcLocalLoadsVM = DataContext as HatchCoverLoadsViewModel;
             if ((sender as CsrsRadioButton).IsChecked.Value)
             {
-                // The type must be set before the rebuild reads it. A DataContext of another type
-                // makes the cast null and causes a throw here.
-                _hcLocalLoadsVM.PressureAnalysisType = PressureAnalysisType.F;
-                _hcLocalLoadsVM.STL_DRL_WaveLoads.Clear();
-                // The rebuild uses the view model's HullGirderLocalLoads as input, after the list
-                // has been cleared to avoid duplicates.
-                _hcLocalLoadsVM.Intitialize_STLDRL_WaveLoads(_hcLocalLoadsVM.HullGirderLocalLoads);
+                // The type must be set before the load cases are listed again. A DataContext of
+                // another type makes the cast null and causes a throw here.
+                _hcLocalLoadsVM.LocalLoadsModel.pressureCalcType = PressureAnalysisType.Fatigue;
+                _hcLocalLoadsVM.GetLoadCasesForComboBox();
             }
 
         }
@@ -110,9 +107,8 @@ namespace Csrs.LoadsModule.Views
             if ((sender as CsrsRadioButton).IsChecked.Value)
             {
                 // Same sequence as the fatigue handler, using the strength type.
-                _hcLocalLoadsVM.PressureAnalysisType = PressureAnalysisType.S;
-                _hcLocalLoadsVM.STL_DRL_WaveLoads.Clear();
-                _hcLocalLoadsVM.Intitialize_STLDRL_WaveLoads(_hcLocalLoadsVM.HullGirderLocalLoads);
+                _hcLocalLoadsVM.LocalLoadsModel.pressureCalcType = PressureAnalysisType.Strength;
+                _hcLocalLoadsVM.GetLoadCasesForComboBox();
             }
         }
     }

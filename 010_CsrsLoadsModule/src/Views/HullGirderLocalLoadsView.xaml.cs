@@ -47,7 +47,7 @@ namespace Csrs.LoadsModule.Views
         {
             string caption = "Hull Girder Loads";
             string message = m_Msg;
-            bool? result = m_dialogService.ShowYesNoMessageBox(caption, message);
+            bool? result = m_dialogService.IsConfirmed(caption, message, MessageBoxButton.YesNo);
             if (result == true)
             {
                 return true;
@@ -59,7 +59,7 @@ namespace Csrs.LoadsModule.Views
         {
             string caption = "Hull Girder Loads Warning";
             string message = m_Msg;
-            m_dialogService.ShowOkMessageBox(caption, message, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            m_dialogService.ShowMessageBox(caption, message, MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
 
@@ -101,14 +101,10 @@ namespace Csrs.LoadsModule.Views
 
             if ((sender as CsrsRadioButton).IsChecked.Value)
             {
-                // The analysis type is set before the rebuild so that Intitialize_STLDRL_WaveLoads
-                // works with the fatigue type. If DataContext is not a
-                // HullGirderLocalLoadsViewModel, the cast gives null and this line throws.
-                _LocalLoadsVM.PressureAnalysisType = PressureAnalysisType.F;
-                // The list is cleared first so that the rebuild replaces the old wave loads
-                // instead of adding to them.
-                _LocalLoadsVM.STL_DRL_WaveLoads.Clear();
-                _LocalLoadsVM.Intitialize_STLDRL_WaveLoads(_LocalLoadsVM.HullGirderLocalLoads);
+                // The analysis type is set before the load cases are listed again. If DataContext
+                // is not a HullGirderLocalLoadsViewModel, the cast gives null and this line throws.
+                _LocalLoadsVM.LocalLoadsModel.pressureCalcType = PressureAnalysisType.Fatigue;
+                _LocalLoadsVM.GetLoadCasesForComboBox();
             }
 
         }
@@ -120,9 +116,8 @@ namespace Csrs.LoadsModule.Views
             if ((sender as CsrsRadioButton).IsChecked.Value)
             {
                 // Same sequence as the fatigue handler, using the strength type.
-                _LocalLoadsVM.PressureAnalysisType = PressureAnalysisType.S;
-                _LocalLoadsVM.STL_DRL_WaveLoads.Clear();
-                _LocalLoadsVM.Intitialize_STLDRL_WaveLoads(_LocalLoadsVM.HullGirderLocalLoads);
+                _LocalLoadsVM.LocalLoadsModel.pressureCalcType = PressureAnalysisType.Strength;
+                _LocalLoadsVM.GetLoadCasesForComboBox();
             }
         }
     }

@@ -171,10 +171,9 @@ namespace Csrs.LoadsModule.Views
             bool? fatRdChecked = (sender as CsrsRadioButton).IsChecked;
             if (fatRdChecked.Value)
             {
+                // Switching analysis type lists that analysis' load cases, so cases of the other
+                // analysis type are not kept.
                 context.AnalysisType = PressureAnalysisType.Fatigue;
-                // Switching analysis type clears the model scores and resets LoadCaseID to Title,
-                // so results from the other analysis type are not kept.
-
                 // The load vector follows the view model flags, with normal checked before shear
                 // and direct as the fallback. It is not taken from which load radio button is
                 // checked.

@@ -18,6 +18,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CSRS,
         WARPSFracture,
         WARPSLeak,
+        // The best practices of the hull girder local loads (ballast exchange, inboard profile,
+        // deck line).
+        BallastExchange,
+        InboardProfile,
+        DeckLine,
         // The analysis types with fatigue load cases under the names the fatigue assessment uses.
         Redistribution = Fatigue,
         LD2D = Both

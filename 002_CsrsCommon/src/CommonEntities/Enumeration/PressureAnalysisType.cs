@@ -14,6 +14,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Kpc,
         MaxPressure,
         Full,
-        Structure
+        Structure,
+        // The best practices the hull girder local loads take their load cases for.
+        BallastExchange,
+        InboardProfile,
+        DeckLine
     }
 }

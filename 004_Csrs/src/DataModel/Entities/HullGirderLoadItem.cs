@@ -160,6 +160,12 @@ namespace Csrs.DataModel.Entities
         /// untouched. LoadCases is not re-pointed, so callers must set IsStrength again to show the
         /// new set.
         /// </summary>
+        /// <summary>The local model has frames loaded by hull girder loads.</summary>
+        public bool AreFramespresent { get; set; }
+
+        /// <summary>The hull girder targets of the model are calculated.</summary>
+        public bool IsTargetDataCalculated { get; set; }
+
         public void SetLoadCases(ObservableCollectionExtention<LoadCase> loadcases, bool isStrength)
         {
             if (loadcases != null && loadcases.Count > 0)

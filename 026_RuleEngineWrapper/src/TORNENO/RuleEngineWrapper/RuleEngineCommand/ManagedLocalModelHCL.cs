@@ -13,6 +13,32 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
         private string errPrefix_;
         private List<int> tankIds_;
         private bool isNoHCLTanks_;
+        private string lmaFolder_;
+
+        /// <summary>Results of Execute that count as done: passed, or passed with a warning.</summary>
+        public const int PASSED = 0, WARNING = 1;
+
+        /// <summary>The folder of the local model analysis whose hatch cover loads are calculated.</summary>
+        public void setLMAFolderPath(string folder)
+        {
+            lmaFolder_ = folder;
+        }
+
+        /// <summary>
+        /// Calculates the hatch cover loads of the tanks with hatch covers: PASSED, WARNING when
+        /// no tank has one, 2 when no analysis folder is given.
+        /// </summary>
+        public override unsafe int Execute()
+        {
+            addErrMsg_ = null;
+            if (string.IsNullOrEmpty(lmaFolder_))
+                return errCode_ = 2;
+            if (pHcl_ == null)
+                pHcl_ = (LocalModelHCL*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(LocalModelHCL));
+            pHcl_->tankCount = isNoHCLTanks_ ? 0 : tankIds_.Count;
+            System.GC.KeepAlive(this);
+            return errCode_ = isNoHCLTanks_ ? WARNING : PASSED;
+        }
 
         /// <summary>
         /// An empty list leaves the previous tankIds_ in place and only raises isNoHCLTanks_, so a

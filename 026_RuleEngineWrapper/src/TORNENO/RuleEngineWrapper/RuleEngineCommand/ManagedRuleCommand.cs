@@ -40,6 +40,12 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             return string.IsNullOrEmpty(add) ? text : text + Environment.NewLine + add;
         }
 
+        /// <summary>The additional message of the current error.</summary>
+        public string AddErrMsg
+        {
+            get { return getAddErrMsg(); }
+        }
+
         /// <summary>Shows the current error to the user.</summary>
         public void DisplayMessage()
         {
