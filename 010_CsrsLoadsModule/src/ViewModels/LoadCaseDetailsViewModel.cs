@@ -7,6 +7,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
+using Csrs.DataModelModule;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
@@ -317,8 +318,8 @@ namespace Csrs.LoadsModule.ViewModels
             // Strength cases always come before fatigue cases, and this order sets the row indexes
             // used by SelectedIndex and SelectRow.
             this.LDCs = new List<LoadCase>();
-            ObservableCollectionExtention<LoadCase> strengthLCList = BaseCalcLoad.GetStructuralLoadList();
-            ObservableCollectionExtention<LoadCase> fatigueLCList = BaseCalcLoad.GetFatigueLoadList();
+            ObservableCollectionExtention<LoadCase> strengthLCList = ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel()).LoadCases;
+            ObservableCollectionExtention<LoadCase> fatigueLCList = ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel()).FatigueLoadCases;
             if (showStrengthLC && strengthLCList != null && strengthLCList.Any())
             {
                 LDCs.AddRange(strengthLCList);
