@@ -264,6 +264,10 @@ namespace Csrs.Tests
             {
                 container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
             }
+            if (!container.IsRegistered<Csrs.Common.IDialogService>())
+            {
+                container.RegisterType(typeof(Csrs.Common.IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
+            }
             new DataModelModule.DataModelModule().Initialize();
         }
 
@@ -511,6 +515,77 @@ namespace Csrs.Tests
             double[] lcp = section.LCPForEPPID[1];
             Assert.Equal(20000, lcp[2]);
             Assert.InRange(lcp[1], 0, 2000);
+        }
+
+        [Fact]
+        public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
+        {
+            Root donor = NewProject();
+            donor.ProjectModel.ProjectName.Value = "Donor";
+            donor.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            donor.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 250;
+            donor.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { BHCollection = new ObservableCollectionExtention<Bulkhead>() };
+            foreach (int frame in new[] { 10, 40, 70 })
+            {
+                var bulkhead = new Bulkhead();
+                bulkhead.FrameNumber.Value = frame;
+                donor.BulkheadFrameTableModel.BHDInfo.BHCollection.Add(bulkhead);
+            }
+            var permissible = new PermissibleBM();
+            permissible.MswHog.Nvalue = 1200;
+            donor.BendingMomentModel.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>
+            {
+                { BMInputType.CalculatedMode, new ObservableCollectionExtention<PermissibleBM> { permissible } }
+            };
+            Assert.True(ModelManager.SaveProject());
+
+            // The saved bulk carrier project that takes the import.
+            Root target = NewProject();
+            target.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            target.ProjectModel.HullType.Value = HullType.SingleSkin;
+            Assert.True(ModelManager.SaveProject());
+
+            ModelManager.ImportBasicData(Path.Combine(m_folder, "Donor.csrh2"));
+
+            Assert.Equal(250, target.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value);
+            Assert.Equal(new[] { 10, 40, 70 }, target.BulkheadFrameTableModel.BHDInfo.BHCollection.Select(b => b.FrameNumber.Value));
+            // The bulkhead information is rebuilt from the imported frame table: bow first, stern last.
+            Assert.Equal("Bow TransitionToShell Stern", string.Join(" ", target.BulkheadInformationModel.BHDInfoColl.Select(b => b.TypeOfBulkHead.Value)));
+            Assert.Equal(1200, target.BendingMomentModel.PSWBM[BMInputType.CalculatedMode].Single().MswHog.Nvalue);
+        }
+
+        [Fact]
+        public void StiffenerNetProperties_OfALibraryProfileByTheStiffenerCalculator()
+        {
+            Root root = NewProject();
+            var flat = new StiffenersModel();
+            flat.Description.Value = "FB 200x10";
+            flat.ProfileType.Value = StiffenerProfileType.FLAT;
+            flat.TW.Value = 10;
+            flat.DW.Value = 200;
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel> { flat };
+            var container = CsrsFrameworkHelper.UnityContainer;
+            if (!container.IsRegistered<IInternalApplicationInterface>("StiffenerCalculatorAPI"))
+            {
+                container.RegisterType<IInternalApplicationInterface, StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+            }
+
+            var net = new StiffenerNetProperties { ProfileName = "FB 200x10" };
+            Assert.True(StiffenerNetPropertyCalculator.GetStiffenerNetProperties(net));
+            // 200 x 10 mm flat bar: 20 cm2, Iy 10 * 200^3 / 12 mm4, moduli 10 * 200^2 / 6 mm3.
+            Assert.Equal(20, net.Area, 6);
+            Assert.Equal(666.6667, net.I1, 3);
+            Assert.Equal(66.6667, net.ZTop, 3);
+            Assert.Equal(666.6667 + 1.6667, net.Ipn, 3);
+            Assert.Equal((int)StiffenerProfileType.FLAT, net.Stiffener_prop_type);
+            Assert.False(StiffenerNetPropertyCalculator.GetStiffenerNetProperties(new StiffenerNetProperties { ProfileName = "HP 180x8" }));
+
+            // With 500 mm of 12 mm plate for buckling, and then without: the shared calculator
+            // keeps no plate of the earlier call.
+            Assert.Equal(80, StiffenerNetPropertyCalculator.GetStiffenerNetPropertiesForBuckling(200, 10, 0, 0, 10, 0, 500, 12, 0, "FB 200x10").Area, 6);
+            net = new StiffenerNetProperties { ProfileName = "FB 200x10" };
+            StiffenerNetPropertyCalculator.GetStiffenerNetProperties(net);
+            Assert.Equal(20, net.Area, 6);
         }
 
         [Fact]

@@ -532,6 +532,29 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     using System.Windows.Controls;
     using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 
+    /// <summary>
+    /// The hot spot locations of a hot spot, looked up by its axis type as the detail handler does:
+    /// the locations of its structural detail (none while it has no detail).
+    /// </summary>
+    public class FatigueLocationLists
+    {
+        private readonly Dictionary<FatigueStructureDetails, List<KeyValuePair<FatigueHotSpotLocation, string>>> m_locations;
+        private readonly Csrs.DataModel.Entities.FatigueHotSpotDefinition m_hotSpot;
+
+        public FatigueLocationLists(Dictionary<FatigueStructureDetails, List<KeyValuePair<FatigueHotSpotLocation, string>>> locations, Csrs.DataModel.Entities.FatigueHotSpotDefinition hotSpot)
+        {
+            m_locations = locations;
+            m_hotSpot = hotSpot;
+        }
+
+        public bool TryGetValue(DefineAxisType axisType, out List<KeyValuePair<FatigueHotSpotLocation, string>> locations)
+        {
+            locations = null;
+            FatigueStructureDetails? detail = m_hotSpot?.StructureDetail.Nvalue;
+            return detail.HasValue && m_locations != null && m_locations.TryGetValue(detail.Value, out locations);
+        }
+    }
+
     /// <summary>Rejects a name that a node of the group already has.</summary>
     public class FatigueGroupNameValidator : ValidationRule
     {
@@ -1029,12 +1052,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
     {
         public static ShipType Type
         {
-            // The screening names the bulk carrier BCA.
-            get
-            {
-                ShipType shipType = Csrs.Common.AppContext.Current.ShipType;
-                return shipType == ShipType.BulkCarrier ? ShipType.BCA : shipType;
-            }
+            get { return Csrs.Common.AppContext.Current.ShipType; }
         }
     }
 
@@ -1101,7 +1119,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             GroupNodeModel group = GetGroup(name);
             foreach (GroupNodeModel node in FEModelRepository.Instance.GroupTree.Nodes.SelectMany(n => new[] { n }.Concat(n.RecurseCollection())).ToList())
             {
-                node.GroupTreeItems?.Remove(group);
+                node.Children?.Remove(group);
             }
             FEModelRepository.Instance.GroupTree.Nodes.Remove(group);
         }

@@ -19,3 +19,11 @@ namespace System.Windows
     {
     }
 }
+
+namespace System.Windows.Input
+{
+    /// <summary>The key event a view model's command takes; no keys are pressed in the tests.</summary>
+    public class KeyEventArgs : EventArgs
+    {
+    }
+}

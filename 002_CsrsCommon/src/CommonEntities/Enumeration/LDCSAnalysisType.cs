@@ -22,9 +22,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // deck line).
         BallastExchange,
         InboardProfile,
-        DeckLine,
-        // The analysis types with fatigue load cases under the names the fatigue assessment uses.
-        Redistribution = Fatigue,
-        LD2D = Both
+        DeckLine
     }
 }
