@@ -213,6 +213,14 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BowImpact_OpeningTheWorkspaceMakesItTheCurrentOne()
+        {
+            AnsweringDialogs dialogs;
+            var vm = Resolve<BowImpactViewModel>("BowImpactViewModel", out dialogs);
+            Assert.Equal("Bow Geometry", Csrs.Common.GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
         public void LoadCasePicker_ListsTheModelsCasesTogglesRowsAndHandsTheTickedIdsBackOnClose()
         {
             ProjectWithLoadCases(new[] { 7, 8 }, new[] { 9 });

@@ -49,7 +49,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Global status shared by the application, so whichever workspace is built last owns
             // this value.
-            ApplicationStatus.Instance.ActiveWorkspace = "Bow Geometry";
+            Csrs.Common.GlobalParameters.Instance.CurrentView = "Bow Geometry";
         }
 
 
