@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -11,7 +12,9 @@ using Csrs.LoadsModule.Converters;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.Common;
 using Csrs.Tests.Common;
+using Microsoft.Practices.Prism.Regions;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Xunit;
 
@@ -218,6 +221,42 @@ namespace Csrs.Tests
             AnsweringDialogs dialogs;
             var vm = Resolve<BowImpactViewModel>("BowImpactViewModel", out dialogs);
             Assert.Equal("Bow Geometry", Csrs.Common.GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
+        public void SteelCoil_HoldsComeFromTheCargoHoldsAndTheKeyCoilColumnsFollowTheTiers()
+        {
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            foreach (var (id, name) in new[] { (1, "No.1 Hold"), (2, "No.2 Hold"), (3, "Engine Room") })
+                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoID = { Value = id }, CargoName = { Value = name } });
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { new CompartmentInformation { CompartmentID = { Value = 2 }, CompartmentName = { Value = "CH2" } } };
+            AnsweringDialogs dialogs;
+            var vm = Resolve<SteelCoilViewModel>("SteelCoilViewModel", out dialogs);
+
+            // The engine room is no hold; each hold names its compartment.
+            Assert.Equal(new[] { "No.1 Hold", "No.2 Hold" }, vm.SteelCoilModel.HoldColl.Select(h => h.HoldName.Value));
+            Assert.Equal("CH2", vm.SteelCoilModel.HoldColl[1].CompartmentName.Value);
+            vm.SteelCoilModel.LCCount.Value = 2;
+            vm.OnNavigatedTo(null);
+            Assert.All(vm.SteelCoilModel.HoldColl, h => Assert.Equal(2, h.LoadConditions.Count));
+
+            // One tier in a hold shows the key coil column; a key coil shows its location column.
+            var lc = vm.SteelCoilModel.HoldColl[0].LoadConditions[1];
+            lc.SCTiers.Value = 1;
+            Assert.True(lc.IsKeyCoilVisible);
+            lc.KeyCoil.Value = true;
+            Assert.True(lc.IsKeyCoilLocVisible);
+            // A key coil location pasted where the hold has more tiers is refused.
+            vm.SteelCoilModel.HoldColl[1].LoadConditions[1].SCTiers.Value = 3;
+            var paste = new CsrsCellValuePastingArgs(vm.SteelCoilModel.HoldColl[1], 0, 1, "KeyCoilLocation1", null, null, null, CellValuePastingEnum.Continue);
+            vm.CellValuePastig.Execute(paste);
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste.PastingAction);
+
+            // Leaving the screen numbers the holds chosen for steel coils.
+            vm.SteelCoilModel.HoldColl[1].SteelCoil.Value = true;
+            vm.ConfirmNavigationRequest(new NavigationContext(new RegionNavigationService(), new Uri("SteelCoilView", UriKind.Relative)), ok => { });
+            Assert.Equal(new int?[] { null, 1 }, vm.SteelCoilModel.HoldColl.Select(h => h.Index));
         }
 
         [Fact]

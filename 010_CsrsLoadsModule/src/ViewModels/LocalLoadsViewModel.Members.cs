@@ -4,6 +4,9 @@ using Csrs.DataModelModule;
 using Csrs.Stage2.Common.Stage2Constants;
 using Csrs.Stage2.Common.ViewInterfaces;
 
+// The internal view models (steel coil) are driven by the tests through their commands.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Csrs.Tests")]
+
 namespace Csrs.LoadsModule.ViewModels
 {
     /// <summary>

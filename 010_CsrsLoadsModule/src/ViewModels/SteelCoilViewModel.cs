@@ -132,7 +132,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// <param name="navigationContext">Represents navigation</param>
         public override void OnNavigatedFrom(NavigationContext navigationContext)
         {
-            HandleNavigatingAndNavigatedFrom(navigationContext);
+            base.OnNavigatedFrom(navigationContext);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace Csrs.LoadsModule.ViewModels
         public override void ConfirmNavigationRequest(NavigationContext navigationContext, Action<bool> continuationCallback)
         {
             SteelCoilModel.ApplyCaseSelection();
-            ErrorHandler.ErrorSummary.Refresh();
+            Validate();
 
             // Errors are refreshed first so the base navigation check sees the current error
             // count.
@@ -149,16 +149,16 @@ namespace Csrs.LoadsModule.ViewModels
 
             // View state is reset only when no errors remain, so the user returns to the same
             // state while errors are shown.
-            if (ErrorCount == 0)
+            if (UIValidationErrorCount == 0)
             {
                 ViewStateManager.ResetViewState("SteelCoilView", null);
             }
 
             //Unsubscribe Hold and Logical Loading Condition collection items changed events
-            SteelCoilModel.HoldCoillist.ItemChanged -= HoldColl_ItemChanged;
-            foreach (Hold item in SteelCoilModel.HoldCoillist)
+            SteelCoilModel.HoldColl.ItemChanged -= HoldColl_ItemChanged;
+            foreach (Hold item in SteelCoilModel.HoldColl)
             {
-                item.LogicalLoadingCondition.ItemChanged -= LoadConditions_ItemChanged;
+                item.LoadConditions.ItemChanged -= LoadConditions_ItemChanged;
             }
         }
 
@@ -175,7 +175,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             if (null != m_scResourceProvider)
             {
-                return m_scResourceProvider.GetResourceValue(key).ToString();
+                return m_scResourceProvider.Get(key).ToString();
             }
             return string.Empty;
         }
@@ -196,30 +196,30 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         public void Initialize()
         {
-            SteelCoilModel = new SteelCoilModel();
+            SteelCoilModel = SteelCoilModel.Instance ?? new SteelCoilModel();
             // Initialize runs from the constructor, so these null-coalescing steps create every
             // nested bulkhead collection before LoadSteelCoilValues reads them.
-            BHFModel = BHFModel ?? new BulkheadFrameTableModel();
-            CompInfoModel = CompInfoModel ?? new CompartmentInformationModel();
+            BHFModel = BHFModel ?? BulkheadFrameTableModel.Instance ?? new BulkheadFrameTableModel();
+            CompInfoModel = CompInfoModel ?? CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.CompartmentInformationModel ?? new CompartmentInformationModel();
             SetLocalizeAttributeResourceBHD("Csrs.Resources.BulkHeadFrameTable");
             SetLocalizeAttributeResourceSC("Csrs.Resources.SteelCoil");
 
-            SteelCoilModel.HoldCoillist = SteelCoilModel.HoldCoillist ?? new ObservableCollectionExtention<Hold>();
+            SteelCoilModel.HoldColl = SteelCoilModel.HoldColl ?? new ObservableCollectionExtention<Hold>();
             // An existing hold list only needs events attached; a rebuilt list is subscribed
             // inside LoadSteelCoilValues.
-            if (SteelCoilModel.HoldCoillist.Count > 0)
+            if (SteelCoilModel.HoldColl.Count > 0)
             {
                 SubscribeSteelCoilItemChanged();
             }
 
-            BHFModel.CargoHoldBulkheads = BHFModel.CargoHoldBulkheads ?? new BulkheadInformation();
-            BHFModel.TankBulkheads = BHFModel.TankBulkheads ?? new TankBulkheadInformation();
-            BHFModel.TankBulkheads.PortSide = BHFModel.TankBulkheads.PortSide ?? new BulkheadInformation();
-            BHFModel.TankBulkheads.StarboardSide = BHFModel.TankBulkheads.StarboardSide ?? new BulkheadInformation();
-            BHFModel.CargoHoldBulkheads.CargoHoldinfo = BHFModel.CargoHoldBulkheads.CargoHoldinfo ?? new ObservableCollectionExtention<CargoHold>();
-            BHFModel.TankBulkheads.PortSide.CargoHoldinfo = BHFModel.TankBulkheads.PortSide.CargoHoldinfo ?? new ObservableCollectionExtention<CargoHold>();
-            BHFModel.TankBulkheads.StarboardSide.CargoHoldinfo = BHFModel.TankBulkheads.StarboardSide.CargoHoldinfo ?? new ObservableCollectionExtention<CargoHold>();
-            CompInfoModel.CompartmentInformationList = CompInfoModel.CompartmentInformationList ?? new ObservableCollectionExtention<CompartmentInformation>();
+            BHFModel.BHDInfo = BHFModel.BHDInfo ?? new BHDFrameTable();
+            BHFModel.BHDDHOTInfo = BHFModel.BHDDHOTInfo ?? new BHDFrameTableDHOT();
+            BHFModel.BHDDHOTInfo.SideTank = BHFModel.BHDDHOTInfo.SideTank ?? new BHDFrameTable();
+            BHFModel.BHDDHOTInfo.CentreTank = BHFModel.BHDDHOTInfo.CentreTank ?? new BHDFrameTable();
+            BHFModel.BHDInfo.CHCollection = BHFModel.BHDInfo.CHCollection ?? new ObservableCollectionExtention<CargoHold>();
+            BHFModel.BHDDHOTInfo.SideTank.CHCollection = BHFModel.BHDDHOTInfo.SideTank.CHCollection ?? new ObservableCollectionExtention<CargoHold>();
+            BHFModel.BHDDHOTInfo.CentreTank.CHCollection = BHFModel.BHDDHOTInfo.CentreTank.CHCollection ?? new ObservableCollectionExtention<CargoHold>();
+            CompInfoModel.CompInfoColl = CompInfoModel.CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>();
 
             LoadSteelCoilValues();
 
@@ -240,13 +240,13 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void SubscribeSteelCoilItemChanged()
         {
-            SteelCoilModel.HoldCoillist.ItemChanged += HoldColl_ItemChanged;
-            foreach (Hold item in SteelCoilModel.HoldCoillist)
+            SteelCoilModel.HoldColl.ItemChanged += HoldColl_ItemChanged;
+            foreach (Hold item in SteelCoilModel.HoldColl)
             {
                 // Holds without loading conditions get an empty collection so the subscription
                 // cannot fail on null.
-                item.LogicalLoadingCondition = item.LogicalLoadingCondition ?? new ObservableCollectionExtention<CHLCForSC>();
-                item.LogicalLoadingCondition.ItemChanged += LoadConditions_ItemChanged;
+                item.LoadConditions = item.LoadConditions ?? new ObservableCollectionExtention<CHLCForSC>();
+                item.LoadConditions.ItemChanged += LoadConditions_ItemChanged;
             }
         }
 
@@ -255,15 +255,15 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // With a count of zero this still indexes loading condition _lccount; the hold must
             // have that entry.
-            if (SteelCoilModel.LoadingConditionCount.Value >= 0)
+            if (SteelCoilModel.LCCount.Value >= 0)
             {
-                foreach (Hold item in SteelCoilModel.HoldCoillist)
+                foreach (Hold item in SteelCoilModel.HoldColl)
                 {
                     // Only holds with steel coil checked and an exact ordinal name match are
                     // cleared.
-                    if (item.IsSteelCoilChecked.Value && string.CompareOrdinal(item.HoldField.Value, _holdid) == 0)
+                    if (item.SteelCoil.Value && string.CompareOrdinal(item.HoldName.Value, _holdid) == 0)
                     {
-                        item.LogicalLoadingCondition[_lccount].RemoveErrors();
+                        item.LoadConditions[_lccount].ClearAllBrokenRules();
                     }
                 }
             }
@@ -281,7 +281,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void HoldColl_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
-            if (e.PropertyName == "IsSelected" && SteelCoilModel.HoldCoillist[e.Index].IsSelected)
+            if (e.PropertyName == "IsSelected" && SteelCoilModel.HoldColl[e.Index].IsSelected)
             {
                 // Setting HoldSelected to a one-element list and then back to null raises two
                 // change notifications, so the same hold index can be selected again later and
@@ -302,13 +302,13 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Unchecking steel coil for a hold clears the errors of every loading condition of
             // that hold, since those values are no longer validated.
-            if (e.PropertyName == "SteelCoil" && !SteelCoilModel.HoldCoillist[e.Index].IsSteelCoilChecked.Value && SteelCoilModel.LoadingConditionCount.Value > 0)
+            if (e.PropertyName == "SteelCoil" && !SteelCoilModel.HoldColl[e.Index].SteelCoil.Value && SteelCoilModel.LCCount.Value > 0)
             {
                 // Assumes each hold has at least LoadingConditionCount loading condition entries;
                 // fewer would throw on indexing.
-                for (int i = 0; i < SteelCoilModel.LoadingConditionCount.Value; i++)
+                for (int i = 0; i < SteelCoilModel.LCCount.Value; i++)
                 {
-                    SteelCoilModel.HoldCoillist[e.Index].LogicalLoadingCondition[i].RemoveErrors();
+                    SteelCoilModel.HoldColl[e.Index].LoadConditions[i].ClearAllBrokenRules();
                 }
             }
         }
@@ -326,11 +326,11 @@ namespace Csrs.LoadsModule.ViewModels
                 // it, so the hold row can be highlighted.
                 CHLCForSC lc = (sender as ObservableCollectionExtention<CHLCForSC>)[e.Index];
                 int loc = -1;
-                foreach (Hold h in SteelCoilModel.HoldCoillist)
+                foreach (Hold h in SteelCoilModel.HoldColl)
                 {
-                    if (h.LogicalLoadingCondition.IndexOf(lc) >= 0)
+                    if (h.LoadConditions.IndexOf(lc) >= 0)
                     {
-                        loc = SteelCoilModel.HoldCoillist.IndexOf(h);
+                        loc = SteelCoilModel.HoldColl.IndexOf(h);
                         break;
                     }
                 }
@@ -352,33 +352,33 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // e.Index here is the loading condition index, applied across all holds; every
                     // hold must have an entry at that index.
-                    countvalue = SteelCoilModel.HoldCoillist.Where(p => p.LogicalLoadingCondition[e.Index].SCTiers.Value == 1).Count();
+                    countvalue = SteelCoilModel.HoldColl.Where(p => p.LoadConditions[e.Index].SCTiers.Value == 1).Count();
 
                     // Key coil visibility for a loading condition is stored only on the first
                     // hold's entry and acts as the flag for the whole column.
-                    if (countvalue > 0 && !SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilVisible)
+                    if (countvalue > 0 && !SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilVisible)
                     {
-                        SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilVisible = true;
+                        SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilVisible = true;
                     }
                     else if (countvalue == 0)
                     {
                         // When no hold has exactly one tier, key coil and key coil location are
                         // hidden and every key coil check for this condition is cleared, keeping
                         // hidden options unset.
-                        SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilVisible = false;
-                        SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilLocationVisible = false;
-                        foreach (var iitem in SteelCoilModel.HoldCoillist.Where(p => p.LogicalLoadingCondition[e.Index].IsChecked.Value).Select(p => p.LogicalLoadingCondition[e.Index]).ToList())
+                        SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilVisible = false;
+                        SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilLocVisible = false;
+                        foreach (var iitem in SteelCoilModel.HoldColl.Where(p => p.LoadConditions[e.Index].KeyCoil.Value).Select(p => p.LoadConditions[e.Index]).ToList())
                         {
-                            iitem.IsChecked.Value = false;
+                            iitem.KeyCoil.Value = false;
                         }
                     }
                 }
                 if (e.PropertyName.CompareTo("KeyCoil") == 0)
                 {
-                    countvalue = SteelCoilModel.HoldCoillist.Where(p => p.LogicalLoadingCondition[e.Index].IsChecked.Value).Count();
-                    if (countvalue > 0 && !SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilLocationVisible)
+                    countvalue = SteelCoilModel.HoldColl.Where(p => p.LoadConditions[e.Index].KeyCoil.Value).Count();
+                    if (countvalue > 0 && !SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilLocVisible)
                     {
-                        SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilLocationVisible = true;
+                        SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilLocVisible = true;
                         // Returning here skips nothing else today, as this is the last step of the
                         // handler.
                         return;
@@ -387,10 +387,10 @@ namespace Csrs.LoadsModule.ViewModels
                     {
                         // When no hold has key coil checked, the location column is hidden and all
                         // key coil locations for this condition are reset to null.
-                        SteelCoilModel.HoldCoillist[0].LogicalLoadingCondition[e.Index].IsKeyCoilLocationVisible = false;
-                        foreach (var iitem in SteelCoilModel.HoldCoillist.Where(p => p.LogicalLoadingCondition[e.Index].KeyCoil.Value.HasValue).Select(p => p.LogicalLoadingCondition[e.Index]).ToList())
+                        SteelCoilModel.HoldColl[0].LoadConditions[e.Index].IsKeyCoilLocVisible = false;
+                        foreach (var iitem in SteelCoilModel.HoldColl.Where(p => p.LoadConditions[e.Index].KeyCoilLoc.Nvalue.HasValue).Select(p => p.LoadConditions[e.Index]).ToList())
                         {
-                            iitem.KeyCoil.Value = null;
+                            iitem.KeyCoilLoc.Nvalue = null;
                         }
                     }
                 }
@@ -419,10 +419,10 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 foreach (var item in _SelectedItems)
                 {
-                    _tankName = ((Hold)item).HoldField.Value;
+                    _tankName = ((Hold)item).HoldName.Value;
                     if (!string.IsNullOrWhiteSpace(_tankName))
                     {
-                        CargoHold _bhdInfo = BHFModel.CargoHoldBulkheads.CargoHoldinfo.FirstOrDefault(o => o.TankName.Value == _tankName);
+                        CargoHold _bhdInfo = BHFModel.BHDInfo.CHCollection.FirstOrDefault(o => o.CargoName.Value == _tankName);
                         if (null != _bhdInfo)
                         {
                             _selectedBhd.Add(_bhdInfo);
@@ -436,11 +436,11 @@ namespace Csrs.LoadsModule.ViewModels
                     // holds are passed to be highlighted.
                     CargoHold _selectedBhdInfo = _selectedBhd[0] as CargoHold;
                     // Component index is TankId plus one, e.g. TankId 2 gives index 3.
-                    int CompnetIndex = _selectedBhdInfo.TankId.Value + 1;
+                    int CompnetIndex = _selectedBhdInfo.CargoID.Value + 1;
                     // Fore and aft bulkhead positions are converted to whole numbers, rounding to
                     // the nearest integer.
-                    int XCoord = Convert.ToInt32(_selectedBhdInfo.ForeBulkheadX.Value);
-                    int YCoord = Convert.ToInt32(_selectedBhdInfo.AftBulkheadX.Value);
+                    int XCoord = Convert.ToInt32(_selectedBhdInfo.EndFrame.Value);
+                    int YCoord = Convert.ToInt32(_selectedBhdInfo.StartFrame.Value);
                     CsrsVisualObjectDesigner.Instance.RedrawSelectedObjects(XCoord, YCoord, CompnetIndex, _selectedBhd);
                     CsrsVisualObjectDesigner.Instance.Update();
                 }
@@ -462,24 +462,24 @@ namespace Csrs.LoadsModule.ViewModels
         {
             m_cellValuePasting = param as CsrsCellValuePastingArgs;
 
-            if (m_cellValuePasting.FieldName.Contains("KeyCoilLoc"))
+            if (m_cellValuePasting.PropertyName.Contains("KeyCoilLoc"))
             {
-                Hold hold = m_cellValuePasting.UnderlyingData as Hold;
+                Hold hold = m_cellValuePasting.DataItem as Hold;
                 // The digit at character index 15 of the field name is taken as the loading
                 // condition index, so only a single-digit index (0-9) is read; a shorter field
                 // name throws.
-                int _length = Convert.ToInt32(m_cellValuePasting.FieldName.Substring(15, 1));
-                if (1 != hold.LogicalLoadingCondition[_length].SCTiers.Value)
+                int _length = Convert.ToInt32(m_cellValuePasting.PropertyName.Substring(15, 1));
+                if (1 != hold.LoadConditions[_length].SCTiers.Value)
                 {
                     // Pasting key coil location is denied unless the hold has exactly one tier for
                     // that loading condition.
-                    m_cellValuePasting.OldCellState = CellValuePastingEnum.Deny;
+                    m_cellValuePasting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                     return;
                 }
                 // Pasting is also denied when key coil is not checked for that loading condition.
-                if (!hold.LogicalLoadingCondition[_length].IsChecked.Value)
+                if (!hold.LoadConditions[_length].KeyCoil.Value)
                 {
-                    m_cellValuePasting.OldCellState = CellValuePastingEnum.Deny;
+                    m_cellValuePasting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                     return;
                 }
             }
@@ -498,23 +498,23 @@ namespace Csrs.LoadsModule.ViewModels
         private void LoadSteelCoilValues()
         {
             //clear the errors of the steel coil model and its holds while loading Steel coil.
-            if (SteelCoilModel.HasErrors)
+            if (SteelCoilModel.HaveErrors())
             {
-                SteelCoilModel.RemoveErrors();
-                SteelCoilModel.HoldCoillist.ToList().ForEach(s => s.RemoveErrors());
+                SteelCoilModel.ClearAllBrokenRules();
+                SteelCoilModel.HoldColl.ToList().ForEach(s => s.ClearAllBrokenRules());
             }
 
             // Hold list is one shorter than the cargo hold table when the existing holds match it
             // with the engine room left out; then holds are kept and only compartment names are
             // refreshed, preserving entered coil data.
-            if (SteelCoilModel.HoldCoillist.Count == (BHFModel.CargoHoldBulkheads.CargoHoldinfo.Count - 1))
+            if (SteelCoilModel.HoldColl.Count == (BHFModel.BHDInfo.CHCollection.Count - 1))
             {
-                foreach (CargoHold _bhdInfo in BHFModel.CargoHoldBulkheads.CargoHoldinfo)
+                foreach (CargoHold _bhdInfo in BHFModel.BHDInfo.CHCollection)
                 {
-                    var _hold = SteelCoilModel.HoldCoillist.FirstOrDefault(o => o.HoldField.Value == _bhdInfo.TankName.Value);
+                    var _hold = SteelCoilModel.HoldColl.FirstOrDefault(o => o.HoldName.Value == _bhdInfo.CargoName.Value);
                     if (null != _hold)
                     {
-                        _hold.CompartmentName.Value = GetCompartmentName(_bhdInfo.CompartmentNo.Value);
+                        _hold.CompartmentName.Value = GetCompartmentName(_bhdInfo.CargoID.Value);
                     }
                 }
                 return;
@@ -522,22 +522,22 @@ namespace Csrs.LoadsModule.ViewModels
 
             // A count mismatch means the hold list no longer matches the bulkheads, so it is
             // rebuilt from scratch and any entered data is discarded.
-            if (SteelCoilModel.HoldCoillist.Count != 0)
+            if (SteelCoilModel.HoldColl.Count != 0)
             {
-                SteelCoilModel.HoldCoillist.Clear();
+                SteelCoilModel.HoldColl.Clear();
             }
 
-            foreach (CargoHold _bhdInfo in BHFModel.CargoHoldBulkheads.CargoHoldinfo)
+            foreach (CargoHold _bhdInfo in BHFModel.BHDInfo.CHCollection)
             {
                 // Engine room rows are skipped under both the localized name and the fixed English
                 // name, so either spelling in the bulkhead table is excluded.
-                if ((string.CompareOrdinal(_bhdInfo.TankName.Value.Trim(), GetLocalizeAttributeDescriptionBHD("EngineRoom").Trim()) != 0) && (string.CompareOrdinal(_bhdInfo.TankName.Value.Trim(), m_constEngineRoom) != 0))
+                if ((string.CompareOrdinal(_bhdInfo.CargoName.Value.Trim(), GetLocalizeAttributeDescriptionBHD("EngineRoom").Trim()) != 0) && (string.CompareOrdinal(_bhdInfo.CargoName.Value.Trim(), m_constEngineRoom) != 0))
                 {
                     var bhdTank = new Hold();
                     bhdTank.SteelCoilModel = SteelCoilModel;
-                    bhdTank.HoldField.Value = _bhdInfo.TankName.Value;
-                    bhdTank.CompartmentName.Value = GetCompartmentName(_bhdInfo.CompartmentNo.Value);
-                    SteelCoilModel.HoldCoillist.Add(bhdTank);
+                    bhdTank.HoldName.Value = _bhdInfo.CargoName.Value;
+                    bhdTank.CompartmentName.Value = GetCompartmentName(_bhdInfo.CargoID.Value);
+                    SteelCoilModel.HoldColl.Add(bhdTank);
                 }
             }
 
@@ -552,13 +552,13 @@ namespace Csrs.LoadsModule.ViewModels
         /// <returns></returns>
         private string GetCompartmentName(int tankId)
         {
-            if (CompInfoModel.CompartmentInformationList != null)
+            if (CompInfoModel.CompInfoColl != null)
             {
                 // Compartment lookup matches on wing number; no match returns an empty name.
-                var compartment = CompInfoModel.CompartmentInformationList.FirstOrDefault(na => na.WingNo.Value == tankId);
+                var compartment = CompInfoModel.CompInfoColl.FirstOrDefault(na => na.CompartmentID.Value == tankId);
                 if (null != compartment)
                 {
-                    return compartment.WingName.Value;
+                    return compartment.CompartmentName.Value;
                 }
             }
             return string.Empty;
@@ -570,8 +570,8 @@ namespace Csrs.LoadsModule.ViewModels
         /// <param name="enumFile"></param>
         private void SetLocalizeAttributeResourceBHD(string enumFile)
         {
-            m_bhdResourceProvider = ContainerAccess.UContainer.Resolve<IResourceProvider>();
-            m_bhdResourceProvider.SetCurrentType(enumFile);
+            m_bhdResourceProvider = Container.Resolve<IResourceProvider>();
+            m_bhdResourceProvider.Initialize(enumFile);
         }
 
         /// <summary>
@@ -583,7 +583,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             if (null != m_bhdResourceProvider)
             {
-                return m_bhdResourceProvider.GetResourceValue(key).ToString();
+                return m_bhdResourceProvider.Get(key).ToString();
             }
             return string.Empty;
         }
@@ -594,8 +594,8 @@ namespace Csrs.LoadsModule.ViewModels
         /// <param name="enumFile"></param>
         private void SetLocalizeAttributeResourceSC(string enumFile)
         {
-            m_scResourceProvider = ContainerAccess.UContainer.Resolve<IResourceProvider>();
-            m_scResourceProvider.SetCurrentType(enumFile);
+            m_scResourceProvider = Container.Resolve<IResourceProvider>();
+            m_scResourceProvider.Initialize(enumFile);
         }
         #endregion Private Methods
 

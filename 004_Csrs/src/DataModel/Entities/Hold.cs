@@ -63,6 +63,13 @@ namespace Csrs.DataModel.Entities
             
 
         }
+        /// <summary>Name of the compartment of the hold.</summary>
+        public DataAttribute<string> CompartmentName { get; set; } = new DataAttribute<string>(string.Empty);
+
+        /// <summary>The steel coil loading the hold belongs to.</summary>
+        [JsonIgnore]
+        public SteelCoilModel SteelCoilModel { get; set; }
+
         public ObservableCollectionExtention<CHLCForSC> LoadConditions
         {
             get { return m_loadConditions; }

@@ -67,6 +67,34 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// Gives every hold as many loading conditions as LCCount asks for: missing ones are
+        /// added, those beyond the count dropped.
+        /// </summary>
+        public void UpdateLoadingConditions()
+        {
+            int count = LCCount.Nvalue ?? 0;
+            foreach (Hold hold in HoldColl ?? new Common.StructuralObjects.ObservableCollectionExtention<Hold>())
+            {
+                hold.LoadConditions = hold.LoadConditions ?? new Common.StructuralObjects.ObservableCollectionExtention<CHLCForSC>();
+                while (hold.LoadConditions.Count < count)
+                    hold.LoadConditions.Add(new CHLCForSC());
+                while (hold.LoadConditions.Count > count)
+                    hold.LoadConditions.RemoveAt(hold.LoadConditions.Count - 1);
+            }
+        }
+
+        /// <summary>
+        /// Numbers the holds chosen for steel coils (their place in the steel coil loading, from
+        /// 1); the others have none.
+        /// </summary>
+        public void ApplyCaseSelection()
+        {
+            int place = 0;
+            foreach (Hold hold in HoldColl ?? new Common.StructuralObjects.ObservableCollectionExtention<Hold>())
+                hold.Index = hold.SteelCoil.Value ? ++place : (int?)null;
+        }
+
+        /// <summary>
         /// Validates the data and returns the false if anything is wrong 
         /// </summary>
         /// <returns></returns>
