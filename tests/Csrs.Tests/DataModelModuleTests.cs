@@ -250,6 +250,12 @@ namespace Csrs.Tests
         public ModelManagerTests()
         {
             Directory.CreateDirectory(m_folder);
+            StartDataModelModule();
+        }
+
+        /// <summary>The data model module started in the test container, after what the start registers before it.</summary>
+        internal static void StartDataModelModule()
+        {
             IUnityContainer container = Csrs.Tests.Common.CommonSetup.Container();
             if (!container.IsRegistered<IEyeshotCalculatorKernel>("StiffenerCalculator"))
             {
@@ -277,11 +283,13 @@ namespace Csrs.Tests
         }
 
         /// <summary>A new project named Ship in the temporary folder.</summary>
-        private Root NewProject()
+        private Root NewProject() => NewProject(m_folder, "Ship");
+
+        internal static Root NewProject(string folder, string name)
         {
             Root root = ModelManager.CreateProject();
-            root.ProjectModel.ProjectFolder.Value = m_folder;
-            root.ProjectModel.ProjectName.Value = "Ship";
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.ProjectModel.ProjectName.Value = name;
             return root;
         }
 
@@ -552,6 +560,28 @@ namespace Csrs.Tests
             // The bulkhead information is rebuilt from the imported frame table: bow first, stern last.
             Assert.Equal("Bow TransitionToShell Stern", string.Join(" ", target.BulkheadInformationModel.BHDInfoColl.Select(b => b.TypeOfBulkHead.Value)));
             Assert.Equal(1200, target.BendingMomentModel.PSWBM[BMInputType.CalculatedMode].Single().MswHog.Nvalue);
+        }
+
+        [Fact]
+        public void ImportBasicData_FromAnOlderFile_NumbersTheImportedSpacesFromTwo()
+        {
+            Root older = NewProject(m_folder, "Old");
+            older.ProjectModel.ShipType.Value = ShipType.BulkCarrierVersion1;
+            older.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            var space = new CompartmentInformation();
+            space.ContentType.Value = ContentType.Void;
+            older.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { space };
+            Assert.True(ModelManager.SaveProject());
+            File.Move(Path.Combine(m_folder, "Old.csrh2"), Path.Combine(m_folder, "Old.csrh1"));
+            Root target = NewProject();
+            target.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            target.ProjectModel.HullType.Value = HullType.SingleSkin;
+            Assert.True(ModelManager.SaveProject());
+
+            // An older file's compartments are rebuilt into the emptied list, numbered from 2.
+            ModelManager.ImportBasicData(Path.Combine(m_folder, "Old.csrh1"));
+
+            Assert.Equal(2, target.CompartmentInformationModel.CompInfoColl.Single().CompartmentID.Value);
         }
 
         [Fact]

@@ -18,6 +18,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CSRS,
         WARPSFracture,
         WARPSLeak,
+        // Members the LDCS input derivation (009) uses.
+        Hull, EngineRoom, BothHullAndEngineRoom, Ignore,
         // The best practices of the hull girder local loads (ballast exchange, inboard profile,
         // deck line).
         BallastExchange,
