@@ -19,6 +19,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         WARPSFracture,
         WARPSLeak,
         // Members the LDCS input derivation (009) uses.
-        Hull, EngineRoom, BothHullAndEngineRoom, Ignore
+        Hull, EngineRoom, BothHullAndEngineRoom, Ignore,
+        // The best practices of the hull girder local loads (ballast exchange, inboard profile,
+        // deck line).
+        BallastExchange,
+        InboardProfile,
+        DeckLine
     }
 }
