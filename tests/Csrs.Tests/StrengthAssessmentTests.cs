@@ -419,5 +419,72 @@ namespace Csrs.Tests
                     System.IO.Directory.Delete(folder, true);
             }
         }
+
+        /// <summary>An EPP attribute row of a panel as the engine holds it (45 fields; tnet in field 15).</summary>
+        private static string EppRow(int panel, string thickness)
+        {
+            var fields = Enumerable.Repeat("", 45).ToArray();
+            fields[0] = "EPP";
+            fields[1] = panel.ToString();
+            fields[3] = panel.ToString();
+            fields[4] = "2400";
+            fields[5] = "800";
+            fields[12] = "SP-A";
+            fields[15] = thickness;
+            fields[17] = "MILD";
+            return string.Join("|", fields);
+        }
+
+        /// <summary>
+        /// Quick buckling: Evaluate asks Patran for the selected panels; the attributes of the
+        /// panels it wrote go to the EPP workbook of the project's TB log folder; an edited value
+        /// saved (as a log copy, the folder existing) goes back into the engine's panels. Saving
+        /// wrote nothing before when the log folder existed (the copy got a new name first and
+        /// was then required to exist).
+        /// </summary>
+        [Fact]
+        public void QuickBuckling_EditsTheSelectedPanelsAttributesInAWorkbookAndSavesThemBack()
+        {
+            Root root = RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            string folder = "w021-quick-" + Guid.NewGuid().ToString("N");
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.ProjectModel.ProjectName.Value = "Bulk";
+            PanelDb.Panels.Clear();
+            PanelDb.Panels[201] = EppRow(201, "12");
+            PanelDb.Panels[202] = EppRow(202, "14");
+            SharedMemory.Groups["16"] = new List<GroupData> { new GroupData { Name = "P201", Ids = { 201 } } };
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                IUnityContainer container = CommonSetup.Container();
+                var dialogs = new AnsweringDialogs();
+                var vm = new QuickBucklingViewModel(new RegionManager(), new EventAggregator(), container, container.Resolve<ILoggerFacade>(), dialogs, socket);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("QuickBucklingView", UriKind.Relative)));
+
+                vm.EvaluateCommand.Execute();
+                string book = System.IO.Path.Combine(folder, "TB_LogFiles", "TB_Bulk_EPP.xlsx");
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => vm.FileName != null && vm.Workbook != null, 15000), "no workbook");
+                Assert.Equal(System.IO.Path.GetFullPath(book), System.IO.Path.GetFullPath(vm.FileName));
+                Infragistics.Documents.Excel.Worksheet sheet = vm.Workbook.Worksheets["EPP"];
+                Assert.Equal("201", sheet.Rows[3].Cells[1].Value?.ToString());
+                Assert.Equal("12", sheet.Rows[3].Cells[15].Value?.ToString());
+                Assert.Null(sheet.Rows[4].Cells[0].Value);
+
+                sheet.Rows[3].Cells[15].Value = "11.5";
+                vm.SaveCommand.Execute(null);
+
+                Assert.True(dialogs.LastMessage == null || dialogs.LastMessage.StartsWith("Are you sure"), dialogs.LastMessage);
+                Assert.Equal("11.5", PanelDb.Panels[201].Split('|')[15]);
+                Assert.Equal("14", PanelDb.Panels[202].Split('|')[15]);
+                Assert.Equal(2, System.IO.Directory.GetFiles(System.IO.Path.Combine(folder, "TB_LogFiles"), "TB_*_EPP.xlsx").Length);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                if (System.IO.Directory.Exists(folder))
+                    System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }

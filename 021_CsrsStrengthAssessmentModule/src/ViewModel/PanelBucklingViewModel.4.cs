@@ -262,7 +262,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Socket events arrive off the UI thread, so the handling is marshalled onto the
             // dispatcher (run at once where no application runs).
-            OnUiThread(() => HandleErrorFromPatron(e));
+            UiThread.Run(() => HandleErrorFromPatron(e));
         }
         private void HandleErrorFromPatron(MessageEventArgs args)
         {
@@ -270,7 +270,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         }
         void socketServices_MessageReceived(object sender, MessageEventArgs e)
         {
-            OnUiThread(() => HandleMessageFromPatron(e));
+            UiThread.Run(() => HandleMessageFromPatron(e));
         }
 
 
@@ -280,15 +280,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Invoke is used here while Constructed also blocks, but PanelsSelected uses
                 // BeginInvoke, so the selection update runs after this handler returns.
-                OnUiThread(() => processPanelsWritten(args));
+                UiThread.Run(() => processPanelsWritten(args));
             }
             if (args.Message.StartsWith("csrs_panels|Constructed|"))
             {
-                OnUiThread(SetPatranFree);
+                UiThread.Run(SetPatranFree);
             }
             if (args.Message.StartsWith("csrs_panels|PanelsSelected|"))
             {
-                OnUiThread(() => UpdatePatranSelections(args.Message), true);
+                UiThread.Run(() => UpdatePatranSelections(args.Message), true);
             }
             // The QbPanelIDs_Filtered suffix is stored as the text "0", "1" or "2";
             // UpdatePatranSelections reads it to decide whether quick buckling can proceed.

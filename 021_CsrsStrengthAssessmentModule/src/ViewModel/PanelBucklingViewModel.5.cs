@@ -262,7 +262,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         /// <param name="attributes">The unordered collection of show details</param>
         /// <returns>An ordered observable collection</returns>
-        private ObservableCollection<Attribute> SortShowDetailAttributes(ObservableCollection<Attribute> attributes)
+        internal static ObservableCollection<Attribute> SortShowDetailAttributes(ObservableCollection<Attribute> attributes)
         {
             ObservableCollection<Attribute> ordered = new ObservableCollection<Attribute>();
             SetAttributeIfExists(attributes, ordered, "Panel ID");

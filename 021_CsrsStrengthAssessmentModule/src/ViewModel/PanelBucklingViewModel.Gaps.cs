@@ -111,26 +111,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public Attribute PropertiesForPanel { get; set; }
 
         /// <summary>
-        /// Runs the step on the UI thread: through the application's dispatcher, at once where no
-        /// application runs (the socket's thread).
-        /// </summary>
-        private static void OnUiThread(Action step, bool later = false)
-        {
-            if (Application.Current == null)
-                step();
-            else
-                Dispatch(step, later);
-        }
-
-        private static void Dispatch(Action step, bool later)
-        {
-            if (later)
-                Application.Current.Dispatcher.BeginInvoke(step);
-            else
-                Application.Current.Dispatcher.Invoke(step);
-        }
-
-        /// <summary>
         /// The result grid's view shows the rows again (load case or component changed); its
         /// view exists where the application runs.
         /// </summary>

@@ -82,7 +82,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// Same as ExcelEPP but with ltor inserted after S, which moves every later column one
         /// position to the right.
         /// </summary>
-        private enum ExcelEPP_2021
+        internal enum ExcelEPP_2021
         {
             PanelType,
             PanelID,

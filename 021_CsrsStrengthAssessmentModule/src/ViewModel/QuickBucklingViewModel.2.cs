@@ -12,6 +12,8 @@ using System.Windows.Controls;
 using Infragistics.Documents.Excel;
 
 
+using ControlType = Csrs.StrengthAssessmentModule.ViewModel.PanelOpeningViewModel.ControlType;
+
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class QuickBucklingViewModel : BaseViewModel
@@ -29,31 +31,31 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // "23", which keeps the two id spaces from colliding in the control-type and
             // list-source lookups.
             Attribute stiffenerProfile = new Attribute("Stiffener Profile");
-            stiffenerProfile.Set_Id("1001");
+            stiffenerProfile.SetKey("1001");
             commonAttributes.Add(stiffenerProfile);
 
             Attribute stiffenerSide = new Attribute("Stiffener Side");
-            stiffenerSide.Set_Id("1000");
+            stiffenerSide.SetKey("1000");
             commonAttributes.Add(stiffenerSide);
 
             Attribute corrosionAddition = new Attribute("Corrosion Addition");
-            corrosionAddition.Set_Id("1002");
+            corrosionAddition.SetKey("1002");
             commonAttributes.Add(corrosionAddition);
 
             Attribute materialType = new Attribute("Material Type");
-            materialType.Set_Id("1003");
+            materialType.SetKey("1003");
             commonAttributes.Add(materialType);
 
             Attribute endSniped = new Attribute("End Sniped");
-            endSniped.Set_Id("1004");
+            endSniped.SetKey("1004");
             commonAttributes.Add(endSniped);
 
             Attribute endBoundary = new Attribute("End Boundary");
-            endBoundary.Set_Id("1005");
+            endBoundary.SetKey("1005");
             commonAttributes.Add(endBoundary);
 
             Attribute s = new Attribute("S");
-            s.Set_Id("1006");
+            s.SetKey("1006");
             commonAttributes.Add(s);
             #endregion
 
@@ -115,7 +117,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // of "2" from a later form have no matching option on older versions. The same list
             // instance is bound to ids "1004" and "20", so both fields get the third option
             // together.
-            if ((int)StrengthAssessmentVM.CurrentProject.GetStrengthAssessmentEntity().GetQuickBucklingFormVersion() >= 5)
+            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
             {
                 endSnipesItemsSource.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
             }
@@ -228,113 +230,113 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             panelStiffenerSectionFormVersion8 = new ObservableCollection<Attribute>();
 
             Attribute panelLength = new Attribute("a (Panel length) (mm)");
-            panelLength.Set_Id("2");
+            panelLength.SetKey("2");
             // The CatiiaPropAlias ties this field to an external property name. Renaming an alias
             // breaks the link for values already stored under the old name.
-            panelLength.Set_CatiiaPropAlias("LENGTH");
+            panelLength.SetLabel("LENGTH");
             // Inside the help text, S marks normal text and U marks subscript, as in the η-all-(S)
             // factor below. Empty S tags close a symbol that has only a subscript.
-            panelLength.Set_HelpTextSuperScripted("<S>a</S>");
-            panelLength.Set_MessageText("For curved panel, this is the length of side parallel to cylindrical axis. For other panels, length of longer side of plate panel");
+            panelLength.SetDisplayLabel("<S>a</S>");
+            panelLength.SetTag("For curved panel, this is the length of side parallel to cylindrical axis. For other panels, length of longer side of plate panel");
             panelStiffenerSectionFormVersion8.Add(panelLength);
             
             Attribute panelBreadth = new Attribute("b (Panel breadth) (mm)");
-            panelBreadth.Set_Id("3");
-            panelBreadth.Set_CatiiaPropAlias("BREADTH");
-            panelBreadth.Set_HelpTextSuperScripted("<S>b</S>");
-            panelBreadth.Set_MessageText("Length of shorter side of plate panel");
+            panelBreadth.SetKey("3");
+            panelBreadth.SetLabel("BREADTH");
+            panelBreadth.SetDisplayLabel("<S>b</S>");
+            panelBreadth.SetTag("Length of shorter side of plate panel");
             panelStiffenerSectionFormVersion8.Add(panelBreadth);
             
             Attribute panelDirection = new Attribute("Panel Direction");
-            panelDirection.Set_Id("4");
-            panelDirection.Set_CatiiaPropAlias("DIR");
-            panelDirection.Set_HelpTextSuperScripted("<S>Direction</S>");
-            panelDirection.Set_MessageText("Unit vector along longer side of idealized panel. However for curved panel, this is parallel to the axis of cylinder.");
+            panelDirection.SetKey("4");
+            panelDirection.SetLabel("DIR");
+            panelDirection.SetDisplayLabel("<S>Direction</S>");
+            panelDirection.SetTag("Unit vector along longer side of idealized panel. However for curved panel, this is parallel to the axis of cylinder.");
             panelStiffenerSectionFormVersion8.Add(panelDirection);
             
             Attribute panelNormal = new Attribute("Panel Normal");
-            panelNormal.Set_Id("5");
-            panelNormal.Set_CatiiaPropAlias("NORMAL");
-            panelNormal.Set_HelpTextSuperScripted("<S>Normal</S>");
+            panelNormal.SetKey("5");
+            panelNormal.SetLabel("NORMAL");
+            panelNormal.SetDisplayLabel("<S>Normal</S>");
             // No message text is set for this field, so no extra explanation is shown for it.
             panelStiffenerSectionFormVersion8.Add(panelNormal);
             
             Attribute assesmentMethod = new Attribute("Assessment Method");
-            assesmentMethod.Set_Id("6");
-            assesmentMethod.Set_CatiiaPropAlias("BUCKMET");
-            assesmentMethod.Set_HelpTextSuperScripted("<S>Assessment Method</S>");
-            assesmentMethod.Set_MessageText("Additionally, EPPs will be checked against curved panel criteria if R/tp <= 2500");
+            assesmentMethod.SetKey("6");
+            assesmentMethod.SetLabel("BUCKMET");
+            assesmentMethod.SetDisplayLabel("<S>Assessment Method</S>");
+            assesmentMethod.SetTag("Additionally, EPPs will be checked against curved panel criteria if R/tp <= 2500");
             panelStiffenerSectionFormVersion8.Add(assesmentMethod);
             
             Attribute pss = new Attribute("Allowable Buckling Utilization Factor (S)");
-            pss.Set_Id("7");
-            pss.Set_CatiiaPropAlias("PS");
-            pss.Set_HelpTextSuperScripted("<S>η</S><U>all</U><S>(S)</S>");
-            pss.Set_MessageText("Allowable Buckling Utilization Factor (S)");
+            pss.SetKey("7");
+            pss.SetLabel("PS");
+            pss.SetDisplayLabel("<S>η</S><U>all</U><S>(S)</S>");
+            pss.SetTag("Allowable Buckling Utilization Factor (S)");
             panelStiffenerSectionFormVersion8.Add(pss);
 
             Attribute psd = new Attribute("Allowable Buckling Utilization Factor (S+D)");
-            psd.Set_Id("8");
-            psd.Set_CatiiaPropAlias("PSD");
-            psd.Set_HelpTextSuperScripted("<S>η</S><U>all</U><S>(S+D)</S>");
-            psd.Set_MessageText("Allowable Buckling Utilization Factor (S+D)");
+            psd.SetKey("8");
+            psd.SetLabel("PSD");
+            psd.SetDisplayLabel("<S>η</S><U>all</U><S>(S+D)</S>");
+            psd.SetTag("Allowable Buckling Utilization Factor (S+D)");
             panelStiffenerSectionFormVersion8.Add(psd);
 
             Attribute pltThk = new Attribute("Panel net thickness (mm)");
-            pltThk.Set_Id("9");
-            pltThk.Set_CatiiaPropAlias("PLTTHK");
-            pltThk.Set_HelpTextSuperScripted("<S>t</S><U>net</U><S></S>");
+            pltThk.SetKey("9");
+            pltThk.SetLabel("PLTTHK");
+            pltThk.SetDisplayLabel("<S>t</S><U>net</U><S></S>");
             panelStiffenerSectionFormVersion8.Add(pltThk);
 
             Attribute pltCor = new Attribute("Corrosion Addition (mm)");
-            pltCor.Set_Id("10");
-            pltCor.Set_CatiiaPropAlias("PLTCOR");
-            pltCor.Set_HelpTextSuperScripted("<S>Corrosion Addition</S>");
+            pltCor.SetKey("10");
+            pltCor.SetLabel("PLTCOR");
+            pltCor.SetDisplayLabel("<S>Corrosion Addition</S>");
             panelStiffenerSectionFormVersion8.Add(pltCor);
             
             Attribute pltMat = new Attribute("Material Type");
-            pltMat.Set_Id("11");
-            pltMat.Set_CatiiaPropAlias("PLTMAT");
-            pltMat.Set_HelpTextSuperScripted("<S>Material Type</S>");
+            pltMat.SetKey("11");
+            pltMat.SetLabel("PLTMAT");
+            pltMat.SetDisplayLabel("<S>Material Type</S>");
             panelStiffenerSectionFormVersion8.Add(pltMat);
 
             Attribute flong = new Attribute("Flong");
-            flong.Set_Id("21");
-            flong.Set_CatiiaPropAlias("FLONG");
-            flong.Set_HelpTextSuperScripted("<S>F</S><U>long</U><S></S>");
-            flong.Set_MessageText("Correction factor");
+            flong.SetKey("21");
+            flong.SetLabel("FLONG");
+            flong.SetDisplayLabel("<S>F</S><U>long</U><S></S>");
+            flong.SetTag("Correction factor");
             panelStiffenerSectionFormVersion8.Add(flong);
 
             Attribute parSafeFactor = new Attribute("S (Partial Safety Factor)");
-            parSafeFactor.Set_Id("12");
-            parSafeFactor.Set_CatiiaPropAlias("PARSAFFAC");
-            parSafeFactor.Set_HelpTextSuperScripted("<S>S</S>");
-            parSafeFactor.Set_MessageText("Partial Safety Factor");
+            parSafeFactor.SetKey("12");
+            parSafeFactor.SetLabel("PARSAFFAC");
+            parSafeFactor.SetDisplayLabel("<S>S</S>");
+            parSafeFactor.SetTag("Partial Safety Factor");
             panelStiffenerSectionFormVersion8.Add(parSafeFactor);
 
 
             // The ltor field (id "23") exists only from form version 8 on. The check before adding
             // keeps it from appearing twice in the collection.
-            if ((int)StrengthAssessmentVM.CurrentProject.GetStrengthAssessmentEntity().GetQuickBucklingFormVersion() >= 8)
+            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
             {
-                if (!panelStiffenerSectionFormVersion8.Any(x => x.Get_Id() == "23"))
+                if (!panelStiffenerSectionFormVersion8.Any(x => x.GetKey() == "23"))
                 {
                     Attribute ltors = new Attribute("ltor");
-                    ltors.Set_Id("23");
-                    ltors.Set_CatiiaPropAlias("LTOR");
-                    ltors.Set_HelpTextSuperScripted("<S>l</S><U>tor</U><S></S>");
-                    ltors.Set_MessageText("ltor");
+                    ltors.SetKey("23");
+                    ltors.SetLabel("LTOR");
+                    ltors.SetDisplayLabel("<S>l</S><U>tor</U><S></S>");
+                    ltors.SetTag("ltor");
                     panelStiffenerSectionFormVersion8.Add(ltors);
                 }
             }
 
             // Below version 8, any id "23" entry is removed so the section matches the older form
             // layout. First() is safe here because Any() has just confirmed a match.
-            if ((int)StrengthAssessmentVM.CurrentProject.GetStrengthAssessmentEntity().GetQuickBucklingFormVersion() < 8)
+            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
             {
-                if (panelStiffenerSectionFormVersion8.Any(x => x.Get_Id() == "23"))
+                if (panelStiffenerSectionFormVersion8.Any(x => x.GetKey() == "23"))
                 {
-                    panelStiffenerSectionFormVersion8.Remove(panelStiffenerSectionFormVersion8.Where(x => x.Get_Id() == "23").First());
+                    panelStiffenerSectionFormVersion8.Remove(panelStiffenerSectionFormVersion8.Where(x => x.GetKey() == "23").First());
                 }
             }
             
@@ -342,33 +344,33 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             currentInformationFormVersion8 = new ObservableCollection<Attribute>();
             
             Attribute radius = new Attribute("Radius (mm)");
-            radius.Set_Id("13");
-            radius.Set_CatiiaPropAlias("RADIUS");
-            radius.Set_HelpTextSuperScripted("<S>Radius</S>");
+            radius.SetKey("13");
+            radius.SetLabel("RADIUS");
+            radius.SetDisplayLabel("<S>Radius</S>");
             // The R/tp threshold of 2500 repeats the one in the Assessment Method message. Keep
             // the two texts consistent. For example, R = 5000 mm with tp = 2 mm gives 2500, which
             // still qualifies for the curved check.
-            radius.Set_MessageText("EPPs with R/tp <= 2500 will will also be checked against curved panel buckling criteria.");
+            radius.SetTag("EPPs with R/tp <= 2500 will will also be checked against curved panel buckling criteria.");
             currentInformationFormVersion8.Add(radius);
             
             envelopingPlatePanelFormVersion8 = new ObservableCollection<Attribute>();
             
             Attribute webFlange = new Attribute("Web or Flange");
-            webFlange.Set_Id("14");
-            webFlange.Set_CatiiaPropAlias("WEBFLANGE");
-            webFlange.Set_HelpTextSuperScripted("<S>Web or Flange</S>");
+            webFlange.SetKey("14");
+            webFlange.SetLabel("WEBFLANGE");
+            webFlange.SetDisplayLabel("<S>Web or Flange</S>");
             envelopingPlatePanelFormVersion8.Add(webFlange);
             
             Attribute fendTop = new Attribute("fend_top");
-            fendTop.Set_Id("15");
-            fendTop.Set_CatiiaPropAlias("FEND_TOP");
-            fendTop.Set_HelpTextSuperScripted("<S>f</S><U>end_top</U><S></S>");
+            fendTop.SetKey("15");
+            fendTop.SetLabel("FEND_TOP");
+            fendTop.SetDisplayLabel("<S>f</S><U>end_top</U><S></S>");
             envelopingPlatePanelFormVersion8.Add(fendTop);
 
             Attribute fendBtm = new Attribute("fend_btm");
-            fendBtm.Set_Id("16");
-            fendBtm.Set_CatiiaPropAlias("FEND_BTM");
-            fendBtm.Set_HelpTextSuperScripted("<S>f</S><U>end_btm</U><S></S>");
+            fendBtm.SetKey("16");
+            fendBtm.SetLabel("FEND_BTM");
+            fendBtm.SetDisplayLabel("<S>f</S><U>end_btm</U><S></S>");
             envelopingPlatePanelFormVersion8.Add(fendBtm);
             
             
@@ -377,26 +379,26 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The stiffener section fields set no CatiiaPropAlias, unlike the panel fields, so
             // they carry no external property name.
             Attribute stiffenerProfile1 = new Attribute("Stiffener Profile");
-            stiffenerProfile1.Set_Id("18");
-            stiffenerProfile1.Set_HelpTextSuperScripted("<S>Stiffener Profile</S>");
+            stiffenerProfile1.SetKey("18");
+            stiffenerProfile1.SetDisplayLabel("<S>Stiffener Profile</S>");
             stiffenerSectionFormVersion8.Add(stiffenerProfile1);
             
             Attribute stiffenerEndBoundary = new Attribute("End Boundary");
-            stiffenerEndBoundary.Set_Id("19");
-            stiffenerEndBoundary.Set_HelpTextSuperScripted("<S>End Boundary</S>");
+            stiffenerEndBoundary.SetKey("19");
+            stiffenerEndBoundary.SetDisplayLabel("<S>End Boundary</S>");
             stiffenerSectionFormVersion8.Add(stiffenerEndBoundary);
             
             Attribute stiffenerEndSniped = new Attribute("End Sniped");
-            stiffenerEndSniped.Set_Id("20");
-            stiffenerEndSniped.Set_HelpTextSuperScripted("<S>End Sniped</S>");
+            stiffenerEndSniped.SetKey("20");
+            stiffenerEndSniped.SetDisplayLabel("<S>End Sniped</S>");
             stiffenerSectionFormVersion8.Add(stiffenerEndSniped);
             
             midPlateFormVersion8 = new ObservableCollection<Attribute>();
             
             Attribute flangeFactor = new Attribute("Ftran");
-            flangeFactor.Set_Id("17");
-            flangeFactor.Set_CatiiaPropAlias("FTRAN");
-            flangeFactor.Set_HelpTextSuperScripted("<S>F</S><U>tran</U><S></S>");
+            flangeFactor.SetKey("17");
+            flangeFactor.SetLabel("FTRAN");
+            flangeFactor.SetDisplayLabel("<S>F</S><U>tran</U><S></S>");
             midPlateFormVersion8.Add(flangeFactor);
             
             // Runs only after every section collection and choice list has been assigned, so the

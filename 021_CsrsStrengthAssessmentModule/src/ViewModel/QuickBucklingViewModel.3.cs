@@ -4,10 +4,11 @@ using System;
 using System.Collections.Generic;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Common.Base;
+using Csrs.DataModelModule;
+using ExcelEPP_2021 = Csrs.StrengthAssessmentModule.ViewModel.PanelOpeningViewModel.ExcelEPP_2021;
 using Csrs.DataModel.Entities;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Csrs.Common;
-using Infragistics.Documents.Excel.FormulaUtilities;
 using System.IO;
 using System.Windows.Documents;
 using System.Drawing;
@@ -30,14 +31,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // The list is cleared before reloading so each stiffener name appears once per call.
             // Each name is used as both key and value.
-            if (EnabledSeaList.Count() > 0)
-                EnabledSeaList.Clear();
+            if (stiffenerProfileItemsSource.Count() > 0)
+                stiffenerProfileItemsSource.Clear();
 
             lstStiffeners.Clear();
-            lstStiffeners.AddRange(ManagedAPACommandObj.GetStiffenerAttributes());
+            lstStiffeners.AddRange(ModelManager.GetProjectStiffeners());
             foreach (StiffenersModel stiffenerData in lstStiffeners)
             {
-                EnabledSeaList.Add(new KeyValuePair<string, string>(Convert.ToString(stiffenerData.STIFFENER_NAME), Convert.ToString(stiffenerData.STIFFENER_NAME)));
+                stiffenerProfileItemsSource.Add(new KeyValuePair<string, string>(Convert.ToString(stiffenerData.Description.Value), Convert.ToString(stiffenerData.Description.Value)));
             }
         }
 
@@ -46,8 +47,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // "Panel with Opening" is removed first, so it is listed only while type 16 is
             // selected. Case 16 adds it back from the repository, and this removal keeps it from
             // being added twice.
-            if (_panelAttributeList.Any(x => x.Name == "Panel with Opening"))
-                _panelAttributeList.Remove(p => p.Name.Equals("Panel with Opening"));
+            if (currentMessageTypeOptionsFormVersion.Any(x => x.Name == "Panel with Opening"))
+                currentMessageTypeOptionsFormVersion.Remove(p => p.Name.Equals("Panel with Opening"));
 
             // Types are the single values 1, 2, 4, 8 and 16. Any other value, combinations
             // included, clears the selection. Convert.ToInt16 throws on text that is not a number
@@ -57,41 +58,41 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             switch (panelType)
             {
                 case 1:
-                    SelectedPanelAttrib = _panelAttributeList.FirstOrDefault(x => x.Name == "EPP");
-                    showItem = true;
-                    showItemPlatePanel = false;
-                    showItemTblPanel = false;
-                    showItemFrame = false;
+                    SelectedPanelType = currentMessageTypeOptionsFormVersion.FirstOrDefault(x => x.Name == "EPP");
+                    IsEPPPanel = true;
+                    IsCBHDPanel = false;
+                    IsVSSPanel = false;
+                    IsSFPanel = false;
                     break;
                 case 2:
-                    SelectedPanelAttrib = _panelAttributeList.FirstOrDefault(x => x.Name == "Corrugated BHD");
-                    showItem = false;
-                    showItemPlatePanel = true;
-                    showItemTblPanel = false;
-                    showItemFrame = false;
+                    SelectedPanelType = currentMessageTypeOptionsFormVersion.FirstOrDefault(x => x.Name == "Corrugated BHD");
+                    IsEPPPanel = false;
+                    IsCBHDPanel = true;
+                    IsVSSPanel = false;
+                    IsSFPanel = false;
                     break;
                 case 4:
-                    SelectedPanelAttrib = _panelAttributeList.FirstOrDefault(x => x.Name == "Vert. Stiff. Sideshell");
-                    showItem = false;
-                    showItemPlatePanel = false;
-                    showItemTblPanel = true;
-                    showItemFrame = false;
+                    SelectedPanelType = currentMessageTypeOptionsFormVersion.FirstOrDefault(x => x.Name == "Vert. Stiff. Sideshell");
+                    IsEPPPanel = false;
+                    IsCBHDPanel = false;
+                    IsVSSPanel = true;
+                    IsSFPanel = false;
                     break;
                 case 8:
-                    SelectedPanelAttrib = _panelAttributeList.FirstOrDefault(x => x.Name == "Side Frame");
-                    showItem = false;
-                    showItemPlatePanel = false;
-                    showItemTblPanel = false;
-                    showItemFrame = true;
+                    SelectedPanelType = currentMessageTypeOptionsFormVersion.FirstOrDefault(x => x.Name == "Side Frame");
+                    IsEPPPanel = false;
+                    IsCBHDPanel = false;
+                    IsVSSPanel = false;
+                    IsSFPanel = true;
                     break;
                 // This case does not change the show flags, so the panels shown for the previous
                 // type stay visible.
                 case 16:
-                    _panelAttributeList.Add(m_repository.GetItem("Panel with Opening"));
-                    SelectedPanelAttrib = _panelAttributeList.FirstOrDefault(x => x.Name == "Panel with Opening");
+                    currentMessageTypeOptionsFormVersion.Add(new Attribute("Panel with Opening"));
+                    SelectedPanelType = currentMessageTypeOptionsFormVersion.FirstOrDefault(x => x.Name == "Panel with Opening");
                     break;
                 default:
-                    SelectedPanelAttrib = null; 
+                    SelectedPanelType = null; 
                     break;
 
             }
@@ -102,22 +103,21 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // A project general version of 5 or more turns the 2018 rule version on in the socket
             // service, and anything lower turns it off. This must be sent before the construct
             // command.
-            if ((int)App.Instance.DataContext[PROJ_INFO_GEN_VERSION] >= 5)
+            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
             {
-                m_socketServices.SendSocketCommand("csrs_panels.set_2018_rule_ver|TRUE|");
+                m_socketServices.SendCommand("csrs_panels.set_2018_rule_ver|TRUE|");
             }
             else
             {
-                m_socketServices.SendSocketCommand("csrs_panels.set_2018_rule_ver|FALSE|");
+                m_socketServices.SendCommand("csrs_panels.set_2018_rule_ver|FALSE|");
             }
 
             // The handlers are attached before "construct" is sent, so messages and errors from
             // construction reach this view model.
             m_socketServices.MessageReceived += m_socketServices_MessageReceived;
             m_socketServices.ErrorDetected += m_socketServices_ErrorDetected;
-            m_socketServices.SendSocketCommand("csrs_panels.construct|");
+            m_socketServices.SendCommand("csrs_panels.construct|");
 
-            App.Instance.CreateBackupFiles("Constructing Panels ...");
             base.OnNavigatedTo(navigationContext);
         }
 
@@ -130,7 +130,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             ManagedPanelAutomation obj = new ManagedPanelAutomation();
             // PanelID must be a comma-separated list of integers such as "12,15,20". An empty
             // entry or a non-numeric one makes int.Parse throw.
-            string[] paa = PanelID.Split(',');
+            string[] paa = PanelIds.Split(',');
             List<int> panelIDStringToList = new List<int>();
             for (int i = 0; i < paa.Length; i++)
             {
@@ -139,10 +139,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
 
             StiffenerRows.Clear();
-            ManagedAPACommandObj.GetStiffenerAttributes();
             // The call fills both output lists. data receives one '|' separated row per panel, and
             // StiffenerRows receives the stiffener rows.
-            obj.ExportAttributes(panelIDStringToList, ManagedAPACommandObj.GetStiffenerAttributes(), data, StiffenerRows); //data is the EPP Excel, stiffenerRows is the stiffener Excel
+            obj.ExportAttributes(panelIDStringToList, ModelManager.GetProjectModel().ProjectFolder.Value, data, StiffenerRows); //data is the EPP Excel, stiffenerRows is the stiffener Excel
 
             if ((obj != null))
             {
@@ -171,15 +170,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // The workbook is written to a TB_LogFiles folder beside the project backup file.
                 // The folder is created if it does not exist.
-                string logPath = Convert.ToString(System.IO.Path.GetDirectoryName(App.Instance.CurrentOpenProject.BackupPath)) + "\\TB_LogFiles";
+                string logPath = TBLogFolder;
 
                 if (!(Directory.Exists(logPath)))
                 {
                     Directory.CreateDirectory(logPath);
                 }
 
-                string id = Convert.ToString(App.Instance.ProjectID);
-                string xlsPath = logPath + "\\TB_" + id + "_EPP.xlsx";
+                string id = Csrs.DataModelModule.ModelManager.GetProjectModel().ProjectName.Value;
+                string xlsPath = Path.Combine(logPath, "TB_" + id + "_EPP.xlsx");
 
                 // The old file is removed first because File.Copy without overwrite throws when
                 // the target exists. This also makes every export start from an empty file.
@@ -210,8 +209,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     File.Copy(templateFilePath, xlsPath);
                     Workbook = Workbook.Load(xlsPath);
 
-                    LoadedFileName = System.IO.Path.GetFileNameWithoutExtension(xlsPath);
-                    SelectedStiffener = BindWorkBook();
+                    FileNameWithoutExtension = System.IO.Path.GetFileNameWithoutExtension(xlsPath);
 
                     fileAlreadyOpened = true;
                     worksheet = Workbook.Worksheets["EPP"];
@@ -348,11 +346,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     // Version 5 and later adds "Sniped at one end". This is the
                                     // same threshold that OnNavigatedTo uses to choose the 2018
                                     // rule set.
-                                    if ((int)App.Instance.DataContext[PROJ_INFO_GEN_VERSION] >= 5)
+                                    if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
                                     {
                                         excelDropdown.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                                     }
-                                    else if((int)App.Instance.DataContext[PROJ_INFO_GEN_VERSION] < 5)
+                                    else if((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
                                     {
                                         excelDropdown.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                                     }
@@ -433,8 +431,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 if (!Workbook.IsWorkbookEncrypted(filePath))
                 {
                     Workbook = Workbook.Load(filePath);
-                    LoadedFileName = System.IO.Path.GetFileNameWithoutExtension(xlsPath);
-                    SelectedStiffener    = BindWorkBook();
+                    FileNameWithoutExtension = System.IO.Path.GetFileNameWithoutExtension(xlsPath);
                 }
 
             }
@@ -448,27 +445,26 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void BindExcelData()
         {
 
-            string logPath = Convert.ToString(System.IO.Path.GetDirectoryName(App.Instance.CurrentOpenProject.BackupPath)) + "\\TB_LogFiles";
+            string logPath = TBLogFolder;
 
             if (!(Directory.Exists(logPath)))
             {
                 Directory.CreateDirectory(logPath);
             }
 
-            string id = Convert.ToString(App.Instance.ProjectID);
+            string id = Csrs.DataModelModule.ModelManager.GetProjectModel().ProjectName.Value;
             // This path must match the one built in ExportAttribTo_EPPExcel_2021 for the same
             // project ID, otherwise the bound workbook is a different file.
-            FilePath = logPath + "\\TB_" + id + "_EPP.xlsx";
+            FileName = Path.Combine(logPath, "TB_" + id + "_EPP.xlsx");
 
-            string filePath = FilePath;
+            string filePath = FileName;
             string fileExtension = Path.GetExtension(filePath);
 
             // Encrypted workbooks are not loaded, and the current Workbook binding is kept.
             if (!Workbook.IsWorkbookEncrypted(filePath))
             {
-                Workbook = Workbook.Load(this.FilePath);
-                LoadedFileName = System.IO.Path.GetFileNameWithoutExtension(this.FilePath);
-                SelectedStiffener = BindWorkBook();
+                Workbook = Workbook.Load(FileName);
+                FileNameWithoutExtension = System.IO.Path.GetFileNameWithoutExtension(FileName);
             }
 
 

@@ -21,7 +21,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     public partial class QuickBucklingViewModel : BaseViewModel
     {
         /// <summary>
-        /// Rebuilds ElementsList from m_IdsToValuesPair and then copies named rows into
+        /// Rebuilds AttributesForShowDetail from m_IdsToValuesPair and then copies named rows into
         /// QuickBucklingData. The copy step finds rows by display name, so renaming a label here
         /// (for example "Panel net thickness (mm)") breaks the lookup further down. Rows such as
         /// "Assessment Method", "Material Type", "Flong" and "Panel Direction" are read with First,
@@ -39,15 +39,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // Remove does nothing.
                     m_IdsToValuesPair.Remove(m_IdsToValuesPair.FirstOrDefault(x => x.Key == ""));
                     var resultEndTypevalue = new KeyValuePair<string, string>();
-                    ElementsList = new ObservableCollection<Attribute>();
+                    AttributesForShowDetail = new ObservableCollection<Attribute>();
                     Attribute objPanelIDAttribute = new Attribute(string.Empty);
-                    ObservableCollection<Attribute> collection = ElementsList;
+                    ObservableCollection<Attribute> collection = AttributesForShowDetail;
                     Attribute objPanelID = new Attribute("Panel ID");
-                    objPanelID.AttributeValue = drpPanelIDText;
+                    objPanelID.Value = PanelIds;
                     collection.Add(objPanelID);
-                    ObservableCollection<Attribute> seaLoadlist = ElementsList;
+                    ObservableCollection<Attribute> seaLoadlist = AttributesForShowDetail;
                     Attribute objElementList = new Attribute("Elements List");
-                    objElementList.AttributeValue = drpPanels;
+                    objElementList.Value = ElementIds;
                     seaLoadlist.Add(objElementList);
                     // Key "22" is taken out before the loop so it gets no row, then added back
                     // after the loop. Afterwards it sits at the end of m_IdsToValuesPair instead
@@ -61,7 +61,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // Key "23" is listed only when Stf2_No is 8 or more. Below 8 it is removed
                     // from the source pairs for good, and unlike "22" it is never restored.
                     if (m_IdsToValuesPair.Any(x => x.Key == "23") 
-                        && (int)SharedQuickBucklingData.StiffenerPropertyData.Stf2_No < 8)
+                        && (int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
                     {
                         m_IdsToValuesPair.Remove(m_IdsToValuesPair.Where(x => x.Key == "23").First());
                     }
@@ -73,7 +73,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         if (pair.Key == "1") //Panel Type Drop Down
                         {
                             objPanelIDAttribute = new Attribute("Panel Type");
-                            strResultJudgement = drpPanelType.AttributeName;
+                            strResultJudgement = SelectedPanelType.Name;
                         }
                         else
                         {
@@ -92,18 +92,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 itemId = itemId - 1000;
                                 // This throws if no stiffener control maps to the id, because
                                 // AttributeName is read from a null result. It also throws if any
-                                // AttributeName in StiffenerElementList is absent from
+                                // AttributeName in commonAttributes is absent from
                                 // m_ControlTypeToIdDictionary.
-                                objPanelIDAttribute = new Attribute(StiffenerElementList
-                                    .FirstOrDefault(x => m_ControlTypeToIdDictionary[x.AttributeName].ToString() == itemId.ToString()).AttributeName);
+                                objPanelIDAttribute = new Attribute(commonAttributes
+                                    .FirstOrDefault(x => x.Id == itemId.ToString()).Name);
 
-                                if (objPanelIDAttribute.AttributeName.Equals("Corrosion Addition"))
+                                if (objPanelIDAttribute.Name.Equals("Corrosion Addition"))
                                 {
-                                    objPanelIDAttribute.AttributeName = "Corrosion Addition (mm)";
+                                    objPanelIDAttribute.Name = "Corrosion Addition (mm)";
                                 }
                                 // The "Stf2 " prefix must match the names looked up later, such as
                                 // "Stf2 Material Type" and "Stf2 End Sniped".
-                                objPanelIDAttribute.AttributeName = "Stf2 " + objPanelIDAttribute.AttributeName;
+                                objPanelIDAttribute.Name = "Stf2 " + objPanelIDAttribute.Name;
 
                                 strResultJudgement = pair.Value;
 
@@ -120,52 +120,51 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             {
                                 strResultJudgement = pair.Value;
                                 // The "23" text box is added or removed to match Stf2_No, so
-                                // TextBoxElementList agrees with the filtering done before the
+                                // panelStiffenerSectionFormVersion8 agrees with the filtering done before the
                                 // loop. The Any check keeps it from being added twice.
-                                if ((int)SharedQuickBucklingData.StiffenerPropertyData.Stf2_No >= 8)
+                                if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
                                 {
-                                    if (!TextBoxElementList.Any(x => x.AttributeKey == "23"))
+                                    if (!panelStiffenerSectionFormVersion8.Any(x => x.Id == "23"))
                                     {
-                                        TextBoxElementList.Add(
+                                        panelStiffenerSectionFormVersion8.Add(
                                             new Attribute("ltor")
                                             {
-                                                AttributeKey = "23",
-                                                DisplayName = "LTOR",
-                                                IHTextBoxText = "<S>l</S><U>tor</U><S></S>",
-                                                IHTextBoxDisplayName = "ltor"
+                                                Id = "23",
+                                                Abbreviation = "LTOR",
+                                                Note1 = "<S>l</S><U>tor</U><S></S>"
                                             });
                                     }
                                 }
-                                if ((int)SharedQuickBucklingData.StiffenerPropertyData.Stf2_No < 8)
+                                if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
                                 {
-                                    if (TextBoxElementList.Any(x => x.AttributeKey == "23"))
+                                    if (panelStiffenerSectionFormVersion8.Any(x => x.Id == "23"))
                                     {
-                                        TextBoxElementList.Remove(TextBoxElementList.Where(x => x.AttributeKey == "23").First());
+                                        panelStiffenerSectionFormVersion8.Remove(panelStiffenerSectionFormVersion8.Where(x => x.Id == "23").First());
                                     }
                                 }
                                 // Search order is text boxes, drop-downs, radius, extended member,
                                 // then edge lists. The first list holding the key decides the row
                                 // label.
-                                objPanelIDAttribute = TextBoxElementList.FirstOrDefault(x => x.AttributeKey == pair.Key);
+                                objPanelIDAttribute = panelStiffenerSectionFormVersion8.FirstOrDefault(x => x.Id == pair.Key);
 
                                 if (objPanelIDAttribute == null)
                                 {
-                                    objPanelIDAttribute = DropDownElementList.FirstOrDefault(x => x.AttributeKey == pair.Key);
+                                    objPanelIDAttribute = envelopingPlatePanelFormVersion8.FirstOrDefault(x => x.Id == pair.Key);
                                 }
 
                                 if (objPanelIDAttribute == null)
                                 {
-                                    objPanelIDAttribute = RadiusElementList.FirstOrDefault(x => x.AttributeKey == pair.Key);
+                                    objPanelIDAttribute = currentInformationFormVersion8.FirstOrDefault(x => x.Id == pair.Key);
                                 }
 
                                 if (objPanelIDAttribute == null)
                                 {
-                                    objPanelIDAttribute = ExtendedMemberElementList.FirstOrDefault(x => x.AttributeKey == pair.Key);
+                                    objPanelIDAttribute = stiffenerSectionFormVersion8.FirstOrDefault(x => x.Id == pair.Key);
                                 }
 
                                 if (objPanelIDAttribute == null)
                                 {
-                                    objPanelIDAttribute = EdgeElementList.FirstOrDefault(x => x.AttributeKey == pair.Key);
+                                    objPanelIDAttribute = midPlateFormVersion8.FirstOrDefault(x => x.Id == pair.Key);
                                 }
 
                                 // The fallback treats the key as a first-stiffener control id and
@@ -173,12 +172,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // control maps to the key.
                                 if (objPanelIDAttribute == null)
                                 {
-                                    objPanelIDAttribute = new Attribute(StiffenerElementList.FirstOrDefault(x => m_ControlTypeToIdDictionary[x.AttributeName].ToString() == pair.Key).AttributeName);
-                                    if (objPanelIDAttribute.AttributeName.Equals("Corrosion Addition"))
+                                    objPanelIDAttribute = new Attribute(commonAttributes.FirstOrDefault(x => x.Id == pair.Key).Name);
+                                    if (objPanelIDAttribute.Name.Equals("Corrosion Addition"))
                                     {
-                                        objPanelIDAttribute.AttributeName = "Corrosion Addition (mm)";
+                                        objPanelIDAttribute.Name = "Corrosion Addition (mm)";
                                     }
-                                    objPanelIDAttribute.AttributeName = "Stf1 " + objPanelIDAttribute.AttributeName;
+                                    objPanelIDAttribute.Name = "Stf1 " + objPanelIDAttribute.Name;
                                 }
 
 
@@ -190,7 +189,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             if (m_ControlTypeToIdDictionary.ContainsKey(pair.Key))
                             {
                                 // To get strResultJudgement
-                                var strValue = m_IdToItemsSourceList.FirstOrDefault(x => x.Key == m_ControlTypeToIdDictionary[pair.Key].ToString()).Value;
+                                var strValue = m_IdToItemsSourceList.FirstOrDefault(x => x.Key == pair.Key).Value;
                                 if (strValue != null && strValue.Count > 0)
                                 {
                                     strResultJudgement = strValue.FirstOrDefault(a => a.Key == pair.Value).Value;
@@ -205,7 +204,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             // "5000 mm" reads as 5000. A radius of 0 or below, or 99999 or above,
                             // is shown as "∞", so the Radius value copied later is that symbol
                             // rather than a number.
-                            if (objPanelIDAttribute.AttributeName.Equals("Radius (mm)") && decimal.TryParse(strResultJudgement.Split(new char[] { ' ' })[0], out dRadius))
+                            if (objPanelIDAttribute.Name.Equals("Radius (mm)") && decimal.TryParse(strResultJudgement.Split(new char[] { ' ' })[0], out dRadius))
                             {
                                 if (dRadius >= 99999 || dRadius <= 0)
                                 {
@@ -221,9 +220,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 strResultJudgement = "Fix ";
                             }
 
-                            ObservableCollection<Attribute> resultCollection = ElementsList;
-                            Attribute objResult = new Attribute(objPanelIDAttribute.AttributeName);
-                            objResult.AttributeValue = strResultJudgement;
+                            ObservableCollection<Attribute> resultCollection = AttributesForShowDetail;
+                            Attribute objResult = new Attribute(objPanelIDAttribute.Name);
+                            objResult.Value = strResultJudgement;
                             resultCollection.Add(objResult);
                         }
 
@@ -235,48 +234,42 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
 
                     // Show Stf1_Elements
-                    if (!string.IsNullOrEmpty(drpStf1_Elements))
+                    if (!string.IsNullOrEmpty(Stf1List))
                     {
-                        ObservableCollection<Attribute> stf1Collection = ElementsList;
+                        ObservableCollection<Attribute> stf1Collection = AttributesForShowDetail;
                         Attribute objDist1 = new Attribute("Stf 1 Elements");
-                        objDist1.AttributeValue = drpStf1_Elements;
+                        objDist1.Value = Stf1List;
                         stf1Collection.Add(objDist1);
                     }
 
                     // Show Stf2_Elements
-                    if (!string.IsNullOrEmpty(drpStf2_Elements))
+                    if (!string.IsNullOrEmpty(Stf2List))
                     {
-                        ObservableCollection<Attribute> stf2Collection = ElementsList;
+                        ObservableCollection<Attribute> stf2Collection = AttributesForShowDetail;
                         Attribute objDist2 = new Attribute("Stf 2 Elements");
-                        objDist2.AttributeValue = drpStf2_Elements;
+                        objDist2.Value = Stf2List;
                         stf2Collection.Add(objDist2);
                     }
 
                     // The order is applied after all rows, including the stiffener element rows,
                     // have been added.
-                    ElementsList = GetElementsListOrder(ElementsList);
+                    AttributesForShowDetail = PanelBucklingViewModel.SortShowDetailAttributes(AttributesForShowDetail);
                 }
                 else
                 {
                     // With no stored pairs, only the Panel ID row exists. The named lookups below
                     // then fail on their First calls and the exception is rethrown.
-                    ElementsList = new ObservableCollection<Attribute>();
-                    ElementsList.Add(new Attribute("Panel ID")
+                    AttributesForShowDetail = new ObservableCollection<Attribute>();
+                    AttributesForShowDetail.Add(new Attribute("Panel ID")
                     {
-                        AttributeValue = drpPanelIDText
+                        Value = PanelIds
                     });
                 }
                 // The methods list is refilled before the Assessment Method lookup below, because
                 // that lookup matches on its values.
                 SPBAssessmentMethods.Clear();
-                if (m_isFromLegacy)
-                {
-                    SPBAssessmentMethods.AddRange(GetAssessmentMethodForPurview());
-                }
-                else
-                {
-                    SPBAssessmentMethods.AddRange(GetAssessmentMethodForPanelPlate());
-                }
+                // The assessment methods of the panel types (the list of attribute "6").
+                SPBAssessmentMethods.AddRange(stifferProfileNSideItemsSource);
 
                 // This is raised by hand, since Clear and AddRange change the contents of
                 // SPBAssessmentMethods without replacing the property.
@@ -284,216 +277,216 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
                 // PanelId is set only when the text parses as an integer. Otherwise it keeps its
                 // earlier value.
-                if (int.TryParse(drpPanelIDText, out intHelpTopicId))
+                if (int.TryParse(PanelIds, out intHelpTopicId))
                 {
-                    QuickBucklingData.PanelId.Value = intHelpTopicId;
+                    SinglePanelBucklingModel.PanelID.Value = intHelpTopicId;
                 }
 
-                QuickBucklingData.PanelType.Value = drpPanelType.AttributeName;
+                SinglePanelBucklingModel.PanelType.Value = SelectedPanelType.Name;
 
-                QuickBucklingData.Elements = drpPanels;
+                SinglePanelBucklingModel.PanelElements = ElementIds;
                 // This panel type always uses the "VSHL" method, whatever the Assessment Method
                 // row says, and it throws if "VSHL" is not among the loaded methods.
-                if (drpPanelType.AttributeName == "Vert. Stiff. Sideshell")
+                if (SelectedPanelType.Name == "Vert. Stiff. Sideshell")
                 {
-                    QuickBucklingData.StrengthAssessmentMethod.Value = SPBAssessmentMethods.First(y => y.Value == "VSHL").Key;
+                    SinglePanelBucklingModel.AssessmentMethod.Value = SPBAssessmentMethods.First(y => y.Value == "VSHL").Key;
                 }
                 else
                 {
-                    QuickBucklingData.StrengthAssessmentMethod.Value =
+                    SinglePanelBucklingModel.AssessmentMethod.Value =
                          SPBAssessmentMethods.First(y => y.Value ==
-                           Convert.ToString(ElementsList.First(x => x.AttributeName == "Assessment Method").AttributeValue)).Key;
+                           Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Assessment Method").Value)).Key;
                 }
                 // The row holds display text, so it is mapped back to its dictionary key. Several
-                // fields below use the same reverse lookup against drpStf1_MaterialTypeDictionay,
-                // the end-type dictionaries, drpWebOrFlangeDictionary and drpFendTopDictionary.
-                QuickBucklingData.MaterialType.Value = drpStf1_MaterialTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Material Type").AttributeValue)).Key;
-                QuickBucklingData.PanelLength.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName.Contains("a (Panel length)")).AttributeValue);
-                QuickBucklingData.PanelBreadth.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName.Contains("b (Panel breadth)")).AttributeValue);
-                QuickBucklingData.Thk.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName == "Panel net thickness (mm)").AttributeValue);
-                QuickBucklingData.AllowBucklingUtilFactorS.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName == "Allowable Buckling Utilization Factor (S)").AttributeValue);
-                QuickBucklingData.AllowBucklingUtilFactorS_D.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName == "Allowable Buckling Utilization Factor (S+D)").AttributeValue);
+                // fields below use the same reverse lookup against materialTypeOptionsItemsSource,
+                // the end-type dictionaries, imkItemsSource and endBoundaryItemsSource.
+                SinglePanelBucklingModel.MaterialType.Value = materialTypeOptionsItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Material Type").Value)).Key;
+                SinglePanelBucklingModel.Length.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name.Contains("a (Panel length)")).Value);
+                SinglePanelBucklingModel.Breadth.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name.Contains("b (Panel breadth)")).Value);
+                SinglePanelBucklingModel.PltThick.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name == "Panel net thickness (mm)").Value);
+                SinglePanelBucklingModel.UF_S.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name == "Allowable Buckling Utilization Factor (S)").Value);
+                SinglePanelBucklingModel.UF_SD.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name == "Allowable Buckling Utilization Factor (S+D)").Value);
                 // Contains also matches "Stf1 Corrosion Addition (mm)" and similar, so the first
-                // matching row in list order wins. That depends on GetElementsListOrder.
-                QuickBucklingData.Corrosion_Addition.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName.Contains("Corrosion Addition")).AttributeValue);
-                QuickBucklingData.Direction.Value = Convert.ToString(ElementsList.First(x => x.AttributeName == "Panel Direction").AttributeValue);
-                QuickBucklingData.Normal.Value = Convert.ToString(ElementsList.First(x => x.AttributeName == "Panel Normal").AttributeValue);
-                QuickBucklingData.PartialSafetyFactor.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName == "S (Partial Safety Factor)").AttributeValue);
-                QuickBucklingData.Flong.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName == "Flong").AttributeValue);
+                // matching row in list order wins. That depends on GetAttributesForShowDetailOrder.
+                SinglePanelBucklingModel.PltCor.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name.Contains("Corrosion Addition")).Value);
+                SinglePanelBucklingModel.PanelDirection.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Panel Direction").Value);
+                SinglePanelBucklingModel.PanelNormal.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Panel Normal").Value);
+                SinglePanelBucklingModel.PSF.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name == "S (Partial Safety Factor)").Value);
+                SinglePanelBucklingModel.FLong.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name == "Flong").Value);
                 // A missing radius row is stored as the text "0.00".
-                if (ElementsList.Any(x => x.AttributeName.Contains("Radius")))
+                if (AttributesForShowDetail.Any(x => x.Name.Contains("Radius")))
                 {
-                    QuickBucklingData.Radius.Value = Convert.ToString(ElementsList.First(x => x.AttributeName.Contains("Radius")).AttributeValue);
+                    SinglePanelBucklingModel.Radius.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name.Contains("Radius")).Value);
                 }
                 else
                 {
-                    QuickBucklingData.Radius.Value = "0.00";
+                    SinglePanelBucklingModel.Radius.Value = "0.00";
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf 1 Elements"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf 1 Elements"))
                 {
-                    QuickBucklingData.Stf1_Elements.Value = Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf 1 Elements").AttributeValue);
-                }
-                else
-                {
-                    QuickBucklingData.Stf1_Elements.Value = null;
-                }
-                if (ElementsList.Any(x => x.AttributeName == "Stf 2 Elements"))
-                {
-                    QuickBucklingData.Stf2_Elements.Value = Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf 2 Elements").AttributeValue);
+                    SinglePanelBucklingModel.Stf1Elems.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf 1 Elements").Value);
                 }
                 else
                 {
-                    QuickBucklingData.Stf2_Elements.Value = null;
+                    SinglePanelBucklingModel.Stf1Elems.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf1 Material Type"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf 2 Elements"))
                 {
-                    QuickBucklingData.Stf1_MaterialType.Value = drpStf1_MaterialTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf1 Material Type").AttributeValue)).Key;
-                }
-                else
-                {
-                    QuickBucklingData.Stf1_MaterialType.Value = null;
-                }
-                if (ElementsList.Any(x => x.AttributeName == "Stf2 Material Type"))
-                {
-                    QuickBucklingData.Stf2_MaterialType.Value = drpStf1_MaterialTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf2 Material Type").AttributeValue)).Key;
+                    SinglePanelBucklingModel.Stf2Elems.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf 2 Elements").Value);
                 }
                 else
                 {
-                    QuickBucklingData.Stf2_MaterialType.Value = null;
+                    SinglePanelBucklingModel.Stf2Elems.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf1 End Sniped"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf1 Material Type"))
                 {
-                    QuickBucklingData.Stf1_End_Sniped.Value = drpStf1_EndTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf1 End Sniped").AttributeValue)).Key;
-                }
-                else
-                {
-                    QuickBucklingData.Stf1_End_Sniped.Value = null;
-                }
-                if (ElementsList.Any(x => x.AttributeName == "Stf2 End Sniped"))
-                {
-                    QuickBucklingData.Stf2_End_Sniped.Value = drpStf1_EndTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf2 End Sniped").AttributeValue)).Key;
+                    SinglePanelBucklingModel.Stf1MatType.Value = materialTypeOptionsItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf1 Material Type").Value)).Key;
                 }
                 else
                 {
-                    QuickBucklingData.Stf2_End_Sniped.Value = null;
+                    SinglePanelBucklingModel.Stf1MatType.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf1 End Boundary"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf2 Material Type"))
                 {
-                    QuickBucklingData.Stf1_End_Boundary.Value = drpStf2_EndTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf1 End Boundary").AttributeValue)).Key;
-                }
-                else
-                {
-                    QuickBucklingData.Stf1_End_Boundary.Value = null;
-                }
-                if (ElementsList.Any(x => x.AttributeName == "Stf2 End Boundary"))
-                {
-                    QuickBucklingData.Stf2_End_Boundary.Value = drpStf2_EndTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf2 End Boundary").AttributeValue)).Key;
+                    SinglePanelBucklingModel.Stf2MatType.Value = materialTypeOptionsItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf2 Material Type").Value)).Key;
                 }
                 else
                 {
-                    QuickBucklingData.Stf2_End_Boundary.Value = null;
+                    SinglePanelBucklingModel.Stf2MatType.Value = null;
+                }
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf1 End Sniped"))
+                {
+                    SinglePanelBucklingModel.Stf1EndSniped.Value = endSnipesItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf1 End Sniped").Value)).Key;
+                }
+                else
+                {
+                    SinglePanelBucklingModel.Stf1EndSniped.Value = null;
+                }
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf2 End Sniped"))
+                {
+                    SinglePanelBucklingModel.Stf2EndSniped.Value = endSnipesItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf2 End Sniped").Value)).Key;
+                }
+                else
+                {
+                    SinglePanelBucklingModel.Stf2EndSniped.Value = null;
+                }
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf1 End Boundary"))
+                {
+                    SinglePanelBucklingModel.Stf1EndBnd.Value = webEndBoundaryItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf1 End Boundary").Value)).Key;
+                }
+                else
+                {
+                    SinglePanelBucklingModel.Stf1EndBnd.Value = null;
+                }
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf2 End Boundary"))
+                {
+                    SinglePanelBucklingModel.Stf2EndBnd.Value = webEndBoundaryItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf2 End Boundary").Value)).Key;
+                }
+                else
+                {
+                    SinglePanelBucklingModel.Stf2EndBnd.Value = null;
                 }
                 // The Stf corrosion checks use an exact name, but rows were renamed to "...
                 // Corrosion Addition (mm)". Only an exact "Stf1 Corrosion Addition" row passes
                 // here.
-                if (ElementsList.Any(x => x.AttributeName == "Stf1 Corrosion Addition"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf1 Corrosion Addition"))
                 {
-                    QuickBucklingData.Stf1_Corrosion_Addition.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName.Contains("Stf1 Corrosion Addition")).AttributeValue);
+                    SinglePanelBucklingModel.Stf1CorrAddition.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name.Contains("Stf1 Corrosion Addition")).Value);
                 }
                 else
                 {
-                    QuickBucklingData.Stf1_Corrosion_Addition.Value = 0.00;
+                    SinglePanelBucklingModel.Stf1CorrAddition.Value = 0.00;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf2 Corrosion Addition"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf2 Corrosion Addition"))
                 {
-                    QuickBucklingData.Stf2_Corrosion_Addition.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName.Contains("Stf2 Corrosion Addition")).AttributeValue);
+                    SinglePanelBucklingModel.Stf2CorrAddition.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name.Contains("Stf2 Corrosion Addition")).Value);
                 }
                 else
                 {
-                    QuickBucklingData.Stf2_Corrosion_Addition.Value = 0.00;
+                    SinglePanelBucklingModel.Stf2CorrAddition.Value = 0.00;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf1 Stiffener Side"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf1 Stiffener Side"))
                 {
-                    QuickBucklingData.Stf1_Side.Value = Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf1 Stiffener Side").AttributeValue);
+                    SinglePanelBucklingModel.Stf1StiffenerSide.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf1 Stiffener Side").Value);
                 }
                 else
                 {
-                    QuickBucklingData.Stf1_Side.Value = null;
+                    SinglePanelBucklingModel.Stf1StiffenerSide.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stf2 Stiffener Side"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stf2 Stiffener Side"))
                 {
-                    QuickBucklingData.Stf2_Side.Value = Convert.ToString(ElementsList.First(x => x.AttributeName == "Stf2 Stiffener Side").AttributeValue);
+                    SinglePanelBucklingModel.Stf2StiffenerSide.Value = Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stf2 Stiffener Side").Value);
                 }
                 else
                 {
-                    QuickBucklingData.Stf2_Side.Value = null;
+                    SinglePanelBucklingModel.Stf2StiffenerSide.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Web or Flange"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Web or Flange"))
                 {
-                    QuickBucklingData.Stf_Type.Value = drpWebOrFlangeDictionary.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Web or Flange").AttributeValue)).Key;
+                    SinglePanelBucklingModel.WebOrFlange.Value = imkItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Web or Flange").Value)).Key;
                 }
                 else
                 {
-                    QuickBucklingData.Stf_Type.Value = null;
+                    SinglePanelBucklingModel.WebOrFlange.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "fend_top"))
+                if (AttributesForShowDetail.Any(x => x.Name == "fend_top"))
                 {
                     // fend values are trimmed before the reverse lookup, and both fend_top and
-                    // fend_btm map through drpFendTopDictionary.
-                    QuickBucklingData.Fend_Top.Value = drpFendTopDictionary.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "fend_top").AttributeValue).Trim()).Key;
+                    // fend_btm map through endBoundaryItemsSource.
+                    SinglePanelBucklingModel.F_EndTop.Value = endBoundaryItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "fend_top").Value).Trim()).Key;
                 }
                 else
                 {
-                    QuickBucklingData.Fend_Top.Value = null;
+                    SinglePanelBucklingModel.F_EndTop.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "fend_btm"))
+                if (AttributesForShowDetail.Any(x => x.Name == "fend_btm"))
                 {
-                    QuickBucklingData.FEnd_Btm.Value = drpFendTopDictionary.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "fend_btm").AttributeValue).Trim()).Key;
+                    SinglePanelBucklingModel.F_EndBtm.Value = endBoundaryItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "fend_btm").Value).Trim()).Key;
                 }
                 else
                 {
-                    QuickBucklingData.FEnd_Btm.Value = null;
+                    SinglePanelBucklingModel.F_EndBtm.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Ftran"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Ftran"))
                 {
-                    QuickBucklingData.Ftran.Value = Convert.ToDouble(ElementsList.First(x => x.AttributeName == "Ftran").AttributeValue);
+                    SinglePanelBucklingModel.Ftran.Value = Convert.ToDouble(AttributesForShowDetail.First(x => x.Name == "Ftran").Value);
                 }
                 else
                 {
-                    QuickBucklingData.Ftran.Value = 0.00;
+                    SinglePanelBucklingModel.Ftran.Value = 0.00;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "Stiffener Profile"))
+                if (AttributesForShowDetail.Any(x => x.Name == "Stiffener Profile"))
                 {
                     // A profile row with a null value stores null instead of attempting the
                     // lookup.
-                    if (ElementsList.First(x => x.AttributeName == "Stiffener Profile").AttributeValue != null)
+                    if (AttributesForShowDetail.First(x => x.Name == "Stiffener Profile").Value != null)
                     {
-                        QuickBucklingData.Stf_ProfileName.Value = drpStfProfileDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "Stiffener Profile").AttributeValue)).Key;
+                        SinglePanelBucklingModel.StiffenerProfile.Value = stiffenerProfileItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "Stiffener Profile").Value)).Key;
                     }
                     else
                     {
-                        QuickBucklingData.Stf_ProfileName.Value = null;
+                        SinglePanelBucklingModel.StiffenerProfile.Value = null;
                     }
                 }
                 else
                 {
-                    QuickBucklingData.Stf_ProfileName.Value = null;
+                    SinglePanelBucklingModel.StiffenerProfile.Value = null;
                 }
-                if (ElementsList.Any(x => x.AttributeName == "End Sniped"))
+                if (AttributesForShowDetail.Any(x => x.Name == "End Sniped"))
                 {
-                    QuickBucklingData.End_Sniped.Value = drpStf1_EndTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "End Sniped").AttributeValue)).Key;
-                }
-                else
-                {
-                    QuickBucklingData.End_Sniped.Value = null;
-                }
-                if (ElementsList.Any(x => x.AttributeName == "End Boundary"))
-                {
-                    QuickBucklingData.End_Boundary.Value = drpStf2_EndTypeDictionay.First(y => y.Value == Convert.ToString(ElementsList.First(x => x.AttributeName == "End Boundary").AttributeValue)).Key;
+                    SinglePanelBucklingModel.EndSniped.Value = endSnipesItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "End Sniped").Value)).Key;
                 }
                 else
                 {
-                    QuickBucklingData.End_Boundary.Value = null;
+                    SinglePanelBucklingModel.EndSniped.Value = null;
+                }
+                if (AttributesForShowDetail.Any(x => x.Name == "End Boundary"))
+                {
+                    SinglePanelBucklingModel.EndBoundary.Value = webEndBoundaryItemsSource.First(y => y.Value == Convert.ToString(AttributesForShowDetail.First(x => x.Name == "End Boundary").Value)).Key;
+                }
+                else
+                {
+                    SinglePanelBucklingModel.EndBoundary.Value = null;
                 }
             }
             catch (Exception exShowDetail)

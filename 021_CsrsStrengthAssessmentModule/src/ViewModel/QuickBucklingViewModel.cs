@@ -11,12 +11,13 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Logging;
 using Csrs.Common.Base;
 using System.Linq;
-using MessageBox = System.Windows.MessageBox;
 using System.Windows;
 using Csrs.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Infragistics.Documents.Excel;
 using TORNENO.RuleEngineWrapper.RuleEngineCommand;
+
+using ControlType = Csrs.StrengthAssessmentModule.ViewModel.PanelOpeningViewModel.ControlType;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -93,14 +94,12 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             m_eventAggregator = eventAggregator;
             m_unityContainer = _unityContainer;
             m_logger = _logger;
-            Initialize("Quick Buckling");
             m_dialogService = _dialogSevice;
             m_socketServices = socketService;
+            // The attribute lists and option lists are made before the control map is read.
+            FillDropDownLists();
+            Initialize();
             InitCommands();
-            SubscribeEvents();
-            // Templates are copied after commands and subscriptions are set up, so the view model
-            // is complete before any file work starts.
-            createTempFilesFromTemplates();
         }
 
         #region PublicProperty
@@ -460,11 +459,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // happen only on the first call, so events are not subscribed twice.
             if (m_IdsToValuesPair == null)
             {
-                SubscribePelicPanelEvents();
                 m_IdsToValuesPair = new List<KeyValuePair<string, string>>();
-                // The control map is appended with AddRange. Running this block a second time
-                // would add the same ids again.
-                m_ControlTypeToIdDictionary.AddRange(ControlIDToTypeFactory.Instance.GetControlsMap());
             }
         }
 
@@ -486,7 +481,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Evaluation is sent only after the user answers Yes. Any other answer leaves the
             // pre-processor untouched.
-            if (MessageBox.Show("Are you sure you want to execute evaluation procedure?", "Panel Buckling",
+            if (m_dialogService.ShowMessageBox("Panel Buckling", "Are you sure you want to execute evaluation procedure?",
                       MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 CallPatranGetPlotPanels();
@@ -498,29 +493,25 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The message is pipe-delimited with a trailing "|": the command name, then the region
             // type as an integer.
             var buff = new StringBuilder("csrs_panels.get_plot_panels|");
-            buff.AppendFormat("{0}|", (Int32)RegionType.Panel);
+            buff.AppendFormat("{0}|", 16);
 
             // The request is sent asynchronously, so this returns before the pre-processor
             // answers.
-            m_socketServices.SendAsynchPatranMessage(buff.ToString());
+            m_socketServices.SendCommand(buff.ToString());
         }
 
         private void ExecuteSave(object parameter)
         {
-            // The log folder sits next to the working directory, not inside it. If it is absent,
-            // FileName keeps whatever value it already had.
-            String tbpath = Directory.GetParent(Directory.GetCurrentDirectory()).FullName + "\\TB_LogFiles";
-            if (Directory.Exists(tbpath))
-            {
-                // The file name is made unique with a new GUID on every save, encoded in Base64.
-                string myrandomstringwithguid = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
-                FileName = tbpath + "\\TB_" + myrandomstringwithguid + "_EPP.xlsx";
-            }
-            // The workbook is written, and its rows read back, only when FileName names a file
-            // that already exists. Otherwise nothing happens.
+            // The edited workbook is saved over the bound file, or, where the project's TB log
+            // folder exists, as a new log copy of it (a GUID name), whose rows are read back.
+            String tbpath = TBLogFolder;
             if (File.Exists(FileName))
             {
                 string sourcefile = FileName;
+                if (Directory.Exists(tbpath))
+                {
+                    sourcefile = Path.Combine(tbpath, "TB_" + Guid.NewGuid().ToString("N") + "_EPP.xlsx");
+                }
                 // The format is forced to the 2007 (.xlsx) form before saving, to match the
                 // ".xlsx" extension used in the name.
                 Workbook.SetCurrentFormat(WorkbookFormat.Excel2007);
@@ -532,7 +523,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // saved. It stays in step with panelrow.
                 tb_paneldbids.Clear();
                 BuildAllRow_FromEPP_2021(ref panelrow, sourcefile);
-                LastSelectedShapes.AllPanelsFromEPP.Clear();
                 ManagedPanelAutomation panelautomation = new ManagedPanelAutomation();
                 List<KeyValuePair<int, string>> panel_list = new List<KeyValuePair<int, string>>();
                 // Every row read back is marked as updated by its index. UpdatedRowIndex is not
@@ -547,6 +537,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     panel_list.Add(new KeyValuePair<int, string>(UpdatedRowIndex[ict], panelrow[UpdatedRowIndex[ict]]));
                 }
+                // The rows go back into the panels the rule engine holds.
+                if (panelautomation.ImportAttributes(panelrow, panel_list.Select(p => p.Key).Distinct().ToList(), Csrs.DataModelModule.ModelManager.GetProjectModel().ProjectFolder.Value,
+                        StiffenerRows, 0, Path.Combine(tbpath, "TB_Import.log"), new List<string>()) < 0)
+                {
+                    m_dialogService.ShowMessageBox("Quick Buckling", "Some rows could not be imported, see " + Path.Combine(tbpath, "TB_Import.log"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                }
+                panelautomation.Dispose();
             }
         }
 
@@ -567,7 +564,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // row or none skips this check.
             if (work_sheet.Rows.Count() > 1 && work_sheet.Rows[1].Cells.Count() - 1 != ColumnCountForPanel)
             {
-                MessageBox.Show("Invalid EPP file selected!", "Panel & Opening Definition", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+                m_dialogService.ShowMessageBox("Panel & Opening Definition", "Invalid EPP file selected!", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
             }
             // TmpColumnCounter is the spreadsheet column being read. ij only counts output fields.

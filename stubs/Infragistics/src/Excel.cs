@@ -257,6 +257,9 @@ namespace Infragistics.Documents.Excel
         {
         }
 
+        /// <summary>Whether the file is an encrypted workbook: the stand-in writes none.</summary>
+        public static bool IsWorkbookEncrypted(string fileName) => false;
+
         /// <summary>Reads an .xlsx file: its sheets with the values of their cells.</summary>
         public static Workbook Load(string fileName)
         {
@@ -273,6 +276,16 @@ namespace Infragistics.Documents.Excel
                     Worksheet sheet = workbook.Worksheets.Add(source.Name);
                     foreach (IXLCell cell in source.CellsUsed())
                         sheet.Rows[cell.Address.RowNumber - 1].Cells[cell.Address.ColumnNumber - 1].Value = Read(cell);
+                    // Merged ranges stay merged (the region holds its first cell's value); their
+                    // other cells exist too, empty.
+                    foreach (IXLRange range in source.MergedRanges)
+                    {
+                        int row = range.RangeAddress.FirstAddress.RowNumber - 1, column = range.RangeAddress.FirstAddress.ColumnNumber - 1;
+                        object value = sheet.Rows[row].Cells[column].Value;
+                        sheet.MergedCellsRegions.Add(row, column, range.RangeAddress.LastAddress.RowNumber - 1, range.RangeAddress.LastAddress.ColumnNumber - 1).Value = value;
+                        foreach (IXLCell cell in range.Cells())
+                            _ = sheet.Rows[cell.Address.RowNumber - 1].Cells[cell.Address.ColumnNumber - 1];
+                    }
                 }
             }
             return workbook;
