@@ -18,8 +18,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CSRS,
         WARPSFracture,
         WARPSLeak,
-        // The analysis types with fatigue load cases under the names the fatigue assessment uses.
-        Redistribution = Fatigue,
-        LD2D = Both
+        // Members the LDCS input derivation (009) uses.
+        Hull, EngineRoom, BothHullAndEngineRoom, Ignore
     }
 }

@@ -105,9 +105,10 @@ namespace Csrs.DataModel.Entities
             m_ModelId = RegisterNewProperty<int>("ModelId", ValidateData, AppStrings.PropertyKeyValueAttributes.ModleIdTitle);
             m_ModelName = RegisterNewProperty<string>("ModelName", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelNameTitle);
             m_FEModelType = RegisterNewProperty<ModelType>("FEModelType", ValidateData, AppStrings.PropertyKeyValueAttributes.ModelTypeTitle);
-            // The model's folder (relative to the project folder) and its carry-over choice, which
-            // adding a model sets.
+            // The model's folder (relative to the project folder), its file name and its carry-over
+            // choice, which adding a model sets.
             ModelFolder = RegisterNewProperty<string>("ModelFolder", ValidateData, "Model folder");
+            ModelFileName = RegisterNewProperty<string>("ModelFileName", ValidateData, "Model file name");
             m_IsCarryoverLoads = RegisterNewProperty<Nullable<bool>>("IsCarryoverLoads", ValidateData, "Carryover loads");
 
             FrameIds = new List<int>();
@@ -671,6 +672,14 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
+
+        /// <summary>
+        /// The model's extent as the load case control reads it (Full, Half, Half_Symmetry, OneFourth,
+        /// ThreeFourth, MultiModel), and for a multi-model its partial model: the first sub-model.
+        /// </summary>
+        public DataAttribute<string> FEMTypes { get; set; } = new DataAttribute<string>(string.Empty);
+        [Newtonsoft.Json.JsonIgnore]
+        public FEDataModel feData_PartialModel => Children.FirstOrDefault();
     }
 
     /// <summary>

@@ -22,6 +22,18 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public static PrincipleParticularsModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
 
+        /// <summary>
+        /// Raised with the property name whenever an error of a principal particular is shown
+        /// again (RaiseError).
+        /// </summary>
+        public event System.Action<string> OnRaiseError;
+
+        public override void RaiseError(string propertyname)
+        {
+            base.RaiseError(propertyname);
+            OnRaiseError?.Invoke(propertyname);
+        }
+
         private DataAttribute<double> m_lpp;
         private DataAttribute<double> m_extremeLWL;
         private NDataAttribute<bool> m_rudderStock;
@@ -868,6 +880,49 @@ namespace Csrs.DataModel.Entities
                 RaisePropertyChange("CorrugationDepth");
             }
         }
+
+        /// <summary>
+        ///     Main dimensions, freeboards and the displacement distribution that the basic-data import
+        ///     copies from another project (ModelManager.ImportPrincipleParticulars).
+        /// </summary>
+        public DataAttribute<string> Description { get; set; } = new DataAttribute<string>(string.Empty);
+        public DataAttribute<bool> IsDraftMidShipDefined { get; set; } = new DataAttribute<bool>(false);
+        public DataAttribute<double> LengthOnDesignWaterline { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> LengthOnWaterlineAtFullLoad { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> LengthOverall { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> BreadthOverall { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> WeatherDeckAbreastAMS { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DesignDraught { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CargoDisplacement { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnDesignDraughtPort { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnDesignDraughtStb { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnDesignDraughtAvg { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnCargoDraughtPort { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FreeboardOnCargoDraughtStb { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementAfterSystem { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementMidShip { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementFrontSystem { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementAfterDeadZone { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DisplacementFrontDeadZone { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DraftMidShip { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>
+        ///     Midship section values and hull form coefficients (ModelManager.ImportMidShipGeometry).
+        /// </summary>
+        public DataAttribute<double> MinDwf { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipSectionModulus { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> FatigueNeutralAxis { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> DeckHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipLCG { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipHalfBreadthLine { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> WaterPlaneAreaCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> PrismaticCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipWaterPlaneAreaCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipPrismaticCoefficient { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipTankWidth { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> MidshipTankHeight { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CentreTankWidth { get; set; } = new DataAttribute<double>(0.0);
 
         private void AddValidationRules()
         {
@@ -1778,6 +1833,10 @@ namespace Csrs.DataModel.Entities
                 GetConfigurationValue("depthOfCorrugationLabel", m_sCollectionname), true,
                 null, EnumInputType.RuleInput);
         }
+
+        /// <summary>The cargo tanks' scantling draught and the draught Tc the load case control takes as symbols.</summary>
+        public DataAttribute<double?> BulkCargoInterTankDensity { get; set; } = new DataAttribute<double?>(null);
+        public DataAttribute<double> lcap { get; set; } = new DataAttribute<double>(0.0);
     }
 
     /// <summary>
