@@ -39,6 +39,22 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     {
         private static Root Root => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 
+        /// <summary>
+        /// The view model of the view of that name shown in the main content region, null where
+        /// another view (or none) is shown.
+        /// </summary>
+        public static PanelOpeningViewModel FindOpenView(string viewName)
+        {
+            var view = CsrsFrameworkHelper.GetActiveViewInRegion() as FrameworkElement;
+            return view != null && view.GetType().Name == viewName ? view.DataContext as PanelOpeningViewModel : null;
+        }
+
+        /// <summary>The validation errors the screen shows.</summary>
+        public Csrs.Common.Validation.CsrsValidationError[] ValidateViewModel()
+        {
+            return UIValidationErrorMessages.ToArray();
+        }
+
         /// <summary>The panel buckling data of the open project.</summary>
         private PanelBucklingModel PanelBucklingDataRepository => Root.PanelBucklingModel;
 

@@ -37,7 +37,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Only an open view is checked; with no open panel opening view the navigation counts
             // as valid.
-            BaseItem view = PanelOpeningViewModel.FindOpenView("PanelOpeningView");
+            PanelOpeningViewModel view = PanelOpeningViewModel.FindOpenView("PanelOpeningView");
             // Valid only when validation returns an empty array of errors.
             return (view == null || ((PanelOpeningViewModel)view).ValidateViewModel().Length == 0);
         }
@@ -56,14 +56,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Selection depends on the current load-case model; with no model the item cannot
                 // be selected.
-                LoadCaseControlModel model = LDCSModelManager.GetModel();
-                bool isValidAnalysis = model != null && (model.AnalysisType == LDCSAnalysisType.NoCalcULS
-                    || model.AnalysisType == LDCSAnalysisType.NoCalcUltErosion);
+                LoadCaseControlModel model = LoadCaseControlModel.GetLDCSUIModel();
+                bool isValidAnalysis = model != null && (model.AnalysisType == LDCSAnalysisType.Strength
+                    || model.AnalysisType == LDCSAnalysisType.Both);
 
-                // Short-circuit order matters: the mediator and base navigation run only when
-                // value is true, and selection is kept only if both succeed and the analysis is
-                // NoCalcULS or NoCalcUltErosion. Any failure stores false.
-                m_isSelected = (value && m_mediator.Navigate() && base.Navigate(this) && isValidAnalysis) ? value : false;
+                // Short-circuit order matters: the mediator's check of the current module runs only
+                // when value is true, and selection is kept only if it succeeds and the analysis
+                // includes strength (Strength or Both). Any failure stores false.
+                m_isSelected = (value && m_mediator.IsValid() && isValidAnalysis) ? value : false;
                 // Raised even when the stored value did not change, so a refused selection still
                 // refreshes the binding.
                 OnPropertyChanged("IsSelected");
@@ -77,9 +77,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         bool INavigation.Navigate(string ID)
         {
             // Goes through the IsSelected setter so the analysis-type check and mediator run
-            // first; base navigation is then called again for the return value.
+            // first; the selection kept is the return value.
             IsSelected = true;
-            return base.Navigate(this);
+            return m_isSelected;
         }
 
         /// <summary>
@@ -88,8 +88,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <returns></returns>
         bool INavigation.IsSelected(string ID)
         {
-            // Answers by navigating to this item, not by reading m_isSelected.
-            return base.Navigate(this);
+            return m_isSelected;
         }
 
         /// <summary>
@@ -107,8 +106,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <returns></returns>
         bool INavigation.IsValid(string ID)
         {
-            // Always reports valid; only the post-condition step runs here.
-            PostConditions();
+            // Always reports valid; only the check of the open panel opening view runs here.
+            IsValid();
             return true;
         }
 
