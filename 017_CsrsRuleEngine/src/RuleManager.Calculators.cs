@@ -1,0 +1,96 @@
+using System;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>
+    /// The calculators the rule manager hands its assessments to, and the model lookups it uses.
+    /// </summary>
+    public partial class RuleManager
+    {
+        /// <summary>
+        /// The local scantling of whole sections: their strakes and stiffeners (SectionCalculator).
+        /// SectionCalculator hands on to the strake and stiffener calculators, which are not built.
+        /// </summary>
+        private ADataModelRuleCalculator GetDataModelRuleCalculator()
+        {
+            throw new NotSupportedException("The section local scantling calculator (SectionCalculator) is not built.");
+        }
+
+        /// <summary>
+        /// The local scantling of the strakes (plates) of a section (StrakeCalculator). It works
+        /// through PlateLocalScantling, whose steps are defined nowhere; it is not built.
+        /// </summary>
+        private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
+        {
+            throw new NotSupportedException("The plate local scantling calculator (StrakeCalculator) is not built.");
+        }
+
+        /// <summary>
+        /// The local scantling of the stiffeners of a section (StiffenerCalculator). It works
+        /// through StiffenerLocalScantling, whose steps are defined nowhere; it is not built.
+        /// </summary>
+        private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
+        {
+            throw new NotSupportedException("The stiffener local scantling calculator (StiffenerCalculator) is not built.");
+        }
+
+        /// <summary>
+        /// The hull girder bending assessment. Its calculator (HullGirderBMCalculator) works
+        /// through HullGirderBendingAssessment, whose steps rest on obfuscated holders and are
+        /// not built, so the assessment is refused.
+        /// </summary>
+        private ADataModelRuleCalculator GetHullGirderRuleCalculator(SectionModel section)
+        {
+            throw new NotSupportedException("The hull girder bending assessment rests on HullGirderBendingAssessment, whose steps call obfuscated holders; it is not built.");
+        }
+
+        /// <summary>The hull girder results of the active section.</summary>
+        private HullGirderResultsModel GetHullGirderResultsModel()
+        {
+            return LongModelinglModel.Instance.ActiveSectionModel?.HGmodel;
+        }
+
+        private ADataModelRuleCalculator GetCorrosionAdditionCalculator()
+        {
+            return new CorrosionCalculator();
+        }
+
+#if SHEAR_FLOW_CALCULATOR
+        private ShearFlowCalculator GetShearFlowCalculatorTemp(SectionModel section)
+        {
+            return new ShearFlowCalculator(section);
+        }
+#endif
+
+        /// <summary>
+        /// The ultimate strength assessment (HullGirderUltimateCalculator). Its hogging and
+        /// sagging steps are defined nowhere; it is not built.
+        /// </summary>
+        private ADataModelRuleCalculator GetHullGirderUltimateCalculator()
+        {
+            throw new NotSupportedException("The hull girder ultimate strength calculator (HullGirderUltimateCalculator) is not built.");
+        }
+
+        private static SectionModel GetSectionById(int sectionID)
+        {
+            return LongModelinglModel.Instance.GetSection(sectionID);
+        }
+
+        private static SectionModel GetSectionModel(int sectionID)
+        {
+            return GetSectionById(sectionID);
+        }
+
+        private static LocalScantlingResultsModel GetLocalScantlingResultsModel()
+        {
+            return LocalScantlingResultsModel.Instance;
+        }
+
+        private static MaterialModel GetMaterialById(int materialID)
+        {
+            return ModelManager.GetMaterial(materialID);
+        }
+    }
+}
