@@ -46,6 +46,14 @@ namespace TORNENO.RuleEngineWrapper.Utils
         }
 
         /// <summary>
+        /// Makes WriteLog the rule engine's log callback, so the engine's messages reach the log.
+        /// </summary>
+        public static void SetLogCallBack()
+        {
+            callback = new LogDelegate(WriteLog);
+        }
+
+        /// <summary>
         /// Adds the thickness the FE data holds for each given stiffener property (the model is
         /// the one the FE data is of).
         /// </summary>
