@@ -66,6 +66,12 @@ namespace Infragistics.Controls.Menus
             get { return SelectionSettings.SelectedNodes; }
         }
 
+        /// <summary>Makes node the active node, whose text the user edits next.</summary>
+        public void EnterEditMode(XamDataTreeNode node)
+        {
+            ActiveNode = node;
+        }
+
         /// <summary>Expands the node's ancestors so the node is shown.</summary>
         public void ScrollNodeIntoView(XamDataTreeNode node)
         {
@@ -156,6 +162,11 @@ namespace Infragistics.Controls.Menus
         internal XamDataTree Tree { get; private set; }
 
         public XamDataTreeNodeControl Control { get; internal set; }
+
+        /// <summary>Whether the node may be dragged, and whether nodes may be dropped onto it.</summary>
+        public bool IsDraggable { get; set; }
+
+        public bool IsDropTarget { get; set; }
 
         /// <summary>The child nodes, built from the data's child collection the first time they are asked for.</summary>
         public XamDataTreeNodesCollection Nodes

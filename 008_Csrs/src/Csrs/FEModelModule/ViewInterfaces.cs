@@ -13,4 +13,18 @@ namespace Csrs.Stage2.Common.ViewInterfaces
     public interface IImportGroupsView
     {
     }
+
+    /// <summary>
+    /// The model and group tree view, as the module registers it.
+    /// </summary>
+    public interface IModelTreeView
+    {
+    }
+
+    /// <summary>
+    /// The add model view, as its code-behind declares it.
+    /// </summary>
+    public interface IAddModel
+    {
+    }
 }

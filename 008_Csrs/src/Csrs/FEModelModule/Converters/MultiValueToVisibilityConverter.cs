@@ -38,7 +38,7 @@ namespace Csrs.FEModelModule.Converters
 
             // A hidden model hides every menu item, ahead of any operation lookup; this
             // dereferences the node before the null check below.
-            if (!groupNode.FEModel.ModelVisibility) return Visibility.Collapsed;
+            if (!groupNode.IsNodeEnabled.Value) return Visibility.Collapsed;
 
             if (d_Operations == null || groupNode == null)
             {
@@ -103,7 +103,7 @@ namespace Csrs.FEModelModule.Converters
                 {
                     // A missing user-defined list is logged as a warning and the item hidden, so
                     // the menu still opens.
-                    LoggerHelper.LogWarning(new CustomException(knfex, "Context menu operations for group tree(user defined context)" +
+                    Csrs.Common.ExceptionHandler.ProcessExceptions(new Csrs.Common.CsrsException(knfex, "Context menu operations for group tree(user defined context)" +
                         " are not defined", "GGT0004"));
                     return Visibility.Collapsed;
                 }

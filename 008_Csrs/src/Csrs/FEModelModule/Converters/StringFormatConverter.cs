@@ -24,7 +24,7 @@ namespace Csrs.FEModelModule.Converters
             // any other node type, or a null first value, yields an empty string.
             if (oRuleNode is ScreeningNodeModel || oRuleNode is ColumnBucklingNodeModel)
             {
-                strReturnValue = oRuleNode.RuleRunResult.GetStringFormat();
+                strReturnValue = oRuleNode.BusinessObjectMediator.GetEvalResultDescription();
             }
             else if (oRuleNode is FatigueFMSubStructure)
             {

@@ -27,7 +27,7 @@ namespace Csrs.FEModelModule.Views
         /// <summary>
         /// Unity injects the view model registered under this name into the DataContext.
         /// </summary>
-        [Microsoft.Practices.Unity.Dependency("AddModelViewModel")]
+        [Dependency("AddModelViewModel")]
         public IViewModel ViewModel
         {
             get

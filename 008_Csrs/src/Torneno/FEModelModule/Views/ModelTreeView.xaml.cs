@@ -37,8 +37,8 @@ namespace Csrs.FEModelModule.Views
             // null.
             modelTree.PreviewMouseRightButtonDown += modelTree_MouseRightButtonDown;
             groupTree.PreviewMouseRightButtonDown += groupTree_MouseRightButtonDown;
-            ContainerHelper.Container.Resolve<IEventAggregator>().GetEvent<GroupTreeFocusEvent>().Subscribe(SetFocus);
-            ContainerHelper.Container.Resolve<IEventAggregator>().GetEvent<NewGroupEvent>().Subscribe(ScrollToNewGroup);
+            CsrsFrameworkHelper.ResolveContainerObject<IEventAggregator>().GetEvent<GroupTreeFocusEvent>().Subscribe(SetFocus);
+            CsrsFrameworkHelper.ResolveContainerObject<IEventAggregator>().GetEvent<NewGroupEvent>().Subscribe(ScrollToNewGroup);
         }
 
         private void ScrollToNewGroup(GroupNodeModel group)
@@ -201,7 +201,7 @@ namespace Csrs.FEModelModule.Views
         {
             ContextMenu contextMenu = sender as ContextMenu;
             XamDataTreeNodeDataContext nodeContext = contextMenu.DataContext as XamDataTreeNodeDataContext;
-            StackPanel menuStack = VisualTreeHelperUtil.FindChild<StackPanel>(contextMenu, "ctxMenuStack");
+            StackPanel menuStack = VisualHelper.FindChild<StackPanel>(contextMenu, "ctxMenuStack");
             // OfType is lazy, so the items are read only when the deferred action runs, after the
             // menu has generated them.
             IEnumerable<MenuItem> items = menuStack.Children.OfType<MenuItem>();
