@@ -64,6 +64,7 @@ namespace Csrs.Tests
     using System.Collections.ObjectModel;
     using System.IO;
     using System.Linq;
+    using Csrs.Common.CommonEntities.Enumeration;
     using Csrs.Common.EventAggregator;
     using Csrs.Common.Interfaces;
     using Csrs.DataModel.Entities;
@@ -211,7 +212,7 @@ namespace Csrs.Tests
             Root root = container.Resolve<Root>("Root");
             root.ProjectModel.ProjectFolder.Value = folder;
             model.ModelId.Value = 1;
-            model.ModelFolder = new Csrs.Common.Base.DataAttribute<string>("hold");
+            model.ModelFolder = new Csrs.Common.Base.DataAttribute<string>(Path.DirectorySeparatorChar + "hold");  // as 005 ModelManager keeps it
             Directory.CreateDirectory(Path.Combine(folder, "hold"));
             model.FrameIds.AddRange(new[] { 10, 20, 30, 40 });
             model.MaxNodeId = 500;
@@ -225,14 +226,9 @@ namespace Csrs.Tests
         [Fact]
         public void GlobalBoundaryConditions_ApplyWritesTheFixFileTheTaskCheckAccepts()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "bc-" + Guid.NewGuid().ToString("N"));
-            var container = CommonSetup.Container();
-            FEDataModel model = HoldWithFrames(container, folder);
-            var (socket, patran) = SocketTests.StartPatran();
-            AnsweringDialogs dialogs;
-            container = FEScreens.Register(container, socket, out dialogs);
-            try
+            InProject("bc", (container, socket, dialogs, folder) =>
             {
+                FEDataModel model = HoldWithFrames(CommonSetup.Container(), folder);
                 container.RegisterType<IViewModel, BoundaryConditionsViewModel>("BoundaryConditionsViewModel");
                 var vm = (BoundaryConditionsViewModel)container.Resolve<IViewModel>("BoundaryConditionsViewModel");
                 vm.OnNavigatedTo(new NavigationContext(null, new Uri("BoundaryConditionsView", UriKind.Relative)));
@@ -262,13 +258,179 @@ namespace Csrs.Tests
                 Assert.DoesNotContain(Csrs.Common.Validation.ValidationManager.ErrorList, e => e.Key == "BoundaryConditionsModel_InvalidFixFile");
                 Assert.Equal(new[] { "csrs_global_constraints.write_section|10|40|" },
                     FEScreens.PatranReceived("csrs_global_constraints.write_section|10|40|", 1));
+            });
+        }
+    
+        /// <summary>
+        /// Runs test over the Patran stand-in with the screens' services registered, in a fresh
+        /// project folder (named from name) that is removed afterwards.
+        /// </summary>
+        private static void InProject(string name, Action<IUnityContainer, TORNENO.SocketServices.PatranSocketServices, AnsweringDialogs, string> test)
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            string folder = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+            try
+            {
+                test(container, socket, dialogs, folder);
             }
             finally
             {
                 socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                 patran.WaitForExit(15000);
-                Directory.Delete(folder, true);
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>
+        /// The group tree as the module registers it (with the add model screen, the shared add
+        /// model service and the group selection sync), over a project in folder holding model
+        /// "Hold" (id 1).
+        /// </summary>
+        private static ModelTreeViewModel ModelTree(IUnityContainer container, string folder, out FEDataModel hold)
+        {
+            IUnityContainer application = CommonSetup.Container();
+            if (!application.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+                application.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            hold = HoldWithFrames(application, folder);
+            hold.IsActivated.Value = false;
+            hold.ParentId.Value = -1;
+            container.RegisterType<Csrs.Stage2.Common.ViewInterfaces.IAddModelSharedService, Csrs.FEModelModule.SharedServices.AddModelSharedService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IViewModel, AddModelViewModel>("AddModelViewModel", new ContainerControlledLifetimeManager());
+            // The module registers the add model screen as the tree's IGTDeleteModel in the application container.
+            application.RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGTDeleteModel>("AddModelViewModel", (AddModelViewModel)container.Resolve<IViewModel>("AddModelViewModel"));
+            CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.SelectionInterfaces.IGroupsTreeSync>("GroupsTanksSync",
+                new Csrs.FEModelModule.SharedServices.SelectionSynchronizer(container.Resolve<Csrs.Stage2.Common.ViewInterfaces.ISocketServices>()));
+            container.RegisterType<IViewModel, ModelTreeViewModel>("ModelTreeViewModel", new ContainerControlledLifetimeManager());
+            return (ModelTreeViewModel)container.Resolve<IViewModel>("ModelTreeViewModel");
+        }
+
+        [Fact]
+        public void Models_AddActivateRenameAndDeleteWithTheTakenNameRefused()
+        {
+            InProject("models", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                var add = (AddModelViewModel)container.Resolve<IViewModel>("AddModelViewModel");
+                Root root = container.Resolve<Root>("Root");
+
+                // A name another model carries is refused (GMT0002), whatever its case.
+                add.ModelName = "hold";
+                add.AddCommand.Execute();
+                Assert.Equal(Csrs.Common.CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0002"), dialogs.LastMessage);
+                Assert.Single(root.FEModel.FEDataModels);
+
+                add.ModelName = "Deck";
+                add.AddCommand.Execute();
+                FEDataModel deck = root.FEModel.FEDataModels.Single(m => m.ModelName.Value == "Deck");
+                Assert.True(Directory.Exists(Path.Combine(folder, "deck")));
+                Assert.Equal(Path.Combine(folder, "deck"), deck.GetDataModelFolder());
+
+                tree.ActivateModel(deck);
+                Assert.True(deck.IsActivated.Value);
+                Assert.False(hold.IsActivated.Value);
+                Assert.Equal(new[] { "csrs_model.activate|" + deck.GetDataModelFolder() + "|Deck|" },
+                    FEScreens.PatranReceived("csrs_model.activate|" + deck.GetDataModelFolder() + "|Deck|", 1));
+
+                // A model renamed to a taken name is refused (GMT0016, its message box); its own name is no clash.
+                tree.RenameModelCommand.Execute(deck);
+                deck.ModelName.Value = "Hold";
+                var refused = Assert.Throws<NotSupportedException>(() => tree.RenameModelCommand.Execute(deck));
+                Assert.Contains(Csrs.Common.CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0016"), refused.Message);
+                deck.ModelName.Value = "Deck";
+
+                // The model that is not active is deleted at once, with its folder.
+                dialogs.Answer = System.Windows.MessageBoxResult.Yes;
+                tree.DeleteModelCommand.Execute(hold);
+                Assert.DoesNotContain(hold, root.FEModel.FEDataModels);
+                Assert.False(Directory.Exists(Path.Combine(folder, "hold")));
+            });
+        }
+
+        [Fact]
+        public void RelativeDisplacement_EachBulkheadPatranNamesIsWrittenAsCsvInTheModelFolder()
+        {
+            InProject("reldisp", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                hold.IsActivated.Value = true;
+                var group = new RelDispGroup { DisplayText = "Hold BHD" };
+                tree.SelectedItem = group;
+
+                // Patran names the bulkheads (3 and 4) of the group; each is calculated and exported.
+                tree.TreeOperationsCommand.Execute("labelCalcRelDisp");
+                string[] files = { Path.Combine(folder, "hold", "Hold_RelDisp_BH 3.csv"), Path.Combine(folder, "hold", "Hold_RelDisp_BH 4.csv") };
+                for (int i = 0; i < 300 && !files.All(File.Exists); i++)
+                    Thread.Sleep(50);
+                Assert.All(files, f => Assert.Equal("Bulkhead,Node,RelDispX,RelDispY,RelDispZ", File.ReadAllLines(f).First()));
+                Assert.Equal(new[] { "csrs_rel_disp.set_current_group|" + group.ItemIDName + "|", "csrs_rel_disp.get_calc_bheads|" },
+                    FEScreens.PatranReceived("csrs_rel_disp.set_current_group|" + group.ItemIDName + "|", 2).Take(2));
+            });
+        }
+
+        [Fact]
+        public void TankVolume_TheModelsInternalTanksAreListedAndAnEditedVolumeIsTheTanksUserInput()
+        {
+            InProject("tankvol", (container, socket, dialogs, folder) =>
+            {
+                IUnityContainer application = CommonSetup.Container();
+                FEDataModel hold = HoldWithFrames(application, folder);
+                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.SelectionInterfaces.IGroupsTreeSync>("GroupsTanksSync",
+                    new Csrs.FEModelModule.SharedServices.SelectionSynchronizer(socket));
+                // Tank 1 is an internal tank of the model, tank 2 one outside it, tank 3 one of another model;
+                // a volume row of each of the model's tanks stands from an earlier calculation.
+                var tanks = new[]
+                {
+                    new TankDefinition { TankID = 1, ModelId = 1, TankName = "WBT1", CompartmentTankType = CompartmentTankType.InternalTank },
+                    new TankDefinition { TankID = 2, ModelId = 1, TankName = "Sea", CompartmentTankType = CompartmentTankType.Ballast },
+                    new TankDefinition { TankID = 3, ModelId = 2, TankName = "WBT3", CompartmentTankType = CompartmentTankType.InternalTank },
+                };
+                tanks[0].VFull.Value = 1200.5;
+                foreach (TankDefinition tank in tanks)
+                {
+                    TankDetectionModel.Instance.TankDefinitions.Add(tank);
+                    TankVolumeModel.CreateTankVolume(tank.ModelId, tank.TankID).VFull.Value = tank.VFull.Value;
+                }
+
+                container.RegisterType<IViewModel, TankVolumeViewViewModel>("TankVolumeViewViewModel");
+                var screen = (TankVolumeViewViewModel)container.Resolve<IViewModel>("TankVolumeViewViewModel");
+
+                Assert.Equal(new[] { "WBT1" }, screen.FinalGridData.Select(t => t.TankName));
+                TankVolumeData row = screen.FinalTVGridData.Single();
+                Assert.Equal(1, row.TankID);
+
+                // A volume typed in the grid is the tank's, as the user's input; the calculated one typed again is the default.
+                row.VFull.Value = 1300;
+                Assert.Equal(1300, tanks[0].VFull.Value);
+                Assert.Equal(EnumInputType.UserInput, row.VFull.InputType);
+                row.VFull.Value = 1200.5;
+                Assert.Equal(EnumInputType.Default, row.VFull.InputType);
+            });
+        }
+
+        [Fact]
+        public void FatigueScreening_TheTreeScreensTheSubStructureThroughTheRuleEngine()
+        {
+            InProject("fatigue", (container, socket, dialogs, folder) =>
+            {
+                CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, Csrs.FEModelModule.SharedServices.GroupTreeFatigueScrnServices>("FatigueScrnGTOperations");
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                var structure = new FatigueFMSubStructure { DisplayText = "Toe 1" };
+                structure.SubStrName.Value = "Toe 1";
+                tree.SelectedItem = structure;
+
+                tree.TreeOperationsCommand.Execute("labelCalculateFatigueLife");
+
+                Assert.True(structure.IsScreeningExecuted.Value);
+                Assert.Equal(GroupTreeNodeStatus.EvaluationPassed, structure.NodeStatus);
+                Assert.Equal("Passed", structure.BusinessObjectMediator.GetEvalResultDescription());
+            });
         }
     }
 }

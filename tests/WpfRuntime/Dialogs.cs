@@ -1,4 +1,5 @@
-// Test-only stand-in: the application with no current instance, as the view models name it
+// Test-only stand-in: the application with no current instance, as the view models name it, and
+// the save file dialog (accepting its proposed file)
 // (the message box enums stand in ValidationRule.cs).
 namespace System.Windows
 {
@@ -8,6 +9,43 @@ namespace System.Windows
         public static Application Current
         {
             get { return null; }
+        }
+    }
+}
+
+namespace Microsoft.Win32
+{
+    /// <summary>A common dialog as the view models use it.</summary>
+    public abstract class CommonDialog
+    {
+        public abstract bool? ShowDialog();
+    }
+
+    /// <summary>The file dialog's settings the view models set and read.</summary>
+    public abstract class FileDialog : CommonDialog
+    {
+        public string Filter { get; set; }
+
+        public string Title { get; set; }
+
+        public string InitialDirectory { get; set; }
+
+        public string DefaultExt { get; set; }
+
+        public string FileName { get; set; }
+    }
+
+    /// <summary>
+    /// The save file dialog: no one answers it in the tests, so it accepts the proposed file, and,
+    /// as the real dialog, gives back its full path (in the initial directory).
+    /// </summary>
+    public class SaveFileDialog : FileDialog
+    {
+        public override bool? ShowDialog()
+        {
+            if (!string.IsNullOrEmpty(FileName) && !System.IO.Path.IsPathRooted(FileName) && !string.IsNullOrEmpty(InitialDirectory))
+                FileName = System.IO.Path.Combine(InitialDirectory, FileName);
+            return true;
         }
     }
 }

@@ -270,7 +270,10 @@ namespace Csrs.DataModel.Entities
         public string GetDataModelFolder()
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return System.IO.Path.Combine(root.ProjectModel.ProjectFolder.Value ?? string.Empty, ModelFolder?.Value ?? string.Empty);
+            // ModelFolder is kept relative to the project folder with its leading separator (005
+            // ModelManager writes the model folder less the project folder), so it is joined
+            // without it: a rooted second part would make Path.Combine drop the project folder.
+            return System.IO.Path.Combine(root.ProjectModel.ProjectFolder.Value ?? string.Empty, (ModelFolder?.Value ?? string.Empty).TrimStart('\\', '/'));
         }
 
         public DataAttribute<ModelType> FEModelType { get => m_FEModelType; set => m_FEModelType = value; }

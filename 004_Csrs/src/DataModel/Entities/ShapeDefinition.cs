@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Csrs.Common.Base;
 
 namespace Csrs.DataModel.Entities
 {
@@ -7,11 +8,14 @@ namespace Csrs.DataModel.Entities
     /// A tank shape: its id, name and the length of its x segment.
     /// </summary>
     [Serializable]
-    public class ShapeDefinition
+    public class ShapeDefinition : BaseItem
     {
         public int ID { get; set; }
 
         public string ShapeName { get; set; }
+
+        /// <summary>The operator type (a tank's shape operation names its shape by it; 0 none).</summary>
+        public int OperatorTypeIndex { get; set; }
 
         public double XSeg { get; set; }
 

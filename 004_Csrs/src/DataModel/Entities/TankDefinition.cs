@@ -11,9 +11,23 @@ namespace Csrs.DataModel.Entities
     /// coordinates.
     /// </summary>
     [Serializable]
-    public class TankDefinition : BaseItem
+    public class TankDefinition : TankVolumeValues
     {
         public int TankID { get; set; }
+
+        /// <summary>The volume values kept as the tank's defaults (the first calculated ones).</summary>
+        public DataAttribute<double?> SetVFull { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> SetVHC { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> SetCOGX { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> SetCOGY { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> SetCOGZ { get; set; } = new DataAttribute<double?>();
+
+        /// <summary>Whether the tank is listed read-only in the tank grids, and whether it is hidden from them.</summary>
+        public bool ShowReadOnly { get; set; }
+        public bool HideReadOnly { get; set; }
+
+        /// <summary>The shape operations the tank is cut by.</summary>
+        public List<TankShapeAssociation> TankAssociatedShapes { get; set; } = new List<TankShapeAssociation>();
 
         public int CompId { get; set; }
 

@@ -18,12 +18,15 @@ namespace Csrs.FEModelModule.SharedServices
     /// </summary>
     public abstract class GroupTreeOperations : IGroupTreeOperationsMediator
     {
-        private readonly ISocketServices m_socket;
-
-        protected GroupTreeOperations(GroupNodeModel groupNode, ISocketServices socketServices)
+        protected GroupTreeOperations(GroupNodeModel groupNode)
         {
             GroupNode = groupNode;
-            m_socket = socketServices;
+        }
+
+        /// <summary>The Patran link (the application's, asked for when a command goes out).</summary>
+        private static ISocketServices m_socket
+        {
+            get { return Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<ISocketServices>(); }
         }
 
         public GroupNodeModel GroupNode { get; private set; }
@@ -173,8 +176,8 @@ namespace Csrs.FEModelModule.SharedServices
     /// <summary>The fine mesh screening folders and structures ("GroupTreeFMServices", "FineMeshGTOperations").</summary>
     public class GroupTreeFMServices : GroupTreeOperations, IGTFineMeshServices
     {
-        public GroupTreeFMServices(GroupNodeModel groupNode, ISocketServices socketServices)
-            : base(groupNode, socketServices)
+        public GroupTreeFMServices(GroupNodeModel groupNode)
+            : base(groupNode)
         {
         }
 
@@ -206,8 +209,8 @@ namespace Csrs.FEModelModule.SharedServices
     /// </summary>
     public class GroupTreeFatigueScrnServices : GroupTreeOperations, IGTFatigueScrnServices
     {
-        public GroupTreeFatigueScrnServices(GroupNodeModel groupNode, ISocketServices socketServices)
-            : base(groupNode, socketServices)
+        public GroupTreeFatigueScrnServices(GroupNodeModel groupNode)
+            : base(groupNode)
         {
         }
 
@@ -251,8 +254,8 @@ namespace Csrs.FEModelModule.SharedServices
     /// <summary>The fatigue assessment folders, groups and hot spots ("GroupTreeFtAssessmentservices", "FatigueAssessmentGTOperations").</summary>
     public class GroupTreeFtAssessmentservices : GroupTreeOperations, IGTFatigueAssessmentServices
     {
-        public GroupTreeFtAssessmentservices(GroupNodeModel groupNode, ISocketServices socketServices)
-            : base(groupNode, socketServices)
+        public GroupTreeFtAssessmentservices(GroupNodeModel groupNode)
+            : base(groupNode)
         {
         }
 
@@ -272,8 +275,8 @@ namespace Csrs.FEModelModule.SharedServices
     {
         private readonly IFrameGroupTreeInteractions m_frameProperties;
 
-        public FrameGroupOperationsMediator(GroupNodeModel groupNode, ISocketServices socketServices, [Unity.Dependency("FramePropertiesViewModel")] IFrameGroupTreeInteractions frameProperties)
-            : base(groupNode, socketServices)
+        public FrameGroupOperationsMediator(GroupNodeModel groupNode, [Unity.Dependency("FramePropertiesViewModel")] IFrameGroupTreeInteractions frameProperties)
+            : base(groupNode)
         {
             m_frameProperties = frameProperties;
         }

@@ -147,7 +147,7 @@ namespace Csrs.FEModelModule.ViewModel
         // <summary>
         // Handles an error reported by the patron.
         // </summary>
-        private void HandleErrorFromPatron(Stage2.MessageEventArgs args)
+        private void HandleErrorFromPatron(Stage2.Common.MessageEventArgs args)
         {
         }
 

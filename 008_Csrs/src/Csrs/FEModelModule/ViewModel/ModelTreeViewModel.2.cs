@@ -321,12 +321,13 @@ namespace Csrs.FEModelModule.ViewModel
                 DataAccess relDispShmemComm = new DataAccess();
                 relDispShmemComm.OpenDispShMem(((int)CalculationObject.ReldisplCalc).ToString());
                 ManagedRelDisp calcRelDispValue = new ManagedRelDisp();
-                // A name containing a backslash is treated as a full path from the save dialog; a
-                // bare name is placed in the management folder.
-                if (m_filename.Contains("\\"))
+                // A rooted name is the full path from the save dialog; a bare name is placed in the
+                // model folder. (A backslash was the test before, which no path has on Linux: the
+                // dialog's full path was then appended to the model folder.)
+                if (System.IO.Path.IsPathRooted(m_filename))
                     calcRelDispValue.SetOutputFilename(m_filename);
                 else
-                    calcRelDispValue.SetOutputFilename(CurrentModel.GetDataModelFolder() + "\\" + m_filename);
+                    calcRelDispValue.SetOutputFilename(System.IO.Path.Combine(CurrentModel.GetDataModelFolder(), m_filename));
                 if (calcRelDispValue.Execute() != 0)
                 {
                     calcRelDispValue.DisplayMessage();

@@ -357,7 +357,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <summary>Whether another model carries the name of model.</summary>
         private bool IsFEModelNameExists(FEDataModel model)
         {
-            return IsFEModelNameExists(model.ModelName.Value, model);
+            return ModelManager.GetAllFEDataModels().Any(m => m != model && string.Equals(m.ModelName.Value, model.ModelName.Value, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>The text of the tree node being edited.</summary>
@@ -683,10 +683,16 @@ namespace Csrs.FEModelModule.ViewModel
             SelectedItem = node;
         }
 
-        /// <summary>Tells the screens of the groups added to the tree.</summary>
+        /// <summary>
+        /// Tells the tree view of the groups added to the tree (NewGroupEvent: the view makes the
+        /// last one active and opens it for its name). Not GroupsImportedEvent: this view model
+        /// answers that event with this call, so raising it here would never end.
+        /// </summary>
         private void RaiseAddGroupEvent(IEnumerable<GroupNodeModel> groups)
         {
-            m_eventAggregator.GetEvent<GroupsImportedEvent>().Publish(new GroupsImportedEventArgs { ContainerGroup = m_projectFolder, ImportedGroups = groups.Cast<object>().ToList() });
+            GroupNodeModel last = groups.LastOrDefault();
+            if (last != null)
+                m_eventAggregator.GetEvent<Events.NewGroupEvent>().Publish(last);
         }
 
         /// <summary>Evaluates the screening of each group of an opening definition folder.</summary>

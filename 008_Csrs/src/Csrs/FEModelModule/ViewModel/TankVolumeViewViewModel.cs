@@ -30,7 +30,7 @@ namespace Csrs.FEModelModule.ViewModel
     /// <summary>
     /// This class acts as view model for the Tank Volume and COG view
     /// </summary>
-    public class TankVolumeViewViewModel : BaseViewModel, IGridSync
+    public partial class TankVolumeViewViewModel : BaseViewModel, IGridSync
     {
         #region Private Members
 
@@ -64,16 +64,16 @@ namespace Csrs.FEModelModule.ViewModel
         [ImportingConstructor]
         public TankVolumeViewViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, ISocketServices socketServices, IDialogService dialogService) : base(regionManager, eventAggregator)
         {
-            Title = "Tank Volume & COG";
+            Header = "Tank Volume & COG";
 
             //Initialize view only properties
-            ViewOnlyContext.InitializeViewOnlyProperties(false);
+            InitializeViewOnlyProperties(false);
 
 
             // View-only properties are reset first and then toggled on.
-            ViewOnlyContext.toggleViewOnlyContext(true);
+            ToggleViewOnlyContext(true);
 
-            m_iModelID = StageData.ActiveModel.ModelID.Value;
+            m_iModelID = ActiveModel.ModelId.Value;
             m_SocketService = socketServices;
             m_dialogService = dialogService;
 
@@ -84,7 +84,7 @@ namespace Csrs.FEModelModule.ViewModel
             m_groupTreeSync = CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync");
             // Registers with the group tree under the FE compartments context, so tree and grid
             // selection stay in step.
-            m_groupTreeSync.Subscribe(this, GroupTreeContext.FECompartments);
+            m_groupTreeSync.InitializeGrid(this, GroupTreeContext.TankVolume);
 
 
             m_ShapeDefinitionModel = ShapeDefinitionModel.GetInstance();
@@ -188,17 +188,17 @@ namespace Csrs.FEModelModule.ViewModel
                  
                 // Face areas and volumes are refreshed before tanks are read, so the grid gets
                 // current values.
-                this.UpdateTankFaceAreaVolume(StageData.ActiveModel.ModelID.Value);                
+                this.UpdateTankFaceAreaVolume(ActiveModel.ModelId.Value);                
                 // Only tanks that are shown (ShowReadOnly, or not HideReadOnly) and are internal
                 // or default compartments are listed.
-                var itemsToAdd = GetTanks(this.ActiveModelID).Where(item => item.ShowReadOnly || (!item.HideReadOnly)).Where(a => a.CompartmentInfo.TankCType.Value == CompartmentTankType.InternalTank || a.CompartmentInfo.TankCType.Value == CompartmentTankType.Default);
+                var itemsToAdd = GetTanks(this.ActiveModelID).Where(item => item.ShowReadOnly || (!item.HideReadOnly)).Where(a => a.CompartmentTankType == CompartmentTankType.InternalTank || a.CompartmentTankType == CompartmentTankType.Default);
 
                 this.FinalGridData.AddRange(itemsToAdd);
             }
             else
             {
-                this.UpdateTankFaceAreaVolume(StageData.ActiveModel.ModelID.Value);
-                var itemsToAdd = GetTanks(this.ActiveModelID).Where(item => item.ShowReadOnly || (!item.HideReadOnly)).Where(a => a.CompartmentInfo.TankCType.Value == CompartmentTankType.InternalTank || a.CompartmentInfo.TankCType.Value == CompartmentTankType.Default);
+                this.UpdateTankFaceAreaVolume(ActiveModel.ModelId.Value);
+                var itemsToAdd = GetTanks(this.ActiveModelID).Where(item => item.ShowReadOnly || (!item.HideReadOnly)).Where(a => a.CompartmentTankType == CompartmentTankType.InternalTank || a.CompartmentTankType == CompartmentTankType.Default);
 
                 FinalGridData = new ObservableCollectionExtention<TankDefinition>();
                 this.FinalGridData.AddRange(itemsToAdd);
@@ -224,7 +224,7 @@ namespace Csrs.FEModelModule.ViewModel
                 String messageKey = "TVReCalc";
 
                 /* Ask for confirmation only if the model has changed since the last Rule Engine run */
-                if (this.m_tankVolumeModel.HasProjectOrModelChangedAfterLastRuleEngineRun(this.ActiveModelID) && !ShowMessage(m_dialogService, GetDataFromResource(titleKey, "Csrs.Resources.Confirmations"), GetDataFromResource(messageKey, "Csrs.Resources.Confirmations")))
+                if (this.m_tankVolumeModel.HasProjectOrModelChangedAfterLastRuleEngineRun(this.ActiveModelID) && m_dialogService.IsConfirmed(CsrsFrameworkHelper.GetResourceText(titleKey, "Csrs.Resources.Confirmations"), CsrsFrameworkHelper.GetResourceText(messageKey, "Csrs.Resources.Confirmations")) != true)
                     return;
 
                 bool validTanks = true;
@@ -232,8 +232,8 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     IProgressbar progress= CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
                     // Rule engine runs asynchronously
-                    progress.ShowProgressBar("Calculating Volume...");
-                    progress.StartWork(new System.Action(RuleEngine_TankVolume), null, null, "");
+                    progress.SetProgressMessage("Calculating Volume...");
+                    progress.SetIndeterminateProgress(new System.Action(RuleEngine_TankVolume), null, null, "");
                 }
                 catch (Exception)
                 {
@@ -243,7 +243,7 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     if (!validTanks)
                     {
-                        m_dialogService.DisplayMessageBox("Tank Volume", "An error has occured during Tank Volume caluclation.", MessageBoxButton.OK, MessageBoxImage.Error);
+                        m_dialogService.ShowMessageBox("Tank Volume", "An error has occured during Tank Volume caluclation.", MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                     else
                     {
@@ -252,7 +252,7 @@ namespace Csrs.FEModelModule.ViewModel
                         // catch here reports only failures to start the work.
                         foreach (var tank in this.FinalGridData)
                         {
-                            var finalTank = FinalTVGridData.FirstOrDefault(tankVolume => tankVolume.TankID == tank.CompartmentInfo.TankID.Value);
+                            var finalTank = FinalTVGridData.FirstOrDefault(tankVolume => tankVolume.TankID == tank.TankID);
                             if (finalTank != null)
                             {
                                 this.SetTankVolumeDataFromTankDetection(finalTank, tank);
@@ -270,20 +270,20 @@ namespace Csrs.FEModelModule.ViewModel
         {
             // Tanks are looked up under the group tree folder whose text is "Compartments".
             // First() throws if the tank has no node there.
-            FolderModel fm = StageData.ActiveModel.FEModel.GroupNodeModels.Where(item => item.NodeText == "Compartments").FirstOrDefault() as FolderModel;
+            FolderModel fm = ActiveModel.GroupDataInfo.GroupTreeItems.Where(item => item.DisplayText == "Compartments").FirstOrDefault() as FolderModel;
             if (SelectedInd != -1)
             {
                 TankVolumeData _selectedRow = this.FinalTVGridData[SelectedInd];
                 if (_selectedRow != null)
                 {
-                    CompartmentInformation _compInfo = StageData.ActiveFEModel.CompartmentInformationList.FirstOrDefault(p => p.TankID.Value == _selectedRow.TankID);
-                    GroupNodeModel item = fm.Children.First(c => c.ReferenceID.Equals(_compInfo.TankID.Value));
+                    CompartmentInformation _compInfo = Root.ProjectPrimaryKey.CompartmentInformations.FirstOrDefault(p => p.BusinessObjectID == _selectedRow.TankID);
+                    GroupNodeModel item = fm.Children.First(c => c.BusinessObjectID.Equals(_compInfo.BusinessObjectID));
 
                     // Asks the modelling tool to post the group for the selected tank, in the form
                     // "csrs_group.post|<nodeID>".
                     StringBuilder commandtoPatran = new StringBuilder("csrs_group.post");
-                    commandtoPatran.AppendFormat("|{0}", item.NodeID);
-                    m_SocketService.SendMessage(commandtoPatran.ToString());
+                    commandtoPatran.AppendFormat("|{0}", item.ItemIDName);
+                    m_SocketService.SendCommand(commandtoPatran.ToString());
                 }
             }
         }
@@ -306,11 +306,11 @@ namespace Csrs.FEModelModule.ViewModel
                 // method is started through the progress bar's StartWork.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    StageData.ActiveModel.SetRuleEngineStatus(RuleEngineStatus.Success);
-                    string strLastModel = StageData.LastModel.ModelID.Value.ToString() + StageData.LastModel.ModelPath.Value;                    
+                    ActiveModel.TankVolumeStatus = RuleEngineStatus.IsEvaluated;
+                    string strLastModel = ActiveModel.ModelId.Value.ToString() + ActiveModel.GetDataModelFolder();                    
                     // The output key joins the last model's ID and path, e.g. ID 3 with path
                     // "C:\m.db" gives "TankVolumeModel3C:\m.db".
-                    StageData.StageResult.SaveOutputFiles("TankVolumeModel" + strLastModel);
+                    m_tankVolumeModel.SaveOutputFiles("TankVolumeModel" + strLastModel);
                 }));
 
                 //Set default input types while RuleEngine population is not complete
@@ -413,9 +413,9 @@ namespace Csrs.FEModelModule.ViewModel
 
             // VHC is shown only for Vessel and hidden for Barge, Motorvessel and SemiSubmersible.
             // Other types keep the previous visibility.
-            if (this.ProjectShipType == ShipType.Vessel)
+            if (this.ProjectShipType == ShipType.BulkCarrier)
                 VHCVisibility = Visibility.Visible;
-            else if (this.ProjectShipType == ShipType.Barge || this.ProjectShipType == ShipType.Motorvessel || this.ProjectShipType == ShipType.SemiSubmersible)
+            else if (this.ProjectShipType == ShipType.DHOTWithCorr || this.ProjectShipType == ShipType.DHOTWithoutCorr || this.ProjectShipType == ShipType.DHOT)
                 VHCVisibility = Visibility.Collapsed;
 
             UpdateDataStatus();
@@ -491,16 +491,16 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 foreach (var tank in this.FinalGridData)
                 {
-                    if (tank.CompartmentInfo.CompartmentType.Value != Compartmenttype.ExportedGroup)
+                    if (tank.CompartmentType != Compartmenttype.Frame)
                     {
                         // The same lookup runs three times, and each search is independent. If no
                         // match exists, FirstOrDefault adds null to both lists, and the InputType
                         // reads below then fail on tempTvData.
-                        this.FinalTVGridData.Add(this.m_tankVolumeModel.TankVolumeCollection.Where(p => p.TankID == tank.CompartmentInfo.TankID.Value && p.ModelID == tank.ModelID.Value).FirstOrDefault());
+                        this.FinalTVGridData.Add(this.m_tankVolumeModel.TankVolumeCollection.Where(p => p.TankID == tank.TankID && p.ModelID == tank.ModelId).FirstOrDefault());
 
-                        TempTVGridData.Add(this.m_tankVolumeModel.TankVolumeCollection.Where(p => p.TankID == tank.CompartmentInfo.TankID.Value && p.ModelID == tank.ModelID.Value).FirstOrDefault());
+                        TempTVGridData.Add(this.m_tankVolumeModel.TankVolumeCollection.Where(p => p.TankID == tank.TankID && p.ModelID == tank.ModelId).FirstOrDefault());
 
-                        TankVolumeData tempTvData = this.m_tankVolumeModel.TankVolumeCollection.Where(p => p.TankID == tank.CompartmentInfo.TankID.Value && p.ModelID == tank.ModelID.Value).FirstOrDefault();
+                        TankVolumeData tempTvData = this.m_tankVolumeModel.TankVolumeCollection.Where(p => p.TankID == tank.TankID && p.ModelID == tank.ModelId).FirstOrDefault();
 
                         /* Keep the default values of the tank definition */
                         if (!tank.SetVFull.Value.HasValue && tempTvData.VFull.InputType == EnumInputType.Default)
@@ -540,7 +540,7 @@ namespace Csrs.FEModelModule.ViewModel
             bool bInitialLoad = m_tankVolumeModel.TankVolumeCollection.Where(p => p.ModelID == this.m_iModelID).Count() == 0; 
 
             IEnumerable<TankVolumeData> tankVolumesListExtended = m_tankVolumeModel.TankVolumeCollection.Where(p => p.ModelID == this.m_iModelID);
-            IEnumerable<TankDefinition> tanksInNavigationTab = this.FinalGridData.Where(p => p.CompartmentInfo.CompartmentType.Value != Compartmenttype.ExportedGroup);
+            IEnumerable<TankDefinition> tanksInNavigationTab = this.FinalGridData.Where(p => p.CompartmentType != Compartmenttype.Frame);
 
             if (tanksInNavigationTab != null && tanksInNavigationTab.Count() > 0 && tankVolumesListExtended != null)
             {
@@ -548,9 +548,9 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     foreach (var tank in tanksInNavigationTab)
                     {
-                        if (bInitialLoad && tank.CompartmentInfo.CompartmentType.Value != Compartmenttype.ExportedGroup)
+                        if (bInitialLoad && tank.CompartmentType != Compartmenttype.Frame)
                         {
-                            TankVolumeData tempTvData = TankVolumeModel.CreateTankVolume(tank.ModelID.Value, tank.CompartmentInfo.TankID.Value);
+                            TankVolumeData tempTvData = TankVolumeModel.CreateTankVolume(tank.ModelId, tank.TankID);
                             if(tempTvData != null)
                             {
                                 // Set around the copy, presumably so range checks triggered by the
@@ -566,11 +566,11 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     foreach (var tankVolume in tankVolumesListExtended)
                     {
-                        if (tanksInNavigationTab.Any(p => p.CompartmentInfo.TankID.Value == tankVolume.TankID))
+                        if (tanksInNavigationTab.Any(p => p.TankID == tankVolume.TankID))
                         {
-                            if(!lstExtTanksToBeAdded.Contains(tankVolume.CompartmentInfo.TankID.Value))
+                            if(!lstExtTanksToBeAdded.Contains(tankVolume.TankID))
                             {
-                                lstExtTanksToBeAdded.Add(tankVolume.CompartmentInfo.TankID.Value);
+                                lstExtTanksToBeAdded.Add(tankVolume.TankID);
                             }
                             
                         }
@@ -582,7 +582,7 @@ namespace Csrs.FEModelModule.ViewModel
 
                     // ToList takes a snapshot of tank IDs before Except, so the tanks to add are
                     // those without an existing row.
-                    IEnumerable<int> LstTankToBeAdd = tanksInNavigationTab.Select(p => p.CompartmentInfo.TankID.Value).ToList().Except(lstExtTanksToBeAdded);
+                    IEnumerable<int> LstTankToBeAdd = tanksInNavigationTab.Select(p => p.TankID).ToList().Except(lstExtTanksToBeAdded);
                     foreach (int tobeadd in LstTankToBeAdd)
                     {
                         // New rows are created for ActiveModelID, while existing rows were
@@ -647,57 +647,52 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // The row is found by the index that ItemChanged reports, so FinalTVGridData must
                 // stay in the same order as the rows the grid shows.
-                TankVolumeData _tank = FinalTVGridData[e.GetIndex()];
+                TankVolumeData _tank = FinalTVGridData[e.Index];
 
                 // Tank definitions are matched on both TankID and ModelID, because the volume
                 // collection holds rows for more than one model.
-                TankDefinition tank = FinalGridData.FirstOrDefault(p => p.CompartmentInfo.TankID.Value == _tank.CompartmentInfo.TankID.Value && p.ModelID.Value == _tank.ModelID);
+                TankDefinition tank = FinalGridData.FirstOrDefault(p => p.TankID == _tank.TankID && p.ModelId == _tank.ModelID);
 
                 if (e.PropertyName.Equals("VFull"))
                 {
-                    _tank.VFull.Evaluate();
-                    tank.VFull.Value = _tank.VFull.DoubleValue;                    
+                    tank.VFull.Value = _tank.VFull.Value;                    
                     // A field counts as Default only when its evaluated value, as text, equals the
                     // stored default rounded to 3 decimals, e.g. a default of 123.45678 gives
                     // "123.457", so typing 123.457 marks it Default and 123.456 marks it User.
                     // SetVFull must already hold a value here, because .Value is read without a
                     // check.
-                    _tank.VFull.InputType = _tank.VFull.DoubleValue.ToString() == Math.Round(tank.SetVFull.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.User;
+                    _tank.VFull.InputType = _tank.VFull.Value.ToString() == Math.Round(tank.SetVFull.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.UserInput;
                 }
                 if (e.PropertyName.Equals("VHC"))
                 {
-                    _tank.VHC.Evaluate();
-                    tank.VHC.Value = _tank.VHC.DoubleValue;
-                    _tank.VHC.InputType = _tank.VHC.DoubleValue.ToString() == Math.Round(tank.SetVHC.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.User;
+                    tank.VHC.Value = _tank.VHC.Value;
+                    _tank.VHC.InputType = _tank.VHC.Value.ToString() == Math.Round(tank.SetVHC.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.UserInput;
                 }
 
                 if (e.PropertyName.Equals("CogX") || e.PropertyName.Equals("CogY") || e.PropertyName.Equals("CogZ"))
                 {
                     if (e.PropertyName.Equals("CogX"))
                     {
-                        _tank.COGX.Evaluate();
-                        tank.COGX.Value = _tank.COGX.DoubleValue;
-                        _tank.COGX.InputType = _tank.COGX.DoubleValue.ToString() == Math.Round(tank.SetCOGX.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.User;
+                        tank.COGX.Value = _tank.COGX.Value;
+                        _tank.COGX.InputType = _tank.COGX.Value.ToString() == Math.Round(tank.SetCOGX.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.UserInput;
 
                     }
                     if (e.PropertyName.Equals("CogY"))
                     {
-                        _tank.COGY.Evaluate();
-                        tank.COGY.Value = _tank.COGY.DoubleValue;
-                        _tank.COGY.InputType = _tank.COGY.DoubleValue.ToString() == Math.Round(tank.SetCOGY.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.User;
+                        tank.COGY.Value = _tank.COGY.Value;
+                        _tank.COGY.InputType = _tank.COGY.Value.ToString() == Math.Round(tank.SetCOGY.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.UserInput;
 
                     }
                     if (e.PropertyName.Equals("CogZ"))
                     {
-                        _tank.COGZ.Evaluate();
-                        tank.COGZ.Value = _tank.COGZ.DoubleValue;
-                        _tank.COGZ.InputType = _tank.COGZ.DoubleValue.ToString() == Math.Round(tank.SetCOGZ.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.User;
+                        tank.COGZ.Value = _tank.COGZ.Value;
+                        _tank.COGZ.InputType = _tank.COGZ.Value.ToString() == Math.Round(tank.SetCOGZ.Value.Value, 3).ToString() ? EnumInputType.Default : EnumInputType.UserInput;
 
                     }
 
                     // Any COG edit redraws the point in the modelling tool with all three current
                     // coordinates, not only the one that changed.
-                    DrawSpatialPoint(_tank.COGX.DoubleValue, _tank.COGY.DoubleValue, _tank.COGZ.DoubleValue);
+                    DrawSpatialPoint(_tank.COGX.Value, _tank.COGY.Value, _tank.COGZ.Value);
                 }
             }                      
         }
@@ -705,7 +700,7 @@ namespace Csrs.FEModelModule.ViewModel
         public override void OnModelActivated(int modelID)
         {
             /* Tanks are not repopulated for post models */
-            if (StageData.ActiveModel.ModelType.Value != ModelType.Post)
+            if (ActiveModel.FEModelType.Value != Csrs.Common.CommonEntities.Enumeration.ModelType.LOAD_MODEL)
             {
                 this.FinalGridData.Clear();
                 this.PushDataToGrid();
@@ -716,7 +711,7 @@ namespace Csrs.FEModelModule.ViewModel
 
         private void InitializeShipType()
         {
-            DataAttribute<ShipType?> shipType = CsrsFrameworkHelper.CurrentProject.ShipType;
+            DataAttribute<ShipType?> shipType = Root.ProjectModel.ShipType;
             if (shipType.Value.HasValue)
                 this.ProjectShipType = shipType.Value.Value;
          
@@ -798,14 +793,14 @@ namespace Csrs.FEModelModule.ViewModel
                             lstToSelect.Add(row.TankID);
                         }
                         if (lstToSelect.Count > 0)
-                            (CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync")).SelectRowBasedonGroupTree(lstToSelect);
+                            (CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync")).SelectGroups(lstToSelect);
                     }
                     else if(TVSelectedItemsList != null && TVSelectedItemsList.Count == 0 && SelectedInd != -1)
                     {
                         OnRowSelectionChanged();
                         if (this.FinalTVGridData != null && this.FinalTVGridData.Count>0)
                         {
-                            (CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync")).SelectRowBasedonGroupTree(new List<int>(){this.FinalTVGridData[m_SelIndex].TankID});
+                            (CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync")).SelectGroups(new List<int>(){this.FinalTVGridData[m_SelIndex].TankID});
                         }
                     }
                     // The point is drawn later on the dispatcher, after the selection has settled.
@@ -817,7 +812,7 @@ namespace Csrs.FEModelModule.ViewModel
                             var _tank = FinalTVGridData[SelectedInd];
                             if (_tank != null)
                             {
-                                DrawSpatialPoint(_tank.COGX.DoubleValue, _tank.COGY.DoubleValue, _tank.COGZ.DoubleValue);
+                                DrawSpatialPoint(_tank.COGX.Value, _tank.COGY.Value, _tank.COGZ.Value);
                             }
                         }
                     }));
@@ -839,7 +834,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="navigationContext"></param>
         public override void OnNavigatedFrom(NavigationContext navigationContext)
         {
-            ViewOnlyContext.InitializeViewOnlyProperties(true);
+            InitializeViewOnlyProperties(true);
 
             if (this.FinalTVGridData != null)
             {
@@ -894,7 +889,7 @@ namespace Csrs.FEModelModule.ViewModel
         private void SendPatranCommand(string strCommand)
         {
             if (!string.IsNullOrEmpty(strCommand))
-                m_SocketService.SendMessage(strCommand);
+                m_SocketService.SendCommand(strCommand);
         }
 
         /// <summary>
@@ -908,7 +903,7 @@ namespace Csrs.FEModelModule.ViewModel
                 //check for selection from group tree, if whole selection is complete select the corresponding rows in the grid
                 if(args.Equals("SelectRowBasedonGroupTree"))
                 {
-                    m_groupTreeSync.SelectRowBasedonGroupTree();                    
+                    m_groupTreeSync.SelectGridBasedonGroupTree();                    
                 }
             }
             base.CallFromView(args);

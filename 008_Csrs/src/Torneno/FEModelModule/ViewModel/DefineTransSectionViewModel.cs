@@ -8,8 +8,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Asf = Torneno.DataModel.Entities;
-using BasicDataEntity = Torneno.BasicDataModule.Entities;
+using Asf = Csrs.DataModel.Entities;
 using Csrs.Common.Constants;
 
 namespace Csrs.FEModelModule.ViewModel
