@@ -421,15 +421,18 @@ namespace Csrs.Tests
                 CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, Csrs.FEModelModule.SharedServices.GroupTreeFatigueScrnServices>("FatigueScrnGTOperations");
                 FEDataModel hold;
                 ModelTreeViewModel tree = ModelTree(container, folder, out hold);
-                var structure = new FatigueFMSubStructure { DisplayText = "Toe 1" };
+                var structure = new FatigueFMSubStructure { Name = "Toe 1", DisplayText = "Toe 1" };
                 structure.SubStrName.Value = "Toe 1";
+                CSRS.DAC.FatigueDb.Screening["Toe 1"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
                 tree.SelectedItem = structure;
 
+                // The tree's menu asks the structure's mediator to evaluate it (RunEvaluation).
                 tree.TreeOperationsCommand.Execute("labelCalculateFatigueLife");
 
                 Assert.True(structure.IsScreeningExecuted.Value);
-                Assert.Equal(GroupTreeNodeStatus.EvaluationPassed, structure.NodeStatus);
-                Assert.Equal("Passed", structure.BusinessObjectMediator.GetEvalResultDescription());
+                Assert.Equal(GroupTreeNodeStatus.Complete, structure.NodeStatus);
+                Assert.Equal(55.0, structure.TF.Nvalue);
+                Assert.Equal(new[] { "Toe 1" }, CSRS.DAC.FatigueDb.Screened);
             });
         }
     }

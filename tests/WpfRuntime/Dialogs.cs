@@ -1,5 +1,5 @@
 // Test-only stand-in: the application with no current instance, as the view models name it, and
-// the save file dialog (accepting its proposed file)
+// the file dialogs (the save dialog accepts its proposed file, the open dialog shows none)
 // (the message box enums stand in ValidationRule.cs).
 namespace System.Windows
 {
@@ -32,6 +32,8 @@ namespace Microsoft.Win32
 
         public string DefaultExt { get; set; }
 
+        public bool RestoreDirectory { get; set; }
+
         public string FileName { get; set; }
     }
 
@@ -46,6 +48,19 @@ namespace Microsoft.Win32
             if (!string.IsNullOrEmpty(FileName) && !System.IO.Path.IsPathRooted(FileName) && !string.IsNullOrEmpty(InitialDirectory))
                 FileName = System.IO.Path.Combine(InitialDirectory, FileName);
             return true;
+        }
+    }
+
+    /// <summary>
+    /// The open-file dialog a view model holds; no dialog shows in the tests (ShowDialog gives
+    /// false). Its settings are FileDialog's, as WPF declares them (the program's calls name
+    /// FileDialog).
+    /// </summary>
+    public class OpenFileDialog : FileDialog
+    {
+        public override bool? ShowDialog()
+        {
+            return false;
         }
     }
 }

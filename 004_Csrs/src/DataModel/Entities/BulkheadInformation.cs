@@ -266,6 +266,18 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> DistAftToSteelFwd { get => m_distAftToSteelFwd; set => m_distAftToSteelFwd = value; }
         public NDataAttribute<double> WidthLowerStrakeDetailAft { get => m_widthLowerStrakeDetailAft; set => m_widthLowerStrakeDetailAft = value; }
 
+        /// <summary>
+        /// Set when the rows are generated from the bulkhead frame table: the aft peak and
+        /// collision bulkheads stand on design frames, and the aft peak bulkhead is not stiffened.
+        /// </summary>
+        public bool IsDesignFrame { get; set; }
+        public bool IsStiffener { get; set; } = true;
+
+        /// <summary>
+        /// Stiffener spacing of the bulkhead (mm).
+        /// </summary>
+        public NDataAttribute<double> Spacing { get; } = new NDataAttribute<double>();
+
         public NDataAttribute<int> BHDIntersecOffSet
         {
             get
@@ -508,5 +520,24 @@ namespace Csrs.DataModel.Entities
                 ErrorInfo = CsrsValidationError.CreateErrorInfo(key, uniqueItemNames, strErrorCode, this.GetType().Name);
             }
         }
+
+        /// <summary>
+        /// The bulkhead's frame position and the next bulkhead's, and its section values (length, areas,
+        /// section moduli, end slopes) as the basic-data import takes them from another project
+        /// (ModelManager.ImportBulkheadInformation); whether it is shown on the second sheet and printed.
+        /// </summary>
+        public DataAttribute<int> StationNoLoc { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<int> NextStationNoLoc { get; set; } = new DataAttribute<int>(0);
+        public DataAttribute<double> Length { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> Area { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CADD_Area { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SMDArea { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SMDWByTable { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SMDWByFormula { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CaddA2 { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SlopeAtStart { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> SlopeAtEnd { get; set; } = new DataAttribute<double>(0.0);
+        public bool DisplayOnSheet2 { get; set; } = true;
+        public bool Printable { get; set; }
     }
 }

@@ -6,15 +6,14 @@ using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.Stage2Constants;
 using Csrs.Stage2.Common.ViewInterfaces;
-using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
 namespace Csrs.FEModelModule.SharedServices
 {
     /// <summary>
     /// The group tree operations of one node (the "groupNode" the node hands the container): its
     /// groups made, deleted, renamed and changed in Patran, and its evaluation. The module
-    /// registers the kinds below for the fine mesh screening, fatigue screening, fatigue assessment
-    /// and frame group nodes.
+    /// registers the kinds below for the fine mesh screening and frame group nodes (the fatigue
+    /// screening and assessment nodes' mediators are in GroupTreeFatigueServices.cs).
     /// </summary>
     public abstract class GroupTreeOperations : IGroupTreeOperationsMediator
     {
@@ -200,73 +199,6 @@ namespace Csrs.FEModelModule.SharedServices
         public void CreateFMStructure(ScreeningFolderModel folderModel, StrengthFMSubStructure importedOpening)
         {
             AddChild(folderModel, importedOpening);
-        }
-    }
-
-    /// <summary>
-    /// The fatigue screening folders and sub-structures ("GroupTreeFatigueScrnServices",
-    /// "FatigueScrnGTOperations"); their evaluation runs the rule engine's fatigue screening.
-    /// </summary>
-    public class GroupTreeFatigueScrnServices : GroupTreeOperations, IGTFatigueScrnServices
-    {
-        public GroupTreeFatigueScrnServices(GroupNodeModel groupNode)
-            : base(groupNode)
-        {
-        }
-
-        protected override string ChildName
-        {
-            get { return "Sub Structure"; }
-        }
-
-        protected override GroupNodeModel CreateChild(string name)
-        {
-            var structure = new FatigueFMSubStructure { DisplayText = name };
-            structure.SubStrName.Value = name;
-            return structure;
-        }
-
-        public void CreateFatigueScrnStructure(ScreeningFolderModel folderModel, string structureName)
-        {
-            AddChild(folderModel, CreateChild(structureName));
-        }
-
-        /// <summary>Adds a new sub-structure to the folder.</summary>
-        public void TriggerAddNew()
-        {
-            ExecuteOperation(GroupTreeCommand.CreateNode);
-        }
-
-        /// <summary>Screens the sub-structures: screened ones pass, a refused screening fails them.</summary>
-        protected override void Evaluate()
-        {
-            var structures = new ObservableCollection<FatigueFMSubStructure>(Evaluated().OfType<FatigueFMSubStructure>());
-            using (var screening = new ManagedFatigueScreen())
-            {
-                screening.FatigueScreenData(structures, null, TankDetectionModel.GetTankDefinitions().ToList());
-                GroupTreeNodeStatus status = screening.Execute() == 0 ? GroupTreeNodeStatus.EvaluationPassed : GroupTreeNodeStatus.EvaluationFailed;
-                foreach (FatigueFMSubStructure structure in structures)
-                    structure.NodeStatus = status;
-            }
-        }
-    }
-
-    /// <summary>The fatigue assessment folders, groups and hot spots ("GroupTreeFtAssessmentservices", "FatigueAssessmentGTOperations").</summary>
-    public class GroupTreeFtAssessmentservices : GroupTreeOperations, IGTFatigueAssessmentServices
-    {
-        public GroupTreeFtAssessmentservices(GroupNodeModel groupNode)
-            : base(groupNode)
-        {
-        }
-
-        public void CreateFatigueAssessmentGroup(FolderModel folder, string foldername)
-        {
-            AddChild(folder, new FatigueAssessmentFolderDefinition { DisplayText = foldername });
-        }
-
-        public void CreateFatigueHotSpot(FolderModel folder, string grpname)
-        {
-            AddChild(folder, new FatigueHotSpotDefinition { DisplayText = grpname });
         }
     }
 
