@@ -65,35 +65,36 @@ namespace Csrs.FEModelModule.ViewModel
             LDCs = new List<LoadCase>(); 
             bool isLinear = false;
             bool isNonlinear = false;
-            FEDataModel model = FEDataModel;
-            ObservableCollection<LoadCaseControlModel> fmLoads = SolverControlData.ListOfLoadCaseControlModel; 
+            FEDataModel model = CaseData.GetCaseData.FEDataModel;
+            ObservableCollection<LoadCaseControlModel> fmLoads = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LDCSModel.LoadCaseControlDataModels; 
 
-            // Load controls are matched to the selected load command by name only; if several
-            // share a name, the first is used.
-            IEnumerable<LoadCaseControlModel> soLdList = fmLoads.Where(x => x.LoadCommand.Name == model.LoadSettings.SelectedLoadCommand.Name);
+            // The load control of the activated model (the project keeps one per model); if
+            // several carry its id, the first is used.
+            IEnumerable<LoadCaseControlModel> soLdList = fmLoads.Where(x => x.ModelId.Value == model.ModelId.Value);
            
             if (soLdList.Any())
             {
-                ObservableCollectionExtention<LoadCase> linearLdCase = soLdList.FirstOrDefault().LinearLoadCases;
-                ObservableCollectionExtention<LoadCase> nonLinearLdCase = fmLoads.Where(x => x.LoadCommand.Name == model.LoadSettings.SelectedLoadCommand.Name).FirstOrDefault().NonLinearLoadCases;
-                // Hybrid analysis lists both linear and nonlinear cases; any other analysis value
-                // lists none.
-                if (soLdList.FirstOrDefault().Analysis.Value == LDCSAnalysisType.Hybrid)
+                // The strength load cases and the fatigue ones.
+                ObservableCollectionExtention<LoadCase> linearLdCase = soLdList.FirstOrDefault().LoadCases;
+                ObservableCollectionExtention<LoadCase> nonLinearLdCase = fmLoads.Where(x => x.ModelId.Value == model.ModelId.Value).FirstOrDefault().FatigueLoadCases;
+                // An analysis of both lists the strength and the fatigue cases; any other analysis
+                // value than the three lists none.
+                if (soLdList.FirstOrDefault().AnalysisType.Value == LDCSAnalysisType.Both)
                 {
                     isLinear = true;
                     isNonlinear = true;
                 }
-                else if (soLdList.FirstOrDefault().Analysis.Value == LDCSAnalysisType.Nonlinear)
+                else if (soLdList.FirstOrDefault().AnalysisType.Value == LDCSAnalysisType.Fatigue)
                 {
                     isLinear = false;
                     isNonlinear = true;
                 }
-                else if (soLdList.FirstOrDefault().Analysis.Value == LDCSAnalysisType.Linear)
+                else if (soLdList.FirstOrDefault().AnalysisType.Value == LDCSAnalysisType.Strength)
                 {
                     isLinear = true;
                     isNonlinear = false;
                 }
-                // Linear cases are added before nonlinear ones, so the returned order follows that
+                // Strength cases are added before fatigue ones, so the returned order follows that
                 // grouping.
                 if (isLinear && linearLdCase != null && linearLdCase.Any())
                 {
