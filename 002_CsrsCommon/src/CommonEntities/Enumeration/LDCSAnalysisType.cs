@@ -17,6 +17,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Case types the enforced boundary conditions set their analyses from.
         CSRS,
         WARPSFracture,
-        WARPSLeak
+        WARPSLeak,
+        // Members the LDCS input derivation (009) uses.
+        Hull, EngineRoom, BothHullAndEngineRoom, Ignore
     }
 }
