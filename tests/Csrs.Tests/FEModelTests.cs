@@ -68,6 +68,7 @@ namespace Csrs.Tests
     using Csrs.Common.EventAggregator;
     using Csrs.Common.Interfaces;
     using Csrs.DataModel.Entities;
+    using Csrs.DataModelEntities.Model;
     using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
     using Csrs.FEModelModule.ViewModel;
     using Csrs.Tests.Common;
@@ -411,6 +412,32 @@ namespace Csrs.Tests
                 row.VFull.Value = 1200.5;
                 Assert.Equal(EnumInputType.Default, row.VFull.InputType);
             });
+        }
+
+        [Fact]
+        public void LocalModelLoads_ListTheActivatedModelsCasesOfItsAnalysis()
+        {
+            var container = CommonSetup.Container();
+            FEDataModel model = ActivatedModel(container, "Hatch");
+            model.ModelId.Value = 2;
+            var other = new LoadCaseControlModel();
+            other.ModelId.Value = 1;
+            other.LoadCases.Add(new LoadCase());
+            var control = new LoadCaseControlModel();
+            control.ModelId.Value = 2;
+            control.AnalysisType.Value = LDCSAnalysisType.Fatigue;
+            LoadCase strength = new LoadCase(), fatigue = new LoadCase();
+            control.LoadCases.Add(strength);
+            control.FatigueLoadCases.Add(fatigue);
+            container.Resolve<Root>("Root").LDCSModel.LoadCaseControlDataModels = new ObservableCollection<LoadCaseControlModel> { other, control };
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            container.RegisterType<IViewModel, FELocalModelLoadsViewModel>("FELocalModelLoadsViewModel");
+
+            // A fatigue analysis lists its fatigue cases alone; one of both, the strength cases first.
+            Assert.Equal(new[] { fatigue }, ((FELocalModelLoadsViewModel)container.Resolve<IViewModel>("FELocalModelLoadsViewModel")).LoadCaseList);
+            control.AnalysisType.Value = LDCSAnalysisType.Both;
+            Assert.Equal(new[] { strength, fatigue }, ((FELocalModelLoadsViewModel)container.Resolve<IViewModel>("FELocalModelLoadsViewModel")).LoadCaseList);
         }
 
         [Fact]
