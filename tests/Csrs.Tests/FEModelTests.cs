@@ -127,6 +127,46 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ImportFEModel_SendsTheModelFileAndMarksTheModelImportedOnPatransReply()
+        {
+            var container = CommonSetup.Container();
+            FEDataModel model = ActivatedModel(container, "Hold");
+            string file = Path.Combine(Path.GetTempPath(), "hold-" + Guid.NewGuid().ToString("N") + ".nas");
+            File.WriteAllText(file, "");
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, socket, out dialogs);
+            try
+            {
+                container.RegisterType<IViewModel, ImportFEModelDialogViewModel>("ImportFEModelDialogViewModel");
+                var vm = (ImportFEModelDialogViewModel)container.Resolve<IViewModel>("ImportFEModelDialogViewModel");
+                var imported = new ManualResetEventSlim();
+                vm.EventAggregator.GetEvent<ModelImportedEvent>().Subscribe(a => imported.Set());
+
+                // A file of another format is refused before Patran hears of it.
+                vm.ModelFilePath = Path.ChangeExtension(file, ".txt");
+                File.WriteAllText(vm.ModelFilePath, "");
+                vm.ImportCommand.Execute();
+                Assert.Equal("The model file must be a .nas, .bdf or .dat file.", dialogs.LastMessage);
+
+                vm.ModelFilePath = file;
+                vm.LongitudinalTranslationDistance = 2.5;
+                vm.ImportCommand.Execute();
+                Assert.True(imported.Wait(15000), "no FileImported");
+                Assert.Equal(FEDataModelState.Imported, model.ModelState.Value);
+                Assert.Equal(file, model.ModelFileName.Value);
+                Assert.Equal(new[] { "csrs_import_model|" + file + "|CSR|2.5|" }, FEScreens.PatranReceived("csrs_import_model|" + file + "|CSR|2.5|", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                File.Delete(file);
+                File.Delete(Path.ChangeExtension(file, ".txt"));
+            }
+        }
+
+        [Fact]
         public void ImportGroups_SendsTheGroupFilesThenCreatesAndReplacesTheChosenGroupsUnderTheProject()
         {
             var container = CommonSetup.Container();

@@ -10,7 +10,6 @@ using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
 using Csrs.FEModelModule.Events;
 using Csrs.FEModelModule.ViewModel;
-using Dept = DataModelEntities.DTO;
 using Csrs.Stage2.Common;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
