@@ -94,18 +94,22 @@ namespace Csrs.BasicDataModule.ViewModels
         {
      
             NotifyPropertyChanged("BulkheadCollection");
-                // Frames are copied only when there is exactly one more bulkhead than holds, so
-                // each hold sits between bulkhead i and i + 1.
-                if (BulkheadCollection.Count == CargoHoldCollection.Count+1)
+                // The holds sit between the last holds + 1 bulkheads, hold i between bulkhead
+                // first + i and first + i + 1; the bulkheads before them (the aft peak bulkhead
+                // the table generates) bound no hold. (Mended: frames were copied only when there
+                // was exactly one more bulkhead than holds, never the case for the generated table,
+                // which has the aft peak bulkhead besides.)
+                int first = BulkheadCollection.Count - (CargoHoldCollection.Count + 1);
+                if (first >= 0)
                 {
                    Bulkhead firstbulkHead = BulkheadCollection.LastOrDefault(x => x.FrameNumber.Nvalue.HasValue);
                     // Nothing is copied unless at least one bulkhead has a frame; bulkheads
                     // without a frame still give their empty text to a hold.
                     if(firstbulkHead !=null)
-                    for (int i = 0; i <= BulkheadCollection.Count - 2; i++)
+                    for (int i = 0; i < CargoHoldCollection.Count; i++)
                     {
-                        var x=BulkheadCollection[i];
-                        var last= BulkheadCollection[i+1];
+                        var x=BulkheadCollection[first + i];
+                        var last= BulkheadCollection[first + i + 1];
                         CargoHoldCollection.ElementAt(i).StartFrame.Value = x.FrameNumber.Nvalue;
                         CargoHoldCollection.ElementAt(i).EndFrame.Value = last.FrameNumber.Nvalue;
                         CargoHoldCollection.ElementAt(i).StartFrame.InputType = EnumInputType.Numeric;

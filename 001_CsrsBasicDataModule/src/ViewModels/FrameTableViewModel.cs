@@ -19,6 +19,12 @@ namespace Csrs.BasicDataModule.ViewModels
     {
         private FrameTableModel m_frameTableModel;
 
+        /// <summary>
+        /// True while the locations are worked out: checking the table shows its errors again,
+        /// which notifies the very values listened to.
+        /// </summary>
+        private bool m_calculating;
+
         public FrameTableViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer container)
             : base(regionManager, eventAggregator, container)
         {
@@ -87,7 +93,15 @@ namespace Csrs.BasicDataModule.ViewModels
                 m_frameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing>();
             }
             m_frameTableModel.FSCollection.ItemChanged += (sender, e) => CalculateFrameLocations();
-            m_frameTableModel.FSCollection.CollectionChanged += (sender, e) => CalculateFrameLocations();
+            m_frameTableModel.FSCollection.CollectionChanged += (sender, e) =>
+            {
+                // A row added on the grid belongs to the frame table, whose checks it runs.
+                if (e.NewItems != null)
+                {
+                    m_frameTableModel.SetParent(e.NewItems);
+                }
+                CalculateFrameLocations();
+            };
             m_frameTableModel.APToFR0Dist.PropertyChanged += (sender, e) => CalculateFrameLocations();
             CalculateFrameLocations();
             RaisePropertyChanged("FrameSpacingCollection");
@@ -96,15 +110,28 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>
         /// Works out the frame locations from the spacing rows once the table is valid (every row
-        /// complete, each ending after it starts).
+        /// complete) and each row is (ending after it starts, its spacing differing from its
+        /// neighbour's).
         /// </summary>
         public void CalculateFrameLocations()
         {
-            if (FrameSpacingCollection == null || FrameSpacingCollection.Count == 0 || !FrameTableModel.IsValid())
+            if (m_calculating || FrameSpacingCollection == null || FrameSpacingCollection.Count == 0)
             {
                 return;
             }
-            new FrameSpaceCalculationInfo().CalculateFrameLocations();
+            m_calculating = true;
+            try
+            {
+                if (!FrameTableModel.IsValid() || FrameSpacingCollection.Any(row => !row.IsValid()))
+                {
+                    return;
+                }
+                new FrameSpaceCalculationInfo().CalculateFrameLocations();
+            }
+            finally
+            {
+                m_calculating = false;
+            }
             RaisePropertyChanged("FrameLocationCollection");
             RaisePropertyChanged("FrameLocations1");
             RaisePropertyChanged("FrameLocations2");

@@ -57,6 +57,25 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>
+        /// The screen's text of key goes to the running application's resources, where its XAML
+        /// reads it. No application runs in the tests: the merge is a method of its own, kept out
+        /// of line, so that a run without WPF's resource types never compiles it.
+        /// </summary>
+        private void MergePrincipleParticularResource(string key)
+        {
+            if (Application.Current != null)
+            {
+                AddToApplicationResources(key);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void AddToApplicationResources(string key)
+        {
+            Application.Current.Resources.MergedDictionaries.Add(GetPrincipleParticularResource(key));
+        }
+
+        /// <summary>
         /// The screen's text of key, as a resource dictionary its XAML reads.
         /// </summary>
         private ResourceDictionary GetPrincipleParticularResource(string key)

@@ -85,7 +85,7 @@ public partial class PrincipleParticularsViewModel : BaseViewModel
 			PrincipleParticularModel.MaxAheadSS.InputType = EnumInputType.Input;
 		}
 		SetPrincipleParticularResource("Csrs.Resources.PrincipleParticulars");
-		Application.Current.Resources.MergedDictionaries.Add(GetPrincipleParticularResource("Princ_Particulars"));
+		MergePrincipleParticularResource("Princ_Particulars");
 		INotifyPropertyChanged notifyModel = PrincipleParticularModel;
 		PrincipleParticularModel.OnRaiseError += PrincipleParticularModel_OnRaiseError;
 		// The handler is removed before it is added so that calling Initialize again leaves only

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
@@ -18,6 +19,12 @@ namespace Csrs.BasicDataModule.ViewModels
         /// Header of the tab the view shows.
         /// </summary>
         public string m_strCurrntTab;
+
+        /// <summary>
+        /// True while a row edit is handled: the handlers check the rows, and a check that shows
+        /// an error notifies the row's value again, which is no new edit.
+        /// </summary>
+        private bool m_handlingRowEdit;
 
         /// <summary>
         /// The zones of the web frame table, one tab and one spacing table each.
@@ -65,12 +72,28 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     ObservableCollectionExtention<WebFrameSpacing> rows = m_webFrameTableModel.WebFSCollection[zone];
                     FrameType type = zone;
+                    // A row added on the grid belongs to the web frame table, whose checks it runs.
+                    rows.CollectionChanged += (sender, e) =>
+                    {
+                        if (e.NewItems != null)
+                        {
+                            m_webFrameTableModel.SetParent(e.NewItems);
+                        }
+                    };
                     rows.ItemChanged += (sender, e) =>
                     {
                         PropChngDelagte handler;
-                        if (!isLoading && m_PropertyChangedDecisions.TryGetValue(e.PropertyName, out handler))
+                        if (!isLoading && !m_handlingRowEdit && m_PropertyChangedDecisions.TryGetValue(e.PropertyName, out handler))
                         {
-                            handler(rows, type, e);
+                            m_handlingRowEdit = true;
+                            try
+                            {
+                                handler(rows, type, e);
+                            }
+                            finally
+                            {
+                                m_handlingRowEdit = false;
+                            }
                         }
                     };
                 }
@@ -87,12 +110,18 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>
         /// Once every row of the zone is complete and valid, its web frame locations are worked out
-        /// again and the zone is drawn.
+        /// again and the zone is drawn. The empty row added after the last one is left for the
+        /// user to fill and does not count.
         /// </summary>
         public void OnSpacingChange(int index, ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection, FrameType frameType)
         {
-            bool complete = FrameSpacingCollection.All(row => row.StartFrame.Nvalue != null && row.EndFrame.Nvalue != null && row.NoOfFSBtwnWF.Nvalue != null);
-            if (!complete || FrameSpacingCollection.Any(row => !row.IsValid()))
+            List<WebFrameSpacing> rows = FrameSpacingCollection.ToList();
+            if (rows.Count > 1 && (rows[rows.Count - 1].EndFrame.Nvalue == null || rows[rows.Count - 1].NoOfFSBtwnWF.Nvalue == null))
+            {
+                rows.RemoveAt(rows.Count - 1);
+            }
+            bool complete = rows.All(row => row.StartFrame.Nvalue != null && row.EndFrame.Nvalue != null && row.NoOfFSBtwnWF.Nvalue != null);
+            if (!complete || rows.Any(row => !row.IsValid()))
             {
                 return;
             }

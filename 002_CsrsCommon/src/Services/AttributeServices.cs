@@ -159,9 +159,29 @@ namespace Csrs.Common.Services
     /// </summary>
     public static class BaseProbeService
     {
+        /// <summary>
+        /// The items whose property is being notified: a listener that sets or clears that very
+        /// property's error (principal particulars' grab weight) is not notified again.
+        /// </summary>
+        [ThreadStatic]
+        private static HashSet<Tuple<BaseItem, string>> m_notifying;
+
         public static void NotifyXProbes(BaseItem parent, string propName)
         {
-            parent?.OnPropertyChanged(propName);
+            Tuple<BaseItem, string> key = Tuple.Create(parent, propName);
+            m_notifying = m_notifying ?? new HashSet<Tuple<BaseItem, string>>();
+            if (parent == null || !m_notifying.Add(key))
+            {
+                return;
+            }
+            try
+            {
+                parent.OnPropertyChanged(propName);
+            }
+            finally
+            {
+                m_notifying.Remove(key);
+            }
         }
     }
 

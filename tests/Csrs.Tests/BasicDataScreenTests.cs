@@ -1,0 +1,204 @@
+using System;
+using System.Linq;
+using Csrs.BasicDataModule.ViewModels;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.Common.Validation;
+using Csrs.DataModel.Entities;
+using Csrs.RuleEngine;
+using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.Tests.Common;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// The rule manager the program's shell registers, with the basic data rules only (017's
+    /// RuleManager, which builds every rule version, is not built yet).
+    /// </summary>
+    internal class BasicDataRules : IRuleManager
+    {
+        public BasicData BasicDataInfo { get; set; } = new BasicData();
+        public Loads LoadsInfo { get; set; }
+        public Modelling ModellingInfo { get; set; }
+    }
+
+    /// <summary>
+    /// 001's basic data screens through their view models, as the module registers them, on a new
+    /// project ("Root") of the given ship type: principal particulars, frame table, web frame
+    /// table, bulkhead frame table and bulkhead information, compartments and their Patran plot.
+    /// </summary>
+    [Collection("Common")]
+    public class BasicDataScreenTests
+    {
+        private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
+        {
+            // The stiffener calculator the shell registers, which ModelManager takes on its first use.
+            if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
+            }
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            // The view models resolve the rule manager from the application's container.
+            CommonSetup.Container().RegisterInstance<IRuleManager>(new BasicDataRules());
+            root = new Root();
+            root.ProjectModel.ShipType.Value = shipType;
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            Csrs.Common.AppContext.Current.ShipType = shipType;
+            ValidationManager.ClearError();
+            return container;
+        }
+
+        private static IUnityContainer Screens(ShipType shipType, out Root root)
+        {
+            AnsweringDialogs dialogs;
+            return Screens(shipType, new TORNENO.SocketServices.PatranSocketServices(), out dialogs, out root);
+        }
+
+        private static FrameSpacing Range(int start, int end, double spacing)
+        {
+            return FrameTableTests.Range(start, end, spacing);
+        }
+
+        [Fact]
+        public void FrameTable_RangesEnteredGiveTheFrameLocations_AndAWrongRangeLeavesThemAsTheyWere()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<FrameTableViewModel>();
+            vm.LoadView();
+            vm.APToFR0Dist.Value = 0;
+            vm.FrameSpacingCollection.Add(Range(0, 10, 800));
+            vm.FrameSpacingCollection.Add(Range(10, 20, 700));
+
+            Assert.Equal(21, vm.FrameLocationCollection.Count);
+            Assert.Equal(8.0, vm.FrameLocationCollection.Single(f => f.FrameNumber.Value == 10).DistanceFromAP.Value, 9);
+            Assert.Equal(15.0, vm.FrameLocationCollection.Single(f => f.FrameNumber.Value == 20).DistanceFromAP.Value, 9);
+            // The output tab's three tables share the locations.
+            Assert.Equal(21, vm.FrameLocations1.Count() + vm.FrameLocations2.Count() + vm.FrameLocations3.Count());
+
+            // A range ending before it starts: the table is not valid, the locations stay.
+            vm.FrameSpacingCollection[1].EndFrame.Nvalue = 5;
+            Assert.Equal("G00013", Assert.Single(vm.FrameSpacingCollection[1].GetValidationErrors()).ErrorMessage);
+            Assert.Equal(21, vm.FrameLocationCollection.Count);
+            vm.FrameSpacingCollection[1].EndFrame.Nvalue = 30;
+            Assert.Equal(31, vm.FrameLocationCollection.Count);
+            Assert.False(vm.IsFrameSpacingRowEmpty());
+        }
+
+        [Fact]
+        public void FrameTable_TheDistanceFromAPToFrame0MovesTheFrames_TheRowsAddedOnTheGridAreChecked()
+        {
+            // Mended: changing the distance looped (checking the table notified the distance again),
+            // and rows added on the grid had no table and so went unchecked.
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<FrameTableViewModel>();
+            vm.LoadView();
+            vm.FrameSpacingCollection.Add(Range(0, 10, 800));
+            Assert.Same(root.FrameTableModel, vm.FrameSpacingCollection[0].Parent);
+            vm.APToFR0Dist.Value = 2000;
+            Assert.Equal(10.0, vm.FrameLocationCollection.Single(f => f.FrameNumber.Value == 10).DistanceFromAP.Value, 9);
+        }
+
+        /// <summary>
+        /// The frame table of the project worked out by its screen: frames 0 to 40, 800 mm apart.
+        /// </summary>
+        private static void EnterFrameTable(IUnityContainer container)
+        {
+            var frames = container.Resolve<FrameTableViewModel>();
+            frames.LoadView();
+            frames.FrameSpacingCollection.Add(Range(0, 40, 800));
+            Assert.Equal(41, frames.FrameLocationCollection.Count);
+        }
+
+        [Fact]
+        public void WebFrameTable_ARowEnteredGivesItsZoneTheWebFrameLocations()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<WebFrameTableViewModel>();
+            var rows = root.WebFrameTableModel.WebFSCollection[FrameType.SideShell];
+
+            // A web frame every 4 frames from frame 0 to 20; the screen adds the next row, starting
+            // at frame 20, for the user to fill.
+            var row = new WebFrameSpacing();
+            rows.Add(row);
+            row.StartFrame.Nvalue = 0;
+            row.EndFrame.Nvalue = 20;
+            row.NoOfFSBtwnWF.Nvalue = 4;
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(20, rows[1].StartFrame.Nvalue);
+            Assert.Same(root.WebFrameTableModel, rows[1].Parent);
+
+            var locations = root.WebFrameTableModel.WebFLCollection[FrameType.SideShell];
+            Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, locations.Select(l => l.FrameNumber.Value).ToArray());
+            Assert.Equal(16 * 0.8, locations.Single(l => l.FrameNumber.Value == 16).XDistanceFromAE.Value, 9);
+        }
+
+        [Fact]
+        public void BulkheadFrames_TheHoldCountGivesTheBulkheads_TheirFramesBoundTheHolds_AndTheBulkheadInformationFollows()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<BulkHeadFrameTableViewModel>();
+            vm.LoadView();
+            vm.CargoHoldCount = 3;
+            Assert.Equal(5, vm.BulkheadCollection.Count);
+            Assert.Equal(3, vm.CargoHoldCollection.Count);
+            Assert.Equal(new[] { "1", "2", "3" }, vm.CargoHoldCollection.Select(h => h.HoldId.Value).ToArray());
+
+            // Mended: the holds took no frames from the generated bulkheads (the aft peak one besides).
+            int[] frames = { 2, 8, 16, 24, 36 };
+            for (int i = 0; i < frames.Length; i++)
+            {
+                vm.BulkheadCollection[i].FrameNumber.Nvalue = frames[i];
+            }
+            Assert.Equal(new int?[] { 8, 16, 24 }, vm.CargoHoldCollection.Select(h => h.StartFrame.Value).ToArray());
+            Assert.Equal(new int?[] { 16, 24, 36 }, vm.CargoHoldCollection.Select(h => h.EndFrame.Value).ToArray());
+
+            // The bulkhead information lists the bulkheads: the aft peak and collision ones design
+            // frames, the engine room's, and corrugated cargo bulkheads between.
+            root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.Frames;
+            var information = container.Resolve<BulkheadInformationViewModel>();
+            var rows = root.BulkheadInformationModel.BHDInfoColl;
+            Assert.Equal(frames, rows.Select(r => r.FrameNumber.Value).ToArray());
+            Assert.Equal(new[] { BulkHeadType.AfterPeak_Tank, BulkHeadType.EngineRoom, BulkHeadType.Cargo_Tank, BulkHeadType.Cargo_Tank, BulkHeadType.Collision },
+                rows.Select(r => r.TypeOfBulkHead.Value).ToArray());
+            Assert.True(rows[0].IsDesignFrame && rows[4].IsDesignFrame);
+            Assert.True(rows[2].IsCorrugatedBHD.Value);
+            Assert.Equal(new[] { "Cargo", "Engine Room Fwd" }, information.BulkHeadTypes.Select(t => t.Value).ToArray());
+        }
+
+        [Fact]
+        public void PrincipalParticulars_TheEnteredOnesGiveRuleLengthAndBlockCoefficient_AndAWrongBreadthItsMessage()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<PrincipleParticularsViewModel>();
+            PrincipleParticularsModel ship = vm.PrincipleParticularModel;
+            Assert.Same(root.PrincipleParticularsModel, ship);
+
+            ship.LengthBetweenPerpendiculars.Value = 150;
+            ship.FPToFEDist.Value = 2;
+            ship.RudderStock.Value = true;
+            ship.ExtremeLWL.Value = 152;
+            // With a rudder stock: the smaller of 0.97 LWL and LPP + the distance from FP.
+            Assert.Equal(0.97 * 152, ship.RuleLength.Value, 9);
+
+            ship.MouldedBreadth.Value = 24;
+            ship.ScantlingDraught.Value = 10;
+            ship.MouldedDisp.Value = 30000;
+            Assert.Equal(30000 / (1.025 * 0.97 * 152 * 24 * 10), ship.BlockCoeff.Value, 9);
+
+            // A breadth too great for the length: its message, the block coefficient kept.
+            double cb = ship.BlockCoeff.Value;
+            ship.MouldedBreadth.Value = 40;
+            Assert.StartsWith("L/B (rule length to breadth ratio) is less than 5", ship.MouldedBreadth.Error);
+            Assert.Equal(cb, ship.BlockCoeff.Value, 12);
+        }
+    }
+}
