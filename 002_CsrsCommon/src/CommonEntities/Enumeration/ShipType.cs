@@ -143,13 +143,13 @@
         [Localize("None")] ChemicalTanker,
         // Members the fatigue assessment uses.
         [Localize("None")]
-        BCA,
-        [Localize("None")]
         Forward,
         [Localize("None")]
         ShuttleTankerSingle,
         [Localize("None")]
         HOMOGENEOUS,
+        // Members the LDCS input derivation (009) uses.
+        [Localize("None")] LNG, [Localize("None")] LPG, [Localize("None")] CPP,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT
