@@ -175,6 +175,53 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void Compartments_TheHoldsOfTheSectionListed_AndEachInsertSendsTheCargoCompartmentsToPatran()
+        {
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                Root root;
+                IUnityContainer container = Screens(ShipType.BulkCarrier, socket, out dialogs, out root);
+                EnterFrameTable(container);
+                var holds = container.Resolve<BulkHeadFrameTableViewModel>();
+                holds.LoadView();
+                holds.CargoHoldCount = 2;
+                int[] frames = { 2, 8, 16, 24 };
+                for (int i = 0; i < frames.Length; i++)
+                {
+                    holds.BulkheadCollection[i].FrameNumber.Nvalue = frames[i];
+                }
+
+                var vm = container.Resolve<CompartmentViewModel>();
+                Assert.Equal(new[] { "1", "2" }, vm.IDList.Select(c => c.PatranID).ToArray());
+
+                vm.InsertingCargo.Execute(null);
+                CompartmentInformation hold = Assert.Single(vm.CompartmentCollection);
+                Assert.Equal(CompartmentTankType.Cargo, hold.CompartmentTankType.Value);
+                Assert.Equal(new[] { "csrs_comp_cargo.construct||", "csrs_graphics_utils.tile|" },
+                    FEScreens.PatranReceived("csrs_comp_cargo.construct||", 2));
+
+                // The first hold filled in: the next insert sends it, from frame 8 to 16, as hold 1.
+                hold.CompartmentName.Value = "1";
+                hold.StartFrame.Value = 8;
+                hold.EndFrame.Value = 16;
+                hold.CompartmentType.Value = CompartmentType.Tank;
+                hold.ContentType.Value = ContentType.Cargo;
+                hold.Density.Value = 1.0;
+                hold.HomogenousDensity.Value = 1.0;
+                vm.InsertingCargo.Execute(null);
+                Assert.Equal(new[] { "csrs_comp_cargo.construct|1,6.4,12.8,1|", "csrs_graphics_utils.tile|" },
+                    FEScreens.PatranReceived("csrs_comp_cargo.construct|1,6.4,12.8,1|", 2));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
         public void PrincipalParticulars_TheEnteredOnesGiveRuleLengthAndBlockCoefficient_AndAWrongBreadthItsMessage()
         {
             Root root;

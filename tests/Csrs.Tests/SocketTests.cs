@@ -35,6 +35,9 @@ namespace Csrs.Tests
         /// </summary>
         internal static (PatranSocketServices, Process) StartPatran()
         {
+            // Each Patran starts a fresh command log: a command left from an earlier run is not
+            // taken for one this run sends.
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log"));
             var socket = new PatranSocketServices { PortNumber = FreePort() };
             var attached = new Thread(() => socket.Attach(Wait));
             attached.Start();
