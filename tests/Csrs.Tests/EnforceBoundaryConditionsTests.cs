@@ -59,6 +59,8 @@ namespace Csrs.Tests
         public static IUnityContainer Register(IUnityContainer container, ISocketServices socket, out AnsweringDialogs dialogs)
         {
             dialogs = new AnsweringDialogs();
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+            logged = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
             IUnityContainer screens = container.CreateChildContainer();
             screens.RegisterInstance<IRegionManager>(new RegionManager());
@@ -69,9 +71,12 @@ namespace Csrs.Tests
             return screens;
         }
 
+        /// <summary>The length of the Patran stand-in's log when the last test registered.</summary>
+        private static int logged;
+
         /// <summary>
-        /// The last commands the Patran stand-in logged, from the last one equal to first, once
-        /// count of them have arrived (it logs them as they come).
+        /// The commands the Patran stand-in logged since the test registered, from the last one
+        /// equal to first, once count of them have arrived (it logs them as they come).
         /// </summary>
         public static string[] PatranReceived(string first, int count)
         {
@@ -80,8 +85,9 @@ namespace Csrs.Tests
             for (int i = 0; i < 300 && received.Length < count; i++)
             {
                 Thread.Sleep(50);
-                string[] lines = File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-                received = lines.Skip(Math.Max(0, Array.LastIndexOf(lines, first))).ToArray();
+                string[] lines = File.Exists(log) ? File.ReadAllLines(log).Skip(logged).ToArray() : new string[0];
+                int at = Array.LastIndexOf(lines, first);
+                received = at < 0 ? new string[0] : lines.Skip(at).ToArray();
             }
             return received;
         }

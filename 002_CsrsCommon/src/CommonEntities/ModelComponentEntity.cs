@@ -9,7 +9,13 @@ namespace Csrs.Common.CommonEntities
         FE,
         DK,
         // Members the LDCS input derivation (009) uses.
-        OneFourth, Half, ThreeFourth, Half_Symmetry, MultiModel, Full
+        OneFourth, Half, ThreeFourth, Half_Symmetry, MultiModel, Full,
+        // The tank loads (longitudinal block) models the loads screens tell apart: the whole
+        // block, and its mid-forward, aft-mid and both-ends variants.
+        LCF,
+        LCFMF,
+        LCFAM,
+        LCFMFAM
     }
 
     /// <summary>

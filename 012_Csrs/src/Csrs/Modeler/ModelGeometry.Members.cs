@@ -171,5 +171,59 @@ namespace Csrs.Modeler
             center = At(bisectingAngle, toCenter);
         }
         #endregion
+
+        /// <summary>
+        /// The ids of the other geometries that meet this one at one of its nodes (the selection
+        /// manager asks before it connects or deletes attached geometries).
+        /// </summary>
+        internal List<int> AttachedGeom =>
+            ParentSection == null ? new List<int>() :
+            NodeList.Values.SelectMany(p => p).Distinct()
+                .SelectMany(node => ParentSection.GetGeometryIdsOfNode(node))
+                .Where(id => id != GeometryID).Distinct().ToList();
+
+        /// <summary>Another geometry meets this one at one of its nodes.</summary>
+        internal bool GetAttachedGeometries() => AttachedGeom.Count > 0;
+
+        /// <summary>The geometry runs through more than one segment (a segment of it can be deleted on its own).</summary>
+        internal bool CheckIfPolyline() => CurveList.Count > 1;
+
+        /// <summary>A geometry is a composite of its segments already, so a single line needs no conversion before it is connected.</summary>
+        internal void ConvertFromLineToPolyline()
+        {
+        }
+
+        /// <summary>For each segment, the segments of the geometry it shares a node with (a fillet joins two of these).</summary>
+        internal Dictionary<int, List<int>> m_connectionList =>
+            NodeList.ToDictionary(p => p.Key,
+                p => NodeList.Where(q => q.Key != p.Key && q.Value.Intersect(p.Value).Any()).Select(q => q.Key).ToList());
+
+        /// <summary>Shows or hides the geometry's nodes in their layer colour.</summary>
+        internal void ShowPoint(bool show)
+        {
+            foreach (var node in OwnNodes())
+            {
+                node.Visible = show;
+                node.ColorMethod = colorMethodType.byLayer;
+            }
+        }
+
+        /// <summary>Shows the geometry's nodes in red (the operation on them failed) or back in their layer colour.</summary>
+        internal void ShowPointInRed(bool red)
+        {
+            foreach (var node in OwnNodes())
+            {
+                node.Color = System.Drawing.Color.Red;
+                node.ColorMethod = red ? colorMethodType.byEntity : colorMethodType.byLayer;
+            }
+        }
+
+        private IEnumerable<CsrsPoint> OwnNodes() =>
+            ParentSection == null ? Enumerable.Empty<CsrsPoint>() :
+            NodeList.Values.SelectMany(p => p).Distinct().Where(id => ParentSection.NodeList.ContainsKey(id)).Select(id => ParentSection.NodeList[id]);
+
+        /// <summary>The node ids of each segment, in the order of the segments.</summary>
+        internal List<List<int>> SegmentArrayDimensionPointMap =>
+            CurveList.Select(c => NodeList.TryGetValue((int)(((Entity)c).EntityData ?? -1), out var nodes) ? nodes : new List<int>()).ToList();
     }
 }
