@@ -217,5 +217,35 @@ namespace Csrs.Tests
             manager.ProcessMidHoldInformation(out bh, out bib, out hhpl);
             Assert.Equal(23.5, bh, 9);
         }
+
+        [Fact]
+        public void CorrosionAdditionOfTheStrakesOfASection()
+        {
+            NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 5;
+            var sideShell = Strake(StrakeTypes.SideShell, 16000, 16000, 2000, 12000);
+            sideShell.StrakeID.Value = 1;
+            sideShell.StrakeName.Value = "AA1";
+            sideShell.Thickness.Value = 15;
+            var kittyCorner = Strake(StrakeTypes.INTERMEDIATE_TANK_KITTY_CORNER, 14000, 16000, 12000, 14000);
+            kittyCorner.StrakeID.Value = 2;
+            kittyCorner.StrakeName.Value = "AA2";
+            kittyCorner.Thickness.Value = 12;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { sideShell, kittyCorner };
+
+            manager.ProcessCorrosionAddition(section);
+
+            // An AA/SS strake takes a fixed 0.5 mm, deducted from its gross thickness; a kitty
+            // corner strake takes none, whatever its name.
+            var results = Csrs.DataModel.Entities.LocalScantlingResultsModel.Instance.LSStrakes;
+            Assert.Equal(2, results.Count);
+            Assert.Equal(0.5, results.Single(r => r.StrakeID.Value == 1).CorrosionAddition.Value, 9);
+            Assert.Equal(14.5, results.Single(r => r.StrakeID.Value == 1).TnetOff.Value, 9);
+            Assert.Equal(0.5, sideShell.CorrosionAddition.Value, 9);
+            Assert.Equal(0.0, results.Single(r => r.StrakeID.Value == 2).CorrosionAddition.Value, 9);
+            Assert.Equal(12.0, results.Single(r => r.StrakeID.Value == 2).TnetOff.Value, 9);
+        }
     }
 }
