@@ -79,7 +79,7 @@ namespace Csrs.Common
             return ShowMessageBox(caption, message, msgButton, msgIcon, owner);
         }
 
-        public MessageBoxResult ShowDialog(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null)
+        public MessageBoxResult ShowDialog(string caption, string message, MessageBoxButton msgButton = MessageBoxButton.OK, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null)
         {
             return ShowMessageBox(caption, message, msgButton, msgIcon, owner);
         }

@@ -1,4 +1,7 @@
 using System;
+using System.Configuration;
+using System.Linq;
+using System.Windows;
 using Csrs.Common.CommonEntities.Enumeration;
 using Microsoft.Practices.Prism.Logging;
 
@@ -113,6 +116,39 @@ namespace Csrs.Common
             {
                 CsrsFrameworkHelper.Log(message, category, priority);
             }
+        }
+    }
+
+    /// <summary>
+    /// The log the shell writes its timings to; Clear empties the log file for the next project.
+    /// </summary>
+    public static class LogService
+    {
+        public static void Log(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        public static void Clear()
+        {
+            foreach (log4net.Appender.FileAppender appender in log4net.LogManager.GetRepository().GetAppenders().OfType<log4net.Appender.FileAppender>())
+            {
+                appender.AppendToFile = false;
+                appender.ActivateOptions();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Logs an exception and shows its message to the user.
+    /// </summary>
+    public static class ExceptionHandling
+    {
+        public static void LogAndShowException(Exception exception, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(exception, category, priority);
+            UnityInitializer.GetContainer().Resolve<IDialogService>().ShowMessageBox(ConfigurationManager.AppSettings["ApplicationName"], exception.Message,
+                MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 

@@ -12,6 +12,23 @@ namespace Csrs.Common
     /// </summary>
     public partial class NavigationMediator
     {
+        public List<Selection> Breadcrumb { get; } = new List<Selection>();
+
+        public void AddBreadcrumb(string moduleName, string viewName, object args)
+        {
+            Breadcrumb.Add(new Selection { ModuleName = moduleName, ViewName = viewName, EntityKey = args });
+        }
+
+        public void ClearBreadcrumb()
+        {
+            Breadcrumb.Clear();
+        }
+
+        public void ClearHistory()
+        {
+            m_prevContext = null;
+        }
+
         public string PreviousModuleName
         {
             get { return m_prevModule; }

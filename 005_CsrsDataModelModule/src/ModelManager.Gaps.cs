@@ -19,6 +19,18 @@ namespace Csrs.DataModelModule
     /// </summary>
     public partial class ModelManager
     {
+        /// <summary>The container the project's Root is registered in.</summary>
+        public static global::Unity.IUnityContainer RootContainer => CsrsFrameworkHelper.UnityContainer;
+
+        /// <summary>True while the shell undoes (redoes) a change, so model code tells it from an edit.</summary>
+        public static bool IsUndoInProcess, IsRedoInProcess;
+
+        public static bool IsModelChanged => HasChanges();
+
+        public static void Undo() => Csrs.Common.Undo.UndoManager.Undo();
+
+        public static void Redo() => Csrs.Common.Undo.UndoManager.Redo();
+
         /// <summary>The section of the id (the pieces call this lookup under several names; GetSectionModel does the work).</summary>
         public static SectionModel GetSection(int secID) => GetSectionModel(secID);
         public static SectionModel GetSectionById(int secID) => GetSectionModel(secID);

@@ -151,4 +151,15 @@ namespace Csrs.Common.Base
             RaisePropertyChanged(propertyName);
         }
     }
+
+    /// <summary>
+    /// The container the modules register their services in.
+    /// </summary>
+    public static class ModuleContainer
+    {
+        public static IUnityContainer Container
+        {
+            get { return UnityInitializer.GetContainer(); }
+        }
+    }
 }

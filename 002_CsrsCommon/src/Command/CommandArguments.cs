@@ -25,5 +25,11 @@ namespace Csrs.Common.Command
         /// Object that hold information about view
         /// </summary>
         public object Tag { get; set; }
+
+        /// <summary>Adds an argument: a string names the region, a Uri the view.</summary>
+        public void AddArgs(object arg)
+        {
+            if (arg is Uri) ViewUri = (Uri)arg; else RegionName = (string)arg;
+        }
     }
 }

@@ -10,5 +10,7 @@ namespace Csrs.Common.Command
         }
 
         public string Action { get; set; }
+
+        public void SetProps(string action) { Action = action; }
     }
 }

@@ -93,6 +93,9 @@ namespace Csrs.Common.EventAggregator
         }
 
         public int NavPaneIndex { get; set; } 
+
+        /// <summary>The view the navigation pane asks for.</summary>
+        public string ViewToLoad { get; set; }
         #endregion
     }
     #endregion
@@ -380,6 +383,10 @@ namespace Csrs.Common.EventAggregator
         public string ViewPortAction { get; set; }
 
         public DisplayModes ViewPortMode { get; set; }
+
+        public void SetAction(string action) { ViewPortAction = action; }
+
+        public void SetDisplayModes(DisplayModes modes) { ViewPortMode = modes; }
     }
 
     public class DimensionActionEventArgs
@@ -514,6 +521,10 @@ namespace Csrs.Common.EventAggregator
         public bool IsOutputSelected { get; set; }
         /// <summary>Modeller entries shown in the ribbon menu.</summary>
         public bool IsModellerVisible { get; set; }
+        /// <summary>Labels shown in the ribbon menu, and the database load and save items.</summary>
+        public System.Collections.Generic.Dictionary<EnumLabelOptions, bool> LabelVisibilityDictionary { get; set; }
+        public bool LoadFromDBEnable { get; set; }
+        public bool SaveToDBEnabled { get; set; }
     }
 
     public class RibbonMenuHideEventArgs
@@ -530,6 +541,10 @@ namespace Csrs.Common.EventAggregator
         public bool IsHideNodeSelected { get; set; }
         public bool IsHideSeamSelected { get; set; }
         public bool IsHideStiffenerSelected { get; set; }
+
+        public void SetIsHideNodeSelected(bool value) { IsHideNodeSelected = value; }
+        public void SetIsHideSeamSelected(bool value) { IsHideSeamSelected = value; }
+        public void SetIshideStiffenerSelected(bool value) { IsHideStiffenerSelected = value; }
     }
 
     public class PrintEventArgs
@@ -545,6 +560,10 @@ namespace Csrs.Common.EventAggregator
         /// <summary>Other names the navigation views use for IsPrintOptionsEnabled.</summary>
         public bool Enable { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
         public bool EnablePrintOptions { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
+        public bool EnableOptionMenu { get => IsPrintOptionsEnabled; set => IsPrintOptionsEnabled = value; }
+
+        /// <summary>The reports menu is enabled with the print options.</summary>
+        public bool EnableReportMenu { get; set; }
 
         /// <summary>True when the print options are for the current tab.</summary>
         public bool CurrentTab { get; set; }

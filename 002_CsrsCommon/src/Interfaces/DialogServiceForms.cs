@@ -12,5 +12,8 @@ namespace Csrs.Common
 
         public static MessageBoxResult DisplayMessage(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon)
             => dialogService.ShowMessageBox(caption, message, msgButton, msgIcon);
+
+        public static bool? ConfirmationRibbon(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
+            => dialogService.IsConfirmed(caption, message, msgButton);
     }
 }

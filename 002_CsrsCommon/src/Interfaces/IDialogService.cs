@@ -14,7 +14,7 @@ namespace Csrs.Common
 
         MessageBoxResult Show(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null);
 
-        MessageBoxResult ShowDialog(string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null);
+        MessageBoxResult ShowDialog(string caption, string message, MessageBoxButton msgButton = MessageBoxButton.OK, MessageBoxImage msgIcon = MessageBoxImage.None, Window owner = null);
 
         /// <summary>
         /// Asks a question: true for Yes/OK, false for No, null for Cancel of YesNoCancel.

@@ -125,6 +125,16 @@ namespace Csrs.Common.Interfaces
         Selection CurrentTask { get; }
 
         bool NavigateToTask(CsrsModule module, CsrsTask task, object args);
+
+        /// <summary>The trail of module and view the shell navigated through.</summary>
+        System.Collections.Generic.List<Selection> Breadcrumb { get; }
+
+        void AddBreadcrumb(string moduleName, string viewName, object args);
+
+        void ClearBreadcrumb();
+
+        /// <summary>Forgets the previous module and task.</summary>
+        void ClearHistory();
     }
 
     /// <summary>

@@ -56,4 +56,16 @@ namespace Csrs.Common.Interfaces
 
         public static object GetEnumerationResources(this IResourceProvider provider, string key) => provider.Resolve(key);
     }
+
+    /// <summary>
+    /// The localized texts of enumeration values, read through a resource provider.
+    /// </summary>
+    public class LocalizeDictionary
+    {
+        public static LocalizeDictionary Instance { get; } = new LocalizeDictionary();
+
+        public void SetResourceFile(IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
+
+        public object GetLocalizedObject(IResourceProvider provider, string key) => provider.Resolve(key);
+    }
 }

@@ -260,7 +260,7 @@ namespace Csrs.UserInterface.ViewModels
         {
             // This runs on a thread-pool thread, not the UI thread. Whatever DataModule.AutoSave
             // touches must tolerate that.
-            DataModule.GetInstance().AutoSave();
+            Csrs.DataModelModule.ModelManager.SaveTempProject();
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Csrs.UserInterface.ViewModels
             // fails to load is not saved. A null theme throws at ToString.
             UserPreferenceService.UserPreferences.ApplicationTheme = theme.ToString();
             // The preferences are written on every theme change, not only at exit.
-            UserPreferenceService.Instance.SaveUserPreferences();
+            UserPreferenceService.Save();
         }
 
         /// <summary>

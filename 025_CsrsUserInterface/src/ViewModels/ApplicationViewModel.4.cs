@@ -63,7 +63,7 @@ namespace Csrs.UserInterface.ViewModels
                 {
                     string strCaption = Resources.ReadOnlyProject;
                     string strMsg = "Contoso CSR FEA";
-                    bool? dialogResult = m_dialogService.ShowDialog(strMsg, strCaption);
+                    var dialogResult = m_dialogService.ShowDialog(strMsg, strCaption);
                     return;
                 }
                 var fileExtension = Path.GetExtension(openFileDialog.FileName);
@@ -136,7 +136,7 @@ namespace Csrs.UserInterface.ViewModels
                     // A local-area model shows the local FE layer and boundary conditions and
                     // hides the ship FE, reports and miscellaneous layers. Any other model type,
                     // or no loaded model state, gets the opposite set.
-                    if (RootModelState != null && RootModelState.ModelTree.Type == ModelType.LocalArea)
+                    if (IsLocalFEModel)
                     {
                         feModelLayer.Visibility = Visibility.Collapsed;
                         feModelLocalLayer.Visibility = Visibility.Visible;
@@ -184,7 +184,7 @@ namespace Csrs.UserInterface.ViewModels
                 var miscLayer = layers.First(v => v.Header.ToString().ToLower().Contains("miscellaneous"));
                 // The same visibility rule as in OpenFile, used after Save As and on the way to
                 // the home page.
-                bool isLocalModel = RootModelState != null && RootModelState.ModelTree.Type == ModelType.LocalArea;
+                bool isLocalModel = IsLocalFEModel;
                 feModelLayer.Visibility = isLocalModel ? Visibility.Collapsed : Visibility.Visible;
                 feModelLocalLayer.Visibility = isLocalModel ? Visibility.Visible : Visibility.Collapsed;
                 boundaryCondition.Visibility = isLocalModel ? Visibility.Visible : Visibility.Collapsed;
@@ -316,7 +316,7 @@ namespace Csrs.UserInterface.ViewModels
         /// <param name="category"> logging level </param>
         public void SetLogingLevel(Category category)
         {
-            LoggingService.Instance.SaveLoggingLevel(category);
+            Logger.LogConfigurator.SetLogLevel(category == Category.Exception ? "ERROR" : category.ToString().ToUpperInvariant());
         }
         /// <summary>
         /// Save function
@@ -348,7 +348,7 @@ namespace Csrs.UserInterface.ViewModels
                     // 'Hull1.
                     string message = "'" + Path.GetFileNameWithoutExtension(FileName) + strMsg;
                     var strCaption = Resources.SaveTitle;
-                    bool? callResult = m_dialogService.ShowDialog(strCaption, message, MessageBoxButton.YesNoCancel);
+                    bool? callResult = m_dialogService.IsConfirmed(strCaption, message, MessageBoxButton.YesNoCancel);
                     // Only a Yes answer overrides. No, Cancel or a closed dialog leave the failed
                     // save as is.
                     if (callResult == true)
@@ -377,7 +377,7 @@ namespace Csrs.UserInterface.ViewModels
                 saveFileDialog.Filter = "csrh2 files (*.csrh2)|*.csrh2|All files (*.*)|*.*";
                 // The dialog proposes the model name as the file name. This needs a loaded
                 // RootModelState.
-                saveFileDialog.FileName = RootModelState.ModelTree.Name;
+                saveFileDialog.FileName = CurrentOpenProject;
                 if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // The database is written to the new path before FileName and the header
@@ -511,7 +511,7 @@ namespace Csrs.UserInterface.ViewModels
             // Every other singleton registered as object or IViewModel is disposed and dropped
             // from the container, so the next project gets new view models. This instance is
             // skipped because it is the one running the reset.
-            foreach (var item in currentContainer.Registrations.Where(p => p.LifetimeManagerType == typeof(ContainerControlledLifetimeManager)))
+            foreach (var item in currentContainer.Registrations.Where(p => p.LifetimeManager is ContainerControlledLifetimeManager))
             {
                 if (item.RegisteredType == typeof(object) || item.RegisteredType == typeof(IViewModel))
                 {
@@ -540,7 +540,7 @@ namespace Csrs.UserInterface.ViewModels
             this.m_navMediator.ClearBreadcrumb();
             BreakComplexReferences();
             // The map is rebuilt in plane 1 mode after the old references are broken.
-            CreateNewMapInstance(ShipModeTypes.ShipModePlane1);
+            CreateNewMapInstance(ShipModeTypes.None);
         }
 
         /// <summary>

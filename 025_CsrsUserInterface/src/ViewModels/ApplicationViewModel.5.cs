@@ -104,7 +104,7 @@ namespace Csrs.UserInterface.ViewModels
             // The prompt needs all three: an open project, unsaved model changes and a non-empty
             // project name. If any is missing, the method returns true and the exit goes ahead
             // without asking.
-            if (!string.IsNullOrEmpty(ApplicationService.CurrentOpenProject) && ModelManager.IsModelChanged && !string.IsNullOrEmpty(model.Project.ProjectManagementData.ProjectName))
+            if (!string.IsNullOrEmpty(ApplicationService.CurrentOpenProject) && ModelManager.IsModelChanged && !string.IsNullOrEmpty(model.ProjectModel.ProjectName.Value))
             {
                 // The prefix comes from NavigationBarTitle, which returns a header only for a
                 // HeaderedContentControl. For a string key such as "ExitContent" it yields null,
@@ -148,7 +148,7 @@ namespace Csrs.UserInterface.ViewModels
         public bool ProjectModelIsValid()
         {
             var model = ModelManager.RootContainer.Resolve<Root>("Root");
-            var invalidList = model.Project.ModelIntegrityCheck(true);
+            var invalidList = Csrs.Common.Validation.ValidationManager.ErrorList.Count > 0 ? Csrs.Common.Validation.ValidationManager.ErrorList : null;
 
             // ModelIntegrityCheck reports a valid model as null. Any returned list, even an empty
             // one, counts as invalid.
@@ -188,7 +188,7 @@ namespace Csrs.UserInterface.ViewModels
             return module;
         }
 
-        private static bool LoadProjectInNewInstance(string projectFileName)
+        internal static bool LoadProjectInNewInstance(string projectFileName)
         {
             // Element 0 of the command-line arguments is the running executable's own path, so the
             // same program is started again.
@@ -390,7 +390,7 @@ namespace Csrs.UserInterface.ViewModels
             catch (Exception ex)
             {
                 ExceptionHandling.LogAndShowException(ex, EnumCategory.Error, EnumPriority.High);
-                ShowMessage(null, "GE0225", EnumMessageBoxButton.Ok, EnumMessageBoxImage.Error);
+                ShowMessage(null, "GE0225", EnumMessageBoxButton.OK, EnumMessageBoxImage.Error);
             }
             finally
             {
@@ -470,7 +470,7 @@ namespace Csrs.UserInterface.ViewModels
                 case "2":
                     // Local FE models use their own module. A null FEModel goes to the global FE
                     // module.
-                    if (ModelManager.FEModel != null && ModelManager.FEModel.ModelData.ModelType == ModelType.LocalModel)
+                    if (IsFEModelLoaded && IsLocalFEModel)
                     {
                         m_navMediator.Navigate("FELocalModelModule", "FEMView", null);
                         return;
@@ -498,14 +498,14 @@ namespace Csrs.UserInterface.ViewModels
                     // Reports and miscellaneous are available only for a loaded global model.
                     // Otherwise break leaves the switch without navigating, with the history
                     // already cleared.
-                    if (ModelManager.FEModel == null || ModelManager.FEModel.ModelData.ModelType == ModelType.LocalModel)
+                    if (!IsFEModelLoaded || IsLocalFEModel)
                     {
                         break;
                     }
                     m_navMediator.Navigate("ReportUIModule", "ReportBasicDataSelectionView", null);
                     return;
                 case "8":
-                    if (ModelManager.FEModel == null || ModelManager.FEModel.ModelData.ModelType == ModelType.LocalModel)
+                    if (!IsFEModelLoaded || IsLocalFEModel)
                     {
                         break;
                     }
@@ -516,7 +516,7 @@ namespace Csrs.UserInterface.ViewModels
                     return;
                 case "0":
                     // Enforcing boundary conditions is offered only for a loaded local model.
-                    if (ModelManager.FEModel == null || ModelManager.FEModel.ModelData.ModelType != ModelType.LocalModel)
+                    if (!IsFEModelLoaded || !IsLocalFEModel)
                     {
                         break;
                     }

@@ -239,104 +239,104 @@ namespace Csrs.UserInterface.ViewModels
             // ORed in here too, or its state is dropped whenever another toggle fires.
             if (ShowNodeIDs)
             {
-                displayModes = displayModes | DisplayModes.showNodes;
+                displayModes = displayModes | DisplayModes.GeometryIDs;
             }
 
             if (ShowStrakeLabels)
             {
-                displayModes = displayModes | DisplayModes.showStrakeLabels;
+                displayModes = displayModes | DisplayModes.StrakeLabels;
             }
 
             if (ShowStrakeIDs)
             {
-                displayModes = displayModes | DisplayModes.showStrakeIDs;
+                displayModes = displayModes | DisplayModes.StrakeIDs;
             }
 
             if (ShowStrakeMaterial)
             {
-                displayModes = displayModes | DisplayModes.showStrakeMaterial;
+                displayModes = displayModes | DisplayModes.StrakeMaterials;
             }
 
             if (ShowStrakeThickness)
             {
-                displayModes = displayModes | DisplayModes.showStrakeThickness;
+                displayModes = displayModes | DisplayModes.StrakeThickness;
             }
             if (ShowStrakeDimension)
             {
-                displayModes = displayModes | DisplayModes.showStrakeDimension;
+                displayModes = displayModes | DisplayModes.StrakeDimension;
             }
 
             if (ShowStiffenerLabels)
             {
-                displayModes = displayModes | DisplayModes.showStiffenerLables;
+                displayModes = displayModes | DisplayModes.StiffenerLabels;
             }
 
             if (ShowStiffenerIDs)
             {
-                displayModes = displayModes | DisplayModes.showStiffenerIDs;
+                displayModes = displayModes | DisplayModes.StiffenerIDs;
             }
 
             if (ShowStiffenerMaterial)
             {
-                displayModes = displayModes | DisplayModes.showStiffenerMaterial;
+                displayModes = displayModes | DisplayModes.StiffenerMaterials;
             }
             if (ShowStiffenerProfile)
             {
-                displayModes = displayModes | DisplayModes.showStiffenerProfile;
+                displayModes = displayModes | DisplayModes.StiffenerProfiles;
             }
             if (ShowEppLabels)
             {
-                displayModes = displayModes | DisplayModes.showEPPLables;
+                displayModes = displayModes | DisplayModes.EppLabels;
             }
 
             if (ShowEppIDs)
             {
-                displayModes = displayModes | DisplayModes.showEPPIDs;
+                displayModes = displayModes | DisplayModes.EppIDs;
             }
 
             if (ShowEppDimension)
             {
-                displayModes = displayModes | DisplayModes.showEppDimension;
+                displayModes = displayModes | DisplayModes.EPPDimension;
             }
 
             if (ShowCorrosionLabels)
             {
-                displayModes = displayModes | DisplayModes.showCorrosionLables;
+                displayModes = displayModes | DisplayModes.CorrosionLabels;
             }
             if (ShowStiffenerCorrosion)
             {
-                displayModes = displayModes | DisplayModes.showStiffenerCorrosion;
+                displayModes = displayModes | DisplayModes.StiffenerCorrosion;
             }
 
             if (ShowStrakeCorrosion)
             {
-                displayModes = displayModes | DisplayModes.showStrakeCorrosion;
+                displayModes = displayModes | DisplayModes.StrakeCorrosion;
             }
 
             // This flag comes from IsOriginVisible, not ShowOrigin. The Origin case above uses
             // ShowOrigin for the action string, so the two values can differ.
             if (IsOriginVisible)
             {
-                displayModes = displayModes | DisplayModes.showOrigin;
+                displayModes = displayModes | DisplayModes.Origin;
             }
 
             if (ShowStarBoardSide)
             {
-                displayModes = displayModes | DisplayModes.showStarBoardSide;
+                displayModes = displayModes | DisplayModes.StarBoardSide;
             }
             if (HideNodes)
             {
-                displayModes = displayModes | DisplayModes.hideNodes;
+                displayModes = displayModes | DisplayModes.HideNodes;
             }
 
             if (HideSeams)
             {
-                displayModes = displayModes | DisplayModes.hideSeams;
+                displayModes = displayModes | DisplayModes.HideSeams;
             }
 
             if (HideStiffeners)
             {
-                displayModes = displayModes | DisplayModes.hideStiffeners;
+                displayModes = displayModes | DisplayModes.HideStiffeners;
             }
 
             viewportActionEventArgs.SetAction(arg);

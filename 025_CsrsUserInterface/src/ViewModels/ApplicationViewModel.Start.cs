@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.IO;
@@ -7,13 +8,20 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Windows.Media;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Services;
+using Csrs.Common.Command;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.CustomControls;
+using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.Regions;
 
 namespace Csrs.UserInterface.ViewModels
@@ -31,33 +39,12 @@ namespace Csrs.UserInterface.ViewModels
         private bool isActive;
 
         /// <summary>
-        /// Calls a static member of the data model module's ModelManager, which holds the project
-        /// (create, open, save, autosave, unsaved changes). It is reached by name, as the
-        /// bootstrapper reaches the Csrs.Common services, because the module's build does not
-        /// contain it yet; a missing ModelManager fails here with TypeLoadException.
-        /// </summary>
-        private static object CallModelManager(string method, params object[] args)
-        {
-            Type modelManager = Type.GetType("Csrs.DataModelModule.ModelManager, Csrs.DataModelModule", true);
-            try
-            {
-                return modelManager.GetMethod(method, BindingFlags.Public | BindingFlags.Static, null, args.Select(a => a.GetType()).ToArray(), null)
-                    .Invoke(null, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
-        }
-
-        /// <summary>
         /// Creates an empty project (the data model publishes ProjectEvent, which resets the
         /// services) and shows the application view in place of the welcome page.
         /// </summary>
         public void CreateNewProject()
         {
-            CallModelManager("CreateProject");
+            ModelManager.CreateProject();
             m_filename = null;
             IsProjectLoaded = isActive = true;
             ShowProjectView(null);
@@ -69,7 +56,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         public bool LoadProject(string projectFile)
         {
-            if (CallModelManager("LoadExistingProject", projectFile) == null)
+            if (ModelManager.LoadExistingProject(projectFile) == null)
             {
                 return false;
             }
@@ -85,7 +72,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         public bool CanCloseApplication()
         {
-            return !IsProjectLoaded || !(bool)CallModelManager("HasChanges");
+            return !IsModify;
         }
 
         /// <summary>
@@ -151,9 +138,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         private string GetStringResource(string key)
         {
-            IResourceProvider resourceProvider = UnityInitializer.GetContainer().Resolve<IResourceProvider>();
-            resourceProvider.Initialize("Csrs.Resources.Application");
-            return resourceProvider.GetString(key) ?? key;
+            return Resources.Text(key);
         }
 
         private bool DisplayMessage(string caption, string messageText)
@@ -182,38 +167,6 @@ namespace Csrs.UserInterface.ViewModels
         private void OpenNewProject(object arg)
         {
             NewProject(arg);
-        }
-
-        /// <summary>
-        /// Asks for a project file and opens it; read-only files and other extensions are refused.
-        /// </summary>
-        public void OpenFile(object arg)
-        {
-            System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
-            openFileDialog.Filter = string.Format("Project files (*{0})|*{0}|All files (*.*)|*.*", m_FileExtension);
-            if (openFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
-            {
-                return;
-            }
-            if (IsProjectReadOnly(openFileDialog.FileName))
-            {
-                DisplayMessage(AppWindowTitle, GetStringResource("ReadOnlyProject"));
-                return;
-            }
-            if (Path.GetExtension(openFileDialog.FileName) != m_FileExtension)
-            {
-                DisplayMessage(AppWindowTitle, "Only " + m_FileExtension + " project files can be opened.");
-                return;
-            }
-            if (!IsActiveProject() || !ShowDeactivationMessageInRecentProj())
-            {
-                RecentProjectHandler(openFileDialog.FileName);
-            }
-        }
-
-        public bool CanOpenFile(object obj)
-        {
-            return true;
         }
 
         /// <summary>
@@ -259,151 +212,13 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         private void OpenRecoveredFile(string autoSaveFile)
         {
-            if (CallModelManager("LoadExistingProject", autoSaveFile) == null)
+            if (ModelManager.LoadExistingProject(autoSaveFile) == null)
             {
                 DisplayMessage(GetStringResource("RecoveredPjtTitle"), GetStringResource("RecentPjtError"));
                 return;
             }
             IsProjectLoaded = isActive = true;
             RegionManager.RequestNavigate("ApplicationRegion", new Uri("ApplicationView", UriKind.Relative));
-        }
-
-        public override void Save(object arg)
-        {
-            if (IsProjectLoaded && !(bool)CallModelManager("SaveProject"))
-            {
-                DisplayMessage(AppWindowTitle, "The project could not be saved.");
-            }
-        }
-
-        /// <summary>
-        /// Writes the open project to a file the user picks, which then becomes the open project.
-        /// </summary>
-        public override void SaveAs(object arg)
-        {
-            if (!IsProjectLoaded)
-            {
-                return;
-            }
-            System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-            saveFileDialog.Filter = string.Format("Project files (*{0})|*{0}|All files (*.*)|*.*", m_FileExtension);
-            saveFileDialog.FileName = Path.GetFileNameWithoutExtension(m_filename ?? string.Empty);
-            if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-            {
-                UnityInitializer.GetContainer().Resolve<ISqliteDbManager>("SqliteDBManager").SaveToCsrheFile(saveFileDialog.FileName);
-                m_filename = saveFileDialog.FileName;
-                RecentProjectService.Save(Path.GetFileNameWithoutExtension(m_filename), m_filename);
-                SetApplicationName(m_filename);
-            }
-        }
-
-        /// <summary>
-        /// Autosave tick: a save still running makes the tick do nothing.
-        /// </summary>
-        private void AutoSave(object sender, EventArgs e)
-        {
-            if (!sm_InProgress && !autoSaveWorker.IsBusy)
-            {
-                sm_InProgress = true;
-                autoSaveWorker.RunWorkerAsync();
-            }
-        }
-
-        /// <summary>
-        /// Writes the open project to its "~" autosave copy next to the project file.
-        /// </summary>
-        private void bw_DoWork(object sender, DoWorkEventArgs e)
-        {
-            if (IsProjectLoaded)
-            {
-                CallModelManager("SaveTempProject");
-            }
-        }
-
-        private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            sm_InProgress = false;
-        }
-
-        public void Exit(object arg)
-        {
-            // Closing the shell runs the unsaved-changes check (Shell_Closing).
-            Application.Current.Shutdown();
-        }
-
-        public bool CanExit(object obj)
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// Closes the open project (after the unsaved-changes check) and shows the welcome page.
-        /// </summary>
-        public void OpenHomePage()
-        {
-            if (IsActiveProject() && ShowDeactivationMessageInRecentProj())
-            {
-                return;
-            }
-            IsProjectLoaded = isActive = false;
-            SetApplicationName(null);
-            RegionManager.RequestNavigate("ApplicationRegion", new Uri("WelcomeView", UriKind.Relative));
-            m_eventAggregator.GetEvent<HomeEvent>().Publish(m_filename);
-            m_eventAggregator.GetEvent<SaveEnableEvent>().Publish(false);
-            m_filename = null;
-            OnPropertyChanged("RecentProjects");
-        }
-
-        public bool CanOpenHomePage()
-        {
-            return true;
-        }
-
-        public void OpenAboutWindow()
-        {
-            new AboutWindow(Application.Current.MainWindow).ShowDialog();
-        }
-
-        public bool CanOpenAboutWindow()
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// No user manual ships with the program.
-        /// </summary>
-        public void OpenUserManual()
-        {
-        }
-
-        public bool CanOpenUserManual()
-        {
-            return true;
-        }
-
-        public void OpenColorConvention()
-        {
-            ShowRegisteredWindow("ColorConventionView");
-        }
-
-        public bool CanOpenColorConvention()
-        {
-            return true;
-        }
-
-        public void OpenUserPreference()
-        {
-            ShowRegisteredWindow("UserPreferenceView");
-        }
-
-        public bool CanOpenUserPreference()
-        {
-            return true;
-        }
-
-        public void CheckMeshQuality()
-        {
-            ShowRegisteredWindow("CheckMeshQualityView");
         }
 
         /// <summary>
@@ -416,95 +231,6 @@ namespace Csrs.UserInterface.ViewModels
             {
                 container.Resolve<Window>(name).ShowDialog();
             }
-        }
-
-        /// <summary>
-        /// Picks the folder new projects are created in (the user preference ProjectPath).
-        /// </summary>
-        public void BrowseFile()
-        {
-            System.Windows.Forms.FolderBrowserDialog folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
-            if (folderBrowser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-            {
-                UserPreferenceService.UserPreferences.ProjectPath = folderBrowser.SelectedPath;
-                UserPreferenceService.Save();
-            }
-        }
-
-        public bool CanBrowseFile()
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// Prints the view shown in the main content region.
-        /// </summary>
-        public void Print()
-        {
-            Visual view = RegionManager.Regions.ContainsRegionWithName("MainContentRegion")
-                ? RegionManager.Regions["MainContentRegion"].ActiveViews.OfType<Visual>().FirstOrDefault() : null;
-            if (view == null)
-            {
-                return;
-            }
-            PrintDialog printDialog = new PrintDialog();
-            if (printDialog.ShowDialog() == true)
-            {
-                printDialog.PrintVisual(view, AppWindowTitle);
-            }
-        }
-
-        public bool CanPrint()
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// Module keys of the navigation bar: "1" to "9" and "0"; any other key opens basic data.
-        /// </summary>
-        public void Navigate(object key)
-        {
-            string[] modules = { "EnforceBoundaryConditionsModule", "BasicDataModule", "FEModelModule", "LoadsModule", "SolutionModule",
-                "StrengthAssessmentModule", "FatigueAssessmentModule", "ReportUIModule", "MiscellaneousModule", "HelpModule" };
-            int index;
-            m_navMediator.SelectModule(int.TryParse(Convert.ToString(key), out index) && index >= 0 && index <= 9 ? modules[index] : modules[1]);
-        }
-
-        public bool CanNavigate(object key)
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// The log menu: "Error", "Warn", "Info" or "Debug" sets the logging level.
-        /// </summary>
-        public void SetLog(object arg)
-        {
-            string level = arg as string;
-            if (level == "Error" || level == "Warn" || level == "Info" || level == "Debug")
-            {
-                Logger.LogConfigurator.SetLogLevel(level.ToUpperInvariant());
-            }
-        }
-
-        public bool CanExecuteLog(object obj)
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// Applies a theme and keeps it in the user preferences for the next start.
-        /// </summary>
-        public void ApplyTheme(object theme)
-        {
-            (Application.Current as CsrsApplication).ApplyTheme(theme.ToString());
-            UserPreferenceService.UserPreferences.ApplicationTheme = theme.ToString();
-            UserPreferenceService.Save();
-        }
-
-        public bool CanApplyTheme(object theme)
-        {
-            return true;
         }
 
         /// <summary>
@@ -530,6 +256,561 @@ namespace Csrs.UserInterface.ViewModels
         private void OnShipModeTypeChangedHandler()
         {
             OnPropertyChanged("AppWindowTitle");
+        }
+        /// <summary>
+        /// The texts of the application resources ("Csrs.Resources.Application") the pieces read;
+        /// the key itself where the resources lack it.
+        /// </summary>
+        private static class Resources
+        {
+            public static string ReadOnlyProject => Text("ReadOnlyProject");
+            public static string OpenPjtTitle => Text("OpenPjtTitle");
+            public static string OpenPjtError => Text("OpenPjtError");
+            public static string SaveTitle => Text("SaveTitle");
+            public static string SaveError => Text("SaveError");
+
+            public static string Text(string key)
+            {
+                IResourceProvider resourceProvider = UnityInitializer.GetContainer().Resolve<IResourceProvider>();
+                resourceProvider.Initialize("Csrs.Resources.Application");
+                return resourceProvider.GetString(key) ?? key;
+            }
+        }
+
+        /// <summary>
+        /// True when the open project has changes not yet saved.
+        /// </summary>
+        public bool IsModify
+        {
+            get { return IsProjectLoaded && ModelManager.HasChanges(); }
+        }
+
+        /// <summary>
+        /// True when a project is open to act on; with confirm, unsaved changes are offered for
+        /// saving first and a cancel answers false.
+        /// </summary>
+        public bool CheckModifyStatus(bool confirm = false)
+        {
+            return IsProjectLoaded && (!confirm || !IsModify || CloseApplication(true));
+        }
+
+        /// <summary>
+        /// The open project's file; null for a new project not saved yet.
+        /// </summary>
+        public string FileName
+        {
+            get { return m_filename; }
+            set { m_filename = value; }
+        }
+
+        private bool SaveCurrentProject()
+        {
+            return ModelManager.SaveProject();
+        }
+
+        private bool SaveOverrideProject()
+        {
+            return ModelManager.SaveOverrideProject();
+        }
+
+        private SaveEventArgs CreateSaveEventArgs()
+        {
+            return new SaveEventArgs();
+        }
+
+        public bool ShowSaveDialogWhenOpen { get; set; }
+
+        private void RefreshViewHeader(string projectFile)
+        {
+            SetApplicationName(projectFile);
+        }
+
+        /// <summary>
+        /// Drops the sketcher callbacks of the closed project's views; this view model adds its own
+        /// again.
+        /// </summary>
+        private void BreakComplexReferences()
+        {
+            m_dimensionCommunicator.Callback.RemoveAll(c => c.Value.Target != this);
+        }
+
+        private void OnNavigatedToView(NavigationContext navigationContext)
+        {
+            base.OnNavigatedTo(navigationContext);
+        }
+
+        public object NavigationItem { get; set; }
+
+        public bool ExpandOutlookBar { get; set; }
+
+        /// <summary>
+        /// Shows the basic data module's page in the navigation pane.
+        /// </summary>
+        private void RePopulateBasicPanePage()
+        {
+            m_navMediator.SelectModule("BasicDataModule");
+        }
+
+        private DelegateCommand<CommandArguments> m_navigationCommand;
+
+        /// <summary>
+        /// Navigates a region to a view (the command arguments name both).
+        /// </summary>
+        public DelegateCommand<CommandArguments> NavigationCommand
+        {
+            get { return m_navigationCommand ?? (m_navigationCommand = new DelegateCommand<CommandArguments>(a => RequestNavigate(a.RegionName, a.ViewUri))); }
+        }
+
+        public CommandArguments ProjectNavigationParameter
+        {
+            get { return NewProjectCmdParam; }
+        }
+
+        public CommandArguments HomeNavigationParameter
+        {
+            get { return HomeCmdParam; }
+        }
+
+        private void NavigateOpenedView()
+        {
+            DeactivateMainContentRegionView();
+        }
+
+        private bool m_showShipModelElements, m_showLocalModelElements, m_showFileElements;
+
+        public bool ShowShipModelElements
+        {
+            get { return m_showShipModelElements; }
+            set { m_showShipModelElements = value; OnPropertyChanged("ShowShipModelElements"); }
+        }
+
+        public bool ShowLocalModelElements
+        {
+            get { return m_showLocalModelElements; }
+            set { m_showLocalModelElements = value; OnPropertyChanged("ShowLocalModelElements"); }
+        }
+
+        public bool ShowFileElements
+        {
+            get { return m_showFileElements; }
+            set { m_showFileElements = value; OnPropertyChanged("ShowFileElements"); }
+        }
+
+        /// <summary>
+        /// Starts the application state afresh in the given mode (no project on the home page).
+        /// </summary>
+        private void CreateNewMapInstance(ShipModeTypes mode)
+        {
+            Csrs.Common.AppContext.Reset(mode);
+        }
+
+        private Window CreateAboutWindow()
+        {
+            return new AboutWindow(Application.Current.MainWindow);
+        }
+
+        private Window CreateColorConventionWindow()
+        {
+            return UnityInitializer.GetContainer().Resolve<Window>("ColorConventionView");
+        }
+
+        private Window GetUserPreferenceView()
+        {
+            return UnityInitializer.GetContainer().Resolve<Window>("UserPreferenceView");
+        }
+
+        /// <summary>
+        /// The folder new projects are created in (the user preference ProjectPath).
+        /// </summary>
+        public string ProjectPath
+        {
+            get { return UserPreferenceService.UserPreferences.ProjectPath; }
+            set
+            {
+                UserPreferenceService.UserPreferences.ProjectPath = value;
+                UserPreferenceService.Save();
+                OnPropertyChanged("ProjectPath");
+            }
+        }
+
+        /// <summary>
+        /// The shell's confirmations (a confirmation window answers through its callback).
+        /// </summary>
+        public InteractionRequest<Confirmation> Confirmation { get; } = new InteractionRequest<Confirmation>();
+
+        public bool IsActivityInLogForReport { get; set; }
+
+        public bool IsActivityInLog { get; set; }
+
+        /// <summary>
+        /// Shows the view the navigation pane asked for in the main content region.
+        /// </summary>
+        private void OnNavigation(string viewToLoad)
+        {
+            RequestNavigate("MainContentRegion", new Uri(viewToLoad, UriKind.Relative));
+        }
+
+        private void SetRibbonMenuVisibilityHandler(RibbonMenuEventArgs args)
+        {
+            IsViewTabVisible = args.IsViewTabVisible;
+            IsLongModelingViewTabItemsVisible = args.IsLongModelingViewTabItemsVisible;
+        }
+
+        public bool IsPrintOptionsEnabled
+        {
+            get { return m_isPrintOptionsEnabled; }
+        }
+
+        public bool IsPrintEnabled
+        {
+            get { return m_isPrintEnabled; }
+        }
+
+        public bool IsImportEnabled
+        {
+            get { return m_isImportEnabled; }
+        }
+
+        private void SetPrintMenuMode(bool enable)
+        {
+            m_isPrintOptionsEnabled = enable;
+            OnPropertyChanged("IsPrintOptionsEnabled");
+        }
+
+        private void SetReportsMenuMode(bool enable)
+        {
+            m_isPrintEnabled = enable;
+            OnPropertyChanged("IsPrintEnabled");
+        }
+
+        private void SetImportMenuMode(bool enable)
+        {
+            m_isImportEnabled = enable;
+            OnPropertyChanged("IsImportEnabled");
+        }
+
+        public bool CanShowMembraneTab { get; set; }
+        public bool CanShowSpacingTab { get; set; }
+        public bool ShowMembraneRadioButton { get; set; }
+        public bool ShowSpacingRadioButton { get; set; }
+        public bool FlatRimRadioButtonChecked { get; set; }
+
+        public DelegateCommand<string> SelectionChangedCommand { get; private set; }
+        public DelegateCommand<string> ViewportCommandSelect { get; private set; }
+        public DelegateCommand<string> DimentionCommandSelect { get; private set; }
+
+        /// <summary>
+        /// A dimension tool of the ribbon: the sketcher draws that dimension.
+        /// </summary>
+        public void OnDimentionCommandSelect(string arg)
+        {
+            RibbonMenuHide();
+            m_eventAggregator.GetEvent<DimensionActionEvent>().Publish(new DimensionActionEventArgs { DimensionAction = arg });
+        }
+
+        /// <summary>
+        /// Closes the open ribbon menus.
+        /// </summary>
+        private void RibbonMenuHide()
+        {
+            m_IsMenuButtonOpened = m_IsApplicationMenuOpened = false;
+            if (m_HideActionEvent != null)
+            {
+                m_HideActionEvent();
+            }
+        }
+
+        public bool? IsRotate { get; set; }
+        public bool? IsMeasure { get; set; }
+
+        /// <summary>
+        /// The origin marker is shown in the viewport.
+        /// </summary>
+        public bool IsOriginVisible { get; set; }
+
+        /// <summary>
+        /// The header of the selected ribbon tab.
+        /// </summary>
+        public string CurrentTab { get; set; }
+
+        /// <summary>
+        /// Ends the edit of each grid of the main content view, so its typed values reach the model.
+        /// </summary>
+        private void CommitPendingEdits()
+        {
+            DependencyObject view = GetActiveView("MainContentRegion") as DependencyObject;
+            if (view == null)
+            {
+                return;
+            }
+            List<CsrsXamDataGrid> grids = new List<CsrsXamDataGrid>();
+            GetLogicalChildCollection(view, grids);
+            grids.ForEach(g => g.ExecuteCommand(Infragistics.Windows.DataPresenter.DataPresenterCommands.EndEditModeAndAcceptChanges));
+        }
+
+        /// <summary>
+        /// The open project as the shell's application service reports it.
+        /// </summary>
+        private ApplicationViewModel ApplicationService
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// The open project's name; empty when none is open.
+        /// </summary>
+        public string CurrentOpenProject
+        {
+            get { return IsProjectLoaded ? Path.GetFileNameWithoutExtension(m_filename ?? ModelManager.GetProjectModel().ProjectName.Value ?? string.Empty) : string.Empty; }
+        }
+
+        public ShipType ShipType
+        {
+            get { return Csrs.Common.AppContext.Instance.ShipType; }
+        }
+
+        /// <summary>
+        /// True when the open FE model is a local one.
+        /// </summary>
+        private static bool IsLocalFEModel
+        {
+            get { return Csrs.Common.AppContext.Instance.IsLocalModel; }
+        }
+
+        /// <summary>
+        /// True when the open project has an FE model.
+        /// </summary>
+        private static bool IsFEModelLoaded
+        {
+            get { return IsProjectLoaded && ModelManager.GetFEModel().FEDataModels.Count > 0; }
+        }
+
+        /// <summary>
+        /// Waits until a save that is running (the autosave) has finished.
+        /// </summary>
+        private void WaitForSaveCompletion()
+        {
+            while (sm_InProgress)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// Closes the project without saving and shows the welcome page.
+        /// </summary>
+        private void CloseProject(string projectName)
+        {
+            IsProjectLoaded = isActive = false;
+            ModelManager.ClosePatranModel();
+            SetApplicationName(null);
+            RegionManager.RequestNavigate("ApplicationRegion", new Uri("WelcomeView", UriKind.Relative));
+        }
+
+        /// <summary>
+        /// The active view of a region; null when the region is missing or shows none.
+        /// </summary>
+        private object GetActiveView(string regionName)
+        {
+            return RegionManager.Regions.ContainsRegionWithName(regionName) ? RegionManager.Regions[regionName].ActiveViews.FirstOrDefault() : null;
+        }
+
+        private bool ActiveViewHas(string member)
+        {
+            object view = GetActiveView("MainContentRegion");
+            return view != null && view.GetType().GetMember(member).Length > 0;
+        }
+
+        /// <summary>
+        /// A view is printed when it shows its content through a viewer or a grid.
+        /// </summary>
+        private bool IsPrintSupportedInView()
+        {
+            return ActiveViewHas("GetViewer") || ActiveViewHas("GetGrid");
+        }
+
+        /// <summary>
+        /// Views that zoom (graphics beside a grid) let the user pick what to print first.
+        /// </summary>
+        private bool ZoomFactorPropertyAvailableInView()
+        {
+            return ActiveViewHas("ZoomFactor");
+        }
+
+        /// <summary>
+        /// The graphics are printed unless the grid alone was picked.
+        /// </summary>
+        private bool ViewerPropertyAvailableInView()
+        {
+            return ActiveViewHas("GetViewer") && !m_isGridChecked;
+        }
+
+        private bool GridPropertyAvailableInView()
+        {
+            return ActiveViewHas("GetGrid") && !m_isGraphicsChecked;
+        }
+
+        /// <summary>
+        /// The preview's Print was pressed for a view bound to its data.
+        /// </summary>
+        private bool DataContextPropertyAvailableInView()
+        {
+            return m_canPrint && ActiveViewHas("DataContext");
+        }
+
+        public void UpdateMainWindowPrintPreview(bool canPrint)
+        {
+            m_canPrint = canPrint;
+        }
+
+        public void SetGraphicPrintOption(bool value)
+        {
+            m_isGraphicsChecked = value;
+        }
+
+        public void SetFeaPrintOption(bool value)
+        {
+            m_isGridChecked = value;
+        }
+
+        public void SetBothPrintOption(bool value)
+        {
+            m_isGridandGraphicsChecked = value;
+        }
+
+        /// <summary>
+        /// The print options' OK: prints what was picked (the options window closes first).
+        /// </summary>
+        public void StartPrintProcess()
+        {
+            PrintContent();
+        }
+
+        private Window GetPrintPreviewView()
+        {
+            return new PrintOptions(this);
+        }
+
+        public bool RibbonDisplayOption { get; set; }
+        public bool QuickAccessToolBarDisplay { get; set; }
+        public bool ApplicationMenuDisplay { get; set; }
+
+        public string Title
+        {
+            get { return AppWindowTitle; }
+        }
+
+        /// <summary>
+        /// Splits content larger than the printable area across pages of that size.
+        /// </summary>
+        private static DocumentPaginator GetPaginatorForVariableCount(DocumentPaginator paginator, Size pageSize, Size margin)
+        {
+            return new TilingPaginator(paginator, pageSize, margin);
+        }
+
+        private class TilingPaginator : DocumentPaginator
+        {
+            private readonly DocumentPaginator m_source;
+            private readonly Size m_margin;
+            private Size m_pageSize;
+
+            public TilingPaginator(DocumentPaginator source, Size pageSize, Size margin)
+            {
+                m_source = source;
+                m_pageSize = pageSize;
+                m_margin = margin;
+            }
+
+            private int Columns
+            {
+                get { return Math.Max(1, (int)Math.Ceiling(m_source.PageSize.Width / (m_pageSize.Width - 2 * m_margin.Width))); }
+            }
+
+            private int Rows
+            {
+                get { return Math.Max(1, (int)Math.Ceiling(m_source.PageSize.Height / (m_pageSize.Height - 2 * m_margin.Height))); }
+            }
+
+            public override DocumentPage GetPage(int pageNumber)
+            {
+                int tiles = Columns * Rows;
+                DocumentPage page = m_source.GetPage(pageNumber / tiles);
+                int tile = pageNumber % tiles;
+                ContainerVisual visual = new ContainerVisual();
+                visual.Children.Add(page.Visual);
+                visual.Transform = new TranslateTransform(m_margin.Width - tile % Columns * (m_pageSize.Width - 2 * m_margin.Width),
+                    m_margin.Height - tile / Columns * (m_pageSize.Height - 2 * m_margin.Height));
+                return new DocumentPage(visual, m_pageSize, new Rect(m_pageSize), new Rect(m_pageSize));
+            }
+
+            public override bool IsPageCountValid
+            {
+                get { return m_source.IsPageCountValid; }
+            }
+
+            public override int PageCount
+            {
+                get { return m_source.PageCount * Columns * Rows; }
+            }
+
+            public override Size PageSize
+            {
+                get { return m_pageSize; }
+                set { m_pageSize = value; }
+            }
+
+            public override IDocumentPaginatorSource Source
+            {
+                get { return m_source.Source; }
+            }
+        }
+
+        /// <summary>
+        /// Shows a message of the application resources by its key.
+        /// </summary>
+        private void ShowMessage(string caption, string messageKey, EnumMessageBoxButton button, EnumMessageBoxImage image)
+        {
+            m_dialogService.ShowMessageBox(caption ?? AppWindowTitle, Resources.Text(messageKey), (MessageBoxButton)button, (MessageBoxImage)image);
+        }
+
+        private bool m_isUnSavedChanges, m_isSaveEnabled;
+
+        public bool IsUnSavedChanges
+        {
+            get { return m_isUnSavedChanges; }
+            set { m_isUnSavedChanges = value; OnPropertyChanged("IsUnSavedChanges"); }
+        }
+
+        public bool IsSaveEnabled
+        {
+            get { return m_isSaveEnabled; }
+            set { m_isSaveEnabled = value; OnPropertyChanged("IsSaveEnabled"); }
+        }
+    }
+}
+
+
+namespace Csrs.UserInterface
+{
+    /// <summary>
+    /// The project file forms the shell calls on a path.
+    /// </summary>
+    internal static class ProjectFileExtensions
+    {
+        /// <summary>
+        /// Opens the project in a new instance of the program.
+        /// </summary>
+        public static bool Start(this string projectFile)
+        {
+            return ViewModels.ApplicationViewModel.LoadProjectInNewInstance(projectFile);
+        }
+
+        /// <summary>
+        /// Reads the project file into the data model; null when it cannot be read.
+        /// </summary>
+        public static Root DeserializeRootDataModel(this string projectFile)
+        {
+            return ModelManager.LoadExistingProject(projectFile);
         }
     }
 }

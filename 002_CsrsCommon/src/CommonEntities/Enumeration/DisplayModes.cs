@@ -56,6 +56,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         StiffenerSttView = 8796093022208,
         StiffenerView = 17592186044416,
         StrakeView = 35184372088832,
-        XBulkStiffenerView = 70368744177664
+        XBulkStiffenerView = 70368744177664,
+        // The origin marker the shell's viewport toggles show.
+        Origin = 140737488355328
     }
 }

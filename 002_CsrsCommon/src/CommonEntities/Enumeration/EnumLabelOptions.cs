@@ -59,6 +59,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// Hides the stiffener
         /// </summary>
-        HideStiffener
+        HideStiffener,
+
+        // Labels the shell's ribbon menu resets.
+        Cases, Additionalforces, PSM, StiffenerInput, Stiffenerdimension, Materials, Thermal, Postview, TransverseFraming, Contours, UltimateEnvelope
     }
 }
