@@ -594,6 +594,8 @@ namespace Csrs.UserInterface.ViewModels
             NavCommand = new DelegateCommand<object>(Navigate, CanNavigate);
             MeshQualityCheckCommand = new DelegateCommand(CheckMeshQuality);
             RemoveRecentProjectCommand = new DelegateCommand<string>(RemoveRecentProject);
+            ViewTabInitialize();
+            SubscripeEvents();
 
             //Declaring the background worker            
             autoSaveWorker.DoWork += new DoWorkEventHandler(bw_DoWork);
