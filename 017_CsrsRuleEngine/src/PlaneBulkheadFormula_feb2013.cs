@@ -1,9 +1,8 @@
 using System;
-using Singletons;
 
 namespace Csrs.RuleEngine
 {
-    public class PlaneBulkheadFormula_feb2013
+    public partial class PlaneBulkheadFormula_feb2013
     {
 
         public PlaneBulkheadFormula_feb2013()
@@ -105,24 +104,6 @@ namespace Csrs.RuleEngine
             // Example: max 500, avg 420 gives 450.
             zl = Math.Max(0.9 * zl_max, zl_avg);
             return zl;
-        }
-
-        /// <summary>
-        /// This FUNCTION calculates height of the opening
-        /// </summary>
-        /// <param name="hstf"></param>
-        /// <param name="tp"></param>
-        /// <param name="phiw"></param>
-        /// <returns></returns>
-        public double Dshr(double hstf, double tp, double phiw)
-        {
-            double d = 0;
-            // Angles above 90 are clamped to 90, so the sine reaches at most 1 and d at most
-            // hstf+tp; the angle is in degrees before conversion to radians.
-            phiw = Math.Min(phiw, 90);
-            d = (hstf + tp) * Math.Sin(StaticHolder0512.toRadian(phiw));
-            return d;
-
         }
 
         /// <summary>

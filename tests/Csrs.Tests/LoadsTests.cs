@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -11,7 +12,10 @@ using Csrs.LoadsModule.Converters;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.Stage2.Common.Enumerations;
 using Csrs.Stage2.Common.ViewInterfaces;
+using Csrs.Common;
 using Csrs.Tests.Common;
+using Microsoft.Practices.Prism.Regions;
+using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 using Xunit;
 
 namespace Csrs.Tests
@@ -28,6 +32,10 @@ namespace Csrs.Tests
         internal static Root ProjectWithLoadCases(int[] strength, int[] fatigue)
         {
             IUnityContainer container = CommonSetup.Container();
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            }
             var root = new Root();
             var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
             model.ModelId.Value = 1;
@@ -42,6 +50,213 @@ namespace Csrs.Tests
             root.LDCSModel.LoadCaseControlDataModels.Add(cases);
             container.RegisterInstance(typeof(Root), "Root", root);
             return root;
+        }
+
+        /// <summary>
+        /// The screen resolved as the module registers it, over the test's dialogs and an
+        /// unattached Patran link.
+        /// </summary>
+        private static T Resolve<T>(string name, out AnsweringDialogs dialogs) where T : class
+        {
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            container.RegisterInstance<IUnityContainer>(container);
+            container.RegisterType(typeof(IViewModel), typeof(T), name);
+            return (T)container.Resolve<IViewModel>(name);
+        }
+
+        /// <summary>The FE model tree as the plots read it: the groups the user selected.</summary>
+        private class SelectedGroups : IGroupTreeService
+        {
+            public List<string> Groups = new List<string>();
+            public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> Compartments = new ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel>();
+            public bool CreateNewSection(string sectionName) { return false; }
+            public List<string> GetSelectedGroups() { return Groups; }
+            public void PostSelectedGroups() { }
+            public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> GetSelectedCompartments() { return Compartments; }
+            public bool ResolveFramesandCompartments(double xMin, double xMax, int iModelID, bool isCalledForDirty = false) { return false; }
+        }
+
+        /// <summary>The group tree's selection sync as the hatch cover screen drives it: the groups it highlights.</summary>
+        private class HighlightedGroups : Csrs.Stage2.Common.SelectionInterfaces.IGroupsTreeSync
+        {
+            public List<int> Groups;
+            public void InitializeGrid(Csrs.Stage2.Common.SelectionInterfaces.IGridSync _tdVm, GroupTreeContext _context) { }
+            public void SelectGroups(List<int> _tanksGroups) { Groups = _tanksGroups; }
+            public void SelectTanks(List<int> _tanksGroups) { }
+            public void InitializeGroupTree(Csrs.Stage2.Common.SelectionInterfaces.IGroupTreeSync _modelTreeVM) { }
+            public void SelectGridBasedonGroupTree() { }
+        }
+
+        [Fact]
+        public void TankPressures_ListedByAnalysisAndPlottedInPatranOnceCalculated()
+        {
+            ProjectWithLoadCases(new[] { 31, 32 }, new[] { 41 });
+            Csrs.Common.AppContext.Current.ShipType = ShipType.DHOTWithCorr;
+            var tree = new SelectedGroups();
+            CommonSetup.Container().RegisterInstance<IGroupTreeService>("ModelTreeViewModel", tree);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterInstance<IUnityContainer>(container);
+                container.RegisterType<IViewModel, LocalLoadsViewModel>("LocalLoadsViewModel");
+                var vm = (LocalLoadsViewModel)container.Resolve<IViewModel>("LocalLoadsViewModel");
+                Assert.Equal(new[] { 31, 32 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+                vm.AnalysisType = PressureAnalysisType.Fatigue;
+                Assert.Equal(new[] { 41 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+                vm.AnalysisType = PressureAnalysisType.Strength;
+                vm.SelectedLoadCase = 32;
+
+                // Nothing is plotted for a load case without pressures.
+                vm.ViewPressure.Execute();
+                Assert.Equal("The presussue for the selected load case doesn't exist!", dialogs.LastMessage);
+
+                // The calculation (the engine's pressure command over the model's load cases)
+                // runs behind WPF's dispatcher, out of Mono's reach: its command is driven here.
+                using (var pressure = new ManagedPressure())
+                {
+                    pressure.setloadcase(1, 200f, -5f, vm.LoadCaseControlModel.LoadCases);
+                    Assert.Equal(0, pressure.Execute());
+                }
+                tree.Groups.Add("Deck");
+                vm.LocalLoadsModel.SelectedComponent = (int)PressureComponent.Total;
+                vm.ViewPressure.Execute();
+                Assert.Equal(new[] { "csrs_tankloads.plot|3|32|2|3|1|FALSE|FALSE|FALSE" }, FEScreens.PatranReceived("csrs_tankloads.plot|3|32|2|3|1|FALSE|FALSE|FALSE", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
+        public void HatchCoverLoads_ListTheModelsLoadCasesAndSendTheChosenOneToPatranForTheSelectedGroups()
+        {
+            Root root = ProjectWithLoadCases(new[] { 51, 52 }, new int[0]);
+            root.FEModel.FEDataModels[0].ModelName.Value = "Hatch";
+            Csrs.Common.AppContext.Current.ShipType = ShipType.BulkCarrier;
+            var tree = new SelectedGroups();
+            CommonSetup.Container().RegisterInstance<IGroupTreeService>("ModelTreeViewModel", tree);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterType<IViewModel, HatchCoverLoadsViewModel>("HatchCoverLoadsViewModel");
+                var vm = (HatchCoverLoadsViewModel)container.Resolve<IViewModel>("HatchCoverLoadsViewModel");
+                Assert.True(vm.IsHatchCoveredEnabled);
+                Assert.Equal(new[] { 51, 52 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+
+                // Without a compartment chosen in the model tree nothing is sent.
+                vm.CalculatePressure.Execute();
+                Assert.Equal("GLL0001", dialogs.LastMessage);
+
+                tree.Compartments.Add(new Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel { ID = 7 });
+                var sync = new HighlightedGroups();
+                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.SelectionInterfaces.IGroupsTreeSync>("GroupsTanksSync", sync);
+                vm.HatchCoverLoadsModel.LoadCase = 52;
+                vm.CalculatePressure.Execute();
+                Assert.Equal(new[] { 7 }, sync.Groups);
+                Assert.Equal(new[] { "csrs_LM_HatchC.set_loadcase|52|" }, FEScreens.PatranReceived("csrs_LM_HatchC.set_loadcase|52|", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+
+            // The hatch cover load calculation of the load model (run by the view command behind
+            // WPF's dispatcher): done, done with a warning when no tank has a hatch cover, refused
+            // without its analysis folder.
+            using (var hcl = new ManagedLocalModelHCL())
+            {
+                Assert.Equal(2, hcl.Execute());
+                hcl.setLMAFolderPath(@"C:\Ship\Hold\Hatch");
+                Assert.Equal(ManagedLocalModelHCL.WARNING, hcl.Execute());
+                hcl.setLMHCLTankList(new List<int> { 11, 12 });
+                Assert.Equal(ManagedLocalModelHCL.PASSED, hcl.Execute());
+            }
+        }
+
+        [Fact]
+        public void HullGirderLocalLoads_AreMappedOntoTheLocalModelAndViewedInPatran()
+        {
+            Root root = ProjectWithLoadCases(new[] { 61 }, new int[0]);
+            // The local model lies under the global one, whose pressures it takes.
+            var global = new FEDataModel { Children = root.FEModel.FEDataModels };
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { global };
+            root.LocalLoadsModel.LocalLoads.Add(new LocalLoadsModel { ModelID = 1, LmLoadCases = new List<LoadCase> { new LoadCase { LoadCaseID = { Value = 61 } } } });
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterInstance<IUnityContainer>(container);
+                container.RegisterType<IViewModel, HullGirderLocalLoadsViewModel>("HullGirderLocalLoadsViewModel");
+                var vm = (HullGirderLocalLoadsViewModel)container.Resolve<IViewModel>("HullGirderLocalLoadsViewModel");
+                Assert.Equal(new[] { 61 }, vm.LstLoadCases.Select(c => c.Key.LoadCaseID.Value));
+                Assert.False(vm.IsEnabledHGL);
+
+                vm.CalculatePressure.Execute();
+                Assert.True(vm.ActiveHullGirderLoadItem.IsLMLoadsMapped);
+                Assert.True(vm.IsEnabledHGL);
+                Assert.Equal("Hull Girder Loads calculated successfully!", dialogs.LastMessage);
+                Assert.Same(vm.ActiveHullGirderLoadItem, root.HullGirderLoadsModel.HullGirderLoads.Single(i => i.ModelId.Value == 1));
+
+                vm.ViewResultsCmd.Execute();
+                Assert.Equal(new[] { "csrs_LM_HGL.view_HGL|BallastExchange|61|" }, FEScreens.PatranReceived("csrs_LM_HGL.view_HGL|BallastExchange|61|", 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
+        public void BowImpact_OpeningTheWorkspaceMakesItTheCurrentOne()
+        {
+            AnsweringDialogs dialogs;
+            var vm = Resolve<BowImpactViewModel>("BowImpactViewModel", out dialogs);
+            Assert.Equal("Bow Geometry", Csrs.Common.GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
+        public void SteelCoil_HoldsComeFromTheCargoHoldsAndTheKeyCoilColumnsFollowTheTiers()
+        {
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            foreach (var (id, name) in new[] { (1, "No.1 Hold"), (2, "No.2 Hold"), (3, "Engine Room") })
+                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoID = { Value = id }, CargoName = { Value = name } });
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { new CompartmentInformation { CompartmentID = { Value = 2 }, CompartmentName = { Value = "CH2" } } };
+            AnsweringDialogs dialogs;
+            var vm = Resolve<SteelCoilViewModel>("SteelCoilViewModel", out dialogs);
+
+            // The engine room is no hold; each hold names its compartment.
+            Assert.Equal(new[] { "No.1 Hold", "No.2 Hold" }, vm.SteelCoilModel.HoldColl.Select(h => h.HoldName.Value));
+            Assert.Equal("CH2", vm.SteelCoilModel.HoldColl[1].CompartmentName.Value);
+            vm.SteelCoilModel.LCCount.Value = 2;
+            vm.OnNavigatedTo(null);
+            Assert.All(vm.SteelCoilModel.HoldColl, h => Assert.Equal(2, h.LoadConditions.Count));
+
+            // One tier in a hold shows the key coil column; a key coil shows its location column.
+            var lc = vm.SteelCoilModel.HoldColl[0].LoadConditions[1];
+            lc.SCTiers.Value = 1;
+            Assert.True(lc.IsKeyCoilVisible);
+            lc.KeyCoil.Value = true;
+            Assert.True(lc.IsKeyCoilLocVisible);
+            // A key coil location pasted where the hold has more tiers is refused.
+            vm.SteelCoilModel.HoldColl[1].LoadConditions[1].SCTiers.Value = 3;
+            var paste = new CsrsCellValuePastingArgs(vm.SteelCoilModel.HoldColl[1], 0, 1, "KeyCoilLocation1", null, null, null, CellValuePastingEnum.Continue);
+            vm.CellValuePastig.Execute(paste);
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste.PastingAction);
+
+            // Leaving the screen numbers the holds chosen for steel coils.
+            vm.SteelCoilModel.HoldColl[1].SteelCoil.Value = true;
+            vm.ConfirmNavigationRequest(new NavigationContext(new RegionNavigationService(), new Uri("SteelCoilView", UriKind.Relative)), ok => { });
+            Assert.Equal(new int?[] { null, 1 }, vm.SteelCoilModel.HoldColl.Select(h => h.Index));
         }
 
         [Fact]
