@@ -143,6 +143,9 @@ namespace Csrs.Tests.Shell
             Assert.Equal(1, told);
             Assert.True(File.Exists(Path.Combine(m_folder, "Ship.csrh2")));
             Assert.False(m_shell.IsModify);
+            // The save item follows the views' SaveEnableEvent.
+            m_events.GetEvent<SaveEnableEvent>().Publish(true);
+            Assert.True(m_shell.IsSaveEnabled);
         }
 
         [Fact]
