@@ -88,6 +88,7 @@ namespace Csrs.Tests.Shell
             Assert.Equal(245.5, OpenRoot.PrincipleParticularsModel.RuleLength.Value);
             Assert.Equal(ApplicationName + " - Ship", m_shell.AppWindowTitle);
             Assert.Contains(m_shell.RecentProjects, p => p.ProjectFile == project);
+            m_shell.RemoveRecentProjectCommand.Execute(project);
         }
 
         [Fact]

@@ -27,9 +27,10 @@ using Microsoft.Practices.Prism.Regions;
 namespace Csrs.UserInterface.ViewModels
 {
     /// <summary>
-    /// The shell's project and menu commands over the data model module: new, open, open recent,
-    /// recovered projects, save, save as, autosave, home, module navigation, print, theme, log
-    /// level, and the unsaved-changes check when the shell closes.
+    /// Members of the shell's view model that App and the pieces (.cs, .2, .4, .5, .6) call and no
+    /// built piece holds: new project, open and recent/recovered projects and the unsaved-changes
+    /// check (held by the left-out .3), and what the pieces read of the data model module, the
+    /// regions, the print windows and the ribbon. The project itself is 005's ModelManager.
     /// </summary>
     public partial class ApplicationViewModel
     {
@@ -120,7 +121,7 @@ namespace Csrs.UserInterface.ViewModels
 
         private bool IsActiveProject()
         {
-            return isActive;
+            return isActive || IsProjectLoaded;
         }
 
         /// <summary>
@@ -401,6 +402,7 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         private void CreateNewMapInstance(ShipModeTypes mode)
         {
+            IsProjectLoaded = isActive = false;
             Csrs.Common.AppContext.Reset(mode);
         }
 
@@ -806,11 +808,14 @@ namespace Csrs.UserInterface
         }
 
         /// <summary>
-        /// Reads the project file into the data model; null when it cannot be read.
+        /// Reads the project file into the data model, which is then the open project; null when
+        /// it cannot be read.
         /// </summary>
         public static Root DeserializeRootDataModel(this string projectFile)
         {
-            return ModelManager.LoadExistingProject(projectFile);
+            Root root = ModelManager.LoadExistingProject(projectFile);
+            ViewModels.ApplicationViewModel.IsProjectLoaded |= root != null;
+            return root;
         }
     }
 }
