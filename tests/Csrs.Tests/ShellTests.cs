@@ -212,6 +212,18 @@ namespace Csrs.Tests.Shell
         }
 
         [Fact]
+        public void PrintAndImportMenus_FollowTheViewsEvents()
+        {
+            m_events.GetEvent<PrintOptionsEnableEvent>().Publish(new PrintEventArgs { EnablePrintOptions = true, EnableReportMenu = true });
+            m_events.GetEvent<ImportEnableEvent>().Publish(new ImportEventArgs { EnableImportMenu = true });
+            Assert.True(m_shell.IsPrintOptionsEnabled && m_shell.IsPrintEnabled && m_shell.IsImportEnabled);
+            // The sketcher's pane event names no view: nothing is navigated.
+            m_events.GetEvent<NavPaneEvent>().Publish(new NavEventArg { IsNavMinimized = true });
+            m_events.GetEvent<PrintOptionsEnableEvent>().Publish(new PrintEventArgs());
+            Assert.False(m_shell.IsPrintOptionsEnabled || m_shell.IsPrintEnabled);
+        }
+
+        [Fact]
         public void LogLevel_SetsTheLoggerAndTheMenuText()
         {
             var hierarchy = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository();

@@ -445,11 +445,15 @@ namespace Csrs.UserInterface.ViewModels
         public bool IsActivityInLog { get; set; }
 
         /// <summary>
-        /// Shows the view the navigation pane asked for in the main content region.
+        /// Shows the view the navigation pane asked for in the main content region; an event that
+        /// names no view (the sketcher minimizing the pane) navigates nowhere.
         /// </summary>
         private void OnNavigation(string viewToLoad)
         {
-            RequestNavigate("MainContentRegion", new Uri(viewToLoad, UriKind.Relative));
+            if (viewToLoad != null)
+            {
+                RequestNavigate("MainContentRegion", new Uri(viewToLoad, UriKind.Relative));
+            }
         }
 
         private void SetRibbonMenuVisibilityHandler(RibbonMenuEventArgs args)
