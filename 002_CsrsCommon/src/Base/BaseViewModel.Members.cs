@@ -162,4 +162,15 @@ namespace Csrs.Common.Base
             RaisePropertyChanged(((System.Linq.Expressions.MemberExpression)property.Body).Member.Name);
         }
     }
+
+    /// <summary>
+    /// The container the modules register their services in.
+    /// </summary>
+    public static class ModuleContainer
+    {
+        public static IUnityContainer Container
+        {
+            get { return UnityInitializer.GetContainer(); }
+        }
+    }
 }
