@@ -247,5 +247,23 @@ namespace Csrs.Tests
             Assert.Equal(0.0, results.Single(r => r.StrakeID.Value == 2).CorrosionAddition.Value, 9);
             Assert.Equal(12.0, results.Single(r => r.StrakeID.Value == 2).TnetOff.Value, 9);
         }
+
+        [Fact]
+        public void TankTestingPressureOfADeepTankAndABallastTank()
+        {
+            NewProject();
+            RuleManagerOfTheModule();
+            // The internal pressure rules as the pressure calculators reach them: resolved under
+            // the rule version by Pressure.
+            InternalPressure tank = new Pressure().IntPressure;
+            double zst;
+
+            // A liquid deep tank is tested to the higher of its top plus the air pipe height and
+            // its top plus 2.4 m; Pst is 10 kN/m2 per metre below that head.
+            Assert.Equal(174.0, tank.TankTestingPressure_Pst(CompartmentType.CompartmentTypeDeepTank, ContentType.ContentTypeLiquid, 5, 20, 0, 0.76, 25, 0, 1, out zst), 9);
+            Assert.Equal(22.4, zst, 9);
+            // A water ballast tank to the higher of its top plus the air pipe and the bulkhead deck.
+            Assert.Equal(180.0, tank.TankTestingPressure_Pst(CompartmentType.CompartmentTypeWaterBallast, ContentType.ContentTypeWaterBallast, 2, 15, 20, 3, 25, 0, 1, out zst), 9);
+        }
     }
 }
