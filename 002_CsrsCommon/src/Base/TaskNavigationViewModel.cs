@@ -72,9 +72,12 @@ namespace Csrs.Common.Base
             RaisePropertyChanged("TaskID");
         }
 
+        /// <summary>
+        /// The mediator navigates only when this is false: the task is not the one shown.
+        /// </summary>
         bool INavigation.IsValid(string ID)
         {
-            return true;
+            return ID != null && ID == m_taskID;
         }
     }
 }
