@@ -298,6 +298,12 @@ namespace Csrs.Common.EventAggregator
         private List<int> m_selectedSegmentList;
         public List<string> SelectedItems
         { get; set; }
+        // The selection under the names the modeler's selection manager uses: the picked
+        // stiffeners' ids, their grid rows (SelectedItems) and the row picked.
+        public List<int> StiffenerSelCollection => m_selectedSegmentList;
+        public List<string> StiffenerGridSelCollection { get => SelectedItems; set => SelectedItems = value; }
+        public List<string> SelectedItemTable { get => SelectedItems; set => SelectedItems = value; }
+        public int SelectedItemIndex { get; set; }
         #endregion
     }
 
@@ -366,6 +372,13 @@ namespace Csrs.Common.EventAggregator
 
         private System.Collections.Generic.Dictionary<string, object> m_cadEventMessage;
         public System.Collections.Generic.Dictionary<string, object> CADEventMessage => m_cadEventMessage;        
+
+        // The message under the names the modeler's selection manager uses: Add, Properties,
+        // Arguments and the indexer all reach the one dictionary.
+        public void Add(string key, object value) => m_cadEventMessage.Add(key, value);
+        public System.Collections.Generic.Dictionary<string, object> Properties => m_cadEventMessage;
+        public System.Collections.Generic.Dictionary<string, object> Arguments => m_cadEventMessage;
+        public object this[string key] { get => m_cadEventMessage.TryGetValue(key, out var v) ? v : null; set => m_cadEventMessage[key] = value; }
 
         #endregion
     }
