@@ -97,6 +97,16 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             return strPrefix;
         }
 
+        /// <summary>Frees the native solution command, once.</summary>
+        unsafe private void destroyNative()
+        {
+            if (SolutionCmd != null)
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)SolutionCmd);
+                SolutionCmd = null;
+            }
+        }
+
         protected override void Dispose(bool _doingDispose_)
         {
             if (_doingDispose_)
