@@ -1,11 +1,14 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
+using Csrs.DataModel.Entities;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.MiscellaneousModule.ViewModel;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
+using System.Linq;
 using Xunit;
 
 namespace Csrs.Tests
@@ -50,6 +53,25 @@ namespace Csrs.Tests
             GlobalParameters.Instance.CurrentView = null;
             Assert.False(mediator.SelectTask("MiscellaneousModule", "NoSuchTask"));
             Assert.Null(GlobalParameters.Instance.CurrentView);
+        }
+
+        /// <summary>
+        /// New group from the group tree: the name dialog's name becomes a relative displacement
+        /// group of the folder, where the batch calculation reads the folder's groups.
+        /// </summary>
+        [Fact]
+        public void RelativeDisplacement_LaunchAddNewPutsTheNamedGroupInTheFolder()
+        {
+            CommonSetup.RegisterRoot();
+            CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new FatigueTests.TypingAddGroupView("BH-12"));
+            var folder = new RelDispFolderDefinition { GroupName = "Cargo hold 3" };
+            IRelDispGTInteractions vm = new RelativeDisplacementViewModel(new RegionManager(), new EventAggregator());
+
+            vm.LaunchAddNew(folder);
+
+            RelDispGroup group = Assert.IsType<RelDispGroup>(folder.ChildGroups.Single());
+            Assert.Equal("BH-12", group.GroupName);
+            Assert.Same(folder, group.Parent);
         }
     }
 }
