@@ -1,3 +1,4 @@
+using System.Windows;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Microsoft.Practices.Unity;
@@ -18,6 +19,14 @@ namespace Csrs.MiscellaneousModule.Views
             // Runs on every construction, and the view is registered without a lifetime manager,
             // so each resolve sets the title again.
             Current.Title = "Re-Run System Controls";
+        }
+
+        /// <summary>
+        ///     The window whose title the view sets: the application's main window (AppContext titles it the same way).
+        /// </summary>
+        private static Window Current
+        {
+            get { return Application.Current.MainWindow; }
         }
 
         /// <summary>
