@@ -174,6 +174,35 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void NodeMapping_AnEditedRowSendsItsRowNumberAndNodesWithAnEmptyFieldForAMissingNode()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+            try
+            {
+                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
+                vm.BCItems[2].OrigModelNodeID.Value = 1001;
+                vm.ElemSelectedIndex = 2;
+                vm.OrigNodeEditEndCommand.Execute(null);
+                vm.BCItems[0].OrigModelNodeID.Value = 1002;
+                vm.BCItems[0].LocalModelNodeID.Value = 5;
+                vm.ElemSelectedIndex = 0;
+                vm.OrigNodeEditEndCommand.Execute(null);
+
+                Assert.Equal(new[] { "csrs_lm_ebc.manual_map|3|1001||", "csrs_lm_ebc.manual_map|1|1002|5|" },
+                    FEScreens.PatranReceived("csrs_lm_ebc.manual_map|3|1001||", 2));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void Apply_RefusesDuplicateLocalNodesHalfRowsAndNoBoundWithTheirMessages()
         {
             string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
