@@ -121,22 +121,28 @@ namespace Csrs.FEModelModule
             RegionManager.RegisterViewWithRegion("ModelTreeRegion", typeof(ModelTreeView));
 
 
+            // The tank detection and transverse section screens are out of the build (see the csproj); their
+            // registrations wait behind TANK_DETECTION, which nothing defines until they build.
+#if TANK_DETECTION
             //TankDetectionShellView register type
 
             Container.RegisterType<object, TankDetectionShellView>("TankDetectionShellView");
 
             Container.RegisterType<IViewModel, TankDetectionShellViewViewModel>("TankDetectionShellViewViewModel");
+#endif
 
             //TankVolumeView
             Container.RegisterType<object, TankVolumeView>("TankVolumeView");
 
             Container.RegisterType<IViewModel, TankVolumeViewViewModel>("TankVolumeViewViewModel");
 
+#if TANK_DETECTION
             //DefineTransSectionView
 
             Container.RegisterType<object, DefineTransSectionView>("DefineTransSectionView");
 
             Container.RegisterType<IViewModel, DefineTransSectionViewModel>("DefineTransSectionViewModel");
+#endif
 
             // The FE model and local model navigation entries both use FEModelNavigationViewModel
             // under different names. Each name therefore gets its own singleton, not a shared one.
@@ -228,11 +234,13 @@ namespace Csrs.FEModelModule
 
             Container.RegisterType<IViewModel, FELocalModelLoadsViewModel>("FELocalModelLoadsViewModel");
 
+#if TANK_DETECTION
             //TankDetectionLocalView
 
             Container.RegisterType<object, TankDetectionLocalView>("TankDetectionLocalView");
 
             Container.RegisterType<IViewModel, TankDetectionLocalViewModel>("TankDetectionLocalViewModel");
+#endif
 
             //New WINDOW for Element Mapping
             Container.RegisterType<object, ElementsMappingView>("ElementsMappingView");
