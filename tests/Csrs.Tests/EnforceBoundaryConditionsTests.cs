@@ -59,6 +59,8 @@ namespace Csrs.Tests
         public static IUnityContainer Register(IUnityContainer container, ISocketServices socket, out AnsweringDialogs dialogs)
         {
             dialogs = new AnsweringDialogs();
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+            logged = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
             IUnityContainer screens = container.CreateChildContainer();
             screens.RegisterInstance<IRegionManager>(new RegionManager());
@@ -69,9 +71,12 @@ namespace Csrs.Tests
             return screens;
         }
 
+        /// <summary>The length of the Patran stand-in's log when the last test registered.</summary>
+        private static int logged;
+
         /// <summary>
-        /// The last commands the Patran stand-in logged, from the last one equal to first, once
-        /// count of them have arrived (it logs them as they come).
+        /// The commands the Patran stand-in logged since the test registered, from the last one
+        /// equal to first, once count of them have arrived (it logs them as they come).
         /// </summary>
         public static string[] PatranReceived(string first, int count)
         {
@@ -80,8 +85,9 @@ namespace Csrs.Tests
             for (int i = 0; i < 300 && received.Length < count; i++)
             {
                 Thread.Sleep(50);
-                string[] lines = File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-                received = lines.Skip(Math.Max(0, Array.LastIndexOf(lines, first))).ToArray();
+                string[] lines = File.Exists(log) ? File.ReadAllLines(log).Skip(logged).ToArray() : new string[0];
+                int at = Array.LastIndexOf(lines, first);
+                received = at < 0 ? new string[0] : lines.Skip(at).ToArray();
             }
             return received;
         }
@@ -158,6 +164,35 @@ namespace Csrs.Tests
                 Assert.False(vm.BCItems[0].OrigModelNodeID.Nvalue.HasValue);
                 Assert.Equal(new[] { "csrs_lm_ebc.construct|", "csrs_lm_ebc.apply_constraints|", "csrs_lm_ebc.set_loadcase|7|", "csrs_lm_ebc.reset|" },
                     FEScreens.PatranReceived("csrs_lm_ebc.construct|", 4));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void NodeMapping_AnEditedRowSendsItsRowNumberAndNodesWithAnEmptyFieldForAMissingNode()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
+            var (socket, patran) = SocketTests.StartPatran();
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+            try
+            {
+                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
+                vm.BCItems[2].OrigModelNodeID.Value = 1001;
+                vm.ElemSelectedIndex = 2;
+                vm.OrigNodeEditEndCommand.Execute(null);
+                vm.BCItems[0].OrigModelNodeID.Value = 1002;
+                vm.BCItems[0].LocalModelNodeID.Value = 5;
+                vm.ElemSelectedIndex = 0;
+                vm.OrigNodeEditEndCommand.Execute(null);
+
+                Assert.Equal(new[] { "csrs_lm_ebc.manual_map|3|1001||", "csrs_lm_ebc.manual_map|1|1002|5|" },
+                    FEScreens.PatranReceived("csrs_lm_ebc.manual_map|3|1001||", 2));
             }
             finally
             {

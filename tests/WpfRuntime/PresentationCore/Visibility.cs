@@ -10,6 +10,16 @@ namespace System.Windows
     }
 }
 
+namespace System.Windows
+{
+    /// <summary>Named by the fields of the views' base class; no event is raised in the tests.</summary>
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+}
+
 namespace System.Windows.Input
 {
     /// <summary>The key event a view model's command takes; no keys are pressed in the tests.</summary>
