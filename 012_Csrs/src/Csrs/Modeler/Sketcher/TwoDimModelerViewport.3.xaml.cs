@@ -185,7 +185,7 @@ namespace Csrs.Modeler.Sketcher
                 vruler.RenderSize = new System.Windows.Size(vruler.RenderSize.Width, viewSize.Height);
                 // The vertical ruler length uses the Windows Forms pixel height, not the render
                 // size used just above.
-                vruler.Length = m_modeler2dView.Size.Height;
+                vruler.DesiredLength = m_modeler2dView.Size.Height;
             }
         }
 

@@ -226,7 +226,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // Whole regions are drawn first, then the member map of every stiffener group in every
             // geometry.
-            m_section.DisplayCompleteRegions();
+            m_section.DrawRegions();
 
             foreach (var geomId in m_section.m_geomList.Keys)
                 foreach (var strakeId in m_section.m_geomList[geomId].LongStiffList.Keys)
@@ -444,7 +444,7 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         void ISketcher.ClearSection()
         {
-            m_section.RemoveAll();
+            m_section.ClearSectionData();
         }
 
         /// <summary>

@@ -592,8 +592,8 @@ namespace Csrs.Modeler.Sketcher
         {
             // The location is pushed to both rulers before they are redrawn, so each redraw shows
             // the new position.
-            hruler.UpdateLocation(m_location);
-            vruler.UpdateLocation(m_location);
+            hruler.CurrentLocation = m_location;
+            vruler.CurrentLocation = m_location;
             hruler.InvalidateVisual();
             vruler.InvalidateVisual();
         }
@@ -630,8 +630,8 @@ namespace Csrs.Modeler.Sketcher
         {
             // The same origin is passed by reference to both rulers, so the vertical ruler sees
             // any change the horizontal ruler makes to it.
-            hruler.UpdateDisplay(horizontal, ref origin);
-            vruler.UpdateDisplay(vertical, ref origin);
+            hruler.SetParams(horizontal, ref origin);
+            vruler.SetParams(vertical, ref origin);
 
             // Both rulers take the smaller of their two heights so they stay the same size.
             var min = Math.Min(hruler.Height, vruler.Height);

@@ -275,7 +275,7 @@ namespace Csrs.Modeler.Sketcher
 			if (e.KeyCode == System.Windows.Forms.Keys.Escape)
 			{
 				ClearDimension();
-				m_modeler2dView.Mode = EMode.Select;
+				m_modeler2dView.InteractionMode = EMode.Select;
 				m_pickAnalyser.ClearSelection();
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 				if (m_section != null)
@@ -405,7 +405,7 @@ namespace Csrs.Modeler.Sketcher
 				// While measuring, the view's own mouse action is switched off so the move goes
 				// only to the dimension operation.
 				m_modeler2dView.ActionMode = devDept.Eyeshot.actionType.None;
-				m_CurrentDimOperation.MouseMove(e);
+				m_CurrentDimOperation.DimensionMouseMove(e);
 			}
 		}
 
@@ -491,7 +491,7 @@ namespace Csrs.Modeler.Sketcher
 			if (m_CurrentDimOperation != null)
 			{
 				m_modeler2dView.ActionMode = devDept.Eyeshot.actionType.None;
-				m_CurrentDimOperation.MouseDown(e);
+				m_CurrentDimOperation.DimensionMouseDown(e);
 				// When the operation holds no picked nodes after this click, the view returns to
 				// pick selection and the data table is shown again.
 				if (DimensionOperationRemoveAll.GetNodeSelectionCount(m_CurrentDimOperation) == 0)
