@@ -35,7 +35,7 @@ namespace Csrs.Modeler.Sketcher
             // drawing units.
             double scale = m_modeler2dView.DisplayScaleFactor() / 1000 * 16;
             // m_NAz is in metres and the scene is in millimetres, so 12.345 m becomes 12345.
-            neturalAxis = _modellingSectionMode.m_NAz * 1000;
+            neturalAxis = _modellingSectionMode.Zna.Value * 1000;
             // Casts a ray in +Y from just off the centreline at the neutral-axis height. The Y of
             // the first hull crossing sets how wide the axis lines are drawn.
             SectionGeometry.CurveIntersectPoint(new Point3D(0, -1, neturalAxis), new Vector3D(0, 1, 0), sectionICurver, false, out ICurve intersectingCurve, out Point3D intersectingPoint);
@@ -64,7 +64,7 @@ namespace Csrs.Modeler.Sketcher
             var dim1 = new LinearDim(plane, baseLine1.StartPoint, naLine.StartPoint, dimPoint, scale);
             // The label shows the model value in metres to 3 decimals, not the measured millimetre
             // length.
-            dim1.TextOverride = Math.Round(_modellingSectionMode.m_NAz, 3).ToString();
+            dim1.TextOverride = Math.Round(_modellingSectionMode.Zna.Value, 3).ToString();
             dim1.TextSuffix = "m";
             dim1.ColorMethod = colorMethodType.byLayer;
             m_modeler2dView.Entities.Add(dim1, "Bending");

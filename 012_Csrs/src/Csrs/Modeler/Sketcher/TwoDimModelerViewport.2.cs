@@ -226,7 +226,7 @@ namespace Csrs.Modeler.Sketcher
             if (m_section.m_geomList.ContainsKey(geomId) && m_section.NodeList.ContainsKey(nodeId))
             {
                 ModelGeometry modelGeometry = m_section.GetGeometry(geomId);
-                Point3D nodePt = m_section.NodeList[nodeId].GetGlobalPoint3D();
+                Point3D nodePt = m_section.NodeList[nodeId].ToPoint3D();
                 bNodeInGeom =  modelGeometry.IsNodeInGeometry(nodePt,bIncludeEnd, false);
             }
             return bNodeInGeom;

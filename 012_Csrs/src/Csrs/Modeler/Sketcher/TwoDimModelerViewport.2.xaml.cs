@@ -258,7 +258,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 foreach (OrdStiffElementModel ordElem in OrdStiffElementList)
                 {
-                    stiffId = Convert.ToInt32(ordElem.LocalStiffID);
+                    stiffId = Convert.ToInt32(ordElem.StiffId.Value);
                     // Section coordinates lie in the Y-Z plane with X fixed at 0. NodeC2 maps to Y
                     // and NodeC1 maps to Z.
                     p2.X = 0;

@@ -231,15 +231,15 @@ namespace Csrs.Modeler.Sketcher
             // every dimension command.
             if (!m_Dimesion.ContainsKey(DimensionType.Verical))
             {
-                m_Dimesion.Add(DimensionType.Verical, new VerticalDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Verical, new MxVerticalDimension(m_modeler2dView));
             }
             if (!m_Dimesion.ContainsKey(DimensionType.Horizontal))
             {
-                m_Dimesion.Add(DimensionType.Horizontal, new HorizontalDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Horizontal, new MxHorizantalDimension(m_modeler2dView));
             }
             if (!m_Dimesion.ContainsKey(DimensionType.Aligned))
             {
-                m_Dimesion.Add(DimensionType.Aligned, new AlignedDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Aligned, new MxAlignedDimension(m_modeler2dView));
             }
 
 

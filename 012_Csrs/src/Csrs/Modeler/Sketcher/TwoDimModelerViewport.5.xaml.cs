@@ -426,7 +426,7 @@ namespace Csrs.Modeler.Sketcher
             if (startPoint != null)
             {
                 Point3D Sp = devDept.Geometry.Utility.DoublesToPointArray3D(startPoint)[0];
-                devDept.Eyeshot.Entities.ICurve curve;
+                devDept.Geometry.ICurve curve;
                 m_section.GetGeometry(geomId).TryCreateCurveWidth(Sp, width, out curve);
                 // The strake item is created even when no curve could be built; in that case curve
                 // is passed as null.
@@ -483,7 +483,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 Point3D Pp = devDept.Geometry.Utility.DoublesToPointArray3D(startPoint)[0];
                 Point3D Qp = devDept.Geometry.Utility.DoublesToPointArray3D(endPoint)[0];
-                devDept.Eyeshot.Entities.ICurve curve;
+                devDept.Geometry.ICurve curve;
                 // A strake is created only if a curve could be fitted between the two points;
                 // otherwise only the drawing is regenerated.
                 m_section.GetGeometry(geomId).TryCreateCurveWidth(Pp, Qp, out curve);

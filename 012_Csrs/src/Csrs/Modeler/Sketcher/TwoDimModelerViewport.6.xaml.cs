@@ -270,7 +270,7 @@ namespace Csrs.Modeler.Sketcher
             Point3D pStiffPoint = m_section.m_geomList[_geomid].UpdateStiffenerProfile(_grpid, stiffId, _profModel);
             // Takes the first stiffener property with this id; if there is none the coordinates
             // are not updated, but the model is still regenerated.
-            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
+            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerID.Value == stiffId).FirstOrDefault();
 
             if (pStiffProp != null)
             {

@@ -44,7 +44,7 @@ namespace Csrs.Modeler.Sketcher
             foreach (int _eppid in m_section.EPPList.Keys)
             {
                 EPPModel _epp = null;
-                _epp = ((ISketcher)this).SelectedSection.EPPList.FirstOrDefault(e => e.EPPTypeID == _eppid);
+                _epp = ((ISketcher)this).SelectedSection.EppList.FirstOrDefault(e => e.EPPTypeID == _eppid);
 
                 EndPointPosition _e = m_section.EPPList[_eppid];
 
@@ -104,7 +104,7 @@ namespace Csrs.Modeler.Sketcher
 
                     // Exactly two other entries with the same EPPTypeID are expected; with fewer,
                     // indexing _epps throws, and any beyond the second are left unchanged.
-                    List<EPPModel> _epps = ((ISketcher)this).SelectedSection.EPPList.Where(e => e.EPPTypeID == _epp.EPPTypeID && e != _epp).ToList();
+                    List<EPPModel> _epps = ((ISketcher)this).SelectedSection.EppList.Where(e => e.EPPTypeID == _epp.EPPTypeID && e != _epp).ToList();
                     for (int i = 1; i < 3; i++)
                     {
                         _epps[i - 1].FrameRefName.Value = FN + FramingNumber[i];

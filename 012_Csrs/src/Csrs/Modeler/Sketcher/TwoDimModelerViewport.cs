@@ -11,6 +11,7 @@ using Csrs.DataModel.Entities;
 using Csrs.Modeler.Interfaces;
 using devDept.Graphics;
 using Arc = devDept.Eyeshot.Entities.Arc;
+using ICurve = devDept.Geometry.ICurve;
 
 namespace Csrs.Modeler.Sketcher
 {
