@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
@@ -61,5 +62,35 @@ namespace Csrs.Modeler.Sketcher
             get => m_modeler2dView.GetSelectionMode();
             set => ((ISketcher)this).SetSelectionMode(value);
         }
+
+        /// <summary>A geometry of the section is being changed or was changed (the sketcher's notice to the hosting views).</summary>
+        public event EventHandler<GeometryModificationEventArgs> GeometryUpdated;
+
+        private bool SelectedGeometry_RaiseGeometryModifyingEvent(int geomID)
+        {
+            RaiseGeometryUpdated(geomID);
+            return true;
+        }
+
+        private void SelectedGeometry_RaiseGeometryModifiedEvent(int geomID) => RaiseGeometryUpdated(geomID);
+
+        private void RaiseGeometryUpdated(int geomID) =>
+            GeometryUpdated?.Invoke(this, new GeometryModificationEventArgs { SectionID = SelectedSection?.SectionID.Value ?? 0, GeometryID = geomID });
+
+        // The viewport's notices to the hosting views: zooming, the pointer's display mode, the
+        // selection mode and geometry, and a panel stiffener's arrows being updated or removed.
+        public event EventHandler<bool> IsZoomingIn;
+        public event EventHandler<DisplayModeType> CoordinateChanged;
+        public event EventHandler<SelectionModeType> SelectionModeChanged;
+        public event EventHandler<int> SelectedGeometryChanged;
+        public event EventHandler<int> PanelStiffenerUpdated;
+        public event EventHandler<int[]> PanelStiffenerArrowPointsRemoved;
+
+        private void RaiseIsZoomingInEvent(bool zooming) => IsZoomingIn?.Invoke(this, zooming);
+        private void RaiseCoordinateChangedEvent(DisplayModeType mode) => CoordinateChanged?.Invoke(this, mode);
+        private void RaiseSelectionModeChangeEvent(SelectionModeType mode) => SelectionModeChanged?.Invoke(this, mode);
+        private void RaiseSelectedGeometryChangeEvent(int geomId) => SelectedGeometryChanged?.Invoke(this, geomId);
+        private void RaisePanelStiffenerUpdateEvent(int geomId) => PanelStiffenerUpdated?.Invoke(this, geomId);
+        private void RaisePanelStiffenerArrowPointsRemoveEvent(int edgeId, int geomId) => PanelStiffenerArrowPointsRemoved?.Invoke(this, new[] { edgeId, geomId });
     }
 }
