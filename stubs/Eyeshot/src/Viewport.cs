@@ -126,6 +126,19 @@ namespace devDept.Eyeshot
         public void EndInit() { }
         public void Invalidate() { }
         public void Invalidate(bool invalidateChildren) { }
+
+        /// <summary>Raised when the entities picked change (the stand-in has no picking of its own, so it is not raised here).</summary>
+        public event EventHandler SelectionChanged;
+
+        /// <summary>The colour picked entities are drawn in.</summary>
+        public Color SelectionColor { get; set; } = Color.Red;
+
+        /// <summary>The view as a raster image file: nothing is rendered, so the file is a blank image of the view's size times the scale.</summary>
+        public void WriteToFileRaster(int scale, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground, bool drawBorder)
+        {
+            using (var image = new Bitmap(Math.Max(1, Width * scale), Math.Max(1, Height * scale)))
+                image.Save(fileName, format);
+        }
         public bool ShowVertices { get; set; }
         public void Refresh() { }
         public void Update() { }

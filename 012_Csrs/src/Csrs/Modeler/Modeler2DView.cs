@@ -42,6 +42,12 @@ namespace Csrs.Modeler
         internal DisplayModeType CurrentDisplayMode { get => DisplayModeType; set => DisplayModeType = value; }
         internal DisplayModeType GetDisplayMode() => DisplayModeType;
 
+        /// <summary>The sketcher view hosting this view.</summary>
+        internal object HostForm { get; set; }
+
+        /// <summary>The view's size in pixels.</summary>
+        internal System.Windows.Size GetRenderSize() => new System.Windows.Size(Width, Height);
+
         /// <summary>What the mouse draws (geometry, strake, stiffener ...) while the view is in draw mode.</summary>
         internal EDrawMode DrawMode { get; set; }
         internal void SetDrawMode(EDrawMode mode) => DrawMode = mode;
