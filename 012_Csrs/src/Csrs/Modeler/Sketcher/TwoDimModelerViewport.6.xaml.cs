@@ -47,7 +47,7 @@ namespace Csrs.Modeler.Sketcher
 
             // End-point positions keep their own Selected flag apart from the pick analyser, so
             // they are cleared by hand when leaving EPP display with EPP selection active.
-            if (m_modeler2dView.DisplayMode == DisplayModeType.EppMode && m_modeler2dView.SelectionMode == SelectionModeType.EppMode)
+            if (m_modeler2dView.DisplayModeType == DisplayModeType.EppMode && m_modeler2dView.SelectionMode == SelectionModeType.EppMode)
             {
                 m_section.EPPList.Where(p => p.Value.Selected == true).ToList().ForEach(p => p.Value.Selected = false);
             }
@@ -58,7 +58,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Selections are cleared only on a real mode change; re-applying the current mode
                 // keeps what the user has picked.
-                if (m_modeler2dView.DisplayMode != displayType)
+                if (m_modeler2dView.DisplayModeType != displayType)
                     m_pickAnalyser.ClearSelection();
                 
                 // The delegate is called with the value set at the top of this method, which is
