@@ -374,8 +374,9 @@ namespace devDept.Eyeshot
         public BackgroundSettings() { }
         public BackgroundSettings(backgroundStyleType style, Color topColor, Color bottomColor, Color intermediateColor, double intermediateColorPosition, Image image)
         {
-            Style = style; TopColor = topColor; BottomColor = bottomColor;
+            Style = style; TopColor = topColor; BottomColor = bottomColor; Image = image;
         }
+        public Image Image { get; set; }
         public backgroundStyleType Style { get; set; }
         public Color TopColor { get; set; }
         public Color BottomColor { get; set; }

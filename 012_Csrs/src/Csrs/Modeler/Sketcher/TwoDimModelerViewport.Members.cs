@@ -92,5 +92,16 @@ namespace Csrs.Modeler.Sketcher
         private void RaiseSelectedGeometryChangeEvent(int geomId) => SelectedGeometryChanged?.Invoke(this, geomId);
         private void RaisePanelStiffenerUpdateEvent(int geomId) => PanelStiffenerUpdated?.Invoke(this, geomId);
         private void RaisePanelStiffenerArrowPointsRemoveEvent(int edgeId, int geomId) => PanelStiffenerArrowPointsRemoved?.Invoke(this, new[] { edgeId, geomId });
+
+        /// <summary>The view's background as one solid colour.</summary>
+        private void Set3DViewportBackgroundSolidColor(System.Drawing.Color color) =>
+            m_modeler2dView.Background = new devDept.Eyeshot.BackgroundSettings(devDept.Eyeshot.backgroundStyleType.Solid, color, color, color, 0.75, null);
+
+        /// <summary>The colour of what is drawn on the view's default layer.</summary>
+        private void Set3DViewportDefaultDrawingColor(System.Drawing.Color color)
+        {
+            if (m_modeler2dView.Layers.Count > 0)
+                m_modeler2dView.Layers[0].Color = color;
+        }
     }
 }

@@ -248,8 +248,8 @@ namespace Csrs.Modeler.Sketcher
 
 		private void LoadDefaultConfig()
 		{
-			BackgroundColor(Color.White);
-			ForegroundColor(Color.Black);
+			Set3DViewportBackgroundSolidColor(Color.White);
+			Set3DViewportDefaultDrawingColor(Color.Black);
 		}
 
 		#region Events
@@ -274,7 +274,7 @@ namespace Csrs.Modeler.Sketcher
 			// mode and all picks are dropped.
 			if (e.KeyCode == System.Windows.Forms.Keys.Escape)
 			{
-				ClearDimension();
+				ClearDimensionOperation();
 				m_modeler2dView.InteractionMode = EMode.Select;
 				m_pickAnalyser.ClearSelection();
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
