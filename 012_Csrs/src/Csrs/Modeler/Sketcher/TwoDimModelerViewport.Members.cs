@@ -103,5 +103,32 @@ namespace Csrs.Modeler.Sketcher
             if (m_modeler2dView.Layers.Count > 0)
                 m_modeler2dView.Layers[0].Color = color;
         }
+
+        // The bound data sources: each change hands the new collection to the model the view
+        // shows (its item handlers are attached when the view loads).
+        private static void DataSourceChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e)
+        {
+            if (e.NewValue is ObservableCollectionExtention<NodeDisplay> nodes)
+                ((TwoDimModelerViewport)d).Node = nodes;
+        }
+
+        private static void DataSourceChangedStrake(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).Strake = e.NewValue as ObservableCollectionExtention<StrakeModel>;
+
+        private static void DataSourceStiffLocChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).Stiffener = e.NewValue as ObservableCollectionExtention<StiffenerModel>;
+
+        private static void DataSourcestiffpropChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).StiffenerProperty = e.NewValue as ObservableCollectionExtention<StiffenerProperty>;
+
+        private static void DataSourceChangedComp(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).Compartment = e.NewValue as ObservableCollectionExtention<CompartmentModel>;
+
+        private static void DataSourceChangedEpp(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).EPP = e.NewValue as ObservableCollectionExtention<EPPModel>;
+
+        /// <summary>The stiffener tab picked in the hosting view sets what a stiffener pick selects.</summary>
+        private static void StiffenerTabChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((ISketcher)d).SetSelectedStiffenerTab((Csrs.Common.CommonEntities.Enumeration.StiffenerSelection)(int)e.NewValue);
     }
 }
