@@ -72,7 +72,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 _ColorLengend.SetNodeColorMethod(colorMethodType.byEntity, Color.Black, true, true, 1);
                 _ColorLengend.SetNodeLegendTextColor(colorMethodType.byEntity, Color.Black, 1);
-                RegenerateModel();
+                ((ISketcher)this).UpdateSketcher(true);
             }
             // Runs on every call, including when the display type had no delegate, so curve
             // intersections always match the section after a visibility change.

@@ -307,7 +307,7 @@ namespace Csrs.Modeler.Sketcher
 			{
 				// Delete runs the stored clone undo if there is one, then clears the selection;
 				// the key is marked handled so the view does not act on it as well.
-				UndoCloneOperation undoCloneOperation = CloneHelper.UndoCloneOperation();
+				UndoCloneOperation undoCloneOperation = UndoCloneOperation.GetInstance();
 				if (undoCloneOperation.CreateClone != null )
 				{
 					undoCloneOperation.CreateClone();
