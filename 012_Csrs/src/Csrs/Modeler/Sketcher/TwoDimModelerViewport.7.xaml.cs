@@ -160,9 +160,9 @@ namespace Csrs.Modeler.Sketcher
             // The strake layer is shown and strake mode switched on only while the spaces are
             // created, then the mode is switched off again; the layer itself stays visible.
             m_strakeLayer.Visible = true;
-            SetDisplayMode(DisplayModeType.StrakeMode, true);
+            SetVisibility(DisplayModeType.StrakeMode, true);
             bool _result = UserService.UserService.CreateSpace(m_section, out _spaces, _sectionModel);
-            SetDisplayMode(DisplayModeType.StrakeMode, false);
+            SetVisibility(DisplayModeType.StrakeMode, false);
             return _result;
         }
 

@@ -130,5 +130,46 @@ namespace Csrs.Modeler.Sketcher
         /// <summary>The stiffener tab picked in the hosting view sets what a stiffener pick selects.</summary>
         private static void StiffenerTabChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
             ((ISketcher)d).SetSelectedStiffenerTab((Csrs.Common.CommonEntities.Enumeration.StiffenerSelection)(int)e.NewValue);
+
+        /// <summary>The layers that hold what a display mode shows (its entities and their labels).</summary>
+        private IEnumerable<devDept.Eyeshot.Layer> LayersOf(DisplayModeType mode)
+        {
+            switch (mode)
+            {
+                case DisplayModeType.GeometryMode: return new[] { m_geometryLayer, m_geomNodeLayer };
+                case DisplayModeType.EdgeMode: return new[] { m_edgeLayer };
+                case DisplayModeType.StrakeMode: return new[] { m_strakeLayer, m_strakeLabelLayer };
+                case DisplayModeType.StiffenerMode:
+                case DisplayModeType.StiffenerSpanMode: return new[] { m_stiffenerLayer, m_stiffenerLabelLayer };
+                case DisplayModeType.EppMode:
+                case DisplayModeType.InputValidationMode: return new[] { m_eppLayer, m_EppLabelLayer };
+                case DisplayModeType.SpaceMode: return new[] { m_spaceLayer };
+                default: return new devDept.Eyeshot.Layer[0];
+            }
+        }
+
+        /// <summary>Shows or hides what a display mode draws.</summary>
+        private void SetVisibility(DisplayModeType mode, bool visible)
+        {
+            foreach (var layer in LayersOf(mode))
+                if (layer != null)
+                    layer.Visible = visible;
+        }
+
+        /// <summary>Puts the view in a display mode: the mode is recorded, what it draws is shown and the view redrawn.</summary>
+        private void DisplayMode(DisplayModeType mode)
+        {
+            m_modeler2dView.DisplayModeType = mode;
+            SetVisibility(mode, true);
+            ((ISketcher)this).UpdateSketcher(true);
+        }
+
+        private void DisplayGeomrtryMode() => DisplayMode(DisplayModeType.GeometryMode);
+        private void DisplayStrakeMode() => DisplayMode(DisplayModeType.StrakeMode);
+        private void DisplayStiffenerMode() => DisplayMode(DisplayModeType.StiffenerMode);
+        private void DisplayEppMode() => DisplayMode(DisplayModeType.EppMode);
+        private void DisplaySpaceMode() => DisplayMode(DisplayModeType.SpaceMode);
+        private void DisplayStiffenerSpanMode() => DisplayMode(DisplayModeType.StiffenerSpanMode);
+        private void DisplayDimensionInputValidationMode() => DisplayMode(DisplayModeType.InputValidationMode);
     }
 }
