@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Ruler;
@@ -171,5 +172,25 @@ namespace Csrs.Modeler.Sketcher
         private void DisplaySpaceMode() => DisplayMode(DisplayModeType.SpaceMode);
         private void DisplayStiffenerSpanMode() => DisplayMode(DisplayModeType.StiffenerSpanMode);
         private void DisplayDimensionInputValidationMode() => DisplayMode(DisplayModeType.InputValidationMode);
+
+        /// <summary>The points of the geometry's nodes, or of all the section's nodes when the geometry is not in the section.</summary>
+        private List<devDept.Geometry.Point3D> NodePointsOf(int geomId) =>
+            (m_section.m_geomList.TryGetValue(geomId, out ModelGeometry geometry)
+                ? geometry.NodeList.Values.SelectMany(p => p).Distinct().Where(m_section.NodeList.ContainsKey).Select(id => m_section.NodeList[id])
+                : m_section.NodeList.Values).Select(p => p.ToPoint3D()).ToList();
+
+        /// <summary>The largest coordinates of the geometry's nodes (when its box is not known).</summary>
+        private double[] GetMaxCoordValues(int geomId)
+        {
+            var points = NodePointsOf(geomId);
+            return points.Count == 0 ? new double[3] : new[] { points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z) };
+        }
+
+        /// <summary>The smallest coordinates of the geometry's nodes (when its box is not known).</summary>
+        private double[] GetMinCoordValues(int geomId)
+        {
+            var points = NodePointsOf(geomId);
+            return points.Count == 0 ? new double[3] : new[] { points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z) };
+        }
     }
 }
