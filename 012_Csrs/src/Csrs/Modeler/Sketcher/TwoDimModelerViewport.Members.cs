@@ -192,5 +192,8 @@ namespace Csrs.Modeler.Sketcher
             var points = NodePointsOf(geomId);
             return points.Count == 0 ? new double[3] : new[] { points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z) };
         }
+
+        private static bool AreCollinear(devDept.Geometry.Point3D start1, devDept.Geometry.Point3D end1, devDept.Geometry.Point3D start2, devDept.Geometry.Point3D end2) =>
+            Csrs.Modeler.Utilities.GeometricOperations.AreCollinear(start1, end1, start2, end2);
     }
 }

@@ -2,6 +2,7 @@ namespace Csrs.Modeler.Sketcher
 {
     #region Namespace
     using System;
+    using Csrs.Modeler.Utilities;
     using System.Linq;
     using System.Collections;
     using System.Collections.Generic;
@@ -184,7 +185,7 @@ namespace Csrs.Modeler.Sketcher
             // The proposed arc and every existing arc get their centres from the same
             // CalculateArcCenter call with the same flag, so both sides of the comparison are
             // built the same way.
-            Point3D arcCenterPoi = Utility.GeometricOperations.CalculateArcCenter(startPoi, endPoi, radius, false);
+            Point3D arcCenterPoi = GeometricOperations.CalculateArcCenter(startPoi, endPoi, radius, false);
 
             // The arc is placed in the YZ plane, the plane of the cross-section.
             Arc arc1 = new Arc(Plane.YZ, arcCenterPoi, radius, startPoi, endPoi, false);
@@ -193,7 +194,7 @@ namespace Csrs.Modeler.Sketcher
             // because of the exact type test.
             foreach (Arc arc in m_section.SegmentsList.Values.Where(seg => seg.GetType() == typeof(Arc)).ToList())
             {
-                Point3D arcCenter = Utility.GeometricOperations.CalculateArcCenter((arc as Arc).StartPoint, (arc as Arc).EndPoint, (arc as Arc).Radius, false);
+                Point3D arcCenter = GeometricOperations.CalculateArcCenter((arc as Arc).StartPoint, (arc as Arc).EndPoint, (arc as Arc).Radius, false);
                 if (GeometricOperations.IsArcsOverlapping(arc1, arcCenterPoi, arc as Arc, arcCenter))
                 {
                     result = true;
@@ -253,7 +254,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // The loop stops at the first collinear curve, so _isCollinear holds true only for
                 // a match and otherwise keeps the result of the last curve tested.
-                _isCollinear = Utility.GeometricOperations.AreCollinear(_p1, _p2, curve.StartPoint, curve.EndPoint);
+                _isCollinear = GeometricOperations.AreCollinear(_p1, _p2, curve.StartPoint, curve.EndPoint);
                 if (_isCollinear)
                     break;
             }
