@@ -39,7 +39,7 @@ namespace Csrs.Modeler.Sketcher
             if (m_modeler2dView == null)
             {
                 m_dashDot = new float[2] { 370, -153 };
-                m_modeler2dView = (Modeler2DView)factory.GetInterface(type);
+                m_modeler2dView = (Modeler2DView)factory.Create2DView(type);
                 // A previous two-dimensional modeler view may still exist from an earlier call. It
                 // is cleared, disposed and replaced, so the new view does not share its entities
                 // or handlers. Other view types skip this and keep what the factory returned.
@@ -49,7 +49,7 @@ namespace Csrs.Modeler.Sketcher
                     m_modeler2dView.Dispose();
                     m_instance = false;
                     m_modeler2dView = null;
-                    m_modeler2dView = (Modeler2DView)factory.GetInterface(type);
+                    m_modeler2dView = (Modeler2DView)factory.Create2DView(type);
                 }
                 if (type == EViews.TwoDimensionalModelerView)
                 {
@@ -125,7 +125,7 @@ namespace Csrs.Modeler.Sketcher
                         this.Compartment.ItemChanged += CompartmentDisplayCollection_ItemChanged;
                     }
                 }
-                m_pickAnalyser = ModelerFactory.GetPickAnalyser(m_modeler2dView);
+                m_pickAnalyser = new PickManager(m_modeler2dView);
 
             }
             // Hosting runs on every call, including repeated ones, so the viewport is always
@@ -139,7 +139,7 @@ namespace Csrs.Modeler.Sketcher
 
             }
             if (m_RView == null)
-                m_RView = ModelerFactory.GetReportView(m_modeler2dView);
+                m_RView = new Csrs.Modeler.Report.ReportView(m_modeler2dView);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Csrs.Modeler.Sketcher
         {
             IntializeDimensions();
             if (m_RView == null)
-                m_RView = ModelerFactory.GetReportView(m_modeler2dView);
+                m_RView = new Csrs.Modeler.Report.ReportView(m_modeler2dView);
             m_pickAnalyser.NodeDisplayCollection = this.Node;
             m_pickAnalyser.StrakeDisplayCollection = this.Strake;
             m_pickAnalyser.StiffenerDisplayCollection = this.Stiffener;
