@@ -1,4 +1,5 @@
 using System;
+using Csrs.Modeler.Utilities;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -545,7 +546,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
             }
 
-            m_selectedGeometry = ModelerUtilities.GetModelGeometry(geomId, m_modeler2dView, section, isspaceboundary);
+            m_selectedGeometry = new ModelGeometry(geomId, m_modeler2dView, section, isspaceboundary);
             m_selectedGeometry.EntityData = geomId;
 
             section.RefreshSpaceBoundaryLeaderNodes();
