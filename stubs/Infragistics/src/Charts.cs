@@ -73,6 +73,37 @@ namespace Infragistics.Controls.Charts
     {
     }
 
+    /// <summary>The visible range an axis hands its tick mark source before it asks for the ticks.</summary>
+    public class TickmarkValuesInitializationParameters
+    {
+        public double VisibleMinimum { get; set; }
+
+        public double VisibleMaximum { get; set; }
+    }
+
+    /// <summary>Where an axis draws its major and minor tick marks (none unless a subclass says).</summary>
+    public class TickmarkValues : DependencyObject
+    {
+        public virtual void Initialize(TickmarkValuesInitializationParameters initializationParameters)
+        {
+        }
+
+        public virtual System.Collections.Generic.IEnumerable<double> MajorValues()
+        {
+            return new double[0];
+        }
+
+        public virtual System.Collections.Generic.IEnumerable<double> MinorValues()
+        {
+            return new double[0];
+        }
+    }
+
+    /// <summary>The event an axis raises when its range changes.</summary>
+    public class AxisRangeChangedEventArgs : EventArgs
+    {
+    }
+
     public class NumericYAxis : NumericAxisBase
     {
     }
