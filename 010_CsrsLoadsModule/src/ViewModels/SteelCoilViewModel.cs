@@ -110,6 +110,31 @@ namespace Csrs.LoadsModule.ViewModels
         public List<object> SelectedHold { get; set; }
 
         /// <summary>
+        /// The loading conditions selected in the grid (the view publishes them through
+        /// BaseDataEntryViewModel).
+        /// </summary>
+        public List<int> LCSelectedIndexList { get; } = new List<int>();
+
+        /// <summary>
+        /// Turns a condition's number of tiers into "true" when it is one, the only case in which
+        /// a key coil can be given, and "false" otherwise (the view's triggers compare the text).
+        /// </summary>
+        public System.Windows.Data.IValueConverter StringBoolConverter { get; } = new TiersToKeyCoilTextConverter();
+
+        private class TiersToKeyCoilTextConverter : System.Windows.Data.IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return value != null && System.Convert.ToInt32(value) == 1 ? "true" : "false";
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        /// <summary>
         /// Command to do actions when cell value pasting operations happens in the grid.
         /// </summary>
         public BaseCommand CellValuePastig { get; set; }

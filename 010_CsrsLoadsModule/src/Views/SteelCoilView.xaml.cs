@@ -94,7 +94,7 @@ namespace Csrs.LoadsModule.Views
             m_steelCoilVM = (SteelCoilViewModel)this.ViewModel;
             if (m_steelCoilVM != null)
             {
-                LDCSAccess.AddSpecialProcessingToGraphicsLogList(m_steelCoilVM.GetStringResourceValueForKey("Steel_Coil"));
+                LDCSAccess.AddSpecialProcessingToGraphicsLogList(m_steelCoilVM.GetLocalizeAttributeDescriptionSC("Steel_Coil"));
                 // Any error while setting up the 3D view or subscribing is swallowed, so the view
                 // still loads.
                 try
@@ -315,7 +315,7 @@ namespace Csrs.LoadsModule.Views
                         // then from the list.
                         for (int i = hold.CHLCForSCList.Count; i > count1count; count1count++)
                         {
-                            m_steelCoilVM.DeleteLoadingCondition(hold.CHLCForSCList.Count - 1, hold.HoldName);
+                            m_steelCoilVM.RemoveErrorsonLCChange(hold.CHLCForSCList.Count - 1, hold.HoldName.Value);
                             hold.CHLCForSCList.RemoveAt(hold.CHLCForSCList.Count - 1);
                         }
                     }
@@ -358,7 +358,7 @@ namespace Csrs.LoadsModule.Views
             fieldSettings.AllowGroupBy = false;
             // The header field's label number is one-based, while conditionNo and the field names
             // are zero-based.
-            unboundField.Label = m_steelCoilVM.GetStringResourceValueForKey("Loading_Condition") + " " + (conditionNo + 1);
+            unboundField.Label = m_steelCoilVM.GetLocalizeAttributeDescriptionSC("Loading_Condition") + " " + (conditionNo + 1);
             fieldSettings.CellValuePresenterStyle = Grid1.Resources["ColumnAsHeader"] as Style;
             // The header field is read-only and uses the ColumnAsHeader style, so it only labels
             // the group. CellNextByTab and CellPreviousByTab skip it because editing is not
@@ -390,7 +390,7 @@ namespace Csrs.LoadsModule.Views
             // Field names are the property name plus "_" and the zero-based condition index, for
             // example "SCMass_2", so each condition's columns have distinct names.
             unboundField.Name = fieldName + "_" + conditionNo;
-            unboundField.Label = m_steelCoilVM.GetStringResourceValueForKey(labelTextKey);
+            unboundField.Label = m_steelCoilVM.GetLocalizeAttributeDescriptionSC(labelTextKey);
             FieldSettings fieldSettings = new FieldSettings();
             fieldSettings.AllowResize = false;
             fieldSettings.LabelClickAction = LabelClickAction.Nothing;

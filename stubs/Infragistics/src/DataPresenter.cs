@@ -719,17 +719,27 @@ namespace Infragistics.Windows.DataPresenter
         }
     }
 
+    /// <summary>What a field layout lays out: whether it is shown.</summary>
+    public abstract class FieldItem : DependencyObject
+    {
+        public static readonly DependencyProperty VisibilityProperty =
+            DependencyProperty.Register("Visibility", typeof(Visibility), typeof(FieldItem), new PropertyMetadata(Visibility.Visible));
+
+        public Visibility Visibility
+        {
+            get { return (Visibility)GetValue(VisibilityProperty); }
+            set { SetValue(VisibilityProperty, value); }
+        }
+    }
+
     /// <summary>A column: the property Name of the data item it shows, its Label and Settings.</summary>
-    public class Field : DependencyObject
+    public class Field : FieldItem
     {
         public static readonly DependencyProperty LabelProperty =
             DependencyProperty.Register("Label", typeof(object), typeof(Field));
 
         public static readonly DependencyProperty SettingsProperty =
             DependencyProperty.Register("Settings", typeof(FieldSettings), typeof(Field));
-
-        public static readonly DependencyProperty VisibilityProperty =
-            DependencyProperty.Register("Visibility", typeof(Visibility), typeof(Field), new PropertyMetadata(Visibility.Visible));
 
         public string Name { get; set; }
 
@@ -745,13 +755,22 @@ namespace Infragistics.Windows.DataPresenter
             set { SetValue(SettingsProperty, value); }
         }
 
-        public Visibility Visibility
-        {
-            get { return (Visibility)GetValue(VisibilityProperty); }
-            set { SetValue(VisibilityProperty, value); }
-        }
-
         public FieldLayout Owner { get; internal set; }
+
+        /// <summary>Whether the field is the layout's primary field (the one that names a record).</summary>
+        public bool IsPrimary { get; set; }
+
+        /// <summary>The text whose length sets the field's width when it is laid out.</summary>
+        public string FieldLengthDeterminationString { get; set; }
+
+        /// <summary>
+        /// Lays the field out for the label and values of the given type (the stand-in, which does
+        /// no layout, keeps the type as the field's DataType).
+        /// </summary>
+        public void SetLabelWithValueString(Type valueType)
+        {
+            DataType = valueType;
+        }
 
         public object Tag { get; set; }
 
@@ -920,6 +939,13 @@ public AllowFieldFixing AllowFixing { get; set; }
         public bool? AllowGroupBy { get; set; }
 
         public double CellMinHeight { get; set; }
+
+        public double CellMaxHeight { get; set; }
+
+        public TextWrapping LabelTextWrapping { get; set; }
+
+        /// <summary>Whether the cells show the errors the data item reports through IDataErrorInfo.</summary>
+        public bool? SupportDataErrorInfo { get; set; }
 
         public Type EditAsType { get; set; }
     }

@@ -93,6 +93,12 @@ namespace Infragistics.Windows.Editors
 
         public bool IsInEditMode { get; private set; }
 
+        /// <summary>The text the editor shows (the stand-in shows its Text as it is).</summary>
+        public string DisplayText
+        {
+            get { return Text; }
+        }
+
         /// <summary>The element hosting the editor (a grid cell's CellValuePresenter), or null.</summary>
         public object Host { get; set; }
 

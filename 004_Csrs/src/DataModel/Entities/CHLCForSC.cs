@@ -140,6 +140,18 @@ namespace Csrs.DataModel.Entities
             set { m_index = value; }
         }
 
+        /// <summary>The number the steel coil view gives the condition: its hold's place, then its own.</summary>
+        [JsonIgnore]
+        public int ConditionNo { get; set; }
+
+        /// <summary>Whether the condition must name where its key coil lies.</summary>
+        [JsonIgnore]
+        public bool IsKeyCoilLocRequired { get; set; }
+
+        /// <summary>The hold the condition belongs to.</summary>
+        [JsonIgnore]
+        public Hold HoldReference { get; set; }
+
         #endregion Properties
     }
 }

@@ -70,6 +70,13 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public SteelCoilModel SteelCoilModel { get; set; }
 
+        /// <summary>The loading conditions under the name the steel coil view gives them.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<CHLCForSC> CHLCForSCList
+        {
+            get { return LoadConditions; }
+        }
+
         public ObservableCollectionExtention<CHLCForSC> LoadConditions
         {
             get { return m_loadConditions; }

@@ -66,6 +66,13 @@ namespace Csrs.DataModel.Entities
             set { m_holdColl = value; }
         }
 
+        /// <summary>The holds under the name the steel coil view gives them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public Common.StructuralObjects.ObservableCollectionExtention<Hold> HoldsList
+        {
+            get { return m_holdColl; }
+        }
+
         /// <summary>
         /// Gives every hold as many loading conditions as LCCount asks for: missing ones are
         /// added, those beyond the count dropped.

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.DataModel.Entities;
+
+namespace Csrs.LoadsModule.ViewModels
+{
+    /// <summary>
+    /// The loads screens' drawing (written from its callers, the steel coil view; the view that
+    /// shows it stands on 012's frame viewport, which is left out): which screen it presents, the
+    /// special loading numbers of the holds and the cargo drawn. The viewport draws from these
+    /// when Refreshed is raised.
+    /// </summary>
+    public class LoadsEyeshotViewModel
+    {
+        private static readonly LoadsEyeshotViewModel s_instance = new LoadsEyeshotViewModel();
+
+        public static LoadsEyeshotViewModel GetLoadsEyeshotVMInstance()
+        {
+            return s_instance;
+        }
+
+        public LoadsModelEditor ModelEditorInstance { get; } = new LoadsModelEditor();
+
+        /// <summary>The screen the drawing sits beside.</summary>
+        public object PresentationAreaObject { get; set; }
+
+        /// <summary>Whether the cargo drawn is steel coils.</summary>
+        public bool IsSteelCoilCargo { get; set; }
+
+        /// <summary>The number of each hold chosen for steel coils, by hold name.</summary>
+        public Dictionary<string, int> SpecialLoadingNumbers { get; } = new Dictionary<string, int>();
+
+        /// <summary>The cargo drawn, by hold name.</summary>
+        public List<string> CargoGraphics { get; } = new List<string>();
+
+        /// <summary>The highlighted cargo holds.</summary>
+        public List<string> HighlightedHolds { get; } = new List<string>();
+
+        public event EventHandler Refreshed;
+
+        /// <summary>Takes the numbers of the holds chosen for steel coils and draws their cargo.</summary>
+        public void LoadSpecialLoadingNumbers(IEnumerable<Hold> holds)
+        {
+            SpecialLoadingNumbers.Clear();
+            CargoGraphics.Clear();
+            foreach (Hold hold in holds.Where(h => h.Index.HasValue))
+            {
+                SpecialLoadingNumbers[hold.HoldName.Value] = hold.Index.Value;
+                CargoGraphics.Add(hold.HoldName.Value);
+            }
+        }
+
+        public void ClearCHGraphics()
+        {
+            HighlightedHolds.Clear();
+        }
+
+        public void DestroyAllCargoGraphics()
+        {
+            CargoGraphics.Clear();
+        }
+
+        public void Refresh()
+        {
+            Refreshed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>The editor of the loads drawing: the screen it edits for and what is selected in it.</summary>
+    public class LoadsModelEditor
+    {
+        public string CurrentViewName { get; set; }
+
+        public object SelectedObject { get; private set; }
+
+        public void SelectionChanged(object selected)
+        {
+            SelectedObject = selected;
+        }
+    }
+
+    /// <summary>The views the graphics can step back to and forward to again.</summary>
+    public static class GraphicsGlobals
+    {
+        private static readonly List<object> s_undoViews = new List<object>();
+        private static readonly List<object> s_redoViews = new List<object>();
+
+        public static List<object> getUndoViewsList()
+        {
+            return s_undoViews;
+        }
+
+        public static List<object> getRedoViewsList()
+        {
+            return s_redoViews;
+        }
+    }
+}
