@@ -249,7 +249,7 @@ namespace Csrs.Tests
             Assert.True(lc.IsKeyCoilLocVisible);
             // A key coil location pasted where the hold has more tiers is refused.
             vm.SteelCoilModel.HoldColl[1].LoadConditions[1].SCTiers.Value = 3;
-            var paste = new CsrsCellValuePastingArgs(vm.SteelCoilModel.HoldColl[1], 0, 1, "KeyCoilLocation1", null, null, null, CellValuePastingEnum.Continue);
+            var paste = new CsrsCellValuePastingArgs(vm.SteelCoilModel.HoldColl[1], 0, 1, "LoadConditions[1].KeyCoilLoc", "LoadConditions[1].KeyCoilLoc.Nvalue", null, null, CellValuePastingEnum.Continue);
             vm.CellValuePastig.Execute(paste);
             Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste.PastingAction);
 

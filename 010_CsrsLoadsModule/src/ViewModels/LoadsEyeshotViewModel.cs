@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -9,15 +15,18 @@ namespace Csrs.LoadsModule.ViewModels
     /// The loads screens' drawing (written from its callers, the steel coil view; the view that
     /// shows it stands on 012's frame viewport, which is left out): which screen it presents, the
     /// special loading numbers of the holds and the cargo drawn. The viewport draws from these
-    /// when Refreshed is raised.
+    /// when Refreshed is raised. The module registers it once; the views take that one.
     /// </summary>
-    public class LoadsEyeshotViewModel
+    public class LoadsEyeshotViewModel : BaseViewModel
     {
-        private static readonly LoadsEyeshotViewModel s_instance = new LoadsEyeshotViewModel();
+        public LoadsEyeshotViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
+            : base(regionManager, eventAggregator, unityContainer)
+        {
+        }
 
         public static LoadsEyeshotViewModel GetLoadsEyeshotVMInstance()
         {
-            return s_instance;
+            return ContainerBootstrapper.Container.Resolve<IViewModel>("LoadsEyeshotViewModel") as LoadsEyeshotViewModel;
         }
 
         public LoadsModelEditor ModelEditorInstance { get; } = new LoadsModelEditor();
