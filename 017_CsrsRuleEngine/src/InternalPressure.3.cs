@@ -97,10 +97,10 @@ namespace Csrs.RuleEngine
         public virtual double CalculatePressure(InternalPressureType intPressure, IntermediatePressure intermediatePressure, LoadSet loadSet, CompartmentInformation compartment)
         {
             double pressureValue = 0;
-            var acceleration = ExportOld.RuleObj.Resolve<Acceleration>();
+            var acceleration = UnityInitializer.Resolver.Resolve<Acceleration>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             var loadCase = EnumLoadCase.Unknown;
-            var lcf = ExportOld.RuleObj.Resolve<LoadCombinationFactor>();
-            var hullGirderLoads = ExportOld.RuleObj.Resolve<HullGirderLoads>();
+            var lcf = UnityInitializer.Resolver.Resolve<LoadCombinationFactor>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            var hullGirderLoads = UnityInitializer.Resolver.Resolve<HullGirderLoads>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             // A pressure type with no entry in the table is not an error here; the method returns
             // 0. The load case passed on is always Unknown.
             if (sm_InternalPressureDecTable.ContainsKey(intPressure))
@@ -120,32 +120,12 @@ namespace Csrs.RuleEngine
             // The acceleration must be set to this compartment's section, load case and COG x
             // before the pressure delegate runs, because the delegate reads accelerations from
             // this same object.
-            acceleration.SetCompartment(intermediatePressure.SectionDef, loadCase, lcf, intermediatePressure.COG.X.Value, CSRSHelper.DoubleValue(CSRSHelper.RuleData.PrincipleData.BlockCoefficientMoulded));
+            acceleration.AccAtCOGCalc(intermediatePressure.Assessment, loadCase, lcf, compartment.COG.X.Value, PrincipleParticularsModel.Instance.RuleLength.Value);
 
             // Unlike the overload above, this one does not check first that the pressure type has
             // an entry in the table.
             pressureValue = sm_InternalPressureDecTable[intPressure](this, intermediatePressure, loadSet, compartment, acceleration, loadCase, lcf, hullGirderLoads);
             return pressureValue;
-        }
-
-
-        /// <summary>
-        /// Common term.
-        /// </summary>
-        /// <returns>Distance in meters.</returns>
-        public double Full_l(AssessmentType assessment, ContentType contentType, double z0, double z, double lfs, double phi)
-        {
-            return Formula.Full_l(assessment, contentType, z0, z, lfs, phi);
-        }
-
-
-        /// <summary>
-        /// Common term
-        /// </summary>
-        /// <returns>Distance in meters.</returns>
-        public double Full_t(AssessmentType assessment, ContentType contentType, double z0, double z, double btop, double theta)
-        {
-            return Formula.Full_t(assessment, contentType, z0, z, btop, theta);
         }
 
         /// <summary>
@@ -156,19 +136,9 @@ namespace Csrs.RuleEngine
             double Pld = 0;
             // Coordinates are passed in z, x, y order to match the formula's signature, with each
             // axis grouped as COG, reference point and load calculation point.
-            Pld = Formula.DynamicLiquidPressure_Pld(fbeta, fcd, density, accCOG.Z.Value, refPoint.Z.Value, lcp.Z.Value, fulll, accCOG.X.Value, refPoint.X.Value, lcp.X.Value, fullt, accCOG.Y.Value, refPoint.Y.Value, lcp.Y.Value);
+            Pld = InternalLoadsFormula_July2012.LiquidDynamicPressure_Pld(fbeta, fcd, density, accCOG.Z.Value, refPoint.Z.Value, lcp.Z.Value, fulll, accCOG.X.Value, refPoint.X.Value, lcp.X.Value, fullt, accCOG.Y.Value, refPoint.Y.Value, lcp.Y.Value);
 
             return Pld;
-        }
-
-
-        /// <summary>
-        /// Calculate the static pressure of liquid of compartment interested.
-        /// </summary>
-        public DataAttribute<double> StaticLiquidPressure_Pls(AssessmentType assessment, EnumDesignLoadScenario loadScenario, BWEMethodType bweMethod, ContentType contentType, double z, double fcd, double density, double ztop, double ppv, double hair, double pdrop)
-        {
-            var pressureData = Formula.StaticLiquidPressure_Pls(assessment, loadScenario, bweMethod, contentType, fcd, density, ztop, z, ppv, hair, pdrop);
-            return pressureData;
         }
 
         /// <summary>
@@ -181,7 +151,7 @@ namespace Csrs.RuleEngine
             zst = 0;
             // The formula takes z after zh, not in the position it has in this method's
             // parameters. The number of connected compartments is passed through unchanged.
-            pressure = Formula.TankTestingPressure_Pst(compartmentType, contentType, ztop, zbd, hair, ppv, zh, z,
+            pressure = InternalLoadsFormula_July2012.TankTestingPressure_Pst(compartmentType, contentType, ztop, zbd, hair, ppv, zh, z,
                 connectedCount, out zst);
 
             return pressure;
@@ -193,7 +163,7 @@ namespace Csrs.RuleEngine
         public double StaticLiquidPressure_Pfs(double z, double zfd)
         {
             double pressure = 0;
-            pressure = Formula.StaticLiquidPressure_Pfs(z, zfd);
+            pressure = InternalLoadsFormula_July2012.LiquidStaticPressure_Pfs(z, zfd);
 
             return pressure;
         }
@@ -206,7 +176,7 @@ namespace Csrs.RuleEngine
         {
             double Pld = 0;
             // The argument order is the same as for Pld, with zfd in place of density and fcd.
-            Pld = Formula.DynamicLiquidPressure_Pfd(fbeta, accCOG.Z.Value, refPoint.Z.Value, lcp.Z.Value, fulll, accCOG.X.Value, refPoint.X.Value, lcp.X.Value, fullt, accCOG.Y.Value, refPoint.Y.Value, lcp.Y.Value, zfd);
+            Pld = InternalLoadsFormula_July2012.LiquidDynamicPressure_Pfd(fbeta, accCOG.Z.Value, refPoint.Z.Value, lcp.Z.Value, fulll, accCOG.X.Value, refPoint.X.Value, lcp.X.Value, fullt, accCOG.Y.Value, refPoint.Y.Value, lcp.Y.Value, zfd);
 
             return Pld;
         }
@@ -219,15 +189,15 @@ namespace Csrs.RuleEngine
             IDataQueryAPI iDataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             // The section Z is in millimetres and is converted to metres. Zfd is never below VL.
             // For example, with VL = 12.0 m and a section Z of 14500 mm, Zfd = 14.5 m.
-            this.ZfdVlaue.SetValue(Math.Max(CsrsRegistry.VL.Value.Value, iDataQueryAPI.SectionFinder.FindByID(sectionID, false).Z.Value / 1000));
+            this.Zfd.SetValue(Math.Max(PrincipleParticularsModel.Instance.ScantlingDraught.Value, iDataQueryAPI.GetZFreeboardDeckAtSideBySectionId(sectionID, false).Z.Value / 1000));
 
             // This only runs when intermediate results are recorded and no source is attached yet.
             // It stores both candidates, the deck height first and then VL, under rule reference
             // 1-4-6/1.4.1.
-            if (Composite.IntermediateCalc && this.ZfdVlaue.DataSource == null)
+            if (Composite.IntermediateCalc && this.Zfd.References == null)
             {
-                this.ZfdVlaue.SetValue(new AttributeBase(iDataQueryAPI.SectionFinder.FindByID(sectionID, false).Z.Value / 1000, "Freeboard deck height above base", "m"), "1-4-6/1.4.1", "");
-                this.ZfdVlaue.SetValue(CsrsRegistry.VL.Value, "1-4-6/1.4.1", "");
+                this.Zfd.AddReference(new DataAttribute<double>(iDataQueryAPI.GetZFreeboardDeckAtSideBySectionId(sectionID, false).Z.Value / 1000, "Freeboard deck height above base", "m"), "1-4-6/1.4.1", "");
+                this.Zfd.AddReference(PrincipleParticularsModel.Instance.ScantlingDraught, "1-4-6/1.4.1", "");
             }
         }
     }

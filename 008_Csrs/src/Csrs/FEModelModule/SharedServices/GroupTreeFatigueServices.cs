@@ -154,7 +154,8 @@ namespace Csrs.FEModelModule.SharedServices
             {
                 return;
             }
-            if (command == GroupTreeCommand.Calculate)
+            // The group tree's "calculate fatigue life" on one structure asks for RunEvaluation.
+            if (command == GroupTreeCommand.Calculate || command == GroupTreeCommand.RunEvaluation)
             {
                 Screen(structure);
             }
