@@ -55,6 +55,8 @@ namespace Csrs.LoadsModule
             // name alone. The name string must match the one used to ask for the view.
             // ContainerControlledLifetimeManager keeps one instance per container, so the view
             // keeps its state between visits.
+            // The cargo tank and hold, OT and BC load case control and local load case screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+#if LOADS_SCREENS_OUT
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, CargoTankViewModel>("CargoTankViewModel", new ContainerControlledLifetimeManager());
@@ -70,26 +72,36 @@ namespace Csrs.LoadsModule
             Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");
             Container.RegisterType<IViewModel, LocalLoadCaseViewModel>("LocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, OTLoadCaseLocalView>("OTLoadCaseLocalView");
+#endif
             Container.RegisterType<IViewModel, LocalLoadsViewModel>("LocalLoadsViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, LocalLoadsView>("LocalLoadsView", new ContainerControlledLifetimeManager());
             // The hull girder target and load screens have no lifetime manager, so both view and
             // view model are rebuilt on every resolve and keep no state.
+            // The hull girder targets, hull girder loads and draught screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+#if LOADS_SCREENS_OUT
             Container.RegisterType<object, HullGirderTargetsView>("HullGirderTargetsView");
             Container.RegisterType<IViewModel, HullGirderTargetsViewModel>("HullGirderTargetsViewModel");
             Container.RegisterType<object, HullGirderLoadsView>("HullGirderLoadsView");
             Container.RegisterType<IViewModel, HullGirderLoadsViewModel>("HullGirderLoadsViewModel");
             Container.RegisterType<object, DraughtView>("DraughtView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, DraughtViewModel>("DraughtViewModel", new ContainerControlledLifetimeManager());
+#endif
+            // The deck loading screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+#if LOADS_SCREENS_OUT
             Container.RegisterType<object, DeckLoadingView>("DeckLoadingView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, DeckLoadingViewModel>("DeckLoadingViewModel", new ContainerControlledLifetimeManager());
+#endif
             Container.RegisterType<object, SteelCoilView>("SteelCoilView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, SteelCoilViewModel>("SteelCoilViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, BowImpactView>("BowImpactView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, BowImpactViewModel>("BowImpactViewModel", new ContainerControlledLifetimeManager());
 
+            // The loads graphics and drawing screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+#if LOADS_SCREENS_OUT
             Container.RegisterType<object, LoadsGraphicsView>("LoadsGraphicsView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, LoadsGraphicsViewModel>("LoadsGraphicsViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, LoadsEyeshotView>("LoadsEyeshotView", new ContainerControlledLifetimeManager());
+#endif
             Container.RegisterType<IViewModel, LoadsEyeshotViewModel>("LoadsEyeshotViewModel", new ContainerControlledLifetimeManager());
             // Registered against ILoadCaseView rather than object, so it can only be resolved
             // through that interface.

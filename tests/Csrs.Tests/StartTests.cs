@@ -92,6 +92,39 @@ namespace Csrs.Tests.Start
             Assert.All(catalog.Modules, m => Assert.Equal(InitializationMode.WhenAvailable, m.InitializationMode));
         }
 
+        /// <summary>
+        /// The bootstrapper's steps up to its modules, then the module of that name loaded from
+        /// its App.config catalog by a module manager, as the bootstrapper's Run does.
+        /// </summary>
+        private static IUnityContainer StartModule(string moduleName)
+        {
+            Type type;
+            object bootstrapper = CreateBootstrapper(out type);
+            Set(bootstrapper, "Logger", Call(bootstrapper, "CreateLogger"));
+            var catalog = (IModuleCatalog)Call(bootstrapper, "CreateModuleCatalog");
+            Set(bootstrapper, "ModuleCatalog", catalog);
+            var container = (IUnityContainer)Call(bootstrapper, "CreateContainer");
+            Set(bootstrapper, "Container", container);
+            Call(bootstrapper, "ConfigureContainer");
+            catalog.Initialize();
+            new ModuleManager(container.Resolve<IModuleInitializer>(), catalog, container.Resolve<ILoggerFacade>()).LoadModule(moduleName);
+            return container;
+        }
+
+        [Fact]
+        public void LoadsModule_RegistersTheScreenItsTaskListSelects()
+        {
+            IUnityContainer container = StartModule("LoadsModule");
+            // The task list the navigation mediator resolves by the module's name selects the
+            // screen its task button names, and the module registers that screen by that name.
+            INavigation tasks = container.Resolve<INavigation>("LoadsModuleTaskNavigation");
+            Assert.IsType<Csrs.LoadsModule.ViewModels.LoadsTaskViewModel>(tasks);
+            Assert.True(tasks.Navigate("HatchCoverLoadsView"));
+            Assert.Equal("HatchCoverLoadsView", tasks.TaskID);
+            AssertMapped(container, typeof(object), "HatchCoverLoadsView", "Csrs.LoadsModule.Views.HatchCoverLoadsView", false);
+            AssertMapped(container, typeof(IViewModel), "HatchCoverLoadsViewModel", "Csrs.LoadsModule.ViewModels.HatchCoverLoadsViewModel", false);
+        }
+
         [Fact]
         public void RecentProjects_AutosaveCopyAndRemoval()
         {

@@ -95,4 +95,121 @@ namespace System.Windows.Controls
     public class UserControl : ContentControl
     {
     }
+
+    /// <summary>Base types of the navigation items and ribbon tabs a module registers; none is made in the tests.</summary>
+    public class HeaderedContentControl : ContentControl
+    {
+    }
+
+    public class TabItem : HeaderedContentControl
+    {
+    }
+
+    public class ItemsControl : Control
+    {
+    }
+
+    public class HeaderedItemsControl : ItemsControl
+    {
+    }
+
+    /// <summary>Types of the named parts of the views a module registers (the fields of their generated code).</summary>
+    public class Panel : FrameworkElement
+    {
+    }
+
+    public class Grid : Panel
+    {
+    }
+
+    public class Canvas : Panel
+    {
+    }
+
+    public class StackPanel : Panel
+    {
+    }
+
+    public class ScrollViewer : ContentControl
+    {
+    }
+
+    public class TextBlock : FrameworkElement
+    {
+    }
+
+    public class TextBox : Primitives.TextBoxBase
+    {
+    }
+
+    public class Button : Primitives.ButtonBase
+    {
+    }
+
+    public class RadioButton : Primitives.ToggleButton
+    {
+    }
+
+    public class CheckBox : Primitives.ToggleButton
+    {
+    }
+
+    public class ListBox : Primitives.Selector
+    {
+    }
+
+    public class ComboBox : Primitives.Selector
+    {
+    }
+
+    public class RowDefinition : DefinitionBase
+    {
+    }
+
+    public class DefinitionBase : FrameworkContentElement
+    {
+    }
+
+    public class DataTemplateSelector
+    {
+    }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public class TextBoxBase : Control
+    {
+    }
+
+    public class ButtonBase : ContentControl
+    {
+    }
+
+    public class ToggleButton : ButtonBase
+    {
+    }
+
+    public class Selector : ItemsControl
+    {
+    }
+}
+
+namespace System.Windows
+{
+    public class FrameworkContentElement
+    {
+    }
+}
+
+namespace System.Windows.Controls
+{
+}
+
+namespace System.Windows.Markup
+{
+    /// <summary>Implemented by the views' generated code (event setters in styles); never called in the tests.</summary>
+    public interface IStyleConnector
+    {
+        void Connect(int connectionId, object target);
+    }
 }
