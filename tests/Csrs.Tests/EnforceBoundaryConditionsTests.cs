@@ -81,7 +81,8 @@ namespace Csrs.Tests
             {
                 Thread.Sleep(50);
                 string[] lines = File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-                received = lines.Skip(Math.Max(0, Array.LastIndexOf(lines, first))).ToArray();
+                int at = Array.LastIndexOf(lines, first);
+                received = at < 0 ? new string[0] : lines.Skip(at).ToArray();
             }
             return received;
         }

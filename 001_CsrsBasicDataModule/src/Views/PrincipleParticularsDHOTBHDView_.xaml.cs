@@ -42,7 +42,7 @@ namespace Csrs.BasicDataModule.Views
             _lPPTextbox.Focus();
             // Depth correction does not apply to rectangular ships, so its label, unit and input
             // are collapsed; every other ship type shows them.
-            if (ShipGeneralInformationObj.GetInstance().ShipType == ShipType.Rectangular)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.Rectangular)
             {
                 lblDepthCorr.Visibility = Visibility.Collapsed;
                 untDepthCorr.Visibility = Visibility.Collapsed;

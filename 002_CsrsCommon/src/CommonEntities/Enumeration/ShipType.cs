@@ -150,6 +150,8 @@
         HOMOGENEOUS,
         // Members the LDCS input derivation (009) uses.
         [Localize("None")] LNG, [Localize("None")] LPG, [Localize("None")] CPP,
+        // Member the DHOT bulkhead principal particulars view compares with.
+        [Localize("None")] Rectangular,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT
