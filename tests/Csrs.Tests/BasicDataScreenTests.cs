@@ -175,6 +175,57 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BulkheadInformation_ALowerStoolFrameOnTheWrongSideOfItsBulkheadIsRefusedWithItsMessage()
+        {
+            AnsweringDialogs dialogs;
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, new TORNENO.SocketServices.PatranSocketServices(), out dialogs, out root);
+            // The view model shows its messages through the application's dialog service.
+            IUnityContainer application = CommonSetup.Container();
+            var appDialogs = application.IsRegistered<IDialogService>() ? application.Resolve<IDialogService>() : null;
+            application.RegisterInstance<IDialogService>(dialogs);
+            try
+            {
+                EnterFrameTable(container);
+                var holds = container.Resolve<BulkHeadFrameTableViewModel>();
+                holds.LoadView();
+                holds.CargoHoldCount = 3;
+                int[] frames = { 2, 8, 16, 24, 36 };
+                for (int i = 0; i < frames.Length; i++)
+                {
+                    holds.BulkheadCollection[i].FrameNumber.Nvalue = frames[i];
+                }
+                root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.Frames;
+                container.Resolve<BulkheadInformationViewModel>();
+                BulkheadInformation cargo = root.BulkheadInformationModel.BHDInfoColl[2];
+
+                // The stool of the bulkhead at frame 16 from frame 14 to 18: kept.
+                cargo.AfterFN.Value = 14;
+                cargo.ForwardFN.Value = 18;
+                cargo.IsLowerStool.Value = true;
+                Assert.Equal(14, cargo.AfterFN.Value);
+                Assert.Equal(18, cargo.ForwardFN.Value);
+                Assert.Null(dialogs.LastMessage);
+
+                // A stool set with its aft frame forward of the bulkhead: refused, with the
+                // message, and cleared.
+                cargo.IsLowerStool.Value = false;
+                cargo.AfterFN.Value = 17;
+                cargo.IsLowerStool.Value = true;
+                Assert.Contains("G0023", dialogs.LastMessage);
+                Assert.False(cargo.AfterFN.HasValue);
+            }
+            finally
+            {
+                // The application's dialog service comes back, as the start registers it where none was.
+                if (appDialogs != null)
+                    application.RegisterInstance(appDialogs);
+                else
+                    application.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
+            }
+        }
+
+        [Fact]
         public void Compartments_TheHoldsOfTheSectionListed_AndEachInsertSendsTheCargoCompartmentsToPatran()
         {
             var (socket, patran) = SocketTests.StartPatran();
