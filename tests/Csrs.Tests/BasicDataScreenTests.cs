@@ -16,17 +16,6 @@ using Xunit;
 namespace Csrs.Tests
 {
     /// <summary>
-    /// The rule manager the program's shell registers, with the basic data rules only (017's
-    /// RuleManager, which builds every rule version, is not built yet).
-    /// </summary>
-    internal class BasicDataRules : IRuleManager
-    {
-        public BasicData BasicDataInfo { get; set; } = new BasicData();
-        public Loads LoadsInfo { get; set; }
-        public Modelling ModellingInfo { get; set; }
-    }
-
-    /// <summary>
     /// 001's basic data screens through their view models, as the module registers them, on a new
     /// project ("Root") of the given ship type: principal particulars, frame table, web frame
     /// table, bulkhead frame table and bulkhead information, compartments and their Patran plot.
@@ -36,15 +25,24 @@ namespace Csrs.Tests
     {
         private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
         {
-            // The stiffener calculator the shell registers, which ModelManager takes on its first use.
+            // The stiffener calculators the shell registers, which ModelManager and the rule manager take.
             if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
             {
                 CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
             }
+            if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+            }
             IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
-            // The view models resolve the rule manager from the application's container.
-            CommonSetup.Container().RegisterInstance<IRuleManager>(new BasicDataRules());
+            // The view models resolve the rule manager from the application's container, where the
+            // rule engine module registers it; the data model module's queries are its source.
+            if (!CommonSetup.Container().IsRegistered<Csrs.DataModelModule.IDataQueryAPI>("DataQueryAPI"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.DataModelModule.IDataQueryAPI, Csrs.DataModelModule.ModelManager>("DataQueryAPI");
+            }
+            RuleManagerTests.RuleManagerOfTheModule();
             root = new Root();
             root.ProjectModel.ShipType.Value = shipType;
             CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);

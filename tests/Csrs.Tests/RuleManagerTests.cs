@@ -71,7 +71,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The rule manager as the modules resolve it, once the rule engine module is initialised.</summary>
-        private static IRuleManager RuleManagerOfTheModule()
+        internal static IRuleManager RuleManagerOfTheModule()
         {
             var container = Csrs.Tests.Common.CommonSetup.Container();
             if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())
