@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
@@ -5,6 +6,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.ReportUIModule.ViewModel;
 using Csrs.Tests.Common;
@@ -136,6 +138,57 @@ namespace Csrs.Tests
             screen.CurrentClickedGroups.Clear();
             screen.CurrentClickedGroups.Add(deckNode);
             Assert.True(screen.PnlAChecked);
+        }
+
+        private static FEDataModel ActivatedModel(Root root, int id)
+        {
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = "Cargo hold";
+            model.ModelId.Value = id;
+            model.IsActivated.Value = true;
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            return model;
+        }
+
+        private static LoadCase Case(int id)
+        {
+            var lc = new LoadCase();
+            lc.LoadCaseID.Value = id;
+            return lc;
+        }
+
+        [Fact]
+        public void LoadCaseReportCollectsTheEnginesResultsOfTheModelsCasesOrSaysWhatIsMissing()
+        {
+            CommonSetup.Container();
+            var root = new Root();
+            ActivatedModel(root, 5);
+            var control = new LoadCaseControlModel();
+            control.ModelId.Value = 5;
+            control.LoadCases.Add(Case(11));
+            root.LDCSModel.LoadCaseControlDataModels = new ObservableCollection<LoadCaseControlModel> { control };
+            CSRS.DAC.ResultDb.Series["ltg"] = new Dictionary<int, Dictionary<string, List<double>>> { { 11, new Dictionary<string, List<double>> { { "VBM", new List<double> { 1.5, 2.5 } } } } };
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportLDCsOptionsViewModel>("ReportLDCsOptionsViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportLDCsOptionsViewModel>("ReportLDCsOptionsViewModel");
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(5);
+
+            // Neither analysis asked for; then fatigue, which the model has no cases of.
+            screen.Validate();
+            Assert.Equal("GRP0009", screen.ValidationMessage);
+            screen.FatigueAnalysisChecked = true;
+            screen.Validate();
+            Assert.Equal(System.Environment.NewLine + "GRP0011", screen.ValidationMessage);
+
+            // Strength: the model's strength case with the series the engine holds for it.
+            screen.FatigueAnalysisChecked = false;
+            screen.StrengthAnalysisChecked = true;
+            screen.Validate();
+            Assert.Equal(string.Empty, screen.ValidationMessage);
+            ReportLoadCaseResults result = root.GlobalReportOptionsModel.ReportOptions.Single(o => o.ModelID == 5).LoadCaseOptions.ReportLoadCases.Single();
+            Assert.Equal(11, result.LoadCaseId);
+            Assert.Equal(new[] { 1.5, 2.5 }, result.Series["VBM"]);
         }
     }
 }

@@ -131,7 +131,7 @@ namespace CSRS.DAC
     /// <summary>
     /// The result databases of the model: the pressure databases named, the databases open
     /// ("bal", "ltg", "tgt"), the series of each by load case and name (e.g. "VBM" per station),
-    /// the yield utilisation factors by element and the average sets.
+    /// the yield utilisation factors by element, the average sets and the local loads.
     /// </summary>
     public static class ResultDb
     {
@@ -140,6 +140,8 @@ namespace CSRS.DAC
         public static readonly Dictionary<string, Dictionary<int, Dictionary<string, List<double>>>> Series = new Dictionary<string, Dictionary<int, Dictionary<string, List<double>>>>();
         public static readonly Dictionary<int, float> YieldFF = new Dictionary<int, float>();
         public static readonly HashSet<int> AvgSets = new HashSet<int>();
+        /// <summary>The local loads of each compartment in each load case, by name (e.g. "Xg", "Az").</summary>
+        public static readonly Dictionary<(int LoadCase, int Compartment), Dictionary<string, double>> LocalLoads = new Dictionary<(int, int), Dictionary<string, double>>();
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Csrs.DataModel.Entities
 {
@@ -10,5 +11,7 @@ namespace Csrs.DataModel.Entities
         public bool SelectedFatigueAnalysis { get; set; }
 
         public bool SelectedStrengthAnalysis { get; set; }
+
+        public List<ReportLoadCaseResults> ReportLoadCases { get; set; }
     }
 }

@@ -12,6 +12,12 @@ namespace Csrs.DataModel.Entities
     public partial class Root
     {
         /// <summary>
+        /// Whether the forces go into the project's results (the load case report asks for it
+        /// with the ship motions).
+        /// </summary>
+        public bool IncludeForcesChecked { get; set; }
+
+        /// <summary>
         /// The basic data of the project (frame tables, bulkheads, compartments): the root holds
         /// those models itself.
         /// </summary>

@@ -33,7 +33,7 @@ namespace Csrs.ReportUIModule.ViewModel
             : base(regionManager, eventAggregator, unityContainer)
         {
             // construct the header string using the name of the view as defined in the ViewNames class
-            this.HeaderString = ViewNames.LoadCaseReportOptionsView + " Options";
+            this.Header = "Load Cases Report Options";
 
             UnityContainer = unityContainer;
 
@@ -79,7 +79,7 @@ namespace Csrs.ReportUIModule.ViewModel
             SetSelections();
             // The cast yields null if the options model is not a ReportLoadCaseModel. The reads
             // below and every Checked property would then throw.
-            m_ReportLoadCaseModel = m_ReportOptionsModel as ReportLoadCaseModel;
+            m_ReportLoadCaseModel = m_ReportOptionsModel.LoadCaseOptions;
             this.StrengthAnalysisChecked = m_ReportLoadCaseModel.SelectedStrengthAnalysis;
             this.FatigueAnalysisChecked = m_ReportLoadCaseModel.SelectedFatigueAnalysis;
             this.IncludeShipMotionsChecked = m_ReportLoadCaseModel.IncludeShipMotions;
@@ -94,7 +94,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             string newLine = Environment.NewLine;
 
-            this.ValidationErrorString = string.Empty;
+            this.ValidationMessage = string.Empty;
 
             // build the error string
             StringBuilder builder = new StringBuilder();
@@ -104,20 +104,20 @@ namespace Csrs.ReportUIModule.ViewModel
 
             if (!StrengthAnalysisChecked && !FatigueAnalysisChecked)
             {
-                builder.Append(m_eventController.GetMessage("GRP0009"));
+                builder.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0009"));
             }
             // This dereferences SelectedDesignLevel before the null check further down, so these
             // checks assume a design level is selected.
-            if (StrengthAnalysisChecked && !m_root.SelectedDesignLevel.StrengthLoadPatterns.Any())
+            if (StrengthAnalysisChecked && !LoadCaseControl.LoadCases.Any())
             {
-                builder.Append(m_eventController.GetMessage("GRP0010"));
+                builder.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0010"));
             }
             // Only this error and the ship-motions one start with a newline. The first two
             // messages are appended with no separator, so when both occur they run together.
-            if (FatigueAnalysisChecked && !m_root.SelectedDesignLevel.FatigueLoadPatterns.Any())
+            if (FatigueAnalysisChecked && !LoadCaseControl.FatigueLoadCases.Any())
             {
                 builder.Append(newLine);
-                builder.Append(m_eventController.GetMessage("GRP0011"));
+                builder.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0011"));
             }
 
             // Ship motions are reported as an error only while forces are excluded at the root
@@ -125,30 +125,30 @@ namespace Csrs.ReportUIModule.ViewModel
             if (m_ReportLoadCaseModel.IncludeShipMotions && (m_root.IncludeForcesChecked == false))
             {
                 builder.Append(newLine);
-                builder.Append(m_eventController.GetMessage("GRP0012"));
+                builder.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0012"));
             }
 
-            this.ValidationErrorString = builder.ToString();
+            this.ValidationMessage = builder.ToString();
 
             // Collect the report results for the load cases
-            if (m_root.SelectedDesignLevel != null)
+            if (LoadCaseControl != null)
             {
                 // Strength load-case ids come first and fatigue ids follow. If either collection
                 // is null it is skipped, and if both are null an empty id list is passed. An id in
                 // both collections is added twice.
                 DataAccess dac = new DataAccess();
                 ObservableCollectionExtention<LoadCase> stlLCs =
-                    m_root.SelectedDesignLevel.GetStlLoadCases();
+                    LoadCaseControl.LoadCases;
                 ObservableCollectionExtention<LoadCase> fatLCs =
-                    m_root.SelectedDesignLevel.GetFatLoadCases();
+                    LoadCaseControl.FatigueLoadCases;
                 List<int> lcIds = new List<int>();
                 List<ReportLoadCaseResults> reportLCResults = 
                     new List<ReportLoadCaseResults>();
 
                 if(stlLCs!= null)
-                    lcIds.AddRange(stlLCs.Select(lc =>lc.LoadCaseParentId.LoadCaseId));
+                    lcIds.AddRange(stlLCs.Select(lc =>lc.LoadCaseID.Value));
                 if(fatLCs!=null)
-                    lcIds.AddRange(fatLCs.Select(lc => lc.LoadCaseParentId.LoadCaseId));
+                    lcIds.AddRange(fatLCs.Select(lc => lc.LoadCaseID.Value));
 
                 // The results are filled into reportLCResults, which then replaces the model's
                 // previous list on every validation.
@@ -288,5 +288,10 @@ namespace Csrs.ReportUIModule.ViewModel
         #endregion // End of Private Members
 
         private ReportLoadCaseModel m_ReportLoadCaseModel;
+
+        /// <summary>
+        /// The screen's accept command (the base screen's SaveCommand).
+        /// </summary>
+        private DelegateCommand<object> OkCommand => SaveCommand;
     }
 }

@@ -234,5 +234,40 @@ namespace TORNENO.RuleEngineWrapper.DAC
         {
             ResultDb.AvgSets.ExceptWith(avgSetIds);
         }
+
+        /// <summary>Adds to results the series the loading database holds for each of the load cases.</summary>
+        public void GetReportLoadCaseResults(List<int> loadCaseIds, List<ReportLoadCaseResults> results)
+        {
+            if (!ResultDb.Series.TryGetValue("ltg", out var cases))
+                return;
+            foreach (int id in loadCaseIds)
+                if (cases.TryGetValue(id, out var series))
+                {
+                    var result = new ReportLoadCaseResults { LoadCaseId = id };
+                    foreach (var named in series)
+                        result.Series.Add(named.Key, new List<double>(named.Value));
+                    results.Add(result);
+                }
+        }
+
+        /// <summary>
+        /// Adds to results the local loads the engine holds for each compartment in each load case,
+        /// each value set on the result's member of its name.
+        /// </summary>
+        public void GetReportLocalLoadsResults(List<int> loadCaseIds, List<int> compartmentIds, List<ReportLocalLoadsResults> results)
+        {
+            foreach (int lc in loadCaseIds)
+                foreach (int comp in compartmentIds)
+                    if (ResultDb.LocalLoads.TryGetValue((lc, comp), out var values))
+                    {
+                        var result = new ReportLocalLoadsResults { LoadCaseId = lc, CompartmentId = comp };
+                        foreach (var named in values)
+                        {
+                            FieldInfo field = typeof(ReportLocalLoadsResults).GetField(named.Key);
+                            field?.SetValue(result, System.Convert.ChangeType(named.Value, field.FieldType));
+                        }
+                        results.Add(result);
+                    }
+        }
     }
 }
