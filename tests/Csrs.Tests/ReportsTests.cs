@@ -4,6 +4,7 @@ using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
+using Csrs.Common.StructuralObjects;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
@@ -189,6 +190,55 @@ namespace Csrs.Tests
             ReportLoadCaseResults result = root.GlobalReportOptionsModel.ReportOptions.Single(o => o.ModelID == 5).LoadCaseOptions.ReportLoadCases.Single();
             Assert.Equal(11, result.LoadCaseId);
             Assert.Equal(new[] { 1.5, 2.5 }, result.Series["VBM"]);
+            screen.Dispose();
+        }
+
+        private static CompartmentInformation Compartment(int id, string name, CompartmentTankType type)
+        {
+            var comp = new CompartmentInformation();
+            comp.CompartmentID.Value = id;
+            comp.CompartmentName.Value = name;
+            comp.CompartmentTankType.Value = type;
+            return comp;
+        }
+
+        [Fact]
+        public void LocalLoadsReportTakesTheKeptTanksResultsAndDropsUpperLowerTanks()
+        {
+            CommonSetup.Container();
+            var root = new Root();
+            root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
+            FEDataModel model = ActivatedModel(root, 6);
+            var tanks = new GroupNodeModel { DisplayText = "Compartments", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "WBT1" }, new GroupNodeModel { DisplayText = "UL3" } } };
+            model.GroupDataInfo.GroupTreeItems.Add(tanks);
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { Compartment(7, "WBT1", CompartmentTankType.Ballast), Compartment(8, "UL3", CompartmentTankType.UpperLower) };
+            var control = new LoadCaseControlModel();
+            control.ModelId.Value = 6;
+            LoadCase full = Case(11);
+            full.LoadCondition.Value = "Full load";
+            control.LoadCases.Add(full);
+            root.LDCSModel.LoadCaseControlDataModels = new ObservableCollection<LoadCaseControlModel> { control };
+            var kept = new ReportOptionsModel(6);
+            kept.LocalLoadsOptions.Compartments.AddRange(new[] { "WBT1", "UL3" });
+            kept.LocalLoadsOptions.LoadCases.Add(11);
+            kept.LocalLoadsOptions.GroupVsOptions.Add("WBT1", new ReportLocalLoadsOptionsPerGroup { TankPressure_Static = true });
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            CSRS.DAC.ResultDb.LocalLoads[(11, 7)] = new Dictionary<string, double> { { "Xg", 12.5 }, { "Az", 0.3 } };
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportLocalLoadsOptionsViewModel>("ReportLocalLoadsOptionsViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportLocalLoadsOptionsViewModel>("ReportLocalLoadsOptionsViewModel");
+
+            // The upper/lower tank is named and dropped from the picked groups.
+            Assert.Equal(System.Environment.NewLine + "GRP0016", screen.ValidationMessage);
+            Assert.DoesNotContain(screen.CurrentClickedGroups, g => g.Name == "UL3");
+            Assert.Contains(screen.CurrentClickedGroups, g => g.Name == "WBT1");
+
+            // The engine's local loads of the kept tank in the kept case, with the case's loading condition.
+            ReportLocalLoadsResults result = kept.LocalLoadsOptions.Results.Single();
+            Assert.Equal(new object[] { 7, 11, 12.5, 0.3, "Full load" }, new object[] { result.CompartmentId, result.LoadCaseId, result.Xg, result.Az, result.loadingcondition });
+            Assert.Equal(new[] { 11 }, kept.LocalLoadsOptions.GroupVsLoadCases["WBT1"]);
+            CSRS.DAC.ResultDb.LocalLoads.Clear();
+            screen.Dispose();
         }
     }
 }

@@ -153,6 +153,16 @@
         }
 
         /// <summary>
+        /// The id, name and tank type of the compartment, as the local loads report reads them.
+        /// </summary>
+        [JsonIgnore]
+        public int CompId => CompartmentID.Value;
+        [JsonIgnore]
+        public string CompName => CompartmentName.Value;
+        [JsonIgnore]
+        public CompartmentTankType CompTankType => CompartmentTankType.Value;
+
+        /// <summary>
         /// Gets or sets compartmnent name.
         /// </summary>
         public DataAttribute<string> CompartmentName

@@ -82,6 +82,12 @@ namespace Csrs.DataModelEntities.Model
         }
 
         /// <summary>
+        /// The id of the load case (LoadCaseID), as the local loads report reads it.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int LdId => LoadCaseID.Value;
+
+        /// <summary>
         /// The number of the load case (LoadCaseID).
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]

@@ -26,6 +26,7 @@ namespace Csrs.ReportUIModule.ViewModel
 {
     using Csrs.Common.CommonEntities.Enumeration;
     using CompDictionary = System.Collections.Generic.Dictionary<string, ReportLocalLoadsOptionsPerGroup>;
+    using MessageResource = Csrs.Resources.Errors;
 
     public class ReportLocalLoadsOptionsViewModel : ReportBaseViewModel
     {
@@ -47,7 +48,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public ReportLocalLoadsOptionsViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IUnityContainer unityContainer)
             : base(regionManager, eventAggregator, unityContainer)
         {
-            LogUsageData.LogGeneralFeatures("Local Loads Report Options");
+            Logger.LogHandler(CommonMethods.GetMethodName(), "Local Loads Report Options");
             UnityContainer = unityContainer;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             m_root = root;
@@ -60,7 +61,7 @@ namespace Csrs.ReportUIModule.ViewModel
             PressVectorCmd = new DelegateCommand(PressVectorCmdExecute);
             ContourCmd = new DelegateCommand(ContourCmdExecute);
             SelectedLoadCases = new ObservableCollection<LoadCase>();
-            Validate();
+            InitializeToCurrentModel();
         }
 
         #endregion
@@ -73,22 +74,20 @@ namespace Csrs.ReportUIModule.ViewModel
 
         protected override void InitializeToCurrentModel()
         {
-            // Validate runs here before m_ReportLocalLoadsModel is reassigned on the next line, so
-            // it works on whatever report model was current before.
-            Validate();
+            SetSelections();
 
-            m_ReportLocalLoadsModel = m_ReportOptionsModel as ReportLocalLoadsModel;
+            m_ReportLocalLoadsModel = m_ReportOptionsModel.LocalLoadsOptions;
             m_GroupVsOptions.Clear();
 
             //Setting visible groups at top
-            List<GroupNodeModel> allcompartmentGroups = m_GroupModel
-                .SelectMany(n => Csrs.Common.Extentions.EnumerableExtensions.DepthFirstSearch(n, node => node.Children))
-                .Concat(m_GroupModel)
+            List<GroupNodeModel> allcompartmentGroups = GroupTreeData
+                .SelectMany(n => n.RecurseCollection())
+                .Concat(GroupTreeData)
                 .ToList();
 
             var selectedGroups = allcompartmentGroups.Where(node => m_ReportLocalLoadsModel.Compartments.Contains(node.Name));
-            List<GroupNodeModel> tempArray = CurrentClickedGroups(m_GroupModel, selectedGroups).ToList();
-            CurrentClickedGroups(tempArray);
+            List<GroupNodeModel> tempArray = CombineLeafNodesWithParents(GroupTreeData, selectedGroups).ToList();
+            CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(tempArray);
 
             // The saved per-group options are copied first. Every other group then gets default
             // options, so the lookups by name in CurrentClickedGroups_CollectionChanged cannot
@@ -105,10 +104,10 @@ namespace Csrs.ReportUIModule.ViewModel
 
 
             m_AllLoadcases.Clear();
-            if (m_meshGeneration != null)
+            if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> longLoadCases = m_meshGeneration.LongitudinalLoadCases;
-                ObservableCollectionExtention<LoadCase> tranLoadCases = m_meshGeneration.TransverseLoadCases;
+                ObservableCollectionExtention<LoadCase> longLoadCases = LoadCaseControl.LoadCases;
+                ObservableCollectionExtention<LoadCase> tranLoadCases = LoadCaseControl.FatigueLoadCases;
                 if (longLoadCases != null)
                     m_AllLoadcases.AddRange(longLoadCases);
                 if (tranLoadCases != null)
@@ -138,6 +137,7 @@ namespace Csrs.ReportUIModule.ViewModel
             // This is passed to the load-case dialog, and the dialog reports the chosen ids back
             // through it.
             m_loadCaseDetailsCallBack = GetSelectedLoadCaseIDs;
+            Validate();
         }
 
 
@@ -152,7 +152,7 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             int compid; List<int> compIds; List<int> loadcases; List<ReportLocalLoadsResults> results;
             var newLine = Environment.NewLine;
-            Message = string.Empty;
+            ValidationMessage = string.Empty;
 
             StringBuilder error = new StringBuilder();
             if (!(SelectionRulesHeader.Any()))
@@ -170,7 +170,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             // Only longitudinal load cases are accepted. Choosing a transverse one adds an error
             // but does not remove the selection.
-            if (SelectedLoadCase != null && !SelectedLoadCase.IsLongLoadCase)
+            if (SelectedLoadCase != null && !LoadCaseControl.LoadCases.Contains(SelectedLoadCase))
             {
                 error.Append(newLine);
                 error.Append(MessageResource.GRP0015);
@@ -183,7 +183,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             }
 
-            var compartments = m_compModel.Compartments;
+            var compartments = m_root.CompartmentInformationModel.Compartments;
             var selectedCompartmentGroups = SelectionRulesHeader
                 .Join(compartments, g => g.Name, comp => comp.CompName, (gr, compart) => new Tuple<GroupNodeModel, CompartmentInformation>(gr, compart));
 
@@ -206,7 +206,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 SelectedGroup = null;
             }
 
-            Message = error.ToString();
+            ValidationMessage = error.ToString();
 
             compIds = selectedCompartmentGroups.Except(compGrpUL).Select(comp => comp.Item2.CompId).ToList();
             if (SelectionRulesHeader.Any(p => p.Name == "ExternalShell"))
@@ -254,10 +254,10 @@ namespace Csrs.ReportUIModule.ViewModel
                     }
                 }
             }
-            if (m_root.TypeOfShip.Equals(ShipType.Tanker) && m_meshGeneration != null)
+            if (m_root.PrincipleParticularsModel.ShipType() == ShipType.DHOT && LoadCaseControl != null)
             {
-                List<LoadCase> alllongLoadCases = m_meshGeneration.LongitudinalLoadCases.ToList();
-                ObservableCollectionExtention<LoadCase> tranLoadCases = m_meshGeneration.TransverseLoadCases;
+                List<LoadCase> alllongLoadCases = LoadCaseControl.LoadCases.ToList();
+                ObservableCollectionExtention<LoadCase> tranLoadCases = LoadCaseControl.FatigueLoadCases;
                 if (tranLoadCases != null)
                     alllongLoadCases.AddRange(tranLoadCases);
                 // This is an inner join, so a result whose LoadCaseId matches no longitudinal or
@@ -265,7 +265,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 // loadingcondition onto the existing result objects rather than onto copies.
                 results = results.Join(alllongLoadCases, lcr => lcr.LoadCaseId, lc => lc.LdId, (lr, lcc) =>
                            {
-                               lr.loadingcondition = lcc.LoadCondition;
+                               lr.loadingcondition = lcc.LoadCondition.Value;
                                return lr;
                            }).ToList();
             }
@@ -359,6 +359,17 @@ namespace Csrs.ReportUIModule.ViewModel
 
 
         public ObservableCollection<LoadCase> m_SelectedLoadCases;
+
+        /// <summary>
+        /// The groups picked for the report: the clicked groups of the tree.
+        /// </summary>
+        private ObservableCollection<GroupNodeModel> SelectionRulesHeader => CurrentClickedGroups;
+
+        /// <summary>
+        /// The group and the load case the screen's lists have selected.
+        /// </summary>
+        public GroupNodeModel SelectedGroup { get; set; }
+        public LoadCase SelectedLoadCase { get; set; }
         public ObservableCollection<LoadCase> SelectedLoadCases
         {
             get { return m_SelectedLoadCases; }
@@ -472,7 +483,7 @@ namespace Csrs.ReportUIModule.ViewModel
             ILoadCaseView lcView = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Stage2.Common.ViewInterfaces.ILoadCaseView>("LoadCaseDetailsView");
             // The current load-case ids are passed as the starting selection. The result comes
             // back through m_loadCaseDetailsCallBack.
-            lcView.RunLoadCaseView(m_ReportLocalLoadsModel.LoadCases.ToList(), true, true, m_loadCaseDetailsCallBack, false, true);
+            lcView.ShowLoadCaseDetails(m_ReportLocalLoadsModel.LoadCases.ToList(), true, true, m_loadCaseDetailsCallBack, false, true);
             SelectedGroup = null;
         }
 
