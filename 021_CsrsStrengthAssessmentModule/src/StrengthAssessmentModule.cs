@@ -73,13 +73,21 @@ namespace Csrs.StrengthAssessmentModule
             
             // Register Yielding Evaluation
             Container.RegisterType<object, YieldingEvaluationView>("YieldingEvaluationView");
+            // The yielding evaluation view model is out of the build (the csproj gives why); its registration waits behind STRENGTH_SCREENS_OUT, which nothing defines until it builds.
+#if STRENGTH_SCREENS_OUT
             Container.RegisterType<Common.Interfaces.IViewModel, YieldingEvaluationViewModel>("YieldingEvaluationViewModel");
+#endif
 
             // Screening for FineMeshScreening.
+            // The fine-mesh screening screen and view model are out of the build (the csproj gives why); their registrations wait behind STRENGTH_SCREENS_OUT, which nothing defines until they build.
+#if STRENGTH_SCREENS_OUT
             Container.RegisterType<object, FineMeshScreeningView>("FineMeshScreeningView");
             Container.RegisterType<Common.Interfaces.IViewModel, FineMeshScreeningViewModel>("FineMeshScreeningViewModel");
+#endif
 
             // Register Column Buckling
+            // The column buckling screen, its view model and group tree mediators, and the fine-mesh screening view model are out of the build (the csproj gives why); their registrations wait behind STRENGTH_SCREENS_OUT, which nothing defines until they build.
+#if STRENGTH_SCREENS_OUT
             Container.RegisterType<object, ColumnBucklingView>("ColumnBucklingView");
             // A singleton, so the column buckling view and anything else resolving this name share
             // one view model.
@@ -89,13 +97,17 @@ namespace Csrs.StrengthAssessmentModule
             // Registered under the same name as the IViewModel entry, but for a different
             // interface with its own lifetime manager, so it resolves its own singleton.
             Container.RegisterType<Stage2.Common.ViewInterfaces.IFineMeshGroupTreeInteractions, ViewModel.FineMeshScreeningViewModel>("FineMeshScreeningViewModel", new ContainerControlledLifetimeManager());
+#endif
 
             // Register FE Validator
             Container.RegisterType<Common.Interfaces.IFEValidator, FEValidator>("FEValidator", new ContainerControlledLifetimeManager());
 
             // Register Yielding Evaluation Local
 
+            // The local yielding evaluation screen is out of the build (the csproj gives why); its registration waits behind STRENGTH_SCREENS_OUT, which nothing defines until it builds.
+#if STRENGTH_SCREENS_OUT
             Container.RegisterType<object, YieldingEvaluationLocalView>("YieldingEvaluationLocalView");
+#endif
 
             // Register TextBucklingView.
             Container.RegisterType<System.Windows.Window, TextBucklingView>("TextBucklingView");

@@ -111,18 +111,44 @@ namespace Csrs.Tests.Start
             return container;
         }
 
+        /// <summary>
+        /// The module started; the task list that the navigation mediator resolves by the module's
+        /// name selects the task, and the module registers the task's screen and its view model
+        /// under their names, by which the region navigation resolves them.
+        /// </summary>
+        private static INavigation SelectTaskOfStartedModule(string module, string taskID, Type taskList, Type view, Type viewModel)
+        {
+            IUnityContainer container = StartModule(module);
+            INavigation tasks = container.Resolve<INavigation>(module + "TaskNavigation");
+            Assert.IsType(taskList, tasks);
+            Assert.True(tasks.Navigate(taskID));
+            AssertMapped(container, typeof(object), view.Name, view.FullName, false);
+            AssertMapped(container, typeof(IViewModel), viewModel.Name, viewModel.FullName, false);
+            return tasks;
+        }
+
         [Fact]
         public void LoadsModule_RegistersTheScreenItsTaskListSelects()
         {
-            IUnityContainer container = StartModule("LoadsModule");
-            // The task list the navigation mediator resolves by the module's name selects the
-            // screen its task button names, and the module registers that screen by that name.
-            INavigation tasks = container.Resolve<INavigation>("LoadsModuleTaskNavigation");
-            Assert.IsType<Csrs.LoadsModule.ViewModels.LoadsTaskViewModel>(tasks);
-            Assert.True(tasks.Navigate("HatchCoverLoadsView"));
+            INavigation tasks = SelectTaskOfStartedModule("LoadsModule", "HatchCoverLoadsView", typeof(Csrs.LoadsModule.ViewModels.LoadsTaskViewModel),
+                typeof(Csrs.LoadsModule.Views.HatchCoverLoadsView), typeof(Csrs.LoadsModule.ViewModels.HatchCoverLoadsViewModel));
             Assert.Equal("HatchCoverLoadsView", tasks.TaskID);
-            AssertMapped(container, typeof(object), "HatchCoverLoadsView", "Csrs.LoadsModule.Views.HatchCoverLoadsView", false);
-            AssertMapped(container, typeof(IViewModel), "HatchCoverLoadsViewModel", "Csrs.LoadsModule.ViewModels.HatchCoverLoadsViewModel", false);
+        }
+
+        [Fact]
+        public void StrengthAssessmentModule_RegistersTheScreenItsTaskListSelects()
+        {
+            INavigation tasks = SelectTaskOfStartedModule("StrengthAssessmentModule", "PanelBucklingView", typeof(Csrs.StrengthAssessmentModule.ViewModel.StrengthAssessmentTaskViewModel),
+                typeof(Csrs.StrengthAssessmentModule.Views.PanelBucklingView), typeof(Csrs.StrengthAssessmentModule.ViewModel.PanelBucklingViewModel));
+            Assert.Equal("PanelBucklingView", tasks.TaskID);
+        }
+
+        [Fact]
+        public void MiscellaneousModule_ItsTaskListShowsTheScreenTheModuleRegisters()
+        {
+            SelectTaskOfStartedModule("MiscellaneousModule", "RelativeDisplacement", typeof(Csrs.MiscellaneousModule.ViewModel.MiscellaneousTaskViewModel),
+                typeof(Csrs.MiscellaneousModule.Views.RelativeDisplacementView), typeof(Csrs.MiscellaneousModule.ViewModel.RelativeDisplacementViewModel));
+            Assert.Equal("RelativeDisplacementView", GlobalParameters.Instance.CurrentView);
         }
 
         [Fact]
