@@ -16,17 +16,6 @@ using Xunit;
 namespace Csrs.Tests
 {
     /// <summary>
-    /// The rule manager the program's shell registers, with the basic data rules only (017's
-    /// RuleManager, which builds every rule version, is not built yet).
-    /// </summary>
-    internal class BasicDataRules : IRuleManager
-    {
-        public BasicData BasicDataInfo { get; set; } = new BasicData();
-        public Loads LoadsInfo { get; set; }
-        public Modelling ModellingInfo { get; set; }
-    }
-
-    /// <summary>
     /// 001's basic data screens through their view models, as the module registers them, on a new
     /// project ("Root") of the given ship type: principal particulars, frame table, web frame
     /// table, bulkhead frame table and bulkhead information, compartments and their Patran plot.
@@ -36,15 +25,24 @@ namespace Csrs.Tests
     {
         private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
         {
-            // The stiffener calculator the shell registers, which ModelManager takes on its first use.
+            // The stiffener calculators the shell registers, which ModelManager and the rule manager take.
             if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
             {
                 CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
             }
+            if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+            }
             IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
-            // The view models resolve the rule manager from the application's container.
-            CommonSetup.Container().RegisterInstance<IRuleManager>(new BasicDataRules());
+            // The view models resolve the rule manager from the application's container, where the
+            // rule engine module registers it; the data model module's queries are its source.
+            if (!CommonSetup.Container().IsRegistered<Csrs.DataModelModule.IDataQueryAPI>("DataQueryAPI"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.DataModelModule.IDataQueryAPI, Csrs.DataModelModule.ModelManager>("DataQueryAPI");
+            }
+            RuleManagerTests.RuleManagerOfTheModule();
             root = new Root();
             root.ProjectModel.ShipType.Value = shipType;
             CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
@@ -172,6 +170,57 @@ namespace Csrs.Tests
             Assert.True(rows[0].IsDesignFrame && rows[4].IsDesignFrame);
             Assert.True(rows[2].IsCorrugatedBHD.Value);
             Assert.Equal(new[] { "Cargo", "Engine Room Fwd" }, information.BulkHeadTypes.Select(t => t.Value).ToArray());
+        }
+
+        [Fact]
+        public void BulkheadInformation_ALowerStoolFrameOnTheWrongSideOfItsBulkheadIsRefusedWithItsMessage()
+        {
+            AnsweringDialogs dialogs;
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, new TORNENO.SocketServices.PatranSocketServices(), out dialogs, out root);
+            // The view model shows its messages through the application's dialog service.
+            IUnityContainer application = CommonSetup.Container();
+            var appDialogs = application.IsRegistered<IDialogService>() ? application.Resolve<IDialogService>() : null;
+            application.RegisterInstance<IDialogService>(dialogs);
+            try
+            {
+                EnterFrameTable(container);
+                var holds = container.Resolve<BulkHeadFrameTableViewModel>();
+                holds.LoadView();
+                holds.CargoHoldCount = 3;
+                int[] frames = { 2, 8, 16, 24, 36 };
+                for (int i = 0; i < frames.Length; i++)
+                {
+                    holds.BulkheadCollection[i].FrameNumber.Nvalue = frames[i];
+                }
+                root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.Frames;
+                container.Resolve<BulkheadInformationViewModel>();
+                BulkheadInformation cargo = root.BulkheadInformationModel.BHDInfoColl[2];
+
+                // The stool of the bulkhead at frame 16 from frame 14 to 18: kept.
+                cargo.AfterFN.Value = 14;
+                cargo.ForwardFN.Value = 18;
+                cargo.IsLowerStool.Value = true;
+                Assert.Equal(14, cargo.AfterFN.Value);
+                Assert.Equal(18, cargo.ForwardFN.Value);
+                Assert.Null(dialogs.LastMessage);
+
+                // A stool set with its aft frame forward of the bulkhead: refused, with the
+                // message, and cleared.
+                cargo.IsLowerStool.Value = false;
+                cargo.AfterFN.Value = 17;
+                cargo.IsLowerStool.Value = true;
+                Assert.Contains("G0023", dialogs.LastMessage);
+                Assert.False(cargo.AfterFN.HasValue);
+            }
+            finally
+            {
+                // The application's dialog service comes back, as the start registers it where none was.
+                if (appDialogs != null)
+                    application.RegisterInstance(appDialogs);
+                else
+                    application.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
+            }
         }
 
         [Fact]

@@ -75,7 +75,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The rule manager as the modules resolve it, once the rule engine module is initialised.</summary>
-        private static IRuleManager RuleManagerOfTheModule()
+        internal static IRuleManager RuleManagerOfTheModule()
         {
             return (IRuleManager)RuleManagerOfTheModule(typeof(IRuleManager));
         }
