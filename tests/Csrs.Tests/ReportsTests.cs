@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Constants;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.EventAggregator;
@@ -36,6 +37,20 @@ namespace Csrs.Tests
             container.RegisterType<ReportTaskViewModel>("ReportUIModuleTaskNavigation", new ContainerControlledLifetimeManager());
             container.RegisterType<INavigation, ReportTaskViewModel>("ReportUIModuleTaskNavigation");
             return container;
+        }
+
+        [Fact]
+        public void ModuleRegistersTheScreenItsTaskNavigationOpensAndTheViewModelThatScreenTakes()
+        {
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", new Root());
+            IUnityContainer container = Start.StartTests.StartModule("ReportUIModule");
+            Assert.Same(container.Resolve<ReportTaskViewModel>("ReportUIModuleTaskNavigation"), container.Resolve<INavigation>("ReportUIModuleTaskNavigation"));
+
+            // The frame task opens the view under the name the dependency table gives; the view
+            // takes its view model by another name, one screen for both registrations.
+            string view = CsrsManageDependency.GetViewByTask(ModuleName.ReportUIModule, TaskName.ReportFrameProperties);
+            Assert.Equal(typeof(ReportUIModule.View.ReportFrameInfoOptionsView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
+            Assert.Same(container.Resolve<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel"), container.Resolve<IViewModel>("ReportFramePropertiesOptionsViewModel"));
         }
 
         [Fact]

@@ -46,6 +46,25 @@ namespace Csrs.Tests.Start
             Assert.Equal(singleton, registration.LifetimeManager is ContainerControlledLifetimeManager);
         }
 
+        /// <summary>
+        /// What the start does for one module of App.config: the bootstrapper configures the
+        /// program's container, and the module initializer builds the module and initialises it.
+        /// </summary>
+        internal static IUnityContainer StartModule(string moduleName)
+        {
+            Type type;
+            object bootstrapper = CreateBootstrapper(out type);
+            Set(bootstrapper, "Logger", Call(bootstrapper, "CreateLogger"));
+            var catalog = (IModuleCatalog)Call(bootstrapper, "CreateModuleCatalog");
+            catalog.Initialize();
+            Set(bootstrapper, "ModuleCatalog", catalog);
+            var container = (IUnityContainer)Call(bootstrapper, "CreateContainer");
+            Set(bootstrapper, "Container", container);
+            Call(bootstrapper, "ConfigureContainer");
+            container.Resolve<IModuleInitializer>().Initialize(catalog.Modules.Single(m => m.ModuleName == moduleName));
+            return container;
+        }
+
         [Fact]
         public void ConfigureContainer_RegistersTheProjectServices()
         {

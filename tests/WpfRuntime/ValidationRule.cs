@@ -95,4 +95,9 @@ namespace System.Windows.Controls
     public class UserControl : ContentControl
     {
     }
+
+    /// <summary>Base of the navigation pane items the modules register; no pane is made in the tests.</summary>
+    public class TabItem : ContentControl
+    {
+    }
 }

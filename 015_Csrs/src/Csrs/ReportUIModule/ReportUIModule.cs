@@ -64,12 +64,17 @@ namespace Csrs.ReportUIModule
             container.RegisterType<IViewModel, ReportBasicDataSelectionViewModel>("ReportBasicDataSelectionViewModel");
 
             //FE Model Options 
+            // The eight option views on obfuscated holders are out of the build (see the csproj); they wait behind REPORT_OPTION_VIEWS.
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportFEModelOptionsView>("ReportFEModelOptionsView");
+#endif
             container.RegisterType<ReportFEModelViewModel>("ReportFEModelViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportFEModelViewModel>("ReportFEModelViewModel");
 
             //Elem and Attributes Options 
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportElemAttributesOptionsView>("ReportElemAttributesOptionsView");
+#endif
             container.RegisterType<ReportElemAttributesOptionsViewModel>("ReportElemAttributesOptionsViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportElemAttributesOptionsViewModel>("ReportElemAttributesOptionsViewModel");
 
@@ -86,7 +91,9 @@ namespace Csrs.ReportUIModule
             container.RegisterType<IViewModel, ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel");
 
             //Boundary Conditions Options
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportBoundaryConditionsOptionsView>("ReportBoundaryConditionsOptionsView");
+#endif
             container.RegisterType<ReportBoundaryConditionsOptionsViewModel>("ReportBoundaryConditionsOptionsViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportBoundaryConditionsOptionsViewModel>("ReportBoundaryConditionsOptionsViewModel");
 
@@ -118,7 +125,10 @@ namespace Csrs.ReportUIModule
             container.RegisterType<IViewModel, ReportHullGirderLoadsViewModel>("ReportHullGirderLoadsViewModel");
 
             //Hull Girder Loads for Reports
+            // 010's HullGirderLoadsViewModel is out of the build (see 010's csproj); this waits behind HULL_GIRDER_LOADS.
+#if HULL_GIRDER_LOADS
             container.RegisterType<IViewModel, HullGirderLoadsViewModel>("HullGirderLoadsViewModelForReports");
+#endif
 
             //Strength Assessment
             container.RegisterType<object, ReportStrengthAssessView>("ReportStrengthAssessView");
@@ -146,29 +156,39 @@ namespace Csrs.ReportUIModule
             container.RegisterType<IViewModel, ReportPanelBucklingViewModel>("ReportPanelBucklingViewModel");
 
             //ColumnBuckling
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportColumnBucklingView>("ReportColumnBucklingView");
+#endif
             container.RegisterType<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel");
 
             //Report FM Screening Options
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportFMScreeningOptionsView>("ReportFMScreeningOptionsView");
+#endif
             container.RegisterType<ReportFMScreeningViewModel>("ReportFMScreeningViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportFMScreeningViewModel>("ReportFMScreeningViewModel");
 
             //Report Fatigue Assess Options
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportFatigueAssessView>("ReportFatigueAssessView");
+#endif
             container.RegisterType<ReportFatigueAssessViewModel>("ReportFatigueAssessViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportFatigueAssessViewModel>("ReportFatigueAssessViewModel");
 
             //Report Fatigue Screening Options
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportFatigueScreeningOptionsView>("ReportFatigueScreeningOptionsView");
+#endif
             // The view model key uses the shortened "FatScreening" while the view key spells out
             // "FatigueScreeningOptions". Callers must use each name exactly.
             container.RegisterType<ReportFatScreeningViewModel>("ReportFatScreeningViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportFatScreeningViewModel>("ReportFatScreeningViewModel");
 
             //Report Fatigue Assess Evaluation
+#if REPORT_OPTION_VIEWS
             container.RegisterType<object, ReportFatigueAssessEvaluationView>("ReportFatigueAssessEvaluationView");
+#endif
             container.RegisterType<ReportFatigueAssessEvaluationViewModel>("ReportFatigueAssessEvaluationViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, ReportFatigueAssessEvaluationViewModel>("ReportFatigueAssessEvaluationViewModel");
 
@@ -183,6 +203,8 @@ namespace Csrs.ReportUIModule
             container.RegisterType<ReportProgressModel>("ReportProgressModel", new ContainerControlledLifetimeManager());
 
             //Graphics
+            // The graphics and chart screens are out of the build (see the csproj); they wait behind REPORT_CHARTS.
+#if REPORT_CHARTS
             container.RegisterType<object, Graphics>("Graphics");
             // The three chart views and the Graphics view are keyed by name, and several of those
             // keys differ from the type names (for example ChartSF is registered as
@@ -200,6 +222,7 @@ namespace Csrs.ReportUIModule
             // Resolves through the transient registration above because the name is the same, so
             // this mapping also yields a new ChartViewModel each time.
             container.RegisterType<IViewModel, ChartViewModel>("ChartViewModel");
+#endif
 
             #endregion
         }
