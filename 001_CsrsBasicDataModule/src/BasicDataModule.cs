@@ -48,8 +48,11 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<IViewModel, BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel", new ContainerControlledLifetimeManager());
 
             // Transient, so each resolve of the project screen gets a fresh view and view model.
+            // The project set-up screen is out of the build (see the csproj); it waits behind PROJECT_SETUP.
+#if PROJECT_SETUP
             _container.RegisterType<object, ProjectView>("ProjectView");
             _container.RegisterType<IViewModel, ProjectViewModel>("ProjectViewModel");
+#endif
 
             // The concrete type is registered as a singleton under this key. The INavigation and
             // IViewModel mappings below use the same key, so they resolve through this
@@ -66,19 +69,25 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<object, WebFrameTableView>("WebFrameTableView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", new ContainerControlledLifetimeManager());
 
+            // The bending moment and shear force screens are out of the build (see the csproj); they wait behind BENDING_MOMENT_SHEAR_FORCE.
+#if BENDING_MOMENT_SHEAR_FORCE
             _container.RegisterType<object, BendingMomentView>("BendingMomentView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", new ContainerControlledLifetimeManager());
 
             _container.RegisterType<object, ShearForceView>("ShearForceView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", new ContainerControlledLifetimeManager());
+#endif
 
             _container.RegisterType<object, BulkheadInformation>("BulkheadInformation", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, BulkheadInformationViewModel>("BulkheadInformationViewModel",
             new ContainerControlledLifetimeManager());
 
 
+            // The graphics region views are out of the build (see the csproj); they wait behind GRAPHICS_REGION.
+#if GRAPHICS_REGION
             _container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", new ContainerControlledLifetimeManager());
             _container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", new ContainerControlledLifetimeManager());
+#endif
             _container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", new ContainerControlledLifetimeManager());
 
             // Prism creates BasicDataNavigationView when the "OutlookBarTaskItems" region is
@@ -92,6 +101,8 @@ namespace Csrs.BasicDataModule
 
             // The stiffener and library views are transient, so each resolve starts with fresh
             // state.
+            // The stiffener library screens are out of the build (see the csproj); they wait behind STIFFENER_LIBRARY.
+#if STIFFENER_LIBRARY
             _container.RegisterType<object, StiffenersView>("StiffenersView");
             _container.RegisterType<IViewModel, StiffenersViewModel>("StiffenersViewModel");
             _container.RegisterType<object, ProjectLibrary>("ProjectLibrary");
@@ -103,9 +114,12 @@ namespace Csrs.BasicDataModule
 
             _container.RegisterType<object, PropertiesView>("PropertiesView");
             _container.RegisterType<object, UserDefinedView>("UserDefinedView");
+#endif
 
             _container.RegisterType<object, UserControl1>("UserControl1");
+#if STIFFENER_LIBRARY
             _container.RegisterType<object, StiffenerGraphicsView>("StiffenerGraphicsView");
+#endif
 
             #region Compartment
 

@@ -51,6 +51,18 @@ namespace Csrs.Tests
             return container;
         }
 
+        [Fact]
+        public void ModuleRegistersTheFrameTableScreenItsTaskNavigationOpens()
+        {
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            var tasks = Assert.IsType<BasicDataTaskViewModel>(container.Resolve<Csrs.Common.Interfaces.INavigation>("BasicDataModuleTaskNavigation"));
+            Assert.Same(tasks, container.Resolve<BasicDataTaskViewModel>("BasicDataModuleTaskNavigation"));
+
+            // The frame table task opens the view registered under the name its arguments give.
+            string view = tasks.FrameTableCmdParam.ViewUri.OriginalString;
+            Assert.Equal(typeof(Csrs.BasicDataModule.Views.FrameTableView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
+        }
+
         private static IUnityContainer Screens(ShipType shipType, out Root root)
         {
             AnsweringDialogs dialogs;

@@ -96,8 +96,25 @@ namespace System.Windows.Controls
     {
     }
 
-    /// <summary>Base of the navigation pane items the modules register; no pane is made in the tests.</summary>
+    /// <summary>Bases of the navigation pane items and ribbon tabs the modules register; none is made in the tests.</summary>
     public class TabItem : ContentControl
     {
+    }
+
+    public class ItemsControl : Control
+    {
+    }
+
+    public class HeaderedItemsControl : ItemsControl
+    {
+    }
+}
+
+namespace System.Windows.Markup
+{
+    /// <summary>Implemented by the generated code of views whose styles set event handlers.</summary>
+    public interface IStyleConnector
+    {
+        void Connect(int connectionId, object target);
     }
 }

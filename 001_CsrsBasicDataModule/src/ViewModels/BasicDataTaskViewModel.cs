@@ -474,19 +474,24 @@ namespace Csrs.BasicDataModule.ViewModels
                         // its data. One that has not yet loaded only runs the weight and buoyancy
                         // check, with true.
                         Navigate(arg);
+                        // The bending moment and shear force view models are out of the build (see the csproj); their calls wait behind BENDING_MOMENT_SHEAR_FORCE.
+#if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").IsLoaded)
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").RefreshData();
                         else
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").CheckIfWeightBuoyancySaveIsRequired(true);
+#endif
                         SetRibbonMenuVisibility(false);
                         break;
                     case "SF":
                         SetImportVisibility(false);
                         Navigate(arg);
+#if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<ShearForceViewModel>("ShearForceViewModel").IsLoaded)
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").RefreshData();
                         else
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").CheckIfWeightBuoyancySaveIsRequired(true);
+#endif
                         SetRibbonMenuVisibility(false);
                         break;
                     case "ST":
@@ -756,8 +761,11 @@ namespace Csrs.BasicDataModule.ViewModels
             Container.RegisterType<object, WebFrameTableView>("WebFrameTableView", Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView);
             Container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", Csrs.Common.AppContext.Current._lifeTimeWebFrameTableVM);
 
+            // The compartment information screen is out of the build (see the csproj); it waits behind COMPARTMENT_INFORMATION.
+#if COMPARTMENT_INFORMATION
             Container.RegisterType<object, CompartmentInformationView>("CompartmentInformationView", Csrs.Common.AppContext.Current._lifeCIView);
             Container.RegisterType<IViewModel, CompartmentInformationViewModel>("CompartmentInformationViewModel", Csrs.Common.AppContext.Current._lifeCIVM);
+#endif
 
             Container.RegisterType<object, BulkheadInformation>("BulkheadInformation", Csrs.Common.AppContext.Current._lifeBHDIView);
             Container.RegisterType<IViewModel, BulkheadInformationViewModel>("BulkheadInformationViewModel", Csrs.Common.AppContext.Current._lifeBHDIVM);
@@ -770,11 +778,14 @@ namespace Csrs.BasicDataModule.ViewModels
             Container.RegisterType<object, FrameTableView>("FrameTableView", Csrs.Common.AppContext.Current._lifeFrameTableView);
             Container.RegisterType<IViewModel, FrameTableViewModel>("FrameTableViewModel", Csrs.Common.AppContext.Current._lifeFrameTableVM);
 
+            // The graphics region views are out of the build (see the csproj); they wait behind GRAPHICS_REGION.
+#if GRAPHICS_REGION
             // Create and cache BasicDataGraphicsView
             Container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", Csrs.Common.AppContext.Current._lifeGraphicsView);
 
             // Create and cache GraphicsRegionView
             Container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", Csrs.Common.AppContext.Current._lifeGraphicsRegionView);
+#endif
             Container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", Csrs.Common.AppContext.Current._lifeGraphicsRegionVM);
 
             // Create and cache principle parameter view
@@ -783,6 +794,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Create and cache principle parameter view
             Container.RegisterType<object, PrincipleParticularsDHOTBHDView>("PrincipleParticularsDHOTBHDView", Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDView);
             Container.RegisterType<IViewModel, PrincipleParticularsViewModel>("PrincipleParticularsViewModel", Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDVM);
+#if BENDING_MOMENT_SHEAR_FORCE
             // Create and cache BendingMoment view
             Container.RegisterType<object, BendingMomentView>("BendingMomentView", Csrs.Common.AppContext.Current._lifeTimeBendingMomentView);
             Container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM);
@@ -790,6 +802,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Create and cache ShearForce view
             Container.RegisterType<object, ShearForceView>("ShearForceView", Csrs.Common.AppContext.Current._lifeTimeShearForceView);
             Container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", Csrs.Common.AppContext.Current._lifeTimeShearForceVM);
+#endif
         }
 
         private void NotifyDependency(string viewName, bool isDirty)
@@ -893,6 +906,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 SetBasicDataVisibility(true);
             }
             RequestNavigate("BasicDataViewRegion", new Uri(gridViewName, UriKind.Relative));
+#if GRAPHICS_REGION
             // Only views that use the graphics region refresh it, and only when the view reports
             // that it needs a refresh. The view is refreshed before its view model.
             if (gridViewName != "ProjectView" && gridViewName != "PrincipleParticularsView" && gridViewName != "PrincipleParticularsDHOTBHDView")
@@ -903,6 +917,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     Container.Resolve<GraphicsRegionViewModel>("GraphicsRegionViewModel").Initialize();
                 }
             }
+#endif
         }
         /// <summary>
         /// Navigates to the view of a task's command arguments.
