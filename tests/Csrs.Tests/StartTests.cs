@@ -46,6 +46,25 @@ namespace Csrs.Tests.Start
             Assert.Equal(singleton, registration.LifetimeManager is ContainerControlledLifetimeManager);
         }
 
+        /// <summary>
+        /// What the start does for one module of App.config: the bootstrapper configures the
+        /// program's container, and the module initializer builds the module and initialises it.
+        /// </summary>
+        internal static IUnityContainer StartModule(string moduleName)
+        {
+            Type type;
+            object bootstrapper = CreateBootstrapper(out type);
+            Set(bootstrapper, "Logger", Call(bootstrapper, "CreateLogger"));
+            var catalog = (IModuleCatalog)Call(bootstrapper, "CreateModuleCatalog");
+            catalog.Initialize();
+            Set(bootstrapper, "ModuleCatalog", catalog);
+            var container = (IUnityContainer)Call(bootstrapper, "CreateContainer");
+            Set(bootstrapper, "Container", container);
+            Call(bootstrapper, "ConfigureContainer");
+            container.Resolve<IModuleInitializer>().Initialize(catalog.Modules.Single(m => m.ModuleName == moduleName));
+            return container;
+        }
+
         [Fact]
         public void ConfigureContainer_RegistersTheProjectServices()
         {
@@ -90,25 +109,6 @@ namespace Csrs.Tests.Start
             Assert.Equal("Csrs.DataModelModule.DataModelModule, Csrs.DataModelModule", modules["DataModelModule"]);
             Assert.Equal("Csrs.EnforceBoundaryConditions.EnforceBoundaryConditionsModule, Csrs.EnforceBoundaryConditionsModule", modules["EnforceBoundaryConditionsModule"]);
             Assert.All(catalog.Modules, m => Assert.Equal(InitializationMode.WhenAvailable, m.InitializationMode));
-        }
-
-        /// <summary>
-        /// The bootstrapper's steps up to its modules, then the module of that name loaded from
-        /// its App.config catalog by a module manager, as the bootstrapper's Run does.
-        /// </summary>
-        private static IUnityContainer StartModule(string moduleName)
-        {
-            Type type;
-            object bootstrapper = CreateBootstrapper(out type);
-            Set(bootstrapper, "Logger", Call(bootstrapper, "CreateLogger"));
-            var catalog = (IModuleCatalog)Call(bootstrapper, "CreateModuleCatalog");
-            Set(bootstrapper, "ModuleCatalog", catalog);
-            var container = (IUnityContainer)Call(bootstrapper, "CreateContainer");
-            Set(bootstrapper, "Container", container);
-            Call(bootstrapper, "ConfigureContainer");
-            catalog.Initialize();
-            new ModuleManager(container.Resolve<IModuleInitializer>(), catalog, container.Resolve<ILoggerFacade>()).LoadModule(moduleName);
-            return container;
         }
 
         /// <summary>

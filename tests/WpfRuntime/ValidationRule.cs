@@ -96,12 +96,8 @@ namespace System.Windows.Controls
     {
     }
 
-    /// <summary>Base types of the navigation items and ribbon tabs a module registers; none is made in the tests.</summary>
-    public class HeaderedContentControl : ContentControl
-    {
-    }
-
-    public class TabItem : HeaderedContentControl
+    /// <summary>Bases of the navigation pane items and ribbon tabs the modules register; none is made in the tests.</summary>
+    public class TabItem : ContentControl
     {
     }
 
@@ -201,13 +197,9 @@ namespace System.Windows
     }
 }
 
-namespace System.Windows.Controls
-{
-}
-
 namespace System.Windows.Markup
 {
-    /// <summary>Implemented by the views' generated code (event setters in styles); never called in the tests.</summary>
+    /// <summary>Implemented by the generated code of views whose styles set event handlers.</summary>
     public interface IStyleConnector
     {
         void Connect(int connectionId, object target);
