@@ -1,5 +1,4 @@
 using Csrs.Common.Base;
-using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 
@@ -9,49 +8,11 @@ namespace Csrs.LoadsModule.ViewModels
     /// Written from its callers (the module registers it as "LoadsModuleModuleNavigation",
     /// LoadsNavigationView binds it): the loads item of the navigation pane.
     /// </summary>
-    public class LoadsNavigationViewModel : BaseViewModel, INavigation
+    public class LoadsNavigationViewModel : ModuleNavigationViewModel
     {
-        private bool m_isSelected;
-
         public LoadsNavigationViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
             : base(regionManager, eventAggregator)
         {
-        }
-
-        public bool IsSelected
-        {
-            get { return m_isSelected; }
-            set
-            {
-                m_isSelected = value;
-                RaisePropertyChanged("IsSelected");
-            }
-        }
-
-        string INavigation.TaskID
-        {
-            get { return null; }
-        }
-
-        bool INavigation.Navigate(string ID)
-        {
-            IsSelected = true;
-            return true;
-        }
-
-        bool INavigation.IsSelected(string ID)
-        {
-            return IsSelected;
-        }
-
-        void INavigation.UnSelect()
-        {
-            IsSelected = false;
-        }
-
-        bool INavigation.IsValid(string ID)
-        {
-            return true;
         }
     }
 }
