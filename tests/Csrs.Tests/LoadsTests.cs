@@ -375,5 +375,34 @@ namespace Csrs.Tests
             Assert.Null(bare.FrameNumber);
             Assert.Null(bare.QTotalPos);
         }
+
+        [Fact]
+        public void ShearForceScreenTotalsThePermissibleRowsPerTabAndKeepsTheEnteredRow()
+        {
+            var root = RuleManagerTests.NewProject();
+            var row = new PermissibleSF();
+            row.FrameNo.Value = 100;
+            row.Offset.Value = 0;
+            row.QswPos.Value = 20000;
+            row.QswNeg.Value = -18000;
+            row.QswPPos.Value = 25000;
+            root.ShearForceModel.PSWSF = new ObservableCollectionExtention<PermissibleSF> { row };
+            RuleManagerTests.RuleManagerOfTheModule();
+
+            // The screen computes the totals through the rule manager as it opens, on the seagoing tab.
+            var vm = CommonSetup.Container().Resolve<ShearForceViewModel>();
+            var total = vm.TSFItems.Single();
+            Assert.Equal(100, total.FrameNumber);
+            Assert.Equal(20000, total.QswPos);
+            Assert.Equal(20000, vm.QswPTSF.Single().YValue);
+            // The harbour tab shows the harbour permissible force.
+            vm.SelectedTabIndex = 1;
+            Assert.Equal(25000, vm.TSFItems.Single().QswPos);
+
+            // A blank row left in the grid goes when the grid reports a delete; the entered row stays.
+            root.ShearForceModel.PSWSF.Add(new PermissibleSF());
+            vm.DeletedCommand.Execute(null);
+            Assert.Same(row, root.ShearForceModel.PSWSF.Single());
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace Csrs.Tests
             Assert.Equal("Cb is: 0.9 outside the rule requirements (0.65 to 0.87).", basicData.BlockCoefficient_CbCheck(0.9));
         }
 
-        private static Csrs.DataModel.Entities.Root NewProject()
+        internal static Csrs.DataModel.Entities.Root NewProject()
         {
             var root = new Csrs.DataModel.Entities.Root();
             var container = Csrs.Tests.Common.CommonSetup.Container();
@@ -71,7 +71,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The rule manager as the modules resolve it, once the rule engine module is initialised.</summary>
-        private static IRuleManager RuleManagerOfTheModule()
+        internal static IRuleManager RuleManagerOfTheModule()
         {
             var container = Csrs.Tests.Common.CommonSetup.Container();
             if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())

@@ -111,6 +111,15 @@ namespace Csrs.Common.Base
             RaisePropertyChanged(propertyName);
         }
 
+        /// <summary>Set while the view model works (a busy indicator binds it).</summary>
+        public bool IsBusy
+        {
+            get { return m_isBusy; }
+            set { m_isBusy = value; RaisePropertyChanged("IsBusy"); }
+        }
+
+        private bool m_isBusy;
+
         /// <summary>
         /// The messages of the view model's values that are wrong each on its own (none here); a
         /// view model with entries overrides it.

@@ -21,6 +21,13 @@ namespace Csrs.Common.StructuralObjects
 
         }
         public event EventHandler<NotifyCollectionChangeEventArgs> ItemChanged;
+        /// <summary>While set, adds and removes raise no CollectionChanged.</summary>
+        public bool SuppressCollectionChanged { get; set; }
+        protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            if (!SuppressCollectionChanged)
+                base.OnCollectionChanged(e);
+        }
         protected override void ClearItems()
         {
             // Handlers are detached before the base clear, because Items is empty afterwards.

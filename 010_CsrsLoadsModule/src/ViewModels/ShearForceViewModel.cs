@@ -184,7 +184,7 @@ namespace Csrs.LoadsModule.ViewModels
             m_unityContainer = unityContainer;
             m_logger = _logger;
             SetLocalizeAttributeResource("Csrs.Resources.ShearForce");
-            EnvirontmentSetting();
+            Initialize();
             IsBusy = false;
         }
 
@@ -568,7 +568,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 EventManager.NotifyMessage("ShearForceView", null);
                 // Stop listening to the property changes of the permissible rows.
-                SFModel.Permissible.ItemPropertyChanged -= Item_PropertyChanged;
+                SFModel.Permissible.ItemChanged -= Item_PropertyChanged;
             }
         }
 
@@ -625,14 +625,14 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // A row counts as empty only when all eight inputs, frame number, offset and
                     // the six Qsw values, have no value. One filled field keeps the row.
-                    if (!itemPerm.FrameNo.Value.HasValue &&
-                        !itemPerm.Offset.Value.HasValue &&
-                        !itemPerm.QswPos.Value.HasValue &&
-                        !itemPerm.QswNeg.Value.HasValue &&
-                        !itemPerm.QswPPos.Value.HasValue &&
-                        !itemPerm.QswPNeg.Value.HasValue &&
-                        !itemPerm.QswFPos.Value.HasValue &&
-                        !itemPerm.QswFNeg.Value.HasValue)
+                    if (!itemPerm.FrameNo.Nvalue.HasValue &&
+                        !itemPerm.Offset.Nvalue.HasValue &&
+                        !itemPerm.QswPos.Nvalue.HasValue &&
+                        !itemPerm.QswNeg.Nvalue.HasValue &&
+                        !itemPerm.QswPPos.Nvalue.HasValue &&
+                        !itemPerm.QswPNeg.Nvalue.HasValue &&
+                        !itemPerm.QswFPos.Nvalue.HasValue &&
+                        !itemPerm.QswFNeg.Nvalue.HasValue)
                     {
                         m_permSWSF.Add(itemPerm);
                     }
@@ -647,7 +647,7 @@ namespace Csrs.LoadsModule.ViewModels
                     {
                         // Errors are cleared before the row is removed, so validation errors of a
                         // row that no longer exists are not left behind.
-                        emptyRow.ClearErrors();
+                        emptyRow.ClearAllBrokenRules();
                         if (SFModel.Permissible.Count > 1)
                         {
                             SFModel.Permissible.Remove(emptyRow);
@@ -660,7 +660,7 @@ namespace Csrs.LoadsModule.ViewModels
                     // leaving the collection empty.
                     foreach (PermissibleSF emptyRow in m_permSWSF)
                     {
-                        emptyRow.ClearErrors();
+                        emptyRow.ClearAllBrokenRules();
                         SFModel.Permissible.Remove(emptyRow);
                     }
                 }
@@ -675,9 +675,9 @@ namespace Csrs.LoadsModule.ViewModels
             // The order matters. The models must be loaded before the collections are set up and
             // validated, and the delegate map must be filled before any row edit calls into it.
             m_ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            PPModel = ModelRepository.PrincipleParticularsModel;
-            SFModel = ModelRepository.ShearForceModel;
-            FMModel = ModelRepository.FrameTableModel;
+            PPModel = PrincipleParticularsModel.Instance;
+            SFModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ShearForceModel;
+            FMModel = FrameTableModel.Instance;
 
             m_QswPos = new PermissibleSFDelegate(QswPosPoints);
             m_QswNeg = new PermissibleSFDelegate(QswNegPoints);
@@ -709,9 +709,9 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Setting the scenario builds the totals grid. This needs TSFItems to exist already,
             // which InitializeCollections makes sure of.
-            LoadScenario = EnumDesignLoadScenario.Sea;
+            LoadScenario = EnumDesignLoadScenario.HogCdm;
             IsPermissibleTabSelected = true;
-            ApplicationContext.Current.ModuleHeader = GetLocalizeAttributeDescription("Shear_Force");
+            Header = GetLocalizeAttributeDescription("Shear_Force");
         }
 
         /// <summary>
@@ -759,7 +759,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The handler is attached even when no row is added, so edits to rows already present
             // are still tracked.
-            SFModel.Permissible.ItemPropertyChanged += Item_PropertyChanged;
+            SFModel.Permissible.ItemChanged += Item_PropertyChanged;
         }
 
         /// <summary>
@@ -804,8 +804,8 @@ namespace Csrs.LoadsModule.ViewModels
                 // Validation error codes are built from property name, row sequence number and
                 // "ShearForceModel". If this cell has an error, all permissible series are redrawn
                 // and the single-series update is skipped.
-                if (ShearForceModel.GetValidationErrors()
-                                   .Count(p => p.ErrorCode.Equals(propertyName + _permissible.SequenceNo + "ShearForceModel")) > 0)
+                if (SFModel.GetValidationErrors()
+                                   .Count(p => p.ErrorCode.Equals(propertyName + _permissible.RowId + "ShearForceModel")) > 0)
                 {
                     CreateGraphForExisting();
                     return;
@@ -813,22 +813,22 @@ namespace Csrs.LoadsModule.ViewModels
 
                 // This reads the last frame spacing row. If FrameSpacings is empty, the index is
                 // -1 and the lookup fails.
-                int numOfFS = FMModel.FrameSpacings.Count - 1;  // For last frame space row
+                int numOfFS = FMModel.FrameSpacing.Count - 1;  // For last frame space row
                 // The last spacing row may have no end frame. In that case its start frame is the
                 // upper bound of the valid frame range.
-                if (!FMModel.FrameSpacings[numOfFS].EndFrameNo.Value.HasValue)
+                if (!FMModel.FrameSpacing[numOfFS].EndFrame.Nvalue.HasValue)
                 {
-                    m_checkFrameNumber = FMModel.FrameSpacings[numOfFS].FrameNo;
+                    m_checkFrameNumber = FMModel.FrameSpacing[numOfFS].StartFrame;
                 }
                 else
                 {
-                    m_checkFrameNumber = FMModel.FrameSpacings[numOfFS].EndFrameNo;
+                    m_checkFrameNumber = FMModel.FrameSpacing[numOfFS].EndFrame;
                 }
 
                 // A value change is plotted only when the row's frame number lies within the frame
                 // table, from the first spacing's start frame to the bound found above. A null
                 // frame number fails both comparisons.
-                if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacings[0].FrameNo &&
+                if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacing[0].StartFrame &&
                     _permissible.FrameNo.Value <= (int)m_checkFrameNumber)
                 {
                     ClearDefaultTotalSFValues();
@@ -850,33 +850,33 @@ namespace Csrs.LoadsModule.ViewModels
                     // frame, but only if an offset has been entered.
                     if (_permissible != null && propertyName == _permissible.FrameNo.Name)
                     {
-                        if (_permissible.Offset.Value.HasValue)
+                        if (_permissible.Offset.Nvalue.HasValue)
                         {
                             _permissible.ValidateProperty(_permissible.Offset.Name);
                         }
                     }
 
-                    if (ShearForceModel.GetValidationErrors()
-                                       .Count(p => p.ErrorCode.Equals("FrameNo" + _permissible.SequenceNo + "ShearForceModel")) > 0)
+                    if (SFModel.GetValidationErrors()
+                                       .Count(p => p.ErrorCode.Equals("FrameNo" + _permissible.RowId + "ShearForceModel")) > 0)
                     {
                         CreateGraphForExisting();
                         return;
                     }
                 }
 
-                if (_permissible.FrameNo.Value.HasValue)
+                if (_permissible.FrameNo.Nvalue.HasValue)
                 {
-                    int _numOfFS = FMModel.FrameSpacings.Count - 1;  // For last frame space row
-                    if (!FMModel.FrameSpacings[_numOfFS].EndFrameNo.Value.HasValue)
+                    int _numOfFS = FMModel.FrameSpacing.Count - 1;  // For last frame space row
+                    if (!FMModel.FrameSpacing[_numOfFS].EndFrame.Nvalue.HasValue)
                     {
-                        m_checkFrameNumber = FMModel.FrameSpacings[_numOfFS].FrameNo;
+                        m_checkFrameNumber = FMModel.FrameSpacing[_numOfFS].StartFrame;
                     }
                     else
                     {
-                        m_checkFrameNumber = FMModel.FrameSpacings[_numOfFS].EndFrameNo;
+                        m_checkFrameNumber = FMModel.FrameSpacing[_numOfFS].EndFrame;
                     }
 
-                    if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacings[0].FrameNo &&
+                    if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacing[0].StartFrame &&
                         _permissible.FrameNo.Value <= (int)m_checkFrameNumber)
                     {
                         ClearDefaultTotalSFValues();
@@ -898,7 +898,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // A row counts as complete only when every attribute has a value, including the frame
             // number and the offset.
-            return SFModel.Permissible.All(p => p.Attributes.All(o => o.HasValue));
+            return SFModel.Permissible.All(p => p.Attributes.Values.All(o => o.HasValue));
         }
 
         /// <summary>
@@ -908,9 +908,9 @@ namespace Csrs.LoadsModule.ViewModels
         private void AddNewPermissibleRow(int index)
         {
             // FrameNo of the edited row is checked again before deciding whether to add a row.
-            SFModel.Permissible[index].FrameNo.Validate();
+            SFModel.Permissible[index].ValidateProperty(SFModel.Permissible[index].FrameNo.Name);
 
-            if (SFModel.Permissible.All(p => p.Attributes.All(o => o.HasValue)))
+            if (SFModel.Permissible.All(p => p.Attributes.Values.All(o => o.HasValue)))
             {
                 var _itemCount = index;
                 // A new empty row is added only when the edited row is the last one, its RowIndex
@@ -925,13 +925,13 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void LoadTotalShearForce()
         {
-            if (FMModel.FrameTable != null)
+            if (FMModel.FrameLocation != null)
             {
                 try
                 {
                     // A failure in the rule engine is only logged. The totals grid is then built
                     // from whatever outputs the model already holds.
-                    m_ruleManager.RuleEngine.Execute();
+                    m_ruleManager.LoadsInfo.CalculateShearForce();
                 }
                 catch (Exception _ex)
                 {
@@ -987,7 +987,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             foreach (PermissibleSF itemPerm in SFModel.Permissible)
             {
-                if (itemPerm.FrameNo.Value.HasValue)
+                if (itemPerm.FrameNo.Nvalue.HasValue)
                 {
                     itemPerm.ValidateProperty(itemPerm.FrameNo.Name);
                 }
@@ -1016,63 +1016,63 @@ namespace Csrs.LoadsModule.ViewModels
             // Outputs with no frame table sequence number are skipped in both the grid and the
             // charts.
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                TotalSFWrapper perdata = new TotalSFWrapper(item, SelectedTabIndex);
+                TotalSFWrapper perdata = new TotalSFWrapper(item, sm_tabScenarios[SelectedTabIndex]);
                 TSFItems.Add(perdata);
 
                 // Each total series is added to only when its value exists, so the series can
                 // differ in length.
-                if (item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QswPositive.Value.HasValue)
+                if (item.SFItem[sm_tabScenarios[SelectedTabIndex]].QswFPos.Nvalue.HasValue)
                 {
-                    CsrsChartModel modelQswP = FloatingPoint.CreateModel(
-                        (double)item.XPosition,
-                        item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QswPositive.Value,
+                    CsrsChartModel modelQswP = new CsrsChartModel(
+                        (double)item.X,
+                        item.SFItem[sm_tabScenarios[SelectedTabIndex]].QswFPos.Nvalue,
                         string.Format(GetLocalizeAttributeDescription("Legend_Qsw"), _frame));
                     QswPTSF.Add(modelQswP);
                 }
 
-                if (item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QwvPositive.Value.HasValue)
+                if (item.SFItem[sm_tabScenarios[SelectedTabIndex]].QwvFPos.Nvalue.HasValue)
                 {
-                    CsrsChartModel modelQwvP = FloatingPoint.CreateModel(
-                        (double)item.XPosition,
-                        item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QwvPositive.Value,
+                    CsrsChartModel modelQwvP = new CsrsChartModel(
+                        (double)item.X,
+                        item.SFItem[sm_tabScenarios[SelectedTabIndex]].QwvFPos.Nvalue,
                         string.Format(GetLocalizeAttributeDescription("Legend_Qwv"), _frame));
                     QwvPTSF.Add(modelQwvP);
                 }
 
-                if (item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QTotalPositive.Value.HasValue)
+                if (item.SFItem[sm_tabScenarios[SelectedTabIndex]].QTotalPos.Nvalue.HasValue)
                 {
-                    CsrsChartModel modelQTotalP = FloatingPoint.CreateModel(
-                        (double)item.XPosition,
-                        item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QTotalPositive.Value,
+                    CsrsChartModel modelQTotalP = new CsrsChartModel(
+                        (double)item.X,
+                        item.SFItem[sm_tabScenarios[SelectedTabIndex]].QTotalPos.Nvalue,
                         string.Format(GetLocalizeAttributeDescription("Legend_QTotal"), _frame));
                     QTotalP.Add(modelQTotalP);
                 }
 
-                if (item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QswNegative.Value.HasValue)
+                if (item.SFItem[sm_tabScenarios[SelectedTabIndex]].QswFNeg.Nvalue.HasValue)
                 {
-                    CsrsChartModel modelQswN = FloatingPoint.CreateModel(
-                        (double)item.XPosition,
-                        item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QswNegative.Value,
+                    CsrsChartModel modelQswN = new CsrsChartModel(
+                        (double)item.X,
+                        item.SFItem[sm_tabScenarios[SelectedTabIndex]].QswFNeg.Nvalue,
                         string.Format(GetLocalizeAttributeDescription("Legend_Qsw"), _frame));
                     QswNTSF.Add(modelQswN);
                 }
 
-                if (item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QwvNegative.Value.HasValue)
+                if (item.SFItem[sm_tabScenarios[SelectedTabIndex]].QwvFNeg.Nvalue.HasValue)
                 {
-                    CsrsChartModel modelQwvN = FloatingPoint.CreateModel(
-                        (double)item.XPosition,
-                        item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QwvNegative.Value,
+                    CsrsChartModel modelQwvN = new CsrsChartModel(
+                        (double)item.X,
+                        item.SFItem[sm_tabScenarios[SelectedTabIndex]].QwvFNeg.Nvalue,
                         string.Format(GetLocalizeAttributeDescription("Legend_Qwv"), _frame));
                     QwvNTSF.Add(modelQwvN);
                 }
 
-                if (item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QTotalNegative.Value.HasValue)
+                if (item.SFItem[sm_tabScenarios[SelectedTabIndex]].QTotalNeg.Nvalue.HasValue)
                 {
-                    CsrsChartModel modelQTotalN = FloatingPoint.CreateModel(
-                        (double)item.XPosition,
-                        item.LoadScenarioResults[(EnumDesignLoadScenario)SelectedTabIndex].QTotalNegative.Value,
+                    CsrsChartModel modelQTotalN = new CsrsChartModel(
+                        (double)item.X,
+                        item.SFItem[sm_tabScenarios[SelectedTabIndex]].QTotalNeg.Nvalue,
                         string.Format(GetLocalizeAttributeDescription("Legend_QTotal"), _frame));
                     QTotalN.Add(modelQTotalN);
                 }
@@ -1085,7 +1085,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // The series is left empty when no row has a QswPos value, or when every row's QswPos
             // has an error.
-            if (SFModel.Permissible.Where(p => p.QswPos.Value.HasValue).Count() == 0 ||
+            if (SFModel.Permissible.Where(p => p.QswPos.Nvalue.HasValue).Count() == 0 ||
                 (SFModel.Permissible.Where(p => p.QswPos.HasError).Count() ==
                  SFModel.Permissible.Count))
             {
@@ -1097,16 +1097,16 @@ namespace Csrs.LoadsModule.ViewModels
 
             CsrsChartModel model = null;
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                model = FloatingPoint.CreateModel(
-                    (double)item.XPosition,
-                    item.LoadScenarioResults[EnumDesignLoadScenario.Sea].QswPositive.Value,
+                model = new CsrsChartModel(
+                    (double)item.X,
+                    item.SFItem[EnumDesignLoadScenario.HogCdm].QswFPos.Nvalue,
                     GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
 
                 // Positive series keep only points whose X is not negative, and negative series
                 // only points whose X is not positive.
-                if (!(model.XAxisValue < 0))
+                if (!(model.XValue < 0))
                 {
                     QswP.Add(model);
                 }
@@ -1115,7 +1115,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void QswNegPoints(PropertyChangedEventArgs e)
         {
-            if (SFModel.Permissible.Where(p => p.QswNeg.Value.HasValue).Count() == 0 ||
+            if (SFModel.Permissible.Where(p => p.QswNeg.Nvalue.HasValue).Count() == 0 ||
                 (SFModel.Permissible.Where(p => p.QswNeg.HasError).Count() ==
                  SFModel.Permissible.Count))
             {
@@ -1127,15 +1127,15 @@ namespace Csrs.LoadsModule.ViewModels
 
             CsrsChartModel model = null;
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                model = FloatingPoint.CreateModel(
-                    (double)item.XPosition,
-                    item.LoadScenarioResults[EnumDesignLoadScenario.Sea].QswNegative.Value,
+                model = new CsrsChartModel(
+                    (double)item.X,
+                    item.SFItem[EnumDesignLoadScenario.HogCdm].QswFNeg.Nvalue,
                     GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
                 // This is the mirror of the positive series. Points with X greater than zero are
                 // left out.
-                if (!(model.XAxisValue > 0))
+                if (!(model.XValue > 0))
                 {
                     QswN.Add(model);
                 }
@@ -1144,7 +1144,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void QswPPosPoints(PropertyChangedEventArgs e)
         {
-            if (SFModel.Permissible.Where(p => p.QswPPos.Value.HasValue).Count() == 0 ||
+            if (SFModel.Permissible.Where(p => p.QswPPos.Nvalue.HasValue).Count() == 0 ||
                 (SFModel.Permissible.Where(p => p.QswPPos.HasError).Count() ==
                  SFModel.Permissible.Count))
             {
@@ -1156,13 +1156,13 @@ namespace Csrs.LoadsModule.ViewModels
 
             CsrsChartModel model = null;
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                model = FloatingPoint.CreateModel(
-                    (double)item.XPosition,
-                    item.LoadScenarioResults[EnumDesignLoadScenario.HarbourTesting].QswPositive.Value,
+                model = new CsrsChartModel(
+                    (double)item.X,
+                    item.SFItem[EnumDesignLoadScenario.HarbourCdm].QswFPos.Nvalue,
                     GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
-                if (!(model.XAxisValue < 0))
+                if (!(model.XValue < 0))
                 {
                     QswPP.Add(model);
                 }
@@ -1171,7 +1171,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void QswPNegPoints(PropertyChangedEventArgs e)
         {
-            if (SFModel.Permissible.Where(p => p.QswPNeg.Value.HasValue).Count() == 0 ||
+            if (SFModel.Permissible.Where(p => p.QswPNeg.Nvalue.HasValue).Count() == 0 ||
                 (SFModel.Permissible.Where(p => p.QswPNeg.HasError).Count() ==
                  SFModel.Permissible.Count))
             {
@@ -1183,13 +1183,13 @@ namespace Csrs.LoadsModule.ViewModels
 
             CsrsChartModel model = null;
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                model = FloatingPoint.CreateModel(
-                    (double)item.XPosition,
-                    item.LoadScenarioResults[EnumDesignLoadScenario.HarbourTesting].QswNegative.Value,
+                model = new CsrsChartModel(
+                    (double)item.X,
+                    item.SFItem[EnumDesignLoadScenario.HarbourCdm].QswFNeg.Nvalue,
                     GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
-                if (!(model.XAxisValue > 0))
+                if (!(model.XValue > 0))
                 {
                     QswPN.Add(model);
                 }
@@ -1198,7 +1198,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void QswFPosPoints(PropertyChangedEventArgs e)
         {
-            if (SFModel.Permissible.Where(p => p.QswFPos.Value.HasValue).Count() == 0 ||
+            if (SFModel.Permissible.Where(p => p.QswFPos.Nvalue.HasValue).Count() == 0 ||
                 (SFModel.Permissible.Where(p => p.QswFPos.HasError).Count() ==
                  SFModel.Permissible.Count))
             {
@@ -1210,13 +1210,13 @@ namespace Csrs.LoadsModule.ViewModels
 
             CsrsChartModel model = null;
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                model = FloatingPoint.CreateModel(
-                    (double)item.XPosition,
-                    item.LoadScenarioResults[EnumDesignLoadScenario.FloodedatSea].QswPositive.Value,
+                model = new CsrsChartModel(
+                    (double)item.X,
+                    item.SFItem[EnumDesignLoadScenario.MinMaxCdm].QswFPos.Nvalue,
                     GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
-                if (!(model.XAxisValue < 0))
+                if (!(model.XValue < 0))
                 {
                     QswFP.Add(model);
                 }
@@ -1225,7 +1225,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void QswFNegPoints(PropertyChangedEventArgs e)
         {
-            if (SFModel.Permissible.Where(p => p.QswFNeg.Value.HasValue).Count() == 0 ||
+            if (SFModel.Permissible.Where(p => p.QswFNeg.Nvalue.HasValue).Count() == 0 ||
                 (SFModel.Permissible.Where(p => p.QswFNeg.HasError).Count() ==
                  SFModel.Permissible.Count))
             {
@@ -1237,13 +1237,13 @@ namespace Csrs.LoadsModule.ViewModels
 
             CsrsChartModel model = null;
             foreach (TotalSFOutput item in
-                SFModel.TotalSFOutputs.Where(p => p.FrameTableSequenceNo.Value.HasValue))
+                SFModel.TotalSFOutputs.Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                model = FloatingPoint.CreateModel(
-                    (double)item.XPosition,
-                    item.LoadScenarioResults[EnumDesignLoadScenario.FloodedatSea].QswNegative.Value,
+                model = new CsrsChartModel(
+                    (double)item.X,
+                    item.SFItem[EnumDesignLoadScenario.MinMaxCdm].QswFNeg.Nvalue,
                     GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
-                if (!(model.XAxisValue > 0))
+                if (!(model.XValue > 0))
                 {
                     QswFN.Add(model);
                 }
@@ -1258,7 +1258,7 @@ namespace Csrs.LoadsModule.ViewModels
         private void SetLocalizeAttributeResource(string _EnumFile)
         {
             m_ResourceProvider = m_unityContainer.Resolve<IResourceProvider>();
-            m_ResourceProvider.ResourcePath = _EnumFile;
+            m_ResourceProvider.Initialize(_EnumFile);
         }
 
         /// <summary>
@@ -1269,7 +1269,7 @@ namespace Csrs.LoadsModule.ViewModels
         private string GetLocalizeAttributeDescription(string _Key)
         {
             // With no resource provider, an empty label is returned instead of throwing.
-            return this.m_ResourceProvider != null ? this.m_ResourceProvider.GetResourceString(_Key).ToString() : string.Empty;
+            return this.m_ResourceProvider != null ? this.m_ResourceProvider.Get(_Key).ToString() : string.Empty;
         }
 
         /// <summary>
@@ -1295,5 +1295,20 @@ namespace Csrs.LoadsModule.ViewModels
                 CreateGraphForExisting();
             }
         }
+
+        /// <summary>The scenario each tab shows: seagoing, harbour and testing, flooded at sea.</summary>
+        private static readonly EnumDesignLoadScenario[] sm_tabScenarios = { EnumDesignLoadScenario.HogCdm, EnumDesignLoadScenario.HarbourCdm, EnumDesignLoadScenario.MinMaxCdm };
+
+        /// <summary>Set by the grid while rows are pasted onto its add-new row, or a row was just inserted.</summary>
+        public bool IsPastingOnAddNew { get; set; }
+        public bool IsLatestInsert { get; set; }
+
+        /// <summary>The screen's entry: its module and view.</summary>
+        public Selection SelectedModuleDetail { get; } = new Selection { ModuleName = "BasicDataModule", ViewName = "ShearForceView" };
+
+        /// <summary>The modules the screen stays open in; when none is left the rows' listener goes.</summary>
+        private readonly HashSet<string> m_openModules = new HashSet<string>();
+        private int Count => m_openModules.Count;
+        private void Deactivate(string moduleName) => m_openModules.Remove(moduleName);
     }
 }

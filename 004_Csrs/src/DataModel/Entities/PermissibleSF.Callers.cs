@@ -1,7 +1,7 @@
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// What ShearForceValidator calls on a permissible shear force row and PermissibleSF.cs lacks.
+    /// What ShearForceValidator and the shear force view model call on a permissible shear force row and PermissibleSF.cs lacks.
     /// </summary>
     public partial class PermissibleSF
     {
@@ -13,5 +13,10 @@ namespace Csrs.DataModel.Entities
         public void ClearStrengthDemandValues()
         {
         }
+
+        /// <summary>The shear force view model's names: one property checked, the whole row checked, the row's place in its list.</summary>
+        public bool ValidateProperty(string key) => ValidateData(key, null);
+        public bool Validate(bool raiseErrors) => ValidateData();
+        public int RowIndex => GetIndex();
     }
 }
