@@ -50,6 +50,10 @@ namespace Csrs.Tests
             container.RegisterInstance(typeof(Csrs.DataModel.Entities.Root), "Root", root);
             // The stiffener calculator the program's shell registers for the non-rule manager.
             container.RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new Unity.Lifetime.ContainerControlledLifetimeManager());
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                container.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new Unity.Lifetime.ContainerControlledLifetimeManager());
+            }
             NonRuleTests.Queries.Register(new System.Collections.Generic.Dictionary<string, object>());
             var ship = root.PrincipleParticularsModel;
             ship.RuleLength.Value = 200;
@@ -73,6 +77,11 @@ namespace Csrs.Tests
         /// <summary>The rule manager as the modules resolve it, once the rule engine module is initialised.</summary>
         internal static IRuleManager RuleManagerOfTheModule()
         {
+            return (IRuleManager)RuleManagerOfTheModule(typeof(IRuleManager));
+        }
+
+        private static object RuleManagerOfTheModule(Type service)
+        {
             var container = Csrs.Tests.Common.CommonSetup.Container();
             if (!container.IsRegistered<Microsoft.Practices.Prism.Regions.IRegionManager>())
             {
@@ -82,8 +91,9 @@ namespace Csrs.Tests
             {
                 container.RegisterInstance<Microsoft.Practices.Prism.Modularity.IModuleManager>(new Microsoft.Practices.Prism.Modularity.ModuleManager(null, null, null));
             }
+            new Csrs.DataModelModule.DataModelModule().Initialize();
             new Csrs.RuleEngine.RuleEngine().Initialize();
-            return container.Resolve<IRuleManager>();
+            return container.Resolve(service);
         }
 
         [Fact]
@@ -137,6 +147,123 @@ namespace Csrs.Tests
             Assert.Equal((int)(20000 + seagoing.QwvFPos.Value), seagoing.QTotalPos.Value);
             Assert.True(seagoing.QwvFPos.Value > 0);
             Assert.Equal(25000, station.SFItem[EnumDesignLoadScenario.HarbourCdm].QswFPos.Value);
+        }
+
+        [Fact]
+        public void LoadSetApplicabilityAddsTheFilledTankSetsToTankerFloorsUnderAnInnerBottom()
+        {
+            var root = NewProject();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 3;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel>();
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            var tank = new Csrs.DataModel.Entities.CompartmentInformation();
+            tank.ContentType.Value = ContentType.OIL;
+            var applicability = new LoadSetApplicability();
+
+            // Without an inner bottom in the section the floors get no extra set.
+            Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 3));
+            var innerBottom = new Csrs.DataModel.Entities.StrakeModel();
+            innerBottom.MemberType.Value = StrakeTypes.InnerBottom;
+            section.StrakeList.Add(innerBottom);
+            var floors = applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 3);
+            Assert.Contains(EnumLoadSetId.TankFloorPlatingFilled, floors);
+            Assert.Contains(EnumLoadSetId.TankSideAtFloorPlatingFilled, floors);
+            // Other members of the same tank, and the floors of another section, do not.
+            Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.InnerBottom, 0, 0, 3));
+            Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 4));
+        }
+
+        private static Csrs.DataModel.Entities.StrakeModel Strake(StrakeTypes type, double y1, double y2, double z1, double z2)
+        {
+            var strake = new Csrs.DataModel.Entities.StrakeModel();
+            strake.MemberType.Value = type;
+            strake.StartY.Value = y1;
+            strake.EndY.Value = y2;
+            strake.StartZ.Value = z1;
+            strake.EndZ.Value = z2;
+            return strake;
+        }
+
+        [Fact]
+        public void MidHoldBreadthsOfTheMidshipSection()
+        {
+            var root = NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
+            var other = new Csrs.DataModel.Entities.SectionModel();
+            other.SectionID.Value = 1;
+            other.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { Strake(StrakeTypes.InnerBottom, 0, 9000, 1500, 1500) };
+            var midship = new Csrs.DataModel.Entities.SectionModel();
+            midship.SectionID.Value = 2;
+            midship.IsMidShipSection.Value = true;
+            midship.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel>
+            {
+                Strake(StrakeTypes.CenterlineGirder, 0, 1500, 0, 1500),
+                Strake(StrakeTypes.InnerBottom, 0, 14000, 1500, 1500),
+                Strake(StrakeTypes.Deck, 0, 12000, 18000, 18000),
+            };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { other, midship };
+
+            // Without starboard deck strakes the hold breadth is twice the centreline girder's
+            // outboard y (mm to m); the inner bottom breadth is twice the outermost inner bottom y.
+            double bh, bib, hhpl;
+            manager.ProcessMidHoldInformation(out bh, out bib, out hhpl);
+            Assert.Equal(3.0, bh, 9);
+            Assert.Equal(28.0, bib, 9);
+
+            // With them it is the port deck's and the lowest starboard deck's breadths added.
+            midship.StrakeList.Add(Strake(StrakeTypes.Deck_Stb, 11500, 10000, 16000, 16000));
+            midship.StrakeList.Add(Strake(StrakeTypes.Deck_Stb, 11000, 9000, 17000, 17000));
+            manager.ProcessMidHoldInformation(out bh, out bib, out hhpl);
+            Assert.Equal(23.5, bh, 9);
+        }
+
+        [Fact]
+        public void CorrosionAdditionOfTheStrakesOfASection()
+        {
+            NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 5;
+            var sideShell = Strake(StrakeTypes.SideShell, 16000, 16000, 2000, 12000);
+            sideShell.StrakeID.Value = 1;
+            sideShell.StrakeName.Value = "AA1";
+            sideShell.Thickness.Value = 15;
+            var kittyCorner = Strake(StrakeTypes.INTERMEDIATE_TANK_KITTY_CORNER, 14000, 16000, 12000, 14000);
+            kittyCorner.StrakeID.Value = 2;
+            kittyCorner.StrakeName.Value = "AA2";
+            kittyCorner.Thickness.Value = 12;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { sideShell, kittyCorner };
+
+            manager.ProcessCorrosionAddition(section);
+
+            // An AA/SS strake takes a fixed 0.5 mm, deducted from its gross thickness; a kitty
+            // corner strake takes none, whatever its name.
+            var results = Csrs.DataModel.Entities.LocalScantlingResultsModel.Instance.LSStrakes;
+            Assert.Equal(2, results.Count);
+            Assert.Equal(0.5, results.Single(r => r.StrakeID.Value == 1).CorrosionAddition.Value, 9);
+            Assert.Equal(14.5, results.Single(r => r.StrakeID.Value == 1).TnetOff.Value, 9);
+            Assert.Equal(0.5, sideShell.CorrosionAddition.Value, 9);
+            Assert.Equal(0.0, results.Single(r => r.StrakeID.Value == 2).CorrosionAddition.Value, 9);
+            Assert.Equal(12.0, results.Single(r => r.StrakeID.Value == 2).TnetOff.Value, 9);
+        }
+
+        [Fact]
+        public void TankTestingPressureOfADeepTankAndABallastTank()
+        {
+            NewProject();
+            RuleManagerOfTheModule();
+            // The internal pressure rules as the pressure calculators reach them: resolved under
+            // the rule version by Pressure.
+            InternalPressure tank = new Pressure().IntPressure;
+            double zst;
+
+            // A liquid deep tank is tested to the higher of its top plus the air pipe height and
+            // its top plus 2.4 m; Pst is 10 kN/m2 per metre below that head.
+            Assert.Equal(174.0, tank.TankTestingPressure_Pst(CompartmentType.CompartmentTypeDeepTank, ContentType.ContentTypeLiquid, 5, 20, 0, 0.76, 25, 0, 1, out zst), 9);
+            Assert.Equal(22.4, zst, 9);
+            // A water ballast tank to the higher of its top plus the air pipe and the bulkhead deck.
+            Assert.Equal(180.0, tank.TankTestingPressure_Pst(CompartmentType.CompartmentTypeWaterBallast, ContentType.ContentTypeWaterBallast, 2, 15, 20, 3, 25, 0, 1, out zst), 9);
         }
     }
 }
