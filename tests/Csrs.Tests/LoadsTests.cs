@@ -404,5 +404,31 @@ namespace Csrs.Tests
             vm.DeletedCommand.Execute(null);
             Assert.Same(row, root.ShearForceModel.PSWSF.Single());
         }
+
+        [Fact]
+        public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
+        {
+            var root = RuleManagerTests.NewProject();
+            // The stiffener calculator the shell registers, which ModelManager takes.
+            if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            }
+            RuleManagerTests.RuleManagerOfTheModule();
+            var vm = CommonSetup.Container().Resolve<BendingMomentViewModel>();
+            vm.Initialize();
+
+            // Midship input: the screen gives the project a row to fill, and each moment entered
+            // is kept there and totalled through the rule manager at the stations along the ship.
+            vm.InputType = BMInputType.MIDSHIP;
+            vm.Permissible[0].MswHog.Value = 1000000;
+            Assert.Equal(1000000, root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP].Single().MswHog.Value);
+            Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
+            Assert.Equal(8, vm.TBMItems.Count);
+            // The seagoing curve shows the still water moment of each station (at least the moment entered).
+            var midship = root.BendingMomentModel.TotalBM[BMInputType.MIDSHIP].Single(s => s.XLRatio.Value == 0.4).BMItem[EnumDesignLoadScenario.LpsLoaded];
+            Assert.True(midship.MswHog.Value >= 1000000);
+            Assert.Equal(midship.MswHog.Value, vm.MswHTBMPoints.Single(p => p.XValue == 0.4 * 200).YValue.Value, 6);
+        }
     }
 }

@@ -91,6 +91,13 @@ namespace Csrs.Common.Base
             return -1;
         }
 
+        /// <summary>The row forms the load screens call: one property checked, the errors dropped, all checked, the place in its list.</summary>
+        public bool ValidateProperty(string key) => ValidateData(key, null);
+        public void ClearValidationErrors() => ClearAllBrokenRules();
+        public bool EnableValidationAndRaiseErrors(bool raiseNow) => ValidateData();
+        [Newtonsoft.Json.JsonIgnore]
+        public int RowIndex => GetIndex();
+
         /// <summary>
         /// The item that holds this one (Parent).
         /// </summary>

@@ -408,9 +408,9 @@ namespace Csrs.LoadsModule.ViewModels
 
         public override void ConfirmNavigationRequest(NavigationContext navigationContext, Action<bool> continuationCallback)
         {
-            ModelManager.UpdateModel(ModelManager.GetModel(Model));
-            int? isEntry = ModelManager.GetViewIndex(navigationContext.Uri.OriginalString);
-            int? arg = ModelManager.GetModelIndex(ProjectModel.GetType().Name);
+            CsrsManageDependency.TriggerViews(new[] { Model });
+            int? isEntry = CsrsManageDependency.GetWorkflowByView(navigationContext.Uri.OriginalString);
+            int? arg = CsrsManageDependency.GetWorkflowByModel(ProjectModel.GetType().Name);
             // A view without an index is outside the ordered flow, so handlers are detached and
             // navigation always goes ahead.
             if (isEntry == null)
@@ -419,9 +419,9 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // PSWBM is the same dictionary as ProjectModel.PSWBM once Initialize has run,
                     // so keys from one index the other.
-                    PSWBM[bMInputType].ItemPropertyChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
+                    PSWBM[bMInputType].ItemChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
                 }
-                ProjectModel.MaxSWBMForUS_CO.ItemPropertyChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
+                ProjectModel.MaxSWBMForUS_CO.ItemChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
                 continuationCallback(true);
                 return;
             }
@@ -434,7 +434,7 @@ namespace Csrs.LoadsModule.ViewModels
                     if (!navigationContext.Uri.OriginalString.Equals("BendingMomentView"))
                     {
                         ProjectModel.EnableValidationAndRaiseErrors(false);
-                        if (ErrorCount == 0)
+                        if (ValidationManager.ErrorCount == 0)
                         {
                             base.ConfirmNavigationRequest(navigationContext, continuationCallback);
                             // Navigation re-targets this view after confirming, then handlers are
@@ -442,9 +442,9 @@ namespace Csrs.LoadsModule.ViewModels
                             NavigateToRegion<string>("BendingMomentView", null);
                             foreach (BMInputType bMInputType in ProjectModel.PSWBM.Keys)
                             {
-                                PSWBM[bMInputType].ItemPropertyChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
+                                PSWBM[bMInputType].ItemChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
                             }
-                            ProjectModel.MaxSWBMForUS_CO.ItemPropertyChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
+                            ProjectModel.MaxSWBMForUS_CO.ItemChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
                             return;
                         }
                         continuationCallback(false);
@@ -470,7 +470,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // A permissible row counts as blank only when its frame range and all six
                     // moment limits are empty.
-                    if (!item.FrameNo.Value.HasValue && !item.ToFrameNo.Value.HasValue && !item.MswFHog.Value.HasValue && !item.MswHog.Value.HasValue && !item.MswSag.Value.HasValue && !item.MswPHog.Value.HasValue && !item.MswPSag.Value.HasValue && !item.MswFSag.Value.HasValue)
+                    if (!item.FrameNo.Nvalue.HasValue && !item.ToFrameNo.Nvalue.HasValue && !item.MswFHog.Nvalue.HasValue && !item.MswHog.Nvalue.HasValue && !item.MswSag.Nvalue.HasValue && !item.MswPHog.Nvalue.HasValue && !item.MswPSag.Nvalue.HasValue && !item.MswFSag.Nvalue.HasValue)
                         m_envColl.Add(item);
                 }
 
@@ -499,7 +499,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 foreach (MaxSWBMForUS item in ProjectModel.MaxSWBMForUS_CO)
                 {
-                    if (!item.FrameNo.Value.HasValue && !item.ToFrameNo.Value.HasValue && !item.Msw.Value.HasValue)
+                    if (!item.FrameNo.Nvalue.HasValue && !item.ToFrameNo.Nvalue.HasValue && !item.Msw.Nvalue.HasValue)
                         m_sWBM.Add(item);
                 }
 
@@ -527,10 +527,10 @@ namespace Csrs.LoadsModule.ViewModels
         public void Initialize()
         {
             m_ruleManager = m_unityContainer.Resolve<IRuleManager>();
-            BMModel = ModelManager.BendingMomentModel;
-            FMModel = ModelManager.FrameTableModel;
-            PPModel = ModelManager.PrincipleParticularsModel;
-            TotalBMModel = ProjectModel.TotalBMOutput;
+            BMModel = ProjectModel;
+            FMModel = FrameTableModel.Instance;
+            PPModel = PrincipleParticularsModel.Instance;
+            TotalBMModel = ProjectModel.TBM_CO?[ProjectModel.InputType]?.FirstOrDefault();
             PSWBM = ProjectModel.PSWBM;
 
             m_MswHogDelegate = new LoadscenarioDelegate(MswSeagoingHogPoints);
@@ -559,9 +559,9 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Setting LoadScenario here triggers CheckInputTypeOnLoad, so the rule manager and
             // models above must be set first.
-            LoadScenario = EnumDesignLoadScenario.Seagoing;
+            LoadScenario = EnumDesignLoadScenario.LpsLoaded;
             IsPermissibleTabSelected = true;
-            ModelManager.Instance.ModuleHeader = GetLocalizeAttributeDescription("Bending_Moment");
+            Header = GetLocalizeAttributeDescription("Bending_Moment");
         }
         private void InitializeCollections()
         {
@@ -600,7 +600,7 @@ namespace Csrs.LoadsModule.ViewModels
                 ObservableCollectionExtention<PermissibleBM> temp;
                 temp = new ObservableCollectionExtention<PermissibleBM>();
                 Permissible = new ObservableCollectionExtention<PermissibleBM>();
-                temp.ItemPropertyChanged += new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
+                temp.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
                 temp.Add(permissible);
                 ProjectModel.PSWBM.Add(m_inputType, temp);
                 Permissible = temp;
@@ -610,7 +610,7 @@ namespace Csrs.LoadsModule.ViewModels
             // This handler is added each time the existing collection is rebound, so repeated
             // input-type switches stack subscriptions.
             ProjectModel.PSWBM[m_inputType].CollectionChanged += new NotifyCollectionChangedEventHandler(BendingMomentViewModel_CollectionChanged);
-            Permissible.ItemPropertyChanged += new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
+            Permissible.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(Item_PropertyChanged);
         }
         void BendingMomentViewModel_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -633,15 +633,15 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // The collection raises item changes with the row index in NewItemIndex, so the
             // changed row is read back from the sender by that index.
-            PermissibleBM _permissible = (sender as ObservableCollectionExtention<PermissibleBM>)[e.NewItemIndex];
+            PermissibleBM _permissible = (sender as ObservableCollectionExtention<PermissibleBM>)[e.Index];
             if (e.PropertyName != "FrameNo" && e.PropertyName != "Offset")
             {
                 // Validation errors are keyed as property name + row hash code +
                 // "BendingMomentModel"; a match means this cell is invalid, so charts are left as
                 // they are and only the table items are rebuilt.
-                if (Error.Where(p => p.PropertyName.Equals(e.PropertyName + _permissible.GetHashCode() + "BendingMomentModel")).Count() > 0)
+                if (ValidationManager.ErrorList.Where(p => p.PropertyName.Equals(e.PropertyName + _permissible.GetHashCode() + "BendingMomentModel")).Count() > 0)
                 {
-                    AddNewRowPermissible(e.NewItemIndex);
+                    AddNewRowPermissible(e.Index);
                     CreateTBMItems();
                     return;
                 }
@@ -654,18 +654,18 @@ namespace Csrs.LoadsModule.ViewModels
                     // to its FileFrameNo when FrameNo is empty; the lower limit is always the
                     // first row's FileFrameNo.
                     int position = FMModel.FrameSpacing.Count - 1;
-                    if (FMModel.FrameSpacing[position].FrameNo.Value != null)
+                    if (FMModel.FrameSpacing[position].EndFrame.Nvalue != null)
                     {
-                        m_checkFrameNumber = FMModel.FrameSpacing[position].FrameNo;
+                        m_checkFrameNumber = FMModel.FrameSpacing[position].EndFrame;
                     }
                     else
                     {
-                        m_checkFrameNumber = FMModel.FrameSpacing[position].FileFrameNo;
+                        m_checkFrameNumber = FMModel.FrameSpacing[position].StartFrame;
                     }
                     // Slack-tank rows only trigger a rule-engine run and chart refresh when their
                     // FrameNo lies inside the frame table range, e.g. 10..250 accepts 120 and
                     // ignores 300.
-                    if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacing[0].FileFrameNo && _permissible.FrameNo.Value <= (int)m_checkFrameNumber)
+                    if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacing[0].StartFrame && _permissible.FrameNo.Value <= (int)m_checkFrameNumber)
                     {
                         LoadTotalBendingMoment();
                         // m_ChartLoading is keyed by property name, so only the six Msw columns
@@ -688,30 +688,30 @@ namespace Csrs.LoadsModule.ViewModels
                 ValidateProperty();
                 // A valid FrameNo makes the paired ToFrameNo stale, so it is revalidated too when
                 // it already holds a value.
-                if (Error.Where(p => p.PropertyName.Equals(_permissible.FrameNo.PropertyName + _permissible.GetHashCode() + "BendingMomentModel")).Count() == 0 && _permissible != null && e.PropertyName == _permissible.FrameNo.PropertyName)
+                if (ValidationManager.ErrorList.Where(p => p.PropertyName.Equals(_permissible.FrameNo.PropertyName + _permissible.GetHashCode() + "BendingMomentModel")).Count() == 0 && _permissible != null && e.PropertyName == _permissible.FrameNo.PropertyName)
                 {
-                    if (_permissible.ToFrameNo.Value.HasValue)
+                    if (_permissible.ToFrameNo.Nvalue.HasValue)
                         _permissible.ValidateProperty(_permissible.ToFrameNo.PropertyName);
                 }
 
-                if (Error.Where(p => p.PropertyName.Equals(e.PropertyName + _permissible.GetHashCode() + "BendingMomentModel")).Count() > 0)
+                if (ValidationManager.ErrorList.Where(p => p.PropertyName.Equals(e.PropertyName + _permissible.GetHashCode() + "BendingMomentModel")).Count() > 0)
                 {
                     CreateTBMItems();
                     return;
                 }
 
-                if (_permissible.FrameNo.Value != null)
+                if (_permissible.FrameNo.Nvalue != null)
                 {
                     int i = FMModel.FrameSpacing.Count - 1;
-                    if (FMModel.FrameSpacing[i].FrameNo.Value != null)
+                    if (FMModel.FrameSpacing[i].EndFrame.Nvalue != null)
                     {
-                        m_checkFrameNumber = FMModel.FrameSpacing[i].FrameNo;
+                        m_checkFrameNumber = FMModel.FrameSpacing[i].EndFrame;
                     }
                     else
                     {
-                        m_checkFrameNumber = FMModel.FrameSpacing[i].FileFrameNo;
+                        m_checkFrameNumber = FMModel.FrameSpacing[i].StartFrame;
                     }
-                    if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacing[0].FileFrameNo && _permissible.FrameNo.Value <= (int)m_checkFrameNumber)
+                    if (_permissible.FrameNo.Value >= (int)FMModel.FrameSpacing[0].StartFrame && _permissible.FrameNo.Value <= (int)m_checkFrameNumber)
                     {
                         LoadTotalBendingMoment();
                         CreateTBMItems();
@@ -720,12 +720,12 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Runs on every non-paste change, including the early returns above it not taken, so
             // typing into the last complete slack-tank row appends a fresh blank row.
-            this.AddNewRowPermissible(e.NewItemIndex);
+            this.AddNewRowPermissible(e.Index);
         }
 
         private bool CheckForAllRowsHasValue()
         {
-            return ProjectModel.PSWBM[m_inputType].All(p => p.Attributes.All(o => o.IsValid));
+            return ProjectModel.PSWBM[m_inputType].All(p => p.Attributes.Values.All(o => o.IsValid));
         }
         private void SWBMForUS_ItemChanged(object sender, NotifyCollectionChangeEventArgs e)
         {
@@ -739,25 +739,25 @@ namespace Csrs.LoadsModule.ViewModels
             // another recalculation.
             if (e.PropertyName == "X" || e.PropertyName == "XLRatio")
                 return;
-            var _maxSWBM = (sender as ObservableCollectionExtention<MaxSWBMForUS>)[e.NewItemIndex];
+            var _maxSWBM = (sender as ObservableCollectionExtention<MaxSWBMForUS>)[e.Index];
             if (e.PropertyName != "FrameNo" && e.PropertyName != "Offset")
             {
-                if (Error.Where(p => p.PropertyName.Equals(e.PropertyName + _maxSWBM.GetHashCode() + "BendingMomentModel")).Count() > 0)
+                if (ValidationManager.ErrorList.Where(p => p.PropertyName.Equals(e.PropertyName + _maxSWBM.GetHashCode() + "BendingMomentModel")).Count() > 0)
                 {
                     MswSagSWBMPoints(null);
                     return;
                 }
                
                 int position = FMModel.FrameSpacing.Count - 1;
-                if (FMModel.FrameSpacing[position].FrameNo.Value != null)
+                if (FMModel.FrameSpacing[position].EndFrame.Nvalue != null)
                 {
-                    m_checkFrameNumber = FMModel.FrameSpacing[position].FrameNo;
+                    m_checkFrameNumber = FMModel.FrameSpacing[position].EndFrame;
                 }
                 else
                 {
-                    m_checkFrameNumber = FMModel.FrameSpacing[position].FileFrameNo;
+                    m_checkFrameNumber = FMModel.FrameSpacing[position].StartFrame;
                 }
-                if (_maxSWBM.FrameNo.Value >= (int)FMModel.FrameSpacing[0].FileFrameNo && _maxSWBM.FrameNo.Value <= (int)m_checkFrameNumber)
+                if (_maxSWBM.FrameNo.Value >= (int)FMModel.FrameSpacing[0].StartFrame && _maxSWBM.FrameNo.Value <= (int)m_checkFrameNumber)
                 {
                     MswSagSWBMPoints(null);
                 }
@@ -769,27 +769,27 @@ namespace Csrs.LoadsModule.ViewModels
             else if (e.PropertyName == "FrameNo" || e.PropertyName == "Offset")
             {
                 ValidateProperty();
-                if (Error.Where(p => p.PropertyName.Equals(_maxSWBM.FrameNo.PropertyName + _maxSWBM.GetHashCode() + "BendingMomentModel")).Count() == 0 && _maxSWBM != null && e.PropertyName == _maxSWBM.FrameNo.PropertyName)
+                if (ValidationManager.ErrorList.Where(p => p.PropertyName.Equals(_maxSWBM.FrameNo.PropertyName + _maxSWBM.GetHashCode() + "BendingMomentModel")).Count() == 0 && _maxSWBM != null && e.PropertyName == _maxSWBM.FrameNo.PropertyName)
                 {
-                    if (_maxSWBM.ToFrameNo.Value.HasValue)
+                    if (_maxSWBM.ToFrameNo.Nvalue.HasValue)
                         _maxSWBM.ValidateProperty(_maxSWBM.ToFrameNo.PropertyName);
                 }
                 // Here the error key is built from the literal "FrameNo" rather than
                 // e.PropertyName, so an Offset error alone does not stop the redraw.
-                if (Error.Where(p => p.PropertyName == "FrameNo" + _maxSWBM.GetHashCode() + "BendingMomentModel").Count() > 0)
+                if (ValidationManager.ErrorList.Where(p => p.PropertyName == "FrameNo" + _maxSWBM.GetHashCode() + "BendingMomentModel").Count() > 0)
                 {
                     return;
                 }
                 int position = FMModel.FrameSpacing.Count - 1;
-                if (FMModel.FrameSpacing[position].FrameNo.Value != null)
+                if (FMModel.FrameSpacing[position].EndFrame.Nvalue != null)
                 {
-                    m_checkFrameNumber = FMModel.FrameSpacing[position].FrameNo;
+                    m_checkFrameNumber = FMModel.FrameSpacing[position].EndFrame;
                 }
                 else
                 {
-                    m_checkFrameNumber = FMModel.FrameSpacing[position].FileFrameNo;
+                    m_checkFrameNumber = FMModel.FrameSpacing[position].StartFrame;
                 }
-                if (_maxSWBM.FrameNo.Value >= (int)FMModel.FrameSpacing[0].FileFrameNo && _maxSWBM.FrameNo.Value <= (int)m_checkFrameNumber)
+                if (_maxSWBM.FrameNo.Value >= (int)FMModel.FrameSpacing[0].StartFrame && _maxSWBM.FrameNo.Value <= (int)m_checkFrameNumber)
                 {
                     MswSagSWBMPoints(null);
                 }
@@ -797,7 +797,7 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Appends a blank ultimate-strength row once every row is valid and the edited row is
             // the last one.
-            AddNewRowSWBM(e.NewItemIndex);
+            AddNewRowSWBM(e.Index);
         }        
 
         /// <summary>
@@ -830,7 +830,7 @@ namespace Csrs.LoadsModule.ViewModels
         private bool IsEmptyRow(PermissibleBM _permissible)
         {
             bool result = true;
-            if (_permissible.FrameNo.Value == null || _permissible.ToFrameNo.Value == null || _permissible.MswHog.Value == null || _permissible.MswSag.Value == null || _permissible.MswPHog.Value == null || _permissible.MswPSag.Value == null || _permissible.MswFHog.Value == null || _permissible.MswFSag.Value == null)
+            if (_permissible.FrameNo.Nvalue == null || _permissible.ToFrameNo.Nvalue == null || _permissible.MswHog.Nvalue == null || _permissible.MswSag.Nvalue == null || _permissible.MswPHog.Nvalue == null || _permissible.MswPSag.Nvalue == null || _permissible.MswFHog.Nvalue == null || _permissible.MswFSag.Nvalue == null)
             {
                 result = false;
             }
@@ -844,29 +844,29 @@ namespace Csrs.LoadsModule.ViewModels
                 // The handler is attached before the first row is added, so the first edit in an
                 // empty table is already seen.
                 MaxSWBMForUS _maxSWBM = new MaxSWBMForUS();
-                ProjectModel.MaxSWBMForUS_CO.ItemPropertyChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
+                ProjectModel.MaxSWBMForUS_CO.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
                 ProjectModel.MaxSWBMForUS_CO.Add(_maxSWBM);
             }
             else
             {
                 // Removing before adding keeps exactly one SWBMForUS_ItemChanged subscription
                 // however often the tab is reopened.
-                ProjectModel.MaxSWBMForUS_CO.ItemPropertyChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
-                ProjectModel.MaxSWBMForUS_CO.ItemPropertyChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
+                ProjectModel.MaxSWBMForUS_CO.ItemChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
+                ProjectModel.MaxSWBMForUS_CO.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
                 MswSagSWBMPoints(null);
             }
         }
         private void AddNewRowSWBM(int index)
         {
             MaxSWBMForUS _maxSWBM = ProjectModel.MaxSWBMForUS_CO[index];
-            if (ProjectModel.MaxSWBMForUS_CO.All(p => p.Attributes.All(o => o.IsValid)))
+            if (ProjectModel.MaxSWBMForUS_CO.All(p => p.Attributes.Values.All(o => o.IsValid)))
             {
                 if (index == ProjectModel.MaxSWBMForUS_CO[ProjectModel.MaxSWBMForUS_CO.Count - 1].RowIndex)
                 {
                     MaxSWBMForUS x = new MaxSWBMForUS();
                     // Each appended row adds the handler again to the same collection, so item
                     // changes can be handled more than once after several appends.
-                    ProjectModel.MaxSWBMForUS_CO.ItemPropertyChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
+                    ProjectModel.MaxSWBMForUS_CO.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
                     ProjectModel.MaxSWBMForUS_CO.Add(x);
                 }
             }
@@ -887,7 +887,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     if (ProjectModel.PSWBM[BMInputType.SlackTank] != null && ProjectModel.PSWBM[BMInputType.SlackTank].Count > 0)
                     {
-                        if (ProjectModel.PSWBM[BMInputType.SlackTank][0].FrameNo.Value != null)
+                        if (ProjectModel.PSWBM[BMInputType.SlackTank][0].FrameNo.Nvalue != null)
                         {
                             LoadTotalBendingMoment();
                         }
@@ -935,9 +935,9 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Clears this screen's errors except those of the Max SWBM table, which belongs to
             // another tab.
-            foreach (CsrsValidationError Err in Error.Where(Err => Err.ModelName == Model).Where(p => !p.PropertyName.Contains("MaxSWBM")))
+            foreach (CsrsValidationError Err in ValidationManager.ErrorList.Where(Err => Err.Model == Model).Where(p => !p.PropertyName.Contains("MaxSWBM")))
             {
-                ClearError(Err);
+                ClearError(Err.Key);
             }
         }
         private void ClearDefaultTBMValues()
@@ -1022,13 +1022,13 @@ namespace Csrs.LoadsModule.ViewModels
         private void SetLocalizeAttributeResource(string _EnumFile)
         {
             this.m_ResourceProvider = m_unityContainer.Resolve<IResourceProvider>();
-            m_ResourceProvider.ResourceFile = _EnumFile;
+            m_ResourceProvider.Initialize(_EnumFile);
         }
         private String GetLocalizeAttributeDescription(string _Key)
         {
             if (null != m_ResourceProvider)
             {
-                return m_ResourceProvider.GetAttributeLocalization(_Key).ToString();
+                return Convert.ToString(m_ResourceProvider.Get(_Key));
             }
             return String.Empty;
         }
@@ -1072,7 +1072,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 foreach (PermissibleBM item in permissible)
                 {
-                    if (item.FrameNo.Value != null)
+                    if (item.FrameNo.Nvalue != null)
                     {
                         item.ValidateProperty(item.FrameNo.PropertyName);
                     }
@@ -1084,7 +1084,7 @@ namespace Csrs.LoadsModule.ViewModels
                     return;
                 foreach (MaxSWBMForUS _max_swbm in ProjectModel.MaxSWBMForUS_CO)
                 {
-                    if (_max_swbm.FrameNo.Value != null)
+                    if (_max_swbm.FrameNo.Nvalue != null)
                     {
                         _max_swbm.ValidateProperty(_max_swbm.FrameNo.PropertyName);
                     }
@@ -1103,38 +1103,38 @@ namespace Csrs.LoadsModule.ViewModels
                 return;
             string mdl = null;
             mdl = GetLocalizeAttributeDescription(this.LoadScenario.ToString());
-            foreach (TotalBMOutput _tbmItem in ProjectModel.TBM_CO[m_inputType].Where(o => o.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput _tbmItem in ProjectModel.TBM_CO[m_inputType].Where(o => o.FrameNumber.Nvalue.HasValue))
             {
                 TotalBMWrapper total = new TotalBMWrapper(_tbmItem, LoadScenario);
                 TBMItems.Add(total);
-                if (_tbmItem.FrameBM[LoadScenario].MswHog.Value.HasValue)
+                if (_tbmItem.BMItem[LoadScenario].MswHog.Nvalue.HasValue)
                 {
-                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.FrameBM[LoadScenario].MswHog.Value, string.Format(GetLocalizeAttributeDescription("Legend_Msw"), mdl));
+                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.BMItem[LoadScenario].MswHog.Value, string.Format(GetLocalizeAttributeDescription("Legend_Msw"), mdl));
                     MswHTBMPoints.Add(_point);
                 }
-                if (_tbmItem.FrameBM[LoadScenario].MwvHog.Value.HasValue)
+                if (_tbmItem.BMItem[LoadScenario].MwvHog.Nvalue.HasValue)
                 {
-                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.FrameBM[LoadScenario].MwvHog.Value, string.Format(GetLocalizeAttributeDescription("Legend_Mwv"), mdl));
+                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.BMItem[LoadScenario].MwvHog.Value, string.Format(GetLocalizeAttributeDescription("Legend_Mwv"), mdl));
                     MwvHTBMPoints.Add(_point);
                 }
-                if (_tbmItem.FrameBM[LoadScenario].MTotalHog.Value.HasValue)
+                if (_tbmItem.BMItem[LoadScenario].MTotalHog.Nvalue.HasValue)
                 {
-                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.FrameBM[LoadScenario].MTotalHog.Value, string.Format(GetLocalizeAttributeDescription("Legend_MTotal"), mdl));
+                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.BMItem[LoadScenario].MTotalHog.Value, string.Format(GetLocalizeAttributeDescription("Legend_MTotal"), mdl));
                     MTotalHPoints.Add(_point);
                 }
-                if (_tbmItem.FrameBM[LoadScenario].MswSag.Value.HasValue)
+                if (_tbmItem.BMItem[LoadScenario].MswSag.Nvalue.HasValue)
                 {
-                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.FrameBM[LoadScenario].MswSag.Value, string.Format(GetLocalizeAttributeDescription("Legend_Msw"), mdl));
+                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.BMItem[LoadScenario].MswSag.Value, string.Format(GetLocalizeAttributeDescription("Legend_Msw"), mdl));
                     MswSTBMPoints.Add(_point);
                 }
-                if (_tbmItem.FrameBM[LoadScenario].MwvSag.Value.HasValue)
+                if (_tbmItem.BMItem[LoadScenario].MwvSag.Nvalue.HasValue)
                 {
-                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.FrameBM[LoadScenario].MwvSag.Value, string.Format(GetLocalizeAttributeDescription("Legend_Mwv"), mdl));
+                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.BMItem[LoadScenario].MwvSag.Value, string.Format(GetLocalizeAttributeDescription("Legend_Mwv"), mdl));
                     MwvSTBMPoints.Add(_point);
                 }
-                if (_tbmItem.FrameBM[LoadScenario].MTotalSag.Value.HasValue)
+                if (_tbmItem.BMItem[LoadScenario].MTotalSag.Nvalue.HasValue)
                 {
-                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.FrameBM[LoadScenario].MTotalSag.Value, string.Format(GetLocalizeAttributeDescription("Legend_MTotal"), mdl));
+                    CsrsChartModel _point = new CsrsChartModel((double)_tbmItem.X, _tbmItem.BMItem[LoadScenario].MTotalSag.Value, string.Format(GetLocalizeAttributeDescription("Legend_MTotal"), mdl));
                     MTotalSPoints.Add(_point);
                 }
             }
@@ -1151,7 +1151,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     try
                     {
-                        m_ruleManager.Engine.Execute<TotalBMOutputContext>();
+                        m_ruleManager.LoadsInfo.CalculateBendingMomentForEnvelopCurve();
                     }
                     catch (Exception e)
                     {
@@ -1165,7 +1165,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     try
                     {
-                        m_ruleManager.Engine.Execute<TotalBMOutputForLightShip>();
+                        m_ruleManager.LoadsInfo.CalculateBendingMomentAtMidShip();
                     }
                     catch (Exception e)
                     {
@@ -1181,7 +1181,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 try
                 {
-                    m_ruleManager.Engine.Execute<SWBMForUSOutputContext>();
+                    m_ruleManager.LoadsInfo.CalculateXLRatioForMaxStillWaterBendingMoment();
                 }
                 catch (Exception e)
                 {
@@ -1197,18 +1197,18 @@ namespace Csrs.LoadsModule.ViewModels
             if (ProjectModel.TBM_CO[m_inputType] == null)
                 return;
             // No curve is drawn when the column is entirely empty or every row has an error in it.
-            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswHog.Value.HasValue).Count() == 0
+            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswHog.Nvalue.HasValue).Count() == 0
                 || ProjectModel.PSWBM[m_inputType].Where(p => p.MswHog.HasError).Count() == ProjectModel.PSWBM[m_inputType].Count)
                 return;
 
-            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNumber.Nvalue.HasValue))
             {
                 // The points read the Seagoing scenario regardless of the selected LoadScenario,
                 // since this delegate draws the seagoing limit curve.
-                _hogPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.FrameBM[EnumDesignLoadScenario.Seagoing].MswHog.Value, GetLocalizeAttributeDescription("Legend_Msw_Seagoing"));
+                _hogPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHog.Value, GetLocalizeAttributeDescription("Legend_Msw_Seagoing"));
                 // The hogging curve keeps only non-negative values and the sagging curves only
                 // non-positive ones, so each chart shows its own sign of moment.
-                if (!(_hogPoint.Value < 0))
+                if (!(_hogPoint.YValue < 0))
                     MswHPoints.Add(_hogPoint);
             }
         }
@@ -1219,14 +1219,14 @@ namespace Csrs.LoadsModule.ViewModels
 
             if (ProjectModel.TBM_CO[m_inputType] == null)
                 return;
-            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswSag.Value.HasValue).Count() == 0
+            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswSag.Nvalue.HasValue).Count() == 0
                 || ProjectModel.PSWBM[m_inputType].Where(p => p.MswSag.HasError).Count() == ProjectModel.PSWBM[m_inputType].Count)
                 return;
 
-            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                _sagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.FrameBM[EnumDesignLoadScenario.Seagoing].MswSag.Value, GetLocalizeAttributeDescription("Legend_Msw_Seagoing"));
-                if (!(_sagPoint.Value > 0))
+                _sagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSag.Value, GetLocalizeAttributeDescription("Legend_Msw_Seagoing"));
+                if (!(_sagPoint.YValue > 0))
                     MswSPoints.Add(_sagPoint);
             }
         }
@@ -1236,14 +1236,14 @@ namespace Csrs.LoadsModule.ViewModels
             CsrsChartModel _pHogPoint = null;
             if (ProjectModel.TBM_CO[m_inputType] == null)
                 return;
-            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswPHog.Value.HasValue).Count() == 0
+            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswPHog.Nvalue.HasValue).Count() == 0
                 || ProjectModel.PSWBM[m_inputType].Where(p => p.MswPHog.HasError).Count() == ProjectModel.PSWBM[m_inputType].Count)
                 return;
 
-            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                _pHogPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.FrameBM[EnumDesignLoadScenario.Partial_Testing_at_Harbour].MswHog.Value, GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"));
-                if (!(_pHogPoint.Value < 0))
+                _pHogPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.BMItem[EnumDesignLoadScenario.Uls313Loaded].MswHog.Value, GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"));
+                if (!(_pHogPoint.YValue < 0))
                     MswPHPoints.Add(_pHogPoint);
             }
         }
@@ -1254,14 +1254,14 @@ namespace Csrs.LoadsModule.ViewModels
 
             if (ProjectModel.TBM_CO[m_inputType] == null)
                 return;
-            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswPSag.Value.HasValue).Count() == 0
+            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswPSag.Nvalue.HasValue).Count() == 0
                 || ProjectModel.PSWBM[m_inputType].Where(p => p.MswPSag.HasError).Count() == ProjectModel.PSWBM[m_inputType].Count)
                 return;
 
-            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                _pSagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.FrameBM[EnumDesignLoadScenario.Partial_Testing_at_Harbour].MswSag.Value, GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"));
-                if (!(_pSagPoint.Value > 0))
+                _pSagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.BMItem[EnumDesignLoadScenario.Uls313Loaded].MswSag.Value, GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"));
+                if (!(_pSagPoint.YValue > 0))
                     MswPSPoints.Add(_pSagPoint);
             }
         }
@@ -1271,14 +1271,14 @@ namespace Csrs.LoadsModule.ViewModels
             CsrsChartModel _fHogPoint = null;
             if (ProjectModel.TBM_CO[m_inputType] == null)
                 return;
-            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswFHog.Value.HasValue).Count() == 0
+            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswFHog.Nvalue.HasValue).Count() == 0
                 || ProjectModel.PSWBM[m_inputType].Where(p => p.MswFHog.HasError).Count() == ProjectModel.PSWBM[m_inputType].Count)
                 return;
 
-            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                _fHogPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.FrameBM[EnumDesignLoadScenario.Flooded_at_Sea].MswHog.Value, GetLocalizeAttributeDescription("Legend_Msw-f_Flooded_at_Sea"));
-                if (!(_fHogPoint.Value < 0))
+                _fHogPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.BMItem[EnumDesignLoadScenario.Uls313Flooding].MswHog.Value, GetLocalizeAttributeDescription("Legend_Msw-f_Flooded_at_Sea"));
+                if (!(_fHogPoint.YValue < 0))
                     MswFHPoints.Add(_fHogPoint);
             }
         }
@@ -1289,14 +1289,14 @@ namespace Csrs.LoadsModule.ViewModels
 
             if (ProjectModel.TBM_CO[m_inputType] == null)
                 return;
-            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswFSag.Value.HasValue).Count() == 0
+            if (ProjectModel.PSWBM[m_inputType].Where(p => p.MswFSag.Nvalue.HasValue).Count() == 0
                 || ProjectModel.PSWBM[m_inputType].Where(p => p.MswFSag.HasError).Count() == ProjectModel.PSWBM[m_inputType].Count)
                 return;
 
-            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNo.Value.HasValue))
+            foreach (TotalBMOutput tbmOutput in ProjectModel.TBM_CO[m_inputType].Where(p => p.FrameNumber.Nvalue.HasValue))
             {
-                _fSagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.FrameBM[EnumDesignLoadScenario.Flooded_at_Sea].MswSag.Value, GetLocalizeAttributeDescription("Legend_Msw-f_Flooded_at_Sea"));
-                if (!(_fSagPoint.Value > 0))
+                _fSagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.BMItem[EnumDesignLoadScenario.Uls313Flooding].MswSag.Value, GetLocalizeAttributeDescription("Legend_Msw-f_Flooded_at_Sea"));
+                if (!(_fSagPoint.YValue > 0))
                     MswFSPoints.Add(_fSagPoint);
             }
         }
@@ -1310,17 +1310,17 @@ namespace Csrs.LoadsModule.ViewModels
             // no error; with more rows, invalid rows are just filtered out below.
             if (ProjectModel.MaxSWBMForUS_CO.Count == 1)
             {
-                if (!ProjectModel.MaxSWBMForUS_CO.All(p => p.Attributes.All(o => o.IsValid)) ||
+                if (!ProjectModel.MaxSWBMForUS_CO.All(p => p.Attributes.Values.All(o => o.IsValid)) ||
                         ProjectModel.MaxSWBMForUS_CO.Where(p => p.Msw.HasError).Count() == ProjectModel.MaxSWBMForUS_CO.Count)
                     return;
             }
 
-            foreach (MaxSWBMForUS tbmOutput in ProjectModel.MaxSWBMForUS_CO.Where(s => s.FrameNo.Value.HasValue && !s.Msw.HasError))
+            foreach (MaxSWBMForUS tbmOutput in ProjectModel.MaxSWBMForUS_CO.Where(s => s.FrameNo.Nvalue.HasValue && !s.Msw.HasError))
             {
                 _sagPoint = new CsrsChartModel((double)tbmOutput.X, tbmOutput.Msw.Value, GetLocalizeAttributeDescription("Legend_Msw_Seagoing"));
                 // Only zero or negative (sagging) values are plotted for the ultimate-strength
                 // curve.
-                if (!(_sagPoint.Value > 0))
+                if (!(_sagPoint.YValue > 0))
                     MswSSWBMPoints.Add(_sagPoint);
             }
         }
@@ -1331,27 +1331,27 @@ namespace Csrs.LoadsModule.ViewModels
         private void ExecuteInsert(object p_objParam)
         {
             CsrsRowInsertingEventArgs _insertEventArgs = p_objParam as CsrsRowInsertingEventArgs;
-            String _DataAttribute = _insertEventArgs.NewItem.GetType().UnderlyingSystemType.Name;
+            String _DataAttribute = _insertEventArgs.AddedObject.GetType().UnderlyingSystemType.Name;
 
             if (m_selectedTabIndex == 2)
             {
                 // The blank-field flags are recorded before the grid changes rows so that the
                 // following Deleted/Inserted step knows whether to re-raise blank errors.
-                if (Error.Count(p => p.Message.Contains("cannot be blank in Max SWBM for Ultimate Strength")) > 0)
+                if (ValidationManager.ErrorList.Count(p => p.ErrorMessage.Contains("cannot be blank in Max SWBM for Ultimate Strength")) > 0)
                     m_checknullerr = true;
                 else m_checknullerr = false;
             }
 
             if (m_selectedTabIndex == 0)
             {
-                if (Error.Count(p => p.Message.Contains("cannot be blank in Envelope Curve")) > 0)
+                if (ValidationManager.ErrorList.Count(p => p.ErrorMessage.Contains("cannot be blank in Envelope Curve")) > 0)
                     m_checknullerrEc = true;
                 else m_checknullerrEc = false;
             }
             // Underwater envelope rows may always be inserted; Cancel is left as is for other
             // cases.
             if (m_inputType == BMInputType.UnderWater && m_selectedTabIndex != 2)
-                _insertEventArgs.Cancel = false;
+                _insertEventArgs.CanInsert = true;
         }
 
 
@@ -1360,7 +1360,7 @@ namespace Csrs.LoadsModule.ViewModels
             CsrsRowDeletingEventArgs _deletingEventArgs = p_objParam as CsrsRowDeletingEventArgs;
             if (m_selectedTabIndex == 2)
             {
-                if (Error.Count(p => p.Message.Contains("cannot be blank in Max SWBM for Ultimate Strength")) > 0)
+                if (ValidationManager.ErrorList.Count(p => p.ErrorMessage.Contains("cannot be blank in Max SWBM for Ultimate Strength")) > 0)
                     m_checknullerr = true;
                 else m_checknullerr = false;
                 return;
@@ -1370,9 +1370,9 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // The deleted row's errors are cleared first so they do not count in the
                 // blank-error check and do not linger after removal.
-                if (_deletingEventArgs.Row is PermissibleBM)
-                    (_deletingEventArgs.Row as PermissibleBM).ClearValidationErrors();
-                if (Error.Count(p => p.Message.Contains("cannot be blank in Envelope Curve")) > 0)
+                if (_deletingEventArgs.RemovingObjects is PermissibleBM)
+                    (_deletingEventArgs.RemovingObjects as PermissibleBM).ClearValidationErrors();
+                if (ValidationManager.ErrorList.Count(p => p.ErrorMessage.Contains("cannot be blank in Envelope Curve")) > 0)
                     m_checknullerrEc = true;
                 else m_checknullerrEc = false;
             }
@@ -1422,7 +1422,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             CsrsRowInsertingEventArgs _insertEventArgs = p_objParam as CsrsRowInsertingEventArgs;
             if (m_inputType == BMInputType.UnderWater && m_selectedTabIndex != 2)
-                _insertEventArgs.Cancel = false;
+                _insertEventArgs.CanInsert = true;
         }
         private void ExecutedInserted(object p_objParam)
         {
@@ -1441,5 +1441,48 @@ namespace Csrs.LoadsModule.ViewModels
             ProjectModel.CheckValidation = false;
         }
         #endregion
+
+        /// <summary>The project's bending moment model that the screen edits.</summary>
+        private BendingMomentModel ProjectModel
+        {
+            get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel; }
+        }
+
+        /// <summary>The screen follows the error list while shown: each change refreshes its error count.</summary>
+        private void SetRegisterInfoEvent(bool notifyNow)
+        {
+            ValidationManager.ErrorListChangedEvent -= OnErrorListChanged;
+            ValidationManager.ErrorListChangedEvent += OnErrorListChanged;
+            if (notifyNow)
+                RaisePropertyChanged("UIValidationErrorCount");
+        }
+
+        private void UnRegisterInfoEvent()
+        {
+            ValidationManager.ErrorListChangedEvent -= OnErrorListChanged;
+        }
+
+        private void OnErrorListChanged(object sender, ObservableCollection<CsrsValidationError> errors)
+        {
+            RaisePropertyChanged("UIValidationErrorCount");
+        }
+
+        /// <summary>Shows the view in the main region, its argument handed on as the navigation's query.</summary>
+        private void NavigateToRegion<T>(string viewName, T argument)
+        {
+            RequestNavigate("MainRegion", new Uri(argument == null ? viewName : viewName + "?" + argument, UriKind.Relative));
+        }
+
+        /// <summary>The rows of the input type left are let go before the new type's rows are bound.</summary>
+        private void ResetSectionRows()
+        {
+            Permissible = null;
+        }
+
+        /// <summary>The totals drawn for the input type left are cleared: they are computed again for the new type.</summary>
+        private void ResetCalculationStatus()
+        {
+            ClearDefaultTBMValues();
+        }
     }
 }

@@ -7,6 +7,7 @@ using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Csrs.Common.Services;
 
@@ -172,6 +173,36 @@ namespace Csrs.DataModel.Entities
         }
 
         public bool CheckNavigation { get; set; }
+
+        /// <summary>The bending moment screen's names: the totals and the ultimate strength rows.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableDictionary<BMInputType, ObservableCollectionExtention<TotalBMOutput>> TBM_CO { get => TotalBM; set => TotalBM = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<MaxSWBMForUS> MaxSWBMForUS_CO { get => SWBMForUS; set => SWBMForUS = value; }
+        /// <summary>Set while empty inputs count as errors ("cannot be blank"); the screen switches it around its checks.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool CheckValidation { get; set; }
+        /// <summary>Changed since it was saved: the totals are computed again.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsModified => IsDirty;
+
+        /// <summary>Checks every permissible and ultimate strength row, their errors raised.</summary>
+        public void ValidateModel()
+        {
+            foreach (var rows in PSWBM?.Values ?? Enumerable.Empty<ObservableCollectionExtention<PermissibleBM>>())
+                foreach (PermissibleBM row in rows ?? new ObservableCollectionExtention<PermissibleBM>())
+                    row.EnableValidationAndRaiseErrors(true);
+            foreach (MaxSWBMForUS row in SWBMForUS ?? new ObservableCollectionExtention<MaxSWBMForUS>())
+                row.EnableValidationAndRaiseErrors(true);
+        }
+
+        public void EnableValidationAndRaiseErrors(bool raiseNow) => ValidateModel();
+
+        /// <summary>The rows entered before for the input type stay (PSWBM keeps them per type); the model takes the type the rule engine reads.</summary>
+        public void SetSectionRowsFromPreviousEntries(BMInputType inputType)
+        {
+            InputType = inputType;
+        }
         #endregion
 
         /// <summary>

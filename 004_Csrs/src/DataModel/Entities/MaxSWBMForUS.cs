@@ -44,12 +44,24 @@ namespace Csrs.DataModel.Entities
             m_offset = RegisterNewNullProperty<int>("Offset", new Func<string, System.Collections.ObjectModel.ReadOnlyCollection<Common.ValidationRules.Rule>>(ValidateData), "Offset", "mm", EnumInputType.TEXTBOX);
             m_xLRatio = RegisterNewNullProperty<double>("XLRatio", new Func<string, System.Collections.ObjectModel.ReadOnlyCollection<Common.ValidationRules.Rule>>(ValidateData), "X/LRatio", false, null, EnumInputType.TEXTBOX);
             m_x = RegisterNewNullProperty<double>("X", new Func<string, System.Collections.ObjectModel.ReadOnlyCollection<Common.ValidationRules.Rule>>(ValidateData), "X", false, null, EnumInputType.TEXTBOX);
+            m_toFrameNo = RegisterNewNullProperty<int>("ToFrameNo", new Func<string, System.Collections.ObjectModel.ReadOnlyCollection<Common.ValidationRules.Rule>>(ValidateData), "To Frame No", false, null, EnumInputType.TEXTBOX);
             m_seagoingSag = RegisterNewNullProperty<double>("SeagoingSag", new Func<string, System.Collections.ObjectModel.ReadOnlyCollection<Common.ValidationRules.Rule>>(ValidateData), "Seagoing Sag", "kNm", EnumInputType.TEXTBOX);
             AddValidations();
         }
         #endregion
 
         #region Property
+
+        /// <summary>The last frame the row spans (the bending moment screen's rows run from FrameNo to it).</summary>
+        public NDataAttribute<int> ToFrameNo
+        {
+            get { return m_toFrameNo; }
+            set { m_toFrameNo = value; }
+        }
+        private NDataAttribute<int> m_toFrameNo;
+        /// <summary>The still water moment the row gives: its seagoing sag.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Msw => SeagoingSag;
         /// <summary>
         /// This property have frame numer
         /// </summary>

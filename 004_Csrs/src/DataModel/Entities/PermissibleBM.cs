@@ -33,6 +33,7 @@ namespace Csrs.DataModel.Entities
             // through ValidateObject with the property name as key.
             m_frameNo = RegisterNewNullProperty<int>(nameof(FrameNo), ValidateData, "Frame No");
             m_offset = RegisterNewNullProperty<int>(nameof(Offset), ValidateData, "Offset", false, "mm");
+            m_toFrameNo = RegisterNewNullProperty<int>(nameof(ToFrameNo), ValidateData, "To Frame No");
             // Display names come from resource keys built as namespace plus member name; renaming
             // a resource member changes the key looked up here.
             m_mswHog = RegisterNewNullProperty<double>(nameof(MswHog), ValidateData, ns_res + "." + nameof(Resources.BendingMoment.Msw_hogMsg), true, "kNm");
@@ -48,6 +49,14 @@ namespace Csrs.DataModel.Entities
         }
         #endregion Constructor
         #region Properties
+
+        /// <summary>The last frame the row spans (the bending moment screen's rows run from FrameNo to it).</summary>
+        public NDataAttribute<int> ToFrameNo
+        {
+            get { return m_toFrameNo; }
+            set { m_toFrameNo = value; }
+        }
+        private NDataAttribute<int> m_toFrameNo;
 
         public NDataAttribute<int> FrameNo
         {

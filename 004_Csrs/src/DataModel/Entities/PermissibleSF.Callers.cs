@@ -14,9 +14,7 @@ namespace Csrs.DataModel.Entities
         {
         }
 
-        /// <summary>The shear force view model's names: one property checked, the whole row checked, the row's place in its list.</summary>
-        public bool ValidateProperty(string key) => ValidateData(key, null);
+        /// <summary>The shear force view model's name: the whole row checked.</summary>
         public bool Validate(bool raiseErrors) => ValidateData();
-        public int RowIndex => GetIndex();
     }
 }

@@ -70,11 +70,15 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>The view models' names for the permissible rows and the total outputs.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<PermissibleSF> Permissible { get => PSWSF; set => PSWSF = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TotalSFOutput> TotalSFOutputs { get => TotalSF; set => TotalSF = value; }
         /// <summary>While set, the permissible rows raise no collection change.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public bool SuppressCollectionChanged { get => PSWSF != null && PSWSF.SuppressCollectionChanged; set { if (PSWSF != null) PSWSF.SuppressCollectionChanged = value; } }
         /// <summary>The totals stand computed from the rows: a screen drawing them anew drops its old series.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public bool IsModified => TotalSF != null && TotalSF.Count > 0;
         /// <summary>The rows are taken on again as the model's (their parent set, the model's change raised).</summary>
         public void Refresh() => OnCollectionChanged(this, PSWSF);
