@@ -94,7 +94,7 @@ namespace Csrs.Modeler.Sketcher
 
                 // Clear the highlight on the previous geometry before the new one replaces it.
                 if (m_selectedGeometry != null)
-                    m_selectedGeometry.SelectedGeometry(false);
+                    m_selectedGeometry.SetSelected(false);
 
                 m_selectedGeometry = m_section.GetGeometry(value);
 

@@ -249,7 +249,7 @@ namespace Csrs.Modeler.Sketcher
             List<double[]> stiffenerPosition, List<int> stiffIDList)
         {
 
-            m_section.UpdateStiffenerLocation(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
+            m_section.UpdateStiffener(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
                 webOrientation, stiffenerPosition, stiffIDList);
 
             // The member map of the moved group is redrawn before the full regeneration.
