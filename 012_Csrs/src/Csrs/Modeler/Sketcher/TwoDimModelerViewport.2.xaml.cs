@@ -89,28 +89,28 @@ namespace Csrs.Modeler.Sketcher
                         // when neither end matches.
                         if (_geometrycontainsNode[0].StartPoint == node)
                         {
-                            _geometrycontainsNode[0].PointAt(_geometrycontainsNode[0].StartPoint, out param_1);
+                            _geometrycontainsNode[0].GetParamFromPoint(_geometrycontainsNode[0].StartPoint, out param_1);
                         }
                         else if (_geometrycontainsNode[0].EndPoint == node)
                         {
-                            _geometrycontainsNode[0].PointAt(_geometrycontainsNode[0].EndPoint, out param_1);
+                            _geometrycontainsNode[0].GetParamFromPoint(_geometrycontainsNode[0].EndPoint, out param_1);
                         }
                         else
                         {
-                            _geometrycontainsNode[0].PointAt(node, out param_1);
+                            _geometrycontainsNode[0].GetParamFromPoint(node, out param_1);
                         }
                         Vector3D _tang = _geometrycontainsNode[0].TangentAt(param_1);
                         if (_geometrycontainsNode[1].StartPoint == node)
                         {
-                            _geometrycontainsNode[1].PointAt(_geometrycontainsNode[1].StartPoint, out param_2);
+                            _geometrycontainsNode[1].GetParamFromPoint(_geometrycontainsNode[1].StartPoint, out param_2);
                         }
                         else if (_geometrycontainsNode[1].EndPoint == node)
                         {
-                            _geometrycontainsNode[1].PointAt(_geometrycontainsNode[1].EndPoint, out param_2);
+                            _geometrycontainsNode[1].GetParamFromPoint(_geometrycontainsNode[1].EndPoint, out param_2);
                         }
                         else
                         {
-                            _geometrycontainsNode[1].PointAt(node, out param_2);
+                            _geometrycontainsNode[1].GetParamFromPoint(node, out param_2);
                         }
                         _vector1 = _geometrycontainsNode[1].TangentAt(param_2);
                         // The angle between the two plating tangents is rounded to two decimals in
