@@ -372,10 +372,10 @@ namespace Csrs.Common{
         }
 
         /// <summary>
-        /// Get view name of a module's task
+        /// Get view name of a module's task, named by the task or (as the task lists pass it) by its view
         /// </summary>
         public static string GetViewByTask(string moduleName, string taskName){
-            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.ModuleName == moduleName && X.TaskName == taskName);
+            CsrsViewInfo _viewInfo = m_ViewInfolst.Find(X => X.ModuleName == moduleName && (X.TaskName == taskName || X.Name == taskName));
             return _viewInfo == null ? null : _viewInfo.Name;
         }
         #endregion

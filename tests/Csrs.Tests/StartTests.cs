@@ -121,6 +121,7 @@ namespace Csrs.Tests.Start
             IUnityContainer container = StartModule(module);
             INavigation tasks = container.Resolve<INavigation>(module + "TaskNavigation");
             Assert.IsType(taskList, tasks);
+            GlobalParameters.Instance.CurrentView = null;
             Assert.True(tasks.Navigate(taskID));
             AssertMapped(container, typeof(object), view.Name, view.FullName, false);
             AssertMapped(container, typeof(IViewModel), viewModel.Name, viewModel.FullName, false);
@@ -133,6 +134,7 @@ namespace Csrs.Tests.Start
             INavigation tasks = SelectTaskOfStartedModule("LoadsModule", "HatchCoverLoadsView", typeof(Csrs.LoadsModule.ViewModels.LoadsTaskViewModel),
                 typeof(Csrs.LoadsModule.Views.HatchCoverLoadsView), typeof(Csrs.LoadsModule.ViewModels.HatchCoverLoadsViewModel));
             Assert.Equal("HatchCoverLoadsView", tasks.TaskID);
+            Assert.Equal("HatchCoverLoadsView", GlobalParameters.Instance.CurrentView);
         }
 
         [Fact]
@@ -141,6 +143,15 @@ namespace Csrs.Tests.Start
             INavigation tasks = SelectTaskOfStartedModule("StrengthAssessmentModule", "PanelBucklingView", typeof(Csrs.StrengthAssessmentModule.ViewModel.StrengthAssessmentTaskViewModel),
                 typeof(Csrs.StrengthAssessmentModule.Views.PanelBucklingView), typeof(Csrs.StrengthAssessmentModule.ViewModel.PanelBucklingViewModel));
             Assert.Equal("PanelBucklingView", tasks.TaskID);
+            Assert.Equal("PanelBucklingView", GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
+        public void EnforceBoundaryConditionsModule_ItsTaskListShowsTheScreenTheModuleRegisters()
+        {
+            SelectTaskOfStartedModule("EnforceBoundaryConditionsModule", "EnforceBoundaryConditionsView", typeof(Csrs.EnforceBoundaryConditionsModule.ViewModel.EnforceBoundaryConditionsTaskViewModel),
+                typeof(Csrs.EnforceBoundaryConditions.Views.EnforceBoundaryConditionsView), typeof(Csrs.EnforceBoundaryConditionsModule.ViewModel.EnforceBoundaryConditionsViewModel));
+            Assert.Equal("EnforceBoundaryConditionsView", GlobalParameters.Instance.CurrentView);
         }
 
         [Fact]
