@@ -298,7 +298,6 @@ namespace Csrs.Tests
             section.TxSectionName = named.TxSectionName;
             Assert.Same(name, section.TxSectionName);   // the registered attribute is kept
             Assert.Equal("Frame 120", section.TxSectionName.Value);
-            Assert.True(section.ValidateData());        // no field validator: nothing to report
 
             var point = new TxAssEppModel();
             Assert.Equal(EnumLoadingCondition.Homogeneous, point.LoadCondition.Value);
@@ -307,6 +306,30 @@ namespace Csrs.Tests
             Assert.Null(point.DesignLoadSet);
 
             Assert.Same(root.TxModelingModel, new TxAssessmentModel().GetDependentModel());
+        }
+
+        [Fact]
+        public void TransverseSection_ReferenceBeyondTheModelOrOffsetBeyondTheSpacing_GivesItsMessage()
+        {
+            var root = RegisterRoot();
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { new FrameSpacing { StartFrame = { Nvalue = 10 }, EndFrame = { Nvalue = 20 }, Spacing = { Nvalue = 800 } } };
+            var longSection = new SectionModel();
+            var section = new TxSectionModel();
+            Assert.False(section.ValidateData());       // no referenced long section yet
+            Assert.Equal("G00113 FrameLocation", Assert.Single(section.GetValidationErrors()).ErrorMessage);
+
+            section.UpdateTransverseSectionLongRefModel(longSection);
+            longSection.FrameNo.Nvalue = 25;            // beyond the last frame, 20
+            Assert.False(section.ValidateData());
+            Assert.Equal("R0007", Assert.Single(section.GetValidationErrors()).ErrorMessage);
+
+            longSection.FrameNo.Nvalue = 15;
+            section.FrameNo.Nvalue = 15;
+            Assert.True(section.ValidateData());
+            section.Offset.Nvalue = 900;                // more than the 800 mm spacing at frame 15
+            Assert.False(section.ValidateData("Offset", null));
+            section.Offset.Nvalue = 700;
+            Assert.True(section.ValidateData("Offset", null));
         }
 
         [Fact]

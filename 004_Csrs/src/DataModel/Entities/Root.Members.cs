@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Newtonsoft.Json;
@@ -52,6 +53,16 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<FrameSpacing> FrameSpacings
         {
             get { return FrameTableModel?.FSCollection; }
+        }
+
+        /// <summary>
+        /// The full length of the model, as its last frame: the end frame of the frame table's
+        /// last spacing range (0 while the table has none).
+        /// </summary>
+        [JsonIgnore]
+        public double FullLength
+        {
+            get { return FrameSpacings == null || FrameSpacings.Count == 0 ? 0 : FrameSpacings.Max(p => p.EndFrame.Nvalue ?? 0); }
         }
 
         /// <summary>

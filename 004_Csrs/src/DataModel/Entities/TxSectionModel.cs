@@ -6,6 +6,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
+using Csrs.DataModelEntities.Model.TxModeling.Validations;
 
 namespace Csrs.DataModel.Entities
 {
@@ -215,8 +216,9 @@ namespace Csrs.DataModel.Entities
         protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
         {
             string error = "N0000";
-            // The message comes from the section's own field validator ("" when it has none).
-            error = this.GetValidationErrorID(key, this);
+            // The message comes from the section's own field validator, built on first use.
+            this.Validator = this.Validator ?? new TxSectionValidator(this);
+            error = this.Validator.Validate(key);
 
 
             if (!string.IsNullOrEmpty(error) && String.Compare(error, "N0000", true) != 0)
