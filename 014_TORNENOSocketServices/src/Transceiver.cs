@@ -1,6 +1,7 @@
 using System;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Csrs.Common.Logging;
 using Csrs.Stage2.Common;
@@ -92,11 +93,11 @@ namespace TORNENO.SocketServices
             // Return quickly if, somehow, more than one thread attempts shutdown.
             if (isActive && !shouldStop)
             {
-                // The flag is set before sending so that a zero-byte read while the socket
-                // terminates counts as normal shutdown, not socket failure. It also makes any
-                // further Shutdown call return without sending again.
-                shouldStop = true;
+                // The flag is set once the message is sent: set before, the listener took a
+                // message arriving meanwhile as its cue to close the socket under the send. It
+                // makes any further Shutdown call return without sending again.
                 this.Send(ShutdownPrefix);
+                shouldStop = true;
             }
         }
 
@@ -220,7 +221,9 @@ namespace TORNENO.SocketServices
                     // dropped. An empty string, from a zero-byte read, is skipped.
                     if (!shouldStop && !String.IsNullOrEmpty(message))
                     {
-                        this.ProcessMessage(message);
+                        // Messages sent back to back may arrive in one read: each from its '^' or '#' on.
+                        foreach (string part in Regex.Split(message, "(?=\\" + EventPrefix + "|" + ShutdownPrefix + ")"))
+                            if (part.Length > 0) this.ProcessMessage(part);
                     }
                 }
                 catch (Exception)

@@ -96,8 +96,8 @@ namespace Csrs.Tests
             Assert.False(socket.IsPatranRunning());
         }
 
-        [Fact]
-        public void PatranErrorCodeRaisesErrorDetectedAndEventsRaiseMessageReceived()
+        /// <summary>The socket services attached to a raw socket playing Patran.</summary>
+        private static (PatranSocketServices, Socket) AttachRawPeer()
         {
             var socket = new PatranSocketServices { PortNumber = FreePort() };
             var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -109,6 +109,13 @@ namespace Csrs.Tests
                 catch (SocketException) { Thread.Sleep(50); }
             }
             Assert.True(attach.Join(Wait));
+            return (socket, client);
+        }
+
+        [Fact]
+        public void PatranErrorCodeRaisesErrorDetectedAndEventsRaiseMessageReceived()
+        {
+            var (socket, client) = AttachRawPeer();
 
             string error = null, message = null;
             var errorSeen = new ManualResetEventSlim();
@@ -116,9 +123,9 @@ namespace Csrs.Tests
             socket.ErrorDetected += (s, e) => { error = e.Message; errorSeen.Set(); };
             socket.MessageReceived += (s, e) => { message = e.Message; messageSeen.Set(); };
 
-            client.Send(Encoding.ASCII.GetBytes("^ERROR|PYA0002"));
+            // Both in one read: each message is handled on its own.
+            client.Send(Encoding.ASCII.GetBytes("^ERROR|PYA0002^csrs_lm_ebc|Constructed|"));
             Assert.True(errorSeen.Wait(Wait));
-            client.Send(Encoding.ASCII.GetBytes("^csrs_lm_ebc|Constructed|"));
             Assert.True(messageSeen.Wait(Wait));
             Assert.Equal("PYA0002", error);
             Assert.Equal("csrs_lm_ebc|Constructed|", message);
@@ -133,6 +140,45 @@ namespace Csrs.Tests
             socket.Shutdown(SocketShutdown.Both);
             Assert.Equal("#SHUTDOWN", Encoding.ASCII.GetString(buffer, 0, client.Receive(buffer)));
             client.Close();
+        }
+
+        /// <summary>
+        /// Shutdown while Patran's events arrive: Shutdown marked the link stopping before it
+        /// sent, so the listener took the next event as its cue to close the socket under the
+        /// send (ObjectDisposedException or "socket has been shut down").
+        /// </summary>
+        [Fact]
+        public void ShutdownWhileEventsArriveSendsWithoutError()
+        {
+            var buffer = new byte[16384];
+            for (int run = 0; run < 40; run++)
+            {
+                var (socket, client) = AttachRawPeer();
+                // Fewer bytes than one read takes, so no event is cut in two; the link closing ends them.
+                var events = new Thread(() =>
+                {
+                    try
+                    {
+                        for (int i = 0; i < 200; i++)
+                            client.Send(Encoding.ASCII.GetBytes("^csrs_panels|Constructed|"));
+                    }
+                    catch (SocketException) { }
+                });
+                events.Start();
+                Thread.Sleep(run % 3);
+                socket.Shutdown(SocketShutdown.Both);
+                Assert.True(events.Join(Wait));
+                // Patran closes its end and reads until the transceiver has closed its own (or
+                // reset it, closing with events unread).
+                client.ReceiveTimeout = Wait;
+                try
+                {
+                    client.Shutdown(SocketShutdown.Send);
+                    while (client.Receive(buffer) > 0) { }
+                }
+                catch (SocketException) { }
+                client.Close();
+            }
         }
     }
 }
