@@ -249,7 +249,7 @@ namespace Csrs.Tests
             Assert.True(lc.IsKeyCoilLocVisible);
             // A key coil location pasted where the hold has more tiers is refused.
             vm.SteelCoilModel.HoldColl[1].LoadConditions[1].SCTiers.Value = 3;
-            var paste = new CsrsCellValuePastingArgs(vm.SteelCoilModel.HoldColl[1], 0, 1, "KeyCoilLocation1", null, null, null, CellValuePastingEnum.Continue);
+            var paste = new CsrsCellValuePastingArgs(vm.SteelCoilModel.HoldColl[1], 0, 1, "LoadConditions[1].KeyCoilLoc", "LoadConditions[1].KeyCoilLoc.Nvalue", null, null, CellValuePastingEnum.Continue);
             vm.CellValuePastig.Execute(paste);
             Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste.PastingAction);
 
@@ -374,6 +374,61 @@ namespace Csrs.Tests
             var bare = new TotalSFWrapper(new TotalSFOutput(), EnumDesignLoadScenario.BWE);
             Assert.Null(bare.FrameNumber);
             Assert.Null(bare.QTotalPos);
+        }
+
+        [Fact]
+        public void ShearForceScreenTotalsThePermissibleRowsPerTabAndKeepsTheEnteredRow()
+        {
+            var root = RuleManagerTests.NewProject();
+            var row = new PermissibleSF();
+            row.FrameNo.Value = 100;
+            row.Offset.Value = 0;
+            row.QswPos.Value = 20000;
+            row.QswNeg.Value = -18000;
+            row.QswPPos.Value = 25000;
+            root.ShearForceModel.PSWSF = new ObservableCollectionExtention<PermissibleSF> { row };
+            RuleManagerTests.RuleManagerOfTheModule();
+
+            // The screen computes the totals through the rule manager as it opens, on the seagoing tab.
+            var vm = CommonSetup.Container().Resolve<ShearForceViewModel>();
+            var total = vm.TSFItems.Single();
+            Assert.Equal(100, total.FrameNumber);
+            Assert.Equal(20000, total.QswPos);
+            Assert.Equal(20000, vm.QswPTSF.Single().YValue);
+            // The harbour tab shows the harbour permissible force.
+            vm.SelectedTabIndex = 1;
+            Assert.Equal(25000, vm.TSFItems.Single().QswPos);
+
+            // A blank row left in the grid goes when the grid reports a delete; the entered row stays.
+            root.ShearForceModel.PSWSF.Add(new PermissibleSF());
+            vm.DeletedCommand.Execute(null);
+            Assert.Same(row, root.ShearForceModel.PSWSF.Single());
+        }
+
+        [Fact]
+        public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
+        {
+            var root = RuleManagerTests.NewProject();
+            // The stiffener calculator the shell registers, which ModelManager takes.
+            if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+            {
+                CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            }
+            RuleManagerTests.RuleManagerOfTheModule();
+            var vm = CommonSetup.Container().Resolve<BendingMomentViewModel>();
+            vm.Initialize();
+
+            // Midship input: the screen gives the project a row to fill, and each moment entered
+            // is kept there and totalled through the rule manager at the stations along the ship.
+            vm.InputType = BMInputType.MIDSHIP;
+            vm.Permissible[0].MswHog.Value = 1000000;
+            Assert.Equal(1000000, root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP].Single().MswHog.Value);
+            Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
+            Assert.Equal(8, vm.TBMItems.Count);
+            // The seagoing curve shows the still water moment of each station (at least the moment entered).
+            var midship = root.BendingMomentModel.TotalBM[BMInputType.MIDSHIP].Single(s => s.XLRatio.Value == 0.4).BMItem[EnumDesignLoadScenario.LpsLoaded];
+            Assert.True(midship.MswHog.Value >= 1000000);
+            Assert.Equal(midship.MswHog.Value, vm.MswHTBMPoints.Single(p => p.XValue == 0.4 * 200).YValue.Value, 6);
         }
     }
 }
