@@ -43,6 +43,24 @@ namespace Csrs.Common
 
         #endregion
 
+        /// <summary>The text of an enum value's Description attribute, else its name.</summary>
+        public static string GetDescription(this Enum value)
+        {
+            // Every name of the value is looked at, so an alias finds its member's description.
+            var description = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static)
+                .Where(f => Equals(f.GetValue(null), value))
+                .Select(f => (System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(f, typeof(System.ComponentModel.DescriptionAttribute)))
+                .FirstOrDefault(d => d != null);
+            return description != null ? description.Description : value.ToString();
+        }
+
+        /// <summary>The number a text ends with ("Opening 12" gives 12), or null when it ends with none.</summary>
+        public static int? GetIndexFromString(this string text)
+        {
+            System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(text ?? string.Empty, @"(\d+)\s*$");
+            return match.Success ? int.Parse(match.Groups[1].Value) : (int?)null;
+        }
+
         #region Sort
 
         /// <summary>

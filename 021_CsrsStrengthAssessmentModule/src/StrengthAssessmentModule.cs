@@ -79,14 +79,11 @@ namespace Csrs.StrengthAssessmentModule
 #endif
 
             // Screening for FineMeshScreening.
-            // The fine-mesh screening screen and view model are out of the build (the csproj gives why); their registrations wait behind STRENGTH_SCREENS_OUT, which nothing defines until they build.
-#if STRENGTH_SCREENS_OUT
             Container.RegisterType<object, FineMeshScreeningView>("FineMeshScreeningView");
             Container.RegisterType<Common.Interfaces.IViewModel, FineMeshScreeningViewModel>("FineMeshScreeningViewModel");
-#endif
 
             // Register Column Buckling
-            // The column buckling screen, its view model and group tree mediators, and the fine-mesh screening view model are out of the build (the csproj gives why); their registrations wait behind STRENGTH_SCREENS_OUT, which nothing defines until they build.
+            // The column buckling screen, its view model and group tree mediators are out of the build (the csproj gives why); their registrations wait behind STRENGTH_SCREENS_OUT, which nothing defines until they build.
 #if STRENGTH_SCREENS_OUT
             Container.RegisterType<object, ColumnBucklingView>("ColumnBucklingView");
             // A singleton, so the column buckling view and anything else resolving this name share
@@ -94,10 +91,10 @@ namespace Csrs.StrengthAssessmentModule
             Container.RegisterType<Common.Interfaces.IViewModel, ColumnBucklingViewModel>("ColumnBucklingViewModel",new ContainerControlledLifetimeManager());
             Container.RegisterType<DataModel.Entities.IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
             Container.RegisterType<DataModel.Entities.IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
+#endif
             // Registered under the same name as the IViewModel entry, but for a different
             // interface with its own lifetime manager, so it resolves its own singleton.
             Container.RegisterType<Stage2.Common.ViewInterfaces.IFineMeshGroupTreeInteractions, ViewModel.FineMeshScreeningViewModel>("FineMeshScreeningViewModel", new ContainerControlledLifetimeManager());
-#endif
 
             // Register FE Validator
             Container.RegisterType<Common.Interfaces.IFEValidator, FEValidator>("FEValidator", new ContainerControlledLifetimeManager());

@@ -9,6 +9,7 @@ using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.StrengthAssessmentModule.ViewModel;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
@@ -484,6 +485,78 @@ namespace Csrs.Tests
                 patran.WaitForExit(15000);
                 if (System.IO.Directory.Exists(folder))
                     System.IO.Directory.Delete(folder, true);
+            }
+        }
+            /// <summary>
+        /// Evaluating the selected structure hands the engine the structure and the model's load
+        /// cases, takes the engine's worst result as the structure's utilisation (passed below 1),
+        /// lists the rows of its worst load case and marks its group tree node.
+        /// </summary>
+        [Fact]
+        public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
+        {
+            Root root = RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            FEDataModel model = root.FEModel.FEDataModels[0];
+            model.ModelName.Value = "M1";
+            var cases = new LoadCaseControlModel();
+            cases.ModelId.Value = 1;
+            foreach (int id in new[] { 3, 4 })
+            {
+                var loadCase = new Csrs.DataModelEntities.Model.LoadCase();
+                loadCase.LoadCaseID.Value = id;
+                cases.LoadCases.Add(loadCase);
+            }
+            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+            var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
+            var typeFolder = new GroupNodeModel { DisplayText = "Small Opening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
+            screeningFolder.GroupTreeItems.Add(typeFolder);
+            model.GroupDataInfo.Nodes.Add(screeningFolder);
+            var opening = new StrengthFMSubStructure { DisplayText = "Opening 1", StructureRootID = screeningFolder.ID };
+            opening.StructureType.Value = (short)ScreeningStructureType.SmallOpening;
+            opening.Geometry.LocalDirType = ScreeningStructureType.Quad;
+            opening.Geometry.LocalXdirType = LocalDirType.Ydir;
+            foreach (int element in new[] { 201, 202 })
+            {
+                var fineMeshElement = new FineMeshElement { NodeId = element == 201 ? 1 : 5 };
+                fineMeshElement.ElementID.Value = element;
+                fineMeshElement.FmSegments.Add(1);
+                opening.FineMeshElements.Add(fineMeshElement);
+            }
+            typeFolder.GroupTreeItems.Add(opening);
+            var set = new StrengthFineMeshScreening { Name = "M1" };
+            set.StrengthFMStructures.Add(opening);
+            root.FineMeshScreeningModel.StrFMScreening.Add(set);
+            FineMeshScreenDb.Results[opening.Geometry.StructureId] = new List<FineMeshScreenResult>
+            {
+                new FineMeshScreenResult { ElementId = 201, LoadCase = 3, VonMises = 150, Lambda = 0.6, LambdaPerm = 1 },
+                new FineMeshScreenResult { ElementId = 202, LoadCase = 4, VonMises = 210, Lambda = 0.84, LambdaPerm = 1 }
+            };
+            var dialogs = new AnsweringDialogs();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var vm = new FineMeshScreeningViewModel(new RegionManager(), new EventAggregator(), socket, dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("FineMeshScreeningView", UriKind.Relative)));
+                Assert.Same(opening, vm.SelectedSubStructure);
+
+                vm.CalculateCommand.Execute(null);
+
+                Assert.Equal(new[] { 3, 4 }, FineMeshScreenDb.LoadCases);
+                Assert.Contains(opening.Geometry.StructureId, FineMeshScreenDb.Screened);
+                Assert.True(opening.SrValidated, opening.SrErrMsg);
+                Assert.Equal(0.84, opening.SrUL);
+                Assert.Equal(4, opening.SrWorstLDCS);
+                Assert.Equal(0.84, vm.SrUL);
+                Assert.Equal(new[] { "202:4" }, vm.StrFMOuput.Select(r => r.SubStructureName + ":" + r.UsedLoadCaseId));
+                Assert.Equal(GroupTreeNodeStatus.EvaluationPassed, opening.NodeStatus);
+                Assert.Contains("Opening 1 - Passed", dialogs.LastMessage);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                FineMeshScreenDb.Results.Clear();
             }
         }
     }

@@ -289,6 +289,12 @@ namespace Csrs.Common.Base
         /// </summary>
         public T? UserValue { get; set; }
 
+        /// <summary>Puts back the value the attribute held before its last change.</summary>
+        public void ResetEditableValue()
+        {
+            Nvalue = GetOldValue is T old ? old : (T?)null;
+        }
+
         /// <summary>
         /// The value, or null when none is set.
         /// </summary>

@@ -27,6 +27,11 @@ namespace Csrs.Common.Command
             return true;
         }
 
+        /// <summary>The command can always run, so there is nothing for its sources to ask again.</summary>
+        public void RaiseCanExecuteChanged()
+        {
+        }
+
         public void Execute(object parameter)
         {
             m_execute?.Invoke(parameter);

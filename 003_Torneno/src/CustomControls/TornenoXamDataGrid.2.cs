@@ -146,6 +146,12 @@ namespace Csrs.CustomControls
             }
         }
 
+        /// <summary>Sets the entries the grid's context menu shows (ShowContextMenu).</summary>
+        public void SetContextMenuDisplayOption(GridContextMenu options)
+        {
+            ShowContextMenu = options;
+        }
+
         /// <summary>
         /// Shows the context menu callback.
         /// </summary>

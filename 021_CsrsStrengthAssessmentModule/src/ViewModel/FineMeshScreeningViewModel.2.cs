@@ -22,6 +22,8 @@ using Microsoft.Practices.Prism.Regions;
 
 
 
+using StringTable = Csrs.DataModel.Entities.ApplicationHelper;
+
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class FineMeshScreeningViewModel : BaseViewModel, IFineMeshGroupTreeInteractions
@@ -299,7 +301,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // command has already been sent by then.
             if (!writeSuccess)
             {
-                m_dialogService.ShowCustomMessageBox("FM Screening", StringTable.GetResourceString("GFM0007"), MessageBoxButton.OK, MessageBoxImage.Error);
+                m_dialogService.ShowMessageBox("FM Screening", StringTable.GetResourceString("GFM0007"), MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             

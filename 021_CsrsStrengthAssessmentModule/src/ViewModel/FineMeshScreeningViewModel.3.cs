@@ -26,6 +26,7 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
 using static Csrs.DataModel.OfflineStorageService;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 
 using Infragistics.Documents.Excel;
 
@@ -64,7 +65,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             ModelGroupData modGrpData = CsrsForm.CurrentSeletedForm.GetModelGroupData();
             // First throws if the model group has no child with exactly this header, so the folder
             // must exist before the screen is set up.
-            m_FineMeshFolder = modGrpData.Children.First<GroupNodeModel>(node => node.Header == "Fine Mesh Screening");
+            m_FineMeshFolder = modGrpData.Nodes.First<GroupNodeModel>(node => node.DisplayText == "Fine Mesh Screening");
         }
         private void Initialize()
         {
@@ -83,16 +84,16 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // Deleting a sub-structure has its own check for whether it can run. The insert and
             // delete row commands only set the flags on the grid event data.
-            DeleteSubStructure = new DelegateCommand<object>(DeleteSubStructureCommand_Execute, DeleteSubStructureCommand_CanExecute);
-            LoadCases = new RelayCommand(OnOpenLoadCaseDetails);
-            CalcFineMeshResult = new RelayCommand(OnCalculateFineMeshScreening);
-            PickElementCommand = new RelayCommand(OnPickElements, CanPickElements);
-            InsertStructureCommand = new RelayCommand(CanInsert);
-            DeleteStructureCommand = new RelayCommand(CanDelete);
-            ContextMenu = new RelayCommand(DisplayContextMenu);
+            DeleteSubStructureCommand = new DelegateCommand<object>(DeleteSubStructureCommand_Execute, DeleteSubStructureCommand_CanExecute);
+            LoadCaseDetailsCommand = new RelayCommand(OnOpenLoadCaseDetails);
+            CalculateCommand = new Csrs.Common.Command.BaseCommand(OnCalculateFineMeshScreening);
+            PickElementsCommand = new RelayCommand(OnPickElements, CanPickElements);
+            InsertingElementsCommand = new RelayCommand(CanInsert);
+            DeletingElementsCommand = new RelayCommand(CanDelete);
+            ContextMenuCommand = new RelayCommand(DisplayContextMenu);
             ExportToExcelCommand = new RelayCommand(OnExportToExcel);
-            RenameFineMeshSetCommand = new RelayCommand(OnRename);
-            StructureChanged = new RelayCommand(OnStructureChanged);
+            RenameCommand = new RelayCommand(OnRename);
+            SelectedItemChangedCommand = new RelayCommand(OnStructureChanged);
             // The callback receives the load case IDs chosen in the load case details.
             m_loadCaseDetailsCallBack = new Action<object>(GetSelectedLoadCaseIDs);
         }
@@ -361,7 +362,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Bulk carriers get the hatch corner choice; every other ship type gets the horizontal
             // stringer heel choice instead. The two are never listed together.
-            if (shipType == ShipType.BULK_CARRIER)
+            if (shipType == ShipType.BulkCarrier)
             {
                 m_structureTypes.Add(ScreeningStructureType.HatchCorner, "Hatch Corner");
             }
@@ -400,9 +401,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Bulk carrier details depend on the hull type. Stiffener hulls and inner-hull hulls
             // each get their own flag, and ore carriers are flagged regardless of hull type.
-            Boolean isBulkType = projectModel.ParentStructure.ShipType.Equals(ShipType.BULK_CARRIER) &&
+            Boolean isBulkType = projectModel.ParentStructure.ShipType.Equals(ShipType.BulkCarrier) &&
                                  projectModel.HullStructure.HullType.Equals(HullType.STIFFENER);
-            Boolean isSingleSideBulk = projectModel.ParentStructure.ShipType.Equals(ShipType.BULK_CARRIER) &&
+            Boolean isSingleSideBulk = projectModel.ParentStructure.ShipType.Equals(ShipType.BulkCarrier) &&
                                        projectModel.HullStructure.HullType.Equals(HullType.INNERHULL);
 
             Boolean isOre = projectModel.ParentStructure.ShipType.Equals(ShipType.ORE_CARRIER);

@@ -17,6 +17,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 
+using SubstructureModel = Csrs.DataModel.Entities.StrengthFMSubStructure;
+
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class FineMeshScreeningViewModel : BaseViewModel, IFineMeshGroupTreeInteractions
@@ -215,7 +217,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // the details view opens.
                 LoadCases.Clear();
             }
-            view.OpenLoadCaseDetails(m_SelectedLoadCase, true, false, m_loadCaseDetailsCallBack, false, true); 
+            view.ShowLoadCaseDetails(m_SelectedLoadCase, true, false, m_loadCaseDetailsCallBack, false, true); 
             RefreshReEvaluateEnabled();
         }
 

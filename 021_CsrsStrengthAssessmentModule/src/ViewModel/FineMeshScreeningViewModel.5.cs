@@ -18,6 +18,9 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using System.Threading.Tasks;
 
+using ResourceUtil = Csrs.Common.StringResourceHelper;
+using ShellPlateAppModel = Csrs.StrengthAssessmentModule.ViewModel.StrengthAssessmentProject;
+
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     public partial class FineMeshScreeningViewModel : BaseViewModel, IFineMeshGroupTreeInteractions
@@ -158,7 +161,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Screen runs under the progress bar and Screening_Callback runs after it; results
                 // are read and shown only in the callback, once every structure has its SrResult.
                 // The title names only the first structure of the batch.
-                CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").Run(Screen, null, Screening_Callback, GetProgressMessage(subStrs.First()));
+                CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetIndeterminateProgress(Screen, null, Screening_Callback, GetProgressMessage(subStrs.First()));
             }
             else if( node!=null && !string.IsNullOrEmpty(node.Name))
             {
@@ -186,14 +189,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void SetScreeningProgressMessage(StrengthFMSubStructure str)
         {
             string progressMessage = GetProgressMessage(str);
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetTitle(progressMessage);
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetProgressMessage(progressMessage);
         }
         /// <summary>
         /// Stop Progress
         /// </summary>
         private void StopProgress()
         {
-            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").Stop();
+            CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
         }
 
         /// <summary>

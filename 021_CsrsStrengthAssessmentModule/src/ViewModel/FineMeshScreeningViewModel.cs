@@ -114,7 +114,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             m_SocketServices.MessageReceived += m_SocketServices_MessageReceived;
             m_SocketServices.ErrorDetected += m_SocketServices_ErrorDetected;
-            InitializeCommands();
+            InitCommands();
             this.PropertyChanged += new PropertyChangedEventHandler(FineMeshScreeningViewModel_PropertyChanged);
         }
 
@@ -454,7 +454,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 return;
             }
-            int openingId = SelectedSubStructure.OpeningDefId;
+            int openingId = SelectedSubStructure.OpeningDefId.Value.Value;
             DataAccess dataAccess = new DataAccess();
             var list = new List<StrengthFMSubStructure>();
             dataAccess.GetOpeningDefsForFM(list);

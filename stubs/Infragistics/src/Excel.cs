@@ -13,6 +13,10 @@ namespace Infragistics.Documents.Excel
 
     public enum ExcelDefaultableBoolean { Default, False, True }
 
+    /// <summary>The groups of a cell format that a cell's own format sets (All: every group).</summary>
+    [System.Flags]
+    public enum WorksheetCellFormatOptions { None = 0, ApplyNumberFormatting = 1, ApplyAlignmentFormatting = 2, ApplyFontFormatting = 4, ApplyBorderFormatting = 8, ApplyFillFormatting = 16, ApplyProtectionFormatting = 32, All = 63 }
+
     public enum HorizontalCellAlignment { Default, Left, Center, Right }
 
     public enum VerticalCellAlignment { Default, Top, Center, Bottom }
@@ -65,6 +69,7 @@ namespace Infragistics.Documents.Excel
         public WorkbookColorInfo LeftBorderColorInfo { get; set; }
         public WorkbookColorInfo RightBorderColorInfo { get; set; }
         public ExcelDefaultableBoolean ShrinkToFit { get; set; }
+        public WorksheetCellFormatOptions FormatOptions { get; set; }
     }
 
     public class WorksheetCell

@@ -121,6 +121,27 @@ namespace CSRS.DAC
         public static readonly List<string> Screened = new List<string>();
     }
 
+    /// <summary>
+    /// The engine's strength fine-mesh screening store: the results it holds per structure id
+    /// (one row an element and load case) and the structures the last screening command ran.
+    /// </summary>
+    public static class FineMeshScreenDb
+    {
+        public static readonly Dictionary<int, List<FineMeshScreenResult>> Results = new Dictionary<int, List<FineMeshScreenResult>>();
+        public static readonly List<int> Screened = new List<int>();
+        public static readonly List<int> LoadCases = new List<int>();
+    }
+
+    /// <summary>
+    /// One screening result: element and load case, material factor k, the stresses (x, y, shear,
+    /// von Mises) and the screening factor with its permissible value.
+    /// </summary>
+    public class FineMeshScreenResult
+    {
+        public int ElementId, LoadCase;
+        public double MaterialFactor, StressX, StressY, ShearStress, VonMises, Lambda, LambdaPerm;
+    }
+
     /// <summary>One fatigue life result of a hot spot: its loading condition and surface (enum values) and lives.</summary>
     public class FatigueLifeResult
     {

@@ -19,6 +19,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         LargeOpening,
 
-        CorrugationToAdjoiningStructure
+        CorrugationToAdjoiningStructure,
+
+        // Details the strength fine-mesh screening pictures.
+        CorrUnderToeToListBk, HopperToListBulkheadOpn, HopperInternal, DkToLowerListBkBhdOpn, DkOpFwdAftToListBk, TcToCasingToMainDkOpn, TcToTopsideToSideShellOpn,
+
+        // The names the strength fine-mesh screening gives the details above.
+        Manhole = ManHoles, LowerStoolToInnerSide = LowerStoolToAdjoiningStructure
     }
 }

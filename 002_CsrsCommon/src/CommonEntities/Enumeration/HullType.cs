@@ -28,6 +28,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         [Localize("None")] TANKER, [Localize("None")] NG,
         // Members the LDCS input derivation (009) uses.
-        [Localize("None")] TripleHull
+        [Localize("None")] TripleHull,
+        // Members the strength fine-mesh screening's detail list compares with.
+        [Localize("None")] STIFFENER, [Localize("None")] INNERHULL
     }
 }

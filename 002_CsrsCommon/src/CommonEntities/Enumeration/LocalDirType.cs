@@ -9,7 +9,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         Transverse,
 
-        Vertical
+        Vertical,
 
+        // The names the strength fine-mesh screening gives the directions above.
+        PARALLEL_TO_X_DIR = Longitudinal, PARALLEL_TO_Y_DIR = Transverse, PARALLEL_TO_Z_DIR = Vertical,
+        Xdir = Longitudinal, Ydir = Transverse, Zdir = Vertical
     }
 }

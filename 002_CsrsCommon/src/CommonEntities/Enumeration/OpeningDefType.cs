@@ -18,6 +18,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// Opening definition of a fine mesh screening folder
         /// </summary>
-        OpenDefScreeningFolder
+        OpenDefScreeningFolder,
+
+        // Members the strength fine-mesh screening uses: the default openings, an opening of the
+        // stiffeners and plates picked, and an opening given by its width and height.
+        Defaults, StifferAndPlates, WidthHeight,
+
+        // The names the strength fine-mesh screening gives the types above.
+        USER_DEFINED = UserDefined, PANEL_EXTRACT = ByPanelGroup
     }
 }

@@ -154,6 +154,9 @@
         [Localize("None")] Rectangular,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
-        DoubleHullOilTanker = DHOT
+        DoubleHullOilTanker = DHOT,
+        // The strength fine-mesh screening's name of OreCarrier.
+        [Localize("None")]
+        ORE_CARRIER = OreCarrier
     }
 }

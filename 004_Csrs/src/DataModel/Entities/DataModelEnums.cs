@@ -81,7 +81,9 @@ namespace Csrs.DataModel.Entities
         Incomplete,
         Intialization,
         New,
-        Resume
+        Resume,
+        // The strength fine-mesh screening's names of the members above.
+        Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed
     }
 
     /// <summary>

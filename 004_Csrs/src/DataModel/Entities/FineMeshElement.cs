@@ -101,6 +101,24 @@ namespace Csrs.DataModel.Entities
         /// Row ID of the row object. Unique, used internally to track the row object.
         /// </summary>
         public Int64 Id { get; set; }
+
+        /// <summary>
+        /// The element id (ElementID), the node of it the screening checks the structure's plane
+        /// with, and its segments on the structure's edge, as the strength fine-mesh screening
+        /// reads them.
+        /// </summary>
+        [JsonIgnore]
+        public int EID => ElementID.Value;
+
+        public int NodeId { get; set; }
+
+        public System.Collections.Generic.List<int> FmSegments { get; } = new System.Collections.Generic.List<int>();
+
+        /// <summary>Marks the row deleted.</summary>
+        public void Delete()
+        {
+            IsActive = false;
+        }
         /// <summary>
         /// Key string used to uniquely identify an object of this type
         /// </summary>

@@ -22,5 +22,11 @@ namespace Csrs.DataModel.Entities
                 FireModelChanged(this, "StrFMScreening");
             }
         }
+
+        /// <summary>The screening entries under the name the strength fine-mesh screening reads them by.</summary>
+        public ObservableCollection<StrengthFineMeshScreening> StrengthFineMeshDetails
+        {
+            get { return StrFMScreening; }
+        }
     }
 }

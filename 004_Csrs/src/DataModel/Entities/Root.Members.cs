@@ -29,6 +29,24 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The model of type T that the root holds (the first of its properties of that type), or
+        /// null when it holds none.
+        /// </summary>
+        public T GetEntity<T>() where T : class
+        {
+            return GetType().GetProperties().Where(p => p.PropertyType == typeof(T) && p.CanRead && p.GetIndexParameters().Length == 0)
+                            .Select(p => p.GetValue(this) as T).FirstOrDefault(e => e != null);
+        }
+
+        /// <summary>
+        /// Makes the model the one the root holds in its property of the model's type.
+        /// </summary>
+        public void RegisterEntity<T>(T entity) where T : class
+        {
+            GetType().GetProperties().First(p => p.PropertyType == typeof(T) && p.CanWrite).SetValue(this, entity);
+        }
+
+        /// <summary>
         /// The frame table the frame rules read (FrameTableModel).
         /// </summary>
         [JsonIgnore]

@@ -39,5 +39,25 @@ namespace Csrs.DataModel.Entities
                 this.OnPropertyChanged("StrengthFMStructures");
             }
         }
+
+        /// <summary>The name of the screening set (the FE model it screens).</summary>
+        public string Name { get; set; }
+
+        /// <summary>The indices of the opening definitions the set's structures may take.</summary>
+        public ObservableCollection<int?> AllowedOpenings { get; } = new ObservableCollection<int?>();
+
+        /// <summary>While set, removing a structure skips the set's exclusion rule check.</summary>
+        public bool SuppressExclusionRuleValidator { get; set; }
+
+        /// <summary>The structures under the names the strength fine-mesh screening reads them by.</summary>
+        public ObservableCollection<StrengthFMSubStructure> StrengthFMSubStructures
+        {
+            get { return this.StrengthFMStructures; }
+        }
+
+        public ObservableCollection<StrengthFMSubStructure> StrFMScreeningStructures
+        {
+            get { return this.StrengthFMStructures; }
+        }
     }
 }

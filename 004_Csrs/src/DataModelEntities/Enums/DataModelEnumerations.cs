@@ -500,7 +500,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members panel definition compares with (the butt joint options, the mid-hold range).
         CRSF, CSR_BC, ESC_Deck,
         // A tank fatigue model (its group tree holds the fatigue folders only).
-        TankFatigue
+        TankFatigue,
+        // A portion of the ship (the strength fine-mesh screening lists fewer details for it).
+        PORTION
     }
 }
 

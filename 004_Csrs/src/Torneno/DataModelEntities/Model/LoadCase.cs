@@ -87,6 +87,14 @@ namespace Csrs.DataModelEntities.Model
         [Newtonsoft.Json.JsonIgnore]
         public int LdId => LoadCaseID.Value;
 
+        /// <summary>The id of the load case (LoadCaseID), as the strength fine-mesh screening reads it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ID => LoadCaseID.Value;
+
+        /// <summary>Whether the load case is picked in a load case list.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsChecked { get; set; }
+
         /// <summary>
         /// The number of the load case (LoadCaseID).
         /// </summary>

@@ -280,6 +280,34 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         {
             return this.DisplayText;
         }
+
+        /// <summary>
+        /// The node's text and status, and the business object it stands for (a fine-mesh
+        /// screening structure), under the names the strength fine-mesh screening reads them by.
+        /// </summary>
+        [JsonIgnore]
+        public string Title
+        {
+            get { return this.DisplayText; }
+        }
+
+        [JsonIgnore]
+        public GroupTreeNodeStatus LeafGroupTreeNodeStatus
+        {
+            get { return this.NodeStatus; }
+            set { this.NodeStatus = value; }
+        }
+
+        [JsonIgnore]
+        public object Tag { get; set; }
+
+        /// <summary>
+        /// The groups below this node (not the folders that hold them), depth first.
+        /// </summary>
+        public IEnumerable<GroupNodeModel> GetAllChildGroups()
+        {
+            return this.RecurseCollection().Where(n => n is GroupModel);
+        }
     }
 
     /// <summary>
