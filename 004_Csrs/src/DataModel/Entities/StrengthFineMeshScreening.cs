@@ -46,7 +46,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The indices of the opening definitions the set's structures may take.</summary>
         public ObservableCollection<int?> AllowedOpenings { get; } = new ObservableCollection<int?>();
 
-        /// <summary>While set, removing a structure skips the set's exclusion rule check.</summary>
+        /// <summary>Cleared by the fine-mesh screening while it removes a structure from the set, set again after.</summary>
         public bool SuppressExclusionRuleValidator { get; set; }
 
         /// <summary>The structures under the names the strength fine-mesh screening reads them by.</summary>
