@@ -334,6 +334,23 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public unsafe void SolutionSetsTheNativeCommandsModelValues()
+        {
+            using (var cmd = new ManagedSolution())
+            {
+                cmd.setMaxpropID(42);
+                cmd.setbNetModel(true);
+                cmd.setFixNode(1001);
+                cmd.setbLocalModel(true);
+                SolutionCommand native = *Native<SolutionCommand>(cmd, "SolutionCmd");
+                Assert.Equal(42, native.maxPropId);
+                Assert.Equal(1, native.netModel);
+                Assert.Equal(1001, native.fixNode);
+                Assert.Equal(1, native.localModel);
+            }
+        }
+
+        [Fact]
         public unsafe void ShearFlowClosesTheEngines2DFrames()
         {
             using (var cmd = new ManagedShearFlow())

@@ -301,4 +301,14 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             m_ShearFlowCmd = null;
         }
     }
+
+    public partial class ManagedSolution
+    {
+        public ManagedSolution()
+        {
+            strPrefix = "RSO";
+            exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
+            unsafe { SolutionCmd = (SolutionCommand*)Module1.@new((ulong)sizeof(SolutionCommand)); }
+        }
+    }
 }

@@ -102,7 +102,7 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
         {
             if (SolutionCmd != null)
             {
-                System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)SolutionCmd);
+                Module1.delete(SolutionCmd, (ulong)sizeof(SolutionCommand));
                 SolutionCmd = null;
             }
         }
