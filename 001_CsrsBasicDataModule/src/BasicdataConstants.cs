@@ -1,4 +1,4 @@
-﻿using System;
+using System;
 using System.Windows;
 using Csrs.Common;
 using Csrs.Common.Interfaces;

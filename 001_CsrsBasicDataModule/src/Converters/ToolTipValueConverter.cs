@@ -1,4 +1,4 @@
-﻿using Csrs.DataModel.Entities;
+using Csrs.DataModel.Entities;
 using System;
 using System.Globalization;
 using System.Linq;

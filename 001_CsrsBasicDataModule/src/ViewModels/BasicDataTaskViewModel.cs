@@ -1,4 +1,4 @@
-﻿using Csrs.Common;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.EventAggregator;

@@ -1,4 +1,4 @@
-﻿using System.ComponentModel;
+using System.ComponentModel;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;

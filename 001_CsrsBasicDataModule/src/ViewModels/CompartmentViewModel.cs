@@ -1,4 +1,4 @@
-﻿#region Namespace Declarations
+#region Namespace Declarations
 
 using Csrs.Common;
 using Csrs.Common.Base;

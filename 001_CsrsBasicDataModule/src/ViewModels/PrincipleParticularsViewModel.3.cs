@@ -1,4 +1,4 @@
-﻿namespace Csrs.BasicDataModule.ViewModels
+namespace Csrs.BasicDataModule.ViewModels
 {
     #region namespace
 

@@ -1,4 +1,4 @@
-﻿using Csrs.Common.Interfaces;
+using Csrs.Common.Interfaces;
 using Csrs.DataModel;
 using Csrs.Common;
 using Csrs.Common.Base;

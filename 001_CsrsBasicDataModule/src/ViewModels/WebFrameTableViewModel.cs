@@ -1,4 +1,4 @@
-﻿using Infragistics.Windows.DataPresenter.Events;
+using Infragistics.Windows.DataPresenter.Events;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;

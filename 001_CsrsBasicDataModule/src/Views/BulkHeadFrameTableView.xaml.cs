@@ -1,4 +1,4 @@
-﻿using Csrs.BasicDataModule.ViewModels;
+using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.EventAggregator;
 using Csrs.Common.Interfaces;

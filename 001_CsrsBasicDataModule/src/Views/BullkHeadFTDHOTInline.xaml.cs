@@ -1,4 +1,4 @@
-﻿#region
+#region
 
 using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
 using System.Reflection;

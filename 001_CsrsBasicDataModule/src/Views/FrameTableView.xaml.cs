@@ -1,4 +1,4 @@
-﻿using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
+using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
 using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common;
 using Csrs.Common.Base;

@@ -1,4 +1,4 @@
-﻿namespace Csrs.Common.CommonEntities.Enumeration
+namespace Csrs.Common.CommonEntities.Enumeration
 {
     /// <summary>
     /// Ordinals follow declaration order from Light = 0 to None = 21. Inserting a member shifts

@@ -1,4 +1,4 @@
-﻿using System;
+using System;
 
 namespace Csrs.Common.CommonEntities.Enumeration
 {

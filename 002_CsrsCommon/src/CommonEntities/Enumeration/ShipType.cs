@@ -1,4 +1,4 @@
-﻿namespace Csrs.Common.CommonEntities.Enumeration
+namespace Csrs.Common.CommonEntities.Enumeration
 {
     public enum ShipType
     {

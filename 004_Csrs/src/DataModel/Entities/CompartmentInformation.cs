@@ -1,4 +1,4 @@
-﻿namespace Csrs.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     using System;
     using System.Collections.Generic;
