@@ -399,6 +399,15 @@ namespace devDept.Eyeshot.Entities
     {
         private Point3D m_start, m_end;
 
+        /// <summary>A line through the point along the direction (a unit length of it; callers scale it out).</summary>
+        public static Line CreateUnbounded(Point3D point, Vector3D direction, bool bothWays)
+        {
+            var d = (Vector3D)direction.Clone();
+            d.Normalize();
+            var start = bothWays ? new Point3D(point.X - d.X, point.Y - d.Y, point.Z - d.Z) : point;
+            return new Line(start, new Point3D(point.X + d.X, point.Y + d.Y, point.Z + d.Z));
+        }
+
         /// <summary>Unit vector from the start to the end.</summary>
         public Vector3D Direction
         {

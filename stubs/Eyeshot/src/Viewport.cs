@@ -100,6 +100,9 @@ namespace devDept.Eyeshot
         public bool IsDisposed { get; private set; }
         public bool UseWaitCursor { get; set; }
         public Color ForeColor { get; set; }
+        public Font Font { get; set; } = Control.DefaultFont;
+        /// <summary>A drawing surface for measuring text (a one-pixel bitmap: nothing is shown).</summary>
+        public System.Drawing.Graphics CreateGraphics() => System.Drawing.Graphics.FromImage(new Bitmap(1, 1));
         public ContextMenuStrip ContextMenuStrip { get; set; }
         public Cursor Cursor
         {

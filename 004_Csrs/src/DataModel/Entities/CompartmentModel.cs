@@ -228,5 +228,10 @@ namespace Csrs.DataModel.Entities
         /// <summary>The geometry the compartment was made on, and the frames it spans.</summary>
         public DataAttribute<int> GeometryID { get; set; } = new DataAttribute<int>();
         public List<int> FrameNumbers { get; set; } = new List<int>();
+        // Members the modeler reads.
+        /// <summary>The frames and height the cross-section sketcher reads off the compartment's space.</summary>
+        public DataAttribute<double> StartFrameNumber { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> EndFrameNumber { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> Height { get; set; } = new DataAttribute<double>();
     }
 }

@@ -459,5 +459,12 @@ namespace Csrs.DataModel.Entities
         public int n_EPPUID { get; set; }
         public Point3D EPPPoint1InM { get; set; }
         public double[] EPPPoint1YZInM { get; set; }
+        /// <summary>What the cross-section sketcher writes back onto the end-point position: its type id (the EPP id), the strake it lies on, the boundary path index, the frame reference and a pillar's position; a frame not fixed comes as a triple (F1, W, F2).</summary>
+        public int EPPTypeID => EPPId.Value;
+        public bool IsFrameNotFixed { get; set; }
+        public DataAttribute<int> StrakeIndex { get; set; } = new DataAttribute<int>();
+        public DataAttribute<int> BdryPolyU { get; set; } = new DataAttribute<int>();
+        public DataAttribute<string> FrameRefName { get; set; } = new DataAttribute<string>();
+        public Point3D PillarPosition { get; set; }
     }
 }

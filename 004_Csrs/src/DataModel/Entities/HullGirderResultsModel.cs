@@ -22,6 +22,11 @@ namespace Csrs.DataModel.Entities
         /// The results of the hull girder bending assessment of the section.
         /// </summary>
         public HullGirderBM BendingAssessment { get; set; } = new HullGirderBM();
+        // Members the modeler reads.
+        /// <summary>The shear flows of the section's end-point positions by distribution (the shear flow procedure fills it, the cross-section viewport plots it).</summary>
+        public Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>> ShearForceBendingMomentResult { get; set; } = new Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>>();
+        /// <summary>The vertical extents of the higher strength steels at deck and bottom, by row and structure (the bending view shades them).</summary>
+        public Dictionary<Tuple<int, StructureType>, HTSMaterials> m_HTSMaterialMap { get; set; } = new Dictionary<Tuple<int, StructureType>, HTSMaterials>();
     }
 
     /// <summary>
@@ -59,5 +64,14 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> GrossIyy { get; set; } = new DataAttribute<double>();
 
         public DataAttribute<double> NetIyy { get; set; } = new DataAttribute<double>();
+    }
+
+    /// <summary>A higher strength steel's vertical extent: from and to heights (m) and its material.</summary>
+    [Serializable]
+    public class HTSMaterials
+    {
+        public double m_DeckFromZ { get; set; }
+        public double m_DeckToZ { get; set; }
+        public string m_Type { get; set; }
     }
 }

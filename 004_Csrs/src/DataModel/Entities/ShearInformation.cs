@@ -319,5 +319,14 @@ namespace Csrs.DataModel.Entities
             get { return m_isStringerEffect; }
             set { m_isStringerEffect =value ; }
         }
+        // Members the modeler reads.
+        /// <summary>The opening (perforation) in the plate the shear flows through, when it has one: the plot narrows the flow by its depth.</summary>
+        public ShearPerforation PerforationDetail { get; set; }
+    }
+
+    /// <summary>A perforation of a shear-carrying plate (written from the cross-section viewport's shear-flow plot).</summary>
+    public class ShearPerforation
+    {
+        public double PerforationDepth { get; set; }
     }
 }

@@ -43,5 +43,8 @@ namespace Csrs.Modeler
 
         /// <summary>The outline of the space mirrored to the starboard side (Y negated).</summary>
         internal Point3D[] GetMirroredEntity() => (SpaceCurve?.GetPointsByLengthTolerance(0.01) ?? BoundedPoints).Select(p => new Point3D(p.X, -p.Y, p.Z)).ToArray();
+        // Members the modeler reads.
+        /// <summary>The depth of the space (its box's Z span).</summary>
+        internal double Height => BoxMax.Z - BoxMin.Z;
     }
 }

@@ -67,6 +67,9 @@ namespace Csrs.Modeler
         /// <summary>The stiffener is the one drawn for the stiffener property.</summary>
         internal bool IsDefinedBy(Csrs.DataModel.Entities.StiffenerProperty property) =>
             property != null && property.StiffenerID.Value == StiffenerId;
+        // Members the modeler reads.
+        /// <summary>The id the curve the stiffener stands on carries (its geometry edge).</summary>
+        internal object CurveData => (m_geometry as Entity)?.EntityData;
     }
 
     /// <summary>Plane-geometry helpers of the stiffener drawing (written from their callers).</summary>

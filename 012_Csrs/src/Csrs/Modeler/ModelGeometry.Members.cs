@@ -231,5 +231,42 @@ namespace Csrs.Modeler
 
         /// <summary>The long stiffeners on the geometry, by stiffener id (the selection manager's name for LongStiffList).</summary>
         internal Dictionary<int, List<LongStiffener>> LongitudinalStiffeners => LongStiffList;
+        /// <summary>Drops the curves that repeat an earlier curve of the geometry (same ends, either way round).</summary>
+        internal void RemoveDuplicates()
+        {
+            var kept = new List<ICurve>();
+            foreach (ICurve curve in CurveList)
+                if (!kept.Any(k => k.GetType() == curve.GetType() &&
+                        ((k.StartPoint.DistanceTo(curve.StartPoint) < 1e-6 && k.EndPoint.DistanceTo(curve.EndPoint) < 1e-6) ||
+                         (k.StartPoint.DistanceTo(curve.EndPoint) < 1e-6 && k.EndPoint.DistanceTo(curve.StartPoint) < 1e-6))))
+                    kept.Add(curve);
+            if (kept.Count != CurveList.Count)
+            {
+                CurveList.Clear();
+                CurveList.AddRange(kept);
+            }
+        }
+        /// <summary>The geometry's lengths are shown in metres (true) or millimetres; the sketcher switches it off while it rebuilds the curves.</summary>
+        internal bool IsMetric { get; set; }
+        internal bool IsMetricMode { get; set; }
+
+        /// <summary>The geometry is regenerated after its curves were replaced (with the labels when asked).</summary>
+        internal void Regenerate(bool withLabels)
+        {
+            Regen(0.01);
+            if (withLabels)
+                ParentSection?.RegenerateAndCreateLabelManager(string.Empty);
+        }
+        /// <summary>The stiffener takes the profile and is drawn again; its root point is returned (the origin when the stiffener is not on the geometry).</summary>
+        internal Point3D UpdateStiffenerProfile(int stiffGrpId, int stiffId, StiffenersModel profile)
+        {
+            LongStiffener stiffener = LongStiffList.TryGetValue(stiffGrpId, out var group) ? group.FirstOrDefault(s => s.StiffenerId == stiffId) : null;
+            if (stiffener == null)
+                return new Point3D();
+            stiffener.StiffenerProfileInfoModel = profile;
+            stiffener.UpdateProfileInfo(profile);
+            stiffener.Regen(0.01);
+            return stiffener.RootPoint;
+        }
     }
 }

@@ -133,5 +133,25 @@ namespace Csrs.Modeler
             var screen = WorldToScreen(point);
             return new System.Drawing.Point((int)Math.Round(screen.X), (int)Math.Round(screen.Y));
         }
+        /// <summary>The text of an error notice (the title before the message when there is one).</summary>
+        internal static string CreateErrorMessage(string message, string title) => string.IsNullOrEmpty(title) ? message : title + ": " + message;
+
+        /// <summary>Reports the notice to the program's log.</summary>
+        internal static void ShowMessage(string message) =>
+            Csrs.Common.CsrsFrameworkHelper.Log(message, Csrs.Common.CommonEntities.Enumeration.EnumCategory.Error, Csrs.Common.CommonEntities.Enumeration.EnumPriority.High);
+        /// <summary>The view shows the picture (the bending view's grade legend is drawn into it).</summary>
+        internal void DisplayMessage(System.Drawing.Bitmap picture) => Background.Image = picture;
+
+        /// <summary>The model length a thousand pixels of the view span at its zoom.</summary>
+        internal double DisplayScaleFactor()
+        {
+            double pixelsPerUnit = WorldToScreen(new Point3D(0, 1, 0)).DistanceTo(WorldToScreen(Point3D.Origin));
+            return pixelsPerUnit > 0 ? 1000 / pixelsPerUnit : 1000;
+        }
+        /// <summary>The mouse coordinates are not shown (the report pictures are taken without them).</summary>
+        internal static bool HideCoordinates { get; set; }
+
+        /// <summary>Moves the picture right by the pixels.</summary>
+        internal void PanRight(int pixels) => Camera.Target = new Point3D(Camera.Target.X, Camera.Target.Y - pixels / Camera.ZoomFactor, Camera.Target.Z);
     }
 }

@@ -38,7 +38,7 @@ namespace Csrs.Modeler
         internal Modeler2DView m_viewPort;       
         Dictionary<int, Entity> m_segmentsList;
         internal Dictionary<string, StrakeNode> m_gloablStrakeNodeList;
-        SectionModel m_sectionDataModel;
+        internal SectionModel m_sectionDataModel;
         private IDialogService m_dialogservice = null; ///<summary> IDialogService object </summary>
         int m_SecID;
         Dictionary<string, LongStrake> m_InterSecDictionaryForStrake;

@@ -364,5 +364,11 @@ namespace Csrs.Modeler
             base.GetObjectData(info, ctxt);
         }
 
+        // Members the modeler reads.
+        /// <summary>The strake the position lies on, where its boundary path starts, its frame reference and a pillar's foot (written back to the data model).</summary>
+        internal int strakeIndex { get; set; }
+        internal int boundaryPathIndexStart { get; set; }
+        internal string FrameRefName { get; set; } = string.Empty;
+        internal Point3D PillarPos { get; set; }
     }
 }

@@ -84,5 +84,8 @@ namespace Csrs.Modeler
                 Regen(0.01);
             return (min ? BoxMin : BoxMax) ?? StartPoint;
         }
+        // Members the modeler reads.
+        /// <summary>The strake is the one picked in the strake table (drawn highlighted).</summary>
+        internal bool IsSelectedStrake { get; set; }
     }
 }

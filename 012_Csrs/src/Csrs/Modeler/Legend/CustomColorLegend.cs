@@ -10,7 +10,7 @@ namespace Csrs.Modeler.Legend
     /// LegendColorDisplay): each value shown gets a colour (LegendInformation), and the legend
     /// lists its entries with their colours (m_RenderingInfo) in a font sized to its width.
     /// </summary>
-    public abstract class CustomColorLegend
+    public abstract class CustomColorLegend : devDept.Eyeshot.Entities.Entity
     {
         protected CustomColorLegend(int start, int end, EnumInputValidation selectedValue)
         {
@@ -49,6 +49,28 @@ namespace Csrs.Modeler.Legend
             foreach (var entry in m_RenderingInfo.Keys)
                 longest = Math.Max(longest, Convert.ToString(entry).Length);
             FontSize = Math.Max(5, Math.Min(8, width / (longest * 0.9f)));
+        }
+
+        /// <summary>A legend is drawn from its values; its copy is the legend itself.</summary>
+        public override object Clone() => MemberwiseClone();
+
+        /// <summary>A legend is shown in the viewport (set when the first one is added).</summary>
+        public static bool SwithchedOn { get; set; }
+
+        /// <summary>The colours the legend gives its values.</summary>
+        public List<Color> BlendedColors => new List<Color>(LegendInformation.Values);
+
+        private LegendColorDisplay m_legendDisplay;
+        /// <summary>Colours the section's entities with this legend.</summary>
+        internal LegendColorDisplay LegendDisplay => m_legendDisplay ?? (m_legendDisplay = new LegendColorDisplay(this));
+
+        /// <summary>Where the legend's colour strip stands in the view (its right edge and height, after a resize).</summary>
+        public int StripX { get; private set; }
+        public int StripHeight { get; private set; }
+        public void RePositionDiagramStripY(int x, int height)
+        {
+            StripX = x;
+            StripHeight = height;
         }
     }
 

@@ -40,7 +40,7 @@ namespace Csrs.Modeler.Sketcher
         {
             try
             {
-                var _shearDistribution = _modellingSectionMode.HullGirderLocation.LocationResults.ShearUtilizations[ShearDistributionType.PositiveShear];
+                var _shearDistribution = _modellingSectionMode.ShearForceBendingMomentResult[ShearDistributionType.PositiveShear];
                 // Null when no layer is named "Shear"; the first shape added then dereferences it,
                 // and the resulting exception is caught and logged.
                 Layer _SherLayer = m_modeler2dView.Layers.Any(p => p.Name == "Shear") ? m_modeler2dView.Layers.FirstOrDefault(p => p.Name == "Shear") : null;
@@ -58,14 +58,14 @@ namespace Csrs.Modeler.Sketcher
                     // Shear flows are scaled by 50 to get a drawing offset, while coordinates are
                     // scaled by zoomFactor 1000. For example, a MinimumShearFlow of 0.2 gives a
                     // start offset of 10.
-                    scalFactor = _shear_info.MinimumShearFlow * 50;
-                    currentSF = _shear_info.AvailableShearFlow * 50;
-                    Point3D xOrigin = new Point3D(0, _shear_info.CurrentPointY * zoomFactor, _shear_info.CurrentPointZ * zoomFactor);
-                    Point3D yOrigin = new Point3D(0, _shear_info.NextPointY * zoomFactor, _shear_info.NextPointZ * zoomFactor);
+                    scalFactor = _shear_info.StartShear.Value * 50;
+                    currentSF = _shear_info.EndShear.Value * 50;
+                    Point3D xOrigin = new Point3D(0, _shear_info.StartY.Value * zoomFactor, _shear_info.StartZ.Value * zoomFactor);
+                    Point3D yOrigin = new Point3D(0, _shear_info.EndY.Value * zoomFactor, _shear_info.EndZ.Value * zoomFactor);
 
                     // Segments whose curve key is missing or maps to null are skipped silently and
                     // still use up their colour slot.
-                    if (m_section.RemapPointPropertiesDictionary.TryGetValue(_shear_info.CurveKey, out EndPointPosition _currentElement))
+                    if (m_section.EPPList.TryGetValue(_shear_info.EPPID.Value, out EndPointPosition _currentElement))
                     {
                         if (_currentElement != null)
                         {
@@ -138,7 +138,7 @@ namespace Csrs.Modeler.Sketcher
                             {
                                 // neturalAxis supplies Z here, so the perforation vertex is taken
                                 // at the neutral-axis height below the segment's next point.
-                                Point3D perforationPointOrigin = new Point3D(0, _shear_info.NextPointY * zoomFactor, neturalAxis);
+                                Point3D perforationPointOrigin = new Point3D(0, _shear_info.EndY.Value * zoomFactor, neturalAxis);
                                 Line _nextCheckLint = Line.CreateUnbounded(perforationPointOrigin, new Vector3D(0, 1, 0), false);
                                 _nextCheckLint.Scale(_nextCheckLint.MidPoint, 1000);
                                 var _pointOnSection = Curve.Intersection(_nextCheckLint, _section_curve_member);
@@ -153,7 +153,7 @@ namespace Csrs.Modeler.Sketcher
                                 // The depth is scaled by 53, unlike the 50 used for flows, and its
                                 // sign follows the end flow.
                                 Vector3D _perforationVector = _perforationDepthVector * _shear_info.PerforationDetail.PerforationDepth * 53 * (currentSF > 0 ? 1 : -1);
-                                Point3D _perforationEnd = new Point3D(0, _shear_info.NextPointY * zoomFactor, neturalAxis);
+                                Point3D _perforationEnd = new Point3D(0, _shear_info.EndY.Value * zoomFactor, neturalAxis);
                                 _perforationEnd.TransformBy(new Translation(_perforationVector));
                                 Line sectionLine6 = new Line(endee, _perforationEnd);
                                 Line sectionLine7 = new Line(_perforationEnd, staartee);
@@ -208,7 +208,7 @@ namespace Csrs.Modeler.Sketcher
 
                             // Tags the surface with its structural member id and its vertex list
                             // so it can be traced back to the member later.
-                            var _keyPair = new KeyValuePair<int, List<Point3D>>(_currentElement.SourceStructuralMemberId, listPoints);
+                            var _keyPair = new KeyValuePair<int, List<Point3D>>(_currentElement.EppID, listPoints);
                             planarSurface.EntityData = _keyPair;
                             if (i % 2 == 0)
                                 m_modeler2dView.Entities.Add(planarSurface, m_modeler2dView.Layers.IndexOf(_SherLayer), System.Drawing.Color.Gray);

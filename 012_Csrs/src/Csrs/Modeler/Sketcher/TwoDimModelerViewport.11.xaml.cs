@@ -181,7 +181,7 @@ namespace Csrs.Modeler.Sketcher
                             // Picks the stiffeners whose reference span straddles the zone's upper
                             // bound, with End.Z at or below it and Start.Z at or above it.
                             var selectedStiffenerGroup = _modellingSectionMode.StiffenersList.FindAll(p =>
-                                (p.ReferenceValues.End.Z * 1000 <= fromValue * 1000 && p.ReferenceValues.Start.Z * 1000 >= fromValue * 1000)
+                                (p.StiffenerZ.Value * 1000 <= fromValue * 1000 && p.StiffenerZ.Value * 1000 >= item.Value.m_DeckToZ * 1000)
                             );
                             var lstStiffeners = m_section.m_geomList.Values
                                 .SelectMany(p => p.LongStiffList)
@@ -194,11 +194,11 @@ namespace Csrs.Modeler.Sketcher
                                     // Stiffeners whose span end lies outside the zone outline are
                                     // moved to the BendingStiffScantling layer. Only entities
                                     // already in the view are moved.
-                                    if (!SectionGeometry.PointInPlanarRegion(new Point3D(0, stiff.m_SpanPoint.EndPoint.Y * 1000, stiff.m_SpanPoint.EndPoint.Z * 1000), conPoint, EPlaneType.YZ))
+                                    if (!SectionGeometry.PointInPlanarRegion(new Point3D(0, stiff.StiffenerY.Value * 1000, stiff.StiffenerZ.Value * 1000), conPoint, EPlaneType.YZ))
                                     {
                                         if (lstStiffeners != null && lstStiffeners.Count > 0)
                                         {
-                                            var bendLineStiff = lstStiffeners.Where(p => p.Path.Id == stiff.m_C_Path_ID).FirstOrDefault();
+                                            var bendLineStiff = lstStiffeners.Where(p => p.StiffenerId == stiff.StiffenerID.Value).FirstOrDefault();
                                             if (bendLineStiff != null && m_modeler2dView.Entities.Contains(bendLineStiff))
                                             {
                                                 bendLineStiff.LayerIndex = m_modeler2dView.Layers.IndexOf("BendingStiffScantling");
@@ -339,10 +339,10 @@ namespace Csrs.Modeler.Sketcher
 
 
                 // Positions are rounded to whole millimetres before the label anchor is built.
-                startPointStrake1.Y = Math.Round(eppRow.AftEP);
-                startPointStrake1.Z = Math.Round(eppRow.BaseLine);
-                startPointStrake2.Y = Math.Round(eppRow.ForeEP);
-                startPointStrake2.Z = Math.Round(eppRow.BaseLine);
+                startPointStrake1.Y = Math.Round(eppRow.StartY.Value);
+                startPointStrake1.Z = Math.Round(eppRow.StartZ.Value);
+                startPointStrake2.Y = Math.Round(eppRow.EndY.Value);
+                startPointStrake2.Z = Math.Round(eppRow.StartZ.Value);
                 // The anchor line is offset 500 mm outboard and 500 mm up from the panel ends so
                 // the label clears the plating.
                 endPointStrake1.Y = startPointStrake1.Y + 500;
@@ -351,7 +351,7 @@ namespace Csrs.Modeler.Sketcher
                 endPointStrake2.Z = startPointStrake2.Z + 500;
                 strakeLine = new Line(endPointStrake1, endPointStrake2);
                 // The label text is the aft strake of the row.
-                m_modeler2dView.Labels.Add(new EntityLabel(this, strakeLine, eppRow.StrakeAft.ToString()));
+                m_modeler2dView.Labels.Add(new devDept.Eyeshot.Labels.TextOnly(strakeLine.MidPoint, eppRow.EPPLabel.Value, m_modeler2dView.Font, System.Drawing.Color.Black));
             }
         }
     }

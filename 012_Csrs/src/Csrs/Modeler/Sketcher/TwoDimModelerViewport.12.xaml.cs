@@ -136,7 +136,7 @@ namespace Csrs.Modeler.Sketcher
             // without a layer.
             Layer _SherLayer = m_modeler2dView.Layers.Any(p => p.Name == "Shear") ?
                 m_modeler2dView.Layers.FirstOrDefault(p => p.Name == "Shear") : null;
-            List<Entity> entitylist = m_modeler2dView.Entities.Where(p => p.Layer == _SherLayer).ToList();
+            List<Entity> entitylist = m_modeler2dView.Entities.Where(p => p.LayerIndex == m_modeler2dView.Layers.IndexOf(_SherLayer)).ToList();
             foreach (Entity _ent in entitylist)
             {
                 // With Ctrl held, every shear entity is deselected and none becomes the slider
@@ -237,7 +237,7 @@ namespace Csrs.Modeler.Sketcher
         {
             Layer _SherLayer = m_modeler2dView.Layers.Any(p => p.Name == "Shear") ?
                 m_modeler2dView.Layers.FirstOrDefault(p => p.Name == "Shear") : null;
-            List<Entity> entitylist = m_modeler2dView.Entities.Where(p => p.Layer == _SherLayer).ToList();
+            List<Entity> entitylist = m_modeler2dView.Entities.Where(p => p.LayerIndex == m_modeler2dView.Layers.IndexOf(_SherLayer)).ToList();
             // The list is copied with ToList before removing, so the entity collection is not
             // changed while it is being enumerated.
             entitylist.ForEach(_ent =>
@@ -329,12 +329,12 @@ namespace Csrs.Modeler.Sketcher
             // the id only and passes true to the label drawer.
             if (displayMode == DisplayModeType.StiffenerMode)
             {
-                m_RView.DrawLabelsForLongReports(startPoint, endPoint, Profile, _stiffenerText, false);
+                m_RView.DrawtextForReportStiffner(startPoint, endPoint, Profile, _stiffenerText, false);
             }
             if (displayMode == DisplayModeType.AssementStiffenerMode)
             {
                 string _stiffenerName = StiffnerId;
-                m_RView.DrawLabelsForLongReports(startPoint, endPoint, "", _stiffenerName, true);
+                m_RView.DrawtextForReportStiffner(startPoint, endPoint, "", _stiffenerName, true);
             }
         }
         void ISketcher.SetZoomLavelForReport()
@@ -361,7 +361,7 @@ namespace Csrs.Modeler.Sketcher
         }
         void ISketcher.RemoveReportLabel(DisplayModeType displayMode)
         {
-            m_RView.RemoveReportLabelsFromVPort(displayMode);
+            m_RView.RemoveReportLabel(displayMode);
         }
         void ISketcher.ClearViewPort()
         {
@@ -369,7 +369,7 @@ namespace Csrs.Modeler.Sketcher
         }
         void ISketcher.DispalyReportLabel(SectionModel _modellingSectionModel, DisplayModeType displayMode,List<int> defStrakes,List<int> ErrorStrakes)
         {
-            m_RView.DisplaySectionReportWithLabelsForStrakes(m_section, _modellingSectionModel, displayMode, defStrakes, ErrorStrakes);
+            m_RView.DispalyReportLabel(m_section, _modellingSectionModel, displayMode, defStrakes, ErrorStrakes);
 
         }
         #endregion

@@ -36,21 +36,21 @@ namespace Csrs.Modeler.Sketcher
         {
             int[] strakeidswithzero = null;
             EnumInputType InputType = EnumInputType.Centre;
-            strakeidswithzero = m_section.StrakeList
+            strakeidswithzero = m_section.LongStrakeList
                       .SelectMany(geomStrakes => geomStrakes.Value, (geomStrakes, strakes) => new { geomStrakes, strakes })
-                      .Where(a => a.strakes.Value2D.Y == 0 && a.strakes.Value3D.Y == 0)
-                      .Select(a => a.strakes.StrakeID)
+                      .Where(a => !a.strakes.IsOutboard())
+                      .Select(a => a.strakes.StrakeId)
                       .ToArray();
 
             int[] spaceboundariswithzero = null;
-            if (m_selectedSection != null && m_selectedSection.Stcmrls != null)
+            if (m_selectedSection != null && m_selectedSection.StrakeList != null)
             {
-                spaceboundariswithzero = m_selectedSection.Stcmrls.Where(strakes => (strakes.SetOff.Value != null && strakes.SetOff.Value == StrakeTypes.Shell)).Select(strakes => strakes.Id.Value).ToArray();
+                spaceboundariswithzero = m_selectedSection.StrakeList.Where(strakes => (strakes.MemberType.Value != null && strakes.MemberType.Value == StrakeTypes.Shell)).Select(strakes => strakes.StrakeID.Value).ToArray();
             }
 
-            foreach (var _compartment in this.m_section.CompartmentListAftermovepol)
+            foreach (var _compartment in this.m_section.m_sectionDataModel.CompartmentList)
             {
-                var space = m_section.m_spaceLst.Find(p => p.SpaceID == _compartment.ObjectId);
+                var space = m_section.m_spaceLst.Find(p => p.SpaceID == _compartment.CompartmentId.Value);
                 // Compartments with no matching space keep whatever frame, height and point values
                 // they already had.
                 if (space != null)
@@ -61,7 +61,7 @@ namespace Csrs.Modeler.Sketcher
                     // frame to 0.
                     if (spaceboundariswithzero != null && strakeidswithzero != null)
                     {
-                        frameno = (space.WebList.Any(c => strakeidswithzero.Contains(c.StrakeID))) ? 0.0 : frameno;
+                        frameno = (space.StrakeList.Any(c => strakeidswithzero.Contains(c.StrakeId))) ? 0.0 : frameno;
                     }
                     // Box coordinates are divided by 1000, so a BoxMax.Y of 12500 gives a start
                     // frame value of 12.5. The end frame uses the same scale and is taken from
@@ -75,7 +75,7 @@ namespace Csrs.Modeler.Sketcher
                     List<Csrs.DataModel.Entities.Point3D> points = new List<Csrs.DataModel.Entities.Point3D>();
                     // Boundary points are copied one by one into fresh data-model points. The
                     // compartment therefore does not share point objects with the sketch space.
-                    foreach (var item in space.ScaledBoundaryCoordinatesAftermovepol)
+                    foreach (var item in space.BoundedPoints)
                     {
                         var tempPoint = new Csrs.DataModel.Entities.Point3D();
                         tempPoint.X.Value = item.X;
@@ -98,18 +98,18 @@ namespace Csrs.Modeler.Sketcher
         void ISketcher.SetFillingBreadthBaseduponFillinglevels(SectionModel _section, int _spaceid, List<double> _fillinglevels, double _shipbredth)
         {
             int spaceid = _spaceid;
-            if (_section.CompartmentBredthForFillinglevels != null && _section.SpaceCompartmentMap.ContainsKey(spaceid))
+            if (_section.CompartmentBredthForFillinglevels != null && _section.CompartmentIDForSpaceID.ContainsKey(spaceid))
             {
                 // spaceobj is only read in the single-space branch and in the interpolation call,
                 // so a space id that is missing from m_spaceLst fails there.
                 var spaceobj = m_section.m_spaceLst.FirstOrDefault(_spaceobj => (_spaceobj.SpaceID == spaceid));
-                int spaceid2 = _section.SpaceCompartmentMap[spaceid];
+                int spaceid2 = _section.CompartmentIDForSpaceID[spaceid];
                 Dictionary<double, double> _fillingbredthforfillinglevels = null;
                 double totalheight = 0.0, maxZ = 0.0, minZ = 0.0;
                 // These are all spaces mapped to the same compartment. When there are several, the
                 // height spans from the lowest BoxMin.Z to the highest BoxMax.Z. For example,
                 // spaces covering 0..3000 and 3000..8000 give a totalheight of 8000.
-                var spaceids = _section.SpaceCompartmentMap.Where(item => item.Value == spaceid2).Select(item => item.Key).ToList();
+                var spaceids = _section.CompartmentIDForSpaceID.Where(item => item.Value == spaceid2).Select(item => item.Key).ToList();
                 if (spaceids.Count > 1)
                 {
                     var spacels = m_section.m_spaceLst.FindAll(p => spaceids.Contains(p.SpaceID));
@@ -129,7 +129,7 @@ namespace Csrs.Modeler.Sketcher
                 {
                     // minZ is passed so that filling levels are measured from the bottom of the
                     // combined span, not from the bottom of this space alone.
-                    m_section.InterPolateForZLocation(spaceobj, _fillinglevels, totalheight, _shipbredth, out _fillingbredthforfillinglevels, minZ);
+                    m_section.GetFillingBredthForFillingHight(spaceobj, _fillinglevels, totalheight, _shipbredth, out _fillingbredthforfillinglevels, minZ);
                     // The first space handled for a compartment stores its breadths as they are.
                     // Any later space sharing that compartment goes to the summing branch below.
                     if (_fillingbredthforfillinglevels != null && !_section.CompartmentBredthForFillinglevels.ContainsKey(spaceid2))
@@ -227,7 +227,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 ModelGeometry modelGeometry = m_section.GetGeometry(geomId);
                 Point3D nodePt = m_section.NodeList[nodeId].ToPoint3D();
-                bNodeInGeom =  modelGeometry.IsNodeInGeometry(nodePt,bIncludeEnd, false);
+                bNodeInGeom =  modelGeometry.ContainsPoint(nodePt,bIncludeEnd, false);
             }
             return bNodeInGeom;
         }
@@ -312,7 +312,7 @@ namespace Csrs.Modeler.Sketcher
             string longestString = list.OrderBy(s => s.Length).ToList().ElementAt(list.Count - 1);
             // Labels are measured in the font of the first region, so the model must contain at
             // least one region.
-            System.Drawing.Font font = m_modeler2dView.Model.Regions.ElementAt(0).Font;
+            System.Drawing.Font font = m_modeler2dView.Font;
             int maxStringLength = list.Max(s => s.Length);
             System.Drawing.SizeF size = new SizeF();
             size = g.MeasureString(longestString, font);

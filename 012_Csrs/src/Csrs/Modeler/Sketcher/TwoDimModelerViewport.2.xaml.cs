@@ -253,7 +253,7 @@ namespace Csrs.Modeler.Sketcher
 
             // Stiffener curves are taken from the selected section, so SetSelectedSection must
             // have run first.
-            var LineList = m_selSection.m_geomList.Values.SelectMany(p => GetStiffenerList(p)).SelectMany(p => p.Value).ToList();
+            var LineList = m_selSection.m_geomList.Values.SelectMany(p => p.LongStiffList).SelectMany(p => p.Value).ToList();
             try
             {
                 foreach (OrdStiffElementModel ordElem in OrdStiffElementList)
@@ -262,14 +262,14 @@ namespace Csrs.Modeler.Sketcher
                     // Section coordinates lie in the Y-Z plane with X fixed at 0. NodeC2 maps to Y
                     // and NodeC1 maps to Z.
                     p2.X = 0;
-                    p2.Y = Convert.ToDouble(ordElem.NodeC2);
-                    p2.Z = Convert.ToDouble(ordElem.NodeC1);
+                    p2.Y = Convert.ToDouble(ordElem.Y.Value);
+                    p2.Z = Convert.ToDouble(ordElem.Z.Value);
                     var line1 = LineList.Where(i => i.StiffenerId == stiffId).FirstOrDefault();
                     HybridCompositeCurve ordStiffCurve = new HybridCompositeCurve();
                     ordStiffCurve.CurveList.Add(line1);
                     // This extends the composite curve from the stiffener node along the element
                     // length.
-                    AddCurve1(Convert.ToDouble(ordElem.ElementLength), p2, ordStiffCurve);
+                    AddCurve(ordElem.ElementInfo, p2, ordStiffCurve);
                     ordStiffCurve.EntityData = 0.ToString() + ":" + stiffId;
                     ordStiffCurve.ColorMethod = colorMethodType.byEntity;
                     ordStiffCurve.LineWeightMethod = colorMethodType.byEntity;
@@ -312,8 +312,8 @@ namespace Csrs.Modeler.Sketcher
                 ModelGeometry geom = m_selSection.m_geomList[id1];
                 // SubCurve is tried in both directions because the point order along the geometry
                 // is not known in advance.
-                if (!geom.SubCurve(p1, p3, ref tempCurve))
-                    geom.SubCurve(p3, p1, ref tempCurve);
+                if (!geom.SubCurve(p1, p3, out tempCurve))
+                    geom.SubCurve(p3, p1, out tempCurve);
                 if (tempCurve != null)
                     ordStiffCurve.CurveList.Add(tempCurve);
             }

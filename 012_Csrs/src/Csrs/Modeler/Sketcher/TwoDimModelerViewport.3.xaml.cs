@@ -84,7 +84,7 @@ namespace Csrs.Modeler.Sketcher
                 // from the view's real zoom.
                 var control = eventAggregator.GetEvent<ZoomEvent>();
                 var eventargs = new ZoomEventArgs();
-                eventargs.Add(CommonConstants.ZOOM_FACTOR, m_modeler2dView.Camera.ZoomFactor.ToString());
+                eventargs.ZoomFactor = m_modeler2dView.Camera.ZoomFactor.ToString();
                 control.Publish(eventargs);
                 // Register Mouse Events
                 eventAggregator.GetEvent<ProjectEvent>().Subscribe(UnsubscribeEventsHandler);
@@ -205,14 +205,14 @@ namespace Csrs.Modeler.Sketcher
             // so a half-finished dimension never carries into the next tool.
             if (m_CurrentDimOperation != null)
             {
-                m_CurrentDimOperation.Deactivate();
-                m_CurrentDimOperation.ResetSelectedPoints();
+                m_CurrentDimOperation.ClearALL();
+                m_CurrentDimOperation.points.Clear();
             }
-            if (args.DimensionType != DimensionType.None)
+            if (args.DimentionMode != DimensionType.None)
             {
                 // This lookup throws if the type has not been registered yet. The dictionary is
                 // filled by IntializeDimensions on load.
-                m_CurrentDimOperation = m_Dimesion[args.DimensionType];
+                m_CurrentDimOperation = m_Dimesion[args.DimentionMode];
                 // Registration runs here again so that a request arriving before the Loaded event
                 // still finds all three tools. Its ContainsKey checks keep this from adding
                 // duplicates.
@@ -289,9 +289,9 @@ namespace Csrs.Modeler.Sketcher
             m_pickAnalyser.fillet = m_popup;
             // The default coordinate icon is swapped for the CsrsCoordinate icon once. Later loads
             // leave it unchanged because the type check then fails.
-            if (m_modeler2dView.CoordinateSystemIcon != null && m_modeler2dView.CoordinateSystemIcon.GetType() != typeof(CsrsCoordinate))
+            if (m_modeler2dView.CoordinateSystemIcon != null && m_modeler2dView.CoordinateSystemIcon.GetType() != typeof(TornenoCoordinate))
             {
-                m_modeler2dView.CoordinateSystemIcon = ModelerFactory.Get2DCsrsCoordinate(m_modeler2dView);
+                m_modeler2dView.CoordinateSystemIcon = new TornenoCoordinate(m_modeler2dView);
             }
         }
         /// <summary>
@@ -334,9 +334,9 @@ namespace Csrs.Modeler.Sketcher
                 {
                     // A stiffener-relative offset drops any earlier reference ID before redrawing,
                     // so a stale ID is not kept.
-                    if (m_stiffenerNode.OffsetFromID != 0)
+                    if (m_stiffenerNode.StiffenerOffsetNodeID.Value != 0)
                     {
-                        m_stiffenerNode.SetOffsetFromID(0);
+                        m_stiffenerNode.StiffenerOffsetNodeID.Value = 0;
                     }
                     m_section.DrawStiffenersFromStiffener();
                 }

@@ -46,9 +46,9 @@ namespace Csrs.Modeler.Sketcher
 
             if (obj != null)
             {
-                for (int i = 0; i < obj.ByteArray.Count; i++)
+                for (int i = 0; i < obj.EntityObjectCollection.Count; i++)
                 {
-                    entityCollection.Add(ByteArrayToObject(obj.ByteArray[i] as byte[], obj.Heading[i]));
+                    entityCollection.Add(ByteArrayToObject(obj.EntityObjectCollection[i] as byte[], obj.EntityTypeCollection[i]));
                 }
                 foreach (var entity in entityCollection)
                 {
@@ -348,7 +348,7 @@ namespace Csrs.Modeler.Sketcher
             ModelerUtilities.MouldedDepth = mouldedDepth;
 
             // attach the entity methods to the delegates in the event data: to update the vertical arrows for panel/stiffener
-            m_modeler2dView.AttachEventMethods();
+            m_modeler2dView.InitSketcher();
 
             // naming convention: the section plane is YZ
             m_modeler2dView.Grid.Min = new devDept.Geometry.Point3D(0, -mouldedBreadth, -mouldedDepth);
@@ -365,14 +365,14 @@ namespace Csrs.Modeler.Sketcher
             var geomToBeUpdated = m_section.GetGeometry(geomID);
             if (geomToBeUpdated != null)
             {
-                geomToBeUpdated.UpdateVerticalArrows(points);
-                geomToBeUpdated.SetHighlightsVerticalArrows(highlightedLoadPointsIndex);
+                geomToBeUpdated.LoadPoints = points;
+                geomToBeUpdated.HighlightedLoadPointsIndex = highlightedLoadPointsIndex;
             }
         }
 
         private void SetMode(string eMode)
         {
-            NodeOperationEventArgs _yMoveOperationEvent = NodeOperationEventArgs.GetNodeMoveOperationEvent(true);
+            NodeOperationEventArgs _yMoveOperationEvent = NodeChangeOperation.GetEventArgs(true);
 
             switch (eMode)
             {
@@ -395,9 +395,9 @@ namespace Csrs.Modeler.Sketcher
 
                     if (oldMode == actionType.SelectByPick)
                     {
-                        if ((_yMoveOperationEvent.ArrowPoint != null) && ((_yMoveOperationEvent.ArrowPoint.Node.NodeType == NodeType.YIntersection) || (_yMoveOperationEvent.ArrowPoint.Node.NodeType == NodeType.ZIntersection)))
+                        if ((_yMoveOperationEvent.Data != null) && ((_yMoveOperationEvent.Data.NodeType.Value == NodeType.YIntersection) || (_yMoveOperationEvent.Data.NodeType.Value == NodeType.ZIntersection)))
                         {
-                            System.Windows.Input.Mouse.OverrideCursor = (this as ISketcher).GetWICursor(_yMoveOperationEvent.ArrowPoint.Node.NodeType);
+                            System.Windows.Input.Mouse.OverrideCursor = (this as ISketcher).GetWICursor(_yMoveOperationEvent.Data.NodeType.Value);
                         }
                     }
                     else
@@ -413,9 +413,9 @@ namespace Csrs.Modeler.Sketcher
                     m_modeler2dView.ActionMode = actionType.SelectByPick;
 
                     // set the cursor for the node type
-                    if (_yMoveOperationEvent.ArrowPoint != null)
+                    if (_yMoveOperationEvent.Data != null)
                     {
-                        System.Windows.Input.Mouse.OverrideCursor = (this as ISketcher).GetWICursor(_yMoveOperationEvent.ArrowPoint.Node.NodeType);
+                        System.Windows.Input.Mouse.OverrideCursor = (this as ISketcher).GetWICursor(_yMoveOperationEvent.Data.NodeType.Value);
                     }
                     this.ExecuteCommand();
                     break;
@@ -578,7 +578,7 @@ namespace Csrs.Modeler.Sketcher
         //Function to set viewport visibility status eg. show/hide grid, show/hide axes etc.
         private void SetViewportParameters(ViewportActionEventArgs args)
         {
-            switch (args.Data)
+            switch (args.ViewPortAction)
             {
                 case "HideAxes":
                     (this as ISketcher).ShowAxes(false);
@@ -611,7 +611,7 @@ namespace Csrs.Modeler.Sketcher
                     (this as ISketcher).ShowStarBoardSide(true);
                     break;
                 default:
-                    this.ApplyViewportShadingMode(args.ShadingMode, true);
+                    this.ShowIDs(args.ViewPortMode, true);
                     break;
             }
 
@@ -626,7 +626,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
             }
 
-            m_section.ToggleLeader(mode, GetMetricSystem(), bShow);
+            m_section.ShowEntityIDs(mode, SectionGeometry.SelectedGeometryID, bShow);
         }
 
         //Function to show/hide axes

@@ -208,7 +208,7 @@ namespace Csrs.Modeler.Sketcher
 
             // The segment goes into whichever geometry was last selected, so SelectGeometry must
             // be set before any create call.
-            m_selectedGeometry.AddSegment(line, startNodeId, endNodeId);
+            m_selectedGeometry.AddLineSegment(line, startNodeId, endNodeId);
 
             ShowHidePlate();
         }
@@ -231,7 +231,7 @@ namespace Csrs.Modeler.Sketcher
                     m_section.SegmentsList[segmentId] = arc;
 
 
-                m_selectedGeometry.AddSegment(arc, startNodeId, endNodeId);
+                m_selectedGeometry.AddArcSegment(arc, startNodeId, endNodeId);
 
                 ShowHidePlate();
             }
@@ -253,7 +253,7 @@ namespace Csrs.Modeler.Sketcher
                     m_section.SegmentsList[segmentId] = curve;
 
 
-                m_selectedGeometry.AddSegment(curve, nodeIdList);
+                m_selectedGeometry.AddSplineSegment(curve, nodeIdList);
                 ShowHidePlate();
             }
 
@@ -379,7 +379,7 @@ namespace Csrs.Modeler.Sketcher
             m_pickAnalyser.SetEPPSelectionMode();
             // Compartments are refreshed after the EPP analysis so that they reflect its result.
             if(m_section!=null)
-                m_section.RefreshCompartment();
+                m_section.LoadEppandCompartmentGraphics();
             ((ISketcher)this).UpdateSketcher(false);
         }
 
@@ -427,7 +427,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 Point3D Sp = devDept.Geometry.Utility.DoublesToPointArray3D(startPoint)[0];
                 devDept.Geometry.ICurve curve;
-                m_section.GetGeometry(geomId).TryCreateCurveWidth(Sp, width, out curve);
+                m_section.GetGeometry(geomId).GetStrakePortion(Sp, width, out curve);
                 // The strake item is created even when no curve could be built; in that case curve
                 // is passed as null.
                 m_section.AddLongStrake(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
@@ -486,7 +486,7 @@ namespace Csrs.Modeler.Sketcher
                 devDept.Geometry.ICurve curve;
                 // A strake is created only if a curve could be fitted between the two points;
                 // otherwise only the drawing is regenerated.
-                m_section.GetGeometry(geomId).TryCreateCurveWidth(Pp, Qp, out curve);
+                m_section.GetGeometry(geomId).GetStrakePortion(Pp, Qp, out curve);
                 if (curve != null && m_pickAnalyser != null)
                 {
                     m_section.AddLongStrake(geomId, strakeId, curve, InputType, GetStrakeMemberType(strakeId), true);
@@ -502,7 +502,7 @@ namespace Csrs.Modeler.Sketcher
                         var strakes = m_section.LongStrakeList[geomId];
                         // Labels are rebuilt only while some strake in this geometry has no member
                         // type; removing the label before adding it avoids a duplicate.
-                        if (strakes.Any(p => p.StrakeMemberType == null))
+                        if (strakes.Any(p => p.StrakeType == null))
                         {
                             var objStrake = strakes.FirstOrDefault(p => p.StrakeId.Equals(strakeId));
                             if (objStrake != null)
@@ -528,8 +528,8 @@ namespace Csrs.Modeler.Sketcher
             // so the result is never null.
             StrakeTypes? memberType = StrakeTypes.General;
             var strakeItem = m_selectedSection.StrakeList.FirstOrDefault(p => p.StrakeID.Value.Equals(strakeId));
-            if (strakeItem != null && strakeItem.StrakeMember != null)
-                memberType = strakeItem.StrakeMember.MemberType;
+            if (strakeItem != null && strakeItem.MemberType.Value != null)
+                memberType = strakeItem.MemberType.Value;
             return memberType;
         }
 
@@ -538,9 +538,9 @@ namespace Csrs.Modeler.Sketcher
         {
             // Framing regions are recalculated for every segment as soon as any stiffener has no
             // buffer region in this geometry.
-            if (this.m_stiffenerList.Any(p => !this.m_section.m_geomList[geomId].GetPolylinesBufferRegion(p.StartAndEndCoordinatesAndRegionPoints).Any()))
+            if (this.m_section.m_geomList.ContainsKey(geomId))
             {
-                this.m_section.m_geomList[geomId].GetSegmentModel().Keys.ToList().ForEach(segmentId => this.m_section.m_geomList[geomId].UpdateFramingRegionForStiffenerCalculation(segmentId, this));
+                this.m_section.m_geomList[geomId].LongStiffList.Keys.ToList().ForEach(groupId => this.m_section.CalculateStiffenerWebFramingRegion(geomId, groupId));
             }
         }
         #endregion

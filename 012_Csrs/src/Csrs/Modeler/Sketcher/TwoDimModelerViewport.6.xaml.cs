@@ -70,8 +70,8 @@ namespace Csrs.Modeler.Sketcher
             // legend to plain black by-entity colouring and redraws.
             if (displayType != DisplayModeType.InputValidationMode && _ColorLengend != null)
             {
-                _ColorLengend.SetNodeColorMethod(colorMethodType.byEntity, Color.Black, true, true, 1);
-                _ColorLengend.SetNodeLegendTextColor(colorMethodType.byEntity, Color.Black, 1);
+                _ColorLengend.SetDefaultColorForEntity(colorMethodType.byEntity, Color.Black, true, true, 1);
+                _ColorLengend.SetDefaultColorForEpps(colorMethodType.byEntity, Color.Black, 1);
                 ((ISketcher)this).UpdateSketcher(true);
             }
             // Runs on every call, including when the display type had no delegate, so curve
@@ -131,19 +131,19 @@ namespace Csrs.Modeler.Sketcher
             {
                 // The display value of the strake must be looked up while the strake still exists,
                 // so the pick list entry is removed before the strake line.
-                m_section.DeleteStrakePickList(DisplayStrakeMethod(strakeId).Value);
+                m_section.LongStrakeList[geomId].Where(p => p.StrakeId == strakeId).ToList().ForEach(p => m_section.m_StrakeLabelManager?.RemoveStrakeLabel(p));
                 // The out values for the remaining strakes and their count are not used here.
-                m_section.RemoveStrakeLine(geomId, strakeId, out List<LongStrake> _strakeListN, out int strakeCountAfterRemoval);
+                m_section.RemoveStrakeByStrakeId(geomId, strakeId, out List<LongStrake> _strakeListN, out int strakeCountAfterRemoval);
             }
             else
             {
                 // Without regeneration only the strake data is removed; the pick list and strake
                 // line are left as they are.
-                m_section.RemoveStrakeByStrakeId(geomId, strakeId);
+                m_section.RemoveStrakeByStrakeId(geomId, strakeId, out _, out _);
             }
             // Intersections are recalculated in both branches before the redraw, so the display
             // never uses intersections of the removed strake.
-            m_section.curveIntersections(SectionModification.StrakeModified);
+            m_section.RegenSection(SectionModification.StrakeModified);
             ((ISketcher)this).UpdateSketcher(bRegen);
         }
 
@@ -212,7 +212,7 @@ namespace Csrs.Modeler.Sketcher
                     Point3D pcenter = pnode.Position;
                     // Checks whether the node point lies on the geometry; the two flags are passed
                     // to the geometry's Contains as they stand.
-                    geomNodeInterSection = m_section.m_geomList[geomid].Contains(pcenter, true, false);
+                    geomNodeInterSection = m_section.m_geomList[geomid].ContainsPoint(pcenter, true, false);
 
                 }
             }
@@ -230,7 +230,7 @@ namespace Csrs.Modeler.Sketcher
 
             foreach (var geomId in m_section.m_geomList.Keys)
                 foreach (var strakeId in m_section.m_geomList[geomId].LongStiffList.Keys)
-                    m_section.DisplayMemberMap(geomId, strakeId);
+                    m_section.CalculateStiffenerWebFramingRegion(geomId, strakeId);
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         void ISketcher.SplitStrakesIntoSubStrakeForCorrosion()
         {
-            m_section.CreateParentLineAndChildDataForCorrosion();
+            m_section.SplitStrakesIntoSubStrakeForCorrosion();
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace Csrs.Modeler.Sketcher
                 webOrientation, stiffenerPosition, stiffIDList);
 
             // The member map of the moved group is redrawn before the full regeneration.
-            m_section.DisplayMemberMap(geomId, stiffGrpId);
+            m_section.CalculateStiffenerWebFramingRegion(geomId, stiffGrpId);
 
             ((ISketcher)this).UpdateSketcher(true);
         }
@@ -276,17 +276,16 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Only physically measured input gets a dimension, measured from the stored From
                 // reference.
-                if (pStiffProp.StiffenerCoordinatesModel.InputType == EnumInputType.PhysicalMeasured)
-                    m_section.AddDimension(_geomid, _grpid, pStiffProp.StiffenerCoordinatesModel.From, stiffId);
+                if (pStiffProp.StiffenerY.InputType == EnumInputType.PhysicalMeasured)
+                    m_section.AddDimension(_geomid, _grpid, pStiffProp.StiffenerY.Value, stiffId);
 
-                if (pStiffProp.SelectedStiffenerModel == null)
-                    pStiffProp.SelectedStiffenerModel = new StiffenersModel();
+                if (pStiffProp.StiffenerProfile == null)
+                    pStiffProp.StiffenerProfile = new StiffenerProfile();
 
                 // The point components are stored in this order: X as distance from bottom
                 // plating, Y as distance from plating and Z as distance from frames.
-                pStiffProp.StiffenerCoordinatesModel.DistanceFromBottomPlating = pStiffPoint.X;
-                pStiffProp.StiffenerCoordinatesModel.DistanceFromPlating = pStiffPoint.Y;
-                pStiffProp.StiffenerCoordinatesModel.DistanceFromFrames = pStiffPoint.Z;
+                pStiffProp.StiffenerY.Value = pStiffPoint.Y;
+                pStiffProp.StiffenerZ.Value = pStiffPoint.Z;
             }
             ((ISketcher)this).UpdateSketcher(true);
         }
@@ -304,15 +303,14 @@ namespace Csrs.Modeler.Sketcher
 
             if (pStiffProp != null)
             {
-                if (pStiffProp.StiffenerCoordinatesModel.InputType == EnumInputType.PhysicalMeasured)
-                    m_section.AddDimension(_geomid, _grpid, pStiffProp.StiffenerCoordinatesModel.From, stiffId);
+                if (pStiffProp.StiffenerY.InputType == EnumInputType.PhysicalMeasured)
+                    m_section.AddDimension(_geomid, _grpid, pStiffProp.StiffenerY.Value, stiffId);
 
-                if (pStiffProp.SelectedStiffenerModel == null)
-                    pStiffProp.SelectedStiffenerModel = new StiffenersModel();
+                if (pStiffProp.StiffenerProfile == null)
+                    pStiffProp.StiffenerProfile = new StiffenerProfile();
 
-                pStiffProp.StiffenerCoordinatesModel.DistanceFromBottomPlating = pStiffPoint.X;
-                pStiffProp.StiffenerCoordinatesModel.DistanceFromPlating = pStiffPoint.Y;
-                pStiffProp.StiffenerCoordinatesModel.DistanceFromFrames = pStiffPoint.Z;
+                pStiffProp.StiffenerY.Value = pStiffPoint.Y;
+                pStiffProp.StiffenerZ.Value = pStiffPoint.Z;
             }
         }
 
@@ -334,7 +332,7 @@ namespace Csrs.Modeler.Sketcher
             ((ISketcher)this).UpdateSketcher(true);
             // Unlike the other update methods, this one redraws the member map after the
             // regeneration.
-            m_section.DisplayMemberMap(geomId, stiffenerGrpId);
+            m_section.CalculateStiffenerWebFramingRegion(geomId, stiffenerGrpId);
         }
 
         /// <summary>
@@ -378,7 +376,7 @@ namespace Csrs.Modeler.Sketcher
             if (m_section == null)
                 return;
 
-            m_section.RcalculateStiffenerDisplayAngle(geomID, stiffGroupID, attachedPlateAngle, stiffId);
+            m_section.UpdateAngle(geomID, stiffGroupID, attachedPlateAngle, stiffId);
             ((ISketcher)this).UpdateSketcher(true);
         }
 
@@ -390,17 +388,16 @@ namespace Csrs.Modeler.Sketcher
         {
             // The map is rebuilt from scratch: it is cleared and every stiffener of every geometry
             // is added with its initial orientation, flange and web.
-            if (SelectedSection == null || SelectedSection.StrakeStiffenerMap == null)
+            if (SelectedSection == null || SelectedSection.StiffenerIDListForStrakeID == null)
                 return;
 
-            SelectedSection.StrakeStiffenerMap.Clear();
+            SelectedSection.StiffenerIDListForStrakeID.Clear();
             foreach (int geomId in m_section.m_geomList.Keys)
             {
                 List<LongStiffener> stiffenerList = m_section.m_geomList[geomId].LongStiffList.Values.SelectMany(p => p).ToList();
                 if (stiffenerList.Count > 0)
                     stiffenerList.ForEach(p =>
-                        SelectedSection.AddStrakeStiffener(geomId, p.StrakeGrPId, p.InitialAttachedPlate.GetAttachedPlateInfoList.ToList(),
-                        p.StiffenerId, p.InitialOrientation.Orientation, p.InitialFlange.Direction, p.InitialWeb.LongitudinalMemberInformation));
+                        m_section.SetStrakeStiffenerMap(p, geomId));
             }
         }
 
@@ -433,7 +430,7 @@ namespace Csrs.Modeler.Sketcher
                 // The selection mode is set inside the loop, so an empty list leaves the mode
                 // unchanged.
                 m_selectionModeType = SelectionModeType.StiffenerMode;
-                SelectionMode = m_selectionModeType;
+                SelectionModeType = m_selectionModeType;
                 stiffenerInfo.Selected = bSelected;
             }
             ((ISketcher)this).UpdateSketcher(false);

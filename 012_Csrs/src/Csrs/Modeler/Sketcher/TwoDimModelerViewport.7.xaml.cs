@@ -33,7 +33,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // The result of setting the properties in the service is what gets returned; the loop
             // below only copies node values onto the ship section model and does not change it.
-            bool ep = UserService.UserService.SetEPPProperties(m_section);
+            bool ep = m_section.UpdateDerivedDataInEPP();
             // Without a ship section model there is nothing to copy onto, so false is returned
             // even when the service call succeeded.
             if (((ISketcher)this).SelectedSection == null)
@@ -72,10 +72,10 @@ namespace Csrs.Modeler.Sketcher
 
                         if (_e.PillarPos != null)
                         {
-                            _epp.PillarPosition = new EPPPositionModel();
-                            _epp.PillarPosition.XPos.Value = 0;
-                            _epp.PillarPosition.YPos.Value = _e.PillarPos.Y;
-                            _epp.PillarPosition.ZPos.Value = _e.PillarPos.Z;
+                            _epp.PillarPosition = new Csrs.DataModel.Entities.Point3D();
+                            _epp.PillarPosition.X.Value = 0;
+                            _epp.PillarPosition.Y.Value = _e.PillarPos.Y;
+                            _epp.PillarPosition.Z.Value = _e.PillarPos.Z;
                         }
                     }
                 }
@@ -130,15 +130,15 @@ namespace Csrs.Modeler.Sketcher
                 // appended below.
                 _allFrameCompartments = m_section.m_stiffenerSpanRegion.Keys.Where(n => n != FrameType.None).ToList();
 
-                if (UserService.UserService.HasFailureModeParameters(m_section,eppId) && ((ISketcher)this).SelectedSection != null && UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection) != null)
+                if (m_section.HasFailureModeParameters(eppId) && ((ISketcher)this).SelectedSection != null && ((ISketcher)this).SelectedSection.CurrentSectionRegionList != null)
                 {
 
                     // NB is added only when the section is in no midship region and either is not
                     // forward or is aft.
-                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Fore)
-                                    || UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Aft))
+                    if (!((ISketcher)this).SelectedSection.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Fore)
+                                    || ((ISketcher)this).SelectedSection.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Aft))
                     {
-                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Amidships))
+                        if (!((ISketcher)this).SelectedSection.CurrentSectionRegionList.Contains(EnumCompartmentRegion.Amidships))
                         {
                             _allFrameCompartments.Add(FrameType.NB);
                         }
@@ -152,7 +152,7 @@ namespace Csrs.Modeler.Sketcher
 
         void ISketcher.GetBredthAtScantlingDraft(SectionModel _section, double shipbreadth, double scantlingdraft)
         {
-            UserService.UserService.SetProbabilisticShipElementProperties(m_section, _section,shipbreadth, scantlingdraft);
+            m_section.GetBredthAtScantlingDraft(_section, shipbreadth, scantlingdraft);
         }
 
         bool ISketcher.CreateSpace(out List<int> _spaces, SectionModel _sectionModel)
@@ -161,7 +161,7 @@ namespace Csrs.Modeler.Sketcher
             // created, then the mode is switched off again; the layer itself stays visible.
             m_strakeLayer.Visible = true;
             SetVisibility(DisplayModeType.StrakeMode, true);
-            bool _result = UserService.UserService.CreateSpace(m_section, out _spaces, _sectionModel);
+            bool _result = m_section.CreateSpace(out _spaces, _sectionModel);
             SetVisibility(DisplayModeType.StrakeMode, false);
             return _result;
         }
@@ -216,13 +216,13 @@ namespace Csrs.Modeler.Sketcher
                 MakeInvisible(_geometry);
                 // Boundary edges tied to this geometry are hidden only when their curve entity is
                 // drawn.
-                if (sectionModel.SectionBoundary.Any(m => m.GeometryId == geometryID))
+                if (sectionModel.GlobalEdgeList.Any(m => m.GeomID.Value == geometryID))
                 {
-                    foreach (Csrs.DataModel.Entities.Edge _edge in sectionModel.SectionBoundary.Where(m => m.GeometryId == geometryID))
+                    foreach (Csrs.DataModel.Entities.Edge _edge in sectionModel.GlobalEdgeList.Where(m => m.GeomID.Value == geometryID))
                     {
-                        if (__entities.Keys.Contains(_edge.Curve.EntityId))
+                        if (__entities.Keys.Contains(_edge.EdgeID.Value))
                         {
-                            MakeInvisible(__entities[_edge.Curve.EntityId]);
+                            MakeInvisible(__entities[_edge.EdgeID.Value]);
                         }
                     }
                 }

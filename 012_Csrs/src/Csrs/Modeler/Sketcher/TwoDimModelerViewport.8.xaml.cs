@@ -40,7 +40,7 @@ namespace Csrs.Modeler.Sketcher
             // The mesh is coloured from the string form of every validation value before any
             // legend is built, so the section colours do not wait on the legend steps below and
             // are kept even if those steps fail.
-            CreateMesh(GetLegend(InputValidationValue));
+            MeasureStringWidth(GetLegend(InputValidationValue));
             // The legend gets the view width minus a fixed margin of 32 + WidthMinus + 10. For
             // example, a WidthMinus of 100 reserves 142 units, so an 800-wide view gives the
             // legend 658.
@@ -344,7 +344,7 @@ namespace Csrs.Modeler.Sketcher
             List<StiffenerProperty> lstStiffeners = m_selectedSection.StiffenersList.Where(p => _stiffIDs.Contains(p.StiffenerID.Value)).ToList();
             if (lstStiffeners != null && lstStiffeners.Count > 0)
             {
-                lstStiffeners.ForEach(stiff => m_modeler2dView.Entities.Remove(m_modeler2dView.Entities[stiff.Guid]));
+                lstStiffeners.ForEach(stiff => m_modeler2dView.Entities.RemoveAll(e => e is LongStiffener l && l.StiffenerId == stiff.StiffenerID.Value));
             }
         }
 
@@ -606,7 +606,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // The colour strip is repositioned to the new width minus WidthMinus, the same
                 // margin used when the legend is built. Nothing happens until a legend exists.
-                _ColorLengend.ColorLegend.RePositionDiagramStripY((int)width- WidthMinus, (int)height);
+                _ColorLengend.Legend1.RePositionDiagramStripY((int)width- WidthMinus, (int)height);
             }
         }
 

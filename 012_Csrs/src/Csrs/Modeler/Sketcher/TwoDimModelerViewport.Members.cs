@@ -33,7 +33,7 @@ namespace Csrs.Modeler.Sketcher
         public ObservableCollectionExtention<CompartmentModel> Compartment { get; set; }
         public ProjectModel Project { get; set; }
         public object CompartmentView { get; set; }
-        public SectionModel SelectedSection { get; set; }
+        public SectionModel SelectedSection { get => m_selectedSection; set => m_selectedSection = value; }
 
         /// <summary>Selection by pick is on (the assessment view starts in it).</summary>
         public bool IsSelectModeEnabled { get; set; }
@@ -195,5 +195,89 @@ namespace Csrs.Modeler.Sketcher
 
         private static bool AreCollinear(devDept.Geometry.Point3D start1, devDept.Geometry.Point3D end1, devDept.Geometry.Point3D start2, devDept.Geometry.Point3D end2) =>
             Csrs.Modeler.Utilities.GeometricOperations.AreCollinear(start1, end1, start2, end2);
+        /// <summary>A geometry drawn as an open profile: it bounds no space (plating geometries do).</summary>
+        private static bool IsOpenProfile(ModelGeometry geometry) => !geometry.bIsSpaceBoundary;
+
+        /// <summary>The pick mode is set again on the view (after the model changed); with clear the selection is dropped first.</summary>
+        private void UpdateSelectionMode(bool clear)
+        {
+            if (clear)
+                m_modeler2dView.Entities.ForEach(entity => entity.Selected = false);
+            SelectionModeType = m_selectionModeType;
+        }
+        /// <summary>Hides (true) or shows the panels docked beside the view, in order: the EPP zoom track bar, the horizontal and the vertical ruler; further flags name panels this view has not.</summary>
+        private void HideDockPanels(params bool[] hide)
+        {
+            var panels = new System.Windows.UIElement[] { winForm_trackbar, hruler, vruler };
+            for (int i = 0; i < panels.Length && i < hide.Length; i++)
+                if (panels[i] != null)
+                    panels[i].Visibility = hide[i] ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+        }
+        /// <summary>The plates (the strake layer) show only where strakes are defined on the geometry being edited.</summary>
+        private void ShowHidePlate()
+        {
+            if (m_strakeLayer != null)
+                m_strakeLayer.Visible = m_selectedGeometry != null && m_selectedGeometry.StrakeDefined;
+            m_modeler2dView.Invalidate();
+        }
+        /// <summary>Where the geometry's strakes start: the start of its first curve.</summary>
+        private static double[] This_StrakeStart(SectionGeometry section, int geomId)
+        {
+            ModelGeometry geometry = section.GetGeometry(geomId);
+            return geometry == null || geometry.CurveList.Count == 0 ? new double[3] : geometry.CurveList[0].StartPoint.ToArray();
+        }
+
+        /// <summary>Where a strake of the given width that starts at start ends along the geometry.</summary>
+        private static double[] This_StrakeEnd(SectionGeometry section, int geomId, double[] start, double width)
+        {
+            ModelGeometry geometry = section.GetGeometry(geomId);
+            return geometry == null ? new double[3] : geometry.GetEndPointByCurveLengthFromGivenPoint(devDept.Geometry.Utility.DoublesToPointArray3D(start)[0], width);
+        }
+
+        /// <summary>The dimension marks of the strakes, by geometry.</summary>
+        private readonly Dictionary<int, devDept.Eyeshot.Entities.LinearDim> m_strakeDimensions = new Dictionary<int, devDept.Eyeshot.Entities.LinearDim>();
+
+        /// <summary>Marks the strake's extent on its geometry with a dimension from its start to its end, named after the strake (the last mark of the geometry is replaced).</summary>
+        private void Draw_DimPoint(int geomId, string name, double[] start, double[] end, Csrs.Common.CommonEntities.Enumeration.StrakeTypes memberType)
+        {
+            if (m_strakeDimensions.TryGetValue(geomId, out var old))
+                m_modeler2dView.Entities.Remove(old);
+            var p1 = devDept.Geometry.Utility.DoublesToPointArray3D(start)[0];
+            var p2 = devDept.Geometry.Utility.DoublesToPointArray3D(end)[0];
+            var mark = new devDept.Eyeshot.Entities.LinearDim(devDept.Geometry.Plane.YZ, p1, p2, (p1 + p2) / 2, 10) { TextOverride = name + " (" + memberType + ")" };
+            m_strakeDimensions[geomId] = mark;
+            m_modeler2dView.Entities.Add(mark, m_strakeLabelLayer?.Name ?? string.Empty);
+            m_modeler2dView.Invalidate();
+        }
+        /// <summary>Makes the end-point positions of the geometry with stiffeners; the result records each geometry done.</summary>
+        private void CalculateEPPForStiffener(int geomId, Dictionary<int, bool> generated) => generated[geomId] = m_section.GenerateEPPOf(geomId);
+        /// <summary>The dimension marks the viewport drew (cleared with the input validation display).</summary>
+        private List<devDept.Eyeshot.Entities.LinearDim> m_dimension => m_strakeDimensions.Values.ToList();
+
+        /// <summary>The zoom-all-EPP track bar shows while the EPP validation is on; the view is drawn again when asked.</summary>
+        private void RefreshControls(bool redraw)
+        {
+            winForm_trackbar.Visibility = m_isEppEnabled ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            if (redraw)
+                m_modeler2dView.Invalidate();
+        }
+
+        /// <summary>The view is drawn again; with regen its entities are regenerated first.</summary>
+        private void RefreshView(bool regen)
+        {
+            if (regen)
+                m_modeler2dView.Entities.Regen();
+            m_modeler2dView.Invalidate();
+        }
+
+        /// <summary>The entities take the legend's colours: they are regenerated and drawn again.</summary>
+        private void ChangeLegendColor() => RefreshView(true);
+        /// <summary>The selection is dropped (with clear; a highlight just made stays otherwise) and the view drawn again.</summary>
+        private void ResetSelection(bool clear)
+        {
+            if (clear)
+                m_modeler2dView.Entities.ForEach(entity => entity.Selected = false);
+            m_modeler2dView.Invalidate();
+        }
     }
 }

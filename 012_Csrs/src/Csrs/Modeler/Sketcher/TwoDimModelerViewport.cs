@@ -34,7 +34,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 //if selected node is an Intersection Node without both coordinates
                 if (m_node?.NodeType == NodeType.Intersection &&
-                    (m_node?.StartCoordinate == null || m_node?.EndCoordinate == null))
+                    (m_node?.Y.Value == null || m_node?.Z.Value == null))
                 {
                     // start or set the drawing mode
                     m_selectionModeType = SelectionModeType.Node;
@@ -117,7 +117,7 @@ namespace Csrs.Modeler.Sketcher
                                 // come from its geometry and length.
                                 nminus1 = This_StrakeStart(m_section, _strakeModel.GeometryID);
                                 nplus1 = This_StrakeEnd(m_section, _strakeModel.GeometryID, nminus1,
-                                                   _strakeModel.Length.Value);
+                                                   _strakeModel.StrakeWidth.Value);
                             }
                             else
                             {
@@ -131,8 +131,8 @@ namespace Csrs.Modeler.Sketcher
                                 nplus1[0] = 0;
                             }
 
-                            Draw_DimPoint(_strakeModel.GeometryID, _strakeModel.GeometryName,
-                                                nminus1, nplus1, _strakeModel.MemberType ?? 0);
+                            Draw_DimPoint(_strakeModel.GeometryID, _strakeModel.StrakeName.Value,
+                                                nminus1, nplus1, _strakeModel.MemberType.Value ?? 0);
                         }
                     }
                     else if (e.PropertyName == nameof(StrakeModel.MemberType) ||
@@ -169,7 +169,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
             }
 
-            if (_strakeModel != null && (_strakeModel.GeometryType == StrakeTypes.CStiffC || _strakeModel.GeometryType == StrakeTypes.CStiffG))
+            if (_strakeModel != null && (_strakeModel.MemberType.Value == StrakeTypes.CStiffC || _strakeModel.MemberType.Value == StrakeTypes.CStiffG))
             {
                 if (m_section.m_geomList.ContainsKey(_strakeModel.GeometryID))
                 {
@@ -182,7 +182,7 @@ namespace Csrs.Modeler.Sketcher
                         return;
                     }
 
-                    var longstrake = m_section.LongStrakeList[_strakeModel.GeometryID].FirstOrDefault(p => p.GeometryType == StrakeTypes.CStiffC || p.GeometryType == StrakeTypes.CStiffG);
+                    var longstrake = m_section.LongStrakeList[_strakeModel.GeometryID].FirstOrDefault(p => p.StrakeType == StrakeTypes.CStiffC || p.StrakeType == StrakeTypes.CStiffG);
 
                     var distance = new Dictionary<ICurve, double>();
 
@@ -208,7 +208,7 @@ namespace Csrs.Modeler.Sketcher
 
                     var ar = (Arc)minDist;
 
-                    _strakeModel.Radius = ar.Radius;
+                    _strakeModel.Radius.Value = ar.Radius;
                     return;
                 }
             }
@@ -217,7 +217,7 @@ namespace Csrs.Modeler.Sketcher
             // is not in m_geomList. Its radius is then reset to 0. The early returns above leave
             // the existing radius unchanged.
             if (_strakeModel != null)
-                _strakeModel.Radius = 0;
+                _strakeModel.Radius.Value = 0;
         }
 
         void ISketcher.SetStrakeGraphicsLabel(int iIndex)
@@ -232,7 +232,7 @@ namespace Csrs.Modeler.Sketcher
             _strakeModel = Strake[iIndex];
             // The graphics entity is found by the member's geometry ID. If no entity matches, no
             // highlighting is done.
-            Entity selectedEntity = m_modeler2dView.Entities.FirstOrDefault(p => p.ID == _strakeModel.GeometryID);
+            Entity selectedEntity = m_modeler2dView.Entities.FirstOrDefault(p => (p as LongStrake)?.GeometryId == _strakeModel.GeometryID);
 
             if (selectedEntity != null)
             {

@@ -224,7 +224,7 @@ namespace Csrs.Modeler.Sketcher
             if (edgeIds == null || edgeIds.Count() < 1)
                 geometryCurveList = m_section.m_geomList.Values.SelectMany(p => p.CurveList).Where(q => q.GetType() == typeof(Line)).ToList();
             else
-                geometryCurveList = m_section.m_geomList.Values.SelectMany(p => p.CurveList).Where(q => edgeIds.Contains(q.EntityData)).ToList();
+                geometryCurveList = m_section.m_geomList.Values.SelectMany(p => p.CurveList).Where(q => q.EntityData is int id && edgeIds.Contains(id)).ToList();
             #region Get values of Stiffeners
             List<LongStiffener> longlStiffenerList = new List<LongStiffener>();
             foreach (ModelGeometry model in m_section.m_geomList.Values)
@@ -266,7 +266,7 @@ namespace Csrs.Modeler.Sketcher
                     longlStiffenerList.ForEach(_stiff =>
                     {
                      double _lenToAdding = 0;
-                     double _len = _line.ClosestPointTo(_stiff.StartPoint, out _lenToAdding);
+                     double _len = _line.ClosestPointTo(_stiff.StartPoint, out _lenToAdding) ? _line.PointAt(_lenToAdding).DistanceTo(_stiff.StartPoint) : 0;
                         // Stiffeners whose start point lies at zero distance from the line are
                         // skipped, as are those starting exactly at the line start; the check
                         // below runs only for the rest.
@@ -327,7 +327,7 @@ namespace Csrs.Modeler.Sketcher
                 //check whether line is going over a stiffener that lies at its boundary
                 if (_geometrycontainsNode.Count == 1)
                 {
-                    if (edgeIds != null && edgeIds.Count() > 0 && _geometrycontainsNode[0].CurveList.Any(i => edgeIds.Contains(i.EntityData)))
+                    if (edgeIds != null && edgeIds.Count() > 0 && _geometrycontainsNode[0].CurveList.Any(i => i.EntityData is int id && edgeIds.Contains(id)))
                     {
                         if (_stiff.StartPoint.Equals(_p1))
                         {

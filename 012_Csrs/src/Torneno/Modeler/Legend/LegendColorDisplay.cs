@@ -350,5 +350,34 @@ namespace Csrs.Modeler.Legend
         }
         #endregion
 
+        #region Forms the cross-section viewport calls
+        /// <summary>The legend for the values: a range legend (percent bands) for the utilisation checks, a text legend (one colour a value) otherwise.</summary>
+        public static CustomColorLegend GetLegendGradientColors(double width, int height, IEnumerable<object> values, int settingsWidth, EnumInputValidation selectedValue) =>
+            new TextLegend((int)width, height, values.ToList(), settingsWidth, selectedValue);
+
+        /// <summary>The legend of the checks that show a value against its limit (the percent bands).</summary>
+        public static CustomColorLegend GetDefaultLegendGradientColors(double width, int height, IEnumerable<object> values, int settingsWidth, EnumInputValidation selectedValue) =>
+            new RangeLegend((int)width, height, values.ToList(), settingsWidth, selectedValue);
+
+        /// <summary>The entities whose value is the text are drawn in the colour (strakes and/or stiffeners).</summary>
+        public void setText(string text, System.Drawing.Color color, bool strake, bool stiffener, int lineweight) =>
+            SetDefaultColorForEntity(colorMethodType.byEntity, color, strake, stiffener, lineweight);
+
+        /// <summary>The end-point positions whose value is the text are drawn in the colour.</summary>
+        public void setText(string text, System.Drawing.Color color, int lineweight) =>
+            SetDefaultColorForEpps(colorMethodType.byEntity, color, lineweight);
+
+        /// <summary>The strakes and stiffeners take the legend colours of their values.</summary>
+        public void setPrintValues(Dictionary<EnumInputValidationType, Dictionary<int, object>> values, List<Color> colors, EnumInputValidation selectedValue) =>
+            SetColorForEntites(values, Legend.LegendInformation, selectedValue);
+
+        /// <summary>The end-point positions take the legend colours of their values.</summary>
+        public void setPrintValuesForAllEPPSWindows(Dictionary<EnumInputValidationType, Dictionary<int, object>> values, List<Color> colors) =>
+            SetColorForEpps(values, Legend.LegendInformation);
+
+        /// <summary>The LCB strakes' values join the list (and are drawn in their legend colours).</summary>
+        public void setLegendSortedValues(ref List<object> values, List<Color> colors) =>
+            CreateLCBStrakeForInputValidation(ref values, Legend.LegendInformation);
+        #endregion
     }
 }

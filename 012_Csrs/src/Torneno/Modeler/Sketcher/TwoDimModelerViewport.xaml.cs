@@ -193,7 +193,7 @@ namespace Csrs.Modeler.Sketcher
 			// empty curve list skips that restore and leaves the looked-up geometry selected.
 			ModelGeometry previousModelGeometry = m_selectedGeometry;
 			if (geomID != null)
-				m_selectedGeometry = m_section.DefinedModelGeometries.GetGeometryByID(geomID.Value);
+				m_selectedGeometry = m_section.GetGeometry(geomID.Value);
 
 			if (m_selectedGeometry != null)
 			{
@@ -229,7 +229,7 @@ namespace Csrs.Modeler.Sketcher
 				if (m_section.m_NodeLabelManager != null)
 					m_section.m_NodeLabelManager.ChangeSelectedGeometry(m_selectedGeometry);
 
-				m_section.m_CharacteristicLabelManager.LoadFromCharacteristicList();
+				m_section.ShowLabelsAllNodes();
 
 				m_modeler2dView.Invalidate(true);
 			}
@@ -237,7 +237,7 @@ namespace Csrs.Modeler.Sketcher
 			{
 				// No geometry to show, so any current selection is removed with the localized
 				// message.
-				m_pickAnalyser.RemoveSelection("", Language.GetString("M0007"));
+				m_pickAnalyser.RemoveSelection("", Csrs.Resources.Errors.ResourceManager.GetString("M0007"));
 			}
 
 			// The selection is only overridden for this redraw; the previous selection is restored
@@ -280,7 +280,7 @@ namespace Csrs.Modeler.Sketcher
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 				if (m_section != null)
 				{
-					m_section.m_CharacteristicLabelManager.LoadFromCharacteristicList();
+					m_section.ShowLabelsAllNodes();
 				}
 
 				// A measuring operation is running: the data table is shown again and its nodes
@@ -288,7 +288,7 @@ namespace Csrs.Modeler.Sketcher
 				if (m_CurrentDimOperation != null)
 				{
 					DimensionActionEventArgs args = new DimensionActionEventArgs();
-					args.DimType = DimensionType.InsertRectDataTable;
+					args.DimentionMode = DimensionType.InsertRectDataTable;
 					eventAggregator.GetEvent<DimensionActionEvent>().Publish(args);
 					EventHelper.ShowDataTableHelper.Invoke(true);
 					ClearDimensionSelection();
@@ -296,7 +296,7 @@ namespace Csrs.Modeler.Sketcher
 					DimensionOperationRemoveAll.RemoveAll(m_CurrentDimOperation);
 					// With a sub action still active the view only repaints and the handler stops
 					// here.
-					if (m_modeler2dView.CurrentSubAction != null)
+					if (m_modeler2dView.ActionMode != actionType.None)
 					{
 						m_modeler2dView.Invalidate();
 						return;
@@ -349,7 +349,7 @@ namespace Csrs.Modeler.Sketcher
 		/// </summary>
 		public void ClearDimensionSelection()
 		{
-			DimensionCommunicator dimSection = Launcher.ClearProperyDataManageReference();
+			DimensionCommunicator dimSection = DimensionCommunicator.GetInstance();
 			if (dimSection != null)
 			{
 				// Find returns a default pair when no "Dimension" callback exists, so its Value is
@@ -367,7 +367,7 @@ namespace Csrs.Modeler.Sketcher
 		/// </summary>
 		private void ClearZoomOptionsSection()
 		{
-			DimensionCommunicator dimSection = Launcher.ClearProperyDataManageReference();
+			DimensionCommunicator dimSection = DimensionCommunicator.GetInstance();
 			if (dimSection != null)
 			{
 				// As with "Dimension", a missing "Zoom" entry gives a null Value and is skipped.
@@ -463,7 +463,7 @@ namespace Csrs.Modeler.Sketcher
 				m_NavMinCnt= 1;
 				var navPaneEvent = eventAggregator.GetEvent<NavPaneEvent>();         //Driving Event to Navigation pane
 				var navArg = new NavEventArg();
-				navArg.IsMinimized = true;
+				navArg.IsNavMinimized = true;
 				navPaneEvent.Publish(navArg);
 			}
 			if(_isshear)
@@ -497,7 +497,7 @@ namespace Csrs.Modeler.Sketcher
 				if (DimensionOperationRemoveAll.GetNodeSelectionCount(m_CurrentDimOperation) == 0)
 				{
 					DimensionActionEventArgs args = new DimensionActionEventArgs();
-					args.DimType = DimensionType.InsertRectDataTable;
+					args.DimentionMode = DimensionType.InsertRectDataTable;
 					eventAggregator.GetEvent<DimensionActionEvent>().Publish(args);
 					m_modeler2dView.ActionMode = actionType.SelectByPick;
 					EventHelper.ShowDataTableHelper.Invoke(true);
