@@ -32,17 +32,22 @@ namespace Csrs.Tests.Modeler
                 System.IO.File.Copy(cursor, System.IO.Path.Combine(to, System.IO.Path.GetFileName(cursor)), true);
         }
 
+        /// <summary>The project root and the dialog service the sketcher resolves.</summary>
+        internal static void RegisterServices()
+        {
+            var container = CommonSetup.Container();
+            container.RegisterInstance(typeof(Root), "Root", new Root());
+            if (!container.IsRegistered<IDialogService>())
+                container.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new Unity.Lifetime.ContainerControlledLifetimeManager());
+        }
+
         /// <summary>
         /// An L-shaped plate: bottom from the centreline out to Y 8000, then up the side to Z 6000,
         /// one strake over both legs, a stiffener on the bottom and an end-point position on each leg.
         /// </summary>
         internal static SectionModel LSection()
         {
-            var container = CommonSetup.Container();
-            container.RegisterInstance(typeof(Root), "Root", new Root());
-            if (!container.IsRegistered<IDialogService>())
-                container.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new Unity.Lifetime.ContainerControlledLifetimeManager());
-
+            RegisterServices();
             var section = new SectionModel();
             section.SectionID.Value = 7;
             section.GlobalNodeList = new List<Node> { Node(1, 0, 0), Node(2, 8000, 0), Node(3, 8000, 6000) };

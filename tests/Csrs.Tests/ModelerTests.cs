@@ -1,5 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
+using SectionModel = Csrs.DataModel.Entities.SectionModel;
+using StrakeModel = Csrs.DataModel.Entities.StrakeModel;
+using Csrs.Modeler;
+using Csrs.Modeler.Sketcher;
 using Csrs.StiffenerLibrary;
 using Csrs.Modeler.ResourcesModule;
 using Csrs.Modeler.Interfaces.Transverse;
@@ -15,6 +20,7 @@ namespace Csrs.Tests.Modeler
     /// Resource drawings (M4): the stiffener profile and bracket drawings built for the resource
     /// library view.
     /// </summary>
+    [Collection("Common")]
     public class ModelerTests
     {
         private static Brackets NewBracket(double bendRadius)
@@ -119,6 +125,104 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(100, seam.StartPt.Y, 6);
             Assert.Equal(50, seam.StartPt.Z, 6);
             Assert.Equal(1000, seam.EndPoint.Y, 6);
+        }
+        /// <summary>
+        /// The cross-section viewport as its view sets it up, without the WPF layout (Mono has
+        /// none): its Eyeshot view, pick manager and section list, and the layers it makes on load.
+        /// </summary>
+        private static TwoDimModelerViewport Viewport()
+        {
+            ModelerSectionTests.PlaceCursors();
+            ModelerSectionTests.RegisterServices();
+            var viewport = (TwoDimModelerViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TwoDimModelerViewport));
+            var view = (Modeler2DView)new ModelerViewFactory().Create2DView(EViews.TwoDimensionalModelerView);
+            view.Entities.Clear();
+            view.Layers.Clear();
+            void Set(string field, object value) =>
+                typeof(TwoDimModelerViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            Set("m_modeler2dView", view);
+            Set("m_pickAnalyser", new PickManager(view));
+            Set("m_sectionList", new Dictionary<int, SectionGeometry>());
+            typeof(TwoDimModelerViewport).GetMethod("InitLayers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(viewport, null);
+            return viewport;
+        }
+
+        [Fact]
+        public void CrossSectionViewport_SketchesAnLPlateAndLaysAndTakesOffStrakes()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var strakeModel = new StrakeModel();
+            strakeModel.StrakeID.Value = 4;
+            strakeModel.MemberType.Value = StrakeTypes.Bottom;
+            var upper = new StrakeModel();
+            upper.StrakeID.Value = 5;
+            upper.MemberType.Value = StrakeTypes.SideShell;
+            var section = new SectionModel();
+            section.SectionID.Value = 7;
+            section.StrakeList = new List<StrakeModel> { strakeModel, upper };
+            section.GeometryList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.GeometryModel>();
+            sketcher.SelectedSection = section;
+
+            // An L: bottom out to Y 8000, side up to Z 6000, drawn node by node as one geometry.
+            sketcher.InitSketcher(20000, 10000);
+            sketcher.CreateSection(7);
+            sketcher.CreateNode(1, new double[] { 0, 0, 0 });
+            sketcher.CreateNode(2, new double[] { 0, 8000, 0 });
+            sketcher.CreateNode(3, new double[] { 0, 8000, 6000 });
+            sketcher.AddGeometry(1, null, false);
+            sketcher.CreateLineByNode(1, 2, 11);
+            sketcher.CreateLineByNode(2, 3, 12);
+            var sketch = SectionGeometry.CurrentLayout;
+            ModelGeometry plate = sketch.m_geomList[1];
+            Assert.Equal(2, plate.CurveList.Count);
+            Assert.Equal(14000, ((IKernel)viewport).GetGeometryLength(1), 3);
+
+            // A strake laid from the corner up the side takes the member type the section gives it.
+            var start = new double[] { 0, 8000, 0 };
+            sketcher.CreateStrake(1, 4, start, new double[] { 0, 8000, 2500 }, EnumInputMethod.Girth);
+            LongStrake strake = Assert.Single(sketch.LongStrakeList[1]);
+            Assert.Equal(StrakeTypes.Bottom, strake.StrakeType);
+            Assert.Equal(8000, strake.StartPoint.Y, 6);
+            Assert.Equal(2500, strake.EndPoint.Z, 6);
+            Assert.Contains(strake, sketch.m_viewPort.Entities);
+
+            // A second strake above it; taking the first off moves the second down to the corner.
+            sketcher.CreateStrake(1, 5, new double[] { 0, 8000, 2500 }, new double[] { 0, 8000, 6000 }, EnumInputMethod.Girth);
+            sketcher.RemoveStrake(1, 4, false);
+            LongStrake rest = Assert.Single(sketch.LongStrakeList[1]);
+            Assert.Equal(5, rest.StrakeId);
+            Assert.Equal(0, rest.StartPoint.Z, 6);
+            Assert.DoesNotContain(strake, sketch.m_viewPort.Entities);
+        }
+        [Fact]
+        public void CrossSectionViewport_PlotsTheShearFlowOfAnEndPointPositionOnItsPlate()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.LSection();
+            Assert.True(sketcher.LoadSection(section));
+
+            // Along end-point position 1 (the bottom from Y 0 to 4 m) the flow grows from 0.2 to 0.4.
+            var flow = new Csrs.DataModel.Entities.ShearInformation();
+            flow.EPPID.Value = 1;
+            flow.StartY.Value = 0; flow.StartZ.Value = 0;
+            flow.EndY.Value = 4; flow.EndZ.Value = 0;
+            flow.StartShear.Value = 0.2; flow.EndShear.Value = 0.4;
+            var results = new Csrs.DataModel.Entities.HullGirderResultsModel();
+            results.ShearForceBendingMomentResult[ShearDistributionType.PositiveShear] =
+                new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.ShearInformation> { flow };
+            sketcher.DrawShearGraphics(results, 100, true);
+
+            // One shape on the shear layer, keyed by the position: the plate from 0 to 4000 and the
+            // flow drawn square to it, 50 times the flow (10 at the start, 20 at the end).
+            var view = SectionGeometry.CurrentLayout.m_viewPort;
+            int shearLayer = view.Layers.IndexOf("Shear");
+            var shape = Assert.Single(view.Entities, e => e.LayerIndex == shearLayer);
+            var corners = Assert.IsType<KeyValuePair<int, List<Point3D>>>(shape.EntityData);
+            Assert.Equal(1, corners.Key);
+            Assert.Equal(new[] { 0, 4000.0, 4000, 0 }, corners.Value.Select(p => System.Math.Round(p.Y, 6)));
+            Assert.Equal(new[] { 0, 0, 20.0, 10 }, corners.Value.Select(p => System.Math.Round(System.Math.Abs(p.Z), 6)));
         }
     }
 }

@@ -117,9 +117,9 @@ namespace Csrs.Modeler
             // The assignment happens before the type check, so a non-ModelGeometry argument still
             // clears m_selGeometry while the old colours stay unchanged.
             if ((m_selGeometry = selGeometry as ModelGeometry) == null) { return; }
-            // The previous geometry is deselected and its colour reset before the new model index
+            // The previous geometry (when there is one) is deselected and its colour reset before the new model index
             // and section are highlighted.
-            SetSelectEntities(new List<Entity>() { oldGeometry }, false);
+            SetSelectEntities(oldGeometry == null ? null : new List<Entity>() { oldGeometry }, false);
             SetSelectedColor(m_selectedGeometry, false);
 
             SetSelectedColor(m_selectedGeometry = m_selGeometry.GeometryID);

@@ -27,11 +27,13 @@ namespace Csrs.Modeler.Sketcher
 
         EConnectionType ISketcher.eConnection { get; set; }
 
-        /// <summary>A new empty section is sketched in the view and becomes the current one.</summary>
+        /// <summary>A new empty section is sketched in the view and becomes the current one (drawing the selected section of the model when it has the id).</summary>
         void ISketcher.CreateSection(int SectionID)
         {
             m_modeler2dView.InitSketcher();
             m_section = m_modeler2dView.LoadSketch();
+            if (SelectedSection?.SectionID.Value == SectionID)
+                m_section.m_sectionDataModel = SelectedSection;
             m_sectionList[SectionID] = m_section;
             m_selSection = m_section;
             if (m_pickAnalyser != null)
