@@ -224,5 +224,50 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(new[] { 0, 4000.0, 4000, 0 }, corners.Value.Select(p => System.Math.Round(p.Y, 6)));
             Assert.Equal(new[] { 0, 0, 20.0, 10 }, corners.Value.Select(p => System.Math.Round(System.Math.Abs(p.Z), 6)));
         }
+        [Fact]
+        public void TransverseOffsetLine_TakesTheDistanceAndSideOfTheSecondClickFromThePickedLine()
+        {
+            ModelerSectionTests.PlaceCursors();
+            ModelerSectionTests.RegisterServices();
+            var view = new Csrs.Modeler.Views.TxModeler2DView();
+            var upright = new TxLine(new Point3D(0, 0, 0), new Point3D(0, 0, 1000));
+            view.Entities.Add(upright);
+            var controller = new RecordingController();
+            Unity.UnityContainerExtensions.RegisterInstance<ITxController>(Csrs.Tests.Common.CommonSetup.Container(), "TxController", controller);
+            var manager = new Csrs.Modeler.Event.TxPickManager(view);
+            System.Drawing.Point Screen(double y, double z)
+            {
+                var p = view.WorldToScreen(new Point3D(0, y, z));
+                return new System.Drawing.Point((int)System.Math.Round(p.X), view.Height - (int)System.Math.Round(p.Y));
+            }
+            void Click(System.Drawing.Point at) =>
+                manager.sketcher_MouseClick(new Csrs.Modeler.Event.MouseClickEventArgs(System.Windows.Forms.MouseButtons.Left, 1, at.X, at.Y, 0));
+
+            // The line is picked, then a click 200 to its negative side (Y) gives the offset.
+            manager.SetCommand("OffsetLine");
+            Click(Screen(0, 500));
+            Assert.Empty(controller.Commands);
+            Click(Screen(-200, 500));
+
+            // The controller, which makes the offset line, gets the line, the distance and the side.
+            var offset = Assert.IsType<Csrs.Modeler.Event.Operations.OffsetLineOperationEventArgs>(Assert.Single(controller.Commands));
+            Assert.Same(upright, offset.OriginalLine);
+            Assert.Equal(200, offset.Offset, 0);
+            Assert.True(offset.Direction);
+        }
+
+        /// <summary>Records the commands the selection manager hands to the transverse controller.</summary>
+        private class RecordingController : ITxController
+        {
+            public List<Csrs.Modeler.Event.Operations.BaseOperationEventArgs> Commands { get; } = new List<Csrs.Modeler.Event.Operations.BaseOperationEventArgs>();
+            public int SectionID { get; set; }
+            public int StructureID { get; set; }
+            public int? ParentStructureID { get; set; }
+            public bool ExecuteCommand(Csrs.Modeler.Event.Operations.BaseOperationEventArgs commandArgs)
+            {
+                Commands.Add(commandArgs);
+                return true;
+            }
+        }
     }
 }

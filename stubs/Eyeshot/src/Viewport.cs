@@ -275,6 +275,7 @@ namespace devDept.Eyeshot
 
         /// <summary>Removes the selected entities.</summary>
         public void DeleteSelected() => RemoveAll(e => e.Selected);
+        public void ClearSelection() => ForEach(e => e.Selected = false);
 
         /// <summary>Adds the entity on the layer at the index.</summary>
         public void Add(Entity entity, int layerIndex)

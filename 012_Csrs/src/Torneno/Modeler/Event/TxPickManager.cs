@@ -49,16 +49,16 @@ namespace Csrs.Modeler.Event
         /// </summary>
         readonly Dictionary<string, OperationCreator> m_operationsDecisionTable = new Dictionary<string, OperationCreator>()
         {
-            { "ManualSelect", viewPort => new ManualSelectOperations(viewPort) },
-            { "RadialSelect", viewPort => new RadialSelectOperations(viewPort) },
+            { "ManualSelect", viewPort => new ManualSelectOperation(viewPort) },
+            { "RadialSelect", viewPort => new RadialPickOperation(viewPort) },
             { "Arc", viewPort => null },
-            { "Fillet", viewPort=> new FilletCornerOperations(viewPort) },
+            { "Fillet", viewPort=> new FilleteOperation(viewPort) },
             { "Line", viewPort => null },
-            { "OffsetLine", viewPort => new OffsetLineOperations(viewPort) },
-            { "TrippingBracket",  viewPort => new TrippingBracketOperations(viewPort) },
-            { "SeamLine" , viewPort => new SeamLineOperations(viewPort) },
-            { "StiffenerLine"  , viewPort => new StiffenerLineOperations(viewPort) },
-            { "ModifySeam" , viewPort => new ModifySeamOperations(viewPort) },
+            { "OffsetLine", viewPort => new OffsetLineOperation(viewPort) },
+            { "TrippingBracket",  viewPort => new TrippingBracketOperation(viewPort) },
+            { "SeamLine" , viewPort => new SeamCreationOperation(viewPort) },
+            { "StiffenerLine"  , viewPort => new StiffenerCreationOperation(viewPort) },
+            { "ModifySeam" , viewPort => new ModifySeamOperation(viewPort) },
         };
 
         readonly ContextMenuStrip m_contextMenu = new ContextMenuStrip();
@@ -224,7 +224,7 @@ namespace Csrs.Modeler.Event
         {
             try
             {
-                ExecuteCommand(e.OperationArgs);
+                ExecuteCommand(e.EventArgs);
             }
             catch (System.Exception ex)
             {
@@ -499,10 +499,10 @@ namespace Csrs.Modeler.Event
             switch (m_selectedMode)
             {
                 case "LocationTab":
-                    entityId = (entity as ITxStiffenerProperty).LocationID;
+                    entityId = (entity as ITxStiffenerProperty).StiffenerID;
                     break;
                 case "StiffenerPropertyTab":
-                    entityId = (entity as ITxStiffenerProperty).PropertyID;
+                    entityId = (entity as ITxStiffenerProperty).StiffenerGroupID;
                     break;
             }
             return entityId;
@@ -537,7 +537,7 @@ namespace Csrs.Modeler.Event
         private void ExecuteCommand(Csrs.Modeler.Event.Operations.BaseOperationEventArgs selEventArgs)
         {
             InitializeController();
-            m_controller.UpdateEntityState(selEventArgs);
+            m_controller.ExecuteCommand(selEventArgs);
         }
 
         private void ProcessSeamSelection(ITxSeamLine seamLine)

@@ -17,6 +17,9 @@ namespace Csrs.Modeler.Event.Operations
 
         /// <summary>An operation completes with its event data (what the operations return from GetCompletedEventArgs).</summary>
         public static implicit operator CompletedEventArgs(BaseOperationEventArgs args) => args == null ? null : new CompletedEventArgs(args);
+        // Members the modeler reads.
+        /// <summary>The operation these arguments end is complete (a deletion is, when it is sent).</summary>
+        public bool IsOperationCompleted { get; set; }
     }
 
     /// <summary>
