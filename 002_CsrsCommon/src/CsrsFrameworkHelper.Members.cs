@@ -7,6 +7,14 @@ namespace Csrs.Common
     public partial class CsrsFrameworkHelper
     {
         /// <summary>
+        /// The number without the noise of binary floating point (48.180000000000014 gives 48.18).
+        /// </summary>
+        public static double CleanFloatingNumber(double value)
+        {
+            return Math.Round(value, 10);
+        }
+
+        /// <summary>
         /// The application's container (same as UnityContainer).
         /// </summary>
         public static IUnityContainer Container

@@ -109,6 +109,31 @@ namespace Csrs.Tests
             Assert.True(hatch.ValidateData("ModelName", null));
             Assert.DoesNotContain(hatch.GetValidationErrors(), e => e.Key == "ModelName");
         }
+
+        [Fact]
+        public void TankReferencePoint_OutsideTheDetectionGridGivesItsMessageAndClearsOnceMended()
+        {
+            Root root = RegisterRoot();
+            root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+            foreach (double x in new[] { 10.0, 20.0, 30.0 })
+            {
+                var frame = new FrameLocation();
+                frame.DistanceFromAP.Value = x;
+                root.FrameTableModel.FLCollection.Add(frame);
+            }
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 40;
+            var point = new TDReferenceGridEntity { CompartmentName = "WBT1", SpaceId = 2 };
+            point.RefX.Value = 35;
+            point.RefY.Value = 5;
+            point.RefZ.Value = 1;
+
+            Assert.False(point.ValidateData("RefX", null));
+            Assert.Equal("For Tank: WBT1 and Space 2, The Value of RefX should be between Xmin and Xmax", point.GetValidationErrors().Single(e => e.Key == "RefX").ErrorMessage);
+
+            point.RefX.Value = 25;
+            Assert.True(point.ValidateData());
+            Assert.Empty(point.GetValidationErrors());
+        }
     }
 
     /// <summary>

@@ -360,6 +360,14 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// Names the properties whose rules ValidateData() checks (see RegisterValidatableList).
+        /// </summary>
+        protected void AddRules(params string[] propertyNames)
+        {
+            RegisterValidatableList(propertyNames);
+        }
+
+        /// <summary>
         /// Makes the named properties one group: a change of any of them validates the others again.
         /// </summary>
         protected void AddGroupOfDependents(string[] propertyNames)

@@ -29,6 +29,17 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The tanking study of the project (its tank detection, step and barge).
+        /// </summary>
+        [JsonIgnore]
+        public Csrs.DataModelEntities.Model.Stage2Model.TankingStudy CurrentTankingStudy
+        {
+            get { return m_currentTankingStudy ?? (m_currentTankingStudy = new Csrs.DataModelEntities.Model.Stage2Model.TankingStudy(this)); }
+        }
+
+        private Csrs.DataModelEntities.Model.Stage2Model.TankingStudy m_currentTankingStudy;
+
+        /// <summary>
         /// The model of type T that the root holds (the first of its properties of that type), or
         /// null when it holds none.
         /// </summary>

@@ -15,6 +15,12 @@ namespace Csrs.DataModel.Entities
     {
         public int TankID { get; set; }
 
+        /// <summary>The tank's id as a key part (its reference points' keys start with it).</summary>
+        public string UID
+        {
+            get { return TankID.ToString(); }
+        }
+
         /// <summary>The volume values kept as the tank's defaults (the first calculated ones).</summary>
         public DataAttribute<double?> SetVFull { get; set; } = new DataAttribute<double?>();
         public DataAttribute<double?> SetVHC { get; set; } = new DataAttribute<double?>();

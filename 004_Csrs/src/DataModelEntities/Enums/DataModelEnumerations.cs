@@ -502,7 +502,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // A tank fatigue model (its group tree holds the fatigue folders only).
         TankFatigue,
         // A portion of the ship (the strength fine-mesh screening lists fewer details for it).
-        PORTION
+        PORTION,
+        // A study case of a tanking study (its reference points are not checked against the grid).
+        StudyCase
     }
 }
 

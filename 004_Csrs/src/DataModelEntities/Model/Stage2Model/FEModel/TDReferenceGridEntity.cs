@@ -15,20 +15,20 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         private string m_CompartmentName;
         private int m_iCompID;
         private int m_SpaceId;
-        private DataAttribute<double?> m_RefX;
+        private DataAttribute<double?> m_RefX = new DataAttribute<double?>(default(double?), "RefX", null);
         /// <summary>
         /// Property for RefY.
         /// </summary>
-        private DataAttribute<double?> m_RefY;
+        private DataAttribute<double?> m_RefY = new DataAttribute<double?>(default(double?), "RefY", null);
         /// <summary>
         /// Property RefZ
         /// </summary>
-        private DataAttribute<double?> m_RefZ;
-        private DataAttribute<int> m_NoOfBoundaryElements;
-        private DataAttribute<double> m_Vmin;
-        private DataAttribute<double> m_Vmax;
-        private DataAttribute<double> m_Tmin;
-        private DataAttribute<double> m_Tmax;
+        private DataAttribute<double?> m_RefZ = new DataAttribute<double?>(default(double?), "RefZ", null);
+        private DataAttribute<int> m_NoOfBoundaryElements = new DataAttribute<int>(default(int), "NoOfBoundaryElements", null);
+        private DataAttribute<double> m_Vmin = new DataAttribute<double>(default(double), "Vmin", null);
+        private DataAttribute<double> m_Vmax = new DataAttribute<double>(default(double), "Vmax", null);
+        private DataAttribute<double> m_Tmin = new DataAttribute<double>(default(double), "Tmin", null);
+        private DataAttribute<double> m_Tmax = new DataAttribute<double>(default(double), "Tmax", null);
 
         /// <summary>
         /// Constructor.
@@ -223,7 +223,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             string modelBaseKey = key + this.CompartmentName + this.SpaceId.ToString() + (Stage2DataCache.CurrentTankingStudy.TankingStudyInput.StepNo).ToString() + (Stage2DataCache.CurrentTankingStudy.Version).ToString();
             // Study-case models skip all three coordinate checks and go straight to the base
             // validation.
-            if ((Stage2DataCache.CurrentTankingStudy.TankingStudyInput.TStudyType) != ModelType.StudyCase)
+            if ((Stage2DataCache.CurrentTankingStudy.TankingStudyInput.TStudyType) != Csrs.Common.CommonEntities.Enumeration.ModelType.StudyCase)
             {
                 if (string.Compare(key, RefX.DisplayName) == 0)
                 {
