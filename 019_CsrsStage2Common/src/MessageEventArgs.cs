@@ -22,6 +22,8 @@ namespace Csrs.Stage2.Common
         #region Properties
 
         public string Message { get; private set; }
+
+        public string MessageText => Message;
         // implemented to add reply ability after event has raised
         public string Reply { get; set; }
 

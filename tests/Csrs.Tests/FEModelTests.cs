@@ -455,6 +455,51 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TransverseSection_ANamedShapeWithItsPointsAndReferenceFrameIsKeptAndPatranSetAtTheFrame()
+        {
+            InProject("dts", (container, socket, dialogs, folder) =>
+            {
+                IUnityContainer application = CommonSetup.Container();
+                ActivatedModel(application, "Hold").ModelId.Value = 1;
+                Root root = application.Resolve<Root>("Root");
+                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+                foreach (int number in new[] { 10, 20, 30 })
+                {
+                    var frame = new FrameLocation();
+                    frame.FrameNumber.Value = number;
+                    frame.DistanceFromAP.Value = number * 0.8;
+                    root.FrameTableModel.FLCollection.Add(frame);
+                }
+                container.RegisterType<IViewModel, DefineTransSectionViewModel>("DefineTransSectionViewModel");
+                var screen = (DefineTransSectionViewModel)container.Resolve<IViewModel>("DefineTransSectionViewModel");
+
+                // The screen opens on the project's shapes with an entry row; the row is chosen and named.
+                screen.SelectedShapeIndex = 0;
+                ShapeDefinition shape = screen.SelectedShape;
+                shape.ShapeName.Value = "Web frame 20";
+                // Reset clears the entry row; three points added, the last one edited in the grid.
+                screen.ResetCommand_object.Execute();
+                for (int i = 0; i < 3; i++)
+                    screen.AddShellCommand.Execute();
+                shape.YZPoints[2].Z.Value = 0;
+                screen.SelectedYZPointIndex = 2;
+                screen.ShapePointValueChanges.Execute(new Csrs.Common.CsrsCellValueChangedArgs(shape.YZPoints[2], 2, 2, "Z", "Z", 40.0, 0.0));
+                // The reference frame typed and entered, then the screen closed.
+                shape.RefFrameNumber.Value = 20;
+                screen.RFNChangedOnKeyPressCommand.Execute(null);
+                screen.ClosingCommand.Execute();
+
+                ShapeDefinition kept = root.ShapeDefinitionModel.ShapeDefinitions.Single();
+                Assert.Equal("Web frame 20", kept.ShapeName.Value);
+                Assert.Equal(new double?[] { 0, 0, 10, 20, 20, 0 }, kept.YZPoints.SelectMany(p => new[] { p.Y.Value, p.Z.Value }));
+                Assert.Equal(200, kept.Area, 6);
+                Assert.Equal(1, kept.ID);
+                Assert.Equal(20, kept.RefFrameNumber.Value);
+                Assert.Equal(new[] { "csrs_shape.set_xloc|16", "csrs_shape.close|" }, FEScreens.PatranReceived("csrs_shape.set_xloc|16", 2));
+            });
+        }
+
+        [Fact]
         public void LocalModelLoads_ListTheActivatedModelsCasesOfItsAnalysis()
         {
             var container = CommonSetup.Container();

@@ -96,6 +96,11 @@ namespace System.Windows.Controls
     {
     }
 
+    /// <summary>The selection event a view model's command takes; no selection is made in the tests.</summary>
+    public class SelectionChangedEventArgs : EventArgs
+    {
+    }
+
     /// <summary>Bases of the navigation pane items and ribbon tabs the modules register; none is made in the tests.</summary>
     public class TabItem : ContentControl
     {

@@ -262,6 +262,8 @@ namespace Csrs.Common.Base
             get { return PrevValue; }
         }
 
+        public T PreviousData => PrevValue;
+
         /// <summary>
         /// The attribute stands for its value in expressions.
         /// </summary>

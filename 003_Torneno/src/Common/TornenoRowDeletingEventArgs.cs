@@ -43,6 +43,10 @@ namespace Csrs.Common
     public int Index { get { return this.m_index; } }
     public IList DataSourceColl { get { return this.m_dataSourceColl; } }
     public IList SelectedRecords { get { return this.m_selectedRecords; } }
+    // Other names: Cancel refuses the delete, Rows the rows deleted; whether the grid asks first.
+    public bool Cancel { get { return !this.m_canDelete; } set { this.m_canDelete = !value; } }
+    public IList Rows { get { return this.m_selectedRecords; } set { this.m_selectedRecords = value; } }
+    public bool DisplayPromptMessage { get; set; }
     #endregion
   }
 }

@@ -46,6 +46,10 @@ namespace Csrs.Common
     public int Index { get { return this.m_index; } internal set { this.m_index = value; } }
     public IList DataSourceColl { get { return this.m_dataSourceColl; } }
     public EnumInsert InsertType { get { return this.m_insertType; } }
+    // Other names: Cancel refuses the insert, InsertIndex and GridInsertMode the row and kind.
+    public bool Cancel { get { return !this.m_canInsert; } set { this.m_canInsert = !value; } }
+    public int InsertIndex { get { return this.m_index; } }
+    public EnumInsert GridInsertMode { get { return this.m_insertType; } }
     #endregion
   }
 }

@@ -160,6 +160,14 @@ namespace Csrs.DataModel.Entities
         #endregion
 
 
+        /// <summary>Other names of the frame number and of its x location (distance from AP).</summary>
+        [JsonIgnore]
+        public int FrameNo => FrameNumber.Value;
+        [JsonIgnore]
+        public double XLocation => DistanceFromAP.Value;
+        [JsonIgnore]
+        public double LocationX => DistanceFromAP.Value;
+
         /// <summary>The bulkhead at this frame, where a compartment region ends; None for other frames.</summary>
         public BHDType BhdType { get; set; }
 

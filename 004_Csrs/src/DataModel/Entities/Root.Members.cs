@@ -39,6 +39,12 @@ namespace Csrs.DataModel.Entities
 
         private Csrs.DataModelEntities.Model.Stage2Model.TankingStudy m_currentTankingStudy;
 
+        /// <summary>Other names of the frame table's locations and of the shape definitions.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameTableModelData => FrameLocations;
+        [JsonIgnore]
+        public ShapeDefinitionModel ShapeDefinitionEditor => ShapeDefinitionModel;
+
         /// <summary>
         /// The model of type T that the root holds (the first of its properties of that type), or
         /// null when it holds none.

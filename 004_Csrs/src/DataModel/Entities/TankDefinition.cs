@@ -15,6 +15,11 @@ namespace Csrs.DataModel.Entities
     {
         public int TankID { get; set; }
 
+        /// <summary>The transverse sections of the tank (TankData is its other name).</summary>
+        public List<DTSTankData> DTSTankDataList { get; set; } = new List<DTSTankData>();
+        [Newtonsoft.Json.JsonIgnore]
+        public List<DTSTankData> TankData => DTSTankDataList;
+
         /// <summary>The tank's id as a key part (its reference points' keys start with it).</summary>
         public string UID
         {

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
 
 namespace Csrs.DataModel.Entities
@@ -46,6 +47,11 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The transverse sections of the tanks, per FE model id.
+        /// </summary>
+        public Dictionary<int, DTSTankDataCollection> DTSTankData { get; set; } = new Dictionary<int, DTSTankDataCollection>();
+
+        /// <summary>
         /// The settings of the detection (the stations it runs between).
         /// </summary>
         public TankDetectionModelSettings TDSetting { get; set; } = new TankDetectionModelSettings();
@@ -68,6 +74,29 @@ namespace Csrs.DataModel.Entities
             }
             return grid;
         }
+    }
+
+    /// <summary>
+    /// The transverse sections of the tanks of an FE model (Tanks) and the model they lie in (Material).
+    /// </summary>
+    [Serializable]
+    public class DTSTankDataCollection : ObservableCollectionExtention<DTSTankData>
+    {
+        [Newtonsoft.Json.JsonIgnore]
+        public DTSTankDataCollection Tanks => this;
+
+        public DTSMaterial Material { get; set; } = new DTSMaterial();
+    }
+
+    /// <summary>
+    /// The FE model the tanks' sections lie in: its file and its length (the span of the frames).
+    /// </summary>
+    [Serializable]
+    public class DTSMaterial
+    {
+        public string FileName { get; set; }
+
+        public double Length { get; set; }
     }
 
     /// <summary>

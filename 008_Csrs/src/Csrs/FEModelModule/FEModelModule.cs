@@ -121,8 +121,8 @@ namespace Csrs.FEModelModule
             RegionManager.RegisterViewWithRegion("ModelTreeRegion", typeof(ModelTreeView));
 
 
-            // The tank detection and transverse section screens are out of the build (see the csproj); their
-            // registrations wait behind TANK_DETECTION, which nothing defines until they build.
+            // The tank detection screens are out of the build (see the csproj); their registrations wait
+            // behind TANK_DETECTION, which nothing defines until they build.
 #if TANK_DETECTION
             //TankDetectionShellView register type
 
@@ -136,13 +136,11 @@ namespace Csrs.FEModelModule
 
             Container.RegisterType<IViewModel, TankVolumeViewViewModel>("TankVolumeViewViewModel");
 
-#if TANK_DETECTION
             //DefineTransSectionView
 
             Container.RegisterType<object, DefineTransSectionView>("DefineTransSectionView");
 
             Container.RegisterType<IViewModel, DefineTransSectionViewModel>("DefineTransSectionViewModel");
-#endif
 
             // The FE model and local model navigation entries both use FEModelNavigationViewModel
             // under different names. Each name therefore gets its own singleton, not a shared one.

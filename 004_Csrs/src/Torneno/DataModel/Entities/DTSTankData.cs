@@ -500,6 +500,34 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public bool LastCheckPassed { get; set; }
 
+        /// <summary>Other names of the start and end shapes (the transverse section screen's).</summary>
+        [JsonIgnore]
+        public ShapeDefinition StartShape => ShapeS;
+        [JsonIgnore]
+        public ShapeDefinition EndShape => ShapeE;
+        [JsonIgnore]
+        public ShapeDefinition FirstShape => ShapeS;
+        [JsonIgnore]
+        public ShapeDefinition SecondShape => ShapeE;
+        [JsonIgnore]
+        public Guid ID { get => DTSID.Value; set => DTSID.Value = value; }
+
+        /// <summary>
+        /// What linking a tank to the FE model sets (the transverse section screen): its logical
+        /// component, the model file and length, its frame ranges, whether it is enabled and a
+        /// round (diameter) tank, its shape and the shell's, and its global Y and Z.
+        /// </summary>
+        public int? LogicalComponentID { get; set; }
+        public string FileName { get; set; }
+        public double MatLength { get; set; }
+        public List<RangeTuple> NodeIds { get; set; }
+        public bool IsEnabled { get; set; }
+        public bool IsDiameterTypeTank { get; set; }
+        public ShapeDefinition Shape { get; set; }
+        public ShapeDefinition ShellShape { get; set; }
+        public double? GlobalY { get; set; }
+        public double? GlobalZ { get; set; }
+
         /// <summary>
         /// A start or end shape was chosen: the fields that depend on the shape (the mirror flags
         /// and the X coordinates, grouped with "ShapeUniqueID") are told. Written from its callers.

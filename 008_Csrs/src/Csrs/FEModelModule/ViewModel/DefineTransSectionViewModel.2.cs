@@ -270,7 +270,7 @@ namespace Csrs.FEModelModule.ViewModel
                     // DeltaSpaceY. Every branch except the one where both are below that half
                     // picks the higher frame. Example: DeltaSpaceY 10 with frames at 2 and 4 gives
                     // the lower frame; frames at 4 and 6 give the higher frame.
-                    var differenceBetweenDelta = (double)m_fEModelModelData.AdjustedWireProperties.DeltaSpaceY;
+                    var differenceBetweenDelta = (double)SelectedMaterial.Length;
                     bool isLowerDeltaInRange = lowerLoc.XLocation < (differenceBetweenDelta / 2);
                     bool isHigherDeltaInRange = higherLoc.XLocation < (differenceBetweenDelta / 2);
                     if (isLowerDeltaInRange && isHigherDeltaInRange)
@@ -338,7 +338,7 @@ namespace Csrs.FEModelModule.ViewModel
                     }
                     else if (higherDelta == lowerDelta)
                     {
-                        var differenceBetweenDelta = (double)m_fEModelModelData.AdjustedWireProperties.DeltaSpaceY;
+                        var differenceBetweenDelta = (double)SelectedMaterial.Length;
                         bool isLowerDeltaInRange = lowerLoc.XLocation < (differenceBetweenDelta / 2);
                         bool isHigherDeltaInRange = higherLoc.XLocation < (differenceBetweenDelta / 2);
                         if (isLowerDeltaInRange && isHigherDeltaInRange)

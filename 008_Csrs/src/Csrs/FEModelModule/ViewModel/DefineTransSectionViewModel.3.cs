@@ -159,21 +159,21 @@ namespace Csrs.FEModelModule.ViewModel
             // Tank ids are collected for every first or second shape that matches by ShapeKey.Id;
             // only whether any were found is returned. A null shape is never reported as used.
             List<Guid> usingTankIds = new List<Guid>();
-            foreach (TankDefinition tank in TankDefinitionModel.Instance.TankDefinitions)
+            foreach (TankDefinition tank in TankDetectionModel.Instance.TankDefinitions)
             {
                 if (tank.TankData != null)
                 {
                     foreach (DTSTankData tankData in tank.TankData)
                     {
                         if (tankData.FirstShape != null && deletedShape != null
-                            && tankData.FirstShape.ShapeKey.Id == deletedShape.ShapeKey.Id)
+                            && tankData.FirstShape.ID == deletedShape.ID)
                         {
-                            usingTankIds.Add(tankData.TankKey.Id);
+                            usingTankIds.Add(tankData.DTSID.Value);
                         }
                         if (tankData.SecondShape != null && deletedShape != null
-                            && tankData.SecondShape.ShapeKey.Id == deletedShape.ShapeKey.Id)
+                            && tankData.SecondShape.ID == deletedShape.ID)
                         {
-                            usingTankIds.Add(tankData.TankKey.Id);
+                            usingTankIds.Add(tankData.DTSID.Value);
                         }
                     }
                 }
@@ -348,7 +348,7 @@ namespace Csrs.FEModelModule.ViewModel
                 ExecuteCommandName = string.Empty;
                 // Row selection is filled from the active row of the points grid; this needs
                 // PointsGridSelection.ActiveRow to be set.
-                if (!FillRowSelectedEvent(e, PointsGridSelection.ActiveRow.Record.Index))
+                if (!FillRowSelectedEvent(e, SelectedYZPointIndex))
                     return;
                 List<object> selectedrow = e.Rows as List<object>;
 

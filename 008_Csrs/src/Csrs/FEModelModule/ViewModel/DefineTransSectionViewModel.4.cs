@@ -93,7 +93,7 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     if (isSameShapeNameExists)
                     {
-                        m_dialogService.DialogResult("Shape Name", string.Format("A shape with the name {0} already exsist. Please enter a unique ShapeName", SelectedShapeName), MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
+                        m_dialogService.ShowMessage("Shape Name", string.Format("A shape with the name {0} already exsist. Please enter a unique ShapeName", SelectedShapeName), MessageBoxButton.OK, MessageBoxImage.Exclamation, null);
                         // A duplicate name is cleared, not reverted, so the user must type a
                         // unique name again.
                         _shape.ShapeName.SetData(string.Empty);
@@ -229,7 +229,7 @@ namespace Csrs.FEModelModule.ViewModel
                     if (m_previousRFN != -1)
                     {
                         SelectedShape.RefFrameNumber.Data = new int?(m_previousRFN);
-                        double frameLocation = FoundationModel.Load.FrameLocationsCollection.Where<FrameLocation>(item => item.FrmNumber.Data == m_previousRFN).First<FrameLocation>().FrmLocation.Data;
+                        double frameLocation = m_FEModelModelData.FrameTableModelData.Where<FrameLocation>(item => item.FrameNo == m_previousRFN).First<FrameLocation>().XLocation;
                         RefFrameNumber = m_previousRFN;
                         FrameLocation = frameLocation;
                     }
@@ -239,7 +239,7 @@ namespace Csrs.FEModelModule.ViewModel
                     // First() requires the shape's RefFrameNumber to exist in
                     // FrameLocationsCollection.
                     int refFrameNumber = SelectedShape.RefFrameNumber.Data.Value;
-                    double frameLocation = FoundationModel.Load.FrameLocationsCollection.Where<FrameLocation>(item => item.FrmNumber.Data == refFrameNumber).First<FrameLocation>().FrmLocation.Data;
+                    double frameLocation = m_FEModelModelData.FrameTableModelData.Where<FrameLocation>(item => item.FrameNo == refFrameNumber).First<FrameLocation>().XLocation;
                     RefFrameNumber = refFrameNumber;
                     FrameLocation = frameLocation;
                 }

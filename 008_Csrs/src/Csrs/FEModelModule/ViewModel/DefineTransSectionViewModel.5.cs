@@ -94,7 +94,7 @@ namespace Csrs.FEModelModule.ViewModel
                 IsPointGridActive = IsValidShape(ShapeData.ShapeDefinitions[SelectedShapeIndex]) && !IsReadOnly;
                 // Predefined shape types take no new points, though their points can still be
                 // deleted.
-                IsAddPointEnabled = IsPointGridActive && !SelectedShape.ShapeType.IsPredefined && !IsReadOnly;
+                IsAddPointEnabled = IsPointGridActive && !SelectedShape.IsPredefined && !IsReadOnly;
                 IsDeletePointEnabled = IsPointGridActive && !IsReadOnly;
                 RefreshCommands();
             }
@@ -140,7 +140,7 @@ namespace Csrs.FEModelModule.ViewModel
                 {
                     // Another shape row can't be added while any shape still has an empty name, so
                     // at most one unnamed row exists.
-                    canAdd = !ShapeData.ShapeDefinitions.Any(p => string.IsNullOrEmpty(p.ShapeDetail.Name));
+                    canAdd = !ShapeData.ShapeDefinitions.Any(p => string.IsNullOrEmpty(p.ShapeName));
                 }
             }
             return canAdd;
@@ -166,7 +166,7 @@ namespace Csrs.FEModelModule.ViewModel
 
             // A shape with a blank name is never checked against tanks, so deleting it goes
             // straight to the confirmation prompt.
-            if (!string.IsNullOrEmpty(shape.ShapeDetail.Name) && !string.IsNullOrWhiteSpace(shape.ShapeDetail.Name))
+            if (!string.IsNullOrEmpty(shape.ShapeName) && !string.IsNullOrWhiteSpace(shape.ShapeName))
             {
                 foreach (TankDefinition tank in tanks)
                 {
@@ -186,14 +186,14 @@ namespace Csrs.FEModelModule.ViewModel
                                         // A tank name is appended once per referencing data entry.
                                         // A tank whose start and end data both use the shape
                                         // appears more than once in the message.
-                                        referencedTankData.Add(tankData.TankData.UniqueId);
+                                        referencedTankData.Add(tankData.DTSID.Value);
                                         if (string.IsNullOrEmpty(tankNames))
                                         {
-                                            tankNames = tank.TankDetail.Designation.Name;
+                                            tankNames = tank.TankName;
                                         }
                                         else
                                         {
-                                            tankNames = tankNames + ", " + tank.TankDetail.Designation.Name;
+                                            tankNames = tankNames + ", " + tank.TankName;
                                         }
                                     }
                                 }

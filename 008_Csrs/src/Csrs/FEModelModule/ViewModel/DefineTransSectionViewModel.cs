@@ -32,8 +32,8 @@ namespace Csrs.FEModelModule.ViewModel
         /// <summary>
         /// Key built from the identifier and version of the active model.
         /// </summary>
-        private string modelBasedRemKey = string.Concat(Context.FrameWork.observableCollectionExtention.MetaDataCollection.GetModelMetaData(Context.ActiveModelId).MTM_IDEN.ToString(),
-                                                       Context.FrameWork.observableCollectionExtention.MetaDataCollection.GetModelMetaData(Context.ActiveModelId).MTM_COMP_VERS.ToString());
+        private string modelBasedRemKey = string.Concat(CaseData.GetCaseData.FEDataModel?.ModelId.Value.ToString(),
+                                                       CaseData.GetCaseData.FEDataModel?.ModelName.Value);
 
         /// <summary>
         /// Initializes a new instance of the DefineTransSectionViewModel class.
@@ -73,9 +73,9 @@ namespace Csrs.FEModelModule.ViewModel
             // The tank definition collection is keyed by the active model id. An empty collection
             // is stored when none exists yet, so after this block the entry for the active model
             // is not null.
-            if (Context.FrameWork.observableCollectionExtention.TankDefinitions.GetValue(Context.ActiveModelId) == null)
+            if (TankDataFe == null)
             {
-                Context.FrameWork.observableCollectionExtention.TankDefinitions.SetValue(Context.ActiveModelId, new ObservableCollectionExtention<DTSTankData>());
+                TankDetectionModel.Instance.DTSTankData[ActiveModelId] = new DTSTankDataCollection();
             }
 
             #endregion

@@ -78,7 +78,7 @@ namespace Csrs.FEModelModule.ViewModel
                 // nearest-frame search.
                 var flloc = 48.180000000000014;
                 //get the appropriate frame location
-                var fl = fDataModel.Frame_Locations;
+                var fl = m_FEModelModelData.FrameTableModelData;
                 minFL = fl.Where(x => x.LocationX == flloc).FirstOrDefault();
                 if (minFL == null)
                 {
@@ -113,7 +113,7 @@ namespace Csrs.FEModelModule.ViewModel
                 }
                 // minFL is non-null here in every path: an exact match, a strictly nearer side, or
                 // the tie branch, which always assigns.
-                SelectedShape.Material.GlobalStation = minFL.FrameNumber;
+                SelectedShape.RefFrameNumber.Data = minFL.FrameNumber;
             });
             AddTDCommand = new DelegateCommand(AddTDMethod, CanAddTDMethod);
             DeleteTDCommand = new DelegateCommand(DeleteTDMethod, CanDeleteTDMethod);
@@ -221,9 +221,9 @@ namespace Csrs.FEModelModule.ViewModel
 
         private void RFNChangedOnEnterMethod(object e)
         {
-            if (SelectedShape.Material.GlobalStation.HasValue)
+            if (SelectedShape.RefFrameNumber.Data.HasValue)
             {
-                int refFrame = SelectedShape.Material.GlobalStation.Value;
+                int refFrame = SelectedShape.RefFrameNumber.Data.Value;
                 // The reference frame must lie within the model's min and max frame numbers,
                 // inclusive. Otherwise the user is warned and nothing changes.
                 if (refFrame < m_MinFrame.FrameNumber || refFrame > m_MaxFrame.FrameNumber)
@@ -241,7 +241,7 @@ namespace Csrs.FEModelModule.ViewModel
                     // First() throws when the frame number is inside the bounds but has no
                     // Frame_Location. That exception is caught below and reported as an invalid
                     // frame number.
-                    double componentLocationX = fDataModel.Frame_Locations.First(f => f.FrameNumber == refFrame).LocationX;
+                    double componentLocationX = m_FEModelModelData.FrameTableModelData.First(f => f.FrameNumber == refFrame).LocationX;
                     ReferenceFrame = refFrame;
                     FrameLocX = componentLocationX;
                     // The order matters: ReferenceFrame and FrameLocX must be set before the
@@ -269,7 +269,7 @@ namespace Csrs.FEModelModule.ViewModel
         private bool CanPickNodes()
         {
             // Picking nodes needs both a selected shape and a station on its material.
-            return SelectedShape != null && SelectedShape.Material.GlobalStation.HasValue;
+            return SelectedShape != null && SelectedShape.RefFrameNumber.Data.HasValue;
         }
     }
 }
