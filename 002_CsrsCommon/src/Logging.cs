@@ -124,6 +124,27 @@ namespace Csrs.Common
     /// </summary>
     public static class LogService
     {
+        /// <summary>The tank detection's names: a message logged, a notice shown in the error list (and taken off), Patran's busy state ended.</summary>
+        public static void LogMessage(string message)
+        {
+            Log(message, EnumCategory.Info, EnumPriority.Low);
+        }
+
+        public static void OpenCloseNotificationWindow(Csrs.Common.Validation.CsrsValidationError notice)
+        {
+            Csrs.Common.Validation.ValidationManager.AddError(notice);
+        }
+
+        public static void ShowPatranErrorNotification(Csrs.Common.Validation.CsrsValidationError notice)
+        {
+            Csrs.Common.Validation.ValidationManager.AddError(notice);
+        }
+
+        public static void CloseBusyIndicator()
+        {
+            CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IProgressbar>("Progressbar")?.CloseProgressForPatran();
+        }
+
         public static void Log(string message, EnumCategory category, EnumPriority priority)
         {
             CsrsFrameworkHelper.Log(message, category, priority);

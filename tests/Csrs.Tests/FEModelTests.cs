@@ -500,6 +500,45 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TankDetection_TheModelsTanksAreListedAndTheSelectedOnesGroupsCheckedByPatran()
+        {
+            InProject("td", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                hold.IsActivated.Value = true;
+                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
+                // The model's tree: the two search groups and the compartment folders of its tanks.
+                var compartments = new FolderModel { Name = "Compartments" };
+                compartments.Items.Add(new GroupModel { Name = "Shell", FolderId = 1 });
+                compartments.Items.Add(new GroupModel { Name = "WBT1", FolderId = 5 });
+                hold.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel>
+                {
+                    new GroupModel { Name = "External Shell", ID = 901 }, new GroupModel { Name = "Water Tight Elements", ID = 902 }, compartments,
+                };
+                // The shell tank of the model, a ballast tank of it and one of another model.
+                var shell = new TankDefinition { CompId = 1, TankName = "ExternalShell", CompartmentType = Compartmenttype.ExternalShell, ModelId = 1 };
+                var ballast = new TankDefinition { CompId = 5, TankName = "WBT1", CompartmentType = Compartmenttype.DoubleBottomTanks, ModelId = 1 };
+                ballast.Compartment.XStart.Value = 10;
+                ballast.Compartment.XEnd.Value = 30;
+                var other = new TankDefinition { CompId = 6, TankName = "WBT2", ModelId = 2 };
+                foreach (TankDefinition tank in new[] { shell, ballast, other })
+                    TankDetectionModel.Instance.TankDefinitions.Add(tank);
+
+                container.RegisterType<IViewModel, TankDetectionShellViewViewModel>("TankDetectionShellViewViewModel");
+                var screen = (TankDetectionShellViewViewModel)container.Resolve<IViewModel>("TankDetectionShellViewViewModel");
+
+                Assert.Equal(new[] { "ExternalShell", "WBT1" }, screen.FinalGridData.Select(t => t.TankName));
+                Assert.Equal(902, ballast.SearchGroupID.Value);
+                // The ballast tank ticked and searched: Patran checks its search group over its x range.
+                ballast.IsSelect = true;
+                screen.TankSearchCommand.Execute();
+                Assert.Equal(new[] { "csrs_tank_detection.check_groups|5,Water Tight Elements,10,30|" },
+                    FEScreens.PatranReceived("csrs_tank_detection.check_groups|5,Water Tight Elements,10,30|", 1));
+            });
+        }
+
+        [Fact]
         public void LocalModelLoads_ListTheActivatedModelsCasesOfItsAnalysis()
         {
             var container = CommonSetup.Container();

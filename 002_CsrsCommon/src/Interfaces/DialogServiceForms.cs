@@ -13,6 +13,12 @@ namespace Csrs.Common
         public static MessageBoxResult DisplayMessage(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon)
             => dialogService.ShowMessageBox(caption, message, msgButton, msgIcon);
 
+        public static MessageBoxResult Information(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon, Window owner)
+            => dialogService.ShowMessageBox(caption, message, msgButton, msgIcon, owner);
+
+        public static bool? Question(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
+            => dialogService.IsConfirmed(caption, message, msgButton);
+
         public static bool? ConfirmationRibbon(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
             => dialogService.IsConfirmed(caption, message, msgButton);
     }

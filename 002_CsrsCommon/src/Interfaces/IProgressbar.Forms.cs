@@ -7,6 +7,17 @@ namespace Csrs.Common.Interfaces
     /// </summary>
     public static class ProgressbarForms
     {
+        /// <summary>The tank detection's names: work run while busy, and Patran's busy state ended.</summary>
+        public static void SetIsBusy(this IProgressbar progressbar, Action doWork, Action doCancel, Action continueWith, string message)
+        {
+            progressbar.SetIndeterminateProgress(doWork, doCancel, continueWith, message);
+        }
+
+        public static void ClearBusy(this IProgressbar progressbar)
+        {
+            progressbar.CloseProgressForPatran();
+        }
+
         public static void ShowProgressbar(this IProgressbar progressbar, string message)
         {
             progressbar.SetProgressMessage(message);

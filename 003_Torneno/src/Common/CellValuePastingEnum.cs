@@ -14,7 +14,10 @@ namespace Csrs.Common
 		Stop = 3,
 		// Members the fatigue assessment uses.
 		IgnoreValue,
-		Valid
+		Valid,
+		// The tank detection grid's names: the value is taken, or left out.
+		Accept = Continue,
+		Reject = IgnoreValue
 	}
 
 

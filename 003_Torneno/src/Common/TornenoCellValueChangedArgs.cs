@@ -42,6 +42,7 @@ namespace Csrs.Common
     public int RowIndex { get { return this.m_rowIndex; } }
     public string PropertyName { get { return this.m_propertyName; } }
     public string Name { get { return this.m_propertyName; } }
+    public string CellName { get { return this.m_propertyName; } }
     public object RowData { get { return this.m_dataItem; } }
     public object OldValue { get { return this.m_oldValue; } }
     public object NewValue { get { return this.m_newValue; } }

@@ -48,6 +48,9 @@ namespace Csrs.Common
     public CellValuePastingEnum PastingAction { get { return this.m_pasteAction; } set { this.m_pasteAction = value; } }
     public object OldValue { get { return this.m_oldValue; } }
     public object NewValue {get { return this.m_newValue; }  }
+    // The tank detection grid's names of the pasted cell and value.
+    public string CellName { get { return this.m_propertyName; } }
+    public object Value { get { return this.m_newValue; } }
     public string PasteError { get { return this.m_pasteError; } set { this.m_pasteError = value; } }
     public string FullPath { get { return this.m_fullPath; } }
   }

@@ -334,7 +334,7 @@ namespace Infragistics.Windows.DataPresenter
         }
     }
 
-    public abstract class Record
+    public abstract class Record : Infragistics.Windows.Selection.ISelectableItem
     {
         protected Record(DataPresenterBase dataPresenter, FieldLayout fieldLayout)
         {
@@ -465,7 +465,7 @@ namespace Infragistics.Windows.DataPresenter
     }
 
     /// <summary>The value of one field in one record; setting Value writes it to the data item.</summary>
-    public class Cell
+    public class Cell : Infragistics.Windows.Selection.ISelectableItem
     {
         internal Cell(DataRecord record, Field field)
         {
@@ -545,7 +545,7 @@ namespace Infragistics.Windows.DataPresenter
     }
 
     /// <summary>The selected records, cells and fields of a grid.</summary>
-    public class SelectedItemHolder : IEnumerable
+    public class SelectedItemHolder : IEnumerable, IEnumerable<Infragistics.Windows.Selection.ISelectableItem>
     {
         internal SelectedItemHolder(DataPresenterBase owner)
         {
@@ -561,6 +561,11 @@ namespace Infragistics.Windows.DataPresenter
         public SelectedFieldCollection Fields { get; private set; }
 
         /// <summary>The selected records, then the selected cells.</summary>
+        IEnumerator<Infragistics.Windows.Selection.ISelectableItem> IEnumerable<Infragistics.Windows.Selection.ISelectableItem>.GetEnumerator()
+        {
+            return Records.Cast<Infragistics.Windows.Selection.ISelectableItem>().Concat(Cells).GetEnumerator();
+        }
+
         public IEnumerator GetEnumerator()
         {
             return Records.Cast<object>().Concat(Cells).GetEnumerator();

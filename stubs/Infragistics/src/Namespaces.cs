@@ -102,7 +102,8 @@ namespace Infragistics.Windows.Ribbon
 
 namespace Infragistics.Windows.Selection
 {
-    internal static class NamespaceMarker { }
+    /// <summary>A record or cell a grid's selection holds.</summary>
+    public interface ISelectableItem { }
 }
 
 namespace Infragistics.Shared

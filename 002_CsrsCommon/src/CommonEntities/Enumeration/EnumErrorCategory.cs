@@ -50,6 +50,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the fatigue assessment uses.
         IMPORTANT,
         Local,
+        // A notice that is no error (the tank detection's "one tank at a time").
+        Information,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

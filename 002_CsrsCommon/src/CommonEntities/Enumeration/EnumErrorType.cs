@@ -48,6 +48,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the fatigue assessment uses.
         BOTH,
         ERROR = Error,
-        None = NONE
+        None = NONE,
+        Info = Information
     }
 }

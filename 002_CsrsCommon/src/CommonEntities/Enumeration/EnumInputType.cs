@@ -105,6 +105,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MANUAL = Manual,
         Centre = 93,
         PhysicalMeasured = 94,
-        Variable = 95
+        Variable = 95,
+        // The tank detection grid's names: a field shown only, and one the user edits.
+        View = ReadOnly,
+        Edit = Editable
     }
 }

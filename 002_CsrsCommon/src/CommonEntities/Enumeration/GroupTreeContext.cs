@@ -9,6 +9,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         TankVolume,
 
-        FrameProperties
+        FrameProperties,
+        Tank = TankDetection
     }
 }

@@ -82,6 +82,8 @@ namespace Csrs.DataModel.Entities
         Intialization,
         New,
         Resume,
+        // A node the user may select again (the tank detection enables detected tanks' nodes).
+        Enabled,
         // The strength fine-mesh screening's names of the members above.
         Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed
     }

@@ -174,6 +174,14 @@ namespace Csrs.DataModel.Entities
             get { return GroupDataInfo.Nodes; }
         }
 
+        /// <summary>Other names (the tank detection's) of the model's id and group tree; its set and project ids.</summary>
+        [JsonIgnore]
+        public DataAttribute<int> ModelID => ModelId;
+        [JsonIgnore]
+        public ModelGroupData GroupsTree => GroupDataInfo;
+        public DataAttribute<int> ModelSetID { get; set; } = new DataAttribute<int>();
+        public DataAttribute<int> ProjectID { get; set; } = new DataAttribute<int>();
+
         /// <summary>The ship type of the open project.</summary>
         [JsonIgnore]
         public ShipType ShipType

@@ -45,6 +45,15 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ShapeDefinitionModel ShapeDefinitionEditor => ShapeDefinitionModel;
 
+        /// <summary>What the screens hold selected: the tank whose transverse sections are being defined.</summary>
+        [JsonIgnore]
+        public RootSelection SelectionData { get; } = new RootSelection();
+
+        public class RootSelection
+        {
+            public TankDefinition SelectedTank { get; set; }
+        }
+
         /// <summary>
         /// The model of type T that the root holds (the first of its properties of that type), or
         /// null when it holds none.

@@ -68,6 +68,10 @@ namespace Csrs.DataModel.Entities
         /// Gets or sets the "DisplayText" property.
         /// It is proper text that can be displayed in the UI. It can be direct string or an enum string from application resource file.
         /// </summary>
+        /// <summary>The tank detection's names of UniqueId (the group's node id) and DisplayText.</summary>
+        public DataAttribute<int> GroupValue => UniqueId;
+        public DataAttribute<string> GroupName => DisplayText;
+
         public DataAttribute<string> DisplayText
         {
             get { return this.m_DisplayText; }

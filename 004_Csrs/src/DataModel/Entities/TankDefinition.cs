@@ -40,7 +40,41 @@ namespace Csrs.DataModel.Entities
         /// <summary>The shape operations the tank is cut by.</summary>
         public List<TankShapeAssociation> TankAssociatedShapes { get; set; } = new List<TankShapeAssociation>();
 
-        public int CompId { get; set; }
+        public int CompId { get => Compartment.CompartmentID.Value; set => Compartment.CompartmentID.Value = value; }
+
+        /// <summary>
+        /// The compartment the tank stands for, as the tank detection reads it: its id (CompId), name
+        /// (TankName), type (CompartmentType) and x range.
+        /// </summary>
+        public TankCompartment Compartment { get; set; } = new TankCompartment();
+
+        /// <summary>The tank detection's values of the tank: selected for search, detected, its spaces and their reference points.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTankDetected { get => IsDetected; set => IsDetected = value; }
+        public bool IsSelect { get; set; }
+        public bool IsTankDetectionSet { get; set; }
+        public DataAttribute<int?> NSpaces { get; set; } = new DataAttribute<int?>(1);
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> RefPoints { get; set; } = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity>();
+        public DataAttribute<int?> SearchGroupID { get; set; } = new DataAttribute<int?>();
+        public DataAttribute<string> SearchGroupName { get; set; } = new DataAttribute<string>();
+        public DataAttribute<double?> CentreX { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> CentreY { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> CentreZ { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> RefXStart { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> RefXEnd { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> XMin { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> XMax { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> YMin { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> YMax { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<int?> ElementCount { get; set; } = new DataAttribute<int?>();
+        public bool IsPlating { get; set; }
+        public bool Is2DDimensionSet { get; set; }
+        public bool IsAddRefPointVisible { get; set; }
+        public bool HasReference { get; set; }
+        public bool IsReferenceVisible { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ModelID => m_modelID;
+        private readonly DataAttribute<int> m_modelID = new DataAttribute<int>();
 
         /// <summary>
         /// Set once both end coordinates of the tank have been entered.
@@ -68,7 +102,7 @@ namespace Csrs.DataModel.Entities
         /// The tank's name, and whether the tank was found in the FE model (the element attributes
         /// check asks for the selected tanks not detected yet).
         /// </summary>
-        public string TankName { get; set; }
+        public string TankName { get => Compartment.TankName.Value; set => Compartment.TankName.Value = value; }
 
         public bool IsDetected { get; set; }
 
@@ -77,7 +111,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public StageModelType Item { get; set; }
 
-        public Compartmenttype CompartmentType { get; set; }
+        public Compartmenttype CompartmentType { get => Compartment.CompartmentType.Value; set => Compartment.CompartmentType.Value = value; }
 
         public CompartmentTankType CompartmentTankType { get; set; }
 
@@ -99,7 +133,7 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>The FE model the tank was detected in, and the points of its tank geometry.</summary>
-        public int ModelId { get; set; }
+        public int ModelId { get => m_modelID.Value; set => m_modelID.Value = value; }
         public List<Point3D> Commonds_Labels { get; set; } = new List<Point3D>();
 
         /// <summary>The tank's boundary elements and their number.</summary>
@@ -119,7 +153,7 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double?> AverageDraft { get; set; } = new DataAttribute<double?>(null);
 
         /// <summary>The search group the tank was found in, its number of draft points and tank type.</summary>
-        public int SearchGroupId { get; set; }
+        public int SearchGroupId { get => SearchGroupID.Value ?? 0; set => SearchGroupID.Value = value; }
         public SearchGroup SearchGroup { get; set; }
         public DataAttribute<int> DraftPoints { get; set; } = new DataAttribute<int>(0);
         public DataAttribute<CompartmentTankType> TankType { get; set; } = new DataAttribute<CompartmentTankType>(CompartmentTankType.Tank);
@@ -144,5 +178,18 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public CompartmentInformation CompartmentInformation =>
             Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl?.FirstOrDefault(c => c.CompartmentID.Value == CompId);
+    }
+
+    /// <summary>
+    /// The compartment of a tank as the tank detection reads it: id, name, type and x range.
+    /// </summary>
+    [Serializable]
+    public class TankCompartment
+    {
+        public DataAttribute<int> CompartmentID { get; set; } = new DataAttribute<int>();
+        public DataAttribute<string> TankName { get; set; } = new DataAttribute<string>();
+        public DataAttribute<Compartmenttype> CompartmentType { get; set; } = new DataAttribute<Compartmenttype>();
+        public DataAttribute<double?> XStart { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> XEnd { get; set; } = new DataAttribute<double?>();
     }
 }

@@ -23,6 +23,39 @@ namespace Csrs.DataModel.Entities
 
         public ObservableCollection<TankDefinition> TankDefinitions { get; set; }
 
+        /// <summary>The tank detection screen's names: its tanks (TankDefinitions) and its state.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<TankDefinition> TankDetectionData
+        {
+            get
+            {
+                if (!(TankDefinitions is ObservableCollectionExtention<TankDefinition>))
+                {
+                    TankDefinitions = new ObservableCollectionExtention<TankDefinition>(TankDefinitions ?? new ObservableCollection<TankDefinition>());
+                }
+                return (ObservableCollectionExtention<TankDefinition>)TankDefinitions;
+            }
+            set { TankDefinitions = value; }
+        }
+        public bool IsTankVisible { get; set; }
+        public bool IsPressDChecked { get; set; }
+        public bool IsButtonChangeCommand { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTankDetected => TankDefinitions.Any(t => t.IsDetected);
+        public double ExternalWallBeamEndZValue { get; set; }
+
+        /// <summary>Checks the tanks' reference points (their errors go to the error list).</summary>
+        public void ValidateTankDetectionScreen()
+        {
+            foreach (TankDefinition tank in TankDefinitions)
+            {
+                foreach (var point in tank.RefPoints)
+                {
+                    point.ValidateData();
+                }
+            }
+        }
+
         /// <summary>
         /// Tank definitions in error, per FE model id.
         /// </summary>

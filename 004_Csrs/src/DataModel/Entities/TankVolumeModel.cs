@@ -75,6 +75,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// The tank volumes of the project's Root.
         /// </summary>
+        /// <summary>The tank detection's names: the project's model, its volume rows, and that a tank search changed the tanks.</summary>
+        public static TankVolumeModel Instance => GetInstance();
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<TankVolumeData> TankVolumeDatas => TankVolumeCollection;
+        public bool IsButtonChangeCommand { get; set; }
+
         public static TankVolumeModel GetInstance()
         {
             return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankVolumeModel;

@@ -121,15 +121,11 @@ namespace Csrs.FEModelModule
             RegionManager.RegisterViewWithRegion("ModelTreeRegion", typeof(ModelTreeView));
 
 
-            // The tank detection screens are out of the build (see the csproj); their registrations wait
-            // behind TANK_DETECTION, which nothing defines until they build.
-#if TANK_DETECTION
             //TankDetectionShellView register type
 
             Container.RegisterType<object, TankDetectionShellView>("TankDetectionShellView");
 
             Container.RegisterType<IViewModel, TankDetectionShellViewViewModel>("TankDetectionShellViewViewModel");
-#endif
 
             //TankVolumeView
             Container.RegisterType<object, TankVolumeView>("TankVolumeView");
@@ -232,6 +228,8 @@ namespace Csrs.FEModelModule
 
             Container.RegisterType<IViewModel, FELocalModelLoadsViewModel>("FELocalModelLoadsViewModel");
 
+            // The local model's tank detection screen is out of the build (see the csproj); its registration
+            // waits behind TANK_DETECTION, which nothing defines until it builds.
 #if TANK_DETECTION
             //TankDetectionLocalView
 

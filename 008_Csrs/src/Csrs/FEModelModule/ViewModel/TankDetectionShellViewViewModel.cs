@@ -44,7 +44,7 @@ namespace Csrs.FEModelModule.ViewModel
     /// <summary>
     /// A public class TankDetectionShellViewViewModel that derived from BaseViewModel.
     /// </summary>
-    public class TankDetectionShellViewViewModel : BaseViewModel, IGridSync
+    public partial class TankDetectionShellViewViewModel : BaseViewModel, IGridSync
     {
         /// <summary>
         /// A private TankDefinition variable to hold the value for ActiveRowData
@@ -1090,7 +1090,7 @@ namespace Csrs.FEModelModule.ViewModel
             // The reply is stored in a field because the parameterless Func run by the progress
             // indicator cannot take it as an argument.
             Func<string> startTimeConsumingOperationMethod = new Func<string>(RefreshTankDetectionData);
-            m_bsyIndicator.WaitMessage = "Refresh Tank Detection data...";
+            m_bsyIndicator.SetProgressMessage("Refresh Tank Detection data...");
             m_bsyIndicator.SetIndeterminateProgress<string>(startTimeConsumingOperationMethod, null, null);
 
             // CheckPressure is queued after the refresh so that IsPressDEnabled reflects the new
@@ -1399,7 +1399,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// <param name="message">the busy message</param>
         private static void SetPatranBusy(string message)
         {
-            CsrsFramework.ResolveContainerObject<IProgressbar>("Progressbar" ).WaitMessage = message;
+            CsrsFramework.ResolveContainerObject<IProgressbar>("Progressbar" ).SetProgressMessage(message);
         }
 
         private static int CalcTankDetection()

@@ -301,6 +301,12 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         [JsonIgnore]
         public object Tag { get; set; }
 
+        /// <summary>The tank detection's names: the node's id, the compartment a folder stands for, its child nodes.</summary>
+        public int GroupId => ID;
+        public int FolderId { get => BusinessObjectID; set => BusinessObjectID = value; }
+        public bool IsTankDominated { get; set; }
+        public ObservableCollection<GroupNodeModel> Items => GroupTreeItems ?? (GroupTreeItems = new ObservableCollection<GroupNodeModel>());
+
         /// <summary>
         /// The groups below this node (not the folders that hold them), depth first.
         /// </summary>

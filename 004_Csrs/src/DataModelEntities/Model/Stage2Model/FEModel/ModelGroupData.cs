@@ -88,6 +88,9 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             get { return GroupTreeItems ?? (GroupTreeItems = new ObservableCollection<GroupNodeModel>()); }
         }
 
+        [JsonIgnore]
+        public ObservableCollection<GroupNodeModel> Items => Nodes;
+
         private GroupNodeModel m_rootNode;
 
         /// <summary>

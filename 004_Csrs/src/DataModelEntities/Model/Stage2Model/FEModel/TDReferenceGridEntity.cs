@@ -54,6 +54,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             get { return m_SpaceId; }
             set { m_SpaceId = value; }
         }
+        /// <summary>Other names of the tank's name and the space's number (the tank detection's).</summary>
+        public string RefPointName { get => m_CompartmentName; set => m_CompartmentName = value; }
+        public int Index { get => m_SpaceId; set => m_SpaceId = value; }
+
         public DataAttribute<double?> RefX
         {
             get { return m_RefX; }
