@@ -46,6 +46,25 @@ namespace Csrs.Tests.Start
             Assert.Equal(singleton, registration.LifetimeManager is ContainerControlledLifetimeManager);
         }
 
+        /// <summary>
+        /// What the start does for one module of App.config: the bootstrapper configures the
+        /// program's container, and the module initializer builds the module and initialises it.
+        /// </summary>
+        internal static IUnityContainer StartModule(string moduleName)
+        {
+            Type type;
+            object bootstrapper = CreateBootstrapper(out type);
+            Set(bootstrapper, "Logger", Call(bootstrapper, "CreateLogger"));
+            var catalog = (IModuleCatalog)Call(bootstrapper, "CreateModuleCatalog");
+            catalog.Initialize();
+            Set(bootstrapper, "ModuleCatalog", catalog);
+            var container = (IUnityContainer)Call(bootstrapper, "CreateContainer");
+            Set(bootstrapper, "Container", container);
+            Call(bootstrapper, "ConfigureContainer");
+            container.Resolve<IModuleInitializer>().Initialize(catalog.Modules.Single(m => m.ModuleName == moduleName));
+            return container;
+        }
+
         [Fact]
         public void ConfigureContainer_RegistersTheProjectServices()
         {
@@ -90,6 +109,57 @@ namespace Csrs.Tests.Start
             Assert.Equal("Csrs.DataModelModule.DataModelModule, Csrs.DataModelModule", modules["DataModelModule"]);
             Assert.Equal("Csrs.EnforceBoundaryConditions.EnforceBoundaryConditionsModule, Csrs.EnforceBoundaryConditionsModule", modules["EnforceBoundaryConditionsModule"]);
             Assert.All(catalog.Modules, m => Assert.Equal(InitializationMode.WhenAvailable, m.InitializationMode));
+        }
+
+        /// <summary>
+        /// The module started; the task list that the navigation mediator resolves by the module's
+        /// name selects the task, and the module registers the task's screen and its view model
+        /// under their names, by which the region navigation resolves them.
+        /// </summary>
+        private static INavigation SelectTaskOfStartedModule(string module, string taskID, Type taskList, Type view, Type viewModel)
+        {
+            IUnityContainer container = StartModule(module);
+            INavigation tasks = container.Resolve<INavigation>(module + "TaskNavigation");
+            Assert.IsType(taskList, tasks);
+            GlobalParameters.Instance.CurrentView = null;
+            Assert.True(tasks.Navigate(taskID));
+            AssertMapped(container, typeof(object), view.Name, view.FullName, false);
+            AssertMapped(container, typeof(IViewModel), viewModel.Name, viewModel.FullName, false);
+            return tasks;
+        }
+
+        [Fact]
+        public void LoadsModule_RegistersTheScreenItsTaskListSelects()
+        {
+            INavigation tasks = SelectTaskOfStartedModule("LoadsModule", "HatchCoverLoadsView", typeof(Csrs.LoadsModule.ViewModels.LoadsTaskViewModel),
+                typeof(Csrs.LoadsModule.Views.HatchCoverLoadsView), typeof(Csrs.LoadsModule.ViewModels.HatchCoverLoadsViewModel));
+            Assert.Equal("HatchCoverLoadsView", tasks.TaskID);
+            Assert.Equal("HatchCoverLoadsView", GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
+        public void StrengthAssessmentModule_RegistersTheScreenItsTaskListSelects()
+        {
+            INavigation tasks = SelectTaskOfStartedModule("StrengthAssessmentModule", "PanelBucklingView", typeof(Csrs.StrengthAssessmentModule.ViewModel.StrengthAssessmentTaskViewModel),
+                typeof(Csrs.StrengthAssessmentModule.Views.PanelBucklingView), typeof(Csrs.StrengthAssessmentModule.ViewModel.PanelBucklingViewModel));
+            Assert.Equal("PanelBucklingView", tasks.TaskID);
+            Assert.Equal("PanelBucklingView", GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
+        public void EnforceBoundaryConditionsModule_ItsTaskListShowsTheScreenTheModuleRegisters()
+        {
+            SelectTaskOfStartedModule("EnforceBoundaryConditionsModule", "EnforceBoundaryConditionsView", typeof(Csrs.EnforceBoundaryConditionsModule.ViewModel.EnforceBoundaryConditionsTaskViewModel),
+                typeof(Csrs.EnforceBoundaryConditions.Views.EnforceBoundaryConditionsView), typeof(Csrs.EnforceBoundaryConditionsModule.ViewModel.EnforceBoundaryConditionsViewModel));
+            Assert.Equal("EnforceBoundaryConditionsView", GlobalParameters.Instance.CurrentView);
+        }
+
+        [Fact]
+        public void MiscellaneousModule_ItsTaskListShowsTheScreenTheModuleRegisters()
+        {
+            SelectTaskOfStartedModule("MiscellaneousModule", "RelativeDisplacement", typeof(Csrs.MiscellaneousModule.ViewModel.MiscellaneousTaskViewModel),
+                typeof(Csrs.MiscellaneousModule.Views.RelativeDisplacementView), typeof(Csrs.MiscellaneousModule.ViewModel.RelativeDisplacementViewModel));
+            Assert.Equal("RelativeDisplacementView", GlobalParameters.Instance.CurrentView);
         }
 
         [Fact]

@@ -126,6 +126,19 @@ namespace devDept.Eyeshot
         public void EndInit() { }
         public void Invalidate() { }
         public void Invalidate(bool invalidateChildren) { }
+
+        /// <summary>Raised when the entities picked change (the stand-in has no picking of its own, so it is not raised here).</summary>
+        public event EventHandler SelectionChanged;
+
+        /// <summary>The colour picked entities are drawn in.</summary>
+        public Color SelectionColor { get; set; } = Color.Red;
+
+        /// <summary>The view as a raster image file: nothing is rendered, so the file is a blank image of the view's size times the scale.</summary>
+        public void WriteToFileRaster(int scale, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground, bool drawBorder)
+        {
+            using (var image = new Bitmap(Math.Max(1, Width * scale), Math.Max(1, Height * scale)))
+                image.Save(fileName, format);
+        }
         public bool ShowVertices { get; set; }
         public void Refresh() { }
         public void Update() { }
@@ -151,6 +164,8 @@ namespace devDept.Eyeshot
         /// <summary>Screen point (pixels, Y from the bottom) of a point of the section plane.</summary>
         public Point3D WorldToScreen(Point3D p) =>
             new Point3D((p.Y - Camera.Target.Y) * Camera.ZoomFactor + Width / 2.0, (p.Z - Camera.Target.Z) * Camera.ZoomFactor + Height / 2.0, 0);
+
+        public Point3D WorldToScreen(double x, double y, double z) => WorldToScreen(new Point3D(x, y, z));
 
         /// <summary>Section-plane point under a screen point (pixels, Y from the top).</summary>
         public Point3D ScreenToWorld(Point p) =>
@@ -359,8 +374,9 @@ namespace devDept.Eyeshot
         public BackgroundSettings() { }
         public BackgroundSettings(backgroundStyleType style, Color topColor, Color bottomColor, Color intermediateColor, double intermediateColorPosition, Image image)
         {
-            Style = style; TopColor = topColor; BottomColor = bottomColor;
+            Style = style; TopColor = topColor; BottomColor = bottomColor; Image = image;
         }
+        public Image Image { get; set; }
         public backgroundStyleType Style { get; set; }
         public Color TopColor { get; set; }
         public Color BottomColor { get; set; }

@@ -121,6 +121,27 @@ namespace CSRS.DAC
         public static readonly List<string> Screened = new List<string>();
     }
 
+    /// <summary>
+    /// The engine's strength fine-mesh screening store: the results it holds per structure id
+    /// (one row an element and load case) and the structures the last screening command ran.
+    /// </summary>
+    public static class FineMeshScreenDb
+    {
+        public static readonly Dictionary<int, List<FineMeshScreenResult>> Results = new Dictionary<int, List<FineMeshScreenResult>>();
+        public static readonly List<int> Screened = new List<int>();
+        public static readonly List<int> LoadCases = new List<int>();
+    }
+
+    /// <summary>
+    /// One screening result: element and load case, material factor k, the stresses (x, y, shear,
+    /// von Mises) and the screening factor with its permissible value.
+    /// </summary>
+    public class FineMeshScreenResult
+    {
+        public int ElementId, LoadCase;
+        public double MaterialFactor, StressX, StressY, ShearStress, VonMises, Lambda, LambdaPerm;
+    }
+
     /// <summary>One fatigue life result of a hot spot: its loading condition and surface (enum values) and lives.</summary>
     public class FatigueLifeResult
     {
@@ -131,7 +152,7 @@ namespace CSRS.DAC
     /// <summary>
     /// The result databases of the model: the pressure databases named, the databases open
     /// ("bal", "ltg", "tgt"), the series of each by load case and name (e.g. "VBM" per station),
-    /// the yield utilisation factors by element and the average sets.
+    /// the yield utilisation factors by element, the average sets and the local loads.
     /// </summary>
     public static class ResultDb
     {
@@ -140,6 +161,8 @@ namespace CSRS.DAC
         public static readonly Dictionary<string, Dictionary<int, Dictionary<string, List<double>>>> Series = new Dictionary<string, Dictionary<int, Dictionary<string, List<double>>>>();
         public static readonly Dictionary<int, float> YieldFF = new Dictionary<int, float>();
         public static readonly HashSet<int> AvgSets = new HashSet<int>();
+        /// <summary>The local loads of each compartment in each load case, by name (e.g. "Xg", "Az").</summary>
+        public static readonly Dictionary<(int LoadCase, int Compartment), Dictionary<string, double>> LocalLoads = new Dictionary<(int, int), Dictionary<string, double>>();
     }
 
     /// <summary>

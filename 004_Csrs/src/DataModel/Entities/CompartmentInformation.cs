@@ -1,4 +1,4 @@
-﻿namespace Csrs.DataModel.Entities
+namespace Csrs.DataModel.Entities
 {
     using System;
     using System.Collections.Generic;
@@ -151,6 +151,16 @@
                 this.NotifyPropertyChanged("CompartmentID");
             }
         }
+
+        /// <summary>
+        /// The id, name and tank type of the compartment, as the local loads report reads them.
+        /// </summary>
+        [JsonIgnore]
+        public int CompId => CompartmentID.Value;
+        [JsonIgnore]
+        public string CompName => CompartmentName.Value;
+        [JsonIgnore]
+        public CompartmentTankType CompTankType => CompartmentTankType.Value;
 
         /// <summary>
         /// Gets or sets compartmnent name.

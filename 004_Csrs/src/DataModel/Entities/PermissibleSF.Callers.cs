@@ -1,7 +1,7 @@
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// What ShearForceValidator calls on a permissible shear force row and PermissibleSF.cs lacks.
+    /// What ShearForceValidator and the shear force view model call on a permissible shear force row and PermissibleSF.cs lacks.
     /// </summary>
     public partial class PermissibleSF
     {
@@ -13,5 +13,8 @@ namespace Csrs.DataModel.Entities
         public void ClearStrengthDemandValues()
         {
         }
+
+        /// <summary>The shear force view model's name: the whole row checked.</summary>
+        public bool Validate(bool raiseErrors) => ValidateData();
     }
 }

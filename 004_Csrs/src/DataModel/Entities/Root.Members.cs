@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Newtonsoft.Json;
@@ -12,6 +13,12 @@ namespace Csrs.DataModel.Entities
     public partial class Root
     {
         /// <summary>
+        /// Whether the forces go into the project's results (the load case report asks for it
+        /// with the ship motions).
+        /// </summary>
+        public bool IncludeForcesChecked { get; set; }
+
+        /// <summary>
         /// The basic data of the project (frame tables, bulkheads, compartments): the root holds
         /// those models itself.
         /// </summary>
@@ -19,6 +26,24 @@ namespace Csrs.DataModel.Entities
         public Root BasicData
         {
             get { return this; }
+        }
+
+        /// <summary>
+        /// The model of type T that the root holds (the first of its properties of that type), or
+        /// null when it holds none.
+        /// </summary>
+        public T GetEntity<T>() where T : class
+        {
+            return GetType().GetProperties().Where(p => p.PropertyType == typeof(T) && p.CanRead && p.GetIndexParameters().Length == 0)
+                            .Select(p => p.GetValue(this) as T).FirstOrDefault(e => e != null);
+        }
+
+        /// <summary>
+        /// Makes the model the one the root holds in its property of the model's type.
+        /// </summary>
+        public void RegisterEntity<T>(T entity) where T : class
+        {
+            GetType().GetProperties().First(p => p.PropertyType == typeof(T) && p.CanWrite).SetValue(this, entity);
         }
 
         /// <summary>
@@ -46,6 +71,16 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<FrameSpacing> FrameSpacings
         {
             get { return FrameTableModel?.FSCollection; }
+        }
+
+        /// <summary>
+        /// The full length of the model, as its last frame: the end frame of the frame table's
+        /// last spacing range (0 while the table has none).
+        /// </summary>
+        [JsonIgnore]
+        public double FullLength
+        {
+            get { return FrameSpacings == null || FrameSpacings.Count == 0 ? 0 : FrameSpacings.Max(p => p.EndFrame.Nvalue ?? 0); }
         }
 
         /// <summary>

@@ -226,7 +226,7 @@ namespace Csrs.Modeler.Sketcher
             if (m_section.m_geomList.ContainsKey(geomId) && m_section.NodeList.ContainsKey(nodeId))
             {
                 ModelGeometry modelGeometry = m_section.GetGeometry(geomId);
-                Point3D nodePt = m_section.NodeList[nodeId].GetGlobalPoint3D();
+                Point3D nodePt = m_section.NodeList[nodeId].ToPoint3D();
                 bNodeInGeom =  modelGeometry.IsNodeInGeometry(nodePt,bIncludeEnd, false);
             }
             return bNodeInGeom;
@@ -242,7 +242,7 @@ namespace Csrs.Modeler.Sketcher
             this.UpdateSelectionColours();
             ((ISketcher)this).UpdateSketcher(false);
             sw.Stop();
-            logger.LogEvent($"{"Grid Row Selected"} time - {sw.Elapsed}", EnumCategory.Technical, EnumPriority.Low);
+            Csrs.Common.CsrsFrameworkHelper.Log($"{"Grid Row Selected"} time - {sw.Elapsed}", EnumCategory.Technical, EnumPriority.Low);
         }
 
         void ISketcher.ExecuteGeometryDelete(int _GeomID)
@@ -292,7 +292,7 @@ namespace Csrs.Modeler.Sketcher
             }
             catch (Exception ex)
             {
-                logger.LogError(ex, EnumCategory.Business, EnumPriority.High);            
+                Csrs.Common.CsrsFrameworkHelper.Log(ex, EnumCategory.Business, EnumPriority.High);            
             }
             return false;
         }

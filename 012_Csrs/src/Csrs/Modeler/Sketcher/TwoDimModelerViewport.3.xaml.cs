@@ -39,19 +39,19 @@ namespace Csrs.Modeler.Sketcher
             if (m_modeler2dView == null)
             {
                 m_dashDot = new float[2] { 370, -153 };
-                m_modeler2dView = (Modeler2DView)factory.GetInterface(type);
+                m_modeler2dView = (Modeler2DView)factory.Create2DView(type);
                 // A previous two-dimensional modeler view may still exist from an earlier call. It
                 // is cleared, disposed and replaced, so the new view does not share its entities
                 // or handlers. Other view types skip this and keep what the factory returned.
-                if (m_instance && type == EViews.TwoDModelerView)
+                if (m_instance && type == EViews.TwoDimensionalModelerView)
                 {
                     m_modeler2dView.InitSketcher();
                     m_modeler2dView.Dispose();
                     m_instance = false;
                     m_modeler2dView = null;
-                    m_modeler2dView = (Modeler2DView)factory.GetInterface(type);
+                    m_modeler2dView = (Modeler2DView)factory.Create2DView(type);
                 }
-                if (type == EViews.TwoDModelerView)
+                if (type == EViews.TwoDimensionalModelerView)
                 {
                     m_instance = true;
                 }
@@ -94,7 +94,7 @@ namespace Csrs.Modeler.Sketcher
                 eventAggregator.GetEvent<ViewPortActionEvent>().Subscribe(viewPortActionEventHandler, ThreadOption.UIThread);
                 eventAggregator.GetEvent<DimensionActionEvent>().Subscribe(DimensionActionEventHandler, ThreadOption.UIThread);
 
-                if (type == EViews.TwoDModelerView)
+                if (type == EViews.TwoDimensionalModelerView)
                 {
                     // Collection notifications and item-change handlers exist only for the modeler
                     // view. The assessment view gets none of them.
@@ -125,7 +125,7 @@ namespace Csrs.Modeler.Sketcher
                         this.Compartment.ItemChanged += CompartmentDisplayCollection_ItemChanged;
                     }
                 }
-                m_pickAnalyser = ModelerFactory.GetPickAnalyser(m_modeler2dView);
+                m_pickAnalyser = new PickManager(m_modeler2dView);
 
             }
             // Hosting runs on every call, including repeated ones, so the viewport is always
@@ -139,7 +139,7 @@ namespace Csrs.Modeler.Sketcher
 
             }
             if (m_RView == null)
-                m_RView = ModelerFactory.GetReportView(m_modeler2dView);
+                m_RView = new Csrs.Modeler.Report.ReportView(m_modeler2dView);
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Csrs.Modeler.Sketcher
                 vruler.RenderSize = new System.Windows.Size(vruler.RenderSize.Width, viewSize.Height);
                 // The vertical ruler length uses the Windows Forms pixel height, not the render
                 // size used just above.
-                vruler.Length = m_modeler2dView.Size.Height;
+                vruler.DesiredLength = m_modeler2dView.Size.Height;
             }
         }
 
@@ -208,7 +208,7 @@ namespace Csrs.Modeler.Sketcher
                 m_CurrentDimOperation.Deactivate();
                 m_CurrentDimOperation.ResetSelectedPoints();
             }
-            if (args.DimensionType != DimensionType.NONE)
+            if (args.DimensionType != DimensionType.None)
             {
                 // This lookup throws if the type has not been registered yet. The dictionary is
                 // filled by IntializeDimensions on load.
@@ -229,17 +229,17 @@ namespace Csrs.Modeler.Sketcher
         {
             // Each tool is added only if it is missing, so this method can run on every load and
             // every dimension command.
-            if (!m_Dimesion.ContainsKey(DimensionType.VERTICAL))
+            if (!m_Dimesion.ContainsKey(DimensionType.Verical))
             {
-                m_Dimesion.Add(DimensionType.VERTICAL, new VerticalDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Verical, new MxVerticalDimension(m_modeler2dView));
             }
-            if (!m_Dimesion.ContainsKey(DimensionType.HORIZONTAL))
+            if (!m_Dimesion.ContainsKey(DimensionType.Horizontal))
             {
-                m_Dimesion.Add(DimensionType.HORIZONTAL, new HorizontalDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Horizontal, new MxHorizantalDimension(m_modeler2dView));
             }
-            if (!m_Dimesion.ContainsKey(DimensionType.ALIGNED))
+            if (!m_Dimesion.ContainsKey(DimensionType.Aligned))
             {
-                m_Dimesion.Add(DimensionType.ALIGNED, new AlignedDimension(m_modeler2dView));
+                m_Dimesion.Add(DimensionType.Aligned, new MxAlignedDimension(m_modeler2dView));
             }
 
 
@@ -261,7 +261,7 @@ namespace Csrs.Modeler.Sketcher
         {
             IntializeDimensions();
             if (m_RView == null)
-                m_RView = ModelerFactory.GetReportView(m_modeler2dView);
+                m_RView = new Csrs.Modeler.Report.ReportView(m_modeler2dView);
             m_pickAnalyser.NodeDisplayCollection = this.Node;
             m_pickAnalyser.StrakeDisplayCollection = this.Strake;
             m_pickAnalyser.StiffenerDisplayCollection = this.Stiffener;

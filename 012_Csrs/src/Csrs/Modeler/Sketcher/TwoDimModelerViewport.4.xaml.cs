@@ -1,4 +1,5 @@
 using System;
+using Csrs.Modeler.Utilities;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -545,7 +546,7 @@ namespace Csrs.Modeler.Sketcher
                 return;
             }
 
-            m_selectedGeometry = ModelerUtilities.GetModelGeometry(geomId, m_modeler2dView, section, isspaceboundary);
+            m_selectedGeometry = new ModelGeometry(geomId, m_modeler2dView, section, isspaceboundary);
             m_selectedGeometry.EntityData = geomId;
 
             section.RefreshSpaceBoundaryLeaderNodes();
@@ -553,8 +554,8 @@ namespace Csrs.Modeler.Sketcher
             section.CreateGeometry(m_selectedGeometry);
 
             // attach the entity methods to the delegates in the event data: to update the vertical arrows for panel/stiffener
-            m_selectedGeometry.GeometryModifying += new ModelGeometry.ModifyingDelegate(this.SelectedGeometry_RaiseGeometryModifyingEvent);
-            m_selectedGeometry.GeometryModified += new ModelGeometry.ModifiedDelegate(this.SelectedGeometry_RaiseGeometryModifiedEvent);
+            m_selectedGeometry.RaiseGeometryModifyingEvent += new ModelGeometry.ModifyingDelegate(this.SelectedGeometry_RaiseGeometryModifyingEvent);
+            m_selectedGeometry.RaiseGeometryModifiedEvent += new ModelGeometry.ModifiedDelegate(this.SelectedGeometry_RaiseGeometryModifiedEvent);
 
             // force the new geometry to be picked
             if (!isspaceboundary)

@@ -94,7 +94,7 @@ namespace Csrs.Modeler.Sketcher
 
                 // Clear the highlight on the previous geometry before the new one replaces it.
                 if (m_selectedGeometry != null)
-                    m_selectedGeometry.SelectedGeometry(false);
+                    m_selectedGeometry.SetSelected(false);
 
                 m_selectedGeometry = m_section.GetGeometry(value);
 
@@ -166,7 +166,7 @@ namespace Csrs.Modeler.Sketcher
             if (radius > 0.0 && segmentId > 0)
             {
                 bool bResult = false;
-                m_selectedGeometry.UpdateArcRadius(segmentId, radius, m_section.NodeList, m_section.SegmentsList, ref bResult);
+                m_selectedGeometry.UpdateArc(segmentId, radius, m_section.NodeList, m_section.SegmentsList, ref bResult);
                 // The geometry is marked for compile-only regeneration before the redraw.
                 m_selectedGeometry.RegenMode = regenType.CompileOnly;
                 ShowHidePlate();
@@ -293,7 +293,7 @@ namespace Csrs.Modeler.Sketcher
             }
             catch (Exception exe)
             {
-                GlobalUtility.WriteExceptionLog(exe, EnumCategory.CustomControlError);
+                Csrs.Common.CsrsFrameworkHelper.Log(exe, EnumCategory.CustomControlError, EnumPriority.High);
             }
             return false;
         }
@@ -426,7 +426,7 @@ namespace Csrs.Modeler.Sketcher
             if (startPoint != null)
             {
                 Point3D Sp = devDept.Geometry.Utility.DoublesToPointArray3D(startPoint)[0];
-                devDept.Eyeshot.Entities.ICurve curve;
+                devDept.Geometry.ICurve curve;
                 m_section.GetGeometry(geomId).TryCreateCurveWidth(Sp, width, out curve);
                 // The strake item is created even when no curve could be built; in that case curve
                 // is passed as null.
@@ -456,7 +456,7 @@ namespace Csrs.Modeler.Sketcher
             // Stops at the first geometry with EPP defined. An empty geometry list gives false.
             foreach (var geometryModelObject in m_section.m_geomList.Values)
             {
-                hasProperty = geometryModelObject.IsEPPDefined();
+                hasProperty = geometryModelObject.EppDefined;
                 if (hasProperty)
                     break;
             }
@@ -483,7 +483,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 Point3D Pp = devDept.Geometry.Utility.DoublesToPointArray3D(startPoint)[0];
                 Point3D Qp = devDept.Geometry.Utility.DoublesToPointArray3D(endPoint)[0];
-                devDept.Eyeshot.Entities.ICurve curve;
+                devDept.Geometry.ICurve curve;
                 // A strake is created only if a curve could be fitted between the two points;
                 // otherwise only the drawing is regenerated.
                 m_section.GetGeometry(geomId).TryCreateCurveWidth(Pp, Qp, out curve);

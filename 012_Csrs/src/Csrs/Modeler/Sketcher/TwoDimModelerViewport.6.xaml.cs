@@ -47,7 +47,7 @@ namespace Csrs.Modeler.Sketcher
 
             // End-point positions keep their own Selected flag apart from the pick analyser, so
             // they are cleared by hand when leaving EPP display with EPP selection active.
-            if (m_modeler2dView.DisplayMode == DisplayModeType.EppMode && m_modeler2dView.SelectionMode == SelectionModeType.EppMode)
+            if (m_modeler2dView.DisplayModeType == DisplayModeType.EppMode && m_modeler2dView.SelectionMode == SelectionModeType.EppMode)
             {
                 m_section.EPPList.Where(p => p.Value.Selected == true).ToList().ForEach(p => p.Value.Selected = false);
             }
@@ -58,7 +58,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // Selections are cleared only on a real mode change; re-applying the current mode
                 // keeps what the user has picked.
-                if (m_modeler2dView.DisplayMode != displayType)
+                if (m_modeler2dView.DisplayModeType != displayType)
                     m_pickAnalyser.ClearSelection();
                 
                 // The delegate is called with the value set at the top of this method, which is
@@ -72,7 +72,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 _ColorLengend.SetNodeColorMethod(colorMethodType.byEntity, Color.Black, true, true, 1);
                 _ColorLengend.SetNodeLegendTextColor(colorMethodType.byEntity, Color.Black, 1);
-                RegenerateModel();
+                ((ISketcher)this).UpdateSketcher(true);
             }
             // Runs on every call, including when the display type had no delegate, so curve
             // intersections always match the section after a visibility change.
@@ -143,7 +143,7 @@ namespace Csrs.Modeler.Sketcher
             }
             // Intersections are recalculated in both branches before the redraw, so the display
             // never uses intersections of the removed strake.
-            m_section.curveIntersections(SectionModification.StrakeModification);
+            m_section.curveIntersections(SectionModification.StrakeModified);
             ((ISketcher)this).UpdateSketcher(bRegen);
         }
 
@@ -226,7 +226,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // Whole regions are drawn first, then the member map of every stiffener group in every
             // geometry.
-            m_section.DisplayCompleteRegions();
+            m_section.DrawRegions();
 
             foreach (var geomId in m_section.m_geomList.Keys)
                 foreach (var strakeId in m_section.m_geomList[geomId].LongStiffList.Keys)
@@ -249,7 +249,7 @@ namespace Csrs.Modeler.Sketcher
             List<double[]> stiffenerPosition, List<int> stiffIDList)
         {
 
-            m_section.UpdateStiffenerLocation(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
+            m_section.UpdateStiffener(geomId, stiffGrpId, stiffOrientation, flangeOrientation,
                 webOrientation, stiffenerPosition, stiffIDList);
 
             // The member map of the moved group is redrawn before the full regeneration.
@@ -270,7 +270,7 @@ namespace Csrs.Modeler.Sketcher
             Point3D pStiffPoint = m_section.m_geomList[_geomid].UpdateStiffenerProfile(_grpid, stiffId, _profModel);
             // Takes the first stiffener property with this id; if there is none the coordinates
             // are not updated, but the model is still regenerated.
-            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerId == stiffId).FirstOrDefault();
+            StiffenerProperty pStiffProp = SelectedSection.StiffenersList.Where(stiff => stiff.StiffenerID.Value == stiffId).FirstOrDefault();
 
             if (pStiffProp != null)
             {
@@ -444,7 +444,7 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         void ISketcher.ClearSection()
         {
-            m_section.RemoveAll();
+            m_section.ClearSectionData();
         }
 
         /// <summary>

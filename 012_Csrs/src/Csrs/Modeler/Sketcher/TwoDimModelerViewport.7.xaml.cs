@@ -3,6 +3,7 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using System;
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -43,7 +44,7 @@ namespace Csrs.Modeler.Sketcher
             foreach (int _eppid in m_section.EPPList.Keys)
             {
                 EPPModel _epp = null;
-                _epp = ((ISketcher)this).SelectedSection.EPPList.FirstOrDefault(e => e.EPPTypeID == _eppid);
+                _epp = ((ISketcher)this).SelectedSection.EppList.FirstOrDefault(e => e.EPPTypeID == _eppid);
 
                 EndPointPosition _e = m_section.EPPList[_eppid];
 
@@ -103,7 +104,7 @@ namespace Csrs.Modeler.Sketcher
 
                     // Exactly two other entries with the same EPPTypeID are expected; with fewer,
                     // indexing _epps throws, and any beyond the second are left unchanged.
-                    List<EPPModel> _epps = ((ISketcher)this).SelectedSection.EPPList.Where(e => e.EPPTypeID == _epp.EPPTypeID && e != _epp).ToList();
+                    List<EPPModel> _epps = ((ISketcher)this).SelectedSection.EppList.Where(e => e.EPPTypeID == _epp.EPPTypeID && e != _epp).ToList();
                     for (int i = 1; i < 3; i++)
                     {
                         _epps[i - 1].FrameRefName.Value = FN + FramingNumber[i];
@@ -134,10 +135,10 @@ namespace Csrs.Modeler.Sketcher
 
                     // NB is added only when the section is in no midship region and either is not
                     // forward or is aft.
-                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Forward)
+                    if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Fore)
                                     || UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Aft))
                     {
-                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Midship))
+                        if (!UserService.UserService.GetSectionCompartmentRegions(((ISketcher)this).SelectedSection).Contains(EnumCompartmentRegion.Amidships))
                         {
                             _allFrameCompartments.Add(FrameType.NB);
                         }
@@ -159,9 +160,9 @@ namespace Csrs.Modeler.Sketcher
             // The strake layer is shown and strake mode switched on only while the spaces are
             // created, then the mode is switched off again; the layer itself stays visible.
             m_strakeLayer.Visible = true;
-            SetDisplayMode(DisplayModeType.StrakeMode, true);
+            SetVisibility(DisplayModeType.StrakeMode, true);
             bool _result = UserService.UserService.CreateSpace(m_section, out _spaces, _sectionModel);
-            SetDisplayMode(DisplayModeType.StrakeMode, false);
+            SetVisibility(DisplayModeType.StrakeMode, false);
             return _result;
         }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.Modeler.Ruler;
@@ -61,5 +63,137 @@ namespace Csrs.Modeler.Sketcher
             get => m_modeler2dView.GetSelectionMode();
             set => ((ISketcher)this).SetSelectionMode(value);
         }
+
+        /// <summary>A geometry of the section is being changed or was changed (the sketcher's notice to the hosting views).</summary>
+        public event EventHandler<GeometryModificationEventArgs> GeometryUpdated;
+
+        private bool SelectedGeometry_RaiseGeometryModifyingEvent(int geomID)
+        {
+            RaiseGeometryUpdated(geomID);
+            return true;
+        }
+
+        private void SelectedGeometry_RaiseGeometryModifiedEvent(int geomID) => RaiseGeometryUpdated(geomID);
+
+        private void RaiseGeometryUpdated(int geomID) =>
+            GeometryUpdated?.Invoke(this, new GeometryModificationEventArgs { SectionID = SelectedSection?.SectionID.Value ?? 0, GeometryID = geomID });
+
+        // The viewport's notices to the hosting views: zooming, the pointer's display mode, the
+        // selection mode and geometry, and a panel stiffener's arrows being updated or removed.
+        public event EventHandler<bool> IsZoomingIn;
+        public event EventHandler<DisplayModeType> CoordinateChanged;
+        public event EventHandler<SelectionModeType> SelectionModeChanged;
+        public event EventHandler<int> SelectedGeometryChanged;
+        public event EventHandler<int> PanelStiffenerUpdated;
+        public event EventHandler<int[]> PanelStiffenerArrowPointsRemoved;
+
+        private void RaiseIsZoomingInEvent(bool zooming) => IsZoomingIn?.Invoke(this, zooming);
+        private void RaiseCoordinateChangedEvent(DisplayModeType mode) => CoordinateChanged?.Invoke(this, mode);
+        private void RaiseSelectionModeChangeEvent(SelectionModeType mode) => SelectionModeChanged?.Invoke(this, mode);
+        private void RaiseSelectedGeometryChangeEvent(int geomId) => SelectedGeometryChanged?.Invoke(this, geomId);
+        private void RaisePanelStiffenerUpdateEvent(int geomId) => PanelStiffenerUpdated?.Invoke(this, geomId);
+        private void RaisePanelStiffenerArrowPointsRemoveEvent(int edgeId, int geomId) => PanelStiffenerArrowPointsRemoved?.Invoke(this, new[] { edgeId, geomId });
+
+        /// <summary>The view's background as one solid colour.</summary>
+        private void Set3DViewportBackgroundSolidColor(System.Drawing.Color color) =>
+            m_modeler2dView.Background = new devDept.Eyeshot.BackgroundSettings(devDept.Eyeshot.backgroundStyleType.Solid, color, color, color, 0.75, null);
+
+        /// <summary>The colour of what is drawn on the view's default layer.</summary>
+        private void Set3DViewportDefaultDrawingColor(System.Drawing.Color color)
+        {
+            if (m_modeler2dView.Layers.Count > 0)
+                m_modeler2dView.Layers[0].Color = color;
+        }
+
+        // The bound data sources: each change hands the new collection to the model the view
+        // shows (its item handlers are attached when the view loads).
+        private static void DataSourceChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e)
+        {
+            if (e.NewValue is ObservableCollectionExtention<NodeDisplay> nodes)
+                ((TwoDimModelerViewport)d).Node = nodes;
+        }
+
+        private static void DataSourceChangedStrake(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).Strake = e.NewValue as ObservableCollectionExtention<StrakeModel>;
+
+        private static void DataSourceStiffLocChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).Stiffener = e.NewValue as ObservableCollectionExtention<StiffenerModel>;
+
+        private static void DataSourcestiffpropChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).StiffenerProperty = e.NewValue as ObservableCollectionExtention<StiffenerProperty>;
+
+        private static void DataSourceChangedComp(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).Compartment = e.NewValue as ObservableCollectionExtention<CompartmentModel>;
+
+        private static void DataSourceChangedEpp(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((TwoDimModelerViewport)d).EPP = e.NewValue as ObservableCollectionExtention<EPPModel>;
+
+        /// <summary>The stiffener tab picked in the hosting view sets what a stiffener pick selects.</summary>
+        private static void StiffenerTabChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e) =>
+            ((ISketcher)d).SetSelectedStiffenerTab((Csrs.Common.CommonEntities.Enumeration.StiffenerSelection)(int)e.NewValue);
+
+        /// <summary>The layers that hold what a display mode shows (its entities and their labels).</summary>
+        private IEnumerable<devDept.Eyeshot.Layer> LayersOf(DisplayModeType mode)
+        {
+            switch (mode)
+            {
+                case DisplayModeType.GeometryMode: return new[] { m_geometryLayer, m_geomNodeLayer };
+                case DisplayModeType.EdgeMode: return new[] { m_edgeLayer };
+                case DisplayModeType.StrakeMode: return new[] { m_strakeLayer, m_strakeLabelLayer };
+                case DisplayModeType.StiffenerMode:
+                case DisplayModeType.StiffenerSpanMode: return new[] { m_stiffenerLayer, m_stiffenerLabelLayer };
+                case DisplayModeType.EppMode:
+                case DisplayModeType.InputValidationMode: return new[] { m_eppLayer, m_EppLabelLayer };
+                case DisplayModeType.SpaceMode: return new[] { m_spaceLayer };
+                default: return new devDept.Eyeshot.Layer[0];
+            }
+        }
+
+        /// <summary>Shows or hides what a display mode draws.</summary>
+        private void SetVisibility(DisplayModeType mode, bool visible)
+        {
+            foreach (var layer in LayersOf(mode))
+                if (layer != null)
+                    layer.Visible = visible;
+        }
+
+        /// <summary>Puts the view in a display mode: the mode is recorded, what it draws is shown and the view redrawn.</summary>
+        private void DisplayMode(DisplayModeType mode)
+        {
+            m_modeler2dView.DisplayModeType = mode;
+            SetVisibility(mode, true);
+            ((ISketcher)this).UpdateSketcher(true);
+        }
+
+        private void DisplayGeomrtryMode() => DisplayMode(DisplayModeType.GeometryMode);
+        private void DisplayStrakeMode() => DisplayMode(DisplayModeType.StrakeMode);
+        private void DisplayStiffenerMode() => DisplayMode(DisplayModeType.StiffenerMode);
+        private void DisplayEppMode() => DisplayMode(DisplayModeType.EppMode);
+        private void DisplaySpaceMode() => DisplayMode(DisplayModeType.SpaceMode);
+        private void DisplayStiffenerSpanMode() => DisplayMode(DisplayModeType.StiffenerSpanMode);
+        private void DisplayDimensionInputValidationMode() => DisplayMode(DisplayModeType.InputValidationMode);
+
+        /// <summary>The points of the geometry's nodes, or of all the section's nodes when the geometry is not in the section.</summary>
+        private List<devDept.Geometry.Point3D> NodePointsOf(int geomId) =>
+            (m_section.m_geomList.TryGetValue(geomId, out ModelGeometry geometry)
+                ? geometry.NodeList.Values.SelectMany(p => p).Distinct().Where(m_section.NodeList.ContainsKey).Select(id => m_section.NodeList[id])
+                : m_section.NodeList.Values).Select(p => p.ToPoint3D()).ToList();
+
+        /// <summary>The largest coordinates of the geometry's nodes (when its box is not known).</summary>
+        private double[] GetMaxCoordValues(int geomId)
+        {
+            var points = NodePointsOf(geomId);
+            return points.Count == 0 ? new double[3] : new[] { points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z) };
+        }
+
+        /// <summary>The smallest coordinates of the geometry's nodes (when its box is not known).</summary>
+        private double[] GetMinCoordValues(int geomId)
+        {
+            var points = NodePointsOf(geomId);
+            return points.Count == 0 ? new double[3] : new[] { points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z) };
+        }
+
+        private static bool AreCollinear(devDept.Geometry.Point3D start1, devDept.Geometry.Point3D end1, devDept.Geometry.Point3D start2, devDept.Geometry.Point3D end2) =>
+            Csrs.Modeler.Utilities.GeometricOperations.AreCollinear(start1, end1, start2, end2);
     }
 }

@@ -11,6 +11,7 @@ using Csrs.DataModel.Entities;
 using Csrs.Modeler.Interfaces;
 using devDept.Graphics;
 using Arc = devDept.Eyeshot.Entities.Arc;
+using ICurve = devDept.Geometry.ICurve;
 
 namespace Csrs.Modeler.Sketcher
 {
@@ -51,7 +52,7 @@ namespace Csrs.Modeler.Sketcher
                     m_pickAnalyser?.ProcessExistingSelection();
                 }
                 //if selected node is a start or end node
-                else if (m_node?.NodeType == NodeType.Start || m_node?.NodeType == NodeType.End)
+                else if (m_node?.NodeType == NodeType.StartNode || m_node?.NodeType == NodeType.End)
                 {
                     m_modeler2dView.InteractionMode = EMode.Select;
 

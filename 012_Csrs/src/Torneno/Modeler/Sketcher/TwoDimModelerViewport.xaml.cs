@@ -248,8 +248,8 @@ namespace Csrs.Modeler.Sketcher
 
 		private void LoadDefaultConfig()
 		{
-			BackgroundColor(Color.White);
-			ForegroundColor(Color.Black);
+			Set3DViewportBackgroundSolidColor(Color.White);
+			Set3DViewportDefaultDrawingColor(Color.Black);
 		}
 
 		#region Events
@@ -274,8 +274,8 @@ namespace Csrs.Modeler.Sketcher
 			// mode and all picks are dropped.
 			if (e.KeyCode == System.Windows.Forms.Keys.Escape)
 			{
-				ClearDimension();
-				m_modeler2dView.Mode = EMode.Select;
+				ClearDimensionOperation();
+				m_modeler2dView.InteractionMode = EMode.Select;
 				m_pickAnalyser.ClearSelection();
 				RaiseCoordinateChangedEvent(m_pickAnalyser.DisplayModeType);
 				if (m_section != null)
@@ -307,7 +307,7 @@ namespace Csrs.Modeler.Sketcher
 			{
 				// Delete runs the stored clone undo if there is one, then clears the selection;
 				// the key is marked handled so the view does not act on it as well.
-				UndoCloneOperation undoCloneOperation = CloneHelper.UndoCloneOperation();
+				UndoCloneOperation undoCloneOperation = UndoCloneOperation.GetInstance();
 				if (undoCloneOperation.CreateClone != null )
 				{
 					undoCloneOperation.CreateClone();
@@ -397,7 +397,7 @@ namespace Csrs.Modeler.Sketcher
 		{
 			// The world point is stored on every move so other handlers can use the latest cursor
 			// position.
-			Point3D pt = m_modeler2dView.PointToWorld(e.Location);
+			Point3D pt = m_modeler2dView.ScreenToWorld(e.Location);
 			m_modeler2dView.m_currentPoint = pt;
 
 			if (m_CurrentDimOperation != null)
@@ -405,7 +405,7 @@ namespace Csrs.Modeler.Sketcher
 				// While measuring, the view's own mouse action is switched off so the move goes
 				// only to the dimension operation.
 				m_modeler2dView.ActionMode = devDept.Eyeshot.actionType.None;
-				m_CurrentDimOperation.MouseMove(e);
+				m_CurrentDimOperation.DimensionMouseMove(e);
 			}
 		}
 
@@ -491,7 +491,7 @@ namespace Csrs.Modeler.Sketcher
 			if (m_CurrentDimOperation != null)
 			{
 				m_modeler2dView.ActionMode = devDept.Eyeshot.actionType.None;
-				m_CurrentDimOperation.MouseDown(e);
+				m_CurrentDimOperation.DimensionMouseDown(e);
 				// When the operation holds no picked nodes after this click, the view returns to
 				// pick selection and the data table is shown again.
 				if (DimensionOperationRemoveAll.GetNodeSelectionCount(m_CurrentDimOperation) == 0)

@@ -993,16 +993,16 @@ namespace Csrs.Modeler.Interfaces.Transverse
         /// <summary>The segments picked for a boundary, less the outlines already selected (the manual pick's result).</summary>
         List<ITxSegment> RemoveSelectedOutlines(List<ITxSegment> segments);
 
-        /// <summary>The sketch's node at the coordinate.</summary>
-        ITxNode GetNode(double[] coord);
+        /// <summary>The second point moved onto the horizontal or vertical through the first (ortho drawing).</summary>
+        Point3D OrthoDirectionStream(Point3D firstPoint, Point3D secondPoint);
 
-        /// <summary>Whether the node lies on one of the segments.</summary>
-        bool GetSegment(ITxNode node, List<ITxSegment> segments);
+        /// <summary>The seam line through the coordinate.</summary>
+        ITxSeamLine GetSeamFromCoordinate(double[] coord);
 
-        /// <summary>The whole closed boundary the segments hit by the radial pick belong to.</summary>
-        List<ITxSegment> GetOtherBoundarySegments(List<ITxSegment> segments);
+        /// <summary>Whether the seam line, moved, still lies within the boundary nodes, in the given plane.</summary>
+        bool CheckMoveSeamLine(ITxSeamLine seamLine, List<ITxNode> boundary, EPlaneType plane);
 
-        /// <summary>Selects (or lets go of) the entities in the sketch.</summary>
-        void SelectEntities(bool select, params IEntity[] entities);
+        /// <summary>Whether the first seam line ends on the second (it depends on it).</summary>
+        bool CheckSeamLine1InSeamLine2(ITxSeamLine seamLine1, ITxSeamLine seamLine2);
     }
 }
