@@ -83,9 +83,9 @@ namespace Csrs.LoadsModule
             Container.RegisterType<IViewModel, HullGirderTargetsViewModel>("HullGirderTargetsViewModel");
             Container.RegisterType<object, HullGirderLoadsView>("HullGirderLoadsView");
             Container.RegisterType<IViewModel, HullGirderLoadsViewModel>("HullGirderLoadsViewModel");
+#endif
             Container.RegisterType<object, DraughtView>("DraughtView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, DraughtViewModel>("DraughtViewModel", new ContainerControlledLifetimeManager());
-#endif
             // The deck loading screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
 #if LOADS_SCREENS_OUT
             Container.RegisterType<object, DeckLoadingView>("DeckLoadingView", new ContainerControlledLifetimeManager());

@@ -216,6 +216,20 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void Draught_TheScreenEditsTheProjectsDraughtsAndRefusesANegativeOne()
+        {
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<DraughtViewModel>("DraughtViewModel", out dialogs);
+            Assert.Same(root.DraughtModel, vm.DraughtModel);
+            vm.DraughtModel.TBFPe.Value = 6.5;
+            Assert.True(vm.DraughtModel.ValidateData("TBFPe", null));
+            vm.DraughtModel.TBFPe.Value = -1;
+            Assert.False(vm.DraughtModel.ValidateData("TBFPe", null));
+        }
+
+        [Fact]
         public void BowImpact_OpeningTheWorkspaceMakesItTheCurrentOne()
         {
             AnsweringDialogs dialogs;

@@ -29,7 +29,13 @@ namespace Csrs.LoadsModule.ViewModels
             return ContainerBootstrapper.Container.Resolve<IViewModel>("LoadsEyeshotViewModel") as LoadsEyeshotViewModel;
         }
 
+        public static LoadsEyeshotViewModel Instance => GetLoadsEyeshotVMInstance();
+
         public LoadsModelEditor ModelEditorInstance { get; } = new LoadsModelEditor();
+
+        /// <summary>The screen the drawing was loaded for (its view name) and the ship type it was loaded as.</summary>
+        public string ViewName { get; set; }
+        public Csrs.Common.CommonEntities.Enumeration.ShipType IsViewLoaded { get; set; }
 
         /// <summary>The screen the drawing sits beside.</summary>
         public object PresentationAreaObject { get; set; }

@@ -235,6 +235,23 @@ namespace Csrs.Common.Base
         {
             return ServiceLocator.Current.GetInstance<IRegionManager>().Regions["MainContentRegion"] as System.Windows.Controls.ContentControl;
         }
+        /// <summary>The title of the module detail area, taken from the view model's text for the screen.</summary>
+        public string ModuleDetailLabel { get; private set; }
+
+        protected void GetModuleDetailLabels(string label)
+        {
+            ModuleDetailLabel = label;
+        }
+
+        /// <summary>
+        /// Run when a view loads: the view's own Initialize (the form its views write) takes its
+        /// arguments from the view model.
+        /// </summary>
+        protected void InitializeArguments()
+        {
+            GetType().GetMethod("Initialize", Type.EmptyTypes)?.Invoke(this, null);
+        }
+
         public virtual void CalledFromViewModel(Object args)
         {
 
