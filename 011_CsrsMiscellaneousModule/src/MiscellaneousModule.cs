@@ -41,10 +41,7 @@ namespace Csrs.MiscellaneousModule
             Container.RegisterType<Stage2.Common.ViewInterfaces.IRelDispGTInteractions, RelativeDisplacementViewModel>(
                 "RelativeDisplacementViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, BatchReRunView>("BatchReRunView");
-            // The batch re-run view model is out of the build (the csproj gives why); its registration waits behind BATCH_RERUN, which nothing defines until it builds.
-#if BATCH_RERUN
             Container.RegisterType<IViewModel, BatchReRunViewModel>("BatchReRunViewModel");
-#endif
 
             // Its ViewModel is injected from the "RelativeDisplacementViewModel" registration.
             Container.RegisterType<object, ReRunMainView>("ReRunMainView");

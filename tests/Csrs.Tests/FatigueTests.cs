@@ -353,7 +353,7 @@ namespace Csrs.Tests
         /// The screening folders of the group tree as the FE model tree makes them for a bulk
         /// carrier; the screening screen resolved as the fatigue module registers it and opened.
         /// </summary>
-        private static FatigueFMScreeningViewModel OpenScreening(IUnityContainer screens)
+        internal static FatigueFMScreeningViewModel OpenScreening(IUnityContainer screens)
         {
             OpenProject();
             CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, FolderOperations>("FineMeshGTOperations");

@@ -8,7 +8,14 @@ using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using CSRS.DAC;
+using Csrs.DataModel.Entities.Enums;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.FatigueAssessmentModule.ViewModel;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Xunit;
 
 namespace Csrs.Tests
@@ -72,6 +79,69 @@ namespace Csrs.Tests
             RelDispGroup group = Assert.IsType<RelDispGroup>(folder.ChildGroups.Single());
             Assert.Equal("BH-12", group.GroupName);
             Assert.Same(folder, group.Parent);
+        }
+
+        /// <summary>The progress as the batch run reports it, step by step.</summary>
+        private sealed class ReportedProgress : WorkOnlyProgress, IProgressbar
+        {
+            public readonly List<string> Steps = new List<string>();
+            void IProgressbar.SetProgressForPatran_Batchrerun(string message) { Steps.Add(message); }
+        }
+
+        /// <summary>
+        /// The checked fatigue screening and fatigue assessment run, in the tree's order, through
+        /// the fatigue screens' own calculate commands, each step reported; an unchecked task does
+        /// not run. A hot spot without its elements can't be assessed: the assessment gives its
+        /// message and the screening still runs; with its elements the engine (stand-in) assesses it.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_RunsTheCheckedTasksThroughTheirScreensAndReportsEach()
+        {
+            FatigueTests.WithPatran((screens, dialogs) =>
+            {
+                IUnityContainer app = CommonSetup.Container();
+                var progress = new ReportedProgress();
+                app.RegisterInstance<IProgressbar>("Progressbar", progress);
+                Root root;
+                FatigueAssessmentViewModel assessment = FatigueTests.OpenAssessment(screens, out root);
+                FatigueHotSpotDefinition hotSpot = FatigueTests.AddHotSpot(assessment, "Deck", "HS-9");
+                hotSpot.StructureDetail.Nvalue = FatigueStructureDetails.WeldedLowerHopperKnuckle;
+                assessment.DetailChangedCommand.Execute(null);
+                hotSpot.JointType.Nvalue = FatigueJointType.Flange;
+                FatigueDb.Lives["HS-9"] = new List<FatigueLifeResult> { new FatigueLifeResult { LoadingCondition = (int)LoadingCondition.FullLoad, Surface = (int)SurfaceType.Top, FatigueLife = 30, DesignLife = 25 } };
+                FatigueFMScreeningViewModel screening = FatigueTests.OpenScreening(screens);
+                app.RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new FatigueTests.TypingAddGroupView("K-2"));
+                screening.SubStructure = screening.FatScreeningStructures.First(s => s.Name == "Add New");
+                screening.NodeEditStartingCommand.Execute("Node");
+                FatigueTests.PatranSends(screening, "FatScreen|Selected_NodeID|3302|");
+                FatigueDb.Assessed.RemoveAll(n => n == "HS-9");
+                FatigueDb.Screened.RemoveAll(n => n == "K-2");
+                FatigueDb.Screening["K-2"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
+                app.RegisterInstance<IViewModel>("FatigueFMScreeningViewModel", screening);
+                app.RegisterInstance<IViewModel>("FatigueAssessmentViewModel", assessment);
+
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                Action run = () =>
+                {
+                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening"))
+                    {
+                        task.IsChecked = true;
+                    }
+                    batch.BatchReRunRptClicked.Execute();
+                };
+                run();
+
+                Assert.Equal(new[] { "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
+                Assert.Contains("K-2", FatigueDb.Screened);
+                Assert.True(screening.IsScreeningExecuted);
+                Assert.Equal("Elements cannot be blank and all the elements should be distinct.", dialogs.LastMessage);
+                Assert.DoesNotContain("HS-9", FatigueDb.Assessed);
+
+                FatigueTests.PickElementRows(assessment, hotSpot, 101);
+                run();
+                Assert.Contains("HS-9", FatigueDb.Assessed);
+                Assert.Equal(30.0, hotSpot.ResultsSummary.Single().FatigueLife.Value);
+            });
         }
     }
 }

@@ -255,11 +255,11 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     // in front of it.
                     if (ParentWindow != null)
                     {
-                        Application.Current.Dispatcher.Invoke(() =>
+                        Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, (Action)(() =>
                         {
                             MessageBox.Show(Application.Current.MainWindow, "Selecte atleast one module to perform Batch Re-Run", "DALDELIO CSR FEA - Re-Run System",
                        MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        });
+                        }));
                     }
                     BatchReRunRptClicked = null;
                     BatchReRunRptClicked?.RaiseCanExecuteChanged();

@@ -119,6 +119,27 @@ namespace Csrs.DataModel.Entities
                 OnPropertyChanged("Checked");
             }
         }
+
+        // The forms the batch re-run reads: a node's children, whether it is checked, and the
+        // master task it runs under (its own task unless it is set).
+        public ObservableCollection<ReportTaskNodeModel> ChildReportTaskNodes
+        {
+            get { return GroupTreeItems; }
+        }
+
+        public bool IsChecked
+        {
+            get { return Checked; }
+            set { Checked = value; }
+        }
+
+        private string m_MasterTaskName;
+
+        public string MasterTaskName
+        {
+            get { return m_MasterTaskName ?? m_TaskId; }
+            set { m_MasterTaskName = value; }
+        }
         #endregion
     }
 }

@@ -37,6 +37,12 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The nodes under the name the batch re-run reads them by.</summary>
+        public ObservableCollection<ReportTaskNodeModel> ReportTasks
+        {
+            get { return ReportNodeModel; }
+        }
+
         public string ProjectName
         {
             get { return m_ProjectName; }

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading;
+using System.Windows;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Interfaces;
+using Csrs.DataModel.Entities;
+using Csrs.FatigueAssessmentModule.ViewModel;
+using Csrs.FEModelModule.ViewModel;
+using Csrs.LoadsModule.ViewModels;
+using Csrs.StrengthAssessmentModule.ViewModel;
+using Microsoft.Practices.Prism.Commands;
+using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.Prism.Regions;
+
+namespace Csrs.MiscellaneousModule.ViewModel
+{
+    /// <summary>
+    /// Members of the batch re-run that its files read and none holds, written from their callers:
+    /// the task tree the run reads (one node per master task, in the order the run takes them),
+    /// the run command, the hold the Patran steps wait on, the progress each step reports, and
+    /// the steps that hand the checked task to the module command that does it.
+    /// </summary>
+    public partial class BatchReRunViewModel
+    {
+        /// <summary>The master tasks, in the order BatchRerunSelectedModules runs them.</summary>
+        private static readonly string[] MasterTasks =
+        {
+            "TankDetection", "TankVolume", "ElementAttributes", "FrameProperties", "BoundaryConditions", "LocalLoads", "LoadCases",
+            "HullGirderTargets", "HullGirderLoads", SolutionFolderName, "PanelOpening", "YieldingEvaluation", "PanelBuckling",
+            "ColumnBuckling", "FineMeshScreening", "FatigueScreening", "FatigueAssessment", "RelativeDisplacement",
+        };
+
+        private const string SolutionFolderName = "Solution";
+        private CancellationTokenSource _cancelTokenSource;
+        private readonly AutoResetEvent _HoldTillPatranCallExecute = new AutoResetEvent(false);
+        private readonly IProgressbar m_BsyIndicator = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
+        private ObservableCollection<ReportTreeModel> m_Reports;
+        private DelegateCommand m_BatchReRunRptClicked;
+
+        public BatchReRunViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
+            : base(regionManager, eventAggregator)
+        {
+            GetReRunDetails();
+        }
+
+        /// <summary>The task tree of the screen; the run reads the first one.</summary>
+        public ObservableCollection<ReportTreeModel> Reports
+        {
+            get { return m_Reports; }
+            set { m_Reports = value; RaisePropertyChanged("Reports"); }
+        }
+
+        /// <summary>Runs the checked tasks; a no-op while a run is going on.</summary>
+        public DelegateCommand BatchReRunRptClicked
+        {
+            get { return m_BatchReRunRptClicked; }
+            set { m_BatchReRunRptClicked = value; RaisePropertyChanged("BatchReRunRptClicked"); }
+        }
+
+        /// <summary>The window that owns the run's messages.</summary>
+        public Window ParentWindow { get; set; }
+
+        /// <summary>
+        /// The task tree afresh, nothing checked, and the run command ready again.
+        /// </summary>
+        private void GetReRunDetails()
+        {
+            var tree = new ReportTreeModel();
+            foreach (string task in MasterTasks)
+            {
+                tree.ReportTasks.Add(new ReportTaskNodeModel(task, task));
+            }
+            Reports = new ObservableCollection<ReportTreeModel> { tree };
+            BatchReRunRptClicked = new DelegateCommand(BatchRerunSelectedModules);
+        }
+
+        private static void LogAndTrace(string message, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        /// <summary>Shows the step that is running on the busy indicator.</summary>
+        private void DelegateMethod(string message)
+        {
+            m_BsyIndicator.SetProgressForPatran_Batchrerun(message);
+        }
+
+        /// <summary>Takes the step's progress down once the step has ended.</summary>
+        private void DisplayManualMessages()
+        {
+            m_BsyIndicator.CloseProgressForPatran();
+        }
+
+        private static void BusyIndicatorNotification(IProgressbar busyIndicator)
+        {
+            busyIndicator.SetProgressMessage("Re-Run Completed");
+        }
+
+        private void ReRunCompleted()
+        {
+            _cancelTokenSource = null;
+            m_BsyIndicator.CloseProgressForPatran();
+        }
+
+        private static T Screen<T>(string name) where T : class
+        {
+            return CsrsFrameworkHelper.ResolveContainerObject<IViewModel>(name) as T;
+        }
+
+        // The steps each hand the task to the command of the screen that does it.
+        private void CalculateTankVolume() => Screen<TankVolumeViewViewModel>("TankVolumeViewViewModel").TankVolumeCalculateCommand.Execute();
+        private void CalculateLocalLoads() => Screen<LocalLoadsViewModel>("LocalLoadsViewModel").CalculatePressure.Execute();
+        private void GeneratePanel() => Screen<PanelOpeningViewModel>("PanelOpeningViewModel").GeneratePanelsCommand.Execute();
+        private void CalculatePanelBucklingAsync() => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").BucklingEvaluationCommand.Execute();
+        private void CalculateFineMeshScreeningAsync() => Screen<FineMeshScreeningViewModel>("FineMeshScreeningViewModel").CalculateCommand.Execute(null);
+        private void CalculateFatigueScreeningAsync() => Screen<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel").CalculateCommand.Execute(null);
+        private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
+
+        // The steps whose screen is not in the build: the step stops the run, as the run stops
+        // on any step that fails.
+        private static void NotBuilt(string step, string screen)
+        {
+            throw new InvalidOperationException(step + " is done by " + screen + ", which is not built.");
+        }
+
+        private void CoatedTanksTaskCalc() => NotBuilt("Tank detection", "TankDetectionLocalViewModel");
+        private void RaisePatranCatiaCall() => NotBuilt("Tank detection", "TankDetectionLocalViewModel");
+        private void PrepareAttributes() => NotBuilt("Element attributes", "the element attributes calculation");
+        private void CalculateFrameProperties() => NotBuilt("Frame properties", "the frame properties calculation");
+        private void MarkLoadLineUsage() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
+        private void GetAxialBoundaryConditions() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
+        private object PrepareInputForCLCEvaluation() { NotBuilt("Load cases", "LoadCaseViewModel"); return null; }
+        private void CalculateLoadCase(object input) => NotBuilt("Load cases", "LoadCaseViewModel");
+        private void FillLocalLoaddetails() => NotBuilt("Load cases", "LoadCaseViewModel");
+        private object PrepareInputForHLForaQuasar() { NotBuilt("Hull girder targets", "HullGirderTargetsViewModel"); return null; }
+        private void CalCulateHLC(object input) => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
+        private object[] PrepareHLCInputForHLCFactor() { NotBuilt("Hull girder targets", "HullGirderTargetsViewModel"); return null; }
+        private void PrepareHullGirderLLCalcInput(object[] input) => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
+        private void UpdateTargetScreenDimensions() => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
+        private void OnFieldValueChanged(HullGirderTargetCalc item, bool isUserInput) => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
+        private HullGirderTargetCalc GetHullGirderStageId() { NotBuilt("Hull girder targets", "HullGirderTargetsViewModel"); return null; }
+        private HullGirderTargetCalc HullGirderLLCalcInput { get; set; }
+        private System.Collections.Generic.List<object> ModifiedHLCInput { get; set; }
+        private ObservableCollection<HullGirderTargetCalc> HullGirderTargetsCalc { get; } = new ObservableCollection<HullGirderTargetCalc>();
+        private void CalculateHullGirderLoads() => NotBuilt("Hull girder loads", "HullGirderLoadsViewModel");
+        private void CalculateSolution() => NotBuilt("Solution", "the solution calculation");
+        private void CalculateYieldingEvaluationAsync() => NotBuilt("Yielding evaluation", "YieldingEvaluationViewModel");
+        private void CalculateColumnBucklingAsync() => NotBuilt("Column buckling", "ColumnBucklingViewModel");
+
+        /// <summary>A hull girder target calculation as the run reads it (the targets screen's model is not built).</summary>
+        private sealed class HullGirderTargetCalc
+        {
+            public int Id { get; set; }
+            public int HullGirderLLCalulationInputId { get; set; }
+            public bool HasRedutionFactorChanged { get; set; }
+            public (double Koa, int _) ReductionFactor;
+            public (double Koa, int _) OriginalReductionFactor;
+        }
+    }
+}
