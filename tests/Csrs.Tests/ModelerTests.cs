@@ -143,6 +143,7 @@ namespace Csrs.Tests.Modeler
             Set("m_modeler2dView", view);
             Set("m_pickAnalyser", new PickManager(view));
             Set("m_sectionList", new Dictionary<int, SectionGeometry>());
+            Set("winForm_trackbar", new System.Windows.Forms.Integration.WindowsFormsHost());
             typeof(TwoDimModelerViewport).GetMethod("InitLayers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(viewport, null);
             return viewport;
         }
@@ -268,6 +269,31 @@ namespace Csrs.Tests.Modeler
                 Commands.Add(commandArgs);
                 return true;
             }
+        }
+        [Fact]
+        public void CrossSectionViewport_ColoursEachStrakeByItsValueInTheInputValidationLegend()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.TwoCells();
+            Assert.True(sketcher.LoadSection(section));
+            var sketch = SectionGeometry.CurrentLayout;
+            LongStrake Strake(int id) => sketch.LongStrakeList.Values.SelectMany(p => p).Single(p => p.StrakeId == id);
+
+            // Two strakes of 12 mm and one of 15 mm: each thickness gets a colour of its own.
+            var values = new Dictionary<EnumInputValidationType, Dictionary<int, object>>
+            {
+                { EnumInputValidationType.ValueRange, new Dictionary<int, object> { { 1, "12" }, { 2, "12" }, { 3, "15" } } }
+            };
+            sketcher.InputValidationCall(values, EnumInputValidation.Thickness);
+
+            var legend = Assert.Single(sketch.m_viewPort.Entities.OfType<Csrs.Modeler.Legend.CustomColorLegend>());
+            Assert.Equal(legend.LegendInformation["12"], Strake(1).Color);
+            Assert.Equal(legend.LegendInformation["12"], Strake(2).Color);
+            Assert.Equal(legend.LegendInformation["15"], Strake(3).Color);
+            Assert.NotEqual(Strake(1).Color, Strake(3).Color);
+            // A strake without a value keeps the plain colour the legend starts from.
+            Assert.Equal(System.Drawing.Color.Black.ToArgb(), Strake(4).Color.ToArgb());
         }
     }
 }

@@ -33,7 +33,7 @@ namespace System.Windows.Controls
 namespace System.Windows
 {
     /// <summary>Named by ValidationManager's handlers; no element exists in the tests.</summary>
-    public class FrameworkElement
+    public class FrameworkElement : UIElement
     {
     }
 

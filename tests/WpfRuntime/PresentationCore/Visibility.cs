@@ -1,5 +1,5 @@
-// Test-only stand-in for PresentationCore's Visibility, which the 022 converters return; loaded
-// under Mono in place of PresentationCore.
+// Test-only stand-in for PresentationCore's Visibility and UIElement (the 022 converters return the one,
+// the viewports hide their panels through the other); loaded under Mono in place of PresentationCore.
 namespace System.Windows
 {
     public enum Visibility
@@ -7,6 +7,12 @@ namespace System.Windows
         Visible,
         Hidden,
         Collapsed
+    }
+
+    /// <summary>The base of the elements (the viewports show and hide their docked panels).</summary>
+    public class UIElement
+    {
+        public Visibility Visibility { get; set; }
     }
 }
 
