@@ -56,6 +56,7 @@ namespace Csrs.LoadsModule
             // ContainerControlledLifetimeManager keeps one instance per container, so the view
             // keeps its state between visits.
             // The cargo tank and hold, OT and BC load case control and local load case screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+            Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
 #if LOADS_SCREENS_OUT
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
@@ -68,7 +69,6 @@ namespace Csrs.LoadsModule
             Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, OTLoadCaseControlView>("OTLoadCaseControlView");
 
-            Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");
             Container.RegisterType<IViewModel, LocalLoadCaseViewModel>("LocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, OTLoadCaseLocalView>("OTLoadCaseLocalView");

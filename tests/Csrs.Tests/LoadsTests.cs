@@ -406,6 +406,29 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BCLocalLoadCases_StrengthPatternsGeneratedWithTheHoldMassesOfTheNotation()
+        {
+            Root root = ProjectWithLoadCases(new[] { 61 }, new int[0]);
+            root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_B;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", out dialogs);
+            vm.LoadCaseControlModel.LoadPatterns.Add(new LoadPattern { Draught = new LDCSDraught(), GM = new GmLoadModel(), Kr = new LoadControlKr() });
+
+            vm.GeneratePatterns(ModelEnum.AnalysisType.STRENGTH);
+            Assert.Empty(vm.LoadCaseControlModel.LoadPatterns);
+            Assert.True(vm.IsStrengthEnabled);
+            Assert.Equal("Strength", vm.SelectedAnalysisType);
+            // A BC-B ship carries full, MH and half MH holds or ballast; no heavy-cargo or block loading.
+            Assert.Equal(new[] { "0", "MFull", "MH", "0.5*MH", "Ballast" }, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
+
+            // BC-A adds the heavy-cargo masses; block loading only once the ship is built for it.
+            root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_A;
+            vm.UpdateBCMassContentMap();
+            Assert.DoesNotContain(CargoMassHoldDD.BC_FORMULA1, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
+            Assert.Contains(CargoMassHoldDD.BC_FORMULA2p, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
+        }
+
+        [Fact]
         public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
         {
             var root = RuleManagerTests.NewProject();

@@ -106,6 +106,13 @@ namespace Csrs.Common.Base
             ValidationManager.RemoveError(key);
         }
 
+        /// <summary>The view's title, as the load case control screens name the header.</summary>
+        public string Title
+        {
+            get { return Header; }
+            set { Header = value; }
+        }
+
         public void OnPropertyChanged(string propertyName)
         {
             RaisePropertyChanged(propertyName);

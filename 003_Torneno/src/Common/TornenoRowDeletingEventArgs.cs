@@ -43,6 +43,10 @@ namespace Csrs.Common
     public int Index { get { return this.m_index; } }
     public IList DataSourceColl { get { return this.m_dataSourceColl; } }
     public IList SelectedRecords { get { return this.m_selectedRecords; } }
+    /// <summary>The selected rows, as the load case control screens name them.</summary>
+    public IList Rows { get { return this.m_selectedRecords; } }
+    /// <summary>Set to keep the rows: the inverse of CanDelete.</summary>
+    public bool Cancel { get { return !this.m_canDelete; } set { this.m_canDelete = !value; } }
     #endregion
   }
 }

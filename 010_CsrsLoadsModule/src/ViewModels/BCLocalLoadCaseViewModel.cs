@@ -28,7 +28,9 @@ using System.Reflection;
 using System.Text;
 using System.Windows;
 using AnalysisType = Csrs.DataModelEntities.Model.ModelEnum.AnalysisType;
-using ModelType = Csrs.Common.CommonEntities.ModelType;
+using CSRSProcess = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
+using GalaSoft.MvvmLight.Messaging;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -37,7 +39,7 @@ namespace Csrs.LoadsModule.ViewModels
     /// tooltips for the load case grids, turns the analysis type check boxes into one enum value,
     /// and tells the external pre-processor over the socket when the screen is left.
     /// </summary>
-    public class BCLocalLoadCaseViewModel : BaseViewModel
+    public partial class BCLocalLoadCaseViewModel : BaseViewModel
     {
         #region Variable
 
@@ -492,10 +494,10 @@ namespace Csrs.LoadsModule.ViewModels
                 case EnumClassNotation.BC_A:
                     m_BCCargoHoldMassCondtnMap.AddRange(BcStandard.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
-                case EnumClassNotation.BC_AA:
+                case EnumClassNotation.BC_B:
                     m_BCCargoHoldMassCondtnMap.AddRange(BCAll.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
-                case EnumClassNotation.BC_All:
+                case EnumClassNotation.BC_C:
                     m_BCCargoHoldMassCondtnMap.AddRange(BcNone.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
             }
@@ -615,15 +617,15 @@ namespace Csrs.LoadsModule.ViewModels
             if (LoadCaseControlModel.LstLoadCaseData == null ||
                 LoadCaseControlModel.LstLoadCaseData.Count == 0)
             {
-                LoadCaseControlModel.PrevLdcsInput.AType = AnalysisType.None;
+                LoadCaseControlModel.PrevLdcsInput.AType = AnalysisType.ANULL;
             }
 
             // Change tracking is hooked to the newly assigned model. It must run after the
             // assignment above.
             NotifyWhenAnyPropertyIsModified();
 
-            CSRSProcess.Instance.processMaster.Initialize();
-            CSRSProcess.Instance.processMaster.ldcsDataIntegration.LoadModelInput(LoadCaseControlModel);
+            CSRSProcess.Instance.processMaster.GetALLInputs();
+            CSRSProcess.Instance.processMaster.ldcsDataIntegration.GetLoadingCaseInputProps(LoadCaseControlModel);
 
             PopulateAnalysisType();
             RefreshIsEnabled();
@@ -636,7 +638,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         public void ConstructPatranCall()
         {
-            string strArgs = LdcsExtension.Serialize(CSRSProcess.Instance);
+            string strArgs = CSRSProcess.Instance.ConstructBCPatranCall();
             m_SocketService.send(strArgs);
         }
 
@@ -669,25 +671,25 @@ namespace Csrs.LoadsModule.ViewModels
         public void GeneratePatterns(AnalysisType aType)
         {
             string analysisTyp = "";
-            if (aType == AnalysisType.NonHydrostatic)
+            if (aType == AnalysisType.STRENGTH)
             {
                 LoadCaseControlModel.ClearPatterns();
                 LoadCaseControlModel.ClearLoadCases();
 
                 analysisTyp = LDCSAnalysisType.Strength.ToString();
             }
-            else if (aType == AnalysisType.Hydrostatic)
+            else if (aType == AnalysisType.FATIGUE)
             {
                 analysisTyp = LDCSAnalysisType.Fatigue.ToString();
             }
 
             DefaultAnalysisType = analysisTyp;
             SelectedAnalysisType = analysisTyp;
-            if (aType == AnalysisType.NonHydrostatic)
+            if (aType == AnalysisType.STRENGTH)
             {
                 IsStrengthEnabled = true;
             }
-            else if (aType == AnalysisType.Hydrostatic)
+            else if (aType == AnalysisType.FATIGUE)
             {
                 IsFatigueEnabled = true;
             }

@@ -10,6 +10,8 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows;
+using Csrs.DataModelModule;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -66,7 +68,7 @@ namespace Csrs.LoadsModule.ViewModels
             // Passed to GetTanksInSegment together with the integration object. Only the returned
             // nested list is read afterwards.
             List<Dictionary<string, string>> TanksInSegments = new List<Dictionary<string, string>>();
-            List<List<Dictionary<string, string>>> lstLstTanksInSegments = LDCSDataIntegration.GetTanksInSegment(DACWrapperInstance.Instance.processMaster.ldcsDataIntegration, TanksInSegments);
+            List<List<Dictionary<string, string>>> lstLstTanksInSegments = DACWrapperInstance.Instance.processMaster.ldcsDataIntegration.DetermineBCTanksForPatron(TanksInSegments);
             // Every field in the command is pipe-terminated. "NULL|" is the placeholder for a slot
             // that has no tank, so the field count stays fixed whatever data is found.
             string strFWDBoundTnkID = "NULL|";
@@ -88,13 +90,13 @@ namespace Csrs.LoadsModule.ViewModels
             bool isDFoodJuiceTank = false;
             // The primary model type picks both the tank-type code and which bounding slots are
             // filled. Only the first list in the GetTanksInSegment result is used.
-            if (Csrs.DataModel.BusinessObject.ResultBO.Instance.GetPrimaryModelType(DataModel.BusinessObject.ProjectBO.Instance.ToProjectModel()) == ModelType.DFoodJuice)
+            if (ModelManager.GetActivatedFEModel()?.FEModelType.Value == ModelType.DFoodJuice)
             {
                 isDFoodJuiceTank = true;
             }
 
             bool isLiquidCargoTank = false;
-            if (Csrs.DataModel.BusinessObject.ResultBO.Instance.GetPrimaryModelType(DataModel.BusinessObject.ProjectBO.Instance.ToProjectModel()) == ModelType.LiquidCargoTank)
+            if (ModelManager.GetActivatedFEModel()?.FEModelType.Value == ModelType.LiquidCargoTank)
             {
                 isLiquidCargoTank = true;
             }
@@ -197,10 +199,10 @@ namespace Csrs.LoadsModule.ViewModels
         public string ConstructOTPatranCall()
         {
             string strAftEngine = string.Empty;
-            ProjectModel PrjModelData = ProjectBO.Instance.ToProjectModel();
+            ProjectModel PrjModelData = ModelManager.GetProjectModel();
             // Only a tanker that also has a double hull takes code 3. A single-hull tanker, or any
             // other ship type, takes code 4.
-            if (PrjModelData.HullDisplayData.ShipType == ShipType.Tanker && PrjModelData.HullDisplayData.HullType == HullType.Double)
+            if (PrjModelData.GetShipType() == ShipType.Tanker && PrjModelData.GetHullType() == HullType.DoubleHull)
             {
                 strAftEngine = "3|";
             }
@@ -218,7 +220,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Each outer entry is one tank group. The index of the entry decides which three slots
             // its FWD, MID and AFT values fill.
-            List<List<Dictionary<string, string>>> SegmentInEachTank = LDCSDataIntegration.GetSegmentInEachTank(DACWrapperInstance.Instance.processMaster.ldcsDataIntegration, lstSharedTanksData, lstPMSharedTanksData);
+            List<List<Dictionary<string, string>>> SegmentInEachTank = DACWrapperInstance.Instance.processMaster.ldcsDataIntegration.DetermineOTTanksForPatron(lstSharedTanksData, lstPMSharedTanksData);
 
             string strPS1 = "NULL|";
             string strPK = "NULL|";
@@ -240,13 +242,13 @@ namespace Csrs.LoadsModule.ViewModels
             string strSBTrimOT = "NULL|";
 
             bool isDFoodJuiceTank = false;
-            if (Csrs.DataModel.BusinessObject.ResultBO.Instance.GetPrimaryModelType(DataModel.BusinessObject.ProjectBO.Instance.ToProjectModel()) == ModelType.DFoodJuice)
+            if (ModelManager.GetActivatedFEModel()?.FEModelType.Value == ModelType.DFoodJuice)
             {
                 isDFoodJuiceTank = true;
             }
 
             bool isLiquidCargoTank = false;
-            if (Csrs.DataModel.BusinessObject.ResultBO.Instance.GetPrimaryModelType(DataModel.BusinessObject.ProjectBO.Instance.ToProjectModel()) == ModelType.LiquidCargoTank)
+            if (ModelManager.GetActivatedFEModel()?.FEModelType.Value == ModelType.LiquidCargoTank)
             {
                 isLiquidCargoTank = true;
             }

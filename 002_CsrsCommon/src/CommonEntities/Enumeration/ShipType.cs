@@ -152,6 +152,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] LNG, [Localize("None")] LPG, [Localize("None")] CPP,
         // Member the DHOT bulkhead principal particulars view compares with.
         [Localize("None")] Rectangular,
+        // The ocean-going ship the BC local load case screen reloads its model for.
+        [Localize("None")] Ocean,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -25,7 +25,7 @@ namespace Csrs.DataModel.Entities
     /// when it is first set up.
     /// </summary>
     [Serializable]
-    public class FEDataModel : BaseItem
+    public partial class FEDataModel : BaseItem
     {
         #region Private Members
         /// <summary>

@@ -459,7 +459,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BLF,
         BLAF,
         // Members the LDCS input derivation (009) uses.
-        Mod1, BW_FS_WF_SW_TanSW_IBA, BW_FS_IBA, DOUBLE_BOTTOM, USER_SELECT, NO_BASIC_WTS_FS_WF_SW_TanSW_IBA, I_SERIES
+        Mod1, BW_FS_WF_SW_TanSW_IBA, BW_FS_IBA, DOUBLE_BOTTOM, USER_SELECT, NO_BASIC_WTS_FS_WF_SW_TanSW_IBA, I_SERIES,
+        // The seagoing manuals of the hold models with all holds defined (two or three hold spaces).
+        Seagoing1HST, Seagoing3HSTs
+    }
+
+    /// <summary>The seagoing loading manual of the two hold space model: the BCLoadingManual member.</summary>
+    public enum BCLoadingManual1HST
+    {
+        Seagoing1HST = BCLoadingManual.Seagoing1HST
+    }
+
+    /// <summary>The seagoing loading manual of the three hold space model: the BCLoadingManual member.</summary>
+    public enum BCLoadingManual3HSTs
+    {
+        Seagoing3HSTs = BCLoadingManual.Seagoing3HSTs
     }
 
     public enum BCLoadingCondtn
@@ -502,7 +516,18 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // A tank fatigue model (its group tree holds the fatigue folders only).
         TankFatigue,
         // A portion of the ship (the strength fine-mesh screening lists fewer details for it).
-        PORTION
+        PORTION,
+        // The tank kinds the load case control's Patran calls code as 2 and 3 (DACWrapperInstance).
+        DFoodJuice, LiquidCargoTank,
+        // The bulk carrier hold models whose holds are all defined (two or three hold spaces).
+        BC_2HSTsAlldefined, BC_3HSTsAlldefined
+    }
+
+    /// <summary>The hold models the BC load case screens tell apart by id: the ModelType members.</summary>
+    public enum ModelTypeID
+    {
+        BC_2HSTsAlldefined = ModelType.BC_2HSTsAlldefined,
+        BC_3HSTsAlldefined = ModelType.BC_3HSTsAlldefined
     }
 }
 

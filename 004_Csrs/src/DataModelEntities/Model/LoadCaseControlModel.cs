@@ -14,7 +14,7 @@ using Csrs.Common;
 
 namespace Csrs.DataModelEntities.Model
 {
-    public class LoadCaseControlModel : BaseItem
+    public partial class LoadCaseControlModel : BaseItem
     {
         #region Member variables
 

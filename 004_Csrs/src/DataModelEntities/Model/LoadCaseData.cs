@@ -331,5 +331,11 @@ namespace Csrs.DataModelEntities.Model
 
         /// <summary>1 for a load case of the regular members, 2 for one of the long-span members.</summary>
         public int MemberType { get; set; }
+
+        /// <summary>The stage of the case's analysis: 1 fatigue, 2 strength (its ModelEnum.AnalysisType code).</summary>
+        public int Stage
+        {
+            get { return AnalysisType; }
+        }
     }
 }

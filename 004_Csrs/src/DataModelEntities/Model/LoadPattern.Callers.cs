@@ -9,6 +9,10 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadPattern
     {
+        /// <summary>Set for a hydrostatic (strength) pattern.</summary>
+        [JsonIgnore]
+        public bool IsHydrostatic { get; set; }
+
         private DataAttribute<bool> m_IsFEM = new DataAttribute<bool>(false);
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Csrs.Common;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Csrs.DataModelEntities.Model {
     public class LoadingCaseInput {
@@ -36,5 +37,25 @@ namespace Csrs.DataModelEntities.Model {
         public LoadingManual LoadingManual { get; set; }
 
         public ModelEnum.OtCrosstie OtCrosstie { get; set; }
+
+        /// <summary>The analysis type, as the load case control screens name it.</summary>
+        public ModelEnum.AnalysisType AType { get { return Analysistype; } set { Analysistype = value; } }
+
+        /// <summary>The analysis type the user ticked on the load case control screen.</summary>
+        public Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType LDCSAnalysisType { get; set; }
+
+        /// <summary>The class notation of the bulk carrier (the principal particulars' BC notation).</summary>
+        public Csrs.Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumClassNotation> Notation { get; set; }
+            = new Csrs.Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumClassNotation>(Csrs.Common.CommonEntities.Enumeration.EnumClassNotation.None);
+
+        /// <summary>A copy of the input; the block-loading masses and the loading manual are copied too.</summary>
+        public LoadingCaseInput Copy()
+        {
+            var copy = (LoadingCaseInput)MemberwiseClone();
+            copy.LoadingManual = new LoadingManual { bcLoadingManual = LoadingManual.bcLoadingManual, otLoadingManual = LoadingManual.otLoadingManual };
+            copy.MBLKMap = MBLKMap.ToDictionary(e => e.Key, e => new List<float>(e.Value));
+            copy.Notation = new Csrs.Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumClassNotation>(Notation.Value);
+            return copy;
+        }
     }
 }

@@ -26,6 +26,16 @@ namespace Csrs.DataModelEntities.Model
 
         public int Value { get; set; }
 
+        /// <summary>The item's value, as the load case control screens sum the ticked items.</summary>
+        public int SortID { get { return Value; } set { Value = value; } }
+
+        /// <summary>Raised when a field of the item changes (the item's PropertyChanged).</summary>
+        public event System.ComponentModel.PropertyChangedEventHandler FieldChanged
+        {
+            add { PropertyChanged += value; }
+            remove { PropertyChanged -= value; }
+        }
+
         public double enumTTLValue { get; set; }
 
         public bool IsSet

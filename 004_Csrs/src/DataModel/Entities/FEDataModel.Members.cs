@@ -1,0 +1,45 @@
+using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModelEntities.Model;
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>
+    /// Members of the FE model as the load case control screens name them.
+    /// </summary>
+    public partial class FEDataModel
+    {
+        /// <summary>The model's id.</summary>
+        public int Id
+        {
+            get { return ModelId.Value; }
+        }
+
+        /// <summary>The model's kind.</summary>
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.ModelType> ModelType
+        {
+            get { return FEModelType; }
+        }
+
+        /// <summary>The global model a local model is cut from; a global model is its own.</summary>
+        public FEDataModel GlobalModel
+        {
+            get { return IsGlobalModel ? this : SelectedGlobalModel; }
+        }
+
+        /// <summary>
+        /// The global model's patterns of an analysis that a local model takes over: a list of its
+        /// own holding the same patterns.
+        /// </summary>
+        public static ObservableCollectionExtention<LoadPattern> UpdateLoadPatterns(string analysis, ObservableCollectionExtention<LoadPattern> globalPatterns)
+        {
+            return new ObservableCollectionExtention<LoadPattern>(globalPatterns ?? new ObservableCollectionExtention<LoadPattern>());
+        }
+
+        /// <summary>The global model's load cases of an analysis that a local model takes over.</summary>
+        public static ObservableCollectionExtention<LoadCase> UpdateLoadCases(string analysis, ObservableCollectionExtention<LoadCase> globalLoadCases)
+        {
+            return new ObservableCollectionExtention<LoadCase>(globalLoadCases ?? new ObservableCollectionExtention<LoadCase>());
+        }
+    }
+}

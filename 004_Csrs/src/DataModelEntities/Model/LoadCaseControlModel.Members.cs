@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+
+namespace Csrs.DataModelEntities.Model
+{
+    /// <summary>
+    /// Members of the load case control model as the load case control screens name them: the
+    /// hydrostatic (strength) and hydrodynamic (fatigue) patterns and load cases, the analysis
+    /// type items, the loading case input and the pressure load case data.
+    /// </summary>
+    public partial class LoadCaseControlModel
+    {
+        /// <summary>The analysis type check box items.</summary>
+        public ObservableCollectionExtention<TaskItem> TaskItems
+        {
+            get { return LstAnalysisType; }
+        }
+
+        /// <summary>The loading case input the screen edits (PrevLdcsInput holds the last one sent).</summary>
+        public LoadingCaseInput LdcsInputs { get; set; } = new LoadingCaseInput();
+
+        /// <summary>The load case data of the pressure analysis.</summary>
+        public List<LoadCaseData> LstLoadCaseData
+        {
+            get { return LstPressureLoadCase; }
+            set { LstPressureLoadCase = value; }
+        }
+
+        /// <summary>The load case data the screen shows for the analysis type ticked.</summary>
+        public List<LoadCaseData> SelectedLstCase { get; set; } = new List<LoadCaseData>();
+
+        /// <summary>The strength (hydrostatic) patterns.</summary>
+        public ObservableCollectionExtention<LoadPattern> LstHydroStaticPattern
+        {
+            get { return LoadPatterns; }
+        }
+
+        /// <summary>The fatigue (hydrodynamic) patterns.</summary>
+        public ObservableCollectionExtention<LoadPattern> LstHydroDynamicPattern
+        {
+            get { return FatigueLoadPatterns; }
+        }
+
+        /// <summary>The strength (hydrostatic) load cases.</summary>
+        public ObservableCollectionExtention<LoadCase> LstHydrostaticLoadCase
+        {
+            get { return LoadCases; }
+        }
+
+        /// <summary>The fatigue (hydrodynamic) load cases.</summary>
+        public ObservableCollectionExtention<LoadCase> LstHydroDynamicLoadCase
+        {
+            get { return FatigueLoadCases; }
+        }
+
+        /// <summary>The patterns and load cases a local model takes over from its global model.</summary>
+        public ObservableCollectionExtention<LoadPattern> UserDefinedLstHSPat { get; set; } = new ObservableCollectionExtention<LoadPattern>();
+        public ObservableCollectionExtention<LoadPattern> UserDefinedLstHDPat { get; set; } = new ObservableCollectionExtention<LoadPattern>();
+        public ObservableCollectionExtention<LoadCase> UserDefinedLstHSCase { get; set; } = new ObservableCollectionExtention<LoadCase>();
+        public ObservableCollectionExtention<LoadCase> UserDefinedLstHDCase { get; set; } = new ObservableCollectionExtention<LoadCase>();
+
+        /// <summary>The id of the FE model the load case control belongs to.</summary>
+        public int ModelID
+        {
+            get { return ModelId.Value; }
+        }
+
+        /// <summary>The model itself, as the screens read its loading case data.</summary>
+        public LoadCaseControlModel LoadCaseData
+        {
+            get { return this; }
+        }
+
+        /// <summary>Non-zero once the bulk carrier is built for block loading (MBLK+0.1*MH offered).</summary>
+        public int IsBCConstructed { get; set; }
+
+        /// <summary>The BC loading manual the manual loading check boxes give.</summary>
+        public BCLoadingManual TempBCLoadingManual
+        {
+            get { return BCManualLoading.Value; }
+            set { BCManualLoading.Value = value; }
+        }
+    }
+}
