@@ -24,6 +24,18 @@ namespace Csrs.LDCSDataAccessWrapper
             }
         }
 
+        /// <summary>The models (their ids) whose data of an analysis type changed since it was saved.</summary>
+        public Dictionary<ModelEnum.AnalysisType, HashSet<string>> UpdatedModels = new Dictionary<ModelEnum.AnalysisType, HashSet<string>>();
+
+        /// <summary>Marks the model's data of the analysis type changed (the load case control, when a user pattern goes).</summary>
+        public void UpdateModelUpdationFlag(ModelEnum.AnalysisType aType, ref string modelId)
+        {
+            HashSet<string> models;
+            if (!UpdatedModels.TryGetValue(aType, out models))
+                UpdatedModels[aType] = models = new HashSet<string>();
+            models.Add(modelId);
+        }
+
         /// <summary>The master patterns of the current filter, read from LdcsInit.db into MasterFilteredPatterns.</summary>
         private void DACProcessMasterDataFromLDCS()
         {

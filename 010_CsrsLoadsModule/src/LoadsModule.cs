@@ -57,6 +57,7 @@ namespace Csrs.LoadsModule
             // keeps its state between visits.
             // The cargo tank and hold, OT and BC load case control and local load case screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
             Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
+            Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
 #if LOADS_SCREENS_OUT
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
@@ -66,7 +67,6 @@ namespace Csrs.LoadsModule
             // model above stays a single instance.
             Container.RegisterType<object, BCLoadCaseControlView>("BCLoadCaseControlView");
 
-            Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, OTLoadCaseControlView>("OTLoadCaseControlView");
 
             Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");

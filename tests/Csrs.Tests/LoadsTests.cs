@@ -429,6 +429,75 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void OTLoadCaseControl_EngineCasesOfAPatternListedPastesCheckedAndAUserCaseDeleted()
+        {
+            Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            var user = new LoadPattern { Draught = new LDCSDraught(), GM = new GmLoadModel(), Kr = new LoadControlKr() };
+            user.LoadPatternID.Value = "U1";
+            user.SelLoadCondition.Value = "Seagoing";
+            user.Draught.IsEditable.Value = true;
+            cases.LoadPatterns.Add(user);
+            cases.LoadCases[0].IsSysDefinedPattern.Value = true;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<LoadCaseViewModel>("LoadCaseViewModel", out dialogs);
+            vm.LoadCaseControlModel = cases;
+
+            // Pasting into a pattern: the draught column takes the value while it is editable; other columns refuse.
+            var paste = new CsrsCellValuePastingArgs(user, 0, 0, "Draught", "Draught.LM.Value", null, 12f, CellValuePastingEnum.Continue);
+            vm.CellValueCopyCmd.Execute(paste);
+            Assert.Equal(CellValuePastingEnum.Continue, paste.PastingAction);
+            paste = new CsrsCellValuePastingArgs(user, 1, 0, "GM", "GM.LM.Value", null, 2f, CellValuePastingEnum.Continue);
+            vm.CellValueCopyCmd.Execute(paste);
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste.PastingAction);
+
+            // The engine's load cases of the pattern join the list after the case with the next lower id.
+            // (The process master reads the open project once, when first used.)
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            var master = DACWrapperInstance.Instance.processMaster;
+            master.LstGuiLoadCases.Add(new GUILoadCase { load_case_id = 1001, pattern_name = "U1", condition = "Harbour", edw_name = "HSM-1", is_user_defined = 1, swbm_adj = "N", swbm_sign = "NULL", swsf_adj = "A", swsf_csflc = -2.5f, max_cflc = "AFT", swsf_location = "NA" });
+            try
+            {
+                vm.GenerateOT_ExtraLoadCases(user);
+            }
+            finally
+            {
+                master.LstGuiLoadCases.Clear();
+            }
+            LoadCase added = cases.LoadCases.Last();
+            Assert.Equal(new[] { 11, 1001 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+            Assert.True(added.IsUserDefined);
+            Assert.Equal("", added.EDW.Value);
+            // No bending moment adjustment for a user case: its target is unset (-1); the shear force target is kept positive.
+            Assert.Equal(-1.0, added.SWBM.Calculated.Value);
+            Assert.Equal(250.0, added.SWSF.Calculated.Value, 3);
+            Assert.Equal("", added.SWSF.TargetLoaction.Value);
+
+            // A user case deleted in the grid: the screen removes it once asked, the grid does not remove it again.
+            var rows = new List<object> { added };
+            var delete = new CsrsRowDeletingEventArgs(null, added, 1, cases.LoadCases, rows);
+            vm.CanDeleteLoadCaseCommand.Execute(delete);
+            Assert.True(delete.CanDelete);
+            vm.DeletingLoadCaseCmd.Execute(delete);
+            Assert.Equal("Are you sure you want to delete the selected load cases?", dialogs.LastMessage);
+            Assert.False(delete.CanDelete);
+            Assert.Equal(new[] { 11 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+            // A system case is not offered for deletion.
+            delete = new CsrsRowDeletingEventArgs(null, cases.LoadCases[0], 0, cases.LoadCases, new List<object> { cases.LoadCases[0] });
+            vm.CanDeleteLoadCaseCommand.Execute(delete);
+            Assert.False(delete.CanDelete);
+
+            // Saving hands the changed pattern to the LDCS store; it then counts as unchanged.
+            user.IsDirty = true;
+            vm.EventAggregator.GetEvent<Csrs.Common.EventAggregator.OnSave>().Publish(new Csrs.Common.EventAggregator.SaveEventArgs());
+            Assert.Contains(user, vm.SavedLoadPatterns);
+            Assert.True(user.IsUpdated && user.IsPatternSaved);
+            Assert.False(user.IsModified);
+        }
+
+        [Fact]
         public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
         {
             var root = RuleManagerTests.NewProject();

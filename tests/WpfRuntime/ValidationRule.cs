@@ -55,6 +55,11 @@ namespace System.Windows
         {
             throw new NotSupportedException("No message box in the tests: " + messageBoxText);
         }
+
+        public static MessageBoxResult Show(string messageBoxText)
+        {
+            throw new NotSupportedException("No message box in the tests: " + messageBoxText);
+        }
     }
 }
 

@@ -15,7 +15,10 @@ namespace Csrs.Common.CommonEntities
         LCF,
         LCFMF,
         LCFAM,
-        LCFMFAM
+        LCFMFAM,
+        // A model taken from a report (the load case control offers the emergency ballast
+        // draught for it).
+        Report
     }
 
     /// <summary>

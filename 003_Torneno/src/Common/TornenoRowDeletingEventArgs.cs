@@ -45,8 +45,14 @@ namespace Csrs.Common
     public IList SelectedRecords { get { return this.m_selectedRecords; } }
     /// <summary>The selected rows, as the load case control screens name them.</summary>
     public IList Rows { get { return this.m_selectedRecords; } }
-    /// <summary>Set to keep the rows: the inverse of CanDelete.</summary>
-    public bool Cancel { get { return !this.m_canDelete; } set { this.m_canDelete = !value; } }
+    /// <summary>The selected rows and the row this call is for, as the load case control names them.</summary>
+    public IList DataItems { get { return this.m_selectedRecords; } }
+    public object DataItem { get { return this.m_delObject; } }
+    /// <summary>
+    /// CanDelete as the load case control names it: left true the grid removes the row; set
+    /// false where the screen removes the rows itself or refuses.
+    /// </summary>
+    public bool Cancel { get { return this.m_canDelete; } set { this.m_canDelete = value; } }
     #endregion
   }
 }

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
 using Csrs.LDCSDataAccessWrapper;
 
@@ -50,6 +53,178 @@ namespace Csrs.LoadsModule.ViewModels
             if (analysisType == LDCSAnalysisType.Fatigue.ToString())
                 return loadCaseData.Where(x => x.AnalysisType == (int)ModelEnum.AnalysisType.FATIGUE).ToList();
             return loadCaseData.ToList();
+        }
+    }
+
+    /// <summary>
+    /// The load case control's writes to the LDCS store, handed on to the process master's LDCS
+    /// commands.
+    /// </summary>
+    public static class HighLevelDriver
+    {
+        /// <summary>Saves the LDCS data: the engine's helper and the pressure load case data come back (SaveLDCS).</summary>
+        public static void ProcessWriteLdcsData(DACProcessMasterData processMaster, ref LDCSHelper helper, ref List<LoadCaseData> loadCaseData)
+        {
+            processMaster.SaveLDCS(ref helper, ref loadCaseData);
+        }
+
+        /// <summary>Adds a user pattern to the store, or updates it once it was saved.</summary>
+        public static void LoadPatternBuildData(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, LoadPattern loadPattern)
+        {
+            if (loadPattern.IsPatternSaved)
+                processMaster.LDCS_UpdateUserPattern(aType, loadPattern);
+            else
+                processMaster.LDCS_AddUserPattern(aType, loadPattern);
+            loadPattern.IsPatternSaved = true;
+        }
+
+        /// <summary>Adds a user load case to the store, or updates it when it is there.</summary>
+        public static void LoadCaseBuildData(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, ref LoadCase loadCase)
+        {
+            if (loadCase.ExistInDB)
+                processMaster.LDCS_UpdateUserLoadCase(aType, ref loadCase);
+            else
+                processMaster.LDCS_AddUserLoadCase(aType, ref loadCase);
+        }
+
+        /// <summary>Removes a load case marked deleted from the store, when it is there.</summary>
+        public static void LoadCaseBuildDataWithCheck(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, ref LoadCase loadCase)
+        {
+            if (loadCase.Deleted && loadCase.ExistInDB)
+                LoadCaseRemoveData(processMaster, aType, loadCase.ID);
+        }
+
+        public static void LoadCaseRemoveData(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, int loadCaseId)
+        {
+            processMaster.LDCS_DeleteUserLoadCase(aType, loadCaseId);
+        }
+    }
+
+    /// <summary>The pressure load case data of a load case control, and its saved state.</summary>
+    public static class LDCSBuilder
+    {
+        public static List<LoadCaseData> GetLoadCaseDataList(LoadCaseControlModel loadCaseControl)
+        {
+            return loadCaseControl.LstPressureLoadCase;
+        }
+
+        /// <summary>After a save the patterns and load cases of the screen count as unchanged.</summary>
+        public static void RefreshLoadStateDictionaryByLastSave(LoadCaseViewModel viewModel)
+        {
+            foreach (LoadPattern loadPattern in viewModel.LoadCaseControlModel.LoadPatterns)
+                loadPattern.IsDirty = false;
+            foreach (LoadCase loadCase in viewModel.LoadCaseControlModel.LoadCases)
+                loadCase.IsDirty = false;
+        }
+    }
+
+    /// <summary>Takes the pressure load case data the save returned.</summary>
+    public static class LDCSUpdateBuilder
+    {
+        public static void Update(LoadCaseControlModel loadCaseControl, List<LoadCaseData> loadCaseData)
+        {
+            loadCaseControl.LstPressureLoadCase = loadCaseData;
+        }
+    }
+
+    /// <summary>Brings the analysis type items of the last save back onto the screen.</summary>
+    public static class LoadManager
+    {
+        public static void LoadCaseViewModel_PopulateLastSavedState(LoadCaseViewModel viewModel, ObservableCollectionExtention<TaskItem> taskItems)
+        {
+            if (ReferenceEquals(viewModel.TargetTaskCollection, taskItems))
+                return;
+            viewModel.TargetTaskCollection.Clear();
+            foreach (TaskItem taskItem in taskItems)
+                viewModel.TargetTaskCollection.Add(taskItem);
+        }
+    }
+
+    /// <summary>Where a load case control's data comes from.</summary>
+    public static class DataAccessCommonUtil
+    {
+        /// <summary>The kind of the model the application has selected.</summary>
+        public static Csrs.Common.CommonEntities.ModelType GetModelSource(DACProcessMasterData processMaster)
+        {
+            return ModelComponentEntity.GetInstance().SelectedModel.ModelType;
+        }
+
+        /// <summary>A pattern the user defined: not one the system defines.</summary>
+        public static bool IsUserDefinedModel(LoadPattern loadPattern)
+        {
+            return loadPattern != null && !loadPattern.IsSysDefinedPattern.Value;
+        }
+
+        /// <summary>A load case the user defined.</summary>
+        public static bool IsUserDefinedModel(LoadCase loadCase)
+        {
+            return loadCase != null && loadCase.IsUserDefined;
+        }
+    }
+
+    /// <summary>The load patterns selected for deletion.</summary>
+    public class DeletePatternState
+    {
+        public List<LoadPattern> loadPatterns = new List<LoadPattern>();
+
+        /// <summary>The load case belongs to one of the patterns.</summary>
+        public bool MatchesAnyPattern(LoadCase loadCase)
+        {
+            return loadPatterns.Any(p => new LoadPatternMatcher { loadPattern = p }.MatchesPattern(loadCase));
+        }
+    }
+
+    /// <summary>A load pattern and the load cases that belong to it.</summary>
+    public class LoadPatternMatcher
+    {
+        public LoadPattern loadPattern;
+
+        public bool MatchesPattern(LoadCase loadCase)
+        {
+            return loadCase.LoadPatternID.Value == loadPattern.LoadPatternID.Value;
+        }
+    }
+
+    /// <summary>The LDCS store's records of the load patterns.</summary>
+    public class LoadPatternDAL
+    {
+        private static readonly LoadPatternDAL s_instance = new LoadPatternDAL();
+
+        public static LoadPatternDAL Instance
+        {
+            get { return s_instance; }
+        }
+
+        /// <summary>Removes the user pattern from the LDCS store.</summary>
+        public void DeleteLoadPatternAuditTrailInfo(LoadPattern loadPattern)
+        {
+            string patternName = loadPattern.LoadPatternID.Value;
+            DACWrapperInstance.Instance.processMaster.LDCS_DeleteUserPattern(ModelEnum.AnalysisType.STRENGTH, ref patternName);
+        }
+    }
+
+    /// <summary>A view model that lists a load case control's load cases and tanks.</summary>
+    public interface ILoadViewModel
+    {
+        LoadCaseControlModel TankLevelViewModel { get; }
+    }
+
+    /// <summary>Collection steps the load case control screen calls.</summary>
+    public static class LoadCaseCollectionExtensions
+    {
+        /// <summary>Removes the items that match; returns how many went.</summary>
+        public static int Remove<T>(this ICollection<T> collection, Func<T, bool> match)
+        {
+            List<T> matching = collection.Where(match).ToList();
+            foreach (T item in matching)
+                collection.Remove(item);
+            return matching.Count;
+        }
+
+        /// <summary>The item with the largest key; the default when there is none.</summary>
+        public static T MaxBy<T, TKey>(this IEnumerable<T> items, Func<T, TKey> key)
+        {
+            return items.OrderByDescending(key).FirstOrDefault();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Csrs.LoadsModule.ViewModels
     {
         public void SaveLDCS()
         {
-            LDCSHelper ldcsHelperAsTempModel = this.LdcsHelper;
+            LDCSHelper ldcsHelperAsTempModel = this.LdcsHelper.LdcsHelper;
             List<LoadCaseData> loadCaseDataList = LDCSBuilder.GetLoadCaseDataList(this.LdcsHelper);
 
             HighLevelDriver.ProcessWriteLdcsData(Instance().processMaster, ref ldcsHelperAsTempModel, ref loadCaseDataList);
@@ -26,7 +26,7 @@ namespace Csrs.LoadsModule.ViewModels
             // Code 100 fails without a message box.
             if (Instance().processMaster.LDCSErrorCode == 0)
             {
-                this.LdcsHelper = ldcsHelperAsTempModel;
+                this.LdcsHelper.LdcsHelper = ldcsHelperAsTempModel;
                 LDCSUpdateBuilder.Update(this.LdcsHelper, loadCaseDataList);
                 return;
             }
@@ -52,7 +52,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 loadPattern.IsUpdated = true;
                 this.SavedLoadPatterns.Add(loadPattern);
-                HighLevelDriver.LoadPatternBuildData(Instance().processMaster, AnalysisType.Linear, loadPattern);
+                HighLevelDriver.LoadPatternBuildData(Instance().processMaster, AnalysisType.STRENGTH, loadPattern);
             }
         }
 
@@ -66,7 +66,7 @@ namespace Csrs.LoadsModule.ViewModels
             foreach (var loadCase in loGroup.Where(x => !x.Deleted))
             {
                 reference = loadCase;
-                HighLevelDriver.LoadCaseBuildData(Instance().processMaster, AnalysisType.Linear, ref reference);
+                HighLevelDriver.LoadCaseBuildData(Instance().processMaster, AnalysisType.STRENGTH, ref reference);
                 loadCase.ExistInDB = true;
             }
 
@@ -74,7 +74,7 @@ namespace Csrs.LoadsModule.ViewModels
             foreach (var loadCase in loGroup.Where(x => x.Deleted && x.ExistInDB))
             {
                 reference = loadCase;
-                HighLevelDriver.LoadCaseBuildDataWithCheck(Instance().processMaster, AnalysisType.Linear, ref reference);
+                HighLevelDriver.LoadCaseBuildDataWithCheck(Instance().processMaster, AnalysisType.STRENGTH, ref reference);
                 // Deleted is cleared once the checked write for that case has run.
                 loadCase.Deleted = false;
             }
@@ -91,7 +91,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             if (loadCase.Deleted)
             {
-                HighLevelDriver.LoadCaseRemoveData(Instance().processMaster, AnalysisType.Linear, loadCase.ID);
+                HighLevelDriver.LoadCaseRemoveData(Instance().processMaster, AnalysisType.STRENGTH, loadCase.ID);
             }
         }
 
@@ -110,8 +110,8 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     var loTaskItem = new TaskItem();
                     loTaskItem.Name = values.GetValue(i).ToString();
-                    loTaskItem.Selected = false;
-                    loTaskItem.Index = i;
+                    loTaskItem.IsSet = false;
+                    loTaskItem.Value = i;
                     loTaskItem.PropertyChanged += new PropertyChangedEventHandler(Taskitem_PropertyChanged);
                     this.TargetTaskCollection.Add(loTaskItem);
                     this.LdcsHelper.TaskItems.Add(loTaskItem);
@@ -149,7 +149,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             foreach (TaskItem taskItem in this.LdcsHelper.TaskItems)
             {
-                if (taskItem.Selected)
+                if (taskItem.IsSet)
                 {
                     totalValue += taskItem.Value;
                 }
@@ -157,7 +157,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The ticked items' Value fields are summed and cast, so ticking items with values 2
             // and 4 gives the analysis type value 6; with nothing ticked it becomes 0.
-            this.LdcsHelper.TaskspaceData.AnalysisType = (LDCSAnalysisType)totalValue;
+            this.LdcsHelper.AnalysisType.Value = (LDCSAnalysisType)totalValue;
         }
     }
 }

@@ -15,6 +15,8 @@ using System.Collections.Generic;
 using Csrs.Common.EventAggregator;
 using Csrs.Common;
 using System.Text;
+using Csrs.LDCSDataAccessWrapper;
+using ConductorService = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -29,12 +31,12 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         public void GenerateOT_ExtraLoadCases(LoadPattern loadPattern)
         {
-            ((ILoadViewModel)this).TankLevelViewModel.LoadCases.Remove(lc => lc.PatternName == loadPattern.LoadPattern);
+            ((ILoadViewModel)this).TankLevelViewModel.LoadCases.Remove(lc => lc.LoadPatternID.Value == loadPattern.LoadPatternID.Value);
 
             // ToList takes a snapshot of the matching design cases before the loop inserts into
             // the view model list.
             foreach (var dacLoadCase in ConductorService.Instance.processMaster.LstGuiLoadCases
-                                        .Where(x => x.pattern_name == loadPattern.LoadPattern).ToList())
+                                        .Where(x => x.pattern_name == loadPattern.LoadPatternID.Value).ToList())
             {
 
                 var loadCase = CopyDacLoadCase(dacLoadCase);
@@ -42,31 +44,31 @@ namespace Csrs.LoadsModule.ViewModels
                 // sorted by LoadCaseID when it was sorted before. The list is read again on every
                 // pass, so earlier inserts count. If no lower ID exists, IndexOf gives -1 and the
                 // copy goes to index 0, as long as MaxBy on an empty set returns null.
-                var lastLoadCase = ((ILoadViewModel)this).TankLevelViewModel.LoadCases.Where(l => l.LoadCaseID < loadCase.LoadCaseID).MaxBy(l => l.LoadCaseID);
+                var lastLoadCase = ((ILoadViewModel)this).TankLevelViewModel.LoadCases.Where(l => l.LoadCaseID.Value < loadCase.LoadCaseID.Value).MaxBy(l => l.LoadCaseID.Value);
                 ((ILoadViewModel)this).TankLevelViewModel.LoadCases.Insert(((ILoadViewModel)this).TankLevelViewModel.LoadCases.IndexOf(lastLoadCase) + 1, loadCase);
             }
         }
         public bool ConfirmPatternChange(LoadPattern lp)
         {
-            string message = string.Format("{0} loading pattern is changed, all dynamic load cases will be added for this pattern in strength load case tab. Do you want to continue?", lp.LoadPattern);
+            string message = string.Format("{0} loading pattern is changed, all dynamic load cases will be added for this pattern in strength load case tab. Do you want to continue?", lp.LoadPatternID.Value);
             // Returns true only when the user picks Yes. The cast throws if the dialog service
             // returns null.
-            return (bool)m_dialogService.ShowMessage("Northwind CSR FEA", message, MessageBoxButton.YesNo);
+            return m_dialogService.ShowMessage("Northwind CSR FEA", message, MessageBoxButton.YesNo) == MessageBoxResult.Yes;
         }
         private LoadCase CopyDacLoadCase(GUILoadCase dacLoadCase)
         {
             var loadCase = new LoadCase();
-            loadCase.LoadCaseID = dacLoadCase.load_case_id;
-            loadCase.PatternName = dacLoadCase.pattern_name;
-            loadCase.Condition = dacLoadCase.condition;
+            loadCase.LoadCaseID.Value = dacLoadCase.load_case_id;
+            loadCase.LoadPatternID.Value = dacLoadCase.pattern_name;
+            loadCase.LoadCondition.Value = dacLoadCase.condition;
             loadCase.IsUserDefined = dacLoadCase.is_user_defined == 1;
-            loadCase.PatternID = dacLoadCase.pattern_id;
+            loadCase.LPID.Value = dacLoadCase.pattern_id;
             // Harbour cases carry no equivalent design wave, so LoadedEDW stays empty whatever
             // edw_name holds.
-            loadCase.LoadedEDW = (dacLoadCase.condition == "Harbour") ? string.Empty : dacLoadCase.edw_name;
-            loadCase.Draft = dacLoadCase.draught;
-            loadCase.GM = dacLoadCase.gm;
-            loadCase.KR = dacLoadCase.kr;
+            loadCase.EDW.Value = (dacLoadCase.condition == "Harbour") ? string.Empty : dacLoadCase.edw_name;
+            loadCase.Draught.Value = dacLoadCase.draught;
+            loadCase.GM.Value = dacLoadCase.gm;
+            loadCase.KR.Value = dacLoadCase.kr;
             loadCase.SWBMAdjustment = new SWBMAdjustment();
 
             loadCase.SWBMAdjustment.TargetLocationForSWBM = dacLoadCase.swbm_adj;
@@ -129,8 +131,8 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // A pattern missing from UserDefinedTanks counts as having no user-defined tanks, so
             // no key lookup fails.
-            var userInputTanks = ((ILoadViewModel)this).TankLevelViewModel.UserDefinedTanks.ContainsKey(loadPattern.LoadPattern) &&
-                ((ILoadViewModel)this).TankLevelViewModel.UserDefinedTanks[loadPattern.LoadPattern].Contains(tankName);
+            var userInputTanks = ((ILoadViewModel)this).TankLevelViewModel.UserDefinedTanks.ContainsKey(loadPattern.LoadPatternID.Value) &&
+                ((ILoadViewModel)this).TankLevelViewModel.UserDefinedTanks[loadPattern.LoadPatternID.Value].Contains(tankName);
 
             if (loadPattern.IsDac())
             {
@@ -203,7 +205,7 @@ namespace Csrs.LoadsModule.ViewModels
         public static List<KeyValuePair<string, string>> GetTargetLocations(string adjReqd)
         {
             List<KeyValuePair<string, string>> dropList = new List<KeyValuePair<string, string>>();
-            bool isMRModel = BlockModelLocator.BlockModelType.Equals(ModelType.ModelDesigner);
+            bool isMRModel = ConductorService.Instance.processMaster.PFilter.rFilter.modelType == ModelEnum.ModelType.AFTMOST;
 
             switch (adjReqd.ToUpper())
             {

@@ -26,6 +26,9 @@ using System.Data.SqlClient;
 using Microsoft.Win32;
 using Microsoft.Practices.ServiceLocation;
 using Csrs.Interfaces;
+using Csrs.LDCSDataAccessWrapper;
+using ModelProcessMaster = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -356,40 +359,40 @@ namespace Csrs.LoadsModule.ViewModels
             var brokenSetting = param as CsrsCellValuePastingArgs;
             // The grid passes CsrsCellValuePastingArgs; any other argument type makes this null
             // and the next line throws.
-            var lpLoadPattern = brokenSetting.Cell.Row.Data as LoadPattern;
+            var lpLoadPattern = brokenSetting.DataItem as LoadPattern;
             // Column keys may be dotted paths, so only the first segment is compared; for a key
             // like "Draught.Value" this yields "Draught".
-            var cellName = brokenSetting.Cell.Column.Key.Split(new char[] { '.' })[0];
+            var cellName = brokenSetting.FullPath.Split(new char[] { '.' })[0];
             // Only Draught, GM and Kr columns accept pasted values, and only while that field is
             // enabled on the row's pattern; every other column is cancelled.
             switch (cellName)
             {
                 case "Draught":
                     {
-                        if (lpLoadPattern.Draught.IsEnabled)
+                        if (lpLoadPattern.Draught.IsEditable.Value)
                             break;
-                        brokenSetting.CellValuePastingEnum = CellValuePastingEnum.Cancel;
+                        brokenSetting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                         return;
                     }
                 case "GM":
                     {
-                        if (lpLoadPattern.GM.IsEnabled)
+                        if (lpLoadPattern.GM.IsEditable.Value)
                             break;
-                        brokenSetting.CellValuePastingEnum = CellValuePastingEnum.Cancel;
+                        brokenSetting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                         return;
                     }
                 case "Kr":
                     {
-                        if (lpLoadPattern.Kr.IsEnabled)
+                        if (lpLoadPattern.Kr.IsEditable.Value)
                             break;
-                        brokenSetting.CellValuePastingEnum = CellValuePastingEnum.Cancel;
+                        brokenSetting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                         return;
                     }
                 // Unlisted columns are cancelled here too, so adding a pasteable column needs its
                 // own case above.
                 default:
                     {
-                        brokenSetting.CellValuePastingEnum = CellValuePastingEnum.Cancel;
+                        brokenSetting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                         break;
                     }
             }
@@ -400,9 +403,9 @@ namespace Csrs.LoadsModule.ViewModels
         {
             var brokenSetting = obj as CsrsCellValuePastingArgs;
             // Rows that are not user defined never take pasted values, whatever the column.
-            if (DataAccessCommonUtil.IsUserDefinedModel(brokenSetting.Cell.Row.Data as LoadCase))
+            if (DataAccessCommonUtil.IsUserDefinedModel(brokenSetting.DataItem as LoadCase))
             {
-                var cellName = brokenSetting.Cell.Column.Key.Split(new char[] { '.' })[0];
+                var cellName = brokenSetting.FullPath.Split(new char[] { '.' })[0];
                 switch (cellName)
                 {
                     case "Draught":
@@ -418,14 +421,14 @@ namespace Csrs.LoadsModule.ViewModels
                         }
                     default:
                         {
-                            brokenSetting.CellValuePastingEnum = CellValuePastingEnum.Cancel;
+                            brokenSetting.PastingAction = CellValuePastingEnum.CancelAndContinue;
                             break;
                         }
                 }
             }
             else
             {
-                brokenSetting.CellValuePastingEnum = CellValuePastingEnum.Cancel;
+                brokenSetting.PastingAction = CellValuePastingEnum.CancelAndContinue;
             }
         }
 
@@ -498,8 +501,8 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // The model id is passed as a string by reference, so the call may rewrite
                     // itemOldValue.
-                    var itemOldValue = dsm2.loadPattern.ModelId.ToString();
-                    ModelProcessMaster.Instance.processMaster.UpdateModelUpdationFlag(ModelEnum.AnalysisType.UserDefinedPattern, ref itemOldValue);
+                    var itemOldValue = LoadCaseControlModel.ModelId.Value.ToString();
+                    ModelProcessMaster.Instance.processMaster.UpdateModelUpdationFlag(ModelEnum.AnalysisType.STRENGTH, ref itemOldValue);
                 }
 
                 // ToList takes a snapshot first, because DeleteLoadCase may remove items from

@@ -17,6 +17,14 @@ namespace System.Windows
 
     public class RoutedEventArgs : EventArgs
     {
+        public RoutedEventArgs() { }
+
+        /// <summary>The grids' row deleting arguments name their event.</summary>
+        public RoutedEventArgs(RoutedEvent routedEvent) { }
+    }
+
+    public sealed class RoutedEvent
+    {
     }
 }
 

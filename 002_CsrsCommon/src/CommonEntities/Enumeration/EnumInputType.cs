@@ -105,6 +105,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MANUAL = Manual,
         Centre = 93,
         PhysicalMeasured = 94,
-        Variable = 95
+        Variable = 95,
+        // Where a tank's input of a load pattern comes from (the load case control): the design
+        // context, the loading operation, or the user's override of an operation.
+        DesignContext,
+        OperationGenerated,
+        OperationUserDefined
     }
 }

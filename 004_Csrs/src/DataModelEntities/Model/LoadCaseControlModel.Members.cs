@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 
@@ -64,6 +65,35 @@ namespace Csrs.DataModelEntities.Model
         public int ModelID
         {
             get { return ModelId.Value; }
+        }
+
+        /// <summary>The strength load patterns and load cases.</summary>
+        public ObservableCollectionExtention<LoadPattern> LoadPatternsCollection
+        {
+            get { return LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadCase> LoadCasesCollection
+        {
+            get { return LoadCases; }
+        }
+
+        /// <summary>The patterns whose name another pattern has too.</summary>
+        public IEnumerable<LoadPattern> DuplicateLoadPatterns
+        {
+            get { return LoadPatterns.GroupBy(p => p.LoadPatternID.Value).Where(g => g.Count() > 1).SelectMany(g => g); }
+        }
+
+        /// <summary>The load cases whose pattern is not among the patterns.</summary>
+        public IEnumerable<LoadCase> OrphanLoadCases
+        {
+            get { return LoadCases.Where(c => !LoadPatterns.Any(p => p.LoadPatternID.Value == c.LoadPatternID.Value)); }
+        }
+
+        /// <summary>The tanks the user set by hand, per pattern name.</summary>
+        public Dictionary<string, List<string>> UserDefinedTanks
+        {
+            get { return TanksOverrideByUser; }
         }
 
         /// <summary>The model itself, as the screens read its loading case data.</summary>

@@ -9,6 +9,33 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadPattern
     {
+        /// <summary>Changed since it was last saved (IsDirty).</summary>
+        [JsonIgnore]
+        public bool IsModified
+        {
+            get { return IsDirty; }
+        }
+
+        /// <summary>Marked for deletion from the LDCS store.</summary>
+        [JsonIgnore]
+        public bool Deleted { get; set; }
+
+        /// <summary>Handed to the LDCS engine by the last save.</summary>
+        [JsonIgnore]
+        public bool IsUpdated { get; set; }
+
+        /// <summary>A pattern of the design context: one the system defines.</summary>
+        public bool IsDac()
+        {
+            return IsSysDefinedPattern.Value;
+        }
+
+        /// <summary>A pattern of a loading operation: one of the loading manual (LMP).</summary>
+        public bool IsOperation()
+        {
+            return IsLMP.Value;
+        }
+
         /// <summary>Set for a hydrostatic (strength) pattern.</summary>
         [JsonIgnore]
         public bool IsHydrostatic { get; set; }

@@ -12,7 +12,7 @@ namespace Csrs.DataModelEntities.Model
     /// Load case record: identity, draught and stability values, pattern flags, and the still-water
     /// bending-moment and shear-force pattern objects.
     /// </summary>
-    public class LoadCase : BaseItem 
+    public partial class LoadCase : BaseItem 
     {
 
         #region Local Variable Declaration

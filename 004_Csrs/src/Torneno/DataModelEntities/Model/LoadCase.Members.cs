@@ -1,0 +1,123 @@
+using Newtonsoft.Json;
+
+namespace Csrs.DataModelEntities.Model
+{
+    /// <summary>
+    /// Members of the load case as the load case control screen names them: its save state and its
+    /// still water bending moment and shear force adjustments.
+    /// </summary>
+    public partial class LoadCase
+    {
+        /// <summary>Changed since it was last saved (IsDirty).</summary>
+        [JsonIgnore]
+        public bool IsModified
+        {
+            get { return IsDirty; }
+        }
+
+        /// <summary>Marked for deletion from the LDCS store.</summary>
+        [JsonIgnore]
+        public bool Deleted { get; set; }
+
+        /// <summary>Written to the LDCS store.</summary>
+        public bool ExistInDB { get; set; }
+
+        /// <summary>Taken from the LDCS engine's load cases.</summary>
+        public bool IsLoadCaseFromDAC { get; set; }
+
+        /// <summary>Defined by the user: not a system defined case.</summary>
+        [JsonIgnore]
+        public bool IsUserDefined
+        {
+            get { return !IsSysDefinedPattern.Value; }
+            set { IsSysDefinedPattern.Value = !value; }
+        }
+
+        /// <summary>The still water bending moment adjustment: a view of SWBM.</summary>
+        [JsonIgnore]
+        public SWBMAdjustment SWBMAdjustment
+        {
+            get { return new SWBMAdjustment(SWBM); }
+            set { SWBM = value.BendingMoment; }
+        }
+
+        /// <summary>The still water shear force adjustment: a view of SWSF.</summary>
+        [JsonIgnore]
+        public SWSFAdjustment SWSFAdjustment
+        {
+            get { return new SWSFAdjustment(SWSF); }
+            set { SWSF = value.ShearForceData; }
+        }
+    }
+
+    /// <summary>A still water bending moment (ClsSWBM) under the load case control's names.</summary>
+    public class SWBMAdjustment
+    {
+        public SWBMAdjustment() : this(new ClsSWBM()) { }
+
+        public SWBMAdjustment(ClsSWBM bendingMoment)
+        {
+            BendingMoment = bendingMoment;
+        }
+
+        public ClsSWBM BendingMoment { get; private set; }
+
+        /// <summary>Adjustment required: A, C or N.</summary>
+        public string TargetLocationForSWBM
+        {
+            get { return BendingMoment.ADJ.Value; }
+            set { BendingMoment.ADJ.Value = value; }
+        }
+
+        /// <summary>SAG or HOG.</summary>
+        public string ShearForceOrBendingMoment
+        {
+            get { return BendingMoment.Sign.Value; }
+            set { BendingMoment.Sign.Value = value; }
+        }
+
+        public double TargetValueForSWBM
+        {
+            get { return BendingMoment.Calculated.Value; }
+            set { BendingMoment.Calculated.Value = value; }
+        }
+    }
+
+    /// <summary>A still water shear force (ClsSWSF) under the load case control's names.</summary>
+    public class SWSFAdjustment
+    {
+        public SWSFAdjustment() : this(new ClsSWSF()) { }
+
+        public SWSFAdjustment(ClsSWSF shearForce)
+        {
+            ShearForceData = shearForce;
+        }
+
+        public ClsSWSF ShearForceData { get; private set; }
+
+        /// <summary>Adjustment required: A, C or N.</summary>
+        public string ShearForceAdjustmentFinal
+        {
+            get { return ShearForceData.ADJ.Value; }
+            set { ShearForceData.ADJ.Value = value; }
+        }
+
+        public double ShearForce
+        {
+            get { return ShearForceData.Calculated.Value; }
+            set { ShearForceData.Calculated.Value = value; }
+        }
+
+        public string MaxLocationForSWSF
+        {
+            get { return ShearForceData.MaxSFLC.Value; }
+            set { ShearForceData.MaxSFLC.Value = value; }
+        }
+
+        public string SWSFAdjLocation
+        {
+            get { return ShearForceData.TargetLoaction.Value; }
+            set { ShearForceData.TargetLoaction.Value = value; }
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModelEntities.Model;
+
+namespace Csrs.LoadsModule.ViewModels
+{
+    /// <summary>
+    /// Members of the load case control view model that its pieces call, written from those
+    /// callers.
+    /// </summary>
+    public partial class LoadCaseViewModel : ILoadViewModel
+    {
+        /// <summary>The handler kept per property name in m_PropertyChangedDecisions.</summary>
+        private delegate void PropChngDelagte();
+
+        private List<LoadPattern> m_savedLoadPatterns = new List<LoadPattern>();
+
+        /// <summary>Shown in the workspace.</summary>
+        public bool IsVisible { get; set; }
+
+        /// <summary>The errors and warnings of the last validation (null when there are none).</summary>
+        public IList<string> ValidityErrors { get; set; }
+        public IList<string> ValidityWarnings { get; set; }
+
+        /// <summary>The load case control the screen edits, whose LDCS data the engine reads and writes.</summary>
+        public LoadCaseControlModel LdcsHelper
+        {
+            get { return LoadCaseControlModel; }
+            set { LoadCaseControlModel = value; }
+        }
+
+        /// <summary>The patterns handed to the engine by the saves.</summary>
+        public List<LoadPattern> SavedLoadPatterns
+        {
+            get { return m_savedLoadPatterns; }
+        }
+
+        /// <summary>The analysis type check boxes.</summary>
+        public ObservableCollectionExtention<TaskItem> TargetTaskCollection
+        {
+            get { return lstAnalysisType; }
+        }
+
+        /// <summary>The option lists of the load case grid.</summary>
+        public List<KeyValuePair<string, string>> EDWOptions
+        {
+            get { return LstStrengthEDWS; }
+        }
+
+        public List<KeyValuePair<string, string>> SWBMOptions
+        {
+            get { return LstSWBMSign; }
+        }
+
+        public List<KeyValuePair<string, string>> ShearForceAdjustmentFinalOptions
+        {
+            get { return LstSWBMADJ; }
+        }
+
+        public List<KeyValuePair<string, string>> SWBMLoadCaseOptions
+        {
+            get { return LstSWSFTargetLocation; }
+        }
+
+        public List<KeyValuePair<string, string>> SWSFLoadCaseOptions
+        {
+            get { return LstSWSFADJ; }
+        }
+
+        /// <summary>The load case control whose load cases and tanks the screen lists.</summary>
+        LoadCaseControlModel ILoadViewModel.TankLevelViewModel
+        {
+            get { return LoadCaseControlModel; }
+        }
+
+        /// <summary>The shared access point to the process master data.</summary>
+        private static DACWrapperInstance Instance()
+        {
+            return DACWrapperInstance.Instance;
+        }
+
+        /// <summary>Saves the patterns and load cases changed and clears the validity messages.</summary>
+        private void OnSave()
+        {
+            SaveLoadPatterns();
+            SaveLoadCases();
+            SaveData();
+        }
+    }
+}
