@@ -517,6 +517,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TankFatigue,
         // A portion of the ship (the strength fine-mesh screening lists fewer details for it).
         PORTION,
+        // A study case of a tanking study (its reference points are not checked against the grid).
+        StudyCase,
         // The tank kinds the load case control's Patran calls code as 2 and 3 (DACWrapperInstance).
         DFoodJuice, LiquidCargoTank,
         // The bulk carrier hold models whose holds are all defined (two or three hold spaces).
