@@ -24,6 +24,10 @@ namespace Csrs.LDCSDataAccessWrapper
             }
         }
 
+        /// <summary>The analysis (LDCSAnalysisType) and model kind (ModelType) codes of the process.</summary>
+        public int analysisType;
+        public int modelType;
+
         /// <summary>The models (their ids) whose data of an analysis type changed since it was saved.</summary>
         public Dictionary<ModelEnum.AnalysisType, HashSet<string>> UpdatedModels = new Dictionary<ModelEnum.AnalysisType, HashSet<string>>();
 

@@ -509,6 +509,17 @@ namespace Csrs.Tests
             Assert.Contains(user, vm.SavedLoadPatterns);
             Assert.True(user.IsUpdated && user.IsPatternSaved);
             Assert.False(user.IsModified);
+
+            // A kr entered by hand goes to the engine and on to the pattern's load cases.
+            var ownCase = new LoadCase();
+            ownCase.LoadPatternID.Value = "U1";
+            cases.LoadCases.Add(ownCase);
+            user.Kr.LM.Value = 0.35f;
+            vm.UpdateKrGm(user, true);
+            Assert.Equal(0, master.LDCSErrorCode);
+            Assert.Equal(0.35f, user.Kr.FEM.Value);
+            Assert.Equal(0.35f, ownCase.KR.Value);
+            Assert.Equal(0f, cases.LoadCases[0].KR.Value);
         }
 
         [Fact]

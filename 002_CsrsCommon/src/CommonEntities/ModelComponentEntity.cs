@@ -18,7 +18,9 @@ namespace Csrs.Common.CommonEntities
         LCFMFAM,
         // A model taken from a report (the load case control offers the emergency ballast
         // draught for it).
-        Report
+        Report,
+        // A fine mesh model.
+        FineMesh
     }
 
     /// <summary>

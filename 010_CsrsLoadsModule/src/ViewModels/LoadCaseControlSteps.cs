@@ -227,4 +227,60 @@ namespace Csrs.LoadsModule.ViewModels
             return items.OrderByDescending(key).FirstOrDefault();
         }
     }
+
+    /// <summary>
+    /// The load case control's part of the LDCS engine: the process master, the screen's patterns,
+    /// and the draught, kr and GM updates of patterns, handed on to the engine's update commands.
+    /// </summary>
+    public class LoadCaseControlModule
+    {
+        private readonly LoadCaseControlModel m_loadCaseControl;
+
+        public LoadCaseControlModule(LoadCaseControlModel loadCaseControl)
+        {
+            m_loadCaseControl = loadCaseControl;
+        }
+
+        public DACProcessMasterData processMaster
+        {
+            get { return DACWrapperInstance.Instance.processMaster; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> loadPatterns
+        {
+            get { return m_loadCaseControl.LoadPatterns; }
+        }
+
+        /// <summary>The rule draughts of the patterns, and their kr and GM (UPDATE_DRAUGHT_RULE).</summary>
+        public void UpdateDraught(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, ref List<string> patternNames, ref List<float> values,
+            out List<float> draughts, out List<float> krs, out List<float> gms)
+        {
+            draughts = new List<float>();
+            krs = new List<float>();
+            gms = new List<float>();
+            processMaster.CallRuleEngineUpdateDraughtRule(aType, ref patternNames, ref values, ref draughts, ref krs, ref gms);
+        }
+
+        /// <summary>The kr and GM of the patterns at the draughts given (UPDATE_DRAUGHT_NORULE).</summary>
+        public void UpdateDraught(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, ref List<string> patternNames, ref List<float> values,
+            out List<float> krs, out List<float> gms)
+        {
+            krs = new List<float>();
+            gms = new List<float>();
+            processMaster.CallRuleEngineUpdateDraughtNoRule(aType, ref patternNames, ref values, ref krs, ref gms);
+        }
+
+        /// <summary>The kr (UPDATE_KR) or GM (UPDATE_GM) of the patterns set to the values given.</summary>
+        public void UpdateDraught(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, ref List<string> patternNames, ref List<float> values,
+            DACProcessMasterData.CommandType command)
+        {
+            processMaster.CallRuleEngineUpdateKrGm(aType, ref patternNames, ref values, command);
+        }
+
+        /// <summary>The pattern is one of emergency ballast.</summary>
+        public bool IsEmergencyLoadCase(string patternId)
+        {
+            return loadPatterns.Any(p => p.LoadPatternID.Value == patternId && p.OTLoadingCondition == ModelEnum.OTLoadingCondition.EmBallast.ToString());
+        }
+    }
 }

@@ -12,6 +12,7 @@ using System.Windows;
 using System.Text;
 using Microsoft.Practices.Prism.Commands;
 using Csrs.Stage2.Common;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -33,7 +34,7 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // Only emergency ballast patterns with a positive manual GM or corrector are
                     // collected; values of 0 or below count as unset and need no confirmation.
-                    List<LoadPattern> lPList = _currentModule.loadPatterns.Where(lp => lp.OTLoadingCondition == ModelEnum.OTLoadingCondition.EmergencyBallast.ToString()).ToList().Where(lp => (lp.GMLoadingManual > 0
+                    List<LoadPattern> lPList = _currentModule.loadPatterns.Where(lp => lp.OTLoadingCondition == ModelEnum.OTLoadingCondition.EmBallast.ToString()).ToList().Where(lp => (lp.GMLoadingManual > 0
                         || lp.CorrectorGMLongitudinal > 0 || lp.CorrectorGMTransverse > 0)).ToList();
                     if (lPList.Any())
                     {
@@ -45,7 +46,7 @@ namespace Csrs.LoadsModule.ViewModels
                         var val = m_dialogService.ShowDialog("CSR FEA", errorMsgB.ToString(), MessageBoxButton.YesNo);
                         // Nothing is reset unless the user answers Yes; on No the manual values
                         // stay as they are.
-                        if (val.Value)
+                        if (val == MessageBoxResult.Yes)
                         {
                             foreach (LoadPattern lp in lPList)
                             {
@@ -76,13 +77,13 @@ namespace Csrs.LoadsModule.ViewModels
         public void UpdateDraughtRule(LoadPattern lp)
         {
             List<float> values = new List<float>();
-            ModelEnum.AnalysisType aType = ModelEnum.AnalysisType.RuleLimit;
+            ModelEnum.AnalysisType aType = ModelEnum.AnalysisType.STRENGTH;
             List<String> shortName = new List<String>();
             List<float> gmT = new List<float>();
             List<float> gmL = new List<float>();
             List<float> dr = new List<float>();
             shortName.Add(lp.ShortName);
-            List<LoadCase> loadCases = LoadCases.Where(z => z.PBType.ToLower().Contains("crush")).ToList();
+            List<LoadCase> loadCases = LoadCases.Where(z => z.LoadPatternID.Value == lp.LoadPatternID.Value).ToList();
 
             // A manual GM of -1 means none was entered, so the emergency ballast draught
             // TBalNumeric is sent instead.
@@ -96,9 +97,9 @@ namespace Csrs.LoadsModule.ViewModels
             // If the calculation returns no draught, the submitted input value is kept as the
             // draught.
             if (dr.Count > 0)
-                lp.Draught = dr[0];
+                lp.Draught.FEM.Value = dr[0];
             else
-                lp.Draught = values[0];
+                lp.Draught.FEM.Value = values[0];
 
             if (gmL.Count > 0)
                 lp.krLVALUE = gmL[0];
@@ -106,11 +107,11 @@ namespace Csrs.LoadsModule.ViewModels
             if (gmT.Count > 0)
                 lp.krMVALUE = gmT[0];
 
-            // Every crush load case receives the same draught and, where returned, the same kr and
+            // Every load case of the pattern receives the same draught and, where returned, the same kr and
             // GM values as the pattern.
             for (int i = 0; i < loadCases.Count; i++)
             {
-                loadCases[i].GMLoadingManual = lp.Draught;
+                loadCases[i].GMLoadingManual = lp.Draught.FEM.Value;
                 if (gmT.Count > 0)
                     loadCases[i].CorrectorGMTransverse = gmT[0];
                 if (gmL.Count > 0)
@@ -121,15 +122,14 @@ namespace Csrs.LoadsModule.ViewModels
         public void UpdateDraughtNoRule(LoadPattern lp)
         {
             List<float> values = new List<float>();
-            ModelEnum.AnalysisType aType = ModelEnum.AnalysisType.RuleLimit;
+            ModelEnum.AnalysisType aType = ModelEnum.AnalysisType.STRENGTH;
             List<String> shortName = new List<String>();
             List<float> gmL = new List<float>();
             List<float> gmT = new List<float>();
             shortName.Add(lp.ShortName);
 
-            // Both crush and modeler load cases follow the pattern; the match is case insensitive
-            // and on substrings.
-            List<LoadCase> loadCases = LoadCases.Where(z => z.PBType.ToLower().Contains("crush") || z.PBType.ToLower().Contains("modeler")).ToList();
+            // The load cases of the pattern follow it.
+            List<LoadCase> loadCases = LoadCases.Where(z => z.LoadPatternID.Value == lp.LoadPatternID.Value).ToList();
             // -1 and -999999 both mean no manual value; the calculated kr values are cleared to -1
             // and the displayed ones fall back to the correctors, with no calculation run.
             if (lp.GMLoadingManual.Equals(-1) || lp.GMLoadingManual.Equals(-999999))
@@ -151,7 +151,7 @@ namespace Csrs.LoadsModule.ViewModels
                 bool isEmergencyLC = _currentModule.IsEmergencyLoadCase(lp.LoadPatternId);
                 if (isEmergencyLC)
                 {
-                    lp.Draught = values[0];
+                    lp.Draught.FEM.Value = values[0];
                     _currentModule.UpdateDraught(_currentModule.processMaster, aType, ref shortName, ref values, out gmL, out gmT);
 
                     for (int i = 0; i < loadCases.Count; i++)
@@ -162,7 +162,7 @@ namespace Csrs.LoadsModule.ViewModels
                 else
                 {
                     if (values.Count > 0)
-                        lp.Draught = values[0];
+                        lp.Draught.FEM.Value = values[0];
 
                     if (gmL.Count > 0)
                     {
@@ -198,10 +198,10 @@ namespace Csrs.LoadsModule.ViewModels
         public void UpdateKrGm(LoadPattern lp, bool isKr)
         {
             List<float> values = new List<float>();
-            ModelEnum.AnalysisType aType = ModelEnum.AnalysisType.RuleLimit;
+            ModelEnum.AnalysisType aType = ModelEnum.AnalysisType.STRENGTH;
             List<String> shortName = new List<String>();
             shortName.Add(lp.ShortName);
-            List<LoadCase> loadCases = LoadCases.Where(z => z.PBType.ToLower().Contains("modeler")).ToList();
+            List<LoadCase> loadCases = LoadCases.Where(z => z.LoadPatternID.Value == lp.LoadPatternID.Value).ToList();
 
             float val = -1;
             // A corrector of -1 means no manual entry, so the last calculated value is submitted
@@ -214,9 +214,9 @@ namespace Csrs.LoadsModule.ViewModels
             values.Add(val);
 
             // The longitudinal case recalculates with Kr90 and the transverse case with Kr0.
-            DACProcessMasterData.CommandType command = DACProcessMasterData.CommandType.RecalculateKr0;
+            DACProcessMasterData.CommandType command = DACProcessMasterData.CommandType.UPDATE_GM;
             if (isKr)
-                command = DACProcessMasterData.CommandType.RecalculateKr90;
+                command = DACProcessMasterData.CommandType.UPDATE_KR;
 
             // The result is read from values[0] afterwards, so this call is expected to replace
             // the submitted value in the list.
@@ -230,7 +230,7 @@ namespace Csrs.LoadsModule.ViewModels
             if (isKr)
             {
                 // The longitudinal result goes to krMLoadingManual and the transverse result to
-                // krLLoadingManual of each modeler load case.
+                // krLLoadingManual of each load case of the pattern.
                 loadCases.ForEach(lc => lc.krMLoadingManual = values[0]);
             }
             else

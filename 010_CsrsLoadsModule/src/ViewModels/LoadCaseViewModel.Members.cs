@@ -74,6 +74,27 @@ namespace Csrs.LoadsModule.ViewModels
             get { return LoadCaseControlModel; }
         }
 
+        /// <summary>The engine part of the screen's load case control.</summary>
+        private LoadCaseControlModule _currentModule
+        {
+            get { return new LoadCaseControlModule(LoadCaseControlModel); }
+        }
+
+        /// <summary>The strength load cases.</summary>
+        public ObservableCollectionExtention<LoadCase> LoadCases
+        {
+            get { return LoadCaseControlModel.LoadCases; }
+        }
+
+        /// <summary>
+        /// Recalculates the pattern's kr (longitudinal) or GM after its value entered by hand was
+        /// reset: the same recalculation as for both.
+        /// </summary>
+        public void UpdateDraughtNoRule(LoadPattern lp, bool isLongitudinal)
+        {
+            UpdateDraughtNoRule(lp);
+        }
+
         /// <summary>The shared access point to the process master data.</summary>
         private static DACWrapperInstance Instance()
         {

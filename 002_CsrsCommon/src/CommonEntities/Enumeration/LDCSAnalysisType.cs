@@ -24,6 +24,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // deck line).
         BallastExchange,
         InboardProfile,
-        DeckLine
+        DeckLine,
+        // The cargo block analyses, with and without the rule limits (the emergency ballast
+        // draught prompt of the load case control).
+        CBA_WithRuleLimits,
+        CBA_NoLimits
     }
 }

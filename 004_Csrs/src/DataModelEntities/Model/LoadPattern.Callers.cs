@@ -36,6 +36,35 @@ namespace Csrs.DataModelEntities.Model
             return IsLMP.Value;
         }
 
+        /// <summary>
+        /// The draught, GM and kr values under the load case control's other names: the loading
+        /// manual draught (Draught.LM), the emergency ballast draught of the rules (Draught.Default),
+        /// the kr and GM entered by hand (Kr.LM, GM.LM; -1 when none), in use (FEM) and calculated
+        /// (Default).
+        /// </summary>
+        [JsonIgnore]
+        public string ShortName { get { return LoadPatternID.Value; } }
+        [JsonIgnore]
+        public string LoadPatternId { get { return LoadPatternID.Value; } }
+        [JsonIgnore]
+        public float GMLoadingManual { get { return Draught.LM.Value; } set { Draught.LM.Value = value; } }
+        [JsonIgnore]
+        public float TBalNumeric { get { return Draught.Default.Value; } }
+        [JsonIgnore]
+        public float CorrectorGMLongitudinal { get { return Kr.LM.Value; } set { Kr.LM.Value = value; } }
+        [JsonIgnore]
+        public float CorrectorGMTransverse { get { return GM.LM.Value; } set { GM.LM.Value = value; } }
+        [JsonIgnore]
+        public float krLVALUE { get { return Kr.FEM.Value; } set { Kr.FEM.Value = value; } }
+        [JsonIgnore]
+        public float krLcalValue { get { return Kr.Default.Value; } set { Kr.Default.Value = value; } }
+        [JsonIgnore]
+        public float krMVALUE { get { return GM.FEM.Value; } set { GM.FEM.Value = value; } }
+        [JsonIgnore]
+        public float krMcalValue { get { return GM.Default.Value; } set { GM.Default.Value = value; } }
+        [JsonIgnore]
+        public string OTLoadingCondition { get { return SelLoadCondition.Value; } }
+
         /// <summary>Set for a hydrostatic (strength) pattern.</summary>
         [JsonIgnore]
         public bool IsHydrostatic { get; set; }

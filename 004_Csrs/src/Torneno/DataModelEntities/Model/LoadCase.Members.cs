@@ -33,6 +33,18 @@ namespace Csrs.DataModelEntities.Model
             set { IsSysDefinedPattern.Value = !value; }
         }
 
+        /// <summary>The draught, GM and kr of the case under the load case control's other names.</summary>
+        [JsonIgnore]
+        public float GMLoadingManual { get { return Draught.Value; } set { Draught.Value = value; } }
+        [JsonIgnore]
+        public float CorrectorGMTransverse { get { return GM.Value; } set { GM.Value = value; } }
+        [JsonIgnore]
+        public float CorrectorGMLongitudinal { get { return KR.Value; } set { KR.Value = value; } }
+        [JsonIgnore]
+        public float krMLoadingManual { get { return KR.Value; } set { KR.Value = value; } }
+        [JsonIgnore]
+        public float krLLoadingManual { get { return GM.Value; } set { GM.Value = value; } }
+
         /// <summary>The still water bending moment adjustment: a view of SWBM.</summary>
         [JsonIgnore]
         public SWBMAdjustment SWBMAdjustment
