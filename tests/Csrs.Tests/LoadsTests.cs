@@ -443,6 +443,33 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BCLocalLoadCases_TheConstructCallOfTheHoldModelSentToPatran()
+        {
+            Root root = ProjectWithLoadCases(new[] { 71 }, new int[0]);
+            // (The process master reads the open project once, when first used.)
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel");
+                var vm = (BCLocalLoadCaseViewModel)container.Resolve<IViewModel>("BCLocalLoadCaseViewModel");
+                vm.ConstructPatranCall();
+                // A hold model without tanks: every bounding tank slot is NULL.
+                string expected = "csrs_lc_control.construct|1|1|" + string.Concat(Enumerable.Repeat("NULL|", 12));
+                Assert.Equal(new[] { expected }, FEScreens.PatranReceived(expected, 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
         public void OTLoadCaseControl_EngineCasesOfAPatternListedPastesCheckedAndAUserCaseDeleted()
         {
             Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);
