@@ -8,6 +8,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
+using Csrs.Common.Validation;
 
 namespace Csrs.RuleEngine
 {
@@ -28,7 +29,7 @@ namespace Csrs.RuleEngine
                 m_queryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
 
                 // get section model.
-                m_sectionModel = DataModelHelper.GetSectionModel(sectionID);
+                m_sectionModel = LongModelinglModel.Instance.GetSection(sectionID);
 
                 // With no section model there is nothing to check or identify, so the object is
                 // left without strakes.
@@ -37,7 +38,7 @@ namespace Csrs.RuleEngine
                     return;
                 }
 
-                _strakes = m_sectionModel.Strakes;
+                _strakes = m_sectionModel.StrakeList;
 
                 // Identification only runs when every required member type is present; otherwise a
                 // message lists the missing types and no strake is changed.
@@ -51,7 +52,7 @@ namespace Csrs.RuleEngine
             {
                 // Any failure is reported without blocking, so the assessment goes on with
                 // whatever member types were assigned before the exception.
-                CsrsFrameworkHelper.RaiseNonBlockingException("Automated Memeber Type: Exception: ", ex,
+                CsrsFrameworkHelper.Log("Automated Memeber Type: Exception: ", ex,
                     EnumCategory.Calculation, EnumPriority.Critical);
             }
         }
@@ -89,11 +90,11 @@ namespace Csrs.RuleEngine
                 // This removes the trailing ", " left by the last appended name, for example
                 // "Bottom, Deck, " becomes "Bottom, Deck".
                 memberType.Remove(memberType.Length - 2, 2);
-                var sectionName = "Longitudinal Assessment - " + CsrsFrameworkHelper.StripSuffixFromSectionName(m_sectionModel.SectionName);
+                var sectionName = "Longitudinal Assessment - " + m_sectionModel.SectionName.Value;
                 string msg = string.Format("Please define missing member type: {0} ", memberType.ToString());
                 string description = string.Format("SectionName:{0}", sectionName);
 
-                DataModelHelper.RegisterMessage(DataModelHelper.CreateMessageProperty(description, string.Empty, msg, string.Empty, sectionName, true, EnumErrorType.D, EnumErrorCategory.BU, null, null, null, 0, 0));
+                ValidationManager.AddError(new CsrsValidationError(description, string.Empty, msg, sectionName, true, EnumErrorType.DataError, EnumErrorCategory.BusinessRulesValidation, null, null, 0, 0));
                 return false;
             }
             else
@@ -104,15 +105,15 @@ namespace Csrs.RuleEngine
 
         private bool CheckMemberType(StrakeTypes strakeType)
         {
-            return (m_sectionModel.Strakes.Any(p => p.StrakeType.Value == strakeType));
+            return (m_sectionModel.StrakeList.Any(p => p.StrakeType.Value == strakeType));
         }
 
         private void IdentifyStrakeMembers()
         {
             // The bulkheads are sorted by PosX, so the first and last entries give the forward and
             // aft bounds that the Lbp checks below depend on.
-            List<Bulkhead> _bulkHeads = CompartmentManager.Instance.CompartmentModel.Bulkheads
-                .OrderBy(p => p.PosX.Value).ToList();
+            List<Bulkhead> _bulkHeads = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").Bulkeads
+                .OrderBy(p => p.Location.Value).ToList();
 
             if (_bulkHeads == null)
             {
@@ -145,12 +146,12 @@ namespace Csrs.RuleEngine
                 _resultStrakes = _strakes.FindAll(p => p.StrakeType.Value == StrakeTypes.ER_Keel);
                 // The flag passed to the intersection query follows whether an ER_Keel strake
                 // exists, so the keel case and the deck case look up different intersections.
-                point = m_queryAPI.GetDeckSideShellIntersection(m_sectionModel.EIdSection.Value, true);
+                point = m_queryAPI.GetZFreeboardDeckAtSideBySectionId(m_sectionModel.SectionID.Value, true);
                 isKeelPresent = true;
             }
             else
             {
-                point = m_queryAPI.GetDeckSideShellIntersection(m_sectionModel.EIdSection.Value, false);
+                point = m_queryAPI.GetZFreeboardDeckAtSideBySectionId(m_sectionModel.SectionID.Value, false);
                 _resultStrakes = _strakes.FindAll(p => p.StrakeType.Value == StrakeTypes.ER_Deck);
             }
 
@@ -164,21 +165,21 @@ namespace Csrs.RuleEngine
 
             foreach (StrakeModel _resultStrake in _resultStrakes)
             {
-                foreach (EPPModel _resultEppModel in _resultStrake.EPP)
+                foreach (EPPModel _resultEppModel in _resultStrake.EppList)
                 {
                     // Only the member type of each plate panel is changed here; the strake's own
                     // type stays as it is.
                     EPPModel eppModel = _resultEppModel;
-                    Point3D epppoint = m_queryAPI.GetAftP3D(m_sectionModel.EIdSection.Value, eppModel.EppIndex.Value);
+                    Point3D epppoint = m_queryAPI.GetEppGeometryPoint(m_sectionModel.SectionID.Value, eppModel.EPPId.Value);
 
                     double tempDistanceInMeter = 0;
                     // The panel height is converted to metres before it is compared with the deck
                     // and side shell intersection height.
-                    UnitConversionHelper.ConverFromMtoX(epppoint.Z, "m", ref tempDistanceInMeter);
+                    tempDistanceInMeter = epppoint.Z.Value / 1000;
 
                     // Only panels above the deck and side shell intersection are retyped; panels
                     // at or below it keep their member type.
-                    if (tempDistanceInMeter > point.Z.Value)
+                    if (tempDistanceInMeter > point.Z.Value / 1000)
                     {
                         if (isKeelPresent)
                         {
@@ -189,7 +190,7 @@ namespace Csrs.RuleEngine
                             eppModel.MemberType.Value = StrakeTypes.Deck;
                         }
 
-                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified - {0}, Strake ID: {1}, EPP ID: {2}", eppModel.MemberType.Value, _resultStrake.StrakeIndex.Value, eppModel.EppIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified - {0}, Strake ID: {1}, EPP ID: {2}", eppModel.MemberType.Value, _resultStrake.StrakeID.Value, eppModel.EPPId.Value), EnumCategory.General, EnumPriority.Normal);
                     }
                 }
             }
@@ -198,23 +199,23 @@ namespace Csrs.RuleEngine
 
             foreach (StrakeModel _resultStrake in _resultStrakes)
             {
-                foreach (EPPModel _resultEppModel in _resultStrake.EPP)
+                foreach (EPPModel _resultEppModel in _resultStrake.EppList)
                 {
                     // Both checks run in turn, so a panel that meets both rules ends up as
                     // InnerBottom, because the second assignment overwrites the first.
-                    if (_resultEppModel.LcfX.Value == _resultEppModel.LcfXMin.Value)
+                    if (_resultEppModel.StartY.Value == _resultEppModel.EndY.Value)
                     {
                         _resultEppModel.MemberType.Value = StrakeTypes.InnerHull;
                     }
 
-                    if (_resultEppModel.TcfX.Value == _resultEppModel.TcfXMin.Value)
+                    if (_resultEppModel.StartZ.Value == _resultEppModel.EndZ.Value)
                     {
                         _resultEppModel.MemberType.Value = StrakeTypes.InnerBottom;
                     }
 
                     // This is logged for every inner bottom panel, including panels whose member
                     // type was not changed.
-                    CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified - {0}, Strake ID: {1}, EPP ID: {2}", _resultEppModel.MemberType.Value, _resultStrake.StrakeIndex.Value, _resultEppModel.EppIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                    CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified - {0}, Strake ID: {1}, EPP ID: {2}", _resultEppModel.MemberType.Value, _resultStrake.StrakeID.Value, _resultEppModel.EPPId.Value), EnumCategory.General, EnumPriority.Normal);
                 }
             }
         }
@@ -223,7 +224,7 @@ namespace Csrs.RuleEngine
         {
             // A bottom strake is only turned into a keel when no keel exists yet and Lbp lies
             // between the first and last bulkhead positions.
-            if (!_strakes.Any(p => p.StrakeType.Value == StrakeTypes.Keel) && (_bulkHeads[0].PosX.Value <= m_sectionModel.Lbp.Value) && (_bulkHeads[_bulkHeads.Count - 1].PosX.Value >= m_sectionModel.Lbp.Value))
+            if (!_strakes.Any(p => p.StrakeType.Value == StrakeTypes.Keel) && (_bulkHeads[0].Location.Value <= m_sectionModel.X.Value) && (_bulkHeads[_bulkHeads.Count - 1].Location.Value >= m_sectionModel.X.Value))
             {
                 // The strake chosen is the first bottom strake that has a zero x bound at one end
                 // and a zero y range.
@@ -231,8 +232,8 @@ namespace Csrs.RuleEngine
 
                 if (_resultStrake != null)
                 {
-                    _resultStrake.StrakeType.Value = StrakeTypes.Keel;
-                    CsrsFrameworkHelper.Log("Automated Membertype Identified for keel, Strake ID: " + _resultStrake.StrakeIndex.Value, EnumCategory.General, EnumPriority.Normal);
+                    _resultStrake.MemberType.Value = StrakeTypes.Keel;
+                    CsrsFrameworkHelper.Log("Automated Membertype Identified for keel, Strake ID: " + _resultStrake.StrakeID.Value, EnumCategory.General, EnumPriority.Normal);
                 }
             }
         }
@@ -253,14 +254,14 @@ namespace Csrs.RuleEngine
                         // side_shell strake.
                         if (_resultStrake.Pall.Value > 0)
                         {
-                            _resultStrake.StrakeType.Value = StrakeTypes.ER_Deck;
+                            _resultStrake.MemberType.Value = StrakeTypes.ER_Deck;
                         }
                         else
                         {
-                            _resultStrake.StrakeType.Value = StrakeTypes.SideShell;
+                            _resultStrake.MemberType.Value = StrakeTypes.SideShell;
                         }
 
-                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeID.Value), EnumCategory.General, EnumPriority.Normal);
                     }
                 }
             }
@@ -284,17 +285,17 @@ namespace Csrs.RuleEngine
 
                     if ((_resultStrake != null) && (_resultStrake.Pall.Value > 0))
                     {
-                        _resultStrake.StrakeType.Value = StrakeTypes.ER_Deck;
+                        _resultStrake.MemberType.Value = StrakeTypes.ER_Deck;
 
                         // The strake ranked second by CofxMax is set to ER_Keel again; when it
                         // already has that type, nothing changes.
                         if (listSocketModelSide.Count > 1)
                         {
                             listSocketModelSide.OrderByDescending(k => k.CofxMax.Value).ToList()[1]
-                                .StrakeType.Value = StrakeTypes.ER_Keel;
+                                .MemberType.Value = StrakeTypes.ER_Keel;
                         }
 
-                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeID.Value), EnumCategory.General, EnumPriority.Normal);
                         // When the outermost ER_Keel strake has no positive Pall, nothing is
                         // changed and the deck strakes are not examined.
                         return;
@@ -308,22 +309,22 @@ namespace Csrs.RuleEngine
                     {
                         if (_resultStrake.Pall.Value > 0)
                         {
-                            _resultStrake.StrakeType.Value = StrakeTypes.ER_Deck;
+                            _resultStrake.MemberType.Value = StrakeTypes.ER_Deck;
 
                             if (listSocketModelDeck.Count > 1)
                             {
                                 // Setting the second ranked deck strake to Deck has no effect,
                                 // because it was selected for having that type already.
                                 listSocketModelDeck.OrderByDescending(k => k.CofxMax.Value).ToList()[1]
-                                    .StrakeType.Value = StrakeTypes.Deck;
+                                    .MemberType.Value = StrakeTypes.Deck;
                             }
                         }
                         else
                         {
-                            _resultStrake.StrakeType.Value = StrakeTypes.Deck;
+                            _resultStrake.MemberType.Value = StrakeTypes.Deck;
                         }
 
-                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                        CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", _resultStrake.StrakeType.Value, _resultStrake.StrakeID.Value), EnumCategory.General, EnumPriority.Normal);
                     }
                 }
             }
@@ -337,7 +338,7 @@ namespace Csrs.RuleEngine
 
                 // The bounds check starts from the second bulkhead, unlike Keel, which uses the
                 // first.
-                if (_bulkHeads[1].PosX.Value <= m_sectionModel.Lbp.Value && _bulkHeads[_bulkHeads.Count - 1].PosX.Value >= m_sectionModel.Lbp.Value)
+                if (_bulkHeads[1].Location.Value <= m_sectionModel.X.Value && _bulkHeads[_bulkHeads.Count - 1].Location.Value >= m_sectionModel.X.Value)
                 {
                     if (_resultStrakes != null)
                     {
@@ -346,20 +347,20 @@ namespace Csrs.RuleEngine
                             // Only strakes whose lower y bound lies below half the minimum hopper
                             // height are retyped. For example, with a minimum height of 3, CofyMin
                             // must be below 1.5.
-                            if (strake.CofyMin.Value < DataModelHelper.GetHullParameters().MinimumHopperHeight.Value / 2)
+                            if (strake.CofyMin.Value < PrincipleParticularsModel.Instance.HopperTopheight.Value / 2)
                             {
                                 // A strake that spans a y range is sloped and becomes
                                 // ER_InnerBottom; a flat strake keeps InnerBottom.
                                 if (strake.CofyMax.Value != strake.CofyMin.Value)
                                 {
-                                    strake.StrakeType.Value = StrakeTypes.ER_InnerBottom;
+                                    strake.MemberType.Value = StrakeTypes.ER_InnerBottom;
                                 }
                                 else
                                 {
-                                    strake.StrakeType.Value = StrakeTypes.InnerBottom;
+                                    strake.MemberType.Value = StrakeTypes.InnerBottom;
                                 }
 
-                                CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", strake.StrakeType.Value, strake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                                CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", strake.StrakeType.Value, strake.StrakeID.Value), EnumCategory.General, EnumPriority.Normal);
                             }
                         }
                     }
@@ -375,26 +376,26 @@ namespace Csrs.RuleEngine
             {
                 _resultStrakes = _strakes.FindAll(p => p.StrakeType.Value == StrakeTypes.InnerHull).OrderByDescending(k => k.CofyMax.Value).ToList();
 
-                if (_bulkHeads[1].PosX.Value <= m_sectionModel.Lbp.Value && _bulkHeads[_bulkHeads.Count - 1].PosX.Value >= m_sectionModel.Lbp.Value)
+                if (_bulkHeads[1].Location.Value <= m_sectionModel.X.Value && _bulkHeads[_bulkHeads.Count - 1].Location.Value >= m_sectionModel.X.Value)
                 {
                     if (_resultStrakes != null)
                     {
                         foreach (var strake in _resultStrakes)
                         {
-                            if (strake.CofyMin.Value < DataModelHelper.GetHullParameters().MinimumHopperHeight.Value / 2)
+                            if (strake.CofyMin.Value < PrincipleParticularsModel.Instance.HopperTopheight.Value / 2)
                             {
                                 // An inner hull strake that spans an x range is taken as the
                                 // hopper slope.
                                 if (strake.CofxMax.Value != strake.CofxMin.Value)
                                 {
-                                    strake.StrakeType.Value = StrakeTypes.ER_InnerBottom;
+                                    strake.MemberType.Value = StrakeTypes.ER_InnerBottom;
                                 }
                                 else
                                 {
-                                    strake.StrakeType.Value = StrakeTypes.InnerHull;
+                                    strake.MemberType.Value = StrakeTypes.InnerHull;
                                 }
 
-                                CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", strake.StrakeType.Value, strake.StrakeIndex.Value), EnumCategory.General, EnumPriority.Normal);
+                                CsrsFrameworkHelper.Log(string.Format("Automated Membertype Identified for {0}, Strake ID: {1}", strake.StrakeType.Value, strake.StrakeID.Value), EnumCategory.General, EnumPriority.Normal);
                             }
                         }
                     }
@@ -412,25 +413,25 @@ namespace Csrs.RuleEngine
 
                 if (_resultStrake != null)
                 {
-                    List<int> _stiffners = m_queryAPI.GetStiffenerIndexFromStrake(_resultStrake.EIdSection.Value, _resultStrake.StrakeIndex.Value);
+                    List<int> _stiffners = m_queryAPI.GetAttachedStiffnerIdsByStrakeId(_resultStrake.SectionID.Value, _resultStrake.StrakeID.Value);
                     StiffenerProperty stiffenerModel = null;
 
                     if (_stiffners.Count >= 1)
                     {
                         // Among the strake's stiffeners, the one with the largest Tf is used for
                         // the comparison.
-                        stiffenerModel = m_sectionModel.Stiffeners.FindAll(p => _stiffners.Contains(p.StiffenerIndex.Value)).OrderByDescending(k => k.Tf.Value).FirstOrDefault();
+                        stiffenerModel = m_sectionModel.StiffenersList.FindAll(p => _stiffners.Contains(p.StiffenerID.Value)).OrderByDescending(k => k.FlangeThickness.Value).FirstOrDefault();
                     }
 
                     if (stiffenerModel != null)
                     {
-                        MaterialModel srfcMat = DataModelHelper.GetMaterialModelOnIndex(_resultStrake.MaterialIndex.Value);
-                        MaterialModel stiffMat = DataModelHelper.GetMaterialModelOnIndex(stiffenerModel.MaterialIndex.Value);
+                        MaterialModel srfcMat = ModelManager.GetMaterial(_resultStrake.MaterialID.Value);
+                        MaterialModel stiffMat = ModelManager.GetMaterial(stiffenerModel.MaterialID.Value);
 
                         // The part with the lower Ustreg takes the material of the other part.
                         // When both values are equal, neither material changes.
-                        if (stiffMat.Ustreg.Value > srfcMat.Ustreg.Value) _resultStrake.MaterialIndex.Value = stiffMat.MaterialIndex.Value;
-                        else if (stiffMat.Ustreg.Value < srfcMat.Ustreg.Value) stiffenerModel.MaterialIndex.Value = srfcMat.MaterialIndex.Value;
+                        if (stiffMat.YieldStrength.Value > srfcMat.YieldStrength.Value) _resultStrake.MaterialID.Value = stiffMat.MaterialID.Value;
+                        else if (stiffMat.YieldStrength.Value < srfcMat.YieldStrength.Value) stiffenerModel.MaterialID.Value = srfcMat.MaterialID.Value;
                     }
                 }
             }

@@ -219,6 +219,45 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void MemberTypeIdentificationMakesTheCentrelineBottomStrakeTheKeel()
+        {
+            var root = NewProject();
+            RuleManagerOfTheModule();
+            var table = new Csrs.DataModel.Entities.BHDFrameTable();
+            table.BHCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.Bulkhead>();
+            foreach (double x in new[] { 150.0, 50.0, 100.0 })
+            {
+                var bulkhead = new Csrs.DataModel.Entities.Bulkhead();
+                bulkhead.Location.Value = x;
+                table.BHCollection.Add(bulkhead);
+            }
+            root.BulkheadFrameTableModel.BHDInfo = table;
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 7;
+            section.SectionName.Value = "Midship";
+            section.X.Value = 120;
+            var centre = Strake(StrakeTypes.Bottom, 0, 2000, 0, 0);
+            var outer = Strake(StrakeTypes.Bottom, 2000, 12000, 0, 0);
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel>
+            {
+                outer, centre, Strake(StrakeTypes.SideShell, 16000, 16000, 2000, 18000), Strake(StrakeTypes.Deck, 0, 16000, 18000, 18000),
+            };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+
+            // Without an inner bottom the missing member type is reported and no strake changes.
+            new MemberTypeIdentification(7);
+            Assert.Contains(Csrs.Common.Validation.ValidationManager.ErrorList, e => e.ErrorMessage.Contains("InnerBottom"));
+            Assert.Equal(StrakeTypes.Bottom, centre.MemberType.Value);
+
+            // With one, the bottom strake at the centreline (y = 0, z = 0) of a section between the
+            // first and last bulkheads becomes the keel; the other bottom strake stays.
+            section.StrakeList.Add(Strake(StrakeTypes.InnerBottom, 0, 12000, 1800, 1800));
+            new MemberTypeIdentification(7);
+            Assert.Equal(StrakeTypes.Keel, centre.MemberType.Value);
+            Assert.Equal(StrakeTypes.Bottom, outer.MemberType.Value);
+        }
+
+        [Fact]
         public void CorrosionAdditionOfTheStrakesOfASection()
         {
             NewProject();

@@ -617,6 +617,17 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> HtoStrake => EndZ;
         public DataAttribute<double> NetThickness { get; set; } = new DataAttribute<double>(0.0, "Net thickness", "mm");
 
+        /// <summary>
+        /// The strake's extent across the section (y) and in height (z), in metres, under the names
+        /// the member type identification reads, and Pall, the value that marks a side or deck strake
+        /// as an ER strake when it is positive (0 where the model holds none).
+        /// </summary>
+        public DataAttribute<double> CofxMax => new DataAttribute<double>(Math.Max(StartY.Value, EndY.AsDouble()) / 1000);
+        public DataAttribute<double> CofxMin => new DataAttribute<double>(Math.Min(StartY.Value, EndY.AsDouble()) / 1000);
+        public DataAttribute<double> CofyMax => new DataAttribute<double>(Math.Max(StartZ.Value, EndZ.AsDouble()) / 1000);
+        public DataAttribute<double> CofyMin => new DataAttribute<double>(Math.Min(StartZ.Value, EndZ.AsDouble()) / 1000);
+        public DataAttribute<double> Pall { get; set; } = new DataAttribute<double>(0.0);
+
         // Members the modeler's corrosion split reads: the section a sub-strake belongs to, the
         // frame, side and top/bottom a sub-strake takes from its parent strake, and the box
         // around the strake (mm; the section lies in the plane X = 0).
