@@ -13,6 +13,7 @@ using Csrs.DataModel;
 using Csrs.StiffenerLibrary;
 using Csrs.Modeler.Sketcher;
 using Csrs.Modeler;
+using DataLogger = Csrs.Common.CsrsFrameworkHelper;
 
 namespace Csrs.RuleEngine
 {
@@ -91,7 +92,7 @@ namespace Csrs.RuleEngine
             m_lngCorrBhdInterm = lngCorrBhdInterm;
             m_lcbMdl = lcbModel;
             // CurrentLCB must have a MaterialId before this call, since .Value is read directly.
-            m_material = MaterialRepository.GetMaterial(m_currentLCB.MaterialId.Value);
+            m_material = Csrs.DataModelModule.ModelManager.GetMaterial(m_currentLCB.MaterialID.Value);
             // The stored spacing is reduced by the factor 1/sqrt(3); for example, 1.732 becomes
             // 1.0. This runs on every Initialise, but it reads SAlongLCB rather than the
             // calculated value, so repeat calls do not compound.
@@ -107,13 +108,13 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void Initeyeshot()
         {
-            var pp = CSRSModeler.ActiveProject.PrincipalParticularMdl;
-            var sectMdl = SectionRepository.GetSection(m_currentLCB.SectionId.Value);
+            var pp = PrincipleParticularsModel.Instance;
+            var sectMdl = LongModelinglModel.Instance.GetSection(m_currentLCB.SectionID.Value);
             m_eyeshotInstance = new RuleEngineEyeshot(sectMdl);
             // The same RuleEngineEyeshot object is used through two interfaces: once for sketch
             // setup here and once as the kernel below.
             var eyeshotInstance = m_eyeshotInstance as IRuleEngineSketcher;
-            eyeshotInstance.Initialize(pp.B.Value * 1000, pp.D.Value * 1000);
+            eyeshotInstance.InitSketcher(pp.MouldedBreadth.Value * 1000, pp.MouldedDepth.Value * 1000);
             m_eyeshotKernel = m_eyeshotInstance as IRuleEngineKernel;
         }
 
@@ -126,11 +127,11 @@ namespace Csrs.RuleEngine
         {
             try
             {
-                m_eyeshotInstance.Dispose();
+                ((IRuleEngineSketcher)m_eyeshotInstance).ClearMemory();
             }
             catch (Exception ex)
             {
-                RuleApplyExceptionManger.LogException(ex, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log("Rule engine sketcher: ", ex, EnumCategory.Exception, EnumPriority.High);
             }
         }
 

@@ -243,5 +243,32 @@ namespace Csrs.Tests
             Assert.Equal(acc.Apitch.Value * (150 - 0.45 * 200), acc.ApitchZ.Value, 9);
             Assert.Equal(acc.Aroll.Value * 5, acc.ArollZ.Value, 9);
         }
+
+        [Fact]
+        public void CorrugatedBulkheadDeckSectionPressuresTakeTheGoverningEnd()
+        {
+            Csrs.Tests.Common.CommonSetup.Container();
+            var loadCase = new Csrs.DataModel.Entities.LCBIntermLoadCase();
+            var points = new List<Csrs.DataModel.Entities.Point3D>();
+            // The load calculation point, aft lower and upper, fore upper and lower.
+            foreach (double p in new[] { 40.0, 60.0, 30.0, 70.0, 50.0 })
+            {
+                var point = new Csrs.DataModel.Entities.Point3D();
+                var result = new Csrs.DataModel.Entities.LongCorrBHDIntermediate();
+                result.P_Intm.Value = p;
+                loadCase.LongCorrBHDIntermediate.Add(point, result);
+                points.Add(point);
+            }
+
+            new LCBLocalScantling().UpdateLoadCaseSpecific(loadCase, points);
+
+            Assert.Equal(40.0, loadCase.Pressure.Value, 9);
+            // max(3 * 60 + 30, 3 * 50 + 70) = 220; the fore end governs with the higher mean (60
+            // against 45), giving its mean, upper and lower pressures.
+            Assert.Equal(220.0, loadCase.DeckSectionShear.Value, 9);
+            Assert.Equal(60.0, loadCase.DeckGovSectionAvgPressure.Value, 9);
+            Assert.Equal(70.0, loadCase.DeckCGovSectionAvgPressure.Value, 9);
+            Assert.Equal(50.0, loadCase.DeckGovSectionMaxPressure.Value, 9);
+        }
     }
 }

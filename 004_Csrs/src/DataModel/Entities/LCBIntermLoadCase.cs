@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.DataModel.Entities
 {
@@ -9,5 +11,21 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class LCBIntermLoadCase : BaseItem
     {
+        /// <summary>The load case these results belong to.</summary>
+        public DataAttribute<EnumLoadCase> LoadCase { get; set; } = new DataAttribute<EnumLoadCase>(EnumLoadCase.Unknown);
+
+        /// <summary>The intermediate results (pressure P_Intm ...) at each load calculation point.</summary>
+        public Dictionary<Point3D, LongCorrBHDIntermediate> LongCorrBHDIntermediate { get; set; } = new Dictionary<Point3D, LongCorrBHDIntermediate>();
+
+        /// <summary>
+        /// The pressure at the load calculation point of the load case, and the deck section
+        /// pressures the bulkhead's ends give: the larger of 3 P_lower + P_upper at either end,
+        /// and the mean, upper and lower pressures of the end with the higher mean.
+        /// </summary>
+        public DataAttribute<double> Pressure { get; set; } = new DataAttribute<double>(0.0, "Pressure at the load calculation point, P", "kN/m2");
+        public DataAttribute<double> DeckSectionShear { get; set; } = new DataAttribute<double>(0.0, "Maximum pressure of the deck section, 3 Pl + Pu", "kN/m2");
+        public DataAttribute<double> DeckGovSectionAvgPressure { get; set; } = new DataAttribute<double>(0.0, "Average pressure of the governing section", "kN/m2");
+        public DataAttribute<double> DeckCGovSectionAvgPressure { get; set; } = new DataAttribute<double>(0.0, "Upper pressure of the governing section", "kN/m2");
+        public DataAttribute<double> DeckGovSectionMaxPressure { get; set; } = new DataAttribute<double>(0.0, "Lower pressure of the governing section", "kN/m2");
     }
 }

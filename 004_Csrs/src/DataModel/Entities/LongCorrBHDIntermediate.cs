@@ -517,5 +517,13 @@ namespace Csrs.DataModel.Entities
             get { return m_LCBTree; }
             set { m_LCBTree = value; }
         }
+
+        /// <summary>
+        /// The pressure at the load calculation point this result belongs to, and the spacing
+        /// along the bulkhead as given and as the scantling uses it (reduced by 1/sqrt(3)).
+        /// </summary>
+        public DataAttribute<double> P_Intm { get; set; } = new DataAttribute<double>(0.0, "Pressure at the load calculation point, P", "kN/m2");
+        public DataAttribute<double> SAlongLCB { get; set; } = new DataAttribute<double>(0.0);
+        public DataAttribute<double> CalculatedSAlongLCB { get; set; } = new DataAttribute<double>(0.0);
     }
 }
