@@ -7,6 +7,8 @@ using Csrs.DataModelModule;
 using Csrs.NonRuleCalculationsModule;
 using System.Linq;
 using Csrs.DataModel.Entities;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
+using Calc = Csrs.RuleEngine.BucklingPlatePanelFormula_Feb2013;
 
 namespace Csrs.RuleEngine
 {
@@ -377,7 +379,7 @@ namespace Csrs.RuleEngine
             bool booleanFlag = true;
             List<int> bucklingCheck = new List<int>();
             List<StrakeModel> lsSideShellStrake = new List<StrakeModel>();
-            if (ModelHelper.GetShipType().Data != Enumeration.ShipType.Single
+            if (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.GetShipType() != Enumeration.ShipType.SingleSkin
                 || this.m_CurrentEpp.StrakeType.Data != Enumeration.StrakeTypes.SideShell
             )
             {
@@ -385,10 +387,10 @@ namespace Csrs.RuleEngine
             }
             else
             {
-                lsSideShellStrake = m_currSection.Strakes.Where(p => p.StrakeType.Data == Enumeration.StrakeTypes.SideShell).ToList();
+                lsSideShellStrake = m_currSection.StrakeList.Where(p => p.MemberType.Data == Enumeration.StrakeTypes.SideShell).ToList();
                 foreach (StrakeModel strake in lsSideShellStrake)
                 {
-                    bucklingCheck = m_queryAPI.GetStiffenerIdsOfStrake(m_currSection.SecNr.Data, strake.StrakeId.Data);
+                    bucklingCheck = m_queryAPI.GetAttachedStiffnerIdsByStrakeId(m_currSection.SectionID.Data, strake.StrakeID.Data);
                     //Stiffener is Present
                     if (bucklingCheck.Count > 0)
                     {
@@ -414,12 +416,12 @@ namespace Csrs.RuleEngine
             try
             {
                 this.CurrentEpp = Epp;
-                m_material = ModelHelper.GetMaterialById(this.m_CurrentEpp.MaterialId.Data);
+                m_material = ModelManager.GetMaterial(this.m_CurrentEpp.MaterialId.Data);
                 this.ReH_p.Data = m_material.Reh.Data;
                 this.YoungsModulus.Data = m_material.YoungsModulus.Data;
-                m_currSection = ModelHelper.GetSectionById(this.m_CurrentEpp.SecNr.Data);
+                m_currSection = LongModelinglModel.Instance.GetSection(this.m_CurrentEpp.SecNr.Data);
 
-                this.CalculateStiffenersEffctivePlatingFlange();
+                this.CalculateLCPForNonLCBStructure();
 
                 if (this.Combinations != null)
                 {
@@ -491,7 +493,7 @@ namespace Csrs.RuleEngine
                 zMax = this.m_CurrentEpp.ToZ.Data;
             }
 
-            if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBhd ||
+            if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBulkhead ||
                 this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhd)
             {
                 // Bulkhead panels get only the two end points; the third point stays at the
@@ -565,18 +567,18 @@ namespace Csrs.RuleEngine
             // Se defaults to the span and _b to the stiffener spacing passed in. The branches
             // below may replace them before Alpha = Se / _b.
             double Se = (double)this.m_CurrentEpp.Span.Data.Value;
-            if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBhd ||
+            if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBulkhead ||
                 this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhd)
             {
                 double _bs = 0.0;
                 double _bf = 0.0;
-                var el = this.m_currSection.Strakes.Where(p => p.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBhdUpperDeck ||
-                                          p.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBhdLowerDeck
-                                          || p.StrakeType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhdUpperDeck).
+                var el = this.m_currSection.StrakeList.Where(p => p.MemberType.Data == Enumeration.StrakeTypes.LongitudinalBhdUpperDeck ||
+                                          p.MemberType.Data == Enumeration.StrakeTypes.LongitudinalBhdLowerDeck
+                                          || p.MemberType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhdUpperDeck).
                                           OrderBy(p => p.TopY.Data).Last();
                 _bs = el.BottomY.Data;
-                var al = this.m_currSection.Strakes.Where(p => p.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBhdBulkheadFrame ||
-                                            p.StrakeType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhdBulkheadFrame).
+                var al = this.m_currSection.StrakeList.Where(p => p.MemberType.Data == Enumeration.StrakeTypes.LongitudinalBhdBulkheadFrame ||
+                                            p.MemberType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhdBulkheadFrame).
                                             OrderBy(p => p.TopZ.Data).First();
                 _bf = Math.Max(al.TopY.Data, al.BottomY.Data);
                 // The smaller of the two bulkhead dimensions becomes the breadth and the larger
@@ -595,7 +597,7 @@ namespace Csrs.RuleEngine
                 // EPP types with a "-" are sub-panels; all EPPs sharing the prefix before the
                 // first "-" are gathered.
                 var splitEpp = new { _subEpp = this.m_CurrentEpp.EPPType.Data.Split('-') };
-                lsEpp = this.m_currSection.EPPs.Where(p => p.EPPType.Data.StartsWith(splitEpp._subEpp[0] + "-")).ToList();
+                lsEpp = this.m_currSection.EppList.Where(p => p.EPPType.Data.StartsWith(splitEpp._subEpp[0] + "-")).ToList();
                 // Weighted values are used only when exactly two sub-panels exist with different
                 // thickness; otherwise the plain inputs stand.
                 if (lsEpp.Count == 2 && lsEpp[0].Thickness.Data != lsEpp[1].Thickness.Data)
@@ -604,15 +606,15 @@ namespace Csrs.RuleEngine
                     double _span2 = (double)lsEpp[1].Span.Data.Value;
                     double _thickness1 = lsEpp[0].Thickness.Data;
                     double _thickness2 = lsEpp[1].Thickness.Data;
-                    MaterialModel subMaterial = ModelHelper.GetMaterialById(lsEpp[0].MaterialId.Data);
-                    MaterialModel subMaterial1 = ModelHelper.GetMaterialById(lsEpp[1].MaterialId.Data);
+                    MaterialModel subMaterial = ModelManager.GetMaterial(lsEpp[0].MaterialId.Data);
+                    MaterialModel subMaterial1 = ModelManager.GetMaterial(lsEpp[1].MaterialId.Data);
                     double _reh = subMaterial.Reh.Data;
                     double _reh1 = subMaterial1.Reh.Data;
-                    double _weightedBreadth = Calc.CalcWeightedBreadth(_span1, _span2, _thickness1, _thickness2);
+                    double _weightedBreadth = Calc.CalcBeq(_span1, _span2, _thickness1, _thickness2);
 
                     _b = _weightedBreadth;
-                    _tp = Calc.CalcWeightedThickness(_span1, _span2, _thickness1, _thickness2);
-                    this.ReH_p.Data = Calc.CalcWeightedReh(_reh, _reh1, _span1, _span2, _thickness1, _thickness2);
+                    _tp = Calc.CalcTp(_span1, _span2, _thickness1, _thickness2);
+                    this.ReH_p.Data = Calc.CalcReH_p(_reh, _reh1, _span1, _span2, _thickness1, _thickness2);
                 }
             }
             this.Alpha.Data = Se / _b;
@@ -620,8 +622,8 @@ namespace Csrs.RuleEngine
             // m_material comes from the current EPP, so YoungsModulus and PoissonRatio are not
             // weighted even when ReH_p is.
             this.YoungsModulus.Data = m_material.YoungsModulus.Data;
-            this.PoissonRatio.Data = m_material.PoissonRatio.Data;
-            this.SigmaE.Data = Calc.CalcSigmaE(this.YoungsModulus.Data, this.PoissonRatio.Data, _tp, _b);
+            this.PoissonRatio.Data = m_material.PoisonRatio.Data;
+            this.SigmaE.Data = Calc.SigmaE(this.YoungsModulus.Data, this.PoissonRatio.Data, _tp, _b);
             LreHelper.CreateLreMessage(string.Format("Buckling Aspect-Ratio Calculation-> Alpha:{0}, SigmaE:{1}",
                 this.Alpha.Data, SigmaE.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
         }
@@ -644,39 +646,15 @@ namespace Csrs.RuleEngine
             {
                 if (isHogSag == EnumHGDesignParameter.Hogging)
                 {
-                    _sigmaDeckTop = Calc.CalcSigmaHogOrSag(HGLoads.HoggingMidShip.Data,
-                            HGLoads.HoggingEnds.Data,
-                            HGLoads.FractionMidX.Data,
-                            LCP[0].z.Data, LCP[0].y.Data,
-                            HGLoads.EndFrame.X3Start.Data,
-                            HGLoads.EndFrame.X3End.Data,
-                            HGLoads.EndFrame.NeutralAxisZ.Data);
+                    _sigmaDeckTop = HullGirderLoadsFormula_July2012.SigmaHg(HGLoads.HullGirderIntermediate.MswHog.Data, HGLoads.HullGirderIntermediate.MwvHog.Data, HGLoads.HullGirderIntermediate.Mwh.Data, LCP[0].z.Data, LCP[0].y.Data, HGLoads.HullGirderIntermediate.NAz.Data, HGLoads.HullGirderIntermediate.Iyy.Data, HGLoads.HullGirderIntermediate.Izz.Data);
 
-                    _sigmaBottom = Calc.CalcSigmaHogOrSag(HGLoads.HoggingMidShip.Data,
-                          HGLoads.HoggingEnds.Data,
-                          HGLoads.FractionMidX.Data,
-                          LCP[1].z.Data, LCP[1].y.Data,
-                          HGLoads.EndFrame.X3Start.Data,
-                          HGLoads.EndFrame.X3End.Data,
-                          HGLoads.EndFrame.NeutralAxisZ.Data);
+                    _sigmaBottom = HullGirderLoadsFormula_July2012.SigmaHg(HGLoads.HullGirderIntermediate.MswHog.Data, HGLoads.HullGirderIntermediate.MwvHog.Data, HGLoads.HullGirderIntermediate.Mwh.Data, LCP[1].z.Data, LCP[1].y.Data, HGLoads.HullGirderIntermediate.NAz.Data, HGLoads.HullGirderIntermediate.Iyy.Data, HGLoads.HullGirderIntermediate.Izz.Data);
                 }
                 else if (isHogSag == EnumHGDesignParameter.Sagging)
                 {
-                    _sigmaDeckTop = Calc.CalcSigmaHogOrSag(HGLoads.SaggingMidShip.Data,
-                                               HGLoads.SaggingEnds.Data,
-                                               HGLoads.FractionMidX.Data,
-                                               LCP[0].z.Data, LCP[0].y.Data,
-                                               HGLoads.EndFrame.X3Start.Data,
-                                               HGLoads.EndFrame.X3End.Data,
-                                               HGLoads.EndFrame.NeutralAxisZ.Data);
+                    _sigmaDeckTop = HullGirderLoadsFormula_July2012.SigmaHg(HGLoads.HullGirderIntermediate.MswSag.Data, HGLoads.HullGirderIntermediate.MwvSag.Data, HGLoads.HullGirderIntermediate.Mwh.Data, LCP[0].z.Data, LCP[0].y.Data, HGLoads.HullGirderIntermediate.NAz.Data, HGLoads.HullGirderIntermediate.Iyy.Data, HGLoads.HullGirderIntermediate.Izz.Data);
 
-                    _sigmaBottom = Calc.CalcSigmaHogOrSag(HGLoads.SaggingMidShip.Data,
-                                              HGLoads.SaggingEnds.Data,
-                                             HGLoads.FractionMidX.Data,
-                                             LCP[1].z.Data, LCP[1].y.Data,
-                                             HGLoads.EndFrame.X3Start.Data,
-                                             HGLoads.EndFrame.X3End.Data,
-                                             HGLoads.EndFrame.NeutralAxisZ.Data);
+                    _sigmaBottom = HullGirderLoadsFormula_July2012.SigmaHg(HGLoads.HullGirderIntermediate.MswSag.Data, HGLoads.HullGirderIntermediate.MwvSag.Data, HGLoads.HullGirderIntermediate.Mwh.Data, LCP[1].z.Data, LCP[1].y.Data, HGLoads.HullGirderIntermediate.NAz.Data, HGLoads.HullGirderIntermediate.Iyy.Data, HGLoads.HullGirderIntermediate.Izz.Data);
                 }
 
                 if (this.IsLCB)
@@ -720,9 +698,9 @@ namespace Csrs.RuleEngine
             // it derives updates Alpha, SigmaE and ReH_p but not the _tp and _b used for _sigmaEx
             // below.
             CalculateAspectRatio(_tp, _b);
-            _sigmaEx = Calc.CalcSigmaEx(_b, _tp);
+            _sigmaEx = Calc.CalcB(_b, _tp);
 
-            if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBhd ||
+            if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBulkhead ||
                 this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhd)
             {
                 // Parsing the name back gives the underlying value, so 1 means StressCombination1
@@ -755,8 +733,8 @@ namespace Csrs.RuleEngine
                 // lines.
                 this.Cy.Data = Math.Max(this.Cax.Data, this.Cx.Data);
                 this.Ctau.Data = Math.Max(this.CaTau.Data, this.Ctau.Data);
-                this.SigmaCy.Data = Calc.CalcSigmaCy(this.Cy.Data, this.ReH_p.Data);
-                this.TauC.Data = Calc.CalcTauC(this.Ctau.Data, this.ReH_p.Data);
+                this.SigmaCy.Data = Calc.Sigmacy(this.Cy.Data, this.ReH_p.Data);
+                this.TauC.Data = Calc.Tauc(this.Ctau.Data, this.ReH_p.Data);
                 // For bulkhead plates the axial stress is finally checked in the y direction
                 // against SigmaCy, so SigmaX is cleared. SigmaCx keeps whatever value it had
                 // before.
@@ -780,8 +758,8 @@ namespace Csrs.RuleEngine
                 }
                 this.CalculateReductionFactorCx();
                 this.CalculateReductionFactorCtau();
-                this.SigmaCx.Data = Calc.CalcSigmaCx(this.Cx.Data, this.ReH_p.Data);
-                this.TauC.Data = Calc.CalcTauC(this.Ctau.Data, this.ReH_p.Data);
+                this.SigmaCx.Data = Calc.Sigmacx(this.Cx.Data, this.ReH_p.Data);
+                this.TauC.Data = Calc.Tauc(this.Ctau.Data, this.ReH_p.Data);
             }
             else
             {
@@ -800,13 +778,13 @@ namespace Csrs.RuleEngine
                 }
                 this.CalculateReductionFactorCy();
                 this.CalculateReductionFactorCtau();
-                this.SigmaCy.Data = Calc.CalcSigmaCy(this.Cy.Data, this.ReH_p.Data);
-                this.TauC.Data = Calc.CalcTauC(this.Ctau.Data, this.ReH_p.Data);
+                this.SigmaCy.Data = Calc.Sigmacy(this.Cy.Data, this.ReH_p.Data);
+                this.TauC.Data = Calc.Tauc(this.Ctau.Data, this.ReH_p.Data);
             }
 
             // The utilisation combines the x, y and shear terms. Terms not set in this branch
             // (SigmaCx or SigmaCy) carry values from earlier calls.
-            this.EtaActual.Data = Calc.CalcEtaAct(this.PartialSafetyFactor.Data, this.SigmaX.Data, this.SigmaCx.Data,
+            this.EtaActual.Data = Calc.CalcGammmac(this.PartialSafetyFactor.Data, this.SigmaX.Data, this.SigmaCx.Data,
                 this.SigmaY.Data, this.SigmaCy.Data, _sigmaEx, this.Tau.Data, this.TauC.Data);
             LreHelper.CreateLreMessage(string.Format("EtaActual Calculation-> EtaActual:{0}",
                      this.EtaActual.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
@@ -826,31 +804,31 @@ namespace Csrs.RuleEngine
             StiffenersModel _selStiffener = null;
             _currentStiffnr = null;
 
-            ProjectLibrary lib = CurrentLibraryProvider.GetCurrentProjectLibary();
+            ProjectLibrary lib = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectLibrary;
             // The stiffener query runs twice, once here to count and again for the loop. scrnr is
             // the count used for the single-stiffener case.
-            int scrnr = this.m_queryAPI.GetStiffenerIdsOfPlate(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).Count;
-            foreach (int str in this.m_queryAPI.GetStiffenerIdsOfPlate(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data))
+            int scrnr = this.m_queryAPI.GetAttachedStiffnerIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).Count;
+            foreach (int str in this.m_queryAPI.GetAttachedStiffnerIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data))
             {
                 _currentStiffnr =
-                    m_currSection.Stiffeners.FirstOrDefault(p => p.StiffenerId.Data == str);
+                    m_currSection.StiffenersList.FirstOrDefault(p => p.StiffenerID.Data == str);
                 // FirstOrDefault can return null if the id is not in the section, and this
                 // dereference would then throw.
-                _sigmaCo = _currentStiffnr.SigmaCo.Data;
+                _sigmaCo = _currentStiffnr.WebThickness.Data;
 
                 if (lib != null)
                 {
-                    _selStiffener = lib.Stiffeners.FirstOrDefault(id => id.Id.Data == _currentStiffnr.LibraryId.Data);
+                    _selStiffener = lib.StiffenersList.FirstOrDefault(id => id.StiffProfID.Data == _currentStiffnr.StiffProfile.Data);
                 }
                 // useDefaultFlong is never set to false in this method, so every stiffener adds 1.
                 // Flong then equals the number of stiffeners / 2; for example, two stiffeners give
                 // Flong = 1.0.
                 if (useDefaultFlong == false)
                 {
-                    if (this.CurrentEpp.PlatingId.Data == 100)
+                    if ((int)this.CurrentEpp.PlatingType == 100)
                     {
-                        _etaS = Calc.CalcEtaS(_selStiffener.StiffenerSectionModulusVertical.Data);
-                        _sum = _sum + Calc.CalcFlongDeck(_etaS, tp, _sigmaCo);
+                        _etaS = Calc.CalcCoefficientC(_selStiffener.ProfileType.Data);
+                        _sum = _sum + Calc.Flong(_etaS, tp, _sigmaCo);
                         if (scrnr == 1)
                         {
                             _sum = _sum + 1.40;
@@ -898,13 +876,13 @@ namespace Csrs.RuleEngine
         {
             // Kx depends on Flong and Si, so CalculateFlong and CalculateHGStresses must run
             // before this.
-            this.Kx.Data = Calc.CalcBucklingFactorKx(this.Flong.Data, this.Si.Data);
+            this.Kx.Data = Calc.CalcKx(this.Flong.Data, this.Si.Data);
             // Lambda is shared with the Cy, Ctau and curved-plate methods, so after a sequence of
             // calls it holds the value from the last one.
-            this.Lambda.Data = Calc.CalcLambda(this.ReH_p.Data, this.Kx.Data, this.SigmaE.Data);
-            double c = Calc.CalcCoefficientC(this.Si.Data);
+            this.Lambda.Data = Calc.Lambda(this.ReH_p.Data, this.Kx.Data, this.SigmaE.Data);
+            double c = Calc.CalcC(this.Si.Data);
             double lambdaC = Calc.CalcLambdaC(c);
-            this.Cx.Data = Calc.CalcReductionFactorCx(this.SigmaX.Data, this.Lambda.Data, lambdaC, c);
+            this.Cx.Data = Calc.CalcCx(c, this.SigmaX.Data, this.Lambda.Data, lambdaC);
 
             LreHelper.CreateLreMessage(string.Format("CalculateReductionFactorCx-> Cx:{0}",
                 this.Cx.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
@@ -915,20 +893,20 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateReductionFactorCy()
         {
-            double f1 = Calc.CalcF1(this.Si.Data, this.Alpha.Data);
-            double f2 = Calc.CalcF2(this.Alpha.Data);
-            this.Ky.Data = Calc.CalcBucklingFactorKy(this.Si.Data, this.Alpha.Data, f1, f2, this.Ftran.Data);
-            this.Lambda.Data = Calc.CalcLambda(this.ReH_p.Data, this.Ky.Data, this.SigmaE.Data);
-            double c = Calc.CalcCoefficientC(this.Si.Data);
+            double f1 = Calc.CalcBeta(this.Si.Data, this.Alpha.Data);
+            double f2 = Calc.CalcOmega(this.Alpha.Data);
+            this.Ky.Data = Calc.CalcKy(this.Si.Data, this.Alpha.Data, f1, f2, this.Ftran.Data);
+            this.Lambda.Data = Calc.Lambda(this.ReH_p.Data, this.Ky.Data, this.SigmaE.Data);
+            double c = Calc.CalcC(this.Si.Data);
             double lambdaC = Calc.CalcLambdaC(c);
-            double lambdaP2 = Calc.CalcLambdaP2(this.Lambda.Data);
+            double lambdaP2 = Calc.CalcLambdap2(this.Lambda.Data);
             double c1 = Calc.CalcC1(this.Alpha.Data);
             double t = Calc.CalcT(this.Lambda.Data);
             double f = Calc.CalcF(this.Ky.Data, Math.Sqrt(lambdaP2), c1);
             double h = Calc.CalcH(this.Lambda.Data, t, c);
             double r = Calc.CalcR(this.Lambda.Data, c, lambdaC);
 
-            this.Cy.Data = Calc.CalcReductionFactorCy(this.Alpha.Data, this.SigmaY.Data, c, this.Lambda.Data, r, f, h, this.IsLCB);
+            this.Cy.Data = Calc.CalcCy(this.Alpha.Data, this.SigmaY.Data, c, this.Lambda.Data, r, f, h, this.IsLCB);
 
             LreHelper.CreateLreMessage(string.Format("CalculateReductionFactorCy-> Cy:{0}",
                 this.Cy.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
@@ -939,9 +917,9 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateReductionFactorCtau()
         {
-            this.Ktau.Data = Calc.CalcBucklingFactorKtau(this.Alpha.Data, this.IsLCB);
-            this.Lambda.Data = Calc.CalcLambda(this.ReH_p.Data, this.Ktau.Data, this.SigmaE.Data);
-            this.Ctau.Data = Calc.CalcReductionFactorCtau(this.Lambda.Data);
+            this.Ktau.Data = Calc.CalcKtau(this.Alpha.Data, this.IsLCB);
+            this.Lambda.Data = Calc.Lambda(this.ReH_p.Data, this.Ktau.Data, this.SigmaE.Data);
+            this.Ctau.Data = Calc.CalcCtau(this.Lambda.Data);
             LreHelper.CreateLreMessage(string.Format("CalculateReductionFactorCtau-> Ctau:{0}",
                 this.Ctau.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
         }
@@ -954,16 +932,16 @@ namespace Csrs.RuleEngine
             bool _whetherToApplyCurvedPlateCoefficient = true;
             // Only the first strake of the plate is used. If none exists, FirstOrDefault gives 0
             // and that id is queried.
-            int strakeNr = m_queryAPI.GetStrakeIdsOfPlate(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).ToList().FirstOrDefault();
-            double radius = m_queryAPI.GetStrakeRadius(this.m_CurrentEpp.SecNr.Data, strakeNr);
-            this.Kax.Data = Calc.CalcBucklingFactorKax(_d, radius, _tp);
-            this.Lambda.Data = Calc.CalcLambda(this.ReH_p.Data, this.Kax.Data, this.SigmaE.Data);
+            int strakeNr = m_queryAPI.GetAttachedStrakeIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).ToList().FirstOrDefault();
+            double radius = m_queryAPI.GetRadiusByStrakeId(this.m_CurrentEpp.SecNr.Data, strakeNr);
+            this.Kax.Data = Calc.CalcKaX(_d, radius, _tp);
+            this.Lambda.Data = Calc.Lambda(this.ReH_p.Data, this.Kax.Data, this.SigmaE.Data);
             // The curved-plate coefficient applies only when that strake has no stiffeners.
-            if (m_queryAPI.GetStiffenerIdsOfStrake(this.m_CurrentEpp.SecNr.Data, strakeNr).Count > 0)
+            if (m_queryAPI.GetAttachedStiffnerIdsByStrakeId(this.m_CurrentEpp.SecNr.Data, strakeNr).Count > 0)
             {
                 _whetherToApplyCurvedPlateCoefficient = false;
             }
-            this.Cax.Data = Calc.CalcReductionFactorCax(this.m_CurrentEpp.StrakeType.Data, this.Lambda.Data, _whetherToApplyCurvedPlateCoefficient);
+            this.Cax.Data = Calc.RedFact_Cx(this.m_CurrentEpp.StrakeType.Data, this.Lambda.Data, _whetherToApplyCurvedPlateCoefficient);
             LreHelper.CreateLreMessage(string.Format("CalculateReductionFactorCaxForCurvedPlate-> Cax:{0}",
                 this.Cax.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
         }
@@ -973,11 +951,11 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalculateReductionFactorCatauForCurvedPlate(double _tp, double _d)
         {
-            int strakeNr = m_queryAPI.GetStrakeIdsOfPlate(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).ToList().FirstOrDefault();
-            double radius = m_queryAPI.GetStrakeRadius(this.m_CurrentEpp.SecNr.Data, strakeNr);
-            this.KaTau.Data = Calc.CalcBucklingFactorKatau(_d, radius, _tp);
-            double lambda = Calc.CalcLambda(this.ReH_p.Data, this.KaTau.Data, this.SigmaE.Data);
-            this.CaTau.Data = Calc.CalcReductionFactorCatau(lambda);
+            int strakeNr = m_queryAPI.GetAttachedStrakeIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).ToList().FirstOrDefault();
+            double radius = m_queryAPI.GetRadiusByStrakeId(this.m_CurrentEpp.SecNr.Data, strakeNr);
+            this.KaTau.Data = Calc.CalcKaTau(_d, radius, _tp);
+            double lambda = Calc.Lambda(this.ReH_p.Data, this.KaTau.Data, this.SigmaE.Data);
+            this.CaTau.Data = Calc.CalcCaTau(lambda);
             LreHelper.CreateLreMessage(string.Format("CalculateReductionFactorCatauForCurvedPlate-> CaTau:{0}",
                 this.CaTau.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
 
@@ -988,30 +966,30 @@ namespace Csrs.RuleEngine
         /// </summary>
         public double CalculateEtaAll(LoadSet currentLoadSet, EPPModel _currentEpp)
         {
-            if (currentLoadSet.LoadCase.Data == Enumeration.EnumDesignLoadScenario.CustomLoadCondition
-                || currentLoadSet.LoadCase.Data == Enumeration.EnumDesignLoadScenario.ReducedLoadCondition
-                || currentLoadSet.LoadCase.Data == Enumeration.EnumDesignLoadScenario.InspectionLoadCondition)
+            if (currentLoadSet.LoadScenario.Data == Enumeration.EnumDesignLoadScenario.CustomLoadCondition
+                || currentLoadSet.LoadScenario.Data == Enumeration.EnumDesignLoadScenario.ReducedLoadCondition
+                || currentLoadSet.LoadScenario.Data == Enumeration.EnumDesignLoadScenario.InspectionLoadCondition)
             {
                 if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.InnerBottom)
                 {
-                    SectionModel _section = ModelHelper.GetSectionById(_currentEpp.SecNr.Data);
+                    SectionModel _section = LongModelinglModel.Instance.GetSection(_currentEpp.SecNr.Data);
                     //Get Aft and Fwd Bulkhead Frame Number
-                    DataAttribute<int> _aftBHDFrameNumber;
-                    DataAttribute<int> _fwdBHDFrameNumber;
+                    NDataAttribute<int> _aftBHDFrameNumber;
+                    NDataAttribute<int> _fwdBHDFrameNumber;
                     Csrs.DataModel.Entities.BulkheadInformation _bhdInfoAft, _bhdInfoFwd;
                     List<Bulkhead> lsBhd = new List<Bulkhead>();
-                    BulkheadInformationModel objBulkheadInformationModel = Csrs.DataModelModule.ModelHelper.GetBulkheadFrameInformation();
-                    BulkheadFrameTableModel objTableInformation = Csrs.DataModelModule.ModelHelper.GetBulkheadFrameTable();
+                    BulkheadInformationModel objBulkheadInformationModel = BulkheadInformationModel.Instance;
+                    BulkheadFrameTableModel objTableInformation = BulkheadFrameTableModel.Instance;
 
-                    lsBhd.AddRange(objTableInformation.BlukheadFrameNumbers.Data);
+                    lsBhd.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").Bulkeads);
                     // The aft bulkhead is the nearest frame below the section and the forward one
                     // the nearest above. If none exists, FirstOrDefault returns null and .Number
                     // throws.
-                    _aftBHDFrameNumber = lsBhd.OrderByDescending(item => item.Number.Data).FirstOrDefault(a => a.Number.Data < _section.FrameNumber.Data).Number;
-                    _fwdBHDFrameNumber = lsBhd.OrderBy(item => item.Number.Data).FirstOrDefault(a => a.Number.Data > _section.FrameNumber.Data).Number;
+                    _aftBHDFrameNumber = lsBhd.OrderByDescending(item => item.FrameNumber.Value).FirstOrDefault(a => a.FrameNumber.Value < _section.FrameNo.Value).FrameNumber;
+                    _fwdBHDFrameNumber = lsBhd.OrderBy(item => item.FrameNumber.Value).FirstOrDefault(a => a.FrameNumber.Value > _section.FrameNo.Value).FrameNumber;
 
-                    _bhdInfoAft = objBulkheadInformationModel.Bulkheads.FirstOrDefault(bh => bh.Number.Data == _aftBHDFrameNumber.Data);
-                    _bhdInfoFwd = objBulkheadInformationModel.Bulkheads.FirstOrDefault(bh => bh.Number.Data == _fwdBHDFrameNumber.Data);
+                    _bhdInfoAft = objBulkheadInformationModel.BHDInfoColl.FirstOrDefault(bh => bh.FrameNumber.Value == _aftBHDFrameNumber.Data);
+                    _bhdInfoFwd = objBulkheadInformationModel.BHDInfoColl.FirstOrDefault(bh => bh.FrameNumber.Value == _fwdBHDFrameNumber.Data);
                     // A transverse bulkhead at either end gives the higher allowable value.
                     if (_bhdInfoFwd.IsTransverse.Data ||
                         _bhdInfoAft.IsTransverse.Data)
@@ -1028,25 +1006,25 @@ namespace Csrs.RuleEngine
                     this.EtaAll.Data = (double)1;
                 }
             }
-            else if (currentLoadSet.LoadCase.Data == Enumeration.EnumDesignLoadScenario.MaximumLoadCondition)
+            else if (currentLoadSet.LoadScenario.Data == Enumeration.EnumDesignLoadScenario.MaximumLoadCondition)
             {
                 if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.InnerBottom)
                 {
-                    SectionModel _section = ModelHelper.GetSectionById(_currentEpp.SecNr.Data);
+                    SectionModel _section = LongModelinglModel.Instance.GetSection(_currentEpp.SecNr.Data);
                     //Get Aft and Fwd Bulkhead Frame Number
-                    DataAttribute<int> _aftBHDFrameNumber;
-                    DataAttribute<int> _fwdBHDFrameNumber;
+                    NDataAttribute<int> _aftBHDFrameNumber;
+                    NDataAttribute<int> _fwdBHDFrameNumber;
                     Csrs.DataModel.Entities.BulkheadInformation _bhdInfoAft, _bhdInfoFwd;
                     List<Bulkhead> lsBhd = new List<Bulkhead>();
-                    BulkheadInformationModel objBulkheadInformationModel = Csrs.DataModelModule.ModelHelper.GetBulkheadFrameInformation();
-                    BulkheadFrameTableModel objTableInformation = Csrs.DataModelModule.ModelHelper.GetBulkheadFrameTable();
+                    BulkheadInformationModel objBulkheadInformationModel = BulkheadInformationModel.Instance;
+                    BulkheadFrameTableModel objTableInformation = BulkheadFrameTableModel.Instance;
 
-                    lsBhd.AddRange(objTableInformation.BlukheadFrameNumbers.Data);
-                    _aftBHDFrameNumber = lsBhd.OrderByDescending(item => item.Number.Data).FirstOrDefault(a => a.Number.Data < _section.FrameNumber.Data).Number;
-                    _fwdBHDFrameNumber = lsBhd.OrderBy(item => item.Number.Data).FirstOrDefault(a => a.Number.Data > _section.FrameNumber.Data).Number;
+                    lsBhd.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").Bulkeads);
+                    _aftBHDFrameNumber = lsBhd.OrderByDescending(item => item.FrameNumber.Value).FirstOrDefault(a => a.FrameNumber.Value < _section.FrameNo.Value).FrameNumber;
+                    _fwdBHDFrameNumber = lsBhd.OrderBy(item => item.FrameNumber.Value).FirstOrDefault(a => a.FrameNumber.Value > _section.FrameNo.Value).FrameNumber;
 
-                    _bhdInfoAft = objBulkheadInformationModel.Bulkheads.FirstOrDefault(bh => bh.Number.Data == _aftBHDFrameNumber.Data);
-                    _bhdInfoFwd = objBulkheadInformationModel.Bulkheads.FirstOrDefault(bh => bh.Number.Data == _fwdBHDFrameNumber.Data);
+                    _bhdInfoAft = objBulkheadInformationModel.BHDInfoColl.FirstOrDefault(bh => bh.FrameNumber.Value == _aftBHDFrameNumber.Data);
+                    _bhdInfoFwd = objBulkheadInformationModel.BHDInfoColl.FirstOrDefault(bh => bh.FrameNumber.Value == _fwdBHDFrameNumber.Data);
                     if (_bhdInfoFwd.IsTransverse.Data ||
                         _bhdInfoAft.IsTransverse.Data)
                     {
@@ -1078,11 +1056,11 @@ namespace Csrs.RuleEngine
             try
             {
                 this.CurrentStrake = Strake;
-                m_currSection = ModelHelper.GetSectionById(Strake.SectionNumber.Data);
+                m_currSection = LongModelinglModel.Instance.GetSection(Strake.SectionID.Data);
 
                 // Only the member type whose StrakeId matches the strake is used. If there is
                 // none, nothing is computed and the previous results remain.
-                StrakeMemberTypeModel objCurrentLCBType = Strake.StrakeMemberTypes.Where(p => p.StrakeId.Data == Strake.StrakeId.Data).FirstOrDefault();
+                StrakeMemberTypeModel objCurrentLCBType = Strake.LongCorrBulkHeadModel.Where(p => p.ParentStrakeID.Data == Strake.StrakeID.Data).FirstOrDefault();
                 if (objCurrentLCBType != null)
                 {
                     // LCB panels use a fixed aspect ratio of 2 and a uniform stress ratio of 1.
@@ -1109,12 +1087,12 @@ namespace Csrs.RuleEngine
             LoadSet currentLoadSet, HullGirderLoads HGLoads, LocalScantling currentLocalScantling)
         {
             this.Tau_bhd.Data = this.TauHG.Data;
-            this.BuckFact_k.Data = Calc.CalcBuckFactK(this.Alpha.Data);
+            this.BuckFact_k.Data = Calc.CalcK(this.Alpha.Data);
             // SigmaE is not recomputed on the LCB path, so it keeps the value from an earlier EPP
             // run, or 0.0.
-            this.Lambda.Data = Calc.CalcLambda(this.ReH_p.Data, this.BuckFact_k.Data, this.SigmaE.Data);
-            this.Ctau.Data = Calc.CalcReductionFactorCtau(this.Lambda.Data);
-            this.TauC.Data = Calc.CalcTauC(this.Ctau.Data, this.ReH_p.Data);
+            this.Lambda.Data = Calc.Lambda(this.ReH_p.Data, this.BuckFact_k.Data, this.SigmaE.Data);
+            this.Ctau.Data = Calc.CalcCtau(this.Lambda.Data);
+            this.TauC.Data = Calc.Tauc(this.Ctau.Data, this.ReH_p.Data);
             this.EtaShear.Data = Calc.CalcEtaShear(this.Tau_bhd.Data, this.TauC.Data);
             LreHelper.CreateLreMessage(string.Format("Eta Shear Value-> EtaShear:{0}", this.EtaShear.Data), Enumeration.EnumCategory.Internal, Enumeration.EnumPriority.High);
         }
@@ -1133,7 +1111,7 @@ namespace Csrs.RuleEngine
             {
                 _b = (currentLCBType.WebHeight.Data + currentLCBType.WebFaceProjection.Data).Value;
                 _tp = currentLCBType.WebThickness.Data.Value;
-                m_material = ModelHelper.GetMaterialById(currentLCBType.WebMaterialId.Data);
+                m_material = ModelManager.GetMaterial(currentLCBType.WebMaterial.Data);
                 this.ReH_p.Data = m_material.Reh.Data;
 
             }
@@ -1144,15 +1122,15 @@ namespace Csrs.RuleEngine
                 // offset of 4 give _b = 5.
                 _b = Math.Sqrt(_bracketDepth + Math.Pow(currentLCBType.BracketOffset.Data.Value, 2.0));
                 _tp = currentLocalScantling.NetThickness.Data;
-                m_material = ModelHelper.GetMaterialById(this.CurrentStrake.MaterialId.Data);
+                m_material = ModelManager.GetMaterial(this.CurrentStrake.MaterialID.Data);
                 this.ReH_p.Data = m_material.Reh.Data;
 
             }
-            else if (currentLCBType.FlangeThickness != null)
+            else if (currentLCBType.FlgSThickness != null)
             {
                 _b = (currentLCBType.FlangeWidth.Data + currentLCBType.FlangeFaceProjection.Data).Value;
-                _tp = currentLCBType.FlangeThickness.Data.Value;
-                m_material = ModelHelper.GetMaterialById(currentLCBType.FlangeMaterialId.Data);
+                _tp = currentLCBType.FlgSThickness.Data.Value;
+                m_material = ModelManager.GetMaterial(currentLCBType.FlgSMaterial.Data);
                 this.ReH_p.Data = m_material.Reh.Data;
             }
             LreHelper.CreateLreMessage(string.Format("Buckling LCB Thickness Calculation-> b:{0}, tp:{1}, Rehp:{2}",

@@ -58,6 +58,23 @@ namespace Csrs.RuleEngine
         /// <summary>
         /// Initial Coeffiecient C values
         /// </summary>
+        /// <summary>
+        /// The tables are built before any formula reads them (nothing else runs the Init
+        /// methods; without them the buckling factors and reduction factors come out 0).
+        /// </summary>
+        static BucklingPlatePanelFormula_Feb2013()
+        {
+            InitCoefficientCDecTable();
+            InitKaXRangeTable();
+            InitCxRangeTable();
+            InitCaTauRangeTable();
+            initYwDecTable();
+            initIwDecTable();
+            initIpDecTable();
+            initItDecTable();
+            initEfDecTable();
+        }
+
         public static void InitCoefficientCDecTable()
         {
             // Each table is built only once, on the first call while the field is still null.
@@ -1051,11 +1068,13 @@ namespace Csrs.RuleEngine
         {
             double v21, v22, v23, gammam = 0;
 
-            v21 = (sigmax * s) / sigmacx;
-            v22 = (sigmay * s) / sigmacy;
-            // Shear enters only through its magnitude, so its sign has no effect. tauc, sigmacx
-            // and sigmacy must all be non-zero.
-            v23 = Math.Pow((Math.Abs(tau) * s / tauc), 2);
+            // A stress component that is absent adds nothing, also where its critical stress was
+            // never set (0 / 0 would make the factor NaN).
+            v21 = sigmax == 0 ? 0 : (sigmax * s) / sigmacx;
+            v22 = sigmay == 0 ? 0 : (sigmay * s) / sigmacy;
+            // Shear enters only through its magnitude, so its sign has no effect. The critical
+            // stress of a component that is present must be non-zero.
+            v23 = tau == 0 ? 0 : Math.Pow((Math.Abs(tau) * s / tauc), 2);
 
             // If b * v21 * v22 exceeds the remaining terms, the radicand goes negative and Sqrt
             // returns NaN.

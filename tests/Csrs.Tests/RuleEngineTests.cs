@@ -270,5 +270,71 @@ namespace Csrs.Tests
             Assert.Equal(70.0, loadCase.DeckCGovSectionAvgPressure.Value, 9);
             Assert.Equal(50.0, loadCase.DeckGovSectionMaxPressure.Value, 9);
         }
+
+        /// <summary>The net plate thickness a plate buckling check reads from the local scantling.</summary>
+        private sealed class PanelScantling : LocalScantling
+        {
+            public override void InitDecTable() { }
+
+            public override void CalculateLoadSetDependents(Csrs.DataModel.Entities.IStructureType structureType, Csrs.DataModel.Entities.LoadSet loadSet) { }
+        }
+
+        [Fact]
+        public void PlateBucklingOfAFlatBottomPanelUnderTheHullGirderStress()
+        {
+            var root = RuleManagerTests.NewProject();
+            RuleManagerTests.RuleManagerOfTheModule();
+            var material = new Csrs.DataModel.Entities.MaterialModel();
+            material.MaterialID.Value = 3;
+            material.Reh.Value = 315;
+            material.YoungsModulus.Value = 206000;
+            material.PoisonRatio.Value = 0.3;
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.MaterialModel> { material };
+            root.ProjectLibrary.StiffenersList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.StiffenersModel>();
+            var epp = new Csrs.DataModel.Entities.EPPModel();
+            epp.EPPId.Value = 1;
+            epp.EPPLabel.Value = "P1";
+            epp.SectionID = new Csrs.Common.Base.DataAttribute<int>(9);
+            epp.MaterialID.Value = 3;
+            epp.MemberType.Value = StrakeTypes.Bottom;
+            epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Flat;
+            epp.EPPLength.Value = 4000;
+            epp.EPPBreadth.Value = 800;
+            epp.StartY.Value = 1000;
+            epp.EndY.Value = 1800;
+            epp.EPPPoint1InM = new Csrs.DataModel.Entities.Point3D();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 9;
+            section.StiffenersList = new List<Csrs.DataModel.Entities.StiffenerProperty>();
+            section.EppListForStiffenerID = new Dictionary<int, List<int>>();
+            foreach (int id in new[] { 4, 5 })
+            {
+                var stiffener = new Csrs.DataModel.Entities.StiffenerProperty();
+                stiffener.StiffenerID.Value = id;
+                section.StiffenersList.Add(stiffener);
+                section.EppListForStiffenerID.Add(id, new List<int> { 1 });
+            }
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            // Hogging and sagging alike: (Msw + Mwv) (z - zNA) / Iyy = 3e6 * (0 - 8) / 200 * 1e-3,
+            // a compression of 120 N/mm2 at both ends of the bottom panel.
+            var loads = new HullGirderLoads();
+            loads.MswHog.Value = loads.MswSag.Value = 2e6;
+            loads.MwvHog.Value = loads.MwvSag.Value = 1e6;
+            loads.HullGirderIntermediate.NAz.Value = 8;
+            loads.HullGirderIntermediate.Iyy.Value = 200;
+            loads.HullGirderIntermediate.Izz.Value = 400;
+            var scantling = new PanelScantling();
+            scantling.NetThickness.Value = 25;
+            var buckling = new Buckling();
+
+            buckling.CalculateBucklingForNonLCBStructure(epp, new Csrs.DataModel.Entities.LoadSet(), loads, scantling);
+
+            // The last combination (sagging, stress combination B) takes 0.7 of it; the stocky
+            // panel (two stiffeners, Flong 1, slenderness below lambda_c) keeps Cx = 1, so the
+            // utilisation is 84 / ReH.
+            Assert.Equal(120.0, buckling.BucklingIntermediate.SigmaHG.Value, 9);
+            Assert.Equal(1.0, buckling.BucklingIntermediate.Cx.Value, 9);
+            Assert.Equal(84.0 / 315, buckling.BucklingIntermediate.m_etaAct.Value, 9);
+        }
     }
 }

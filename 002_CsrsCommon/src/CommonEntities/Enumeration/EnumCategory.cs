@@ -105,6 +105,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Strake = 71,
         CustomControlError = 72,
         Systems = 73,
-        Technical = 74
+        Technical = 74,
+        // The rule engine's internal trace (plate buckling).
+        Internal = 75
     }
 }

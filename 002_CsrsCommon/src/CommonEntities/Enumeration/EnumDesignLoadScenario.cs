@@ -194,6 +194,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CargoHoldStructure2_Condition1,
         [Localize("None")]
-        CargoHoldStructure3_Condition2
+        CargoHoldStructure3_Condition2,
+        // The load conditions the plate buckling check gives its allowable utilisation by.
+        [Localize("None")]
+        CustomLoadCondition,
+        [Localize("None")]
+        ReducedLoadCondition,
+        [Localize("None")]
+        InspectionLoadCondition,
+        [Localize("None")]
+        MaximumLoadCondition
     }
 }

@@ -28,6 +28,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         TransverselyFramed = 7,
         // Members the ModelManager pieces use.
-        [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING
+        [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING,
+        // The unstiffened (flat) plating the plate buckling check tells apart.
+        [Localize("None")] Flat
     }
 }

@@ -692,6 +692,19 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         General = 408,
         [Localize("None")]
-        InputValidationLCBLine = 409
+        InputValidationLCBLine = 409,
+        // The corrugated and plane longitudinal bulkhead parts the plate buckling check reads.
+        [Localize("None")]
+        VerticalCorrugatedBhd = 410,
+        [Localize("None")]
+        LongitudinalBhdUpperDeck = 411,
+        [Localize("None")]
+        LongitudinalBhdLowerDeck = 412,
+        [Localize("None")]
+        LongitudinalBhdBulkheadFrame = 413,
+        [Localize("None")]
+        VerticalCorrugatedBhdUpperDeck = 414,
+        [Localize("None")]
+        VerticalCorrugatedBhdBulkheadFrame = 415
     }
 }

@@ -539,5 +539,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> SlopeAtEnd { get; set; } = new DataAttribute<double>(0.0);
         public bool DisplayOnSheet2 { get; set; } = true;
         public bool Printable { get; set; }
+
+        /// <summary>Whether the bulkhead is a transverse one, which raises the allowable buckling utilisation of the inner bottom beside it.</summary>
+        public DataAttribute<bool> IsTransverse { get; set; } = new DataAttribute<bool>(false);
     }
 }

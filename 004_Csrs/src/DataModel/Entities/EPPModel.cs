@@ -459,5 +459,25 @@ namespace Csrs.DataModel.Entities
         public int n_EPPUID { get; set; }
         public Point3D EPPPoint1InM { get; set; }
         public double[] EPPPoint1YZInM { get; set; }
+
+        /// <summary>
+        /// The panel's values under the names the plate buckling check reads: its member type,
+        /// section, ends, span (length), stiffener spacing (breadth), plating system, label,
+        /// plate thickness, id, material and first point.
+        /// </summary>
+        public DataAttribute<StrakeTypes> StrakeType => MemberType;
+        public DataAttribute<int> SecNr => SectionID;
+        public DataAttribute<double> FromY => StartY;
+        public DataAttribute<double> ToY => EndY;
+        public DataAttribute<double> FromZ => StartZ;
+        public DataAttribute<double> ToZ => EndZ;
+        public DataAttribute<double?> Span => EPPLength;
+        public DataAttribute<double?> StiffenerSpacing => EPPBreadth;
+        public DataAttribute<StiffenerPlatingTypes> FlangeType => EPPFrameSystem;
+        public DataAttribute<string> EPPType => EPPLabel;
+        public DataAttribute<double> Thickness => PlateThkMax;
+        public DataAttribute<int> Id => EPPId;
+        public DataAttribute<int> MaterialId => MaterialID;
+        public Point3D StartPoint => EPPPoint1InM;
     }
 }

@@ -128,6 +128,10 @@ namespace Csrs.DataModel.Entities
             m_minYieldStress = new DataAttribute<double>(0.0, "Right hand side of minimum specified yield stress criteria", "-");
             m_k2 = new DataAttribute<double>(0.0, "Coefficient, K2", "-");
             m_k1 = new DataAttribute<double>(0.0, "Coefficient, K1", "-");
+            // LocalScantling's constructor resets these three through the intermediate.
+            m_sloshingAlpha = new DataAttribute<double>(0.0);
+            m_sloshingBeta = new DataAttribute<double>(0.0);
+            m_offeredPlasticSectionModulus = new DataAttribute<double>(0.0);
         }
         
         public DataAttribute<double> Alpha
@@ -304,9 +308,8 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// No constructor line sets this field, so it reads null until a caller assigns it. The
-        /// same holds for SloshingBeta, PerBendingStressCoeffSloshing, OfferedPlasticSectionModulus
-        /// and MomentInertiaReq.
+        /// PerBendingStressCoeffSloshing and MomentInertiaReq are not created by the constructor, so
+        /// they read null until a caller assigns them.
         /// </summary>
         public DataAttribute<double> SloshingAlpha
         {

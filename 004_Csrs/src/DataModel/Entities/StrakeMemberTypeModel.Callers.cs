@@ -17,5 +17,18 @@ namespace Csrs.DataModel.Entities
         /// Whether the member-type row is new; SetDefaultValues marks a new row so.
         /// </summary>
         private DataAttribute<bool> isNew = new DataAttribute<bool>(false);
+
+        /// <summary>
+        /// The corrugation's web height and face projection, flange width and face projection, and
+        /// its bracket (depth and offset, mm), which the plate buckling check takes the panel
+        /// breadth from; null where the model holds none.
+        /// </summary>
+        public DataAttribute<double?> WebHeight { get; set; }
+        public DataAttribute<double?> WebFaceProjection { get; set; }
+        public DataAttribute<double?> FlangeWidth { get; set; }
+        public DataAttribute<double?> FlangeFaceProjection { get; set; }
+        public DataAttribute<double?> Bracket { get; set; }
+        public DataAttribute<double?> BracketDepth { get; set; }
+        public DataAttribute<double?> BracketOffset { get; set; }
     }
 }

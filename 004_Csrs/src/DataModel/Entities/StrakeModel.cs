@@ -628,6 +628,11 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> CofyMin => new DataAttribute<double>(Math.Min(StartZ.Value, EndZ.AsDouble()) / 1000);
         public DataAttribute<double> Pall { get; set; } = new DataAttribute<double>(0.0);
 
+        /// <summary>The outer and inner y and the upper z of the strake (mm), as the plate buckling check reads them.</summary>
+        public DataAttribute<double> TopY => new DataAttribute<double>(Math.Max(StartY.Value, EndY.AsDouble()));
+        public DataAttribute<double> BottomY => new DataAttribute<double>(Math.Min(StartY.Value, EndY.AsDouble()));
+        public DataAttribute<double> TopZ => new DataAttribute<double>(Math.Max(StartZ.Value, EndZ.AsDouble()));
+
         // Members the modeler's corrosion split reads: the section a sub-strake belongs to, the
         // frame, side and top/bottom a sub-strake takes from its parent strake, and the box
         // around the strake (mm; the section lies in the plane X = 0).
