@@ -49,8 +49,8 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<CorrosionAddition>(EnumRuleVersions.BV_Common.ToString());
 
             ContainerConfiguration.Container.RegisterType<Acceleration>(EnumRuleVersions.BV_Common.ToString());
-            // PlateLocalScantling is not built: its pieces hand on to steps defined nowhere that nothing explains (README).
-            // StiffenerLocalScantling is not built: its steps (LScantlingInputs and the *Calculation classes) are defined nowhere (README).
+            // PlateLocalScantling is not built: its plating coefficients (alpha, beta, Ca-max by load type) are defined nowhere (README).
+            // StiffenerLocalScantling is not built: its plastic section modulus steps (the July 2012 formulas) are defined nowhere (README).
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<ShearForce>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<Sloshingpressure>(EnumRuleVersions.BV_Common.ToString());
