@@ -455,6 +455,90 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TransverseSection_ANamedShapeWithItsPointsAndReferenceFrameIsKeptAndPatranSetAtTheFrame()
+        {
+            InProject("dts", (container, socket, dialogs, folder) =>
+            {
+                IUnityContainer application = CommonSetup.Container();
+                ActivatedModel(application, "Hold").ModelId.Value = 1;
+                Root root = application.Resolve<Root>("Root");
+                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+                foreach (int number in new[] { 10, 20, 30 })
+                {
+                    var frame = new FrameLocation();
+                    frame.FrameNumber.Value = number;
+                    frame.DistanceFromAP.Value = number * 0.8;
+                    root.FrameTableModel.FLCollection.Add(frame);
+                }
+                container.RegisterType<IViewModel, DefineTransSectionViewModel>("DefineTransSectionViewModel");
+                var screen = (DefineTransSectionViewModel)container.Resolve<IViewModel>("DefineTransSectionViewModel");
+
+                // The screen opens on the project's shapes with an entry row; the row is chosen and named.
+                screen.SelectedShapeIndex = 0;
+                ShapeDefinition shape = screen.SelectedShape;
+                shape.ShapeName.Value = "Web frame 20";
+                // Reset clears the entry row; three points added, the last one edited in the grid.
+                screen.ResetCommand_object.Execute();
+                for (int i = 0; i < 3; i++)
+                    screen.AddShellCommand.Execute();
+                shape.YZPoints[2].Z.Value = 0;
+                screen.SelectedYZPointIndex = 2;
+                screen.ShapePointValueChanges.Execute(new Csrs.Common.CsrsCellValueChangedArgs(shape.YZPoints[2], 2, 2, "Z", "Z", 40.0, 0.0));
+                // The reference frame typed and entered, then the screen closed.
+                shape.RefFrameNumber.Value = 20;
+                screen.RFNChangedOnKeyPressCommand.Execute(null);
+                screen.ClosingCommand.Execute();
+
+                ShapeDefinition kept = root.ShapeDefinitionModel.ShapeDefinitions.Single();
+                Assert.Equal("Web frame 20", kept.ShapeName.Value);
+                Assert.Equal(new double?[] { 0, 0, 10, 20, 20, 0 }, kept.YZPoints.SelectMany(p => new[] { p.Y.Value, p.Z.Value }));
+                Assert.Equal(200, kept.Area, 6);
+                Assert.Equal(1, kept.ID);
+                Assert.Equal(20, kept.RefFrameNumber.Value);
+                Assert.Equal(new[] { "csrs_shape.set_xloc|16", "csrs_shape.close|" }, FEScreens.PatranReceived("csrs_shape.set_xloc|16", 2));
+            });
+        }
+
+        [Fact]
+        public void TankDetection_TheModelsTanksAreListedAndTheSelectedOnesGroupsCheckedByPatran()
+        {
+            InProject("td", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                hold.IsActivated.Value = true;
+                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
+                // The model's tree: the two search groups and the compartment folders of its tanks.
+                var compartments = new FolderModel { Name = "Compartments" };
+                compartments.Items.Add(new GroupModel { Name = "Shell", FolderId = 1 });
+                compartments.Items.Add(new GroupModel { Name = "WBT1", FolderId = 5 });
+                hold.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel>
+                {
+                    new GroupModel { Name = "External Shell", ID = 901 }, new GroupModel { Name = "Water Tight Elements", ID = 902 }, compartments,
+                };
+                // The shell tank of the model, a ballast tank of it and one of another model.
+                var shell = new TankDefinition { CompId = 1, TankName = "ExternalShell", CompartmentType = Compartmenttype.ExternalShell, ModelId = 1 };
+                var ballast = new TankDefinition { CompId = 5, TankName = "WBT1", CompartmentType = Compartmenttype.DoubleBottomTanks, ModelId = 1 };
+                ballast.Compartment.XStart.Value = 10;
+                ballast.Compartment.XEnd.Value = 30;
+                var other = new TankDefinition { CompId = 6, TankName = "WBT2", ModelId = 2 };
+                foreach (TankDefinition tank in new[] { shell, ballast, other })
+                    TankDetectionModel.Instance.TankDefinitions.Add(tank);
+
+                container.RegisterType<IViewModel, TankDetectionShellViewViewModel>("TankDetectionShellViewViewModel");
+                var screen = (TankDetectionShellViewViewModel)container.Resolve<IViewModel>("TankDetectionShellViewViewModel");
+
+                Assert.Equal(new[] { "ExternalShell", "WBT1" }, screen.FinalGridData.Select(t => t.TankName));
+                Assert.Equal(902, ballast.SearchGroupID.Value);
+                // The ballast tank ticked and searched: Patran checks its search group over its x range.
+                ballast.IsSelect = true;
+                screen.TankSearchCommand.Execute();
+                Assert.Equal(new[] { "csrs_tank_detection.check_groups|5,Water Tight Elements,10,30|" },
+                    FEScreens.PatranReceived("csrs_tank_detection.check_groups|5,Water Tight Elements,10,30|", 1));
+            });
+        }
+
+        [Fact]
         public void LocalModelLoads_ListTheActivatedModelsCasesOfItsAnalysis()
         {
             var container = CommonSetup.Container();
