@@ -43,9 +43,17 @@ namespace Csrs.Common
     public int Index { get { return this.m_index; } }
     public IList DataSourceColl { get { return this.m_dataSourceColl; } }
     public IList SelectedRecords { get { return this.m_selectedRecords; } }
-    // Other names: Cancel refuses the delete, Rows the rows deleted; whether the grid asks first.
-    public bool Cancel { get { return !this.m_canDelete; } set { this.m_canDelete = !value; } }
+    /// <summary>The selected rows, as the load case control and transverse section screens name them.</summary>
     public IList Rows { get { return this.m_selectedRecords; } set { this.m_selectedRecords = value; } }
+    /// <summary>The selected rows and the row this call is for, as the load case control names them.</summary>
+    public IList DataItems { get { return this.m_selectedRecords; } }
+    public object DataItem { get { return this.m_delObject; } }
+    /// <summary>
+    /// CanDelete as the load case control names it: left true the grid removes the row; set
+    /// false where the screen removes the rows itself or refuses.
+    /// </summary>
+    public bool Cancel { get { return this.m_canDelete; } set { this.m_canDelete = value; } }
+    // Whether the grid asks before it deletes.
     public bool DisplayPromptMessage { get; set; }
     #endregion
   }
