@@ -101,7 +101,6 @@ namespace Csrs.MiscellaneousModule.ViewModel
 
         private void ReRunCompleted()
         {
-            _cancelTokenSource = null;
             m_BsyIndicator.CloseProgressForPatran();
         }
 
@@ -156,8 +155,13 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public int Id { get; set; }
             public int HullGirderLLCalulationInputId { get; set; }
             public bool HasRedutionFactorChanged { get; set; }
-            public (double Koa, int _) ReductionFactor;
-            public (double Koa, int _) OriginalReductionFactor;
+            public ReductionFactors ReductionFactor { get; } = new ReductionFactors();
+            public ReductionFactors OriginalReductionFactor { get; } = new ReductionFactors();
+        }
+
+        private sealed class ReductionFactors
+        {
+            public double Koa { get; set; }
         }
     }
 }
