@@ -15,7 +15,12 @@ namespace Csrs.Common.CommonEntities
         LCF,
         LCFMF,
         LCFAM,
-        LCFMFAM
+        LCFMFAM,
+        // A model taken from a report (the load case control offers the emergency ballast
+        // draught for it).
+        Report,
+        // A fine mesh model.
+        FineMesh
     }
 
     /// <summary>
