@@ -73,10 +73,7 @@ namespace Csrs.StrengthAssessmentModule
             
             // Register Yielding Evaluation
             Container.RegisterType<object, YieldingEvaluationView>("YieldingEvaluationView");
-            // The yielding evaluation view model is out of the build (the csproj gives why); its registration waits behind STRENGTH_SCREENS_OUT, which nothing defines until it builds.
-#if STRENGTH_SCREENS_OUT
             Container.RegisterType<Common.Interfaces.IViewModel, YieldingEvaluationViewModel>("YieldingEvaluationViewModel");
-#endif
 
             // Screening for FineMeshScreening.
             Container.RegisterType<object, FineMeshScreeningView>("FineMeshScreeningView");
@@ -101,10 +98,7 @@ namespace Csrs.StrengthAssessmentModule
 
             // Register Yielding Evaluation Local
 
-            // The local yielding evaluation screen is out of the build (the csproj gives why); its registration waits behind STRENGTH_SCREENS_OUT, which nothing defines until it builds.
-#if STRENGTH_SCREENS_OUT
-            Container.RegisterType<object, YieldingEvaluationLocalView>("YieldingEvaluationLocalView");
-#endif
+            Container.RegisterType<object, Views.Yielding.YieldingEvaluationLocal>("YieldingEvaluationLocalView");
 
             // Register TextBucklingView.
             Container.RegisterType<System.Windows.Window, TextBucklingView>("TextBucklingView");

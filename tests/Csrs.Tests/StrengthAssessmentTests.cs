@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using CSRS.DAC;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -80,6 +81,23 @@ namespace Csrs.Tests
             }
             SharedMemory.FeBlocks["strength-fe"] = fe;
             Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("strength-fe"));
+            return root;
+        }
+
+        /// <summary>The model of plates 201 and 202 (named M1) with load cases 3 and 4.</summary>
+        private static Root RegisterModelWithLoadCases(IEnumerable<int> stiffeners)
+        {
+            Root root = RegisterModel(new[] { 201, 202 }, stiffeners);
+            root.FEModel.FEDataModels[0].ModelName.Value = "M1";
+            var cases = new LoadCaseControlModel();
+            cases.ModelId.Value = 1;
+            foreach (int id in new[] { 3, 4 })
+            {
+                var loadCase = new Csrs.DataModelEntities.Model.LoadCase();
+                loadCase.LoadCaseID.Value = id;
+                cases.LoadCases.Add(loadCase);
+            }
+            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
             return root;
         }
 
@@ -495,18 +513,8 @@ namespace Csrs.Tests
         [Fact]
         public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
         {
-            Root root = RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            Root root = RegisterModelWithLoadCases(new[] { 101 });
             FEDataModel model = root.FEModel.FEDataModels[0];
-            model.ModelName.Value = "M1";
-            var cases = new LoadCaseControlModel();
-            cases.ModelId.Value = 1;
-            foreach (int id in new[] { 3, 4 })
-            {
-                var loadCase = new Csrs.DataModelEntities.Model.LoadCase();
-                loadCase.LoadCaseID.Value = id;
-                cases.LoadCases.Add(loadCase);
-            }
-            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
             var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             var typeFolder = new GroupNodeModel { DisplayText = "Small Opening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             screeningFolder.GroupTreeItems.Add(typeFolder);
@@ -557,6 +565,64 @@ namespace Csrs.Tests
                 socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                 patran.WaitForExit(15000);
                 FineMeshScreenDb.Results.Clear();
+            }
+        }
+
+        /// <summary>
+        /// The yielding check evaluates the model's x range in the load cases of the model (the
+        /// engine takes von Mises stress and yield utilisation from the element stresses), and the
+        /// export writes the rows of the chosen load case: each element's stresses and factors.
+        /// </summary>
+        [Fact]
+        public void YieldingEvaluation_ChecksTheModelAndExportsTheUtilisationRowsOfTheLoadCase()
+        {
+            Root root = RegisterModelWithLoadCases(new int[0]);
+            string folder = Path.Combine(Path.GetTempPath(), "yielding-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.SolutionModel.SolutionDataModels.Add(new Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel { ModelID = 1, NastranSolutionFolderPath = folder });
+            File.WriteAllText(folder + "\\lM1.xdb", string.Empty);
+            YieldDb.Elements[201] = new YieldDb.Element();
+            YieldDb.Elements[201].Stresses[3] = new[] { 200.0, 0, 0 };
+            YieldDb.Elements[201].Stresses[4] = new[] { 100.0, 0, 0 };
+            YieldDb.Elements[202] = new YieldDb.Element { Material = "HT36", ReH = 355 };
+            YieldDb.Elements[202].Stresses[3] = new[] { 0, 0, 100.0 };
+            var dialogs = new AnsweringDialogs();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new WorkOnlyProgress());
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var vm = new YieldingEvaluationViewModel(null, new EventAggregator(), socket, dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("YieldingEvaluationView", UriKind.Relative)));
+
+                // The check's run (CalculateYielding) calls Dispatcher.Invoke(Action), which Mono's
+                // WindowsBase lacks: the test runs the engine command as it does.
+                double xMin = 0, xMax = 0;
+                new TORNENO.RuleEngineWrapper.DAC.DataAccess().GetModelXRange(ref xMin, ref xMax);
+                using (var check = new TORNENO.RuleEngineWrapper.RuleEngineCommand.ManagedYieldEval())
+                {
+                    check.setModelXMinXMax(xMin, xMax);
+                    check.setAverageSet(new List<int>());
+                    check.setloadcase(Csrs.DataModel.Accessor.LoadCaseXDBAccessor.GetControllingLoads().YieldingLoadCases);
+                    Assert.Equal(0, check.Execute());
+                }
+
+                Assert.Equal(new[] { 3, 4 }, YieldDb.LoadCases);
+                Assert.Equal(3, YieldDb.Results.Count);
+                vm.SelectedExportOption = ExportOption.Excel;
+                vm.ExportToExcelCommand.Execute(null);
+
+                Infragistics.Documents.Excel.Worksheet sheet = Infragistics.Documents.Excel.Workbook.Load(Path.Combine(folder, "Untitled.xlsx")).Worksheets[0];
+                var rows = sheet.Rows.Skip(1).Select(r => string.Join(" ", Enumerable.Range(0, 11).Select(c => Convert.ToString(r.Cells[c].Value, CultureInfo.InvariantCulture)))).ToList();
+                Assert.Equal(new[] { "201 3 MildSteel 1 200 0 0 200 1 " + (200 / 235.0).ToString(CultureInfo.InvariantCulture) + " " + (200 / 235.0).ToString(CultureInfo.InvariantCulture), "202 3 HT36 1 0 0 100 " + (100 * Math.Sqrt(3)).ToString(CultureInfo.InvariantCulture) + " 1 " + (100 * Math.Sqrt(3) / 355).ToString(CultureInfo.InvariantCulture) + " " + (100 * Math.Sqrt(3) / 355).ToString(CultureInfo.InvariantCulture) }, rows);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                YieldDb.Elements.Clear();
+                YieldDb.Results.Clear();
+                Directory.Delete(folder, true);
             }
         }
     }

@@ -49,6 +49,12 @@ namespace Microsoft.Win32
                 FileName = System.IO.Path.Combine(InitialDirectory, FileName);
             return true;
         }
+
+        /// <summary>Creates the chosen file (an untitled one of the default extension when none was proposed).</summary>
+        public System.IO.Stream OpenFile()
+        {
+            return System.IO.File.Create(string.IsNullOrEmpty(FileName) ? System.IO.Path.Combine(InitialDirectory ?? string.Empty, "Untitled." + DefaultExt) : FileName);
+        }
     }
 
     /// <summary>

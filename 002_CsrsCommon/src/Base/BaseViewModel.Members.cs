@@ -1,3 +1,4 @@
+using System.Linq;
 using Csrs.Common.Validation;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
@@ -109,6 +110,20 @@ namespace Csrs.Common.Base
         public void OnPropertyChanged(string propertyName)
         {
             RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>Writes the value into a cell of an exported worksheet.</summary>
+        public void PopulateExcelCell(Infragistics.Documents.Excel.WorksheetCell cell, object value)
+        {
+            cell.Value = value;
+        }
+
+        /// <summary>Widens the worksheet's columns to its longest text (in 1/256 of a character).</summary>
+        public void AutoFitColumns(Infragistics.Documents.Excel.Worksheet worksheet)
+        {
+            int longest = worksheet.Rows.SelectMany(r => r.Cells).Select(c => System.Convert.ToString(c.Value) ?? string.Empty)
+                .SelectMany(text => text.Split('\n')).Select(line => line.Length).DefaultIfEmpty(0).Max();
+            worksheet.DefaultColumnWidth = System.Math.Max(worksheet.DefaultColumnWidth, (longest + 2) * 256);
         }
 
         /// <summary>Set while the view model works (a busy indicator binds it).</summary>

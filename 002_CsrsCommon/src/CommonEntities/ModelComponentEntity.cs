@@ -15,7 +15,10 @@ namespace Csrs.Common.CommonEntities
         LCF,
         LCFMF,
         LCFAM,
-        LCFMFAM
+        LCFMFAM,
+        // A model of the fatigue assessment by BS 7608 (its yielding export adds the fatigue factor),
+        // a wind (local) model and a partial model.
+        FatigueBS7608, Wind, PartialModel
     }
 
     /// <summary>

@@ -209,6 +209,9 @@ namespace Csrs.Common.Validation
             internal set { m_key = value; }
         }
 
+        /// <summary>The key (the yielding screen finds its errors by it).</summary>
+        public string MessageKey => Key;
+
         public string DisplayName
         {
             get { return (m_displayName); }

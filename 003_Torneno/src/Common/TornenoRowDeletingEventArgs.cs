@@ -39,6 +39,8 @@ namespace Csrs.Common
     /// Returns the single object passed to the constructor, despite the plural name.
     /// </summary>
     public object RemovingObjects { get { return this.m_delObject; } }
+    /// <summary>The row being deleted (RemovingObjects), as the yielding screen reads it.</summary>
+    public object Row { get { return this.m_delObject; } }
     public bool CanDelete { get { return this.m_canDelete; } set { this.m_canDelete = value; } }
     public int Index { get { return this.m_index; } }
     public IList DataSourceColl { get { return this.m_dataSourceColl; } }

@@ -13,7 +13,10 @@ namespace Csrs.Stage2.Common.Enumerations
         Node,
         Element,
         Panel,
-        Point
+        Point,
+        // Picking of beams (the yielding screen's average sets).
+        Beam,
+        SetNode = Node, Off = None, SetXLocation = Point, XYZLocation = Point
     }
 }
 

@@ -263,14 +263,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private IDictionary<T, string> GetEnumValues<T>()
         {
             Dictionary<T, string> result = new Dictionary<T, string>();
-            foreach (var val in Enum.GetValues(typeof(T)))
+            // The enum's fields in their order: a value under a second name keeps the text of its
+            // first, and a field without a LocalizeAttribute shows its name.
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static))
             {
+                var val = field.GetValue(null);
                 string value = string.Empty;
-                // Each enum field must carry a LocalizeAttribute; without one FirstOrDefault
-                // returns null and reading Key throws. Enum.GetValues also throws unless T is an
-                // enum type.
-                value = ((LocalizeAttribute[])val.GetType().GetField(val.ToString()).GetCustomAttributes(typeof(LocalizeAttribute), false)).FirstOrDefault().Key;
-                result.Add((T)val, value);
+                value = ((LocalizeAttribute[])field.GetCustomAttributes(typeof(LocalizeAttribute), false)).FirstOrDefault()?.Key ?? field.Name;
+                if (!result.ContainsKey((T)val))
+                    result.Add((T)val, value);
             }
             return result;
         }

@@ -24,6 +24,7 @@ using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 
 using LoadCaseXDBAccessor = Csrs.DataModel.Accessor.LoadCaseXDBAccessor;
 using Infragistics.Windows.Controls;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -57,11 +57,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             StringBuilder results = new StringBuilder();
 
-            if (this.m_YieldingEvalutation != null && this.m_YieldingEvalutation.SelectedLoadCases != null && this.m_YieldingEvalutation.SelectedLoadCases.Count > 0)
+            if (this.m_YieldingEvalutation != null && this.m_YieldingEvalutation.SelectedLoadCasesIDs != null && this.m_YieldingEvalutation.SelectedLoadCasesIDs.Count > 0)
             {
-                results.AppendFormat(this.m_YieldingEvalutation.SelectedLoadCases.Count.ToString() + "|");
+                results.AppendFormat(this.m_YieldingEvalutation.SelectedLoadCasesIDs.Count.ToString() + "|");
 
-                foreach (int loadCaseId in this.m_YieldingEvalutation.SelectedLoadCases)
+                foreach (int loadCaseId in this.m_YieldingEvalutation.SelectedLoadCasesIDs)
                 {
                     results.AppendFormat(loadCaseId.ToString() + "|");
                 }
@@ -94,7 +94,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // read a fixed number of values after the code.
             results.AppendFormat(((int)m_YieldingEvalutation.GlobalAxis).ToString() + "|");
 
-            switch (this.m_YieldingEvalutation.GlobalAxis)
+            switch ((GlobalAxis)this.m_YieldingEvalutation.GlobalAxis.Value)
             {
                 case GlobalAxis.Undeformed:
                     results.Append(ZERO + "|" + ZERO + "|");
@@ -294,7 +294,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private bool ValidateStartNode()
         {
             bool isValid = true;
-            if (this.m_YieldingEvalutation.GlobalAxis == GlobalAxis.Rotated)
+            if ((GlobalAxis)this.m_YieldingEvalutation.GlobalAxis.Value == GlobalAxis.Rotated)
             {
                 if (!this.m_YieldingEvalutation.GlobalAxisStartNode.HasValue)
                 {

@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using DrawingColor = System.Drawing.Color;
+using Csrs.StrengthAssessmentModule.Views;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Drawing;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -220,7 +221,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
              List<int> loadCaseIds = new List<int>();
              // SelectedLoadCases must parse as a single integer; int.Parse throws on empty text or
              // on the worst-load-case marker.
-             loadCaseIds.Add(int.Parse(m_YieldingEvalutation.SelectedLoadCases));
+             loadCaseIds.Add(int.Parse(m_YieldingEvalutation.SelectedLoadCaseId));
              DataAccess objDataAccess = new DataAccess();
              objDataAccess.GetYieldingResults(loadCaseIds, m_YieldingEvalutation.SelectedValue, m_YieldingEvalutation.PercentageFactor, lstYieldingOutput);
              return lstYieldingOutput;
@@ -364,11 +365,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 // Reference coordinates apply only to one explicit load case; they stay disabled
                 // when no case or the worst-load-case option is chosen.
-                if (!string.IsNullOrEmpty(m_YieldingEvalutation.SelectedLoadCases) && !m_YieldingEvalutation.SelectedLoadCases.Equals(WORSTLC))
+                if (!string.IsNullOrEmpty(m_YieldingEvalutation.SelectedLoadCaseId) && !m_YieldingEvalutation.SelectedLoadCaseId.Equals(WORSTLC))
                 {
                     // Only grades 3, 5, 6 and 7 enable the reference coordinate group.
                     isEnable = m_YieldingEvalutation.SelectedGrade == 5 || m_YieldingEvalutation.SelectedGrade == 6 || m_YieldingEvalutation.SelectedGrade == 3 || m_YieldingEvalutation.SelectedGrade == 7;
-                    isEnable = isEnable && !string.IsNullOrEmpty(m_YieldingEvalutation.SelectedLoadCases);
+                    isEnable = isEnable && !string.IsNullOrEmpty(m_YieldingEvalutation.SelectedLoadCaseId);
                 }
                 else
                 {

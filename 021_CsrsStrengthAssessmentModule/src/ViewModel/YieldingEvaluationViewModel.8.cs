@@ -19,7 +19,6 @@ using Infragistics.Windows.Themes;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.ServiceLocation;
-using ValidationRule = Csrs.Common.Validation.ValidationRule;
 using Component = Csrs.Common.CommonEntities.Enumeration.Component;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel

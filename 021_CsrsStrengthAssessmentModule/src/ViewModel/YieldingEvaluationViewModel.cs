@@ -19,6 +19,8 @@ using System.IO;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using Component = Csrs.Common.CommonEntities.Enumeration.Component;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {

@@ -11,7 +11,7 @@ namespace Csrs.StrengthAssessmentModule.Views
     /// <summary>
     /// Interaction logic for YieldingEvaluationView.xaml
     /// </summary>
-    public partial class YieldingEvaluationView : BaseView
+    public partial class YieldingEvaluationView : BaseView, Csrs.Stage2.Common.ViewInterfaces.IYieldingPage
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="YieldingEvaluationView" /> class.

@@ -25,7 +25,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         WorstLCVM = 8,
 
-        WorstLCRatio = 9
+        WorstLCRatio = 9,
+        // The yielding screen's names of the same components.
+        LambdaYNor = Ratio, NormalisedYieldUtilisationFactor = Ratio, SigmaVm = Vonmisesstress, VonMisesStress = Vonmisesstress,
+        SigmaAxial = AxialStress, LambdaY = YieldFactor, YieldUtilisationFactor = YieldFactor, SigmaX = Platex, PlateSigmaX = Platex,
+        PsignX = Platex, SigmaY = Platey, PlateSigmaY = Platey, TauXY = ShearStress, WorstLCBasedOnSigmaVm = WorstLCVM,
+        WorstLCBasedOnLambdaYNor = WorstLCRatio
 
     }
 }

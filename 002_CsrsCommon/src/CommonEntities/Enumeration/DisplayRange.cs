@@ -10,6 +10,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ByXLocation = 3,
         // Members the data-model entities use.
         DCR_VERSUS_RATIO,
-        DCR_VERSUS_USER_DEFINED
+        DCR_VERSUS_USER_DEFINED,
+        // The yielding screen's range of the members picked in the pre-processor, and its names of
+        // the whole model, the frame range and the x range.
+        SelectedMembers,
+        ModelLevel = Default, Active = Default, File = Default, Curve = Default,
+        FrameRange = ByFrNo, MemberRange = ByFrNo, ElementLevel = ByFrNo, Range = ByFrNo,
+        UserInput = ByXLocation, SectionRange = ByXLocation, FrameElement = ByXLocation, Location = ByXLocation
     }
 }

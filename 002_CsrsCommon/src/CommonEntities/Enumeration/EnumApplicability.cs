@@ -10,6 +10,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Applicable")]
         Applicable = 1,
         // Members the data-model entities use.
-        NotConsidered
+        NotConsidered,
+        applicable = Applicable, Yes = Applicable, No = NotApplicable, unspecified = NotConsidered
     }
 }

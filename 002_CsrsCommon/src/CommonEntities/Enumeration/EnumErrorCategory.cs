@@ -53,6 +53,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,
-        WARNING = Warning
+        WARNING = Warning,
+        Validation = VALIDATION
     }
 }

@@ -10,7 +10,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         [Localize("No")]
         No,
+        // A result that is not complete (the yielding screen's status).
+        Incomplete,
         // Members the data-model entities use.
-        YES = Yes
+        YES = Yes, y = Yes, n = No
     }
 }

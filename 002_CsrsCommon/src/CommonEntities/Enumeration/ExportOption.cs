@@ -8,6 +8,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Excel,
         FEMAPCsv,
         PatranDB,
-        None
+        None,
+        FemapCsv = FEMAPCsv, PatranDb = PatranDB
     }
 }

@@ -18,6 +18,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>
         /// Z axis
         /// </summary>
-        Zaxis
+        Zaxis,
+        // The yielding screen's reference orientations (undeformed, deformed, averaged or rotated
+        // axes), none chosen, or the pre-processor's own.
+        Undeformed, Deformed, Average, Rotated, None, Patran,
+        X = Xaxis
     }
 }

@@ -24,6 +24,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // deck line).
         BallastExchange,
         InboardProfile,
-        DeckLine
+        DeckLine,
+        // Load case analyses showing the accepted results with the proposed ones (of one or of both stages).
+        AcceptedAndProposed, AcceptedAndBothProposed
     }
 }

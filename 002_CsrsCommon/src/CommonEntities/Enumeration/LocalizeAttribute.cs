@@ -32,6 +32,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// </summary>
         public string Description { get; private set; }
 
+        /// <summary>The text under the name the yielding screen reads it by.</summary>
+        public string Key => Description;
+
         public static implicit operator string(LocalizeAttribute attribute)
         {
             return attribute == null ? null : attribute.Description;

@@ -11,6 +11,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
 
         ByGlobalAxis,
 
-        ByNode
+        ByNode,
+        ByElementLocalAxes = ByElementLocalAxis, Element = ByElementLocalAxis
     }
 }

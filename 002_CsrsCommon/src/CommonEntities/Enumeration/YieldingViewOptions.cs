@@ -8,6 +8,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Criteria = 0,
         Contour = 1,
         // Members the data-model entities use.
-        Stress1Dominant
+        Stress1Dominant,
+        // The yielding screen's no view chosen, and its x-direction view.
+        None, X
     }
 }

@@ -47,6 +47,27 @@ namespace Csrs.DataModel.Entities
             // Unlike the attribute setters above, this one raises a change notice.
             set { m_isSavedInHDF5 = value; OnPropertyChanged("IsSavedInHDF5"); }
         }
+
+        // The yielding screen's names of the set (its id, number, name and whether it is used),
+        // and what the screen keeps of it: its order in the grid, its slave node and whether it
+        // is the set being picked.
+        public DataAttribute<int> AverageSetId => SetId;
+        public int AverageSetNumber => SetId.Value;
+        public int AverageSetNo { get => SetId.Value; set => SetId.Value = value; }
+        public string Name => SetName.Value;
+        public DataAttribute<bool> IsSelected => UseAverageStress;
+        public AverageSetType SetType => new AverageSetType(this);
+        public int Order { get; set; }
+        public int SlaveNode { get; set; }
+        public bool IsActiveAverageSet { get; set; }
         #endregion
+    }
+
+    /// <summary>The type of an average set as the yielding screen reads it: the set's name.</summary>
+    public class AverageSetType
+    {
+        private readonly AverageSet m_set;
+        public AverageSetType(AverageSet set) { m_set = set; }
+        public string SetTypeName => m_set.SetName.Value;
     }
 }

@@ -268,6 +268,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// The model's folder: ModelFolder under the open project's folder.
         /// </summary>
+        /// <summary>The folder name of the model's assessment results (Assessment.h5) below the result folder.</summary>
+        public string csrsAssessmentIdentifier => ModelName?.Value;
+
         public string GetDataModelFolder()
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");

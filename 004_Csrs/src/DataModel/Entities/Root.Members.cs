@@ -142,5 +142,20 @@ namespace Csrs.DataModel.Entities
                 {
                     get { return new List<string> { "LongModelinglModel", "AssessmentModel" }; }
                 }
+
+        /// <summary>The yielding evaluations of the project (one per evaluation id).</summary>
+        [JsonIgnore]
+        public System.Collections.ObjectModel.ObservableCollection<YieldingEvaluation> YieldingEvaluations { get; set; }
+
+        /// <summary>The project (its ProjectModel).</summary>
+        [JsonIgnore]
+        public ProjectModel Project => ProjectModel;
+
+        /// <summary>The load cases of the activated FE model; none when it has no load case control.</summary>
+        public IEnumerable<Csrs.DataModelEntities.Model.LoadCase> GetLoadCases()
+        {
+            var control = CaseData.GetCaseData.FEDataModel == null ? null : CaseData.GetCaseData.LoadCaseControlModel;
+            return control == null ? Enumerable.Empty<Csrs.DataModelEntities.Model.LoadCase>() : control.LoadCases;
+        }
     }
 }

@@ -71,7 +71,7 @@ namespace Csrs.DataModel.Entities
                 m_WeldAdjElements = RegisterNewProperty<EnumYesNo>("WeldAdjElements", ValidateData, "WeldAdjElements", false);
                 //Inital Fatigue for Assessment & CFF
                 m_WeldAdjElements.Value = EnumYesNo.Yes;
-                m_FatigueFactor.Value = EnumApplicability.NotConsidered;
+                m_FatigueFactor.Value = Csrs.Common.CommonEntities.Enumeration.EnumApplicability.NotConsidered;
 
 
                 //Yielding switch to weld for fatigue
@@ -425,6 +425,112 @@ namespace Csrs.DataModel.Entities
             // Changing any of these range bounds also validates the others, so a start and end
             // pair is checked together.
             AddGroupOfDependents(new string[] { "StartFrameNumber", "EndFrameNumber", "StartXLocation", "EndXLocation", "StartNode", "EndNode" });
+        }
+        #endregion
+
+        #region The yielding screen's names
+        // The yielding view model reads the evaluation under these names: each one is one of the
+        // attributes above, or a setting of the screen the evaluation keeps.
+        public int YieldingEvaluationID { get; set; }
+        public YieldingEvaluation Unwrap() => this;
+        public string GetPropertyName(IDataAttribute attribute) => attribute.PropertyName;
+        public void AddErrors(string key, string message) => RaiseErrorsManually(key, message);
+        public void SetError(string key, string message) => RaiseErrorsManually(key, message);
+        public void ClearErrors() => ClearValidationErrors();
+        public void SetValidationType(bool raiseNow) => EnableValidationAndRaiseErrors(raiseNow);
+        /// <summary>Errors set by property name (e.g. the rotated axis' start node).</summary>
+        public new ErrorsByName Error => new ErrorsByName(this);
+        public DataAttribute<EnumYesNo> AdjacentToWeld => WeldAdjElements;
+        public DataAttribute<EnumYesNo> YieldingTestGrid => WeldAdjElements;
+        public DataAttribute<EnumApplicability> FatigeFactorApplicable => FatigueFactor;
+        public DataAttribute<EnumApplicability> EnumApplicability => FatigueFactor;
+        public ObservableCollection<AverageSet> AverageSet => AverageSets;
+        public ObservableCollection<AverageSet> SelectedAverageSets => AverageSets;
+        public int ComponentIndex => Component.Value;
+        public DataAttribute<int> YEComponent => Component;
+        public DataAttribute<int> YEGlobalAxis => GlobalAxis;
+        public DataAttribute<int> YERefCood => ReferenceCoodMethod;
+        public DataAttribute<int> GridSectionX => ReferenceCoodMethod;
+        public int YieldingPreconditions => ReferenceCoodMethod.Value;
+        public NDataAttribute<DisplayRange> YEDisplayRange => DisplayAssessmentRange;
+        public NDataAttribute<DisplayRange> GridBehaviorX => DisplayAssessmentRange;
+        public DisplayRange? DisplayRange { get => DisplayType; set => m_enumDisplayAssessRange.Nvalue = value; }
+        public int DisplayRangeSettingIndex => DisplayAssessRange.Value;
+        public DataAttribute<ExportOption> YEExportOption => ExportOption;
+        public DataAttribute<YieldingViewOptions> YEResultsDisplayedOn => ViewOptionType;
+        public YieldingViewOptions ViewOptions => ViewOptionType.Value;
+        public bool ShearCorrection => IsShearCorrection.Value;
+        public bool IsShearStressApplied => IsShearCorrection.Value;
+        public DataAttribute<Nullable<int>> StartNodeNumber => StartNode;
+        public DataAttribute<Nullable<int>> EndNodeNumber => EndNode;
+        public DataAttribute<Nullable<int>> NodeNo1 => StartNode;
+        public DataAttribute<Nullable<int>> NodeNo2 => EndNode;
+        public DataAttribute<Nullable<int>> FrElementStart => StartFrameNumber;
+        public DataAttribute<Nullable<int>> FrElementEnd => EndFrameNumber;
+        public int? FromFrame => StartFrameNumber.Value;
+        public int? ToFrame => EndFrameNumber.Value;
+        public DataAttribute<Nullable<double>> StartX => StartXLocation;
+        public DataAttribute<Nullable<double>> EndX => EndXLocation;
+        public DataAttribute<Nullable<double>> XCordinatesStart => StartXLocation;
+        public DataAttribute<Nullable<double>> XCordinatesEnd => EndXLocation;
+        public double? FromXCoordinate => StartXLocation.Value;
+        public double? ToXCoordinate => EndXLocation.Value;
+        public DataAttribute<string> YELoadCase => LoadCaseId;
+        public DataAttribute<string> LoadCaseName => LoadCaseId;
+        public DataAttribute<string> SelectedLoadCase => LoadCaseId;
+        public string SelectedLoadCaseId => LoadCaseId.Value;
+        public string IncludedLoadCaseRange => LoadCaseId.Value;
+        public string WorstLoadCaseChosenId => LoadCaseId.Value;
+        public List<int> SelectedLoadCaseIds => SelectedLoadCasesIDs;
+        public List<int> LoadCasesList { get => SelectedLoadCasesIDs; set => SelectedLoadCasesIDs = value ?? new List<int>(); }
+        public ObservableCollection<LoadCase> LoadCases => SelectedLoadCases;
+        public bool IsYieldingChecked { get => IsYieldingDone; set => IsYieldingDone = value; }
+        /// <summary>The component and threshold the results are read with, and the groups they are read for.</summary>
+        public int SelectedValue => Component.Value;
+        public double PercentageFactor => ThresholdValue.Value;
+        public List<int> GroupIds { get; set; } = new List<int>();
+        public bool BuckledGlobalAxis { get; set; }
+        public bool BifGlobalAxis { get; set; }
+        public int? GlobalAxisStartNode { get; set; }
+        public int? GlobalAxisEndNode { get; set; }
+        public int RootLocalAxis { get; set; }
+        public object TriadOrientation { get; set; }
+        public object SelectedComboBoxPanelDirection { get; set; }
+        public object SelectedComponent { get; set; }
+        public object SelectedConditionsSet { get; set; }
+        public CriterionSet SelectedCriterionSet { get; set; } = new CriterionSet();
+        public object SelectedLimitState { get; set; }
+        public object YieldingPerformance { get; set; }
+        public int SelectedGrade { get; set; }
+        public bool IsRoundResults { get; set; }
+        public int RoundingResultsDP { get; set; }
+        public bool ShowWorstOfPanels { get; set; }
+        public bool ShowWorstOfLoadCases { get; set; }
+        public WorstLoadingConditionType WorstLoadingCondition { get; set; }
+        public Csrs.Common.CommonEntities.ModelType ModelType { get; set; }
+        public bool IsEdited { get; set; }
+        public bool Result_Changed { get; set; }
+        public EnumYesNo ResultStatus { get; private set; } = EnumYesNo.No;
+        public void SetResultStatus(EnumYesNo status) => ResultStatus = status;
+        public EnumApplicability ApplicabilityStatus { get; private set; }
+        public void SetApplicabilityStatus(EnumApplicability status) => ApplicabilityStatus = status;
+        public DataAttribute<double> YieldSurfaceValue { get; } = new DataAttribute<double>();
+        public CheckOption ShowTerms { get; } = new CheckOption();
+        public CheckOption PositiveMoment { get; } = new CheckOption();
+        public CheckOption NegativeMoment { get; } = new CheckOption();
+
+        /// <summary>An option of the yielding plot that is checked or not.</summary>
+        public class CheckOption { public bool IsChecked { get; set; } }
+
+        /// <summary>The criterion set chosen: whether its normalised criterion was changed.</summary>
+        public class CriterionSet { public bool IsNormCriterionModified { get; set; } }
+
+        /// <summary>The evaluation's errors set by property name.</summary>
+        public class ErrorsByName
+        {
+            private readonly YieldingEvaluation m_owner;
+            public ErrorsByName(YieldingEvaluation owner) { m_owner = owner; }
+            public string this[string propertyName] { set => m_owner.RaiseErrorsManually(propertyName, value); }
         }
         #endregion
     }

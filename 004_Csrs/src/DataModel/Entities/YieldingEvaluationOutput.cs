@@ -157,5 +157,15 @@ namespace Csrs.DataModel.Entities
                 Notify("Ratio");
             }
         }
+
+        // The yielding screen's export reads the row under these names.
+        public string Material => MaterialType;
+        public double LocalSigmaX => StressX;
+        public double LocalSigmaY => StressY;
+        public double LocalTauXY => ShearStress;
+        public double MisesStress => VonMisesStress;
+        public double Lperm => Permissible;
+        public double LambdaY => YieldutilizationFactor;
+        public double NormalisedLambdaY => Ratio;
     }
 }

@@ -143,5 +143,20 @@ namespace Csrs.DataModel.Entities
             set { yieldUFLoadCaseId = value;this.NotifyPropertyChanged("YieldUFLoadCaseId"); }
         }
 
+        // The yielding screen's worst-load-case export reads the row under these names.
+        public int ElementModelRefNo => ElementId;
+        public int MaterialType => MaterialId;
+        public double VonMissesStress => VonMisesStress;
+        public int LoadCaseForVonMisses => VonMisesLoadCaseId;
+        public double NYSU => Ratio;
+        public int LoadCaseForNYSU => RatioLoadCaseId;
+        public double YSU => YieldUF;
+        public int LoadCaseForYSU => YieldUFLoadCaseId;
+        public double ElemStressX => SigX;
+        public int LoadCaseForElemStressX => SigXLoadCaseId;
+        public double ElemStressY => SigY;
+        public int LoadCaseForElemStressY => SigYLoadCaseId;
+        public double ElemStressXY => Tau;
+        public int LoadCaseForElemStressXY => TauLoadCaseId;
     }
 }

@@ -292,6 +292,9 @@ namespace Csrs.DataModelEntities.Model
             }
             set { m_LoadPatterns = value; NotifyPropertyChanged("LoadPatterns"); }
         }
+        /// <summary>The ids of the load cases the yield evaluation runs.</summary>
+        public List<int> YieldingLoadCases => LoadCases.Select(l => l.LoadCaseID.Value).ToList();
+
         public ObservableCollectionExtention<LoadCase> LoadCases
         {
             get

@@ -355,6 +355,10 @@ namespace Csrs.DataModelEntities.Model
         }
         private bool m_IsSelected;
 
+        /// <summary>The load case's number under the names the yielding screen reads (its id).</summary>
+        public int LoadCaseNumber => LoadCaseID.Value;
+        public int Id => LoadCaseID.Value;
+
         [Newtonsoft.Json.JsonIgnoreAttribute]
         public override string UniqueID
         {

@@ -4,6 +4,8 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using System;
 using System.Xml.Serialization;
+using System.Linq;
+using Csrs.Common.HelperUtil;
 
 
 namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
@@ -220,5 +222,22 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.SolutionModel
                
             }
         }
+
+        /// <summary>The FE model of the solution (by its id), its name, and the folder the solver's results (.xdb) lie in.</summary>
+        [XmlIgnore]
+        public FEDataModel DataModel
+        {
+            get
+            {
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                return root.FEModel.FEDataModels?.Flatten(m => m.Children).FirstOrDefault(m => m.ModelId.Value == ModelID);
+            }
+        }
+
+        [XmlIgnore]
+        public string ModelName => DataModel?.ModelName.Value;
+
+        [XmlIgnore]
+        public string VectorBinaryFilePath => NastranSolutionFolderPath;
     }
 }
