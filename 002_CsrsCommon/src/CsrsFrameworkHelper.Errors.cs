@@ -59,6 +59,9 @@ namespace Csrs.Common
         /// <summary>
         /// The ship the application works on (its type, as selected for the project).
         /// </summary>
+        /// <summary>The open project's context (its ship type), as the column buckling screen reads it.</summary>
+        public static AppContext GetModelType() => GetCurrentShip();
+
         public static AppContext GetCurrentShip()
         {
             return AppContext.Current;

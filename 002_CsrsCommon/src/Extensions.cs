@@ -16,6 +16,12 @@ namespace Csrs.Common
     /// </summary>
     public static partial class Extensions
     {
+        /// <summary>The first element with the greatest key.</summary>
+        public static T MaxBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> key) where TKey : IComparable<TKey>
+        {
+            return source.Aggregate((best, next) => key(next).CompareTo(key(best)) > 0 ? next : best);
+        }
+
         #region AddRange
 
         /// <summary>

@@ -80,15 +80,12 @@ namespace Csrs.StrengthAssessmentModule
             Container.RegisterType<Common.Interfaces.IViewModel, FineMeshScreeningViewModel>("FineMeshScreeningViewModel");
 
             // Register Column Buckling
-            // The column buckling screen, its view model and group tree mediators are out of the build (the csproj gives why); their registrations wait behind STRENGTH_SCREENS_OUT, which nothing defines until they build.
-#if STRENGTH_SCREENS_OUT
             Container.RegisterType<object, ColumnBucklingView>("ColumnBucklingView");
             // A singleton, so the column buckling view and anything else resolving this name share
             // one view model.
             Container.RegisterType<Common.Interfaces.IViewModel, ColumnBucklingViewModel>("ColumnBucklingViewModel",new ContainerControlledLifetimeManager());
             Container.RegisterType<DataModel.Entities.IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
             Container.RegisterType<DataModel.Entities.IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
-#endif
             // Registered under the same name as the IViewModel entry, but for a different
             // interface with its own lifetime manager, so it resolves its own singleton.
             Container.RegisterType<Stage2.Common.ViewInterfaces.IFineMeshGroupTreeInteractions, ViewModel.FineMeshScreeningViewModel>("FineMeshScreeningViewModel", new ContainerControlledLifetimeManager());

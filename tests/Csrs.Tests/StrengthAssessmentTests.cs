@@ -625,5 +625,89 @@ namespace Csrs.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        /// <summary>The column buckling run of the test: each flange of the column utilised as given per load case.</summary>
+        private sealed class FlangeEvaluation : IColumnBucklingEvaluation
+        {
+            public readonly List<string> Evaluated = new List<string>();
+
+            public void RemoveRDataFromOS(ColumnDefinition column)
+            {
+                column.Evaluation.EvalResults.Clear();
+            }
+
+            public void Start(ColumnDefinition column, out string resultString)
+            {
+                Evaluated.Add(column.Name.Value + ":" + string.Join(",", column.Evaluation.SelectedLoadCases) + ":" + column.Section.SectionProp.Apill.Value.ToString(CultureInfo.InvariantCulture));
+                foreach (var (loadCase, utilisation) in new[] { (3, 0.45), (4, 0.72) })
+                {
+                    var result = new ColumnBucklingEvaluationResult { Flange = column.Flange };
+                    result.LoadCase.Value = loadCase;
+                    result.UtilFactor.Value = utilisation;
+                    result.AllowUtilFactor.Value = 0.9;
+                    column.Evaluation.EvalResults.Add(result);
+                }
+                resultString = string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Evaluating a defined column computes its I section's properties in the engine (area,
+        /// second moment), hands the column to the buckling evaluation, and takes its worst
+        /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// </summary>
+        [Fact]
+        public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
+        {
+            Root root = RegisterModelWithLoadCases(new int[0]);
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
+            container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
+            var folder = new ColumnBucklingFolderModel { Name = "Beam Column Group" };
+            root.FEModel.FEDataModels[0].GroupDataInfo.Nodes.Add(folder);
+            var section = new ColumnSectionDefinition();
+            section.Name.Value = "I300";
+            section.SectionType.Nvalue = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section4;
+            section.Dwt.Nvalue = 300;
+            section.Tw.Nvalue = 10;
+            section.Bf.Nvalue = 150;
+            section.Tf.Nvalue = 12;
+            section.SectionProp = new ColumnSectionProperties();
+            root.ColumnBucklingModel = new ColumnBucklingModel();
+            root.ColumnBucklingModel.ColumnSections.Add(section);
+            var column = new ColumnDefinition { Section = section };
+            column.Name.Value = "Pillar 1";
+            column.ElementIds.Add(201);
+            column.ElementIds.Add(202);
+            column.Evaluation.SelectedLoadCases = new List<int> { 3, 4 };
+            var data = new ColumnBucklingData { GroupNodeID = folder.ID };
+            data.Columns.Add(column);
+            root.ColumnBucklingModel.ColumnBucklingData.Add(data);
+            var evaluation = new FlangeEvaluation();
+            container.RegisterInstance<IColumnBucklingEvaluation>(evaluation);
+            var dialogs = new AnsweringDialogs();
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var vm = new ColumnBucklingViewModel(container, null, new EventAggregator(), socket, dialogs);
+                vm.CurrentColumn = column;
+
+                vm.EvaluateCmd.Execute(null);
+
+                Assert.True(section.IsCalculated);
+                Assert.Equal(66.0, section.Area.Value, 6);
+                Assert.Equal(11015.28, section.MomentOfInertiaY.Value, 6);
+                Assert.Equal(new[] { "Pillar 1:3,4:66" }, evaluation.Evaluated);
+                Assert.Equal(0.8, column.EvaluationResult.MaxDemandCapacityRatio.Value, 6);
+                Assert.True(column.ColumnBucklingResult);
+                Assert.Contains("Pillar 1 : Passed", dialogs.LastMessage);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
     }
 }

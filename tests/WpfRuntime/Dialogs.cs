@@ -10,6 +10,11 @@ namespace System.Windows
         {
             get { return null; }
         }
+
+        /// <summary>A view's markup is not loaded in the tests: its named parts stay unset.</summary>
+        public static void LoadComponent(object component, System.Uri resourceLocator)
+        {
+        }
     }
 }
 

@@ -270,6 +270,12 @@ namespace Csrs.Common.Base
             return attribute == null ? default(T) : attribute.Value;
         }
 
+        /// <summary>The value before the last change, as the column buckling screen's undo reads it.</summary>
+        public object LastValue => PrevValue;
+
+        /// <summary>Takes the value as the one to go back to (the undo's value).</summary>
+        public void CommitChanges() => PrevValue = Value;
+
         /// <summary>
         /// The attribute stands for its value in text too (e.g. "HOMOGENEOUS" + 5).
         /// </summary>

@@ -36,5 +36,11 @@ namespace Csrs.Common.Command
         {
             m_execute?.Invoke(parameter);
         }
+
+        /// <summary>A delegate command where a base command is asked for (it runs the command's action).</summary>
+        public static implicit operator BaseCommand(Microsoft.Practices.Prism.Commands.DelegateCommand<object> command)
+        {
+            return command == null ? null : new BaseCommand(command.Execute);
+        }
     }
 }

@@ -11,6 +11,7 @@ namespace Csrs.Stage2.Common.ViewInterfaces
             => view.ShowAddGroupDialog(addNewName, addNewHeader, addNewLabel, regEx, validationRule);
 
         public static string AddGroupedResult(this IAddGroupView view) => view.AddNewName;
+        public static void InitializeAddNewPopUp(this IAddGroupView view, string addNewName, string addNewHeader, string addNewLabel, string regEx, ValidationRule validationRule) => view.ShowAddGroupDialog(addNewName, addNewHeader, addNewLabel, regEx, validationRule);
 
         public static void Show(this IAddGroupView view, string addNewName, string addNewHeader, string addNewLabel, string regEx, ValidationRule validationRule)
             => view.ShowAddGroupDialog(addNewName, addNewHeader, addNewLabel, regEx, validationRule);

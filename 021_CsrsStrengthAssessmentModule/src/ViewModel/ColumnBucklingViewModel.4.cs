@@ -20,6 +20,8 @@ using Csrs.Stage2.Common;
 using TORNENO.RuleEngineWrapper.DAC;
 
 using Microsoft.Practices.Prism.Commands;
+using MaterialType = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.MaterialType;
+using Csrs.Stage2.Common.ViewInterfaces;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -71,7 +73,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             ActiveColumn = column;
             ActiveColumn.SectionDefinition = section;
             SelectedSection = section;
-            column.ColumnBucklingData.MaterialType = MaterialType.Steel;
+            column.ColumnBucklingData.MaterialType = MaterialType.Mild;
 
             // The pending name is cleared so a later add does not reuse it.
             m_AddNewName = string.Empty;
@@ -163,7 +165,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             IEnumerable<GroupNodeModel> groupNodes = Root.GetCurrent().FEModel.GroupNodes;
             // First throws when no group node has this display text, and the cast yields null when
             // the node is not a ColumnBucklingFolderModel.
-            m_ColumnBucklingFolder = groupNodes.First(node => node.ToString() == "Beam Column Group") as ColumnBucklingFolderModel;
+            m_ColumnBucklingFolder = groupNodes.First(node => node.Name == "Beam Column Group") as ColumnBucklingFolderModel;
             IsCurrent = m_ColumnBucklingData.IsCurrent;
             IsConfigurationRequired = ColumnBucklingUtilities.GetIsConfigurationRequired(m_root.ColumnBucklingModel);
             if (ActiveColumn != null)
@@ -308,7 +310,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             // The calculator stays disabled when no section type is set and for built up sections.
             if (!string.IsNullOrEmpty(ActiveSectionType))
-                return !ActiveSectionType.Equals(ColumnSectionType.BUILT_UP.ToString());
+                return !ActiveSectionType.Equals(ColumnSectionType.Other.ToString());
             else
                 return false;
         }

@@ -230,18 +230,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             switch ((Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType)(Section.ColumnSectionType))
             {
-                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.T_Inverted:
+                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section1:
                     // T_Inverted maps to T_Inverted_Section_2 and T_Section maps to
                     // T_Inverted_Section.
                     CrossSectionUserControl = m_Container.Resolve<T_Inverted_Section_2>();
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.T_Section:
+                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section2:
                     CrossSectionUserControl = m_Container.Resolve<T_Inverted_Section>();
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Double_L:
+                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section3:
                     CrossSectionUserControl = m_Container.Resolve<L_Double_Section>();
                     break;
-                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.I:
+                case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section4:
                     CrossSectionUserControl = m_Container.Resolve<I_Section>();
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Other:

@@ -34,19 +34,19 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             switch (propName)
             {
                 case ("StructureType"):
-                    SelectedColumn.StructureType.Value = (ColumnStructureType?)SelectedColumn.StructureType.LastValue;
+                    SelectedColumn.StructureType.Nvalue = (ColumnStructureType?)SelectedColumn.StructureType.LastValue;
                     break;
                 case ("Direction"):
-                    SelectedColumn.Direction.Value = (AxialDirection?)SelectedColumn.Direction.LastValue;
+                    SelectedColumn.Direction.Nvalue = (AxialDirection?)SelectedColumn.Direction.LastValue;
                     break;
                 case ("MemberLength"):
-                    SelectedColumn.MemberLength.Value = (double?)SelectedColumn.MemberLength.LastValue;
+                    SelectedColumn.MemberLength.Nvalue = (double?)SelectedColumn.MemberLength.LastValue;
                     break;
                 case ("EndConstraints"):
-                    SelectedColumn.EndConstraints.Value = (EndConstraints?)SelectedColumn.EndConstraints.LastValue;
+                    SelectedColumn.EndConstraints.Nvalue = (EndConstraints?)SelectedColumn.EndConstraints.LastValue;
                     break;
                 case ("MatType"):
-                    SelectedColumn.MatType.Value = (MaterialType?)SelectedColumn.MatType.LastValue;
+                    SelectedColumn.MatType.Nvalue = (MaterialType?)SelectedColumn.MatType.LastValue;
                     break;
             }
         }
@@ -116,7 +116,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                                 m_AddNewLabel,
                                                 this.m_RegExForName,
                                                 validationRule);
-            this.m_AddNewName = addGroupView.GroupName;
+            this.m_AddNewName = addGroupView.AddNewName;
 
             // An empty name in add mode means the popup was dismissed, so the add is cancelled.
             bool newSectionCondition = !IsAddNewInRenameMode && !string.IsNullOrEmpty(m_AddNewName);

@@ -1,5 +1,6 @@
 using Csrs.Common;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.EventAggregator;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;

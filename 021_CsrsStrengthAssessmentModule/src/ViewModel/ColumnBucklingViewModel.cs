@@ -235,7 +235,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Only the user-defined section type allows editing properties; a missing type
                 // counts as not editable.
                 if (!string.IsNullOrEmpty(SelectedSectionType))
-                    return SelectedSectionType.Equals(Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.CTSUserDefined.ToString());
+                    return SelectedSectionType.Equals(Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Other.ToString());
                 return false;
             }
         }

@@ -24,6 +24,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel {
 
         public object Parent { get; set; }
 
+        /// <summary>The element id (ElementId), as the column buckling screen reads it.</summary>
+        public int? ElementID => ElementId;
+
         public int? ElementId {
             get { return m_ElementId; }
             set {

@@ -103,6 +103,12 @@ namespace Infragistics.Windows.DataPresenter
             get { return records; }
         }
 
+        /// <summary>The grid's data records as shown (in the data source's order: the stand-in does not sort).</summary>
+        public RecordManager RecordManager
+        {
+            get { return new RecordManager(this); }
+        }
+
         public SelectedItemHolder SelectedItems { get; private set; }
 
         /// <summary>The data item of the active record; setting it activates the record showing that item.</summary>
@@ -464,9 +470,28 @@ namespace Infragistics.Windows.DataPresenter
         }
     }
 
+    /// <summary>The records a grid shows, sorted as shown.</summary>
+    public class RecordManager
+    {
+        private readonly DataPresenterBase owner;
+
+        public RecordManager(DataPresenterBase owner)
+        {
+            this.owner = owner;
+        }
+
+        public IList<DataRecord> Sorted
+        {
+            get { return owner.Records.OfType<DataRecord>().ToList(); }
+        }
+    }
+
     /// <summary>The value of one field in one record; setting Value writes it to the data item.</summary>
     public class Cell
     {
+        /// <summary>Whether the cell's value was edited since the record was last committed (set by the editor).</summary>
+        public bool? IsDataChanged { get; set; }
+
         internal Cell(DataRecord record, Field field)
         {
             Record = record;

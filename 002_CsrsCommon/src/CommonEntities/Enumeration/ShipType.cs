@@ -154,6 +154,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Rectangular,
         // Member the draught view hands the loads drawing.
         [Localize("None")] TruckShip,
+        // Another ship type than the above (its column buckling offers no hull structures).
+        [Localize("None")] Others,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -109,6 +109,12 @@ namespace Csrs.CustomControls
             this.ShowContextMenu = menu;
         }
 
+        /// <summary>Takes the given entries off the grid's context menu.</summary>
+        public void DisableContextMenu(GridContextMenu menu)
+        {
+            this.ShowContextMenu &= ~menu;
+        }
+
         /// <summary>Opens the grid's context menu with the given entries.</summary>
         public void DisplayGridContextMenu(GridContextMenu menu)
         {

@@ -24,6 +24,11 @@ namespace Csrs.DataModel.Entities
 
         #region Public Members
         public int ModelID { get; set; }
+
+        /// <summary>The data of the beam column group (by its group node), and whether it is of the activated model.</summary>
+        public int GroupNodeID { get; set; }
+        public bool IsCurrent => ModelID == (FEDataModel.Instance?.ModelId.Value ?? ModelID);
+        public static ColumnBucklingData CreateNew() => new ColumnBucklingData();
         public ObservableCollectionExtention<ColumnDefinition> Columns
         {
             get { return m_Columns; }

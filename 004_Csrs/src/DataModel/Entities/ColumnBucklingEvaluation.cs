@@ -56,6 +56,26 @@ namespace Csrs.DataModel.Entities
         /// Plain bool defaulting to false. Until it is set, the column counts as not passed.
         /// </summary>
         public bool ResultPassed { get; set; }
+
+        // The column buckling screen reads the evaluation under these names: its results, the
+        // load cases to evaluate (ids) and offered, and the worst demand/capacity ratio with the
+        // file of the run that gave it.
+        [JsonIgnore]
+        public ObservableCollection<ColumnBucklingEvaluationResult> Result => EvalResults;
+        [JsonIgnore]
+        public ObservableCollection<ColumnBucklingEvaluationResult> EvaluationResults => EvalResults;
+        public ObservableCollection<ColumnBucklingEvaluationResult> GetEvaluationResults() => EvalResults;
+        [JsonIgnore]
+        public List<int> LoadCasesToEvaluate { get => SelectedLoadCases; set => SelectedLoadCases = value; }
+        [JsonIgnore]
+        public List<int> SelectedLoadCaseIDs { get => SelectedLoadCases; set => SelectedLoadCases = value; }
+        [JsonIgnore]
+        public ObservableCollection<LoadCase> LoadCaseIDs => LoadCases;
+        public string File { get; set; }
+        [JsonIgnore]
+        public double? MaxDemandCapacityRatio { get => MaxNormUtilFactor.Nvalue; set => MaxNormUtilFactor.Nvalue = value; }
+        public void NotifyRatioChanged() => OnPropertyChanged("MaxDemandCapacityRatio");
+        public void NotifyFileChanged() => OnPropertyChanged("File");
     }
     /// <summary>
     /// Also serialized by reference, so a result referenced twice is restored as one instance.
@@ -74,5 +94,14 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<int> LoadCase { get; set; }
         public NDataAttribute<double> UtilFactor { get; set; }
         public NDataAttribute<double> AllowUtilFactor { get; set; }
+
+        // The result as the column buckling screen reads it: the demand (utilisation) over the
+        // capacity (allowable utilisation), the flange it is for and the run's input file.
+        [JsonIgnore]
+        public NDataAttribute<double> Demand => UtilFactor;
+        [JsonIgnore]
+        public NDataAttribute<double> Capacity => AllowUtilFactor;
+        public object Flange { get; set; }
+        public string InputFile { get; set; }
     }
 }

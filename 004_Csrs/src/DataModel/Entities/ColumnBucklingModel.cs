@@ -40,6 +40,11 @@ namespace Csrs.DataModel.Entities
         /// Changes to this model are tied to the root's buckling model, which is resolved from the
         /// container each time.
         /// </summary>
+        /// <summary>The column data of each beam column group (ColumnBucklingData).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<ColumnBucklingData> Items => ColumnBucklingData;
+        public static ColumnBucklingModel CreateNew() => new ColumnBucklingModel();
+
         public override BaseItem GetDependentModel()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");

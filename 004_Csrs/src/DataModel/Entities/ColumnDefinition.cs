@@ -57,6 +57,79 @@ namespace Csrs.DataModel.Entities
         /// Resets every evaluation output, including the error flag, so no stale adequacy or
         /// governing element survives a change of input.
         /// </summary>
+        // The column buckling screen reads the column under these names: its name and id, its
+        // elements (plates, members, picked ids), its evaluation and results, and its group.
+        [JsonIgnore]
+        public string ColumnName { get => Name.Value; set => Name.Value = value; }
+        [JsonIgnore]
+        public string DefinitionName => Name.Value;
+        [JsonIgnore]
+        public string LinkedToLDR => Name.Value;
+        [JsonIgnore]
+        public int ColumnId => ID;
+        [JsonIgnore]
+        public int DisplayOrder => GroupNodeID;
+        /// <summary>Checks the property again after its change was taken back.</summary>
+        public void RevertPropertyChanges(string propertyName) => ValidateProperty(propertyName);
+        public static ColumnDefinition CreateNew() => new ColumnDefinition();
+        [JsonIgnore]
+        public ObservableCollection<int> PlateIds => ElementIds;
+        [JsonIgnore]
+        public ObservableCollection<int> PanelOne => ElementIds;
+        [JsonIgnore]
+        public ObservableCollection<int> Member_Elements => ElementIds;
+        [JsonIgnore]
+        public ObservableCollection<int> SelectedElementIDs => ElementIds;
+        [JsonIgnore]
+        public ObservableCollection<int> ElemIds => ElementIds;
+        [JsonIgnore]
+        public ColumnSectionDefinition SectionDefinition { get => Section; set => Section = value; }
+        [JsonIgnore]
+        public NDataAttribute<ColumnStructureType> ColumnDefinitionType => StructureType;
+        [JsonIgnore]
+        public ColumnBucklingEvaluation EvaluationData => Evaluation;
+        [JsonIgnore]
+        public ColumnBucklingEvaluation ColumnBucklingResults => Evaluation;
+        [JsonIgnore]
+        public ColumnBucklingEvaluation EvaluationResult => Evaluation;
+        [JsonIgnore]
+        public ObservableCollection<ColumnBucklingEvaluationResult> ColumnBucklingEvaluationResults => Evaluation.EvalResults;
+        [JsonIgnore]
+        public bool ColumnBucklingResult { get => Evaluation.ResultPassed; set => Evaluation.ResultPassed = value; }
+        /// <summary>The utilisation of each evaluated load case.</summary>
+        [JsonIgnore]
+        public System.Collections.Generic.IDictionary<int, double> ActionValue => System.Linq.Enumerable.ToDictionary(Evaluation.EvalResults, r => r.LoadCase.Value, r => r.UtilFactor.Value);
+        /// <summary>The column's material as its buckling data (the column itself).</summary>
+        [JsonIgnore]
+        public ColumnDefinition ColumnBucklingData => this;
+        [JsonIgnore]
+        public MaterialType? MaterialType { get => MatType.Nvalue; set => MatType.Nvalue = value; }
+        /// <summary>The group tree node of the column and the group it names in Patran (prefix and name).</summary>
+        public int GroupNodeID { get; set; }
+        [JsonIgnore]
+        public int GroupOID => GroupNodeID;
+        [JsonIgnore]
+        public string NamePrefix => string.Empty;
+        [JsonIgnore]
+        public ColumnGroup Group => new ColumnGroup(this);
+        /// <summary>Whether the last evaluation passed, the fields changed since it, and the column's top flange (its opposite the bottom one).</summary>
+        public bool Result { get; set; }
+        [JsonIgnore]
+        public System.Collections.Generic.List<string> UpdatedFieldList { get; } = new System.Collections.Generic.List<string>();
+        [JsonIgnore]
+        public ColumnFlange Flange { get; } = ColumnFlange.TopAndBottom();
+        /// <summary>The actual section's area, axis and weak-axis moduli and plastic moduli (zero until given).</summary>
+        public double ActualSection1_Area { get; set; }
+        public double ActualSection1_ZAxis { get; set; }
+        public double ActualSection1_ZWeak { get; set; }
+        public double ActualSection1_PAxis { get; set; }
+        public double ActualSection1_PWeak { get; set; }
+        public void OnChildPropertyChanged(string propertyName) => OnPropertyChanged(propertyName ?? "Section");
+        public void ClearErrors() => ClearValidationErrors();
+        public void MarkDeleted() => IsDeleted = true;
+        [JsonIgnore]
+        public bool IsDeleted { get; private set; }
+
         public void ClearEvalResults()
         {
             Evaluation.EvalResults.Clear();
@@ -119,6 +192,29 @@ namespace Csrs.DataModel.Entities
                     Common.CommonEntities.Enumeration.EnumErrorCategory.UIError, "", "", 0);
                 }
             }
+        }
+    }
+
+    /// <summary>The Patran group of a column: its name is the column's.</summary>
+    public class ColumnGroup
+    {
+        private readonly ColumnDefinition m_column;
+        public ColumnGroup(ColumnDefinition column) { m_column = column; }
+        public string Name { get => m_column.Name.Value; set => m_column.Name.Value = value; }
+    }
+
+    /// <summary>A flange of a column (top or bottom, each the other's opposite): its check result and the fields changed since.</summary>
+    public class ColumnFlange
+    {
+        public bool Result { get; set; }
+        public ColumnFlange OppositeFlange { get; private set; }
+        public System.Collections.Generic.List<string> UpdatedFieldList { get; } = new System.Collections.Generic.List<string>();
+
+        public static ColumnFlange TopAndBottom()
+        {
+            var top = new ColumnFlange();
+            top.OppositeFlange = new ColumnFlange { OppositeFlange = top };
+            return top;
         }
     }
 }

@@ -175,6 +175,78 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Adds the section dimension keys to validate.
         /// </summary>
+        // The column buckling screen reads the section under these names: its type (as its cross
+        // section's), its computed properties, whether they are computed, and the column using it.
+        [JsonIgnore]
+        public ColumnSectionDefinition CrossSection => this;
+        [JsonIgnore]
+        public ColumnSectionDefinition Shape => this;
+        [JsonIgnore]
+        public ColumnSectionDefinition SectionResult => this;
+        [JsonIgnore]
+        public ColumnSectionType? Type { get => SectionType.Nvalue; set => SectionType.Nvalue = value; }
+        [JsonIgnore]
+        public string SectionName => Name.Value;
+        public bool IsCalculated { get; set; }
+        [JsonIgnore]
+        public bool? IsDefined { get => IsCalculated; set => IsCalculated = value == true; }
+        [JsonIgnore]
+        public ColumnSectionProperties SectionProperties => SectionProp;
+        [JsonIgnore]
+        public ColumnSectionProperties SProp { get => SectionProp; set => SectionProp = value; }
+        [JsonIgnore]
+        public ColumnSectionProperties SectionCount => SectionProp;
+        [JsonIgnore]
+        public NDataAttribute<double> Length => Dwt;
+        [JsonIgnore]
+        public NDataAttribute<double> Thickness => Tw;
+        [JsonIgnore]
+        public NDataAttribute<double> Area => SectionProp.Apill;
+        [JsonIgnore]
+        public NDataAttribute<double> MomentOfInertiaY => SectionProp.MomentOfInertiaY;
+        [JsonIgnore]
+        public NDataAttribute<double> MomentOfInertiaZ => SectionProp.MomentOfInertiaZ;
+        [JsonIgnore]
+        public NDataAttribute<double> RadiusOfGyrationY => SectionProp.RadiusOfGyrationY;
+        [JsonIgnore]
+        public NDataAttribute<double> RadiusOfGyrationZ => SectionProp.RadiusOfGyrationZ;
+        [JsonIgnore]
+        public NDataAttribute<double> ZshearToCenterline => SectionProp.ShearCentreZ;
+        /// <summary>The column using the section (none when no column does).</summary>
+        [JsonIgnore]
+        public new ColumnDefinition Parent
+        {
+            get
+            {
+                ColumnBucklingModel model = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ColumnBucklingModel;
+                return model.ColumnBucklingData.SelectMany(d => d.Columns).FirstOrDefault(c => c.Section == this);
+            }
+        }
+        /// <summary>The dimensions the section's type needs (as its validation checks them).</summary>
+        [JsonIgnore]
+        public List<ColumnSectionDimensions> RequiredDimensions
+        {
+            get
+            {
+                switch (SectionType.Nvalue)
+                {
+                    case ColumnSectionType.Section1: return Section1_Dimensions;
+                    case ColumnSectionType.Section2: return Section2_Dimensions;
+                    case ColumnSectionType.Section3: return Section3_Dimensions;
+                    case ColumnSectionType.Section4:
+                    case ColumnSectionType.Section5: return Section4_Dimensions;
+                    default: return new List<ColumnSectionDimensions>();
+                }
+            }
+        }
+        [JsonIgnore]
+        public bool IsDeleted { get; private set; }
+        public void MarkDeleted() => IsDeleted = true;
+        public void ClearErrors() => ClearValidationErrors();
+        /// <summary>The section's attributes (the undo of a change finds one by its name).</summary>
+        [JsonIgnore]
+        public new IEnumerable<IDataAttribute> Attributes => base.Attributes.Values;
+
         private void AddValidationRules()
         {
             // Collects the keys for Section1 to Section3 with no duplicates. Section4_Dimensions

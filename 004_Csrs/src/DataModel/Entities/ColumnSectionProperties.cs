@@ -145,6 +145,14 @@ namespace Csrs.DataModel.Entities
 		/// <summary>
 		/// Call each time need to set the whole entity to default value.
 		/// </summary>
+		/// <summary>The radii of gyration about y and z (sqrt(I / A)), in cm, as the section property command gives them.</summary>
+		public NDataAttribute<double> RadiusOfGyrationY { get; } = new NDataAttribute<double>();
+		public NDataAttribute<double> RadiusOfGyrationZ { get; } = new NDataAttribute<double>();
+		public void ClearErrors() => ClearValidationErrors();
+		public void ResetChanges() => ResetProperties();
+		[Newtonsoft.Json.JsonIgnore]
+		public new System.Collections.Generic.IEnumerable<IDataAttribute> Attributes => base.Attributes.Values;
+
 		public void ResetProperties()
 		{
 			List<NDataAttribute<double>> props = new List<NDataAttribute<double>>()

@@ -83,7 +83,10 @@ namespace Csrs.DataModel.Entities
         New,
         Resume,
         // The strength fine-mesh screening's names of the members above.
-        Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed
+        Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed,
+        // The column buckling groups' names: results computed, out of sync with the group, an
+        // edit pending, not evaluated.
+        Computed = Processed, OutOfSync = Incomplete, EditPending = InProgress, Undetermined = Normal
     }
 
     /// <summary>

@@ -41,6 +41,10 @@ namespace Csrs.DataModel.Entities
                 return m_ProjectName;
             }
         }
+        /// <summary>The group tree nodes of the activated model (none when no model is activated).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> GroupNodes => FEDataModel.Instance?.GroupDataInfo.Nodes ?? new ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel>();
+
         public ObservableCollection<FEDataModel> FEDataModels
         {
             get { return m_FEDataModels; }

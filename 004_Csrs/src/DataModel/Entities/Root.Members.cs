@@ -162,6 +162,13 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ProjectModel Project => ProjectModel;
 
+        /// <summary>The open project's root, the beam column group of its activated model (by node id) and that model's load cases.</summary>
+        public static Root GetCurrent() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+        [JsonIgnore]
+        public int BeamColumnGroupNodeID => FEModel.GroupNodes.OfType<ColumnBucklingFolderModel>().Select(f => f.ID).FirstOrDefault();
+        [JsonIgnore]
+        public List<Csrs.DataModelEntities.Model.LoadCase> LoadCases => GetLoadCases().ToList();
+
         /// <summary>The load cases of the activated FE model; none when it has no load case control.</summary>
         public IEnumerable<Csrs.DataModelEntities.Model.LoadCase> GetLoadCases()
         {

@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration.ColumnBuckling
         [Localize("Cross Tie")]
         CrossTie = 1,
         // Members the data-model entities use.
-        Beam
+        [Localize("Beam")] Beam,
+        // Structures of the hull, and columns given by their geometric parameters.
+        [Localize("Hull")] Hull,
+        [Localize("Geometric Parameters")] Geometric_Parameters
     }
 }

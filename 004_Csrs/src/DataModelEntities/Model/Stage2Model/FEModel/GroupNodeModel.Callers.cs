@@ -308,6 +308,13 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         {
             return this.RecurseCollection().Where(n => n is GroupModel);
         }
+
+        /// <summary>The node's id as the column buckling screen finds its group, and the group Patran selects (its name).</summary>
+        [JsonIgnore]
+        public int GroupOID => ID;
+        [JsonIgnore]
+        public int DisplayOrder => ID;
+        public string GetIDsToSelect() => Name;
     }
 
     /// <summary>
