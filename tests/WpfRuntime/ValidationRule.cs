@@ -55,6 +55,11 @@ namespace System.Windows
         {
             throw new NotSupportedException("No message box in the tests: " + messageBoxText);
         }
+
+        public static MessageBoxResult Show(string messageBoxText)
+        {
+            throw new NotSupportedException("No message box in the tests: " + messageBoxText);
+        }
     }
 }
 
@@ -93,6 +98,11 @@ namespace System.Windows.Controls
     }
 
     public class UserControl : ContentControl
+    {
+    }
+
+    /// <summary>The selection event a view model's command takes; no selection is made in the tests.</summary>
+    public class SelectionChangedEventArgs : EventArgs
     {
     }
 

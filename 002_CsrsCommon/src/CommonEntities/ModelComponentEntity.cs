@@ -16,6 +16,11 @@ namespace Csrs.Common.CommonEntities
         LCFMF,
         LCFAM,
         LCFMFAM,
+        // A model taken from a report (the load case control offers the emergency ballast
+        // draught for it).
+        Report,
+        // A fine mesh model.
+        FineMesh,
         // A model of the fatigue assessment by BS 7608 (its yielding export adds the fatigue factor),
         // a wind (local) model and a partial model.
         FatigueBS7608, Wind, PartialModel

@@ -25,6 +25,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BallastExchange,
         InboardProfile,
         DeckLine,
+        // The cargo block analyses, with and without the rule limits (the emergency ballast
+        // draught prompt of the load case control).
+        CBA_WithRuleLimits,
+        CBA_NoLimits,
         // Load case analyses showing the accepted results with the proposed ones (of one or of both stages).
         AcceptedAndProposed, AcceptedAndBothProposed
     }
