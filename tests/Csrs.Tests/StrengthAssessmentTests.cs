@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using CSRS.DAC;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -80,6 +81,23 @@ namespace Csrs.Tests
             }
             SharedMemory.FeBlocks["strength-fe"] = fe;
             Assert.True(new TORNENO.RuleEngineWrapper.DAC.DataAccess().ReadFeData("strength-fe"));
+            return root;
+        }
+
+        /// <summary>The model of plates 201 and 202 (named M1) with load cases 3 and 4.</summary>
+        private static Root RegisterModelWithLoadCases(IEnumerable<int> stiffeners)
+        {
+            Root root = RegisterModel(new[] { 201, 202 }, stiffeners);
+            root.FEModel.FEDataModels[0].ModelName.Value = "M1";
+            var cases = new LoadCaseControlModel();
+            cases.ModelId.Value = 1;
+            foreach (int id in new[] { 3, 4 })
+            {
+                var loadCase = new Csrs.DataModelEntities.Model.LoadCase();
+                loadCase.LoadCaseID.Value = id;
+                cases.LoadCases.Add(loadCase);
+            }
+            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
             return root;
         }
 
@@ -495,18 +513,8 @@ namespace Csrs.Tests
         [Fact]
         public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
         {
-            Root root = RegisterModel(new[] { 201, 202 }, new[] { 101 });
+            Root root = RegisterModelWithLoadCases(new[] { 101 });
             FEDataModel model = root.FEModel.FEDataModels[0];
-            model.ModelName.Value = "M1";
-            var cases = new LoadCaseControlModel();
-            cases.ModelId.Value = 1;
-            foreach (int id in new[] { 3, 4 })
-            {
-                var loadCase = new Csrs.DataModelEntities.Model.LoadCase();
-                loadCase.LoadCaseID.Value = id;
-                cases.LoadCases.Add(loadCase);
-            }
-            root.LDCSModel.LoadCaseControlDataModels.Add(cases);
             var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             var typeFolder = new GroupNodeModel { DisplayText = "Small Opening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             screeningFolder.GroupTreeItems.Add(typeFolder);
@@ -557,6 +565,148 @@ namespace Csrs.Tests
                 socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                 patran.WaitForExit(15000);
                 FineMeshScreenDb.Results.Clear();
+            }
+        }
+
+        /// <summary>
+        /// The yielding check evaluates the model's x range in the load cases of the model (the
+        /// engine takes von Mises stress and yield utilisation from the element stresses), and the
+        /// export writes the rows of the chosen load case: each element's stresses and factors.
+        /// </summary>
+        [Fact]
+        public void YieldingEvaluation_ChecksTheModelAndExportsTheUtilisationRowsOfTheLoadCase()
+        {
+            Root root = RegisterModelWithLoadCases(new int[0]);
+            string folder = Path.Combine(Path.GetTempPath(), "yielding-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.SolutionModel.SolutionDataModels.Add(new Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel { ModelID = 1, NastranSolutionFolderPath = folder });
+            File.WriteAllText(folder + "\\lM1.xdb", string.Empty);
+            YieldDb.Elements[201] = new YieldDb.Element();
+            YieldDb.Elements[201].Stresses[3] = new[] { 200.0, 0, 0 };
+            YieldDb.Elements[201].Stresses[4] = new[] { 100.0, 0, 0 };
+            YieldDb.Elements[202] = new YieldDb.Element { Material = "HT36", ReH = 355 };
+            YieldDb.Elements[202].Stresses[3] = new[] { 0, 0, 100.0 };
+            var dialogs = new AnsweringDialogs();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new WorkOnlyProgress());
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var vm = new YieldingEvaluationViewModel(null, new EventAggregator(), socket, dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("YieldingEvaluationView", UriKind.Relative)));
+
+                // The check's run (CalculateYielding) calls Dispatcher.Invoke(Action), which Mono's
+                // WindowsBase lacks: the test runs the engine command as it does.
+                double xMin = 0, xMax = 0;
+                new TORNENO.RuleEngineWrapper.DAC.DataAccess().GetModelXRange(ref xMin, ref xMax);
+                using (var check = new TORNENO.RuleEngineWrapper.RuleEngineCommand.ManagedYieldEval())
+                {
+                    check.setModelXMinXMax(xMin, xMax);
+                    check.setAverageSet(new List<int>());
+                    check.setloadcase(Csrs.DataModel.Accessor.LoadCaseXDBAccessor.GetControllingLoads().YieldingLoadCases);
+                    Assert.Equal(0, check.Execute());
+                }
+
+                Assert.Equal(new[] { 3, 4 }, YieldDb.LoadCases);
+                Assert.Equal(3, YieldDb.Results.Count);
+                vm.SelectedExportOption = ExportOption.Excel;
+                vm.ExportToExcelCommand.Execute(null);
+
+                Infragistics.Documents.Excel.Worksheet sheet = Infragistics.Documents.Excel.Workbook.Load(Path.Combine(folder, "Untitled.xlsx")).Worksheets[0];
+                var rows = sheet.Rows.Skip(1).Select(r => string.Join(" ", Enumerable.Range(0, 11).Select(c => Convert.ToString(r.Cells[c].Value, CultureInfo.InvariantCulture)))).ToList();
+                Assert.Equal(new[] { "201 3 MildSteel 1 200 0 0 200 1 " + (200 / 235.0).ToString(CultureInfo.InvariantCulture) + " " + (200 / 235.0).ToString(CultureInfo.InvariantCulture), "202 3 HT36 1 0 0 100 " + (100 * Math.Sqrt(3)).ToString(CultureInfo.InvariantCulture) + " 1 " + (100 * Math.Sqrt(3) / 355).ToString(CultureInfo.InvariantCulture) + " " + (100 * Math.Sqrt(3) / 355).ToString(CultureInfo.InvariantCulture) }, rows);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                YieldDb.Elements.Clear();
+                YieldDb.Results.Clear();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>The column buckling run of the test: each flange of the column utilised as given per load case.</summary>
+        private sealed class FlangeEvaluation : IColumnBucklingEvaluation
+        {
+            public readonly List<string> Evaluated = new List<string>();
+
+            public void RemoveRDataFromOS(ColumnDefinition column)
+            {
+                column.Evaluation.EvalResults.Clear();
+            }
+
+            public void Start(ColumnDefinition column, out string resultString)
+            {
+                Evaluated.Add(column.Name.Value + ":" + string.Join(",", column.Evaluation.SelectedLoadCases) + ":" + column.Section.SectionProp.Apill.Value.ToString(CultureInfo.InvariantCulture));
+                foreach (var (loadCase, utilisation) in new[] { (3, 0.45), (4, 0.72) })
+                {
+                    var result = new ColumnBucklingEvaluationResult { Flange = column.Flange };
+                    result.LoadCase.Value = loadCase;
+                    result.UtilFactor.Value = utilisation;
+                    result.AllowUtilFactor.Value = 0.9;
+                    column.Evaluation.EvalResults.Add(result);
+                }
+                resultString = string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Evaluating a defined column computes its I section's properties in the engine (area,
+        /// second moment), hands the column to the buckling evaluation, and takes its worst
+        /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// </summary>
+        [Fact]
+        public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
+        {
+            Root root = RegisterModelWithLoadCases(new int[0]);
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
+            container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
+            var folder = new ColumnBucklingFolderModel { Name = "Beam Column Group" };
+            root.FEModel.FEDataModels[0].GroupDataInfo.Nodes.Add(folder);
+            var section = new ColumnSectionDefinition();
+            section.Name.Value = "I300";
+            section.SectionType.Nvalue = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section4;
+            section.Dwt.Nvalue = 300;
+            section.Tw.Nvalue = 10;
+            section.Bf.Nvalue = 150;
+            section.Tf.Nvalue = 12;
+            section.SectionProp = new ColumnSectionProperties();
+            root.ColumnBucklingModel = new ColumnBucklingModel();
+            root.ColumnBucklingModel.ColumnSections.Add(section);
+            var column = new ColumnDefinition { Section = section };
+            column.Name.Value = "Pillar 1";
+            column.ElementIds.Add(201);
+            column.ElementIds.Add(202);
+            column.Evaluation.SelectedLoadCases = new List<int> { 3, 4 };
+            var data = new ColumnBucklingData { GroupNodeID = folder.ID };
+            data.Columns.Add(column);
+            root.ColumnBucklingModel.ColumnBucklingData.Add(data);
+            var evaluation = new FlangeEvaluation();
+            container.RegisterInstance<IColumnBucklingEvaluation>(evaluation);
+            var dialogs = new AnsweringDialogs();
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var vm = new ColumnBucklingViewModel(container, null, new EventAggregator(), socket, dialogs);
+                vm.CurrentColumn = column;
+
+                vm.EvaluateCmd.Execute(null);
+
+                Assert.True(section.IsCalculated);
+                Assert.Equal(66.0, section.Area.Value, 6);
+                Assert.Equal(11015.28, section.MomentOfInertiaY.Value, 6);
+                Assert.Equal(new[] { "Pillar 1:3,4:66" }, evaluation.Evaluated);
+                Assert.Equal(0.8, column.EvaluationResult.MaxDemandCapacityRatio.Value, 6);
+                Assert.True(column.ColumnBucklingResult);
+                Assert.Contains("Pillar 1 : Passed", dialogs.LastMessage);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
             }
         }
     }

@@ -28,6 +28,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The cargo block analyses, with and without the rule limits (the emergency ballast
         // draught prompt of the load case control).
         CBA_WithRuleLimits,
-        CBA_NoLimits
+        CBA_NoLimits,
+        // Load case analyses showing the accepted results with the proposed ones (of one or of both stages).
+        AcceptedAndProposed, AcceptedAndBothProposed
     }
 }

@@ -156,6 +156,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] TruckShip,
         // The ocean-going ship the BC local load case screen reloads its model for.
         [Localize("None")] Ocean,
+        // Another ship type than the above (its column buckling offers no hull structures).
+        [Localize("None")] Others,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,
