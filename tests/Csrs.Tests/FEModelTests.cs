@@ -484,7 +484,10 @@ namespace Csrs.Tests
                 shape.YZPoints[2].Z.Value = 0;
                 screen.SelectedYZPointIndex = 2;
                 screen.ShapePointValueChanges.Execute(new Csrs.Common.CsrsCellValueChangedArgs(shape.YZPoints[2], 2, 2, "Z", "Z", 40.0, 0.0));
-                // The reference frame typed and entered, then the screen closed.
+                // A frame outside the model is refused with its message; frame 20 entered, then the screen closed.
+                shape.RefFrameNumber.Value = 40;
+                screen.RFNChangedOnKeyPressCommand.Execute(null);
+                Assert.Equal("The Reference Frame Number is out of FE Model bounds. It can be between 10 and 30", dialogs.LastMessage);
                 shape.RefFrameNumber.Value = 20;
                 screen.RFNChangedOnKeyPressCommand.Execute(null);
                 screen.ClosingCommand.Execute();
@@ -512,10 +515,8 @@ namespace Csrs.Tests
                 var compartments = new FolderModel { Name = "Compartments" };
                 compartments.Items.Add(new GroupModel { Name = "Shell", FolderId = 1 });
                 compartments.Items.Add(new GroupModel { Name = "WBT1", FolderId = 5 });
-                hold.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel>
-                {
-                    new GroupModel { Name = "External Shell", ID = 901 }, new GroupModel { Name = "Water Tight Elements", ID = 902 }, compartments,
-                };
+                var waterTight = new GroupModel { Name = "Water Tight Elements" };
+                hold.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupModel { Name = "External Shell" }, waterTight, compartments };
                 // The shell tank of the model, a ballast tank of it and one of another model.
                 var shell = new TankDefinition { CompId = 1, TankName = "ExternalShell", CompartmentType = Compartmenttype.ExternalShell, ModelId = 1 };
                 var ballast = new TankDefinition { CompId = 5, TankName = "WBT1", CompartmentType = Compartmenttype.DoubleBottomTanks, ModelId = 1 };
@@ -529,7 +530,7 @@ namespace Csrs.Tests
                 var screen = (TankDetectionShellViewViewModel)container.Resolve<IViewModel>("TankDetectionShellViewViewModel");
 
                 Assert.Equal(new[] { "ExternalShell", "WBT1" }, screen.FinalGridData.Select(t => t.TankName));
-                Assert.Equal(902, ballast.SearchGroupID.Value);
+                Assert.Equal(waterTight.ID, ballast.SearchGroupID.Value);
                 // The ballast tank ticked and searched: Patran checks its search group over its x range.
                 ballast.IsSelect = true;
                 screen.TankSearchCommand.Execute();
