@@ -412,8 +412,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private class StrengthAssessmentContext
         {
             public static StrengthAssessmentContext Instance => new StrengthAssessmentContext();
-            public IEnumerable<FrameLocation> FrameLocations => CurrentRoot.FrameLocations;
+            public IEnumerable<FrameAt> FrameLocations => CurrentRoot.FrameLocations.Select(f => new FrameAt { XLocation = new DataAttribute<double>(f.XLocation), Frame = f.FrameNumber }).ToList();
             public DataAttribute<int> ProjectId => new DataAttribute<int>(FEDataModel.Instance?.ModelId.Value ?? 0);
+        }
+
+        /// <summary>A frame's x location and number.</summary>
+        private class FrameAt
+        {
+            public DataAttribute<double> XLocation;
+            public DataAttribute<int> Frame;
         }
 
         /// <summary>Finds the screen's page: the view the main region shows, when it is one.</summary>

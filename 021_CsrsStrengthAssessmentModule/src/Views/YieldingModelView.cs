@@ -31,7 +31,7 @@ namespace Csrs.StrengthAssessmentModule.Views
             {
                 Rect range = m_ModelSRect;
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                return root.FrameLocations.Where(f => f.DistanceFromAE.Value >= range.Left && f.DistanceFromAE.Value <= range.Right)
+                return root.FrameLocations.Where(f => f.XLocation >= range.Left && f.XLocation <= range.Right)
                     .Select(f => new FrameNode { frameNumber = f.FrameNumber.Value }).ToList();
             }
         }

@@ -22,10 +22,6 @@ namespace System.Windows
         /// <summary>The grids' row deleting arguments name their event.</summary>
         public RoutedEventArgs(RoutedEvent routedEvent) { }
     }
-
-    public sealed class RoutedEvent
-    {
-    }
 }
 
 namespace System.Windows.Input

@@ -173,9 +173,5 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The role the frame is marked with (deck or base frame of the compartments).</summary>
         public FingerPrintPosition FingerPrint { get; set; }
-
-        /// <summary>The frame's x location (its distance from AE) and number, as the yielding screen reads them.</summary>
-        public DataAttribute<double> XLocation => DistanceFromAE;
-        public DataAttribute<int> Frame => FrameNumber;
     }
 }
