@@ -10,6 +10,11 @@ namespace System.Windows
         {
             get { return null; }
         }
+
+        /// <summary>A view's markup is not loaded in the tests: its named parts stay unset.</summary>
+        public static void LoadComponent(object component, System.Uri resourceLocator)
+        {
+        }
     }
 }
 
@@ -48,6 +53,12 @@ namespace Microsoft.Win32
             if (!string.IsNullOrEmpty(FileName) && !System.IO.Path.IsPathRooted(FileName) && !string.IsNullOrEmpty(InitialDirectory))
                 FileName = System.IO.Path.Combine(InitialDirectory, FileName);
             return true;
+        }
+
+        /// <summary>Creates the chosen file (an untitled one of the default extension when none was proposed).</summary>
+        public System.IO.Stream OpenFile()
+        {
+            return System.IO.File.Create(string.IsNullOrEmpty(FileName) ? System.IO.Path.Combine(InitialDirectory ?? string.Empty, "Untitled." + DefaultExt) : FileName);
         }
     }
 
