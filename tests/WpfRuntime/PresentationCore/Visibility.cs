@@ -23,9 +23,6 @@ namespace System.Windows
         public RoutedEventArgs(RoutedEvent routedEvent) { }
     }
 
-    public sealed class RoutedEvent
-    {
-    }
 }
 
 namespace System.Windows.Input

@@ -110,6 +110,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // context, the loading operation, or the user's override of an operation.
         DesignContext,
         OperationGenerated,
-        OperationUserDefined
+        OperationUserDefined,
+        // The tank detection grid's names: a field shown only, and one the user edits.
+        View = ReadOnly,
+        Edit = Editable
     }
 }

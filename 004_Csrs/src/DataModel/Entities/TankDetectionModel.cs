@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
 
 namespace Csrs.DataModel.Entities
@@ -21,6 +22,39 @@ namespace Csrs.DataModel.Entities
         }
 
         public ObservableCollection<TankDefinition> TankDefinitions { get; set; }
+
+        /// <summary>The tank detection screen's names: its tanks (TankDefinitions) and its state.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<TankDefinition> TankDetectionData
+        {
+            get
+            {
+                if (!(TankDefinitions is ObservableCollectionExtention<TankDefinition>))
+                {
+                    TankDefinitions = new ObservableCollectionExtention<TankDefinition>(TankDefinitions ?? new ObservableCollection<TankDefinition>());
+                }
+                return (ObservableCollectionExtention<TankDefinition>)TankDefinitions;
+            }
+            set { TankDefinitions = value; }
+        }
+        public bool IsTankVisible { get; set; }
+        public bool IsPressDChecked { get; set; }
+        public bool IsButtonChangeCommand { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTankDetected => TankDefinitions.Any(t => t.IsDetected);
+        public double ExternalWallBeamEndZValue { get; set; }
+
+        /// <summary>Checks the tanks' reference points (their errors go to the error list).</summary>
+        public void ValidateTankDetectionScreen()
+        {
+            foreach (TankDefinition tank in TankDefinitions)
+            {
+                foreach (var point in tank.RefPoints)
+                {
+                    point.ValidateData();
+                }
+            }
+        }
 
         /// <summary>
         /// Tank definitions in error, per FE model id.
@@ -46,6 +80,11 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The transverse sections of the tanks, per FE model id.
+        /// </summary>
+        public Dictionary<int, DTSTankDataCollection> DTSTankData { get; set; } = new Dictionary<int, DTSTankDataCollection>();
+
+        /// <summary>
         /// The settings of the detection (the stations it runs between).
         /// </summary>
         public TankDetectionModelSettings TDSetting { get; set; } = new TankDetectionModelSettings();
@@ -68,6 +107,29 @@ namespace Csrs.DataModel.Entities
             }
             return grid;
         }
+    }
+
+    /// <summary>
+    /// The transverse sections of the tanks of an FE model (Tanks) and the model they lie in (Material).
+    /// </summary>
+    [Serializable]
+    public class DTSTankDataCollection : ObservableCollectionExtention<DTSTankData>
+    {
+        [Newtonsoft.Json.JsonIgnore]
+        public DTSTankDataCollection Tanks => this;
+
+        public DTSMaterial Material { get; set; } = new DTSMaterial();
+    }
+
+    /// <summary>
+    /// The FE model the tanks' sections lie in: its file and its length (the span of the frames).
+    /// </summary>
+    [Serializable]
+    public class DTSMaterial
+    {
+        public string FileName { get; set; }
+
+        public double Length { get; set; }
     }
 
     /// <summary>
