@@ -435,6 +435,13 @@ namespace Csrs.Tests
             // A BC-B ship carries full, MH and half MH holds or ballast; no heavy-cargo or block loading.
             Assert.Equal(new[] { "0", "MFull", "MH", "0.5*MH", "Ballast" }, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
 
+            // The analysis types to tick are Strength and Fatigue; ticking both gives Both.
+            vm.OnModelActivated(1);
+            Assert.Equal(new[] { "Strength", "Fatigue" }, vm.LstAnalysisType.Select(t => t.Name));
+            foreach (TaskItem analysis in vm.LstAnalysisType)
+                analysis.IsEnabled = true;
+            Assert.Equal(LDCSAnalysisType.Both, vm.LoadCaseControlModel.LdcsInputs.LDCSAnalysisType);
+
             // BC-A adds the heavy-cargo masses; block loading only once the ship is built for it.
             root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_A;
             vm.UpdateBCMassContentMap();

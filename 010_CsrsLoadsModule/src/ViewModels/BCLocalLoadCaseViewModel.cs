@@ -388,9 +388,9 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 this.LstAnalysisType.Clear();
                 this.LoadCaseControlModel.TaskItems.Clear();
-                // The loop starts at 1 and stops before the last enum value, so the first and last
-                // members of LDCSAnalysisType never get a check box.
-                for (int i = 1; i < analaysisTypes.Length - 1; i++)
+                // The loop starts at 1 and stops before Both, so Strength and Fatigue get a check box
+                // (ticking both gives Both); the members after Both are no analysis to tick.
+                for (int i = 1; i < (int)Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.Both; i++)
                 {
                     var objItem = new TaskItem();
                     objItem.Name = analaysisTypes.GetValue(i).ToString();

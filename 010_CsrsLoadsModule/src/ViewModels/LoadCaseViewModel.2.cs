@@ -103,10 +103,9 @@ namespace Csrs.LoadsModule.ViewModels
                 this.LdcsHelper.TaskItems.Clear();
 
                 Array values = Enum.GetValues(typeof(LDCSAnalysisType));
-                // Loop skips the first and last enumeration values, so for an enum of N members
-                // the task items get Index 1 to N-2 and those two ends never appear as tickable
-                // tasks.
-                for (int i = 1; i < values.Length - 1; i++)
+                // Loop skips None and stops before Both, so Strength and Fatigue get Index 1 and 2
+                // (ticking both gives Both); the members after Both are no analysis to tick.
+                for (int i = 1; i < (int)LDCSAnalysisType.Both; i++)
                 {
                     var loTaskItem = new TaskItem();
                     loTaskItem.Name = values.GetValue(i).ToString();
