@@ -20,7 +20,10 @@ namespace Csrs.Common.CommonEntities
         // draught for it).
         Report,
         // A fine mesh model.
-        FineMesh
+        FineMesh,
+        // A model of the fatigue assessment by BS 7608 (its yielding export adds the fatigue factor),
+        // a wind (local) model and a partial model.
+        FatigueBS7608, Wind, PartialModel
     }
 
     /// <summary>

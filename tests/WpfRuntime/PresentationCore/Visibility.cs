@@ -22,7 +22,6 @@ namespace System.Windows
         /// <summary>The grids' row deleting arguments name their event.</summary>
         public RoutedEventArgs(RoutedEvent routedEvent) { }
     }
-
 }
 
 namespace System.Windows.Input
