@@ -86,6 +86,8 @@ namespace Csrs.StrengthAssessmentModule
             Container.RegisterType<Common.Interfaces.IViewModel, ColumnBucklingViewModel>("ColumnBucklingViewModel",new ContainerControlledLifetimeManager());
             Container.RegisterType<DataModel.Entities.IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
             Container.RegisterType<DataModel.Entities.IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
+            // The solver the column buckling evaluation runs (a stand-in: stubs/OptiStruct).
+            Container.RegisterType<Stage2.Common.IColumnBucklingEvaluation, OptiStructStandIn.ColumnBucklingSolver>();
             // Registered under the same name as the IViewModel entry, but for a different
             // interface with its own lifetime manager, so it resolves its own singleton.
             Container.RegisterType<Stage2.Common.ViewInterfaces.IFineMeshGroupTreeInteractions, ViewModel.FineMeshScreeningViewModel>("FineMeshScreeningViewModel", new ContainerControlledLifetimeManager());

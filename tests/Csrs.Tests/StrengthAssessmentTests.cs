@@ -627,7 +627,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The column buckling run of the test: each flange of the column utilised as given per load case.</summary>
-        private sealed class FlangeEvaluation : IColumnBucklingEvaluation
+        private sealed class FlangeEvaluation : Csrs.Stage2.Common.IColumnBucklingEvaluation
         {
             public readonly List<string> Evaluated = new List<string>();
 
@@ -684,7 +684,7 @@ namespace Csrs.Tests
             data.Columns.Add(column);
             root.ColumnBucklingModel.ColumnBucklingData.Add(data);
             var evaluation = new FlangeEvaluation();
-            container.RegisterInstance<IColumnBucklingEvaluation>(evaluation);
+            container.RegisterInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>(evaluation);
             var dialogs = new AnsweringDialogs();
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
             var (socket, patran) = SocketTests.StartPatran();

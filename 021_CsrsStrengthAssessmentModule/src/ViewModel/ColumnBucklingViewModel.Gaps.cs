@@ -54,17 +54,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         Other_Shape = ColumnSectionType.Other
     }
 
-    /// <summary>
-    /// The column buckling evaluation: the program the screen hands a column to (its OptiStruct
-    /// run), which fills the column's evaluation results, and drops the results it left of an
-    /// earlier run. The host gives it through the service locator.
-    /// </summary>
-    public interface IColumnBucklingEvaluation
-    {
-        void Start(ColumnDefinition column, out string resultString);
-        void RemoveRDataFromOS(ColumnDefinition column);
-    }
-
     /// <summary>The column buckling view the screen resets after an undo.</summary>
     public interface IColumnBucklingView
     {
@@ -388,7 +377,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void RunEvaluation(ColumnDefinition column, out string resultString)
         {
-            CommonServiceLocator.ServiceLocator.Current.GetInstance<IColumnBucklingEvaluation>().Start(column, out resultString);
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>().Start(column, out resultString);
         }
 
         /// <summary>Writes the column's results (load case, utilisation, allowable) beside the project.</summary>
