@@ -150,5 +150,11 @@ namespace Csrs.Common
         {
             return this.m_message;
         }
-    }
+    
+        /// <summary>Handles the exception as the screens do: logs it and shows it.</summary>
+        public void Handle()
+        {
+            LogAndDisplay();
+        }
+}
 }

@@ -60,6 +60,11 @@ namespace Csrs.Common
         {
             return UnityContainer.Resolve<T>(name);
         }
+        /// <summary>Registers obj in the container under name (the form the screens call).</summary>
+        public static void AddContainerObject<T>(string name, T obj)
+        {
+            UnityContainer.RegisterInstance<T>(name, obj);
+        }
         public static void Log(string message, EnumCategory category, EnumPriority priority)
         {
             try

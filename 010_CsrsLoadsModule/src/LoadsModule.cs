@@ -1,3 +1,4 @@
+using System.Linq;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.LoadsModule.ViewModels;
@@ -81,9 +82,15 @@ namespace Csrs.LoadsModule
 #if LOADS_SCREENS_OUT
             Container.RegisterType<object, HullGirderTargetsView>("HullGirderTargetsView");
             Container.RegisterType<IViewModel, HullGirderTargetsViewModel>("HullGirderTargetsViewModel");
+#endif
             Container.RegisterType<object, HullGirderLoadsView>("HullGirderLoadsView");
             Container.RegisterType<IViewModel, HullGirderLoadsViewModel>("HullGirderLoadsViewModel");
-#endif
+            // The ship's card the hull girder loads screen reads under its three names.
+            foreach (string card in new[] { "Cardmod", "Stage1ShipParticulars", "BulkHeadPistionRelativeToAftPerpendicular" })
+                Container.RegisterType<Csrs.DataModel.Entities.ICardmod, Csrs.DataModel.Entities.Cardmod>(card);
+            // The grid file of the activated model (the result summary is written beside it).
+            Container.RegisterFactory<string>(Csrs.DataModel.Entities.FEDataModel.De_Grid_File_Name, c =>
+                c.Resolve<Csrs.DataModel.Entities.Root>("Root").FEModel.FEDataModels.FirstOrDefault(m => m.IsActivated.Value)?.ModelFileName.Value);
             Container.RegisterType<object, DraughtView>("DraughtView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, DraughtViewModel>("DraughtViewModel", new ContainerControlledLifetimeManager());
             // The deck loading screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.

@@ -216,6 +216,47 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void HullGirderLoads_TheLoadsBeforeAndAfterBalancingAreSummarisedInAWorkbook()
+        {
+            const int loadCase = 9101;
+            ProjectWithLoadCases(new[] { loadCase }, new int[0]);
+            Csrs.Common.AppContext.Current.ModelID = 1;
+            IUnityContainer container = CommonSetup.Container();
+            foreach (string card in new[] { "Cardmod", "Stage1ShipParticulars", "BulkHeadPistionRelativeToAftPerpendicular" })
+                container.RegisterType<ICardmod, Cardmod>(card);
+            var target = new HullGirderTarget { ID = loadCase, LoadingCase = "Full load" };
+            target.ActualMBMidVBM = 150;
+            container.RegisterInstance(new ActiveHullGirderTargets { ActiveTargets = new ObservableCollectionExtention<HullGirderTarget> { target } });
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hgl" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            container.RegisterInstance<string>(FEDataModel.De_Grid_File_Name, System.IO.Path.Combine(folder, "model.bdf"));
+            // The engine's loading (before) and balancing (after) databases hold the case's series.
+            var x = new List<double> { 0, 10, 20 };
+            CSRS.DAC.ResultDb.Series["ltg"] = new Dictionary<int, Dictionary<string, List<double>>> { { loadCase, new Dictionary<string, List<double>> { { "FrameDist", x }, { "VBM", new List<double> { 0, 100, 0 } }, { "VSF1", new List<double> { 10, 0, -10 } } } } };
+            CSRS.DAC.ResultDb.Series["bal"] = new Dictionary<int, Dictionary<string, List<double>>> { { loadCase, new Dictionary<string, List<double>> { { "FrameDist", x }, { "VBM", new List<double> { 0, 150, 0 } }, { "VSF1", new List<double> { 15, 0, -15 } } } } };
+            try
+            {
+                AnsweringDialogs dialogs;
+                var vm = Resolve<HullGirderLoadsViewModel>("HullGirderLoadsViewModel", out dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("HullGirderLoadsView", UriKind.Relative)));
+                Assert.Equal(150, vm.BalancingDTOsAfterAdj.Single().MaximumBendingMoment);
+
+                vm.OpenResultSummaryCommand.Execute();
+                var book = Infragistics.Documents.Excel.Workbook.Load(System.IO.Path.Combine(folder, "model_ResultSummary.xlsx"));
+                var sheet = book.Worksheets["LC " + loadCase];
+                Assert.Equal(100.0, Convert.ToDouble(sheet.Rows[2].Cells[1].Value));
+                Assert.Equal(150.0, Convert.ToDouble(sheet.Rows[2].Cells[2].Value));
+                Assert.Equal(150.0, Convert.ToDouble(book.Worksheets["Targets"].Rows[3].Cells[2].Value));
+            }
+            finally
+            {
+                CSRS.DAC.ResultDb.Series.Remove("ltg");
+                CSRS.DAC.ResultDb.Series.Remove("bal");
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void Draught_TheScreenEditsTheProjectsDraughtsAndRefusesANegativeOne()
         {
             Root root = ProjectWithLoadCases(new int[0], new int[0]);

@@ -15,7 +15,10 @@ namespace Csrs.Common.CommonEntities
         LCF,
         LCFMF,
         LCFAM,
-        LCFMFAM
+        LCFMFAM,
+        // The kinds of ship model the hull girder loads screen checks the bulkheads of, and the
+        // hull form model it shows no targets for.
+        Bulkcarrier, DoublehullLNG, CrudeOil, Doublehull, HullForm
     }
 
     /// <summary>

@@ -90,7 +90,7 @@ namespace Csrs.LoadsModule.ViewModels
                             // every point. Later edits to the load case are not reflected in
                             // points already created.
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             // Points are only appended and existing ones are never removed here,
                             // so mapping the same DTO twice leaves two copies of every point.
@@ -105,7 +105,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F;
                             item.ComponentID = ComponentNames.WaveShearSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -120,7 +120,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.WaveBendingMomentSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -133,7 +133,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F;
                             item.ComponentID = ComponentNames.EnvelopeShearSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -148,7 +148,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.EnvelopeBendingMomentHog;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -161,7 +161,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.EnvelopeBendingMomentSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -174,7 +174,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.WaveBendingMomentHog;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -192,7 +192,7 @@ namespace Csrs.LoadsModule.ViewModels
                             // DTO field it is read from.
                             item.ComponentID = ComponentNames.BendingMoment;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
                         }
@@ -213,7 +213,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F;
                             item.ComponentID = ComponentNames.Shear;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             // Within one frame, points are appended in this fixed order: Shear,
                             // WaveShearSag, WaveBendingMomentSag, EnvelopeShearSag,
@@ -230,7 +230,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F;
                             item.ComponentID = ComponentNames.WaveShearSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -243,7 +243,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.WaveBendingMomentSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -256,7 +256,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F;
                             item.ComponentID = ComponentNames.EnvelopeShearSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -269,7 +269,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.EnvelopeBendingMomentHog;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -282,7 +282,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.EnvelopeBendingMomentSag;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -295,7 +295,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.WaveBendingMomentHog;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
 
@@ -310,7 +310,7 @@ namespace Csrs.LoadsModule.ViewModels
                             item.UnitTypeID = UnitTypes.F_mult_M;
                             item.ComponentID = ComponentNames.BendingMoment;
                             item.Description = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Description);
-                            item.Name = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
+                            item.LoadCaseName = (objSelectedLoadCase == null ? string.Empty : objSelectedLoadCase.Name);
 
                             objSelectedLoadCase.DataPoints.Add(item);
                         }

@@ -350,7 +350,7 @@ namespace Csrs.LoadsModule.ViewModels {
                         // The same dto is reused for every case, so only LoadCaseId changes
                         // between queries and the other fields stay as BalancingUnitOptimizer left
                         // them.
-                        dto.LoadCaseId = lc.LoadCase.LoadCaseId.ToString();
+                        dto.LoadCaseId = lc.LoadCaseId;
                         //get only load data with existing load cases
                         if (0 != dbDateAccess.getBalData(dto))
                         {

@@ -26,6 +26,7 @@ using Microsoft.Practices.Unity;
 
 using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Controls;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.LoadsModule.ViewModels
 {

@@ -86,6 +86,12 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         public double WindowLeft { get; set; } = double.NaN;
         public double WindowTop { get; set; } = double.NaN;
         public bool WindowPositionOnTop { get; set; }
+
+        // The forms the hull girder loads screen writes: the ids shown, a list that cannot be
+        // changed, and the call back on a change of the selection.
+        public List<int> loadCasesIDList { get => SelectedLoadCaseIds; set => SelectedLoadCaseIds = value; }
+        public bool IsReadOnlyMode { get; set; }
+        public Action<object> UnSelectLoadCaseCallBack { get => CallBack; set => CallBack = value; }
     }
 
     /// <summary>

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -21,11 +22,11 @@ namespace Infragistics.Controls.Charts
     {
         public XamDataChart()
         {
-            Axes = new ObservableCollection<Axis>();
+            Axes = new AxisCollection();
             Series = new ObservableCollection<Series>();
         }
 
-        public ObservableCollection<Axis> Axes { get; set; }
+        public AxisCollection Axes { get; set; }
 
         public ObservableCollection<Series> Series { get; set; }
 
@@ -34,8 +35,22 @@ namespace Infragistics.Controls.Charts
         public event Infragistics.Controls.RefreshCompletedEventHandler RefreshCompleted;
     }
 
+    /// <summary>The chart's axes; an axis is also found by its name.</summary>
+    public class AxisCollection : ObservableCollection<Axis>
+    {
+        public Axis this[string name] => this.FirstOrDefault(a => a.Name == name);
+    }
+
     public abstract class Axis : Control
     {
+        public AxisLabelSettings LabelSettings { get; set; } = new AxisLabelSettings();
+    }
+
+    /// <summary>Where an axis draws its labels and the room they take.</summary>
+    public class AxisLabelSettings
+    {
+        public double Extent { get; set; }
+        public AxisLabelsLocation Location { get; set; }
     }
 
     /// <summary>A numeric axis: its range (MinimumValue..MaximumValue) and Interval.</summary>
@@ -136,6 +151,13 @@ namespace Infragistics.Controls.Charts
             get { return (Legend)GetValue(LegendProperty); }
             set { SetValue(LegendProperty, value); }
         }
+
+        /// <summary>The line's brush, thickness and dashes, and the markers' brush and template.</summary>
+        public System.Windows.Media.Brush Brush { get; set; }
+        public double Thickness { get; set; } = 1.5;
+        public System.Windows.Media.DoubleCollection DashArray { get; set; }
+        public System.Windows.Media.Brush MarkerBrush { get; set; }
+        public DataTemplate MarkerTemplate { get; set; }
     }
 
     /// <summary>Points (XMemberPath, YMemberPath) of the items joined by lines.</summary>

@@ -50,6 +50,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the fatigue assessment uses.
         IMPORTANT,
         Local,
+        // The hull girder loads screen reports business (rule) errors.
+        BUSINESS,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

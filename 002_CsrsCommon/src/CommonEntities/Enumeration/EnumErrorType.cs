@@ -47,6 +47,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NotValidated,
         // Members the fatigue assessment uses.
         BOTH,
+        // The hull girder loads screen reports business (rule) errors.
+        BUSINESS,
         ERROR = Error,
         None = NONE
     }

@@ -24,6 +24,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // deck line).
         BallastExchange,
         InboardProfile,
-        DeckLine
+        DeckLine,
+        // The hull girder loads screen's analyses: across bulkheads (direct), within them
+        // (simplified) or both, and primary member options (no hull girder loads).
+        ACROSS_BHD, WITHIN_BHD, BOTH_BHD, PrimaryMemberOptions
     }
 }

@@ -154,6 +154,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Rectangular,
         // Member the draught view hands the loads drawing.
         [Localize("None")] TruckShip,
+        // Members the hull girder loads screen compares with (side shell ships).
+        [Localize("None")] Single_Side, [Localize("None")] Double_Side,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

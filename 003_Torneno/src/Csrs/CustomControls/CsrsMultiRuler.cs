@@ -36,6 +36,14 @@ namespace Csrs.CustomControls
 
     public static void SetForePerpendicular(DependencyObject obj, double value) { obj.SetValue(ForePerpendicularProperty, value); }
 
+    // The forms the hull girder loads screen sets: the first and last frame (MinRuleValue,
+    // MaxRuleValue), the frame ranges drawn (Frames) and the AP and FP stations.
+    public int xMin { get => (int)GetValue(MinRuleValueProperty); set => SetMinRuleValue(this, value); }
+    public int xMax { get => (int)GetValue(MaxRuleValueProperty); set => SetMaxRuleValue(this, value); }
+    public List<Frames> listFramesToBePainted { get => GetFrames(this); set => SetFrames(this, value); }
+    public double PlotMinStation { get => (double)GetValue(AftPerpendicularProperty); set => SetAftPerpendicular(this, value); }
+    public double PlotMaxStation { get => (double)GetValue(ForePerpendicularProperty); set => SetForePerpendicular(this, value); }
+
     protected override void OnRender(DrawingContext dc)
     {
       List<Frames> frames = GetFrames(this);

@@ -51,5 +51,8 @@ namespace Csrs.DataModel.Entities
             }
         }
         
-    } 
+    
+        /// <summary>The hull girder loads screen's name of ActiveTargets.</summary>
+        public ObservableCollectionExtention<HullGirderTarget> HullGirderTargets => ActiveTargets;
+} 
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -457,5 +458,56 @@ namespace Csrs.DataModel.Entities
         /// Gets or sets HSH_HC
         /// </summary>
         public List<double> HSH_HC { get; set; }
-    }
+    
+        // The forms the hull girder loads screen writes (written from its calls).
+        /// <summary>The positions along the ship (the frame distances), the still water moment and shear under their names.</summary>
+        public List<double> X_Positions { get => FrameDist; set => FrameDist = value; }
+        public List<double> StillWaterBendingMoment { get => VBM; set => VBM = value; }
+        public List<double> StillWaterShear { get => VSF1; set => VSF1 = value; }
+        /// <summary>The frames of the positions.</summary>
+        public List<int> Frames { get => FrameNo; set => FrameNo = value; }
+
+        /// <summary>The wave and envelope series (sagging, hogging) at the positions.</summary>
+        public List<double> WaveShearSag { get; set; }
+        public List<double> WaveBendingMomentSag { get; set; }
+        public List<double> WaveBendingMomentHog { get; set; }
+        public List<double> EnvelopeShearSag { get; set; }
+        public List<double> EnvelopeBendingMomentSag { get; set; }
+        public List<double> EnvelopeBendingMomentHog { get; set; }
+
+        /// <summary>The adjustment at each position (a position with a positive one is left out of the plots).</summary>
+        public List<double> Adjustments { get; set; }
+
+        /// <summary>The frames whose loads balancing changed (dirty), and the value left at each.</summary>
+        public List<int> DirtyCases { get; set; } = new List<int>();
+        public List<double> DirtyCaseValues { get; set; } = new List<double>();
+
+        /// <summary>The largest still water shear force and bending moment (absolute) along the ship.</summary>
+        public double MaximumShearForce => VSF1 == null || VSF1.Count == 0 ? 0 : VSF1.Max(v => System.Math.Abs(v));
+        public double MaximumBendingMoment => VBM == null || VBM.Count == 0 ? 0 : VBM.Max(v => System.Math.Abs(v));
+
+        /// <summary>Which end of the mid hold is unrestricted ("AFT", "FWD", or "SLOP" for a slop tank end) and the frames of its ends.</summary>
+        public string AftOrFwdEndUnlimited { get; set; }
+        public int AftFrameNo { get => MidAftFrNo; set => MidAftFrNo = value; }
+        public int FwdFrameNo { get => MidFwdFrNo; set => MidFwdFrNo = value; }
+
+        /// <summary>The result class of the case ("SLP", "C3" ...), and the location of its total VBM target.</summary>
+        public string ResultType { get; set; }
+        public float TotalVBMTargetLocation { get; set; }
+
+        /// <summary>The moment about the neutral axis and the engine's temperature series at the reference frames.</summary>
+        public List<double> MfNA { get; set; }
+        public List<double> TempL { get; set; }
+        public List<double> TempR { get; set; }
+        public List<double> TempDiffLa { get; set; }
+        public List<double> TempDiffRa { get; set; }
+        public List<double> TempDiffPa { get; set; }
+        public List<double> TempDiffLb { get; set; }
+        public List<double> TempDiffRb { get; set; }
+        public List<int> TempRef { get; set; }
+        public List<double> TempEffLa { get; set; }
+        public List<double> TempEffRa { get; set; }
+        public List<double> TempEffPa { get; set; }
+        public List<double> TempEffLb { get; set; }
+}
 }

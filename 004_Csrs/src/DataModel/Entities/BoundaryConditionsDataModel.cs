@@ -61,5 +61,12 @@ namespace Csrs.DataModel.Entities
                 ForeConstraints?.ValidateData();
             }
         }
-    }
+    
+        /// <summary>The hull girder loads screen's forms: the load case of the conditions and the vertical conditions at the forward and aft bulkheads.</summary>
+        public int LoadCaseID { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public BoundaryConstraints VerticalToFwdBulkheadCondition => ForeConstraints;
+        [Newtonsoft.Json.JsonIgnore]
+        public BoundaryConstraints VerticalToAftBulkheadCondition => AftConstraints;
+}
 }

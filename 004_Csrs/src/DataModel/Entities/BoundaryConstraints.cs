@@ -492,5 +492,9 @@ namespace Csrs.DataModel.Entities
                 return frmNo >= minFrm && frmNo <= maxFrm;
             }
         }
-    }
+    
+        /// <summary>The transverse (Y) and vertical (Z) positions of the constraint, in mm, where set.</summary>
+        public double? BoundaryConditionData_Y_Mm { get; set; }
+        public double? BoundaryConditionData_Z_Mm { get; set; }
+}
 }

@@ -19,6 +19,12 @@ namespace Csrs.DataModel.Entities
         AF,
         VSF_Fwd,
         VSF_Aft,
+        // Members the hull girder loads screen uses: its still water and wave series, the
+        // balancing targets at midship, the shear targets either side and its name of AF.
+        Shear, BendingMoment, WaveShearSag, WaveBendingMomentSag, WaveBendingMomentHog,
+        EnvelopeShearSag, EnvelopeBendingMomentSag, EnvelopeBendingMomentHog,
+        BMTotalMidship, BMMaxMomentMidship, BMMaxSaggingMidship, BMShearPositionMidship, HSMaxVerticalPositionMidship,
+        VSFPlus, VSFMinus, AFT,
     }
 
     /// <summary>
@@ -32,6 +38,9 @@ namespace Csrs.DataModel.Entities
         Before,
         After,
         Target,
+        // Members the hull girder loads screen uses: the still water (before) and balanced series,
+        // balancing targets, and the actual and lower-bound curves.
+        StillWater, Balanced, Balance, Actual, Lower,
     }
 
     /// <summary>

@@ -168,5 +168,36 @@ namespace Csrs.DataModel.Entities
             get { return m_EDW; }
             set { m_EDW = value; }
         }
-    }
+    
+        // The forms the hull girder loads screen writes (written from its calls): the same point
+        // under the names of the load series it reads, and what a balancing or target point adds.
+        public int LoadCaseID { get; set; }
+        public int LoadCaseId { get => LoadCaseID; set => LoadCaseID = value; }
+        public double X_Position { get => XLValue; set => XLValue = value; }
+        public double Y_Position { get => YValue; set => YValue = value; }
+        public double TargetValue { get => YValue; set => YValue = value; }
+        public ComponentValueType ComponentValueTypeID { get => Type; set => Type = value; }
+        public ComponentValueType ValueType { get => Type; set => Type = value; }
+        public ComponentValueType VLoadType { get => Type; set => Type = value; }
+        public ComponentNames ComponentID { get => Name; set => Name = value; }
+        public ComponentNames Component { get => Name; set => Name = value; }
+        public ComponentNames CurveName { get => Name; set => Name = value; }
+        public UnitTypes UnitTypeID { get => Units; set => Units = value; }
+        public UnitTypes UnitType { get => Units; set => Units = value; }
+        public UnitTypes Unit { get => Units; set => Units = value; }
+        public bool IsSelected { get => Selected; set => Selected = value; }
+        public bool FirstPoint { get => IsFirstOrLast; set => IsFirstOrLast = value; }
+        /// <summary>The load case's name and description, its result file and its IH code.</summary>
+        public string LoadCaseName { get; set; }
+        public string Description { get; set; }
+        public string FileName { get; set; }
+        public string IHCode { get; set; }
+        /// <summary>The frame of the point, the frame of the area (bulkhead) a target stands for.</summary>
+        public int Frame { get; set; }
+        public int AreaIndex { get; set; }
+        public int BhdNo { get; set; }
+        /// <summary>A point of a balancing target; a point accepted for plotting.</summary>
+        public bool IsBalancing { get; set; }
+        public bool IsAccepted { get; set; } = true;
+}
 }

@@ -27,6 +27,9 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class FEDataModel : BaseItem
     {
+        /// <summary>The container name of the model's grid (bulk data) file.</summary>
+        public const string De_Grid_File_Name = "De_Grid_File_Name";
+
         #region Private Members
         /// <summary>
         /// This is resolved from the container under the key "Root" on every access, so each use
@@ -694,5 +697,5 @@ namespace Csrs.DataModel.Entities
         public float Min { get; set; }
 
         public EnumInputType Type { get; set; }
-    }
+}
 }

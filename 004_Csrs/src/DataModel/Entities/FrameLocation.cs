@@ -165,5 +165,13 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The role the frame is marked with (deck or base frame of the compartments).</summary>
         public FingerPrintPosition FingerPrint { get; set; }
-    }
+    
+        // The forms the hull girder loads screen reads: the frame and its position from the AP.
+        [Newtonsoft.Json.JsonIgnore]
+        public int FrameNo => FrameNumber.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public FrameLocation Location => this;
+        [Newtonsoft.Json.JsonIgnore]
+        public double FramePosition => DistanceFromAP.Value;
+}
 }

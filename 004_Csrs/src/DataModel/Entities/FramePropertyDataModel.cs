@@ -58,5 +58,8 @@ namespace Csrs.DataModel.Entities
 
         public double FFLANGEWIDTH { get; set; }
 
-    }
+    
+        /// <summary>The frame's properties are calculated (its 2D section calculations done).</summary>
+        public bool IsApplicable => Is2DDSectionCalculationsDone;
+}
 }

@@ -112,5 +112,30 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
-    }
+    
+        // The forms the hull girder loads screen's ruler reads: the range's first (reference) and
+        // last frame, the position of its last frame, where it lies (aftmost, foremost) and its
+        // extent along the ship.
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> ReferenceNo => StartFrame;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> FrameNo => EndFrame;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> ToFramePosition => new DataAttribute<double>(Region.Max);
+        [Newtonsoft.Json.JsonIgnore]
+        public (double Min, double Max) Region => (FrameTableModel.Instance?.FramePosition(StartFrame.Value) ?? 0, FrameTableModel.Instance?.FramePosition(EndFrame.Value) ?? 0);
+        [Newtonsoft.Json.JsonIgnore]
+        public FrameLocations Location
+        {
+            get
+            {
+                var ranges = FrameTableModel.Instance?.FSCollection;
+                if (ranges == null || ranges.Count == 0) return FrameLocations.Mid;
+                return ReferenceEquals(ranges[0], this) ? FrameLocations.A : ReferenceEquals(ranges[ranges.Count - 1], this) ? FrameLocations.F : FrameLocations.Mid;
+            }
+        }
+}
+
+    /// <summary>Where a frame spacing range lies: aftmost (A), foremost (F), the extra ranges beyond them (FM aft, F2 forward) or between.</summary>
+    public enum FrameLocations { A, F, FM, F2, Mid }
 }

@@ -6,6 +6,7 @@ using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Csrs.DataModel.Entities
@@ -333,5 +334,18 @@ namespace Csrs.DataModel.Entities
 
         #endregion
 
-    }
+    
+        // The forms the hull girder loads screen's ruler reads (written from its calls): the
+        // spacing ranges in turn, the frame locations and the position of a frame.
+        [JsonIgnore]
+        public int Count => FSCollection?.Count ?? 0;
+        public IEnumerator<FrameSpacing> GetEnumerator() => (FSCollection ?? new ObservableCollectionExtention<FrameSpacing>()).GetEnumerator();
+        public IEnumerable<FrameSpacing> Where(Func<FrameSpacing, bool> predicate) => Enumerable.Where(FSCollection ?? new ObservableCollectionExtention<FrameSpacing>(), predicate);
+        public bool Any(Func<FrameSpacing, bool> predicate) => Enumerable.Any(FSCollection ?? new ObservableCollectionExtention<FrameSpacing>(), predicate);
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameLocations => FLCollection ?? new ObservableCollectionExtention<FrameLocation>();
+
+        /// <summary>The distance of a frame from the AP, from the frame locations (0 for a frame not listed).</summary>
+        public double FramePosition(int frameNo) => FLCollection?.FirstOrDefault(l => l.FrameNumber.Value == frameNo)?.DistanceFromAP.Value ?? 0;
+}
 }

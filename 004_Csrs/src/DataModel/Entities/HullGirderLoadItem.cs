@@ -205,5 +205,26 @@ namespace Csrs.DataModel.Entities
             }
         }
 
-    }
+    
+        // The forms the hull girder loads screen writes (written from its calls).
+        /// <summary>The id of the loading condition the item is for.</summary>
+        public int Id { get; set; }
+        /// <summary>The loads are not limited to the mid hold (no strength check is posted for a change of IsStrength then).</summary>
+        public bool IsUnrestricted { get; set; }
+        /// <summary>The load cases shown (strength or fatigue, as IsStrength chose) under the screen's names; the summaries of bulkhead loads, when there are any.</summary>
+        public ObservableCollectionExtention<SelectableLoadCase> LoadCaseList => LoadCases;
+        public ObservableCollectionExtention<SelectableLoadCase> LoadSummaryDataList => LoadCases;
+        public ObservableCollectionExtention<SelectableLoadCase> BulkheadLoadSummaryDataList { get; set; }
+
+        public void SetLoadsData(ObservableCollectionExtention<LoadCase> loadcases, bool isStrength)
+        {
+            SetLoadCases(loadcases, isStrength);
+        }
+
+        /// <summary>The load cases being compared (their cells are the ones enabled).</summary>
+        public void EnabledDisabledCellData(List<int> loadCaseIds)
+        {
+            SelectedLoadCases = new List<int>(loadCaseIds);
+        }
+}
 }

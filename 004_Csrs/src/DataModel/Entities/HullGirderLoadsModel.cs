@@ -172,5 +172,43 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
-    }
+    
+        // The forms the hull girder loads screen writes (written from its calls): the strength,
+        // fatigue and simulated load cases it balances, the load cases chosen in the details
+        // window, whether all are selected, and the largest shear force and bending moment found.
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> LoadCaseProp { get; set; } = new ObservableCollection<SelectableLoadCase>();
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> LoadCaseFatigueProp { get; set; } = new ObservableCollection<SelectableLoadCase>();
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> LoadCaseSimulatedProp { get; set; } = new ObservableCollection<SelectableLoadCase>();
+        [Newtonsoft.Json.JsonIgnore]
+        public List<int> SelectedParentLoadCases { get; set; } = new List<int>();
+        public bool IsAllLoadCasesSelected { get; set; }
+        public double MaximumShearForce { get; set; }
+        public double MaximumBendingMoment { get; set; }
+
+        /// <summary>The selector of the load cases (this model: ApplySelection).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public HullGirderLoadsModel LoadCaseSelector => this;
+
+        /// <summary>When all load cases are selected, selects every strength, fatigue and simulated case.</summary>
+        public void ApplySelection()
+        {
+            if (!IsAllLoadCasesSelected)
+                return;
+            foreach (SelectableLoadCase loadCase in LoadCaseProp.Concat(LoadCaseFatigueProp).Concat(LoadCaseSimulatedProp))
+                loadCase.IsSelected = true;
+        }
+
+        /// <summary>The cases under the names the balancing targets and contract rules read them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> StaticLoadCases => LoadCaseProp;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> DynamicLoadCases => LoadCaseFatigueProp;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> VesselContractRule_Cache => LoadCaseProp;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<SelectableLoadCase> FatigueVesselContractRule_Cache => LoadCaseFatigueProp;
+}
 }

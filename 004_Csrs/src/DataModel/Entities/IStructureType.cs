@@ -47,6 +47,9 @@ namespace Csrs.DataModel.Entities
     {
         KNM,
         KN,
-        None
+        None,
+        // The hull girder loads screen's names of the units: force, force times length (moment),
+        // none.
+        F = KN, Force = KN, F_mult_M = KNM, Moment = KNM, Dimensionless = None
     }
 }

@@ -245,6 +245,12 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The ends of the ship along its length, as the hull girder loads ruler reads them: the AP (0) and the FP (LPP from it).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public double AftPerpendicular => 0;
+        [Newtonsoft.Json.JsonIgnore]
+        public double ForePerpendicular => LengthBetweenPerpendiculars.Value;
+
         /// <summary>
         ///     The Length of Perpendiculars, LPP
         /// </summary>

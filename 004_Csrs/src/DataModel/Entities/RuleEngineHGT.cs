@@ -59,5 +59,37 @@ namespace Csrs.DataModel.Entities
         public string vsfAdjustMethod { get; set; }
         public string vsfAdjustmentPosition { get; set; }
         public string tmAdjust { get; set; }
-    }
+    
+        // The forms the hull girder loads screen writes (written from its calls).
+        public int LoadCaseId { get => LC_ID; set => LC_ID = value; }
+        public int Idx { get => id; set => id = value; }
+        /// <summary>The target's name ("Method 1" ...), the mid hold end it is set at ("FWD", "AFT") and the position of its double bottom moment.</summary>
+        public string TargetName { get; set; }
+        public string Location { get; set; }
+        public double DBMPosition { get; set; }
+
+        /// <summary>The midship shear and moment targets of balancing (total, largest hogging and sagging), and the positions of shear and of the largest vertical shear, each frame's (key: its index) or one for all when port and starboard are the same.</summary>
+        public double? BMShear { get; set; }
+        public double? BMShearMaxPositive { get; set; }
+        public double? BMShearMaxNegative { get; set; }
+        public bool IsPandSTheSame { get; set; }
+        public double? BMShearPositionMid { get; set; }
+        public double? HSMaxVerticalPositionMid { get; set; }
+        public List<KeyValuePair<int, double>> BMShearPosition { get; set; } = new List<KeyValuePair<int, double>>();
+        public List<KeyValuePair<int, double>> HSMaxVerticalPosition { get; set; } = new List<KeyValuePair<int, double>>();
+
+        /// <summary>The ballast of balancing: the method, the unballasted weight and its centre above the neutral axis, a custom point, the load factor, the option flags (A, C, D, H), and the ballast levels and volumes by tank.</summary>
+        public string BallastCalculation { get; set; }
+        public double UnballastWeight { get; set; }
+        public double UnballastCgNA { get; set; }
+        public double CustomPointNA { get; set; }
+        public float HgtLdcfA { get; set; }
+        public string A { get; set; }
+        public string C { get; set; }
+        public string D { get; set; }
+        public string H { get; set; }
+        public bool ZeroGirderBallast { get; set; }
+        public List<KeyValuePair<int, double>> BalladstLevelList { get; set; }
+        public List<KeyValuePair<int, double>> BalladstVolumeList { get; set; }
+}
 }

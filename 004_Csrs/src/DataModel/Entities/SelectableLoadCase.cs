@@ -88,7 +88,23 @@ namespace Csrs.DataModel.Entities
             LoadPatternID = patternID;
             EDW = strEDW;
         }
-    }
+    
+        // The forms the hull girder loads screen writes (written from its calls).
+        public int LoadCaseId { get => ID; set => ID = value; }
+        public int LoadCaseNumber => ID;
+        public bool IsSelected { get => Selected; set => Selected = value; }
+        /// <summary>The case is on in the load case list (the plots draw it).</summary>
+        public bool IsLoadActive { get => Selected; set => Selected = value; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string FileName { get; set; }
+        public string IHCode { get; set; }
+        public ObservableCollection<DataPoint> DataPoints { get => SeriesData; set => SeriesData = value; }
+        public ObservableCollection<DataPoint> Datapoints => SeriesData;
+        /// <summary>The balancing targets of the case, and the largest differences balancing left.</summary>
+        public ObservableCollection<DataPoint> Targets { get; } = new ObservableCollection<DataPoint>();
+        public System.Collections.Generic.List<double> MaximumDifferences { get; } = new System.Collections.Generic.List<double>();
+}
 
   
 }

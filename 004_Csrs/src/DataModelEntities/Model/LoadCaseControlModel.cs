@@ -136,6 +136,28 @@ namespace Csrs.DataModelEntities.Model
             return root?.LDCSModel.LoadCaseControlDataModels?.FirstOrDefault(m => m.ModelId.Value == Csrs.Common.AppContext.Current.ModelID);
         }
 
+        /// <summary>The hull girder loads screen's name of GetLDCSUIModel().</summary>
+        public static LoadCaseControlModel Instance => GetLDCSUIModel();
+
+        // The forms the hull girder loads screen writes (written from its calls): the load case
+        // lists it plots (the cases, the hold cases for the load view), which analyses are chosen
+        // (direct: across bulkheads, simplified: within), and whether a graph can be shown.
+        public LoadCaseSelection LoadCollection { get; set; } = new LoadCaseSelection();
+        public LoadCaseSelection HoldForLoadViewCheckList { get; set; } = new LoadCaseSelection();
+        public bool IsDirectAnalysisSelected { get; set; }
+        public bool IsSimplifiedAnalysisSelected { get; set; }
+        public bool CanDisplayGraph { get; set; }
+        public ObservableCollectionExtention<LoadCase> SelectableLoadCases => LoadCases;
+        public ObservableCollectionExtention<LoadCase> DisplayLoadCases => LstLoadCases;
+
+        /// <summary>The hull girder loads screen's forms: the id of the loading condition (the model's), its strength and fatigue load cases, and whether its combinations are calculated (it has load cases).</summary>
+        public int Id => ModelId.Value;
+        public ObservableCollectionExtention<LoadCase> StrengthLoadsData => LoadCases;
+        public ObservableCollectionExtention<LoadCase> FatigueLoadsData => FatigueLoadCases;
+        public ObservableCollectionExtention<LoadCase> LoadCaseLimit => LoadCases;
+        public ObservableCollectionExtention<LoadCase> LoadCaseFatigue => FatigueLoadCases;
+        public bool IsLoadingCombinationCalculated() => LoadCases?.Count > 0;
+
         public LDCSAnalysisType GetAnalysisType()
         {
             return AnalysisType.Value;
@@ -746,5 +768,15 @@ namespace Csrs.DataModelEntities.Model
 
 
 
+    }
+
+    /// <summary>
+    /// A list of load cases a screen plots (written from the hull girder loads screen's calls):
+    /// the cases shown, and whether their components are chosen for the plot.
+    /// </summary>
+    public class LoadCaseSelection
+    {
+        public System.Collections.ObjectModel.ObservableCollection<SelectableLoadCase> DisplayLoadCases { get; set; } = new System.Collections.ObjectModel.ObservableCollection<SelectableLoadCase>();
+        public bool CheckComponentSelected { get; set; }
     }
 }

@@ -87,6 +87,11 @@ namespace Csrs.DataModelEntities.Model
         [Newtonsoft.Json.JsonIgnore]
         public int LdId => LoadCaseID.Value;
 
+        /// <summary>The hull girder loads screen's forms: the case's id, and the location of its total vertical bending moment target.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int LoadCaseId => LoadCaseID.Value;
+        public double TotalVBMTargetLocation { get; set; }
+
         /// <summary>The id of the load case (LoadCaseID), as the strength fine-mesh screening reads it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int ID => LoadCaseID.Value;
