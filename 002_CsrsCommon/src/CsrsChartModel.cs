@@ -39,6 +39,9 @@ namespace Csrs.Common
             }
         }
 
+        /// <summary>The value of the point, as the report charts' filters read it (0 when it has none).</summary>
+        public double X => YValue ?? 0;
+
         public double? YValue
         {
             get { return this.m_yValue; }

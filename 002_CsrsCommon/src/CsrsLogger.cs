@@ -74,5 +74,16 @@ namespace Csrs.Common
             log4net.Repository.Hierarchy.Logger rootLogger = hierarchy.Root;
             rootLogger.Level = hierarchy.LevelMap[strLogLevel];
         }
-    }
+    
+        /// <summary>The report charts' forms: an error with its exception, and an error message.</summary>
+        public static void Error(string message, Exception exception, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message + ": " + exception?.Message, category, priority);
+        }
+
+        public void Error(string message, Category category, Priority priority)
+        {
+            Log(message, category, priority);
+        }
+}
 }

@@ -255,5 +255,36 @@ namespace Csrs.Tests
             CSRS.DAC.ResultDb.LocalLoads.Clear();
             screen.Dispose();
         }
+
+        [Fact]
+        public void PermissibleMomentChartIsSavedAsAJpegBesideTheProject()
+        {
+            var root = new Root();
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "charts" + System.Guid.NewGuid().ToString("N"));
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.ProjectModel.ProjectName.Value = "Ship";
+            root.GlobalReportOptionsModel.ReportOptions.Add(new ReportOptionsModel(8));
+            IUnityContainer container = RegisterReportModule(root);
+            CommonAppContext.Current.ModelID = 8;
+            int counter = ChartViewModel.ImageCounter;
+            ChartViewModel.ImageCounter = 1;
+            try
+            {
+                // The first chart of the report is the permissible bending moment one.
+                var vm = container.Resolve<ChartViewModel>();
+                int[] pixels = Enumerable.Repeat(0x3366CC, 4 * 3).ToArray();
+                vm.UpdateImageforReport(System.Windows.Media.Imaging.BitmapSource.Create(4, 3, 96, 96, System.Windows.Media.PixelFormats.Bgr32, null, pixels, 16));
+
+                string file = folder + @"\Reports\Charts" + '\\' + "PermissibleSWBM.jpeg";
+                byte[] jpeg = System.IO.File.ReadAllBytes(file);
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpeg.Take(2).ToArray());
+            }
+            finally
+            {
+                ChartViewModel.ImageCounter = counter;
+                foreach (string dir in System.IO.Directory.GetDirectories(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(folder) + "*"))
+                    System.IO.Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -664,6 +664,10 @@ namespace Csrs.Common.EventAggregator
         /// </summary>
         public int PercentComplete { get; set; }
         public bool Error { get; set; }
+
+        /// <summary>The report charts' names: the progress (PercentComplete) and whether capture goes on.</summary>
+        public int Progress { get => PercentComplete; set => PercentComplete = value; }
+        public bool inProgress { get; set; }
     }
 
     #endregion

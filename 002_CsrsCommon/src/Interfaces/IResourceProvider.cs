@@ -55,6 +55,11 @@ namespace Csrs.Common.Interfaces
         public static void LoadEnumerationsResources(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
 
         public static object GetEnumerationResources(this IResourceProvider provider, string key) => provider.Resolve(key);
+
+        // The forms the report charts call.
+        public static void SetResource(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
+
+        public static object GetResourceValue(this IResourceProvider provider, string key) => provider.Resolve(key) ?? key;
     }
 
     /// <summary>

@@ -36,8 +36,40 @@ namespace Csrs.LoadsModule.ViewModels
         private HullGirderLoadsModel TargetsDataCollection => Loads;
         private new HullGirderLoadsModel Model => Loads;
 
-        /// <summary>The load case control of the activated model (its strength and fatigue load cases).</summary>
-        public LoadCaseControlModel LoadCases => LoadCaseControlModel.Instance;
+        /// <summary>
+        /// The screen's strength and fatigue load cases (the report charts select them), with the
+        /// activated model's load cases of the limit (strength) and fatigue analyses.
+        /// </summary>
+        public LoadCaseList LoadCases => new LoadCaseList(Loads.LoadCaseProp.Concat(Loads.LoadCaseFatigueProp), LoadCaseControlModel.Instance);
+
+        public sealed class LoadCaseList : List<SelectableLoadCase>
+        {
+            public LoadCaseList(IEnumerable<SelectableLoadCase> cases, LoadCaseControlModel control) : base(cases)
+            {
+                LoadCaseLimit = control?.LoadCaseLimit ?? new ObservableCollectionExtention<LoadCase>();
+                LoadCaseFatigue = control?.LoadCaseFatigue ?? new ObservableCollectionExtention<LoadCase>();
+            }
+
+            public ObservableCollectionExtention<LoadCase> LoadCaseLimit { get; }
+            public ObservableCollectionExtention<LoadCase> LoadCaseFatigue { get; }
+        }
+
+        // The plot options the report charts set (verification curves, allowable maxima and ratios,
+        // maxima with their load case, min/max markers, the combinations shown, and which engine
+        // curves can be chosen), the report's hull girder loads options, and the balanced results.
+        public bool IsVerificationChecked { get; set; }
+        public bool DisplayVerification { get; set; }
+        public bool AllowableMaxBM { get; set; }
+        public bool AllowableMaxSF { get; set; }
+        public bool AllowableMaxTorque { get; set; }
+        public bool ShowHGLRatio { get; set; }
+        public bool DisplayMaxValuesWithLcID { get; set; }
+        public bool IsMinMaxChecked { get; set; }
+        public ECombinationType CombinationType { get; set; }
+        public bool EnableEngineBMCheckBoxProp { get; set; }
+        public bool EnableTorqCheckBox { get; set; }
+        public ReportHGLModel ReportOptions => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.GlobalReportOptionsModel?.ReportOptions?.FirstOrDefault(o => o.ModelID == Csrs.Common.AppContext.Current.ModelID)?.HGLOptions ?? new ReportHGLModel();
+        public IEnumerable<BalancingDTO> BalDTOList => BalancingDTOsAfterAdj;
         private LoadCaseControlModel Factory { get; set; }
 
         /// <summary>The ship's model and particulars card.</summary>
@@ -186,7 +218,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// <summary>Each load case of the combination has its targets.</summary>
         private bool CheckEachLoadingCombinationValid(HullGirderLoadsViewModel viewModel, ref string message)
         {
-            var missing = (LoadCases?.LoadCases ?? new ObservableCollectionExtention<LoadCase>()).Select(l => l.LoadCaseID.Value).Where(id => !viewModel.m_ReHGTs.Any(t => t.LoadCaseId == id)).ToList();
+            var missing = LoadCases.LoadCaseLimit.Select(l => l.LoadCaseID.Value).Where(id => !viewModel.m_ReHGTs.Any(t => t.LoadCaseId == id)).ToList();
             message = string.Join(", ", missing);
             return missing.Count == 0;
         }

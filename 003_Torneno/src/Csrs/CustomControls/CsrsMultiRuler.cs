@@ -44,6 +44,15 @@ namespace Csrs.CustomControls
     public double PlotMinStation { get => (double)GetValue(AftPerpendicularProperty); set => SetAftPerpendicular(this, value); }
     public double PlotMaxStation { get => (double)GetValue(ForePerpendicularProperty); set => SetForePerpendicular(this, value); }
 
+    // The forms the report charts set: the label spacing (MajorTickInterval), the first and last
+    // frame, the frame ranges, and the ship's length and rule length.
+    public double Scale1Interval { get => (double)GetValue(MajorTickIntervalProperty); set => SetMajorTickInterval(this, value); }
+    public int LengthInterval1 { get => xMin; set => xMin = value; }
+    public int LengthInterval2 { get => xMax; set => xMax = value; }
+    public List<Frames> Frames1 { get => listFramesToBePainted; set => listFramesToBePainted = value; }
+    public double Scale2Interval { get; set; }
+    public double LengthInterval3 { get; set; }
+
     protected override void OnRender(DrawingContext dc)
     {
       List<Frames> frames = GetFrames(this);

@@ -16,5 +16,11 @@ namespace Csrs.CustomControls
         {
             
         }
-    }
+    
+        /// <summary>Brings the chart's layout up to date with its series (the report charts call it before each capture).</summary>
+        public void Flush()
+        {
+            UpdateLayout();
+        }
+}
 }

@@ -283,5 +283,31 @@ namespace Csrs.DataModel.Entities
             }
             return true;
         }
-    }
+    
+        // The report charts' forms: the input type in use, the total moments by input type.
+        [JsonIgnore]
+        public BMInputType BMInputType => InputType;
+        [JsonIgnore]
+        public ObservableDictionary<BMInputType, ObservableCollectionExtention<TotalBMOutput>> Outputs => TotalBM;
+
+        /// <summary>
+        /// The permissible moments as chart points labelled legend: one at each row's frame, with the
+        /// value selected (else the fallback one); points on the wrong side (wrongSide) are left out.
+        /// </summary>
+        public List<CsrsChartModel> WhereSingle(string legend, Func<PermissibleBM, NDataAttribute<double>> value, Func<PermissibleBM, NDataAttribute<double>> fallback,
+            Func<CsrsChartModel, bool> wrongSide, EnumDesignLoadScenario scenario)
+        {
+            var points = new List<CsrsChartModel>();
+            foreach (PermissibleBM row in PSWBM != null && PSWBM.ContainsKey(InputType) ? PSWBM[InputType] : new ObservableCollectionExtention<PermissibleBM>())
+            {
+                NDataAttribute<double> selected = value(row) != null && value(row).HasValue ? value(row) : fallback(row);
+                if (selected == null || !selected.HasValue || !row.FrameNo.HasValue)
+                    continue;
+                var point = new CsrsChartModel(FrameTableModel.Instance?.FramePosition(row.FrameNo.Value) ?? 0, selected.Value, legend) { ScenarioName = scenario.ToString() };
+                if (!wrongSide(point))
+                    points.Add(point);
+            }
+            return points;
+        }
+}
 }

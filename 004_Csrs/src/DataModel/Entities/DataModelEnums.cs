@@ -43,6 +43,14 @@ namespace Csrs.DataModel.Entities
         StillWater, Balanced, Balance, Actual, Lower,
     }
 
+
+    /// <summary>Which load case combinations the hull girder loads plots show.</summary>
+    public enum ECombinationType
+    {
+        All,
+        Strength,
+        Fatigue
+    }
     /// <summary>
     /// Operations that can be executed on the group tree
     /// </summary>

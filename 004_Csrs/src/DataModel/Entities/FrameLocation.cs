@@ -166,6 +166,11 @@ namespace Csrs.DataModel.Entities
         /// <summary>The role the frame is marked with (deck or base frame of the compartments).</summary>
         public FingerPrintPosition FingerPrint { get; set; }
     
+        /// <summary>The report charts' names: the frame's distance from the AP and its spacing range.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public double FrameLocationValue => DistanceFromAP.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public int FrameSpace2SF => FrameSpacingID.Value;
         // The forms the hull girder loads screen reads: the frame and its position from the AP.
         [Newtonsoft.Json.JsonIgnore]
         public int FrameNo => FrameNumber.Value;

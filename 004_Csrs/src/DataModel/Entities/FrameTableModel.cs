@@ -347,5 +347,11 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The distance of a frame from the AP, from the frame locations (0 for a frame not listed).</summary>
         public double FramePosition(int frameNo) => FLCollection?.FirstOrDefault(l => l.FrameNumber.Value == frameNo)?.DistanceFromAP.Value ?? 0;
+
+        /// <summary>The spacing ranges and the frame locations, as the report charts read them.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameSpacing> FrameSpacingList => FSCollection;
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameLocationList => FLCollection;
 }
 }

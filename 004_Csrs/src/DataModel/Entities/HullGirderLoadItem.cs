@@ -226,5 +226,9 @@ namespace Csrs.DataModel.Entities
         {
             SelectedLoadCases = new List<int>(loadCaseIds);
         }
+
+        /// <summary>The report charts' names: the kind of loads (0 strength, 1 fatigue) and whether the item is reported.</summary>
+        public int LoadType => IsStrength ? 0 : 1;
+        public bool IsSelected { get; set; } = true;
 }
 }

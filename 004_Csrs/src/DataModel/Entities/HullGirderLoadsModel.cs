@@ -210,5 +210,9 @@ namespace Csrs.DataModel.Entities
         public ObservableCollection<SelectableLoadCase> VesselContractRule_Cache => LoadCaseProp;
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<SelectableLoadCase> FatigueVesselContractRule_Cache => LoadCaseFatigueProp;
+
+        /// <summary>The items, as the report charts read them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<HullGirderLoadItem> HullGirderLoadItems => HullGirderLoads;
 }
 }

@@ -184,5 +184,15 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         #endregion Protected Methods
-    }
+    
+        /// <summary>The report charts' names of the permissible moments: hogging and sagging at sea, and in harbour.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Mswh => MswHog;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Msws => MswSag;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Mswh_HT => MswPHog;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Msws_HT => MswPSag;
+}
 }

@@ -204,5 +204,11 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion ValidableBase Overrides
-    }
+    
+        /// <summary>The report charts' names of the permissible shear forces in harbour.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> QswPos_HT => QswPPos;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> QswNeg_HT => QswPNeg;
+}
 }

@@ -245,6 +245,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The ship's length as the report charts' ruler reads it (LPP).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> Length => LengthBetweenPerpendiculars;
+
         /// <summary>The ends of the ship along its length, as the hull girder loads ruler reads them: the AP (0) and the FP (LPP from it).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public double AftPerpendicular => 0;

@@ -461,5 +461,9 @@ namespace Csrs.DataModel.Entities
         }       
 
         #endregion Methods
-    }
+    
+        /// <summary>The project's path (its folder and name), as the report charts place their images beside it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string ModelPath => System.IO.Path.Combine(ProjectFolder.Value ?? string.Empty, ProjectName.Value ?? string.Empty);
+}
 }

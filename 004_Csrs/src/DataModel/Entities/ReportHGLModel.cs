@@ -24,5 +24,9 @@ namespace Csrs.DataModel.Entities
         public List<BalancingDTO> AllowableMaxBMList { get; set; }
 
         public List<BalancingDTO> AllowableMaxSFList { get; set; }
-    }
+    
+        /// <summary>The hull girder loads are in the report.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IncludeHGLoad => IsSelectedForReport;
+}
 }

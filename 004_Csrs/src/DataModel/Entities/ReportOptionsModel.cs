@@ -83,5 +83,11 @@ namespace Csrs.DataModel.Entities
         public ReportFtScreeningModel FtScrnModel { get; set; }
 
         public ReportFatigueAssessmentOptions FatigueAssessEvaluationModel { get; set; }
-    }
+    
+        /// <summary>The report charts' names: the model's id and the hull girder loads options.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ID => ModelID;
+        [Newtonsoft.Json.JsonIgnore]
+        public ReportHGLModel HGLReportOptions => HGLOptions;
+}
 }

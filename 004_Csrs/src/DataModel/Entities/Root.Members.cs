@@ -18,6 +18,10 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public bool IncludeForcesChecked { get; set; }
 
+        /// <summary>The report options of the project, as the report charts read them.</summary>
+        [JsonIgnore]
+        public ReportOptionsGlobal ReportData => GlobalReportOptionsModel;
+
         /// <summary>
         /// The basic data of the project (frame tables, bulkheads, compartments): the root holds
         /// those models itself.

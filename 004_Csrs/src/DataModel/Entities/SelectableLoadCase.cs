@@ -93,6 +93,7 @@ namespace Csrs.DataModel.Entities
         public int LoadCaseId { get => ID; set => ID = value; }
         public int LoadCaseNumber => ID;
         public bool IsSelected { get => Selected; set => Selected = value; }
+        public int LoadCaseIdentifier => ID;
         /// <summary>The case is on in the load case list (the plots draw it).</summary>
         public bool IsLoadActive { get => Selected; set => Selected = value; }
         public string Name { get; set; }

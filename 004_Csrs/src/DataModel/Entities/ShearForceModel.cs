@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using Csrs.Common.Validation;
 using Csrs.Interfaces;
@@ -149,5 +150,29 @@ namespace Csrs.DataModel.Entities
             return true;
         }
         #endregion Private Methods
-    }
+    
+        /// <summary>The total shear forces, as the report charts read them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<TotalSFOutput> ShearForceOutputList => TotalSF;
+
+        /// <summary>
+        /// The permissible shear forces as chart points labelled legend: one at each row's frame, with the
+        /// value selected (else the fallback one); points on the wrong side (wrongSide) are left out.
+        /// </summary>
+        public List<CsrsChartModel> WhereSingle(string legend, Func<PermissibleSF, NDataAttribute<double>> value, Func<PermissibleSF, NDataAttribute<double>> fallback,
+            Func<CsrsChartModel, bool> wrongSide, EnumDesignLoadScenario scenario)
+        {
+            var points = new List<CsrsChartModel>();
+            foreach (PermissibleSF row in PSWSF ?? new ObservableCollectionExtention<PermissibleSF>())
+            {
+                NDataAttribute<double> selected = value(row) != null && value(row).HasValue ? value(row) : fallback(row);
+                if (selected == null || !selected.HasValue || !row.FrameNo.HasValue)
+                    continue;
+                var point = new CsrsChartModel(FrameTableModel.Instance?.FramePosition(row.FrameNo.Value) ?? 0, selected.Value, legend) { ScenarioName = scenario.ToString() };
+                if (!wrongSide(point))
+                    points.Add(point);
+            }
+            return points;
+        }
+}
 }

@@ -74,5 +74,19 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> MswSagMin { get => m_mswSagMin; set => m_mswSagMin = value; }
         public NDataAttribute<double> MswHogCalculated { get => m_mswHogCalculated; set => m_mswHogCalculated = value; }
         public NDataAttribute<double> MswSagCalculated { get => m_mswSagCalculated; set => m_mswSagCalculated = value; }
-    }
+    
+        // The report charts' names of the hogging and sagging moments (still water, wave, total), empty where not calculated.
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> Mswh => new DataAttribute<double?>(MswHog.HasValue ? MswHog.Value : (double?)null);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> Mwvh => new DataAttribute<double?>(MwvHog.HasValue ? MwvHog.Value : (double?)null);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> MTotalH => new DataAttribute<double?>(MTotalHog.HasValue ? MTotalHog.Value : (double?)null);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> Msws => new DataAttribute<double?>(MswSag.HasValue ? MswSag.Value : (double?)null);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> Mwvs => new DataAttribute<double?>(MwvSag.HasValue ? MwvSag.Value : (double?)null);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> MTotalS => new DataAttribute<double?>(MTotalSag.HasValue ? MTotalSag.Value : (double?)null);
+}
 }

@@ -120,5 +120,13 @@ namespace Csrs.DataModel.Entities
             // on the concrete calculator passed in.
             calculator.DoRuleSetOperation(this);
         }
-    }
+    
+        /// <summary>The report charts' names: the moment factor, the items by scenario and the position.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> BMFactor => new DataAttribute<double?>(Fm.Value);
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableDictionary<EnumDesignLoadScenario, TotalBMItem> TotalBMItems => BMItem;
+        [Newtonsoft.Json.JsonIgnore]
+        public double XL => X.Value;
+}
 }

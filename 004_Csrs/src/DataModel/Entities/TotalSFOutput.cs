@@ -1,6 +1,7 @@
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -40,5 +41,13 @@ namespace Csrs.DataModel.Entities
         {
             calculator.RunRule(this);
         }
-    }
+    
+        /// <summary>The report charts' names: the shear factor (the first scenario's Fp), the items by scenario and the position.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> SFFactor => new DataAttribute<double?>(SFItem?.Values.FirstOrDefault()?.Fp.Value);
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> TotalSFItems => SFItem;
+        [Newtonsoft.Json.JsonIgnore]
+        public double XL => X.Value;
+}
 }

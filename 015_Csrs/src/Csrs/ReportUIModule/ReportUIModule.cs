@@ -125,10 +125,7 @@ namespace Csrs.ReportUIModule
             container.RegisterType<IViewModel, ReportHullGirderLoadsViewModel>("ReportHullGirderLoadsViewModel");
 
             //Hull Girder Loads for Reports
-            // 010's HullGirderLoadsViewModel is out of the build (see 010's csproj); this waits behind HULL_GIRDER_LOADS.
-#if HULL_GIRDER_LOADS
             container.RegisterType<IViewModel, HullGirderLoadsViewModel>("HullGirderLoadsViewModelForReports");
-#endif
 
             //Strength Assessment
             container.RegisterType<object, ReportStrengthAssessView>("ReportStrengthAssessView");
@@ -203,14 +200,14 @@ namespace Csrs.ReportUIModule
             container.RegisterType<ReportProgressModel>("ReportProgressModel", new ContainerControlledLifetimeManager());
 
             //Graphics
-            // The graphics and chart screens are out of the build (see the csproj); they wait behind REPORT_CHARTS.
+            // The graphics screen is out of the build (see the csproj); it waits behind REPORT_CHARTS.
 #if REPORT_CHARTS
             container.RegisterType<object, Graphics>("Graphics");
-            // The three chart views and the Graphics view are keyed by name, and several of those
-            // keys differ from the type names (for example ChartSF is registered as
-            // "ChartSFView").
             container.RegisterType<GraphicsViewModel>("GraphicsViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, GraphicsViewModel>("GraphicsViewModel");
+#endif
+            // The three chart views are keyed by name, and several of those keys differ from the
+            // type names (for example ChartSF is registered as "ChartSFView").
             container.RegisterType<object, ChartSF>("ChartSFView");
             container.RegisterType<object, Chart>("ChartView");
             container.RegisterType<object, ChartHGL>("ChartHGLView");
@@ -222,7 +219,6 @@ namespace Csrs.ReportUIModule
             // Resolves through the transient registration above because the name is the same, so
             // this mapping also yields a new ChartViewModel each time.
             container.RegisterType<IViewModel, ChartViewModel>("ChartViewModel");
-#endif
 
             #endregion
         }

@@ -171,7 +171,7 @@ namespace Csrs.ReportUIModule.View
                 {
                     HGLRuler.HorizontalAlignment = m_lstStrAxis.Count == 1 ? HorizontalAlignment.Left : HorizontalAlignment.Left;
                     width = zAxis.LabelSettings.Extent;
-                    Point Pt = zAxis.LabelSettings.Location;
+                    var Pt = zAxis.LabelSettings.Location;
                     _Margin.Left = width;
 
                 }
@@ -179,7 +179,7 @@ namespace Csrs.ReportUIModule.View
                 {
                     HGLRuler.HorizontalAlignment = m_lstStrAxis.Count == 1 ? HorizontalAlignment.Right : HorizontalAlignment.Left;
                     width = yAxis.LabelSettings.Extent;
-                    Point Pt = yAxis.LabelSettings.Location;
+                    var Pt = yAxis.LabelSettings.Location;
                     _Margin.Right = width;
                 }
 

@@ -28,7 +28,7 @@ namespace Csrs.ReportUIModule.ViewModel
     /// static m_count decides which chart it builds: 1 is permissible bending moment, 2 is
     /// permissible shear force, 3 is the hull girder load chart.
     /// </summary>
-    internal class ChartViewModel : BaseViewModel
+    internal partial class ChartViewModel : BaseViewModel
     {
         #region Declarations
         IEventAggregator m_eventAggregator;
@@ -371,7 +371,7 @@ namespace Csrs.ReportUIModule.ViewModel
             // The harbour-testing hogging curve goes into the series named for wave moment. The
             // view binding decides how it is labelled.
             resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"),
-            (p) => p.Mswh_HT, (p) => p.Mswh, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.HarbourTesting
+            (p) => p.Mswh_HT, (p) => p.Mswh, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             MwvHTBMPoints.Clear();
             MwvHTBMPoints.AddRange(resultData);
@@ -381,7 +381,7 @@ namespace Csrs.ReportUIModule.ViewModel
             MswSTBMPoints.Clear();
             MswSTBMPoints.AddRange(resultData);
             resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"),
-            (p) => p.Msws_HT, (p) => p.Msws, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.HarbourTesting
+            (p) => p.Msws_HT, (p) => p.Msws, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             MwvSTBMPoints.Clear();
             MwvSTBMPoints.AddRange(resultData);
@@ -414,12 +414,12 @@ namespace Csrs.ReportUIModule.ViewModel
             QswNTSF.Clear();
             QswNTSF.AddRange(resultData);
             resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"),
-            (p) => p.QswPos_HT, (p) => p.QswPos, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.HarbourTesting
+            (p) => p.QswPos_HT, (p) => p.QswPos, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             QwvPTSF.Clear();
             QwvPTSF.AddRange(resultData);
             resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"),
-            (p) => p.QswNeg_HT, (p) => p.QswNeg, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.HarbourTesting
+            (p) => p.QswNeg_HT, (p) => p.QswNeg, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             QwvNTSF.Clear();
             QwvNTSF.AddRange(resultData);
@@ -452,7 +452,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
                     QwvPTSF.Add(QwvpPoints);
                 }
-                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QTotalPos.Value.HasValue)
+                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QTotalPos.HasValue)
                 {
                     CsrsChartModel QTotalpPoints = new CsrsChartModel(Convert.ToDouble(p.XL),
                         p.TotalSFItems.GetValueBasedOn(_loadScenario).QTotalPos.Value,
@@ -476,7 +476,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
                     QwvNTSF.Add(QwvnPoints);
                 }
-                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QTotalNeg.Value.HasValue)
+                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QTotalNeg.HasValue)
                 {
                     CsrsChartModel QTotalnPoints = new CsrsChartModel(Convert.ToDouble(p.XL),
                         p.TotalSFItems.GetValueBasedOn(_loadScenario).QTotalNeg.Value,
@@ -514,7 +514,7 @@ namespace Csrs.ReportUIModule.ViewModel
             int sfDefinitionEndIndex = countCollection - 1;
             // When the last spacing row has no end frame, its start frame closes the ruler
             // instead.
-            if (!(activeFrameTableModel.FrameSpacingList[sfDefinitionEndIndex].EndFrame.Value.HasValue))
+            if (!(activeFrameTableModel.FrameSpacingList[sfDefinitionEndIndex].EndFrame.HasValue))
             {
                 customControl.LengthInterval2 = Convert.ToInt32(activeFrameTableModel.FrameSpacingList[sfDefinitionEndIndex].StartFrame);
             }
