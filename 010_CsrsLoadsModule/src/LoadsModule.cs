@@ -78,16 +78,18 @@ namespace Csrs.LoadsModule
             Container.RegisterType<object, LocalLoadsView>("LocalLoadsView", new ContainerControlledLifetimeManager());
             // The hull girder target and load screens have no lifetime manager, so both view and
             // view model are rebuilt on every resolve and keep no state.
-            // The hull girder targets, hull girder loads and draught screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
-#if LOADS_SCREENS_OUT
             Container.RegisterType<object, HullGirderTargetsView>("HullGirderTargetsView");
             Container.RegisterType<IViewModel, HullGirderTargetsViewModel>("HullGirderTargetsViewModel");
-#endif
             Container.RegisterType<object, HullGirderLoadsView>("HullGirderLoadsView");
             Container.RegisterType<IViewModel, HullGirderLoadsViewModel>("HullGirderLoadsViewModel");
             // The ship's card the hull girder loads screen reads under its three names.
             foreach (string card in new[] { "Cardmod", "Stage1ShipParticulars", "BulkHeadPistionRelativeToAftPerpendicular" })
                 Container.RegisterType<Csrs.DataModel.Entities.ICardmod, Csrs.DataModel.Entities.Cardmod>(card);
+            // The project's frame properties and boundary conditions, as the hull girder loads screen takes them from the container.
+            Container.RegisterFactory<System.Collections.ObjectModel.ObservableCollection<Csrs.DataModel.Entities.FramePropertyDataModel>>(c =>
+                c.Resolve<Csrs.DataModel.Entities.Root>("Root").FramePropertyModel.FramePropertyDataModels);
+            Container.RegisterFactory<System.Collections.ObjectModel.ObservableCollection<Csrs.DataModel.Entities.BoundaryConditionsDataModel>>(c =>
+                c.Resolve<Csrs.DataModel.Entities.Root>("Root").BoundaryConditionsModel.BoundaryConditionsDataModel);
             // The grid file of the activated model (the result summary is written beside it).
             Container.RegisterFactory<string>(Csrs.DataModel.Entities.FEDataModel.De_Grid_File_Name, c =>
                 c.Resolve<Csrs.DataModel.Entities.Root>("Root").FEModel.FEDataModels.FirstOrDefault(m => m.IsActivated.Value)?.ModelFileName.Value);

@@ -26,5 +26,8 @@ namespace Csrs.Stage2.Common
         public string Reply { get; set; }
 
         #endregion
-    }
+    
+        /// <summary>The message (the form the hull girder targets screen reads).</summary>
+        public string GetValue() => Message;
+}
 }

@@ -257,6 +257,51 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void HullGirderTargets_TheProjectsTargetsAreListedAndAnEditedOneIsKeptInTheEnginesTargetDatabase()
+        {
+            // (The calculation itself hands its messages to the UI dispatcher, which Mono lacks.)
+            Root root = ProjectWithLoadCases(new[] { 9201, 9202 }, new int[0]);
+            Csrs.Common.AppContext.Current.ModelID = 1;
+            root.LDCSModel.LoadCaseControlDataModels.Single().AnalysisType.Value = LDCSAnalysisType.LocalLoads;
+            var active = new ActiveHullGirderTargets { ActiveTargets = new ObservableCollectionExtention<HullGirderTarget>() };
+            active.ModelId.Value = 1;
+            var db = new TORNENO.RuleEngineWrapper.DAC.DataAccess();
+            db.openTgtDB();
+            foreach (int id in new[] { 9201, 9202 })
+            {
+                active.ActiveTargets.Add(new HullGirderTarget { ID = id, ModelId = 1, VSFTargetAft = 5000 });
+                db.updateTgt(new RuleEngineHGT { LC_ID = id, vsfTargetAft = 5000 });
+            }
+            root.HullGirderTargetsModel.ProjectHullGirderTargets.Add(active);
+            IUnityContainer application = CommonSetup.Container();
+            var appDialogs = application.IsRegistered<IDialogService>() ? application.Resolve<IDialogService>() : null;
+            application.RegisterInstance<IDialogService>(new AnsweringDialogs());
+            try
+            {
+                AnsweringDialogs dialogs;
+                var vm = Resolve<HullGirderTargetsViewModel>("HullGirderTargetsViewModel", out dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("HullGirderTargetsView", UriKind.Relative)));
+                Assert.Equal(new[] { 9201, 9202 }, vm.TargetsList.Select(t => t.ID));
+
+                vm.TargetsList[1].VSFTargetAft = 7000;
+                vm.SaveToDB(9202);
+                var saved = new RuleEngineHGT { LC_ID = 9202 };
+                db.openTgtDB();
+                Assert.Equal(0, db.getTgtDef(saved));
+                Assert.Equal(7000, saved.vsfTargetAft);
+            }
+            finally
+            {
+                db.closeTgtDB();
+                if (appDialogs != null)
+                    application.RegisterInstance(appDialogs);
+                else
+                    application.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
+                CSRS.DAC.ResultDb.Series.Remove("tgt");
+            }
+        }
+
+        [Fact]
         public void Draught_TheScreenEditsTheProjectsDraughtsAndRefusesANegativeOne()
         {
             Root root = ProjectWithLoadCases(new int[0], new int[0]);

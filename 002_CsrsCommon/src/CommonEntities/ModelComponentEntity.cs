@@ -18,7 +18,9 @@ namespace Csrs.Common.CommonEntities
         LCFMFAM,
         // The kinds of ship model the hull girder loads screen checks the bulkheads of, and the
         // hull form model it shows no targets for.
-        Bulkcarrier, DoublehullLNG, CrudeOil, Doublehull, HullForm
+        Bulkcarrier, DoublehullLNG, CrudeOil, Doublehull, HullForm,
+        // The hull girder targets screen's kinds of FE model (midship section, cargo hold).
+        Midship_Section, Cargo_Hold
     }
 
     /// <summary>

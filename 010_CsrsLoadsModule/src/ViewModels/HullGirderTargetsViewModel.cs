@@ -40,8 +40,9 @@ namespace Csrs.LoadsModule.ViewModels
 {
     using Csrs.Common.Base;
     using System.IO;
+    using ModelType = Csrs.Common.CommonEntities.ModelType;
 
-    public class HullGirderTargetsViewModel : BaseViewModel
+    public partial class HullGirderTargetsViewModel : BaseViewModel
     {
         private ILoggerFacade m_logger;
         private ISocketServices m_SocketService;
@@ -474,7 +475,7 @@ namespace Csrs.LoadsModule.ViewModels
             if (ActiveHullGirderTargets == null)
             {
                 ActiveHullGirderTargets = new ActiveHullGirderTargets();
-                ActiveHullGirderTargets.ModelId = ActiveModelInfo.GetInstance().Id;
+                ActiveHullGirderTargets.ModelId.Value = ActiveModelInfo.GetInstance().Id;
             }
             m_dialogService = CsrsFrameworkHelper.Container.Resolve<IDialogService>();
 
@@ -773,7 +774,7 @@ namespace Csrs.LoadsModule.ViewModels
                 if (IsDataDirty)
                 {
                     result = m_dialogService.Show("Recalculate Defaults",
-                        "This will override all the hull girder target data. Do you wish to continue?", MessageBoxButton.YesNo);
+                        "This will override all the hull girder target data. Do you wish to continue?", MessageBoxButton.YesNo) == MessageBoxResult.Yes;
                 }
 
                 // A null dialog result (dialog dismissed) is treated the same as No.
@@ -1271,7 +1272,7 @@ namespace Csrs.LoadsModule.ViewModels
             ActiveHullGirderTargets active = new ActiveHullGirderTargets();
             if (active.HullGirderTargets == null)
                 active.HullGirderTargets = new ObservableCollectionExtention<HullGirderTarget>();
-            active.ModelId = ActiveModelInfo.GetInstance().Id;
+            active.ModelId.Value = ActiveModelInfo.GetInstance().Id;
             foreach (RuleEngineHGT rHGT in m_TGTData)
             {
                 HullGirderTarget target = new HullGirderTarget();

@@ -86,7 +86,10 @@ namespace Csrs.Stage2.Common.Enumerations
         CONTAINER,
         ORDW,
         Ship,
-        USV
+        USV,
+        // Members the hull girder targets screen compares with (double hull, double side and
+        // single hull structures).
+        DHST, DSH, SHST
     }
 
     /// <summary>

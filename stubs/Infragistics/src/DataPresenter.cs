@@ -722,6 +722,8 @@ namespace Infragistics.Windows.DataPresenter
     /// <summary>What a field layout lays out: whether it is shown.</summary>
     public abstract class FieldItem : DependencyObject
     {
+        public string Name { get; set; }
+
         public static readonly DependencyProperty VisibilityProperty =
             DependencyProperty.Register("Visibility", typeof(Visibility), typeof(FieldItem), new PropertyMetadata(Visibility.Visible));
 
@@ -740,8 +742,6 @@ namespace Infragistics.Windows.DataPresenter
 
         public static readonly DependencyProperty SettingsProperty =
             DependencyProperty.Register("Settings", typeof(FieldSettings), typeof(Field));
-
-        public string Name { get; set; }
 
         public object Label
         {

@@ -1,6 +1,7 @@
 // Stand-in for the native rule engine's hull girder load balancing and distribution (the commands
-// the wrapper's ManagedBalancing and ManagedDistrib run). It works on the series the result store
-// holds: the loading database ("ltg") before adjustment, the balancing database ("bal") after it.
+// the wrapper's ManagedBalancing and ManagedDistrib run) and its hull girder design targets
+// (ManagedHGDTarget). It works on the series the result store holds: the loading database ("ltg")
+// before adjustment, the balancing database ("bal") after it, the target database ("tgt").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -84,6 +85,58 @@ namespace TORNENO.RuleEngine.Balance
                     return x[b] == x[a] ? 0 : (shear[b] - shear[a]) / (x[b] - x[a]);
                 }).ToList();
             }
+            return 0;
+        }
+    }
+}
+
+namespace TORNENO.RuleEngine.Target
+{
+    /// <summary>
+    /// The hull girder design targets of the load cases (the command ManagedHGDTarget runs): the
+    /// mid hold lies between the two middle transverse bulkheads; the vertical bending moment
+    /// target at each of its frames is the permissible hogging moment there (frame ranges from
+    /// ... to), the midship target the one at its middle frame, and the vertical shear force
+    /// targets the permissible positive shear at its aft bulkhead and negative shear at its
+    /// forward one. Written to the target database ("tgt") by load case; with no load case there
+    /// is nothing to do. 2: fewer than two bulkheads; 3: no permissible moments.
+    /// </summary>
+    public static class TargetCommand
+    {
+        public static int Run(IList<int> loadCases, IList<int> bulkheadFrames, IList<int> frames,
+            IList<(int From, int To, double Hog)> permissibleMoments, IList<(int Frame, double Positive, double Negative)> permissibleShear)
+        {
+            if (loadCases.Count == 0)
+                return 0;
+            List<int> bulkheads = bulkheadFrames.Distinct().OrderBy(f => f).ToList();
+            if (bulkheads.Count < 2)
+                return 2;
+            if (permissibleMoments.Count == 0)
+                return 3;
+            int aft = bulkheads[(bulkheads.Count - 1) / 2], fwd = bulkheads[(bulkheads.Count - 1) / 2 + 1];
+            int middle = (aft + fwd) / 2;
+            Func<int, double> hog = f => permissibleMoments.Where(m => m.From <= f && f <= m.To).Select(m => m.Hog).DefaultIfEmpty(permissibleMoments.OrderBy(m => Math.Abs(m.From - f)).First().Hog).First();
+            Func<int, bool, double> shear = (f, positive) => permissibleShear.Where(s => s.Frame <= f).OrderByDescending(s => s.Frame)
+                .Select(s => positive ? s.Positive : s.Negative).DefaultIfEmpty(0).First();
+            List<double> aftFrames = frames.Where(f => aft <= f && f <= middle).OrderBy(f => f).Select(f => (double)f).ToList();
+            List<double> fwdFrames = frames.Where(f => middle <= f && f <= fwd).OrderBy(f => f).Select(f => (double)f).ToList();
+            Dictionary<int, Dictionary<string, List<double>>> targets;
+            if (!ResultDb.Series.TryGetValue("tgt", out targets))
+                ResultDb.Series["tgt"] = targets = new Dictionary<int, Dictionary<string, List<double>>>();
+            foreach (int loadCase in loadCases)
+                targets[loadCase] = new Dictionary<string, List<double>>
+                {
+                    { "targetVBM", new List<double> { hog(middle) } },
+                    { "targetHBM", new List<double> { 0 } },
+                    { "vsfTargetAft", new List<double> { shear(aft, true) } },
+                    { "vsfTargetFwd", new List<double> { shear(fwd, false) } },
+                    { "tmTarget", new List<double> { 0 } },
+                    { "tlTarget", new List<double> { 0 } },
+                    { "VBMAftFrames", aftFrames },
+                    { "VBMAft", aftFrames.Select(f => hog((int)f)).ToList() },
+                    { "VBMFwdFrames", fwdFrames },
+                    { "VBMFwd", fwdFrames.Select(f => hog((int)f)).ToList() },
+                };
             return 0;
         }
     }

@@ -52,6 +52,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Local,
         // The hull girder loads screen reports business (rule) errors.
         BUSINESS,
+        // The hull girder targets screen reports domain (analysis set-up) errors.
+        Domain,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

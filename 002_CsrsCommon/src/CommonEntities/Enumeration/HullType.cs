@@ -30,6 +30,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the LDCS input derivation (009) uses.
         [Localize("None")] TripleHull,
         // Members the strength fine-mesh screening's detail list compares with.
-        [Localize("None")] STIFFENER, [Localize("None")] INNERHULL
+        [Localize("None")] STIFFENER, [Localize("None")] INNERHULL,
+        // Member the hull girder targets screen compares with.
+        [Localize("None")] MonoHull
     }
 }

@@ -27,6 +27,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DeckLine,
         // The hull girder loads screen's analyses: across bulkheads (direct), within them
         // (simplified) or both, and primary member options (no hull girder loads).
-        ACROSS_BHD, WITHIN_BHD, BOTH_BHD, PrimaryMemberOptions
+        ACROSS_BHD, WITHIN_BHD, BOTH_BHD, PrimaryMemberOptions,
+        // The hull girder targets screen's analyses: local loads, global loads or both.
+        LocalLoads, GlobalLoads, BothGlobalLocal
     }
 }

@@ -156,6 +156,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] TruckShip,
         // Members the hull girder loads screen compares with (side shell ships).
         [Localize("None")] Single_Side, [Localize("None")] Double_Side,
+        // The structure types the hull girder targets screen compares with (double hull, single hull).
+        [Localize("None")] DH, [Localize("None")] SH,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -53,6 +53,6 @@ namespace Csrs.DataModel.Entities
         
     
         /// <summary>The hull girder loads screen's name of ActiveTargets.</summary>
-        public ObservableCollectionExtention<HullGirderTarget> HullGirderTargets => ActiveTargets;
+        public ObservableCollectionExtention<HullGirderTarget> HullGirderTargets { get => ActiveTargets; set => ActiveTargets = value; }
 } 
 }

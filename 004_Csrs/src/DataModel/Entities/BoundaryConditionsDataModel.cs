@@ -1,5 +1,9 @@
 using System;
+using Csrs.Common;
 using Csrs.Common.Base;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.DataModelEntities.Model;
 
 namespace Csrs.DataModel.Entities
 {
@@ -68,5 +72,12 @@ namespace Csrs.DataModel.Entities
         public BoundaryConstraints VerticalToFwdBulkheadCondition => ForeConstraints;
         [Newtonsoft.Json.JsonIgnore]
         public BoundaryConstraints VerticalToAftBulkheadCondition => AftConstraints;
+
+        /// <summary>The hull girder targets screen's forms: the first boundary conditions of the project, and the load cases (their draughts) they hold for.</summary>
+        public static BoundaryConditionsDataModel GetSingletonModel() =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BoundaryConditionsModel.BoundaryConditionsDataModel?.FirstOrDefault();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public List<LoadCase> BoundaryConditions => LoadCaseControlModel.GetLDCSUIModel()?.LoadCases?.ToList() ?? new List<LoadCase>();
 }
 }

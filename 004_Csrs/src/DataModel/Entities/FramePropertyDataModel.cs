@@ -1,5 +1,7 @@
 using System;
+using Csrs.Common;
 using Csrs.Common.Base;
+using System.Collections.ObjectModel;
 
 namespace Csrs.DataModel.Entities
 {
@@ -61,5 +63,11 @@ namespace Csrs.DataModel.Entities
     
         /// <summary>The frame's properties are calculated (its 2D section calculations done).</summary>
         public bool IsApplicable => Is2DDSectionCalculationsDone;
+
+        /// <summary>The hull girder targets screen's forms: the project's frame properties, and whether this frame's are calculated.</summary>
+        public static ObservableCollection<FramePropertyDataModel> CalculateFramePropertyCollection() =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FramePropertyModel.FramePropertyDataModels ?? new ObservableCollection<FramePropertyDataModel>();
+
+        public bool IsCalculateFrameProperty() => IsApplicable;
 }
 }

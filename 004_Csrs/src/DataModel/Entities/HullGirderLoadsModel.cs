@@ -214,5 +214,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The items, as the report charts read them.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<HullGirderLoadItem> HullGirderLoadItems => HullGirderLoads;
+
+        /// <summary>The project's hull girder loads, as the hull girder targets screen reads them.</summary>
+        public static HullGirderLoadsModel GetSingletonModel() => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderLoadsModel;
 }
 }

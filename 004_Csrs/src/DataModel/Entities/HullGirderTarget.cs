@@ -211,5 +211,8 @@ namespace Csrs.DataModel.Entities
         {
             return !ApplyDefaultValues && !Equals(value, defaultValue);
         }
-    }
+    
+        /// <summary>Drops the target's validation errors (its values are reset).</summary>
+        public void ClearAllValidationErrors() => ClearValidationErrors();
+}
 }

@@ -126,6 +126,24 @@ namespace Csrs.DataModel.Entities
             return true;
         }
 
-    }
+    
+        // The hull girder targets screen's forms (written from its calls): the project's model,
+        // the targets of each model, those of the activated model, and the hand-over of those to
+        // the hull girder loads screen (the container's ActiveHullGirderTargets).
+        public static HullGirderTargetsModel GetSingletonModel() => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").HullGirderTargetsModel;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollection<ActiveHullGirderTargets> ActiveModelTargets => ProjectHullGirderTargets;
+
+        public static ActiveHullGirderTargets GetActiveHullGirderTargets() =>
+            GetSingletonModel().ProjectHullGirderTargets.FirstOrDefault(t => t.ModelId.Value == Csrs.Common.AppContext.Current.ModelID);
+
+        public void ApplyCaseSelection()
+        {
+            ActiveHullGirderTargets active = GetActiveHullGirderTargets();
+            if (active != null)
+                CsrsFrameworkHelper.UnityContainer.RegisterInstance(active);
+        }
+}
 
 }

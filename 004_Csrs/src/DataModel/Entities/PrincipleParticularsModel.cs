@@ -249,6 +249,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> Length => LengthBetweenPerpendiculars;
 
+        /// <summary>The project's particulars, as the hull girder targets screen reads them.</summary>
+        public static PrincipleParticularsModel GetSingletonModel() => Instance;
+
         /// <summary>The ends of the ship along its length, as the hull girder loads ruler reads them: the AP (0) and the FP (LPP from it).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public double AftPerpendicular => 0;

@@ -465,5 +465,14 @@ namespace Csrs.DataModel.Entities
         /// <summary>The project's path (its folder and name), as the report charts place their images beside it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public string ModelPath => System.IO.Path.Combine(ProjectFolder.Value ?? string.Empty, ProjectName.Value ?? string.Empty);
+
+        // The hull girder targets screen's forms: the project's model, its folder and its
+        // structure (double hull for the tankers, single hull for the bulk carriers).
+        public static ProjectModel GetSingletonModel() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
+
+        public static string GetProjectDirectory() => GetSingletonModel().ProjectFolder.Value;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.CommonEntities.Enumeration.ShipType ShipStructureType => Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier ? Csrs.Common.CommonEntities.Enumeration.ShipType.SH : Csrs.Common.CommonEntities.Enumeration.ShipType.DH;
 }
 }

@@ -139,5 +139,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public CompartmentInformation CompartmentInformation =>
             Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl?.FirstOrDefault(c => c.CompartmentID.Value == CompId);
-    }
+    
+        /// <summary>The tank counts in the hull girder bending moment (it is active).</summary>
+        public bool HasBMSelected() => IsTankActive;
+}
 }

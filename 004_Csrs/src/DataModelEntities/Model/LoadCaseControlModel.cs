@@ -158,6 +158,15 @@ namespace Csrs.DataModelEntities.Model
         public ObservableCollectionExtention<LoadCase> LoadCaseFatigue => FatigueLoadCases;
         public bool IsLoadingCombinationCalculated() => LoadCases?.Count > 0;
 
+        /// <summary>The hull girder targets screen's forms: the activated model's control, the cases of its analysis (local) and of the project (global), the case chosen.</summary>
+        public static LoadCaseControlModel GetLoadCaseControlModel() => GetLDCSUIModel();
+        public ObservableCollectionExtention<LoadCase> AnalysisLoadCases => LoadCases;
+        public ObservableCollectionExtention<LoadCase> ProjectLoadCases => LstLoadCases;
+        public int SelectedAnalysisLCSId => SelectedLoadCase;
+
+        /// <summary>Lets the load management screens know the load cases changed.</summary>
+        public void RefreshLoadManagement() => NotifyPropertyChanged("LoadCases");
+
         public LDCSAnalysisType GetAnalysisType()
         {
             return AnalysisType.Value;

@@ -92,6 +92,17 @@ namespace Csrs.DataModelEntities.Model
         public int LoadCaseId => LoadCaseID.Value;
         public double TotalVBMTargetLocation { get; set; }
 
+        /// <summary>The hull girder targets screen's forms: the case's id, the case itself as its definition (its case type), its draught and the specific gravity of the sea.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int LS_ID => LoadCaseID.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public LoadCase LoadCaseDefinition => this;
+        [Newtonsoft.Json.JsonIgnore]
+        public string CaseType => LSType;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<float> DraughtValue => Draught;
+        public DataAttribute<float> SpecificGravity { get; set; } = new DataAttribute<float>(1.025f);
+
         /// <summary>The id of the load case (LoadCaseID), as the strength fine-mesh screening reads it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int ID => LoadCaseID.Value;

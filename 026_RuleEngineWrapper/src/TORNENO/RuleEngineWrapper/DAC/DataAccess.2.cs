@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Csrs.DataModel.Entities;
 using CSRS.DAC;
@@ -212,6 +213,60 @@ namespace TORNENO.RuleEngineWrapper.DAC
             foreach (PropertyInfo p in typeof(BalancingDTO).GetProperties())
                 if (p.PropertyType == typeof(List<double>) && series.TryGetValue(p.Name, out List<double> values))
                     p.SetValue(dto, new List<double>(values));
+            return 0;
+        }
+
+        /// <summary>
+        /// Fills the target record of its load case (LC_ID) from the target database: the midship,
+        /// frame-wise and shear force targets, and the adjustments they ask for; 1 when it holds
+        /// none.
+        /// </summary>
+        public int getTgtDef(RuleEngineHGT target)
+        {
+            fillErrMsg(0);
+            if (!ResultDb.Opened.Contains("tgt") || !ResultDb.Series.TryGetValue("tgt", out var cases) || !cases.TryGetValue(target.LC_ID, out var series))
+            {
+                fillErrMsg(1);
+                return 1;
+            }
+            target.targetVBMDefault = series["targetVBM"][0];
+            target.targetHBMDefault = series["targetHBM"][0];
+            target.vsfTargetAft = series["vsfTargetAft"][0];
+            target.vsfTargetFwd = series["vsfTargetFwd"][0];
+            target.tmTarget = series["tmTarget"][0];
+            target.tlTarget = series["tlTarget"][0];
+            target.VBMAft = series["VBMAftFrames"].Select((f, i) => new KeyValuePair<int, double>((int)f, series["VBMAft"][i])).ToList();
+            target.VBMFwd = series["VBMFwdFrames"].Select((f, i) => new KeyValuePair<int, double>((int)f, series["VBMFwd"][i])).ToList();
+            bool shear = target.vsfTargetAft != 0 || target.vsfTargetFwd != 0;
+            target.bmAdjustmentCondition = target.bmAdjustmentCondition ?? "A";
+            target.hBMAdjustmentCondition = target.hBMAdjustmentCondition ?? "N";
+            target.vsfAdjustment = target.vsfAdjustment ?? (shear ? "A" : "N");
+            target.vsfAdjustMethod = target.vsfAdjustMethod ?? (shear ? "Method 2" : "Not Required");
+            target.vsfAdjustmentPosition = target.vsfAdjustmentPosition ?? (shear ? "BOTH" : "NA");
+            target.tmAdjust = target.tmAdjust ?? "N";
+            return 0;
+        }
+
+        /// <summary>Writes the target record (as the user edited it) into the target database.</summary>
+        public int updateTgt(RuleEngineHGT target)
+        {
+            if (!ResultDb.Opened.Contains("tgt"))
+                return 1;
+            if (!ResultDb.Series.TryGetValue("tgt", out var cases))
+                ResultDb.Series["tgt"] = cases = new Dictionary<int, Dictionary<string, List<double>>>();
+            cases[target.LC_ID] = new Dictionary<string, List<double>>
+            {
+                { "targetVBM", new List<double> { target.targetVBMDefault } },
+                { "targetHBM", new List<double> { target.targetHBMDefault } },
+                { "vsfTargetAft", new List<double> { target.vsfTargetAft } },
+                { "vsfTargetFwd", new List<double> { target.vsfTargetFwd } },
+                { "tmTarget", new List<double> { target.tmTarget } },
+                { "tlTarget", new List<double> { target.tlTarget } },
+                { "VBMAftFrames", (target.VBMAft ?? new List<KeyValuePair<int, double>>()).Select(p => (double)p.Key).ToList() },
+                { "VBMAft", (target.VBMAft ?? new List<KeyValuePair<int, double>>()).Select(p => p.Value).ToList() },
+                { "VBMFwdFrames", (target.VBMFwd ?? new List<KeyValuePair<int, double>>()).Select(p => (double)p.Key).ToList() },
+                { "VBMFwd", (target.VBMFwd ?? new List<KeyValuePair<int, double>>()).Select(p => p.Value).ToList() },
+            };
             return 0;
         }
 
