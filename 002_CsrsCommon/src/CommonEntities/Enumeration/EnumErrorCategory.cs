@@ -54,6 +54,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BUSINESS,
         // The hull girder targets screen reports domain (analysis set-up) errors.
         Domain,
+        // A notice that is no error (the tank detection's "one tank at a time").
+        Information,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

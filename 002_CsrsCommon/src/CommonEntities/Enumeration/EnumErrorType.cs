@@ -50,6 +50,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The hull girder loads screen reports business (rule) errors.
         BUSINESS,
         ERROR = Error,
-        None = NONE
+        None = NONE,
+        Info = Information
     }
 }

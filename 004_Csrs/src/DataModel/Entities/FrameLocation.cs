@@ -160,6 +160,14 @@ namespace Csrs.DataModel.Entities
         #endregion
 
 
+        /// <summary>Other names of the frame number and of its x location (distance from AP).</summary>
+        [JsonIgnore]
+        public int FrameNo => FrameNumber.Value;
+        [JsonIgnore]
+        public double XLocation => DistanceFromAP.Value;
+        [JsonIgnore]
+        public double LocationX => DistanceFromAP.Value;
+
         /// <summary>The bulkhead at this frame, where a compartment region ends; None for other frames.</summary>
         public BHDType BhdType { get; set; }
 
@@ -171,9 +179,7 @@ namespace Csrs.DataModel.Entities
         public double FrameLocationValue => DistanceFromAP.Value;
         [Newtonsoft.Json.JsonIgnore]
         public int FrameSpace2SF => FrameSpacingID.Value;
-        // The forms the hull girder loads screen reads: the frame and its position from the AP.
-        [Newtonsoft.Json.JsonIgnore]
-        public int FrameNo => FrameNumber.Value;
+        // The forms the hull girder loads screen reads: the frame's position from the AP.
         [Newtonsoft.Json.JsonIgnore]
         public FrameLocation Location => this;
         [Newtonsoft.Json.JsonIgnore]
