@@ -53,6 +53,7 @@ namespace Csrs.DataModel.Entities
         
     
         /// <summary>The hull girder loads screen's name of ActiveTargets.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<HullGirderTarget> HullGirderTargets { get => ActiveTargets; set => ActiveTargets = value; }
 } 
 }

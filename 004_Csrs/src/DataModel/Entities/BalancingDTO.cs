@@ -461,10 +461,14 @@ namespace Csrs.DataModel.Entities
     
         // The forms the hull girder loads screen writes (written from its calls).
         /// <summary>The positions along the ship (the frame distances), the still water moment and shear under their names.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public List<double> X_Positions { get => FrameDist; set => FrameDist = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public List<double> StillWaterBendingMoment { get => VBM; set => VBM = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public List<double> StillWaterShear { get => VSF1; set => VSF1 = value; }
         /// <summary>The frames of the positions.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public List<int> Frames { get => FrameNo; set => FrameNo = value; }
 
         /// <summary>The wave and envelope series (sagging, hogging) at the positions.</summary>
@@ -483,12 +487,16 @@ namespace Csrs.DataModel.Entities
         public List<double> DirtyCaseValues { get; set; } = new List<double>();
 
         /// <summary>The largest still water shear force and bending moment (absolute) along the ship.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public double MaximumShearForce => VSF1 == null || VSF1.Count == 0 ? 0 : VSF1.Max(v => System.Math.Abs(v));
+        [Newtonsoft.Json.JsonIgnore]
         public double MaximumBendingMoment => VBM == null || VBM.Count == 0 ? 0 : VBM.Max(v => System.Math.Abs(v));
 
         /// <summary>Which end of the mid hold is unrestricted ("AFT", "FWD", or "SLOP" for a slop tank end) and the frames of its ends.</summary>
         public string AftOrFwdEndUnlimited { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
         public int AftFrameNo { get => MidAftFrNo; set => MidAftFrNo = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public int FwdFrameNo { get => MidFwdFrNo; set => MidFwdFrNo = value; }
 
         /// <summary>The result class of the case ("SLP", "C3" ...), and the location of its total VBM target.</summary>

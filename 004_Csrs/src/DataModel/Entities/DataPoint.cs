@@ -172,20 +172,35 @@ namespace Csrs.DataModel.Entities
         // The forms the hull girder loads screen writes (written from its calls): the same point
         // under the names of the load series it reads, and what a balancing or target point adds.
         public int LoadCaseID { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
         public int LoadCaseId { get => LoadCaseID; set => LoadCaseID = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public double X_Position { get => XLValue; set => XLValue = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public double Y_Position { get => YValue; set => YValue = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public double TargetValue { get => YValue; set => YValue = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ComponentValueType ComponentValueTypeID { get => Type; set => Type = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ComponentValueType ValueType { get => Type; set => Type = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ComponentValueType VLoadType { get => Type; set => Type = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ComponentNames ComponentID { get => Name; set => Name = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ComponentNames Component { get => Name; set => Name = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ComponentNames CurveName { get => Name; set => Name = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public UnitTypes UnitTypeID { get => Units; set => Units = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public UnitTypes UnitType { get => Units; set => Units = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public UnitTypes Unit { get => Units; set => Units = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public bool IsSelected { get => Selected; set => Selected = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public bool FirstPoint { get => IsFirstOrLast; set => IsFirstOrLast = value; }
         /// <summary>The load case's name and description, its result file and its IH code.</summary>
         public string LoadCaseName { get; set; }

@@ -212,7 +212,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The loads are not limited to the mid hold (no strength check is posted for a change of IsStrength then).</summary>
         public bool IsUnrestricted { get; set; }
         /// <summary>The load cases shown (strength or fatigue, as IsStrength chose) under the screen's names; the summaries of bulkhead loads, when there are any.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<SelectableLoadCase> LoadCaseList => LoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<SelectableLoadCase> LoadSummaryDataList => LoadCases;
         public ObservableCollectionExtention<SelectableLoadCase> BulkheadLoadSummaryDataList { get; set; }
 
@@ -228,6 +230,7 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>The report charts' names: the kind of loads (0 strength, 1 fatigue) and whether the item is reported.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public int LoadType => IsStrength ? 0 : 1;
         public bool IsSelected { get; set; } = true;
 }

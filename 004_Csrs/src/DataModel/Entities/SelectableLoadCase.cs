@@ -90,20 +90,29 @@ namespace Csrs.DataModel.Entities
         }
     
         // The forms the hull girder loads screen writes (written from its calls).
+        [Newtonsoft.Json.JsonIgnore]
         public int LoadCaseId { get => ID; set => ID = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public int LoadCaseNumber => ID;
+        [Newtonsoft.Json.JsonIgnore]
         public bool IsSelected { get => Selected; set => Selected = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public int LoadCaseIdentifier => ID;
         /// <summary>The case is on in the load case list (the plots draw it).</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public bool IsLoadActive { get => Selected; set => Selected = value; }
         public string Name { get; set; }
         public string Description { get; set; }
         public string FileName { get; set; }
         public string IHCode { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<DataPoint> DataPoints { get => SeriesData; set => SeriesData = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<DataPoint> Datapoints => SeriesData;
         /// <summary>The balancing targets of the case, and the largest differences balancing left.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<DataPoint> Targets { get; } = new ObservableCollection<DataPoint>();
+        [Newtonsoft.Json.JsonIgnore]
         public System.Collections.Generic.List<double> MaximumDifferences { get; } = new System.Collections.Generic.List<double>();
 }
 

@@ -142,26 +142,38 @@ namespace Csrs.DataModelEntities.Model
         // The forms the hull girder loads screen writes (written from its calls): the load case
         // lists it plots (the cases, the hold cases for the load view), which analyses are chosen
         // (direct: across bulkheads, simplified: within), and whether a graph can be shown.
+        [Newtonsoft.Json.JsonIgnore]
         public LoadCaseSelection LoadCollection { get; set; } = new LoadCaseSelection();
+        [Newtonsoft.Json.JsonIgnore]
         public LoadCaseSelection HoldForLoadViewCheckList { get; set; } = new LoadCaseSelection();
         public bool IsDirectAnalysisSelected { get; set; }
         public bool IsSimplifiedAnalysisSelected { get; set; }
         public bool CanDisplayGraph { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> SelectableLoadCases => LoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> DisplayLoadCases => LstLoadCases;
 
         /// <summary>The hull girder loads screen's forms: the id of the loading condition (the model's), its strength and fatigue load cases, and whether its combinations are calculated (it has load cases).</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public int Id => ModelId.Value;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> StrengthLoadsData => LoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> FatigueLoadsData => FatigueLoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LoadCaseLimit => LoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LoadCaseFatigue => FatigueLoadCases;
         public bool IsLoadingCombinationCalculated() => LoadCases?.Count > 0;
 
         /// <summary>The hull girder targets screen's forms: the activated model's control, the cases of its analysis (local) and of the project (global), the case chosen.</summary>
         public static LoadCaseControlModel GetLoadCaseControlModel() => GetLDCSUIModel();
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> AnalysisLoadCases => LoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> ProjectLoadCases => LstLoadCases;
+        [Newtonsoft.Json.JsonIgnore]
         public int SelectedAnalysisLCSId => SelectedLoadCase;
 
         /// <summary>Lets the load management screens know the load cases changed.</summary>
@@ -785,6 +797,7 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class LoadCaseSelection
     {
+        [Newtonsoft.Json.JsonIgnore]
         public System.Collections.ObjectModel.ObservableCollection<SelectableLoadCase> DisplayLoadCases { get; set; } = new System.Collections.ObjectModel.ObservableCollection<SelectableLoadCase>();
         public bool CheckComponentSelected { get; set; }
     }
