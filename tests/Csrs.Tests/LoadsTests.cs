@@ -506,6 +506,136 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BCLocalLoadCases_StrengthPatternsGeneratedWithTheHoldMassesOfTheNotation()
+        {
+            Root root = ProjectWithLoadCases(new[] { 61 }, new int[0]);
+            root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_B;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", out dialogs);
+            vm.LoadCaseControlModel.LoadPatterns.Add(new LoadPattern { Draught = new LDCSDraught(), GM = new GmLoadModel(), Kr = new LoadControlKr() });
+
+            vm.GeneratePatterns(ModelEnum.AnalysisType.STRENGTH);
+            Assert.Empty(vm.LoadCaseControlModel.LoadPatterns);
+            Assert.True(vm.IsStrengthEnabled);
+            Assert.Equal("Strength", vm.SelectedAnalysisType);
+            // A BC-B ship carries full, MH and half MH holds or ballast; no heavy-cargo or block loading.
+            Assert.Equal(new[] { "0", "MFull", "MH", "0.5*MH", "Ballast" }, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
+
+            // BC-A adds the heavy-cargo masses; block loading only once the ship is built for it.
+            root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_A;
+            vm.UpdateBCMassContentMap();
+            Assert.DoesNotContain(CargoMassHoldDD.BC_FORMULA1, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
+            Assert.Contains(CargoMassHoldDD.BC_FORMULA2p, vm.BCCargoHoldMassCondtnMap.Select(m => m.Key));
+        }
+
+        [Fact]
+        public void BCLocalLoadCases_TheConstructCallOfTheHoldModelSentToPatran()
+        {
+            Root root = ProjectWithLoadCases(new[] { 71 }, new int[0]);
+            // (The process master reads the open project once, when first used.)
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
+                container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel");
+                var vm = (BCLocalLoadCaseViewModel)container.Resolve<IViewModel>("BCLocalLoadCaseViewModel");
+                vm.ConstructPatranCall();
+                // A hold model without tanks: every bounding tank slot is NULL.
+                string expected = "csrs_lc_control.construct|1|1|" + string.Concat(Enumerable.Repeat("NULL|", 12));
+                Assert.Equal(new[] { expected }, FEScreens.PatranReceived(expected, 1));
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
+        public void OTLoadCaseControl_EngineCasesOfAPatternListedPastesCheckedAndAUserCaseDeleted()
+        {
+            Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            var user = new LoadPattern { Draught = new LDCSDraught(), GM = new GmLoadModel(), Kr = new LoadControlKr() };
+            user.LoadPatternID.Value = "U1";
+            user.SelLoadCondition.Value = "Seagoing";
+            user.Draught.IsEditable.Value = true;
+            cases.LoadPatterns.Add(user);
+            cases.LoadCases[0].IsSysDefinedPattern.Value = true;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<LoadCaseViewModel>("LoadCaseViewModel", out dialogs);
+            vm.LoadCaseControlModel = cases;
+
+            // Pasting into a pattern: the draught column takes the value while it is editable; other columns refuse.
+            var paste = new CsrsCellValuePastingArgs(user, 0, 0, "Draught", "Draught.LM.Value", null, 12f, CellValuePastingEnum.Continue);
+            vm.CellValueCopyCmd.Execute(paste);
+            Assert.Equal(CellValuePastingEnum.Continue, paste.PastingAction);
+            paste = new CsrsCellValuePastingArgs(user, 1, 0, "GM", "GM.LM.Value", null, 2f, CellValuePastingEnum.Continue);
+            vm.CellValueCopyCmd.Execute(paste);
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste.PastingAction);
+
+            // The engine's load cases of the pattern join the list after the case with the next lower id.
+            // (The process master reads the open project once, when first used.)
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            var master = DACWrapperInstance.Instance.processMaster;
+            master.LstGuiLoadCases.Add(new GUILoadCase { load_case_id = 1001, pattern_name = "U1", condition = "Harbour", edw_name = "HSM-1", is_user_defined = 1, swbm_adj = "N", swbm_sign = "NULL", swsf_adj = "A", swsf_csflc = -2.5f, max_cflc = "AFT", swsf_location = "NA" });
+            try
+            {
+                vm.GenerateOT_ExtraLoadCases(user);
+            }
+            finally
+            {
+                master.LstGuiLoadCases.Clear();
+            }
+            LoadCase added = cases.LoadCases.Last();
+            Assert.Equal(new[] { 11, 1001 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+            Assert.True(added.IsUserDefined);
+            Assert.Equal("", added.EDW.Value);
+            // No bending moment adjustment for a user case: its target is unset (-1); the shear force target is kept positive.
+            Assert.Equal(-1.0, added.SWBM.Calculated.Value);
+            Assert.Equal(250.0, added.SWSF.Calculated.Value, 3);
+            Assert.Equal("", added.SWSF.TargetLoaction.Value);
+
+            // A user case deleted in the grid: the screen removes it once asked, the grid does not remove it again.
+            var rows = new List<object> { added };
+            var delete = new CsrsRowDeletingEventArgs(null, added, 1, cases.LoadCases, rows);
+            vm.CanDeleteLoadCaseCommand.Execute(delete);
+            Assert.True(delete.CanDelete);
+            vm.DeletingLoadCaseCmd.Execute(delete);
+            Assert.Equal("Are you sure you want to delete the selected load cases?", dialogs.LastMessage);
+            Assert.False(delete.CanDelete);
+            Assert.Equal(new[] { 11 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+            // A system case is not offered for deletion.
+            delete = new CsrsRowDeletingEventArgs(null, cases.LoadCases[0], 0, cases.LoadCases, new List<object> { cases.LoadCases[0] });
+            vm.CanDeleteLoadCaseCommand.Execute(delete);
+            Assert.False(delete.CanDelete);
+
+            // Saving hands the changed pattern to the LDCS store; it then counts as unchanged.
+            user.IsDirty = true;
+            vm.EventAggregator.GetEvent<Csrs.Common.EventAggregator.OnSave>().Publish(new Csrs.Common.EventAggregator.SaveEventArgs());
+            Assert.Contains(user, vm.SavedLoadPatterns);
+            Assert.True(user.IsUpdated && user.IsPatternSaved);
+            Assert.False(user.IsModified);
+
+            // A kr entered by hand goes to the engine and on to the pattern's load cases.
+            var ownCase = new LoadCase();
+            ownCase.LoadPatternID.Value = "U1";
+            cases.LoadCases.Add(ownCase);
+            user.Kr.LM.Value = 0.35f;
+            vm.UpdateKrGm(user, true);
+            Assert.Equal(0, master.LDCSErrorCode);
+            Assert.Equal(0.35f, user.Kr.FEM.Value);
+            Assert.Equal(0.35f, ownCase.KR.Value);
+            Assert.Equal(0f, cases.LoadCases[0].KR.Value);
+        }
+
+        [Fact]
         public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
         {
             var root = RuleManagerTests.NewProject();

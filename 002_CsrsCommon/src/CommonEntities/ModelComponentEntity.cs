@@ -20,7 +20,12 @@ namespace Csrs.Common.CommonEntities
         // hull form model it shows no targets for.
         Bulkcarrier, DoublehullLNG, CrudeOil, Doublehull, HullForm,
         // The hull girder targets screen's kinds of FE model (midship section, cargo hold).
-        Midship_Section, Cargo_Hold
+        Midship_Section, Cargo_Hold,
+        // A model taken from a report (the load case control offers the emergency ballast
+        // draught for it).
+        Report,
+        // A fine mesh model.
+        FineMesh
     }
 
     /// <summary>

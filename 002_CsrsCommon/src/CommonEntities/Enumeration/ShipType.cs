@@ -158,6 +158,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Single_Side, [Localize("None")] Double_Side,
         // The structure types the hull girder targets screen compares with (double hull, single hull).
         [Localize("None")] DH, [Localize("None")] SH,
+        // The ocean-going ship the BC local load case screen reloads its model for.
+        [Localize("None")] Ocean,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -25,7 +25,7 @@ namespace Csrs.DataModel.Entities
     /// when it is first set up.
     /// </summary>
     [Serializable]
-    public class FEDataModel : BaseItem
+    public partial class FEDataModel : BaseItem
     {
         /// <summary>The container name of the model's grid (bulk data) file.</summary>
         public const string De_Grid_File_Name = "De_Grid_File_Name";
