@@ -16,6 +16,11 @@ namespace Csrs.Common.CommonEntities
         LCFMF,
         LCFAM,
         LCFMFAM,
+        // The kinds of ship model the hull girder loads screen checks the bulkheads of, and the
+        // hull form model it shows no targets for.
+        Bulkcarrier, DoublehullLNG, CrudeOil, Doublehull, HullForm,
+        // The hull girder targets screen's kinds of FE model (midship section, cargo hold).
+        Midship_Section, Cargo_Hold,
         // A model taken from a report (the load case control offers the emergency ballast
         // draught for it).
         Report,

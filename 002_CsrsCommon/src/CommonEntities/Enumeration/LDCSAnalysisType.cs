@@ -25,6 +25,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BallastExchange,
         InboardProfile,
         DeckLine,
+        // The hull girder loads screen's analyses: across bulkheads (direct), within them
+        // (simplified) or both, and primary member options (no hull girder loads).
+        ACROSS_BHD, WITHIN_BHD, BOTH_BHD, PrimaryMemberOptions,
+        // The hull girder targets screen's analyses: local loads, global loads or both.
+        LocalLoads, GlobalLoads, BothGlobalLocal,
         // The cargo block analyses, with and without the rule limits (the emergency ballast
         // draught prompt of the load case control).
         CBA_WithRuleLimits,

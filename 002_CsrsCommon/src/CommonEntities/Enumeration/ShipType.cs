@@ -154,6 +154,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Rectangular,
         // Member the draught view hands the loads drawing.
         [Localize("None")] TruckShip,
+        // Members the hull girder loads screen compares with (side shell ships).
+        [Localize("None")] Single_Side, [Localize("None")] Double_Side,
+        // The structure types the hull girder targets screen compares with (double hull, single hull).
+        [Localize("None")] DH, [Localize("None")] SH,
         // The ocean-going ship the BC local load case screen reloads its model for.
         [Localize("None")] Ocean,
         // Another ship type than the above (its column buckling offers no hull structures).
