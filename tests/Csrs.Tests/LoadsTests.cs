@@ -216,6 +216,92 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void HullGirderLoads_TheLoadsBeforeAndAfterBalancingAreSummarisedInAWorkbook()
+        {
+            const int loadCase = 9101;
+            ProjectWithLoadCases(new[] { loadCase }, new int[0]);
+            Csrs.Common.AppContext.Current.ModelID = 1;
+            IUnityContainer container = CommonSetup.Container();
+            foreach (string card in new[] { "Cardmod", "Stage1ShipParticulars", "BulkHeadPistionRelativeToAftPerpendicular" })
+                container.RegisterType<ICardmod, Cardmod>(card);
+            var target = new HullGirderTarget { ID = loadCase, LoadingCase = "Full load" };
+            target.ActualMBMidVBM = 150;
+            container.RegisterInstance(new ActiveHullGirderTargets { ActiveTargets = new ObservableCollectionExtention<HullGirderTarget> { target } });
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hgl" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            container.RegisterInstance<string>(FEDataModel.De_Grid_File_Name, System.IO.Path.Combine(folder, "model.bdf"));
+            // The engine's loading (before) and balancing (after) databases hold the case's series.
+            var x = new List<double> { 0, 10, 20 };
+            CSRS.DAC.ResultDb.Series["ltg"] = new Dictionary<int, Dictionary<string, List<double>>> { { loadCase, new Dictionary<string, List<double>> { { "FrameDist", x }, { "VBM", new List<double> { 0, 100, 0 } }, { "VSF1", new List<double> { 10, 0, -10 } } } } };
+            CSRS.DAC.ResultDb.Series["bal"] = new Dictionary<int, Dictionary<string, List<double>>> { { loadCase, new Dictionary<string, List<double>> { { "FrameDist", x }, { "VBM", new List<double> { 0, 150, 0 } }, { "VSF1", new List<double> { 15, 0, -15 } } } } };
+            try
+            {
+                AnsweringDialogs dialogs;
+                var vm = Resolve<HullGirderLoadsViewModel>("HullGirderLoadsViewModel", out dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("HullGirderLoadsView", UriKind.Relative)));
+                Assert.Equal(150, vm.BalancingDTOsAfterAdj.Single().MaximumBendingMoment);
+
+                vm.OpenResultSummaryCommand.Execute();
+                var book = Infragistics.Documents.Excel.Workbook.Load(System.IO.Path.Combine(folder, "model_ResultSummary.xlsx"));
+                var sheet = book.Worksheets["LC " + loadCase];
+                Assert.Equal(100.0, Convert.ToDouble(sheet.Rows[2].Cells[1].Value));
+                Assert.Equal(150.0, Convert.ToDouble(sheet.Rows[2].Cells[2].Value));
+                Assert.Equal(150.0, Convert.ToDouble(book.Worksheets["Targets"].Rows[3].Cells[2].Value));
+            }
+            finally
+            {
+                CSRS.DAC.ResultDb.Series.Remove("ltg");
+                CSRS.DAC.ResultDb.Series.Remove("bal");
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void HullGirderTargets_TheProjectsTargetsAreListedAndAnEditedOneIsKeptInTheEnginesTargetDatabase()
+        {
+            // (The calculation itself hands its messages to the UI dispatcher, which Mono lacks.)
+            Root root = ProjectWithLoadCases(new[] { 9201, 9202 }, new int[0]);
+            Csrs.Common.AppContext.Current.ModelID = 1;
+            root.LDCSModel.LoadCaseControlDataModels.Single().AnalysisType.Value = LDCSAnalysisType.LocalLoads;
+            var active = new ActiveHullGirderTargets { ActiveTargets = new ObservableCollectionExtention<HullGirderTarget>() };
+            active.ModelId.Value = 1;
+            var db = new TORNENO.RuleEngineWrapper.DAC.DataAccess();
+            db.openTgtDB();
+            foreach (int id in new[] { 9201, 9202 })
+            {
+                active.ActiveTargets.Add(new HullGirderTarget { ID = id, ModelId = 1, VSFTargetAft = 5000 });
+                db.updateTgt(new RuleEngineHGT { LC_ID = id, vsfTargetAft = 5000 });
+            }
+            root.HullGirderTargetsModel.ProjectHullGirderTargets.Add(active);
+            IUnityContainer application = CommonSetup.Container();
+            var appDialogs = application.IsRegistered<IDialogService>() ? application.Resolve<IDialogService>() : null;
+            application.RegisterInstance<IDialogService>(new AnsweringDialogs());
+            try
+            {
+                AnsweringDialogs dialogs;
+                var vm = Resolve<HullGirderTargetsViewModel>("HullGirderTargetsViewModel", out dialogs);
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("HullGirderTargetsView", UriKind.Relative)));
+                Assert.Equal(new[] { 9201, 9202 }, vm.TargetsList.Select(t => t.ID));
+
+                vm.TargetsList[1].VSFTargetAft = 7000;
+                vm.SaveToDB(9202);
+                var saved = new RuleEngineHGT { LC_ID = 9202 };
+                db.openTgtDB();
+                Assert.Equal(0, db.getTgtDef(saved));
+                Assert.Equal(7000, saved.vsfTargetAft);
+            }
+            finally
+            {
+                db.closeTgtDB();
+                if (appDialogs != null)
+                    application.RegisterInstance(appDialogs);
+                else
+                    application.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
+                CSRS.DAC.ResultDb.Series.Remove("tgt");
+            }
+        }
+
+        [Fact]
         public void Draught_TheScreenEditsTheProjectsDraughtsAndRefusesANegativeOne()
         {
             Root root = ProjectWithLoadCases(new int[0], new int[0]);

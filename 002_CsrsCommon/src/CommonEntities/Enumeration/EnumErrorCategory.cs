@@ -50,6 +50,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the fatigue assessment uses.
         IMPORTANT,
         Local,
+        // The hull girder loads screen reports business (rule) errors.
+        BUSINESS,
+        // The hull girder targets screen reports domain (analysis set-up) errors.
+        Domain,
         // A notice that is no error (the tank detection's "one tank at a time").
         Information,
         ERROR = Error,

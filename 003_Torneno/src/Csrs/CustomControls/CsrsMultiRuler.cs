@@ -36,6 +36,23 @@ namespace Csrs.CustomControls
 
     public static void SetForePerpendicular(DependencyObject obj, double value) { obj.SetValue(ForePerpendicularProperty, value); }
 
+    // The forms the hull girder loads screen sets: the first and last frame (MinRuleValue,
+    // MaxRuleValue), the frame ranges drawn (Frames) and the AP and FP stations.
+    public int xMin { get => (int)GetValue(MinRuleValueProperty); set => SetMinRuleValue(this, value); }
+    public int xMax { get => (int)GetValue(MaxRuleValueProperty); set => SetMaxRuleValue(this, value); }
+    public List<Frames> listFramesToBePainted { get => GetFrames(this); set => SetFrames(this, value); }
+    public double PlotMinStation { get => (double)GetValue(AftPerpendicularProperty); set => SetAftPerpendicular(this, value); }
+    public double PlotMaxStation { get => (double)GetValue(ForePerpendicularProperty); set => SetForePerpendicular(this, value); }
+
+    // The forms the report charts set: the label spacing (MajorTickInterval), the first and last
+    // frame, the frame ranges, and the ship's length and rule length.
+    public double Scale1Interval { get => (double)GetValue(MajorTickIntervalProperty); set => SetMajorTickInterval(this, value); }
+    public int LengthInterval1 { get => xMin; set => xMin = value; }
+    public int LengthInterval2 { get => xMax; set => xMax = value; }
+    public List<Frames> Frames1 { get => listFramesToBePainted; set => listFramesToBePainted = value; }
+    public double Scale2Interval { get; set; }
+    public double LengthInterval3 { get; set; }
+
     protected override void OnRender(DrawingContext dc)
     {
       List<Frames> frames = GetFrames(this);

@@ -245,6 +245,19 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The ship's length as the report charts' ruler reads it (LPP).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> Length => LengthBetweenPerpendiculars;
+
+        /// <summary>The project's particulars, as the hull girder targets screen reads them.</summary>
+        public static PrincipleParticularsModel GetSingletonModel() => Instance;
+
+        /// <summary>The ends of the ship along its length, as the hull girder loads ruler reads them: the AP (0) and the FP (LPP from it).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public double AftPerpendicular => 0;
+        [Newtonsoft.Json.JsonIgnore]
+        public double ForePerpendicular => LengthBetweenPerpendiculars.Value;
+
         /// <summary>
         ///     The Length of Perpendiculars, LPP
         /// </summary>
