@@ -198,8 +198,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 {
                     if (selectedLoadCase == null)
                         continue;
-                    if (!Get_LoadCase_List(GetColumnLoadCase(Column)).Contains(selectedLoadCase.CaseType.ToLoadCaseType()))
-                        Get_LoadCase_List(GetColumnLoadCase(Column)).Add(selectedLoadCase.CaseType.ToLoadCaseType());
+                    if (!Get_LoadCase_List(GetColumnLoadCase(Column)).Contains(selectedLoadCase.LoadCaseID.Value))
+                        Get_LoadCase_List(GetColumnLoadCase(Column)).Add(selectedLoadCase.LoadCaseID.Value);
                 }
             }
             else

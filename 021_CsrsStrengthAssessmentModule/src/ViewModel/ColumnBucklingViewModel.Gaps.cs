@@ -62,7 +62,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
     /// <summary>
     /// The calls the column buckling screen makes on the services and entities under other names:
-    /// the progress bar, the dialogs, the add-group dialog, the load case's id.
+    /// the progress bar and the dialogs.
     /// </summary>
     public static class ColumnBucklingServiceForms
     {
@@ -85,11 +85,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public static bool? ShowMessageBox(this IDialogService dialogs, string caption, string message, MessageBoxButton buttons)
         {
             return dialogs.ShowMessageBox(caption, message, buttons, MessageBoxImage.Question) == MessageBoxResult.Yes;
-        }
-
-        public static int ToLoadCaseType(this Csrs.Common.Base.DataAttribute<int> loadCaseId)
-        {
-            return loadCaseId.Value;
         }
     }
 

@@ -439,7 +439,7 @@ namespace Csrs.DataModel.Entities
         public void ClearErrors() => ClearValidationErrors();
         public void SetValidationType(bool raiseNow) => EnableValidationAndRaiseErrors(raiseNow);
         /// <summary>Errors set by property name (e.g. the rotated axis' start node).</summary>
-        public new ErrorsByName Error => new ErrorsByName(this);
+        public ErrorsByName Error => new ErrorsByName(this);
         public DataAttribute<EnumYesNo> AdjacentToWeld => WeldAdjElements;
         public DataAttribute<EnumYesNo> YieldingTestGrid => WeldAdjElements;
         public DataAttribute<EnumApplicability> FatigeFactorApplicable => FatigueFactor;

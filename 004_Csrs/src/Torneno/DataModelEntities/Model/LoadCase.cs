@@ -374,8 +374,6 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>The load case's number under the names the yielding screen reads (its id).</summary>
         public int LoadCaseNumber => LoadCaseID.Value;
         public int Id => LoadCaseID.Value;
-        /// <summary>The load case's id, as the column buckling screen's load case list takes it.</summary>
-        public DataAttribute<int> CaseType => LoadCaseID;
 
         [Newtonsoft.Json.JsonIgnoreAttribute]
         public override string UniqueID
