@@ -54,17 +54,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         Other_Shape = ColumnSectionType.Other
     }
 
-    /// <summary>
-    /// The column buckling evaluation: the program the screen hands a column to (its OptiStruct
-    /// run), which fills the column's evaluation results, and drops the results it left of an
-    /// earlier run. The host gives it through the service locator.
-    /// </summary>
-    public interface IColumnBucklingEvaluation
-    {
-        void Start(ColumnDefinition column, out string resultString);
-        void RemoveRDataFromOS(ColumnDefinition column);
-    }
-
     /// <summary>The column buckling view the screen resets after an undo.</summary>
     public interface IColumnBucklingView
     {
@@ -73,7 +62,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
     /// <summary>
     /// The calls the column buckling screen makes on the services and entities under other names:
-    /// the progress bar, the dialogs, the add-group dialog, the load case's id.
+    /// the progress bar and the dialogs.
     /// </summary>
     public static class ColumnBucklingServiceForms
     {
@@ -96,11 +85,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public static bool? ShowMessageBox(this IDialogService dialogs, string caption, string message, MessageBoxButton buttons)
         {
             return dialogs.ShowMessageBox(caption, message, buttons, MessageBoxImage.Question) == MessageBoxResult.Yes;
-        }
-
-        public static int ToLoadCaseType(this Csrs.Common.Base.DataAttribute<int> loadCaseId)
-        {
-            return loadCaseId.Value;
         }
     }
 
@@ -388,7 +372,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void RunEvaluation(ColumnDefinition column, out string resultString)
         {
-            CommonServiceLocator.ServiceLocator.Current.GetInstance<IColumnBucklingEvaluation>().Start(column, out resultString);
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>().Start(column, out resultString);
         }
 
         /// <summary>Writes the column's results (load case, utilisation, allowable) beside the project.</summary>

@@ -1,5 +1,9 @@
 using System;
+using Csrs.Common;
 using Csrs.Common.Base;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.DataModelEntities.Model;
 
 namespace Csrs.DataModel.Entities
 {
@@ -61,5 +65,19 @@ namespace Csrs.DataModel.Entities
                 ForeConstraints?.ValidateData();
             }
         }
-    }
+    
+        /// <summary>The hull girder loads screen's forms: the load case of the conditions and the vertical conditions at the forward and aft bulkheads.</summary>
+        public int LoadCaseID { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public BoundaryConstraints VerticalToFwdBulkheadCondition => ForeConstraints;
+        [Newtonsoft.Json.JsonIgnore]
+        public BoundaryConstraints VerticalToAftBulkheadCondition => AftConstraints;
+
+        /// <summary>The hull girder targets screen's forms: the first boundary conditions of the project, and the load cases (their draughts) they hold for.</summary>
+        public static BoundaryConditionsDataModel GetSingletonModel() =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BoundaryConditionsModel.BoundaryConditionsDataModel?.FirstOrDefault();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public List<LoadCase> BoundaryConditions => LoadCaseControlModel.GetLDCSUIModel()?.LoadCases?.ToList() ?? new List<LoadCase>();
+}
 }

@@ -87,6 +87,22 @@ namespace Csrs.DataModelEntities.Model
         [Newtonsoft.Json.JsonIgnore]
         public int LdId => LoadCaseID.Value;
 
+        /// <summary>The hull girder loads screen's forms: the case's id, and the location of its total vertical bending moment target.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int LoadCaseId => LoadCaseID.Value;
+        public double TotalVBMTargetLocation { get; set; }
+
+        /// <summary>The hull girder targets screen's forms: the case's id, the case itself as its definition (its case type), its draught and the specific gravity of the sea.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int LS_ID => LoadCaseID.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public LoadCase LoadCaseDefinition => this;
+        [Newtonsoft.Json.JsonIgnore]
+        public string CaseType => LSType;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<float> DraughtValue => Draught;
+        public DataAttribute<float> SpecificGravity { get; set; } = new DataAttribute<float>(1.025f);
+
         /// <summary>The id of the load case (LoadCaseID), as the strength fine-mesh screening reads it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int ID => LoadCaseID.Value;
@@ -358,8 +374,6 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>The load case's number under the names the yielding screen reads (its id).</summary>
         public int LoadCaseNumber => LoadCaseID.Value;
         public int Id => LoadCaseID.Value;
-        /// <summary>The load case's id, as the column buckling screen's load case list takes it.</summary>
-        public DataAttribute<int> CaseType => LoadCaseID;
 
         [Newtonsoft.Json.JsonIgnoreAttribute]
         public override string UniqueID
